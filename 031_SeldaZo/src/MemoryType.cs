@@ -97,17 +97,23 @@ namespace SeldaZo
 			thePath.URY += producer;
 			double m;
 			double m1;
-			// Only two corners are transformed, so under rotation or skew the box may not cover
+			// All four corners are transformed, so under rotation or skew the box still covers
 			// the true bounds.
 			currentManager.CTM.TransformPoint(thePath.LLX, thePath.LLY, out m, out m1);
 			double m2;
 			double m3;
 			currentManager.CTM.TransformPoint(thePath.URX, thePath.URY, out m2, out m3);
+			double m4;
+			double m5;
+			currentManager.CTM.TransformPoint(thePath.LLX, thePath.URY, out m4, out m5);
+			double m6;
+			double m7;
+			currentManager.CTM.TransformPoint(thePath.URX, thePath.LLY, out m6, out m7);
 			// Min and max put the corners back in order after a transform that flips an axis.
-			thePath.LLX = Math.Min(m, m2);
-			thePath.LLY = Math.Min(m1, m3);
-			thePath.URX = Math.Max(m, m2);
-			thePath.URY = Math.Max(m1, m3);
+			thePath.LLX = Math.Min(Math.Min(m, m2), Math.Min(m4, m6));
+			thePath.LLY = Math.Min(Math.Min(m1, m3), Math.Min(m5, m7));
+			thePath.URX = Math.Max(Math.Max(m, m2), Math.Max(m4, m6));
+			thePath.URY = Math.Max(Math.Max(m1, m3), Math.Max(m5, m7));
 			thePath.DisplayItem = generator.CleanPath();
 			thePath.CTM = new PdfMatrix(currentManager.CTM);
 			if (parentAddress)
@@ -153,10 +159,16 @@ namespace SeldaZo
 			double downDir;
 			double boardSearch;
 			currentManager.CTM.TransformPoint(tcp.URX, tcp.URY, out downDir, out boardSearch);
-			tcp.LLX = Math.Min(upDir, downDir);
-			tcp.LLY = Math.Min(temp, boardSearch);
-			tcp.URX = Math.Max(upDir, downDir);
-			tcp.URY = Math.Max(temp, boardSearch);
+			double m4;
+			double m5;
+			currentManager.CTM.TransformPoint(tcp.LLX, tcp.URY, out m4, out m5);
+			double m6;
+			double m7;
+			currentManager.CTM.TransformPoint(tcp.URX, tcp.LLY, out m6, out m7);
+			tcp.LLX = Math.Min(Math.Min(upDir, downDir), Math.Min(m4, m6));
+			tcp.LLY = Math.Min(Math.Min(temp, boardSearch), Math.Min(m5, m7));
+			tcp.URX = Math.Max(Math.Max(upDir, downDir), Math.Max(m4, m6));
+			tcp.URY = Math.Max(Math.Max(temp, boardSearch), Math.Max(m5, m7));
 			tcp.DisplayItem = generator.CleanPath();
 			tcp.CTM = new PdfMatrix(currentManager.CTM);
 			tcp.ColorSpace = currentManager.FillColorSpace;
