@@ -344,14 +344,15 @@ namespace SeldaZo
                 if (0 != outputCache[windowAvailable + index])
                 {
                     r1 = r1 = lastFilter[previousManager + 2 * index];
-                    // g1 receives the alpha byte but is never used afterwards. Only a1 is scaled
-                    // by coverage.
+                    // g1 receives the alpha byte but is never used afterwards. Only r1 and a1 are
+                    // scaled by coverage.
                     a1 = g1 = lastFilter[previousManager + 2 * index + 1];
 
                     if (255 > outputCache[windowAvailable + index])
                     {
-                        // The grey value r1 is not scaled by coverage here, unlike the colour
-                        // overloads. Only the alpha byte is reduced.
+                        // The grey value r1 is scaled by coverage together with the alpha byte,
+                        // as in the colour overloads.
+                        r1 = (byte)(((r1 * outputCache[windowAvailable + index]) + 0xFF) >> 8);
                         a1 = (byte)(((a1 * outputCache[windowAvailable + index]) + 0xFF) >> 8);
                     }
 
@@ -391,6 +392,7 @@ namespace SeldaZo
 
                     if (255 > previousManager[outputCache + index])
                     {
+                        r1 = (byte)(((r1 * previousManager[outputCache + index]) + 0xFF) >> 8);
                         a1 = (byte)(((a1 * previousManager[outputCache + index]) + 0xFF) >> 8);
                     }
 
