@@ -70,9 +70,8 @@ namespace SeldaZo
             }
 
             var rows = this.surface.Bitmap;
-            // The source offset is scaled by two bytes per pixel, while the staged data starts at
-            // index 0.
-            this.generatorDisposed.SortAddin(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, (offset * 2), mask, maskOffset);
+            // The staged data starts at index 0, so it is read from there.
+            this.generatorDisposed.SortAddin(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BatchBuildPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
