@@ -53,8 +53,8 @@ namespace SeldaZo
         {
             for(Int32 i = 0; i < userData; i++)
             {
-                // The packed ARGB int is split into bytes in B, G, R, A order. Example: 0x80102030
-                // gives 0x30, 0x20, 0x10, 0x80.
+                // The packed ARGB int is split into bytes in R, G, B, A order. Example: 0x80102030
+                // gives 0x10, 0x20, 0x30, 0x80.
                 this.currentColor[4 * i + 3] = (byte)((iccProfileData[offset + i] >> 24) & 0xFF);
                 this.currentColor[4 * i + 0] = (byte)((iccProfileData[offset + i] >> 16) & 0xFF);
                 this.currentColor[4 * i + 1] = (byte)((iccProfileData[offset + i] >> 8) & 0xFF);
@@ -62,7 +62,7 @@ namespace SeldaZo
             }
 
             this.activePath.QuoteSymbol(this.backupState.Bitmap[base_y - this.backupState.Bounds.Y1],
-                (base_x - this.backupState.Bounds.X1) * sizeof(UInt32), userData, this.currentColor, offset * sizeof(UInt32), currentColor, offsetInByteArray);
+                (base_x - this.backupState.Bounds.X1) * sizeof(UInt32), userData, this.currentColor, 0, currentColor, offsetInByteArray);
         }
 
         internal override void RegisterQueue(PdfRenderingSurface backdropSurface, Int32 backdrop_x, Int32 backdrop_y, Int32 surfaceWidth, Int32 surfaceHeight, Int32 destinationX, Int32 destinationY, IMaskRenderingSurface mask_surface, Int32 mask_x)
