@@ -89,7 +89,7 @@ namespace SeldaZo
             }
 
             variableID.UnregisterPane(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) << 1,
-                    count, buffer, colorOffset << 1, mask, maskOffset);
+                    count, buffer, 0, mask, maskOffset);
         }
 
         #endregion
