@@ -55,7 +55,7 @@ namespace SeldaZo
 				lineBuffer[2 * i] = gray;
 				lineBuffer[2 * i + 1] = alpha;
 			}
-			this.outputToken.RebuildOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.filterDisposed + (x - surface.Bounds.X1)) * 2, length, lineBuffer, colorOffset * 2, mask, maskOffset);
+			this.outputToken.RebuildOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.filterDisposed + (x - surface.Bounds.X1)) * 2, length, lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void UnregisterToolbar(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
