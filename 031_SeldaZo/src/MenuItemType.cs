@@ -71,11 +71,10 @@ namespace SeldaZo
                 this.buffer[2 * i + 1] = a;
             }
 
-            // Source offset is doubled for pairs, but the buffer starts at index 0, so it is only
-            // aligned with colorsOffset of zero.
+            // The converted pairs start at index 0 of the buffer, whatever colorsOffset is.
             this.activeFont.DisconnectOutline(this.surface.Bitmap,
                 (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
-                count, this.buffer, colorsOffset * 2, alpha, alphaOffset);
+                count, this.buffer, 0, alpha, alphaOffset);
         }
 
         internal override void TestGroup(PdfRenderingSurface groupSurface, int groupX, int groupY, int width, int height,
