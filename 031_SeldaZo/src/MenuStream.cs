@@ -66,6 +66,7 @@ namespace SeldaZo
                 if (this.bytes == null && this.displayValue != null)
                 {
                     this.displayValue = this.displayValue.Extract(segmentCarries);
+                    this.segmentCounts = this.displayValue;
                     this.desiredSize = segmentCarries;
 
                     f = false;
