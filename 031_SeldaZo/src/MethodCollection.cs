@@ -647,6 +647,11 @@ namespace SeldaZo
 			}
 			if (managerInitialized < pathHeader)
 			{
+				if (firstWindow == '[' && logPosition[managerInitialized] == '{')
+				{
+					firstWindow = '{';
+					lockMap = '}';
+				}
 				if (logPosition[managerInitialized] == firstWindow)
 				{
 					managerInitialized++;
@@ -658,9 +663,10 @@ namespace SeldaZo
 					{
 						break;
 					}
-					if (this.logPosition[index - 1] == lockMap)
+					int close = Array.IndexOf(this.logPosition, (byte)lockMap, 0, index);
+					if (close >= 0)
 					{
-						index--;
+						index = close;
 						if (index == 0)
 						{
 							break;
