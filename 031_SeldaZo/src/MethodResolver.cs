@@ -83,6 +83,9 @@ namespace SeldaZo
                         path.FindStub();
                         position++;
                         break;
+
+                    default:
+                        return;
                 }
             }
         }
