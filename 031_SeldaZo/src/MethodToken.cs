@@ -206,7 +206,7 @@ namespace SeldaZo
 				// so releasing it while the parent still holds it would corrupt the parent.
 				if (dataCenter.activeNode.previousVersion != null)
 				{
-					if (this.queryCache.Count == 1 || dataCenter.activeNode.previousVersion != this.queryCache.Peek().activeNode.previousVersion)
+					if (dataCenter.activeNode.previousVersion != this.queryCache.Peek().activeNode.previousVersion)
 					{
 						(dataCenter.activeNode.previousVersion as PdfRenderingSurface).Clear(0);
 						this.rootWrapper.UncheckActivity(dataCenter.activeNode.previousVersion);
@@ -602,7 +602,6 @@ namespace SeldaZo
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					bitmapImageRendererBase = new ComponentSettings(dataPosition, null, (byte)((activeNode * 255.0D) + 0.5), maskImageRendererBase);
-					bitmapImageRendererBase = new SolutionLoader(dataPosition, null, (byte)((activeNode * 255.0D) + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					ConnectionSet dataCenter = new ConnectionSet();
