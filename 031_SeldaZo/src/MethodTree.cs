@@ -42,7 +42,7 @@ namespace SeldaZo {
                 }
             }
             for (var j = 0; j < height; j++) {
-                this.generatorDisposed.QuoteAction(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1), width, sourceBitmap, (j + sourceY - source.Bounds.Y1) * source.Width + sourceX, maskBytes, j * maskStride + maskX);
+                this.generatorDisposed.QuoteAction(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1), width, sourceBitmap, (j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), maskBytes, j * maskStride + maskX);
             }
         }
     }
