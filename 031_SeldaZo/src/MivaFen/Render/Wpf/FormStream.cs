@@ -318,14 +318,16 @@ namespace @MivaFen.Render.@Wpf
                 bool renderImages = settings.RenderImages;
                 bool renderGraphics = settings.RenderGraphics;
 
-                settings.RenderText = true;
-                settings.RenderImages = true;
-                settings.RenderGraphics = true;
-
                 // Annotations are drawn only when settings.Data is null; otherwise the switches
                 // are never changed and need no restore.
                 if (settings.Data == null)
                 {
+                    settings.RenderText = true;
+                    settings.RenderImages = true;
+                    settings.RenderGraphics = true;
+
+                    try
+                    {
                     for (int i = 0; i < this.page.Annotations.Count; i++)
                     {
                         if (this.isStopped)
@@ -368,9 +370,13 @@ namespace @MivaFen.Render.@Wpf
                         }
                     }
 
-                    settings.RenderText = renderText;
-                    settings.RenderImages = renderImages;
-                    settings.RenderGraphics = renderGraphics;
+                    }
+                    finally
+                    {
+                        settings.RenderText = renderText;
+                        settings.RenderImages = renderImages;
+                        settings.RenderGraphics = renderGraphics;
+                    }
                 }
 
                 renderer.CleanProcess();
@@ -839,7 +845,7 @@ namespace @MivaFen.Render.@Wpf
                         // A transparency group under normal blending is likewise moved into device
                         // space here, outside viewer mode; the two conditions are exclusive, so
                         // the box is transformed at most once.
-                        if (graphicsState.BlendMode == PdfBlendMode.Normal && !this.isViewerRendering)
+                        if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.DetachProcess == null && !this.isViewerRendering)
                         {
                             MethodInfo.FreeBuilder(ctm, bbox);
                         }
