@@ -87,10 +87,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             red = (byte)(((alpha * red) + multiplier) >> 8);
                             green = (byte)(((alpha * green) + multiplier) >> 8);
                             blue = (byte)(((alpha * blue) + multiplier) >> 8);
+                            alpha = 255;
                         }
                     }
                     // The new packing puts red in the top byte and alpha in the low byte; after
-                    // the blend, alpha keeps its old value unless it was 0.
+                    // the blend, alpha is 255.
                     bitmap[i] = ((red << 24) + (green << 16) + (blue << 8) + alpha);
                 }
             }
