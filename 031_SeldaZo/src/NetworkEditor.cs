@@ -59,7 +59,7 @@ namespace SeldaZo
 					sum = 0;
 					for (uint tap = 0u; tap < diameter; tap++)
 					{
-						sum += weights[(int)(tap * handlerCollection + subpixel)] = (short)(weights[(int)(tap * handlerCollection + subpixel)] * scale + 0.5);
+						sum += weights[(int)(tap * handlerCollection + subpixel)] = (short)System.Math.Floor(weights[(int)(tap * handlerCollection + subpixel)] * scale + 0.5);
 					}
 					sum -= keywordsDisposed;
 					int increment = (sum > 0) ? -1 : 1;
