@@ -90,17 +90,17 @@ namespace SeldaZo
                         // backdrop on one formula and the rest on the other. The sum is formed in
                         // int and shifted by 8, and the cast to byte keeps only the low 8 bits of
                         // whatever that yields.
-                        redBackdrop = (byte)((2 * redBackdrop < alphaBackdrop
+                        redBackdrop = (byte)((2 * redScreen < alphaBackdrop
                             ? 2 * redMultiply * redScreen + redMultiply * inverseAlphaBackdrop + redScreen * inverseAlphaContext
                             : redMultiply * (0x000000FF + alphaBackdrop) + redScreen * (0x000000FF + alphaContext) -
                               2 * redScreen * redMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        greenBackdrop = (byte)((2 * greenBackdrop < alphaBackdrop
+                        greenBackdrop = (byte)((2 * greenScreen < alphaBackdrop
                             ? 2 * greenMultiply * greenScreen + greenMultiply * inverseAlphaBackdrop + greenScreen * inverseAlphaContext
                             : greenMultiply * (0x000000FF + alphaBackdrop) + greenScreen * (0x000000FF + alphaContext) -
                               2 * greenScreen * greenMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        blueBackdrop = (byte)((2 * blueBackdrop < alphaBackdrop
+                        blueBackdrop = (byte)((2 * blueScreen < alphaBackdrop
                             ? 2 * blueMultiply * blueScreen + blueMultiply * inverseAlphaBackdrop + blueScreen * inverseAlphaContext
                             : blueMultiply * (0x000000FF + alphaBackdrop) + blueScreen * (0x000000FF + alphaContext) -
                               2 * blueScreen * blueMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
@@ -186,17 +186,17 @@ namespace SeldaZo
 
                         // Identical arithmetic to the packed per-pixel overload, so both stay in
                         // step when either changes.
-                        redBackdrop = (byte)((2 * redBackdrop < alphaBackdrop
+                        redBackdrop = (byte)((2 * redScreen < alphaBackdrop
                             ? 2 * redMultiply * redScreen + redMultiply * inverseAlphaBackdrop + redScreen * inverseAlphaContext
                             : redMultiply * (0x000000FF + alphaBackdrop) + redScreen * (0x000000FF + alphaContext) -
                               2 * redScreen * redMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        greenBackdrop = (byte)((2 * greenBackdrop < alphaBackdrop
+                        greenBackdrop = (byte)((2 * greenScreen < alphaBackdrop
                             ? 2 * greenMultiply * greenScreen + greenMultiply * inverseAlphaBackdrop + greenScreen * inverseAlphaContext
                             : greenMultiply * (0x000000FF + alphaBackdrop) + greenScreen * (0x000000FF + alphaContext) -
                               2 * greenScreen * greenMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        blueBackdrop = (byte)((2 * blueBackdrop < alphaBackdrop
+                        blueBackdrop = (byte)((2 * blueScreen < alphaBackdrop
                             ? 2 * blueMultiply * blueScreen + blueMultiply * inverseAlphaBackdrop + blueScreen * inverseAlphaContext
                             : blueMultiply * (0x000000FF + alphaBackdrop) + blueScreen * (0x000000FF + alphaContext) -
                               2 * blueScreen * blueMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
@@ -275,17 +275,17 @@ namespace SeldaZo
                         byte inverseAlphaBackdrop = (byte)(0x000000FF - alphaBackdrop);
                         byte inverseAlphaContext = (byte)(0x000000FF - alphaContext);
 
-                        redBackdrop = (byte)((2 * redBackdrop < alphaBackdrop
+                        redBackdrop = (byte)((2 * redScreen < alphaBackdrop
                             ? 2 * redMultiply * redScreen + redMultiply * inverseAlphaBackdrop + redScreen * inverseAlphaContext
                             : redMultiply * (0x000000FF + alphaBackdrop) + redScreen * (0x000000FF + alphaContext) -
                               2 * redScreen * redMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        greenBackdrop = (byte)((2 * greenBackdrop < alphaBackdrop
+                        greenBackdrop = (byte)((2 * greenScreen < alphaBackdrop
                             ? 2 * greenMultiply * greenScreen + greenMultiply * inverseAlphaBackdrop + greenScreen * inverseAlphaContext
                             : greenMultiply * (0x000000FF + alphaBackdrop) + greenScreen * (0x000000FF + alphaContext) -
                               2 * greenScreen * greenMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        blueBackdrop = (byte)((2 * blueBackdrop < alphaBackdrop
+                        blueBackdrop = (byte)((2 * blueScreen < alphaBackdrop
                             ? 2 * blueMultiply * blueScreen + blueMultiply * inverseAlphaBackdrop + blueScreen * inverseAlphaContext
                             : blueMultiply * (0x000000FF + alphaBackdrop) + blueScreen * (0x000000FF + alphaContext) -
                               2 * blueScreen * blueMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
@@ -362,17 +362,17 @@ namespace SeldaZo
                         byte inverseAlphaBackdrop = (byte)(0x000000FF - alphaBackdrop);
                         byte inverseAlphaContext = (byte)(0x000000FF - alphaContext);
 
-                        redBackdrop = (byte)((2 * redBackdrop < alphaBackdrop
+                        redBackdrop = (byte)((2 * redScreen < alphaBackdrop
                             ? 2 * redMultiply * redScreen + redMultiply * inverseAlphaBackdrop + redScreen * inverseAlphaContext
                             : redMultiply * (0x000000FF + alphaBackdrop) + redScreen * (0x000000FF + alphaContext) -
                               2 * redScreen * redMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        greenBackdrop = (byte)((2 * greenBackdrop < alphaBackdrop
+                        greenBackdrop = (byte)((2 * greenScreen < alphaBackdrop
                             ? 2 * greenMultiply * greenScreen + greenMultiply * inverseAlphaBackdrop + greenScreen * inverseAlphaContext
                             : greenMultiply * (0x000000FF + alphaBackdrop) + greenScreen * (0x000000FF + alphaContext) -
                               2 * greenScreen * greenMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
 
-                        blueBackdrop = (byte)((2 * blueBackdrop < alphaBackdrop
+                        blueBackdrop = (byte)((2 * blueScreen < alphaBackdrop
                             ? 2 * blueMultiply * blueScreen + blueMultiply * inverseAlphaBackdrop + blueScreen * inverseAlphaContext
                             : blueMultiply * (0x000000FF + alphaBackdrop) + blueScreen * (0x000000FF + alphaContext) -
                               2 * blueScreen * blueMultiply - alphaBackdrop * alphaContext + 0x000000FF) >> 8);
