@@ -329,10 +329,10 @@ namespace SeldaZo
 			canvas.Height = _height;
 			PdfMatrix ctm = new PdfMatrix(_currentBaseMatrix);
 			ctm.Multiply(handlerPosition.CTM);
-			// The pen width is scaled by M11, or by M12 if M11 is under 0.0001 (90 degree
-			// rotation). A negative value is made positive by Math.Abs below.
+			// The pen width is scaled by M11, or by M12 if the size of M11 is under 0.0001 (90
+			// degree rotation). A negative value is made positive by Math.Abs below.
 			double num = ctm.M11;
-			if (num < 0.0001)
+			if (Math.Abs(num) < 0.0001)
 			{
 				num = ctm.M12;
 			}
