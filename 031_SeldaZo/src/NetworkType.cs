@@ -39,6 +39,7 @@ namespace SeldaZo
         private Canvas textClipCanvas;
         private PdfMatrix pageMatrix;
         private PdfMatrix patternMatrix;
+        private Stack<PdfMatrix> patternMatrices = new Stack<PdfMatrix>();
 
         /// <summary>
         /// Page size in device units is swapped for 90 and 270 degree rotations, so the root canvas
@@ -323,7 +324,7 @@ namespace SeldaZo
             // under a 90 degree rotation, it uses M12. A negative M11 is passed on as is, and Abs
             // below removes the sign.
             double scale = matrix.M11;
-            if (scale < 0.0001)
+            if (Math.Abs(scale) < 0.0001)
             {
                 scale = matrix.M12;
             }
@@ -786,6 +787,7 @@ namespace SeldaZo
                 XamlCanvasState canvasState = new XamlCanvasState();
                 canvasState.QVRenderingMatrix = this.pageMatrix;
                 this.currentCanvas.Tag = canvasState;
+                this.patternMatrices.Push(this.patternMatrix);
 
                 object[] maskData = this.activeNode.DisplayItem as object[];
 
@@ -880,6 +882,7 @@ namespace SeldaZo
                 this.currentCanvas = this.canvasStack.Peek();
                 XamlCanvasState canvasState = this.currentCanvas.Tag as XamlCanvasState;
                 this.pageMatrix = canvasState.QVRenderingMatrix;
+                this.patternMatrix = this.patternMatrices.Pop();
 
                 if (state.HideNetwork.Canvas != null)
                 {
