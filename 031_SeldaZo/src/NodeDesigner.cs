@@ -49,7 +49,7 @@ namespace SeldaZo {
 				for(int index = capacity; index < Size; index++)
 					lastSession[index] = new ControlSerializer();
 				capacity = Size;
-			} else if(handlerMap == null && mask == null)
+			} else if(mask == null && (handlerMap == null || handlerMap.Length < Size))
 				handlerMap = new byte[Size];
 			lastX = int.MaxValue - 15;
 			this.minX = minX;
