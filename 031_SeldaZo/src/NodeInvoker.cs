@@ -145,6 +145,7 @@ namespace SeldaZo
 			ProjectScope stubRange2 = lockMap[source];
 			for (; source < lockMap.Count; source++)
 			{
+				stubRange2 = lockMap[source];
 				if (stubRange2.PublishComponent == LineDesigner.firstWindow)
 				{
 					lockMap[++target] = lockMap[source];
@@ -198,8 +199,8 @@ namespace SeldaZo
 						{
 							if (lockMap[source].PublishComponent == LineDesigner.logPosition)
 							{
-								bool added = TestAssembly(lockMap[target].BatchBuildPage) | TestAssembly(lockMap[source].BatchBuildPage);
-								if (!added)
+								bool added = TestAssembly(lockMap[target].BatchBuildPage) && TestAssembly(lockMap[source].BatchBuildPage);
+								if (added)
 								{
 									lockMap[target].PublishComponent = LineDesigner.pathHeader;
 									lockMap[target].ShowCondition = (ushort)(lockMap[source].ProcessAssistant - lockMap[target].ProcessSelection);
@@ -232,6 +233,7 @@ namespace SeldaZo
 					lockMap[++target] = lockMap[source];
 				}
 			}
+			lockMap.RemoveRange(target + 1, lockMap.Count - target - 1);
 		}
 
 		// reads a character code of one to four bytes that matches a codespace range
