@@ -1087,11 +1087,21 @@ namespace SeldaZo
 				}
 			}
 
-			// The clip mask is scaled by the opacity before the final composite, so one pass
-			// applies both the clip and the transparency. For example, an opacity of 0.5 gives the
-			// factor 128.
-			if (mask != null)
+			// A copy of the clip mask, or a full mask over the clip when there is none, is scaled
+			// by the opacity before the final composite, so the state's own mask stays unchanged.
+			// For example, an opacity of 0.5 gives the factor 128.
+			if (opacity < 1)
 			{
+				if (mask != null)
+				{
+					mask = mask.Merge(mask, new BoundingBox());
+				}
+				else
+				{
+					mask = m_surface.CreateMask(clip.X1, clip.Y1, clip.Width, clip.Height);
+					(mask as PdfRenderingSurface).Initialize(m_surrogatePairYLow);
+					(mask as PdfRenderingSurface).Clear(255, 255, 255, 255);
+				}
 				mask.Adjust((byte)(255 * opacity + 0.5));
 			}
 
