@@ -65,7 +65,7 @@ namespace SeldaZo
             {
                 // Offsets are in pixels: row times Width plus column, for both the destination and
                 // the source.
-                this.parentLock.AttachAssembly(this.surface.Bitmap, (i + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1), width, r, (i + sourceY - source.Bounds.Y1) * source.Width + (sourceX), maskBmp, i * sh + x);
+                this.parentLock.AttachAssembly(this.surface.Bitmap, (i + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1), width, r, (i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), maskBmp, i * sh + x);
             }
         }
     }
