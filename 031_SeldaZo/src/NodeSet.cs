@@ -257,9 +257,9 @@ namespace SeldaZo
 
      }
 
-     this.currentReason.Push(disabled);
      // BDC can only narrow visibility: a hidden parent keeps its children hidden.
      this.pathSet = disabled && this.pathSet;
+     this.currentReason.Push(this.pathSet);
     }
 
 
@@ -1766,12 +1766,17 @@ namespace SeldaZo
 
      if (ocgs != null)
      {
-      bool[] d = new bool[ocgs.Length];
+      List<bool> dl = new List<bool>();
       for (int i = 0; i < ocgs.Length; i++)
       {
-       // A null entry in the group array reaches JoinGroup as a null dictionary.
-       d[i] = this.JoinGroup(ocgs[i] as PdfCosDictionary, target);
+       // Null entries in the group array are skipped.
+       PdfCosDictionary og = ocgs[i] as PdfCosDictionary;
+       if (og != null)
+       {
+        dl.Add(this.JoinGroup(og, target));
+       }
       }
+      bool[] d = dl.ToArray();
 
       // When the policy key is absent, it defaults to the value compared in the second branch,
       // which ORs the visibility of the groups. An unrecognised policy leaves the result at true.
