@@ -871,7 +871,7 @@ namespace SeldaZo
         private void ShowBuilder(ToolboxConverter dataPosition, ExtensibleGraphicPath activeNode)
         {
             // Horizontal flex (12 34): seven operands. Both curves start and end level, so the y
-            // deltas not given are 0.
+            // end deltas are 0 and the second curve's control offset mirrors the first.
             double x1 = dataPosition.AllocateAction();
             double y1 = dataPosition.AllocateAction();
             double x2 = dataPosition.AllocateAction();
@@ -882,7 +882,7 @@ namespace SeldaZo
 
             activeNode.DetachRegistry(x1, 0, y1, x2, y2, 0);
 
-            activeNode.DetachRegistry(x3, 0, y3, 0, x4, 0);
+            activeNode.DetachRegistry(x3, 0, y3, -x2, x4, 0);
 
             dataPosition.UncheckBookmark();
         }
@@ -913,9 +913,11 @@ namespace SeldaZo
             if (Math.Abs(rx) > Math.Abs(ry))
             {
                 vx = r;
+                vy = -ry;
             }
             else
             {
+                vx = -rx;
                 vy = r;
             }
 
@@ -942,7 +944,7 @@ namespace SeldaZo
 
             activeNode.DetachRegistry(x1, y1, x2, y2, x3, 0);
 
-            activeNode.DetachRegistry(y3, 0, x4, y4, x5, 0);
+            activeNode.DetachRegistry(y3, 0, x4, y4, x5, -(y1 + y2 + y4));
 
             dataPosition.UncheckBookmark();
         }
