@@ -138,7 +138,7 @@ namespace SeldaZo
 			optionalContent = settings.ChangeNode;
 			fontSubstitution = settings.FontSubstitution;
 			objectCache = settings.UncheckVector;
-			nextGenEngine = options.ContainsKey(ProjectAttribute.EnableMenuItem(3650));
+			nextGenEngine = options.ContainsKey(ProjectAttribute.EnableMenuItem(3650)) || options.ContainsKey(ProjectAttribute.EnableMenuItem(30406));
 			errorHandling = settings.ErrorHandling;
 			PdfStandardRectangle pageRect = page.CropBox;
 			if (pageRect == null)
@@ -225,14 +225,15 @@ namespace SeldaZo
 					parsers.Remove(parser);
 				}
 				// Annotations are always drawn with text, images and graphics on. The caller's
-				// flags are saved and restored afterwards; they are restored only when the
-				// annotation loop runs to its end.
+				// flags are saved and restored afterwards, however the annotation loop ends.
 				bool renderText = settings.RenderText;
 				bool renderImages = settings.RenderImages;
 				bool renderGraphics = settings.RenderGraphics;
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 				if (settings.Data == null)
 				{
 					for (int j = 0; j < page.Annotations.Count; j++)
@@ -275,6 +276,10 @@ namespace SeldaZo
 							RenderAnnotation(page.Annotations[j], -1);
 						}
 					}
+				}
+				}
+				finally
+				{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
@@ -316,7 +321,7 @@ namespace SeldaZo
 			optionalContent = settings.ChangeNode;
 			fontSubstitution = settings.FontSubstitution;
 			objectCache = settings.UncheckVector;
-			nextGenEngine = options.ContainsKey(ProjectAttribute.EnableMenuItem(3650));
+			nextGenEngine = options.ContainsKey(ProjectAttribute.EnableMenuItem(3650)) || options.ContainsKey(ProjectAttribute.EnableMenuItem(30406));
 			errorHandling = settings.ErrorHandling;
 			imageDecoderContext = new PdfImageDecoderContext();
 			imageDecoderContext.DecodeForRendering = options.ContainsKey(ProjectAttribute.EnableMenuItem(30431));
