@@ -97,7 +97,7 @@ namespace SeldaZo
 
             for (; i < this.firstFont.Count; i++)
             {
-                if (vmappingN.FreeBitmap == AddinConverter.activeLog)
+                if (firstFont[i].FreeBitmap == AddinConverter.activeLog)
                 {
                     firstFont[++adapterlist] = firstFont[i];
                     continue;
@@ -132,8 +132,8 @@ namespace SeldaZo
                         if (firstFont[adapterlist].FreeBitmap == AddinConverter.cancelList
                             && firstFont[i].FreeBitmap == AddinConverter.cancelList)
                         {
-                            if (this.PublishOutline(firstFont[adapterlist].ViewSolution)
-                                | this.PublishOutline(firstFont[i].ViewSolution))
+                            if (!(this.PublishOutline(firstFont[adapterlist].ViewSolution)
+                                && this.PublishOutline(firstFont[i].ViewSolution)))
                             {
                                 firstFont[++adapterlist] = firstFont[i];
                                 continue;
@@ -159,6 +159,7 @@ namespace SeldaZo
                 }
                 firstFont[++adapterlist] = firstFont[i];
             }
+            this.firstFont.RemoveRange(adapterlist + 1, this.firstFont.Count - adapterlist - 1);
         }
 
         internal Int32 UncheckSelection(byte[] cancelList, Int32 wrapperID, out Int32 addressList)
