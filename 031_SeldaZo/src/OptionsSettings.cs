@@ -577,12 +577,12 @@ namespace SeldaZo {
               //Получаем цвет и альфу фона.
               destinationGray = destinationBuffer[offset + 2 * index];
               destinationAlpha = destinationBuffer[offset + 2 * index + 1];
-              previousGray = destinationGray;
+              previousGray = (byte)((destinationGray * destinationAlpha + 0xFF) >> 8);
               //Смешиваем цвета в режиме умножения с учетом прозрачности.
               byte inverseSourceAlpha = (byte)(0xFF - sourceAlpha);
               byte inverseDestinationAlpha = (byte)(0xFF - destinationAlpha);
-              // Here the background gray enters the formula as stored, without being multiplied by
-              // its alpha first. The 255 - Da term adds the source where the background is
+              // Here the background gray enters the formula after being multiplied by its
+              // alpha. The 255 - Da term adds the source where the background is
               // transparent. With Da = 0 and a full-alpha white source, (0 + 65025 + 0 + 255) >> 8
               // = 255.
               destinationGray = (byte)((sourcePremultiplied * previousGray
@@ -632,7 +632,7 @@ namespace SeldaZo {
               destinationGray = destinationBuffer[offset + 2 * index];
               // Both bytes of the destination pixel are read before either one is overwritten.
               destinationAlpha = destinationBuffer[offset + 2 * index + 1];
-              previousGray = destinationGray;
+              previousGray = (byte)((destinationGray * destinationAlpha + 0xFF) >> 8);
               //Смешиваем цвета в режиме умножения с учетом прозрачности.
               byte inverseSourceAlpha = (byte)(0xFF - sourceAlpha);
               byte inverseDestinationAlpha = (byte)(0xFF - destinationAlpha);
