@@ -62,13 +62,13 @@ namespace SeldaZo
 							byte a4 = (byte)(255 - a);
 							byte a3 = (byte)(255 - h);
 
-							// Overlay picks per channel by comparing the straight back value with
+							// Overlay picks per channel by comparing the premultiplied back value with
 							// half the back alpha. Darker backs use the multiply form 2*s*b,
 							// lighter ones the screen form. The 2*(int) casts keep the comparison
 							// in int, so 2*b cannot wrap as a byte.
-							b = (byte)(((2 * (int)b < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
-							c = (byte)(((2 * (int)c < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
-							d = (byte)(((2 * (int)d < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
+							b = (byte)(((2 * (int)e < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
+							c = (byte)(((2 * (int)f < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
+							d = (byte)(((2 * (int)g < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
 							// Alpha is combined as a union, the same as in the normal blend.
 							a = (byte)(h + a - ((h * a + 255) >> 8));
 							valuesEnabled[optionsCollection + o] = (a << 24) + (b << 16) + (c << 8) + d;
@@ -133,9 +133,9 @@ namespace SeldaZo
 							byte a3 = (byte)(255 - h);
 
 
-							b = (byte)(((2 * (int)b < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
-							c = (byte)(((2 * (int)c < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
-							d = (byte)(((2 * (int)d < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
+							b = (byte)(((2 * (int)e < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
+							c = (byte)(((2 * (int)f < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
+							d = (byte)(((2 * (int)g < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
 							a = (byte)(h + a - ((h * a + 255) >> 8));
 
 							valuesEnabled[optionsCollection + o] = (a << 24) + (b << 16) + (c << 8) + d;
@@ -194,9 +194,9 @@ namespace SeldaZo
 							byte a4 = (byte)(255 - a);
 							byte a3 = (byte)(255 - h);
 
-							b = (byte)(((2 * (int)b < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
-							c = (byte)(((2 * (int)c < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
-							d = (byte)(((2 * (int)d < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
+							b = (byte)(((2 * (int)e < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
+							c = (byte)(((2 * (int)f < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
+							d = (byte)(((2 * (int)g < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
 							a = (byte)(h + a - ((h * a + 255) >> 8));
 
 							valuesEnabled[optionsCollection + 4 * o] = b;
@@ -262,9 +262,9 @@ namespace SeldaZo
 							byte a4 = (byte)(255 - a);
 							byte a3 = (byte)(255 - h);
 
-							b = (byte)(((2 * (int)b < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
-							c = (byte)(((2 * (int)c < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
-							d = (byte)(((2 * (int)d < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
+							b = (byte)(((2 * (int)e < a) ? 2 * l * e + l * a4 + e * a3 : (int)(l * (255 + a) + e * (255 + h) - 2 * e * l - a * h + 255)) >> 8);
+							c = (byte)(((2 * (int)f < a) ? 2 * m * f + m * a4 + f * a3 : (int)(m * (255 + a) + f * (255 + h) - 2 * f * m - a * h + 255)) >> 8);
+							d = (byte)(((2 * (int)g < a) ? 2 * n * g + n * a4 + g * a3 : (int)(n * (255 + a) + g * (255 + h) - 2 * g * n - a * h + 255)) >> 8);
 							a = (byte)(h + a - ((h * a + 255) >> 8));
 
 							valuesEnabled[optionsCollection + 4 * o] = b;
@@ -301,6 +301,9 @@ namespace SeldaZo
 						g = currentLog[firstId + 4 * i + 1];
 						h = currentLog[firstId + 4 * i + 2];
 						e = currentLog[firstId + 4 * i + 3];
+						f = (byte)(((f * e + 255) >> 8));
+						g = (byte)(((g * e + 255) >> 8));
+						h = (byte)(((h * e + 255) >> 8));
 
 						if (parentFilter[colorHandle + i] < 255)
 						{
@@ -359,6 +362,9 @@ namespace SeldaZo
 						f = (byte)((currentLog >> 16) & 255);
 						g = (byte)((currentLog >> 8) & 255);
 						h = (byte)(currentLog & 255);
+						f = (byte)(((f * e + 255) >> 8));
+						g = (byte)(((g * e + 255) >> 8));
+						h = (byte)(((h * e + 255) >> 8));
 
 						if (firstId[parentFilter + i] < 255)
 						{
