@@ -99,9 +99,9 @@ namespace SeldaZo
 
         internal override void DisposePane(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes, which is half the buffer, since each pixel takes two
+            // Writes Width * Height * 2 bytes, since each pixel takes two
             // bytes.
-            stream.Write(this.bitmap, 0, (this.Width * this.Height));
+            stream.Write(this.bitmap, 0, (this.Width * this.Height * 2));
         }
 
         internal override bool SortEditor(int width, int height)
