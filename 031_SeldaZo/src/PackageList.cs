@@ -43,7 +43,7 @@ namespace SeldaZo
 
 						// render updated color data
 
-						this.activeVariable.LoadImage(this.activeName.Bitmap[keywordsDisposed - this.activeName.Bounds.Y1], 3 * (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 4 * handlerCollection, activeVariable, lockCount);
+						this.activeVariable.LoadImage(this.activeName.Bitmap[keywordsDisposed - this.activeName.Bounds.Y1], 3 * (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 0, activeVariable, lockCount);
 				}
 
 				internal override void EnableQueue(PdfRenderingSurface activeName, int keywordsDisposed, int filterID, int cancelCollection, int handlerCollection, int activeVariable, int lockCount, IMaskRenderingSurface lockID, int valuesHandle)
