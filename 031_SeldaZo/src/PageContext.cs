@@ -61,8 +61,8 @@ namespace SeldaZo
                 return;
 
             PdfCosArray domain;
-            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double q =  domain.GetElementAsNumber(0);
@@ -109,8 +109,8 @@ namespace SeldaZo
 
             PdfCosArray domain;
 
-            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double q =  domain.GetElementAsNumber(0);
@@ -670,7 +670,7 @@ namespace SeldaZo
             for (int uq = 0; uq < vertices.Length; uq++)
                 vertices[uq] = new SolutionLayout();
 
-            if (!dt.TestVector(vertices, 0, vertices.Length, Ctm, version))
+            if (!dt.TestVector(vertices, 0, _s, Ctm, version))
                 return;
 
             int IQ = 0;
@@ -715,7 +715,7 @@ namespace SeldaZo
             for (int uq = 0; uq < vertices.Length; uq++)
                 vertices[uq] = new SolutionLayout();
 
-            if (!dt.TestVector(vertices, 0, vertices.Length, Ctm, version))
+            if (!dt.TestVector(vertices, 0, _s, Ctm, version))
                 return;
 
             int IQ = 0;
@@ -977,8 +977,8 @@ namespace SeldaZo
 
             PdfCosArray domain;
 
-            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            domain = Shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double q =  domain.GetElementAsNumber(0);
@@ -1385,7 +1385,7 @@ namespace SeldaZo
             for (int uq = 0; uq < vertices.Length; uq++)
                 vertices[uq] = new SolutionLayout();
 
-            if (!dt.TestVector(vertices, 0, vertices.Length, Ctm, version))
+            if (!dt.TestVector(vertices, 0, _s, Ctm, version))
                 return;
 
             int IQ = 0;
