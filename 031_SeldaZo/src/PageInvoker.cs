@@ -91,9 +91,9 @@ namespace SeldaZo
 
 		internal override void EnablePath(System.IO.Stream stream)
 		{
-			// Writes Width * Height bytes, which is only the first half of the two-byte-per-pixel
+			// Writes Width * Height * 2 bytes, the whole two-byte-per-pixel
 			// buffer.
-			stream.Write(this.bitmap, 0, this.Width * this.Height);
+			stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
 		}
 
 		internal override bool CloseActivity(int width, int height)
