@@ -388,8 +388,8 @@ namespace SeldaZo
             }
             while ((flags & MoreComponents) != 0);
 
-            // These values carry over between components, so a component without its own offset or
-            // scale reuses the previous one's.
+            // These values are reset for each component, so a component without its own offset or
+            // scale uses the identity.
             double xScale = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -403,6 +403,13 @@ namespace SeldaZo
             while (k < glyphs.Count)
             {
                 compositeGlyph = glyphs[k];
+
+                xScale = 1;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
+                xTranslate = 0;
+                yTranslate = 0;
 
                 int index = compositeGlyph.GlyphIndex;
 
