@@ -63,8 +63,8 @@ namespace SeldaZo
             }
 
             byte[][] xDest = this.surface.Bitmap;
-            // Reads from colorOffset*2 although the buffer is filled from 0.
-            this.captionEnabled.OrderActivity(xDest[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 2), count, this.rowBuffer, colorOffset * 2, mask, maskOffset);
+            // Reads from 0, where the buffer is filled from.
+            this.captionEnabled.OrderActivity(xDest[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 2), count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void FormatStub(PdfRenderingSurface source, int srcX, int srcY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
