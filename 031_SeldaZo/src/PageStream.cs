@@ -51,9 +51,9 @@ namespace SeldaZo
                 this.buffer[4 * i + 1] = (byte)(colors[colorsOffset + i] >> 8 & 255);
                 this.buffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 255);
             }
-            // The source offset is times four for the buffer stride, while the target offset is
-            // times three.
-            this.versionDisposed.CloseIcon(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.queryCount + (x - this.surface.Bounds.X1)) * 3, length, this.buffer, colorsOffset * 4, coverage, coverageOffset);
+            // The buffer is read from its start, where the span was converted, while the target
+            // offset is times three.
+            this.versionDisposed.CloseIcon(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.queryCount + (x - this.surface.Bounds.X1)) * 3, length, this.buffer, 0, coverage, coverageOffset);
         }
 
 
