@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using MivaFen.Content;
 using MivaFen.Core;
@@ -50,13 +51,18 @@ namespace SeldaZo
 
 					if(ocgsArray != null)
 					{
-						bool[] ocgResults = new bool[ocgsArray.Length];
+						List<bool> ocgList = new List<bool>();
 
 						for(int i =0; i<ocgsArray.Length;i++)
 						{
-							// Entries that are not dictionaries become null here.
-							ocgResults[i] = ExtractAddin(ocgsArray[i] as PdfCosDictionary, renderTarget);
+							// Entries that are not dictionaries are skipped.
+							PdfCosDictionary ocgEntry = ocgsArray[i] as PdfCosDictionary;
+							if(ocgEntry != null)
+							{
+								ocgList.Add(ExtractAddin(ocgEntry, renderTarget));
+							}
 						}
+						bool[] ocgResults = ocgList.ToArray();
 						
 						// The policy key chooses how the group results combine: all true, any
 						// true, none true, or not all true. A missing key takes the same default
