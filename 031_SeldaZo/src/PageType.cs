@@ -252,12 +252,13 @@ namespace SeldaZo
 		}
 
 		/// <summary>
-		/// Clears the current path; every painting operator and n call this after drawing so the
-		/// next path starts empty.
+		/// Clears the current path and drops any pending clip; every painting operator and n call
+		/// this after drawing so the next path starts empty.
 		/// </summary>
 		private void DisposeSolution()
 		{
 			_extensiblePath.JoinDialog();
+			_cachedShape = null;
 		}
 
 		#endregion //Private Methods.
@@ -328,11 +329,10 @@ namespace SeldaZo
 							}
 						}
 
-						_ocgStack.Push(resultState);
-
 						// A block is visible only if it and its enclosing state are both visible,
 						// so a hidden outer block hides everything nested inside it.
 						this._ocgState = resultState && this._ocgState;
+						_ocgStack.Push(this._ocgState);
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BMC)
@@ -355,8 +355,8 @@ namespace SeldaZo
 							_ocgStack.Pop();
 						}
 
-						// Visibility becomes the top entry's value alone rather than being
-						// recombined with outer entries; an empty stack means visible.
+						// Visibility becomes the top entry's value, which already includes the
+						// outer entries; an empty stack means visible.
 						this._ocgState = _ocgStack.Count > 0 ? _ocgStack.Peek() : true;
 					}
 				}
@@ -1296,37 +1296,37 @@ namespace SeldaZo
 					//переход на следующую строку и вывод текста
 				else if (op == PdfContentStreamOperatorType.Apostrophe)
 				{
+					// The apostrophe operator is the same as T* followed by Tj.
+					PdfRenderingGraphicsState tempState = (PdfRenderingGraphicsState)graphicsState.Peek();
+
+					tempState.Tlm.Translate(0, -tempState.TextLeading);
+
+					//текущая текстовая пермещается в соответствии с новой текстовой
+					tempState.Tm = new PdfMatrix(tempState.Tlm);
+					tempState.IncreaseView = new PdfMatrix(tempState.Tlm);
+
 					if (_ocgState)
 					{
-						// The apostrophe operator is the same as T* followed by Tj.
-						PdfRenderingGraphicsState tempState = (PdfRenderingGraphicsState)graphicsState.Peek();
-
-						tempState.Tlm.Translate(0, -tempState.TextLeading);
-
-						//текущая текстовая пермещается в соответствии с новой текстовой
-						tempState.Tm = new PdfMatrix(tempState.Tlm);
-						tempState.IncreaseView = new PdfMatrix(tempState.Tlm);
-
 						EditXmlFile(objectOperands[0]);
 					}
 				}
 					//установка интервалов и вывод текста на новой строке
 				else if (op == PdfContentStreamOperatorType.DoubleApostrophe)
 				{
+					PdfRenderingGraphicsState tempState = (PdfRenderingGraphicsState)graphicsState.Peek();
+
+					// Spacing is set before the line move and the text, so the new values
+					// apply to this string.
+					tempState.WordSpacing = doubleOperands[1];
+					tempState.CharacterSpacing = doubleOperands[2];
+
+					tempState.Tlm.Translate(0, -tempState.TextLeading);
+
+					tempState.Tm = new PdfMatrix(tempState.Tlm);
+					tempState.IncreaseView = new PdfMatrix(tempState.Tlm);
+
 					if (_ocgState)
 					{
-						PdfRenderingGraphicsState tempState = (PdfRenderingGraphicsState)graphicsState.Peek();
-
-						// Spacing is set before the line move and the text, so the new values
-						// apply to this string.
-						tempState.WordSpacing = doubleOperands[1];
-						tempState.CharacterSpacing = doubleOperands[2];
-
-						tempState.Tlm.Translate(0, -tempState.TextLeading);
-
-						tempState.Tm = new PdfMatrix(tempState.Tlm);
-						tempState.IncreaseView = new PdfMatrix(tempState.Tlm);
-
 						EditXmlFile(objectOperands[0]);
 					}
 				}
