@@ -48,7 +48,7 @@ namespace SeldaZo {
 				((y - surface.Bounds.Y1) * surface.pathCount + (x - surface.Bounds.X1)) * 3,
 				count,
 				pixelBuffer,
-				colorOffset * 4,
+				0,
 				coverage,
 				coverageOffset
 			);
