@@ -41,10 +41,10 @@ namespace SeldaZo
                 this.optionsHandle[4 * i + 1] = (byte)((dataCount[managerDisposed + i] >> 8) & 0xFF);
                 this.optionsHandle[4 * i + 2] = (byte)(dataCount[managerDisposed+i] & 0xFF);
             }
-            // The scratch offset is managerDisposed * 4, so it matches the position the pixels
+            // The scratch offset is 0, so it matches the position the pixels
             // were unpacked into above.
             this.currentGenerator.EditStore(this.activeCancel.Bitmap[optionsHandle - this.activeCancel.Bounds.Y1], 
-            (activeCancel - this.activeCancel.Bounds.X1) * 4, handlerToken, this.optionsHandle, managerDisposed * 4, currentGenerator,
+            (activeCancel - this.activeCancel.Bounds.X1) * 4, handlerToken, this.optionsHandle, 0, currentGenerator,
             rootKeywords);
         }
         internal override void LoadView(PdfRenderingSurface activeCancel, int optionsHandle, int handlerToken, int dataCount, int managerDisposed, int currentGenerator, int rootKeywords, IMaskRenderingSurface uriInstance, int lineLength)
