@@ -443,7 +443,7 @@ namespace SeldaZo
 		internal int SearchGroup(byte[] buffer)
 		{
 			int count = 0;
-			int flags = 0;
+			int flags = buffer.Length;
 			int parenthesisCount = 1;
 			int currentOctal = 0;
 			int currentByte = 0;
@@ -571,7 +571,7 @@ namespace SeldaZo
 		internal int HideCommand(byte[] buffer)
 		{
 			int count = 0;
-			int flags = 0;
+			int flags = buffer.Length;
 			bool isHex = false;
 			int currentHex = 0;
 
