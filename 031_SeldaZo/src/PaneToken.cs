@@ -119,18 +119,22 @@ namespace SeldaZo
 			childWrapper.URY += ext; 
 
 			double temp_x0, temp_y0;
-			// Only two opposite corners are transformed, and min and max reorder them because a
-			// flipping or rotating transform can swap which corner ends up lower-left.
+			// All four corners are transformed, and min and max pick the extremes because a
+			// flipping, rotating or skewing transform can move any corner to the lower-left.
 			nextLog.CTM.TransformPoint(childWrapper.LLX, childWrapper.LLY, out temp_x0, out temp_y0);
 			double temp_x1, temp_y1;
 			nextLog.CTM.TransformPoint(childWrapper.URX, childWrapper.URY, out temp_x1, out temp_y1);
+			double temp_x2, temp_y2;
+			nextLog.CTM.TransformPoint(childWrapper.LLX, childWrapper.URY, out temp_x2, out temp_y2);
+			double temp_x3, temp_y3;
+			nextLog.CTM.TransformPoint(childWrapper.URX, childWrapper.LLY, out temp_x3, out temp_y3);
 
 
-			childWrapper.LLX = Math.Min(temp_x0, temp_x1);
-			childWrapper.LLY = Math.Min(temp_y0, temp_y1);
+			childWrapper.LLX = Math.Min(Math.Min(temp_x0, temp_x1), Math.Min(temp_x2, temp_x3));
+			childWrapper.LLY = Math.Min(Math.Min(temp_y0, temp_y1), Math.Min(temp_y2, temp_y3));
 
-			childWrapper.URX = Math.Max(temp_x0, temp_x1);
-			childWrapper.URY = Math.Max(temp_y0, temp_y1);
+			childWrapper.URX = Math.Max(Math.Max(temp_x0, temp_x1), Math.Max(temp_x2, temp_x3));
+			childWrapper.URY = Math.Max(Math.Max(temp_y0, temp_y1), Math.Max(temp_y2, temp_y3));
 
 			childWrapper.DisplayItem = previousName;
 
@@ -177,15 +181,19 @@ namespace SeldaZo
 			nextLog.CTM.TransformPoint(childWrapper.LLX, childWrapper.LLY, out temp_x0, out temp_y0);
 			double temp_x1, temp_y1;
 			nextLog.CTM.TransformPoint(childWrapper.URX, childWrapper.URY, out temp_x1, out temp_y1);
+			double temp_x2, temp_y2;
+			nextLog.CTM.TransformPoint(childWrapper.LLX, childWrapper.URY, out temp_x2, out temp_y2);
+			double temp_x3, temp_y3;
+			nextLog.CTM.TransformPoint(childWrapper.URX, childWrapper.LLY, out temp_x3, out temp_y3);
 
 
 			// Same corner transform as for strokes, without line-width padding since fills do not
 			// extend past the path.
-			childWrapper.LLX = Math.Min(temp_x0, temp_x1);
-			childWrapper.LLY = Math.Min(temp_y0, temp_y1);
+			childWrapper.LLX = Math.Min(Math.Min(temp_x0, temp_x1), Math.Min(temp_x2, temp_x3));
+			childWrapper.LLY = Math.Min(Math.Min(temp_y0, temp_y1), Math.Min(temp_y2, temp_y3));
 
-			childWrapper.URX = Math.Max(temp_x0, temp_x1);
-			childWrapper.URY = Math.Max(temp_y0, temp_y1);
+			childWrapper.URX = Math.Max(Math.Max(temp_x0, temp_x1), Math.Max(temp_x2, temp_x3));
+			childWrapper.URY = Math.Max(Math.Max(temp_y0, temp_y1), Math.Max(temp_y2, temp_y3));
 
 			childWrapper.DisplayItem = previousName;
 
