@@ -21,9 +21,8 @@ namespace SeldaZo
         internal static FillRule[] currentData = new FillRule[] { FillRule.EvenOdd, FillRule.Nonzero };
 
         /// <summary>
-        /// Every figure is closed or left open together, based on whether the path holds a Close
-        /// command after its first move; a figure with no Close of its own is still closed if a
-        /// later one exists.
+        /// Each figure is closed or left open based on whether its own subpath holds a Close
+        /// command; a Close in a later subpath does not affect an earlier figure.
         /// </summary>
         internal static Path ShowSymbol(GraphicPath graphicPath, PdfMatrix matrix, bool isStroked, bool isFilled, FillRule fillRule)
         {
@@ -39,8 +38,8 @@ namespace SeldaZo
             System.Windows.Media.PathFigure figure = null;
 
             GraphicPathItem item = graphicPath.Start;
-            // Computed once up front so the first move-to knows whether to close its figure; a
-            // Close item later recomputes it from the item after it.
+            // Computed up front and again after each Close; each move-to below recomputes it for
+            // its own subpath before setting IsClosed.
             GraphicPathItem closeItem = AllocateCommand(item);
 
             while (item != null)
@@ -60,8 +59,9 @@ namespace SeldaZo
 
                         figure.StartPoint = new System.Windows.Point(x1, y1);
 
-                        // IsClosed is fixed when the figure starts, using the Close search result
-                        // as it stands at that moment.
+                        // IsClosed is fixed when the figure starts, using the Close search over
+                        // this subpath.
+                        closeItem = AllocateCommand(item);
                         figure.IsClosed = closeItem != null;
                         figure.IsFilled = isFilled;
 
@@ -171,9 +171,9 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// Returns the first Close item from the given one onward, or null if none exists. A path
-        /// made of exactly move-to, line-to, close also returns null, so that single segment is
-        /// drawn as an open line rather than a closed figure.
+        /// Returns the first Close item from the given one up to the next move-to, or null if none
+        /// exists. A path made of exactly move-to, line-to, close also returns null, so that single
+        /// segment is drawn as an open line rather than a closed figure.
         /// </summary>
         private static GraphicPathItem AllocateCommand(GraphicPathItem item)
         {
@@ -196,6 +196,11 @@ namespace SeldaZo
                 }
 
                 item = item.Next;
+
+                if (item != null && item.ItemCommand == GraphicPathItemCommand.MoveTo)
+                {
+                    break;
+                }
             }
 
             return closeItem;
