@@ -301,10 +301,13 @@ namespace SeldaZo
 				sca = source[sourceOffset + 2 * loc];
 				SCA = source[sourceOffset + 2 * loc + 1];
 
-				// Only the alpha is scaled by the mask here, while the grey value is left
-				// unscaled.
+				// Both the alpha and the grey value are scaled by the mask here, so the source
+				// stays premultiplied.
 				if (mask[maskOffset + loc] < 255)
+				{
+					sca = (byte)((sca * mask[maskOffset + loc] + 255) >> 8);
 					SCA = (byte)((SCA * mask[maskOffset + loc] + 255) >> 8);
+				}
 
 				if (SCA == 0)
 					continue;
@@ -331,7 +334,10 @@ namespace SeldaZo
 				sca = (byte)(color & 255);
 
 				if (mask[maskOffset + loc] < 255)
+				{
+					sca = (byte)((sca * mask[maskOffset + loc] + 255) >> 8);
 					SCA = (byte)((SCA * mask[maskOffset + loc] + 255) >> 8);
+				}
 
 				if (SCA == 0)
 					continue;
