@@ -37,6 +37,7 @@ namespace SeldaZo
 
         private PdfMatrix renderingMatrix;
         private PdfMatrix baseMatrix;
+        private Stack<PdfMatrix> baseMatrices;
         #endregion Fields
 
         #region Constructors
@@ -64,6 +65,7 @@ namespace SeldaZo
             rootCanvas.Clip = new RectangleGeometry(new Rect(0, 0, pageWidth, pageHeight));
             renderingMatrix = ReduceComponent(pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, rotation);
             baseMatrix = new PdfMatrix(renderingMatrix);
+            baseMatrices = new Stack<PdfMatrix>();
 
             currentCanvas = rootCanvas;
             // Scratch space for colour conversion. Only the first three bytes (R, G, B) are read.
@@ -376,10 +378,10 @@ namespace SeldaZo
             PdfMatrix matrix = new PdfMatrix(renderingMatrix);
             matrix.Multiply(versionInitialized.CTM);
 
-            // The scale comes from M11, or from M12 when M11 is below 0.0001, as under a 90-degree
-            // rotation. The absolute value is taken below.
+            // The scale comes from M11, or from M12 when the magnitude of M11 is below 0.0001, as
+            // under a 90-degree rotation. The absolute value is taken below.
             double scale = matrix.M11;
-            if (scale < 0.0001)
+            if (Math.Abs(scale) < 0.0001)
                 scale = matrix.M12;
 
             double thickness = Math.Abs(state.LineWidth * scale);
@@ -880,6 +882,7 @@ namespace SeldaZo
                 Rendering.Xaml.XamlCanvasState canvasState = new Rendering.Xaml.XamlCanvasState();
                 canvasState.QVRenderingMatrix = renderingMatrix;
                 currentCanvas.Tag = canvasState;
+                baseMatrices.Push(baseMatrix);
 
                 object[] item = versionInitialized.DisplayItem as object[];
                 GraphicSoftMask softMask = item[0] as GraphicSoftMask;
@@ -974,6 +977,7 @@ namespace SeldaZo
 
                 Rendering.Xaml.XamlCanvasState canvasState = (Rendering.Xaml.XamlCanvasState)currentCanvas.Tag;
                 renderingMatrix = canvasState.QVRenderingMatrix;
+                baseMatrix = baseMatrices.Pop();
 
                 if (state.ShowForm.Canvas != null)
                 {
