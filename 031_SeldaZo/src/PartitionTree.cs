@@ -41,9 +41,9 @@ namespace SeldaZo
 			this.distanceTolerance = 0.25;
 			this.flatnessLimit = 4.0;
 			IncreaseMenu(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-			// Only scales above 1 are divided back out; at scale 1 or below the stored points stay
-			// in the scaled space.
-			if (scale > 1.0)
+			// Every scale other than 0 is divided back out, so the stored points return to the
+			// caller's space.
+			if (scale != 0.0)
 			{
 				int index = 0;
 				while (index < this.vertices.Count)
