@@ -525,8 +525,8 @@ namespace SeldaZo
                         r = generator[currentManager + (2 * i)];
                         a = generator[currentManager + (2 * i) + 1];
                         // g holds the old target gray because r receives the result. The target
-                        // gray is used without premultiplying by its alpha.
-                        g = r;
+                        // gray is premultiplied by its alpha.
+                        g = (byte)(((r * a) + 255) >> 8);
 
                         byte ppd0 = (byte)(255 - n1);
                         byte ppd1 = (byte)(255 - a);
@@ -568,7 +568,7 @@ namespace SeldaZo
 
                         r = generator[currentManager + (2 * i)];
                         a = generator[currentManager + (2 * i) + 1];
-                        g = r;
+                        g = (byte)(((r * a) + 255) >> 8);
 
                         byte ppd0 = (byte)(255 - n1);
                         byte ppd1 = (byte)(255 - a);
