@@ -64,10 +64,10 @@ namespace SeldaZo
                     this.pixel[count * 2 + 1] = a;
                 }
             }
-            // The scratch offset is colorOffset times 2 because each unpacked pixel takes two
-            // bytes.
+            // The scratch offset is zero because the unpacked pixels are written from the start
+            // of the buffer.
             this.currentGenerator.RebuildConfig(BlendTarget.Bitmap, (y - BlendTarget.Bounds.Y1) * BlendTarget.Width + (x - BlendTarget.Bounds.X1), length,
-                this.pixel, colorOffset * 2, coverage, coverageOffset);
+                this.pixel, 0, coverage, coverageOffset);
         }
 
         internal override void LoadView(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskStart)
