@@ -31,7 +31,7 @@ namespace SeldaZo {
 				lineBuffer[4 * index + 2] = (byte)(colors[colorOffset + index] & 255);
 			}
 			parentNames.SaveQueue(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, length, lineBuffer,
-				colorOffset * 4, covers, coverOffset);
+				0, covers, coverOffset);
 		}
 		internal override void DeployCommand(PdfRenderingSurface source, int sourceX, int sourceY, int length, int rows, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
 			byte[] Bitmap = (source as PdfByteRenderingSurface).Bitmap;
