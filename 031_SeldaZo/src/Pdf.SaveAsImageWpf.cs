@@ -669,7 +669,7 @@ namespace SeldaZo
                 grayBuffer[2 * i + 1] = alpha;
             }
             var dst = this.surface.Bitmap;
-            this.firstContainer.EditEditor(dst[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.grayBuffer, colorOffset * 2, mask, maskOffset);
+            this.firstContainer.EditEditor(dst[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.grayBuffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessBookmark(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)
@@ -761,7 +761,7 @@ namespace SeldaZo
                 grayBuffer[2 * i + 1] = alpha;
             }
             var dst = this.surface.Bitmap;
-            this.firstContainer.BatchBuildDisk(dst[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.grayBuffer, colorOffset * 2, mask, maskOffset);
+            this.firstContainer.BatchBuildDisk(dst[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.grayBuffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessBookmark(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)
