@@ -16,8 +16,7 @@ namespace SeldaZo
         internal PdfGrayRenderingSurface(int width, int height)
             : this(0, 0, width, height)
         {
-            // This constructor runs after AddRegistry, so only surfaces made with this size-only
-            // constructor are marked as having alpha.
+            // This constructor runs after AddRegistry and marks the surface as having alpha.
             this.hasAlphaChannel = true;
         }
 
@@ -35,6 +34,7 @@ namespace SeldaZo
         internal PdfGrayRenderingSurface(int x, int y, int width, int height)
         {
             AddRegistry(x, y, width, height);
+            this.hasAlphaChannel = true;
         }
 
         /// <summary>
@@ -112,12 +112,11 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// Writes Width*Height bytes from the start of the interleaved buffer, not one byte per
-        /// pixel of a single channel.
+        /// Writes the whole interleaved buffer, two bytes per pixel: gray first, then alpha.
         /// </summary>
         internal override void AddPackage(Stream stream)
         {
-            stream.Write(bitmap, 0, Width * Height);
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool BatchBuildProject(int width, int height)
