@@ -477,7 +477,7 @@ namespace SeldaZo
         internal int ReadString(byte[] buffer)
         {
             var i = 0;
-            var length = 0;
+            var length = buffer.Length;
             var depth = 1;
             var octal = 0;
             var current = 0;
@@ -640,7 +640,7 @@ namespace SeldaZo
         internal int ReadHexString(byte[] buffer)
         {
             int i = 0;
-            var length = 0;
+            var length = buffer.Length;
             var isSecondDigit = false;
             var highDigit = 0;
             while (i < buffer.Length)
