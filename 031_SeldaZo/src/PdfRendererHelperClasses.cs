@@ -98,9 +98,8 @@ namespace SeldaZo
 				this.lineBuffer[(index << 1) + 1] = alpha;
 			}
 
-			// The line buffer is filled from index 0, yet it is read starting at colorOffset << 1,
-			// so the two only agree when colorOffset is zero.
-			this.rootFilter.DetachAction(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.wrapperPosition + ((x - this.surface.Bounds.X1)), count, this.lineBuffer, colorOffset << 1, covers, coverOffset);
+			// The line buffer is filled from index 0, so it is read starting at index 0.
+			this.rootFilter.DetachAction(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.wrapperPosition + ((x - this.surface.Bounds.X1)), count, this.lineBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ListDrive(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -609,12 +608,6 @@ namespace SeldaZo
 			AddCurrentCell();
 
 			if (headCell.wrapperPosition == null)
-			{
-				return;
-			}
-
-			// The outline is skipped when it has rows above zero and its lowest row is negative.
-			if (handlerDisposed > 0 && rootFilter < 0)
 			{
 				return;
 			}
