@@ -62,9 +62,9 @@ namespace SeldaZo
             if (newMatrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             var xmin = domain.GetElementAsNumber(0);
@@ -114,9 +114,9 @@ namespace SeldaZo
             if (newMatrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             var xmin = domain.GetElementAsNumber(0);
@@ -710,7 +710,7 @@ namespace SeldaZo
             for (var i = 0; i < vertices.Length; i++)
                 vertices[i] = new ContextEventArgs();
 
-            if (!contourModel.JoinConfig(vertices, 0, vertices.Length, matrix, intent))
+            if (!contourModel.JoinConfig(vertices, 0, verticesRowLen, matrix, intent))
                 return;
 
             var iSlice = 0;
@@ -762,7 +762,7 @@ namespace SeldaZo
             for (var i = 0; i < vertices.Length; i++)
                 vertices[i] = new ContextEventArgs();
 
-            if (!contourModel.JoinConfig(vertices, 0, vertices.Length, matrix, intent))
+            if (!contourModel.JoinConfig(vertices, 0, verticesRowLen, matrix, intent))
                 return;
 
             var iSlice = 0;
@@ -1077,9 +1077,9 @@ namespace SeldaZo
             if (newMatrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             var xmin = domain.GetElementAsNumber(0);
@@ -1492,7 +1492,7 @@ namespace SeldaZo
             for (var i = 0; i < vertices.Length; i++)
                 vertices[i] = new ContextEventArgs();
 
-            if (!contourModel.JoinConfig(vertices, 0, vertices.Length, matrix, intent))
+            if (!contourModel.JoinConfig(vertices, 0, verticesRowLen, matrix, intent))
                 return;
 
             var iSlice = 0;
