@@ -43,9 +43,8 @@ namespace SeldaZo
 				m_buffer[4 * i + 2] = (byte)((colors[(colorOffset) + i] >> 0) & 0xFF);
 			}
 
-			// The scratch buffer starts at pixel 0, yet colorOffset * 4 is passed as its offset,
-			// so a nonzero colorOffset reads past the written pixels.
-			this.lastLock.ViewGroup(m_surface.Bitmap, ((y - m_surface.Bounds.Y1) * m_surface.syncObjectEnabled + (x - m_surface.Bounds.X1)) * 3, count, m_buffer, colorOffset * 4, mask, maskOffset);
+			// The scratch buffer starts at pixel 0, so it is passed with an offset of 0.
+			this.lastLock.ViewGroup(m_surface.Bitmap, ((y - m_surface.Bounds.Y1) * m_surface.syncObjectEnabled + (x - m_surface.Bounds.X1)) * 3, count, m_buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ViewSolution(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int flags)
@@ -73,9 +72,9 @@ namespace SeldaZo
 
 			for (int i = 0; i < height; i++)
 			{
-				// The source offset does not subtract source.Bounds.X1 from sourceX, although the
+				// The source offset subtracts source.Bounds.X1 from sourceX, as the
 				// rows are relative to Bounds.Y1.
-				this.lastLock.ViewGroup(m_surface.Bitmap, ((i + destY - m_surface.Bounds.Y1) * m_surface.syncObjectEnabled + (destX - m_surface.Bounds.X1)) * 3, width, src1, ((i + sourceY - source.Bounds.Y1) * source.syncObjectEnabled + sourceX) * 4, src3, i * src2s + src2);
+				this.lastLock.ViewGroup(m_surface.Bitmap, ((i + destY - m_surface.Bounds.Y1) * m_surface.syncObjectEnabled + (destX - m_surface.Bounds.X1)) * 3, width, src1, ((i + sourceY - source.Bounds.Y1) * source.syncObjectEnabled + (sourceX - source.Bounds.X1)) * 4, src3, i * src2s + src2);
 			}
 		}
 	}
