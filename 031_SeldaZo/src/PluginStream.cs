@@ -385,10 +385,11 @@ namespace SeldaZo
 						cR = dataCount[managerDisposed + 2 * i];
 						cA = dataCount[managerDisposed + 2 * i + 1];
 
-						// Here only alpha is scaled by the mask and the grey value is not, unlike
-						// the colour overloads of this blend.
+						// The grey value is scaled by the mask along with alpha, as in the colour
+						// overloads of this blend.
 						if (currentGenerator[rootKeywords + i] < 255)
 						{
+							cR = (Byte)((currentGenerator[rootKeywords + i] * +cR + 0xff) >> 8);
 							cA = (Byte)((currentGenerator[rootKeywords + i] * +cA + 0xff) >> 8);
 						}
 
@@ -410,8 +411,8 @@ namespace SeldaZo
 		}
 
 		/// <summary>
-		/// Uniform grey source with alpha in bits 8–15 and grey in bits 0–7. Only alpha is scaled
-		/// by the mask.
+		/// Uniform grey source with alpha in bits 8–15 and grey in bits 0–7. Grey and alpha are
+		/// both scaled by the mask.
 		/// </summary>
 		internal override void RebuildConfig(
 			Byte[] activeCancel, int optionsHandle, int handlerToken,
@@ -432,6 +433,7 @@ namespace SeldaZo
 
 						if (managerDisposed[currentGenerator + i] < 255)
 						{
+							cR = (Byte)((managerDisposed[currentGenerator + i] * +cR + 0xff) >> 8);
 							cA = (Byte)((managerDisposed[currentGenerator + i] * +cA + 0xff) >> 8);
 						}
 
