@@ -44,7 +44,7 @@ namespace SeldaZo
                 this.pixel[(count * 4) + 2] = (byte)(colors[colorOffset + count] & 0xff);
             }
             this.currentGenerator.DeleteBookmark(BlendTarget.Bitmap, ((y - BlendTarget.Bounds.Y1) * BlendTarget.Width + (x - BlendTarget.Bounds.X1)) * 3,
-                length, this.pixel, colorOffset * 4, coverage, coverageOffset);
+                length, this.pixel, 0, coverage, coverageOffset);
         }
 
         internal override void LoadView(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskStart)
@@ -77,7 +77,7 @@ namespace SeldaZo
             {
                 // Destination stride is 3 bytes per pixel, source stride 4.
                 currentGenerator.DeleteBookmark(BlendTarget.Bitmap, ((y + destY - BlendTarget.Bounds.Y1) * BlendTarget.Width + (destX - BlendTarget.Bounds.X1)) * 3, width, 
-                    sourceBitmap, ((y + sourceY - sourceSurface.Bounds.Y1) * sourceSurface.Width + sourceX) * 4, mask, y * maskStride + sourceIndex);
+                    sourceBitmap, ((y + sourceY - sourceSurface.Bounds.Y1) * sourceSurface.Width + (sourceX - sourceSurface.Bounds.X1)) * 4, mask, y * maskStride + sourceIndex);
             }
         }
     }
