@@ -41,7 +41,7 @@ namespace SeldaZo
 
 						// render updated color data
 
-						this.activeVariable.DisableSolution(this.activeName.Bitmap, ((keywordsDisposed - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeName - this.activeName.Bounds.X1)) * 4, filterID, this.keywordsDisposed, 4 * handlerCollection, activeVariable, lockCount);
+						this.activeVariable.DisableSolution(this.activeName.Bitmap, ((keywordsDisposed - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeName - this.activeName.Bounds.X1)) * 4, filterID, this.keywordsDisposed, 0, activeVariable, lockCount);
 				}
 
 				internal override void EnableQueue(PdfRenderingSurface activeName, int keywordsDisposed, int filterID, int cancelCollection, int handlerCollection, int activeVariable, int lockCount, IMaskRenderingSurface lockID, int valuesHandle)
@@ -78,7 +78,7 @@ namespace SeldaZo
 						{
 								// Source and destination are each flattened with their own width
 								// and bounds before scaling by 4.
-								this.activeVariable.DisableSolution(this.activeName.Bitmap, ((j + lockCount - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeVariable - this.activeName.Bounds.X1)) * 4, cancelCollection, array2D_1, ((j + filterID - activeName.Bounds.Y1) * activeName.lockCount + keywordsDisposed) * 4, array2D_2, j * tmp_keywordsDisposed + tmp_mask_start_idx);
+								this.activeVariable.DisableSolution(this.activeName.Bitmap, ((j + lockCount - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeVariable - this.activeName.Bounds.X1)) * 4, cancelCollection, array2D_1, ((j + filterID - activeName.Bounds.Y1) * activeName.lockCount + (keywordsDisposed - activeName.Bounds.X1)) * 4, array2D_2, j * tmp_keywordsDisposed + tmp_mask_start_idx);
 						}
 
 				}
