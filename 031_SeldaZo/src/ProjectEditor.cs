@@ -897,7 +897,7 @@ namespace SeldaZo
             double I = uriInitialized.ClearView();
 
             generatorDisposed.IncreaseCommand(k, 0, n, w, u, 0);
-            generatorDisposed.IncreaseCommand(z, 0, y, 0, I, 0);
+            generatorDisposed.IncreaseCommand(z, 0, y, -w, I, 0);
 
             uriInitialized.AddPackage();
         }
@@ -929,9 +929,11 @@ namespace SeldaZo
             if (Math.Abs(Z) > Math.Abs(ZZ))
             {
                 F = U;
+                Y = -ZZ;
             }
             else
             {
+                F = -Z;
                 Y = U;
             }
 
@@ -957,7 +959,7 @@ namespace SeldaZo
             double O = uriInitialized.ClearView();
 
             generatorDisposed.IncreaseCommand(k, n, w, u, z, 0);
-            generatorDisposed.IncreaseCommand(y, 0, I, A, O, 0);
+            generatorDisposed.IncreaseCommand(y, 0, I, A, O, -(n + u + A));
 
             uriInitialized.AddPackage();
         }
