@@ -322,9 +322,10 @@ namespace SeldaZo
 					var Sg = (byte)(firstUserData[syncObjectHeader + 2 * bitPos]);
 					var Sa = (byte)(firstUserData[syncObjectHeader + 2 * bitPos + 1]);
 
-					// Only the source alpha is scaled by the mask. The grey value is used as read.
+					// The source grey value and alpha are both scaled by the mask.
 					if (parentLock[queryCache + bitPos] < 255)
 					{
+						Sg = (byte)((Sg * parentLock[queryCache + bitPos] + 0xFF) >> 8);
 						Sa = (byte)((Sa * parentLock[queryCache + bitPos] + 0xFF) >> 8);
 					}
 
@@ -360,6 +361,7 @@ namespace SeldaZo
 
 					if (syncObjectHeader[parentLock + bitPos] < 255)
 					{
+						Sg = (byte)((Sg * syncObjectHeader[parentLock + bitPos] + 0xFF) >> 8);
 						Sa = (byte)((Sa * syncObjectHeader[parentLock + bitPos] + 0xFF) >> 8);
 					}
 
