@@ -520,7 +520,7 @@ namespace SeldaZo
                 premulGray = (byte)(((colorGray * colorAlpha) + 0xff) >> 8);
                 srcR = previousName[nextLog + (2 * pixel)];
                 srcA = previousName[(nextLog + (2 * pixel)) + 1];
-                backGray = srcR;
+                backGray = (byte)(((srcR * srcA) + 0xff) >> 8);
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
                 byte invSrcAlpha = (byte)(0xff - srcA);
                 srcR = (byte)(((((premulGray * backGray) + (premulGray * invSrcAlpha)) + (backGray * invColorAlpha)) + 0xff) >> 8);
@@ -561,7 +561,7 @@ namespace SeldaZo
                 premulGray = (byte)(((colorGray * colorAlpha) + 0xff) >> 8);
                 srcR = previousName[nextLog + (2 * pixel)];
                 srcA = previousName[(nextLog + (2 * pixel)) + 1];
-                backGray = srcR;
+                backGray = (byte)(((srcR * srcA) + 0xff) >> 8);
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
                 byte invSrcAlpha = (byte)(0xff - srcA);
                 srcR = (byte)(((((premulGray * backGray) + (premulGray * invSrcAlpha)) + (backGray * invColorAlpha)) + 0xff) >> 8);
