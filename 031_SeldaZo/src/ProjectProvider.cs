@@ -366,11 +366,11 @@ namespace SeldaZo
 
 			if (strokeContext != null)
 			{
-				// When M11 is below 0.0001 (near zero under a 90 degree rotation, or negative),
-				// M12 is used as the scale instead.
-				double curvedLineScale = m_viewportMatrix.M11;
+				// When the magnitude of M11 is below 0.0001 (near zero under a 90 degree
+				// rotation), the magnitude of M12 is used as the scale instead.
+				double curvedLineScale = Math.Abs(m_viewportMatrix.M11);
 				if (curvedLineScale < 0.0001)
-					curvedLineScale = m_viewportMatrix.M12;
+					curvedLineScale = Math.Abs(m_viewportMatrix.M12);
 
 				blendState = m_currentBbPainter.EnableFunction(
 					m_bmpProjectionMode, strokeContext, m_viewportMatrix, curvedLineScale, false, false);
@@ -678,7 +678,6 @@ namespace SeldaZo
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					backgroundPainter = new ReferenceResolver(image, null, (byte)(alpha * 255 + 0.5), maskPainter);
-					backgroundPainter = new PluginDesigner(image, null, (byte)(alpha * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					OptionsService filter = new OptionsService();
@@ -1176,13 +1175,13 @@ namespace SeldaZo
 			if (shadingPattern.ArgbFill != 0)
 				tilingSurface.SetColorForOpaquePixels(shadingPattern.ArgbFill);
 
-			// Positions here are not offset by the clip origin. They are compared directly with
+			// Positions here are offset by the clip origin, so they can be compared directly with
 			// the offscreen surface size.
-			int x = (int)(p.TX + l * dx - 0d + 0.5);
+			int x = (int)(p.TX + l * dx + 0.5) - renderingBounds.X1;
 			if (x > 0)
 				l--;
 
-			int y = (int)(p.TY + b * dy - 0d + 0.5);
+			int y = (int)(p.TY + b * dy + 0.5) - renderingBounds.Y1;
 			if (y > 0)
 				b--;
 
@@ -1193,7 +1192,7 @@ namespace SeldaZo
 			{
 				for (int i = l; i <= r; ++i)
 				{
-					x = (int)(p.TX + i * dx - 0d + 0.5);
+					x = (int)(p.TX + i * dx + 0.5) - renderingBounds.X1;
 
 					if (x + shadingPattern.Tile.Bounds.Width < 0)
 						continue;
@@ -1220,7 +1219,7 @@ namespace SeldaZo
 
 					for (int j = b; j <= t; ++j)
 					{
-						y = (int)(p.TY + j * dy - 0d + 0.5);
+						y = (int)(p.TY + j * dy + 0.5) - renderingBounds.Y1;
 
 						if (y + shadingPattern.Tile.Bounds.Height < 0)
 							continue;
