@@ -85,20 +85,28 @@ namespace SeldaZo
 
             double xLLX;
             double xLLY;
-            // Only two opposite corners are transformed, so the box is exact for scale and
-            // translation but not for rotation or skew.
+            // All four corners are transformed, so the box holds for rotation and skew as well as
+            // scale and translation.
             state.CTM.TransformPoint(node.LLX, node.LLY, out xLLX, out xLLY);
 
             double xURX;
             double xURY;
             state.CTM.TransformPoint(node.URX, node.URY, out xURX, out xURY);
 
+            double xULX;
+            double xULY;
+            state.CTM.TransformPoint(node.LLX, node.URY, out xULX, out xULY);
+
+            double xLRX;
+            double xLRY;
+            state.CTM.TransformPoint(node.URX, node.LLY, out xLRX, out xLRY);
+
             // Min and max restore LLX<=URX and LLY<=URY when the matrix flips an axis, e.g. a y
             // scale of -1 swaps the y values.
-            node.LLX = Math.Min(xLLX, xURX);
-            node.LLY = Math.Min(xLLY, xURY);
-            node.URX = Math.Max(xLLX, xURX);
-            node.URY = Math.Max(xLLY, xURY);
+            node.LLX = Math.Min(Math.Min(xLLX, xURX), Math.Min(xULX, xLRX));
+            node.LLY = Math.Min(Math.Min(xLLY, xURY), Math.Min(xULY, xLRY));
+            node.URX = Math.Max(Math.Max(xLLX, xURX), Math.Max(xULX, xLRX));
+            node.URY = Math.Max(Math.Max(xLLY, xURY), Math.Max(xULY, xLRY));
 
             // The path's node is taken after its bounds have been read.
             node.DisplayItem = path.DeleteNode();
@@ -147,10 +155,18 @@ namespace SeldaZo
             double xURY;
             state.CTM.TransformPoint(node.URX, node.URY, out xURX, out xURY);
 
-            node.LLX = Math.Min(xLLX, xURX);
-            node.LLY = Math.Min(xLLY, xURY);
-            node.URX = Math.Max(xLLX, xURX);
-            node.URY = Math.Max(xLLY, xURY);
+            double xULX;
+            double xULY;
+            state.CTM.TransformPoint(node.LLX, node.URY, out xULX, out xULY);
+
+            double xLRX;
+            double xLRY;
+            state.CTM.TransformPoint(node.URX, node.LLY, out xLRX, out xLRY);
+
+            node.LLX = Math.Min(Math.Min(xLLX, xURX), Math.Min(xULX, xLRX));
+            node.LLY = Math.Min(Math.Min(xLLY, xURY), Math.Min(xULY, xLRY));
+            node.URX = Math.Max(Math.Max(xLLX, xURX), Math.Max(xULX, xLRX));
+            node.URY = Math.Max(Math.Max(xLLY, xURY), Math.Max(xULY, xLRY));
 
             node.DisplayItem = path.DeleteNode();
             node.CTM = new PdfMatrix(state.CTM);
