@@ -257,10 +257,10 @@ namespace SeldaZo
 							}
 						}
 
-						uriInstance.Push(visible);
 						// A section nested inside a hidden section stays hidden even when its own
 						// layer is visible.
 						lineLength = (visible && lineLength);
+						uriInstance.Push(lineLength);
 
 					}
 
@@ -1159,12 +1159,12 @@ namespace SeldaZo
 				}
 				else if (op == PdfContentStreamOperatorType.Quote)
 				{
+					PdfRenderingGraphicsState state = (PdfRenderingGraphicsState)graphicsState.Peek();
+					state.Tlm.Translate(0, -state.TextLeading);
+					state.Tm = new PdfMatrix(state.Tlm);
+					state.SaveDisk = new PdfMatrix(state.Tlm);
 					if (lineLength)
 					{ // if in visible layer
-						PdfRenderingGraphicsState state = (PdfRenderingGraphicsState)graphicsState.Peek();
-						state.Tlm.Translate(0, -state.TextLeading);
-						state.Tm = new PdfMatrix(state.Tlm);
-						state.SaveDisk = new PdfMatrix(state.Tlm);
 						ShowText(objectOperands[0]);
 					}
 
@@ -1172,16 +1172,16 @@ namespace SeldaZo
 				}
 				else if (op == PdfContentStreamOperatorType.DoubleQuote)
 				{
+					PdfRenderingGraphicsState state = (PdfRenderingGraphicsState)graphicsState.Peek();
+					// The " operator sets word spacing and character spacing before the line
+					// move and the text, so both apply to this string.
+					state.WordSpacing = doubleOperands[1];
+					state.CharacterSpacing = doubleOperands[2];
+					state.Tlm.Translate(0, -state.TextLeading);
+					state.Tm = new PdfMatrix(state.Tlm);
+					state.SaveDisk = new PdfMatrix(state.Tlm);
 					if (lineLength)
 					{ // if in visible layer
-						PdfRenderingGraphicsState state = (PdfRenderingGraphicsState)graphicsState.Peek();
-						// The " operator sets word spacing and character spacing before the line
-						// move and the text, so both apply to this string.
-						state.WordSpacing = doubleOperands[1];
-						state.CharacterSpacing = doubleOperands[2];
-						state.Tlm.Translate(0, -state.TextLeading);
-						state.Tm = new PdfMatrix(state.Tlm);
-						state.SaveDisk = new PdfMatrix(state.Tlm);
 						ShowText(objectOperands[0]);
 					}
 
