@@ -66,7 +66,7 @@ namespace SeldaZo
             bitmap = this.nextValues.Bitmap;
             this.windowInstance.ResolveXmlFile(bitmap[messageSet - this.nextValues.Bounds.Y1],
                 nextValues - this.nextValues.Bounds.X1,
-                lineCount, this.messageSet, nameInstance * 2, windowInstance, parentName);
+                lineCount, this.messageSet, 0, windowInstance, parentName);
         }
         internal override void ExtractFunction(PdfRenderingSurface nextValues, int messageSet, int lineCount,
             int optionsToken, int nameInstance, int windowInstance, int parentName, IMaskRenderingSurface windowCache, int nextId)
