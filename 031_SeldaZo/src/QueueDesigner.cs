@@ -41,10 +41,10 @@ namespace SeldaZo
 					this.windowAvailable = (this.urlDisposed + 1) >> 1;
 					break;
 
-				// For 8 bits and other depths windowAvailable is not set here, so it keeps its
-				// default of 0 unless it is assigned elsewhere.
+				// For 8 bits and other depths a row holds one byte per pixel.
 				default:
 					this.versionDisposed = 255;
+					this.windowAvailable = this.urlDisposed;
 					break;
 			}
 		}
