@@ -280,7 +280,7 @@ namespace SeldaZo
             }
           }
 
-          this.nodeInstance.Push(display);
+          this.nodeInstance.Push(display && this.syncObjectList);
           // Visibility is the AND of the enclosing flag and this group. Content inside a hidden
           // group stays hidden even if an inner group is on.
           this.syncObjectList = display && this.syncObjectList;
@@ -987,10 +987,10 @@ namespace SeldaZo
       // BI
       else if (op == PdfContentStreamOperatorType.BI)
       {
+        // get inline image
+        PdfVisualImage visualImage = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.parentWrapper);
         if (this.syncObjectList)
         {
-          // get inline image
-          PdfVisualImage visualImage = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.parentWrapper);
           // Inline image data is read even when content is hidden, so it never gets parsed as
           // operators. It is only drawn when visible.
           if (visualImage != null && visualImage.ImageStream != null)
@@ -1637,18 +1637,18 @@ namespace SeldaZo
                 break;
 
               case PdfNames.AnyOff:
-                display = false;
+                display = true;
                 for (int i = 0; i < localDisplay.Length; ++i)
-                  display |= localDisplay[i];
+                  display &= localDisplay[i];
 
                 display = !display;
 
                 break;
 
               case PdfNames.AllOff:
-                display = true;
+                display = false;
                 for (int i = 0; i < localDisplay.Length; ++i)
-                  display &= localDisplay[i];
+                  display |= localDisplay[i];
 
                 display = !display;
 
