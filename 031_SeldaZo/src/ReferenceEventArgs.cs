@@ -360,7 +360,7 @@ namespace SeldaZo {
             PdfMatrix completionBuilder = new PdfMatrix(renderingMatrix);
             completionBuilder.Multiply(this.previousVersion.CTM);
 
-            double matrixZoomFactor = completionBuilder.M11;
+            double matrixZoomFactor = Math.Abs(completionBuilder.M11);
             if (matrixZoomFactor < 0.0001) {
                 matrixZoomFactor = completionBuilder.M12;
             }
@@ -828,9 +828,17 @@ namespace SeldaZo {
             // If the first tile would start to the right of or below the clip's top-left corner,
             // one more column or row is prepended so the tiled rectangle fully covers the clip.
             int patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
-            if (patternX0 > transperencyBox.X1) i1--;
+            if (patternX0 > transperencyBox.X1)
+            {
+                i1--;
+                patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
+            }
             int patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
-            if (patternY0 > transperencyBox.Y1) j1--;
+            if (patternY0 > transperencyBox.Y1)
+            {
+                j1--;
+                patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
+            }
             if (isWalkThrough)
             {
                 patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
