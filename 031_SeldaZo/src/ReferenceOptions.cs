@@ -35,6 +35,7 @@ namespace SeldaZo
 				break;
 			default:
 				sampleMask = 255;
+				rowStride = this.propStoreAvailable;
 				break;
 			}
 		}
