@@ -49,7 +49,7 @@ namespace SeldaZo {
                     this.nextHandler[i] = new ResourceDesigner();
                 }
                 this.capacity = size;
-            } else if (this.nextReason == null && mask == null) {
+            } else if (mask == null && (this.nextReason == null || this.nextReason.Length < size)) {
                 this.nextReason = new byte[size];
             }
             this.lastX = 2147483632;
