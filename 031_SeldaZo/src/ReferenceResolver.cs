@@ -387,7 +387,7 @@ namespace SeldaZo
 
         /// <summary>
         /// Grey-with-alpha source (2 bytes, grey then alpha) into a one-byte grey destination
-        /// treated as opaque. Here only the alpha byte is scaled by coverage, unlike the colour
+        /// treated as opaque. Coverage scales both the grey and alpha bytes, as in the colour
         /// overloads of this class.
         /// </summary>
         internal override void SearchEditor(byte[] logPosition, int managerInitialized, int pathHeader, byte[] firstWindow, int lockMap, byte[] generatorDisposed, int nextPath)
@@ -409,7 +409,8 @@ namespace SeldaZo
 
                 if (generatorDisposed[nextPath + i] < 255)
                 {
-                    // Only alpha is scaled; the grey byte is used as stored.
+                    // Grey and alpha are scaled together.
+                    emailGlobal = (byte)((emailGlobal * generatorDisposed[nextPath + i] + 0xff) >> 8);
                     colorIcons = (byte)((colorIcons * generatorDisposed[nextPath + i] + 0xff) >> 8);
                 }
 
@@ -459,8 +460,9 @@ namespace SeldaZo
 
                         if (lockMap[generatorDisposed + i] < 255)
                         {
-                            // Only alpha is scaled by coverage, matching the per-pixel grey
+                            // Grey and alpha are scaled by coverage, matching the per-pixel grey
                             // overload.
+                            emailGlobal = (byte)((emailGlobal * lockMap[generatorDisposed + i] + 0xff) >> 8);
                             colorIcons = (byte)((colorIcons * lockMap[generatorDisposed + i] + 0xff) >> 8);
                         }
 
