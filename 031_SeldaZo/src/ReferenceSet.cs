@@ -66,7 +66,7 @@ namespace SeldaZo
 
 		/// <summary>
 		/// Hard light: a source at or below 127 multiplies by twice the source, otherwise it
-		/// screens with 2*source-255, which QuoteEmulator reaches through its -255*... term.
+		/// screens with 2*source-255, which is passed to QuoteEmulator.
 		/// </summary>
 		internal static int ClearView(int backdrop, int source)
 		{
@@ -75,7 +75,7 @@ namespace SeldaZo
 			{
 				return ReferenceSet.PublishPartition(backdrop, doubled);
 			}
-			return ReferenceSet.QuoteEmulator(backdrop, doubled);
+			return ReferenceSet.QuoteEmulator(backdrop, doubled - 255);
 		}
 
 		internal static int AddPackage(int backdrop, int source)
@@ -123,7 +123,7 @@ namespace SeldaZo
 			// the real square root is used.
 			if (backdrop < 64)
 			{
-				root = ReferenceSet.PublishPartition(ReferenceSet.PublishPartition((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				root = ReferenceSet.PublishPartition(ReferenceSet.PublishPartition((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
 			}
 			else
 			{
