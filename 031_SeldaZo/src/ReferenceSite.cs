@@ -33,6 +33,7 @@ namespace SeldaZo
 		Canvas																		softMaskCanvas;
 		PdfMatrix																	baseRenderingMatrix;
 		PdfMatrix																	baseInitRenderingMatrix;
+		System.Collections.Generic.Stack<PdfMatrix>									initMatrixStack	= new System.Collections.Generic.Stack<PdfMatrix>();
 		/// <summary>
 		/// Rotations of 90 and 270 swap the width and height of the page rectangle, so the root
 		/// canvas matches the displayed orientation.
@@ -208,8 +209,8 @@ namespace SeldaZo
 			glyph.StrokeEndLineCap								= PdfRenderingSurface.lineCaps[(int)overrideState.LineCap];
 			if (overrideState.DashPattern != null && overrideState.DashPattern.Length != 0)
 			{
-				glyph.StrokeDashArray							= new System.Windows.Media.DoubleCollection( overrideState.DashPattern);
-				glyph.StrokeDashOffset							= overrideState.DashPhase;
+				glyph.StrokeDashArray							= new System.Windows.Media.DoubleCollection( overrideState.DashPattern.Select( d => d / width));
+				glyph.StrokeDashOffset							= overrideState.DashPhase / width;
 				glyph.StrokeDashCap								= PdfRenderingSurface.lineCaps[(int)overrideState.LineCap];
 			}
 			// The transform maps path coordinates straight to canvas coordinates. WPF therefore
@@ -851,6 +852,7 @@ namespace SeldaZo
 
 			XamlCanvasState state								= new XamlCanvasState();
 			state.QVRenderingMatrix								= baseRenderingMatrix;
+			initMatrixStack.Push( baseInitRenderingMatrix);
 			currentCanvas.Tag									= state;
 
 			// DisplayItem must be an array of the mask followed by a four-element bbox in user
@@ -938,6 +940,7 @@ namespace SeldaZo
 			currentCanvas										= canvasStack.Peek();
 			XamlCanvasState state								= (XamlCanvasState)(currentCanvas.Tag);
 			baseRenderingMatrix									= state.QVRenderingMatrix;
+			baseInitRenderingMatrix								= initMatrixStack.Pop();
 
 			//Convert canvas to bitmap.
 			if (overrideState.DetachProcess.Canvas != null)
