@@ -71,8 +71,7 @@ namespace SeldaZo
 
         /// <summary>
         /// Hard-light style: sources up to 127 multiply with the doubled source, and higher sources
-        /// screen with it. The doubled source can reach 510, and ShowAspect then subtracts as
-        /// needed.
+        /// screen with the doubled source minus 255, which stays within 0..255.
         /// </summary>
         internal static int DetachAssembly(int backdrop, int source)
         {
@@ -82,7 +81,7 @@ namespace SeldaZo
                 return ConnectNode(backdrop, doubled);
             }
 
-            return ShowAspect(backdrop, doubled);
+            return ShowAspect(backdrop, doubled - 255);
         }
 
         internal static int ChangeWindow(int backdrop, int source)
@@ -140,7 +139,7 @@ namespace SeldaZo
             int root;
             if (backdrop < 64)
             {
-                root = ConnectNode(ConnectNode((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                root = ConnectNode(ConnectNode((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
             }
             else
             {
