@@ -70,9 +70,9 @@ namespace SeldaZo
                 this.currentManager[2 * i + 1] = a1; //a
             }
             byte[][] bm = this.generator.Bitmap;
-            // The source offset is doubled because the scratch buffer is packed at two bytes per
+            // The source offset is 0 because the scratch buffer is packed at two bytes per
             // pixel from index 0 of the input run.
-            this.keywordsHandle.ConnectPath(bm[currentManager - this.generator.Bounds.Y1], (generator - this.generator.Bounds.X1) * 2, parentAddress, this.currentManager, childName * 2, keywordsHandle, rootGenerator);
+            this.keywordsHandle.ConnectPath(bm[currentManager - this.generator.Bounds.Y1], (generator - this.generator.Bounds.X1) * 2, parentAddress, this.currentManager, 0, keywordsHandle, rootGenerator);
         }
         internal override void SearchGroup(PdfRenderingSurface generator, int currentManager, int parentAddress, int syncObjectLength, int childName, int keywordsHandle, int rootGenerator, IMaskRenderingSurface nodeInstance, int syncObjectList)
         {
