@@ -86,16 +86,17 @@ namespace SeldaZo
 			node.URX += halfWidth;
 			node.URY += halfWidth;
 
-			double x1, y1, x2, y2;
-			// Only two opposite corners are transformed. Min and max then reorder them, because a
-			// flip or negative scale can swap them. Under rotation the other two corners are not
-			// included.
+			double x1, y1, x2, y2, x3, y3, x4, y4;
+			// All four corners are transformed. Min and max then reorder them, because a
+			// flip, negative scale or rotation can move any corner to any side.
 			state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 			state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-			node.LLX = Math.Min(x1, x2);
-			node.LLY = Math.Min(y1, y2);
-			node.URX = Math.Max(x1, x2);
-			node.URY = Math.Max(y1, y2);
+			state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+			state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+			node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			node.DisplayItem = path.QuoteVector();
 			node.CTM = new PdfMatrix(state.CTM);
@@ -135,13 +136,15 @@ namespace SeldaZo
 			PdfRenderNode node = new PdfRenderNode(PdfRenderCommand.FillPath);
 			path.CloneCondition(ref node.LLX, ref node.LLY, ref node.URX, ref node.URY);
 
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 			state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 			state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-			node.LLX = Math.Min(x1, x2);
-			node.LLY = Math.Min(y1, y2);
-			node.URX = Math.Max(x1, x2);
-			node.URY = Math.Max(y1, y2);
+			state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+			state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+			node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			node.DisplayItem = path.QuoteVector();
 			node.CTM = new PdfMatrix(state.CTM);
