@@ -86,12 +86,12 @@ namespace SeldaZo
                 buffer[(4 * i) + 2] = (Byte)(pixels[offset + i] & 0xff);
 
             }
-            // The buffer is filled from index 0 but read from offset times 4, so runs match only
-            // when offset is 0.
+            // The buffer is filled from index 0 and read from index 0, so runs match for any
+            // offset.
             this.parentNames.EnableTextFile(surface.Bitmap, 
                                 (int)(((y - surface.Bounds.Y1) * surface.Width) + 
                                 (x - surface.Bounds.X1)) * 4, 
-                                count, buffer, offset * 4,
+                                count, buffer, 0,
                                 mask, maskOffset);
         }
         internal override void DeployCommand(PdfRenderingSurface manager, int x0, int y0, int width, int height, int x1, int y1, IMaskRenderingSurface maskRenderingSurface, int clipMaskWidth)
@@ -127,7 +127,7 @@ namespace SeldaZo
                                         (((i + y1 - this.surface.Bounds.Y1) * this.surface.Width) + (x1 - this.surface.Bounds.X1)) * 4,
                                         width,
                                         data,
-                                        (((i + y0 - manager.Bounds.Y1) * manager.Width) + x0) * 4,
+                                        (((i + y0 - manager.Bounds.Y1) * manager.Width) + (x0 - manager.Bounds.X1)) * 4,
                                         clipMaskData,
                                         (i * clipMaskStride) + clipX0);
             }
