@@ -93,8 +93,8 @@ namespace SeldaZo
                     position += offset;
                     break;
                 case SeekOrigin.End:
-                    // With End as the origin, a positive offset moves backwards from the end.
-                    position = length - offset;
+                    // With End as the origin, a negative offset moves backwards from the end.
+                    position = length + offset;
                     break;
             }
 
