@@ -41,6 +41,7 @@ namespace SeldaZo
 			}
 			// 8 bits per sample: one sample per byte, and the mask keeps the whole byte.
 			mask = 255;
+			bytesPerRow = this.currentNames;
 		}
 
 		internal override int EditBuilder(int x, int y)
