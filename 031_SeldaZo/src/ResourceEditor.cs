@@ -114,6 +114,7 @@ namespace SeldaZo
 
             while (i2 < m_header.Count)
             {
+                rg2 = m_header[i2];
                 if (rg2.AllocateContext == PluginToken.dataCount)
                 {
                     m_header[++i1] = m_header[i2];
