@@ -94,7 +94,7 @@ namespace SeldaZo
 
 		internal override void ClearDisk(Stream stream)
 		{
-			stream.Write(this.bitmap, 0, this.Width * this.Height);
+			stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
 		}
 
 		internal override bool UpdateWindow(int width, int height)
