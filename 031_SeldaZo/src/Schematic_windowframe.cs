@@ -34,8 +34,7 @@ namespace SeldaZo
             // Number of samples packed into one byte: 8 at 1 bit, 4 at 2 bits, 2 at 4 bits.
             this.pixelsPerByte = 8 / this.bitsPerComponent;
             // Each row is padded to a whole byte. For example, a width of 10 at 1 bit per sample
-            // gives (10 + 7) / 8 = 2 bytes per row. Only the 1, 2 and 4 bit cases set a row
-            // stride.
+            // gives (10 + 7) / 8 = 2 bytes per row. Other depths use one byte per sample.
             switch (this.bitsPerComponent)
             {
                 case 1:
@@ -51,8 +50,9 @@ namespace SeldaZo
                     this.bytesPerRow = (image.Width + 1) / 2;
                     break;
                 default:
-                    // For other depths the mask keeps the whole byte and bytesPerRow is left at 0.
+                    // For other depths the mask keeps the whole byte and each row holds one byte per sample.
                     this.valueMask = (int)byte.MaxValue;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }
