@@ -861,7 +861,7 @@ namespace SeldaZo
             double dYc = argumentStack.LoadView();
             double dXd = argumentStack.LoadView();
             path.FreeBitmap(dXa, 0, dYa, dXb, dYb, 0);
-            path.FreeBitmap(dXc, 0, dYc, 0, dXd, 0);
+            path.FreeBitmap(dXc, 0, dYc, -dXb, dXd, 0);
             argumentStack.FormatResource();
         }
 
@@ -879,12 +879,12 @@ namespace SeldaZo
             double dYe = argumentStack.LoadView();
             // The summed deltas of the five control pairs decide which axis the final value
             // applies to. The final value moves along whichever of x and y has the larger span,
-            // and the other axis gets 0.
+            // and the other axis returns to its starting value.
             double x = dXa + dXb + dXc + dXd + dXe;
             double y = dYa + dYb + dYc + dYd + dYe;
             double fd = argumentStack.LoadView();
-            double fdx = 0;
-            double fdy = 0;
+            double fdx = -x;
+            double fdy = -y;
             if (Math.Abs(x) > Math.Abs(y))
             {
                 fdx = fd;
@@ -910,7 +910,7 @@ namespace SeldaZo
             double dYb1 = argumentStack.LoadView();
             double dYb2 = argumentStack.LoadView();
             path.FreeBitmap(dXa1, dYa1, dXa2, dYa2, dXa3, 0);
-            path.FreeBitmap(dXb1, 0, dXb2, dYb1, dYb2, 0);
+            path.FreeBitmap(dXb1, 0, dXb2, dYb1, dYb2, -(dYa1 + dYa2 + dYb1));
             argumentStack.FormatResource();
         }
 
