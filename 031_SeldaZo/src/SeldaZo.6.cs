@@ -55,9 +55,9 @@ namespace SeldaZo
             // The tolerances are fixed in scaled units, so a scale of 2 halves the allowed
             // deviation in page units (0.5 becomes 0.25).
             CopyFunction(x0 * scale, y0 * scale, x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale);
-            // Points are divided back only when scale exceeds 1. With a scale at or below 1 they
+            // Points are divided back to page units for any nonzero scale. With a scale of 0 they
             // stay in scaled units.
-            if (scale > 1.0)
+            if (scale != 0.0)
             {
                 var index = 0;
                 while (index < this.points.Count)
