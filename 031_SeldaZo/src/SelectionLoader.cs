@@ -55,14 +55,14 @@ namespace SeldaZo
                 g = (byte)((source[sourceOffset + i] >> 8) & 255);
                 b = (byte)((source[sourceOffset + i] >> 0) & 255);
                 // Gray is the integer mean of R, G and B, and alpha is stored next to it. The
-                // buffer offset is sourceOffset * 2.
+                // buffer is read from offset zero.
                 this.lineBuffer[2 * i] = (byte)((r + g + b) / 3);
                 this.lineBuffer[2 * i + 1] = a;
             }
 
             {
                 var bitmap = this.surface.Bitmap;
-                this.parentLock.CloseTeltanex(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, length, this.lineBuffer, sourceOffset * 2, covers, coverOffset);
+                this.parentLock.CloseTeltanex(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, length, this.lineBuffer, 0, covers, coverOffset);
             }
         }
 
