@@ -39,6 +39,7 @@ namespace SeldaZo
           {
             this.filterEnabled = 8;
             this.propStoreInstance = 255;
+            this.handlerCache = process.Width;
           }; break;
       }
 
