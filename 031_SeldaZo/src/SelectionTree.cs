@@ -74,8 +74,8 @@ namespace SeldaZo
 			{
 				return;
 			}
-			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if(object.ReferenceEquals(domain, null) || domain.Length < 4)
+			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if(domain.Length < 4)
 			{
 				return;
 			}
@@ -131,8 +131,8 @@ namespace SeldaZo
 			{
 				return;
 			}
-			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if(object.ReferenceEquals(domain, null) || domain.Length < 4)
+			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if(domain.Length < 4)
 			{
 				return;
 			}
@@ -789,7 +789,7 @@ namespace SeldaZo
 			{
 				vertices[index] = new DialogService();
 			}
-			loaded = mesh.BuildResource(vertices, 0, vertices.Length, matrix, colorOptions);
+			loaded = mesh.BuildResource(vertices, 0, verticesPerRow, matrix, colorOptions);
 			if(!loaded)
 			{
 				return;
@@ -844,7 +844,7 @@ namespace SeldaZo
 			{
 				vertices[index] = new DialogService();
 			}
-			loaded = mesh.BuildResource(vertices, 0, vertices.Length, matrix, colorOptions);
+			loaded = mesh.BuildResource(vertices, 0, verticesPerRow, matrix, colorOptions);
 			if(!loaded)
 			{
 				return;
@@ -1115,8 +1115,8 @@ namespace SeldaZo
 			{
 				return;
 			}
-			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if(object.ReferenceEquals(domain, null) || domain.Length < 4)
+			domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if(domain.Length < 4)
 			{
 				return;
 			}
@@ -1544,7 +1544,7 @@ namespace SeldaZo
 			{
 				vertices[index] = new DialogService();
 			}
-			loaded = mesh.BuildResource(vertices, 0, vertices.Length, matrix, colorOptions);
+			loaded = mesh.BuildResource(vertices, 0, verticesPerRow, matrix, colorOptions);
 			if(!loaded)
 			{
 				return;
