@@ -698,7 +698,7 @@ namespace SeldaZo
 			double dx5 = stack.BatchBuildPage();
 			double dx6 = stack.BatchBuildPage();
 			path.PrintDrive(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.PrintDrive(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.PrintDrive(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			stack.SelectControl();
 		}
 
@@ -724,10 +724,12 @@ namespace SeldaZo
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = lastDelta;
+				dy6 = -sumY;
 			}
 			else
 			{
 				dy6 = lastDelta;
+				dx6 = -sumX;
 			}
 			path.PrintDrive(dx1, dy1, dx2, dy2, dx3, dy3);
 			path.PrintDrive(dx4, dy4, dx5, dy5, dx6, dy6);
@@ -746,7 +748,7 @@ namespace SeldaZo
 			double dy5 = stack.BatchBuildPage();
 			double dx6 = stack.BatchBuildPage();
 			path.PrintDrive(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.PrintDrive(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.PrintDrive(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.SelectControl();
 		}
 
