@@ -51,7 +51,7 @@ namespace SeldaZo
 				this.buffer[2 * i + 1] = alpha;
 			}
 			byte[][] bitmap = this.surface.Bitmap;
-			this.variableID.RegisterTemplate(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.buffer, offset * 2, mask, maskOffset);
+			this.variableID.RegisterTemplate(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ClearView(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
