@@ -111,8 +111,8 @@ namespace SeldaZo
         {
             // Maps the raw value linearly onto the decode range, e.g. with 8 bits, 0 gives xMin
             // and 255 gives xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+            x = xMin + unchecked((uint)reader.ReadBits(bitsPerCoordinate)) * (xMax - xMin) / unchecked((uint)coordinateMax);
+            y = yMin + unchecked((uint)reader.ReadBits(bitsPerCoordinate)) * (yMax - yMin) / unchecked((uint)coordinateMax);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorComponents)
@@ -129,8 +129,16 @@ namespace SeldaZo
             
             byte[] color = new byte[3];
 
-            if (functions.Length != 0){
-                colorComponent = functions[functions.Length - 1].Calculate(colorComponent);
+            if (functions.Length == 1){
+                colorComponent = functions[0].Calculate(colorComponent);
+            }
+            else if (functions.Length > 1){
+                double[] output = new double[functions.Length];
+                for (int j = 0; j < functions.Length; j++)
+                {
+                    output[j] = functions[j].Calculate(colorComponent)[0];
+                }
+                colorComponent = output;
             }
 
             colorSpace.ConvertToRgb(colorComponent, 0, color, 0, colorComponents);
