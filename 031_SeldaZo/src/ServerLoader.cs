@@ -70,9 +70,9 @@ namespace SeldaZo
 						// render updated color data
 
 						byte[][] array2D = this.activeName.Bitmap;
-						// The source offset is doubled to match the two-byte layout of the working
-						// buffer.
-						this.activeVariable.CloseAssistant(array2D[keywordsDisposed - this.activeName.Bounds.Y1], 2 * (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 2 * handlerCollection, activeVariable, lockCount);
+						// The working buffer was filled from index 0, so it is read from
+						// offset 0.
+						this.activeVariable.CloseAssistant(array2D[keywordsDisposed - this.activeName.Bounds.Y1], 2 * (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 0, activeVariable, lockCount);
 				}
 
 				internal override void EnableQueue(PdfRenderingSurface activeName, int keywordsDisposed, int filterID, int cancelCollection, int handlerCollection, int activeVariable, int lockCount, IMaskRenderingSurface lockID, int valuesHandle)
