@@ -814,7 +814,7 @@ namespace SeldaZo
             // The flex stays horizontal apart from the single dy2 rise, which is taken back on the
             // second curve.
             path.DisposeResource(dx1, 0.0, dx2, dy2, dx3, 0.0);
-            path.DisposeResource(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+            path.DisposeResource(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 
             stack.LoadSolution();
         }
@@ -832,7 +832,7 @@ namespace SeldaZo
             double dx6 = stack.IncreaseConfig();
 
             path.DisposeResource(dx1, dy1, dx2, dy2, dx3, 0.0);
-            path.DisposeResource(dx4, 0.0, dx5, dy5, dx6, 0.0);
+            path.DisposeResource(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.LoadSolution();
         }
