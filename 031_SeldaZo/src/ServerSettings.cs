@@ -48,7 +48,7 @@ namespace SeldaZo
             }
             this.windowInstance.ConnectCommand(this.nextValues.Bitmap,
                 ((messageSet - this.nextValues.Bounds.Y1) * this.nextValues.parentName + nextValues - this.nextValues.Bounds.X1) * 4,
-                lineCount, this.messageSet, nameInstance * 4, windowInstance, parentName);
+                lineCount, this.messageSet, 0, windowInstance, parentName);
         }
         internal override void ExtractFunction(PdfRenderingSurface nextValues, int messageSet, int lineCount,
             int optionsToken, int nameInstance, int windowInstance, int parentName, IMaskRenderingSurface windowCache, int nextId)
