@@ -66,8 +66,8 @@ namespace SeldaZo
 
 			}
 			byte[][] bitmap = handler.Bitmap;
-			// The scratch offset is colorOffset * 2, although the scratch was filled from index 0.
-			this.previousLog.FindCommand(bitmap[y - handler.Bounds.Y1], ((x - handler.Bounds.X1) << 1), count, (byte[])next, (colorOffset << 1), mask, maskOffset);
+			// The scratch offset is 0, since the scratch was filled from index 0.
+			this.previousLog.FindCommand(bitmap[y - handler.Bounds.Y1], ((x - handler.Bounds.X1) << 1), count, (byte[])next, 0, mask, maskOffset);
 		}
 
 
