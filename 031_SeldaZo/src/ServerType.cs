@@ -1,3 +1,4 @@
+using System;
 using MivaFen.Graphics;
 using MivaFen.Rendering.Core;
 using MivaFen.Rendering.RenderingSurfaces;
@@ -71,13 +72,16 @@ namespace SeldaZo
 							// Source-over alpha is sa + da - sa*da. For example, sa=128 and da=128
 							// give 256 - 64 = 192.
 							destA = (byte)((srcA + destA) - ((srcA * destA + 255) >> 8));
-							// This is source-over on premultiplied values, and the result stays
-							// premultiplied while the other branch stores unpremultiplied
-							// channels. Each product is at most 255*255, so the sum fits in an int
-							// before the shift.
+							// This is source-over on premultiplied values, and the result is
+							// unpremultiplied by the new alpha so that it is stored in the same
+							// form as the other branch. Each product is at most 255*255, so the sum
+							// fits in an int before the shift.
 							destR = (byte)(((sr * dr) + (sr * inv_da) + (dr * inv_sa) + 255) >> 8);
 							destG = (byte)(((sg * dg) + (sg * inv_da) + (dg * inv_sa) + 255) >> 8);
 							destB = (byte)(((sb * db) + (sb * inv_da) + (db * inv_sa) + 255) >> 8);
+							destR = (byte)Math.Min(255, destR * 255 / destA);
+							destG = (byte)Math.Min(255, destG * 255 / destA);
+							destB = (byte)Math.Min(255, destB * 255 / destA);
 						}
 						else
 						{
@@ -146,6 +150,9 @@ namespace SeldaZo
 							destR = (byte)(((sr * dr) + (sr * inv_da) + (dr * inv_sa) + 255) >> 8);
 							destG = (byte)(((sg * dg) + (sg * inv_da) + (dg * inv_sa) + 255) >> 8);
 							destB = (byte)(((sb * db) + (sb * inv_da) + (db * inv_sa) + 255) >> 8);
+							destR = (byte)Math.Min(255, destR * 255 / destA);
+							destG = (byte)Math.Min(255, destG * 255 / destA);
+							destB = (byte)Math.Min(255, destB * 255 / destA);
 						}
 						else
 						{
@@ -212,6 +219,9 @@ namespace SeldaZo
 							destR = (byte)(((sr * dr) + (sr * inv_da) + (dr * inv_sa) + 255) >> 8);
 							destG = (byte)(((sg * dg) + (sg * inv_da) + (dg * inv_sa) + 255) >> 8);
 							destB = (byte)(((sb * db) + (sb * inv_da) + (db * inv_sa) + 255) >> 8);
+							destR = (byte)Math.Min(255, destR * 255 / destA);
+							destG = (byte)Math.Min(255, destG * 255 / destA);
+							destB = (byte)Math.Min(255, destB * 255 / destA);
 						}
 						else
 						{
@@ -279,6 +289,9 @@ namespace SeldaZo
 							destR = (byte)(((sr * dr) + (sr * inv_da) + (dr * inv_sa) + 255) >> 8);
 							destG = (byte)(((sg * dg) + (sg * inv_da) + (dg * inv_sa) + 255) >> 8);
 							destB = (byte)(((sb * db) + (sb * inv_da) + (db * inv_sa) + 255) >> 8);
+							destR = (byte)Math.Min(255, destR * 255 / destA);
+							destG = (byte)Math.Min(255, destG * 255 / destA);
+							destB = (byte)Math.Min(255, destB * 255 / destA);
 						}
 						else
 						{
