@@ -135,7 +135,7 @@ namespace SeldaZo
 			}
 
 			// For 32 bits the shift would wrap, so -1 is stored; ReadCoordinates divides by this
-			// value.
+			// value read as unsigned.
 			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponent = (1 << bitsPerComponent) - 1;
 
@@ -236,8 +236,8 @@ namespace SeldaZo
 		{
 			// Maps the raw value linearly onto the decode range, e.g. 8 bits, raw 255, range
 			// 0..100 gives 100; raw 0 gives xMin.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinate;
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinate;
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinate;
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinate;
 		}
 
 		/// <summary>
