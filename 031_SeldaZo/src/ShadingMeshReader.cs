@@ -111,8 +111,8 @@ namespace SeldaZo
 		{
 			// Maps the raw value linearly onto Decode's range: with 8 bits, 255 gives xMax and 0
 			// gives xMin.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)(uint)this.maxCoordinateValue;
+			y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)(uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int renderingIntent)
