@@ -30,8 +30,7 @@ namespace SeldaZo
 				case 1:
 
 					outputCache = 1;
-					// Row strides round up to whole bytes; 8-bit data leaves the stride unset
-					// here.
+					// Row strides round up to whole bytes.
 					firstManager = (adaptAction.Width + 7)/8;
 					break;
 
@@ -50,6 +49,7 @@ namespace SeldaZo
 				default:
 
 					outputCache = 255;
+					firstManager = adaptAction.Width;
 					break;
 			}
 		} // method
