@@ -99,8 +99,8 @@ internal class DeviceInvoker
         renderingMatrix.Translate(0.0 - pageBox.LLX, 0.0 - pageBox.URY);
         renderingMatrix.Multiply(PdfMatrix.ScaledMatrix(scaleX, 0.0 - scaleY), true);
         renderingMatrix.Multiply(PdfMatrix.RotatedMatrix(this.page.Rotation), true);
-        // Either option key turns on the next-gen engine here. RenderPageContent then sets
-        // nextGenEngine again from "Quadrifoglio" alone.
+        // Either option key turns on the next-gen engine here, and RenderPageContent sets
+        // nextGenEngine again from the same two keys.
         if(options.ContainsKey("Quadrifoglio") || options.ContainsKey("Experimental"))
         {
             this.nextGenEngine = true;
@@ -185,7 +185,7 @@ internal class DeviceInvoker
         layerConfiguration = settings.DisconnectBookmark;
         fontSubstitution = settings.FontSubstitution;
         globalCache = settings.GlobalCache;
-        this.nextGenEngine = options.ContainsKey("Quadrifoglio");
+        this.nextGenEngine = options.ContainsKey("Quadrifoglio") || options.ContainsKey("Experimental");
         errorHandling = settings.ErrorHandling;
         PdfStandardRectangle pageBox = page.CropBox;
         if(pageBox == (PdfStandardRectangle)null)
@@ -383,7 +383,7 @@ internal class DeviceInvoker
         layerConfiguration = settings.DisconnectBookmark;
         fontSubstitution = settings.FontSubstitution;
         globalCache = settings.GlobalCache;
-        this.nextGenEngine = options.ContainsKey("Quadrifoglio");
+        this.nextGenEngine = options.ContainsKey("Quadrifoglio") || options.ContainsKey("Experimental");
         errorHandling = settings.ErrorHandling;
         imageDecoderContext = new PdfImageDecoderContext();
         imageDecoderContext.DecodeForRendering = options.ContainsKey("FastJpegHandling");
