@@ -344,8 +344,7 @@ namespace SeldaZo
                 if (0 != outputCache[windowAvailable + index])
                 {
                     r1 = r1 = lastFilter[previousManager + 2 * index];
-                    // g1 receives the alpha byte but is never used afterwards. Only r1 and a1 are
-                    // scaled by coverage.
+                    // g1 receives the alpha byte but is never used afterwards.
                     a1 = g1 = lastFilter[previousManager + 2 * index + 1];
 
                     if (255 > outputCache[windowAvailable + index])
