@@ -62,7 +62,7 @@ namespace SeldaZo
 							byte a4 = (byte)(255 - a);
 							byte a3 = (byte)(255 - h);
 
-							// Overlay picks per channel by comparing the premultiplied back value with
+							// Overlay picks per channel by comparing the premultiplied back with
 							// half the back alpha. Darker backs use the multiply form 2*s*b,
 							// lighter ones the screen form. The 2*(int) casts keep the comparison
 							// in int, so 2*b cannot wrap as a byte.
