@@ -280,10 +280,10 @@ namespace SeldaZo
             }
           }
 
-          this.nodeInstance.Push(display && this.syncObjectList);
           // Visibility is the AND of the enclosing flag and this group. Content inside a hidden
           // group stays hidden even if an inner group is on.
           this.syncObjectList = display && this.syncObjectList;
+          this.nodeInstance.Push(this.syncObjectList);
         }
 
         return;
