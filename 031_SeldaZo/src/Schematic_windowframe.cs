@@ -50,7 +50,8 @@ namespace SeldaZo
                     this.bytesPerRow = (image.Width + 1) / 2;
                     break;
                 default:
-                    // For other depths the mask keeps the whole byte and each row holds one byte per sample.
+                    // For other depths the mask keeps the whole byte and each row holds one byte per
+                    // sample.
                     this.valueMask = (int)byte.MaxValue;
                     this.bytesPerRow = image.Width;
                     break;
