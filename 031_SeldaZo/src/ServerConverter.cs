@@ -717,19 +717,17 @@ namespace SeldaZo
 			double sumX = dx1 + dx2 + dx3 + dx4 + dx5;
 			double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 			double lastDelta = stack.BatchBuildPage();
-			double dx6 = 0.0;
-			double dy6 = 0.0;
+			double dx6 = -sumX;
+			double dy6 = -sumY;
 			// The last point moves along the dominant axis of the accumulated displacement; the
 			// other coordinate returns to the start.
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = lastDelta;
-				dy6 = -sumY;
 			}
 			else
 			{
 				dy6 = lastDelta;
-				dx6 = -sumX;
 			}
 			path.PrintDrive(dx1, dy1, dx2, dy2, dx3, dy3);
 			path.PrintDrive(dx4, dy4, dx5, dy5, dx6, dy6);
