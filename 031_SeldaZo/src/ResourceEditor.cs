@@ -110,7 +110,7 @@ namespace SeldaZo
 
             int i1 = 0;
             int i2 = 1;
-            ProcessResolver rg2 = m_header[i2];
+            ProcessResolver rg2;
 
             while (i2 < m_header.Count)
             {
