@@ -828,22 +828,11 @@ namespace SeldaZo {
             // If the first tile would start to the right of or below the clip's top-left corner,
             // one more column or row is prepended so the tiled rectangle fully covers the clip.
             int patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
-            if (patternX0 > transperencyBox.X1)
-            {
-                i1--;
-                patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
-            }
+            if (patternX0 > transperencyBox.X1) i1--;
             int patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
-            if (patternY0 > transperencyBox.Y1)
-            {
-                j1--;
-                patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
-            }
-            if (isWalkThrough)
-            {
-                patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
-                patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
-            }
+            if (patternY0 > transperencyBox.Y1) j1--;
+            patternX0 = (int)(completionBuilder.TX + i1 * width + 0.5);
+            patternY0 = (int)(completionBuilder.TY + j1 * height + 0.5);
 
             // The tiled rectangle spans every counted column and row. For example, columns 1 to 5
             // with a 10-pixel tile give 50 pixels. When the count is zero or negative, nothing is
