@@ -43,6 +43,7 @@ namespace SeldaZo
 		private PdfMatrix pageMatrix; // Used for converting PDF coordinates into WPF coordinates.
 
 		private PdfMatrix formMatrix;
+		private Stack<PdfMatrix> formMatrixStack = new Stack<PdfMatrix>(); // Saves formMatrix while a soft mask is built.
 
 		/// <summary>
 		/// The page box is measured in PDF units and one unit becomes one WPF unit. For a 90 or 270
@@ -850,6 +851,7 @@ namespace SeldaZo
 				canvasState.QVRenderingMatrix = pageMatrix;
 				currentCanvas.Tag = canvasState;
 
+				formMatrixStack.Push(formMatrix);
 				object[] item = managerSet.DisplayItem as object[];
 				GraphicSoftMask softMask = item[0] as GraphicSoftMask;
 				double[] box = item[1] as double[];
@@ -935,6 +937,7 @@ namespace SeldaZo
 				currentCanvas = canvasStack.Peek();
 				XamlCanvasState canvasState = (XamlCanvasState)currentCanvas.Tag;
 				pageMatrix = canvasState.QVRenderingMatrix;
+				formMatrix = formMatrixStack.Pop();
 
 				if (state.InsertComponent.Canvas != null)
 				{
