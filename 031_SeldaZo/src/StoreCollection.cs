@@ -130,7 +130,10 @@ internal class StoreCollection
             // the whole rasterizer first.
             if (nodeList.AllocateAssistant)
             {
+                PdfFillMode savedMode = fillMode;
                 ToggleDrive();
+                fillMode = savedMode;
+                hasClip = true;
             }
 
             if (state == PathStatus.Open)
