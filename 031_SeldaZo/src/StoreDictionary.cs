@@ -302,13 +302,19 @@ namespace SeldaZo
             double x1;
             double y1;
             gs.CTM.TransformPoint(prn.URX, prn.URY, out x1, out y1);
-            // Only two corners are transformed, then reordered with Min and Max, so a flipping
+            double x2;
+            double y2;
+            gs.CTM.TransformPoint(prn.LLX, prn.URY, out x2, out y2);
+            double x3;
+            double y3;
+            gs.CTM.TransformPoint(prn.URX, prn.LLY, out x3, out y3);
+            // All four corners are transformed, then reordered with Min and Max, so a flipping
             // transform such as a negative y scale still gives LL below UR; under rotation the box
-            // from two corners can be smaller than the true extent.
-            prn.LLX = Math.Min(x0, x1);
-            prn.LLY = Math.Min(y0, y1);
-            prn.URX = Math.Max(x0, x1);
-            prn.URY = Math.Max(y0, y1);
+            // covers the whole transformed extent.
+            prn.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+            prn.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+            prn.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+            prn.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
             prn.DisplayItem = gp.SearchDisk();
             prn.CTM = new PdfMatrix(gs.CTM);
@@ -351,16 +357,22 @@ namespace SeldaZo
 
             double x0;
             double y0;
-            // Same two-corner transform as for strokes, with no line-width padding because a fill
+            // Same four-corner transform as for strokes, with no line-width padding because a fill
             // does not extend past its path.
             gs.CTM.TransformPoint(prn.LLX, prn.LLY, out x0, out y0);
             double x1;
             double y1;
             gs.CTM.TransformPoint(prn.URX, prn.URY, out x1, out y1);
-            prn.LLX = Math.Min(x0, x1);
-            prn.LLY = Math.Min(y0, y1);
-            prn.URX = Math.Max(x0, x1);
-            prn.URY = Math.Max(y0, y1);
+            double x2;
+            double y2;
+            gs.CTM.TransformPoint(prn.LLX, prn.URY, out x2, out y2);
+            double x3;
+            double y3;
+            gs.CTM.TransformPoint(prn.URX, prn.LLY, out x3, out y3);
+            prn.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+            prn.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+            prn.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+            prn.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
             prn.DisplayItem = gp.SearchDisk();
             prn.CTM = new PdfMatrix(gs.CTM);
