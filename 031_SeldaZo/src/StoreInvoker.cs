@@ -870,9 +870,9 @@ namespace SeldaZo
                 vertices[index] = new EditorSerializer();
             }
 
-            // The first read fills both rows. If fewer than two rows are available, nothing is
+            // The first read fills the first row. If fewer than two rows are available, nothing is
             // drawn.
-            if (!reader.ListPane(vertices, 0, vertices.Length, matrix, colorOptions))
+            if (!reader.ListPane(vertices, 0, verticesPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -937,7 +937,7 @@ namespace SeldaZo
                 vertices[index] = new EditorSerializer();
             }
 
-            if (!reader.ListPane(vertices, 0, vertices.Length, matrix, colorOptions))
+            if (!reader.ListPane(vertices, 0, verticesPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -1689,7 +1689,7 @@ namespace SeldaZo
 
 
         /// <summary>
-        /// Whole-page version of the lattice mesh. It reads two rows first, then one row per band
+        /// Whole-page version of the lattice mesh. It reads one row first, then one row per band
         /// until a read fails.
         /// </summary>
         internal static void ExtractReference(MivaFen.Rendering.Core.GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, MivaFen.Graphics.PdfMatrix matrix, int alpha, int colorOptions)
@@ -1712,7 +1712,7 @@ namespace SeldaZo
                 vertices[index] = new EditorSerializer();
             }
 
-            if (!reader.ListPane(vertices, 0, vertices.Length, matrix, colorOptions))
+            if (!reader.ListPane(vertices, 0, verticesPerRow, matrix, colorOptions))
             {
                 return;
             }
