@@ -322,14 +322,23 @@ namespace SeldaZo
 						{
 							// Invalid hex after '#' keeps both characters literally.
 							buffer[index++] = 35;
-							buffer[index++] = (byte)first;
-							buffer[index++] = (byte)second;
+							if (index < buffer.Length)
+							{
+								buffer[index++] = (byte)first;
+							}
+							if (index < buffer.Length)
+							{
+								buffer[index++] = (byte)second;
+							}
 						}
 					}
 					else
 					{
 						buffer[index++] = 35;
-						buffer[index++] = (byte)first;
+						if (index < buffer.Length)
+						{
+							buffer[index++] = (byte)first;
+						}
 					}
 					if (!done && high != -1 && low != -1)
 					{
@@ -356,7 +365,7 @@ namespace SeldaZo
 		internal int PublishConnection(byte[] buffer)
 		{
 			int index = 0;
-			int length = 0;
+			int length = -1;
 			int depth = 1;
 			int code = 0;
 			int c = 0;
@@ -471,6 +480,25 @@ namespace SeldaZo
 					break;
 				}
 			}
+			if (length < 0)
+			{
+				length = index;
+				while (depth > 0 && (c = this.stream.ReadByte()) != -1)
+				{
+					if (c == 92)
+					{
+						this.stream.ReadByte();
+					}
+					else if (c == 40)
+					{
+						depth++;
+					}
+					else if (c == 41)
+					{
+						depth--;
+					}
+				}
+			}
 			return length;
 		}
 		/// <summary>
@@ -480,7 +508,7 @@ namespace SeldaZo
 		internal int LoadEditor(byte[] buffer)
 		{
 			int index = 0;
-			int result = 0;
+			int result = -1;
 			bool haveHigh = false;
 			int high = 0;
 			while (index < buffer.Length)
@@ -542,6 +570,16 @@ namespace SeldaZo
 					}
 					break;
 				}
+			}
+			if (result < 0)
+			{
+				result = index;
+				int c;
+				do
+				{
+					c = this.stream.ReadByte();
+				}
+				while (c != 62 && c != -1);
 			}
 			return result;
 		}
