@@ -44,7 +44,7 @@ namespace SeldaZo
                 this.pixel[(count * 4) + 2] = (byte)(colors[colorOffset + count] & 0xff);
             }
             this.currentGenerator.EditStore(BlendTarget.Bitmap, ((y - BlendTarget.Bounds.Y1) * BlendTarget.Width + (x - BlendTarget.Bounds.X1)) * 4, length,
-                this.pixel, colorOffset * 4, coverage, coverageOffset);
+                this.pixel, 0, coverage, coverageOffset);
         }
 
         internal override void LoadView(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskStart)
