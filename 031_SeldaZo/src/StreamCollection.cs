@@ -92,7 +92,7 @@ namespace SeldaZo
         public static StreamCollection ResolveClient(StreamCollection stepper)
         {
             // Undoes InsertXmlFile, taking back the extra unit first when the last step added one.
-            if (stepper.error <= stepper.remainder)
+            if (stepper.error + stepper.divisor <= stepper.remainder)
             {
                 stepper.error += stepper.divisor;
                 stepper.value--;
