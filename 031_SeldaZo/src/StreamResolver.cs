@@ -670,7 +670,7 @@ namespace SeldaZo
 			var fontBBox = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 			if (fontBBox != null)
 			{
-				if (fontBBox.Length == 6)
+				if (fontBBox.Length == 4)
 				{
 					document.ResolveStub = EmulatorDesigner.EnableVector(fontBBox);
 				}
