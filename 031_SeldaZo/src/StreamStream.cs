@@ -266,6 +266,9 @@ namespace SeldaZo
 				threadCount = 1;
 			}
 
+			bool printText = settings.RenderText;
+			bool printImages = settings.RenderImages;
+			bool printGraphics = settings.RenderGraphics;
 			try
 			{
 				Database streamInvoker = new Database(globalCache, pageIndex, renderingErrors, workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.BuildBuilder, useThreads, threadCount);
@@ -290,11 +293,8 @@ namespace SeldaZo
 				}
 
 				// Annotations are always drawn with text, images and graphics enabled, whatever
-				// the page filters are. The filters are put back only on the normal path; an early
-				// return on cancel, or an exception, leaves them all set to true.
-				bool printText = settings.RenderText;
-				bool printImages = settings.RenderImages;
-				bool printGraphics = settings.RenderGraphics;
+				// the page filters are. The filters are put back when rendering ends, on every
+				// path.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
@@ -371,6 +371,12 @@ namespace SeldaZo
 
 				PdfRenderingError err = new PdfRenderingError(pageIndex, PdfRenderingErrorType.GenericError, e.Message);
 				renderingErrors.Add(err);
+			}
+			finally
+			{
+				settings.RenderText = printText;
+				settings.RenderImages = printImages;
+				settings.RenderGraphics = printGraphics;
 			}
 		}
 
@@ -758,7 +764,7 @@ namespace SeldaZo
 					PdfTransparencyGroup tg = frm.TransparencyGroup as PdfTransparencyGroup;
 					if (tg != null)
 					{
-						if (gstate.BlendMode == PdfBlendMode.Normal && !isNextGenEngine)
+						if (gstate.BlendMode == PdfBlendMode.Normal && gstate.GenerateRegistry == null && !isNextGenEngine)
 						{
 							FormDictionary.SortOutline(anMatrix, bbox);
 						}
