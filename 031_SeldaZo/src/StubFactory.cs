@@ -18,6 +18,7 @@ namespace SeldaZo
       byte[] buffer = new byte[65536];
       int bytesRead = buffer.Length;
       long position = Position;
+      Position = 0;
       // Stops after the first short read, which marks the end of the data.
       while (bytesRead == buffer.Length)
       {
