@@ -80,10 +80,10 @@ namespace SeldaZo
 
             blendBits = this.surface.Bitmap[y - this.surface.Bounds.Y1];
 
-            // Source offset is doubled because each buffered pixel takes two bytes, yet the buffer
-            // is filled from index 0, so this only lines up when colorsOffset is zero.
+            // Source offset is zero because the buffer is filled from index 0, two bytes per
+            // pixel.
             this.activeFont.DisconnectOutline(blendBits, x - this.surface.Bounds.X1, count,
-                this.buffer, colorsOffset * 2, alpha, alphaOffset);
+                this.buffer, 0, alpha, alphaOffset);
         }
 
         internal override void TestGroup(PdfRenderingSurface groupSurface, int groupX, int groupY, int width, int height,
