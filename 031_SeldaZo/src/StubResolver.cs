@@ -280,13 +280,17 @@ namespace SeldaZo
             {
                 uriInitialized = uriInitialized.Substring(f + 1);
             }
-            // Checking "PS" before "MT" means a name ending in "MTPS" loses both suffixes, while
-            // one ending in "PSMT" only loses "MT".
+            // Checking "PS" both before and after "MT" means a name ending in "MTPS" or "PSMT"
+            // loses both suffixes.
             if (uriInitialized.EndsWith("PS"))
             {
                 uriInitialized = uriInitialized.Remove(uriInitialized.Length - 2, 2);
             }
             if (uriInitialized.EndsWith("MT"))
+            {
+                uriInitialized = uriInitialized.Remove(uriInitialized.Length - 2, 2);
+            }
+            if (uriInitialized.EndsWith("PS"))
             {
                 uriInitialized = uriInitialized.Remove(uriInitialized.Length - 2, 2);
             }
