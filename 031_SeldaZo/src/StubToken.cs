@@ -108,7 +108,7 @@ namespace SeldaZo
 			}
 			else
 			{
-				return ExtractReference(backdrop, doubled);
+				return ExtractReference(backdrop, doubled - 255);
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace SeldaZo
 
 				if (backdrop < 64)
 				{
-					d = RebuildStore(RebuildStore((backdrop << 4) - 12, backdrop) + 4, backdrop);
+					d = RebuildStore(RebuildStore((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
 				}
 				else
 				{
