@@ -670,7 +670,7 @@ namespace SeldaZo
             {
                 currentRowVertices[k] = new DiskCollection();
             }
-            if (!vertexReader.CloneBuilder(currentRowVertices, 0, currentRowVertices.Length, transform, conversionOption)) return;
+            if (!vertexReader.CloneBuilder(currentRowVertices, 0, verticesPerRow, transform, conversionOption)) return;
 
             int curRow = 0;
             int preStart, curStart;
@@ -710,7 +710,7 @@ namespace SeldaZo
             {
                 currentRowVertices[k] = new DiskCollection();
             }
-            if (!vertexReader.CloneBuilder(currentRowVertices, 0, currentRowVertices.Length, transform, conversionOption)) return;
+            if (!vertexReader.CloneBuilder(currentRowVertices, 0, verticesPerRow, transform, conversionOption)) return;
 
             int curRow = 0;
             int preStart, curStart;
@@ -1316,7 +1316,7 @@ namespace SeldaZo
             {
                 currentRowVertices[k] = new DiskCollection();
             }
-            if (!vertexReader.CloneBuilder(currentRowVertices, 0, currentRowVertices.Length, transform, conversionOption)) return;
+            if (!vertexReader.CloneBuilder(currentRowVertices, 0, verticesPerRow, transform, conversionOption)) return;
 
             int curRow = 0;
             int preStart, curStart;
