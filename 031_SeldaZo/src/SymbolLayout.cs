@@ -35,6 +35,7 @@ namespace SeldaZo
 
 		private PdfMatrix renderingMatrix;
 		private PdfMatrix pageMatrix;
+		private Stack<PdfMatrix> pageMatrixStack = new Stack<PdfMatrix>();
 
 		// Methods
 		internal SymbolLayout(PdfRendererSettings rendererSettings, PdfStandardRectangle pageBox, int rotation)
@@ -967,11 +968,8 @@ namespace SeldaZo
 			if (pointY > bbox.Y1)
 				jMin--;
 
-			if (is90Rotated == true)
-			{
-				pointX = (int)(matrix.TX + (iMin * patBBoxTransW) + 0.5);
-				pointY = (int)(matrix.TY + (jMin * patBBoxTransH) + 0.5);
-			}
+			pointX = (int)(matrix.TX + (iMin * patBBoxTransW) + 0.5);
+			pointY = (int)(matrix.TY + (jMin * patBBoxTransH) + 0.5);
 
 			// The rectangle spans the whole number of cells at the rounded-up cell size. For
 			// example, 4 cells of 12.3 give 4 * 13 = 52.
@@ -1021,6 +1019,7 @@ namespace SeldaZo
 				childState.QVRenderingMatrix = this.renderingMatrix;
 
 				this.currentCanvas.Tag = childState;
+				this.pageMatrixStack.Push(this.pageMatrix);
 
 				object[] shObject = this.keywordsInstance.DisplayItem as object[];
 				GraphicSoftMask mask = shObject[0] as GraphicSoftMask;
@@ -1119,6 +1118,7 @@ namespace SeldaZo
 
 				XamlCanvasState savedState = (XamlCanvasState)currentCanvas.Tag;
 				this.renderingMatrix = savedState.QVRenderingMatrix;
+				this.pageMatrix = this.pageMatrixStack.Pop();
 
 				if (graphicsState.AllocateDockingPane.Canvas != null)
 				{
