@@ -72,7 +72,7 @@ namespace SeldaZo
                     }
                 }
 
-                for (int count = Math.Min(width, this.currentData - left - x); x < count; x++)
+                for (int count = Math.Min(width, this.currentData - left); x < count; x++)
                 {
                     sourceX = left + x;
                     int byteOffset = sourceX / pixelsPerByte + sourceRowOffset;
