@@ -75,14 +75,14 @@ namespace SeldaZo
                 green = (byte)((iccProfileData[offset + i] >> 8) & 0xFF);
                 blue  = (byte)(iccProfileData[offset + i] & 0XFF);
 
-                // Each pixel is stored as grey then alpha, so the source offset is offset*2.
+                // Each pixel is stored as grey then alpha from the start of the scratch buffer.
                 this.currentColor[2 * i + 0] = (byte)((red + green + blue) / 3);
                 this.currentColor[2 * i + 1] = alpha;
             }
 
             byte[][] bitmap = this.backupState.Bitmap;
             this.activePath.CloneMenu(bitmap[base_y - this.backupState.Bounds.Y1],
-                base_x - this.backupState.Bounds.X1, userData, this.currentColor, offset * 2, currentColor, offsetInByteArray);
+                base_x - this.backupState.Bounds.X1, userData, this.currentColor, 0, currentColor, offsetInByteArray);
         }
 
         internal override void RegisterQueue(PdfRenderingSurface backdropSurface, Int32 backdrop_x, Int32 backdrop_y, Int32 surfaceWidth, Int32 surfaceHeight, Int32 destinationX, Int32 destinationY, IMaskRenderingSurface mask_surface, Int32 mask_x)
