@@ -915,7 +915,7 @@ namespace SeldaZo
 
 			var showHeight = urlList[PdfNames.FontBBox] as PdfCosArray;
 
-			if (showHeight != null && showHeight.Length == 6)
+			if (showHeight != null && showHeight.Length == 4)
 				mixedResources.ToggleEmulator = ServerSet.TestPartition(showHeight);
 
 
