@@ -689,7 +689,7 @@ namespace SeldaZo
                     }
                     else if (name.Value == "Identity-V")
                     {
-                        font.FindSymbol = NodeInvoker.OrderContext(true, 2);
+                        font.FindSymbol = NodeInvoker.OrderContext(false, 2);
                     }
                 }
 
@@ -986,9 +986,9 @@ namespace SeldaZo
             PdfCosArray fBBox = builder[PdfNames.FontBBox] as PdfCosArray;
             if (fBBox != null)
             {
-                // FontBBox is only taken when the array has six entries. A normal four-number box
-                // is ignored here.
-                if (fBBox.Length == 6)
+                // FontBBox is only taken when the array has four entries. Other lengths are
+                // ignored here.
+                if (fBBox.Length == 4)
                 {
                     device.AddMenuItem = BitmapCollection.SearchEditor(fBBox);
                 }
