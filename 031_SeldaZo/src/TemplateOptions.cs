@@ -118,7 +118,7 @@ namespace SeldaZo
 		/// </summary>
 		public static TemplateOptions InsertPartition(TemplateOptions options)
 		{
-			if (options.modulo <= options.remainder)
+			if (options.modulo <= options.remainder - options.divisor)
 			{
 				options.modulo += options.divisor;
 				options.current--;
