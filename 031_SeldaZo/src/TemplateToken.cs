@@ -726,7 +726,7 @@ namespace SeldaZo
             double dx6 = fontToken.DetachAssembly();
 
             nextNode.ReplaceDirectory(dx1, 0, dx2, dy2, dx3, 0);
-            nextNode.ReplaceDirectory(dx4, 0, dx5, 0, dx6, 0);
+            nextNode.ReplaceDirectory(dx4, 0, dx5, -dy2, dx6, 0);
             fontToken.ChangeWindow();
         }
         private void EditForm(QueueDictionary fontToken, GraphicPath nextNode)
@@ -749,14 +749,16 @@ namespace SeldaZo
             double dx6 = 0;
             double dy6 = 0;
             // The final operand goes on the axis with the larger total displacement of the first
-            // five points; the other coordinate stays 0. For example, sums dx = 100 and dy = 20
-            // put it in dx6.
+            // five points; the other coordinate cancels that axis's total. For example, sums
+            // dx = 100 and dy = 20 put it in dx6.
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = last;
+                dy6 = -sumY;
             }
             else
             {
+                dx6 = -sumX;
                 dy6 = last;
             }
 
@@ -780,7 +782,7 @@ namespace SeldaZo
             double dx6 = fontToken.DetachAssembly();
 
             nextNode.ReplaceDirectory(dx1, dy1, dx2, dy2, dx3, 0);
-            nextNode.ReplaceDirectory(dx4, 0, dx5, dy5, dx6, 0);
+            nextNode.ReplaceDirectory(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             fontToken.ChangeWindow();
         }
         /// <summary>
