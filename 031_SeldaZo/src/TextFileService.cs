@@ -335,7 +335,8 @@ namespace SeldaZo
 								// with the byte that follows.
 								default:
 									item[i++] = 35;
-									item[i++] = (byte)num3;
+									if (i < item.Length)
+										item[i++] = (byte)num3;
 									flag2 = false;
 									break;
 
@@ -365,7 +366,8 @@ namespace SeldaZo
 								// '#'.
 								case -1:
 									item[i++] = 35;
-									item[i++] = (byte)num3;
+									if (i < item.Length)
+										item[i++] = (byte)num3;
 									flag = true;
 									break;
 
@@ -391,8 +393,10 @@ namespace SeldaZo
 									// are written unchanged.
 									default:
 										item[i++] = 35;
-										item[i++] = (byte)num3;
-										item[i++] = (byte)num4;
+										if (i < item.Length)
+											item[i++] = (byte)num3;
+										if (i < item.Length)
+											item[i++] = (byte)num4;
 										break;
 
 									case 48:
@@ -419,7 +423,8 @@ namespace SeldaZo
 
 									case -1:
 										item[i++] = 35;
-										item[i++] = (byte)num3;
+										if (i < item.Length)
+											item[i++] = (byte)num3;
 										flag = true;
 										break;
 
@@ -467,7 +472,7 @@ namespace SeldaZo
 		internal int ProcessMemory(byte[] item)
 		{
 			int i = 0;
-			int num = 0;
+			int num = item.Length;
 			int num2 = 1;
 			int num3 = 0;
 			while (i < item.Length)
@@ -616,6 +621,17 @@ namespace SeldaZo
 				item[i++] = (byte)num4;
 			}
 
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			for (int c = 0; num == item.Length && num2 > 0 && (c = this.item.ReadByte()) != -1; )
+			{
+				if (c == 92)
+					this.item.ReadByte();
+				else if (c == 40)
+					num2++;
+				else if (c == 41)
+					num2--;
+			}
+
 			return num;
 		}
 
@@ -626,7 +642,7 @@ namespace SeldaZo
 		internal int EnableQueue(byte[] item)
 		{
 			int i = 0;
-			int num = 0;
+			int num = item.Length;
 			var flag = false;
 			int num2 = 0;
 			while (i < item.Length)
@@ -704,6 +720,10 @@ namespace SeldaZo
 						break;
 				}
 			}
+
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (int c = 0; num == item.Length && c != -1 && c != 62; )
+				c = this.item.ReadByte();
 
 			return num;
 		}
