@@ -136,7 +136,7 @@ namespace SeldaZo
     }
 
     /// <summary>
-    /// Returns the first close command at or after the given item, or null. The exact sequence
+    /// Returns the first close command at or after the given item and before the next move, or null. The exact sequence
     /// move, line, close, end is reported as open, so a two-point segment is never drawn as a
     /// closed figure.
     /// </summary>
@@ -145,7 +145,10 @@ namespace SeldaZo
       if (activeVersion != null && activeVersion.ItemCommand == 1 && activeVersion.Next != null && activeVersion.Next.ItemCommand == 2 && activeVersion.Next.Next != null && activeVersion.Next.Next.ItemCommand == 6 && activeVersion.Next.Next.Next == null) {
         return null;
       }
-      for (; activeVersion != null; activeVersion = activeVersion.Next) {
+      for (MivaFen.Rendering.Core.GraphicPathItem figureStart = activeVersion; activeVersion != null; activeVersion = activeVersion.Next) {
+        if (activeVersion.ItemCommand == 1 && activeVersion != figureStart) {
+          break;
+        }
         if (activeVersion.ItemCommand == 6) {
           currentUri = activeVersion;
           break;
