@@ -728,7 +728,7 @@ namespace SeldaZo
 			PdfCosArray bboxArray = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 			if (bboxArray != null)
 			{
-				if (bboxArray.Length == 6)
+				if (bboxArray.Length == 4)
 				{
 					type3Fm.ClearGroup = AspectConverter.ShowStub(bboxArray);
 				}
