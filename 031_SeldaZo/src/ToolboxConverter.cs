@@ -97,7 +97,10 @@ namespace SeldaZo {
         internal void ReduceNode(int x, int y) {
             if (this.clipEnabled) {
                 if (this.handlerPosition.TestAssembly) {
+                    var savedMode = this.fillMode;
                     this.BuildResource();
+                    this.fillMode = savedMode;
+                    this.clipEnabled = true;
                 }
                 // The open subpath is closed first, so its closing edge also passes through the
                 // clipper.
@@ -213,7 +216,7 @@ namespace SeldaZo {
                         // opacity scales the winding count before the even-odd fold, so under
                         // even-odd it also changes the fold result.
                         scaledCover = (int)(cover * opacity);
-                        var alpha = this.ViewXmlFile((scaledCover << 9) - area, binary);
+                        var alpha = this.ViewXmlFile((int)(((cover << 9) - area) * opacity), binary);
                         if (alpha != 0) {
                             scanline.RegisterMemory(x, alpha);
                         }
