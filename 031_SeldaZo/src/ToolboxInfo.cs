@@ -234,8 +234,8 @@ namespace SeldaZo
 		{
 			// Linear map from the raw range onto the decode range: with 8 bits, min 0, max 100, a
 			// raw 51 gives 20.
-			x = decodeXMin + bitStream.ReadBits(bitsPerCoordinate) * (decodeXMax - decodeXMin) / coordinateMask;
-			y = decodeYMin + bitStream.ReadBits(bitsPerCoordinate) * (decodeYMax - decodeYMin) / coordinateMask;
+			x = decodeXMin + (System.UInt32)bitStream.ReadBits(bitsPerCoordinate) * (decodeXMax - decodeXMin) / (System.UInt32)coordinateMask;
+			y = decodeYMin + (System.UInt32)bitStream.ReadBits(bitsPerCoordinate) * (decodeYMax - decodeYMin) / (System.UInt32)coordinateMask;
 		}
 		
 		
@@ -251,8 +251,20 @@ namespace SeldaZo
 			System.Byte[] rgb = new System.Byte[3];
 			if (functions.Length != 0)
 			{
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function gives all components; otherwise each function gives one.
+				if (functions.Length == 1)
+				{
+					components = functions[0].Calculate(components);
+				}
+				else
+				{
+					System.Double[] outputs = new System.Double[functions.Length];
+					for (System.Int32 i = 0; i < functions.Length; i++)
+					{
+						outputs[i] = functions[i].Calculate(components)[0];
+					}
+					components = outputs;
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorGenOption);
 			r = rgb[0] / 255d;
