@@ -73,7 +73,7 @@ namespace SeldaZo
                 this.grayBuffer[2 * i + 1] = d;
             }
 
-            this.propStoreInstance.SaveClient(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.categoryHeader + (x - this.surface.Bounds.X1)) * 2, count, this.grayBuffer, offset << 1, mask, maskOffset);
+            this.propStoreInstance.SaveClient(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.categoryHeader + (x - this.surface.Bounds.X1)) * 2, count, this.grayBuffer, 0, mask, maskOffset);
         }
 
         internal override void DetachAssembly(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
