@@ -319,8 +319,8 @@ namespace SeldaZo
 
                     // Visibility is combined with AND, so content inside a hidden group stays
                     // hidden even if a nested group is visible.
-                    visibilityStack.Push(visible);
                     contentVisible &= visible;
+                    visibilityStack.Push(contentVisible);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BMC)
