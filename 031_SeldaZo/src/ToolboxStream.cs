@@ -37,7 +37,7 @@ namespace SeldaZo
 
         private static string[] LineJoinNames = new string[] { "miter", "round", "bevel" };
         private static string[] LineCapNames = new string[] { "butt", "round", "square" };
-        private static string[] FillRuleNames = new string[] { "evenodd", "nonzero" };
+        private static string[] FillRuleNames = new string[] { "nonzero", "evenodd" };
 
         internal ToolboxStream(XmlTextWriter writer, PdfRendererSettings settings, PdfStandardRectangle pageRect, int pageRotation)
             : base(null)
@@ -246,7 +246,7 @@ namespace SeldaZo
             writer.WriteAttributeString("Fill", "#FF" + string.Format("{0:X2}{1:X2}{2:X2}", this.rgbBuffer[0], this.rgbBuffer[1], this.rgbBuffer[2]));
             writer.WriteAttributeString("FillOpacity", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", state.FillAlpha));
             // The FillEvenOdd flag bit is shifted down to 0 or 1 to index the table: 0 gives
-            // "evenodd" and 1 gives "nonzero".
+            // "nonzero" and 1 gives "evenodd".
             writer.WriteAttributeString("FillRule", FillRuleNames[((int)(this.managerSet.Flags & GraphicStateFlags.FillEvenOdd) >> 1) & 1]);
             writer.WriteAttributeString("RenderTransform", FormatMatrixTransform(matrix));
             writer.WriteEndElement();
@@ -294,9 +294,7 @@ namespace SeldaZo
         internal override void BuildProject(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
         {
             base.BuildProject(path, state);
-            // Counts one more element to be closed at the next restore, although this method
-            // writes no start element itself.
-            this.openElementStack.Peek()[0]++;
+            // This method writes no start element, so nothing is counted for the next restore.
 
             this.managerSet = this.childWrapper;
         }
@@ -515,6 +513,7 @@ namespace SeldaZo
         internal override void UncheckTeltanex(GraphicPattern pattern)
         {
             base.UncheckTeltanex(pattern);
+            this.pageMatrix = new PdfMatrix(this.patternMatrixBase);
             this.managerSet = this.childWrapper;
         }
 
