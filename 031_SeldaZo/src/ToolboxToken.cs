@@ -483,8 +483,8 @@ namespace SeldaZo
 
         /// <summary>
         /// Multiply blend for gray-with-alpha pixels into a gray-with-alpha destination, both two
-        /// bytes per pixel (gray, then alpha). The destination gray is used as stored, without
-        /// premultiplying by its alpha.
+        /// bytes per pixel (gray, then alpha). The destination gray is premultiplied by its alpha
+        /// before mixing.
         /// </summary>
         internal override void FindCommand(byte[] lastPropStore, int userDataSet, int nextFilter, byte[] generatorID, int variableLength, byte[] previousLog, int categoryAvailable)
         {
@@ -506,6 +506,7 @@ namespace SeldaZo
 
                         a1g = lastPropStore[userDataSet + 2 * index];
                         a1 = lastPropStore[userDataSet + 2 * index + 1];
+                        a1g = (byte)(((a1g * a1) + 0xFF) >> 8);
                         {
                             byte f2 = (byte)((255 - a2));
                             // Computed from the destination alpha before line 842 overwrites it.
@@ -546,6 +547,7 @@ namespace SeldaZo
 
                         a1g = lastPropStore[userDataSet + 2 * index];
                         a1 = lastPropStore[userDataSet + 2 * index + 1];
+                        a1g = (byte)(((a1g * a1) + 0xFF) >> 8);
                         {
                             byte f2 = (byte)((255 - a2));
                             byte f1 = (byte)((255 - a1));
