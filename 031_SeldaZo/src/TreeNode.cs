@@ -93,19 +93,21 @@ namespace SeldaZo
             node.URX += lineSize;
             node.URY += lineSize;
 
-            double xLL, yLL, xUR, yUR;
+            double xLL, yLL, xUR, yUR, xLR, yLR, xUL, yUL;
 
-            // Only two opposite corners are transformed, so under rotation or skew the box can
-            // miss the other two corners.
+            // All four corners are transformed, so under rotation or skew the box still covers
+            // the whole stroke.
             state.CTM.TransformPoint(node.LLX, node.LLY, out xLL, out yLL);
             state.CTM.TransformPoint(node.URX, node.URY, out xUR, out yUR);
+            state.CTM.TransformPoint(node.URX, node.LLY, out xLR, out yLR);
+            state.CTM.TransformPoint(node.LLX, node.URY, out xUL, out yUL);
 
             // Min and max reorder the corners, because a flipping CTM such as a negative y scale
             // swaps lower and upper.
-            node.LLX = Math.Min(xLL, xUR);
-            node.LLY = Math.Min(yLL, yUR);
-            node.URX = Math.Max(xLL, xUR);
-            node.URY = Math.Max(yLL, yUR);
+            node.LLX = Math.Min(Math.Min(xLL, xUR), Math.Min(xLR, xUL));
+            node.LLY = Math.Min(Math.Min(yLL, yUR), Math.Min(yLR, yUL));
+            node.URX = Math.Max(Math.Max(xLL, xUR), Math.Max(xLR, xUL));
+            node.URY = Math.Max(Math.Max(yLL, yUR), Math.Max(yLR, yUL));
             node.DisplayItem = path.BatchBuildIcon();
 
             node.CTM = new PdfMatrix(state.CTM);
@@ -154,15 +156,17 @@ namespace SeldaZo
 
             path.DetachTeltanex(ref node.LLX, ref node.LLY, ref node.URX, ref node.URY);
 
-            double xLL, yLL, xUR, yUR;
+            double xLL, yLL, xUR, yUR, xLR, yLR, xUL, yUL;
 
             state.CTM.TransformPoint(node.LLX, node.LLY, out xLL, out yLL);
             state.CTM.TransformPoint(node.URX, node.URY, out xUR, out yUR);
+            state.CTM.TransformPoint(node.URX, node.LLY, out xLR, out yLR);
+            state.CTM.TransformPoint(node.LLX, node.URY, out xUL, out yUL);
 
-            node.LLX = Math.Min(xLL, xUR);
-            node.LLY = Math.Min(yLL, yUR);
-            node.URX = Math.Max(xLL, xUR);
-            node.URY = Math.Max(yLL, yUR);
+            node.LLX = Math.Min(Math.Min(xLL, xUR), Math.Min(xLR, xUL));
+            node.LLY = Math.Min(Math.Min(yLL, yUR), Math.Min(yLR, yUL));
+            node.URX = Math.Max(Math.Max(xLL, xUR), Math.Max(xLR, xUL));
+            node.URY = Math.Max(Math.Max(yLL, yUR), Math.Max(yLR, yUL));
             node.DisplayItem = path.BatchBuildIcon();
             node.CTM = new PdfMatrix(state.CTM);
 
