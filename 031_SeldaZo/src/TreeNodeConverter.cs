@@ -225,7 +225,7 @@ namespace SeldaZo
               }
             }
           }
-          this.windowList.Push(filterEnabled);
+          this.windowList.Push(filterEnabled && this.messageLength);
           // ANDed with the current flag so that content nested inside a hidden section stays
           // hidden even if its own layer is on.
           this.messageLength = filterEnabled && this.messageLength;
@@ -814,10 +814,10 @@ namespace SeldaZo
       }
       else if (op == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.ExecuteObject_InlineImage)
       {
-        if (this.messageLength == false) return;
-        // Reached only while visible. The inline image data is still consumed from the stream by
-        // HandleInlineImage.
+        // The inline image data is always consumed from the stream by HandleInlineImage, and is
+        // drawn only while visible.
         MivaFen.Content.PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.syncObjectHeader);
+        if (this.messageLength == false) return;
         if (image != null && image.ImageStream != null)
         {
           if (image.IsImageMask == true)
@@ -1440,12 +1440,14 @@ namespace SeldaZo
           }
           if (ocgs != null)
           {
-            bool[] values = new bool[ocgs.Length];
+            System.Collections.Generic.List<bool> states = new System.Collections.Generic.List<bool>();
             for (int i = 0; i < ocgs.Length; i++)
             {
-              // A non-dictionary entry reaches DeployVector as null.
-              values[i] = this.DeployVector(ocgs[i] as MivaFen.Core.Cos.PdfCosDictionary, filterEnabled);
+              // A non-dictionary entry is skipped.
+              MivaFen.Core.Cos.PdfCosDictionary group = ocgs[i] as MivaFen.Core.Cos.PdfCosDictionary;
+              if (group != null) states.Add(this.DeployVector(group, filterEnabled));
             }
+            bool[] values = states.ToArray();
             // The combination policy defaults to the OR case when none is given. The four policies
             // are AND, OR, negated OR and negated AND of the group states. With an empty list, AND
             // gives true and OR gives false, and the negated forms flip these.
