@@ -87,7 +87,7 @@ namespace SeldaZo
                              ((i + nextPath - this.logPosition.Bounds.Y1) * this.logPosition.Width + generatorDisposed -
                               this.logPosition.Bounds.X1) * 3,
                              firstWindow, destination,
-                             ((i + pathHeader - logPosition.Bounds.Y1) * logPosition.Width + managerInitialized) * 4,
+                             ((i + pathHeader - logPosition.Bounds.Y1) * logPosition.Width + managerInitialized - logPosition.Bounds.X1) * 4,
                              scanline, i * maskStride + maskOffset);
             }
         }
