@@ -42,7 +42,7 @@ namespace SeldaZo
 				lineBuffer[4 * i + 1] = (byte)(colors[colorOffset + i] >> 8 & 0xFF);
 				lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			this.outputToken.AddOutline(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, lineBuffer, colorOffset * 4, mask, maskOffset);
+			this.outputToken.AddOutline(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void UnregisterToolbar(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
