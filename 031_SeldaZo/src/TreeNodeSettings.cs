@@ -695,6 +695,11 @@ namespace SeldaZo {
                 {
                     generatorDisposed++;
                 }
+                else if (uriInitialized[generatorDisposed] == '{')
+                {
+                    activeSession = '}';
+                    generatorDisposed++;
+                }
 
                 do
                 {
@@ -706,9 +711,10 @@ namespace SeldaZo {
                         break;
                     }
 
-                    if (this.uriInitialized[count - 1] == activeSession)
+                    int close = Array.IndexOf(this.uriInitialized, (byte)activeSession, 0, count);
+                    if (close >= 0)
                     {
-                        count--;
+                        count = close;
                         if (count == 0)
                         {
                             break;
