@@ -62,6 +62,8 @@ internal class VectorContext : PdfRenderingContext
 
     private PdfMatrix initialQVRenderingMatrix;
 
+    private Stack<PdfMatrix> initialMatrixStack = new Stack<PdfMatrix>();
+
     #endregion
 
 
@@ -285,8 +287,14 @@ internal class VectorContext : PdfRenderingContext
 
         if (state.DashPattern != null && state.DashPattern.Length > 0)
         {
-            canvasPath.StrokeDashArray = new DoubleCollection(state.DashPattern);
-            canvasPath.StrokeDashOffset = state.DashPhase;
+            DoubleCollection dashes = new DoubleCollection();
+            foreach (double dash in state.DashPattern)
+            {
+                dashes.Add(dash / lineWidth);
+            }
+
+            canvasPath.StrokeDashArray = dashes;
+            canvasPath.StrokeDashOffset = state.DashPhase / lineWidth;
             canvasPath.StrokeDashCap = ToWpf.LineCapToPenLineCap[(int)state.LineCap];
         }
 
@@ -1101,6 +1109,7 @@ internal class VectorContext : PdfRenderingContext
         XamlCanvasState saveState = new XamlCanvasState();
         saveState.QVRenderingMatrix = this.viewQVRenderingMatrix;
         this.viewCanvas.Tag = saveState;
+        this.initialMatrixStack.Push(this.initialQVRenderingMatrix);
 
         // Process soft mask bounding box.
         object[] arg = this.currentState.DisplayItem as object[];
@@ -1199,6 +1208,7 @@ internal class VectorContext : PdfRenderingContext
         this.viewCanvas = this.canvasStack.Peek();
         XamlCanvasState saveState = (XamlCanvasState)this.viewCanvas.Tag;
         this.viewQVRenderingMatrix = saveState.QVRenderingMatrix;
+        this.initialQVRenderingMatrix = this.initialMatrixStack.Pop();
 
         if (state.SoftMask.Canvas != null)
         {
