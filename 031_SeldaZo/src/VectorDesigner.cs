@@ -700,7 +700,7 @@ namespace SeldaZo
 			double dx5 = stack.ExtractFunction();
 			double dx6 = stack.ExtractFunction();
 			path.SelectToolbar(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.SelectToolbar(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.SelectToolbar(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			stack.OpenCondition();
 		}
 
@@ -717,7 +717,7 @@ namespace SeldaZo
 			double dx5 = stack.ExtractFunction();
 			double dy5 = stack.ExtractFunction();
 			// The larger total displacement decides which axis the last value applies to; the
-			// other end coordinate is kept at zero.
+			// other end coordinate returns to its starting position.
 			double sumX = dx1 + dx2 + dx3 + dx4 + dx5;
 			double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 			double last = stack.ExtractFunction();
@@ -726,9 +726,11 @@ namespace SeldaZo
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = last;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = last;
 			}
 			path.SelectToolbar(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -748,7 +750,7 @@ namespace SeldaZo
 			double dy5 = stack.ExtractFunction();
 			double dx6 = stack.ExtractFunction();
 			path.SelectToolbar(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.SelectToolbar(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.SelectToolbar(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.OpenCondition();
 		}
 
