@@ -43,7 +43,7 @@ namespace SeldaZo
 				next[4 * i + 2] = (byte)((colors[colorOffset + i] >> 0) & 0xff);
 			}
 			byte[][] bitmap = handler.Bitmap;
-			this.previousLog.CleanFunction(bitmap[y - handler.Bounds.Y1], ((x - handler.Bounds.X1) * 3), count, (byte[])next, (colorOffset * 4), mask, maskOffset);
+			this.previousLog.CleanFunction(bitmap[y - handler.Bounds.Y1], ((x - handler.Bounds.X1) * 3), count, (byte[])next, 0, mask, maskOffset);
 		}
 
 
