@@ -51,11 +51,11 @@ namespace SeldaZo
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
                 // If 2*Dc < Da (the dark half) the result is 2*Sc*Dc plus the uncovered terms.
                 // Otherwise it is the screen form Sc(1+Da) + Dc(1+Sa) - 2*Sc*Dc - Sa*Da. The test
-                // uses unpremultiplied Dc but the formulas use premultiplied values. The screen
-                // branch can exceed 255 before the cast, which then keeps only the low byte.
-                backRed = (byte)((((backRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backGreen = (byte)((((backGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backBlue = (byte)((((backBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                // and the formulas both use premultiplied values. The cast keeps only the low
+                // byte of each sum.
+                backRed = (byte)((((backPremulRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backGreen = (byte)((((backPremulGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backBlue = (byte)((((backPremulBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
                 // Union alpha, as in the multiply set.
                 backAlpha = (byte)(colorAlpha + backAlpha - (((colorAlpha * backAlpha) + 0xff) >> 8));
                 previousName[nextLog + pixel] = ((((backAlpha << 0x18) + (backRed << 0x10)) + (backGreen << 8)) + backBlue);
@@ -101,9 +101,9 @@ namespace SeldaZo
                 backPremulBlue = (byte)(((backBlue * backAlpha) + 0xff) >> 8);
                 byte invBackAlpha = (byte)(0xff - backAlpha);
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
-                backRed = (byte)((((backRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backGreen = (byte)((((backGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backBlue = (byte)((((backBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backRed = (byte)((((backPremulRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backGreen = (byte)((((backPremulGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backBlue = (byte)((((backPremulBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
                 backAlpha = (byte)(colorAlpha + backAlpha - (((colorAlpha * backAlpha) + 0xff) >> 8));
                 previousName[nextLog + pixel] = ((((backAlpha << 0x18) + (backRed << 0x10)) + (backGreen << 8)) + backBlue);
             }
@@ -148,9 +148,9 @@ namespace SeldaZo
                 backPremulBlue = (byte)(((backBlue * backAlpha) + 0xff) >> 8);
                 byte invBackAlpha = (byte)(0xff - backAlpha);
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
-                backRed = (byte)((((backRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backGreen = (byte)((((backGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backBlue = (byte)((((backBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backRed = (byte)((((backPremulRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backGreen = (byte)((((backPremulGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backBlue = (byte)((((backPremulBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
                 backAlpha = (byte)(colorAlpha + backAlpha - (((colorAlpha * backAlpha) + 0xff) >> 8));
                 previousName[nextLog + (4 * pixel)] = backRed;
                 previousName[(nextLog + (4 * pixel)) + 1] = backGreen;
@@ -197,9 +197,9 @@ namespace SeldaZo
                 backPremulBlue = (byte)(((backBlue * backAlpha) + 0xff) >> 8);
                 byte invBackAlpha = (byte)(0xff - backAlpha);
                 byte invColorAlpha = (byte)(0xff - colorAlpha);
-                backRed = (byte)((((backRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backGreen = (byte)((((backGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
-                backBlue = (byte)((((backBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backRed = (byte)((((backPremulRed * 2) < backAlpha) ? ((premulRed * 2) * backPremulRed) + (premulRed * invBackAlpha) + (backPremulRed * invColorAlpha) : (premulRed * (0xff + backAlpha)) + (backPremulRed * (0xff + colorAlpha)) - ((backPremulRed * 2) * premulRed) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backGreen = (byte)((((backPremulGreen * 2) < backAlpha) ? ((premulGreen * 2) * backPremulGreen) + (premulGreen * invBackAlpha) + (backPremulGreen * invColorAlpha) : (premulGreen * (0xff + backAlpha)) + (backPremulGreen * (0xff + colorAlpha)) - ((backPremulGreen * 2) * premulGreen) - (backAlpha * colorAlpha) + 0xff) >> 8);
+                backBlue = (byte)((((backPremulBlue * 2) < backAlpha) ? ((premulBlue * 2) * backPremulBlue) + (premulBlue * invBackAlpha) + (backPremulBlue * invColorAlpha) : (premulBlue * (0xff + backAlpha)) + (backPremulBlue * (0xff + colorAlpha)) - ((backPremulBlue * 2) * premulBlue) - (backAlpha * colorAlpha) + 0xff) >> 8);
                 backAlpha = (byte)(colorAlpha + backAlpha - (((colorAlpha * backAlpha) + 0xff) >> 8));
                 previousName[nextLog + (4 * pixel)] = backRed;
                 previousName[(nextLog + (4 * pixel)) + 1] = backGreen;
@@ -210,8 +210,8 @@ namespace SeldaZo
 
         /// <summary>
         /// Overlay blend into a 3-byte opaque RGB destination. Unlike the multiply set, coverage
-        /// scales the source colour channels as well as alpha, so the source is used as if
-        /// premultiplied by coverage only, not by its own alpha.
+        /// scales the source colour channels as well as alpha, after the source colour is
+        /// premultiplied by its own alpha.
         /// </summary>
         internal override void EnableControl(byte[] previousName, int nextLog, int versionList, byte[] lockAvailable, int lockInstance, byte[] rootValues, int outputLength)
         {
@@ -230,6 +230,9 @@ namespace SeldaZo
                 colorGreen = lockAvailable[(lockInstance + (4 * pixel)) + 1];
                 colorBlue = lockAvailable[(lockInstance + (4 * pixel)) + 2];
                 colorAlpha = lockAvailable[(lockInstance + (4 * pixel)) + 3];
+                colorRed = (byte)(((colorRed * colorAlpha) + 0xff) >> 8);
+                colorGreen = (byte)(((colorGreen * colorAlpha) + 0xff) >> 8);
+                colorBlue = (byte)(((colorBlue * colorAlpha) + 0xff) >> 8);
                 if (rootValues[outputLength + pixel] < 0xff)
                 {
                     colorRed = (byte)(((colorRed * rootValues[outputLength + pixel]) + 0xff) >> 8);
@@ -279,6 +282,9 @@ namespace SeldaZo
                 colorRed = (byte)((lockAvailable >> 0x10) & 0xff);
                 colorGreen = (byte)((lockAvailable >> 8) & 0xff);
                 colorBlue = (byte)(lockAvailable & 0xff);
+                colorRed = (byte)(((colorRed * colorAlpha) + 0xff) >> 8);
+                colorGreen = (byte)(((colorGreen * colorAlpha) + 0xff) >> 8);
+                colorBlue = (byte)(((colorBlue * colorAlpha) + 0xff) >> 8);
                 if (lockInstance[rootValues + pixel] < 0xff)
                 {
                     colorRed = (byte)(((colorRed * lockInstance[rootValues + pixel]) + 0xff) >> 8);
@@ -323,6 +329,7 @@ namespace SeldaZo
                 }
                 colorGray = lockAvailable[lockInstance + (2 * pixel)];
                 colorAlpha = lockAvailable[(lockInstance + (2 * pixel)) + 1];
+                colorGray = (byte)(((colorGray * colorAlpha) + 0xff) >> 8);
                 if (rootValues[outputLength + pixel] < 0xff)
                 {
                     colorGray = (byte)(((colorGray * rootValues[outputLength + pixel]) + 0xff) >> 8);
@@ -359,6 +366,7 @@ namespace SeldaZo
                 }
                 colorAlpha = (byte)((lockAvailable >> 8) & 0xff);
                 colorGray = (byte)(lockAvailable & 0xff);
+                colorGray = (byte)(((colorGray * colorAlpha) + 0xff) >> 8);
                 if (lockInstance[rootValues + pixel] < 0xff)
                 {
                     colorGray = (byte)(((colorGray * lockInstance[rootValues + pixel]) + 0xff) >> 8);
