@@ -52,7 +52,7 @@ namespace SeldaZo
             }
 
             outputCache.FreeContext(this.surface.Bitmap[y - this.surface.Bounds.Y1],
-                (x - this.surface.Bounds.X1)*4, count, this.colorBuffer, colorOffset*4, alpha, alphaOffset);
+                (x - this.surface.Bounds.X1)*4, count, this.colorBuffer, 0, alpha, alphaOffset);
         }
 
         internal override void IncreasePackage(PdfRenderingSurface source, int sourceX, int sourceY, int width,
