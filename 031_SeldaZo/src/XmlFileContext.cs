@@ -69,7 +69,7 @@ namespace SeldaZo
             byte srcInverse = (byte)(255 - srcAlpha);
             // Each product is at most 255 * 255, and the three terms plus 255 stay within int
             // range. Since sa*da + sa*(255-da) + da*(255-sa) ≤ 255², the sum shifted right by 8
-            // fits in a byte. The result stays premultiplied; it is not divided back by alpha.
+            // fits in a byte. The result is premultiplied here and is divided back by alpha below.
             destRed = (byte)((Math.Max(srcRedPremul * destAlpha, destRedPremul * srcAlpha) +
                   srcRedPremul * destInverse +
                   destRedPremul * srcInverse + 255) >> 8);
@@ -82,6 +82,9 @@ namespace SeldaZo
             // The combined alpha is sa + da - sa*da/255. For example, 128 and 128 give 256 - 64 =
             // 192. It never exceeds 255.
             destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
+            destRed = (byte)Math.Min(255, (destRed * 255 + destAlpha / 2) / destAlpha);
+            destGreen = (byte)Math.Min(255, (destGreen * 255 + destAlpha / 2) / destAlpha);
+            destBlue = (byte)Math.Min(255, (destBlue * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
           }
         }
@@ -143,6 +146,9 @@ namespace SeldaZo
                   colorBluePremul * destInverse +
                   destBluePremul * srcInverse + 255) >> 8);
             destAlpha = (byte)(alpha + destAlpha - ((alpha * destAlpha + 255) >> 8));
+            destRed = (byte)Math.Min(255, (destRed * 255 + destAlpha / 2) / destAlpha);
+            destGreen = (byte)Math.Min(255, (destGreen * 255 + destAlpha / 2) / destAlpha);
+            destBlue = (byte)Math.Min(255, (destBlue * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
           }
         }
@@ -206,6 +212,9 @@ namespace SeldaZo
                   srcBluePremul * destInverse +
                   destBluePremul * srcInverse + 255) >> 8);
             destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
+            destRed = (byte)Math.Min(255, (destRed * 255 + destAlpha / 2) / destAlpha);
+            destGreen = (byte)Math.Min(255, (destGreen * 255 + destAlpha / 2) / destAlpha);
+            destBlue = (byte)Math.Min(255, (destBlue * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + 4 * i] = destRed;
             destination[destinationOffset + 4 * i + 1] = destGreen;
             destination[destinationOffset + 4 * i + 2] = destBlue;
@@ -270,6 +279,9 @@ namespace SeldaZo
                   colorBluePremul * destInverse +
                   destBluePremul * srcInverse + 255) >> 8);
             destAlpha = (byte)(alpha + destAlpha - ((alpha * destAlpha + 255) >> 8));
+            destRed = (byte)Math.Min(255, (destRed * 255 + destAlpha / 2) / destAlpha);
+            destGreen = (byte)Math.Min(255, (destGreen * 255 + destAlpha / 2) / destAlpha);
+            destBlue = (byte)Math.Min(255, (destBlue * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + 4 * i] = destRed;
             destination[destinationOffset + 4 * i + 1] = destGreen;
             destination[destinationOffset + 4 * i + 2] = destBlue;
@@ -518,6 +530,7 @@ namespace SeldaZo
                   srcGrayPremul * destInverse +
                   destGrayPremul * srcInverse + 255) >> 8);
             destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
+            destGray = (byte)Math.Min(255, (destGray * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + 2 * i] = destGray;
             destination[destinationOffset + 2 * i + 1] = destAlpha;
           }
@@ -560,6 +573,7 @@ namespace SeldaZo
                   colorGrayPremul * destInverse +
                   destGrayPremul * srcInverse + 255) >> 8);
             destAlpha = (byte)(alpha + destAlpha - ((alpha * destAlpha + 255) >> 8));
+            destGray = (byte)Math.Min(255, (destGray * 255 + destAlpha / 2) / destAlpha);
             destination[destinationOffset + 2 * i] = destGray;
             destination[destinationOffset + 2 * i + 1] = destAlpha;
           }
