@@ -34,6 +34,7 @@ namespace SeldaZo
 					return;
 				default:
 					mask = 255;
+					bytesPerRow = image.Width;
 					return;
 			}
 		}
