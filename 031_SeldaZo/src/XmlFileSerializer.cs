@@ -100,7 +100,7 @@ namespace SeldaZo
 
         internal override void HideSolution(System.IO.Stream stream)
         {
-            stream.Write(bitmap, 0, Width * Height);
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool OpenStream(int width, int height)
