@@ -43,6 +43,7 @@ namespace SeldaZo
 
 		private PdfMatrix lastColor;
 		private PdfMatrix idCollection;
+		private Stack<PdfMatrix> idCollectionStack = new Stack<PdfMatrix>(); // Saves idCollection while a soft mask is built.
 
 		internal XmlFileSettings(PdfRendererSettings rendererSettings, PdfStandardRectangle page, int rotation)
             :
@@ -965,6 +966,7 @@ namespace SeldaZo
                 XamlCanvasState canvasState = new XamlCanvasState();
                 canvasState.QVRenderingMatrix = lastColor;
                 wrapperCollection.Tag = canvasState;
+                idCollectionStack.Push(idCollection);
 
                 object[] groupInfo = this.sessionEnabled.DisplayItem as object[];
                 GraphicSoftMask mask = groupInfo[0] as GraphicSoftMask;
@@ -1059,6 +1061,7 @@ namespace SeldaZo
 
 				XamlCanvasState canvasState = (XamlCanvasState)wrapperCollection.Tag;
 				lastColor = canvasState.QVRenderingMatrix;
+				idCollection = idCollectionStack.Pop();
 
 				if (state.IncreaseView.Canvas != null)
 				{
