@@ -50,8 +50,8 @@ namespace SeldaZo
 				this.buffer[2 * i + 1] = alpha;
 			}
 			byte[][] bitmap = this.surface.Bitmap;
-			// As with the colour surface, offset*2 indexes a buffer filled from 0.
-			this.variableID.UnregisterPane(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, offset * 2, mask, maskOffset);
+			// The buffer is filled from index 0, so it is read from index 0.
+			this.variableID.UnregisterPane(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ClearView(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
