@@ -472,7 +472,7 @@ internal class EditorInvoker : DatabaseResolver {
                         + 1)] = alpha;
         }
         rows = this.surface.Bitmap;
-        this.versionDisposed.OrderProcess(rows[(y - this.surface.Bounds.Y1)], (x - this.surface.Bounds.X1), count, this.grayBuffer, (offset * 2), mask, maskOffset);
+        this.versionDisposed.OrderProcess(rows[(y - this.surface.Bounds.Y1)], (x - this.surface.Bounds.X1), count, this.grayBuffer, 0, mask, maskOffset);
     }
 
     internal override void ReduceBuilder(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskX) {
