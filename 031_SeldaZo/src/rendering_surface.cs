@@ -117,7 +117,7 @@ namespace SeldaZo
                 this.pixelBuffer[4 * i + 2] = (byte)((colors[colorOffset + i]) & 0xff);
             }
 
-            this.activePath.QuoteSymbol(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+            this.activePath.QuoteSymbol(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void RegisterQueue(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
