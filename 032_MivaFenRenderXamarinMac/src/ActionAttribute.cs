@@ -64,7 +64,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			byte[][] rows = this.surface.Bitmap;
-			this.currentNames.PrintTextFile(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, offset * 2, mask, maskOffset);
+			this.currentNames.PrintTextFile(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DeleteProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)
