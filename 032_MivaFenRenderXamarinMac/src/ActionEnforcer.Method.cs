@@ -90,7 +90,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
          for (; pt < colorHandle.Count; ++pt)
          {
-            if (nextUnit.IncreasePartition == Pane.keywordsLength)
+            if (colorHandle[pt].IncreasePartition == Pane.keywordsLength)
                colorHandle[++io] = colorHandle[pt];
             else if (colorHandle[io].BatchBuildOutline + 1 == colorHandle[pt].RemoveLine)
             {
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Xamarin.Mac
                   {
                      if (colorHandle[pt].IncreasePartition == Pane.activeContainer)
                      {
-                        if ((TestLine(colorHandle[io].UnregisterOptions) | TestLine(colorHandle[pt].UnregisterOptions)) == false)
+                        if (TestLine(colorHandle[io].UnregisterOptions) && TestLine(colorHandle[pt].UnregisterOptions))
                         {
                            colorHandle[io].IncreasePartition = Pane.activeWrapper;
                            colorHandle[io].UnregisterLine = (ushort)(colorHandle[pt].BatchBuildOutline - colorHandle[io].RemoveLine);
@@ -166,7 +166,7 @@ namespace MivaFen.Render.Xamarin.Mac
                      {
                         if (colorHandle[pt].BatchBuildOutline - colorHandle[io].RemoveLine <= 0x3fff)
                         {
-                           if (!TestLine(colorHandle[pt].UnregisterOptions))
+                           if (TestLine(colorHandle[pt].UnregisterOptions))
                            {
                               colorHandle[io].UnregisterLine = (ushort)(colorHandle[pt].BatchBuildOutline - colorHandle[io].RemoveLine);
                               continue;
@@ -191,6 +191,8 @@ namespace MivaFen.Render.Xamarin.Mac
                continue;
             }
          }
+
+         colorHandle.RemoveRange(io + 1, colorHandle.Count - io - 1);
       }
 
       internal int RebuildTreeNode(byte[] activeContainer, int versionToken, out int activeWrapper)
