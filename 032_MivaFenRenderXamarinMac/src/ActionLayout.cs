@@ -264,8 +264,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         // isVisible is ANDed, so a hidden outer layer keeps nested content hidden
                         // even if the inner layer is visible.
-                        visibilityStack.Push(visible);
                         isVisible &= visible;
+                        visibilityStack.Push(isVisible);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BMC)
@@ -1595,12 +1595,17 @@ namespace MivaFen.Render.Xamarin.Mac
                     }
                     if (groupArray != null)
                     {
-                        bool[] groupVisibility = new bool[groupArray.Length];
+                        List<bool> groupStates = new List<bool>();
                         for (int i = 0; i < groupArray.Length; i++)
                         {
-                            // Entries that are not dictionaries are passed on as null.
-                            groupVisibility[i] = IsGroupVisible(groupArray[i] as PdfCosDictionary, target);
+                            // Entries that are not dictionaries are skipped.
+                            PdfCosDictionary group = groupArray[i] as PdfCosDictionary;
+                            if (group != null)
+                            {
+                                groupStates.Add(IsGroupVisible(group, target));
+                            }
                         }
+                        bool[] groupVisibility = groupStates.ToArray();
                         // When P is absent, the policy defaults to the same value as the second
                         // branch below, which is true if any group is visible.
                         string policy = properties.GetKeyValueAsString(PdfNames.P, DialogSet.HideCondition(3172));
