@@ -55,6 +55,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						{
 							//alpha has to be multiplied
 							sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+							sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+							sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+							sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 						}
 
 						// Masking can round alpha down to zero, which would make the blend a
@@ -134,6 +137,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+						sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+						sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
@@ -212,6 +218,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+						sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+						sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					// Both a zero source alpha and one that rounded to zero after masking land
@@ -294,6 +303,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+						sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+						sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
@@ -378,6 +390,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+						sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+						sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
@@ -444,7 +459,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				//source alpha
 				if (mask[maskPosition + i] > 0)
 				{
-					// The parameter is unpacked in ARGB order; its alpha is then masked per pixel.
+					// The parameter is unpacked in ARGB order; its channels are then masked per pixel.
 					sourceAlpha = (Byte)((sourceParameter >> 24) & 0xFF);
 					sourceR = (Byte)((sourceParameter >> 16) & 0xFF);
 					sourceG = (Byte)((sourceParameter >> 8) & 0xFF);
@@ -455,6 +470,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
+						sourceG = (Byte)(((sourceG * mask[maskPosition + i]) + 255) >> 8);
+						sourceB = (Byte)(((sourceB * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
@@ -525,6 +543,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
@@ -583,6 +602,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						//alpha has to be multiplied
 						sourceAlpha = (Byte)(((sourceAlpha * mask[maskPosition + i]) + 255) >> 8);
+						sourceR = (Byte)(((sourceR * mask[maskPosition + i]) + 255) >> 8);
 					}
 
 					if (sourceAlpha > 0)
