@@ -598,7 +598,6 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     imgRasterOp = new CommandContext(firstFilter, null, (byte)((activeUrl) * 255.0 + 0.5), maskRasterOp);
-                    imgRasterOp = new NodeDesigner(firstFilter, null, (byte)((activeUrl) * 255.0 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     {
@@ -1082,13 +1081,13 @@ namespace MivaFen.Render.Xamarin.Mac
             int dstX;
             int dstY;
 
-            dstX = (int)(patternToCanvas.TX + ix1 * wid + 0.5);
+            dstX = (int)(patternToCanvas.TX + ix1 * wid + 0.5) - rootLimit.X1;
             if (dstX > 0)
             {
                 ix1--;
             }
 
-            dstY = (int)(patternToCanvas.TY + iy1 * hgt + 0.5);
+            dstY = (int)(patternToCanvas.TY + iy1 * hgt + 0.5) - rootLimit.Y1;
             if (dstY > 0)
             {
                 iy1--;
@@ -1100,7 +1099,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 for (int ix = ix1; ix <= ix2; ix++)
                 {
-                    dstX = (int)(patternToCanvas.TX + ix * wid + 0.5);
+                    dstX = (int)(patternToCanvas.TX + ix * wid + 0.5) - rootLimit.X1;
                     if (dstX + firstFilter.Tile.Bounds.Width >= 0 && dstX < rootLimit.Width)
                     {
                         int sx;
@@ -1127,7 +1126,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         for (int iy = iy1; iy <= iy2; iy++)
                         {
-                            dstY = (int)(patternToCanvas.TY + iy * hgt + 0.5);
+                            dstY = (int)(patternToCanvas.TY + iy * hgt + 0.5) - rootLimit.Y1;
                             if (dstY + firstFilter.Tile.Bounds.Height >= 0)
                             {
                                 if (dstY < rootLimit.Height)
