@@ -317,7 +317,14 @@ namespace MivaFen.Render.Xamarin.Mac
 
             int lighter = Math.Max(source * destinationAlpha, destination * sourceAlpha);
             // The +255 before >>8 approximates a divide by 255 that maps 255*255 back to 255.
-            return (byte)((lighter + source * (255 - destinationAlpha) + destination * (255 - sourceAlpha) + 255) >> 8);
+            int premultiplied = (lighter + source * (255 - destinationAlpha) + destination * (255 - sourceAlpha) + 255) >> 8;
+            // The buffers hold straight alpha, so divide by the composite alpha stored beside it.
+            int alpha = CompositeAlpha(sourceAlpha, destinationAlpha);
+            if (alpha == 0)
+            {
+                return 0;
+            }
+            return (byte)Math.Min(255, (premultiplied * 255 + alpha / 2) / alpha);
         }
 
         private static byte ApplyCoverage(byte alpha, byte coverage)
