@@ -53,9 +53,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.samples[4 * i + 3] = alpha;
 			}
 
-			// Samples are written from index 0, yet the source offset given is offset * 4.
+			// Samples are written from index 0, so the source offset given is 0.
 			this.pathSet.OrderNetwork(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count,
-			                          this.samples, offset * 4, mask, maskOffset);
+			                          this.samples, 0, mask, maskOffset);
 		}
 
 		internal override void NavigateGroup(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
