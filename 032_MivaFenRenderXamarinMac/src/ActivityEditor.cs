@@ -64,8 +64,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -116,8 +116,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -748,7 +748,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 action[i] = new DirectorySerializer();
             }
 
-            if (!recognizer.SplitDialog(action, 0, action.Length, matrix, colorOptions))
+            if (!recognizer.SplitDialog(action, 0, vertices, matrix, colorOptions))
             {
                 return;
             }
@@ -800,7 +800,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 action[i] = new DirectorySerializer();
             }
 
-            if (!recognizer.SplitDialog(action, 0, action.Length, matrix, colorOptions))
+            if (!recognizer.SplitDialog(action, 0, vertices, matrix, colorOptions))
             {
                 return;
             }
@@ -1107,8 +1107,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1546,7 +1546,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 action[i] = new DirectorySerializer();
             }
 
-            if (!recognizer.SplitDialog(action, 0, action.Length, matrix, colorOptions))
+            if (!recognizer.SplitDialog(action, 0, vertices, matrix, colorOptions))
             {
                 return;
             }
