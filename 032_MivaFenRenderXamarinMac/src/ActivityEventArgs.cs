@@ -756,8 +756,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Both curves end at the starting height. The first curve's dy2 is the only vertical
-        /// movement.
+        /// Both curves end at the starting height. The second curve cancels the first curve's dy2,
+        /// the only other vertical movement.
         /// </summary>
         private void HFlex(ResourceStream stack, ExtensibleGraphicPath path)
         {
@@ -769,14 +769,14 @@ namespace MivaFen.Render.Xamarin.Mac
             double dx5 = stack.UncheckPartition();
             double dx6 = stack.UncheckPartition();
             path.SplitOptions(dx1, 0, dx2, dy2, dx3, 0);
-            path.SplitOptions(dx4, 0, dx5, 0, dx6, 0);
+            path.SplitOptions(dx4, 0, dx5, -dy2, dx6, 0);
             stack.UnregisterView();
         }
 
         /// <summary>
-        /// The sixth point moves along only one axis, chosen by the larger total movement so far.
-        /// For example, with sumX 100 and sumY 20, the last value becomes dx6 and dy6 stays 0. When
-        /// the two are equal, dy6 is used.
+        /// The last value moves the sixth point along the axis with the larger total movement so
+        /// far, and the other axis returns to the start. For example, with sumX 100 and sumY 20,
+        /// the last value becomes dx6 and dy6 is -20. When the two are equal, dy6 is used.
         /// </summary>
         private void Flex1(ResourceStream stack, ExtensibleGraphicPath path)
         {
@@ -795,8 +795,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
             double lastDelta = stack.UncheckPartition();
 
-            double dx6 = 0;
-            double dy6 = 0;
+            double dx6 = -sumX;
+            double dy6 = -sumY;
 
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
@@ -815,7 +815,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// The first and last points share a height. dy1, dy2 and dy5 are the only vertical moves,
-        /// and the last curve ends with dy 0.
+        /// and the last curve ends with a dy that cancels them.
         /// </summary>
         private void HFlex1(ResourceStream stack, ExtensibleGraphicPath path)
         {
@@ -830,7 +830,7 @@ namespace MivaFen.Render.Xamarin.Mac
             double dy5 = stack.UncheckPartition();
             double dx6 = stack.UncheckPartition();
             path.SplitOptions(dx1, dy1, dx2, dy2, dx3, 0);
-            path.SplitOptions(dx4, 0, dx5, dy5, dx6, 0);
+            path.SplitOptions(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.UnregisterView();
         }
