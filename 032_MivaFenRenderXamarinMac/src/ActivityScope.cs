@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     previousNames += offset;
                     break;
                 case SeekOrigin.End:
-                    previousNames = activeKeywords - offset;
+                    previousNames = activeKeywords + offset;
                     break;
             }
             // The result is clamped to the range 0 to Length, so seeking before the start or past
