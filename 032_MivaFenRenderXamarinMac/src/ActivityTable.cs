@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				tone[2 * i + 1] = alpha;
 			}
 			byte[][] bitmap = visual.Bitmap;
-			childColor.RemoveXmlFile(bitmap[y - visual.Bounds.Y1], (x - visual.Bounds.X1) * 2, count, tone, colorsOffset * 2, mask, maskOffset);
+			childColor.RemoveXmlFile(bitmap[y - visual.Bounds.Y1], (x - visual.Bounds.X1) * 2, count, tone, 0, mask, maskOffset);
 		}
 
 		internal override void ProcessTemplate(PdfRenderingSurface realSurface, int realRow, int realCount, int width, int height, int rowToFill, int rowUpdateLimit, IMaskRenderingSurface mask, int maskRow)
