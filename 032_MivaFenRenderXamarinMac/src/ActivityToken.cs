@@ -105,9 +105,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				optionalContentProperties = settings.ToggleDirectory;
 				fontSubstitution = settings.FontSubstitution;
 				objectCache = settings.DeployProject;
-				// This recomputes the flag from the single option key alone, replacing whatever
-				// ResolvePlugin set.
-				useNextGenEngine = options.ContainsKey (LineScope.ReplaceDisk (3407));
+				// This recomputes the flag from the same two option keys that ResolvePlugin
+				// checks.
+				useNextGenEngine = options.ContainsKey (LineScope.ReplaceDisk (3407)) || options.ContainsKey ("PRIGen");
 				ErrorHandling = settings.ErrorHandling;
 				MivaFen.Graphics.PdfStandardRectangle pageBox = page.CropBox;
 				if (pageBox == null)
@@ -212,6 +212,8 @@ namespace MivaFen.Render.Xamarin.Mac
 					settings.RenderText = true;
 					settings.RenderImages = true;
 					settings.RenderGraphics = true;
+					try
+					{
 					int annotationIndex = 0;
 					while (annotationIndex < page.Annotations.Count)
 					{
@@ -247,9 +249,13 @@ namespace MivaFen.Render.Xamarin.Mac
 						annotationIndex++;
 					}
 
+					}
+					finally
+					{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
+					}
 				}
 				catch (MivaFen.Core.Exceptions.PdfInvalidPageContentException)
 				{
@@ -563,7 +569,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					var box = SymbolResolver.ReplaceDisk (bbox);
 					// A box whose corners hold exactly these values marks a form with nothing to
 					// draw, so it is skipped before any state is pushed.
-					if (box [0] == 32768 && box [1] == 32768 && box [2] == -32768 && box [3] == -32768)
+					if (box.Length >= 4 && box [0] == 32768 && box [1] == 32768 && box [2] == -32768 && box [3] == -32768)
 					{
 						return;
 					}
