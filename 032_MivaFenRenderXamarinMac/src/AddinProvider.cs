@@ -45,7 +45,7 @@ internal class AddinProvider : EditorHelper
 			spanBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 			spanBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 		}
-		currentUrl.PrintStore(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + x - surface.Bounds.X1) * 3, length, spanBuffer, colorOffset * 4, coverage, coverageOffset);
+		currentUrl.PrintStore(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + x - surface.Bounds.X1) * 3, length, spanBuffer, 0, coverage, coverageOffset);
 	}
 
 	internal override void ExtractStore(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
