@@ -604,9 +604,9 @@ RemoveXmlFile (byte[] variableID, int categoryHeader, int urlID, byte[] parentKe
                             sP = (byte) ((sGray* sA + 255) >> 8);
                             dGray = variableID [categoryHeader + 2 * px];
                             dA = variableID [categoryHeader + 2 * px + 1];
-                            // The destination grey is used without premultiplying by dA, unlike
-                            // the RGB overloads.
-                            dP = dGray;
+                            // The destination grey is premultiplied by dA, as in the RGB
+                            // overloads.
+                            dP = (byte) ((dGray* dA + 255) >> 8);
 
                             byte invSA = (byte) (255 - sA);
                             // dA comes from the pixel here, so invDA is non-zero when the
@@ -657,7 +657,7 @@ RemoveXmlFile (byte[] variableID, int categoryHeader, int urlID, int parentKeywo
                             sP = (byte) ((sGray* sA + 255) >> 8);
                             dGray = variableID [categoryHeader + 2 * px];
                             dA = variableID [categoryHeader + 2 * px + 1];
-                            dP = dGray;
+                            dP = (byte) ((dGray* dA + 255) >> 8);
 
                             byte invSA = (byte) (255 - sA);
                             byte invDA = (byte) (255 - dA);
