@@ -38,6 +38,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 default:
                     w = 255;
+                    imSpan = im.Width;
                     break;
             }
         }
