@@ -199,8 +199,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					// A popped mask surface is cleared and returned to the pool only when the
 					// state now on top does not share the same surface. Releasing a shared one
 					// would wipe a mask that is still in use.
-					if (this.stateStack.Count == 1 ||
-						!object.ReferenceEquals(state.childData.addressDisposed, this.stateStack.Peek().childData.addressDisposed))
+					if (!object.ReferenceEquals(state.childData.addressDisposed, this.stateStack.Peek().childData.addressDisposed))
 					{
 						(state.childData.addressDisposed as PdfRenderingSurface).Clear(0);
 						maskSurfacePool.PrintTextFile(state.childData.addressDisposed);
@@ -354,11 +353,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				// The stroke width scale is taken from M11. When M11 is near zero, as with a 90°
 				// rotation, M12 is used instead so the width does not collapse.
-				double scale = this.currentMatrix.M11;
+				double scale = Math.Abs(this.currentMatrix.M11);
 
 				if (scale < 0.0001)
 				{
-					scale = this.currentMatrix.M12;
+					scale = Math.Abs(this.currentMatrix.M12);
 				}
 
 				origWidth = scanConverter.RebuildXmlFile(pathFlattener, stroke, this.currentMatrix, scale, false, false);
@@ -681,10 +680,8 @@ namespace MivaFen.Render.Xamarin.Mac
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					{
-						// The first object built here is replaced at once by the next line, so the
-						// mask object is not carried by the image in this branch.
+						// The mask object is carried by the image in this branch.
 						imageObject = new PathScope(image, null, (byte)(opacity * byte.MaxValue + 0.5), maskObject);
-						imageObject = new ContextEventArgs(image, null, (byte)(opacity * byte.MaxValue + 0.5));
 					}
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
@@ -1125,12 +1122,12 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			if (pattern.ArgbFill != 0) tile.SetColorForOpaquePixels(pattern.ArgbFill);
 
-			// Tile positions here are not offset by the clip origin in the fast path. The general
-			// path below still subtracts bb.X1 and bb.Y1.
-			int wix = (int)(nToM.TX + minx * boxWidth - 0 + 0.5);
+			// Tile positions here are offset by the clip origin in the fast path. The general
+			// path below also subtracts bb.X1 and bb.Y1.
+			int wix = (int)(nToM.TX + minx * boxWidth + 0.5) - bb.X1;
 			if (wix > 0) minx--;
 
-			int wiy = (int)(nToM.TY + miny * boxHeight - 0 + 0.5);
+			int wiy = (int)(nToM.TY + miny * boxHeight + 0.5) - bb.Y1;
 			if (wiy > 0) miny--;
 
 			IMaskRenderingSurface rs = state.childData.childData;
@@ -1139,7 +1136,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				for (int x = minx; x <= maxx; x++)
 				{
-					wix = (int)(nToM.TX + x * boxWidth - 0 + 0.5);
+					wix = (int)(nToM.TX + x * boxWidth + 0.5) - bb.X1;
 
 					if (wix + pattern.Tile.Bounds.Width < 0) continue;
 					if (wix >= bb.Width) continue;
@@ -1163,7 +1160,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					for (int y = miny; y <= maxy; y++)
 					{
-						wiy = (int)(nToM.TY + y * boxHeight - 0 + 0.5);
+						wiy = (int)(nToM.TY + y * boxHeight + 0.5) - bb.Y1;
 
 						if (wiy + pattern.Tile.Bounds.Height < 0) continue;
 						if (wiy >= bb.Height) continue;
