@@ -642,7 +642,7 @@ namespace MivaFen.Render.Xamarin.Mac
             DatabaseEditor[] controllerOverride = new DatabaseEditor[2 * elementId];
             for (int i = 0; i < controllerOverride.Length; i++)
                 controllerOverride[i] = new DatabaseEditor();
-            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, controllerOverride.Length, messageCount, versionPosition))
+            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, elementId, messageCount, versionPosition))
                 return;
 
             int serial = 0, fileIndex, cancelIndex;
@@ -681,7 +681,7 @@ namespace MivaFen.Render.Xamarin.Mac
             DatabaseEditor[] controllerOverride = new DatabaseEditor[2 * elementId];
             for (int i = 0; i < controllerOverride.Length; i++)
                 controllerOverride[i] = new DatabaseEditor();
-            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, controllerOverride.Length, messageCount, versionPosition))
+            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, elementId, messageCount, versionPosition))
                 return;
 
             int serial = 0, fileIndex, cancelIndex;
@@ -1290,7 +1290,7 @@ namespace MivaFen.Render.Xamarin.Mac
             DatabaseEditor[] controllerOverride = new DatabaseEditor[2 * elementId];
             for (int i = 0; i < controllerOverride.Length; i++)
                 controllerOverride[i] = new DatabaseEditor();
-            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, controllerOverride.Length, messageCount, versionPosition))
+            if (!confirmationDatabase.ExtractFile(controllerOverride, 0, elementId, messageCount, versionPosition))
                 return;
 
             int serial = 0, fileIndex, cancelIndex;
