@@ -188,6 +188,7 @@ namespace MivaFen.Render.Xamarin.Mac
         // And recursively add the 2 parts 
         RemoveOutline(nodePosition, childLog, xc, yc);
         RemoveOutline(xc, yc, childMessage, versionDisposed);
+        return;
       }
       int dy = versionDisposed - childLog;
 
@@ -372,7 +373,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
       ResolveImage();
       if (rootQuery.handlerDisposed == null) return;
-      if (timerCache > 0 && currentSyncObject < 0) return;
+      if (timerCache < currentSyncObject) return;
 
       // One slot per row between the lowest and highest rows; the array is only ever enlarged,
       // never shrunk.
