@@ -41,7 +41,7 @@ namespace MivaFen.Render.Xamarin.Mac
         this.buffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xff);
       }
 
-      this.variableInitialized.ReduceResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.versionHeader + (x - this.surface.Bounds.X1)) * 3, count, this.buffer, offset * 4, mask, maskOffset);
+      this.variableInitialized.ReduceResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.versionHeader + (x - this.surface.Bounds.X1)) * 3, count, this.buffer, 0, mask, maskOffset);
     }
 
     internal override void ResolveProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskY)
