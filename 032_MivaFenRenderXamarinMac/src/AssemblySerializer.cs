@@ -660,7 +660,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					if (oTransparencyGroup != null)
 					{
-						if (context.BlendMode == PdfBlendMode.Normal && this._bShowMarkupAnnotations == false)
+						if (context.BlendMode == PdfBlendMode.Normal && context.PublishStream == null && this._bShowMarkupAnnotations == false)
 						{
 							SelectionProvider.LoadBitmap(oMatrix, dBBox);
 						}
