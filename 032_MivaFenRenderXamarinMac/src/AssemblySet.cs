@@ -42,6 +42,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				break;
 			default:
 				valueMask = 255;
+				bytesPerRow = base.pathPosition;
 				break;
 			}
 		}
