@@ -942,8 +942,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Tiles a pattern like DisconnectGroup, but tile positions here are taken from the tile
-		/// matrix without subtracting the clip origin.
+		/// Tiles a pattern like DisconnectGroup, with tile positions taken from the tile matrix
+		/// relative to the clip origin.
 		/// </summary>
 		internal void EnableResource(GraphicPattern pattern, double opacity)
 		{
@@ -1042,12 +1042,12 @@ namespace MivaFen.Render.Xamarin.Mac
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 
 			int sourceX, sourceY, destX, destY, copyWidth, copyHeight;
-			int left = (int)(tileMatrix.TX + firstColumn * tileWidth + 0.5);
+			int left = (int)(tileMatrix.TX + firstColumn * tileWidth + 0.5) - clip.X1;
 
 			if (left > 0)
 				firstColumn--;
 
-			int top = (int)(tileMatrix.TY + firstRow * tileHeight + 0.5);
+			int top = (int)(tileMatrix.TY + firstRow * tileHeight + 0.5) - clip.Y1;
 
 			if (top > 0)
 				firstRow--;
@@ -1058,7 +1058,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				for (int column = firstColumn; column <= lastColumn; column++)
 				{
-					left = (int)(tileMatrix.TX + column * tileWidth + 0.5);
+					left = (int)(tileMatrix.TX + column * tileWidth + 0.5) - clip.X1;
 
 					if (left + pattern.Tile.Bounds.Width >= 0)
 					{
@@ -1082,7 +1082,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 							for (int row = firstRow; row <= lastRow; row++)
 							{
-								top = (int)(tileMatrix.TY + row * tileHeight + 0.5);
+								top = (int)(tileMatrix.TY + row * tileHeight + 0.5) - clip.Y1;
 
 								if (top + pattern.Tile.Bounds.Height >= 0)
 								{
