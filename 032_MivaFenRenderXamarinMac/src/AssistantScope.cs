@@ -81,8 +81,11 @@ namespace MivaFen.Render.Xamarin.Mac
 						// and 128 give 256-65 = 191, which stays at most 255.
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
 
-						// The stored colour stays premultiplied and is not divided back by the new
-						// alpha.
+						// The stored colour is divided back by the new alpha, so it is read as
+						// straight colour on the next blend.
+						dR = (byte)Math.Min(255, (dR * 255 + dA / 2) / dA);
+						dG = (byte)Math.Min(255, (dG * 255 + dA / 2) / dA);
+						dB = (byte)Math.Min(255, (dB * 255 + dA / 2) / dA);
 						managerMap[logCache + i] = (dA << 24) | (dR << 16) | (dG << 8) | dB;
 					}
 				}
@@ -146,6 +149,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dG = (byte)((Math.Max(pG * dA, tmpG * sA) + (pG * targetBlendAlpha) + (tmpG * sourceBlendAlpha) + 255) >> 8);
 						dB = (byte)((Math.Max(pB * dA, tmpB * sA) + (pB * targetBlendAlpha) + (tmpB * sourceBlendAlpha) + 255) >> 8);
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
+						dR = (byte)Math.Min(255, (dR * 255 + dA / 2) / dA);
+						dG = (byte)Math.Min(255, (dG * 255 + dA / 2) / dA);
+						dB = (byte)Math.Min(255, (dB * 255 + dA / 2) / dA);
 
 						managerMap[logCache + i] = (dA << 24) | (dR << 16) | (dG << 8) | dB;
 					}
@@ -209,6 +215,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dG = (byte)((Math.Max(pG * dA, tmpG * sA) + (pG * targetBlendAlpha) + (tmpG * sourceBlendAlpha) + 255) >> 8);
 						dB = (byte)((Math.Max(pB * dA, tmpB * sA) + (pB * targetBlendAlpha) + (tmpB * sourceBlendAlpha) + 255) >> 8);
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
+						dR = (byte)Math.Min(255, (dR * 255 + dA / 2) / dA);
+						dG = (byte)Math.Min(255, (dG * 255 + dA / 2) / dA);
+						dB = (byte)Math.Min(255, (dB * 255 + dA / 2) / dA);
 
 						managerMap[logCache + (4 * i)] = dR;
 						managerMap[logCache + (4 * i) + 1] = dG;
@@ -272,6 +281,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dG = (byte)((Math.Max(pG * dA, tmpG * sA) + (pG * targetBlendAlpha) + (tmpG * sourceBlendAlpha) + 255) >> 8);
 						dB = (byte)((Math.Max(pB * dA, tmpB * sA) + (pB * targetBlendAlpha) + (tmpB * sourceBlendAlpha) + 255) >> 8);
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
+						dR = (byte)Math.Min(255, (dR * 255 + dA / 2) / dA);
+						dG = (byte)Math.Min(255, (dG * 255 + dA / 2) / dA);
+						dB = (byte)Math.Min(255, (dB * 255 + dA / 2) / dA);
 
 						managerMap[logCache + (4 * i)] = dR;
 						managerMap[logCache + (4 * i) + 1] = dG;
@@ -526,6 +538,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						var sourceBlendAlpha = (byte)(255 - sA);
 						dC = (byte)((Math.Max(pC * dA, tmpC * sA) + (pC * targetBlendAlpha) + (tmpC * sourceBlendAlpha) + 255) >> 8);
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
+						dC = (byte)Math.Min(255, (dC * 255 + dA / 2) / dA);
 
 						managerMap[logCache + (2 * i)] = dC;
 						managerMap[logCache + (2 * i) + 1] = dA;
@@ -568,6 +581,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						var sourceBlendAlpha = (byte)(255 - sA);
 						dC = (byte)((Math.Max(pC * dA, tmpC * sA) + (pC * targetBlendAlpha) + (tmpC * sourceBlendAlpha) + 255) >> 8);
 						dA = (byte)((sA + dA) - ((sA * dA + 255) >> 8));
+						dC = (byte)Math.Min(255, (dC * 255 + dA / 2) / dA);
 
 						managerMap[logCache + (2 * i)] = dC;
 						managerMap[logCache + (2 * i) + 1] = dA;
