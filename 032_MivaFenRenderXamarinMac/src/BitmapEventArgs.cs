@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				lineBuffer[4 * i + 1] = (byte)(colors[colorOffset + i] >> 8 & 0xFF);
 				lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			windowDisposed.OpenDomain(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+			windowDisposed.OpenDomain(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, lineBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void InsertActivator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
