@@ -55,7 +55,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[4 * i + 2] = (byte)((colors[colorOffset + i]) & 0xff);
             }
 
-            this.variableCollection.PublishDatabase(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.node + x - this.surface.Bounds.X1) * 3, count, this.buffer, colorOffset * 4, alpha, alphaOffset);
+            this.variableCollection.PublishDatabase(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.node + x - this.surface.Bounds.X1) * 3, count, this.buffer, 0, alpha, alphaOffset);
         }
 
         /// <summary>
