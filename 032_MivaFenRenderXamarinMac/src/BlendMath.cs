@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Doubling the source picks multiply or screen; for the upper half the doubled value
-		/// reaches up to 510.
+		/// less 255 is screened.
 		/// </summary>
 		internal static int HardLight(int backdrop, int source)
 		{
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				return BlendMath.MultiplyChannel(backdrop, doubled);
 			}
-			return BlendMath.Screen(backdrop, doubled);
+			return BlendMath.Screen(backdrop, doubled - 255);
 		}
 
 		/// <summary>
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			int factor;
 			if (backdrop < 64)
 			{
-				factor = BlendMath.MultiplyChannel(BlendMath.MultiplyChannel((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				factor = BlendMath.MultiplyChannel(BlendMath.MultiplyChannel((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
 			}
 			else
 			{
