@@ -71,8 +71,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			int d = b << 1;
 
-			// b is doubled into 0..510, so Screen receives d above 255 when b is 128 or more.
-			return b <= 127 ? Multiply(a, d) : Screen(a, d);
+			// b is doubled into 0..510, so Screen receives d - 255 when b is 128 or more.
+			return b <= 127 ? Multiply(a, d) : Screen(a, d - 0xff);
 		}
 
 		internal static int ColorDodge(int a, int ca)
@@ -106,7 +106,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			return s + Multiply(
 						(ca << 1) - 0xff,
-						((((s < 64) ? Multiply(Multiply((s << 4) - 12, s) + 4, s) :
+						((((s < 64) ? Multiply(Multiply((s << 4) - 12 * 0xff, s) + 4 * 0xff, s) :
 							(int)(Math.Sqrt(0xff * s))) - s)));
 		}
 
