@@ -682,6 +682,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 default:
                     this.firstTimer = 255;
+                    this.outputToken = query;
                     break;
             }
         }
