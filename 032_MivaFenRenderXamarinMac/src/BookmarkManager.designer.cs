@@ -236,6 +236,8 @@ namespace MivaFen.Render.Xamarin.Mac
 				var renderText = settings.RenderText;
 				var renderImages = settings.RenderImages;
 				var renderGraphics = settings.RenderGraphics;
+				try
+				{
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
@@ -267,6 +269,10 @@ namespace MivaFen.Render.Xamarin.Mac
 							RenderAnnotation(this.page.Annotations[i], -1);
 						}
 					}
+				}
+				}
+				finally
+				{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
