@@ -106,8 +106,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 		{
 			// Raw value 0 maps to xMin and the maximum raw value maps to xMax, with linear steps
 			// between.
-			x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -126,9 +126,21 @@ namespace MivaFen.Render.Xamarin.Mac {
 
 			if (functions.Length > 0)
 			{
-				// Only the last function in the array turns the decoded value into colour
-				// components.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function turns the decoded value into colour components; otherwise
+				// each function yields one colour component.
+				if (functions.Length == 1)
+				{
+					components = functions[0].Calculate(components);
+				}
+				else
+				{
+					double[] outputs = new double[functions.Length];
+					for (int j = 0; j < functions.Length; j++)
+					{
+						outputs[j] = functions[j].Calculate(components)[0];
+					}
+					components = outputs;
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
