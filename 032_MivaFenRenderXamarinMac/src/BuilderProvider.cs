@@ -30,6 +30,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				return;
 			default:
 				this.bitMask = byte.MaxValue;
+				this.bytesPerRow = image.Width;
 				return;
 			}
 		}
