@@ -244,10 +244,10 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				// Stroke width is scaled by M11, or by M12 when M11 is near zero; that is the 90°
 				// rotated case where the x scale is stored in M12.
-				double scale = this.currentTransform.M11;
+				double scale = System.Math.Abs(this.currentTransform.M11);
 				if (scale < 0.0001)
 				{
-					scale = this.currentTransform.M12;
+					scale = System.Math.Abs(this.currentTransform.M12);
 				}
 				opacity = this.fillMaskRenderer.CopySelection(this.pathRenderer, strokeCtx, this.currentTransform, scale, false, false);
 			}
@@ -509,7 +509,6 @@ namespace MivaFen.Render.Xamarin.Mac
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					brush = new OptionsInfo(im, null, (byte)(fillOpacity * 255 + 0.5), maskBrush);
-					brush = new TreeNodeTree(im, null, (byte)(fillOpacity * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					PluginTree worldMapper = new PluginTree();
