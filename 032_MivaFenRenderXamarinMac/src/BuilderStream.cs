@@ -858,7 +858,7 @@ namespace MivaFen.Render.Xamarin.Mac
             PdfCosArray bBoxArray = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
             if (bBoxArray != null)
             {
-                if (bBoxArray.Length == 6)
+                if (bBoxArray.Length == 4)
                 {
                     type1Font.FreePlugin = ContextProvider.FindView(bBoxArray);
                 }
