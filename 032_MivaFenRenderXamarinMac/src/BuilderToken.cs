@@ -732,7 +732,7 @@ namespace MivaFen.Render.Xamarin.Mac
             double dx6 = stack.NavigateGroup();
 
             path.OpenTreeNode(dx1, 0, dx2, dy2, dx3, 0);
-            path.OpenTreeNode(dx4, 0, dx5, 0, dx6, 0);
+            path.OpenTreeNode(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.FindPane();
         }
@@ -759,13 +759,13 @@ namespace MivaFen.Render.Xamarin.Mac
 
             if (System.Math.Abs(dx) > System.Math.Abs(dy))
             {
-                dy6 = 0;
+                dy6 = -dy;
                 dx6_ = dx6;
             }
             else
             {
                 dy6 = dx6;
-                dx6_ = 0;
+                dx6_ = -dx;
             }
 
             path.OpenTreeNode(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -787,7 +787,7 @@ namespace MivaFen.Render.Xamarin.Mac
             double dx6 = stack.NavigateGroup();
 
             path.OpenTreeNode(dx1, dx2, dy2, dx3, dx4, 0);
-            path.OpenTreeNode(dy4, 0, dx5, dy5, dx6, 0);
+            path.OpenTreeNode(dy4, 0, dx5, dy5, dx6, -(dx2 + dx3 + dy5));
 
             stack.FindPane();
         }
