@@ -455,6 +455,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					break;
 				default:
 					this.mask = 0xff;
+					this.stride = this.variableHandle;
 					break;
 			}
 		}
