@@ -246,6 +246,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
 
+				try {
 				// Annotations are drawn only when settings.Data is null.
 				if (settings.Data == null) {
 					for (int i = 0; i < page.Annotations.Count; i++) {
@@ -273,7 +274,8 @@ namespace MivaFen.Render.Xamarin.Mac
 							RenderAnnotation (page.Annotations [i], -1);
 						}
 					}
-
+				}
+				} finally {
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
