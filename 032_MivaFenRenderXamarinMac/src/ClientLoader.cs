@@ -107,9 +107,10 @@ namespace MivaFen.Render.Xamarin.Mac
             _sortedRanges.Sort(PluginConverter.DisposeResource);
             int j = 0;
             int i = 1;
-            PluginConverter rcurrent = _sortedRanges[i];
+            PluginConverter rcurrent;
             for (; i < _sortedRanges.Count; i++)
             {
+                rcurrent = _sortedRanges[i];
                 if (rcurrent.CleanNode == AssistantConverter.parentKeywords)
                 {
                     _sortedRanges[++j] = _sortedRanges[i];
