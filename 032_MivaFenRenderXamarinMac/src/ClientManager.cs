@@ -117,17 +117,20 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			double llx;
 			double lly;
-			// Only two corners are transformed, then re-sorted with Min/Max, so a flipping CTM
-			// (such as a negative y scale) still yields LLX <= URX and LLY <= URY.
+			// All four corners are transformed, then re-sorted with Min/Max, so a flipping,
+			// rotating or skewing CTM still yields LLX <= URX and LLY <= URY.
 			state.CTM.TransformPoint(this.pathMap.LLX, this.pathMap.LLY, out llx, out lly);
 			double urx;
 			double ury;
 			state.CTM.TransformPoint(this.pathMap.URX, this.pathMap.URY, out urx, out ury);
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(this.pathMap.LLX, this.pathMap.URY, out ulx, out uly);
+			state.CTM.TransformPoint(this.pathMap.URX, this.pathMap.LLY, out lrx, out lry);
 
-			this.pathMap.LLX = Math.Min(llx, urx);
-			this.pathMap.LLY = Math.Min(lly, ury);
-			this.pathMap.URX = Math.Max(llx, urx);
-			this.pathMap.URY = Math.Max(lly, ury);
+			this.pathMap.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			this.pathMap.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			this.pathMap.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			this.pathMap.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 			this.pathMap.DisplayItem = path;
 			this.pathMap.CTM.UpdateFrom(state.CTM);
@@ -169,7 +172,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			this.pathMap = this.AddConnection(MivaFen.Rendering.Core.PdfRenderCommand.FillPath);
 			this.pathMap.Flags = 0;
-			// Same two-corner transform as for strokes but with no line-width padding, since a
+			// Same four-corner transform as for strokes but with no line-width padding, since a
 			// fill does not extend past its path.
 			path.EditEditor(ref this.pathMap.LLX, ref this.pathMap.LLY, ref this.pathMap.URX, ref this.pathMap.URY);
 
@@ -179,11 +182,14 @@ namespace MivaFen.Render.Xamarin.Mac
 			double urx;
 			double ury;
 			state.CTM.TransformPoint(this.pathMap.URX, this.pathMap.URY, out urx, out ury);
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(this.pathMap.LLX, this.pathMap.URY, out ulx, out uly);
+			state.CTM.TransformPoint(this.pathMap.URX, this.pathMap.LLY, out lrx, out lry);
 
-			this.pathMap.LLX = Math.Min(llx, urx);
-			this.pathMap.LLY = Math.Min(lly, ury);
-			this.pathMap.URX = Math.Max(llx, urx);
-			this.pathMap.URY = Math.Max(lly, ury);
+			this.pathMap.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			this.pathMap.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			this.pathMap.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			this.pathMap.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 			this.pathMap.DisplayItem = path;
 			this.pathMap.CTM.UpdateFrom(state.CTM);
 			this.pathMap.ColorSpace = state.FillColorSpace;
