@@ -293,12 +293,14 @@ namespace MivaFen.Render.Xamarin.Mac
 				bool renderGraphics = rendererSettings.RenderGraphics;
 
 				// All three content switches are forced on while annotations draw, so appearance
-				// streams render in full. They are restored after the loop. An abort return or an
-				// exception skips the restore.
+				// streams render in full. They are restored after the loop, also on an abort return
+				// or an exception.
 				rendererSettings.RenderText = true;
 				rendererSettings.RenderImages = true;
 				rendererSettings.RenderGraphics = true;
 
+				try
+				{
 				// Annotations are drawn only when InternalContext.Data is null.
 				if (rendererSettings.InternalContext.Data == null)
 				{
@@ -342,7 +344,10 @@ namespace MivaFen.Render.Xamarin.Mac
 							RenderAnnotation(m_page.Annotations[i], -1);
 						}
 					}
-
+				}
+				}
+				finally
+				{
 					rendererSettings.RenderText = renderText;
 					rendererSettings.RenderImages = renderImages;
 					rendererSettings.RenderGraphics = renderGraphics;
@@ -774,7 +779,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					PdfTransparencyGroup transparencyGroup = form.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null)
 					{
-						if (parentGS.BlendMode == PdfBlendMode.Normal && m_processGraphicPath != true)
+						if (parentGS.BlendMode == PdfBlendMode.Normal && parentGS.ClosePlugin == null && m_processGraphicPath != true)
 							PluginFactory.UpdateDomain(matrix, bound);
 
 						BeginTransparencyGroup(bound, renderingGS, transparencyGroup);
