@@ -685,7 +685,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 vertices[i] = new VectorEventArgs();
             }
-            if (!reader.UnregisterAction(vertices, 0, vertices.Length, matrix, colorConversion))
+            if (!reader.UnregisterAction(vertices, 0, verticesPerRow, matrix, colorConversion))
             {
                 return;
             }
@@ -729,7 +729,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 vertices[i] = new VectorEventArgs();
             }
-            if (!reader.UnregisterAction(vertices, 0, vertices.Length, matrix, colorConversion))
+            if (!reader.UnregisterAction(vertices, 0, verticesPerRow, matrix, colorConversion))
             {
                 return;
             }
@@ -1405,7 +1405,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				vertices[i] = new VectorEventArgs();
 			}
-			if (!reader.UnregisterAction(vertices, 0, vertices.Length, matrix, colorConversion))
+			if (!reader.UnregisterAction(vertices, 0, verticesPerRow, matrix, colorConversion))
 			{
 				return;
 			}
