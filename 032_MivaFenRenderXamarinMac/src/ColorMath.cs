@@ -128,7 +128,7 @@ namespace MivaFen.Render.Xamarin.Mac
         internal static Int32 HardLight(Int32 a, Int32 b)
         {
             // With b up to 0x7f, ca stays below 255 and multiplies; above that, ca runs from 256
-            // to 510, so Screen receives a value outside a byte.
+            // to 510, so Screen receives ca - 255, which stays within a byte.
             Int32 ca = b + b;
 
             if (b <= 0x7f)
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else
             {
-                return Screen(a, ca);
+                return Screen(a, ca - 255);
             }
         }
 
@@ -194,7 +194,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 // above it, ca is sqrt(255 * a), for example a = 64 gives 127.
                 if (a < 0x40)
                 {
-                    ca = MultiplyDiv255(MultiplyDiv255((a << 4) - 12, a) + 4, a);
+                    ca = MultiplyDiv255(MultiplyDiv255((a << 4) - 12 * 255, a) + 4 * 255, a);
                 }
                 else
                 {
