@@ -73,16 +73,16 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// Hard-light-style split: sources up to 127 multiply the backdrop by twice the source, and
-        /// larger sources screen it with the doubled value.
+        /// larger sources screen it with the doubled value less 255.
         /// </summary>
         internal static int ExtractDisk(int backdrop, int source)
         {
             int doubled = source << 1;
-            // For sources above 127 the doubled value exceeds 255, and the screen formula takes
-            // that overshoot into account.
+            // For sources above 127 the doubled value exceeds 255, so 255 is taken off before
+            // the screen formula is applied.
             if (source > 0x7f)
             {
-                return FreeAssistant(backdrop, doubled);
+                return FreeAssistant(backdrop, doubled - 0xff);
             }
             return CleanAspect(backdrop, doubled);
         }
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Xamarin.Mac
             // lightness on the 0..255 scale.
             if (backdrop < 0x40)
             {
-                lightness = CleanAspect(CleanAspect((backdrop << 0x4) - 0xc, backdrop) + 0x4, backdrop);
+                lightness = CleanAspect(CleanAspect((backdrop << 0x4) - 0xbf4, backdrop) + 0x3fc, backdrop);
             }
             else
             {
@@ -429,7 +429,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             int left = this.surface.Bounds.X1;
             byte[][] rows = this.surface.Bitmap;
-            this.queryID.LoadTextFile(rows[y - this.surface.Bounds.Y1], (x - left) * 0x2, count, this.lineBuffer, colorOffset * 0x2, mask, maskOffset);
+            this.queryID.LoadTextFile(rows[y - this.surface.Bounds.Y1], (x - left) * 0x2, count, this.lineBuffer, 0x0, mask, maskOffset);
         }
 
         internal override void ExtractDisk(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskX)
