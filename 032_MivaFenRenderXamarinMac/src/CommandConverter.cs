@@ -258,7 +258,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				setup.RenderGraphics = true;
 
 				// Annotations are drawn only when setup.Data is null; the saved switches are
-				// restored only inside this branch, so with Data set they stay forced on.
+				// restored in the finally block below on every path.
+				try
+				{
 				if (setup.Data == null)
 				{
 					for (var i = 0; i < _page.Annotations.Count; i++)
@@ -308,7 +310,10 @@ namespace MivaFen.Render.Xamarin.Mac
 						// A checked state of -1 means the widget's own checked state is used.
 						RenderAnnotation(annotation, -1);
 					}
-
+				}
+				}
+				finally
+				{
 					setup.RenderText = oldRenderText;
 					setup.RenderImages = oldRenderImages;
 					setup.RenderGraphics = oldRenderGraphics;
