@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.pixelBuffer[2 * i + 1] = alpha;
             }
 
-            this.firstCancel.SaveOptions(this.surface.Bitmap, ((((y - this.surface.Bounds.Y1) * this.surface.logInstance)) + (x - this.surface.Bounds.X1)), count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+            this.firstCancel.SaveOptions(this.surface.Bitmap, ((((y - this.surface.Bounds.Y1) * this.surface.logInstance)) + (x - this.surface.Bounds.X1)), count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void AllocateTeltanex(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
