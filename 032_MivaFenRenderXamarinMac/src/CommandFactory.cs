@@ -143,7 +143,10 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				if (activeColor.DisconnectActivator)
 				{
+					PdfFillMode savedFillMode = fillMode;
 					SplitDialog();
+					fillMode = savedFillMode;
+					clipping = true;
 				}
 				// A move first closes the open contour, including its clipped closing edge.
 				if (status == PathStatus.Open)
