@@ -43,9 +43,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[4 * i + 2] = (byte)((colors[colorOffset + i] >> 0) & 255);
             }
 
-            // The source offset is colorOffset * 4 to match the four-byte staging layout, while
-            // the target uses the three-byte offset.
-            this.propStoreSet.SplitCommand(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, colorOffset * 4, coverage, coverageOffset);
+            // The source offset is 0 because the four-byte staging buffer is filled from its start,
+            // while the target uses the three-byte offset.
+            this.propStoreSet.SplitCommand(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void DisconnectDevice(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
