@@ -69,7 +69,7 @@ namespace MivaFen.Render.Xamarin.Mac
             // offset equal to an entry stays inside that entry.
             dashIndex = 0;
             dashOffset = 0;
-            while (offset > 0)
+            while (offset > 0 && dashCount > 0 && totalLength > 0)
                 if (offset > dashes[dashIndex])
                 {
                     offset -= dashes[dashIndex];
