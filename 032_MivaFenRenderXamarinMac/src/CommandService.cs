@@ -492,6 +492,8 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 bool OverloadExtension = false;
 
+                if (Offset == '[' && ChatOutput[SourceOffset] == '{') { Offset = '{'; clientInstance = '}'; }
+
                 if (ChatOutput[SourceOffset] == Offset)
                 {
                     SourceOffset += 1;
@@ -506,9 +508,10 @@ namespace MivaFen.Render.Xamarin.Mac
                         break;
                     }
 
-                    if (activeOptions[ActiveRow - 1] == clientInstance)
+                    int close = Array.IndexOf(activeOptions, (byte)clientInstance, 0, ActiveRow);
+                    if (close >= 0)
                     {
-                        ActiveRow -= 1;
+                        ActiveRow = close;
 
                         if (ActiveRow == 0)
                         {
