@@ -73,9 +73,9 @@ namespace MivaFen.Render.Xamarin.Mac
                            y2*scale, x3*scale, y3*scale,
                            x4*scale, y4*scale);
 
-            // Points are mapped back to source space, but only when the scale is above 1, so a
-            // scale of 1 or less leaves them in scaled space.
-            if (scale > 1)
+            // Points are mapped back to source space; a scale of 0 cannot be undone, so it leaves
+            // them in scaled space.
+            if (scale != 0)
             {
                 for (int i = 0; i < this.points.Count; i++)
                 {
