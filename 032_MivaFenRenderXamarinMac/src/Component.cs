@@ -235,7 +235,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
           }
 
-          pathCollection.Push(f);
+          pathCollection.Push(f & firstSession);
           firstSession = f & firstSession;
         }
 
