@@ -244,8 +244,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Opaque three-byte destination. Here the mask scales all source channels, not just alpha,
-		/// so the source is treated as premultiplied after masking and used without a further Sp
-		/// step.
+		/// after the colour channels are premultiplied by the source alpha.
 		/// </summary>
 		internal override void DisposeAssistant(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
 		{
@@ -265,6 +264,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					srcG = source[sourceOffset + 4 * index + 1];
 					srcB = source[sourceOffset + 4 * index + 2];
 					srcA = source[sourceOffset + 4 * index + 3];
+					srcR = (byte)((int)srcR * (int)srcA + 255 >> 8);
+					srcG = (byte)((int)srcG * (int)srcA + 255 >> 8);
+					srcB = (byte)((int)srcB * (int)srcA + 255 >> 8);
 					if (mask[(maskOffset + index)] < 255)
 					{
 						// The colour channels are scaled together with alpha to keep them
@@ -318,6 +320,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					srcR = (byte)(color >> 16 & 255);
 					srcG = (byte)(color >> 8 & 255);
 					srcB = (byte)(color & 255);
+					srcR = (byte)((int)srcR * (int)srcA + 255 >> 8);
+					srcG = (byte)((int)srcG * (int)srcA + 255 >> 8);
+					srcB = (byte)((int)srcB * (int)srcA + 255 >> 8);
 					if (mask[(maskOffset + index)] < 255)
 					{
 						srcR = (byte)((int)srcR * (int)mask[(maskOffset + index)] + 255 >> 8);
@@ -359,6 +364,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					srcGray = source[sourceOffset + 2 * index];
 					srcA = source[sourceOffset + 2 * index + 1];
+					srcGray = (byte)((int)srcGray * (int)srcA + 255 >> 8);
 					if (mask[(maskOffset + index)] < 255)
 					{
 						// Grey is scaled by the mask along with alpha, as in the colour routines
@@ -394,6 +400,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					srcA = (byte)(color >> 8 & 255);
 					srcGray = (byte)(color & 255);
+					srcGray = (byte)((int)srcGray * (int)srcA + 255 >> 8);
 					if (mask[(maskOffset + index)] < 255)
 					{
 						srcGray = (byte)((int)srcGray * (int)mask[(maskOffset + index)] + 255 >> 8);
