@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			//32 bits argb
-			parentManager.JoinPlugin(_image.Bitmap[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 3, width, _buf1, argbOffset * 4, offsets, offsetIndex);
+			parentManager.JoinPlugin(_image.Bitmap[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 3, width, _buf1, 0, offsets, offsetIndex);
 		}
 
 		//For indexed, softmask, mask, colorkeymask
