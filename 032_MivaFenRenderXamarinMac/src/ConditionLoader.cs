@@ -681,7 +681,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     }
                     else if(cmapName.Value == "Identity-V")
                     {
-                        result.PrintView = ClientLoader.TestView(true, 2);
+                        result.PrintView = ClientLoader.TestView(false, 2);
                     }
                 }
 
