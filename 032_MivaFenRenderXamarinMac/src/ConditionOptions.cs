@@ -11,7 +11,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			this.surface = surface;
 			// The scratch buffer holds 16384 pixels at 2 bytes each, so EditEditor needs count
-			// plus offset to be at most 16384.
+			// to be at most 16384.
 			this.buffer = new byte[32768];
 		}
 
@@ -48,12 +48,12 @@ namespace MivaFen.Render.Xamarin.Mac
 				byte red = (byte)(pixels[offset + i] >> 16 & 255);
 				byte green = (byte)(pixels[offset + i] >> 8 & 255);
 				byte blue = (byte)(pixels[offset + i] & 255);
-				// The converted pixels are written from buffer index 0, but AttachForm reads from
-				// offset*2, so a nonzero offset reads past the written part.
+				// The converted pixels are written from buffer index 0, where AttachForm reads
+				// from.
 				this.buffer[2 * i] = (byte)((int)(red + green + blue) / 3);
 				this.buffer[2 * i + 1] = alpha;
 			}
-			this.propStoreCache.AttachForm(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.previousContainer + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, offset * 2, mask, maskOffset);
+			this.propStoreCache.AttachForm(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.previousContainer + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void AddFunction(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskY)
@@ -82,7 +82,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				// The source is a byte surface of the same layout, so its offsets are also times
 				// 2.
-				this.propStoreCache.AttachForm(this.surface.Bitmap, ((j + destY - this.surface.Bounds.Y1) * this.surface.previousContainer + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.previousContainer + sourceX) * 2, mask, j * maskStride + maskX);
+				this.propStoreCache.AttachForm(this.surface.Bitmap, ((j + destY - this.surface.Bounds.Y1) * this.surface.previousContainer + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.previousContainer + (sourceX - source.Bounds.X1)) * 2, mask, j * maskStride + maskX);
 			}
 		}
 
