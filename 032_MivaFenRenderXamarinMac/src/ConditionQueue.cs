@@ -81,16 +81,22 @@ namespace MivaFen.Render.Xamarin.Mac
 			pdfRenderNode.URY += halfWidth;
 			double x1;
 			double y1;
-			// Only two opposite corners are transformed and then reordered with Min/Max; under a
-			// rotation or skew the result need not enclose the whole stroke.
+			// All four corners are transformed and then reordered with Min/Max, so under a
+			// rotation or skew the result still encloses the whole stroke.
 			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out x1, out y1);
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
-			pdfRenderNode.LLX = Math.Min(x1, x2);
-			pdfRenderNode.LLY = Math.Min(y1, y2);
-			pdfRenderNode.URX = Math.Max(x1, x2);
-			pdfRenderNode.URY = Math.Max(y1, y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			pdfRenderNode.DisplayItem = path.PrintView();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			// Flag bit 1 records testResource for the stroke node.
@@ -127,7 +133,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		internal override void CloneVector(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool clip)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
-			// Bounds are taken in user space and mapped to device space with the same two-corner
+			// Bounds are taken in user space and mapped to device space with the same four-corner
 			// Min/Max rule as strokes, without any widening.
 			path.CleanNode(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
 			double x1;
@@ -136,10 +142,16 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
-			pdfRenderNode.LLX = Math.Min(x1, x2);
-			pdfRenderNode.LLY = Math.Min(y1, y2);
-			pdfRenderNode.URX = Math.Max(x1, x2);
-			pdfRenderNode.URY = Math.Max(y1, y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			pdfRenderNode.DisplayItem = path.PrintView();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.FillColorSpace;
