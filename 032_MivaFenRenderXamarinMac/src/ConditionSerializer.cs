@@ -205,6 +205,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void ResetPath()
 		{
+			pendingClipPath = null;
 			currentPath.BuildProject();
 		}
 
@@ -277,8 +278,8 @@ namespace MivaFen.Render.Xamarin.Mac
 								}
 							}
 						}
-						visibilityStack.Push(visited);
 						isVisible &= visited;
+						visibilityStack.Push(isVisible);
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BeginMarkedContentSequence)
@@ -602,7 +603,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						@lock(currentPath, graphicsState.Peek() as PdfRenderingGraphicsState, false);
 						// The pending clip is applied only inside the visible branch, so a W n
 						// pair inside a hidden layer still clips through EndPath, while W f in a
-						// hidden layer leaves the clip pending.
+						// hidden layer drops the clip in ResetPath.
 						if (pendingClipPath != null)
 						{
 							handlerID(pendingClipPath, graphicsState.Peek() as PdfRenderingGraphicsState, pendingClipFillMode, false);
