@@ -801,8 +801,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Reads numbers such as "[0.001 0 0 0.001 0 0]" into six values. The opening delimiter is
-		/// optional. The closing delimiter is stripped from the last token and ends the loop. A
-		/// token that fails to parse is added as 0.
+		/// optional. The closing delimiter, with any word stuck to it as in "898}readonly", is cut
+		/// from the last token and ends the loop. A token that fails to parse is added as 0.
 		/// </summary>
 		private double[] ReadNumberArray(byte[] data, int position, int length, char startDelimiter, char endDelimiter)
 		{
@@ -832,9 +832,10 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (tokenLength == 0 || position >= length)
 						break;
 
-					if (this.tokenBuffer[tokenLength - 1] == endDelimiter)
+					int close = Array.IndexOf(this.tokenBuffer, (byte)endDelimiter, 0, tokenLength);
+					if (close >= 0)
 					{
-						tokenLength--;
+						tokenLength = close;
 						if (tokenLength == 0)
 							break;
 						isLast = true;
@@ -892,7 +893,11 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			if (index != -1)
 			{
-				double[] values = ReadNumberArray(data, index + ProcessFactory.SortVector(44570).Length, length, '[', ']');
+				int start = index + ProcessFactory.SortVector(44570).Length;
+				for (; start < length && (data[start] == 32 || data[start] == 13 || data[start] == 10); start++)
+				{}
+				bool braces = start < length && data[start] == (byte)'{';
+				double[] values = ReadNumberArray(data, start, length, braces ? '{' : '[', braces ? '}' : ']');
 
 				if (values.Length >= 4)
 				{
