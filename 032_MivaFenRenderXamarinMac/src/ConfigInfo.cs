@@ -218,11 +218,12 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <summary>
 		/// Puts the current path back to a single moveto item. With createNewPaths the old path
 		/// object is left untouched for whoever still holds it. Otherwise the same path object and
-		/// initialPathItem are rewound in place, so a path passed to a callback or held in
-		/// clippingPath must be finished with before this runs.
+		/// initialPathItem are rewound in place, so a path passed to a callback must be finished
+		/// with before this runs; a clip still held in clippingPath is dropped.
 		/// </summary>
 		private void ResetPath()
 		{
+			clippingPath = null;
 			if (createNewPaths)
 			{
 				GraphicPathItem GraphicPathItem = new GraphicPathItem();
@@ -302,6 +303,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						}
 					}
 					
+					display = display && isContentVisible;
 					markedContentVisibility.Push(display);
 					// Content inside a hidden group stays hidden even when an inner group is
 					// visible, because visibility is ANDed with the enclosing value.
