@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.Mac
           = (byte)((rb + gb + bb) / 3);
         this.childLog[2 * i + 1] = ba;
       }
-      this.currentSyncObject.ListControl(this.nodePosition.Bitmap, (childLog - this.nodePosition.Bounds.Y1) * this.nodePosition.Width + (nodePosition - this.nodePosition.Bounds.X1), childMessage, this.childLog, urlCount * 2, currentSyncObject, handlerDisposed);
+      this.currentSyncObject.ListControl(this.nodePosition.Bitmap, (childLog - this.nodePosition.Bounds.Y1) * this.nodePosition.Width + (nodePosition - this.nodePosition.Bounds.X1), childMessage, this.childLog, 0, currentSyncObject, handlerDisposed);
     }
 
     internal override void OpenVector(PdfRenderingSurface nodePosition, int childLog, int childMessage, int versionDisposed, int urlCount, int currentSyncObject, int handlerDisposed, IMaskRenderingSurface timerCache, int sessionAvailable)
