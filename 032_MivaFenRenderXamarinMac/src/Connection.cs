@@ -213,7 +213,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 				if (vs.wrapperEnabled.timerList != null)
 				{
-					if (firstReason.Count == 1 || vs.wrapperEnabled.timerList != firstReason.Peek().wrapperEnabled.timerList)
+					if (vs.wrapperEnabled.timerList != firstReason.Peek().wrapperEnabled.timerList)
 					{
 						((PdfRenderingSurface)vs.wrapperEnabled.timerList).Clear(0);
 						sessionHandle.LoadTextFile(vs.wrapperEnabled.timerList);
@@ -706,7 +706,6 @@ namespace MivaFen.Render.Xamarin.Mac
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					tiling = new FunctionStack(image, null, (byte)((transparency * 255.0) + 0.5), masktiling);
-					tiling = new TextFileInvoker(image, null, (byte)((transparency * 255.0) + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					DiskProvider it = new DiskProvider();
@@ -1187,8 +1186,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			cmatInv.Invert();
 
-			// Here the tile range is computed from the device origin to the far clip corner, and
-			// the tile positions below are not offset by the clip corner.
+			// Here the tile range is computed from the device origin to the far clip corner.
 			double[] uiBboxTile = cmatInv.TransformRectangle(0, 0, kRectangle.X2, kRectangle.Y2);
 			int iMinX = (int)Math.Floor((uiBboxTile[0] - brush.Bbox[2]) / brush.XStep);
 			int iMaxX = (int)Math.Ceiling((uiBboxTile[2] - brush.Bbox[0]) / brush.XStep);
@@ -1230,16 +1228,16 @@ namespace MivaFen.Render.Xamarin.Mac
 				tile.SetColorForOpaquePixels(brush.ArgbFill);
 			}
 
-			int fillX = (int)(mat.TX + (iMinX * xStepDev) - 0 + .5);
+			int fillX = (int)(mat.TX + (iMinX * xStepDev) + .5) - kRectangle.X1;
 
-			// If the first tile starts right of the origin, one more column is added so the left
+			// If the first tile starts inside the clip, one more column is added so the left
 			// edge is covered too.
 			if (fillX > 0)
 			{
 				--iMinX;
 			}
 
-			int fillY = (int)(mat.TY + (iMinY * yStepDev) - 0 + .5);
+			int fillY = (int)(mat.TY + (iMinY * yStepDev) + .5) - kRectangle.Y1;
 
 			if (fillY > 0)
 			{
@@ -1252,7 +1250,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				for (int iX = iMinX; iX <= iMaxX; ++iX)
 				{
-					fillX = (int)(mat.TX + (iX * xStepDev) - 0 + .5);
+					fillX = (int)(mat.TX + (iX * xStepDev) + .5) - kRectangle.X1;
 
 					if (fillX + brush.Tile.Bounds.Width < 0)
 					{
@@ -1284,7 +1282,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					for (int iY = iMinY; iY <= iMaxY; ++iY)
 					{
-						fillY = (int)(mat.TY + (iY * yStepDev) - 0 + .5);
+						fillY = (int)(mat.TY + (iY * yStepDev) + .5) - kRectangle.Y1;
 
 						if (fillY + brush.Tile.Bounds.Height < 0)
 						{
