@@ -928,7 +928,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			// Horizontal flex: only the second control point of the first curve has a vertical
 			// offset, and the second curve brings y back down.
 			path.HideConnection(xDm, 0d, dx2, dy2, dx3, 0d);
-			path.HideConnection(dx4, 0d, dx5, 0d, dy5, 0d);
+			path.HideConnection(dx4, 0d, dx5, -dy2, dy5, 0d);
 			operandStack.CloseAspect();
 		}
 
@@ -955,13 +955,15 @@ namespace MivaFen.Render.Xamarin.Mac
 			var sum = dx1 + dx2 + dx3 + dx4 + dx5;
 			var sum1 = dy1 + dy2 + dy3 + dy4 + dy5;
 			// The last value goes on whichever axis the total displacement of the first five
-			// points is larger on; the other end coordinate stays zero.
+			// points is larger on; the other end coordinate returns to the starting position.
 			if (System.Math.Abs(sum) > Math.Abs(sum1))
 			{
 				dx6 = d6;
+				dy6 = -sum1;
 			}
 			else
 			{
+				dx6 = -sum;
 				dy6 = d6;
 			}
 
@@ -987,7 +989,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy5 = operandStack.FreeAssistant();
 			double dy6 = operandStack.FreeAssistant();
 			path.HideConnection(dx1, dy1, dx2, dy2, dx3, 0d);
-			path.HideConnection(dx4, 0d, dx5, dy5, dy6, 0d);
+			path.HideConnection(dx4, 0d, dx5, dy5, dy6, -(dy1 + dy2 + dy5));
 			operandStack.CloseAspect();
 		}
 
