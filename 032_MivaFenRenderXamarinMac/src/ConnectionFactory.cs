@@ -266,9 +266,9 @@ namespace MivaFen.Render.Xamarin.Mac {
             if (stroke != null) {
                 // M11 is the horizontal scale. When it is near zero, as in a 90 degree rotation,
                 // M12 carries the scale instead.
-                double scale = currentMatrix.M11;
+                double scale = Math.Abs(currentMatrix.M11);
                 if (scale < 0.0001) {
-                    scale = currentMatrix.M12;
+                    scale = Math.Abs(currentMatrix.M12);
                 }
                 rasterizer.AllocateOptions(pathFlattener, stroke, currentMatrix, scale, false, false);
             } else {
@@ -519,7 +519,6 @@ namespace MivaFen.Render.Xamarin.Mac {
                     break;
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear: {
                         source = new DialogCollection(image, null, (byte)(opacity * 255.0 + 0.5), maskSource);
-                        source = new MenuItemLoader(image, null, (byte)(opacity * 255.0 + 0.5));
                     }
                     break;
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic: {
