@@ -230,6 +230,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void DisableDialog()
 		{
+			childVersion = null;
 			lockInitialized.ProcessBookmark();
 		}
 
@@ -279,8 +280,8 @@ namespace MivaFen.Render.Xamarin.Mac
 								}
 							}
 						}
-						parentPropStore.Push(visible);
 						valuesAvailable = visible && valuesAvailable;
+						parentPropStore.Push(valuesAvailable);
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.OPTIONAL_CONTENT_START)
