@@ -14,7 +14,7 @@ namespace MivaFen.Render.Xamarin.Mac
     {
 
         /// <summary>
-        /// Sets alpha on top of the chained constructor, which does not set hasAlphaChannel itself.
+        /// Sets alpha explicitly on top of the chained constructor.
         /// </summary>
         internal ContextInvoker(int width, int height)
             : this(0, 0, width, height)
@@ -25,11 +25,13 @@ namespace MivaFen.Render.Xamarin.Mac
         internal ContextInvoker()
         {
             ClearBookmark(0, 0, 0, 0);
+            this.hasAlphaChannel = true;
         }
 
         internal ContextInvoker(int x, int y, int width, int height)
         {
             ClearBookmark(x, y, width, height);
+            this.hasAlphaChannel = true;
         }
 
         internal override void ClearBookmark(int x, int y, int width, int height)
@@ -104,8 +106,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         internal override void OrderProcess(Stream stream)
         {
-            // Writes only Width*Height bytes from the two-byte-per-pixel buffer.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width*Height*2 bytes from the two-byte-per-pixel buffer.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool CheckDomain(int width, int height)
