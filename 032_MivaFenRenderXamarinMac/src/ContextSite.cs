@@ -72,9 +72,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			Byte[][] bmp = surface.Bitmap;
-			// As in the colour converter, the buffer is read from colorsOffset * 2 though filled
-			// from 0.
-			currentUrl.BatchBuildSelection(bmp[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, length, buffer, colorsOffset * 2, mask, maskOffset);
+			// The buffer is filled from 0, so it is read from 0.
+			currentUrl.BatchBuildSelection(bmp[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, length, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ExtractStore(PdfRenderingSurface sourceSurface, Int32 sourceX, Int32 sourceY, Int32 width, Int32 height, Int32 destX, Int32 destY, IMaskRenderingSurface maskSurface, Int32 maskY)
