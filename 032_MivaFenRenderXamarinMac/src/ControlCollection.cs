@@ -282,10 +282,10 @@ namespace MivaFen.Render.Xamarin.Mac
 						}
 					}
 
-					this._ocConfigStack.Push( val );
 					// Visibility is ANDed with the enclosing state, so content stays hidden inside
 					// a hidden layer even if the inner group would be visible.
 					this._currLayerVisible = val & this._currLayerVisible;
+					this._ocConfigStack.Push( this._currLayerVisible );
 				}
 			}
 			else if( op == PdfContentStreamOperatorType.BeginMarkedContent )
