@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 (x - this.surface.Bounds.X1) * 3,
                 length,
                 this.rowBuffer,
-                colorsOffset * 4,
+                0,
                 coverage,
                 coverageOffset);
         }
