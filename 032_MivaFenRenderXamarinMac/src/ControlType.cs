@@ -517,9 +517,9 @@ namespace MivaFen.Render.Xamarin.Mac
 							srcPremulGray = (byte)((((int)srcGray * (int)srcAlpha) + 255) >> 8);
 							dstGray = destination[destinationOffset + 2 * i];
 							dstAlpha = destination[destinationOffset + 2 * i + 1];
-							// The destination gray goes into the formula as stored, without being
-							// scaled by its own alpha, unlike the RGBA overloads.
-							dstPremulGray = dstGray;
+							// The destination gray is scaled by its own alpha before going into the
+							// formula, as in the RGBA overloads.
+							dstPremulGray = (byte)((((int)dstGray * (int)dstAlpha) + 255) >> 8);
 							byte invSrcAlpha = (byte)(byte.MaxValue - srcAlpha);
 							// This path has no zero-destination-alpha branch. With Da=0 the
 							// formula becomes (Sp*D + Sp*255 + D*(255-Sa) + 255)>>8.
@@ -565,7 +565,7 @@ namespace MivaFen.Render.Xamarin.Mac
 							srcPremulGray = (byte)((((int)srcGray * (int)srcAlpha) + 255) >> 8);
 							dstGray = destination[destinationOffset + 2 * i];
 							dstAlpha = destination[destinationOffset + 2 * i + 1];
-							dstPremulGray = dstGray;
+							dstPremulGray = (byte)((((int)dstGray * (int)dstAlpha) + 255) >> 8);
 							byte invSrcAlpha = (byte)(byte.MaxValue - srcAlpha);
 							byte invDstAlpha = (byte)(byte.MaxValue - dstAlpha);
 							dstGray = (byte)((((int)srcPremulGray * (int)dstPremulGray) + ((int)srcPremulGray * (int)invDstAlpha) + ((int)dstPremulGray * (int)invSrcAlpha) + 255) >> 8);
