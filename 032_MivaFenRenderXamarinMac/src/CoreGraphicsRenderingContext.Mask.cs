@@ -47,7 +47,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				rowBuffer[4 * i + 1] = (byte)(colors[colorOffset + i] >> 8 & 0xFF);
 				rowBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			reasonLength.EnablePackage(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, rowBuffer, colorOffset * 4, coverage, coverageOffset);
+			reasonLength.EnablePackage(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, rowBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void FreeAssistant(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -139,7 +139,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				rowBuffer[2 * i] = (byte)((red + green + blue) / 3);
 				rowBuffer[2 * i + 1] = alpha;
 			}
-			reasonLength.HideCondition(surface.Bitmap, (y - surface.Bounds.Y1) * surface.lineID + (x - surface.Bounds.X1), count, rowBuffer, colorOffset * 2, coverage, coverageOffset);
+			reasonLength.HideCondition(surface.Bitmap, (y - surface.Bounds.Y1) * surface.lineID + (x - surface.Bounds.X1), count, rowBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void FreeAssistant(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
