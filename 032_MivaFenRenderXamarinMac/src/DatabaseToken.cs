@@ -95,8 +95,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			double llxLocalSpace;
 			double llyLocalSpace;
 
-			// Only two opposite corners are transformed. Under rotation or skew the result may not
-			// enclose the whole transformed box.
+			// All four corners are transformed, so the result encloses the whole transformed box
+			// under rotation or skew.
 			state.CTM.TransformPoint(node.LLX, node.LLY, out llxLocalSpace, out llyLocalSpace);
 
 			double urxLocalSpace;
@@ -104,12 +104,22 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			state.CTM.TransformPoint(node.URX, node.URY, out urxLocalSpace, out uryLocalSpace);
 
+			double ulxLocalSpace;
+			double ulyLocalSpace;
+
+			state.CTM.TransformPoint(node.LLX, node.URY, out ulxLocalSpace, out ulyLocalSpace);
+
+			double lrxLocalSpace;
+			double lryLocalSpace;
+
+			state.CTM.TransformPoint(node.URX, node.LLY, out lrxLocalSpace, out lryLocalSpace);
+
 			// A flip in the CTM can swap the corners, so min and max put lower-left and
 			// upper-right back in order.
-			node.LLX = Math.Min(llxLocalSpace, urxLocalSpace);
-			node.LLY = Math.Min(llyLocalSpace, uryLocalSpace);
-			node.URX = Math.Max(llxLocalSpace, urxLocalSpace);
-			node.URY = Math.Max(llyLocalSpace, uryLocalSpace);
+			node.LLX = Math.Min(Math.Min(llxLocalSpace, urxLocalSpace), Math.Min(ulxLocalSpace, lrxLocalSpace));
+			node.LLY = Math.Min(Math.Min(llyLocalSpace, uryLocalSpace), Math.Min(ulyLocalSpace, lryLocalSpace));
+			node.URX = Math.Max(Math.Max(llxLocalSpace, urxLocalSpace), Math.Max(ulxLocalSpace, lrxLocalSpace));
+			node.URY = Math.Max(Math.Max(llyLocalSpace, uryLocalSpace), Math.Max(ulyLocalSpace, lryLocalSpace));
 
 			node.DisplayItem = path.ExtractStore();
 			node.CTM = new PdfMatrix(state.CTM);
@@ -162,10 +172,20 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			state.CTM.TransformPoint(node.URX, node.URY, out urxLocalSpace, out uryLocalSpace);
 
-			node.LLX = Math.Min(llxLocalSpace, urxLocalSpace);
-			node.LLY = Math.Min(llyLocalSpace, uryLocalSpace);
-			node.URX = Math.Max(llxLocalSpace, urxLocalSpace);
-			node.URY = Math.Max(llyLocalSpace, uryLocalSpace);
+			double ulxLocalSpace;
+			double ulyLocalSpace;
+
+			state.CTM.TransformPoint(node.LLX, node.URY, out ulxLocalSpace, out ulyLocalSpace);
+
+			double lrxLocalSpace;
+			double lryLocalSpace;
+
+			state.CTM.TransformPoint(node.URX, node.LLY, out lrxLocalSpace, out lryLocalSpace);
+
+			node.LLX = Math.Min(Math.Min(llxLocalSpace, urxLocalSpace), Math.Min(ulxLocalSpace, lrxLocalSpace));
+			node.LLY = Math.Min(Math.Min(llyLocalSpace, uryLocalSpace), Math.Min(ulyLocalSpace, lryLocalSpace));
+			node.URX = Math.Max(Math.Max(llxLocalSpace, urxLocalSpace), Math.Max(ulxLocalSpace, lrxLocalSpace));
+			node.URY = Math.Max(Math.Max(llyLocalSpace, uryLocalSpace), Math.Max(ulyLocalSpace, lryLocalSpace));
 
 			node.DisplayItem = path.ExtractStore();
 			node.CTM = new PdfMatrix(state.CTM);
