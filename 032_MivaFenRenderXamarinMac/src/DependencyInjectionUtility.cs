@@ -462,6 +462,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A < 255)
                     {
+                        c2R = (byte)((c2R * c1A + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A + 0xff) >> 8);
                     }
 
@@ -526,6 +529,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A < 255)
                     {
+                        c2R = (byte)((c2R * c1A + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A + 0xff) >> 8);
                     }
 
@@ -579,6 +585,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A < 255)
                     {
+                        c2R = (byte)((c2R * c1A + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A + 0xff) >> 8);
                     }
 
@@ -635,6 +644,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A < 255)
                     {
+                        c2R = (byte)((c2R * c1A + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A + 0xff) >> 8);
                     }
 
@@ -701,6 +713,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A2 < 255)
                     {
+                        c2R = (byte)((c2R * c1A2 + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A2 + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A2 + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A2 + 0xff) >> 8);
                     }
 
@@ -738,8 +753,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// A single packed colour is used for every pixel; only its alpha byte is scaled by
-        /// coverage.
+        /// A single packed colour is used for every pixel; its colour and alpha bytes are scaled
+        /// by coverage.
         /// </summary>
         internal override void PrintStore(byte[] optionsDisposed, int nextOptions, int pathMap, int sessionCollection,
             byte[] captionList, int currentUrl)
@@ -761,6 +776,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A2 < 255)
                     {
+                        c2R = (byte)((c2R * c1A2 + 0xff) >> 8);
+                        c2G = (byte)((c2G * c1A2 + 0xff) >> 8);
+                        c2B = (byte)((c2B * c1A2 + 0xff) >> 8);
                         c2A = (byte)((c2A * c1A2 + 0xff) >> 8);
                     }
 
@@ -821,6 +839,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A2 < 255)
                     {
+                        c2A = (byte)((c2A * c1A2 + 0xff) >> 8);
                         c2G = (byte)((c2G * c1A2 + 0xff) >> 8);
                     }
 
@@ -873,6 +892,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (c1A2 < 255)
                     {
+                        c2A = (byte)((c2A * c1A2 + 0xff) >> 8);
                         c2G = (byte)((c2G * c1A2 + 0xff) >> 8);
                     }
 
