@@ -294,6 +294,12 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				composComponent = points[i];
 				contourNumber = composComponent.GlyphIndex;
+				xScale1 = 1.0;
+				xScale01 = 0.0;
+				xScale10 = 0.0;
+				xScale2 = 1.0;
+				arg1 = 0.0;
+				arg2 = 0.0;
 
 				if ((composComponent.Flags & 0x2) == 0x2)
 				{
