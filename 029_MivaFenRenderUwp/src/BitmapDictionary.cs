@@ -18,6 +18,7 @@ namespace MivaFen.Render.Uwp
 			byte[] buffer = new byte[bufferSize];
 			int readCnt = buffer.Length;
 			long oldPos = Position;
+			Position = 0;
 			while (readCnt == buffer.Length)
 			{
 				readCnt = Read(buffer, 0, buffer.Length);
