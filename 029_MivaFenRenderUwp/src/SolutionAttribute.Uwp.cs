@@ -14,19 +14,20 @@ namespace MivaFen.Render.Uwp
     {
         internal SolutionAttribute(int width, int height) : this(0, 0, width, height)
         {
-            // This runs after the chained constructor has allocated the buffer, so only this
-            // overload turns on the alpha flag.
+            // This runs after the chained constructor, which has set the alpha flag already.
             this.hasAlphaChannel = true;
         }
 
         internal SolutionAttribute()
         {
             UnregisterStub(0, 0, 0, 0);
+            this.hasAlphaChannel = true;
         }
 
         internal SolutionAttribute(int x, int y, int width, int height)
         {
             UnregisterStub(x, y, width, height);
+            this.hasAlphaChannel = true;
         }
 
         internal override void UnregisterStub(int x, int y, int width, int height)
