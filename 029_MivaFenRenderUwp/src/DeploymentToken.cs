@@ -135,10 +135,10 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Flags = 0u;
 			if (flag)
 			{
-				// With both the flag and even-odd set, Flags ends as 3.
+				// With both the flag and nonzero winding set, Flags ends as 3.
 				pdfRenderNode.Flags++;
 			}
-			if (fillMode == PdfFillMode.EvenOdd)
+			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
 				pdfRenderNode.Flags += 2u;
 			}
@@ -161,9 +161,9 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.PublishActivity;
 			pdfRenderNode.Flags = 0u;
-			// Flags bits: 1 marks the flag or clip level, 2 marks the even-odd rule; the fill and
+			// Flags bits: 1 marks the flag or clip level, 2 marks the nonzero rule; the fill and
 			// clip records share this layout.
-			if (fillMode == PdfFillMode.EvenOdd)
+			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
 				pdfRenderNode.Flags += 2u;
 			}

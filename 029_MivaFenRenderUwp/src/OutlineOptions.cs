@@ -157,13 +157,13 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.BlendMode = state.BlendMode;
 			this.reasonHeader.SoftMask = state.PublishActivity;
 			// Flags is rebuilt from zero here because the bounds work above may share the node;
-			// bit 1 means flag and bit 2 means even-odd, so an even-odd flagged fill gives 3.
+			// bit 1 means flag and bit 2 means nonzero, so a nonzero flagged fill gives 3.
 			this.reasonHeader.Flags = 0u;
 			if (flag)
 			{
 				this.reasonHeader.Flags++;
 			}
-			if (fillMode == PdfFillMode.EvenOdd)
+			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
 				this.reasonHeader.Flags += 2u;
 			}
@@ -186,7 +186,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.BlendMode = state.BlendMode;
 			this.reasonHeader.SoftMask = state.PublishActivity;
 			this.reasonHeader.Flags = 0u;
-			if (fillMode == PdfFillMode.EvenOdd)
+			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
 				this.reasonHeader.Flags += 2u;
 			}
