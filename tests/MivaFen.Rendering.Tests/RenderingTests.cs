@@ -614,5 +614,16 @@ namespace MivaFen.Rendering.Tests
 
             Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(30, 50));
         }
+
+        // A square with a square hole drawn in the same direction: f (nonzero) fills the hole,
+        // f* (even-odd) leaves it empty.
+        [Fact]
+        public void FillOperatorsUseTheirOwnRule()
+        {
+            SKBitmap bmp = RenderPng(RawPage("0 0 1 rg 5 5 40 40 re 15 15 20 20 re f 55 5 40 40 re 65 15 20 20 re f*", ""), 72);
+
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(25, 75));
+            Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(75, 75));
+        }
     }
 }
