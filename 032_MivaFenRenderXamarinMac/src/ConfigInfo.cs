@@ -219,7 +219,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// Puts the current path back to a single moveto item. With createNewPaths the old path
 		/// object is left untouched for whoever still holds it. Otherwise the same path object and
 		/// initialPathItem are rewound in place, so a path passed to a callback must be finished
-		/// with before this runs; a clip still held in clippingPath is dropped.
+		/// with before this runs. Either way a clip still held in clippingPath is dropped.
 		/// </summary>
 		private void ResetPath()
 		{
