@@ -43,7 +43,8 @@ namespace SeldaZo
 
 		private PdfMatrix lastColor;
 		private PdfMatrix idCollection;
-		private Stack<PdfMatrix> idCollectionStack = new Stack<PdfMatrix>(); // Saves idCollection while a soft mask is built.
+		// Saves idCollection while a soft mask is built.
+		private Stack<PdfMatrix> idCollectionStack = new Stack<PdfMatrix>();
 
 		internal XmlFileSettings(PdfRendererSettings rendererSettings, PdfStandardRectangle page, int rotation)
             :
