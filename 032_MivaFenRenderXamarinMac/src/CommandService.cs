@@ -492,7 +492,11 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 bool OverloadExtension = false;
 
-                if (Offset == '[' && ChatOutput[SourceOffset] == '{') { Offset = '{'; clientInstance = '}'; }
+                if (Offset == '[' && ChatOutput[SourceOffset] == '{')
+                {
+                    Offset = '{';
+                    clientInstance = '}';
+                }
 
                 if (ChatOutput[SourceOffset] == Offset)
                 {
