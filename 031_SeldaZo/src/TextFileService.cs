@@ -621,7 +621,7 @@ namespace SeldaZo
 				item[i++] = (byte)num4;
 			}
 
-			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			// A full buffer leaves the rest of the string, up to its matching ')', unread: skip it.
 			for (int c = 0; num == item.Length && num2 > 0 && (c = this.item.ReadByte()) != -1; )
 			{
 				if (c == 92)
