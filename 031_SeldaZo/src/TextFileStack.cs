@@ -136,7 +136,8 @@ namespace SeldaZo
     }
 
     /// <summary>
-    /// Returns the first close command at or after the given item and before the next move, or null. The exact sequence
+    /// Returns the first close command at or after the given item and before the next move, or
+    /// null. The exact sequence
     /// move, line, close, end is reported as open, so a two-point segment is never drawn as a
     /// closed figure.
     /// </summary>
