@@ -127,7 +127,7 @@ internal class StoreCollection
         if (hasClip)
         {
             // Starting a clipped subpath while the storage is flagged as AllocateAssistant resets
-            // the whole rasterizer first.
+            // the rasterizer first, keeping the fill mode and the clip flag.
             if (nodeList.AllocateAssistant)
             {
                 PdfFillMode savedMode = fillMode;
