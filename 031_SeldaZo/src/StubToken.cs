@@ -95,8 +95,8 @@ namespace SeldaZo
 
 
 		/// <summary>
-		/// Hard light: multiply for dark sources and screen for light ones, each with the source
-		/// doubled.
+		/// Hard light: multiply with the doubled source for dark sources, and screen with the
+		/// doubled source less 255 for light ones.
 		/// </summary>
 		internal static int ProcessMemory(int backdrop, int source)
 		{
