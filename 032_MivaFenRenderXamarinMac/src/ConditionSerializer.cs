@@ -717,8 +717,8 @@ namespace MivaFen.Render.Xamarin.Mac
 							return;
 						}
 					}
-					// The clip stores a reference to the current path object, not a copy, and is
-					// consumed before ResetPath runs.
+					// The clip stores a reference to the current path object, not a copy. A painting
+					// operator consumes it first; in hidden content ResetPath drops it.
 					pendingClipPath = currentPath;
 					pendingClipFillMode = PdfFillMode.Winding;
 				}
