@@ -522,7 +522,7 @@ namespace MivaFen.Render.Xamarin.Mac
 							dstPremulGray = (byte)((((int)dstGray * (int)dstAlpha) + 255) >> 8);
 							byte invSrcAlpha = (byte)(byte.MaxValue - srcAlpha);
 							// This path has no zero-destination-alpha branch. With Da=0 the
-							// formula becomes (Sp*D + Sp*255 + D*(255-Sa) + 255)>>8.
+							// premultiplied D is 0 and the result is Sp.
 							byte invDstAlpha = (byte)(byte.MaxValue - dstAlpha);
 							dstGray = (byte)((((int)srcPremulGray * (int)dstPremulGray) + ((int)srcPremulGray * (int)invDstAlpha) + ((int)dstPremulGray * (int)invSrcAlpha) + 255) >> 8);
 							// Gives the same coverage union as the color paths. For Sa=Da=128 this
