@@ -854,8 +854,8 @@ namespace MivaFen.Render.Xamarin.Mac
                         int imgA = c2G * c1A;
 
 
-                        // Going by the arithmetic, c2A holds the gray value and c2G the alpha: c2G
-                        // is the one scaled by coverage, tested for zero and used in invC2G and
+                        // Going by the arithmetic, c2A holds the gray value and c2G the alpha: both
+                        // are scaled by coverage, and c2G is tested for zero and used in invC2G and
                         // imgA. The first branch is taken when twice the gray value is below the
                         // source alpha.
                         c1G = (byte)(((2 * c2A < c2G)
@@ -870,7 +870,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// A single packed colour is used for every pixel. It is unpacked inside the loop because
-        /// coverage overwrites c2G.
+        /// coverage overwrites c2G and c2A.
         /// </summary>
         internal override void InsertToolbox(byte[] optionsDisposed, int nextOptions, int pathMap, int sessionCollection,
             byte[] captionList, int currentUrl)
