@@ -43,7 +43,8 @@ namespace SeldaZo
 		private PdfMatrix pageMatrix; // Used for converting PDF coordinates into WPF coordinates.
 
 		private PdfMatrix formMatrix;
-		private Stack<PdfMatrix> formMatrixStack = new Stack<PdfMatrix>(); // Saves formMatrix while a soft mask is built.
+		// Saves formMatrix while a soft mask is built.
+		private Stack<PdfMatrix> formMatrixStack = new Stack<PdfMatrix>();
 
 		/// <summary>
 		/// The page box is measured in PDF units and one unit becomes one WPF unit. For a 90 or 270
