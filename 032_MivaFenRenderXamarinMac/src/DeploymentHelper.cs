@@ -61,13 +61,13 @@ namespace MivaFen.Render.Xamarin.Mac {
                             // Overlay keyed on the backdrop: a channel below half its alpha takes
                             // the doubled-product branch, and any other takes the screen-like
                             // branch. The int sum is shifted back to byte range.
-                            dstR = (byte)((2 * dstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA
+                            dstR = (byte)((2 * preDstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA
                             + 0xFF) >> 8);
 
-                            dstG = (byte)((2 * dstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA
+                            dstG = (byte)((2 * preDstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA
                                 + 0xFF) >> 8);
 
-                            dstB = (byte)((2 * dstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA
+                            dstB = (byte)((2 * preDstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA
                                 + 0xFF) >> 8);
 
                             // Alpha
@@ -121,11 +121,11 @@ namespace MivaFen.Render.Xamarin.Mac {
                             invNormalized = (byte)(0xFF - dstA);
                             invOpacitySrc = (byte)(0xFF - srcA);
 
-                            dstR = (byte)((2 * dstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
+                            dstR = (byte)((2 * preDstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
 
-                            dstG = (byte)((2 * dstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
+                            dstG = (byte)((2 * preDstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
 
-                            dstB = (byte)((2 * dstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
+                            dstB = (byte)((2 * preDstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
 
                             // Alpha
 
@@ -175,11 +175,11 @@ namespace MivaFen.Render.Xamarin.Mac {
                             invNormalized = (byte)(0xFF - dstA);
                             invOpacitySrc = (byte)(0xFF - srcA);
 
-                            dstR = (byte)((2 * dstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
+                            dstR = (byte)((2 * preDstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
 
-                            dstG = (byte)((2 * dstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
+                            dstG = (byte)((2 * preDstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
 
-                            dstB = (byte)((2 * dstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
+                            dstB = (byte)((2 * preDstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
 
                             // Alpha
 
@@ -231,11 +231,11 @@ namespace MivaFen.Render.Xamarin.Mac {
                             invNormalized = (byte)(0xFF - dstA);
                             invOpacitySrc = (byte)(0xFF - srcA);
 
-                            dstR = (byte)((2 * dstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
+                            dstR = (byte)((2 * preDstR < dstA ? 2 * preSrcR * preDstR + preSrcR * invNormalized + preDstR * invOpacitySrc : preSrcR * (0xFF + dstA) + preDstR * (0xFF + srcA) - 2 * preDstR * preSrcR - dstA * srcA + 0xFF) >> 8);
 
-                            dstG = (byte)((2 * dstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
+                            dstG = (byte)((2 * preDstG < dstA ? 2 * preSrcG * preDstG + preSrcG * invNormalized + preDstG * invOpacitySrc : preSrcG * (0xFF + dstA) + preDstG * (0xFF + srcA) - 2 * preDstG * preSrcG - dstA * srcA + 0xFF) >> 8);
 
-                            dstB = (byte)((2 * dstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
+                            dstB = (byte)((2 * preDstB < dstA ? 2 * preSrcB * preDstB + preSrcB * invNormalized + preDstB * invOpacitySrc : preSrcB * (0xFF + dstA) + preDstB * (0xFF + srcA) - 2 * preDstB * preSrcB - dstA * srcA + 0xFF) >> 8);
 
                             // Alpha
 
