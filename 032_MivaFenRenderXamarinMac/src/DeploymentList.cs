@@ -335,8 +335,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Gray-with-alpha source onto an opaque one-byte gray row; here coverage scales only
-        /// alpha, not the gray value.
+        /// Gray-with-alpha source onto an opaque one-byte gray row; coverage scales both the
+        /// gray value and alpha.
         /// </summary>
         internal override void FreePage(byte[] firstTimer, int versionMap, int outputToken, byte[] windowHeader, int colorEnabled, byte[] windowDisposed, int lineLength)
         {
@@ -353,6 +353,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (windowDisposed[lineLength + i] < 255)
                     {
+                        srcGray = (byte)(((srcGray * windowDisposed[lineLength + i]) + 255) >> 8);
                         srcAlpha = (byte)(((srcAlpha * windowDisposed[lineLength + i]) + 255) >> 8);
                     }
                     if (srcAlpha != 0)
@@ -391,6 +392,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (colorEnabled[windowDisposed + i] < 255)
                     {
+                        srcGray = (byte)(((srcGray * colorEnabled[windowDisposed + i]) + 255) >> 8);
                         srcAlpha = (byte)(((srcAlpha * colorEnabled[windowDisposed + i]) + 255) >> 8);
                     }
                     if (srcAlpha != 0)
