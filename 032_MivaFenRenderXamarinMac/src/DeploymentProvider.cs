@@ -103,9 +103,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         internal override void NavigateAssembly(Stream stream)
         {
-            // Writes only width * height bytes from the start of the interleaved buffer, which is
-            // half of the array.
-            stream.Write(bitmap, 0, versionHeader * pathID);
+            // Writes width * height * 2 bytes, the whole interleaved buffer.
+            stream.Write(bitmap, 0, versionHeader * pathID * 2);
         }
 
         internal override bool SaveFile(int width, int height)
