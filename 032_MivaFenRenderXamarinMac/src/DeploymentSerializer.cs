@@ -99,14 +99,14 @@ namespace MivaFen.Render.Xamarin.Mac
 			int alpha = source << 1;
 
 			// The branch uses multiply for source up to 127 and the complementary formula above
-			// that, with source doubled in both cases.
+			// that, with source doubled, less 255 in the upper case.
 			if (source <= 0x7F)
 			{
 				return ShowDisk(backdrop, alpha);
 			}
 			else
 			{
-				return DeleteView(backdrop, alpha);
+				return DeleteView(backdrop, alpha - 0xFF);
 			}
 		}
 
@@ -174,7 +174,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					// Polynomial approximation used instead of the square root when backdrop is
 					// below 64.
-					root = ShowDisk(ShowDisk(backdrop * 16 - 12, backdrop) + 4, backdrop);
+					root = ShowDisk(ShowDisk(backdrop * 16 - 12 * 0xFF, backdrop) + 4 * 0xFF, backdrop);
 				}
 				else
 				{
