@@ -390,6 +390,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						if (mask[maskIndex + i] < 0xff)
 						{
+							sg = (byte)((sg * mask[maskIndex + i] + 0xff) >> 8);
 							sr = (byte)((sr * mask[maskIndex + i] + 0xff) >> 8);
 						}
 
@@ -437,6 +438,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						if (mask[maskIndex + i] < 0xff)
 						{
+							sg = (byte)((sg * mask[maskIndex + i] + 0xff) >> 8);
 							sr = (byte)((sr * mask[maskIndex + i] + 0xff) >> 8);
 						}
 
