@@ -69,7 +69,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			byte[][] dst = _image.Bitmap;
-			parentManager.ExtractWindow(dst[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 2, width, _buf1, argbOffset * 2, offsets, offsetIndex);
+			parentManager.ExtractWindow(dst[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 2, width, _buf1, 0, offsets, offsetIndex);
 		}
 
 		//For indexed, softmask, mask, colorkeymask
