@@ -146,7 +146,7 @@ namespace MivaFen.Render.Xamarin.Mac
             // interpolating the last point.
             if (ink > 0.0 && mp.idLength.Count > 1)
             {
-                for (int num = mp.idLength.Count - 2; num > 0; num--)
+                for (int num = mp.idLength.Count - 2; num >= 0; num--)
                 {
                     double firstUserData = mp.idLength[num].firstUserData;
                     if (firstUserData > ink)
@@ -169,7 +169,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 double windowID = optionsSet.windowID + (optionsSet2.windowID - optionsSet.windowID) * num3;
                 double messageLength = optionsSet.messageLength + (optionsSet2.messageLength - optionsSet.messageLength) * num3;
                 optionsSet2.windowID = windowID;
-                optionsSet2.windowID = messageLength;
+                optionsSet2.messageLength = messageLength;
                 if (!optionsSet.ClearImage(optionsSet2))
                 {
                     mp.idLength.RemoveAt(mp.idLength.Count - 1);
