@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     PdfMatrix matrix = this.font.ListConnection.previousManager;
                     if ((this.font.DeleteTreeNode != null) && (this.font.DeleteTreeNode.Count > 0))
                     {
-                        ResourceToken token = this.font.DeleteTreeNode[0];
+                        ResourceToken token = this.font.DeleteTreeNode[Math.Min(fontDictIndex, this.font.DeleteTreeNode.Count - 1)];
                         if ((token != null) && (token.previousManager != null))
                         {
                             // Depending on the font flag, the per-dictionary matrix is either
@@ -614,10 +614,10 @@ namespace MivaFen.Render.Xamarin.Mac
 			double b4 = stack.AddFunction ();
 			double b5 = stack.AddFunction ();
 			double b6 = stack.AddFunction ();
-			// Horizontal flex: both end points keep the starting height, with only the joining
-			// curve allowed a vertical delta.
+			// Horizontal flex: both end points keep the starting height; the first curve's second
+			// control point rises by dy2 and the second curve's second control point takes it back.
 			path.IncreaseTreeNode (b0, 0, b1, b2, b3, 0);
-			path.IncreaseTreeNode (b4, 0, b5, 0, b6, 0);
+			path.IncreaseTreeNode (b4, 0, b5, -b2, b6, 0);
 			stack.GenerateDisk ();
 		}
 
@@ -635,10 +635,10 @@ namespace MivaFen.Render.Xamarin.Mac
 			double sumX = ((((b0 + b2) + b4) + b6) + b8);
 			double sumY = ((((b1 + b3) + b5) + b7) + b9);
 			double last = stack.AddFunction ();
-			double dx6 = 0;
-			double dy6 = 0;
+			double dx6 = -sumX;
+			double dy6 = -sumY;
 			// The final operand goes to whichever axis moved further over the first five points,
-			// and the other axis ends at zero.
+			// and the other axis returns to its starting coordinate.
 			if (System.Math.Abs (sumX) > System.Math.Abs (sumY)) {
 				dx6 = last;
 			} else {
@@ -660,7 +660,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double b7 = stack.AddFunction ();
 			double b8 = stack.AddFunction ();
 			path.IncreaseTreeNode (b0, b1, b2, b3, b4, 0);
-			path.IncreaseTreeNode (b5, 0, b6, b7, b8, 0);
+			path.IncreaseTreeNode (b5, 0, b6, b7, b8, -((b1 + b3) + b7));
 			stack.GenerateDisk ();
 		}
 
