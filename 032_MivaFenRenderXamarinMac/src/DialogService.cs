@@ -43,6 +43,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				break;
 			default:
 				this.nextData = 255;
+				this.managerAvailable = nextData.Width;
 				break;
 			}
 		}
