@@ -247,10 +247,10 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 				
 				// A popped state's mask surface is cleared and given back to the pool only when
-				// the new top state is not still using that same object. When only the bottom
-				// state is left, it is always given back.
+				// the new top state is not still using that same object. This also holds when only
+				// the bottom state is left.
 				if (state.lineCollection.messageList != null) {
-					if (this.stateStack.Count == 1 || (object) state.lineCollection.messageList != (object) this.stateStack.Peek().lineCollection.messageList) {
+					if ((object) state.lineCollection.messageList != (object) this.stateStack.Peek().lineCollection.messageList) {
 						((PdfRenderingSurface) ((object) state.lineCollection.messageList)).Clear(0);
 						this.maskSurfacePool.CheckNode((IMaskRenderingSurface) state.lineCollection.messageList);
 					}
@@ -700,7 +700,6 @@ namespace MivaFen.Render.Xamarin.Mac
                                                  (byte) (opacity * 255 + 0.5),
                                                  alphaMask);
 
-                        deviceRgbWithAlpha = new ResourceConverter(image, null, (byte) (opacity * 255 + 0.5));
 												break;
                     }
 
