@@ -47,8 +47,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Each colour still becomes two scratch bytes, gray then alpha, and the scratch offset is
-        /// scaled by 2 while the destination offset is in single bytes. At most 16384 pixels per
+        /// Each colour still becomes two scratch bytes, gray then alpha, and the scratch is read
+        /// from its start while the destination offset is in single bytes. At most 16384 pixels per
         /// call.
         /// </summary>
         internal override void DeleteView(int fontHeader, int reasonPosition, int messageToken, int[] outputHeader, int dataList, byte[] nodeCollection, int variableList)
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
 
             this.nodeCollection.ReplaceView(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1), messageToken,
-                            this.reasonPosition, dataList * 2, nodeCollection, variableList);
+                            this.reasonPosition, 0, nodeCollection, variableList);
         }
 
         internal override void UncheckPartition(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface fontHeader, int reasonPosition, int messageToken, int outputHeader, int dataList, int nodeCollection, int variableList,
