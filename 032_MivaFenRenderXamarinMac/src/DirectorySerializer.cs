@@ -49,9 +49,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.parentFilter[(4 * i) + 2] = (byte)(cancelID[versionPosition + i] & (byte)255);
             }
 
-            // The destination is scaled by 3 and the scratch source by 4, following the two
+            // The destination is scaled by 3 and the scratch source starts at 0, following the two
             // layouts.
-            this.pathSet.IncreaseDevice(this.activeOptions.Bitmap[parentFilter - this.activeOptions.Bounds.Y1], (activeOptions - this.activeOptions.Bounds.X1) * 3, messageCount, this.parentFilter, versionPosition * 4, pathSet, namesInstance);
+            this.pathSet.IncreaseDevice(this.activeOptions.Bitmap[parentFilter - this.activeOptions.Bounds.Y1], (activeOptions - this.activeOptions.Bounds.X1) * 3, messageCount, this.parentFilter, 0, pathSet, namesInstance);
         }
 
         internal override void NavigateGroup(PdfRenderingSurface activeOptions, int parentFilter, int messageCount, int cancelID, int versionPosition, int pathSet, int namesInstance, IMaskRenderingSurface pathInitialized, int lastFilter)
