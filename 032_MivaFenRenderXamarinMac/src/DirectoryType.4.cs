@@ -130,7 +130,7 @@ namespace MivaFen.Render.Xamarin.Mac
             // map unicode to cp1252
             switch (nodePosition)
             {
-                // Only five code points are remapped. For example, 8216 becomes 145 and 8211
+                // Only six code points are remapped. For example, 8216 becomes 145 and 8211
                 // becomes 150. Any value without a case, including 8218 and 8219, is returned
                 // unchanged.
                 case 8216:
@@ -147,6 +147,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 case 8211:
                     nodePosition = 150;
+                    break;
+                case 8212:
+                    nodePosition = 151;
                     break;
                 case 8218:
                     break;
