@@ -705,7 +705,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 		/// <summary>
 		/// Seven values make two curves that stay level at the start and end. Only the middle
-		/// control points carry a y change.
+		/// control points carry a y change: the first curve's rises by the third value and the
+		/// second curve's takes it back.
 		/// </summary>
 		private void HFlex(PageSet stack, ExtensibleGraphicPath path)
 		{
@@ -717,7 +718,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x6 = stack.ExtractStore();
 			double x7 = stack.ExtractStore();
 			path.OrderGroup(x, 0.0, x2, x3, x4, 0.0);
-			path.OrderGroup(x5, 0.0, x6, 0.0, x7, 0.0);
+			path.OrderGroup(x5, 0.0, x6, -x3, x7, 0.0);
 			stack.InsertPlugin();
 		}
 		/// <summary>
