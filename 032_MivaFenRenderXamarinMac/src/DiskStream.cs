@@ -47,7 +47,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.reasonPosition[index * 4 + 2] = (byte)((outputHeader[dataList + index]) & 0xFF); //Blue
             }
 
-            this.nodeCollection.DisposeAssistant(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1) * 3, messageToken, this.reasonPosition, dataList * 4, nodeCollection, variableList);
+            this.nodeCollection.DisposeAssistant(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1) * 3, messageToken, this.reasonPosition, 0, nodeCollection, variableList);
         }
 
         internal override void UncheckPartition(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface fontHeader, int reasonPosition, int messageToken, int outputHeader, int dataList, int nodeCollection, int variableList,
