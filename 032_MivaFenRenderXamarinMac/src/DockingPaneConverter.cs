@@ -64,16 +64,20 @@ namespace MivaFen.Render.Xamarin.Mac {
 							Byte oneMinusOriginal = (Byte)(0xff - originalAlpha);
 							Byte oneMinusScaled = (Byte)(0xff - alphaFromCoverage);
 
-							// The branch tests the unpremultiplied destination channel against its
+							// The branch tests the premultiplied destination channel against its
 							// alpha, so the choice between the dark and light halves of the
 							// overlay uses the destination colour, not the source. Intermediate
 							// sums fit in Int32; the Byte cast keeps only the low eight bits after
 							// the shift.
-							originalBlue  = (Byte)((2 * originalBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalGreen = (Byte)((2 * originalGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalRed   = (Byte)((2 * originalRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalBlue  = (Byte)((2 * dstBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalGreen = (Byte)((2 * dstGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalRed   = (Byte)((2 * dstRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
 							// join both Alphas - sa + da - sa * da
 							originalAlpha = (Byte)(alphaFromCoverage + originalAlpha - (((alphaFromCoverage * originalAlpha) + 0xff) >> 8));
+							// unpremultiply the result colour
+							originalBlue = (Byte)Math.Min(0xff, (originalBlue * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalGreen = (Byte)Math.Min(0xff, (originalGreen * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalRed = (Byte)Math.Min(0xff, (originalRed * 0xff + (originalAlpha >> 1)) / originalAlpha);
 							// join both Colors and Alphas
 							dst [dstOffset + i] = (originalAlpha << 24) + (originalBlue << 16) + (originalGreen << 8) + originalRed;
 						}
@@ -121,11 +125,15 @@ namespace MivaFen.Render.Xamarin.Mac {
 							Byte oneMinusOriginal = (Byte)(0xff - originalAlpha);
 							Byte oneMinusScaled = (Byte)(0xff - alphaFromCoverage);
 
-							originalBlue  = (Byte)((2 * originalBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalGreen = (Byte)((2 * originalGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalRed   = (Byte)((2 * originalRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalBlue  = (Byte)((2 * dstBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalGreen = (Byte)((2 * dstGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalRed   = (Byte)((2 * dstRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
 							// join both Alphas - sa + da - sa * da
 							originalAlpha = (Byte)(alphaFromCoverage + originalAlpha - (((alphaFromCoverage * originalAlpha) + 0xff) >> 8));
+							// unpremultiply the result colour
+							originalBlue = (Byte)Math.Min(0xff, (originalBlue * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalGreen = (Byte)Math.Min(0xff, (originalGreen * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalRed = (Byte)Math.Min(0xff, (originalRed * 0xff + (originalAlpha >> 1)) / originalAlpha);
 							// join both Colors and Alphas
 							dst [dstOffset + i] = (originalAlpha << 24) + (originalBlue << 16) + (originalGreen << 8) + originalRed;
 						}
@@ -173,11 +181,15 @@ namespace MivaFen.Render.Xamarin.Mac {
 							Byte oneMinusOriginal = (Byte)(0xff - originalAlpha);
 							Byte oneMinusScaled = (Byte)(0xff - alphaFromCoverage);
 
-							originalBlue  = (Byte)((2 * originalBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalGreen = (Byte)((2 * originalGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalRed   = (Byte)((2 * originalRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalBlue  = (Byte)((2 * dstBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalGreen = (Byte)((2 * dstGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalRed   = (Byte)((2 * dstRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
 							// join both Alphas - sa + da - sa * da
 							originalAlpha = (Byte)(alphaFromCoverage + originalAlpha - (((alphaFromCoverage * originalAlpha) + 0xff) >> 8));
+							// unpremultiply the result colour
+							originalBlue = (Byte)Math.Min(0xff, (originalBlue * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalGreen = (Byte)Math.Min(0xff, (originalGreen * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalRed = (Byte)Math.Min(0xff, (originalRed * 0xff + (originalAlpha >> 1)) / originalAlpha);
 							// join both Colors and Alphas
 							dst [dstOffset + (4 * i) + 0] = originalBlue;
 							dst [dstOffset + (4 * i) + 1] = originalGreen;
@@ -228,11 +240,15 @@ namespace MivaFen.Render.Xamarin.Mac {
 							Byte oneMinusOriginal = (Byte)(0xff - originalAlpha);
 							Byte oneMinusScaled = (Byte)(0xff - alphaFromCoverage);
 
-							originalBlue  = (Byte)((2 * originalBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalGreen = (Byte)((2 * originalGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
-							originalRed   = (Byte)((2 * originalRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalBlue  = (Byte)((2 * dstBlue  < originalAlpha ? 2 * scaledBlue * dstBlue + scaledBlue * oneMinusOriginal + dstBlue * oneMinusScaled : scaledBlue * (0xff + originalAlpha) + dstBlue * (0xff + alphaFromCoverage) - 2 * dstBlue * scaledBlue - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalGreen = (Byte)((2 * dstGreen < originalAlpha ? 2 * scaledGreen * dstGreen + scaledGreen * oneMinusOriginal + dstGreen * oneMinusScaled : scaledGreen * (0xff + originalAlpha) + dstGreen * (0xff + alphaFromCoverage) - 2 * dstGreen * scaledGreen - originalAlpha * alphaFromCoverage + 0xff) >> 8);
+							originalRed   = (Byte)((2 * dstRed   < originalAlpha ? 2 * scaledRed * dstRed + scaledRed * oneMinusOriginal + dstRed * oneMinusScaled : scaledRed * (0xff + originalAlpha) + dstRed * (0xff + alphaFromCoverage) - 2 * dstRed * scaledRed - originalAlpha * alphaFromCoverage + 0xff) >> 8);
 							// join both Alphas - sa + da - sa * da
 							originalAlpha = (Byte)(alphaFromCoverage + originalAlpha - (((alphaFromCoverage * originalAlpha) + 0xff) >> 8));
+							// unpremultiply the result colour
+							originalBlue = (Byte)Math.Min(0xff, (originalBlue * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalGreen = (Byte)Math.Min(0xff, (originalGreen * 0xff + (originalAlpha >> 1)) / originalAlpha);
+							originalRed = (Byte)Math.Min(0xff, (originalRed * 0xff + (originalAlpha >> 1)) / originalAlpha);
 							// join both Colors and Alphas
 							dst [dstOffset + (4 * i) + 0] = originalBlue;
 							dst [dstOffset + (4 * i) + 1] = originalGreen;
@@ -264,8 +280,11 @@ namespace MivaFen.Render.Xamarin.Mac {
 						scaledGreen = src [srcOffset + (4*i) + 1];
 						scaledRed = src [srcOffset + (4*i) + 2];
 						secondAlpha = src [srcOffset + (4*i) + 3];
-						// Unlike the four-channel routines, colour and alpha are both scaled by
-						// the mask here, so the source is treated as already premultiplied.
+						scaledBlue = (Byte)(((scaledBlue * secondAlpha) + 0xFF) >> 8);
+						scaledGreen = (Byte)(((scaledGreen * secondAlpha) + 0xFF) >> 8);
+						scaledRed = (Byte)(((scaledRed * secondAlpha) + 0xFF) >> 8);
+						// Colour channels are premultiplied by alpha above, so the mask scales
+						// colour and alpha alike.
 						if(mask[maskOffset + i] < 255)
 						{
 							scaledBlue =  (Byte)(((scaledBlue * mask[maskOffset + i]) + 0xFF) >> 8);
@@ -299,7 +318,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 		}
 		/// <summary>
 		/// Packed colour onto three-byte opaque pixels; the colour channels are read
-		/// unpremultiplied and become premultiplied only through the mask scaling below.
+		/// unpremultiplied and are premultiplied by alpha before the mask scaling below.
 		/// </summary>
 		internal override void ExtractDomain(Byte [] dst, Int32 dstOffset, Int32 count, Int32 color, Byte [] mask, Int32 maskOffset)
 		{
@@ -319,8 +338,11 @@ namespace MivaFen.Render.Xamarin.Mac {
 						scaledBlue = (Byte)((color >> 16) & 0xff);
 						scaledGreen = (Byte)((color >> 8) & 0xff);
 						scaledRed = (Byte)((color >> 0) & 0xff);
-						// At full coverage colour channels are not multiplied by alpha, so a
-						// translucent packed colour enters the formula as given.
+						scaledBlue = (Byte)(((scaledBlue * secondAlpha) + 0xFF) >> 8);
+						scaledGreen = (Byte)(((scaledGreen * secondAlpha) + 0xFF) >> 8);
+						scaledRed = (Byte)(((scaledRed * secondAlpha) + 0xFF) >> 8);
+						// Colour channels are premultiplied by alpha above, so the mask scales
+						// colour and alpha alike.
 						if(mask[maskOffset + i] < 255)
 						{
 							scaledBlue =  (Byte)(((scaledBlue * mask[maskOffset + i]) + 0xFF) >> 8);
@@ -366,6 +388,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 					{
 						sourceGray = src [srcOffset + 2 * i];
 						sourceAlpha = src [srcOffset + (2 * i) + 1];
+						sourceGray = (Byte)(((sourceGray * sourceAlpha) + 0xFF) >> 8);
 						if(mask[maskOffset + i] < 255)
 						{
 							sourceGray =  (Byte)(((sourceGray * mask[maskOffset + i]) + 0xFF) >> 8);
@@ -405,6 +428,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 					{
 						sourceAlpha = (Byte)((color >> 8) & 0xff);
 						sourceGray = (Byte)((color >> 0) & 0xff);
+						sourceGray = (Byte)(((sourceGray * sourceAlpha) + 0xFF) >> 8);
 						if(mask[maskOffset + i] < 255)
 						{
 							sourceGray =  (Byte)(((sourceGray * mask[maskOffset + i]) + 0xFF) >> 8);
