@@ -132,7 +132,7 @@ namespace MivaFen.Render.Xamarin.Mac
         {
             // Nodes whose cover and area are both zero are not linked, so cells with no net
             // contribution never reach the row table.
-            if (fontHeader.outputHeader != 0 || fontHeader.messageToken != 0)
+            if ((fontHeader.outputHeader != 0 || fontHeader.messageToken != 0) && categoryEnabled != fontHeader)
             {
                 categoryEnabled.variableList = fontHeader;
                 categoryEnabled = fontHeader;
@@ -483,18 +483,19 @@ namespace MivaFen.Render.Xamarin.Mac
                 return;
             }
 
-            if (valuesList > 0 && nodeCollection < 0)
+            if (valuesList < nodeCollection)
             {
                 return;
             }
 
             //Zero based dictionary, boundaries are longV;
             int categoryMask2 = valuesList - nodeCollection + 1;
-            // The table only grows; leftover entries were cleared by CleanEditor.
+            // The table only grows; leftover entries are cleared before each build.
             if (childData.Length < categoryMask2)
             { //optimized allocation
                 childData = new ToolboxTree[categoryMask2];
             }
+            Array.Clear(childData, 0, childData.Length);
 
             ToolboxTree nextItem;
             ToolboxTree prevItem;
@@ -507,8 +508,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 // Buckets are indexed by y minus the minimum row nodeCollection.
                 if (childData[categoryEnabled.reasonPosition - nodeCollection] == null)
                 {
-                    // The node's dataList is already null, because SplitAddin clears it on reuse
-                    // and new nodes start without it.
+                    // The node's dataList may hold a link from an earlier build, so it is cleared.
+                    categoryEnabled.dataList = null;
                     childData[categoryEnabled.reasonPosition - nodeCollection] = categoryEnabled;
                 }
                 else
