@@ -64,7 +64,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.buffer[i * 2 + 1] = (byte)((ci >> 24) & 0xff);
 			}
 
-			this.handlerList.CopyMenu(this.target.Bitmap, ((positionY - this.target.Bounds.Y1) * this.target.previousNames + (position - this.target.Bounds.X1)) * 2, length, this.buffer, colorOffset * 2, covers, coversOffset);
+			this.handlerList.CopyMenu(this.target.Bitmap, ((positionY - this.target.Bounds.Y1) * this.target.previousNames + (position - this.target.Bounds.X1)) * 2, length, this.buffer, 0, covers, coversOffset);
 		}
 
 		internal override void IncreaseAssembly(PdfRenderingSurface surface, int left, int top, int width, int lines, int targetLeft, int targetTop, IMaskRenderingSurface maskSurface, int maskDepth)
