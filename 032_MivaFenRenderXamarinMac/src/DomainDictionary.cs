@@ -33,6 +33,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					break;
 				default:
 					_mask = 0xFF;
+					_bytesPerLine = image.Width;
 					break;
 			}
 		}
