@@ -42,7 +42,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.previousColor[4 * j + 1] = (byte)((urlLength[rootFilter + j] >> 8) & 255);
 				this.previousColor[4 * j + 2] = (byte)((urlLength[rootFilter + j] >> 0) & 255);
 			}
-			this.childCategory.ReduceDomain(this.generatorCollection.Bitmap, (((previousColor - (int)this.generatorCollection.Bounds.Y1) * this.generatorCollection.categoryMap + (generatorCollection - (int)this.generatorCollection.Bounds.X1)) * 4), lastLog, this.previousColor, rootFilter * 4, childCategory, categoryMap);
+			this.childCategory.ReduceDomain(this.generatorCollection.Bitmap, (((previousColor - (int)this.generatorCollection.Bounds.Y1) * this.generatorCollection.categoryMap + (generatorCollection - (int)this.generatorCollection.Bounds.X1)) * 4), lastLog, this.previousColor, 0, childCategory, categoryMap);
 		}
 
 		internal override void GenerateQueue(PdfRenderingSurface generatorCollection, int previousColor, int lastLog, int urlLength, int rootFilter, int childCategory, int categoryMap, IMaskRenderingSurface reasonToken, int previousLock)
@@ -72,7 +72,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				// The mask offset advances one mask row per line from the given start, unless the
 				// stride is zero.
-				this.childCategory.ReduceDomain(this.generatorCollection.Bitmap, (((j + categoryMap - (int)this.generatorCollection.Bounds.Y1) * this.generatorCollection.categoryMap + (childCategory - (int)this.generatorCollection.Bounds.X1)) * 4), urlLength, urlSetState, (((j + lastLog - (int)generatorCollection.Bounds.Y1) * generatorCollection.categoryMap + previousColor) * 4), domainResource, j * channelMessage + pqMap);
+				this.childCategory.ReduceDomain(this.generatorCollection.Bitmap, (((j + categoryMap - (int)this.generatorCollection.Bounds.Y1) * this.generatorCollection.categoryMap + (childCategory - (int)this.generatorCollection.Bounds.X1)) * 4), urlLength, urlSetState, (((j + lastLog - (int)generatorCollection.Bounds.Y1) * generatorCollection.categoryMap + (previousColor - (int)generatorCollection.Bounds.X1)) * 4), domainResource, j * channelMessage + pqMap);
 			}
 		}
 	}
