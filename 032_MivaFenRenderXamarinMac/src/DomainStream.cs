@@ -209,6 +209,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				settings.RenderText	= true;
 				settings.RenderImages	= true;
 				settings.RenderGraphics	= true;
+				try {
 				if (settings.InternalContext.Data == null) {
 					for (int i = 0; i < this.container.Annotations.Count; i ++) {
 						if (this.renderThreadCanceled)
@@ -231,6 +232,8 @@ namespace MivaFen.Render.Xamarin.Mac
 							this.RenderAnnotation (this.container.Annotations [i], -1);
 						}
 					}
+				}
+				} finally {
 					settings.RenderText	= tempRenderText;
 					settings.RenderImages	= tempRenderImages;
 					settings.RenderGraphics	= tempRenderGraphics;
