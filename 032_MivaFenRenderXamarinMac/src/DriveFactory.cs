@@ -97,8 +97,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         internal override void ExtractAssistant(Stream stream)
         {
-            // Writes Width * Height bytes, which is half the buffer, starting from the first byte.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the whole buffer, starting from the first byte.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool RebuildTreeNode(int width, int height)
