@@ -62,14 +62,14 @@ namespace MivaFen.Render.Xamarin.Mac {
         }
 
         internal static int ExtractStore(int optionsDisposed, int nextOptions) {
-            // Below 128 the doubled value multiplies; from 128 up it screens. Doubling reaches 510
-            // at most, which the formulas accept.
+            // Below 128 the doubled value multiplies; from 128 up the doubled value less 255
+            // screens, so both stay within 0..255.
             int doubleValue = nextOptions << 1;
             if(nextOptions <= 127) {
                 return WindowDesigner.SelectProcess(optionsDisposed, doubleValue);
             }
             else {
-                return WindowDesigner.SplitAspect(optionsDisposed, doubleValue);
+                return WindowDesigner.SplitAspect(optionsDisposed, doubleValue - 255);
             }
         }
 
