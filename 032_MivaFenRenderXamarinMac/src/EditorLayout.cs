@@ -108,8 +108,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 			this.nextOptions.Sort(PaneAttribute.ToggleNode);
 			int last = 0;
 			int index = 1;
-			PaneAttribute second = this.nextOptions[index];
 			while (index < this.nextOptions.Count) {
+				PaneAttribute second = this.nextOptions[index];
 				if (second.OrderBuilder == ProjectToken.sessionList) {
 					this.nextOptions[++last] = this.nextOptions[index];
 				} else if (this.nextOptions[last].ReplaceDockingPane + 1
@@ -136,8 +136,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 						}
 					} else if (this.nextOptions[last].OrderBuilder == ProjectToken.firstGenerator
 					           && this.nextOptions[index].OrderBuilder == ProjectToken.firstGenerator) {
-						if (!(this.DeleteOptions(this.nextOptions[last].DeleteProcess)
-						      | this.DeleteOptions(this.nextOptions[index].DeleteProcess))) {
+						if (this.DeleteOptions(this.nextOptions[last].DeleteProcess)
+						      & this.DeleteOptions(this.nextOptions[index].DeleteProcess)) {
 							this.nextOptions[last].OrderBuilder = ProjectToken.addressDisposed;
 							this.nextOptions[last].RemoveEditor = (ushort) (this.nextOptions[index].ReplaceDockingPane - this.nextOptions[last].RebuildRegistry);
 							this.nextOptions[last].DeleteProcess = (ushort) (this.currentNames.Count - 2);
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 					} else if (this.nextOptions[last].OrderBuilder == ProjectToken.addressDisposed
 					           && this.nextOptions[index].OrderBuilder == ProjectToken.firstGenerator
 					           && this.nextOptions[index].ReplaceDockingPane - this.nextOptions[last].RebuildRegistry <= 16383) {
-						if (!this.DeleteOptions(this.nextOptions[index].DeleteProcess)) {
+						if (this.DeleteOptions(this.nextOptions[index].DeleteProcess)) {
 							this.nextOptions[last].RemoveEditor = (ushort) (this.nextOptions[index].ReplaceDockingPane - this.nextOptions[last].RebuildRegistry);
 						} else {
 							this.nextOptions[++last] = this.nextOptions[index];
@@ -161,6 +161,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 
 				index++;
 			}
+
+			this.nextOptions.RemoveRange(last + 1, this.nextOptions.Count - last - 1);
 		}
 
 		internal int SortToolbar(byte[] firstGenerator, int childData, out int addressDisposed) {
