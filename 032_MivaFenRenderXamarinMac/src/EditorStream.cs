@@ -152,7 +152,10 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 if (syncObjectPosition.RebuildDirectory)
                 {
+                    var savedFillMode = fillMode;
                     UnregisterAction();
+                    fillMode = savedFillMode;
+                    clipping = true;
                 }
 
                 if (status == PathStatus.LineTo)
