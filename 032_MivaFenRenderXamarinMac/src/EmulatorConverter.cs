@@ -357,11 +357,14 @@ namespace MivaFen.Render.Xamarin.Mac
                 var renderGraphics = options.RenderGraphics;
                 // Text, images and graphics are forced on while annotations are drawn, so these
                 // page-content filters do not hide parts of appearance streams. The caller's
-                // values are saved above and put back after the loop.
+                // values are saved above and put back after the loop, also when it stops early or
+                // throws.
                 options.RenderText = true;
                 options.RenderImages = true;
                 options.RenderGraphics = true;
 
+                try
+                {
                 // Annotations are drawn only when the internal context carries no data.
                 if (options.InternalContext.Data == null)
                 {
@@ -423,7 +426,10 @@ namespace MivaFen.Render.Xamarin.Mac
                                 -1);
                         }
                     }
-
+                }
+                }
+                finally
+                {
                     options.RenderText = renderText;
                     options.RenderImages = renderImages;
                     options.RenderGraphics = renderGraphics;
@@ -944,7 +950,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 var boundingBox = ProcessOptions.RegisterOutline(boundingBoxObj);
                 // A box of 32768, 32768, -32768, -32768 is treated as a marker for nothing to
                 // draw, and the form is skipped.
-                if (boundingBox[0] == 32768 && boundingBox[1] == 32768 && boundingBox[2] == -32768 && boundingBox[3] == -32768)
+                if (boundingBox.Length >= 4 && boundingBox[0] == 32768 && boundingBox[1] == 32768 && boundingBox[2] == -32768 && boundingBox[3] == -32768)
                 {
                     return;
                 }
