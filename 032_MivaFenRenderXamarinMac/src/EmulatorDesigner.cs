@@ -44,9 +44,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[4 * i + 2] = (byte)((colors[colorOffset + i] >> 0) & 255);
             }
 
-            // The buffer is filled from index 0, yet the source offset passed is colorOffset * 4,
-            // so the call reads from that offset into the buffer.
-            this.propStoreSet.RemovePane(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, colorOffset * 4, coverage, coverageOffset);
+            // The buffer is filled from index 0, so the source offset passed is 0.
+            this.propStoreSet.RemovePane(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void DisconnectDevice(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
