@@ -44,7 +44,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.rowBuffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xFF);
 			}
 
-			this.currentNames.ReplaceSelection(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, offset * 4, mask, maskOffset);
+			this.currentNames.ReplaceSelection(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DeleteProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)
