@@ -654,6 +654,8 @@ namespace MivaFen.Render.Xamarin.Mac
 					lastTriangles[1] = lastTriangles[2];
 					lastTriangles[2] = newTriangle;
 				}
+
+				ProcessLine(surface, alpha, lastTriangles);
 			}
 		}
 
@@ -688,6 +690,8 @@ namespace MivaFen.Render.Xamarin.Mac
 					lastTriangles[1] = lastTriangles[2];
 					lastTriangles[2] = newTriangle;
 				}
+
+				ProcessLine(surface, alpha, lastTriangles);
 			}
 		}
 
@@ -708,7 +712,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (int i = 0; i < vertexRowList.Length; i++)
 				vertexRowList[i] = new PartitionCollection();
 
-			if (!mesh.CloseResource(vertexRowList, 0, vertexRowList.Length, transform, conversionMode))
+			if (!mesh.CloseResource(vertexRowList, 0, verticies_per_row, transform, conversionMode))
 				return;
 
 			int jBuffPos = 0;
@@ -759,7 +763,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (int i = 0; i < vertexRowList.Length; i++)
 				vertexRowList[i] = new PartitionCollection();
 
-			if (!mesh.CloseResource(vertexRowList, 0, vertexRowList.Length, transform, conversionMode))
+			if (!mesh.CloseResource(vertexRowList, 0, verticies_per_row, transform, conversionMode))
 				return;
 
 			int jBuffPos = 0;
@@ -1409,6 +1413,8 @@ namespace MivaFen.Render.Xamarin.Mac
 					lastTriangles[1] = lastTriangles[2];
 					lastTriangles[2] = newTriangle;
 				}
+
+				ProcessLine(surface, alpha, lastTriangles);
 			}
 		}
 
@@ -1429,7 +1435,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (int i = 0; i < vertexRowList.Length; i++)
 				vertexRowList[i] = new PartitionCollection();
 
-			if (!mesh.CloseResource(vertexRowList, 0, vertexRowList.Length, transform, conversionMode))
+			if (!mesh.CloseResource(vertexRowList, 0, verticies_per_row, transform, conversionMode))
 				return;
 
 			int jBuffPos = 0;
