@@ -59,7 +59,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			//32 bits argb
-			parentManager.GeneratePlugin(_image.Bitmap[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 4, width, _buf1, argbOffset * 4, offsets, offsetIndex);
+			parentManager.GeneratePlugin(_image.Bitmap[y - _image.Bounds.Y1], (x - _image.Bounds.X1) * 4, width, _buf1, 0, offsets, offsetIndex);
 		}
 
 		//For indexed, softmask, mask, colorkeymask
