@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 (y - this.surface.Bounds.Y1) * this.surface.Width + x - this.surface.Bounds.X1,
                 length,
                 this.rowBuffer,
-                colorsOffset * 2,
+                0,
                 coverage,
                 coverageOffset);
         }
