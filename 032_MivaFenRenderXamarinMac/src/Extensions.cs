@@ -286,7 +286,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 grayAlphaBuffer[2 * i] = (byte)((red + green + blue) / 3); grayAlphaBuffer[2 * i + 1] = alpha; }
             byte[][] rows = surface.Bitmap;
             this.currentContainer.HideMenu(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2,
-                length, grayAlphaBuffer, offset * 2, mask, maskOffset);
+                length, grayAlphaBuffer, 0, mask, maskOffset);
         }
 
         internal override void UnregisterOptions(PdfRenderingSurface source, int sourceX, int sourceY, int length,
