@@ -445,14 +445,14 @@ namespace MivaFen.Render.Xamarin.Mac
 						psg = (byte)((sg * sa + 255) >> 8);
 						dg = previousFilter[firstValues + 2 * x];
 						da = previousFilter[firstValues + 2 * x + 1];
-						pdg = dg;
+						pdg = (byte)((dg * da + 255) >> 8);
 
 						byte isa = (byte)(255 - sa);
 						// Unlike the opaque grey case, the destination alpha varies here, so ida
 						// can be nonzero and the uncovered source term contributes.
 						byte ida = (byte)(255 - da);
 
-						dg = (byte)((psg * pdg + psg * ida + pdg * isa + 255) >> 8);
+						dg = da != 0 ? (byte)((psg * pdg + psg * ida + pdg * isa + 255) >> 8) : sg;
 						// Alpha is computed after the grey channel because the blend above needs
 						// the old da.
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
@@ -486,12 +486,12 @@ namespace MivaFen.Render.Xamarin.Mac
 						psg = (byte)((sg * sa + 255) >> 8);
 						dg = previousFilter[firstValues + 2 * x];
 						da = previousFilter[firstValues + 2 * x + 1];
-						pdg = dg;
+						pdg = (byte)((dg * da + 255) >> 8);
 
 						byte isa = (byte)(255 - sa);
 						byte ida = (byte)(255 - da);
 
-						dg = (byte)((psg * pdg + psg * ida + pdg * isa + 255) >> 8);
+						dg = da != 0 ? (byte)((psg * pdg + psg * ida + pdg * isa + 255) >> 8) : sg;
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						previousFilter[firstValues + 2 * x] = dg;
 						previousFilter[firstValues + 2 * x + 1] = da;
