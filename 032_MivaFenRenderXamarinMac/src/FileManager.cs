@@ -491,7 +491,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Grey-with-alpha destination. The stored value is used without premultiplying by dA, and
+		/// Grey-with-alpha destination. The stored value is premultiplied by dA before blending, and
 		/// there is no zero-alpha branch, unlike the RGB methods.
 		/// </summary>
 		internal override void DeployCommand(byte[] managerMap, int logCache, int optionsSet, byte[] versionHeader, int logPosition, byte[] variableCollection, int node)
@@ -520,7 +520,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						pC = (byte)((sC * sA + 255) >> 8);
 						dC = managerMap[logCache + (2 * i)];
 						dA = managerMap[logCache + (2 * i) + 1];
-						src = dC;
+						src = (byte)((dC * dA + 255) >> 8);
 						var sourceBlendAlpha = (byte)(255 - sA);
 						var targetBlendAlpha = (byte)(255 - dA);
 						dC = (byte)(((pC * src) + (pC * targetBlendAlpha) + (src * sourceBlendAlpha) + 255) >> 8);
@@ -561,7 +561,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						pC = (byte)((sC * sA + 255) >> 8);
 						dC = managerMap[logCache + (2 * i)];
 						dA = managerMap[logCache + (2 * i) + 1];
-						src = dC;
+						src = (byte)((dC * dA + 255) >> 8);
 						var sourceBlendAlpha = (byte)(255 - sA);
 						var targetBlendAlpha = (byte)(255 - dA);
 						dC = (byte)(((pC * src) + (pC * targetBlendAlpha) + (src * sourceBlendAlpha) + 255) >> 8);
