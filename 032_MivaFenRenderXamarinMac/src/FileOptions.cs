@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				// new size
 				this.capacity = size;
 			}
-			else if (timerMap == null && mask == null)
+			else if (mask == null && (timerMap == null || timerMap.Length < size))
 			{
 				// allocate base
 				timerMap = new byte[size];
