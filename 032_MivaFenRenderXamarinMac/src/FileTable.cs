@@ -302,8 +302,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
 				if (currentUrl[currentCaption + i] < 255)
 				{
-					// Only the source alpha is scaled by coverage here; the gray value stays as
-					// read.
+					// The gray value and the source alpha are both scaled by coverage here.
+					Q = (byte)(((Q * currentUrl[currentCaption + i]) + 0xFF) >> 8);
 					fd = (byte)(((fd * currentUrl[currentCaption + i]) + 0xFF) >> 8);
 				}
 
@@ -340,6 +340,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					
 				if (captionList[currentUrl + i] < 255)
 				{
+					Q = (byte)(((Q * captionList[currentUrl + i]) + 0xFF) >> 8);
 					fd = (byte)(((fd * captionList[currentUrl + i]) + 0xFF) >> 8);
 				}
 
