@@ -67,6 +67,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 				default:
 					this.lineInstance = 255;
+					this.versionInitialized = visualImage.Width;
 					break;
 			}
 		}
