@@ -194,10 +194,10 @@ namespace MivaFen.Render.Xamarin.Mac
                             if ((mappings[last].InsertNetwork == BookmarkDesigner.previousFilter) &&
                                 (mappings[index].InsertNetwork == BookmarkDesigner.previousFilter))
                             {
-                                // The non-short-circuit | makes sure both pushes are attempted
-                                // even if the first one fails.
-                                if (ProcessBookmark(mappings[last].SearchDeployment) |
-                                    ProcessBookmark(mappings[index].SearchDeployment))
+                                // The second push is attempted only if the first one succeeds;
+                                // if either fails, the entries stay separate.
+                                if (!(ProcessBookmark(mappings[last].SearchDeployment) &&
+                                    ProcessBookmark(mappings[index].SearchDeployment)))
                                 {
                                     mappings[last = last + 1] = mappings[index];
                                 }
@@ -219,7 +219,7 @@ namespace MivaFen.Render.Xamarin.Mac
                                      (mappings[index].ToggleBuilder - mappings[last].FreePane <= 16383))
                             {
                                  // 0x3FFF
-                                if (!ProcessBookmark(mappings[index].SearchDeployment))
+                                if (ProcessBookmark(mappings[index].SearchDeployment))
                                 {
                                     mappings[last].DeleteNetwork =
                                         (ushort)(mappings[index].ToggleBuilder - mappings[last].FreePane);
@@ -243,6 +243,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
                 index++;
             }
+            mappings.RemoveRange(last + 1, mappings.Count - last - 1);
         }
 
         /// <summary>
