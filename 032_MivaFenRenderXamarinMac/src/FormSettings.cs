@@ -67,9 +67,9 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			byte[][] dst = _image.Bitmap;
-			// The source offset is doubled for the two-byte gray and alpha pairs, but the
-			// destination offset is not.
-			parentManager.DetachQueue(dst[y - _image.Bounds.Y1], x - _image.Bounds.X1, width, _buf1, argbOffset * 2, offsets, offsetIndex);
+			// The converted gray and alpha pairs start at index 0 of the buffer, and the
+			// destination offset is not scaled.
+			parentManager.DetachQueue(dst[y - _image.Bounds.Y1], x - _image.Bounds.X1, width, _buf1, 0, offsets, offsetIndex);
 		}
 
 		//For indexed, softmask, mask, colorkeymask
