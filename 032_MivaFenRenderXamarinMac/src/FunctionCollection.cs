@@ -45,6 +45,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 default:
 
                     this.generatorCollection = 0xff;
+                    this.lastLog = generatorCollection.Width;
 
                     break;
             }
