@@ -495,7 +495,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				buffer[position] = (byte)value;
 				if (buffer[position] == 99)
 				{
-					string marker = "endstream";
+					string marker = "eexec";
 					int markerIndex = 4;
 					int bufferIndex = position;
 					bool matched = true;
@@ -802,7 +802,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void ParseLenIV(byte[] data, int length)
 		{
-			int position = this.FindKeyword(data, 0, length, "Subrs");
+			int position = this.FindKeyword(data, 0, length, "lenIV");
 			if (position == -1)
 			{
 				return;
@@ -818,7 +818,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void ParseSubroutines(byte[] data, int length)
 		{
-			int position = this.FindKeyword(data, 0, length, "CharStrings");
+			int position = this.FindKeyword(data, 0, length, "/Subrs");
 			if (position == -1)
 			{
 				return;
@@ -890,7 +890,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void ParseCharStrings(byte[] data, int length)
 		{
-			int position = this.FindKeyword(data, 0, length, "Subrs");
+			int position = this.FindKeyword(data, 0, length, "CharStrings");
 			if (position == -1)
 			{
 				return;
