@@ -96,9 +96,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		internal override void HideResource(Stream stream)
 		{
-			// Writes width*height bytes, which is only half of the interleaved gray and alpha
+			// Writes width*height*2 bytes, the whole interleaved gray and alpha
 			// buffer.
-			stream.Write(this.bitmap, 0, this.variable * this.namesID);
+			stream.Write(this.bitmap, 0, this.variable * this.namesID * 2);
 		}
 
 		internal override bool UncheckActivator(int width, int height)
