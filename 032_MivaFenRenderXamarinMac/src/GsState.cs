@@ -146,7 +146,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 				this.x1 = height;
 			}
-			else if (activePropStore == null && mask == null)
+			else if (mask == null && (activePropStore == null || activePropStore.Length < height))
 				activePropStore = new byte[height];
 
 			// The sentinel keeps a row's first pixel from joining a span, and minx + 1 cannot
