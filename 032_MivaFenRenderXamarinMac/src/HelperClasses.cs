@@ -103,8 +103,8 @@ namespace MivaFen.Render.Xamarin.Mac
 				componentCount = 1;
 			}
 
-			// At 32 bits the shift would wrap, so -1 is stored; as a divisor it flips the sign of
-			// the scaled coordinate instead of mapping to the range.
+			// At 32 bits the shift would wrap, so -1 is stored; it is read back as unsigned
+			// when used as a divisor.
 			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponent = (1 << bitsPerComponent) - 1;
 
@@ -147,10 +147,10 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void GetCoords(ref double x, ref double y)
 		{
-			x = xMin + reader.ReadBits(bitsPerCoordinate) *
-				(xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) *
-				(yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void GetColor(ref double red, ref double green,
@@ -172,8 +172,22 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			if (functions.Length != 0)
 			{
-				// Only the last function is evaluated; its output replaces the decoded components.
-				doubles = functions[functions.Length - 1].Calculate(doubles);
+				// A single function yields all components; otherwise each function yields one.
+				if (functions.Length == 1)
+				{
+					doubles = functions[0].Calculate(doubles);
+				}
+				else
+				{
+					var outputs = new double[functions.Length];
+
+					for (i = 0; i < functions.Length; i++)
+					{
+						outputs[i] = functions[i].Calculate(doubles)[0];
+					}
+
+					doubles = outputs;
+				}
 			}
 
 			colorSpace.ConvertToRgb(doubles, 0, bytes, 0, colorCount);
