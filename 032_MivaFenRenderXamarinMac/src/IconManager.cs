@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				width[4 * i + 1] = (byte)(colors[colorsOffset + i] >> 8 & 255);
 				width[4 * i + 2] = (byte)(colors[colorsOffset + i] & 255);
 			}
-			childColor.UpdateView(this.parentNode.Bitmap[y - this.parentNode.Bounds.Y1], (x - this.parentNode.Bounds.X1) * 4, count, width, colorsOffset * 4, mask, maskOffset);
+			childColor.UpdateView(this.parentNode.Bitmap[y - this.parentNode.Bounds.Y1], (x - this.parentNode.Bounds.X1) * 4, count, width, 0, mask, maskOffset);
 		}
 
 		internal override void ProcessTemplate(PdfRenderingSurface realSurface, int realRow, int realCount, int width, int height, int rowToFill, int rowUpdateLimit, IMaskRenderingSurface mask, int maskRow)
