@@ -48,8 +48,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.parentFilter[(4 * i) + 2] = (byte)(cancelID[versionPosition + i] & (byte)255);
             }
 
-            // The destination is scaled by 3 and the scratch source by 4.
-            this.pathSet.IncreaseDevice(this.activeOptions.Bitmap, (((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1)) * 3, messageCount, this.parentFilter, versionPosition * 4, pathSet, namesInstance);
+            // The destination is scaled by 3; the scratch pixels were written from index 0.
+            this.pathSet.IncreaseDevice(this.activeOptions.Bitmap, (((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1)) * 3, messageCount, this.parentFilter, 0, pathSet, namesInstance);
         }
 
         internal override void NavigateGroup(PdfRenderingSurface activeOptions, int parentFilter, int messageCount, int cancelID, int versionPosition, int pathSet, int namesInstance, IMaskRenderingSurface pathInitialized, int lastFilter)
