@@ -208,7 +208,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 // left. Without it, a mask still in use below could be recycled.
                 if (state.sessionMap.versionInitialized != null)
                 {
-                    if (stateStack.Count == 1 || state.sessionMap.versionInitialized != stateStack.Peek().sessionMap.versionInitialized)
+                    if (state.sessionMap.versionInitialized != stateStack.Peek().sessionMap.versionInitialized)
                     {
                         (state.sessionMap.versionInitialized as PdfRenderingSurface).Clear(0);
                         maskSurfacePool.UpdateSolution(state.sessionMap.versionInitialized);
@@ -348,9 +348,9 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 // For a transform rotated by 90 degrees M11 is about 0, so the stroke scale is
                 // taken from M12 instead.
-                double scale = currentMatrix.M11;
+                double scale = Abs(currentMatrix.M11);
                 if (scale < 0.0001)
-                    scale = currentMatrix.M12;
+                    scale = Abs(currentMatrix.M12);
 
                 rasterizer.DisconnectDomain(flattener, stroke, currentMatrix, scale, false, false);
             }
@@ -686,7 +686,6 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 case PdfRendererImageScalingMode.Bilinear:
                     args = new VectorProvider(image, null, (byte)((opacity * 0xff) + 0.5), aargs);
-                    args = new ConnectionService(image, null, (byte)((opacity * 0xff) + 0.5));
                     break;
 
                 case PdfRendererImageScalingMode.Bicubic:
