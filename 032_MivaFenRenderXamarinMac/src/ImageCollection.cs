@@ -32,8 +32,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 case 4: this.mask = 15;
                     this.bytesPerRow = (messageEnabled + 1) >> 1;
                     break;
-                // For 8 bits, bytesPerRow is not set here in this class.
+                // For 8 bits, each pixel takes one byte of the row.
                 default: this.mask = 255;
+                    this.bytesPerRow = messageEnabled;
                     break;
             }
         }
