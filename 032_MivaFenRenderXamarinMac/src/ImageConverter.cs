@@ -49,9 +49,8 @@ namespace MivaFen.Render.Xamarin.Mac
 				buffer[4 * i + 1] = (byte)((colors[colorsOffset + i] >> 8) & 0xff);
 				buffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 0xff);
 			}
-			// The buffer is filled from index 0 but read from colorsOffset * 4, so a nonzero
-			// colorsOffset reads past the converted pixels.
-			currentUrl.SearchFunction(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, length, buffer, colorsOffset * 4, mask, maskOffset);
+			// The buffer is filled from index 0 and read from index 0.
+			currentUrl.SearchFunction(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, length, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ExtractStore(PdfRenderingSurface sourceSurface, Int32 sourceX, Int32 sourceY, Int32 width, Int32 height, Int32 destX, Int32 destY, IMaskRenderingSurface maskSurface, Int32 maskY)
