@@ -310,6 +310,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         exactValidation = *(updateRule + variableCollection + 2 * apiNode + 1);
                         if (*(systemBal + firstReason + apiNode) < 255)
                         {
+                            domainComponent = (byte)(((uint)(domainComponent * *(systemBal + firstReason + apiNode)) + 255) >> 8);
                             exactValidation = (byte)(((uint)(exactValidation * *(systemBal + firstReason + apiNode)) + 255) >> 8);
                         }
                         if (exactValidation != 0)
@@ -342,6 +343,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         domainComponent = (byte)((syncObjectCollection) & 0xFF);
                         if (variableCollection[queryID + apiNode] < 255)
                         {
+                            domainComponent = (byte)(((uint)(domainComponent * variableCollection[queryID + apiNode]) + 255) >> 8);
                             exactValidation = (byte)(((uint)(exactValidation * variableCollection[queryID + apiNode]) + 255) >> 8);
                         }
                         if (exactValidation != 0)
