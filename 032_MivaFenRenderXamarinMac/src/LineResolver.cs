@@ -245,6 +245,13 @@ namespace MivaFen.Render.Xamarin.Mac
                 component = current;
                 int glyphIndex = component.GlyphIndex;
 
+                xScale = 1;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
+                argument1 = 0;
+                argument2 = 0;
+
                 if ((component.Flags & 0x0002) == 0x0002)
                 {
                     argument1 = component.Argument1;
