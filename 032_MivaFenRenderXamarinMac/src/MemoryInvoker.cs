@@ -167,7 +167,7 @@ namespace MivaFen.Render.Xamarin.Mac
             OutlineType currentRange = captionList[k];
             for (; k < captionList.Count; k++)
             {
-                if (currentRange.SplitAspect == BuilderTree.sessionCollection)
+                if (captionList[k].SplitAspect == BuilderTree.sessionCollection)
                 {
                     // Multi-glyph ranges are never merged and are copied forward as they are.
                     captionList[++lastRangeIndex] = captionList[k];
@@ -229,7 +229,7 @@ namespace MivaFen.Render.Xamarin.Mac
                                 // Both single-code glyphs are appended to the shared glyph list
                                 // before the previous range turns into a table-backed range
                                 // starting at the first of the two entries.
-                                if (!(RebuildDirectory(captionList[lastRangeIndex].ExtractStore) | RebuildDirectory(captionList[k].ExtractStore)))
+                                if (RebuildDirectory(captionList[lastRangeIndex].ExtractStore) && RebuildDirectory(captionList[k].ExtractStore))
                                 {
                                     captionList[lastRangeIndex].SplitAspect = BuilderTree.pathMap;
                                     captionList[lastRangeIndex].UpdateOptions = (ushort)(captionList[k].SelectProcess - captionList[lastRangeIndex].Attach);
@@ -249,7 +249,7 @@ namespace MivaFen.Render.Xamarin.Mac
                             {
                                 if (captionList[k].SelectProcess - captionList[lastRangeIndex].Attach <= 16383)
                                 {
-                                    if (!RebuildDirectory(captionList[k].ExtractStore))
+                                    if (RebuildDirectory(captionList[k].ExtractStore))
                                     {
                                         captionList[lastRangeIndex].UpdateOptions = (ushort)(captionList[k].SelectProcess - captionList[lastRangeIndex].Attach);
                                         continue;
@@ -271,6 +271,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     continue;
                 }
             }
+            captionList.RemoveRange(lastRangeIndex + 1, captionList.Count - lastRangeIndex - 1);
         }
 
         /// <summary>
