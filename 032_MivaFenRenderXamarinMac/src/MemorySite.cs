@@ -46,9 +46,8 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.buffer[i * 4 + 2] = (byte)(ci & 0xff);
 			}
 
-			// The source offset is colorOffset * 4 although the buffer was filled from index 0, so
-			// it only lines up when colorOffset is 0.
-			this.handlerList.ExtractDomain(this.target.Bitmap[positionY - this.target.Bounds.Y1], (position - this.target.Bounds.X1) * 3, length, this.buffer, colorOffset * 4, covers, coversOffset);
+			// The source offset is 0 because the buffer was filled from index 0.
+			this.handlerList.ExtractDomain(this.target.Bitmap[positionY - this.target.Bounds.Y1], (position - this.target.Bounds.X1) * 3, length, this.buffer, 0, covers, coversOffset);
 		}
 
 		internal override void IncreaseAssembly(PdfRenderingSurface surface, int left, int top, int width, int lines, int targetLeft, int targetTop, IMaskRenderingSurface maskSurface, int maskDepth)
@@ -82,9 +81,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			for (int j = 0; j < lines; ++j)
 			{
-				// The source offset left * 4 ignores the source surface's X1, while rows are
+				// The source offset is shifted by the source surface's X1, as rows are
 				// shifted by its Y1.
-				this.handlerList.ExtractDomain(this.target.Bitmap[j + targetTop - this.target.Bounds.Y1], (targetLeft - this.target.Bounds.X1) * 3, width, surfacePixels[j + top - surface.Bounds.Y1], left * 4, maskPixels[j * maskStride], maskLeft);
+				this.handlerList.ExtractDomain(this.target.Bitmap[j + targetTop - this.target.Bounds.Y1], (targetLeft - this.target.Bounds.X1) * 3, width, surfacePixels[j + top - surface.Bounds.Y1], (left - surface.Bounds.X1) * 4, maskPixels[j * maskStride], maskLeft);
 			}
 		}
 
