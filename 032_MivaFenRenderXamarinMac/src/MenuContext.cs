@@ -19,6 +19,7 @@ namespace MivaFen.Render.Xamarin.Mac
             byte[] m_buffer = new byte[1 << 16];
             int length = m_buffer.Length;
             long savedPosition = this.Position;
+            this.Position = 0;
 
             while (length == m_buffer.Length)
             {
