@@ -170,8 +170,8 @@ if (stateStack.Count > 1)
 	if (context.firstValues.lockHandle != null)
 	{
 	// The popped state's mask is cleared and handed back to the pool only when the new top state
-	// does not share it. When only the base state is left, it is always released.
-	if (stateStack.Count == 1 || context.firstValues.lockHandle != stateStack.Peek().firstValues.lockHandle)
+	// does not share it. This holds also when only the base state is left.
+	if (context.firstValues.lockHandle != stateStack.Peek().firstValues.lockHandle)
 	{
 	((PdfRenderingSurface)context.firstValues.lockHandle).Clear(0);
 	maskPool.IncreaseTreeNode(context.firstValues.lockHandle);
@@ -585,7 +585,6 @@ drawable = new QueueContext(image, null, (byte)((opacity * 255) + 0.5));
 break;
 case PdfRendererImageScalingMode.Bilinear:
 drawable = new MenuItemCollection(image, null, (byte)((opacity * 255) + 0.5), mask);
-drawable = new QueueContext(image, null, (byte)((opacity * 255) + 0.5));
 break;
 case PdfRendererImageScalingMode.Bicubic:
 DialogList kernel = new DialogList();
