@@ -677,7 +677,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dx5 = stack.ProcessLine();
 			double dx6 = stack.ProcessLine();
 			path.LoadImage(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.LoadImage(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.LoadImage(dx4, 0.0, dx5, 0.0 - dy2, dx6, 0.0);
 			stack.BuildActivity();
 		}
 
@@ -700,8 +700,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			double v = dx1 + dx2 + dx3 + dx4 + dx5;
 			double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 			double d6 = stack.ProcessLine();
-			double dx6 = 0.0;
-			double dy6 = 0.0;
+			double dx6 = 0.0 - v;
+			double dy6 = 0.0 - sumY;
 			if (Math.Abs(v) > Math.Abs(sumY))
 			{
 				dx6 = d6;
@@ -727,7 +727,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy5 = stack.ProcessLine();
 			double dx6 = stack.ProcessLine();
 			path.LoadImage(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.LoadImage(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.LoadImage(dx4, 0.0, dx5, dy5, dx6, 0.0 - (dy1 + dy2 + dy5));
 			stack.BuildActivity();
 		}
 
