@@ -276,10 +276,16 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				component = components[index];
 				int componentIndex = component.GlyphIndex;
+				scaleX = 1.0;
+				scale01 = 0;
+				scale10 = 0;
+				scaleY = 1.0;
+				offsetX = 0;
+				offsetY = 0;
 
 				// Offsets are applied only when the arguments are x/y values; matched-point
-				// arguments are ignored. Scale and offset carry over to later components that set
-				// none.
+				// arguments are ignored. A component that sets no scale or offset uses the
+				// identity.
 				if ((component.Flags & 0x02) == 0x02)
 				{
 					offsetX = component.Argument1;
