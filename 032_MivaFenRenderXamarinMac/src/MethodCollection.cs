@@ -237,8 +237,8 @@ namespace MivaFen.Render.Xamarin.Mac
                     // Every begin pushes exactly one entry so the matching end can pop it. The
                     // running flag is ANDed, so a hidden parent keeps all nested content hidden
                     // even if a child group is visible.
-                    valuesList.Push(drawEnabled);
                     childSession = drawEnabled && childSession;
+                    valuesList.Push(childSession);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContentElement)
@@ -1647,13 +1647,19 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (ocgs != null)
                     {
-                        // Entries that are not dictionaries reach RegisterSolution as null.
-                        bool[] resultComponents = new bool[ocgs.Length];
+                        // Entries that are not dictionaries are skipped.
+                        List<bool> groupStates = new List<bool>();
 
                         for (int i = 0; i < ocgs.Length; i++)
                         {
-                            resultComponents[i] = RegisterSolution(ocgs[i] as PdfCosDictionary, target);
+                            PdfCosDictionary ocgEntry = ocgs[i] as PdfCosDictionary;
+                            if (ocgEntry != null)
+                            {
+                                groupStates.Add(RegisterSolution(ocgEntry, target));
+                            }
                         }
+
+                        bool[] resultComponents = groupStates.ToArray();
 
                         // The policy combines the per-group results and defaults to the OR case.
                         // For groups {on, off}: AND gives false, OR gives true, negated OR gives
