@@ -329,6 +329,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			// Value 8 marks a pattern painted by stroking.
 			this.dataList.Flags = (uint)(useStroke ? 8 : 0);
 			this.dataList.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
+			this.dataList.BlendMode = state.BlendMode;
 			this.dataList.SoftMask = state.SplitToolbar;
 			this.renderer.SortMethod(this.dataList, this.settings);
 		}
