@@ -225,14 +225,16 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
 
                 // Annotation appearances are drawn with text, images and graphics forced on,
-                // whatever the page settings say. The saved flags are put back after the loop, but
-                // not when the loop returns early on stop or throws.
+                // whatever the page settings say. The saved flags are put back after the loop,
+                // also when the loop returns early on stop or throws.
                 bool h = namesAvailable.RenderText;
                 bool i = namesAvailable.RenderImages;
                 bool j = namesAvailable.RenderGraphics;
                 namesAvailable.RenderText = true;
                 namesAvailable.RenderImages = true;
                 namesAvailable.RenderGraphics = true;
+                try
+                {
                 bool k;
                 int l = 0;
                 while (l < this.messageToken.Annotations.Count)
@@ -275,9 +277,13 @@ namespace MivaFen.Render.Xamarin.Mac
                     l++;
                 }
 
+                }
+                finally
+                {
                 namesAvailable.RenderText = h;
                 namesAvailable.RenderImages = i;
                 namesAvailable.RenderGraphics = j;
+                }
             }
             catch (MivaFen.Core.Exceptions.PdfInvalidPageContentException)
             {
@@ -619,7 +625,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 double[] f = TreeNodeContext.OpenPath(e);
                 // This BBox value pattern causes the form to be skipped without drawing anything.
-                if (f[0] == 32768 && f[1] == 32768 && f[2] == -32768 && f[3] == -32768)
+                if (f.Length >= 4 && f[0] == 32768 && f[1] == 32768 && f[2] == -32768 && f[3] == -32768)
                 {
                     return;
                 }
@@ -644,7 +650,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     MivaFen.Graphics.PdfTransparencyGroup h = b.TransparencyGroup as MivaFen.Graphics.PdfTransparencyGroup;
                     if (h != null)
                     {
-                        if (pathCache.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal)
+                        if (pathCache.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal && pathCache.RemoveTextFile == null)
                         {
                             if (!namesAvailable)
                             {
