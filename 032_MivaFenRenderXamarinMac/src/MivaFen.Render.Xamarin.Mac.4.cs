@@ -411,13 +411,14 @@ namespace MivaFen.Render.Xamarin.Mac
 						// This brightening formula runs on straight 0-255 values. When
 						// srcRed*dstAlpha + dstRed*srcAlpha stays at or below srcAlpha*dstAlpha,
 						// it keeps only the two uncovered terms, srcRed*(255-dstAlpha) +
-						// dstRed*(255-srcAlpha). Otherwise it adds srcAlpha*(excess)/srcRed plus
-						// 255 for rounding. Either sum is then shifted right by 8. The same
-						// expression repeats for green and blue, and in every other method of this
-						// class.
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						// dstRed*(255-srcAlpha), as it also does when srcRed is 0. Otherwise it
+						// adds srcAlpha*(excess)/srcRed plus 255 for rounding. Either sum is then
+						// shifted right by 8. The same expression repeats for green and blue, and
+						// in every other method of this class; the opaque-destination methods
+						// never reach the division with a zero channel and skip the zero test.
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
 						// Result alpha is the union srcAlpha + dstAlpha - srcAlpha*dstAlpha/255 in
 						// integer form. For example, 128 and 128 give 128 + 128 - ((16384 + 255)
 						// >> 8) = 256 - 64 = 192.
@@ -458,9 +459,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + index] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 					}
@@ -496,9 +497,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * index] = dstRed;
 						destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -536,9 +537,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * index] = dstRed;
 						destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -719,7 +720,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dstGrayScaled = dstGray * srcAlpha;
 						int srcGrayScaled = srcGray * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * index] = dstGray;
 						destination[destinationOffset + 2 * index + 1] = dstAlpha;
@@ -753,7 +754,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dstGrayScaled = dstGray * srcAlpha;
 						int srcGrayScaled = srcGray * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * index] = dstGray;
 						destination[destinationOffset + 2 * index + 1] = dstAlpha;
