@@ -77,8 +77,8 @@ namespace MivaFen.Render.Xamarin.Mac
 				componentCount = 1;
 			}
 
-			// At 32 bits the shift would wrap, so -1 is stored; as a divisor that flips the sign
-			// of the scaled coordinate.
+			// At 32 bits the shift would wrap, so -1 is stored; it is read back as unsigned when
+			// used as a divisor.
 			maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 
@@ -120,8 +120,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			// A raw value is scaled linearly into the Decode range; with 8 bits, 255 maps to xMax
 			// and 0 to xMin.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue;
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue;
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue;
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -135,9 +135,16 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length > 0) {
-				// Only the last function is applied to the sampled values.
-				s = functions[functions.Length - 1].Calculate(s);
+			if (functions.Length == 1) {
+				// A single function yields all colour components from the sampled value.
+				s = functions[0].Calculate(s);
+			} else if (functions.Length > 1) {
+				// One function per colour component, each fed the sampled value.
+				double[] t = new double[8];
+				for (int j = 0; j < functions.Length; j++) {
+					t[j] = functions[j].Calculate(s)[0];
+				}
+				s = t;
 			}
 
 			colorSpace.ConvertToRgb(s, 0, rgb, 0, count);
