@@ -46,7 +46,7 @@ namespace MivaFen.Rendering.Core
 			}
 
 			timerSet = new bool[2];
-			// Type starts at 2; the ShadingType value read in TestStub is not stored into it.
+			// Type starts at 2; TestStub replaces it with the ShadingType value when one is present.
 			queryHeader = 2;
 			queryList = new List<double>();
 		}
@@ -95,6 +95,10 @@ namespace MivaFen.Rendering.Core
 			GraphicShading b = new GraphicShading(addressInstance);
 			// A missing ShadingType yields -1.
 			double m = addressInstance.GetKeyValueAsNumber(PdfNames.ShadingType, -1);
+			if (m != -1)
+			{
+				b.Type = (int)m;
+			}
 			// mandatory parameter
 			if (addressInstance[PdfNames.ColorSpace] == null)
 			{
