@@ -56,17 +56,17 @@ namespace MivaFen.Rendering.Core
         }
 
         /// <summary>
-        /// Copies the source arrays in full, including any part outside its start/count window,
+        /// Copies the source's live start/count window into new arrays,
         /// with both starts at 0.
         /// </summary>
         internal GraphicPath(GraphicPath source)
         {
-            this.points = new double[source.Points.Length];
+            this.points = new double[source.PointsCount];
             this.pointsCount = this.points.Length;
-            Buffer.BlockCopy(source.Points, 0, this.points, 0, source.Points.Length * 8);
-            this.operators = new byte[source.Operators.Length];
+            Buffer.BlockCopy(source.Points, source.PointsStart * 8, this.points, 0, source.PointsCount * 8);
+            this.operators = new byte[source.OperatorsCount];
             this.operatorsCount = this.operators.Length;
-            Buffer.BlockCopy(source.Operators, 0, this.operators, 0, source.Operators.Length);
+            Buffer.BlockCopy(source.Operators, source.OperatorsStart, this.operators, 0, source.OperatorsCount);
         }
 
         /// <summary>
@@ -174,11 +174,13 @@ namespace MivaFen.Rendering.Core
             Buffer.BlockCopy(this.points, 0, sourcePoints, 0, this.points.Length * 8);
             Buffer.BlockCopy(path.Points, path.PointsStart * 8, sourcePoints, this.points.Length * 8, path.PointsCount * 8);
             this.points = sourcePoints;
+            this.pointsCount = this.points.Length;
 
-            byte[] sourceOperators = new byte[this.operators.Length + path.Operators.Length];
+            byte[] sourceOperators = new byte[this.operators.Length + path.OperatorsCount];
             Buffer.BlockCopy(this.operators, 0, sourceOperators, 0, this.operators.Length);
             Buffer.BlockCopy(path.Operators, path.OperatorsStart, sourceOperators, this.operators.Length, path.OperatorsCount);
             this.operators = sourceOperators;
+            this.operatorsCount = this.operators.Length;
         }
 
         /// <summary>
@@ -502,15 +504,14 @@ namespace MivaFen.Rendering.Core
         }
 
         /// <summary>
-        /// Points grow by 8192 doubles and operators by 4096 bytes, one step at a time. The live
-        /// window is moved to index 0, so a single call with a need larger than the step is not
-        /// covered.
+        /// Points grow by at least 8192 doubles and operators by at least 4096 bytes, or more when
+        /// a single call needs more. The live window is moved to index 0.
         /// </summary>
         private void EnsureCapacity(int cursistarted, int startedcursor)
         {
             if (this.pointsStart + this.pointsCount + cursistarted > this.points.Length)
             {
-                double[] old = new double[this.points.Length+8192];
+                double[] old = new double[Math.Max(this.points.Length + 8192, this.pointsCount + cursistarted)];
                 Buffer.BlockCopy(this.points, this.pointsStart*8, old, 0, this.pointsCount*8);
                 this.points = old;
                 this.pointsStart = 0;
@@ -518,7 +519,7 @@ namespace MivaFen.Rendering.Core
 
             if (this.operatorsStart + this.operatorsCount + startedcursor > this.operators.Length)
             {
-                byte[] oldop = new byte[this.operators.Length + 4096];
+                byte[] oldop = new byte[Math.Max(this.operators.Length + 4096, this.operatorsCount + startedcursor)];
                 Buffer.BlockCopy(this.operators, this.operatorsStart, oldop, 0, this.operatorsCount);
                 this.operators = oldop;
                 this.operatorsStart = 0;
