@@ -291,6 +291,9 @@ namespace MivaFen.Rendering {
                 }
             }
             output.Flush();
+            if (blackWhite) {
+                settings.RenderingSurface = originalSurface;
+            }
             // Errors describe only the latest run; null rather than empty when none occurred.
             renderingErrors = null;
             if (errors.Count > 0) {
