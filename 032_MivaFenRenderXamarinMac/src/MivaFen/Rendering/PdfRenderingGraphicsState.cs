@@ -45,8 +45,8 @@ namespace MivaFen.Rendering
         }
 
         /// <summary>
-        /// Does not call Reset, so _currentTransform is still null when UpdateFromGraphicsState
-        /// calls UpdateFrom on it.
+        /// The base constructor calls the overridden Reset, so _currentTransform already exists
+        /// when UpdateFromGraphicsState calls UpdateFrom on it.
         /// </summary>
         internal PdfRenderingGraphicsState(PdfRenderingGraphicsState graphicsState)
         {
