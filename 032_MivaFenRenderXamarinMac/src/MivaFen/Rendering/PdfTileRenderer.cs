@@ -81,6 +81,7 @@ namespace MivaFen.Rendering
             // share one pattern cache.
             this.cacheEntry = renderingCache;
             this.renderingMatrix = new PdfMatrix();
+            this.renderNodeProvider = new PdfRenderNode.PdfRenderNodeProvider();
             this.callbackThreadID = threadID;
             this.threadCount = threadCount;
         }
