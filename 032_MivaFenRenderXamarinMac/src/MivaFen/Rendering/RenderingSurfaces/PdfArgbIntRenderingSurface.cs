@@ -127,8 +127,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     {
                         if (a == 0)
                         {
-                            // A fully transparent pixel becomes opaque but keeps its RGB value.
-                            bitmap[j] = unchecked((int)0xFF000000) + (bitmap[j] & 0x00FFFFFF);
+                            // A fully transparent pixel becomes opaque white.
+                            bitmap[j] = unchecked((int)0xFFFFFFFF);
                         }
                         else
                         {
