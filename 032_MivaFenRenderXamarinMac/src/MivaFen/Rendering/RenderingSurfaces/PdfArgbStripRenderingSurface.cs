@@ -190,9 +190,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 							{
 								if (a == 0)
 								{
-									// Sets alpha to 255 and keeps the RGB bits, so a transparent
-									// pixel keeps its colour here, unlike in the byte branch.
-									stripBitmap[i] = -16777216 + (stripBitmap[i] & 16777215);
+									// A fully transparent pixel becomes opaque white, as in the
+									// byte branch.
+									stripBitmap[i] = -1;
 								}
 								else
 								{
