@@ -76,9 +76,9 @@ namespace MivaFen.Rendering.RenderingSurfaces {
 				{
 					for (int sourceX = 0; sourceX < width; sourceX++)
 					{
-						// Source offsets use x and y directly against this surface's Width,
-						// without subtracting Bounds.X1 or Bounds.Y1.
-						from = 3 * ((sourceY + y) * Width + (sourceX + x));
+						// Source offsets use x and y against this surface's Width,
+						// after subtracting Bounds.X1 and Bounds.Y1.
+						from = 3 * ((sourceY + y - Bounds.Y1) * Width + (sourceX + x - Bounds.X1));
 						dest = 4 * (sourceY * width + sourceX);
 
 						surface.Bitmap [dest] = bitmap [from];
