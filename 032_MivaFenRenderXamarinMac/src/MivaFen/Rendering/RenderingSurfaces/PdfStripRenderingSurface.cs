@@ -77,9 +77,9 @@ namespace MivaFen.Rendering.RenderingSurfaces {
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		internal override void TestStub(Int32 x, Int32 y, Int32 width, Int32 height) {
-			// The new bounds use the current Width and Height, not the width and height arguments,
-			// while the rows are sized from the arguments.
-			this.Bounds = new MivaFen.Rendering.Core.BoundingBox(x, y, x + this.Width, y + this.Height);
+			// The new bounds use the width and height arguments,
+			// and the rows are sized from the arguments.
+			this.Bounds = new MivaFen.Rendering.Core.BoundingBox(x, y, x + width, y + height);
 			T[][] bitmap = new T[height][];
 
 			for (Int32 i = 0; i < height; i++) {
