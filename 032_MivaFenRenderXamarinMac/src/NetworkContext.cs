@@ -878,7 +878,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 _Corners[_I] = new ViewResolver();
             }
 
-            if (!_Flags.ChangeStub(_Corners, 0, _Corners.Length, _Ctm, gp_Id))
+            if (!_Flags.ChangeStub(_Corners, 0, _Verticles, _Ctm, gp_Id))
             {
                 return;
             }
@@ -937,7 +937,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 _Corners[_I] = new ViewResolver();
             }
 
-            if (!_Flags.ChangeStub(_Corners, 0, _Corners.Length, _Ctm, gp_Id))
+            if (!_Flags.ChangeStub(_Corners, 0, _Verticles, _Ctm, gp_Id))
             {
                 return;
             }
@@ -1750,7 +1750,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 _Corners[_I] = new ViewResolver();
             }
 
-            if (!_Flags.ChangeStub(_Corners, 0, _Corners.Length, _Ctm, gp_Id))
+            if (!_Flags.ChangeStub(_Corners, 0, _Verticles, _Ctm, gp_Id))
             {
                 return;
             }
