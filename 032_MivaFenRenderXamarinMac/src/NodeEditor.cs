@@ -690,7 +690,7 @@ namespace MivaFen.Render.Xamarin.Mac
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new ConnectionStack();
 
-      if (!reader.ResolveMenu(vertices, 0, vertices.Length, transform, colorMode))
+      if (!reader.ResolveMenu(vertices, 0, verticesPerRow, transform, colorMode))
         return;
 
       int currentRow = 0, previousStart;
@@ -733,7 +733,7 @@ namespace MivaFen.Render.Xamarin.Mac
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new ConnectionStack();
 
-      if (!reader.ResolveMenu(vertices, 0, vertices.Length, transform, colorMode))
+      if (!reader.ResolveMenu(vertices, 0, verticesPerRow, transform, colorMode))
         return;
 
       int currentRow = 0, previousStart;
@@ -1389,7 +1389,7 @@ namespace MivaFen.Render.Xamarin.Mac
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new ConnectionStack();
 
-      if (!reader.ResolveMenu(vertices, 0, vertices.Length, transform, colorMode))
+      if (!reader.ResolveMenu(vertices, 0, verticesPerRow, transform, colorMode))
         return;
 
       int currentRow = 0, previousStart;
