@@ -391,7 +391,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
     /// <summary>
     /// Gray destination of one byte per pixel, treated as opaque. The source is gray-then-alpha
-    /// byte pairs. Only the source alpha is scaled by coverage here, not the gray value.
+    /// byte pairs. The gray value and the source alpha are both scaled by coverage.
     /// </summary>
     internal override void CleanContext(byte[] dest, int dstoff, int w, byte[] src, int srcoff, byte[] mask, int maskoff)
     {
@@ -415,6 +415,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             if (mask[maskoff + i] < 255)
             {
+              sR = (byte)(((sR * mask[maskoff + i]) + 0xff) >> 8);
               sA = (byte)(((sA * mask[maskoff + i]) + 0xff) >> 8);
             }
 
@@ -462,6 +463,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             if (mask[maskoff + i] < 255)
             {
+              sR = (byte)(((sR * mask[maskoff + i]) + 0xff) >> 8);
               sA = (byte)(((sA * mask[maskoff + i]) + 0xff) >> 8);
             }
 
