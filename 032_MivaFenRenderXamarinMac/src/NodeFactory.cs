@@ -345,11 +345,11 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			if (this.timerCache != null)
 			{
-				// Only the low 16 bits are looked up, so codes above 0xFFFF fold onto the 16-bit
-				// range. The dash fallbacks below run only when that key is missing.
-				if (this.timerCache.EncodingMap.ContainsKey(lineMap & 0xFFFF))
+				// The full code is looked up as given.
+				// The dash fallbacks below run only when that key is missing.
+				if (this.timerCache.EncodingMap.ContainsKey(lineMap))
 				{
-					glyphIndex = this.timerCache.EncodingMap[lineMap & 0xFFFF];
+					glyphIndex = this.timerCache.EncodingMap[lineMap];
 				}
 				// WinAnsi en dash and em dash
 				else if (lineMap == 150)
