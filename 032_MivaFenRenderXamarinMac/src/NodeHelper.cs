@@ -107,20 +107,24 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			double llx;
 			double lly;
-			// Only two opposite corners are transformed, so under a rotation or skew the box may
-			// not enclose the whole transformed path.
+			// All four corners are transformed, so under a rotation or skew the box still
+			// encloses the whole transformed path.
 			state.CTM.TransformPoint(sessionCollection.LLX, sessionCollection.LLY, out llx, out lly);
 
 			double urx;
 			double ury;
 			state.CTM.TransformPoint(sessionCollection.URX, sessionCollection.URY, out urx, out ury);
 
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(sessionCollection.LLX, sessionCollection.URY, out ulx, out uly);
+			state.CTM.TransformPoint(sessionCollection.URX, sessionCollection.LLY, out lrx, out lry);
+
 			// A flip or negative scale in the CTM can swap the corners, so min and max put them
 			// back in lower-left and upper-right order.
-			sessionCollection.LLX = Math.Min(llx, urx);
-			sessionCollection.LLY = Math.Min(lly, ury);
-			sessionCollection.URX = Math.Max(llx, urx);
-			sessionCollection.URY = Math.Max(lly, ury);
+			sessionCollection.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			sessionCollection.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			sessionCollection.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			sessionCollection.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 			sessionCollection.DisplayItem = path;
 			sessionCollection.CTM.UpdateFrom(state.CTM);
@@ -176,10 +180,14 @@ namespace MivaFen.Render.Xamarin.Mac
 			double ury;
 			state.CTM.TransformPoint(this.sessionCollection.URX, this.sessionCollection.URY, out urx, out ury);
 
-			this.sessionCollection.LLX = Math.Min(llx, urx);
-			this.sessionCollection.LLY = Math.Min(lly, ury);
-			this.sessionCollection.URX = Math.Max(llx, urx);
-			this.sessionCollection.URY = Math.Max(lly, ury);
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(this.sessionCollection.LLX, this.sessionCollection.URY, out ulx, out uly);
+			state.CTM.TransformPoint(this.sessionCollection.URX, this.sessionCollection.LLY, out lrx, out lry);
+
+			this.sessionCollection.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			this.sessionCollection.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			this.sessionCollection.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			this.sessionCollection.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 			this.sessionCollection.DisplayItem = path;
 			this.sessionCollection.CTM.UpdateFrom(state.CTM);
