@@ -84,7 +84,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (propStoreLength == null && maskSurface == null)
             {
-                propStoreLength = new byte[height];
+                propStoreLength = new byte[capacity];
             }
 
             lastX = 0x7FFFFFF0;
