@@ -282,8 +282,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 // More components
             } while ((glyphElementFlags & 0x20) != 0);
 
-            // These values are declared outside the loop, so a component without its own offset or
-            // scale reuses the previous component's values.
+            // These values are reset for each component, so a component without its own offset or
+            // scale uses the identity values.
             double xScale = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -296,6 +296,12 @@ namespace MivaFen.Render.Xamarin.Mac
             while (k < glyphElements.Count)
             {
                 glyphElement = glyphElements[k];
+                xScale = 1;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
+                xAdjust = 0;
+                yAdjust = 0;
 
                 int glyphIndex = glyphElement.GlyphIndex;
                 if ((glyphElement.Flags & 0x02) == 0x02)
