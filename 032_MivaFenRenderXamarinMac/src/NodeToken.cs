@@ -618,7 +618,7 @@ namespace MivaFen.Render.Xamarin.Mac
             var vertices = new PackageDesigner[verticesPerRow*2];
             for (int i = 0; i < vertices.Length; i++) vertices[i] = new PackageDesigner();
 
-            if (!meshReader.CloseStore(vertices, 0, vertices.Length, pCtm, pBitsPerComp)) return;
+            if (!meshReader.CloseStore(vertices, 0, verticesPerRow, pCtm, pBitsPerComp)) return;
 
             int pos = 0;
             while (true)
@@ -654,7 +654,7 @@ namespace MivaFen.Render.Xamarin.Mac
             var vertices = new PackageDesigner[verticesPerRow * 2];
             for (int i = 0; i < vertices.Length; i++) vertices[i] = new PackageDesigner();
 
-            if (!meshReader.CloseStore(vertices, 0, vertices.Length, pCtm, pBitsPerComp)) return;
+            if (!meshReader.CloseStore(vertices, 0, verticesPerRow, pCtm, pBitsPerComp)) return;
 
             int pos = 0;
             while (true)
@@ -1240,7 +1240,7 @@ namespace MivaFen.Render.Xamarin.Mac
             var vertices = new PackageDesigner[verticesPerRow * 2];
             for (int i = 0; i < vertices.Length; i++) vertices[i] = new PackageDesigner();
 
-            if (!meshReader.CloseStore(vertices, 0, vertices.Length, pCtm, pBitsPerComp)) return;
+            if (!meshReader.CloseStore(vertices, 0, verticesPerRow, pCtm, pBitsPerComp)) return;
 
             int pos = 0;
             while (true)
