@@ -385,13 +385,14 @@ namespace MivaFen.Render.Xamarin.Mac
 				bool renderGraphics = rendererSettings.RenderGraphics;
 
 				// Annotation appearances are drawn with text, images and graphics all on, whatever
-				// the caller asked for. The caller's flags are put back only after the annotation
-				// loop, and only on this branch. An early return on cancel, or an exception,
-				// leaves them forced on.
+				// the caller asked for. The caller's flags are put back once the annotation
+				// section ends, whether it finishes, returns early on cancel, or throws.
 				rendererSettings.RenderText = true;
 				rendererSettings.RenderImages = true;
 				rendererSettings.RenderGraphics = true;
 
+				try
+				{
 				if (rendererSettings.Data == null)
 				{
 					// Render Annotations
@@ -441,7 +442,10 @@ namespace MivaFen.Render.Xamarin.Mac
 							this.RenderAnnotationAppearance(this._parentPdfPage.Annotations[i], -1);
 						}
 					}
-
+				}
+				}
+				finally
+				{
 					rendererSettings.RenderText = renderText;
 					rendererSettings.RenderImages = renderImages;
 					rendererSettings.RenderGraphics = renderGraphics;
@@ -836,10 +840,11 @@ namespace MivaFen.Render.Xamarin.Mac
 					PdfTransparencyGroup transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null)
 					{
-						// With a transparency group under a Normal blend, the extents are
-						// transformed here. A non-Normal blend already transformed them above.
+						// With a transparency group under a Normal blend and no soft mask, the
+						// extents are transformed here. A non-Normal blend or a soft mask already
+						// transformed them above.
 						// This keeps the extents from being mapped twice on the same path.
-						if (q.BlendMode == PdfBlendMode.Normal && !_nextGenEngine)
+						if (q.BlendMode == PdfBlendMode.Normal && q.DetachDomain == null && !_nextGenEngine)
 						{
 							DatabaseList.ReduceResource(matrix, extents);
 						}
