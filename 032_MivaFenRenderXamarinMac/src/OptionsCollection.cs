@@ -1029,9 +1029,10 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (transparencyGroup != null)
 					{
 						// With a transparency group under the Normal blend mode, the same
-						// adjustment is applied. A non-Normal mode already had it applied in the
-						// branch above.
-						if (graphicsState.BlendMode == PdfBlendMode.Normal && _nextGenEngine == false)
+						// adjustment is applied. A non-Normal mode or a soft mask already had it
+						// applied in the branch above.
+						if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.RemoveCondition == null
+							&& _nextGenEngine == false)
 						{
 							ActionFactory.EnablePackage(ctm, BBox);
 						}
