@@ -37,13 +37,13 @@ namespace MivaFen.Render.Xamarin.Mac
     {
       for (int i = 0; i < childMessage; i++)
       {
-        // Uses the same B, G, R, A byte order as the strip version.
+        // Uses the same R, G, B, A byte order as the strip version.
         this.childLog[4 * i + 3] = (byte)((versionDisposed[urlCount + i] & 0xff000000) >> 24);
         this.childLog[4 * i] = (byte)((versionDisposed[urlCount + i] & 0xff0000) >> 16);
         this.childLog[4 * i + 1] = (byte)((versionDisposed[urlCount + i] & 0xff00) >> 8);
         this.childLog[4 * i + 2] = (byte)((versionDisposed[urlCount + i] & 0xff));
       }
-      this.currentSyncObject.AttachStore(this.nodePosition.Bitmap, ((childLog - this.nodePosition.Bounds.Y1) * this.nodePosition.Width + (nodePosition - this.nodePosition.Bounds.X1)) * 4, childMessage, this.childLog, urlCount * 4, currentSyncObject, handlerDisposed);
+      this.currentSyncObject.AttachStore(this.nodePosition.Bitmap, ((childLog - this.nodePosition.Bounds.Y1) * this.nodePosition.Width + (nodePosition - this.nodePosition.Bounds.X1)) * 4, childMessage, this.childLog, 0, currentSyncObject, handlerDisposed);
     }
 
     internal override void OpenVector(PdfRenderingSurface nodePosition, int childLog, int childMessage, int versionDisposed, int urlCount, int currentSyncObject, int handlerDisposed, IMaskRenderingSurface timerCache, int sessionAvailable)
