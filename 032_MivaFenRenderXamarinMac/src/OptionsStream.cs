@@ -359,7 +359,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Gray-alpha source with a 2-byte stride, gray then alpha, onto a 1-byte gray dest treated
-		/// as opaque. Only the alpha is scaled by the mask here; the gray value is not.
+		/// as opaque. The mask scales the gray value and the alpha alike.
 		/// </summary>
 		internal override void ExtractTreeNode (byte[] dest, int destOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
 		{
@@ -375,6 +375,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					byte6 = source [sourceOffset + 2 * i + 1];
 
 					if (mask [maskOffset + i] < 255) {
+						byte7 = (byte)(byte7 * mask [maskOffset + i] + 127 + 128 >> 8);
 						byte6 = (byte)(byte6 * mask [maskOffset + i] + 127 + 128 >> 8);
 					}
 
@@ -411,6 +412,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					byte7 = (byte)(color & 255);
 
 					if (mask [maskOffset + i] < 255) {
+						byte7 = (byte)(byte7 * mask [maskOffset + i] + 127 + 128 >> 8);
 						byte6 = (byte)(byte6 * mask [maskOffset + i] + 127 + 128 >> 8);
 					}
 
