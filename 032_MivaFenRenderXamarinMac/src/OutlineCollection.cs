@@ -787,7 +787,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dx5 = stack.GenerateQueue();
 			double dx6 = stack.GenerateQueue();
 			path.TestEditor(dx1, 0, dx2, dy2, dx3, 0);
-			path.TestEditor(dx4, 0, dx5, 0, dx6, 0);
+			path.TestEditor(dx4, 0, dx5, -dy2, dx6, 0);
 			stack.ClearDeployment();
 		}
 		
@@ -809,13 +809,16 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dx6 = 0;
 			double dy6 = 0;
 			// The last operand lies on whichever axis moved further over the first five points.
-			// With sums of 30 in x and 10 in y, d6 becomes dx6 and dy6 stays 0.
+			// With sums of 30 in x and 10 in y, d6 becomes dx6 and dy6 becomes -10, returning to
+			// the starting height.
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = d6;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = d6;
 			}
 
@@ -836,7 +839,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy5 = stack.GenerateQueue();
 			double dx6 = stack.GenerateQueue();
 			path.TestEditor(dx1, dy1, dx2, dy2, dx3, 0);
-			path.TestEditor(dx4, 0, dx5, dy5, dx6, 0);
+			path.TestEditor(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.ClearDeployment();
 		}
 		
