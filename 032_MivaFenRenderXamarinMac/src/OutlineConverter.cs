@@ -87,18 +87,21 @@ namespace MivaFen.Render.Xamarin.Mac
 			node.URY += halfWidth;
 			double x1;
 			double y1;
-			// Only two opposite corners are mapped, so under rotation or skew the box spans just
-			// those two points.
+			// All four corners are mapped, so under rotation or skew the box spans the whole
+			// transformed rectangle.
 			state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+			double x3, y3, x4, y4;
+			state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+			state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 			// Min and max reorder the corners, since a flipping CTM can map the lower-left corner
 			// above or right of the upper-right one.
-			node.LLX = Math.Min(x1, x2);
-			node.LLY = Math.Min(y1, y2);
-			node.URX = Math.Max(x1, x2);
-			node.URY = Math.Max(y1, y2);
+			node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			node.DisplayItem = path.SavePane();
 			node.CTM = new PdfMatrix(state.CTM);
 			// Bit 1 carries markFlag.
@@ -141,10 +144,13 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-			node.LLX = Math.Min(x1, x2);
-			node.LLY = Math.Min(y1, y2);
-			node.URX = Math.Max(x1, x2);
-			node.URY = Math.Max(y1, y2);
+			double x3, y3, x4, y4;
+			state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+			state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+			node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			node.DisplayItem = path.SavePane();
 			node.CTM = new PdfMatrix(state.CTM);
 			node.ColorSpace = state.FillColorSpace;
