@@ -64,7 +64,7 @@ internal class OutlineEventArgs : EditorHelper
 			spanBuffer[2 * i + 1] = alpha;
 		}
 		byte[][] rows = surface.Bitmap;
-		currentUrl.InsertToolbox(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, spanBuffer, colorOffset * 2, coverage, coverageOffset);
+		currentUrl.InsertToolbox(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, spanBuffer, 0, coverage, coverageOffset);
 	}
 
 	internal override void ExtractStore(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
