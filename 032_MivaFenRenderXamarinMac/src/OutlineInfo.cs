@@ -60,9 +60,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[2 * i + 1] = alpha;
             }
 
-            // The target is given as a pixel index, while the staging buffer offset is given in
-            // bytes at colorOffset * 2.
-            this.propStoreSet.CloneOptions(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, colorOffset * 2, coverage, coverageOffset);
+            // The target is given as a pixel index, while the staging buffer is read in bytes
+            // from its start.
+            this.propStoreSet.CloneOptions(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void DisconnectDevice(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
