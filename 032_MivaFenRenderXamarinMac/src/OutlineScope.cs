@@ -67,7 +67,7 @@ namespace MivaFen.Render.Xamarin.Mac
 										((y - m_native.Bounds.Y1) * m_native.addressHandle + (x - m_native.Bounds.X1)) * 3,
 										length,
 										m_packedPixelArray,
-										maskPixelOffset * 4,
+										0,
 										placeholder,
 										offset);
 		}
