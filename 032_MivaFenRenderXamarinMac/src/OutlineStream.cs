@@ -66,7 +66,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 
 		private void AddCurrentCell() {
 			// Cells with zero cover and area are dropped, so they never reach the sorted rows.
-			if (currentCell.dataList != 0 || currentCell.rootVersion != 0) {
+			if (currentCell != tailCell && (currentCell.dataList != 0 || currentCell.rootVersion != 0)) {
 				tailCell.variable = currentCell;
 				tailCell = currentCell;
 			}
@@ -268,16 +268,15 @@ namespace MivaFen.Render.Xamarin.Mac {
 			AddCurrentCell();
 			if (headCell.variable == null)
 				return;
-			// A shape spanning rows on both sides of zero is skipped without being sorted.
-			if (namesID > 0 && lastFilter < 0)
-				return;
 			int rowCount = namesID - lastFilter + 1;
 			if (rows.Length < rowCount)
 				rows = new DockingPaneSerializer[rowCount];
+			System.Array.Clear(rows, 0, rows.Length);
 			{
 				DockingPaneSerializer cell, previous;
 				DockingPaneSerializer current = headCell.variable;
 				for (; current != null; current = current.variable) {
+					current.captionInstance = null;
 					// Cells are inserted into their row's list ordered by x; cells with equal x
 					// keep arrival order after existing ones.
 					if (rows[current.uriLength - lastFilter] == null) {
