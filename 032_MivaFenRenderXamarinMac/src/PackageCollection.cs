@@ -108,7 +108,10 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				if (nameInstance.UnregisterStub)
 				{
+					PdfFillMode savedMode = fillMode;
 					CleanToolbox();
+					fillMode = savedMode;
+					clipping = true;
 				}
 				// Any open polygon is closed before the stored start and outcode are replaced.
 				if (this.state == PolygonState.Open)
