@@ -871,7 +871,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			g = stack.DeleteProcess();
 
 			glyph_path.ToggleTreeNode(a, 0, b, c, d, 0);
-			glyph_path.ToggleTreeNode(e, 0, f, 0, g, 0);
+			glyph_path.ToggleTreeNode(e, 0, f, -c, g, 0);
 
 			stack.ToggleNode();
 
