@@ -37,8 +37,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Rescales each phase column so its tapCount weights, spaced 256 apart, sum to exactly
-		/// 16384. The middle tap is then nudged by ±1 and the column rechecked (continue skips
-		/// column++) until rounding error is gone, so a flat image keeps its level.
+		/// 16384. Taps around the middle are then nudged by ±1, one per unit of rounding error,
+		/// and the column rechecked (continue skips column++), so a flat image keeps its level.
 		/// </summary>
 		internal void TestActivator()
 		{
@@ -67,12 +67,13 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					int step = sum > 0 ? -1 : 1;
 
-					int adjustCount = tapCount == 0 || sum == 0 ? 0 : 1;
+					int adjustCount = tapCount == 0 ? 0 : System.Math.Abs(sum);
 
 					for (row = 0; row < adjustCount; row++)
 					{
 						toggle ^= 1;
-						uint tap = toggle == 1 ? tapCount / 2 + row / 2 : tapCount / 2 - row / 2;
+						uint offset = (row / 2) % (tapCount / 2);
+						uint tap = toggle == 1 ? tapCount / 2 + offset : tapCount / 2 - offset;
 
 						if (weights[tap * propStoreList + column] < activeUrl)
 						{
