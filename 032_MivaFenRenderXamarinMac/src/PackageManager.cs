@@ -682,7 +682,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				rect[i] = new MethodEventArgs();
 			}
 
-			if (!meshReader.IncreaseToolbox(rect, 0, rect.Length, matrix, renderingIntent))
+			if (!meshReader.IncreaseToolbox(rect, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -732,7 +732,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				rect[i] = new MethodEventArgs();
 			}
 
-			if (!meshReader.IncreaseToolbox(rect, 0, rect.Length, matrix, renderingIntent))
+			if (!meshReader.IncreaseToolbox(rect, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -1417,7 +1417,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				rect[i] = new MethodEventArgs();
 			}
 
-			if (!meshReader.IncreaseToolbox(rect, 0, rect.Length, matrix, renderingIntent))
+			if (!meshReader.IncreaseToolbox(rect, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
