@@ -42,13 +42,16 @@ namespace MivaFen.Render.Xamarin.Mac
 						invDstA = (byte)(255 - dstA);
 						var invSrcA = (byte)(255 - srcA);
 						// Separable lighten: max(Sc*Da, Dc*Sa) + Sc*(1-Da) + Dc*(1-Sa), all in
-						// 0..255 scale. The sum is in premultiplied scale and is stored back
-						// without being divided by the new alpha.
+						// 0..255 scale. The sum is in premultiplied scale and is divided by the
+						// new alpha before being stored back.
 						dstR = (byte)(Math.Max (srcPR * dstA, dstPR * srcA) + srcPR * invDstA + dstPR * invSrcA + 255 >> 8);
 						dstG = (byte)(Math.Max (srcPG * dstA, dstPG * srcA) + srcPG * invDstA + dstPG * invSrcA + 255 >> 8);
 						dstB = (byte)(Math.Max (srcPB * dstA, dstPB * srcA) + srcPB * invDstA + dstPB * invSrcA + 255 >> 8);
 						// Union alpha in integers: 128 over 128 gives 128 + 128 - 64 = 192.
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+						dstR = Unpremultiply (dstR, dstA);
+						dstG = Unpremultiply (dstG, dstA);
+						dstB = Unpremultiply (dstB, dstA);
 						variableID [categoryHeader + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
 					}
 				}
@@ -90,6 +93,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dstG = (byte)(Math.Max (srcPG * dstA, dstPG * srcA) + srcPG * invDstA + dstPG * invSrcA + 255 >> 8);
 						dstB = (byte)(Math.Max (srcPB * dstA, dstPB * srcA) + srcPB * invDstA + dstPB * invSrcA + 255 >> 8);
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+						dstR = Unpremultiply (dstR, dstA);
+						dstG = Unpremultiply (dstG, dstA);
+						dstB = Unpremultiply (dstB, dstA);
 						variableID [categoryHeader + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
 					}
 				}
@@ -130,9 +136,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dstG = (byte)(Math.Max (srcPG * dstA, dstPG * srcA) + srcPG * invDstA + dstPG * invSrcA + 255 >> 8);
 						dstB = (byte)(Math.Max (srcPB * dstA, dstPB * srcA) + srcPB * invDstA + dstPB * invSrcA + 255 >> 8);
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
-						variableID [categoryHeader + i * 4] = dstR;
-						variableID [categoryHeader + i * 4 + 1] = dstG;
-						variableID [categoryHeader + i * 4 + 2] = dstB;
+						variableID [categoryHeader + i * 4] = Unpremultiply (dstR, dstA);
+						variableID [categoryHeader + i * 4 + 1] = Unpremultiply (dstG, dstA);
+						variableID [categoryHeader + i * 4 + 2] = Unpremultiply (dstB, dstA);
 						variableID [categoryHeader + i * 4 + 3] = dstA;
 					}
 				}
@@ -173,9 +179,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						dstG = (byte)(Math.Max (srcPG * dstA, dstPG * srcA) + srcPG * invDstA + dstPG * invSrcA + 255 >> 8);
 						dstB = (byte)(Math.Max (srcPB * dstA, dstPB * srcA) + srcPB * invDstA + dstPB * invSrcA + 255 >> 8);
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
-						variableID [categoryHeader + i * 4] = dstR;
-						variableID [categoryHeader + i * 4 + 1] = dstG;
-						variableID [categoryHeader + i * 4 + 2] = dstB;
+						variableID [categoryHeader + i * 4] = Unpremultiply (dstR, dstA);
+						variableID [categoryHeader + i * 4 + 1] = Unpremultiply (dstG, dstA);
+						variableID [categoryHeader + i * 4 + 2] = Unpremultiply (dstB, dstA);
 						variableID [categoryHeader + i * 4 + 3] = dstA;
 					}
 				}
@@ -349,7 +355,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						var invSrcA = (byte)(255 - srcA);
 						dstGray = (byte)(Math.Max (srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255 >> 8);
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
-						variableID [categoryHeader + i * 2] = dstGray;
+						variableID [categoryHeader + i * 2] = Unpremultiply (dstGray, dstA);
 						variableID [categoryHeader + i * 2 + 1] = dstA;
 					}
 				}
@@ -379,11 +385,16 @@ namespace MivaFen.Render.Xamarin.Mac
 						var invSrcA = (byte)(255 - srcA);
 						dstGray = (byte)(Math.Max (srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255 >> 8);
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
-						variableID [categoryHeader + i * 2] = dstGray;
+						variableID [categoryHeader + i * 2] = Unpremultiply (dstGray, dstA);
 						variableID [categoryHeader + i * 2 + 1] = dstA;
 					}
 				}
 			}
+		}
+
+		private static byte Unpremultiply (byte value, byte alpha)
+		{
+			return (byte)Math.Min (255, (value * 255 + alpha / 2) / alpha);
 		}
 
 		public PackageSerializer ()
