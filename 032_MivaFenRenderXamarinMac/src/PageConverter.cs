@@ -649,9 +649,9 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dx5 = stack.UnregisterOptions();
 			double dx6 = stack.UnregisterOptions();
 			// Both halves of hflex stay level except for dy2. The second curve returns by -dy2
-			// implicitly through the path's current point.
+			// through its second control point.
 			path.SaveActivator(dx1, 0, dx2, dy2, dx3, 0);
-			path.SaveActivator(dx4, 0, dx5, 0, dx6, 0);
+			path.SaveActivator(dx4, 0, dx5, -dy2, dx6, 0);
 			stack.RemoveActivity();
 		}
 
@@ -671,8 +671,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			double sumX = dx1 + dx2 + dx3 + dx4 + dx5;
 			double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 			double d6 = stack.UnregisterOptions();
-			double dx6 = 0;
-			double dy6 = 0;
+			double dx6 = -sumX;
+			double dy6 = -sumY;
 
 			if (Math.Abs(sumX) > Math.Abs(sumY)) {
 				dx6 = d6;
@@ -697,7 +697,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy5 = stack.UnregisterOptions();
 			double dx6 = stack.UnregisterOptions();
 			path.SaveActivator(dx1, dy1, dx2, dy2, dx3, 0);
-			path.SaveActivator(dx4, 0, dx5, dy5, dx6, 0);
+			path.SaveActivator(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.RemoveActivity();
 		}
 
