@@ -1012,9 +1012,9 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// The sixth point moves along one axis only. d6 goes to whichever axis has the larger
-        /// total displacement over the first five points. For example, sums dx = 50 and dy = -10
-        /// give dx6 = d6 and dy6 = 0.
+        /// The sixth point takes d6 along one axis and returns to the start on the other. d6 goes
+        /// to whichever axis has the larger total displacement over the first five points. For
+        /// example, sums dx = 50 and dy = -10 give dx6 = d6 and dy6 = 10.
         /// </summary>
         void SaveFlex1(GraphicPath vector, ResourceType resolver)
         {
@@ -1038,9 +1038,11 @@ namespace MivaFen.Render.Xamarin.Mac
             if (Math.Abs(dx) > Math.Abs(dy))
             {
                 dx6 = d6;
+                dy6 = -dy;
             }
             else
             {
+                dx6 = -dx;
                 dy6 = d6;
             }
             vector.ProcessStub(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -1071,8 +1073,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Only the second point changes y, and the two curves together return to the starting
-        /// height.
+        /// Only the second and fifth points change y, and the two curves together return to the
+        /// starting height.
         /// </summary>
         void SaveHflex(GraphicPath vector, ResourceType resolver)
         {
@@ -1085,12 +1087,12 @@ namespace MivaFen.Render.Xamarin.Mac
             double dx6 = resolver.ChangeTextFile();
 
             vector.ProcessStub(dx1, 0, dx2, dy2, dx3, 0);
-            vector.ProcessStub(dx4, 0, dx5, 0, dx6, 0);
+            vector.ProcessStub(dx4, 0, dx5, -dy2, dx6, 0);
             resolver.SplitStub();
         }
 
         /// <summary>
-        /// Both curves end at the height they start from, so dy3 and dy6 are fixed at 0.
+        /// dy3 is fixed at 0, and dy6 brings the second curve back to the starting height.
         /// </summary>
         void SaveHflex1(GraphicPath vector, ResourceType resolver)
         {
@@ -1105,7 +1107,8 @@ namespace MivaFen.Render.Xamarin.Mac
             double dx6 = resolver.ChangeTextFile();
 
             vector.ProcessStub(dx1, dy1, dx2, dy2, dx3, 0);
-            vector.ProcessStub(dx4, 0, dx5, dy5, dx6, 0);
+            double dy6 = -(dy1 + dy2 + dy5);
+            vector.ProcessStub(dx4, 0, dx5, dy5, dx6, dy6);
             resolver.SplitStub();
         }
         /// <summary>
