@@ -131,8 +131,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// With 8 bits and range 0..100, a raw 255 maps to 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -146,8 +146,14 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			var rgbOutput = new byte[3];
-			if(functions.Length > 0) {
-				output = functions[functions.Length - 1].Calculate(output);
+			if(functions.Length == 1) {
+				output = functions[0].Calculate(output);
+			} else if(functions.Length > 1) {
+				var input = output;
+				output = new double[functions.Length < 8 ? 8 : functions.Length];
+				for(var j = 0; j < functions.Length; j++) {
+					output[j] = functions[j].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(output, 0, rgbOutput, 0, count);
