@@ -155,6 +155,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 				} else
 					pr = lockHeader[++last] = c;
 			}
+
+			lockHeader.RemoveRange(last + 1, lockHeader.Count - last - 1);
 		}
 
 		internal int AllocateResource(byte[] data, int offset, out int length) {
