@@ -55,7 +55,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.lineBuffer [i*2 + 1] = alpha;
 			}
 
-			childCategory.ChangePackage (this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.categoryMap + (x - this.surface.Bounds.X1)) * 2, count, this.lineBuffer, offset * 2, mask, maskOffset);
+			childCategory.ChangePackage (this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.categoryMap + (x - this.surface.Bounds.X1)) * 2, count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void GenerateQueue (PdfRenderingSurface source, int sourceX, int sourceY, int count, int rows, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskOffset)
