@@ -149,7 +149,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 // Width of the merged range, from the start of the kept range to the end of the
                 // next one; for 0..9 followed by 10..19 it is 19.
                 int span = next.ConnectFunction - current.ProcessSymbol;
-                if (solutionHelper.EnablePage == PartitionResolver.currentAddress)
+                if (next.EnablePage == PartitionResolver.currentAddress)
                 {
                     this.mapping[++num] = next;
                 }
@@ -188,9 +188,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 else if (current.EnablePage == PartitionResolver.messageCache &&
                     next.EnablePage == PartitionResolver.messageCache)
                 {
-                    // The non-short-circuit | makes both AddMapping calls run even when the first
+                    // The non-short-circuit & makes both AddMapping calls run even when the first
                     // one fails.
-                    if (!(this.AddMapping(current.ToggleFile) | this.AddMapping(next.ToggleFile)))
+                    if (this.AddMapping(current.ToggleFile) & this.AddMapping(next.ToggleFile))
                     {
                         current.EnablePage = PartitionResolver.containerCount;
                         current.DisposeMenuItem = (ushort)span;
@@ -207,7 +207,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     next.EnablePage == PartitionResolver.messageCache &&
                     span <= CHUNK_SIZE)
                 {
-                    if (!this.AddMapping(next.ToggleFile))
+                    if (this.AddMapping(next.ToggleFile))
                     {
                         current.DisposeMenuItem = (ushort)span;
                     }
