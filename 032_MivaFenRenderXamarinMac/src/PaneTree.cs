@@ -59,7 +59,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				lineBuffer[2 * i + 1] = alpha;
 
 			}
-			this.parentManager.DetachQueue(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, lineBuffer, colorOffset * 2, coverage, coverageOffset);
+			this.parentManager.DetachQueue(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, lineBuffer, 0, coverage, coverageOffset);
         }
 
 		internal override void ProcessLine(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
