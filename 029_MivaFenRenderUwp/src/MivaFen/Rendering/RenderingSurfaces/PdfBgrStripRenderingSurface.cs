@@ -122,14 +122,14 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 {
                     for (int j = 0; j < width; j++)
                     {
-                        // x and y are used as indexes straight into this bitmap, without
-                        // subtracting Bounds.
-                        sourceIndex = 3 * (j + x);
+                        // x and y are page coordinates; subtracting Bounds.X1 and Y1 turns them
+                        // into indexes into this bitmap.
+                        sourceIndex = 3 * (j + x - Bounds.X1);
                         destinationIndex = 4 * j;
 
-                        destinationBitmap[i][destinationIndex] = sourceBitmap[i + y][sourceIndex];
-                        destinationBitmap[i][destinationIndex + 1] = sourceBitmap[i + y][sourceIndex + 1];
-                        destinationBitmap[i][destinationIndex + 2] = sourceBitmap[i + y][sourceIndex + 2];
+                        destinationBitmap[i][destinationIndex] = sourceBitmap[i + y - Bounds.Y1][sourceIndex];
+                        destinationBitmap[i][destinationIndex + 1] = sourceBitmap[i + y - Bounds.Y1][sourceIndex + 1];
+                        destinationBitmap[i][destinationIndex + 2] = sourceBitmap[i + y - Bounds.Y1][sourceIndex + 2];
                         destinationBitmap[i][destinationIndex + 3] = 255;
                     }
                 }
