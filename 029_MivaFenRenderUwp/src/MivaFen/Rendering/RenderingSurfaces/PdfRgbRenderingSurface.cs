@@ -92,9 +92,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     for (int ix = 0; ix < width; ix++)
                     {
                         // The source stride is this surface's Width, so the rectangle must lie
-                        // inside it. With x = 2, y = 1 and Width = 10, pixel (0,0) maps to source
-                        // byte 36 and target byte 0.
-                        sindex = 3 * ((iy + y) * Width + (ix + x));
+                        // inside it. With x = 2, y = 1, Width = 10 and the Bounds at the origin,
+                        // pixel (0,0) maps to source byte 36 and target byte 0.
+                        sindex = 3 * ((iy + y - Bounds.Y1) * Width + (ix + x - Bounds.X1));
                         dindex = 4 * (iy * width + ix);
 
                         s.Bitmap[dindex] = bitmap[sindex];
