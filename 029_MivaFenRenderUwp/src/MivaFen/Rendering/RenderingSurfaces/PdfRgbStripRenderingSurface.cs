@@ -100,13 +100,13 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				{
 					for (int col = 0; col < width; col++)
 					{
-						// Source is 3 bytes per pixel and offset by x; destination is 4 bytes per
-						// pixel from column 0.
-						int srcIndex = 3 * (col + x);
+						// Source is 3 bytes per pixel and offset by x less Bounds.X1; destination is
+						// 4 bytes per pixel from column 0.
+						int srcIndex = 3 * (col + x - Bounds.X1);
 						int dstIndex = 4 * col;
-						target[row][dstIndex] = source[row + y][srcIndex];
-						target[row][dstIndex + 1] = source[row + y][srcIndex + 1];
-						target[row][dstIndex + 2] = source[row + y][srcIndex + 2];
+						target[row][dstIndex] = source[row + y - Bounds.Y1][srcIndex];
+						target[row][dstIndex + 1] = source[row + y - Bounds.Y1][srcIndex + 1];
+						target[row][dstIndex + 2] = source[row + y - Bounds.Y1][srcIndex + 2];
 						target[row][dstIndex + 3] = 255;
 					}
 				}
