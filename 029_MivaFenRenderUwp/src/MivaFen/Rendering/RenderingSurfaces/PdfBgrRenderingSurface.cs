@@ -101,13 +101,13 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         public override void Clear(byte r, byte g, byte b, byte a)
         {
-            // Stored order is b, g, r; the alpha argument is ignored because there is no alpha
-            // byte.
+            // Written as r, g, b like the rasterizer, before ConvertFromRgba turns every pixel
+            // into b, g, r; the alpha argument is ignored because there is no alpha byte.
             for (int i = 0; i < bitmap.Length; i += 3)
             {
-                bitmap[i] = b;
+                bitmap[i] = r;
                 bitmap[i + 1] = g;
-                bitmap[i + 2] = r;
+                bitmap[i + 2] = b;
             }
         }
 
