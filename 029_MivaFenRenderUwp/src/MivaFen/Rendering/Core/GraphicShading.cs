@@ -236,6 +236,7 @@ namespace MivaFen.Rendering.Core
 		{
 			List<PdfFunction> list = new List<PdfFunction>();
 			GraphicShading graphicShading = new GraphicShading(cosShading);
+			graphicShading.Type = (int)cosShading.GetKeyValueAsNumber(PdfNames.ShadingType, graphicShading.Type);
 			if (cosShading[PdfNames.ColorSpace] == null)
 			{
 				return null;
