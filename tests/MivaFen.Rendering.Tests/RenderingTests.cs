@@ -625,5 +625,17 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(25, 75));
             Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(75, 75));
         }
+
+        // A BGR surface cleared with a red background and a red rectangle drawn on its left half:
+        // the background is stored in the surface's B, G, R order, as the drawn red is.
+        [Fact]
+        public void BgrSurfaceKeepsTheBackgroundColourInItsOwnOrder()
+        {
+            var surface = new PdfBgrRenderingSurface(100, 100);
+            new PdfPageRenderer(RawPage("1 0 0 rg 0 0 50 100 re f", "")).ConvertPageToImage(new PdfRendererSettings(72, 72, surface) { BackgroundColor = 0xFF0000 });
+
+            Assert.Equal(new byte[] { 0, 0, 255 }, surface.Bitmap.Skip(3 * (50 * 100 + 25)).Take(3));
+            Assert.Equal(new byte[] { 0, 0, 255 }, surface.Bitmap.Skip(3 * (50 * 100 + 75)).Take(3));
+        }
     }
 }
