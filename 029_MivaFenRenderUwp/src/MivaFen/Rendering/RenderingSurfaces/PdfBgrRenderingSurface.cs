@@ -83,7 +83,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     for (int dx = 0; dx < width; dx++)
                     {
                         // Source coordinates are x, y plus dx, dy less the Bounds origin; for
-                        // width 10 at the origin, pixel (2, 1) starts at byte 3 * (1 * 10 + 2) = 36.
+                        // width 10 at the origin, pixel (2, 1) starts at byte
+                        // 3 * (1 * 10 + 2) = 36.
                         oldIndex = 3 * ((dy + y - Bounds.Y1) * Width + (dx + x - Bounds.X1));
                         newIndex = 4 * (dy * width + dx);
                         surface.Bitmap[newIndex] = bitmap[oldIndex];
