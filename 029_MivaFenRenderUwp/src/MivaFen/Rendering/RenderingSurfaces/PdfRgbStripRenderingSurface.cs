@@ -100,8 +100,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				{
 					for (int col = 0; col < width; col++)
 					{
-						// Source is 3 bytes per pixel and offset by x less Bounds.X1; destination is
-						// 4 bytes per pixel from column 0.
+						// Source is 3 bytes per pixel and offset by x less Bounds.X1; destination
+						// is 4 bytes per pixel from column 0.
 						int srcIndex = 3 * (col + x - Bounds.X1);
 						int dstIndex = 4 * col;
 						target[row][dstIndex] = source[row + y - Bounds.Y1][srcIndex];
