@@ -615,7 +615,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			double b5 = stack.AddFunction ();
 			double b6 = stack.AddFunction ();
 			// Horizontal flex: both end points keep the starting height; the first curve's second
-			// control point rises by dy2 and the second curve's second control point takes it back.
+			// control point rises by dy2 and the second curve's second control point takes it
+			// back.
 			path.IncreaseTreeNode (b0, 0, b1, b2, b3, 0);
 			path.IncreaseTreeNode (b4, 0, b5, -b2, b6, 0);
 			stack.GenerateDisk ();
