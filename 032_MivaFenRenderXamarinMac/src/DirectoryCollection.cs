@@ -699,7 +699,6 @@ namespace MivaFen.Render.Xamarin.Mac
                                                  null,
                                                  (byte) (opacity * 255 + 0.5),
                                                  alphaMask);
-
 												break;
                     }
 
