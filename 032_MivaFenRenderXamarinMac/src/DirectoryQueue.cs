@@ -48,8 +48,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// Each colour still becomes two scratch bytes, gray then alpha, and the scratch is read
-        /// from its start while the destination offset is in single bytes. At most 16384 pixels per
-        /// call.
+        /// from its start while the destination offset is in single bytes. At most 16384 pixels
+        /// per call.
         /// </summary>
         internal override void DeleteView(int fontHeader, int reasonPosition, int messageToken, int[] outputHeader, int dataList, byte[] nodeCollection, int variableList)
         {
