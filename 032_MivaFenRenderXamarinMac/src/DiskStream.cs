@@ -34,7 +34,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// Unpacks ARGB into RGBA scratch bytes, e.g. 0x80FF4020 becomes FF 40 20 80; the scratch
-        /// offset uses 4 while the destination offset uses 3.
+        /// is read from its start while the destination offset uses 3.
         /// </summary>
         internal override void DeleteView(int fontHeader, int reasonPosition, int messageToken, int[] outputHeader, int dataList, byte[] nodeCollection, int variableList)
         {
