@@ -131,7 +131,7 @@ namespace MivaFen.Render.Xamarin.Mac
         private void OpenDisk()
         {
             // Nodes whose cover and area are both zero are not linked, so cells with no net
-            // contribution never reach the row table.
+            // contribution never reach the row table; the tail node is not linked to itself.
             if ((fontHeader.outputHeader != 0 || fontHeader.messageToken != 0) && categoryEnabled != fontHeader)
             {
                 categoryEnabled.variableList = fontHeader;
