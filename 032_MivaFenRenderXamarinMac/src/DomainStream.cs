@@ -205,7 +205,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				bool tempRenderGraphics	= settings.RenderGraphics;
 				// Annotation appearances are always drawn with text, images and graphics switched
 				// on, whatever the page settings say. The caller's values are put back after the
-				// loop.
+				// loop, also when it stops early or throws.
 				settings.RenderText	= true;
 				settings.RenderImages	= true;
 				settings.RenderGraphics	= true;
