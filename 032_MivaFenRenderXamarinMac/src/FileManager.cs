@@ -491,8 +491,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Grey-with-alpha destination. The stored value is premultiplied by dA before blending, and
-		/// there is no zero-alpha branch, unlike the RGB methods.
+		/// Grey-with-alpha destination. The stored value is premultiplied by dA before blending,
+		/// and there is no zero-alpha branch, unlike the RGB methods.
 		/// </summary>
 		internal override void DeployCommand(byte[] managerMap, int logCache, int optionsSet, byte[] versionHeader, int logPosition, byte[] variableCollection, int node)
 		{
