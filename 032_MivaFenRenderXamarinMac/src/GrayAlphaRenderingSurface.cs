@@ -96,8 +96,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		internal override void HideResource(Stream stream)
 		{
-			// Writes width*height*2 bytes, the whole interleaved gray and alpha
-			// buffer.
+			// Writes width*height*2 bytes, the whole interleaved gray and alpha buffer.
 			stream.Write(this.bitmap, 0, this.variable * this.namesID * 2);
 		}
 
