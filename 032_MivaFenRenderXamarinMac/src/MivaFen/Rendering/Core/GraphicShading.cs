@@ -46,7 +46,8 @@ namespace MivaFen.Rendering.Core
 			}
 
 			timerSet = new bool[2];
-			// Type starts at 2; TestStub replaces it with the ShadingType value when one is present.
+			// Type starts at 2; TestStub replaces it with the ShadingType value when one is
+			// present.
 			queryHeader = 2;
 			queryList = new List<double>();
 		}
