@@ -276,7 +276,6 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     l++;
                 }
-
                 }
                 finally
                 {
