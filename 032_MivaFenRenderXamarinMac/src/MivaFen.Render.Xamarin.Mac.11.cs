@@ -639,9 +639,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     {
                         if (!namesAvailable)
                         {
-                            // A transparency group with normal blending transforms the box here
-                            // instead, so the box is transformed at most once when either branch
-                            // applies.
+                            // A transparency group with normal blending and no soft mask
+                            // transforms the box here instead, so the box is transformed at most
+                            // once when either branch applies.
                             ClientCollection.OpenDialog(a, f);
                         }
                     }
