@@ -80,8 +80,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			if(shading.Functions.Length > 0)
 			{
-				// With functions, each vertex carries one value, and the function maps it to the
-				// colour components.
+				// With functions, each vertex carries one value, and the function, or one function
+				// per colour component, maps it to the colour components.
 				componentCount = 1;
 			}
 
