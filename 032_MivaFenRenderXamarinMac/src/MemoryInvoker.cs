@@ -164,7 +164,6 @@ namespace MivaFen.Render.Xamarin.Mac
             //merge ranges
             int lastRangeIndex = 0;
             int k = 1;
-            OutlineType currentRange = captionList[k];
             for (; k < captionList.Count; k++)
             {
                 if (captionList[k].SplitAspect == BuilderTree.sessionCollection)
