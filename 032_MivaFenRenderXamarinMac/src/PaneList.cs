@@ -141,7 +141,6 @@ namespace MivaFen.Render.Xamarin.Mac
             // num indexes the last kept range; ranges after it are either folded into it or copied
             // down to the next free slot, so the list is compacted in place.
             int num = 0;
-            SolutionHelper solutionHelper = this.mapping[1];
             for (int i = 1; i < this.mapping.Count; i++)
             {
                 SolutionHelper current = this.mapping[num];
