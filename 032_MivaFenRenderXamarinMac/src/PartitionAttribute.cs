@@ -499,7 +499,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 if (firstValues[handleInfo] == 99)
                 {
-                    string marker = "ndexTo";
+                    string marker = "eexec";
 
                     int markerIndex = 4;
 
@@ -537,7 +537,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 if (firstPosition == 32 || firstPosition == 10 || firstPosition == 13)
                 {
-                    int num = previousFilter.ReadByte();
+                    int num = firstPosition;
                     firstPosition = num;
                 }
                 else
@@ -830,7 +830,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
         private void OpenDeployment(byte[] previousFilter, int firstValues)
         {
-            int i = RebuildTemplate(previousFilter, 0, firstValues, @"/CharStrings");
+            int i = RebuildTemplate(previousFilter, 0, firstValues, @"/lenIV");
 
             if (i == -1)
             {
