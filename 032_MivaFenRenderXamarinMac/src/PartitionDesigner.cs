@@ -72,8 +72,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.parentFilter[(2 * i) + 1] = alpha;
             }
 
-            // The scratch source offset is doubled to match its two-byte layout.
-            this.pathSet.UpdateSelection(this.activeOptions.Bitmap, (((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1)) * 2, messageCount, this.parentFilter, versionPosition * 2, pathSet, namesInstance);
+            // The scratch buffer is read from its start, where the span was written.
+            this.pathSet.UpdateSelection(this.activeOptions.Bitmap, (((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1)) * 2, messageCount, this.parentFilter, 0, pathSet, namesInstance);
         }
 
         internal override void NavigateGroup(PdfRenderingSurface activeOptions, int parentFilter, int messageCount, int cancelID, int versionPosition, int pathSet, int namesInstance, IMaskRenderingSurface pathInitialized, int lastFilter)
@@ -112,7 +112,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 // Destination and backdrop offsets are both scaled by 2, while the mask uses one
                 // byte per pixel.
-                this.pathSet.UpdateSelection(this.activeOptions.Bitmap, (((deviceCenterY + namesInstance - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (pathSet - this.activeOptions.Bounds.X1)) * 2, cancelID, backdropBitmap, (((deviceCenterY + messageCount - activeOptions.Bounds.Y1) * activeOptions.Width) + parentFilter) * 2, softMaskBitmap, (deviceCenterY * backdropStride) + offsetX);
+                this.pathSet.UpdateSelection(this.activeOptions.Bitmap, (((deviceCenterY + namesInstance - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (pathSet - this.activeOptions.Bounds.X1)) * 2, cancelID, backdropBitmap, (((deviceCenterY + messageCount - activeOptions.Bounds.Y1) * activeOptions.Width) + (parentFilter - activeOptions.Bounds.X1)) * 2, softMaskBitmap, (deviceCenterY * backdropStride) + offsetX);
             }
         }
     }
