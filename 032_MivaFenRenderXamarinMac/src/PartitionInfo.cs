@@ -599,9 +599,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     PdfTransparencyGroup transparencyGroup = form.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                     {
-                        // When the blend mode is not Normal the bbox was already transformed
-                        // above, so this check keeps it from being transformed twice.
-                        if (state.BlendMode == PdfBlendMode.Normal && this.engineTransform == false)
+                        // When the blend mode is not Normal or a soft mask is active the bbox was
+                        // already transformed above, so this check keeps it from being transformed twice.
+                        if (state.BlendMode == PdfBlendMode.Normal && state.DetachStream == null && this.engineTransform == false)
                         {
                             WindowTree.ViewPage(formMatrix, bbox);
                         }
