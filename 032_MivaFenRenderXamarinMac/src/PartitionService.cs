@@ -899,10 +899,9 @@ namespace MivaFen.Render.Xamarin.Mac
 			// index in the loop.
 			if (source != null)
 			{
-				// The loop always reads exactly 256 entries. Any table chosen above must hold at
-				// least 256 elements, or this throws IndexOutOfRangeException. Extra elements past
-				// 255 are ignored.
-				for (int i = 0; i < 256; i++)
+				// The loop reads at most 256 entries. A shorter table leaves its missing slots
+				// null. Extra elements past 255 are ignored.
+				for (int i = 0; i < 256 && i < source.Length; i++)
 				{
 					// Entries are copied one by one into a fresh array. A caller may overwrite
 					// slots in the returned table without changing the shared static table, which
