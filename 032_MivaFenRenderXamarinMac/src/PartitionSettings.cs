@@ -1028,7 +1028,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy6 = lineMap.DisconnectDevice();
 			#pragma warning restore 219
 			nextSession.PublishAddin(dx1, 0, dx2, dx3, dy2, 0);
-			nextSession.PublishAddin(dx5, 0, dx6, 0, dy6, 0);
+			nextSession.PublishAddin(dx5, 0, dx6, -dx3, dy6, 0);
 
 			lineMap.TestQueue();
 		}
@@ -1082,9 +1082,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			if (Math.Abs(sumX3X5) > Math.Abs(sumY3Y5))
 			{
 				dx6 = dp6;
+				dy6 = -sumY3Y5;
 			}
 			else
 			{
+				dx6 = -sumX3X5;
 				dy6 = dp6;
 			}
 
@@ -1128,7 +1130,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dy6 = lineMap.DisconnectDevice();
 			#pragma warning restore 219
 			nextSession.PublishAddin(dx1, dy1, dx2, dy2, dx3, 0);
-			nextSession.PublishAddin(dx4, 0, dx5, dy5, dy6, 0);
+			nextSession.PublishAddin(dx4, 0, dx5, dy5, dy6, -(dy1 + dy2 + dy5));
 
 			lineMap.TestQueue();
 		}
