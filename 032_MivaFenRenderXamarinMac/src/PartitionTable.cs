@@ -59,9 +59,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[2 * i + 1] = alpha;
             }
 
-            // Both the target offset and the staging source offset are scaled by 2 bytes per
-            // pixel.
-            this.propStoreSet.CloneDialog(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, colorOffset * 2, coverage, coverageOffset);
+            // The target offset is scaled by 2 bytes per pixel; the staging buffer is read from
+            // its start.
+            this.propStoreSet.CloneDialog(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void DisconnectDevice(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
