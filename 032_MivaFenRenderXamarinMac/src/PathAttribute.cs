@@ -317,7 +317,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         }
                     }
 
-                    this.managerCount.Push(visible);
+                    this.managerCount.Push(visible & this.linePosition);
                     // A hidden BDC hides everything up to the next EMC. A visible one cannot show
                     // content inside an already hidden section, because it is ANDed with the
                     // current visibility.
@@ -346,8 +346,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     }
 
                     // After EMC the visibility becomes the flag stored for the enclosing section.
-                    // That flag is the section's own result, not ANDed with the sections around
-                    // it.
+                    // That flag is already ANDed with the sections around it.
                     this.linePosition = (this.managerCount.Count > 0) ? this.managerCount.Peek() : true;
                 }
             }
@@ -1182,16 +1181,12 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.Tj || op == PdfContentStreamOperatorType.TJ) //Show text
             {
-                // Text-show operators do nothing in hidden content. For ' and " the line does not
-                // advance and the spacing is not set either.
-                if (this.linePosition == false) return;
-
+                // In hidden content text-show operators still move the line and the pen, but the
+                // glyphs are not drawn.
                 this.ShowText(objectOperands[0]);
             }
             else if (op == PdfContentStreamOperatorType.Etquote) //Move to start of next line and show text
             {
-                if (this.linePosition == false) return;
-
                 PdfRenderingGraphicsState textState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
 
                 textState.Tlm.Translate(0, -textState.TextLeading);
@@ -1201,8 +1196,6 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.Etdquote) //Set word and character spacing, move to next line and show text
             {
-                if (this.linePosition == false) return;
-
                 PdfRenderingGraphicsState textState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
                 // The " operator sets word spacing and then character spacing before it moves to
                 // the next line and shows the string.
@@ -1515,7 +1508,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// Shows a Tj or TJ operand. The glyph list is rebuilt for each call and handed to
-        /// cancelInitialized once, even if it ends up empty. Nothing is shown when no font is set.
+        /// cancelInitialized once when the content is visible, even if it ends up empty. Nothing
+        /// is shown when no font is set.
         /// </summary>
         void ShowText(PdfCosObject text)
         {
@@ -1549,7 +1543,10 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.ShowString(state, str);
             }
 
-            this.cancelInitialized(state);
+            if (this.linePosition == true)
+            {
+                this.cancelInitialized(state);
+            }
         }
 
         /// <summary>
