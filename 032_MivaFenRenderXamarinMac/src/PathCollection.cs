@@ -65,7 +65,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
                 // Stops at the image's right edge; the loop after it fills the rest with the last
                 // gray value read.
-                for (xEnd = System.Math.Min(w, messageEnabled - startingX - x); x < xEnd; ++x)
+                for (xEnd = System.Math.Min(w, messageEnabled - startingX); x < xEnd; ++x)
                 {
                     xStartOffset = startingX + x;
                     xIndex = yStartOffset * this.bytesPerRow + xStartOffset / this.pixelsPerByte;
