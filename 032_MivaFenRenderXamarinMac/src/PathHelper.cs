@@ -677,8 +677,8 @@ namespace MivaFen.Render.Xamarin.Mac
         dst_gray = firstGenerator[childData + (2 * i)];
         alpha = firstGenerator[childData + (2 * i) + 1];
 
-        // The stored gray is used as premultiplied without scaling it by the destination alpha.
-        dst_gray_premult = dst_gray;
+        // The stored gray is premultiplied by the destination alpha, as in the colour kernels.
+        dst_gray_premult = (byte)(dst_gray * alpha + 0xff >> 8);
 
         alpha_inverse = (byte)(255 - src_alpha);
         dst_alpha_inverse = (byte)(255 - alpha);
@@ -737,7 +737,7 @@ namespace MivaFen.Render.Xamarin.Mac
         dst_gray = firstGenerator[childData + (2 * i)];
         alpha = firstGenerator[childData + (2 * i) + 1];
 
-        dst_gray_premult = dst_gray;
+        dst_gray_premult = (byte)(dst_gray * alpha + 0xff >> 8);
 
         alpha_inverse = (byte)(255 - src_alpha);
         dst_alpha_inverse = (byte)(255 - alpha);
