@@ -357,6 +357,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (int i = 0; i < OnCurvelist.Count; i++)
 			{
 				glyph = OnCurvelist[i];
+				a = 1; b = 0; c = 0; d = 1;
+				tx = 0; ty = 0;
 				//get glyph index
 				int glyphID = glyph.GlyphIndex;
 
