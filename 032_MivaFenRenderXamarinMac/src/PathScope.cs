@@ -74,8 +74,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.parentFilter[(2 * i) + 1] = alpha;
             }
                 
-            // Only the scratch source offset is doubled; the destination stays in pixels.
-            this.pathSet.ClearVector(this.activeOptions.Bitmap, ((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1), messageCount, this.parentFilter, versionPosition * 2, pathSet, namesInstance);
+            // The scratch is read from its start; the destination stays in pixels.
+            this.pathSet.ClearVector(this.activeOptions.Bitmap, ((parentFilter - this.activeOptions.Bounds.Y1) * this.activeOptions.Width) + (activeOptions - this.activeOptions.Bounds.X1), messageCount, this.parentFilter, 0, pathSet, namesInstance);
         }
 
         internal override void NavigateGroup(PdfRenderingSurface activeOptions, int parentFilter, int messageCount, int cancelID, int versionPosition, int pathSet, int namesInstance, IMaskRenderingSurface pathInitialized, int lastFilter)
