@@ -33,6 +33,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     return;
                 default:
                     this.sampleMask = byte.MaxValue;
+                    this.bytesPerRow = this.versionAvailable;
                     return;
             }
         }
