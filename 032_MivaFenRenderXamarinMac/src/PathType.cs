@@ -57,7 +57,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			else if (this.optionsHandle == null & maskSurface == null)
 			{
-				this.optionsHandle = new byte[length];
+				this.optionsHandle = new byte[this.capacity];
 			}
 
 			this.lastX = Int32.MaxValue - 15;
