@@ -230,6 +230,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		internal SelectionSerializer(int x, int y, int width, int height)
 		{
 			PublishBookmark(x, y, width, height);
+			hasAlphaChannel = true;
 		}
 
 		#endregion
@@ -310,8 +311,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		internal override void ViewTreeNode(System.IO.Stream stream)
 		{
-			// Writes Width * Height bytes, which is only half the two-byte-per-pixel buffer.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width * Height * 2 bytes, the whole two-byte-per-pixel buffer.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool OpenDisk(int width, int height)
