@@ -498,8 +498,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 		internal override void SortToolbar(Stream stream)
 		{
-			// Writes Width*Height bytes, which is half the two-byte-per-pixel buffer.
-			stream.Write(this.bitmap, 0, this.Width * this.Height);
+			// Writes Width*Height*2 bytes, the whole two-byte-per-pixel buffer.
+			stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
 		}
 		internal override bool ListTemplate(int width, int height)
 		{
