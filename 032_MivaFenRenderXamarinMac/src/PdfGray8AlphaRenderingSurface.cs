@@ -104,8 +104,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 
 		internal override void WriteBitmap (Stream stream)
 		{
-			// Writes Width*Height bytes, half the two-channel bitmap.
-			stream.Write (bitmap, 0, Width * Height);
+			// Writes Width*Height*2 bytes, the whole two-channel bitmap.
+			stream.Write (bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool CheckBufferSize (int width, int height)
