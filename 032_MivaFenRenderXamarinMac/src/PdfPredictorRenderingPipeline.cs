@@ -70,7 +70,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             byte[][] rows = this.surface.Bitmap;
 
-            this.childColor.ExtractTreeNode(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.buffer, offset * 2, mask, maskOffset);
+            this.childColor.ExtractTreeNode(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -231,7 +231,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xFF);
             }
 
-            this.childColor.TestCommand(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, offset * 4, mask, maskOffset);
+            this.childColor.TestCommand(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -367,7 +367,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[2 * i + 1] = alpha;
             }
 
-            this.childColor.RemoveXmlFile(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, offset * 2, mask, maskOffset);
+            this.childColor.RemoveXmlFile(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -467,7 +467,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[2 * i + 1] = alpha;
             }
 
-            this.childColor.ExtractTreeNode(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, offset * 2, mask, maskOffset);
+            this.childColor.ExtractTreeNode(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
