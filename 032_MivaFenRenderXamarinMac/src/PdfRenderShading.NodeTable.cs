@@ -68,8 +68,8 @@ namespace MivaFen.Render.Xamarin.Mac
         private void ReadCoordinates(ref double r, ref double s)
         {
             // A raw sample of 0 maps to rMin and the all-ones sample maps to rMax.
-            r = rMin + bsreader.ReadBits(bpcoord) * (rMax - rMin) / nSamples1c;
-            s = sMin + bsreader.ReadBits(bpcoord) * (sMax - sMin) / nSamples1c;
+            r = rMin + (uint)bsreader.ReadBits(bpcoord) * (rMax - rMin) / (uint)nSamples1c;
+            s = sMin + (uint)bsreader.ReadBits(bpcoord) * (sMax - sMin) / (uint)nSamples1c;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int nfields)
@@ -81,8 +81,16 @@ namespace MivaFen.Render.Xamarin.Mac
             byte[] cc = new byte[3];
             if (funcs.Length != 0)
             {
-                // Only the last function in the array is applied to the sampled components.
-                comps = funcs[funcs.Length - 1].Calculate(comps);
+                // A single function yields all outputs; otherwise each function yields one component.
+                if (funcs.Length == 1)
+                    comps = funcs[0].Calculate(comps);
+                else
+                {
+                    double[] outs = new double[funcs.Length];
+                    for (x = 0; x < funcs.Length; x++)
+                        outs[x] = funcs[x].Calculate(comps)[0];
+                    comps = outs;
+                }
             }
             cspace.ConvertToRgb(comps, 0, cc, 0, nfields);
             r = cc[0] / 255d;
