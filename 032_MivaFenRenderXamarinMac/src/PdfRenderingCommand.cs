@@ -103,12 +103,18 @@ namespace MivaFen.Render.Xamarin.Mac {
 			double urx, ury;
 			state.CTM.TransformPoint(m_PixRender.URX, m_PixRender.URY, out urx, out ury);
 
-			// Only two corners are transformed, so Min/Max reorders them when the CTM flips an
-			// axis; under rotation the box does not cover the other two corners.
-			m_PixRender.LLX = Math.Min(llx, urx);
-			m_PixRender.LLY = Math.Min(lly, ury);
-			m_PixRender.URX = Math.Max(llx, urx);
-			m_PixRender.URY = Math.Max(lly, ury);
+			double lrx, lry;
+			state.CTM.TransformPoint(m_PixRender.URX, m_PixRender.LLY, out lrx, out lry);
+
+			double ulx, uly;
+			state.CTM.TransformPoint(m_PixRender.LLX, m_PixRender.URY, out ulx, out uly);
+
+			// All four corners are transformed, so Min/Max covers flipped, rotated or skewed
+			// boxes.
+			m_PixRender.LLX = Math.Min(Math.Min(llx, urx), Math.Min(lrx, ulx));
+			m_PixRender.LLY = Math.Min(Math.Min(lly, ury), Math.Min(lry, uly));
+			m_PixRender.URX = Math.Max(Math.Max(llx, urx), Math.Max(lrx, ulx));
+			m_PixRender.URY = Math.Max(Math.Max(lly, ury), Math.Max(lry, uly));
 
 			m_PixRender.DisplayItem = path;
 			m_PixRender.CTM.UpdateFrom(state.CTM);
@@ -156,10 +162,16 @@ namespace MivaFen.Render.Xamarin.Mac {
 			double urx, ury;
 			state.CTM.TransformPoint(m_PixRender.URX, m_PixRender.URY, out urx, out ury);
 
-			m_PixRender.LLX = Math.Min(llx, urx);
-			m_PixRender.LLY = Math.Min(lly, ury);
-			m_PixRender.URX = Math.Max(llx, urx);
-			m_PixRender.URY = Math.Max(lly, ury);
+			double lrx, lry;
+			state.CTM.TransformPoint(m_PixRender.URX, m_PixRender.LLY, out lrx, out lry);
+
+			double ulx, uly;
+			state.CTM.TransformPoint(m_PixRender.LLX, m_PixRender.URY, out ulx, out uly);
+
+			m_PixRender.LLX = Math.Min(Math.Min(llx, urx), Math.Min(lrx, ulx));
+			m_PixRender.LLY = Math.Min(Math.Min(lly, ury), Math.Min(lry, uly));
+			m_PixRender.URX = Math.Max(Math.Max(llx, urx), Math.Max(lrx, ulx));
+			m_PixRender.URY = Math.Max(Math.Max(lly, ury), Math.Max(lry, uly));
 
 			m_PixRender.DisplayItem = path;
 			m_PixRender.CTM.UpdateFrom(state.CTM);
