@@ -693,6 +693,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					result.ExitReference = TreeNodeList.ChangeDrive((PdfCosStream)encoding);
 			}
 
+			if (result.ExitReference == null)
+				return null;
+
 			string desFontSubType = desFont.GetKeyValueAsString (PdfNames.Subtype, "");
 			LoadFontDescriptor (result, fontDescriptor, desFont.GetKeyValueAsString (PdfNames.BaseFont, ""), desFontSubType, true, substitution);
 
