@@ -52,8 +52,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.buffer[4 * i + 2] = (byte)((colors[colorOffset + i]) & 0xff);
             }
 
-            // The colors are unpacked from buffer index 0, yet the read offset is colorOffset * 4.
-            this.variableCollection.AddClient(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, colorOffset * 4, alpha, alphaOffset);
+            // The colors are unpacked from buffer index 0, so they are read from offset 0.
+            this.variableCollection.AddClient(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, alpha, alphaOffset);
         }
 
         /// <summary>
