@@ -259,8 +259,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     // Groups copied by SavePane share the parent's mask object. Releasing a shared
                     // mask would clear the mask of the group below, so it is released only if it
-                    // differs by reference or the stack is back at the base.
-                    if (namesInstance.Count == 1 || ((object)PerformCommand.parentFilter.messageCount != (object)namesInstance.Peek().parentFilter.messageCount))
+                    // differs by reference from the group now on top.
+                    if ((object)PerformCommand.parentFilter.messageCount != (object)namesInstance.Peek().parentFilter.messageCount)
                     {
                         ((object)PerformCommand.parentFilter.messageCount as MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface).Clear(0);
                         parentLine.UpdateSelection(PerformCommand.parentFilter.messageCount);
@@ -463,11 +463,11 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 // The stroke width scale comes from M11. When M11 is nearly zero, as with a 90°
                 // rotation, M12 is used instead.
-                double filled = this.cancelID.M11;
+                double filled = System.Math.Abs(this.cancelID.M11);
 
                 if (filled < 0.0001)
                 {
-                    filled = this.cancelID.M12;
+                    filled = System.Math.Abs(this.cancelID.M12);
                 }
 
                 opacity = currentNames.PublishStore(variableHandle, parentFilter, this.cancelID, filled, false, false);
@@ -840,7 +840,6 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
                     ClearServices = new AddinScope(activeOptions, null, (byte)((parentFilter) * 255 + 0.5), createDixItemFile);
-                    ClearServices = new PackageTable(activeOptions, null, (byte)((parentFilter) * 255 + 0.5));
                     break;
 
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
