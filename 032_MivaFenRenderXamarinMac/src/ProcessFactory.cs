@@ -67,9 +67,9 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 
 			surfacePixels = this.surface.Bitmap;
-			// Samples are written from 0, yet the source offset passed is offset * 2.
+			// Samples are written from 0, so the source offset passed is 0.
 			this.pathSet.UpdateSelection(surfacePixels[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, 
-			                             count, this.samples, offset * 2, mask, maskOffset);
+			                             count, this.samples, 0, mask, maskOffset);
 		}
 
 		internal override void NavigateGroup(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
