@@ -955,7 +955,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             if (array != null)
             {
-                if (array.Length == 6)
+                if (array.Length == 4)
                 {
                     type3FontProgram.PrintDevice = ProcessOptions.RegisterOutline(array);
                 }
