@@ -44,7 +44,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				lineBuffer[4 * i + 1] = (byte)(colors[colorOffset + i] >> 8 & 0xFF);
 				lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			windowDisposed.ViewWindow(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+			windowDisposed.ViewWindow(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, lineBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void InsertActivator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
