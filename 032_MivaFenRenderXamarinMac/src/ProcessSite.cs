@@ -696,7 +696,7 @@ namespace MivaFen.Render.Xamarin.Mac {
 			}
 			var bBoxArray = fontDictionary [PdfNames.FontBBox] as PdfCosArray;
 			if (bBoxArray != null) {
-				if (bBoxArray.Length == 6) {
+				if (bBoxArray.Length == 4) {
 					type3Ressource.SearchPage = PaneAttribute.DetachQueue (bBoxArray);
 				}
 			}
