@@ -200,8 +200,8 @@ namespace MivaFen.Render.Xamarin.Mac {
             }
         }
         /// <summary>
-        /// Solid ARGB colour onto an RGB destination. When coverage is full, the colour channels
-        /// are not scaled by alpha here.
+        /// Solid ARGB colour onto an RGB destination. The colour channels are scaled by alpha
+        /// before coverage is applied.
         /// </summary>
         internal override void InsertDialog(byte[] messageCache, int fontList, int containerCount, int currentAddress, byte[] uriHandle, int dataCache) {
             byte A1 = 255;
@@ -211,6 +211,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                     byte R2 = (byte)(currentAddress >> 16 & 0xFF);
                     byte G2 = (byte)(currentAddress >> 8 & 0xFF);
                     byte B2 = (byte)(currentAddress & 0xFF);
+                    R2 = (byte)(R2 * A2 + 255 >> 8);
+                    G2 = (byte)(G2 * A2 + 255 >> 8);
+                    B2 = (byte)(B2 * A2 + 255 >> 8);
                     if (uriHandle[dataCache + n] < 255) {
                         R2 = (byte)((R2 * uriHandle[dataCache + n] + 255) >> 8);
                         G2 = (byte)((G2 * uriHandle[dataCache + n] + 255) >> 8);
@@ -269,6 +272,7 @@ namespace MivaFen.Render.Xamarin.Mac {
                 if (uriHandle[dataCache + n] != 0) {
                     byte A2 = (byte)(currentAddress >> 8 & 0xFF);
                     byte SA = (byte)(currentAddress & 0xFF);
+                    SA = (byte)(SA * A2 + 255 >> 8);
                     if (uriHandle[dataCache + n] < 255) {
                         SA = (byte)((SA * uriHandle[dataCache + n] + 255) >> 8);
                         A2 = (byte)((A2 * uriHandle[dataCache + n] + 255) >> 8);
