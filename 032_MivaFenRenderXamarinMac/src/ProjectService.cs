@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				// For row i, the target and source rows are each offset by their own surface
 				// origin, and the mask row advances by its stride.
-				this.containerID.ChangeBitmap(this.surface.Bitmap, (i + targetY - this.surface.Bounds.Y1) * this.surface.syncObjectAvailable + (targetX - this.surface.Bounds.X1), width, oldBitmap, (i + sourceY - source.Bounds.Y1) * source.syncObjectAvailable + sourceX, clearClipBitmap, i * clearClipStride + clearClipBitOffset);
+				this.containerID.ChangeBitmap(this.surface.Bitmap, (i + targetY - this.surface.Bounds.Y1) * this.surface.syncObjectAvailable + (targetX - this.surface.Bounds.X1), width, oldBitmap, (i + sourceY - source.Bounds.Y1) * source.syncObjectAvailable + (sourceX - source.Bounds.X1), clearClipBitmap, i * clearClipStride + clearClipBitOffset);
 			}
 		}
 	}
