@@ -53,13 +53,12 @@ namespace MivaFen.Render.Xamarin.Mac
         red = (byte)((pixels[offset + i] >> 16) & 0xff);
         green = (byte)((pixels[offset + i] >> 8) & 0xff);
         blue = (byte)(pixels[offset + i] & 0xff);
-        // Buffer starts at 0 for every call, yet the source offset passed below is offset*2, so
-        // the position depends on offset.
+        // Buffer starts at 0 for every call, so the source offset passed below is 0.
         this.buffer[2 * i] = (byte)((red + green + blue) / 3);
         this.buffer[2 * i + 1] = alpha;
       }
 
-      this.variableInitialized.QuoteXmlFile(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.versionHeader + (x - this.surface.Bounds.X1), count, this.buffer, offset * 2, mask, maskOffset);
+      this.variableInitialized.QuoteXmlFile(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.versionHeader + (x - this.surface.Bounds.X1), count, this.buffer, 0, mask, maskOffset);
     }
 
     internal override void ResolveProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskY)
