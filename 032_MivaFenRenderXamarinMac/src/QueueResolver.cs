@@ -85,12 +85,18 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
 			// Min and max are taken after transforming because a flipping or rotating CTM can swap
 			// the corners.
-			pdfRenderNode.LLX = Math.Min(x1, x2);
-			pdfRenderNode.LLY = Math.Min(y1, y2);
-			pdfRenderNode.URX = Math.Max(x1, x2);
-			pdfRenderNode.URY = Math.Max(y1, y2);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			// The path is cloned so that reuse of the caller's path object does not change the
 			// queued node.
 			pdfRenderNode.DisplayItem = path.CloneRegistry();
@@ -137,10 +143,16 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
-			pdfRenderNode.LLX = Math.Min(x1, x2);
-			pdfRenderNode.LLY = Math.Min(y1, y2);
-			pdfRenderNode.URX = Math.Max(x1, x2);
-			pdfRenderNode.URY = Math.Max(y1, y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			pdfRenderNode.DisplayItem = path.CloneRegistry();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.FillColorSpace;
