@@ -58,7 +58,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 (x - this.surface.Bounds.X1) * 4,
                 length,
                 this.rowBuffer,
-                colorsOffset * 4,
+                0,
                 coverage,
                 coverageOffset);
         }
