@@ -842,10 +842,11 @@ namespace MivaFen.Render.Xamarin.Mac
 					srcGray = source[sourceOffset + (i << 1)];
 					srcAlpha = source[sourceOffset + (i << 1) + 1];
 
-					// Only alpha is scaled by the mask here, unlike the colour paths, which also
-					// scale the colour channels.
+					// Grey and alpha are both scaled by the mask here, as in the colour paths,
+					// which also scale the colour channels.
 					if (mask[maskOffset + i] < 0xff)
 					{
+						srcGray = (byte)((srcGray * (mask[maskOffset + i]) + 0xff) >> 8);
 						srcAlpha = (byte)((srcAlpha * (mask[maskOffset + i]) + 0xff) >> 8);
 					}
 
@@ -879,6 +880,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					if (mask[maskOffset + i] < 0xff)
 					{
+						srcGray = (byte)((srcGray * (mask[maskOffset + i]) + 0xff) >> 8);
 						srcAlpha = (byte)((srcAlpha * (mask[maskOffset + i]) + 0xff) >> 8);
 					}
 
