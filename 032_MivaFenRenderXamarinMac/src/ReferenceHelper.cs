@@ -268,11 +268,13 @@ namespace MivaFen.Render.Xamarin.Mac
                 bool renderGraphics = settings.RenderGraphics;
                 // Annotations are always drawn with text, images and graphics enabled, whatever
                 // the page settings. The caller's flags are saved above so they can be put back
-                // afterwards.
+                // afterwards, also when the loop stops early or throws.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 if (settings.InternalContext.Data == null)
                 {
                     int annotationIndex;
@@ -317,7 +319,10 @@ namespace MivaFen.Render.Xamarin.Mac
                             this.RenderAnnotationAppearance(this.page.Annotations[annotationIndex], -1);
                         }
                     }
-
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -746,9 +751,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     PdfTransparencyGroup group = formXObject.TransparencyGroup as PdfTransparencyGroup;
                     if (group != null)
                     {
-                        // A group under normal blending transforms the box here instead. Both
-                        // branches can run, and when they do the box is transformed twice.
-                        if (state.BlendMode == PdfBlendMode.Normal && !this.displayModeOptimized)
+                        // A group under normal blending without a soft mask transforms the box
+                        // here instead, so the box is transformed at most once.
+                        if (state.BlendMode == PdfBlendMode.Normal && state.HideNode == null && !this.displayModeOptimized)
                         {
                             BitmapSet.IncreaseDevice(matrix, box);
                         }
