@@ -298,6 +298,13 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (index = 0; index < components.Count; index++)
 			{
 				currentGlyph													= components[index];
+				
+				xScale															= 1.0f;
+				xScale01														= 0.0f;
+				xScale10														= 0.0f;
+				yScale															= 1.0f;
+				xOffset															= 0.0f;
+				yOffset															= 0.0f;
 	
 				glyphIndex														= currentGlyph.GlyphIndex;
 				
