@@ -63,7 +63,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
 
             this.nodeCollection.SplitAddin(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1) * 2, messageToken,
-                            this.reasonPosition, dataList * 2, nodeCollection, variableList);
+                            this.reasonPosition, 0, nodeCollection, variableList);
         }
 
         internal override void UncheckPartition(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface fontHeader, int reasonPosition, int messageToken, int outputHeader, int dataList, int nodeCollection, int variableList,
@@ -101,7 +101,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 // The source is read at two bytes per pixel, so it is expected to share this gray
                 // and alpha layout.
                 this.nodeCollection.SplitAddin(this.fontHeader.Bitmap, ((index + variableList - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + nodeCollection - this.fontHeader.Bounds.X1) * 2,
-                                   outputHeader, maxWindow, ((index + messageToken - fontHeader.Bounds.Y1) * fontHeader.Width + reasonPosition) * 2,
+                                   outputHeader, maxWindow, ((index + messageToken - fontHeader.Bounds.Y1) * fontHeader.Width + reasonPosition - fontHeader.Bounds.X1) * 2,
                                    sourceCategories, (index * treeFilename + disableOption));
             }
         }
