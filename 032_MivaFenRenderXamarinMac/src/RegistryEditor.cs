@@ -158,7 +158,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					while (true)
 					{
 						// Bits are scaled to 0 or 255 before weighting.
-						sample = 255 * this.samples[y_index * x_count + x_index];
+						sample = 255 * this.samples[(y_count - 1 - y_index) * x_count + x_index];
 						int weight = (weight_y * weight_array[x_hr] + 8192) >> nodePosition;
 
 						alpha += sample * weight;
