@@ -48,7 +48,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.rowBuffer[4 * i + 2] = (byte)((colors[colorOffset + i]) & 0xFF);
             }
 
-            this.firstCancel.LoadBitmap(this.surface.Bitmap[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 3), count, this.rowBuffer, colorOffset * 4, coverage, coverageOffset);
+            this.firstCancel.LoadBitmap(this.surface.Bitmap[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 3), count, this.rowBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void AllocateTeltanex(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
@@ -82,7 +82,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             for (int i = 0; i < height; i++)
             {
-                this.firstCancel.LoadBitmap(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], ((destX - this.surface.Bounds.X1) * 3), width, img[i + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[i * count], maskX);
+                this.firstCancel.LoadBitmap(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], ((destX - this.surface.Bounds.X1) * 3), width, img[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[i * count], maskX);
             }
         }
     }
