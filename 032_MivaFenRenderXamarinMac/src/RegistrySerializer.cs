@@ -257,12 +257,12 @@ namespace MivaFen.Render.Xamarin.Mac
 								}
 							}
 						}
-						// The flag is pushed for every BDC, even when the lookup fails, so each
-						// EMC always has a matching entry to pop.
-						this.firstTimer.Push(flag);
 						// The new section is drawn only if the sections around it are also drawn.
 						// A hidden parent therefore hides every child.
 						this.containerLength = (flag && this.containerLength);
+						// The flag is pushed for every BDC, even when the lookup fails, so each
+						// EMC always has a matching entry to pop.
+						this.firstTimer.Push(this.containerLength);
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BMC)
