@@ -575,11 +575,11 @@ namespace MivaFen.Render.Xamarin.Mac
 				PdfCosName cosCmapName = (windowID as PdfCosStream)[PdfNames.CMapName] as PdfCosName;
 				if (cosCmapName != null) // use encoding value
 				{
-					// A CMap stream whose name marks it as vertical still gets a horizontal
+					// A CMap stream whose name marks it as vertical gets a vertical
 					// Identity CMap here. The stream itself is decoded only when no name is
 					// matched.
 					if (cosCmapName.Value == PdfCMapTypes.CMapVertical)
-						activatorSet.DisableStub = AddinSettings.DeleteRegistry("Identity-h");
+						activatorSet.DisableStub = AddinSettings.AddFunction(false, 2);
 					else if (cosCmapName.Value == PdfCMapTypes.CMapHorizontal)
 						activatorSet.DisableStub = AddinSettings.AddFunction(true, 2);
 				}
