@@ -309,6 +309,8 @@ namespace MivaFen.Render.Xamarin.Mac
             for (int i = 0; i < glyphs.Count; i++)
             {
                 glyph = glyphs[i];
+                a = 1; b = 0; c = 0; d = 1;
+                e = 0; f = 0;
 
                 // Flag bit 2 marks the arguments as x and y offsets.
                 parentGlyphID = glyph.GlyphIndex;
