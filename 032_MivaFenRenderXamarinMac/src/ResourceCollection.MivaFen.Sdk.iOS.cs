@@ -922,7 +922,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double y5 = source.ExtractDisk();
 
 			path.QuoteGroup(x1, 0, x2, y2, x3, 0);
-			path.QuoteGroup(x4, 0, x5, 0, y5, 0);
+			path.QuoteGroup(x4, 0, x5, -y2, y5, 0);
 
 			source.BuildLine();
 		}
@@ -954,9 +954,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			if (Math.Abs(sum1) > Math.Abs(sum2))
 			{
 				fdx = fd;
+				fdy = -sum2;
 			}
 			else
 			{
+				fdx = -sum1;
 				fdy = fd;
 			}
 
@@ -979,7 +981,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			double x6 = source.ExtractDisk();
 
 			path.QuoteGroup(x1, y1, x2, y2, x3, 0);
-			path.QuoteGroup(x4, 0, x5, y5, x6, 0);
+			path.QuoteGroup(x4, 0, x5, y5, x6, -(y1 + y2 + y5));
 
 			source.BuildLine();
 		}
