@@ -58,7 +58,7 @@ internal class ResourceContext : EditorHelper
 			spanBuffer[2 * i] = (byte)((red + green + blue) / 3);
 			spanBuffer[2 * i + 1] = alpha;
 		}
-		currentUrl.BatchBuildSelection(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + x - surface.Bounds.X1) * 2, length, spanBuffer, colorOffset * 2, coverage, coverageOffset);
+		currentUrl.BatchBuildSelection(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + x - surface.Bounds.X1) * 2, length, spanBuffer, 0, coverage, coverageOffset);
 	}
 
 	internal override void ExtractStore(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
