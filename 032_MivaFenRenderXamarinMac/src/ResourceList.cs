@@ -131,8 +131,21 @@ namespace MivaFen.Render.Xamarin.Mac
 
             if (functions.Length > 0)
             {
-                // Only the last function in the array is applied to the decoded values.
-                colorArr = functions[functions.Length - 1].Calculate(colorArr);
+                // A single function yields every component; several functions yield one component each.
+                if (functions.Length == 1)
+                {
+                    colorArr = functions[0].Calculate(colorArr);
+                }
+                else
+                {
+                    double[] output = new double[functions.Length];
+                    for (int i = 0; i < functions.Length; i++)
+                    {
+                        output[i] = functions[i].Calculate(colorArr)[0];
+                    }
+
+                    colorArr = output;
+                }
             }
 
             this.colorSpace.ConvertToRgb(colorArr, 0, rgb, 0, colorComponentCount);
