@@ -81,9 +81,9 @@ namespace MivaFen.Render.Xamarin.Mac
 										x4*scale,
 										y4*scale);
 			
-			// Scales of 1 or less skip the divide; SelectComponent then received unscaled or
-			// shrunk input and the points keep that scaled value.
-			if (scale > 1) 
+			// A scale of 1 or 0 skips the divide; the points are then already in their final
+			// units.
+			if (scale != 1 && scale != 0) 
 			{
 				int i = 0;
 				while (i < this.points.Count) 
