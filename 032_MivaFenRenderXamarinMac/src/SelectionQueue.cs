@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 return RemoveEditor(x, uv);
             }
-            return ReplaceDockingPane(x, uv);
+            return ReplaceDockingPane(x, uv - 255);
         }
 
         internal static int DeleteProcess(int x, int v)
@@ -123,7 +123,7 @@ namespace MivaFen.Render.Xamarin.Mac
             int uv;
             if (x < 64)
             {
-                uv = RemoveEditor(RemoveEditor((x << 4) - 12, x) + 4, x);
+                uv = RemoveEditor(RemoveEditor((x << 4) - 12 * 255, x) + 4 * 255, x);
             }
             else
             {
