@@ -80,10 +80,9 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             var destinationIndex = ((y - surface.Bounds.Y1)*surface.childContainer +
                              (x - surface.Bounds.X1))*2;
-            // The converted pixels start at index 0, but the source offset passed is pixelOffset *
-            // 2. This only lines up when pixelOffset is 0.
+            // The converted pixels start at index 0, so the source offset passed is 0.
             pathLength.TestDevice(surface.Bitmap, destinationIndex, count, grayAlphaRow,
-                pixelOffset*2,
+                0,
                 mask, maskOffset);
         }
 
