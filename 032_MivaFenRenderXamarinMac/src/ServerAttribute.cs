@@ -72,11 +72,11 @@ namespace MivaFen.Render.Xamarin.Mac
 
       }
       byte[][] byteRows = this.nodePosition.Bitmap;
-      // Source offset urlCount * 2 indexes the packed gray buffer, not the int array, so the
-      // buffer must begin at element urlCount.
+      // The packed gray buffer is filled from index 0, so the source offset is 0 regardless of
+      // urlCount.
       this.currentSyncObject.RemoveCondition(byteRows[childLog - this.nodePosition.Bounds.Y1],
         (nodePosition - this.nodePosition.Bounds.X1) * 2, childMessage, this.childLog,
-        urlCount * 2, currentSyncObject, handlerDisposed);
+        0, currentSyncObject, handlerDisposed);
     }
 
     internal override void OpenVector(PdfRenderingSurface nodePosition, int childLog, int childMessage, int versionDisposed, int urlCount, int currentSyncObject, int handlerDisposed, IMaskRenderingSurface timerCache, int sessionAvailable)
