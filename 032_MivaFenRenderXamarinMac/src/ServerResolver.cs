@@ -101,8 +101,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         internal override void UncheckAddin(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes, which is half of the buffer's 2-byte-per-pixel length.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the whole of the buffer's 2-byte-per-pixel length.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool ExitTeltanex(int offset, int count)
