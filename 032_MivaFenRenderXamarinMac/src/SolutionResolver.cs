@@ -239,7 +239,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     // The mask of the popped state goes back to the pool only when the state now
                     // on top does not hold the same instance. Pooling a mask that is still in use
                     // would let a later clip overwrite it.
-                    if (stateStack.Count == 1 || !ReferenceEquals(graphicsState.previousColor.lastLog, stateStack.Peek().previousColor.lastLog))
+                    if (!ReferenceEquals(graphicsState.previousColor.lastLog, stateStack.Peek().previousColor.lastLog))
                     {
                         (graphicsState.previousColor.lastLog as PdfRenderingSurface).Clear(0);
                         maskPool.ChangePackage(graphicsState.previousColor.lastLog);
@@ -385,9 +385,9 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 // Line scale comes from M11. When M11 is near zero, as with a 90° rotation, M12 is
                 // used instead.
-                double lineScale = transformMatrix.M11;
+                double lineScale = Math.Abs(transformMatrix.M11);
                 if (lineScale < 0.0001)
-                    lineScale = transformMatrix.M12;
+                    lineScale = Math.Abs(transformMatrix.M12);
                 rasterizer.CleanTreeNode(pathConverter, strokeContext, transformMatrix, lineScale, false, false);
             }
             else
