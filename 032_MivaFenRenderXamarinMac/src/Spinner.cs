@@ -124,7 +124,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					while (true)
 					{
 						// Maps bit 0 or 1 to 0 or 255.
-						value = 255 * sampleBuffer[sampleRow * columns + sampleColumn];
+						value = 255 * sampleBuffer[(rows - 1 - sampleRow) * columns + sampleColumn];
 
 						// Each weight has 14 fraction bits and the product has 28, so adding 8192
 						// and shifting by previousName (14) rounds back to 14.
