@@ -306,10 +306,10 @@ namespace MivaFen.Render.Xamarin.Mac
                         }
                     }
 
-                    this.outputToken.Push(visible);
                     // Visibility ANDs with the enclosing state, so a hidden outer section hides
                     // everything inside it.
                     this.firstLine = visible & this.firstLine;
+                    this.outputToken.Push(this.firstLine);
 
                 }
 
