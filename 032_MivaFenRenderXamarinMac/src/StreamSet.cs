@@ -50,7 +50,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 this.reasonPosition[index * 4 + 2] = (byte)((outputHeader[dataList + index]) & 0xFF); //Blue
             }
 
-            this.nodeCollection.BatchBuildMenu(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1) * 4, messageToken, this.reasonPosition, dataList * 4, nodeCollection, variableList);
+            this.nodeCollection.BatchBuildMenu(this.fontHeader.Bitmap, ((reasonPosition - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + fontHeader - this.fontHeader.Bounds.X1) * 4, messageToken, this.reasonPosition, 0, nodeCollection, variableList);
         }
 
         internal override void UncheckPartition(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface fontHeader, int reasonPosition, int messageToken, int outputHeader, int dataList, int nodeCollection, int variableList,
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 // The source is read from row index + messageToken and column reasonPosition at
                 // four bytes per pixel.
                 this.nodeCollection.BatchBuildMenu(this.fontHeader.Bitmap, ((index + variableList - this.fontHeader.Bounds.Y1) * this.fontHeader.Width + nodeCollection - this.fontHeader.Bounds.X1) * 4,
-                                   outputHeader, maxWindow, ((index + messageToken - fontHeader.Bounds.Y1) * fontHeader.Width + reasonPosition) * 4,
+                                   outputHeader, maxWindow, ((index + messageToken - fontHeader.Bounds.Y1) * fontHeader.Width + reasonPosition - fontHeader.Bounds.X1) * 4,
                                    sourceCategories, (index * treeFilename + disableOption));
             }
         }
