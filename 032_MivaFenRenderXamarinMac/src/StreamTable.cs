@@ -290,8 +290,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
             } while ((flags & 32) != 0);
 
-            // Scale and offset persist from one component to the next unless that component's
-            // flags set them again.
+            // Scale and offset start at identity for each component and are set only from that
+            // component's flags.
             double scaleX = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -303,6 +303,13 @@ namespace MivaFen.Render.Xamarin.Mac
             for (; count < components.Count; count++)
             {
                 currentGlyph = components[count];
+
+                scaleX = 1;
+                scale01 = 0;
+                scale10 = 0;
+                scaleY = 1;
+                offsetX = 0;
+                offsetY = 0;
 
                 int componentIndex = currentGlyph.GlyphIndex;
 
