@@ -60,18 +60,18 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstGreenPm = (Byte)((dstGreen * dstAlpha + 0xff) >> 8);
                             Byte dstBluePm = (Byte)((dstBlue * dstAlpha + 0xff) >> 8);
 
-                            // 2*Cd < ad tests the unpremultiplied channel against half of the
-                            // destination alpha, so the choice does not depend on
-                            // premultiplication. The dark branch is 2*Cs*Cd plus the uncovered
+                            // 2*Cd < ad tests the premultiplied channel against the destination
+                            // alpha, which matches testing the unpremultiplied channel against
+                            // half of full scale. The dark branch is 2*Cs*Cd plus the uncovered
                             // terms. The light branch is Cs*(1+ad) + Cd*(1+as) - 2*Cs*Cd - as*ad,
                             // the premultiplied screen form. The +255 rounds it.
-                            dstRed = (Byte)((2 * dstRed < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
+                            dstRed = (Byte)((2 * dstRedPm < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
                                 (srcRedPm * (255 + dstAlpha) + dstRedPm * (255 + srcAlpha) - 2 * dstRedPm * srcRedPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstGreen = (Byte)((2 * dstGreen < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
+                            dstGreen = (Byte)((2 * dstGreenPm < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
                                 (srcGreenPm * (255 + dstAlpha) + dstGreenPm * (255 + srcAlpha) - 2 * dstGreenPm * srcGreenPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstBlue = (Byte)((2 * dstBlue < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
+                            dstBlue = (Byte)((2 * dstBluePm < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
                                 (srcBluePm * (255 + dstAlpha) + dstBluePm * (255 + srcAlpha) - 2 * dstBluePm * srcBluePm - dstAlpha * srcAlpha + 255))
                                 >> 8);
                             // Alpha union, computed after the channels because they still need the
@@ -127,13 +127,13 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstBluePm = (Byte)((dstBlue * dstAlpha + 0xff) >> 8);
 
                             // Same branch rule and formulas as the scanline form.
-                            dstRed = (Byte)((2 * dstRed < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
+                            dstRed = (Byte)((2 * dstRedPm < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
                                 (srcRedPm * (255 + dstAlpha) + dstRedPm * (255 + srcAlpha) - 2 * dstRedPm * srcRedPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstGreen = (Byte)((2 * dstGreen < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
+                            dstGreen = (Byte)((2 * dstGreenPm < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
                                 (srcGreenPm * (255 + dstAlpha) + dstGreenPm * (255 + srcAlpha) - 2 * dstGreenPm * srcGreenPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstBlue = (Byte)((2 * dstBlue < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
+                            dstBlue = (Byte)((2 * dstBluePm < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
                                 (srcBluePm * (255 + dstAlpha) + dstBluePm * (255 + srcAlpha) - 2 * dstBluePm * srcBluePm - dstAlpha * srcAlpha + 255))
                                 >> 8);
                             dstAlpha = (Byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
@@ -182,15 +182,15 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstGreenPm = (Byte)((dstGreen * dstAlpha + 0xff) >> 8);
                             Byte dstBluePm = (Byte)((dstBlue * dstAlpha + 0xff) >> 8);
 
-                            // The branch test uses the destination before it is premultiplied. The
-                            // arithmetic uses the premultiplied values.
-                            dstRed = (Byte)((2 * dstRed < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
+                            // The branch test uses the premultiplied destination, as does the
+                            // arithmetic.
+                            dstRed = (Byte)((2 * dstRedPm < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
                                 (srcRedPm * (255 + dstAlpha) + dstRedPm * (255 + srcAlpha) - 2 * dstRedPm * srcRedPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstGreen = (Byte)((2 * dstGreen < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
+                            dstGreen = (Byte)((2 * dstGreenPm < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
                                 (srcGreenPm * (255 + dstAlpha) + dstGreenPm * (255 + srcAlpha) - 2 * dstGreenPm * srcGreenPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstBlue = (Byte)((2 * dstBlue < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
+                            dstBlue = (Byte)((2 * dstBluePm < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
                                 (srcBluePm * (255 + dstAlpha) + dstBluePm * (255 + srcAlpha) - 2 * dstBluePm * srcBluePm - dstAlpha * srcAlpha + 255))
                                 >> 8);
                             // The new alpha is written last, after every channel has used the old
@@ -244,13 +244,13 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstBluePm = (Byte)((dstBlue * dstAlpha + 0xff) >> 8);
 
                             // The same per-channel overlay rule as the other RGBA form.
-                            dstRed = (Byte)((2 * dstRed < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
+                            dstRed = (Byte)((2 * dstRedPm < dstAlpha ? ((2 * srcRedPm) * dstRedPm + srcRedPm * (255 - dstAlpha) + dstRedPm * (255 - srcAlpha)) :
                                 (srcRedPm * (255 + dstAlpha) + dstRedPm * (255 + srcAlpha) - 2 * dstRedPm * srcRedPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstGreen = (Byte)((2 * dstGreen < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
+                            dstGreen = (Byte)((2 * dstGreenPm < dstAlpha ? ((2 * srcGreenPm) * dstGreenPm + srcGreenPm * (255 - dstAlpha) + dstGreenPm * (255 - srcAlpha)) :
                                 (srcGreenPm * (255 + dstAlpha) + dstGreenPm * (255 + srcAlpha) - 2 * dstGreenPm * srcGreenPm - dstAlpha * srcAlpha + 255))
                                 >> 8);
-                            dstBlue = (Byte)((2 * dstBlue < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
+                            dstBlue = (Byte)((2 * dstBluePm < dstAlpha ? ((2 * srcBluePm) * dstBluePm + srcBluePm * (255 - dstAlpha) + dstBluePm * (255 - srcAlpha)) :
                                 (srcBluePm * (255 + dstAlpha) + dstBluePm * (255 + srcAlpha) - 2 * dstBluePm * srcBluePm - dstAlpha * srcAlpha + 255))
                                 >> 8);
                             dstAlpha = (Byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
