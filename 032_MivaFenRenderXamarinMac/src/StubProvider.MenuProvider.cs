@@ -547,9 +547,8 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstGray = addressInstance[queryHeader + 2 * (elementHandle) + 0];
                             Byte dstAlpha = addressInstance[queryHeader + 2 * (elementHandle) + 1];
 
-                            // The destination gray is used as read, without premultiplying by its
-                            // alpha, while the source is premultiplied.
-                            Byte blendGray = dstGray;
+                            // The destination gray is premultiplied by its alpha, like the source.
+                            Byte blendGray = (Byte)((dstGray * dstAlpha + 0xff) >> 8);
 
                             Byte invSrcAlpha = (Byte)(255 - srcAlpha);
                             Byte invDstAlpha = (Byte)(255 - dstAlpha);
@@ -598,7 +597,7 @@ namespace MivaFen.Render.Xamarin.Mac
                             Byte dstGray = addressInstance[queryHeader + 2 * (elementHandle) + 0];
                             Byte dstAlpha = addressInstance[queryHeader + 2 * (elementHandle) + 1];
 
-                            Byte blendGray = dstGray;
+                            Byte blendGray = (Byte)((dstGray * dstAlpha + 0xff) >> 8);
 
                             Byte invSrcAlpha = (Byte)(255 - srcAlpha);
                             Byte invDstAlpha = (Byte)(255 - dstAlpha);
