@@ -67,14 +67,14 @@ namespace MivaFen.Render.Xamarin.Mac
 				green = (byte)((pixels[pixelOffset + iter] >> 8) & 0xFF);
 				blue = (byte)((pixels[pixelOffset + iter]) & 0xFF);
 
-				// The buffer is filled from index 0, but the blend call below reads it from
-				// pixelOffset * 2.
+				// The buffer is filled from index 0, and the blend call below reads it from
+				// index 0.
 				this.buffer[2 * iter] = (byte)((red + green + blue) / 3);
 				this.buffer[2 * iter + 1] = alpha;
 			}
 
 			byte[][] bitmap = this.surface.Bitmap;
-			this.nodeCollection.SplitAddin(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, pixelOffset * 2, coverage, coverageOffset);
+			this.nodeCollection.SplitAddin(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void UncheckPartition(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskX)
