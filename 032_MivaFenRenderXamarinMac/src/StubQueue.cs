@@ -567,7 +567,7 @@ namespace MivaFen.Render.Xamarin.Mac
         internal int NavigateGroup(byte[] buffer)
         {
             int position = 0;
-            int length = 0;
+            int length = buffer.Length;
 
             // Depth starts at 1 for the opening '(' the caller already consumed.
             int depth = 1;
@@ -767,7 +767,7 @@ namespace MivaFen.Render.Xamarin.Mac
         internal int FindPane(byte[] buffer)
         {
             int position = 0;
-            int length = 0;
+            int length = buffer.Length;
 
             bool hasHigh = false;
             int high = 0;
