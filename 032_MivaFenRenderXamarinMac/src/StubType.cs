@@ -66,9 +66,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         // destinations, is the screen-like form s(1+da) + d(1+sa) - 2sd - sa*da;
                         // the second branch is 2sd plus the uncovered parts. All intermediates fit
                         // in an int, since each term is below 3*255*255.
-                        dstRed = (byte)((2 * dstRed >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
-                        dstGreen = (byte)((2 * dstGreen >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
-                        dstBlue = (byte)((2 * dstBlue >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
+                        dstRed = (byte)((2 * dstRedPre >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
+                        dstGreen = (byte)((2 * dstGreenPre >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
+                        dstBlue = (byte)((2 * dstBluePre >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
                         // Result alpha is the union s + d - s*d. For example s=128 with d=255
                         // gives 255, and s=128 with d=0 gives 128.
                         dstAlpha = (byte)((int)srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
@@ -126,9 +126,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         dstBluePre = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        dstRed = (byte)((2 * dstRed >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
-                        dstGreen = (byte)((2 * dstGreen >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
-                        dstBlue = (byte)((2 * dstBlue >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
+                        dstRed = (byte)((2 * dstRedPre >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
+                        dstGreen = (byte)((2 * dstGreenPre >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
+                        dstBlue = (byte)((2 * dstBluePre >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
                         dstAlpha = (byte)((int)srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         lineMap[nextSession + index] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + (dstBlue << 0);
                     }
@@ -184,9 +184,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         dstBluePre = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        dstRed = (byte)((2 * dstRed >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
-                        dstGreen = (byte)((2 * dstGreen >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
-                        dstBlue = (byte)((2 * dstBlue >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
+                        dstRed = (byte)((2 * dstRedPre >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
+                        dstGreen = (byte)((2 * dstGreenPre >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
+                        dstBlue = (byte)((2 * dstBluePre >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
                         dstAlpha = (byte)((int)srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         lineMap[nextSession + index * 4] = dstRed;
                         lineMap[nextSession + index * 4 + 1] = dstGreen;
@@ -245,9 +245,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         dstBluePre = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        dstRed = (byte)((2 * dstRed >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
-                        dstGreen = (byte)((2 * dstGreen >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
-                        dstBlue = (byte)((2 * dstBlue >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
+                        dstRed = (byte)((2 * dstRedPre >= dstAlpha ? srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcRedPre * dstRedPre + srcRedPre * invDstAlpha + dstRedPre * invSrcAlpha >> 8));
+                        dstGreen = (byte)((2 * dstGreenPre >= dstAlpha ? srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcGreenPre * dstGreenPre + srcGreenPre * invDstAlpha + dstGreenPre * invSrcAlpha >> 8));
+                        dstBlue = (byte)((2 * dstBluePre >= dstAlpha ? srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255 >> 8 : 2 * srcBluePre * dstBluePre + srcBluePre * invDstAlpha + dstBluePre * invSrcAlpha >> 8));
                         dstAlpha = (byte)((int)srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         lineMap[nextSession + index * 4] = dstRed;
                         lineMap[nextSession + index * 4 + 1] = dstGreen;
@@ -282,6 +282,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     srcGreen = rootOutput[querySet + index * 4 + 1];
                     srcBlue = rootOutput[querySet + index * 4 + 2];
                     srcAlpha = rootOutput[querySet + index * 4 + 3];
+                    srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+                    srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+                    srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
                     // A partial mask scales the colour channels along with alpha, which amounts to
                     // premultiplying the source by the mask. The colour formulas below use these
                     // scaled values directly.
@@ -338,6 +341,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     srcRed = (byte)(rootOutput >> 16 & 255);
                     srcGreen = (byte)(rootOutput >> 8 & 255);
                     srcBlue = (byte)(rootOutput & 255);
+                    srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+                    srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+                    srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
                     if (querySet[propStoreSet + index] < 255)
                     {
                         srcRed = (byte)(srcRed * querySet[propStoreSet + index] + 255 >> 8);
@@ -382,6 +388,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     srcGray = rootOutput[querySet + index * 2];
                     srcAlpha = rootOutput[querySet + index * 2 + 1];
+                    srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                     if (propStoreSet[rootCaption + index] < 255)
                     {
                         srcGray = (byte)(srcGray * propStoreSet[rootCaption + index] + 255 >> 8);
@@ -418,6 +425,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     srcAlpha = (byte)(rootOutput >> 8 & 255);
                     srcGray = (byte)(rootOutput & 255);
+                    srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                     if (querySet[propStoreSet + index] < 255)
                     {
                         srcGray = (byte)(srcGray * querySet[propStoreSet + index] + 255 >> 8);
