@@ -95,7 +95,12 @@ namespace MivaFen.Render.Xamarin.Mac
 			if (hasClipBounds)
 			{
 				if (firstAddress.InsertXmlFile)
+				{
+					PdfFillMode keptFillMode = fillMode;
 					ExtractFile ();
+					fillMode = keptFillMode;
+					hasClipBounds = true;
+				}
 
 				// A move ends the previous subpath, so that subpath is closed first, through the
 				// clipper.
