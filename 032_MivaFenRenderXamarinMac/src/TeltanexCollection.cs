@@ -95,9 +95,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					streamPosition += offset;
 					break;
 				case SeekOrigin.End:
-					// With End, the offset counts back from the end, so a positive offset moves
+					// With End, the offset is added to the end, so a negative offset moves
 					// backwards.
-					streamPosition = streamLength - offset;
+					streamPosition = streamLength + offset;
 					break;
 			}
 
