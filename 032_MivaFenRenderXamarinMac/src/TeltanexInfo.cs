@@ -73,6 +73,11 @@ namespace MivaFen.Render.Xamarin.Mac
                         // Alpha union, using the same screen formula.
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
+                        // Convert the premultiplied result back to straight colour for storage.
+                        dstR = (byte)System.Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA);
+                        dstG = (byte)System.Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA);
+                        dstB = (byte)System.Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA);
+
                         data[target + i] = (dstA << 24) | (dstR << 16) | (dstG << 8) | dstB;
                     }
                 }
@@ -135,6 +140,10 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
+                        dstR = (byte)System.Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA);
+                        dstG = (byte)System.Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA);
+                        dstB = (byte)System.Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA);
+
                         data[target + i] = (dstA << 24) | (dstR << 16) | (dstG << 8) | dstB;
                     }
                 }
@@ -194,6 +203,10 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
+                        dstR = (byte)System.Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA);
+                        dstG = (byte)System.Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA);
+                        dstB = (byte)System.Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA);
+
                         data[dst] = dstR;
                         data[dst + 1] = dstG;
                         data[dst + 2] = dstB;
@@ -252,6 +265,10 @@ namespace MivaFen.Render.Xamarin.Mac
                         dstB = (byte)(srcProductB + dstProductB - ((srcProductB * dstProductB + 0xff) >> 8));
 
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+
+                        dstR = (byte)System.Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA);
+                        dstG = (byte)System.Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA);
+                        dstB = (byte)System.Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA);
 
                         data[dst] = dstR;
                         data[dst + 1] = dstG;
