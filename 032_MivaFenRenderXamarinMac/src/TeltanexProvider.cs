@@ -371,9 +371,10 @@ namespace MivaFen.Render.Xamarin.Mac
 					{
 						BR = urlHandle[lockHeader + (2 * i)];
 						BA = urlHandle[lockHeader + (2 * i) + 1];
-						// Here the mask scales only alpha. The gray value is used as read.
+						// Here the mask scales both the gray value and alpha.
 						if (parentManager[logHandle + i] != 0xFF)
 						{
+							BR = (byte)((BR * parentManager[logHandle + i] + 0xFF) >> 8);
 							BA = (byte)((BA * parentManager[logHandle + i] + 0xFF) >> 8);
 						}
 						if (BA != 0x00)
@@ -410,6 +411,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						byte BA = (byte)((urlHandle >> 8) & 0xFF);
 						if (lockHeader[parentManager + i] != 0xFF)
 						{
+							BR = (byte)((BR * lockHeader[parentManager + i] + 0xFF) >> 8);
 							BA = (byte)((BA * lockHeader[parentManager + i] + 0xFF) >> 8);
 						}
 						if (BA != 0x00)
