@@ -90,6 +90,11 @@ namespace MivaFen.Render.Xamarin.Mac {
                         position += 1;
 
                         break;
+                    default:
+                        // unknown opcode, skip it.
+                        position += 1;
+
+                        break;
                 }
             }
         }
