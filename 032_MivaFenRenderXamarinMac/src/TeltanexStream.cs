@@ -67,13 +67,13 @@ namespace MivaFen.Render.Xamarin.Mac
 						Byte mdb = (Byte)(((db * da) + 255) >> 8);
 						Byte icsa = (Byte)(0xff - sa);
 						Byte icda = (Byte)(0xff - da);
-						// The overlay branch is chosen by comparing the straight target channel
+						// The overlay branch is chosen by comparing the premultiplied target channel
 						// with half the target alpha. Each sum is built in Int32 and only the low
 						// 8 bits are kept after >> 8, so any term change must keep the sum between
 						// 0 and 65535.
-						dr = (Byte)((((2 * dr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
-						dg = (Byte)((((2 * dg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
-						db = (Byte)((((2 * db) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
+						dr = (Byte)((((2 * mdr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
+						dg = (Byte)((((2 * mdg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
+						db = (Byte)((((2 * mdb) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
 						// Result alpha is sa + da - sa*da/255. For example, sa = 128 and da = 128
 						// give 128 + 128 - 64 = 192. Opaque input on either side stays 255.
 						da = (Byte)(sa + da - ((sa * da + 0xff) >> 8));
@@ -126,9 +126,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						Byte mdb = (Byte)(((db * da) + 255) >> 8);
 						Byte icsa = (Byte)(0xff - sa);
 						Byte icda = (Byte)(0xff - da);
-						dr = (Byte)((((2 * dr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
-						dg = (Byte)((((2 * dg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
-						db = (Byte)((((2 * db) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
+						dr = (Byte)((((2 * mdr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
+						dg = (Byte)((((2 * mdg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
+						db = (Byte)((((2 * mdb) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
 						da = (Byte)(sa + da - ((sa * da + 0xff) >> 8));
 						targetPixels[targetPos + i] = (da << 24) | (dr << 16) | (dg << 8) | db;
 					}
@@ -180,9 +180,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						Byte mdb = (Byte)(((db * da) + 255) >> 8);
 						Byte icsa = (Byte)(0xff - sa);
 						Byte icda = (Byte)(0xff - da);
-						dr = (Byte)((((2 * dr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
-						dg = (Byte)((((2 * dg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
-						db = (Byte)((((2 * db) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
+						dr = (Byte)((((2 * mdr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
+						dg = (Byte)((((2 * mdg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
+						db = (Byte)((((2 * mdb) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
 						da = (Byte)(sa + da - ((sa * da + 0xff) >> 8));
 						// All four bytes are written back in the same R, G, B, A order they were
 						// read.
@@ -235,9 +235,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						Byte mdb = (Byte)(((db * da) + 255) >> 8);
 						Byte icsa = (Byte)(0xff - sa);
 						Byte icda = (Byte)(0xff - da);
-						dr = (Byte)((((2 * dr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
-						dg = (Byte)((((2 * dg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
-						db = (Byte)((((2 * db) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
+						dr = (Byte)((((2 * mdr) < da) ? (((2 * msr * mdr) + (msr * icda)) + (mdr * icsa)) : ((msr * (0xff + da)) + (mdr * (0xff + sa)) - (2 * mdr * msr) - (da * sa) + 0xff)) >> 8);
+						dg = (Byte)((((2 * mdg) < da) ? (((2 * msg * mdg) + (msg * icda)) + (mdg * icsa)) : ((msg * (0xff + da)) + (mdg * (0xff + sa)) - (2 * mdg * msg) - (da * sa) + 0xff)) >> 8);
+						db = (Byte)((((2 * mdb) < da) ? (((2 * msb * mdb) + (msb * icda)) + (mdb * icsa)) : ((msb * (0xff + da)) + (mdb * (0xff + sa)) - (2 * mdb * msb) - (da * sa) + 0xff)) >> 8);
 						da = (Byte)(sa + da - ((sa * da + 0xff) >> 8));
 						targetPixels[targetPos + 4 * i + 0] = dr;
 						targetPixels[targetPos + 4 * i + 1] = dg;
