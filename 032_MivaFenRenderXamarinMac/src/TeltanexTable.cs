@@ -116,9 +116,9 @@ namespace MivaFen.Render.Xamarin.Mac
             //merging
 
             int index = 1;
-            FileInfo mapping = this.versionPosition[index];
             while (index < this.versionPosition.Count)
             {
+                FileInfo mapping = this.versionPosition[index];
                 if (mapping.CheckVector == GroupDictionary.cancelID)
                 {
                     this.versionPosition[++currentRange] = this.versionPosition[index];
@@ -166,7 +166,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         if (this.versionPosition[currentRange].CheckVector == GroupDictionary.activeOptions && this.versionPosition[index].CheckVector == GroupDictionary.activeOptions)
                         {
                             //merge single-range to list
-                            if (!(this.InsertXmlFile(this.versionPosition[currentRange].NavigateGroup) | this.InsertXmlFile(this.versionPosition[index].NavigateGroup)))
+                            if (this.InsertXmlFile(this.versionPosition[currentRange].NavigateGroup) && this.InsertXmlFile(this.versionPosition[index].NavigateGroup))
                             {
                                 this.versionPosition[currentRange].CheckVector = GroupDictionary.messageCount;
                                 this.versionPosition[currentRange].OrderMenuItem = (ushort)(this.versionPosition[index].BuildAspect - this.versionPosition[currentRange].CheckNode);
@@ -181,7 +181,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         {
                             if (this.versionPosition[index].BuildAspect - this.versionPosition[currentRange].CheckNode <= 16383)
                             {
-                                if (!this.InsertXmlFile(this.versionPosition[index].NavigateGroup))
+                                if (this.InsertXmlFile(this.versionPosition[index].NavigateGroup))
                                 {
                                     this.versionPosition[currentRange].OrderMenuItem = (ushort)(this.versionPosition[index].BuildAspect - this.versionPosition[currentRange].CheckNode);
                                 }
