@@ -71,13 +71,15 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            // Hard light per channel on straight colour values. When 2 * s < sa it
+                            // Hard light per channel. When 2 * s < sa it
                             // multiplies, 2 * s * d. Otherwise it screens, sa * da - 2 * (da - d)
                             // * (sa - s). Both branches add s * (1 - da) + d * (1 - sa), and the
                             // sum is divided by 256 with rounding up. In the screen branch (da -
-                            // d) and (sa - s) can be negative, so the int sum can go below zero or
-                            // above 65535 before the cast. The (byte) cast keeps only the low 8
-                            // bits and does not clamp.
+                            // d) and (sa - s) can be negative. The formula takes s premultiplied by
+                            // the masked sa, so s never exceeds sa.
+                            sr = (byte)((sr * sa + 255) >> 8);
+                            sg = (byte)((sg * sa + 255) >> 8);
+                            sb = (byte)((sb * sa + 255) >> 8);
                             dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
 
@@ -214,8 +216,8 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            // The same hard light formula as the packed overload, including the
-                            // low-8-bit truncation of out-of-range sums.
+                            // The same hard light formula as the packed overload, but here
+                            // out-of-range sums keep only their low 8 bits.
                             dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
 
