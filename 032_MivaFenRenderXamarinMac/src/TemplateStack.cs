@@ -46,7 +46,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
 			
-            parentManager.GeneratePlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            parentManager.GeneratePlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, lineBuffer, 0, coverage, coverageOffset);
         }
 
 		internal override void ProcessLine(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			for (int i = 0; i < height; i++)
             {
-                parentManager.GeneratePlugin(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 4, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBitmap, i * maskStride + maskX);
+                parentManager.GeneratePlugin(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 4, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBitmap, i * maskStride + maskX);
             }
         }
     }
