@@ -594,24 +594,24 @@ namespace MivaFen.Render.Xamarin.Mac
                         // channel on its own.
                         var alphaIn = ta * a;
 
-                        // When the sum is at most alphaIn, only the parts covered by a single side
-                        // are kept. Otherwise an overlap term, scaled by ta and divided by the
-                        // source channel, is added. The final + 255 and >> 8 bring the 0..65025
-                        // range back to a byte.
+                        // When the sum is at most alphaIn, or the source channel is 0, only the
+                        // parts covered by a single side are kept. Otherwise an overlap term,
+                        // scaled by ta and divided by the source channel, is added. The final
+                        // + 255 and >> 8 bring the 0..65025 range back to a byte.
                         b = (byte)(
-                            (tbOut + tbIn <= alphaIn ?
+                            (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
                                 ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
                             >> 8);
 
                         g = (byte)(
-                            (tgOut + tgIn <= alphaIn ?
+                            (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
                                 ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
                             >> 8);
 
                         r = (byte)(
-                            (trOut + trIn <= alphaIn ?
+                            (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
                                 ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
                             >> 8);
@@ -673,19 +673,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         var alphaIn = ta * a;
 
                         b = (byte)(
-                            (tbOut + tbIn <= alphaIn ?
+                            (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
                                 ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
                             >> 8);
 
                         g = (byte)(
-                            (tgOut + tgIn <= alphaIn ?
+                            (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
                                 ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
                             >> 8);
 
                         r = (byte)(
-                            (trOut + trIn <= alphaIn ?
+                            (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
                                 ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
                             >> 8);
@@ -742,19 +742,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         var alphaIn = ta * a;
 
                         b = (byte)(
-                            (tbOut + tbIn <= alphaIn ?
+                            (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
                                 ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
                             >> 8);
 
                         g = (byte)(
-                            (tgOut + tgIn <= alphaIn ?
+                            (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
                                 ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
                             >> 8);
 
                         r = (byte)(
-                            (trOut + trIn <= alphaIn ?
+                            (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
                                 ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
                             >> 8);
@@ -815,19 +815,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         var alphaIn = ta * a;
 
                         b = (byte)(
-                            (tbOut + tbIn <= alphaIn ?
+                            (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
                                 ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
                             >> 8);
 
                         g = (byte)(
-                            (tgOut + tgIn <= alphaIn ?
+                            (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
                                 ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
                             >> 8);
 
                         r = (byte)(
-                            (trOut + trIn <= alphaIn ?
+                            (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
                                 ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
                             >> 8);
@@ -1119,7 +1119,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         var alphaIn = talfa * a;
 
                         l = (byte)(
-                            (taOut + lIn <= alphaIn ?
+                            (taOut + lIn <= alphaIn || ta == 0 ?
                                 ta * tInvAlpha + l * invAlpha :
                                 talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255)
                             >> 8);
@@ -1170,7 +1170,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         var alphaIn = talfa * a;
 
                         l = (byte)(
-                            (taOut + lIn <= alphaIn ?
+                            (taOut + lIn <= alphaIn || ta == 0 ?
                                 ta * tInvAlpha + l * invAlpha :
                                 talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255)
                             >> 8);
