@@ -46,15 +46,17 @@ namespace MivaFen.Render.Xamarin.Mac {
                             var DVA = (byte)(255 - A2);
                             var DVR = (byte)(255 - A1);
                             // This expression reduces to S + D*(1 - As). The S*D terms inside the
-                            // blend cancel for normal blending. The result is stored back without
-                            // dividing by the new alpha, so channel values stay premultiplied
-                            // after this point.
+                            // blend cancel for normal blending. The result is divided by the new
+                            // alpha below, so stored channel values stay unpremultiplied.
                             R2 = (byte)((SR * DR + SR * DVR + DR * DVA + 255) >> 8);
                             G2 = (byte)((SG * DG + SG * DVR + DG * DVA + 255) >> 8);
                             B2 = (byte)((SB * DB + SB * DVR + DB * DVA + 255) >> 8);
                             // Union of alphas As + Ad - As*Ad. With 128 over 128 this gives 256 -
                             // 65 = 191.
                             A1 = (byte)(A2 + A1 - (A2 * A1 + 255 >> 8));
+                            R2 = (byte)System.Math.Min(255, (R2 * 255 + A1 / 2) / A1);
+                            G2 = (byte)System.Math.Min(255, (G2 * 255 + A1 / 2) / A1);
+                            B2 = (byte)System.Math.Min(255, (B2 * 255 + A1 / 2) / A1);
                         } else {
                             R2 = R1;
                             G2 = G1;
@@ -102,6 +104,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                             G2 = (byte)((SG * DG + SG * DVR + DG * DVA + 255) >> 8);
                             B2 = (byte)((SB * DB + SB * DVR + DB * DVA + 255) >> 8);
                             A1 = (byte)(A2 + A1 - (A2 * A1 + 255 >> 8));
+                            R2 = (byte)System.Math.Min(255, (R2 * 255 + A1 / 2) / A1);
+                            G2 = (byte)System.Math.Min(255, (G2 * 255 + A1 / 2) / A1);
+                            B2 = (byte)System.Math.Min(255, (B2 * 255 + A1 / 2) / A1);
                         } else {
                             R2 = R1;
                             G2 = G1;
@@ -144,6 +149,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                             G2 = (byte)((SG * DG + SG * DVR + DG * DVA + 255) >> 8);
                             B2 = (byte)((SB * DB + SB * DVR + DB * DVA + 255) >> 8);
                             A1 = (byte)(A2 + A1 - (A2 * A1 + 255 >> 8));
+                            R2 = (byte)System.Math.Min(255, (R2 * 255 + A1 / 2) / A1);
+                            G2 = (byte)System.Math.Min(255, (G2 * 255 + A1 / 2) / A1);
+                            B2 = (byte)System.Math.Min(255, (B2 * 255 + A1 / 2) / A1);
                         } else {
                             R2 = R1;
                             G2 = G1;
@@ -189,6 +197,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                             G2 = (byte)((SG * DG + SG * DVR + DG * DVA + 255) >> 8);
                             B2 = (byte)((SB * DB + SB * DVR + DB * DVA + 255) >> 8);
                             A1 = (byte)(A2 + A1 - (A2 * A1 + 255 >> 8));
+                            R2 = (byte)System.Math.Min(255, (R2 * 255 + A1 / 2) / A1);
+                            G2 = (byte)System.Math.Min(255, (G2 * 255 + A1 / 2) / A1);
+                            B2 = (byte)System.Math.Min(255, (B2 * 255 + A1 / 2) / A1);
                         } else {
                             R2 = R1;
                             G2 = G1;
