@@ -457,7 +457,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     if (TestFunction[i] != null)
                     {
-                        if (TestFunction[i].Encoding == PdfFontEncoding.Symbol)
+                        if (TestFunction[i].Encoding != PdfFontEncoding.Symbol)
                         {
                             // The first pass prefers full-range Unicode maps (platform 3 with
                             // encoding 10, or platform 0 with encoding 4) and skips any that are
