@@ -54,9 +54,8 @@ namespace MivaFen.Render.Xamarin.Mac
             // curve is twice as large and gets finer steps.
             RebuildDirectory(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
 
-            // Points are mapped back only for scale > 1.0; for scale <= 1.0 they stay in scaled
-            // coordinates.
-            if (scale > 1.0)
+            // Points are mapped back to the original coordinates for any scale other than 1.0 or 0.
+            if (scale != 1.0 && scale != 0.0)
             {
                 for (int i = 0; i < this.points.Count; i++)
                 {
