@@ -869,7 +869,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					if (group != null)
 					{
-						if (state.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal)
+						if (state.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal && state.ConnectCommand == null)
 						{
 							if (!nativeContext)
 							{
