@@ -141,18 +141,20 @@ namespace MivaFen.Render.Xamarin.Mac
             this.currentNode.URX += halfWidth;
             this.currentNode.URY += halfWidth;
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
 
-            // Only two opposite corners are transformed, and Min/Max reorder them. A flip such as
-            // a negative y scale still gives LLY <= URY, but under rotation or skew the box is
-            // built from just these two corners, not all four.
+            // All four corners are transformed, and Min/Max reorder them. A flip such as a
+            // negative y scale still gives LLY <= URY, and under rotation or skew the box is
+            // built from all four corners.
             state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out x4, out y4);
 
-            this.currentNode.LLX = System.Math.Min(x1, x2);
-            this.currentNode.LLY = System.Math.Min(y1, y2);
-            this.currentNode.URX = System.Math.Max(x1, x2);
-            this.currentNode.URY = System.Math.Max(y1, y2);
+            this.currentNode.LLX = System.Math.Min(System.Math.Min(x1, x2), System.Math.Min(x3, x4));
+            this.currentNode.LLY = System.Math.Min(System.Math.Min(y1, y2), System.Math.Min(y3, y4));
+            this.currentNode.URX = System.Math.Max(System.Math.Max(x1, x2), System.Math.Max(x3, x4));
+            this.currentNode.URY = System.Math.Max(System.Math.Max(y1, y2), System.Math.Max(y3, y4));
 
 
             this.currentNode.DisplayItem = path;
@@ -207,16 +209,18 @@ namespace MivaFen.Render.Xamarin.Mac
 
             path.IncreasePartition(ref this.currentNode.LLX, ref this.currentNode.LLY, ref this.currentNode.URX, ref this.currentNode.URY);
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
 
 
             state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out x4, out y4);
 
-            this.currentNode.LLX = System.Math.Min(x1, x2);
-            this.currentNode.LLY = System.Math.Min(y1, y2);
-            this.currentNode.URX = System.Math.Max(x1, x2);
-            this.currentNode.URY = System.Math.Max(y1, y2);
+            this.currentNode.LLX = System.Math.Min(System.Math.Min(x1, x2), System.Math.Min(x3, x4));
+            this.currentNode.LLY = System.Math.Min(System.Math.Min(y1, y2), System.Math.Min(y3, y4));
+            this.currentNode.URX = System.Math.Max(System.Math.Max(x1, x2), System.Math.Max(x3, x4));
+            this.currentNode.URY = System.Math.Max(System.Math.Max(y1, y2), System.Math.Max(y3, y4));
 
             this.currentNode.DisplayItem = path;
             this.currentNode.CTM.UpdateFrom(state.CTM);
