@@ -93,13 +93,12 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			byte[][] native = m_native.Bitmap;
 
-			// The source offset is maskPixelOffset*2, but packing above starts at index 0, so only
-			// maskPixelOffset 0 lines up with what was packed.
+			// Packing above starts at index 0, so the source offset into the packed buffer is 0.
 			dataCache.FormatMemory(native[y - m_native.Bounds.Y1],
 										(x - m_native.Bounds.X1) * 2,
 										length,
 										m_packedPixelArray,
-										maskPixelOffset * 2,
+										0,
 										placeholder,
 										offset);
 		}
