@@ -160,6 +160,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
             for (; currentIndex < dllPattern.Count; currentIndex++)
             {
+                secondItem = dllPattern[currentIndex];
+
                 if (secondItem.DisconnectQueue == FileList.rootOutput)
                 {
                     dllPattern[++lastIndex] = dllPattern[currentIndex];
@@ -223,7 +225,7 @@ namespace MivaFen.Render.Xamarin.Mac
                             // entry becomes table-backed.
                             if (dllPattern[lastIndex].DisconnectQueue == FileList.lineMap && dllPattern[currentIndex].DisconnectQueue == FileList.lineMap)
                             {
-                                if (NavigateStore(dllPattern[lastIndex].DisconnectDevice) | NavigateStore(dllPattern[currentIndex].DisconnectDevice))
+                                if (NavigateStore(dllPattern[lastIndex].DisconnectDevice) == false || NavigateStore(dllPattern[currentIndex].DisconnectDevice) == false)
                                 {
                                     dllPattern[++lastIndex] = dllPattern[currentIndex];
                                     continue;
@@ -244,7 +246,7 @@ namespace MivaFen.Render.Xamarin.Mac
                                 {
                                     if (dllPattern[currentIndex].NavigateBitmap - dllPattern[lastIndex].DisableForm <= 16383)
                                     {
-                                        if (NavigateStore(dllPattern[currentIndex].DisconnectDevice) == false)
+                                        if (NavigateStore(dllPattern[currentIndex].DisconnectDevice) == true)
                                         {
                                             dllPattern[lastIndex].RebuildNode = (ushort)(dllPattern[currentIndex].NavigateBitmap - dllPattern[lastIndex].DisableForm);
                                             continue;
@@ -265,6 +267,8 @@ namespace MivaFen.Render.Xamarin.Mac
                     }
                 }
             }
+
+            dllPattern.RemoveRange(lastIndex + 1, dllPattern.Count - lastIndex - 1);
         }
 
         /// <summary>
