@@ -27,11 +27,14 @@ namespace MivaFen.Render.Xamarin.Mac
 					srcGreen = (byte)((urlHandle[lockHeader + i] >> 8) & 0xff);
 					srcBlue = (byte)(urlHandle[lockHeader + i] & 0xff);
 
-					// Unlike the difference and exclusion blends, the mask here scales only the
-					// source alpha. The colour channels keep the values read from urlHandle.
+					// As in the difference and exclusion blends, the mask scales the source alpha
+					// and the colour channels read from urlHandle alike.
 					if (parentManager[logHandle + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * parentManager[logHandle + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * parentManager[logHandle + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * parentManager[logHandle + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * parentManager[logHandle + i] + 0xff) >> 8);
 					}
 
 					// A source alpha of zero after masking leaves the destination pixel untouched.
@@ -68,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// One packed ARGB colour, urlHandle, is applied to every pixel, masked by lockHeader from
-		/// parentManager. Only its alpha is scaled by the mask.
+		/// parentManager. Its alpha and colour channels are scaled by the mask.
 		/// </summary>
 		internal override void GeneratePlugin (int[] addressInstance, int queryHeader, int currentCategory, int urlHandle, byte[] lockHeader, int parentManager)
 		{
@@ -86,6 +89,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (lockHeader[parentManager + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * lockHeader[parentManager + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -131,6 +137,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (parentManager[logHandle + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * parentManager[logHandle + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * parentManager[logHandle + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * parentManager[logHandle + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * parentManager[logHandle + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -179,6 +188,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (lockHeader[parentManager + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * lockHeader[parentManager + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -231,8 +243,11 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					if (parentManager[logHandle + i] < 255)
 					{
-						// Only alpha is scaled by the mask; the colour bytes are used as read.
+						// The mask scales alpha and the colour bytes alike.
 						srcAlpha = (byte)((srcAlpha * parentManager[logHandle + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * parentManager[logHandle + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * parentManager[logHandle + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * parentManager[logHandle + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -280,6 +295,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (lockHeader[parentManager + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcRed = (byte)((srcRed * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcGreen = (byte)((srcGreen * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcBlue = (byte)((srcBlue * lockHeader[parentManager + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -325,6 +343,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (parentManager[logHandle + i] < 255)
 					{
 						srcAlpha = (byte)((srcAlpha * parentManager[logHandle + i] + 0xff) >> 8);
+						srcGray = (byte)((srcGray * parentManager[logHandle + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -364,8 +383,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 					if (lockHeader[parentManager + i] < 255)
 					{
-						// Only alpha is scaled by the mask; the grey value is used as unpacked.
+						// The mask scales alpha and the grey value alike.
 						srcAlpha = (byte)((srcAlpha * lockHeader[parentManager + i] + 0xff) >> 8);
+						srcGray = (byte)((srcGray * lockHeader[parentManager + i] + 0xff) >> 8);
 					}
 
 					if (srcAlpha != 0)
