@@ -44,7 +44,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
 
-            this.parentManager.JoinPlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            this.parentManager.JoinPlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, lineBuffer, 0, coverage, coverageOffset);
         }
 
 		internal override void ProcessLine(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
