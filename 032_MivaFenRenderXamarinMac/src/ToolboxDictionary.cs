@@ -81,9 +81,9 @@ namespace MivaFen.Render.Xamarin.Mac
             }
 
             var destination = this.activeOptions.Bitmap;
-            // The source offset is doubled because each converted pixel takes two bytes in the
-            // scratch buffer.
-            this.pathSet.ClearVector(destination[parentFilter - this.activeOptions.Bounds.Y1], activeOptions - this.activeOptions.Bounds.X1, messageCount, this.parentFilter, versionPosition * 2, pathSet, namesInstance);
+            // The converted pixels start at the beginning of the scratch buffer, so the source
+            // offset is zero.
+            this.pathSet.ClearVector(destination[parentFilter - this.activeOptions.Bounds.Y1], activeOptions - this.activeOptions.Bounds.X1, messageCount, this.parentFilter, 0, pathSet, namesInstance);
         }
 
         internal override void NavigateGroup(PdfRenderingSurface activeOptions, int parentFilter, int messageCount, int cancelID, int versionPosition, int pathSet, int namesInstance, IMaskRenderingSurface pathInitialized, int lastFilter)
