@@ -266,10 +266,10 @@ namespace MivaFen.Render.Xamarin.Mac
 						}
 					}
 					
-					// The pushed value is this section's own visibility, while contentVisible is
-					// ANDed so a hidden outer section keeps inner content hidden.
-					this.visibilityStack.Push(show);
+					// The pushed value is this section's visibility ANDed with contentVisible, so
+					// a hidden outer section keeps inner content hidden.
 					this.contentVisible &= show;
+					this.visibilityStack.Push(this.contentVisible);
 				}
 				return;
 			}
@@ -1752,14 +1752,18 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (ocgArray != null)
 					{
 						// read visibility for each layer
-						bool[] shows = new bool[ocgArray.Length];
+						List<bool> groupShows = new List<bool>();
 						
-						// Entries that are not dictionaries give null to IsGroupVisible, which
-						// reads from that value.
+						// Entries that are not dictionaries are skipped.
 						for (int i = 0; i < ocgArray.Length; i++)
 						{
-							shows[i] = this.IsGroupVisible(ocgArray[i] as PdfCosDictionary, renderTarget);
+							PdfCosDictionary ocgEntry = ocgArray[i] as PdfCosDictionary;
+							if (ocgEntry != null)
+							{
+								groupShows.Add(this.IsGroupVisible(ocgEntry, renderTarget));
+							}
 						}
+						bool[] shows = groupShows.ToArray();
 						
 						// the visibility policy combines the states of the individual layers
 						string policy = propertyList.GetKeyValueAsString(PdfNames.P, PathSite.ClearVector(3306));
