@@ -95,9 +95,9 @@ namespace MivaFen.Render.Xamarin.Mac {
 					this.position += offset;
 					break;
 				case SeekOrigin.End:
-					// SeekOrigin.End counts offset backwards from the end, so a positive offset
+					// SeekOrigin.End adds offset to the end, so a negative offset
 					// moves toward the start.
-					this.position = this.length - offset;
+					this.position = this.length + offset;
 					break;
 			}
 
