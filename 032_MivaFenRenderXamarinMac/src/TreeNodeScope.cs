@@ -757,7 +757,7 @@ namespace MivaFen.Render.Xamarin.Mac
             var maxCoordinateDownCoordinate = variableID.ProcessTemplate();
             var zValue = variableID.ProcessTemplate();
             categoryHeader.AttachFunction(curveColumnValue, 0, curveMinName, curveMaxImageInfo, maxCoordinateName, 0);
-            categoryHeader.AttachFunction(maxCoordinateRightCoordinate, 0, maxCoordinateDownCoordinate, 0, zValue, 0);
+            categoryHeader.AttachFunction(maxCoordinateRightCoordinate, 0, maxCoordinateDownCoordinate, -curveMaxImageInfo, zValue, 0);
             variableID.DisposeResource();
         }
 
@@ -785,9 +785,11 @@ namespace MivaFen.Render.Xamarin.Mac
             if (Math.Abs(aggregateRequestUri) > Math.Abs(activeSession))
             {
                 dxf = optionsActive;
+                dyf = -activeSession;
             }
             else
             {
+                dxf = -aggregateRequestUri;
                 dyf = optionsActive;
             }
             categoryHeader.AttachFunction(curveColumnValue, curveMinName, curveMaxImageInfo, maxCoordinateName, maxCoordinateRightCoordinate, maxCoordinateDownCoordinate);
@@ -810,7 +812,7 @@ namespace MivaFen.Render.Xamarin.Mac
             var optionsReady = variableID.ProcessTemplate();
             var nextLogValue = variableID.ProcessTemplate();
             categoryHeader.AttachFunction(curveColumnValue, curveMinName, curveMaxImageInfo, maxCoordinateName, maxCoordinateRightCoordinate, 0);
-            categoryHeader.AttachFunction(maxCoordinateDownCoordinate, 0, previousUriName, optionsReady, nextLogValue, 0);
+            categoryHeader.AttachFunction(maxCoordinateDownCoordinate, 0, previousUriName, optionsReady, nextLogValue, -(curveMinName + maxCoordinateName + optionsReady));
             variableID.DisposeResource();
         }
 
