@@ -69,7 +69,7 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (this.generatorDisposed == null && mask == null)
             {
-                this.generatorDisposed = new byte[num];
+                this.generatorDisposed = new byte[this.windowID];
             }
             this.messageLength = 2147483632;
             this.idLength = ymin;
