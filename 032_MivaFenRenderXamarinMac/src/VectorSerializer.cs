@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				dx * scale, dy * scale);
 
 			// Set the correct scale for each end point
-			if (scale > 1)
+			if (scale != 0 && scale != 1)
 			{
 				for (int i = 0; i < curves.Count; i++)
 				{
