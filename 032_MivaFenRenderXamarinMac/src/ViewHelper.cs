@@ -405,6 +405,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 if (coverage[coverageOffset + i] < 255)
                 {
+                    sa = (byte)((sa * coverage[coverageOffset + i] + 255) >> 8);
                     ss = (byte)((ss * coverage[coverageOffset + i] + 255) >> 8);
                 }
 
@@ -448,8 +449,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 if (coverage[coverageOffset + i] < 255)
                 {
-                    // Only the weight is scaled by coverage. The grey value ss stays unscaled.
+                    // The weight and the grey value ss are both scaled by coverage.
                     sa = (byte)((sa * coverage[coverageOffset + i] + 255) >> 8);
+                    ss = (byte)((ss * coverage[coverageOffset + i] + 255) >> 8);
                 }
 
                 if (sa == 0)
