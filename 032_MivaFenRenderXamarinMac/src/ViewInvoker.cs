@@ -299,6 +299,8 @@ namespace MivaFen.Render.Xamarin.Mac
         void CompleteConfigurePdfRenderingGraphicsState()
         {
             GraphicPath.ListDatabase();
+
+            ConfigurationPath = null;
         }
 
         /// <summary>
@@ -360,7 +362,7 @@ namespace MivaFen.Render.Xamarin.Mac
                             }
                         }
 
-                        m_ocEnabledStack.Push(setOC);
+                        m_ocEnabledStack.Push(setOC && m_ocEnabled);
 
                         // Visibility is inherited. A visible group nested inside a hidden one
                         // stays hidden, because the result is ANDed with the current state.
