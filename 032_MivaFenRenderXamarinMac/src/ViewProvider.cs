@@ -250,8 +250,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			while ((flags & 0x0020) != 0);
 
-			// These values carry over between components, so a component without its own scale or
-			// offset flags reuses the previous one.
+			// These values are reset for each component, so a component without its own scale or
+			// offset flags uses the identity transform.
 			double xScale = 1;
 			double scale01 = 0;
 			double scale10 = 0;
@@ -263,6 +263,13 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				compositeGlyph = compositeGlyphs[i];
 				int glyphIndex = compositeGlyph.GlyphIndex;
+
+				xScale = 1;
+				scale01 = 0;
+				scale10 = 0;
+				yScale = 1;
+				xOffset = 0;
+				yOffset = 0;
 
 				if ((compositeGlyph.Flags & 0x0002) == 0x0002)
 				{
