@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 x - this.surface.Bounds.X1,
                 length,
                 this.rowBuffer,
-                colorsOffset * 2,
+                0,
                 coverage,
                 coverageOffset);
         }
