@@ -116,17 +116,20 @@ namespace MivaFen.Render.Xamarin.Mac
             _currentRenderNode.URY += lineWidthToAdd;
 
             double transformedLLX, transformedLLY, transformedURX, transformedURY;
+            double transformedULX, transformedULY, transformedLRX, transformedLRY;
 
-            // Only these two corners are mapped through the CTM, in device space.
+            // All four corners are mapped through the CTM, in device space.
             graphicsState.CTM.TransformPoint(_currentRenderNode.LLX, _currentRenderNode.LLY, out transformedLLX, out transformedLLY);
             graphicsState.CTM.TransformPoint(_currentRenderNode.URX, _currentRenderNode.URY, out transformedURX, out transformedURY);
+            graphicsState.CTM.TransformPoint(_currentRenderNode.LLX, _currentRenderNode.URY, out transformedULX, out transformedULY);
+            graphicsState.CTM.TransformPoint(_currentRenderNode.URX, _currentRenderNode.LLY, out transformedLRX, out transformedLRY);
 
             // Min/Max reorders the corners when the CTM flips an axis. This keeps LL at or below
             // UR.
-            _currentRenderNode.LLX = Math.Min(transformedLLX, transformedURX);
-            _currentRenderNode.LLY = Math.Min(transformedLLY, transformedURY);
-            _currentRenderNode.URX = Math.Max(transformedLLX, transformedURX);
-            _currentRenderNode.URY = Math.Max(transformedLLY, transformedURY);
+            _currentRenderNode.LLX = Math.Min(Math.Min(transformedLLX, transformedURX), Math.Min(transformedULX, transformedLRX));
+            _currentRenderNode.LLY = Math.Min(Math.Min(transformedLLY, transformedURY), Math.Min(transformedULY, transformedLRY));
+            _currentRenderNode.URX = Math.Max(Math.Max(transformedLLX, transformedURX), Math.Max(transformedULX, transformedLRX));
+            _currentRenderNode.URY = Math.Max(Math.Max(transformedLLY, transformedURY), Math.Max(transformedULY, transformedLRY));
 
             _currentRenderNode.DisplayItem = path;
 
@@ -176,14 +179,17 @@ namespace MivaFen.Render.Xamarin.Mac
             path.GetBoundingBoxValues(ref _currentRenderNode.LLX, ref _currentRenderNode.LLY, ref _currentRenderNode.URX, ref _currentRenderNode.URY);
 
             double transformedLLX, transformedLLY, transformedURX, transformedURY;
+            double transformedULX, transformedULY, transformedLRX, transformedLRY;
 
             graphicsState.CTM.TransformPoint(_currentRenderNode.LLX, _currentRenderNode.LLY, out transformedLLX, out transformedLLY);
             graphicsState.CTM.TransformPoint(_currentRenderNode.URX, _currentRenderNode.URY, out transformedURX, out transformedURY);
+            graphicsState.CTM.TransformPoint(_currentRenderNode.LLX, _currentRenderNode.URY, out transformedULX, out transformedULY);
+            graphicsState.CTM.TransformPoint(_currentRenderNode.URX, _currentRenderNode.LLY, out transformedLRX, out transformedLRY);
 
-            _currentRenderNode.LLX = Math.Min(transformedLLX, transformedURX);
-            _currentRenderNode.LLY = Math.Min(transformedLLY, transformedURY);
-            _currentRenderNode.URX = Math.Max(transformedLLX, transformedURX);
-            _currentRenderNode.URY = Math.Max(transformedLLY, transformedURY);
+            _currentRenderNode.LLX = Math.Min(Math.Min(transformedLLX, transformedURX), Math.Min(transformedULX, transformedLRX));
+            _currentRenderNode.LLY = Math.Min(Math.Min(transformedLLY, transformedURY), Math.Min(transformedULY, transformedLRY));
+            _currentRenderNode.URX = Math.Max(Math.Max(transformedLLX, transformedURX), Math.Max(transformedULX, transformedLRX));
+            _currentRenderNode.URY = Math.Max(Math.Max(transformedLLY, transformedURY), Math.Max(transformedULY, transformedLRY));
 
             _currentRenderNode.DisplayItem = path;
 
