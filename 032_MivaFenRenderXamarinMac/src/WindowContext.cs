@@ -30,7 +30,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			// on it has a target.
 			parentKeywords = new Core.PdfRenderNode(Core.PdfRenderCommand.None);
 			parentKeywords.CTM = new PdfMatrix();
-			// Both fields point at the same node at first; only parentKeywords is replaced later
+			// Both fields point at the same node at first; both are replaced together later
 			// by XmlFileTable.
 			activeUrl = parentKeywords;
 		}
@@ -49,6 +49,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				// Setting this replaces the node that every later step reuses, so the next
 				// commands write into the given node.
 				parentKeywords = value;
+				activeUrl = value;
 			}
 		}
 		
@@ -59,8 +60,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			get
 			{
-				// activeUrl is set only in the constructor, so this returns the starting node even
-				// after parentKeywords changes.
+				// activeUrl is set along with parentKeywords, so this returns the node last given
+				// as the root.
 				return activeUrl;
 			}
 		}
