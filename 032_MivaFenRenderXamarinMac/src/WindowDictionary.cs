@@ -959,14 +959,14 @@ namespace MivaFen.Render.Xamarin.Mac
 
             path.RebuildProject(dx1, 0, dx2, dy2, dx3, 0);
 
-            path.RebuildProject(dx4, 0, dx5, 0, dx6, 0);
+            path.RebuildProject(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.AllocateToolbox();
         }
 
         /// <summary>
         /// The last point moves along whichever axis moved more in total. For example, summed dx 50
-        /// and dy 10 put m in x, leaving y 0.
+        /// and dy 10 put m in x, bringing y back to its start.
         /// </summary>
         void Flex1(XmlFileScope stack, ExtensibleGraphicPath path)
         {
@@ -1003,9 +1003,11 @@ namespace MivaFen.Render.Xamarin.Mac
             if (Math.Abs(dxSum) > Math.Abs(dySum))
             {
                 dx6 = m;
+                dy6 = -dySum;
             }
             else
             {
+                dx6 = -dxSum;
                 dy6 = m;
             }
 
@@ -1017,7 +1019,7 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// The second curve drops back by d2 in y, and both end points have y offset 0.
+        /// The second curve moves by d2 in y, and its end point returns to the starting height.
         /// </summary>
         void HFlex1(XmlFileScope stack, ExtensibleGraphicPath path)
         {
@@ -1041,7 +1043,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
             path.RebuildProject(dx1, dy1, dx2, dy2, dx3, 0);
 
-            path.RebuildProject(d, 0, d1, d2, d3, 0);
+            path.RebuildProject(d, 0, d1, d2, d3, -(dy1 + dy2 + d2));
 
             stack.AllocateToolbox();
         }
