@@ -81,6 +81,10 @@ namespace MivaFen.Render.Xamarin.Mac
                         path.ReplaceDockingPane();
                         position++;
                         break;
+
+                    default:
+                        position++;
+                        break;
                 }
             }
         }
