@@ -283,6 +283,12 @@ namespace MivaFen.Render.Xamarin.Mac
                 OtfCompositeGlyph otfCompositeGlyph2 = list[i];
                 otfCompositeGlyph = otfCompositeGlyph2;
                 num6 = otfCompositeGlyph.GlyphIndex;
+                num2 = 1.0;
+                xy = 0.0;
+                yx = 0.0;
+                num3 = 1.0;
+                num4 = 0.0;
+                num5 = 0.0;
                 // Bit 2 means the arguments are X and Y offsets rather than point numbers.
                 if ((otfCompositeGlyph.Flags & 2) == 2)
                 {
