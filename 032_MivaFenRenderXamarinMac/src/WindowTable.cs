@@ -90,13 +90,13 @@ namespace MivaFen.Render.Xamarin.Mac
 
 			byte[][] native = m_native.Bitmap;
 
-			// Packed pixels start at index 0, but the source offset is maskPixelOffset*2, so these
-			// line up only when that offset is 0.
+			// Packed pixels start at index 0, so the source offset is 0 whatever the mask
+			// pixel offset is.
 			dataCache.ShowComponent(native[y - m_native.Bounds.Y1],
 										x - m_native.Bounds.X1,
 										length,
 										m_packedPixelArray,
-										maskPixelOffset * 2,
+										0,
 										placeholder,
 										offset);
 		}
