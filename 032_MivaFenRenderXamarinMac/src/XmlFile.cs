@@ -398,8 +398,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					rb = namesAvailable[messageToken + 2 * wordCounter];
 					ab = namesAvailable[messageToken + 2 * wordCounter + 1];
 
-					// Only the source alpha is scaled here, not the grey value.
+					// The grey value and the source alpha are both scaled here.
 					if (parentFilter[nextMessage + wordCounter] < 255) {
+						rb = (byte)((rb * parentFilter[nextMessage + wordCounter] + 255) >> 8);
 						ab = (byte)((ab * parentFilter[nextMessage + wordCounter] + 255) >> 8);
 					}
 
@@ -438,8 +439,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				if (messageToken[parentFilter + wordCounter] != 0) {
 					ab = (byte)((namesAvailable >> 8) & 0xff);
 					rb = (byte)(namesAvailable & 0xff);
-					// The mask scales alpha only. Grey is used as stored.
+					// The mask scales grey and alpha alike.
 					if (messageToken[parentFilter + wordCounter] < 255) {
+						rb = (byte)((rb * messageToken[parentFilter + wordCounter] + 255) >> 8);
 						ab = (byte)((ab * messageToken[parentFilter + wordCounter] + 255) >> 8);
 					}
 
