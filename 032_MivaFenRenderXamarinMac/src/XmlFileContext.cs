@@ -37,6 +37,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 default:
                     this.mask = 255;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }
