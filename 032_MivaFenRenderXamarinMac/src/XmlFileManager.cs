@@ -59,7 +59,7 @@ namespace MivaFen.Render.Xamarin.Mac
             byte[][] rows = this.surface.Bitmap;
             // The x offset is doubled to match the two-byte pixel; for example x 7 with X1 2 gives
             // byte 10.
-            this.propStoreSet.CloneDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, colorOffset * 2, coverage, coverageOffset);
+            this.propStoreSet.CloneDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void DisconnectDevice(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
