@@ -144,14 +144,17 @@ namespace MivaFen.Render.Xamarin.Mac
 			parentKeywords.URY += offset;
 
 			double x1, y1, x2, y2;
-			// Only two opposite corners are transformed and then sorted with Min and Max; this
-			// ensures LL is below and left of UR even when the CTM flips an axis.
+			double x3, y3, x4, y4;
+			// All four corners are transformed and then sorted with Min and Max; this
+			// ensures LL is below and left of UR even when the CTM flips an axis or rotates.
 			state.CTM.TransformPoint(parentKeywords.LLX, parentKeywords.LLY, out x1, out y1);
 			state.CTM.TransformPoint(parentKeywords.URX, parentKeywords.URY, out x2, out y2);
-			parentKeywords.LLX = Math.Min(x1, x2);
-			parentKeywords.LLY = Math.Min(y1, y2);
-			parentKeywords.URX = Math.Max(x1, x2);
-			parentKeywords.URY = Math.Max(y1, y2);
+			state.CTM.TransformPoint(parentKeywords.LLX, parentKeywords.URY, out x3, out y3);
+			state.CTM.TransformPoint(parentKeywords.URX, parentKeywords.LLY, out x4, out y4);
+			parentKeywords.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			parentKeywords.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			parentKeywords.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			parentKeywords.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			parentKeywords.DisplayItem = path;
 			parentKeywords.CTM.UpdateFrom(state.CTM);
@@ -201,13 +204,15 @@ namespace MivaFen.Render.Xamarin.Mac
 			// fill does not reach past the path.
 			path.CleanNode(ref parentKeywords.LLX, ref parentKeywords.LLY, ref parentKeywords.URX, ref parentKeywords.URY);
 			
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 			state.CTM.TransformPoint(parentKeywords.LLX, parentKeywords.LLY, out x1, out y1);
 			state.CTM.TransformPoint(parentKeywords.URX, parentKeywords.URY, out x2, out y2);
-			parentKeywords.LLX = Math.Min(x1, x2);
-			parentKeywords.LLY = Math.Min(y1, y2);
-			parentKeywords.URX = Math.Max(x1, x2);
-			parentKeywords.URY = Math.Max(y1, y2);
+			state.CTM.TransformPoint(parentKeywords.LLX, parentKeywords.URY, out x3, out y3);
+			state.CTM.TransformPoint(parentKeywords.URX, parentKeywords.LLY, out x4, out y4);
+			parentKeywords.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			parentKeywords.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			parentKeywords.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			parentKeywords.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			parentKeywords.DisplayItem = path;
 			parentKeywords.CTM.UpdateFrom(state.CTM);
