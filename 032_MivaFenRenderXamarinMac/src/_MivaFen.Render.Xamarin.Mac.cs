@@ -526,7 +526,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				PdfCosName cmapName = ((PdfCosDictionary)(((PdfCosStream)encoding)))[PdfNames.CMapName] as PdfCosName;
 				if (cmapName != null) {
 					if (cmapName.Value == "Identity-V") {
-						service.PublishCommand = TeltanexTable.DeleteQueue ("101-UCS4-H");
+						service.PublishCommand = TeltanexTable.UncheckEmulator (false, 2);
 					} else if (cmapName.Value == "Identity-H") {
 						service.PublishCommand = TeltanexTable.UncheckEmulator (true, 2);
 					}
