@@ -42,9 +42,9 @@ namespace MivaFen.Render.Xamarin.Mac
                                         this.m_USA = 15; this.m_FR = (imgW + 1) / 2;
                                         break;
                                 default:
-                                        // At 8 bits the stride stays 0 from the default, so every
-                                        // y maps to the first row.
-                                        this.m_USA = 255; break;
+                                        // At 8 bits each pixel takes one byte, so the stride is
+                                        // the width.
+                                        this.m_USA = 255; this.m_FR = imgW; break;
                         }
                 }
 
