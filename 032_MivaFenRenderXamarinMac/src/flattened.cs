@@ -66,10 +66,10 @@ namespace MivaFen.Render.Xamarin.Mac {
             }
 
             e = this.nextData.Bitmap;
-            // The source offset is messageToken * 2 because it indexes the packed pair buffer. The
-            // destination offset is likewise doubled from pixels to bytes.
+            // The source offset is 0 because the packed pair buffer is filled from its start. The
+            // destination offset is doubled from pixels to bytes.
             this.parentFilter.ShowGroup(e[pathCache - this.nextData.Bounds.Y1], (nextData - this.nextData.Bounds.X1) * 2, managerAvailable,
-                this.pathCache, messageToken * 2, parentFilter,
+                this.pathCache, 0, parentFilter,
                 nextMessage);
         }
 
@@ -189,7 +189,7 @@ namespace MivaFen.Render.Xamarin.Mac {
             }
             this.parentFilter.ShowGroup(this.nextData.Bitmap, ((pathCache - this.nextData.Bounds.Y1) * this.nextData.nextMessage + (nextData - this
                 .nextData.Bounds.X1)) * 2, managerAvailable, this.pathCache,
-                messageToken * 2, parentFilter, nextMessage
+                0, parentFilter, nextMessage
                 );
         }
 
