@@ -48,7 +48,7 @@ namespace MivaFen.Actions
 
                     // The base insert is called to bypass the override, because the dictionary is
                     // already present in the array.
-                    base.InsertItem(i, action);
+                    base.InsertItem(Count, action);
                 }
             }
         }
@@ -87,7 +87,18 @@ namespace MivaFen.Actions
         /// <param name="action">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PdfAction action)
         {
+            PdfCosDictionary oldCosAction = this[index].CosAction;
             base.SetItem(index, action);
+
+            int cosIndex = cosActions.IndexOf(oldCosAction);
+            if (cosIndex != -1)
+            {
+                cosActions.Remove(oldCosAction);
+                if (cosActions.IndexOf(action.CosAction) == -1)
+                {
+                    cosActions.Insert(cosIndex, action.CosAction);
+                }
+            }
         }
 
         /// <summary>
