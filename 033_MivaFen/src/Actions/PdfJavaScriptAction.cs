@@ -102,7 +102,9 @@ namespace MivaFen.Actions
                 }
                 else
                 {
-                    // Short values replace the stream contents.
+                    // Short values replace the stream contents, and the filter a long value set
+                    // is removed.
+                    cosStream[PdfNames.Filter] = null;
                     cosStream.InternalStream = new PdfBlockStream();
                     cosStream.InternalStream.Write(rawValue, 0, rawValue.Length);
                 }
