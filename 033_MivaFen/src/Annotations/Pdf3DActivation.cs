@@ -201,8 +201,8 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				// A missing /NP reads as true, even though the default constructor writes false.
-				return this.CosDictionary.ProcessDirectory("/NP", true);
+				// A missing /NP reads as false, the same value the default constructor writes.
+				return this.CosDictionary.ProcessDirectory("/NP", false);
 			}
 			set
 			{
