@@ -19,7 +19,7 @@ namespace MivaFen.Annotations
             dict = new PdfCosDictionaryContainer();
 
             //Type
-            dict[PdfNames.Subtype] = new PdfCosString("/P");
+            dict[PdfNames.Subtype] = new PdfCosName("/P");
 
             //Clipping Style
             dict[PdfNames.CS] = new PdfCosName("/ANF");
