@@ -197,7 +197,7 @@ namespace MivaFen.Annotations
         ///</summary>
         public string DefaultViewName
         {
-            get { return dict.GetName("/DV", null); }
+            get { return dict[PdfNames.DV] is PdfCosString ? dict.GetKeyValueAsString(PdfNames.DV, null) : null; }
             set
             {
                 if (value != null)
