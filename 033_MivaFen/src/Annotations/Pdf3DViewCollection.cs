@@ -23,7 +23,7 @@ namespace MivaFen.Annotations
 				if (dictionary != null)
 				{
 					var view = new Pdf3DView(dictionary);
-					Add
+					Items.Add
 					(
 						view
 					);
