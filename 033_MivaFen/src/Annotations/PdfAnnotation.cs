@@ -734,6 +734,18 @@ namespace MivaFen.Annotations
 
             // find last content addition
             var cosContents = Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            if (cosContents == null)
+            {
+                // A single content stream (or its reference), or no contents at all, is turned
+                // into an array.
+                var singleContent = Page.ContentStreamContainer[PdfNames.Contents];
+                cosContents = new PdfCosArray();
+                if (singleContent != null)
+                {
+                    cosContents.Add(singleContent);
+                }
+                Page.ContentStreamContainer[PdfNames.Contents] = cosContents;
+            }
             // If more than one stream carries the marker, the last one found wins. Flattening
             // appends to that stream, so repeated flattens share one stream.
             for (int i = 0; i < cosContents.Length; i++)
