@@ -414,9 +414,9 @@ namespace MivaFen.Annotations
                                         xtw.WriteAttributeString("color", pg.ToRgbColor().CleanServer());
                                 }
 
-                                // The "{0:######}" format rounds to a whole number and writes an
-                                // empty string for zero.
-                                xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0:######}", _adapterBorder.Width));
+                                // The "{0:0.######}" format keeps up to six decimals and writes "0"
+                                // for zero.
+                                xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0:0.######}", _adapterBorder.Width));
 
                                 var dashPattern = _adapterBorder.DashPattern;
 
