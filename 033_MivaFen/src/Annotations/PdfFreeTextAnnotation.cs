@@ -612,8 +612,8 @@ namespace MivaFen.Annotations
 
 			PdfColor interiorColor = InteriorColor;
 			if (interiorColor != null) xtw.WriteAttributeString("color", interiorColor.ToRgbColor().CleanServer());
-			// The width is written rounded to a whole number; 2.4 is written as "2".
-			xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0:######}", BorderWidth));
+			// The width is written with up to six decimals; 2.4 is written as "2.4".
+			xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0:0.######}", BorderWidth));
 			xtw.WriteAttributeString("rotation", Rotation.ToString());
 		}
 
