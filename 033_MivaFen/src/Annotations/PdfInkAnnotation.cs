@@ -325,7 +325,7 @@ namespace MivaFen.Annotations
                 // Only runs when no appearance stream exists, so a stored appearance keeps its own
                 // Rect. Otherwise Rect grows to the stroke extent plus a 25-unit margin when the
                 // lowest or highest stroke corner falls outside the current rectangle.
-                if ((flag && !rectangle.IsPointInRectangle(num, num2)) || !rectangle.IsPointInRectangle(num3, num4))
+                if (flag && (!rectangle.IsPointInRectangle(num, num2) || !rectangle.IsPointInRectangle(num3, num4)))
                 {
                     UpdateQueue[PdfNames.Rect] = new PdfCosArray(new double[] { num - 25, num2 - 25, num3 + 25, num4 + 25 });
                 }
