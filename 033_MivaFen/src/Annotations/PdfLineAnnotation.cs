@@ -47,10 +47,15 @@ namespace MivaFen.Annotations
 			PdfCosDictionary BS = dictionary[PdfNames.BS] as PdfCosDictionary;
 			if ( BS != null || dictionary[PdfNames.C] != null )
 			{
-				// The border is created only when a BS dictionary or a C entry exists. Otherwise
-				// the border stays null.
+				// The border is read from the BS dictionary when one exists. Otherwise a default
+				// border is used.
 				border =BS !=null ? new PdfAnnotationBorder(BS) : new PdfAnnotationBorder();
                 border.HideRegistry = this;
+			}
+			else
+			{
+				border = new PdfAnnotationBorder();
+				border.HideRegistry = this;
 			}
 		}
 
@@ -749,8 +754,8 @@ namespace MivaFen.Annotations
             {
                 if (L.Length == 4)
                 {
-                    xtw.WriteAttributeString("start", String.Format(CultureInfo.InvariantCulture, "{0:######},{1:######}", L.GetElementAsNumber(0), L.GetElementAsNumber(1)));
-                    xtw.WriteAttributeString("end", String.Format(CultureInfo.InvariantCulture, "{0:######},{1:######}", L.GetElementAsNumber(2), L.GetElementAsNumber(3)));
+                    xtw.WriteAttributeString("start", String.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", L.GetElementAsNumber(0), L.GetElementAsNumber(1)));
+                    xtw.WriteAttributeString("end", String.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", L.GetElementAsNumber(2), L.GetElementAsNumber(3)));
                 }
             }
 
@@ -780,8 +785,8 @@ namespace MivaFen.Annotations
 
             if (node.Attributes.TryGetValue(nameCache.GetName("start"), out value))
             {
-                // The value is expected as "x,y". Empty pieces are dropped before indexing.
-                String[] startarray = value.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                // The value is expected as "x,y". Empty pieces are kept, and each reads as zero.
+                String[] startarray = value.Split(new Char[] { ',' }, StringSplitOptions.None);
                 Double start_x;
                 Double start_y;
                 Double.TryParse(startarray[0], NumberStyles.Float, CultureInfo.InvariantCulture, out start_x);
@@ -795,7 +800,7 @@ namespace MivaFen.Annotations
 
             if (node.Attributes.TryGetValue(nameCache.GetName("end"), out value))
             {
-                string[] endarray = value.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] endarray = value.Split(new Char[] { ',' }, StringSplitOptions.None);
                 Double end_x;
                 Double end_y;
                 bool foo = Double.TryParse(endarray[0], NumberStyles.Float, CultureInfo.InvariantCulture, out end_x);
