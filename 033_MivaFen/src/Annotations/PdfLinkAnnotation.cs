@@ -636,7 +636,7 @@ namespace MivaFen.Annotations
 			string strDashes;
 			if (node.Attributes.TryGetValue(idxSchemaNames.GetName("dashes"), out strDashes))
 			{
-				string[] dots = strDashes.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				string[] dots = strDashes.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
 				double[] dashes = new double[dots.Length];
 				for (int i = 0; i < dots.Length; i++)
@@ -671,9 +671,8 @@ namespace MivaFen.Annotations
 				case "Push": this.HighlightStyle = PdfLinkAnnotationHighlightStyle.Push; break;
 			}
 
-			// Children are applied in document order. A Dest is written straight into /Dest
-			// without updating the Destination property, while a later OnActivation goes through
-			// Action, which clears /Dest.
+			// Children are applied in document order. A Dest goes through Destination, which
+			// clears /A, while a later OnActivation goes through Action, which clears /Dest.
 			for (int i = 0; i < node.ChildNodes.Count; i++)
 			{
 				if (node.ChildNodes[i].Name.Value == "Dest")
@@ -681,7 +680,28 @@ namespace MivaFen.Annotations
 					if (node.ChildNodes[i].ChildNodes.Count > 0)
 					{
 						PdfCosObject pageList = ReadXFDFDestination(node.ChildNodes[i].ChildNodes[0], idxSchemaNames);
-						UpdateQueue[PdfNames.Dest] = pageList;
+						PdfCosArray destinationArray = pageList as PdfCosArray;
+						PdfCosString destinationString = pageList as PdfCosString;
+						PdfCosName destinationName = pageList as PdfCosName;
+						PdfNamedDestination namedDestination = new PdfNamedDestination();
+						if (destinationArray != null)
+						{
+							this.Destination = new PdfPageNumberDestination(destinationArray);
+						}
+						else if (destinationString != null)
+						{
+							namedDestination.ExtractResource = destinationString;
+							this.Destination = namedDestination;
+						}
+						else if (destinationName != null)
+						{
+							namedDestination.ExtractResource = destinationName;
+							this.Destination = namedDestination;
+						}
+						else
+						{
+							this.Destination = null;
+						}
 					}
 				}
 
