@@ -451,8 +451,8 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
-        /// Draws the annotation into the page content and then removes it from the page. The page's
-        /// Contents must be an array, otherwise this throws.
+        /// Draws the annotation into the page content and then removes it from the page. A single
+        /// Contents stream, or none, is first turned into an array.
         /// </summary>
         public virtual void Flatten(PdfStructureElement structureElement)
         {
@@ -460,13 +460,23 @@ namespace MivaFen.Annotations
             PdfCosStream pageContent = null;
             bool newPageContent = true;
             PdfCosArray contents = this.Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            if (contents == null)
+            {
+                PdfCosObject singleContent = this.Page.ContentStreamContainer[PdfNames.Contents];
+                contents = new PdfCosArray();
+                if (singleContent != null)
+                {
+                    contents.Add(singleContent);
+                }
+                this.Page.ContentStreamContainer[PdfNames.Contents] = contents;
+            }
 
             // The content stream tagged with the marker key and value is reused. If several match,
             // the last one wins.
             for (int i = 0; i < contents.Length; i++)
             {
                 PdfCosStream contentStream = contents[i] as PdfCosStream;
-                if (contentStream.GetKeyValueAsString(ConditionProvider.TypeName, "") ==
+                if (contentStream != null && contentStream.GetKeyValueAsString(ConditionProvider.TypeName, "") ==
                                 ConditionProvider.AnnotationsLayer.Value)
                 {
                     pageContent = contentStream;
