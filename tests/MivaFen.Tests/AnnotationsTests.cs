@@ -168,5 +168,24 @@ namespace MivaFen.Tests
             Assert.Equal(2, ink.Points[0].Length);
             Assert.Equal(12, ((PdfFreeTextAnnotation)loaded.Pages[0].Annotations[1]).Font.Size);
         }
+
+        [Fact]
+        public void AnnotationFlattensOnPageWithSingleContentStream()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            Add(page, new PdfSquareAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 140, 80, 40));
+            MivaFen.Core.Cos.PdfCosArray contents = (MivaFen.Core.Cos.PdfCosArray)page.CosDictionary["/Contents"];
+            page.CosDictionary["/Contents"] = contents[contents.Length - 1];
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+
+            PdfFixedDocument loaded = new PdfFixedDocument(new MemoryStream(ms.ToArray()), new PdfDocumentFeatures { EnablePageAnnotations = true });
+            loaded.Pages[0].Annotations[0].Flatten();
+
+            Assert.Empty(loaded.Pages[0].Annotations);
+            // The page body stays first, the annotation's drawing follows it.
+            Assert.Equal(2, ((MivaFen.Core.Cos.PdfCosArray)loaded.Pages[0].CosDictionary["/Contents"]).Length);
+        }
     }
 }
