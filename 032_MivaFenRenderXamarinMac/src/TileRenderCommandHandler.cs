@@ -129,8 +129,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
             this.currentNode.Flags = 0;
 
-            // The path widens the node's existing LLX/LLY/URX/URY by reference, so the result
-            // depends on the values already held by the shared node.
+            // The path sets the node's LLX/LLY/URX/URY by reference, starting from its own
+            // sentinels, so nothing held by the shared node carries over.
             path.IncreasePartition(ref this.currentNode.LLX, ref this.currentNode.LLY, ref this.currentNode.URX, ref this.currentNode.URY);
 
             // With a line width of 4, each side grows by 2 before the transform.
