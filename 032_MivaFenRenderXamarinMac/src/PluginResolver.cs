@@ -402,8 +402,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <summary>
 		/// Looks up a glyph for a character code, trying the code offset by 61440 (0xF000) when the
 		/// plain code has no mapping and the offset code stays within 65535, as with code 65 also
-		/// trying 61505. Code 8943 falls back to
-		/// 8230. Returns 0 when nothing matches.
+		/// trying 61505. Code 8943 falls back to 8230. Returns 0 when nothing matches.
 		/// </summary>
 		internal int RegisterContext(int dataAvailable)
 		{
