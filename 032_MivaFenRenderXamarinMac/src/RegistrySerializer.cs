@@ -260,7 +260,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						// The new section is drawn only if the sections around it are also drawn.
 						// A hidden parent therefore hides every child.
 						this.containerLength = (flag && this.containerLength);
-						// The flag is pushed for every BDC, even when the lookup fails, so each
+						// The combined flag is pushed for every BDC, even when the lookup fails, so each
 						// EMC always has a matching entry to pop.
 						this.firstTimer.Push(this.containerLength);
 					}
