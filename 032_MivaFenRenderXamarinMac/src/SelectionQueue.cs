@@ -72,8 +72,8 @@ namespace MivaFen.Render.Xamarin.Mac
         internal static int OrderBuilder(int x, int v)
         {
             int uv = v << 1;
-            // Below the midpoint v is doubled and multiplied; above it the doubled value goes
-            // through the complement form, so the result stays in 0..255.
+            // Below the midpoint v is doubled and multiplied; above it the doubled value less 255
+            // goes through the complement form, so the result stays in 0..255.
             if (v <= 0x7F)
             {
                 return RemoveEditor(x, uv);
