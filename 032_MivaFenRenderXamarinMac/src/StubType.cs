@@ -303,7 +303,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
                         int alphaProduct = srcAlpha * dstAlpha;
-                        // Non-premultiplied form of the same blend with the destination taken as
+                        // Premultiplied form of the same blend with the destination taken as
                         // opaque. At dst=255 the first branch reduces to sa*255 - 2*0 +
                         // d*(255-sa), which keeps the destination's full value.
                         dstRed = (byte)((2 * dstRed >= dstAlpha ? alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255 >> 8 : 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha >> 8));
