@@ -75,8 +75,8 @@ namespace MivaFen.Render.Xamarin.Mac
                             // multiplies, 2 * s * d. Otherwise it screens, sa * da - 2 * (da - d)
                             // * (sa - s). Both branches add s * (1 - da) + d * (1 - sa), and the
                             // sum is divided by 256 with rounding up. In the screen branch (da -
-                            // d) and (sa - s) can be negative. The formula takes s premultiplied by
-                            // the masked sa, so s never exceeds sa.
+                            // d) can be negative. The formula takes s premultiplied by the masked
+                            // sa, so s never exceeds sa.
                             sr = (byte)((sr * sa + 255) >> 8);
                             sg = (byte)((sg * sa + 255) >> 8);
                             sb = (byte)((sb * sa + 255) >> 8);
