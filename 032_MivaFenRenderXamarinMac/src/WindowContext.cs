@@ -30,8 +30,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			// on it has a target.
 			parentKeywords = new Core.PdfRenderNode(Core.PdfRenderCommand.None);
 			parentKeywords.CTM = new PdfMatrix();
-			// Both fields point at the same node at first; both are replaced together later
-			// by XmlFileTable.
+			// Both fields point at the same node at first; the TestServer setter later replaces
+			// both together.
 			activeUrl = parentKeywords;
 		}
 
