@@ -938,8 +938,8 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Horizontal flex: only the middle control point moves in y, and both curves end at the
-        /// starting height.
+        /// Horizontal flex: the first curve rises by dy2 in y and the second drops back by dy2, so
+        /// the flex ends at the starting height.
         /// </summary>
         void HFlex(XmlFileScope stack, ExtensibleGraphicPath path)
         {
