@@ -147,14 +147,18 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
-                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            byte pr = (byte)((sr * sa + 255) >> 8);
+                            byte pg = (byte)((sg * sa + 255) >> 8);
+                            byte pb = (byte)((sb * sa + 255) >> 8);
+                            dr = (byte)(((2 * pr < sa) ? 2 * pr * dr + pr * invDa + dr * invSa
+                                : alphaProduct - 2 * (da - dr) * (sa - pr) + pr * invDa + dr * invSa + 255) >> 8);
 
-                            dg = (byte)(((2 * sg < sa) ? 2 * sg * dg + sg * invDa + dg * invSa
-                                : alphaProduct - 2 * (da - dg) * (sa - sg) + sg * invDa + dg * invSa + 255) >> 8);
+                            dg = (byte)(((2 * pg < sa) ? 2 * pg * dg + pg * invDa + dg * invSa
+                                : alphaProduct - 2 * (da - dg) * (sa - pg) + pg * invDa + dg * invSa + 255) >> 8);
 
-                            db = (byte)(((2 * sb < sa) ? 2 * sb * db + sb * invDa + db * invSa
-                                : alphaProduct - 2 * (da - db) * (sa - sb) + sb * invDa + db * invSa + 255) >> 8);
+                            db = (byte)(((2 * pb < sa) ? 2 * pb * db + pb * invDa + db * invSa
+                                : alphaProduct - 2 * (da - db) * (sa - pb) + pb * invDa + db * invSa + 255) >> 8);
 
                             da = (byte)(sa + da - ((sa * da + 255) >> 8));
 
@@ -216,8 +220,11 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            // The same hard light formula as the packed overload, but here
-                            // out-of-range sums keep only their low 8 bits.
+                            // The same hard light formula as the packed overload, on s premultiplied
+                            // by the masked sa.
+                            sr = (byte)((sr * sa + 255) >> 8);
+                            sg = (byte)((sg * sa + 255) >> 8);
+                            sb = (byte)((sb * sa + 255) >> 8);
                             dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
 
@@ -286,14 +293,18 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
-                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            byte pr = (byte)((sr * sa + 255) >> 8);
+                            byte pg = (byte)((sg * sa + 255) >> 8);
+                            byte pb = (byte)((sb * sa + 255) >> 8);
+                            dr = (byte)(((2 * pr < sa) ? 2 * pr * dr + pr * invDa + dr * invSa
+                                : alphaProduct - 2 * (da - dr) * (sa - pr) + pr * invDa + dr * invSa + 255) >> 8);
 
-                            dg = (byte)(((2 * sg < sa) ? 2 * sg * dg + sg * invDa + dg * invSa
-                                : alphaProduct - 2 * (da - dg) * (sa - sg) + sg * invDa + dg * invSa + 255) >> 8);
+                            dg = (byte)(((2 * pg < sa) ? 2 * pg * dg + pg * invDa + dg * invSa
+                                : alphaProduct - 2 * (da - dg) * (sa - pg) + pg * invDa + dg * invSa + 255) >> 8);
 
-                            db = (byte)(((2 * sb < sa) ? 2 * sb * db + sb * invDa + db * invSa
-                                : alphaProduct - 2 * (da - db) * (sa - sb) + sb * invDa + db * invSa + 255) >> 8);
+                            db = (byte)(((2 * pb < sa) ? 2 * pb * db + pb * invDa + db * invSa
+                                : alphaProduct - 2 * (da - db) * (sa - pb) + pb * invDa + db * invSa + 255) >> 8);
 
                             da = (byte)(sa + da - ((sa * da + 255) >> 8));
 
@@ -348,6 +359,10 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            sr = (byte)((sr * sa + 255) >> 8);
+                            sg = (byte)((sg * sa + 255) >> 8);
+                            sb = (byte)((sb * sa + 255) >> 8);
                             // With da at 255, the s * (1 - da) term is always zero.
                             dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
                                 : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
@@ -411,14 +426,18 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            dr = (byte)(((2 * sr < sa) ? 2 * sr * dr + sr * invDa + dr * invSa
-                                : alphaProduct - 2 * (da - dr) * (sa - sr) + sr * invDa + dr * invSa + 255) >> 8);
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            byte pr = (byte)((sr * sa + 255) >> 8);
+                            byte pg = (byte)((sg * sa + 255) >> 8);
+                            byte pb = (byte)((sb * sa + 255) >> 8);
+                            dr = (byte)(((2 * pr < sa) ? 2 * pr * dr + pr * invDa + dr * invSa
+                                : alphaProduct - 2 * (da - dr) * (sa - pr) + pr * invDa + dr * invSa + 255) >> 8);
 
-                            dg = (byte)(((2 * sg < sa) ? 2 * sg * dg + sg * invDa + dg * invSa
-                                : alphaProduct - 2 * (da - dg) * (sa - sg) + sg * invDa + dg * invSa + 255) >> 8);
+                            dg = (byte)(((2 * pg < sa) ? 2 * pg * dg + pg * invDa + dg * invSa
+                                : alphaProduct - 2 * (da - dg) * (sa - pg) + pg * invDa + dg * invSa + 255) >> 8);
 
-                            db = (byte)(((2 * sb < sa) ? 2 * sb * db + sb * invDa + db * invSa
-                                : alphaProduct - 2 * (da - db) * (sa - sb) + sb * invDa + db * invSa + 255) >> 8);
+                            db = (byte)(((2 * pb < sa) ? 2 * pb * db + pb * invDa + db * invSa
+                                : alphaProduct - 2 * (da - db) * (sa - pb) + pb * invDa + db * invSa + 255) >> 8);
 
                             // Write the destination pixel
                             firstFilter[activeUrl + (3 * sourceX)] = dr;
@@ -465,6 +484,8 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            sc = (byte)((sc * sa + 255) >> 8);
                             // Hard light on the single gray channel. With da fixed at 255 the
                             // invDa term is always zero.
                             dc = (byte)(((2 * sc < sa) ? 2 * sc * dc + sc * invDa + dc * invSa
@@ -515,8 +536,10 @@ namespace MivaFen.Render.Xamarin.Mac
                             // this is s.a * d.a
                             int alphaProduct = sa * da;
 
-                            dc = (byte)(((2 * sc < sa) ? 2 * sc * dc + sc * invDa + dc * invSa
-                                : alphaProduct - 2 * (da - dc) * (sa - sc) + sc * invDa + dc * invSa + 255) >> 8);
+                            // s premultiplied by the masked sa, as in the packed overload.
+                            byte pc = (byte)((sc * sa + 255) >> 8);
+                            dc = (byte)(((2 * pc < sa) ? 2 * pc * dc + pc * invDa + dc * invSa
+                                : alphaProduct - 2 * (da - dc) * (sa - pc) + pc * invDa + dc * invSa + 255) >> 8);
 
                             // Write the destination pixel
                             firstFilter[activeUrl + sourceX] = dc;
