@@ -14,8 +14,6 @@ namespace MivaFen.Render.Uwp
     {
         internal SolutionAttribute(int width, int height) : this(0, 0, width, height)
         {
-            // This runs after the chained constructor, which has set the alpha flag already.
-            this.hasAlphaChannel = true;
         }
 
         internal SolutionAttribute()
