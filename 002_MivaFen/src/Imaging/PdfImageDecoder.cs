@@ -627,16 +627,9 @@ namespace MivaFen.Imaging {
 								sepPdfColor.ConvertToRgb(sepVal, 0, palette, 4);
 								palette[7] = 255;
 								break;
-							case 8:
-								palette = new byte[1024];
-								for (int i = 0; i < 256; i++) {
-									sepVal[0] = i / 255.0;
-									sepPdfColor.ConvertToRgb(sepVal, 0, palette, i * 4);
-									palette[i * 4 + 3] = 255;
-								}
-								break;
 							case 2:
 							case 4:
+							case 8:
 								int levels = 1 << image.BitsPerComponent;
 								palette = new byte[levels * 4];
 								for (int i = 0; i < levels; i++) {
@@ -702,10 +695,10 @@ namespace MivaFen.Imaging {
 									int sourceOffset = (i * strideBytes + j) * colorComponentCount;
 									for (int k = 0; k < colorComponentCount; k++)
 										nval[k] = pixelRow[sourceOffset + k] / 255.0;
-									rgb[(i * strideBytes + j) * pixelSize + pixelSize - 1] = 255;
-									deviceNPdfColor.ConvertToRgb(nval, 0, rgb, (i * strideBytes + j) * pixelSize);
+									int pixelIndex = (i * strideBytes + j) * pixelSize;
+									rgb[pixelIndex + pixelSize - 1] = 255;
+									deviceNPdfColor.ConvertToRgb(nval, 0, rgb, pixelIndex);
 									if (bgra) {
-										int pixelIndex = (i * strideBytes + j) * pixelSize;
 										byte temp = rgb[pixelIndex];
 										rgb[pixelIndex] = rgb[pixelIndex + 2];
 										rgb[pixelIndex + 2] = temp;
