@@ -186,17 +186,24 @@ namespace MivaFen.Tests
             Assert.Null(PdfImage.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("not an image at all"))));
         }
 
+        // A one-row image XObject with the given width, bits per component, colour space and samples.
+        static Core.Cos.PdfCosStream ImageObject(int width, int bits, Core.Cos.PdfCosName colorSpace, byte[] samples)
+        {
+            var image = new Core.Cos.PdfCosStream();
+            image[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(width);
+            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
+            image[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(bits);
+            image[Core.PdfNames.ColorSpace] = colorSpace;
+            image.InternalStream = new Core.PdfBlockStream(new MemoryStream(samples));
+            return image;
+        }
+
         [Fact]
         public void ColorKeyMaskHidesOnlyTheKeyedPixelsWhenDecodedForSpeed()
         {
             // Two RGB pixels; the key [5 15 150 250 0 255] covers the first one only.
-            var image = new Core.Cos.PdfCosStream();
-            image[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(2);
-            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
-            image[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(8);
-            image[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceRGB;
+            var image = ImageObject(2, 8, Core.PdfNames.DeviceRGB, new byte[] { 10, 200, 30, 200, 10, 30 });
             image[Core.PdfNames.Mask] = new Core.Cos.PdfCosArray(5, 15, 150, 250, 0, 255);
-            image.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 10, 200, 30, 200, 10, 30 }));
 
             var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
             byte[] rgba = ((Core.PdfImageStream)decoded.ImageStream).Strips[0];
@@ -207,19 +214,8 @@ namespace MivaFen.Tests
         public void TwoBitGrayWithSoftMaskBecomesRgbaWhenDecodedForSpeed()
         {
             // Three 2-bit gray pixels 0, 1, 3 and a soft mask 255, 128, 0.
-            var mask = new Core.Cos.PdfCosStream();
-            mask[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(3);
-            mask[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
-            mask[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(8);
-            mask[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
-            mask.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 255, 128, 0 }));
-            var image = new Core.Cos.PdfCosStream();
-            image[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(3);
-            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
-            image[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(2);
-            image[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
-            image[Core.PdfNames.SMask] = mask;
-            image.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 0x1C }));
+            var image = ImageObject(3, 2, Core.PdfNames.DeviceGray, new byte[] { 0x1C });
+            image[Core.PdfNames.SMask] = ImageObject(3, 8, Core.PdfNames.DeviceGray, new byte[] { 255, 128, 0 });
 
             var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
             Assert.Equal(new byte[] { 0, 0, 0, 255, 85, 85, 85, 128, 255, 255, 255, 0 }, ((Core.PdfImageStream)decoded.ImageStream).Strips[0]);
