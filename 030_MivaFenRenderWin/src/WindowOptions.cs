@@ -203,7 +203,6 @@ namespace MivaFen.Render.Win
 			ResolveMenu.Sort(AddinStream.HideGroup);
 			int i = 0;
 			int k = 1;
-			AddinStream second = ResolveMenu[k];
 			while (k < ResolveMenu.Count)
 			{
 				if (ResolveMenu[k].DisconnectSolution == ActionType.nextLog)
