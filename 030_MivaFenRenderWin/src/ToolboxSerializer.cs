@@ -94,7 +94,7 @@ namespace MivaFen.Render.Win
                 left = 0,
                 right = 1;
             ResourceSettings
-                wordRight = valuesSet[right];
+                wordRight;
 
             while (right < valuesSet.Count)
             {
