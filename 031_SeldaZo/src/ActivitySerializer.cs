@@ -134,8 +134,6 @@ namespace SeldaZo
 
             int next = 1;
 
-            ControlHelper second = m_Segments[next];
-
             while (next < m_Segments.Count)
             {
                 if (m_Segments[next].RemoveStream == AssemblyAttribute.syncObjectLength)
