@@ -107,7 +107,6 @@ namespace SeldaZo {
 			this.activeValues.Sort(logCompare);
 			int num = 0;
 			int num2 = 1;
-			ReferenceOptions activeValues2 = this.activeValues[num2];
 			while (num2 < this.activeValues.Count) {
 				if (this.activeValues[num2].DetachTeltanex == VectorLayout.nextTimer) {
 					this.activeValues[++num] = this.activeValues[num2];
