@@ -116,11 +116,9 @@ namespace SeldaZo
 			// list.
 			int outputIndex = 0;
 			int index = 1;
-			EmulatorCollection lookup;
 			for (; index < this.mappings.Count; ++index)
 			{
-				lookup = this.mappings[index];
-				if (lookup.LoadDomain == Toolbox.colorHandle)
+				if (this.mappings[index].LoadDomain == Toolbox.colorHandle)
 				{
 					this.mappings[++outputIndex] = this.mappings[index];
 				}
