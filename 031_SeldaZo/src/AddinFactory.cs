@@ -362,11 +362,7 @@ namespace SeldaZo
 
                     // After the pop, isVisible becomes the combination of all remaining
                     // entries. With an empty stack it becomes true.
-                    isVisible = true;
-                    foreach (bool entry in visibilityStack)
-                    {
-                        isVisible = isVisible && entry;
-                    }
+                    isVisible = !visibilityStack.Contains(false);
                 }
             }
 
