@@ -99,15 +99,13 @@ namespace SeldaZo
 
             var cff = this.font.GetFontTable(0x43464620) as OtfCffTable;
 
+            this.LoadMetrics();
+
             if (cff != null)
             {
-                this.LoadMetrics();
-
                 return cff.TableData;
             }
 
-            this.LoadMetrics();
-            
             return null;
         }
 
