@@ -38,9 +38,8 @@ namespace SeldaZo
             System.Windows.Media.PathFigure figure = null;
 
             GraphicPathItem item = graphicPath.Start;
-            // Computed up front and again after each Close; each move-to below recomputes it for
-            // its own subpath before setting IsClosed.
-            GraphicPathItem closeItem = AllocateCommand(item);
+            // Each move-to below computes it for its own subpath before setting IsClosed.
+            GraphicPathItem closeItem;
 
             while (item != null)
             {
@@ -149,13 +148,6 @@ namespace SeldaZo
 
                         lastX = x2;
                         lastY = y2;
-                        break;
-
-                    // Looks for the next Close from the item after this one, so the next figure's
-                    // IsClosed reflects only later commands.
-                    case 6: // close subpath
-
-                        closeItem = AllocateCommand(item.Next);
                         break;
                 }
 
