@@ -225,10 +225,10 @@ namespace SeldaZo
               }
             }
           }
-          this.windowList.Push(filterEnabled && this.messageLength);
           // ANDed with the current flag so that content nested inside a hidden section stays
           // hidden even if its own layer is on.
           this.messageLength = filterEnabled && this.messageLength;
+          this.windowList.Push(this.messageLength);
         }       
       }
       else if (op == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.BeginMarkedContent)
