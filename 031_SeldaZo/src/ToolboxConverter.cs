@@ -215,7 +215,6 @@ namespace SeldaZo {
                     if (area != 0) {
                         // opacity scales the winding count before the even-odd fold, so under
                         // even-odd it also changes the fold result.
-                        scaledCover = (int)(cover * opacity);
                         var alpha = this.ViewXmlFile((int)(((cover << 9) - area) * opacity), binary);
                         if (alpha != 0) {
                             scanline.RegisterMemory(x, alpha);
