@@ -142,7 +142,7 @@ namespace SeldaZo
 			lockMap.Sort(ProjectScope.SelectControl);
 			int target = 0;
 			int source = 1;
-			ProjectScope stubRange2 = lockMap[source];
+			ProjectScope stubRange2;
 			for (; source < lockMap.Count; source++)
 			{
 				stubRange2 = lockMap[source];
