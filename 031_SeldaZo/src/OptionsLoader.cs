@@ -93,7 +93,6 @@ namespace SeldaZo
             int adapterlist = 0;
 
             int i = 1;
-            SeldaZo.BookmarkToken vmappingN = firstFont[i];
 
             for (; i < this.firstFont.Count; i++)
             {
