@@ -16,8 +16,6 @@ namespace SeldaZo
         internal PdfGrayRenderingSurface(int width, int height)
             : this(0, 0, width, height)
         {
-            // This constructor runs after AddRegistry and marks the surface as having alpha.
-            this.hasAlphaChannel = true;
         }
 
         /// <summary>
