@@ -86,8 +86,6 @@ namespace MivaFen.Render.Xamarin.Mac
          int io = 0;
          int pt = 1;
 
-         OptionsInvoker nextUnit = colorHandle[pt];
-
          for (; pt < colorHandle.Count; ++pt)
          {
             if (colorHandle[pt].IncreasePartition == Pane.keywordsLength)
