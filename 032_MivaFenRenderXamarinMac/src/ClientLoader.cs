@@ -107,10 +107,9 @@ namespace MivaFen.Render.Xamarin.Mac
             _sortedRanges.Sort(PluginConverter.DisposeResource);
             int j = 0;
             int i = 1;
-            PluginConverter rcurrent;
             for (; i < _sortedRanges.Count; i++)
             {
-                rcurrent = _sortedRanges[i];
+                PluginConverter rcurrent = _sortedRanges[i];
                 if (rcurrent.CleanNode == AssistantConverter.parentKeywords)
                 {
                     _sortedRanges[++j] = _sortedRanges[i];
