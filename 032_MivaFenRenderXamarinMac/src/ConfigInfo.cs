@@ -303,11 +303,10 @@ namespace MivaFen.Render.Xamarin.Mac
 						}
 					}
 					
-					display = display && isContentVisible;
-					markedContentVisibility.Push(display);
 					// Content inside a hidden group stays hidden even when an inner group is
 					// visible, because visibility is ANDed with the enclosing value.
 					isContentVisible = display && isContentVisible;
+					markedContentVisibility.Push(isContentVisible);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
