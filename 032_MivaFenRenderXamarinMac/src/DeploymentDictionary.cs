@@ -282,24 +282,18 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			while ((flags & 0x20) != 0);
 
-			double xScale1 = 1.0;
-			double xScale01 = 0.0;
-			double xScale10 = 0.0;
-			double xScale2 = 1.0;
-			double arg1 = 0.0;
-			double arg2 = 0.0;
 			int contourNumber;
 			int i = 0;
 			for (; i < points.Count; i++)
 			{
 				composComponent = points[i];
 				contourNumber = composComponent.GlyphIndex;
-				xScale1 = 1.0;
-				xScale01 = 0.0;
-				xScale10 = 0.0;
-				xScale2 = 1.0;
-				arg1 = 0.0;
-				arg2 = 0.0;
+				double xScale1 = 1.0;
+				double xScale01 = 0.0;
+				double xScale10 = 0.0;
+				double xScale2 = 1.0;
+				double arg1 = 0.0;
+				double arg2 = 0.0;
 
 				if ((composComponent.Flags & 0x2) == 0x2)
 				{
