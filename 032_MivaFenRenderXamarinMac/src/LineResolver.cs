@@ -232,25 +232,18 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
             } while ((flags & 0x0020) != 0);
 
-            double xScale = 1;
-            double scale01 = 0;
-            double scale10 = 0;
-            double yScale = 1;
-            double argument1 = 0;
-            double argument2 = 0;
-
             for (var componentIndex = 0; componentIndex < components.Count; componentIndex += 1)
             {
                 OtfCompositeGlyph current = components[componentIndex];
                 component = current;
                 int glyphIndex = component.GlyphIndex;
 
-                xScale = 1;
-                scale01 = 0;
-                scale10 = 0;
-                yScale = 1;
-                argument1 = 0;
-                argument2 = 0;
+                double xScale = 1;
+                double scale01 = 0;
+                double scale10 = 0;
+                double yScale = 1;
+                double argument1 = 0;
+                double argument2 = 0;
 
                 if ((component.Flags & 0x0002) == 0x0002)
                 {
