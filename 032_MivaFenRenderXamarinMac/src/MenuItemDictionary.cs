@@ -265,23 +265,16 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			while ((componentFlags & 0x20) != 0);
 
-			double scaleX = 1.0;
-			double scale01 = 0;
-			double scale10 = 0;
-			double scaleY = 1.0;
-			double offsetX = 0;
-			double offsetY = 0;
-
 			for(int index = 0; index < components.Count; ++index)
 			{
 				component = components[index];
 				int componentIndex = component.GlyphIndex;
-				scaleX = 1.0;
-				scale01 = 0;
-				scale10 = 0;
-				scaleY = 1.0;
-				offsetX = 0;
-				offsetY = 0;
+				double scaleX = 1.0;
+				double scale01 = 0;
+				double scale10 = 0;
+				double scaleY = 1.0;
+				double offsetX = 0;
+				double offsetY = 0;
 
 				// Offsets are applied only when the arguments are x/y values; matched-point
 				// arguments are ignored. A component that sets no scale or offset uses the
