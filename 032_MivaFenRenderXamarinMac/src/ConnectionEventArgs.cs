@@ -950,8 +950,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			double dx5 = operandStack.FreeAssistant();
 			double dy5 = operandStack.FreeAssistant();
 			double d6 = operandStack.FreeAssistant();
-			double dy6 = 0;
-			double dx6 = 0;
+			double dy6;
+			double dx6;
 			var sum = dx1 + dx2 + dx3 + dx4 + dx5;
 			var sum1 = dy1 + dy2 + dy3 + dy4 + dy5;
 			// The last value goes on whichever axis the total displacement of the first five
