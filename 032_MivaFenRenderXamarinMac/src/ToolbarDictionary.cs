@@ -156,7 +156,6 @@ namespace MivaFen.Render.Xamarin.Mac
             MenuItemProvider secondItem;
             lastIndex = 0;
             currentIndex = 1;
-            secondItem = dllPattern[currentIndex];
 
             for (; currentIndex < dllPattern.Count; currentIndex++)
             {
