@@ -537,8 +537,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 if (firstPosition == 32 || firstPosition == 10 || firstPosition == 13)
                 {
-                    int num = firstPosition;
-                    firstPosition = num;
+                    continue;
                 }
                 else
                 {
