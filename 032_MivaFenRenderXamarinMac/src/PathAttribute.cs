@@ -317,11 +317,11 @@ namespace MivaFen.Render.Xamarin.Mac
                         }
                     }
 
-                    this.managerCount.Push(visible & this.linePosition);
                     // A hidden BDC hides everything up to the next EMC. A visible one cannot show
                     // content inside an already hidden section, because it is ANDed with the
                     // current visibility.
                     this.linePosition = (visible & this.linePosition);
+                    this.managerCount.Push(this.linePosition);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
