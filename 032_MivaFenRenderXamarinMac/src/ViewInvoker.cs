@@ -362,11 +362,10 @@ namespace MivaFen.Render.Xamarin.Mac
                             }
                         }
 
-                        m_ocEnabledStack.Push(setOC && m_ocEnabled);
-
                         // Visibility is inherited. A visible group nested inside a hidden one
                         // stays hidden, because the result is ANDed with the current state.
                         m_ocEnabled = setOC && m_ocEnabled;
+                        m_ocEnabledStack.Push(m_ocEnabled);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BMC)
