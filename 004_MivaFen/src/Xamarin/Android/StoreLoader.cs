@@ -46,11 +46,10 @@ namespace MivaFen.Xamarin.Android
             // it ends equal to the number of entries.
             this.fontHeader = 0;
             // Each pass reads the entry selected by the loop index.
-            MenuService menuService = handlerID.SortActivator[0];
             int count = handlerID.SortActivator.Length;
             for (int i = 0; i < count; i++)
             {
-                menuService = handlerID.SortActivator[i];
+                MenuService menuService = handlerID.SortActivator[i];
                 if (DriveQueue.ExtractSelection(this.previousReason.ClearQueue.wrapperHandle) == menuService.BatchBuildGroup)
                 {
                     // reverse is true when AllocateVector differs from whether the current value
