@@ -45,10 +45,9 @@ internal void QuoteSolution(XmlFileEventArgs versionCache)
 			bool handled = false;
 			bool initialized = false;
 			cancelEnabled = 0;
-			ContextInvoker first = versionCache.ToggleCondition[0];
 			for (int count = versionCache.ToggleCondition.Length, index = 0; index < count; index++) 
 			{
-				first = versionCache.ToggleCondition[index];
+				ContextInvoker first = versionCache.ToggleCondition[index];
 				if(ViewConverter.SplitTextFile(containerCache.BatchBuildTreeNode.rootContainer) == first.ViewFile)
 				{
 					bool toggle =  !(first.DeleteDialog == (containerCache.BatchBuildTreeNode.rootContainer == DialogContext.containerCache || containerCache.BatchBuildTreeNode.rootContainer == DialogContext.outputList));
