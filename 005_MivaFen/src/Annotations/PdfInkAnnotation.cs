@@ -36,13 +36,8 @@ namespace MivaFen.Annotations {
       annotationType = PdfAnnotationType.Ink;
       PdfCosDictionary borderStyle = dictionary[PdfNames.BS] as PdfCosDictionary;
       // A border object is made from /BS when present; otherwise a default border is used.
-      if (borderStyle != null || dictionary[PdfNames.C] != null) {
-        inkBorder = borderStyle != null ? new PdfAnnotationBorder(borderStyle) : new PdfAnnotationBorder();
-        inkBorder.EditAspect = this;
-      } else {
-        inkBorder = new PdfAnnotationBorder();
-        inkBorder.EditAspect = this;
-      }
+      inkBorder = borderStyle != null ? new PdfAnnotationBorder(borderStyle) : new PdfAnnotationBorder();
+      inkBorder.EditAspect = this;
     }
 
     /// <summary>
