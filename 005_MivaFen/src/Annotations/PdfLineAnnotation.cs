@@ -45,21 +45,14 @@ namespace MivaFen.Annotations {
            annotationType = PdfAnnotationType.Line;
            PdfCosDictionary borderDictionary = dictionary[PdfNames.BS] as PdfCosDictionary;
 
-           if (borderDictionary != null ||
-             dictionary[PdfNames.C] != null) {
-               if (borderDictionary != null) {
-                   lineBorder = new PdfAnnotationBorder(borderDictionary);
-               }
-               else {
-                   lineBorder = new PdfAnnotationBorder();
-               }
-
-               lineBorder.EditAspect = this;
+           if (borderDictionary != null) {
+               lineBorder = new PdfAnnotationBorder(borderDictionary);
            }
            else {
                lineBorder = new PdfAnnotationBorder();
-               lineBorder.EditAspect = this;
            }
+
+           lineBorder.EditAspect = this;
        }
 
       /// <summary>
