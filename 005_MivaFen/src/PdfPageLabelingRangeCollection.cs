@@ -133,8 +133,8 @@ namespace MivaFen
 			{
 				for (int i = 0; i < numsArray.Length - 1; i += 2)
 				{
-					target.Insert(target.Length, numsArray[i]);
-					target.Insert(target.Length, numsArray[i + 1]);
+					target.Add(numsArray[i]);
+					target.Add(numsArray[i + 1]);
 				}
 			}
 		}
