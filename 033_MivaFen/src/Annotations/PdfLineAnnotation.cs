@@ -45,18 +45,10 @@ namespace MivaFen.Annotations
 			this.annotationType = PdfAnnotationType.Line;
 
 			PdfCosDictionary BS = dictionary[PdfNames.BS] as PdfCosDictionary;
-			if ( BS != null || dictionary[PdfNames.C] != null )
-			{
-				// The border is read from the BS dictionary when one exists. Otherwise a default
-				// border is used.
-				border =BS !=null ? new PdfAnnotationBorder(BS) : new PdfAnnotationBorder();
-                border.HideRegistry = this;
-			}
-			else
-			{
-				border = new PdfAnnotationBorder();
-				border.HideRegistry = this;
-			}
+			// The border is read from the BS dictionary when one exists. Otherwise a default
+			// border is used.
+			border =BS !=null ? new PdfAnnotationBorder(BS) : new PdfAnnotationBorder();
+			border.HideRegistry = this;
 		}
 
 		/// <summary>
