@@ -619,14 +619,6 @@ namespace MivaFen.Imaging {
 						double[] sepVal = new double[1];
 						switch (image.BitsPerComponent) {
 							case 1:
-								palette = new byte[8];
-								sepVal[0] = 0.0;
-								sepPdfColor.ConvertToRgb(sepVal, 0, palette, 0);
-								palette[3] = 255;
-								sepVal[0] = 1.0;
-								sepPdfColor.ConvertToRgb(sepVal, 0, palette, 4);
-								palette[7] = 255;
-								break;
 							case 2:
 							case 4:
 							case 8:
