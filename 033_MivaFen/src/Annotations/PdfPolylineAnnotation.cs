@@ -130,7 +130,7 @@ namespace MivaFen.Annotations
                 double offsetX = value.Left - base.VisualRectangle.Left;
                 double offsetY = value.Top - base.VisualRectangle.Top;
                 PdfPoint[] points = this.Points;
-                for (int i = 0; i < points.Length; i++)
+                for (int i = 0; points != null && i < points.Length; i++)
                 {
                     points[i].X = points[i].X + offsetX;
                     points[i].Y = points[i].Y + offsetY;
@@ -423,7 +423,7 @@ namespace MivaFen.Annotations
 						});
                         ControlFactory.UnregisterClient(pdfCosStream.InternalStream, "m\n");
                     }
-                    for (int i = 2; i < vertices.Length; i += 2)
+                    for (int i = 2; i + 1 < vertices.Length; i += 2)
                     {
                         double x = vertices[i] - rectangle.LLX;
                         double y = vertices[i + 1] - rectangle.LLY;
@@ -484,7 +484,7 @@ namespace MivaFen.Annotations
                     StringBuilder stringBuilder = new StringBuilder();
                     for (int i = 0; i < dashPattern.Length; i++)
                     {
-                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0:0.######}, ", dashPattern[i]);
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, (i > 0) ? ", {0:0.######}" : "{0:0.######}", dashPattern[i]);
                     }
                     xtw.WriteAttributeString("dashes", stringBuilder.ToString());
                 }
