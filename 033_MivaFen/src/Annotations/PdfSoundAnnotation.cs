@@ -438,7 +438,7 @@ namespace MivaFen.Annotations
             xtw.WriteAttributeString("rate", SamplingRate.ToString());
             xtw.WriteAttributeString("bits", BitsPerSample.ToString());
             xtw.WriteAttributeString("channels", SoundChannels.ToString());
-            xtw.WriteAttributeString("encoding", SoundEncoding.ToString());
+            xtw.WriteAttributeString("encoding", SoundEncoding.ToString().ToLowerInvariant());
         }
         protected override void WriteXFDFChildNodes(System.Xml.XmlWriter xtw, int pageNumber)
         {
