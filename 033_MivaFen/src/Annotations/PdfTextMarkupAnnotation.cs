@@ -492,9 +492,10 @@ namespace MivaFen.Annotations
 			{
 				return;
 			}
-			string[] array = value2.Split(new char[1]
+			string[] array = value2.Split(new char[2]
 			{
-				','
+				',',
+				' '
 			}, StringSplitOptions.RemoveEmptyEntries);
 			double[] array2 = new double[array.Length];
 			for (int i = 0; i < array.Length; i++)
