@@ -188,16 +188,16 @@ namespace MivaFen.Content
 
 				HashSet<PdfCosDictionary> processedDictionaries = new HashSet<PdfCosDictionary>();
 
-				for (int i = 0; i < pageContents.Length; ++i)
+				for (int i = 0; i <= pageContents.Length; ++i)
 				{
-					PdfCosStream pageContent = pageContents[i] as PdfCosStream;
+					PdfCosStream pageContent = i < pageContents.Length ? pageContents[i] as PdfCosStream : null;
 
-					if (pageContent != null)
+					if (pageContent != null || rawContent.Position > 0)
 					{
 						// Consecutive streams that pass this check are joined into one buffer,
 						// since marked content can be split across them; they are parsed together
 						// and replaced by one compressed stream.
-						if (pageContent.TestServer == false)
+						if (pageContent != null && pageContent.TestServer == false)
 						{
 							if (streamFirst == -1)
 							{
@@ -231,6 +231,8 @@ namespace MivaFen.Content
 							}
 
 							pageContents.Insert(streamFirst, pageContent);
+
+							i = streamFirst;
 
 							streamFirst = -1;
 
