@@ -1093,12 +1093,14 @@ namespace MivaFen.Content
 				text = text.ToLower();
 			}
 
-			// FormKD decomposition followed by removing \p{M} marks strips accents from the page
-			// text only. The search text is left as given.
+			// FormKD decomposition followed by removing \p{M} marks strips accents from both the
+			// page text and the search text.
 			if ((searchOptions & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
 			{
 				longText = longText.Normalize(NormalizationForm.FormKD);
 				longText = new Regex("\\p{M}", RegexOptions.IgnoreCase).Replace(longText, "");
+				text = text.Normalize(NormalizationForm.FormKD);
+				text = new Regex("\\p{M}", RegexOptions.IgnoreCase).Replace(text, "");
 			}
 
 			// Matches do not overlap, because the next search starts after the end of the current
