@@ -779,7 +779,7 @@ namespace MivaFen.Content
             {
                 rootLock.CloseConnection.ReadByte();
                 int next = rootLock.CloseConnection.Peek();
-                if (next == 0x0A)
+                if (next == 0x0A && current != 0x0A)
                 {
                     current = rootLock.CloseConnection.ReadByte();
                 }
