@@ -20,7 +20,7 @@ namespace MivaFen.Content
 		/// <summary>
 		/// TIFF photometric interpretation values.
 		/// </summary>
-		const short PhotometricBlackIsZero = 0;
+		const short PhotometricBlackIsZero = 1;
 		const short PhotometricRgb = 2;
 		const short PhotometricPalette = 3;
 		const short PhotometricSeparated = 5;
@@ -146,7 +146,7 @@ namespace MivaFen.Content
 			m_dpiY = source.m_dpiY;
 			m_imageId = source.m_imageId;
 			m_imageCorners = source.m_imageCorners;
-			m_imageStream = source.m_imageStream.Clone();
+			m_imageStream = source.m_imageStream != null ? source.m_imageStream.Clone() : null;
 			m_bitsPerComponent = source.m_bitsPerComponent;
 			m_colorSpace = source.m_colorSpace;
 			m_chromaKeyMask = source.m_chromaKeyMask;
@@ -541,7 +541,7 @@ namespace MivaFen.Content
 				encoder.BitsPerComponent = (short)m_bitsPerComponent;
 				// This switch uses the declared type, not the resolved one, so ICC-based images
 				// take the default RGB conversion.
-				switch (m_colorSpace.Type)
+				switch (m_colorSpace != null ? m_colorSpace.Type : PdfColorSpaceType.Gray)
 				{
 					case PdfColorSpaceType.Gray:
 					case PdfColorSpaceType.CalGray:
@@ -828,7 +828,10 @@ namespace MivaFen.Content
 			byte fillPattern;
 			byte[] clearRgb;
 			byte[] clearRgba;
-			switch (m_bitsPerComponent)
+			int bitsPerPixel = m_bitsPerComponent;
+			if (!m_isImageMask && m_colorSpace != null)
+				bitsPerPixel = m_bitsPerComponent * m_colorSpace.ColorComponentCount;
+			switch (bitsPerPixel)
 			{
 				case 1:
 					// In 1-bit data, any nonzero fill sets every bit.
