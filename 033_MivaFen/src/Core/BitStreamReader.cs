@@ -65,7 +65,7 @@ namespace MivaFen.Core
         {
             get
             {
-                return this.availableBits != 0 && this.currentByte != -1;
+                return !this.NoMoreData;
             }
         }
 
