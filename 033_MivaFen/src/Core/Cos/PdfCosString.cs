@@ -81,7 +81,11 @@ namespace MivaFen.Core.Cos
         {
            PdfCosString other =objectToMatch as PdfCosString;
            if (other == null) { return false; }
-           // Compares only text values, so two binary-only strings always match each other.
+           // Raw bytes are compared when either side has them; otherwise text values are compared.
+           if (this.binaryValue != null || other.binaryValue != null)
+           {
+               return this.binaryValue != null && other.binaryValue != null && System.Linq.Enumerable.SequenceEqual(this.binaryValue, other.binaryValue);
+           }
            return other.Value == this.Value;
         }
 
