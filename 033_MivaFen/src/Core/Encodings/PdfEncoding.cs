@@ -270,9 +270,8 @@ namespace MivaFen.Core.Encodings
 							var code = differences[i] as PdfCosNumber;
 							if (code != null)
 							{
-								// A number sets the code for the glyph names that follow it; each
-								// name in this loop is stored under that same code, since the code
-								// is not advanced.
+								// A number sets the code for the first glyph name that follows it;
+								// each further name takes the next consecutive code.
 								firstCode = (int)code.Value;
 							}
 							else
@@ -289,6 +288,8 @@ namespace MivaFen.Core.Encodings
 										var c = (char)PdfAdobeGlyphList.LookupGlyphCode(diff.Value.Substring(1));
 										encoding.CleanServer(firstCode, c.ToString());
 									}
+
+									firstCode++;
 								}
 							}
 						}
