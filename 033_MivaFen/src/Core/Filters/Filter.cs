@@ -963,7 +963,7 @@ namespace MivaFen.Core.Filters
                     default:
                         {
                             more = false;
-                            break;
+                            continue;
                         }
                 }
 
