@@ -88,7 +88,7 @@ public class PdfArgbStream : PdfStream
 		{
 			return -1;
 		}
-		return data[position++];
+		return System.Buffer.GetByte(data, (int)position++);
 	}
 
 	public override void Write(byte[] buffer, int offset, int count)
@@ -138,11 +138,11 @@ public class PdfArgbStream : PdfStream
 
 	public override int Peek()
 	{
-		if (position == data.Length)
+		if (position == data.Length * 4)
 		{
 			return -1;
 		}
-		return data[position];
+		return System.Buffer.GetByte(data, (int)position);
 	}
 
 	public override void WriteTo(Stream stream)
