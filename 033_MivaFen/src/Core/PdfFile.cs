@@ -1169,14 +1169,13 @@ namespace MivaFen.Core
 				}
 				if (this.infoDictionary != null)
 				{
-					// Slots 1 and 2 are assumed to hold the info and encryption dictionaries. This
-					// holds only when numbering started at 1 and they were numbered first, as
-					// above.
+					// Slot 1 holds the info dictionary, because numbering started at 1 and it was
+					// numbered first, as above.
 					this.documentXrefTable[1].ReferencedObject = this.infoDictionary;
 				}
 				if (this.encryptDictionary != null)
 				{
-					this.documentXrefTable[2].ReferencedObject = this.encryptDictionary;
+					this.documentXrefTable[this.encryptDictionary.RemoveDomain].ReferencedObject = this.encryptDictionary;
 				}
 				foreach (DockingPaneList dockingPaneList4 in list)
 				{
