@@ -53,8 +53,8 @@ namespace MivaFen.Core
         /// </summary>
         public void FlattenFormFields()
         {
-            // Cleared once any page already carries the marked overlay stream; from then on no
-            // later page gets the q/Q wrapping or the overlay appended again.
+            // Cleared when the current page already carries the marked overlay stream; that page
+            // then gets no q/Q wrapping and the overlay is not appended again.
             bool needContentAdjustment = true;
 
             // The page count is read once before the loop, so pages added while flattening are not
@@ -62,6 +62,7 @@ namespace MivaFen.Core
             for (int i = PageCount, j = 0; j < i; ++j)
             {
                 PdfCosStream stream = null;
+                needContentAdjustment = true;
                 PdfCosDictionary pageDictionary = this.CleanServer.SaveConfig(j);
 
                 // Contents may be a single stream rather than an array; it is wrapped in a fresh
@@ -70,7 +71,10 @@ namespace MivaFen.Core
                 if (contentsObjects == null)
                 {
                     contentsObjects = new PdfCosArray();
-                    contentsObjects.Add(pageDictionary[PdfNames.Contents]);
+                    if (pageDictionary[PdfNames.Contents] != null)
+                    {
+                        contentsObjects.Add(pageDictionary[PdfNames.Contents]);
+                    }
                 }
 
                 for (int n = 0; n < contentsObjects.Length; ++n)
@@ -79,7 +83,7 @@ namespace MivaFen.Core
                     // A stream tagged with the custom marker is the overlay left by an earlier
                     // flatten; reusing it keeps widget appearances from piling up in separate
                     // streams.
-                    if (cosStream.GetKeyValueAsString(PdfCustomNames.lastData, "") == PdfCustomNames.pathInstance.Value)
+                    if (cosStream != null && cosStream.GetKeyValueAsString(PdfCustomNames.lastData, "") == PdfCustomNames.pathInstance.Value)
                     {
                         stream = cosStream;
                         needContentAdjustment = false;
@@ -287,7 +291,10 @@ namespace MivaFen.Core
                 PdfCosDictionaryContainer pageContainer = field.Widgets[widgetIndex].CosDictionary[PdfNames.P] as PdfCosDictionaryContainer;
 
                 // Get page number
-                pageNumber = this.CleanServer.ProcessDirectory(pageContainer.OriginalObjectNumber);
+                if (pageContainer != null)
+                {
+                    pageNumber = this.CleanServer.ProcessDirectory(pageContainer.OriginalObjectNumber);
+                }
             }
 
             return pageNumber;
