@@ -869,7 +869,7 @@ namespace MivaFen.Core.Security
 
 				AesCipher encAlgo = new AesCipher();
 				// Key is the first 16 bytes of k and IV the second 16; AesCipher.Initialize takes
-				// them in (key, iv) order judging by this call, so swapping changes every hash.
+				// them in (iv, key) order, so the second half is passed first.
 				encAlgo.Initialize(true, keySecondHalf, keyFirstHalf);
 
 				dataLen = 0;
@@ -1059,7 +1059,7 @@ namespace MivaFen.Core.Security
 
 			if (encryptionKeyLength == 0)
 			{
-				encryptionKeyLength = encryptionInfo.GetKeyValueAsInt(PdfNames.Length, 0);
+				encryptionKeyLength = encryptionInfo.GetKeyValueAsInt(PdfNames.Length, v == 2 ? 40 : 0);
 			}
 
 			encProvider.Permissions = permissions;
