@@ -24,7 +24,7 @@ namespace MivaFen.Core.Xml
 			}
 			else
 			{
-				value = new Pdf.Core.Xml.XmlName(name);
+				value = new XmlName(name);
 				cache[name] = value;
 			}
 
