@@ -385,7 +385,10 @@ namespace MivaFen.Core.Xml
 				}
 				else
 				{
-					xtw.WriteStartElement(name.Value);
+					string defaultNs = null;
+					attributes.TryGetValue(new XmlName("xmlns"), out defaultNs);
+
+					xtw.WriteStartElement(name.Value, defaultNs);
 				}
 
 				if (attributes != null)
