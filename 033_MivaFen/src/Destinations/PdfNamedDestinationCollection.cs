@@ -150,7 +150,8 @@ namespace MivaFen.Destinations
                     for (int i = kidsArray.Length - 1; i >= 0; i--)
                     {
                         PdfCosDictionary childTreeNode = kidsArray[i] as PdfCosDictionary;
-                        pending.Push(childTreeNode);
+                        if (childTreeNode != null)
+                            pending.Push(childTreeNode);
                     }
 
                 }
@@ -211,6 +212,7 @@ namespace MivaFen.Destinations
 
                 namesArray.Insert(index * 2 + 1, newItem.RegisterView);
                 isModified = true;
+                nameIndex = null;
             }
         }
 
@@ -220,6 +222,7 @@ namespace MivaFen.Destinations
             namesArray[index * 2] = newItem.ExtractResource;
             namesArray[index * 2 + 1] = newItem.RegisterView;
             isModified = true;
+            nameIndex = null;
         }
 
         protected override void RemoveItem(int index)
@@ -230,12 +233,14 @@ namespace MivaFen.Destinations
             namesArray.RemoveAt(index * 2 + 1);
             namesArray.RemoveAt(index * 2);
             isModified = true;
+            nameIndex = null;
         }
 
         protected override void ClearItems()
         {
             namesArray.Clear();
             base.ClearItems();
+            nameIndex = null;
         }
 
 
@@ -246,13 +251,13 @@ namespace MivaFen.Destinations
             if (isModified)
             {
 
-                // Runs only after edits; pairs are swapped so the list ends up in descending name
+                // Runs only after edits; pairs are swapped so the list ends up in ascending name
                 // order.
                 for (int i = 0; i < Count - 1; i++)
                 {
                     for (int j = i + 1; j < Count; j++)
                     {
-                        if (this[i].Name.CompareTo(this[j].Name) < 0)
+                        if (this[i].Name.CompareTo(this[j].Name) > 0)
                         {
                             PdfNamedDestination temp = this[i];
                             this[i] = this[j];
