@@ -419,8 +419,8 @@ public class PdfComputedDigitalSignature : PdfBaseDigitalSignature
 			return algorithm;
 		}
 
-		// The digest algorithm is the third SignerInfo field: an OID plus parameters.
-		if (info[2] is not Asn1Sequence digestAlgorithm || digestAlgorithm.Count != 2)
+		// The digest algorithm is the third SignerInfo field: an OID plus optional parameters.
+		if (info[2] is not Asn1Sequence digestAlgorithm || digestAlgorithm.Count < 1 || digestAlgorithm.Count > 2)
 		{
 			return algorithm;
 		}
