@@ -372,7 +372,7 @@ namespace MivaFen.FlowDocument
                 }
             }
 
-            OnAfterContentDraw((graphics as PdfPageGraphics).ExtractResource as PdfPage, regionRectangles);
+            OnAfterContentDraw(pdfPage, regionRectangles);
         }
 
         /// <summary>
