@@ -851,6 +851,8 @@ namespace MivaFen.FlowDocument
                 PdfStructureElement tocElement = new PdfStructureElement("TOC");
                 Stack<PdfStructureElement> stack = new Stack<PdfStructureElement>();
                 stack.Push(tocElement);
+                Stack<int> stackLevels = new Stack<int>();
+                stackLevels.Push(0);
                 content = new PdfFormattedContent();
                 for (int i = 0; i < m_Headings.Count; i++)
                 {
@@ -860,18 +862,13 @@ namespace MivaFen.FlowDocument
                         PdfStructureElement linkElement = null;
                         if (m_DocumentDefaults.EnableAutomaticTagging)
                         {
-                            // Tagging keeps one "TOC" element per open level on the stack. When
-                            // the level drops, one element is popped per level of the drop, so the
-                            // entry lands in its ancestor's list.
-                            if (i > 0)
+                            // Tagging keeps one "TOC" element per opened heading on the stack,
+                            // with that heading's level. Elements opened at this level or deeper
+                            // are popped, so the entry lands in its ancestor's list.
+                            while (stack.Count > 1 && stackLevels.Peek() >= m_Headings[i].Level)
                             {
-                                if (m_Headings[i].Level < m_Headings[i - 1].Level)
-                                {
-                                    for (int j = m_Headings[i - 1].Level - m_Headings[i].Level; j > 0; j--)
-                                    {
-                                        stack.Pop();
-                                    }
-                                }
+                                stack.Pop();
+                                stackLevels.Pop();
                             }
                             PdfStructureElement parentTocElement = stack.Peek();
                             PdfStructureElement tocItemElement = new PdfStructureElement("TOCI");
@@ -891,6 +888,7 @@ namespace MivaFen.FlowDocument
                                 {
                                     PdfStructureElement childTocElement = new PdfStructureElement("TOC");
                                     stack.Push(childTocElement);
+                                    stackLevels.Push(m_Headings[i].Level);
                                     tocItemElement.AppendChild(childTocElement);
                                 }
                             }
@@ -1035,18 +1033,19 @@ namespace MivaFen.FlowDocument
                 }
                 if (pdfFlowPageContent.EnableFlowDocumentHeader || pdfFlowPageContent.EnableFlowDocumentFooter)
                 {
-                    bool isNull = false;
                     // Drawing headers and footers reads m_CurrentPage for its width and graphics.
-                    // When no page is open, the fixed page is made current for that call only.
-                    if (m_CurrentPage == null)
-                    {
-                        isNull = true;
-                        m_CurrentPage = pdfFlowPageContent.Page;
-                    }
+                    // The fixed page is made current for that call only. An open page keeps its
+                    // cursor and bottom margin; a writeable fixed page opened next keeps the footer's.
+                    PdfPage oldCurrentPage = m_CurrentPage;
+                    double oldTopMargin = m_TopMargin;
+                    double oldBottomMargin = m_PageDefaults.Margins.Bottom;
+                    m_CurrentPage = pdfFlowPageContent.Page;
                     HandleHeadersFootersForPage(pdfFlowPageContent.Page, pdfFlowPageContent.EnableFlowDocumentHeader, pdfFlowPageContent.EnableFlowDocumentFooter);
-                    if (isNull)
+                    m_CurrentPage = oldCurrentPage;
+                    if (oldCurrentPage != null)
                     {
-                        m_CurrentPage = null;
+                        m_TopMargin = oldTopMargin;
+                        m_PageDefaults.Margins.Bottom = oldBottomMargin;
                     }
                 }
                 // Registering the page lets GetPage tell whether to skip it or write flow content
