@@ -452,7 +452,7 @@ namespace MivaFen.FlowDocument
 		/// <summary>
 		/// The cell's own top pen wins; otherwise the table border is used unless borders were
 		/// explicitly set and this side was turned off. Note that a null Borders after an explicit
-		/// assignment reads borders.Top and throws.
+		/// assignment yields no pen.
 		/// </summary>
 		internal MivaFen.Graphics.PdfPen EditView ()
 		{
@@ -461,7 +461,7 @@ namespace MivaFen.FlowDocument
 			if (borders != null && borders.Top != null)
 				pen = borders.Top;
 			else
-			if (borders == null && !changedBorders || borders.Top == null && borders.Allocate == false)
+			if (borders == null && !changedBorders || borders != null && borders.Top == null && borders.Allocate == false)
 				if (row != null)
 					if (row.Table != null)
 						pen = row.Table.Border;
@@ -476,7 +476,7 @@ namespace MivaFen.FlowDocument
 			if (borders != null && borders.Right != null)
 				pen = borders.Right;
 			else
-			if (borders == null && !changedBorders || borders.Right == null && borders.RemoveProject == false)
+			if (borders == null && !changedBorders || borders != null && borders.Right == null && borders.RemoveProject == false)
 				if (row != null)
 					if (row.Table != null)
 						pen = row.Table.Border;
@@ -491,7 +491,7 @@ namespace MivaFen.FlowDocument
 			if (borders != null && borders.Bottom != null)
 				pen = borders.Bottom;
 			else
-			if (borders == null && !changedBorders || borders.Bottom == null && borders.ClearStub == false)
+			if (borders == null && !changedBorders || borders != null && borders.Bottom == null && borders.ClearStub == false)
 				if (row != null)
 					if (row.Table != null)
 						pen = row.Table.Border;
@@ -506,7 +506,7 @@ namespace MivaFen.FlowDocument
 			if (borders != null && borders.Left != null)
 				pen = borders.Left;
 			else
-			if (borders == null && !changedBorders || borders.Left == null && borders.SelectBitmap == false)
+			if (borders == null && !changedBorders || borders != null && borders.Left == null && borders.SelectBitmap == false)
 				if (row != null)
 					if (row.Table != null)
 						pen = row.Table.Border;
