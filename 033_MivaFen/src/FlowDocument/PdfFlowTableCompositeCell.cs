@@ -43,11 +43,10 @@ namespace MivaFen.FlowDocument
 			}
 			this.HorizontalAlign = source.HorizontalAlign;
 			// The alignment setters mark the value as explicit, so the source's real state is
-			// restored here; the copy then follows the column again unless the source value is
-			// picked up by a later assignment.
-			this.ChangeComponent = false;
+			// restored here.
+			this.ChangeComponent = source.ChangeComponent;
 			this.VerticalAlign = source.VerticalAlign;
-			this.CloneIcon = false;
+			this.CloneIcon = source.CloneIcon;
 			this.ColSpan = source.ColSpan;
 			this.RowSpan = source.RowSpan;
 			this.structureElement = source.structureElement;
