@@ -481,9 +481,9 @@ public class PdfFlowTableContent : PdfFlowContent
                     // Centering never pushes the table left of its own left margins, even when it
                     // is wider than the space.
                     offsetX = (width - totalWidth) / 2.0;
-                    if (offsetX < InnerMargins.Left + OuterMargins.Left)
+                    if (offsetX < 0.0)
                     {
-                        offsetX = InnerMargins.Left + OuterMargins.Left;
+                        offsetX = 0.0;
                     }
                     break;
                 }
@@ -749,8 +749,9 @@ public class PdfFlowTableContent : PdfFlowContent
                     columnWidths[k] = autoWidth;
                 }
             }
+            totalWidth += autoWidth * autoColumns;
         }
-        // The returned total leaves out auto columns, so drawing bounds do not include them.
+        // The returned total includes auto columns, so drawing bounds cover them.
         return totalWidth;
     }
 
