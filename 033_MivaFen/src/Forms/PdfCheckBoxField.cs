@@ -145,12 +145,9 @@ namespace MivaFen.Forms
         }
         protected override void SetFieldDefaultValue(object value)
         {
-            if (value != Value)
-            {
-                // A null value is stored as a name with empty text.
-                string exportValue = value != null ? value.ToString() : "";
-                SortImage[PdfNames.DV] = new PdfCosName(exportValue);
-            }
+            // A null value is stored as a name with empty text; a leading slash is added where missing.
+            string exportValue = value != null ? value.ToString() : "";
+            SortImage[PdfNames.DV] = new PdfCosName(exportValue.StartsWith("/") ? exportValue : "/" + exportValue);
         }
         internal override void BatchBuildDrive(ConfigSerializer versionID)
         {
