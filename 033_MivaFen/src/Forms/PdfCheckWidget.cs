@@ -261,7 +261,7 @@ namespace MivaFen.Forms
             get { return this.exportValue; }
             set
             {
-                if ((this.exportValue == null) || (this.exportValue.Length == 0))
+                if ((value == null) || (value.Length == 0))
                 {
                     throw new ArgumentException("ExportValue cannot be null or an empty string for a check widget.");
                 }
