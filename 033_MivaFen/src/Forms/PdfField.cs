@@ -831,21 +831,21 @@ namespace MivaFen.Forms
 			{
 				ReadOnly = (settings.BatchBuildDrive & 0x00000001L) == 0x00000001L;
 				Required = (settings.BatchBuildDrive & 0x00000002L) == 0x00000002L;
-				Export = (settings.BatchBuildDrive & 0x00000004L) == 0x00000004L;
+				Export = !((settings.BatchBuildDrive & 0x00000004L) == 0x00000004L);
 				return;
 			}
 			else if (settings.UnregisterStub != long.MaxValue)
 			{
 				ReadOnly = (settings.UnregisterStub & 0x00000001L) == 0x00000001L;
 				Required = (settings.UnregisterStub & 0x00000002L) == 0x00000002L;
-				Export = (settings.UnregisterStub & 0x00000004L) == 0x00000004L;
+				Export = !((settings.UnregisterStub & 0x00000004L) == 0x00000004L);
 			}
 
 			if (settings.ReduceComponent != long.MaxValue)
 			{
-				ReadOnly = !((settings.ReduceComponent & 0x00000001L) == 0x00000001L);
-				Required = !((settings.ReduceComponent & 0x00000002L) == 0x00000002L);
-				Export = !((settings.ReduceComponent & 0x00000004L) == 0x00000004L);
+				if ((settings.ReduceComponent & 0x00000001L) == 0x00000001L) ReadOnly = false;
+				if ((settings.ReduceComponent & 0x00000002L) == 0x00000002L) Required = false;
+				if ((settings.ReduceComponent & 0x00000004L) == 0x00000004L) Export = true;
 			}
 		}
 
