@@ -42,7 +42,7 @@ namespace MivaFen.Forms
 				throw new ArgumentException("A PdfSignatureWidget can be added only to a PdfSignatureField.");
 			}
 
-			if (field.Type != PdfFieldType.Text && newItem is PdfTextBoxWidget)
+			if (field.Type != PdfFieldType.TextBox && newItem is PdfTextBoxWidget)
 			{
 				throw new ArgumentException("A PdfTextBoxWidget can be added only to a PdfTextBoxField.");
 			}
@@ -108,9 +108,12 @@ namespace MivaFen.Forms
 
 		protected override void SetItem(int index, PdfFieldWidget newItem)
 		{
-			Items[index].Field = null;
-			base.SetItem(index, newItem);
-			newItem.Field = field;
+			if (Items[index] == newItem)
+			{
+				return;
+			}
+			InsertItem(index, newItem);
+			RemoveItem(index + 1);
 		}
 
 		protected override void RemoveItem(int index)
@@ -132,6 +135,10 @@ namespace MivaFen.Forms
 
 		protected override void ClearItems()
 		{
+			for (int i = Count - 1; i >= 0; i--)
+			{
+				RemoveItem(i);
+			}
 			base.ClearItems();
 		}
 
