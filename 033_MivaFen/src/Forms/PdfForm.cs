@@ -276,10 +276,12 @@ namespace MivaFen.Forms
 				}
 
 				XmlNode parent = nodes[i].ParentNode;
-				// Only a node with "value" children adds its own local name. A plain node is named
-				// from its ancestors alone. Ancestors are joined with "." up to the "fields" root.
+				// Every node starts from its own local name, or its "xfdf:original" attribute when
+				// present. Ancestors are joined with "." up to the "fields" root.
 				// For <fields><a><b><value/></b></a></fields> node b yields "a.b".
-				string fieldName = value ? nodes[i].Name.LocalName : "";
+				string fieldName = nodes[i].Name.LocalName;
+				if ( nodes[i].Attributes.ContainsKey( fdfDataMimeType ) )
+					fieldName = "" + nodes[i].Attributes[fdfDataMimeType];
 				while ( parent.Name.Value != "fields" )
 				{
 					if ( fieldName.Length > 0 )
