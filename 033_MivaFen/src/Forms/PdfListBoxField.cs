@@ -173,14 +173,14 @@ namespace MivaFen.Forms
             {
                 if (fieldData.UnregisterStub != Int64.MaxValue)
                 {
-                    Sort = ((fieldData.BatchBuildDrive & (1L << 19)) == (1L << 19));
-                    CommitOnSelectionChange = ((fieldData.BatchBuildDrive & (1L << 26)) == (1L << 26));
+                    Sort = ((fieldData.UnregisterStub & (1L << 19)) == (1L << 19));
+                    CommitOnSelectionChange = ((fieldData.UnregisterStub & (1L << 26)) == (1L << 26));
                 }
 
                 if (fieldData.ReduceComponent != Int64.MaxValue)
                 {
-                    Sort = !((fieldData.BatchBuildDrive & (1L << 19)) == (1L << 19));
-                    CommitOnSelectionChange = !((fieldData.BatchBuildDrive & (1L << 26)) == (1L << 26));
+                    Sort = !((fieldData.ReduceComponent & (1L << 19)) == (1L << 19));
+                    CommitOnSelectionChange = !((fieldData.ReduceComponent & (1L << 26)) == (1L << 26));
                 }
             }
         }
