@@ -325,12 +325,12 @@ namespace MivaFen.Forms
                     {
                         // A value that matches no item is kept as field text only when the edit
                         // flag is set. The index is cleared either way.
+                        InternalSelectedIndex = -1;
                         if (edit)
                         {
                             isUnlistedValue = true;
                             base.SetFieldValue(value);
                         }
-                        InternalSelectedIndex = -1;
                     }
                 }
             }
@@ -506,7 +506,9 @@ namespace MivaFen.Forms
         {
             if (value == null)
             {
+                isUnlistedValue = false;
                 InternalSelectedIndex = -1;
+                base.SetFieldValue(null);
                 selectedIndexes = null;
                 return;
             }
