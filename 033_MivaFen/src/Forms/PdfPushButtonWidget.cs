@@ -424,12 +424,19 @@ namespace MivaFen.Forms
 
             var caption = Caption;
 
-            // If there is no caption or no font, drawing stops after background and border, so an
-            // icon is not drawn either unless the layout is IconOnly.
+            // If there is no caption or no font, no text is written; an icon, if any, is drawn
+            // centred before the stream is closed.
             if (IconLayout != PdfPushButtonIconLayout.IconOnly)
             {
                 if (Font == null || String.IsNullOrEmpty(caption))
+                {
+                    if (icon != null && IconLayout != PdfPushButtonIconLayout.NoIcon && iconSize.Width > 0 && iconSize.Height > 0)
+                    {
+                        DrawIcon(targetAppearance.Graphics.Allocate.InternalStream, targetAppearance.ViewDialog(icon.CosDictionary), (targetAppearance.Width - iconSize.Width) / 2, (targetAppearance.Height - iconSize.Height) / 2, iconSize.Width, iconSize.Height);
+                    }
+                    targetAppearance.Graphics.CompressAndClose();
                     return;
+                }
             }
 
             var tdY = 0.0;
@@ -543,12 +550,12 @@ namespace MivaFen.Forms
 
                                     // Icon and caption line are centred together as one block.
                                     // Example: height 40, line 10, icon 20 puts the icon at y 5
-                                    // and the text baseline at 5+20+10+1 = 36.
+                                    // and the text baseline at 5+20+1 = 26.
                                     var posY = (height - Font.UncheckAssembly - iconSize.Height) / 2;
 
                                     DrawIcon(targetAppearance.Graphics.Allocate.InternalStream, imageLabel, (targetAppearance.Width - iconSize.Width) / 2, posY, iconSize.Width, iconSize.Height);
 
-                                    tdY = posY + iconSize.Height + Font.UncheckAssembly + 1;
+                                    tdY = posY + iconSize.Height + 1;
 
                                     break;
                                 }
