@@ -338,11 +338,11 @@ namespace MivaFen.Forms
 
 			if (data.ReduceComponent != Int64.MaxValue)
 			{
-				this.Multiline = !((data.BatchBuildDrive & (long)PdfTextBoxFieldFlags.Multiline) == (long)PdfTextBoxFieldFlags.Multiline);
-				this.Password = !((data.BatchBuildDrive & (long)PdfTextBoxFieldFlags.Password) == (long)PdfTextBoxFieldFlags.Password);
-				this.SpellCheck = (data.BatchBuildDrive & (long)PdfTextBoxFieldFlags.DoNotSpellCheck) == (long)PdfTextBoxFieldFlags.DoNotSpellCheck;
-				this.Scroll = (data.BatchBuildDrive & (long)PdfTextBoxFieldFlags.DoNotScroll) == (long)PdfTextBoxFieldFlags.DoNotScroll;
-				this.Comb = !((data.BatchBuildDrive & (long)PdfTextBoxFieldFlags.Comb) == (long)PdfTextBoxFieldFlags.Comb);
+				this.Multiline = this.Multiline && !((data.ReduceComponent & (long)PdfTextBoxFieldFlags.Multiline) == (long)PdfTextBoxFieldFlags.Multiline);
+				this.Password = this.Password && !((data.ReduceComponent & (long)PdfTextBoxFieldFlags.Password) == (long)PdfTextBoxFieldFlags.Password);
+				this.SpellCheck = this.SpellCheck || (data.ReduceComponent & (long)PdfTextBoxFieldFlags.DoNotSpellCheck) == (long)PdfTextBoxFieldFlags.DoNotSpellCheck;
+				this.Scroll = this.Scroll || (data.ReduceComponent & (long)PdfTextBoxFieldFlags.DoNotScroll) == (long)PdfTextBoxFieldFlags.DoNotScroll;
+				this.Comb = this.Comb && !((data.ReduceComponent & (long)PdfTextBoxFieldFlags.Comb) == (long)PdfTextBoxFieldFlags.Comb);
 			}
 		}
 		/// <summary>
