@@ -342,6 +342,8 @@ namespace MivaFen.Forms
 					// Setting null removes /D, so the drawing code falls back to its default dash.
 					cosDictionaryBS.SaveConfig("/D");
 				}
+
+				CleanContext(true);
 			}
 		}
 
