@@ -138,13 +138,25 @@ namespace MivaFen.Graphics.Fonts.Otf
                                     {
                                         int firstCode = firstCodes[j];
 
-                                        _ = versionID.Seek(currentPositions[j] + idRangeOffsets[j], SeekOrigin.Begin);
-                                        for (int k = 0; k < entryCounts[j]; k++)
+                                        for (int hb = 0; hb < 256; hb++)
                                         {
-                                            int keyIndex = (j * 8 << 8) + (firstCode + k);
-                                            int glyphIndex = QuoteFile(versionID, ref v.isValid);
-                                            glyphIndex = glyphIndex + (idDeltas[j] % 65536);
-                                            v.EncodingRecords[i].EncodingMap[(ushort)keyIndex] = glyphIndex;
+                                            if ((j == 0 && hb != 0) || (j != 0 && subHeaderKeys[hb] / 8 != j))
+                                            {
+                                                continue;
+                                            }
+
+                                            _ = versionID.Seek(currentPositions[j] + idRangeOffsets[j], SeekOrigin.Begin);
+                                            for (int k = 0; k < entryCounts[j]; k++)
+                                            {
+                                                int keyIndex = (hb << 8) + (firstCode + k);
+                                                int glyphIndex = QuoteFile(versionID, ref v.isValid);
+                                                if (glyphIndex != 0)
+                                                {
+                                                    glyphIndex = glyphIndex + (idDeltas[j] % 65536);
+                                                }
+
+                                                v.EncodingRecords[i].EncodingMap[(ushort)keyIndex] = glyphIndex;
+                                            }
                                         }
                                     }
 
@@ -220,12 +232,16 @@ namespace MivaFen.Graphics.Fonts.Otf
                                                 ushort gid = 0;
                                                 if (idRangeOffsets[j] > 0)
                                                 {
-                                                    int idDelta = (((idRangeOffsets[j] + ((j + 1) * 2)) / 2) - (segCount + 1) + (code - startCodes[j]) + idDeltas[j]) % 65536;
+                                                    int idDelta = ((idRangeOffsets[j] + ((j + 1) * 2)) / 2) - (segCount + 1) + (code - startCodes[j]);
                                                     if (idDelta >= 0)
                                                     {
                                                         if (idDelta < glyphIndexArray.Length)
                                                         {
                                                             gid = glyphIndexArray[idDelta];
+                                                            if (gid != 0)
+                                                            {
+                                                                gid = (ushort)((gid + idDeltas[j]) % 65536);
+                                                            }
                                                         }
                                                     }
                                                 }
