@@ -61,13 +61,10 @@ namespace MivaFen.Graphics.Fonts.Otf
         {
             if (versionID == 2)
             {
-                if (lastData == -1)
-                {
-                    return PdfFontEncoding.Unicode;
-                }
+                return PdfFontEncoding.Unicode;
             }
 
-            if (versionID == 0 && lastData == -1)
+            if (versionID == 0)
             {
                 return PdfFontEncoding.Unicode;
             }
