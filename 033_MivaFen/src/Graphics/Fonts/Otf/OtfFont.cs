@@ -136,9 +136,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			short t_result = 0;
 			// The pair key packs the first glyph into the high 16 bits, e.g. glyphs 3 and 7 give
-			// 0x00030007. The kern table must exist, or this throws.
+			// 0x00030007. A font without a kern table gives zero kerning.
 			int t_longKey = (firstGlyph << 16) + secondGlyph;
 			BitmapResolver t_kernTable = GetFontTable(1801810542) as BitmapResolver;
+			if (t_kernTable == null)
+				return 0;
 			for (int i = 0; i < t_kernTable.ShowResource.Length; i++)
 			{
 				if (t_kernTable.ShowResource[i].DeployServer.TryGetValue(t_longKey, out t_result))
@@ -856,7 +858,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 				// Starting point when the first point is off-curve: the last point if it is
 				// on-curve, else the midpoint of first and last, e.g. (0,0) and (100,0) give
 				// (50,0); b is moved back one so the first point is revisited as a control point.
-				t_result.StartSubpath(t_x0 * 1000.0 / 2048.0, t_y0 * 1000.0 / 2048.0);
+				t_result.StartSubpath(t_x0 * 1000.0 / UnitsPerEm, t_y0 * 1000.0 / UnitsPerEm);
 
 				while (b < t_end)
 				{
@@ -865,7 +867,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 					t_flag = (byte)(flags[b] & 0x03);
 					if (t_flag == 0x01)
 					{
-						t_result.AddLineTo(points[b].X * 1000.0 / 2048.0, points[b].Y * 1000.0 / 2048.0);
+						t_result.AddLineTo(points[b].X * 1000.0 / UnitsPerEm, points[b].Y * 1000.0 / UnitsPerEm);
 					}
 					else
 					{
@@ -886,7 +888,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 								if (t_flag == 0x01)
 								{
-									t_result.UncheckAssembly(t_mpx * 1000.0 / 2048.0, t_mpy * 1000.0 / 2048.0, t_cx * 1000.0 / 2048.0, t_cy * 1000.0 / 2048.0);
+									t_result.UncheckAssembly(t_mpx * 1000.0 / UnitsPerEm, t_mpy * 1000.0 / UnitsPerEm, t_cx * 1000.0 / UnitsPerEm, t_cy * 1000.0 / UnitsPerEm);
 									t_subpathIsClosed = true;
 									break;
 								}
@@ -897,7 +899,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 									// point (50,20) for this quadratic segment.
 									double t_cnx = (t_mpx + t_cx) / 2.0;
 									double t_cny = (t_mpy + t_cy) / 2.0;
-									t_result.UncheckAssembly(t_mpx * 1000.0 / 2048.0, t_mpy * 1000.0 / 2048.0, t_cnx * 1000.0 / 2048.0, t_cny * 1000.0 / 2048.0);
+									t_result.UncheckAssembly(t_mpx * 1000.0 / UnitsPerEm, t_mpy * 1000.0 / UnitsPerEm, t_cnx * 1000.0 / UnitsPerEm, t_cny * 1000.0 / UnitsPerEm);
 									t_mpx = t_cx;
 									t_mpy = t_cy;
 								}
@@ -910,7 +912,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 							if (t_subpathIsClosed)
 								continue;
 
-							t_result.UncheckAssembly(t_mpx * 1000.0 / 2048.0, t_mpy * 1000.0 / 2048.0, t_x0 * 1000.0 / 2048.0, t_y0 * 1000.0 / 2048.0);
+							t_result.UncheckAssembly(t_mpx * 1000.0 / UnitsPerEm, t_mpy * 1000.0 / UnitsPerEm, t_x0 * 1000.0 / UnitsPerEm, t_y0 * 1000.0 / UnitsPerEm);
 							t_isLineDrawn = false;
 							break;
 						}
@@ -931,11 +933,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 							{
 								double t_anex = points[b].X;
 								double t_aney = points[b].Y;
-								t_result.AddBezierTo(t_bx * 1000.0 / 2048.0, t_by * 1000.0 / 2048.0, t_cx * 1000.0 / 2048.0, t_cy * 1000.0 / 2048.0, t_anex * 1000.0 / 2048.0, t_aney * 1000.0 / 2048.0);
+								t_result.AddBezierTo(t_bx * 1000.0 / UnitsPerEm, t_by * 1000.0 / UnitsPerEm, t_cx * 1000.0 / UnitsPerEm, t_cy * 1000.0 / UnitsPerEm, t_anex * 1000.0 / UnitsPerEm, t_aney * 1000.0 / UnitsPerEm);
 							}
 							else
 							{
-								t_result.AddBezierTo(t_bx * 1000.0 / 2048.0, t_by * 1000.0 / 2048.0, t_cx * 1000.0 / 2048.0, t_cy * 1000.0 / 2048.0, t_x0 * 1000.0 / 2048.0, t_y0 * 1000.0 / 2048.0);
+								t_result.AddBezierTo(t_bx * 1000.0 / UnitsPerEm, t_by * 1000.0 / UnitsPerEm, t_cx * 1000.0 / UnitsPerEm, t_cy * 1000.0 / UnitsPerEm, t_x0 * 1000.0 / UnitsPerEm, t_y0 * 1000.0 / UnitsPerEm);
 								t_isLineDrawn = false;
 								break;
 							}
@@ -943,7 +945,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 					}
 				}
 				if (t_isLineDrawn)
-					t_result.AddLineTo(t_x0 * 1000.0 / 2048.0, t_y0 * 1000.0 / 2048.0);
+					t_result.AddLineTo(t_x0 * 1000.0 / UnitsPerEm, t_y0 * 1000.0 / UnitsPerEm);
 
 				// The next contour always begins right after this contour's end point, whatever b
 				// reached inside the loop.
