@@ -225,9 +225,18 @@ namespace MivaFen.Graphics.FormattedContent
                     throw new InvalidOperationException("The ParagraphHeights property can be read after the Wrap method has been called with a specific width.");
                 }
 
-                // One slot per paragraph; a line is counted into the slot that was current when
-                // its paragraph started.
-                double[] result = new double[m_Paragraphs.Count];
+                // One slot per paragraph, or per paragraph start in the lines when there are more;
+                // a line is counted into the slot that was current when its paragraph started.
+                int slotCount = 0;
+                for (int i = 0; i < m_LineCollection.Count; i++)
+                {
+                    if (m_LineCollection[i].IsNewParagraph || i == 0)
+                    {
+                        slotCount++;
+                    }
+                }
+
+                double[] result = new double[Math.Max(m_Paragraphs.Count, slotCount)];
 
                 int paragraphIndex = -1;
 
