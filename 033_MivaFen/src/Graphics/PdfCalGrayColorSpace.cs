@@ -241,7 +241,7 @@ namespace MivaFen.Graphics
         {
             // Rounds to the nearest of 256 table steps, so 0.5 becomes index 128. Clamping below
             // keeps out-of-range input from indexing past the table.
-            int index = (int)(color[0] * 255 + 0.5);
+            int index = (int)(color[colorOffset] * 255 + 0.5);
             if (index > 255)
             {
                 index = 255;
@@ -257,7 +257,7 @@ namespace MivaFen.Graphics
 
         internal override void UncheckAssembly(double[] color, int colorOffset, double[] gray, int grayOffset)
         {
-            int num = (int)(color[0] * 255 + 0.5);
+            int num = (int)(color[colorOffset] * 255 + 0.5);
             if (num > 255)
             {
                 num = 255;
