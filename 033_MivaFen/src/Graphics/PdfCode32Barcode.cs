@@ -166,9 +166,9 @@ namespace MivaFen.Graphics
                 var s = data32.Insert(0, colorCollection[rem].ToString());
             }
 
-            // A fixed leading "0" is always added. A value of zero gives just "0", and "Z9"
-            // becomes "0Z9".
-            return "0" + data32.ToString();
+            // The result is padded with leading "0" symbols to exactly six symbols. A value of
+            // zero gives "000000", and "Z9" becomes "0000Z9".
+            return data32.ToString().PadLeft(6, '0');
         }
 
         /// <inheritdoc />
