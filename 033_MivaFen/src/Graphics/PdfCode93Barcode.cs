@@ -45,7 +45,7 @@ namespace MivaFen.Graphics
 			filterEnabled[ '1' ] = new PaneConverter( '1', 1, new byte[] { 1, 1, 1, 2, 1, 3 } );
 			filterEnabled[ '2' ] = new PaneConverter( '2', 2, new byte[] { 1, 1, 1, 3, 1, 2 } );
 			filterEnabled[ '3' ] = new PaneConverter( '3', 3, new byte[] { 1, 1, 1, 4, 1, 1 } );
-			filterEnabled[ '4' ] = new PaneConverter( '4', 4, new byte[] { 1, 2, 1, 1, 1, 2 } );
+			filterEnabled[ '4' ] = new PaneConverter( '4', 4, new byte[] { 1, 2, 1, 1, 1, 3 } );
 			filterEnabled[ '5' ] = new PaneConverter( '5', 5, new byte[] { 1, 2, 1, 2, 1, 2 } );
 			filterEnabled[ '6' ] = new PaneConverter( '6', 6, new byte[] { 1, 2, 1, 3, 1, 1 } );
 			filterEnabled[ '7' ] = new PaneConverter( '7', 7, new byte[] { 1, 1, 1, 1, 1, 4 } );
@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
 			filterEnabled[ 'ÿ' ] = new PaneConverter( 'ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1, 1 } );
 			// The four extra symbols take values 43 to 46. This completes the range 0 to 46 that a
 			// sum modulo 47 can produce.
-			filterEnabled[ 'û' ] = new PaneConverter( 'û', 43, new byte[] { 1, 2, 1, 2, 2, 0 } );
+			filterEnabled[ 'û' ] = new PaneConverter( 'û', 43, new byte[] { 1, 2, 1, 2, 2, 1 } );
 			filterEnabled[ 'ü' ] = new PaneConverter( 'ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 } );
 			filterEnabled[ 'ý' ] = new PaneConverter( 'ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 } );
 			filterEnabled[ 'þ' ] = new PaneConverter( 'þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 } );
