@@ -98,9 +98,9 @@ namespace MivaFen.Graphics
 		public override PdfColor Copy()
 		{
 			var pdfDeviceNColor = new PdfDeviceNColor(ColorSpace as PdfDeviceNColorSpace);
-			// Must be sized to the colorant count or the setter throws.
-			pdfDeviceNColor.ColorComponents = new double[_data.Length];
-			Array.Copy(_data, pdfDeviceNColor.ColorComponents, _data.Length);
+			// Set the field directly so the copy keeps the same component count as this colour.
+			pdfDeviceNColor._data = new double[_data.Length];
+			Array.Copy(_data, pdfDeviceNColor._data, _data.Length);
 			return pdfDeviceNColor;
 		}
 	}
