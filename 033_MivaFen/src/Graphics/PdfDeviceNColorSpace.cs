@@ -290,7 +290,14 @@ namespace MivaFen.Graphics
 
 				if (attributes != null)
 				{
-					this.BackingArray[4] = attributes.UnregisterClient;
+					if (BackingArray.Length > 4)
+					{
+						this.BackingArray[4] = attributes.UnregisterClient;
+					}
+					else
+					{
+						this.BackingArray.Add(attributes.UnregisterClient);
+					}
 				}
 			}
 		}
