@@ -677,7 +677,7 @@ namespace MivaFen.Graphics
 				string checkDigit = barcodeText.Substring(barcodeText.Length - 1);
 				this.graphics.RenderText(checkDigit, this.font, this.left + this.quietZoneLeft * x + firstDigitWidth + checkDigitLeft, topPosition + textHeight / 2, checkDigitWidth, ah - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, align1, this.textColor, null);
 			}
-			this.RenderSupplement(ah - (this.heightToQuietZoneTop + this.heightToQuietZoneBottom) * x, textHeight);
+			this.RenderSupplement(ah, textHeight);
 		}
 
 		/// <summary>
