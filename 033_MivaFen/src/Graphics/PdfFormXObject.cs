@@ -143,7 +143,7 @@ namespace MivaFen.Graphics
                     break;
                 case PdfImageOrientation.BottomLeft:
 
-                    graphics.DrawImage(image, 0, 0, logicalWidth, logicalHeight, 0, PdfFlipDirection.HorizontalFlip);
+                    graphics.DrawImage(image, 0, 0, logicalWidth, logicalHeight, 0, PdfFlipDirection.VerticalFlip);
                     break;
                 case PdfImageOrientation.LeftTop:
 
@@ -180,7 +180,7 @@ namespace MivaFen.Graphics
             // Each prepend goes ahead of what is already there, so the flip from the second call
             // ends up first. Together they map y to Height - y; with Height 100, y=0 becomes 100
             // and y=100 becomes 0.
-            ContentStreamWriter.PrependContent(graphics.ContentStream.InternalStream, 1, 0, 0, 1, 0, Height);
+            ContentStreamWriter.PrependContent(graphics.ContentStream.InternalStream, 1, 0, 0, 1, 0, -Height);
             ContentStreamWriter.PrependContent(graphics.ContentStream.InternalStream, 1, 0, 0, -1, 0, 0);
         }
 
