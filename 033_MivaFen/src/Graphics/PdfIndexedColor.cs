@@ -47,7 +47,7 @@ namespace MivaFen.Graphics
 
 				// The bound is the colour count of the indexed space; valid indices run from 0 to
 				// ColorCount - 1.
-				if (index < 0 || index >= colorSpace.ColorCount)
+				if (value < 0 || value >= colorSpace.ColorCount)
 				{
 					throw new ArgumentOutOfRangeException("ColorIndex", "ColorIndex cannot be less than 0 or greater than number of colors defined in the colorspace.");
 				}
