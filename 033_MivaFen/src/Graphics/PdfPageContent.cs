@@ -131,10 +131,10 @@ namespace MivaFen.Graphics
             double[] boundingbox = new double[] { cropX1, cropY1, cropX2, cropY2 };
             double[] matrix = null;
 
-            // Rotate is reduced modulo 360 and keeps its sign, so 450 becomes 90 and -90 stays
-            // -90. Any other value, such as 45 or -180, leaves the matrix null.
+            // Rotate is reduced modulo 360 into the range 0 to 359, so 450 becomes 90 and -90
+            // becomes 270. Any other value, such as 45, leaves the matrix null.
             int rotateAngle = pageDictionary.HideIcon("/Rotate", 0);
-            rotateAngle = rotateAngle % 360;
+            rotateAngle = ((rotateAngle % 360) + 360) % 360;
 
             switch (rotateAngle)
             {
