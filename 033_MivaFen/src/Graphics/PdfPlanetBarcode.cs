@@ -36,18 +36,18 @@ namespace MivaFen.Graphics
             // Only 12 or 14 digits are accepted, and the check digit is added to that.
             requiredLength = new int[] { 12, 14 };
 
-            // In each digit 2 is a tall bar (T) and 1 a short bar (D); PLANET uses two tall bars
+            // In each digit 2 is a tall bar (T) and 1 a short bar (D); PLANET uses three tall bars
             // for each digit.
-            filterEnabled['0'] = new FunctionSettings('0', 0, new byte[] { 2, 2, 1, 1, 1 }); //TTDDD
-            filterEnabled['1'] = new FunctionSettings('1', 1, new byte[] { 1, 1, 1, 2, 2 }); //DDDTT
-            filterEnabled['2'] = new FunctionSettings('2', 2, new byte[] { 1, 1, 2, 1, 2 }); //DDTDT
-            filterEnabled['3'] = new FunctionSettings('3', 3, new byte[] { 1, 1, 2, 2, 1 }); //DDTTD
-            filterEnabled['4'] = new FunctionSettings('4', 4, new byte[] { 1, 2, 1, 1, 2 }); //DTDDT
-            filterEnabled['5'] = new FunctionSettings('5', 5, new byte[] { 1, 2, 1, 2, 1 }); //DTDTD
-            filterEnabled['6'] = new FunctionSettings('6', 6, new byte[] { 1, 2, 2, 1, 1 }); //DTTDD
-            filterEnabled['7'] = new FunctionSettings('7', 7, new byte[] { 2, 1, 1, 1, 2 }); //TDDDT
-            filterEnabled['8'] = new FunctionSettings('8', 8, new byte[] { 2, 1, 1, 2, 1 }); //TDDTD
-            filterEnabled['9'] = new FunctionSettings('9', 9, new byte[] { 2, 1, 2, 1, 1 }); //TDTDD
+            filterEnabled['0'] = new FunctionSettings('0', 0, new byte[] { 1, 1, 2, 2, 2 }); //DDTTT
+            filterEnabled['1'] = new FunctionSettings('1', 1, new byte[] { 2, 2, 2, 1, 1 }); //TTTDD
+            filterEnabled['2'] = new FunctionSettings('2', 2, new byte[] { 2, 2, 1, 2, 1 }); //TTDTD
+            filterEnabled['3'] = new FunctionSettings('3', 3, new byte[] { 2, 2, 1, 1, 2 }); //TTDDT
+            filterEnabled['4'] = new FunctionSettings('4', 4, new byte[] { 2, 1, 2, 2, 1 }); //TDTTD
+            filterEnabled['5'] = new FunctionSettings('5', 5, new byte[] { 2, 1, 2, 1, 2 }); //TDTDT
+            filterEnabled['6'] = new FunctionSettings('6', 6, new byte[] { 2, 1, 1, 2, 2 }); //TDDTT
+            filterEnabled['7'] = new FunctionSettings('7', 7, new byte[] { 1, 2, 2, 2, 1 }); //DTTTD
+            filterEnabled['8'] = new FunctionSettings('8', 8, new byte[] { 1, 2, 2, 1, 2 }); //DTTDT
+            filterEnabled['9'] = new FunctionSettings('9', 9, new byte[] { 1, 2, 1, 2, 2 }); //DTDTT
 
             // The start and stop frame bar is a single tall bar with value 0.
             filterEnabled['*'] = new FunctionSettings('*', 0, new byte[] { 2 }); //T
