@@ -133,9 +133,10 @@ namespace MivaFen.Graphics
 			// Cache is keyed by the tint value alone, per thread, so each thread's dictionary is
 			// touched only by that thread; threadID must be below the count given when the buffers
 			// were built, which is one for a space made with the public constructor.
-			if (_buffer[threadID].ContainsKey(color[0]))
+			double tint = color[colorOffset];
+			if (_buffer[threadID].ContainsKey(tint))
 			{
-				var cachedRgb = _buffer[threadID][color[0]];
+				var cachedRgb = _buffer[threadID][tint];
 
 				rgb[rgbOffset] = cachedRgb[0];
 				rgb[rgbOffset + 1] = cachedRgb[1];
@@ -145,7 +146,7 @@ namespace MivaFen.Graphics
 			{
                 var rebuiltRgb = new byte[3];
 
-                var alternateColor = _tintTransform.Calculate(color);
+                var alternateColor = _tintTransform.Calculate(new double[] { tint });
 
 				// The alternate writes straight into the caller's buffer; those three bytes are
 				// then copied so later writes to rgb cannot change the cached entry.
@@ -155,7 +156,7 @@ namespace MivaFen.Graphics
                 rebuiltRgb[1] = rgb[rgbOffset + 1];
                 rebuiltRgb[2] = rgb[rgbOffset + 2];
 
-                _buffer[threadID][color[0]] = rebuiltRgb;
+                _buffer[threadID][tint] = rebuiltRgb;
 			}
 		}
 
