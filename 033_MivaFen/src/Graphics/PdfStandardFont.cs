@@ -483,6 +483,7 @@ namespace MivaFen.Graphics
             int faceIndex = (int)this.fontFace;
             if (faceIndex < 100)
             {
+                this.extendedFont = null;
                 fontDictionary = new PdfCosDictionaryContainer();
                 fontDictionary[PdfNames.Type] = PdfNames.Font;
                 fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
@@ -499,8 +500,8 @@ namespace MivaFen.Graphics
             }
             else
             {
-                // After this, extendedFont stays set even if FontFace later changes back to a
-                // standard face, so all members keep delegating to it.
+                // While extendedFont is set, all members delegate to it. It is cleared again when
+                // FontFace changes back to a standard face.
                 this.extendedFont = new MivaFen.Uwp.RegistryService(this.fontFace, this.Size);
                 fontDictionary = this.extendedFont.CosFont as PdfCosDictionaryContainer;
                 this.encoding = new MivaFen.Uwp.ImageLayout(false);
