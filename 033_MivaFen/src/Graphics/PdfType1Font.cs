@@ -261,11 +261,11 @@ namespace MivaFen.Graphics
 
 		public override double GetCharWidth(char charCode)
 		{
-			byte[] charCodes = StreamTree.CloneProcess.UncheckAssembly(charCode.ToString());
+			byte[] charCodes = this.encoding.UncheckAssembly(charCode.ToString());
 
 			double valueWidths = 0;
 
-			if (charCodes[0] < this.charWidths.Length)
+			if (this.charWidths != null && charCodes[0] < this.charWidths.Length)
 			{
 				valueWidths = this.charWidths[charCodes[0]];
 			}
