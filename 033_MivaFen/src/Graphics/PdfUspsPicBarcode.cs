@@ -37,9 +37,9 @@ namespace MivaFen.Graphics
         {
             string barcodeText = GetDataForChecksum();
 
-            // A leading "91" marks the short layout grouped in fours; any other value uses a
-            // grouping of 3-5-4-4-4-4-4 plus the rest.
-            if (barcodeText.StartsWith("91"))
+            // A leading "91" or a text too short for the long grouping uses the short layout grouped
+            // in fours; any other value uses a grouping of 3-5-4-4-4-4-4 plus the rest.
+            if (barcodeText.StartsWith("91") || barcodeText.Length < 28)
             {
                 return barcodeText.Substring(0, 4) + " " + barcodeText.Substring(4, 4) + " " + barcodeText.Substring(8, 4) + " " + barcodeText.Substring(12, 4) + " " + barcodeText.Substring(16, 4) + " " + barcodeText.Substring(20);
             }
