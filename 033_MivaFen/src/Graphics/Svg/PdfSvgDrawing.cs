@@ -167,8 +167,8 @@ namespace MivaFen.Graphics.Svg
                 {
                     xMin = MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[0], 0);
                     yMin = MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[1], 0);
-                    xMax = MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[2], 0);
-                    yMax = MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[3], 0);
+                    xMax = xMin + MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[2], 0);
+                    yMax = yMin + MivaFen.Uwp.NetworkToken.BatchBuildDrive(mins[3], 0);
                 }
             }
 
@@ -208,6 +208,7 @@ namespace MivaFen.Graphics.Svg
                     PdfFormXObject xObject = new PdfFormXObject(xMax - xMin, yMax - yMin);
                     this.Graphics.DrawFormXObject(xObject, 0, 0, xObject.Width, xObject.Height);
                     graphics = xObject.Graphics;
+                    graphics.TranslateTransform(-xMin, -yMin);
                     size = new PdfSize(xObject.Width, xObject.Height);
                 }
 
@@ -434,6 +435,8 @@ namespace MivaFen.Graphics.Svg
                 parsed = double.TryParse(mins[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out yMin);
                 parsed = double.TryParse(mins[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out xMax);
                 parsed = double.TryParse(mins[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out yMax);
+                xMax += xMin;
+                yMax += yMin;
 
                 if(((xMax - xMin) > 0) && ((yMax - yMin) > 0))
                 {
@@ -443,6 +446,8 @@ namespace MivaFen.Graphics.Svg
                     bool needsTransform = true;
                     String preserveAspectRatio = "";
                     hasAttribute = node.Attributes.TryGetValue(this.nameCache.GetName("preserveAspectRatio"), out preserveAspectRatio);
+                    if(preserveAspectRatio == null)
+                        preserveAspectRatio = "xMidYMid";
                     if(preserveAspectRatio != null)
                     {
                         // preserveAspectRatio is split on single spaces into at most three tokens.
@@ -594,6 +599,7 @@ namespace MivaFen.Graphics.Svg
                         // factors may differ.
                         graphics.ScaleTransform(width / (xMax - xMin), height / (yMax - yMin));
                     }
+                    graphics.TranslateTransform(-xMin, -yMin);
                 }
             }
             // The viewport size returned here becomes the reference for percentage values in child
@@ -1286,10 +1292,13 @@ namespace MivaFen.Graphics.Svg
             double height = MivaFen.Uwp.NetworkToken.UnregisterStub(node, this.nameCache.GetName("height"), 1);
 
             double graphWidth = width, graphHeight = height;
+            double x = MivaFen.Uwp.NetworkToken.UnregisterStub(node, this.nameCache.GetName("x"), 0);
+            double y = MivaFen.Uwp.NetworkToken.UnregisterStub(node, this.nameCache.GetName("y"), 0);
 
             // The state is saved so that the clip and the alignment translate below affect only
             // this image.
             graphics.SaveGraphicsState();
+            graphics.TranslateTransform(x, y);
 
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0, 0, width, height);
@@ -1483,6 +1492,7 @@ namespace MivaFen.Graphics.Svg
             }
 
             PdfSize ret = new PdfSize(0, 0);
+            double startx = lastx, starty = lasty;
 
             double[] multiX = MivaFen.Uwp.NetworkToken.ReduceComponent(node, this.nameCache.GetName("x"), null);
             if(multiX != null)
@@ -1572,8 +1582,8 @@ namespace MivaFen.Graphics.Svg
                 graphics.DrawString(node.Content + " ", stringAppearance, stringOptions);
 
                 double width = font.DisconnectBookmark(node.Content + " ");
-                ret.Width = dx + width;
-                ret.Height = dy;
+                ret.Width = lastx + width - startx;
+                ret.Height = lasty - starty;
 
                 font.Size = oldFontSize;
                 font.Underline = false;
