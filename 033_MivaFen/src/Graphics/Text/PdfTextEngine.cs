@@ -184,7 +184,7 @@ namespace MivaFen.Graphics.Text
 			else
 			{
 				// No, add only those fitted in the height area.
-				lineCount = Math.Min((int)(slo.Height / (font.RebuildAssembly + slo.LineSpacingAdjustment)), lines.Count);
+				lineCount = Math.Min((int)((slo.Height + slo.LineSpacingAdjustment) / (font.RebuildAssembly + slo.LineSpacingAdjustment)), lines.Count);
 			}
 
 			StringBuilder returnString = new StringBuilder();
