@@ -149,7 +149,7 @@ namespace MivaFen.Imaging
 								colorComponentCount = 4;
 							}
 						}
-						if (colorSpace.Type == PdfColorSpaceType.DeviceN)
+						if (colorSpace != null && colorSpace.Type == PdfColorSpaceType.DeviceN)
 						{
 							PdfDeviceNColorSpace deviceN = colorSpace as PdfDeviceNColorSpace;
 							int componentCount = deviceN.ColorComponentCount;
@@ -196,7 +196,7 @@ namespace MivaFen.Imaging
 								colorSpace = PdfRgbColorSpace.Instance;
 							}
 						}
-						if (colorSpace.Type != PdfColorSpaceType.Lab)
+						if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Lab)
 						{
 							if (colorSpace.Type == PdfColorSpaceType.IccBased || colorSpace.Type == PdfColorSpaceType.Rgb)
 							{
@@ -220,7 +220,7 @@ namespace MivaFen.Imaging
 												{
 													for (int j = 0; j < lines[i].Length; j = j + 4)
 													{
-														lines[i][j] = (byte)byte.MaxValue;
+														lines[i][j + 3] = (byte)byte.MaxValue;
 													}
 												}
 											}
