@@ -84,6 +84,11 @@ namespace MivaFen.Imaging.Gif
 
                             case 0x01:
                                 valueData = -1;
+                                SkipBlocks(input);
+                                break;
+
+                            default:
+                                SkipBlocks(input);
                                 break;
                         }
                         break;
@@ -110,6 +115,17 @@ namespace MivaFen.Imaging.Gif
                 }
             }
             return false;
+        }
+
+        private static void SkipBlocks(Stream input) {
+            int size;
+            while ((size = input.ReadByte()) > 0) {
+                for (var i = 0; i < size; i++) {
+                    if (input.ReadByte() < 0) {
+                        return;
+                    }
+                }
+            }
         }
 
         private void RemoveProject(DialogContext versionID) {
