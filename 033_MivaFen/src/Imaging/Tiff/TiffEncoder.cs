@@ -497,7 +497,7 @@ namespace MivaFen.Imaging.Tiff
       {
         for (int i = 0; i < height; i++)
         {
-          input.Read(buf, 1, buf.Length - 1);
+          input.Read(buf, 0, buf.Length);
           compressionStream.Write(buf, 0, buf.Length);
 
           // Compressed output is drained after every row, which keeps memory bounded to one
