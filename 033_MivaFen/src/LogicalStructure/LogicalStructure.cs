@@ -39,7 +39,7 @@ namespace MivaFen.LogicalStructure
                 var child = PdfStructureElement.RebuildAssembly(parent, data[i], document, map);
                 if (child != null)
                 {
-                    base.InsertItem(i, child);
+                    base.InsertItem(this.Count, child);
                 }
             }
         }
