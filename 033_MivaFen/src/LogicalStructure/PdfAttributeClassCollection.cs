@@ -40,6 +40,16 @@ namespace MivaFen.LogicalStructure
 
     internal PdfCosObject EnableClient => this._cosArray != null ? (PdfCosObject) this._cosArray : (PdfCosObject) this._cosName;
 
+    private void EnsureArray()
+    {
+      if (this._cosArray == null && this._cosName != null)
+      {
+        this._cosArray = new PdfCosArray();
+        this._cosArray.Add((PdfCosObject) this._cosName);
+        this._cosName = (PdfCosName) null;
+      }
+    }
+
     protected override void InsertItem(int index, string newItem)
     {
       if (string.IsNullOrEmpty(newItem))
@@ -63,14 +73,15 @@ namespace MivaFen.LogicalStructure
     }
 
     /// <summary>
-    /// When the collection was built from a single name, _cosArray is null here and this call
-    /// throws.
+    /// When the collection was built from a single name, it is turned into an array before the
+    /// entry is replaced.
     /// </summary>
     protected override void SetItem(int index, string newItem)
     {
       if (string.IsNullOrEmpty(newItem))
         throw new ArgumentNullException("Attribute class name cannot be null or empty.");
       string newItem1 = newItem.Trim();
+      this.EnsureArray();
       base.SetItem(index, newItem1);
       if (!newItem1.StartsWith("/"))
         newItem1 = "/" + newItem1;
@@ -80,6 +91,7 @@ namespace MivaFen.LogicalStructure
 
     protected override void RemoveItem(int index)
     {
+      this.EnsureArray();
       base.RemoveItem(index);
       // The list and the array are removed at the same index, so they must have stayed the same
       // length.
@@ -88,6 +100,7 @@ namespace MivaFen.LogicalStructure
 
     protected override void ClearItems()
     {
+      this.EnsureArray();
       base.ClearItems();
       this._cosArray.Clear();
     }
