@@ -20,9 +20,8 @@ namespace MivaFen.LogicalStructure
       {
         if (structureType == null)
           throw new ArgumentNullException("structureType cannot be null.");
-        // The lookup key always has a slash added, so a type passed with a leading slash becomes
-        // "//name" here, unlike in the setter.
-        string key = this._roleMapDictionary.JoinForm("/" + structureType, null);
+        // The lookup key gets a leading slash only when it lacks one, as in the setter.
+        string key = this._roleMapDictionary.JoinForm(structureType.StartsWith("/") ? structureType : "/" + structureType, null);
         if (key != null)
           key = TeltanexQueue.RebuildActivity(key.Substring(1));
         return key;
