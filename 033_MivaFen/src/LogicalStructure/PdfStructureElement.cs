@@ -290,7 +290,7 @@ namespace MivaFen.LogicalStructure
                 return;
             }
 
-            children = RebuildAssembly(this, dictionary[Core.PdfNames.K], document, cache);
+            children = dictionary[Core.PdfNames.K] == null ? null : RebuildAssembly(this, dictionary[Core.PdfNames.K], document, cache);
         }
 
         /// <summary>
