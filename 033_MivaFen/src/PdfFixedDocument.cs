@@ -1854,8 +1854,8 @@ namespace MivaFen
                 InitJavaScriptBlocks();
             }
 
-            // These run regardless of the features argument. Note that InitOptionalContent reads
-            // this.pages, which is null when pages are disabled.
+            // These run regardless of the features argument. Note that InitOptionalContent skips
+            // the page resources when pages are disabled, because this.pages is then null.
             InitPageLabelingRanges();
             InitActions();
             InitOutputIntents();
@@ -2254,7 +2254,7 @@ namespace MivaFen
             {
                 this.optionalContentProperties = new PdfOptionalContentProperties(ocPropertiesDic);
 
-                for (int pageIndex = 0; pageIndex < this.pages.Count; pageIndex++)
+                for (int pageIndex = 0; this.pages != null && pageIndex < this.pages.Count; pageIndex++)
                 {
                     PdfCosDictionary pageResources = this.pages[pageIndex].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
 
