@@ -181,11 +181,16 @@ namespace MivaFen.PdfFunctions
 				c0 = PadValues(c0, numOutputs);
 			}
 			double[] c1 = this.C1; 
-			// Missing or short C1 is padded the same way, so an absent C1 pulls outputs toward 0
-			// as x grows.
+			// Short C1 is padded the same way; an absent C1 defaults to 1 for every output, so
+			// outputs move toward 1 as x grows.
 			if (c1 == null || c1.Length < numOutputs)
 			{
+				bool missingC1 = c1 == null;
 				c1 = PadValues(c1, numOutputs);
+				for (int i = 0; missingC1 && i < numOutputs; i++)
+				{
+					c1[i] = 1.0;
+				}
 			}
 			double[] range = this.Range;
 			double[] domain = this.Domain;
