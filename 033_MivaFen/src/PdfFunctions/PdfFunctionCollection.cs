@@ -40,7 +40,7 @@ namespace MivaFen.PdfFunctions
                     PdfFunction pdfFunction = PdfFunction.CreateFromCosFunction(cosFunction);
                     // base.InsertItem is used so loading does not write the entry back into the
                     // array it came from.
-                    base.InsertItem(i, pdfFunction);
+                    base.InsertItem(this.Count, pdfFunction);
                 }
 			}
 		}
