@@ -58,6 +58,7 @@ namespace MivaFen.PdfFunctions
                 }
 
                 (RegisterView as PdfCosStream).Stream = value;
+                instructions = null;
             }
         }
 
@@ -108,6 +109,7 @@ namespace MivaFen.PdfFunctions
             }
 
             //Execute calculator
+            Compile();
             Execute(instructions, stack);
 
             //Output values
