@@ -404,7 +404,11 @@ namespace MivaFen.PdfFunctions
 						newDecode[1] = 0.2126 * decode[1] + 0.7152 * decode[3] + 0.0722 * decode[5];
 					}
 
-					int szo = Size[0];
+					int szo = 1;
+					foreach (int s in Size)
+					{
+						szo *= s;
+					}
 					byte[] newSamples = null;
 					byte[] samples = this.Samples;
 					if (this.BitsPerSample == 8)
@@ -419,6 +423,7 @@ namespace MivaFen.PdfFunctions
 					if (newSamples != null)
 					{
 						this.Samples = newSamples;
+						this.data = null;
 						this.Range = newRange;
 						if (newDecode != null)
 						{
