@@ -141,9 +141,9 @@ namespace MivaFen
 
                 PdfCosStream pdfStream = m_CosJavaScriptDictionary[PdfNames.JS] as PdfCosStream;
 
-                // Only bodies longer than 32 bytes are compressed; for shorter ones the filter
-                // would save little, and no /Filter entry is set.
-                if (blockStream.Length > 32)
+                // Bodies longer than 32 bytes are compressed; shorter ones are compressed only when
+                // the stream already has a /Filter entry, which is then replaced by FlateDecode.
+                if (blockStream.Length > 32 || pdfStream[PdfNames.Filter] != null)
                 {
                     blockStream = Filter.Allocate(blockStream);
                     // The /Filter entry is set together with the compressed data so readers decode
