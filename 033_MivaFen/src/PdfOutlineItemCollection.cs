@@ -147,6 +147,15 @@ namespace MivaFen
 
             item.Parent = m_owningItem;
 
+            if (m_owningItem == null)
+            {
+                PdfCosDictionary outlinesDict = m_owningDocument.Catalog.Dictionary[PdfNames.Outlines] as PdfCosDictionary;
+                if (outlinesDict != null)
+                {
+                    item.CosDictionary[PdfNames.Parent] = outlinesDict;
+                }
+            }
+
             this.RegisterView(index, item);
         }
 
