@@ -477,9 +477,9 @@ namespace MivaFen
                                 this.optionalContents.RebuildActivity(cosObjectName, optionalContentSet);
                                 PdfCosArray OCGs = cosProperty[PdfNames.OCGs] as PdfCosArray;
 
-                                // An /OCMD without an OCGs array would stop here. Only direct /OCG
+                                // An /OCMD without an OCGs array gets no members. Only direct /OCG
                                 // dictionaries in the array become members of the set.
-                                for (int i = 0; i < OCGs.Length; i++)
+                                for (int i = 0; OCGs != null && i < OCGs.Length; i++)
                                 {
                                     PdfCosDictionary cosOptionalContentGroupObject = OCGs[i] as PdfCosDictionary;
 
@@ -1106,6 +1106,15 @@ namespace MivaFen
                     {
                         cosContents.Add(cosStream);
                     }
+                    else
+                    {
+                        PdfCosIndirectReference iref = this.contentStreamContainer[PdfNames.Contents] as PdfCosIndirectReference;
+
+                        if (iref != null)
+                        {
+                            cosContents.Add(iref);
+                        }
+                    }
 
                     this.contentStreamContainer[PdfNames.Contents] = cosContents;
                 }
@@ -1506,6 +1515,10 @@ namespace MivaFen
                     // changed only through the explicit line below.
                     cb = new PdfStandardRectangle(mediaBox.LLX, mediaBox.LLY, mediaBox.URX, mediaBox.URY);
                 }
+                else
+                {
+                    cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
+                }
 
                 // At 90 or 270 degrees the visible width lies along the box height, so the height
                 // of both the crop box and the media box is set.
@@ -1519,6 +1532,8 @@ namespace MivaFen
                     cb.Width = value;
                     this.mediaBox.Width = value;
                 }
+
+                this.ContentStreamContainer[PdfNames.MediaBox] = this.mediaBox.UnregisterClient;
 
                 // The edited box is assigned back to CropBox, which stores it and resizes the
                 // layers.
@@ -1568,6 +1583,10 @@ namespace MivaFen
                 {
                     cb = new PdfStandardRectangle(mediaBox.LLX, mediaBox.LLY, mediaBox.URX, mediaBox.URY);
                 }
+                else
+                {
+                    cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
+                }
 
                 // At 90 or 270 degrees the visible height lies along the box width.
                 if (alt)
@@ -1580,6 +1599,8 @@ namespace MivaFen
                     cb.Height = value;
                     this.mediaBox.Height = value;
                 }
+
+                this.ContentStreamContainer[PdfNames.MediaBox] = this.mediaBox.UnregisterClient;
 
                 this.CropBox = cb;
             }
