@@ -180,17 +180,19 @@ namespace MivaFen
 				throw new InvalidOperationException("Page already belongs to a document.");
 			}
 
+			PdfPage oldItem = this[index];
+
 			base.SetItem(index, newItem);
 
 
-			// Setting a page writes only the root's /Kids at the same index. This assumes the page
-			// tree is flat. For a tree made by ConvertListToTree, the index into the root kids
-			// does not match the page index.
-			PdfCosArray kids = this._root[PdfNames.Kids] as PdfCosArray;
+			// Setting a page replaces the old page's entry in its own parent's /Kids, so this
+			// works for a flat tree and for a tree made by ConvertListToTree.
+			PdfCosDictionary parent = oldItem.ContentStreamContainer[PdfNames.Parent] as PdfCosDictionary;
+			PdfCosArray kids = parent[PdfNames.Kids] as PdfCosArray;
 
-			kids[index] = newItem.ContentStreamContainer;
-			newItem.ContentStreamContainer[PdfNames.Parent] = this._root;
-			this._root[PdfNames.Count] = new PdfCosNumber(kids.Length);
+			kids[kids.IndexOf(oldItem.ContentStreamContainer)] = newItem.ContentStreamContainer;
+			newItem.ContentStreamContainer[PdfNames.Parent] = parent;
+			this._root[PdfNames.Count] = new PdfCosNumber(base.Count);
 
 			newItem.Document = this._document;
 		}
@@ -330,7 +332,18 @@ namespace MivaFen
 				// order on every pass.
 				foreach (PdfPage page in pages)
 				{
-					this.InsertIntoPageTree(base.Count, page.ContentStreamContainer);
+					if (base.Count == 0)
+					{
+						PdfCosArray kids = this._root[PdfNames.Kids] as PdfCosArray;
+
+						kids.Add(page.ContentStreamContainer);
+						page.ContentStreamContainer[PdfNames.Parent] = this._root;
+						this._root[PdfNames.Count] = new PdfCosNumber(kids.Length);
+					}
+					else
+					{
+						this.InsertIntoPageTree(base.Count, page.ContentStreamContainer);
+					}
 					base.InsertItem(base.Count, page);
 				}
 			}
@@ -368,8 +381,8 @@ namespace MivaFen
 
 				foreach (PdfPage page in pages)
 				{
-					this.InsertIntoPageTree(newIndex, page.ContentStreamContainer);
 					base.InsertItem(newIndex, page);
+					this.InsertIntoPageTree(newIndex, page.ContentStreamContainer);
 					newIndex++;
 				}
 			}
