@@ -88,6 +88,29 @@ namespace MivaFen
             return numsArray;
         }
 
+        /// <summary>
+        /// If /PageLabels stores ranges under /Kids, moves all ranges into the root /Nums in
+        /// collection order and returns true.
+        /// </summary>
+        private bool FlattenKids()
+        {
+            PdfCosDictionary pageLabelDict = m_catalogDictionary[PdfNames.PageLabels] as PdfCosDictionary;
+            PdfCosArray kidsArray = (pageLabelDict != null) ? pageLabelDict[PdfNames.Kids] as PdfCosArray : null;
+            if ((kidsArray == null) || (kidsArray.Length == 0))
+            {
+                return false;
+            }
+            pageLabelDict[PdfNames.Kids] = null;
+            PdfCosArray numsArray = GetNumsArray(true);
+            numsArray.Clear();
+            for (int i = 0; i < Count; i++)
+            {
+                numsArray.Insert(numsArray.Length, new PdfCosNumber(this[i].DocumentPageNumber));
+                numsArray.Insert(numsArray.Length, this[i].CosDictionary);
+            }
+            return true;
+        }
+
         protected override void InsertItem(int index, PdfPageLabelingRange item)
         {
             if (item == null)
@@ -97,6 +120,10 @@ namespace MivaFen
 
             base.InsertItem(index, item);
 
+            if (FlattenKids())
+            {
+                return;
+            }
 
             PdfCosArray numsArray = GetNumsArray(true);
 
@@ -114,6 +141,11 @@ namespace MivaFen
 
             base.SetItem(index, item);
 
+            if (FlattenKids())
+            {
+                return;
+            }
+
             PdfCosArray numsArray = GetNumsArray(true);
 
             numsArray[2 * index] = new PdfCosNumber(item.DocumentPageNumber);
@@ -123,6 +155,11 @@ namespace MivaFen
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
+
+            if (FlattenKids())
+            {
+                return;
+            }
 
             PdfCosArray numsArray = GetNumsArray(false);
             if (numsArray != null)
@@ -137,6 +174,8 @@ namespace MivaFen
         protected override void ClearItems()
         {
             base.ClearItems();
+
+            FlattenKids();
 
             PdfCosArray numsArray = GetNumsArray(false);
             if (numsArray != null)
