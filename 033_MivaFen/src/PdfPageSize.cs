@@ -181,7 +181,7 @@ namespace MivaFen
         /// <summary>
         /// Predefined Statement page size.
         /// </summary>
-        public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 1224, 792);
+        public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 396, 612);
         /// <summary>
         /// Predefined Folio page size.
         /// </summary>
@@ -252,8 +252,8 @@ namespace MivaFen
         /// <returns>True if the object is a page size with the same width and height.</returns>
         public override bool Equals(object obj)
         {
-            // Name is ignored by equality, so Ledger and Statement, both 1224 by 792, compare
-            // equal, and a custom size equals a predefined one only if both values are bit-for-bit
+            // Name is ignored by equality, so two sizes with the same dimensions but different names
+            // compare equal, and a custom size equals a predefined one only if both values are bit-for-bit
             // the same.
             PdfPageSize pageSize = obj as PdfPageSize;
 
@@ -316,9 +316,8 @@ namespace MivaFen
         /// <returns>Matching predefined page size or a new custom page size.</returns>
         public static PdfPageSize GetPredefinedPageSize(double width, double height)
         {
-            // Checks run in a fixed order and the first hit wins, so with the default Delta of
-            // 0.5, 1224 by 792 always returns Ledger and never Statement; adding sizes earlier in
-            // the chain can change which instance callers get back.
+            // Checks run in a fixed order and the first hit wins; adding sizes earlier in the
+            // chain can change which instance callers get back.
             if (A0.IsMatch(width, height, Delta))
                 return A0;
             if (A1.IsMatch(width, height, Delta))
