@@ -28,9 +28,10 @@ namespace MivaFen.Portfolios
 			while (cosFolder != null)
 			{
 				PdfPortfolioFolder PdfPortfolioFolder = new PdfPortfolioFolder(cosFolder);
-				// Calls the base insert directly so loading does not relink the chain or reassign
-				// parents through the overridden InsertItem.
+				// Calls the base insert directly so loading does not relink the chain through the
+				// overridden InsertItem; the parent is assigned here instead.
 				base.InsertItem(index, PdfPortfolioFolder);
+				PdfPortfolioFolder.Parent = this.folder;
 				index++;
 				cosFolder = cosFolder[PdfNames.Next] as PdfCosDictionary;
 			}
