@@ -52,11 +52,17 @@ namespace MivaFen.Portfolios
 				this.itemAttributes = new PdfPortfolioItemAttributes(cosAttributes);
 			}
 
-			// These setters overwrite any dates stored in the loaded parameter dictionary with the
-			// current time.
+			// These setters fill in the current time only where the loaded parameter dictionary
+			// holds no date.
 			DateTime date = DateTime.Now;
-			this.CreationDate = date;
-			this.ModifyDate = date;
+			if (this.CreationDate == DateTime.MinValue)
+			{
+				this.CreationDate = date;
+			}
+			if (this.ModifyDate == DateTime.MinValue)
+			{
+				this.ModifyDate = date;
+			}
 		}
 
 		internal PdfPortfolioItem(byte[] data) : this()
