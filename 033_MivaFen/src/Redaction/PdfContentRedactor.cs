@@ -306,8 +306,9 @@ namespace MivaFen.Redaction
 
                             content.Insert(concatenatedStreamStart, redactedContentStream);
 
-                            // This resets the run state, but the loop index still moves past the
-                            // array position that now holds the new stream.
+                            // This resets the run state, and the loop index is moved back so the
+                            // stream that ended the run is processed next.
+                            i = concatenatedStreamStart;
                             concatenatedStreamStart = -1;
                             concatenatedStream.SetLength(0);
                         }
@@ -325,6 +326,29 @@ namespace MivaFen.Redaction
                                 stream.InternalStream = processor.ClearDialog;
                         }
                     }
+                }
+
+                if (concatenatedStream.Position > 0)
+                {
+                    concatenatedStream.Position = 0;
+
+                    processor.ClearDialog = new PdfBlockStream();
+                    processor.ParseContent(concatenatedStream, true, true, visitedObjects);
+                    processor.ClearDialog.Position = 0;
+
+                    PdfCosStream redactedContentStream = new PdfCosStream();
+                    redactedContentStream[Core.PdfNames.Filter] = Core.PdfNames.FlateDecode;
+                    redactedContentStream.InternalStream = Core.Filters.Filter.Allocate(processor.ClearDialog);
+
+                    for (; combinedArrayItems > 0; combinedArrayItems--)
+                    {
+                        content.RemoveAt(concatenatedStreamStart);
+                    }
+
+                    content.Insert(concatenatedStreamStart, redactedContentStream);
+
+                    concatenatedStreamStart = -1;
+                    concatenatedStream.SetLength(0);
                 }
             }
 
