@@ -237,7 +237,7 @@ namespace MivaFen.Spatial
         {
             get
             {
-                return cosNumberFormat.ProcessDirectory("/O", false);
+                return cosNumberFormat.JoinForm("/O", "/S") == "/P";
             }
             set
             {
