@@ -32,7 +32,7 @@ namespace MivaFen.Spatial
                     PdfNumberFormat numberFormat = new PdfNumberFormat(numberFormatDictionary);
                     // base.InsertItem bypasses the override so entries already in the array are
                     // not inserted a second time.
-                    base.InsertItem(i, numberFormat);
+                    base.InsertItem(this.Count, numberFormat);
                 }
             }
         }
