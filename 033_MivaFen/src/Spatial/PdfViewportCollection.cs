@@ -41,7 +41,7 @@ namespace MivaFen.Spatial
 
 					// Calls the base method so that parsed items are not added to cosArray a
 					// second time.
-					base.InsertItem(i, viewport);
+					base.InsertItem(this.Count, viewport);
 				}
 			}
 		}
@@ -82,9 +82,21 @@ namespace MivaFen.Spatial
 		/// <param name="viewport">PdfViewport object.</param>
 		protected override void SetItem(int index, PdfViewport viewport)
 		{
-			// Only the list changes; the old dictionary stays in cosArray and the new one is never
-			// added.
+			PdfViewport oldViewport = base[index];
+
 			base.SetItem(index, viewport);
+
+			// The old dictionary is replaced in cosArray by the new one at the same position.
+			int cosIndex = this.cosArray.IndexOf(oldViewport.CosDictionary);
+			if (cosIndex == -1)
+			{
+				cosIndex = this.cosArray.Length;
+			}
+			else
+			{
+				this.cosArray.Remove(oldViewport.CosDictionary);
+			}
+			this.cosArray.Insert(cosIndex, viewport.CosDictionary);
 		}
 
 		/// <summary>
