@@ -881,10 +881,9 @@ namespace MivaFen.Standards
       private void CheckShadingColors(PdfCosDictionary shading, string context)
       {
          string colorSpace = shading.GetKeyValueAsString(PdfNames.ColorSpace, "");
-         // DeviceGray shading requires both an RGB and a CMYK output profile, since it is tested
-         // against each flag.
-         if ((colorSpace == "/DeviceGray" || colorSpace == "/DeviceRGB") && !this.m_outputIntentRgbUse) this.m_reasons.Add(new PdfAException(PdfAError.RgbOutputProfileDoesNotMatchDocumentContent, context + " Shading Resource: Shading content uses RGB colors but the document Output Profile is not set to RGB."));
-         if ((colorSpace == "/DeviceGray" || colorSpace == "/DeviceCMYK") && !this.m_outputIntentCmykUse) this.m_reasons.Add(new PdfAException(PdfAError.CmykOutputProfileDoesNotMatchDocumentContent, context + " Shading Resource: Shading content uses CMYK colors but the document Output Profile is not set to CMYK."));
+         // DeviceGray shading requires an RGB or a CMYK output profile, either one is enough.
+         if (((colorSpace == "/DeviceGray" && !this.m_outputIntentCmykUse) || colorSpace == "/DeviceRGB") && !this.m_outputIntentRgbUse) this.m_reasons.Add(new PdfAException(PdfAError.RgbOutputProfileDoesNotMatchDocumentContent, context + " Shading Resource: Shading content uses RGB colors but the document Output Profile is not set to RGB."));
+         if (colorSpace == "/DeviceCMYK" && !this.m_outputIntentCmykUse) this.m_reasons.Add(new PdfAException(PdfAError.CmykOutputProfileDoesNotMatchDocumentContent, context + " Shading Resource: Shading content uses CMYK colors but the document Output Profile is not set to CMYK."));
       }
 
       private bool IsProhibitedAction(string type)
