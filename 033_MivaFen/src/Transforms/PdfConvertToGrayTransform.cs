@@ -426,7 +426,15 @@ namespace MivaFen.Transforms
 			else
 			{
 				PdfVisualImage img = PdfImageDecoder.ConnectDatabase(currentImage);
-				currentImage = CreateGrayImage(img, includeMask);
+				// Only 8-bit images are rebuilt as gray; other depths keep the original image.
+				if (img.BitsPerComponent == 8)
+				{
+					currentImage = CreateGrayImage(img, includeMask);
+					// A color-key array holds one range per source component, which no longer fits
+					// the single gray component.
+					if (mask is PdfCosArray && currentColorSpace.ColorComponentCount != 1)
+						mask = null;
+				}
 			}
 
 			currentImage[PdfNames.SMask] = sMask;
@@ -447,8 +455,7 @@ namespace MivaFen.Transforms
 
 			bool isRGB = img.ColorSpace.Type == PdfColorSpaceType.Rgb;
 
-			// Only 8-bit samples are converted. Any other depth gives an empty stream, although
-			// the dictionary still declares 8 bits.
+			// Only 8-bit samples are converted; the caller passes no other depth.
 			if (img.BitsPerComponent == 8)
 			{
 				double[] comps = new double[NC];
