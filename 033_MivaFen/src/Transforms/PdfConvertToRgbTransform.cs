@@ -441,8 +441,8 @@ namespace MivaFen.Transforms
 
             int componentCount = image.ColorSpace.ColorComponentCount;
 
-            // Only 8 bits per component are converted; for any other depth the pixel data stays
-            // empty while the dictionary still claims RGB.
+            // 1, 2, 4, 8 and 16 bits per component are converted; for any other depth the pixel
+            // data stays empty while the dictionary still claims RGB.
             if (image.BitsPerComponent == 8)
             {
                 double[] colorComponents = new double[componentCount];
@@ -461,6 +461,63 @@ namespace MivaFen.Transforms
                     image.ColorSpace.ConvertToRgb(colorComponents, 0, workBuffer, 0);
 
                     imageBlock.Write(workBuffer, 0, 3);
+                }
+            }
+            else if (image.BitsPerComponent == 1 || image.BitsPerComponent == 2 || image.BitsPerComponent == 4 || image.BitsPerComponent == 16)
+            {
+                // Rows start on a byte boundary; samples are packed high bit first.
+                int bits = image.BitsPerComponent;
+                double maxValue = (1 << bits) - 1;
+                int rowLength = (image.Width * componentCount * bits + 7) / 8;
+                byte[] row = new byte[rowLength];
+                double[] colorComponents = new double[componentCount];
+
+                for (int y = 0; y < image.Height; y++)
+                {
+                    int read = 0;
+
+                    while (read < rowLength)
+                    {
+                        int n = image.ImageStream.Read(row, read, rowLength - read);
+
+                        if (n <= 0)
+                        {
+                            break;
+                        }
+
+                        read += n;
+                    }
+
+                    if (read < rowLength)
+                    {
+                        break;
+                    }
+
+                    int bitPos = 0;
+
+                    for (int x = 0; x < image.Width; x++)
+                    {
+                        for (int i = 0; i < componentCount; i++)
+                        {
+                            int value;
+
+                            if (bits == 16)
+                            {
+                                value = (row[bitPos >> 3] << 8) | row[(bitPos >> 3) + 1];
+                            }
+                            else
+                            {
+                                value = (row[bitPos >> 3] >> (8 - bits - (bitPos & 7))) & ((1 << bits) - 1);
+                            }
+
+                            colorComponents[i] = value / maxValue;
+                            bitPos += bits;
+                        }
+
+                        image.ColorSpace.ConvertToRgb(colorComponents, 0, workBuffer, 0);
+
+                        imageBlock.Write(workBuffer, 0, 3);
+                    }
                 }
             }
 
