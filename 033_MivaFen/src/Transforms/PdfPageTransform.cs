@@ -109,7 +109,16 @@ namespace MivaFen.Transforms
             if (contentArray is null)
             {
                 contentArray = new PdfCosArray();
-                contentArray.Add(Context.ContentStreamContainer);
+                // A page may also give its Contents as a single stream.
+                PdfCosStream singleContent = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                if (singleContent is object)
+                {
+                    contentArray.Add(singleContent);
+                }
+                else
+                {
+                    contentArray.Add(Context.ContentStreamContainer);
+                }
             }
 
             if (contentArray is object)
