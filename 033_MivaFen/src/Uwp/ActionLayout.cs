@@ -9,15 +9,15 @@ namespace MivaFen.Uwp
 		internal const int lastData = 1;
 
 		/// <summary>
-		/// These static indexes are never assigned, so each stays 0.
+		/// These static indexes select the slot of each channel in the layout arrays.
 		/// </summary>
-		internal static readonly int colorInitialized;
+		internal static readonly int colorInitialized = 2;
 
 		internal static readonly int reasonHeader;
 
-		internal static readonly int currentData;
+		internal static readonly int currentData = 1;
 
-		internal static readonly int pathInstance;
+		internal static readonly int pathInstance = 0;
 
 		internal TextFileEditor[] userDataAvailable;
 
