@@ -222,7 +222,11 @@ namespace MivaFen.Uwp
 
         internal PdfCosDictionary GetDictionary(byte[] buffer, long recNumber, int sequenceNumber)
         {
-            return new PdfCosDictionary(GetObjectTable(buffer, recNumber, sequenceNumber));
+            Dictionary<PdfCosName, PdfCosObject> table = GetObjectTable(buffer, recNumber, sequenceNumber);
+            if (table == null)
+                return null;
+
+            return new PdfCosDictionary(table);
         }
 
         internal Dictionary<PdfCosName, PdfCosObject> GetObjectTable(byte[] buffer, long recNumber, int sequenceNumber)
