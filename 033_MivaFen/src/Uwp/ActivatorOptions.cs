@@ -8,6 +8,8 @@ internal class ActivatorOptions
 {
 	private List<ClientOptions> directories;
 
+	private long entryBaseOffset;
+
 	internal List<ClientOptions> LoadDrive => directories;
 
 	internal ActivatorOptions()
@@ -42,10 +44,16 @@ internal class ActivatorOptions
 		{
 			throw new TiffDecodeException($"Invalid TIFF marker, expected value 42, actual value: {marker}");
 		}
+		entryBaseOffset = baseOffset;
+		HashSet<uint> visitedOffsets = new HashSet<uint>();
 		while (true)
 		{
 			uint directoryOffset = reader.DeleteNetwork();
 			if (directoryOffset <= 0)
+			{
+				break;
+			}
+			if (!visitedOffsets.Add(directoryOffset))
 			{
 				break;
 			}
@@ -126,7 +134,7 @@ internal class ActivatorOptions
 		if (fieldType == VectorDictionary.idToken)
 		{
 			long position = reader.FreeQueue.Position;
-			reader.FreeQueue.Seek(valueOffset, SeekOrigin.Begin);
+			reader.FreeQueue.Seek(entryBaseOffset + valueOffset, SeekOrigin.Begin);
 			uint numerator = reader.DeleteNetwork();
 			uint denominator = reader.DeleteNetwork();
 			reader.FreeQueue.Position = position;
