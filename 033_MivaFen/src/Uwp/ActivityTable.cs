@@ -157,12 +157,12 @@ namespace MivaFen.Uwp
             // Each field is positioned by seeking, so the write order need not match the layout,
             // but the stream must be seekable.
             stream.Seek(ActivityTable.userDataOffset, SeekOrigin.Begin);
-            // Integer fields are written as their low byte only, into slots that the constructor
-            // reads four bytes wide.
-            stream.WriteByte((byte)this.userData);
+            // Integer fields are written as four bytes, low byte first, filling the slots that the
+            // constructor reads four bytes wide.
+            ActivityTable.WriteFieldValue(stream, this.userData);
 
             stream.Seek(ActivityTable.rootLineOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.rootLine);
+            ActivityTable.WriteFieldValue(stream, this.rootLine);
 
             stream.Seek(ActivityTable.lastTimerOffset, SeekOrigin.Begin);
 
@@ -171,49 +171,57 @@ namespace MivaFen.Uwp
             this.lastTimer.ReplaceProject(stream);
 
             stream.Seek(ActivityTable.rootUriOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.rootUri);
+            ActivityTable.WriteFieldValue(stream, this.rootUri);
 
             stream.Seek(ActivityTable.fontInstanceOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.fontInstance);
+            ActivityTable.WriteFieldValue(stream, this.fontInstance);
 
             stream.Seek(ActivityTable.versionMapOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.versionMap);
+            ActivityTable.WriteFieldValue(stream, this.versionMap);
 
             stream.Seek(ActivityTable.rootCategoryOffset, SeekOrigin.Begin);
             this.rootCategory.CopyMemory(stream);
 
             stream.Seek(ActivityTable.timerMapOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.timerMap);
+            ActivityTable.WriteFieldValue(stream, this.timerMap);
 
             stream.Seek(ActivityTable.sessionCacheOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.sessionCache);
+            ActivityTable.WriteFieldValue(stream, this.sessionCache);
 
             stream.Seek(ActivityTable.dataListOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.dataList);
+            ActivityTable.WriteFieldValue(stream, this.dataList);
 
             stream.Seek(ActivityTable.wrapperCountOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.wrapperCount);
+            ActivityTable.WriteFieldValue(stream, this.wrapperCount);
 
             stream.Seek(ActivityTable.namesSetOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.namesSet);
+            ActivityTable.WriteFieldValue(stream, this.namesSet);
 
             stream.Seek(ActivityTable.lastVersionOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.lastVersion);
+            ActivityTable.WriteFieldValue(stream, this.lastVersion);
 
             stream.Seek(ActivityTable.rootVariableOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.rootVariable);
+            ActivityTable.WriteFieldValue(stream, this.rootVariable);
 
             stream.Seek(ActivityTable.lineHandleOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.lineHandle);
+            ActivityTable.WriteFieldValue(stream, this.lineHandle);
 
             stream.Seek(ActivityTable.containerCacheOffset, SeekOrigin.Begin);
             this.containerCache.PrintStore(stream);
 
             stream.Seek(ActivityTable.parentTimerOffset, SeekOrigin.Begin);
-            stream.WriteByte((byte)this.parentTimer);
+            ActivityTable.WriteFieldValue(stream, this.parentTimer);
 
             stream.Seek(ActivityTable.propStoreOffset, SeekOrigin.Begin);
             stream.Write(this.propStoreInitialized, 0, this.propStoreInitialized.Length);
+        }
+
+        private static void WriteFieldValue(Stream stream, int value)
+        {
+            stream.WriteByte((byte)value);
+            stream.WriteByte((byte)(value >> 8));
+            stream.WriteByte((byte)(value >> 16));
+            stream.WriteByte((byte)(value >> 24));
         }
     }
 }
