@@ -256,13 +256,13 @@ namespace MivaFen.Uwp
 
 				if (string.CompareOrdinal(key, lower) < 0)
 				{
-					(limits[0] as PdfCosString).Value = key;
+					limits[0] = new PdfCosString(key);
 					limits.SearchClient = true;
 				}
 
 				if (string.CompareOrdinal(key, upper) > 0)
 				{
-					(limits[1] as PdfCosString).Value = key;
+					limits[1] = new PdfCosString(key);
 					limits.SearchClient = true;
 				}
 			}
