@@ -278,9 +278,11 @@ namespace MivaFen.Uwp
 									nextFieldWhere -= fieldLength;
 								}
 								// When growing, copying from the highest index down keeps entries
-								// that are still unread intact.
-								for (int j = lastData - nextFieldWhere - 1; j >= 0; j--)
+								// that are still unread intact. When shrinking, copying from the
+								// lowest index up does the same.
+								for (int m = 0; m < lastData - nextFieldWhere; m++)
 								{
+									int j = fieldLength > 0 ? lastData - nextFieldWhere - 1 - m : m;
 									colorInitialized[nextFieldWhere + fieldLength + j] = colorInitialized[nextFieldWhere + j];
 								}
 								nextFieldWhere += fieldLength;
@@ -509,6 +511,10 @@ namespace MivaFen.Uwp
 			}
 			ProcessOptions optionRef = lastData.FreeTeltanex;
 			int currentPosition = optionRef.RemoveVector(versionID.CleanServer.IncreaseAssistant().UnregisterStub);
+			if (currentPosition >= lastData.AddOptions.Length)
+			{
+				return false;
+			}
 			ControlStack[] tireData = lastData.AddOptions[currentPosition];
 			DeploymentStack cleanData = new DeploymentStack(null, null, new GroupSettings.AspectLoader(), optionRef, null, null);
 			return BuildAction(tireData, versionID, cleanData);
