@@ -42,9 +42,9 @@ namespace MivaFen.Uwp
             bool applied = false;
             bool attachmentSet = false;
             pathInitialized = 0;
-            Memory lookup = stage.ChangeToolbox[0];
             for (int count = stage.ChangeToolbox.Length, index = 0; index < count; index++)
             {
+                Memory lookup = stage.ChangeToolbox[index];
                 // A lookup runs only when AddPlugin of the buffer direction matches its
                 // NavigateNode.
                 if (ConditionContext.AddPlugin(wrapperCollection.DeleteEditor.handlerInstance) == lookup.NavigateNode)
