@@ -46,8 +46,8 @@ namespace MivaFen.Uwp
         internal bool CloseConfig { get { return (this.keywordsSet == null); } }
 
         /// <summary>
-        /// Insertion sort over the list. It gives up after 64 entries and leaves the list
-        /// unchanged, because the head is reassigned only after the loop finishes.
+        /// Insertion sort over the list. It stops after 64 entries and appends the remaining
+        /// entries, unsorted, after the sorted ones.
         /// </summary>
         internal void DisconnectBitmap()
         {
@@ -56,7 +56,12 @@ namespace MivaFen.Uwp
             int tmpCount = 0x00;
             while (tmpCurrent != null)
             {
-                if (tmpCount > 0x3F) return;
+                if (tmpCount > 0x3F)
+                {
+                    this.keywordsSet = result;
+                    JoinDeployment(tmpCurrent);
+                    return;
+                }
                 tmpCount++;
                 // Save the next link before insertion rewrites it.
                 ClientSet tmpNext = tmpCurrent.CloseConfig;
