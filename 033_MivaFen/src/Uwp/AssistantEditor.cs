@@ -72,6 +72,7 @@ namespace MivaFen.Uwp
             set
             {
                 this.layerContent = value;
+                this.objectWriter = new PageLoader(0, this.layerContent, new BuilderLoader(), false);
             }
         }
 
@@ -144,9 +145,9 @@ namespace MivaFen.Uwp
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.insideText = true;
-                // The text matrix starts from the current CTM instead of the identity, so Tm
-                // written at layer entry already includes the transform.
-                pipeline.Tm = new PdfMatrix(pipeline.CTM);
+                // The text matrix starts from the identity, so Tm written at layer entry is
+                // relative to the CTM written before it.
+                pipeline.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
