@@ -236,12 +236,12 @@ namespace MivaFen.Uwp
                 string str2 = (pdfCosArray[1] as PdfCosString).Value;
                 if (string.CompareOrdinal(idInitialized, str1) < 0)
                 {
-                    (pdfCosArray[0] as PdfCosString).Value = idInitialized;
+                    pdfCosArray[0] = (PdfCosObject)new PdfCosString(idInitialized);
                     pdfCosArray.ViewAddin = true;
                 }
                 if (string.CompareOrdinal(idInitialized, str2) > 0)
                 {
-                    (pdfCosArray[1] as PdfCosString).Value = idInitialized;
+                    pdfCosArray[1] = (PdfCosObject)new PdfCosString(idInitialized);
                     pdfCosArray.ViewAddin = true;
                 }
             }
