@@ -197,6 +197,10 @@ internal class AssistantSite
 						}
 					}
 				}
+				if (this.encoding == null)
+				{
+					this.encoding = DomainSite.OpenMemory;
+				}
 			}
 		}
 		else
@@ -240,10 +244,11 @@ internal class AssistantSite
 		switch (encodingName.Value)
 		{
 		default:
-			// Unknown names fall back to the same encoding as WinAnsi. forDifferences creates a
+			// Unknown names leave the encoding unset so the caller can look up a custom encoding;
+			// with Differences they take a WinAnsi-like one. forDifferences creates a
 			// fresh instance because Differences mutate it, so shared singletons are never
 			// altered.
-			this.encoding = (forDifferences ? new ConnectionEventArgs() : DomainSite.OpenMemory);
+			this.encoding = (forDifferences ? new ConnectionEventArgs() : null);
 			break;
 		case "/WinAnsiEncoding":
 		case "/StandardEncoding":
