@@ -665,7 +665,7 @@ internal partial class AssistantType
 	{
 		FormToken token;
 		bool done = false;
-		while (rootNames < this.activeCategory)
+		while (!done && rootNames < this.activeCategory)
 		{
 			if (queryInstance >= RunLimit())
 			{
