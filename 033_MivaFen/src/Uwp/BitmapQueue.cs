@@ -35,8 +35,7 @@ namespace MivaFen.Uwp
                 // position.
                 long pos = childSession.Seek(initialPosition + bitmapQueue.rootAddress[i], SeekOrigin.Begin);
 
-                // A type outside 1 to 9 leaves the slot null, and setting its type just after then
-                // fails.
+                // A type outside 1 to 9 leaves the slot null, and its type is then not set.
                 switch (bitmapQueue.parentValues)
                 {
                     case 1:
@@ -70,7 +69,8 @@ namespace MivaFen.Uwp
 
                 // Type 9 takes its type from the value the parser reports back, so the stored type
                 // is the one the subtable actually holds.
-                bitmapQueue.captionEnabled[i].ViewVector = bitmapQueue.parentValues == 9 ? rightIndex : bitmapQueue.parentValues;
+                if (bitmapQueue.captionEnabled[i] != null)
+                    bitmapQueue.captionEnabled[i].ViewVector = bitmapQueue.parentValues == 9 ? rightIndex : bitmapQueue.parentValues;
             }
 
             return bitmapQueue;
@@ -95,7 +95,7 @@ namespace MivaFen.Uwp
             bool result = false;
             for (int i = 0; i < captionEnabled.Length; i++)
             {
-                result = captionEnabled[i].AddOptions(childSession);
+                result = captionEnabled[i] != null && captionEnabled[i].AddOptions(childSession);
                 if (result)
                     break;
                 else continue;
