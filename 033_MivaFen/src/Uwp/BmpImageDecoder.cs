@@ -83,6 +83,12 @@ namespace MivaFen.Uwp
 
 			byte[] infoHeaderRest = reader.ReadBytes(24);
 
+			// Larger info headers carry extra fields; the palette starts right after the full header.
+			if (infoHeaderSize > 40)
+			{
+				stream.Seek(14 + (long)infoHeaderSize, SeekOrigin.Begin);
+			}
+
 			if (bitsPerPixel == 1 || bitsPerPixel == 4 || bitsPerPixel == 8)
 			{
 				// Always reads 2^bitsPerPixel palette entries. Each is stored as blue, green, red
