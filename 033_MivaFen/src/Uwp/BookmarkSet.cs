@@ -10,13 +10,13 @@ namespace MivaFen.Uwp {
 	        // Spreads handlerInstance outputs over the source range, so the first maps to 0 and
 	        // the last to lineMap - 1. With lineMap 5 and three outputs, step is 2. Needs at least
 	        // two outputs.
-	        double step = (float)(keywordsSet.lineMap - 1) / (float)(handlerInstance - 1);
+	        double step = (double)(keywordsSet.lineMap - 1) / (double)(handlerInstance - 1);
 	        double lowValue;
 	        double highValue;
 	        double value;
 	        for (int i = 0;i < handlerInstance; i++)
 	        {
-	            position = i * step;
+	            position = (double)i * (keywordsSet.lineMap - 1) / (handlerInstance - 1);
 	            floorPosition = Math.Floor(position);
 	            lower = (int) floorPosition;
 	            upper = (int) Math.Ceiling(position);
