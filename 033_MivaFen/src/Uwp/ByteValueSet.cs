@@ -16,8 +16,8 @@ namespace MivaFen.Uwp
 
 		public ByteValueSet(byte value1, byte value2, byte value3, byte value4, byte value5, byte value6, byte value7, byte value8)
 		{
-			this.value1 = value2;
-			this.value2 = value1;
+			this.value1 = value1;
+			this.value2 = value2;
 			this.value3 = value3;
 			this.value4 = value4;
 			this.value5 = value5;
