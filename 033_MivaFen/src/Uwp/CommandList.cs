@@ -356,8 +356,8 @@ namespace MivaFen.Uwp
             }
             else
             {
-                // In the short form the value is taken from the low five bits only.
-                result = (uint)numOctets;
+                // In the short form the byte itself is the value (0 to 127).
+                result = versionID[lastData];
             }
             reasonHeader = reasonHeader + 1;
             return result;
