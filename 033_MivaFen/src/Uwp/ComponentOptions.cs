@@ -157,7 +157,7 @@ namespace MivaFen.Uwp
             for (; j < this.cid_ranges.Count; j++)
             {
                 // ranges of this kind are kept as they are
-                if (second_range.ExtractResource == VectorTree.reasonHeader)
+                if (this.cid_ranges[j].ExtractResource == VectorTree.reasonHeader)
                 {
                     this.cid_ranges[++i] = this.cid_ranges[j];
                     continue;
@@ -239,7 +239,7 @@ namespace MivaFen.Uwp
                             {
                                 if ((next.RegisterView - current.HideRegistry) <= (UInt16.MaxValue / 4))
                                 {
-                                    if (!this.SelectLine(next.Allocate))
+                                    if (this.SelectLine(next.Allocate))
                                     {
                                         current.RebuildActivity = (UInt16)(next.RegisterView - current.HideRegistry);
                                         continue;
