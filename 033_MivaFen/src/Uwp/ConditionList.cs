@@ -62,14 +62,14 @@ namespace MivaFen.Uwp
 
             //transformations, we need to transform them directly we can not use like linearGradient, pattern, radialGradient rendering
             XmlName tName = new XmlName("mask");
-            if (node.Attributes.ContainsKey(tName))
+            if (returnValue != null && node.Attributes.ContainsKey(tName))
             {
                 // This writes into the shared definition node, so every later user of the same id
                 // sees the copied mask and transform.
                 returnValue.Attributes[tName] = node.Attributes[tName];
             }
             XmlName t2Name = new XmlName("transform");
-            if (node.Attributes.ContainsKey(t2Name))
+            if (returnValue != null && node.Attributes.ContainsKey(t2Name))
             {
                 returnValue.Attributes[t2Name] = node.Attributes[t2Name];
             }
@@ -452,14 +452,14 @@ namespace MivaFen.Uwp
 
         /// <summary>
         /// Builds an axial shading from a linearGradient. Missing x1, y1 and x2 default to 0, 0 and
-        /// 1, and y2 defaults to 1, so the default runs diagonally.
+        /// 1, and y2 defaults to 0, so the default runs horizontally.
         /// </summary>
         private static PdfColor JoinToolbox(XmlNode node, PdfVisualRectangle bounds)
         {
             double x1 = QuoteResource(node, new XmlName("x1"), 0);
             double y1 = QuoteResource(node, new XmlName("y1"), 0);
             double x2 = QuoteResource(node, new XmlName("x2"), 1);
-            double y2 = QuoteResource(node, new XmlName("y2"), 1);
+            double y2 = QuoteResource(node, new XmlName("y2"), 0);
             string gradientUnits = "objectBoundingBox";
             // TryGetValue sets the out value to null when the key is missing, which is why the
             // default is assigned again.
@@ -471,13 +471,17 @@ namespace MivaFen.Uwp
             //update gradient unit type and transform to normalized values in case of objectBoundingBox
             if (gradientUnits == "objectBoundingBox")
             {
-                x1 = bounds.Left + bounds.Width * x1;
-                y1 = bounds.Top + bounds.Height * y1;
-                x2 = bounds.Left + bounds.Width * x2;
-                y2 = bounds.Top + bounds.Height * y2;
+                x1 = bounds.Left + bounds.Width * BoxFraction(node, "x1", x1);
+                y1 = bounds.Top + bounds.Height * BoxFraction(node, "y1", y1);
+                x2 = bounds.Left + bounds.Width * BoxFraction(node, "x2", x2);
+                y2 = bounds.Top + bounds.Height * BoxFraction(node, "y2", y2);
             }
 
             PdfFunction function = CheckEmulator(node);
+            if (function == null)
+            {
+                return null;
+            }
             // ExtendStart and ExtendEnd continue the end colours beyond the gradient line, so the
             // whole shape is filled.
             PdfPatternColor returnValue = new PdfPatternColor(new PdfPatternColorSpace(new PdfShadingPattern(new PdfAxialShading()
@@ -493,6 +497,16 @@ namespace MivaFen.Uwp
         }
 
         /// <summary>
+        /// Returns a bounding-box coordinate as a fraction, dividing a percentage value by 100.
+        /// </summary>
+        private static double BoxFraction(XmlNode node, string attributeName, double value)
+        {
+            bool isPercent;
+            QuoteResource(node, new XmlName(attributeName), value, out isPercent);
+            return isPercent ? value / 100 : value;
+        }
+
+        /// <summary>
         /// Builds a radial shading from a radialGradient. The focal point is the start circle, with
         /// radius 0, and the outer circle ends at the centre with radius r.
         /// </summary>
@@ -501,8 +515,8 @@ namespace MivaFen.Uwp
             double cx = QuoteResource(node, new XmlName("cx"), 0);
             double cy = QuoteResource(node, new XmlName("cy"), 0);
             double r = QuoteResource(node, new XmlName("r"), 0.5);
-            double fx = QuoteResource(node, new XmlName("fx"), 1);
-            double fy = QuoteResource(node, new XmlName("fy"), 1);
+            double fx = QuoteResource(node, new XmlName("fx"), cx);
+            double fy = QuoteResource(node, new XmlName("fy"), cy);
             string gradientUnits = "objectBoundingBox";
             if (!node.Attributes.TryGetValue(new XmlName("gradientUnits"), out gradientUnits))
             {
@@ -512,13 +526,18 @@ namespace MivaFen.Uwp
             //update gradient unit type and transform to normalized values in case of objectBoundingBox
             if (gradientUnits == "objectBoundingBox")
             {
-                cx = bounds.Left + bounds.Left * cx;
-                cy = bounds.Top + bounds.Top * cy;
-                r = bounds.Left + bounds.Width * r;
-                fx = bounds.Top + bounds.Height * fx;
+                cx = bounds.Left + bounds.Width * cx;
+                cy = bounds.Top + bounds.Height * cy;
+                r = bounds.Width * r;
+                fx = bounds.Left + bounds.Width * fx;
+                fy = bounds.Top + bounds.Height * fy;
             }
 
             PdfFunction function = CheckEmulator(node);
+            if (function == null)
+            {
+                return null;
+            }
             PdfPatternColor returnValue = new PdfPatternColor(new PdfPatternColorSpace(new PdfShadingPattern(new PdfRadialShading()
             {
                 ExtendStart = true,
@@ -561,8 +580,11 @@ namespace MivaFen.Uwp
                 colorstops.Add(stopColor);
             } //end for i
 
-            // Reads index 0 directly, so a gradient with no stop children would not reach the
-            // function building below.
+            // A gradient with no stop children has no colours, so no function is built.
+            if (dstops.Count == 0)
+            {
+                return null;
+            }
             if (dstops[0] > 0)
             {
                 // Pads the start so the function covers the whole 0..1 domain. The first colour is
