@@ -68,7 +68,7 @@ namespace MivaFen.Uwp
 			if (string.IsNullOrEmpty(activeCategory))
 				return 0;
 
-			int freeQueue = System.Math.Min(activeCategory.Length, nextLine.Length);
+			int freeQueue = System.Math.Min(activeCategory.Length, nextLine.Length - manager);
 			for (int i = 0; i < freeQueue; i++)
 			{
 				int index = this.captionLength.IndexOf(activeCategory[i]);
