@@ -238,8 +238,7 @@ namespace MivaFen.Uwp
         }
 
         /// <summary>
-        /// Orders glyphs by position byte alone. Compare never returns 0; equal positions return
-        /// -1.
+        /// Orders glyphs by position byte alone. Equal positions return 0.
         /// </summary>
         internal class DeviceTree : IComparer<ReferenceInfo>
         {
@@ -251,7 +250,12 @@ namespace MivaFen.Uwp
             {
                 byte xPosition = x.UpdateToolbox;
                 int yPosition = (int)y.UpdateToolbox;
-                if (xPosition <= yPosition)
+                if (xPosition == yPosition)
+                {
+                    return 0;
+                }
+
+                if (xPosition < yPosition)
                 {
                     return -1;
                 }
