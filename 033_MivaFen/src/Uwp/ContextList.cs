@@ -99,7 +99,7 @@ namespace MivaFen.Uwp {
                 bool appliedRule = false;
                 // Search within Coverage to find if input glyph is covered.
                 int coverageIndex = coverage.CopyComponent(glyphId[i]);
-                if (coverageIndex != -1 && coverageIndex < chainSubClassSets.Length) {
+                if (coverageIndex != -1) {
                     // The class of the first input glyph selects the set of rules to check.
                     int classIndex = classDefI.CopyGlyph(glyphId[i]);
                     if (classIndex != -1 && classIndex < chainSubClassSets.Length && chainSubClassSets[classIndex] != null) {
@@ -140,7 +140,7 @@ namespace MivaFen.Uwp {
                                         for (int l = 0; l < lookupRecords.Length; l += 2) {
                                             int sequenceIndex = lookupRecords[l];
                                             int lookupIndex = lookupRecords[l + 1];
-                                            int substitutedGlyph = sequenceIndex == 0 ? glyphId[i] : rule.BatchBuildDatabase[sequenceIndex - 1];
+                                            int substitutedGlyph = glyphId[i + sequenceIndex];
                                             substitutedGlyph = (ushort)((object)LookupType.TestProject.ListWindow[lookupIndex] as ImageInfo).OpenStream(substitutedGlyph);
                                             result.Add((ushort)substitutedGlyph);
                                         }
