@@ -141,6 +141,11 @@ namespace MivaFen.Uwp
 				layoutOptions.Y = y + height - fontSize * 0.1;
 			}
 
+			if (verticalAlign == PdfStringVerticalAlign.Middle)
+			{
+				layoutOptions.Y = y + height / 2f;
+			}
+
 			this.graphics.DrawString(text, appearaceOptions, layoutOptions);
 		}
 	}
