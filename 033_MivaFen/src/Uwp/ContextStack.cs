@@ -293,11 +293,11 @@ namespace MivaFen.Uwp
 				{
 					activeCategory.childCaption |= 2;
 					num |= 32;
-					// 8204 and 8205 set bit 32, and 8205 also sets bit 256; both count as ZWNJ/ZWJ
-					// through DisconnectDomain's 288 mask.
+					// 8204 also sets bit 512, and 8205 also sets bit 256; both count as ZWNJ/ZWJ
+					// through DisconnectDomain's 768 mask.
 					if (this.nextLine == 8204)
 					{
-						num |= 32;
+						num |= 512;
 					}
 					else if (this.nextLine == 8205L)
 					{
@@ -435,12 +435,12 @@ namespace MivaFen.Uwp
 
 		internal bool ToggleBuilder()
 		{
-			return this.SortOptions() && (this.lastReason & 32) != 0;
+			return this.SortOptions() && (this.lastReason & 512) != 0;
 		}
 
 		internal bool DisconnectDomain()
 		{
-			return this.SortOptions() && (this.lastReason & 288) != 0;
+			return this.SortOptions() && (this.lastReason & 768) != 0;
 		}
 
 		internal bool EditPackage()
