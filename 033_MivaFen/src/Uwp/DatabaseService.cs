@@ -210,8 +210,8 @@ namespace MivaFen.Uwp
             {
                 if (this._batchBuildDrive.ContainsKey(PageEditor.userData))
                 {
-                    SelectionFactory directory_offset = this._batchBuildDrive[PageEditor.uriInstance];
-                    SelectionFactory directory_byte_count = this._batchBuildDrive[PageEditor.syncObjectInitialized];
+                    SelectionFactory directory_offset = this._batchBuildDrive[PageEditor.previousFont];
+                    SelectionFactory directory_byte_count = this._batchBuildDrive[PageEditor.userData];
                     if (directory_offset.RemoveProject > this._currentData.RegisterView.Length || directory_byte_count.RemoveProject > this._currentData.RegisterView.Length)
                     {
                         return;
@@ -1107,7 +1107,7 @@ namespace MivaFen.Uwp
                         lzwPredictorIndex = 0;
                         lzwPredictorX = 0;
                         lzwAmount = 0;
-                        spp = 0;
+                        spp = 1;
                         switch (this._photometricInterpretation)
                         {
                             case DirectoryContext.colorInitialized:
