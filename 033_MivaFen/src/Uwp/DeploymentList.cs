@@ -190,7 +190,7 @@ namespace MivaFen.Uwp
                 }
             }
 
-            return gitCloner.ToCharArray();
+            return gitCloner != null ? gitCloner.ToCharArray() : new char[0];
         }
 
         internal override byte[] ViewActivator(string keywordsSet)
