@@ -319,8 +319,8 @@ namespace MivaFen.Uwp
                 // walk.
                 bool hostSelected = ((returnState & 0x20) == 0x20);
 
-                // Only the low five bits are kept, so class bits are dropped and types are matched
-                // by tag number alone.
+                // Only the low five bits are kept; class bits are checked separately for
+                // primitives below.
                 Asn1Tag subStarts = (Asn1Tag)(returnState & 0x1F);
 
                 if (hostSelected)
@@ -369,6 +369,7 @@ namespace MivaFen.Uwp
                     //PER = Packed Encoding Rules
                     //XER = XML encoding Rules
 
+                    if ((returnState & 0xC0) == 0)
                     switch (subStarts)
                     {
                         case Asn1Tag.Boolean:
