@@ -885,6 +885,8 @@ namespace MivaFen.Uwp
             {
 
                 PdfCosDictionary page = handle[PdfNames.P] as PdfCosDictionary;
+                if (page == null)
+                    return;
 
                 PdfCosDictionary pageResources = page[PdfNames.Resources] as PdfCosDictionary;
 
@@ -1231,8 +1233,9 @@ namespace MivaFen.Uwp
 
                         PdfCosDictionary imageResources = imageStream[PdfNames.Resources] as PdfCosDictionary;
 
-                        PdfCosDictionary imageFonts = imageResources[PdfNames.Font] as PdfCosDictionary;
+                        PdfCosDictionary imageFonts = imageResources != null ? imageResources[PdfNames.Font] as PdfCosDictionary : null;
 
+                        if (imageFonts != null)
                         foreach (string fName in imageFonts.Keys)
                         {
                             fonts[fName] = imageFonts[fName];
