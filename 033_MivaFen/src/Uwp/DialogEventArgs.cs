@@ -68,7 +68,7 @@ namespace MivaFen.Uwp
 			_colorSpaceExtractor = new ActivatorToken(content, currentGraphicsState, len, workBuffer);
 			_path = new List<PdfPathItem>();
 			_markedContentIdentifier = len;
-			_markedContentLevel = 0;
+			_markedContentLevel = (len != -1) ? 1 : 0;
 			_ocgStack = new Stack<PdfOptionalContentBase>();
 			// The starting layer is pushed even when null, so the stack is never empty before the
 			// first EndMarkedContent.
@@ -898,7 +898,7 @@ namespace MivaFen.Uwp
 			List<PdfPathItem> path = CTM(gs);
 			PdfPathVisualObject vo = new PdfPathVisualObject(contentStreamContainer);
 			vo.PathItems = new PdfPathItemCollection(path);
-			vo.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.OddEvenRule : PdfFillMode.NonZeroWindingRule;
+			vo.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.OddEvenRule : PdfFillMode.NonZeroWindingRule;
 			CreatePen(gs, vo);
 			if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
 			{
