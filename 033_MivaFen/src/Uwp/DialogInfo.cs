@@ -259,12 +259,13 @@ namespace MivaFen.Uwp
             {
                 var tagByte = nodes[i].ExitAssembly;
                 var constructed = (tagByte & 0x20/*ASN.1 constructor flag*/) != 0;
-                // Only the low five bits pick the type, so class bits are ignored: a
-                // context-specific primitive [2] maps to Integer.
-                var tag = (Asn1Tag)(tagByte & 0x1F/*ASN.1 tag value mask*/);
+                // Only the constructed bit is cleared, so class bits stay part of the tag and a
+                // context-specific primitive [2] falls through to encoded data. Constructed nodes
+                // are still matched by tag number alone.
+                var tag = (Asn1Tag)(tagByte & ~0x20/*ASN.1 constructor flag*/);
                 if (constructed)
                 {
-                    switch (tag)
+                    switch (tag & (Asn1Tag)0x1F/*ASN.1 tag value mask*/)
                     {
                         case Asn1Tag.Sequence:
                             var asn1Sequence = new Asn1Sequence();
@@ -377,8 +378,7 @@ namespace MivaFen.Uwp
         internal static uint ExitAssembly(byte[] data, int offset, int count, out int nextOffset)
         {
             var longForm = (data[offset] & 0x80/*ASN.1 high bit*/) != 0;
-            // In short form these low five bits are the length itself, so short lengths 32 to 127
-            // come back wrong.
+            // In long form these low five bits give the count of length bytes.
             var byteCount = data[offset] & 0x1F;
             nextOffset = offset;
             var length = 0U;
@@ -400,7 +400,7 @@ namespace MivaFen.Uwp
             }
             else
             {
-                length = (uint)byteCount;
+                length = (uint)(data[offset] & 0x7F);
             }
             nextOffset++;
             return length;
