@@ -42,9 +42,9 @@ namespace MivaFen.Uwp
                 fontName = this.versionID.Substring(start, end - start);
             }
             int[] widths = this.ReadWidths(reader, (long)header.cancelInstance, header.linePosition, header.childPropStore);
-            // Fixed pitch when bit 0 of this header byte is set, or when the two header widths are
+            // Fixed pitch when bit 0 of this header byte is clear, or when the two header widths are
             // equal.
-            bool pitchFlag = (header.handlerCollection & 1) == 1 || header.activeNode == header.syncObjectInitialized;
+            bool pitchFlag = (header.handlerCollection & 1) == 0 || header.activeNode == header.syncObjectInitialized;
             TemplateInvoker fontInfo = new TemplateInvoker
             {
                 GenerateServer = fontName,
