@@ -357,15 +357,15 @@ namespace MivaFen.Uwp
                 // Checks the lower limit.
                 if (string.CompareOrdinal(key, lowerLimit) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = key;
-                    // The limits array is marked after its strings are changed in place.
+                    limits[0] = new PdfCosString(key);
+                    // The limits array is marked after its entries are replaced.
                     limits.ViewFunction = true;
                 }
 
                 // Checks the upper limit.
                 if (string.CompareOrdinal(key, upperLimit) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = key;
+                    limits[1] = new PdfCosString(key);
                     limits.ViewFunction = true;
                 }
             }
