@@ -42,7 +42,7 @@ namespace MivaFen.Uwp
 			uint entriesOffset = OtfTable.EnableGroup(fontStream, ref table.isValid);
 
 			fontStream.Seek(baseOffset + entriesOffset, SeekOrigin.Begin);
-			table.entries = ViewEditor.NavigateEditor(fontStream, (uint)(table.lastGlyph - table.firstGlyph + 1));
+			table.entries = ViewEditor.NavigateEditor(fontStream, table.isValid && table.lastGlyph >= table.firstGlyph ? (uint)(table.lastGlyph - table.firstGlyph + 1) : 0u);
 
 			return table;
 		}
