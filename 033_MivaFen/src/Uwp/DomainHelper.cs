@@ -403,7 +403,7 @@ namespace MivaFen.Uwp
             }
             else
             {
-                num2 = (uint) num;
+                num2 = (uint) activeCategory[nextLine];
             }
 
             // This step also counts the first length byte, so idToken moves past it.
