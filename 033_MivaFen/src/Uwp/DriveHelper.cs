@@ -328,7 +328,7 @@ namespace MivaFen.Uwp
 							byte a1 = readBuffer[i * (componentCount + 1) * 16 / 8 + componentCount * 16 / 8];
 							byte a2 = readBuffer[i * (componentCount + 1) * 16 / 8 + componentCount * 16 / 8 + 1];
 
-							alpha = (byte)((a1 + a2) / 2);
+							alpha = a1;
 						}
 
 						alphaStream.WriteByte (alpha);
