@@ -68,6 +68,9 @@ namespace MivaFen.Uwp
 				}
 				else
 				{
+					// A lead byte in the last position has no second byte, so it is dropped.
+					if (i + 1 >= activeCategory.Length)
+						break;
 					glyph.NavigateEditor = activeCategory[i] * 256 + activeCategory[i + 1];
 					// Records that this glyph used two bytes of input.
 					glyph.JoinToolbox = 2;
@@ -92,6 +95,8 @@ namespace MivaFen.Uwp
 					result.Append(this.BatchBuildComponent(activeCategory[i]));
 				else
 				{
+					if (i + 1 >= activeCategory.Length)
+						break;
 					result.Append(this.BatchBuildComponent(activeCategory[i] * 256 + activeCategory[i + 1]));
 					++i;
 				}
