@@ -58,12 +58,12 @@ namespace MivaFen.Uwp
                         }
                     case "FullName":
                         {
-                            properties.FullName = parts[1];
+                            properties.FullName = string.Join(" ", parts, 1, parts.Length - 1);
                             break;
                         }
                     case "FamilyName":
                         {
-                            properties.FamilyName = parts[1];
+                            properties.FamilyName = string.Join(" ", parts, 1, parts.Length - 1);
                             break;
                         }
                     case "Weight":
