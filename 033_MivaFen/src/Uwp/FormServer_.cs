@@ -77,8 +77,8 @@ namespace MivaFen.Uwp
 			menuItemLayout.propStoreID = new ViewEditor[menuItemLayout.firstReason];
 			for (int i = 0; i < menuItemLayout.firstReason; i++)
 			{
-				// Each record reader seeks away to its subrecord. The next record is then read
-				// from wherever that left the stream, not from the following 12-byte slot.
+				// Each record reader seeks away to its subrecord and then returns, so the next
+				// record is read from the following 12-byte slot.
 				menuItemLayout.propStoreID[i] = ViewEditor.OrderDirectory(versionID, 0, position);
 			}
 			return menuItemLayout;
@@ -145,8 +145,10 @@ namespace MivaFen.Uwp
 			viewEditor.uriID = OtfTable.BuildReference(versionID, ref viewEditor.isValid);
 			viewEditor.cancelHeader = OtfTable.BuildReference(versionID, ref viewEditor.isValid);
 			// The third field is an offset from the base passed in colorInitialized.
-			long position = versionID.Seek(colorInitialized + viewEditor.cancelHeader, SeekOrigin.Begin);
+			long position = versionID.Position;
+			versionID.Seek(colorInitialized + viewEditor.cancelHeader, SeekOrigin.Begin);
 			viewEditor.cancelLength = AddinDesigner.OrderDirectory(versionID, 0);
+			versionID.Position = position;
 			return viewEditor;
 		}
 	}
