@@ -39,6 +39,7 @@ namespace MivaFen.Uwp
             outputOperators = new List<PdfContentStreamOperator>();
             Setup();
             PdfCosArray contentArray = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
             if (contentArray != null)
             {
                 // The parser is created without a context argument and is given it through the
@@ -53,6 +54,13 @@ namespace MivaFen.Uwp
                         parser.ParseContent(contentStream.DecodedStream, false, false, processedDictionaries);
                     }
                 }
+                parser.HandleEndParsing();
+            }
+            else if (singleStream != null)
+            {
+                XmlFileTree parser = new XmlFileTree(null, this, workBuffer);
+                parser.Context = context;
+                parser.ParseContent(singleStream.DecodedStream, false, false, processedDictionaries);
                 parser.HandleEndParsing();
             }
             CleanUp();
