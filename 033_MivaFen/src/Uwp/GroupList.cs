@@ -266,9 +266,13 @@ namespace MivaFen.Uwp
 				{
 					replaceList.ReduceRegistry(alternate1[i]);
 				}
+				else
+				{
+					targetList.Add(restList.ToArray());
+				}
 			}
 
-			// targetList is never filled, so this path returns null for every ligature request.
+			// When no first glyph has a usable ligature, this path returns null.
 			if (targetList.Count == 0)
 			{
 				return null;
