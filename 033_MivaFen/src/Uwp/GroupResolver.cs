@@ -207,7 +207,14 @@ namespace MivaFen.Uwp
 				{
 					if (bits < lzwBits)
 					{
-						code += this.imageData.ReadByte() << bits;
+						int nextByte = this.imageData.ReadByte();
+
+						if (nextByte == -1)
+						{
+							break;
+						}
+
+						code += nextByte << bits;
 						bits += 8;
 						continue;
 					}
@@ -261,9 +268,12 @@ namespace MivaFen.Uwp
 
 					pixelStack[top++] = dictionarySymbol[newCode];
 
-					dictionaryCode[entry] = oldCode;
-					dictionarySymbol[entry] = first;
-					entry++;
+					if (entry < 4096)
+					{
+						dictionaryCode[entry] = oldCode;
+						dictionarySymbol[entry] = first;
+						entry++;
+					}
 
 					if ((entry == (mask + 1)) && (entry < 4096))
 					{
@@ -276,6 +286,7 @@ namespace MivaFen.Uwp
 
 				top--;
 				stream.WriteByte((byte)pixelStack[top]);
+				dataIndex++;
 			}
 
 			if (this.interlaced)
