@@ -58,6 +58,7 @@ namespace MivaFen.Uwp
                     else if (i > 0)
                     {
                         keywordsSet.RemoveAt(i);
+                        i--;
                     }
                 }
             }
@@ -79,7 +80,7 @@ namespace MivaFen.Uwp
             {
                 PdfFormattedTextBlock tbNode = keywordsSet[i] as PdfFormattedTextBlock;
 
-                if (tbNode != null)
+                if (tbNode != null && tbNode.AllocateBookmark.Count > 0)
                 {
                     if (tbNode.AllocateBookmark[0].DisconnectMenuItem == PdfTextDirection.RightToLeft)
                     {
