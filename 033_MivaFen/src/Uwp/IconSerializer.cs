@@ -58,6 +58,11 @@ namespace MivaFen.Uwp
 
 				if (xObject != null && xObject.GetName("/Subtype", "") == "/Form")
 				{
+					if (ancestors == null)
+					{
+						ancestors = new HashSet<PdfCosDictionary>();
+					}
+
 					// The ancestors set holds the forms currently being parsed. Skipping one
 					// already present stops endless recursion when a form draws itself directly or
 					// indirectly.
