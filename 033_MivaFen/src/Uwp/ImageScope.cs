@@ -159,9 +159,9 @@ namespace MivaFen.Uwp
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.parentUserData = true;
-                // The text matrix starts from the CTM at BT, so text written later with "Tm"
-                // already includes the transform active at that point.
-                graphicsState.Tm = new PdfMatrix(graphicsState.CTM);
+                // The text matrix starts as identity at BT; the transform active at that point is
+                // written separately with "cm".
+                graphicsState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
