@@ -720,7 +720,7 @@ namespace MivaFen.Uwp
                 if (groupLayout == OutlineSettings.containerLength)
                 {
                     // Characters of this class are dropped from level resolution, except the two
-                    // joiner code points. The five classes starting at idList are dropped too.
+                    // joiner code points. The five classes starting at nextVariable are dropped too.
                     // Dropped characters get -1 in all three fields.
                     if (lineSet.ProcessFunction[groupKind].CloneVector != 8204 && lineSet.ProcessFunction[groupKind].CloneVector != 8205)
                     {
@@ -728,7 +728,7 @@ namespace MivaFen.Uwp
                         lineSet.ResolveDeployment = 1;
                     }
                 }
-                else if ((uint)(groupLayout - OutlineSettings.idList) <= 4u)
+                else if ((uint)(groupLayout - OutlineSettings.nextVariable) <= 4u)
                 {
                     lineSet.ProcessFunction[groupKind].ConnectView = -1;
                     lineSet.ResolveDeployment = 1;
