@@ -9,6 +9,7 @@ namespace MivaFen.Uwp
     internal class LineList
     {
         private List<AssemblyTable> directories;
+        private long entryBaseOffset;
 
         internal LineList()
         {
@@ -34,6 +35,7 @@ namespace MivaFen.Uwp
         internal void CheckToolbox(Stream stream, long baseOffset, bool loadData, bool postProcess)
         {
             TreeNodeStream reader = null;
+            entryBaseOffset = baseOffset;
             int first = stream.ReadByte();
             int second = stream.ReadByte();
             // The marks "II" (73 73) and "MM" (77 77) give the byte order. The reader chosen here
@@ -146,7 +148,7 @@ namespace MivaFen.Uwp
             if (type == DeploymentSerializer.captionEnabled)
             {
                 long position = reader.InsertAssembly.Position;
-                reader.InsertAssembly.Seek((long)value, SeekOrigin.Begin);
+                reader.InsertAssembly.Seek(entryBaseOffset + (long)value, SeekOrigin.Begin);
                 uint numerator = reader.ExtractAssembly();
                 uint denominator = reader.ExtractAssembly();
                 reader.InsertAssembly.Position = position;
