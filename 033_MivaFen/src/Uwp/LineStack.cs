@@ -78,7 +78,7 @@ namespace MivaFen.Uwp
             previousSyncObject = new List<string>();
             lastOperator = PdfContentStreamOperatorType.Stroke;
             markedContentId = contentId;
-            markedContentDepth = 0;
+            markedContentDepth = (contentId != -1) ? 1 : 0;
         }
 
         internal void BuildWindow(int contentId)
@@ -645,12 +645,19 @@ namespace MivaFen.Uwp
             double totalWidth = 0.0;
             if (glyphs.Count > 0)
             {
-                // Line advance equals the last glyph's start plus its width, so TJ shifts inside
+                // In horizontal mode the line advance equals the last glyph's start plus its width, so TJ shifts inside
                 // the fragment count. Glyphs 0 to 600 and 600 to 1100 give 1100, or 13.2 units at
                 // size 12.
                 totalWidth = positions[positions.Length - 2] + positions[positions.Length - 1];
             }
-            state.Tlm.Translate(totalWidth * scale * state.HorizontalScaling, 0.0);
+            if (verticalMode)
+            {
+                state.Tlm.Translate(0.0, (verticalOffset - savedX) * scale);
+            }
+            else
+            {
+                state.Tlm.Translate(totalWidth * scale * state.HorizontalScaling, 0.0);
+            }
             if (extractionContext != null && extractionContext.EditAction != null)
             {
                 // Filtering comes after the line matrix advances, so dropping glyphs never changes
