@@ -2038,6 +2038,7 @@ namespace MivaFen.Uwp
 						// the free head entry is written with object number 1 instead of 0,
 						// so the subsection is numbered from 0
 						i = 0;
+						startNumber = 0;
 					}
 
 					if (_xref[i] == null)
