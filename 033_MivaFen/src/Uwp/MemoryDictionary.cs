@@ -62,6 +62,10 @@ namespace MivaFen.Uwp
 			bool applied = false;
 			for (int i = 0; i < this.subtables.Length; i++)
 			{
+				if (this.subtables[i] == null)
+				{
+					continue;
+				}
 				applied = this.subtables[i].GenerateServer(context);
 				if (applied)
 				{
