@@ -780,6 +780,10 @@ namespace MivaFen.Uwp
 			{
 				// Get page dictionary
 				var pageDict = dict[PdfNames.P] as PdfCosDictionary;
+				if (pageDict is null)
+				{
+					return;
+				}
 
 				// Get Resources dictionary from page dictionary
 				var resourcesDict = pageDict[PdfNames.Resources] as PdfCosDictionary;
@@ -966,6 +970,10 @@ namespace MivaFen.Uwp
 			{
 				// Get page dictionary
 				var pageDict = dict[PdfNames.P] as PdfCosDictionary;
+				if (pageDict is null)
+				{
+					return;
+				}
 
 				// Get Resources dictionary from page dictionary or create it
 				var resourcesDict = pageDict[PdfNames.Resources] as PdfCosDictionary;
