@@ -33,6 +33,7 @@ namespace MivaFen.Uwp
                 OptionsSerializer.TogglePane(propStoreInstance[i], memberManager);
                 OptionsSerializer.TogglePane(filterEnabled[i], memberManager);
                 propStoreInstance[i] = (DirectoryStack) categoryCollection.QuoteDialog(propStoreInstance[i], i);
+                if (tagList == 4) filterEnabled[i] = (DomainFactory) categoryCollection.QuoteDialog(filterEnabled[i], i);
             } 
                                              
             if (tagList == 3)
