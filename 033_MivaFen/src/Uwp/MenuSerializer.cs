@@ -159,6 +159,8 @@ namespace MivaFen.Uwp {
 
             int ligatureId = isLigature ? buffer.ShowDomain() & 7 : 0;
 
+            if (isLigature && ligatureId == 0) ligatureId = buffer.ShowDomain() & 7;
+
             int lastLigatureId = info.EditDisk();
 
             int lastComponentCount = info.RemoveConnection();
