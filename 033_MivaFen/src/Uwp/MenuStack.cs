@@ -118,6 +118,7 @@ namespace MivaFen.Uwp
 					BookmarkQueue bookmarkedEncoding = this.versionID as BookmarkQueue;
 					for(int i = 0; i < versionID.Length; i++)
 					{
+						versionID2 = 0;
 						if(bookmarkedEncoding.ClearPlugin(versionID[i]))
 						{
 							versionID2 = versionID[i];
