@@ -666,8 +666,11 @@ namespace MivaFen.Uwp
                                 // With a linked image, its stream and decoded bytes are used and
                                 // the inline dictionary is not parsed again; break leaves the
                                 // switch early.
-                                operatorObject = new PdfBeginImageDataOperator(imageObject.Image.CosStream, imageObject.Image.ImageStream.ToArray(), imageObject);
-                                break;
+                                if (imageObject != null)
+                                {
+                                    operatorObject = new PdfBeginImageDataOperator(imageObject.Image.CosStream, imageObject.Image.ImageStream.ToArray(), imageObject);
+                                    break;
+                                }
                             }
                         }
 
