@@ -244,12 +244,12 @@ internal class MethodSerializer
 			string upper = (limits[1] as PdfCosString).Value;
 			if (string.CompareOrdinal(name, lower) < 0)
 			{
-				(limits[0] as PdfCosString).Value = name;
+				limits[0] = new PdfCosString(name);
 				limits.IncreaseAssistant = true;
 			}
 			if (string.CompareOrdinal(name, upper) > 0)
 			{
-				(limits[1] as PdfCosString).Value = name;
+				limits[1] = new PdfCosString(name);
 				limits.IncreaseAssistant = true;
 			}
 		}
