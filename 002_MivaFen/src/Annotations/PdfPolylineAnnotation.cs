@@ -470,11 +470,9 @@ namespace MivaFen.Annotations
 						OutlineConverter.OpenDomain(cosDictionary.InternalStream, "m\n");
 					}
 
-					for (int i = 2; i < dPoints.Length; i += 2)
+					for (int i = 2; i + 1 < dPoints.Length; i += 2)
 					{
 						double targetPointX = dPoints[i] - GetInternalRectangle.LLX;
-						// An odd trailing entry would read past the array here; the Points setter
-						// always writes pairs.
 						double targetPointY = dPoints[i + 1] - GetInternalRectangle.LLY;
 
 						OutlineConverter.SelectStore(cosDictionary.InternalStream, new double[] { targetPointX, targetPointY });
