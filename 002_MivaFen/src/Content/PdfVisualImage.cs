@@ -61,7 +61,7 @@ namespace MivaFen.Content
 
 			m_ImageID = source.m_ImageID;
 			m_ImageCorners = source.m_ImageCorners;
-			m_Stream = source.m_Stream.Clone();
+			m_Stream = source.m_Stream != null ? source.m_Stream.Clone() : null;
 			m_BitsPerComponent = source.m_BitsPerComponent;
 			m_ColorSpace = source.m_ColorSpace;
 			m_ChromaKeyMask = source.m_ChromaKeyMask;
