@@ -78,10 +78,7 @@ namespace MivaFen.Core
         {
             get
             {
-                if ((this.bitsInBuffer != 0) && (this.buffer != -1))
-                    return true;
-                else
-                    return false;
+                return !this.NoMoreData;
             }
         }
 		#endregion //Public properties
