@@ -72,7 +72,10 @@ namespace MivaFen.Core.Xml
 				}
 				else
 				{
-					xtw.WriteStartElement(this.name.Value);
+					string defaultNs = null;
+					if (this.attributes != null)
+						this.attributes.TryGetValue(new XmlName("xmlns"), out defaultNs);
+					xtw.WriteStartElement(this.name.Value, defaultNs);
 				}
 
 				if (this.attributes != null)
