@@ -179,14 +179,9 @@ namespace MivaFen.Forms
         /// <param name="value">New default value of this field.</param>
         protected override void SetFieldDefaultValue(object value)
         {
-            // This compares references, so an equal value held in a different object is still
-            // written as the default.
-            if (value != this.Value)
-            {
-                // A null default is stored as a name built from an empty string.
-                string tmpStr = (value != null) ? value.ToString() : String.Empty;
-                this.DisposeView[PdfNames.DV] = new PdfCosName(tmpStr);
-            }
+            // A null default is stored as a name built from an empty string; a leading slash is added where missing.
+            string tmpStr = (value != null) ? value.ToString() : String.Empty;
+            this.DisposeView[PdfNames.DV] = new PdfCosName(tmpStr.StartsWith("/") ? tmpStr : "/" + tmpStr);
         }
 
         internal override void UpdateFile(ConnectionContext fieldData)
