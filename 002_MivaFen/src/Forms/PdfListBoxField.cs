@@ -859,7 +859,9 @@ namespace MivaFen.Forms
             // a null value deselects
 			if (value == null)
             {
+				isUnlistedValue = false;
 				CurrentSelectedIndex = -1;
+				base.SetFieldValue(null);
                 selectedIndexes = null;
 				return;
             }
