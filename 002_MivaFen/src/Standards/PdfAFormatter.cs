@@ -927,17 +927,16 @@ namespace MivaFen.Standards
 
         private void ValidateShading(PdfCosDictionary shading, string location)
 		{
-			// /DeviceGray is counted as both families here, so a grey shading needs both an RGB
-			// and a CMYK output profile to pass.
+			// A grey shading needs an RGB or a CMYK output profile; either one is enough.
 			string colorSpace = shading.GetKeyValueAsString(PdfNames.ColorSpace, "");
-            if (colorSpace == "/DeviceGray" || colorSpace == "/DeviceRGB")
+            if ((colorSpace == "/DeviceGray" && !this.hasCmykOutputProfile) || colorSpace == "/DeviceRGB")
             {
                 if (!this.hasRgbOutputProfile)
                 {
                     this.errors.Add(new PdfAException(PdfAError.RgbOutputProfileDoesNotMatchDocumentContent, location + " Shading Resource: Shading content uses RGB colors but the document Output Profile is not set to RGB."));
                 }
             }
-            if (colorSpace == "/DeviceGray" || colorSpace == "/DeviceCMYK")
+            if (colorSpace == "/DeviceCMYK")
             {
                 if (!this.hasCmykOutputProfile)
                 {
