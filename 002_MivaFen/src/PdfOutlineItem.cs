@@ -411,6 +411,15 @@ namespace MivaFen
             base.SetItem(index, newItem);
             newItem.Parent = this.owner;
 
+            if (this.owner == null)
+            {
+                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                if (outlinesRoot != null)
+                {
+                    newItem.CloseNode[PdfNames.Parent] = outlinesRoot;
+                }
+            }
+
             this.LinkItem(index, newItem);
         }
         protected override void RemoveItem(int index)
