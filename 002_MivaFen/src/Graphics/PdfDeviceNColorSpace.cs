@@ -203,9 +203,15 @@ namespace MivaFen.Graphics
 
                 if (this.attributes != null)
                 {
-                    // Assigning index 4 on a four-element array depends on the PdfCosArray indexer
-                    // accepting that position.
-                    this.CosArray[4] = this.attributes.OpenDomain;
+                    // A four-element array gets the attributes appended as its fifth entry.
+                    if (this.CosArray.Length > 4)
+                    {
+                        this.CosArray[4] = this.attributes.OpenDomain;
+                    }
+                    else
+                    {
+                        this.CosArray.Add(this.attributes.OpenDomain);
+                    }
                 }
             }
         }
