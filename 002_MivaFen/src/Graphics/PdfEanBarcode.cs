@@ -764,9 +764,8 @@ namespace MivaFen.Graphics
                     checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, verticalAlign, textColor, null);
             }
 
-            // The quiet zones are subtracted from height a second time here. height already
-            // excludes them.
-            RenderSupplement(height - (BatchBuildAddin + CleanIcon) * moduleWidth, textHeight);
+            // height already excludes the quiet zones.
+            RenderSupplement(height, textHeight);
         }
 
         internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
