@@ -462,6 +462,10 @@ namespace MivaFen.Graphics.Svg
 
                     string preserveAspectRatio = "";
                     bool t = node.Attributes.TryGetValue(m_nameCache.GetName("preserveAspectRatio"), out preserveAspectRatio);
+                    if (preserveAspectRatio == null)
+                    {
+                        preserveAspectRatio = "xMidYMid";
+                    }
 
                     if (preserveAspectRatio != null)
                     {
