@@ -43,7 +43,7 @@ namespace MivaFen.LogicalStructure
 					throw new ArgumentNullException("structureType cannot be null.");
 				}
 				// Role map keys are names, so the lookup adds the leading slash the caller omits.
-				string value = dictionary.GetKeyValueAsString("/" + structureType, null);
+				string value = dictionary.GetKeyValueAsString(structureType.StartsWith("/") ? structureType : "/" + structureType, null);
 				if (value != null)
 				{
 					// Drops the leading slash of the stored name before decoding it.
