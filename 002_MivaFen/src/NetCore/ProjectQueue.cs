@@ -49,10 +49,10 @@ namespace MivaFen.NetCore
 							metrics.EnableForm = tokens[1];
 							break;
 						case "FullName":
-							metrics.BuildCondition = tokens[1];
+							metrics.BuildCondition = string.Join(" ", tokens, 1, tokens.Length - 1);
 							break;
 						case "FamilyName":
-							metrics.SortMethod = tokens[1];
+							metrics.SortMethod = string.Join(" ", tokens, 1, tokens.Length - 1);
 							break;
 						case "Weight":
 							metrics.FindDirectory = tokens[1];
