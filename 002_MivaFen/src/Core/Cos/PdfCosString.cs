@@ -133,8 +133,7 @@ namespace MivaFen.Core.Cos
         }
 
         /// <summary>
-        /// Only the text values are compared, so two strings that differ only in raw bytes count as
-        /// equal.
+        /// Raw bytes are compared when either side has them; otherwise the text values are compared.
         /// </summary>
         protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
         {
@@ -142,6 +141,9 @@ namespace MivaFen.Core.Cos
 
             if (str == null)
                 return false;
+
+            if (binaryValue != null || str.BinaryValue != null)
+                return binaryValue != null && str.BinaryValue != null && System.Linq.Enumerable.SequenceEqual(binaryValue, str.BinaryValue);
 
             return str.Value == Value;
         }
