@@ -1637,6 +1637,7 @@ namespace MivaFen.NetCore
 						if (offset == 0 && revision == 65535 && type == 'f' && i == 1)
 						{
 							i = 0;
+							from = 0;
                         }
 
                         if (this.crossReferenceTable[i] == null)
