@@ -252,14 +252,10 @@ namespace MivaFen.Forms
 
         protected override void SetFieldDefaultValue(object value)
         {
-            // This compares references, not values. The default is stored as a name, with an empty
-            // name for null.
-            if (value != this.Value)
-            {
-                var strVal = value != null ? value.ToString() : "";
+            // The default is stored as a name, with an empty name for null; a leading slash is added where missing.
+            var strVal = value != null ? value.ToString() : "";
 
-                DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal);
-            }
+            DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal.StartsWith("/") ? strVal : "/" + strVal);
         }
 
         internal override void UpdateFile(NetCore.ConnectionContext context)
