@@ -548,7 +548,7 @@ namespace MivaFen.Forms
 
                                     target.Graphics.DrawFormXObject(this.icon, (target.Width - this.iconSize.Width) / 2, iconY, this.iconSize.Width, this.iconSize.Height);
 
-                                    tY = iconY + this.iconSize.Height + Font.DisposeGroup + 1;
+                                    tY = iconY + this.iconSize.Height + 1;
                                     break;
                                 }
 
