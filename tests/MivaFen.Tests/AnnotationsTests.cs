@@ -187,5 +187,23 @@ namespace MivaFen.Tests
             // The page body stays first, the annotation's drawing follows it.
             Assert.Equal(2, ((MivaFen.Core.Cos.PdfCosArray)loaded.Pages[0].CosDictionary["/Contents"]).Length);
         }
+
+        [Fact]
+        public void LoadedPolylineWithOddVertexCountRebuildsItsAppearance()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            Add(doc.Pages.Add(), new PdfPolylineAnnotation(), a => a.Points = Triangle);
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            // Same-length edit keeps the cross-reference offsets: the vertices lose their last number.
+            string text = System.Text.Encoding.Latin1.GetString(ms.ToArray());
+            Assert.Contains("350  412  ]", text);
+            text = text.Replace("350  412  ]", "350       ]");
+            PdfFixedDocument loaded = new PdfFixedDocument(new MemoryStream(System.Text.Encoding.Latin1.GetBytes(text)));
+
+            PdfPolylineAnnotation polyline = (PdfPolylineAnnotation)loaded.Pages[0].Annotations[0];
+            polyline.CreateAppearance(true);
+            Assert.Equal(2, polyline.Points.Length);
+        }
     }
 }

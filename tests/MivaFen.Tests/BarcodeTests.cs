@@ -186,5 +186,21 @@ namespace MivaFen.Tests
             // DEL (127) is the one ASCII codeword 128, so "ab" and DEL fill the three data codewords of a 10x10 symbol as "abc" does.
             Assert.Equal(Matrix(new PdfDataMatrixBarcode { Data = "abc" }).Length, Matrix(new PdfDataMatrixBarcode { Data = "ab\u007f" }).Length);
         }
+
+        [Fact]
+        public void EanSupplementBesideEmbeddedTextKeepsItsPlaceWhenQuietZonesAreAdded()
+        {
+            // Quiet zones above and below move the main bars and the supplement alike.
+            Func<double, double[]> offsets = zone =>
+            {
+                var ean = new PdfEan13Barcode { Data = "400638133393", Supplement = "12", BarcodeTextPosition = PdfBarcodeTextPosition.BottomEmbedded };
+                ean.QuietZones.Top = zone;
+                ean.QuietZones.Bottom = zone;
+                var bars = DrawnBars(ean);
+                double[] first = bars.OrderBy(b => b[0]).First(), last = bars.OrderBy(b => b[2]).Last();
+                return new[] { Math.Round(last[1] - first[1], 3), Math.Round(last[3] - first[3], 3) };
+            };
+            Assert.Equal(offsets(0), offsets(10));
+        }
     }
 }

@@ -277,5 +277,78 @@ namespace MivaFen.Tests
             Assert.Contains("two", text);
             Assert.DoesNotContain("three", text);
         }
+
+        [Fact]
+        public void BitStreamReaderReportsMoreDataAfterAWholeByte()
+        {
+            var reader = new BitStreamReader(new MemoryStream(new byte[] { 0xA5, 0x3C }));
+            reader.Init();
+            Assert.Equal(0xA5, reader.ReadBits(8));
+            Assert.True(reader.MoreData);
+            Assert.Equal(!reader.NoMoreData, reader.MoreData);
+            Assert.Equal(0x3C, reader.ReadBits(8));
+        }
+
+        [Fact]
+        public void XmpMetadataWithADefaultNamespaceElementSurvivesSave()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.DocumentInformation = new PdfDocumentInformation { Title = "Kept title" };
+            doc.XmpMetadata = new PdfXmpMetadata();
+            doc.XmpMetadata.Metadata = "<x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">" +
+                "<rdf:Description rdf:about=\"\" xmlns:e=\"http://example.com/e/\"><e:note><Item xmlns=\"http://example.com/item/\">kept</Item></e:note></rdf:Description>" +
+                "</rdf:RDF></x:xmpmeta>";
+            var ms = new MemoryStream();
+            doc.Save(ms);
+            ms.Position = 0;
+            string metadata = new PdfFixedDocument(ms).XmpMetadata.Metadata;
+            Assert.Contains("Kept title", metadata);
+            Assert.Contains("http://example.com/item/", metadata);
+        }
+
+        [Fact]
+        public void ReplacedTopLevelOutlineItemPointsToTheOutlinesRoot()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.Outline.Add(new PdfOutlineItem { Title = "Old" });
+            doc.Outline[0] = new PdfOutlineItem { Title = "New" };
+            Assert.IsAssignableFrom<PdfCosDictionary>(doc.Outline[0].CosDictionary[PdfNames.Parent]);
+        }
+
+        [Fact]
+        public void DeviceNAttributesSetOnANewColorSpaceAreSaved()
+        {
+            // A new DeviceN space has four entries; the attributes become the fifth.
+            var colorSpace = new PdfDeviceNColorSpace();
+            colorSpace.ColorantNames.Add("Spot");
+            colorSpace.Attributes = new PdfDeviceNAttributes();
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawRectangle(new PdfBrush(new PdfDeviceNColor(colorSpace) { ColorComponents = new double[] { 1 } }), 10, 10, 50, 50);
+            var ms = new MemoryStream();
+            doc.Save(ms);
+            ms.Position = 0;
+            var spaces = (PdfCosDictionary)((PdfCosDictionary)new PdfFixedDocument(ms).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
+            Assert.Contains(spaces.Keys, key => spaces[key] is PdfCosArray array && array.Length == 5 && array[4] is PdfCosDictionary);
+        }
+
+        [Fact]
+        public void UpdateThatRemovesTheInfoOfAFileWhoseXrefListsTheFreeHeadAsObjectOne()
+        {
+            // The first section is numbered from 1 but lists the free head first; the update frees the Info dictionary.
+            string pdf = "%PDF-1.4\n1 0 obj\n<< /Type /Catalog /Pages 2 0 R >>\nendobj\n2 0 obj\n<< /Type /Pages /Kids [3 0 R] /Count 1 >>\nendobj\n"
+                + "3 0 obj\n<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] >>\nendobj\n4 0 obj\n<< /Producer (old) >>\nendobj\n";
+            int start = pdf.Length;
+            pdf += "xref\n1 5\n0000000000 65535 f \n0000000009 00000 n \n0000000058 00000 n \n0000000115 00000 n \n0000000186 00000 n \n"
+                + "trailer\n<< /Size 5 /Root 1 0 R /Info 4 0 R >>\nstartxref\n" + start + "\n%%EOF\n";
+            int update = pdf.Length;
+            pdf += "xref\n0 1\n0000000000 65535 f \n4 1\n0000000000 00001 f \ntrailer\n<< /Size 5 /Root 1 0 R /Prev " + start + " >>\nstartxref\n" + update + "\n%%EOF\n";
+
+            var doc = new PdfFixedDocument(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(pdf)));
+
+            Assert.Equal(100, doc.Pages[0].Width);
+            Assert.Null(doc.DocumentInformation?.Producer);
+        }
     }
 }

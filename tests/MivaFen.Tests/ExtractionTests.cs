@@ -259,5 +259,14 @@ namespace MivaFen.Tests
 
             Assert.Equal("XY", ce.ExtractText().Trim());
         }
+
+        [Fact]
+        public void ImageExtractedWithoutDataCanBeCopied()
+        {
+            PdfVisualImage image = Assert.Single(new PdfContentExtractor(DrawnPage()).ExtractImages(false));
+            PdfVisualImage copy = new PdfVisualImage(image);
+            Assert.Null(copy.ImageStream);
+            Assert.Equal(image.Width, copy.Width);
+        }
     }
 }

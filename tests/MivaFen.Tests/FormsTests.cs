@@ -202,5 +202,49 @@ namespace MivaFen.Tests
 
             Assert.True(((PdfCheckBoxField)Load(Save(doc)).Form.Fields["agree"]).Checked);
         }
+
+        [Fact]
+        public void AButtonValueMadeItsDefaultIsSaved()
+        {
+            PdfFixedDocument doc = CreateForm();
+            PdfCheckBoxField agree = (PdfCheckBoxField)doc.Form.Fields["agree"];
+            agree.DefaultValue = agree.Value;
+            PdfRadioButtonField size = (PdfRadioButtonField)doc.Form.Fields["size"];
+            size.DefaultValue = size.Value;
+
+            PdfFieldCollection loaded = Load(Save(doc)).Form.Fields;
+            Assert.Equal(agree.Value.ToString(), loaded["agree"].DefaultValue.ToString().TrimStart('/'));
+            Assert.Equal("M", loaded["size"].DefaultValue.ToString().TrimStart('/'));
+        }
+
+        [Fact]
+        public void AnUnlistedComboBoxValueIsClearedByNull()
+        {
+            PdfFixedDocument doc = CreateForm();
+            PdfComboBoxField country = (PdfComboBoxField)doc.Form.Fields["country"];
+            country.Editable = true;
+            country.Value = "Atlantis";
+            country.Value = null;
+
+            Assert.NotEqual("Atlantis", Load(Save(doc)).Form.Fields["country"].Value?.ToString());
+        }
+
+        [Fact]
+        public void AnIconTopButtonKeepsItsCaptionInsideItsBox()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPushButtonField go = new PdfPushButtonField("go");
+            go.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 100, 80, 32);
+            PdfFormXObject icon = new PdfFormXObject(20, 20);
+            icon.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 0, 0, 20, 20);
+            ((PdfPushButtonWidget)go.Widgets[0]).Icon = icon;
+            ((PdfPushButtonWidget)go.Widgets[0]).IconLayout = PdfPushButtonIconLayout.IconTop;
+            go.Caption = "Go";
+            doc.Pages.Add().Fields.Add(go);
+            doc.Form.FlattenFields();
+
+            PdfVisualRectangle caption = new MivaFen.Content.PdfContentExtractor(Load(Save(doc)).Pages[0]).ExtractTextFragments()[0].VisualBounds;
+            Assert.InRange(caption.Top, 100, 132 - caption.Height);
+        }
     }
 }

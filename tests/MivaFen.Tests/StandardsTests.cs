@@ -70,5 +70,15 @@ namespace MivaFen.Tests
             var e = Assert.Throws<PdfAAggregateException>(() => PdfAFormatter.Save(doc, new MemoryStream(), PdfAFormat.PdfA2b));
             Assert.Contains(PdfAError.StandardPdfFontIsNotAllowed, e.InnerExceptions.Select(x => x.ErrorCode));
         }
+
+        [Fact]
+        public void PdfAFormatterAcceptsAGrayShadingWithOnlyAnRgbOutputProfile()
+        {
+            var doc = Document();
+            doc.Pages[0].Graphics.DrawShading(new PdfAxialShading { StartColor = new PdfGrayColor(0), EndColor = new PdfGrayColor(1) });
+            var ms = new MemoryStream();
+            PdfAFormatter.Save(doc, ms, PdfAFormat.PdfA2b);
+            Assert.True(ms.Length > 0);
+        }
     }
 }

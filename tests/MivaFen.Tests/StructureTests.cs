@@ -229,5 +229,14 @@ namespace MivaFen.Tests
             Assert.Equal(2, kids.Count);
             Assert.Same(kids[0], kids[1]);
         }
+
+        [Fact]
+        public void RoleMapReadsTypeGivenWithSlash()
+        {
+            var roleMap = new PdfRoleMap();
+            roleMap["/Chapter"] = PdfStandardStructureTypes.Section;
+            Assert.Equal(PdfStandardStructureTypes.Section, roleMap["/Chapter"]);
+            Assert.Equal(PdfStandardStructureTypes.Section, roleMap["Chapter"]);
+        }
     }
 }

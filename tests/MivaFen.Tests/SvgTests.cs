@@ -136,5 +136,21 @@ namespace MivaFen.Tests
             Assert.Equal(lineStart.X, arcEnd.X, 1);
             Assert.Equal(lineStart.Y, arcEnd.Y, 1);
         }
+
+        [Fact]
+        public void NestedSvgWithoutPreserveAspectRatioKeepsTheViewBoxUniform()
+        {
+            // The default preserveAspectRatio is xMidYMid meet: the square viewBox is drawn as a
+            // 100 by 100 square centred in the 200 by 100 viewport, not stretched to 200 by 100.
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='200' height='100'>"
+                + "<svg width='200' height='100' viewBox='0 0 100 100'><rect x='0' y='0' width='100' height='100' fill='red'/></svg></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 0, 0, 200, 100);
+
+            var rect = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>().Single(p => p.Brush != null);
+            var points = rect.PathItems.Where(i => i.Points != null).SelectMany(i => i.Points).ToArray();
+            Assert.Equal(points.Max(p => p.Y) - points.Min(p => p.Y), points.Max(p => p.X) - points.Min(p => p.X), 1);
+            Assert.Equal(50, points.Min(p => p.X), 1);
+        }
     }
 }

@@ -193,5 +193,18 @@ namespace MivaFen.Tests
             Assert.IsType<PdfRgbColorSpace>(image.ColorSpace);
             Assert.Equal(16, image.BitsPerComponent);
         }
+
+        [Fact]
+        public void ColorspaceMergeKeepsIndexedSpacesWhoseTablesDifferOnlyInBytes()
+        {
+            // Gray 32 and gray 129: both bytes read as a space in the text value of the string.
+            var doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Resources << /ColorSpace << /CS0 [/Indexed /DeviceGray 0 (\\040)] /CS1 [/Indexed /DeviceGray 0 (\\201)] >> >> >>");
+            new PdfResourceOptimizer(doc).MergeColorspaces();
+            var spaces = (PdfCosDictionary)((PdfCosDictionary)doc.Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
+            Assert.Equal(new byte[] { 0x81 }, ((PdfCosString)((PdfCosArray)spaces["/CS1"])[3]).BinaryValue);
+        }
     }
 }
