@@ -179,7 +179,8 @@ namespace MivaFen.Forms
         /// <param name="value">New default value of this field.</param>
         protected override void SetFieldDefaultValue(object value)
         {
-            // A null default is stored as a name built from an empty string; a leading slash is added where missing.
+            // A null default is stored as a name built from an empty string; a leading slash is
+            // added where missing.
             string tmpStr = (value != null) ? value.ToString() : String.Empty;
             this.DisposeView[PdfNames.DV] = new PdfCosName(tmpStr.StartsWith("/") ? tmpStr : "/" + tmpStr);
         }
