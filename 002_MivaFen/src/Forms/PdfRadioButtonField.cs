@@ -252,7 +252,8 @@ namespace MivaFen.Forms
 
         protected override void SetFieldDefaultValue(object value)
         {
-            // The default is stored as a name, with an empty name for null; a leading slash is added where missing.
+            // The default is stored as a name, with an empty name for null; a leading slash is
+            // added where missing.
             var strVal = value != null ? value.ToString() : "";
 
             DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal.StartsWith("/") ? strVal : "/" + strVal);
