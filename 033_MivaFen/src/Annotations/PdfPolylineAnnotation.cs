@@ -126,7 +126,7 @@ namespace MivaFen.Annotations
                     throw new ArgumentNullException("VisualRectangle");
                 }
                 // Moving the rectangle moves every vertex by the same offset, and the rectangle is
-                // then recomputed from the moved points. This requires existing vertices.
+                // then recomputed from the moved points. Without vertices nothing is moved.
                 double offsetX = value.Left - base.VisualRectangle.Left;
                 double offsetY = value.Top - base.VisualRectangle.Top;
                 PdfPoint[] points = this.Points;
