@@ -151,7 +151,9 @@ namespace MivaFen.Destinations
                     {
                         PdfCosDictionary childTreeNode = kidsArray[i] as PdfCosDictionary;
                         if (childTreeNode != null)
+                        {
                             pending.Push(childTreeNode);
+                        }
                     }
 
                 }
