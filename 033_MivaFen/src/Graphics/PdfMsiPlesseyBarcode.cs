@@ -76,8 +76,8 @@ namespace MivaFen.Graphics
                     if (weight > 7) weight = 2;
                 }
 
-                // A remainder of 1 gives 11 - 1 = 10, which is written as the two digits '1' and '0'. For
-                // example, a sum of 30 gives 30 % 11 = 8, and the check digit is 3.
+                // A remainder of 1 gives 11 - 1 = 10, which is written as the two digits '1' and
+                // '0'. For example, a sum of 30 gives 30 % 11 = 8, and the check digit is 3.
                 if (sum % 11 == 0) result[0] = '0';
                 else if (sum % 11 == 1) result = new char[] { '1', '0' };
                 else result[0] = (char)('0' + (11 - sum % 11));
