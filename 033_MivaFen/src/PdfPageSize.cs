@@ -252,9 +252,9 @@ namespace MivaFen
         /// <returns>True if the object is a page size with the same width and height.</returns>
         public override bool Equals(object obj)
         {
-            // Name is ignored by equality, so two sizes with the same dimensions but different names
-            // compare equal, and a custom size equals a predefined one only if both values are bit-for-bit
-            // the same.
+            // Name is ignored by equality, so two sizes with the same dimensions but different
+            // names compare equal, and a custom size equals a predefined one only if both values
+            // are bit-for-bit the same.
             PdfPageSize pageSize = obj as PdfPageSize;
 
             if (pageSize == null)
