@@ -29,8 +29,8 @@ namespace MivaFen.LogicalStructure
     }
 
     /// <summary>
-    /// A single name is kept as it is until the first insert turns it into an array, so
-    /// EnableClient can return either a name or an array.
+    /// A single name is kept as it is until the first insert, set, removal or clear turns it into
+    /// an array, so EnableClient can return either a name or an array.
     /// </summary>
     internal PdfAttributeClassCollection(PdfCosName cosName)
     {
