@@ -1236,10 +1236,10 @@ namespace MivaFen.Uwp
                         PdfCosDictionary imageFonts = imageResources != null ? imageResources[PdfNames.Font] as PdfCosDictionary : null;
 
                         if (imageFonts != null)
-                        foreach (string fName in imageFonts.Keys)
-                        {
-                            fonts[fName] = imageFonts[fName];
-                        }
+                            foreach (string fName in imageFonts.Keys)
+                            {
+                                fonts[fName] = imageFonts[fName];
+                            }
 
                         // Closes the "q" written above; the early return skips the XObject path,
                         // so the graphics state must be restored here.
