@@ -645,9 +645,9 @@ namespace MivaFen.Uwp
             double totalWidth = 0.0;
             if (glyphs.Count > 0)
             {
-                // In horizontal mode the line advance equals the last glyph's start plus its width, so TJ shifts inside
-                // the fragment count. Glyphs 0 to 600 and 600 to 1100 give 1100, or 13.2 units at
-                // size 12.
+                // In horizontal mode the line advance equals the last glyph's start plus its width,
+                // so TJ shifts inside the fragment count. Glyphs 0 to 600 and 600 to 1100 give
+                // 1100, or 13.2 units at size 12.
                 totalWidth = positions[positions.Length - 2] + positions[positions.Length - 1];
             }
             if (verticalMode)
