@@ -356,14 +356,6 @@ namespace MivaFen
             base.InsertItem(index, newItem);
             newItem.Parent = this.owner;
 
-            if (this.owner == null)
-            {
-                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
-                if (outlinesRoot != null)
-                {
-                    newItem.CloseNode[PdfNames.Parent] = outlinesRoot;
-                }
-            }
             this.LinkItem(index, newItem);
 
             PdfCosDictionary options = null;
@@ -410,15 +402,6 @@ namespace MivaFen
 
             base.SetItem(index, newItem);
             newItem.Parent = this.owner;
-
-            if (this.owner == null)
-            {
-                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
-                if (outlinesRoot != null)
-                {
-                    newItem.CloseNode[PdfNames.Parent] = outlinesRoot;
-                }
-            }
 
             this.LinkItem(index, newItem);
         }
@@ -523,6 +506,15 @@ namespace MivaFen
 
         private void LinkItem(int index, PdfOutlineItem item)
         {
+            if (this.owner == null)
+            {
+                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                if (outlinesRoot != null)
+                {
+                    item.CloseNode[PdfNames.Parent] = outlinesRoot;
+                }
+            }
+
             if (index == 0)
             {
                 item.CloseNode[PdfNames.Prev] = null;
