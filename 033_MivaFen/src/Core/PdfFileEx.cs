@@ -53,16 +53,14 @@ namespace MivaFen.Core
         /// </summary>
         public void FlattenFormFields()
         {
-            // Cleared when the current page already carries the marked overlay stream; that page
-            // then gets no q/Q wrapping and the overlay is not appended again.
-            bool needContentAdjustment = true;
-
             // The page count is read once before the loop, so pages added while flattening are not
             // visited.
             for (int i = PageCount, j = 0; j < i; ++j)
             {
                 PdfCosStream stream = null;
-                needContentAdjustment = true;
+                // Cleared when this page already carries the marked overlay stream; the page then
+                // gets no q/Q wrapping and the overlay is not appended again.
+                bool needContentAdjustment = true;
                 PdfCosDictionary pageDictionary = this.CleanServer.SaveConfig(j);
 
                 // Contents may be a single stream rather than an array; it is wrapped in a fresh
