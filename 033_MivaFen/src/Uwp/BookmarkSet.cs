@@ -10,7 +10,6 @@ namespace MivaFen.Uwp {
 	        // Spreads handlerInstance outputs over the source range, so the first maps to 0 and
 	        // the last to lineMap - 1. With lineMap 5 and three outputs, step is 2. Needs at least
 	        // two outputs.
-	        double step = (double)(keywordsSet.lineMap - 1) / (double)(handlerInstance - 1);
 	        double lowValue;
 	        double highValue;
 	        double value;
