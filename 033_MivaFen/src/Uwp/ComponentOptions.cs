@@ -152,7 +152,6 @@ namespace MivaFen.Uwp
             // so a range is copied forward to ++i whenever it cannot be merged into slot i.
             Int32 i = 0;
             Int32 j = 1;
-            ReferenceLayout second_range = this.cid_ranges[j];
 
             for (; j < this.cid_ranges.Count; j++)
             {
