@@ -456,10 +456,10 @@ namespace MivaFen.Uwp
         /// </summary>
         private static PdfColor JoinToolbox(XmlNode node, PdfVisualRectangle bounds)
         {
-            double x1 = QuoteResource(node, new XmlName("x1"), 0);
-            double y1 = QuoteResource(node, new XmlName("y1"), 0);
-            double x2 = QuoteResource(node, new XmlName("x2"), 1);
-            double y2 = QuoteResource(node, new XmlName("y2"), 0);
+            double x1 = QuoteResource(node, new XmlName("x1"), 0, out bool x1Percent);
+            double y1 = QuoteResource(node, new XmlName("y1"), 0, out bool y1Percent);
+            double x2 = QuoteResource(node, new XmlName("x2"), 1, out bool x2Percent);
+            double y2 = QuoteResource(node, new XmlName("y2"), 0, out bool y2Percent);
             string gradientUnits = "objectBoundingBox";
             // TryGetValue sets the out value to null when the key is missing, which is why the
             // default is assigned again.
@@ -471,10 +471,10 @@ namespace MivaFen.Uwp
             //update gradient unit type and transform to normalized values in case of objectBoundingBox
             if (gradientUnits == "objectBoundingBox")
             {
-                x1 = bounds.Left + bounds.Width * BoxFraction(node, "x1", x1);
-                y1 = bounds.Top + bounds.Height * BoxFraction(node, "y1", y1);
-                x2 = bounds.Left + bounds.Width * BoxFraction(node, "x2", x2);
-                y2 = bounds.Top + bounds.Height * BoxFraction(node, "y2", y2);
+                x1 = bounds.Left + bounds.Width * (x1Percent ? x1 / 100 : x1);
+                y1 = bounds.Top + bounds.Height * (y1Percent ? y1 / 100 : y1);
+                x2 = bounds.Left + bounds.Width * (x2Percent ? x2 / 100 : x2);
+                y2 = bounds.Top + bounds.Height * (y2Percent ? y2 / 100 : y2);
             }
 
             PdfFunction function = CheckEmulator(node);
@@ -494,16 +494,6 @@ namespace MivaFen.Uwp
                 EndPoint = new PdfPoint(x2, y2)
             })));
             return returnValue;
-        }
-
-        /// <summary>
-        /// Returns a bounding-box coordinate as a fraction, dividing a percentage value by 100.
-        /// </summary>
-        private static double BoxFraction(XmlNode node, string attributeName, double value)
-        {
-            bool isPercent;
-            QuoteResource(node, new XmlName(attributeName), value, out isPercent);
-            return isPercent ? value / 100 : value;
         }
 
         /// <summary>
