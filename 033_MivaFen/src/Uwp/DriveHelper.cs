@@ -326,7 +326,6 @@ namespace MivaFen.Uwp
 						if (bitDepth == 16)
 						{
 							byte a1 = readBuffer[i * (componentCount + 1) * 16 / 8 + componentCount * 16 / 8];
-							byte a2 = readBuffer[i * (componentCount + 1) * 16 / 8 + componentCount * 16 / 8 + 1];
 
 							alpha = a1;
 						}
