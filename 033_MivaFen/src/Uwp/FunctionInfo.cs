@@ -40,6 +40,11 @@ namespace MivaFen.Uwp
             Setup();
             PdfCosArray contentArray = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            if (singleStream != null)
+            {
+                contentArray = new PdfCosArray();
+                contentArray.Add(singleStream);
+            }
             if (contentArray != null)
             {
                 // The parser is created without a context argument and is given it through the
@@ -54,13 +59,6 @@ namespace MivaFen.Uwp
                         parser.ParseContent(contentStream.DecodedStream, false, false, processedDictionaries);
                     }
                 }
-                parser.HandleEndParsing();
-            }
-            else if (singleStream != null)
-            {
-                XmlFileTree parser = new XmlFileTree(null, this, workBuffer);
-                parser.Context = context;
-                parser.ParseContent(singleStream.DecodedStream, false, false, processedDictionaries);
                 parser.HandleEndParsing();
             }
             CleanUp();
