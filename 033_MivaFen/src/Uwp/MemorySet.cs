@@ -31,10 +31,9 @@ internal partial class MemorySet
         bool addedKeyword = false;
         bool pathsConfigured = false;
         this.handler = 0;
-        DeviceSet contextItems;
         for (int i = keywordsToken.ReplaceProcess.Length, index = 0; index < i; ++index)
         {
-            contextItems = keywordsToken.ReplaceProcess[index];
+            DeviceSet contextItems = keywordsToken.ReplaceProcess[index];
             if (File.CopyAction(this.pathAvailable.InsertPackage.idInitialized) == contextItems.DisableSolution)
             {
                 // Switch the mode only when RegisterReference differs from whether the font type
