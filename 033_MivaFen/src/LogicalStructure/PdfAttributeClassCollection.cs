@@ -56,12 +56,7 @@ namespace MivaFen.LogicalStructure
         throw new ArgumentNullException("Attribute class name cannot be null or empty.");
       // Converts the single-name form into an array before inserting so that index positions match
       // the list.
-      if (this._cosArray == null && this._cosName != null)
-      {
-        this._cosArray = new PdfCosArray();
-        this._cosArray.Add((PdfCosObject) this._cosName);
-        this._cosName = (PdfCosName) null;
-      }
+      this.EnsureArray();
       string newItem1 = newItem.Trim();
       // The list stores the trimmed text without a leading slash, while the array stores the
       // slash-prefixed name passed through HideRegistry.
