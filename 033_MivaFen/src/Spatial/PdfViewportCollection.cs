@@ -90,13 +90,12 @@ namespace MivaFen.Spatial
 			int cosIndex = this.cosArray.IndexOf(oldViewport.CosDictionary);
 			if (cosIndex == -1)
 			{
-				cosIndex = this.cosArray.Length;
+				this.cosArray.Add(viewport.CosDictionary);
 			}
 			else
 			{
-				this.cosArray.Remove(oldViewport.CosDictionary);
+				this.cosArray[cosIndex] = viewport.CosDictionary;
 			}
-			this.cosArray.Insert(cosIndex, viewport.CosDictionary);
 		}
 
 		/// <summary>
