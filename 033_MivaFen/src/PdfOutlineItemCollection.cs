@@ -86,17 +86,6 @@ namespace MivaFen
 
             item.Parent = m_owningItem;
 
-            // Top-level items point /Parent at the /Outlines dictionary directly, since there is
-            // no outline item to take that role.
-            if (m_owningItem == null)
-            {
-                PdfCosDictionary outlinesDict = m_owningDocument.Catalog.Dictionary[PdfNames.Outlines] as PdfCosDictionary;
-                if (outlinesDict != null)
-                {
-                    item.CosDictionary[PdfNames.Parent] = outlinesDict;
-                }
-            }
-
             this.RegisterView(index, item);
 
             PdfCosDictionary parentCosItem = null;
@@ -146,15 +135,6 @@ namespace MivaFen
             base.SetItem(index, item);
 
             item.Parent = m_owningItem;
-
-            if (m_owningItem == null)
-            {
-                PdfCosDictionary outlinesDict = m_owningDocument.Catalog.Dictionary[PdfNames.Outlines] as PdfCosDictionary;
-                if (outlinesDict != null)
-                {
-                    item.CosDictionary[PdfNames.Parent] = outlinesDict;
-                }
-            }
 
             this.RegisterView(index, item);
         }
@@ -275,6 +255,17 @@ namespace MivaFen
         /// </summary>
         private void RegisterView(int index, PdfOutlineItem outline)
         {
+            // Top-level items point /Parent at the /Outlines dictionary directly, since there is
+            // no outline item to take that role.
+            if (m_owningItem == null)
+            {
+                PdfCosDictionary outlinesDict = m_owningDocument.Catalog.Dictionary[PdfNames.Outlines] as PdfCosDictionary;
+                if (outlinesDict != null)
+                {
+                    outline.CosDictionary[PdfNames.Parent] = outlinesDict;
+                }
+            }
+
             if (index == 0)
             {
                 outline.CosDictionary[PdfNames.Prev] = null;
