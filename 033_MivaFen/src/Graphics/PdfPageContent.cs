@@ -139,8 +139,7 @@ namespace MivaFen.Graphics
             switch (rotateAngle)
             {
                 //counterclockwise
-                case -90:
-                // For -90 and 270 the width and height swap. The matrix maps (x, y) to (cropY2 -
+                // For 270 the width and height swap. The matrix maps (x, y) to (cropY2 -
                 // y, x - cropX1). With crop [0 0 612 792], the point (0, 0) goes to (792, 0).
                 case 270:
                     xformStream["/XFSPDF:SourceWidth"] = new PdfCosNumber(Math.Abs(cropY2 - cropY1));
