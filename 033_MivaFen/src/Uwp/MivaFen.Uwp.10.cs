@@ -152,7 +152,7 @@ namespace MivaFen.Uwp
 		{
 			wrapperCache = SymbolEditor.ClosePartition(data, offset);
 			nextTimer = SymbolEditor.ClosePartition(data, offset + 4);
-			urlID = SymbolEditor.ClosePartition(data, offset + 4);
+			urlID = SymbolEditor.ClosePartition(data, offset + 8);
 		}
 	}
 
