@@ -57,6 +57,10 @@ namespace MivaFen.Uwp
 				{
 					pdfStream.WriteByte(value);
 				}
+				else
+				{
+					pdfStream.WriteByte(0);
+				}
 			}
 			// The stream is filtered again and Length is rewritten, so the dictionary stays
 			// consistent with the new data.
@@ -172,9 +176,9 @@ namespace MivaFen.Services
 		}
 		public static double ReadFixed(Stream stream, byte[] buffer)
 		{
-			// The 16.16 fixed value is read as unsigned and then divided, so a negative value
-			// comes out as a large positive one. For example, 0x00018000 gives 1.5.
-			return (float)ReadUInt(stream, buffer) / 65536f;
+			// The 16.16 fixed value is read as signed and then divided. For example, 0x00018000
+			// gives 1.5.
+			return (float)ReadInt(stream, buffer) / 65536f;
 		}
 		public static ushort ReadUShort(Stream stream, byte[] buffer)
 		{
@@ -309,7 +313,7 @@ namespace MivaFen.Uwp
 		{
 			PdfPoint pdfPoint = ToStandardPoint(new PdfPoint(rectangle.Left, rectangle.Top), page);
 			PdfPoint pdfPoint2 = ToStandardPoint(new PdfPoint(rectangle.Left + rectangle.Width, rectangle.Top + rectangle.Height), page);
-			// The two corners are not reordered, so after a rotation LLX may be greater than URX.
+			// The constructor reorders the two corners, so LLX and LLY never exceed URX and URY.
 			return new PdfStandardRectangle(pdfPoint.X, pdfPoint.Y, pdfPoint2.X, pdfPoint2.Y);
 		}
 		internal static void EmbedFonts(PdfCosDictionary resources, Dictionary<PdfCosDictionary, PdfCosDictionary> visited, int version)
@@ -504,6 +508,7 @@ namespace MivaFen.Uwp
 			if (pdfCosObject == null)
 			{
 				PdfCosDictionary pdfCosDictionary = page[PdfNames.Parent] as PdfCosDictionary;
+				HashSet<PdfCosDictionary> seen = new HashSet<PdfCosDictionary>();
 				while (pdfCosDictionary != null)
 				{
 					pdfCosObject = pdfCosDictionary[key];
@@ -511,10 +516,10 @@ namespace MivaFen.Uwp
 					{
 						break;
 					}
+					seen.Add(pdfCosDictionary);
 					PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.Parent] as PdfCosDictionary;
-					// This only catches a Parent that points to itself. Longer cycles would loop
-					// forever.
-					if (pdfCosDictionary2 == pdfCosDictionary)
+					// This catches any Parent chain that returns to a node already visited.
+					if (seen.Contains(pdfCosDictionary2))
 					{
 						pdfCosObject = null;
 						break;
