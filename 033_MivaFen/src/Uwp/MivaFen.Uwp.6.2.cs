@@ -54,12 +54,13 @@ namespace MivaFen.Uwp {
                         stream.Write(head, 0, head.Length);
                     }
                 }
-                // Any failure in the final step is swallowed, leaving only the head bytes.
+                // Any failure in the final step is passed on to the caller.
                 try {
                     byte[] tail = IncreaseFunction();
                     stream.Write(tail, 0, tail.Length);
                 }
                 catch {
+                    throw;
                 }
                 return stream.ToArray();
             }
