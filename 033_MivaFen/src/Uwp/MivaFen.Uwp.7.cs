@@ -214,6 +214,11 @@ namespace MivaFen.Uwp
                 }
                 else
                 {
+                    // A lead byte in the last position has no second byte, so it is dropped.
+                    if (i + 1 >= bytes.Length)
+                    {
+                        break;
+                    }
                     // A lead byte of 128 or more starts a two-byte code, with the lead byte as the
                     // high byte. For example, 0x81 followed by 0x40 gives 0x8140, which is 33088.
                     pdfTextGlyph.RegisterView = bytes[i] * 256 + bytes[i + 1];
@@ -239,6 +244,10 @@ namespace MivaFen.Uwp
                 }
                 else
                 {
+                    if (i + 1 >= bytes.Length)
+                    {
+                        break;
+                    }
                     // The code is built the same way as in ShowPlugin, so both methods split a
                     // byte string at the same points.
                     stringBuilder.Append(SortImage(bytes[i] * 256 + bytes[i + 1]));
