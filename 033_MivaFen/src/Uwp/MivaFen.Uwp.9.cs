@@ -239,7 +239,7 @@ namespace MivaFen.Uwp
 				this.Position += offset;
 				break;
 			case System.IO.SeekOrigin.End:
-				this.Position = this.length - offset;
+				this.Position = this.length + offset;
 				break;
 			}
 			return Position;
