@@ -26,8 +26,11 @@ namespace MivaFen.Uwp
       // widget kid. Only a bare widget without /FT is returned unchanged as its own widget.
       if (kids != null || !(subtype == "/Widget") || !(fieldType == ""))
       {
-        kids = new Core.Cos.PdfCosArray();
-        field[Core.PdfNames.Kids] = (Core.Cos.PdfCosObject)kids;
+        if (kids == null)
+        {
+          kids = new Core.Cos.PdfCosArray();
+          field[Core.PdfNames.Kids] = (Core.Cos.PdfCosObject)kids;
+        }
         widget = new Core.Cos.PdfCosDictionaryContainer();
         widget[Core.PdfNames.Type] = (Core.Cos.PdfCosObject)Core.PdfNames.Annot;
         widget[Core.PdfNames.Subtype] = (Core.Cos.PdfCosObject)Core.PdfNames.Widget;
@@ -612,6 +615,8 @@ namespace MivaFen.Uwp
       Core.Cos.PdfCosDictionary page = annotationDictionary[Core.PdfNames.P] as Core.Cos.PdfCosDictionary;
       // The page's /P entry must be present; a widget without a page dictionary cannot be drawn
       // here.
+      if (page == null)
+        return;
       Core.Cos.PdfCosDictionary resources = page[Core.PdfNames.Resources] as Core.Cos.PdfCosDictionary;
       if (resources == null)
       {
@@ -767,6 +772,8 @@ namespace MivaFen.Uwp
       if (appearance == null || width <= 0.0 || height <= 0.0)
         return;
       Core.Cos.PdfCosDictionary page = annotationDictionary[Core.PdfNames.P] as Core.Cos.PdfCosDictionary;
+      if (page == null)
+        return;
       Core.Cos.PdfCosDictionary resources = page[Core.PdfNames.Resources] as Core.Cos.PdfCosDictionary;
       if (resources == null)
       {
@@ -863,7 +870,8 @@ namespace MivaFen.Uwp
           pageFonts = new Core.Cos.PdfCosDictionary();
           resources[Core.PdfNames.Font] = (Core.Cos.PdfCosObject)pageFonts;
         }
-        Core.Cos.PdfCosDictionary appearanceFonts = (appearance[Core.PdfNames.Resources] as Core.Cos.PdfCosDictionary)[Core.PdfNames.Font] as Core.Cos.PdfCosDictionary;
+        Core.Cos.PdfCosDictionary appearanceFonts = (appearance[Core.PdfNames.Resources] as Core.Cos.PdfCosDictionary)?[Core.PdfNames.Font] as Core.Cos.PdfCosDictionary;
+        if (appearanceFonts != null)
         foreach (string key in appearanceFonts.Keys)
           pageFonts[key] = appearanceFonts[key];
       }
