@@ -4,9 +4,7 @@ namespace MivaFen.Uwp
 	{
 		/// <summary>
 		/// Each entry pairs a first code point with a list of followers; a match yields one
-		/// replacement code point. The same first value may appear in more than one entry (65235
-		/// appears twice), so a lookup that stops at the first matching entry never reaches the
-		/// later list.
+		/// replacement code point. Each first value appears in one entry only.
 		/// </summary>
 		internal static ClientSerializer.SymbolInfo[] versionID = new ClientSerializer.SymbolInfo[]
 		{
@@ -135,7 +133,7 @@ namespace MivaFen.Uwp
 					65266
 				}, 64562)
 			}),
-			new ClientSerializer.SymbolInfo(65235, new ClientSerializer.ActionInvoker[]
+			new ClientSerializer.SymbolInfo(65247, new ClientSerializer.ActionInvoker[]
 			{
 				new ClientSerializer.ActionInvoker(new int[]
 				{
