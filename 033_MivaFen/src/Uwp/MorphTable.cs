@@ -304,7 +304,7 @@ namespace MivaFen.Uwp
 
                 ushort glyphId = activeCategory[i];
                 int currentLookupIndex = versionCollection.UnregisterToolbar(glyphId);
-                if (currentLookupIndex != -1 && currentLookupIndex < previousName.Length)
+                if (currentLookupIndex != -1)
                 {
                     // In format 2 the glyph's class, not its coverage index, picks the rule set.
                     // Coverage only gates whether any rule applies.
@@ -336,6 +336,9 @@ namespace MivaFen.Uwp
 
                                 int positionLookupIndex, sequenceIndex, lookupListIndex;
 
+                                ushort[] matchedGlyphs = new ushort[substitutionRule.BatchBuildProject.Length + 1];
+                                Array.Copy(activeCategory, i, matchedGlyphs, 0, matchedGlyphs.Length);
+
                                 for (k = 0; k + 1 < positionLookupRecords.Length; k += 2)
                                 {
 
@@ -345,8 +348,8 @@ namespace MivaFen.Uwp
                                     if (sequenceIndex < 0 || sequenceIndex > substitutionRule.BatchBuildProject.Length) continue;
 
                                     // For a nonzero sequence index the stored value is a class
-                                    // number, not a glyph id, and is passed to the lookup as such.
-                                    positionLookupIndex = (sequenceIndex == 0) ? activeCategory[i] : substitutionRule.BatchBuildProject[sequenceIndex - 1];
+                                    // number, not a glyph id, so the glyph is read from the text.
+                                    positionLookupIndex = matchedGlyphs[sequenceIndex];
 
                                     ProjectContext lookup = BatchBuildOutline.AllocatePlugin.CloseLine.ElementAtOrDefault(lookupListIndex) as ProjectContext;
                                     if (lookup != null)
@@ -354,8 +357,9 @@ namespace MivaFen.Uwp
                                         positionLookupIndex = lookup.FormatTemplate(positionLookupIndex);
                                     }
 
-                                    glyphIds.Add((ushort)positionLookupIndex);
+                                    matchedGlyphs[sequenceIndex] = (ushort)positionLookupIndex;
                                 }
+                                glyphIds.AddRange(matchedGlyphs);
 
                                 found = true;
                                 i += substitutionRule.BatchBuildProject.Length;
