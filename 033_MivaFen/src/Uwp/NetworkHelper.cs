@@ -393,6 +393,8 @@ namespace MivaFen.Uwp
     {
         private List<VectorHelper> directories;
 
+        private long directoryBase;
+
         internal TemplateCollection()
         {
             directories = new List<VectorHelper>();
@@ -414,6 +416,7 @@ namespace MivaFen.Uwp
         internal void ShowDirectory(Stream stream, long baseOffset, bool decodeEntries, bool finalize)
         {
             ContextEventArgs reader = null;
+            this.directoryBase = baseOffset;
             int first = stream.ReadByte();
             int second = stream.ReadByte();
             // The first two bytes pick the byte order: both 73 selects the AssistantManager
@@ -536,7 +539,7 @@ namespace MivaFen.Uwp
             if (fieldType == NodeFactory.pathMap)
             {
                 long position = reader.ReplaceAspect.Position;
-                reader.ReplaceAspect.Seek(value, SeekOrigin.Begin);
+                reader.ReplaceAspect.Seek(this.directoryBase + value, SeekOrigin.Begin);
                 uint numerator = reader.JoinComponent();
                 uint denominator = reader.JoinComponent();
                 reader.ReplaceAspect.Position = position;
