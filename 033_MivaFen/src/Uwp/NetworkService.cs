@@ -10,6 +10,9 @@ namespace MivaFen.Uwp
         /// IFD list
         private List<ViewType> keywordsToken;
 
+        /// Stream position that directory offsets are relative to
+        private long offsetBase;
+
         /// Initializes new instance of the class
         internal NetworkService()
         {
@@ -35,6 +38,7 @@ namespace MivaFen.Uwp
         internal void ResolveSymbol(System.IO.Stream keywordsToken, long idInitialized, bool pathAvailable, bool handler)
         {
             FileQueue readUtility = null; // stream read utility abstraction
+            offsetBase = idInitialized;
             
             var b1 = keywordsToken.ReadByte();
             var b2 = keywordsToken.ReadByte();
@@ -189,7 +193,7 @@ namespace MivaFen.Uwp
             if(type == EditorList.handler) // if type is rational, n/m
             {
                 var position = keywordsToken.ShowCommand.Position;
-                var current = keywordsToken.ShowCommand.Seek(valueOffset, System.IO.SeekOrigin.Begin);
+                var current = keywordsToken.ShowCommand.Seek(offsetBase + valueOffset, System.IO.SeekOrigin.Begin);
                 var numerator = keywordsToken.ExitAssembly();
                 var denominator = keywordsToken.ExitAssembly();
                 keywordsToken.ShowCommand.Position = position;
