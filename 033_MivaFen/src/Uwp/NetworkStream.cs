@@ -68,11 +68,14 @@ namespace MivaFen.Uwp
 
 			long positionCurrent = keywordsSet.Position;
 
-			// Example: wrapperCollection 100 and FindPage 10 seek to byte 110. A zero offset still
-			// seeks to the list start and reads there.
-			long positionUpdated = keywordsSet.Seek(wrapperCollection + characterSelected.FindPage, SeekOrigin.Begin);
+			// Example: wrapperCollection 100 and FindPage 10 seek to byte 110. A zero offset is
+			// NULL, so no table is read.
+			if (characterSelected.FindPage != 0)
+			{
+				long positionUpdated = keywordsSet.Seek(wrapperCollection + characterSelected.FindPage, SeekOrigin.Begin);
 
-			characterSelected.GenerateEmulator = DockingPaneAttribute.FreeDrive(keywordsSet, 0);
+				characterSelected.GenerateEmulator = DockingPaneAttribute.FreeDrive(keywordsSet, 0);
+			}
 
 			// Restoring here keeps consecutive records in an array aligned, since each call reads
 			// six bytes before jumping.
