@@ -537,9 +537,9 @@ namespace MivaFen.Uwp
                 cx = lastData.Left + lastData.Width * cx;
                 cy = lastData.Top + lastData.Height * cy;
 
-                // The radius is scaled by width and is also shifted by Left, unlike a pure length.
-                // For example, r = 0.5 with Left = 10 and Width = 200 gives 110, not 100.
-                r = lastData.Left + lastData.Width * r;
+                // The radius is a pure length, scaled by width only. For example, r = 0.5 with
+                // Left = 10 and Width = 200 gives 100.
+                r = lastData.Width * r;
 
                 fx = lastData.Left + lastData.Width * fx;
                 fy = lastData.Top + lastData.Height * fy;
@@ -1879,10 +1879,10 @@ namespace MivaFen.Uwp
 
             // These are the unit-circle vectors from the centre to the start point and to the end
             // point. Their angles give the start angle and the sweep.
-            double X1p = (x1p - cxp);
-            double Y1p = (y1p - cyp);
-            double X2p = (-x1p - cxp);
-            double Y2p = (-y1p - cyp);
+            double X1p = (x1p - cxp) / colorInitialized;
+            double Y1p = (y1p - cyp) / reasonHeader;
+            double X2p = (-x1p - cxp) / colorInitialized;
+            double Y2p = (-y1p - cyp) / reasonHeader;
 
             double norm, pMod, dotprod;
 
