@@ -63,6 +63,8 @@ namespace MivaFen.Uwp
                 if (currentData == rootContainer.Length)
                 {
                     currentData = 0;
+                    ushort[] sequenceRecord = new ushort[rootContainer.Length];
+                    System.Array.Copy(versionID, reasonHeader, sequenceRecord, 0, rootContainer.Length);
                     for (; currentData < this.activeLog.Length; currentData = currentData + 2)
                     {
                         int firstOptions = this.activeLog[currentData];
@@ -71,10 +73,11 @@ namespace MivaFen.Uwp
                         {
                             continue;
                         }
-                        int richEdit = versionID[reasonHeader + firstOptions];
+                        int richEdit = sequenceRecord[firstOptions];
                         richEdit = ((PartitionTable)DeleteResource.DeleteTextFile.DisableContext[userDataAvailable]).AddMenu(richEdit);
-                        pathToken.Add((ushort)richEdit);
+                        sequenceRecord[firstOptions] = (ushort)richEdit;
                     }
+                    pathToken.AddRange(sequenceRecord);
                     uriInstance = true;
                     reasonHeader = reasonHeader + rootContainer.Length - 1;
                 }
