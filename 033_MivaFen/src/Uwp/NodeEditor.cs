@@ -142,9 +142,14 @@ namespace MivaFen.Uwp
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 rootUserData = true;
-                // PDF resets the text matrix at BT. It is seeded here from the CTM, which holds
-                // only the current level's matrix because each q resets the CTM to identity.
+                // PDF resets the text matrix to identity at BT.
                 activeProfile.Tm = new PdfMatrix(activeProfile.CTM);
+                activeProfile.Tm.M11 = 1;
+                activeProfile.Tm.M12 = 0;
+                activeProfile.Tm.M21 = 0;
+                activeProfile.Tm.M22 = 1;
+                activeProfile.Tm.TX = 0;
+                activeProfile.Tm.TY = 0;
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
@@ -293,7 +298,8 @@ namespace MivaFen.Uwp
                 // early. For example, W=10, H=4, BPC=1 as Gray gives (10+7)/8*4 = 8 bytes, with
                 // each row padded to whole bytes. For 8-bit RGB, W=100 and H=50 give 15000 bytes.
                 // Any other combination leaves the size at 0 and falls back to scanning for EI.
-                if (imageWidth > 0 && imageHeight > 0 && imageBitsPerComponent != 0)
+                if (imageWidth > 0 && imageHeight > 0 && imageBitsPerComponent != 0
+                    && Completed.ExitReference("/F", "") == "" && Completed.ExitReference("/Filter", "") == "")
                 {
                     if (imageBitsPerComponent == 8)
                     {
