@@ -789,9 +789,10 @@ namespace MivaFen.Uwp
             if (icon != null && width > 0 && height > 0)
             {
 
-                // Assumes /P is present; the code does not check it for null before reading
-                // /Resources.
+                // Without a /P page dictionary the content is left untouched.
                 PdfCosDictionary page = nextLine[PdfNames.P] as PdfCosDictionary;
+                if (page == null)
+                    return;
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
 
 
@@ -970,6 +971,9 @@ namespace MivaFen.Uwp
 
             // With inlining requested, an appearance is not generated here when /AP is missing.
             PdfCosStream icon = CheckEmulator(activeCategory, nextLine, !userDataToken);
+
+            if (!(nextLine[PdfNames.P] is PdfCosDictionary))
+                return;
 
 
 
