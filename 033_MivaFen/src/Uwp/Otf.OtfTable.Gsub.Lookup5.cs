@@ -177,15 +177,20 @@ namespace MivaFen.Uwp
 										records = rule.TestXmlFile;
 										matched = 0;
 
+										int[] sequence = new int[rule.BatchBuildProject.Length + 1];
+										sequence[0] = glyphs[i];
+										for (int k = 1; k < sequence.Length; k++) sequence[k] = rule.BatchBuildProject[k - 1];
+
 										for (; matched + 1 < records.Length; matched += 2)
 										{
 											int sequenceIndex = records[matched], lookupIndex = records[matched + 1];
 											if (sequenceIndex < 0 || sequenceIndex > rule.BatchBuildProject.Length) continue;
-											int glyph = (sequenceIndex == 0) ? (glyphs[i]) : (rule.BatchBuildProject[sequenceIndex - 1]);
+											int glyph = sequence[sequenceIndex];
 											ProjectContext substitution = this.BatchBuildOutline.AllocatePlugin.CloseLine.ElementAtOrDefault(lookupIndex) as ProjectContext;
 											if (substitution != null) glyph = substitution.FormatTemplate(glyph);
-											result.Add((ushort)glyph);
+											sequence[sequenceIndex] = glyph;
 										}
+										foreach (int g in sequence) result.Add((ushort)g);
 
 										applied = true;
 										i += rule.BatchBuildProject.Length;
@@ -320,7 +325,6 @@ namespace MivaFen.Uwp
 
 				if (index != -1)
 				{
-					if (index < this.classSets.Length)
 					{
 						index = this.inputClasses.CleanBuilder(glyphs[i]);
 						if (index != -1)
@@ -362,15 +366,18 @@ namespace MivaFen.Uwp
 											{
 												records = rule.TestXmlFile;
 												matched = 0;
+												int[] sequence = new int[rule.BatchBuildProject.Length + 1];
+												for (int k = 0; k < sequence.Length; k++) sequence[k] = glyphs[i + k];
 												for (; matched + 1 < records.Length; matched += 2)
 												{
 													int sequenceIndex = records[matched], lookupIndex = records[matched + 1];
 													if (sequenceIndex < 0 || sequenceIndex > rule.BatchBuildProject.Length) continue;
-													int glyph = (sequenceIndex == 0) ? (glyphs[i]) : (glyphs[i + sequenceIndex]);
+													int glyph = sequence[sequenceIndex];
 													ProjectContext substitution = this.BatchBuildOutline.AllocatePlugin.CloseLine.ElementAtOrDefault(lookupIndex) as ProjectContext;
 													if (substitution != null) glyph = substitution.FormatTemplate(glyph);
-													result.Add((ushort)glyph);
+													sequence[sequenceIndex] = glyph;
 												}
+												foreach (int g in sequence) result.Add((ushort)g);
 												applied = true;
 												i += rule.BatchBuildProject.Length;
 												break;
@@ -513,17 +520,21 @@ namespace MivaFen.Uwp
 						{
 							matched = 0;
 
+							int[] sequence = new int[this.inputCoverages.Length];
+							for (int k = 0; k < sequence.Length; k++) sequence[k] = glyphs[i + k];
+
 							for (; matched < this.lookupRecords.Length; matched += 2)
 							{
 								sequenceIndex = (this.lookupRecords[matched] & 0xffff);
 								lookupIndex = (this.lookupRecords[matched + 1] & 0xffff);
 
 								if (sequenceIndex >= this.inputCoverages.Length) continue;
-								int glyph = glyphs[i + sequenceIndex];
+								int glyph = sequence[sequenceIndex];
 								ProjectContext substitution = this.BatchBuildOutline.AllocatePlugin.CloseLine.ElementAtOrDefault(lookupIndex) as ProjectContext;
 								if (substitution != null) glyph = substitution.FormatTemplate(glyph);
-								result.Add((ushort)glyph);
+								sequence[sequenceIndex] = glyph;
 							}
+							foreach (int g in sequence) result.Add((ushort)g);
 
 							applied = true;
 							i += this.inputCoverages.Length - 1;
