@@ -297,7 +297,7 @@ namespace MivaFen.Uwp
             return result;
         }
         /// <summary>
-        /// Formats a PDF date such as D:20200102030405+01'00'; the pattern here has no fixed
+        /// Formats a PDF date such as D:20200102030405+01'00'; the pattern uses the invariant
         /// culture.
         /// </summary>
         internal static string CopyAction(DateTime date)
@@ -306,7 +306,7 @@ namespace MivaFen.Uwp
             {
                 date = DateTime.Now;
             }
-            var result = "D:" + date.ToString("yyyyMMddHHmmss");
+            var result = "D:" + date.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
             var utcOffset = TextFileInfo.ConnectPlugin(date);
             var sign = utcOffset.Ticks < 0 ? "-" : "+";
