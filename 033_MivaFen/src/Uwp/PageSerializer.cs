@@ -731,6 +731,7 @@ namespace MivaFen.Uwp
 				// Rewind before compressing, because writing left the position at the end.
 				pageSerializer.ClearDialog.Position = 0L;
 				form[PdfNames.Filter] = PdfNames.FlateDecode;
+				form[PdfNames.DecodeParms] = null;
 				form.InternalStream = Filter.Allocate(pageSerializer.ClearDialog);
 				ancestors.Remove(form);
 			}
