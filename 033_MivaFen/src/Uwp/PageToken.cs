@@ -26,7 +26,7 @@ namespace MivaFen.Uwp
         {
             int i = keywordsSet - handlerInstance;
 
-            if (i >= parentKeywords.Length)
+            if (i < 0 || i >= parentKeywords.Length)
             { return 0; }
 
             return parentKeywords[i];
