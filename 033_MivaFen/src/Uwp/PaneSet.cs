@@ -21,8 +21,7 @@ namespace MivaFen.Uwp
 
         #region Static Type Table
         /// <summary>
-        /// Entries are matched in array order. Key 65235 appears twice, so a lookup that stops at
-        /// the first key match never reaches the second, longer list.
+        /// Entries are matched in array order, and each key appears once.
         /// </summary>
         internal static ClientStream[] parentLine = new ClientStream[]
 		{
@@ -122,7 +121,7 @@ namespace MivaFen.Uwp
                 }
             ),
             new ClientStream(
-                65235,
+                65247,
                 new ResourceInvoker[]
                 {
                     new ResourceInvoker(new int[]{65182}, 64575),
