@@ -569,7 +569,7 @@ namespace MivaFen.Uwp
                     {
                         kids[i] = kidDictionary;
 
-                        this.PublishReference(kidDictionary);
+                        this.ProcessPageTree(kidDictionary);
                     }
                 }
 
