@@ -311,8 +311,8 @@ namespace MivaFen.Uwp
         {
             XmlNode node = null;
 
-            string val = null;
-            if (nameMap.Attributes.TryGetValue(currentHandler, out val))
+            string val = ShowStub(nameMap, currentHandler);
+            if (!string.IsNullOrEmpty(val))
             {
                 // if the value is defined as a reference
                 // read the actual ID.
@@ -410,7 +410,7 @@ namespace MivaFen.Uwp
             PdfColor brushColor = pathMap;
 
             XmlNode node = JoinComponent(nameMap, currentHandler);
-            if (node != null)
+            if (node != null && node.ChildNodes.Count > 0)
             {
                 if (node.Name.Value == "linearGradient")
                 {
@@ -426,14 +426,24 @@ namespace MivaFen.Uwp
         }
 
         /// <summary>
+        /// ReadGradientValue
+        /// </summary>
+        private static double ReadGradientValue(XmlNode nameMap, XmlName currentHandler, double containerInstance)
+        {
+            bool percentValue;
+            double value = PrintDrive(nameMap, currentHandler, containerInstance, out percentValue);
+            return percentValue ? value / 100.0 : value;
+        }
+
+        /// <summary>
         /// LoadRegistry
         /// </summary>
         private static PdfColor LoadRegistry(XmlNode nameMap, PdfVisualRectangle currentHandler)
         {
-            double x1 = PrintDrive(nameMap, new XmlName("x1"), 0.0);
-            double y1 = PrintDrive(nameMap, new XmlName("y1"), 0.0);
-            double x2 = PrintDrive(nameMap, new XmlName("x2"), 1.0);
-            double y2 = PrintDrive(nameMap, new XmlName("y2"), 1.0);
+            double x1 = ReadGradientValue(nameMap, new XmlName("x1"), 0.0);
+            double y1 = ReadGradientValue(nameMap, new XmlName("y1"), 0.0);
+            double x2 = ReadGradientValue(nameMap, new XmlName("x2"), 1.0);
+            double y2 = ReadGradientValue(nameMap, new XmlName("y2"), 0.0);
 
             string units = "objectBoundingBox";
             // TryGetValue sets units to null on a miss, so the default is restored here.
@@ -470,12 +480,12 @@ namespace MivaFen.Uwp
         /// </summary>
         private static PdfColor EditContext(XmlNode nameMap, PdfVisualRectangle currentHandler)
         {
-            double cx = PrintDrive(nameMap, new XmlName("cx"), 0);
-            double cy = PrintDrive(nameMap, new XmlName("cy"), 0);
+            double cx = PrintDrive(nameMap, new XmlName("cx"), 0.5);
+            double cy = PrintDrive(nameMap, new XmlName("cy"), 0.5);
             double r = PrintDrive(nameMap, new XmlName("r"), 0.5);
 
-            double fx = PrintDrive(nameMap, new XmlName("fx"), 1);
-            double fy = PrintDrive(nameMap, new XmlName("fy"), 1);
+            double fx = PrintDrive(nameMap, new XmlName("fx"), cx);
+            double fy = PrintDrive(nameMap, new XmlName("fy"), cy);
 
             string units = "objectBoundingBox";
             if (!nameMap.Attributes.TryGetValue(new XmlName("gradientUnits"), out units))
@@ -486,9 +496,10 @@ namespace MivaFen.Uwp
             {
                 cx = currentHandler.Left + currentHandler.Width * cx;
                 cy = currentHandler.Top + currentHandler.Height * cy;
-                r = currentHandler.Left + currentHandler.Width * r;
+                r = currentHandler.Width * r;
 
-                fx = currentHandler.Top + currentHandler.Height * fx;
+                fx = currentHandler.Left + currentHandler.Width * fx;
+                fy = currentHandler.Top + currentHandler.Height * fy;
             }
 
             PdfFunction function = DisableToolbox(nameMap);
