@@ -157,7 +157,7 @@ internal class PartitionSite : PdfStream
 			Position += offset;
 			break;
 		case SeekOrigin.End:
-			Position = baseStream.Length - offset;
+			Position = baseStream.Length + offset;
 			break;
 		}
 		return Position;
@@ -179,7 +179,7 @@ internal class PartitionSite : PdfStream
 			if (value == 13)
 			{
 				value = Peek();
-				if (value == 10)
+				if (value == 10 && count < lineBuffer.Length)
 				{
 					value = ReadByte();
 					lineBuffer[count] = (byte)value;
