@@ -414,7 +414,7 @@ namespace MivaFen.Uwp
                     {
                         double[] colorComponents = CopyColorComponents(doubleOperands);
 
-                        activeWindow.AnalyzeSetFillColorOperator(colorComponents);
+                        activeWindow.AnalyzeSetStrokeColorOperator(colorComponents);
                         break;
                     }
 
