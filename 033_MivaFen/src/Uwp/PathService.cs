@@ -88,6 +88,13 @@ namespace MivaFen.Uwp
 
 			fieldsToIgnore = reader.ReadBytes(24);
 
+			int colorsUsed = fieldsToIgnore.Length >= 20 ? BitConverter.ToInt32(fieldsToIgnore, 16) : 0;
+
+			if (headerSize > 40)
+			{
+				stream.Seek(14 + (long)headerSize, SeekOrigin.Begin);
+			}
+
 			int colorsTableCount;
 
 			int RGBIndex;
@@ -100,6 +107,11 @@ namespace MivaFen.Uwp
 			{
 				colorsTableCount = (int)Math.Pow(2, this.bitCount);
 				this.colorTable = new byte[3 * colorsTableCount];
+
+				if (colorsUsed > 0 && colorsUsed < colorsTableCount)
+				{
+					colorsTableCount = colorsUsed;
+				}
 
 				for (int index = 0; index < colorsTableCount; index++)
 				{
