@@ -190,7 +190,7 @@ namespace MivaFen.Uwp
                     {
                         if (mapRanges[j].InsertAssembly == ViewStream.timer && mapRanges[i].InsertAssembly == ViewStream.timer)
                         {
-                            if (!(ShowDockingPane(mapRanges[j].FreePane) | ShowDockingPane(mapRanges[i].FreePane)))
+                            if (ShowDockingPane(mapRanges[j].FreePane) && ShowDockingPane(mapRanges[i].FreePane))
                             {
                                 mapRanges[j].InsertAssembly = ViewStream.valuesMap;
                                 mapRanges[j].ExtractAssembly = (ushort)(mapRanges[i].AllocateTreeNode - mapRanges[j].AllocateSymbol);
@@ -203,7 +203,7 @@ namespace MivaFen.Uwp
                         }
                         else if (mapRanges[j].InsertAssembly == ViewStream.valuesMap && mapRanges[i].InsertAssembly == ViewStream.timer && mapRanges[i].AllocateTreeNode - mapRanges[j].AllocateSymbol <= (16384 - 1))
                         {
-                            if (!ShowDockingPane(mapRanges[i].FreePane))
+                            if (ShowDockingPane(mapRanges[i].FreePane))
                             {
                                 mapRanges[j].ExtractAssembly = (ushort)(mapRanges[i].AllocateTreeNode - mapRanges[j].AllocateSymbol);
                             }
@@ -224,6 +224,8 @@ namespace MivaFen.Uwp
                 }
                 i++;
             }
+
+            mapRanges.RemoveRange(j + 1, mapRanges.Count - j - 1);
         }
 
         /// <summary>
