@@ -817,6 +817,7 @@ namespace MivaFen.Uwp
 			redactor.ParseContent(formObject.DecodedStream, true, true, ancestors);
 			redactor.OutputContentStream.Position = 0;
 			formObject[PdfNames.Filter] = PdfNames.FlateDecode;
+			formObject[PdfNames.DecodeParms] = null;
 			formObject.InternalStream = Filter.ApplyEncode(redactor.OutputContentStream);
 
 			// Removing the form after processing lets a later sibling use of the same form be
