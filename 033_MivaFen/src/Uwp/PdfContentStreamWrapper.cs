@@ -29,7 +29,7 @@ namespace MivaFen.Uwp
 
 		/// <summary>
 		/// A new block stream and operator list are set up before parsing; a page whose Contents
-		/// entry is not an array yields no operators.
+		/// entry is neither an array nor a stream yields no operators.
 		/// </summary>
 		internal override void Execute(HashSet<PdfCosDictionary> ancestors)
 		{
@@ -38,12 +38,16 @@ namespace MivaFen.Uwp
 
 			Setup();
 
-			var contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
-			if (contents != null)
+			var contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+			var contents = contentsEntry as PdfCosArray;
+			var singleStream = contentsEntry as PdfCosStream;
+			if (contents != null || singleStream != null)
 			{
 				var parser = new PdfTransformPass1(null, this, workBuffer);
 				parser.Context = context;
-				for (var i = 0; i < contents.Length; i++)
+				if (singleStream != null)
+					parser.ParseContent(singleStream.DecodedStream, false, false, ancestors);
+				for (var i = 0; contents != null && i < contents.Length; i++)
 				{
 					var contentStream = contents[i] as PdfCosStream;
 					if (contentStream != null)
