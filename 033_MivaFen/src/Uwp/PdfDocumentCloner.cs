@@ -197,9 +197,15 @@ namespace MivaFen.Uwp
 			bool result = true;
 			this.securityHandler = new PdfNullSecurityHandler();
 			var encryptRef = trailers[0][PdfNames.Encrypt] as PdfCosIndirectReference;
+			PdfCosDictionaryContainer encryptDictionary = null;
 			if (encryptRef != null)
 			{
-				var encryptDictionary = DereferenceObject(encryptRef, this.securityHandler, true, "") as PdfCosDictionaryContainer;
+				encryptDictionary = DereferenceObject(encryptRef, this.securityHandler, true, "") as PdfCosDictionaryContainer;
+			}
+			else if (trailers[0][PdfNames.Encrypt] is PdfCosDictionary)
+			{
+				encryptDictionary = trailers[0][PdfNames.Encrypt] as PdfCosDictionaryContainer ?? new PdfCosDictionaryContainer(trailers[0][PdfNames.Encrypt] as PdfCosDictionary);
+			}
 				if (encryptDictionary != null)
 				{
 					TraverseTrailerObject(encryptDictionary, false, true);
@@ -228,7 +234,6 @@ namespace MivaFen.Uwp
 							break;
 					}
 				}
-			}
 			return result;
 		}
 
