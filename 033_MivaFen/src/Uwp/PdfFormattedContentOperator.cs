@@ -170,7 +170,7 @@ namespace MivaFen.Uwp
             {
                 MivaFen.Graphics.FormattedContent.PdfFormattedTextBlock textBlock = m_Blocks[i] as MivaFen.Graphics.FormattedContent.PdfFormattedTextBlock;
 
-                if (textBlock != null)
+                if (textBlock != null && textBlock.TextRuns.Count > 0)
                 {
                     // check that something with the same direction already in there
                     if (textBlock.TextRuns[0].Direction == MivaFen.Graphics.Text.PdfTextDirection.RightToLeft)
