@@ -53,6 +53,7 @@ namespace MivaFen.Uwp
                 {
                     fontFace = value;
                     cosFont = initCosFont();
+                    Init();
                 }
             }
         }
@@ -379,7 +380,7 @@ namespace MivaFen.Uwp
                 height = 1000d*(width-getWidth(text))/numOfSpaces/Size;
                 // Closing and reopening the hex string puts the number between two string pieces,
                 // so it acts as a TJ adjustment before each space.
-                adv = string.Format(CultureInfo.InvariantCulture, ">-{0:0.######}<", height);
+                adv = string.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -height);
             }
 
             StringBuilder stringBuilder = new StringBuilder("<");
