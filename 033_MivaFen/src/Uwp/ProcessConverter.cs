@@ -156,7 +156,7 @@ namespace MivaFen.Uwp
 					Position = Position + offset;
 					break;
 				case SeekOrigin.End:
-					Position = baseStream.Length - offset;
+					Position = baseStream.Length + offset;
 					break;
 			}
 			return Position;
@@ -173,13 +173,15 @@ namespace MivaFen.Uwp
 			while (idx < line.Length && newValue != -1)
 			{
 				newValue = ReadByte();
+				if (newValue == -1)
+					break;
 				line[idx] = (byte)newValue;
 				idx++;
 
 				if (newValue == '\r')
 				{
 					newValue = Peek();
-					if (newValue == '\n')
+					if (newValue == '\n' && idx < line.Length)
 					{
 						newValue = ReadByte();
 						line[idx] = (byte)newValue;
