@@ -250,13 +250,13 @@ namespace MivaFen.Uwp
                 string upperLimit = (limits[1] as PdfCosString).Value;
                 if (string.CompareOrdinal(name, lowerLimit) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = name;
-                    // Marks the limits array as changed after its strings are rewritten in place.
+                    limits[0] = new PdfCosString(name);
+                    // Marks the limits array as changed after its strings are replaced.
                     limits.GenerateDisk = true;
                 }
                 if (string.CompareOrdinal(name, upperLimit) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = name;
+                    limits[1] = new PdfCosString(name);
                     limits.GenerateDisk = true;
                 }
             }
