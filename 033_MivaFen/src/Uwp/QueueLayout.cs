@@ -272,7 +272,7 @@ namespace MivaFen.Uwp
                 }
                 else
                 {
-                    result = -1;
+                    result = num < other ? -1 : 0;
                 }
 
                 return result;
