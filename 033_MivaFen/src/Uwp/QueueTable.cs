@@ -262,6 +262,11 @@ namespace MivaFen.Uwp
 							}
 						}
 					}
+
+					if (this.encoding == null)
+					{
+						this.encoding = BitmapTable.ProcessStream;
+					}
 				}
 			}
 			else
@@ -568,9 +573,9 @@ namespace MivaFen.Uwp
 				}
 			}
 			
-			// Unknown or null names get the default table, or a fresh editable one when
-			// differences will be applied.
-			this.encoding = hasDifferences ? new ControlService() : BitmapTable.ProcessStream;
+			// Unknown or null names get a fresh editable table when differences will be applied,
+			// and are otherwise left unset so the caller can choose.
+			this.encoding = hasDifferences ? new ControlService() : null;
 		}
 
 		/// <summary> Изменяет кодировку согласно словарю карты символов. </summary>
