@@ -68,12 +68,13 @@ namespace MivaFen.Uwp
             }
             set
             {
-                // The Cos structures are rebuilt only when the face changes; the metrics set up by
-                // JoinImage are not refreshed here.
+                // The Cos structures are rebuilt only when the face changes, and the metrics are
+                // then read again by JoinImage.
                 if (value != parentLine)
                 {
                     parentLine = value;
                     cosFont = AddEmulator();
+                    JoinImage();
                 }
             }
         }
@@ -275,8 +276,9 @@ namespace MivaFen.Uwp
 
             while (index < textLength)
             {
-                // prevWordEnd always equals index when the loop exits by break, so the checks
-                // below only tell apart a break in the loop from running off the end of the text.
+                // prevWordEnd equals index when the loop exits by break, so a width break after at
+                // least one character splits there; only an overflow of the first character reaches
+                // the separator search below.
                 prevWordEnd = index;
 
                 if (text[index] == ' ')
@@ -307,7 +309,7 @@ namespace MivaFen.Uwp
             {
                 splitIndex = actualBreakIndex + 1;
             }
-            else if (prevWordEnd == index || index == textLength)
+            else if ((prevWordEnd == index && index > 0) || index == textLength)
             {
                 splitIndex = index;
             }
@@ -645,14 +647,14 @@ namespace MivaFen.Uwp
                             break;
 
                         case "FontBBox":
-                            // The four values of FontBBox are parsed with the current culture,
-                            // like the other numbers read here.
+                            // The four values of FontBBox are parsed with the invariant culture,
+                            // since AFM numbers use a dot as decimal separator.
                             metricsEnumarationHandler.JoinImage = new double[]
 									{
-										double.Parse(tokens[1]),
-										double.Parse(tokens[2]),
-										double.Parse(tokens[3]),
-										double.Parse(tokens[4])
+										double.Parse(tokens[1], CultureInfo.InvariantCulture),
+										double.Parse(tokens[2], CultureInfo.InvariantCulture),
+										double.Parse(tokens[3], CultureInfo.InvariantCulture),
+										double.Parse(tokens[4], CultureInfo.InvariantCulture)
 									};
                             break;
 
@@ -669,19 +671,19 @@ namespace MivaFen.Uwp
                             break;
 
                         case "Ascender":
-                            metricsEnumarationHandler.UpdateControl = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.UpdateControl = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "Descender":
-                            metricsEnumarationHandler.CleanSymbol = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.CleanSymbol = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "StdHW":
-                            metricsEnumarationHandler.RemoveBuilder = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.RemoveBuilder = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "StdVW":
-                            metricsEnumarationHandler.LoadPackage = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.LoadPackage = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "EncodingScheme":
@@ -693,23 +695,23 @@ namespace MivaFen.Uwp
                             break;
 
                         case "CapHeight":
-                            metricsEnumarationHandler.DeployIcon = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.DeployIcon = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "XHeight":
-                            metricsEnumarationHandler.ListStream = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.ListStream = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "UnderlinePosition":
-                            metricsEnumarationHandler.FreeTemplate = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.FreeTemplate = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "UnderlineThickness":
-                            metricsEnumarationHandler.ListVector = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.ListVector = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "ItalicAngle":
-                            metricsEnumarationHandler.DisableActivator = double.Parse(tokens[1]);
+                            metricsEnumarationHandler.DisableActivator = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
 
                         case "IsFixedPitch":
@@ -764,7 +766,7 @@ namespace MivaFen.Uwp
                             charCode = int.Parse(tokens[index + 1]);
                             break;
                         case "WX":
-                            metricsEnumarationHandler.TestDockingPane[charCode] = double.Parse(tokens[index + 1]);
+                            metricsEnumarationHandler.TestDockingPane[charCode] = double.Parse(tokens[index + 1], CultureInfo.InvariantCulture);
                             breakFlag = true;
                             break;
                     }
