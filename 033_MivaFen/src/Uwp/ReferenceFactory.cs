@@ -140,7 +140,7 @@ namespace MivaFen.Uwp
 			// QuoteFile 2 and ClearReference 1 describe a single-substitution table with one
 			// subtable.
 			pageAttribute.QuoteFile = 2;
-			pageAttribute.ShowComponent = new NetworkFactory(resultContainer, resultContainer.Length);
+			pageAttribute.ShowComponent = new NetworkFactory(resultContainer, symbolFor);
 			pageAttribute.FormatStub = statusMap;
 
 			ImageInfo imageInfo = new ImageInfo { ClearReference = 1, ReplaceProcess = new TreeNodeToken[1] };
@@ -242,6 +242,7 @@ namespace MivaFen.Uwp
 
 				// A first glyph left with no complete rule is taken back out of the coverage.
 				if (entryAttributes.Count == 0) toolbarSite.ShowComponent.PublishSelection(resultContainer[line]); 
+				setupSpecifications.Add(entryAttributes.ToArray());
 			}
 
 			if (setupSpecifications.Count == 0) return null;
