@@ -342,7 +342,7 @@ namespace MivaFen.Uwp
               case 16:
                 byte m = buf[i * (components + 1) * 16 / 8 + components * 16 / 8];
                 b = buf[i * (components + 1) * 16 / 8 + components * 16 / 8 + 1];
-                b2 = (byte)((m + b) / 2);
+                b2 = m;
                 break;
             }
             smask.WriteByte(b2);
