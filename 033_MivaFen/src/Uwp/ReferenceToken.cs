@@ -637,7 +637,14 @@ namespace MivaFen.Uwp
 			}
 			// Tlm moves by the full text even when the area filter later removes glyphs, so
 			// following text stays correctly placed.
-			state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0.0);
+			if (isVertical)
+			{
+				state.Tlm.Translate(0.0, (verticalPosition - previousX) * scale);
+			}
+			else
+			{
+				state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0.0);
+			}
 			if (options != null)
 			{
 				PdfStandardRectangle area = options.CleanAspect;
