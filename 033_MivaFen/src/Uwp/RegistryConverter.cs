@@ -84,7 +84,7 @@ internal static RegistryConverter DetachImage(Stream parentLine)
 }
 internal override bool ExtractView(int parentLine)
 {
-    return this.namePosition.ExtractView(parentLine);
+    return this.namePosition != null && this.namePosition.ExtractView(parentLine);
 }
 /// <summary>
 /// Scans the glyphs left to right. When a glyph is covered and the glyphs after it match a
