@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using MivaFen.Core;
@@ -66,8 +67,8 @@ namespace MivaFen.Uwp
 
 						case "FontBBox":
 							// FontBBox needs four numbers after the key; fewer makes the indexing
-							// throw. double.Parse uses the current culture.
-							aobj.EnableAspect = new double[] { double.Parse(kp[1]), double.Parse(kp[2]), double.Parse(kp[3]), double.Parse(kp[4]) };
+							// throw. Numbers are parsed with the invariant culture.
+							aobj.EnableAspect = new double[] { double.Parse(kp[1], CultureInfo.InvariantCulture), double.Parse(kp[2], CultureInfo.InvariantCulture), double.Parse(kp[3], CultureInfo.InvariantCulture), double.Parse(kp[4], CultureInfo.InvariantCulture) };
 							break;
 
 						case "CharacterSet":
@@ -75,39 +76,39 @@ namespace MivaFen.Uwp
 							break;
 
 						case "XHeight":
-							aobj.SortBookmark = double.Parse(kp[1]);
+							aobj.SortBookmark = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "Ascender":
-							aobj.QuotePlugin = double.Parse(kp[1]);
+							aobj.QuotePlugin = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "Descender":
-							aobj.SearchMenuItem = double.Parse(kp[1]);
+							aobj.SearchMenuItem = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "CapHeight":
-							aobj.InsertPackage = double.Parse(kp[1]);
+							aobj.InsertPackage = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "StdHW":
-							aobj.PublishPage = double.Parse(kp[1]);
+							aobj.PublishPage = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "StdVW":
-							aobj.InsertStub = double.Parse(kp[1]);
+							aobj.InsertStub = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "UnderlinePosition":
-							aobj.PublishPlugin = double.Parse(kp[1]);
+							aobj.PublishPlugin = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "UnderlineThickness":
-							aobj.LoadActivity = double.Parse(kp[1]);
+							aobj.LoadActivity = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "ItalicAngle":
-							aobj.CheckNode = double.Parse(kp[1]);
+							aobj.CheckNode = double.Parse(kp[1], CultureInfo.InvariantCulture);
 							break;
 
 						case "IsFixedPitch":
@@ -166,7 +167,7 @@ namespace MivaFen.Uwp
 						case "WX":
 							// Code -1 marks an unencoded glyph, and its width is not stored.
 							if (c >= 0)
-								aobj.EditBitmap[c] = double.Parse(ws[i + 1]);
+								aobj.EditBitmap[c] = double.Parse(ws[i + 1], CultureInfo.InvariantCulture);
 							isw = true;
 							break;
 					}
