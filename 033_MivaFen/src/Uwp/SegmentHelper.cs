@@ -54,7 +54,19 @@ namespace MivaFen.Uwp
 
                 byte[] data = new byte[sectionLength];
 
-                int readedBytes = stream.Read(data, 0, data.Length);
+                int readedBytes = 0;
+
+                while (readedBytes < data.Length)
+                {
+                    int count = stream.Read(data, readedBytes, data.Length - readedBytes);
+
+                    if (count <= 0)
+                    {
+                        break;
+                    }
+
+                    readedBytes += count;
+                }
 
                 newStream.Write(data, 0, sectionLength);
             }
