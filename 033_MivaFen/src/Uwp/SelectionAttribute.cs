@@ -346,6 +346,7 @@ namespace MivaFen.Uwp {
             // Only 32-bit images have alpha, which is written as an 8-bit DeviceGray soft mask of
             // the same size.
             if (nextName != null) {
+                nextName.Position = 0;
                 PdfCosStream _smaskStream = new PdfCosStream();
                 _smaskStream[PdfNames.Width] = new PdfCosNumber(this.parentLine);
                 _smaskStream[PdfNames.Height] = new PdfCosNumber(childLock);
