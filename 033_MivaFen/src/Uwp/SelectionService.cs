@@ -54,9 +54,9 @@ namespace MivaFen.Uwp
             {
                 int currentCondition = ProcessCondition(stringBuilder[i]);
                 // A character may join the last starter only if no character in between has the
-                // same combining class, or none has a nonzero class. last == 0 also lets two
+                // same or a higher combining class, or none has a nonzero class. last == 0 also lets two
                 // adjacent starters pair up.
-                if (i > 0 && (last == 0 || last != currentCondition))
+                if (i > 0 && (last == 0 || last < currentCondition))
                 {
                     char c = stringBuilder[current], c2 = stringBuilder[i];
                     int combinedConditionGroup = DeleteGroup(c, c2);
@@ -244,7 +244,7 @@ namespace MivaFen.Uwp
             if (0 <= length && length < optionsList && length % childGenerator == 0)
             {
                 int azLast = idInitialized - handler;
-                if (0 <= azLast && azLast <= childGenerator)
+                if (0 < azLast && azLast < childGenerator)
                 {
                     return keywordsToken + azLast;
                 }
