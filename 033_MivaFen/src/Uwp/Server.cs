@@ -122,7 +122,8 @@ namespace MivaFen.Uwp
                 userDataToken.IsValid = idToken + nextLine <= activeCategory.Length;
             userDataToken.query = SortTemplate(activeCategory, ref userDataToken.isValid);
             userDataToken.idHeader = SortTemplate(activeCategory, ref userDataToken.isValid);
-            userDataToken.currentQuery = new ushort[userDataToken.idHeader];
+            var indexCount = SortTemplate(activeCategory, ref userDataToken.isValid);
+            userDataToken.currentQuery = new ushort[indexCount];
             RebuildImage(activeCategory, userDataToken.currentQuery, ref userDataToken.isValid);
             return userDataToken;
         }
