@@ -92,18 +92,24 @@ namespace MivaFen.Uwp
 
 				if (n == modelcap.Length)
 				{
+					int[] matched = new int[modelcap.Length];
+					for (int k = 0; k < matched.Length; k++)
+						matched[k] = glyphIndices[i + k];
 					for (int index = 0; index < DataSequences.Length; index += 2)
 					{
 						int seqIndex = DataSequences[index];
 						int lookupListIndex = DataSequences[index + 1];
 						if (seqIndex < 0 || seqIndex >= modelcap.Length || i + seqIndex >= glyphIndices.Length)
 							continue;
-						int subsId = glyphIndices[i + seqIndex];
+						int subsId = matched[seqIndex];
 						ActivatorScope lookup = lookupListIndex >= 0 ? AddStore.UnregisterForm.EditIcon[lookupListIndex] as ActivatorScope : null;
 						if (lookup != null)
 							subsId = lookup.RemoveTextFile(subsId);
-						res.Add((ushort)subsId);
+						matched[seqIndex] = subsId;
 					}
+
+					foreach (int g in matched)
+						res.Add((ushort)g);
 
 					isApplied = true;
 					i += (modelcap.Length - 1);
