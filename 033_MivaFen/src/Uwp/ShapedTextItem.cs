@@ -132,6 +132,7 @@ namespace MivaFen.Uwp
 				else
 				{
 					_dtiList.RemoveAt(0);
+					_wc.RemoveAt(0);
 				}
 			}
 		}
@@ -147,6 +148,7 @@ namespace MivaFen.Uwp
 				else
 				{
 					_dtiList.RemoveAt(_dtiList.Count - 1);
+					_wc.RemoveAt(_wc.Count - 1);
 				}
 			}
 		}
