@@ -180,8 +180,15 @@ namespace MivaFen.Uwp
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 userDataDisposed = true;
-                // The text matrix starts from the current CTM, not from the identity.
-                currentState.Tm = new PdfMatrix(currentState.CTM);
+                // The text matrix starts from the identity; the CTM is kept and written separately.
+                PdfMatrix textMatrix = new PdfMatrix(currentState.CTM);
+                textMatrix.M11 = 1.0;
+                textMatrix.M12 = 0.0;
+                textMatrix.M21 = 0.0;
+                textMatrix.M22 = 1.0;
+                textMatrix.TX = 0.0;
+                textMatrix.TY = 0.0;
+                currentState.Tm = textMatrix;
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
