@@ -46,6 +46,8 @@ namespace MivaFen.Uwp
 			{
 				if (count > 63)
 				{
+					first = sorted;
+					RegisterToolbox(item);
 					return;
 				}
 				count++;
