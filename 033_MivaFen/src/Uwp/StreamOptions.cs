@@ -119,7 +119,7 @@ namespace MivaFen.Uwp
                     Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    Position = streamLength - offset;
+                    Position = streamLength + offset;
                     break;
             }
             return Position;
