@@ -187,6 +187,10 @@ namespace MivaFen.Uwp
         /// </summary>
         internal void DisableConfig()
         {
+            if (modelTop.handling != null)
+            {
+                generatorInfo -= modelTop.handling.reference;
+            }
             modelTop.handling = null;
         }
 
