@@ -53,6 +53,7 @@ namespace MivaFen.Uwp
 						// names exactly.
 						case 'r':
 						case 'd':
+						case '_':
 						case 'e':
 							{
 								if (!tok.ToUpper().Equals("reversible".ToUpper()))
