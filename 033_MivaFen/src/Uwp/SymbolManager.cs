@@ -305,7 +305,7 @@ namespace MivaFen.Uwp
                     if (lastCombiningClass != combiningClass)
                     {
                         lastCombiningClass = combiningClass;
-                        clusterExtents = componentExtents;
+                        clusterExtents.CopyDeployment(componentExtents);
                     }
                     FormatDomain(shaper, font, buffer, clusterExtents, index, combiningClass);
                     // The mark advance is zeroed and the pen movement since the base goes into its
