@@ -36,7 +36,7 @@ namespace MivaFen.Uwp {
             if (length > 0) {
                 service.IsValid = parent.Position + length <= parent.Length;
             }
-            service.substFormat = (ResourceSettings)ReadUInt32(parent, ref service.isValid);
+            service.substFormat = (ResourceSettings)ReadUInt16(parent, ref service.isValid);
             service.coverageOffset = ReadUInt16(parent, ref service.isValid);
             long savePosition = parent.Position;
             parent.Seek(currentPosition + service.coverageOffset, SeekOrigin.Begin);
