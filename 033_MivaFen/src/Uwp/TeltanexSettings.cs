@@ -743,6 +743,7 @@ namespace MivaFen.Uwp
 			// stream.
 			formRedactor.TestConnection.Position = 0L;
 			formStream[PdfNames.Filter] = PdfNames.FlateDecode;
+			formStream[PdfNames.DecodeParms] = null;
 			formStream.InternalStream = Filter.CopyImage(formRedactor.TestConnection);
 			parentFormDictionaries.Remove(formStream);
 		}
