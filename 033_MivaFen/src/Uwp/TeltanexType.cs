@@ -48,11 +48,12 @@ namespace MivaFen.Uwp
             set
             {
                 // The dictionary is rebuilt only when the face actually changes. The metrics are
-                // not reloaded.
+                // reloaded with it.
                 if (value != fontFace)
                 {
                     fontFace = value;
                     base.cosFont = CreateFontDictionary();
+                    LoadFontMetrics();
                 }
             }
         }
