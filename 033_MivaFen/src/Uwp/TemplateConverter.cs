@@ -6,15 +6,15 @@ namespace MivaFen.Uwp
 	internal enum TemplateConverter
 	{
 		/// <summary>
-		/// The members take the default sequential values 0 to 6, not powers of two. Combining them
-		/// with | can give another member's value, since 1 | 2 = 3 = CalculateParsing.
+		/// The members take distinct powers of two (Code is 0), so combining them
+		/// with | never gives another member's value.
 		/// </summary>
-		Code,
-		NoticeTooltip,
-		CreatesAction,
-		CalculateParsing,
-		DefaultProcess,
-		ExposeEntry,
-		DetachSlot
+		Code = 0,
+		NoticeTooltip = 1,
+		CreatesAction = 2,
+		CalculateParsing = 4,
+		DefaultProcess = 8,
+		ExposeEntry = 16,
+		DetachSlot = 32
 	}
 }
