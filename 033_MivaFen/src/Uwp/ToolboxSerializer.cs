@@ -203,11 +203,10 @@ namespace MivaFen.Uwp
                 if (b == 0x0d)
                 {
                     b = Peek();
-                    if (b == 0x0A)
+                    if (b == 0x0A && i < line.Length)
                     {
                         b = ReadByte();
-                        // This can write one byte past the end of line when the CR was in its last
-                        // slot.
+                        // The LF is taken only when line still has room for it.
                         line[i] = (byte)b;
                         i++;
                     }
