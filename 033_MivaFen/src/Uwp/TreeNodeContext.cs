@@ -16,8 +16,8 @@ namespace MivaFen.Uwp {
         private byte userDataAvailable;
 
         public TreeNodeContext(byte versionID, byte lastData, byte colorInitialized, byte reasonHeader, byte currentData, byte pathInstance, byte firstOptions, byte userDataAvailable) {
-            this.versionID = lastData;
-            this.lastData = versionID;
+            this.versionID = versionID;
+            this.lastData = lastData;
             this.colorInitialized = colorInitialized;
             this.reasonHeader = reasonHeader;
             this.currentData = currentData;
