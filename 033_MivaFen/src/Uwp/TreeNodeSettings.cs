@@ -61,8 +61,8 @@ namespace MivaFen.Uwp {
       return desktop;
     }
     /// <summary>
-    /// Each covered glyph is replaced by its whole alternate set, and uncovered glyphs are kept.
-    /// Example: input [a, b] with a covered by set [x, y] gives [x, y, b].
+    /// Each covered glyph is replaced by the first glyph of its alternate set, and uncovered glyphs are kept.
+    /// Example: input [a, b] with a covered by set [x, y] gives [x, b].
     /// </summary>
     internal override ushort[] Clean(params ushort[] versionID) {
       List<ushort> current = new List<ushort>(versionID.Length);
@@ -70,8 +70,8 @@ namespace MivaFen.Uwp {
         for(int index = 0; index < versionID.Length; index++) {
           int target = this.handlerAvailable.ExitIcon(versionID[index]);
           // A coverage index outside the set array keeps the original glyph instead of throwing.
-          if(target >= 0 && target < this.lineHeader.Length) {
-            current.AddRange(this.lineHeader[target]);
+          if(target >= 0 && target < this.lineHeader.Length && this.lineHeader[target].Length > 0) {
+            current.Add(this.lineHeader[target][0]);
           }else{
             current.Add(versionID[index]);
           }
