@@ -65,11 +65,11 @@ namespace MivaFen.Uwp
                     operatorType == PdfContentStreamOperatorType.CloseStroke)
                 {
                     PdfPathVisualObject pathStroke = null;
-                    if (lastVersion != null)
+                    if (lastVersion != null && lastVersion.ListBuilder.Count > 0)
                     {
-                        // Unlike the image and text branches, this one does not check
+                        // Like the image and text branches, this one checks
                         // ListBuilder.Count, so with extended detail on, a painting or clipping
-                        // operator that produced no visual object would throw on index 0.
+                        // operator that produced no visual object gets a null path.
                         pathStroke = (lastVersion.ListBuilder[0] as PdfPathVisualObject);
                         // The collected visual objects are cleared once taken, so the next
                         // painting, text or image operator starts from an empty list and never
@@ -81,7 +81,7 @@ namespace MivaFen.Uwp
                 else if (operatorType == PdfContentStreamOperatorType.SetClipNonZero || operatorType == PdfContentStreamOperatorType.SetClipEvenOdd)
                 {
                     PdfPathVisualObject pathStroke = null;
-                    if (lastVersion != null)
+                    if (lastVersion != null && lastVersion.ListBuilder.Count > 0)
                     {
                         pathStroke = (lastVersion.ListBuilder[0] as PdfPathVisualObject);
                         lastVersion.ListBuilder.Clear();
