@@ -78,6 +78,10 @@ namespace MivaFen.Uwp
                         return true;
                     }
                 }
+                else if (colorInitialized.RegisterView() != -1)
+                {
+                    return true;
+                }
             }
             return false;
         }
