@@ -99,10 +99,10 @@ namespace MivaFen.Uwp
                     {
                         // The UTF-8 mark (EF BB BF) is tested first, then the two UTF-16 marks,
                         // with PDFDocEncoding as the fallback.
-                        if ((index + 2) < bytes.Length && bytes[index] == 239 && bytes[index + 1] == 187 && bytes[index + 2] == 191)
+                        if (length > 2 && (index + 2) < bytes.Length && bytes[index] == 239 && bytes[index + 1] == 187 && bytes[index + 2] == 191)
                         {
                             // this is UTF8 string
-                            return Encoding.UTF8.GetString(bytes, index, length);
+                            return Encoding.UTF8.GetString(bytes, index + 3, length - 3);
                         }
 
 						if ((index + 1) < bytes.Length)
@@ -447,7 +447,7 @@ namespace MivaFen.Uwp
 
 			// Output has the form D:yyyyMMddHHmmss followed by a sign, then hh'mm', with
 			// apostrophes around the minutes.
-			string result = "D:" + value.ToString("yyyyMMddHHmmss");
+			string result = "D:" + value.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
 	        TimeSpan delta = XmlFileEditor.DisableNode(value);
 
