@@ -366,7 +366,7 @@ namespace MivaFen.Uwp
 
 		internal int ToggleMethod()
 		{
-			return (firstOptions * 4) != 0 && RebuildDeployment() ? userDataAvailable & 15 : 1;
+			return (firstOptions & 4) != 0 && RebuildDeployment() ? userDataAvailable & 15 : 1;
 		}
 
 		internal int UncheckToolbox()
