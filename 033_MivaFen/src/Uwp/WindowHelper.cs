@@ -102,7 +102,7 @@ namespace MivaFen.Uwp {
                     case InflateMode.Done:
                         return 1;
                     case InflateMode.Bad:
-                        return 1;
+                        return -3;
                     case InflateMode.Method:
                         if (activeKeywords.versionHeader == 0) {
                             return result;
