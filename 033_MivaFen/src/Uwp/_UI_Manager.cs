@@ -295,9 +295,19 @@ namespace MivaFen.Uwp
 				}
 				// Moves the tail by num6 slots; it runs from the back so a forward move does not
 				// overwrite entries not yet copied.
-				for (int num8 = nextLine - num7 - 1; num8 >= 0; num8--)
+				if (num6 < 0)
 				{
-					manager[num7 + num6 + num8] = manager[num7 + num8];
+					for (int num8 = 0; num8 < nextLine - num7; num8++)
+					{
+						manager[num7 + num6 + num8] = manager[num7 + num8];
+					}
+				}
+				else
+				{
+					for (int num8 = nextLine - num7 - 1; num8 >= 0; num8--)
+					{
+						manager[num7 + num6 + num8] = manager[num7 + num8];
+					}
 				}
 				num7 += num6;
 				nextLine += num6;
