@@ -192,7 +192,7 @@ internal class SymbolSerializer : PluginInfo
 			{
 				return 1;
 			}
-			return -1;
+			return first < second ? -1 : 0;
 		}
 	}
 }
@@ -514,7 +514,7 @@ internal class DialogSerializer
 		}
 		ComponentTree componentTree = new ComponentTree();
 		componentTree.GenerateFunction = 2;
-		componentTree.ListDeployment = new ActivatorTree(sourceGlyphs, sourceGlyphs.Length);
+		componentTree.ListDeployment = new ActivatorTree(sourceGlyphs, count);
 		componentTree.DeleteStub = targetGlyphs;
 		// ChangeCommand follows the GSUB lookup type numbering: 1 for these one-to-one maps and 4
 		// for the ligature tables.
