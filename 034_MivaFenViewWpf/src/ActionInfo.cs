@@ -62,8 +62,9 @@ namespace MivaFen.View.Wpf
         {
             this.stoppedEvent = stoppedEvent;
             // Interrupts a page conversion in progress so that stopping does not wait for it.
-            if (this.renderer != null)
-                this.renderer.StopPageToRenderListConversion();
+            PdfPageRenderer currentRenderer = this.renderer;
+            if (currentRenderer != null)
+                currentRenderer.StopPageToRenderListConversion();
             this.stopping = true;
             lock (this.syncRoot)
             {
@@ -155,12 +156,15 @@ namespace MivaFen.View.Wpf
                         // Re-renders one annotation. It must still be on the page, otherwise
                         // IndexOf returns -1.
                         int z = m.AllocateContext.Annotations.IndexOf(m.LoadView);
-                        settings.InternalContext.Data = m.FormatResource.OrderAssistant[z * 2];
-                        PdfRenderList renderList = this.renderer.ConvertAnnotationToRenderList(m.AllocateContext.Annotations[z], settings, 0);
-                        if (m.FormatResource.OrderAssistant[z * 2 + 1] != null)
+                        if (z >= 0)
                         {
-                            settings.InternalContext.Data = m.FormatResource.OrderAssistant[z * 2 + 1];
-                            renderList = this.renderer.ConvertAnnotationToRenderList(m.AllocateContext.Annotations[z], settings, 1);
+                            settings.InternalContext.Data = m.FormatResource.OrderAssistant[z * 2];
+                            PdfRenderList renderList = this.renderer.ConvertAnnotationToRenderList(m.AllocateContext.Annotations[z], settings, 0);
+                            if (m.FormatResource.OrderAssistant[z * 2 + 1] != null)
+                            {
+                                settings.InternalContext.Data = m.FormatResource.OrderAssistant[z * 2 + 1];
+                                renderList = this.renderer.ConvertAnnotationToRenderList(m.AllocateContext.Annotations[z], settings, 1);
+                            }
                         }
                     }
                     // Posted back even on error, because m carries the exception.
