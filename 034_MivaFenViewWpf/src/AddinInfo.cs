@@ -826,7 +826,8 @@ namespace MivaFen.View.Wpf
                 DomainScope interactionHandler = docView.ActiveInteractionHandler as DomainScope;
                 // This passes the click both in page-view coordinates and relative to the page
                 // canvas of the handler's current page.
-                interactionHandler.OpenVector(e.GetPosition(docView.PagesView), e.GetPosition((interactionHandler.GenerateSolution.GenerateQueue as AddinInfo).FreePlugin));
+                if (interactionHandler != null)
+                    interactionHandler.OpenVector(e.GetPosition(docView.PagesView), e.GetPosition((interactionHandler.GenerateSolution.GenerateQueue as AddinInfo).FreePlugin));
             }
         }
 
