@@ -699,9 +699,9 @@ namespace MivaFen.View.Wpf
 
             Point p = moveThumb.PointToScreen(new Point(0, 0));
 
-            // Unlike the start and move handlers, this converts with PointToScreenEx rather than
+            // Like the start and move handlers, this converts with
             // PointFromScreenEx.
-            p = adornedElement.OrderPartition.GenerateRegistry.PointToScreenEx(p);
+            p = adornedElement.OrderPartition.GenerateRegistry.PointFromScreenEx(p);
 
             // end resize
 
