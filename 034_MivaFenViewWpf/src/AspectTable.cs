@@ -153,7 +153,11 @@ namespace MivaFen.View.Wpf
 		{
 			TemplateResolver simpleRendererTask = (TemplateResolver)state;
 			simpleRendererTask.firstUrl -= (LoadSolution);
-			tasks.Remove(simpleRendererTask.ChangeDomain.nextFilter.FreeContext);
+			TemplateResolver registeredTask;
+			if(tasks.TryGetValue(simpleRendererTask.ChangeDomain.nextFilter.FreeContext, out registeredTask) && ReferenceEquals(registeredTask, simpleRendererTask))
+			{
+				tasks.Remove(simpleRendererTask.ChangeDomain.nextFilter.FreeContext);
+			}
 
 			if(simpleRendererTask.variableLength == false)
 			{
