@@ -143,9 +143,9 @@ namespace MivaFen.View.Wpf
                     result = new PdfAnnotationBorder();
                     result.Color = new PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
                     result.Width = pen.Thickness;
-                    if (pen.DashStyle != null)
+                    if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
                     {
-                        // Any dash style marks the border as dashed; the pattern itself comes from
+                        // A dash style with dashes marks the border as dashed; the pattern itself comes from
                         // the pen.
                         result.Style = PdfAnnotationBorderStyle.Dashed;
                     }
