@@ -110,7 +110,11 @@ namespace MivaFen.View.Wpf
         {
             var job = (LineInfo)state;
             job.nextVersion -= ExtractControl;
-            this.renderJobs.Remove(job.CheckServer.valuesLength.SelectDeployment);
+            LineInfo trackedJob;
+            if (this.renderJobs.TryGetValue(job.CheckServer.valuesLength.SelectDeployment, out trackedJob) && trackedJob == job)
+            {
+                this.renderJobs.Remove(job.CheckServer.valuesLength.SelectDeployment);
+            }
             if (!job.addressDisposed)
             {
                 this.tileCache.LoadDeployment(job.CheckServer);
