@@ -118,10 +118,10 @@ namespace MivaFen.View.Wpf
         {
             MemoryResolver annotation = this.AdornedElement as MemoryResolver;
 
-            // The thumb origin is taken to screen space, then mapped again through the view before
+            // The thumb origin is taken to screen space, then mapped back into the view before
             // the press offset is added, matching what the controller expects.
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             screen.X += e.HorizontalOffset;
             screen.Y += e.VerticalOffset;
 
@@ -152,7 +152,7 @@ namespace MivaFen.View.Wpf
             annotation.ProcessTextFile();
 
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             (annotation.ClearResource.DeleteXmlFile.InteractionHandler as DriveCollection).UnregisterDomain(screen);
         }
 
@@ -171,7 +171,7 @@ namespace MivaFen.View.Wpf
             annotation.FreeOutline();
 
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             screen.X += e.HorizontalOffset;
             screen.Y += e.VerticalOffset;
 
@@ -211,7 +211,7 @@ namespace MivaFen.View.Wpf
             DriveCollection controller = annotation.ClearResource.DeleteXmlFile.InteractionHandler as DriveCollection;
 
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             controller.ExitContext(screen);
         }
 
@@ -226,7 +226,7 @@ namespace MivaFen.View.Wpf
             DriveCollection controller = annotation.ClearResource.DeleteXmlFile.InteractionHandler as DriveCollection;
 
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             screen.X += e.HorizontalOffset;
             screen.Y += e.VerticalOffset;
 
@@ -263,7 +263,7 @@ namespace MivaFen.View.Wpf
             DriveCollection controller = annotation.ClearResource.DeleteXmlFile.InteractionHandler as DriveCollection;
 
             Point screen = this.lockList.PointToScreen(new Point(0, 0));
-            screen = annotation.ClearResource.DeleteXmlFile.PointToScreen(screen);
+            screen = annotation.ClearResource.DeleteXmlFile.PointFromScreen(screen);
             controller.ReplacePlugin(screen);
         }
 
