@@ -83,6 +83,10 @@ namespace MivaFen.View.Wpf
                 {
                     this.dataCount = this.HideResource(viewPoint);
                 }
+                else
+                {
+                    this.dataCount = viewPoint;
+                }
                 if (this.hasTrackingPoint)
                 {
                     // The trailing point is replaced rather than added, so the view list never
@@ -108,6 +112,10 @@ namespace MivaFen.View.Wpf
                 {
                     this.dataCount = this.HideResource(viewPoint);
                     pagePoint = this.DetachConfig(pagePoint);
+                }
+                else
+                {
+                    this.dataCount = viewPoint;
                 }
                 this.viewPoints.Add(this.dataCount);
                 this.pagePoints.Add(pagePoint);
