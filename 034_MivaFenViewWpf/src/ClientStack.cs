@@ -123,6 +123,11 @@ namespace MivaFen.View.Wpf
         internal override void AllocateBuilder()
 		{
             // Removes the rectangle if the tool is torn down mid-drag.
+            if (_selecting)
+            {
+                _view.ThumbnailsView.ReleaseMouseCapture();
+                _selecting = false;
+            }
             RemoveShape(_rect);
 		}
 
