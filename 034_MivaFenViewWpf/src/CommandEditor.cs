@@ -72,7 +72,10 @@ namespace MivaFen.View.Wpf
 				ResourceAttribute handler = document.ActiveInteractionHandler as ResourceAttribute;
 				// The second position is taken relative to the page canvas of the page held by the
 				// handler.
-				handler.UnregisterMenuItem(e.GetPosition(document.PagesView), e.GetPosition((handler.DisposeTemplate.QuoteProject as AssemblyStream).RebuildMenu));
+				if (handler != null)
+				{
+					handler.UnregisterMenuItem(e.GetPosition(document.PagesView), e.GetPosition((handler.DisposeTemplate.QuoteProject as AssemblyStream).RebuildMenu));
+				}
 			}
 		}
 
