@@ -26,6 +26,7 @@ namespace MivaFen.View.Wpf
         internal SendOrPostCallback TileRenderCancelledCallback;
         private bool _isAnyTaskQueued;
         private object _syncObject = new object();
+        private volatile bool _isGraphicRendererFactoryChanged;
 
         internal CommandSerializer(PartitionConverter owner)
         {
@@ -41,8 +42,8 @@ namespace MivaFen.View.Wpf
         }
 
         /// <summary>
-        /// Swapping the factory also replaces the renderer's graphic renderer right away, provided
-        /// the worker has already created the renderer.
+        /// Swapping the factory makes the worker replace the renderer's graphic renderer before it
+        /// renders the next task.
         /// </summary>
         internal IGraphicRendererFactory GraphicRendererFactory
         {
@@ -50,13 +51,7 @@ namespace MivaFen.View.Wpf
             set
             {
                 _graphicRendererFactory = value;
-                if (_renderer != null)
-                {
-                    if (_graphicRendererFactory != null)
-                        _renderer.GraphicRenderer = _graphicRendererFactory.CreateRenderer();
-                    else
-                        _renderer.GraphicRenderer = null;
-                }
+                _isGraphicRendererFactoryChanged = true;
             }
         }
 
@@ -129,6 +124,15 @@ namespace MivaFen.View.Wpf
                     // background is 0x00FFFFFF: white colour bits with zero alpha.
                     _rendererSettings.BackgroundColor = pageView.IsOpaque ? -1 : 0x00FFFFFF;
                     var renderArea = _currentTask.PdfRenderRectangle;
+                    if (_isGraphicRendererFactoryChanged)
+                    {
+                        _isGraphicRendererFactoryChanged = false;
+                        var factory = _graphicRendererFactory;
+                        if (factory != null)
+                            _renderer.GraphicRenderer = factory.CreateRenderer();
+                        else
+                            _renderer.GraphicRenderer = null;
+                    }
                     // Render errors are swallowed so the thread survives. The task still goes on
                     // to be copied or cancelled below, so the UI side always gets a callback.
                     try
