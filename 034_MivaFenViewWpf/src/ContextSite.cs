@@ -409,8 +409,8 @@ namespace MivaFen.View.Wpf
 			FormEventArgs handler = owner.CloneSymbol.ResolvePath.ActiveInteractionHandler as FormEventArgs;
 
 			System.Windows.Point pageOffset = this.logSet.PointToScreen(new System.Windows.Point(0, 0));
-			// Uses PointToScreenEx here, not PointFromScreenEx as in the other drag handlers.
-			pageOffset = owner.CloneSymbol.ResolvePath.PointToScreenEx(pageOffset);
+			// Uses PointFromScreenEx, as in the other drag handlers.
+			pageOffset = owner.CloneSymbol.ResolvePath.PointFromScreenEx(pageOffset);
 
 			switch ((ConnectionManager)(sender as Thumb).Tag)
 			{
