@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
 			var x0 = rect.Left;
 			var y0 = rect.Top;
 			var x1 = rect.Left + rect.Width;
-			var y1 = rect.Top + queryToken.Height;
+			var y1 = rect.Top + rect.Height;
 
 			var p1 = ((PdfVisualLineAnnotation)managerDisposed).StartPoint;
 			var p2 = ((PdfVisualLineAnnotation)managerDisposed).EndPoint;
