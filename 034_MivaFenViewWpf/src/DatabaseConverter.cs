@@ -196,8 +196,8 @@ namespace MivaFen.View.Wpf
                     result.Color = new PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
                     result.Width = pen.Thickness;
 
-                    // Any dash style at all marks the border as dashed, even one with no dashes.
-                    if (pen.DashStyle != null)
+                    // Only a dash style that has dashes marks the border as dashed.
+                    if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
                     {
                         result.Style = PdfAnnotationBorderStyle.Dashed;
                     }
