@@ -356,9 +356,10 @@ internal class Deployment : QueueSettings
 			}
 		}
 
-		// Pixels per point: zoom percent times screen dpi over 72, e.g. 150% at 96 dpi gives 2.0.
-		double dpi = view.ScaledZoom / 100d * view.ActiveDpi / 72d;
-		double dpiRenderer = view.ScaledZoom / 100d * view.ActiveDpi / 72d;
+		// Pixels per point: zoom percent times screen dpi over 72, e.g. 150% at 96 dpi gives 2.0,
+		// times the page user unit.
+		double dpi = childFilter.Annotation.Page.UserUnit * view.ScaledZoom / 100d * view.ActiveDpi / 72d;
+		double dpiRenderer = childFilter.Annotation.Page.UserUnit * view.ScaledZoom / 100d * view.ActiveDpi / 72d;
 
 		Dictionary<long, SolutionStack> tiles = ((TreeNodeOptions)view.TileManager).HideCommand(this, invalidatedTiles, parentWrapper, processId, dpi, dpiRenderer);
 
