@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
 
 			// The start point is the clamped press point stored by the base class on release, and
 			// the end point is the clamped release point.
-			line.SetPoints(RemoveAssistant(currentCategory.X, currentCategory.Y), RemoveAssistant(lockInitialized.X, lockInitialized.Y));
+			line.SetPoints(RemoveAssistant(lockInitialized.X, lockInitialized.Y), RemoveAssistant(currentCategory.X, currentCategory.Y));
 
 			DeployPage(line);
 		}
