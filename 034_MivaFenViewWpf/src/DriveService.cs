@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
         }
         /// <summary>
         /// Tiles flagged hidden or as ReduceCondition are not cached. Storing an existing key
-        /// replaces the entry without disposing the old tile.
+        /// replaces the entry and disposes the old tile.
         /// </summary>
         internal void AllocateContext(AssistantOptions dragQuad)
         {
@@ -44,6 +44,9 @@ namespace MivaFen.View.Wpf
 
             CacheEntry item = new CacheEntry(dragQuad);
             item.LastAccess = DateTime.Now.Ticks;
+            CacheEntry old;
+            if (entries.TryGetValue(dragQuad.TestCommand, out old) && !ReferenceEquals(old.Tile, dragQuad))
+                old.Tile.Dispose();
             entries[dragQuad.TestCommand] = item;
 
             //delete of oldest element that was not used for a long time
