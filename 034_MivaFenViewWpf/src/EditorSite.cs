@@ -495,6 +495,10 @@ namespace MivaFen.View.Wpf
 		{
 			for (int i = 0; i < annotations.Count; i++)
 			{
+				if (annotations[i].GenerateQueue == null)
+				{
+					continue;
+				}
 				if (annotations[i].HideCommand.Annotation.Type == PdfAnnotationType.Link && showHandCursor)
 				{
 					annotations[i].GenerateQueue.Cursor = Cursors.Hand;
