@@ -76,6 +76,7 @@ namespace MivaFen.View.Wpf
             // The writer overwrites any existing file at this path.
             using (StreamWriter debugWriter = new StreamWriter(path))
             {
+                AddDatabase(debugWriter);
                 debugWriter.Flush();
             }
         }
