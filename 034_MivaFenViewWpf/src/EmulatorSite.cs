@@ -134,6 +134,11 @@ namespace MivaFen.View.Wpf
 		{
 			// Created on the worker thread so the renderer is only ever used from that thread.
 			tileRenderer = new PdfTileRenderer(0, 1);
+			IGraphicRendererFactory factory = graphicRendererFactory;
+			if (factory != null)
+			{
+				tileRenderer.GraphicRenderer = factory.CreateRenderer();
+			}
 			tileRenderer.TileRenderingProgress = (TileRenderingProgress)Delegate.Combine(tileRenderer.TileRenderingProgress, new TileRenderingProgress(ProcessNetwork));
 			tileRenderer.RenderNodeProvider = new PdfRenderNodeViewerProvider();
 			SynchronizationContext synchronizationContext = null;
