@@ -40,11 +40,22 @@ namespace MivaFen.View.Wpf
             // Show open file dialog box
             if (dlg.ShowDialog().Value)
             {
-                // Load the file into the attachment
-                currentAnnotation.Payload = File.ReadAllBytes(dlg.FileName);
-                // Only the file name part is kept, without the folder, so the stored name does not
-                // carry the local path.
-                currentAnnotation.FileName = Path.GetFileName(dlg.FileName);
+                try
+                {
+                    // Load the file into the attachment
+                    currentAnnotation.Payload = File.ReadAllBytes(dlg.FileName);
+                    // Only the file name part is kept, without the folder, so the stored name does not
+                    // carry the local path.
+                    currentAnnotation.FileName = Path.GetFileName(dlg.FileName);
+                }
+                catch (IOException ex)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                }
+                catch (System.UnauthorizedAccessException ex)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                }
             }
         }
     }
