@@ -90,6 +90,8 @@ namespace MivaFen.View.Wpf
         {
             this.NavigateTeltanex(false);
 
+            this.Visibility = Visibility.Visible;
+
             Deployment viewer = this.valuesDisposed as Deployment;
 
             // The early return stops a hidden form field from being checked again against
