@@ -194,7 +194,7 @@ namespace MivaFen.View.Wpf
                 // The items are moved as one block, so their relative offsets survive. The union
                 // covers only items that may move vertically, and it stays null if none of them
                 // may.
-                double newTop = horizontalCenter - selectionBounds.Height / 2;
+                double newTop = selectionBounds != null ? horizontalCenter - selectionBounds.Height / 2 : 0;
                 foreach (KeyValuePair<ActionEventArgs, PdfVisualRectangle> resizedObject in sizedObjects)
                 {
                     ActionEventArgs container = resizedObject.Key;
@@ -239,7 +239,7 @@ namespace MivaFen.View.Wpf
 
                 // The union spans only items that may move horizontally, and it stays null if none
                 // of them may.
-                double newLeft = verticalCenter - selectionBounds.Width / 2;
+                double newLeft = selectionBounds != null ? verticalCenter - selectionBounds.Width / 2 : 0;
                 foreach (KeyValuePair<ActionEventArgs, PdfVisualRectangle> resizedObject in sizedObjects)
                 {
                     ActionEventArgs container = resizedObject.Key;
@@ -282,8 +282,8 @@ namespace MivaFen.View.Wpf
                     }
                 }
 
-                double newLeft = verticalCenter - selectionBounds.Width / 2;
-                double newTop = horizontalCenter - selectionBounds.Height / 2;
+                double newLeft = selectionBounds != null ? verticalCenter - selectionBounds.Width / 2 : 0;
+                double newTop = selectionBounds != null ? horizontalCenter - selectionBounds.Height / 2 : 0;
                 foreach (KeyValuePair<ActionEventArgs, PdfVisualRectangle> resizedObject in sizedObjects)
                 {
                     ActionEventArgs container = resizedObject.Key;
@@ -303,8 +303,8 @@ namespace MivaFen.View.Wpf
 
         internal void JoinToolbar()
         {
-            // Unlike the other layout commands, this one leaves the cached move state in place
-            // after it runs.
+            // Like the other layout commands, this one drops the cached move state after it
+            // runs.
             if (ChangeMemory(new Point()))
             {
                 double sumHeight = 0;
@@ -347,6 +347,8 @@ namespace MivaFen.View.Wpf
                         newTop += (objectBounds.Height + verticalSpace);
                     }
                 }
+                sizedObjects.Clear();
+                sizedObjects = null;
             }
         }
 
@@ -387,6 +389,8 @@ namespace MivaFen.View.Wpf
                         newLeft += (objectBounds.Width + horizontalSpace);
                     }
                 }
+                sizedObjects.Clear();
+                sizedObjects = null;
             }
         }
 
@@ -670,6 +674,7 @@ namespace MivaFen.View.Wpf
                         resizedObjects.Add(container, container.CloneConfig.Annotation.VisualRectangle);
                     }
                 }
+                startBounds = null;
             }
             return resizedObjects.Count != 0;
         }
@@ -796,10 +801,10 @@ namespace MivaFen.View.Wpf
             }
             PdfVisualAnnotationResizeEventArgs resizeArgs = new PdfVisualAnnotationResizeEventArgs(currentPropStore.CloneConfig, startBounds, currentPropStore.CloneConfig.Annotation.VisualRectangle);
             filterMap.SearchLine(resizeArgs);
-            // startBounds is cleared before the undo record is built, so the undo entry holds null
-            // as the previous bounds.
-            startBounds = null;
+            // startBounds is cleared after the undo record is built, so the undo entry holds the
+            // previous bounds.
             DetachSymbol();
+            startBounds = null;
         }
 
         private void DetachSymbol()
@@ -989,7 +994,7 @@ namespace MivaFen.View.Wpf
         }
         internal void RebuildOptions(double dx, double dy)
         {
-            TestProject(ref dx, ref dy, true);
+            TestProject(ref dx, ref dy, false);
             {
                 bool[] resizeAllowed = (bool[])currentPropStore.QuoteContext;
                 if (resizeAllowed[0])
@@ -1077,7 +1082,7 @@ namespace MivaFen.View.Wpf
         }
         internal void CopyPage(double dx, double dy)
         {
-            TestProject(ref dx, ref dy, true);
+            TestProject(ref dx, ref dy, false);
             {
                 bool[] resizeAllowed = (bool[])currentPropStore.QuoteContext;
                 if (resizeAllowed[0])
