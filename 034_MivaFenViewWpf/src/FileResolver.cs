@@ -44,7 +44,7 @@ namespace MivaFen.View.Wpf
             double left = port_clipped.Left;
             double top = port_clipped.Top;
             double right = port_clipped.Left + port_clipped.Width;
-            double bottom = port_clipped.Top + bounds.Height;
+            double bottom = port_clipped.Top + port_clipped.Height;
 
             PdfPoint point1 = ((PdfVisualLineAnnotation)propStoreCache).StartPoint;
             PdfPoint point2 = ((PdfVisualLineAnnotation)propStoreCache).EndPoint;
