@@ -41,7 +41,7 @@ namespace MivaFen.View.Wpf
             double rectLeft = rectangle.Left;
             double rectTop = rectangle.Top;
             double rectRight = rectangle.Left + rectangle.Width;
-            double rectBottom = rectangle.Top + bounds.Height;
+            double rectBottom = rectangle.Top + rectangle.Height;
 
             PdfPoint start = ((PdfVisualLineAnnotation)this.nodeHandle).StartPoint;
             PdfPoint end = ((PdfVisualLineAnnotation)this.nodeHandle).EndPoint;
