@@ -103,6 +103,11 @@ namespace MivaFen.View.Wpf
     internal void WorkerThreadFunc()
       {
       this.tileRenderer = new PdfTileRenderer(0, 1);
+      IGraphicRendererFactory factory = this.graphicRendererFactory;
+      if (factory != null)
+        {
+        this.tileRenderer.GraphicRenderer = factory.CreateRenderer();
+        }
       this.tileRenderer.TileRenderingProgress += ShowProgressBar;
       this.tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
       SynchronizationContext currentContext = null;
