@@ -421,8 +421,7 @@ namespace MivaFen.View.Wpf
 
 		internal Rect PrintAddin(IEnumerable<Deployment> oRenderers)
 		{
-			// Sentinels start the bounds; with no renderers the result is an inverted rectangle of
-			// width -1999998.
+			// Sentinels start the bounds; with no renderers the result is Rect.Empty.
 			int x1 = 999999;
 			int x2 = -999999;
 			int y1 = 999999;
@@ -445,6 +444,10 @@ namespace MivaFen.View.Wpf
 				{
 					y2 = oRenderer.BuildAspect + oRenderer.ToggleGroup;
 				}
+			}
+			if (x2 < x1 || y2 < y1)
+			{
+				return Rect.Empty;
 			}
 			return new Rect((double)x1, (double)y1, (double)(x2 - x1), (double)(y2 - y1));
 		}
