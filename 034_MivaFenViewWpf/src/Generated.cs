@@ -981,6 +981,8 @@ namespace MivaFen.View.Wpf
                             renderingArguments.PublishTreeNode = e;
                         }           
 
+                        try
+                        {
                         int i = 0;
                         while (i < renderingArguments.QuoteEmulator.Annotations.Count)
                         {
@@ -999,6 +1001,11 @@ namespace MivaFen.View.Wpf
 
                         textFragmentExtractor = new MivaFen.Content.PdfContentExtractor(renderingArguments.QuoteEmulator);
                         renderingArguments.AddPackage.PublishPartition = textFragmentExtractor.ExtractTextFragments(extractionContext);
+                        }
+                        catch (Exception e)
+                        {
+                            renderingArguments.PublishTreeNode = e;
+                        }
 
                         // The extraction context is reused, so it is cleared after each page.
                         extractionContext.Clear();
