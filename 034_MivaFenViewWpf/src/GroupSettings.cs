@@ -221,7 +221,7 @@ namespace MivaFen.View.Wpf
 					// coordinates.
 					var visualPoint = page.GenerateForm(thumbnailsView.AdjustSizeWithScreenDpi(point.X), thumbnailsView.AdjustSizeWithScreenDpi(point.Y));
 					PdfPoint standardPoint = pdfPage.ConvertVisualPointToStandardPoint(visualPoint);
-					var clickArgs = new PdfVisualPageClickEventArgs(page.HideVector, thumbnailsView.PageNumber, point, visualPoint, standardPoint, e.ChangedButton);
+					var clickArgs = new PdfVisualPageClickEventArgs(page.HideVector, pageIndex, point, visualPoint, standardPoint, e.ChangedButton);
 					if (isDoubleClick)
 					{
 						thumbnailsView.UpdateVector(clickArgs);
