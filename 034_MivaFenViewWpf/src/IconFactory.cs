@@ -554,7 +554,7 @@ namespace MivaFen.View.Wpf
             var handler = component_designer.DisconnectSelection.ChangeToolbar.InteractionHandler as SymbolProvider;
 
             var point = _moveThumb.PointToScreen(new Point(0, 0));
-            point = component_designer.DisconnectSelection.ChangeToolbar.PointToScreen(point);
+            point = component_designer.DisconnectSelection.ChangeToolbar.PointFromScreen(point);
 
             var resize_thumb = sender as Thumb;
 
