@@ -597,7 +597,7 @@ namespace MivaFen.View.Wpf
             OutlineType adornedOutlineInfo = (this.AdornedElement as OutlineType);
             OptionsHelper interactionHandler = adornedOutlineInfo.RemoveAction.ReplaceSelection.InteractionHandler as OptionsHelper;
             Point p = _moveThumb.PointToScreen(new Point(0, 0));
-            p = adornedOutlineInfo.RemoveAction.ReplaceSelection.PointToScreen(p);
+            p = adornedOutlineInfo.RemoveAction.ReplaceSelection.PointFromScreen(p);
 
             switch ((NodeScope)(sender as Thumb).Tag)
             {
