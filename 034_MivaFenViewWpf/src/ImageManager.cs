@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
             double x1 = vls.Left;
             double y1 = vls.Top;
             double x2 = vls.Left + vls.Width;
-            double y2 = vls.Top + editorHandler.Height;
+            double y2 = vls.Top + vls.Height;
             PdfPoint p1 = ((PdfVisualLineAnnotation)this.windowSet).StartPoint;
             PdfPoint p2 = ((PdfVisualLineAnnotation)this.windowSet).EndPoint;
             // Both end points on the same outer side of the rectangle means the segment cannot
