@@ -146,8 +146,8 @@ namespace MivaFen.View.Wpf
                     pdfBorder.Color = new PdfRgbColor(strokeBrush.Color.R, strokeBrush.Color.G, strokeBrush.Color.B);
                     pdfBorder.Width = pen.Thickness;
 
-                    // Any dash style at all marks the border as dashed.
-                    if (pen.DashStyle != null)
+                    // A dash style with dash entries marks the border as dashed.
+                    if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
                     {
                         pdfBorder.Style = PdfAnnotationBorderStyle.Dashed;
                     }
