@@ -54,10 +54,11 @@ namespace MivaFen.View.Wpf
 
             if (tempDocView != null)
             {
-                // Assumes the active interaction handler is an ActionProvider. Any other handler
-                // makes the cast return null and the following call throw.
+                // The click is passed on only when the active interaction handler is an
+                // ActionProvider. Any other handler leaves the click unhandled here.
                 ActionProvider provider = tempDocView.ActiveInteractionHandler as ActionProvider;
-                provider.ListProcess(e.GetPosition(tempDocView.PagesView), e.GetPosition((provider.ConnectForm.ReplaceGroup as ComponentInfo).QuoteSymbol));
+                if (provider != null)
+                    provider.ListProcess(e.GetPosition(tempDocView.PagesView), e.GetPosition((provider.ConnectForm.ReplaceGroup as ComponentInfo).QuoteSymbol));
             }
         }
 
