@@ -117,8 +117,12 @@ namespace MivaFen.View.Wpf
 				if (annotation.ShowOptions.ShowFormFields == false)
 				{
 					// Form fields and other annotations are hidden by separate display options;
-					// each branch only hides, never shows again.
+					// each branch hides or shows the element again.
 					this.Visibility = Visibility.Hidden;
+				}
+				else
+				{
+					this.Visibility = Visibility.Visible;
 				}
 			}
 
@@ -127,6 +131,10 @@ namespace MivaFen.View.Wpf
                 if (annotation.ShowOptions.ShowAnnotations == false)
                 {
                     this.Visibility = Visibility.Hidden;
+                }
+                else
+                {
+                    this.Visibility = Visibility.Visible;
                 }
             }
 		}
