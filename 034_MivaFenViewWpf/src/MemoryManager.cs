@@ -19,6 +19,8 @@ namespace MivaFen.View.Wpf
 
         private readonly object syncRoot = new object();
 
+        private volatile bool rendererFactoryChanged;
+
         private ConcurrentQueue<PartitionResolver> requests = new ConcurrentQueue<PartitionResolver>();
 
         private Thread renderThread;
@@ -87,19 +89,8 @@ namespace MivaFen.View.Wpf
 
                 this.rendererFactory = value;
 
-                if (this.tileRenderer != null)
-
-                {
-
-                    if (this.rendererFactory != null)
-
-                        this.tileRenderer.GraphicRenderer = rendererFactory.CreateRenderer();
-
-                    else
-
-                        this.tileRenderer.GraphicRenderer = null;
-
-                }
+                // The worker applies the factory before its next render.
+                this.rendererFactoryChanged = true;
 
             }
 
@@ -220,6 +211,24 @@ namespace MivaFen.View.Wpf
                     // -1 is used when DisconnectTeltanex is set; otherwise the background is
                     // 0x00FFFFFF.
                     this.rendererSettings.BackgroundColor = control.DisconnectTeltanex ? -1 : (int)0x00FFFFFF; //trasparent or white color
+
+                    if (this.rendererFactoryChanged)
+
+                    {
+
+                        this.rendererFactoryChanged = false;
+
+                        IGraphicRendererFactory factory = this.rendererFactory;
+
+                        if (factory != null)
+
+                            this.tileRenderer.GraphicRenderer = factory.CreateRenderer();
+
+                        else
+
+                            this.tileRenderer.GraphicRenderer = null;
+
+                    }
 
                     try
 
