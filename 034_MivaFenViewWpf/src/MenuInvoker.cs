@@ -40,6 +40,11 @@ namespace MivaFen.View.Wpf
             {
                 return;
             }
+            CacheEntry previous;
+            if (this.cache.TryGetValue(bitmapToCache.CloneLine, out previous) && previous.bitmap != bitmapToCache)
+            {
+                previous.bitmap.Dispose();
+            }
             CacheEntry parameter = new CacheEntry(bitmapToCache);
             parameter.ticks = DateTime.Now.Ticks;
             this.cache[bitmapToCache.CloneLine] = parameter;
