@@ -429,9 +429,9 @@ namespace MivaFen.View.Wpf
 			WindowLayout handler = adorner.SaveView.CloseSymbol.ActiveInteractionHandler as WindowLayout;
 
 			Point point = versionInitialized.PointToScreen(new Point(0D, 0D));
-			// Unlike the start and move handlers, this uses PointToScreenEx instead of
-			// PointFromScreenEx.
-			point = adorner.SaveView.CloseSymbol.PointToScreenEx(point);
+			// As in the start and move handlers, this uses PointFromScreenEx to get view
+			// coordinates.
+			point = adorner.SaveView.CloseSymbol.PointFromScreenEx(point);
 
 			switch ((ControlConverter)(sender as Thumb).Tag)
 			{
