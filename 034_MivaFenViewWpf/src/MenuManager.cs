@@ -65,9 +65,10 @@ namespace MivaFen.View.Wpf
 		internal void SplitView(ManualResetEventSlim stoppedEvent)
 		{
 			this.stoppedEvent = stoppedEvent;
-			if (this.currentRenderer != null)
+			PdfPageRenderer renderer = this.currentRenderer;
+			if (renderer != null)
 			{
-				this.currentRenderer.StopPageToRenderListConversion();
+				renderer.StopPageToRenderListConversion();
 			}
 			this.stopRequested = true;
 			lock (this.syncRoot)
