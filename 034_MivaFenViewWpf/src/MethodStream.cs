@@ -541,9 +541,8 @@ namespace MivaFen.View.Wpf
 			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
 			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			// The end point is converted with PointToScreenEx, whereas the start point uses
-			// PointFromScreenEx.
-			endOffsetPoint = annotationView.BuildActivator.ShowOptions.PointToScreenEx(endOffsetPoint);
+			// The end point is converted with PointFromScreenEx, like the start point.
+			endOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(endOffsetPoint);
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
