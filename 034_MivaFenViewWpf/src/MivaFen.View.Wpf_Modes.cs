@@ -196,9 +196,9 @@ namespace MivaFen.View.Wpf
 					border.Color = new PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
 					border.Width = appearance.Outline.Thickness;
 
-					// Any dash style at all marks the border as dashed. The pattern itself comes
-					// from the pen.
-					if (appearance.Outline.DashStyle != null)
+					// A dash style that has dashes marks the border as dashed. The pattern itself
+					// comes from the pen.
+					if (appearance.Outline.DashStyle != null && appearance.Outline.DashStyle.Dashes.Count > 0)
 					{
 						border.Style = PdfAnnotationBorderStyle.Dash;
 					}
@@ -820,6 +820,8 @@ namespace MivaFen.View.Wpf
 
 		internal override void CheckTeltanex(DialogSettings parameters, Point controlPoint, Point pagePoint, MouseButton button)
 		{
+			base.CheckTeltanex(parameters, controlPoint, pagePoint, button);
+
 			if (screenPoints.Count > 0)
 			{
 				if (queryCount.RestrictAnnotationsToVisiblePageArea)
