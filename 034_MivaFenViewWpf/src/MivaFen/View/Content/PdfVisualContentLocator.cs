@@ -219,7 +219,11 @@ namespace MivaFen.View.Content
         public void ClearTextSearchResults()
         {
             m_CurrentTextSearchResultIndex = -1;
-            // This throws if no search has run yet, because the list is still null.
+            // Before any search the list is still null, so an empty one is made.
+            if (m_SearchResults == null)
+            {
+                m_SearchResults = new List<PdfVisualTextSearchResult>();
+            }
             m_SearchResults.Clear();
             // The view gets an empty list, which removes the highlights from every page.
             m_DocumentView.QuoteToolbar(m_SearchResults);
