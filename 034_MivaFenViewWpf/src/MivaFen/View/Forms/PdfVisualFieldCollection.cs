@@ -53,6 +53,10 @@ namespace MivaFen.View.Forms
             {
                 throw new System.ArgumentNullException("item");
             }
+            if (m_Page == null)
+            {
+                throw new System.InvalidOperationException("The collection is not bound to a page.");
+            }
 
             // The visual list is updated first; the index is then clamped because the page's field
             // list may hold fewer entries than this collection.
@@ -115,8 +119,17 @@ namespace MivaFen.View.Forms
             PdfVisualField field = this[index];
 
             base.RemoveItem(index);
-            // Assumes the same index addresses the same field in both lists.
-            m_Page.Page.Fields.RemoveAt(index);
+            // The field is located in the page's list by reference, since its position there may differ.
+            int fieldIndex = index;
+            for (int i = 0; i < m_Page.Page.Fields.Count; i++)
+            {
+                if (object.ReferenceEquals(m_Page.Page.Fields[i], field.Field))
+                {
+                    fieldIndex = i;
+                    break;
+                }
+            }
+            m_Page.Page.Fields.RemoveAt(fieldIndex);
 
             m_Page.VisualAnnotations.Remove(field.VisualWidgets);
 
