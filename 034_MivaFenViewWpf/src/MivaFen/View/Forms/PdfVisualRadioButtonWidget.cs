@@ -33,8 +33,9 @@ namespace MivaFen.View.Forms
             set
             {
                 MivaFen.Forms.PdfRadioButtonField radioButtonField = this.CheckWidget.Field as MivaFen.Forms.PdfRadioButtonField;
-                // Returns early when this widget is already checked.
-                if (this.CheckWidget.Checked)
+                // Returns early when checking a widget that is already checked, or unchecking one
+                // whose field keeps one button on at all times (NoToggleToOff).
+                if (this.CheckWidget.Checked && (value || radioButtonField.NoToggleToOff))
                 {
                     return;
                 }
