@@ -291,26 +291,32 @@ namespace MivaFen.View.Layouts
 
             // Inner edges are set pairwise first, and then the outer-edge loops below overwrite
             // the bounds of the border tiles. This order matters.
-            for (int i = 0; i < rows - 1; i++)
+            for (int i = 0; i < rows; i++)
             {
-                for (int j = 0; j < columns - 1; j++)
+                for (int j = 0; j < columns; j++)
                 {
                     var tile = matrix[i, j];
-                    var tileRight = matrix[i, j + 1];
-                    var tileBottom = matrix[i + 1, j];
+                    var tileRight = j < columns - 1 ? matrix[i, j + 1] : null;
+                    var tileBottom = i < rows - 1 ? matrix[i + 1, j] : null;
 
                     if (tile != null)
                     {
                         // Slot 1 adds the extent to the start, so a spacing value only means a gap
                         // if the extent is a size, not an edge coordinate.
-                        tile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                        tile.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                        tile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                        tile.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                        tile.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                        tile.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                        tile.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                        tile.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                        if (j < columns - 1)
+                        {
+                            tile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                            tile.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                            tile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                            tile.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                        }
+                        if (i < rows - 1)
+                        {
+                            tile.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                            tile.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                            tile.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                            tile.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                        }
 
                         if (tileRight != null)
                         {
@@ -318,18 +324,24 @@ namespace MivaFen.View.Layouts
                             tileRight.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
                             tileRight.AttachEmulator[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
                             tileRight.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
-                            tileRight.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                            tileRight.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                            tileRight.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                            tileRight.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                            if (i < rows - 1)
+                            {
+                                tileRight.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                                tileRight.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                                tileRight.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                                tileRight.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                            }
                         }
 
                         if (tileBottom != null)
                         {
-                            tileBottom.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                            tileBottom.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                            tileBottom.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                            tileBottom.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                            if (j < columns - 1)
+                            {
+                                tileBottom.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                                tileBottom.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                                tileBottom.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                                tileBottom.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                            }
                             tileBottom.AttachEmulator[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
                             tileBottom.AttachEmulator[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
                             tileBottom.AttachEmulator[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
