@@ -1727,7 +1727,7 @@ namespace MivaFen.View
     internal void PrintDialog(ResourceTable annotation)
     {
       // Any open field editor is closed first. Check boxes and radio buttons toggle on click.
-      // Unknown, combo box and list box fields open the editor over the widget's bounds. Other
+      // Unknown, text box, combo box and list box fields open the editor over the widget's bounds. Other
       // field types fall through with no action.
       this.contentDesigner.ViewProcess();
       PdfVisualFieldWidget genericField = annotation.GenerateQueue as PdfVisualFieldWidget;
@@ -1738,6 +1738,7 @@ namespace MivaFen.View
           ((PdfVisualCheckWidget) genericField).Checked = !((PdfVisualCheckWidget) genericField).Checked;
           break;
         case PdfFieldType.Unknown:
+        case PdfFieldType.TextBox:
         case PdfFieldType.ComboBox:
         case PdfFieldType.ListBox:
           this.contentDesigner.BuildActivator(annotation, genericField.Widget.Field.Type, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
