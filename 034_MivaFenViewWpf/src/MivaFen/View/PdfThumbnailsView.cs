@@ -298,9 +298,13 @@ namespace MivaFen.View
             UpdateVisiblePages();
             RemoveToolbox(false);
             // currentPageNumber is kept as an index, so after the move the adorner is rebuilt for
-            // whichever page now holds that index.
+            // whichever page now holds that index when it is visible. Otherwise RemoveToolbox
+            // attaches it once that page gets a viewer.
             DisableWindow();
-            ChangeAssistant(pageAppearances[currentPageNumber]);
+            if (visiblePages.Contains(pageAppearances[currentPageNumber]))
+            {
+                ChangeAssistant(pageAppearances[currentPageNumber]);
+            }
         }
 
         private void OnPageRemoved(ConfigService change)
@@ -317,6 +321,13 @@ namespace MivaFen.View
             GroupSerializer removedPage = pageAppearances[change.DeletePath];
             pageAppearances.RemoveAt(change.DeletePath);
             pageAppearanceMap.Remove(removedPage.OrderTeltanex);
+
+            // With no pages left there is nothing to lay out, so the display area is cleared.
+            if (pageAppearances.Count == 0)
+            {
+                ClearDocument(true);
+                return;
+            }
 
             bool pageNumberChanged = false;
             // document.Pages no longer contains the removed page here, so a current index equal to
@@ -1599,9 +1610,9 @@ namespace MivaFen.View
                         }
                         container.Children.RemoveAt(i);
 
-                        // With page numbers shown, each viewer is followed by its TextBlock. After
+                        // A viewer may be followed by its TextBlock, shown or collapsed. After
                         // the viewer is removed, that TextBlock has moved to index i.
-                        if (ShowPageNumbers)
+                        if (i < container.Children.Count && container.Children[i] is TextBlock)
                         {
                             container.Children.RemoveAt(i);
                         }
