@@ -169,7 +169,7 @@ namespace MivaFen.View
 
 			// fileStream is set to null before Load so Close inside it does not shut the stream
 			// being loaded, then restored afterwards.
-			if (this.loadedFileName != null)
+			if (this.loadedFileName != null && ReferenceEquals(stream, this.fileStream))
 			{
 				this.fileStream = null;
 			}
@@ -337,7 +337,7 @@ namespace MivaFen.View
 			{
 				this.pendingPageRequests.Remove(request.Page);
 
-				if (this.document.Pages.IndexOf(request.Page) >= 0)
+				if (this.document != null && this.document.Pages.IndexOf(request.Page) >= 0)
 				{
 					this.renderCache.Add(request.Page, request.RenderData);
 				}
@@ -576,6 +576,13 @@ namespace MivaFen.View
 
 				this.renderWorker.RenderCompleted -= this.OnRenderCompleted;
 				this.renderWorker.RenderSkipped -= this.OnRenderSkipped;
+			}
+
+			if (disposing && this.fileStream != null)
+			{
+				this.fileStream.Close();
+				this.fileStream = null;
+				this.loadedFileName = null;
 			}
 
 			base.Dispose(disposing);
