@@ -177,9 +177,29 @@ namespace MivaFen.View
         protected override void SetItem(int index, PdfVisualOutlineItem item)
         {
             PdfVisualOutlineItem oldItem = this[index];
-            // Replacing an item changes only the visual list; neither the underlying outline nor
-            // the document is updated.
+            // Replacing an item updates the visual list, then the same index in the underlying
+            // outline, and reports it to the document as a remove followed by an insert.
             base.SetItem(index, item);
+            item.Parent = parentItem;
+            item.Items.LoadDisk = document;
+            if (parentItem != null)
+            {
+                parentItem.OutlineItem.Items.RemoveAt(index);
+                parentItem.OutlineItem.Items.Insert(index, item.OutlineItem);
+            }
+            else
+            {
+                document.FixedDocument.Outline.RemoveAt(index);
+                document.FixedDocument.Outline.Insert(index, item.OutlineItem);
+            }
+            if (document != null)
+            {
+                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineType(null, global::MivaFen.View.Wpf.AssemblySet.userDataHeader, oldItem, index), null);
+                if (suppressTracking == false)
+                {
+                    document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineType(null, global::MivaFen.View.Wpf.AssemblySet.namesMap, item, index), null);
+                }
+            }
             System.Collections.Specialized.NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, oldItem, item, index);
             OnCollectionChanged(args);
         }
