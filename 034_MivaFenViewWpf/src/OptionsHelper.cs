@@ -185,6 +185,12 @@ namespace MivaFen.View.Wpf
                 // keeps its offset from the union's top, so the group moves as one block. If
                 // ProcessResource returned true, at least one item has flag [1] only when that
                 // item allows vertical moves; if none does, rectangle stays null here.
+                if (rectangle == null)
+                {
+                    this.moveRectangles.Clear();
+                    this.moveRectangles = null;
+                    return;
+                }
                 double num2 = num - (rectangle.Height / 2.0);
                 foreach (KeyValuePair<SymbolHelper, PdfVisualRectangle> pair2 in this.moveRectangles)
                 {
@@ -224,6 +230,12 @@ namespace MivaFen.View.Wpf
                 }
                 // Horizontal counterpart: the union's left is set to half the page width minus
                 // half the union's width, and each item keeps its distance from the union's left.
+                if (rectangle == null)
+                {
+                    this.moveRectangles.Clear();
+                    this.moveRectangles = null;
+                    return;
+                }
                 double num2 = num - (rectangle.Width / 2.0);
                 foreach (KeyValuePair<SymbolHelper, PdfVisualRectangle> pair2 in this.moveRectangles)
                 {
@@ -264,6 +276,12 @@ namespace MivaFen.View.Wpf
                             rectangle.Union(helper.DeleteIcon.VisualRectangle);
                         }
                     }
+                }
+                if (rectangle == null)
+                {
+                    this.moveRectangles.Clear();
+                    this.moveRectangles = null;
+                    return;
                 }
                 double num3 = num2 - (rectangle.Width / 2.0);
                 double num4 = num - (rectangle.Height / 2.0);
@@ -324,6 +342,8 @@ namespace MivaFen.View.Wpf
                         sY = ((sY + rectangle.Height) + num2);
                     }
                 }
+                this.moveRectangles.Clear();
+                this.moveRectangles = null;
             }
         }
 
@@ -361,6 +381,8 @@ namespace MivaFen.View.Wpf
                         sX = ((sX + rectangle.Width) + num2);
                     }
                 }
+                this.moveRectangles.Clear();
+                this.moveRectangles = null;
             }
         }
 
@@ -699,7 +721,7 @@ namespace MivaFen.View.Wpf
                 // change at all.
                 x = y = 0.0;
                 // With isShiftKeyDown true, both deltas must share a sign; with false, their signs
-                // must differ. Every caller in this class passes true.
+                // must differ. Top-left and bottom-right corners pass true; the other two pass false.
                 bool eq = isShiftKeyDown ? (xSign == ySign) : (xSign != ySign);
                 if ((xStoreAbs != 0.0) && (yStoreAbs != 0.0) && eq)
                 {
@@ -726,11 +748,10 @@ namespace MivaFen.View.Wpf
                 this.resizeRectangles = new Dictionary<SymbolHelper, PdfVisualRectangle>();
                 foreach (SymbolHelper helper in this.selectedHelpers)
                 {
-                    // resizeStartRectangle is overwritten for each item, so after the loop it
-                    // holds the last item's rectangle. The event is raised for colorToken each
-                    // time, not for the item being checked.
-                    this.resizeStartRectangle = helper.DeleteIcon.VisualRectangle;
-                    PdfVisualAnnotationResizeEventArgs e = new PdfVisualAnnotationResizeEventArgs(this.colorToken.DeleteIcon, this.resizeStartRectangle, this.resizeStartRectangle);
+                    // Each item's own rectangle is taken as its start, and the event is raised
+                    // for the item being checked.
+                    PdfVisualRectangle startRectangle = helper.DeleteIcon.VisualRectangle;
+                    PdfVisualAnnotationResizeEventArgs e = new PdfVisualAnnotationResizeEventArgs(helper.DeleteIcon, startRectangle, startRectangle);
                     this.parentPath.UncheckGroup(e);
                     if ((availX && e.AllowHorizontalResize) || (availY && e.AllowVerticalResize))
                     {
@@ -769,10 +790,10 @@ namespace MivaFen.View.Wpf
             }
             PdfVisualAnnotationResizeEventArgs e = new PdfVisualAnnotationResizeEventArgs(this.colorToken.DeleteIcon, this.resizeStartRectangle, this.colorToken.DeleteIcon.Annotation.VisualRectangle);
             this.parentPath.ReplaceAddin(e);
-            // Reset before recording the undo step, so the next resize raises its start event
-            // again. CheckComponent reads this field, and as called it is null when recorded.
-            this.resizeStartRectangle = null;
+            // Reset after recording the undo step, so the next resize raises its start event
+            // again. CheckComponent reads this field, so it is called first.
             this.CheckComponent();
+            this.resizeStartRectangle = null;
         }
 
         private void ReplaceClient(double x)
@@ -903,7 +924,7 @@ namespace MivaFen.View.Wpf
 
         internal void SearchWindow(double endx, double endy)
         {
-            this.BatchBuildSymbol(ref endx, ref endy, true);
+            this.BatchBuildSymbol(ref endx, ref endy, false);
             bool[] reSizeStatus = (bool[])this.colorToken.ReplaceClient;
             if (reSizeStatus[0])
             {
@@ -987,7 +1008,7 @@ namespace MivaFen.View.Wpf
 
         internal void SplitAspect(double endx, double endy)
         {
-            this.BatchBuildSymbol(ref endx, ref endy, true);
+            this.BatchBuildSymbol(ref endx, ref endy, false);
             bool[] reSizeStatus = (bool[])this.colorToken.ReplaceClient;
             if (reSizeStatus[0])
             {
