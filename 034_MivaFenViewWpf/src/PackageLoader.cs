@@ -55,8 +55,9 @@ namespace MivaFen.View.Wpf
 
       // Asks the renderer to cut a conversion in progress short, so shutdown need not wait for a
       // whole page.
-      if (this.ptrSet != null)
-        this.ptrSet.StopPageToRenderListConversion();
+      PdfPageRenderer renderer = this.ptrSet;
+      if (renderer != null)
+        renderer.StopPageToRenderListConversion();
 
       this.shutdown = true;
       // Wakes the worker so it sees the shutdown flag; the caller's event is set only after the
@@ -159,13 +160,16 @@ namespace MivaFen.View.Wpf
               // IndexOf returns -1 if the annotation is no longer on the page, which would give
               // slot -2.
               int annotationIdx = node.RemoveStream.Annotations.IndexOf(node.SearchGroup);
-              pdfRendererSettings.InternalContext.Data = node.HideCommand.OpenAssistant[2 * annotationIdx];
-              this.ptrSet.ConvertAnnotationToRenderList(node.RemoveStream.Annotations[annotationIdx], pdfRendererSettings, 0);
-
-              if (node.HideCommand.OpenAssistant[2 * annotationIdx + 1] != null)
+              if (annotationIdx >= 0)
                 {
-                pdfRendererSettings.InternalContext.Data = node.HideCommand.OpenAssistant[2 * annotationIdx + 1];
-                this.ptrSet.ConvertAnnotationToRenderList(node.RemoveStream.Annotations[annotationIdx], pdfRendererSettings, 1);
+                pdfRendererSettings.InternalContext.Data = node.HideCommand.OpenAssistant[2 * annotationIdx];
+                this.ptrSet.ConvertAnnotationToRenderList(node.RemoveStream.Annotations[annotationIdx], pdfRendererSettings, 0);
+
+                if (node.HideCommand.OpenAssistant[2 * annotationIdx + 1] != null)
+                  {
+                  pdfRendererSettings.InternalContext.Data = node.HideCommand.OpenAssistant[2 * annotationIdx + 1];
+                  this.ptrSet.ConvertAnnotationToRenderList(node.RemoveStream.Annotations[annotationIdx], pdfRendererSettings, 1);
+                  }
                 }
               }
 
