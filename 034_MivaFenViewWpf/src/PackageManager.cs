@@ -176,15 +176,18 @@ namespace MivaFen.View.Wpf
                     else
                     {
                         // IndexOf gives -1 when the annotation is no longer on the page, and then
-                        // 2*index points outside the slot array.
+                        // nothing is redrawn for it.
                         int annotationIndex = request.PublishComponent.Annotations.IndexOf(request.BatchBuildPage);
-                        settings.InternalContext.Data = request.SelectControl.ShowCondition[2 * annotationIndex];
-                        this.pageRenderer.ConvertAnnotationToRenderList(request.PublishComponent.Annotations[annotationIndex], settings, 0);
-
-                        if (request.SelectControl.ShowCondition[2 * annotationIndex + 1] != null)
+                        if (annotationIndex >= 0)
                         {
-                            settings.InternalContext.Data = request.SelectControl.ShowCondition[2 * annotationIndex + 1];
-                            this.pageRenderer.ConvertAnnotationToRenderList(request.PublishComponent.Annotations[annotationIndex], settings, 1);
+                            settings.InternalContext.Data = request.SelectControl.ShowCondition[2 * annotationIndex];
+                            this.pageRenderer.ConvertAnnotationToRenderList(request.PublishComponent.Annotations[annotationIndex], settings, 0);
+
+                            if (request.SelectControl.ShowCondition[2 * annotationIndex + 1] != null)
+                            {
+                                settings.InternalContext.Data = request.SelectControl.ShowCondition[2 * annotationIndex + 1];
+                                this.pageRenderer.ConvertAnnotationToRenderList(request.PublishComponent.Annotations[annotationIndex], settings, 1);
+                            }
                         }
                     }
 
