@@ -132,7 +132,12 @@ namespace MivaFen.View.Wpf
             // Unsubscribes and unregisters first, so a new request for this page can start a fresh
             // worker.
             worker.pathToken -= this.OnWorkerCompleted;
-            this.workers.Remove(worker.AllocateAssistant.logLength.OpenOutline);
+            ConnectionEditor registered;
+            int workerKey = worker.AllocateAssistant.logLength.OpenOutline;
+            if (this.workers.TryGetValue(workerKey, out registered) && registered == worker)
+            {
+                this.workers.Remove(workerKey);
+            }
 
             // Only results that were not stopped are cached and shown. Stopped results are
             // released.
