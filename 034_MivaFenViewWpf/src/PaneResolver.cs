@@ -122,6 +122,10 @@ namespace MivaFen.View.Wpf
 		internal void ShowLine()
 		{
 			this.tileRenderer = new PdfTileRenderer(0, 1);
+			if (this.rendererFactory != null)
+			{
+				this.tileRenderer.GraphicRenderer = this.rendererFactory.CreateRenderer();
+			}
 			this.tileRenderer.TileRenderingProgress += this.OnTileRenderingProgress;
 			this.tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
 			SynchronizationContext context = null;
