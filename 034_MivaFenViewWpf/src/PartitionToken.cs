@@ -61,16 +61,16 @@ namespace MivaFen.View.Wpf
                 }
 
                 // Tiles already in the tile set are not queued again. They are still returned,
-                // keyed by their own key instead of the input key.
+                // keyed by the input key.
                 if (tileSet.DeleteBookmark(item.Value) == false)
                 {
                     dragQuadList.Add(dragQuad);
                     dragQuad.IncreaseComponent();
                     tileSet.DeployPartition(dragQuad);
                 }
-                // The returned map may be keyed differently from the input when a tile's key
+                // The returned map uses the input key even when a tile's key
                 // differs from its dictionary key.
-                result.Add(dragQuad.TestCommand, dragQuad);
+                result.Add(item.Key, dragQuad);
             }
 
             //stage II update output bitmap
@@ -161,6 +161,9 @@ namespace MivaFen.View.Wpf
                 item.HideNode = false;
             }
             requestToken.QuoteBuilder[0].ClearXmlFile.JoinXmlFile(requestToken.QuoteBuilder, true, requestToken.OpenStore, owner.ExtraData);
+
+            //stage IV cache redrawn areas
+            tileCache.PrintResource(requestToken.QuoteBuilder);
         }
         private void OnQueueDrained(object state)
         {
