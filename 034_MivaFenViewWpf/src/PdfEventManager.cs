@@ -836,6 +836,10 @@ namespace MivaFen.View.Wpf
                 {
                     endPoint = DeployQueue(position);
                 }
+                else
+                {
+                    endPoint = position;
+                }
 
                 UpdateSelection(startPoint, endPoint);
             }
@@ -856,6 +860,10 @@ namespace MivaFen.View.Wpf
             if (windowID.RestrictAnnotationsToVisiblePageArea)
             {
                 endPoint = DeployQueue(position);
+            }
+            else
+            {
+                endPoint = position;
             }
 
             UpdateSelection(startPoint, endPoint);
