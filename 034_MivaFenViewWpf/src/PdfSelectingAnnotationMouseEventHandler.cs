@@ -223,6 +223,12 @@ namespace MivaFen.View.Wpf
 
                 // groupBounds stays null when no selected element allows vertical moves, yet
                 // InitializeMove can still have returned true because of horizontal-only elements.
+                if (groupBounds == null)
+                {
+                    this.dElementBounds.Clear();
+                    this.dElementBounds = null;
+                    return;
+                }
                 double top = pageCenter - groupBounds.Height / 2;
 
                 foreach (KeyValuePair<Deployment, PdfVisualRectangle> item in this.dElementBounds)
@@ -269,6 +275,12 @@ namespace MivaFen.View.Wpf
 
                 // Horizontal counterpart of CenterVertically: the union of horizontally movable
                 // elements is centred on the page width, and relative offsets are kept.
+                if (groupBounds == null)
+                {
+                    this.dElementBounds.Clear();
+                    this.dElementBounds = null;
+                    return;
+                }
                 double left = pageCenter - groupBounds.Width / 2;
 
                 foreach (KeyValuePair<Deployment, PdfVisualRectangle> item in this.dElementBounds)
@@ -314,6 +326,12 @@ namespace MivaFen.View.Wpf
 
                 // Only elements that allow movement on both axes take part in this union and in
                 // the shift below.
+                if (groupBounds == null)
+                {
+                    this.dElementBounds.Clear();
+                    this.dElementBounds = null;
+                    return;
+                }
                 double left = pageCenter - groupBounds.Width / 2;
                 double top = pageMiddle - groupBounds.Height / 2;
 
@@ -625,7 +643,7 @@ namespace MivaFen.View.Wpf
 
         internal bool InitializeMove(Point screenPoint)
         {
-            if (this.dElementBounds == null)
+            if (this.dElementBounds == null || this.dElementBounds.Count == 0)
             {
                 this.dElementBounds = new Dictionary<Deployment, PdfVisualRectangle>();
 
@@ -780,7 +798,10 @@ namespace MivaFen.View.Wpf
 
             // This runs even when dElementBounds is null, which is the case when no move was
             // prepared.
-            this.dElementBounds.Clear();
+            if (this.dElementBounds != null)
+            {
+                this.dElementBounds.Clear();
+            }
             this.dElementBounds = null;
             this.dDeltaX = 0;
             this.dDeltaY = 0;
@@ -841,17 +862,17 @@ namespace MivaFen.View.Wpf
 
         private bool CreateResizeBounds(bool allowHorizontalResize, bool allowVerticalResize)
         {
-            if (this.dResizingElementBounds == null)
+            if (this.dResizingElementBounds == null || this.dResizingElementBounds.Count == 0)
             {
                 this.dResizingElementBounds = new Dictionary<Deployment, PdfVisualRectangle>();
 
                 foreach (Deployment selectedElement in this.dSelectedElements)
                 {
-                    this.dActiveElementVisualBounds = selectedElement.OpenBitmap.VisualRectangle;
+                    PdfVisualRectangle elementBounds = selectedElement.OpenBitmap.VisualRectangle;
 
                     // The event is raised for the active element, not for each selected element,
                     // so every element gets the permissions granted to propStoreID.
-                    PdfVisualAnnotationResizeEventArgs ev = new PdfVisualAnnotationResizeEventArgs(this.propStoreID.OpenBitmap, this.dActiveElementVisualBounds, this.dActiveElementVisualBounds);
+                    PdfVisualAnnotationResizeEventArgs ev = new PdfVisualAnnotationResizeEventArgs(this.propStoreID.OpenBitmap, elementBounds, elementBounds);
 
                     this.versionSet.EnablePlugin(ev);
 
@@ -908,11 +929,11 @@ namespace MivaFen.View.Wpf
             PdfVisualAnnotationResizeEventArgs ev = new PdfVisualAnnotationResizeEventArgs(this.propStoreID.OpenBitmap, this.dActiveElementVisualBounds, this.propStoreID.OpenBitmap.Annotation.VisualRectangle);
             this.versionSet.SearchBitmap(ev);
 
-            // This has to be cleared before NotifyElementResized reads it; that method reads
-            // dActiveElementVisualBounds, so it records null as the original bounds.
-            this.dActiveElementVisualBounds = null;
-
+            // This is cleared only after NotifyElementResized, which reads
+            // dActiveElementVisualBounds as the original bounds.
             this.NotifyElementResized();
+
+            this.dActiveElementVisualBounds = null;
         }
 
         private void HandleCornerResize(double dHorizontalResize)
