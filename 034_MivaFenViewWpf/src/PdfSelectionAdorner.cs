@@ -512,7 +512,7 @@ namespace MivaFen.View.Wpf
 			PartitionStack editorPage = this.AdornedElement as PartitionStack;
 			SymbolOptions context = editorPage.HideStore.ExitDomain.InteractionHandler as SymbolOptions;
 			var topLeftScreenPoint = this.moveThumb.PointToScreen(new Point(0, 0));
-			topLeftScreenPoint = editorPage.HideStore.ExitDomain.PointToScreen(topLeftScreenPoint);
+			topLeftScreenPoint = editorPage.HideStore.ExitDomain.PointFromScreen(topLeftScreenPoint);
 
 			switch ((AspectTree)(sender as Thumb).Tag)
 			{
