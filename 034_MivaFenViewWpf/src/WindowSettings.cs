@@ -69,6 +69,7 @@ namespace MivaFen.View.Wpf
 			StreamWriter logger = new StreamWriter(path);
 			try
 			{
+				LoadDisk(logger);
 				logger.Flush();
 			}
 			finally
