@@ -815,6 +815,10 @@ namespace MivaFen.View.Wpf
 				{
 					this.windowHandle = this.ClampToPage(point);
 				}
+				else
+				{
+					this.windowHandle = point;
+				}
 
 				// While this is set, the last point is a preview vertex that follows the pointer
 				// and is replaced on every move; it is appended on the first move after each
@@ -844,6 +848,10 @@ namespace MivaFen.View.Wpf
 			{
 				this.windowHandle = this.ClampToPage(point);
 				clippedPoint = this.ClampToPageSize(clippedPoint);
+			}
+			else
+			{
+				this.windowHandle = point;
 			}
 
 			this.activeLine.Add(this.windowHandle);
