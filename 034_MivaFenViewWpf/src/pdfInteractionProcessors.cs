@@ -177,8 +177,9 @@ namespace MivaFen.View.Wpf
 					border = new MivaFen.Annotations.PdfAnnotationBorder();
 					border.Color = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
 					border.Width = pen.Thickness;
-					// Any dash style, even one with no dashes, marks the border as dashed.
-					if (pen.DashStyle != null)
+					// A dash style with dashes marks the border as dashed; the solid style, a pen's
+					// default, has none.
+					if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
 					{
 						border.Style = MivaFen.Annotations.PdfAnnotationBorderStyle.Dashed;
 					}
