@@ -366,7 +366,7 @@ namespace MivaFen.View.Wpf
                     // coordinates, then converted to the page's standard coordinates.
                     PdfPoint visualPoint = page.ViewCommand(thumbnailsView.AdjustSizeWithScreenDpi(position.X), thumbnailsView.AdjustSizeWithScreenDpi(position.Y));
                     PdfPoint standardPoint = pdfPage.ConvertVisualPointToStandardPoint(visualPoint);
-                    PdfVisualPageClickEventArgs args = new PdfVisualPageClickEventArgs(page.OrderTeltanex, thumbnailsView.PageNumber, position, visualPoint, standardPoint, e.ChangedButton);
+                    PdfVisualPageClickEventArgs args = new PdfVisualPageClickEventArgs(page.OrderTeltanex, pageIndex, position, visualPoint, standardPoint, e.ChangedButton);
                     if (isDoubleClick)
                     {
                         thumbnailsView.AddToolbar(args);
