@@ -1376,6 +1376,12 @@ namespace MivaFen.View
       GroupSerializer removedPage = this.activeActions[change.DeletePath];
       this.activeActions.RemoveAt(change.DeletePath);
       this.activePaths.Remove(removedPage.OrderTeltanex);
+      // With no pages left there is nothing to lay out, so the display area is cleared.
+      if (this.activeActions.Count == 0)
+      {
+        this.ClearDocument(true);
+        return;
+      }
       bool pageNumberChanged = false;
       // The document has already removed the page, so Pages.Count is the new count. If the current
       // index equals it, the last page was current and the index steps back. Example: 5 pages with
