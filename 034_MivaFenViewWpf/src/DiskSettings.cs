@@ -38,7 +38,8 @@ namespace MivaFen.View.Wpf
             if (documentView != null)
             {
                 ViewManager handler = documentView.ActiveInteractionHandler as ViewManager;
-                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                if (handler != null)
+                    handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
             }
         }
 
