@@ -35,11 +35,22 @@ namespace MivaFen.View.Wpf
 
 			if (openDialog.ShowDialog().Value == true)
 			{
-				// Payload is read before the name is set, so a read failure leaves both values
-				// unchanged.
-				obj.Payload = System.IO.File.ReadAllBytes(openDialog.FileName);
-				// Only the file name is stored, without its directory.
-				obj.FileName = System.IO.Path.GetFileName(openDialog.FileName);
+				try
+				{
+					// Payload is read before the name is set, so a read failure leaves both values
+					// unchanged.
+					obj.Payload = System.IO.File.ReadAllBytes(openDialog.FileName);
+					// Only the file name is stored, without its directory.
+					obj.FileName = System.IO.Path.GetFileName(openDialog.FileName);
+				}
+				catch (System.IO.IOException ex)
+				{
+					System.Windows.MessageBox.Show(ex.Message);
+				}
+				catch (System.UnauthorizedAccessException ex)
+				{
+					System.Windows.MessageBox.Show(ex.Message);
+				}
 			}
 		}
 
