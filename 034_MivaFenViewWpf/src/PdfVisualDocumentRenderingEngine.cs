@@ -485,6 +485,7 @@ namespace MivaFen.View.Wpf
         private PdfRendererSettings rendererSettings;
         private volatile bool stopRequested;
         private IGraphicRendererFactory graphicRendererFactory = null;
+        private volatile bool graphicRendererFactoryChanged;
         private PdfTileRenderer tileRenderer;
         private ManualResetEventSlim exitedEvent;
         private SemaphoreSlim taskSignal;
@@ -516,17 +517,8 @@ namespace MivaFen.View.Wpf
             {
                 this.graphicRendererFactory = value;
 
-                if (this.tileRenderer != null)
-                {
-                    if (this.graphicRendererFactory != null)
-                    {
-                        this.tileRenderer.GraphicRenderer = this.graphicRendererFactory.CreateRenderer();
-                    }
-                    else
-                    {
-                        this.tileRenderer.GraphicRenderer = null;
-                    }
-                }
+                // The render thread applies the factory before its next task.
+                this.graphicRendererFactoryChanged = true;
             }
         }
 
@@ -593,6 +585,13 @@ namespace MivaFen.View.Wpf
 
                     // -1 is used when SplitPartition is set, and opaque white otherwise.
                     this.rendererSettings.BackgroundColor = mode.SplitPartition ? -1 : 0x00FFFFFF;
+
+                    if (this.graphicRendererFactoryChanged)
+                    {
+                        this.graphicRendererFactoryChanged = false;
+                        IGraphicRendererFactory factory = this.graphicRendererFactory;
+                        this.tileRenderer.GraphicRenderer = factory != null ? factory.CreateRenderer() : null;
+                    }
 
                     try
                     {
