@@ -311,10 +311,10 @@ namespace MivaFen.View.Wpf
                     this.uriHeader.ListActivator(tiles);
 				}
 			}
-			// Zoom percent and screen DPI turned into pixels per PDF point. For example, 150% at
-			// 96 DPI gives 1.5 × 96 / 72 = 2.0.
-			double scaleX = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
-			double scaleY = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			// Zoom percent and screen DPI turned into pixels per PDF point, times the page user
+			// unit as in the tile box. For example, 150% at 96 DPI gives 1.5 × 96 / 72 = 2.0.
+			double scaleX = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			double scaleY = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.rootGenerator, offsetX, scaleX, scaleY);
 			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
 			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
