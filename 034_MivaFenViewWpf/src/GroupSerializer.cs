@@ -309,7 +309,7 @@ namespace MivaFen.View.Wpf
                 this.uriHeader.ListActivator(dictionary);
             }
 
-            double tileScale = this.urlHeader.ScaledZoom / 100.0 * this.urlHeader.ActiveDpi / 72.0;
+            double tileScale = this.visualPage.Page.UserUnit * this.urlHeader.ScaledZoom / 100.0 * this.urlHeader.ActiveDpi / 72.0;
             // The tile manager returns the tiles it handled. Those without BuildRegistry set still
             // need rendering and go to the visual.
             Dictionary<long, StubDesigner> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.urlHeader.TileManager).RequestTiles(this, dictionary, this.rootGenerator, 0, tileScale, tileScale);
