@@ -64,9 +64,11 @@ namespace MivaFen.View.Wpf
 		{
 			this.stoppedEvent = stoppedEvent;
 
-			if (renderer != null)
+			PdfPageRenderer currentRenderer = this.renderer;
+
+			if (currentRenderer != null)
 			{
-				renderer.StopPageToRenderListConversion();
+				currentRenderer.StopPageToRenderListConversion();
 			}
 
 			this.stopRequested = true;
