@@ -181,16 +181,20 @@ namespace MivaFen.View.Wpf
 					else
 					{
 						// Re-finds the annotation's current position, since slots are laid out by
-						// index in the page's annotation list.
+						// index in the page's annotation list; an annotation removed meanwhile
+						// (index -1) is not drawn.
 						int index = request.Page.Annotations.IndexOf(request.Annotation);
 
-						settings.InternalContext.Data = request.RenderData.AnnotationRenderLists[2 * index];
-						PdfRenderList convertedUpRenderList = this.renderer.ConvertAnnotationToRenderList(request.Page.Annotations[index], settings, 0);
-
-						if (request.RenderData.AnnotationRenderLists[2 * index + 1] != null)
+						if (index >= 0)
 						{
-							settings.InternalContext.Data = request.RenderData.AnnotationRenderLists[2 * index + 1];
-							PdfRenderList convertedDownRenderList = this.renderer.ConvertAnnotationToRenderList(request.Page.Annotations[index], settings, 1);
+							settings.InternalContext.Data = request.RenderData.AnnotationRenderLists[2 * index];
+							PdfRenderList convertedUpRenderList = this.renderer.ConvertAnnotationToRenderList(request.Page.Annotations[index], settings, 0);
+
+							if (request.RenderData.AnnotationRenderLists[2 * index + 1] != null)
+							{
+								settings.InternalContext.Data = request.RenderData.AnnotationRenderLists[2 * index + 1];
+								PdfRenderList convertedDownRenderList = this.renderer.ConvertAnnotationToRenderList(request.Page.Annotations[index], settings, 1);
+							}
 						}
 					}
 
