@@ -158,6 +158,8 @@ namespace MivaFen.View.Wpf
 							request.Error = malformedOrDamagedRenderList;
 						}
 
+						try
+						{
 						for (int i = 0; i < request.Page.Annotations.Count; i++)
 						{
 							// The converter writes into the list passed through
@@ -175,6 +177,11 @@ namespace MivaFen.View.Wpf
 
 						MivaFen.Content.PdfContentExtractor extractor = new MivaFen.Content.PdfContentExtractor(request.Page);
 						request.RenderData.TextFragments = extractor.ExtractTextFragments(context);
+						}
+						catch (Exception malformedOrDamagedContent)
+						{
+							request.Error = malformedOrDamagedContent;
+						}
 
 						context.Clear();
 					}
