@@ -71,10 +71,12 @@ namespace MivaFen.View.Wpf
             if (documentView != null)
             {
                 ViewManager handler = documentView.ActiveInteractionHandler as ViewManager;
-                // The handler is cast with as and then used without a check, so the active
-                // interaction handler must be a ViewManager whenever a right click reaches a
-                // highlight.
-                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                // Under another interaction handler, such as a text markup mode, the right click
+                // opens no menu.
+                if (handler != null)
+                {
+                    handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                }
             }
         }
         internal void LoadDisk(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int startFragment, int startGlyph, int endFragment, int endGlyph)
