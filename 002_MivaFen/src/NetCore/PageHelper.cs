@@ -329,13 +329,15 @@ namespace MivaFen.NetCore
 			if (ret == null)
 			{
 				next = node[PdfNames.Parent] as PdfCosDictionary;
+				HashSet<PdfCosDictionary> seen = new HashSet<PdfCosDictionary>();
 				while (next != null)
 				{
 					ret = next[key];
 					if (ret != null)
 						break;
+					seen.Add(next);
 					PdfCosDictionary n = next[PdfNames.Parent] as PdfCosDictionary;
-					if (n == next)
+					if (seen.Contains(n))
 					{
 						ret = null;
 						break;
