@@ -43,7 +43,14 @@ namespace MivaFen.NetCore
 					throw new Exception("Section " + section.ToString() + " length is invalid in PFB stream");
 
 				byte[] b = new byte[toWrite];
-				int read = pfbStream.Read(b, 0, b.Length);
+				int read = 0;
+				while (read < b.Length)
+				{
+					int count = pfbStream.Read(b, read, b.Length - read);
+					if (count <= 0)
+						break;
+					read += count;
+				}
 				stream.Write(b, 0, toWrite);
 			}
 
