@@ -81,9 +81,11 @@ namespace MivaFen.NetCore
             var result = true;
 			this.securityHandler = new ViewSite();
 			PdfCosIndirectReference encryptReference = this.trailers[0]["/Encrypt"] as PdfCosIndirectReference;
+			PdfCosDictionary encryptDictionaryContainer = this.trailers[0]["/Encrypt"] as PdfCosDictionary;
 			if (encryptReference != null)
 			{
-				PdfCosDictionaryContainer encryptDictionaryContainer = this.BuildActivator(encryptReference, this.securityHandler, true) as PdfCosDictionaryContainer;
+				encryptDictionaryContainer = this.BuildActivator(encryptReference, this.securityHandler, true) as PdfCosDictionaryContainer;
+			}
 				
 				if (encryptDictionaryContainer != null)
 				{
@@ -106,7 +108,6 @@ namespace MivaFen.NetCore
                             break;
                     }
 				}
-			}
 
             return result;
         }
