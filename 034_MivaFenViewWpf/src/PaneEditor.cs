@@ -116,9 +116,9 @@ namespace MivaFen.View.Wpf
 			// The position is always measured from the move thumb's origin, even in the resize
 			// handlers, so every drag uses one reference point.
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			// This converts the screen point through the view's PointToScreenEx before it goes to
-			// the interaction handler.
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			// This converts the screen point back into view space with PointFromScreenEx before it
+			// goes to the interaction handler.
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 
 			// Adding the offset within the thumb gives the point where the press landed, not the
 			// thumb's corner.
@@ -149,7 +149,7 @@ namespace MivaFen.View.Wpf
 			designerItem.JoinStore();
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 			viewModel.DisableXmlFile(position);
@@ -165,7 +165,7 @@ namespace MivaFen.View.Wpf
 			designerItem.AttachAssembly();
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
@@ -195,7 +195,7 @@ namespace MivaFen.View.Wpf
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 			viewModel.PrintDialog(position);
 		}
 
@@ -207,7 +207,7 @@ namespace MivaFen.View.Wpf
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
@@ -238,7 +238,7 @@ namespace MivaFen.View.Wpf
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 			viewModel.OpenStub(position);
 		}
 
