@@ -193,7 +193,7 @@ namespace MivaFen.View.Wpf
 				// The union of the movable items is centred as a block, so their positions
 				// relative to each other are kept. Example: page height 800, union height 100, new
 				// top 350.
-				double lXTop = lXPdfPage2Center - lXSelectionRect.Height / 2;
+				double lXTop = lXSelectionRect != null ? lXPdfPage2Center - lXSelectionRect.Height / 2 : 0;
 
 				foreach (var eresource in moveStartLocations)
 				{
@@ -237,7 +237,7 @@ namespace MivaFen.View.Wpf
 					}
 				}
 
-				double lXLeft = lXPdfPage2Center - lXSelectionRect.Width / 2;
+				double lXLeft = lXSelectionRect != null ? lXPdfPage2Center - lXSelectionRect.Width / 2 : 0;
 
 				foreach (var eresource in moveStartLocations)
 				{
@@ -289,8 +289,8 @@ namespace MivaFen.View.Wpf
 					}
 				}
 
-				double lXLeft = lYPdfPage2Middle - lXSelectionRect.Width / 2;
-				double lXTop = lXPdfPage2Center - lXSelectionRect.Height / 2;
+				double lXLeft = lXSelectionRect != null ? lYPdfPage2Middle - lXSelectionRect.Width / 2 : 0;
+				double lXTop = lXSelectionRect != null ? lXPdfPage2Center - lXSelectionRect.Height / 2 : 0;
 
 				foreach (var eresource in moveStartLocations)
 				{
