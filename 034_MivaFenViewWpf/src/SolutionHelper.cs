@@ -360,6 +360,9 @@ namespace MivaFen.View.Wpf
 						lXTop += location.Height + lXSpace;
 					}
 				}
+
+				moveStartLocations.Clear();
+				moveStartLocations = null;
 			}
 		}
 
@@ -402,6 +405,9 @@ namespace MivaFen.View.Wpf
 						lXLeft += location.Width + lXSpace;
 					}
 				}
+
+				moveStartLocations.Clear();
+				moveStartLocations = null;
 			}
 		}
 
