@@ -611,7 +611,7 @@ namespace MivaFen.View.Wpf
 		{
 			// The snapshot is built once per gesture; later calls only report whether any item may
 			// move.
-			if (moveStartLocations == null)
+			if (moveStartLocations == null || moveStartLocations.Count == 0)
 			{
 				moveStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
 
@@ -823,7 +823,7 @@ namespace MivaFen.View.Wpf
 
 		private bool PrepareResize(bool horizontal, bool vertical)
 		{
-			if (resizeStartLocations == null)
+			if (resizeStartLocations == null || resizeStartLocations.Count == 0)
 			{
 				resizeStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
 
