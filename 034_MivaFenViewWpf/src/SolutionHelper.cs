@@ -829,8 +829,8 @@ namespace MivaFen.View.Wpf
 
 				foreach (var lXSelectedAnnotation in selectedAnnotations)
 				{
-					// This field is overwritten on each loop pass, so after the loop it holds the
-					// last selected item's start rectangle.
+					// This field is overwritten on each loop pass and cleared after the loop, so a
+					// later single resize asks for its permissions again.
 					resizeStartLocation = lXSelectedAnnotation.GenerateQueue.VisualRectangle;
 					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
 
@@ -843,6 +843,7 @@ namespace MivaFen.View.Wpf
 						resizeStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
 					}
 				}
+				resizeStartLocation = null;
 			}
 
 			return resizeStartLocations.Count != 0;
