@@ -882,10 +882,10 @@ namespace MivaFen.View.Wpf
 			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation, m_ToolbarItemContainerStyle.GenerateQueue.Annotation.VisualRectangle);
 
 			documentView.EditPane(lXResizeEventArgs);
-			// The start rectangle is cleared before the undo step is recorded, but
-			// RegisterResizeUndo reads this field, so the undo entry gets a null rectangle.
-			resizeStartLocation = null;
+			// The start rectangle is cleared after the undo step is recorded, since
+			// RegisterResizeUndo reads this field.
 			RegisterResizeUndo();
+			resizeStartLocation = null;
 		}
 
 		private void ResizeLeft(double delta)
