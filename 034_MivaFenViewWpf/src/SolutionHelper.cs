@@ -1025,7 +1025,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AllocateBuilder(double deltaX, double deltaY)
 		{
-			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			KeepAspectRatio(ref deltaX, ref deltaY, false);
 			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
@@ -1111,7 +1111,7 @@ namespace MivaFen.View.Wpf
 
 		internal void OpenAssembly(double deltaX, double deltaY)
 		{
-			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			KeepAspectRatio(ref deltaX, ref deltaY, false);
 			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
