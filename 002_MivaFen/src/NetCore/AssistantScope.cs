@@ -100,6 +100,13 @@ namespace MivaFen.NetCore
 
                 colorTable = new byte[numOfColors * 3];
 
+                // A header may declare a shorter palette (colors used); only that many entries are stored.
+                int colorsUsed = BitConverter.ToInt32(infoHeaderRest, 16);
+                if (colorsUsed > 0 && colorsUsed < numOfColors)
+                {
+                    numOfColors = colorsUsed;
+                }
+
                 for (int h = 0; h < numOfColors; h++)
                 {
                     colorTable[3 * h + 2] = reader.ReadByte();
