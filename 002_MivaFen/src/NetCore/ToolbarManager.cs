@@ -161,7 +161,7 @@ internal class ToolbarManager : PdfFont
 		if (num > 0)
 		{
 			double num2 = 1000.0 * (optionsList - UnregisterNode(syncObjectToken)) / (double)num / base.Size;
-			text = string.Format(CultureInfo.InvariantCulture, ">-{0:0.######}<", num2);
+			text = string.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -num2);
 		}
 		StringBuilder stringBuilder = new StringBuilder("<");
 		for (int j = 0; j < syncObjectToken.Length; j++)
