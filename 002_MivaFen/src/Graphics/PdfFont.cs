@@ -160,7 +160,7 @@ public abstract class PdfFont
 		if (num > 0)
 		{
 			num2 = 1000.0 * (optionsList - textWidth) / (double)num / Size;
-			string text = string.Format(CultureInfo.InvariantCulture, ")-{0:0.######}( ", num2);
+			string text = string.Format(CultureInfo.InvariantCulture, "){0:0.######}( ", -num2);
 			syncObjectToken = syncObjectToken.Replace(" ", text);
 		}
 		syncObjectToken = "(" + syncObjectToken + ")";
