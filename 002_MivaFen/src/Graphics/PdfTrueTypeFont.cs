@@ -676,7 +676,7 @@ namespace MivaFen.Graphics
                 if (wordCount > 0)
                 {
                     var shift = 1000 * (width - this.UnregisterNode(text)) / wordCount / this.Size;
-                    shiftString = string.Format(CultureInfo.InvariantCulture, ">-{0:0.######}<", shift);
+                    shiftString = string.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -shift);
                 }
 
                 StringBuilder sb = new StringBuilder("<");
