@@ -169,6 +169,21 @@ namespace MivaFen.Tests
             Assert.Equal(new[] { 0, 2 }, ExtractionTests.Reload(doc).PageLabelingRanges.Select(r => r.DocumentPageNumber).ToArray());
         }
 
+        // A page tree whose Parent chain loops through two nodes still loads; a box no node has
+        // is left unset.
+        [Fact]
+        public void PageTreeWithParentLoopLoads()
+        {
+            System.Threading.Tasks.Task<PdfFixedDocument> load = System.Threading.Tasks.Task.Run(() => FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Parent 4 0 R /Kids [3 0 R] /Count 1 /MediaBox [0 0 100 100] >>",
+                "<< /Type /Page /Parent 2 0 R >>",
+                "<< /Type /Pages /Parent 2 0 R /Kids [2 0 R] /Count 1 >>"));
+
+            Assert.True(load.Wait(10000));
+            Assert.Null(load.Result.Pages[0].ArtBox);
+        }
+
         [Fact]
         public void LabelingRangeRemovedFromALabelTreeWithChildNodes()
         {
@@ -279,6 +294,18 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void JustifiedLineAFractionWiderThanItsBoxIsWrittenWithValidSpacing()
+        {
+            var doc = new PdfFixedDocument();
+            // "AB CD" is 36.672 points wide, within the fitting tolerance of a 36.668 box, so the
+            // justified first line is a little too wide and its space gets a positive TJ value.
+            doc.Pages.Add().Graphics.DrawString("AB CD EF", new PdfStringAppearanceOptions(new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), null, new PdfBrush(new PdfRgbColor(0, 0, 0))),
+                new PdfStringLayoutOptions { X = 50, Y = 50, Width = 36.668, HorizontalAlign = PdfStringHorizontalAlign.Justified });
+            var first = new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractContentStreamOperators().OfType<MivaFen.Graphics.Operators.PdfShowText2Operator>().First().Text;
+            Assert.Equal(0.333333, ((PdfCosNumber)first[1]).Value);
+        }
+
+        [Fact]
         public void BitStreamReaderReportsMoreDataAfterAWholeByte()
         {
             var reader = new BitStreamReader(new MemoryStream(new byte[] { 0xA5, 0x3C }));
@@ -331,6 +358,40 @@ namespace MivaFen.Tests
             ms.Position = 0;
             var spaces = (PdfCosDictionary)((PdfCosDictionary)new PdfFixedDocument(ms).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
             Assert.Contains(spaces.Keys, key => spaces[key] is PdfCosArray array && array.Length == 5 && array[4] is PdfCosDictionary);
+        }
+
+        class ShortReadStream : MemoryStream
+        {
+            public ShortReadStream(byte[] data) : base(data) { }
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, System.Math.Min(count, 3));
+        }
+
+        [Fact]
+        public void Type1FontReadFromAStreamThatReturnsFewBytesPerReadIsEmbeddedWhole()
+        {
+            string afm = "StartFontMetrics 4.1\nFontName Plain\nFontBBox 0 0 500 700\nCapHeight 700\nAscender 700\nDescender 0\nItalicAngle 0\n"
+                + "StartCharMetrics 1\nC 65 ; WX 500 ; N A ; B 0 0 500 700 ;\nEndCharMetrics\nEndFontMetrics\n";
+            byte[][] sections = { System.Text.Encoding.ASCII.GetBytes("%!PS-AdobeFont-1.0: Plain\n"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, System.Text.Encoding.ASCII.GetBytes("cleartomark\n") };
+            var pfb = new MemoryStream();
+            for (int i = 0; i < 3; i++)
+            {
+                pfb.Write(new byte[] { 0x80, (byte)(i == 1 ? 2 : 1) });
+                pfb.Write(System.BitConverter.GetBytes(sections[i].Length));
+                pfb.Write(sections[i]);
+            }
+
+            var font = PdfType1Font.CreateWithAfmMetrics(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(afm)), new ShortReadStream(pfb.ToArray()), 12, true);
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawString("A", font, new PdfBrush(), 50, 50);
+            var ms = new MemoryStream();
+            doc.Save(ms);
+            ms.Position = 0;
+            var loaded = new PdfFixedDocument(ms);
+            var fontFile = Enumerable.Range(1, loaded.GetCosObjectCount() - 1).Select(i => loaded.GetCosObjectByNumber((uint)i) as PdfCosStream).Single(s => s != null && s[PdfNames.Length1] != null);
+            var embedded = new MemoryStream();
+            fontFile.DecodedStream.CopyTo(embedded);
+
+            Assert.Equal(sections.SelectMany(b => b).ToArray(), embedded.ToArray());
         }
 
         [Fact]

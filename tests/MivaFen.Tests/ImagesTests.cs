@@ -91,12 +91,16 @@ namespace MivaFen.Tests
                 new byte[] { 0, 0, 255, 0, 255, 0, 0, 0 }, new byte[] { 255, 0, 0, 255, 255, 255, 0, 0 })));
             PdfImage paletted = new PdfBmpImage(new MemoryStream(TestImages.Bmp(2, 1, new byte[] { 0, 0, 0, 0, 255, 255, 255, 0 },
                 new byte[] { 0x00, 0, 0, 0 }, new byte[] { 0xC0, 0, 0, 0 })));
+            // 8-bit whose header declares a palette of only two colours, so the file ends well before 256 entries.
+            PdfImage shortPalette = new PdfBmpImage(new MemoryStream(TestImages.Bmp(1, 8, new byte[] { 0, 0, 255, 0, 255, 0, 0, 0 },
+                new byte[] { 1, 0, 0, 0 })));
 
-            PdfVisualImage[] extracted = DrawSaveAndExtract(topDown, paletted).OrderBy(v => v.ImageCorners[0].X).ToArray();
+            PdfVisualImage[] extracted = DrawSaveAndExtract(topDown, paletted, shortPalette).OrderBy(v => v.ImageCorners[0].X).ToArray();
 
             Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255, 255, 255, 255 }, Bytes(extracted[0]));
             Assert.Equal(PdfColorSpaceType.Indexed, extracted[1].ColorSpace.Type);
             Assert.Equal(new byte[] { 0xC0, 0x00 }, Bytes(extracted[1]));
+            Assert.Equal(new byte[] { 1, 0 }, Bytes(extracted[2]));
         }
 
         [Fact]

@@ -81,6 +81,23 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void PasswordCheckUsesAnEncryptDictionaryStoredInTheTrailer()
+        {
+            MemoryStream encrypted = new MemoryStream();
+            new PdfFixedDocument(new MemoryStream(PlainPdf())).Save(encrypted, Handler("RC4"));
+            string pdf = System.Text.Encoding.Latin1.GetString(encrypted.ToArray());
+            // Puts the Encrypt dictionary itself in the trailer, in place of its reference.
+            System.Text.RegularExpressions.Match reference = System.Text.RegularExpressions.Regex.Match(pdf, @"/Encrypt\s+(\d+)\s+0\s+R");
+            System.Text.RegularExpressions.Match body = System.Text.RegularExpressions.Regex.Match(pdf, @"\b" + reference.Groups[1].Value + @"\s+0\s+obj\s*(<<.*?>>)\s*endobj", System.Text.RegularExpressions.RegexOptions.Singleline);
+            Assert.True(reference.Success && body.Success);
+            byte[] direct = System.Text.Encoding.Latin1.GetBytes(pdf.Remove(reference.Index, reference.Length).Insert(reference.Index, "/Encrypt " + body.Groups[1].Value));
+
+            Assert.True(MivaFen.Core.PdfFile.IsPdfFileUserPassword(new MemoryStream(direct), "user"));
+            Assert.False(MivaFen.Core.PdfFile.IsPdfFileUserPassword(new MemoryStream(direct), "wrong"));
+            Assert.False(MivaFen.Core.PdfFile.IsPdfFileOwnerPassword(new MemoryStream(direct), "user"));
+        }
+
+        [Fact]
         public void DocumentSavedAgainWithoutAHandlerIsPlain()
         {
             PdfFixedDocument doc = new PdfFixedDocument(new MemoryStream(PlainPdf()));
