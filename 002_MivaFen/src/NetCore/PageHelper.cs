@@ -319,8 +319,8 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// Walks up the Parent chain until the key is found. A node that is its own parent ends the
-		/// walk with null, though longer cycles are not detected.
+		/// Walks up the Parent chain until the key is found. A Parent chain that returns to a node
+		/// already visited ends the walk with null.
 		/// </summary>
 		internal static PdfCosObject GetInheritedValue(PdfCosDictionary node, PdfCosName key)
 		{
