@@ -324,24 +324,10 @@ namespace MivaFen.View.Layouts
                             tileRight.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
                             tileRight.AttachEmulator[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
                             tileRight.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
-                            if (i < rows - 1)
-                            {
-                                tileRight.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                                tileRight.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                                tileRight.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                                tileRight.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                            }
                         }
 
                         if (tileBottom != null)
                         {
-                            if (j < columns - 1)
-                            {
-                                tileBottom.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                                tileBottom.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                                tileBottom.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                                tileBottom.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                            }
                             tileBottom.AttachEmulator[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
                             tileBottom.AttachEmulator[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
                             tileBottom.AttachEmulator[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
