@@ -119,17 +119,9 @@ namespace MivaFen.View.Forms
             PdfVisualField field = this[index];
 
             base.RemoveItem(index);
-            // The field is located in the page's list by reference, since its position there may differ.
-            int fieldIndex = index;
-            for (int i = 0; i < m_Page.Page.Fields.Count; i++)
-            {
-                if (object.ReferenceEquals(m_Page.Page.Fields[i], field.Field))
-                {
-                    fieldIndex = i;
-                    break;
-                }
-            }
-            m_Page.Page.Fields.RemoveAt(fieldIndex);
+            // The field is looked up in the page's list, since its position there may differ.
+            int fieldIndex = m_Page.Page.Fields.IndexOf(field.Field);
+            m_Page.Page.Fields.RemoveAt(fieldIndex >= 0 ? fieldIndex : index);
 
             m_Page.VisualAnnotations.Remove(field.VisualWidgets);
 
