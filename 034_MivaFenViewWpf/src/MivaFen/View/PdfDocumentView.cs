@@ -1733,8 +1733,8 @@ namespace MivaFen.View
     internal void PrintDialog(ResourceTable annotation)
     {
       // Any open field editor is closed first. Check boxes and radio buttons toggle on click.
-      // Unknown, text box, combo box and list box fields open the editor over the widget's bounds. Other
-      // field types fall through with no action.
+      // Unknown, text box, combo box and list box fields open the editor over the widget's
+      // bounds. Other field types fall through with no action.
       this.contentDesigner.ViewProcess();
       PdfVisualFieldWidget genericField = annotation.GenerateQueue as PdfVisualFieldWidget;
       switch (genericField.Widget.Field.Type)
