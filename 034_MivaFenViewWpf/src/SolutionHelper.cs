@@ -609,8 +609,8 @@ namespace MivaFen.View.Wpf
 
 		internal bool CleanConfig(Point position)
 		{
-			// The snapshot is built once per gesture; later calls only report whether any item may
-			// move.
+			// The snapshot is built once per gesture, or again while it is empty; later calls only
+			// report whether any item may move.
 			if (moveStartLocations == null || moveStartLocations.Count == 0)
 			{
 				moveStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
