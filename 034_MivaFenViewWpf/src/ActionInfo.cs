@@ -153,8 +153,8 @@ namespace MivaFen.View.Wpf
                     }
                     else
                     {
-                        // Re-renders one annotation. It must still be on the page, otherwise
-                        // IndexOf returns -1.
+                        // Re-renders one annotation, if it is still on the page; IndexOf returns -1
+                        // once it is gone.
                         int z = m.AllocateContext.Annotations.IndexOf(m.LoadView);
                         if (z >= 0)
                         {
