@@ -106,12 +106,10 @@ namespace MivaFen.View.Wpf
             this.tileRenderer.TileRenderingProgress += new TileRenderingProgress(this.OnTileRenderingProgress);
             this.tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
             IGraphicRendererFactory factory = this.rendererFactory;
-
             if (factory != null)
             {
                 this.tileRenderer.GraphicRenderer = factory.CreateRenderer();
             }
-
             SynchronizationContext syncContext = null;
 
             while (!this.stopRequested)
