@@ -699,8 +699,7 @@ namespace MivaFen.View.Wpf
 
             Point p = moveThumb.PointToScreen(new Point(0, 0));
 
-            // Like the start and move handlers, this converts with
-            // PointFromScreenEx.
+            // Like the start and move handlers, this converts with PointFromScreenEx.
             p = adornedElement.OrderPartition.GenerateRegistry.PointFromScreenEx(p);
 
             // end resize
