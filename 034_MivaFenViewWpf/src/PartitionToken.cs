@@ -68,8 +68,6 @@ namespace MivaFen.View.Wpf
                     dragQuad.IncreaseComponent();
                     tileSet.DeployPartition(dragQuad);
                 }
-                // The returned map uses the input key even when a tile's key
-                // differs from its dictionary key.
                 result.Add(item.Key, dragQuad);
             }
 
