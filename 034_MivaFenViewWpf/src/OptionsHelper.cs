@@ -185,13 +185,7 @@ namespace MivaFen.View.Wpf
                 // keeps its offset from the union's top, so the group moves as one block. If
                 // ProcessResource returned true, at least one item has flag [1] only when that
                 // item allows vertical moves; if none does, rectangle stays null here.
-                if (rectangle == null)
-                {
-                    this.moveRectangles.Clear();
-                    this.moveRectangles = null;
-                    return;
-                }
-                double num2 = num - (rectangle.Height / 2.0);
+                double num2 = rectangle != null ? num - (rectangle.Height / 2.0) : 0.0;
                 foreach (KeyValuePair<SymbolHelper, PdfVisualRectangle> pair2 in this.moveRectangles)
                 {
                     SymbolHelper helper2 = pair2.Key;
@@ -230,13 +224,7 @@ namespace MivaFen.View.Wpf
                 }
                 // Horizontal counterpart: the union's left is set to half the page width minus
                 // half the union's width, and each item keeps its distance from the union's left.
-                if (rectangle == null)
-                {
-                    this.moveRectangles.Clear();
-                    this.moveRectangles = null;
-                    return;
-                }
-                double num2 = num - (rectangle.Width / 2.0);
+                double num2 = rectangle != null ? num - (rectangle.Width / 2.0) : 0.0;
                 foreach (KeyValuePair<SymbolHelper, PdfVisualRectangle> pair2 in this.moveRectangles)
                 {
                     SymbolHelper helper2 = pair2.Key;
@@ -277,14 +265,8 @@ namespace MivaFen.View.Wpf
                         }
                     }
                 }
-                if (rectangle == null)
-                {
-                    this.moveRectangles.Clear();
-                    this.moveRectangles = null;
-                    return;
-                }
-                double num3 = num2 - (rectangle.Width / 2.0);
-                double num4 = num - (rectangle.Height / 2.0);
+                double num3 = rectangle != null ? num2 - (rectangle.Width / 2.0) : 0.0;
+                double num4 = rectangle != null ? num - (rectangle.Height / 2.0) : 0.0;
                 foreach (KeyValuePair<SymbolHelper, PdfVisualRectangle> pair2 in this.moveRectangles)
                 {
                     SymbolHelper helper2 = pair2.Key;
