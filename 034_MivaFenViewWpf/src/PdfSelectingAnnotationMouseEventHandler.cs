@@ -223,13 +223,7 @@ namespace MivaFen.View.Wpf
 
                 // groupBounds stays null when no selected element allows vertical moves, yet
                 // InitializeMove can still have returned true because of horizontal-only elements.
-                if (groupBounds == null)
-                {
-                    this.dElementBounds.Clear();
-                    this.dElementBounds = null;
-                    return;
-                }
-                double top = pageCenter - groupBounds.Height / 2;
+                double top = groupBounds != null ? pageCenter - groupBounds.Height / 2 : 0;
 
                 foreach (KeyValuePair<Deployment, PdfVisualRectangle> item in this.dElementBounds)
                 {
@@ -275,13 +269,7 @@ namespace MivaFen.View.Wpf
 
                 // Horizontal counterpart of CenterVertically: the union of horizontally movable
                 // elements is centred on the page width, and relative offsets are kept.
-                if (groupBounds == null)
-                {
-                    this.dElementBounds.Clear();
-                    this.dElementBounds = null;
-                    return;
-                }
-                double left = pageCenter - groupBounds.Width / 2;
+                double left = groupBounds != null ? pageCenter - groupBounds.Width / 2 : 0;
 
                 foreach (KeyValuePair<Deployment, PdfVisualRectangle> item in this.dElementBounds)
                 {
@@ -326,14 +314,8 @@ namespace MivaFen.View.Wpf
 
                 // Only elements that allow movement on both axes take part in this union and in
                 // the shift below.
-                if (groupBounds == null)
-                {
-                    this.dElementBounds.Clear();
-                    this.dElementBounds = null;
-                    return;
-                }
-                double left = pageCenter - groupBounds.Width / 2;
-                double top = pageMiddle - groupBounds.Height / 2;
+                double left = groupBounds != null ? pageCenter - groupBounds.Width / 2 : 0;
+                double top = groupBounds != null ? pageMiddle - groupBounds.Height / 2 : 0;
 
                 foreach (KeyValuePair<Deployment, PdfVisualRectangle> item in this.dElementBounds)
                 {
@@ -796,8 +778,7 @@ namespace MivaFen.View.Wpf
                 }
             }
 
-            // This runs even when dElementBounds is null, which is the case when no move was
-            // prepared.
+            // dElementBounds is null when no move was prepared.
             if (this.dElementBounds != null)
             {
                 this.dElementBounds.Clear();
