@@ -157,8 +157,8 @@ namespace MivaFen.View.Wpf
               }
             else
               {
-              // IndexOf returns -1 if the annotation is no longer on the page, which would give
-              // slot -2.
+              // IndexOf returns -1 if the annotation is no longer on the page, and then nothing is
+              // redrawn for it.
               int annotationIdx = node.RemoveStream.Annotations.IndexOf(node.SearchGroup);
               if (annotationIdx >= 0)
                 {
