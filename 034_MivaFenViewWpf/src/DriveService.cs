@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
         }
         /// <summary>
         /// Tiles flagged hidden or as ReduceCondition are not cached. Storing an existing key
-        /// replaces the entry and disposes the old tile.
+        /// replaces the entry and disposes the old tile if it is another one.
         /// </summary>
         internal void AllocateContext(AssistantOptions dragQuad)
         {
