@@ -122,12 +122,12 @@ namespace MivaFen.View.Wpf
 
         internal override void AllocateBuilder()
 		{
-            // Removes the rectangle if the tool is torn down mid-drag.
-            if (_selecting)
-            {
+            // Releases the capture and removes the rectangle if the tool is torn down mid-drag.
+			if (_selecting)
+			{
                 _view.ThumbnailsView.ReleaseMouseCapture();
                 _selecting = false;
-            }
+			}
             RemoveShape(_rect);
 		}
 
