@@ -145,8 +145,8 @@ namespace MivaFen.View.Wpf
                     result.Width = pen.Thickness;
                     if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
                     {
-                        // A dash style with dashes marks the border as dashed; the pattern itself comes
-                        // from the pen.
+                        // A dash style with dashes marks the border as dashed; the pattern itself
+                        // comes from the pen.
                         result.Style = PdfAnnotationBorderStyle.Dashed;
                     }
                     result.DashPattern = PathVisualAppearance.SearchTextFile(pen);
