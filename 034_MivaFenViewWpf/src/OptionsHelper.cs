@@ -703,7 +703,7 @@ namespace MivaFen.View.Wpf
                 // change at all.
                 x = y = 0.0;
                 // With isShiftKeyDown true, both deltas must share a sign; with false, their signs
-                // must differ. Top-left and bottom-right corners pass true; the other two pass false.
+                // must differ. Top-left and bottom-right corners pass true, the others false.
                 bool eq = isShiftKeyDown ? (xSign == ySign) : (xSign != ySign);
                 if ((xStoreAbs != 0.0) && (yStoreAbs != 0.0) && eq)
                 {
