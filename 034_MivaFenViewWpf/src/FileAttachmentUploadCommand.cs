@@ -44,8 +44,8 @@ namespace MivaFen.View.Wpf
                 {
                     // Load the file into the attachment
                     currentAnnotation.Payload = File.ReadAllBytes(dlg.FileName);
-                    // Only the file name part is kept, without the folder, so the stored name does not
-                    // carry the local path.
+                    // Only the file name part is kept, without the folder, so the stored name
+                    // does not carry the local path.
                     currentAnnotation.FileName = Path.GetFileName(dlg.FileName);
                 }
                 catch (IOException ex)
