@@ -263,10 +263,7 @@ namespace MivaFen.Uwp
 						}
 					}
 
-					if (this.encoding == null)
-					{
-						this.encoding = BitmapTable.ProcessStream;
-					}
+					this.encoding = this.encoding ?? BitmapTable.ProcessStream;
 				}
 			}
 			else
