@@ -54,8 +54,8 @@ namespace MivaFen.Uwp
             {
                 int currentCondition = ProcessCondition(stringBuilder[i]);
                 // A character may join the last starter only if no character in between has the
-                // same or a higher combining class, or none has a nonzero class. last == 0 also lets two
-                // adjacent starters pair up.
+                // same or a higher combining class, or none has a nonzero class. last == 0 also
+                // lets two adjacent starters pair up.
                 if (i > 0 && (last == 0 || last < currentCondition))
                 {
                     char c = stringBuilder[current], c2 = stringBuilder[i];
