@@ -122,8 +122,7 @@ namespace MivaFen.Uwp
                 userDataToken.IsValid = idToken + nextLine <= activeCategory.Length;
             userDataToken.query = SortTemplate(activeCategory, ref userDataToken.isValid);
             userDataToken.idHeader = SortTemplate(activeCategory, ref userDataToken.isValid);
-            var indexCount = SortTemplate(activeCategory, ref userDataToken.isValid);
-            userDataToken.currentQuery = new ushort[indexCount];
+            userDataToken.currentQuery = new ushort[SortTemplate(activeCategory, ref userDataToken.isValid)];
             RebuildImage(activeCategory, userDataToken.currentQuery, ref userDataToken.isValid);
             return userDataToken;
         }
