@@ -181,14 +181,7 @@ namespace MivaFen.Uwp
             {
                 userDataDisposed = true;
                 // The text matrix starts from the identity; the CTM is kept and written separately.
-                PdfMatrix textMatrix = new PdfMatrix(currentState.CTM);
-                textMatrix.M11 = 1.0;
-                textMatrix.M12 = 0.0;
-                textMatrix.M21 = 0.0;
-                textMatrix.M22 = 1.0;
-                textMatrix.TX = 0.0;
-                textMatrix.TY = 0.0;
-                currentState.Tm = textMatrix;
+                currentState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
