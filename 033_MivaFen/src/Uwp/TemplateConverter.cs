@@ -6,8 +6,8 @@ namespace MivaFen.Uwp
 	internal enum TemplateConverter
 	{
 		/// <summary>
-		/// The members take distinct powers of two (Code is 0), so combining them
-		/// with | never gives another member's value.
+		/// The members take distinct powers of two (Code is 0), so combining them with | never
+		/// gives another member's value.
 		/// </summary>
 		Code = 0,
 		NoticeTooltip = 1,
