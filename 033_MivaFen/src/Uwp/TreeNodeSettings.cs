@@ -61,8 +61,8 @@ namespace MivaFen.Uwp {
       return desktop;
     }
     /// <summary>
-    /// Each covered glyph is replaced by the first glyph of its alternate set, and uncovered glyphs are kept.
-    /// Example: input [a, b] with a covered by set [x, y] gives [x, b].
+    /// Each covered glyph is replaced by the first glyph of its alternate set, and uncovered
+    /// glyphs are kept. Example: input [a, b] with a covered by set [x, y] gives [x, b].
     /// </summary>
     internal override ushort[] Clean(params ushort[] versionID) {
       List<ushort> current = new List<ushort>(versionID.Length);
