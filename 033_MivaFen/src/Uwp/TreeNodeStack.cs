@@ -67,9 +67,9 @@ namespace MivaFen.Uwp
                     PdfPathVisualObject pathStroke = null;
                     if (lastVersion != null && lastVersion.ListBuilder.Count > 0)
                     {
-                        // Like the image and text branches, this one checks
-                        // ListBuilder.Count, so with extended detail on, a painting or clipping
-                        // operator that produced no visual object gets a null path.
+                        // Like the image and text branches, this one checks ListBuilder.Count,
+                        // so with extended detail on, a painting or clipping operator that
+                        // produced no visual object gets a null path.
                         pathStroke = (lastVersion.ListBuilder[0] as PdfPathVisualObject);
                         // The collected visual objects are cleared once taken, so the next
                         // painting, text or image operator starts from an empty list and never
