@@ -275,8 +275,8 @@ namespace MivaFen.Uwp
 		protected internal override int GetFittedTextLength(string text, double width, PdfStringLayoutOptions slo)
 		{
 			// This returns how many characters of text fit in width. A line break ends the count
-			// and is included in it. Otherwise the cut is made after the characters that fit, or after the
-			// first whitespace when the first character alone overflows.
+			// and is included in it. Otherwise the cut is made after the characters that fit, or
+			// after the first whitespace when the first character alone overflows.
 			int textLen = text.Length;
 
 			int i = 0;
@@ -318,7 +318,7 @@ namespace MivaFen.Uwp
 			{
 				len = lineBreakIndex + 1;
 			}
-			else if ((lastIndex == i && i > 0) || i == textLen) //the char is too wide or end 
+			else if ((lastIndex == i && i > 0) || i == textLen) //the char is too wide or end
 			{
 				len = i;
 			}
