@@ -293,8 +293,8 @@ namespace MivaFen.Uwp
 					num6 = Math.Max(num6, num7 - nextLine);
 					num7 -= num6;
 				}
-				// Moves the tail by num6 slots; a forward move runs from the back and a backward move
-				// from the front, so no entry is overwritten before it is copied.
+				// Moves the tail by num6 slots; a forward move runs from the back and a backward
+				// move from the front, so no entry is overwritten before it is copied.
 				if (num6 < 0)
 				{
 					for (int num8 = 0; num8 < nextLine - num7; num8++)
