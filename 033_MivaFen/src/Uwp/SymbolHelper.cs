@@ -49,7 +49,7 @@ namespace MivaFen.Uwp
 							isTile = (isTile == 2) ? (byte)3 : (byte)1;
 							break;
 
-						// A token starting with these letters must match one of the three type
+						// A token starting with these characters must match one of the three type
 						// names exactly.
 						case 'r':
 						case 'd':
