@@ -33,7 +33,10 @@ namespace MivaFen.Uwp
                           || ((keywordsToken[i] >= 135) && (keywordsToken[i] <= 159))
                           || ((keywordsToken[i] >= 224) && (keywordsToken[i] <= 234)))
                 {
-                    if (i + 1 >= keywordsToken.Length) break;
+                    if (i + 1 >= keywordsToken.Length)
+                    {
+                        break;
+                    }
                     entry = new PdfTextGlyph();
                     // A lead byte and the byte after it form one code, lead * 256 + trail; bytes
                     // 0x81 and 0x40 give 129 * 256 + 64 = 33088, which is then looked up in
@@ -80,7 +83,10 @@ namespace MivaFen.Uwp
                           || ((keywordsToken[i] >= 135) && (keywordsToken[i] <= 159))
                           || ((keywordsToken[i] >= 224) && (keywordsToken[i] <= 234)))
                 {
-                    if (i + 1 >= keywordsToken.Length) break;
+                    if (i + 1 >= keywordsToken.Length)
+                    {
+                        break;
+                    }
                     sb.Append((char)messageEnabled[keywordsToken[i] * 256 + keywordsToken[i + 1]]);
                     i++;
                 }
@@ -160,8 +166,8 @@ namespace MivaFen.Uwp
 
         /// <summary>
         /// Writes into the buffer starting at offset pathAvailable and returns the number of
-        /// characters written, which is the smaller of the text length and the room left in the buffer after the offset; empty
-        /// or null text writes nothing and returns 0.
+        /// characters written, which is the smaller of the text length and the room left in the
+        /// buffer after the offset; empty or null text writes nothing and returns 0.
         /// </summary>
         internal override int InsertActivity(string keywordsToken, byte[] idInitialized, int pathAvailable)
         {
