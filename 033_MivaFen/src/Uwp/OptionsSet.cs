@@ -972,15 +972,14 @@ namespace MivaFen.Uwp
             // With inlining requested, an appearance is not generated here when /AP is missing.
             PdfCosStream icon = CheckEmulator(activeCategory, nextLine, !userDataToken);
 
-            if (!(nextLine[PdfNames.P] is PdfCosDictionary))
-                return;
-
 
 
             if (icon != null && width > 0 && height > 0)
             {
 
                 PdfCosDictionary page = nextLine[PdfNames.P] as PdfCosDictionary;
+                if (page == null)
+                    return;
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
 
 
