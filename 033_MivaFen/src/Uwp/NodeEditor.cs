@@ -143,13 +143,7 @@ namespace MivaFen.Uwp
             {
                 rootUserData = true;
                 // PDF resets the text matrix to identity at BT.
-                activeProfile.Tm = new PdfMatrix(activeProfile.CTM);
-                activeProfile.Tm.M11 = 1;
-                activeProfile.Tm.M12 = 0;
-                activeProfile.Tm.M21 = 0;
-                activeProfile.Tm.M22 = 1;
-                activeProfile.Tm.TX = 0;
-                activeProfile.Tm.TY = 0;
+                activeProfile.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
