@@ -54,14 +54,8 @@ namespace MivaFen.Uwp {
                         stream.Write(head, 0, head.Length);
                     }
                 }
-                // Any failure in the final step is passed on to the caller.
-                try {
-                    byte[] tail = IncreaseFunction();
-                    stream.Write(tail, 0, tail.Length);
-                }
-                catch {
-                    throw;
-                }
+                byte[] tail = IncreaseFunction();
+                stream.Write(tail, 0, tail.Length);
                 return stream.ToArray();
             }
         }
