@@ -184,13 +184,11 @@ namespace MivaFen.View
             item.Items.LoadDisk = document;
             if (parentItem != null)
             {
-                parentItem.OutlineItem.Items.RemoveAt(index);
-                parentItem.OutlineItem.Items.Insert(index, item.OutlineItem);
+                parentItem.OutlineItem.Items[index] = item.OutlineItem;
             }
             else
             {
-                document.FixedDocument.Outline.RemoveAt(index);
-                document.FixedDocument.Outline.Insert(index, item.OutlineItem);
+                document.FixedDocument.Outline[index] = item.OutlineItem;
             }
             if (document != null)
             {
