@@ -455,9 +455,8 @@ namespace MivaFen.View.Wpf
 			CommandSite annotationSite = this.AdornedElement as CommandSite;
 			StubProvider eventsManager = annotationSite.ReduceStore.ListMenu.ActiveInteractionHandler as StubProvider;
 			Point point = this.moveThumb.PointToScreen(new Point(0, 0));
-			// Unlike the move and drag-start handlers, this converts with PointToScreenEx rather
-			// than PointFromScreenEx.
-			point = annotationSite.ReduceStore.ListMenu.PointToScreenEx(point);
+			// Like the move and drag-start handlers, this converts with PointFromScreenEx.
+			point = annotationSite.ReduceStore.ListMenu.PointFromScreenEx(point);
 
 			switch ((DatabaseLoader)(sender as Thumb).Tag)
 			{
