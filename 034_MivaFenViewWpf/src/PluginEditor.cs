@@ -74,9 +74,10 @@ namespace MivaFen.View.Wpf
 		internal void ReplacePlugin(ManualResetEventSlim evt)
 		{
 			stoppedEvent = evt;
-			if (renderer != null)
+			PdfPageRenderer pdfPageRenderer = renderer;
+			if (pdfPageRenderer != null)
 			{
-				renderer.StopPageToRenderListConversion();
+				pdfPageRenderer.StopPageToRenderListConversion();
 			}
 			stopRequested = true;
 			lock (syncRoot)
@@ -147,12 +148,15 @@ namespace MivaFen.View.Wpf
 						// Re-renders only the given annotation. If it is not in the page's list,
 						// IndexOf returns -1.
 						int num = result.PublishConnection.Annotations.IndexOf(result.LoadEditor);
-						obj.InternalContext.Data = result.DeployTextFile.TestCondition[2 * num];
-						renderer.ConvertAnnotationToRenderList(result.PublishConnection.Annotations[num], obj, 0);
-						if (result.DeployTextFile.TestCondition[2 * num + 1] != null)
+						if (num >= 0)
 						{
-							obj.InternalContext.Data = result.DeployTextFile.TestCondition[2 * num + 1];
-							PdfRenderList pdfRenderList = renderer.ConvertAnnotationToRenderList(result.PublishConnection.Annotations[num], obj, 1);
+							obj.InternalContext.Data = result.DeployTextFile.TestCondition[2 * num];
+							renderer.ConvertAnnotationToRenderList(result.PublishConnection.Annotations[num], obj, 0);
+							if (result.DeployTextFile.TestCondition[2 * num + 1] != null)
+							{
+								obj.InternalContext.Data = result.DeployTextFile.TestCondition[2 * num + 1];
+								PdfRenderList pdfRenderList = renderer.ConvertAnnotationToRenderList(result.PublishConnection.Annotations[num], obj, 1);
+							}
 						}
 					}
 					result.FindStub.Post(outputDisposed, result);
