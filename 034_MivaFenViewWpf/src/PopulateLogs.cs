@@ -390,6 +390,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void DeployBuilder(ConnectionEditor pageView, Point viewPoint, Point pdfPoint, MouseButton button)
 		{
+			base.DeployBuilder(pageView, viewPoint, pdfPoint, button);
 			if (points.Count > 0)
 			{
 				if (dataLength.RestrictAnnotationsToVisiblePageArea)
@@ -826,7 +827,7 @@ namespace MivaFen.View.Wpf
 					border = new PdfAnnotationBorder();
 					border.Color = new PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
 					border.Width = pen.Thickness;
-					if (pen.DashStyle != null)
+					if (pen.DashStyle != null && pen.DashStyle.Dashes.Count > 0)
 					{
 						border.Style = PdfAnnotationBorderStyle.Dashed;
 					}
