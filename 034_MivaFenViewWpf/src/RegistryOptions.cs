@@ -132,7 +132,9 @@ namespace MivaFen.View.Wpf
             FunctionService service = (FunctionService)state;
 
             service.optionsID -= OnTileRendered;
-            renderJobs.Remove(service.UncheckMethod.addressList.CleanReference);
+            FunctionService current;
+            if (renderJobs.TryGetValue(service.UncheckMethod.addressList.CleanReference, out current) && current == service)
+                renderJobs.Remove(service.UncheckMethod.addressList.CleanReference);
 
             // Cancelled jobs are discarded rather than cached, so a stale render never reaches the
             // view.
