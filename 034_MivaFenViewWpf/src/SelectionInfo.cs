@@ -37,6 +37,10 @@ namespace MivaFen.View.Wpf
 				return;
 			}
 			TextFileEditor textFileEditor = pdfDocumentView.ActiveInteractionHandler as TextFileEditor;
+			if (textFileEditor == null)
+			{
+				return;
+			}
 			textFileEditor.AttachDevice(e.GetPosition(pdfDocumentView.PagesView), e.GetPosition((textFileEditor.OrderImage.ViewComponent as PartitionEditor).RegisterTreeNode));
 		}
 
