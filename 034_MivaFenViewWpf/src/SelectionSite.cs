@@ -45,7 +45,7 @@ namespace MivaFen.View.Wpf
                 _rendererFactory = value;
 
                 // The renderer exists only after the thread starts; a factory set earlier is
-                // applied only on the next change.
+                // applied when the thread creates the renderer.
                 if (_tileRenderer != null)
                 {
                     if (_rendererFactory != null)
@@ -78,6 +78,9 @@ namespace MivaFen.View.Wpf
             _tileRenderer = new PdfTileRenderer(0, 1);
             _tileRenderer.TileRenderingProgress += UncheckVector;
             _tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
+            var factory = _rendererFactory;
+            if (factory != null)
+                _tileRenderer.GraphicRenderer = factory.CreateRenderer();
 
             var hasItem = false;
             SynchronizationContext context = null;
