@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
 			double left = pdfVisualRectangle.Left;
 			double top = pdfVisualRectangle.Top;
 			double right = pdfVisualRectangle.Left + pdfVisualRectangle.Width;
-			double bottom = pdfVisualRectangle.Top + bounds.Height;
+			double bottom = pdfVisualRectangle.Top + pdfVisualRectangle.Height;
 			PdfPoint start = ((PdfVisualLineAnnotation)this.lastFont).StartPoint;
 			PdfPoint end = ((PdfVisualLineAnnotation)this.lastFont).EndPoint;
 			// A near-vertical line that gets past this test must cross the box, which is why the
