@@ -170,7 +170,7 @@ namespace MivaFen.View.Wpf
 				// Offset that centers the union of the items on the page; each item keeps its
 				// distance from the union's top. Example: page 800, union height 200 gives new
 				// union top 300.
-				double num = height / 2.0 - pdfVisualRectangle.Height / 2.0;
+				double num = (pdfVisualRectangle != null) ? height / 2.0 - pdfVisualRectangle.Height / 2.0 : 0.0;
 				foreach (global::System.Collections.Generic.KeyValuePair<PathManager, global::MivaFen.Graphics.PdfVisualRectangle> keyValuePair2 in this.syncObjectList)
 				{
 					PathManager key2 = keyValuePair2.Key;
@@ -211,7 +211,7 @@ namespace MivaFen.View.Wpf
 				}
 				// Horizontal centering. Example: page width 600, union width 100 gives new union
 				// left 250, and each item keeps its offset from the union's left.
-				double num = width / 2.0 - pdfVisualRectangle.Width / 2.0;
+				double num = (pdfVisualRectangle != null) ? width / 2.0 - pdfVisualRectangle.Width / 2.0 : 0.0;
 				foreach (global::System.Collections.Generic.KeyValuePair<PathManager, global::MivaFen.Graphics.PdfVisualRectangle> keyValuePair2 in this.syncObjectList)
 				{
 					PathManager key2 = keyValuePair2.Key;
@@ -253,8 +253,8 @@ namespace MivaFen.View.Wpf
 						}
 					}
 				}
-				double num = width / 2.0 - pdfVisualRectangle.Width / 2.0;
-				double num2 = height / 2.0 - pdfVisualRectangle.Height / 2.0;
+				double num = (pdfVisualRectangle != null) ? width / 2.0 - pdfVisualRectangle.Width / 2.0 : 0.0;
+				double num2 = (pdfVisualRectangle != null) ? height / 2.0 - pdfVisualRectangle.Height / 2.0 : 0.0;
 				foreach (global::System.Collections.Generic.KeyValuePair<PathManager, global::MivaFen.Graphics.PdfVisualRectangle> keyValuePair2 in this.syncObjectList)
 				{
 					PathManager key2 = keyValuePair2.Key;
@@ -289,8 +289,8 @@ namespace MivaFen.View.Wpf
 					}
 				}
 				// Fewer than three items have nothing to redistribute, because the first and last
-				// stay put. Unlike the align methods, this path never clears syncObjectList, so
-				// the move snapshot stays in place until SaveTemplate resets it.
+				// stay put. Like the align methods, this path clears syncObjectList afterwards,
+				// so the next operation rebuilds the move snapshot.
 				if (list.Count > 2)
 				{
 					// Sorting by Top makes list[0] and the last item the fixed anchors; every item
@@ -311,6 +311,8 @@ namespace MivaFen.View.Wpf
 						num3 = num3 + pdfVisualRectangle.Height + num2;
 					}
 				}
+				this.syncObjectList.Clear();
+				this.syncObjectList = null;
 			}
 		}
 
@@ -348,6 +350,8 @@ namespace MivaFen.View.Wpf
 						num3 = num3 + pdfVisualRectangle.Width + num2;
 					}
 				}
+				this.syncObjectList.Clear();
+				this.syncObjectList = null;
 			}
 		}
 
@@ -739,6 +743,7 @@ namespace MivaFen.View.Wpf
 						this.firstId.Add(pathManager, pathManager.ExtractDisk.Annotation.VisualRectangle);
 					}
 				}
+				this.handlerPosition = null;
 			}
 			return this.firstId.Count != 0;
 		}
@@ -784,9 +789,9 @@ namespace MivaFen.View.Wpf
 			}
 			PdfVisualAnnotationResizeEventArgs pdfVisualAnnotationResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(this.lineCollection.ExtractDisk, this.handlerPosition, this.lineCollection.ExtractDisk.Annotation.VisualRectangle);
 			this.dataLength.FindLine(pdfVisualAnnotationResizeEventArgs);
+			this.JoinFunction();
 			// Clearing handlerPosition lets DeploySelection start a new resize next time.
 			this.handlerPosition = null;
-			this.JoinFunction();
 		}
 
 		/// <summary>
@@ -926,7 +931,7 @@ namespace MivaFen.View.Wpf
 
 		internal void PublishDrive(double logPosition, double managerInitialized)
 		{
-			this.CopyTextFile(ref logPosition, ref managerInitialized, true);
+			this.CopyTextFile(ref logPosition, ref managerInitialized, false);
 			bool[] array = (bool[])this.lineCollection.CopyTextFile;
 			if (array[0])
 			{
@@ -1012,7 +1017,7 @@ namespace MivaFen.View.Wpf
 
 		internal void DeployMenuItem(double logPosition, double managerInitialized)
 		{
-			this.CopyTextFile(ref logPosition, ref managerInitialized, true);
+			this.CopyTextFile(ref logPosition, ref managerInitialized, false);
 			bool[] array = (bool[])this.lineCollection.CopyTextFile;
 			if (array[0])
 			{
