@@ -204,9 +204,9 @@ namespace MivaFen.View.Wpf
                     }
                 }
 
-                // fileStem stays null when no item may move vertically, and this line then throws;
-                // it relies on at least one item having the vertical flag.
-                var configOrder = sendBytes - (fileStem.Height / 2);
+                // fileStem stays null when no item may move vertically; the loop below then moves
+                // nothing.
+                var configOrder = fileStem == null ? 0 : sendBytes - (fileStem.Height / 2);
 
                 foreach (var filterID in queryCollection)
                 {
@@ -249,7 +249,7 @@ namespace MivaFen.View.Wpf
 
                 // sideWidth stays null when no item may move horizontally; the same rule as
                 // vertical centering applies.
-                var lastOption = showCategory - (sideWidth.Width / 2);
+                var lastOption = sideWidth == null ? 0 : showCategory - (sideWidth.Width / 2);
 
                 foreach (var filterID in queryCollection)
                 {
@@ -294,8 +294,8 @@ namespace MivaFen.View.Wpf
                     }
                 }
 
-                var lastOption = showCategory - (target.Width / 2);
-                var configOrder = sendBytes - (target.Height / 2);
+                var lastOption = target == null ? 0 : showCategory - (target.Width / 2);
+                var configOrder = target == null ? 0 : sendBytes - (target.Height / 2);
 
                 foreach (var filterID in queryCollection)
                 {
@@ -823,12 +823,10 @@ namespace MivaFen.View.Wpf
             }
             var elapsedTime = new PdfVisualAnnotationResizeEventArgs(optionsList.HideDrive, timerSet, optionsList.HideDrive.Annotation.VisualRectangle);
             firstSyncObject.PublishActivity(elapsedTime);
-            // This must be cleared before IncreaseReference reads timerSet, or the recorded old
-            // rectangle would be null; IncreaseReference here reads the old value first because
-            // createObject is built from timerSet.
-            timerSet = null;
-
+            // This is cleared only after IncreaseReference has read timerSet, or the recorded old
+            // rectangle would be null, because createObject is built from timerSet.
             IncreaseReference();
+            timerSet = null;
         }
         /// <summary>
         /// Dragging the left edge moves Left and reduces Width by the same amount, so the right
@@ -953,7 +951,7 @@ namespace MivaFen.View.Wpf
         }
         internal void InsertBitmap(double activeName, double keywordsDisposed)
         {
-            RebuildActivator(ref activeName, ref keywordsDisposed, true);
+            RebuildActivator(ref activeName, ref keywordsDisposed, false);
             var maxDocuments = (bool[])optionsList.ResolvePackage;
             if (maxDocuments[0])
             {
@@ -1027,7 +1025,7 @@ namespace MivaFen.View.Wpf
         }
         internal void OrderLine(double activeName, double keywordsDisposed)
         {
-            RebuildActivator(ref activeName, ref keywordsDisposed, true);
+            RebuildActivator(ref activeName, ref keywordsDisposed, false);
             var maxDocuments = (bool[])optionsList.ResolvePackage;
             if (maxDocuments[0])
             {
