@@ -191,7 +191,7 @@ namespace MivaFen.View.Wpf
                 // middle and each item keeps its offset inside it. For a page height of 800 and a
                 // union with Top 100 and Height 200, g = 400 - 100 = 300, so an item with Top 150
                 // goes to 350.
-                double g = c - d.Height / 2d;
+                double g = d != null ? c - d.Height / 2d : 0d;
                 foreach (KeyValuePair<EditorSet, PdfVisualRectangle> e in this.variableInstance)
                 {
                     EditorSet f = e.Key;
@@ -277,8 +277,8 @@ namespace MivaFen.View.Wpf
 
                 // Only items that may move on both axes take part, and the block is centred on
                 // both axes at once.
-                double i = d - e.Width / 2d;
-                double j = c - e.Height / 2d;
+                double i = e != null ? d - e.Width / 2d : 0d;
+                double j = e != null ? c - e.Height / 2d : 0d;
                 foreach (KeyValuePair<EditorSet, PdfVisualRectangle> f in this.variableInstance)
                 {
                     EditorSet g = f.Key;
@@ -341,6 +341,9 @@ namespace MivaFen.View.Wpf
                         j = j + l.Height + i;
                     }
                 }
+
+                this.variableInstance.Clear();
+                this.variableInstance = null;
             }
         }
 
@@ -380,6 +383,9 @@ namespace MivaFen.View.Wpf
                         j = j + l.Width + i;
                     }
                 }
+
+                this.variableInstance.Clear();
+                this.variableInstance = null;
             }
         }
 
@@ -786,7 +792,7 @@ namespace MivaFen.View.Wpf
                 foreach (EditorSet c in this.urlMap)
                 {
                     this.wrapperSet = c.QuoteContext.VisualRectangle;
-                    PdfVisualAnnotationResizeEventArgs d = new PdfVisualAnnotationResizeEventArgs(this.previousData.QuoteContext, this.wrapperSet, this.wrapperSet);
+                    PdfVisualAnnotationResizeEventArgs d = new PdfVisualAnnotationResizeEventArgs(c.QuoteContext, this.wrapperSet, this.wrapperSet);
                     this.colorPosition.ReduceStub(d);
                     if (!(userDataAvailable && d.AllowHorizontalResize || userDataInitialized && d.AllowVerticalResize))
                     {
@@ -842,8 +848,8 @@ namespace MivaFen.View.Wpf
 
             PdfVisualAnnotationResizeEventArgs f = new PdfVisualAnnotationResizeEventArgs(this.previousData.QuoteContext, this.wrapperSet, this.previousData.QuoteContext.Annotation.VisualRectangle);
             this.colorPosition.ConnectGroup(f);
-            this.wrapperSet = null;
             this.ProcessPath();
+            this.wrapperSet = null;
         }
 
         /// <summary>
@@ -991,7 +997,7 @@ namespace MivaFen.View.Wpf
 
         internal void ReduceStub(double userDataAvailable, double userDataInitialized)
         {
-            this.CloseRegistry(ref userDataAvailable, ref userDataInitialized, true);
+            this.CloseRegistry(ref userDataAvailable, ref userDataInitialized, false);
             bool[] c = this.previousData.CloseRegistry as bool[];
             if (c[0])
             {
@@ -1077,7 +1083,7 @@ namespace MivaFen.View.Wpf
 
         internal void FormatStream(double userDataAvailable, double userDataInitialized)
         {
-            this.CloseRegistry(ref userDataAvailable, ref userDataInitialized, true);
+            this.CloseRegistry(ref userDataAvailable, ref userDataInitialized, false);
             bool[] c = this.previousData.CloseRegistry as bool[];
             if (c[0])
             {
