@@ -229,7 +229,7 @@ namespace MivaFen.View.Wpf
 				}
 				// Places the union so its centre is on the page's vertical centre. Example: page
 				// height 800, group height 200 gives a new top of 300.
-				double newTop = pageCenterY - bounds.Height / 2;
+				double newTop = bounds == null ? 0 : pageCenterY - bounds.Height / 2;
 				foreach (var entry in moveStartRectangles)
 				{
 					DockingPaneManager item = entry.Key;
@@ -270,7 +270,7 @@ namespace MivaFen.View.Wpf
 				}
 				// Example: page width 600, group width 100 gives a new left of 250 for the whole
 				// group.
-				double newLeft = pageCenterX - bounds.Width / 2;
+				double newLeft = bounds == null ? 0 : pageCenterX - bounds.Width / 2;
 				foreach (var entry in moveStartRectangles)
 				{
 					DockingPaneManager item = entry.Key;
@@ -311,8 +311,8 @@ namespace MivaFen.View.Wpf
 						}
 					}
 				}
-				double newLeft = pageCenterX - bounds.Width / 2;
-				double newTop = pageCenterY - bounds.Height / 2;
+				double newLeft = bounds == null ? 0 : pageCenterX - bounds.Width / 2;
+				double newTop = bounds == null ? 0 : pageCenterY - bounds.Height / 2;
 				foreach (var entry in moveStartRectangles)
 				{
 					DockingPaneManager item = entry.Key;
@@ -749,13 +749,13 @@ namespace MivaFen.View.Wpf
 
 		private bool PrepareResize(bool horizontal, bool vertical)
 		{
-			if (resizeStartRectangles == null)
+			if (resizeStartRectangles == null || resizeStartRectangles.Count == 0)
 			{
 				resizeStartRectangles = new Dictionary<DockingPaneManager, PdfVisualRectangle>();
 				foreach (DockingPaneManager item in this.selectedItems)
 				{
 					this.resizeStartRectangle = item.JoinBitmap.VisualRectangle;
-					PdfVisualAnnotationResizeEventArgs args = new PdfVisualAnnotationResizeEventArgs(this.parentAddress.JoinBitmap, this.resizeStartRectangle, this.resizeStartRectangle);
+					PdfVisualAnnotationResizeEventArgs args = new PdfVisualAnnotationResizeEventArgs(item.JoinBitmap, this.resizeStartRectangle, this.resizeStartRectangle);
 					windowID.Detach(args);
 					if ((horizontal && args.AllowHorizontalResize) || (vertical && args.AllowVerticalResize))
 					{
@@ -763,6 +763,7 @@ namespace MivaFen.View.Wpf
 						resizeStartRectangles.Add(item, item.JoinBitmap.Annotation.VisualRectangle);
 					}
 				}
+				this.resizeStartRectangle = null;
 			}
 			return this.resizeStartRectangles.Count != 0;
 		}
@@ -796,9 +797,9 @@ namespace MivaFen.View.Wpf
 			}
 			PdfVisualAnnotationResizeEventArgs args = new PdfVisualAnnotationResizeEventArgs(this.parentAddress.JoinBitmap, this.resizeStartRectangle, this.parentAddress.JoinBitmap.Annotation.VisualRectangle);
 			windowID.FindSolution(args);
+			this.RecordResizeUndo();
 			// Clearing the start rectangle makes the next resize raise the permission event again.
 			this.resizeStartRectangle = null;
-			this.RecordResizeUndo();
 		}
 
 		private void ResizeLeft(double dx)
