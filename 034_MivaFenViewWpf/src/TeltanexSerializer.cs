@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
             double left = rotation.Left;
             double top = rotation.Top;
             double right = rotation.Left + rotation.Width;
-            double bottom = rotation.Top + previousName.Height;
+            double bottom = rotation.Top + rotation.Height;
 
             PdfPoint startPoint = (fontAvailable as PdfVisualLineAnnotation).StartPoint;
             PdfPoint endPoint = (fontAvailable as PdfVisualLineAnnotation).EndPoint;
