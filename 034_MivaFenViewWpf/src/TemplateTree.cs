@@ -148,7 +148,11 @@ namespace MivaFen.View.Wpf
 			DomainProvider renderingTask = (DomainProvider)state;
 			renderingTask.handlerCache -= ChangeWindow;
 
-			nameHandle.Remove(renderingTask.FormatTreeNode.data.HideDeployment);
+			DomainProvider current;
+			if (nameHandle.TryGetValue(renderingTask.FormatTreeNode.data.HideDeployment, out current) && ReferenceEquals(current, renderingTask))
+			{
+				nameHandle.Remove(renderingTask.FormatTreeNode.data.HideDeployment);
+			}
 
 			if (!renderingTask.syncObjectCache)
 			{
