@@ -53,7 +53,13 @@ namespace MivaFen.View.Wpf
 
             CacheEntry entry = new CacheEntry(tile);
             entry.LastAccess = DateTime.Now.Ticks;
-            // Assigning by key replaces an existing entry without disposing the entry it replaces.
+            CacheEntry previous;
+            if (this.entries.TryGetValue(tile.ToggleToolbar, out previous) && !object.ReferenceEquals(previous.Item, tile))
+            {
+                previous.Item.Dispose();
+            }
+
+            // Assigning by key replaces an existing entry, disposing the tile it replaces.
             this.entries[tile.ToggleToolbar] = entry;
 
             if (this.entries.Count > this.capacity)
