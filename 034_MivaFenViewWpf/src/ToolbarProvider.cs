@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
 				int pixelSize = 192;
 				if (screenDpi <= 1.0)
 				{
-					folder = "192dpi";
+					folder = "96dpi";
 					pixelSize = 96;
 				}
 				else if (screenDpi <= 1.5)
@@ -48,11 +48,14 @@ namespace MivaFen.View.Wpf
 				StreamResourceInfo info = Application.GetResourceStream(new System.Uri(String.Format("sources/icons/{1}/db-state-{0}.png.data", parameter, folder)));
 				byte[] buffer = new byte[info.Stream.Length];
 				int count = info.Stream.Read(buffer, 0, buffer.Length);
+				int offset = 0;
+				for (int lines = 0; lines < 2 && offset < count; offset++)
+					if (buffer[offset] == (byte)'\n') lines++;
 				try
 				{
 					WriteableBitmap bitmap = new WriteableBitmap(width, height, pixelSize, pixelSize, PixelFormats.Bgra32, null);
 					bitmap.Lock();
-					Marshal.Copy(buffer, 0, bitmap.BackBuffer, buffer.Length);
+					Marshal.Copy(buffer, offset, bitmap.BackBuffer, Math.Min(count - offset, bitmap.BackBufferStride * height));
 					bitmap.AddDirtyRect(new Int32Rect(0, 0, width, height));
 					bitmap.Unlock();
 					return bitmap;
