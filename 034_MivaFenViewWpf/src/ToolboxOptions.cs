@@ -72,17 +72,18 @@ namespace MivaFen.View.Wpf
 				{
 					long oldestTicks = long.MaxValue;
 					long oldestKey = 0L;
+					bool hasOldest = false;
 					foreach (KeyValuePair<long, ToolboxOptions.CacheEntry> current in this.entries)
 					{
 						if (current.Value.lastUsed < oldestTicks)
 						{
 							oldestTicks = current.Value.lastUsed;
 							oldestKey = current.Key;
+							hasOldest = true;
 						}
 					}
-					// A key of zero or below is never evicted; if such an entry is the oldest,
-					// eviction stops and the count stays above the capacity.
-					if (oldestKey <= 0L)
+					// Eviction stops only when no entry is left to evict.
+					if (!hasOldest)
 					{
 						break;
 					}
