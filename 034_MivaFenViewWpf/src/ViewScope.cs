@@ -60,19 +60,17 @@ namespace MivaFen.View.Wpf
 			set
 			{
 				graphicRendererFactory = value;
-				if (!(tileRenderer != null))
-				{
-					return;
-				}
-				if (graphicRendererFactory != null)
-				{
-					tileRenderer.GraphicRenderer = graphicRendererFactory.CreateRenderer();
-				}
-				else
-				{
-					tileRenderer.GraphicRenderer = null;
-				}
+				graphicRendererChanged = true;
 			}
+		}
+
+		private volatile bool graphicRendererChanged;
+
+		private void ApplyGraphicRenderer()
+		{
+			graphicRendererChanged = false;
+			IGraphicRendererFactory factory = graphicRendererFactory;
+			tileRenderer.GraphicRenderer = ((factory != null) ? factory.CreateRenderer() : null);
 		}
 
 		internal bool IsPaused => isPaused;
@@ -128,8 +126,8 @@ namespace MivaFen.View.Wpf
 
 		internal void RenderingThread()
 		{
-			// Created on the worker thread, so the GraphicRendererFactory setter only reaches the
-			// renderer after this point.
+			// Created on the worker thread; the GraphicRendererFactory value is applied here
+			// before each render.
 			tileRenderer = new PdfTileRenderer(0, 1);
 			tileRenderer.TileRenderingProgress = (TileRenderingProgress)Delegate.Combine(tileRenderer.TileRenderingProgress, new TileRenderingProgress(RenderingProgress));
 			tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
@@ -150,6 +148,10 @@ namespace MivaFen.View.Wpf
 					DomainScope pageInfo = pageRenderData.PrintToolbar[0].ExtractGroup;
 					// Pages with SelectPage set get -1 as background, others 16777215.
 					syncObjectHeader.BackgroundColor = ((!pageInfo.SelectPage) ? 16777215 : (-1));
+					if (graphicRendererChanged)
+					{
+						ApplyGraphicRenderer();
+					}
 					try
 					{
 						tileRenderer.RenderTile(-1, pageRenderData.OrderMenu, new BoundingBox(pageInfo.SelectEmulator, pageInfo.SplitWindow, pageInfo.SelectEmulator + pageInfo.AllocateContext, pageInfo.SplitWindow + pageInfo.QuoteXmlFile), pageInfo.CleanDirectory, pageInfo.CopyDockingPane, pageRenderData.AddRegistry[0], pageRenderData.AddRegistry[1], pageRenderData.AddRegistry[2] - pageRenderData.AddRegistry[0], pageRenderData.AddRegistry[3] - pageRenderData.AddRegistry[1], pageRenderData.AttachAssistant, pageRenderData.AttachFunction, pageRenderData.BatchBuildProject, syncObjectHeader);
