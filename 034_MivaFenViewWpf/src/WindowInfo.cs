@@ -83,6 +83,11 @@ namespace MivaFen.View.Wpf
             StoreProvider wrapper = new StoreProvider(image);
             wrapper.m_lTimestamp = DateTime.Now.Ticks;
 
+            StoreProvider existing;
+            if (this.m_PictureCache.TryGetValue(image.ClearProject, out existing) && !object.ReferenceEquals(existing.Image, image)) {
+                existing.Image.Dispose();
+            }
+
             this.m_PictureCache[image.ClearProject] = wrapper;
 
             if (this.m_PictureCache.Count > this.m_iPictureSize)
@@ -101,10 +106,9 @@ namespace MivaFen.View.Wpf
                         }
                     }
 
-                    // A key of 0 means nothing was found, and the loop stops so it cannot spin
-                    // forever. The side effect is that a tile whose key really is 0 can never be
-                    // evicted here.
-                    if (lKeyToRemove > 0)
+                    // A key that is not in the cache means nothing was found, and the loop stops
+                    // so it cannot spin forever.
+                    if (this.m_PictureCache.ContainsKey(lKeyToRemove))
                     {
                         ConditionScope tileToDispose = this.m_PictureCache[lKeyToRemove].Image;
                         tileToDispose.Dispose();
