@@ -102,9 +102,17 @@ namespace MivaFen.View.Wpf
         
         public override void CopyPixels(Int32Rect sourceRect, Array pixels, int stride, int offset)
         {
-            // Copies the whole buffer at four bytes per int, e.g. 5000 ints give 20000 bytes,
-            // written starting at offset.
-            Buffer.BlockCopy(m_data, 0, pixels, offset, m_data.Length * 4);
+            // Copies the requested rectangle row by row at four bytes per int, each row
+            // written stride bytes after the previous one, starting at offset.
+            if (sourceRect.IsEmpty)
+            {
+                sourceRect = new Int32Rect(0, 0, m_width, m_height);
+            }
+            for (int row = 0; row < sourceRect.Height; row++)
+            {
+                Buffer.BlockCopy(m_data, ((sourceRect.Y + row) * m_width + sourceRect.X) * 4,
+                    pixels, offset + row * stride, sourceRect.Width * 4);
+            }
         }
 
         #endregion
