@@ -438,6 +438,7 @@ namespace MivaFen.View.Wpf
 			StreamWriter writer = new StreamWriter(path);
 			try
 			{
+				this.ProcessSelection(writer);
 				writer.Flush();
 			}
 			finally
