@@ -28,9 +28,10 @@ namespace MivaFen.View.Wpf
                     int[] originalBounds = paint.AvailableImage.ConnectPath;
                     for (int i = 0; i < originalBounds.Length; i++)
                     {
-                        // Masks each entry in place in the caller's array. For example, 0xFFFFFFFF
-                        // becomes 0x40FFFFFF.
-                        originalBounds[i] = originalBounds[i] & 0x40FFFFFF;
+                        // Sets the alpha of each entry that is not fully transparent to 0x40 in place in the
+                        // caller's array. For example, 0xFFFFFFFF and 0x80FFFFFF become 0x40FFFFFF, and 0 stays 0.
+                        if ((originalBounds[i] & unchecked((int)0xFF000000)) != 0)
+                            originalBounds[i] = (originalBounds[i] & 0x00FFFFFF) | 0x40000000;
                     }
                 }
             }
