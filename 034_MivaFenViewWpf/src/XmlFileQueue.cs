@@ -112,8 +112,8 @@ namespace MivaFen.View.Wpf
 			DockingPaneManager xmlFile = this.pathDisposed as DockingPaneManager;
 
 			// Form fields follow ShowFormFields and every other annotation follows
-			// ShowAnnotations; a hidden control stays hidden here even when the flag is later
-			// turned on.
+			// ShowAnnotations; a hidden control is shown again here when its flag is turned
+			// back on.
 			if (xmlFile is AddinEditor)
 			{
 				if (!xmlFile.AllocateServer.ShowFormFields)
@@ -128,8 +128,11 @@ namespace MivaFen.View.Wpf
 				if (!xmlFile.AllocateServer.ShowAnnotations)
 				{
 					this.Visibility = Visibility.Hidden;
+					return;
 				}
 			}
+
+			this.Visibility = Visibility.Visible;
 		}
 
 		/// <summary>
