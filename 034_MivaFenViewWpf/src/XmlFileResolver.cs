@@ -155,15 +155,18 @@ internal class XmlFileResolver
                     // were.
                     var index = request.HideActivity.Annotations.IndexOf(request.BatchBuildForm);
 
-                    rendererSettings.InternalContext.Data = request.Build.ChangeGroup[2 * index];
-
-                    var renderList = renderer.ConvertAnnotationToRenderList(request.HideActivity.Annotations[index], rendererSettings, 0);
-
-                    if (request.Build.ChangeGroup[(2 * index) + 1] is not null)
+                    if (index >= 0)
                     {
-                        rendererSettings.InternalContext.Data = request.Build.ChangeGroup[(2 * index) + 1];
+                        rendererSettings.InternalContext.Data = request.Build.ChangeGroup[2 * index];
 
-                        var renderList1 = renderer.ConvertAnnotationToRenderList(request.HideActivity.Annotations[index], rendererSettings, 1);
+                        var renderList = renderer.ConvertAnnotationToRenderList(request.HideActivity.Annotations[index], rendererSettings, 0);
+
+                        if (request.Build.ChangeGroup[(2 * index) + 1] is not null)
+                        {
+                            rendererSettings.InternalContext.Data = request.Build.ChangeGroup[(2 * index) + 1];
+
+                            var renderList1 = renderer.ConvertAnnotationToRenderList(request.HideActivity.Annotations[index], rendererSettings, 1);
+                        }
                     }
                 }
 
