@@ -79,6 +79,7 @@ namespace MivaFen.View.Wpf
         internal override void UncheckAssembly()
         {
             this.SaveTemplate(false);
+            this.Visibility = Visibility.Visible;
             AspectLoader annotationContainer = this.reasonCount as AspectLoader;
             if (annotationContainer is PackageAttribute)
             {
