@@ -157,7 +157,9 @@ namespace MivaFen.View.Xamarin.Mac
         {
             DatabaseScope tileWorker = (DatabaseScope)state;
             tileWorker.uriAvailable -= new SendOrPostCallback(SearchRegistry);
-            bool ignore = tileWorkers.Remove(tileWorker.PublishCommand.messageList.SortDisk);
+            int tileId = tileWorker.PublishCommand.messageList.SortDisk;
+            DatabaseScope current;
+            bool ignore = tileWorkers.TryGetValue(tileId, out current) && current == tileWorker && tileWorkers.Remove(tileId);
 
             // Only renders that were not cancelled reach the cache and the owner; cancelled images
             // are disposed.
