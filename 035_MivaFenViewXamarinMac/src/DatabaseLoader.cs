@@ -141,7 +141,10 @@ namespace MivaFen.View.Xamarin.Mac
             WindowService wi = (WindowService)state;
 
             wi.firstLock -= RemoveActivity;
-            bool xx = tasks.Remove(wi.AddForm.activeWrapper.RebuildIcon);
+            WindowService current;
+            bool xx = tasks.TryGetValue(wi.AddForm.activeWrapper.RebuildIcon, out current)
+                && ReferenceEquals(current, wi)
+                && tasks.Remove(wi.AddForm.activeWrapper.RebuildIcon);
 
             // Cancelled results are released instead of being cached or drawn.
             if (!wi.colorHandle)
