@@ -129,7 +129,10 @@ namespace MivaFen.View.Xamarin.Mac
 			FormStream cfParam = (FormStream)state;
 			cfParam.valuesList -= UnregisterView;
 
-			activeRenderers.Remove(cfParam.BatchBuildTemplate.messageToken.DisableNetwork);
+			int tileKey = cfParam.BatchBuildTemplate.messageToken.DisableNetwork;
+			FormStream current;
+			if (activeRenderers.TryGetValue(tileKey, out current) && ReferenceEquals(current, cfParam))
+				activeRenderers.Remove(tileKey);
 
 			if (!cfParam.dataList)
 			{
