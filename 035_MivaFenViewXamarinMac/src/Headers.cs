@@ -143,7 +143,8 @@ namespace MivaFen.View.Xamarin.Mac
             AddinSite renderTask = (AddinSite)state;
 
             renderTask.previousUri -= new SendOrPostCallback(this.DisposeResource);          
-            bool removed = this.renderTasks.Remove(renderTask.SelectBookmark.urlID.SaveNetwork);
+            AddinSite mappedTask;
+            bool removed = this.renderTasks.TryGetValue(renderTask.SelectBookmark.urlID.SaveNetwork, out mappedTask) && mappedTask == renderTask && this.renderTasks.Remove(renderTask.SelectBookmark.urlID.SaveNetwork);
 
             if (renderTask.activeUrl == false)
             {               
