@@ -180,10 +180,10 @@ namespace MivaFen.View
 				if (dictionary.ContainsKey(viewer))
 				{
 					bool removedViewer = dictionary.Remove(viewer);
-					noViewersLeft = (dictionary.Count == 0);
 				}
+				noViewersLeft = (dictionary.Count == 0);
 			}
-			// Also true when the page or viewer was never registered, so a pending parse is then
+			// Also true when the page was never registered, so a pending parse is then
 			// cancelled regardless.
 			if (noViewersLeft)
 			{
