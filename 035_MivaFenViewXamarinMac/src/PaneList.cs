@@ -1056,7 +1056,9 @@ namespace MivaFen.View.Xamarin.Mac {
 				
 			// Removal comes before the count check below so the last finishing operation sees an
 			// empty dictionary.
-			bool removed = operations.Remove(operation.DisableComponent.messageCount.ClearMenu);
+			int key = operation.DisableComponent.messageCount.ClearMenu;
+			AddinContext current;
+			bool removed = operations.TryGetValue(key, out current) && current == operation && operations.Remove(key);
 				
 			// A cancelled tile is disposed, not cached, so partly rendered data is never shown.
 			if (!operation.versionPosition)
