@@ -127,7 +127,9 @@ namespace MivaFen.View.Xamarin.Mac
 			QueueContext drawingAction = (QueueContext)state;
 
 			drawingAction.PostCallback -= new SendOrPostCallback(CI_RenderTileCompleted);
-			bool removed = _pendingDrawingActions.Remove(drawingAction.DrawingActionData.blockInfo.BlockIdentifier);
+			int blockIdentifier = drawingAction.DrawingActionData.blockInfo.BlockIdentifier;
+			QueueContext currentAction;
+			bool removed = _pendingDrawingActions.TryGetValue(blockIdentifier, out currentAction) && ReferenceEquals(currentAction, drawingAction) && _pendingDrawingActions.Remove(blockIdentifier);
 
 			if (!drawingAction.CancelRendering)
 			{
