@@ -150,7 +150,9 @@ namespace MivaFen.View.Xamarin.Mac
 		{
 			MenuSet imageRenderer = (MenuSet)owner;
 			imageRenderer.rootMessage -= new SendOrPostCallback(ToggleNode);
-			bool flag = m_tileRenderTasks.Remove(imageRenderer.DeleteOptions.addressDisposed.PublishVector);
+			int taskKey = imageRenderer.DeleteOptions.addressDisposed.PublishVector;
+			MenuSet registered;
+			bool flag = m_tileRenderTasks.TryGetValue(taskKey, out registered) && ReferenceEquals(registered, imageRenderer) && m_tileRenderTasks.Remove(taskKey);
 			if(!imageRenderer.nextOptions)
 			{
 				m_tileCache.PrintBookmark(imageRenderer.DeleteOptions);
