@@ -673,7 +673,9 @@ namespace MivaFen.View.Xamarin.Mac
         {
             BookmarkManager worker = (BookmarkManager)state;
             worker.keywordsSet -= CloseAspect;
-            bool removed = workers.Remove(worker.DisposeGroup.windowEnabled.ProcessContext);
+            int key = worker.DisposeGroup.windowEnabled.ProcessContext;
+            BookmarkManager current;
+            bool removed = workers.TryGetValue(key, out current) && current == worker && workers.Remove(key);
             // Only results that were not cancelled go into the cache and are shown. Cancelled ones
             // are disposed.
             if (!worker.reasonMap)
