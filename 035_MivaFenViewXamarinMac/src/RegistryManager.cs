@@ -126,7 +126,9 @@ namespace MivaFen.View.Xamarin.Mac
         {
             ServerResolver resolver = (ServerResolver)result;
             resolver.lastTimer -= new SendOrPostCallback(DoDrawBitmapTile);
-            bool successfulRemove = this.renderTasks.Remove(resolver.BuildDirectory.managerAvailable.DetachProcess);
+            int tileKey = resolver.BuildDirectory.managerAvailable.DetachProcess;
+            ServerResolver currentResolver;
+            bool successfulRemove = this.renderTasks.TryGetValue(tileKey, out currentResolver) && currentResolver == resolver && this.renderTasks.Remove(tileKey);
             if (!resolver.messageToken)
             {
                 this.tileCache.OpenDialog(resolver.BuildDirectory);
