@@ -116,7 +116,9 @@ namespace MivaFen.View.Xamarin.Mac
         {
             TileRenderThread thread = (TileRenderThread)state;
             thread.responseCallBack -= OnTileRendered;
-            m_tileThreads.Remove(thread.Tile.tileInfo.ExitToolbox);
+            TileRenderThread current;
+            if (m_tileThreads.TryGetValue(thread.Tile.tileInfo.ExitToolbox, out current) && current == thread)
+                m_tileThreads.Remove(thread.Tile.tileInfo.ExitToolbox);
             if (!thread.aborted)
             {
                 m_tilesCache.Add(thread.Tile);
