@@ -164,7 +164,12 @@ namespace MivaFen.View.Xamarin.Mac
             // This runs on the view's context, because the provider posts completion through it.
             provider.Completed -= PostCompleted;
 
-            this.providers.Remove(provider.Tile.tileIndex.Key);
+            RenderTileProvider current;
+
+            if (this.providers.TryGetValue(provider.Tile.tileIndex.Key, out current) && current == provider)
+            {
+                this.providers.Remove(provider.Tile.tileIndex.Key);
+            }
 
             // Tiles from stopped providers are disposed instead of cached.
             if (!provider.stopped)
