@@ -87,7 +87,7 @@ namespace MivaFen.View.Xamarin.Mac
             {
                 interW = width;
                 if (left - x + interW > w)
-                    interW = width - (left - x);
+                    interW = w - (left - x);
             }
 
             if (top < y)
@@ -100,7 +100,7 @@ namespace MivaFen.View.Xamarin.Mac
             {
                 interH = height;
                 if (top - y + interH > h)
-                    interH = height - (top - y);
+                    interH = h - (top - y);
             }
 
             visibleRatio = (interW * interH) / (width * height);
