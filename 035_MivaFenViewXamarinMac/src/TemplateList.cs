@@ -182,7 +182,11 @@ namespace MivaFen.View.Xamarin.Mac
 			DomainTable renderTask = (DomainTable)state;
 			DomainTable domainTable = renderTask;
 			domainTable.namesID = (SendOrPostCallback)Delegate.Remove(domainTable.namesID, new SendOrPostCallback(this.ListAssistant));
-			this.pendingRenders.Remove(renderTask.SortMethod.rootVersion.HideResource);
+			DomainTable pendingTask;
+			if (this.pendingRenders.TryGetValue(renderTask.SortMethod.rootVersion.HideResource, out pendingTask) && pendingTask == renderTask)
+			{
+				this.pendingRenders.Remove(renderTask.SortMethod.rootVersion.HideResource);
+			}
 			if (!renderTask.captionInstance)
 			{
 				this.imageCache.ExitQueue(renderTask.SortMethod);
