@@ -110,7 +110,11 @@ namespace MivaFen.View.Xamarin.Mac
         {
             TileRenderJob job = (TileRenderJob)state;
             job.Completed -= OnTileRendered;
-            jobs.Remove(job.TileImage.Tile.Key);
+            TileRenderJob current;
+            if (jobs.TryGetValue(job.TileImage.Tile.Key, out current) && current == job)
+            {
+                jobs.Remove(job.TileImage.Tile.Key);
+            }
             if (!job.Cancelled)
             {
                 tileCache.Add(job.TileImage);
