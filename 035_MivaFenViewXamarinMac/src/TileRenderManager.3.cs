@@ -160,9 +160,13 @@ namespace MivaFen.View.Xamarin.Mac
         {
             TileRenderJob job = (TileRenderJob)userState;
             job.completed -= new SendOrPostCallback(this.OnRenderCompleted);
-            // Removed by key, so a completion from a job that was replaced under the same key also
-            // removes the newer job.
-            this.renderJobs.Remove(job.RenderedTile.tile.Key);
+            // Removed only if still registered, so a completion from a job that was replaced under
+            // the same key leaves the newer job in place.
+            TileRenderJob registeredJob;
+            if (this.renderJobs.TryGetValue(job.RenderedTile.tile.Key, out registeredJob) && registeredJob == job)
+            {
+                this.renderJobs.Remove(job.RenderedTile.tile.Key);
+            }
             if (!(job.isCanceled))
             {
                 this.cache.Add(job.RenderedTile);
