@@ -130,7 +130,8 @@ namespace MivaFen.View.Xamarin.Mac
       TileRenderJob rer = (TileRenderJob)tile;
 
       rer.completed -= this.OnTileRendered;
-      bool removed = this.renderers.Remove(rer.Tile.tileInfo.Key);
+      TileRenderJob current;
+      bool removed = this.renderers.TryGetValue(rer.Tile.tileInfo.Key, out current) && current == rer && this.renderers.Remove(rer.Tile.tileInfo.Key);
 
       if (!rer.canceled)
       {
