@@ -151,7 +151,9 @@ namespace MivaFen.View.Xamarin.Mac
             TileRenderTask renderTask = (TileRenderTask)parameter;
             renderTask.RenderBufferWorkComplete -= RenderTaskFinished;
 
-            m_renderTasks.Remove(renderTask.RenderPane.tileInfo.Key);
+            TileRenderTask registeredTask;
+            if (m_renderTasks.TryGetValue(renderTask.RenderPane.tileInfo.Key, out registeredTask) && registeredTask == renderTask)
+                m_renderTasks.Remove(renderTask.RenderPane.tileInfo.Key);
 
             if (renderTask.IsCancel == false)
             {
