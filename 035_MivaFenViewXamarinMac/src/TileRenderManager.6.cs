@@ -93,9 +93,9 @@ namespace MivaFen.View.Xamarin.Mac
 				if (this.renderTasks.ContainsKey(tile.Key))
 				{
 					TileRenderTask pendingTask = this.renderTasks[tile.Key];
-					// A pending task at the current zoom is kept, so repeated requests do not
-					// queue duplicates.
-					if (pendingTask.Bitmap.Zoom != zoomLevel)
+					// A pending, uncancelled task at the current zoom is kept, so repeated requests
+					// do not queue duplicates.
+					if (pendingTask.Cancelled || pendingTask.Bitmap.Zoom != zoomLevel)
 					{
 						pendingTask.Cancel();
 						this.renderTasks.Remove(tile.Key);
@@ -133,14 +133,18 @@ namespace MivaFen.View.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Runs on the view's synchronization context; the task is always removed from the table,
-		/// cancelled or not.
+		/// Runs on the view's synchronization context; the task is removed from the table, cancelled
+		/// or not, unless a newer task has replaced it there.
 		/// </summary>
 		private void OnTileRendered(object state)
 		{
 			TileRenderTask renderTask = (TileRenderTask)state;
 			renderTask.Completed -= new SendOrPostCallback(OnTileRendered);
-			this.renderTasks.Remove(renderTask.Bitmap.Tile.Key);
+			TileRenderTask current;
+			if (this.renderTasks.TryGetValue(renderTask.Bitmap.Tile.Key, out current) && current == renderTask)
+			{
+				this.renderTasks.Remove(renderTask.Bitmap.Tile.Key);
+			}
 			if (!renderTask.Cancelled)
 			{
 				this.bitmapCache.Add(renderTask.Bitmap);
