@@ -84,14 +84,14 @@ namespace MivaFen.View.Xamarin.Mac
 		{
 			double zoom = view.RemoveTextFile;
 			TileBitmap bitmap = bitmapCache.Get(tile.Key, zoom, true);
-			// A worker for another zoom is cancelled and replaced; one already at this zoom is
-			// left running.
+			// A worker for another zoom is cancelled and replaced, as is one already cancelled;
+			// one still running at this zoom is left running.
 			if (bitmap == null || bitmap.Zoom != zoom)
 			{
 				if (workers.ContainsKey(tile.Key))
 				{
 					TileRenderWorker worker = workers[tile.Key];
-					if (worker.Bitmap.Zoom != zoom)
+					if (worker.Bitmap.Zoom != zoom || worker.Cancelled)
 					{
 						worker.Cancel();
 						workers.Remove(tile.Key);
@@ -130,7 +130,11 @@ namespace MivaFen.View.Xamarin.Mac
 		{
 			TileRenderWorker worker = (TileRenderWorker)state;
 			worker.Completed -= OnTileRendered;
-			workers.Remove(worker.Bitmap.Tile.Key);
+			TileRenderWorker current;
+			if (workers.TryGetValue(worker.Bitmap.Tile.Key, out current) && current == worker)
+			{
+				workers.Remove(worker.Bitmap.Tile.Key);
+			}
 			if (!worker.Cancelled)
 			{
 				bitmapCache.Add(worker.Bitmap);
