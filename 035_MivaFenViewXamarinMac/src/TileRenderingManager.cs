@@ -131,7 +131,11 @@ namespace MivaFen.View.Xamarin.Mac
         {
             TileRenderingContext renderingContext = (TileRenderingContext)state;
             renderingContext.renderingCompleted -= new SendOrPostCallback(this.OnTileRendered);
-            this.renderingContexts.Remove(renderingContext.TileImage.tile.TileId);
+            TileRenderingContext currentContext;
+            if (this.renderingContexts.TryGetValue(renderingContext.TileImage.tile.TileId, out currentContext) && currentContext == renderingContext)
+            {
+                this.renderingContexts.Remove(renderingContext.TileImage.tile.TileId);
+            }
             if (!renderingContext.cancelled)
             {
                 this.tileImageCache.AddTileImage(renderingContext.TileImage);
