@@ -45,9 +45,9 @@ namespace MivaFen.Actions
 						action = PdfAction.CreateAction(cosAction, processedActions);
 					}
 
-					// Non-dictionary entries are skipped, so the index can be ahead of the
-					// collection's count; the base insert avoids writing to the array being read.
-					base.InsertItem(i, action);
+					// Non-dictionary entries are skipped, so the action is appended at the end of
+					// the collection; the base insert avoids writing to the array being read.
+					base.InsertItem(Count, action);
 				}
 			}
 		}
@@ -74,7 +74,16 @@ namespace MivaFen.Actions
 
 		protected override void SetItem(int index, PdfAction action)
 		{
+			PdfAction oldAction = this[index];
+
 			base.SetItem(index, action);
+
+			int cosIndex = cosActions.IndexOf(oldAction.CosAction);
+
+			if (cosIndex != -1)
+			{
+				cosActions[cosIndex] = action.CosAction;
+			}
 		}
 
 		protected override void RemoveItem(int index)
