@@ -34,7 +34,7 @@ namespace MivaFen.Actions
 				{
 					// The text is stored as UTF-16 big-endian after the FE FF byte order mark, so
 					// readers detect the encoding.
-					byte[] scriptTextBytes = Encoding.BigEndianUnicode.GetBytes("\xFE\xFF" + scriptText);
+					byte[] scriptTextBytes = Encoding.BigEndianUnicode.GetBytes("\uFEFF" + scriptText);
 
 					// Scripts over 64 encoded bytes are compressed with Flate; shorter ones stay
 					// uncompressed to avoid the filter overhead.
@@ -82,7 +82,7 @@ namespace MivaFen.Actions
 					CosAction[PdfNames.JS] = script;
 				}
 
-				byte[] scriptTextBytes = Encoding.BigEndianUnicode.GetBytes("\xFE\xFF" + value);
+				byte[] scriptTextBytes = Encoding.BigEndianUnicode.GetBytes("\uFEFF" + value);
 
 				if (scriptTextBytes.Length > 64)
 				{
