@@ -240,8 +240,8 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // An absent key reads as true.
-                return Dictionary.GetBoolean(StringResources.GetString(485258), true);
+                // An absent key reads as false.
+                return Dictionary.GetBoolean(StringResources.GetString(485258), false);
             }
             set
             {
