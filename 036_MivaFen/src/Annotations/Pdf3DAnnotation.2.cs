@@ -145,7 +145,7 @@ namespace MivaFen.Annotations
                     if (nodeDictionary != null)
                     {
                         Pdf3DNode node = new Pdf3DNode(nodeDictionary);
-                        Add(node);
+                        Items.Add(node);
                     }
                     i++;
                 }
@@ -229,7 +229,7 @@ namespace MivaFen.Annotations
         public Pdf3DProjection()
         {
             dictionary = new PdfCosDictionaryContainer();
-            dictionary[PdfNames.Subtype] = new PdfCosString(ActivatorEditor.ConnectActivity(1546));
+            dictionary[PdfNames.Subtype] = new PdfCosName(ActivatorEditor.ConnectActivity(1546));
             dictionary[PdfNames.CS] = new PdfCosName(ActivatorEditor.ConnectActivity(646501));
             dictionary[PdfNames.FOV] = new PdfCosNumber(90d);
         }
