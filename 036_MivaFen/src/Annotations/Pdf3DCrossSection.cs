@@ -147,9 +147,9 @@ namespace MivaFen.Annotations
                         }
                         else
                         {
-                            // The cast needs a boxed double. A boxed int such as 90 rather than
-                            // 90.0 throws InvalidCastException.
-                            baseOrientation.Add(new Core.Cos.PdfCosNumber((double)value[i]));
+                            // Any boxed numeric type is accepted, for example 90 as well as
+                            // 90.0.
+                            baseOrientation.Add(new Core.Cos.PdfCosNumber(Convert.ToDouble(value[i])));
                         }
                     }
 
