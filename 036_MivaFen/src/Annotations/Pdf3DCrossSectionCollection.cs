@@ -37,9 +37,9 @@ namespace MivaFen.Annotations
                     if (dictItem != null)
                     {
                         Pdf3DCrossSection cSection = new Pdf3DCrossSection(dictItem);
-                        // Add goes through InsertItem, which finds the dictionary already in the
-                        // array and so does not insert it again.
-                        Add(cSection);
+                        // The base insert is used directly, because InsertItem would find the
+                        // dictionary already in the array and skip it.
+                        base.InsertItem(Count, cSection);
                     }
                 }
             }
@@ -61,7 +61,7 @@ namespace MivaFen.Annotations
             if (cSecitons == null)
             {
                 cSecitons = new Core.Cos.PdfCosArray();
-                dictionary[PdfNames.Saturation] = cSecitons;
+                dictionary[PdfNames.SA] = cSecitons;
             }
 
             // An item whose dictionary is already in the array is ignored without error and is
