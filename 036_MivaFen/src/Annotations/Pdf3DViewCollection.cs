@@ -30,9 +30,9 @@ namespace MivaFen.Annotations
                 if (dictionary != null)
                 {
                     Pdf3DView result = new Pdf3DView(dictionary);
-                    // Add goes through InsertItem below, which acts only when the view's
-                    // dictionary is not already in the array.
-                    this.Add(result);
+                    // The view is added to the inner list directly, since its dictionary is
+                    // already in the array.
+                    this.Items.Add(result);
                 }
             }
         }
