@@ -136,7 +136,7 @@ namespace MivaFen.Annotations
                 resources[PdfNames.ExtGState] = extGStates;
                 // This operator is written first in the content, so the opacity applies to
                 // everything drawn after it.
-                action = "GS0 gs\r\n";
+                action = "/GS0 gs\r\n";
             }
 
             stream[PdfNames.Resources] = resources;
