@@ -117,7 +117,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary extGStates = new PdfCosDictionary();
                 extGStates["GS0"] = dict;
                 resources[PdfNames.ExtGState] = extGStates;
-                action = "GS0 gs\r\n";
+                action = "/GS0 gs\r\n";
             }
 
             stream[PdfNames.Resources] = resources;
