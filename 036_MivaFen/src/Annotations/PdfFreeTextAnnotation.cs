@@ -289,7 +289,7 @@ namespace MivaFen.Annotations
 							Boolean result1 = Double.TryParse(parts[k - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out value1);
 							textColor = new PdfGrayColor(value1);
 						}
-						else if (instruction == "r")
+						else if (instruction == "rg")
 						{
 							Double value1;
 							Boolean result1 = Double.TryParse(parts[k - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out value1);
@@ -681,7 +681,7 @@ namespace MivaFen.Annotations
 				// These numbers are offsets from the previous line start, so the x already used is
 				// subtracted. Example: two left-to-right lines at x 2 give 2 then 0.
 				PdfStreamWriter.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { x - lastWidth, y });
-				PdfStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "Tj\r\n");
+				PdfStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "Td\r\n");
 				lines[k].DrawTo(appearance.Graphics.ContentStream.InternalStream, appearance.Graphics.GraphicsState, appearance.Graphics.Resources, 0);
 
 				lastWidth = x;
