@@ -178,11 +178,15 @@ namespace MivaFen.Annotations
                 PdfPoint[][] inkPoints = this.Points;
 
                 // Points returns null when the ink list is missing or empty, and a stroke entry
-                // that is not an array stays null inside the result; the loops below assume
-                // neither case occurs.
+                // that is not an array stays null inside the result; both cases are skipped.
+                if (inkPoints == null)
+                {
+                    return;
+                }
+
                 for (int i = 0; i < inkPoints.Length; i++)
                 {
-                    for (int j = 0; j < inkPoints[i].Length; j++)
+                    for (int j = 0; inkPoints[i] != null && j < inkPoints[i].Length; j++)
                     {
                         inkPoints[i][j].X = inkPoints[i][j].X + dx;
                         inkPoints[i][j].Y = inkPoints[i][j].Y + dy;
@@ -449,9 +453,9 @@ namespace MivaFen.Annotations
             // Stroking operators and paths are written only when the border has a colour and a
             // positive width; otherwise the stream keeps only the header and, for quarter turns,
             // the scaling.
-            double penWidth = _ink.Width;
+            double penWidth = (_ink != null) ? _ink.Width : 0;
 
-            if (_ink.Color != null && penWidth > 0)
+            if (_ink != null && _ink.Color != null && penWidth > 0)
             {
                 int penLength = _ink.Color.ConnectMemory(doubleBuffer, 0);
                 
@@ -563,7 +567,7 @@ namespace MivaFen.Annotations
             base.WriteXFDFAttributes(xtw);
 
 
-            PdfColor strokeColor = _ink.Color;
+            PdfColor strokeColor = (_ink != null) ? _ink.Color : null;
 
             if (strokeColor != null)
             {
@@ -571,9 +575,12 @@ namespace MivaFen.Annotations
             }
 
 
-            // The width is always written, even when no colour is present, using the invariant
-            // culture so the decimal separator does not change with locale.
-            xtw.WriteAttributeString(ActivatorEditor.ConnectActivity(78178), string.Format(CultureInfo.InvariantCulture, ActivatorEditor.ConnectActivity(645697), _ink.Width));
+            // The width is written whenever a border exists, even when no colour is present, using
+            // the invariant culture so the decimal separator does not change with locale.
+            if (_ink != null)
+            {
+                xtw.WriteAttributeString(ActivatorEditor.ConnectActivity(78178), string.Format(CultureInfo.InvariantCulture, ActivatorEditor.ConnectActivity(645697), _ink.Width));
+            }
         }
 
         protected override void WriteXFDFChildNodes(XmlWriter xtw, int pageNumber)
@@ -622,6 +629,11 @@ namespace MivaFen.Annotations
             string strokeColor;
             if (xmlNode.Attributes.TryGetValue(xmlNameCache.GetName(ActivatorEditor.ConnectActivity(645686)), out strokeColor))
             {
+                if (_ink == null)
+                {
+                    _ink = new PdfAnnotationBorder();
+                    _ink.SelectSolution = this;
+                }
                 _ink.Color = PdfRgbColor.RemoveAssistant(strokeColor);
             }
 
@@ -631,6 +643,11 @@ namespace MivaFen.Annotations
                 // If the width fails to parse, dWidth is 0, which turns off stroking in the
                 // appearance.
                 double.TryParse(width, NumberStyles.Float, CultureInfo.InvariantCulture, out dWidth);
+                if (_ink == null)
+                {
+                    _ink = new PdfAnnotationBorder();
+                    _ink.SelectSolution = this;
+                }
                 _ink.Width = dWidth;
             }
 
