@@ -35,8 +35,8 @@ namespace MivaFen.Annotations
 		}
 
 		/// <summary>
-		/// Used when loading an existing annotation. annotBorder is created only if /BS or /C
-		/// exists, so later code that reads annotBorder.Width needs one of them.
+		/// Used when loading an existing annotation. annotBorder is read from /BS when it exists,
+		/// otherwise a default border is created.
 		/// </summary>
 		internal PdfLineAnnotation(PdfCosDictionary parentCrossReferenceTableEntry)
 			: base(parentCrossReferenceTableEntry)
@@ -46,6 +46,11 @@ namespace MivaFen.Annotations
 			if (bsDictionary != null || parentCrossReferenceTableEntry[PdfNames.C] != null)
 			{
 				annotBorder = (bsDictionary != null) ? new PdfAnnotationBorder(bsDictionary) : new PdfAnnotationBorder();
+				annotBorder.Annotation = this;
+			}
+			else
+			{
+				annotBorder = new PdfAnnotationBorder();
 				annotBorder.Annotation = this;
 			}
 		}
@@ -548,8 +553,8 @@ namespace MivaFen.Annotations
 				annHeight = stdRect.Width;
 				double kx = stdRect.Width / annWidth;
 				double ky = stdRect.Height / annHeight;
-				PdfContentWriter.WriteNumbers(formStream.InternalStream, new double[] { ky, 0, 0, kx });
-				PdfContentWriter.WriteString(formStream.InternalStream, "q\n");
+				PdfContentWriter.WriteNumbers(formStream.InternalStream, new double[] { ky, 0, 0, kx, 0, 0 });
+				PdfContentWriter.WriteString(formStream.InternalStream, "cm\n");
 			}
 
 			double[] bbox = new double[] { 0, 0, annWidth, annHeight };
@@ -560,8 +565,8 @@ namespace MivaFen.Annotations
 
 			double lineWidth = annotBorder.Width;
 			// The index is built from two flags. Stroke adds 2 and fill adds 1, so 0 = no paint, 1
-			// = "B", 2 = "b", 3 = "f".
-			string[] fillingMethods = { "", "B", "b", "f" };
+			// = "f", 2 = "S", 3 = "B".
+			string[] fillingMethods = { "", "f", "S", "B" };
 			int fillingType = 0;
 			int strokeColorLength;
 			// A zero-width border writes no stroke colour, so fillingType stays 0 or 1 in that
