@@ -349,11 +349,9 @@ namespace MivaFen.Annotations
 							dashPattern = new double[] { 3 * borderWidth, 3 * borderWidth };
 						}
 
-						os.WriteOperatorLine("[]");
-						os.WriteOperatorLine("d");
-
+						os.WriteOperatorLine("[");
 						os.Write(dashPattern);
-						os.WriteOperatorLine("{0} d");
+						os.WriteOperatorLine("] 0 d");
 					}
 
 					// The rectangle is inset by half the border width so the stroke stays inside
@@ -713,9 +711,24 @@ namespace MivaFen.Annotations
 					if (xfdfNode.ChildNodes[i].ChildNodes.Count > 0)
 					{
 						PdfCosObject pdfCosDestination = GetDestination(xfdfNode.ChildNodes[i].ChildNodes[0], nameCache);
-						// The destination is written straight into the dictionary, and an action
+						// The destination is set through the Destination setter, and an action
 						// that follows in the XML clears it through the Action setter.
-						_cosDictionary[PdfNames.Dest] = pdfCosDestination;
+						PdfCosArray destArray = pdfCosDestination as PdfCosArray;
+
+						if (destArray != null)
+						{
+							Destination = new PdfPageNumberDestination(destArray);
+						}
+						else if (pdfCosDestination != null)
+						{
+							PdfNamedDestination namedDestination = new PdfNamedDestination();
+							namedDestination.CosObject = pdfCosDestination;
+							Destination = namedDestination;
+						}
+						else
+						{
+							Destination = null;
+						}
 					}
 				}
 
