@@ -323,7 +323,7 @@ namespace MivaFen.Annotations
 				double nScaleX = rect.Width / width;
 				double nScaleY = rect.Height / height;
 				cosStream.InternalStream.SyncStream(nScaleY, 0, 0, nScaleX);
-				cosStream.InternalStream.PluginSelection("q\n");
+				cosStream.InternalStream.PluginSelection("0 0 cm\n");
 			}
 			double[] bBox = new double[] { 0, 0, width, height };
 			cosStream[PdfNames.BBox] = new PdfCosArray(bBox);
@@ -331,7 +331,7 @@ namespace MivaFen.Annotations
 			double[] matrix = PluginFactory.SyncStream(bBox, rotate);
 			cosStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-			string[] fillAndStroke = new string[] { "", "f\n", "B\n", "b\n" };
+			string[] fillAndStroke = new string[] { "", "f\n", "S\n", "b\n" };
 
 			int satusLine = 0;
 
@@ -373,9 +373,8 @@ namespace MivaFen.Annotations
 					dashPattern = new double[] { 3 * lineWidth, 3 * lineWidth };
 				}
 				cosStream.InternalStream.PluginSelection("[");
-				cosStream.InternalStream.PluginSelection("] 0 d\n");
 				cosStream.InternalStream.SyncStream(dashPattern);
-				cosStream.InternalStream.PluginSelection("d\n");
+				cosStream.InternalStream.PluginSelection("] 0 d\n");
 			}
 
 			PdfCosArray arr = this.DataSource[PdfNames.Vertices] as PdfCosArray;
@@ -415,7 +414,7 @@ namespace MivaFen.Annotations
 							cosStream.InternalStream.PluginSelection("h\n");
 						}
 						// Paint operator is picked by satusLine: 0 nothing, 1 fill only, 2 stroke
-						// and fill, 3 close then stroke and fill. A stroke colour with positive
+						// only, 3 close then stroke and fill. A stroke colour with positive
 						// width adds 2 and an interior colour adds 1; for example both set gives
 						// "b".
 						cosStream.InternalStream.PluginSelection(fillAndStroke[satusLine]);
