@@ -499,11 +499,11 @@ namespace MivaFen.Annotations
                         if (node.Attributes.TryGetValue(nameCache.GetName("filter"), out str))
                         {
                             PdfCosArray array = new PdfCosArray();
-                            // Only Flate is recognised. Other filter names are dropped, which
-                            // leaves the bytes without a decoder for them.
+                            // Only Flate is recognised, under either of its names. Other filter
+                            // names are dropped, which leaves the bytes without a decoder for them.
                             foreach (string str4 in str.Split(new char[] { ',' }))
                             {
-                                if (str4 == "Flate")
+                                if ((str4 == "Flate") || (str4 == "FlateDecode"))
                                 {
                                     array.Add(PdfNames.FlateDecode);
                                 }
