@@ -323,12 +323,6 @@ namespace MivaFen.Annotations
             // Here the BBox follows the size of the generated form, not the rectangle; the
             // rectangle values read above are not used.
             double[] bbox = new double[] { 0, 0, appearanceStream.Width, appearanceStream.Height };
-            if (this.Rotation == 90 || this.Rotation == -90 || this.Rotation == 270 || this.Rotation == -270)
-            {
-                double h = bbox[2];
-                bbox[2] = bbox[3];
-                bbox[3] = h;
-            }
             appearanceStream.CosDictionary[PdfNames.BBox] = new PdfCosArray(bbox);
 
             //‘Matrix’ transformed appearance is within the bounding box of amended annotation.
