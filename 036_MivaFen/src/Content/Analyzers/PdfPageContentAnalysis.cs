@@ -69,14 +69,19 @@ namespace MivaFen.Content.Analyzers
 			// tiling pattern.
 			Setup();
 
-			// When Contents is not an array, the container's own dictionary is taken as the only
+			// When Contents is a single stream, that stream is the only entry. When Contents is
+			// neither an array nor a stream, the container's own dictionary is taken as the only
 			// entry. This fits containers whose dictionary is itself the content stream.
 			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			PdfCosStream singleContentsStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
 
 			if (contents == null)
 			{
 				contents = new PdfCosArray();
-				contents.Add(Context.ContentStreamContainer);
+				if (singleContentsStream != null)
+					contents.Add(singleContentsStream);
+				else
+					contents.Add(Context.ContentStreamContainer);
 			}
 
 			if (contents != null)
