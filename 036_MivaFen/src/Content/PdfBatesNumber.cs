@@ -206,6 +206,7 @@ namespace MivaFen.Content
                                 pendingCount--;
                             }
                             contents.Insert(firstPendingIndex, stream);
+                            n = firstPendingIndex;
                             firstPendingIndex = -1;
                             // Reset so the next run of pending streams starts empty.
                             pendingContent.SetLength(0);
@@ -229,6 +230,22 @@ namespace MivaFen.Content
                     }
                     n++;
                 } while (n < contents.Length);
+                if (pendingContent.Position > 0)
+                {
+                    pendingContent.Position = 0;
+                    parser.OutputStream = new PdfBlockStream();
+                    parser.ParseContent(pendingContent, true, true, ancestors);
+                    parser.OutputStream.Position = 0;
+                    PdfCosStream lastStream = new PdfCosStream();
+                    lastStream[PdfNames.Filter] = PdfNames.FlateDecode;
+                    lastStream.InternalStream = Filter.FindComponent(parser.OutputStream);
+                    while (pendingCount > 0)
+                    {
+                        contents.RemoveAt(firstPendingIndex);
+                        pendingCount--;
+                    }
+                    contents.Insert(firstPendingIndex, lastStream);
+                }
             }
         }
 
