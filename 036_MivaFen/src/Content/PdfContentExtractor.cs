@@ -1126,11 +1126,34 @@ namespace MivaFen.Content
 			}
 
 			// Normalize strings so two characters that have the same meaning but have a different Unicode code point can be compared.
+			// indexMap maps each position of the normalized text back to its position in the original text.
+			List<int> indexMap = null;
 			if ((searchOptions & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
 			{
-				str = str.Normalize(NormalizationForm.FormKD);
 				Regex rg = new Regex(Localization.PdfString_NonDigitRegExPattern, RegexOptions.IgnoreCase);
-				str = rg.Replace(str, "");
+				text = rg.Replace(text.Normalize(NormalizationForm.FormKD), "");
+				if (text.Length == 0)
+				{
+					return;
+				}
+
+				StringBuilder nsb = new StringBuilder();
+				indexMap = new List<int>();
+				for (int ci = 0; ci < str.Length; ++ci)
+				{
+					int len = (char.IsHighSurrogate(str[ci]) && ci + 1 < str.Length && char.IsLowSurrogate(str[ci + 1])) ? 2 : 1;
+					string part = str.Substring(ci, len).Normalize(NormalizationForm.FormKD);
+					part = rg.Replace(part, "");
+					for (int pi = 0; pi < part.Length; ++pi)
+					{
+						indexMap.Add(ci);
+					}
+
+					nsb.Append(part);
+					ci += len - 1;
+				}
+
+				str = nsb.ToString();
 			}
 
 			int index = str.IndexOf(text);
@@ -1158,7 +1181,7 @@ namespace MivaFen.Content
 				if (isValid)
 				{
 					terms.Add(text);
-					termsIndexes.Add(index);
+					termsIndexes.Add(indexMap == null ? index : indexMap[index]);
 				}
 
 				// The search resumes after the whole term, so matches never overlap: "aa" in
