@@ -905,7 +905,7 @@ namespace MivaFen.Content
 
                 int nextCh = this.containerToken.OrderDockingPane.Peek();
 
-                if (nextCh == '\n')
+                if (image == '\r' && nextCh == '\n')
                 {
                     image = this.containerToken.OrderDockingPane.ReadByte();
                 }
