@@ -529,7 +529,7 @@ namespace MivaFen.Content
 
 			// For fonts with descendants, the first descendant's font descriptor is used. An empty
 			// descendant array falls back to the font dictionary itself.
-			PdfCosArray cosDescendantFonts = cosFont[PdfNames.DescendantFonts] as PdfCosArray;
+			PdfCosArray cosDescendantFonts = cosFont != null ? cosFont[PdfNames.DescendantFonts] as PdfCosArray : null;
 			if (cosDescendantFonts != null)
 			{
 				if (cosDescendantFonts.Length > 0)
