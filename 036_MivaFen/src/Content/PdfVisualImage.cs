@@ -621,7 +621,7 @@ namespace MivaFen.Content
 
 				case PdfColorSpaceType.Gray:
 				case PdfColorSpaceType.CalGray:
-					tiffEncoder.PhotometricInterpretation = 0;
+					tiffEncoder.PhotometricInterpretation = 1;
 					break;
 
 				case PdfColorSpaceType.Indexed:
@@ -864,7 +864,11 @@ namespace MivaFen.Content
 				return;
 			}
 
-			switch (m_bitsPerComponent)
+			int bitsPerPixel = m_bitsPerComponent;
+			if (m_isImageMask == false && m_colorSpace != null)
+				bitsPerPixel = m_bitsPerComponent * m_colorSpace.ColorComponentCount;
+
+			switch (bitsPerPixel)
 			{
 				case 1:
 					byte value = (byte)(m_fillColorR == 0 ? 0 : 255);
@@ -961,7 +965,7 @@ namespace MivaFen.Content
 			byte b = scanlineImageStream.Strips[0][x];
 			int pc = Math.Min(pixelCount, 8 - xr);
 			int mask = 0xff >> xr;
-			mask <<= 8 - (xr + pc);
+			mask &= 0xff << (8 - (xr + pc));
 
 			if ((m_fillColorR) == 0)
 			{
@@ -1005,9 +1009,9 @@ namespace MivaFen.Content
 			int x = (m_width + 3) / 4 * y + x1 / 4;
 			int xr = 2 * (x1 % 4);
 			byte b = scanlineImageStream.Strips[0][x];
-			int pc = Math.Min(pixelCount, 8 - xr);
+			int pc = Math.Min(pixelCount, 4 - x1 % 4);
 			int mask = 0xff >> xr;
-			mask <<= 8 - (xr + pc);
+			mask &= 0xff << (8 - (xr + 2 * pc));
 
 			if ((m_fillColorR) == 0)
 			{
@@ -1030,7 +1034,7 @@ namespace MivaFen.Content
 			if (pixelCount > 0)
 			{
 				b = scanlineImageStream.Strips[0][x];
-				mask = 0xff << (8 - pixelCount);
+				mask = 0xff << (8 - 2 * pixelCount);
 				if ((m_fillColorR) == 0)
 				{
 					mask = ~mask;
@@ -1051,9 +1055,9 @@ namespace MivaFen.Content
 			int x = (m_width + 1) / 2 * y + x1 / 2;
 			int xr = 4 * (x1 % 2);
 			byte b = scanlineImageStream.Strips[0][x];
-			int pc = Math.Min(pixelCount, 8 - xr);
+			int pc = Math.Min(pixelCount, 2 - x1 % 2);
 			int mask = 0xff >> xr;
-			mask <<= 8 - (xr + pc);
+			mask &= 0xff << (8 - (xr + 4 * pc));
 
 			if ((m_fillColorR) == 0)
 			{
@@ -1076,7 +1080,7 @@ namespace MivaFen.Content
 			if (pixelCount > 0)
 			{
 				b = scanlineImageStream.Strips[0][x];
-				mask = 0xff << (8 - pixelCount);
+				mask = 0xff << (8 - 4 * pixelCount);
 				if ((m_fillColorR) == 0)
 				{
 					mask = ~mask;
@@ -1150,10 +1154,10 @@ namespace MivaFen.Content
 			for (int i = x1; i <= x2; i++)
 			{
 				scanlineImageStream.Strips[0][x++] = m_fillColorR;
-				scanlineImageStream.Strips[0][x++] = m_fillColorG;
-				scanlineImageStream.Strips[0][x++] = m_fillColorB;
 				scanlineImageStream.Strips[0][x++] = m_fillColorR;
 				scanlineImageStream.Strips[0][x++] = m_fillColorG;
+				scanlineImageStream.Strips[0][x++] = m_fillColorG;
+				scanlineImageStream.Strips[0][x++] = m_fillColorB;
 				scanlineImageStream.Strips[0][x++] = m_fillColorB;
 			}
 		}
