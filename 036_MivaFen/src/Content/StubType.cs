@@ -179,7 +179,7 @@ namespace MivaFen.Win
                             image.Mask.DisplayHeight = image.DisplayHeight;
 
 
-                            image.ImageCorners = i_bbox;
+                            image.Mask.ImageCorners = i_bbox;
 
                             if (image.Mask.DisplayWidth != 0)
                             {
