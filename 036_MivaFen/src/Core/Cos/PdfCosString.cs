@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using MivaFen.Win;
 
 namespace MivaFen.Core.Cos
@@ -176,15 +177,19 @@ namespace MivaFen.Core.Cos
                 return false;
             }
 
-            // Compares only the text, so two strings that differ only in their binary values count
-            // as a match.
-            return otherString.Value == Value;
+            // Compares both the text and the binary values.
+            return otherString.Value == Value
+                && (binaryValue == otherString.BinaryValue
+                    || (binaryValue != null && otherString.BinaryValue != null
+                        && binaryValue.SequenceEqual(otherString.BinaryValue)));
         }
 
         internal override PdfCosObject FreeFile()
         {
-            // The copy carries only the text; a binary value is not copied over.
-            return new PdfCosString(value);
+            // The copy carries the text and a copy of the binary value.
+            var copy = new PdfCosString(value);
+            copy.binaryValue = binaryValue == null ? null : (byte[])binaryValue.Clone();
+            return copy;
         }
 
     }
