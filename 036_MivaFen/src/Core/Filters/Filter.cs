@@ -900,7 +900,8 @@ namespace MivaFen.Core.Filters
                         break;
                 }
 
-                output.Write(currentRow, 0, rowBytes);
+                if (type != -1)
+                    output.Write(currentRow, 0, rowBytes);
                 
                 if (readBytes < rowBytes)
                 {
