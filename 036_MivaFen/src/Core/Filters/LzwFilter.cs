@@ -126,7 +126,7 @@ namespace MivaFen.Core.Filters
 
                 // The end of the input also ends decoding, even without an end-of-data code.
                 if (stream.Length == stream.Position && bitReader.NoMoreData)
-                { state.ReduceGroup = true; return; }
+                { state.ReduceGroup = true; }
 
                 if (code == 257) // eod marker
                 { state.ReduceGroup = true; return; }
