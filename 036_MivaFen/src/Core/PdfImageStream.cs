@@ -44,9 +44,9 @@ namespace MivaFen.Core
         /// </summary>
         internal PdfImageStream(PdfImageStream source)
         {
-            // Strip size is taken as the total length, which matches the single-strip layout of
-            // the public constructor.
-            stripSize = (int)source.Length;
+            // Strip size is taken from the source, so both single-strip and multi-strip layouts
+            // are indexed the same way.
+            stripSize = source.stripSize;
             stripHeight = source.stripHeight;
             stripData = source.stripData;
             dataPosition = 0;
