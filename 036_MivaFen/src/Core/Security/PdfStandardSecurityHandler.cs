@@ -879,7 +879,7 @@ namespace MivaFen.Core.Security
 			}
 			if (keyLength == 0)
 			{
-				keyLength = encryptDictionary.SplitCommand(PdfNames.Length, 0);
+				keyLength = encryptDictionary.SplitCommand(PdfNames.Length, version == 2 ? 40 : 0);
 			}
 			pdfStandardSecurityHandler.ToggleAssistant = permissions;
 			pdfStandardSecurityHandler.InsertComponent = revision;
