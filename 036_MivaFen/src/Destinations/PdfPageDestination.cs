@@ -25,35 +25,35 @@ namespace MivaFen.Destinations
 				{
 					string modeName = value.Value;
 
-					if (modeName == "XYZ")
+					if (modeName == "/XYZ")
 					{
 						result = PdfDestinationZoomMode.XYZ;
 					}
-					else if (modeName == "Fit")
+					else if (modeName == "/Fit")
 					{
 						result = PdfDestinationZoomMode.Fit;
 					}
-					else if (modeName == "FitH")
+					else if (modeName == "/FitH")
 					{
 						result = PdfDestinationZoomMode.FitH;
 					}
-					else if (modeName == "FitV")
+					else if (modeName == "/FitV")
 					{
 						result = PdfDestinationZoomMode.FitV;
 					}
-					else if (modeName == "FitB")
+					else if (modeName == "/FitB")
 					{
 						result = PdfDestinationZoomMode.FitB;
 					}
-					else if (modeName == "FitR")
+					else if (modeName == "/FitR")
 					{
 						result = PdfDestinationZoomMode.FitR;
 					}
-					else if (modeName == "FitBH")
+					else if (modeName == "/FitBH")
 					{
 						result = PdfDestinationZoomMode.FitBH;
 					}
-					else if (modeName == "FitBV")
+					else if (modeName == "/FitBV")
 					{
 						result = PdfDestinationZoomMode.FitBV;
 					}
@@ -67,9 +67,9 @@ namespace MivaFen.Destinations
 				// trimmed or padded.
 				if (value != this.ZoomMode)
 				{
-					// The name is built as "Fit" plus the enum name, so it only matches what the
-					// getter parses when the enum name lacks that prefix.
-					_destinationArray[1] = new PdfCosName("Fit" + value.ToString());
+					// The name is the enum name with a leading slash, which matches what the
+					// getter parses.
+					_destinationArray[1] = new PdfCosName("/" + value.ToString());
 					// Resizes the array so it matches the operand count of the new mode before any
 					// coordinate setter indexes into it.
 					this.AdjustArrayLength();
