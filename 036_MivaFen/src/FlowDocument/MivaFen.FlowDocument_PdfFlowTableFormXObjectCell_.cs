@@ -383,7 +383,7 @@ namespace MivaFen.FlowDocument
                     PdfPath path = new PdfPath();
                     path.AddRectangle(
                         x,
-                        y,
+                        top + this.InnerMargins.Top + penWidthHalf1,
                         this.sizeValue.Width,
                         height - this.InnerMargins.Top - this.InnerMargins.Bottom - penWidthHalf1 - penWidthHalf3);
                     graphics.SetClip(path);
