@@ -267,8 +267,8 @@ namespace MivaFen.Forms
 			}
 			set
 			{
-				// This checks the current value, not the incoming one.
-				if (this.exportValue == null || this.exportValue.Length == 0)
+				// This checks the incoming value.
+				if (value == null || value.Length == 0)
 				{
 					throw new ArgumentException("Export value can't be null or empty string.");
 				}
@@ -783,7 +783,7 @@ namespace MivaFen.Forms
 			// With no font, the default appearance string gets ZapfDingbats at size 12 prepended.
 			if (font == null)
 			{
-				result =  @"/ZaDb 12 AF " + result;
+				result =  @"/ZaDb 12 Tf " + result;
 			}
 
 			return result;
