@@ -527,8 +527,8 @@ namespace MivaFen.Forms
 							case "k":
 								{
 									double black = Double.Parse(operators[i - 1], NumberStyles.Float, CultureInfo.InvariantCulture);
-									double magenta = Double.Parse(operators[i - 2], NumberStyles.Float, CultureInfo.InvariantCulture);
-									double yellow = Double.Parse(operators[i - 3], NumberStyles.Float, CultureInfo.InvariantCulture);
+									double yellow = Double.Parse(operators[i - 2], NumberStyles.Float, CultureInfo.InvariantCulture);
+									double magenta = Double.Parse(operators[i - 3], NumberStyles.Float, CultureInfo.InvariantCulture);
 									double cyan = Double.Parse(operators[i - 4], NumberStyles.Float, CultureInfo.InvariantCulture);
 
 									textColor = new PdfCmykColor(cyan, magenta, yellow, black);
