@@ -105,11 +105,14 @@ namespace MivaFen.Forms
 
     protected override void SetItem(int index, PdfFieldWidget newItem)
     {
-      // The replaced widget loses its owner. The new widget skips InsertItem's ownership, kind and
-      // Kids checks.
-      this[index].Field = null;
-      base.SetItem(index, newItem);
-      newItem.Field = field;
+      // The new widget goes through InsertItem's checks and links before the replaced widget is
+      // detached through RemoveItem.
+      if ((object)this[index] == (object)newItem)
+      {
+        return;
+      }
+      InsertItem(index, newItem);
+      RemoveItem(index + 1);
     }
 
     protected override void RemoveItem(int index)
@@ -134,8 +137,12 @@ namespace MivaFen.Forms
 
     protected override void ClearItems()
     {
-      // Clearing bypasses RemoveItem, so cleared widgets keep their Field, Kids, Parent and page
-      // links.
+      // Each widget is detached through RemoveItem so its Field, Kids, Parent and page links are
+      // cleared.
+      for (int i = Count - 1; i >= 0; i--)
+      {
+        RemoveItem(i);
+      }
       base.ClearItems();
     }
   }
