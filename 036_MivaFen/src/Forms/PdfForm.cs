@@ -572,7 +572,7 @@ namespace MivaFen.Forms
                     List<string> values = new List<string>();
                     for (int k = 0; k < nodes[i].ChildNodes.Count; k++)
                     {
-                        if (nodes[i].ChildNodes[k].Name.LocalName == "xfa:value")
+                        if (nodes[i].ChildNodes[k].Name.Value == "xfa:value")
                         {
                             values.Add(nodes[i].ChildNodes[k].Content);
                         }
