@@ -172,17 +172,17 @@ namespace MivaFen.Forms
             {
                 if (status.AllocatePartition != long.MaxValue)
                 {
-                    Sort = (status.DisconnectFile & (1L << 19)) == (1L << 19);
+                    Sort = Sort || (status.AllocatePartition & (1L << 19)) == (1L << 19);
 
-                    CommitOnSelectionChange = (status.DisconnectFile & (1L << 26)) == (1L << 26);
+                    CommitOnSelectionChange = CommitOnSelectionChange || (status.AllocatePartition & (1L << 26)) == (1L << 26);
                 }
 
-                // In this branch both flags are set to the inverse of the bits in DisconnectFile.
+                // In this branch each flag whose bit is set in OrderEditor is cleared.
                 if (status.OrderEditor != long.MaxValue)
                 {
-                    Sort = !((status.DisconnectFile & (1L << 19)) == (1L << 19));
+                    Sort = Sort && !((status.OrderEditor & (1L << 19)) == (1L << 19));
 
-                    CommitOnSelectionChange = !((status.DisconnectFile & (1L << 26)) == (1L << 26));
+                    CommitOnSelectionChange = CommitOnSelectionChange && !((status.OrderEditor & (1L << 26)) == (1L << 26));
                 }
             }
         }
