@@ -304,13 +304,13 @@ namespace MivaFen.Forms
                     {
                         // An unmatched value is kept only for editable fields. In either case
                         // nothing is left selected.
+                        InternalSelectedIndex = -1;
+
                         if (edit)
                         {
                             isUnlistedValue = true;
                             base.SetFieldValue(value);
                         }
-
-                        InternalSelectedIndex = -1;
                     }
                 }
             }
@@ -456,6 +456,7 @@ namespace MivaFen.Forms
                     if (nameHandle[i].Value == selectedValue)
                     {
                         selectedIndex = i;
+                        selectedIndexes = new int[] { i };
                         continue;
                     }
                 }
@@ -478,6 +479,11 @@ namespace MivaFen.Forms
             {
                 selectedIndex = selectedIndices[0];
                 selectedIndexes = selectedIndices.ToArray();
+            }
+
+            if (edit && checkValue && selectedValue != null && selectedIndex == -1)
+            {
+                isUnlistedValue = true;
             }
 
             nameHandle.RegisterClient = false;
