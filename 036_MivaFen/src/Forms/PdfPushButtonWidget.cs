@@ -489,6 +489,7 @@ namespace MivaFen.Forms
 			// which needs no text.
 			if (this.IconLayout != PdfPushButtonIconLayout.IconOnly && (this.Font == null || string.IsNullOrEmpty(caption)))
 			{
+				annotationAppearance.Graphics.CompressAndClose();
 				return;
 			}
 
@@ -595,9 +596,8 @@ namespace MivaFen.Forms
 
 								this.AppendIconCommand(annotationAppearance.Graphics.InternalStream, registration, (annotationAppearance.Width - this.iconSize.Width)/2, imageY, this.iconSize.Width, this.iconSize.Height);
 
-								// The text baseline sits one line height plus 1 point above the
-								// top of the icon.
-								textY = imageY + this.iconSize.Height + this.Font.LineHeight + 1;
+								// The text baseline sits 1 point above the top of the icon.
+								textY = imageY + this.iconSize.Height + 1;
 
 								break;
 							}
