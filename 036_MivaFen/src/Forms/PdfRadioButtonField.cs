@@ -355,8 +355,8 @@ namespace MivaFen.Forms
 			// set NoToggleToOff flag
 			if (manager.DisconnectFile != long.MaxValue)
 			{
-				// The first set value decides the flag and the later sources are skipped;
-				// long.MaxValue means not set.
+				// A set first value decides the flag alone; otherwise the second sets it and the
+				// third can only clear it. long.MaxValue means not set.
 				NoToggleToOff = ((manager.DisconnectFile & (int)PdfFieldFlags.NoToggleToOffFlag) == (int)PdfFieldFlags.NoToggleToOffFlag);
 				return;
 			}
@@ -366,8 +366,11 @@ namespace MivaFen.Forms
 			}
 			if (manager.OrderEditor != long.MaxValue)
 			{
-				// This source is inverted: a set bit here turns NoToggleToOff off.
-				NoToggleToOff = !((manager.OrderEditor & (int)PdfFieldFlags.NoToggleToOffFlag) == (int)PdfFieldFlags.NoToggleToOffFlag);
+				// A set bit here turns NoToggleToOff off; a clear bit leaves it as it is.
+				if ((manager.OrderEditor & (int)PdfFieldFlags.NoToggleToOffFlag) == (int)PdfFieldFlags.NoToggleToOffFlag)
+				{
+					NoToggleToOff = false;
+				}
 			}
 		}
 
