@@ -399,15 +399,15 @@ namespace MivaFen.Forms
 
 			if (data.OrderEditor != long.MaxValue)
 			{
-				Multiline = !((data.DisconnectFile & 4096) == 4096);
+				if ((data.OrderEditor & 4096) == 4096) Multiline = false;
 
-				Password = !((data.DisconnectFile & 8192) == 8192);
+				if ((data.OrderEditor & 8192) == 8192) Password = false;
 
-				SpellCheck = (data.DisconnectFile & 4194304) == 4194304;
+				if ((data.OrderEditor & 4194304) == 4194304) SpellCheck = true;
 
-				Scroll = (data.DisconnectFile & 8388608) == 8388608;
+				if ((data.OrderEditor & 8388608) == 8388608) Scroll = true;
 
-				Comb = !((data.DisconnectFile & 16777216) == 16777216);
+				if ((data.OrderEditor & 16777216) == 16777216) Comb = false;
 			}
 		}
 
