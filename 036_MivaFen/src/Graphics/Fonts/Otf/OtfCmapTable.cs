@@ -160,13 +160,18 @@ namespace MivaFen.Graphics.Fonts.Otf
 									idRangeOffsetPositions[j] = stream.Position;
 									idRangeOffsets[j] = DetachMethod(stream, ref table.isValid);
 								}
-								for (int j = 0; j <= maxSubHeader; j++)
+								for (int highByte = 0; highByte < subHeaderKeys.Length; highByte++)
 								{
+									int j = subHeaderKeys[highByte] / 8;
+									if (j == 0 && highByte != 0)
+									{
+										continue;
+									}
 									int firstCode = firstCodes[j];
 									stream.Seek(idRangeOffsetPositions[j] + idRangeOffsets[j], SeekOrigin.Begin);
 									for (int k = 0; k < entryCounts[j]; k++)
 									{
-										int code = (j * 8 << 8) + (firstCode + k);
+										int code = (highByte << 8) + (firstCode + k);
 										ushort glyphIndex = DetachMethod(stream, ref table.isValid);
 										int glyph = glyphIndex;
 										glyph += idDeltas[j] % 65536;
@@ -224,10 +229,14 @@ namespace MivaFen.Graphics.Fonts.Otf
 											ushort glyph = 0;
 											if (idRangeOffsets[j] > 0)
 											{
-												int index = (((idRangeOffsets[j] + ((j + 1) * 2)) / 2) - (segCount + 1) + (code - startCodes[j]) + idDeltas[j]) % 65536;
+												int index = (((idRangeOffsets[j] + ((j + 1) * 2)) / 2) - (segCount + 1) + (code - startCodes[j])) % 65536;
 												if (index >= 0 && index < glyphIdArray.Length)
 												{
 													glyph = glyphIdArray[index];
+													if (glyph != 0)
+													{
+														glyph = (ushort)((glyph + idDeltas[j]) % 65536);
+													}
 												}
 											}
 											else
