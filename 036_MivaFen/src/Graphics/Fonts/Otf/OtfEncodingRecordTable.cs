@@ -141,11 +141,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 		internal static PdfFontEncoding GetEncoding(int platformID, int encodingID)
 		{
-			if (platformID == 2 && encodingID == -1)
+			if (platformID == 2)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (platformID == 0 && encodingID == -1)
+			if (platformID == 0)
 			{
 				return PdfFontEncoding.Unicode;
 			}
