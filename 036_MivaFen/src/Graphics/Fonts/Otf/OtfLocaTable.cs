@@ -84,8 +84,8 @@ namespace MivaFen.Graphics.Fonts.Otf
                 case 0: // short offset to glyph [uint16]
                     {
                         // Reads no more entries than the table holds; if tableLength is zero
-                        // nothing is read and every offset stays zero.
-                        var rawOffsets = new ushort[System.Math.Min(table._offsets.Length, tableLength / 2)];
+                        // it is ignored and glyphsCount + 1 entries are read.
+                        var rawOffsets = new ushort[tableLength > 0 ? System.Math.Min(table._offsets.Length, tableLength / 2) : table._offsets.Length];
 
                         ReadUShortArray(stream, rawOffsets, ref table._isValid);
 
@@ -108,11 +108,11 @@ namespace MivaFen.Graphics.Fonts.Otf
                         bool isValid = table._isValid;
                         // Reads glyphsCount + 1 uints regardless of tableLength.
                         ReadUIntArray(stream, table._offsets, ref table._isValid); 
-                        // A read failure here is ignored if the table was valid before, so the
-                        // caller sees IsValid true with partly filled offsets.
+                        // A read failure here leaves the table marked invalid, so the
+                        // caller does not use partly filled offsets.
                         if(isValid && !table._isValid)
                         {
-                            table._isValid = true;
+                            table._isValid = false;
                         }
                         break;
                     }
