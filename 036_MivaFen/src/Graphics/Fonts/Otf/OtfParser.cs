@@ -330,11 +330,11 @@ namespace MivaFen.Graphics.Fonts.Otf
             {
                 fontName = fontName.Replace("..if", "..I");
             }
-            if (fontName.IndexOf("..f") != -1)
+            if (fontName.IndexOf("..f") != -1 && fontName.IndexOf("..fi") == -1)
             {
                 fontName = fontName.Replace("..f", "..i");
             }
-            if (fontName.IndexOf("..fi") != -1)
+            if (fontName.IndexOf("..fi") != -1 && fontName.IndexOf("..fir") == -1)
             {
                 fontName = fontName.Replace("..fi", "..fir");
             }
@@ -407,7 +407,8 @@ namespace MivaFen.Graphics.Fonts.Otf
             UInt32 readOtfDataLength = GetFontData(hdc, tableTag, 0, otfFontData, otfDataLength);
 
             // The DC and the font handle are released before the stream is written, and the font
-            // is not deselected from the DC first.
+            // is deselected from the DC first.
+            SelectObject(hdc, previousObject);
             Int32 deleteObjectResult = DeleteObject(hFont);
             Int32 deleteDCResult = DeleteDC(hdc);
             font.Dispose();
