@@ -635,6 +635,11 @@ namespace MivaFen.Graphics.FormattedContent
             {
                 PdfFormattedTextBlock textBlock = _blocks[i] as PdfFormattedTextBlock;
 
+                if (textBlock == null)
+                {
+                    continue;
+                }
+
                 List<PdfFormattedTextBlock> splittedTokens = textBlock.Subdivide(_textDirection);
 
                 if (splittedTokens.Count > 0)
