@@ -217,7 +217,15 @@ namespace MivaFen.Graphics.FormattedContent
 				if (_lastMeasuredContainerWidth < 0)
 					throw new InvalidOperationException("Formatted content is not measured; use SplitByBox method.");
 
-				double[] paragraphHeights = new double[_paragraphs.Count];
+				int sectionParagraphCount = 0;
+
+				for (int countIndex = 0; countIndex < _sections.Count; countIndex++)
+				{
+					if ((_sections[countIndex].IsNewParagraph) || (countIndex == 0))
+						sectionParagraphCount++;
+				}
+
+				double[] paragraphHeights = new double[Math.Max(_paragraphs.Count, sectionParagraphCount)];
 
 				int currentIndex = -1;
 
