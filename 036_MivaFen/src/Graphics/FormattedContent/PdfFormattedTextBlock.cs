@@ -486,10 +486,9 @@ namespace MivaFen.Graphics.FormattedContent
 			int currentPosition = 0;
 			int prevPosition = -1;
 
-			// The search is for the two characters backslash and t, not the tab character, because
-			// this is a verbatim string.
+			// The search is for the tab character, which is expanded to four spaces.
 			string stringToParse = text.Replace("\r", "");
-			stringToParse = stringToParse.Replace(@"\t", "    ");
+			stringToParse = stringToParse.Replace("\t", "    ");
 
 			PdfFormattedTextBlock wrappedBlock = this.EditDatabase(0, this.Text.Length);
 			wrappedBlock.Text = stringToParse;
