@@ -194,7 +194,14 @@ namespace MivaFen.Graphics
 
         if (attributes != null)
         {
-          CosColorSpace[4] = attributes.CosDictionary;
+          if (CosColorSpace.Length > 4)
+          {
+            CosColorSpace[4] = attributes.CosDictionary;
+          }
+          else
+          {
+            CosColorSpace.Add(attributes.CosDictionary);
+          }
         }
       }
     }
@@ -227,6 +234,15 @@ namespace MivaFen.Graphics
     [EditorBrowsable(EditorBrowsableState.Never)]
     public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
     {
+      if (colorOffset != 0)
+      {
+        double[] components = new double[this.ColorComponentCount];
+
+        Array.Copy(color, colorOffset, components, 0, components.Length);
+
+        color = components;
+      }
+
       // Colors with more than one component skip the cache, because the cache key is a single
       // value.
       if (color.Length > 1)
