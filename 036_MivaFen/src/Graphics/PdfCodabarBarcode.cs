@@ -65,7 +65,7 @@ namespace MivaFen.Graphics
             // The start and stop symbols are entered in the same table as the data symbols, with
             // seven widths each.
             this.activeLock['A'] = new ComponentSet('A', 0, new byte[] { 0x01, 0x01, 0x02, 0x02, 0x01, 0x02, 0x01 });
-            this.activeLock['B'] = new ComponentSet('B', 0, new byte[] { 0x01, 0x01, 0x01, 0x02, 0x01, 0x02, 0x02 });
+            this.activeLock['B'] = new ComponentSet('B', 0, new byte[] { 0x01, 0x02, 0x01, 0x02, 0x01, 0x01, 0x02 });
         }
 
         #endregion non public methods
