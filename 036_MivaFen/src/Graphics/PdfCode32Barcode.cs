@@ -136,14 +136,14 @@ namespace MivaFen.Graphics
 
 			int oData = int.Parse(originalData);
 
-			while (oData != 0)
+			for (int d = 0; d < 6; d++)
 			{
 				int mod = oData % 32;
 				oData /= 32;
 				barcodeData.Insert(0, this.userDataPosition[mod]);
 			}
 
-			return "0" + barcodeData.ToString();
+			return barcodeData.ToString();
 		}
 
 		/// <summary>
