@@ -25,7 +25,12 @@ namespace MivaFen.Graphics
 			// Lowercase letters stay in the allowed set so input validation accepts them;
 			// GetDataToEncode rewrites them as a '+' pair before they reach the base symbol
 			// patterns.
-			allowedSymbols = "0123456789ABCDEFGHIJKLMNOPQRSTUVWYZ-. $/+%abcdefghijklmnopqrstuvwyz";
+			StringBuilder allowed = new StringBuilder();
+			for (char c = '\0'; c <= '\x007f'; c++)
+			{
+				allowed.Append(c);
+			}
+			allowedSymbols = allowed.ToString();
 			// The table is rebuilt on every Initialize call, so each entry maps one input
 			// character to the exact symbol sequence it becomes.
 			queryList = new Dictionary<char, char[]>();
