@@ -32,7 +32,7 @@ namespace MivaFen.Graphics
 			activeLock['1'] = new ComponentSet('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
 			activeLock['2'] = new ComponentSet('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
 			activeLock['3'] = new ComponentSet('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
-			activeLock['4'] = new ComponentSet('4', 4, new byte[] { 1, 2, 1, 1, 1, 2 });
+			activeLock['4'] = new ComponentSet('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
 			activeLock['5'] = new ComponentSet('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
 			activeLock['6'] = new ComponentSet('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
 			activeLock['7'] = new ComponentSet('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
 			this.activeLock['ÿ'] = new ComponentSet('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1, 1 });
 			// The four characters with values 43 to 46 serve as shift symbols, so every value from
 			// 0 to 46 has a symbol for GetSymbolByValue to return.
-			this.activeLock['û'] = new ComponentSet('û', 43, new byte[] { 1, 2, 1, 2, 2, 0 });
+			this.activeLock['û'] = new ComponentSet('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
 			this.activeLock['ü'] = new ComponentSet('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
 			this.activeLock['ý'] = new ComponentSet('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
 			this.activeLock['þ'] = new ComponentSet('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
