@@ -253,7 +253,7 @@ namespace MivaFen.Graphics
 							// Example: Size 10, previous x 0, char width 5, new x 6 gives
 							// -(6-0-5)*1000/10 = -100.
 							double kerning = -(newX - x - textCharWidth) * 1000.0F / Size; // translate to glyph space
-							cs.AppendFormat(ColorPrsr.ConnectActivity(69638), kerning);
+							cs.AppendFormat(CultureInfo.InvariantCulture, ColorPrsr.ConnectActivity(69638), kerning);
 
 							cs.Append(ColorPrsr.ConnectActivity(33931));
 						}
