@@ -459,12 +459,12 @@ namespace MivaFen.Graphics
                                         {
                                             double[] arrayValuesRef = arrayRef.ExtractCommand();
                                             // A W2 array holds triples of vertical width and
-                                            // position-vector x and y. The key is cid + j, where j
-                                            // advances by 3, so keys step by 3 rather than by 1. A
+                                            // position-vector x and y. The key is cid + j / 3, so
+                                            // each triple maps to the next consecutive CID. A
                                             // trailing incomplete triple is dropped.
-                                            for (int j = 0; j + 2 < arrayValuesRef.Length && cid >= 0 && cid + j <= 0xFFFF; j += 3)
+                                            for (int j = 0; j + 2 < arrayValuesRef.Length && cid >= 0 && cid + j / 3 <= 0xFFFF; j += 3)
                                             {
-                                                cidFontMetrics.RemoveAssistant[cid + j] = new double[] { arrayValuesRef[j], arrayValuesRef[j + 1], arrayValuesRef[j + 2] };
+                                                cidFontMetrics.RemoveAssistant[cid + j / 3] = new double[] { arrayValuesRef[j], arrayValuesRef[j + 1], arrayValuesRef[j + 2] };
                                             }
                                             i++;
                                         }
