@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
 					PdfSize rotate180 = graphics.DrawImage(pdfImage, width, height, width, height, 180);
 					break;
 				case PdfImageOrientation.BottomLeft:
-					PdfSize mirrorDown = graphics.DrawImage(pdfImage, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+					PdfSize mirrorDown = graphics.DrawImage(pdfImage, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
 					break;
 				case PdfImageOrientation.LeftTop:
 					PdfSize roateCCWMirrorUp = graphics.DrawImage(pdfImage, width, 0, width, height, -90, PdfFlipDirection.HorizontalFlip);
