@@ -124,6 +124,9 @@ namespace MivaFen.Graphics
 			textLeading = 0.0;
 			textRenderingMode = PdfTextRenderingMode.FillText;
 			textRise = 0.0;
+			fontSize = 0.0;
+			fontDictionary = null;
+			fontDictionaryID = null;
 			clipDepth = 0;
 			blendMode = PdfBlendMode.Normal;
 			domain = "";
