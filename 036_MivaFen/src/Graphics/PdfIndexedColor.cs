@@ -36,7 +36,7 @@ namespace MivaFen.Graphics
 			set
 			{
 				PdfIndexedColorSpace colorSpace = ColorSpace as PdfIndexedColorSpace;
-				if (colorIndex < 0 || colorIndex >= colorSpace.ColorCount)
+				if (value < 0 || value >= colorSpace.ColorCount)
 					throw new ArgumentOutOfRangeException("value");
 
 				colorIndex = value;
