@@ -216,6 +216,9 @@ namespace MivaFen.Graphics
 		{
 			int index = (int)color[colorOffset];
 			int count = baseColor.ColorComponentCount;
+			PdfSeparationColorSpace sepCS = baseColor as PdfSeparationColorSpace;
+			if (sepCS != null)
+				count = sepCS.AlternateColorSpace.ColorComponentCount;
 			if (index < 0 || (long)count * index + count > rgbaColorTable.Length)
 				return;
 			for (int i = 0; i < count; i++)
@@ -336,7 +339,7 @@ namespace MivaFen.Graphics
 								c1[j] = ((double)cTable1[i * numberofcoponents1 + j]) / 255;
 							}
 
-							baseColor.ConvertToRgb(c1, 0, rgbaColorTable, i * numberofcoponents1);
+							baseColor.ConvertToRgb(c1, 0, rgbaColorTable, i * ncomps1);
 						}
 						break;
 				}
