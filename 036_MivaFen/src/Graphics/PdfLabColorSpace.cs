@@ -192,11 +192,10 @@ namespace MivaFen.Graphics
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
 		{
-			// Only indexes 0..2 are read; colorOffset is not applied, so callers must place the
-			// Lab triple at the start of the array.
-			double l = color[0];
-			double a = color[1];
-			double b = color[2];
+			// The Lab triple is read starting at colorOffset.
+			double l = color[colorOffset];
+			double a = color[colorOffset + 1];
+			double b = color[colorOffset + 2];
 
 			// Worked example: L = 100, a = b = 0 gives lltwo = 116/116 = 1, so x = y = 1 and all
 			// three cubes are 1.
@@ -231,9 +230,9 @@ namespace MivaFen.Graphics
 		internal override void ConnectMemory(double[] color, int colorOffset, double[] rgb, int rgbOffset)
 		{
 			//cause componentCount = 3;
-			double l = color[0];
-			double a = color[1];
-			double b = color[2];
+			double l = color[colorOffset];
+			double a = color[colorOffset + 1];
+			double b = color[colorOffset + 2];
 
 			double lltwo = (l + 16d) / 116d;
 
