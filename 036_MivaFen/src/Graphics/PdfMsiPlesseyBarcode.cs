@@ -70,6 +70,10 @@ namespace MivaFen.Graphics
                 {
                     retVal[0] = '0';
                 }
+                else if (sum % 11 == 1)
+                {
+                    retVal = new char[] { '1', '0' };
+                }
                 else
                 {
                     retVal[0] = (char)('0' + (11 - sum % 11));
