@@ -37,8 +37,8 @@ namespace MivaFen.Graphics
             wideToNarrowRatio = 3f;
             intercharacterGapSize = 2.799999952316284;
             allowedSymbols = "0123456789";
-            activeLock['0'] = new ComponentSet('0', 0, new byte[] { 3 });
-            activeLock['1'] = new ComponentSet('1', 1, new byte[] { 1 });
+            activeLock['-'] = new ComponentSet('-', 0, new byte[] { 3 });
+            activeLock['|'] = new ComponentSet('|', 1, new byte[] { 1 });
         }
 
         /// <summary>
