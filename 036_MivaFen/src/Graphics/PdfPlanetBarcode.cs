@@ -18,16 +18,16 @@ namespace MivaFen.Graphics
             enableCheckSum = true;
             allowedSymbols = "0123456789";
             requiredLength = new int[] { 12, 14 };
-            activeLock['0'] = new OutlineType('0', 0, new byte[] { 2, 2, 1, 1, 1 });
-            activeLock['1'] = new OutlineType('1', 1, new byte[] { 1, 1, 1, 2, 2 });
-            activeLock['2'] = new OutlineType('2', 2, new byte[] { 1, 1, 2, 1, 2 });
-            activeLock['3'] = new OutlineType('3', 3, new byte[] { 1, 1, 2, 2, 1 });
-            activeLock['4'] = new OutlineType('4', 4, new byte[] { 1, 2, 1, 1, 2 });
-            activeLock['5'] = new OutlineType('5', 5, new byte[] { 1, 2, 1, 2, 1 });
-            activeLock['6'] = new OutlineType('6', 6, new byte[] { 1, 2, 2, 1, 1 });
-            activeLock['7'] = new OutlineType('7', 7, new byte[] { 2, 1, 1, 1, 2 });
-            activeLock['8'] = new OutlineType('8', 8, new byte[] { 2, 1, 1, 2, 1 });
-            activeLock['9'] = new OutlineType('9', 9, new byte[] { 2, 1, 2, 1, 1 });
+            activeLock['0'] = new OutlineType('0', 0, new byte[] { 1, 1, 2, 2, 2 });
+            activeLock['1'] = new OutlineType('1', 1, new byte[] { 2, 2, 2, 1, 1 });
+            activeLock['2'] = new OutlineType('2', 2, new byte[] { 2, 2, 1, 2, 1 });
+            activeLock['3'] = new OutlineType('3', 3, new byte[] { 2, 2, 1, 1, 2 });
+            activeLock['4'] = new OutlineType('4', 4, new byte[] { 2, 1, 2, 2, 1 });
+            activeLock['5'] = new OutlineType('5', 5, new byte[] { 2, 1, 2, 1, 2 });
+            activeLock['6'] = new OutlineType('6', 6, new byte[] { 2, 1, 1, 2, 2 });
+            activeLock['7'] = new OutlineType('7', 7, new byte[] { 1, 2, 2, 2, 1 });
+            activeLock['8'] = new OutlineType('8', 8, new byte[] { 1, 2, 2, 1, 2 });
+            activeLock['9'] = new OutlineType('9', 9, new byte[] { 1, 2, 1, 2, 2 });
             activeLock['*'] = new OutlineType('*', 0, new byte[] { 2 });
         }
 
