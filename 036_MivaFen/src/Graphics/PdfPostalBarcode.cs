@@ -59,7 +59,7 @@ namespace MivaFen.Graphics
 
 				if (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
 				{
-					top = this.top + height + 1;
+					top = this.top + this.quietZoneTopHeight * this.xDimension + height + 1;
 				}
 			}
 
