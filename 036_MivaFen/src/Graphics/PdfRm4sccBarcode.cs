@@ -19,7 +19,7 @@ namespace MivaFen.Graphics
             startSymbol = '(';
             stopSymbol = ')';
             enableCheckSum = true;
-            allowedSymbols = " ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+            allowedSymbols = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
             // Lookup [row % 6][column % 6]; index 0 of each row holds the symbol whose row or
             // column value is 0 or a multiple of 6.
             symbolsRelation = new char[][]{ new char[]{ 'Z', 'U', 'V', 'W', 'X', 'Y' }
@@ -96,8 +96,8 @@ namespace MivaFen.Graphics
                 int sum2 = 0;
                 for (int i = 0; i < data.Length; i++)
                 {
-                    // Space is allowed but has no activeLock entry here; this lookup assumes each
-                    // data character is keyed.
+                    // Every allowed symbol has an activeLock entry, so each data character is
+                    // keyed.
                     OutlineType command = (OutlineType)activeLock[data[i]];
                     sum1 += command.DisconnectMemory >> 8;
                     sum2 += command.DisconnectMemory & 0xFF;
