@@ -353,6 +353,7 @@ namespace MivaFen.Graphics
 
 				cosFont[PdfNames.BaseFont] = new PdfCosName(ComponentManager.lastFont[standardFontIndex]);
 				encoding = new MemoryEditor();
+				coupManager = null;
 			}
 			else
 			{
