@@ -235,10 +235,10 @@ namespace MivaFen.Graphics
 		/// <returns>The width, in text space units, of the specified character according to the metrics of this font.</returns>
 		public override double GetCharWidth(char charCode)
 		{
-            var encodedStr = MemoryEditor.RemoveAssistant.ChangePlugin(charCode.ToString());
+            var encodedStr = encoding.ChangePlugin(charCode.ToString());
 
 			double width = 0;
-			if (encodedStr[0] < m_glyphWidths.Length)
+			if (m_glyphWidths != null && encodedStr[0] < m_glyphWidths.Length)
 			{
 				width = m_glyphWidths[encodedStr[0]];
 			}
