@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
             // state.
             if (coloredGlyph)
             {
-                MivaFen.Win.DirectoryInvoker.RegisterClient(this.graphics.SelectDisk.InternalStream, new double[] { size.Width });
+                MivaFen.Win.DirectoryInvoker.RegisterClient(this.graphics.SelectDisk.InternalStream, new double[] { size.Width, 0 });
                 MivaFen.Win.DirectoryInvoker.ConnectActivity(this.graphics.SelectDisk.InternalStream, ActivatorEditor.ConnectActivity(73592));
             }
             else
