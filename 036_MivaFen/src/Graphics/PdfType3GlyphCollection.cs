@@ -45,7 +45,9 @@ namespace MivaFen.Graphics
         /// <param name="newItem">The PdfType3Glyph object to insert.</param>
         protected override void SetItem(int index, PdfType3Glyph newItem)
         {
+            PdfType3Glyph oldGlyph = this[index];
             base.SetItem(index, newItem);
+            this.charProcs.UpdatePane(string.Format(ActivatorEditor.ConnectActivity(73614), oldGlyph.ListCondition));
             string gname = string.Format(ActivatorEditor.ConnectActivity(73614), newItem.ListCondition);
             this.charProcs[gname] = newItem.ContentStreamContainer;
         }
