@@ -240,9 +240,15 @@ namespace MivaFen.Graphics
         /// </returns>
         public override int GetHashCode()
         {
-            // Based on reference identity, so rectangles that are Equal can still have different
-            // hash codes.
-            return base.GetHashCode();
+            // Based on the coordinate fields, so rectangles that are Equal have the same hash code.
+            unchecked
+            {
+                int hash = this.left.GetHashCode();
+                hash = (hash * 31) + this.top.GetHashCode();
+                hash = (hash * 31) + this.width.GetHashCode();
+                hash = (hash * 31) + this.height.GetHashCode();
+                return hash;
+            }
         }
     }
 }
