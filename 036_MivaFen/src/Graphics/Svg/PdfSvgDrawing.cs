@@ -134,8 +134,8 @@ namespace MivaFen.Graphics.Svg {
                 if (viewBoxParts.Length >= 4) {
                     viewBoxLeft = MenuItemOptions.AllocatePartition(viewBoxParts[0], 0);
                     viewBoxTop = MenuItemOptions.AllocatePartition(viewBoxParts[1], 0);
-                    viewBoxRight = MenuItemOptions.AllocatePartition(viewBoxParts[2], 0);
-                    viewBoxBottom = MenuItemOptions.AllocatePartition(viewBoxParts[3], 0);
+                    viewBoxRight = viewBoxLeft + MenuItemOptions.AllocatePartition(viewBoxParts[2], 0);
+                    viewBoxBottom = viewBoxTop + MenuItemOptions.AllocatePartition(viewBoxParts[3], 0);
                 }
             }
 
@@ -170,6 +170,7 @@ namespace MivaFen.Graphics.Svg {
                     PdfFormXObject viewBoxForm = new PdfFormXObject((viewBoxRight - viewBoxLeft), (viewBoxBottom - viewBoxTop));
                     Graphics.DrawFormXObject(viewBoxForm, 0, 0, viewBoxForm.Width, viewBoxForm.Height);
                     targetGraphics = viewBoxForm.Graphics;
+                    targetGraphics.TranslateTransform(-viewBoxLeft, -viewBoxTop);
                     viewportSize = new PdfSize(viewBoxForm.Width, viewBoxForm.Height);
                 }
 
@@ -332,6 +333,8 @@ namespace MivaFen.Graphics.Svg {
                     Double.TryParse(viewBoxParts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxRight);
                     double viewBoxBottom = 0;
                     Double.TryParse(viewBoxParts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxBottom);
+                    viewBoxRight += viewBoxLeft;
+                    viewBoxBottom += viewBoxTop;
 
                     if ((viewBoxRight - viewBoxLeft) > 0 && (viewBoxBottom - viewBoxTop) > 0) {
                         double viewBoxWidth = (viewBoxRight - viewBoxLeft);
@@ -410,6 +413,7 @@ namespace MivaFen.Graphics.Svg {
                         if (stretch) {
                             graphics.ScaleTransform(viewportWidth / (viewBoxRight - viewBoxLeft), viewportHeight / (viewBoxBottom - viewBoxTop));
                         }
+                        graphics.TranslateTransform(-viewBoxLeft, -viewBoxTop);
                     }
                 }
             }
@@ -548,10 +552,10 @@ namespace MivaFen.Graphics.Svg {
             if (node.Attributes.ContainsKey(nameCache.GetName(ActivatorEditor.ConnectActivity(76324)))) {
                 points = node.Attributes[nameCache.GetName(ActivatorEditor.ConnectActivity(76324))];
             }
-            string[] pointList =  points.Split(new char[] {' ', '\t', '\r', '\n'},  StringSplitOptions.RemoveEmptyEntries);
+            string[] pointList =  points.Split(new char[] {' ', ',', '\t', '\r', '\n'},  StringSplitOptions.RemoveEmptyEntries);
             bool firstPoint = true;
-            for (int i = 0; i < pointList.Length; i++) {
-                string[] coordinates = pointList[i].Split(new char[] {','});
+            for (int i = 0; i < pointList.Length - 1; i += 2) {
+                string[] coordinates = new string[] { pointList[i], pointList[i + 1] };
 
                 double x = 0;
                 Double.TryParse(coordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
@@ -951,8 +955,11 @@ namespace MivaFen.Graphics.Svg {
 
             double drawWidth = width;
             double drawHeight = height;
+            double x = MenuItemOptions.OrderEditor(node, nameCache.GetName(ActivatorEditor.ConnectActivity(84357)), 0);
+            double y = MenuItemOptions.OrderEditor(node, nameCache.GetName(ActivatorEditor.ConnectActivity(84360)), 0);
 
             graphics.SaveGraphicsState();
+            graphics.TranslateTransform(x, y);
 
             PdfPath clip = new PdfPath();
             clip.AddRectangle(0, 0, width, height);
@@ -1304,8 +1311,16 @@ namespace MivaFen.Graphics.Svg {
                 fontStyle = FontStyle.Italic;
             }
 
-            using (Font drawingFont = new Font(fontFamily, (float) 10, fontStyle)) {
-                font = new PdfUnicodeTrueTypeFont(drawingFont, true);
+            if (fontFamily.Length > 0) {
+                using (Font drawingFont = new Font(fontFamily, (float) 10, fontStyle)) {
+                    font = new PdfUnicodeTrueTypeFont(drawingFont, true);
+                }
+            } else if (isBold && isItalic) {
+                font = defaultBoldItalicFont;
+            } else if (isBold) {
+                font = defaultBoldFont;
+            } else if (isItalic) {
+                font = defaultItalicFont;
             }
             return font;
         }
