@@ -197,7 +197,7 @@ namespace MivaFen.Graphics.Text
             }
             else
             {
-                lineCount = Math.Min((int)(slo.Height / (font.ChangePlugin + slo.LineSpacingAdjustment)), lines.Count);
+                lineCount = Math.Min((int)((slo.Height + slo.LineSpacingAdjustment) / (font.ChangePlugin + slo.LineSpacingAdjustment)), lines.Count);
             }
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
