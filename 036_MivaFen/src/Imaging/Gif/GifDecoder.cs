@@ -95,6 +95,11 @@ namespace MivaFen.Imaging.Gif
                             case 0x01:
                                 // plain text extension.
                                 transparentColorIndex = -1;
+                                SkipSubBlocks(input);
+                                break;
+
+                            default:
+                                SkipSubBlocks(input);
                                 break;
                         }
                         break;
@@ -121,6 +126,20 @@ namespace MivaFen.Imaging.Gif
             return false;
         }
  
+        private static void SkipSubBlocks(System.IO.Stream input)
+        {
+            int size = input.ReadByte();
+            while (size > 0)
+            {
+                for (int i = 0; i < size; i++)
+                {
+                    if (input.ReadByte() < 0)
+                        return;
+                }
+                size = input.ReadByte();
+            }
+        }
+
         private void ReadScreenDescriptor(BookmarkFactory reader)
         {
             width = reader.OrderDockingPane();
