@@ -124,7 +124,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type == PdfColorSpaceType.DeviceN)
+                        if (colorSpace != null && colorSpace.Type == PdfColorSpaceType.DeviceN)
                         {
                             PdfDeviceNColorSpace deviceColor = colorSpace as PdfDeviceNColorSpace;
                             int sourceColorComponents = deviceColor.ColorComponentCount;
@@ -178,7 +178,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type != PdfColorSpaceType.Lab)
+                        if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Lab)
                         {
                             if (colorSpace.Type == PdfColorSpaceType.IccBased || colorSpace.Type == PdfColorSpaceType.Rgb)
                             {
@@ -203,7 +203,7 @@ namespace MivaFen.Imaging
                                                 {
                                                     for (int j = 0; j < decodedImageStrips[i].Length; j += 4)
                                                     {
-                                                        decodedImageStrips[i][j] = 255;
+                                                        decodedImageStrips[i][j + 3] = 255;
                                                     }
                                                 }
                                             }
@@ -564,6 +564,11 @@ namespace MivaFen.Imaging
                                     0x55, 0x55, 0x55, 0xff,
                                     0xaa, 0xaa, 0xaa, 0xff,
                                     0xff, 0xff, 0xff, 0xff};
+                            if (chromaKeyMask != null)
+                            {
+                                ApplyChromaKeyToPalette(palette, chromaKeyMask);
+                                chromaKeyMask = null;
+                            }
                             imageXObject.Palette = palette;
                             if (alignStrideTo4Bytes)
                                 imageXObject = AlignPaletteImageStride(imageXObject);
@@ -587,6 +592,11 @@ namespace MivaFen.Imaging
                                 0xee, 0xee, 0xee, 0xff,
                                 0xff, 0xff, 0xff, 0xff
                                 };
+                            if (chromaKeyMask != null)
+                            {
+                                ApplyChromaKeyToPalette(palette, chromaKeyMask);
+                                chromaKeyMask = null;
+                            }
                             if (transparent && imageXObject.Mask != null)
                             {
                                 if (imageXObject.Mask.ImageStream != null)
@@ -602,7 +612,7 @@ namespace MivaFen.Imaging
                         case 8:
                         case 16:
                             if(imageXObject.BitsPerComponent==16)
-                                imageXObject = ConvertGray16ToGray8(imageXObject, alignStrideTo4Bytes);
+                                imageXObject = ConvertGray16ToGray8(imageXObject, false);
                             palette = new byte[1024];
 
                             int rgbCompCount = 0;
@@ -718,7 +728,10 @@ namespace MivaFen.Imaging
 
                         if (transparent)
                         {
-                            imageXObject = ExpandIndexed8ToRgba32(imageXObject, palette);
+                            if (imageXObject.BitsPerComponent == 1)
+                                imageXObject = ExpandIndexed1ToRgba32(imageXObject, palette);
+                            else
+                                imageXObject = ExpandIndexed8ToRgba32(imageXObject, palette);
                         }
                         else
                         {
@@ -814,7 +827,7 @@ namespace MivaFen.Imaging
                     switch (imageXObject.BitsPerComponent)
                     {
                         case 16:
-                            imageXObject = PackReducedRgbImageToRgb24(imageXObject, decodeToBgra && !transparent, alignStrideTo4Bytes);
+                            imageXObject = PackReducedRgbImageToRgb24(imageXObject, decodeToBgra && !transparent, alignStrideTo4Bytes && !transparent);
                             if (transparent)
                             {
                                 imageXObject = ConvertRgb24ToRgba32(imageXObject, decodeToBgra);
@@ -1224,6 +1237,15 @@ namespace MivaFen.Imaging
                 iStream.Strips[0] = pad4BitMask;
             }
             return imageXObject;
+        }
+
+        private static void ApplyChromaKeyToPalette(byte[] palette, int[] chromaKeyMask)
+        {
+            int count = palette.Length / 4;
+            for (int i = Math.Max(0, chromaKeyMask[0]); i <= Math.Min(count - 1, chromaKeyMask[1]); i++)
+            {
+                palette[(4 * i) + 3] = 0x00;
+            }
         }
 
         private static PdfVisualImage ConvertCalRgbImageToRgb(PdfVisualImage imageXObject, bool useBgra, bool swapRedAndBlue, bool alignStrideTo4Bytes)
