@@ -171,7 +171,16 @@ namespace MivaFen.Imaging.Png
             {
                 for (int y = 0; y < height; y++)
                 {
-                    int length = this.input.Read(rawRowBuffer, 1, rawRowBuffer.Length - 1);
+                    int length = 0;
+                    int n;
+                    while (length < rawRowBuffer.Length - 1 && (n = this.input.Read(rawRowBuffer, 1 + length, rawRowBuffer.Length - 1 - length)) > 0)
+                    {
+                        length += n;
+                    }
+                    for (int k = 1 + length; k < rawRowBuffer.Length; k++)
+                    {
+                        rawRowBuffer[k] = 0;
+                    }
                     deflateStream.Write(rawRowBuffer, 0, rawRowBuffer.Length);
                     outputStream.Write(compressedRowBuffer, 0, (int)compressedStream.Position);
                     compressedDataLength += compressedStream.Position;
