@@ -110,11 +110,15 @@ namespace MivaFen.Imaging.Tiff
             this.WriteIFDEntry(tiffWriter, 257, 4, height);
             this.WriteIFDEntry(tiffWriter, 258, 3, this.bitsPerComponent);
             // Colour, palette and CMYK images use the requested compression. Bilevel WhiteIsZero
-            // or BlackIsZero images are tagged 4 (CCITT Group 4) instead.
+            // or BlackIsZero images are tagged 4 (CCITT Group 4) instead: the caller hands them
+            // over G4-encoded, so their data is written as it is.
             if (photometricInterpretation != 0 && photometricInterpretation != 1)
                 this.WriteIFDEntry(tiffWriter, 259, 3, (int)tiffCompression);
             else if (bitsPerComponent == 1)
+            {
+                tiffCompression = TiffCompression.Uncompressed;
                 this.WriteIFDEntry(tiffWriter, 259, 3, 4);
+            }
             else
                 this.WriteIFDEntry(tiffWriter, 259, 3, (int)tiffCompression);
             this.WriteIFDEntry(tiffWriter, 262, 3, this.photometricInterpretation);
@@ -389,8 +393,8 @@ namespace MivaFen.Imaging.Tiff
                 if (this.imageDataProvider != null)
                 {
                     int samplesPerPixel = GetSamplesPerPixel();
-                    // This buffer assumes one byte per sample, so its size ignores the bit depth.
-                    byte[] buffer = new byte[width * samplesPerPixel];
+                    // One row is packed to whole bytes, taking the bit depth into account.
+                    byte[] buffer = new byte[(width * samplesPerPixel * bitsPerComponent + 7) / 8];
                     for (int i = 0; i < height; ++i)
                     {
                         this.imageDataProvider.ReadProcessedImageLine(i, buffer, 0, buffer.Length);
@@ -411,9 +415,8 @@ namespace MivaFen.Imaging.Tiff
             {
                 for (int i = 0; i < height; ++i)
                 {
-                    // Byte 0 of the line buffer is never filled here, so each row is read into the
-                    // remaining bytes.
-                    input.Read(lineBuffer, 1, lineBuffer.Length - 1);
+                    // Each row is read into the whole line buffer.
+                    input.Read(lineBuffer, 0, lineBuffer.Length);
                     deflateStream.Write(lineBuffer, 0, lineBuffer.Length);
                     // Whatever the deflate stream has emitted for this row is copied out, and the
                     // buffer is rewound for the next row.
