@@ -93,6 +93,8 @@ namespace MivaFen.LogicalStructure
 
             newItem = newItem.Trim();
 
+            PromoteName();
+
             base.SetItem(index, newItem);
 
             if (!newItem.StartsWith(Win.ActivatorEditor.ConnectActivity(525)))
@@ -107,6 +109,8 @@ namespace MivaFen.LogicalStructure
         {
             // The list and the COS array are kept index-aligned, so each removal must be applied
             // to both.
+            PromoteName();
+
             base.RemoveItem(index);
 
             array.RemoveAt(index);
@@ -114,9 +118,21 @@ namespace MivaFen.LogicalStructure
 
         protected override void ClearItems()
         {
+            PromoteName();
+
             base.ClearItems();
 
             array.Clear();
+        }
+
+        private void PromoteName()
+        {
+            if (array == null && name != null)
+            {
+                array = new PdfCosArray();
+                array.Add(name);
+                name = null;
+            }
         }
     }
 }
