@@ -131,15 +131,15 @@ namespace MivaFen.LogicalStructure
 
                 string checkedName = CosDictionary.GetKeyValueAsString(PdfNames.Checked, "");
 
-                if (checkedName == "off")
+                if (checkedName == "/off")
                 {
                     checkedState = PdfStandardPrintFieldChecked.Off;
                 }
-                else if (checkedName == "on")
+                else if (checkedName == "/on")
                 {
                     checkedState = PdfStandardPrintFieldChecked.On;
                 }
-                else if (checkedName == "neutral")
+                else if (checkedName == "/neutral")
                 {
                     checkedState = PdfStandardPrintFieldChecked.Neutral;
                 }
@@ -150,7 +150,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 // Lower-casing the enum name produces the names the getter compares against, for
-                // example On becomes "on".
+                // example On becomes "/on".
                 CosDictionary[PdfNames.Checked] = new PdfCosName("/" + value.ToString().ToLower());
             }
         }
