@@ -592,6 +592,11 @@ namespace MivaFen.LogicalStructure
         {
             IPdfStructureElementContent structureElementContent = null;
 
+            if (cosElement == null)
+            {
+                return null;
+            }
+
             //
             // Caching structure element not to create duplicate object instances.
             //
