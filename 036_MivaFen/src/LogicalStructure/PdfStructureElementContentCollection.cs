@@ -28,7 +28,7 @@ namespace MivaFen.LogicalStructure
 				var itemContent = PdfStructureElement.ChangePlugin(parent, cosArray[i], document, contentMap);
 				if (itemContent != null)
 				{
-					base.InsertItem(i, itemContent);
+					base.InsertItem(Count, itemContent);
 				}
 			}
 		}
