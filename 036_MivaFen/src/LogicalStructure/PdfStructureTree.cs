@@ -215,6 +215,12 @@ namespace MivaFen.LogicalStructure
 		{
 			var parentKey = ParentTreeNextKey;
 
+			if (parentTree == null)
+			{
+				parentTree = new StoreManager();
+				cosDictionary[PdfNames.ParentTree] = parentTree.ConnectActivity;
+			}
+
 			foreach (var mappedElements in objectReferences)
 			{
 				mappedElements.Key[PdfNames.StructParent] = new PdfCosNumber(parentKey);
