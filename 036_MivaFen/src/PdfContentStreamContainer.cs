@@ -476,11 +476,13 @@ namespace MivaFen
             // nearer Resources hides every ancestor's, even an empty one.
             while (resources == null)
             {
-                container = container[PdfNames.Parent] as PdfCosDictionary;
-                if (container == null)
+                PdfCosDictionary parent = container[PdfNames.Parent] as PdfCosDictionary;
+                if (parent == null || parent == container)
                 {
                     break;
                 }
+
+                container = parent;
 
                 resources = container[PdfNames.Resources] as PdfCosDictionary;
             }
