@@ -361,6 +361,7 @@ namespace MivaFen.View.Wpf
                 {
                     long minValue = long.MaxValue;
                     long minId = 0;
+                    var found = false;
 
                     foreach (var entry in entries)
                     {
@@ -368,12 +369,13 @@ namespace MivaFen.View.Wpf
                         {
                             minValue = entry.Value.lastAccessTicks;
                             minId = entry.Key;
+                            found = true;
                         }
                     }
 
-                    // The loop stops if no entry with a positive key is found, which also stops it
-                    // when the oldest key is 0 or negative.
-                    if (minId <= 0)
+                    // The loop stops only if no entry is found; a key of 0 or below (an annotation
+                    // tile of layer 1 has the top bit set) is evicted like any other.
+                    if (!found)
                     {
                         break;
                     }
