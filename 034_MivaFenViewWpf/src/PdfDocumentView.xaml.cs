@@ -524,10 +524,17 @@ namespace MivaFen.View.Wpf
         }
         public override void CopyPixels(Int32Rect sourceRect, Array pixels, int stride, int offset)
         {
-            // CopyPixels ignores sourceRect and stride and always copies the whole buffer starting
-            // at its first element, so callers must pass an array of at least buffer.Length * 4
-            // bytes past offset, sized for the full image.
-            System.Buffer.BlockCopy(buffer, 0, pixels, offset, buffer.Length * 4);
+            // Copies the requested rectangle row by row at four bytes per int, each row written
+            // stride bytes after the previous one, starting at offset; an empty rectangle means
+            // the whole image.
+            if (sourceRect.IsEmpty)
+            {
+                sourceRect = new Int32Rect(0, 0, width, height);
+            }
+            for (int row = 0; row < sourceRect.Height; row++)
+            {
+                System.Buffer.BlockCopy(buffer, ((sourceRect.Y + row) * width + sourceRect.X) * 4, pixels, offset + row * stride, sourceRect.Width * 4);
+            }
         }
     }
     internal class TreeNodeContext : Image
