@@ -155,7 +155,7 @@ namespace MivaFen.View
 
         /// <summary>
         /// Processing stops only when no interested viewer remains. It also stops when the page has
-        /// no interest entry or this viewer is not in it.
+        /// no interest entry.
         /// </summary>
         internal void StopPageProcessing(PdfCoreView viewer, PdfPage page)
         {
@@ -168,9 +168,9 @@ namespace MivaFen.View
                 if (pageInterestedViewers.ContainsKey(viewer))
                 {
                     pageInterestedViewers.Remove(viewer);
-
-                    shouldStopPageProcessing = pageInterestedViewers.Count == 0;
                 }
+
+                shouldStopPageProcessing = pageInterestedViewers.Count == 0;
             }
 
             if(shouldStopPageProcessing)
