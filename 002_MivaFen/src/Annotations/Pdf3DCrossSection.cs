@@ -123,8 +123,8 @@ namespace MivaFen.Annotations
             {
                 if (value != null)
                 {
-                    // Exactly three entries are required; any non-null entry must be a boxed
-                    // double, since the cast does not convert other numeric types.
+                    // Exactly three entries are required; any non-null entry may be a boxed
+                    // number of any type, for example 90 as well as 90.0.
                     if (value.Length != 3)
                     {
                         throw new System.ArgumentOutOfRangeException("Orientation", "Orientation array must have 3 elements.");
@@ -140,7 +140,7 @@ namespace MivaFen.Annotations
                         }
                         else
                         {
-                            oArray.Add(new PdfCosNumber((double)value[i]));
+                            oArray.Add(new PdfCosNumber(System.Convert.ToDouble(value[i])));
                         }
                     }
 
