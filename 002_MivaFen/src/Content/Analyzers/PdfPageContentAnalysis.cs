@@ -88,11 +88,11 @@ namespace MivaFen.Content.Analyzers
             // fetch content streams
             PdfCosArray cosContentStreamArrayTmp = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
-            // make array of one element
+            // make array of one element: a single Contents stream, else the container itself
             if (cosContentStreamArrayTmp == null)
             {
                 cosContentStreamArrayTmp = new PdfCosArray();
-                cosContentStreamArrayTmp.Add(Context.ContentStreamContainer);
+                cosContentStreamArrayTmp.Add(context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream ?? Context.ContentStreamContainer);
             }
 
             // The branch above makes the array non-null, so this block always runs.
