@@ -110,12 +110,12 @@ namespace MivaFen.Core.Filters
 				if (this.code == -1)
 					break;
 
+				// The end of the input ends decoding after this last code, which is still decoded.
 				if (input.Length == input.Position && this.reader.NoMoreData == true)
 				{
 					this.state.InsertRegistry = true;
-					return;
 				}
-				else
+
 				{
 					if (this.code == 257)
 					{
