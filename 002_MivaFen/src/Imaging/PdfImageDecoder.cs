@@ -540,7 +540,7 @@ namespace MivaFen.Imaging {
 							case 8:
 							case 16:
 								if (image.BitsPerComponent == 16)
-									image = ConvertGray16ToGray8(image, alignStride);
+									image = ConvertGray16ToGray8(image, false);
 								palette = new byte[1024];
 								int offset = 0;
 								for (int i = 0; i < 256; i++) {
