@@ -438,7 +438,7 @@ namespace MivaFen.Imaging {
 									image = AlignRgb8(image, bgra);
 								break;
 							case 16:
-								image = ConvertRgb16ToRgb8(image, bgra && !hasMask, alignStride);
+								image = ConvertRgb16ToRgb8(image, bgra && !hasMask, alignStride && !hasMask);
 								if (hasMask)
 									image = ConvertRgb8ToRgba(image, bgra);
 								break;
