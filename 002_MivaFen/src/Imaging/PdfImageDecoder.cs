@@ -502,6 +502,11 @@ namespace MivaFen.Imaging {
 									image = ExpandIndexed2ToRgba(image, palette);
 								}
 								else {
+									if (chromaKeyMask != null) {
+										ApplyChromaKeyToPalette(palette, chromaKeyMask);
+										image.ChromaKeyMask = null;
+										hasMask = false;
+									}
 									image.Palette = palette;
 									if (alignStride) {
 										image = AlignRows(image);
@@ -531,6 +536,11 @@ namespace MivaFen.Imaging {
 									image = ExpandIndexed4ToRgba(image, palette);
 								}
 								else {
+									if (chromaKeyMask != null) {
+										ApplyChromaKeyToPalette(palette, chromaKeyMask);
+										image.ChromaKeyMask = null;
+										hasMask = false;
+									}
 									image.Palette = palette;
 									if (alignStride) {
 										image = AlignRows(image);
@@ -1036,6 +1046,11 @@ namespace MivaFen.Imaging {
 			}
 			imageStream.Strips[0] = destBgra;
 			return image;
+		}
+
+		static void ApplyChromaKeyToPalette(byte[] palette, int[] chromaKeyMask) {
+			for (int i = Math.Max(0, chromaKeyMask[0]); i <= Math.Min(palette.Length / 4 - 1, chromaKeyMask[1]); i++)
+				palette[4 * i + 3] = 0;
 		}
 
 		static PdfVisualImage ApplyChromaKeyMask(PdfVisualImage image, int[] chromaKeyMask) {
