@@ -24,7 +24,9 @@ namespace MivaFen.Graphics
 		}
 		protected override void SetItem(int index, PdfType3Glyph newItem)
 		{
+			var oldItem = this[index];
 			base.SetItem(index, newItem);
+			charProcs.RemoveKey(string.Format("/{0:x02}", oldItem.EditMemory));
 			var internalGlyphName = string.Format("/{0:x02}", newItem.EditMemory);
 			charProcs[internalGlyphName] = newItem.ContentStreamContainer;
 		}
