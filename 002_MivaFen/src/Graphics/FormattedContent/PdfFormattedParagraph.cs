@@ -255,9 +255,14 @@ namespace MivaFen.Graphics.FormattedContent
                 {
                     for (int i = 0; i < blocks.Count; i++)
                     {
-                        // This assumes every block is a text block, since any other block type
-                        // throws here.
-                        List<PdfFormattedTextBlock> wordBlocks = (blocks[i] as PdfFormattedTextBlock).GenerateStore();
+                        // A block that is not a text block has no words and is skipped.
+                        PdfFormattedTextBlock textBlock = blocks[i] as PdfFormattedTextBlock;
+                        if (textBlock == null)
+                        {
+                            continue;
+                        }
+
+                        List<PdfFormattedTextBlock> wordBlocks = textBlock.GenerateStore();
 
                         if (wordBlocks.Count > 0)
                         {
