@@ -252,6 +252,13 @@ namespace MivaFen.Graphics
         {
             double[] alternateColor;
 
+            if (colorOffset != 0)
+            {
+                double[] components = new double[this.ColorComponentCount];
+                System.Array.Copy(color, colorOffset, components, 0, components.Length);
+                color = components;
+            }
+
             // Colors with several components are always recomputed through the tint transform.
             // Only single-tint colors reach the cache below.
             if (color.Length > 1)
