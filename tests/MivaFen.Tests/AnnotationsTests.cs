@@ -149,6 +149,14 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ThreeDCrossSectionOrientationAcceptsIntegerAngles()
+        {
+            Pdf3DCrossSection section = new Pdf3DCrossSection { Orientation = new object[] { 0, 90, null } };
+
+            Assert.Equal(new object[] { 0d, 90d, null }, section.Orientation);
+        }
+
+        [Fact]
         public void LoadedInkWithOddPathAndFreeTextWithLineBrokenAppearanceStringOpen()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

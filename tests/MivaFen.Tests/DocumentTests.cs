@@ -316,6 +316,17 @@ namespace MivaFen.Tests
             Assert.Equal(0x3C, reader.ReadBits(8));
         }
 
+        // Eight 9-bit LZW codes "ABCDEFGH" fill nine bytes exactly and no end-of-data code follows.
+        [Fact]
+        public void LzwDataEndingOnAByteBoundaryKeepsItsLastCode()
+        {
+            var stream = new PdfCosStream { InternalStream = new PdfBlockStream(new MemoryStream(new byte[] { 0x20, 0x90, 0x88, 0x64, 0x42, 0x29, 0x18, 0x8E, 0x48 })) };
+            stream[PdfNames.Filter] = PdfNames.LZWDecode;
+            var decoded = new MemoryStream();
+            stream.DecodedStream.CopyTo(decoded);
+            Assert.Equal("ABCDEFGH", System.Text.Encoding.ASCII.GetString(decoded.ToArray()));
+        }
+
         [Fact]
         public void XmpMetadataWithADefaultNamespaceElementSurvivesSave()
         {
@@ -358,6 +369,17 @@ namespace MivaFen.Tests
             ms.Position = 0;
             var spaces = (PdfCosDictionary)((PdfCosDictionary)new PdfFixedDocument(ms).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
             Assert.Contains(spaces.Keys, key => spaces[key] is PdfCosArray array && array.Length == 5 && array[4] is PdfCosDictionary);
+        }
+
+        [Fact]
+        public void DeviceNColorAtAnOffsetConvertsToItsOwnRgb()
+        {
+            var colorSpace = new PdfDeviceNColorSpace();
+            colorSpace.ColorantNames.Add("Spot");
+            byte[] expected = new byte[3], atOffset = new byte[3];
+            colorSpace.ConvertToRgb(new double[] { 1 }, 0, expected, 0);
+            colorSpace.ConvertToRgb(new double[] { 0, 1, 0 }, 1, atOffset, 0);
+            Assert.Equal(expected, atOffset);
         }
 
         class ShortReadStream : MemoryStream
@@ -410,6 +432,19 @@ namespace MivaFen.Tests
 
             Assert.Equal(100, doc.Pages[0].Width);
             Assert.Null(doc.DocumentInformation?.Producer);
+        }
+
+        [Fact]
+        public void Type3GlyphReplacedByAGlyphOfAnotherCodeLeavesOnlyTheNewProcedure()
+        {
+            var font = new PdfType3Font("Marks") { Size = 12 };
+            font.Glyphs.Add(new PdfType3Glyph(0x41, new PdfSize(500, 500)));
+            font.Glyphs[0] = new PdfType3Glyph(0x42, new PdfSize(500, 500));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawString("B", font, new PdfBrush(), 50, 50);
+            var fonts = (PdfCosDictionary)((PdfCosDictionary)ExtractionTests.Reload(doc).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.Font];
+            var charProcs = (PdfCosDictionary)((PdfCosDictionary)fonts[fonts.Keys[0]])[PdfNames.CharProcs];
+            Assert.Equal(new[] { "/42" }, charProcs.Keys);
         }
     }
 }

@@ -184,6 +184,19 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ContentAnalysisReadsAPageWhoseContentsIsOneStream()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            PdfPage page = Reload(doc).Pages[0];
+            page.CosDictionary[Core.PdfNames.Contents] = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 10 l 100 100 l f\n"))) };
+            OperatorLog log = new OperatorLog { EnableExtendedOperatorInformation = true };
+            new PdfPageContentAnalyzer(page).RunAnalysis(log);
+
+            Assert.Single(log.Seen, s => s.StartsWith("f "));
+        }
+
+        [Fact]
         public void StrokeColorIsAnalyzedAsStrokeColor()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

@@ -120,6 +120,19 @@ namespace MivaFen.Tests
             Assert.Equal(part.Height, Assert.Single(part.ParagraphHeights), 6);
         }
 
+        class EmptyBlock : PdfFormattedBlock { }
+
+        [Fact]
+        public void AParagraphWithABlockThatIsNotTextDrawsItsText()
+        {
+            var content = new PdfFormattedContent();
+            content.Paragraphs.Add(new PdfFormattedParagraph(new PdfFormattedTextBlock("Words"), new EmptyBlock()));
+            content.Wrap(200);
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormattedContent(content, 50, 50, 200, 100);
+            Assert.Contains("Words", new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractText());
+        }
+
         [Fact]
         public void TaggedContentsPageFollowsHeadingsThatSkipALevel()
         {

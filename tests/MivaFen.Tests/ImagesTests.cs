@@ -226,6 +226,37 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void SixteenBitRgbWithSoftMaskBecomesRgbaWhenDecodedAligned()
+        {
+            var image = ImageObject(1, 16, Core.PdfNames.DeviceRGB, new byte[] { 16, 0, 32, 0, 48, 0 });
+            image[Core.PdfNames.SMask] = ImageObject(1, 8, Core.PdfNames.DeviceGray, new byte[] { 128 });
+
+            var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true, AlignStrideTo4Bytes = true });
+            Assert.Equal(new byte[] { 16, 32, 48, 128 }, ((Core.PdfImageStream)decoded.ImageStream).Strips[0]);
+        }
+
+        [Fact]
+        public void SixteenBitGrayRowsArePaddedOnceWhenDecodedAligned()
+        {
+            var image = ImageObject(1, 16, Core.PdfNames.DeviceGray, new byte[] { 0xAA, 0, 0xBB, 0 });
+            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(2);
+
+            var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true, AlignStrideTo4Bytes = true });
+            Assert.Equal(new byte[] { 0xAA, 0, 0, 0, 0xBB, 0, 0, 0 }, ((Core.PdfImageStream)decoded.ImageStream).Strips[0]);
+        }
+
+        [Fact]
+        public void TwoBitGrayColorKeyClearsItsPaletteEntryWhenDecodedForSpeed()
+        {
+            // Four 2-bit gray pixels 0, 0, 0, 1; the key [1 1] hides value 1.
+            var image = ImageObject(4, 2, Core.PdfNames.DeviceGray, new byte[] { 0x01 });
+            image[Core.PdfNames.Mask] = new Core.Cos.PdfCosArray(1, 1);
+
+            var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
+            Assert.Equal(new byte[] { 0xFF, 0 }, new[] { decoded.Palette[3], decoded.Palette[7] });
+        }
+
+        [Fact]
         public void TiffAlphaOverSeveralStripsStaysInTheSoftMask()
         {
             // 1x2 RGBA TIFF (ExtraSamples 2), one row per strip: one row opaque, the other
