@@ -253,8 +253,8 @@ namespace MivaFen.View.Wpf
 					dashPattern = new double[]{borderWidth * 3, borderWidth * 2, 0.1, borderWidth * 2, 0.1, borderWidth * 2};
 					break;
 				case "DashDot":
-				    // With a width of 2 this gives 6, 4, 0.1, 4, a dash followed by a dot.
-				    dashPattern = new double[]{borderWidth * 3, borderWidth * 2, 0.1, borderWidth * 2};
+					// With a width of 2 this gives 6, 4, 0.1, 4, a dash followed by a dot.
+					dashPattern = new double[]{borderWidth * 3, borderWidth * 2, 0.1, borderWidth * 2};
 					break;
 
 				default:
