@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
 			var obj = annotation as PdfVisualFileAttachmentAnnotation;
 
 			var openDialog = new Microsoft.Win32.OpenFileDialog();
-            openDialog.Filter = $"All files (*.*)|*.*";
+			openDialog.Filter = $"All files (*.*)|*.*";
 
 			if (openDialog.ShowDialog().Value == true)
 			{
