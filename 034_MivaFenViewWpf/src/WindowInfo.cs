@@ -99,16 +99,17 @@ namespace MivaFen.View.Wpf
                     long lEarliestTicks = Int64.MaxValue;
 
                     long lKeyToRemove = 0;
+                    bool bFound = false;
                     foreach (KeyValuePair<long, StoreProvider> kvp in this.m_PictureCache) {
                         if (kvp.Value.m_lTimestamp < lEarliestTicks) {
                             lEarliestTicks = kvp.Value.m_lTimestamp;
                             lKeyToRemove = kvp.Key;
+                            bFound = true;
                         }
                     }
 
-                    // A key that is not in the cache means nothing was found, and the loop stops
-                    // so it cannot spin forever.
-                    if (this.m_PictureCache.ContainsKey(lKeyToRemove))
+                    // The loop stops only if nothing was found, so it cannot spin forever.
+                    if (bFound)
                     {
                         ConditionScope tileToDispose = this.m_PictureCache[lKeyToRemove].Image;
                         tileToDispose.Dispose();
