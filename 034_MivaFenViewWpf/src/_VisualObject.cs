@@ -79,7 +79,6 @@ namespace MivaFen.View.Wpf
         internal override void UncheckAssembly()
         {
             this.SaveTemplate(false);
-            this.Visibility = Visibility.Visible;
             AspectLoader annotationContainer = this.reasonCount as AspectLoader;
             if (annotationContainer is PackageAttribute)
             {
@@ -97,6 +96,7 @@ namespace MivaFen.View.Wpf
                     return;
                 }
             }
+            this.Visibility = Visibility.Visible;
         }
 
         internal override void DeleteFunction()
