@@ -126,8 +126,8 @@ namespace MivaFen.View.Wpf
 
 		internal void RenderingThread()
 		{
-			// Created on the worker thread; the GraphicRendererFactory value is applied here
-			// before each render.
+			// Created on the worker thread; a GraphicRendererFactory change is applied here
+			// before the next render.
 			tileRenderer = new PdfTileRenderer(0, 1);
 			tileRenderer.TileRenderingProgress = (TileRenderingProgress)Delegate.Combine(tileRenderer.TileRenderingProgress, new TileRenderingProgress(RenderingProgress));
 			tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
