@@ -161,7 +161,9 @@ namespace MivaFen.View.Xamarin.Mac
 			// The entry is removed on the UI thread only while it still belongs to this rendering.
 			// This runs before the count check below.
 			GroupEditor current;
-			var removed = this._renderings.TryGetValue(rendering.DisableMethod.tileRenderArea.UpdateCommand, out current) && ReferenceEquals(current, rendering) && this._renderings.Remove(rendering.DisableMethod.tileRenderArea.UpdateCommand);
+			var removed = this._renderings.TryGetValue(rendering.DisableMethod.tileRenderArea.UpdateCommand, out current)
+				&& ReferenceEquals(current, rendering)
+				&& this._renderings.Remove(rendering.DisableMethod.tileRenderArea.UpdateCommand);
 
 			// Only renderings that were not cancelled enter the cache and are shown. Cancelled
 			// ones release their image.
