@@ -144,7 +144,9 @@ namespace MivaFen.View.Xamarin.Mac
             QueueResolver sectionRenderer = (QueueResolver)state;
             sectionRenderer.onSectionRendered -= new SendOrPostCallback(RenderComplete);
             QueueResolver current;
-            bool res = renderers.TryGetValue(sectionRenderer.cacheEntry.tag.sectionId, out current) && object.ReferenceEquals(current, sectionRenderer) && renderers.Remove(sectionRenderer.cacheEntry.tag.sectionId);
+            bool res = renderers.TryGetValue(sectionRenderer.cacheEntry.tag.sectionId, out current)
+                && object.ReferenceEquals(current, sectionRenderer)
+                && renderers.Remove(sectionRenderer.cacheEntry.tag.sectionId);
 
             // Canceled results are disposed rather than cached.
             if (!sectionRenderer.isCanceled)
