@@ -95,7 +95,7 @@ namespace MivaFen.View.Xamarin.Mac
 					TileRenderTask pendingTask = this.renderTasks[tile.Key];
 					// A pending, uncancelled task at the current zoom is kept, so repeated requests
 					// do not queue duplicates.
-					if (pendingTask.Cancelled || pendingTask.Bitmap.Zoom != zoomLevel)
+					if (pendingTask.Bitmap.Zoom != zoomLevel || pendingTask.Cancelled)
 					{
 						pendingTask.Cancel();
 						this.renderTasks.Remove(tile.Key);
