@@ -44,7 +44,7 @@ namespace MivaFen.View.Xamarin.Mac
 
 		/// <summary>
 		/// Cancels workers for tiles no longer visible; they stay in the table until their
-		/// completion arrives.
+		/// completion arrives or their tile is requested again.
 		/// </summary>
 		internal void CancelObsolete(Dictionary<int, RenderTile> visibleTiles)
 		{
