@@ -168,7 +168,8 @@ namespace MivaFen.View.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Only flags the tasks; they leave the table when their completion arrives.
+		/// Only flags the tasks; they leave the table when their completion arrives or their tile
+		/// is requested again.
 		/// </summary>
 		internal void CancelPage(Int32 pageIndex)
 		{
