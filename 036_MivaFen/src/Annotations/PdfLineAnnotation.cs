@@ -43,16 +43,8 @@ namespace MivaFen.Annotations
 		{
 			annotationType = PdfAnnotationType.Line;
 			PdfCosDictionary bsDictionary = parentCrossReferenceTableEntry[PdfNames.BS] as PdfCosDictionary;
-			if (bsDictionary != null || parentCrossReferenceTableEntry[PdfNames.C] != null)
-			{
-				annotBorder = (bsDictionary != null) ? new PdfAnnotationBorder(bsDictionary) : new PdfAnnotationBorder();
-				annotBorder.Annotation = this;
-			}
-			else
-			{
-				annotBorder = new PdfAnnotationBorder();
-				annotBorder.Annotation = this;
-			}
+			annotBorder = (bsDictionary != null) ? new PdfAnnotationBorder(bsDictionary) : new PdfAnnotationBorder();
+			annotBorder.Annotation = this;
 		}
 
 		/// <summary>
