@@ -147,8 +147,7 @@ namespace MivaFen.Annotations
                         }
                         else
                         {
-                            // Any boxed numeric type is accepted, for example 90 as well as
-                            // 90.0.
+                            // Any boxed numeric type is accepted, for example 90 as well as 90.0.
                             baseOrientation.Add(new Core.Cos.PdfCosNumber(Convert.ToDouble(value[i])));
                         }
                     }
