@@ -105,15 +105,10 @@ namespace MivaFen.Graphics.Fonts.Otf
                     {
                         // note: file can be OtfTables, but can be of type:
                         // OTTO and this is what we have here, this way -> fail when try to read numeric data
-                        bool isValid = table._isValid;
                         // Reads glyphsCount + 1 uints regardless of tableLength.
                         ReadUIntArray(stream, table._offsets, ref table._isValid); 
                         // A read failure here leaves the table marked invalid, so the
                         // caller does not use partly filled offsets.
-                        if(isValid && !table._isValid)
-                        {
-                            table._isValid = false;
-                        }
                         break;
                     }
             }
