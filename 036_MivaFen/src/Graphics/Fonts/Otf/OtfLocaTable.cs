@@ -85,7 +85,8 @@ namespace MivaFen.Graphics.Fonts.Otf
                     {
                         // Reads no more entries than the table holds; if tableLength is zero
                         // it is ignored and glyphsCount + 1 entries are read.
-                        var rawOffsets = new ushort[tableLength > 0 ? System.Math.Min(table._offsets.Length, tableLength / 2) : table._offsets.Length];
+                        var rawOffsets = new ushort[tableLength > 0
+                            ? System.Math.Min(table._offsets.Length, tableLength / 2) : table._offsets.Length];
 
                         ReadUShortArray(stream, rawOffsets, ref table._isValid);
 
