@@ -1045,26 +1045,19 @@ namespace MivaFen.Graphics.Fonts.Otf
             }
             while ((flags & 0x0020) != 0); // 0x0020 is MORE_COMPONENTS
 
-            // These values are reset for each component, so a component that sets no offset or
-            // scale gets no offset and a scale of 1.
-            double xScale = 1;
-            double scale01 = 0;
-            double scale10 = 0;
-            double yScale = 1;
-
-            double arg1 = 0;
-            double arg2 = 0;
-
             for (int i = 0; i < compositeGlyphs.Count; i++)
             {
                 compositeGlyph = compositeGlyphs[i];
 
-                xScale = 1;
-                scale01 = 0;
-                scale10 = 0;
-                yScale = 1;
-                arg1 = 0;
-                arg2 = 0;
+                // These values are declared for each component, so a component that sets no offset
+                // or scale gets no offset and a scale of 1.
+                double xScale = 1;
+                double scale01 = 0;
+                double scale10 = 0;
+                double yScale = 1;
+
+                double arg1 = 0;
+                double arg2 = 0;
 
                 // When 0x0002 is clear the arguments are point numbers rather than offsets, and
                 // they are not used as a translation here.
