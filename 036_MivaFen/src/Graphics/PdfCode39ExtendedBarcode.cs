@@ -22,9 +22,9 @@ namespace MivaFen.Graphics
 		protected override void Initialize()
 		{
 			base.Initialize();
-			// Lowercase letters stay in the allowed set so input validation accepts them;
-			// GetDataToEncode rewrites them as a '+' pair before they reach the base symbol
-			// patterns.
+			// Every 7-bit character is in the allowed set so input validation accepts it;
+			// GetDataToEncode rewrites it through the table below (a lowercase letter as a '+'
+			// pair) before it reaches the base symbol patterns.
 			StringBuilder allowed = new StringBuilder();
 			for (char c = '\0'; c <= '\x007f'; c++)
 			{
