@@ -555,14 +555,10 @@ namespace MivaFen.Graphics.Svg {
             string[] pointList =  points.Split(new char[] {' ', ',', '\t', '\r', '\n'},  StringSplitOptions.RemoveEmptyEntries);
             bool firstPoint = true;
             for (int i = 0; i < pointList.Length - 1; i += 2) {
-                string[] coordinates = new string[] { pointList[i], pointList[i + 1] };
-
                 double x = 0;
-                Double.TryParse(coordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                Double.TryParse(pointList[i], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
                 double y = 0;
-                if (coordinates.Length > 1) {
-                    Double.TryParse(coordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
-                }
+                Double.TryParse(pointList[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                 if (firstPoint) {
                     path.StartSubpath(x, y);
                     firstPoint = false;
