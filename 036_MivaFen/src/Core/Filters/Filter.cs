@@ -901,7 +901,9 @@ namespace MivaFen.Core.Filters
                 }
 
                 if (type != -1)
+                {
                     output.Write(currentRow, 0, rowBytes);
+                }
                 
                 if (readBytes < rowBytes)
                 {
