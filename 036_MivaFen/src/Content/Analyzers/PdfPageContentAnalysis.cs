@@ -79,9 +79,13 @@ namespace MivaFen.Content.Analyzers
 			{
 				contents = new PdfCosArray();
 				if (singleContentsStream != null)
+				{
 					contents.Add(singleContentsStream);
+				}
 				else
+				{
 					contents.Add(Context.ContentStreamContainer);
+				}
 			}
 
 			if (contents != null)
