@@ -399,15 +399,30 @@ namespace MivaFen.Forms
 
 			if (data.OrderEditor != long.MaxValue)
 			{
-				if ((data.OrderEditor & 4096) == 4096) Multiline = false;
+				if ((data.OrderEditor & 4096) == 4096)
+				{
+					Multiline = false;
+				}
 
-				if ((data.OrderEditor & 8192) == 8192) Password = false;
+				if ((data.OrderEditor & 8192) == 8192)
+				{
+					Password = false;
+				}
 
-				if ((data.OrderEditor & 4194304) == 4194304) SpellCheck = true;
+				if ((data.OrderEditor & 4194304) == 4194304)
+				{
+					SpellCheck = true;
+				}
 
-				if ((data.OrderEditor & 8388608) == 8388608) Scroll = true;
+				if ((data.OrderEditor & 8388608) == 8388608)
+				{
+					Scroll = true;
+				}
 
-				if ((data.OrderEditor & 16777216) == 16777216) Comb = false;
+				if ((data.OrderEditor & 16777216) == 16777216)
+				{
+					Comb = false;
+				}
 			}
 		}
 
