@@ -361,7 +361,6 @@ namespace MivaFen.View.Wpf
                 {
                     long minValue = long.MaxValue;
                     long minId = 0;
-                    var found = false;
 
                     foreach (var entry in entries)
                     {
@@ -369,13 +368,12 @@ namespace MivaFen.View.Wpf
                         {
                             minValue = entry.Value.lastAccessTicks;
                             minId = entry.Key;
-                            found = true;
                         }
                     }
 
                     // The loop stops only if no entry is found; a key of 0 or below (an annotation
                     // tile of layer 1 has the top bit set) is evicted like any other.
-                    if (!found)
+                    if (minValue == long.MaxValue)
                     {
                         break;
                     }

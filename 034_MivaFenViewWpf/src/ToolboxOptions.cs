@@ -72,18 +72,16 @@ namespace MivaFen.View.Wpf
 				{
 					long oldestTicks = long.MaxValue;
 					long oldestKey = 0L;
-					bool hasOldest = false;
 					foreach (KeyValuePair<long, ToolboxOptions.CacheEntry> current in this.entries)
 					{
 						if (current.Value.lastUsed < oldestTicks)
 						{
 							oldestTicks = current.Value.lastUsed;
 							oldestKey = current.Key;
-							hasOldest = true;
 						}
 					}
 					// Eviction stops only when no entry is left to evict.
-					if (!hasOldest)
+					if (oldestTicks == long.MaxValue)
 					{
 						break;
 					}

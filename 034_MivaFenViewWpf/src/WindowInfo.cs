@@ -99,17 +99,15 @@ namespace MivaFen.View.Wpf
                     long lEarliestTicks = Int64.MaxValue;
 
                     long lKeyToRemove = 0;
-                    bool bFound = false;
                     foreach (KeyValuePair<long, StoreProvider> kvp in this.m_PictureCache) {
                         if (kvp.Value.m_lTimestamp < lEarliestTicks) {
                             lEarliestTicks = kvp.Value.m_lTimestamp;
                             lKeyToRemove = kvp.Key;
-                            bFound = true;
                         }
                     }
 
                     // The loop stops only if nothing was found, so it cannot spin forever.
-                    if (bFound)
+                    if (lEarliestTicks != Int64.MaxValue)
                     {
                         ConditionScope tileToDispose = this.m_PictureCache[lKeyToRemove].Image;
                         tileToDispose.Dispose();
