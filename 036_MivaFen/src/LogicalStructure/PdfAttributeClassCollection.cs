@@ -63,15 +63,7 @@ namespace MivaFen.LogicalStructure
 
             // A single-name instance becomes an array before insertion so that indexes match the
             // list.
-            if (array == null)
-            {
-                if (name != null)
-                {
-                    array = new PdfCosArray();
-                    array.Add(name);
-                    name = null;
-                }
-            }
+            PromoteName();
 
             newItem = newItem.Trim();
 
