@@ -172,7 +172,7 @@ namespace MivaFen.PdfFunctions
                     var function=PdfFunction.CreateFromCosFunction(d);
                     // Calls the base insert so the override does not add the dictionary back into
                     // the array it was read from.
-                    base.InsertItem(i, function);
+                    base.InsertItem(this.Count, function);
                 }
             }
         }
