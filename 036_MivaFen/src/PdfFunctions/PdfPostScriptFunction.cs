@@ -99,6 +99,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException(ActivatorEditor.ConnectActivity(165141), ActivatorEditor.ConnectActivity(165154));
                 }
                 (GenerateToolbar as PdfCosStream).Stream = value;
+                program = null;
             }
         }
 
@@ -464,7 +465,7 @@ namespace MivaFen.PdfFunctions
                         }
                         else if (name == ActivatorEditor.ConnectActivity(165265))
                         {
-                            stack.PushReal(stack.PopReal());
+                            stack.PushReal((int)stack.PopReal());
                         }
                         else if (name == ActivatorEditor.ConnectActivity(165272))
                         {
