@@ -439,9 +439,12 @@ namespace MivaFen.PdfFunctions
                         decodeNew[1] = 0.2126 * decode[1] + 0.7152 * decode[3] + 0.0722 * decode[5];
                     }
 
-                    // Only the first Size entry is used, so the rewrite treats the table as one
-                    // input with valuesCount RGB triples.
-                    int valuesCount = Size[0];
+                    // All Size entries are multiplied, so valuesCount is the number of RGB
+                    // triples in the whole table.
+                    int[] sizes = Size;
+                    int valuesCount = 1;
+                    for (int d = 0; d < sizes.Length; d++)
+                        valuesCount *= sizes[d];
                     byte[] samplesNew = null;
                     byte[] samples = Samples;
 
@@ -463,6 +466,7 @@ namespace MivaFen.PdfFunctions
                     if (samplesNew != null)
                     {
                         Samples = samplesNew;
+                        sampleValues = null;
                         Range = rangeNew;
 
                         if (decodeNew != null)
