@@ -454,7 +454,7 @@ namespace MivaFen
                                 // A set's groups are added and then the set is registered again
                                 // under the same key, after its group list has been filled.
                                 PdfCosArray groupsArray = propertyDictionary[PdfNames.OCGs] as PdfCosArray;
-                                for (int i = 0; i < groupsArray.Length; i++)
+                                for (int i = 0; groupsArray != null && i < groupsArray.Length; i++)
                                 {
                                     PdfCosDictionary groupDictionary = groupsArray[i] as PdfCosDictionary;
                                     if (groupDictionary != null)
@@ -1049,6 +1049,14 @@ namespace MivaFen
                     if (contentStream != null)
                     {
                         contents.Add(contentStream);
+                    }
+                    else
+                    {
+                        PdfCosIndirectReference contentReference = contentStreamContainer[PdfNames.Contents] as PdfCosIndirectReference;
+                        if (contentReference != null)
+                        {
+                            contents.Add(contentReference);
+                        }
                     }
                     contentStreamContainer[PdfNames.Contents] = contents;
                 }
