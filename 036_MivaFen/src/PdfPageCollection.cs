@@ -253,8 +253,18 @@ namespace MivaFen
 				}
 				foreach (PdfPage page in pages)
 				{
-					InsertIntoPageTree(base.Count, page.ContentStreamContainer);
 					base.InsertItem(base.Count, page);
+					if (base.Count == 1)
+					{
+						MivaFen.Core.Cos.PdfCosArray rootKids = pagesDictionary[MivaFen.Core.PdfNames.Kids] as MivaFen.Core.Cos.PdfCosArray;
+						rootKids.Insert(0, page.ContentStreamContainer);
+						page.ContentStreamContainer[MivaFen.Core.PdfNames.Parent] = (MivaFen.Core.Cos.PdfCosObject)pagesDictionary;
+						pagesDictionary[MivaFen.Core.PdfNames.Count] = (MivaFen.Core.Cos.PdfCosObject)new MivaFen.Core.Cos.PdfCosNumber((double)rootKids.Length);
+					}
+					else
+					{
+						InsertIntoPageTree(base.Count - 1, page.ContentStreamContainer);
+					}
 				}
 				return;
 			}
@@ -285,8 +295,8 @@ namespace MivaFen
 			newIndex = IndexOf(targetPage);
 			foreach (PdfPage page in pages)
 			{
-				InsertIntoPageTree(newIndex, page.ContentStreamContainer);
 				base.InsertItem(newIndex, page);
+				InsertIntoPageTree(newIndex, page.ContentStreamContainer);
 				newIndex++;
 			}
 		}
