@@ -182,7 +182,7 @@ namespace MivaFen
 
 		/// @~English
 		///<summary>Statement paper size.</summary>
-		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 1224, 792);
+		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 396, 612);
 
 		/// @~English
 		///<summary>Folio paper size.</summary>
@@ -241,8 +241,8 @@ namespace MivaFen
 			PdfPageSize other = obj as PdfPageSize;
 			if (other == null)
 				return false;
-			// Exact floating-point comparison of both dimensions, ignoring the name. Statement and
-			// Ledger are both 1224 x 792, so they are equal to each other here. Use IsMatch when
+			// Exact floating-point comparison of both dimensions, ignoring the name. Sizes with
+			// different names but the same dimensions are equal here. Use IsMatch when
 			// values come from parsing or arithmetic.
 			return this.width == other.width && this.height == other.height;
 		}
@@ -299,8 +299,7 @@ namespace MivaFen
 		public static PdfPageSize GetPredefinedPageSize(double width, double height)
 		{
 			// The order of these checks decides which size wins when more than one is within
-			// Delta. The first match is returned, so Statement is never returned because Ledger
-			// has identical dimensions and is checked first. Delta is a shared static field, so
+			// Delta. The first match is returned. Delta is a shared static field, so
 			// changing it affects every caller.
 			if (A0.IsMatch(width, height, Delta))
 				return A0;
