@@ -121,9 +121,9 @@ namespace MivaFen
 				alternateColorSpace = value;
 				if (alternateColorSpace == null)
 				{
-					// Setting null removes the "AlternateSpace" entry, but a non-null value is
+					// Setting null removes the ColorSpace entry, and a non-null value is
 					// written under the ColorSpace key.
-					plateDictionary.RemoveElement("AlternateSpace");
+					plateDictionary.RemoveElement(PdfNames.ColorSpace);
 					return;
 				}
 
