@@ -31,6 +31,7 @@ namespace MivaFen.Portfolios
 			while (child != null)
 			{
 				PdfPortfolioFolder folder = new PdfPortfolioFolder(child);
+				folder.Parent = parent;
                 // Calls the base insert directly so that loading does not relink dictionaries that
                 // are already chained.
                 base.InsertItem(index, folder);
@@ -190,6 +191,10 @@ namespace MivaFen.Portfolios
 				if (this.Count > 1)
 				{
 					inserted.DisconnectMemory[PdfNames.Next] = Items[1].DisconnectMemory;
+				}
+				else
+				{
+					inserted.DisconnectMemory[PdfNames.Next] = null;
 				}
 
 				_parent.DisconnectMemory[PdfNames.Child] = inserted.DisconnectMemory;
