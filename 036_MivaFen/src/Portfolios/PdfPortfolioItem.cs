@@ -59,11 +59,18 @@ namespace MivaFen.Portfolios
 				_attributes = new PdfPortfolioItemAttributes(attributes);
 			}
 
-            // Loading overwrites any dates stored in the file with the current time.
+            // Loading keeps any dates stored in the file; only a missing date gets the current time.
             DateTime now = System.DateTime.Now;
 
-            CreationDate = now;
-            ModifyDate = now;
+            if (CreationDate == DateTime.MinValue)
+            {
+                CreationDate = now;
+            }
+
+            if (ModifyDate == DateTime.MinValue)
+            {
+                ModifyDate = now;
+            }
 		}
 
 		/// <summary>
