@@ -117,7 +117,10 @@ namespace MivaFen.Portfolios
 					for (int i = kids.Length - 1; i >= 0; i--)
 					{
 						PdfCosDictionary kid = kids[i] as PdfCosDictionary;
-						pending.Push(kid);
+						if (kid != null)
+						{
+							pending.Push(kid);
+						}
 					}
 				}
 			}
