@@ -314,15 +314,15 @@ namespace MivaFen.Redaction
                 // Shared across all streams on the page, so each font dictionary is handled once
                 // per call.
                 HashSet<PdfCosDictionary> fontCache = new HashSet<PdfCosDictionary>();
-                for (; startIndex < contentArray.Length; startIndex++)
+                for (; startIndex <= contentArray.Length; startIndex++)
                 {
-                    PdfCosStream contentStream = contentArray[startIndex] as PdfCosStream;
-                    if (contentStream != null)
+                    PdfCosStream contentStream = startIndex < contentArray.Length ? contentArray[startIndex] as PdfCosStream : null;
+                    if (contentStream != null || startIndex == contentArray.Length)
                     {
                         // Consecutive streams for which ToggleAssembly is false are joined into
                         // one buffer. An operator sequence may be split across stream boundaries,
                         // and parsing the streams one by one would cut it apart.
-                        if (!contentStream.ToggleAssembly)
+                        if (contentStream != null && !contentStream.ToggleAssembly)
                         {
                             // Remembers where the first stream of the run sits, so the merged
                             // result replaces the run at the same place.
@@ -355,14 +355,14 @@ namespace MivaFen.Redaction
                                 // entries than it holds.
                                 contentArray.RemoveAt(joinStreamIndex);
                             }
-                            // The array is shorter after this change while startIndex keeps
-                            // counting, so entries after the inserted stream shift under the loop
-                            // index.
+                            // The array is shorter after this change, so startIndex moves back to
+                            // the inserted stream and the stream that ended the run is parsed next.
                             contentArray.Insert(joinStreamIndex, contentStream);
+                            startIndex = joinStreamIndex;
                             joinStreamIndex = -1;
                             mergedData.SetLength(0);
                         }
-                        else
+                        else if (contentStream != null)
                         {
                             parser.ViewNetwork = new PdfBlockStream();
                             parser.ParseContent(contentStream.DecodedStream, true, true, fontCache);
