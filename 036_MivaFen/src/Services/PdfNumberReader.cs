@@ -87,9 +87,8 @@ public class PdfNumberReader
 	/// <returns>Fixed number.</returns>
 	public static double ReadFixed(Stream stream, byte[] buffer)
 	{
-		// 16.16 fixed point read as unsigned, so 0x00018000 gives 1.5 and negative values are not
-		// produced.
-		return (float)ReadUInt(stream, buffer) / 65536;
+		// 16.16 fixed point read as signed, so 0x00018000 gives 1.5 and 0xFFFF8000 gives -0.5.
+		return (float)ReadInt(stream, buffer) / 65536;
 	}
 
 	/// <summary>
