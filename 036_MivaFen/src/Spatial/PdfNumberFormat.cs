@@ -271,7 +271,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.ListCondition(Win.ActivatorEditor.ConnectActivity(13336), false);
+				return cosNumberFormat.ClearEditor(Win.ActivatorEditor.ConnectActivity(13336), null) == PdfNames.P.Value;
 			}
 			set
 			{
