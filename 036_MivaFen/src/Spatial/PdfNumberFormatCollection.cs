@@ -41,7 +41,7 @@ namespace MivaFen.Spatial
                     var item = new PdfNumberFormat(numberFormat);
                     // Calls the base directly so that loading does not insert the dictionary into
                     // the array it was read from.
-                    base.InsertItem(i, item);
+                    base.InsertItem(Count, item);
                 }
             }
         }
@@ -79,8 +79,15 @@ namespace MivaFen.Spatial
         /// <param name="viewport">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PdfNumberFormat viewport)
         {
-            // Only the managed list changes here; the underlying array keeps the old dictionary.
+            // The old dictionary in the underlying array is replaced by the new one at the same position.
+            PdfNumberFormat oldNumberFormat = this[index];
             base.SetItem(index, viewport);
+            int arrayIndex = numberFormatsArray.IndexOf(oldNumberFormat.ConnectActivity);
+            if (arrayIndex != -1)
+            {
+                numberFormatsArray.Remove(oldNumberFormat.ConnectActivity);
+                numberFormatsArray.Insert(arrayIndex, viewport.ConnectActivity);
+            }
         }
 
         /// <summary>
