@@ -36,7 +36,7 @@ namespace MivaFen.Spatial
                     var item = new PdfViewport(viewportDictionary);
                     // The base insert avoids adding the dictionary back into the array it came
                     // from.
-                    base.InsertItem(i, item);
+                    base.InsertItem(this.Count, item);
                 }
             }
 
@@ -74,9 +74,15 @@ namespace MivaFen.Spatial
         /// <param name="viewport">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PdfViewport viewport)
         {
-            // Only the managed list is updated; the array still holds the replaced viewport's
-            // dictionary.
+            // The replaced viewport's dictionary is swapped for the new one in the array.
+            PdfViewport oldViewport = this[index];
             base.SetItem(index, viewport);
+            int arrayIndex = viewportsArray.IndexOf(oldViewport.ViewportDictionary);
+            if (arrayIndex != -1)
+            {
+                viewportsArray.Remove(oldViewport.ViewportDictionary);
+                viewportsArray.Insert(arrayIndex, viewport.ViewportDictionary);
+            }
         }
 
         /// <summary>
