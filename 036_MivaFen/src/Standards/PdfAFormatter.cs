@@ -257,6 +257,8 @@ namespace MivaFen.Standards
 
         private void ReadOutputIntents(PdfCosDictionary catalog)
         {
+            _accessedRgbOutputProfile = false;
+            _accessedCmykOutputProfile = false;
             var outputIntents = catalog[PdfNames.OutputIntents] as PdfCosArray;
             if (outputIntents != null)
             {
@@ -277,9 +279,8 @@ namespace MivaFen.Standards
                                 if (colorComponents == 3)
                                 {
                                     // Three components mark the profile as RGB and four as CMYK;
-                                    // any other count sets neither flag. The flags are only ever
-                                    // set, never reset, so they stay true for the rest of the
-                                    // formatter's life.
+                                    // any other count sets neither flag. The flags are reset at
+                                    // the start of each read, so they only reflect this document.
                                     _accessedRgbOutputProfile = true;
                                 }
                                 if (colorComponents == 4)
@@ -296,28 +297,42 @@ namespace MivaFen.Standards
 
         private void CheckPages(PdfCosDictionary file, bool checkTrueTypeFonts, PdfAFormat format, string host)
         {
-            // Only the direct Kids of the root Pages node are visited; a Kids entry that is itself
-            // a Pages node is passed to CheckPage like a page.
+            // The page tree is walked from the root Pages node; a Kids entry that has Kids of its
+            // own is an intermediate node and its children are visited in turn.
             var pages = file[PdfNames.Pages] as PdfCosDictionary;
             if (pages != null)
             {
                 // The counter advances for every Kids entry, including entries that are not
-                // dictionaries, so page numbers in messages keep their position in the Kids array
-                // and start at 0.
+                // dictionaries, so page numbers in messages keep their position among the leaf
+                // entries of the tree and start at 0.
                 int pageCount = 0;
                 var kids = pages[PdfNames.Kids] as PdfCosArray;
                 if (kids != null)
                 {
-                    for (int i = 0; i < kids.Length; i++)
-                    {
-                        var page = kids[i] as PdfCosDictionary;
-                        if (page != null)
-                        {
-                            CheckPage(page, pageCount, checkTrueTypeFonts, format, host);
-                        }
-                        pageCount++;
-                    }
+                    CheckPageNodes(kids, ref pageCount, new HashSet<PdfCosDictionary> { pages }, checkTrueTypeFonts, format, host);
                 }
+            }
+        }
+
+        private void CheckPageNodes(PdfCosArray kids, ref int pageCount, HashSet<PdfCosDictionary> visited, bool checkTrueTypeFonts, PdfAFormat format, string host)
+        {
+            for (int i = 0; i < kids.Length; i++)
+            {
+                var page = kids[i] as PdfCosDictionary;
+                var childKids = page != null ? page[PdfNames.Kids] as PdfCosArray : null;
+                if (childKids != null)
+                {
+                    if (visited.Add(page))
+                    {
+                        CheckPageNodes(childKids, ref pageCount, visited, checkTrueTypeFonts, format, host);
+                    }
+                    continue;
+                }
+                if (page != null)
+                {
+                    CheckPage(page, pageCount, checkTrueTypeFonts, format, host);
+                }
+                pageCount++;
             }
         }
 
