@@ -35,7 +35,7 @@ namespace MivaFen.Transforms
 							string subtype = pdfCosStream.ClearEditor("Subtype", "");
 							if (subtype != "")
 							{
-								if (subtype != "/Image")
+								if (subtype == "/Image")
 								{
 									PdfVisualImage image = PdfImageDecoder.InsertMethod(pdfCosStream);
 									PdfCosStream value = this.ConvertImageToGray(image);
