@@ -398,6 +398,11 @@ namespace MivaFen.Transforms
 				// Non-indexed images are decoded and rebuilt as a new stream, so SMask and Mask
 				// are copied across from the original.
 				PdfVisualImage originalImage = PdfImageDecoder.InsertMethod(imageStream);
+				// Other depths are not converted; the original image is kept.
+				if (originalImage.BitsPerComponent != 8)
+				{
+					return imageStream;
+				}
 				imageStream = CreateCmykImageStream(originalImage, compress);
 				imageStream[PdfNames.SMask] = maskImage;
 				imageStream[PdfNames.Mask] = mask;
@@ -424,8 +429,7 @@ namespace MivaFen.Transforms
 			byte[] chunk = this.workBuffer;
 			PdfBlockStream outputStream = new PdfBlockStream();
 			int colorComponentCount = image.ColorSpace.ColorComponentCount;
-			// Only 8-bit images are converted; for any other depth no samples are written, so the
-			// result is an empty CMYK stream with the original width and height.
+			// Only 8-bit images are converted; ConvertImageToCmyk keeps images of any other depth.
 			if (image.BitsPerComponent == 8)
 			{
 				double[] colorComponentsInit = new double[colorComponentCount];
