@@ -47,10 +47,16 @@ public class PdfConvertToGrayTransform : PdfPageTransform
         }
         else if (input.Type == PdfContentStreamOperatorType.RestoreGraphicsState)
         {
-            // A restore pops the top entry; an unbalanced restore would leave the lists empty and
-            // the next color operator would fail when indexing the last element.
-            strokeColorSpaces.RemoveAt(strokeColorSpaces.Count - 1);
-            fillColorSpaces.RemoveAt(fillColorSpaces.Count - 1);
+            // A restore pops the top entry; an unbalanced restore keeps the initial entry so the
+            // next color operator still finds a last element.
+            if (strokeColorSpaces.Count > 1)
+            {
+                strokeColorSpaces.RemoveAt(strokeColorSpaces.Count - 1);
+            }
+            if (fillColorSpaces.Count > 1)
+            {
+                fillColorSpaces.RemoveAt(fillColorSpaces.Count - 1);
+            }
         }
         else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorSpace || input.Type == PdfContentStreamOperatorType.SetFillColorSpace)
         {
@@ -375,8 +381,12 @@ public class PdfConvertToGrayTransform : PdfPageTransform
         }
         else
         {
+            // Other depths keep the original image.
             PdfVisualImage pdfVisualImage = PdfImageDecoder.InsertMethod(image);
-            image = CreateGrayImage(pdfVisualImage, compress);
+            if (pdfVisualImage.BitsPerComponent == 8)
+            {
+                image = CreateGrayImage(pdfVisualImage, compress);
+            }
         }
         image[PdfNames.SMask] = pdfCosObject;
         image[PdfNames.Mask] = pdfCosObject2;
@@ -390,8 +400,8 @@ public class PdfConvertToGrayTransform : PdfPageTransform
         int width = image.Width;
         int height = image.Height;
         bool isRgb = image.ColorSpace.Type == PdfColorSpaceType.Rgb;
-        // Only 8 bits per component are converted; other depths produce an empty stream that still
-        // carries the original width and height.
+        // Only 8 bits per component are converted; ConvertImageToGray keeps images of any other
+        // depth.
         switch (image.BitsPerComponent)
         {
             case 8:
