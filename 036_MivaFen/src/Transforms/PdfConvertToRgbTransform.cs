@@ -257,6 +257,10 @@ namespace MivaFen.Transforms
             {
                 PdfSetGrayStrokeOperator operatorInstance = input as PdfSetGrayStrokeOperator;
 
+                // A shorthand color operator also sets its device space, so later generic color
+                // operators are converted from that space.
+                strokeColorSpaces[strokeColorSpaces.Count - 1] = PdfGrayColorSpace.Instance;
+
                 // Gray g maps to the RGB triple (g, g, g). For example, 0.5 gray becomes 0.5, 0.5,
                 // 0.5.
                 input = new PdfSetRgbStrokeOperator(operatorInstance.G, operatorInstance.G, operatorInstance.G);
@@ -264,12 +268,14 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.SetGrayFill)
             {
                 PdfSetGrayFillOperator operatorInstance = input as PdfSetGrayFillOperator;
+                fillColorSpaces[fillColorSpaces.Count - 1] = PdfGrayColorSpace.Instance;
 
                 input = new PdfSetRgbFillOperator(operatorInstance.G, operatorInstance.G, operatorInstance.G);
             }
             else if (input.Type == PdfContentStreamOperatorType.SetCmykStroke)
             {
                 PdfSetCmykStrokeOperator operatorInstance = input as PdfSetCmykStrokeOperator;
+                strokeColorSpaces[strokeColorSpaces.Count - 1] = PdfCmykColorSpace.Instance;
 
                 double[] colorComponents = new double[4] { operatorInstance.C, operatorInstance.M, operatorInstance.Y, operatorInstance.K };
 
@@ -287,6 +293,7 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.SetCmykFill)
             {
                 PdfSetCmykFillOperator operatorInstance = input as PdfSetCmykFillOperator;
+                fillColorSpaces[fillColorSpaces.Count - 1] = PdfCmykColorSpace.Instance;
 
                 double[] colorComponents = new double[4] { operatorInstance.C, operatorInstance.M, operatorInstance.Y, operatorInstance.K };
 
@@ -300,6 +307,14 @@ namespace MivaFen.Transforms
                 }
 
                 input = new PdfSetRgbFillOperator(components[0], components[1], components[2]);
+            }
+            else if (input.Type == PdfContentStreamOperatorType.SetRgbStroke)
+            {
+                strokeColorSpaces[strokeColorSpaces.Count - 1] = PdfRgbColorSpace.Instance;
+            }
+            else if (input.Type == PdfContentStreamOperatorType.SetRgbFill)
+            {
+                fillColorSpaces[fillColorSpaces.Count - 1] = PdfRgbColorSpace.Instance;
             }
             else if (input.Type == PdfContentStreamOperatorType.BeginImageData)
             {
@@ -331,6 +346,8 @@ namespace MivaFen.Transforms
                             // The new color space is copied back, because converting an indexed or
                             // calibrated image changes only the dictionary and not the data.
                             imageOp.ImageDictionary[PdfNames.ColorSpace] = dstStream[PdfNames.ColorSpace];
+                            imageOp.ImageDictionary[PdfNames.BitsPerComponent] = dstStream[PdfNames.BitsPerComponent];
+                            imageOp.ImageDictionary[PdfNames.Filter] = dstStream[PdfNames.Filter];
                         }
                     }
                 }
@@ -446,7 +463,7 @@ namespace MivaFen.Transforms
             // read.
             int cc = image.ColorSpace.ColorComponentCount;
 
-            // Only 8-bit images are resampled; for any other depth blockStream stays empty.
+            // 8-bit images are read directly; other depths are unpacked row by row.
             if (image.BitsPerComponent == 8)
             {
                 double[] cmp = new double[cc];
@@ -463,6 +480,46 @@ namespace MivaFen.Transforms
                     image.ColorSpace.ConvertToRgb(cmp, 0, workBuffer, 0);
 
                     blockStream.Write(workBuffer, 0, 3);
+                }
+            }
+            else
+            {
+                int bpc = (int)image.BitsPerComponent;
+                int width = (int)image.Width;
+                int height = (int)image.Height;
+                int rowBytes = (width * cc * bpc + 7) / 8;
+                byte[] row = new byte[rowBytes];
+                double max = (1 << bpc) - 1;
+                double[] cmp = new double[cc];
+
+                for (int y = 0; y < height; y++)
+                {
+                    int read = 0;
+                    int n;
+                    while (read < rowBytes && (n = image.ImageStream.Read(row, read, rowBytes - read)) > 0)
+                    {
+                        read += n;
+                    }
+                    if (read < rowBytes)
+                    {
+                        break;
+                    }
+
+                    for (int x = 0; x < width; x++)
+                    {
+                        for (int i = 0; i < cc; i++)
+                        {
+                            int bit = (x * cc + i) * bpc;
+                            int value = bpc == 16
+                                ? (row[bit >> 3] << 8) | row[(bit >> 3) + 1]
+                                : (row[bit >> 3] >> (8 - bpc - (bit & 7))) & ((1 << bpc) - 1);
+                            cmp[i] = value / max;
+                        }
+
+                        image.ColorSpace.ConvertToRgb(cmp, 0, workBuffer, 0);
+
+                        blockStream.Write(workBuffer, 0, 3);
+                    }
                 }
             }
 
