@@ -209,7 +209,9 @@ namespace MivaFen.Transforms
                 {
                     if (setStrokeColorNOperator.PatternID != null)
                     {
-                        PdfTilingPattern tilingPattern = PdfPattern.OrderDockingPane(context.GetPatternResource(setStrokeColorNOperator.PatternID)) as PdfTilingPattern;
+                        PdfPattern pattern = PdfPattern.OrderDockingPane(context.GetPatternResource(setStrokeColorNOperator.PatternID));
+
+                        PdfTilingPattern tilingPattern = pattern as PdfTilingPattern;
 
                         if (tilingPattern != null)
                         {
@@ -221,6 +223,15 @@ namespace MivaFen.Transforms
                             this.SelectDisk(processedObjects);
 
                             context = prevContext;
+                        }
+                        else
+                        {
+                            PdfShadingPattern shadingPattern = pattern as PdfShadingPattern;
+
+                            if (shadingPattern != null)
+                            {
+                                this.TransformShading(shadingPattern.Shading);
+                            }
                         }
                     }
                 }
