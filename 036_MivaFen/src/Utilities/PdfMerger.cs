@@ -753,6 +753,7 @@ namespace MivaFen.Utilities
                         // Both sets of widgets now sit under the existing field. The incoming
                         // field's own dictionary is not added to Fields.
                         kids2.AddRange(kids1);
+                        SetKidsParent(kids1, secondField);
                     }
 
                     // Merge fields kids array into the widget annotation level.
@@ -767,6 +768,7 @@ namespace MivaFen.Utilities
                         kids1 = field[PdfNames.Kids] as PdfCosArray;
 
                         kids2.AddRange(kids1);
+                        SetKidsParent(kids1, secondField);
                     }
                     
                     // Merge widget annotations into the fields kids array.
@@ -781,6 +783,7 @@ namespace MivaFen.Utilities
                         kids2 = secondField[PdfNames.Kids] as PdfCosArray;
                         
                         kids2.AddRange(kids1);
+                        SetKidsParent(kids1, secondField);
                     }
 
                     // Only the first field with a matching name is used.
@@ -793,6 +796,18 @@ namespace MivaFen.Utilities
             if (!isInFields)
             {
                 fields.Add(field);
+            }
+        }
+
+        private static void SetKidsParent(PdfCosArray kids, PdfCosDictionary parent)
+        {
+            for (int k = 0; k < kids.Length; k++)
+            {
+                var kid = kids[k] as PdfCosDictionary;
+                if (kid != null)
+                {
+                    kid[PdfNames.Parent] = parent;
+                }
             }
         }
 
