@@ -604,7 +604,7 @@ namespace MivaFen.Win
         /// </summary>
         internal override double FindTemplate(double[] positions , bool adjust)
         {
-            var width = 0d; if (positions == null || positions.Length == 0) {width = wrapperCount.RemoveAssistant(this.lastPath);} else {var previous = positions[0]; for (int i = 0;i < this.lastPath.Length;i++){var charWidth = (double)wrapperCount.Size * (double)wrapperCount.GetCharWidth(this.lastPath[i]) / 1000d; width += charWidth; if(i > 0 && i < positions.Length) {var position = positions[i]; if(double.IsNaN(position)) {position = previous + charWidth;} width += position - previous - charWidth; previous = position;}}}return width;}internal override PdfTextLineCollection SelectDisk(PdfStringLayoutOptions options)
+            var width = 0d; if (positions == null || positions.Length == 0) {width = wrapperCount.RemoveAssistant(this.lastPath);} else {var previous = positions[0]; var previousWidth = 0d; for (int i = 0;i < this.lastPath.Length;i++){var charWidth = (double)wrapperCount.Size * (double)wrapperCount.GetCharWidth(this.lastPath[i]) / 1000d; width += charWidth; if(i > 0 && i < positions.Length) {var position = positions[i]; if(double.IsNaN(position)) {position = previous + previousWidth;} width += position - previous - previousWidth; previous = position;} previousWidth = charWidth;}}return width;}internal override PdfTextLineCollection SelectDisk(PdfStringLayoutOptions options)
         {
             // A null options value or a non-positive width is rejected before any wrapping.
             if (options == null) {throw new ArgumentNullException(ActivatorEditor.ConnectActivity(81832));}if (options.Width <= 0){throw new ArgumentOutOfRangeException(ActivatorEditor.ConnectActivity(81891));}
