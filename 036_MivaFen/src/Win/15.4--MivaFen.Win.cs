@@ -77,12 +77,15 @@ namespace MivaFen.Win
 		{
 			// The Contents placeholder is a zero-filled array of the length given by CloneStore,
 			// so the space reserved in the file is fixed before signing.
-			int byteRangeLength = _signature.CloneStore();
 			ClientEditor saveContext = saveContextObj as ClientEditor;
 
-            string activityService = CommandEditor.InsertOutline(new byte[byteRangeLength]);
-            this[PdfNames.Contents] = new ActivityService(activityService);
-            this[PdfNames.ByteRange] = new ActivityService(ProcessAttribute.JoinLine(174595));
+            if (_signature != null)
+            {
+                int byteRangeLength = _signature.CloneStore();
+                string activityService = CommandEditor.InsertOutline(new byte[byteRangeLength]);
+                this[PdfNames.Contents] = new ActivityService(activityService);
+                this[PdfNames.ByteRange] = new ActivityService(ProcessAttribute.JoinLine(174595));
+            }
             // Records where this object starts in the stream, keyed by its object number, for the
             // cross-reference table.
             saveContext.PublishDatabase[CleanTreeNode] = saveContext.ReplaceEmulator.Position;
