@@ -790,9 +790,9 @@ namespace MivaFen.Win
 					Position = Position + offset;
 					break;
 				case SeekOrigin.End:
-					// SeekOrigin.End subtracts offset from the length, so a positive offset moves
+					// SeekOrigin.End adds offset to the length, so a negative offset moves
 					// back from the end.
-					Position = baseStream.Length - offset;
+					Position = baseStream.Length + offset;
 					break;
 			}
 
@@ -851,7 +851,12 @@ namespace MivaFen.Win
 				/// On lit le caractère
 				c = ReadByte();
 
-				// At end of stream the -1 is stored as 0xFF and counted in the length returned.
+				// At end of stream nothing is stored and the loop ends.
+				if (c == -1)
+				{
+					break;
+				}
+
 				line[j] = (byte)c;
 
 				/// Ligne suivante
@@ -866,7 +871,7 @@ namespace MivaFen.Win
 					// line.
 					c = Peek();
 
-					if (c == 0x0A)// line feed.
+					if (c == 0x0A && j < line.Length)// line feed.
 					{
 						/// On alloue le caractère LF pour terminer la ligne proprement
 						c = ReadByte();
