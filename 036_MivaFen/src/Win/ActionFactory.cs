@@ -270,9 +270,10 @@ namespace MivaFen.Win
                         break;
                     case DirectoryToken.wrapperMap:
                         {
-                            // The finished state returns only when all buffered data is used; any
-                            // other state with no progress keeps looping.
-                            if (context.handlerHandle == context.wrapperMap) return 0;
+                            // The finished state discards any buffered data that is left and
+                            // returns.
+                            context.handlerHandle = context.wrapperMap;
+                            return 0;
                         }
                         break;
                     default:
