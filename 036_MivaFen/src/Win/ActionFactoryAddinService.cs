@@ -379,7 +379,7 @@ namespace MivaFen.Win
 					// Only the last destination unit goes up through the range; for example <20>
 					// <22> <0041> maps 0x20, 0x21, 0x22 to A, B, C.
 					char c = (char)(glyph[glyph.Count - 1] + i - from[0]);
-					string cValue = c.ToString();
+					string cValue = new string(glyph.ToArray(), 0, glyph.Count - 1) + c.ToString();
 					this.encoding.ConnectPane(i, cValue);
 					(this.encoding as QueueTypeAddinService).IncreaseStore(i, to[0]);
 				}
