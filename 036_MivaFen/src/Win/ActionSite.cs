@@ -23,6 +23,8 @@ namespace MivaFen.Win
 
 		private PdfBlockStream imageData;
 
+		private int interlace;
+
 		internal ActionSite()
 		{
 			this.imageData = new PdfBlockStream();
@@ -42,7 +44,7 @@ namespace MivaFen.Win
 			var reader = new CommandLoader(stream);
 			var count = buffer.Length;
 			var read = 0;
-			var interlace = 0;
+			this.interlace = 0;
 			var more = true;
 			while (more)
 			{
@@ -282,7 +284,7 @@ namespace MivaFen.Win
 				}
 			}
 			image[PdfNames.Filter] = PdfNames.FlateDecode;
-			if ((colorType == 2 & keepRawData))
+			if ((colorType == 2 & keepRawData & this.interlace == 0))
 			{
 				var decodeParms = new PdfCosDictionary();
 				decodeParms[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -340,7 +342,7 @@ namespace MivaFen.Win
 						{
 							var high = row[j * (channels + 1) * 16 / 8 + channels * 16 / 8];
 							var low = row[j * (channels + 1) * 16 / 8 + channels * 16 / 8 + 1];
-							alphaValue = (byte)((high + low) / 2);
+							alphaValue = high;
 						}
 						alpha.WriteByte(alphaValue);
 						if (alphaValue != byte.MaxValue)
