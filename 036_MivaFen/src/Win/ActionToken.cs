@@ -127,7 +127,7 @@ namespace MivaFen.Win
 					int recordIndex2 = previousUserData.AttachSolution(dataSet[i]);
 
 					// find second record
-					if (recordIndex2 != -1 && recordIndex2 < parentSession.Length)
+					if (recordIndex2 != -1 && recordIndex2 < parentSession.Length && parentSession[recordIndex2] != null)
 					{
 						foreach (BookmarkToken record in parentSession[recordIndex2])
 						{
@@ -166,7 +166,7 @@ namespace MivaFen.Win
 									}
 									else
 									{
-										ushort_1 = record.ChangeImage[oct - 1];
+										ushort_1 = dataSet[i + oct];
 									}
 
 									StreamHelper sharpProperty = RemoveEmulator.AddOptions.ClearConfig[ms] as StreamHelper;
