@@ -68,6 +68,7 @@ namespace MivaFen.Win
 
             if (m_bitsPerPixel == 1 || m_bitsPerPixel == 4 || m_bitsPerPixel == 8)
             {
+                stream.Seek(14 + headerSize, SeekOrigin.Begin);
                 int colorTableSize = (int)Math.Pow(2, m_bitsPerPixel);
                 m_colorTable = new byte[3 * colorTableSize];
                 for (int i = 0; i < colorTableSize; i++)
@@ -326,7 +327,7 @@ namespace MivaFen.Win
             byte[] signature = new byte[8];
             int bytesRead = stream.Read(signature, 0, 8);
 
-            if (signature[0] == 137 && signature[1] == 80 && signature[2] == 78 && signature[3] == 81 && signature[4] == 13 &&
+            if (signature[0] == 137 && signature[1] == 80 && signature[2] == 78 && signature[3] == 71 && signature[4] == 13 &&
                 signature[5] == 10 && signature[6] == 26 && signature[7] == 10)
             {
                 return true;
