@@ -970,7 +970,7 @@ namespace MivaFen.Win
 			PdfPathVisualObject fillStrokeObject = new PdfPathVisualObject(contentStreamContainer);
 
 			fillStrokeObject.PathItems = new PdfPathItemCollection(genComparator);
-			fillStrokeObject.FillMode = syncObjectLength == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.FillOddEven : PdfFillMode.FillNonZero;
+			fillStrokeObject.FillMode = (syncObjectLength == PdfContentStreamOperatorType.FillEvenOddStroke || syncObjectLength == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.FillOddEven : PdfFillMode.FillNonZero;
 			ReplaceDeployment(reasonToken, fillStrokeObject);
 
 			if (reasonToken.FillColorSpace.Type == PdfColorSpaceType.Pattern)
