@@ -148,8 +148,12 @@ namespace MivaFen.Win {
                                         stage2 = System.Math.Max(stage2, stage5 - wrapperInitialized);
                                         stage5 -= stage2;
                                     }
-                                    for (int stage6 = wrapperInitialized - stage5 - 1; stage6 >= 0; stage6--)
-                                        fontCollection[stage5 + stage2 + stage6] = fontCollection[stage5 + stage6];
+                                    if (stage2 > 0)
+                                        for (int stage6 = wrapperInitialized - stage5 - 1; stage6 >= 0; stage6--)
+                                            fontCollection[stage5 + stage2 + stage6] = fontCollection[stage5 + stage6];
+                                    else
+                                        for (int stage6 = 0; stage6 < wrapperInitialized - stage5; stage6++)
+                                            fontCollection[stage5 + stage2 + stage6] = fontCollection[stage5 + stage6];
                                     stage5 += stage2;
                                     wrapperInitialized += stage2;
                                     // Newly inserted glyphs get consecutive positions right after
