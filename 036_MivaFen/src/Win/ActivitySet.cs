@@ -89,10 +89,10 @@ namespace MivaFen.Win
 			}
 
 			table.parametersValue = OtfTable.SortAspect(stream, ref table.isValid);
-			// The count is read twice, so two 16-bit fields are taken here: the first is stored,
-			// the second sizes the index array.
+			// The count is read once: it is stored and also
+			// sizes the index array.
 			table.lookupCountValue = OtfTable.SortAspect(stream, ref table.isValid);
-			ushort lookupCount = OtfTable.SortAspect(stream, ref table.isValid);
+			ushort lookupCount = table.lookupCountValue;
 			table.lookupIndicesValue = new ushort[lookupCount];
 			OtfTable.FreePane(stream, table.lookupIndicesValue, ref table.isValid);
 
