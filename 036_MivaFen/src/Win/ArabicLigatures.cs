@@ -72,7 +72,7 @@ namespace MivaFen.Win
             {
                 new LigatureMatch(new int[] {65266}, 64562)
             }),
-            new LigatureGroup(65235, new LigatureMatch[]
+            new LigatureGroup(65247, new LigatureMatch[]
             {
                 new LigatureMatch(new int[] {65182}, 64575),
                 new LigatureMatch(new int[] {65184}, 64713),
