@@ -88,6 +88,10 @@ using MivaFen.Core;
 					{
 						maskData.WriteByte (alpha);
 					}
+					else
+					{
+						maskData.ReadByte ();
+					}
 
 					index++;
 				}
