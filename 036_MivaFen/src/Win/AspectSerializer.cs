@@ -110,6 +110,8 @@ namespace MivaFen.Win
                             if (childCancel == removeFunction.FreeBookmark.Length)
                             {
                                 int[] extractOutline = removeFunction.ViewComponent;
+                                ushort[] matchedGlyphs = new ushort[removeFunction.FreeBookmark.Length + 1];
+                                Array.Copy(activeMessage, index, matchedGlyphs, 0, matchedGlyphs.Length);
                                 childCancel = 0;
                                 for (; childCancel < extractOutline.Length; childCancel += 2)
                                 {
@@ -125,10 +127,11 @@ namespace MivaFen.Win
                                     {
                                         continue;
                                     }
-                                    int control = line == 0 ? activeMessage[index] : removeFunction.FreeBookmark[line - 1];
+                                    int control = activeMessage[index + line];
                                     control = (ushort)lookupTable.DisableClient(control);
-                                    nextReason.Add((ushort)control);
+                                    matchedGlyphs[line] = (ushort)control;
                                 }
+                                nextReason.AddRange(matchedGlyphs);
                                 activeLock = true;
                                 index += removeFunction.FreeBookmark.Length;
                                 break;
