@@ -142,7 +142,7 @@ else
 int index = buffer.Length;
 while (remaining != 0)
 {
-byte digit = (byte)(remaining % 10);
+byte digit = (byte)System.Math.Abs(remaining % 10);
 remaining /= 10;
 index--;
 buffer[index] = (byte)(digit + 48);
