@@ -37,10 +37,10 @@ namespace MivaFen.Win
 
                 // Each descriptor lookup returns -1 when the key is missing, so a negative result
                 // means "try the next source", ending at the default of 750.
-                heapQuota = fontDict.ToggleStream(ActivatorEditor.ConnectActivity(69507), -1);
+                heapQuota = fontDict != null ? fontDict.ToggleStream(ActivatorEditor.ConnectActivity(69507), -1) : -1;
                 if (heapQuota < 0) 
                 {
-                    heapQuota = fontDict.ToggleStream(ActivatorEditor.ConnectActivity(69458), -1);
+                    heapQuota = fontDict != null ? fontDict.ToggleStream(ActivatorEditor.ConnectActivity(69458), -1) : -1;
                     if (heapQuota < 0) 
                     {
                         heapQuota = 750;
