@@ -62,7 +62,11 @@ namespace MivaFen.Win
         {
             ResourceFactory versionChanges = containerControl.ResolveConfig.FormatMethod();
             int messageEntity = messageComparison.TestEditor.UnregisterDeployment(versionChanges.DisconnectClient);
-            // A -1 from UnregisterDeployment is not checked here.
+            // A -1 from UnregisterDeployment means the glyph is not covered.
+            if (messageEntity == -1)
+            {
+                return false;
+            }
             AssistantType[] arrayTarget = messageComparison.CopyAddin[messageEntity];
 
             for (int index = 0; index < arrayTarget.Length; index++)
@@ -124,6 +128,10 @@ namespace MivaFen.Win
             int colorToken = toolCoordinates ? 4 : 0;
             // The ligature id is 3 bits wide, so ids wrap after 7.
             int nodeSet = toolCoordinates ? au.UncheckSolution() & 7 : 0;
+            if (toolCoordinates && nodeSet == 0)
+            {
+                nodeSet = au.UncheckSolution() & 7;
+            }
             int variableLength = message.RebuildImage();
             int subject = message.ConnectClient();
             int helpTopic = subject;
