@@ -101,7 +101,7 @@ namespace MivaFen.Win
             {
                 bool b = false;
                 int iCoverageIndex = this.reasonInstance != null ? this.reasonInstance.UnregisterDeployment(reasonSet[i]) : -1;
-                if (iCoverageIndex >= 0 && iCoverageIndex < this.lockInitialized.Length)
+                if (iCoverageIndex >= 0)
                 {
                     int iGlyphRangeIndex = this.windowCollection != null ? this.windowCollection.OrderEditor(reasonSet[i]) : -1;
                     if (iGlyphRangeIndex >= 0 && iGlyphRangeIndex < this.lockInitialized.Length && this.lockInitialized[iGlyphRangeIndex] != null)
@@ -131,7 +131,7 @@ namespace MivaFen.Win
                                     if (p1 < 0 || p1 > acti.AddXmlFile.Length || p2 < 0)
                                         continue;
                                     // get the sub id to use
-                                    int un = (p1 == 0 ? reasonSet[i] : acti.AddXmlFile[p1 - 1]);
+                                    int un = (p1 == 0 ? reasonSet[i] : reasonSet[i + p1]);
                                     // substitute
                                     ActivityQueue lookup = IncreaseLine.FreeNode.SaveProject[p2] as ActivityQueue;
                                     if (lookup != null)
