@@ -57,7 +57,7 @@ namespace MivaFen.Win
 			textService = new PathService(container, state, markedContentIdentifier, buffer);
 			currentPathItems = new List<PdfPathItem>();
 			markedContentId = markedContentIdentifier;
-			markedContentDepth = 0;
+			markedContentDepth = markedContentIdentifier != -1 ? 1 : 0;
 			optionalContentStack = new Stack<MivaFen.Graphics.OptionalContent.PdfOptionalContentBase>();
 			optionalContentStack.Push(optionalContent);
 		}
@@ -713,7 +713,7 @@ namespace MivaFen.Win
 			List<PdfPathItem> pathItems = TransformPathItems(state);
 			PdfPathVisualObject pathVisualObject = new PdfPathVisualObject(contentStreamContainer);
 			pathVisualObject.PathItems = new PdfPathItemCollection(pathItems);
-			pathVisualObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding;
+			pathVisualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
 			ApplyPen(state, pathVisualObject);
 			if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
 				pathVisualObject.Brush = new PdfPatternBrush(state.FillColorSpace.OrderOptions(state.FillColor) as PdfPatternColor);
