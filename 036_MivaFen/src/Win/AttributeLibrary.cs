@@ -136,6 +136,7 @@ namespace MivaFen.Win
           break;
 
         glyphRuns.RemoveAt(0);
+        runs.RemoveAt(0);
       }
     }
 
@@ -149,6 +150,7 @@ namespace MivaFen.Win
           break;
 
         glyphRuns.RemoveAt(last);
+        runs.RemoveAt(last);
       }
     }
 
