@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Globalization;
 
 namespace MivaFen.Win
 {
@@ -30,19 +31,19 @@ namespace MivaFen.Win
 					if (key == ActivatorEditor.ConnectActivity(74708)) { propertyDictionary.RegisterGroup = pieces[1]; }
 					else if (key == ActivatorEditor.ConnectActivity(74657)) { propertyDictionary.FindSolution = pieces[1]; }
 					else if (key == ActivatorEditor.ConnectActivity(74674)) { propertyDictionary.RemoveAssistant = pieces[1]; }
-					else if (key == ActivatorEditor.ConnectActivity(73538)) { propertyDictionary.ListComponent = new double[] { double.Parse(pieces[1]), double.Parse(pieces[2]), double.Parse(pieces[3]), double.Parse(pieces[4]) }; }
+					else if (key == ActivatorEditor.ConnectActivity(73538)) { propertyDictionary.ListComponent = new double[] { double.Parse(pieces[1], CultureInfo.InvariantCulture), double.Parse(pieces[2], CultureInfo.InvariantCulture), double.Parse(pieces[3], CultureInfo.InvariantCulture), double.Parse(pieces[4], CultureInfo.InvariantCulture) }; }
 					else if (key == ActivatorEditor.ConnectActivity(74729)) { propertyDictionary.PrintToolbar = pieces[1]; }
 					else if (key == ActivatorEditor.ConnectActivity(74742)) { propertyDictionary.EnableTemplate = pieces[1]; }
 					else if (key == ActivatorEditor.ConnectActivity(74771)) { propertyDictionary.SortControl = pieces[1]; }
-					else if (key == ActivatorEditor.ConnectActivity(74821)) { propertyDictionary.DisconnectPartition = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74859)) { propertyDictionary.LoadOptions = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74691)) { propertyDictionary.GenerateSelection = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74840)) { propertyDictionary.SearchMenu = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74874)) { propertyDictionary.DeployEmulator = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74885)) { propertyDictionary.DeleteOptions = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74896)) { propertyDictionary.AttachSolution = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74931)) { propertyDictionary.ReplaceStream = double.Parse(pieces[1]); }
-					else if (key == ActivatorEditor.ConnectActivity(74968)) { propertyDictionary.SortSolution = double.Parse(pieces[1]); }
+					else if (key == ActivatorEditor.ConnectActivity(74821)) { propertyDictionary.DisconnectPartition = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74859)) { propertyDictionary.LoadOptions = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74691)) { propertyDictionary.GenerateSelection = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74840)) { propertyDictionary.SearchMenu = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74874)) { propertyDictionary.DeployEmulator = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74885)) { propertyDictionary.DeleteOptions = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74896)) { propertyDictionary.AttachSolution = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74931)) { propertyDictionary.ReplaceStream = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
+					else if (key == ActivatorEditor.ConnectActivity(74968)) { propertyDictionary.SortSolution = double.Parse(pieces[1], CultureInfo.InvariantCulture); }
 					else if (key == ActivatorEditor.ConnectActivity(74796)) { propertyDictionary.AttachStream = pieces[1] == ActivatorEditor.ConnectActivity(75024); }
 					else if (key == ActivatorEditor.ConnectActivity(74991)) { endOfProperties = true; }
 				}
@@ -68,7 +69,7 @@ namespace MivaFen.Win
 				{
 					bool done = false;
 					if (pieces[i] == ActivatorEditor.ConnectActivity(33264)) { charCode = Int32.Parse(pieces[i + 1]); }
-					else if (pieces[i] == ActivatorEditor.ConnectActivity(75171)) { propertyDictionary.CleanDialog[charCode] = double.Parse(pieces[i + 1]); done = true; }
+					else if (pieces[i] == ActivatorEditor.ConnectActivity(75171)) { propertyDictionary.CleanDialog[charCode] = double.Parse(pieces[i + 1], CultureInfo.InvariantCulture); done = true; }
 					if (done) { break; }
 				}
 
