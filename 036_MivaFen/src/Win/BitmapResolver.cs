@@ -43,6 +43,13 @@ namespace MivaFen.Win {
         /// counted once.
         /// </summary>
         private static void CollectFonts(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> fonts) {
+            CollectFonts(resources, includeEmbedded, includeNonEmbedded, fonts, new HashSet<PdfCosDictionary>());
+        }
+
+        private static void CollectFonts(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> fonts, HashSet<PdfCosDictionary> visited) {
+            if (!visited.Add(resources)) {
+                return;
+            }
             PdfCosDictionary fontResources = resources[PdfNames.Font] as PdfCosDictionary;
             if (fontResources != null) {
                 foreach (string fontKey in fontResources.Keys) {
@@ -70,7 +77,7 @@ namespace MivaFen.Win {
                         if (xObject != null) {
                             PdfCosDictionary xObjectResources = xObject[PdfNames.Resources] as PdfCosDictionary;
                             if (xObjectResources != null) {
-                                CollectFonts(xObjectResources, includeEmbedded, includeNonEmbedded, fonts);
+                                CollectFonts(xObjectResources, includeEmbedded, includeNonEmbedded, fonts, visited);
                             }
                         }
                     }
