@@ -174,7 +174,11 @@ namespace MivaFen.Win
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                PdfGraphicsState state = this.graphicsState.Pop();
+                // A restore with no matching save is ignored, so the base state always remains.
+                if (this.graphicsState.Count > 1)
+                {
+                    PdfGraphicsState state = this.graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.SetGraphicsState)
             {
@@ -828,7 +832,7 @@ namespace MivaFen.Win
             visualObject.PathItems = new PdfPathItemCollection(pathItems);
             // Only the even-odd fill-and-stroke operators use even-odd filling. The others use the
             // winding rule.
-            visualObject.FillMode = ((op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Winding);
+            visualObject.FillMode = ((op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Winding);
             this.SetPen(state, visualObject);
             if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
