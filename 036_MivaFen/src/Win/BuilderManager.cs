@@ -457,7 +457,7 @@ namespace MivaFen.Win
         /// </summary>
         internal int ListProject(byte[] buffer)
         {
-            int length = 0, result = 0;
+            int length = 0, result = -1;
             // The opening '(' was consumed by the caller, so depth starts at 1.
             int depth = 1;
             int value = 0, current = 0;
@@ -583,7 +583,18 @@ namespace MivaFen.Win
                 }
             }
 
-            return result;
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (result == -1 && depth > 0 && (current = this.stream.ReadByte()) != -1)
+            {
+                if (current == '\\')
+                    this.stream.ReadByte();
+                else if (current == '(')
+                    depth++;
+                else if (current == ')')
+                    depth--;
+            }
+
+            return result == -1 ? length : result;
         }
 
         /// <summary>
