@@ -62,6 +62,7 @@ namespace MivaFen.Win
                         if (i > 0)
                         {
                             lastFont.RemoveAt(i);
+                            --i;
                         }
                     }
                     else
@@ -89,7 +90,7 @@ namespace MivaFen.Win
             {
                 var chunk = lastFont[i] as Graphics.FormattedContent.PdfFormattedTextBlock;
 
-                if (chunk != null)
+                if (chunk != null && chunk.AttachStream.Count > 0)
                 {
                     if (chunk.AttachStream[0].IncreaseSelection == PdfTextDirection.RightToLeft)
                     {
