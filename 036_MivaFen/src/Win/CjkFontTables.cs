@@ -66,8 +66,8 @@ namespace MivaFen.Win
 		/// written for text.
 		/// </summary>
 		internal static string[] EncodingNames = {
-														  "UniJIS-UCS2-H", "UniJIS-UCS2-H", "UniGB-UCS2-H", "UniCNS-UCS2-H",
-														  "UniCNS-UCS2-H", "UniKS-UCS2-H",   "UniKS-UCS2-H",   "UniJIS-UCS2-H"
+														  "UniJIS-UCS2-H", "UniJIS-UCS2-H", "UniJIS-UCS2-H", "UniGB-UCS2-H",
+														  "UniGB-UCS2-H", "UniCNS-UCS2-H",   "UniCNS-UCS2-H",   "UniKS-UCS2-H"
 													  };
 
 		/// <summary>
