@@ -509,13 +509,13 @@ namespace MivaFen.Win
 		{
 			// Nesting starts at 1 because the opening '(' was already consumed by the caller.
 			// Balanced inner parentheses are kept as text.
-			int index = 0, realIndex = 0;
+			int index = 0, realIndex = -1;
 			int insertIndex = 1;
 			int octChar = 0;
 			int lastIndex0 = 0;
 
-			// The result length comes from realIndex, which is set only at end of stream or at the
-			// matching ')'.
+			// The result length comes from realIndex, which is set at end of stream, at the
+			// matching ')', or when the buffer is full.
 			while (index < lastFont.Length)
 			{
 				lastIndex0 = this.lastFont.ReadByte();
@@ -636,6 +636,21 @@ namespace MivaFen.Win
 					default:
 						lastFont[index++] = (byte)lastIndex0;
 						break;
+				}
+			}
+
+			if (realIndex == -1)
+			{
+				// buffer is full, keep what was read and skip the rest of the string
+				realIndex = index;
+				while (insertIndex > 0 && (lastIndex0 = this.lastFont.ReadByte()) != -1)
+				{
+					if (lastIndex0 == 0x5C)
+						this.lastFont.ReadByte();
+					else if (lastIndex0 == 0x28)
+						insertIndex++;
+					else if (lastIndex0 == 0x29)
+						insertIndex--;
 				}
 			}
 
