@@ -100,6 +100,12 @@ namespace MivaFen.Win
 							if (inner == chainSubRuleSet.AttachMemory.Length)
 							{
 								int[] subst = chainSubRuleSet.CheckClient;
+								ushort[] matched = new ushort[chainSubRuleSet.AttachMemory.Length + 1];
+								matched[0] = previousMessage[outer];
+								for (int k = 1; k < matched.Length; k++)
+								{
+									matched[k] = (ushort)chainSubRuleSet.AttachMemory[k - 1];
+								}
 								inner = 0;
 								for (; inner < subst.Length; inner += 2)
 								{
@@ -109,7 +115,7 @@ namespace MivaFen.Win
 									{
 										continue;
 									}
-									int valueIn = (sequenceIndex == 0 ? previousMessage[outer] : chainSubRuleSet.AttachMemory[sequenceIndex - 1]);
+									int valueIn = matched[sequenceIndex];
 									if (HasLookup(LoadResource.ProcessOptions.ExitDockingPane, lookupIndex))
 									{
 										OptionsSite site = (LoadResource.ProcessOptions.ExitDockingPane[lookupIndex]) as OptionsSite;
@@ -118,8 +124,9 @@ namespace MivaFen.Win
 											valueIn = (ushort)site.SplitWindow(valueIn);
 										}
 									}
-									index.Add((ushort)valueIn);
+									matched[sequenceIndex] = (ushort)valueIn;
 								}
+								index.AddRange(matched);
 								replaced = true;
 								outer += chainSubRuleSet.AttachMemory.Length;
 								break;
