@@ -136,16 +136,15 @@ namespace MivaFen.Win
         internal static string InsertOutline(byte[] data, int offset, int count)
         {
             var builder = new StringBuilder();
-            builder.Append("(");
+            builder.Append("<");
             IncreaseStream(data, offset, count, builder);
-            builder.Append(")");
+            builder.Append(">");
             return builder.ToString();
         }
 
         /// <summary>
         /// Clamps offset and count to the array, so ranges that run past the end are cut short.
-        /// Each byte is written as a backslash followed by its decimal value, for example 65
-        /// becomes "\65".
+        /// Each byte is written as two hex digits, for example 65 becomes "41".
         /// </summary>
         internal static void IncreaseStream(byte[] data, int offset, int count, StringBuilder builder)
         {
@@ -155,7 +154,7 @@ namespace MivaFen.Win
                 count = Math.Min(count, data.Length - offset);
                 for (int i = offset; i < offset + count; i++)
                 {
-                    builder.AppendFormat(CultureInfo.InvariantCulture, "\\{0}", data[i]);
+                    builder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}", data[i]);
                 }
             }
         }
