@@ -62,6 +62,10 @@ namespace MivaFen.Win
                     {
                         stream.WriteByte(alpha);
                     }
+                    else
+                    {
+                        stream.WriteByte(0);
+                    }
                 }
                 softMask.InternalStream = TextFileStackAddinService.EditNetwork(stream);
                 softMask[PdfNames.Length] = new PdfCosNumber(softMask.Stream.Length);
