@@ -83,7 +83,7 @@ namespace MivaFen.Win
 		internal PdfBlockStream SortAssistant
 		{
 			get { return output; }
-			set { output = value; }
+			set { output = value; this.writer = new FileManager(0, output, new TemplateSettings(), false); }
 		}
 
 		internal PdfCosDictionary ToggleTreeNode
@@ -161,9 +161,9 @@ namespace MivaFen.Win
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				this.inTextObject = true;
-				// The text matrix starts from the current CTM, so the Tm written at the section's
-				// start already includes the transform.
-				gs.Tm = new PdfMatrix(gs.CTM);
+				// The text matrix starts as identity, because the CTM is written separately at the
+				// section's start.
+				gs.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
