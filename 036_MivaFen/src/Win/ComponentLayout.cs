@@ -188,6 +188,8 @@ namespace MivaFen.Win
                                     if (j == acti.CloseSymbol.Length)
                                     {
                                         int[] array = acti.AddDialog;
+                                        ushort[] matched = new ushort[acti.AddXmlFile.Length + 1];
+                                        System.Array.Copy(reasonSet, i, matched, 0, matched.Length);
                                         for (j = 0; j + 1 < array.Length; j += 2)
                                         {
                                             // calculate sub to use.
@@ -196,13 +198,14 @@ namespace MivaFen.Win
                                             if (p1 < 0 || p1 > acti.AddXmlFile.Length || p2 < 0)
                                                 continue;
                                             // get the sub id to use
-                                            int un = (p1 == 0 ? reasonSet[i] : acti.AddXmlFile[p1 - 1]);
+                                            int un = matched[p1];
                                             // substitute
                                             ActivityQueue lookup = IncreaseLine.FreeNode.SaveProject[p2] as ActivityQueue;
                                             if (lookup != null)
                                                 un = (ushort)(lookup.AttachConnection(un));
-                                            substitute.Add((ushort)un);
+                                            matched[p1] = (ushort)un;
                                         }
+                                        substitute.AddRange(matched);
 
                                         b = true;
                                         i += (acti.AddXmlFile.Length);
