@@ -159,7 +159,7 @@ namespace MivaFen.Win
                     break;
                 case SeekOrigin.End:
                     {
-                        Position = (valuesCount.Length - offset);
+                        Position = (valuesCount.Length + offset);
                         break;
                     }
                 default:
@@ -178,12 +178,16 @@ namespace MivaFen.Win
             while (lockList < nextWrapper.Length && optionsHandle != -1)
             {
                 optionsHandle = ReadByte();
+                if (optionsHandle == -1)
+                {
+                    break;
+                }
                 nextWrapper[lockList] = (byte)optionsHandle;
                 lockList++;
                 if (optionsHandle == 0xd)
                 {
                     optionsHandle = Peek();
-                    if (optionsHandle == 10)
+                    if (optionsHandle == 10 && lockList < nextWrapper.Length)
                     {
                         optionsHandle = ReadByte();
                         nextWrapper[lockList] = (byte)optionsHandle;
@@ -191,8 +195,8 @@ namespace MivaFen.Win
                     }
                     else
                     {
-                        // A CR not followed by LF still ends the line, and the next byte is left
-                        // unread.
+                        // A CR not followed by LF, or with no room left for the LF, still ends
+                        // the line, and the next byte is left unread.
                         optionsHandle = 10;
                     }
                 }
