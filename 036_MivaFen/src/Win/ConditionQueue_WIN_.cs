@@ -49,6 +49,7 @@ namespace MivaFen.Win
             Int32 max = (int)node.ExitPane.Length;
             for (Int32 i = 0; i < max; i++)
             {
+                child = node.ExitPane[i];
                 SelectionContext code = _dataGroup.RegisterDeployment.wrapperInitialized;
                 if (child.ShowQueue == TextFileTree.UncheckConfig(code))
                 {
