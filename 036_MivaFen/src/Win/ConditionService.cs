@@ -29,7 +29,7 @@ namespace MivaFen.Win
 				{
 					int genMask = activeMessage.DisconnectIcon.RegisterWindow().DisableEditor;
 					int attributes = activeMessage.ChangeAddin;
-					int attrBits = PrintOutline(attributes);
+					int attrBits = PrintOutline(genMask);
 					// The mask is shifted down by the position of its lowest set bit, giving a
 					// 1-based alternate index.
 					int patternNdx = (attributes & genMask) >> attrBits;
