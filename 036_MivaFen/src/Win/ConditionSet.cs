@@ -210,7 +210,7 @@ namespace MivaFen.Win
 
 					while (int_part != 0)
 					{
-						byte b = (byte) (int_part % 10);
+						byte b = (byte) System.Math.Abs(int_part % 10);
 
 						int_part /= 10;
 
