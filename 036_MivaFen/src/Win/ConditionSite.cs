@@ -221,12 +221,14 @@ namespace MivaFen.Win
             while (index < lastFont.Length && current != -1)
             {
                 current = this.ReadByte();
+                if (current == -1)
+                    break;
                 lastFont[index] = (byte)current;
                 ++index;
                 if (current == 13)
                 {
                     current = this.Peek();
-                    if (current == 10)
+                    if (current == 10 && index < lastFont.Length)
                     {
                         current = this.ReadByte();
                         lastFont[index] = (byte)current;
