@@ -256,7 +256,7 @@ namespace MivaFen.Win
                 {
                     value = Peek();
 
-                    if (value == 10)
+                    if (value == 10 && bytesRead < buffer.Length)
                     {
                         value = ReadByte();  // read line feed
                         buffer[bytesRead] = (byte)value;
