@@ -241,8 +241,9 @@ internal class ConfigType : ProcessAttribute
                             lengthDelta = Math.Max(lengthDelta, next - count);
                             next -= lengthDelta;
                         }
-                        for (int shift = count - next - 1; shift >= 0; shift--)
+                        for (int step = 0; step < count - next; step++)
                         {
+                            int shift = lengthDelta > 0 ? count - next - 1 - step : step;
                             positions[next + lengthDelta + shift] = positions[next + shift];
                         }
                         next += lengthDelta;
