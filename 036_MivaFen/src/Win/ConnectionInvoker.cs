@@ -181,7 +181,7 @@ namespace MivaFen.Win
 					break;
 
 				case SeekOrigin.End:
-					Position = innerStream.Length - offset;
+					Position = innerStream.Length + offset;
 					break;
 			}
 
@@ -212,7 +212,7 @@ namespace MivaFen.Win
 				{
 					b = Peek ();
 
-					if (b == 10)
+					if (b == 10 && n < line.Length)
 					{
 						b = ReadByte ();
 
