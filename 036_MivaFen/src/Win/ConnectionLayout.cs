@@ -32,7 +32,7 @@ int[] firstAddress = GenerateTreeNode(generator, (long) parentCaption.managerHea
 
 ConfigEditor urlPosition = new ConfigEditor();
 urlPosition.DeployTeltanex = urlInitialized;
-urlPosition.InsertControl = ((parentCaption.currentVariable & 0x01) == 1 || parentCaption.generatorHeader == parentCaption.pathLength);
+urlPosition.InsertControl = ((parentCaption.currentVariable & 0x01) == 0 || parentCaption.generatorHeader == parentCaption.pathLength);
 urlPosition.UnregisterConnection = parentCaption.firstAddress;
 urlPosition.PrintPage = handlerEnabled.parentCaption;
 urlPosition.ViewMethod = handlerEnabled.colorDisposed;
