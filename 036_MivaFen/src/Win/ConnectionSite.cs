@@ -245,7 +245,7 @@ namespace MivaFen.Win
 				//
 				byte posX = x.FindSolution;
 				int posY = y.FindSolution;
-				return posX > posY ? 1 : -1;
+				return posX > posY ? 1 : (posX < posY ? -1 : 0);
 			}
 
 			#endregion
