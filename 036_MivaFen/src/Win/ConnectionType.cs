@@ -221,9 +221,9 @@ namespace MivaFen.Win
 						if (wrapperCount[a] != null)
 						{
 							lastFont.Insert(localData, wrapperCount[a]);
-							// Combined with not incrementing, this leaves the index on the last
-							// inserted character, so that character is compared again.
-							localData += wrapperCount[a].Length - 1;
+							// The index moves past the inserted text, so the replacement is
+							// not compared again.
+							localData += wrapperCount[a].Length;
 						}
 					}
 					else
