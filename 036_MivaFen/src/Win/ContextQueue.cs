@@ -607,6 +607,10 @@ namespace MivaFen.Win
                 colorDisposed = this.versionAvailable.Position;
 
                 PdfCosDictionary streamDictionary = urlCollection as PdfCosDictionary;
+                if (streamDictionary == null)
+                {
+                    return null;
+                }
                 // The data length comes from the dictionary, with -1 when absent. A negative
                 // length means the data is never read here.
                 int validateBlank = streamDictionary.CloneMemory(PluginQueue.DeployAspect(483423), -1);
