@@ -911,7 +911,7 @@ namespace MivaFen.Win
         }
 
         /// <summary>
-        /// Builds a single object carrying both a pen and a brush. B* selects even-odd; B, b and b*
+        /// Builds a single object carrying both a pen and a brush. B* and b* select even-odd; B and b
         /// give non-zero.
         /// </summary>
         private void FillAndStrokePath(PdfGraphicsState state, PdfContentStreamOperatorType op)
@@ -919,7 +919,8 @@ namespace MivaFen.Win
             List<PdfPathItem> newPathItems = this.TransformPathItems(state);
             PdfPathVisualObject visualObject = new PdfPathVisualObject(this.contentStreamContainer);
             visualObject.PathItems = new PdfPathItemCollection(newPathItems);
-            visualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke)? PdfFillMode.EvenOdd:PdfFillMode.NonZero;
+            visualObject.FillMode = ((op == PdfContentStreamOperatorType.FillEvenOddStroke) ||
+                (op == PdfContentStreamOperatorType.CloseFillEvenOddStroke))? PdfFillMode.EvenOdd:PdfFillMode.NonZero;
             this.ApplyStrokePen(state, visualObject);
             if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
