@@ -147,8 +147,16 @@ namespace MivaFen.Win
                         using (DSACryptoServiceProvider remote = new DSACryptoServiceProvider())
                         {
                             remote.PersistKeyInCsp = false;
-                            remote.ImportParameters(dsaProvider.ExportParameters(true));
-                            m_signature = remote.SignHash(signdataHash, digestOid);
+                            DSAParameters dsaParameters = dsaProvider.ExportParameters(true);
+                            remote.ImportParameters(dsaParameters);
+                            // DSA signs the leftmost bits of the digest that fit the size of q.
+                            byte[] dsaHash = signdataHash;
+                            if (dsaHash.Length > dsaParameters.Q.Length)
+                            {
+                                dsaHash = new byte[dsaParameters.Q.Length];
+                                Array.Copy(signdataHash, dsaHash, dsaHash.Length);
+                            }
+                            m_signature = EncodeDsaSignature(remote.CreateSignature(dsaHash));
                         }
                     }
                     else
@@ -871,6 +879,36 @@ namespace MivaFen.Win
             }
 
             return retVal;
+        }
+
+        private static byte[] EncodeDsaSignature(byte[] raw)
+        {
+            // Converts the r||s value into a DER SEQUENCE of two INTEGERs.
+            int half = raw.Length / 2;
+            List<byte> body = new List<byte>();
+            for (int part = 0; part < 2; part++)
+            {
+                int start = part * half;
+                int end = start + half;
+                while (start < end - 1 && raw[start] == 0)
+                {
+                    start++;
+                }
+                bool pad = (raw[start] & 0x80) != 0;
+                body.Add(0x02);
+                body.Add((byte)(end - start + (pad ? 1 : 0)));
+                if (pad)
+                {
+                    body.Add(0);
+                }
+                for (int i = start; i < end; i++)
+                {
+                    body.Add(raw[i]);
+                }
+            }
+            List<byte> result = new List<byte> { 0x30, (byte)body.Count };
+            result.AddRange(body);
+            return result.ToArray();
         }
 
         private int ReadTag(byte[] data, int offset, int length)
