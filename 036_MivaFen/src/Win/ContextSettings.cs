@@ -8,6 +8,7 @@ namespace MivaFen.Win
 	internal class ContextSettings
 	{
 		private List<MenuQueue> directories;
+		private long currentBaseOffset;
 
 		internal ContextSettings()
 		{
@@ -27,6 +28,7 @@ namespace MivaFen.Win
 		internal void ReplaceReference(Stream stream, long baseOffset, bool loadValues, bool buildImages)
 		{
 			PartitionContext reader = null;
+			currentBaseOffset = baseOffset;
 
 			int first = stream.ReadByte();
 			int second = stream.ReadByte();
@@ -157,7 +159,7 @@ namespace MivaFen.Win
 				// The position is saved and restored so reading the ratio does not disturb the
 				// walk through the entries.
 				long position = reader.RemoveContext.Position;
-				reader.RemoveContext.Seek(valueOffset, SeekOrigin.Begin);
+				reader.RemoveContext.Seek(currentBaseOffset + valueOffset, SeekOrigin.Begin);
 				uint numerator = reader.UnregisterPartition();
 				uint denominator = reader.UnregisterPartition();
 
