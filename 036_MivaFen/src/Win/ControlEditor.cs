@@ -35,6 +35,7 @@ namespace MivaFen.Win {
             bool result = false;
             for (int counter = 0; counter < this.previousMessage.Length; counter++) {
                 // Subtables are tried in order, and the first one that applies stops the loop.
+                if (this.previousMessage[counter] == null) continue;
                 result = this.previousMessage[counter].FormatReference(previousMessage);
                 if (result) break;
             }
