@@ -139,7 +139,7 @@ namespace MivaFen.Win
         {
             ProjectProvider classTable = null;
             
-            if (languageID < dataInitialized.Length)
+            if ((dataInitialized != null) && (languageID < dataInitialized.Length))
             {
                 if ((dataInitialized[languageID] != null) &&
                     (dialectID < dataInitialized[languageID].Length))
