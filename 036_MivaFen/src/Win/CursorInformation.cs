@@ -150,8 +150,8 @@ namespace MivaFen.Win
 		/// <summary>
 		/// Walks the glyphs from left to right and tries each rule of the input class of the
 		/// current glyph. The first rule that matches input, backtrack and lookahead wins. A glyph
-		/// that no rule matches is copied unchanged. The output can be shorter or longer than the
-		/// input, because each match emits one glyph per substitution pair.
+		/// that no rule matches is copied unchanged. A match emits its whole input sequence, with
+		/// each substitution pair applied at its position.
 		/// </summary>
 		internal override ushort[] AttachConnection(params ushort[] lastFont)
 		{
@@ -164,7 +164,7 @@ namespace MivaFen.Win
 				int index = queryPosition.LoadServer(lastFont[i]);
 				// The coverage index only gates entry here. The rule set is chosen by the input
 				// class from the line below, not by this index.
-				if (index != -1 && index < nodeCollection.Length)
+				if (index != -1)
 				{
 					int tagIndex = uriID.ExtractAspect(lastFont[i]);
 
@@ -241,6 +241,8 @@ namespace MivaFen.Win
 										// list, or an entry that is not a TextFileStream, emits
 										// the glyph unchanged.
 										System.Collections.ICollection lookups = DeleteTeltanex.EnableTeltanex.IncreaseForm;
+										ushort[] matched = new ushort[aspect.BatchBuildNetwork.Length + 1];
+										Array.Copy(lastFont, i, matched, 0, matched.Length);
 
 										// Substitutes are read as (position, lookup index) pairs.
 										// A trailing odd value is ignored, and a position past the
@@ -254,17 +256,17 @@ namespace MivaFen.Win
 												continue;
 											}
 											// Position 0 is the actual glyph. Higher positions
-											// take the value stored in BatchBuildNetwork, which
-											// for this table is an input class, not a glyph read
-											// from the text.
-											int glyphIndex = (k == 0 ? lastFont[i] : aspect.BatchBuildNetwork[k - 1]);
+											// take the glyph read from the text at that input
+											// position.
+											int glyphIndex = matched[k];
 											TextFileStream lookup = (substituteIndex >= 0 && substituteIndex < lookups.Count) ? (DeleteTeltanex.EnableTeltanex.IncreaseForm[substituteIndex]) as TextFileStream : null;
 											if (lookup != null)
 											{
 												glyphIndex = lookup.AllocateControl((ushort)(glyphIndex));
 											}
-											results.Add((ushort)(glyphIndex));
+											matched[k] = (ushort)(glyphIndex);
 										}
+										results.AddRange(matched);
 
 										substituted = true;
 										// This jump, together with the loop's own increment, moves
