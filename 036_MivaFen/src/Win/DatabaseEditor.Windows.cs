@@ -106,6 +106,9 @@ namespace MivaFen.Win
 			this.messageSet = lastFont.messageSet;
 			this.wrapperCount = lastFont.wrapperCount;
 			this.propStoreHeader = lastFont.propStoreHeader;
+			this.nextNames = lastFont.nextNames;
+			this.lineHandle = lastFont.lineHandle;
+			this.idID = lastFont.idID;
 			this.sessionPosition = new Byte[1];
 		}
 
