@@ -83,7 +83,7 @@ namespace MivaFen.Win
       lineCount = new List<PdfPathItem>();
 
       parentId = fontCollection;
-      uriList = 0;
+      uriList = (fontCollection != -1) ? 1 : 0;
 
       handler = new Stack<PdfOptionalContentBase>();
       handler.Push(handlerDisposed);
@@ -1082,7 +1082,7 @@ namespace MivaFen.Win
       Orders.PathItems = new PdfPathItemCollection(shTrigger);
 
       // B and b use nonzero; B* and b* use even-odd.
-      Orders.FillMode = (wrapperInitialized == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Nonzero;
+      Orders.FillMode = (wrapperInitialized == PdfContentStreamOperatorType.FillEvenOddStroke || wrapperInitialized == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Nonzero;
 
       OpenView(previousMessage, Orders);
 
