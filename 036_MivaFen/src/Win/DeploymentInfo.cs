@@ -277,13 +277,13 @@ namespace MivaFen.Win
 
                 if (string.CompareOrdinal(key, first) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = key;
+                    limits[0] = new PdfCosString(key);
                     limits.FormatView = true;
                 }
 
                 if (string.CompareOrdinal(key, last) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = key;
+                    limits[1] = new PdfCosString(key);
                     limits.FormatView = true;
                 }
             }
