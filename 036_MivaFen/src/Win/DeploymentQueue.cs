@@ -534,7 +534,7 @@ namespace MivaFen.Win
 
             XmlNode node1 = TogglePage(node, attribute);
 
-            if (node1 != null)
+            if (node1 != null && node1.ChildNodes.Count > 0)
             {
                 if (node1.Name.Value == "linearGradient")
                 {
@@ -561,7 +561,7 @@ namespace MivaFen.Win
             double x1 = IncreaseXmlFile(node, new XmlName("x1"), 0);
             double y1 = IncreaseXmlFile(node, new XmlName("y1"), 0);
             double x2 = IncreaseXmlFile(node, new XmlName("x2"), 1);
-            double y2 = IncreaseXmlFile(node, new XmlName("y2"), 1);
+            double y2 = IncreaseXmlFile(node, new XmlName("y2"), 0);
 
             string type = "objectBoundingBox";
 
@@ -591,11 +591,11 @@ namespace MivaFen.Win
         /// <returns>Radial pattern brush</returns>
         private static PdfColor DisposeDrive(XmlNode node, PdfVisualRectangle bounds)
         {
-            double cx = IncreaseXmlFile(node, new XmlName("cx"), 0);
-            double cy = IncreaseXmlFile(node, new XmlName("cy"), 0);
+            double cx = IncreaseXmlFile(node, new XmlName("cx"), 0.5);
+            double cy = IncreaseXmlFile(node, new XmlName("cy"), 0.5);
             double r = IncreaseXmlFile(node, new XmlName("r"), 0.5);
-            double fx = IncreaseXmlFile(node, new XmlName("fx"), 1);
-            double fy = IncreaseXmlFile(node, new XmlName("fy"), 1);
+            double fx = IncreaseXmlFile(node, new XmlName("fx"), cx);
+            double fy = IncreaseXmlFile(node, new XmlName("fy"), cy);
 
             string type = "objectBoundingBox";
 
@@ -608,7 +608,7 @@ namespace MivaFen.Win
             {
                 cx = bounds.Left + (bounds.Width * cx);
                 cy = bounds.Top + (bounds.Height * cy);
-                r = bounds.Left + (bounds.Width * r);
+                r = bounds.Width * r;
                 fx = bounds.Left + (bounds.Width * fx);
                 fy = bounds.Top + (bounds.Height * fy);
             }
@@ -886,7 +886,7 @@ namespace MivaFen.Win
             //Points
             else if (value.EndsWith("pt"))
             {
-                factor = 72;
+                factor = 1;
                 value = value.Substring(0, value.Length - 2);
             }
             //Pixels
@@ -896,9 +896,15 @@ namespace MivaFen.Win
                 value = value.Substring(0, value.Length - 2);
             }
             //Inches
-            else if (value.EndsWith("in") || value.EndsWith("pc"))
+            else if (value.EndsWith("in"))
             {
-                factor = 1;
+                factor = 72;
+                value = value.Substring(0, value.Length - 2);
+            }
+            //Picas
+            else if (value.EndsWith("pc"))
+            {
+                factor = 12;
                 value = value.Substring(0, value.Length - 2);
             }
 
@@ -1908,12 +1914,6 @@ namespace MivaFen.Win
             //iterate up the tree to style attribute
             for (XmlNode currentNode = node; currentNode != null; currentNode = currentNode.ParentNode)
             {
-                //look in node attribute
-                if (currentNode.Attributes.TryGetValue(xmlName, out value))
-                {
-                    css[xmlName.Value] = value;
-                }
-
                 //look in node style
                 Dictionary<string, string> nodeStyle = currentNode.Style;
                 if (nodeStyle != null)
@@ -1925,6 +1925,12 @@ namespace MivaFen.Win
                             css[item.Key] = item.Value;
                         }
                     }
+                }
+
+                //look in node attribute
+                if (!css.ContainsKey(xmlName.Value) && currentNode.Attributes.TryGetValue(xmlName, out value))
+                {
+                    css[xmlName.Value] = value;
                 }
 
                 if (currentNode.Document.Css != null)
