@@ -168,6 +168,9 @@ namespace MivaFen
             readOffset = source.readOffset;
             queryID = source.queryID;
             containerHeader = source.containerHeader;
+            capacity = source.capacity;
+            insertedSegment = source.insertedSegment;
+            saveStateAtEnd = source.saveStateAtEnd;
 
             singleByteBuffer = new byte[1];
         }
