@@ -123,6 +123,9 @@ namespace MivaFen.Win
             this.rootTimer = versionAvailable.rootTimer;
             this.firstWindow = versionAvailable.firstWindow;
             this.lineList = versionAvailable.lineList;
+            this.pathLength = versionAvailable.pathLength;
+            this.nodeSet = versionAvailable.nodeSet;
+            this.uriCollection = versionAvailable.uriCollection;
 
             this.parentCaption = versionAvailable.parentCaption;
             this.handlerEnabled = versionAvailable.handlerEnabled;
