@@ -94,12 +94,12 @@ namespace MivaFen.Win
             // to 60 bytes are read.
             int amount = (int)Math.Min(ranges[2 * rangeIndex] + ranges[2 * rangeIndex + 1] - baseStream.Position, count);
             int amountRead = baseStream.Read(buffer, offset, amount);
-            offset += amount;
+            offset += amountRead;
 
-            int result = amount;
+            int result = amountRead;
             // A short first read moves on to the second range. The second range is only opened in
             // this way, so a caller's buffer is never filled across more than two ranges.
-            if (amount < count)
+            if (amountRead == amount && amount < count)
             {
                 rangeIndex += 1;
                 if (rangeIndex < ranges.Length / 2)
@@ -107,7 +107,7 @@ namespace MivaFen.Win
                     baseStream.Position = ranges[2 * rangeIndex];
                     amount = (int)Math.Min(ranges[2 * rangeIndex] + ranges[2 * rangeIndex + 1] - baseStream.Position, count - amount);
                     amountRead = baseStream.Read(buffer, offset, amount);
-                    result += amount;
+                    result += amountRead;
                 }
          
             }
@@ -119,16 +119,30 @@ namespace MivaFen.Win
             // Pulls both ranges into one array. It assumes the first range starts at offset zero,
             // because it seeks to the beginning.
             byte[] b = new byte[ranges[1] + ranges[3]];
+            long savedPosition = baseStream.Position;
 
             long result = baseStream.Seek(0, SeekOrigin.Begin);
 
-            baseStream.Read(b, 0, (int)this.ranges[1]);
+            ReadAll(b, 0, (int)this.ranges[1]);
 
             long result2 = baseStream.Seek(this.ranges[2], SeekOrigin.Begin);
 
-            int read = baseStream.Read(b, (int)this.ranges[1], (int)this.ranges[3]);
+            ReadAll(b, (int)this.ranges[1], (int)this.ranges[3]);
 
+            baseStream.Position = savedPosition;
             return b;
+        }
+
+        private void ReadAll(byte[] b, int offset, int count)
+        {
+            while (count > 0)
+            {
+                int n = baseStream.Read(b, offset, count);
+                if (n <= 0)
+                    break;
+                offset += n;
+                count -= n;
+            }
         }
 
         public override void Flush()
