@@ -74,14 +74,14 @@ namespace MivaFen.Win
 					if (subtype == VectorSiteAddinService.EditPlugin(4833))
 					{
 						RedactImage(graphicsState.Peek(), context as BitmapSettingsAddinService, xObject);
-						// Image XObjects are redacted in place, and the invocation is then written
-						// again under the same name.
-						SolutionListAddinService.DisconnectForm(outputStream, xObjectName.Value + VectorSiteAddinService.EditPlugin(1190));
 					}
 					else
 					{
 						base.HandleOperator(op, doubleOperands, objectOperands);
 					}
+					// Image XObjects are redacted in place; for every subtype the invocation is
+					// then written again under the same name.
+					SolutionListAddinService.DisconnectForm(outputStream, xObjectName.Value + VectorSiteAddinService.EditPlugin(1190));
 				}
 			}
 			else
