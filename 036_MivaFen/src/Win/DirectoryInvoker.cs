@@ -182,7 +182,7 @@ namespace MivaFen.Win
                     var start = buffer.Length;
                     while (integerPart != 0)
                     {
-                        var digit = (byte)(integerPart % 10);
+                        var digit = (byte)(integerPart < 0 ? -(integerPart % 10) : integerPart % 10);
                         integerPart /= 10;
                         start--;
                         buffer[start] = (byte)(digit + 48);
