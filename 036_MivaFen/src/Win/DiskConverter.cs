@@ -163,7 +163,7 @@ namespace MivaFen.Win
         {
             if (this.m_tags.ContainsKey(FunctionSettings.currentVariable) && this.m_tags.ContainsKey(FunctionSettings.lastCaption))
             {
-                FileTree stripOffsetsTag = this.m_tags[FunctionSettings.fontMap];
+                FileTree stripOffsetsTag = this.m_tags[FunctionSettings.currentVariable];
 
                 if (!this.TagValuesFit(stripOffsetsTag))
                 {
@@ -195,7 +195,7 @@ namespace MivaFen.Win
                     }
                 }
 
-                FileTree stripByteCountsTag = this.m_tags[FunctionSettings.dataCount];
+                FileTree stripByteCountsTag = this.m_tags[FunctionSettings.lastCaption];
 
                 if (!this.TagValuesFit(stripByteCountsTag))
                 {
@@ -989,6 +989,12 @@ namespace MivaFen.Win
 
                 windowStride = rgbSize * pixels;
             }
+            else
+            {
+                stride = rgbaSize * pixels;
+
+                windowStride = rgbSize * pixels;
+            }
 
             byte[] imageStrip = new byte[stride];
 
@@ -1248,7 +1254,7 @@ namespace MivaFen.Win
 
                         int pos = 0;
 
-                        int samples = 0;
+                        int samples = 1;
 
                         switch (this.m_photometricType)
                         {
@@ -1308,7 +1314,7 @@ namespace MivaFen.Win
                                 {
                                     for (int j = 0; j < decodedLength; j++)
                                     {
-                                        pos = j % samples;
+                                        pos = col % samples;
 
                                         decoded[j] = (byte)((decoded[j] + pred[pos]) % 256);
 
@@ -1514,7 +1520,7 @@ namespace MivaFen.Win
 
             int count = 0;
 
-            byte[] maskData = new byte[90000];
+            byte[] maskData = new byte[1024 * 1024 * 5];
             System.IO.MemoryStream maskStream = new System.IO.MemoryStream(maskData);
             WindowHelper maskWindow = new WindowHelper(maskStream, AssistantSet.activeMessage, ToolboxLoader.activeColor);
 
@@ -1714,7 +1720,7 @@ namespace MivaFen.Win
                                 {
                                     for (int j = 0; j < decodedLength; j++)
                                     {
-                                        pos = j % samples;
+                                        pos = col % samples;
 
                                         decoded[j] = (byte)((decoded[j] + pred[pos]) % 256);
 
