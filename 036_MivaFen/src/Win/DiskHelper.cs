@@ -125,6 +125,7 @@ namespace MivaFen.Win
                     AspectManager mappedEncoding = this.encoding as AspectManager;
                     for (int index = 0; index < data.Length; index++)
                     {
+                        code = 0;
                         if (mappedEncoding.ToggleView(data[index]))
                         {
                             code = data[index];
@@ -206,7 +207,7 @@ namespace MivaFen.Win
                     }
 
                     LoadPredefinedEncoding(name, false);
-                    if ((this.encoding == null) && (encodings != null))
+                    if (encodings != null)
                     {
                         for (int index = 0; index < encodings.Count; index++)
                         {
