@@ -82,10 +82,13 @@ namespace MivaFen.Win
             switch (this.format)
             {
                 case 1:
-                    // Adds the delta without checking coverage. Example: glyph 100 with a delta of
+                    // Adds the delta to a covered glyph. Example: glyph 100 with a delta of
                     // -3 gives 97. Truncation to ushort in AttachConnection makes the result wrap
                     // modulo 65536.
-                    result = chars + this.deltaGlyph;
+                    if (this.context != null && this.context.LoadServer(chars) >= 0)
+                    {
+                        result = chars + this.deltaGlyph;
+                    }
                     break;
                 case 2:
                     if (this.context != null)
