@@ -19,15 +19,26 @@ namespace MivaFen.Win
             keywordsCollection = new byte[8];
         }
 
+        private void FillBuffer(int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = uriHeader.Read(keywordsCollection, offset, count - offset);
+                if (read <= 0)
+                    throw new EndOfStreamException();
+                offset += read;
+            }
+        }
+
         /// <summary>
         /// Returns short readed from underlying stream.
         /// </summary>
         /// <returns>Short read from the underlying stream.</returns>
         internal override short DisconnectForm()
         {
-            // Little-endian: first byte is low. Bytes 0x34 0x12 give 0x1234; the Read count is
-            // ignored.
-            uriHeader.Read(keywordsCollection, 0, 2);
+            // Little-endian: first byte is low. Bytes 0x34 0x12 give 0x1234.
+            FillBuffer(2);
 
             return (short)(keywordsCollection[0] + (keywordsCollection[1] * 256));
         }
@@ -38,7 +49,7 @@ namespace MivaFen.Win
         /// <returns>Ushort read from the underlying stream.</returns>
         internal override ushort AddAddin()
         {
-            uriHeader.Read(keywordsCollection, 0, 2);
+            FillBuffer(2);
 
             return (ushort)(keywordsCollection[0] + (keywordsCollection[1] * 256));
         }
@@ -49,7 +60,7 @@ namespace MivaFen.Win
         /// <returns>Int read from the underlying stream.</returns>
         internal override int ConnectPane()
         {
-            int result = uriHeader.Read(keywordsCollection, 0, 4);
+            FillBuffer(4);
 
             // Little-endian 32-bit: bytes 00 01 00 00 give 256; a last byte of 0x80 or above wraps
             // to a negative int.
@@ -62,7 +73,7 @@ namespace MivaFen.Win
         /// <returns>Uint read from the underlying stream.</returns>
         internal override uint FormatConfig()
         {
-            int result = uriHeader.Read(keywordsCollection, 0, 4);
+            FillBuffer(4);
 
             // Unsigned factors keep the result in uint, so the full 32-bit range is reachable
             // without wrapping.
