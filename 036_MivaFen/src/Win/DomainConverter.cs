@@ -111,9 +111,9 @@ namespace MivaFen.Win
                     Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // Here the offset is subtracted from the window length, and the Position
+                    // Here the offset is added to the window length, and the Position
                     // setter then applies its usual range check.
-                    Position = wrapperCount - offset;
+                    Position = wrapperCount + offset;
                     break;
             }
 
