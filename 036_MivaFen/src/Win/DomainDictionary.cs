@@ -46,12 +46,13 @@ namespace MivaFen.Win
 
             this.currentOptionIndentationLevel = 0;
 
-            // parentOption is read once from entry 0 and never reassigned, so every loop pass
-            // tests that same entry; the loop only advances the indentation level.
+            // parentOption is reassigned from entry i on each loop pass, so every entry is tested
+            // in turn; the loop also advances the indentation level.
             QueueStream parentOption = aMethodAttribute.ProcessPackage[0];
 
             for (int i = 0, count = aMethodAttribute.ProcessPackage.Length; i < count; i++)
             {
+                parentOption = aMethodAttribute.ProcessPackage[i];
                 if (AssemblyAttribute.DisconnectControl(this.parentNode.QuoteAssembly.nextReason) == parentOption.RegisterStore)
                 {
                     // True when the entry's ReplaceAddin flag disagrees with whether the text
