@@ -83,6 +83,7 @@ namespace MivaFen.Win
 						formEditor.FindFunction();
 						formEditor.FindFunction();
 						num3 = formEditor.FindFunction();
+						this.m_interlaced = num3 != 0;
 						break;
 					}
 					case 1347179589:
@@ -274,7 +275,7 @@ namespace MivaFen.Win
 				pdfCosStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
 			}
 			pdfCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
-			if (this.m_colorType == 2 && mask)
+			if (this.m_colorType == 2 && mask && !this.m_interlaced)
 			{
 				PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
 				pdfCosDictionary[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -331,7 +332,7 @@ namespace MivaFen.Win
 						{
 							byte b2 = buffer[j * (num + 1) * 16 / 8 + num * 16 / 8];
 							byte b3 = buffer[j * (num + 1) * 16 / 8 + num * 16 / 8 + 1];
-							b = (byte)(((int)b2 + (int)b3) / 2);
+							b = b2;
 						}
 						smaskData.WriteByte(b);
 						if (b != 255)
@@ -370,5 +371,7 @@ namespace MivaFen.Win
 		private PdfBlockStream m_imageColorStream;
 
 		private PdfBlockStream m_imageAlphaStream;
+
+		private bool m_interlaced;
 	}
 }
