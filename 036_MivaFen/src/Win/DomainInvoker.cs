@@ -195,7 +195,7 @@ namespace MivaFen.Win
                 if (this._directories.ContainsKey(RegistrySet.parentFilter))
                 {
                     // read offsets
-                    AssistantSet tileOffsets = this._directories[RegistrySet.parentPropStore];
+                    AssistantSet tileOffsets = this._directories[RegistrySet.timerID];
                     if (!this.IsWithinStream(0, tileOffsets.AttachStore))
                     {
                         return;
@@ -223,7 +223,7 @@ namespace MivaFen.Win
                     }
 
                     // read byte counts
-                    AssistantSet tileByteCounts = this._directories[RegistrySet.currentContainer];
+                    AssistantSet tileByteCounts = this._directories[RegistrySet.parentFilter];
                     if (!this.IsWithinStream(0, tileByteCounts.AttachStore))
                     {
                         return;
@@ -783,6 +783,7 @@ namespace MivaFen.Win
             int processedSampleLength = 0;
             int pixelsPerRow = this.ImageWidth;
             bool isTransparent = false;
+            long alphaStart = utilityStream.Length;
             if( compression == PackageProvider.filterCollection )
             {
                 originalSampleLength = this._bitsPerSample.Length * pixelsPerRow;
@@ -814,7 +815,7 @@ namespace MivaFen.Win
                 result.Write(processedBytes, 0, processedBytes.Length);
             }
 
-            if(!isTransparent)
+            if(!isTransparent && alphaStart == 0L)
             {
                 utilityStream.SetLength( 0 );
             }
