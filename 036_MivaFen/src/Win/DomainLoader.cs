@@ -40,6 +40,16 @@ internal class DomainLoader
 
 	private static void RegisterClient(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> fonts)
 	{
+		RegisterClient(resources, includeEmbedded, includeNonEmbedded, fonts, new HashSet<PdfCosDictionary>());
+	}
+
+	private static void RegisterClient(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> fonts, HashSet<PdfCosDictionary> visited)
+	{
+		if (!visited.Add(resources))
+		{
+			return;
+		}
+
 		if (resources[PdfNames.Font] is PdfCosDictionary value)
 		{
 			foreach (string key in value.Keys)
@@ -69,10 +79,10 @@ internal class DomainLoader
 				if (xObjects[key] is PdfCosDictionary xObject)
 				{
 					// Recurses into form XObject resources so fonts used only inside forms are
-					// found; this has no guard against cycles.
+					// found; resource dictionaries already visited are skipped.
 					if (xObject[PdfNames.Resources] is PdfCosDictionary xObjectResources)
 					{
-						RegisterClient(xObjectResources, includeEmbedded, includeNonEmbedded, fonts);
+						RegisterClient(xObjectResources, includeEmbedded, includeNonEmbedded, fonts, visited);
 					}
 				}
 			}
