@@ -30,6 +30,11 @@ namespace MivaFen.Win
             table.nameInstance = CloneProject(namesList, ref table.isValid);
             table.lineHeader = CloneProject(namesList, ref table.isValid);
             uint lookupListCount = OrderToolbox(namesList, ref table.isValid);
+            if (lookupListCount > namesList.Length - namesList.Position)
+            {
+                table.isValid = false;
+                lookupListCount = 0;
+            }
 
             table.outputID = new ConnectionEventArgs[lookupListCount];
             for (int i = 0; i < lookupListCount; i++)
