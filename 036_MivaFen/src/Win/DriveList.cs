@@ -374,7 +374,7 @@ namespace MivaFen.Win
 
         /// <summary>
         /// ESSCertIDv2 carries the hash algorithm with no NULL parameter and the certificate hash,
-        /// nested as set, sequence, sequence.
+        /// nested as set, sequence, sequence, sequence.
         /// </summary>
         internal Asn1Sequence SaveToolbox(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate, PdfDigitalSignatureDigestAlgorithm digestAlgorithm)
         {
@@ -394,8 +394,11 @@ namespace MivaFen.Win
             Asn1Sequence essCertIdv2Container = new Asn1Sequence();
             signingCertAttrValue.TestEditor.Add(essCertIdv2Container);
 
+            Asn1Sequence essCertIdv2List = new Asn1Sequence();
+            essCertIdv2Container.TestEditor.Add(essCertIdv2List);
+
             Asn1Sequence essCertIdv2 = new Asn1Sequence();
-            essCertIdv2Container.TestEditor.Add(essCertIdv2);
+            essCertIdv2List.TestEditor.Add(essCertIdv2);
 
             Asn1Sequence hashAlgorithm = new Asn1Sequence();
             hashAlgorithm.TestEditor.Add(new Asn1ObjectIdentifier(InsertDisk(digestAlgorithm)));
