@@ -253,14 +253,14 @@ namespace MivaFen.Win
 
                 if (string.CompareOrdinal(name, str1) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = name;
-                    // Marks the limits array as changed after its string was edited in place.
+                    limits[0] = new PdfCosString(name);
+                    // Marks the limits array as changed after its entry was replaced.
                     limits.RegisterWindow = true;
                 }
 
                 if (string.CompareOrdinal(name, str2) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = name;
+                    limits[1] = new PdfCosString(name);
                     limits.RegisterWindow = true;
                 }
             }
