@@ -237,11 +237,22 @@ namespace MivaFen.Win
                                     commandFunction -= messageLine;
                                 }
 
-                                // Shifts the tail by messageLine, walking from the end so entries
-                                // are not overwritten before they are read.
-                                for (int offset = valueConcept - commandFunction - 1; offset >= 0; offset--)
+                                // Shifts the tail by messageLine, walking from the end when growing and
+                                // from the start when shrinking so entries are not overwritten before
+                                // they are read.
+                                if (messageLine > 0)
                                 {
-                                    queryID[commandFunction + messageLine + offset] = queryID[commandFunction + offset];
+                                    for (int offset = valueConcept - commandFunction - 1; offset >= 0; offset--)
+                                    {
+                                        queryID[commandFunction + messageLine + offset] = queryID[commandFunction + offset];
+                                    }
+                                }
+                                else
+                                {
+                                    for (int offset = 0; offset < valueConcept - commandFunction; offset++)
+                                    {
+                                        queryID[commandFunction + messageLine + offset] = queryID[commandFunction + offset];
+                                    }
                                 }
 
                                 commandFunction += messageLine;
