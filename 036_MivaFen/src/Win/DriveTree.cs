@@ -85,7 +85,7 @@ namespace MivaFen.Win
             for (int index = reasonSet.Count - 1; index >= 0; index--)
             {
                 PdfFormattedTextBlock textBlock = reasonSet[index] as PdfFormattedTextBlock;
-                if (textBlock != null)
+                if (textBlock != null && textBlock.DeleteMenu.Count > 0)
                 {
                     if (textBlock.DeleteMenu[0].ExtractConfig == PdfTextDirection.RightToLeft)
                     {
