@@ -31,7 +31,7 @@ namespace MivaFen.Win
 
 			Int32[] charWidths = DisconnectMemory(reader, (Int64)metrics.urlPosition, metrics.idID, metrics.syncObject);
 
-			bool fixedPitch = (metrics.fontInitialized & 0x01) == 0x01 || metrics.currentReason == metrics.lineHandle;
+			bool fixedPitch = (metrics.fontInitialized & 0x01) == 0 || metrics.currentReason == metrics.lineHandle;
 			DirectoryHelper metricsDictionary = new DirectoryHelper
 			{
 				FindSolution = faceName,
