@@ -54,6 +54,10 @@ internal class EditorList {
                     {
                         maskData.WriteByte(alpha);
                     }
+                    else
+                    {
+                        maskData.WriteByte(0);
+                    }
                 }
 
                 softMask.InternalStream = Filter.ReplaceEmulator(maskData);
