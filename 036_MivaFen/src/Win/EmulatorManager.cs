@@ -62,11 +62,13 @@ namespace MivaFen.Win
             }
 
             int remaining = bitCount;
-            // When a continuation stream exists, reads go ahead even if the current stream holds
-            // too few bits.
+            // When a continuation stream exists, its bits count toward the bits available, so
+            // reads go ahead even if the current stream holds too few bits.
             long bitsInStream = (stream.Length - stream.Position) * 8 + bitsLeft;
+            if (nextStream != null)
+                bitsInStream += (nextStream.Length - nextStream.Position) * 8;
 
-            if ((remaining > bitsInStream) && (nextStream == null))
+            if (remaining > bitsInStream)
             {
                 //not enough bits left to read
                 return -1;
