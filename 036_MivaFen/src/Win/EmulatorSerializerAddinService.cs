@@ -113,6 +113,8 @@ namespace MivaFen.Win
 
                     UnregisterSolution = CreateFontDictionary ();
 
+                    LoadFontMetrics ();
+
                 }
 
             }
