@@ -144,6 +144,7 @@ namespace MivaFen.Win
                 }
                 catch
                 {
+                    throw;
                 }
 
                 if (wrapperInitialized.Length < (windowCollection * uriLength * image.ComponentsInfo.Count))
