@@ -229,12 +229,12 @@ namespace MivaFen.Win
 				string value2 = (pdfCosArray[1] as PdfCosString).Value;
 				if (string.CompareOrdinal(wrapperInitialized, value) < 0)
 				{
-					(pdfCosArray[0] as PdfCosString).Value = wrapperInitialized;
+					pdfCosArray[0] = new PdfCosString(wrapperInitialized);
 					pdfCosArray.BuildProject = true;
 				}
 				if (string.CompareOrdinal(wrapperInitialized, value2) > 0)
 				{
-					(pdfCosArray[1] as PdfCosString).Value = wrapperInitialized;
+					pdfCosArray[1] = new PdfCosString(wrapperInitialized);
 					pdfCosArray.BuildProject = true;
 				}
 			}
