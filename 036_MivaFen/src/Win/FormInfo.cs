@@ -23,6 +23,8 @@ namespace MivaFen
         {
             tag = Asn1Tag.Boolean;
 
+            this.value = value;
+
             this.derEncoded = new byte[]
             {
                 (byte)tag,
