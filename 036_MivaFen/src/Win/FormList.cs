@@ -64,6 +64,7 @@ namespace MivaFen.Win
                 throw new TiffDecodeException(string.Format(ProcessAttribute.JoinLine(27803), tiffHeader));
             }
 
+            var visitedOffsets = new HashSet<long>();
             while (true)
             {
                 // Directories form a chain, ending at a zero or negative offset, or at one that
@@ -73,6 +74,9 @@ namespace MivaFen.Win
                     break;
 
                 if (wrapperSet + offsetToFirstIFD >= reasonSet.Length)
+                    break;
+
+                if (!visitedOffsets.Add(wrapperSet + offsetToFirstIFD))
                     break;
 
                 reasonSet.Seek(wrapperSet + offsetToFirstIFD, SeekOrigin.Begin);
