@@ -89,8 +89,8 @@ namespace MivaFen.Win
                                 }
                             }
                             break;
-                        // An array container is added once per context, but its elements are
-                        // pushed on every visit, whether or not it was already processed.
+                        // An array container is added once per context, and its elements are
+                        // pushed only on that first visit.
                         case PdfCosObjectType.Array:
                             PdfCosArrayContainer arrayContainer = obj as PdfCosArrayContainer;
                             if (arrayContainer != null)
@@ -98,6 +98,10 @@ namespace MivaFen.Win
                                 if (arrayContainer.ProcessObject(saveContext))
                                 {
                                     objectsToWrite.AddLast(arrayContainer);
+                                }
+                                else
+                                {
+                                    break;
                                 }
                             }
                             PdfCosArray array = (PdfCosArray)obj;
