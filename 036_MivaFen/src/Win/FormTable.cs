@@ -309,7 +309,7 @@ if (date == DateTime.MinValue)
 {
 date = DateTime.Now;
 }
-string text = TreeNodeStream.RebuildEmulator(484056) + date.ToString(TreeNodeStream.RebuildEmulator(484061));
+string text = TreeNodeStream.RebuildEmulator(484056) + date.ToString(TreeNodeStream.RebuildEmulator(484061), CultureInfo.InvariantCulture);
 TimeSpan utcOffset = DomainCollection.AllocateTextFile(date);
 string sign = utcOffset.Ticks < 0 ? TreeNodeStream.RebuildEmulator(34299) : TreeNodeStream.RebuildEmulator(26366);
 int hours = utcOffset.Hours < 0 ? -utcOffset.Hours : utcOffset.Hours;
@@ -354,7 +354,7 @@ zone = TreeNodeStream.RebuildEmulator(34412);
 }
 try
 {
-result = DateTime.ParseExact(text, TreeNodeStream.RebuildEmulator(484061), null);
+result = DateTime.ParseExact(text, TreeNodeStream.RebuildEmulator(484061), CultureInfo.InvariantCulture);
 int hours = sign * int.Parse(zone.Substring(0, 2));
 int minutes = sign * int.Parse(zone.Substring(2, 2));
 // The offset is subtracted to get UTC, then converted to local time.
