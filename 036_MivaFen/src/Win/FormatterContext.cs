@@ -171,9 +171,8 @@ namespace MivaFen.Win // 命名空间，用于组织代码
             // A single substitution maps each covered source glyph to the target at the same
             // position in targetIndices.
             singleOrDefault.CheckDisk = 2;
-            // The coverage receives the full 179-slot array, not count; slots past count stay
-            // zero.
-            singleOrDefault.TestEditor = new StreamProvider(sourceIndices, sourceIndices.Length);
+            // The coverage receives only the first count entries of the 179-slot array.
+            singleOrDefault.TestEditor = new StreamProvider(sourceIndices, count);
             singleOrDefault.CloseTeltanex = targetIndices;
 
             ActivityQueue affected = new ActivityQueue {
