@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Globalization;
 
 namespace MivaFen.Win
 {
@@ -42,10 +43,10 @@ namespace MivaFen.Win
                     else if (keyword == DeploymentList.DeleteControl(73222))
                     {
                         // Bounding box needs four numbers; a short line throws an
-                        // IndexOutOfRangeException. The numbers are parsed with the current
+                        // IndexOutOfRangeException. The numbers are parsed with the invariant
                         // culture.
-                        fonts.PublishVector = new double[] { double.Parse(words[1]),
-                        double.Parse(words[2]), double.Parse(words[3]), double.Parse(words[4])};
+                        fonts.PublishVector = new double[] { double.Parse(words[1], CultureInfo.InvariantCulture),
+                        double.Parse(words[2], CultureInfo.InvariantCulture), double.Parse(words[3], CultureInfo.InvariantCulture), double.Parse(words[4], CultureInfo.InvariantCulture)};
                     }
                     else if (keyword == DeploymentList.DeleteControl(74413))
                     {
@@ -65,39 +66,39 @@ namespace MivaFen.Win
                     }
                     else if (keyword == DeploymentList.DeleteControl(74505))
                     {
-                        fonts.NavigateBuilder = double.Parse(words[1]);
+                        fonts.NavigateBuilder = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74543))
                     {
-                        fonts.RemoveAssistant = double.Parse(words[1]);
+                        fonts.RemoveAssistant = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74375))
                     {
-                        fonts.QuoteForm = double.Parse(words[1]);
+                        fonts.QuoteForm = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74524))
                     {
-                        fonts.RegisterGroup = double.Parse(words[1]);
+                        fonts.RegisterGroup = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74558))
                     {
-                        fonts.ShowControl = double.Parse(words[1]);
+                        fonts.ShowControl = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74569))
                     {
-                        fonts.DisposeStore = double.Parse(words[1]);
+                        fonts.DisposeStore = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74580))
                     {
-                        fonts.ViewMemory = double.Parse(words[1]);
+                        fonts.ViewMemory = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74615))
                     {
-                        fonts.FreePartition = double.Parse(words[1]);
+                        fonts.FreePartition = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74652))
                     {
-                        fonts.JoinForm = double.Parse(words[1]);
+                        fonts.JoinForm = double.Parse(words[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == DeploymentList.DeleteControl(74675))
                     {
@@ -128,7 +129,7 @@ namespace MivaFen.Win
                     }
                     else if (words[i] == DeploymentList.DeleteControl(74855))
                     {
-                        fonts.EnableOutline[charCode] = double.Parse(words[i + 1]);
+                        fonts.EnableOutline[charCode] = double.Parse(words[i + 1], CultureInfo.InvariantCulture);
                         widthFound = true;
                     }
                     // Parsing stops at the width, so tokens after it on the same line are ignored.
