@@ -162,8 +162,8 @@ namespace MivaFen.Win
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 variable = true;
-                // Text matrix starts from the current transform on each BeginText.
-                graphicsState.Tm = new PdfMatrix(graphicsState.CTM);
+                // Text matrix starts from identity on each BeginText.
+                graphicsState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
