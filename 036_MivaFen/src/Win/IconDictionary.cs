@@ -60,6 +60,10 @@ namespace MivaFen.Win
 					{
 						maskData.WriteByte(alphaByte);
 					}
+					else
+					{
+						maskData.WriteByte(0);
+					}
 				}
 				softMask.InternalStream = Filter.QuoteRegistry(maskData);
 				softMask[PdfNames.Length] =  new PdfCosNumber((double)softMask.Stream.Length);
