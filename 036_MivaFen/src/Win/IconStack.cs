@@ -18,9 +18,9 @@ namespace MivaFen.Win
 			MemoryStream memoryStream = new MemoryStream();
 			for (int i = 0; i < versionAvailable.Length; i++)
 			{
-				// Bytes below 127 take one codeword, value + 1. Other bytes take 235 and then
+				// Bytes below 128 take one codeword, value + 1. Other bytes take 235 and then
 				// value - 127, so 200 becomes 235, 73.
-				if (versionAvailable[i] < 127)
+				if (versionAvailable[i] < 128)
 				{
 					bool flag = false;
 					// Two adjacent digits pack into one codeword, 130 + their number, so "42"
@@ -58,7 +58,7 @@ namespace MivaFen.Win
 			int num = 0;
 			for (int i = 0; i < versionAvailable.Length; i++)
 			{
-				if (versionAvailable[i] < 127)
+				if (versionAvailable[i] < 128)
 				{
 					bool flag = false;
 					if (versionAvailable[i] >= 48 && versionAvailable[i] <= 57 && i + 1 < versionAvailable.Length && versionAvailable[i + 1] >= 48 && versionAvailable[i + 1] <= 57)
