@@ -230,9 +230,12 @@ namespace MivaFen.Win
                     }
 
                     pixelStack[pixelStackPointer++] = suffix[code];
-                    prefix[availableCode] = oldCode;
-                    suffix[availableCode] = first;
-                    availableCode++;
+                    if (availableCode < 4096)
+                    {
+                        prefix[availableCode] = oldCode;
+                        suffix[availableCode] = first;
+                        availableCode++;
+                    }
                     if ((availableCode == codeMask + 1) && (availableCode < 4096))
                     {
                         codeSize++;
