@@ -341,7 +341,7 @@ namespace MivaFen.Win
 					break;
 				case PdfContentStreamOperatorType.SetStrokeColor:
 					double[] strokeColor = CopyOperands(doubleOperands);
-					pageAnalysis.AnalyzeSetFillColorOperator(strokeColor);
+					pageAnalysis.AnalyzeSetStrokeColorOperator(strokeColor);
 					break;
 				case PdfContentStreamOperatorType.SetStrokeColorSpace:
 					PdfCosName strokeColorSpace = null;
