@@ -134,6 +134,8 @@ namespace MivaFen.Win
                 page |= FontStyle.Italic;
                 uriHeader = uriHeader.Remove(uriHeader.Length - 7, 7);
             }
+            using (Font probe = new Font(uriHeader, 10, page))
+                { versionToken = String.Equals(probe.Name, uriHeader, StringComparison.OrdinalIgnoreCase); }
             //check for bold/italic names (with normal capitalization) for known fonts
             if (!versionToken)
             {
@@ -1215,8 +1217,8 @@ namespace MivaFen.Win
 									    if (idRangeOffset[seg] > 0)
 									    {
 									        int index=((idRangeOffset[seg] + (seg + 1)*2)/2-(segCount + 1) + 
-									                (i-startCode[seg]) + idDelta[seg])%65536;
-										    if (index < glyphArray.Length) { idr = glyphArray[index]; }
+									                (i-startCode[seg]))%65536;
+										    if (index < glyphArray.Length) { idr = glyphArray[index]; if (idr != 0) { idr = (ushort)((idr + idDelta[seg]) % 65536); } }
 									    }
 									    else
 									        { idr = (ushort)((i + idDelta[seg]) % 65536); }							
@@ -1409,7 +1411,7 @@ namespace MivaFen.Win
 
         protected double CleanPackage(BinaryReader uriHeader)
 		{
-			return (float)NavigateCondition(uriHeader) / 65536.0f; //simulate floating point
+			return (float)(int)NavigateCondition(uriHeader) / 65536.0f; //simulate floating point
 		}
         protected ushort LoadMenuItem(BinaryReader uriHeader)
 		{
