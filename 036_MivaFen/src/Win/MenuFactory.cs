@@ -168,7 +168,7 @@ namespace MivaFen.Win
 				if (queryID.Count > 1)
 				{
 					PdfCosDictionary resultSet = queryID[1] as PdfCosDictionary;
-					if (resultSet.CloneRegistry(ProcessAttribute.JoinLine(1103), "") ==
+					if (resultSet != null && resultSet.CloneRegistry(ProcessAttribute.JoinLine(1103), "") ==
 						ProcessAttribute.JoinLine(485442))
 					{
 						string first = resultSet.CloneRegistry(ProcessAttribute.JoinLine(483245), "");
