@@ -14,6 +14,7 @@ namespace MivaFen.Win
 		private int height;
 		private int bitsPerComponent;
 		private int colorType;
+		private bool interlaced;
 		private PdfBlockStream palette;
 		private PdfBlockStream transparency;
 		private PdfBlockStream imageData;
@@ -113,6 +114,7 @@ namespace MivaFen.Win
 				}
 			}
 			this.imageData.Position = 0L;
+			this.interlaced = interlaceMethod != 0;
 			if (interlaceMethod == 0)
 			{
 				if (this.colorType != 2 || !usePredictor)
@@ -227,7 +229,7 @@ namespace MivaFen.Win
 					break;
 			}
 			imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
-			if (this.colorType == 2 & usePredictor)
+			if (this.colorType == 2 & usePredictor & !this.interlaced)
 			{
 				PdfCosDictionary decodeParms = new PdfCosDictionary();
 				decodeParms[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -292,7 +294,7 @@ namespace MivaFen.Win
 							case 16:
 								byte alphaHigh = sourceRow[index * (components + 1) * 16 / 8 + components * 16 / 8];
 								byte alphaLow = sourceRow[index * (components + 1) * 16 / 8 + components * 16 / 8 + 1];
-								alpha = (byte)((alphaHigh + alphaLow) / 2);
+								alpha = alphaHigh;
 								break;
 						}
 						alphaOutput.WriteByte(alpha);
