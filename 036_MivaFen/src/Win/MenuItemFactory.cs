@@ -307,9 +307,9 @@ internal static XmlNode InsertOutline(XmlNode node, XmlName referenceName)
 {
 XmlNode target = null;
 XmlName idName = new XmlName(ProcessAttribute.JoinLine(84959));
-string reference = null;
+string reference = ResolveConfig(node, referenceName);
 
-if (node.Attributes.TryGetValue(referenceName, out reference))
+if (!string.IsNullOrEmpty(reference))
 {
 if (reference.StartsWith(ProcessAttribute.JoinLine(84964)))
 {
@@ -393,6 +393,12 @@ target = linked;
 }
 return target;
 }
+private static double ReadFraction(XmlNode node, XmlName attributeName, double defaultValue)
+{
+bool isPercent = false;
+double value = DisconnectClient(node, attributeName, defaultValue, out isPercent);
+return isPercent ? value / 100 : value;
+}
 private static void IncreaseStream(XmlNode source, XmlNode destination, string[] attributeNames)
 {
 for (int i = 0; i < attributeNames.Length; i++)
@@ -410,7 +416,7 @@ internal static PdfColor ProcessResource(XmlNode node, XmlName attributeName, Pd
 PdfColor color = defaultColor;
 XmlNode gradient = InsertOutline(node, attributeName);
 
-if (gradient != null)
+if (gradient != null && gradient.ChildNodes.Count > 0)
 {
 if (gradient.Name.Value == ProcessAttribute.JoinLine(85104))
 {
@@ -425,10 +431,10 @@ return color;
 }
 private static PdfColor DetachPane(XmlNode gradient, PdfVisualRectangle bounds)
 {
-double x1 = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84408)), 0);
-double y1 = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84413)), 0);
-double x2 = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84418)), 1);
-double y2 = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84423)), 1);
+double x1 = ReadFraction(gradient, new XmlName(ProcessAttribute.JoinLine(84408)), 0);
+double y1 = ReadFraction(gradient, new XmlName(ProcessAttribute.JoinLine(84413)), 0);
+double x2 = ReadFraction(gradient, new XmlName(ProcessAttribute.JoinLine(84418)), 1);
+double y2 = ReadFraction(gradient, new XmlName(ProcessAttribute.JoinLine(84423)), 0);
 string units = ProcessAttribute.JoinLine(85199);
 
 if (!gradient.Attributes.TryGetValue(new XmlName(ProcessAttribute.JoinLine(85162)), out units))
@@ -457,11 +463,11 @@ EndPoint = new PdfPoint(x2, y2)
 }
 private static PdfColor ReplaceEmulator(XmlNode gradient, PdfVisualRectangle bounds)
 {
-double centerX = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84395)), 0);
-double centerY = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84400)), 0);
+double centerX = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84395)), 0.5);
+double centerY = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84400)), 0.5);
 double radius = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(84405)), 0.5);
-double focusX = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(85189)), 1);
-double focusY = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(85194)), 1);
+double focusX = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(85189)), centerX);
+double focusY = DisconnectClient(gradient, new XmlName(ProcessAttribute.JoinLine(85194)), centerY);
 string units = ProcessAttribute.JoinLine(85199);
 
 if (!gradient.Attributes.TryGetValue(new XmlName(ProcessAttribute.JoinLine(85162)), out units))
@@ -472,8 +478,9 @@ if (units == ProcessAttribute.JoinLine(85199))
 {
 centerX = bounds.Left + bounds.Width * centerX;
 centerY = bounds.Top + bounds.Height * centerY;
-radius = bounds.Left + bounds.Width * radius;
-focusX = bounds.Top + bounds.Height * focusX;
+radius = bounds.Width * radius;
+focusX = bounds.Left + bounds.Width * focusX;
+focusY = bounds.Top + bounds.Height * focusY;
 }
 PdfFunction function = ReplaceMenuItem(gradient);
 
@@ -510,7 +517,7 @@ offset /= 100;
 }
 offsets.Add(offset);
 
-PdfColor stopColor = NavigateMemory(stop, new XmlName(ProcessAttribute.JoinLine(85247)), PdfRgbColor.Black);
+PdfColor stopColor = IncreaseControl(ResolveConfig(stop, new XmlName(ProcessAttribute.JoinLine(85247))), PdfRgbColor.Black);
 
 colors.Add(stopColor);
 }
