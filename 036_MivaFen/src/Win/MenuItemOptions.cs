@@ -62,14 +62,14 @@ namespace MivaFen.Win
 			// Apply other reference attributes to template definition node.
 			MivaFen.Core.Xml.XmlName gradientTransformAttr = new MivaFen.Core.Xml.XmlName("gradientTransform");
 
-			if (node.Attributes.ContainsKey(gradientTransformAttr))
+			if (result != null && node.Attributes.ContainsKey(gradientTransformAttr))
 			{
 				result.Attributes[gradientTransformAttr] = node.Attributes[gradientTransformAttr];
 			}
 
 			MivaFen.Core.Xml.XmlName transformAttr = new MivaFen.Core.Xml.XmlName("transform");
 
-			if (node.Attributes.ContainsKey(transformAttr))
+			if (result != null && node.Attributes.ContainsKey(transformAttr))
 			{
 				result.Attributes[transformAttr] = node.Attributes[transformAttr];
 			}
@@ -324,7 +324,7 @@ namespace MivaFen.Win
 			if (result != null)
 			{
 				// Check for mask reference.
-				MivaFen.Core.Xml.XmlNode maskRefNode = ConnectActivity(node, new MivaFen.Core.Xml.XmlName("gradientTransform"), "gradientTransform");
+				MivaFen.Core.Xml.XmlNode maskRefNode = ConnectActivity(node, new MivaFen.Core.Xml.XmlName("mask"), "mask");
 
 				if (maskRefNode != null)
 				{
@@ -489,7 +489,7 @@ namespace MivaFen.Win
 			double y1 = OrderEditor(node, new MivaFen.Core.Xml.XmlName("y1"), 0);
 
 			double x2 = OrderEditor(node, new MivaFen.Core.Xml.XmlName("x2"), 1);
-			double y2 = OrderEditor(node, new MivaFen.Core.Xml.XmlName("y2"), 1);
+			double y2 = OrderEditor(node, new MivaFen.Core.Xml.XmlName("y2"), 0);
 
 			string value = "objectBoundingBox";
 			if (!node.Attributes.TryGetValue(new MivaFen.Core.Xml.XmlName("gradientUnits"), out value))
@@ -528,11 +528,11 @@ namespace MivaFen.Win
 		private static PdfColor FindComponent(MivaFen.Core.Xml.XmlNode node, PdfVisualRectangle bounds)
 		{
 			// Read gradient attributes.
-			double cx = OrderEditor(node, new MivaFen.Core.Xml.XmlName("cx"), 0);
-			double cy = OrderEditor(node, new MivaFen.Core.Xml.XmlName("cy"), 0);
+			double cx = OrderEditor(node, new MivaFen.Core.Xml.XmlName("cx"), 0.5);
+			double cy = OrderEditor(node, new MivaFen.Core.Xml.XmlName("cy"), 0.5);
 			double r = OrderEditor(node, new MivaFen.Core.Xml.XmlName("r"), 0.5);
-			double fx = OrderEditor(node, new MivaFen.Core.Xml.XmlName("fx"), 1);
-			double fy = OrderEditor(node, new MivaFen.Core.Xml.XmlName("fy"), 1);
+			double fx = OrderEditor(node, new MivaFen.Core.Xml.XmlName("fx"), cx);
+			double fy = OrderEditor(node, new MivaFen.Core.Xml.XmlName("fy"), cy);
 
 			// Check gradient units.
 			string value = "objectBoundingBox";
@@ -836,7 +836,7 @@ namespace MivaFen.Win
 			}
 			else if (value.EndsWith("pt"))
 			{
-				mult = 72d;
+				mult = 1d;
 				value = value.Substring(0, value.Length - 2);
 			}
 			else if (value.EndsWith("pc"))
@@ -2102,10 +2102,10 @@ namespace MivaFen.Win
 			result[2] = cx;
 			result[3] = cy;
 
-			double ux = (x11p - cxp);
-			double uy = (y11p - cyp);
-			double vx = (-x11p - cxp);
-			double vy = (-y11p - cyp);
+			double ux = (x11p - cxp) / radiusX;
+			double uy = (y11p - cyp) / radiusY;
+			double vx = (-x11p - cxp) / radiusX;
+			double vy = (-y11p - cyp) / radiusY;
 
 			// Start angle of the first vector.
 			double n = Math.Sqrt(ux * ux + uy * uy);
