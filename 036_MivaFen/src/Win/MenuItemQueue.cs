@@ -76,7 +76,7 @@ namespace MivaFen.Win
 
             Dictionary<TemplateDesigner, object> hints = new Dictionary<TemplateDesigner, object>();
             hints[TemplateDesigner.activeMessage] = correctionLevel;
-            return HideConnection(data, 1, 1, hints, top, right, top, bottom);
+            return HideConnection(data, 1, 1, hints, left, right, top, bottom);
         }
 
         internal ToolboxType HideConnection(byte[] data, int width, int height, IDictionary<TemplateDesigner, object> hints, int left, int right, int top, int bottom)
@@ -100,12 +100,12 @@ namespace MivaFen.Win
             CommandService.CheckPath(data, correctionLevel, hints, codewords);
 
             // 产生QR码
-            return CloseView(codewords, width, height, top, right, top, bottom);
+            return CloseView(codewords, width, height, left, right, top, bottom);
         }
 
         internal ToolboxType HideConnection(string text, int width, int height, int left, int right, int top, int bottom)
         {
-            return HideConnection(text, width, height, (IDictionary<TemplateDesigner, object>)null, top, right, top, bottom);
+            return HideConnection(text, width, height, (IDictionary<TemplateDesigner, object>)null, left, right, top, bottom);
         }
 
         internal ToolboxType HideConnection(string text, int width, int height, IDictionary<TemplateDesigner, object> hints, int left, int right, int top, int bottom)
