@@ -422,7 +422,7 @@ namespace MivaFen.Win
                 {
                     int k = m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
 
-                    int value = 256*buffer[0] + buffer[1];
+                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
 
                     m_colorMap[3*i] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
@@ -431,7 +431,7 @@ namespace MivaFen.Win
                 {
                     m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
 
-                    int value = 256*buffer[0] + buffer[1];
+                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
 
                     m_colorMap[3*i + 1] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
@@ -440,7 +440,7 @@ namespace MivaFen.Win
                 {
                     int k = m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
 
-                    int value = 256*buffer[0] + buffer[1];
+                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
 
                     m_colorMap[3*i + 2] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
@@ -941,9 +941,15 @@ namespace MivaFen.Win
                     alphaPixOffset = 1;
                 }
 
-                inBufferSize = inPixSize * width;
-                outBufferSize = outPixSize * width;
             }
+            else if (photometricInterpretation == BookmarkHelper.uriLength)
+            {
+                inPixSize = 5;
+                outPixSize = 4;
+            }
+
+            inBufferSize = inPixSize * width;
+            outBufferSize = outPixSize * width;
 
             byte[] inData = new byte[inBufferSize];
             byte[] outData = new byte[outBufferSize];
@@ -1031,6 +1037,16 @@ namespace MivaFen.Win
                             }
                             else
                             {
+                                if (BitsPerSample != null && BitsPerSample[0] == 16 && m_stream is ProcessSet)
+                                {
+                                    for (int j = 0; j + 1 < inCount; j += 2)
+                                    {
+                                        byte b = inData[j];
+                                        inData[j] = inData[j + 1];
+                                        inData[j + 1] = b;
+                                    }
+                                }
+
                                 nativeMemoryStream.Position = 0;
                                 int pWA = streamForDecoding.BatchBuildWindow(inData, 0, inCount);
                                 resource.UncheckConfig.AllocatePartition(nativeData, 0,
@@ -1077,6 +1093,11 @@ namespace MivaFen.Win
                             decodedData = inMemoryStream.Buffer;
                             decodedDataLength = inMemoryStream.Position;
 
+                            if (tmpData.Length < decodedDataLength)
+                            {
+                                tmpData = new byte[decodedDataLength];
+                            }
+
                             if (m_extraSamples != null)
                             {
                                 tmpCounter = 0;
@@ -1120,6 +1141,11 @@ namespace MivaFen.Win
 
                         if (decodedDataLength > 0)
                         {
+                            if (tmpData.Length < decodedDataLength)
+                            {
+                                tmpData = new byte[decodedDataLength];
+                            }
+
                             if (m_extraSamples != null)
                             {
                                 tmpCounter = 0;
@@ -1169,11 +1195,11 @@ namespace MivaFen.Win
                     PdfMemoryStream decodedStream = new PdfMemoryStream(8388608);
                     LzwFilter lzwFilter = new LzwFilter(null, true);
 
-                    int[] prevPixel = new int[4];
+                    int[] prevPixel = new int[5];
                     int currentPixel = 0;
                     int currentColor = 0;
 
-                    int colorCount = 0;
+                    int colorCount = 1;
 
                     switch (m_photometricInterpretation)
                     {
@@ -1196,7 +1222,7 @@ namespace MivaFen.Win
 
                     for (int i = 0; i < m_strips.Length; i++)
                     {                    
-                        prevPixel[0] = prevPixel[1] = prevPixel[2] = prevPixel[3] = 0;
+                        prevPixel[0] = prevPixel[1] = prevPixel[2] = prevPixel[3] = prevPixel[4] = 0;
                         currentPixel = 0;
                         currentColor = 0;
 
@@ -1238,7 +1264,7 @@ namespace MivaFen.Win
 
                                     if (currentPixel == 0)
                                     {
-                                        prevPixel[0] = prevPixel[1] = prevPixel[2] = prevPixel[3] = 0;
+                                        prevPixel[0] = prevPixel[1] = prevPixel[2] = prevPixel[3] = prevPixel[4] = 0;
 
                                         currentPixel = 0;
                                         currentColor = 0;
