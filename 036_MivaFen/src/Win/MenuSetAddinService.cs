@@ -75,7 +75,8 @@ namespace MivaFen.Win
                     node.UnregisterCondition();
 
                     current.Detach.Add(node);
-                    stack.Push(node);
+                    if (!reader.IsEmptyElement)
+                        stack.Push(node);
                 }
                 else if (reader.NodeType == XmlNodeType.Text)
                 {
