@@ -15,7 +15,7 @@ namespace MivaFen.Win
 		{
 		}
         /// <summary>
-        /// Writes the operands followed by an operator chosen from count: 1 gives l, 3 gives c and
+        /// Writes the operands followed by an operator chosen from count: 2 gives l, 6 gives c and
         /// 4 gives re. Any other count writes the operands only.
         /// </summary>
         internal static void AttachEditor(Stream stream, double[] values, int offset, int count, bool useCrLf)
@@ -24,10 +24,10 @@ namespace MivaFen.Win
 
             switch (count)
             {
-                case 1:
+                case 2:
                     JoinLine(stream, useCrLf == false ? "l\n" : "l\r\n");
                     break;
-                case 3:
+                case 6:
                     JoinLine(stream, useCrLf == false ? "c\n" : "c\r\n");
                     break;
                 case 4:
@@ -154,7 +154,7 @@ namespace MivaFen.Win
 					int i = buffer.Length;
 					while (intValue != 0)
 					{
-						byte digit = (byte) (intValue % 10);
+						byte digit = (byte) System.Math.Abs (intValue % 10);
 						intValue = intValue / 10;
 						i--;
 						buffer [i] = (byte) (digit + (byte) '0');
