@@ -1,5 +1,6 @@
 namespace MivaFen.Win {
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Text;
     using MivaFen.Core;
@@ -43,30 +44,30 @@ namespace MivaFen.Win {
                         metrics.ProcessDockingPane = tokens[1];
                     } else if (key == ProcessAttribute.JoinLine(73538)) {
                         metrics.FormatOutline = new double[] {
-                            double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]), double.Parse(tokens[4])
+                            double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture)
                         };
                     } else if (key == ProcessAttribute.JoinLine(74742)) {
                         metrics.PrintMenu = tokens[1];
                     } else if (key == ProcessAttribute.JoinLine(74771)) {
                         metrics.AddVector = tokens[1];
                     } else if (key == ProcessAttribute.JoinLine(74821)) {
-                        metrics.InsertBookmark = double.Parse(tokens[1]);
+                        metrics.InsertBookmark = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74859)) {
-                        metrics.ClearTemplate = double.Parse(tokens[1]);
+                        metrics.ClearTemplate = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74691)) {
-                        metrics.AttachPage = double.Parse(tokens[1]);
+                        metrics.AttachPage = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74840)) {
-                        metrics.CloneClient = double.Parse(tokens[1]);
+                        metrics.CloneClient = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74874)) {
-                        metrics.LoadPartition = double.Parse(tokens[1]);
+                        metrics.LoadPartition = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74885)) {
-                        metrics.ShowDockingPane = double.Parse(tokens[1]);
+                        metrics.ShowDockingPane = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74896)) {
-                        metrics.RegisterMethod = double.Parse(tokens[1]);
+                        metrics.RegisterMethod = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74931)) {
-                        metrics.NavigateView = double.Parse(tokens[1]);
+                        metrics.NavigateView = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74968)) {
-                        metrics.DeleteMenu = double.Parse(tokens[1]);
+                        metrics.DeleteMenu = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     } else if (key == ProcessAttribute.JoinLine(74796)) {
                         metrics.GeneratePackage = (tokens[1] == ProcessAttribute.JoinLine(75024));
                     } else if (key == ProcessAttribute.JoinLine(74991)) {
@@ -105,7 +106,7 @@ namespace MivaFen.Win {
                         charCode = int.Parse(parts[index + 1]);
                     } else {
                         if (key == ProcessAttribute.JoinLine(75171)) {
-                            metrics.DisposeFile[charCode] = double.Parse(parts[index + 1]);
+                            metrics.DisposeFile[charCode] = double.Parse(parts[index + 1], CultureInfo.InvariantCulture);
                             widthFound = true;
                         }
                     }
