@@ -188,7 +188,7 @@ namespace MivaFen.Win
 
         /// <summary>
         /// Fills the packed script attributes from the code point. The low 5 bits hold the break
-        /// class, 0x20 and 0x100 mark joiner kinds, 0x40 marks ignorable marks, 0x80 is set for the
+        /// class, 0x20, 0x100 and 0x200 mark joiner kinds, 0x40 marks ignorable marks, 0x80 is set for the
         /// class tested just below, and bits 8 and up hold a value from QueueList. Code points
         /// below 128 keep only the break class and set no flags in lineInfo.
         /// </summary>
@@ -213,15 +213,14 @@ namespace MivaFen.Win
 
                     chainAttributes |= 32;
 
-                    // ZWNJ gets 0x20 again, which changes nothing, so it keeps only the flag all
-                    // characters in this branch already carry.
+                    // ZWNJ carries both 0x20 and 0x200; CloseDisk tests 0x200.
                     if (this._listMethod ==
 
                     8204 /*ZWNJ*/)
 
                     {
 
-                        chainAttributes |= 32;
+                        chainAttributes |= 0x200;
 
                     }
 
@@ -232,7 +231,7 @@ namespace MivaFen.Win
                     {
 
                         // ZWJ carries both 0x20 and 0x100; OpenDomain tests 0x100 alone and
-                        // CloseDisk tests 0x20.
+                        // CloseDisk tests 0x200.
                         chainAttributes |= 0x100;
 
                     }
@@ -426,7 +425,7 @@ namespace MivaFen.Win
 
         {
 
-            return ConnectVector() && (_scriptAttributes & 0x20) != 0;
+            return ConnectVector() && (_scriptAttributes & 0x200) != 0;
 
         }
 
@@ -434,8 +433,8 @@ namespace MivaFen.Win
 
         {
 
-            // True for ZWNJ or ZWJ, which both set 0x20 in DeployEmulator.
-            return ConnectVector() && (_scriptAttributes & (0x20 | 0x100)) != 0;
+            // True for ZWNJ or ZWJ, which set 0x200 and 0x100 in DeployEmulator.
+            return ConnectVector() && (_scriptAttributes & (0x200 | 0x100)) != 0;
 
         }
 
