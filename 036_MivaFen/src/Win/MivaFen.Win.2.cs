@@ -65,6 +65,8 @@ namespace MivaFen.Win
             for (int i = 0; i < decodedMask.Length; i++)
                 if (decodedMask.Peek() != 0)
                     decodedMask.WriteByte(alpha);
+                else
+                    decodedMask.Position++;
             softMask.InternalStream = Filter.FindComponent(decodedMask);
             softMask[PdfNames.Length] = new PdfCosNumber(softMask.Stream.Length);
         }
