@@ -814,6 +814,8 @@ namespace MivaFen.Win
                                 if (count == subRule.CopyMenuItem.Length)
                                 {
                                     int[] glyphIndexesToProceed = subRule.ViewComponent;
+                                    ushort[] inputGlyphs = new ushort[subRule.FreeBookmark.Length + 1];
+                                    Array.Copy(glyphIndexes, i, inputGlyphs, 0, inputGlyphs.Length);
 
                                     for (count = 0; count < glyphIndexesToProceed.Length; count += 2)
                                     {
@@ -828,8 +830,10 @@ namespace MivaFen.Win
                                         int glyphIndex = sequenceIndex == 0 ? glyphIndexes[i] : subRule.FreeBookmark[sequenceIndex - 1];
                                         glyphIndex = (ushort)((DisposeMenuItem.EditStore.RemoveOptions[lookupIndex] as ToolboxDictionary).DisableClient(glyphIndex));
 
-                                        substGlyphIndexes.Add((ushort)glyphIndex);
+                                        inputGlyphs[sequenceIndex] = (ushort)glyphIndex;
                                     }
+
+                                    substGlyphIndexes.AddRange(inputGlyphs);
 
                                     isProcessed = true;
 
@@ -1043,12 +1047,14 @@ namespace MivaFen.Win
                         if (i == captionSet.Length)
                         {
                             // perform substitution in the input sequence
+                            ushort[] inputGlyphs = new ushort[sessionEnabled.Length];
+                            Array.Copy(glyphIndexes, currIndex, inputGlyphs, 0, inputGlyphs.Length);
                             for (i = 0; i < managerInstance.Length; i += 2)
                             {
                                 int sequenceIndex = managerInstance[i] & 0xFFFF;
                                 int lookupIndex = managerInstance[i + 1] & 0xFFFF;
 
-                                if (currIndex + sequenceIndex >= glyphIndexes.Length)
+                                if (sequenceIndex >= inputGlyphs.Length)
                                 {
                                     continue;
                                 }
@@ -1056,8 +1062,10 @@ namespace MivaFen.Win
                                 int glyphIndex = glyphIndexes[currIndex + sequenceIndex];
                                 glyphIndex = (ushort)((DisposeMenuItem.EditStore.RemoveOptions[lookupIndex] as ToolboxDictionary).DisableClient(glyphIndex));
 
-                                substGlyphIndexes.Add((ushort)glyphIndex);
+                                inputGlyphs[sequenceIndex] = (ushort)glyphIndex;
                             }
+
+                            substGlyphIndexes.AddRange(inputGlyphs);
 
                             isProcessed = true;
 
@@ -1298,6 +1306,8 @@ namespace MivaFen.Win
                         {
                             // perform substitution in the input sequence
                             int[] glyphIndexesToProceed = subRule.ViewComponent;
+                            ushort[] inputGlyphs = new ushort[subRule.FreeBookmark.Length + 1];
+                            Array.Copy(glyphIndexes, i, inputGlyphs, 0, inputGlyphs.Length);
 
                             for (count = 0; count < glyphIndexesToProceed.Length; count += 2)
                             {
@@ -1312,8 +1322,10 @@ namespace MivaFen.Win
                                 int glyphIndex = sequenceIndex == 0 ? glyphIndexes[i] : subRule.FreeBookmark[sequenceIndex - 1];
                                 glyphIndex = (ushort)((DisposeMenuItem.EditStore.RemoveOptions[lookupIndex] as ToolboxDictionary).DisableClient(glyphIndex));
 
-                                substGlyphIndexes.Add((ushort)glyphIndex);
+                                inputGlyphs[sequenceIndex] = (ushort)glyphIndex;
                             }
+
+                            substGlyphIndexes.AddRange(inputGlyphs);
 
                             isProcessed = true;
 
