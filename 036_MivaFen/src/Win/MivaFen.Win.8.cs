@@ -961,7 +961,7 @@ namespace MivaFen.Win
 
 						if (tempDiff != 0)
 						{
-							handlerEnabled[refinement] += 1 << this.firstAddress.firstAddress;
+							handlerEnabled[refinement] += handlerEnabled[refinement] > 0 ? 1 << this.firstAddress.firstAddress : -(1 << this.firstAddress.firstAddress);
 						}
 					}
 				}
@@ -998,7 +998,7 @@ namespace MivaFen.Win
 
 							if (tempDiff != 0)
 							{
-								handlerEnabled[refinement] += 1 << this.firstAddress.firstAddress;
+								handlerEnabled[refinement] += handlerEnabled[refinement] > 0 ? 1 << this.firstAddress.firstAddress : -(1 << this.firstAddress.firstAddress);
 							}
 						}
 					}
@@ -1037,7 +1037,7 @@ namespace MivaFen.Win
 
 								if (tempDiff != 0)
 								{
-									handlerEnabled[refinement] += 1 << this.firstAddress.firstAddress;
+									handlerEnabled[refinement] += handlerEnabled[refinement] > 0 ? 1 << this.firstAddress.firstAddress : -(1 << this.firstAddress.firstAddress);
 								}
 							}
 						}
@@ -1069,7 +1069,7 @@ namespace MivaFen.Win
 
 							if (tempDiff != 0)
 							{
-								handlerEnabled[refinement] += 1 << this.firstAddress.firstAddress;
+								handlerEnabled[refinement] += handlerEnabled[refinement] > 0 ? 1 << this.firstAddress.firstAddress : -(1 << this.firstAddress.firstAddress);
 							}
 
 							refinement = colorInitialized[index++ % colorInitialized.Length];
