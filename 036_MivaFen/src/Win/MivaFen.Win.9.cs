@@ -936,7 +936,7 @@ namespace MivaFen.Win
 		internal TemplateHelper(string elementString, PdfFont font, PdfTextDirection type) : base(elementString, font)
 		{
 			this.type = type;
-			string text = elementString.Replace("[FNC1]", "-").Replace("(", "").Replace(")", "[Unknown]");
+			string text = elementString.Replace("[FNC1]", "-").Replace("(", "").Replace(")", "");
 			List<FunctionSite> list = null;
 			int[] array = QueueContext.ConvertStringToCodepoints(text);
 			// Text without bidi characters becomes a single left-to-right run and skips
