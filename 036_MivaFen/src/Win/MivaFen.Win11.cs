@@ -242,6 +242,11 @@ namespace MivaFen.Win
                             break;
                     }
                 }
+                else if ((tag & 0xC0) != 0)
+                {
+                    Asn1EncodedData encodedData = new Asn1EncodedData(previousMessage[i].RebuildXmlFile);
+                    wrapperInitialized.Add(encodedData);
+                }
                 else
                 {
                     switch (tag_D)
@@ -327,7 +332,7 @@ namespace MivaFen.Win
         internal static uint UnregisterPartition(byte[] previousMessage, int wrapperInitialized, int fontCollection, out int handlerDisposed)
         {
             bool long_form = (previousMessage[wrapperInitialized] & 0x80) != 0;
-            int length = previousMessage[wrapperInitialized] & 0x1F;
+            int length = previousMessage[wrapperInitialized] & 0x7F;
 
             handlerDisposed = wrapperInitialized;
 
