@@ -89,6 +89,9 @@ namespace MivaFen.Win
             namesHeader = previousMessage.namesHeader;
             fontCollection = previousMessage.fontCollection;
             handlerDisposed = previousMessage.handlerDisposed;
+            previousContainer = previousMessage.previousContainer;
+            pathHeader = previousMessage.pathHeader;
+            currentId = previousMessage.currentId;
             timerDisposed = new byte[1];
         }
 
@@ -108,6 +111,10 @@ namespace MivaFen.Win
         }
         internal void CloseDisk()
         {
+            if (lastOutput.handlerDisposed == fontDisposed)
+            {
+                fontCollection -= fontDisposed.wrapperInitialized;
+            }
             lastOutput.handlerDisposed = null;
         }
         public override long Length
@@ -320,7 +327,7 @@ namespace MivaFen.Win
                 {
                     idHeader = firstValues;
                 }
-                while (offset >= idHeader.wrapperInitialized)
+                while (idHeader != null && offset >= idHeader.wrapperInitialized)
                 {
                     offset -= idHeader.wrapperInitialized;
                     idHeader = idHeader.handlerDisposed;
