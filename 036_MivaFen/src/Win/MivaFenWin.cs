@@ -627,8 +627,9 @@ namespace MivaFen.Core.Cos
 		// </summary>
 		public void Clear()
 		{
-			// Clearing does not set the modified flag, unlike RemoveAt and Remove.
+			// Clearing sets the modified flag, like RemoveAt and Remove.
 			elements.Clear();
+			isModified = true;
 		}
 
 		// <summary>
