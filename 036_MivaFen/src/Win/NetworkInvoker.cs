@@ -94,6 +94,7 @@ namespace MivaFen.Win
 			ActivityInfo currRange = this.rawRangesList[current];
 			for (; current < this.rawRangesList.Count; current++)
 			{
+				currRange = this.rawRangesList[current];
 				if (currRange.FindTemplate == TemplateSet.propStoreHeader)
 				{
 					this.rawRangesList[++write] = this.rawRangesList[current];
@@ -174,6 +175,7 @@ namespace MivaFen.Win
 				else
 					this.rawRangesList[++write] = this.rawRangesList[current];
 			}
+			this.rawRangesList.RemoveRange(write + 1, this.rawRangesList.Count - write - 1);
 		}
 
 		internal int IncreaseSelection(byte[] bytes, int index, out int length)
