@@ -150,6 +150,15 @@ namespace MivaFen.Win
           {
             // this is form XObject
             // should handle recursion manually, as form XObject may reference itself or indirectly through other form XObject.
+            PdfCosStream ancestor = this.context as PdfCosStream;
+            while (ancestor != null)
+            {
+              if (object.ReferenceEquals(ancestor, xObject))
+              {
+                return;
+              }
+              ancestor = ancestor[PdfNames.Parent] as PdfCosStream;
+            }
             NetworkListAddinService pdfHeadingContentParser = new NetworkListAddinService();
 
             // need to set parent pointer of the form XObject for searching resources.
@@ -220,7 +229,7 @@ namespace MivaFen.Win
           if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList)
           {
             // marked content types that may contain desing time content: Place Holder and Optional Content.
-            if (objectOperands.Count > 1)
+            if (objectOperands.Count > 1 && objectOperands[1] is PdfCosDictionary)
             {
               PdfCosDictionary mcProperties = objectOperands[1] as PdfCosDictionary;
               string subType = mcProperties.OpenDrive(VectorSiteAddinService.EditPlugin(775), "");
@@ -253,7 +262,7 @@ namespace MivaFen.Win
         {
           ++placeHolderLevel;
         }
-        else if (objectOperands.Count > 1)
+        else if (objectOperands.Count > 1 && objectOperands[1] is PdfCosDictionary)
         {
           PdfCosDictionary mcProperties = objectOperands[1] as PdfCosDictionary;
           string subType = mcProperties.OpenDrive(VectorSiteAddinService.EditPlugin(775), "");
