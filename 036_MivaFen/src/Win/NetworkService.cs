@@ -127,7 +127,10 @@ namespace MivaFen.Win
         if (this.lightenerClicked[0].RemoveContext.Length != 1 || this.lightenerClicked[0].RemoveContext[0] == 0)
           break;
         else
+        {
           this.lightenerClicked.RemoveAt(0);
+          this.tempCounter.RemoveAt(0);
+        }
       }
     }
 
@@ -138,7 +141,10 @@ namespace MivaFen.Win
         if (this.lightenerClicked[this.lightenerClicked.Count - 1].RemoveContext.Length != 1 || this.lightenerClicked[this.lightenerClicked.Count - 1].RemoveContext[0] == 0)
           break;
         else
+        {
           this.lightenerClicked.RemoveAt(this.lightenerClicked.Count - 1);
+          this.tempCounter.RemoveAt(this.tempCounter.Count - 1);
+        }
       }
     }
 
