@@ -37,6 +37,10 @@ namespace MivaFen.Win
         /// Non-null means the image carries an extra sample that is split out into a soft mask.
         /// </summary>
         int[] currentCaption;
+        /// <summary>
+        /// Set when any strip's extra sample holds a value other than 255.
+        /// </summary>
+        bool maskHasAlpha;
 
         internal OptionsAttributeAddinService()
         {
@@ -205,6 +209,7 @@ namespace MivaFen.Win
             // The mask buffer exists only when an extra sample is present; it is filled by
             // DisableToolbar and dropped at the end if empty.
             TreeNodeLoaderAddinService maskData = null;
+            this.maskHasAlpha = false;
             if(this.currentCaption != null)
             {
                 maskData = new TreeNodeLoaderAddinService();
@@ -218,10 +223,8 @@ namespace MivaFen.Win
                     {
                         for(int currentName = 0; currentName < this.keywordsCollection.Count; currentName++)
                         {
-                            // The raw strip is written and then the stripped RGB rows are written
-                            // too, so this branch emits both copies into the same buffer.
-                            imageData.Write(this.keywordsCollection[currentName],
-                                0, this.keywordsCollection[currentName].Length);
+                            // Only the stripped RGB rows are written; the extra sample goes to the
+                            // mask.
                             TreeNodeLoaderAddinService parentOutput = this.DisableToolbar(new MemoryStream(this.keywordsCollection[currentName]), versionToken, maskData);
                             parentOutput.WriteTo(imageData);
                         }
@@ -335,9 +338,8 @@ namespace MivaFen.Win
 
             if(maskData != null)
             {
-                // An empty mask means every alpha value was 255 or none was written, so no SMask
-                // is attached.
-                if(maskData.Length > 0)
+                // When every alpha value was 255 or none was written, no SMask is attached.
+                if(maskData.Length > 0 && this.maskHasAlpha)
                 {
                     PdfCosStream mask = new PdfCosStream();
                     mask[PdfNames.Width] = new PdfCosNumber((double)this.ExitImage);
@@ -403,11 +405,11 @@ namespace MivaFen.Win
                 }
                 dataHeader.Write(pixelAttrs, 0, pixelAttrs.Length);
             }
-            // A fully opaque image has its mask truncated so the caller skips the SMask; this
-            // dereferences versionToken, which callers pass as non-null whenever alpha exists.
-            if(!hasAlpha)
+            // A strip with any non-opaque alpha marks the mask as needed so the caller attaches
+            // the SMask.
+            if(hasAlpha)
             {
-                versionToken.SetLength(0);
+                this.maskHasAlpha = true;
             }
             return dataHeader;
         }
