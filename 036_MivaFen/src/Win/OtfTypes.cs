@@ -440,8 +440,10 @@ namespace MivaFen.Win
 			record.format = EnableFile(stream, ref record.isValid);
 			record.length = EnableFile(stream, ref record.isValid);
 			record.offset = EnableFile(stream, ref record.isValid);
+			long nextRecord = stream.Position;
 			stream.Seek(tableStart + record.offset, SeekOrigin.Begin);
 			record.signatureBlock = OtfSignatureBlock.Read(stream, 0);
+			stream.Seek(nextRecord, SeekOrigin.Begin);
 			return record;
 		}
 
