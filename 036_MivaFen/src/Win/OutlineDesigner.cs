@@ -189,8 +189,8 @@ namespace MivaFen.Win
 
                     if (codePoint == 0x200C) // ZERO WIDTH NON-JOINER
                     {
-                        // Bit 5 was already set above, so this branch leaves flags unchanged.
-                        flags |= 1 << 5;
+                        // Bit 5 was already set above; bit 9 marks the non-joiner itself.
+                        flags |= 1 << 9;
                     }
                     else if (codePoint == 0x200D) // ZERO WIDTH JOINER
                     {
@@ -246,8 +246,8 @@ namespace MivaFen.Win
             }
             else
             {
-                // Arithmetic shift of a short, so a value that set bit 15 comes back negative.
-                return propertyFlags >> 8;
+                // Read the 16 bits as unsigned so a value that set bit 15 stays positive.
+                return (propertyFlags & 0xFFFF) >> 8;
             }
         }
 
@@ -325,12 +325,12 @@ namespace MivaFen.Win
 
         internal bool DeployLine()
         {
-            return SelectToolbar() && (propertyFlags & 0x20) != 0;//1 << 5
+            return SelectToolbar() && (propertyFlags & 0x200) != 0;//1 << 9
         }
 
         internal bool DisableSelection()
         {
-            return SelectToolbar() && (propertyFlags & (0x20 | 0x100)) != 0;// (1 << 5 | 1 << 8)           
+            return SelectToolbar() && (propertyFlags & (0x200 | 0x100)) != 0;// (1 << 9 | 1 << 8)           
         }
 
         internal bool PrintAddin()
