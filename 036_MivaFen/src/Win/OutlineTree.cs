@@ -1,6 +1,7 @@
 namespace MivaFen.Win
 {
   using System;
+  using System.Globalization;
   using System.IO;
 
   class OutlineTree
@@ -51,29 +52,29 @@ namespace MivaFen.Win
         else if (key == TreeNodeStream.RebuildEmulator(74729))
           tp.HideMethod = tokens[1];
         else if (key == TreeNodeStream.RebuildEmulator(73538))
-          tp.BatchBuildDialog = new double[] { double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]), double.Parse(tokens[4]) };
+          tp.BatchBuildDialog = new double[] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
         else if (key == TreeNodeStream.RebuildEmulator(74742))
           tp.DeployEmulator = tokens[1];
         else if (key == TreeNodeStream.RebuildEmulator(74771))
           tp.AllocatePartition = tokens[1];
         else if (key == TreeNodeStream.RebuildEmulator(74821))
-          tp.RegisterDeployment = double.Parse(tokens[1]);
+          tp.RegisterDeployment = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74859))
-          tp.OrderBitmap = double.Parse(tokens[1]);
+          tp.OrderBitmap = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74691))
-          tp.UpdateFunction = double.Parse(tokens[1]);
+          tp.UpdateFunction = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74840))
-          tp.IncreaseAssistant = double.Parse(tokens[1]);
+          tp.IncreaseAssistant = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74874))
-          tp.FindActivity = double.Parse(tokens[1]);
+          tp.FindActivity = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74885))
-          tp.CheckView = double.Parse(tokens[1]);
+          tp.CheckView = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74896))
-          tp.OpenBuilder = double.Parse(tokens[1]);
+          tp.OpenBuilder = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74931))
-          tp.SearchDisk = double.Parse(tokens[1]);
+          tp.SearchDisk = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74968))
-          tp.TestPage = double.Parse(tokens[1]);
+          tp.TestPage = double.Parse(tokens[1], CultureInfo.InvariantCulture);
         else if (key == TreeNodeStream.RebuildEmulator(74796))
           tp.DisposeMethod = tokens[1] == TreeNodeStream.RebuildEmulator(75024);
         else if (key == TreeNodeStream.RebuildEmulator(74991))
@@ -116,7 +117,7 @@ namespace MivaFen.Win
           }
           else if (tokens[i] == TreeNodeStream.RebuildEmulator(75171))
           {
-            tp.ProcessRegistry[channel] = double.Parse(tokens[i + 1]);
+            tp.ProcessRegistry[channel] = double.Parse(tokens[i + 1], CultureInfo.InvariantCulture);
             // The scan stops at the first width, so a code must come before the width on its line;
             // tokens after the width are ignored.
             abort_opening = true;
