@@ -120,7 +120,7 @@ namespace MivaFen.Win
 			{
 				65266
 			}, 64562)
-		}), new ConnectionContext(65235, new DeploymentSite[]
+		}), new ConnectionContext(65247, new DeploymentSite[]
 		{
 			new DeploymentSite(new int[]
 			{
