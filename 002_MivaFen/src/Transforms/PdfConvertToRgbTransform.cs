@@ -271,6 +271,9 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.SetGrayStroke)
             {
                 var grayStroke = input as PdfSetGrayStrokeOperator;
+                // A shorthand colour operator also sets its device space, so later generic colour
+                // operators are converted from that space.
+                strokeColorSpaceStack[strokeColorSpaceStack.Count - 1] = new PdfGrayColorSpace();
                 // A gray level g maps exactly to the equal RGB triple (g, g, g); no colour space
                 // conversion is needed.
                 input = new PdfSetRgbStrokeOperator(grayStroke.G, grayStroke.G, grayStroke.G);
@@ -278,11 +281,13 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.SetGrayFill)
             {
                 var grayFill = input as PdfSetGrayFillOperator;
+                fillColorSpaceStack[fillColorSpaceStack.Count - 1] = new PdfGrayColorSpace();
                 input = new PdfSetRgbFillOperator(grayFill.G, grayFill.G, grayFill.G);
             }
             else if (input.Type == PdfContentStreamOperatorType.SetCmykStroke)
             {
                 var cmykStroke = input as PdfSetCmykStrokeOperator;
+                strokeColorSpaceStack[strokeColorSpaceStack.Count - 1] = new PdfCmykColorSpace();
 
                 var component = new double[] { cmykStroke.C, cmykStroke.M, cmykStroke.Y, cmykStroke.K };
                 // Inline CMYK operators do not depend on the stack, so a new CMYK space is used
@@ -300,6 +305,7 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.SetCmykFill)
             {
                 var cmykFill = input as PdfSetCmykFillOperator;
+                fillColorSpaceStack[fillColorSpaceStack.Count - 1] = new PdfCmykColorSpace();
 
                 var component = new double[] { cmykFill.C, cmykFill.M, cmykFill.Y, cmykFill.K };
                 new PdfCmykColorSpace().ConvertToRgb(component, 0, workBuffer, 0);
@@ -311,6 +317,14 @@ namespace MivaFen.Transforms
                 }
 
                 input = new PdfSetRgbFillOperator(colorComps[0], colorComps[1], colorComps[2]);
+            }
+            else if (input.Type == PdfContentStreamOperatorType.SetRgbStroke)
+            {
+                strokeColorSpaceStack[strokeColorSpaceStack.Count - 1] = new PdfRgbColorSpace();
+            }
+            else if (input.Type == PdfContentStreamOperatorType.SetRgbFill)
+            {
+                fillColorSpaceStack[fillColorSpaceStack.Count - 1] = new PdfRgbColorSpace();
             }
             else if (input.Type == PdfContentStreamOperatorType.BeginImageData)
             {               
