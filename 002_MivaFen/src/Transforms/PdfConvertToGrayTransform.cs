@@ -239,6 +239,9 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.SetCmykStroke)
 			{
 				PdfSetCmykStrokeOperator setStrokeOperator = input as PdfSetCmykStrokeOperator;
+				// A shorthand color operator also sets its device space, so later generic color
+				// operators are converted from that space.
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfCmykColorSpace();
 				// CMYK goes through RGB first so that every path uses the same brightness weights.
 				double[] cmykColor = new double[] { setStrokeOperator.C, setStrokeOperator.M, setStrokeOperator.Y, setStrokeOperator.K };
 				double r = 0, g = 0, b = 0;
@@ -248,6 +251,7 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.SetCmykFill)
 			{
 				PdfSetCmykFillOperator setFillOperator = input as PdfSetCmykFillOperator;
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfCmykColorSpace();
 				double[] cmykColor = new double[] { setFillOperator.C, setFillOperator.M, setFillOperator.Y, setFillOperator.K };
 				double r = 0, g = 0, b = 0;
 				PdfColorUtility.ConvertCmykToRgb(cmykColor, 0, ref r, ref g, ref b);
@@ -256,12 +260,22 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.SetRgbStroke)
 			{
 				PdfSetRgbStrokeOperator setStrokeOperator = input as PdfSetRgbStrokeOperator;
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfRgbColorSpace();
 				input = new PdfSetGrayStrokeOperator(0.21 * setStrokeOperator.R + 0.72 * setStrokeOperator.G + 0.07 * setStrokeOperator.B);
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetRgbFill)
 			{
 				PdfSetRgbFillOperator setFillOperator = input as PdfSetRgbFillOperator;
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfRgbColorSpace();
 				input = new PdfSetGrayFillOperator(0.21 * setFillOperator.R + 0.72 * setFillOperator.G + 0.07 * setFillOperator.B);
+			}
+			else if (input.Type == PdfContentStreamOperatorType.SetGrayStroke)
+			{
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfGrayColorSpace();
+			}
+			else if (input.Type == PdfContentStreamOperatorType.SetGrayFill)
+			{
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfGrayColorSpace();
 			}
 			else if (input.Type == PdfContentStreamOperatorType.BeginImageData)
 			{
