@@ -274,16 +274,21 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.SetGrayStroke)
 			{
 				PdfSetGrayStrokeOperator pdfSetGrayStrokeOperator = input as PdfSetGrayStrokeOperator;
+				// A shorthand colour operator also sets its device space, so later generic colour
+				// operators are converted from that space.
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfGrayColorSpace();
 				input = new PdfSetCmykStrokeOperator(0.0, 0.0, 0.0, 1.0 - pdfSetGrayStrokeOperator.G);
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetGrayFill)
 			{
 				PdfSetGrayFillOperator pdfSetGrayFillOperator = input as PdfSetGrayFillOperator;
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfGrayColorSpace();
 				input = new PdfSetCmykFillOperator(0.0, 0.0, 0.0, 1.0 - pdfSetGrayFillOperator.G);
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetRgbStroke)
 			{
 				PdfSetRgbStrokeOperator pdfSetRgbStrokeOperator = input as PdfSetRgbStrokeOperator;
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfRgbColorSpace();
 				double[] rgb = new double[3]
 				{
 					pdfSetRgbStrokeOperator.R,
@@ -297,6 +302,7 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.SetRgbFill)
 			{
 				PdfSetRgbFillOperator pdfSetRgbFillOperator = input as PdfSetRgbFillOperator;
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfRgbColorSpace();
 				double[] rgb = new double[3]
 				{
 					pdfSetRgbFillOperator.R,
@@ -306,6 +312,14 @@ namespace MivaFen.Transforms
 				double[] cmyk = new double[4];
 				PdfColorUtility.ReducePage(rgb[0], rgb[1], rgb[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				input = new PdfSetCmykFillOperator(cmyk[0], cmyk[1], cmyk[2], cmyk[3]);
+			}
+			else if (input.Type == PdfContentStreamOperatorType.SetCmykStroke)
+			{
+				strokeColorSpaces[strokeColorSpaces.Count - 1] = new PdfCmykColorSpace();
+			}
+			else if (input.Type == PdfContentStreamOperatorType.SetCmykFill)
+			{
+				fillColorSpaces[fillColorSpaces.Count - 1] = new PdfCmykColorSpace();
 			}
 			else if (input.Type == PdfContentStreamOperatorType.BeginImageData)
 			{
