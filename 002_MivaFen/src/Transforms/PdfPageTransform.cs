@@ -153,11 +153,21 @@ namespace MivaFen.Transforms
                 {
                     if (strokeColorNOp.PatternID != null)
                     {
-                        PdfTilingPattern tilingPattern = PdfPattern.FromCosDictionary(context.GetPatternResource(strokeColorNOp.PatternID)) as PdfTilingPattern;
+                        PdfPattern pattern = PdfPattern.FromCosDictionary(context.GetPatternResource(strokeColorNOp.PatternID));
+
+                        PdfTilingPattern tilingPattern = pattern as PdfTilingPattern;
                         if (tilingPattern != null)
                         {
                             outputOperators.Clear();
                             TransformNested(tilingPattern.PatternContainer);
+                        }
+                        else
+                        {
+                            PdfShadingPattern shadingPattern = pattern as PdfShadingPattern;
+                            if (shadingPattern != null)
+                            {
+                                TransformShading(shadingPattern.Shading);
+                            }
                         }
                     }
                 }
