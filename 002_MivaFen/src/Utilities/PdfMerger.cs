@@ -396,6 +396,7 @@ namespace MivaFen.Utilities
 							fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 							existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
 							existingKids.AddRange(fieldKids);
+							SetKidsParent(fieldKids, existingField);
 						}
 						else
 						{
@@ -405,6 +406,7 @@ namespace MivaFen.Utilities
 								ReplaceFieldInAnnotations(field);
 								fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);
+								SetKidsParent(fieldKids, existingField);
 							}
 							else
 							{
@@ -412,6 +414,7 @@ namespace MivaFen.Utilities
 								ReplaceFieldInAnnotations(existingField);
 								existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);
+								SetKidsParent(fieldKids, existingField);
 							}
 						}
 					}
@@ -422,6 +425,18 @@ namespace MivaFen.Utilities
 			if (!found2)
 			{
 				fields.Add(field);
+			}
+		}
+		// Kids moved under the kept field must name it as their Parent.
+		private static void SetKidsParent(PdfCosArray kids, PdfCosDictionary parent)
+		{
+			for (int i = 0; i < kids.Length; i++)
+			{
+				PdfCosDictionary kid = kids[i] as PdfCosDictionary;
+				if (kid != null)
+				{
+					kid[PdfNames.Parent] = parent;
+				}
 			}
 		}
 		/// <summary>
