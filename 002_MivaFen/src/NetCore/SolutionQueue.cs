@@ -563,8 +563,11 @@ namespace MivaFen.NetCore
                 // A non-zero offset marks that stream data exists; offset 0 means no stream.
                 blockOffset = this.stream.Position;
                 // A missing or negative /Length leaves the data unread; only the offset is kept.
-                // If the value is not a dictionary, the cast gives null and this call throws.
-                int blockLength = (pdfObject as PdfCosDictionary).GetKeyValueAsInteger("/Length", -1);
+                // A value that is not a dictionary cannot carry stream data: the object is malformed.
+                PdfCosDictionary streamDictionary = pdfObject as PdfCosDictionary;
+                if (streamDictionary == null)
+                    return null;
+                int blockLength = streamDictionary.GetKeyValueAsInteger("/Length", -1);
 
                 // When overrideLength is false the data is not read here, and the stream is
                 // flagged for later loading from the offset.
