@@ -67,8 +67,16 @@ namespace MivaFen.NetCore
 						using (System.Security.Cryptography.DSACryptoServiceProvider dsaSigner = new System.Security.Cryptography.DSACryptoServiceProvider())
 						{
 							dsaSigner.PersistKeyInCsp = false;
-							dsaSigner.ImportParameters(dsaProvider.ExportParameters(true));
-							signatureValue = dsaSigner.SignHash(hash, digestOid);
+							System.Security.Cryptography.DSAParameters dsaParameters = dsaProvider.ExportParameters(true);
+							dsaSigner.ImportParameters(dsaParameters);
+							// DSA signs the leftmost bits of the digest that fit the size of q.
+							byte[] dsaHash = hash;
+							if (dsaHash.Length > dsaParameters.Q.Length)
+							{
+								dsaHash = new byte[dsaParameters.Q.Length];
+								System.Array.Copy(hash, dsaHash, dsaHash.Length);
+							}
+							signatureValue = EncodeDsaSignature(dsaSigner.CreateSignature(dsaHash));
 						}
 					}
 					else
@@ -366,6 +374,35 @@ namespace MivaFen.NetCore
 			values.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(token));
 			attribute.Items.Add(values);
 			return attribute;
+		}
+		private static byte[] EncodeDsaSignature(byte[] raw)
+		{
+			// Converts the r||s value into a DER SEQUENCE of two INTEGERs.
+			int half = raw.Length / 2;
+			System.Collections.Generic.List<byte> body = new System.Collections.Generic.List<byte>();
+			for (int part = 0; part < 2; part++)
+			{
+				int start = part * half;
+				int end = start + half;
+				while (start < end - 1 && raw[start] == 0)
+				{
+					start++;
+				}
+				bool pad = (raw[start] & 0x80) != 0;
+				body.Add(0x02);
+				body.Add((byte)(end - start + (pad ? 1 : 0)));
+				if (pad)
+				{
+					body.Add(0);
+				}
+				for (int i = start; i < end; i++)
+				{
+					body.Add(raw[i]);
+				}
+			}
+			System.Collections.Generic.List<byte> result = new System.Collections.Generic.List<byte> { 0x30, (byte)body.Count };
+			result.AddRange(body);
+			return result.ToArray();
 		}
 		/// <summary>
 		/// Hashes the stream from its current position in 64 KiB chunks, and only the chunk that
