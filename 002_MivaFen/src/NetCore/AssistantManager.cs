@@ -616,7 +616,7 @@ namespace MivaFen.NetCore
 				}
 				bounds.Add(offset);
 
-				PdfColor color = ExitTreeNode(stop, new XmlName("stop-color"), PdfRgbColor.Black);
+				PdfColor color = BatchBuildMemory(OrderDockingPane(stop, new XmlName("stop-color")), PdfRgbColor.Black);
 
 				colors.Add(color);
 			}
