@@ -365,21 +365,21 @@ namespace MivaFen.NetCore
                 for (int i = 0; i < count; i++)
                 {
                     var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = red[0] * 256 + red[1];
+                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
                     this.childMessage[3 * i] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
                     var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = red[0] * 256 + red[1];
+                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
                     this.childMessage[3 * i + 1] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
                     var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = red[0] * 256 + red[1];
+                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
                     this.childMessage[3 * i + 2] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
             }
