@@ -1022,7 +1022,7 @@ namespace MivaFen.NetCore
                     PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
                     LzwFilter tcpDeltaPredictor = new LzwFilter(null, true);
 
-                    int[] buf = new int[4];
+                    int[] buf = new int[5];
                     int k = 0;
                     int @byte = 0;
                     int d = 0;
@@ -1051,7 +1051,7 @@ namespace MivaFen.NetCore
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
-                        buf[0] = buf[1] = buf[2] = buf[3] = 0;
+                        buf[0] = buf[1] = buf[2] = buf[3] = buf[4] = 0;
                         k = 0;
                         @byte = 0;
 
@@ -1086,7 +1086,7 @@ namespace MivaFen.NetCore
 
                                     if (k == 0)
                                     {
-                                        buf[0] = buf[1] = buf[2] = buf[3] = 0;
+                                        buf[0] = buf[1] = buf[2] = buf[3] = buf[4] = 0;
                                         k = 0;
                                         @byte = 0;
                                     }
