@@ -97,6 +97,16 @@ namespace MivaFen.NetCore
                 {
                     if (pdfCosStream.GetKeyValueAsString("/Subtype", "") == "/Form")
                     {
+                        // A form already being parsed further up is skipped, else it recurses forever.
+                        var ancestor = context as PdfCosStream;
+                        while (ancestor != null)
+                        {
+                            if (ReferenceEquals(ancestor, pdfCosStream))
+                            {
+                                return;
+                            }
+                            ancestor = ancestor[PdfNames.Parent] as PdfCosStream;
+                        }
                         var pdfContentParser = new BitmapLayout();
                         // Parent is set only during the nested parse, presumably so the form's
                         // resources can fall back to the page's; it is cleared afterwards.
