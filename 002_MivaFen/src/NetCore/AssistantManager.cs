@@ -1697,8 +1697,8 @@ namespace MivaFen.NetCore
 
 		/// <summary>
 		/// Resolves a presentation property through the cascade. For each node from this one
-		/// upward, an explicit attribute always wins. Inline style, then the class rule from the
-		/// document CSS, then the element-name rule only fill in keys not already set. The walk
+		/// upward, the inline style wins over an explicit attribute. The attribute, then the class rule
+		/// from the document CSS, then the element-name rule only fill in keys not already set. The walk
 		/// stops at the first level where the property is found, and the result is never null; ""
 		/// means not found.
 		/// </summary>
@@ -1713,13 +1713,6 @@ namespace MivaFen.NetCore
 
 			for (XmlNode parent = node; parent != null; parent = parent.ParentNode)
 			{
-				// On failure TryGetValue sets result to null. That is why the null check after the
-				// loop is needed.
-				if (parent.Attributes.TryGetValue(attrName, out result) == true)
-				{
-					styles[attrName.Value] = result;
-				}
-
 				if (parent.Style != null)
 				{
 					foreach (var item in parent.Style)
@@ -1729,6 +1722,13 @@ namespace MivaFen.NetCore
 							styles[item.Key] = item.Value;
 						}
 					}
+				}
+
+				// On failure TryGetValue sets result to null. That is why the null check after the
+				// loop is needed.
+				if (styles.ContainsKey(attrName.Value) == false && parent.Attributes.TryGetValue(attrName, out result) == true)
+				{
+					styles[attrName.Value] = result;
 				}
 
 				if (parent.Document.Css != null)
