@@ -848,7 +848,7 @@ namespace MivaFen.NetCore
 
 
 		/// <summary>
-		/// Parses a length into points. 1in is 72, 1cm is 72/2.54 ≈ 28.35 and 1mm is one tenth of
+		/// Parses a length into points. 1in is 72, 1pc is 12, 1cm is 72/2.54 ≈ 28.35 and 1mm is one tenth of
 		/// that. pt, px and em keep their numbers. For example, "2.5cm" gives about 70.87.
 		/// </summary>
 		internal static double DetachCommand(string str, double relativeTo, out bool isPercents)
@@ -880,6 +880,11 @@ namespace MivaFen.NetCore
 			else if (str.EndsWith("in") == true)
 			{
 				unitFactor = 72.0;
+				str = str.Substring(0, str.Length - 2);
+			}
+			else if (str.EndsWith("pc") == true)
+			{
+				unitFactor = 12.0;
 				str = str.Substring(0, str.Length - 2);
 			}
 			else if ((str.EndsWith("pt") == true) ||
