@@ -84,6 +84,29 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void MergedFieldsOfOneNameLeaveEachWidgetUnderTheKeptField()
+        {
+            MemoryStream Form()
+            {
+                var doc = new PdfFixedDocument();
+                var field = new MivaFen.Forms.PdfTextBoxField("name");
+                field.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 200, 20);
+                doc.Pages.Add().Fields.Add(field);
+                var ms = new MemoryStream();
+                doc.Save(ms);
+                ms.Position = 0;
+                return ms;
+            }
+
+            var merged = new MemoryStream();
+            PdfMerger.MergeFiles(merged, Form(), Form());
+            merged.Position = 0;
+            var loaded = new PdfFixedDocument(merged);
+            var kept = loaded.Form.Fields["name"].CosDictionary;
+            Assert.All(loaded.Pages, page => Assert.Same(kept, page.Annotations[0].CosDictionary[PdfNames.Parent]));
+        }
+
+        [Fact]
         public void DamagedFileThrowsTheLibrarysException()
         {
             var bytes = TestFiles.Document("page").ToArray();
@@ -445,6 +468,17 @@ namespace MivaFen.Tests
             var fonts = (PdfCosDictionary)((PdfCosDictionary)ExtractionTests.Reload(doc).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.Font];
             var charProcs = (PdfCosDictionary)((PdfCosDictionary)fonts[fonts.Keys[0]])[PdfNames.CharProcs];
             Assert.Equal(new[] { "/42" }, charProcs.Keys);
+        }
+
+        [Fact]
+        public void NumberFollowedByTheStreamKeywordDoesNotStopTheLoad()
+        {
+            var doc = FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] >>",
+                "5\nstream\nabc\nendstream");
+            Assert.Single(doc.Pages);
         }
     }
 }

@@ -311,6 +311,29 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void LittleEndianTiffPaletteIsReadInItsByteOrder()
+        {
+            // 1x1 8-bit palette TIFF in Intel byte order; entry 0 is red 0x1234, green 0x5678, blue 0x9ABC.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            int entries = 10, ifd = 8, map = ifd + 2 + entries * 12 + 4, data = map + 768 * 2;
+            w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
+            w.Write((short)entries);
+            void Tag(int tag, int type, int count, int value) => TestImages.TiffTag(w, tag, type, count, value);
+            Tag(256, 3, 1, 1); Tag(257, 3, 1, 1); Tag(258, 3, 1, 8); Tag(259, 3, 1, 1); Tag(262, 3, 1, 3); Tag(273, 4, 1, data);
+            Tag(277, 3, 1, 1); Tag(278, 3, 1, 1); Tag(279, 4, 1, 1); Tag(320, 3, 768, map);
+            w.Write(0);
+            ushort[] colorMap = new ushort[768];
+            colorMap[0] = 0x1234; colorMap[256] = 0x5678; colorMap[512] = 0x9ABC;
+            foreach (ushort c in colorMap) w.Write(c);
+            w.Write((byte)0);
+            ms.Position = 0;
+
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
+            Assert.Equal(new byte[] { 0x12, 0x56, 0x9A }, ((PdfIndexedColorSpace)image.ColorSpace).ColorTable.Take(3).ToArray());
+        }
+
+        [Fact]
         public void BmpRunLengthAnd565PixelsAreRead()
         {
             // RLE4 (compression 2): bottom row indices 1, 2, top row 3, 0. 16-bit 5-6-5 bitfields (compression 3): red, green.

@@ -152,5 +152,31 @@ namespace MivaFen.Tests
             Assert.Equal(points.Max(p => p.Y) - points.Min(p => p.Y), points.Max(p => p.X) - points.Min(p => p.X), 1);
             Assert.Equal(50, points.Min(p => p.X), 1);
         }
+
+        [Fact]
+        public void SvgInlineStyleWinsOverTheFillAttribute()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='100' height='100'>"
+                + "<rect x='10' y='10' width='80' height='80' fill='#00ff00' style='fill:#ff0000'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 200, 200);
+
+            var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
+            Assert.Equal("255 0 0", paths.Select(p => (PdfRgbColor)p.Brush.Color).Select(c => $"{c.R} {c.G} {c.B}").Single());
+        }
+
+        [Fact]
+        public void SvgGradientStopColourGivenInAStyleIsUsed()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='100' height='100'>"
+                + "<defs><linearGradient id='g'><stop offset='0' style='stop-color:#ff0000'/><stop offset='1' style='stop-color:#0000ff'/></linearGradient></defs>"
+                + "<rect x='10' y='10' width='80' height='80' fill='url(#g)'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 200, 200);
+            var ms = new MemoryStream();
+            doc.Save(ms);
+
+            Assert.Matches(@"/C0\s*\[\s*1\s+0\s+0\s*\]", Encoding.Latin1.GetString(ms.ToArray()));
+        }
     }
 }

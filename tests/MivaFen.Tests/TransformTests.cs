@@ -195,6 +195,44 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void GenericFillColourAfterAnRgbShorthandIsReadAsRgb()
+        {
+            // "rg" makes DeviceRGB the fill space, so the "sc" after it is red.
+            string LastFill(PdfPageTransform transform)
+            {
+                const string content = "0 0 1 rg 1 0 0 sc 0 0 9 9 re f";
+                var doc = DocumentTests.FromObjects(
+                    "<< /Type /Catalog /Pages 2 0 R >>",
+                    "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                    "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Contents 4 0 R >>",
+                    "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
+                new PdfPageTransformer(doc.Pages[0]).ApplyTransform(transform);
+                var fill = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractContentStreamOperators().OfType<PdfSetFillColorOperator>().Last();
+                return string.Join(" ", fill.ColorComponents.Select(c => Math.Round(c, 2)));
+            }
+
+            Assert.Equal("1 0 0", LastFill(new PdfConvertToRgbTransform()));
+            Assert.Equal("0.21", LastFill(new PdfConvertToGrayTransform()));
+            Assert.Equal("0 1 1 0", LastFill(new PdfConvertToCmykTransform()));
+        }
+
+        [Fact]
+        public void GrayTransformConvertsAShadingUsedForStroking()
+        {
+            const string content = "/Pattern CS /P0 SCN 10 10 50 50 re S";
+            var doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Resources << /Pattern << /P0 5 0 R >> >> /Contents 4 0 R >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream",
+                "<< /PatternType 2 /Shading << /ShadingType 2 /ColorSpace /DeviceRGB /Coords [0 0 100 0] /Function << /FunctionType 2 /Domain [0 1] /C0 [1 0 0] /C1 [0 0 1] /N 1 >> >> >>");
+            new PdfPageTransformer(doc.Pages[0]).ApplyTransform(new PdfConvertToGrayTransform());
+            var patterns = (PdfCosDictionary)((PdfCosDictionary)doc.Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.Pattern];
+            var shading = (PdfCosDictionary)((PdfCosDictionary)patterns["/P0"])[PdfNames.Shading];
+            Assert.Equal("/DeviceGray", shading[PdfNames.ColorSpace].ToString());
+        }
+
+        [Fact]
         public void ColorspaceMergeKeepsIndexedSpacesWhoseTablesDifferOnlyInBytes()
         {
             // Gray 32 and gray 129: both bytes read as a space in the text value of the string.
