@@ -444,7 +444,9 @@ namespace MivaFen.PdfFunctions
                     int[] sizes = Size;
                     int valuesCount = 1;
                     for (int d = 0; d < sizes.Length; d++)
+                    {
                         valuesCount *= sizes[d];
+                    }
                     byte[] samplesNew = null;
                     byte[] samples = Samples;
 
