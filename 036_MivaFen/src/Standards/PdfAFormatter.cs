@@ -302,7 +302,7 @@ namespace MivaFen.Standards
             var pages = file[PdfNames.Pages] as PdfCosDictionary;
             if (pages != null)
             {
-                // The counter advances for every Kids entry, including entries that are not
+                // The counter advances for every leaf Kids entry, including entries that are not
                 // dictionaries, so page numbers in messages keep their position among the leaf
                 // entries of the tree and start at 0.
                 int pageCount = 0;
