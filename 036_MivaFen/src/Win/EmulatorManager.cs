@@ -66,7 +66,9 @@ namespace MivaFen.Win
             // reads go ahead even if the current stream holds too few bits.
             long bitsInStream = (stream.Length - stream.Position) * 8 + bitsLeft;
             if (nextStream != null)
+            {
                 bitsInStream += (nextStream.Length - nextStream.Position) * 8;
+            }
 
             if (remaining > bitsInStream)
             {
