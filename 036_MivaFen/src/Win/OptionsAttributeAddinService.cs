@@ -207,7 +207,7 @@ namespace MivaFen.Win
             endAction[PdfNames.BitsPerComponent] = new PdfCosNumber((double)this.dataHeader[0]);
 
             // The mask buffer exists only when an extra sample is present; it is filled by
-            // DisableToolbar and dropped at the end if empty.
+            // DisableToolbar and dropped at the end if empty or fully opaque.
             TreeNodeLoaderAddinService maskData = null;
             this.maskHasAlpha = false;
             if(this.currentCaption != null)
