@@ -940,7 +940,6 @@ namespace MivaFen.Win
                     outPixSize = 3;
                     alphaPixOffset = 1;
                 }
-
             }
             else if (photometricInterpretation == BookmarkHelper.uriLength)
             {
