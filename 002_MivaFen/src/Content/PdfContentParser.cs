@@ -404,6 +404,26 @@ namespace MivaFen.Content
             return xObject;
         }
 
+        /// <summary>
+        /// True when the form is already being parsed further up. A nested form gets the context
+        /// that draws it as Parent while it is parsed, so the walk goes up through forms only and
+        /// stops at the page.
+        /// </summary>
+        internal bool IsFormBeingParsed(PdfCosStream form)
+        {
+            PdfCosStream ancestor = context as PdfCosStream;
+            while (ancestor != null)
+            {
+                if (ReferenceEquals(ancestor, form))
+                {
+                    return true;
+                }
+                ancestor = ancestor[PdfNames.Parent] as PdfCosStream;
+            }
+
+            return false;
+        }
+
         protected PdfCosDictionary FindShadingInResources(PdfCosDictionary containerDictionary, PdfCosName shadingID)
         {
             PdfCosDictionary shading = null;

@@ -132,14 +132,9 @@ namespace MivaFen.NetCore
                     else if (subType == "/Form")
                     {
                         // A form already being parsed further up is skipped, else it recurses forever.
-                        PdfCosStream ancestor = context as PdfCosStream;
-                        while (ancestor != null)
+                        if (IsFormBeingParsed(xobj))
                         {
-                            if (ReferenceEquals(ancestor, xobj))
-                            {
-                                return;
-                            }
-                            ancestor = ancestor[PdfNames.Parent] as PdfCosStream;
+                            return;
                         }
                         PdfCosArray matrix = xobj[PdfNames.Matrix] as PdfCosArray;
                         if (matrix != null)

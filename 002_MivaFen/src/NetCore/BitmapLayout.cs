@@ -98,14 +98,9 @@ namespace MivaFen.NetCore
                     if (pdfCosStream.GetKeyValueAsString("/Subtype", "") == "/Form")
                     {
                         // A form already being parsed further up is skipped, else it recurses forever.
-                        var ancestor = context as PdfCosStream;
-                        while (ancestor != null)
+                        if (IsFormBeingParsed(pdfCosStream))
                         {
-                            if (ReferenceEquals(ancestor, pdfCosStream))
-                            {
-                                return;
-                            }
-                            ancestor = ancestor[PdfNames.Parent] as PdfCosStream;
+                            return;
                         }
                         var pdfContentParser = new BitmapLayout();
                         // Parent is set only during the nested parse, presumably so the form's
