@@ -377,32 +377,20 @@ namespace MivaFen.NetCore
 		}
 		private static byte[] EncodeDsaSignature(byte[] raw)
 		{
-			// Converts the r||s value into a DER SEQUENCE of two INTEGERs.
+			// Converts the r||s value into a DER SEQUENCE of two INTEGERs. Leading zero bytes are
+			// dropped; Asn1Integer puts one back where the top bit is set.
 			int half = raw.Length / 2;
-			System.Collections.Generic.List<byte> body = new System.Collections.Generic.List<byte>();
-			for (int part = 0; part < 2; part++)
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence sequence = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
+			for (int start = 0; start < raw.Length; start += half)
 			{
-				int start = part * half;
-				int end = start + half;
-				while (start < end - 1 && raw[start] == 0)
+				int first = start;
+				while (first < start + half - 1 && raw[first] == 0)
 				{
-					start++;
+					first++;
 				}
-				bool pad = (raw[start] & 0x80) != 0;
-				body.Add(0x02);
-				body.Add((byte)(end - start + (pad ? 1 : 0)));
-				if (pad)
-				{
-					body.Add(0);
-				}
-				for (int i = start; i < end; i++)
-				{
-					body.Add(raw[i]);
-				}
+				sequence.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(System.BitConverter.ToString(raw, first, start + half - first).Replace("-", "")));
 			}
-			System.Collections.Generic.List<byte> result = new System.Collections.Generic.List<byte> { 0x30, (byte)body.Count };
-			result.AddRange(body);
-			return result.ToArray();
+			return sequence.GetDerEncoded();
 		}
 		/// <summary>
 		/// Hashes the stream from its current position in 64 KiB chunks, and only the chunk that
