@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -95,10 +96,10 @@ namespace MivaFen.Win
 							{
 								pdfDataExportSettings.DetachDockingPane = new double[]
 								{
-									double.Parse(parts[1]),
-									double.Parse(parts[2]),
-									double.Parse(parts[3]),
-									double.Parse(parts[4])
+									double.Parse(parts[1], CultureInfo.InvariantCulture),
+									double.Parse(parts[2], CultureInfo.InvariantCulture),
+									double.Parse(parts[3], CultureInfo.InvariantCulture),
+									double.Parse(parts[4], CultureInfo.InvariantCulture)
 								};
 								continue;
 							}
@@ -114,47 +115,47 @@ namespace MivaFen.Win
 							}
 							case 7:
 							{
-								pdfDataExportSettings.SaveStore = double.Parse(parts[1]);
+								pdfDataExportSettings.SaveStore = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 8:
 							{
-								pdfDataExportSettings.UnregisterEditor = double.Parse(parts[1]);
+								pdfDataExportSettings.UnregisterEditor = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 9:
 							{
-								pdfDataExportSettings.BatchBuildConnection = double.Parse(parts[1]);
+								pdfDataExportSettings.BatchBuildConnection = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 10:
 							{
-								pdfDataExportSettings.RegisterLine = double.Parse(parts[1]);
+								pdfDataExportSettings.RegisterLine = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 11:
 							{
-								pdfDataExportSettings.FindProject = double.Parse(parts[1]);
+								pdfDataExportSettings.FindProject = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 12:
 							{
-								pdfDataExportSettings.EditCommand = double.Parse(parts[1]);
+								pdfDataExportSettings.EditCommand = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 13:
 							{
-								pdfDataExportSettings.GenerateProject = double.Parse(parts[1]);
+								pdfDataExportSettings.GenerateProject = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 14:
 							{
-								pdfDataExportSettings.DeleteDevice = double.Parse(parts[1]);
+								pdfDataExportSettings.DeleteDevice = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 15:
 							{
-								pdfDataExportSettings.HideRegistry = double.Parse(parts[1]);
+								pdfDataExportSettings.HideRegistry = double.Parse(parts[1], CultureInfo.InvariantCulture);
 								continue;
 							}
 							case 16:
@@ -212,7 +213,7 @@ namespace MivaFen.Win
 					}
 					else if (token == VectorSiteAddinService.EditPlugin(257555))
 					{
-						pdfDataExportSettings.OpenDrive[charCode] = double.Parse(tokens[t + 1]);
+						pdfDataExportSettings.OpenDrive[charCode] = double.Parse(tokens[t + 1], CultureInfo.InvariantCulture);
 						break;
 					}
 				}
