@@ -178,7 +178,7 @@ namespace MivaFen.Win
 			{
 				if (dataPosition.ContainsKey(FormSite.firstVariable))
 				{
-					ConfigFactory workItem = dataPosition[FormSite.rootLine];
+					ConfigFactory workItem = dataPosition[FormSite.keywordsID];
 					if (workItem.ReplaceEmulator != 1 && !IsWithinStream(valuesSet.ProcessResource, workItem.ProcessResource, workItem.ReplaceEmulator))
 					{
 						return;
@@ -205,7 +205,7 @@ namespace MivaFen.Win
 						}
 					}
 
-					ConfigFactory workItem2 = dataPosition[FormSite.outputToken];
+					ConfigFactory workItem2 = dataPosition[FormSite.firstVariable];
 					if (workItem2.ReplaceEmulator != 1 && !IsWithinStream(valuesSet.ProcessResource, workItem2.ProcessResource, workItem2.ReplaceEmulator))
 					{
 						return;
@@ -1232,7 +1232,7 @@ namespace MivaFen.Win
 			byte[] pixmap = new byte[1048576];
 			byte[] map = new byte[1048576];
 			int decodeCount = 0;
-			byte[] containerBuffer = new byte[90000];
+			byte[] containerBuffer = new byte[5242880];
 			MemoryStream writer = new MemoryStream(containerBuffer);
 			PaneLoader waitForAllDont = new PaneLoader(writer, NetworkQueue.reasonSet, OptionsAttribute.nodeSet);
 
