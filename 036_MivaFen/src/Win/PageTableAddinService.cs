@@ -88,6 +88,7 @@ namespace MivaFen.Win
             set
             {
                 this.sessionSet = value;
+                this.versionList = new TreeNodeManagerAddinService(0, this.sessionSet, new DatabaseResolverAddinService(), false);
             }
         }
 
