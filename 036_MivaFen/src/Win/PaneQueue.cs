@@ -106,10 +106,13 @@ namespace MivaFen.Win
             switch (format)
             {
                 case BuilderTree.reasonSet:
-                    // The delta is applied without a coverage check and without wrapping, so for
+                    // The delta is applied to covered glyphs without wrapping, so for
                     // example 65535 + 2 gives 65537 here. The ushort cast in SaveComponent
                     // truncates that to 1.
-                    result = glyph + deltaGlyphId;
+                    if (coverage != null && coverage.UnregisterDeployment(glyph) >= 0)
+                    {
+                        result = glyph + deltaGlyphId;
+                    }
                     break;
                 case BuilderTree.wrapperSet:
                     if (coverage != null)
