@@ -56,7 +56,7 @@ namespace MivaFen.Win
             // Nested parsers start with the caller's id, so text inside a form keeps the enclosing
             // tag.
             previousVariable = wrapperCount;
-            lockPosition = 0;
+            lockPosition = wrapperCount != -1 ? 1 : 0;
         }
 
         #endregion
