@@ -133,15 +133,20 @@ namespace MivaFen.Win
 						if (inner == m_keywordsToken.Length)
 						{
 							inner = 0;
+							ushort[] matched = new ushort[m_managerToken.Length];
+							for (int k = 0; k < matched.Length; k++)
+							{
+								matched[k] = previousMessage[outer + k];
+							}
 							for (; inner < m_rootName.Length; inner += 2)
 							{
 								int sequenceIndex = m_rootName[inner] & 0xffff;
 								int lookupIndex = m_rootName[inner + 1] & 0xffff;
-								if (outer + sequenceIndex >= previousMessage.Length)
+								if (sequenceIndex >= matched.Length)
 								{
 									continue;
 								}
-								int valueIn = previousMessage[outer + sequenceIndex];
+								int valueIn = matched[sequenceIndex];
 								if (HasLookup(LoadResource.ProcessOptions.ExitDockingPane, lookupIndex))
 								{
 									OptionsSite site = (LoadResource.ProcessOptions.ExitDockingPane[lookupIndex]) as OptionsSite;
@@ -150,8 +155,9 @@ namespace MivaFen.Win
 										valueIn = (ushort)site.SplitWindow(valueIn);
 									}
 								}
-								index.Add((ushort)valueIn);
+								matched[sequenceIndex] = (ushort)valueIn;
 							}
+							index.AddRange(matched);
 							replaced = true;
 							outer = outer + m_managerToken.Length - 1;
 						}
