@@ -448,7 +448,7 @@ namespace MivaFen
             }
             else
             {
-                output = (uint)lengthFirstByte;
+                output = (uint)encoded[offset];
             }
 
             nextOffset += 1;
