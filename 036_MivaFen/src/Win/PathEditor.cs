@@ -310,7 +310,7 @@ namespace MivaFen.Win
                         // CopyCountedOperands strips the leading count. The analysis then receives
                         // just the component values, however many the current colour space takes.
                         double[] doubles = CopyCountedOperands(doubleOperands);
-                        this.analysis.AnalyzeSetFillColorOperator(doubles);
+                        this.analysis.AnalyzeSetStrokeColorOperator(doubles);
                         break;
                     }
                 case PdfContentStreamOperatorType.SetFillColorSpace:
