@@ -880,8 +880,8 @@ namespace MivaFen.Win
 		}
 
 		/// <summary>
-		/// Any operator other than FillEvenOddStroke, including the close variants, fills with
-		/// NonZero. CloseFillEvenOddStroke therefore fills NonZero here.
+		/// FillEvenOddStroke and CloseFillEvenOddStroke fill with OddEven. Any other operator,
+		/// including the non-zero close variant, fills with NonZero.
 		/// </summary>
 		private void FillStrokePath(PdfGraphicsState state, PdfContentStreamOperatorType fillOperator)
 		{
@@ -889,7 +889,7 @@ namespace MivaFen.Win
 			PdfPathVisualObject pdfPathVisualObject = new PdfPathVisualObject(contentStreamContainer);
 			pdfPathVisualObject.PathItems = new PdfPathItemCollection(items);
 			PdfFillMode fillMode;
-			if (fillOperator != PdfContentStreamOperatorType.FillEvenOddStroke)
+			if (fillOperator != PdfContentStreamOperatorType.FillEvenOddStroke && fillOperator != PdfContentStreamOperatorType.CloseFillEvenOddStroke)
 			{
 				fillMode = PdfFillMode.NonZero;
 			}
