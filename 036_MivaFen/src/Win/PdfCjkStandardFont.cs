@@ -257,7 +257,7 @@ namespace MivaFen.Win
 			{
 				length = lineBreakIndex + 1;
 			}
-			else if (currentIndex == index || index == textLength)
+			else if ((currentIndex == index && index > 0) || index == textLength)
 			{
 				length = index;
 			}
@@ -373,9 +373,9 @@ namespace MivaFen.Win
 			if (spaceCount > 0)
 			{
 				// The leftover width is spread evenly over the spaces, in 1/1000 units. The number
-				// goes before each space glyph inside the hex string.
-				double wordSpacing = (1000 * (totalTextWidth - MeasureText(textElement)) / spaceCount / Size);
-				wordSpaceText = String.Format(CultureInfo.InvariantCulture, "{0} ", wordSpacing);
+				// goes before each space glyph, between hex strings.
+				double wordSpacing = -(1000 * (totalTextWidth - MeasureText(textElement)) / spaceCount / Size);
+				wordSpaceText = String.Format(CultureInfo.InvariantCulture, ">{0} <", wordSpacing);
 			}
 
 			StringBuilder hexText = new StringBuilder("<");
