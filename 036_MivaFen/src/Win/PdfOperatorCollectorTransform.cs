@@ -32,6 +32,12 @@ namespace MivaFen.Win {
             this.Setup();
 
             var pageStreams = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            // A page whose Contents entry is a single stream parses that stream.
+            var singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            if (pageStreams == null && singleStream != null) {
+                pageStreams = new PdfCosArray();
+                pageStreams.Add(singleStream);
+            }
 
             if (pageStreams != null) {
                 var parser = new ToolboxType(null, this, workBuffer);
