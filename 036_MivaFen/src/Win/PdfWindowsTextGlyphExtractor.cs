@@ -50,10 +50,10 @@ namespace MivaFen.Win
             {
                 // Long form: when the top three bits of the count byte are all set, the count is
                 // the low 29 bits of the four bytes starting here. The header then skips one
-                // retain bit per referred segment plus one, packed into bytes. For example, a
-                // count of 10 gives 9 + 11/8 = 10.
+                // retain bit per referred segment plus one, packed into whole bytes. For example, a
+                // count of 10 gives 9 + 18/8 = 11.
                 referredCount = SymbolStack.DeployAspect(data, offset + 5) & 0x1fffffff;
-                position = 9 + (referredCount + 1)/8;
+                position = 9 + (referredCount + 8)/8;
             }
             else
             {
