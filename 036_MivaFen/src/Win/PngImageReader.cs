@@ -210,7 +210,7 @@ namespace MivaFen.Win
                         {
                             byte high = sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8];
                             byte low = sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8 + 1];
-                            alpha = (byte)(((int)high + (int)low) / 2);
+                            alpha = high;
                         }
                         alphaOutput.WriteByte(alpha);
                         if (alpha != 255)
