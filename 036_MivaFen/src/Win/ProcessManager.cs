@@ -28,6 +28,7 @@ namespace MivaFen.Win
         private List<long> childNode;
         private int dataLength;
         private byte[] pathPosition = new byte[5242880];
+        private HashSet<long> sectionOffsets = new HashSet<long>();
 
         // Methods
         internal ProcessManager(Stream dataSet)
@@ -1477,6 +1478,10 @@ namespace MivaFen.Win
 
         internal bool QuoteEditor(byte[] dataSet, long keywordsList, int lineList)
         {
+            if (!this.sectionOffsets.Add(keywordsList))
+            {
+                return false;
+            }
             if (this.JoinVector(dataSet, keywordsList, lineList))
             {
                 PdfCosDictionary dictionary = this.rootSyncObject[this.rootSyncObject.Count - 1];
