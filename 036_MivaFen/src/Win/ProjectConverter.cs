@@ -8,6 +8,8 @@ namespace MivaFen.Win
     {
         private List<DeploymentCollection> directories;
 
+        private long tiffBaseOffset;
+
         internal ProjectConverter()
         {
             this.directories = new List<DeploymentCollection>();
@@ -48,8 +50,10 @@ namespace MivaFen.Win
             {
                 throw new TiffDecodeException(string.Format(DeploymentList.DeleteControl(27487), second));
             }
+            this.tiffBaseOffset = baseOffset;
+            HashSet<uint> visitedOffsets = new HashSet<uint>();
             uint directoryOffset;
-            while ((directoryOffset = reader.ViewForm()) > 0u && baseOffset + (long)directoryOffset < stream.Length)
+            while ((directoryOffset = reader.ViewForm()) > 0u && baseOffset + (long)directoryOffset < stream.Length && visitedOffsets.Add(directoryOffset))
             {
                 stream.Seek(baseOffset + (long)directoryOffset, SeekOrigin.Begin);
                 short entryCount = (short)reader.SelectConnection();
@@ -121,7 +125,7 @@ namespace MivaFen.Win
             if (tagType == ImageToken.lineHeader)
             {
                 long position = reader.Allocate.Position;
-                reader.Allocate.Seek((long)value, SeekOrigin.Begin);
+                reader.Allocate.Seek(this.tiffBaseOffset + (long)value, SeekOrigin.Begin);
                 uint numerator = reader.ViewForm();
                 uint denominator = reader.ViewForm();
                 reader.Allocate.Position = position;
