@@ -908,7 +908,7 @@ namespace MivaFen.Win
 
             var pathObject = new PdfPathVisualObject(contentStreamContainer);
             pathObject.PathItems = new PdfPathItemCollection(pathItems);
-            pathObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
+            pathObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
             ApplyPen(state, pathObject);
 
             if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
