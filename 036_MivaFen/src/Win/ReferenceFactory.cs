@@ -66,7 +66,7 @@ return palette;
     currentMessage.activeLock =false;
     currentMessage.caption    =false;
 
-    currentMessage.colorAvailable[0]        =unchecked((byte)activeLock.nextReason);
+    currentMessage.colorAvailable[0]        =unchecked((byte)(-(int)activeLock.nextReason));
     currentMessage.colorAvailable[1]        =0;
     currentMessage.colorAvailable[2]        =253; 
     currentMessage.colorAvailable[3]        =255;
