@@ -42,7 +42,7 @@ namespace MivaFen.Win
                 int ccc = GetCombiningClass(composition[index]);
                 // A mark may join the starter only when no mark of the same class sits between
                 // them; an intervening mark of class zero or of equal class blocks the pair.
-                if (index > 0 && (prevCombiningClass == 0 || prevCombiningClass != ccc))
+                if (index > 0 && (prevCombiningClass == 0 || prevCombiningClass < ccc))
                 {
                     char cprev = composition[runStart];
                     char c = composition[index];
