@@ -194,7 +194,7 @@ namespace MivaFen.Win
                         {
                             if (valuesSet[valuesIndex].ProcessResource == StubSet.reasonSet && valuesSet[currentIndex].ProcessResource == StubSet.reasonSet)
                             {
-                                if (SaveTreeNode(valuesSet[valuesIndex].DetachPane) | SaveTreeNode(valuesSet[currentIndex].DetachPane))
+                                if (!(SaveTreeNode(valuesSet[valuesIndex].DetachPane) && SaveTreeNode(valuesSet[currentIndex].DetachPane)))
                                 {
                                     valuesSet[++valuesIndex] = valuesSet[currentIndex];
                                 }
@@ -209,7 +209,7 @@ namespace MivaFen.Win
                             {
                                 if ((valuesSet[currentIndex].IncreaseStream - valuesSet[valuesIndex].SearchQueue) <= 16383)
                                 {
-                                    if (!SaveTreeNode(valuesSet[currentIndex].DetachPane))
+                                    if (SaveTreeNode(valuesSet[currentIndex].DetachPane))
                                     {
                                         valuesSet[valuesIndex].InsertOutline = (ushort)(valuesSet[currentIndex].IncreaseStream - valuesSet[valuesIndex].SearchQueue);
                                     }
