@@ -54,7 +54,7 @@ namespace MivaFen.Win
 
 			_securityHandler = new StoreStream();
 
-			PdfCosIndirectReference? reference = _trailers[0][PdfNames.Root] as PdfCosIndirectReference;
+			PdfCosIndirectReference? reference = _trailers[0][PdfNames.Encrypt] as PdfCosIndirectReference;
 
 			if (reference != null)
 			{
@@ -62,7 +62,7 @@ namespace MivaFen.Win
 			}
 			else
 			{
-				dictionary = _trailers[0][PdfNames.Root] as PdfCosDictionary;
+				dictionary = _trailers[0][PdfNames.Encrypt] as PdfCosDictionary;
 			}
 
 			if (dictionary != null)
@@ -89,7 +89,7 @@ namespace MivaFen.Win
 
 			_securityHandler = new StoreStream();
 
-			PdfCosIndirectReference? reference = _trailers[0][PdfNames.Root] as PdfCosIndirectReference;
+			PdfCosIndirectReference? reference = _trailers[0][PdfNames.Encrypt] as PdfCosIndirectReference;
 
 			if (reference != null)
 			{
@@ -2154,6 +2154,7 @@ namespace MivaFen.Win
 					if (objectOffset == 0 && objectGeneration == 65535 && objectType == 'f' && i == 1)
 					{
 						i = 0;
+						startObject = 0;
 					}
 
 					if (_xref![i] == null)
