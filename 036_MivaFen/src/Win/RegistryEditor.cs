@@ -104,7 +104,7 @@ namespace MivaFen.Win
             {
                 string checkSum = MenuResolver.GenerateTreeNode(value);
 
-                versionAvailable[PdfNames.Subtype] = new PdfCosName(PluginQueue.DeployAspect(525) + value);
+                versionAvailable[PdfNames.Subtype] = new PdfCosName(PluginQueue.DeployAspect(525) + checkSum);
             }
         }
 
