@@ -87,9 +87,9 @@ namespace MivaFen.Win
             }
             set
             {
-                // The encoded result is not used; the subtype is built from the raw value.
+                // The subtype is built from the encoded value.
                 string encodedMimeType = AssistantLoader.RemoveFunction(value);
-                this.stream[PdfNames.Subtype] = new PdfCosName(ImageEditor.HideConnection(525) + value);
+                this.stream[PdfNames.Subtype] = new PdfCosName(ImageEditor.HideConnection(525) + encodedMimeType);
             }
         }
 
