@@ -143,7 +143,7 @@ namespace MivaFen.Win
 					int recordIndex2 = filterInstance.AttachSolution(dataSet[i]);
 
 					// find second record
-					if (recordIndex2 != -1 && recordIndex2 < categoryPosition.Length)
+					if (recordIndex2 != -1 && recordIndex2 < categoryPosition.Length && categoryPosition[recordIndex2] != null)
 					{
 						foreach (AssistantTree record in categoryPosition[recordIndex2])
 						{
@@ -202,33 +202,30 @@ namespace MivaFen.Win
 
 										j = 0;
 
-										while (j < order.Length)
+										for (int p = 0; p <= record.ChangeImage.Length; p++)
 										{
-											int oct = order[j];
-											int ms = order[j + 1];
+											int ushort_1 = dataSet[i + p];
+											int ushort_2 = ushort_1;
 
+											j = 0;
 
-											int ushort_1;
-											int ushort_2;
-
-
-											if (oct == 0)
+											while (j < order.Length)
 											{
-												ushort_1 = dataSet[i];
-											}
-											else
-											{
-												ushort_1 = record.ChangeImage[oct - 1];
-											}
+												int oct = order[j];
+												int ms = order[j + 1];
 
-											StreamHelper sharpProperty = RemoveEmulator.AddOptions.ClearConfig[ms] as StreamHelper;
+												if (oct == p)
+												{
+													StreamHelper sharpProperty = RemoveEmulator.AddOptions.ClearConfig[ms] as StreamHelper;
 
-											ushort_2 = (ushort)sharpProperty.ProcessTeltanex(ushort_1);
+													ushort_2 = (ushort)sharpProperty.ProcessTeltanex(ushort_2);
+												}
+
+												j += 2;
+											}
 
 											// add replacements glyph
 											list.Add((ushort)ushort_2);
-
-											j += 2;
 										}
 
 										processed = true;
