@@ -267,7 +267,7 @@ namespace MivaFen.Win
 		}
 
 		/// <summary>
-		/// Builds the packed property word: low 5 bits category, 32/64/256 joiner and hidden flags,
+		/// Builds the packed property word: low 5 bits category, 32/64/256/512 joiner and hidden flags,
 		/// 128 mark flag, and bits 8 and up for the combining class of marks.
 		/// </summary>
 		internal void SetShapingParams(PluginStack buffer)
@@ -284,10 +284,10 @@ namespace MivaFen.Win
 					buffer.currentCaption |= 2;
 					flags |= 32;
 
-					// Bit 32 was already set just above, so this branch adds nothing.
+					// Bit 512 marks the zero-width non-joiner apart from other ignorables.
 					if (this._glyphId == 8204)
 					{
-						flags |= 32;
+						flags |= 512;
 					}
 					else if (this._glyphId == 8205)
 					{
@@ -341,7 +341,7 @@ namespace MivaFen.Win
 			}
 			// Bits 8 and up hold the combining class only when the category is a mark; spaces
 			// store their fallback in the same bits.
-			return this._glyphProps >> 8;
+			return (this._glyphProps >> 8) & 255;
 		}
 
 		internal void SetCombiningClass(int combiningClass)
@@ -418,13 +418,13 @@ namespace MivaFen.Win
 
 		internal bool IsZwnj()
 		{
-			return this.IsFormat() && (this._glyphProps & 32) != 0;
+			return this.IsFormat() && (this._glyphProps & 512) != 0;
 		}
 
 		internal bool IsJoiner()
 		{
-			// 288 is 256 plus 32, so this is true for either joiner flag.
-			return this.IsFormat() && (this._glyphProps & 288) != 0;
+			// 768 is 256 plus 512, so this is true for either joiner flag.
+			return this.IsFormat() && (this._glyphProps & 768) != 0;
 		}
 
 		internal bool IsLigature()
