@@ -22,6 +22,7 @@ namespace MivaFen.Win
         PdfBlockStream palette;
         PdfBlockStream transparency;
 		PdfBlockStream imageData;
+		bool interlaced;
 
 		internal ResourceSerializer()
 		{
@@ -104,6 +105,7 @@ namespace MivaFen.Win
 						int compressionMethod = chunkHeader.GenerateToolbar();
 						int filterMethod = chunkHeader.GenerateToolbar();
 						imgMode = chunkHeader.GenerateToolbar();
+						this.interlaced = imgMode != 0;
 						break;
 					//palette
 					case PageEventArgs.lastPath:
@@ -278,7 +280,7 @@ namespace MivaFen.Win
 
             pngStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
-            if (colorType == 2 & (ignoreAlpha))
+            if (colorType == 2 & (ignoreAlpha) & !this.interlaced)
             {
                 PdfCosDictionary dp = new PdfCosDictionary();
                 dp[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -335,7 +337,7 @@ namespace MivaFen.Win
                         {
                             byte b1 = inputRowBuffer[(((i * (colorsPerSample + 1) * 16) / 8) + ((colorsPerSample * 16) / 8))];
                             byte b2 = inputRowBuffer[(((i * (colorsPerSample + 1) * 16) / 8) + ((colorsPerSample * 16) / 8)) + 1];
-                            alphaPixel = (byte)((b1 + b2) / 2);
+                            alphaPixel = b1;
                         }
                         alphaData.WriteByte(alphaPixel);
                         if (alphaPixel != 255)
