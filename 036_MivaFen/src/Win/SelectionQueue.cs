@@ -51,7 +51,7 @@ namespace MivaFen.Win
 
                     case 6:
                         {
-                            // This can be null for an unknown format, and a null entry throws when
+                            // This can be null for an unknown format, and a null entry is skipped when
                             // the loop in SortTeltanex reaches it.
                             arrayTarget[index] = DriveSite.ExtractConfig((DatabaseContext)containerAssembly.OpenActivity[index]);
                             break;
@@ -66,7 +66,7 @@ namespace MivaFen.Win
 
             for (int index = 0; index < arrayTarget.Length; index++)
             {
-                menuPriority = arrayTarget[index].SearchQueue(containerControl);
+                menuPriority = arrayTarget[index] != null && arrayTarget[index].SearchQueue(containerControl);
                 if (menuPriority)
                 {
                     break;
@@ -98,7 +98,7 @@ namespace MivaFen.Win
 
             for (int index = 0; index < arrayTarget.Length; index++)
             {
-                menuPriority = arrayTarget[index].InsertOutline(containerControl);
+                menuPriority = arrayTarget[index] != null && arrayTarget[index].InsertOutline(containerControl);
                 if (menuPriority)
                 {
                     break;
