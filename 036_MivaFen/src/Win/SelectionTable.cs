@@ -593,7 +593,7 @@ namespace MivaFen.Win
 					if(kid != null)
 					{
 						kids[i] = kid;
-						DeleteMenu(kid);
+						GeneratePackage(kid);
 					}
 				}
 
@@ -1555,7 +1555,7 @@ ___", "");
 					newResources = QueueService.IncreaseStream(newResources, pageResources);
 				}
 			}
-			else
+			else if(newResources == null)
 			{
 				newResources = pageResources;
 			}
@@ -1603,7 +1603,8 @@ ___", "");
 
 			DisposeFile(page, PdfNames.MediaBox);
 			DisposeFile(page, PdfNames.CropBox);
-			//rotation is not inherited, the page keeps its own value
+			//rotation may be inherited from an ancestor page tree node
+			ExtractOptions(page);
 
 			PdfCosDictionary newPage = new PdfCosDictionary();
 
@@ -1891,6 +1892,8 @@ ___", "");
    ", -1);
 				if(prevOffset > 0)
 				{
+					if(prevOffset == position)
+						return false;
 					if(!RebuildImage(buffer, prevOffset, correction))
 						return false;
 				}
@@ -2013,6 +2016,7 @@ ___", "");
 						type == 'f' && i == 1)
 					{
 						i = 0;
+						firstObject = 0;
 					}
 
 					if(m_Entries[i] == null)
