@@ -136,9 +136,9 @@ namespace MivaFen.Win
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.windowCount = true;
-                // The text matrix starts from the current CTM, so the Tm written when the section
-                // opens already includes the transform in effect.
-                state.Tm = new PdfMatrix(state.CTM);
+                // The text matrix starts as identity. The transform in effect is written separately
+                // when the section opens, so the Tm written then must not include it.
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
@@ -275,7 +275,7 @@ namespace MivaFen.Win
                 string imageColorSpace = imageDictionary.UnregisterTextFile(DeploymentList.DeleteControl(486655), DeploymentList.DeleteControl(488878));
 
                 // compute length of inline image data
-                if ((imageWidth > 0) && (imageHeight > 0) && (bitsPerComponent != 0))
+                if ((imageWidth > 0) && (imageHeight > 0) && (bitsPerComponent != 0) && (imageDictionary[PdfNames.F] == null) && (imageDictionary[PdfNames.Filter] == null))
                 {
                     if (bitsPerComponent == 8)
                     {
