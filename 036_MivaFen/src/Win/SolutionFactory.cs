@@ -429,8 +429,8 @@ namespace MivaFen.Win
         internal static uint DisconnectMemory(byte[] data, int offset, int count, out int nextOffset)
         {
             bool longForm = (data[offset] & 0x80) != 0;
-            // Only the low five bits are kept, so a short-form length of 32 or more is returned
-            // reduced by that mask.
+            // Only the low five bits are kept as the long-form octet count; short form uses the
+            // whole byte.
             int lengthValue = data[offset] & 0x1F;
 
             nextOffset = offset;
@@ -457,7 +457,7 @@ namespace MivaFen.Win
             }
             else
             {
-                length = (uint)lengthValue;
+                length = (uint)data[offset];
             }
 
             nextOffset = nextOffset + 1;
