@@ -147,7 +147,7 @@ namespace MivaFen.Win
         {
             ProjectProvider valueTable = null;
 
-            if (languageID < valuesInitialized.Length)
+            if ((valuesInitialized != null) && (languageID < valuesInitialized.Length))
             {
                 if ((valuesInitialized[languageID] != null) &&
                     (dialectID < valuesInitialized[languageID].Length))
