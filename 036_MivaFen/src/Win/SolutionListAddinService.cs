@@ -284,7 +284,7 @@ namespace MivaFen.Win
 
                     while (num11 != 0)
                     {
-                        byte digit = (byte)(num11 % 10);
+                        byte digit = (byte)(num11 < 0 ? -(num11 % 10) : num11 % 10);
                         num11 /= 10;
                         --k;
                         buffer[k] = (byte)(digit + 48);
