@@ -51,7 +51,7 @@ namespace MivaFen.Win
             outline.lastPath = wrapperCount.handlerHandle;
             outline.wrapperCount = false;
             outline.propStoreHeader = false;
-            outline.handlerHandle[0] = (byte)wrapperCount.lastPath;
+            outline.handlerHandle[0] = (byte)(-(int)wrapperCount.lastPath);
             outline.handlerHandle[1] = 0;
             outline.handlerHandle[2] = 0xfd;
             outline.handlerHandle[3] = 0xff;
@@ -80,6 +80,11 @@ namespace MivaFen.Win
                                                          host,
                                                          key,
                                                          rootUrl);
+            }
+
+            if (error != 0)
+            {
+                return null;
             }
 
             return SolutionSerializer.InsertMethod(lastFont, wrapperCount, key);
