@@ -86,7 +86,7 @@ namespace MivaFen.Win
         #region CopyFile(int)
         internal override bool CopyFile(int languageID)
         {
-            return reasonInstance.CopyFile(languageID);
+            return reasonInstance != null && reasonInstance.CopyFile(languageID);
         }
         #endregion CopyFile(int)
         #endregion Internal Instance Methods
