@@ -34,6 +34,8 @@ namespace MivaFen.Win
 
 		private int propStoreInitialized;
 
+		private readonly HashSet<long> visitedOffsets = new HashSet<long>();
+
 		internal StoreConverterAddinService(Stream uriHeader)
 		{
 			this.uriHeader = new ConfigEventArgsAddinService(uriHeader);
@@ -526,6 +528,7 @@ namespace MivaFen.Win
 			if (ReplaceAction())
 			{
 				dataHeader = SplitDeployment();
+				visitedOffsets.Clear();
 				if (dataHeader > 0 && SortMethod(activeManager, dataHeader))
 				{
 					result = true;
@@ -616,6 +619,10 @@ namespace MivaFen.Win
 
 		internal bool SortMethod(byte[] uriHeader, long keywordsCollection)
 		{
+			if (!visitedOffsets.Add(keywordsCollection))
+			{
+				return false;
+			}
 			if (ProcessQueue(uriHeader, keywordsCollection))
 			{
 				long num = (long)namesInstance[namesInstance.Count - 1].FindProject(VectorSiteAddinService.EditPlugin(113022), -1.0);
@@ -1094,10 +1101,15 @@ namespace MivaFen.Win
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(uriHeader);
-			Dictionary<PdfCosDictionaryContainer, bool> dictionary = new Dictionary<PdfCosDictionaryContainer, bool>();
+			Dictionary<PdfCosObject, bool> dictionary = new Dictionary<PdfCosObject, bool>();
 			while (stack.Count > 0)
 			{
 				PdfCosObject pdfCosObject = stack.Pop();
+				if (dictionary.ContainsKey(pdfCosObject))
+				{
+					continue;
+				}
+				dictionary[pdfCosObject] = true;
 				switch (pdfCosObject.Type)
 				{
 				case PdfCosObjectType.Dictionary:
