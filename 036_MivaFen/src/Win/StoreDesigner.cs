@@ -61,9 +61,18 @@ namespace MivaFen.Win
 
                 byte[] piece = new byte[leftToRead];
 
-                int read = document.Read(piece, 0, piece.Length);
+                int read = 0;
+                while (read < piece.Length)
+                {
+                    int n = document.Read(piece, read, piece.Length - read);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    read += n;
+                }
 
-                // Writes leftToRead bytes even if Read returned fewer.
+                // Writes leftToRead bytes once all of them have been read or the stream has ended.
                 result.Write(piece, 0, leftToRead);
             }
 
