@@ -31,7 +31,7 @@ namespace MivaFen.Win
 				new AspectSet(65207, new DatabaseContext[]{new DatabaseContext(new int[]{65252}, 64816)}),
 				new AspectSet(65235, new DatabaseContext[]{new DatabaseContext(new int[]{65266}, 64562)}),
 
-				new AspectSet(65235, new DatabaseContext[]{new DatabaseContext(new int[]{65182}, 64575), new DatabaseContext(new int[]{65184}, 64713), 
+				new AspectSet(65247, new DatabaseContext[]{new DatabaseContext(new int[]{65182}, 64575), new DatabaseContext(new int[]{65184}, 64713), 
 					new DatabaseContext(new int[]{65186}, 64576), new DatabaseContext(new int[]{65188}, 64714), 
 					new DatabaseContext(new int[]{65190}, 64577), new DatabaseContext(new int[]{65192}, 64715),
 					new DatabaseContext(new int[]{65250}, 64578), new DatabaseContext(new int[]{65252}, 64716),
@@ -116,8 +116,7 @@ namespace MivaFen.Win
 		}
 
 		/// <summary>
-		/// A base code with its candidate follow-ups; several sets may share a base code, as 65235
-		/// shows.
+		/// A base code with its candidate follow-ups; several sets may share a base code.
 		/// </summary>
 		internal class AspectSet
 		{
