@@ -251,14 +251,14 @@ namespace MivaFen.Win
                 if (parseContext.ExitImage)
                 {
                     PdfCosStream imageStream = imageDictionary.ProcessQueue();
-                    imageStream[PdfNames.ColorSpace] = imageStream[PdfNames.CS];
-                    imageStream[PdfNames.Width] = imageStream[PdfNames.W];
-                    imageStream[PdfNames.Height] = imageStream[PdfNames.H];
-                    imageStream[PdfNames.BitsPerComponent] = imageStream[VectorSiteAddinService.EditPlugin(3638)];
-                    imageStream[PdfNames.Decode] = imageStream[PdfNames.D];
-                    imageStream[PdfNames.ImageMask] = imageStream[VectorSiteAddinService.EditPlugin(3647)];
-                    imageStream[PdfNames.DecodeParms] = imageStream[PdfNames.DP];
-                    imageStream[PdfNames.Filter] = imageStream[PdfNames.F];
+                    imageStream[PdfNames.ColorSpace] = imageStream[PdfNames.CS] ?? imageStream[PdfNames.ColorSpace];
+                    imageStream[PdfNames.Width] = imageStream[PdfNames.W] ?? imageStream[PdfNames.Width];
+                    imageStream[PdfNames.Height] = imageStream[PdfNames.H] ?? imageStream[PdfNames.Height];
+                    imageStream[PdfNames.BitsPerComponent] = imageStream[VectorSiteAddinService.EditPlugin(3638)] ?? imageStream[PdfNames.BitsPerComponent];
+                    imageStream[PdfNames.Decode] = imageStream[PdfNames.D] ?? imageStream[PdfNames.Decode];
+                    imageStream[PdfNames.ImageMask] = imageStream[VectorSiteAddinService.EditPlugin(3647)] ?? imageStream[PdfNames.ImageMask];
+                    imageStream[PdfNames.DecodeParms] = imageStream[PdfNames.DP] ?? imageStream[PdfNames.DecodeParms];
+                    imageStream[PdfNames.Filter] = imageStream[PdfNames.F] ?? imageStream[PdfNames.Filter];
                     imageStream.InternalStream = timerCount.DisconnectForm;
                     PdfVisualImage decodedImage = PdfImageDecoder.OpenClient(imageStream, true);
                     inlineImage.ImageStream = decodedImage.ImageStream;
@@ -452,7 +452,7 @@ namespace MivaFen.Win
             List<PdfPathItem> pathItems = TransformCurrentPath(state);
             PdfPathVisualObject pathObject = new PdfPathVisualObject();
             pathObject.PathItems = new PdfPathItemCollection(pathItems);
-            pathObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding;
+            pathObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding;
             ApplyPen(state, pathObject);
             pathObject.Brush = new PdfBrush();
             pathObject.Brush.Color = state.FillColorSpace.ExtractQueue(state.FillColor);
