@@ -5,7 +5,7 @@ namespace MivaFen.Win
 {
 	/// <summary>
 	/// Holds the shaping properties of one character; the code point lives in JoinSelection, and
-	/// orderImage packs a category in bits 0-4, flags in bits 5-8 and a high byte above.
+	/// orderImage packs a category in bits 0-4, flags in bits 5-9 and a high byte above.
 	/// </summary>
 	internal class StreamDictionary
 	{
@@ -287,8 +287,8 @@ namespace MivaFen.Win
 			{
 				decomposedStringSettings.fontHandle |= 0x01;
 
-				// Every character that passes this test gets 0x20, so the 8204 branch adds nothing
-				// new.
+				// Every character that passes this test gets 0x20; 8204 and 8205 also get their own
+				// bit.
 				if (DockingPaneSet.DeployAction(this.joinSelection))
 				{
 					decomposedStringSettings.fontHandle |= 0x02;
@@ -297,7 +297,7 @@ namespace MivaFen.Win
 
 					if (this.joinSelection == 8204)
 					{
-						flags |= 0x20;
+						flags |= 0x200;
 					}
 					else if (this.joinSelection == 8205)
 					{
@@ -434,14 +434,14 @@ namespace MivaFen.Win
 
 		internal bool CheckForm()
 		{
-			return (this.FindWindow() && (this.orderImage & 0x20) != 0);
+			return (this.FindWindow() && (this.orderImage & 0x200) != 0);
 		}
 
 		internal bool ExtractSymbol()
 		{
-			// 0x120 combines the 0x20 and 0x100 tests: true if either flag is set and the category
+			// 0x300 combines the 0x200 and 0x100 tests: true if either flag is set and the category
 			// is 1.
-			return (this.FindWindow() && ((this.orderImage & 0x120) != 0));
+			return (this.FindWindow() && ((this.orderImage & 0x300) != 0));
 		}
 
 		internal bool ToggleDeployment()
