@@ -56,7 +56,7 @@ namespace MivaFen.Win
 			else
 			{
 				// The existing mask is edited in decoded form and then recompressed, so its Filter
-				// stays FlateDecode.
+				// is set to FlateDecode.
 				MivaFen.Core.PdfBlockStream pdfBlockStream1 = pdfCosStream.DecodedStream as MivaFen.Core.PdfBlockStream;
 				byte num = (byte)(255d * opacity + 0.5);
 				for (int j = 0; j < pdfBlockStream1.Length; j++)
@@ -67,9 +67,14 @@ namespace MivaFen.Win
 					{
 						pdfBlockStream1.WriteByte(num);
 					}
+					else
+					{
+						pdfBlockStream1.WriteByte(0);
+					}
 				}
 				// The mask's Length is refreshed after recompression because the compressed size
 				// changes.
+				pdfCosStream[MivaFen.Core.PdfNames.Filter] = MivaFen.Core.PdfNames.FlateDecode;
 				pdfCosStream.InternalStream = Filter.ConnectToolbox(pdfBlockStream1);
 				pdfCosStream[MivaFen.Core.PdfNames.Length] = new MivaFen.Core.Cos.PdfCosNumber(pdfCosStream.Stream.Length);
 				return;
@@ -267,6 +272,7 @@ namespace MivaFen.Win
 			}
 			byte[] numArray = new byte[height * abs];
 			Marshal.Copy(bitmapDatum.Scan0, numArray, 0, (int)numArray.Length);
+			bool premultiplied = bitmap.PixelFormat == PixelFormat.Format32bppPArgb;
 			for (int i = 0; i < height; i++)
 			{
 				int num = i * abs;
@@ -278,9 +284,9 @@ namespace MivaFen.Win
 					}
 					// GDI+ stores 32-bit pixels as B, G, R, A in memory. Offsets 2, 1, 0 are
 					// written to give RGB order, and offset 3 holds alpha.
-					pdfBlockStream.WriteByte(numArray[num + j * 4 + 2]);
-					pdfBlockStream.WriteByte(numArray[num + j * 4 + 1]);
-					pdfBlockStream.WriteByte(numArray[num + j * 4 + 0]);
+					pdfBlockStream.WriteByte(StreamEventArgs.Unpremultiply(numArray[num + j * 4 + 2], numArray[num + j * 4 + 3], premultiplied));
+					pdfBlockStream.WriteByte(StreamEventArgs.Unpremultiply(numArray[num + j * 4 + 1], numArray[num + j * 4 + 3], premultiplied));
+					pdfBlockStream.WriteByte(StreamEventArgs.Unpremultiply(numArray[num + j * 4 + 0], numArray[num + j * 4 + 3], premultiplied));
 				}
 			}
 			// Unlocking after the loop is harmless because all pixel data was copied into numArray
@@ -321,6 +327,16 @@ namespace MivaFen.Win
 				}
 			}
 			return pdfCosStream;
+		}
+
+		// Divides a premultiplied colour byte by its alpha to give the plain colour value.
+		private static byte Unpremultiply(byte value, byte alpha, bool premultiplied)
+		{
+			if (!premultiplied || alpha == 0 || alpha == 255)
+			{
+				return value;
+			}
+			return (byte)Math.Min(255, (value * 255 + alpha / 2) / alpha);
 		}
 
 		[SecuritySafeCritical]
