@@ -102,10 +102,9 @@ namespace MivaFen.Win
 
 			int wri = 0;
 			int rdr = 1;
-			var node2 = _nodes[rdr];
-
 			while (rdr < _nodes.Count)
 			{
+				var node2 = _nodes[rdr];
 				if (node2.RemoveContext == AddinTable.handlerDisposed)
 				{
 					_nodes[++wri] = _nodes[rdr];
@@ -139,7 +138,7 @@ namespace MivaFen.Win
 					{
 						if (_nodes[wri].RemoveContext == AddinTable.previousMessage && _nodes[rdr].RemoveContext == AddinTable.previousMessage)
 						{
-							if (!(Add(_nodes[wri].BuildSelection) | Add(_nodes[rdr].BuildSelection)))
+							if (Add(_nodes[wri].BuildSelection) && Add(_nodes[rdr].BuildSelection))
 							{
 								_nodes[wri].RemoveContext = AddinTable.fontCollection;
 								_nodes[wri].UnregisterPartition = (ushort)(_nodes[rdr].RebuildXmlFile - _nodes[wri].FormatReference);
@@ -152,7 +151,7 @@ namespace MivaFen.Win
 						else if (_nodes[wri].RemoveContext == AddinTable.fontCollection && _nodes[rdr].RemoveContext == AddinTable.previousMessage
 						  && (_nodes[rdr].RebuildXmlFile - _nodes[wri].FormatReference <= 0x3FFF))
 						{
-							if (!Add(_nodes[rdr].BuildSelection))
+							if (Add(_nodes[rdr].BuildSelection))
 								_nodes[wri].UnregisterPartition = (ushort)(_nodes[rdr].RebuildXmlFile - _nodes[wri].FormatReference);
 							else
 								_nodes[++wri] = _nodes[rdr];
@@ -167,6 +166,7 @@ namespace MivaFen.Win
 
 				++rdr;
 			}
+			_nodes.RemoveRange(wri + 1, _nodes.Count - wri - 1);
 		}
 
 		internal int ReadCode(byte[] bytes, int offset, out int length)
