@@ -700,6 +700,10 @@ namespace MivaFen.Win
                 // Resources are looked up on the page first and then up the Parent chain; only
                 // when no ancestor has any is a new dictionary attached to the page itself.
                 PdfCosDictionary page = widget[PdfNames.P] as PdfCosDictionary;
+                if (page == null)
+                {
+                    return;
+                }
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
                 if (resources == null)
                 {
@@ -856,6 +860,10 @@ namespace MivaFen.Win
             if (appearanceStream != null && width > 0 && height > 0)
             {
                 PdfCosDictionary page = widget[PdfNames.P] as PdfCosDictionary;
+                if (page == null)
+                {
+                    return;
+                }
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
                 if (resources == null)
                 {
