@@ -88,10 +88,10 @@ namespace MivaFen.Win
             {
                 bool processed = false;
                 int index = messageEnabled.SplitNode(namesList[i]);
-                if(index != -1 && index < dataAvailable.Length)
+                if(index != -1)
                 {
                     int classIndex = queryHandle.OpenServer(namesList[i]);
-                    if (classIndex != -1 && classIndex < dataAvailable.Length)
+                    if (classIndex != -1 && classIndex < dataAvailable.Length && dataAvailable[classIndex] != null)
                     {
                         foreach(TemplateLayout inputRule in dataAvailable[classIndex])
                         {
@@ -109,6 +109,7 @@ namespace MivaFen.Win
                             if (j == inputRule.RegisterStream.Length)
                             {
                                 int[] contextCollection = inputRule.InsertRegistry;
+                                ushort[] matched = namesList.Skip(i).Take(inputRule.RegisterStream.Length + 1).ToArray();
                                 for (j = 0; j < contextCollection.Length; j += 2)
                                 {
                                     int offset = contextCollection[j];
@@ -117,10 +118,11 @@ namespace MivaFen.Win
                                     {
                                         continue;
                                     }
-                                    int currentNameIndex = (offset == 0) ? namesList[i] : inputRule.RegisterStream[offset - 1];
+                                    int currentNameIndex = matched[offset];
                                     currentNameIndex = (ushort)(UncheckBuilder.OrderWindow.SearchProcess[stipulationIndex] as ClientContext).ToggleCommand(currentNameIndex);
-                                    storageSet.Add((ushort)currentNameIndex);
+                                    matched[offset] = (ushort)currentNameIndex;
                                 }
+                                storageSet.AddRange(matched);
                                 
                                 processed = true;
                                 i = i + inputRule.RegisterStream.Length;
