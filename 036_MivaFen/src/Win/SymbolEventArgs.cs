@@ -74,6 +74,7 @@ namespace MivaFen.Win
             {
                 int paletteSize = (int)Math.Pow(2, this.bitDepth);
                 this.palette = new byte[paletteSize * 3];
+                stream.Seek(14 + (long)header2Length, System.IO.SeekOrigin.Begin);
                 for (int i = 0; i < paletteSize; i++)
                 {
                     this.palette[i * 3 + 2] = reader.ReadByte();
@@ -292,7 +293,7 @@ namespace MivaFen.Win
 
             if ((signature[0] == 137) && (signature[1] == 80))
             {
-                if (signature[2] == 78 && signature[3] == 81 && signature[4] == 13 && signature[5] == 10 && signature[6] == 26 && signature[7] == 10)
+                if (signature[2] == 78 && signature[3] == 71 && signature[4] == 13 && signature[5] == 10 && signature[6] == 26 && signature[7] == 10)
                     return true;
             }
 
