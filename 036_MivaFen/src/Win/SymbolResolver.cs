@@ -255,13 +255,13 @@ namespace MivaFen.Win
 
                 if (string.CompareOrdinal(keyword, leftLimit) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = keyword;
+                    limits[0] = new PdfCosString(keyword);
                     limits.Modified = true;
                 }
 
                 if (string.CompareOrdinal(keyword, rightLimit) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = keyword;
+                    limits[1] = new PdfCosString(keyword);
                     limits.Modified = true;
                 }
             }
