@@ -13,6 +13,7 @@ namespace MivaFen.Win
         int lockList;
         int optionsHandle;
         int wrapperDisposed;
+        bool interlacedData;
         PdfBlockStream currentAddress;
         PdfBlockStream keywordsCache;
         PdfBlockStream filterHeader;
@@ -125,6 +126,7 @@ namespace MivaFen.Win
                 }
             }
             this.filterHeader.Position = 0L;
+            this.interlacedData = num3 != 0;
             if (num3 != 0)
             {
                 PdfBlockStream stream2 = Filter.AddView(this.filterHeader);
@@ -251,7 +253,7 @@ namespace MivaFen.Win
                     break;
             }
             stream[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (this.wrapperDisposed == 2 & nextWrapper)
+            if (this.wrapperDisposed == 2 & nextWrapper & !this.interlacedData)
             {
                 PdfCosDictionary dictionary2 = new PdfCosDictionary();
                 dictionary2[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -313,7 +315,7 @@ namespace MivaFen.Win
                         {
                             int num7 = buffer[((((j * (num1 + 1)) * 16) / 8) + ((num1 * 16) / 8))];
                             int num8 = buffer[(((((j * (num1 + 1)) * 16) / 8) + ((num1 * 16) / 8)) + 1)];
-                            count2 = (byte)((num7 + num8) / 2);
+                            count2 = (byte)num7;
                         }
                         lockList.WriteByte(count2);
                         if (count2 != 255)
