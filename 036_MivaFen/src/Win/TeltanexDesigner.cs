@@ -57,19 +57,17 @@ namespace MivaFen.Win {
 			int numBytes = (int)Math.Min(byteRanges[2 * rangeIndex] + byteRanges[2 * rangeIndex + 1] - baseStream.Position, count);
 			int numBytesRead = baseStream.Read(buffer, offset, numBytes);
 
-			offset += numBytes;
+			offset += numBytesRead;
 
-			int res = numBytes;
+			int res = numBytesRead;
 
 			// A short first read moves to the next range and fills the rest of the buffer from it.
-			if (numBytes < count) {
+			if (numBytesRead == numBytes && numBytes < count) {
 				rangeIndex++;
 				if (rangeIndex < byteRanges.Length / 2) {
 					baseStream.Position = byteRanges[2 * rangeIndex];
 					numBytes = (int)Math.Min(byteRanges[2 * rangeIndex] + byteRanges[2 * rangeIndex + 1] - baseStream.Position, count - numBytes);
-					baseStream.Read(buffer, offset, numBytes);
-
-					res += numBytes;
+					res += baseStream.Read(buffer, offset, numBytes);
 				}
 			}
 
@@ -83,11 +81,10 @@ namespace MivaFen.Win {
 		internal byte[] ReadSignedBytes() {
 			byte[] res = new byte[byteRanges[1] + byteRanges[3]];
 
-			baseStream.Seek(0, SeekOrigin.Begin);
-			int numBytesRead = baseStream.Read(res, 0, (int)byteRanges[1]);
-
-			baseStream.Seek(byteRanges[2], SeekOrigin.Begin);
-			numBytesRead = baseStream.Read(res, (int)byteRanges[1], (int)byteRanges[3]);
+			Reset();
+			int numBytesRead = 0, read;
+			while ((read = Read(res, numBytesRead, res.Length - numBytesRead)) > 0)
+				numBytesRead += read;
 
 			return res;
 		}
