@@ -47,11 +47,21 @@ namespace MivaFen.Win
 
         /// <summary>
         /// Walks the font resources, then recurses into the resources of every XObject, so fonts
-        /// used only inside form XObjects are found too. An XObject that contains itself would
-        /// recurse without end.
+        /// used only inside form XObjects are found too. A resource dictionary that is reached
+        /// again is walked only once.
         /// </summary>
         private static void HideConnection(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> result)
         {
+            HideConnection(resources, includeEmbedded, includeNonEmbedded, result, new HashSet<PdfCosDictionary>());
+        }
+
+        private static void HideConnection(PdfCosDictionary resources, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> result, HashSet<PdfCosDictionary> visited)
+        {
+            if (!visited.Add(resources))
+            {
+                return;
+            }
+
             var fontDictionary = resources[PdfNames.Font] as PdfCosDictionary;
 
             if (fontDictionary != null)
@@ -91,7 +101,7 @@ namespace MivaFen.Win
 
                         if (xObjectResources != null)
                         {
-                            HideConnection(xObjectResources, includeEmbedded, includeNonEmbedded, result);
+                            HideConnection(xObjectResources, includeEmbedded, includeNonEmbedded, result, visited);
                         }
                     }
                 }
