@@ -54,12 +54,12 @@ namespace MivaFen.Win
                 }
             }
             XmlName idName = new XmlName("id");
-            if (node.Attributes.ContainsKey(idName))
+            if (referencedNode != null && node.Attributes.ContainsKey(idName))
             {
                 referencedNode.Attributes[idName] = node.Attributes[idName];
             }
             XmlName transformName = new XmlName("transform");
-            if (node.Attributes.ContainsKey(transformName))
+            if (referencedNode != null && node.Attributes.ContainsKey(transformName))
             {
                 referencedNode.Attributes[transformName] = node.Attributes[transformName];
             }
@@ -215,7 +215,7 @@ namespace MivaFen.Win
             string source = null;
             if (node.Attributes.TryGetValue(attributeName, out source))
             {
-                if (source.StartsWith("data:image/png;base64,"))
+                if (source.StartsWith("data:image/"))
                 {
                     int commaIndex = source.IndexOf(',');
                     if (commaIndex != -1)
@@ -259,7 +259,7 @@ namespace MivaFen.Win
 
             if (image != null)
             {
-                XmlNode maskNode = GenerateActivity(node, new XmlName("id"), "id");
+                XmlNode maskNode = GenerateActivity(node, new XmlName("mask"), "mask");
                 if (maskNode != null)
                 {
                     if (maskNode.ChildNodes.Count > 0)
@@ -372,7 +372,7 @@ namespace MivaFen.Win
         {
             PdfColor color = defaultColor;
             XmlNode gradientNode = GeneratePane(node, attributeName);
-            if (gradientNode != null)
+            if (gradientNode != null && gradientNode.ChildNodes.Count > 0)
             {
                 if (gradientNode.Name.Value == "colPath")
                 {
@@ -388,10 +388,11 @@ namespace MivaFen.Win
 
         private static PdfColor ExtractOutline(XmlNode node, PdfVisualRectangle bounds)
         {
-            double startX = UpdateBitmap(node, new XmlName("x1"), 0);
-            double startY = UpdateBitmap(node, new XmlName("y1"), 0);
-            double endX = UpdateBitmap(node, new XmlName("x2"), 1);
-            double endY = UpdateBitmap(node, new XmlName("y2"), 1);
+            bool isPercent;
+            double startX = UpdateBitmap(node, new XmlName("x1"), 0, out isPercent) / (isPercent ? 100 : 1);
+            double startY = UpdateBitmap(node, new XmlName("y1"), 0, out isPercent) / (isPercent ? 100 : 1);
+            double endX = UpdateBitmap(node, new XmlName("x2"), 1, out isPercent) / (isPercent ? 100 : 1);
+            double endY = UpdateBitmap(node, new XmlName("y2"), 1, out isPercent) / (isPercent ? 100 : 1);
 
             string units = "objectBoundingBox";
             if (!node.Attributes.TryGetValue(new XmlName("gradientUnits"), out units))
@@ -424,8 +425,8 @@ namespace MivaFen.Win
             double centerX = UpdateBitmap(node, new XmlName("cx"), 0);
             double centerY = UpdateBitmap(node, new XmlName("cy"), 0);
             double radius = UpdateBitmap(node, new XmlName("r"), 0.5);
-            double focusX = UpdateBitmap(node, new XmlName("fx"), 1);
-            double focusY = UpdateBitmap(node, new XmlName("fy"), 1);
+            double focusX = UpdateBitmap(node, new XmlName("fx"), centerX);
+            double focusY = UpdateBitmap(node, new XmlName("fy"), centerY);
 
             string units = "objectBoundingBox";
             if (!node.Attributes.TryGetValue(new XmlName("gradientUnits"), out units))
@@ -437,8 +438,9 @@ namespace MivaFen.Win
             {
                 centerX = bounds.Left + bounds.Width * centerX;
                 centerY = bounds.Top + bounds.Height * centerY;
-                radius = bounds.Left + bounds.Width * radius;
-                focusX = bounds.Top + bounds.Height * focusX;
+                radius = bounds.Width * radius;
+                focusX = bounds.Left + bounds.Width * focusX;
+                focusY = bounds.Top + bounds.Height * focusY;
             }
 
             PdfFunction function = DisconnectControl(node);
@@ -663,7 +665,7 @@ namespace MivaFen.Win
         internal static double ProcessTeltanex(string value, double defaultValue)
         {
             bool isPercent;
-            return ProcessTeltanex(value, 0, out isPercent);
+            return ProcessTeltanex(value, defaultValue, out isPercent);
         }
         internal static double ProcessTeltanex(string value, double defaultValue, out bool isPercent)
         {
@@ -705,7 +707,7 @@ namespace MivaFen.Win
 
             bool parsed = double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
 
-            return number * factor;
+            return parsed ? number * factor : defaultValue;
         }
         internal static double UpdateBitmap(XmlNode node, XmlName attributeName, double defaultValue)
         {
@@ -1603,7 +1605,7 @@ namespace MivaFen.Win
                 {
                     foreach (var styleEntry in current.Style)
                     {
-                        if (!properties.ContainsKey(styleEntry.Key))
+                        if (!properties.ContainsKey(styleEntry.Key) || styleEntry.Key == attributeName.Value)
                         {
                             properties[styleEntry.Key] = styleEntry.Value;
                         }
