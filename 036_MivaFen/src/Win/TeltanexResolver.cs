@@ -556,8 +556,8 @@ namespace MivaFen.Win
 
 		/// <summary>
 		/// Picks a substitute font for the given font name. Resolved substitutes are stored in
-		/// fontCache under prefixed keys, so all fields share one instance. When no case applies,
-		/// the input font is returned unchanged.
+		/// fontCache under prefixed keys with the font size, so fields of one size share one
+		/// instance. When no case applies, the input font is returned unchanged.
 		/// </summary>
 		internal static PdfFont QuoteRegistry(PdfFont font, string fontName, Dictionary<string, object> fontCache)
 		{
@@ -587,9 +587,9 @@ namespace MivaFen.Win
 										break;
 								}
 
-								if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25567) + fontFileName))
+								if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25567) + fontFileName + font.Size))
 								{
-									returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25567) + fontFileName] as PdfTrueTypeFont);
+									returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25567) + fontFileName + font.Size] as PdfTrueTypeFont);
 								}
 								else
 								{
@@ -600,12 +600,12 @@ namespace MivaFen.Win
 									if (stream != null)
 									{
 										returnValue = new PdfTrueTypeFont(stream, 0, 10.0, true, true, null);
-										// The cached instance keeps the size of the first font
-										// that created it. A later cache hit returns that
-										// instance, whose size may differ from the caller's font.
+										// The cached instance is keyed by file name and size, so
+										// a later cache hit returns an instance with the caller's
+										// font size.
 										returnValue.Size = font.Size;
 										stream = null;
-										fontCache[TreeNodeStream.RebuildEmulator(25567) + fontFileName] = returnValue;
+										fontCache[TreeNodeStream.RebuildEmulator(25567) + fontFileName + font.Size] = returnValue;
 									}
 								}
 							}
@@ -614,14 +614,14 @@ namespace MivaFen.Win
 								PdfTrueTypeFont pdfTrueTypeFont = font as PdfTrueTypeFont;
 								if (pdfTrueTypeFont != null && pdfTrueTypeFont.EditDialog)
 								{
-									if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector))
+									if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector + font.Size))
 									{
-										returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector] as PdfTrueTypeFont);
+										returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector + font.Size] as PdfTrueTypeFont);
 									}
 									else
 									{
 										returnValue = pdfTrueTypeFont.IncreaseAssistant();
-										fontCache[TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector] = returnValue;
+										fontCache[TreeNodeStream.RebuildEmulator(25567) + pdfTrueTypeFont.ConnectVector + font.Size] = returnValue;
 									}
 								}
 							}
@@ -636,14 +636,14 @@ namespace MivaFen.Win
 							{
 								returnValue = font;
 							}
-							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25578)))
+							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25578) + font.Size))
 							{
-								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25578)] as ToolbarResolver);
+								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25578) + font.Size] as ToolbarResolver);
 							}
 							else
 							{
 								returnValue = new ToolbarResolver(ConditionStack.optionsInstance, font.Size);
-								fontCache[TreeNodeStream.RebuildEmulator(25578)] = returnValue;
+								fontCache[TreeNodeStream.RebuildEmulator(25578) + font.Size] = returnValue;
 							}
 
 							break;
@@ -654,14 +654,14 @@ namespace MivaFen.Win
 							{
 								returnValue = font;
 							}
-							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25623)))
+							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25623) + font.Size))
 							{
-								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25623)] as ToolbarResolver);
+								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25623) + font.Size] as ToolbarResolver);
 							}
 							else
 							{
 								returnValue = new ToolbarResolver(ConditionStack.namesMap, font.Size);
-								fontCache[TreeNodeStream.RebuildEmulator(25623)] = returnValue;
+								fontCache[TreeNodeStream.RebuildEmulator(25623) + font.Size] = returnValue;
 							}
 
 							break;
@@ -672,14 +672,14 @@ namespace MivaFen.Win
 							{
 								returnValue = font;
 							}
-							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25670)))
+							else if (fontCache.ContainsKey(TreeNodeStream.RebuildEmulator(25670) + font.Size))
 							{
-								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25670)] as ToolbarResolver);
+								returnValue = (fontCache[TreeNodeStream.RebuildEmulator(25670) + font.Size] as ToolbarResolver);
 							}
 							else
 							{
 								returnValue = new ToolbarResolver(ConditionStack.generatorCollection, font.Size);
-								fontCache[TreeNodeStream.RebuildEmulator(25670)] = returnValue;
+								fontCache[TreeNodeStream.RebuildEmulator(25670) + font.Size] = returnValue;
 							}
 							break;
 						}
