@@ -31,6 +31,7 @@ namespace MivaFen.Win
         private PdfCosDictionary acroForm;
         private PdfCosDictionaryContainer infoDictionary;
         private PdfXrefEntry[] xrefTable;
+        private HashSet<long> visitedXrefOffsets = new HashSet<long>();
         private List<PdfCosDictionaryContainer> pageContainers;
         private List<long> pageObjectNumbers;
         private int pageCount;
@@ -1876,6 +1877,8 @@ namespace MivaFen.Win
         /// <returns>Success status.</returns>
         internal bool QuoteDeployment(byte[] buffer, long xrefOffset, int diff)
         {
+            if (!visitedXrefOffsets.Add(xrefOffset)) return false;
+
             if (RegisterCondition(buffer, xrefOffset, diff))
             {
                 PdfCosDictionary trailerDict = trailers[trailers.Count - 1];
