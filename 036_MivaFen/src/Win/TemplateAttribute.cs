@@ -54,7 +54,7 @@ namespace MivaFen.Win
         {
             if (wrapperMap.ContainsKey(DiskAttribute.queryHeader) && wrapperMap.ContainsKey(DiskAttribute.uriPosition))
             {
-                AddinDictionary containerElement = wrapperMap[DiskAttribute.lastManager];
+                AddinDictionary containerElement = wrapperMap[DiskAttribute.queryHeader];
                 if (containerElement.FindComponent > handlerHandle.FindTemplate.Length)
                 {
                     return;
@@ -82,7 +82,7 @@ namespace MivaFen.Win
                     }
                 }
 
-                AddinDictionary lenghtContainer = wrapperMap[DiskAttribute.lineHandle];
+                AddinDictionary lenghtContainer = wrapperMap[DiskAttribute.uriPosition];
                 if (lenghtContainer.FindComponent > handlerHandle.FindTemplate.Length)
                 {
                     return;
@@ -683,6 +683,11 @@ namespace MivaFen.Win
                 buffSize = pixOffs * width;
                 destSize = resPixOffs * width;
             }
+            else if (lastPath == ProcessQueue.lastFont || lastPath == ProcessQueue.lastPath)
+            {
+                buffSize = pixOffs * width;
+                destSize = resPixOffs * width;
+            }
 
             byte[] lineBuff = new byte[buffSize];
             byte[] resBuff = new byte[destSize];
@@ -1078,7 +1083,7 @@ namespace MivaFen.Win
             byte[] strmBuff = new byte[1048576];
             byte[] pixBuff = new byte[1048576];
             int dataBytes = 0;
-            byte[] imgData = new byte[90000];
+            byte[] imgData = new byte[5242880];
             MemoryStream imgMemoryStream = new MemoryStream(imgData);
             BitmapTree jbig2ImgStream = new BitmapTree(imgMemoryStream, TreeNodeService.lastFont, RegistryToken.previousNode);
             int buffBytes = 0;
