@@ -256,7 +256,7 @@ namespace MivaFen.Win{
 				{
 						result = lastNewLine + 1;
 				}
-				else if(lastFitted == i || i == len)
+				else if((lastFitted == i && i > 0) || i == len)
 				{
 						result = i;
 				}
