@@ -30,6 +30,13 @@ namespace MivaFen.Win
             Setup();
 
             PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            // A page whose Contents entry is a single stream parses that stream.
+            PdfCosStream singleContent = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            if (contents == null && singleContent != null)
+            {
+                contents = new PdfCosArray();
+                contents.Add(singleContent);
+            }
 
             if (contents != null)
             {
@@ -51,7 +58,7 @@ namespace MivaFen.Win
                 resolver.HandleEndParsing();
             }
 
-            // CleanUp runs even when Contents is not an array, so a page with a single stream
+            // CleanUp runs even when Contents is neither an array nor a stream, so such a page
             // still completes the transform.
             CleanUp();
         }
