@@ -193,9 +193,9 @@ namespace MivaFen.Win
                       if (lookup == null)
                         continue;
 
-                      // Index 0 is the current glyph; higher indices take the rule's input value
+                      // Index 0 is the current glyph; higher indices take the input glyph
                       // at that position.
-                      int targetGlyphId = (glyphId == 0) ? glyphs[i] : subTable.OrderDevice[glyphId - 1];
+                      int targetGlyphId = (glyphId == 0) ? glyphs[i] : glyphs[i + glyphId];
 
                       targetGlyphId = (ushort)lookup.PublishBitmap(targetGlyphId);
                       gidList.Add((ushort)targetGlyphId);
