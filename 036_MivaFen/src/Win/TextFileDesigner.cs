@@ -131,9 +131,9 @@ namespace MivaFen.Win {
         }
       } else if (op == PdfContentStreamOperatorType.BeginText) {
         insideTextObject = true;
-        // Seeds the text matrix from the current CTM, so a text matrix written at the section
-        // start reflects the enclosing transform.
-        gs.Tm = new PdfMatrix(gs.CTM);
+        // Starts the text matrix at identity, since the enclosing transform is already written
+        // separately as part of the state at the section start.
+        gs.Tm = new PdfMatrix();
       } else if (op == PdfContentStreamOperatorType.EndText) {
         insideTextObject = false;
       } else if (op == PdfContentStreamOperatorType.SetTextRendering) {
