@@ -165,7 +165,7 @@ namespace MivaFen.Win
             if (managerCache.ContainsKey(StubDesigner.managerEnabled) && managerCache.ContainsKey(StubDesigner.messageHeader))
             {
                 uint[] offsets;
-                PageStream offsetsEntry = managerCache[StubDesigner.dataLength];
+                PageStream offsetsEntry = managerCache[StubDesigner.managerEnabled];
                 if (offsetsEntry.JoinBuilder > 1 && !FitsInStream(this.previousQuery.AddOutline, offsetsEntry.AddOutline, offsetsEntry.JoinBuilder * 2L))
                 {
                     return;
@@ -193,7 +193,7 @@ namespace MivaFen.Win
                 }
 
                 uint[] counts;
-                PageStream countsEntry = managerCache[StubDesigner.wrapperCount];
+                PageStream countsEntry = managerCache[StubDesigner.messageHeader];
                 if (countsEntry.JoinBuilder > 1 && !FitsInStream(this.previousQuery.AddOutline, countsEntry.AddOutline, countsEntry.JoinBuilder * 2L))
                 {
                     return;
@@ -538,7 +538,7 @@ namespace MivaFen.Win
             {
                 image[PdfNames.BitsPerComponent] = (PdfCosObject)new PdfCosNumber((double)idCache[0]);
             }
-            else if (querySet == Imaging.Tiff.TiffCompression.Group3Fax || querySet == Imaging.Tiff.TiffCompression.Group4Fax)
+            else if (querySet == Imaging.Tiff.TiffCompression.Group3Fax || querySet == Imaging.Tiff.TiffCompression.Group4Fax || querySet == Imaging.Tiff.TiffCompression.CCITT1D)
             {
                 image[PdfNames.BitsPerComponent] = (PdfCosObject)new PdfCosNumber(1);
             }
@@ -819,10 +819,10 @@ namespace MivaFen.Win
                     outOffsetStep = 3;
                     alphaOffset = 1;
                 }
-
-                inOffset = inOffsetStep * width;
-                outOffset = outOffsetStep * width;
             }
+
+            inOffset = inOffsetStep * width;
+            outOffset = outOffsetStep * width;
 
             byte[] inRow = new byte[inOffset];
             byte[] outRow = new byte[outOffset];
@@ -1011,7 +1011,7 @@ namespace MivaFen.Win
                     var inRowCmykMem = new MemoryStream(inCmykRow);
                     var uncompressedCmykMem = new PdfMemoryStream(8388608);
                     var lzwFilter = new LzwFilter(null, true);
-                    int[] predictorRowCmyk = new int[4];
+                    int[] predictorRowCmyk = new int[5];
                     int predictedRowByteIndex = 0;
                     int predictorComponentCount = 0;
                     int planeCount = 0;
@@ -1027,6 +1027,9 @@ namespace MivaFen.Win
                         case CommandSite.managerCache:
                             planeCount = 4;
                             break;
+                        default:
+                            planeCount = 1;
+                            break;
                     }
 
                     if (this.addressHandle != null)
@@ -1039,7 +1042,7 @@ namespace MivaFen.Win
 
                     for (int j = 0; j < outputDisposed.Length; j++)
                     {
-                        predictorRowCmyk[0] = predictorRowCmyk[1] = predictorRowCmyk[2] = predictorRowCmyk[3] = 0;
+                        predictorRowCmyk[0] = predictorRowCmyk[1] = predictorRowCmyk[2] = predictorRowCmyk[3] = predictorRowCmyk[4] = 0;
                         predictedRowByteIndex = 0;
                         predictorComponentCount = 0;
 
@@ -1070,7 +1073,7 @@ namespace MivaFen.Win
 
                                     if (predictorComponentCount == 0)
                                     {
-                                        predictorRowCmyk[0] = predictorRowCmyk[1] = predictorRowCmyk[2] = predictorRowCmyk[3] = 0;
+                                        predictorRowCmyk[0] = predictorRowCmyk[1] = predictorRowCmyk[2] = predictorRowCmyk[3] = predictorRowCmyk[4] = 0;
                                         predictorComponentCount = 0;
                                         predictedRowByteIndex = 0;
                                     }
@@ -1229,7 +1232,7 @@ namespace MivaFen.Win
 
             byte[] inCmykRow = new byte[1024 * 1024];
             byte[] inTmpRow = new byte[1024 * 1024];
-            byte[] cmykRow = new byte[90000];
+            byte[] cmykRow = new byte[5 * 1024 * 1024];
             var cmykMs = new MemoryStream(cmykRow);
             var counjtUp = new AssemblySettings(cmykMs, StubManager.dataSet, BuilderStream.captionInitialized);
             int count = 0;
