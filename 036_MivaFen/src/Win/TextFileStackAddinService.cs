@@ -555,6 +555,9 @@ namespace MivaFen.Win
 							case 8:
 								current = buffer[pixelIndex];
 								break;
+							case 16:
+								current = (buffer[pixelIndex << 1] << 8) | buffer[(pixelIndex << 1) + 1];
+								break;
 						}
 
 						sum = current + currentPixels[j];
@@ -573,6 +576,10 @@ namespace MivaFen.Win
 								break;
 							case 8:
 								decodedRow[pixelIndex] = (byte)decodedComponent;
+								break;
+							case 16:
+								decodedRow[pixelIndex << 1] = (byte)(decodedComponent >> 8);
+								decodedRow[(pixelIndex << 1) + 1] = (byte)decodedComponent;
 								break;
 						}
 
