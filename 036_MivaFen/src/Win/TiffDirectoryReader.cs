@@ -45,10 +45,11 @@ namespace MivaFen.Win
             {
                 throw new TiffDecodeException(string.Format(VectorSiteAddinService.EditPlugin(265356), magic));
             }
+            HashSet<int> visitedOffsets = new HashSet<int>();
             while (true)
             {
                 int directoryOffset = reader.ConnectPane();
-                if (directoryOffset <= 0)
+                if (directoryOffset <= 0 || !visitedOffsets.Add(directoryOffset))
                 {
                     break;
                 }
@@ -128,7 +129,7 @@ namespace MivaFen.Win
                 {
                     offsets[0] = offsetsEntry.FormatConfig;
                 }
-                else
+                else if (!ReadInlineShorts(offsetsEntry, reader, offsets))
                 {
                     reader.EditNetwork.Seek((long)offsetsEntry.FormatConfig, SeekOrigin.Begin);
                     for (int j = 0; j < offsets.Length; j++)
@@ -153,7 +154,7 @@ namespace MivaFen.Win
                 {
                     lengths[0] = lengthsEntry.FormatConfig;
                 }
-                else
+                else if (!ReadInlineShorts(lengthsEntry, reader, lengths))
                 {
                     reader.EditNetwork.Seek((long)lengthsEntry.FormatConfig, SeekOrigin.Begin);
                     for (int k = 0; k < lengths.Length; k++)
@@ -281,6 +282,19 @@ namespace MivaFen.Win
                     }
                 }
             }
+        }
+
+        private static bool ReadInlineShorts(AddinCollectionAddinService entry, DirectorySetAddinService reader, int[] values)
+        {
+            if (values.Length != 2 || entry.ConnectPane != MenuItemSiteAddinService.keywordsCollection)
+            {
+                return false;
+            }
+            int packed = entry.FormatConfig;
+            bool littleEndian = reader is DockingPaneConverterAddinService;
+            values[0] = littleEndian ? (packed & 0xFFFF) : ((packed >> 16) & 0xFFFF);
+            values[1] = littleEndian ? ((packed >> 16) & 0xFFFF) : (packed & 0xFFFF);
+            return true;
         }
 
         private static bool IsCountWithinStream(Stream stream, int count)
