@@ -119,7 +119,7 @@ internal class ToolbarLayout : EditorSet
         {
             var substituted = false;
             var coverageIndex = (childData != null) ? childData.OrderNetwork(nextWrapper[i]) : -1;
-            if (coverageIndex != -1 && coverageIndex < childValues.Length && optionsCache != null)
+            if (coverageIndex != -1 && optionsCache != null)
             {
                 var classIndex = optionsCache.UncheckStream(nextWrapper[i]);
                 if (classIndex != -1 && classIndex < childValues.Length && childValues[classIndex] != null)
@@ -193,7 +193,7 @@ internal class ToolbarLayout : EditorSet
                             {
                                 continue;
                             }
-                            int glyph = (sequenceIndex == 0) ? nextWrapper[i] : rule.RebuildPlugin[sequenceIndex - 1];
+                            int glyph = (sequenceIndex == 0) ? nextWrapper[i] : nextWrapper[i + sequenceIndex];
                             glyph = lookup.DisconnectTeltanex(glyph);
                             output.Add((ushort)glyph);
                         }
