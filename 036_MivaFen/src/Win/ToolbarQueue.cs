@@ -227,7 +227,7 @@ namespace MivaFen.Win
             {
                 int textTag = findIndex[assistant].RemoveFunction;
                 bool longForm = (textTag & 0x20) != 0;
-                Asn1Tag taggedValue = (Asn1Tag)(textTag & 0x1F);
+                Asn1Tag taggedValue = (Asn1Tag)(textTag & ~0x20);
 
                 if (longForm)
                 {
@@ -376,7 +376,7 @@ namespace MivaFen.Win
             }
             else
             {
-                ringer = (uint)d;
+                ringer = findIndex[nextReason];
             }
 
             findCondition = findCondition + 1;
