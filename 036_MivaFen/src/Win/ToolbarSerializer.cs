@@ -236,7 +236,7 @@ namespace MivaFen.Win {
 
         /// <summary>
         /// Widens the limits of every node on the path so the new key falls inside them. The
-        /// strings are changed in place, and the limits array is flagged with NeedsToBeRemoved.
+        /// limit strings are replaced with new ones, and the limits array is flagged with NeedsToBeRemoved.
         /// </summary>
         private void SetIfLongerMinOrMaxValue( List<PdfCosDictionary> path, string key ){
             for( int i=0; i< path.Count; i++ ){
@@ -246,12 +246,12 @@ namespace MivaFen.Win {
                 string max = (lims[1] as PdfCosString).Value;
 
                 if( String.CompareOrdinal( key, min ) < 0 ){
-                    (lims[0] as PdfCosString).Value = key;
+                    lims[0] = new PdfCosString(key);
                     lims.NeedsToBeRemoved = true;
                 }
 
                 if( String.CompareOrdinal( key, max ) > 0 ){
-                    (lims[1] as PdfCosString).Value = key;
+                    lims[1] = new PdfCosString(key);
                     lims.NeedsToBeRemoved = true;
                 }
             }
