@@ -16,6 +16,7 @@ namespace MivaFen.Win
         private PdfBlockStream palette;
         private PdfBlockStream transparency;
         private PdfBlockStream imageData;
+        private bool interlaced;
 
         internal ToolboxLayout()
         {
@@ -136,6 +137,7 @@ namespace MivaFen.Win
                 }
             }
             this.imageData.Position = 0L;
+            this.interlaced = interlaceMethod != 0;
             if (interlaceMethod == 0)
             {
                 if (this.colorType != 2 || !keepCompressed)
@@ -264,7 +266,7 @@ namespace MivaFen.Win
                     break;
             }
             image[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (this.colorType == 2 & keepCompressed)
+            if (this.colorType == 2 & keepCompressed & !this.interlaced)
             {
                 PdfCosDictionary decodeParms = new PdfCosDictionary();
                 decodeParms[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -321,7 +323,7 @@ namespace MivaFen.Win
                         {
                             int highByte = (int)sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8];
                             int lowByte = (int)sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8 + 1];
-                            alphaValue = (byte)((highByte + lowByte) / 2);
+                            alphaValue = (byte)highByte;
                         }
                         alpha.WriteByte(alphaValue);
                         if (alphaValue != 255)
