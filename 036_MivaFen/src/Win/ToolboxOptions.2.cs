@@ -980,7 +980,7 @@ namespace MivaFen.Win
         private bool LoadConnection(string reasonSet, int wrapperSet)
         {
             var NoMoreCodes = false;
-            while (this.reasonCount < this.reasonSet)
+            while (this.reasonCount < this.reasonSet && !NoMoreCodes)
             {
                 PaneOptions runInfo;
                 if (!this.HidePartition(out runInfo, 7))
