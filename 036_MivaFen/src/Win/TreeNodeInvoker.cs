@@ -134,7 +134,7 @@ namespace MivaFen.Win
 					// The rule set is chosen by the input class of the covered glyph, not by its
 					// coverage index.
 					int classIndex = handlerMap.SelectBookmark(versionAvailable[i]);
-					if (classIndex != -1 && classIndex < previousOutput.Length)
+					if (classIndex != -1 && classIndex < previousOutput.Length && previousOutput[classIndex] != null)
 					{
 						foreach (DeploymentDesigner @base in previousOutput[classIndex])
 						{
@@ -182,19 +182,22 @@ namespace MivaFen.Win
 									if (k == @base.ChangeMethod.Length)
 									{
 										int[] rebuildAction = @base.RebuildAction;
-										for (k = 0; k < rebuildAction.Length; k += 2)
+										for (int p = 0; p <= @base.RemoveDeployment.Length; p++)
 										{
-											int sequenceIndex = rebuildAction[k];
-											int lookupIndex = rebuildAction[k + 1];
-											if (sequenceIndex < 0 || sequenceIndex > @base.RemoveDeployment.Length)
-												continue;
-											// Substitution takes glyphs from the rule's class
-											// values, not from the actual input glyphs.
-											int @this = (sequenceIndex == 0) ? versionAvailable[i] : @base.RemoveDeployment[sequenceIndex - 1];
+											// Substitution takes glyphs from the actual input
+											// glyphs, not from the rule's class values.
+											int @this = versionAvailable[i + p];
+											for (k = 0; k < rebuildAction.Length; k += 2)
+											{
+												int sequenceIndex = rebuildAction[k];
+												int lookupIndex = rebuildAction[k + 1];
+												if (sequenceIndex != p)
+													continue;
 
-											CommandManager lookup = FormatIcon.FormatImage.JoinTextFile.ElementAtOrDefault(lookupIndex) as CommandManager;
-											if (lookup != null)
-												@this = (ushort)lookup.ReplaceAspect(@this);
+												CommandManager lookup = FormatIcon.FormatImage.JoinTextFile.ElementAtOrDefault(lookupIndex) as CommandManager;
+												if (lookup != null)
+													@this = (ushort)lookup.ReplaceAspect(@this);
+											}
 
 											result.Add((ushort)@this);
 										}
