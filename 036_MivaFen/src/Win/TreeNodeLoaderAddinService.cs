@@ -301,9 +301,9 @@ namespace MivaFen.Win
                     break;
                 case SeekOrigin.End:
 
-                    // SeekOrigin.End subtracts the offset, so a positive offset moves back from
+                    // SeekOrigin.End adds the offset, so a negative offset moves back from
                     // the end.
-                    versionToken = keywordsCollection - offset;
+                    versionToken = keywordsCollection + offset;
 
                     break;
             }
