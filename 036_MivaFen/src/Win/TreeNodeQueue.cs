@@ -139,6 +139,7 @@ namespace MivaFen.Win
                                 if (j == acti.CloseSymbol.Length)
                                 {
                                     int[] array = acti.AddDialog;
+                                    ushort[] seq = reasonSet.Skip(i).Take(acti.AddXmlFile.Length + 1).ToArray();
                                     for (j = 0; j + 1 < array.Length; j += 2)
                                     {
                                         // calculate sub to use.
@@ -147,13 +148,14 @@ namespace MivaFen.Win
                                         if (p1 < 0 || p1 > acti.AddXmlFile.Length || p2 < 0)
                                             continue;
                                         // get the sub id to use
-                                        int un = (p1 == 0 ? reasonSet[i] : acti.AddXmlFile[p1 - 1]);
+                                        int un = seq[p1];
                                         // substitute
                                         ActivityQueue lookup = IncreaseLine.FreeNode.SaveProject[p2] as ActivityQueue;
                                         if (lookup != null)
                                             un = (ushort)(lookup.AttachConnection(un));
-                                        substitute.Add((ushort)un);
+                                        seq[p1] = (ushort)un;
                                     }
+                                    substitute.AddRange(seq);
 
                                     b = true;
                                     i += (acti.AddXmlFile.Length);
