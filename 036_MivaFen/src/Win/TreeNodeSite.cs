@@ -124,12 +124,12 @@ namespace MivaFen.Win
 			PdfFormattedTextBlock prevTextBlock = null;
 			int tickSize = 0;
 			// Walks the blocks backwards. Right-to-left blocks come out reversed, while each
-			// left-to-right run keeps its original order. Every text block needs at least one
-			// TestPage entry here.
+			// left-to-right run keeps its original order. Text blocks without TestPage
+			// entries are added as they come, like non-text blocks.
 			for (int i = this.previousMessage.Count - 1; i >= 0; i--)
 			{
 				PdfFormattedTextBlock textBlock = this.previousMessage[i] as PdfFormattedTextBlock;
-				if (textBlock != null)
+				if ((textBlock != null) && (textBlock.TestPage.Count > 0))
 				{
 					if (textBlock.TestPage[0].ViewVector == PdfTextDirection.RightToLeft)
 						currentBatch.Add(textBlock);
