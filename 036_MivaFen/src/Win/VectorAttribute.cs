@@ -304,7 +304,7 @@ namespace MivaFen.Win
                             if (state.captionCollection == state.childName)
                                 return 0;
                             else
-                                continue;
+                                return 0;
                         }
                 }
             }
