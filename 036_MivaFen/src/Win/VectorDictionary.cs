@@ -136,9 +136,17 @@ namespace MivaFen.Win
                     break;
 
                 case System.IO.SeekOrigin.End:
-                    // For End, the offset is subtracted from Length, so a positive offset moves
-                    // back from the end.
-                    Position = mLength - offset;
+                    // For End, the offset is added to Length, so a negative offset moves back
+                    // from the end and a zero offset places Position at the end.
+                    if (offset == 0)
+                    {
+                        mPos = mLength;
+                        mBase.Seek(mDelta + mPos, System.IO.SeekOrigin.Begin);
+                    }
+                    else
+                    {
+                        Position = mLength + offset;
+                    }
                     break;
             }
             return Position;
