@@ -236,12 +236,12 @@ namespace MivaFen.Win
 				string maxValue = (limits[1] as PdfCosString).Value;
 				if (string.CompareOrdinal(name, minValue) < 0)
 				{
-					(limits[0] as PdfCosString).Value = name;
+					limits[0] = new PdfCosString(name);
 					limits.ShowClient = true;
 				}
 				if (string.CompareOrdinal(name, maxValue) > 0)
 				{
-					(limits[1] as PdfCosString).Value = name;
+					limits[1] = new PdfCosString(name);
 					limits.ShowClient = true;
 				}
 			}
