@@ -225,6 +225,9 @@ namespace MivaFen.Win
 						{
 							int[] substitutes = markSet.ExitPartition;
 
+							ushort[] span = new ushort[markSet.BatchBuildNetwork.Length + 1];
+							Array.Copy(lastFont, i, span, 0, span.Length);
+
 							j = 0;
 
 							System.Collections.ICollection lookups = DeleteTeltanex.EnableTeltanex.IncreaseForm;
@@ -249,8 +252,10 @@ namespace MivaFen.Win
 								{
 									glyphIndex = lookup.AllocateControl((ushort)(glyphIndex));
 								}
-								results.Add((ushort)(glyphIndex));
+								span[marySetOffset] = (ushort)(glyphIndex);
 							}
+
+							results.AddRange(span);
 
 							substituted = true;
 							// The loop's own increment then moves past the last matched glyph.
@@ -423,6 +428,9 @@ namespace MivaFen.Win
 							{
 								int[] substitutes = markSet.ExitPartition;
 
+								ushort[] span = new ushort[markSet.BatchBuildNetwork.Length + 1];
+								Array.Copy(lastFont, i, span, 0, span.Length);
+
 								j = 0;
 
 								System.Collections.ICollection lookups = DeleteTeltanex.EnableTeltanex.IncreaseForm;
@@ -435,16 +443,18 @@ namespace MivaFen.Win
 									{
 										continue;
 									}
-									// For positions after the first, this emits the stored class
-									// value as a glyph id, not the glyph from the text.
-									int glyphIndex = (k == 0 ? lastFont[i] : markSet.BatchBuildNetwork[k - 1]);
+									// For positions after the first, this takes the glyph from the
+									// text at that position.
+									int glyphIndex = (k == 0 ? lastFont[i] : lastFont[i + k]);
 									TextFileStream lookup = (substituteIndex >= 0 && substituteIndex < lookups.Count) ? (DeleteTeltanex.EnableTeltanex.IncreaseForm[substituteIndex]) as TextFileStream : null;
 									if (lookup != null)
 									{
 										glyphIndex = lookup.AllocateControl((ushort)(glyphIndex));
 									}
-									results.Add((ushort)(glyphIndex));
+									span[k] = (ushort)(glyphIndex);
 								}
+
+								results.AddRange(span);
 
 								substituted = true;
 								i += markSet.BatchBuildNetwork.Length; //skip all next processed glyphs
