@@ -47,9 +47,9 @@ namespace MivaFen.Win {
 			set {
 				if (value != fontFace) {
 					fontFace = value;
-					// The dictionary is rebuilt only when the face really changes; metrics loaded
-					// at construction are not reloaded here.
+					// The dictionary and metrics are rebuilt only when the face really changes.
 					cosFont = ProcessSelection();
+					LoadAction();
 				}
 			}
 		}
@@ -232,8 +232,8 @@ namespace MivaFen.Win {
 			// length.
 			if (lineBreak == i) {
 				result = lineBreak + 1;
-			} else if (lastIndex == i || i == length) {
-				// if no length has been determined, OR if the text is read to the end, the length is simply i
+			} else if ((lastIndex == i && i > 0) || i == length) {
+				// if some characters fit, OR if the text is read to the end, the length is simply i
 				result = i; 
 			} else if (lastIndex == 0) {
 				// use the last recorded space if exists
