@@ -49,7 +49,15 @@ namespace MivaFen.Win
         public static ViewSite AddView(string nextWrapper)
         {
             FileStream streamRcdSrc = new FileStream(nextWrapper, FileMode.Open, FileAccess.Read, FileShare.Read);
-            return AddDomain(nextWrapper, streamRcdSrc);
+            try
+            {
+                return AddDomain(nextWrapper, streamRcdSrc);
+            }
+            catch
+            {
+                streamRcdSrc.Dispose();
+                throw;
+            }
         }
         /// <summary>
         /// With an empty name, ExitIcon never disposes the stream, so it stays open and remains the
