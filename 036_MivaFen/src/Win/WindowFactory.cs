@@ -116,7 +116,10 @@ namespace MivaFen.Win
             switch(urlList)
             {
                 case 1:
-                    result = nodeDisposed + (int)variableInstance;
+                    if(cancelLength != null && cancelLength.ExtractNetwork(nodeDisposed) >= 0)
+                    {
+                        result = nodeDisposed + (int)variableInstance;
+                    }
                     break;
                 case 2:
                     if(cancelLength != null)
