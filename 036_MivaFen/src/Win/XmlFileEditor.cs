@@ -34,7 +34,7 @@ namespace MivaFen.Win
 			// A nested editor starts with the caller's marked-content id. -1 means no id is
 			// active.
 			this.previousVariable = wrapperCount;
-			this.lockPosition = 0;
+			this.lockPosition = (wrapperCount != -1) ? 1 : 0;
 
 			this.fontHandle = new Stack<PdfOptionalContentBase>();
 			this.fontHandle.Push(propStoreHeader);
@@ -925,7 +925,7 @@ namespace MivaFen.Win
 			PdfPathVisualObject fileWorksDirectory = new PdfPathVisualObject(this.contentStreamContainer);
 
 			fileWorksDirectory.PathItems = new PdfPathItemCollection(accessRights);
-			fileWorksDirectory.FillMode = (PdfContentStreamOperatorType.FillEvenOddStroke == lastPath) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
+			fileWorksDirectory.FillMode = ((PdfContentStreamOperatorType.FillEvenOddStroke == lastPath) || (PdfContentStreamOperatorType.CloseFillEvenOddStroke == lastPath)) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
 
 			this.PrintBuilder(lastFont, fileWorksDirectory);
 
