@@ -105,6 +105,7 @@ namespace MivaFen.Win
 				{
 					break;
 				}
+				runs.RemoveAt(0);
 				shapedRuns.RemoveAt(0);
 			}
 		}
@@ -120,6 +121,7 @@ namespace MivaFen.Win
 				{
 					break;
 				}
+				runs.RemoveAt(shapedRuns.Count - 1);
 				shapedRuns.RemoveAt(shapedRuns.Count - 1);
 			}
 		}
