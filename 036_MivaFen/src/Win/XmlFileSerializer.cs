@@ -290,7 +290,7 @@ namespace MivaFen.Win
 				case PdfContentStreamOperatorType.SetStrokeColor:
 					double[] strokeColor = new double[Math.Max(0, Math.Min((int)doubleOperands[0], doubleOperands.Length - 1))];
 					System.Array.Copy(doubleOperands, 1, strokeColor, 0, strokeColor.Length);
-					m_pageContentAnalysis.AnalyzeSetFillColorOperator(strokeColor);
+					m_pageContentAnalysis.AnalyzeSetStrokeColorOperator(strokeColor);
 					break;
 				case PdfContentStreamOperatorType.SetFillColorN:
 					double[] fillColorNumbers = null;
