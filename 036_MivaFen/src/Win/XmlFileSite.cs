@@ -126,6 +126,7 @@ namespace MivaFen.Win
 					return;
 				}
 				shapedRuns.RemoveAt(0);
+				runs.RemoveAt(0);
 			}
 		}
 		internal override void QuotePage(char[] trimChars)
@@ -138,6 +139,7 @@ namespace MivaFen.Win
 					return;
 				}
 				shapedRuns.RemoveAt(shapedRuns.Count - 1);
+				runs.RemoveAt(runs.Count - 1);
 			}
 		}
 		internal override double TestStream(bool includeSpacing)
