@@ -472,7 +472,7 @@ namespace MivaFen.Win
 		internal int ReduceMemory(byte[] dataSet)
 		{
 			int index = 0;
-			int endIndex = 0;
+			int endIndex = dataSet.Length;
 			int level = 1;
 			int octal = 0;
 			int next = 0;
@@ -592,6 +592,22 @@ namespace MivaFen.Win
 						break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (endIndex == dataSet.Length && level > 0 && (next = this.dataSet.ReadByte()) != -1)
+			{
+				if (next == '\\')
+				{
+					this.dataSet.ReadByte();
+				}
+				else if (next == '(')
+				{
+					level++;
+				}
+				else if (next == ')')
+				{
+					level--;
+				}
+			}
 			return endIndex;
 		}
 
@@ -602,7 +618,7 @@ namespace MivaFen.Win
 		internal int JoinBuilder(byte[] dataSet)
 		{
 			int index = 0;
-			int endIndex = 0;
+			int endIndex = dataSet.Length;
 			bool isFirstDigit = false;
 			int value = 0;
 			int next = 0;
@@ -659,6 +675,11 @@ namespace MivaFen.Win
 					default:
 						break;
 				}
+			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			while (endIndex == dataSet.Length && next != -1 && next != '>')
+			{
+				next = this.dataSet.ReadByte();
 			}
 			return endIndex;
 		}
