@@ -106,9 +106,8 @@ namespace MivaFen.Actions
                 }
                 else
                 {
-                    // When F is not a dictionary, only a top-level UF entry is consulted, not a
-                    // plain F string.
-                    fileName = CosAction.GetKeyValueAsString(PdfNames.UF, "");
+                    // When F is not a dictionary, it is read as a plain F string.
+                    fileName = CosAction.GetKeyValueAsString(PdfNames.F, "");
                 }
 
                 return fileName;
