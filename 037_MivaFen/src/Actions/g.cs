@@ -242,7 +242,18 @@ namespace MivaFen.Actions
         /// </summary>
         protected override void SetItem(int index, PdfAction action)
         {
+            PdfAction oldAction = this[index];
             base.SetItem(index, action);
+            int cosIndex = this.cosArray.IndexOf(oldAction.CosAction);
+            if (cosIndex != -1)
+            {
+                this.cosArray.Remove(oldAction.CosAction);
+            }
+            else
+            {
+                cosIndex = index;
+            }
+            this.cosArray.Insert(cosIndex, action.CosAction);
         }
 
         /// <summary>
