@@ -183,7 +183,13 @@ namespace MivaFen.Actions
         {
             get
             {
-                byte[] scriptBytes = (((this.CosAction[PdfNames.JS] as PdfCosStream).DecodedStream) as PdfBlockStream).ToArray();
+                PdfCosStream scriptStream = this.CosAction[PdfNames.JS] as PdfCosStream;
+                if (scriptStream == null)
+                {
+                    return "";
+                }
+
+                byte[] scriptBytes = ((scriptStream.DecodedStream) as PdfBlockStream).ToArray();
                 return TextFileCollection.LoadDisk(scriptBytes, 0, scriptBytes.Length);
             }
             set
@@ -208,6 +214,7 @@ namespace MivaFen.Actions
                 }
                 else
                 {
+                    scriptStream[PdfNames.Filter] = null;
                     scriptStream.InternalStream = new PdfBlockStream();
                     scriptStream.InternalStream.Write(scriptBytes, 0, scriptBytes.Length);
                 }
