@@ -68,9 +68,9 @@ namespace MivaFen.Annotations
             }
             set
             {
-                // The stored name is "3D" followed by the enum member name, so renaming a
-                // Pdf3DAnimationStyle member changes what is written.
-                this.handlerHeader[PdfNames.Subtype] = new PdfCosName("3D" + value.ToString());
+                // The stored name is the Subtype name that the getter maps to the
+                // Pdf3DAnimationStyle member.
+                this.handlerHeader[PdfNames.Subtype] = value == Pdf3DAnimationStyle.Linear ? PdfNames.Linear : (value == Pdf3DAnimationStyle.Oscillating ? PdfNames.Oscillating : PdfNames.None);
             }
         }
         /// <summary>
