@@ -13,8 +13,8 @@ namespace MivaFen.Annotations
 
 		/// <summary>
 		/// Only entries in SA that are dictionaries are wrapped, so a collection index can differ
-		/// from the raw SA index when other entries exist. Add goes through InsertItem, which
-		/// returns early for an item already in SA, so the wrappers are only added to the list.
+		/// from the raw SA index when other entries exist. The wrappers are added to the underlying
+		/// list directly, bypassing InsertItem, so they are not copied into SA again.
 		/// </summary>
 		internal Pdf3DCrossSectionCollection(PdfCosDictionary handlerHeader)
 		{
@@ -28,7 +28,7 @@ namespace MivaFen.Annotations
 					if (dictionary != null)
 					{
 						Pdf3DCrossSection crossSection = new Pdf3DCrossSection(dictionary);
-						Add(crossSection);
+						Items.Add(crossSection);
 					}
 				}
 			}
