@@ -34,7 +34,7 @@ namespace MivaFen.Annotations
                     if (nodeElement != null)
                     {
                         var node = new Pdf3DNode(nodeElement);
-                        Add(node);
+                        Items.Add(node);
                     }
                 }
             }
