@@ -20,9 +20,9 @@ namespace MivaFen.Annotations
         public Pdf3DProjection()
         {
             handlerHeader = new PdfCosDictionaryContainer();            
-            // This is stored as a string, while the Type setter stores a name; the getter reads it
+            // This is stored as a name, as the Type setter stores it; the getter reads it
             // with GetNameValue.
-            handlerHeader[PdfNames.Subtype] = new PdfCosString("P");
+            handlerHeader[PdfNames.Subtype] = new PdfCosName("P");
             handlerHeader[PdfNames.CS] = new PdfCosName("Automatic");
             // The default field of view is 90 degrees.
             handlerHeader[PdfNames.FOV] = new PdfCosNumber(90);
