@@ -686,9 +686,19 @@ namespace MivaFen.Annotations
 					//Need to check if the page already has the appearance generated from annotations
 					PdfCosStream contentStream = null;
 					bool newStreamNeeded = true;
-					// The page contents must be an array here; the loop reads its length without
-					// checking for null.
+					// A single contents stream, or no contents at all, is turned into an array
+					// before the loop reads its length.
 					PdfCosArray contentsArray = Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+					if (contentsArray == null)
+					{
+						PdfCosObject existingContents = Page.ContentStreamContainer[PdfNames.Contents];
+						contentsArray = new PdfCosArray();
+						if (existingContents != null)
+						{
+							contentsArray.Add(existingContents);
+						}
+						Page.ContentStreamContainer[PdfNames.Contents] = contentsArray;
+					}
 					for (int i = 0; i < contentsArray.Length; i++)
 					{
 						PdfCosStream pdfCosStreamTemp = contentsArray[i] as PdfCosStream;
