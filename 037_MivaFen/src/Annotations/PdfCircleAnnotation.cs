@@ -197,7 +197,7 @@ namespace MivaFen.Annotations
 			const string fillStrokeCommand = "B";
 			string[] outlineOpDictionary = { "", strokeCommand, fillCommand, fillStrokeCommand };
 			// Painting operator index: 0 none, 1 stroke, 2 fill, 3 fill and stroke; the stroke
-			// colour sets 2 and a fill adds 1.
+			// colour sets 1 and a fill adds 2.
 			int psc = 0;
 
 			double borderWidth = 0;
@@ -216,14 +216,14 @@ namespace MivaFen.Annotations
 			{
 				var weights = bordersColor.ToggleAspect(this.doubleBuffer, 0);
 				PackageInvoker.ConnectTemplate(form.InternalStream, this.doubleBuffer, 0, weights, true);
-				psc = 2;
+				psc = 1;
 			}
 
 			if (this.InteriorColor != null)
 			{
 				var filters = this.InteriorColor.ToggleAspect(this.doubleBuffer, 0);
 				PackageInvoker.ConnectTemplate(form.InternalStream, this.doubleBuffer, 0, filters, false);
-				psc++;
+				psc += 2;
 			}
 
 
@@ -353,9 +353,9 @@ namespace MivaFen.Annotations
 
 			if (node.Attributes.TryGetValue(names.GetName("dashes"), out attr))
 			{
-				// Dashes are split on commas here, while writing uses spaces; a value that does
+				// Dashes are split on commas or spaces here; a value that does
 				// not parse becomes 0.
-				var attrs = attr.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				var attrs = attr.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				double[] weights = new double[attrs.Length];
 				for (int i = 0; i < attrs.Length; i++)
 				{
