@@ -247,9 +247,9 @@ namespace MivaFen.Annotations
         {
             base.SplitPartition(handlerHeader, timerID);
             string intentAttr;
-            // An IT attribute that is present but not numeric parses as 0 and then clamps to light
+            // An intensity attribute that is present but not numeric parses as 0 and then clamps to light
             // (1). When the attribute is absent, the stored value is kept.
-            if (handlerHeader.Attributes.TryGetValue(timerID.GetName("IT"), out intentAttr))
+            if (handlerHeader.Attributes.TryGetValue(timerID.GetName("intensity"), out intentAttr))
             {
                 int i;
                 bool f = Int32.TryParse(intentAttr, NumberStyles.Integer, CultureInfo.InvariantCulture, out i);
@@ -261,7 +261,8 @@ namespace MivaFen.Annotations
         {
             base.WriteXFDFAttributes(xtw);
             // The setter clamps only when a value is set, so a stored -1 is written out unchanged.
-            xtw.WriteAttributeString("IT", Intensity.ToString());
+            xtw.WriteAttributeString("intensity", Intensity.ToString());
+            xtw.WriteAttributeString("IT", "PolygonCloud");
             xtw.WriteAttributeString("measurement", "cloudy");
             xtw.WriteAttributeString("subject", "PolygonCloud");
         }
