@@ -477,7 +477,7 @@ namespace MivaFen.Annotations
             // A missing payload is written with a fixed fallback size value rather than leaving
             // the attribute out.
             xtw.WriteAttributeString(MemoryInfo.BatchBuildMethod(615213), (pdfData != null) ? pdfData.Length.ToString() : MemoryInfo.BatchBuildMethod(33281));
-            if (_fileSpecification.ConnectPath.AttachEmulator != null)
+            if (_fileSpecification != null && _fileSpecification.ConnectPath != null && _fileSpecification.ConnectPath.AttachEmulator != null)
             {
                 var dateTime = _fileSpecification.ConnectPath.AttachEmulator.ConnectPath;
                 // Dates equal to DateTime.MinValue are treated as unset and are not written.
@@ -505,7 +505,7 @@ namespace MivaFen.Annotations
             xtw.WriteStartElement(MemoryInfo.BatchBuildMethod(84758));
             xtw.WriteAttributeString(MemoryInfo.BatchBuildMethod(615281), MemoryInfo.BatchBuildMethod(487367));
             xtw.WriteAttributeString(MemoryInfo.BatchBuildMethod(615290), MemoryInfo.BatchBuildMethod(615307));
-            if (_fileSpecification.ConnectPath.AttachEmulator != null)
+            if (_fileSpecification != null && _fileSpecification.ConnectPath != null && _fileSpecification.ConnectPath.AttachEmulator != null)
             {
                 // The raw stream bytes are exported as stored, so they may still be compressed.
                 // The filter names are written alongside so the data can be decoded on import.
