@@ -164,6 +164,11 @@ namespace MivaFen.Annotations
                 double offsetX = value.Left - base.VisualRectangle.Left;
                 double offsetY = value.Top - base.VisualRectangle.Top;
                 PdfPoint[][] points = this.Points;
+                if (points == null)
+                {
+                    base.VisualRectangle = value;
+                    return;
+                }
                 for (int i = 0; i < points.Length; i++)
                 {
                     for (int k = 0; k < points[i].Length; k++)
@@ -385,10 +390,10 @@ namespace MivaFen.Annotations
             double[] matrix = PathManager.GenerateIcon(bBox, rotation);
             apStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-            double borderWidth = ink.Width;            
+            double borderWidth = ink != null ? ink.Width : 0;            
             // Without a color, or with a width of zero or less, no strokes are painted. An empty
             // appearance is still written, so the old one is always replaced.
-            if (ink.Color != null && borderWidth > 0)
+            if (ink != null && ink.Color != null && borderWidth > 0)
             {
                 int c = ink.Color.ToggleAspect(doubleBuffer, 0);
                 PackageInvoker.ConnectTemplate(apStream.InternalStream, doubleBuffer, 0, c, true);
@@ -436,9 +441,8 @@ namespace MivaFen.Annotations
                                 }
 
                                 // Each later x,y pair continues the path from the first. A
-                                // trailing odd number would make k + 1 go past the end of the
-                                // array.
-                                for (int k = 2; k < line.Length; k += 2)
+                                // trailing odd number is skipped.
+                                for (int k = 2; k + 1 < line.Length; k += 2)
                                 {
                                     double x = line[k] - r.LLX;
                                     double y = line[k + 1] - r.LLY;
