@@ -40,8 +40,8 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
-        /// The border object is created only when the dictionary has a BS entry or a colour entry.
-        /// Otherwise it stays null.
+        /// The border object is created from the BS entry when the dictionary has one.
+        /// Otherwise a default border is created.
         /// </summary>
         internal PdfLineAnnotation(PdfCosDictionary dictionary)
             : base(dictionary)
@@ -51,6 +51,11 @@ namespace MivaFen.Annotations
             if(bs != null || dictionary[PdfNames.C] != null)
             {
                 border = bs != null ? new PdfAnnotationBorder(bs) : new PdfAnnotationBorder();
+                border.Annotation = this;
+            }
+            else
+            {
+                border = new PdfAnnotationBorder();
                 border.Annotation = this;
             }
         }
@@ -183,7 +188,7 @@ namespace MivaFen.Annotations
                         le.Add(new PdfCosName("None"));
                         InternalDictionary[PdfNames.LE] = le;
                     }
-                    le[0] = new PdfCosName("/" + value.ToString());
+                    le[0] = new PdfCosName(value.ToString());
                     UpdateAppearance(true);
                 }
             }
@@ -232,7 +237,7 @@ namespace MivaFen.Annotations
                         le.Add(new PdfCosName("None"));
                         InternalDictionary[PdfNames.LE] = le;
                     }
-                    le[1] = new PdfCosName("/" + value.ToString());
+                    le[1] = new PdfCosName(value.ToString());
                     UpdateAppearance(true);
                 }
             }
@@ -510,8 +515,8 @@ namespace MivaFen.Annotations
                 height = ret.Width;
                 double smallestScale = ret.Width / width;
                 double largestScale = ret.Height / height;
-                ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[]{ largestScale, 0.0, 0.0, smallestScale });
-                ContentStreamWriter.WriteText(appearanceStream.InternalStream, "\n");
+                ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[]{ largestScale, 0.0, 0.0, smallestScale, 0.0, 0.0 });
+                ContentStreamWriter.WriteText(appearanceStream.InternalStream, " cm\n");
             }
             double[] rectangle = new double[]{ 0.0, 0.0, width, height };
             appearanceStream[PdfNames.BBox] = new PdfCosArray(rectangle);
@@ -559,7 +564,7 @@ namespace MivaFen.Annotations
                     ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[]{ p1.X, p1.Y });
                     ContentStreamWriter.WriteText(appearanceStream.InternalStream, " m\n");
                     ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[]{ p2.X, p2.Y });
-                    ContentStreamWriter.WriteText(appearanceStream.InternalStream, " l\n" + letter[i] + "Q");
+                    ContentStreamWriter.WriteText(appearanceStream.InternalStream, " l\n" + letter[i]);
                 }
             }
             
