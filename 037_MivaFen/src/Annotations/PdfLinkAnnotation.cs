@@ -695,10 +695,26 @@ namespace MivaFen.Annotations
 					if (element.ChildNodes[i].ChildNodes.Count > 0)
 					{
 						PdfCosObject destNode = ReadXfdfDestination(element.ChildNodes[i].ChildNodes[0], cache);
-						// Dest is written straight into the dictionary, so the cached destination
-						// field and any action stay as they are. A later Action child clears Dest
-						// through the setter.
+						// Dest is written straight into the dictionary and the cached destination
+						// field is rebuilt from it, so any action stays as it is. A later Action
+						// child clears Dest through the setter.
 						SearchConnection[PdfNames.Dest] = destNode;
+						PdfCosArray destNodeArray = destNode as PdfCosArray;
+						destination = null;
+						if (destNodeArray != null)
+						{
+							destination = (destNodeArray[0] is PdfCosNumber) ? (PdfDestination)new PdfPageNumberDestination(destNodeArray) : new PdfPageDirectDestination(destNodeArray);
+						}
+						else if (destNode is PdfCosString)
+						{
+							destination = new PdfNamedDestination();
+							(destination as PdfNamedDestination).CheckBuilder = destNode as PdfCosString;
+						}
+						else if (destNode is PdfCosName)
+						{
+							destination = new PdfNamedDestination();
+							(destination as PdfNamedDestination).CheckBuilder = destNode as PdfCosName;
+						}
 					}
 				}
 
@@ -834,6 +850,10 @@ namespace MivaFen.Annotations
 					if (aType.ChildNodes.Count > 0)
 					{
 						XmlNode destNodeGoTo = aType.ChildNodes[0];
+						if ((destNodeGoTo.Name.Value == MemoryInfo.BatchBuildMethod(623503)) && (destNodeGoTo.ChildNodes.Count > 0)) // Destination
+						{
+							destNodeGoTo = destNodeGoTo.ChildNodes[0];
+						}
 						PdfCosObject destination = ReadXfdfDestination(destNodeGoTo, cache);
 
 						pdfAction.CosAction[PdfNames.Dest] = destination;
@@ -849,7 +869,7 @@ namespace MivaFen.Annotations
 					{
 						if (aType.ChildNodes[i].Name.Value == MemoryInfo.BatchBuildMethod(623503)) // Destination
 						{
-							PdfCosObject act = ReadXfdfDestination(aType.ChildNodes[i], cache);
+							PdfCosObject act = (aType.ChildNodes[i].ChildNodes.Count > 0) ? ReadXfdfDestination(aType.ChildNodes[i].ChildNodes[0], cache) : null;
 							pdfAction.CosAction[PdfNames.Dest] = act;
 						}
 
