@@ -424,8 +424,8 @@ namespace MivaFen.Annotations
                 height = aSConnection.Width;
                 double xScale = aSConnection.Width / width;
                 double yScale = aSConnection.Height / height;
-                PackageInvoker.GenerateIcon(formxna.InternalStream, new[] { yScale, 0, 0, xScale });
-                PackageInvoker.BatchBuildMethod(formxna.InternalStream, "\n");
+                PackageInvoker.GenerateIcon(formxna.InternalStream, new[] { yScale, 0, 0, xScale, 0, 0 });
+                PackageInvoker.BatchBuildMethod(formxna.InternalStream, " cm\n");
             }
 
             double[] bboxArray = new double[] { 0, 0, width, height };
@@ -437,7 +437,7 @@ namespace MivaFen.Annotations
 
             // Painting operators are indexed by what is drawn: 0 paints nothing, 1 fills only, 2
             // strokes only, and 3 fills and strokes.
-            string[] cmdArray = new string[] { string.Empty, "f* ", "B* ", "S " };
+            string[] cmdArray = new string[] { string.Empty, "f* ", "S ", "B* " };
             int insertPosition = 0;
 
             double borderWidth = 0;
