@@ -63,9 +63,9 @@ namespace MivaFen.Annotations
                     content.Dictionary[PdfNames.Configurations] = array;
                 }
                 base.InsertItem(index, newItem);
-                // The dictionary is always appended, whatever the index, so the array order can
-                // differ from the collection order after an insert in the middle.
-                array.Add(newItem.Dictionary);
+                // The dictionary is inserted at the same index as in the collection, so the array
+                // order follows the collection order.
+                array.Insert(index, newItem.Dictionary);
             }
         }
 
