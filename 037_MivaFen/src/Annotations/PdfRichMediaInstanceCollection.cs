@@ -60,9 +60,8 @@ namespace MivaFen.Annotations
                     configuration.Dictionary[PdfNames.Instances] = array;
                 }
                 base.InsertItem(index, newItem);
-                // The value is always appended, whatever the index, so the array order can differ
-                // from the collection order after an insert in the middle.
-                array.Add(newItem.AttachEmulator);
+                // The value is placed at the same index in the array as in the collection.
+                array.Insert(index, newItem.AttachEmulator);
             }
         }
 
