@@ -527,6 +527,7 @@ namespace MivaFen.Annotations
 					SoundEncoding = PdfSoundAnnotationDataEncoding.ALaw;
 					break;
 				case "muLaw":
+				case "MuLaw":
 					SoundEncoding = PdfSoundAnnotationDataEncoding.MuLaw;
 					break;
 				case "Signed":
