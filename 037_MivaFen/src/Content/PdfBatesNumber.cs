@@ -218,6 +218,7 @@ namespace MivaFen.Content
 
                                 kids.Insert(start, stream);
 
+                                i = start;
                                 start = -1;
                                 block.SetLength(0);
                             }
@@ -239,6 +240,25 @@ namespace MivaFen.Content
                             }
                         }
                     }
+                }
+
+                if (block.Position > 0)
+                {
+                    block.Position = 0;
+                    parser.AddAssembly = new PdfBlockStream();
+                    parser.ParseContent(block, true, true, registers);
+                    parser.AddAssembly.Position = 0;
+
+                    PdfCosStream merged = new PdfCosStream();
+                    merged[PdfNames.Filter] = PdfNames.FlateDecode;
+                    merged.InternalStream = Filter.SelectAssistant(parser.AddAssembly);
+
+                    for (; length > 0; length--)
+                    {
+                        kids.RemoveAt(start);
+                    }
+
+                    kids.Insert(start, merged);
                 }
             }
         }
