@@ -875,13 +875,27 @@ public class PdfContentExtractor
             searchText = searchText.ToLower();
         }
 
+        List<int> positionMap = null;
         if ((searchOptions & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
         {
             // Compatibility decomposition splits accented letters into base and mark so the
             // pattern can strip the marks.
-            pageText = pageText.Normalize(NormalizationForm.FormKD);
             var accents = new Regex(MemoryInfo.BatchBuildMethod(611185), RegexOptions.IgnoreCase);
-            pageText = accents.Replace(pageText, "");
+            searchText = accents.Replace(searchText.Normalize(NormalizationForm.FormKD), "");
+            // Page text is stripped one character at a time so that each stripped position maps
+            // back to its offset in the original page text.
+            var stripped = new StringBuilder();
+            positionMap = new List<int>();
+            for (int i = 0; i < pageText.Length; )
+            {
+                int length = char.IsHighSurrogate(pageText[i]) && i + 1 < pageText.Length ? 2 : 1;
+                string part = accents.Replace(pageText.Substring(i, length).Normalize(NormalizationForm.FormKD), "");
+                stripped.Append(part);
+                for (int k = 0; k < part.Length; k++)
+                    positionMap.Add(i);
+                i += length;
+            }
+            pageText = stripped.ToString();
         }
 
         bool wholeWord = (searchOptions & PdfTextSearchOptions.WholeWordSearch) == PdfTextSearchOptions.WholeWordSearch;
@@ -904,7 +918,7 @@ public class PdfContentExtractor
                 // The search text is stored, not the page substring, so results carry the
                 // normalized query.
                 matchTexts.Add(searchText);
-                matchPositions.Add(position);
+                matchPositions.Add(positionMap == null ? position : positionMap[position]);
             }
 
             // Searching resumes after the match end, so matches never overlap.
