@@ -101,23 +101,22 @@ namespace MivaFen.Content
                         friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 11, 11);
                     }
 
-                    // Only 5 characters are removed here although the matched suffix is longer, so
-                    // part of the suffix stays in the name.
-                    if (friendlyFontName.EndsWith("BoldOblique"))
+                    // The whole matched suffix is removed here.
+                    if (friendlyFontName.EndsWith("BoldOblique") || friendlyFontName.EndsWith("ObliqueBold"))
                     {
                         boldWaitForCorrection = true;
-                        friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 5, 5);
+                        italicWaitForCorrection = true;
+                        friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 11, 11);
                     }
 
-                    // Both this check and the next test the same suffix, so after this one strips
-                    // characters the next one sees a shorter name.
-                    if (friendlyFontName.EndsWith("ObliqueBold"))
+                    // Each of the next two checks strips its own matched suffix.
+                    if (friendlyFontName.EndsWith("Underline"))
                     {
                         underlineWaitForCorrection = true;
                         friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 9, 9);
                     }
 
-                    if (friendlyFontName.EndsWith("ObliqueBold"))
+                    if (friendlyFontName.EndsWith("Oblique"))
                     {
                         italicWaitForCorrection = true;
                         friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 7, 7);
@@ -133,12 +132,11 @@ namespace MivaFen.Content
                         friendlyFontName = friendlyFontName.Remove(friendlyFontName.Length - 2, 2);
                     }
 
-                    // Removes exactly three characters starting at the first dash, so a dash
-                    // closer than three characters to the end throws ArgumentOutOfRangeException.
+                    // Removes everything from the first dash to the end of the name.
                     int dashIndex = friendlyFontName.IndexOf("-");
                     if (dashIndex != -1)
                     {
-                        friendlyFontName = friendlyFontName.Remove(dashIndex, 3);
+                        friendlyFontName = friendlyFontName.Remove(dashIndex);
                     }
 
                     // Style tags are appended in the fixed order Bold, Underline, Italic.
