@@ -526,7 +526,7 @@ namespace MivaFen.Content
 				// information but lose it in the output.
 				if (m_colorSpace != null && flag)
 				{
-					if (m_colorSpace.Type == PdfColorSpaceType.Rgb || m_colorSpace.Type == PdfColorSpaceType.CalRgb)
+					if (pdfColorSpaceType == PdfColorSpaceType.Rgb || pdfColorSpaceType == PdfColorSpaceType.CalRgb)
 					{
 						byte[] array4 = new byte[4];
 						// Rewinds the source so the alpha pass reads the pixels from the start.
@@ -564,7 +564,7 @@ namespace MivaFen.Content
 				}
 				else
 				{
-					pngEncoder.ColorSpaceType = m_colorSpace.Type;
+					pngEncoder.ColorSpaceType = pdfColorSpaceType;
 					if (m_colorSpace.Type == PdfColorSpaceType.Indexed)
 					{
 						(m_colorSpace as PdfIndexedColorSpace).Init();
@@ -689,7 +689,7 @@ namespace MivaFen.Content
 				Array.Clear(strip, 0, strip.Length);
 				return;
 			}
-			switch (m_bitsPerComponent)
+			switch ((m_isImageMask || m_colorSpace == null) ? 1 : m_bitsPerComponent * m_colorSpace.ColorComponentCount)
 			{
 			case 1:
 			{
@@ -816,7 +816,7 @@ namespace MivaFen.Content
 			// The first byte gets a partial mask for the bits between the start offset and the end
 			// of the span, or the end of the byte if that comes first.
 			int num4 = Math.Min(num, 8 - num3);
-			int num5 = 255 >> num3;
+			int num5 = 255 >> (8 - num4);
 			num5 <<= 8 - (num3 + num4);
 			if (m_clip_rval == 0)
 			{
@@ -832,9 +832,9 @@ namespace MivaFen.Content
 			num -= num4;
 			while (num >= 8)
 			{
-				// Full bytes in the middle are set to the raw fill value. This is correct for
-				// 1-bit data because the value is always 0 or 255.
-				pdfImageStream.Strips[0][num2] = m_clip_rval;
+				// Full bytes in the middle are set to all zeros or all ones, matching the test
+				// used for the partial bytes.
+				pdfImageStream.Strips[0][num2] = (byte)((m_clip_rval == 0) ? 0 : 255);
 				num2++;
 				num -= 8;
 			}
@@ -863,10 +863,10 @@ namespace MivaFen.Content
 			int num2 = (m_width + 3) / 4 * line + fromCol / 4;
 			int num3 = 2 * (fromCol % 4);
 			byte b = pdfImageStream.Strips[0][num2];
-			// Here num3 counts bits while num and num4 count pixels. As a result, the masks work
-			// in pixel units even though each pixel is 2 bits wide.
-			int num4 = Math.Min(num, 8 - num3);
-			int num5 = 255 >> num3;
+			// Here num3 and num4 count bits while num counts pixels, each pixel being 2 bits
+			// wide.
+			int num4 = Math.Min(2 * num, 8 - num3);
+			int num5 = 255 >> (8 - num4);
 			num5 <<= 8 - (num3 + num4);
 			if (m_clip_rval == 0)
 			{
@@ -879,7 +879,7 @@ namespace MivaFen.Content
 			}
 			pdfImageStream.Strips[0][num2] = b;
 			num2++;
-			num -= num4;
+			num -= num4 / 2;
 			while (num >= 4)
 			{
 				pdfImageStream.Strips[0][num2] = m_clip_rval;
@@ -889,7 +889,7 @@ namespace MivaFen.Content
 			if (num > 0)
 			{
 				b = pdfImageStream.Strips[0][num2];
-				num5 = 255 << 8 - num;
+				num5 = 255 << 8 - 2 * num;
 				if (m_clip_rval == 0)
 				{
 					num5 = ~num5;
@@ -910,7 +910,7 @@ namespace MivaFen.Content
 			int num2 = (m_width + 1) / 2 * line + fromCol / 2;
 			int num3 = 4 * (fromCol % 2);
 			byte b = pdfImageStream.Strips[0][num2];
-			int num4 = Math.Min(num, 8 - num3);
+			int num4 = Math.Min(4 * num, 8 - num3);
 			int num5 = 255 >> num3;
 			num5 <<= 8 - (num3 + num4);
 			if (m_clip_rval == 0)
@@ -924,7 +924,7 @@ namespace MivaFen.Content
 			}
 			pdfImageStream.Strips[0][num2] = b;
 			num2++;
-			num -= num4;
+			num -= num4 / 4;
 			while (num >= 2)
 			{
 				pdfImageStream.Strips[0][num2] = m_clip_rval;
@@ -934,7 +934,7 @@ namespace MivaFen.Content
 			if (num > 0)
 			{
 				b = pdfImageStream.Strips[0][num2];
-				num5 = 255 << 8 - num;
+				num5 = 255 << 8 - 4 * num;
 				if (m_clip_rval == 0)
 				{
 					num5 = ~num5;
