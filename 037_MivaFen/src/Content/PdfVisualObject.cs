@@ -119,15 +119,15 @@ namespace MivaFen.Content
         {
           PdfContentStreamContainer container = owner;
 
-          // Climb to the root container; this assumes the root is a PdfPage, and any other root
-          // gives a null page and a NullReferenceException.
+          // Climb to the root container; any root other than a PdfPage gives a null page and no
+          // structure element.
           while (container.ChangeServer != null)
           {
             container = container.ChangeServer;
           }
 
           PdfPage page = container as PdfPage;
-          PdfStructureTree structureTree = page.Document.StructureTree;
+          PdfStructureTree structureTree = (page != null) ? page.Document.StructureTree : null;
 
           if (structureTree != null)
           {
