@@ -65,11 +65,11 @@ namespace MivaFen.Core
         {
             get
             {
-                // False after ByteAlign or end of stream even when the stream still has unread
-                // bytes.
+                // True while buffered bits remain or the stream still has unread bytes.
                 return 
-                    this.bitsAvailable != 0 &&
-                    this.accumValue != -1;
+                    (this.bitsAvailable != 0 &&
+                    this.accumValue != -1) ||
+                    this.stream.Position != this.stream.Length;
             }
         }
 
