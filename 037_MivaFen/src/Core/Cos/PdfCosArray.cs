@@ -287,7 +287,11 @@ namespace MivaFen.Core.Cos
         /// <summary>
         ///     Clears array.
         /// </summary>
-        public void Clear() => elements.Clear();
+        public void Clear()
+        {
+            elements.Clear();
+            isModified = true;
+        }
 
         /// <summary>
         ///     Removes element at <paramref name="index" />.
