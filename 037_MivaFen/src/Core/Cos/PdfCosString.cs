@@ -2,6 +2,7 @@ using MivaFen.Wpf;
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 
 namespace MivaFen.Core.Cos {
   public class PdfCosString : PdfCosObject {
@@ -112,15 +113,15 @@ namespace MivaFen.Core.Cos {
     protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch) {
       PdfCosString pdfString = objectToMatch as PdfCosString;
       if (pdfString == null) return false;
-      // Compares text values only, so two strings that hold only binary values both have null text
-      // and count as equal.
-      return (pdfString.Value == this.Value);
+      // Compares both the text values and the binary values.
+      return (pdfString.Value == this.Value) && (pdfString.binaryValue == this.binaryValue
+        || (pdfString.binaryValue != null && this.binaryValue != null && pdfString.binaryValue.SequenceEqual(this.binaryValue)));
     }
     /// <summary>
-    /// The copy carries the text value only, not the binary value.
+    /// The copy carries both the text value and the binary value.
     /// </summary>
     internal override PdfCosObject ChangeServer() {
-      return new PdfCosString(this.value);
+      return new PdfCosString(this.value) { binaryValue = this.binaryValue == null ? null : (byte[])this.binaryValue.Clone() };
     }
     #endregion
 
