@@ -843,6 +843,10 @@ namespace MivaFen.Core.Filters
             while (moreRows)
             {
                 filterType = input.ReadByte();
+                if (filterType < 0)
+                {
+                    break;
+                }
                 int read = input.Read(buffer, 0, rowSize);
 
                 switch (filterType)
