@@ -1527,9 +1527,9 @@ public class PdfFile
 
             if (this.m_encrypt != null)
             {
-                // Encrypt is numbered right after Info. Slot 2 only matches when Info is also
-                // present.
-                m_newXref[2].ReferencedObject = this.m_encrypt;
+                // Encrypt is numbered right after Info, or first when Info is absent, so its
+                // assigned number picks the slot.
+                m_newXref[this.m_encrypt.TestDisk].ReferencedObject = this.m_encrypt;
             }
 
             ee = linkedObjects.GetEnumerator();
