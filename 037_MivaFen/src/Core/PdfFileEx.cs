@@ -48,8 +48,8 @@ namespace MivaFen.Core
         public void FlattenFormFields()
         {
 
-            // Stays false for later pages once any page already carries a marked stream, so q/Q
-            // wrapping is only added on a first flatten.
+            // Reset for each page and set false when that page already carries a marked stream,
+            // so q/Q wrapping is only added on a first flatten.
             bool addWrapper = true;
 
             int pageCount = this.PageCount;
@@ -57,6 +57,7 @@ namespace MivaFen.Core
             for (int i = 0; i < pageCount; i++)
             {
                 PdfCosStream flattenedStream = (PdfCosStream)null;
+                addWrapper = true;
 
                 PdfCosDictionary pageDictionary = CopyDevice.BuildActivator(i);
                 PdfCosArray contents = (pageDictionary[PdfNames.Contents] as PdfCosArray);
@@ -66,7 +67,8 @@ namespace MivaFen.Core
                 if (contents == null)
                 {
                     contents = new PdfCosArray();
-                    contents.Add(pageDictionary[PdfNames.Contents]);
+                    if (pageDictionary[PdfNames.Contents] != null)
+                        contents.Add(pageDictionary[PdfNames.Contents]);
                 }
 
                 for (int j = 0; j < contents.Length; j++)
@@ -320,8 +322,9 @@ namespace MivaFen.Core
                 PdfCosDictionaryContainer partialDictionaryContainer =
                     field.Widgets[widgetIndex].CosDictionary[PdfNames.P] as PdfCosDictionaryContainer;
 
-                // Throws if the widget has no P entry or it is not a dictionary container.
-                pageNumber= CopyDevice.RemoveContext(partialDictionaryContainer.OriginalObjectNumber);
+                // Stays -1 if the widget has no P entry or it is not a dictionary container.
+                if (partialDictionaryContainer != null)
+                    pageNumber= CopyDevice.RemoveContext(partialDictionaryContainer.OriginalObjectNumber);
 
             }
             return pageNumber;
