@@ -801,11 +801,11 @@ namespace MivaFen.Core.Security
 
             PdfStandardSecurityHandler securityHandler = BatchBuildDomain(encryptDictionary, documentIdentifier, password, out ownerValue, out userValue, out ownerEncryptionValue, out userEncryptionValue, out permissionsValue);
 
-            bool validationResult = securityHandler.TestDisk(ownerValue, userValue);
+            bool validationResult = securityHandler.TestDisk(userValue, ownerValue);
 
 			if (!validationResult)
 			{
-                if (!securityHandler.AttachAssembly(ownerValue, userValue))
+                if (!securityHandler.AttachAssembly(userValue, ownerValue))
                 {
                     throw new PdfInvalidPasswordException("EME1009");
                 }
