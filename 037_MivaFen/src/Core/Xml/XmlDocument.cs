@@ -131,11 +131,11 @@ namespace MivaFen.Core.Xml
                             string stelm = "";
                             for (int j = 0; j < st.Length; j++)
                             {
-                                string[] v = st[j].Split(new char[] { ':' });
+                                string[] v = st[j].Split(new char[] { ':' }, 2);
                                 stelm = v[0].Trim();
-                                if (stelm != "")
+                                if (stelm != "" && v.Length > 1)
                                 {
-                                    // A declaration without a colon makes v[1] throw; a repeated
+                                    // A declaration without a colon is skipped; a repeated
                                     // selector replaces the earlier rule set instead of merging.
                                     styleElms[stelm] = v[1].Trim();
                                 }
@@ -195,9 +195,9 @@ namespace MivaFen.Core.Xml
                             string stelm = "";
                             for (int j = 0; j < st.Length; j++)
                             {
-                                string[] v = st[j].Split(new char[] { ':' });
+                                string[] v = st[j].Split(new char[] { ':' }, 2);
                                 stelm = v[0].Trim();
-                                if (stelm != "")
+                                if (stelm != "" && v.Length > 1)
                                 {
                                     styleElms[stelm] = v[1].Trim();
                                 }
