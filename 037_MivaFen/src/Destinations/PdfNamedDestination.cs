@@ -21,9 +21,9 @@ namespace MivaFen.Destinations
             // A named destination has no explicit array of its own; its target is held in the
             // names dictionary under /D.
             ConnectPath = null;
-            // The default name comes from the current tick count, so two instances created in the
-            // same tick get the same name.
-            name = new PdfCosString(DateTime.Now.Ticks.ToString());
+            // The default name is a newly generated unique identifier, so each instance gets its
+            // own name.
+            name = new PdfCosString(Guid.NewGuid().ToString("N"));
             namesDestination = new PdfCosDictionaryContainer(); 
             type = PdfDestinationType.NamedDestination;
         }
