@@ -169,11 +169,11 @@ namespace MivaFen.Destinations
                 // An unnamed item gets a name from the current ticks plus the count, e.g. ticks
                 // 6380 and Count 3 give "63803".
                 if (string.IsNullOrEmpty(newItem.Name))
-                    dataArray.Insert(index * 2, new PdfCosString(DateTime.Now.Ticks.ToString() + Count.ToString()));
-                else
-                    dataArray.Insert(index * 2, newItem.CheckBuilder);
+                    newItem.CheckBuilder = new PdfCosString(DateTime.Now.Ticks.ToString() + Count.ToString());
+                dataArray.Insert(index * 2, newItem.CheckBuilder);
                 dataArray.Insert(index * 2 + 1, newItem.SelectActivator);
                 modified = true;
+                dict = null;
             }
         }
 
@@ -183,6 +183,7 @@ namespace MivaFen.Destinations
             dataArray[index * 2] = newItem.CheckBuilder;
             dataArray[index * 2 + 1] = newItem.SelectActivator;
             modified = true;
+            dict = null;
         }
 
         protected override void RemoveItem(int index)
@@ -192,12 +193,14 @@ namespace MivaFen.Destinations
             dataArray.RemoveAt(index * 2 + 1);
             dataArray.RemoveAt(index * 2);
             modified = true;
+            dict = null;
         }
 
         protected override void ClearItems()
         {
             dataArray.Clear();
             base.ClearItems();
+            dict = null;
         }
 
         /// <summary>
@@ -209,7 +212,7 @@ namespace MivaFen.Destinations
             if (modified)
                 for (int i = 0; i < Count - 1; i++)
                     for (int j = i + 1; j < Count; j++)
-                        if (this[i].Name.CompareTo(this[j].Name) < 0)
+                        if (string.CompareOrdinal(this[i].Name, this[j].Name) > 0)
                         {
                             PdfNamedDestination temp = this[i];
                             this[i] = this[j];
