@@ -14,9 +14,9 @@ namespace MivaFen.DigitalSignatures.Asn1
         {
             tag = Asn1Tag.UtcTime;
             this.value = value;
-            // The timestamp text is formatted with the current culture, because ToString is given
-            // no culture. The decoding constructor parses with InvariantCulture.
-            string utcTime = value.ToString(MivaFen.Wpf.MemoryInfo.BatchBuildMethod(449189)) + MivaFen.Wpf.MemoryInfo.BatchBuildMethod(127672);
+            // The timestamp text is formatted with InvariantCulture.
+            // The decoding constructor parses with InvariantCulture.
+            string utcTime = value.ToString(MivaFen.Wpf.MemoryInfo.BatchBuildMethod(449189), System.Globalization.CultureInfo.InvariantCulture) + MivaFen.Wpf.MemoryInfo.BatchBuildMethod(127672);
             byte[] valueBytes = System.Text.Encoding.ASCII.GetBytes(utcTime);
             int length = 1 + valueBytes.Length; // utcTime tag + contents length
             byte[] derLength = ReplaceFile(valueBytes.Length);
