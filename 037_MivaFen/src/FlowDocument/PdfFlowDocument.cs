@@ -428,6 +428,7 @@ namespace MivaFen.FlowDocument
                 m_currentPage.TabOrder = PdfPageTabOrder.Structure;
             }
 
+            double addedSpace = 0;
             //user can change the page settings for the new page
             if (m_pageCreatedEvent != null && !pageFound)
             {
@@ -435,8 +436,10 @@ namespace MivaFen.FlowDocument
                 double width = m_currentPage.Width;
                 double height = m_currentPage.Height;
                 int rotation = m_currentPage.Rotation;
+                double cursorBefore = m_spaceOccupiedHeight;
                 PdfFlowPageCreatedEventArgs eventArgs = new PdfFlowPageCreatedEventArgs(m_currentPage, m_currentPageFlowDefaults);
                 m_pageCreatedEvent(this, eventArgs);
+                addedSpace = m_spaceOccupiedHeight - cursorBefore;
                 //user didn't change the dimensions, reset to default
                 if (width == m_currentPage.Width)
                 {
@@ -453,8 +456,8 @@ namespace MivaFen.FlowDocument
             }
 
             // The cursor starts at the top margin of the page's defaults as they stand after the
-            // handler ran.
-            m_spaceOccupiedHeight = m_currentPageFlowDefaults.Margins.Top;
+            // handler ran, moved down by any space the handler added.
+            m_spaceOccupiedHeight = m_currentPageFlowDefaults.Margins.Top + addedSpace;
             m_pageCompleted = false;
 
             //draw headers and footers
@@ -776,6 +779,8 @@ namespace MivaFen.FlowDocument
                 PdfStructureElement pdfContentsElement = new PdfStructureElement("Div");
                 Stack<PdfStructureElement> levelMapStack = new Stack<PdfStructureElement>();
                 levelMapStack.Push(pdfContentsElement);
+                Stack<int> levelStack = new Stack<int>();
+                levelStack.Push(0);
 
                 formattedContent = new PdfFormattedContent();
                 for (int i = 0; i < m_headingContentList.Count; i++)
@@ -785,15 +790,17 @@ namespace MivaFen.FlowDocument
                         PdfStructureElement rowContainer = null;
                         if (m_documentDefaults.EnableAutomaticTagging)
                         {
-                            // The stack mirrors heading depth. Going back up by n levels pops n
-                            // containers, so the entry lands in the container of its level. For
-                            // levels 3 then 1, two containers are popped.
+                            // The stack mirrors heading depth. Going back up pops the containers
+                            // pushed for headings of the same or a deeper level, so the entry lands
+                            // in the container of its parent. For levels 1, 3, 1, the one
+                            // container pushed for the first heading is popped.
                             if (i > 0)
                             {
                                 if (m_headingContentList[i].Level < m_headingContentList[i - 1].Level)
                                 {
-                                    for (int j = m_headingContentList[i - 1].Level - m_headingContentList[i].Level; j > 0; j--)
+                                    while (levelStack.Peek() >= m_headingContentList[i].Level)
                                     {
+                                        levelStack.Pop();
                                         levelMapStack.Pop();
                                     }
                                 }
@@ -822,6 +829,7 @@ namespace MivaFen.FlowDocument
                                 {
                                     PdfStructureElement structElement = new PdfStructureElement("Div");
                                     levelMapStack.Push(structElement);
+                                    levelStack.Push(m_headingContentList[i].Level);
                                     tocSection.AppendChild(structElement);
                                 }
                             }
@@ -998,14 +1006,18 @@ namespace MivaFen.FlowDocument
                 if (flowPageContent.EnableFlowDocumentHeader || flowPageContent.EnableFlowDocumentFooter)
                 {
                     bool nullCurrentPage = false;
-                    // AvailableWidth and AvailableHeight read m_currentPage. While no page is
-                    // current, the added page stands in for it just for the header and footer,
-                    // then the cursor goes back to null.
+                    PdfPage currentPageBack = m_currentPage;
+                    double spaceOccupiedHeightBack = m_spaceOccupiedHeight;
+                    double bottomMarginBack = m_currentPageFlowDefaults.Margins.Bottom;
+                    // AvailableWidth and AvailableHeight read m_currentPage. The added page stands
+                    // in for it just for the header and footer, then the cursor goes back to the
+                    // previous page with its cursor and bottom margin, or to null when no page was
+                    // current.
                     if (m_currentPage == null)
                     {
                         nullCurrentPage = true; //force page null
-                        m_currentPage = flowPageContent.Page;
                     }
+                    m_currentPage = flowPageContent.Page;
 
                     DrawHeadersFooters(flowPageContent.Page, flowPageContent.EnableFlowDocumentHeader, flowPageContent.EnableFlowDocumentFooter);
 
@@ -1013,6 +1025,12 @@ namespace MivaFen.FlowDocument
                     if (nullCurrentPage)
                     {
                         m_currentPage = null;
+                    }
+                    else
+                    {
+                        m_currentPage = currentPageBack;
+                        m_spaceOccupiedHeight = spaceOccupiedHeightBack;
+                        m_currentPageFlowDefaults.Margins.Bottom = bottomMarginBack;
                     }
                 }
 
