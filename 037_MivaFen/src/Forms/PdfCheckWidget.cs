@@ -226,9 +226,8 @@ namespace MivaFen.Forms
       }
       set
       {
-        // The check looks at the stored export value, not the incoming one, so a null or empty new
-        // value is not rejected here.
-        if (exportValue == null || exportValue.Length == 0)
+        // The check looks at the incoming value, so a null or empty new value is rejected here.
+        if (value == null || value.Length == 0)
           throw new ArgumentException(MemoryInfo.BatchBuildMethod(132901));
 
         if (m_handleValue == -1)
