@@ -180,22 +180,21 @@ namespace MivaFen.Forms
 
             if (handlerHeader.DeletePath != long.MaxValue)
             {
-                // Both this branch and the next one read the bits from EditToolbar, not from the
-                // word they test.
-                this.Editable = (handlerHeader.EditToolbar & 0x0004_0000L) == 0x0004_0000L;
-                this.Sort = (handlerHeader.EditToolbar & 0x0008_0000L) == 0x0008_0000L;
-                this.EnableSpellCheck = !((handlerHeader.EditToolbar & 0x0040_0000L) == 0x0040_0000L);
-                this.CommitOnSelectionChange = (handlerHeader.EditToolbar & 0x0400_0000L) == 0x0400_0000L;
+                // Both this branch and the next one read the bits from the word they test.
+                this.Editable = (handlerHeader.DeletePath & 0x0004_0000L) == 0x0004_0000L;
+                this.Sort = (handlerHeader.DeletePath & 0x0008_0000L) == 0x0008_0000L;
+                this.EnableSpellCheck = !((handlerHeader.DeletePath & 0x0040_0000L) == 0x0040_0000L);
+                this.CommitOnSelectionChange = (handlerHeader.DeletePath & 0x0400_0000L) == 0x0400_0000L;
             }
 
             if (handlerHeader.OpenDevice != long.MaxValue)
             {
-                // Each result here is the inverse of the one above, so a set bit turns the
-                // matching option off.
-                this.Editable = !((handlerHeader.EditToolbar & 0x0004_0000L) == 0x0004_0000L);
-                this.Sort = !((handlerHeader.EditToolbar & 0x0008_0000L) == 0x0008_0000L);
-                this.EnableSpellCheck = (handlerHeader.EditToolbar & 0x0040_0000L) == 0x0040_0000L;
-                this.CommitOnSelectionChange = !((handlerHeader.EditToolbar & 0x0400_0000L) == 0x0400_0000L);
+                // A set bit here turns the matching option off, and a clear bit leaves it as it
+                // is.
+                this.Editable = this.Editable && !((handlerHeader.OpenDevice & 0x0004_0000L) == 0x0004_0000L);
+                this.Sort = this.Sort && !((handlerHeader.OpenDevice & 0x0008_0000L) == 0x0008_0000L);
+                this.EnableSpellCheck = this.EnableSpellCheck || (handlerHeader.OpenDevice & 0x0040_0000L) == 0x0040_0000L;
+                this.CommitOnSelectionChange = this.CommitOnSelectionChange && !((handlerHeader.OpenDevice & 0x0400_0000L) == 0x0400_0000L);
             }
         }
     }
