@@ -602,9 +602,9 @@ namespace MivaFen.Forms
 		/// <param name="value">Default field value.</param>
 		protected virtual void SetFieldDefaultValue(object value)
 		{
-			// Compared against Value, not DefaultValue, so a default equal by reference to the
-			// current value is not written.
-			if (value != Value)
+			// Compared by reference against the current default, so an equal string held in a
+			// different object is still written again.
+			if (value != DefaultValue)
 			{
 				var valueStringRepresentation = (value != null) ? (value.ToString()) : (string.Empty);
 				cosDictionary[PdfNames.DV] = new PdfCosString(valueStringRepresentation);
