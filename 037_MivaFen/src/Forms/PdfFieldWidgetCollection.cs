@@ -107,12 +107,15 @@ namespace MivaFen.Forms
 
   protected override void SetItem(int index, PdfFieldWidget newItem)
   {
-   // The replaced widget is unlinked first, but its Kids entry and page annotation are left as
-   // they are.
-   this.Items[index].Field = null;
+   // The same widget is left in place; otherwise the new widget goes through the insert checks and
+   // Kids linking before the replaced widget is removed.
+   if (this.Items[index] == newItem)
+   {
+    return;
+   }
 
-   base.SetItem(index, newItem);
-   newItem.Field = field;
+   InsertItem(index, newItem);
+   RemoveItem(index + 1);
   }
 
   protected override void RemoveItem(int index)
@@ -137,6 +140,10 @@ namespace MivaFen.Forms
 
   protected override void ClearItems()
   {
+   while (this.Count > 0)
+   {
+    RemoveItem(this.Count - 1);
+   }
    base.ClearItems();
   }
  }
