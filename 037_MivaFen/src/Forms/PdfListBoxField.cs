@@ -139,14 +139,14 @@ namespace MivaFen.Forms
 			{
 				if (source.DeletePath != long.MaxValue)
 				{
-					this.Sort = (source.EditToolbar & (long)PdfFieldFlags.Sort) == (long)PdfFieldFlags.Sort;
-					this.CommitOnSelectionChange = (source.EditToolbar & (long)PdfFieldFlags.CommitOnSelChange) ==
+					this.Sort = (source.DeletePath & (long)PdfFieldFlags.Sort) == (long)PdfFieldFlags.Sort;
+					this.CommitOnSelectionChange = (source.DeletePath & (long)PdfFieldFlags.CommitOnSelChange) ==
 						(long)PdfFieldFlags.CommitOnSelChange;
 				}
 				if (source.OpenDevice != long.MaxValue)
 				{
-					this.Sort = !((source.EditToolbar & (long)PdfFieldFlags.Sort) == (long)PdfFieldFlags.Sort);
-					this.CommitOnSelectionChange = !((source.EditToolbar & (long)PdfFieldFlags.CommitOnSelChange) ==
+					this.Sort = this.Sort && !((source.OpenDevice & (long)PdfFieldFlags.Sort) == (long)PdfFieldFlags.Sort);
+					this.CommitOnSelectionChange = this.CommitOnSelectionChange && !((source.OpenDevice & (long)PdfFieldFlags.CommitOnSelChange) ==
 						(long)PdfFieldFlags.CommitOnSelChange);
 				}
 			}
