@@ -244,12 +244,12 @@ namespace MivaFen.Forms
 					{
 						// Only edit fields keep an unlisted value; otherwise the selection is just
 						// cleared.
+						this.SelectedIndexInternal = -1;
 						if (this.edit)
 						{
 							this.isUnlistedValue = true;
 							base.SetFieldValue(value);
 						}
-						this.SelectedIndexInternal = -1;
 					}
 				}
 			}
@@ -390,15 +390,17 @@ namespace MivaFen.Forms
 		{
 			if (value == null)
 			{
+				this.isUnlistedValue = false;
 				this.SelectedIndexInternal = -1;
 				this.selectedIndexes = null;
+				base.SetFieldValue(null);
 				return;
 			}
 			// An int selects by index, an int[] by indexes, and any other value by its string
 			// export value.
 			if (value is int)
 			{
-				this.SelectedIndexInternal = (int)value;
+				this.SelectedIndex = (int)value;
 				return;
 			}
 			if (value is int[])
