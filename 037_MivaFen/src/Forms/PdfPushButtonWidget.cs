@@ -386,6 +386,10 @@ namespace MivaFen.Forms
         if (i != null)
         {
           icon = new PdfFormXObject(i);
+          if (iconSize == null)
+          {
+            iconSize = new PdfSize(icon.Width, icon.Height);
+          }
         }
       }
     }
@@ -436,11 +440,16 @@ namespace MivaFen.Forms
       string caption = Caption;
 
       // Unless the layout is IconOnly, a missing font or caption ends drawing here, after the
-      // background and border. The icon is not drawn in that case either.
+      // background and border; an icon, if any, is drawn centred before the stream is closed.
       if (IconLayout != PdfPushButtonIconLayout.IconOnly)
       {
         if (Font == null || string.IsNullOrEmpty(caption))
         {
+          if (icon != null && iconSize != null && IconLayout != PdfPushButtonIconLayout.NoIcon && iconSize.Width > 0 && iconSize.Height > 0)
+          {
+            DrawIcon(target.Graphics.CloseConnection.InternalStream, target.FindNetwork(icon.CosDictionary), (target.Width - iconSize.Width) / 2, (target.Height - iconSize.Height) / 2, iconSize.Width, iconSize.Height);
+          }
+          target.Graphics.CompressAndClose();
           return;
         }
       }
