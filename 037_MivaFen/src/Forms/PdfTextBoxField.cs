@@ -374,13 +374,13 @@ namespace MivaFen.Forms
 
 			if (data.OpenDevice != long.MaxValue)
 			{
-				// This branch reads its bits from EditToolbar with every test inverted, even
-				// though the branch is entered because OpenDevice is present.
-				Multiline = !((data.EditToolbar & (long)PdfTextBoxFieldFlags.Multiline) == (long)PdfTextBoxFieldFlags.Multiline);
-				Password = !((data.EditToolbar & (long)PdfTextBoxFieldFlags.Password) == (long)PdfTextBoxFieldFlags.Password);
-				SpellCheck = (data.EditToolbar & (long)PdfTextBoxFieldFlags.DoNotSpellCheck) == (long)PdfTextBoxFieldFlags.DoNotSpellCheck;
-				Scroll = (data.EditToolbar & (long)PdfTextBoxFieldFlags.AllowDoNotScroll) == (long)PdfTextBoxFieldFlags.AllowDoNotScroll;
-				Comb = !((data.EditToolbar & (long)PdfTextBoxFieldFlags.Comb) == (long)PdfTextBoxFieldFlags.Comb);
+				// This branch reads its bits from OpenDevice, where a set bit clears the flag and a
+				// clear bit leaves it as it is.
+				Multiline = Multiline && !((data.OpenDevice & (long)PdfTextBoxFieldFlags.Multiline) == (long)PdfTextBoxFieldFlags.Multiline);
+				Password = Password && !((data.OpenDevice & (long)PdfTextBoxFieldFlags.Password) == (long)PdfTextBoxFieldFlags.Password);
+				SpellCheck = SpellCheck || (data.OpenDevice & (long)PdfTextBoxFieldFlags.DoNotSpellCheck) == (long)PdfTextBoxFieldFlags.DoNotSpellCheck;
+				Scroll = Scroll || (data.OpenDevice & (long)PdfTextBoxFieldFlags.AllowDoNotScroll) == (long)PdfTextBoxFieldFlags.AllowDoNotScroll;
+				Comb = Comb && !((data.OpenDevice & (long)PdfTextBoxFieldFlags.Comb) == (long)PdfTextBoxFieldFlags.Comb);
 			}
 		}
 
