@@ -367,6 +367,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 
             CommandToken kernTable = GetFontTable(KernTableTag) as CommandToken;
 
+            if (kernTable == null)
+            {
+                return 0;
+            }
+
             // Kern subtables are searched in order, and the first one that holds the pair wins. A
             // pair found in no subtable adjusts by 0.
             for (int key = 0; key < kernTable.SearchDialog.Length; key++)
@@ -1166,6 +1171,7 @@ namespace MivaFen.Graphics.Fonts.Otf
         {
             PdfPath path = new PdfPath();
             int startPointIndex = 0;
+            double unitsPerEm = m_headTable.UnitsPerEm;
 
             for (int id = 0; id < endPtsOfContours.Length; id++)
             {
@@ -1202,10 +1208,9 @@ namespace MivaFen.Graphics.Fonts.Otf
                     startPointIndex--;
                 }
 
-                // Glyph coordinates are scaled by a fixed 1000/2048 rather than by the head
-                // table's UnitsPerEm. For example, a point at x = 1024 becomes 500. Fonts with
-                // another units-per-em value are scaled by this same factor.
-                path.StartSubpath((startX * 1000) / 2048d, (startY * 1000) / 2048d);
+                // Glyph coordinates are scaled by 1000 over the head table's UnitsPerEm. For
+                // example, with 2048 units a point at x = 1024 becomes 500.
+                path.StartSubpath((startX * 1000) / unitsPerEm, (startY * 1000) / unitsPerEm);
 
                 while (startPointIndex < endPointIndex)
                 {
@@ -1214,7 +1219,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
                     if (mFlag == 0x1)
                     {
-                        path.AddLineTo((points[startPointIndex].X * 1000) / 2048d, (points[startPointIndex].Y * 1000) / 2048d);
+                        path.AddLineTo((points[startPointIndex].X * 1000) / unitsPerEm, (points[startPointIndex].Y * 1000) / unitsPerEm);
                     }
                     else if (mFlag == 0x0)
                     {
@@ -1231,7 +1236,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
                             if (mFlag == 0x1)
                             {
-                                path.SaveQueue((moveToX * 1000) / 2048d, (moveToY * 1000) / 2048d, (nX * 1000) / 2048d, (nY * 1000) / 2048d);
+                                path.SaveQueue((moveToX * 1000) / unitsPerEm, (moveToY * 1000) / unitsPerEm, (nX * 1000) / unitsPerEm, (nY * 1000) / unitsPerEm);
                                 lineTo = true;
                                 break;
                             }
@@ -1244,7 +1249,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                             // example, (0,0) and (10,20) give (5,10).
                             double qdX = (moveToX + nX) / 2.0d;
                             double qdY = (moveToY + nY) / 2.0d;
-                            path.SaveQueue((moveToX * 1000) / 2048d, (moveToY * 1000) / 2048d, (qdX * 1000) / 2048d, (qdY * 1000) / 2048d);
+                            path.SaveQueue((moveToX * 1000) / unitsPerEm, (moveToY * 1000) / unitsPerEm, (qdX * 1000) / unitsPerEm, (qdY * 1000) / unitsPerEm);
 
                             moveToX = nX;
                             moveToY = nY;
@@ -1254,7 +1259,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                         // extra closing line is added.
                         if (lineTo == false)
                         {
-                            path.SaveQueue((moveToX * 1000) / 2048d, (moveToY * 1000) / 2048d, (startX * 1000) / 2048d, (startY * 1000) / 2048d);
+                            path.SaveQueue((moveToX * 1000) / unitsPerEm, (moveToY * 1000) / unitsPerEm, (startX * 1000) / unitsPerEm, (startY * 1000) / unitsPerEm);
 
                             mClose = false;
                             break;
@@ -1277,11 +1282,11 @@ namespace MivaFen.Graphics.Fonts.Otf
                         {
                             double cx2d = points[startPointIndex].X;
                             double cy2d = points[startPointIndex].Y;
-                            path.AddBezierTo((cx0d * 1000) / 2048d, (cy0d * 1000) / 2048d, (cx1d * 1000) / 2048d, (cy1d * 1000) / 2048d, (cx2d * 1000) / 2048d, (cy2d * 1000) / 2048d);
+                            path.AddBezierTo((cx0d * 1000) / unitsPerEm, (cy0d * 1000) / unitsPerEm, (cx1d * 1000) / unitsPerEm, (cy1d * 1000) / unitsPerEm, (cx2d * 1000) / unitsPerEm, (cy2d * 1000) / unitsPerEm);
                         }
                         else
                         {
-                            path.AddBezierTo((cx0d * 1000) / 2048d, (cy0d * 1000) / 2048d, (cx1d * 1000) / 2048d, (cy1d * 1000) / 2048d, (startX * 1000) / 2048d, (startY * 1000) / 2048d);
+                            path.AddBezierTo((cx0d * 1000) / unitsPerEm, (cy0d * 1000) / unitsPerEm, (cx1d * 1000) / unitsPerEm, (cy1d * 1000) / unitsPerEm, (startX * 1000) / unitsPerEm, (startY * 1000) / unitsPerEm);
 
                             mClose = false;
                             break;
@@ -1291,7 +1296,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
                 if (mClose == true)
                 {
-                    path.AddLineTo((startX * 1000) / 2048d, (startY * 1000) / 2048d);
+                    path.AddLineTo((startX * 1000) / unitsPerEm, (startY * 1000) / unitsPerEm);
                 }
 
                 // The next contour begins right after this one's end point. Setting it from the
