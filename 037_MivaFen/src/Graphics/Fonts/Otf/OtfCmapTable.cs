@@ -228,26 +228,39 @@ namespace MivaFen.Graphics.Fonts.Otf
                                     for (int j = 0; j <= subHeadersCount; j++)
                                     {
                                         int currentHeadCode = firstCode[j];
-                                        // Example: a field stored at position 1000 with the value
-                                        // 20 means the glyph array for this subheader starts at
-                                        // 1020.
-                                        long currentPosition = handlerHeader.Seek(idRangeOffsetPositions[j] + idRangeOffset[j], SeekOrigin.Begin);
-
-                                        for (int k = 0; k < entryCount[j]; k++)
+                                        for (int highByte = 0; highByte < subHeaderKeys.Length; highByte++)
                                         {
-                                            // The high byte is computed as j times 8, that is the
-                                            // subheader index times 8, rather than from the key
-                                            // array.
-                                            int charCode = (((j * 8) << 8) + (currentHeadCode + k));
-                                            ushort glyph = OtfCmapTable.IncreaseCommand(handlerHeader, ref batchBuildPanel.isValid);
-                                            int glyphIndex = glyph;
-                                            // The delta is added with no wrap. The modulo leaves a
-                                            // negative short unchanged, so glyphIndex can go below
-                                            // zero.
-                                            glyphIndex += (idDelta[j] % 65536);
-                                            // The cast to ushort folds any code above 0xFFFF back
-                                            // into 16 bits before it is used as a key.
-                                            batchBuildPanel.EncodingRecords[i].EncodingMap[(ushort)charCode] = glyphIndex;
+                                            // Subheader 0 serves the single-byte codes, so it is read
+                                            // once with a high byte of 0. Any other subheader is read
+                                            // for each high byte whose key points to it.
+                                            if (j == 0 ? highByte != 0 : subHeaderKeys[highByte] / 8 != j)
+                                            {
+                                                continue;
+                                            }
+
+                                            // Example: a field stored at position 1000 with the value
+                                            // 20 means the glyph array for this subheader starts at
+                                            // 1020.
+                                            long currentPosition = handlerHeader.Seek(idRangeOffsetPositions[j] + idRangeOffset[j], SeekOrigin.Begin);
+
+                                            for (int k = 0; k < entryCount[j]; k++)
+                                            {
+                                                // The high byte is the key position that points to
+                                                // this subheader.
+                                                int charCode = ((highByte << 8) + (currentHeadCode + k));
+                                                ushort glyph = OtfCmapTable.IncreaseCommand(handlerHeader, ref batchBuildPanel.isValid);
+                                                int glyphIndex = glyph;
+                                                // The delta is added only to nonzero glyphs and
+                                                // wraps modulo 65536.
+                                                if (glyph != 0)
+                                                {
+                                                    glyphIndex = (glyph + idDelta[j]) & 0xFFFF;
+                                                }
+
+                                                // The cast to ushort folds any code above 0xFFFF back
+                                                // into 16 bits before it is used as a key.
+                                                batchBuildPanel.EncodingRecords[i].EncodingMap[(ushort)charCode] = glyphIndex;
+                                            }
                                         }
                                     }
 
@@ -352,10 +365,14 @@ namespace MivaFen.Graphics.Fonts.Otf
                                                     // This is an index into the glyph array counted from
                                                     // after the offset table. The result is checked for
                                                     // range, and any index outside it gives glyph 0.
-                                                    int value = ((idRangeOffset[j] + (j + 1) * 2) / 2 - (segCountMax + 1) + (charCode - startCode[j]) + idDelta[j]) % 65536;
+                                                    int value = ((idRangeOffset[j] + (j + 1) * 2) / 2 - (segCountMax + 1) + (charCode - startCode[j])) % 65536;
                                                     if (value >= 0 && value < glyphIndexArray.Length)
                                                     {
                                                         glyphIndex = glyphIndexArray[value];
+                                                        if (glyphIndex != 0)
+                                                        {
+                                                            glyphIndex = (ushort)((glyphIndex + idDelta[j]) & 0xFFFF);
+                                                        }
                                                     }
                                                 }
                                                 else
