@@ -425,7 +425,7 @@ namespace MivaFen.Graphics.Fonts.Otf
         {
             if (fontFamilyName.IndexOf("Arial") != -1)
             {
-                fontFamilyName = fontFamilyName.Replace("Arial", ",BoldItalic");
+                fontFamilyName = fontFamilyName.Replace("Arial", "");
             }
 
             if (fontFamilyName.IndexOf("Courier New") != -1)
@@ -440,7 +440,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
             if (fontFamilyName.IndexOf("Arimo,Bold") != -1)
             {
-                fontFamilyName = fontFamilyName.Replace("Arimo,Bold", ",Italic");
+                fontFamilyName = fontFamilyName.Replace("Arimo,Bold", ",Bold");
             }
 
             if (fontFamilyName.IndexOf(MemoryInfo.BatchBuildMethod(130623)) != -1)
