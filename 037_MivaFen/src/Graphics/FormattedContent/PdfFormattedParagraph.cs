@@ -94,6 +94,9 @@ namespace MivaFen.Graphics.FormattedContent
 			rightIndentation = source.rightIndentation;
 			forceLongWordsWrap = source.forceLongWordsWrap;
 			bullet = source.bullet;
+			backgroundColor = source.backgroundColor;
+			backgroundBaselineOffset = source.backgroundBaselineOffset;
+			textDirection = source.textDirection;
 
 			for (int i = 0; i < source.Blocks.Count; i++)
 			{
