@@ -432,7 +432,7 @@ namespace MivaFen.Graphics.FormattedContent
 
                     // The first part drops superscript and subscript while the rest keeps them, so
                     // they stay attached to the end of the original text.
-                    if (index < text.Length)
+                    if (index > 0 && index < text.Length)
                     {
                         PdfFormattedTextBlock fittingBlock = new PdfFormattedTextBlock(this);
                         fittingBlock.Text = this.Text.Substring(0, index);
@@ -443,7 +443,7 @@ namespace MivaFen.Graphics.FormattedContent
 
                         splittedTextBlock = new PdfFormattedTextBlock[2] { fittingBlock, notFittingBlock };
                     }
-                    else
+                    else if (index == text.Length)
                     {
                         // Everything fit, so the same instance is returned in a one-element array;
                         // callers check the length before reading a second part.
