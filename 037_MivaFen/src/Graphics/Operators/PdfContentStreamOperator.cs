@@ -71,8 +71,8 @@ namespace MivaFen.Graphics.Operators
       operatorCodes[PdfContentStreamOperatorType.CloseSubpath] = @"h";
       operatorCodes[PdfContentStreamOperatorType.SetFlatnessTolerance] = @"i";
       operatorCodes[PdfContentStreamOperatorType.BeginImageData] = @"ID";
-      operatorCodes[PdfContentStreamOperatorType.SetLineJoin] = @"J";
-      operatorCodes[PdfContentStreamOperatorType.SetLineCap] = @"j";
+      operatorCodes[PdfContentStreamOperatorType.SetLineJoin] = @"j";
+      operatorCodes[PdfContentStreamOperatorType.SetLineCap] = @"J";
       operatorCodes[PdfContentStreamOperatorType.SetCmykFill] = @"k";
       operatorCodes[PdfContentStreamOperatorType.SetCmykStroke] = @"K";
       operatorCodes[PdfContentStreamOperatorType.LineTo] = @"l";
