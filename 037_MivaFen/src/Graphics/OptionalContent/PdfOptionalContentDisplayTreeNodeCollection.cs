@@ -55,7 +55,12 @@ namespace MivaFen.Graphics.OptionalContent
                 // An array that comes before any group or label node is dropped.
                 if (arrayObj != null && node != null)
                 {
-                    node.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(arrayObj, optionalContentGroupList);
+                    PdfOptionalContentDisplayTreeNodeCollection childNodes = new PdfOptionalContentDisplayTreeNodeCollection(arrayObj, optionalContentGroupList);
+                    if (object.ReferenceEquals(node.Nodes, currentNodes))
+                    {
+                        currentNodes = childNodes;
+                    }
+                    node.Nodes = childNodes;
                 }
             }
         }
