@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
 		{
 			// Rounds to the nearest of 256 table entries and clamps, so out-of-range input cannot
 			// index outside the table.
-			int g = (int)(color[0] * 255 + 0.5);
+			int g = (int)(color[colorOffset] * 255 + 0.5);
 
 			if (g > 255)
 			{
@@ -110,7 +110,7 @@ namespace MivaFen.Graphics
 
 		internal override void ToggleAspect(double[] source, int sourceOffset, double[] destination, int destinationOffset)
 		{
-			int g = (int)(source[0] * 255 + 0.5);
+			int g = (int)(source[sourceOffset] * 255 + 0.5);
 
 			if (g > 255)
 			{
