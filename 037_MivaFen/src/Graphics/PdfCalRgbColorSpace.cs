@@ -19,8 +19,8 @@ namespace MivaFen.Graphics
 			:base( cosArray )
 		{
 			type = PdfColorSpaceType.CalRgb;
-			// The buffer is shared by every call on this instance, so concurrent conversions on
-			// one instance overwrite each other's intermediate values.
+			// The buffer is shared by every ToggleAspect call on this instance, so concurrent calls
+			// on one instance overwrite each other's intermediate values.
 			colorBuffer = new double[32];
 		}
 
@@ -235,6 +235,7 @@ namespace MivaFen.Graphics
 				gamma = new double[] { 1, 1, 1 };
 			}
 
+			double[] colorBuffer = new double[ 3 ];
 			Array.Copy( color, colorOffset, colorBuffer, 0, 3 );
 
 			//Step 1: Apply color calibration.
@@ -291,7 +292,7 @@ namespace MivaFen.Graphics
 
 		/// <summary>
 		/// Same steps as ConvertToRgb but leaves doubles in 0..1 in the destination instead of
-		/// bytes, and it shares the same buffer.
+		/// bytes, and it uses the instance buffer.
 		/// </summary>
 		internal override void ToggleAspect( double[] source, int sourceOffset, double[] destination, int destinationOffset )
 		{
