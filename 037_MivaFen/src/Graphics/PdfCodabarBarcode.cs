@@ -33,7 +33,7 @@ namespace MivaFen.Graphics
         protected override void Initialize()
         {
             // A and B are both start/stop symbols and also allowed in the data. C and D are
-            // allowed but have no map entry, so rendering them throws in RenderSymbol.
+            // allowed as well and have their own map entries.
             startSymbol = 'A';
             stopSymbol = 'B';
             allowedSymbols = "0123456789-$:/.+ABCD";
@@ -57,7 +57,9 @@ namespace MivaFen.Graphics
             containerMap['.'] = new BarcodeSymbol('.', 0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
             containerMap['+'] = new BarcodeSymbol('+', 0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
             containerMap['A'] = new BarcodeSymbol('A', 0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-            containerMap['B'] = new BarcodeSymbol('B', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+            containerMap['B'] = new BarcodeSymbol('B', 0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
+            containerMap['C'] = new BarcodeSymbol('C', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+            containerMap['D'] = new BarcodeSymbol('D', 0, new byte[] { 1, 1, 1, 2, 2, 2, 1 });
         }
     }
 }
