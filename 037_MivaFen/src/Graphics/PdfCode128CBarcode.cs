@@ -208,7 +208,7 @@ namespace MivaFen.Graphics
                 else
                 {
                     zeroOnTwoPositionList.Insert(0, 0);
-                    zeroOnTwoPositionList.Add(dataToCheckSum.Length - 1);
+                    zeroOnTwoPositionList.Add(dataToCheckSum.Length);
 
                     List<string> dataSubStrings = new List<string>();
 
