@@ -146,8 +146,8 @@ namespace MivaFen.Graphics
             StringBuilder encodedData = new StringBuilder();
             // The largest nine-digit value, 999,999,999, fits in Int32.
             int num = Int32.Parse(originalData);
-            // A value of zero skips the loop, so "000000000" yields no base-32 symbols. Since 32^6
-            // exceeds 999,999,999, there are at most six symbols.
+            // A value of zero skips the loop, and the result is padded with '0' to six symbols.
+            // Since 32^6 exceeds 999,999,999, there are at most six symbols.
             while (num != 0)
             {
                 int individualDigit = num % 32;
@@ -156,7 +156,7 @@ namespace MivaFen.Graphics
                 // them, so 1000 (31 * 32 + 8) gives "Z8".
                 encodedData.Insert(0, propStoreLength[individualDigit]);
             }
-            return "A" + encodedData.ToString();
+            return encodedData.ToString().PadLeft(6, '0');
         }
 
         /// <summary>
