@@ -37,7 +37,7 @@ namespace MivaFen.Graphics
 			base.Initialize();
 
             // Replaces the base class's set of accepted characters.
-            allowedSymbols = "\0\u0001\u0002\u0003\u0004\u0005\u0006\u0007\b\t\n\u000b\f\r\u000e\u000f\u0010\u0011\u0012\u0013\u0014\u0015\u0016\u0017\u0018\u0019\u001a\u001b\u001c\u001d\u001e\u001f !\"#$%&\'()*+,-./:;<=>?@[\\]^_`{|}~\u007f";
+            allowedSymbols = "\0\u0001\u0002\u0003\u0004\u0005\u0006\u0007\b\t\n\u000b\f\r\u000e\u000f\u0010\u0011\u0012\u0013\u0014\u0015\u0016\u0017\u0018\u0019\u001a\u001b\u001c\u001d\u001e\u001f !\"#$%&\'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_`abcdefghijklmnopqrstuvwxyz{|}~\u007f";
             
 			// Maps each ASCII character from 0 to 127 to the one or two basic Code 39 symbols that
 			// stand for it. Every value is non-null and holds one or two symbols, so an encoded
