@@ -43,6 +43,13 @@ namespace MivaFen.NetCore
             Setup();
 
             var contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            // A page whose Contents entry is a single stream parses that stream.
+            PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            if (contents == null && singleStream != null)
+            {
+                contents = new PdfCosArray();
+                contents.Add(singleStream);
+            }
 
             if (contents != null)
             {
