@@ -1318,6 +1318,7 @@ namespace MivaFen.NetCore
             PdfCosDictionary origPageDict = this.IncreaseTreeNode(pageIndex);
             this.InheritPageBox(origPageDict, MivaFen.Core.PdfNames.MediaBox);
             this.InheritPageBox(origPageDict, MivaFen.Core.PdfNames.CropBox);
+            this.InheritPageRotation(origPageDict);
             PdfCosDictionary copyCleanPageDict = new PdfCosDictionary();
             copyCleanPageDict[PdfNames.MediaBox] = origPageDict[PdfNames.MediaBox];
             copyCleanPageDict[PdfNames.CropBox] = origPageDict[PdfNames.CropBox];
