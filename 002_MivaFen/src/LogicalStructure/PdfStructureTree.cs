@@ -230,8 +230,9 @@ namespace MivaFen.LogicalStructure
                 nextKey++;
             }
 
+            var visited = new HashSet<PdfCosDictionary>();
             for (var i = 0; i < document.Pages.Count; i++)
-                AddMarkedContentReferences(document.Pages[i].CosDictionary, ref nextKey);
+                AddMarkedContentReferences(document.Pages[i].CosDictionary, ref nextKey, visited);
 
             UpdateFile = nextKey;
         }
@@ -240,8 +241,12 @@ namespace MivaFen.LogicalStructure
         /// Pending marked-content links are stored under the token as flat pairs: [mcid, element,
         /// mcid, element, ...].
         /// </summary>
-        private void AddMarkedContentReferences(PdfCosDictionary contentOwner, ref int nextKey)
+        private void AddMarkedContentReferences(PdfCosDictionary contentOwner, ref int nextKey, HashSet<PdfCosDictionary> visited)
         {
+            // A form reached again, such as one whose Resources is the page's own, is walked once.
+            if (!visited.Add(contentOwner))
+                return;
+
             var parentReferences = contentOwner[ConditionProvider.StructureElements] as PdfCosArray;
             if (parentReferences != null)
             {
@@ -290,7 +295,7 @@ namespace MivaFen.LogicalStructure
                         // Entries that are not dictionaries are skipped.
                         if (!(xObjects[key] is PdfCosDictionary xObject)) continue;
                         if (xObject.GetKeyValueAsString(PdfNames.Subtype, "") == PdfNames.Form.Value)
-                            AddMarkedContentReferences(xObject, ref nextKey);
+                            AddMarkedContentReferences(xObject, ref nextKey, visited);
                     }
                 }
             }
