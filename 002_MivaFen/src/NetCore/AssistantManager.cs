@@ -843,7 +843,7 @@ namespace MivaFen.NetCore
 		internal static double DetachCommand(string str, double defaultValue)
 		{
 			bool ignore;
-			return DetachCommand(str, 0, out ignore);
+			return DetachCommand(str, defaultValue, out ignore);
 		}
 
 
@@ -894,9 +894,9 @@ namespace MivaFen.NetCore
 				str = str.Substring(0, str.Length - 2);
 			}
 
-			// If parsing fails, TryParse sets value to 0, so unparseable text yields 0.
-			double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-			return value * unitFactor;
+			// Text that does not parse, such as a length in an unknown unit, yields relativeTo.
+			bool parsed = double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+			return parsed ? value * unitFactor : relativeTo;
 		}
 
 
