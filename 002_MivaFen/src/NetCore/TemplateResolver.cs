@@ -554,6 +554,7 @@ namespace MivaFen.NetCore
             {
                 switch (tiffCompression)
                 {
+                    case ConfigFactory.optionsList:
                     case ConfigFactory.lockToken:
                     case ConfigFactory.timerSet:
                         pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(1);
