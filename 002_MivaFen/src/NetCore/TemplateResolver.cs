@@ -283,7 +283,7 @@ namespace MivaFen.NetCore
                 {
                     this.sessionCollection[0] = offsetArrayCountProperty.ShowFile;
                 }
-                else
+                else if (!this.ReadInlineShorts(offsetArrayCountProperty, this.sessionCollection))
                 {
                     long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
                     for (int i = 0; i < this.sessionCollection.Length; i++)
@@ -305,7 +305,7 @@ namespace MivaFen.NetCore
                 {
                     this.nodeToken[0] = offsetArrayByteCounsProperty.ShowFile;
                 }
-                else
+                else if (!this.ReadInlineShorts(offsetArrayByteCounsProperty, this.nodeToken))
                 {
                     long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
                     for (int i = 0; i < this.nodeToken.Length; i++)
@@ -326,6 +326,23 @@ namespace MivaFen.NetCore
                     this.sessionCollection = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Two SHORT values fit in the entry itself, so the value field holds them rather than an
+        /// offset; they are unpacked in the file's byte order.
+        /// </summary>
+        private bool ReadInlineShorts(ReferenceSet entry, uint[] values)
+        {
+            if (values.Length != 2 || entry.InsertPath != DockingPaneEventArgs.optionsList)
+            {
+                return false;
+            }
+
+            bool littleEndian = this.wrapperToken is LittleEndianStreamReader;
+            values[0] = littleEndian ? (entry.ShowFile & 0xFFFF) : (entry.ShowFile >> 16);
+            values[1] = littleEndian ? (entry.ShowFile >> 16) : (entry.ShowFile & 0xFFFF);
+            return true;
         }
 
         private void ListLine()
