@@ -470,7 +470,7 @@ namespace MivaFen.Content
 
 					//if we have rgb, cal rgb with smask or color key mask, we need to rewrite the stream first before applying mask
 					if ((m_ColorSpace != null && smaskSupport)) {
-						if (m_ColorSpace.Type == PdfColorSpaceType.Rgb || m_ColorSpace.Type == PdfColorSpaceType.CalRgb) {
+						if (colorSpaceType == PdfColorSpaceType.Rgb || colorSpaceType == PdfColorSpaceType.CalRgb) {
 							byte[] pixel = new byte[4];
 							source.Position = 0;
 							PdfBlockStream maskedStream = new PdfBlockStream();
@@ -499,7 +499,7 @@ namespace MivaFen.Content
 					if (m_ColorSpace == null) {
 						e.ColorSpaceType = PdfColorSpaceType.Gray;
 					} else {
-						e.ColorSpaceType = m_ColorSpace.Type;
+						e.ColorSpaceType = colorSpaceType;
 						if (m_ColorSpace.Type == PdfColorSpaceType.Indexed) {
 							(m_ColorSpace as PdfIndexedColorSpace).Init();
 							e.ClearConnection = (m_ColorSpace as PdfIndexedColorSpace).RgbColorTable;
