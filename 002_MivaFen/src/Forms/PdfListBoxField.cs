@@ -868,9 +868,8 @@ namespace MivaFen.Forms
 
 			if (value is int)
 			{
-				// An int goes through CurrentSelectedIndex, so unlike SelectedIndex there is no
-				// range check and /I is not written.
-				CurrentSelectedIndex = ((int)value);
+				// An int goes through SelectedIndex, so it is range-checked and /I is written.
+				SelectedIndex = ((int)value);
 				return;
 			}
 			if (value is int[])
