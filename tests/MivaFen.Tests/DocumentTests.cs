@@ -151,6 +151,11 @@ namespace MivaFen.Tests
         // A file of the given objects, numbered from 1, the first being the catalog.
         internal static PdfFixedDocument FromObjects(params string[] objects)
         {
+            return new PdfFixedDocument(new MemoryStream(FileOf(objects)));
+        }
+
+        static byte[] FileOf(string[] objects)
+        {
             System.Text.StringBuilder pdf = new System.Text.StringBuilder("%PDF-1.4\n");
             System.Text.StringBuilder xref = new System.Text.StringBuilder("0000000000 65535 f \n");
             for (int i = 0; i < objects.Length; i++)
@@ -160,7 +165,7 @@ namespace MivaFen.Tests
             }
             int start = pdf.Length;
             pdf.Append("xref\n0 " + (objects.Length + 1) + "\n" + xref + "trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R >>\nstartxref\n" + start + "\n%%EOF\n");
-            return new PdfFixedDocument(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(pdf.ToString())));
+            return System.Text.Encoding.ASCII.GetBytes(pdf.ToString());
         }
 
         [Fact]
@@ -205,6 +210,18 @@ namespace MivaFen.Tests
 
             Assert.True(load.Wait(10000));
             Assert.Null(load.Result.Pages[0].ArtBox);
+        }
+
+        [Fact]
+        public void PageContentOfAPageThatInheritsItsRotationIsTurned()
+        {
+            PdfPageContent content = new PdfFile(new MemoryStream(FileOf(new[] {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 /Rotate 90 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 400] /Contents 4 0 R >>",
+                "<< /Length 0 >>\nstream\n\nendstream" }))).ExtractPageContent(0);
+
+            Assert.Equal(new double[] { 400, 200 }, new[] { content.Width, content.Height });
         }
 
         [Fact]

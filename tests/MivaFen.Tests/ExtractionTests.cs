@@ -197,6 +197,17 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ContentStreamOperatorsAreExtractedFromAPageWhoseContentsIsOneStream()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            PdfPage page = Reload(doc).Pages[0];
+            page.CosDictionary[Core.PdfNames.Contents] = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 10 l 100 100 l f\n"))) };
+
+            Assert.Equal(4, new PdfContentExtractor(page).ExtractContentStreamOperators().Count);
+        }
+
+        [Fact]
         public void StrokeColorIsAnalyzedAsStrokeColor()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

@@ -246,5 +246,14 @@ namespace MivaFen.Tests
             PdfVisualRectangle caption = new MivaFen.Content.PdfContentExtractor(Load(Save(doc)).Pages[0]).ExtractTextFragments()[0].VisualBounds;
             Assert.InRange(caption.Top, 100, 132 - caption.Height);
         }
+
+        [Fact]
+        public void AListValueSetByIndexIsTheSelectionAfterLoad()
+        {
+            PdfFixedDocument doc = CreateForm();
+            ((PdfListBoxField)doc.Form.Fields["colours"]).Value = 0;
+
+            Assert.Equal(0, ((PdfListBoxField)Load(Save(doc)).Form.Fields["colours"]).SelectedIndex);
+        }
     }
 }

@@ -125,6 +125,20 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void IccBasedRgbImageWithSoftMaskSavesAsPngWithAlpha()
+        {
+            // The image of PngAlphaBecomesTheSoftMask in an ICC-based space whose alternate is RGB.
+            PdfPngImage source = new PdfPngImage(new MemoryStream(TestImages.Png(2, 1, 6, new byte[] { 255, 0, 0, 255, 0, 0, 255, 0 })));
+            source.ColorSpace = new PdfIccColorSpace { IccProfile = new byte[16] };
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(source));
+
+            MemoryStream png = new MemoryStream();
+            image.Save(png, PdfVisualImageSaveFormat.Png);
+            Assert.Equal(6, png.ToArray()[25]);
+            Assert.Equal(new byte[] { 0, 255, 0, 0, 255, 0, 0, 255, 0 }, ReadPng(png.ToArray()).pixels);
+        }
+
+        [Fact]
         public void OneBitIndexedPngTransparencyBecomesTheSoftMask()
         {
             // 3x2, 1-bit indices into black, white; tRNS makes index 0 transparent. Rows 0 1 0 / 1 1 0.
@@ -331,6 +345,48 @@ namespace MivaFen.Tests
 
             PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
             Assert.Equal(new byte[] { 0x12, 0x56, 0x9A }, ((PdfIndexedColorSpace)image.ColorSpace).ColorTable.Take(3).ToArray());
+        }
+
+        [Fact]
+        public void Ccitt1DTiffWithoutBitsPerSampleLoads()
+        {
+            // 8x1 CCITT 1D (compression 2) with no BitsPerSample tag, whose default is one bit:
+            // a white run of 4 (1011) and a black run of 4 (011); white is zero.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            int entries = 8, ifd = 8, data = ifd + 2 + entries * 12 + 4;
+            w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
+            w.Write((short)entries);
+            void Tag(int tag, int type, int count, int value) => TestImages.TiffTag(w, tag, type, count, value);
+            Tag(256, 3, 1, 8); Tag(257, 3, 1, 1); Tag(259, 3, 1, 2); Tag(262, 3, 1, 0);
+            Tag(273, 4, 1, data); Tag(277, 3, 1, 1); Tag(278, 3, 1, 1); Tag(279, 4, 1, 1);
+            w.Write(0);
+            w.Write((byte)0xB6);
+            ms.Position = 0;
+
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
+            Assert.Equal(new byte[] { 0x0F }, Bytes(image));
+        }
+
+        [Fact]
+        public void TiffStripTagsWithTwoShortsAreReadFromTheEntry()
+        {
+            // 1x2 8-bit grey, one row per strip; StripOffsets and StripByteCounts are two SHORTs each,
+            // which sit inside their entries.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            int entries = 9, ifd = 8, data = ifd + 2 + entries * 12 + 4;
+            w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
+            w.Write((short)entries);
+            void Tag(int tag, int type, int count, int value) => TestImages.TiffTag(w, tag, type, count, value);
+            Tag(256, 3, 1, 1); Tag(257, 3, 1, 2); Tag(258, 3, 1, 8); Tag(259, 3, 1, 1); Tag(262, 3, 1, 1);
+            Tag(273, 3, 2, data | ((data + 1) << 16)); Tag(277, 3, 1, 1); Tag(278, 3, 1, 1); Tag(279, 3, 2, 1 | (1 << 16));
+            w.Write(0);
+            w.Write(new byte[] { 0x40, 0xC0 });
+            ms.Position = 0;
+
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
+            Assert.Equal(new byte[] { 0x40, 0xC0 }, Bytes(image));
         }
 
         [Fact]

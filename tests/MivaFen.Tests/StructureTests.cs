@@ -238,5 +238,32 @@ namespace MivaFen.Tests
             Assert.Equal(PdfStandardStructureTypes.Section, roleMap["/Chapter"]);
             Assert.Equal(PdfStandardStructureTypes.Section, roleMap["Chapter"]);
         }
+
+        [Fact]
+        public void FormSharingItsPageResourcesSavesWithTheTree()
+        {
+            var doc = new PdfFixedDocument();
+            var page = doc.Pages.Add();
+            doc.StructureTree = new PdfStructureTree();
+            var root = new PdfStructureElement(PdfStandardStructureTypes.Document);
+            doc.StructureTree.StructureElements = root;
+            var paragraph = new PdfStructureElement(PdfStandardStructureTypes.Paragraph);
+            root.AppendChild(paragraph);
+            page.Graphics.BeginStructureElement(paragraph);
+            page.Graphics.DrawString("tagged text", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(), 50, 50);
+            page.Graphics.EndStructureElement();
+            var loaded = Reload(doc);
+            // A form XObject whose Resources is the page's own resource dictionary, as many files share it.
+            var resources = (Core.Cos.PdfCosDictionary)loaded.Pages[0].CosDictionary[Core.PdfNames.Resources];
+            var form = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("0 0 m 10 10 l S\n"))) };
+            form[Core.PdfNames.Subtype] = Core.PdfNames.Form;
+            form[Core.PdfNames.BBox] = new Core.Cos.PdfCosArray(new double[] { 0, 0, 10, 10 });
+            form[Core.PdfNames.Resources] = resources;
+            resources[Core.PdfNames.XObject] = new Core.Cos.PdfCosDictionary { ["/Fm1"] = form };
+            Assert.NotNull(loaded.StructureTree);
+
+            var saved = (PdfStructureElement)Reload(loaded).StructureTree.StructureElements;
+            Assert.Equal(PdfStandardStructureTypes.Paragraph, ((PdfStructureElement)saved.Children).Type);
+        }
     }
 }

@@ -178,5 +178,17 @@ namespace MivaFen.Tests
 
             Assert.Matches(@"/C0\s*\[\s*1\s+0\s+0\s*\]", Encoding.Latin1.GetString(ms.ToArray()));
         }
+
+        [Fact]
+        public void SvgStrokeWidthInAnUnknownUnitKeepsTheDefaultWidth()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='100' height='100'>"
+                + "<rect x='10' y='10' width='80' height='80' fill='none' stroke='black' stroke-width='2ex'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 0, 0, 100, 100);
+
+            var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
+            Assert.Equal(1, paths.Single(p => p.Pen != null).Pen.Width, 3);
+        }
     }
 }
