@@ -396,7 +396,6 @@ namespace MivaFen.Utilities
 							fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 							existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
 							existingKids.AddRange(fieldKids);
-							SetKidsParent(fieldKids, existingField);
 						}
 						else
 						{
@@ -406,7 +405,6 @@ namespace MivaFen.Utilities
 								ReplaceFieldInAnnotations(field);
 								fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);
-								SetKidsParent(fieldKids, existingField);
 							}
 							else
 							{
@@ -414,9 +412,9 @@ namespace MivaFen.Utilities
 								ReplaceFieldInAnnotations(existingField);
 								existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);
-								SetKidsParent(fieldKids, existingField);
 							}
 						}
+						SetKidsParent(fieldKids, existingField);
 					}
 					found2 = true;
 					break;
