@@ -73,18 +73,9 @@ namespace MivaFen.Xamarin.iOS
                     memoryStream.Write(processed, 0, processed.Length);
                 }
 
-                // Errors from finishing are swallowed; the result then holds only the bytes
-                // processed before.
-                try
-                {
-                    byte[] final = UncheckTemplate();
+                byte[] final = UncheckTemplate();
 
-                    memoryStream.Write(final, 0, final.Length);
-                }
-                catch
-                {
-
-                }
+                memoryStream.Write(final, 0, final.Length);
 
                 return memoryStream.ToArray();
             }
