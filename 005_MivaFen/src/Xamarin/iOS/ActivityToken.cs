@@ -69,7 +69,7 @@ namespace MivaFen.Xamarin.iOS
 			var dictionary = new Dictionary<TemplateAttribute, object>();
 			dictionary[TemplateAttribute.uriCollection] = errorCorrection;
 
-			return this.CheckConnection(data, 1, 1, dictionary, top, right, top, bottom);
+			return this.CheckConnection(data, 1, 1, dictionary, left, right, top, bottom);
 		}
 
 		internal BitmapProvider CheckConnection(byte[] data, int width, int height, IDictionary<TemplateAttribute, object> hints, int left, int right, int top, int bottom)
@@ -88,12 +88,12 @@ namespace MivaFen.Xamarin.iOS
 			var encoder = new ToolbarInvoker();
 			ContextManager.DeployResource(data, errorCorrection, hints, encoder);
 
-			return RenderResult(encoder, width, height, top, right, top, bottom);
+			return RenderResult(encoder, width, height, left, right, top, bottom);
 		}
 
 		internal BitmapProvider CheckConnection(string text, int width, int height, int left, int right, int top, int bottom)
 		{
-			return this.CheckConnection(text, width, height, null, top, right, top, bottom);
+			return this.CheckConnection(text, width, height, null, left, right, top, bottom);
 		}
 
 		internal BitmapProvider CheckConnection(string text, int width, int height, IDictionary<TemplateAttribute, object> hints, int left, int right, int top, int bottom)
