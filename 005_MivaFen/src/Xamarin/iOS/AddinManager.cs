@@ -42,7 +42,7 @@ namespace MivaFen.Xamarin.iOS {
                 default: {
                     float floatValue;
                     try {
-                        floatValue = Single.Parse(key);
+                        floatValue = Single.Parse(key, System.Globalization.CultureInfo.InvariantCulture);
                     } catch(Exception) {
                         throw new ArgumentException(PaneToken.SplitClient(512395) + key);
                     }
@@ -130,7 +130,7 @@ namespace MivaFen.Xamarin.iOS {
                 if(count != 0) {
                     // float.Parse failures are not wrapped here, so they come out as
                     // FormatException.
-                    ViewDrive(float.Parse(parentQuery.SplitClient.AttachServer(PaneToken.SplitClient(512331))));
+                    ViewDrive(float.Parse(parentQuery.SplitClient.AttachServer(PaneToken.SplitClient(512331)), System.Globalization.CultureInfo.InvariantCulture));
                     return;
                 }
                 ViewDrive(UpdateAction(0, 0));
