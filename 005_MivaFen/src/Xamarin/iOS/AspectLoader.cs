@@ -128,8 +128,8 @@ namespace MivaFen.Xamarin.iOS
         }
 
         /// <summary>
-        /// Reads the Type entry with its leading slash removed, but the setter writes Subtype, so a
-        /// value set here is not the one read back.
+        /// Reads the Subtype entry with its leading slash removed, matching the entry the setter
+        /// writes.
         /// </summary>
         internal string CopyPackage
         {
@@ -137,7 +137,7 @@ namespace MivaFen.Xamarin.iOS
             {
                 
                 // An empty result means the entry is absent, and the Substring call is skipped.
-                string result = _stream.RegisterActivator("Type", "");
+                string result = _stream.RegisterActivator("Subtype", "");
 
                 if (result.Length > 0)
                 {
@@ -158,7 +158,7 @@ namespace MivaFen.Xamarin.iOS
                 
 
                 string escapedString = MethodInfo.TestIcon(value);
-                _stream[PdfNames.Subtype] = new PdfCosName("/" + value);
+                _stream[PdfNames.Subtype] = new PdfCosName("/" + escapedString);
                 
                 
                 
