@@ -109,7 +109,7 @@ namespace MivaFen.Xamarin.iOS
                     for (int i = 0; i < height; i++)
                     {
                         stream.Read(line, 0, line.Length);
-                        output.Write(line, 0, line.Length);
+                        output.Write(line, 0, width);
                     }
                 }
                 else
@@ -140,7 +140,7 @@ namespace MivaFen.Xamarin.iOS
                 {
                     stream.Read(line, 0, line.Length);
 
-                    output.Write(line, 0, line.Length);
+                    output.Write(line, 0, width * 4);
                 }
             }
 
