@@ -202,7 +202,7 @@ namespace MivaFen.Xamarin.iOS {
 
         internal PartitionConverter BuildDockingPane {
             get {
-                return sessionInitialized;
+                return currentPropStore;
             }
         }
 
