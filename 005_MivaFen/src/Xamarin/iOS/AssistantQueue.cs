@@ -90,7 +90,7 @@ namespace MivaFen.Xamarin.iOS
                     new GroupStack(new int[] { 65266 }, 64562),
                 }),
 
-            new ClientTree(65235,
+            new ClientTree(65247,
                 new GroupStack[]
                 {
                     new GroupStack(new int[] { 65182 }, 64575),
