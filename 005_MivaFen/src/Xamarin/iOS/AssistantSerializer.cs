@@ -180,9 +180,7 @@ namespace MivaFen.Xamarin.iOS {
 					nFlags |= 64;
 				}
 
-				// The name test matches "Ital" anywhere, so the EndsWith check adds nothing. Both
-				// tests are case sensitive.
-				if (FontName.IndexOf("Ital") >= 0 || FontName.EndsWith("Italic")) {
+				if (FontName.IndexOf("Caps") >= 0 || FontName.EndsWith("SC")) {
 					nFlags |= 131072;
 				}
 
