@@ -234,7 +234,8 @@ namespace MivaFen.Xamarin.iOS
                             return 0;
                         }
 
-                        break;
+                        sessionCount.optionsCollection = sessionCount.parentFilter;
+                        return 0;
                 }
             }
         }
