@@ -108,6 +108,7 @@ namespace MivaFen.Xamarin.iOS
 			lastDataBlock = source.lastDataBlock;
 			writeBlock = source.writeBlock;
 			writeBlockPosition = source.writeBlockPosition;
+			allocatedLength = source.allocatedLength;
 			readBlock = source.readBlock;
 			readBlockPosition = source.readBlockPosition;
 			streamLength = source.streamLength;
