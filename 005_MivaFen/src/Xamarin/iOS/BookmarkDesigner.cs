@@ -272,13 +272,13 @@ namespace MivaFen.Xamarin.iOS
 
                 if (String.CompareOrdinal(sName, sFirstName) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = sName;
+                    limits[0] = new PdfCosString(sName);
                     limits.ConnectAssistant = true;
                 }
 
                 if (String.CompareOrdinal(sName, sLastName) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = sName;
+                    limits[1] = new PdfCosString(sName);
                     limits.ConnectAssistant = true;
                 }
             }
