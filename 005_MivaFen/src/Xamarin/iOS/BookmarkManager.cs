@@ -83,7 +83,7 @@ namespace MivaFen.Xamarin.iOS
 
         int scriptIndex = outputID.LoadOptions(currentState[g]);
 
-        if (scriptIndex != -1 && scriptIndex < currentVersion.Length)
+        if (scriptIndex != -1 && scriptIndex < currentVersion.Length && currentVersion[scriptIndex] != null)
         {
           foreach (ComponentEditor backtrack in currentVersion[scriptIndex])
           {
@@ -122,6 +122,9 @@ namespace MivaFen.Xamarin.iOS
                 if (c == backtrack.CloneView.Length)
                 {
                   int[] substitute = backtrack.CloseDomain;
+                  int[] inputGlyphs = new int[backtrack.DisableStore.Length + 1];
+                  inputGlyphs[0] = currentState[g];
+                  for (int i = 1; i < inputGlyphs.Length; i++) inputGlyphs[i] = backtrack.DisableStore[i - 1];
                   for (int s = 0; s + 1 < substitute.Length; s += 2)
                   {
                     int index = substitute[s]; //original input index.
@@ -129,11 +132,12 @@ namespace MivaFen.Xamarin.iOS
 
                     if (index < 0 || index > backtrack.DisableStore.Length) continue;
 
-                    int currentGlyphIndex = index == 0 ? currentState[g] : backtrack.DisableStore[index - 1];
+                    int currentGlyphIndex = inputGlyphs[index];
 
                     currentGlyphIndex = (ExtractXmlFile.JoinQueue.PrintControl[lookupListindex] as FormEditor).ShowServer(currentGlyphIndex);
-                    result.Add((UInt16)currentGlyphIndex);
+                    inputGlyphs[index] = currentGlyphIndex;
                   }
+                  foreach (int glyph in inputGlyphs) result.Add((UInt16)glyph);
 
                   anySubstituted = true;
                   g += backtrack.DisableStore.Length;
