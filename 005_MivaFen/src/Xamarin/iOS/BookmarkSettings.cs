@@ -103,7 +103,11 @@ namespace MivaFen.Xamarin.iOS
 				bookmarkProvider.Add(bookmark);
 				// A bookmark with child bookmarks is treated as a folder and its own destinations
 				// are not read.
-				List<XmlNode> childBookmarks = node.SelectNodes(new string[] { "//bookmarks" });
+				List<XmlNode> childBookmarks = new List<XmlNode>();
+				foreach (XmlNode container in node.SelectNodes(new string[] { "//bookmarks" }))
+				{
+					childBookmarks.AddRange(container.ChildNodes);
+				}
 				if (childBookmarks.Count > 0)
 				{
 					bookmark.ReplaceToolbar = ReadBookmarks(childBookmarks);
