@@ -12,12 +12,12 @@ namespace MivaFen.Xamarin.iOS
 
         /// <summary>
         /// DER Boolean: tag, length 1, then 0xFF for true and 0x00 for false. This constructor
-        /// leaves the stored value false, so BatchBuildActivator reads false even when true is
-        /// passed.
+        /// stores the passed value, so BatchBuildActivator reads what is passed.
         /// </summary>
         internal BookmarkType(bool boolean)
         {
             tag = Asn1Tag.Boolean;
+            analystsList = boolean;
             derEncoded = new byte[] { (byte)tag, 0x01, (byte)(boolean ? 0xFF : 0x00) };
             isObjectEncoded = true;
         }
