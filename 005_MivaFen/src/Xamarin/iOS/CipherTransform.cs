@@ -81,16 +81,8 @@ namespace MivaFen.Xamarin.iOS
 					}
 				}
 
-				// Errors from finishing are ignored, so the output then holds only the bytes
-				// already processed.
-				try
-				{
-					byte[] closeBytes = Finish();
-					resultStrem.Write(closeBytes, 0, closeBytes.Length);
-				}
-				catch
-				{
-				}
+				byte[] closeBytes = Finish();
+				resultStrem.Write(closeBytes, 0, closeBytes.Length);
 
 				return resultStrem.ToArray();
 			}
