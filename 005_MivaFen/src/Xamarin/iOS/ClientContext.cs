@@ -367,7 +367,7 @@ namespace MivaFen.Xamarin.iOS
                     // The sign goes on both hours and minutes, so "-05'30" gives an offset of -5 h
                     // -30 min.
                     var hours = sign*int.Parse(zone.Substring(0, 2));
-                    var minutes = sign*int.Parse(zone.Substring(2, 2));
+                    var minutes = zone.Length > 2 ? sign*int.Parse(zone.Substring(2, 2)) : 0;
                     dateTime = dateTime.AddHours(-hours);
                     dateTime = dateTime.AddMinutes(-minutes);
                     dateTime = dateTime.ToLocalTime();
