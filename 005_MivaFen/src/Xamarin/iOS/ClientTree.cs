@@ -96,9 +96,9 @@ namespace MivaFen.Xamarin.iOS
 			// next range within the same call.
 			int bytesToRead = (int)Math.Min(segments[2 * segmentIndex] + segments[2 * segmentIndex + 1] - baseStream.Position, count);
 			int bytesRead = baseStream.Read(buffer, offset, bytesToRead);
-			offset += bytesToRead;
-			int totalRead = bytesToRead;
-			if (bytesToRead < count)
+			offset += bytesRead;
+			int totalRead = bytesRead;
+			if (bytesRead == bytesToRead && bytesToRead < count)
 			{
 				segmentIndex++;
 				if (segmentIndex < segments.Length / 2)
@@ -106,7 +106,7 @@ namespace MivaFen.Xamarin.iOS
 					baseStream.Position = segments[2 * segmentIndex];
 					bytesToRead = (int)Math.Min(segments[2 * segmentIndex] + segments[2 * segmentIndex + 1] - baseStream.Position, count - bytesToRead);
 					int secondRead = baseStream.Read(buffer, offset, bytesToRead);
-					totalRead += bytesToRead;
+					totalRead += secondRead;
 				}
 			}
 			return totalRead;
@@ -120,10 +120,25 @@ namespace MivaFen.Xamarin.iOS
 		{
 			byte[] content = new byte[segments[1] + segments[3]];
 			long firstPosition = baseStream.Seek(0L, SeekOrigin.Begin);
-			int firstRead = baseStream.Read(content, 0, (int)segments[1]);
+			int firstRead = ReadFully(baseStream, content, 0, (int)segments[1]);
 			long secondPosition = baseStream.Seek(segments[2], SeekOrigin.Begin);
-			int secondRead = baseStream.Read(content, (int)segments[1], (int)segments[3]);
+			int secondRead = ReadFully(baseStream, content, (int)segments[1], (int)segments[3]);
 			return content;
+		}
+
+		private static int ReadFully(Stream stream, byte[] buffer, int offset, int count)
+		{
+			int total = 0;
+			while (total < count)
+			{
+				int n = stream.Read(buffer, offset + total, count - total);
+				if (n <= 0)
+				{
+					break;
+				}
+				total += n;
+			}
+			return total;
 		}
 
 		public override void Flush()
