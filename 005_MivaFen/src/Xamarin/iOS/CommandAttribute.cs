@@ -19,7 +19,7 @@ namespace MivaFen.Xamarin.iOS
 
 			for (int i = 0; i < this.urlDisposed; i++)
 			{
-					this.activeValues[this.urlDisposed - 1 + i] = ProjectDictionary.TestDomain(data, offset + 12 + (i * 2)) & 65535;
+					this.activeValues[i] = ProjectDictionary.TestDomain(data, offset + 12 + (i * 2)) & 65535;
 			}
 		}
 
