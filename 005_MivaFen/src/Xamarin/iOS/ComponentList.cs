@@ -252,13 +252,13 @@ namespace MivaFen.Xamarin.iOS
 
 				if (String.CompareOrdinal(idName, lower) < 0)
 				{
-					(kidLimits[0] as PdfCosString).Value = idName;
+					kidLimits[0] = new PdfCosString(idName);
 					kidLimits.Modified = true;
 				}
 
 				if (String.CompareOrdinal(idName, upper) > 0)
 				{
-					(kidLimits[1] as PdfCosString).Value = idName;
+					kidLimits[1] = new PdfCosString(idName);
 					kidLimits.Modified = true;
 				}
 			}
