@@ -68,7 +68,15 @@ namespace MivaFen.Xamarin.iOS
 		public static ConditionAttribute ViewMethod(string filePath)
 		{
 			FileStream fileStream = new FileStream(filePath, System.IO.FileMode.Open, FileAccess.Read, FileShare.Read);
-			return ConditionAttribute.RebuildTeltanex(filePath, fileStream);
+			try
+			{
+				return ConditionAttribute.RebuildTeltanex(filePath, fileStream);
+			}
+			catch
+			{
+				fileStream.Dispose();
+				throw;
+			}
 		}
 
 		/// <summary>
