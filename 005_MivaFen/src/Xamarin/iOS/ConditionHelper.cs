@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 namespace MivaFen.Xamarin.iOS {
 	internal class ConditionHelper {
@@ -39,16 +40,16 @@ namespace MivaFen.Xamarin.iOS {
 							mtxData.FontName = sTokens[1];
 							break;
 						case "FullName":
-							mtxData.FullName = sTokens[1];
+							mtxData.FullName = string.Join(" ", sTokens, 1, sTokens.Length - 1);
 							break;
 						case "FamilyName":
-							mtxData.FamilyName = sTokens[1];
+							mtxData.FamilyName = string.Join(" ", sTokens, 1, sTokens.Length - 1);
 							break;
 						case "Weight":
 							mtxData.Weight = sTokens[1];
 							break;
 						case "ItalicAngle":
-							mtxData.ItalicAngle = double.Parse(sTokens[1]);
+							mtxData.ItalicAngle = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "IsFixedPitch":
 							// Any value other than the exact lowercase "true" counts as not fixed
@@ -57,10 +58,10 @@ namespace MivaFen.Xamarin.iOS {
 							break;
 						case "FontBBox":
 							mtxData.FontBBox = new double[] {
-								double.Parse(sTokens[1]),
-								double.Parse(sTokens[2]),
-								double.Parse(sTokens[3]),
-								double.Parse(sTokens[4])
+								double.Parse(sTokens[1], CultureInfo.InvariantCulture),
+								double.Parse(sTokens[2], CultureInfo.InvariantCulture),
+								double.Parse(sTokens[3], CultureInfo.InvariantCulture),
+								double.Parse(sTokens[4], CultureInfo.InvariantCulture)
 							};
 							break;
 						case "CharacterSet":
@@ -70,28 +71,28 @@ namespace MivaFen.Xamarin.iOS {
 							mtxData.EncodingScheme = sTokens[1];
 							break;
 						case "UnderlinePosition":
-							mtxData.UnderlinePosition = double.Parse(sTokens[1]);
+							mtxData.UnderlinePosition = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "UnderlineThickness":
-							mtxData.UnderlineThickness = double.Parse(sTokens[1]);
+							mtxData.UnderlineThickness = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "CapHeight":
-							mtxData.CapHeight = double.Parse(sTokens[1]);
+							mtxData.CapHeight = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "XHeight":
-							mtxData.XHeight = double.Parse(sTokens[1]);
+							mtxData.XHeight = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Ascender":
-							mtxData.Ascender = double.Parse(sTokens[1]);
+							mtxData.Ascender = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Descender":
-							mtxData.Descender = double.Parse(sTokens[1]);
+							mtxData.Descender = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdHW":
-							mtxData.StdHW = double.Parse(sTokens[1]);
+							mtxData.StdHW = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdVW":
-							mtxData.StdVW = double.Parse(sTokens[1]);
+							mtxData.StdVW = double.Parse(sTokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StartCharMetrics":
 							bParsedFontMetrics = true;
@@ -140,7 +141,7 @@ namespace MivaFen.Xamarin.iOS {
 						case "WX":
 							// Widths are stored under the last C code seen on the line. A line
 							// without C stores under code 0, and the scan stops at the first WX.
-							mtxData.Widths[iCode] = double.Parse(sTokens[i + 1]);
+							mtxData.Widths[iCode] = double.Parse(sTokens[i + 1], CultureInfo.InvariantCulture);
 							xlate = true;
 							break;
 					}
