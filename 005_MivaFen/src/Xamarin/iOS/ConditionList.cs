@@ -436,17 +436,17 @@ namespace MivaFen.Xamarin.iOS
         }
 
         /// <summary>
-        /// The focal default is 1, not the centre. In bounding-box units, r and fx are mapped with
-        /// Left/Width and Top/Height respectively, and fy stays unmapped. For example, r = 0.5 on
-        /// Left 10, Width 100 gives 60.
+        /// The centre defaults to 0.5 and the focal point to the centre. In bounding-box units, cx
+        /// and fx are mapped with Left/Width, cy and fy with Top/Height, and r is scaled by Width.
+        /// For example, r = 0.5 on Left 10, Width 100 gives 50.
         /// </summary>
         private static PdfColor OpenAddin(XmlNode gradient, PdfVisualRectangle bounds)
         {
-            double referenceCx = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(84784)), 0);
-            double referenceCy = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(84789)), 0);
+            double referenceCx = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(84784)), 0.5);
+            double referenceCy = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(84789)), 0.5);
             double referenceR = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(84794)), 0.5);
-            double referenceFx = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(85520)), 1);
-            double referenceFy = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(85525)), 1);
+            double referenceFx = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(85520)), referenceCx);
+            double referenceFy = NavigateAction(gradient, new XmlName(PaneToken.SplitClient(85525)), referenceCy);
 
             string lunits = PaneToken.SplitClient(85530);
             if (!gradient.Attributes.TryGetValue(new XmlName(PaneToken.SplitClient(85493)), out lunits))
@@ -456,8 +456,9 @@ namespace MivaFen.Xamarin.iOS
             {
                 referenceCx = bounds.Left + bounds.Width * referenceCx;
                 referenceCy = bounds.Top + bounds.Height * referenceCy;
-                referenceR = bounds.Left + bounds.Width * referenceR;
-                referenceFx = bounds.Top + bounds.Height * referenceFx;
+                referenceR = bounds.Width * referenceR;
+                referenceFx = bounds.Left + bounds.Width * referenceFx;
+                referenceFy = bounds.Top + bounds.Height * referenceFy;
             }
 
 
