@@ -101,7 +101,7 @@ namespace MivaFen.Xamarin.iOS
         {
           int glyphIndex = propStoreMap.EditTeltanex(currentState[m]);
 
-          if (glyphIndex != -1 && glyphIndex < logInstance.Length)
+          if (glyphIndex != -1 && glyphIndex < logInstance.Length && logInstance[glyphIndex] != null)
           {
             foreach (EmulatorFactory sublookupRecord in logInstance[glyphIndex])
             {
@@ -115,6 +115,8 @@ namespace MivaFen.Xamarin.iOS
               if (s == sublookupRecord.DisableStore.Length)
               {
                 int[] substitute = sublookupRecord.CloseDomain;
+                UInt16[] matched = new UInt16[sublookupRecord.DisableStore.Length + 1];
+                Array.Copy(currentState, m, matched, 0, matched.Length);
                 for (int i = 0; i + 1 < substitute.Length; i += 2)
                 {
                   int index = substitute[i];
@@ -122,11 +124,12 @@ namespace MivaFen.Xamarin.iOS
 
                   if (index < 0 || index > sublookupRecord.DisableStore.Length) continue;
 
-                  int currentGlyph = index == 0 ? currentState[m] : sublookupRecord.DisableStore[index - 1];
+                  int currentGlyph = matched[index];
 
                   currentGlyph = (ExtractXmlFile.JoinQueue.PrintControl[lookupListIndex] as FormEditor).ShowServer(currentGlyph);
-                  result.Add((UInt16)currentGlyph);
+                  matched[index] = (UInt16)currentGlyph;
                 }
+                result.AddRange(matched);
 
                 anySubstituted = true;
                 m += sublookupRecord.DisableStore.Length;
