@@ -74,11 +74,11 @@ namespace MivaFen.Xamarin.iOS
       {
         if (offset + count <= data.Length)
         {
-          // Decoding starts at offset, so the three mark bytes are included in what UTF-8 decodes.
+          // Decoding starts after the three mark bytes, so they are not part of what UTF-8 decodes.
           if (offset + 2 < data.Length &&
               (data[offset] == 239 &&
                data[offset + 1] == 187) && data[offset + 2] == 191)
-            return Encoding.UTF8.GetString(data, offset, count);
+            return Encoding.UTF8.GetString(data, offset + 3, Math.Max(count - 3, 0));
           if (offset + 1 < data.Length)
           {
             // Both UTF-16 branches skip the two mark bytes by moving the start forward 2 and
@@ -363,7 +363,7 @@ namespace MivaFen.Xamarin.iOS
         {
           dateTime = DateTime.ParseExact(text, SelectionResolver.NavigateProcess(449323), null);
           int hours = sign * int.Parse(zone.Substring(0, 2));
-          int minutes = sign * int.Parse(zone.Substring(2, 2));
+          int minutes = zone.Length > 2 ? sign * int.Parse(zone.Substring(2, 2)) : 0;
           // Subtracting the offset turns the stamp into UTC. ParseExact returns an unspecified
           // Kind, and ToLocalTime treats that as UTC before converting it to local time.
           dateTime = dateTime.AddHours(-hours);
