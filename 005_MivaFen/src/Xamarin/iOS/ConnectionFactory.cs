@@ -614,7 +614,7 @@ namespace MivaFen.Xamarin.iOS {
 		bool FreeXmlFile(string mode, int position) {
 			Plugin code;
 			bool stop = false;
-			while (firstUserData < this.wrapperHeader) {
+			while (!stop && firstUserData < this.wrapperHeader) {
 				if (!CheckForm(out code, 7)) {
 					UnregisterPane(mode);
 					return false;
