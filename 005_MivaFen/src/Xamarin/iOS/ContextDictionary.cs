@@ -25,6 +25,8 @@ namespace MivaFen.Xamarin.iOS
         private PdfBlockStream transparency;
         //Image data will be stored here, also later processed (decompressed, unfiltered) here
         private PdfBlockStream imageData;
+        //True if image data is still Flate compressed with PNG predictors
+        private Boolean predictorData;
         /// <summary>
         /// PNG context decoder
         /// </summary>
@@ -203,6 +205,8 @@ namespace MivaFen.Xamarin.iOS
 
             imageData.Position = 0;
 
+            predictorData = (interlace == 0 && colorType == 2 && correctPredictor);
+
             if (interlace == 0)
             {
                 if (colorType != 2 || !correctPredictor)
@@ -358,7 +362,7 @@ namespace MivaFen.Xamarin.iOS
             streamDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 
             //Image data is still compressed with PNG predictors, so the predictor parameters are written to the stream
-            if (this.colorType == 2 && usePredictor == true)
+            if (this.colorType == 2 && usePredictor == true && this.predictorData)
             {
                 PdfCosDictionary predictorDictionary = new PdfCosDictionary();
                 predictorDictionary[PdfNames.Predictor] = new PdfCosNumber((Double)15);
@@ -443,7 +447,7 @@ namespace MivaFen.Xamarin.iOS
                         {
                             alpha = dataBuffer[i * (colorChannels + 1) * 16 / 8 + colorChannels * 16 / 8];
                             byte2 = dataBuffer[i * (colorChannels + 1) * 16 / 8 + colorChannels * 16 / 8 + 1];
-                            ret = (byte)((alpha + byte2) / 2);
+                            ret = alpha;
                         }
 
                         alphaStream.WriteByte(ret);
