@@ -6,6 +6,7 @@ namespace MivaFen.Xamarin.iOS
 	class ControlInvoker
 	{
 		List<StubScope> directories;
+		long currentBaseOffset;
 		internal ControlInvoker()
 		{
 			directories = new List<StubScope>();
@@ -25,6 +26,7 @@ namespace MivaFen.Xamarin.iOS
 		/// </summary>
 		internal void UncheckTemplate(Stream stream, long baseOffset, bool readValues, bool completeDirectories)
 		{
+			this.currentBaseOffset = baseOffset;
 			PartitionList reader = null;
 			int firstByte = stream.ReadByte();
 			int secondByte = stream.ReadByte();
@@ -138,7 +140,7 @@ namespace MivaFen.Xamarin.iOS
 				// A rational is read at its offset, and the stream position is restored afterwards
 				// so entry parsing continues where it left off.
 				long pos = reader.LoadDialog.Position;
-				reader.LoadDialog.Seek(offset, SeekOrigin.Begin);
+				reader.LoadDialog.Seek(currentBaseOffset + offset, SeekOrigin.Begin);
 				uint numerator = reader.DisposeDialog();
 				uint denominator = reader.DisposeDialog();
 				reader.LoadDialog.Position = pos;
