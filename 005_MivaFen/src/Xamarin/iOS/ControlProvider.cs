@@ -214,17 +214,21 @@ namespace MivaFen.Xamarin.iOS
 
 
         /// <summary>
-        /// Wraps the entries from RebuildTextFile; when those are null, the wrapper is still built
-        /// from null and so the failure is not reported as null here.
+        /// Wraps the entries from RebuildTextFile; when those are null, null is returned.
         /// </summary>
         internal PdfCosDictionary RebuildAddin(byte[] tokenBuffer, long objectNumber, int generationNumber)
         {
-            return new PdfCosDictionary(
-                RebuildTextFile(
+            Dictionary<PdfCosName, PdfCosObject> entries = RebuildTextFile(
                     tokenBuffer,
                     objectNumber,
                     generationNumber
-                )
+                );
+            if (entries == null)
+            {
+                return null;
+            }
+            return new PdfCosDictionary(
+                entries
             );
         }
         
@@ -672,6 +676,10 @@ namespace MivaFen.Xamarin.iOS
                 // Assumes the value before the stream keyword was a dictionary; any other value
                 // makes cosDictionary null.
                 PdfCosDictionary cosDictionary = directObject as PdfCosDictionary;
+                if (cosDictionary == null)
+                {
+                    return null;
+                }
                 // -1 marks a missing or non-numeric Length entry.
                 int length2 = cosDictionary.RemovePackage(MethodContext.EditConnection(454094), -1);
                 //if key Length does not exist or key Length is not a number
