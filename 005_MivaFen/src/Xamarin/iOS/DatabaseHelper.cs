@@ -89,7 +89,15 @@ namespace MivaFen.Xamarin.iOS
 								provider.PersistKeyInCsp = false;
 								provider.ImportParameters(dsa.ExportParameters(true));
 
-								signatureValue = provider.SignHash(hashValue, hashOid);
+								// DSA uses the leftmost 160 bits of a longer digest.
+								byte[] dsaHash = hashValue;
+								if (dsaHash.Length > 20)
+								{
+									dsaHash = new byte[20];
+									Array.Copy(hashValue, dsaHash, 20);
+								}
+
+								signatureValue = EncodeDsaSignature(provider.CreateSignature(dsaHash));
 							}
 						}
 						else
@@ -584,6 +592,22 @@ namespace MivaFen.Xamarin.iOS
 			}
 			catch { }
 			return result;
+		}
+
+		private static byte[] EncodeDsaSignature(byte[] raw)
+		{
+			int half = raw.Length / 2;
+			Asn1Sequence sequence = new Asn1Sequence();
+			for (int start = 0; start < raw.Length; start += half)
+			{
+				int first = start;
+				while (first < start + half - 1 && raw[first] == 0)
+				{
+					first++;
+				}
+				sequence.UncheckPlugin.Add(new Asn1Integer(BitConverter.ToString(raw, first, start + half - first).Replace("-", "")));
+			}
+			return sequence.PrintCondition();
 		}
 
 		int ReadInteger(byte[] data, int offset, int count)
