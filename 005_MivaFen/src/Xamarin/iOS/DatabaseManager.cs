@@ -296,7 +296,14 @@ namespace MivaFen.Xamarin.iOS
                             {
                                 // TJ numbers are thousandths of an em and are subtracted. A
                                 // trailing -500 at 12 pt moves Tlm 6 units right.
-                                state.Tlm.Translate(-pendingOffset * state.FontSize / 1000, 0);
+                                if (fragment.FreeAddin)
+                                {
+                                    state.Tlm.Translate(0, -pendingOffset * state.FontSize / 1000);
+                                }
+                                else
+                                {
+                                    state.Tlm.Translate(-pendingOffset * state.FontSize / 1000, 0);
+                                }
                             }
                             // Actual text replaces the text of the next fragment only, and is then
                             // cleared, so it is used once.
@@ -684,9 +691,16 @@ namespace MivaFen.Xamarin.iOS
                 // The advance is the end of the last glyph, not x, so character spacing after the
                 // last glyph does not move Tlm. A trailing TJ number is applied separately by the
                 // caller.
-                totalAdvance = positions[positions.Length - 2] + positions[positions.Length - 1];
+                totalAdvance = vertical ? y - charSpacing - previousX : positions[positions.Length - 2] + positions[positions.Length - 1];
             }
-            state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0);
+            if (vertical)
+            {
+                state.Tlm.Translate(0, totalAdvance * scale);
+            }
+            else
+            {
+                state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0);
+            }
             // Filtering runs before spaces are inferred, so gaps are measured only between glyphs
             // that are kept.
             if (extractionContext != null && extractionContext.DeleteAddin != null)
