@@ -291,7 +291,7 @@ namespace MivaFen.Xamarin.iOS
             if (0 <= syllableIndex && syllableIndex < SyllableCount && syllableIndex % TrailCount == 0)
             {
                 int trailIndex = second - TrailBase;
-                if (0 <= trailIndex && trailIndex <= TrailCount)
+                if (0 < trailIndex && trailIndex < TrailCount)
                 {
                     return (first + trailIndex);
                 }
