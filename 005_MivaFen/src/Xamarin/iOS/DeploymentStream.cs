@@ -28,10 +28,15 @@ namespace MivaFen.Xamarin.iOS {
 		}
 
 		internal static DeploymentStream SelectDevice (DomainAttribute context, DeploymentStream mask, int width, int height) {
-			byte[] newMask = new byte[(((width - 1) >> 3) + 1) * height];
-			// Copies bytes from the buffer start; bytes past the old length stay zero.
-			Buffer.BlockCopy (mask.cancelPosition, 0, newMask, 0, Math.Min (mask.cancelPosition.Length, newMask.Length));
+			int newStride = ((width - 1) >> 3) + 1;
+			byte[] newMask = new byte[newStride * height];
+			// Copies each kept row; bytes past the old row or old height stay zero.
+			for (int row = 0; row < Math.Min (mask.uriCache, height); row++)
+				Buffer.BlockCopy (mask.cancelPosition, row * mask.handlerInitialized, newMask, row * newStride, Math.Min (mask.handlerInitialized, newStride));
 			mask.cancelPosition = newMask;
+			mask.managerCache = width;
+			mask.uriCache = height;
+			mask.handlerInitialized = newStride;
 
 			return mask;
 		}
@@ -94,7 +99,7 @@ namespace MivaFen.Xamarin.iOS {
 			case (TemplateEditor.cancelPosition):
 				for (int j = 0; j < height; j++) {
 					for (int i = 0; i < width; i++) {
-						int r = LoadToolbox (dest, i + x, j + y, ~(SortDevice (src, i + srcX, j + srcY) ^ SortDevice (dest, i + x, j + y)));
+						int r = LoadToolbox (dest, i + x, j + y, ~(SortDevice (src, i + srcX, j + srcY) ^ SortDevice (dest, i + x, j + y)) & 1);
 					}
 				}
 				break;
@@ -110,8 +115,8 @@ namespace MivaFen.Xamarin.iOS {
 		}
 
 		internal static int FormatSolution (DomainAttribute context, DeploymentStream dest, DeploymentStream src, int x, int y, TemplateEditor op) {
-			// Only OR has a byte-wise path; other ops go per pixel.
-			if (op != TemplateEditor.managerCache) {
+			// Only OR at non-negative x and y has a byte-wise path; the rest go per pixel.
+			if (op != TemplateEditor.managerCache || x < 0 || y < 0) {
 				return ReduceDeployment (context, dest, src, x, y, op);
 			}
 			// Width in bits
