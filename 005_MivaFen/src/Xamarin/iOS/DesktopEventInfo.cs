@@ -595,7 +595,12 @@ namespace MivaFen.Xamarin.iOS
 
 				PdfCosDictionary colorHandle = null;
 
-				colorHandle = ((CosFont[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
+				colorHandle = ((CosFont[PdfNames.DescendantFonts] as PdfCosArray)?[0] as PdfCosDictionary)?[PdfNames.FontDescriptor] as PdfCosDictionary;
+
+				if (colorHandle == null)
+				{
+					return Size * syncObjectDisposed / 1000;
+				}
 
 				syncObjectDisposed = colorHandle.RegisterTeltanex(DiskService.ShowVector(66443), -1);
 				
