@@ -124,12 +124,12 @@ namespace MivaFen.Xamarin.iOS
         private int CleanConfig(int sessionCount)
         {
             int bits = ChangeTemplate(sessionCount);
-            if ((bits / 8) + (bits % 8) != 0)
+            if ((bits % 8) != 0)
             {
-                return 1;
+                return (bits / 8) + 1;
             }
 
-            return 0;
+            return bits / 8;
         }
     }
 }
