@@ -794,7 +794,7 @@ namespace MivaFen.Xamarin.iOS
 
             var pathObject = new PdfPathVisualObject(contentStreamContainer);
             pathObject.PathItems = new PdfPathItemCollection(userItems);
-            pathObject.FillMode = (containerCache == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZero);
+            pathObject.FillMode = (containerCache == PdfContentStreamOperatorType.FillEvenOddStroke || containerCache == PdfContentStreamOperatorType.CloseFillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZero);
             FindWindow(uriCollection, pathObject);
             if (uriCollection.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
