@@ -220,15 +220,16 @@ namespace MivaFen.Xamarin.iOS
 
 					currentCode = suffix[code];
 
-					if (freeCode > 4096) break;
-
 					stack[stackSize++] = suffix[code];
 
-					prefix[freeCode] = previousCode;
+					if (freeCode < 4096)
+					{
+						prefix[freeCode] = previousCode;
 
-					suffix[freeCode] = currentCode;
+						suffix[freeCode] = currentCode;
 
-					freeCode++;
+						freeCode++;
+					}
 
 					if (freeCode == codeMask + 1 && freeCode < 4096)
 					{
