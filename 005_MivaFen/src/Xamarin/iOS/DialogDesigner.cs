@@ -148,7 +148,7 @@ namespace MivaFen.Xamarin.iOS
                     var position = buffer.Length;
                     while (remaining != 0L)
                     {
-                        var digit = (byte)(remaining%10L);
+                        var digit = (byte)Math.Abs(remaining%10L);
                         remaining /= 10L;
                         --position;
                         buffer[position] = (byte)(digit + 48);
