@@ -18,7 +18,7 @@ namespace MivaFen.Xamarin.iOS
 		bool                            inText = false;                           // is in text
 		PageList							serializer;							 // stream serializer
 		internal string ExtractAssembly { get { return this.contentName; } set { this.contentName = value; } }
-		internal PdfBlockStream PrintCommand { get { return this.outputStream; } set { this.outputStream = value; } }
+		internal PdfBlockStream PrintCommand { get { return this.outputStream; } set { this.outputStream = value; this.serializer = new PageList (0, this.outputStream, new ConfigTable (), false); } }
 		internal PdfCosDictionary DetachDirectory { get { return this.resources; } set { this.resources = value; } }
 		PdfBlockStream outputStream;
 		PdfCosDictionary resources, xObjects, fonts, colorSpaces, extGStates, shadings, patterns, properties;
@@ -239,7 +239,7 @@ namespace MivaFen.Xamarin.iOS
 					{
 						if (bDouble == 8)
 						{
-							if (entryModeSlot == DeviceColor.DeviceColor)
+							if (entryModeSlot == DeviceColor.DeviceRGB)
 							{
 								lDataLength = (int)wDouble * (int)hDouble * 3;
 							}
@@ -391,7 +391,7 @@ namespace MivaFen.Xamarin.iOS
 
 							if (this.depth == 0) // start recording
 							{
-								ResourceService.AddConnection (this.outputStream, " Q\n");
+								ResourceService.AddConnection (this.outputStream, "\n");
 								int gCount = this.graphicsState.Count;
 								List<PdfGraphicsState> staticStates = new List<PdfGraphicsState> ();
 								while (this.graphicsState.Count > 0)
@@ -416,7 +416,7 @@ namespace MivaFen.Xamarin.iOS
 									ResourceService.AddConnection (this.outputStream, " BT");
 									if (!string.IsNullOrEmpty (state.FontDictionaryID))
 									{
-										ResourceService.AddConnection (this.outputStream, state.FontDictionaryID + " /");
+										ResourceService.AddConnection (this.outputStream, " " + state.FontDictionaryID + " ");
 										ResourceService.ViewProject ((Stream)this.outputStream, new double[] { state.FontSize });
 
 										ResourceService.AddConnection (this.outputStream, " Tf");
@@ -497,7 +497,7 @@ namespace MivaFen.Xamarin.iOS
 
 				// write operator
 				string cOpString = PdfContentStreamOperator.CloseProcess (op);
-				ResourceService.AddConnection (this.outputStream, cOpString + " Q");
+				ResourceService.AddConnection (this.outputStream, " " + cOpString + " ");
 			}
 		}
 
@@ -534,7 +534,7 @@ namespace MivaFen.Xamarin.iOS
 			ResourceService.AddConnection (stream, " BT");
 			if (!string.IsNullOrEmpty (state.FontDictionaryID))
 			{
-				ResourceService.AddConnection (stream, state.FontDictionaryID + " /");
+				ResourceService.AddConnection (stream, " " + state.FontDictionaryID + " ");
 				ResourceService.ViewProject (stream, new double[] { state.FontSize });
 
 				ResourceService.AddConnection (stream, " Tf");
