@@ -430,7 +430,7 @@ namespace MivaFen.Xamarin.iOS
 		internal int NavigateAssembly(byte[] buffer)
 		{
 			int index = 0;
-			int length = 0;
+			int length = buffer.Length;
 			int depth = 1;
 			int octal = 0;
 			int current = 0;
@@ -543,13 +543,23 @@ namespace MivaFen.Xamarin.iOS
 						break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (depth > 0 && (current = this.stream.ReadByte()) != -1)
+			{
+				if (current == 92)
+					this.stream.ReadByte();
+				else if (current == 40)
+					depth++;
+				else if (current == 41)
+					depth--;
+			}
 			return length;
 		}
 
 		internal int SearchTreeNode(byte[] buffer)
 		{
 			int index = 0;
-			int length = 0;
+			int length = buffer.Length;
 			bool isLowDigit = false;
 			int high = 0;
 			while (index < buffer.Length)
@@ -603,6 +613,9 @@ namespace MivaFen.Xamarin.iOS
 						continue;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (int current = 0; length == buffer.Length && current != -1 && current != 0x3e; )
+				current = this.stream.ReadByte();
 			return length;
 		}
 
