@@ -67,7 +67,7 @@ namespace MivaFen.Xamarin.iOS {
                 bool substituted = false;
                 int ruleSetIndex = coverage.FormatGroup(glyphs[position]);
 
-                if (ruleSetIndex != -1 && ruleSetIndex < ruleSets.Length) {
+                if (ruleSetIndex != -1 && ruleSetIndex < ruleSets.Length && ruleSets[ruleSetIndex] != null) {
                     foreach (SelectionResolver rule in ruleSets[ruleSetIndex]) {
                         int matched = 0;
 
@@ -78,6 +78,10 @@ namespace MivaFen.Xamarin.iOS {
 
                         if (matched == rule.DisconnectAction.Length) {
                             int[] records = rule.AttachResource;
+                            ushort[] sequence = new ushort[rule.DisconnectAction.Length + 1];
+                            sequence[0] = glyphs[position];
+                            for (int s = 1; s < sequence.Length; s++)
+                                sequence[s] = (ushort) rule.DisconnectAction[s - 1];
 
                             for (int k = 0; k < records.Length; k += 2) {
                                 int sequenceIndex = records[k];
@@ -86,10 +90,12 @@ namespace MivaFen.Xamarin.iOS {
                                 if (sequenceIndex < 0 || sequenceIndex > rule.DisconnectAction.Length)
                                     continue;
 
-                                int glyph = (sequenceIndex == 0 ? glyphs[position] : rule.DisconnectAction[sequenceIndex - 1]);
+                                int glyph = sequence[sequenceIndex];
                                 glyph = (ushort) (BatchBuildSymbol.UncheckConfig.BatchBuildWindow[lookupIndex] as CommandStack).GenerateDeployment(glyph);
-                                result.Add((ushort) glyph);
+                                sequence[sequenceIndex] = (ushort) glyph;
                             }
+
+                            result.AddRange(sequence);
 
                             substituted = true;
                             position += rule.DisconnectAction.Length;
