@@ -113,16 +113,19 @@ namespace MivaFen.Xamarin.iOS {
                         }
 
                         if (matched == lookaheadCoverages.Length) {
-                            for (int k = 0; k < substitutions.Length; k += 2) {
-                                int sequenceIndex = substitutions[k] & 0xffff;
-                                int lookupIndex = substitutions[k + 1] & 0xffff;
+                            for (int i = 0; i < inputCoverages.Length; i++) {
+                                int glyph = glyphs[position + i];
 
-                                if (position + sequenceIndex >= glyphs.Length)
-                                    continue;
+                                for (int k = 0; k < substitutions.Length; k += 2) {
+                                    int sequenceIndex = substitutions[k] & 0xffff;
+                                    int lookupIndex = substitutions[k + 1] & 0xffff;
 
-                                int glyph = glyphs[position + sequenceIndex];
+                                    if (sequenceIndex != i)
+                                        continue;
 
-                                glyph = (ushort) (BatchBuildSymbol.UncheckConfig.BatchBuildWindow[lookupIndex] as CommandStack).GenerateDeployment(glyph);
+                                    glyph = (ushort) (BatchBuildSymbol.UncheckConfig.BatchBuildWindow[lookupIndex] as CommandStack).GenerateDeployment(glyph);
+                                }
+
                                 result.Add((ushort) glyph);
                             }
 
