@@ -170,7 +170,7 @@ namespace MivaFen.Xamarin.iOS
 		{
 			if (m_entries.ContainsKey(ProcessContext.TileWidth))
 			{
-				if (m_entries.ContainsKey(ProcessContext.TileLength))
+				if (m_entries.ContainsKey(ProcessContext.TileLength) && m_entries.ContainsKey(ProcessContext.StripOffsets) && m_entries.ContainsKey(ProcessContext.StripByteCounts))
 				{
 					AspectCollection stripOffsetsEntry = m_entries[ProcessContext.StripOffsets];
 					if (!ValuesFitInStream(stripOffsetsEntry, stripOffsetsEntry.BuildPage == DiskOptions.UInt32 ? 4 : 2))
@@ -1014,7 +1014,7 @@ namespace MivaFen.Xamarin.iOS
 						MemoryStream encodedStream = new MemoryStream(readBuffer);
 						PdfMemoryStream decoded = new PdfMemoryStream(8388608);
 						LzwFilter lzwFilter = new LzwFilter((PdfCosDictionary)null, true);
-						int[] previous = new int[4];
+						int[] previous = new int[5];
 
 						int channels = 1;
 						switch (photometricInterpretation)
@@ -1036,7 +1036,7 @@ namespace MivaFen.Xamarin.iOS
 
 						for (int strip = 0; strip < m_stripOffsets.Length; strip++)
 						{
-							previous[0] = previous[1] = previous[2] = previous[3] = 0;
+							Array.Clear(previous, 0, previous.Length);
 							int position = 0;
 							lzwFilter.UpdateOptions(null, true);
 							lzwFilter.BeginDecode();
@@ -1180,7 +1180,7 @@ namespace MivaFen.Xamarin.iOS
 
 			byte[] readBuffer = new byte[1048576];
 			byte[] alphaBuffer = new byte[1048576];
-			byte[] outputBuffer = new byte[90000];
+			byte[] outputBuffer = new byte[5242880];
 			MemoryStream outputStream = new MemoryStream(outputBuffer);
 			TreeNodeScope compressor = new TreeNodeScope(outputStream, ConnectionSite.Compress, TreeNodeHelper.Default);
 
@@ -1383,7 +1383,7 @@ namespace MivaFen.Xamarin.iOS
 				position %= rowWidth * channels;
 				if (position == 0)
 				{
-					previous[0] = previous[1] = previous[2] = previous[3] = 0;
+					Array.Clear(previous, 0, previous.Length);
 				}
 			}
 		}
