@@ -259,7 +259,7 @@ internal class DockingPaneResolver : PdfContentParser
 		{
 			double[] array3 = new double[(int)doubleOperands[0]];
 			System.Array.Copy(doubleOperands, 1, array3, 0, array3.Length);
-			timerMap.AnalyzeSetFillColorOperator(array3);
+			timerMap.AnalyzeSetStrokeColorOperator(array3);
 			break;
 		}
 		case PdfContentStreamOperatorType.SetFillColorSpace:
