@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -61,10 +62,10 @@ namespace MivaFen.Xamarin.iOS
 		        {
 		            optionsCollection.ExtractDockingPane = new[]
 		            {
-		                double.Parse(logToken[1]),
-		                double.Parse(logToken[2]),
-		                double.Parse(logToken[3]),
-		                double.Parse(logToken[4])
+		                double.Parse(logToken[1], CultureInfo.InvariantCulture),
+		                double.Parse(logToken[2], CultureInfo.InvariantCulture),
+		                double.Parse(logToken[3], CultureInfo.InvariantCulture),
+		                double.Parse(logToken[4], CultureInfo.InvariantCulture)
 		            };
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69371))
@@ -77,39 +78,39 @@ namespace MivaFen.Xamarin.iOS
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69425))
 		        {
-		            optionsCollection.CopyToolbox = double.Parse(logToken[1]);
+		            optionsCollection.CopyToolbox = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69444))
 		        {
-		            optionsCollection.CheckFunction = double.Parse(logToken[1]);
+		            optionsCollection.CheckFunction = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69459))
 		        {
-		            optionsCollection.UpdateAction = double.Parse(logToken[1]);
+		            optionsCollection.UpdateAction = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69476))
 		        {
-		            optionsCollection.EditDockingPane = double.Parse(logToken[1]);
+		            optionsCollection.EditDockingPane = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69495))
 		        {
-		            optionsCollection.OrderToolbox = double.Parse(logToken[1]);
+		            optionsCollection.OrderToolbox = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69506))
 		        {
-		            optionsCollection.DisconnectDialog = double.Parse(logToken[1]);
+		            optionsCollection.DisconnectDialog = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69517))
 		        {
-		            optionsCollection.ExitEditor = double.Parse(logToken[1]);
+		            optionsCollection.ExitEditor = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69552))
 		        {
-		            optionsCollection.NavigateToolbar = double.Parse(logToken[1]);
+		            optionsCollection.NavigateToolbar = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69589))
 		        {
-		            optionsCollection.BuildSymbol = double.Parse(logToken[1]);
+		            optionsCollection.BuildSymbol = double.Parse(logToken[1], CultureInfo.InvariantCulture);
 		        }
 		        else if (urlSet == PaneToken.SplitClient(69612))
 		        {
@@ -163,7 +164,7 @@ namespace MivaFen.Xamarin.iOS
 		            }
 		            else if (string.Equals(urlSet, PaneToken.SplitClient(69817)))
 		            {
-		                optionsCollection.CleanAssistant[nextPropStore] = double.Parse(wrapper[previousGenerator + 1]);
+		                optionsCollection.CleanAssistant[nextPropStore] = double.Parse(wrapper[previousGenerator + 1], CultureInfo.InvariantCulture);
 		                colorToken = true;
 		            }
 					
