@@ -55,6 +55,10 @@ namespace MivaFen.Xamarin.iOS
                     {
                         maskStream.WriteByte(fillValue);
                     }
+                    else
+                    {
+                        maskStream.WriteByte(0);
+                    }
                 }
                             
                 smask.InternalStream = Filter.OpenAddin(maskStream);
