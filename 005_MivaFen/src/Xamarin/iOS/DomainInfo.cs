@@ -100,6 +100,7 @@ namespace MivaFen.Xamarin.iOS
 			set
 			{
 				_messageStream = value;
+				_resourceStreamWriter = new DeploymentQueue(0, _messageStream, new RegistryQueue(), false);
 			}
 		}
 
