@@ -521,7 +521,7 @@ namespace MivaFen.Xamarin.iOS
                     {
                         double[] colorArray = new double[GetOperandCount(doubleOperands)];
                         Array.Copy(doubleOperands, 1, colorArray, 0, colorArray.Length);
-                        contentAnalysis.AnalyzeSetFillColorOperator(colorArray);
+                        contentAnalysis.AnalyzeSetStrokeColorOperator(colorArray);
                     }
                     break;
 
