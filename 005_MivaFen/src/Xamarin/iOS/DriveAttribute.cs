@@ -58,6 +58,7 @@ namespace MivaFen.Xamarin.iOS
                 {
                     fontFace = value;
                     cosFont = CreateFontDictionary();
+                    LoadFontMetrics();
                 }
             }
         }
