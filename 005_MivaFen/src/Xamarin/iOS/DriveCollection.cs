@@ -14,6 +14,8 @@
  
  		private List<DockingPaneLayout> directories;
 
+ 		private long currentBaseOffset;
+
  		internal TiffDirectoryReader() {
 
  			directories = new List<DockingPaneLayout>();
@@ -39,6 +41,8 @@
  		internal void Read(Stream stream, long baseOffset, bool readValues, bool resolveValues) {
  
  			FormHelper provider = null;
+
+ 			currentBaseOffset = baseOffset;
  
  			int byteVal = stream.ReadByte();
  
@@ -241,7 +245,7 @@
 
  				long savedPosition = reader.SplitBookmark.Position;
 
- 				long jump = reader.SplitBookmark.Seek(valueOffset, SeekOrigin.Begin);
+ 				long jump = reader.SplitBookmark.Seek(currentBaseOffset + valueOffset, SeekOrigin.Begin);
  
  				uint numerator = reader.DeleteAddin();
 
