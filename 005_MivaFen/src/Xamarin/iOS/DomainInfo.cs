@@ -296,7 +296,7 @@ namespace MivaFen.Xamarin.iOS
 				// The inline image dictionary is parsed first. Inside the layer it is
 				// re-serialised between two fixed tokens, then the single whitespace byte after it
 				// is copied, along with a following LF when it was CR.
-				PdfCosDictionary imageDictionary = dataList.SortQueue(workBuffer, 0, 0);
+				PdfCosDictionary imageDictionary = dataList.SortQueue(workBuffer, 0, 0) ?? new PdfCosDictionary();
 
 				if (_lastProcessedMarkedContentLevel > 0)
 				{

@@ -537,7 +537,10 @@ namespace MivaFen.Xamarin.iOS
 
 		internal PdfCosDictionary SortQueue(byte[] token, long objectNumber, int generation)
 		{
-			return new PdfCosDictionary(AddConnection(token, objectNumber, generation));
+			Dictionary<PdfCosName, PdfCosObject> dictionaryHash = AddConnection(token, objectNumber, generation);
+			if(dictionaryHash == null)
+				return null;
+			return new PdfCosDictionary(dictionaryHash);
 		}
 
 		internal Dictionary<PdfCosName, PdfCosObject> AddConnection(byte[] token, long objectNumber, int generation)

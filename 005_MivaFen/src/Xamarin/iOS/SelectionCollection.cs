@@ -546,7 +546,7 @@ namespace MivaFen.Xamarin.iOS
 			else if (op == PdfContentStreamOperatorType.BeginImage)
 			{
 				// The inline image dictionary is read from the shared work buffer at position 0.
-				PdfCosDictionary imageDictionary = dataList.SortQueue(workBuffer, 0L, 0);
+				PdfCosDictionary imageDictionary = dataList.SortQueue(workBuffer, 0L, 0) ?? new PdfCosDictionary();
 
 				PdfVisualImage imageFromContentStream = new PdfVisualImage();
 				imageFromContentStream.ImageID = null;
