@@ -48,7 +48,16 @@ namespace MivaFen.Xamarin.iOS
             // The whole input is read into memory, which requires a seekable stream that reports
             // its Length.
             byte[] data = new byte[inputStream.Length];
-            inputStream.Read(data, 0, data.Length);
+            int offset = 0;
+            while (offset < data.Length)
+            {
+                int read = inputStream.Read(data, offset, data.Length - offset);
+                if (read <= 0)
+                {
+                    break;
+                }
+                offset += read;
+            }
 
             // Each image gets its own context, built on top of the shared globals.
             ImageEventArgs context = ToolbarFactory.BatchBuildLine(BookmarkToken.FullCheck, _global);
