@@ -84,11 +84,13 @@ namespace MivaFen.Xamarin.iOS {
                         break;
                     case PdfCosObjectType.Array:
                         PdfCosArrayContainer array = currentObject as PdfCosArrayContainer;
-                        // Only array containers are queued for writing; any array's items are
-                        // still walked.
+                        // Only array containers are queued for writing; an array container's
+                        // items are walked only the first time it is met in this pass.
                         if (array != null) {
                             if (array.ProcessObject(sessionCount)) {
                                 LinkedListNode<AddinProvider> node = objectsToWrite.AddLast(array);
+                            } else {
+                                break;
                             }
                         }
 
