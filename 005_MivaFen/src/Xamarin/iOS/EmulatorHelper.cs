@@ -119,7 +119,7 @@ namespace MivaFen.Xamarin.iOS
 		internal static bool FreeAddin(ComponentCollection context, int count, int[] input, int inputStart, EmulatorHelper.PartitionType matcher, object matchData, ref int endIndex, int[] matchPositions, int[] totalComponentCount)
 		{
 			// Sequences longer than 64 glyphs are rejected.
-			if (count > nodeInitialized)
+			if (count >= nodeInitialized)
 				return false;
 			var buffer = context.NavigateForm;
 			var skipper = context.CopyPartition;
