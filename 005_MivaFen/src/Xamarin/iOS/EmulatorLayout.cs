@@ -491,7 +491,7 @@ namespace MivaFen.Xamarin.iOS
 			double y1 = DisconnectFunction(linearGradientNode, new XmlName(ComponentService.CheckConnection(84486)), 0.0);
 
 			double x2 = DisconnectFunction(linearGradientNode, new XmlName(ComponentService.CheckConnection(84491)), 1.0);
-			double y2 = DisconnectFunction(linearGradientNode, new XmlName(ComponentService.CheckConnection(84496)), 1.0);
+			double y2 = DisconnectFunction(linearGradientNode, new XmlName(ComponentService.CheckConnection(84496)), 0.0);
 
 			string typeString = ComponentService.CheckConnection(85214);
 
@@ -520,13 +520,13 @@ namespace MivaFen.Xamarin.iOS
 
 		private static PdfColor SearchTreeNode(XmlNode radialGradientNode, PdfVisualRectangle reference)
 		{
-			double cx = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(84468)), 0.0);
-			double cy = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(84473)), 0.0);
+			double cx = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(84468)), 0.5);
+			double cy = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(84473)), 0.5);
 
 			double r = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(84478)), 0.5);
 
-			double fx = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(85204)), 1.0);
-			double fy = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(85209)), 1.0);
+			double fx = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(85204)), cx);
+			double fy = DisconnectFunction(radialGradientNode, new XmlName(ComponentService.CheckConnection(85209)), cy);
 
 			string typeString = ComponentService.CheckConnection(85214);
 
@@ -540,8 +540,9 @@ namespace MivaFen.Xamarin.iOS
 				cx = reference.Left + reference.Width * cx;
 				cy = reference.Top + reference.Height * cy;
 
-				r = reference.Left + reference.Width * r;
-				fx = reference.Top + reference.Height * fx;
+				r = reference.Width * r;
+				fx = reference.Left + reference.Width * fx;
+				fy = reference.Top + reference.Height * fy;
 			}
 
 			PdfFunction function = FreePane(radialGradientNode);
@@ -1731,7 +1732,19 @@ namespace MivaFen.Xamarin.iOS
 
 						double.TryParse(components[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
 
-						returnValue.Rotate(angle);
+						if (components.Length > 2)
+						{
+							double rcx = RemoveReference(components[1], 0.0);
+							double rcy = RemoveReference(components[2], 0.0);
+
+							returnValue.Translate(rcx, rcy);
+							returnValue.Rotate(angle);
+							returnValue.Translate(-rcx, -rcy);
+						}
+						else
+						{
+							returnValue.Rotate(angle);
+						}
 					}
 					else if (transformName == ComponentService.CheckConnection(88327))
 					{
