@@ -70,7 +70,7 @@ namespace MivaFen.Xamarin.iOS
 			for (int i = 0; i < wrapperHeader.Length; ++i) {
 				bool substituted = false;
 				int coverageIndex = captionDisposed.DetachPath (wrapperHeader [i]);
-				if (coverageIndex != -1 && coverageIndex < fontMap.Length) {
+				if (coverageIndex != -1) {
 					int classIndex = childLog.AttachMethod (wrapperHeader [i]);
 					if (classIndex >= 0 && classIndex < fontMap.Length && fontMap [classIndex] != null) {
 						MethodStack [] rules = fontMap [classIndex];
@@ -92,6 +92,8 @@ namespace MivaFen.Xamarin.iOS
 
 							if (matched == rule.FindImage.Length) {
 								int [] records = rule.DeployCondition;
+								ushort [] sequence = new ushort [rule.FindImage.Length + 1];
+								System.Array.Copy (wrapperHeader, i, sequence, 0, sequence.Length);
 
 								for (matched = 0; matched + 1 < records.Length; matched += 2) {
 									int sequenceIndex = records [matched];
@@ -100,10 +102,11 @@ namespace MivaFen.Xamarin.iOS
 									if (sequenceIndex < 0 || sequenceIndex > rule.FindImage.Length || lookupIndex < 0)
 										continue;
 
-									int glyph = sequenceIndex == 0 ? wrapperHeader [i] : rule.FindImage [sequenceIndex - 1];
+									int glyph = sequence [sequenceIndex];
 									glyph = (ushort) (GenerateForm.UncheckContext.OpenMethod [lookupIndex] as FormSet).EnableXmlFile (glyph);
-									result.Add ((ushort) glyph);
+									sequence [sequenceIndex] = (ushort) glyph;
 								}
+								result.AddRange (sequence);
 
 								substituted = true;
 								i += rule.FindImage.Length;
