@@ -267,7 +267,7 @@ namespace MivaFen.Xamarin.iOS
 					break;
 				case PdfContentStreamOperatorType.SetStrokeColor:
 					operands = CopyOperands(doubleOperands);
-					analyzer.AnalyzeSetFillColorOperator(operands);
+					analyzer.AnalyzeSetStrokeColorOperator(operands);
 					break;
 				case PdfContentStreamOperatorType.SetFillColorSpace:
 					PdfCosName colorSpaceFillName = null;
