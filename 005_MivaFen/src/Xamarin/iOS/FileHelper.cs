@@ -40,9 +40,9 @@ namespace MivaFen.Xamarin.iOS
       ushort collectionOffset = OtfTable.AddDevice(currentState, ref keywordService.isValid);
       ushort substLookupRecordCount = OtfTable.AddDevice(currentState, ref keywordService.isValid);
 
-      keywordService.timerLength = new BuilderList[substLookupRecordCount * 2];
+      keywordService.timerLength = new BuilderList[substLookupRecordCount];
 
-      UInt16[] substLookupRecordOffsets = new UInt16[substLookupRecordCount * 2];
+      UInt16[] substLookupRecordOffsets = new UInt16[substLookupRecordCount];
       OtfTable.ToggleIcon(currentState, substLookupRecordOffsets, ref keywordService.isValid);
 
       if (collectionOffset > 0)
