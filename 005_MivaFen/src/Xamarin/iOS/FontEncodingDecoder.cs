@@ -155,6 +155,8 @@ namespace MivaFen.Xamarin.iOS
 
                     for (int i = 0; i < bytes.Length; i++)
                     {
+                        code = 0;
+
                         if (encoding.IsOneBytesCode((int)bytes[i]))
                         {
                             code = (int)bytes[i];
