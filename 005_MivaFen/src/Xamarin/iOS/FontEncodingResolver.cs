@@ -116,6 +116,7 @@ namespace MivaFen.Xamarin.iOS
                     PdfCustomEncoding customEncoding = m_Encoding as PdfCustomEncoding;
                     for (int i = 0; i < customerdata.Length; i++)
                     {
+                        charCode = 0;
                         if (customEncoding.CanConvertToCharByte(customerdata[i]))
                         {
                             charCode = customerdata[i];
