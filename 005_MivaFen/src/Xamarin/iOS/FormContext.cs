@@ -1030,7 +1030,7 @@ namespace MivaFen.Xamarin.iOS
 						}
 						if (num3 != 0)
 						{
-							sessionLength[num4] += 1 << valuesEnabled.valuesEnabled;
+							sessionLength[num4] += sessionLength[num4] > 0 ? 1 << valuesEnabled.valuesEnabled : -(1 << valuesEnabled.valuesEnabled);
 						}
 					}
 				}
@@ -1063,7 +1063,7 @@ namespace MivaFen.Xamarin.iOS
 							}
 							if (num3 != 0)
 							{
-								sessionLength[num4] += 1 << valuesEnabled.valuesEnabled;
+								sessionLength[num4] += sessionLength[num4] > 0 ? 1 << valuesEnabled.valuesEnabled : -(1 << valuesEnabled.valuesEnabled);
 							}
 						}
 					}
@@ -1096,7 +1096,7 @@ namespace MivaFen.Xamarin.iOS
 								}
 								if (num3 != 0)
 								{
-									sessionLength[num4] += 1 << valuesEnabled.valuesEnabled;
+									sessionLength[num4] += sessionLength[num4] > 0 ? 1 << valuesEnabled.valuesEnabled : -(1 << valuesEnabled.valuesEnabled);
 								}
 							}
 						}
@@ -1123,7 +1123,7 @@ namespace MivaFen.Xamarin.iOS
 							}
 							if (num3 != 0)
 							{
-								sessionLength[num4] += 1 << valuesEnabled.valuesEnabled;
+								sessionLength[num4] += sessionLength[num4] > 0 ? 1 << valuesEnabled.valuesEnabled : -(1 << valuesEnabled.valuesEnabled);
 							}
 							num4 = optionsHandle[scaleState++ % optionsHandle.Length];
 						}
