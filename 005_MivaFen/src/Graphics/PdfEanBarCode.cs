@@ -590,7 +590,7 @@ namespace MivaFen.Graphics
                     draw = draw + actual;
                 }
 
-                PdfStringVerticalAlign verticalAlign = (this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Baseline;
+                PdfStringVerticalAlign verticalAlign = (this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
                 if (firstDigitWidth > 0)
                 {
@@ -661,7 +661,7 @@ namespace MivaFen.Graphics
 
                 if (this.separateCheckDigit == true)
                 {
-                    PdfStringVerticalAlign checkVerticalAlign = (this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Baseline;
+                    PdfStringVerticalAlign checkVerticalAlign = (this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
                     // usedWidth is the bar width with the margins removed, so the check digit
                     // lands just right of the bars.
@@ -802,7 +802,7 @@ namespace MivaFen.Graphics
                     if (this.supplementTextPosition != PdfBarcodeTextPosition.None)
                     {
                         PdfStringVerticalAlign textVerticalAlign = (this.supplementTextPosition == PdfBarcodeTextPosition.TopEmbedded || this.supplementTextPosition == PdfBarcodeTextPosition.Top) ?
-                            PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Baseline;
+                            PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
                         double stringWidth = font.CopyPartition(this.supplement);
 

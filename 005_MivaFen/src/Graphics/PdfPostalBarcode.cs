@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
                 PdfStringVerticalAlign verticalAlign = (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ?
-                    PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Baseline;
+                    PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
                 this.rootWrapper.WriteText(barText, this.font,
                     this.left, this.top + this.barcodeTopWhiteSpace * xDimension, this.Width, barHeight - ((this.barcodeTopWhiteSpace + this.barcodeBottomWhiteSpace) * xDimension),
