@@ -656,9 +656,10 @@ namespace MivaFen.Xamarin.iOS
                     next -= delta;
                 }
 
-                // Shifts the tail of the positions array by delta. Iteration runs from the end so
-                // that growing does not overwrite entries before they are copied.
-                for (int j = count - next - 1; j >= 0; j--)
+                // Shifts the tail of the positions array by delta. Iteration runs from the end when
+                // growing and from the start when shrinking, so no entry is overwritten before it is
+                // copied.
+                for (int j = delta < 0 ? 0 : count - next - 1; j >= 0 && j < count - next; j += delta < 0 ? 1 : -1)
                 {
                     matchPositions[next + delta + j] = matchPositions[next + j];
                 }
