@@ -1052,6 +1052,7 @@ namespace MivaFen.Xamarin.iOS
             DialogDesigner.SplitClient(content, "cm\n");
           }
           form.DecodedStream.WriteTo(content);
+          DialogDesigner.SplitClient(content, "\nQ\n");
 
           PdfCosDictionary targetFormFonts = pageResources[PdfNames.Font] as PdfCosDictionary;
           if (targetFormFonts == null)
