@@ -45,7 +45,7 @@ namespace MivaFen.Xamarin.iOS
 			textParser = new FormFactory(container, initialState, markedContentIdentifier, buffer);
 			currentPath = new System.Collections.Generic.List<MivaFen.Content.PdfPathItem>();
 			markedContentId = markedContentIdentifier;
-			markedContentDepth = 0;
+			markedContentDepth = (markedContentIdentifier != -1) ? 1 : 0;
 			optionalContentStack = new System.Collections.Generic.Stack<MivaFen.Graphics.OptionalContent.PdfOptionalContentBase>();
 			// The pushed group may be null, which means no optional content applies.
 			optionalContentStack.Push(optionalContent);
@@ -936,7 +936,7 @@ namespace MivaFen.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Emits one path object that has both a pen and a brush. Only the even-odd variant sets
+		/// Emits one path object that has both a pen and a brush. Only the even-odd variants set
 		/// EvenOdd.
 		/// </summary>
 		private void AddFillStrokePath(MivaFen.Graphics.PdfGraphicsState state, MivaFen.Graphics.Operators.PdfContentStreamOperatorType operatorType)
@@ -944,7 +944,7 @@ namespace MivaFen.Xamarin.iOS
 			System.Collections.Generic.List<MivaFen.Content.PdfPathItem> pathItems = TransformCurrentPath(state);
 			MivaFen.Content.PdfPathVisualObject pathObject = new MivaFen.Content.PdfPathVisualObject(contentStreamContainer);
 			pathObject.PathItems = new MivaFen.Content.PdfPathItemCollection(pathItems);
-			pathObject.FillMode = ((operatorType == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.FillEvenOddStroke) ? MivaFen.Graphics.PdfFillMode.EvenOdd : MivaFen.Graphics.PdfFillMode.NonZero);
+			pathObject.FillMode = ((operatorType == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.FillEvenOddStroke || operatorType == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? MivaFen.Graphics.PdfFillMode.EvenOdd : MivaFen.Graphics.PdfFillMode.NonZero);
 			SetPathPen(state, pathObject);
 			if (state.FillColorSpace.Type == MivaFen.Graphics.PdfColorSpaceType.Pattern)
 			{
