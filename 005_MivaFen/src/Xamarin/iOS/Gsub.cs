@@ -125,11 +125,11 @@ namespace MivaFen.Xamarin.iOS
 
                 // The coverage index is only used as a gate here. The rule set is chosen by the
                 // class of the glyph, not by this index.
-                if (coverageIndex != -1 && coverageIndex < this.mLookupTables.Length)
+                if (coverageIndex != -1)
                 {
                     int classIndex = this.mLookupList.ReplaceActivity(glyphs[i]);
 
-                    if (classIndex != -1 && classIndex < this.mLookupTables.Length)
+                    if (classIndex != -1 && classIndex < this.mLookupTables.Length && this.mLookupTables[classIndex] != null)
                     {
                         foreach (PackageHelper rule in this.mLookupTables[classIndex])
                         {
@@ -152,6 +152,7 @@ namespace MivaFen.Xamarin.iOS
                             if (j == rule.ActiveCondition.Length)
                             {
                                 int[] substitutions = rule.ActualPosition;
+                                ushort[] sequence = glyphs.Skip(i).Take(rule.ActiveCondition.Length + 1).ToArray();
 
                                 j = 0;
                                 for (; j < substitutions.Length; j += 2)
@@ -167,9 +168,9 @@ namespace MivaFen.Xamarin.iOS
                                         continue;
                                     }
 
-                                    // For indices above zero the value comes from the rule's class
-                                    // list, not from the input glyphs.
-                                    int glyph = sequenceIndex == 0 ? glyphs[i] : rule.ActiveCondition[sequenceIndex - 1];
+                                    // The value comes from the matched input glyphs at that
+                                    // position of the sequence.
+                                    int glyph = sequence[sequenceIndex];
 
                                     FormSerializer lookup = LoadImage.AllocateDeployment.UnregisterStub.ElementAtOrDefault(lookupIndex) as FormSerializer;
 
@@ -178,9 +179,10 @@ namespace MivaFen.Xamarin.iOS
                                         glyph = (ushort)lookup.AddVector(glyph);
                                     }
                                     
-                                    outputGlyphs.Add((ushort)glyph);
+                                    sequence[sequenceIndex] = (ushort)glyph;
                                 }
 
+                                outputGlyphs.AddRange(sequence);
                                 handled = true;
                                 // Skips the matched followers; the loop's own i++ moves past the
                                 // first glyph.
