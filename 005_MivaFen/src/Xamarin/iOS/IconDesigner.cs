@@ -125,7 +125,7 @@ if (count == 0)
 return null;
 PackageTree subtable = new PackageTree();
 subtable.PrintDatabase = 2;
-subtable.ShowVector = new RegistryOptions(glyphs, glyphs.Length);
+subtable.ShowVector = new RegistryOptions(glyphs, count);
 subtable.SaveGroup = substitutes;
 CommandStack lookup = new CommandStack();
 lookup.RegisterBitmap = 1;
@@ -194,11 +194,13 @@ ligatures.Add(ligature);
 }
 if (ligatures.Count == 0)
 {
-// A first glyph with no usable ligature is taken out of coverage.
+// A first glyph with no usable ligature is taken out of coverage; its empty set keeps the sets
+// after it at their coverage index.
 subtable.ShowVector.ReplaceAspect(glyphs[i]);
 }
+ligatureSets.Add(ligatures.ToArray());
 }
-if (ligatureSets.Count == 0)
+if (!ligatureSets.Exists(set => set.Length > 0))
 return null;
 subtable.InsertProject = ligatureSets.ToArray();
 CommandStack lookup = new CommandStack();
