@@ -335,7 +335,7 @@ namespace MivaFen.Xamarin.iOS
 		internal static uint DisposeDialog(byte[] sessionCount, int activePath, int filterInitialized, out int parentQuery)
 		{
 			bool flag = (((int)sessionCount[activePath] & 128) != 0 ? true : false);
-			int num = (int)sessionCount[activePath] & 31;
+			int num = (int)sessionCount[activePath] & 127;
 			parentQuery = activePath;
 			uint num1 = 0;
 			if (flag)
