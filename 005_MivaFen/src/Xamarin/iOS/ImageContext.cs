@@ -307,8 +307,8 @@ namespace MivaFen.Xamarin.iOS {
         }
         
         /// <summary>
-        /// Builds the error message when managerList is not 2, but never throws it, so the cell
-        /// override is still stored.
+        /// Builds the error message and throws it when managerList is not 2, so the cell
+        /// override is stored only in cell mode.
         /// </summary>
         internal virtual void RebuildSelection(int sessionCount, int activePath, object filterInitialized) {
             
@@ -326,6 +326,7 @@ namespace MivaFen.Xamarin.iOS {
                     msg += PaneToken.SplitClient(511704);break;
                 }
                 }
+                throw new Exception(msg);
             }
             
             if(this.urlInstance == null) {
