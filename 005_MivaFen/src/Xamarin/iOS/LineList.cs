@@ -144,11 +144,11 @@ namespace MivaFen.Xamarin.iOS
 
 			// Only features listed by this language system are matched, and the index returned is
 			// into the table's feature list.
-			if (scriptIndex >= 0 && scriptIndex < scriptList.ConnectStream.Length && languageIndex >= 0 && languageIndex < scriptList.ConnectStream[scriptIndex].RemoveDeployment.CheckSymbol.Length)
+			if (scriptIndex >= 0 && scriptIndex < scriptList.ConnectStream.Length && languageIndex >= 0 && (languageIndex < scriptList.ConnectStream[scriptIndex].RemoveDeployment.CheckSymbol.Length || languageIndex == 65535u))
 			{
-				PartitionEditor languageSystem = scriptList.ConnectStream[scriptIndex].RemoveDeployment.CheckSymbol[languageIndex].InsertMenuItem;
+				PartitionEditor languageSystem = languageIndex == 65535u ? scriptList.ConnectStream[scriptIndex].RemoveDeployment.QuoteRegistry : scriptList.ConnectStream[scriptIndex].RemoveDeployment.CheckSymbol[languageIndex].InsertMenuItem;
 
-				if (languageSystem.ExitDomain != null)
+				if (languageSystem != null && languageSystem.ExitDomain != null)
 				{
 					UInt32 featureCount = (UInt32)languageSystem.ExitDomain.Length;
 
