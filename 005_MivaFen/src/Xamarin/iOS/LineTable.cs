@@ -31,15 +31,21 @@ namespace MivaFen.Xamarin.iOS
 
 		internal virtual void SplitBookmark(Stream stream)
 		{
-			// BinaryWriter always writes little-endian, while ExtractDirectory reads big-endian,
-			// so writing a record does not reproduce the bytes it was read from. The writers are
-			// not flushed or disposed; without buffering, the bytes go straight to the stream.
-			new BinaryWriter(stream).Write(firstValue);
-			new BinaryWriter(stream).Write(secondValue);
-			new BinaryWriter(stream).Write(thirdValue);
-			new BinaryWriter(stream).Write(fourthValue);
-			new BinaryWriter(stream).Write(fifthValue);
-			new BinaryWriter(stream).Write(sixthValue);
+			// Each short is written big-endian, the order ExtractDirectory reads,
+			// so writing a record reproduces the bytes it was read from. The bytes
+			// go straight to the stream without buffering.
+			WriteBigEndian(stream, firstValue);
+			WriteBigEndian(stream, secondValue);
+			WriteBigEndian(stream, thirdValue);
+			WriteBigEndian(stream, fourthValue);
+			WriteBigEndian(stream, fifthValue);
+			WriteBigEndian(stream, sixthValue);
+		}
+
+		private static void WriteBigEndian(Stream stream, short value)
+		{
+			stream.WriteByte((byte)((value >> 8) & 0xFF));
+			stream.WriteByte((byte)(value & 0xFF));
 		}
 
 		#endregion
