@@ -78,6 +78,8 @@ namespace MivaFen.Xamarin.iOS
 				}
 
                 maskStream.InternalStream = Filter.RegisterAssembly(graybytes);
+                maskStream[PdfNames.Filter] = PdfNames.FlateDecode;
+                maskStream[PdfNames.DecodeParms] = null;
                 maskStream[PdfNames.Length] = new PdfCosNumber(maskStream.Stream.Length);//set dictionary length
 			}
 		}
