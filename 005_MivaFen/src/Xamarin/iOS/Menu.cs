@@ -400,7 +400,7 @@ namespace MivaFen.Xamarin.iOS
 		{
 			bool longForm = (data[offset] & 128) != 0;
 
-			int tlvLength = data[offset] & 31;
+			int tlvLength = data[offset] & 127;
 
 			resultOffset = offset;
 
