@@ -22,7 +22,7 @@ namespace MivaFen.Xamarin.iOS
         /// </summary>
         internal static void UnregisterClient(MemoryEditor editor)
         {
-            for (int index = 0; index < editor.SortOptions.Length; ++index)
+            for (int index = 0; index < editor.ProcessFile; ++index)
             {
                 editor.SortOptions[index].NavigateXmlFile(editor);
 
@@ -69,7 +69,7 @@ namespace MivaFen.Xamarin.iOS
 
                         // The next item is read only when it exists, so the last item never looks
                         // past the array end.
-                        if (index + 1 < editor.SortOptions.Length)
+                        if (index + 1 < editor.ProcessFile)
                         {
                             if (ViewList.ReduceActivity(editor.SortOptions[index + 1].ResolvePane))
                             {
