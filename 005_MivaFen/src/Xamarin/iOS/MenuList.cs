@@ -56,7 +56,7 @@ namespace MivaFen.Xamarin.iOS
 
 		internal override bool BatchBuildImage (int sessionCount)
 		{
-			return this.node.BatchBuildImage (sessionCount);
+			return this.node != null && this.node.BatchBuildImage (sessionCount);
 		}
 
 		public override string ToString ()
