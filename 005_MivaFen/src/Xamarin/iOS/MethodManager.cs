@@ -177,7 +177,7 @@ namespace MivaFen.Xamarin.iOS
             readonly char[] _text;
             long _position;
             readonly bool _returnDelimiters;
-            string _delimiters = "init";
+            string _delimiters = " \t\n\r\f";
             #endregion
 
             #region Constructors
