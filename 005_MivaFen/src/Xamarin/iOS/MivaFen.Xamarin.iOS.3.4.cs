@@ -129,6 +129,8 @@ namespace MivaFen.Xamarin.iOS
             set 
             {
                 reader = value;
+
+                group = new CommandInvoker(0, reader, new ToolbarInfo(), false);
             }
         }
 
