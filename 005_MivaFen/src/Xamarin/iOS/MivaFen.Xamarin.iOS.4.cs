@@ -406,7 +406,7 @@ namespace MivaFen.Xamarin.iOS
 
                 int coverageIndex = nameCount.ResolvePath(glyphs[i]);
 
-                if (coverageIndex != -1 && coverageIndex < versionInitialized.Length)
+                if (coverageIndex != -1)
                 {
 
                     int glyphClass = queryLength.ReplaceActivity(glyphs[i]);
