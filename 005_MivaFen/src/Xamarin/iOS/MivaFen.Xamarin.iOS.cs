@@ -180,17 +180,40 @@ namespace MivaFen.LogicalStructure
                 newItem = SelectionResolver.NavigateProcess(131) + newItem;
             }
             newItem = ImageSettings.DeleteAddin(newItem, true);
-			cosArray[index] = new PdfCosName(newItem);
+			if (cosArray == null)
+			{
+				cosName = new PdfCosName(newItem);
+			}
+			else
+			{
+				cosArray[index] = new PdfCosName(newItem);
+			}
 		}
 		protected override void RemoveItem(int index)
 		{
 			base.RemoveItem(index);
-			cosArray.RemoveAt(index);
+			if (cosArray == null)
+			{
+				cosArray = new PdfCosArray();
+				cosName = null;
+			}
+			else
+			{
+				cosArray.RemoveAt(index);
+			}
 		}
 		protected override void ClearItems()
 		{
 			base.ClearItems();
-			cosArray.Clear();
+			if (cosArray == null)
+			{
+				cosArray = new PdfCosArray();
+				cosName = null;
+			}
+			else
+			{
+				cosArray.Clear();
+			}
 		}
     }
 	/// <summary>
