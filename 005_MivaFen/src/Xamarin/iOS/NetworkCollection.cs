@@ -1052,7 +1052,7 @@ namespace MivaFen.Xamarin.iOS
 
             // Only FillEvenOddStroke and CloseFillEvenOddStroke select Alternate. The other
             // fill-and-stroke operators use Winding.
-            visualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
+            visualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
 
             ApplyPen(state, visualObject);
 
