@@ -187,10 +187,10 @@ namespace MivaFen.Xamarin.iOS
                 return null;	// no substitution found
 
             PluginTable glyphSubst = new PluginTable();
-            // The coverage is given the full array length, not wordIndex, so unused trailing zeros
-            // are included as well.
+            // The coverage is given wordIndex, not the full array length, so unused trailing zeros
+            // are left out.
             glyphSubst.ExitComponent = 2;
-            glyphSubst.ReplaceCondition = new ControlConverter(words_from, words_from.Length);
+            glyphSubst.ReplaceCondition = new ControlConverter(words_from, wordIndex);
             glyphSubst.UnregisterStore = words_to;
 
             FormSerializer lookup = new FormSerializer() { CloseDatabase = 1, OrderCondition = new StoreSite[1] };
