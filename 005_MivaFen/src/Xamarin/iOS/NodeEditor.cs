@@ -171,7 +171,7 @@ namespace MivaFen.Xamarin.iOS
 
 					while (value != 0)
 					{
-						Byte rest = (Byte)(value % 10);
+						Byte rest = (Byte)Math.Abs(value % 10);
 						value /= 10;
 						position--;
 						mapping[position] = (Byte)(rest + 48);
