@@ -174,7 +174,7 @@ namespace MivaFen.Xamarin.iOS
                 string previousOutputImageMask = previousOutput.GetKeyValueAsString(PdfNames.ImageMask, "false");
                 string activeLockImageMask = activeLock.GetKeyValueAsString(PdfNames.ImageMask, "false");
 
-                if (previousOutputImageMask != activeLockImageMask || (previousOutputImageMask == activeLockImageMask && previousOutputColorSpace == "false"))
+                if (previousOutputImageMask != activeLockImageMask || (previousOutputImageMask == activeLockImageMask && previousOutputImageMask == "false"))
 				{
 					return false;
 				}
