@@ -798,6 +798,7 @@ namespace MivaFen.Xamarin.iOS
             processor.TestMemory.Position = 0;
             // reset all old filters
             form[PdfNames.Filter] = PdfNames.FlateDecode;
+            form[PdfNames.DecodeParms] = null;
             form.InternalStream = Core.Filters.Filter.RegisterAssembly(processor.TestMemory);
 
             // The form is removed when this is done, so a form used again elsewhere, in a sibling
