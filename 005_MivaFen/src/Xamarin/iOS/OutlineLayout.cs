@@ -20,7 +20,7 @@ namespace MivaFen.Xamarin.iOS
 			//process embedded line breakers
 			//convert '\r' to '\n'
 			//remove additional '\n'
-			String vNormalizeString = text.Replace(Encoding.ASCII.GetString(new Byte[] { 0xD, 0xA }), Encoding.ASCII.GetString(new Byte[] { 0xA })).Replace(new string(new char[] { (char)0x0A, (char)0x0A }), string.Empty).Replace(Encoding.ASCII.GetString(new Byte[] { 0xD }), Encoding.ASCII.GetString(new Byte[] { 0xA }));
+			String vNormalizeString = text.Replace(Encoding.ASCII.GetString(new Byte[] { 0xD, 0xA }), Encoding.ASCII.GetString(new Byte[] { 0xA })).Replace(new string(new char[] { (char)0x0A, (char)0x0A }), Encoding.ASCII.GetString(new Byte[] { 0xA })).Replace(Encoding.ASCII.GetString(new Byte[] { 0xD }), Encoding.ASCII.GetString(new Byte[] { 0xA }));
 
 			List<LineLayout> vInputs = null;
 
