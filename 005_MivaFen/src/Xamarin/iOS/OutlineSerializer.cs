@@ -23,8 +23,8 @@ namespace MivaFen.Xamarin.iOS
         /// <summary>
         /// Returns the widget dictionary for a field entry. When the entry has no Kids, matches the
         /// looked-up type value and has no name, the entry itself serves as the widget. Otherwise a
-        /// new widget is made, hung under a fresh Kids array, and the moved keys are taken off the
-        /// field.
+        /// new widget is added to the field's Kids array (made when the field has none), and the
+        /// moved keys are taken off the field.
         /// </summary>
         internal static PdfCosDictionary BatchBuildLine(PdfCosDictionary nodeInitialized)
         {
@@ -45,10 +45,13 @@ namespace MivaFen.Xamarin.iOS
             }
             else
             {
-                // This replaces any existing Kids array, so earlier children are no longer linked
-                // from this field.
-                conditionWidget = new PdfCosArray();
-                nodeInitialized[PdfNames.Kids] = conditionWidget;
+                // An existing Kids array is kept, and a new one is made only when the field has
+                // none.
+                if (conditionWidget == null)
+                {
+                    conditionWidget = new PdfCosArray();
+                    nodeInitialized[PdfNames.Kids] = conditionWidget;
+                }
                 layoutSpawner = new PdfCosDictionaryContainer();
                 layoutSpawner[PdfNames.Type] = PdfNames.Annot;
                 layoutSpawner[PdfNames.Subtype] = PdfNames.Widget;
