@@ -1,6 +1,6 @@
 namespace MivaFen.Xamarin.iOS
 {
-    internal class PackageType
+    internal partial class PackageType
     {
         private static byte[] nodeInitialized;
         private static byte[] nextData;
