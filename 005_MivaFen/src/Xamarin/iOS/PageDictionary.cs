@@ -226,10 +226,18 @@ namespace MivaFen.Xamarin.iOS
                     templateIndex -= equalDelta;
                 }
 
-                // Copies entries from the last one down, so a forward shift does not overwrite
-                // entries not yet moved.
-                for (int j = activePath - templateIndex - 1; j >= 0; j--)
-                    filterInitialized[equalDelta + templateIndex + j] = filterInitialized[templateIndex + j];
+                // Copies entries from the last one down for a forward shift, and from the first one
+                // up for a backward shift, so no entry is overwritten before it is moved.
+                if (equalDelta > 0)
+                {
+                    for (int j = activePath - templateIndex - 1; j >= 0; j--)
+                        filterInitialized[equalDelta + templateIndex + j] = filterInitialized[templateIndex + j];
+                }
+                else
+                {
+                    for (int j = 0; j < activePath - templateIndex; j++)
+                        filterInitialized[equalDelta + templateIndex + j] = filterInitialized[templateIndex + j];
+                }
 
                 templateIndex += equalDelta;
                 activePath += equalDelta;
