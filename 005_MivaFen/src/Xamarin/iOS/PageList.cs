@@ -355,6 +355,7 @@ namespace MivaFen.Xamarin.iOS
         cosStream1[PdfNames.Subtype] = (PdfCosObject) PdfNames.Image;
         cosStream1[PdfNames.ColorSpace] = (PdfCosObject) PdfNames.DeviceGray;
         cosStream1[PdfNames.Filter] = (PdfCosObject) PdfNames.FlateDecode;
+        optionsCollection.Position = 0L;
         cosStream1.InternalStream = Filter.OpenAddin(optionsCollection);
 
         cosStream[PdfNames.SMask] = (PdfCosObject) cosStream1;
@@ -371,7 +372,7 @@ namespace MivaFen.Xamarin.iOS
 
       // Compares the first 8 bytes with a fixed signature. If the stream is shorter, the unread
       // bytes stay zero and the check fails.
-      return numArray[0] == (byte) 137 && numArray[1] == (byte) 80 && (numArray[2] == (byte) 78 && numArray[3] == (byte) 81) && (numArray[4] == (byte) 13 && numArray[5] == (byte) 10 && numArray[6] == (byte) 26) && numArray[7] == (byte) 10;
+      return numArray[0] == (byte) 137 && numArray[1] == (byte) 80 && (numArray[2] == (byte) 78 && numArray[3] == (byte) 71) && (numArray[4] == (byte) 13 && numArray[5] == (byte) 10 && numArray[6] == (byte) 26) && numArray[7] == (byte) 10;
     }
   }
 }
