@@ -64,7 +64,7 @@ namespace MivaFen.Xamarin.iOS
             strScnResource = new QueueAttribute(streamContainer, initialGraphicsState, mcContext, workBuffer);
             pathItems = new List<PdfPathItem>();
             currentAddress = mcContext;
-            addressEnabled = 0;
+            addressEnabled = (mcContext != -1) ? 1 : 0;
             childOptions = new Stack<PdfOptionalContentBase>();
             // Pushed even when null, so the stack is never empty before the first
             // end-marked-content operator.
@@ -935,7 +935,7 @@ namespace MivaFen.Xamarin.iOS
             var visualObject = new PdfPathVisualObject(contentStreamContainer);
             visualObject.PathItems = new PdfPathItemCollection(newPathItems);
 
-            visualObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
+            visualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
             ExtractOutline(activeGraphicsState, visualObject);
             if (activeGraphicsState.FillColorSpace.Type == PdfColorSpaceType.Pattern)
