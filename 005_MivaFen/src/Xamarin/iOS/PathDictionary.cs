@@ -21,29 +21,41 @@ namespace MivaFen.Xamarin.iOS
 
 		#region Read methods
 
+		private void FillReader(int count)
+		{
+			int offset = 0;
+			while (offset < count)
+			{
+				int bytes = stream.Read(reader, offset, count - offset);
+				if (bytes <= 0)
+					throw new EndOfStreamException();
+				offset += bytes;
+			}
+		}
+
 		private int ReadInt()
 		{
-			int bytes = stream.Read(reader, 0, 4);
+			FillReader(4);
             // Byte 0 is the least significant, so the bytes 01 02 00 00 give 0x0201 = 513.
             return reader[0] + (reader[1] << 8) + (reader[2] << 16) + (reader[3] << 24);
 		}
 
 		private short ReadWord()
 		{
-			int bytes = stream.Read(reader, 0, 2);
+			FillReader(2);
             // The cast keeps the low 16 bits, so the bytes FF FF read as -1.
             return (short) (reader[0] + (reader[1] << 8));
 		}
 
         private uint ReadUInt()
 		{
-            int bytes = stream.Read(reader, 0, 4);
+            FillReader(4);
             return (uint) (reader[0] + (reader[1] << 8) + (reader[2] << 16) + (reader[3] << 24));
 		}
 
 		private ushort ReadUWord()
 		{
-            int bytes = stream.Read(reader, 0, 2);
+            FillReader(2);
             return (ushort) (reader[0] + (reader[1] << 8));
 		}
 
