@@ -291,7 +291,8 @@ namespace MivaFen.Xamarin.iOS
                 int height = imageDictionary.TestBookmark(PdfNames.H, 0);
                 int bitsPerComponent = imageDictionary.TestBookmark(PaneToken.SplitClient(622697), 0);
                 var colorSpace = imageDictionary.BatchBuildMenuItem(PaneToken.SplitClient(452307), PaneToken.SplitClient(454745));
-                if (width != 0 && height != 0 && bitsPerComponent != 0)
+                bool hasFilter = imageDictionary[PdfNames.Filter] != null || imageDictionary[PdfNames.F] != null;
+                if (!hasFilter && width != 0 && height != 0 && bitsPerComponent != 0)
                 {
                     if (bitsPerComponent == 8)
                     {
