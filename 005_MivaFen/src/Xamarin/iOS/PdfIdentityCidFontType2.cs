@@ -298,8 +298,8 @@ namespace MivaFen.Xamarin.iOS
 			if (numOfSpaces > 0)
 			{
 				// The leftover width is spread evenly over the spaces in text units. Example: 20
-				// extra points, 4 spaces and size 10 give 500 per space.
-				var spaceNorm = 1000 * (length - MeasureString(text)) / numOfSpaces / Size;
+				// extra points, 4 spaces and size 10 give -500 per space.
+				var spaceNorm = -1000 * (length - MeasureString(text)) / numOfSpaces / Size;
 				addLength = string.Format(CultureInfo.InvariantCulture, "{0}", spaceNorm);
 			}
 
@@ -308,7 +308,7 @@ namespace MivaFen.Xamarin.iOS
 			for (int i = 0; i < text.Length; i++)
 			{
 				if (text[i] == ' ')
-					sb.Append(addLength);
+					sb.Append(">" + addLength + "<");
 
 				var j = text[i];
 				sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X2}{1:X2}", (j >> 8) & 0xff, j & 0xff);
