@@ -29,8 +29,8 @@ namespace MivaFen.Xamarin.iOS
         /// </summary>
         private int _markedContentIdentifier;
         /// <summary>
-        /// Nesting depth counted since the current identifier was adopted. The identifier is
-        /// cleared when the depth returns to zero.
+        /// Nesting depth counted since the current identifier was adopted; an inherited identifier
+        /// starts at depth one. The identifier is cleared when the depth returns to zero.
         /// </summary>
         private int _markCount;
 
@@ -52,7 +52,7 @@ namespace MivaFen.Xamarin.iOS
             _textExtractor = new PdfTextExtractor(contentStreamContainer, graphicsState, markedContentIdentifier, workingBuffer);
             _pathItems = new List<PdfPathItem>();
             _markedContentIdentifier = markedContentIdentifier;
-            _markCount = 0;
+            _markCount = markedContentIdentifier != -1 ? 1 : 0;
             _optionalContent = new Stack<PdfOptionalContentBase>();
             _optionalContent.Push(optionalContent);
         }
@@ -987,9 +987,9 @@ namespace MivaFen.Xamarin.iOS
             var pathVisualObject = new PdfPathVisualObject(contentStreamContainer);
 
             pathVisualObject.PathItems = new PdfPathItemCollection(pathItemsCopy);
-            // Only FillEvenOddStroke selects even-odd. The close-then-fill even-odd variant ends
-            // up non-zero here.
-            pathVisualObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+            // FillEvenOddStroke and the close-then-fill even-odd variant select even-odd; the
+            // others use non-zero.
+            pathVisualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
 
             PreparePen(gs, pathVisualObject);
 
