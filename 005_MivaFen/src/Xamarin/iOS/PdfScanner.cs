@@ -536,7 +536,17 @@ namespace MivaFen.Xamarin.iOS
                 }
             }
 
-            return 0;
+            while (openBrace > 0 && (byteBuffer = this.stream.ReadByte()) != -1)
+            {
+                if (byteBuffer == '\\')
+                    this.stream.ReadByte();
+                else if (byteBuffer == '(')
+                    openBrace++;
+                else if (byteBuffer == ')')
+                    openBrace--;
+            }
+
+            return length;
         }
 
         internal int ParseHex(byte[] outputBuffer)
@@ -595,7 +605,10 @@ namespace MivaFen.Xamarin.iOS
                 }
             }
 
-            return 0;
+            while (byteArrayBuffer != '>' && byteArrayBuffer != -1)
+                byteArrayBuffer = this.stream.ReadByte();
+
+            return value;
         }
 
         internal int NextToken(byte[] outputBuffer, out PdfLexerTokenType tokenBuffer)
