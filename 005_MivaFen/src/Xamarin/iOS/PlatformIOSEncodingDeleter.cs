@@ -73,7 +73,7 @@ namespace MivaFen.Xamarin.iOS
 				return 0;
 			}
 
-			int result = Math.Min(wrapperPosition.Length, managerHeader.Length);
+			int result = Math.Min(wrapperPosition.Length, managerHeader.Length - nodeAvailable);
 
 			for (int i = 0; i < result; i++)
 			{
