@@ -6,7 +6,7 @@ namespace MivaFen.Xamarin.iOS
 		{
 			versionSet = ProjectDictionary.LoadDirectory(data, offset);
 			this.keywordsMap = ProjectDictionary.LoadDirectory(data, offset + 4);
-			valuesLength = ProjectDictionary.LoadDirectory(data, offset + 4);
+			valuesLength = ProjectDictionary.LoadDirectory(data, offset + 8);
 		}
 
 		internal int valuesLength;
