@@ -42,6 +42,8 @@ namespace MivaFen.Xamarin.iOS
 		
 		private PdfXrefEntry[] _xref;
 		
+		private HashSet<long> _visitedXrefStarts = new HashSet<long>();
+		
 		private List<PdfCosDictionaryContainer> _pages;
 		
 		private List<long> _pageObjectNumbers;
@@ -134,10 +136,11 @@ namespace MivaFen.Xamarin.iOS
 
 			// iText generates indirect Encryption object within Trailer dictionary, so we need to dereference it.
 			PdfCosIndirectReference indRef = this._trailers[0][SelectionResolver.NavigateProcess(453022)] as PdfCosIndirectReference;
+			PdfCosDictionary directEncryption = this._trailers[0][SelectionResolver.NavigateProcess(453022)] as PdfCosDictionary;
 
-			if (indRef != null)
+			if (indRef != null || directEncryption != null)
 			{
-                PdfCosDictionaryContainer encryption = this.ReduceWindow(indRef, this._securityHandler, true, "") as PdfCosDictionaryContainer;
+                PdfCosDictionary encryption = indRef != null ? this.ReduceWindow(indRef, this._securityHandler, true, "") as PdfCosDictionaryContainer : directEncryption;
 
 				if (encryption != null)
 				{
@@ -2439,6 +2442,11 @@ namespace MivaFen.Xamarin.iOS
 
         internal bool CloneDatabase(byte[] buf, long xRefStart, int rescueXRefStart)
         {
+            if (!this._visitedXrefStarts.Add(xRefStart))
+            {
+                return false;
+            }
+
             if (this.UpdateVector(buf, xRefStart, rescueXRefStart))
             {
                 PdfCosDictionary newTrailer = this._trailers[this._trailers.Count - 1];
