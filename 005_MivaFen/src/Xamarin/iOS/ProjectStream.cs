@@ -46,7 +46,7 @@ namespace MivaFen.Xamarin.iOS
 				new DeviceQueue(new int[] { 65252 }, 64816)}),	
 			new ResourceCollection(65235, new DeviceQueue[] {
 				new DeviceQueue(new int[] { 65266 }, 64562)}),
-			new ResourceCollection(65235, new DeviceQueue[] {
+			new ResourceCollection(65247, new DeviceQueue[] {
 				new DeviceQueue(new int[] { 65182 }, 64575),
 				new DeviceQueue(new int[] { 65184 }, 64713),
 				new DeviceQueue(new int[] { 65186 }, 64576),
