@@ -498,13 +498,13 @@ namespace MivaFen.Xamarin.iOS {
         internal int SortProcess(byte[] buffer)
         {
             var position = 0;
-            var length = 0;
+            var length = -1;
             var depth = 1;
             var code = 0;
             var value = 0;
 
-            // If the buffer fills before the closing ')', length stays 0 even though bytes were
-            // stored.
+            // If the buffer fills before the closing ')', the stored bytes are kept and the rest
+            // of the string is skipped below.
             while (position < buffer.Length)
             {
                 value = this.stream.ReadByte();
@@ -608,6 +608,21 @@ namespace MivaFen.Xamarin.iOS {
                     default:
                         buffer[position++] = (byte)value;
                         break;
+                }
+            }
+
+            if (length == -1)
+            {
+                length = buffer.Length;
+
+                while (depth > 0 && (value = this.stream.ReadByte()) != -1)
+                {
+                    if (value == (int)'\\')
+                        this.stream.ReadByte();
+                    else if (value == (int)'(')
+                        depth++;
+                    else if (value == (int)')')
+                        depth--;
                 }
             }
 
