@@ -165,6 +165,7 @@ namespace MivaFen.Xamarin.iOS
                 // The first position only sets the starting point. Characters beyond the end of
                 // the array keep their font width.
                 double parentQuery = sessionCount[0];
+                double previousWidth = 0;
 
                 for (int urlSet = 0; urlSet < this.activePath.Length; urlSet++)
                 {
@@ -183,12 +184,14 @@ namespace MivaFen.Xamarin.iOS
                         // advance, so no correction is added.
                         if (double.IsNaN(parentFilter))
                         {
-                            parentFilter = parentQuery + lastNames;
+                            parentFilter = parentQuery + previousWidth;
                         }
 
-                        filterInitialized += parentFilter - parentQuery - lastNames;
+                        filterInitialized += parentFilter - parentQuery - previousWidth;
                         parentQuery = parentFilter;
                     }
+
+                    previousWidth = lastNames;
                 }
             }
 
