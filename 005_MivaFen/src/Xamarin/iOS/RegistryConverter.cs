@@ -229,7 +229,14 @@ namespace MivaFen.Xamarin.iOS
 		internal PdfCosDictionary CreateDictionaryWithInnerObjects(byte[] data, long bodyOffset, int readSize)
 		{
 
-			return new PdfCosDictionary(this.CreateDictionaryAsDictionary(data, bodyOffset, readSize));
+			Dictionary<PdfCosName, PdfCosObject> inner = this.CreateDictionaryAsDictionary(data, bodyOffset, readSize);
+
+			if (inner == null)
+			{
+				return null;
+			}
+
+			return new PdfCosDictionary(inner);
 		}
 
 		/// <summary>
@@ -751,8 +758,13 @@ namespace MivaFen.Xamarin.iOS
 
 				streamPos = this.internalStream.Position;
 
-				// Only a dictionary can precede stream data; this cast assumes that.
+				// Only a dictionary can precede stream data; any other body fails the parse.
 				PdfCosDictionary objDictionary = obj as PdfCosDictionary;
+
+				if (objDictionary == null)
+				{
+					return null;
+				}
 
 				int streamLength = objDictionary.GetKeyValueAsInt32(StringTable.Get(454410), -1);
 
