@@ -374,7 +374,7 @@ namespace MivaFen.Xamarin.iOS
                         double[] components = new double[ComponentCount(doubleOperands)];
                         Array.Copy(doubleOperands, 1, components, 0, components.Length);
 
-                        resetSession.AnalyzeSetFillColorOperator(components);
+                        resetSession.AnalyzeSetStrokeColorOperator(components);
                     }
                     break;
                 case PdfContentStreamOperatorType.SetStrokeColorN:
