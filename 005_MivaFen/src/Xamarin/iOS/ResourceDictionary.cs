@@ -91,6 +91,9 @@ namespace MivaFen.Xamarin.iOS
 		{
 			this.headerBlock = stream.headerBlock;
 			this.trailerBlock = stream.trailerBlock;
+			this.clipBlock = stream.clipBlock;
+			this.hasExecutionSpace = stream.hasExecutionSpace;
+			this.capacity = stream.capacity;
 			this.firstBlock = stream.firstBlock;
 			this.lastBlock = stream.lastBlock;
 			this.writeBlock = stream.writeBlock;
@@ -143,6 +146,10 @@ namespace MivaFen.Xamarin.iOS
 		/// </summary>
 		internal void OrderFile()
 		{
+			if (this.lastBlock.Next == this.trailerBlock)
+			{
+				filterInitialized -= this.trailerBlock.Count;
+			}
 			this.lastBlock.Next = null;
 		}
 
@@ -370,7 +377,7 @@ namespace MivaFen.Xamarin.iOS
 				this.parentQuery = offset;
 				this.readBlock = this.headerBlock ?? this.firstBlock;
 
-				while (offset >= this.readBlock.Count)
+				while (this.readBlock.Next != null && offset >= this.readBlock.Count)
 				{
 					offset -= this.readBlock.Count;
 					this.readBlock = this.readBlock.Next;
