@@ -77,6 +77,8 @@ namespace MivaFen.Xamarin.iOS
 
             // we dont use the following 6 fields:
             inStream.ReadBytes(24);
+            if (headerSize > 40)
+                inStream.ReadBytes(headerSize - 40);
 
             // Read palette for less than 16-bits per pixel images:
 
