@@ -104,10 +104,9 @@ namespace MivaFen.Xamarin.iOS
             {
                 PdfFormattedTextBlock textBlock = blocks[i] as PdfFormattedTextBlock;
 
-                if (textBlock != null)
+                if (textBlock != null && textBlock.TextRuns.Count > 0)
                 {
-                    // TextRuns[0] is read without a count check, so each text block here must have
-                    // at least one run.
+                    // Text blocks with no runs fall through and are added like other blocks.
                     if (textBlock.TextRuns[0].Direction == PdfTextDirection.RightToLeft)
                     {
                         reversedBlocks.Add(textBlock);
