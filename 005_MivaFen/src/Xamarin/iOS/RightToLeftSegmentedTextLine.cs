@@ -17,8 +17,22 @@ namespace MivaFen.Xamarin.iOS
       get
       {
         var result = new StringBuilder();
-        for (int i = segments.Count - 1; i >= 0; i--)
-          result.Append(segments[i].RebuildSymbol);
+        int i = segments.Count - 1;
+        while (i >= 0)
+        {
+          if (segments[i].CleanQueue == PdfTextDirection.RightToLeft)
+          {
+            result.Append(segments[i].RebuildSymbol);
+            i--;
+            continue;
+          }
+          int start = i;
+          while (start > 0 && segments[start - 1].CleanQueue != PdfTextDirection.RightToLeft)
+            start--;
+          for (int j = start; j <= i; j++)
+            result.Append(segments[j].RebuildSymbol);
+          i = start - 1;
+        }
         return result.ToString();
       }
     }
