@@ -935,9 +935,9 @@ namespace MivaFen.Xamarin.iOS
 			List<PdfPathItem> pdfPathItems = TransformPathItems(cp);
 			PdfPathVisualObject pdfPathVisualObject = new PdfPathVisualObject(contentStreamContainer);
 			pdfPathVisualObject.PathItems = new PdfPathItemCollection(pdfPathItems);
-			// Only the even-odd variant of fill-and-stroke gets Alternate. The closing variant
-			// with nonzero falls through to Winding.
-			pdfPathVisualObject.FillMode = (op != PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.Winding : PdfFillMode.Alternate;
+			// Both even-odd variants of fill-and-stroke get Alternate. The nonzero variants,
+			// closing or not, fall through to Winding.
+			pdfPathVisualObject.FillMode = (op != PdfContentStreamOperatorType.FillEvenOddStroke && op != PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Winding : PdfFillMode.Alternate;
 			ApplyPen(cp, pdfPathVisualObject);
 
 			if (cp.FillColorSpace.Type == PdfColorSpaceType.Pattern)
