@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -57,7 +58,7 @@ namespace MivaFen.Xamarin.iOS
                             result.RemoveTemplate = tokens[1];
                             break;
                         case "/DeleteBookmark":
-                            result.DeleteBookmark = new double[] { double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]), double.Parse(tokens[4]) };
+                            result.DeleteBookmark = new double[] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
                             break;
                         case "/ClearPane":
                             result.ClearPane = tokens[1];
@@ -66,31 +67,31 @@ namespace MivaFen.Xamarin.iOS
                             result.GeneratePlugin = tokens[1];
                             break;
                         case "/NavigateStore":
-                            result.NavigateStore = double.Parse(tokens[1]);
+                            result.NavigateStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/ExitDrive":
-                            result.ExitDrive = double.Parse(tokens[1]);
+                            result.ExitDrive = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/ReplaceReference":
-                            result.ReplaceReference = double.Parse(tokens[1]);
+                            result.ReplaceReference = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/BuildAction":
-                            result.BuildAction = double.Parse(tokens[1]);
+                            result.BuildAction = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/UpdateMethod":
-                            result.UpdateMethod = double.Parse(tokens[1]);
+                            result.UpdateMethod = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/ChangePane":
-                            result.ChangePane = double.Parse(tokens[1]);
+                            result.ChangePane = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/GenerateDeployment":
-                            result.GenerateDeployment = double.Parse(tokens[1]);
+                            result.GenerateDeployment = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/AllocateTreeNode":
-                            result.AllocateTreeNode = double.Parse(tokens[1]);
+                            result.AllocateTreeNode = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/RegisterImage":
-                            result.RegisterImage = double.Parse(tokens[1]);
+                            result.RegisterImage = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                             break;
                         case "/InsertOutline":
                             result.InsertOutline = tokens[1] == "true";
@@ -126,7 +127,7 @@ namespace MivaFen.Xamarin.iOS
 
                 var tokens = currentLine.Split(new[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                var code = 0;
+                var code = -1;
 
                 for (int i = 0; i < tokens.Length; i++)
                 {
@@ -138,7 +139,7 @@ namespace MivaFen.Xamarin.iOS
                             code = int.Parse(tokens[i + 1]);
                             break;
                         case "CID":
-                            result.DetachXmlFile[code] = double.Parse(tokens[i + 1]);
+                            result.DetachXmlFile[code] = double.Parse(tokens[i + 1], CultureInfo.InvariantCulture);
                             exit = true;
                             break;
                     }
