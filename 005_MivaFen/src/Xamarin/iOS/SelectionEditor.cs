@@ -28,7 +28,7 @@ namespace MivaFen.Xamarin.iOS
                 double width = 0;
 
                 for (int i = 0; i < blocks.Count; i++)
-                    width = Math.Max(width, blocks[i].Width);
+                    width += blocks[i].Width;
                 
                 return width;
             }
