@@ -52,6 +52,10 @@ namespace MivaFen.Xamarin.iOS
           {
             decoded.WriteByte(alpha);
           }
+          else
+          {
+            decoded.WriteByte(0);
+          }
         }
         // The stream is re-encoded and Length refreshed so the dictionary matches the new data.
         softMask.InternalStream = Filter.RemoveDirectory(decoded);
