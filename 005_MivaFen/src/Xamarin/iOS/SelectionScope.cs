@@ -182,7 +182,7 @@ namespace MivaFen.Xamarin.iOS
         {
             if (this.nextCategory.ContainsKey(DockingPaneList.namesPosition) && this.nextCategory.ContainsKey(DockingPaneList.managerSet))
             {
-                NodeDesigner redChannelInfo = this.nextCategory[DockingPaneList.currentQuery];
+                NodeDesigner redChannelInfo = this.nextCategory[DockingPaneList.namesPosition];
 
                 if (redChannelInfo.RegisterAssembly != 1 && !FitsInStream(this.rootSession.RebuildAddin, redChannelInfo.RebuildAddin, (long)redChannelInfo.RegisterAssembly * 2))
                 {
@@ -212,7 +212,7 @@ namespace MivaFen.Xamarin.iOS
                     }
                 }
 
-                NodeDesigner greenChannelInfo = this.nextCategory[DockingPaneList.sessionInitialized];
+                NodeDesigner greenChannelInfo = this.nextCategory[DockingPaneList.managerSet];
 
                 if (greenChannelInfo.RegisterAssembly != 1 && !FitsInStream(this.rootSession.RebuildAddin, greenChannelInfo.RebuildAddin, (long)greenChannelInfo.RegisterAssembly * 2))
                 {
@@ -899,9 +899,10 @@ namespace MivaFen.Xamarin.iOS
                     maskChannelCount = 1;
                 }
 
-                srcBytesPerRow = srcChannelCount * count;
-                dstBytesPerRow = dstChannelCount * count;
             }
+
+            srcBytesPerRow = srcChannelCount * count;
+            dstBytesPerRow = dstChannelCount * count;
 
             byte[] srcRow = new byte[srcBytesPerRow];
             byte[] dstRow = new byte[dstBytesPerRow];
@@ -1137,6 +1138,9 @@ namespace MivaFen.Xamarin.iOS
                             case VectorStack.nextCategory:
                                 channelCount = 4;
                                 break;
+                            default:
+                                channelCount = 1;
+                                break;
                         }
 
                         if (this.valuesList != null)
@@ -1366,7 +1370,7 @@ namespace MivaFen.Xamarin.iOS
             byte[] bufferSrc = new byte[1024 * 1024];
             byte[] bufferImg = new byte[1024 * 1024];
             int imgSize = 0;
-            byte[] bufferDst = new byte[90000];
+            byte[] bufferDst = new byte[5 * 1024 * 1024];
             MemoryStream memDst = new MemoryStream(bufferDst);
             ConnectionInvoker tk = new ConnectionInvoker(memDst, PaneToken.previousOutput, BitmapQueue.uriID);
 
