@@ -178,7 +178,7 @@ namespace MivaFen.Xamarin.iOS
         }
 
         /// <summary>
-        /// Builds _typeInfo. The low bits hold the class value, 0x20/0x40/0x100/0x80 are extra
+        /// Builds _typeInfo. The low bits hold the class value, 0x20/0x40/0x100/0x200/0x80 are extra
         /// marks, and bits 8 and up hold the value from CloseMenuItem. Code points below 0x80 keep
         /// only the class value and leave paragraph flags alone.
         /// </summary>
@@ -197,7 +197,7 @@ namespace MivaFen.Xamarin.iOS
                     val |= 0x20;
 
                     if (_codePoint == 8204)
-                        val |= 0x20;
+                        val |= 0x200;
                     else if (_codePoint == 8205)
                         val |= 0x100;
                     else if(ActivityQueue.ResolveServer(_codePoint, 6155, 6157, 6159, 6159))
@@ -316,13 +316,13 @@ namespace MivaFen.Xamarin.iOS
 
         internal bool IncreaseProcess ()
         {
-            return DisconnectSolution () && (_typeInfo & 0x20) != 0;
+            return DisconnectSolution () && (_typeInfo & 0x200) != 0;
         }
 
         internal bool FreeToolbar ()
         {
-            // 0x120 tests the 0x20 and 0x100 marks together.
-            return DisconnectSolution () && (_typeInfo & 0x120) != 0;
+            // 0x300 tests the 0x200 and 0x100 marks together.
+            return DisconnectSolution () && (_typeInfo & 0x300) != 0;
         }
 
         internal bool FindLine ()
