@@ -27,14 +27,19 @@ namespace MivaFen.Xamarin.iOS {
                         glyph.Text = ((char)data[i]).ToString();
                     } else {
                         // Example: lead 0x88 with trail 0x9F gives code 0x889F = 34975, looked up
-                        // in filterAvailable. A lead byte as the last byte reads past the array.
-                        if (data[i] >= 0x81 && data[i] <= 0x84 || data[i] >= 0x87 && data[i] <= 0x9f || data[i] >= 0xe0 && data[i] <= 0xea) {
+                        // in filterAvailable. A lead byte as the last byte produces no glyph.
+                        if (i + 1 < data.Length && (data[i] >= 0x81 && data[i] <= 0x84 || data[i] >= 0x87 && data[i] <= 0x9f || data[i] >= 0xe0 && data[i] <= 0xea)) {
                             glyph = new PdfTextGlyph();
                             glyph.BuildPage = data[i] * 256 + data[i + 1];
                             // Marks the glyph as two bytes wide.
                             glyph.ReplaceFile = 2;
 
-                            glyph.Text = ((char)filterAvailable[glyph.BuildPage]).ToString();
+                            int code;
+                            if (filterAvailable.TryGetValue(glyph.BuildPage, out code)) {
+                                glyph.Text = ((char)code).ToString();
+                            } else {
+                                glyph = null;
+                            }
                             // Skips the trail byte that was already consumed.
                             i ++;
                         } else if (data[i] >= 0xa1 && data[i] <= 0xdf) {
@@ -63,8 +68,11 @@ namespace MivaFen.Xamarin.iOS {
                 if (data[i] < 0x80) {
                     builder.Append((char)data[i]);
                 } else {
-                    if (data[i] >= 0x81 && data[i] <= 0x84 || data[i] >= 0x87 && data[i] <= 0x9f || data[i] >= 0xe0 && data[i] <= 0xea) {
-                        builder.Append((char)filterAvailable[data[i] * 256 + data[i + 1]]);
+                    if (i + 1 < data.Length && (data[i] >= 0x81 && data[i] <= 0x84 || data[i] >= 0x87 && data[i] <= 0x9f || data[i] >= 0xe0 && data[i] <= 0xea)) {
+                        int code;
+                        if (filterAvailable.TryGetValue(data[i] * 256 + data[i + 1], out code)) {
+                            builder.Append((char)code);
+                        }
                         i ++;
                     } else if (data[i] >= 0xa1 && data[i] <= 0xdf) {
                         builder.Append((char)parentAddress[data[i] - 0xa1]);
