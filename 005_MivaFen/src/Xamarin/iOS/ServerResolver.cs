@@ -13,9 +13,8 @@ namespace MivaFen.Xamarin.iOS
             int nextDataCeiling;
             double nextDataValue;
             double nextCounter;
-            // Step between output entries, measured in sample indices. For example, 5 samples over
-            // 9 entries gives 0.5, so the last entry lands exactly on the last sample.
-            double childValue = (nodeInitialized.urlInstance - 1) / (float)(nextData - 1);
+            // Entry i sits at i * (samples - 1) / (entries - 1) in sample indices. For example, 5
+            // samples over 9 entries step by 0.5, and the last entry lands exactly on the last sample.
 
 			{
 				double nodeActivatorLow;
@@ -24,7 +23,7 @@ namespace MivaFen.Xamarin.iOS
                 
                 for (int i = 0; i < nextData; ++i)
 				{
-					nextCounter = i * childValue;
+					nextCounter = (double)i * (nodeInitialized.urlInstance - 1) / (nextData - 1);
 					nextDataValue = Math.Floor(nextCounter);
 					nextDataFloor = (int)nextDataValue;
 					nextDataCeiling = (int)Math.Ceiling(nextCounter);
