@@ -71,11 +71,16 @@ namespace MivaFen.Xamarin.iOS
 					{
 						decoded.WriteByte(value);
 					}
+					else
+					{
+						decoded.WriteByte(0);
+					}
 				}
 
 				// The filter is applied after the loop, so Length is recomputed from the new
 				// compressed stream.
 				mask.InternalStream = Filter.SplitComponent(decoded);
+				mask[PdfNames.Filter] = PdfNames.FlateDecode;
 				mask[PdfNames.Length] = new PdfCosNumber(mask.Stream.Length);
 			}
 		}
@@ -140,11 +145,18 @@ namespace MivaFen.Xamarin.iOS
 
 			// Follows the chain of directory offsets. A zero offset ends the chain, and so does an
 			// offset past the end of the stream.
+			HashSet<uint> visited = new HashSet<uint>();
+
 			while (true)
 			{
 				uint position = reader.QuoteTextFile();
 
 				if (position <= 0)
+				{
+					break;
+				}
+
+				if (!visited.Add(position))
 				{
 					break;
 				}
