@@ -92,17 +92,21 @@ namespace MivaFen.Xamarin.iOS
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public override void WriteNoCheck(object saveContextObj, long objectNumber)
         {
-            // Contents gets a zero-filled placeholder sized by the signature, so the signature can
-            // be written into the reserved space later without moving other bytes.
-            int signatureContentLength = signature.ResolveServer();
-
             NodeInvoker invokeContext = saveContextObj as NodeInvoker;
 
-            string contentString = ConditionTable.DeleteAddin(new byte[signatureContentLength]);
+            // When a signature is attached, Contents gets a zero-filled placeholder sized by the
+            // signature, so the signature can be written into the reserved space later without
+            // moving other bytes.
+            if (signature != null)
+            {
+                int signatureContentLength = signature.ResolveServer();
 
-            PdfCosObject content = new GroupInfo(contentString);
+                string contentString = ConditionTable.DeleteAddin(new byte[signatureContentLength]);
 
-            this[PdfNames.Contents] = content;
+                PdfCosObject content = new GroupInfo(contentString);
+
+                this[PdfNames.Contents] = content;
+            }
             // A fixed ByteRange placeholder is written now; its position is recorded so it can be
             // overwritten once the offsets are known.
             this[PdfNames.ByteRange] = new GroupInfo(SelectionResolver.NavigateProcess(140980));
