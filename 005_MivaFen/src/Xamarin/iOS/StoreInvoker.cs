@@ -50,6 +50,7 @@ namespace MivaFen.Xamarin.iOS
                 {
                     this.fileName = value;
                     this.cosFont = this.ClosePane();
+                    this.NavigateDrive();
                 }
             }
         }
@@ -328,7 +329,7 @@ namespace MivaFen.Xamarin.iOS
                             // the sign is negative because positive values move text left. A
                             // 2-point extra gap at size 10 gives -200.
                             double adj = -(current - start - previousWidth) * 1000 / this.Size;
-                            sb.AppendFormat(MethodContext.EditConnection(66258), adj);
+                            sb.AppendFormat(CultureInfo.InvariantCulture, MethodContext.EditConnection(66258), adj);
                             sb.Append(MethodContext.EditConnection(26011));
                         }
                         start = current;
