@@ -33,6 +33,7 @@ namespace MivaFen.Xamarin.iOS
         private List<long> m_PageObjectNumbers;
         private int m_PageCount;
         private byte[] m_Buffer1 = new byte[5242880];
+        private HashSet<long> m_VisitedXrefOffsets = new HashSet<long>();
 
         internal StoreProvider(Stream pdfDocumentStream)
         {
@@ -566,7 +567,7 @@ namespace MivaFen.Xamarin.iOS
                     if (page != null)
                     {
                         kids[i] = page;
-                        BuildSymbol(page);
+                        CollectPageObjectNumbers(page);
                     }
                 }
                 kids.ConnectAssistant = false;
@@ -1742,6 +1743,7 @@ namespace MivaFen.Xamarin.iOS
                 m_StartxrefOffset = CloseView();
                 if (m_StartxrefOffset > 0)
                 {
+                    m_VisitedXrefOffsets.Clear();
                     if (QuoteDeployment(m_Buffer1, m_StartxrefOffset, headerOffset))
                     {
                         mapped = true;
@@ -1879,6 +1881,10 @@ namespace MivaFen.Xamarin.iOS
 
         internal bool QuoteDeployment(byte[] buffer, long xRefOffset, int delta)
         {
+            if (!m_VisitedXrefOffsets.Add(xRefOffset))
+            {
+                return false;//reveal broken links.
+            }
             if (ReplaceFile(buffer, xRefOffset, delta))
             {
                 #region if prev entry exists parse trailer recursive prev .. prev and fill crossreference table
