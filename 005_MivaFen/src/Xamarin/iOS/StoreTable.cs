@@ -92,10 +92,9 @@ namespace MivaFen.Xamarin.iOS
         {
           int index = outputID.LoadOptions(currentState[c]);
 
-          if (index >= 0 && index < categoryMap.Length)
+          if (index >= 0 && index < categoryMap.Length && categoryMap[index].Length > 0)
           {
-            for (int g = 0; g < categoryMap[index].Length; g++)
-              result.Add((UInt16)categoryMap[index][g]);
+            result.Add((UInt16)categoryMap[index][0]);
           }
           else result.Add(currentState[c]);
         }
