@@ -41,7 +41,7 @@ namespace MivaFen.Xamarin.iOS
             }
             byte[] fileHeaderRest            = reader.ReadBytes(8);
             int dataOffset               = reader.ReadInt32();
-            reader.ReadInt32();
+            int infoHeaderSize           = reader.ReadInt32();
             this.width   = reader.ReadInt32();
             height         = reader.ReadInt32();
             // A negative height means rows are stored top-down; int.MinValue is rejected because
@@ -88,6 +88,10 @@ namespace MivaFen.Xamarin.iOS
                 }
             }
             byte[] infoHeaderRest            = reader.ReadBytes(24);
+            if (infoHeaderSize > 40)
+            {
+                reader.ReadBytes(infoHeaderSize - 40);
+            }
             // Palette entries are stored as blue, green, red, reserved; they are reordered into
             // RGB triples as the PDF colour table expects.
             if (bitsPerPixel == 1 || bitsPerPixel == 4 || bitsPerPixel == 8)
@@ -322,7 +326,7 @@ namespace MivaFen.Xamarin.iOS
         {
             byte[] header      = new byte  [8];
             int bytesRead         = stream.Read(header, 0, 8);
-            if (header[0] == 0x89 && header[1] == 0x50 && header[2] == 0x4E && header[3] == 0x51 && header[4] == 0xD && header[5] == 0xA && header[6] == 0x1A && header[7] == 0xA)
+            if (header[0] == 0x89 && header[1] == 0x50 && header[2] == 0x4E && header[3] == 0x47 && header[4] == 0xD && header[5] == 0xA && header[6] == 0x1A && header[7] == 0xA)
             {
                 return true;
             }
