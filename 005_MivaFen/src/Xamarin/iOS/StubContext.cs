@@ -51,6 +51,10 @@ namespace MivaFen.Xamarin.iOS
                     {
                         equivalentArrays.WriteByte(byteDatum);
                     }
+                    else
+                    {
+                        equivalentArrays.WriteByte(0);
+                    }
                     itemPosition++;
                 }
                 streamObject.InternalStream = Filter.BatchBuildTreeNode(equivalentArrays);
