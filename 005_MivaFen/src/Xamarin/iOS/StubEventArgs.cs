@@ -961,6 +961,8 @@ namespace MivaFen.Xamarin.iOS
 
 			xo[PdfNames.Filter] = PdfNames.FlateDecode;
 
+			xo[PdfNames.DecodeParms] = null;
+
 			xo.InternalStream = Filter.BatchBuildTreeNode(translator.CopySymbol);
 
 			// The form is taken off the ancestor path again, so it can still be processed through
