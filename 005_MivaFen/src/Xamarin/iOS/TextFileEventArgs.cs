@@ -206,9 +206,9 @@ namespace MivaFen.Xamarin.iOS
             {
                 int tagValue = nodes[i].ProcessAction;
                 bool constructed = (tagValue & 32) != 0;
-                // Masking with 31 drops the class bits, so a context-specific tag is matched on
-                // its number alone.
-                Asn1Tag asn1Tag = (Asn1Tag)(tagValue & 31);
+                // Masking with 31 drops the class bits, so a primitive tag outside the universal
+                // class is mapped to EndOfContent first and falls through to raw encoded data.
+                Asn1Tag asn1Tag = (!constructed && (tagValue & 192) != 0) ? Asn1Tag.EndOfContent : (Asn1Tag)(tagValue & 31);
                 if(constructed)
                 {
                     switch(asn1Tag)
