@@ -251,12 +251,9 @@ namespace MivaFen.Xamarin.iOS
 								change = System.Math.Max(change, next - activeLock);
 								next -= change;
 							}
-							// Shifts the remaining entries from the back so overlapping copies do
-							// not overwrite data still needed.
-							for (int k = activeLock - next - 1; k >= 0; k--)
-							{
-								lastNames[next + change + k] = lastNames[next + k];
-							}
+							// Shifts the remaining entries with an overlap-safe copy so data still
+							// needed is not overwritten.
+							Array.Copy(lastNames, next, lastNames, next + change, activeLock - next);
 							next += change;
 							activeLock += change;
 							// Newly inserted glyphs get consecutive positions after the edited
