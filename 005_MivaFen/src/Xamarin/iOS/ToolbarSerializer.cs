@@ -371,7 +371,7 @@ namespace MivaFen.Xamarin.iOS
 			}
 			else
 			{
-				length = (uint)lengthBytes;
+				length = (uint)(data[offset] & 0x7F);
 			}
 			// nextOffset points just past the length bytes, e.g. 0x82 0x01 0x00 at offset 0 gives
 			// length 256 and nextOffset 3.
