@@ -160,22 +160,25 @@ namespace MivaFen.Xamarin.iOS
 						if (j == previousGenerator.Length)
 						{
 							j = 0;
+							ushort[] matched = new ushort[lockCache.Length];
+							System.Array.Copy(query, i, matched, 0, matched.Length);
 							for (; j < wrapperEnabled.Length; j += 2)
 							{
 								// Each pair gives the input position and the lookup index; the
 								// mask keeps the low 16 bits.
 								int uuidLensType = wrapperEnabled[j] & 0xffff;
 								int authorLang = wrapperEnabled[j + 1] & 0xffff;
-								// A record that points past the end of the sequence is skipped
+								// A record that points past the end of the matched input is skipped
 								// rather than failing the whole rule.
-								if (i + uuidLensType >= query.Length)
+								if (uuidLensType >= matched.Length)
 									continue;
-								int uuidAllow = query[i + uuidLensType];
+								int uuidAllow = matched[uuidLensType];
 								// The glyph is run through every subtable of the referenced
-								// lookup, and one output glyph is added per lookup record.
+								// lookup, and replaced in place within the matched input.
 								uuidAllow = ((TemplateScope)CloneDevice.CheckFunction.CleanPackage[authorLang]).ViewSelection(uuidAllow);
-								result.Add((ushort)uuidAllow);
+								matched[uuidLensType] = (ushort)uuidAllow;
 							}
+							result.AddRange(matched);
 
 							uuidHandle = true;
 							// This skips the rest of the matched input; the loop's i++ supplies
