@@ -13,6 +13,7 @@ namespace MivaFen.Xamarin.iOS
 		int height;
 		int bitsPerComponent;
 		int colorType;
+		bool interlaced;
 		PdfBlockStream palette;
 		PdfBlockStream transparency;
 		PdfBlockStream imageData;
@@ -131,6 +132,7 @@ namespace MivaFen.Xamarin.iOS
 			}
 
 			this.imageData.Position = 0;
+			this.interlaced = interlaceMethod != 0;
 
 			if (interlaceMethod == 0)
 			{
@@ -284,7 +286,7 @@ namespace MivaFen.Xamarin.iOS
 
 			resultStreamObject[PdfNames.Filter] = PdfNames.FlateDecode;
 
-			if (this.colorType == 2 && keepPredictorData)
+			if (this.colorType == 2 && keepPredictorData && !this.interlaced)
 			{
 				PdfCosDictionary parameters = new PdfCosDictionary();
 				parameters[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -353,7 +355,7 @@ namespace MivaFen.Xamarin.iOS
 						a = row[p * (colorType + 1/*alpha*/) * 2 + colorType * 2];
 						b = row[p * (colorType + 1/*alpha*/) * 2 + colorType * 2 + 1];
 
-						alpha = (byte)((a + b) / 2f);
+						alpha = a;
 					}
 
 					if (alphaStream != null)
