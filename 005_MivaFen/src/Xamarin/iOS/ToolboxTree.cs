@@ -383,8 +383,8 @@ namespace MivaFen.Xamarin.iOS
                 readBlock = readBlock ?? firstDataBlock;
 
                 // Blocks are skipped while the offset reaches past them. An offset that ends
-                // exactly on a block boundary lands at the start of the next block.
-                while (offset >= readBlock.length)
+                // exactly on a block boundary lands at the start of the next block, if there is one.
+                while (offset >= readBlock.length && readBlock.next != null)
                 {
                     offset -= readBlock.length;
                     readBlock = readBlock.next;
