@@ -36,6 +36,7 @@ namespace MivaFen.Xamarin.iOS
 				{
 					this.fontType = value;
 					this.cosFont = this.CloneStub();
+					this.SplitDisk();
 				}
 			}
 		}
