@@ -169,7 +169,7 @@ namespace MivaFen.Xamarin.iOS
 		{
 			if (this.tags.ContainsKey(ResourceEditor.urlAvailable) && this.tags.ContainsKey(ResourceEditor.optionsCache))
 			{
-				CommandTable stripOffsetsTag = this.tags[ResourceEditor.queryInstance];
+				CommandTable stripOffsetsTag = this.tags[ResourceEditor.urlAvailable];
 				if (stripOffsetsTag.RemoveDirectory != 1 && !this.ValuesFit(stripOffsetsTag))
 					return;
 
@@ -194,7 +194,7 @@ namespace MivaFen.Xamarin.iOS
 					}
 				}
 
-				CommandTable stripByteCountTag = this.tags[ResourceEditor.previousReason];
+				CommandTable stripByteCountTag = this.tags[ResourceEditor.optionsCache];
 				if (stripByteCountTag.RemoveDirectory != 1 && !this.ValuesFit(stripByteCountTag))
 					return;
 
@@ -861,10 +861,10 @@ namespace MivaFen.Xamarin.iOS
 					outBpp = 3;
 					maskBpp = 1;
 				}
-
-				inLen = inBpp * pixCount;
-				outLen = outBpp * pixCount;
 			}
+
+			inLen = inBpp * pixCount;
+			outLen = outBpp * pixCount;
 
 			byte[] inBuf = new byte[inLen];
 			byte[] outBuf = new byte[outLen];
@@ -986,6 +986,7 @@ namespace MivaFen.Xamarin.iOS
 							// Fix up alpha.
 							if (this.extraSamples != null)
 							{
+								if (destBuf.Length < bufLen) destBuf = new byte[bufLen];
 								destBufLen = 0;
 
 								for (int i = 0; i < bufLen; i += 4)
@@ -1030,6 +1031,7 @@ namespace MivaFen.Xamarin.iOS
 							// Fix up alpha.
 							if (this.extraSamples != null)
 							{
+								if (destBuf.Length < bufLen) destBuf = new byte[bufLen];
 								destBufLen = 0;
 
 								for (int i = 0; i < bufLen; i += 4)
@@ -1087,6 +1089,9 @@ namespace MivaFen.Xamarin.iOS
 						case ImageConverter.nextData:
 							bytesPerSample = 4;
 							break;
+						default:
+							bytesPerSample = 1;
+							break;
 					}
 
 					if (this.extraSamples != null) // Add alpha.
@@ -1140,6 +1145,7 @@ namespace MivaFen.Xamarin.iOS
 							// Fix up alpha.
 							if (this.extraSamples != null)
 							{
+								if (destBuf.Length < bufLen) destBuf = new byte[bufLen];
 								destBufLen = 0;
 
 								for (int i = 0; i < bufLen; i += 4)
@@ -1292,7 +1298,7 @@ namespace MivaFen.Xamarin.iOS
 
 			int destBufLen = 0;
 
-			byte[] destMemBuf = new byte[90000];
+			byte[] destMemBuf = new byte[5 * 1024 * 1024];
 			MemoryStream memOutStream = new MemoryStream(destMemBuf);
 
 			FileStack outFlate = new FileStack(memOutStream, ActionHelper.activeValues, ToolbarAttribute.namesSet);
