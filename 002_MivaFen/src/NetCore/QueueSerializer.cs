@@ -235,7 +235,7 @@ namespace MivaFen.NetCore {
 				// The inline-image dictionary is always read, even outside the layer, so the
 				// stream advances past the image data. The BI operator is written here by hand and
 				// is excluded from the generic operator echo below.
-				PdfCosDictionary dictionary = this.previousUrl.ShowFile(this.workBuffer, 0L, 0);
+				PdfCosDictionary dictionary = this.previousUrl.ShowFile(this.workBuffer, 0L, 0) ?? new PdfCosDictionary();
 
 				if (this.layerDepth > 0) {
 					
