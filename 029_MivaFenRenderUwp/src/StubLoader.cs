@@ -572,6 +572,8 @@ namespace MivaFen.Render.Uwp
                         buffer[count++] = (byte) c;
                         break;
                 }
+            }
+
             // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
             while (depth > 0 && (c = stream.ReadByte()) != -1)
             {
@@ -581,8 +583,6 @@ namespace MivaFen.Render.Uwp
                     depth++;
                 else if (c == ')')
                     depth--;
-            }
-
             }
 
             return length;
@@ -664,11 +664,11 @@ namespace MivaFen.Render.Uwp
                         hasHighNibble = !hasHighNibble;
                         break;
                 }
+            }
+
             // A full buffer leaves the rest of the string, up to '>', unread: skip it.
             for (var c = 0; length == buffer.Length && c != -1 && c != '>'; )
                 c = stream.ReadByte();
-
-            }
 
             return length;
         }
