@@ -82,12 +82,15 @@ namespace MivaFen.NetCore
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			int storageSize = syncObjectCache.SelectStore();
 			ViewTree viewTree = saveContextObj as ViewTree;
-			// The /Contents placeholder is built from a zeroed buffer of the size the signature
-			// reports, so the reserved hole has that exact length.
-			string value = PdfStreamLiteralValue.ToHexString(new byte[storageSize]);
-			this[PdfNames.Contents] = new PdfCosRawString(value);
+			// When a signature is attached, the /Contents placeholder is built from a zeroed buffer
+			// of the size the signature reports, so the reserved hole has that exact length.
+			if (syncObjectCache != null)
+			{
+				int storageSize = syncObjectCache.SelectStore();
+				string value = PdfStreamLiteralValue.ToHexString(new byte[storageSize]);
+				this[PdfNames.Contents] = new PdfCosRawString(value);
+			}
 			// Fixed-width run of spaces reserves room for the byte range array; whatever is
 			// patched in later must fit inside these brackets.
 			this[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
