@@ -205,12 +205,12 @@ namespace MivaFen.NetCore
 
 					try
 					{
-						// Only the full 14-digit form parses. Shorter dates and bad offsets are
-						// swallowed, and MinValue is returned.
+						// Only the full 14-digit form parses. Shorter dates are swallowed, and MinValue
+						// is returned. An offset may leave out its minutes.
 						result = DateTime.ParseExact(str, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
 						int tzh = sign * int.Parse(timeZone.Substring(0, 2));
-						int tzm = sign * int.Parse(timeZone.Substring(2, 2));
+						int tzm = timeZone.Length > 2 ? sign * int.Parse(timeZone.Substring(2, 2)) : 0;
 
 						// Subtracting the offset converts the time to UTC before converting it to
 						// local time.
