@@ -224,6 +224,18 @@ namespace MivaFen.Tests
             Assert.Equal(new double[] { 400, 200 }, new[] { content.Width, content.Height });
         }
 
+        // The PDF date syntax lets an offset end after its hours.
+        [Fact]
+        public void DateWhoseOffsetLeavesOutTheMinutesIsTurnedByItsHours()
+        {
+            PdfFixedDocument doc = FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Annots [<< /Type /Annot /Subtype /Square /Rect [0 0 10 10] /M (D:20240101120000+05') >>] >>");
+
+            Assert.Equal(new System.DateTime(2024, 1, 1, 7, 0, 0, System.DateTimeKind.Utc).ToLocalTime(), doc.Pages[0].Annotations[0].ModifiedDate);
+        }
+
         [Fact]
         public void LabelingRangeRemovedFromALabelTreeWithChildNodes()
         {

@@ -90,6 +90,18 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void LoadedSignatureSetOnItsFieldAgainSaves()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument(new MemoryStream(Sign(new PdfCmsDigitalSignature())));
+            PdfSignatureField field = (PdfSignatureField)doc.Form.Fields["signature"];
+            field.Signature = field.Signature;
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+
+            Assert.Equal("Approved", ((PdfSignatureField)new PdfFixedDocument(new MemoryStream(ms.ToArray())).Form.Fields["signature"]).Signature.Reason);
+        }
+
+        [Fact]
         public void PadesSignatureCertifiesTheDocument()
         {
             byte[] pdf = Sign(new PdfPadesDigitalSignature(), certify: true);
