@@ -286,31 +286,9 @@ namespace MivaFen.Redaction
                         }
                         else if (concatenatedStream.Position > 0)
                         {
-                            concatenatedStream.Position = 0;
-
-                            processor.ClearDialog = new PdfBlockStream();
-                            processor.ParseContent(concatenatedStream, true, true, visitedObjects);
-                            processor.ClearDialog.Position = 0;
-
-                            PdfCosStream redactedContentStream = new PdfCosStream();
-                            redactedContentStream[Core.PdfNames.Filter] = Core.PdfNames.FlateDecode;
-                            redactedContentStream.InternalStream = Core.Filters.Filter.Allocate(processor.ClearDialog);
-
-                            // Each RemoveAt at the same index shifts the next item down. Example:
-                            // a run of 3 items from index 2 removes items 2, 3 and 4, and the new
-                            // stream is then inserted at 2.
-                            for (; combinedArrayItems > 0; combinedArrayItems--)
-                            {
-                                content.RemoveAt(concatenatedStreamStart);
-                            }
-
-                            content.Insert(concatenatedStreamStart, redactedContentStream);
-
-                            // This resets the run state, and the loop index is moved back so the
-                            // stream that ended the run is processed next.
-                            i = concatenatedStreamStart;
-                            concatenatedStreamStart = -1;
-                            concatenatedStream.SetLength(0);
+                            // The loop index is moved back so the stream that ended the run is
+                            // processed next.
+                            i = ReplaceRun();
                         }
                         else
                         {
@@ -328,7 +306,15 @@ namespace MivaFen.Redaction
                     }
                 }
 
+                // A run still open at the end of the array is replaced the same way.
                 if (concatenatedStream.Position > 0)
+                {
+                    ReplaceRun();
+                }
+
+                // Parses the joined run as one stream and replaces its array items by a single
+                // redacted stream. Resets the run state and returns the index the run started at.
+                int ReplaceRun()
                 {
                     concatenatedStream.Position = 0;
 
@@ -340,6 +326,9 @@ namespace MivaFen.Redaction
                     redactedContentStream[Core.PdfNames.Filter] = Core.PdfNames.FlateDecode;
                     redactedContentStream.InternalStream = Core.Filters.Filter.Allocate(processor.ClearDialog);
 
+                    // Each RemoveAt at the same index shifts the next item down. Example:
+                    // a run of 3 items from index 2 removes items 2, 3 and 4, and the new
+                    // stream is then inserted at 2.
                     for (; combinedArrayItems > 0; combinedArrayItems--)
                     {
                         content.RemoveAt(concatenatedStreamStart);
@@ -347,8 +336,10 @@ namespace MivaFen.Redaction
 
                     content.Insert(concatenatedStreamStart, redactedContentStream);
 
+                    int runStart = concatenatedStreamStart;
                     concatenatedStreamStart = -1;
                     concatenatedStream.SetLength(0);
+                    return runStart;
                 }
             }
 
