@@ -127,7 +127,7 @@ namespace MivaFen.Uwp
                                 {
                                     int sequenceIndex = records[matchCount];
                                     int lookupIndex = records[matchCount + 1];
-                                    int glyph = sequenceIndex == 0 ? glyphs[index] : glyphs[index + sequenceIndex];
+                                    int glyph = glyphs[index + sequenceIndex];
                                     glyph = (ushort) ((ImageInfo) FindResource.TestProject.ListWindow[lookupIndex]).OpenStream(glyph);
                                     result.Add((ushort) glyph);
                                     matchCount += 2;
