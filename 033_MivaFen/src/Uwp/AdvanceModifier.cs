@@ -277,14 +277,9 @@ namespace MivaFen.Uwp
 									fieldLength = Math.Max(fieldLength, nextFieldWhere - lastData);
 									nextFieldWhere -= fieldLength;
 								}
-								// When growing, copying from the highest index down keeps entries
-								// that are still unread intact. When shrinking, copying from the
-								// lowest index up does the same.
-								for (int m = 0; m < lastData - nextFieldWhere; m++)
-								{
-									int j = fieldLength > 0 ? lastData - nextFieldWhere - 1 - m : m;
-									colorInitialized[nextFieldWhere + fieldLength + j] = colorInitialized[nextFieldWhere + j];
-								}
+								// Array.Copy is safe for overlapping ranges, so entries that are
+								// still unread stay intact whether the tail grows or shrinks.
+								Array.Copy(colorInitialized, nextFieldWhere, colorInitialized, nextFieldWhere + fieldLength, lastData - nextFieldWhere);
 								nextFieldWhere += fieldLength;
 								lastData += fieldLength;
 								// Inserted entries take consecutive positions after the matched
