@@ -293,22 +293,9 @@ namespace MivaFen.Uwp
 					num6 = Math.Max(num6, num7 - nextLine);
 					num7 -= num6;
 				}
-				// Moves the tail by num6 slots; a forward move runs from the back and a backward
-				// move from the front, so no entry is overwritten before it is copied.
-				if (num6 < 0)
-				{
-					for (int num8 = 0; num8 < nextLine - num7; num8++)
-					{
-						manager[num7 + num6 + num8] = manager[num7 + num8];
-					}
-				}
-				else
-				{
-					for (int num8 = nextLine - num7 - 1; num8 >= 0; num8--)
-					{
-						manager[num7 + num6 + num8] = manager[num7 + num8];
-					}
-				}
+				// Moves the tail by num6 slots; Array.Copy is safe for overlapping ranges, so no
+				// entry is overwritten before it is copied in either direction.
+				Array.Copy(manager, num7, manager, num7 + num6, nextLine - num7);
 				num7 += num6;
 				nextLine += num6;
 				// Newly opened slots get consecutive positions after the entry at num4.
