@@ -1507,18 +1507,11 @@ namespace MivaFen
                 int rot = Math.Abs(this.Rotation);
                 bool alt = rot == 90 || rot == 270;
 
-                PdfStandardRectangle cb = this.CropBox;
-
-                if (cb == null)
-                {
-                    // Without a crop box, a copy of the media box is used, so the media box is
-                    // changed only through the explicit line below.
-                    cb = new PdfStandardRectangle(mediaBox.LLX, mediaBox.LLY, mediaBox.URX, mediaBox.URY);
-                }
-                else
-                {
-                    cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
-                }
+                // A copy of the crop box, or of the media box when there is none, is edited: the
+                // media box is changed only through the explicit line below, and CropBox, which
+                // compares by reference, stores the new box.
+                PdfStandardRectangle cb = this.CropBox ?? mediaBox;
+                cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
 
                 // At 90 or 270 degrees the visible width lies along the box height, so the height
                 // of both the crop box and the media box is set.
@@ -1577,16 +1570,8 @@ namespace MivaFen
                 int rot = Math.Abs(this.Rotation);
                 bool alt = rot == 90 || rot == 270;
 
-                PdfStandardRectangle cb = this.CropBox;
-
-                if (cb == null)
-                {
-                    cb = new PdfStandardRectangle(mediaBox.LLX, mediaBox.LLY, mediaBox.URX, mediaBox.URY);
-                }
-                else
-                {
-                    cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
-                }
+                PdfStandardRectangle cb = this.CropBox ?? mediaBox;
+                cb = new PdfStandardRectangle(cb.LLX, cb.LLY, cb.URX, cb.URY);
 
                 // At 90 or 270 degrees the visible height lies along the box width.
                 if (alt)
