@@ -1097,10 +1097,11 @@ namespace MivaFen.Content
 			// page text and the search text.
 			if ((searchOptions & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
 			{
+				Regex marks = new Regex("\\p{M}", RegexOptions.IgnoreCase);
 				longText = longText.Normalize(NormalizationForm.FormKD);
-				longText = new Regex("\\p{M}", RegexOptions.IgnoreCase).Replace(longText, "");
+				longText = marks.Replace(longText, "");
 				text = text.Normalize(NormalizationForm.FormKD);
-				text = new Regex("\\p{M}", RegexOptions.IgnoreCase).Replace(text, "");
+				text = marks.Replace(text, "");
 			}
 
 			// Matches do not overlap, because the next search starts after the end of the current
