@@ -183,14 +183,17 @@ namespace MivaFen.PdfFunctions
 			double[] c1 = this.C1; 
 			// Short C1 is padded the same way; an absent C1 defaults to 1 for every output, so
 			// outputs move toward 1 as x grows.
-			if (c1 == null || c1.Length < numOutputs)
+			if (c1 == null)
 			{
-				bool missingC1 = c1 == null;
-				c1 = PadValues(c1, numOutputs);
-				for (int i = 0; missingC1 && i < numOutputs; i++)
+				c1 = new double[numOutputs];
+				for (int i = 0; i < numOutputs; i++)
 				{
 					c1[i] = 1.0;
 				}
+			}
+			else if (c1.Length < numOutputs)
+			{
+				c1 = PadValues(c1, numOutputs);
 			}
 			double[] range = this.Range;
 			double[] domain = this.Domain;
