@@ -202,9 +202,9 @@ namespace MivaFen.Uwp
 			{
 				encryptDictionary = DereferenceObject(encryptRef, this.securityHandler, true, "") as PdfCosDictionaryContainer;
 			}
-			else if (trailers[0][PdfNames.Encrypt] is PdfCosDictionary)
+			else if (trailers[0][PdfNames.Encrypt] is PdfCosDictionary directEncrypt)
 			{
-				encryptDictionary = trailers[0][PdfNames.Encrypt] as PdfCosDictionaryContainer ?? new PdfCosDictionaryContainer(trailers[0][PdfNames.Encrypt] as PdfCosDictionary);
+				encryptDictionary = directEncrypt as PdfCosDictionaryContainer ?? new PdfCosDictionaryContainer(directEncrypt);
 			}
 				if (encryptDictionary != null)
 				{
