@@ -178,8 +178,7 @@ namespace MivaFen.Uwp
 										matched = 0;
 
 										int[] sequence = new int[rule.BatchBuildProject.Length + 1];
-										sequence[0] = glyphs[i];
-										for (int k = 1; k < sequence.Length; k++) sequence[k] = rule.BatchBuildProject[k - 1];
+										for (int k = 0; k < sequence.Length; k++) sequence[k] = glyphs[i + k];
 
 										for (; matched + 1 < records.Length; matched += 2)
 										{
