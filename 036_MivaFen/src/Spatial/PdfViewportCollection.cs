@@ -80,8 +80,7 @@ namespace MivaFen.Spatial
             int arrayIndex = viewportsArray.IndexOf(oldViewport.ViewportDictionary);
             if (arrayIndex != -1)
             {
-                viewportsArray.Remove(oldViewport.ViewportDictionary);
-                viewportsArray.Insert(arrayIndex, viewport.ViewportDictionary);
+                viewportsArray[arrayIndex] = viewport.ViewportDictionary;
             }
         }
 
