@@ -85,8 +85,7 @@ namespace MivaFen.Spatial
             int arrayIndex = numberFormatsArray.IndexOf(oldNumberFormat.ConnectActivity);
             if (arrayIndex != -1)
             {
-                numberFormatsArray.Remove(oldNumberFormat.ConnectActivity);
-                numberFormatsArray.Insert(arrayIndex, viewport.ConnectActivity);
+                numberFormatsArray[arrayIndex] = viewport.ConnectActivity;
             }
         }
 
