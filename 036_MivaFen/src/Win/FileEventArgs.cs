@@ -112,39 +112,32 @@ namespace MivaFen.Win
                     wrapperInitialized.SetStrips(windowCollection * j2kcomponents, uriLength, tempImageStream.Strips);
                 }
 
-                try
+                J2kImageData j2kImageData = image.Decode(decodingOptions);
+                J2kPixels[] j2kPixels = new J2kPixels[j2kcomponents];
+
+                for (int i = 0; i < j2kPixels.Length; i++)
                 {
-                    J2kImageData j2kImageData = image.Decode(decodingOptions);
-                    J2kPixels[] j2kPixels = new J2kPixels[j2kcomponents];
-
-                    for (int i = 0; i < j2kPixels.Length; i++)
-                    {
-                        j2kPixels[i] = j2kImageData.Components[i].GetPixels();
-                    }
-
-                    // Components were upsampled, so every component has the same count as the
-                    // first.
-                    int count = j2kPixels[0].Count;
-
-                    int j = 0;
-                    byte[] currentStrip = wrapperInitialized.Strips[0];
-                    int currentStripIndex = 0;
-
-                    // Components are interleaved per pixel, so RGB comes out as R,G,B for pixel 0,
-                    // then pixel 1, and so on. Only the first strip is filled.
-                    for (int i = 0; i < count; i++)
-                    {
-                        j = 0;
-
-                        for (; j < j2kPixels.Length; j++)
-                        {
-                            currentStrip[currentStripIndex++] = (byte)j2kPixels[j][i];
-                        }
-                    }
+                    j2kPixels[i] = j2kImageData.Components[i].GetPixels();
                 }
-                catch
+
+                // Components were upsampled, so every component has the same count as the
+                // first.
+                int count = j2kPixels[0].Count;
+
+                int j = 0;
+                byte[] currentStrip = wrapperInitialized.Strips[0];
+                int currentStripIndex = 0;
+
+                // Components are interleaved per pixel, so RGB comes out as R,G,B for pixel 0,
+                // then pixel 1, and so on. Only the first strip is filled.
+                for (int i = 0; i < count; i++)
                 {
-                    throw;
+                    j = 0;
+
+                    for (; j < j2kPixels.Length; j++)
+                    {
+                        currentStrip[currentStripIndex++] = (byte)j2kPixels[j][i];
+                    }
                 }
 
                 if (wrapperInitialized.Length < (windowCollection * uriLength * image.ComponentsInfo.Count))
