@@ -984,17 +984,11 @@ namespace MivaFen.Win
 
                     sMaskSize = 1;
                 }
-
-                stride = rgbaSize * pixels;
-
-                windowStride = rgbSize * pixels;
             }
-            else
-            {
-                stride = rgbaSize * pixels;
 
-                windowStride = rgbSize * pixels;
-            }
+            stride = rgbaSize * pixels;
+
+            windowStride = rgbSize * pixels;
 
             byte[] imageStrip = new byte[stride];
 
