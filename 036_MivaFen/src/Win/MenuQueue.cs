@@ -416,31 +416,23 @@ namespace MivaFen.Win
 
                 m_stream.RemoveContext.Seek(colorMapInfo.RemoveContext, SeekOrigin.Begin);
 
-                byte[] buffer = new byte[2];
-
                 for (int i = 0; i < colorCount; i++)
                 {
-                    int k = m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
-
-                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
+                    int value = m_stream.CopyEmulator();
 
                     m_colorMap[3*i] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
 
                 for (int i = 0; i < colorCount; i++)
                 {
-                    m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
-
-                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
+                    int value = m_stream.CopyEmulator();
 
                     m_colorMap[3*i + 1] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
 
                 for (int i = 0; i < colorCount; i++)
                 {
-                    int k = m_stream.RemoveContext.Read(buffer, 0, buffer.Length);
-
-                    int value = m_stream is ProcessSet ? buffer[0] + 256*buffer[1] : 256*buffer[0] + buffer[1];
+                    int value = m_stream.CopyEmulator();
 
                     m_colorMap[3*i + 2] = value > 255 ? (byte) ((255*value/65535d) + 0.5) : (byte) value;
                 }
