@@ -200,33 +200,27 @@ namespace MivaFen.Win
 										if (!IsSubstitutionValid(order, record.ChangeImage.Length, RemoveEmulator.AddOptions.ClearConfig))
 											continue;
 
+										ushort[] matched = new ushort[record.ChangeImage.Length + 1];
+										System.Array.Copy(dataSet, i, matched, 0, matched.Length);
+
 										j = 0;
 
-										for (int p = 0; p <= record.ChangeImage.Length; p++)
+										while (j < order.Length)
 										{
-											int ushort_1 = dataSet[i + p];
-											int ushort_2 = ushort_1;
+											int oct = order[j];
+											int ms = order[j + 1];
 
-											j = 0;
+											int ushort_1 = matched[oct];
 
-											while (j < order.Length)
-											{
-												int oct = order[j];
-												int ms = order[j + 1];
+											StreamHelper sharpProperty = RemoveEmulator.AddOptions.ClearConfig[ms] as StreamHelper;
 
-												if (oct == p)
-												{
-													StreamHelper sharpProperty = RemoveEmulator.AddOptions.ClearConfig[ms] as StreamHelper;
+											matched[oct] = (ushort)sharpProperty.ProcessTeltanex(ushort_1);
 
-													ushort_2 = (ushort)sharpProperty.ProcessTeltanex(ushort_2);
-												}
-
-												j += 2;
-											}
-
-											// add replacements glyph
-											list.Add((ushort)ushort_2);
+											j += 2;
 										}
+
+										// add replacements glyph
+										list.AddRange(matched);
 
 										processed = true;
 
