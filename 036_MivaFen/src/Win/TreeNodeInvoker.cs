@@ -182,25 +182,25 @@ namespace MivaFen.Win
 									if (k == @base.ChangeMethod.Length)
 									{
 										int[] rebuildAction = @base.RebuildAction;
-										for (int p = 0; p <= @base.RemoveDeployment.Length; p++)
+										ushort[] matched = new ushort[@base.RemoveDeployment.Length + 1];
+										System.Array.Copy(versionAvailable, i, matched, 0, matched.Length);
+										for (k = 0; k < rebuildAction.Length; k += 2)
 										{
+											int sequenceIndex = rebuildAction[k];
+											int lookupIndex = rebuildAction[k + 1];
+											if (sequenceIndex < 0 || sequenceIndex > @base.RemoveDeployment.Length)
+												continue;
 											// Substitution takes glyphs from the actual input
 											// glyphs, not from the rule's class values.
-											int @this = versionAvailable[i + p];
-											for (k = 0; k < rebuildAction.Length; k += 2)
-											{
-												int sequenceIndex = rebuildAction[k];
-												int lookupIndex = rebuildAction[k + 1];
-												if (sequenceIndex != p)
-													continue;
+											int @this = matched[sequenceIndex];
 
-												CommandManager lookup = FormatIcon.FormatImage.JoinTextFile.ElementAtOrDefault(lookupIndex) as CommandManager;
-												if (lookup != null)
-													@this = (ushort)lookup.ReplaceAspect(@this);
-											}
+											CommandManager lookup = FormatIcon.FormatImage.JoinTextFile.ElementAtOrDefault(lookupIndex) as CommandManager;
+											if (lookup != null)
+												@this = (ushort)lookup.ReplaceAspect(@this);
 
-											result.Add((ushort)@this);
+											matched[sequenceIndex] = (ushort)@this;
 										}
+										result.AddRange(matched);
 										isValid = true;
 										// Advance past the consumed input. The loop increment adds
 										// the covered glyph.
