@@ -189,23 +189,8 @@ namespace MivaFen.Content
                         }
                         else if (pendingContent.Position > 0)
                         {
-                            // The pending block is rewound before parsing because WriteTo left its
-                            // position at the end.
-                            pendingContent.Position = 0;
-                            parser.OutputStream = new PdfBlockStream();
-                            parser.ParseContent(pendingContent, true, true, ancestors);
-                            parser.OutputStream.Position = 0;
-                            stream = new PdfCosStream();
-                            stream[PdfNames.Filter] = PdfNames.FlateDecode;
-                            stream.InternalStream = Filter.FindComponent(parser.OutputStream);
-                            // Removing at the same index shifts the following streams down, so the
-                            // pending run collapses to one slot where the new stream is inserted.
-                            while (pendingCount > 0)
-                            {
-                                contents.RemoveAt(firstPendingIndex);
-                                pendingCount--;
-                            }
-                            contents.Insert(firstPendingIndex, stream);
+                            ReplacePendingRun(contents, firstPendingIndex, pendingCount, pendingContent, parser, ancestors);
+                            pendingCount = 0;
                             n = firstPendingIndex;
                             firstPendingIndex = -1;
                             // Reset so the next run of pending streams starts empty.
@@ -232,21 +217,34 @@ namespace MivaFen.Content
                 } while (n < contents.Length);
                 if (pendingContent.Position > 0)
                 {
-                    pendingContent.Position = 0;
-                    parser.OutputStream = new PdfBlockStream();
-                    parser.ParseContent(pendingContent, true, true, ancestors);
-                    parser.OutputStream.Position = 0;
-                    PdfCosStream lastStream = new PdfCosStream();
-                    lastStream[PdfNames.Filter] = PdfNames.FlateDecode;
-                    lastStream.InternalStream = Filter.FindComponent(parser.OutputStream);
-                    while (pendingCount > 0)
-                    {
-                        contents.RemoveAt(firstPendingIndex);
-                        pendingCount--;
-                    }
-                    contents.Insert(firstPendingIndex, lastStream);
+                    ReplacePendingRun(contents, firstPendingIndex, pendingCount, pendingContent, parser, ancestors);
                 }
             }
+        }
+
+        /// <summary>
+        /// Parses the pending streams as one block and replaces them, from firstPendingIndex on,
+        /// with a single Flate-encoded stream.
+        /// </summary>
+        static void ReplacePendingRun(PdfCosArray contents, Int32 firstPendingIndex, Int32 pendingCount, PdfBlockStream pendingContent, BatesNumberContentParser parser, HashSet<PdfCosDictionary> ancestors)
+        {
+            // The pending block is rewound before parsing because WriteTo left its position at
+            // the end.
+            pendingContent.Position = 0;
+            parser.OutputStream = new PdfBlockStream();
+            parser.ParseContent(pendingContent, true, true, ancestors);
+            parser.OutputStream.Position = 0;
+            PdfCosStream stream = new PdfCosStream();
+            stream[PdfNames.Filter] = PdfNames.FlateDecode;
+            stream.InternalStream = Filter.FindComponent(parser.OutputStream);
+            // Removing at the same index shifts the following streams down, so the pending run
+            // collapses to one slot where the new stream is inserted.
+            while (pendingCount > 0)
+            {
+                contents.RemoveAt(firstPendingIndex);
+                pendingCount--;
+            }
+            contents.Insert(firstPendingIndex, stream);
         }
 
         /// <summary>
