@@ -121,7 +121,7 @@ namespace MivaFen.Win
 				{
 					break;
 				}
-				runs.RemoveAt(shapedRuns.Count - 1);
+				runs.RemoveAt(runs.Count - 1);
 				shapedRuns.RemoveAt(shapedRuns.Count - 1);
 			}
 		}
