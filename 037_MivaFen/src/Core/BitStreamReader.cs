@@ -66,10 +66,7 @@ namespace MivaFen.Core
             get
             {
                 // True while buffered bits remain or the stream still has unread bytes.
-                return 
-                    (this.bitsAvailable != 0 &&
-                    this.accumValue != -1) ||
-                    this.stream.Position != this.stream.Length;
+                return !this.NoMoreData;
             }
         }
 
