@@ -48,16 +48,8 @@ namespace MivaFen.Annotations
         {
             annotationType = PdfAnnotationType.Line;
             PdfCosDictionary bs = dictionary[PdfNames.BS] as PdfCosDictionary;
-            if(bs != null || dictionary[PdfNames.C] != null)
-            {
-                border = bs != null ? new PdfAnnotationBorder(bs) : new PdfAnnotationBorder();
-                border.Annotation = this;
-            }
-            else
-            {
-                border = new PdfAnnotationBorder();
-                border.Annotation = this;
-            }
+            border = bs != null ? new PdfAnnotationBorder(bs) : new PdfAnnotationBorder();
+            border.Annotation = this;
         }
         
         /// <summary>
