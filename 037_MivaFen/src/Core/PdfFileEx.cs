@@ -48,16 +48,14 @@ namespace MivaFen.Core
         public void FlattenFormFields()
         {
 
-            // Reset for each page and set false when that page already carries a marked stream,
-            // so q/Q wrapping is only added on a first flatten.
-            bool addWrapper = true;
-
             int pageCount = this.PageCount;
 
             for (int i = 0; i < pageCount; i++)
             {
                 PdfCosStream flattenedStream = (PdfCosStream)null;
-                addWrapper = true;
+                // Set for each page and cleared when that page already carries a marked stream,
+                // so q/Q wrapping is only added on a first flatten.
+                bool addWrapper = true;
 
                 PdfCosDictionary pageDictionary = CopyDevice.BuildActivator(i);
                 PdfCosArray contents = (pageDictionary[PdfNames.Contents] as PdfCosArray);
