@@ -1005,7 +1005,6 @@ namespace MivaFen.FlowDocument
                 //it will not try to write where not needed
                 if (flowPageContent.EnableFlowDocumentHeader || flowPageContent.EnableFlowDocumentFooter)
                 {
-                    bool nullCurrentPage = false;
                     PdfPage currentPageBack = m_currentPage;
                     double spaceOccupiedHeightBack = m_spaceOccupiedHeight;
                     double bottomMarginBack = m_currentPageFlowDefaults.Margins.Bottom;
@@ -1013,22 +1012,13 @@ namespace MivaFen.FlowDocument
                     // in for it just for the header and footer, then the cursor goes back to the
                     // previous page with its cursor and bottom margin, or to null when no page was
                     // current.
-                    if (m_currentPage == null)
-                    {
-                        nullCurrentPage = true; //force page null
-                    }
                     m_currentPage = flowPageContent.Page;
 
                     DrawHeadersFooters(flowPageContent.Page, flowPageContent.EnableFlowDocumentHeader, flowPageContent.EnableFlowDocumentFooter);
 
-                    //restore page to null
-                    if (nullCurrentPage)
+                    m_currentPage = currentPageBack;
+                    if (currentPageBack != null)
                     {
-                        m_currentPage = null;
-                    }
-                    else
-                    {
-                        m_currentPage = currentPageBack;
                         m_spaceOccupiedHeight = spaceOccupiedHeightBack;
                         m_currentPageFlowDefaults.Margins.Bottom = bottomMarginBack;
                     }
