@@ -247,7 +247,7 @@ namespace MivaFen.Actions
             int cosIndex = this.cosArray.IndexOf(oldAction.CosAction);
             if (cosIndex != -1)
             {
-                this.cosArray.Remove(oldAction.CosAction);
+                this.cosArray.RemoveAt(cosIndex);
             }
             else
             {
