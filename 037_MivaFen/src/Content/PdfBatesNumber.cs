@@ -200,23 +200,7 @@ namespace MivaFen.Content
                         {
                             if (block.Position > 0)
                             {
-                                block.Position = 0;
-                                parser.AddAssembly = new PdfBlockStream();
-                                parser.ParseContent(block, true, true, registers);
-                                parser.AddAssembly.Position = 0;
-
-                                stream = new PdfCosStream();
-                                stream[PdfNames.Filter] = PdfNames.FlateDecode;
-                                stream.InternalStream = Filter.SelectAssistant(parser.AddAssembly);
-
-                                // The merged source streams are removed from the start index, and
-                                // the combined result is inserted in their place.
-                                for (; length > 0; length--)
-                                {
-                                    kids.RemoveAt(start);
-                                }
-
-                                kids.Insert(start, stream);
+                                MergeCollectedStreams();
 
                                 i = start;
                                 start = -1;
@@ -244,6 +228,13 @@ namespace MivaFen.Content
 
                 if (block.Position > 0)
                 {
+                    MergeCollectedStreams();
+                }
+
+                // Parses the collected streams in block into one Flate-encoded stream, which
+                // replaces the length source streams from the start index.
+                void MergeCollectedStreams()
+                {
                     block.Position = 0;
                     parser.AddAssembly = new PdfBlockStream();
                     parser.ParseContent(block, true, true, registers);
@@ -253,6 +244,8 @@ namespace MivaFen.Content
                     merged[PdfNames.Filter] = PdfNames.FlateDecode;
                     merged.InternalStream = Filter.SelectAssistant(parser.AddAssembly);
 
+                    // The merged source streams are removed from the start index, and the
+                    // combined result is inserted in their place.
                     for (; length > 0; length--)
                     {
                         kids.RemoveAt(start);
