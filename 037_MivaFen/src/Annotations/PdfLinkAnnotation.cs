@@ -705,15 +705,10 @@ namespace MivaFen.Annotations
 						{
 							destination = (destNodeArray[0] is PdfCosNumber) ? (PdfDestination)new PdfPageNumberDestination(destNodeArray) : new PdfPageDirectDestination(destNodeArray);
 						}
-						else if (destNode is PdfCosString)
+						else if (destNode is PdfCosString || destNode is PdfCosName)
 						{
 							destination = new PdfNamedDestination();
-							(destination as PdfNamedDestination).CheckBuilder = destNode as PdfCosString;
-						}
-						else if (destNode is PdfCosName)
-						{
-							destination = new PdfNamedDestination();
-							(destination as PdfNamedDestination).CheckBuilder = destNode as PdfCosName;
+							(destination as PdfNamedDestination).CheckBuilder = destNode;
 						}
 					}
 				}
