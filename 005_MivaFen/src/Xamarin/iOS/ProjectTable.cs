@@ -498,7 +498,7 @@ namespace MivaFen.Xamarin.iOS {
         internal int SortProcess(byte[] buffer)
         {
             var position = 0;
-            var length = -1;
+            var length = buffer.Length;
             var depth = 1;
             var code = 0;
             var value = 0;
@@ -611,19 +611,14 @@ namespace MivaFen.Xamarin.iOS {
                 }
             }
 
-            if (length == -1)
+            while (depth > 0 && (value = this.stream.ReadByte()) != -1)
             {
-                length = buffer.Length;
-
-                while (depth > 0 && (value = this.stream.ReadByte()) != -1)
-                {
-                    if (value == (int)'\\')
-                        this.stream.ReadByte();
-                    else if (value == (int)'(')
-                        depth++;
-                    else if (value == (int)')')
-                        depth--;
-                }
+                if (value == (int)'\\')
+                    this.stream.ReadByte();
+                else if (value == (int)'(')
+                    depth++;
+                else if (value == (int)')')
+                    depth--;
             }
 
             return length;
