@@ -135,8 +135,9 @@ namespace MivaFen.Xamarin.iOS
 			this._securityHandler = new ClientOptions();
 
 			// iText generates indirect Encryption object within Trailer dictionary, so we need to dereference it.
-			PdfCosIndirectReference indRef = this._trailers[0][SelectionResolver.NavigateProcess(453022)] as PdfCosIndirectReference;
-			PdfCosDictionary directEncryption = this._trailers[0][SelectionResolver.NavigateProcess(453022)] as PdfCosDictionary;
+			PdfCosObject encryptEntry = this._trailers[0][SelectionResolver.NavigateProcess(453022)];
+			PdfCosIndirectReference indRef = encryptEntry as PdfCosIndirectReference;
+			PdfCosDictionary directEncryption = encryptEntry as PdfCosDictionary;
 
 			if (indRef != null || directEncryption != null)
 			{
