@@ -656,13 +656,9 @@ namespace MivaFen.Xamarin.iOS
                     next -= delta;
                 }
 
-                // Shifts the tail of the positions array by delta. Iteration runs from the end when
-                // growing and from the start when shrinking, so no entry is overwritten before it is
-                // copied.
-                for (int j = delta < 0 ? 0 : count - next - 1; j >= 0 && j < count - next; j += delta < 0 ? 1 : -1)
-                {
-                    matchPositions[next + delta + j] = matchPositions[next + j];
-                }
+                // Shifts the tail of the positions array by delta with an overlap-safe copy, so no
+                // entry is overwritten before it is copied.
+                Array.Copy(matchPositions, next, matchPositions, next + delta, count - next);
 
                 next += delta;
                 count += delta;
