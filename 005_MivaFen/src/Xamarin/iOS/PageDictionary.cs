@@ -226,18 +226,9 @@ namespace MivaFen.Xamarin.iOS
                     templateIndex -= equalDelta;
                 }
 
-                // Copies entries from the last one down for a forward shift, and from the first one
-                // up for a backward shift, so no entry is overwritten before it is moved.
-                if (equalDelta > 0)
-                {
-                    for (int j = activePath - templateIndex - 1; j >= 0; j--)
-                        filterInitialized[equalDelta + templateIndex + j] = filterInitialized[templateIndex + j];
-                }
-                else
-                {
-                    for (int j = 0; j < activePath - templateIndex; j++)
-                        filterInitialized[equalDelta + templateIndex + j] = filterInitialized[templateIndex + j];
-                }
+                // Moves the entries by equalDelta with an overlap-safe copy, forward or backward, so
+                // no entry is overwritten before it is moved.
+                Array.Copy(filterInitialized, templateIndex, filterInitialized, templateIndex + equalDelta, activePath - templateIndex);
 
                 templateIndex += equalDelta;
                 activePath += equalDelta;
