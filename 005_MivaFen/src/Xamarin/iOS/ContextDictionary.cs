@@ -426,7 +426,7 @@ namespace MivaFen.Xamarin.iOS
             Byte[] dataBuffer = new Byte[temp];
             Byte[] imageDataBufer = new Byte[temp2];
 
-            Byte alpha, byte2;
+            Byte alpha;
 
             while (dataStream.Read(dataBuffer, 0, dataBuffer.Length) > 0)
             {
@@ -446,7 +446,6 @@ namespace MivaFen.Xamarin.iOS
                         if (this.bitDepth == 16)
                         {
                             alpha = dataBuffer[i * (colorChannels + 1) * 16 / 8 + colorChannels * 16 / 8];
-                            byte2 = dataBuffer[i * (colorChannels + 1) * 16 / 8 + colorChannels * 16 / 8 + 1];
                             ret = alpha;
                         }
 
