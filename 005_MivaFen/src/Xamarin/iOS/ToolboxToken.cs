@@ -339,7 +339,7 @@ namespace MivaFen.Xamarin.iOS
 			byte[] row = new byte[rowInSourceSize];
 			byte[] rowOut = new byte[rowOutSourceSize];
 
-			byte a, b;
+			byte a;
 			byte alpha = 0xFF;
 
 			while (source.Read(row, 0, row.Length) > 0)
@@ -353,7 +353,6 @@ namespace MivaFen.Xamarin.iOS
 					else if (this.bitsPerComponent == 16)
 					{
 						a = row[p * (colorType + 1/*alpha*/) * 2 + colorType * 2];
-						b = row[p * (colorType + 1/*alpha*/) * 2 + colorType * 2 + 1];
 
 						alpha = a;
 					}
