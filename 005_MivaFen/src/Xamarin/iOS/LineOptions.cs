@@ -35,9 +35,8 @@ namespace MivaFen.Xamarin.iOS
 			bool changed = false;
 			bool started = false;
 			this.refreshMemory = 0;
-			ToolboxResolver rule;
 			for (int ruleCount = feature.DeployFunction.Length, i = 0; i < ruleCount; i++) {
-				rule = feature.DeployFunction [i];
+				ToolboxResolver rule = feature.DeployFunction [i];
 				if (AspectInvoker.UncheckImage (this.moduleHandle.GenerateFile.previousCancel) == rule.QuoteForm) {
 					// When the rule's flag disagrees with the direction test, the buffer is
 					// reversed around the rule and reversed back after it, so later steps see the
