@@ -389,10 +389,7 @@ namespace MivaFen.Tests
             doc.XmpMetadata.Metadata = "<x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">" +
                 "<rdf:Description rdf:about=\"\" xmlns:e=\"http://example.com/e/\"><e:note><Item xmlns=\"http://example.com/item/\">kept</Item></e:note></rdf:Description>" +
                 "</rdf:RDF></x:xmpmeta>";
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            string metadata = new PdfFixedDocument(ms).XmpMetadata.Metadata;
+            string metadata = ExtractionTests.Reload(doc).XmpMetadata.Metadata;
             Assert.Contains("Kept title", metadata);
             Assert.Contains("http://example.com/item/", metadata);
         }
@@ -416,10 +413,7 @@ namespace MivaFen.Tests
             colorSpace.Attributes = new PdfDeviceNAttributes();
             var doc = new PdfFixedDocument();
             doc.Pages.Add().Graphics.DrawRectangle(new PdfBrush(new PdfDeviceNColor(colorSpace) { ColorComponents = new double[] { 1 } }), 10, 10, 50, 50);
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            var spaces = (PdfCosDictionary)((PdfCosDictionary)new PdfFixedDocument(ms).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
+            var spaces = (PdfCosDictionary)((PdfCosDictionary)ExtractionTests.Reload(doc).Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.ColorSpace];
             Assert.Contains(spaces.Keys, key => spaces[key] is PdfCosArray array && array.Length == 5 && array[4] is PdfCosDictionary);
         }
 
@@ -457,10 +451,7 @@ namespace MivaFen.Tests
             var font = PdfType1Font.CreateWithAfmMetrics(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(afm)), new ShortReadStream(pfb.ToArray()), 12, true);
             var doc = new PdfFixedDocument();
             doc.Pages.Add().Graphics.DrawString("A", font, new PdfBrush(), 50, 50);
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            var loaded = new PdfFixedDocument(ms);
+            var loaded = ExtractionTests.Reload(doc);
             var fontFile = Enumerable.Range(1, loaded.GetCosObjectCount() - 1).Select(i => loaded.GetCosObjectByNumber((uint)i) as PdfCosStream).Single(s => s != null && s[PdfNames.Length1] != null);
             var embedded = new MemoryStream();
             fontFile.DecodedStream.CopyTo(embedded);
