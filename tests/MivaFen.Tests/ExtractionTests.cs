@@ -183,15 +183,21 @@ namespace MivaFen.Tests
             Assert.Single(log.Seen, s => s.StartsWith("f "));
         }
 
-        [Fact]
-        public void ContentAnalysisReadsAPageWhoseContentsIsOneStream()
+        // A loaded page whose /Contents is one stream, not an array, holding a filled path.
+        static PdfPage PageWhoseContentsIsOneStream()
         {
             PdfFixedDocument doc = new PdfFixedDocument();
             doc.Pages.Add();
             PdfPage page = Reload(doc).Pages[0];
             page.CosDictionary[Core.PdfNames.Contents] = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 10 l 100 100 l f\n"))) };
+            return page;
+        }
+
+        [Fact]
+        public void ContentAnalysisReadsAPageWhoseContentsIsOneStream()
+        {
             OperatorLog log = new OperatorLog { EnableExtendedOperatorInformation = true };
-            new PdfPageContentAnalyzer(page).RunAnalysis(log);
+            new PdfPageContentAnalyzer(PageWhoseContentsIsOneStream()).RunAnalysis(log);
 
             Assert.Single(log.Seen, s => s.StartsWith("f "));
         }
@@ -199,12 +205,7 @@ namespace MivaFen.Tests
         [Fact]
         public void ContentStreamOperatorsAreExtractedFromAPageWhoseContentsIsOneStream()
         {
-            PdfFixedDocument doc = new PdfFixedDocument();
-            doc.Pages.Add();
-            PdfPage page = Reload(doc).Pages[0];
-            page.CosDictionary[Core.PdfNames.Contents] = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 10 l 100 100 l f\n"))) };
-
-            Assert.Equal(4, new PdfContentExtractor(page).ExtractContentStreamOperators().Count);
+            Assert.Equal(4, new PdfContentExtractor(PageWhoseContentsIsOneStream()).ExtractContentStreamOperators().Count);
         }
 
         [Fact]
