@@ -18,9 +18,8 @@ namespace MivaFen.Graphics
             {
                 throw new ArgumentNullException(MemoryInfo.BatchBuildMethod(35063), MemoryInfo.BatchBuildMethod(35516));
             }
-            // Starts with one component; it holds the same count as the colorant names only after
-            // ColorComponents is set.
-            valuesStorage = new double[1];
+            // Starts with one component per colorant name.
+            valuesStorage = new double[colorSpace.ColorantNames.Count];
         }
 
         /// <summary>
