@@ -168,8 +168,15 @@ namespace MivaFen.Graphics
                 attributes = value;
                 if (attributes != null)
                 {
-                    // Assigning index 4 assumes the array already has four entries before it.
-                    ToggleSelection[4] = attributes.BatchBuildMethod;
+                    // Entry 4 is replaced when present and appended after the four entries otherwise.
+                    if (ToggleSelection.Length > 4)
+                    {
+                        ToggleSelection[4] = attributes.BatchBuildMethod;
+                    }
+                    else
+                    {
+                        ToggleSelection.Add(attributes.BatchBuildMethod);
+                    }
                 }
             }
         }
