@@ -779,9 +779,8 @@ namespace MivaFen.Graphics
             }
             else if (fontSubType == MemoryInfo.BatchBuildMethod(71772))
             {
-                // IndexOf must be greater than 0, so a match at the first entry of the list does
-                // not take this branch.
-                if (Array.IndexOf(NetworkTree.handlerHeader, baseFont) > 0)
+                // A match at any entry of the list, including the first, takes this branch.
+                if (Array.IndexOf(NetworkTree.handlerHeader, baseFont) != -1)
                 {
                     tmpPdfSffont = new ConfigResolver(fontDict);
                 }
