@@ -264,7 +264,7 @@ namespace MivaFen.Graphics
 					else
 					{
 						var missingWidth = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, 750);
-						var default_width = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, -250);
+						var default_width = fontDescriptor.GetKeyValueAsNumber(PdfNames.Descent, -250);
 						var stemV = fontDescriptor.GetKeyValueAsNumber(PdfNames.StemV, 750);
 						var outOfRangeWidth = fontDescriptor.GetKeyValueAsInt32(PdfNames.MaxWidth, 140);
 						var simpleFontMetrics = new TemplateProvider(fontName, missingWidth, default_width, 0, stemV, 0, 0, 0, 0, 0, new[] {0,0,0,0.0});
@@ -310,7 +310,7 @@ namespace MivaFen.Graphics
 						if (fontDescriptor != null)
 						{
 							missingWidth = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, 750);
-							dfDesc = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, -250);
+							dfDesc = fontDescriptor.GetKeyValueAsNumber(PdfNames.Descent, -250);
 							dfStemV = fontDescriptor.GetKeyValueAsNumber(PdfNames.StemV, 750);
 						}
 						var lineStackFontMetrics = new LineStack(fontName, missingWidth, dfDesc, 0, dfStemV, 0, 0, 0, 0, 0, new[] {0,0,0,0.0});
@@ -380,9 +380,9 @@ namespace MivaFen.Graphics
 										if (wArray != null)
 										{
 											var widths = wArray.ToNumberArray();
-											for (var j = 0; j < widths.Length; j += 3)
+											for (var j = 0; j + 2 < widths.Length; j += 3)
 											{
-												lineStackFontMetrics.CidWidthsDictionary[start + j] = new[] {widths[j], widths[j + 1], widths[j + 2]};
+												lineStackFontMetrics.CidWidthsDictionary[start + j / 3] = new[] {widths[j], widths[j + 1], widths[j + 2]};
 											}
 											i += 1;
 										}
