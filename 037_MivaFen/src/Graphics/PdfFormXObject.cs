@@ -132,7 +132,7 @@ namespace MivaFen.Graphics
                     this.m_graphics.DrawImage(image, 0, 0, width, height);
                     break;
                 case PdfImageOrientation.TopRight:
-                    // TopRight and BottomLeft both use a plain horizontal flip with no rotation.
+                    // TopRight uses a plain horizontal flip with no rotation.
                     this.m_graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
                     break;
                 case PdfImageOrientation.BottomRight:
@@ -141,7 +141,7 @@ namespace MivaFen.Graphics
                     this.m_graphics.DrawImage(image, width, height, width, height, 180.0);
                     break;
                 case PdfImageOrientation.BottomLeft:
-                    this.m_graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+                    this.m_graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
                     break;
                 case PdfImageOrientation.LeftTop:
                     // For the -90 and 90 degree cases the origin moves to a box edge so the turned
