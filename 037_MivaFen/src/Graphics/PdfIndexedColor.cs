@@ -32,9 +32,8 @@ namespace MivaFen.Graphics
             set
             {
                 PdfIndexedColorSpace indexedColorSpace = ColorSpace as PdfIndexedColorSpace;
-                // The check reads the current index, not the new value, so the new value itself is
-                // not range-checked.
-                if (this.value < 0 || this.value >= indexedColorSpace.ColorCount)
+                // The check reads the new value before it is stored.
+                if (value < 0 || value >= indexedColorSpace.ColorCount)
                 {
                     throw new ArgumentOutOfRangeException(MemoryInfo.BatchBuildMethod(36207), MemoryInfo.BatchBuildMethod(36228));
                 }
@@ -86,8 +85,8 @@ namespace MivaFen.Graphics
         /// <returns>Copy o original color object.</returns>
         public override PdfColor Copy()
         {
-            // The copy sets ColorIndex through the setter, which checks the copy's starting index
-            // of 0 against the color count.
+            // The copy sets ColorIndex through the setter, which checks the copied index
+            // against the color count.
             return new PdfIndexedColor(ColorSpace as PdfIndexedColorSpace)
                 {
                     ColorIndex = ColorIndex
