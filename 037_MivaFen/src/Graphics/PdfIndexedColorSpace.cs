@@ -322,9 +322,8 @@ namespace MivaFen.Graphics
                                 sourceColor[j] = table[i * baseColorComponentCount + j] / 255.0;
                             }
 
-                            // Entries are written with the base component count as the stride,
-                            // while the table was sized with the alternate space's count.
-                            baseColorSpace.ToggleAspect(sourceColor, 0, cTable, i * baseColorComponentCount);
+                            // Entries are written with the same stride the table was sized with.
+                            baseColorSpace.ToggleAspect(sourceColor, 0, cTable, i * colorComponentCount);
                         }
 
                         break;
@@ -355,6 +354,19 @@ namespace MivaFen.Graphics
         {
             int index = (int)srcColor[srcColorOffset];
             var count = baseColorSpace.ColorComponentCount;
+            if (baseColorSpace.Type == PdfColorSpaceType.DeviceN)
+            {
+                count = (baseColorSpace as PdfDeviceNColorSpace).AlternateColorSpace.ColorComponentCount;
+            }
+            else
+            {
+                var separation = baseColorSpace as PdfSeparationColorSpace;
+                if (separation != null)
+                {
+                    count = separation.AlternateColorSpace.ColorComponentCount;
+                }
+            }
+
             // The long cast keeps count * index from overflowing int. An out-of-range index leaves
             // destColor unchanged.
             if (index < 0 || (long)count * index + count > cTable.Length)
