@@ -151,10 +151,10 @@ namespace MivaFen.Graphics
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
         {
-            // The components are read from index 0, so colorOffset is ignored.
-            var l = color[0];
-            var astar = color[1];
-            var bstar = color[2];
+            // The components are read starting at colorOffset.
+            var l = color[colorOffset];
+            var astar = color[colorOffset + 1];
+            var bstar = color[colorOffset + 2];
 
             // Lab to XYZ uses the inverse CIE f function: values at or above 6/29 are cubed, and
             // below that the linear part 3*(6/29)^2*(t-4/29) is used. For example, L=100 with
