@@ -86,6 +86,10 @@ namespace MivaFen.Graphics
 				{
 					symbols[0] = '0';
 				}
+				else if (sum % 11 == 1)
+				{
+					symbols = new char[] { '1', '0' };
+				}
 				else
 				{
 					symbols[0] = (char)('0' + (11 - (sum % 11)));
