@@ -40,7 +40,7 @@ namespace MivaFen.Graphics
                 // they are.
                 return new PdfPantoneColor(new PdfSeparationColorSpace()
                 {
-                    Colorant = "PANTONE Yellow CVC ",
+                    Colorant = "PANTONE Yellow CVC",
                     TintTransform = function
                 });
             }
