@@ -269,9 +269,10 @@ namespace MivaFen.Graphics
 				throw new ArgumentNullException(MemoryInfo.BatchBuildMethod(76123), MemoryInfo.BatchBuildMethod(76181));
 			}
 
-			// The first point opens a new subpath and is not added to the bounds; only the points
-			// from index 1 on are.
+			// The first point opens a new subpath and is added to the bounds like the points
+			// from index 1 on.
 			PathManager.ListActivator(streamCore, points[0].X, points[0].Y);
+			AdjustBoundingRectangle(points[0].X, points[0].Y);
 
 			for (int i = 1; i < points.Length; ++i)
 			{
