@@ -137,7 +137,7 @@ namespace MivaFen.Graphics
 			{
 				if (number % 2 == 0)
 				{
-					builder.Insert(0, "3");
+					builder.Insert(0, "0");
 					number = (number - 2) / 2;
 				}
 				else
