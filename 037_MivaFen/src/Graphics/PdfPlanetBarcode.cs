@@ -44,16 +44,16 @@ namespace MivaFen.Graphics
 
 			requiredLength = new int[] { 12, 14 };
 
-			containerMap['0'] = new AspectToken('0', 0, new byte[] { 2, 2, 1, 1, 1 });
-			containerMap['1'] = new AspectToken('1', 1, new byte[] { 1, 1, 1, 2, 2 });
-			containerMap['2'] = new AspectToken('2', 2, new byte[] { 1, 1, 2, 1, 2 });
-			containerMap['3'] = new AspectToken('3', 3, new byte[] { 1, 1, 2, 2, 1 });
-			containerMap['4'] = new AspectToken('4', 4, new byte[] { 1, 2, 1, 1, 2 });
-			containerMap['5'] = new AspectToken('5', 5, new byte[] { 1, 2, 1, 2, 1 });
-			containerMap['6'] = new AspectToken('6', 6, new byte[] { 1, 2, 2, 1, 1 });
-			containerMap['7'] = new AspectToken('7', 7, new byte[] { 2, 1, 1, 1, 2 });
-			containerMap['8'] = new AspectToken('8', 8, new byte[] { 2, 1, 1, 2, 1 });
-			containerMap['9'] = new AspectToken('9', 9, new byte[] { 2, 1, 2, 1, 1 });
+			containerMap['0'] = new AspectToken('0', 0, new byte[] { 1, 1, 2, 2, 2 });
+			containerMap['1'] = new AspectToken('1', 1, new byte[] { 2, 2, 2, 1, 1 });
+			containerMap['2'] = new AspectToken('2', 2, new byte[] { 2, 2, 1, 2, 1 });
+			containerMap['3'] = new AspectToken('3', 3, new byte[] { 2, 2, 1, 1, 2 });
+			containerMap['4'] = new AspectToken('4', 4, new byte[] { 2, 1, 2, 2, 1 });
+			containerMap['5'] = new AspectToken('5', 5, new byte[] { 2, 1, 2, 1, 2 });
+			containerMap['6'] = new AspectToken('6', 6, new byte[] { 2, 1, 1, 2, 2 });
+			containerMap['7'] = new AspectToken('7', 7, new byte[] { 1, 2, 2, 2, 1 });
+			containerMap['8'] = new AspectToken('8', 8, new byte[] { 1, 2, 2, 1, 2 });
+			containerMap['9'] = new AspectToken('9', 9, new byte[] { 1, 2, 1, 2, 2 });
 			containerMap[(char)0x2A] = new AspectToken((char)0x2A, 0, new byte[] { 2 });
 		}
 
