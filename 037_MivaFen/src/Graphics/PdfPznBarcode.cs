@@ -85,7 +85,7 @@ namespace MivaFen.Graphics
 		{
 			string symbols = base.GetBarcodeSymbols();
 
-			symbols = symbols.Insert(1, "I");
+			symbols = symbols.Insert(1, "-");
 
 			return symbols;
 		}
