@@ -113,7 +113,8 @@ namespace MivaFen.Graphics
 			string stopSymbols = stopSymbol == (char)0 || !showStartStopCharacters ? "" : new String(stopSymbol, 1);
 
 			string symbols1 = new String((char)0xF0, 1);
-			string checkSum = new String(GetCheckSumSymbols()[0], 1);
+			char[] checkSumSymbols = GetCheckSumSymbols();
+			string checkSum = checkSumSymbols == null ? "" : new String(checkSumSymbols[0], 1);
 
 			return startSymbols + symbols1 + "02" + data + checkSum + stopSymbols;
 		}
