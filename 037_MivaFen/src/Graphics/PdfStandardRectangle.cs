@@ -403,6 +403,8 @@ namespace MivaFen.Graphics
 			_height = source.Height;
 			_rotation = source.Rotation;
 			_forceLongWordsWrap = source.ForceLongWordsWrap;
+			_lineSpacingAdjustment = source.LineSpacingAdjustment;
+			_textDirection = source.TextDirection;
 		}
 		/// <summary>Horizontal align.</summary>
 		public PdfStringHorizontalAlign HorizontalAlign
