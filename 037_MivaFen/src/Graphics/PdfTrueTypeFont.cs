@@ -109,6 +109,10 @@ namespace MivaFen.Graphics
       encoding = source.SelectFunction;
       enableTextCopy = source.enableTextCopy;
       enableFontSubset = source.enableFontSubset;
+      fontName = source.fontName;
+      charWidthRanges = source.charWidthRanges;
+      bold = source.bold;
+      italic = source.italic;
       rootUserData = new PdfTrueTypeFontFeatures();
     }
 
