@@ -91,8 +91,8 @@ namespace MivaFen.Graphics
             // with width and bounding box makes it a mask painted in the current fill colour.
             if (coloredGlyph)
             {
-                PackageInvoker.GenerateIcon(_graphics.CloseConnection.InternalStream, new Double[] { size.Width });
-                PackageInvoker.BatchBuildMethod(_graphics.CloseConnection.InternalStream, "d1");
+                PackageInvoker.GenerateIcon(_graphics.CloseConnection.InternalStream, new Double[] { size.Width, 0 });
+                PackageInvoker.BatchBuildMethod(_graphics.CloseConnection.InternalStream, "d0");
             }
             else
             {
