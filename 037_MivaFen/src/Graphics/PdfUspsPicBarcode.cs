@@ -49,7 +49,7 @@ namespace MivaFen.Graphics
 			}
 			else
 			{
-				return dataForChecksum.Substring(0, 3) + " " + dataForChecksum.Substring(3, 5) + " " + dataForChecksum.Substring(8, 4) + " " + dataForChecksum.Substring(12, 4) + " " + dataForChecksum.Substring(16, 4) + " " + dataForChecksum.Substring(20, 4) + " " + dataForChecksum.Substring(24, 4) + " " + dataForChecksum.Substring(28);
+				return dataForChecksum.Substring(0, 3) + " " + dataForChecksum.Substring(3, 5) + " " + dataForChecksum.Substring(8, 4) + " " + dataForChecksum.Substring(12, 4) + " " + dataForChecksum.Substring(16, 4) + " " + (dataForChecksum.Length > 24 ? dataForChecksum.Substring(20, 4) + " " + dataForChecksum.Substring(24, 4) + " " + dataForChecksum.Substring(28) : dataForChecksum.Substring(20));
 			}
 		}
 
