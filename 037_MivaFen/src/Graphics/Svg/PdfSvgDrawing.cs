@@ -258,9 +258,9 @@ namespace MivaFen.Graphics.Svg
                     if (array.Length >= 4)
                     {
                         x = SvgUtility.ParseDimension(array[0], 0.0);
-                        width = SvgUtility.ParseDimension(array[2], 0.0);
+                        width = x + SvgUtility.ParseDimension(array[2], 0.0);
                         y = SvgUtility.ParseDimension(array[1], 0.0);
-                        height = SvgUtility.ParseDimension(array[3], 0.0);
+                        height = y + SvgUtility.ParseDimension(array[3], 0.0);
                     }
                 }
             }
@@ -308,6 +308,7 @@ namespace MivaFen.Graphics.Svg
                     PdfFormXObject viewBoxObject = new PdfFormXObject(width - x, height - y);
                     this.Graphics.DrawFormXObject(viewBoxObject, 0, 0, viewBoxObject.Width, viewBoxObject.Height);                    
                     rootGraphicsContext = viewBoxObject.Graphics;
+                    rootGraphicsContext.TranslateTransform(-x, -y);
                     viewportSize = new PdfSize(viewBoxObject.Width, viewBoxObject.Height);
                 }
 
@@ -401,7 +402,7 @@ namespace MivaFen.Graphics.Svg
             
             if (localName == PlatformSpecifics.GetString(SvgElementName))
             {
-                viewportSize = this.RenderSvgElement(graphicsContext, xmlNode);
+                viewportSize = this.RenderSvgElement(graphicsContext, xmlNode, viewportSize);
             }
             else if (localName == PlatformSpecifics.GetString(RectElementName))
             {
@@ -525,10 +526,10 @@ namespace MivaFen.Graphics.Svg
             }
         }
 
-        private PdfSize RenderSvgElement(PdfGraphics graphicsContext, XmlNode xmlNode)
+        private PdfSize RenderSvgElement(PdfGraphics graphicsContext, XmlNode xmlNode, PdfSize viewportSize)
         {
-            double width = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(WidthAttribute)), 0.0);
-            double height = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(HeightAttribute)), 0.0);
+            double width = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(WidthAttribute)), viewportSize.Width);
+            double height = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(HeightAttribute)), viewportSize.Height);
 
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0.0, 0.0, width, height);
@@ -551,6 +552,8 @@ namespace MivaFen.Graphics.Svg
                     double.TryParse(array[2], NumberStyles.Float, CultureInfo.InvariantCulture, out right);
                     double bottom = 0.0;
                     double.TryParse(array[3], NumberStyles.Float, CultureInfo.InvariantCulture, out bottom);
+                    right += left;
+                    bottom += top;
 
                     if (right - left > 0.0 && bottom - top > 0.0)
                     {
@@ -699,6 +702,8 @@ namespace MivaFen.Graphics.Svg
                         {
                             graphicsContext.ScaleTransform(width / (right - left), height / (bottom - top));
                         }
+
+                        graphicsContext.TranslateTransform(-left, -top);
                     }
                 }
             }
@@ -1397,8 +1402,11 @@ namespace MivaFen.Graphics.Svg
             double viewportHeight = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(HeightAttribute)), 1.0);
             double desiredWidth = viewportWidth;
             double desiredHeigth = viewportHeight;
+            double x = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(XAttribute)), 0.0);
+            double y = SvgUtility.ParseDimension(xmlNode, this.nameTable.GetName(PlatformSpecifics.GetString(YAttribute)), 0.0);
 
             graphicsContext.SaveGraphicsState();
+            graphicsContext.TranslateTransform(x, y);
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0.0, 0.0, viewportWidth, viewportHeight);
             graphicsContext.SetClip(clipPath);
