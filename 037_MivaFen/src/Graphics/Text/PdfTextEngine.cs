@@ -109,9 +109,9 @@ namespace MivaFen.Graphics.Text
 			}
 			else
 			{
-				// Each line is counted as font size plus spacing. Example: height 25, size 10,
-				// spacing 2 gives 25 / 12, truncated to 2 lines.
-				maxLinesCount = Math.Min((int)(slo.Height / (font.Size + slo.LineSpacingAdjustment)), tlc.Count);
+				// Each line is counted as font size plus spacing, with no spacing after the last line.
+				// Example: height 25, size 10, spacing 2 gives 27 / 12, truncated to 2 lines.
+				maxLinesCount = Math.Min((int)((slo.Height + slo.LineSpacingAdjustment) / (font.Size + slo.LineSpacingAdjustment)), tlc.Count);
 			}
 
 			var builder = new StringBuilder();
