@@ -127,7 +127,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type == PdfColorSpaceType.DeviceN)
+                        if (colorSpace != null && colorSpace.Type == PdfColorSpaceType.DeviceN)
                         {
                             PdfDeviceNColorSpace cs = colorSpace as PdfDeviceNColorSpace;
                             int ccc = cs.ColorComponentCount;
@@ -180,7 +180,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type != PdfColorSpaceType.Lab)
+                        if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Lab)
                         {
                             if (colorSpace.Type == PdfColorSpaceType.IccBased || colorSpace.Type == PdfColorSpaceType.Rgb)
                             {
@@ -644,26 +644,36 @@ namespace MivaFen.Imaging
                             double r = 0, g = 0, b = 0;
 
                             comps[0] = chromaKeyMask[0]/255.0;
-                            comps[1] = chromaKeyMask[1]/255.0;
-                            comps[2] = chromaKeyMask[2]/255.0;
-                            comps[3] = chromaKeyMask[3]/255.0;
+                            comps[1] = chromaKeyMask[2]/255.0;
+                            comps[2] = chromaKeyMask[4]/255.0;
+                            comps[3] = chromaKeyMask[6]/255.0;
 
                             PdfColorUtility.ConvertCmykToRgb(comps, 0, ref r, ref g, ref b);
 
                             mask1[0] = (int) (r*255 + 0.5);
-                            mask1[1] = (int) (g*255 + 0.5);
-                            mask1[2] = (int) (b*255 + 0.5);
+                            mask1[2] = (int) (g*255 + 0.5);
+                            mask1[4] = (int) (b*255 + 0.5);
 
-                            comps[0] = chromaKeyMask[4]/255.0;
-                            comps[1] = chromaKeyMask[5]/255.0;
-                            comps[2] = chromaKeyMask[6]/255.0;
+                            comps[0] = chromaKeyMask[1]/255.0;
+                            comps[1] = chromaKeyMask[3]/255.0;
+                            comps[2] = chromaKeyMask[5]/255.0;
                             comps[3] = chromaKeyMask[7]/255.0;
 
                             PdfColorUtility.ConvertCmykToRgb(comps, 0, ref r, ref g, ref b);
 
-                            mask1[3] = (int) (r*255 + 0.5);
-                            mask1[4] = (int) (g*255 + 0.5);
+                            mask1[1] = (int) (r*255 + 0.5);
+                            mask1[3] = (int) (g*255 + 0.5);
                             mask1[5] = (int) (b*255 + 0.5);
+
+                            for (int k = 0; k < 6; k += 2)
+                            {
+                                if (mask1[k] > mask1[k + 1])
+                                {
+                                    int t = mask1[k];
+                                    mask1[k] = mask1[k + 1];
+                                    mask1[k + 1] = t;
+                                }
+                            }
 
                             chromaKeyMask = mask1;
                         }
@@ -777,7 +787,7 @@ namespace MivaFen.Imaging
 
                                 if (chromaKeyMask != null)
                                 {
-                                    chromaKeyMask = new[] {chromaKeyMask[0], chromaKeyMask[0], chromaKeyMask[0], chromaKeyMask[1], chromaKeyMask[1], chromaKeyMask[1]};
+                                    chromaKeyMask = new[] {chromaKeyMask[0], chromaKeyMask[1], chromaKeyMask[0], chromaKeyMask[1], chromaKeyMask[0], chromaKeyMask[1]};
                                 }
                             }
                             else
