@@ -148,10 +148,11 @@ namespace MivaFen.Imaging.Tiff
 
             if (_photometricInterpretation == 0 || _photometricInterpretation == 1)
             {
-                // 1-bit grey images always declare compression 4, whatever the compression
-                // argument is.
+                // 1-bit grey images always declare compression 4: the caller hands them over
+                // CCITT G4-encoded, so their data is written as it is.
                 if (bitsPerComponent == 1)
                 {
+                    tiffCompression = TiffCompression.Uncompressed;
                     WriteIFDEntry(tw, (short)TiffTag.Compression, (short)TiffType.Short, 4); // CCITT Group 4
                 }
                 else
@@ -521,8 +522,8 @@ namespace MivaFen.Imaging.Tiff
                 if (this.imageDataProvider != null)
                 {
                     int samples = GetSamplesPerPixel();
-                    // This assumes one byte per sample, which only matches 8-bit data.
-                    byte[] buffer = new byte[width * samples];
+                    // This is one packed row rounded up to whole bytes, for any bit depth.
+                    byte[] buffer = new byte[(width * samples * bitsPerComponent + 7) / 8];
                     for (int i = 0; i < height; i++)
                     {
                         this.imageDataProvider.ReadProcessedImageLine(i, buffer, 0, buffer.Length);
@@ -548,7 +549,7 @@ namespace MivaFen.Imaging.Tiff
             {
                 for (int i = 0; i < this.height; i++)
                 {
-                    int bytesRead = input.Read(rowBuffer, 1, rowBuffer.Length - 1);
+                    int bytesRead = input.Read(rowBuffer, 0, rowBuffer.Length);
 
                     dfStream.Write(rowBuffer, 0, rowBuffer.Length);
                     // The compressed bytes produced so far are copied out and the memory stream is
