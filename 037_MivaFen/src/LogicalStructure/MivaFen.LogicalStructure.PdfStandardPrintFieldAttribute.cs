@@ -40,23 +40,23 @@ namespace MivaFen.LogicalStructure
 
                 switch (value)
                 {
-                    case "rb":
+                    case "/rb":
                         result = PdfStandardPrintFieldRole.Radiobutton;
                         break;
 
-                    case "cb":
+                    case "/cb":
                         result = PdfStandardPrintFieldRole.Checkbox;
                         break;
 
-                    case "pb":
+                    case "/pb":
                         result = PdfStandardPrintFieldRole.Pushbutton;
                         break;
 
-                    case "tv":
+                    case "/tv":
                         result = PdfStandardPrintFieldRole.Textbox;
                         break;
 
-                    case "lb":
+                    case "/lb":
                         result = PdfStandardPrintFieldRole.Listbox;
                         break;
                 }
@@ -73,23 +73,23 @@ namespace MivaFen.LogicalStructure
                 switch (value)
                 {
                     case PdfStandardPrintFieldRole.Radiobutton:
-                        field = "rb";
+                        field = "/rb";
                         break;
 
                     case PdfStandardPrintFieldRole.Checkbox:
-                        field = "cb";
+                        field = "/cb";
                         break;
 
                     case PdfStandardPrintFieldRole.Pushbutton:
-                        field = "pb";
+                        field = "/pb";
                         break;
 
                     case PdfStandardPrintFieldRole.Textbox:
-                        field = "tv";
+                        field = "/tv";
                         break;
 
                     case PdfStandardPrintFieldRole.Listbox:
-                        field = "lb";
+                        field = "/lb";
                         break;
                 }
 
