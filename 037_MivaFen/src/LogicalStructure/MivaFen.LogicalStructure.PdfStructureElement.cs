@@ -399,7 +399,7 @@ namespace MivaFen.LogicalStructure
                 // resolved on its own.
                 m_children = new PdfStructureElementContentCollection(this, structureElementCollection, fixedDocument, objectMap);
             }
-            else
+            else if (pdfCosDictionary[PdfNames.K] != null)
             {
                 m_children = GetInternalStructureElement(this, pdfCosDictionary[PdfNames.K], fixedDocument, objectMap);
             }
@@ -469,8 +469,8 @@ namespace MivaFen.LogicalStructure
                     {
                         string type = dictonary.GetKeyValueAsString(PdfNames.Type, "");
 
-                        if (type == "MCR") { result = new PdfMarkedContentReference(dictonary, fixedDocument); }
-                        else if (type == "OBJR") { result = new PdfObjectReference(dictonary); }
+                        if (type == "/MCR") { result = new PdfMarkedContentReference(dictonary, fixedDocument); }
+                        else if (type == "/OBJR") { result = new PdfObjectReference(dictonary); }
                         else
                         {
                             result = new PdfStructureElement(dictonary);
