@@ -28,8 +28,8 @@ namespace MivaFen.LogicalStructure
 		}
 
 		/// <summary>
-		/// Entries that ToggleAspect cannot turn into content are skipped, so Count can be less
-		/// than the array length and managed indexes can drift from array indexes.
+		/// Entries that ToggleAspect cannot turn into content are removed from the array, so
+		/// managed indexes match array indexes.
 		/// </summary>
 		internal PdfStructureElementContentCollection(PdfStructureElement parent, PdfCosArray cArray, PdfFixedDocument document, Dictionary<PdfCosObject, IPdfStructureElementContent> mcidMap)
 		{
@@ -44,6 +44,10 @@ namespace MivaFen.LogicalStructure
 				if (newItem != null)
 				{
 					base.InsertItem(i, newItem);
+				}
+				else
+				{
+					cArray.RemoveAt(i--);
 				}
 			}
 		}
