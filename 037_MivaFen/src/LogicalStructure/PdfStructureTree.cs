@@ -84,6 +84,7 @@ namespace MivaFen.LogicalStructure
 					if (cArray != null)
 					{
 						m_structureElement = new PdfStructureElementCollection(cArray, document, mcidMap);
+						(m_structureElement as PdfStructureElementCollection).Parent = cDictionary;
 					}
 				}
 
@@ -300,6 +301,12 @@ namespace MivaFen.LogicalStructure
 		/// </summary>
 		internal void Save()
 		{
+			if (m_parentTree == null)
+			{
+				m_parentTree = new FunctionManager();
+				m_cDictionary[PdfNames.ParentTree] = m_parentTree.BatchBuildMethod;
+			}
+
 			int mcid = ParentTreeNextKey;
 
 			foreach (KeyValuePair<PdfCosDictionary, PdfStructureElement> kvp in m_mcidMap)
