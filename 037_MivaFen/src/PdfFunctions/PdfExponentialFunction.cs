@@ -19,7 +19,7 @@ namespace MivaFen.PdfFunctions
 
 		/// <summary>
 		/// Builds a default mapping from the input in [0,1] to four outputs, each clamped to [0,1].
-		/// C0 is four zeros, and C1 is left unset so that Calculate treats it as zeros too.
+		/// C0 is four zeros, and C1 is left unset so that Calculate treats it as ones.
 		/// </summary>
 		internal PdfExponentialFunction(bool initDefault) : this()
 		{
@@ -160,6 +160,10 @@ namespace MivaFen.PdfFunctions
 			if (array2 == null)
 			{
 				array2 = new double[num];
+				for (int k = 0; k < num; k++)
+				{
+					array2[k] = 1.0;
+				}
 			}
 			double[] range = base.Range;
 			double[] domain = base.Domain;
