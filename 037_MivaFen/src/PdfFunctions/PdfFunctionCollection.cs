@@ -30,7 +30,7 @@ namespace MivaFen.PdfFunctions
 					PdfFunction item = PdfFunction.CreateFromCosFunction(pdfCosDictionaryContainer);
 					// The base insert is called directly, so loading does not write back into the
 					// array it is reading.
-					base.InsertItem(i, item);
+					base.InsertItem(base.Count, item);
 				}
 			}
 		}
