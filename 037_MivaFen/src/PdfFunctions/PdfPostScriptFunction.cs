@@ -128,6 +128,7 @@ namespace MivaFen.PdfFunctions
 				stack.Push(s);
 			}
 
+			this.ParseCode();
 			this.Execute(this.code, stack);
 
 			// Outputs are popped last first, so the top of the stack becomes the final output;
