@@ -269,7 +269,7 @@ namespace MivaFen.PdfFunctions
             e[0] = n;
             for (int i = 1; i < m; i++)
             {
-                e[i] = e[i - 1] * size[i];
+                e[i] = e[i - 1] * size[i - 1];
             }
 
             for (int i = 0; i < n; i++)
@@ -419,7 +419,13 @@ namespace MivaFen.PdfFunctions
                         newDecode[1] = (0.2126 * decode[1]) + (0.7152 * decode[3]) + (0.0722 * decode[5]);
                     }
 
-                    int width = Size[0];
+                    int[] sizeArray = Size;
+                    int width = 1;
+                    for (int i = 0; i < sizeArray.Length; i++)
+                    {
+                        width *= sizeArray[i];
+                    }
+
                     byte[] newSamples = null;
                     byte[] samples = Samples;
                     if (BitsPerSample == 8)
