@@ -92,18 +92,6 @@ namespace MivaFen
 
             newItem.Parent = ParentItem;
 
-            if (ParentItem == null)
-            {
-                // Root items point their Parent entry at the Outlines dictionary. If there is
-                // none, the entry is left as it was.
-                PdfCosDictionary outlines = Document.TestDisk.SaveQueue[PdfNames.Outlines] as PdfCosDictionary;
-
-                if (outlines != null)
-                {
-                    newItem.ConnectPath[PdfNames.Parent] = outlines;
-                }
-            }
-
             LinkItem(index, newItem);
 
 
@@ -282,6 +270,18 @@ namespace MivaFen
         /// </summary>
         private void LinkItem(int index, PdfOutlineItem item)
         {
+            if (ParentItem == null)
+            {
+                // Root items point their Parent entry at the Outlines dictionary. If there is
+                // none, the entry is left as it was.
+                PdfCosDictionary outlines = Document.TestDisk.SaveQueue[PdfNames.Outlines] as PdfCosDictionary;
+
+                if (outlines != null)
+                {
+                    item.ConnectPath[PdfNames.Parent] = outlines;
+                }
+            }
+
             if (index == 0)
             {
                 item.ConnectPath[PdfNames.Prev] = null;
