@@ -19,7 +19,7 @@ namespace MivaFen
         public PdfOutputIntent() : this(new PdfCosDictionaryContainer())
         {
             cosDictionary[PdfNames.Type] = PdfNames.OutputIntent;
-            OutputConditionIdentifier = "";
+            OutputConditionIdentifier = "Custom";
         }
 
         /// <summary>
