@@ -427,7 +427,7 @@ namespace MivaFen
 
 								// init optional content set
 								Core.Cos.PdfCosArray ocgsArray = oc[Core.PdfNames.OCGs] as Core.Cos.PdfCosArray;
-								for (int i = 0; i < ocgsArray.Length; i++)
+								for (int i = 0; ocgsArray != null && i < ocgsArray.Length; i++)
 								{
 									Core.Cos.PdfCosDictionary ocg = ocgsArray[i] as Core.Cos.PdfCosDictionary;
 									if (ocg != null)
@@ -1383,6 +1383,8 @@ namespace MivaFen
 					box.Width = value;
 					this.mediaBox.Width = value;
 				}
+				this.ContentStreamContainer[Core.PdfNames.MediaBox] = this.mediaBox.BatchBuildMethod;
+				this.ContentStreamContainer[Core.PdfNames.CropBox] = box.BatchBuildMethod;
 				this.CropBox = box;
 			}
 		}
@@ -1428,6 +1430,8 @@ namespace MivaFen
 					box.Height = value;
 					this.mediaBox.Height = value;
 				}
+				this.ContentStreamContainer[Core.PdfNames.MediaBox] = this.mediaBox.BatchBuildMethod;
+				this.ContentStreamContainer[Core.PdfNames.CropBox] = box.BatchBuildMethod;
 				this.CropBox = box;
 			}
 		}
@@ -1559,19 +1563,19 @@ namespace MivaFen
 				string tabOrderCharacter = this.CosDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.Tabs, String.Empty);
 				switch (tabOrderCharacter)
 				{
-					case "R":
+					case "/R":
 						tabOrder = PdfPageTabOrder.Row;
 						break;
-					case "C":
+					case "/C":
 						tabOrder = PdfPageTabOrder.Column;
 						break;
-					case "S":
+					case "/S":
 						tabOrder = PdfPageTabOrder.Structure;
 						break;
-					case "A":
+					case "/A":
 						tabOrder = PdfPageTabOrder.Annotations;
 						break;
-					case "W":
+					case "/W":
 						tabOrder = PdfPageTabOrder.Widgets;
 						break;
 				}
@@ -1582,7 +1586,7 @@ namespace MivaFen
 				string order = null;
 				if (value <= PdfPageTabOrder.Widgets)
 				{
-					order = "PdfPageTabOrder." + value.ToString().Substring(0, 1);
+					order = "/" + value.ToString().Substring(0, 1);
 				}
 				this.CosDictionary[Core.PdfNames.Tabs] = order != null ? new Core.Cos.PdfCosName(order) : null;
 			}
