@@ -169,9 +169,6 @@ namespace MivaFen
 		/// <param name="index">The zero-based index of the element to remove.</param>
 		protected override void RemoveItem(int index)
 		{
-			if (base[index].Graphics == null)
-				throw new InvalidOperationException("Page doesn't belong to the document.");
-
 			base[index].Fields.Clear();
 
 			base[index].Document = null;
