@@ -91,6 +91,22 @@ namespace MivaFen
                 this.header[Core.PdfNames.PageLabels] = pageLabels;
             }
 
+            if (pageLabels != null && pageLabels[Core.PdfNames.Kids] is PdfCosArray)
+            {
+                // A tree with child nodes is stored again as a single root Nums array holding the
+                // current ranges, so that collection indexes match the stored pairs.
+                pageLabels = new PdfCosDictionaryContainer();
+                this.header[Core.PdfNames.PageLabels] = pageLabels;
+                PdfCosArray nums = new PdfCosArray();
+                for (int i = 0; i < Count; i++)
+                {
+                    nums.Add(new PdfCosNumber(this[i].DocumentPageNumber));
+                    nums.Add(this[i].GenerateIcon);
+                }
+
+                pageLabels[Core.PdfNames.Nums] = nums;
+            }
+
             if (pageLabels != null)
             {
                 array = pageLabels[Core.PdfNames.Nums] as PdfCosArray;
@@ -117,11 +133,12 @@ namespace MivaFen
                 throw new ArgumentNullException(MemoryInfo.BatchBuildMethod(991));
             }
 
-            // The base list is updated before the stored array. If the null check above fails,
-            // neither one has changed.
+            // The stored array is fetched before the base list is updated, so a tree that is
+            // flattened here holds only the ranges already in the list. If the null check above
+            // fails, neither one has changed.
+            PdfCosArray labelsElements = GetLabelsArray(true);
             base.InsertItem(index, newItem);
 
-            PdfCosArray labelsElements = GetLabelsArray(true);
             // The number goes in first so the dictionary inserted next lands right after it. Index
             // 1, for example, fills Nums positions 2 and 3.
             labelsElements.Insert(2 * index, new PdfCosNumber(newItem.DocumentPageNumber));
@@ -155,9 +172,8 @@ namespace MivaFen
         protected override void RemoveItem(int index)
         {
             // If no Nums array exists, only the in-memory list shrinks.
-            base.RemoveItem(index);
-
             PdfCosArray labelsElements = GetLabelsArray(false);
+            base.RemoveItem(index);
 
             if (labelsElements != null)
             {
