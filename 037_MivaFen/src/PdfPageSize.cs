@@ -214,7 +214,7 @@ namespace MivaFen
         /// <summary>
         /// Gets the Statement predefined page size.
         /// </summary>
-        public static readonly PdfPageSize Statement = new PdfPageSize(MemoryInfo.BatchBuildMethod(1295), 1224, 792);
+        public static readonly PdfPageSize Statement = new PdfPageSize(MemoryInfo.BatchBuildMethod(1295), 396, 612);
 
         /// <summary>
         /// Gets the Folio predefined page size.
