@@ -110,7 +110,7 @@ namespace MivaFen
         // unrecognised name in place.
         if (NonFullScreenPageMode != value)
         {
-          handlerHeader[PdfNames.NonFullScreenPageMode] = new PdfCosName(nameof(PdfDisplayModeNames) + value.ToString());
+          handlerHeader[PdfNames.NonFullScreenPageMode] = new PdfCosName("/" + value.ToString());
         }
       }
     }
@@ -144,7 +144,7 @@ namespace MivaFen
         // AppDefault leaves the entry untouched.
         if (PrintScaling != value)
         {
-          handlerHeader[PdfNames.PrintScaling] = new PdfCosName(nameof(PdfPrintScalingNames) + value.ToString());
+          handlerHeader[PdfNames.PrintScaling] = new PdfCosName("/" + value.ToString());
         }
       }
     }
@@ -194,7 +194,7 @@ namespace MivaFen
           }
           else
           {
-            handlerHeader[PdfNames.Duplex] = new PdfCosName(nameof(PdfDuplexPrintingNames) + value.ToString());
+            handlerHeader[PdfNames.Duplex] = new PdfCosName("/" + value.ToString());
           }          
         }
       }
