@@ -189,6 +189,10 @@ namespace MivaFen.Portfolios
                 {
                     item.Dictionary[PdfNames.Next] = this.Items[1].Dictionary;
                 }
+                else
+                {
+                    item.Dictionary[PdfNames.Next] = null;
+                }
                 _parent.Dictionary[PdfNames.Child] = item.Dictionary;
             }
             else if (index == this.Count - 1)
