@@ -301,9 +301,8 @@ namespace MivaFen.Portfolios
         //initializes new instance of PdfPortfolioItem class.
         internal PdfPortfolioItem(PdfCosDictionary itemDictionary)
         {
-            // Wraps an existing file specification. This constructor still overwrites both dates
-            // with the current time, so dates stored in the file are replaced when the item is
-            // loaded.
+            // Wraps an existing file specification. Dates stored in the file are kept; only a
+            // missing date is set to the current time.
             this._fileName = new PdfCosString();
             this._dictionary = new PdfFileSpecification(itemDictionary);
             PdfCosDictionary portfolioAttributes = itemDictionary[PdfNames.CI] as PdfCosDictionary;
@@ -314,8 +313,14 @@ namespace MivaFen.Portfolios
             }
 
             DateTime now = DateTime.Now;
-            CreationDate = now;
-            ModifyDate = now;
+            if (CreationDate == DateTime.MinValue)
+            {
+                CreationDate = now;
+            }
+            if (ModifyDate == DateTime.MinValue)
+            {
+                ModifyDate = now;
+            }
         }
 
         /// <summary>
