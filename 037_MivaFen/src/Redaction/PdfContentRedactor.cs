@@ -47,6 +47,15 @@ namespace MivaFen.Redaction
 		/// </summary>
 		public void BeginRedaction()
 		{
+			// A new batch drops the areas of the last one; a call inside a batch changes nothing.
+			if (!this.outputInstance)
+			{
+				this.timerID.Clear();
+				this.uriMap.Clear();
+				this.reasonHeader.Clear();
+				this.messageToken.Clear();
+				this.firstVersion.Clear();
+			}
 			this.outputInstance = true;
 		}
 
@@ -291,28 +300,8 @@ namespace MivaFen.Redaction
 							// one new Flate stream goes in at index 2.
 							if (stream.Position > 0)
 							{
-								stream.Position = 0;
-
-								cs.GenerateAction = new PdfBlockStream();
-
-								// The font set is shared across all parse calls so fonts seen in
-								// earlier streams stay known in later ones.
-								cs.ParseContent(stream, true, true, fonts);
-								cs.GenerateAction.Position = 0;
-								contentStream = new PdfCosStream();
-								contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
-
-								contentStream.InternalStream = Filter.SelectAssistant(cs.GenerateAction);
-
-								for (; writenCount > 0; writenCount--)
-								{
-									contentsArray.RemoveAt(firstIndex);
-								}
-
-								contentsArray.Insert(firstIndex, contentStream);
-
-								firstIndex = -1;
-								stream.SetLength(0);
+								index = firstIndex;
+								FlushRun();
 							}
 							else
 							{
@@ -335,10 +324,43 @@ namespace MivaFen.Redaction
 						}
 					}
 
-					// After a flush the current stream has not been handled; since the array got
-					// shorter, this increment can skip it, and a run still gathered when the loop
-					// ends is never written back.
+					// After a flush the current stream has not been handled; index was moved back
+					// to the new stream, so this increment lands on it.
 					index++;
+				}
+
+				// A run still gathered when the loop ends is written back the same way.
+				if (writenCount > 0)
+				{
+					FlushRun();
+				}
+
+				// Parses the gathered run as one stream, puts one new Flate stream in place of its
+				// entries at firstIndex, and starts an empty run.
+				void FlushRun()
+				{
+					stream.Position = 0;
+
+					cs.GenerateAction = new PdfBlockStream();
+
+					// The font set is shared across all parse calls so fonts seen in
+					// earlier streams stay known in later ones.
+					cs.ParseContent(stream, true, true, fonts);
+					cs.GenerateAction.Position = 0;
+					PdfCosStream runStream = new PdfCosStream();
+					runStream[PdfNames.Filter] = PdfNames.FlateDecode;
+
+					runStream.InternalStream = Filter.SelectAssistant(cs.GenerateAction);
+
+					for (; writenCount > 0; writenCount--)
+					{
+						contentsArray.RemoveAt(firstIndex);
+					}
+
+					contentsArray.Insert(firstIndex, runStream);
+
+					firstIndex = -1;
+					stream.SetLength(0);
 				}
 			}
 
