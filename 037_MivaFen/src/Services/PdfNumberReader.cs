@@ -95,9 +95,9 @@ namespace MivaFen.Services
         /// <returns>Data read.</returns>
         public static double ReadFixed(Stream stream, byte[] buffer)
         {
-            uint value = ReadUInt(stream, buffer);
-            // 16.16 fixed point, read unsigned, so negative Fixed values come out as large
-            // positive numbers; 0x00018000 gives 1.5.
+            int value = ReadInt(stream, buffer);
+            // 16.16 fixed point, read signed, so negative Fixed values stay negative;
+            // 0x00018000 gives 1.5.
             return value / 0x10000f;
         }
 
