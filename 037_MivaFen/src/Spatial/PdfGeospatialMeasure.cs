@@ -178,7 +178,7 @@ namespace MivaFen.Spatial
 						{
 							value = PdfPreferredDisplayUnit.Mile;
 						}
-						else if (tag == "kts")
+						else if (tag == "nm")
 						{
 							value = PdfPreferredDisplayUnit.NauticalMile;
 						}
