@@ -286,9 +286,10 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				// The setter writes the name P or S, while the getter reads the entry as a boolean
-				// with default false.
-				return cosNumberFormat.RemoveContext(PdfNames.O, false);
+				// The setter writes the name P or S; the getter reads the entry as a name
+				// with default S.
+				string position = cosNumberFormat.DetachIcon(PdfNames.O, PdfNames.S);
+				return position == PdfNames.P;
 			}
 			set
 			{
