@@ -38,7 +38,7 @@ namespace MivaFen.Spatial
                 if (dictionary != null)
                 {
                     var format = new PdfNumberFormat(dictionary);
-                    base.InsertItem(i, format);
+                    base.InsertItem(Count, format);
                 }
             }
         }
@@ -61,11 +61,20 @@ namespace MivaFen.Spatial
         }
 
         /// <summary>
-        /// Replacing an item changes only the list; the COS array keeps the old dictionary.
+        /// Replacing an item also replaces its dictionary in the COS array.
         /// </summary>
         protected override void SetItem(int index, PdfNumberFormat viewport)
         {
+            int cosIndex = cosArray.IndexOf(base[index].BatchBuildMethod);
             base.SetItem(index, viewport);
+            if (cosIndex == -1)
+            {
+                cosArray.Add(viewport.BatchBuildMethod);
+            }
+            else
+            {
+                cosArray[cosIndex] = viewport.BatchBuildMethod;
+            }
         }
 
         protected override void RemoveItem(int index)
