@@ -39,7 +39,7 @@ namespace MivaFen.Spatial
                 if (dictionary != null)
                 {
                     var viewport = new PdfViewport(dictionary);
-                    base.InsertItem(i, viewport);
+                    base.InsertItem(Count, viewport);
                 }
             }
         }
@@ -62,11 +62,20 @@ namespace MivaFen.Spatial
         }
 
         /// <summary>
-        /// Replacing an item changes only the list; the COS array keeps the old dictionary.
+        /// Replacing an item also replaces the old dictionary in the COS array.
         /// </summary>
         protected override void SetItem(int index, PdfViewport viewport)
         {
+            int cosIndex = cosArray.IndexOf(base[index].LoadDisk);
             base.SetItem(index, viewport);
+            if (cosIndex == -1)
+            {
+                cosArray.Add(viewport.LoadDisk);
+            }
+            else
+            {
+                cosArray[cosIndex] = viewport.LoadDisk;
+            }
         }
 
         protected override void RemoveItem(int index)
