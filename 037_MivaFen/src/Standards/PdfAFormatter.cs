@@ -475,7 +475,7 @@ namespace MivaFen.Standards
                 // F flag bits as tested here: 1 is Invisible, 2 is Hidden, 4 is Print, 8 is NoZoom
                 // and 16 is NoRotate. For example, flags 4 passes for most subtypes, while a Text
                 // annotation needs 4 + 8 + 16 = 28.
-                int flags = annot.AddQueue(PdfNames.Ff.Value, 0);
+                int flags = annot.AddQueue(PdfNames.F.Value, 0);
                 if ((flags & 1) == 1)
                 {
                     _aggregatedExceptions.Add(new PdfAException(PdfAError.AnnotationIsNotVisible, "PDF page " + pageIndex.ToString() + ", annotation " + annotationIndex.ToString() + ". In order to generate " + versionName + " document, set PDF annotation \"F\" key correctly - InvisibleFlag has to be off in order to show annotation on document."));
@@ -808,16 +808,16 @@ namespace MivaFen.Standards
             {
                 _aggregatedExceptions.Add(new PdfAException(PdfAError.Type1FontIsNotEmbedded, pdfItemName + ". In order to generate " + versionName + " document, embed all Type1 fonts."));
             }
-            if ((subtype == PdfNames.TrueType.Value || subtype == PdfNames.CIDFontType0.Value) && !isEmbeddedType2)
+            if ((subtype == PdfNames.TrueType.Value || subtype == PdfNames.CIDFontType2.Value) && !isEmbeddedType2)
             {
-                // The TrueType and CIDFontType0 embedding check runs only when strict is true.
+                // The TrueType and CIDFontType2 embedding check runs only when strict is true.
                 // Non-strict validation lets these fonts through without FontFile2.
                 if (strict != false)
                 {
                     _aggregatedExceptions.Add(new PdfAException(PdfAError.TrueTypeFontIsNotEmbedded, pdfItemName + ". In order to generate " + versionName + " document, embed all TrueType fonts."));
                 }
             }
-            if (subtype == PdfNames.Type0.Value && !isEmbeddedType3)
+            if ((subtype == PdfNames.Type0.Value || subtype == PdfNames.CIDFontType0.Value) && !isEmbeddedType3)
             {
                 _aggregatedExceptions.Add(new PdfAException(PdfAError.Type0FontIsNotEmbedded, pdfItemName + ". In order to generate " + versionName + " document, embed all Type0 fonts."));
             }
@@ -1006,9 +1006,8 @@ namespace MivaFen.Standards
                     _aggregatedExceptions.Add(new PdfAException(PdfAError.RgbOutputProfileDoesNotMatchDocumentContent, pdfItemName + ". PDF/X aggregator tool found some colourants, assigned to RGB color space in Shading dictionary."));
                 }
             }
-            // DeviceRGB appears in both conditions, so it needs an RGB intent and a CMYK intent.
-            // Without either, it is reported twice.
-            if (colorSpaceName == PdfNames.DeviceRGB.Value || colorSpaceName == PdfNames.DeviceCMYK.Value)
+            // DeviceCMYK needs a CMYK intent.
+            if (colorSpaceName == PdfNames.DeviceCMYK.Value)
             {
                 if (!isCMYKOutputIntent)
                 {
@@ -1021,7 +1020,7 @@ namespace MivaFen.Standards
         {
             // Only these six action types are rejected. Any other type, including an empty one,
             // passes.
-            if (subtype == PdfActionType.GoTo)
+            if (subtype == PdfActionType.Launch)
                 return true;
             if (subtype == PdfActionType.Thread)
                 return true;
