@@ -343,6 +343,8 @@ namespace MivaFen.Transforms
                             PdfCosStream newImageStream = this.ConvertImageToCmyk(imageStream, colorSpace, false);
                             imageDataOp.ImageData = (newImageStream.DecodedStream as PdfBlockStream).ToArray();
                             imageDataOp.ImageDictionary[PdfNames.ColorSpace] = newImageStream[PdfNames.ColorSpace];
+                            imageDataOp.ImageDictionary[PdfNames.BitsPerComponent] = newImageStream[PdfNames.BitsPerComponent];
+                            imageDataOp.ImageDictionary[PdfNames.Filter] = null;
                         }
                     }
                 }
@@ -431,6 +433,11 @@ namespace MivaFen.Transforms
                 // SMask and Mask are read before the rebuild and copied onto the new stream,
                 // because the new dictionary starts empty.
                 PdfVisualImage image = PdfImageDecoder.ConnectTemplate(imageStream);
+                // Other depths are not converted; the original image is kept.
+                if (image.BitsPerComponent != 8)
+                {
+                    return imageStream;
+                }
                 imageStream = this.CreateCmykImageStream(image, compressNewImage);
                 imageStream[PdfNames.SMask] = smask;
                 imageStream[PdfNames.Mask] = mask;
@@ -458,9 +465,7 @@ namespace MivaFen.Transforms
 
             int count = image.ColorSpace.ColorComponentCount;
 
-            // Only 8-bit images are converted. For any other bit depth the loop is skipped and the
-            // stream gets no samples, even though its dictionary still declares Width, Height and
-            // 8 bits.
+            // Only 8-bit images are converted; ConvertImageToCmyk keeps images of any other depth.
             if (image.BitsPerComponent == 8)
             {
                 double[] colorComponents = new double[count];
