@@ -456,7 +456,11 @@ namespace MivaFen.Transforms
 			else
 			{
 				PdfVisualImage image = PdfImageDecoder.ConnectTemplate(stream);
-				stream = GetImageData(image, keepMask);
+				// Other depths are not converted; the original image is kept.
+				if (image.BitsPerComponent == 8)
+				{
+					stream = GetImageData(image, keepMask);
+				}
 			}
 
 			stream[PdfNames.SMask] = sMask;
@@ -466,9 +470,8 @@ namespace MivaFen.Transforms
 		}
 
 		/// <summary>
-		/// The output is always 8-bit DeviceGray, one byte per pixel, row by row. It has the source
-		/// width and height, and pixel data is written only when the source has 8 bits per
-		/// component.
+		/// The output is always 8-bit DeviceGray, one byte per pixel, row by row, with the source
+		/// width and height. ConvertImageToGray calls it only for 8-bit sources.
 		/// </summary>
 		private PdfCosStream GetImageData(PdfVisualImage image, bool useCompression)
 		{
