@@ -58,7 +58,11 @@ namespace MivaFen.Transforms
             if (arrayObject == null)
             {
                 arrayObject = new PdfCosArray();
-                arrayObject.Add(Context.ContentStreamContainer);
+                PdfCosStream singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                if (singleStream != null)
+                    arrayObject.Add(singleStream);
+                else
+                    arrayObject.Add(Context.ContentStreamContainer);
             }
             if (arrayObject != null)
             {
