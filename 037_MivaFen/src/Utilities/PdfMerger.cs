@@ -46,10 +46,15 @@ namespace MivaFen.Utilities
 			{
 				documentInformation = value;
 				
+				if (mainFile == null)
+				{
+					return;
+				}
+
 				if (documentInformation != null)
 				{
-					// The setter writes through to the first appended file, so it is only
-					// meaningful after a call to AppendFile.
+					// The setter writes through to the first appended file. A value set before
+					// that is applied when the first file is appended.
 					mainFile.ToggleAspect = documentInformation.BatchBuildMethod;
 				}
 				else
@@ -192,6 +197,11 @@ namespace MivaFen.Utilities
 				// so the first file's catalog entries, such as Outlines, AcroForm and
 				// OCProperties, are the base the others are added to.
 				mainFile = pdfFile;
+
+				if (documentInformation != null)
+				{
+					mainFile.ToggleAspect = documentInformation.BatchBuildMethod;
+				}
 
 				var rootPages = mainFile.SaveQueue[PdfNames.Pages] as PdfCosDictionary;
 
