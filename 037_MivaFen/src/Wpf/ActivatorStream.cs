@@ -272,17 +272,17 @@ namespace MivaFen.Wpf
 				
 
 				// Ancestor keys fill only the gaps in the clone, so the nearest definition wins.
-				// "P" and "Kids" are never inherited because they describe tree position, not
-				// field behaviour.
+				// "P", "Kids" and "Parent" are never inherited because they describe tree position,
+				// not field behaviour.
 				foreach (string key in ancestor.Keys)
 				{
-					if (key != "P" && key != "Kids")
+					if (key != "P" && key != "Kids" && key != "Parent")
 					{
 						if (clone[key] == null)
 						{
 							clone[key] = ancestor[key].UncheckNode();
 						}
-						else if (key == "V" || ancestor[PdfNames.AA] != null)
+						else if (key == "AA" || ancestor[PdfNames.AA] != null)
 						{
 							PdfCosDictionary mergedActions = clone[PdfNames.AA] as PdfCosDictionary;
 							if (mergedActions == null)
@@ -638,27 +638,27 @@ namespace MivaFen.Wpf
 						}
 						else
 						{
-							if (fontCache.ContainsKey("#StandardFont#Helvetica"))
+							if (fontCache.ContainsKey("#StandardFont#HanyangSystemsGothicMedium"))
 							{
-								result = fontCache["#StandardFont#Helvetica"] as NetworkSet;
+								result = fontCache["#StandardFont#HanyangSystemsGothicMedium"] as NetworkSet;
 							}
 							else
 							{
 								result = new NetworkSet(OptionsType.reasonPosition, font.Size);
-								fontCache["#StandardFont#Helvetica"] = result;
+								fontCache["#StandardFont#HanyangSystemsGothicMedium"] = result;
 							}
 						}
 					}
 					else
 					{
-						if (fontCache.ContainsKey("#StandardFont#Helvetica"))
+						if (fontCache.ContainsKey("#StandardFont#HanyangSystemsGothicMedium"))
 						{
-							result = fontCache["#StandardFont#Helvetica"] as NetworkSet;
+							result = fontCache["#StandardFont#HanyangSystemsGothicMedium"] as NetworkSet;
 						}
 						else
 						{
 							result = new NetworkSet(OptionsType.reasonPosition, font.Size);
-							fontCache["#StandardFont#Helvetica"] = result;
+							fontCache["#StandardFont#HanyangSystemsGothicMedium"] = result;
 						}
 					}
 
