@@ -151,9 +151,8 @@ namespace MivaFen.Wpf
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.colorInstance = true;
-                // The text matrix starts from the current transform at the start of every text
-                // object.
-                currentGState.Tm = new PdfMatrix(currentGState.CTM);
+                // The text matrix starts at identity at the start of every text object.
+                currentGState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
