@@ -2014,6 +2014,16 @@ namespace MivaFen.Wpf
 
 		internal bool EditControl(byte[] activeName, long keywordsDisposed, int filterID)
 		{
+			return this.EditControl(activeName, keywordsDisposed, filterID, new HashSet<long>());
+		}
+
+		private bool EditControl(byte[] activeName, long keywordsDisposed, int filterID, HashSet<long> visited)
+		{
+			if (!visited.Add(keywordsDisposed))
+			{
+				return false;
+			}
+
 			if (this.CloseMenuItem(activeName, keywordsDisposed, filterID))
 			{
 				PdfCosDictionary trailerDictionary = this.lockID[this.lockID.Count - 1];
@@ -2022,7 +2032,7 @@ namespace MivaFen.Wpf
 
 				if (xprefStreamPosition > 0)
 				{
-					if (!this.EditControl(activeName, xprefStreamPosition, filterID))
+					if (!this.EditControl(activeName, xprefStreamPosition, filterID, visited))
 					{
 						return false;
 					}
@@ -2037,7 +2047,7 @@ namespace MivaFen.Wpf
 						return false;
 					}
 
-					if (!this.EditControl(activeName, xrefPrevPosition, filterID))
+					if (!this.EditControl(activeName, xrefPrevPosition, filterID, visited))
 					{
 						return false;
 					}
