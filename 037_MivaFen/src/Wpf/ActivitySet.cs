@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -60,9 +61,8 @@ namespace MivaFen.Wpf
                     else if (key == FunctionContext.SearchEditor(73682))
                     {
                         // FontBBox needs four numbers after the key; fewer numbers throw an
-                        // IndexOutOfRangeException. All numbers are parsed with the current
-                        // culture.
-                        afmFile.FindSymbol = new double[] { double.Parse(parts[1]), double.Parse(parts[2]), double.Parse(parts[3]), double.Parse(parts[4]) };
+                        // IndexOutOfRangeException.
+                        afmFile.FindSymbol = new double[] { double.Parse(parts[1], CultureInfo.InvariantCulture), double.Parse(parts[2], CultureInfo.InvariantCulture), double.Parse(parts[3], CultureInfo.InvariantCulture), double.Parse(parts[4], CultureInfo.InvariantCulture) };
                     }
                     else if (key == FunctionContext.SearchEditor(73767))
                     {
@@ -74,39 +74,39 @@ namespace MivaFen.Wpf
                     }
                     else if (key == FunctionContext.SearchEditor(73846))
                     {
-                        afmFile.UncheckMethod = double.Parse(parts[1]);
+                        afmFile.UncheckMethod = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73884))
                     {
-                        afmFile.ToggleToolbar = double.Parse(parts[1]);
+                        afmFile.ToggleToolbar = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73716))
                     {
-                        afmFile.RebuildTeltanex = double.Parse(parts[1]);
+                        afmFile.RebuildTeltanex = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73865))
                     {
-                        afmFile.HideAddin = double.Parse(parts[1]);
+                        afmFile.HideAddin = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73899))
                     {
-                        afmFile.CheckPath = double.Parse(parts[1]);
+                        afmFile.CheckPath = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73910))
                     {
-                        afmFile.AttachBitmap = double.Parse(parts[1]);
+                        afmFile.AttachBitmap = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73921))
                     {
-                        afmFile.DetachOutline = double.Parse(parts[1]);
+                        afmFile.DetachOutline = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73956))
                     {
-                        afmFile.DisablePackage = double.Parse(parts[1]);
+                        afmFile.DisablePackage = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73993))
                     {
-                        afmFile.PrintDrive = double.Parse(parts[1]);
+                        afmFile.PrintDrive = double.Parse(parts[1], CultureInfo.InvariantCulture);
                     }
                     else if (key == FunctionContext.SearchEditor(73821))
                     {
@@ -161,7 +161,7 @@ namespace MivaFen.Wpf
 					{
 						// Parsing the line stops after the width, so the name and the bounding box
 						// are ignored. If the width comes before a code, the key is -1.
-						afmFile.ChangeVector[charCode] = double.Parse(parts[i + 1]);
+						afmFile.ChangeVector[charCode] = double.Parse(parts[i + 1], CultureInfo.InvariantCulture);
 						data = true;
 					}
 
