@@ -223,6 +223,7 @@ namespace MivaFen.Wpf
                 }
                 OutCount--;
                 stream.WriteByte((byte)OutCode[OutCount]);
+                idx++;
             }
 
             //GIF uses interlacing
