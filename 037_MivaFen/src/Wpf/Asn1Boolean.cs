@@ -10,6 +10,7 @@ namespace MivaFen.Wpf
 		internal Asn1Boolean (bool value)
 		{
 			tag = Asn1Tag.Boolean;
+			this.value = value;
 			this.derEncoded = new byte [] { (byte)tag, 0x01, value ? (byte)0xFF : (byte)0x00 };
 			isObjectEncoded = true;
 		}
