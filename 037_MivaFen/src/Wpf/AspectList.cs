@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -54,7 +55,7 @@ namespace MivaFen.Wpf
                                     {
                                         delegateType.ListBitmap = new double[]
                                                                    {
-                                                                       double.Parse(ingressEntity[1]), double.Parse(ingressEntity[2]), double.Parse(ingressEntity[3]), double.Parse(ingressEntity[4])
+                                                                       double.Parse(ingressEntity[1], CultureInfo.InvariantCulture), double.Parse(ingressEntity[2], CultureInfo.InvariantCulture), double.Parse(ingressEntity[3], CultureInfo.InvariantCulture), double.Parse(ingressEntity[4], CultureInfo.InvariantCulture)
                                                                    };
                                     }
 
@@ -69,7 +70,7 @@ namespace MivaFen.Wpf
                                 case 's':
                                     if (downloadFile == ReferenceConverter.ShowStub(73716))
                                     {
-                                        delegateType.JoinDisk = double.Parse(ingressEntity[1]);
+                                        delegateType.JoinDisk = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                                     }
 
                                     break;
@@ -102,14 +103,14 @@ namespace MivaFen.Wpf
                                 case 'C':
                                     if (downloadFile == ReferenceConverter.ShowStub(73846))
                                     {
-                                        delegateType.DisableGroup = double.Parse(ingressEntity[1]);
+                                        delegateType.DisableGroup = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                                     }
 
                                     break;
                                 case 'D':
                                     if (downloadFile == ReferenceConverter.ShowStub(73865))
                                     {
-                                        delegateType.SearchToolbox = double.Parse(ingressEntity[1]);
+                                        delegateType.SearchToolbox = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                                     }
 
                                     break;
@@ -122,14 +123,14 @@ namespace MivaFen.Wpf
                                 case 'H':
                                     if (downloadFile == ReferenceConverter.ShowStub(73899))
                                     {
-                                        delegateType.ToggleAssistant = double.Parse(ingressEntity[1]);
+                                        delegateType.ToggleAssistant = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                                     }
 
                                     break;
                                 case 'V':
                                     if (downloadFile == ReferenceConverter.ShowStub(73910))
                                     {
-                                        delegateType.AttachBuilder = double.Parse(ingressEntity[1]);
+                                        delegateType.AttachBuilder = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                                     }
 
                                     break;
@@ -160,28 +161,28 @@ namespace MivaFen.Wpf
                         case 7:
                             if (downloadFile == ReferenceConverter.ShowStub(73884))
                             {
-                                delegateType.SaveConfig = double.Parse(ingressEntity[1]);
+                                delegateType.SaveConfig = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                             }
 
                             break;
                         case 17:
                             if (downloadFile == ReferenceConverter.ShowStub(73921))
                             {
-                                delegateType.UnregisterStore = double.Parse(ingressEntity[1]);
+                                delegateType.UnregisterStore = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                             }
 
                             break;
                         case 18:
                             if (downloadFile == ReferenceConverter.ShowStub(73956))
                             {
-                                delegateType.DetachDrive = double.Parse(ingressEntity[1]);
+                                delegateType.DetachDrive = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                             }
 
                             break;
                         case 11:
                             if (downloadFile == ReferenceConverter.ShowStub(73993))
                             {
-                                delegateType.ClearPane = double.Parse(ingressEntity[1]);
+                                delegateType.ClearPane = double.Parse(ingressEntity[1], CultureInfo.InvariantCulture);
                             }
 
                             break;
@@ -236,7 +237,7 @@ namespace MivaFen.Wpf
                     }
                     else if (downloadFile == ReferenceConverter.ShowStub(74196))
                     {
-                        delegateType.SelectServer[downloadIndex] = double.Parse(ingressEntity[localizeRectangle + 1]);
+                        delegateType.SelectServer[downloadIndex] = double.Parse(ingressEntity[localizeRectangle + 1], CultureInfo.InvariantCulture);
                         convertCache = true;
                     }
 
