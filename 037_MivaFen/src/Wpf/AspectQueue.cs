@@ -172,9 +172,9 @@ namespace MivaFen.Wpf
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.insideTextObject = true;
-                // Tm starts from the CTM, so a restated text matrix already contains the page
-                // transform.
-                currentState.Tm = new PdfMatrix(currentState.CTM);
+                // Tm starts from identity, so a restated text matrix does not repeat the page
+                // transform already written with cm.
+                currentState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
