@@ -145,9 +145,12 @@ namespace MivaFen.Wpf
             switch (format)
             {
                 case 1:
-                    // Format 1 applies the delta to every glyph, covered or not, e.g. glyph 40
+                    // Format 1 applies the delta to covered glyphs only, e.g. glyph 40
                     // with delta -3 gives 37.
-                    returnValue = glyph + deltaGlyphId;
+                    if (coverage != null && coverage.CloneTextFile(glyph))
+                    {
+                        returnValue = glyph + deltaGlyphId;
+                    }
                     break;
                 case 2:
                     // Without coverage, format 2 leaves the glyph as it is.
