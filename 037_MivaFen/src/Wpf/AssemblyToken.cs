@@ -83,7 +83,7 @@ namespace MivaFen.Wpf
                 this.directories.Add(item);
                 while (entryCount > 0)
                 {
-                    AssemblyHelper assemblyHelper = ExtractIcon(groupReader);
+                    AssemblyHelper assemblyHelper = ExtractIcon(groupReader, baseOffset);
                     // A zero tag ends this directory early, even if entryCount has not reached
                     // zero.
                     if (assemblyHelper == null)
@@ -122,7 +122,7 @@ namespace MivaFen.Wpf
             }
         }
 
-        private AssemblyHelper ExtractIcon(GroupLoader reader)
+        private AssemblyHelper ExtractIcon(GroupLoader reader, long baseOffset)
         {
             ushort tag = reader.ExtractIcon();
             if (tag <= 0)
@@ -153,7 +153,7 @@ namespace MivaFen.Wpf
                 long position = reader.HideActivity.Position;
                 // For this type the value is a file offset. The position is saved and restored so
                 // the next entry is read from where this one ended.
-                reader.HideActivity.Seek((long)value, SeekOrigin.Begin);
+                reader.HideActivity.Seek(baseOffset + (long)value, SeekOrigin.Begin);
                 uint numerator = reader.ChangeGroup();
                 uint denominator = reader.ChangeGroup();
                 reader.HideActivity.Position = position;
