@@ -88,7 +88,7 @@ namespace MivaFen.Wpf
                         {
 
                             // OK, у нас UTF8-encoding string
-                            return Encoding.UTF8.GetString(data, startIndex, length);
+                            return Encoding.UTF8.GetString(data, startIndex + 3, Math.Max(0, length - 3));
                         }
                         else if (startIndex + 1 < data.Length)
                         {
@@ -452,12 +452,12 @@ namespace MivaFen.Wpf
 
                         try
                         {
-                            // The date part must have exactly 14 digits. A zone shorter than 4
-                            // digits throws and gives MinValue.
+                            // The date part must have exactly 14 digits. A zone may leave out
+                            // its minutes.
                             result = DateTime.ParseExact(text, "yyyyMMddHHmmss", null);
 
                             int hours = factor * int.Parse(zoneOSign.Substring(0, 2));
-                            int minutes = factor * int.Parse(zoneOSign.Substring(2, 2));
+                            int minutes = zoneOSign.Length > 2 ? factor * int.Parse(zoneOSign.Substring(2, 2)) : 0;
                             // Subtracting the offset gives UTC. ParseExact yields an Unspecified
                             // kind, which ToLocalTime treats as UTC.
                             result = result.AddHours(-hours);
