@@ -29,6 +29,7 @@ namespace MivaFen.Wpf
         List<long> pageObjectNumbers;  //parsed page dictionaries id's
         int pageCount;  //page tree page count
         byte[] readBuffer = new byte[bufferSize]; //reusable buffer		
+        HashSet<long> visitedXrefOffsets = new HashSet<long>();  //offsets of the processed cross-reference sections
         /// <summary>
         /// Creates new instance of the document reader.
         /// </summary>
@@ -2168,6 +2169,9 @@ namespace MivaFen.Wpf
         /// <returns>Bool. Returns true, if data were processed successfullny.</returns>
         internal bool DisableXmlFile(byte[] data, long offset, int headerOffset)
         {
+            if (!this.visitedXrefOffsets.Add(offset))
+                return false;
+
             if (DisableCondition(data, offset, headerOffset))
             {
                 //Process this trailer dictionary until Prev in trailer dictionary is null
@@ -2345,6 +2349,7 @@ namespace MivaFen.Wpf
                         //subsection starts at 1 although its first entry is the head of the free list,
                         //number the entries from 0.
                         i = 0;
+                        firstEntryNumber = 0;
                     }
 
                     if (this.xrefTable[i] == null)
