@@ -76,7 +76,7 @@ namespace MivaFen.Wpf
             {
                 PdfFormattedTextBlock fragment = this.generator[i] as PdfFormattedTextBlock;
 
-                if (fragment != null)
+                if (fragment != null && fragment.EditSolution.Count > 0)
                 {
                     if (fragment.EditSolution[0].OpenStream == PdfTextDirection.RightToLeft)
                     {
