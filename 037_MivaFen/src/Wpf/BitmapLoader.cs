@@ -71,6 +71,10 @@ namespace MivaFen.Wpf
 					{
 						smask.WriteByte(newAlpha);
 					}
+					else
+					{
+						smask.WriteByte(0);
+					}
 				}
 
 				softMask.InternalStream = Filter.UncheckPlugin(smask);
