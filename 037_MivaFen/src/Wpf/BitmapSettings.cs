@@ -61,6 +61,10 @@ namespace MivaFen.Wpf
 						{
 							pdfStream.WriteByte(alphaValue);
 						}
+						else
+						{
+							pdfStream.WriteByte(0);
+						}
 					}
 					pdfCosStream.InternalStream = Filter.NavigateSelection(pdfStream);
 					pdfCosStream[PdfNames.Length] = new PdfCosNumber((double)pdfCosStream.Stream.Length);
@@ -226,7 +230,7 @@ namespace MivaFen.Wpf
 						// WPF Bgra32/Bgr32 memory order is B,G,R,A per pixel: alpha (offset 3)
 						// goes to the mask stream, then R, G, B are written in that order because
 						// DeviceRGB samples are R,G,B.
-						pdfBlockStream2.WriteByte(pixels[rowOffset + 4 * j + 3]);
+						pdfBlockStream2.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + 4 * j + 3]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j + 2]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j + 1]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j]);
@@ -235,8 +239,8 @@ namespace MivaFen.Wpf
 				pdfCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 				pdfCosStream.InternalStream = Filter.NavigateSelection(pdfBlockStream);
 				// The soft mask is attached only if some alpha byte is below 255; a fully opaque
-				// bitmap gets no SMask. Bgr32 bitmaps take this path too, so their fourth byte
-				// decides whether a mask is added.
+				// bitmap gets no SMask. Bgr32 bitmaps take this path too, but their fourth byte
+				// is written as 255, so they get no mask.
 				bool hasTransparency = false;
 				pdfBlockStream2.Position = 0L;
 				for (int k = 0; k < (int)pdfBlockStream2.Length; k++)
