@@ -72,9 +72,12 @@ namespace MivaFen.Wpf
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                // An unbalanced Q with no matching q pops a state the parser may still need; the
+                // An unbalanced Q with no matching q is ignored so the base state stays; the
                 // popped value is not used.
-                PdfGraphicsState discard = graphicsState.Pop();
+                if (graphicsState.Count > 1)
+                {
+                    PdfGraphicsState discard = graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
             {
