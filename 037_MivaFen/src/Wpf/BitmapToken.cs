@@ -221,14 +221,14 @@ namespace MivaFen.Wpf
 				// The new key only ever widens a range; a removal never narrows it.
 				if (string.CompareOrdinal(name, low) < 0)
 				{
-					(limits[0] as PdfCosString).Value = name;
-					// Marks the limits array as changed after its strings are edited in place.
+					limits[0] = new PdfCosString(name);
+					// Marks the limits array as changed after a limit is replaced.
 					limits.BuildDialog = true;
 				}
 
 				if (string.CompareOrdinal(name, high) > 0)
 				{
-					(limits[1] as PdfCosString).Value = name;
+					limits[1] = new PdfCosString(name);
 					limits.BuildDialog = true;
 				}
 			}
