@@ -46,9 +46,8 @@ namespace MivaFen.Wpf
         }
 
         /// <summary>
-        /// Insertion-sorts the pairs by opening index (FindView). After 64 pairs it returns early
-        /// and leaves the list unchanged. Because nodes are relinked while sorting, the unsorted
-        /// list stays reachable through this.pairs only if no node has been moved yet.
+        /// Insertion-sorts the pairs by opening index (FindView). After 64 pairs it stops and
+        /// appends the remaining pairs, unsorted, after the sorted ones.
         /// </summary>
         internal void FindView()
         {
@@ -59,6 +58,8 @@ namespace MivaFen.Wpf
             {
                 if (count > 0x3f)
                 {
+                    this.pairs = sorted;
+                    CloneMenu(current);
                     return;
                 }
                 count++;
