@@ -31,7 +31,7 @@ namespace MivaFen.Wpf
 
             // Readout data_start, infohead_size, width, height, nplanes, depth:
             int data_start = br.ReadInt32();
-            br.ReadInt32();
+            int infohead_size = br.ReadInt32();
             this.w = br.ReadInt32();
             this.h = br.ReadInt32();
             // number of planes:
@@ -70,6 +70,8 @@ namespace MivaFen.Wpf
                 // bytes.
                 int num = (int)Math.Pow(2, this.bpp);
                 this.palette = new byte[3 * num];
+                // The palette follows the 14-byte file header and the info header.
+                inStream.Seek(14 + (long)infohead_size, SeekOrigin.Begin);
                 for (int i = 0; i < num; i++)
                 {
                     this.palette[i * 3 + 2] = br.ReadByte();
