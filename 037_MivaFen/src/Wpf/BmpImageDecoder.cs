@@ -67,6 +67,9 @@ namespace MivaFen.Wpf
                 // Calculate the number of colors.
                 int ClrUsed = (int)Math.Pow(2, bitsPerPixel);
 
+                // Move the pointer to the color table, which follows the info header.
+                imageStream.Seek(14L + InfoHeaderSize, SeekOrigin.Begin);
+
                 // Allocate an array for color information
                 this.colorTable = new byte[3 * ClrUsed];
                 for (i = 0; i < ClrUsed; i++)
@@ -197,6 +200,7 @@ namespace MivaFen.Wpf
                     // Buffer for pixel array.
                     pixels = new byte[3 * this.width];
                     byte[] mask = new byte[this.width];
+                    bool hasAlpha = false;
 
                     foreach (int line in sgto)
                     {
@@ -214,6 +218,10 @@ namespace MivaFen.Wpf
                             pixels[off + 1] = rowData[index + 1];
                             pixels[off + 2] = rowData[index];
                             mask[i] = rowData[index + 3];
+                            if (mask[i] != 0)
+                            {
+                                hasAlpha = true;
+                            }
                         }
 
                         // Store the pixel data in the array.
@@ -221,6 +229,12 @@ namespace MivaFen.Wpf
 
                         //mask
                         this.maskDataStream.Write(mask, 0, mask.Length);
+                    }
+
+                    // The fourth byte is unused when it is zero for every pixel.
+                    if (!hasAlpha)
+                    {
+                        this.maskDataStream = null;
                     }
                     break;
                 case 8: // BMP image with 8 bits per pixel
