@@ -85,7 +85,7 @@ namespace MivaFen.Wpf
                     }
                 }
 
-                if (currEraIndex == versionAvailable.Length)
+                if (versionAvailable.Length > 0 && currEraIndex == versionAvailable.Length)
                 {
                     currEraIndex = 0;
                     for (; currEraIndex + 1 < handlerList.Length; currEraIndex += 2)
