@@ -176,8 +176,8 @@ namespace MivaFen.Wpf
 
                     if (glyph == 8204)
                     { // ZWNJ
-                        // This bit is already set just above; ZWNJ adds no further bit.
-                        ctyp |= 0x20;
+                        // ZWNJ adds its own bit next to the ZWJ bit.
+                        ctyp |= 0x200;
                     }
                     else if (glyph == 8205)
                     { // ZWJ
@@ -289,12 +289,12 @@ namespace MivaFen.Wpf
 
         internal bool CheckMenu()
         {
-            return ViewBookmark() && ((charType & 0x20) != 0);
+            return ViewBookmark() && ((charType & 0x200) != 0);
         }
 
         internal bool ShowForm()
         {
-            return ViewBookmark() && ((charType & 0x120) != 0);
+            return ViewBookmark() && ((charType & 0x300) != 0);
         }
 
         internal bool RebuildForm()
@@ -373,7 +373,7 @@ namespace MivaFen.Wpf
 
         internal int ExtractView()
         {
-            return ((flags * 4 != 0) && IncreaseAspect()) ? (componentInfo & 0xF) : 1;
+            return (((flags & 4) != 0) && IncreaseAspect()) ? (componentInfo & 0xF) : 1;
         }
 
         internal int GenerateForm()
