@@ -104,7 +104,9 @@ namespace MivaFen.Wpf {
 					break;
 				}
 				 
-				table.rootMessage[index].IncreaseTemplate = ((table.categoryCollection == 9) ? extensionType : table.categoryCollection);
+				if (table.rootMessage[index] != null) {
+					table.rootMessage[index].IncreaseTemplate = ((table.categoryCollection == 9) ? extensionType : table.categoryCollection);
+				}
 			}
 			return table;
 		}
@@ -116,7 +118,7 @@ namespace MivaFen.Wpf {
 		internal override bool JoinAspect(int generator) {
 			bool found = false;
 			for (int index = 0; index < this.rootMessage.Length; index++) {
-				found = this.rootMessage[index].JoinAspect(generator);
+				found = (this.rootMessage[index] != null) && this.rootMessage[index].JoinAspect(generator);
 				if (found) {
 					break;
 				}
