@@ -351,7 +351,6 @@ namespace MivaFen.Wpf
             // the same offset as the partition.
             int symbolValueIndex = upperIndex + availableValueIndex - partitionManager.RebuildPartition;
             int index;
-            int lineIndex1;
             int lineIndex2;
             int itemsMarkersCount;
 
@@ -416,12 +415,9 @@ namespace MivaFen.Wpf
                                 }
 
                                 // This copies slots after the affected one by the size of the
-                                // change. It runs from the back, so growth does not overwrite
-                                // entries that are still unread.
-                                for (lineIndex1 = loweredParameterIndex - indexStart1 - 1; lineIndex1 >= 0; lineIndex1--)
-                                {
-                                    internalValueHandle[indexStart1 + itemsMarkersCount + lineIndex1] = internalValueHandle[indexStart1 + lineIndex1];
-                                }
+                                // change. Array.Copy is safe for overlapping ranges, so neither
+                                // growth nor shrinkage overwrites entries that are still unread.
+                                Array.Copy(internalValueHandle, indexStart1, internalValueHandle, indexStart1 + itemsMarkersCount, loweredParameterIndex - indexStart1);
 
                                 indexStart1 += itemsMarkersCount;
                                 loweredParameterIndex += itemsMarkersCount;
