@@ -80,7 +80,7 @@ namespace MivaFen.Wpf
 				directories.Add(directory);
 				while (entryCount > 0)
 				{
-					XmlFileAttribute entry = CopyAddin(reader);
+					XmlFileAttribute entry = CopyAddin(reader, baseOffset);
 					if (entry == null)
 					{
 						break;
@@ -120,7 +120,7 @@ namespace MivaFen.Wpf
 			}
 		}
 
-		private XmlFileAttribute CopyAddin(ActionHelper reader)
+		private XmlFileAttribute CopyAddin(ActionHelper reader, long baseOffset)
 		{
 			ushort tag = reader.CopyAddin();
 			// A zero tag ends reading of the directory early, and the remaining entries are
@@ -154,7 +154,7 @@ namespace MivaFen.Wpf
 				// restored afterwards so the next entry is read from the right place. A zero
 				// denominator leaves the value unset.
 				long position = reader.PublishComponent.Position;
-				reader.PublishComponent.Seek(value, System.IO.SeekOrigin.Begin);
+				reader.PublishComponent.Seek(baseOffset + value, System.IO.SeekOrigin.Begin);
 				uint numerator = reader.ShowCondition();
 				uint denominator = reader.ShowCondition();
 				reader.PublishComponent.Position = position;
