@@ -263,12 +263,11 @@ namespace MivaFen.Wpf
 				{
 					data = this.Peek();
 
-					if (data == 0xA)
+					if (data == 0xA && index < line.Length)
 					{
 						data = ReadByte();
 
-						// The CRLF pair is consumed only if there is still room in line; otherwise
-						// an index error can occur.
+						// The LF is taken only when line still has room for it.
 						line[index] = (byte)data;
 						index++;
 					}
