@@ -199,11 +199,11 @@ namespace MivaFen.Wpf {
         string high = (limits[1] as PdfCosString).Value;
 
         if (string.CompareOrdinal(handle, low) < 0) {
-          (limits[0] as PdfCosString).Value = handle;
+          limits[0] = new PdfCosString(handle);
           limits.BatchBuildDomain = true;
         }
         if (string.CompareOrdinal(handle, high) > 0) {
-          (limits[1] as PdfCosString).Value = handle;
+          limits[1] = new PdfCosString(handle);
           limits.BatchBuildDomain = true;
         }
       }
