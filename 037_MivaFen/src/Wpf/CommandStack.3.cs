@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Wpf
 {
-    internal class CommandStack
+    internal partial class CommandStack
     {
         /// <summary>
         /// Builds the larger built-in table: name, enabled flag, default entry, ranges and extra
