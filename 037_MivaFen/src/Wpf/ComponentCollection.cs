@@ -364,7 +364,7 @@ namespace MivaFen.Wpf
         internal int BatchBuildForm(byte[] buffer)
         {
             int num = 0;
-            int num2 = 0;
+            int num2 = buffer.Length;
             int num3 = 1;
             int num4 = 0;
             int num5 = 0;
@@ -489,13 +489,29 @@ namespace MivaFen.Wpf
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (num3 > 0 && (num5 = stream.ReadByte()) != -1)
+            {
+                if (num5 == 0x5c)
+                {
+                    stream.ReadByte();
+                }
+                else if (num5 == 0x28)
+                {
+                    num3++;
+                }
+                else if (num5 == 0x29)
+                {
+                    num3--;
+                }
+            }
             return num2;
         }
 
         internal int Build(byte[] buffer)
         {
             int num = 0;
-            int num2 = 0;
+            int num2 = buffer.Length;
             bool flag = false;
             int num3 = 0;
             while (num < buffer.Length)
@@ -521,6 +537,11 @@ namespace MivaFen.Wpf
                     num3 = SearchTextFile(num4);
                 }
                 flag = !flag;
+            }
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (int num4 = 0; num2 == buffer.Length && num4 != -1 && num4 != 0x3e; )
+            {
+                num4 = stream.ReadByte();
             }
             return num2;
         }
