@@ -67,6 +67,11 @@ namespace MivaFen.Wpf
                 }
                 else
                 {
+                    // A lead byte in the last position has no second byte, so it is dropped.
+                    if (i + 1 >= bytes.Length)
+                    {
+                        break;
+                    }
                     // Bytes at or above 128 lead a two-byte big-endian code: 0x81 0x40 gives 129 *
                     // 256 + 64 = 33088.
                     textGlyph.ProcessAssistant = bytes[i] * 256 + bytes[i + 1];
@@ -94,6 +99,10 @@ namespace MivaFen.Wpf
                 }
                 else
                 {
+                    if (i + 1 >= bytes.Length)
+                    {
+                        break;
+                    }
                     // Uses the same byte splitting as OrderContext but keeps only the text.
                     stringBuilder.Append(UpdateWindow(bytes[i] * 256 + bytes[i + 1]));
                     i++;
