@@ -139,23 +139,26 @@ namespace MivaFen.Wpf
 						}
 						if (num == (int)this.managerSet.Length)
 						{
+							for (int m = 0; m < (int)this.uriHeader.Length; m++)
+							{
+							ushort num4 = valuesEnabled[i + m];
 							num = 0;
 							while (num < (int)this.activeGenerator.Length)
 							{
 								int num2 = this.activeGenerator[num] & 65535;
 								int num3 = this.activeGenerator[num + 1] & 65535;
-								if (i + num2 < (int)valuesEnabled.Length)
+								if (num2 == m)
 								{
-									ushort num4 = valuesEnabled[i + num2];
 									var attachForm = this.ConnectBitmap.ToggleDialog.AttachForm;
 									RegistryList registryList = (attachForm != null && num3 < (int)attachForm.Length ? attachForm[num3] as RegistryList : null);
 									if (registryList != null)
 									{
 										num4 = (ushort)registryList.ToggleSelection(num4);
 									}
-									nums.Add(num4);
 								}
 								num += 2;
+							}
+							nums.Add(num4);
 							}
 							flag = true;
 							i = i + (int)this.uriHeader.Length - 1;
