@@ -135,7 +135,7 @@ namespace MivaFen.Wpf
 
         /// <summary>
         /// Duration in the units written to V: -1 means no D entry or one the getter does not
-        /// recognise, and 0 comes from S "ToggleOnOff". Only S "OFF" reads T/V, with -1 if V is
+        /// recognise, and 0 comes from S "F". Only S "T" reads T/V, with -1 if V is
         /// missing.
         /// </summary>
         internal double RegisterSymbol
@@ -158,7 +158,7 @@ namespace MivaFen.Wpf
                         {
                             string refAssists = originate.Change("S", "");
 
-                            if (refAssists == "OFF")
+                            if (refAssists == "T")
                             {
                                 PdfCosDictionary connectRow = originate[PdfNames.T] as PdfCosDictionary;
 
@@ -167,7 +167,7 @@ namespace MivaFen.Wpf
                                     value = connectRow.CopyAssembly("V", -1);
                                 }
                             }
-                            else if (refAssists == "ToggleOnOff")
+                            else if (refAssists == "F")
                             {
                                 value = 0;
                             }
@@ -224,7 +224,7 @@ namespace MivaFen.Wpf
                         if (value == -1)
                         {
                             originate = null;
-                            paramValue.ProcessMenuItem("N");
+                            paramValue.ProcessMenuItem("D");
                         }
                     }
 
