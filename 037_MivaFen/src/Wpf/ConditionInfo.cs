@@ -23,7 +23,7 @@ namespace MivaFen.Wpf
 			if (element.Attributes.TryGetValue(refAttributeName, out id))
 			{
 				if (id.StartsWith("{x:Reference"))
-					id = id.Substring(4, id.Length - 5);
+					id = id.Substring(12, id.Length - 13).Trim();
 				if (id.StartsWith("#"))
 					id = id.Substring(1);
 
@@ -56,11 +56,11 @@ namespace MivaFen.Wpf
 			}
 
 			XmlName childrenName = new XmlName("Children");
-			if (element.Attributes.ContainsKey(childrenName))
+			if (refNode != null && element.Attributes.ContainsKey(childrenName))
 				refNode.Attributes[childrenName] = element.Attributes[childrenName];
 
 			XmlName disableThumbnail = new XmlName("Plain");
-			if (element.Attributes.ContainsKey(disableThumbnail))
+			if (refNode != null && element.Attributes.ContainsKey(disableThumbnail))
 				refNode.Attributes[disableThumbnail] = element.Attributes[disableThumbnail];
 
 			return refNode;
@@ -75,7 +75,7 @@ namespace MivaFen.Wpf
 			if (!string.IsNullOrEmpty(id))
 			{
 				if (id.StartsWith("{x:Reference"))
-					id = id.Substring(4, id.Length - 5);
+					id = id.Substring(12, id.Length - 13).Trim();
 				if (id.StartsWith("#"))
 					id = id.Substring(1);
 
@@ -132,7 +132,7 @@ namespace MivaFen.Wpf
 			if (element.Attributes.TryGetValue(refAttributeName, out id))
 			{
 				if (id.StartsWith("{x:Reference"))
-					id = id.Substring(4, id.Length - 5);
+					id = id.Substring(12, id.Length - 13).Trim();
 				if (id.StartsWith("#"))
 					id = id.Substring(1);
 
@@ -312,7 +312,7 @@ namespace MivaFen.Wpf
 			if (element.Attributes.TryGetValue(refAttributeName, out id))
 			{
 				if (id.StartsWith("{x:Reference"))
-					id = id.Substring(4, id.Length - 5);
+					id = id.Substring(12, id.Length - 13).Trim();
 				if (id.StartsWith("#"))
 					id = id.Substring(1);
 
@@ -482,10 +482,10 @@ namespace MivaFen.Wpf
 							ColorSpace = PdfRgbColorSpace.Instance,
 							Function = ConditionInfo.ReplaceFile(element),
 
-							StartCircleCenter = new PdfPoint(cenX, cenY),
+							StartCircleCenter = new PdfPoint(focalX, focalY),
 							StartCircleRadius = 0,
 
-							EndCircleCenter = new PdfPoint(focalX, focalY),
+							EndCircleCenter = new PdfPoint(cenX, cenY),
 							EndCircleRadius = radX
 						}
 					)
