@@ -650,6 +650,12 @@ namespace MivaFen.Wpf
                         imageStream[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
 
                         PdfCosDictionary decodeParms = imageStream[PdfNames.DecodeParms] as PdfCosDictionary;
+                        if (decodeParms != null && scope.ProcessPane)
+                        {
+                            // The copied image gets its own parameters so the original keeps its own.
+                            decodeParms = new PdfCosDictionary(new Dictionary<PdfCosName, PdfCosObject>(decodeParms.JoinDatabase));
+                            imageStream[PdfNames.DecodeParms] = decodeParms;
+                        }
                         if (decodeParms == null)
                         {
                             decodeParms = new PdfCosDictionary();
