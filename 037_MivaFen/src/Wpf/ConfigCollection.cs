@@ -899,10 +899,10 @@ namespace MivaFen.Wpf
                         }
                         break;
 
-                    case PackageLoader.childLock:
-                    case PackageLoader.windowHandle:
-                    case PackageLoader.childHandler:
-                    case PackageLoader.currentKeywords:
+                    case PackageLoader.logCollection:
+                    case PackageLoader.namesMap:
+                    case PackageLoader.userDataHeader:
+                    case PackageLoader.sessionDisposed:
                     case PackageLoader.firstPath:
                         {
                             handlerHeader.CopyDevice[i].ToggleAspect = -1;
