@@ -893,7 +893,7 @@ namespace MivaFen.Wpf
         private Boolean BuildActivator(String handlerHeader, Int32 timerID)
         {
             Boolean b = false;
-            while (this.childCategory < this.handlerHeader)
+            while (!b && this.childCategory < this.handlerHeader)
             {
                 ComponentEditor j;
                 if (!ViewCommand(out j, 7))
