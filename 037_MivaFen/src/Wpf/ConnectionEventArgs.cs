@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Globalization;
 
 namespace MivaFen.Wpf
 {
@@ -39,18 +40,18 @@ namespace MivaFen.Wpf
                 else if (key == StubEventArgs.RebuildConfig(73383)) { metrics.AllocateRegistry = parts[1]; }
                 else if (key == StubEventArgs.RebuildConfig(73417)) { metrics.IncreaseEditor = parts[1]; }
                 else if (key == StubEventArgs.RebuildConfig(73438)) { metrics.FreeBitmap = parts[1]; }
-                else if (key == StubEventArgs.RebuildConfig(73366)) { metrics.QuoteIcon = new double[] { double.Parse(parts[1]), double.Parse(parts[2]), double.Parse(parts[3]), double.Parse(parts[4]) }; }
+                else if (key == StubEventArgs.RebuildConfig(73366)) { metrics.QuoteIcon = new double[] { double.Parse(parts[1], CultureInfo.InvariantCulture), double.Parse(parts[2], CultureInfo.InvariantCulture), double.Parse(parts[3], CultureInfo.InvariantCulture), double.Parse(parts[4], CultureInfo.InvariantCulture) }; }
                 else if (key == StubEventArgs.RebuildConfig(73451)) { metrics.ClearXmlFile = parts[1]; }
                 else if (key == StubEventArgs.RebuildConfig(73480)) { metrics.IncreaseComponent = parts[1]; }
-                else if (key == StubEventArgs.RebuildConfig(73530)) { metrics.ReplaceFunction = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73568)) { metrics.TestCommand = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73400)) { metrics.QuoteDialog = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73549)) { metrics.ToggleConnection = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73583)) { metrics.CopyMenu = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73594)) { metrics.DisableComponent = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73605)) { metrics.FormatMenu = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73640)) { metrics.JoinXmlFile = double.Parse(parts[1]); }
-                else if (key == StubEventArgs.RebuildConfig(73677)) { metrics.SavePartition = double.Parse(parts[1]); }
+                else if (key == StubEventArgs.RebuildConfig(73530)) { metrics.ReplaceFunction = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73568)) { metrics.TestCommand = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73400)) { metrics.QuoteDialog = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73549)) { metrics.ToggleConnection = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73583)) { metrics.CopyMenu = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73594)) { metrics.DisableComponent = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73605)) { metrics.FormatMenu = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73640)) { metrics.JoinXmlFile = double.Parse(parts[1], CultureInfo.InvariantCulture); }
+                else if (key == StubEventArgs.RebuildConfig(73677)) { metrics.SavePartition = double.Parse(parts[1], CultureInfo.InvariantCulture); }
                 else if (key == StubEventArgs.RebuildConfig(73505)) { metrics.DisconnectProcess = parts[1] == StubEventArgs.RebuildConfig(73733); }
                 else if (key == StubEventArgs.RebuildConfig(73700)) { headerEnd = true; }
 
@@ -87,7 +88,7 @@ namespace MivaFen.Wpf
                     // A code token as the last token throws because parts[i+1] is read without a
                     // bound check.
                     if (part == StubEventArgs.RebuildConfig(32732)) { code = int.Parse(parts[i + 1]); }
-                    else if (part == StubEventArgs.RebuildConfig(73880)) { metrics.ReduceContext[code] = double.Parse(parts[i + 1]); abort = true; }
+                    else if (part == StubEventArgs.RebuildConfig(73880)) { metrics.ReduceContext[code] = double.Parse(parts[i + 1], CultureInfo.InvariantCulture); abort = true; }
 
                     if (abort) { break; }
                 }
