@@ -64,6 +64,10 @@ namespace MivaFen.Wpf
                 {
                     decodedMask.WriteByte(alpha);
                 }
+                else
+                {
+                    decodedMask.WriteByte(0);
+                }
                 j++;
             }
             // The mask is re-filtered from the decoded bytes, so its Filter entry must stay
@@ -80,8 +84,8 @@ namespace MivaFen.Wpf
 
         /// <summary>
         /// Dispatches on pixel format; any format not listed here yields null, so callers must
-        /// handle a null result. Bgr32 goes through the alpha path, where its padding byte is read
-        /// as alpha.
+        /// handle a null result. Bgr32 goes through the alpha path, where its padding byte is
+        /// replaced by opaque alpha.
         /// </summary>
         internal static PdfCosStream OrderProcess(BitmapSource image, int options)
         {
@@ -256,7 +260,7 @@ namespace MivaFen.Wpf
                 {
                     // WPF stores these pixels as B, G, R, A in memory; alpha goes to its own
                     // stream and colour is rewritten in R, G, B order for DeviceRGB.
-                    alphaData.WriteByte(pixels[rowOffset + 4 * column + 3]);
+                    alphaData.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + 4 * column + 3]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column + 2]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column + 1]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column]);
