@@ -320,12 +320,11 @@ namespace MivaFen.Wpf
                             int first = this.stream.ReadByte();
                             if (first == -1)
                             {
-                                // Writes up to three bytes per step without checking room, so
-                                // buffer must have slack beyond the name's length.
+                                // Bytes that no longer fit in buffer are dropped.
                                 buffer[i++] = 35;
                                 // At end of stream after '#', first is -1 and is written as byte
                                 // 255 along with the '#'.
-                                buffer[i++] = (byte)first;
+                                if (i < buffer.Length) buffer[i++] = (byte)first;
                                 flag = true;
                             }
                             else if (RebuildConfig(first))
@@ -337,7 +336,7 @@ namespace MivaFen.Wpf
                                 // A '#' not followed by a hex digit is kept literally with that
                                 // byte.
                                 buffer[i++] = 35;
-                                buffer[i++] = (byte)first;
+                                if (i < buffer.Length) buffer[i++] = (byte)first;
                                 readSecond = false;
                             }
                             if (!flag && readSecond)
@@ -346,7 +345,7 @@ namespace MivaFen.Wpf
                                 if (second == -1)
                                 {
                                     buffer[i++] = 35;
-                                    buffer[i++] = (byte)first;
+                                    if (i < buffer.Length) buffer[i++] = (byte)first;
                                     flag = true;
                                 }
                                 else if (RebuildConfig(second))
@@ -356,8 +355,8 @@ namespace MivaFen.Wpf
                                 else
                                 {
                                     buffer[i++] = 35;
-                                    buffer[i++] = (byte)first;
-                                    buffer[i++] = (byte)second;
+                                    if (i < buffer.Length) buffer[i++] = (byte)first;
+                                    if (i < buffer.Length) buffer[i++] = (byte)second;
                                 }
                             }
                             if (!flag && high != -1 && low != -1)
