@@ -982,6 +982,7 @@ namespace MivaFen.Wpf
 			contentStreamFilter.operatorContentStream.Position = 0;
 
 			stream[PdfNames.Filter] = (PdfCosObject)PdfNames.FlateDecode;
+			stream[PdfNames.DecodeParms] = null;
 			stream.InternalStream = Filter.SelectAssistant(contentStreamFilter.operatorContentStream);
 			// Removing the form afterwards lets the same form be processed again when it is used
 			// elsewhere without a cycle.
