@@ -146,7 +146,7 @@ namespace MivaFen.Wpf
 				{
 					int glyphClass1 = versionHandle.UpdateAction(glyphFeatures[i]);
 
-					if (glyphClass1 != -1 && glyphClass1 < managerToken.Length)
+					if (glyphClass1 != -1 && glyphClass1 < managerToken.Length && managerToken[glyphClass1] != null)
 					{
 						foreach (ConditionInfo lookupInfo in managerToken[glyphClass1])
 						{
@@ -218,7 +218,7 @@ namespace MivaFen.Wpf
 										{
 											int stateMachine = languageSystemOffsets[j];
 											int classSets = languageSystemOffsets[j + 1];
-											int glyph = (stateMachine == 0) ? glyphFeatures[i] : lookupInfo.OpenView[stateMachine - 1];
+											int glyph = (stateMachine == 0) ? glyphFeatures[i] : glyphFeatures[i + stateMachine];
 											
 											glyph = (ushort)(((ConditionStream)FindDirectory.ShowTemplate.HideProcess[classSets]).ResolveMenuItem(glyph));
 											resultGlyphs.Add((ushort)glyph);
