@@ -1200,10 +1200,12 @@ namespace MivaFen.Wpf
                             resDict[PdfNames.Font] = pageFonts;
                         }
 
-                        PdfCosDictionary tplFonts = (kStream[PdfNames.Resources] as PdfCosDictionary)[PdfNames.Font] as PdfCosDictionary;
+                        PdfCosDictionary tplRes = kStream[PdfNames.Resources] as PdfCosDictionary;
+                        PdfCosDictionary tplFonts = tplRes == null ? null : tplRes[PdfNames.Font] as PdfCosDictionary;
                         // Inlined operators refer to the template's font names, so those fonts are
                         // copied into the page font dictionary; a same-named page font is
-                        // replaced. Assumes the template has Resources with a Font dictionary.
+                        // replaced. A template without Resources or a Font dictionary copies nothing.
+                        if (tplFonts != null)
                         foreach (PdfCosName fName in tplFonts.Keys)
                         {
                             pageFonts[fName] = tplFonts[fName];
