@@ -331,7 +331,7 @@ namespace MivaFen.Wpf
       PdfColor color = defaultRef;
 
       XmlNode gradNode = EnableNetwork(proj, id);
-      if (gradNode != null)
+      if (gradNode != null && gradNode.ChildNodes.Count > 0)
       {
         if (gradNode.Name.Value == "linearGradient")
           color = RegisterQueue(gradNode, bounds);
@@ -346,7 +346,7 @@ namespace MivaFen.Wpf
       double cx1 = InsertForm(node, new XmlName("x1"), 0);
       double cy1 = InsertForm(node, new XmlName("y1"), 0);
       double cx2 = InsertForm(node, new XmlName("x2"), 1);
-      double cy2 = InsertForm(node, new XmlName("y2"), 1);
+      double cy2 = InsertForm(node, new XmlName("y2"), 0);
 
       string gradUnit = "objectBoundingBox";
       if (!node.Attributes.TryGetValue(new XmlName("gradientUnits"), out gradUnit))
@@ -375,11 +375,11 @@ namespace MivaFen.Wpf
 
     private static PdfColor ProcessBuilder(XmlNode node, PdfVisualRectangle bounds)
     {
-      double cx = InsertForm(node, new XmlName("cx"), 0);
-      double cy = InsertForm(node, new XmlName("cy"), 0);
+      double cx = InsertForm(node, new XmlName("cx"), 0.5);
+      double cy = InsertForm(node, new XmlName("cy"), 0.5);
       double cr = InsertForm(node, new XmlName("r"), 0.5);
-      double fx = InsertForm(node, new XmlName("fx"), 1);
-      double fy = InsertForm(node, new XmlName("fy"), 1);
+      double fx = InsertForm(node, new XmlName("fx"), cx);
+      double fy = InsertForm(node, new XmlName("fy"), cy);
 
       string gradUnit = "objectBoundingBox";
       if (!node.Attributes.TryGetValue(new XmlName("gradientUnits"), out gradUnit))
@@ -389,8 +389,9 @@ namespace MivaFen.Wpf
       {
         cx = bounds.Left + bounds.Width * cx;
         cy = bounds.Top + bounds.Height * cy;
-        cr = bounds.Left + bounds.Width * cr;
-        fx = bounds.Top + bounds.Height * fx;
+        cr = bounds.Width * cr;
+        fx = bounds.Left + bounds.Width * fx;
+        fy = bounds.Top + bounds.Height * fy;
       }
 
       PdfFunction fReference = JoinReference(node);
@@ -569,7 +570,7 @@ namespace MivaFen.Wpf
     internal static double ReplaceForm(string value, double defValue)
     {
       bool dummy;
-      return ControlStream.ReplaceForm(value, 0, out dummy);
+      return ControlStream.ReplaceForm(value, defValue, out dummy);
     }
 
     internal static double ReplaceForm(string value, double defValue, out bool proportions)
@@ -611,7 +612,8 @@ namespace MivaFen.Wpf
         value = value.Substring(0, value.Length - 2);
       }
 
-      double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
+      if (!double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
+        return defValue;
 
       return result * scr;
     }
