@@ -64,8 +64,8 @@ namespace MivaFen.Wpf
         }
 
         /// <summary>
-        /// Every entry here has exactly one following code point. Two rows share the same first
-        /// value. They are not merged, and OpenAspect gives each row its own coverage entry.
+        /// Every entry here has exactly one following code point. Each row has its own first
+        /// value, and OpenAspect gives each row its own coverage entry.
         /// </summary>
         internal static AspectDictionary[] valuesEnabled = {
                                                        new AspectDictionary(0xfe91 , new DockingPaneStream[]{new DockingPaneStream(new int[]{0xfee2}, 0xfc08),
@@ -113,7 +113,7 @@ namespace MivaFen.Wpf
                                                        new AspectDictionary(0xfed3 , new DockingPaneStream[]{new DockingPaneStream(new int[]{0xfef2}, 0xfc32)
                                                                                           }),
 
-                                                       new AspectDictionary(0xfed3 , new DockingPaneStream[]{new DockingPaneStream(new int[]{0xfe9e}, 0xfc3f),
+                                                       new AspectDictionary(0xfedf , new DockingPaneStream[]{new DockingPaneStream(new int[]{0xfe9e}, 0xfc3f),
                                                                                            new DockingPaneStream(new int[]{0xfea0}, 0xfcc9),
                                                                                            new DockingPaneStream(new int[]{0xfea2}, 0xfc40),
                                                                                            new DockingPaneStream(new int[]{0xfea4}, 0xfcca),
