@@ -90,12 +90,12 @@ namespace MivaFen.Wpf
                             i--;
                         handlerHeader.ShowNode(timerID, i + 1);
                         AspectTable item = aspectTableArray[timerID];
-                        // Shifting from the back to the front keeps each glyph from being
-                        // overwritten before it is copied; for timerID 2 and i 5, slots 2 to 4
-                        // move to 3 to 5.
-                        for (Int32 j = i - timerID - 1; j >= 0; j += -1)
+                        // Shifting from the front to the back keeps each glyph from being
+                        // overwritten before it is copied; for timerID 2 and i 5, slots 3 to 5
+                        // move to 2 to 4.
+                        for (Int32 j = 0; j < i - timerID; j++)
                         {
-                            aspectTableArray[timerID + 1 + j] = aspectTableArray[timerID + j];
+                            aspectTableArray[timerID + j] = aspectTableArray[timerID + 1 + j];
                         }
                         aspectTableArray[i] = item;
                         break;
