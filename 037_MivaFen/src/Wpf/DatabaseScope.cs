@@ -301,13 +301,13 @@ namespace MivaFen.Wpf
 
 			if (garageVector != null)
 			{
-				XmlNode threadNoResolve = ShowStub(generator, new XmlName("width"), "width");
+				XmlNode threadNoResolve = ShowStub(generator, new XmlName("mask"), "mask");
 
 				if (threadNoResolve != null)
 				{
 					if (threadNoResolve.ChildNodes.Count > 0)
 					{
-						if (threadNoResolve.ChildNodes[0].Name.Value == "maskImage")
+						if (threadNoResolve.ChildNodes[0].Name.Value == "image")
 						{
 							PdfImage bestMask = FindVector(threadNoResolve.ChildNodes[0], currentManager, parentAddress);
 							if (bestMask != null)
@@ -463,8 +463,8 @@ namespace MivaFen.Wpf
 
 			if (units == "objectBoundingBox")
 			{
-				x1 = currentManager.Left + currentManager.Left * x1;
-				y1 = currentManager.Top + currentManager.Top * y1;
+				x1 = currentManager.Left + currentManager.Width * x1;
+				y1 = currentManager.Top + currentManager.Height * y1;
 				x2 = currentManager.Left + currentManager.Width * x2;
 				y2 = currentManager.Top + currentManager.Height * y2;
 			}
@@ -484,12 +484,12 @@ namespace MivaFen.Wpf
 
 		private static PdfColor HideCommand(XmlNode generator, PdfVisualRectangle currentManager)
 		{
-			double focusX = HideSolution(generator, new XmlName("fx"), 0);
-			double focusY = HideSolution(generator, new XmlName("fy"), 0);
-			double radius = HideSolution(generator, new XmlName("cx"), 0.5);
+			double centerX = HideSolution(generator, new XmlName("cx"), 0.5);
+			double centerY = HideSolution(generator, new XmlName("cy"), 0.5);
+			double radius = HideSolution(generator, new XmlName("r"), 0.5);
 
-			double centerX = HideSolution(generator, new XmlName("cx"), 1);
-			double centerY = HideSolution(generator, new XmlName("cy"), 1);
+			double focusX = HideSolution(generator, new XmlName("fx"), centerX);
+			double focusY = HideSolution(generator, new XmlName("fy"), centerY);
 
 			string units = "objectBoundingBox";
 
@@ -500,10 +500,11 @@ namespace MivaFen.Wpf
 
 			if (units == "objectBoundingBox")
 			{
-				focusX = currentManager.Left + currentManager.Left * focusX;
-				focusY = currentManager.Top + currentManager.Top * focusY;
-				radius = currentManager.Left + currentManager.Width * radius;
-				centerX = currentManager.Top + currentManager.Height * centerX;
+				focusX = currentManager.Left + currentManager.Width * focusX;
+				focusY = currentManager.Top + currentManager.Height * focusY;
+				radius = currentManager.Width * radius;
+				centerX = currentManager.Left + currentManager.Width * centerX;
+				centerY = currentManager.Top + currentManager.Height * centerY;
 			}
 
 			var _function = SplitAddin(generator);
@@ -514,9 +515,9 @@ namespace MivaFen.Wpf
 				ExtendEnd = true,
 				ColorSpace = PdfRgbColorSpace.Instance,
 				Function = _function,
-				StartCircleCenter = new PdfPoint(centerX, centerY),
+				StartCircleCenter = new PdfPoint(focusX, focusY),
 				StartCircleRadius = 0,
-				EndCircleCenter = new PdfPoint(focusX, focusY),
+				EndCircleCenter = new PdfPoint(centerX, centerY),
 				EndCircleRadius = radius
 			})));
 		}
@@ -783,7 +784,7 @@ namespace MivaFen.Wpf
 			}
 			else if (generator.EndsWith("pt"))
 			{
-				spacingVertical = 72.0;
+				spacingVertical = 1.0;
 				generator = generator.Substring(0, generator.Length - 2);
 			}
 			else if (generator.EndsWith("px"))
@@ -1736,11 +1737,11 @@ namespace MivaFen.Wpf
 			double cx = midX + (cosPhi * centerRotatedX - sinPhi * centerRotatedY);
 			double cy = midY + (sinPhi * centerRotatedX + cosPhi * centerRotatedY);
 
-			double tx = rotatedX - centerRotatedX;
-			double _ty = rotatedY - centerRotatedY;
+			double tx = (rotatedX - centerRotatedX) / parentAddress;
+			double _ty = (rotatedY - centerRotatedY) / syncObjectLength;
 
-			double tx_ = -rotatedX - centerRotatedX;
-			double _ty_ = -rotatedY - centerRotatedY;
+			double tx_ = (-rotatedX - centerRotatedX) / parentAddress;
+			double _ty_ = (-rotatedY - centerRotatedY) / syncObjectLength;
 
 			work = Math.Sqrt(tx * tx + _ty * _ty);
 			var _u = tx;
