@@ -172,7 +172,7 @@ namespace MivaFen.Wpf
         {
             if (variableID.ContainsKey(TemplateType.generatorList) && variableID.ContainsKey(TemplateType.captionSet))
             {
-                ProjectManager toggleXTag = variableID[TemplateType.log];
+                ProjectManager toggleXTag = variableID[TemplateType.generatorList];
                 uint[] columnOffsets = new uint[toggleXTag.AddPackage];
                 if (columnOffsets.Length == 1)
                 {
@@ -193,7 +193,7 @@ namespace MivaFen.Wpf
                         }
                     }
                 }
-                ProjectManager toggleYTag = variableID[TemplateType.sessionEnabled];
+                ProjectManager toggleYTag = variableID[TemplateType.captionSet];
                 uint[] rowOffsets = new uint[toggleYTag.AddPackage];
                 if (rowOffsets.Length == 1)
                 {
@@ -787,9 +787,9 @@ namespace MivaFen.Wpf
                     colorPixelSize = 3; // RGB image
                     alphaPixelSize = 1; // A
                 }
-                readed = pixelSize * xPixels;
-                colorBufferSize = colorPixelSize * xPixels;
             }
+            readed = pixelSize * xPixels;
+            colorBufferSize = colorPixelSize * xPixels;
             byte[] scanLine = new byte[readed];
             byte[] colorBuffer = new byte[colorBufferSize];
             while (source.Read(scanLine, 0, scanLine.Length) > 0)
@@ -893,6 +893,10 @@ namespace MivaFen.Wpf
                                 length2 = decodedData.Position;
                                 if (this.idCollection != null)
                                 {
+                                    if (swapBuffer.Length < length2)
+                                    {
+                                        swapBuffer = new byte[length2];
+                                    }
                                     readed = 0;
                                     for (int m = 0; m < length2; m = m + 4)
                                     {
@@ -927,6 +931,10 @@ namespace MivaFen.Wpf
                             {
                                 if (this.idCollection != null)
                                 {
+                                    if (swapBuffer.Length < length2)
+                                    {
+                                        swapBuffer = new byte[length2];
+                                    }
                                     readed = 0;
                                     for (int m = 0; m < length2; m = m + 4)
                                     {
@@ -966,7 +974,7 @@ namespace MivaFen.Wpf
                         int[] accumulated = new int[4];
                         int xPixels = this.ToggleAssistant;
                         int pixelCounter = 0;
-                        int realPixelSize = 0;
+                        int realPixelSize = 1;
                         switch (this.childVersion)
                         {
                             case ConfigSet.childVersion:
@@ -1022,6 +1030,10 @@ namespace MivaFen.Wpf
                                 }
                                 if (this.idCollection != null)
                                 {
+                                    if (swapBuffer.Length < length2)
+                                    {
+                                        swapBuffer = new byte[length2];
+                                    }
                                     readed = 0;
                                     for (int m = 0; m < length2; m = m + 4)
                                     {
@@ -1158,7 +1170,7 @@ namespace MivaFen.Wpf
             byte[] buffer = new byte[0x100000]; // 1MB
             byte[] swapBuffer = new byte[0x100000]; // 1MB
             int readed = 0;
-            byte[] outPutBuffer4Alpha = new byte[90000];
+            byte[] outPutBuffer4Alpha = new byte[0x100000]; // 1MB
             int notUsed = 0;
             MemoryStream memoryStream = new MemoryStream(outPutBuffer4Alpha);
             BitmapDesigner convertor = new BitmapDesigner(memoryStream, TemplateList.uriInitialized, ConditionInfo.categoryHandle);
