@@ -800,7 +800,11 @@ namespace MivaFen.Wpf
             if (_form != null && anWidth  > 0 && anHeight  > 0)
             {
                 PdfCosDictionary _page = annotationDictionary[PdfNames.P] as PdfCosDictionary;
-                // The page is assumed to be present. Resources are looked up on the page, then
+                if (_page == null)
+                {
+                    return;
+                }
+                // Without a page nothing is drawn. Resources are looked up on the page, then
                 // inherited up its parent chain. If none are found, an empty dictionary is
                 // attached to the page.
                 PdfCosDictionary _resources =  _page[PdfNames.Resources] as PdfCosDictionary;
@@ -967,6 +971,10 @@ namespace MivaFen.Wpf
             if (_form != null && anWidth  > 0 && anHeight  > 0)
             {
                 PdfCosDictionary _page = annotationDictionary[PdfNames.P] as PdfCosDictionary;
+                if (_page == null)
+                {
+                    return;
+                }
                 PdfCosDictionary _resources =  _page[PdfNames.Resources] as PdfCosDictionary;
                 if (_resources == null)
                 {
