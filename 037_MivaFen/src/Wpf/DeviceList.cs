@@ -210,6 +210,7 @@ namespace MivaFen.Wpf
 				if (lastDetect == "EndKernPairs")
 				{
 					ascendingKernelPairsStarted = false;
+					afmInfoStarted = false;
 					continue;
 				}
 				if (lastDetect == "StartCharMetrics")
