@@ -43,7 +43,7 @@ namespace MivaFen.Wpf
 		}
 
 		/// <summary>
-		/// Insertion sort by key. Stops after 64 nodes and leaves the list unsorted, which bounds
+		/// Insertion sort by key. Stops after 64 nodes and leaves the remaining nodes unsorted, which bounds
 		/// the work on long lists.
 		/// </summary>
 		internal void FindVector()
@@ -55,6 +55,8 @@ namespace MivaFen.Wpf
 			{
 				if (count > 63)
 				{
+					this.generator = sorted;
+					this.ShowStub(current);
 					return;
 				}
 				count++;
