@@ -111,7 +111,7 @@ namespace MivaFen.Wpf
 										int index2 = pos[j + 1];
 										if (index1 < 0 || index1 > sub.DeployBitmap.Length)
 											continue;
-										int gid = index1 == 0 ? gids[i] : sub.DeployBitmap[index1 - 1];
+										int gid = gids[i + index1];
 										gid = (ushort)(AttachNode.OpenProject.PrintOptions[index2] as DirectoryToken).UpdateAssembly(gid);
 										subGids.Add((ushort)gid);
 									}
