@@ -176,7 +176,7 @@ namespace MivaFen.Wpf
 			else
 			{
 				ConnectionFactory.LoadSolution(info, data, offset);
-				byte flags = data[17];
+				byte flags = data[offset + 17];
 				region.lastPropStore = ((flags & 1) != 0);
 				region.variableLength = ((flags & 2) != 0);
 				position += 18;
