@@ -166,9 +166,9 @@ namespace MivaFen.Wpf
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.lockPosition = true;
-                // A text object starts with a text matrix equal to the current CTM. The copy is
-                // taken from it, not shared.
-                graphicsState.Tm = new PdfMatrix(graphicsState.CTM);
+                // A text object starts with an identity text matrix. A new matrix is made, not
+                // shared.
+                graphicsState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
@@ -329,11 +329,11 @@ namespace MivaFen.Wpf
 
                 int bpc = imageOptions.OrderComponent(PdfNames.BitsPerComponent, 0);
 
-                // The key F is read with DeviceRGB as the default, and its value picks the bytes
-                // per pixel below.
-                string name = imageOptions.InsertStub(PdfNames.F, PdfNames.DeviceRGB);
+                // The colour space key is read with DeviceRGB as the default, and its value picks
+                // the bytes per pixel below.
+                string name = imageOptions.InsertStub(PdfNames.ColorSpace, PdfNames.DeviceRGB);
 
-                if (width != 0 && height != 0 && bpc != 0)
+                if (width != 0 && height != 0 && bpc != 0 && imageOptions[PdfNames.F] == null && imageOptions[PdfNames.Filter] == null)
                 {
                     if (bpc == 8)
                     {
