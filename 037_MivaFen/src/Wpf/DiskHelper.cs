@@ -1640,6 +1640,10 @@ root[PdfNames.Pages] as PdfCosIndirectReference;
                 long previousOffset = (long)trailer.DisposeFile(StubEventArgs.RebuildConfig(449724), -1);
                 if (previousOffset > 0)
                 {
+                    if (previousOffset == offset)
+                    {
+                        return false;
+                    }
                     if (!this.UpdateQueue(workBuffer, previousOffset, headerOffset))
                     {
                         return false;
