@@ -115,18 +115,20 @@ namespace MivaFen.Wpf
                         if (j == lookaheadCoverages.Length)
                         {
                             j = 0;
+                            ushort[] sequence = glyphIds.Skip(i).Take(inputCoverages.Length).ToArray();
                             for (; j < lookupRecords.Length; j += 2)
                             {
                                 int sequenceIndex = lookupRecords[j] & 0xFFFF;
                                 int lookupIndex = lookupRecords[j + 1] & 0xFFFF;
-                                if (j + 1 >= lookupRecords.Length || i + sequenceIndex >= glyphIds.Length)
+                                if (j + 1 >= lookupRecords.Length || sequenceIndex >= sequence.Length)
                                     continue;
-                                int glyphId = glyphIds[i + sequenceIndex];
+                                int glyphId = sequence[sequenceIndex];
                                 TemplateDictionary lookup = ToggleDockingPane.DeletePane.ListOptions.ElementAtOrDefault(lookupIndex) as TemplateDictionary;
                                 if (lookup != null)
                                     glyphId = (ushort)(lookup.UncheckDatabase(glyphId));
-                                glyphs.Add((ushort)glyphId);
+                                sequence[sequenceIndex] = (ushort)glyphId;
                             }
+                            glyphs.AddRange(sequence);
                             substituted = true;
                             i = i + inputCoverages.Length - 1;
                         }
