@@ -39,9 +39,12 @@ namespace MivaFen.Wpf
 			}
 			else
 			{
-				// Any existing Kids array is replaced, so the new widget becomes the only kid.
-				kidsArray = new PdfCosArray();
-				valuesEnabled[PdfNames.Kids] = kidsArray;
+				// An existing Kids array is kept and the new widget is appended to it.
+				if (kidsArray == null)
+				{
+					kidsArray = new PdfCosArray();
+					valuesEnabled[PdfNames.Kids] = kidsArray;
+				}
 
 				widgetDictionary = new PdfCosDictionaryContainer();
 				widgetDictionary[PdfNames.Type] = PdfNames.Annot;
