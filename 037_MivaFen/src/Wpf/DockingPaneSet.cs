@@ -468,13 +468,14 @@ namespace MivaFen.Wpf
 		internal static PdfCosObject PublishComponent(PdfCosDictionary pageNode, PdfCosName attributeName)
 		{
 			PdfCosDictionary parent = null;
+			var visited = new HashSet<PdfCosDictionary>();
 			var attribute = pageNode[attributeName];
 
 			if (attribute == null)
 			{
 				parent = pageNode[PdfNames.Parent] as PdfCosDictionary;
 
-				while (parent != null)
+				while (parent != null && visited.Add(parent))
 				{
 					attribute = parent[attributeName];
 
@@ -483,18 +484,9 @@ namespace MivaFen.Wpf
 						break;
 					}
 
-					// Only a node that names itself as its own parent is caught here. A longer
-					// cycle such as A to B to A would keep looping.
-					PdfCosDictionary grandParent = parent[PdfNames.Parent] as PdfCosDictionary;
-
-					// if the page is child of itself, this is bug in the doc need to stop loop.
-					if (grandParent == parent)
-					{
-						attribute = null;
-						break;
-					}
-
-					parent = grandParent;
+					// A cycle, a node that names itself as its own parent or a longer one such as
+					// A to B to A, ends the walk when a node is reached a second time.
+					parent = parent[PdfNames.Parent] as PdfCosDictionary;
 				}
 			}
 
