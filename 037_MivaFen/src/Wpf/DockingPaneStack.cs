@@ -138,7 +138,7 @@ namespace MivaFen.Wpf
 						{
 							if ((this.ranges[last].AllocateContext == SolutionScope.activeCancel) && (this.ranges[index].AllocateContext == SolutionScope.activeCancel))
 							{
-								if (!(this.QuoteBuilder(this.ranges[last].LoadView) | this.QuoteBuilder(this.ranges[index].LoadView)))
+								if (this.QuoteBuilder(this.ranges[last].LoadView) && this.QuoteBuilder(this.ranges[index].LoadView))
 								{
 									this.ranges[last].AllocateContext = SolutionScope.handlerToken;
 									this.ranges[last].OrderAssistant = (ushort)(this.ranges[index].PrintResource - this.ranges[last].DeleteConnection);
@@ -153,7 +153,7 @@ namespace MivaFen.Wpf
 							{
 								if (((this.ranges[last].AllocateContext == SolutionScope.handlerToken) && (this.ranges[index].AllocateContext == SolutionScope.activeCancel)) && ((this.ranges[index].PrintResource - this.ranges[last].DeleteConnection) <= 16383))
 								{
-									if (!this.QuoteBuilder(this.ranges[index].LoadView))
+									if (this.QuoteBuilder(this.ranges[index].LoadView))
 										this.ranges[last].OrderAssistant = (ushort)(this.ranges[index].PrintResource - this.ranges[last].DeleteConnection);
 									else
 										this.ranges[++last] = this.ranges[index];
