@@ -43,11 +43,11 @@ namespace MivaFen.Wpf
             }
             set
             {
-                // A seek to length or beyond is ignored silently, leaving both this position and
+                // A seek beyond length is ignored silently, leaving both this position and
                 // the base stream where they were.
                 if (value != this.Position)
                 {
-                    if (value < this.length)
+                    if (value <= this.length)
                     {
                         this.position = value;
                         // Reads use the base stream's own cursor, so any other reader moving that
@@ -141,10 +141,9 @@ namespace MivaFen.Wpf
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // Here the offset counts back from the end, so a positive value moves toward
-                    // the start, unlike Stream.Seek, where a seek from End normally takes a
-                    // negative offset.
-                    this.Position = this.length - offset;
+                    // Here the offset is relative to the end, as in Stream.Seek, so a negative
+                    // value moves toward the start.
+                    this.Position = this.length + offset;
                     break;
             }
             return this.Position;
