@@ -49,9 +49,8 @@ namespace MivaFen.Wpf
             : base(container, initialState, content)
         {
             this.output = new PdfBlockStream();
-            // The operand writer sends everything to output. Because AllocateDirectory replaces
-            // output without recreating this writer, names and dictionaries keep going to the
-            // stream created here.
+            // The operand writer sends everything to output. AllocateDirectory recreates this
+            // writer when it replaces output, so names and dictionaries follow the new stream.
             this.objectWriter = new DockingPaneType(0, this.output, new StreamQueue(), false);
             this.captureDepth = 0;
             this.inTextObject = false;
@@ -86,7 +85,11 @@ namespace MivaFen.Wpf
         internal PdfBlockStream AllocateDirectory
         {
             get { return this.output; }
-            set { this.output = value; }
+            set
+            {
+                this.output = value;
+                this.objectWriter = new DockingPaneType(0, this.output, new StreamQueue(), false);
+            }
         }
 
         internal PdfCosDictionary ProcessDisk
@@ -150,9 +153,8 @@ namespace MivaFen.Wpf
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this.inTextObject = true;
-                // A new text object starts with the text matrix copied from the CTM of the current
-                // level.
-                state.Tm = new PdfMatrix(state.CTM);
+                // A new text object starts with an identity text matrix.
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
