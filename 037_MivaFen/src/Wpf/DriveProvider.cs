@@ -290,7 +290,7 @@ namespace MivaFen.Wpf
 		/// <param name="toImageStream">True if the stream is an image stream whose strip receives RGB samples.</param>
 		internal void UpdateStub(Stream stream, bool toImageStream)
 		{
-			int numberOfComponents = (this.componentCount == 3 && this.cmykOutput) ? 4 : this.componentCount;
+			int numberOfComponents = this.componentCount;
 
 			if (toImageStream)
 			{
@@ -298,7 +298,7 @@ namespace MivaFen.Wpf
 				object target = stream;
 				byte[] buffer = (target as MivaFen.Core.PdfImageStream).Strips[0];
 
-				if (this.cmykOutput)
+				if (this.cmykOutput && this.componentCount == 4)
 				{
 					double r = 0;
 					double g = 0;
