@@ -751,7 +751,7 @@ namespace MivaFen.Wpf
 		private bool ClearConnection(string module, int referencePosition)
 		{
 			bool done = false;
-			while (namesLength < this.logPosition)
+			while (!done && namesLength < this.logPosition)
 			{
 				WindowEditor code;
 				if (!FormatDrive(out code, 7))
