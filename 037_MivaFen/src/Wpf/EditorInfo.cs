@@ -1831,6 +1831,10 @@ namespace MivaFen.Wpf
 				long prev = (long)trailer.CopyAssembly(ReferenceConverter.ShowStub(450053), -1.0);
 				if (prev > 0)
 				{
+					if (prev == currentManager)
+					{
+						return false;
+					}
 					if (!this.FormatFunction(generator, prev, parentAddress))
 					{
 						return false;
