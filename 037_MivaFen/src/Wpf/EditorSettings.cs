@@ -808,7 +808,7 @@ namespace MivaFen.Wpf
             double cyorg = aHeight / 2;
 
             double angleArc = (double)((arotation) * Math.PI / 360);
-            double lineLength = (double)(Math.Abs((1.3333333333333333) * ((1 - Math.Cos(angleArc)) / Math.Sin(angleArc))));
+            double lineLength = angleArc == 0 ? 0 : (double)(Math.Abs((1.3333333333333333) * ((1 - Math.Cos(angleArc)) / Math.Sin(angleArc))));
             double[] xButton = null;
             bool needMoveTo = true;
             for (int i = 0; i < cnt; ++i)
