@@ -69,7 +69,7 @@ namespace MivaFen.Wpf
 			for (data = activeCancel.Count - 1; data >= 0; data--)
 			{
 				PdfFormattedTextBlock block = activeCancel[data] as PdfFormattedTextBlock;
-				if (block != null)
+				if (block != null && block.SavePartition.Count > 0)
 				{
 					if (block.SavePartition[0].AllocateComponent == MivaFen.Graphics.Text.PdfTextDirection.RightToLeft)
 					{
