@@ -587,8 +587,9 @@ namespace MivaFen.Wpf
             {
                 browserHuman = managerInitialized.Left + managerInitialized.Width * browserHuman;
                 maintainerFamily = managerInitialized.Top + managerInitialized.Height * maintainerFamily;
-                borderRadius = managerInitialized.Left + managerInitialized.Width * borderRadius;
-                headquartersX = managerInitialized.Top + managerInitialized.Height * headquartersX;
+                borderRadius = managerInitialized.Width * borderRadius;
+                headquartersX = managerInitialized.Left + managerInitialized.Width * headquartersX;
+                viewpointY = managerInitialized.Top + managerInitialized.Height * viewpointY;
             }
 
             PdfFunctions.PdfFunction displayContext = PrintDisk(mapComposed);
@@ -1072,7 +1073,7 @@ namespace MivaFen.Wpf
                     }
                 }
                 else if (source == "white") { simpleResult = new PdfRgbColor(240, 248, 255); }
-                else if (source == "black") { simpleResult = new PdfRgbColor(250, 235, 215); }
+                else if (source == "black") { simpleResult = new PdfRgbColor(0, 0, 0); }
                 else if (source == "cyan") { simpleResult = new PdfRgbColor(0, 255, 255); }
                 else if (source == "aquamarine") { simpleResult = new PdfRgbColor(127, 255, 212); }
                 else if (source == "azure") { simpleResult = new PdfRgbColor(240, 255, 255); }
