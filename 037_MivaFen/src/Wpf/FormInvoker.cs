@@ -197,10 +197,9 @@ internal class FormInvoker : DialogService
 					{
 						break;
 					}
-					for (int shift = timerID - currentLine - 1; shift >= 0; shift--)
-					{
-						uriMap[currentLine + delta + shift] = uriMap[currentLine + shift];
-					}
+					// Array.Copy is safe for overlapping ranges, so one copy shifts the entries up
+					// or down.
+					Array.Copy(uriMap, currentLine, uriMap, currentLine + delta, timerID - currentLine);
 					currentLine += delta;
 					timerID += delta;
 					// Inserted glyphs get consecutive positions after the glyph that grew.
