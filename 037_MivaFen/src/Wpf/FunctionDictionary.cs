@@ -178,7 +178,7 @@ namespace MivaFen.Wpf
 				{
 					// ReSharper disable once SuspiciousTypeConversion.Global
 					var properties = objectOperands[1] as PdfCosDictionary;
-					string type    = properties.ReduceStore(FunctionContext.SearchEditor(510), "");
+					string type    = properties != null ? properties.ReduceStore(FunctionContext.SearchEditor(510), "") : "";
 					if (type == FunctionContext.SearchEditor(452285))
 					{
 						string name = properties.ReduceStore(FunctionContext.SearchEditor(450000), "");
