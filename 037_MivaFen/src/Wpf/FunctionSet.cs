@@ -59,12 +59,13 @@ namespace MivaFen.Wpf
                 throw new MivaFen.Imaging.Tiff.TiffDecodeException(String.Format(MemoryInfo.BatchBuildMethod(27478), ccitt));
             }
 
+            var visitedOffsets = new HashSet<UInt32>();
             while (true)
             {
                 UInt32 k = conditionSet.ConnectPath();
-                // The chain ends at a zero offset or at one that reaches past the stream end; a
-                // zero offset ends it before the seek.
-                if (k <= 0 || timerID + k >= handlerHeader.Length)
+                // The chain ends at a zero offset, at one that reaches past the stream end, or at
+                // one already visited; a zero offset ends it before the seek.
+                if (k <= 0 || timerID + k >= handlerHeader.Length || !visitedOffsets.Add(k))
                 {
                     break;
                 }
@@ -82,7 +83,7 @@ namespace MivaFen.Wpf
 
                 while (oldNameComponentsState > 0)
                 {
-                    var filterState = AttachEmulator(conditionSet);
+                    var filterState = AttachEmulator(conditionSet, timerID);
                     if (filterState == null)
                     {
                         break;
@@ -129,7 +130,7 @@ namespace MivaFen.Wpf
         /// Reads one 12-byte directory entry: tag, type, count and a value or offset. It returns
         /// null for tag zero, which stops the entry loop.
         /// </summary>
-        private StreamSettings AttachEmulator(ConditionSet connectPath)
+        private StreamSettings AttachEmulator(ConditionSet connectPath, Int64 timerID)
         {
             UInt16 ccitt = connectPath.AttachEmulator();
             if (ccitt <= 0)
@@ -164,7 +165,7 @@ namespace MivaFen.Wpf
             if (k == SolutionSet.reasonHeader)
             {
                 var position = connectPath.CheckBuilder.Position;
-                var l = connectPath.CheckBuilder.Seek(oldNameComponentsState, SeekOrigin.Begin);
+                var l = connectPath.CheckBuilder.Seek(timerID + oldNameComponentsState, SeekOrigin.Begin);
                 var ca = connectPath.ConnectPath();
                 var i1 = connectPath.ConnectPath();
 
