@@ -166,7 +166,7 @@ namespace MivaFen.Wpf
 		{
 			if (parentFilter.ContainsKey(DialogSettings.urlCache) && parentFilter.ContainsKey(DialogSettings.firstUri))
 			{
-				AssemblyHelper helper = parentFilter[DialogSettings.syncObjectDisposed];
+				AssemblyHelper helper = parentFilter[DialogSettings.urlCache];
 
 				//offset
 				uint[] offsets = new uint[helper.Build];
@@ -191,7 +191,7 @@ namespace MivaFen.Wpf
 				}
 
 				//bytecount
-				AssemblyHelper helper2 = parentFilter[DialogSettings.logSet];
+				AssemblyHelper helper2 = parentFilter[DialogSettings.firstUri];
 
 				uint[] bytecounts = new uint[helper2.Build];
 				if (bytecounts.Length == 1)
@@ -908,9 +908,10 @@ namespace MivaFen.Wpf
 					alphaSamplesPerPixel = 1;
 				}
 
-				readBufferSize = totalSamplesPerPixel * pixelsPerStrip;
-				writeBufferSize = colorSamplesPerPixel * pixelsPerStrip;
 			}
+
+			readBufferSize = totalSamplesPerPixel * pixelsPerStrip;
+			writeBufferSize = colorSamplesPerPixel * pixelsPerStrip;
 
 			byte[] readBuffer = new byte[readBufferSize];
 			byte[] writeBuffer = new byte[writeBufferSize];
@@ -1167,6 +1168,11 @@ namespace MivaFen.Wpf
 						case DockingPaneFactory.parentFilter:
 						{
 							numSamples = 4;
+						}
+						break;
+						default:
+						{
+							numSamples = 1;
 						}
 						break;
 					}
