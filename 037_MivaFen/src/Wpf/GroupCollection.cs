@@ -76,6 +76,7 @@ namespace MivaFen.Wpf
 			int v_PaletteEntryCount;
 			if (this.m_ImageType == 1 || this.m_ImageType == 4 || this.m_ImageType == 8)
 			{
+				stream.Seek(14 + v_headerLength, SeekOrigin.Begin);
 				v_PaletteSize = (int) Math.Pow(2, this.m_ImageType);
 				this.m_PaletteData = new byte[3*v_PaletteSize];
 				for (v_PaletteEntryCount = 0; v_PaletteEntryCount < v_PaletteSize; v_PaletteEntryCount++)
@@ -295,7 +296,7 @@ namespace MivaFen.Wpf
 
 			if (v_buffer[0] == 0x89)
 			{
-				if (v_buffer[1] == 0x50 && v_buffer[2] == 0x4e && v_buffer[3] == 0x51 && v_buffer[4] == 0x0d &&
+				if (v_buffer[1] == 0x50 && v_buffer[2] == 0x4e && v_buffer[3] == 0x47 && v_buffer[4] == 0x0d &&
 				    v_buffer[5] == 0x0a && v_buffer[6] == 0x1a && v_buffer[7] == 0x0a)
 				{
 					return true;
