@@ -322,7 +322,7 @@ namespace MivaFen.Wpf
                         // new array is {0.2, 0.4, 0.6}.
                         double[] doubleArray = new double[(int)doubleOperands[0]];
                         System.Array.Copy(doubleOperands, 1, doubleArray, 0, doubleArray.Length);
-                        _analysis.AnalyzeSetFillColorOperator(doubleArray);
+                        _analysis.AnalyzeSetStrokeColorOperator(doubleArray);
                     }
                     break;
                 case PdfContentStreamOperatorType.SetFillColor:
