@@ -65,6 +65,10 @@ namespace MivaFen.Wpf
                     {
                         removeSchema.WriteByte(keyBin);
                     }
+                    else
+                    {
+                        removeSchema.WriteByte(0);
+                    }
                 }
 
                 // The mask data was rewritten, so it is re-encoded and its Length refreshed to
@@ -88,7 +92,7 @@ namespace MivaFen.Wpf
             PdfCosStream scope = null;
 
             // Both 32-bit layouts store four bytes per pixel in B, G, R, A order and share one
-            // path. The fourth byte is always read as alpha.
+            // path. The fourth byte is read as alpha only for Bgra32.
             if (valuesEnabled.Format.Equals(PixelFormats.Bgra32) || valuesEnabled.Format.Equals(PixelFormats.Bgr32))
             {
                 scope = Get32bppArgbCosImage(valuesEnabled);
@@ -246,7 +250,7 @@ namespace MivaFen.Wpf
                     byte b = buffer[column + 4 * j + 0]; // B
                     byte g = buffer[column + 4 * j + 1]; // G
                     byte r = buffer[column + 4 * j + 2]; // R
-                    byte a = buffer[column + 4 * j + 3]; // A
+                    byte a = image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : buffer[column + 4 * j + 3]; // A
                     alphaStream.WriteByte(a);
                     colorStream.WriteByte(r);
                     colorStream.WriteByte(g);
@@ -317,9 +321,9 @@ namespace MivaFen.Wpf
             PdfCosArray cosArray = new PdfCosArray();
             cosArray.Add(PdfNames.Indexed);
             cosArray.Add(PdfNames.DeviceRGB);
-            // This is the highest valid index for an 8-bit palette. The lookup table holds 3 bytes
+            // This is the highest index of the palette. The lookup table holds 3 bytes
             // (R, G, B) per palette entry.
-            cosArray.Add(new PdfCosNumber(255));
+            cosArray.Add(new PdfCosNumber(image.Palette.Colors.Count - 1));
             cosArray.Add(cosStream);
 
             int width = image.PixelWidth;
@@ -375,8 +379,8 @@ namespace MivaFen.Wpf
             PdfCosArray cosArray = new PdfCosArray();
             cosArray.Add(PdfNames.Indexed);
             cosArray.Add(PdfNames.DeviceRGB);
-            // This is the highest index for a 4-bit palette, which allows 16 entries.
-            cosArray.Add(new PdfCosNumber(15));
+            // This is the highest index of the palette; a 4-bit palette allows up to 16 entries.
+            cosArray.Add(new PdfCosNumber(image.Palette.Colors.Count - 1));
             cosArray.Add(cosStream);
 
             int width = image.PixelWidth;
