@@ -146,7 +146,7 @@ namespace MivaFen.Wpf
 							// own pixel count at the same placement.
 							image.Mask.DisplayWidth  = image.DisplayWidth;
 							image.Mask.DisplayHeight = image.DisplayHeight;
-							image.ImageCorners       = corners;
+							image.Mask.ImageCorners  = corners;
 							if (image.Mask.DisplayWidth != 0)
 							{
 								image.Mask.DpiX = image.Mask.Width * 72 / image.Mask.DisplayWidth;
