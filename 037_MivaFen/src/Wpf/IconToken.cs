@@ -36,8 +36,8 @@ namespace MivaFen.Wpf
         }
 
         /// <summary>
-        /// Walks every entry but always passes the first descriptor, so each matching pass applies
-        /// the same lookup; reasonHeader counts the entries visited.
+        /// Walks every entry and passes each matching descriptor to its own lookup; reasonHeader
+        /// counts the entries visited.
         /// </summary>
         private bool ConnectPath(CommandToken handlerHeader)
         {
@@ -49,6 +49,7 @@ namespace MivaFen.Wpf
             DriveScope descriptor = handlerHeader.SearchDialog[0];
             for (int i = 0, j = handlerHeader.SearchDialog.Length; i < j; i++)
             {
+                descriptor = handlerHeader.SearchDialog[i];
                 if (XmlFileHelper.ReplaceFile(this.uriMap.DisconnectNetwork.timerID) == descriptor.AllocateTeltanex)
                 {
                     // flag3 is true when the descriptor's flag disagrees with whether the writing
