@@ -73,6 +73,10 @@ namespace MivaFen.Wpf
                     {
                         decodedMask.WriteByte(alpha);
                     }
+                    else
+                    {
+                        decodedMask.WriteByte(0);
+                    }
                 }
 
                 softMask.InternalStream = Filter.SelectAssistant(decodedMask);
@@ -97,8 +101,8 @@ namespace MivaFen.Wpf
 
             if (image.Format.Equals(PixelFormats.Bgra32) || image.Format.Equals(PixelFormats.Bgr32))
             {
-                // Bgr32 shares this path; its fourth byte is read as alpha, so a non-255 padding
-                // byte would produce a soft mask.
+                // Bgr32 shares this path; its fourth byte is padding and is treated as fully
+                // opaque alpha.
                 cosImage = Get32bppArgbCosImage(image);
             }
             else if (image.Format.Equals(PixelFormats.Bgr24))
@@ -243,7 +247,7 @@ namespace MivaFen.Wpf
 				{
 					// WPF stores pixels as B, G, R, A; alpha goes to the mask, and colour is
 					// reordered to R, G, B for DeviceRGB.
-					alphaData.WriteByte(pixels[rowOffset + (4 * column + 3)]);
+					alphaData.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + (4 * column + 3)]);
 					colorData.WriteByte(pixels[rowOffset + (4 * column + 2)]);
 					colorData.WriteByte(pixels[rowOffset + (4 * column + 1)]);
 					colorData.WriteByte(pixels[rowOffset + 4 * column]);
