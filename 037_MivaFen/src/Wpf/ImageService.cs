@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using System.Windows;
 using System.IO;
 
@@ -56,11 +57,11 @@ namespace MivaFen.Wpf
           if (key == AssemblyDesigner.ViewDomain(73665))
             metrics.ReplaceProcess = parts[1];
           else if (key == AssemblyDesigner.ViewDomain(73682))
-            metrics.ExitProject = new double[] { double.Parse(parts[1]), double.Parse(parts[2]), double.Parse(parts[3]), double.Parse(parts[4]) };
+            metrics.ExitProject = new double[] { double.Parse(parts[1], CultureInfo.InvariantCulture), double.Parse(parts[2], CultureInfo.InvariantCulture), double.Parse(parts[3], CultureInfo.InvariantCulture), double.Parse(parts[4], CultureInfo.InvariantCulture) };
           else if (key == AssemblyDesigner.ViewDomain(73699))
             metrics.TestCommand = parts[1];
           else if (key == AssemblyDesigner.ViewDomain(73716))
-            metrics.SearchTemplate = double.Parse(parts[1]);
+            metrics.SearchTemplate = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73733))
             metrics.FreeMemory = parts[1];
           else if (key == AssemblyDesigner.ViewDomain(73754))
@@ -72,21 +73,21 @@ namespace MivaFen.Wpf
           else if (key == AssemblyDesigner.ViewDomain(73821))
             metrics.ShowDomain = parts[1] == AssemblyDesigner.ViewDomain(74049);
           else if (key == AssemblyDesigner.ViewDomain(73846))
-            metrics.AddToolbar = double.Parse(parts[1]);
+            metrics.AddToolbar = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73865))
-            metrics.DisposeSelection = double.Parse(parts[1]);
+            metrics.DisposeSelection = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73884))
-            metrics.EditRegistry = double.Parse(parts[1]);
+            metrics.EditRegistry = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73899))
-            metrics.EnableClient = double.Parse(parts[1]);
+            metrics.EnableClient = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73910))
-            metrics.CleanQueue = double.Parse(parts[1]);
+            metrics.CleanQueue = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73921))
-            metrics.PrintNode = double.Parse(parts[1]);
+            metrics.PrintNode = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73956))
-            metrics.TestProcess = double.Parse(parts[1]);
+            metrics.TestProcess = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(73993))
-            metrics.ListDevice = double.Parse(parts[1]);
+            metrics.ListDevice = double.Parse(parts[1], CultureInfo.InvariantCulture);
           else if (key == AssemblyDesigner.ViewDomain(74016))
             headerDone = true;
         }
@@ -133,7 +134,7 @@ namespace MivaFen.Wpf
           }
           else if (items[index] == AssemblyDesigner.ViewDomain(74196))
           {
-            metrics.UpdateReference[charCode] = double.Parse(items[index + 1]);
+            metrics.UpdateReference[charCode] = double.Parse(items[index + 1], CultureInfo.InvariantCulture);
             widthFound = true;
           }
           if (widthFound)
