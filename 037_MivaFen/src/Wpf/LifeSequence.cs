@@ -203,7 +203,7 @@ namespace MivaFen.Wpf
 
                     for (int keyWords = 0; keyWords < syncObjectMap.Length; ++keyWords)
                     {
-                        if (syncObjectMap[keyWords].UpdateDrive <= handlerHeader && handlerHeader <= syncObjectMap[keyWords].SearchBitmap)
+                        if (syncObjectMap[keyWords].UncheckIcon != null && syncObjectMap[keyWords].UpdateDrive <= handlerHeader && handlerHeader <= syncObjectMap[keyWords].SearchBitmap)
                         {
                             // The subtable base offset is added to the glyph's offset within that
                             // subtable. Neither value is range-checked here.
