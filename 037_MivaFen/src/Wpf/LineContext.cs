@@ -597,6 +597,12 @@ namespace MivaFen.Wpf
 					// later removes originals that no draw kept.
 					var parentContentStreamContainer = new PdfContentStreamContainer(redactionContext.ConnectFile as PdfCosDictionaryContainer);
 					xobject = new PdfCosStream(new Dictionary<PdfCosName, PdfCosObject>(xobject.FormatFunction));
+					// The new image gets its own decode parameters so the original keeps its own.
+					var sharedParms = xobject[PdfNames.DecodeParms] as PdfCosDictionary;
+					if (sharedParms != null)
+					{
+						xobject[PdfNames.DecodeParms] = new PdfCosDictionary(new Dictionary<PdfCosName, PdfCosObject>(sharedParms.FormatFunction));
+					}
 					xobjectName = new PdfCosName(parentContentStreamContainer.FreeToolbox(xobject));
 				}
 
@@ -899,6 +905,7 @@ namespace MivaFen.Wpf
             formRedactor.NavigateTreeNode.Position = 0;
 
 			xobject[PdfNames.Filter] = PdfNames.FlateDecode;
+			xobject[PdfNames.DecodeParms] = null;
 
             xobject.InternalStream = Filter.HideCommand(formRedactor.NavigateTreeNode);
             // Removing the form after processing lets the same form be redacted again when drawn
