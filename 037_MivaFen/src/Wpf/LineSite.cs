@@ -38,10 +38,16 @@ namespace MivaFen.Wpf
             Setup();
             PdfCosArray arrayObject;
             arrayObject = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            // A page whose Contents entry is a single stream parses that stream.
+            PdfCosStream singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            if (arrayObject == null && singleStream != null)
+            {
+                arrayObject = new PdfCosArray();
+                arrayObject.Add(singleStream);
+            }
             if (arrayObject != null)
             {
-                // Each content stream is parsed on its own; when Contents is not an array nothing
-                // is parsed or collected.
+                // Each content stream is parsed on its own.
                 CommandEditor parser = new CommandEditor(null, this, this.workBuffer);
                 parser.Context = context;
 
