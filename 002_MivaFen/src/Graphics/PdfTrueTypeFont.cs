@@ -128,6 +128,9 @@ namespace MivaFen.Graphics
             this.fontMetrics = font.fontMetrics;
             this.encoding = font.UncheckToolbar;
             this.enableTextCopy = font.enableTextCopy;
+            this.baseFontName = font.baseFontName;
+            this.Bold = font.Bold;
+            this.Italic = font.Italic;
         }
 
         ///<summary>
