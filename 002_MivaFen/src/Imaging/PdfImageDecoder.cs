@@ -560,6 +560,10 @@ namespace MivaFen.Imaging {
 								}
 								if (hasMask) {
 									image = ExpandIndexed8ToRgba(image, palette);
+									// The gray key pair becomes the same pair for red, green and
+									// blue, as the colour-key test reads a min/max pair per channel.
+									if (chromaKeyMask != null)
+										chromaKeyMask = new int[] { chromaKeyMask[0], chromaKeyMask[1], chromaKeyMask[0], chromaKeyMask[1], chromaKeyMask[0], chromaKeyMask[1] };
 								}
 								else {
 									image.Palette = palette;
