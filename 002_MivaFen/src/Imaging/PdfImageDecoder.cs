@@ -449,8 +449,33 @@ namespace MivaFen.Imaging {
 						break;
 					}
 				case PdfColorSpaceType.Cmyk: {
-						if (image.BitsPerComponent == 8)
+						if (image.BitsPerComponent == 8) {
 							image = ConvertCmyk8ToRgb8(image, hasMask || force32bit, bgra, alignStride);
+							if (chromaKeyMask != null && chromaKeyMask.Length == 8) {
+								// The key's minimums and its maximums are each turned into RGB,
+								// and each channel's pair is put back in order, as more ink gives
+								// less light.
+								int[] rgbKey = new int[6];
+								double[] cmyk = new double[4];
+								double r = 0, g = 0, b = 0;
+								for (int i = 0; i < 2; i++) {
+									for (int k = 0; k < 4; k++)
+										cmyk[k] = chromaKeyMask[2 * k + i] / 255.0;
+									PdfColorUtility.ConvertCmykToRgb(cmyk, 0, ref r, ref g, ref b);
+									rgbKey[i] = (int)(r * 255 + 0.5);
+									rgbKey[2 + i] = (int)(g * 255 + 0.5);
+									rgbKey[4 + i] = (int)(b * 255 + 0.5);
+								}
+								for (int k = 0; k < 6; k += 2) {
+									if (rgbKey[k] > rgbKey[k + 1]) {
+										int t = rgbKey[k];
+										rgbKey[k] = rgbKey[k + 1];
+										rgbKey[k + 1] = t;
+									}
+								}
+								chromaKeyMask = rgbKey;
+							}
+						}
 						else
 							image = null;
 						break;
