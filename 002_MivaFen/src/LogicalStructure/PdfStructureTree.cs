@@ -59,7 +59,7 @@ namespace MivaFen.LogicalStructure
                 {
                     var elements = kids as PdfCosArray;
                     if (elements != null)
-                        structureElements = new PdfStructureElementCollection(elements, document);
+                        structureElements = new PdfStructureElementCollection(elements, document) { DisposeView = cosDictionary };
                 }
             }
 
