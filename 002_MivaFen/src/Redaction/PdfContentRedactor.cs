@@ -36,6 +36,14 @@ namespace MivaFen.Redaction
 
         public void BeginRedaction()
         {
+            // A new batch drops the areas of the last one; a call inside a batch changes nothing.
+            if (this.redactionStarted == false)
+            {
+                this.redactionAreas.Clear();
+                this.redactionColors.Clear();
+                this.contentRedactTypes.Clear();
+                this.includePartialCharacters.Clear();
+            }
             this.redactionStarted = true;
         }
 
@@ -50,8 +58,8 @@ namespace MivaFen.Redaction
 
             this.RedactContent(this.redactionAreas, this.redactionColors, this.contentRedactTypes, this.includePartialCharacters);
 
-            // Queued areas are not cleared here; the next RedactArea call outside a batch clears
-            // them before adding its own area.
+            // Queued areas are not cleared here; the next BeginRedaction, or RedactArea call
+            // outside a batch, clears them before adding new areas.
             this.redactionStarted = false;
         }
 
