@@ -304,6 +304,7 @@ namespace MivaFen.NetCore
                         byte[] rowBuffer = new byte[rowSize];;
                         byte[] outputBuffer = new byte[3 * this.width];
                         byte[] alphaBuffer = new byte[this.width];
+                        bool hasAlpha = false;
                         
                         for (int h = 0; h < height; h++)
                         {
@@ -323,11 +324,21 @@ namespace MivaFen.NetCore
                                 outputBuffer[j + 2] = rowBuffer[k];
 
                                 alphaBuffer[x] = rowBuffer[k + 3];
+                                if (alphaBuffer[x] != 0)
+                                {
+                                    hasAlpha = true;
+                                }
                             }
 
                             imageStream.Write(outputBuffer, 0, outputBuffer.Length);
 
                             alphaStream.Write(alphaBuffer, 0, alphaBuffer.Length);
+                        }
+
+                        // The fourth byte is unused when it is zero for every pixel.
+                        if (!hasAlpha)
+                        {
+                            this.alphaStream = null;
                         }
 
                         break;
