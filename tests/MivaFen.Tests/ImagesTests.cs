@@ -229,6 +229,23 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void GrayAndCmykColorKeysHideOnlyTheKeyedPixelsWhenDecodedForSpeed()
+        {
+            // 8-bit gray 10, 200 with the key [5 15]; CMYK white, black with the key of no ink (white).
+            var gray = ImageObject(2, 8, Core.PdfNames.DeviceGray, new byte[] { 10, 200 });
+            gray[Core.PdfNames.Mask] = new Core.Cos.PdfCosArray(5, 15);
+            var cmyk = ImageObject(2, 8, Core.PdfNames.DeviceCMYK, new byte[] { 0, 0, 0, 0, 255, 255, 255, 255 });
+            cmyk[Core.PdfNames.Mask] = new Core.Cos.PdfCosArray(0, 0, 0, 0, 0, 0, 0, 0);
+
+            foreach (var image in new[] { gray, cmyk })
+            {
+                var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
+                byte[] rgba = ((Core.PdfImageStream)decoded.ImageStream).Strips[0];
+                Assert.Equal(new byte[] { 0, 255 }, new[] { rgba[3], rgba[7] });
+            }
+        }
+
+        [Fact]
         public void TwoBitGrayWithSoftMaskBecomesRgbaWhenDecodedForSpeed()
         {
             // Three 2-bit gray pixels 0, 1, 3 and a soft mask 255, 128, 0.
@@ -403,6 +420,21 @@ namespace MivaFen.Tests
 
             Assert.Equal(new byte[] { 0x30, 0x12 }, Bytes(extracted[0]));
             Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0 }, Bytes(extracted[1]));
+        }
+
+        [Fact]
+        public void ThirtyTwoBitBmpTakesItsFourthByteAsAlphaOnlyWhenOneIsSet()
+        {
+            // Red, green: the fourth byte unused (0) in one file, 255 and 0 in the other.
+            byte[] unused = TestImages.Bmp(1, 32, new byte[0], new byte[] { 0, 0, 255, 0, 0, 255, 0, 0 });
+            byte[] alpha = TestImages.Bmp(1, 32, new byte[0], new byte[] { 0, 0, 255, 255, 0, 255, 0, 0 });
+
+            PdfVisualImage[] extracted = DrawSaveAndExtract(new PdfBmpImage(new MemoryStream(unused)), new PdfBmpImage(new MemoryStream(alpha)))
+                .OrderBy(v => v.ImageCorners[0].X).ToArray();
+
+            Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0 }, Bytes(extracted[0]));
+            Assert.Null(extracted[0].Mask);
+            Assert.Equal(new byte[] { 255, 0 }, Bytes(extracted[1].Mask));
         }
 
         [Fact]

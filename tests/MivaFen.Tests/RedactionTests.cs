@@ -47,6 +47,25 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ANewBatchAppliesOnlyItsOwnAreas()
+        {
+            PdfPage page = ExtractionTests.DrawnPage();
+            PdfContentRedactor redactor = new PdfContentRedactor(page);
+            redactor.BeginRedaction();
+            redactor.RedactArea(new PdfVisualRectangle(295, 385, 80, 20), new PdfContentRedactionOptions());
+            redactor.ApplyRedaction();
+            // Drawn inside the first batch's area after it was applied; the second batch covers "brave".
+            page.Graphics.DrawString("Late note", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(new PdfRgbColor(0, 0, 0)), 300, 400);
+            redactor.BeginRedaction();
+            redactor.RedactArea(new PdfVisualRectangle(79, 38, 33, 14), new PdfContentRedactionOptions());
+            redactor.ApplyRedaction();
+
+            string text = new PdfContentExtractor(Reload(page)).ExtractText();
+            Assert.DoesNotContain("brave", text);
+            Assert.Contains("Late note", text);
+        }
+
+        [Fact]
         public void PartialCharactersGoOnlyWhenAsked()
         {
             // The area covers only the right half of the "o" of "Hello" (x 70.7-77.3).

@@ -214,6 +214,21 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ElementAddedToALoadedRootCollectionKeepsItsParent()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.StructureTree = new PdfStructureTree();
+            doc.StructureTree.StructureElements = new PdfStructureElementCollection { new PdfStructureElement(PdfStandardStructureTypes.Paragraph) };
+            var loaded = Reload(doc);
+            ((PdfStructureElementCollection)loaded.StructureTree.StructureElements).Add(new PdfStructureElement(PdfStandardStructureTypes.Figure));
+
+            var reloaded = Reload(loaded);
+            var added = ((PdfStructureElementCollection)reloaded.StructureTree.StructureElements)[1];
+            Assert.Same(reloaded.CosDictionary[Core.PdfNames.StructTreeRoot], added.CosDictionary[Core.PdfNames.P]);
+        }
+
+        [Fact]
         public void LoadedKidListedTwiceIsOneElement()
         {
             var doc = new PdfFixedDocument();
