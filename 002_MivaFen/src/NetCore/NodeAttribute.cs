@@ -80,8 +80,9 @@ namespace MivaFen.NetCore
         {
             var result = true;
 			this.securityHandler = new ViewSite();
-			PdfCosIndirectReference encryptReference = this.trailers[0]["/Encrypt"] as PdfCosIndirectReference;
-			PdfCosDictionary encryptDictionaryContainer = this.trailers[0]["/Encrypt"] as PdfCosDictionary;
+			PdfCosObject encryptEntry = this.trailers[0]["/Encrypt"];
+			PdfCosIndirectReference encryptReference = encryptEntry as PdfCosIndirectReference;
+			PdfCosDictionary encryptDictionaryContainer = encryptEntry as PdfCosDictionary;
 			if (encryptReference != null)
 			{
 				encryptDictionaryContainer = this.BuildActivator(encryptReference, this.securityHandler, true) as PdfCosDictionaryContainer;
