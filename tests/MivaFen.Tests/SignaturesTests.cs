@@ -95,10 +95,8 @@ namespace MivaFen.Tests
             PdfFixedDocument doc = new PdfFixedDocument(new MemoryStream(Sign(new PdfCmsDigitalSignature())));
             PdfSignatureField field = (PdfSignatureField)doc.Form.Fields["signature"];
             field.Signature = field.Signature;
-            MemoryStream ms = new MemoryStream();
-            doc.Save(ms);
 
-            Assert.Equal("Approved", ((PdfSignatureField)new PdfFixedDocument(new MemoryStream(ms.ToArray())).Form.Fields["signature"]).Signature.Reason);
+            Assert.Equal("Approved", ((PdfSignatureField)ExtractionTests.Reload(doc).Form.Fields["signature"]).Signature.Reason);
         }
 
         [Fact]
