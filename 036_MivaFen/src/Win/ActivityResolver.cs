@@ -148,12 +148,9 @@ namespace MivaFen.Win {
                                         stage2 = System.Math.Max(stage2, stage5 - wrapperInitialized);
                                         stage5 -= stage2;
                                     }
-                                    if (stage2 > 0)
-                                        for (int stage6 = wrapperInitialized - stage5 - 1; stage6 >= 0; stage6--)
-                                            fontCollection[stage5 + stage2 + stage6] = fontCollection[stage5 + stage6];
-                                    else
-                                        for (int stage6 = 0; stage6 < wrapperInitialized - stage5; stage6++)
-                                            fontCollection[stage5 + stage2 + stage6] = fontCollection[stage5 + stage6];
+                                    // Moves the tail by stage2 with an overlap-safe copy, forward or
+                                    // backward, so no entry is overwritten before it is moved.
+                                    System.Array.Copy(fontCollection, stage5, fontCollection, stage5 + stage2, wrapperInitialized - stage5);
                                     stage5 += stage2;
                                     wrapperInitialized += stage2;
                                     // Newly inserted glyphs get consecutive positions right after
