@@ -237,23 +237,9 @@ namespace MivaFen.Win
                                     commandFunction -= messageLine;
                                 }
 
-                                // Shifts the tail by messageLine, walking from the end when growing and
-                                // from the start when shrinking so entries are not overwritten before
-                                // they are read.
-                                if (messageLine > 0)
-                                {
-                                    for (int offset = valueConcept - commandFunction - 1; offset >= 0; offset--)
-                                    {
-                                        queryID[commandFunction + messageLine + offset] = queryID[commandFunction + offset];
-                                    }
-                                }
-                                else
-                                {
-                                    for (int offset = 0; offset < valueConcept - commandFunction; offset++)
-                                    {
-                                        queryID[commandFunction + messageLine + offset] = queryID[commandFunction + offset];
-                                    }
-                                }
+                                // Shifts the tail by messageLine with an overlap-safe copy, so entries
+                                // are not overwritten before they are read.
+                                Array.Copy(queryID, commandFunction, queryID, commandFunction + messageLine, valueConcept - commandFunction);
 
                                 commandFunction += messageLine;
 
