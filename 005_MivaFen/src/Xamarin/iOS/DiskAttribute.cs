@@ -79,9 +79,7 @@ namespace MivaFen.Xamarin.iOS {
                         if (matched == rule.DisconnectAction.Length) {
                             int[] records = rule.AttachResource;
                             ushort[] sequence = new ushort[rule.DisconnectAction.Length + 1];
-                            sequence[0] = glyphs[position];
-                            for (int s = 1; s < sequence.Length; s++)
-                                sequence[s] = (ushort) rule.DisconnectAction[s - 1];
+                            System.Array.Copy(glyphs, position, sequence, 0, sequence.Length);
 
                             for (int k = 0; k < records.Length; k += 2) {
                                 int sequenceIndex = records[k];
