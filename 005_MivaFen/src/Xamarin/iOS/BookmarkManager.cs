@@ -123,8 +123,7 @@ namespace MivaFen.Xamarin.iOS
                 {
                   int[] substitute = backtrack.CloseDomain;
                   int[] inputGlyphs = new int[backtrack.DisableStore.Length + 1];
-                  inputGlyphs[0] = currentState[g];
-                  for (int i = 1; i < inputGlyphs.Length; i++) inputGlyphs[i] = backtrack.DisableStore[i - 1];
+                  for (int i = 0; i < inputGlyphs.Length; i++) inputGlyphs[i] = currentState[g + i];
                   for (int s = 0; s + 1 < substitute.Length; s += 2)
                   {
                     int index = substitute[s]; //original input index.
