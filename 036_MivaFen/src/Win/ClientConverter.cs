@@ -101,10 +101,9 @@ namespace MivaFen.Win
 							{
 								int[] subst = chainSubRuleSet.CheckClient;
 								ushort[] matched = new ushort[chainSubRuleSet.AttachMemory.Length + 1];
-								matched[0] = previousMessage[outer];
-								for (int k = 1; k < matched.Length; k++)
+								for (int k = 0; k < matched.Length; k++)
 								{
-									matched[k] = (ushort)chainSubRuleSet.AttachMemory[k - 1];
+									matched[k] = previousMessage[outer + k];
 								}
 								inner = 0;
 								for (; inner < subst.Length; inner += 2)
