@@ -131,7 +131,7 @@ namespace MivaFen.Win
                                     if (p1 < 0 || p1 > acti.AddXmlFile.Length || p2 < 0)
                                         continue;
                                     // get the sub id to use
-                                    int un = (p1 == 0 ? reasonSet[i] : reasonSet[i + p1]);
+                                    int un = reasonSet[i + p1];
                                     // substitute
                                     ActivityQueue lookup = IncreaseLine.FreeNode.SaveProject[p2] as ActivityQueue;
                                     if (lookup != null)
