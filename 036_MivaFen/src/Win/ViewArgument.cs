@@ -443,9 +443,8 @@ namespace MivaFen.Win
 									{
 										continue;
 									}
-									// For positions after the first, this takes the glyph from the
-									// text at that position.
-									int glyphIndex = (k == 0 ? lastFont[i] : lastFont[i + k]);
+									// This takes the glyph from the text at that position.
+									int glyphIndex = lastFont[i + k];
 									TextFileStream lookup = (substituteIndex >= 0 && substituteIndex < lookups.Count) ? (DeleteTeltanex.EnableTeltanex.IncreaseForm[substituteIndex]) as TextFileStream : null;
 									if (lookup != null)
 									{
