@@ -72,8 +72,9 @@ namespace MivaFen.Content.Analyzers
 			// When Contents is a single stream, that stream is the only entry. When Contents is
 			// neither an array nor a stream, the container's own dictionary is taken as the only
 			// entry. This fits containers whose dictionary is itself the content stream.
-			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
-			PdfCosStream singleContentsStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+			PdfCosObject contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+			PdfCosArray contents = contentsEntry as PdfCosArray;
+			PdfCosStream singleContentsStream = contentsEntry as PdfCosStream;
 
 			if (contents == null)
 			{
