@@ -31,9 +31,10 @@ namespace MivaFen.Win {
             this.outputOperators = new List<PdfContentStreamOperator>();
             this.Setup();
 
-            var pageStreams = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            var contentsEntry = this.context.ContentStreamContainer[PdfNames.Contents];
+            var pageStreams = contentsEntry as PdfCosArray;
             // A page whose Contents entry is a single stream parses that stream.
-            var singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            var singleStream = contentsEntry as PdfCosStream;
             if (pageStreams == null && singleStream != null) {
                 pageStreams = new PdfCosArray();
                 pageStreams.Add(singleStream);
