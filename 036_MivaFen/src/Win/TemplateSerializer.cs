@@ -29,9 +29,10 @@ namespace MivaFen.Win
             outputOperators = new List<PdfContentStreamOperator>();
             Setup();
 
-            PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosObject contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+            PdfCosArray contents = contentsEntry as PdfCosArray;
             // A page whose Contents entry is a single stream parses that stream.
-            PdfCosStream singleContent = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            PdfCosStream singleContent = contentsEntry as PdfCosStream;
             if (contents == null && singleContent != null)
             {
                 contents = new PdfCosArray();
