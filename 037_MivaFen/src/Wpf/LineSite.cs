@@ -37,9 +37,10 @@ namespace MivaFen.Wpf
             this.outputOperators = new List<PdfContentStreamOperator>();
             Setup();
             PdfCosArray arrayObject;
-            arrayObject = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosObject contentsEntry = this.context.ContentStreamContainer[PdfNames.Contents];
+            arrayObject = contentsEntry as PdfCosArray;
             // A page whose Contents entry is a single stream parses that stream.
-            PdfCosStream singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            PdfCosStream singleStream = contentsEntry as PdfCosStream;
             if (arrayObject == null && singleStream != null)
             {
                 arrayObject = new PdfCosArray();
