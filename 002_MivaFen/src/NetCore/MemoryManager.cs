@@ -42,9 +42,10 @@ namespace MivaFen.NetCore
 
             Setup();
 
-            var contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosObject contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+            var contents = contentsEntry as PdfCosArray;
             // A page whose Contents entry is a single stream parses that stream.
-            PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+            PdfCosStream singleStream = contentsEntry as PdfCosStream;
             if (contents == null && singleStream != null)
             {
                 contents = new PdfCosArray();
