@@ -457,7 +457,7 @@ namespace MivaFen.Win
         /// </summary>
         internal int ListProject(byte[] buffer)
         {
-            int length = 0, result = -1;
+            int length = 0, result = buffer.Length;
             // The opening '(' was consumed by the caller, so depth starts at 1.
             int depth = 1;
             int value = 0, current = 0;
@@ -584,7 +584,7 @@ namespace MivaFen.Win
             }
 
             // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
-            while (result == -1 && depth > 0 && (current = this.stream.ReadByte()) != -1)
+            while (depth > 0 && (current = this.stream.ReadByte()) != -1)
             {
                 if (current == '\\')
                     this.stream.ReadByte();
@@ -594,7 +594,7 @@ namespace MivaFen.Win
                     depth--;
             }
 
-            return result == -1 ? length : result;
+            return result;
         }
 
         /// <summary>
