@@ -38,12 +38,11 @@ namespace MivaFen.Win
       bool changed = false;
       bool directionSet = false;
       this.propStoreHeader = 0;
-      OutlineDictionary partition;
       // The entry counter advances for every lookup, matched or not, so it always equals the
       // position of the lookup being examined.
       for (int count = lastFont.OpenPartition.Length, index = 0; index < count; index++)
       {
-        partition = lastFont.OpenPartition[index];
+        OutlineDictionary partition = lastFont.OpenPartition[index];
         if (NodeContext.ReduceGroup(this.wrapperCount.LoadOptions.lastPath) == partition.ProcessActivator)
         {
           // True when the buffer direction differs from the lookup's own flag; the buffer is
