@@ -46,13 +46,11 @@ namespace MivaFen.Win
 
             this.currentOptionIndentationLevel = 0;
 
-            // parentOption is reassigned from entry i on each loop pass, so every entry is tested
-            // in turn; the loop also advances the indentation level.
-            QueueStream parentOption = aMethodAttribute.ProcessPackage[0];
-
+            // parentOption is read from entry i on each loop pass, so every entry is tested in
+            // turn; the loop also advances the indentation level.
             for (int i = 0, count = aMethodAttribute.ProcessPackage.Length; i < count; i++)
             {
-                parentOption = aMethodAttribute.ProcessPackage[i];
+                QueueStream parentOption = aMethodAttribute.ProcessPackage[i];
                 if (AssemblyAttribute.DisconnectControl(this.parentNode.QuoteAssembly.nextReason) == parentOption.RegisterStore)
                 {
                     // True when the entry's ReplaceAddin flag disagrees with whether the text
