@@ -45,11 +45,10 @@ namespace MivaFen.Win
             bool retVal = false;
             Boolean childContinue = false;
             _cell = 0;
-            ActionList child = node.ExitPane[0];
             Int32 max = (int)node.ExitPane.Length;
             for (Int32 i = 0; i < max; i++)
             {
-                child = node.ExitPane[i];
+                ActionList child = node.ExitPane[i];
                 SelectionContext code = _dataGroup.RegisterDeployment.wrapperInitialized;
                 if (child.ShowQueue == TextFileTree.UncheckConfig(code))
                 {
