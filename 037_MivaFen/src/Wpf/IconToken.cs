@@ -46,10 +46,9 @@ namespace MivaFen.Wpf
             bool flag = false;
             bool RebuildTools = false;
             this.reasonHeader = 0;
-            DriveScope descriptor = handlerHeader.SearchDialog[0];
             for (int i = 0, j = handlerHeader.SearchDialog.Length; i < j; i++)
             {
-                descriptor = handlerHeader.SearchDialog[i];
+                DriveScope descriptor = handlerHeader.SearchDialog[i];
                 if (XmlFileHelper.ReplaceFile(this.uriMap.DisconnectNetwork.timerID) == descriptor.AllocateTeltanex)
                 {
                     // flag3 is true when the descriptor's flag disagrees with whether the writing
