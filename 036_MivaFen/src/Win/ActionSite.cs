@@ -341,7 +341,6 @@ namespace MivaFen.Win
 						if (bitDepth == 16)
 						{
 							var high = row[j * (channels + 1) * 16 / 8 + channels * 16 / 8];
-							var low = row[j * (channels + 1) * 16 / 8 + channels * 16 / 8 + 1];
 							alphaValue = high;
 						}
 						alpha.WriteByte(alphaValue);
