@@ -293,7 +293,6 @@ namespace MivaFen.Win
 								break;
 							case 16:
 								byte alphaHigh = sourceRow[index * (components + 1) * 16 / 8 + components * 16 / 8];
-								byte alphaLow = sourceRow[index * (components + 1) * 16 / 8 + components * 16 / 8 + 1];
 								alpha = alphaHigh;
 								break;
 						}
