@@ -209,7 +209,6 @@ namespace MivaFen.Win
                         if (this.bitDepth == 16)
                         {
                             byte high = sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8];
-                            byte low = sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8 + 1];
                             alpha = high;
                         }
                         alphaOutput.WriteByte(alpha);
