@@ -336,7 +336,6 @@ namespace MivaFen.Win
                         else if (bitsPerComponent == 16)
                         {
                             byte b1 = inputRowBuffer[(((i * (colorsPerSample + 1) * 16) / 8) + ((colorsPerSample * 16) / 8))];
-                            byte b2 = inputRowBuffer[(((i * (colorsPerSample + 1) * 16) / 8) + ((colorsPerSample * 16) / 8)) + 1];
                             alphaPixel = b1;
                         }
                         alphaData.WriteByte(alphaPixel);
