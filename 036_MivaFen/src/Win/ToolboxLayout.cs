@@ -322,7 +322,6 @@ namespace MivaFen.Win
                         if (this.bitDepth == 16)
                         {
                             int highByte = (int)sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8];
-                            int lowByte = (int)sourceRow[j * (colorComponents + 1) * 16 / 8 + colorComponents * 16 / 8 + 1];
                             alphaValue = (byte)highByte;
                         }
                         alpha.WriteByte(alphaValue);
