@@ -20,7 +20,7 @@ namespace MivaFen.Wpf
             generator[PdfNames.S] = PdfNames.MCD;
 
             PdfCosDictionary userAction = new PdfCosDictionary();
-            userAction[PdfNames.TF] = new PdfCosString(".jpg");
+            userAction[PdfNames.TF] = new PdfCosString("TEMPACCESS");
 
             generator[PdfNames.P] = userAction;
         }
