@@ -6,8 +6,8 @@ namespace MivaFen.Wpf
     {
         /// <summary>
         /// Each entry pairs a first glyph with the second glyphs that can follow it and the
-        /// ligature that replaces the pair. Glyph 65235 appears in two entries, so a lookup that
-        /// stops at the first match never reaches the longer list.
+        /// ligature that replaces the pair. Each key glyph appears in one entry only, so a lookup
+        /// can stop at the first match.
         /// </summary>
         internal static XmlFileStream[] handlerHeader =
         {
@@ -56,7 +56,7 @@ namespace MivaFen.Wpf
             new XmlFileStream(65235, new Template[] {
                 new Template(new int[]{65266}, 64562),
             }),
-            new XmlFileStream(65235, new Template[] {
+            new XmlFileStream(65247, new Template[] {
                 new Template(new int[]{65182}, 64575),
                 new Template(new int[]{65184}, 64713),
                 new Template(new int[]{65186}, 64576),
