@@ -32,11 +32,11 @@ namespace MivaFen.Wpf
                     textGlyph.CloneXmlFile = valuesEnabled[i];
                     textGlyph.Text = ((char)valuesEnabled[i]).ToString();
                 }
-                else if (valuesEnabled[i] >= 129 && valuesEnabled[i] <= 132 || valuesEnabled[i] >= 135 && valuesEnabled[i] <= 159 || valuesEnabled[i] >= 224 && valuesEnabled[i] <= 234)
+                else if (i + 1 < valuesEnabled.Length && (valuesEnabled[i] >= 129 && valuesEnabled[i] <= 132 || valuesEnabled[i] >= 135 && valuesEnabled[i] <= 159 || valuesEnabled[i] >= 224 && valuesEnabled[i] <= 234))
                 {
                     textGlyph = new PdfTextGlyph();
                     // The code is lead*256 + trail, e.g. bytes 129 and 64 give 33088; a lead byte
-                    // as the last element makes the trail read run past the array.
+                    // as the last element has no trail and is skipped.
                     textGlyph.CloneXmlFile = valuesEnabled[i] * 256 + valuesEnabled[i + 1];
                     textGlyph.BatchBuildForm = 2;
                     // Throws if the pair code has no entry in the map; there is no fallback
@@ -75,7 +75,7 @@ namespace MivaFen.Wpf
                 {
                     result.Append((char)valuesEnabled[i]);
                 }
-                else if (valuesEnabled[i] >= 129 && valuesEnabled[i] <= 132 || valuesEnabled[i] >= 135 && valuesEnabled[i] <= 159 || valuesEnabled[i] >= 224 && valuesEnabled[i] <= 234)
+                else if (i + 1 < valuesEnabled.Length && (valuesEnabled[i] >= 129 && valuesEnabled[i] <= 132 || valuesEnabled[i] >= 135 && valuesEnabled[i] <= 159 || valuesEnabled[i] >= 224 && valuesEnabled[i] <= 234))
                 {
                     result.Append((char)parentAddress[valuesEnabled[i] * 256 + valuesEnabled[i + 1]]);
                     i++;
