@@ -374,9 +374,13 @@ namespace MivaFen.Wpf
 			if (isLigature)
 			{
 				glyphClass = 4;
-				// Only 3 bits of the id are kept, so ids repeat after 8 ligatures. Code that
-				// compares them must allow for reuse.
+				// Only 3 bits of the id are kept and zero means no ligature, so zero is skipped and
+				// ids repeat after 7 ligatures. Code that compares them must allow for reuse.
 				ligatureId = buffer.SortWindow() & 7;
+				if (ligatureId == 0)
+				{
+					ligatureId = buffer.SortWindow() & 7;
+				}
 			}
 			else
 			{
@@ -1177,7 +1181,7 @@ namespace MivaFen.Wpf
 			{
 				bool matched = false;
 				int coverageIndex = this.coverage.UncheckBuilder(glyphs[i]);
-				if (coverageIndex != -1 && coverageIndex < this.ruleSets.Length)
+				if (coverageIndex != -1 && coverageIndex < this.ruleSets.Length && this.ruleSets[coverageIndex] != null)
 				{
 					foreach (SolutionTable rule in this.ruleSets[coverageIndex])
 					{
