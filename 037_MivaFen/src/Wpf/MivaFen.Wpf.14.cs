@@ -54,10 +54,12 @@ namespace MivaFen.Wpf
             
             while (nextValues != null)
             {
-                // At most 64 entries are sorted; a longer chain returns early and leaves
-                // this.nextValues as it was, unsorted.
+                // At most 64 entries are sorted; the rest of a longer chain is appended after
+                // them, unsorted.
                 if (numberOfSystem > 63)
                 {
+                    this.nextValues = messages;
+                    ResolveXmlFile(nextValues);
                     return;
                 }
 
