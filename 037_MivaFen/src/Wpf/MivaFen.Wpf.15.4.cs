@@ -805,7 +805,7 @@ namespace MivaFen.Wpf
 						case -1:
 							return false;
 						case 1:
-							block[num6] += 1 << variableInstance.variableInstance;
+							block[num6] += block[num6] > 0 ? 1 << variableInstance.variableInstance : -(1 << variableInstance.variableInstance);
 							break;
 						}
 					}
@@ -838,7 +838,7 @@ namespace MivaFen.Wpf
 							case -1:
 								return false;
 							case 1:
-								block[num6] += 1 << variableInstance.variableInstance;
+								block[num6] += block[num6] > 0 ? 1 << variableInstance.variableInstance : -(1 << variableInstance.variableInstance);
 								break;
 							}
 						}
@@ -871,7 +871,7 @@ namespace MivaFen.Wpf
 								case -1:
 									return false;
 								case 1:
-									block[num11] += 1 << variableInstance.variableInstance;
+									block[num11] += block[num11] > 0 ? 1 << variableInstance.variableInstance : -(1 << variableInstance.variableInstance);
 									break;
 								}
 							}
@@ -900,7 +900,7 @@ namespace MivaFen.Wpf
 							}
 							if (num5 == 1)
 							{
-								block[num6] += 1 << variableInstance.variableInstance;
+								block[num6] += block[num6] > 0 ? 1 << variableInstance.variableInstance : -(1 << variableInstance.variableInstance);
 							}
 							num6 = nodeHeader[num++ % nodeHeader.Length];
 						}
