@@ -528,7 +528,7 @@ namespace MivaFen.Wpf
     {
       // matchPositions needs count + 1 slots, with slot 0 for the start position, so rules longer
       // than 64 are refused.
-      if (count > DriveTree.logPosition)
+      if (count >= DriveTree.logPosition)
         return false;
       BuilderStream buffer = context.CleanBuilder;
       ToolboxTree iterator = context.UncheckEditor;
