@@ -39,7 +39,7 @@ namespace MivaFen.Wpf {
             if (previousVersion.dataPosition == false) {
                 textState = SelectionInfo.UncheckActivity(clientBase, syncObjectHeader); reasonSet = new ReferenceLayout(); versionInitialized = new ReferenceLayout(); syncObjectToken = new ReferenceLayout(); parentFont = new ReferenceLayout();
                 if (previousVersion.activeNode == true) {
-                    int versionID = (int)(previousVersion.firstUserData.dataPosition + previousVersion.syncObjectHeader);
+                    int versionID = (int)(previousVersion.previousVersion + previousVersion.syncObjectHeader);
                     activeObject = 0; for (; (1 << activeObject) < versionID; activeObject++) { }
                     source = SymbolTree.AttachAssembly(activeObject);
                     reasonID = new ReferenceLayout(); firstName = new ReferenceLayout();
@@ -108,8 +108,8 @@ namespace MivaFen.Wpf {
                                 segments.activeNode[serverToken] = packageVersion; sessionToken[0].activeNode[previousVersion.previousVersion + serverToken] = segments.activeNode[serverToken];
                             } else {
                                 clientModel = new NodeEditor(); sourceObject = 0;
-                                imageState = 0; sessionType = 0; sourceState = previousVersion.firstUserData.dataPosition;
-                                if (previousVersion.dataPosition) { sourceObject = (uint)MethodContext.CloneLine(syncData, activeObject); imageState = MethodContext.ExitDrive(syncData, optionsEnabled, ref messagePosition); sessionType = MethodContext.ExitDrive(syncData, optionsEnabled, ref messagePosition); } else {
+                                imageState = 0; sessionType = 0; sourceState = (int)previousVersion.previousVersion;
+                                if (previousVersion.dataPosition) { activeObject = 0; for (; (1 << activeObject) < (previousVersion.previousVersion + previousVersion.syncObjectHeader); activeObject++) { } sourceObject = (uint)MethodContext.CloneLine(syncData, activeObject); imageState = MethodContext.ExitDrive(syncData, optionsEnabled, ref messagePosition); sessionType = MethodContext.ExitDrive(syncData, optionsEnabled, ref messagePosition); } else {
                                     sessionObject = (int)sourceObject; messagePosition = SymbolTree.CloseTeltanex(source, textState, ref sessionObject); sourceObject = (uint)sessionObject; messagePosition = QueueInvoker.AttachAssembly(reasonID, textState, ref imageState); messagePosition = QueueInvoker.AttachAssembly(firstName, textState, ref sessionType);
                                 }
                                 if (sourceObject >= sourceState + serverToken) { return null; }
@@ -150,6 +150,7 @@ namespace MivaFen.Wpf {
             int activeToken = 0; int targetIndex = 0; bool viewportFrame = false; int objectVersion = 0;
             int viewportProps = previousVersion.firstUserData == null ? 0 : previousVersion.firstUserData.dataPosition;
             while (targetIndex < previousVersion.parentLock) {
+                if (activeToken >= viewportProps + previousVersion.syncObjectHeader) { return null; }
                 if (previousVersion.dataPosition == true) { objectVersion = viewportFrame == true ? (int)previousVersion.parentLock : 0; } else { messagePosition = QueueInvoker.AttachAssembly(syncObjectToken, textState, ref objectVersion); }
                 if (objectVersion < 0 || objectVersion > viewportProps + previousVersion.syncObjectHeader - activeToken) { return null; }
                 if (viewportFrame == true && objectVersion > previousVersion.parentLock - targetIndex) { toolboxState = null; break; }
@@ -223,14 +224,14 @@ namespace MivaFen.Wpf {
             System.Collections.Generic.List<MivaFen.Content.PdfTextGlyph> textGlyphCollection = new System.Collections.Generic.List<MivaFen.Content.PdfTextGlyph>();
             for (int i = 0; i < dataPosition.Length; i++) {
                 MivaFen.Content.PdfTextGlyph glyph = new MivaFen.Content.PdfTextGlyph();
-                if (dataPosition[i] < 128) { glyph.UnregisterBuilder = dataPosition[i]; glyph.Text = new string(LoadMemory(dataPosition[i])); } else { glyph.UnregisterBuilder = dataPosition[i] * 256 + dataPosition[i + 1]; glyph.AllocateAction = 2; glyph.Text = new string(LoadMemory(glyph.UnregisterBuilder)); i++; }
+                if (dataPosition[i] < 128) { glyph.UnregisterBuilder = dataPosition[i]; glyph.Text = new string(LoadMemory(dataPosition[i])); } else { if (i + 1 >= dataPosition.Length) { break; } glyph.UnregisterBuilder = dataPosition[i] * 256 + dataPosition[i + 1]; glyph.AllocateAction = 2; glyph.Text = new string(LoadMemory(glyph.UnregisterBuilder)); i++; }
                 textGlyphCollection.Add(glyph);
             }
             return textGlyphCollection;
         }
         internal virtual string DisposeTextFile(byte[] dataPosition) {
             System.Text.StringBuilder text = new System.Text.StringBuilder();
-            for (int i = 0; i < dataPosition.Length; i++) { if (dataPosition[i] < 128) { text = text.Append(LoadMemory(dataPosition[i])); } else { text = text.Append(LoadMemory(dataPosition[i] * 256 + dataPosition[i + 1])); i++; } }
+            for (int i = 0; i < dataPosition.Length; i++) { if (dataPosition[i] < 128) { text = text.Append(LoadMemory(dataPosition[i])); } else { if (i + 1 >= dataPosition.Length) { break; } text = text.Append(LoadMemory(dataPosition[i] * 256 + dataPosition[i + 1])); i++; } }
             return text.ToString();
         }
     }
