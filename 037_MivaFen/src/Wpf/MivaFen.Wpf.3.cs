@@ -486,8 +486,8 @@ namespace MivaFen.Wpf
     internal class EmulatorStream
     {
         /// <summary>
-        /// Two-glyph ligatures, one following glyph per entry. Two resolvers start with 0xFED3 and
-        /// hold different entries, so which one is found depends on how a lookup scans this array.
+        /// Two-glyph ligatures, one following glyph per entry. Each resolver starts with a
+        /// different first glyph.
         /// </summary>
         internal static PageResolver[] logPosition = {
                                 new PageResolver(0xfe91, new ActivityInvoker[]{new ActivityInvoker(new int[]{0xfee2}, 0xfc08),
@@ -535,7 +535,7 @@ namespace MivaFen.Wpf
                                 new PageResolver(0xfed3, new ActivityInvoker[]{new ActivityInvoker(new int[]{0xfef2}, 0xfc32),
                                     }
                                     ),
-			                    new PageResolver(0xfed3, new ActivityInvoker[]{new ActivityInvoker(new int[]{ 0xfe9e }, 0xfc3f),
+			                    new PageResolver(0xfedf, new ActivityInvoker[]{new ActivityInvoker(new int[]{ 0xfe9e }, 0xfc3f),
                                                                 new ActivityInvoker(new int[]{ 0xfea0 }, 0xfcc9),
                                                                 new ActivityInvoker(new int[]{ 0xfea2 }, 0xfc40),
                                                                 new ActivityInvoker(new int[]{ 0xfea4 }, 0xfcca),
