@@ -183,7 +183,7 @@ internal class SolutionOptions
           int index = buffer.Length;
           while (value != 0)
           {
-            byte currentDigit = (byte)(value % 10);
+            byte currentDigit = (byte)Math.Abs(value % 10);
             value /= 10;
             index--;
             buffer[index] = (byte)(currentDigit + 48);
