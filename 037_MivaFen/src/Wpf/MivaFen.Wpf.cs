@@ -1990,7 +1990,7 @@ namespace MivaFen.Wpf
 			{
 				PdfCosDictionary pdfCosDictionary = variableInstance[variableInstance.Count - 1];
 				long num = (long)pdfCosDictionary.OrderView(MemoryInfo.BatchBuildMethod(450053), -1.0);
-				bool flag2 = num > 0L && !CloseFunction(handlerHeader, num, uriMap);
+				bool flag2 = num > 0L && (num == timerID || !CloseFunction(handlerHeader, num, uriMap));
 				if (flag2)
 				{
 					result = false;
