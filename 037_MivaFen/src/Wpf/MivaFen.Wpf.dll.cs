@@ -78,7 +78,7 @@ namespace MivaFen.Wpf
 				{
 					PaneOptions currentRange = _replaceFile[currentIndex];
 					PaneOptions nextRange = _replaceFile[nextIndex];
-					if (secondRange.CheckBuilder == MemoryOptions.reasonHeader)
+					if (nextRange.CheckBuilder == MemoryOptions.reasonHeader)
 					{
 						_replaceFile[++currentIndex] = nextRange;
 					}
@@ -109,7 +109,7 @@ namespace MivaFen.Wpf
 						}
 						else if ((currentRange.CheckBuilder == MemoryOptions.handlerHeader) && (nextRange.CheckBuilder == MemoryOptions.handlerHeader))
 						{
-							if (!(GenerateMenuItem(currentRange.CloseConnection) | GenerateMenuItem(nextRange.CloseConnection)))
+							if (GenerateMenuItem(currentRange.CloseConnection) && GenerateMenuItem(nextRange.CloseConnection))
 							{
 								currentRange.CheckBuilder = MemoryOptions.uriMap;
 								currentRange.ConnectPath = (ushort)(nextRange.SelectActivator - currentRange.LoadDisk);
@@ -122,7 +122,7 @@ namespace MivaFen.Wpf
 						}
 						else if ((currentRange.CheckBuilder == MemoryOptions.uriMap) && (nextRange.CheckBuilder == MemoryOptions.handlerHeader) && ((nextRange.SelectActivator - currentRange.LoadDisk) <= 16383))
 						{
-							if (!GenerateMenuItem(nextRange.CloseConnection))
+							if (GenerateMenuItem(nextRange.CloseConnection))
 							{
 								currentRange.ConnectPath = (ushort)(nextRange.SelectActivator - currentRange.LoadDisk);
 							}
