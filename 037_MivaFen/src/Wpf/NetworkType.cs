@@ -32,15 +32,15 @@ namespace MivaFen.Wpf
                 buffer.ToggleSelection[i].SelectStore(buffer);
                 var phase = buffer.ToggleSelection[i].UncheckDirectory();
 
-                // When the entry's phase matches and any of the listed ConnectPath checks is
-                // non-zero, the entry is left untouched and no later test in this loop applies to
+                // When the entry's phase flag shares a bit with any of the listed ConnectPath
+                // flags, the entry is left untouched and no later test in this loop applies to
                 // it.
-                if (XmlFileHelper.LoadDisk(phase) != 0 && (
-                                                                                   XmlFileHelper.ConnectPath(5) != 0
-                                                                                || XmlFileHelper.ConnectPath(9) != 0
-                                                                                || XmlFileHelper.ConnectPath(8) != 0
-                                                                                || XmlFileHelper.ConnectPath(7) != 0
-                                                                                || XmlFileHelper.ConnectPath(29) != 0))
+                if ((XmlFileHelper.LoadDisk(phase) & (
+                                                                                   XmlFileHelper.ConnectPath(5)
+                                                                                 | XmlFileHelper.ConnectPath(9)
+                                                                                 | XmlFileHelper.ConnectPath(8)
+                                                                                 | XmlFileHelper.ConnectPath(7)
+                                                                                 | XmlFileHelper.ConnectPath(29))) != 0)
                     continue;
 
                 // Phase 24 entries whose value lies in 0x1F3FB..0x1F3FF are marked and skip the
