@@ -115,6 +115,9 @@ namespace MivaFen.Wpf;
         /// Cuts the chain after the last data block, dropping the suffix from later output.
         /// </summary>
         internal void SortMethod() {
+            if (this.lastDataBlock.next != null) {
+                this.childVersion -= this.suffixBlock.length;
+            }
             this.lastDataBlock.next = null;
         }
 
@@ -248,9 +251,10 @@ namespace MivaFen.Wpf;
                     remaining -= chunk;
                 }
                 // Writing that exactly fills the last data block would leave the cursor on the
-                // suffix; it is stepped back so the suffix is never overwritten.
-                if (this.writeBlock == this.suffixBlock) {
-                    this.writeBlock = this.writeBlock.previous;
+                // suffix, or past the end once the suffix is cut; it is put back on the last data
+                // block so the suffix is never overwritten.
+                if (this.writeBlock == this.suffixBlock || this.writeBlock == null) {
+                    this.writeBlock = this.lastDataBlock;
                 }
             }
             this.previousCaption += count;
