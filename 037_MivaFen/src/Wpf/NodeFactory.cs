@@ -142,7 +142,7 @@ namespace MivaFen.Wpf
 
 							// The mask shares the image's display size and corners, so its
 							// resolution comes from its own pixel size over the same area.
-							image.ImageCorners = points;
+							image.Mask.ImageCorners = points;
 
 							if (image.Mask.DisplayWidth != 0)
 							{
