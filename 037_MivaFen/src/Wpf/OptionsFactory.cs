@@ -173,8 +173,7 @@ namespace MivaFen.Wpf
                                     delta = Math.Max(delta, next - count);
                                     next -= delta;
                                 }
-                                for (int n = count - next - 1; n >= 0; n--)
-                                    positions[next + delta + n] = positions[next + n];
+                                Array.Copy(positions, next, positions, next + delta, count - next);
                                 next += delta;
                                 count += delta;
                                 for (int r = index + 1; r < next; r++)
