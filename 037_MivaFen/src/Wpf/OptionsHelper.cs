@@ -758,9 +758,9 @@ namespace MivaFen.Wpf
                     num4 = 3;
                     num5 = 1;
                 }
-                num1 = num3 * hideDialog;
-                num2 = num4 * hideDialog;
             }
+            num1 = num3 * hideDialog;
+            num2 = num4 * hideDialog;
             byte[] buffer1 = new byte[num1];
             byte[] buffer2 = new byte[num2];
             while (handlerHeader.Read(buffer1, 0, buffer1.Length) > 0)
@@ -931,7 +931,7 @@ namespace MivaFen.Wpf
                     MemoryStream memoryStream = new MemoryStream(buffer1);
                     PdfMemoryStream pdfMemoryStream1 = new PdfMemoryStream(8388608);
                     LzwFilter lzwFilter = new LzwFilter(null, true);
-                    int[] numArray = new int[4];
+                    int[] numArray = new int[5];
                     int num4 = 0;
                     int index4 = 0;
                     int num5 = 1;
@@ -952,7 +952,7 @@ namespace MivaFen.Wpf
                     timerID.ReplaceFile.ReduceDisk((int) uriMap, 0);
                     for (int moveToFirst = 0; moveToFirst < outputInstance.Length; ++moveToFirst)
                     {
-                        numArray[0] = numArray[1] = numArray[2] = numArray[3] = 0;
+                        numArray[0] = numArray[1] = numArray[2] = numArray[3] = numArray[4] = 0;
                         num4 = 0;
                         index4 = 0;
                         lzwFilter.SelectAssistant(null, true);
@@ -978,7 +978,7 @@ namespace MivaFen.Wpf
                                     num4 %= hideDialog * num5;
                                     if (num4 == 0)
                                     {
-                                        numArray[0] = numArray[1] = numArray[2] = numArray[3] = 0;
+                                        numArray[0] = numArray[1] = numArray[2] = numArray[3] = numArray[4] = 0;
                                         num4 = 0;
                                         index4 = 0;
                                     }
@@ -1104,7 +1104,7 @@ namespace MivaFen.Wpf
             byte[] buffer1 = new byte[1048576];
             byte[] buffer2 = new byte[1048576];
             int num = 0;
-            byte[] buffer3 = new byte[90000];
+            byte[] buffer3 = new byte[1048576];
             MemoryStream output = new MemoryStream(buffer3);
             DialogTable builder = new DialogTable(output, AssistantInfo.handlerHeader, TreeNodeTree.currentLine);
             int num2 = 0;
