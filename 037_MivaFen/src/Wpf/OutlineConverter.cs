@@ -188,7 +188,7 @@ namespace MivaFen.Wpf
 			{
 				if (generatorDisposed.ContainsKey(DirectoryManager.wrapperInitialized))
 				{
-					XmlFileAttribute stripOffsetsMetaData = generatorDisposed[DirectoryManager.pathHandle];
+					XmlFileAttribute stripOffsetsMetaData = generatorDisposed[DirectoryManager.containerID];
 
 					if (!FitsInStream(lockMap.PublishComponent, 0, stripOffsetsMetaData.SelectControl))
 					{
@@ -219,7 +219,7 @@ namespace MivaFen.Wpf
 						}
 					}
 
-					XmlFileAttribute stripByteCountsMetaData = generatorDisposed[DirectoryManager.handlerPosition];
+					XmlFileAttribute stripByteCountsMetaData = generatorDisposed[DirectoryManager.wrapperInitialized];
 
 					if (!FitsInStream(lockMap.PublishComponent, 0, stripByteCountsMetaData.SelectControl))
 					{
@@ -597,7 +597,8 @@ namespace MivaFen.Wpf
 			{
 				stream[PdfNames.BitsPerComponent] = new PdfCosNumber(keywordsList[0]);
 			}
-			else if (logPosition == TiffCompression.Group3Fax || logPosition == TiffCompression.Group4Fax)
+			else if (logPosition == TiffCompression.Group3Fax || logPosition == TiffCompression.Group4Fax ||
+				logPosition == TiffCompression.CCITT1D)
 			{
 				stream[PdfNames.BitsPerComponent] = new PdfCosNumber(1);
 			}
@@ -925,10 +926,10 @@ namespace MivaFen.Wpf
 					gainOutputChannels = 3;
 					outputTrnsChannel = 1;
 				}
-
-				inputStride = gainInputChannels*width;
-				outputStride = gainOutputChannels*width;
 			}
+
+			inputStride = gainInputChannels*width;
+			outputStride = gainOutputChannels*width;
 
 			byte[] buffer = new byte[inputStride];
 			byte[] bufferOut = new byte[outputStride];
@@ -1366,7 +1367,7 @@ namespace MivaFen.Wpf
 			byte[] bufferOut = new byte[1048576];
 			int count = 0;
 
-			byte[] bufferAlpha = new byte[90000];
+			byte[] bufferAlpha = new byte[1048576];
 			MemoryStream msAlpha = new MemoryStream(bufferAlpha);
 			StreamFactory alphaConverter = new StreamFactory(msAlpha, StoreEventArgs.logPosition, SymbolSite.filterMap);
 			int read = 0;
