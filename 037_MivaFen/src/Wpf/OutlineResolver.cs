@@ -221,7 +221,8 @@ namespace MivaFen.Wpf
 					case ConditionScope.activeFont:
 						if ((state.rootFilter) == (state.activeFont))
 							return (0);
-						break;
+						state.rootFilter = state.activeFont;
+						return (0);
 				}
 			}
 		}
