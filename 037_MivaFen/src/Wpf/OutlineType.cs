@@ -142,8 +142,7 @@ namespace MivaFen.Wpf
 								}
 								else if ((uint)(located + length) > 0x40)
 									break;
-								for (int data = length - node - 0x01; data >= 0; data--)
-									start[node + located + data] = start[node + data];
+								Array.Copy(start, node, start, node + located, length - node);
 								node += located;
 								length += located;
 								for (int region = index + 0x01; region < node; region++)
