@@ -440,10 +440,7 @@ namespace MivaFen.Wpf
 								{
 									break;
 								}
-								for (int j = count - next - 1; j >= 0; j--)
-								{
-									matchPositions[next + lengthChange + j] = matchPositions[next + j];
-								}
+								Array.Copy(matchPositions, next, matchPositions, next + lengthChange, count - next);
 								next += lengthChange;
 								count += lengthChange;
 								// Glyphs added by the nested lookup get consecutive positions
@@ -714,6 +711,10 @@ namespace MivaFen.Wpf
 			int glyphClass = isLigature ? 4 : 0;
 			// Ligature ids are kept to 3 bits, so ids repeat after 7 ligatures.
 			int ligatureId = isLigature ? (buffer.FindLine() & 7) : 0;
+			if (isLigature && ligatureId == 0)
+			{
+				ligatureId = buffer.FindLine() & 7;
+			}
 			int lastLigatureId = current.DisableXmlFile();
 			int lastComponentCount = current.DisableCondition();
 			int componentsSoFar = lastComponentCount;
