@@ -102,10 +102,10 @@ namespace MivaFen.Wpf
 			{
 				PdfFormattedTextBlock thisBlock = this.valuesEnabled[blockIndex] as PdfFormattedTextBlock;
 
-				if (thisBlock != null)
+				if (thisBlock != null && thisBlock.ShowDomain.Count > 0)
 				{
-					// Build reads ShowDomain[0] without checking the count, so every text block in
-					// the list needs at least one ShowDomain entry.
+					// Text blocks with no ShowDomain entries are handled like other blocks below,
+					// so ShowDomain[0] is only read when the count is checked.
 					if (thisBlock.ShowDomain[0].ProcessPane == PdfTextDirection.RightToLeft)
 					{
 						formattedContent.Add(thisBlock);
