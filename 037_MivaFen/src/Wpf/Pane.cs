@@ -126,7 +126,7 @@ namespace MivaFen.Wpf
       PackageEditor second = this.rootFilter[index2];
       while (index2 < this.rootFilter.Count)
       {
-        if (second.ChangeDialog == TextFileQueue.childNode)
+        if (this.rootFilter[index2].ChangeDialog == TextFileQueue.childNode)
           this.rootFilter[++index1] = this.rootFilter[index2];
         else if ((int) this.rootFilter[index1].NavigateDialog + 1 == (int) this.rootFilter[index2].NavigateServer)
         {
@@ -149,7 +149,7 @@ namespace MivaFen.Wpf
           }
           else if (this.rootFilter[index1].ChangeDialog == TextFileQueue.firstFont && this.rootFilter[index2].ChangeDialog == TextFileQueue.firstFont)
           {
-            if (!(this.RemoveTreeNode(this.rootFilter[index1].TestGroup) | this.RemoveTreeNode(this.rootFilter[index2].TestGroup)))
+            if (this.RemoveTreeNode(this.rootFilter[index1].TestGroup) && this.RemoveTreeNode(this.rootFilter[index2].TestGroup))
             {
               this.rootFilter[index1].ChangeDialog = TextFileQueue.fontInstance;
               this.rootFilter[index1].CheckProcess = (ushort) ((int) this.rootFilter[index2].NavigateDialog - (int) this.rootFilter[index1].NavigateServer);
@@ -160,7 +160,7 @@ namespace MivaFen.Wpf
           }
           else if (this.rootFilter[index1].ChangeDialog == TextFileQueue.fontInstance && this.rootFilter[index2].ChangeDialog == TextFileQueue.firstFont && (int) this.rootFilter[index2].NavigateDialog - (int) this.rootFilter[index1].NavigateServer <= 16383)
           {
-            if (!this.RemoveTreeNode(this.rootFilter[index2].TestGroup))
+            if (this.RemoveTreeNode(this.rootFilter[index2].TestGroup))
               this.rootFilter[index1].CheckProcess = (ushort) ((int) this.rootFilter[index2].NavigateDialog - (int) this.rootFilter[index1].NavigateServer);
             else
               this.rootFilter[++index1] = this.rootFilter[index2];
