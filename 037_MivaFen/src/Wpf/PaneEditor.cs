@@ -114,7 +114,7 @@ namespace MivaFen.Wpf
 			{
 				Range currentRange = m_Ranges[k];
 
-				if (secondRange.CodingType == CodingType.Undefined)
+				if (currentRange.CodingType == CodingType.Undefined)
 				{
 					// A range with Undefined coding is never merged with a neighbour; it is copied
 					// forward as it is.
