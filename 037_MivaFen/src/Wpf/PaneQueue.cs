@@ -96,7 +96,7 @@ namespace MivaFen.Wpf
 
 						// The registry is cleared once its first entry is taken. Otherwise the
 						// next painting operator could receive this path's object.
-						if (slideSwitchParser != null)
+						if (slideSwitchParser != null && slideSwitchParser.FreeRegistry.Count > 0)
 						{
 							pathVisualObject = slideSwitchParser.FreeRegistry[0] as PdfPathVisualObject;
 
@@ -111,7 +111,7 @@ namespace MivaFen.Wpf
 					{
 						PdfPathVisualObject pathVisualObject = null;
 
-						if (slideSwitchParser != null)
+						if (slideSwitchParser != null && slideSwitchParser.FreeRegistry.Count > 0)
 						{
 							// Clipping takes its path object from the registry the same way
 							// painting does, and clears it for the same reason.
