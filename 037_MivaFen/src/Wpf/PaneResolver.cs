@@ -43,6 +43,8 @@ namespace MivaFen.Wpf
 			{
 				if (cnt++ > 63)
 				{
+					this.syncMessage = current;
+					this.RebuildConfig(cur);
 					return;
 				}
 				temp = cur.DeleteBookmark;
