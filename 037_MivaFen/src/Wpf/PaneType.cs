@@ -875,7 +875,7 @@ namespace MivaFen.Wpf
                     spawncount++;
                     newname = "xf" + spawncount.ToString();
                 }
-                NodeService.ShowStub(content, newname + " Do\r\n");
+                NodeService.ShowStub(content, newname + " Do\r\nQ\r\n");
                 xobjects[newname] = appearance;
 
             }
@@ -887,7 +887,7 @@ namespace MivaFen.Wpf
 
 
         /// <summary>
-        /// Same as ShowIcon, but it closes the q with Q. When inlineContent is set and the
+        /// Same as ShowIcon, except that when inlineContent is set and the
         /// appearance has the custom key, the appearance operators are copied straight into content
         /// instead of being referenced as an XObject.
         /// </summary>
