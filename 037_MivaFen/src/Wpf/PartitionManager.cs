@@ -157,7 +157,7 @@ namespace MivaFen.Wpf
 		internal StubAttribute RebuildMenuItem(int AddTooltip, int ActiveParameter)
 		{
 			StubAttribute tmpCodeIndex = null;
-			if (AddTooltip < this._FollowPosition.Length)
+			if (this._FollowPosition != null && AddTooltip < this._FollowPosition.Length)
 			{
 				if (this._FollowPosition[AddTooltip] != null)
 				{
