@@ -162,7 +162,7 @@ namespace MivaFen.Wpf
 				// A flag, not a depth counter: text objects do not nest, so the end-text operator
 				// sets it back to zero.
 				mTextEnterCount = 1;
-				gs.Tm = new PdfMatrix(gs.CTM);
+				gs.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
