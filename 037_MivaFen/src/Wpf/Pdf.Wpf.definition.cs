@@ -66,7 +66,7 @@ namespace MivaFen.Wpf
             {
                 bool applied = false;
                 int coverageIndex = pathCache.OpenConnection(userDataAvailable[position]);
-                if (coverageIndex != -1 && coverageIndex < addressInitialized.Length)
+                if (coverageIndex != -1 && coverageIndex < addressInitialized.Length && addressInitialized[coverageIndex] != null)
                 {
                     foreach (MenuEditor rule in addressInitialized[coverageIndex])
                     {
@@ -110,6 +110,8 @@ namespace MivaFen.Wpf
                                 if (matched == rule.SearchBookmark.Length)
                                 {
                                     int[] records = rule.AddBookmark;
+                                    int[] sequence = new int[rule.AttachActivator.Length + 1];
+                                    for (int k = 0; k < sequence.Length; k++) sequence[k] = userDataAvailable[position + k];
                                     for (matched = 0; matched < records.Length; matched += 2)
                                     {
                                         int sequenceIndex = records[matched];
@@ -118,13 +120,17 @@ namespace MivaFen.Wpf
                                         {
                                             continue;
                                         }
-                                        int value = sequenceIndex == 0 ? userDataAvailable[position] : rule.AttachActivator[sequenceIndex - 1];
+                                        int value = sequence[sequenceIndex];
                                         DockingPaneStream nestedLookup = RemoveTextFile.BatchBuildResource.ChangeQueue[lookupIndex] as DockingPaneStream;
                                         if (nestedLookup != null)
                                         {
                                             value = nestedLookup.CloseOutline(value);
                                         }
-                                        result.Add((ushort)value);
+                                        sequence[sequenceIndex] = value;
+                                    }
+                                    foreach (int glyph in sequence)
+                                    {
+                                        result.Add((ushort)glyph);
                                     }
                                     applied = true;
                                     position += rule.AttachActivator.Length;
