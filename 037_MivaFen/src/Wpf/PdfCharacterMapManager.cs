@@ -131,7 +131,7 @@ namespace MivaFen.Wpf
         LineCollection mapEntry = m_MapEntries[mapEntryIndex];
         LineCollection currentEntry = m_MapEntries[nextMapEntryIndex];
 
-        if (nextMapEntry.PublishComponent == XmlFileCollection.firstWindow)
+        if (currentEntry.PublishComponent == XmlFileCollection.firstWindow)
         {
           m_MapEntries[++mapEntryIndex] = currentEntry;
         }
@@ -159,7 +159,7 @@ namespace MivaFen.Wpf
           }
           else if ((mapEntry.PublishComponent == default(XmlFileCollection)) && (currentEntry.PublishComponent == default(XmlFileCollection)))
           {
-            if (!(InitializeRange(mapEntry.BatchBuildPage) | InitializeRange(currentEntry.BatchBuildPage)))
+            if (InitializeRange(mapEntry.BatchBuildPage) && InitializeRange(currentEntry.BatchBuildPage))
             {
               mapEntry.PublishComponent = XmlFileCollection.pathHeader;
               mapEntry.ShowCondition = (ushort)(currentEntry.ProcessAssistant - mapEntry.ProcessSelection);
@@ -174,7 +174,7 @@ namespace MivaFen.Wpf
               (currentEntry.PublishComponent == default(XmlFileCollection)) &&
               ((currentEntry.ProcessAssistant - mapEntry.ProcessSelection) <= 0x3FFF))
           {
-            if (!InitializeRange(currentEntry.BatchBuildPage))
+            if (InitializeRange(currentEntry.BatchBuildPage))
             {
               mapEntry.ShowCondition = (ushort)(currentEntry.ProcessAssistant - mapEntry.ProcessSelection);
             }
