@@ -152,8 +152,8 @@ namespace MivaFen.Wpf
 
 		/// <summary>
 		/// Builds a new block order by walking the stored blocks from last to first, with the same
-		/// run rules as ReplaceFile. It reads ToggleSelection[0] of every text block, so each text
-		/// block here must have at least one direction run.
+		/// run rules as ReplaceFile. Text blocks with no direction runs are appended in order, like
+		/// blocks that are not text.
 		/// </summary>
 		internal override PdfFormattedBlockCollection SelectAssistant()
 		{
@@ -165,7 +165,7 @@ namespace MivaFen.Wpf
 			{
 				PdfFormattedTextBlock textBlock = handlerHeader[i] as PdfFormattedTextBlock;
 
-				if (textBlock != null)
+				if (textBlock != null && textBlock.ToggleSelection.Count > 0)
 				{
 					if (textBlock.ToggleSelection[0].OpenToolbar == PdfTextDirection.RightToLeft)
 					{
