@@ -201,9 +201,10 @@ namespace MivaFen.Wpf
                     }
                     else if (index > 0)
                     {
-                        // After RemoveAt the next block shifts into this index, but the loop still
-                        // increments, so the block that follows a removed one is not checked.
+                        // After RemoveAt the next block shifts into this index, so the index is
+                        // stepped back to check that block too.
                         urlList.RemoveAt(index);
+                        index--;
                     }
                 }
             }
@@ -224,13 +225,13 @@ namespace MivaFen.Wpf
             PdfFormattedTextBlock previous = null; ;
             int insertIndex = 0;
 
-            // Assumes every text block has at least one run, since ClearTeltanex[0] is read without
-            // a count check.
+            // Text blocks with no runs are passed through like non-text blocks, since
+            // ClearTeltanex[0] is read only when a run exists.
             for (int index = urlList.Count - 1; index >= 0; index--)
             {
                 PdfFormattedTextBlock textBlock = urlList[index] as PdfFormattedTextBlock;
 
-                if (textBlock != null)
+                if (textBlock != null && textBlock.ClearTeltanex.Count > 0)
                 {
                     if (textBlock.ClearTeltanex[0].CloseActivity == PdfTextDirection.RightToLeft)
                     {
