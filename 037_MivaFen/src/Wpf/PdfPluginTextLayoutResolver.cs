@@ -372,6 +372,7 @@ namespace MivaFen.Wpf
 				}
 
 				this.timerID.RemoveAt(0);
+				this.handlerHeader.RemoveAt(0);
 			}
 		}
 
@@ -385,6 +386,7 @@ namespace MivaFen.Wpf
 				}
 
 				this.timerID.RemoveAt(this.timerID.Count - 1);
+				this.handlerHeader.RemoveAt(this.handlerHeader.Count - 1);
 			}
 		}
 
