@@ -595,7 +595,7 @@ namespace MivaFen.Wpf
 
                 // The coverage index of the current glyph selects the candidate rules. The first
                 // rule that matches is applied, and the rest are skipped.
-                if (mapToken != -1 && mapToken < this.generatorList.Length)
+                if (mapToken != -1 && mapToken < this.generatorList.Length && this.generatorList[mapToken] != null)
                 {
                     // -> loop through substitution ...
                     foreach (PageList saveXml in this.generatorList[mapToken])
@@ -647,10 +647,12 @@ namespace MivaFen.Wpf
                                 {
                                     // -> create substitution roster ...
                                     int[] defineProperty = saveXml.PrintPane;
+                                    ushort[] sequenceGlyphs = new ushort[saveXml.CopyActivator.Length + 1];
+                                    System.Array.Copy(handlerHeader, i, sequenceGlyphs, 0, sequenceGlyphs.Length);
                                     j = 0;
                                     // Works through (sequence index, lookup index) pairs. Each
-                                    // pair emits exactly one glyph, which is the result of running
-                                    // that lookup on the glyph at that index.
+                                    // pair replaces the glyph at that index with the result of
+                                    // running that lookup on it. Glyphs without a pair are kept.
                                     while (j < defineProperty.Length)
                                     {
                                         int valValue = defineProperty[j];
@@ -665,13 +667,14 @@ namespace MivaFen.Wpf
                                         // Index 0 means the covered glyph. Index n means the
                                         // rule's nth further input glyph, which already equals the
                                         // matched text.
-                                        int reasonValue = valValue == 0 ? handlerHeader[i] : saveXml.CopyActivator[valValue - 1];
+                                        int reasonValue = sequenceGlyphs[valValue];
 
                                         // -> group lookup result ...
                                         reasonValue = (ushort)((object)ListTeltanex.FindView.ToggleGroup[renderValue] as ActionConverter).SortVector(reasonValue);
-                                        fillManager.Add((ushort)reasonValue);
+                                        sequenceGlyphs[valValue] = (ushort)reasonValue;
                                         j += 2;
                                     }
+                                    fillManager.AddRange(sequenceGlyphs);
                                     loadFlags = true;
                                     // Skips the consumed input glyphs. The loop's ++i then moves
                                     // past the covered glyph as well.
@@ -829,10 +832,10 @@ namespace MivaFen.Wpf
 
                 // Coverage only decides whether the glyph may start a match. The rule set is
                 // chosen by the glyph's input class, not by its coverage index.
-                if (mapToken != -1 && mapToken < this.containerInstance.Length)
+                if (mapToken != -1)
                 {
                     int reasonValue = this.nodeCache.BuildAction(handlerHeader[i]);
-                    if (reasonValue != -1 && reasonValue < this.containerInstance.Length)
+                    if (reasonValue != -1 && reasonValue < this.containerInstance.Length && this.containerInstance[reasonValue] != null)
                     {
                         // -> loop through substitution ...
                         foreach (ConfigScope configSchema in this.containerInstance[reasonValue])
@@ -888,6 +891,8 @@ namespace MivaFen.Wpf
                                     {
                                         // -> create substitution roster ...
                                         int[] defineProperty = configSchema.PrintPane;
+                                        ushort[] sequenceGlyphs = new ushort[configSchema.CopyActivator.Length + 1];
+                                        System.Array.Copy(handlerHeader, i, sequenceGlyphs, 0, sequenceGlyphs.Length);
                                         j = 0;
                                         while (j < defineProperty.Length)
                                         {
@@ -898,14 +903,14 @@ namespace MivaFen.Wpf
                                                 j += 2;
                                                 continue;
                                             }
-                                            // As in format 1, index 0 is the covered glyph. A
-                                            // nonzero index reads from the rule's class list
-                                            // rather than from the text.
-                                            int dataType = valValue == 0 ? handlerHeader[i] : configSchema.CopyActivator[valValue - 1];
+                                            // As in format 1, index 0 is the covered glyph and a
+                                            // nonzero index the matched glyph at that position.
+                                            int dataType = sequenceGlyphs[valValue];
                                             dataType = (ushort)((object)this.ListTeltanex.FindView.ToggleGroup[renderValue] as ActionConverter).SortVector(dataType);
-                                            fillManager.Add((ushort)dataType);
+                                            sequenceGlyphs[valValue] = (ushort)dataType;
                                             j += 2;
                                         }
+                                        fillManager.AddRange(sequenceGlyphs);
                                         loadFlags = true;
                                         i += configSchema.CopyActivator.Length;
                                         break;
