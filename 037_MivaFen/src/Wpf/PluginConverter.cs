@@ -95,11 +95,11 @@ namespace MivaFen.Wpf
             // Bytes left in this segment are its end offset minus the source's position, capped by
             // count.
             int len = (int)Math.Min(this.segmentOffsets[2 * currentSegment] + this.segmentOffsets[2 * currentSegment + 1] - originalStream.Position, count);
-            originalStream.Read(buffer, offset, len);
-            offset += len;
-            int total = len;
+            int read = originalStream.Read(buffer, offset, len);
+            offset += read;
+            int total = read;
 
-            if (len < count)
+            if (read == len && len < count)
             {
                 currentSegment++;
 
@@ -108,7 +108,7 @@ namespace MivaFen.Wpf
                     originalStream.Position = segmentOffsets[2 * currentSegment];
                     len = (int)Math.Min(this.segmentOffsets[2 * currentSegment] + this.segmentOffsets[2 * currentSegment + 1] - originalStream.Position, count - len);
                     int num = originalStream.Read(buffer, offset, len);
-                    total += len;
+                    total += num;
                 }
             }
 
