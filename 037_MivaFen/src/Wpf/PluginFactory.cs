@@ -53,10 +53,12 @@ namespace MivaFen.Wpf
             AspectStream next;
             for (; current != null; current = next)
             {
-                // Bails out after 64 nodes (int.MaxValue >> 25 is 63) and leaves the list unsorted
-                // and unchanged.
+                // Stops after 64 nodes (int.MaxValue >> 25 is 63): the sorted ones are kept and
+                // the rest appended unsorted.
                 if (count > int.MaxValue >> 25)
                 {
+                    head = sorted;
+                    SelectPage(current);
                     return;
                 }
                 count++;
