@@ -49,11 +49,12 @@ namespace MivaFen.Wpf
             get { return fontType; }
             set
             {
-                // Rebuilds the dictionary only on a real change; fontMetrics is not reloaded here.
+                // Rebuilds the dictionary and reloads fontMetrics only on a real change.
                 if (value != fontType)
                 {
                     fontType = value;
                     cosFont = CreateFontDictionary();
+                    LoadFontMetrics();
                 }
             }
         }
