@@ -88,7 +88,7 @@ namespace MivaFen.Wpf
             {
                 bool merge = false;
                 int ruleSetIndex = _COVERAGE_TABLE.TestTreeNode(glyphs[i]);
-                if (ruleSetIndex != -1 && ruleSetIndex < _RULE_SETS.Length)
+                if (ruleSetIndex != -1 && ruleSetIndex < _RULE_SETS.Length && _RULE_SETS[ruleSetIndex] != null)
                 {
                     foreach (Activator rule in _RULE_SETS[ruleSetIndex])
                     {
