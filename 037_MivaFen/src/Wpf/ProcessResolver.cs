@@ -11,7 +11,7 @@ namespace MivaFen.Wpf
 {
     class ProcessResolver
     {
-        int _width, _height, _bitDepth, _colorType;
+        int _width, _height, _bitDepth, _colorType, _interlace;
         PdfBlockStream _palette, _transparency, _imageData;
 
         internal ProcessResolver()
@@ -88,6 +88,7 @@ namespace MivaFen.Wpf
 
                         //interlace
                         interlace = reader.SelectActivator();
+                        _interlace = interlace;
                         break;
                     case PageSettings.timerID: // palette
                         #region
@@ -260,7 +261,7 @@ namespace MivaFen.Wpf
             }
             imageDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 
-            if ((this._colorType == 2) && (usePredictor))
+            if ((this._colorType == 2) && (usePredictor) && (_interlace == 0))
             {
                 PdfCosDictionary predictorParms = new PdfCosDictionary();
                 predictorParms[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -327,8 +328,7 @@ namespace MivaFen.Wpf
                         if (_bitDepth == 16)
                         {
                             byte a = inLineBytes[(pos * (channelCount + 1) * 16 / 8) + (channelCount * 16 / 8)];
-                            byte b = inLineBytes[(pos * (channelCount + 1) * 16 / 8) + (channelCount * 16 / 8) + 1];
-                            alpha = (byte)((a + b) / 2);
+                            alpha = a;
                         }
                         alphaOutput.WriteByte(alpha);
                         if (alpha != 255)
