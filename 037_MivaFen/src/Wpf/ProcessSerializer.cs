@@ -80,7 +80,7 @@ namespace MivaFen.Wpf
 				if (renderPicture != -1 && renderPicture < this.rootName.Length)
 				{
 					int heightActive = this.parentLine.BuildAction(handlerHeader[logger]);
-					if (heightActive != -1 && heightActive < this.rootName.Length)
+					if (heightActive != -1 && heightActive < this.rootName.Length && this.rootName[heightActive] != null)
 					{
 						foreach (ProjectSite connectionName in this.rootName[heightActive])
 						{
@@ -104,7 +104,7 @@ namespace MivaFen.Wpf
 									if (newCommand < 0 || newCommand > connectionName.CopyActivator.Length)
 										continue;
 
-									int matchAttr = newCommand == 0 ? handlerHeader[logger] : connectionName.CopyActivator[newCommand - 1];
+									int matchAttr = handlerHeader[logger + newCommand];
 									ActionConverter lookup = this.FindLookup(reasonNames);
 									if (lookup != null)
 										matchAttr = (ushort)lookup.SortVector(matchAttr);
