@@ -658,7 +658,7 @@ namespace MivaFen.Wpf
                         // Stroke colour components follow the same counted layout as fill colour
                         // components.
                         double[] colorValues = CopyCountedOperands(doubleOperands);
-                        colorHeader.AnalyzeSetFillColorOperator(colorValues);
+                        colorHeader.AnalyzeSetStrokeColorOperator(colorValues);
                         break;
                     }
 
