@@ -392,7 +392,7 @@ namespace MivaFen.Wpf
                     // SC
                     double[] strokeColorSCComponents = new double[Math.Min((int)operands[0], operands.Length - 1)];
                     Array.Copy(operands, 1, strokeColorSCComponents, 0, strokeColorSCComponents.Length);
-                    namesPosition.AnalyzeSetFillColorOperator(strokeColorSCComponents);
+                    namesPosition.AnalyzeSetStrokeColorOperator(strokeColorSCComponents);
                     break;
 
                 case PdfContentStreamOperatorType.SetStrokeColorN:
