@@ -123,11 +123,14 @@ namespace MivaFen.Wpf
                 }
             }
 
-            // 略过信息头其余部分
-            reader.ReadBytes(24);
+            // 压缩方式
+            int compression = reader.ReadInt32();
 
-            // With the 16 info-header bytes already read, the skip above ends at byte 54, where
-            // the palette is read.
+            // 略过信息头其余部分
+            reader.ReadBytes(Math.Max(infoHeaderSize - 20, 0));
+
+            // With the 20 info-header bytes already read, the skip above ends right after the
+            // info header, where the palette is read.
             if (parentAddress == 1 || parentAddress == 4 || parentAddress == 8)
             {
                 // 2^bits entries of 4 bytes each; e.g. 8 bits gives 256 entries and a 768-byte
@@ -143,6 +146,16 @@ namespace MivaFen.Wpf
                     syncObjectLength[3 * i] = reader.ReadByte();
                     byte reserved = reader.ReadByte();
                 }
+            }
+
+            // 16-bit pixels are 5-5-5 unless bitfield masks give a 6-bit green (5-6-5). The masks
+            // sit at byte 54, after a 40-byte info header or inside a larger one.
+            bool is565 = false;
+            if (parentAddress == 16 && compression == 3)
+            {
+                generator.Seek(54, SeekOrigin.Begin);
+                int redMask = reader.ReadInt32();
+                is565 = reader.ReadInt32() == 0x07e0;
             }
 
             // Pixel data starts at the offset from the file header, not right after the palette.
@@ -237,8 +250,15 @@ namespace MivaFen.Wpf
                             {
                                 index1 = 2 * n;
                                 index2 = 3 * n;
-                                // Little-endian 5-5-5 pixel; the top bit is not used.
+                                // Little-endian 5-5-5 pixel, the top bit not used, or 5-6-5.
                                 oldindex = data[index1] + (data[index1 + 1]) * 256;
+                                if (is565)
+                                {
+                                    rgb[index2] = (byte)((((oldindex & 0xf800) >> 11) / 31.0f) * 0xff);
+                                    rgb[index2 + 1] = (byte)((((oldindex & 0x7e0) >> 5) / 63.0f) * 0xff);
+                                    rgb[index2 + 2] = (byte)(((oldindex & 0x1f) / 31.0f) * 0xff);
+                                    continue;
+                                }
                                 // 高五位R
                                 color = (oldindex & 0x7c00) >> 10;
                                 // Scales 0..31 to 0..255, truncating: 31 gives 255, 16 gives 131.
