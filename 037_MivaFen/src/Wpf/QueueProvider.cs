@@ -176,7 +176,10 @@ namespace MivaFen.Wpf
 
         internal PdfCosDictionary PublishConnection(byte[] previousName, long nextLog, int versionList)
         {
-            return new PdfCosDictionary(LoadEditor(previousName, nextLog, versionList));
+            Dictionary<PdfCosName, PdfCosObject> pairs = LoadEditor(previousName, nextLog, versionList);
+            if (pairs == null)
+                return null;
+            return new PdfCosDictionary(pairs);
         }
 
         /// <summary>
