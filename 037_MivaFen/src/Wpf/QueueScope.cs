@@ -966,7 +966,7 @@ namespace MivaFen.Wpf
             PdfPathVisualObject pathVisualObject = new PdfPathVisualObject(contentStreamContainer);
             pathVisualObject.PathItems = new PdfPathItemCollection(formats);
 
-            pathVisualObject.FillMode = managerInitialized == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.OddEven : PdfFillMode.NonZero;
+            pathVisualObject.FillMode = (managerInitialized == PdfContentStreamOperatorType.FillEvenOddStroke || managerInitialized == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
             ReplaceClient(logPosition, pathVisualObject);
             if (logPosition.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
