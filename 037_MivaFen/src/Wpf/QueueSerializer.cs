@@ -35,7 +35,11 @@ namespace MivaFen.Wpf
                 // also falls through to the next key and then to 750.
                 var rootOptions = 750d;
                 PdfCosDictionary descendantFont = null;
-                descendantFont = ((CosFont[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
+                descendantFont = ((CosFont[PdfNames.DescendantFonts] as PdfCosArray)?[0] as PdfCosDictionary)?[PdfNames.FontDescriptor] as PdfCosDictionary;
+                if (descendantFont == null)
+                {
+                    return (Size * rootOptions) / 1000d;
+                }
                 rootOptions = descendantFont.CloseLine(ActivityToken.DeleteMenu(68882), -1d);
                 if (rootOptions < 0)
                 {
