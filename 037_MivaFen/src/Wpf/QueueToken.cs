@@ -243,10 +243,7 @@ namespace MivaFen.Wpf
 									next -= lengthDelta;
 								}
 
-								for (int m = count - next - 1; m >= 0; m--)
-								{
-									matchPositions[next + lengthDelta + m] = matchPositions[next + m];
-								}
+								Array.Copy(matchPositions, next, matchPositions, next + lengthDelta, count - next);
 
 								next += lengthDelta;
 								count += lengthDelta;
