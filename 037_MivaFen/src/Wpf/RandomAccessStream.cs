@@ -287,10 +287,10 @@ namespace MivaFen.Wpf
                 {
                     num2 = this.Peek();
 
-                    if (num2 == '\n')
+                    if (num2 == '\n' && num < buffer.Length)
                     {
-                        // The LF of a CRLF is stored even when the CR filled the last slot of the
-                        // buffer, so the buffer needs one spare byte.
+                        // The LF of a CRLF is stored only when the buffer has room left after the
+                        // CR; otherwise it stays unread.
                         num2 = this.ReadByte();
                         buffer[num] = (byte)num2;
                         ++num;
