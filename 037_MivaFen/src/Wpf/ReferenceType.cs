@@ -182,6 +182,30 @@ namespace MivaFen.Wpf
 
                             switch (mBitDepth)
                             {
+                                case 1:
+                                case 2:
+                                    {
+                                        int pixelsPerByte = 8 / mBitDepth;
+                                        int mask = (1 << mBitDepth) - 1;
+                                        int rowLength = (mWidth * mBitDepth + 7) / 8;
+                                        for (int j = 0; j < mHeight; j++)
+                                        {
+                                            int written = 0;
+                                            for (int i = 0; i < rowLength; i++)
+                                            {
+                                                int packed = mImageData.ReadByte();
+                                                for (int k = pixelsPerByte - 1; (k >= 0) && (written < mWidth); k--, written++)
+                                                {
+                                                    int trnsArrayIndex = (packed >> (k * mBitDepth)) & mask;
+                                                    if ((trnsArrayIndex >= 0) && (trnsArrayIndex < trnsArray.Length))
+                                                        alphaStream.WriteByte(trnsArray[trnsArrayIndex]);
+                                                    else//if some error, than transparent
+                                                        alphaStream.WriteByte(0xFF);
+                                                }
+                                            }
+                                        }
+                                    }
+                                    break;
                                 case 4:
                                     {
                                         int singlePixelStreamLength = mWidth / 2;
@@ -321,8 +345,7 @@ namespace MivaFen.Wpf
                         if (mBitDepth == 16)
                         {
                             byte alphaFirst = doublePixelStream[i * doublePixelComponentCount * 16 / 8 + pixelComponentCount * 16 / 8];
-                            byte alphaSecond = doublePixelStream[i * doublePixelComponentCount * 16 / 8 + pixelComponentCount * 16 / 8 + 1];
-                            trueColorAlpha = (byte)((alphaFirst + alphaSecond) / 2);
+                            trueColorAlpha = alphaFirst;
                         }
 
                         alphaStream.WriteByte(trueColorAlpha);
