@@ -866,7 +866,7 @@ namespace MivaFen.Wpf
             PdfCosStream icon = RegistryDictionary.ReplaceFile(handlerHeader, timerID, true);
 
             // A missing appearance or a zero-area Rect writes nothing to the stream.
-            if (icon != null && width > 0 && height > 0)
+            if (icon != null && width > 0 && height > 0 && timerID[PdfNames.P] is PdfCosDictionary)
             {
                 // content stream
                 PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
@@ -1062,7 +1062,7 @@ namespace MivaFen.Wpf
             PdfCosStream icon = null;
             icon = RegistryDictionary.ReplaceFile(handlerHeader, timerID, !messageToken);
 
-            if (icon != null && width > 0 && height > 0)
+            if (icon != null && width > 0 && height > 0 && timerID[PdfNames.P] is PdfCosDictionary)
             {
                 // content stream
                 PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
