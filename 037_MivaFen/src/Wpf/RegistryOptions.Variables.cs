@@ -69,7 +69,7 @@ namespace MivaFen.Wpf
 
 		internal override bool CloneTextFile(int logPosition)
 		{
-			return nameToken.CloneTextFile(logPosition);
+			return nameToken != null && nameToken.CloneTextFile(logPosition);
 		}
 
 		internal override ushort[] QuoteToolbar(params ushort[] glyphIds)
