@@ -151,6 +151,7 @@ namespace MivaFen.Wpf
                 }
 
                 this.shapedRuns.RemoveAt(0);
+                this.runs.RemoveAt(0);
             }
         }
 
@@ -172,6 +173,7 @@ namespace MivaFen.Wpf
                 }
 
                 this.shapedRuns.RemoveAt(this.shapedRuns.Count - 1);
+                this.runs.RemoveAt(this.runs.Count - 1);
             }
         }
 
