@@ -49,7 +49,7 @@ namespace MivaFen.Wpf
 			windowData.rootReason = false;
 			windowData.versionID = false;
 
-			windowData.keywordsInstance[0] = (byte) rootReason.filterEnabled;
+			windowData.keywordsInstance[0] = (byte) -(int) rootReason.filterEnabled;
 			windowData.keywordsInstance[1] = 0;
 			windowData.keywordsInstance[2] = 253;
 			windowData.keywordsInstance[3] = 255;
