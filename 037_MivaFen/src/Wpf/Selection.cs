@@ -1,6 +1,7 @@
 using System.IO;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace MivaFen.Wpf
@@ -195,7 +196,7 @@ namespace MivaFen.Wpf
                 else if (key == MemoryInfo.BatchBuildMethod(73754))
                     vector.ChangeEditor = parts[1];
                 else if (key == MemoryInfo.BatchBuildMethod(73682))
-                    vector.UnregisterTreeNode = new double[] { double.Parse(parts[1]), double.Parse(parts[2]), double.Parse(parts[3]), double.Parse(parts[4]) };
+                    vector.UnregisterTreeNode = new double[] { double.Parse(parts[1], CultureInfo.InvariantCulture), double.Parse(parts[2], CultureInfo.InvariantCulture), double.Parse(parts[3], CultureInfo.InvariantCulture), double.Parse(parts[4], CultureInfo.InvariantCulture) };
                 else if (key == MemoryInfo.BatchBuildMethod(73767))
                     vector.UncheckDirectory = parts[1];
 
@@ -203,23 +204,23 @@ namespace MivaFen.Wpf
                 else if (key == MemoryInfo.BatchBuildMethod(73796))
                     vector.ResolveSolution = parts[1];
                 else if (key == MemoryInfo.BatchBuildMethod(73846))
-                    vector.DisconnectNetwork = double.Parse(parts[1]);
+                    vector.DisconnectNetwork = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73884))
-                    vector.EditCommand = double.Parse(parts[1]);
+                    vector.EditCommand = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73716))
-                    vector.AddBookmark = double.Parse(parts[1]);
+                    vector.AddBookmark = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73865))
-                    vector.SortCommand = double.Parse(parts[1]);
+                    vector.SortCommand = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73899))
-                    vector.DetachDeployment = double.Parse(parts[1]);
+                    vector.DetachDeployment = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73910))
-                    vector.SortConnection = double.Parse(parts[1]);
+                    vector.SortConnection = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73921))
-                    vector.SelectFunction = double.Parse(parts[1]);
+                    vector.SelectFunction = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73956))
-                    vector.SelectStore = double.Parse(parts[1]);
+                    vector.SelectStore = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73993))
-                    vector.ToggleSelection = double.Parse(parts[1]);
+                    vector.ToggleSelection = double.Parse(parts[1], CultureInfo.InvariantCulture);
                 else if (key == MemoryInfo.BatchBuildMethod(73821))
                     vector.ReduceDisk = (parts[1] == MemoryInfo.BatchBuildMethod(74049));
                 else if (key == MemoryInfo.BatchBuildMethod(74016))
@@ -259,7 +260,7 @@ namespace MivaFen.Wpf
 
                 string[] parts = readLine.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                int intA = 0;
+                int intA = -1;
                 for (int i = 0; i < parts.Length; i++)
                 {
                     bool bBreak = false;
@@ -269,7 +270,7 @@ namespace MivaFen.Wpf
                     }
                     else if (parts[i] == MemoryInfo.BatchBuildMethod(74196))
                     {
-                        vector.ListActivator[intA] = double.Parse(parts[i + 1]);
+                        vector.ListActivator[intA] = double.Parse(parts[i + 1], CultureInfo.InvariantCulture);
 
                         // Scanning stops after the width so later fields on the line are ignored.
                         bBreak = true;
