@@ -102,7 +102,9 @@ namespace MivaFen.Wpf
 								if (index1 < 0 || index1 > sub.DeployBitmap.Length)
 									continue;
 								int gid = index1 == 0 ? gids[i] : sub.DeployBitmap[index1 - 1];
-								gid = (ushort)(AttachNode.OpenProject.PrintOptions[index2] as DirectoryToken).UpdateAssembly(gid);
+								DirectoryToken lookup = AttachNode.OpenProject.PrintOptions.ElementAtOrDefault(index2) as DirectoryToken;
+								if (lookup != null)
+									gid = (ushort)lookup.UpdateAssembly(gid);
 								subGids.Add((ushort)gid);
 							}
 							beenSubstituted = true;
