@@ -45,6 +45,7 @@ namespace MivaFen.Wpf
 			: base(queryToken, dataInitialized, nextTimer)
 		{
 		    currentFont = currentNames;
+		    rootWindow = currentNames != -1 ? 1 : 0;
 		}
 
 		internal List<PdfTextFragment> CopyPage
