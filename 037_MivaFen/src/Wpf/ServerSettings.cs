@@ -129,7 +129,7 @@ namespace MivaFen.Wpf
         {
             TreeNodeContext regionReset = null;
 
-            if (valuesEnabled < firstUserData.Length)
+            if (firstUserData != null && valuesEnabled < firstUserData.Length)
             {
                 if (firstUserData[valuesEnabled] != null)
                 {
