@@ -326,7 +326,7 @@ namespace MivaFen.Wpf
                             // and 6 at size 12 after a 1000-unit glyph give -((6-0-12)*1000/12) =
                             // 500.
                             double offset = -((num - nodeInstance - wrapperCount) * 1000 / Size);
-                            rootGenerator.AppendFormat(@"{0} <", offset);
+                            rootGenerator.AppendFormat(CultureInfo.InvariantCulture, @"{0} <", offset);
                         }
                         nodeInstance = num;
                     }
@@ -353,8 +353,8 @@ namespace MivaFen.Wpf
             {
                 // Justifies by sharing the missing width over the spaces in thousandths of text
                 // space; with no spaces nothing is inserted.
-                double ctm = 1000 * (currentManager - SelectVector(generator)) / syncObjectLength / this.Size;
-                keywordsHandle = string.Format(CultureInfo.InvariantCulture, "{0}", ctm);
+                double ctm = -1000 * (currentManager - SelectVector(generator)) / syncObjectLength / this.Size;
+                keywordsHandle = string.Format(CultureInfo.InvariantCulture, ">{0}<", ctm);
             }
 
             StringBuilder networkOutline = new StringBuilder("[<");
