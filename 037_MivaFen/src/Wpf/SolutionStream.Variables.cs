@@ -118,7 +118,7 @@ namespace MivaFen.Wpf
 				if (lookupListIndex != -1 && lookupListIndex < managerList.Length)
 				{
 					int classIndex = colorToken.CloneActivator(glyphIds[i]);
-					if (classIndex != -1 && classIndex < managerList.Length)
+					if (classIndex != -1 && classIndex < managerList.Length && managerList[classIndex] != null)
 					{
 						foreach (var lookupTable in managerList[classIndex])
 						{
@@ -173,7 +173,7 @@ namespace MivaFen.Wpf
 											if (inputIndex < 0 || inputIndex > lookupTable.ShowTemplate.Length)
 												continue;
 
-											int sourceGlyphId = inputIndex == 0 ? glyphIds[i] : lookupTable.ShowTemplate[inputIndex - 1];
+											int sourceGlyphId = glyphIds[i + inputIndex];
 
 											FunctionQueue substitution = DisposeContext.ResolveAssistant.QuoteNode.ElementAtOrDefault(lookupListIndex2) as FunctionQueue;
 											if (substitution != null)
