@@ -613,7 +613,7 @@ namespace MivaFen.Wpf
 		{
 			int dispatcherAction = 0;
 
-			int imageDescription = 0;
+			int imageDescription = clientServer.Length;
 
 			int inputAddress = 1;
 
@@ -792,7 +792,7 @@ namespace MivaFen.Wpf
 		{
 			int dispatcherAction = 0;
 
-			int imageDescription = 0;
+			int imageDescription = clientServer.Length;
 
 			bool tabTransform = false;
 
