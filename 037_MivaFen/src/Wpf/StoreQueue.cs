@@ -22,7 +22,7 @@ namespace MivaFen.Wpf
             {
                 // Mode 2 runs mode 1 on the low 32 bits and on the high 32 bits and adds the two
                 // results. The cast to uint drops the sign-extended bits from the right shift.
-                return EditStore(activeCancel, 1) + EditStore((uint)(activeCancel >> 032), 1);
+                return EditStore((uint)activeCancel, 1) + EditStore((uint)(activeCancel >> 032), 1);
             }
             return 0;
         }
@@ -164,12 +164,12 @@ namespace MivaFen.Wpf
         /// </summary>
         internal static int PrintResource(int activeCancel, int optionsHandle)
         {
-            return 000 + OrderAssistant(optionsHandle + 001) - OrderAssistant(activeCancel);
+            return 000 + DeleteConnection(optionsHandle + 001) - OrderAssistant(activeCancel);
         }
 
         internal static int AllocateContext(int activeCancel)
         {
-            if (activeCancel >= 64) return 0;
+            if (activeCancel >= 32) return 0;
             return 001 << activeCancel;
         }
 
