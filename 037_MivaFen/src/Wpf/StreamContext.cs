@@ -15,9 +15,9 @@ namespace MivaFen.Wpf
         private Int32 firstWindow;
         private Int32 lockMap;
         /// <summary>
-        /// Packed layout: bits 0-4 hold a category from 0 to 31, and bits 5, 6, 7 and 8 are flags.
-        /// Bits 8 and up also hold a value whose meaning depends on the category, so bit 256 is
-        /// shared.
+        /// Packed layout: bits 0-4 hold a category from 0 to 31, and bits 5, 6, 7, 8 and 9 are flags.
+        /// Bits 8 and up also hold a value whose meaning depends on the category, so bits 256 and
+        /// 512 are shared.
         /// </summary>
         private Int16 generatorDisposed;
         private Int16 nextPath;
@@ -193,14 +193,14 @@ namespace MivaFen.Wpf
             {
                 logPosition.lineSet |= 1;
                 // Only values that PaneTree.PrintDisk accepts get bit 32 and buffer bit 2. Some of
-                // those then add 256 or 64, and 847 also sets currentNames on the buffer.
+                // those then add 512, 256 or 64, and 847 also sets currentNames on the buffer.
                 if (PaneTree.PrintDisk(managerInitialized))
                 {
                     logPosition.lineSet |= 2;
                     num |= 32;
                     if (managerInitialized == 8204)
                     {
-                        num |= 32;
+                        num |= 512;
                     }
                     else if (managerInitialized == 8205)
                     {
@@ -228,8 +228,8 @@ namespace MivaFen.Wpf
                     num |= PaneTree.TestAssembly(managerInitialized) << 8;
                 }
             }
-            // The cast keeps 16 bits, so a shifted value of 128 or more lands in the sign bit and
-            // reads back negative through >> 8.
+            // The cast keeps 16 bits, so a shifted value of 128 or more lands in the sign bit;
+            // readers mask the result of >> 8 back to 8 bits.
             generatorDisposed = (Int16)num;
         }
 
@@ -250,7 +250,7 @@ namespace MivaFen.Wpf
             // Bits 8 and up carry this value only for categories that CheckPath accepts; every
             // other category reads as 0.
             if (!CheckPath()) { return 0; }
-            return generatorDisposed >> 8;
+            return (generatorDisposed >> 8) & 0xFF;
         }
 
         internal void HideAddin(Int32 logPosition)
@@ -319,12 +319,12 @@ namespace MivaFen.Wpf
 
         internal Boolean IncreaseToolbar()
         {
-            return ProcessRegistry() && (generatorDisposed & 32) != 0;
+            return ProcessRegistry() && (generatorDisposed & 512) != 0;
         }
 
         internal Boolean DisposeResource()
         {
-            return ProcessRegistry() && (generatorDisposed & (32 + 256)) != 0;
+            return ProcessRegistry() && (generatorDisposed & (512 + 256)) != 0;
         }
 
         internal Boolean SavePlugin()
