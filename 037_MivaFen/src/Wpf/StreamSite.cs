@@ -60,7 +60,7 @@ namespace MivaFen.Wpf
             this.previousOperator = PdfContentStreamOperatorType.Stroke;
 
             this.markedContentId = contentId;
-            this.markedContentDepth = 0;
+            this.markedContentDepth = (contentId != -1) ? 1 : 0;
         } 
         #endregion 
 
