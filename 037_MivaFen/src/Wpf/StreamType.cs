@@ -709,6 +709,7 @@ namespace MivaFen.Wpf
 			formRedactor.ParseContent(formStream.DecodedStream, true, true);
 			formRedactor.ReduceControl.Position = 0L;
 			formStream[PdfNames.Filter] = PdfNames.FlateDecode;
+			formStream[PdfNames.DecodeParms] = null;
 			formStream.InternalStream = Filter.InsertAction(formRedactor.ReduceControl);
 		}
 	}
