@@ -144,6 +144,11 @@ namespace MivaFen.Wpf
 						if (matched == this.lookaheadCoverages.Length)
 						{
 							matched = 0;
+							ushort[] sequence = new ushort[this.inputCoverages.Length];
+							for (int s = 0; s < sequence.Length; s++)
+							{
+								sequence[s] = glyphs[i + s];
+							}
 							while (matched < this.lookupRecords.Length)
 							{
 								int sequenceIndex = this.lookupRecords[matched] & 65535;
@@ -163,10 +168,11 @@ namespace MivaFen.Wpf
 								{
 									continue;
 								}
-								int glyph = (int)glyphs[i + sequenceIndex];
+								int glyph = (int)sequence[sequenceIndex];
 								glyph = (int)((ushort)lookup.BuildDialog(glyph));
-								list.Add((ushort)glyph);
+								sequence[sequenceIndex] = (ushort)glyph;
 							}
+							list.AddRange(sequence);
 							substituted = true;
 							i += this.inputCoverages.Length - 1;
 						}
