@@ -265,15 +265,15 @@ namespace MivaFen.Wpf
 
                 if (string.CompareOrdinal(managerInitialized, lowerLimit) < 0)
                 {
-                    ((PdfCosString)limits[0]).Value = managerInitialized;
-                    // The limits array is flagged after its string is changed in place, because
-                    // the array object itself is not replaced.
+                    limits[0] = new PdfCosString(managerInitialized);
+                    // The limits array is flagged after its entry is replaced, because the array
+                    // object itself is not replaced.
                     limits.ToggleDevice = true;
                 }
 
                 if (string.CompareOrdinal(managerInitialized, upperLimit) > 0)
                 {
-                    ((PdfCosString)limits[1]).Value = managerInitialized;
+                    limits[1] = new PdfCosString(managerInitialized);
                     limits.ToggleDevice = true;
                 }
             }
