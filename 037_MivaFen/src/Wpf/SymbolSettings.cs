@@ -20,6 +20,8 @@ namespace MivaFen.Wpf
 		private long startxrefOffset;
 		private bool crossRefTableRead = false;
 
+		private readonly HashSet<long> readXrefOffsets = new HashSet<long>();
+
 		private bool loadingPagesAsCatalog = false;
 
 		private List<PdfCosDictionary> trailers;
@@ -1610,6 +1612,9 @@ namespace MivaFen.Wpf
 
 		internal bool BatchBuildStore(byte[] tmpBuffer, long startxrefOffset, int headerOffset)
 		{
+			if (!this.readXrefOffsets.Add(startxrefOffset))
+				return false;
+
 			if (this.HideView(tmpBuffer, startxrefOffset, headerOffset))
 			{
 				PdfCosDictionary rootDict = this.trailers[this.trailers.Count - 1];
