@@ -313,8 +313,8 @@ namespace MivaFen.Wpf
             {
                 int tag = nodes[i].ShowCondition;
                 bool constructed = (tag & 0x20) != 0;
-                // Only the low five bits pick the type, so class bits are ignored; a
-                // context-specific primitive item with number 5 would be read as Null.
+                // Only the low five bits pick the type; primitive items outside the universal
+                // class keep their whole encoding below.
                 Asn1Tag tg = (Asn1Tag)(tag & 0x1F);
 
                 if (constructed)
@@ -345,7 +345,7 @@ namespace MivaFen.Wpf
                 }
                 else
                 {
-                    switch (tg)
+                    switch ((tag & 0xC0) == 0 ? (Asn1Tag?)tg : null)
                     {
                         case Asn1Tag.Null:
                             Asn1Null anull = new Asn1Null();
@@ -442,9 +442,8 @@ namespace MivaFen.Wpf
         internal static uint ShowCondition(byte[] data, int offset, int count, out int nextOffset)
         {
             bool longForm = (data[offset] & 0x80) != 0;
-            // Only five bits are taken as the short-form length, so values 32 to 127 come out
-            // reduced.
-            int length = data[offset] & 0x1F;
+            // Seven bits are taken as the short-form length, 0 to 127, or the long-form byte count.
+            int length = data[offset] & 0x7F;
 
             nextOffset = offset;
             uint resultBuffer = 0;
