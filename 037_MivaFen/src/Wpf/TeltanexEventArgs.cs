@@ -100,8 +100,11 @@ namespace MivaFen.Wpf
             {
                 m_headerBuffer = source.m_headerBuffer;
                 m_footerBuffer = source.m_footerBuffer;
+                m_prefixBuffer = source.m_prefixBuffer;
+                m_reopenState = source.m_reopenState;
                 m_firstDataBuffer = source.m_firstDataBuffer;
                 m_lastDataBuffer = source.m_lastDataBuffer;
+                m_capacity = source.m_capacity;
                 m_writeBuffer = source.m_writeBuffer;
                 m_writeOffset = source.m_writeOffset;
                 m_readBuffer = source.m_readBuffer;
@@ -244,12 +247,8 @@ namespace MivaFen.Wpf
                     // корректируваем текущий буфер
                     if (m_readBuffer == null)
                     {
-                        // Reading ended at the chain's end. Stay on the last node only if it still
-                        // has unread bytes.
-                        if (m_readOffset < current.m_count)
-                        {
-                            m_readBuffer = current;
-                        }
+                        // Reading ended at the chain's end. Stay on the last node.
+                        m_readBuffer = current;
                     }
                     else
                     {
@@ -405,7 +404,7 @@ namespace MivaFen.Wpf
                         m_readBuffer = m_firstDataBuffer; // в потоке только конечный блок                        
                     }
 
-                    while (offset >= m_readBuffer.m_count)
+                    while (offset >= m_readBuffer.m_count && m_readBuffer.m_next != null)
                     {
                         offset -= m_readBuffer.m_count;
                         m_readBuffer = m_readBuffer.m_next;
