@@ -172,9 +172,9 @@ eventNode, int handlerTransaction)
 
             XmlFileConverter methodCreator = new XmlFileConverter();
             methodCreator.HideEmulator = 2;
-            // The full array length is passed, not handlerPlugin, so any unused zero entries after
-            // the filled ones are included.
-            methodCreator.DeleteXmlFile = new GroupHelper(contextInput, contextInput.Length);
+            // Only the first handlerPlugin entries are passed, so unused zero entries after
+            // the filled ones are left out.
+            methodCreator.DeleteXmlFile = new GroupHelper(contextInput, handlerPlugin);
             methodCreator.EditAssembly = inputEmulator;
             ActionConverter attachToken = new ActionConverter();
             attachToken.AttachMethod = 1;
