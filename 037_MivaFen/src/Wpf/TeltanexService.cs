@@ -226,7 +226,12 @@ namespace MivaFen.Wpf
 
         internal PdfCosDictionary CheckBuilder(byte[] handlerHeader, long timerID, int uriMap)
         {
-            return new PdfCosDictionary(CloseConnection(handlerHeader, timerID, uriMap));
+            Dictionary<PdfCosName, PdfCosObject> entries = CloseConnection(handlerHeader, timerID, uriMap);
+            if (entries == null)
+            {
+                return null;
+            }
+            return new PdfCosDictionary(entries);
         }
 
         /// <summary>
@@ -737,8 +742,12 @@ namespace MivaFen.Wpf
                 streamInstance = this.handlerHeader.Position;
 
                 // This assumes the object value was a dictionary. Any other value followed by
-                // "stream" gives a null here and fails on the next line.
+                // "stream" gives a null here and the read fails.
                 PdfCosDictionary dictionary = streamObject as PdfCosDictionary;
+                if (dictionary == null)
+                {
+                    return null;
+                }
 
                 // A missing Length gives -1, which triggers the fallback below.
                 int length = dictionary.AddQueue(PdfNames.Length_, -1); //Length entry is required
