@@ -177,9 +177,9 @@ namespace MivaFen.Wpf
 			{
 				rootQuery = true;
 
-				// Per the PDF model, BT resets the text matrix. It starts here from the CTM
-				// because the copy writes it out as an absolute Tm.
-				currentState.Tm = new PdfMatrix(currentState.CTM);
+				// Per the PDF model, BT resets the text matrix to identity. The CTM is written
+				// separately as cm, so it is not folded into Tm.
+				currentState.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
@@ -590,12 +590,12 @@ namespace MivaFen.Wpf
 				// the saved levels are closed before the depth reaches zero.
 				if (parentQuery == 1)
 				{
+					SolutionOptions.SearchEditor(parentWrapper, FunctionContext.SearchEditor(611022) /* EMC */);
+
 					if (rootQuery)
 					{
 						SolutionOptions.SearchEditor(parentWrapper, FunctionContext.SearchEditor(24751) /* ET */);
 					}
-
-					SolutionOptions.SearchEditor(parentWrapper, FunctionContext.SearchEditor(611022) /* EMC */);
 
 					// restore state
 					for (int i = 0; i < graphicsState.Count - 1; ++i)
