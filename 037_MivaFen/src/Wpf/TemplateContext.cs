@@ -73,13 +73,13 @@ namespace MivaFen.Wpf
 			}
 
 			XmlName irColor = new XmlName("se:IRColor");
-			if (element.Attributes.ContainsKey(irColor))
+			if (node != null && element.Attributes.ContainsKey(irColor))
 			{
 				node.Attributes[irColor] = element.Attributes[irColor];
 			}
 
 			XmlName isDarkColor = new XmlName("se:IsDarkColor");
-			if (element.Attributes.ContainsKey(isDarkColor))
+			if (node != null && element.Attributes.ContainsKey(isDarkColor))
 			{
 				node.Attributes[isDarkColor] = element.Attributes[isDarkColor];
 			}
@@ -284,17 +284,14 @@ namespace MivaFen.Wpf
 						string imageType = uri.Substring(0, index);
 						string byteValue = uri.Substring(index + 1);
 
+						var stream = new MemoryStream(Convert.FromBase64String(byteValue));
 						if (imageType.IndexOf("PNG") != -1)
 						{
-							var stream = new MemoryStream(Convert.FromBase64String(byteValue));
-							if (imageType.IndexOf("Silverlight") != -1)
-							{
-								image = new PdfPngImage(stream);
-							}
-							if (imageType.IndexOf("JPEG") != -1 || imageType.IndexOf("JPEG.Silverlight") != -1)
-							{
-								image = new PdfJpegImage(stream);
-							}
+							image = new PdfPngImage(stream);
+						}
+						if (imageType.IndexOf("JPEG") != -1 || imageType.IndexOf("JPEG.Silverlight") != -1)
+						{
+							image = new PdfJpegImage(stream);
 						}
 					}	
 				}
@@ -531,10 +528,11 @@ namespace MivaFen.Wpf
 
 			if (unitType == "{http://schemas.microsoft.com/winfx/2006/xaml/presentation}ObjectBoundingBox")
 			{
-				centerX = bounds.Left + bounds.Left * centerX;
-				centerY = bounds.Top + bounds.Top * centerY;
-				radiusX = bounds.Left + bounds.Width * radiusX;
-				originX = bounds.Top + bounds.Height * originX;
+				centerX = bounds.Left + bounds.Width * centerX;
+				centerY = bounds.Top + bounds.Height * centerY;
+				radiusX = bounds.Width * radiusX;
+				originX = bounds.Left + bounds.Width * originX;
+				originY = bounds.Top + bounds.Height * originY;
 			}
 
 			PdfFunctions.PdfFunction function = PublishTreeNode(element);
@@ -752,7 +750,7 @@ namespace MivaFen.Wpf
 				case "{x:Static se:LineJoinValues.Miter}":
 					defaultValue = PdfLineJoin.Miter;
 					break;
-				case "{x:Static se:LineCapValues.Round}":
+				case "{x:Static se:LineJoinValues.Round}":
 					defaultValue = PdfLineJoin.Round;
 					break;
 				case "{x:Static se:LineJoinValues.Bevel}":
@@ -785,7 +783,7 @@ namespace MivaFen.Wpf
 
 			if (value.EndsWith("pt"))
 			{
-				d = 28.346456692913385;
+				d = 1;
 				value = value.Substring(0, value.Length - 2);
 			}
 			else if (value.EndsWith("mm"))
