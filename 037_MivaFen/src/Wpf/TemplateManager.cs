@@ -147,7 +147,7 @@ namespace MivaFen.Wpf
                         {
                             image.Mask.DisplayWidth = image.DisplayWidth;
                             image.Mask.DisplayHeight = image.DisplayHeight;
-                            image.ImageCorners = points;
+                            image.Mask.ImageCorners = points;
 
                             if (image.Mask.DisplayWidth != 0)
                             {
