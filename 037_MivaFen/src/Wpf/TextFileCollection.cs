@@ -93,7 +93,7 @@ namespace MivaFen.Wpf
 				// cehck for UTF-8 encoding information
 				if (offset + 2 < buffer.Length && buffer[offset] == 0xEF && buffer[offset + 1] == 0xBB && buffer[offset + 2] == 0xBF)
 				{
-					return Encoding.UTF8.GetString(buffer, offset, count);
+					return Encoding.UTF8.GetString(buffer, offset + 3, Math.Max(0, count - 3));
 				}
 				// check for UTF-16 encoding
 				else if (offset + 1 < buffer.Length)
@@ -395,7 +395,7 @@ namespace MivaFen.Wpf
 				dateTime = DateTime.Now;
 			}
 
-			string returnValue = MemoryInfo.BatchBuildMethod(450876) + dateTime.ToString(MemoryInfo.BatchBuildMethod(450881));
+			string returnValue = MemoryInfo.BatchBuildMethod(450876) + dateTime.ToString(MemoryInfo.BatchBuildMethod(450881), CultureInfo.InvariantCulture);
 
 			TimeSpan offset = ContextService.ConnectTemplate(dateTime);
 
@@ -464,9 +464,9 @@ namespace MivaFen.Wpf
 
 					try
 					{
-						datetime = DateTime.ParseExact(text, MemoryInfo.BatchBuildMethod(450881), null);
+						datetime = DateTime.ParseExact(text, MemoryInfo.BatchBuildMethod(450881), CultureInfo.InvariantCulture);
 						int hoursOffset = sign * int.Parse(offsetPart.Substring(0, 2));
-						int minutesOffset = sign * int.Parse(offsetPart.Substring(2, 2));
+						int minutesOffset = offsetPart.Length > 2 ? sign * int.Parse(offsetPart.Substring(2, 2)) : 0;
 
 						// Subtracting the offset turns the parsed wall time into UTC before it is
 						// converted to local time.
