@@ -91,13 +91,17 @@ namespace MivaFen.Wpf
     [EditorBrowsable(EditorBrowsableState.Never)]
     public override void WriteNoCheck(object saveContextObj, long objectNumber)
     {
-      var ckLength = signature.AttachEmulator();
       var saveContext = saveContextObj as ComponentTable;
 
-      // Reserves room the size of the signature as a zeroed buffer. The finished signature must
-      // fit into the same byte span.
-      var resource = TextFileCollection.ConnectPath(new byte[ckLength]);
-      this[PdfNames.Contents] = new ResourceTree(resource);
+      if (signature != null)
+      {
+        var ckLength = signature.AttachEmulator();
+
+        // Reserves room the size of the signature as a zeroed buffer. The finished signature must
+        // fit into the same byte span.
+        var resource = TextFileCollection.ConnectPath(new byte[ckLength]);
+        this[PdfNames.Contents] = new ResourceTree(resource);
+      }
       this[PdfNames.ByteRange] = new ResourceTree(MemoryInfo.BatchBuildMethod(141216));
 
       // The cross-reference offset is recorded before the object header is written.
