@@ -40,8 +40,8 @@ namespace MivaFen.Wpf
 			: base(firstFont, categoryMap, fontInstance)
 		{
 			idPosition = new PdfBlockStream();
-			// This serializer writes into idPosition. If ReplaceDevice is later replaced, it keeps
-			// writing to the stream created here.
+			// This serializer writes into idPosition. If ReplaceDevice is later replaced, it is
+			// recreated for the new stream.
 			optionsHandle = new TextFileInvoker(0, idPosition, new ActivitySerializer(), false);
 			activeSession = 0;
 			categoryDisposed = false;
@@ -85,6 +85,7 @@ namespace MivaFen.Wpf
 			set
 			{
 				idPosition = value;
+				optionsHandle = new TextFileInvoker(0, idPosition, new ActivitySerializer(), false);
 			}
 		}
 
@@ -157,8 +158,8 @@ namespace MivaFen.Wpf
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				categoryDisposed = true;
-				// The text matrix starts from the current CTM rather than identity.
-				currentGraphicsState.Tm = new PdfMatrix(currentGraphicsState.CTM);
+				// The text matrix starts from identity.
+				currentGraphicsState.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
