@@ -197,7 +197,7 @@ namespace MivaFen.Wpf
             {
                 if (imageTags.ContainsKey(TiffTag.TileByteCounts))
                 {
-                    TiffDirectoryEntry offsetTagInfo = imageTags[TiffTag.StripOffsets];
+                    TiffDirectoryEntry offsetTagInfo = imageTags[TiffTag.TileOffsets];
 
                     if (offsetTagInfo.Count != 0x01 && !FitsInStream(offsetTagInfo.Value, (long)offsetTagInfo.Count * 0x02))
                     {
@@ -227,7 +227,7 @@ namespace MivaFen.Wpf
                         }
                     }
 
-                    TiffDirectoryEntry byteCountTagInfo = imageTags[TiffTag.StripByteCounts];
+                    TiffDirectoryEntry byteCountTagInfo = imageTags[TiffTag.TileByteCounts];
                     if (byteCountTagInfo.Count != 0x01 && !FitsInStream(byteCountTagInfo.Value, (long)byteCountTagInfo.Count * 0x02))
                     {
                         return;
@@ -377,7 +377,8 @@ namespace MivaFen.Wpf
                         return;
                     }
 
-                    if (imageBitsPerSample != null && imageBitsPerSample[0x00] == 16 && imageFile is LittleEndianTiffReader)
+                    if (imageBitsPerSample != null && imageBitsPerSample[0x00] == 16 && imageFile is LittleEndianTiffReader
+                        && (!imageTags.ContainsKey(TiffTag.Compression) || (TiffCompression)(int)imageTags[TiffTag.Compression].Value == TiffCompression.Uncompressed))
                     {
                         int sampleCount = strip.Length / 0x02;
 
@@ -946,9 +947,10 @@ namespace MivaFen.Wpf
                     writeSampleCount = 1;
                 }
 
-                pixelCount = outputSampleCount * pixelsPerStrip;
-                sampleCount = copySampleCount * pixelsPerStrip;
             }
+
+            pixelCount = outputSampleCount * pixelsPerStrip;
+            sampleCount = copySampleCount * pixelsPerStrip;
 
             byte[] tiffInputBuffer = new byte[pixelCount];
             byte[] imgOutputBuffer = new byte[sampleCount];
@@ -1167,6 +1169,10 @@ namespace MivaFen.Wpf
                             case PhotometricInterpretation.Separated:
                                 predictions = 0x04;
                                 break;
+
+                            default:
+                                predictions = 0x01;
+                                break;
                         }
 
                         if (imageExtraSamples != null)
@@ -1384,7 +1390,7 @@ namespace MivaFen.Wpf
             byte[] tiffInputBuffer = new byte[0x100000];
             byte[] imgOutputBuffer = new byte[0x100000];
             int length = 0x00;
-            byte[] encodedBuffer = new byte[90000];
+            byte[] encodedBuffer = new byte[0x100000];
             MemoryStream encodedDataStream = new MemoryStream(encodedBuffer);
             ZlibTransform encoder = new ZlibTransform(encodedDataStream, ZlibMode.Compress, ZlibLevel.Default);
             int bytesRead = 0x00;
