@@ -267,7 +267,7 @@ namespace MivaFen.Wpf
                         return 1;
 
                     case InflateMode.Bad:
-                        return 1;
+                        return -3;
 
                     case InflateMode.ReadMethod:
                         //if data buffer is empty return
