@@ -44,6 +44,8 @@ namespace MivaFen.Wpf
 
         protected long reasonHeader;
 
+        private long writtenLength;
+
         private static readonly byte[] savePrefix = new byte[] { (byte)'q', (byte)'\x000a' };
         private static readonly byte[] restoreSavePrefix = new byte[] { (byte)'Q', (byte)'\x000a', (byte)'q', (byte)'\x000a' };
 
@@ -117,6 +119,7 @@ namespace MivaFen.Wpf
             this.readOffset = source.readOffset;
             this.uriMap = source.uriMap;
             this.reasonHeader = source.reasonHeader;
+            this.writtenLength = source.writtenLength;
             this.singleByte = new byte[1];
         }
 
@@ -283,13 +286,13 @@ namespace MivaFen.Wpf
                 return;
             }
 
-            // Position is used as the write cursor. Because it also counts the prefix bytes,
-            // growth can be requested a little earlier than the data alone would need. At most
+            // The number of bytes written so far measures the capacity in use, independent of
+            // Position. At most
             // count bytes of new capacity are added, rounded up to whole chunks; for example 1500
             // bytes beyond capacity needs 2 chunks of 1024.
-            if (this.reasonHeader + count > this.capacity)
+            if (this.writtenLength + count > this.capacity)
             {
-                long toWrite = this.reasonHeader + count - this.capacity;
+                long toWrite = this.writtenLength + count - this.capacity;
                 if (toWrite > count)
                 {
                     toWrite = count;
@@ -336,17 +339,19 @@ namespace MivaFen.Wpf
                     this.writeOffset = currentLength;
                     remaining -= currentLength;
                 }
-                // Filling a chunk exactly moves the cursor onto the suffix node, and the suffix
+                // Filling a chunk exactly moves the cursor onto the suffix node (or past the end
+                // once the suffix is cut), and the suffix
                 // must never be written into. Step back to the last data node instead; writeOffset
                 // then equals its full size, so the next write overflows into the next new chunk.
-                if (this.writeNode == this.suffixNode)
+                if (this.writeNode == null || this.writeNode == this.suffixNode)
                 {
-                    this.writeNode = this.writeNode.previous;
+                    this.writeNode = this.lastDataNode;
                 }
             }
 
             // Writes only ever append, so Position and Length grow together.
             this.reasonHeader += count;
+            this.writtenLength += count;
             this.uriMap += count;
         }
 
