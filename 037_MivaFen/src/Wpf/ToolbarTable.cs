@@ -58,12 +58,12 @@ namespace MivaFen.Wpf
             get { return fontFace; }
             set
             {
-                // The dictionary is rebuilt only on a real change. InitMetrics is not rerun here,
-                // so fontMetrics keep the values from construction.
+                // The dictionary and the metrics are rebuilt only on a real change.
                 if (value != this.fontFace)
                 {
                     this.fontFace = value;
                     this.cosFont = CreateCosFont();
+                    InitMetrics();
                 }
             }
         }
@@ -279,10 +279,11 @@ namespace MivaFen.Wpf
             {
                 fitLength = newLineIndex + 1;
             }
-            else if (fittingPointIndex == i || i == length)
+            else if ((fittingPointIndex == i && i > 0) || i == length)
             {
-                // The whole text fit. Because fittingPointIndex always equals i after the loop,
-                // this branch is also taken when the text overflows.
+                // The whole text fit, or it overflowed after at least one character. Because
+                // fittingPointIndex always equals i after the loop, the line then breaks after the
+                // last character that fits.
                 fitLength = i;
             }
             else if (fittingPointIndex == 0)
@@ -373,7 +374,7 @@ namespace MivaFen.Wpf
                         // -(12-10)*100 = -200.
                         double d = -(width - currentWidth - realChartWidth) * 1000 / this.Size;
 
-                        stringBuilder.AppendFormat(AssemblyDesigner.ViewDomain(69422), d);
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, AssemblyDesigner.ViewDomain(69422), d);
 
                         stringBuilder.Append(AssemblyDesigner.ViewDomain(25685));
                     }
