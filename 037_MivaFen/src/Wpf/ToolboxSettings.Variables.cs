@@ -35,6 +35,12 @@ namespace MivaFen.Wpf
 			// All glyphs have 1 input (including first input glyph).
 			table.cancelLength = OtfTable.BuildTreeNode(source, ref table.isValid);
 			ushort lookaheadGlyphCount = OtfTable.BuildTreeNode(source, ref table.isValid);
+			if (lookaheadGlyphCount == 0)
+			{
+				table.isValid = false;
+				table.handlerToken = new int[0];
+				return table;
+			}
 			table.handlerToken = new int[lookaheadGlyphCount - 1];
 			OtfTable.EnableMethod(source, table.handlerToken, ref table.isValid);
 
