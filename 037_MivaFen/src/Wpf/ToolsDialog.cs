@@ -437,6 +437,7 @@ namespace MivaFen.Wpf
                     table.RegisterMemory[(left << 16) + right] = value;
                 }
             }
+            stream.Seek(start + table.subTableLength, SeekOrigin.Begin);
             return table;
         }
     }
