@@ -39,7 +39,7 @@ namespace MivaFen.Wpf
             bool applied = false;
             for (int i = 0; i < this.mSubtables.Length; i++)
             {
-                applied = this.mSubtables[i].NavigateServer(context);
+                applied = this.mSubtables[i] != null && this.mSubtables[i].NavigateServer(context);
                 if (applied)
                     break;
                 else
@@ -57,7 +57,7 @@ namespace MivaFen.Wpf
                 return false;
             for (int i = 0; i < this.mSubtables.Length; i++)
             {
-                applied = this.mSubtables[i].CheckProcess(context);
+                applied = this.mSubtables[i] != null && this.mSubtables[i].CheckProcess(context);
                 if (applied)
                     break;
             }
