@@ -194,7 +194,6 @@ namespace MivaFen.Wpf
                                 : fontProgramStream2 != null ? fontProgramStream2 : fontProgramStream3) == null;
                         }
                     }
-                    this.SelectDatabase(encodingName1, false);
                     if (this.encoding == null && encodings != null)
                     {
                         for (int i = 0; i < encodings.Count; i++)
@@ -205,6 +204,10 @@ namespace MivaFen.Wpf
                                 break;
                             }
                         }
+                    }
+                    if (this.encoding == null)
+                    {
+                        this.SelectDatabase(encodingName1, false);
                     }
                 }
             }
