@@ -125,7 +125,7 @@ namespace MivaFen.Wpf
                 // ImageMask values agree.
                 string strA = image1.GetKeyValueAsString(PdfNames.ImageMask, MemoryInfo.BatchBuildMethod(14823));
                 string str4 = image2.GetKeyValueAsString(PdfNames.ImageMask, MemoryInfo.BatchBuildMethod(14823));
-                if ((strA != str4) || ((strA == str4) && (keyValueAsString == MemoryInfo.BatchBuildMethod(14823))))
+                if ((strA != str4) || ((strA == str4) && (strA == MemoryInfo.BatchBuildMethod(14823))))
                 {
                     return false;
                 }
