@@ -143,7 +143,7 @@ namespace MivaFen.Wpf
                 // duplicate tag replaces the earlier entry.
                 for (; entryCount > 0; entryCount--)
                 {
-                    BuilderCollection entry = ReadEntry(reader);
+                    BuilderCollection entry = ReadEntry(reader, baseOffset);
                     if (entry == null)
                     {
                         break;
@@ -180,7 +180,7 @@ namespace MivaFen.Wpf
             }
         }
 
-        private BuilderCollection ReadEntry(BookmarkList reader)
+        private BuilderCollection ReadEntry(BookmarkList reader, long baseOffset)
         {
             ushort tag = reader.DeleteBookmark();
             if (tag <= 0)
@@ -214,7 +214,7 @@ namespace MivaFen.Wpf
             if (type == ActivatorList.dataCount)
             {
                 long position = reader.AllocateContext.Position;
-                reader.AllocateContext.Seek((long)value, System.IO.SeekOrigin.Begin);
+                reader.AllocateContext.Seek(baseOffset + (long)value, System.IO.SeekOrigin.Begin);
                 uint numerator = reader.OrderAssistant();
                 uint denominator = reader.OrderAssistant();
                 reader.AllocateContext.Position = position;
