@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using MivaFen.Graphics.Fonts.Otf;
 namespace MivaFen.Wpf
@@ -410,6 +411,12 @@ namespace MivaFen.Wpf
       ushort secondClassDefOffset = OtfTable.IncreaseCommand(handlerHeader, ref item.isValid);
       ushort version = OtfTable.IncreaseCommand(handlerHeader, ref item.isValid);
       ushort secondClassCount = OtfTable.IncreaseCommand(handlerHeader, ref item.isValid);
+      int recordSize = CountFormatBytes(item.idInstance) + CountFormatBytes(item.windowEnabled);
+      if ((long)version * secondClassCount * Math.Max(recordSize, 1) > handlerHeader.Length - handlerHeader.Position)
+      {
+        item.isValid = false;
+        version = 0;
+      }
       item.valuesCount = new GroupSettings[(int)version][];
       for (int i = 0; i < version; i++)
       {
@@ -439,6 +446,17 @@ namespace MivaFen.Wpf
     public override string ToString()
     {
       return MemoryInfo.BatchBuildMethod(131367);
+    }
+    private static int CountFormatBytes(short format)
+    {
+      int bits = (ushort)format;
+      int count = 0;
+      while (bits != 0)
+      {
+        count += bits & 1;
+        bits >>= 1;
+      }
+      return count * 2;
     }
   }
 }
