@@ -32,7 +32,15 @@ namespace MivaFen.Wpf
 				
 				PdfCosDictionary descriptor = null;
 				PdfCosArray descendantFonts = CosFont[PdfNames.DescendantFonts] as PdfCosArray;
-				descriptor = (descendantFonts[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
+				PdfCosDictionary descendantFont = descendantFonts != null ? descendantFonts[0] as PdfCosDictionary : null;
+				if (descendantFont != null)
+				{
+					descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+				}
+				if (descriptor == null)
+				{
+					return Size * rasterArray / 1000.0;
+				}
 		
 				rasterArray = descriptor.OrderView(MemoryInfo.BatchBuildMethod(69291), -1.0);
 				// A negative result means the key is absent, since -1.0 is passed as the default.
