@@ -895,7 +895,7 @@ namespace MivaFen.Wpf
 			var pathItems = TransformCurrentPathItems(graphicsState);
 			var fillSrokePath = new PdfPathVisualObject(contentStreamContainer);
 			fillSrokePath.PathItems = new PdfPathItemCollection(pathItems);
-			fillSrokePath.FillMode = (type == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+			fillSrokePath.FillMode = (type == PdfContentStreamOperatorType.FillEvenOddStroke || type == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
 			ApplyStrokePen(graphicsState, fillSrokePath);
 			if (graphicsState.FillColorSpace.Type == PdfColorSpaceType.Pattern)
 			{
