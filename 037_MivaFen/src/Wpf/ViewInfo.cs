@@ -173,7 +173,7 @@ namespace MivaFen.Wpf
 
                     while (itemValue != 0)
                     {
-                        byte valueRem = (byte)(itemValue % 10);
+                        byte valueRem = (byte)System.Math.Abs(itemValue % 10);
                         itemValue /= 10;
                         index--;
                         tempBuffer[index] = (byte)(valueRem + 48);
