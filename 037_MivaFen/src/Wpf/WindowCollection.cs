@@ -473,7 +473,7 @@ namespace MivaFen.Wpf
                     if (kid != null)
                     {
                         kids[pi] = kid;
-                        this.PrintDrive(kid);
+                        this.ViewXmlFile(kid);
                     }
                 }
                 kids.ToggleDevice = false;
@@ -1561,6 +1561,9 @@ namespace MivaFen.Wpf
                 long previousOffset = (long)trailer.ClonePane(Res.GetString("prev"), -1);
                 if (previousOffset > 0)
                 {
+                    if (previousOffset == managerInitialized)
+                        return false;
+
                     if (!this.CleanWindow(logPosition, previousOffset, pathHeader))
                         return false;
                 }
