@@ -73,6 +73,7 @@ namespace MivaFen.Wpf
 						smask.WriteByte(alpha);
 						continue;
 					}
+					smask.WriteByte(0);
 				}
 				smaskImage.InternalStream = Filter.SelectControl(smask);
 				smaskImage[PdfNames.Length] = new PdfCosNumber(smaskImage.Stream.Length);
