@@ -113,9 +113,9 @@ namespace MivaFen.Wpf
             if (timerDisposed.Count <= 1) { return; }
             timerDisposed.Sort(MethodSite.ProcessBuilder);
             int write = 0, read = 1;
-            MethodSite second = timerDisposed[read];
             while (read < timerDisposed.Count)
             {
+                MethodSite second = timerDisposed[read];
                 if (second.LoadDomain == EditorEventArgs.colorHandle)
                 {
                     timerDisposed[write += 1] = timerDisposed[read];
@@ -156,7 +156,7 @@ namespace MivaFen.Wpf
                     if (timerDisposed[write].LoadDomain == default(EditorEventArgs) &&
                         timerDisposed[read].LoadDomain == default(EditorEventArgs))
                     {
-                        if (!(EnableMethod(timerDisposed[write].RegisterQueue) | EnableMethod(timerDisposed[read].RegisterQueue)))
+                        if (EnableMethod(timerDisposed[write].RegisterQueue) && EnableMethod(timerDisposed[read].RegisterQueue))
                         {
                             timerDisposed[write].LoadDomain = EditorEventArgs.valuesAvailable;
                             timerDisposed[write].EnableNetwork = (ushort)(timerDisposed[read].TestAssembly - timerDisposed[write].FindView);
@@ -171,7 +171,7 @@ namespace MivaFen.Wpf
                         timerDisposed[read].LoadDomain == default(EditorEventArgs) &&
                         timerDisposed[read].TestAssembly - timerDisposed[write].FindView <= 16383)
                     {
-                        if (EnableMethod(timerDisposed[read].RegisterQueue) == false)
+                        if (EnableMethod(timerDisposed[read].RegisterQueue))
                         {
                             timerDisposed[write].EnableNetwork = (ushort)(timerDisposed[read].TestAssembly - timerDisposed[write].FindView);
                         }
@@ -188,7 +188,7 @@ namespace MivaFen.Wpf
 
                 ++read;
             }
-
+            timerDisposed.RemoveRange(write + 1, timerDisposed.Count - write - 1);
         }
 
         internal int DisposePane(byte[] data, int offset, out int length)
