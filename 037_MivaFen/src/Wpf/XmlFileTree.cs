@@ -188,7 +188,7 @@ namespace MivaFen.Wpf
 
             IconList currentIconType = new IconList();
             currentIconType.ViewProject = 2;
-            currentIconType.DetachMenu = new PathList(currentLog, currentLog.Length);
+            currentIconType.DetachMenu = new PathList(currentLog, type);
             currentIconType.SaveStub = currentIndex;
 
             RegistryList currentMessages = new RegistryList();
