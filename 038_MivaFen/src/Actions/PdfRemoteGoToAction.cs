@@ -98,7 +98,7 @@ namespace MivaFen.Actions
 				}
 				else
 				{
-					a = this.CosAction.GetKeyValueAsString(PdfNames.UF, "");
+					a = this.CosAction.GetKeyValueAsString(PdfNames.F, "");
 				}
 
 				return a;
