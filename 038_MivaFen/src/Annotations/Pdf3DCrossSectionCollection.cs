@@ -30,7 +30,7 @@ namespace MivaFen.Annotations
 					{
 						Pdf3DCrossSection addItem = new Pdf3DCrossSection(elementDict);
 
-						base.Add(addItem);
+						Items.Add(addItem);
 					}
 				}
 			}
