@@ -29,9 +29,9 @@ namespace MivaFen.Annotations
                     if (state != null)
                     {
                         Pdf3DNode node = new Pdf3DNode(state);
-                        // base.Add skips InsertItem, so loading does not write back to the NA
+                        // Items.Add skips InsertItem, so loading does not write back to the NA
                         // array it reads from.
-                        base.Add(node);
+                        Items.Add(node);
                     }
                 }
             }
