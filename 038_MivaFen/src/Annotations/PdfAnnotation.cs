@@ -724,9 +724,17 @@ namespace MivaFen.Annotations
 				PdfCosStream contents = null;
 				bool shouldAtemp = true;
 
-				// This assumes the page Contents entry is an array. A single stream or a missing
-				// entry yields null here.
+				// The page Contents entry is used as an array. A single entry or a missing
+				// entry is first replaced by an array holding that entry, if any.
 				PdfCosArray contentStreamArray = this.Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+				if (contentStreamArray == null)
+				{
+					PdfCosObject singleContent = this.Page.ContentStreamContainer[PdfNames.Contents];
+					contentStreamArray = new PdfCosArray();
+					if (singleContent != null)
+						contentStreamArray.Add(singleContent);
+					this.Page.ContentStreamContainer[PdfNames.Contents] = contentStreamArray;
+				}
 
 				// If several content streams carry the annotations usage marker, the last one is
 				// used. The new content is then written into that stream and not appended again.
