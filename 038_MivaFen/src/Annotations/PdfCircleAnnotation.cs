@@ -213,7 +213,7 @@ namespace MivaFen.Annotations
 
 			// The operator index adds up the parts: 0 draws nothing, 1 fills only, 2 strokes only,
 			// 3 fills and strokes.
-			string[] appearanceTypeOperators = new string[] { "", "s", "S", "B" };
+			string[] appearanceTypeOperators = new string[] { "", "f", "S", "B" };
 
 			int appearanceType = 0;
 			double borderWidth = 0;
@@ -260,7 +260,7 @@ namespace MivaFen.Annotations
 				Resource.DetachQueue(appearanceStream.InternalStream, "[");
 				Resource.DetachQueue(appearanceStream.InternalStream, " ");
 				Resource.ExtractWindow(appearanceStream.InternalStream, dash);
-				Resource.DetachQueue(appearanceStream.InternalStream, "]");
+				Resource.DetachQueue(appearanceStream.InternalStream, "] 0 d ");
 			}
 
 			// This constant places the Bezier control points so that four cubic curves come close
