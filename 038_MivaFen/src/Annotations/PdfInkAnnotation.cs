@@ -165,8 +165,17 @@ namespace MivaFen.Annotations
 				double top = value.Top - this.VisualRectangle.Top;
 				
 				PdfPoint[][] points = this.Points;
+				if (points == null)
+				{
+					base.VisualRectangle = value;
+					return;
+				}
 				for (int i = 0; i < points.Length; i++)
 				{
+					if (points[i] == null)
+					{
+						continue;
+					}
 					for (int j = 0; j < points[i].Length; j++)
 					{
 						points[i][j].X += left;
@@ -367,7 +376,7 @@ namespace MivaFen.Annotations
 				double k = rect.Width / width;
 				double p = rect.Height / height;
 
-				Resource.ExtractWindow(appearanceStreamDict.InternalStream, new double[] { p, 0, 0, k });
+				Resource.ExtractWindow(appearanceStreamDict.InternalStream, new double[] { p, 0, 0, k, 0, 0 });
 				Resource.DetachQueue(appearanceStreamDict.InternalStream, " cm");
 			}
 
@@ -379,11 +388,11 @@ namespace MivaFen.Annotations
 			double[] matrix = DirectoryDictionary.ExtractWindow(bbox, rotation);
 			appearanceStreamDict[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-			double strokeWidth = inkBorder.Width;
+			double strokeWidth = inkBorder != null ? inkBorder.Width : 0;
 				
-			// Without a color or with zero width, nothing is stroked. An empty, compressed
+			// Without a border or color, or with zero width, nothing is stroked. An empty, compressed
 			// appearance is still installed.
-			if (inkBorder.Color != null && strokeWidth > 0)
+			if (inkBorder != null && inkBorder.Color != null && strokeWidth > 0)
 			{
 				int colorIndex = inkBorder.Color.AllocateReference(doubleBuffer, 0);
 				Resource.GeneratePlugin(appearanceStreamDict.InternalStream, doubleBuffer, 0, colorIndex, true);
@@ -458,6 +467,16 @@ namespace MivaFen.Annotations
 			this.appearance = new PdfAnnotationAppearance(appearanceStreamDict);									
 		}
 				
+		private PdfAnnotationBorder GetOrCreateInkBorder()
+		{
+			if (this.inkBorder == null)
+			{
+				this.inkBorder = new PdfAnnotationBorder();
+				this.inkBorder.PrintDockingPane = this;
+			}
+			return this.inkBorder;
+		}
+
 		#region XFDF
         protected override bool WriteXFDFStartElement(XmlWriter xtw)
         {
@@ -469,14 +488,17 @@ namespace MivaFen.Annotations
         {
             base.WriteXFDFAttributes(xtw);
 
-			PdfColor color = this.inkBorder.Color;
+			PdfColor color = this.inkBorder != null ? this.inkBorder.Color : null;
 			if (color != null)
 			{
 				xtw.WriteAttributeString("color", color.ToRgbColor().EnableMemory());
 			}
 			// Uses invariant culture with three decimals, so 1.5 is written as "1.500" regardless
 			// of locale.
-			xtw.WriteAttributeString("width", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000}", this.inkBorder.Width));				
+			if (this.inkBorder != null)
+			{
+				xtw.WriteAttributeString("width", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000}", this.inkBorder.Width));
+			}
 		}
 
 		protected override void WriteXFDFChildNodes(XmlWriter xtw, int pageNumber)
@@ -497,7 +519,7 @@ namespace MivaFen.Annotations
 							xtw.WriteStartElement("gesture");
 							for (int j = 0; j < (points.Length/2); j++)
 							{
-								xtw.WriteString(string.Format(CultureInfo.InvariantCulture, "{0:0.000},{1:0.000}", points[2*j], points[2*j + 1]));
+								xtw.WriteString(string.Format(CultureInfo.InvariantCulture, "{0:0.000},{1:0.000};", points[2*j], points[2*j + 1]));
 							}
 							xtw.WriteEndElement();
 						}
@@ -514,8 +536,8 @@ namespace MivaFen.Annotations
 			string value;
 			if (node.Attributes.TryGetValue(nameCache.GetName("color"), out value))
 			{
-				// Assumes the border exists. Annotations loaded without BS or C have none.
-				inkBorder.Color = PdfRgbColor.CloseResource(value);
+				// Creates the border when the annotation was loaded without BS or C.
+				GetOrCreateInkBorder().Color = PdfRgbColor.CloseResource(value);
 			}
 
 			if (node.Attributes.TryGetValue(nameCache.GetName("width"), out value))
@@ -524,7 +546,7 @@ namespace MivaFen.Annotations
 				// An unparsable width leaves width at 0, which disables stroking in the
 				// appearance.
 				double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out width);
-				inkBorder.Width = width;
+				GetOrCreateInkBorder().Width = width;
 			}
 			
 			MivaFen.Core.Xml.XmlNode inkList = node.SelectSingleNode(new string[] { "inklist" });
