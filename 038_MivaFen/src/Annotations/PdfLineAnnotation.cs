@@ -47,15 +47,12 @@ namespace MivaFen.Annotations
         {
             annotationType = PdfAnnotationType.Line;
 
-            // A loaded annotation gets a border object only when it has a BS dictionary or a C
-            // colour. Otherwise border stays null, and the members that read border.Width depend
-            // on it being set.
+            // A loaded annotation gets a border object from its BS dictionary when it has one.
+            // Otherwise it gets a default border, because the members that read border.Width
+            // depend on it being set.
             PdfCosDictionary borderDictionary = dictionary[PdfNames.BS] as PdfCosDictionary;
-            if (borderDictionary != null || dictionary[PdfNames.C] != null)
-            {
-                border = borderDictionary != null ? new PdfAnnotationBorder(borderDictionary) : new PdfAnnotationBorder(); //BS
-                border.PrintDockingPane = this;
-            }
+            border = borderDictionary != null ? new PdfAnnotationBorder(borderDictionary) : new PdfAnnotationBorder(); //BS
+            border.PrintDockingPane = this;
         }
 
         /// <summary>
@@ -156,19 +153,19 @@ namespace MivaFen.Annotations
                 if (lineEndings != null)
                 {
                     string symbolName = (lineEndings[0] as PdfCosName).Value;
-                    if (symbolName == "None")
+                    if (symbolName == "/None")
                     {
                         symbol = PdfLineEndSymbol.None;
                     }
-                    else if (symbolName == "Circle")
+                    else if (symbolName == "/Circle")
                     {
                         symbol = PdfLineEndSymbol.Circle;
                     }
-                    else if (symbolName == "ClosedArrow")
+                    else if (symbolName == "/ClosedArrow")
                     {
                         symbol = PdfLineEndSymbol.ClosedArrow;
                     }
-                    else if (symbolName == "OpenArrow")
+                    else if (symbolName == "/OpenArrow")
                     {
                         symbol = PdfLineEndSymbol.OpenArrow;
                     }
@@ -185,8 +182,8 @@ namespace MivaFen.Annotations
                     if (lineEndings == null)
                     {
                         lineEndings = new PdfCosArray();
-                        lineEndings.Add(new PdfCosName("None"));
-                        lineEndings.Add(new PdfCosName("None"));
+                        lineEndings.Add(new PdfCosName("/None"));
+                        lineEndings.Add(new PdfCosName("/None"));
 
                         DetachDialog[PdfNames.LE] = lineEndings;
                     }
@@ -209,19 +206,19 @@ namespace MivaFen.Annotations
                 if (lineEndings != null)
                 {
                     string symbolName = (lineEndings[1] as PdfCosName).Value;
-                    if (symbolName == "None")
+                    if (symbolName == "/None")
                     {
                         symbol = PdfLineEndSymbol.None;
                     }
-                    else if (symbolName == "Circle")
+                    else if (symbolName == "/Circle")
                     {
                         symbol = PdfLineEndSymbol.Circle;
                     }
-                    else if (symbolName == "ClosedArrow")
+                    else if (symbolName == "/ClosedArrow")
                     {
                         symbol = PdfLineEndSymbol.ClosedArrow;
                     }
-                    else if (symbolName == "OpenArrow")
+                    else if (symbolName == "/OpenArrow")
                     {
                         symbol = PdfLineEndSymbol.OpenArrow;
                     }
@@ -236,8 +233,8 @@ namespace MivaFen.Annotations
                     if (lineEndings == null)
                     {
                         lineEndings = new PdfCosArray();
-                        lineEndings.Add(new PdfCosName("None"));
-                        lineEndings.Add(new PdfCosName("None"));
+                        lineEndings.Add(new PdfCosName("/None"));
+                        lineEndings.Add(new PdfCosName("/None"));
 
                         DetachDialog[PdfNames.LE] = lineEndings;
                     }
@@ -585,10 +582,10 @@ namespace MivaFen.Annotations
             double borderWidth = border.Width;
             // Indexed by paintMode. 0 means nothing is painted, 1 means fill only, 2 means stroke
             // only, and 3 means fill then stroke.
-            string[] paintOperators = new string[] { "", "S ", "f S ", "f " };
+            string[] paintOperators = new string[] { "", "f ", "S ", "B " };
 
             // Stroke counts 2 and fill counts 1, so their sum selects the operator. For example, a
-            // border colour with width 1 plus an interior colour gives 3, which is "f S ".
+            // border colour with width 1 plus an interior colour gives 3, which is "B ".
             int paintMode = 0;
             // The stroke colour is only set when the line will actually be visible, meaning it has
             // a colour and a positive width.
