@@ -459,7 +459,7 @@ namespace MivaFen.Annotations
 		/// </summary>
 		void WriteXFDFDestination(XmlWriter xtw, PdfDestination destination)
 		{
-			PdfCosObject dest = destination.CosArray;
+			PdfCosObject dest = destination.Type == PdfDestinationType.NamedDestination ? (PdfCosObject)(destination as PdfNamedDestination).CosDestination : destination.CosArray;
 
 			PdfCosName n = dest as PdfCosName;
 			if (n != null)
@@ -707,6 +707,24 @@ namespace MivaFen.Annotations
 					{
 						PdfCosObject dest = this.ReadXFDFDestination(node.ChildNodes[i].ChildNodes[0], nameCache);
 						CosDictionary[PdfNames.Dest] = dest;
+						PdfCosArray destArray = dest as PdfCosArray;
+						if (destArray != null)
+						{
+							this.Destination = new PdfPageNumberDestination(destArray);
+						}
+						else if (dest != null)
+						{
+							PdfNamedDestination namedDest = new PdfNamedDestination();
+							if (dest is PdfCosString)
+							{
+								namedDest.CosDestination = dest as PdfCosString;
+							}
+							else
+							{
+								namedDest.CosDestination = dest as PdfCosName;
+							}
+							this.Destination = namedDest;
+						}
 					}
 				}
 
@@ -851,6 +869,10 @@ namespace MivaFen.Annotations
 						if (execute.ChildNodes.Count > 0)
 						{
 							XmlNode dest = execute.ChildNodes[0];
+							if (dest.Name.Value == "dest" && dest.ChildNodes.Count > 0)
+							{
+								dest = dest.ChildNodes[0];
+							}
 							PdfCosObject dest2 = this.ReadXFDFDestination(dest, nameCache);
 							(result as PdfGoToAction).CosAction[PdfNames.Dest] = dest2;
 						}
@@ -863,9 +885,9 @@ namespace MivaFen.Annotations
 						(result as PdfRemoteGoToAction).NewWindow = newWindow == "true";
 						for (int i = 0; i < execute.ChildNodes.Count; i++)
 						{
-							if (execute.ChildNodes[i].Name.Value == "dest")
+							if (execute.ChildNodes[i].Name.Value == "dest" && execute.ChildNodes[i].ChildNodes.Count > 0)
 							{
-								PdfCosObject dest = this.ReadXFDFDestination(execute.ChildNodes[i], nameCache);
+								PdfCosObject dest = this.ReadXFDFDestination(execute.ChildNodes[i].ChildNodes[0], nameCache);
 								(result as PdfRemoteGoToAction).CosAction[PdfNames.Dest] = dest;
 							}
 
