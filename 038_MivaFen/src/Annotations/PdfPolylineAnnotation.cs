@@ -385,8 +385,8 @@ namespace MivaFen.Annotations
 				double xKoef = rect.Width / width;
 				double yKoef = rect.Height / height;
 
-				appearanceStream.InternalStream.WriteNumbers(new double[] { yKoef, 0, 0, xKoef });
-				appearanceStream.InternalStream.Write(" BMC ");
+				appearanceStream.InternalStream.WriteNumbers(new double[] { yKoef, 0, 0, xKoef, 0, 0 });
+				appearanceStream.InternalStream.Write(" cm ");
 			}
 
 			double[] bbox = new double[] { 0, 0, width, height };
@@ -395,9 +395,9 @@ namespace MivaFen.Annotations
 			double[] matrix = PdfFormXObject.CalculateMatrix(bbox, rotation);
 			appearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-			// Paint operator index: 0 stroke-only, 1 fill-only, 2 stroke, 3 fill and stroke;
+			// Paint operator index: 0 no paint, 1 fill-only, 2 stroke, 3 fill and stroke;
 			// stroke adds 2 and fill adds 1.
-			string[] modes = { "S", "s b", "B", "b" };
+			string[] modes = { "", "f", "S", "B" };
 			int mode = 0;
 
 			double borderWidth = 0;
