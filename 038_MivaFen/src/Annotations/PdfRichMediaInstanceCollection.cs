@@ -53,9 +53,8 @@ namespace MivaFen.Annotations
                 }
 
                 base.InsertItem(index, newItem);
-                // Appends rather than inserting at index, so the array order matches the list only
-                // when items are added at the end.
-                instances.Add(newItem.Object);
+                // Inserts at the same index, so the array order follows the list.
+                instances.Insert(index, newItem.Object);
             }
         }
 
