@@ -119,8 +119,8 @@ namespace MivaFen.Annotations
             }
             set
             {
-                // Setting the border to null removes BS but does not rebuild the appearance, so
-                // the old border still shows until the next change.
+                // Setting the border to null removes BS and rebuilds the appearance without a
+                // border.
                 border = value;
                 if (border != null)
                 {
@@ -131,6 +131,7 @@ namespace MivaFen.Annotations
                 else
                 {
                     dictionary.Remove(PdfNames.BS);
+                    OnDataChanged(true);
                 }
             }
         }
@@ -200,10 +201,10 @@ namespace MivaFen.Annotations
             stream.InternalStream = new PdfBlockStream();
             stream.InternalStream.WriteOperator(opacityOperand);
 
-            // Index 0 draws nothing, 1 "B" fills and strokes, 2 "b" closes, fills and strokes, 3
-            // "s" closes and strokes. The two blocks below build the index: a stroke adds 2 and a
+            // Index 0 draws nothing, 1 "B" fills and strokes, 2 "s" closes and strokes, 3 "b"
+            // closes, fills and strokes. The two blocks below build the index: a stroke adds 2 and a
             // fill adds 1, so the shape is painted only when a border is stroked.
-            string[] operatorArray = new string[] { "", "B", "b", "s" };
+            string[] operatorArray = new string[] { "", "B", "s", "b" };
             int lineTypeIndex = 0;
             double lineWidth = 0;
             PdfAnnotationBorderStyle lineStyle = PdfAnnotationBorderStyle.Solid;
@@ -253,6 +254,8 @@ namespace MivaFen.Annotations
                 stream.InternalStream.WriteOperator(" ");
                 stream.InternalStream.WriteStreamOperator(dashPattern);
                 stream.InternalStream.WriteOperator("]");
+                stream.InternalStream.WriteStreamOperator(new double[] { 0 });
+                stream.InternalStream.WriteOperator("d");
             }
 
             // The rectangle is inset by half the line width on every side so that the stroke stays
