@@ -407,7 +407,7 @@ namespace MivaFen.Annotations
 				// The resource key must match the name used in the content string below.
 				extGStateDictionary["gState1_0"] = alphaDictionary;
 				resourcesDictionary[PdfNames.ExtGState] = extGStateDictionary;
-				graphicStateString = " /gState1_0" + "gs" + "\n";
+				graphicStateString = " /gState1_0" + " gs" + "\n";
 			}
 
 			cosStream[PdfNames.Resources] = resourcesDictionary;
