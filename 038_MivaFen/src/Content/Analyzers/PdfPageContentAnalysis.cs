@@ -98,11 +98,12 @@ namespace MivaFen.Content.Analyzers
             PdfCosArray contentsArray = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             if (contentsArray == null)
             {
-                // With no Contents array, the container itself is treated as the only content
+                // With no Contents array, a single Contents stream is used; otherwise the container
+                // itself is treated as the only content
                 // stream. This covers forms and tiling patterns, whose dictionary is also their
                 // stream. Any entry that is not a stream is skipped in the loop.
                 contentsArray = new PdfCosArray();
-                contentsArray.Add(Context.ContentStreamContainer);
+                contentsArray.Add(context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream ?? Context.ContentStreamContainer);
             }
             if (contentsArray != null)
             {
