@@ -192,8 +192,8 @@ namespace MivaFen.Content
 
 					if (stream != null)
 					{
-						// A merged run is only rewritten when a JoinBitmap stream follows it; a
-						// run at the end of the array is left as it was.
+						// A merged run is rewritten when a JoinBitmap stream follows it or when
+						// the array ends.
 						if (!stream.JoinBitmap)
 						{
 							if (firstIndex == -1)
@@ -204,27 +204,11 @@ namespace MivaFen.Content
 						}
 						else if (mergedStream.Position > 0)
 						{
-							mergedStream.Position = 0;
+							MergeRun();
 
-							parser.OutputStream = new PdfBlockStream();
-							parser.ParseContent(mergedStream, true, true, ancestors);
-							parser.OutputStream.Position = 0;
-
-							stream = new PdfCosStream();
-							stream[PdfNames.Filter] = PdfNames.FlateDecode;
-							stream.InternalStream = Filter.BuildActivity(parser.OutputStream);
-
-							// The merged streams sit next to each other from firstIndex, so
-							// removing at that same index again and again drops the whole run.
-							for (; mergedCount > 0; mergedCount--)
-							{
-								Contents.RemoveAt(firstIndex);
-							}
-
-							// The run becomes one Flate-compressed stream in place of its first
-							// member.
-							Contents.Insert(firstIndex, stream);
-
+							// Step back so the JoinBitmap stream, now right after the merged one,
+							// is handled next.
+							index = firstIndex;
 							firstIndex = -1;
 							mergedStream.SetLength(0);
 						}
@@ -250,6 +234,35 @@ namespace MivaFen.Content
 					index++;
 
 				} while (index < Contents.Length);
+
+				if (mergedStream.Position > 0)
+				{
+					MergeRun();
+				}
+
+				// Parses the gathered run as one and puts a single Flate-compressed stream in
+				// place of its members.
+				void MergeRun()
+				{
+					mergedStream.Position = 0;
+
+					parser.OutputStream = new PdfBlockStream();
+					parser.ParseContent(mergedStream, true, true, ancestors);
+					parser.OutputStream.Position = 0;
+
+					PdfCosStream merged = new PdfCosStream();
+					merged[PdfNames.Filter] = PdfNames.FlateDecode;
+					merged.InternalStream = Filter.BuildActivity(parser.OutputStream);
+
+					// The merged streams sit next to each other from firstIndex, so
+					// removing at that same index again and again drops the whole run.
+					for (; mergedCount > 0; mergedCount--)
+					{
+						Contents.RemoveAt(firstIndex);
+					}
+
+					Contents.Insert(firstIndex, merged);
+				}
 			}
 		}
 
