@@ -498,7 +498,7 @@ namespace MivaFen.Content
 				TiffEncoder tiffEncoder = new TiffEncoder(this.width, this.height, input);
 				tiffEncoder.BitsPerComponent = this.bitsPerComponent;
 
-				switch (this.imageColorSpace.Type)
+				switch (this.imageColorSpace == null ? colorSpaceType : this.imageColorSpace.Type)
 				{
 					case PdfColorSpaceType.CalRgb:
 					case PdfColorSpaceType.Rgb:
@@ -852,7 +852,13 @@ namespace MivaFen.Content
 				return;
 			}
 
-			switch (this.bitsPerComponent)
+			int bitsPerPixel = 1;
+			if (!this.isImageMask && this.imageColorSpace != null)
+			{
+				bitsPerPixel = this.bitsPerComponent * this.imageColorSpace.ColorComponentCount;
+			}
+
+			switch (bitsPerPixel)
 			{
 				case 1:
 					{
@@ -990,7 +996,7 @@ namespace MivaFen.Content
 		/// <summary>
 		/// Sets bits x1..x2 of row y in a 1-bit image whose rows are padded to whole bytes. For
 		/// example, with Width 20 a row is 3 bytes, so y=2, x1=5 starts at byte 6, bit 5 from the
-		/// left. The partial leading byte is masked, full bytes are overwritten with
+		/// left. The partial leading byte is masked, full bytes are set to 0 or 255 from
 		/// fillComponent0, and the trailing byte is masked.
 		/// </summary>
 		private void FillSpan1Bit(int x1, int x2, int y)
@@ -1004,10 +1010,10 @@ namespace MivaFen.Content
 			byte bitvalue = imagestream.Strips[0][offset];
 
 			// The first byte covers at most the bits left after xoff. With xoff=5 and length 10,
-			// xlength=3, so the mask is 0xff>>5<<0 = 0x07.
+			// xlength=3, so the mask is 0xff>>5 & 0xff<<0 = 0x07.
 			int xlength = Math.Min(length, 8 - xoff);
 			int mask = 0xff >> xoff;
-			mask <<= 8 - (xoff + xlength);
+			mask &= 0xff << 8 - (xoff + xlength);
 
 			// A zero fill clears the masked bits. Any other fill sets them, so for 1-bit data any
 			// nonzero component means "on".
@@ -1028,9 +1034,9 @@ namespace MivaFen.Content
 
 			for (; length >= 8; length -= 8)
 			{
-				// Whole bytes take fillComponent0 as is. ReduceMenu and BuildConnection keep it at
-				// 0 or 255 for 1-bit data, so this matches the masked edges.
-				imagestream.Strips[0][offset] = this.fillComponent0;
+				// Whole bytes are set to 0 or 255 from fillComponent0, as ReduceMenu does for 1-bit
+				// data, so this matches the masked edges.
+				imagestream.Strips[0][offset] = (byte)(this.fillComponent0 == 0 ? 0 : 255);
 				++offset;
 			}
 
@@ -1057,8 +1063,8 @@ namespace MivaFen.Content
 
 		/// <summary>
 		/// This follows the FillSpan1Bit layout with four 2-bit pixels per byte, and xoff is
-		/// counted in bits. The trailing mask and length are in pixels, not bits, so any change
-		/// here has to keep both units in mind.
+		/// counted in bits. The span length is in pixels and the masks are built in bits, so any
+		/// change here has to keep both units in mind.
 		/// </summary>
 		private void FillSpan2Bit(int x1, int x2, int y)
 		{
@@ -1070,9 +1076,9 @@ namespace MivaFen.Content
 
 			byte bitvalue = imagestream.Strips[0][offset];
 
-			int xlength = Math.Min(length, 8 - xoff);
+			int xlength = Math.Min(length * 2, 8 - xoff);
 			int mask = 0xff >> xoff;
-			mask <<= 8 - (xoff + xlength);
+			mask &= 0xff << 8 - (xoff + xlength);
 
 			if (this.fillComponent0 == 0)
 			{
@@ -1087,7 +1093,7 @@ namespace MivaFen.Content
 			imagestream.Strips[0][offset] = bitvalue;
 			++offset;
 
-			length -= xlength;
+			length -= xlength / 2;
 
 			for (; length >= 4; length -= 4)
 			{
@@ -1099,7 +1105,7 @@ namespace MivaFen.Content
 			if (length > 0)
 			{
 				bitvalue = imagestream.Strips[0][offset];
-				mask = 0xff << 8 - length;
+				mask = 0xff << 8 - length * 2;
 
 				if (this.fillComponent0 == 0)
 				{
@@ -1129,7 +1135,7 @@ namespace MivaFen.Content
 
 			byte bitvalue = imagestream.Strips[0][offset];
 
-			int xlength = Math.Min(length, 8 - xoff);
+			int xlength = Math.Min(length * 4, 8 - xoff);
 			int mask = 0xff >> xoff;
 			mask <<= 8 - (xoff + xlength);
 
@@ -1146,7 +1152,7 @@ namespace MivaFen.Content
 			imagestream.Strips[0][offset] = bitvalue;
 			++offset;
 
-			length -= xlength;
+			length -= xlength / 4;
 
 			for (; length >= 2; length -= 2)
 			{
@@ -1158,7 +1164,7 @@ namespace MivaFen.Content
 			if (length > 0)
 			{
 				bitvalue = imagestream.Strips[0][offset];
-				mask = 0xff << 8 - length;
+				mask = 0xff << 8 - length * 4;
 
 				if (this.fillComponent0 == 0)
 				{
@@ -1227,18 +1233,19 @@ namespace MivaFen.Content
 		private void FillSpan48Bit(int x1, int x2, int y)
 		{
 			PdfImageStream imagestream = (this.imageStream as PdfImageStream);
-			// Six bytes per pixel. The three fill components are written twice, once for each half
-			// of the 48-bit pixel.
+			// Six bytes per pixel, two per component. Each fill component is written to both bytes
+			// of its 16-bit sample.
 			int offset = this.Width * 6 * y + 6 * x1;
 
 			for (int i = x1; i <= x2; i++)
 			{
 				imagestream.Strips[0][offset++] = this.fillComponent0;
-				imagestream.Strips[0][offset++] = this.fillComponent1;
-				imagestream.Strips[0][offset++] = this.fillComponent2;
-
 				imagestream.Strips[0][offset++] = this.fillComponent0;
+
 				imagestream.Strips[0][offset++] = this.fillComponent1;
+				imagestream.Strips[0][offset++] = this.fillComponent1;
+
+				imagestream.Strips[0][offset++] = this.fillComponent2;
 				imagestream.Strips[0][offset++] = this.fillComponent2;
 			}
 		}
