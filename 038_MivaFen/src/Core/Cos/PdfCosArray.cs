@@ -208,7 +208,7 @@ namespace MivaFen.Core.Cos
 				throw new ArgumentNullException("array", "ERROR: arguments can't be null");
 			}
 
-			for (int i = 0; i < array.Length; ++i) {
+			for (int i = 0, count = array.Length; i < count; ++i) {
 				Add(array[i]);
 			}
 			// Marks the array modified even when the source array is empty.
@@ -238,8 +238,9 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public void Clear()
 		{
-			// Does not set the modified flag.
+			// Marks the array modified.
 			m_Array.Clear();
+			m_HasModifications = true;
 		}
 
 		/// <summary>
