@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 
 namespace MivaFen.Core.Cos
 {
@@ -181,14 +182,17 @@ namespace MivaFen.Core.Cos
 			if (otherCosString == null)
 				return false;
 
-			// compare strings
-			return otherCosString.Value == this.Value;
+			// compare strings and binary content
+			return otherCosString.Value == this.Value && (otherCosString.binaryValue == this.binaryValue
+				|| (otherCosString.binaryValue != null && this.binaryValue != null && otherCosString.binaryValue.SequenceEqual(this.binaryValue)));
 		}
 
 		internal override PdfCosObject ClearDisk()
 		{
-			// The copy carries only the text value. Binary content is not copied.
-			return new PdfCosString(this.stringValue);
+			// The copy carries the text value and a copy of the binary content.
+			PdfCosString copy = new PdfCosString(this.stringValue);
+			copy.binaryValue = (this.binaryValue != null) ? (byte[])this.binaryValue.Clone() : null;
+			return copy;
 		}
 	}
 }
