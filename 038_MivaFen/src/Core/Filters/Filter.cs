@@ -538,9 +538,9 @@ namespace MivaFen.Core.Filters
             int predictorVal;
             predictorVal = parms.OrderStub(FileCollection.DetachQueue(455700), 0);
 
-            int columnsVal = parms.OrderStub(FileCollection.DetachQueue(77510), 8);
+            int bpcVal = parms.OrderStub(FileCollection.DetachQueue(77510), 8);
             int colorsVal = parms.OrderStub(FileCollection.DetachQueue(451890), 1);
-            int bpcVal = parms.OrderStub(FileCollection.DetachQueue(452095), 1);
+            int columnsVal = parms.OrderStub(FileCollection.DetachQueue(452095), 1);
 
             bool validLayout = columnsVal > 0 && colorsVal > 0 && bpcVal > 0
                 && (long)columnsVal * colorsVal <= int.MaxValue
@@ -707,7 +707,8 @@ namespace MivaFen.Core.Filters
                         oneMoreRow = false;
                         break;
                 }
-                output.Write(currRow, 0, rowLength);
+                if (rowMethod >= 0)
+                    output.Write(currRow, 0, rowLength);
                 if (readel < rowLength)
                     oneMoreRow = false;
             }
