@@ -101,7 +101,7 @@ namespace MivaFen.Core.Interactive
 					var browserSettings = playerSettings[PdfNames.BE] as PdfCosDictionary;
 					if (browserSettings != null)
 					{
-						result = browserSettings.GetBoolean(PdfNames.PI, false);
+						result = browserSettings.GetBoolean(PdfNames.C, false);
 					}
 				}
 
@@ -150,7 +150,7 @@ namespace MivaFen.Core.Interactive
 						if (defaultSettings != null)
 						{
 							var suppressMode = defaultSettings.GetString(PdfNames.S, "");
-							if (suppressMode == PdfNames.PT)
+							if (suppressMode == PdfNames.T)
 							{
 								var floatingPlayer = defaultSettings[PdfNames.T] as PdfCosDictionary;
 								if (floatingPlayer != null)
