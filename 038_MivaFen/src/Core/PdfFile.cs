@@ -1380,6 +1380,10 @@ namespace MivaFen.Core
 				this._encryptDictionary = securityHandler.ListSelection();
 				objectNumber = this._encryptDictionary.DeleteXmlFile(writer, objectNumber);
 			}
+			else
+			{
+				this._encryptDictionary = null;
+			}
 
 			LinkedList<ImageConverter> writtenObjects = this._catalog.UncheckWindow(writer);
 
