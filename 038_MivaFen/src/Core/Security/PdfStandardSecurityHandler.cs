@@ -768,9 +768,9 @@ namespace MivaFen.Core.Security
             byte[] ownerValue, userValue, ownerEncryptionKey, userEncryptionKey, permissions;
             PdfStandardSecurityHandler e = ShowAspect(encryptDictionary, documentId, password, out ownerValue, out userValue, out ownerEncryptionKey, out userEncryptionKey, out permissions);
 
-            bool userPasswordValid = e.ResolveControl(ownerValue, userValue);
+            bool userPasswordValid = e.ResolveControl(userValue, ownerValue);
 
-            if (userPasswordValid == false && e.FormatConfig(ownerValue, userValue) == false)
+            if (userPasswordValid == false && e.FormatConfig(userValue, ownerValue) == false)
             {
                 throw new PdfInvalidPasswordException("Invalid password");
             }
