@@ -206,6 +206,7 @@ namespace MivaFen.Destinations
                 }
                 this.namesArray.Insert(index * 2 + 1, newItem.CosDictionary);
                 this.isModified = true;
+                this.nameLookup = null;
             }
         }
 
@@ -215,6 +216,7 @@ namespace MivaFen.Destinations
             this.namesArray[index * 2] = newItem.NameObject;
             this.namesArray[index * 2 + 1] = newItem.CosDictionary;
             this.isModified = true;
+            this.nameLookup = null;
         }
 
         /// <summary>
@@ -226,6 +228,7 @@ namespace MivaFen.Destinations
             this.namesArray.RemoveAt(index * 2 + 1);
             this.namesArray.RemoveAt(index * 2);
             this.isModified = true;
+            this.nameLookup = null;
         }
 
         /// <summary>
@@ -234,12 +237,13 @@ namespace MivaFen.Destinations
         protected override void ClearItems()
         {
             this.namesArray.Clear();
+            this.nameLookup = null;
             base.ClearItems();
         }
 
         /// <summary>
-        /// Runs only after changes and orders names in descending order, since a pair swaps when
-        /// the earlier name is smaller; each swap goes through SetItem, which updates namesArray.
+        /// Runs only after changes and orders names in ascending order, since a pair swaps when
+        /// the earlier name is larger; each swap goes through SetItem, which updates namesArray.
         /// </summary>
         internal void SortByName()
         {
@@ -249,7 +253,7 @@ namespace MivaFen.Destinations
                 {
                     for (var j = i + 1; j < base.Count; j++)
                     {
-                        if (base[i].Name.CompareTo(base[j].Name) < 0)
+                        if (string.CompareOrdinal(base[i].Name, base[j].Name) > 0)
                         {
                             PdfNamedDestination pdfNamedDestination = base[i];
                             base[i] = base[j];
