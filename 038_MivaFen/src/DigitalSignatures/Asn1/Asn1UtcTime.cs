@@ -17,9 +17,10 @@ namespace MivaFen.DigitalSignatures.Asn1
 
             value = content;
 
-            // The year is cut to two digits and Z is appended without converting the time, so the
-            // DateTime is written as given, whatever its Kind.
-            string s = content.ToString("yyMMddHHmmss") + 'Z';
+            // The year is cut to two digits and Z is appended; a local DateTime is converted to
+            // UTC first, and the Gregorian calendar of the invariant culture is used.
+            DateTime utc = content.Kind == DateTimeKind.Local ? content.ToUniversalTime() : content;
+            string s = utc.ToString("yyMMddHHmmss", CultureInfo.InvariantCulture) + 'Z';
 
             byte[] encodedValue = Encoding.ASCII.GetBytes(s);
 
@@ -89,7 +90,7 @@ namespace MivaFen.DigitalSignatures.Asn1
         public override string ToString()
         {
             // For example, 5 March 2024 at 14:30:00 gives "240305143000Z".
-            return value.ToString("yyMMddHHmmss") + 'Z';
+            return value.ToString("yyMMddHHmmss", CultureInfo.InvariantCulture) + 'Z';
         }
     }
 }
