@@ -399,10 +399,10 @@ namespace MivaFen.DigitalSignatures
                 return result;
             }
 
-            // Index 2 of SignerInfo is the digest AlgorithmIdentifier: an OID followed by
-            // parameters.
+            // Index 2 of SignerInfo is the digest AlgorithmIdentifier: an OID optionally followed
+            // by parameters.
             var set = signedData[2] as Asn1Sequence;
-            if ((set == null) || (set.Count != 2))
+            if ((set == null) || (set.Count < 1) || (set.Count > 2))
             {
                 return result;
             }
