@@ -1428,7 +1428,7 @@ namespace MivaFen.FlowDocument
 		/// </summary>
 		public override void Save(Stream stream, PdfSecurityHandler securityHandler, bool enableObjectCompression)
 		{
-			if (!this.isContentDrawn)
+			if (!this.isContentDrawn && this.page != null)
 			{
 				this.CompleteCurrentPage();
 			}
