@@ -948,6 +948,7 @@ namespace MivaFen.FlowDocument
 
                             if ((i_last - i > 1) || (j_last - startIndexInEmptyRowsGrid > 1))
                             {
+                                spanPositionIsAvailable = false;
                                 //if the space is not available, then we do not create a cell!
                                 for (int cur_i = i; cur_i < i_last && !spanPositionIsAvailable; cur_i++)
                                 {
