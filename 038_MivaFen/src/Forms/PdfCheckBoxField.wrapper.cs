@@ -148,12 +148,10 @@ namespace MivaFen.Forms
 
 		protected override void SetFieldDefaultValue (Object value)
 		{
-			// Writes DV only when the value differs from the current Value; null is stored as an
-			// empty name.
-			if (value != Value) {
-				String htmlDocument = (value != null) ? value.ToString () : "";
-				AllocateResource [PdfNames.DV] = new PdfCosName (htmlDocument);
-			}
+			// Writes DV regardless of the current Value; null is stored as an
+			// empty name, and the name prefix is added where missing.
+			String htmlDocument = (value != null) ? value.ToString () : "";
+			AllocateResource [PdfNames.DV] = new PdfCosName (htmlDocument.StartsWith (FileCollection.DetachQueue (131)) ? htmlDocument : FileCollection.DetachQueue (131) + htmlDocument);
 		}
 
 		internal override void PrintActivity (BookmarkStack addressInstance)
