@@ -169,7 +169,7 @@ namespace MivaFen.Forms
 					{
 						style = PdfCheckStyle.Circle;
 					}
-					else if (styleText == "8" || styleText == "F" || styleText == "H")
+					else if (styleText == "8" || styleText == "F")
 					{
 						style = PdfCheckStyle.Cross;
 					}
