@@ -160,20 +160,20 @@ namespace MivaFen.Forms
 
             if ((points.TestStub != long.MaxValue))
             {
-                Editable = (points.PrintActivity & ((long)PdfFieldFlagsEx.Edit)) == ((long)PdfFieldFlagsEx.Edit);
-                Sort = (points.PrintActivity & ((long)PdfFieldFlags.Sort)) == ((long)PdfFieldFlags.Sort);
-                EnableSpellCheck = ((points.PrintActivity & ((long)PdfFieldFlagsEx.DoNotSpellCheck)) != ((long)PdfFieldFlagsEx.DoNotSpellCheck));
+                Editable = Editable || (points.TestStub & ((long)PdfFieldFlagsEx.Edit)) == ((long)PdfFieldFlagsEx.Edit);
+                Sort = Sort || (points.TestStub & ((long)PdfFieldFlags.Sort)) == ((long)PdfFieldFlags.Sort);
+                EnableSpellCheck = EnableSpellCheck && ((points.TestStub & ((long)PdfFieldFlagsEx.DoNotSpellCheck)) != ((long)PdfFieldFlagsEx.DoNotSpellCheck));
                 
-                CommitOnSelectionChange = (points.PrintActivity & ((long)PdfFieldFlagsEx.CommitOnSelChange)) == ((long)PdfFieldFlagsEx.CommitOnSelChange);
+                CommitOnSelectionChange = CommitOnSelectionChange || (points.TestStub & ((long)PdfFieldFlagsEx.CommitOnSelChange)) == ((long)PdfFieldFlagsEx.CommitOnSelChange);
             }
 
             if (points.ToggleForm != long.MaxValue)
             {
-                Editable = !((points.PrintActivity & ((long)PdfFieldFlagsEx.Edit)) == ((long)PdfFieldFlagsEx.Edit));
-                Sort = !((points.PrintActivity & ((long)PdfFieldFlags.Sort)) == ((long)PdfFieldFlags.Sort));
-                EnableSpellCheck = !((points.PrintActivity & ((long)PdfFieldFlagsEx.DoNotSpellCheck)) != ((long)PdfFieldFlagsEx.DoNotSpellCheck));
+                Editable = Editable && !((points.ToggleForm & ((long)PdfFieldFlagsEx.Edit)) == ((long)PdfFieldFlagsEx.Edit));
+                Sort = Sort && !((points.ToggleForm & ((long)PdfFieldFlags.Sort)) == ((long)PdfFieldFlags.Sort));
+                EnableSpellCheck = EnableSpellCheck || (points.ToggleForm & ((long)PdfFieldFlagsEx.DoNotSpellCheck)) == ((long)PdfFieldFlagsEx.DoNotSpellCheck);
                 
-                CommitOnSelectionChange = !((points.PrintActivity & ((long)PdfFieldFlagsEx.CommitOnSelChange)) == ((long)PdfFieldFlagsEx.CommitOnSelChange));
+                CommitOnSelectionChange = CommitOnSelectionChange && !((points.ToggleForm & ((long)PdfFieldFlagsEx.CommitOnSelChange)) == ((long)PdfFieldFlagsEx.CommitOnSelChange));
             }
 
         }
