@@ -93,11 +93,14 @@ namespace MivaFen.Forms
 		}
 		protected override void SetItem(int index, PdfFieldWidget newItem)
 		{
-			// The replaced widget is detached first, but its Kids entry and Parent link are left
-			// unchanged.
-			Items[index].Field = null;
-			base.SetItem(index, newItem);
-			newItem.Field = field;
+			// The new widget is validated and linked first, then the replaced widget is unlinked
+			// from Kids, Parent and its page.
+			if (Items[index] == newItem)
+			{
+				return;
+			}
+			InsertItem(index + 1, newItem);
+			RemoveItem(index);
 		}
 		protected override void RemoveItem(int index)
 		{
@@ -116,7 +119,11 @@ namespace MivaFen.Forms
 		
 		protected override void ClearItems()
 		{
-			// Clearing skips RemoveItem, so widgets keep their Field, Kids and page links.
+			// Clearing goes through RemoveItem, so each widget is unlinked from Field, Kids and page.
+			for (int i = Count - 1; i >= 0; i--)
+			{
+				RemoveItem(i);
+			}
 			base.ClearItems();
 		}
 	}
