@@ -162,15 +162,15 @@ namespace MivaFen.Forms
 
 			if (data.TestStub != long.MaxValue)
 			{
-				Sort = (data.TestStub & (long)PdfInteractivityFlags.Sort) == (long)PdfInteractivityFlags.Sort;
-				CommitOnSelectionChange = (data.TestStub & (long)PdfInteractivityFlags.CommitOnSelectionChange) == (long)PdfInteractivityFlags.CommitOnSelectionChange;
+				Sort = Sort || (data.TestStub & (long)PdfInteractivityFlags.Sort) == (long)PdfInteractivityFlags.Sort;
+				CommitOnSelectionChange = CommitOnSelectionChange || (data.TestStub & (long)PdfInteractivityFlags.CommitOnSelectionChange) == (long)PdfInteractivityFlags.CommitOnSelectionChange;
 			}
 
 			// This mask lists flags to clear, so a bit that is present turns the property off.
 			if (data.ToggleForm != long.MaxValue)
 			{
-				Sort = !((data.ToggleForm & (long)PdfInteractivityFlags.Sort) == (long)PdfInteractivityFlags.Sort);
-				CommitOnSelectionChange = !((data.ToggleForm & (long)PdfInteractivityFlags.CommitOnSelectionChange) == (long)PdfInteractivityFlags.CommitOnSelectionChange);
+				Sort = Sort && !((data.ToggleForm & (long)PdfInteractivityFlags.Sort) == (long)PdfInteractivityFlags.Sort);
+				CommitOnSelectionChange = CommitOnSelectionChange && !((data.ToggleForm & (long)PdfInteractivityFlags.CommitOnSelectionChange) == (long)PdfInteractivityFlags.CommitOnSelectionChange);
 			}
 		}
     }
