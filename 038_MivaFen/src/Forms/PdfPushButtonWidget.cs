@@ -410,11 +410,16 @@ namespace MivaFen.Forms
 			var captionText = Caption;
 			if (IconLayout != PdfPushButtonIconLayout.IconOnly)
 			{
-				// Without a font or caption nothing more is drawn for text layouts, so an icon is
-				// drawn only in the IconOnly layout. The Graphics object is also left unclosed on
-				// this path.
+				// Without a font or caption no text is drawn for text layouts, so only the icon is
+				// drawn, centered, and the Graphics object is closed on this path.
 				if (Font == null || String.IsNullOrEmpty(captionText))
 				{
+					if (icon != null && IconLayout != PdfPushButtonIconLayout.NoIcon && iconSize.Width > 0 && iconSize.Height > 0)
+					{
+						var tempIconName = targetAppearance.TestAssistant(icon.CosDictionary);
+						DrawIcon(targetAppearance.Graphics.ProcessLine.InternalStream, tempIconName, (targetAppearance.Width - iconSize.Width) / 2, (targetAppearance.Height - iconSize.Height) / 2, iconSize.Width, iconSize.Height);
+					}
+					targetAppearance.Graphics.CompressAndClose();
 					return;
 				}
 			}
@@ -507,7 +512,7 @@ namespace MivaFen.Forms
 								DrawIcon(targetAppearance.Graphics.ProcessLine.InternalStream, tempName, (targetAppearance.Width - iconSize.Width) / 2, iconY, iconSize.Width, iconSize.Height);
 								// The baseline is placed just above the icon, so the caption sits
 								// on top of it.
-								fieldHeight = (iconY + iconSize.Height) + captionHeight + 1;
+								fieldHeight = (iconY + iconSize.Height) + 1;
 							}
 							break;
 						case PdfPushButtonIconLayout.IconBottom:
