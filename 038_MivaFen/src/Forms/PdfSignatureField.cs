@@ -559,21 +559,20 @@ namespace MivaFen.Forms
 			}
 			if (formInfo.SetFieldFlags != long.MaxValue)
 			{
-				Multiline = (formInfo.SetFieldFlags & 0x1000) == 4096;
-				Password = (formInfo.SetFieldFlags & 0x2000) == 8192;
-				SpellCheck = (formInfo.SetFieldFlags & 0x400000) != 4194304;
-				Scroll = (formInfo.SetFieldFlags & 0x800000) != 8388608;
-				Comb = (formInfo.SetFieldFlags & 0x1000000) == 16777216;
+				if ((formInfo.SetFieldFlags & 0x1000) == 4096) Multiline = true;
+				if ((formInfo.SetFieldFlags & 0x2000) == 8192) Password = true;
+				if ((formInfo.SetFieldFlags & 0x400000) == 4194304) SpellCheck = false;
+				if ((formInfo.SetFieldFlags & 0x800000) == 8388608) Scroll = false;
+				if ((formInfo.SetFieldFlags & 0x1000000) == 16777216) Comb = true;
 			}
-			// Every listed option is reassigned here, so a clear word also turns on any option
-			// whose bit it does not name.
+			// Only the options whose bits the clear word names are changed here.
 			if (formInfo.ClearFieldFlags != long.MaxValue)
 			{
-				Multiline = (formInfo.ClearFieldFlags & 0x1000) != 4096;
-				Password = (formInfo.ClearFieldFlags & 0x2000) != 8192;
-				SpellCheck = (formInfo.ClearFieldFlags & 0x400000) == 4194304;
-				Scroll = (formInfo.ClearFieldFlags & 0x800000) == 8388608;
-				Comb = (formInfo.ClearFieldFlags & 0x1000000) != 16777216;
+				if ((formInfo.ClearFieldFlags & 0x1000) == 4096) Multiline = false;
+				if ((formInfo.ClearFieldFlags & 0x2000) == 8192) Password = false;
+				if ((formInfo.ClearFieldFlags & 0x400000) == 4194304) SpellCheck = true;
+				if ((formInfo.ClearFieldFlags & 0x800000) == 8388608) Scroll = true;
+				if ((formInfo.ClearFieldFlags & 0x1000000) == 16777216) Comb = false;
 			}
 		}
 
