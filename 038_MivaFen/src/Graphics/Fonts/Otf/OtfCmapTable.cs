@@ -145,15 +145,20 @@ namespace MivaFen.Graphics.Fonts.Otf
 							rangeOffsetPositions[subHeader] = addressInstance.Position;
 							idRangeOffsets[subHeader] = BuildStream(addressInstance, ref otfCmapTable.isValid);
 						}
-						for (int subHeader = 0; subHeader <= maxSubHeader; subHeader++)
+						for (int highByte = 0; highByte < subHeaderKeys.Length; highByte++)
 						{
+							int subHeader = subHeaderKeys[highByte] / 8;
+							if (subHeader == 0 && highByte != 0)
+							{
+								continue;
+							}
 							int firstCode = firstCodes[subHeader];
 							addressInstance.Seek(rangeOffsetPositions[subHeader] + idRangeOffsets[subHeader], SeekOrigin.Begin);
 							for (int entry = 0; entry < entryCounts[subHeader]; entry++)
 							{
-								int code = ((subHeader << 8) * 8) + firstCode + entry;
+								int code = (highByte << 8) + firstCode + entry;
 								int glyph = BuildStream(addressInstance, ref otfCmapTable.isValid);
-								glyph = glyph + idDeltas[subHeader] % 65536;
+								glyph = glyph == 0 ? 0 : (glyph + idDeltas[subHeader] + 65536) % 65536;
 								otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)code] = glyph;
 							}
 						}
@@ -207,10 +212,10 @@ namespace MivaFen.Graphics.Fonts.Otf
 									ushort glyph = 0;
 									if (rangeOffsets[segment] > 0)
 									{
-										int glyphIndex = ((rangeOffsets[segment] + ((segment + 1) * 2)) / 2 - (segCount + 1) + (code - startCodes[segment]) + segmentDeltas[segment]) % 65536;
+										int glyphIndex = ((rangeOffsets[segment] + ((segment + 1) * 2)) / 2 - (segCount + 1) + (code - startCodes[segment])) % 65536;
 										if (glyphIndex >= 0 && glyphIndex < glyphIds.Length)
 										{
-											glyph = glyphIds[glyphIndex];
+											glyph = glyphIds[glyphIndex] == 0 ? (ushort)0 : (ushort)((glyphIds[glyphIndex] + segmentDeltas[segment]) % 65536);
 										}
 									}
 									else
