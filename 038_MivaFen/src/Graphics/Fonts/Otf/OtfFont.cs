@@ -297,7 +297,10 @@ namespace MivaFen.Graphics.Fonts.Otf
 			ControlContext table = (this.GetFontTable(0x6B65726E) as ControlContext);
 
 			// Subtables are searched in order and the first one holding the pair wins; a missing
-			// kern table throws here.
+			// kern table gives no kerning.
+			if (table == null)
+				return 0;
+
 			for (int i = 0; i < table.JoinTreeNode.Length; i++)
 			{
 				if (table.JoinTreeNode[i].TestProject.TryGetValue(pair, out kerning))
@@ -1025,6 +1028,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 		private PdfPath BuildGlyphPath(ushort[] endPoints, PdfPoint[] points, byte[] flags)
 		{
 			PdfPath handle = new PdfPath();
+			double unitsPerEm = this.headTable.UnitsPerEm;
 
 			double cx, cy, nx, ny, sx, sy; int i, j = 0;
 
@@ -1069,10 +1073,9 @@ namespace MivaFen.Graphics.Fonts.Otf
 					j--;
 				}
 
-				// Outline coordinates are scaled by 1000/2048 to PDF glyph space, so this assumes
-				// a 2048-unit em; for example a point at x=1024 becomes 500, and fonts with
-				// another UnitsPerEm come out scaled by that ratio.
-				handle.StartSubpath(cx * 1000 / 2048, cy * 1000 / 2048);
+				// Outline coordinates are scaled by 1000/UnitsPerEm to PDF glyph space; for
+				// example with a 2048-unit em a point at x=1024 becomes 500.
+				handle.StartSubpath(cx * 1000 / unitsPerEm, cy * 1000 / unitsPerEm);
 
 				while (j < i)
 				{
@@ -1082,7 +1085,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 					if (state == 1)
 					{
-						handle.AddLineTo((points[j].X * 1000) / 2048, (points[j].Y * 1000) / 2048);
+						handle.AddLineTo((points[j].X * 1000) / unitsPerEm, (points[j].Y * 1000) / unitsPerEm);
 						continue;
 					}
 
@@ -1103,7 +1106,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 							if (state == 1)
 							{
-								handle.AllocateReference(sx * 1000 / 2048, sy * 1000 / 2048, nx * 1000 / 2048, ny * 1000 / 2048);
+								handle.AllocateReference(sx * 1000 / unitsPerEm, sy * 1000 / unitsPerEm, nx * 1000 / unitsPerEm, ny * 1000 / unitsPerEm);
 								bFinish = true;
 
 								break;
@@ -1118,7 +1121,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 							double midX = (sx + nx) / 2.0;
 							double midY = (sy + ny) / 2.0;
 
-							handle.AllocateReference(sx * 1000 / 2048, sy * 1000 / 2048, midX * 1000 / 2048, midY * 1000 / 2048);
+							handle.AllocateReference(sx * 1000 / unitsPerEm, sy * 1000 / unitsPerEm, midX * 1000 / unitsPerEm, midY * 1000 / unitsPerEm);
 
 							sx = nx;
 							sy = ny;
@@ -1129,7 +1132,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 						// The contour ended on an off-curve point, so the last curve closes back
 						// to the start point and no closing line is added.
-						handle.AllocateReference(sx * 1000 / 2048, sy * 1000 / 2048, cx * 1000 / 2048, cy * 1000 / 2048);
+						handle.AllocateReference(sx * 1000 / unitsPerEm, sy * 1000 / unitsPerEm, cx * 1000 / unitsPerEm, cy * 1000 / unitsPerEm);
 
 						isLineClose = false;
 
@@ -1154,10 +1157,10 @@ namespace MivaFen.Graphics.Fonts.Otf
 						double bezierPointX2 = points[j].X;
 						double bezierPointY2 = points[j].Y;
 
-						handle.AddBezierTo(bezierPointX1 * 1000 / 2048, bezierPointY1 * 1000 / 2048, controlX * 1000 / 2048, controlY * 1000 / 2048, bezierPointX2 * 1000 / 2048, bezierPointY2 * 1000 / 2048);
+						handle.AddBezierTo(bezierPointX1 * 1000 / unitsPerEm, bezierPointY1 * 1000 / unitsPerEm, controlX * 1000 / unitsPerEm, controlY * 1000 / unitsPerEm, bezierPointX2 * 1000 / unitsPerEm, bezierPointY2 * 1000 / unitsPerEm);
 						continue;
 					}
-					handle.AddBezierTo(bezierPointX1 * 1000 / 2048, bezierPointY1 * 1000 / 2048, controlX * 1000 / 2048, controlY * 1000 / 2048, cx * 1000 / 2048, cy * 1000 / 2048);
+					handle.AddBezierTo(bezierPointX1 * 1000 / unitsPerEm, bezierPointY1 * 1000 / unitsPerEm, controlX * 1000 / unitsPerEm, controlY * 1000 / unitsPerEm, cx * 1000 / unitsPerEm, cy * 1000 / unitsPerEm);
 
 					isLineClose = false;
 
@@ -1165,7 +1168,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 				}
 
 				if (isLineClose)
-					handle.AddLineTo(cx * 1000 / 2048, cy * 1000 / 2048);
+					handle.AddLineTo(cx * 1000 / unitsPerEm, cy * 1000 / unitsPerEm);
 
 				j = endPoints[contour] + 1;
 			}
@@ -1182,9 +1185,8 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 		internal PdfCosDictionaryContainer LoadDialog(bool subset, bool composite)
 		{
-			// Non-subset fonts take the fixed prefix "Normal", which is prepended directly to the
-			// font name.
-			string subsetPrefix = subset ? this.AddDomain() : "Normal";
+			// Non-subset fonts take only the name's '/'; subset fonts add a six-letter tag and '+'.
+			string subsetPrefix = subset ? "/" + this.AddDomain() + "+" : "/";
 			string fontOrigin = "MivaFen";
 
 			TemplateContext nameTable = (this.GetFontTable(0x6E616D65) as TemplateContext);
