@@ -107,14 +107,14 @@ namespace MivaFen.Graphics.Fonts.Otf
 		}
 
 		/// <summary>
-		/// A 16.16 value, divided by 65536: 0x00018000 gives 1.5. The value is treated as unsigned,
-		/// so negative fixed values are not sign-extended.
+		/// A 16.16 value, divided by 65536: 0x00018000 gives 1.5. The value is treated as signed,
+		/// so negative fixed values are sign-extended.
 		/// </summary>
 		internal static double ReadFixed(Stream stream, ref bool valid)
 		{
 			uint longD = ReadUInt32(stream, ref valid);
 
-			return (float)(long)longD / (1 << 16);
+			return (float)(int)longD / (1 << 16);
 		}
 
 		internal static ushort ReadUInt16(Stream stream, ref bool valid)
