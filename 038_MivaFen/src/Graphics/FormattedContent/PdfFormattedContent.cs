@@ -256,7 +256,16 @@ namespace MivaFen.Graphics.FormattedContent
                     throw new InvalidOperationException(Strings.OperationIsInvalidInCurrentState);
                 }
 
-                double[] heights = new double[this.paragraphs.Count];
+                int slots = 0;
+                for (int i = 0; i < this.lines.Count; i++)
+                {
+                    if (this.lines[i].IsFirstLineInBlock || i == 0)
+                    {
+                        slots++;
+                    }
+                }
+
+                double[] heights = new double[Math.Max(this.paragraphs.Count, slots)];
                 // Starts at -1 because the first line always advances it to 0.
                 int curP = -1;
                 for (int i = 0; i < this.lines.Count; i++)
