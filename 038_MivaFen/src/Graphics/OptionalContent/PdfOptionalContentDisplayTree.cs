@@ -24,7 +24,8 @@ namespace MivaFen.Graphics.OptionalContent
 
         /// <summary>
         /// Builds the tree from a document's order array. Dictionaries become group nodes, strings
-        /// become label nodes, and a nested array becomes the children of the node just before it.
+        /// become label nodes, and a nested array becomes the children of the node just before it,
+        /// unless the array starts with a label, in which case it is a label node with children.
         /// </summary>
         internal PdfOptionalContentDisplayTree(PdfCosArray cosOrder, PdfOptionalContentGroupList queryHeader) : this()
         {
@@ -58,7 +59,7 @@ namespace MivaFen.Graphics.OptionalContent
                 {
                     // A nested array with no node before it (for example, one at index 0) has
                     // nothing to attach to.
-                    if (currentNode != null)
+                    if (currentNode != null && !(childOrder.Length > 0 && childOrder[0] is PdfCosString))
                     {
                         currentNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(childOrder, queryHeader);
                     }
