@@ -63,7 +63,12 @@ namespace MivaFen.Graphics.OptionalContent
                 // node replaces that node's children.
                 if (childOrder != null && currentNode != null)
                 {
+                    bool nodeOwnsCurrentCollection = object.ReferenceEquals(currentNode.Nodes, currentCollection);
                     currentNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(childOrder, queryHeader);
+                    if (nodeOwnsCurrentCollection)
+                    {
+                        currentCollection = currentNode.Nodes;
+                    }
 
                 }
             }
