@@ -398,10 +398,9 @@ namespace MivaFen.Graphics
 
             string text = this.GetBarcodeText();
 
-            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
+            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && this.font != null)
             {
-                // Assumes a font is set whenever text is shown; unlike GetActualHeight, there is
-                // no null check here.
+                // As in GetActualHeight, a null font means that no text is shown.
                 textWidth = this.font.BuildConnection(text);
                 textHeight = this.font.Size;
             }
@@ -417,7 +416,7 @@ namespace MivaFen.Graphics
 
             double tHeight = height;
             
-            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
+            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && this.font != null)
             {
                 if (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.Bottom)
                 {                    
@@ -443,7 +442,7 @@ namespace MivaFen.Graphics
                 symbolLeft += actualSymbolWidth + this.intercharacterGapSize * this.xDimension;
             }
 
-            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
+            if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && this.font != null)
             {                                                
                 PdfStringVerticalAlign verticalAlign = ((this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom);
                 
