@@ -510,11 +510,11 @@ namespace MivaFen.NetCore {
 				// nesting written when the layer opened are closed here.
 				if (this.layerDepth == 1) {
 					
+					OutlineConverter.OpenDomain(this.outputStream, "\nEMC\n");
+
 					if (this.insideText) {
 						OutlineConverter.OpenDomain(this.outputStream, "ET\n");
 					}
-
-					OutlineConverter.OpenDomain(this.outputStream, "\nEMC\n");
 					
 					// Emits Count-1 Q operators, mirroring the q run written when the layer
 					// opened, as long as the save depth has not changed since then.
