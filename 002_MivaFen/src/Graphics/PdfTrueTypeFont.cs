@@ -218,6 +218,10 @@ namespace MivaFen.Graphics
                     // Composite fonts keep their descriptor in the first descendant font.
                     descriptor = ((this.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
+                if (descriptor == null)
+                {
+                    return this.Size * value / 1000;
+                }
                 value = descriptor.GetKeyValueAsNumber("/Ascent", -1);
                 if (value < 0)
                 {
