@@ -146,8 +146,9 @@ namespace MivaFen.Forms
 			{
 				if (context.DisposeView != long.MaxValue)
 				{
-				Sort = (context.DisposeView & 524288) == 524288 ? true : false;
-				CommitOnSelectionChange = (context.DisposeView & 67108864) == 67108864 ? true : false;
+					// A set bit sets the property; a clear bit leaves it as it is.
+					if ((context.DisposeView & 524288) == 524288) Sort = true;
+					if ((context.DisposeView & 67108864) == 67108864) CommitOnSelectionChange = true;
 				}
 				if (context.ExitTreeNode != long.MaxValue)
 				{
