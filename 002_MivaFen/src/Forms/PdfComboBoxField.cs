@@ -155,10 +155,10 @@ namespace MivaFen.Forms
             {
                 if (context.DisposeView != long.MaxValue) // or
                 {
-                    Editable = (context.DisposeView & 0x00040000L) == 0x00040000L;
-                    Sort = (context.DisposeView & 0x00080000L) == 0x00080000L;
-                    EnableSpellCheck = (context.DisposeView & 0x00400000L) != 0x00400000L;
-                    CommitOnSelectionChange = (context.DisposeView & 0x04000000L) == 0x04000000L;
+                    if ((context.DisposeView & 0x00040000L) == 0x00040000L) Editable = true;
+                    if ((context.DisposeView & 0x00080000L) == 0x00080000L) Sort = true;
+                    if ((context.DisposeView & 0x00400000L) == 0x00400000L) EnableSpellCheck = false;
+                    if ((context.DisposeView & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = true;
                 }
 
                 if (context.ExitTreeNode != long.MaxValue) // and inverted
