@@ -280,16 +280,17 @@ namespace MivaFen.Forms
             base.UpdateFile(context);
 
             // long.MaxValue marks an absent flag value. The first field takes priority; otherwise
-            // the later fields are applied in order, and the last one only clears the bit.
+            // the later fields are applied in order, the second only setting the bit and the last
+            // only clearing it.
             if (context.DetachCommand != long.MaxValue)
             {
                 NoToggleToOff = (context.DetachCommand & 16384L) == 16384L;
             }
             else
             {
-                if (context.DisposeView != long.MaxValue)
+                if (context.DisposeView != long.MaxValue && (context.DisposeView & 16384L) == 16384L)
                 {
-                    NoToggleToOff = (context.DisposeView & 16384L) == 16384L;
+                    NoToggleToOff = true;
                 }
 
                 if (context.ExitTreeNode != long.MaxValue && (context.ExitTreeNode & 16384L) == 16384L)
