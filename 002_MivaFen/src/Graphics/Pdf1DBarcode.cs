@@ -273,7 +273,7 @@ namespace MivaFen.Graphics
 
 			string barcodeText = GetBarcodeText();
 
-			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
+			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
 				textWidth = font.UnregisterNode(barcodeText);
 				textHeight = font.Size;
@@ -289,7 +289,7 @@ namespace MivaFen.Graphics
 			height -= ((BatchBuildAddin + CleanIcon) * xDimension);
 			double actualHeight = height;
 
-			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
+			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
 				if ((barcodeTextPosition == PdfBarcodeTextPosition.Top) || (barcodeTextPosition == PdfBarcodeTextPosition.Bottom))
 				{
@@ -310,7 +310,7 @@ namespace MivaFen.Graphics
 				actualLeft = actualLeft + actualSymbolWidth + intercharacterGapSize * xDimension;
 			}
 
-			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
+			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
 				PdfStringVerticalAlign verticalAlign = (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom);
 				nextSession.AttachToolbar(barcodeText, this.font, left, JoinEmulator + BatchBuildAddin * xDimension,
