@@ -75,7 +75,13 @@ namespace MivaFen.Graphics.OptionalContent
                     }
                     else if (currentNode != null) // don't add nodes if a string hasn't been parsed (i.e. the node doesn't exist)
                     {
+                        // Entries after a leading label keep going to that label's new children.
+                        bool labelOwnsCollection = object.ReferenceEquals(currentNode.Nodes, currentNodeCollection);
                         currentNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosNodes, optionalContentGroupList, enclosingArrays);
+                        if (labelOwnsCollection)
+                        {
+                            currentNodeCollection = currentNode.Nodes;
+                        }
                     }
                 }
             }
