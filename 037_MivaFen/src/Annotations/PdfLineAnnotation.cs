@@ -147,19 +147,19 @@ namespace MivaFen.Annotations
                 if (le != null)
                 {
                     string name = (le[0] as PdfCosName).Value;
-                    if (name == "None")
+                    if (name == "/None")
                     {
                         symbol = PdfLineEndSymbol.None;
                     }
-                    else if (name == "Circle")
+                    else if (name == "/Circle")
                     {
                         symbol = PdfLineEndSymbol.Circle;
                     }
-                    else if (name == "ClosedArrow")
+                    else if (name == "/ClosedArrow")
                     {
                         symbol = PdfLineEndSymbol.ClosedArrow;
                     }
-                    else if (name == "OpenArrow")
+                    else if (name == "/OpenArrow")
                     {
                         symbol = PdfLineEndSymbol.OpenArrow;
                     }
@@ -176,11 +176,11 @@ namespace MivaFen.Annotations
                     if (le == null)
                     {
                         le = new PdfCosArray();
-                        le.Add(new PdfCosName("None"));
-                        le.Add(new PdfCosName("None"));
+                        le.Add(new PdfCosName("/None"));
+                        le.Add(new PdfCosName("/None"));
                         InternalDictionary[PdfNames.LE] = le;
                     }
-                    le[0] = new PdfCosName(value.ToString());
+                    le[0] = new PdfCosName("/" + value.ToString());
                     UpdateAppearance(true);
                 }
             }
@@ -198,19 +198,19 @@ namespace MivaFen.Annotations
                 if (le != null)
                 {
                     string name = (le[1] as PdfCosName).Value;
-                    if (name == "None")
+                    if (name == "/None")
                     {
                         symbol = PdfLineEndSymbol.None;
                     }
-                    else if (name == "Circle")
+                    else if (name == "/Circle")
                     {
                         symbol = PdfLineEndSymbol.Circle;
                     }
-                    else if (name == "ClosedArrow")
+                    else if (name == "/ClosedArrow")
                     {
                         symbol = PdfLineEndSymbol.ClosedArrow;
                     }
-                    else if (name == "OpenArrow")
+                    else if (name == "/OpenArrow")
                     {
                         symbol = PdfLineEndSymbol.OpenArrow;
                     }
@@ -225,11 +225,11 @@ namespace MivaFen.Annotations
                     if (le == null)
                     {
                         le = new PdfCosArray();
-                        le.Add(new PdfCosName("None"));
-                        le.Add(new PdfCosName("None"));
+                        le.Add(new PdfCosName("/None"));
+                        le.Add(new PdfCosName("/None"));
                         InternalDictionary[PdfNames.LE] = le;
                     }
-                    le[1] = new PdfCosName(value.ToString());
+                    le[1] = new PdfCosName("/" + value.ToString());
                     UpdateAppearance(true);
                 }
             }
