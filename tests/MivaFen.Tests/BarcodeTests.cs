@@ -68,6 +68,13 @@ namespace MivaFen.Tests
                 Assert.NotEmpty(DrawnBars(barcode));
         }
 
+        // A barcode with no font draws its bars without the text.
+        [Fact]
+        public void ABarcodeWithNoFontDrawsItsBars()
+        {
+            Assert.Equal("100101101101011010100101101101001010110100101101101", Modules(new PdfCode39Barcode { Data = "A1", WideToNarrowRatio = 2, Font = null }));
+        }
+
         // Expected modules: the drawn output, each decoded with zbarimg (1D, QR) or dmtxread (DataMatrix) to its value.
         [Fact]
         public void BarcodesDrawTheModulesOfTheirValues()

@@ -147,6 +147,27 @@ namespace MivaFen.Tests
             Assert.DoesNotContain("100 100 l", text);
         }
 
+        // A layer opened and closed inside one text object is extracted with its EMC before the ET.
+        [Fact]
+        public void LayerInsideATextObjectEndsBeforeItsET()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            doc.OptionalContentProperties = new Graphics.OptionalContent.PdfOptionalContentProperties();
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("BT /F1 12 Tf\n"));
+            page.Graphics.BeginOptionalContentGroup(new Graphics.OptionalContent.PdfOptionalContentGroup { Name = "Text" });
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("10 10 Td (Hi) Tj\n"));
+            page.Graphics.EndOptionalContentGroup();
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("ET\n"));
+
+            PdfPageOptionalContent layer = new PdfContentExtractor(Reload(doc).Pages[0]).ExtractOptionalContentGroup("Text");
+            MemoryStream content = new MemoryStream();
+            ((Core.Cos.PdfCosStream)layer.CosDictionary).DecodedStream.CopyTo(content);
+
+            string text = System.Text.Encoding.ASCII.GetString(content.ToArray());
+            Assert.True(text.LastIndexOf("EMC") < text.LastIndexOf("ET"), text);
+        }
+
         // Records the operators a content analysis is handed, with the visual objects of extended information.
         private class OperatorLog : PdfPageContentAnalysis
         {

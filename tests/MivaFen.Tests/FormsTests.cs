@@ -176,6 +176,40 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void FdfSetFlagsSetOnlyTheFlagsTheyName()
+        {
+            PdfFixedDocument doc = CreateForm(fill: false);
+            PdfListBoxField colours = (PdfListBoxField)doc.Form.Fields["colours"];
+            colours.CommitOnSelectionChange = true;
+            PdfComboBoxField country = (PdfComboBoxField)doc.Form.Fields["country"];
+            country.Editable = true;
+            PdfRadioButtonField size = (PdfRadioButtonField)doc.Form.Fields["size"];
+            size.NoToggleToOff = true;
+            string fdf = "%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [ << /T (colours) /SetFf 524288 >> << /T (country) /SetFf 524288 >> << /T (size) /SetFf 1 >> ] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n";
+            doc.Form.ImportData(new MemoryStream(Encoding.ASCII.GetBytes(fdf)), PdfFormDataFormat.FDF);
+            Assert.True(colours.Sort && colours.CommitOnSelectionChange);
+            Assert.True(country.Sort && country.Editable);
+            Assert.True(size.ReadOnly && size.NoToggleToOff);
+        }
+
+        // A loaded widget font whose composite font has no descriptor draws.
+        [Fact]
+        public void AWidgetFontWithoutADescriptorDraws()
+        {
+            PdfFixedDocument doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R] >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 200] /Annots [4 0 R] >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T (t) /Rect [10 10 100 30] /P 3 0 R /DA (/F1 10 Tf 0 g) /AP << /N 5 0 R >> >>",
+                "<< /Type /XObject /Subtype /Form /BBox [0 0 90 20] /Resources << /Font << /F1 6 0 R >> >> /Length 0 >>\nstream\n\nendstream",
+                "<< /Type /Font /Subtype /Type0 /BaseFont /X /Encoding /Identity-H /DescendantFonts [7 0 R] >>",
+                "<< /Type /Font /Subtype /CIDFontType2 /BaseFont /X /CIDSystemInfo << /Registry (Adobe) /Ordering (Identity) /Supplement 0 >> /W [0 [500]] >>");
+            doc.Pages[0].Graphics.DrawString("A", doc.Form.Fields[0].Widgets[0].Font, new PdfBrush(new PdfRgbColor(0, 0, 0)), 20, 100);
+
+            Assert.NotEmpty(Save(doc));
+        }
+
+        [Fact]
         public void FieldsUnderOneParentNameKeepTheirKindAndValue()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

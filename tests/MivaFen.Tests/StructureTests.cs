@@ -143,6 +143,21 @@ namespace MivaFen.Tests
             }
         }
 
+        // A label whose first entry after it is a nested array keeps the entries that follow it.
+        [Fact]
+        public void GroupsAfterALabelsNestedArrayStayUnderTheLabel()
+        {
+            var doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R /OCProperties << /OCGs [4 0 R 5 0 R] /D << /Order [ [ (A) [4 0 R] 5 0 R ] ] >> >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 200] >>",
+                "<< /Type /OCG /Name (G1) >>",
+                "<< /Type /OCG /Name (G2) >>");
+
+            var label = Assert.Single(doc.OptionalContentProperties.DisplayTree.Nodes);
+            Assert.Equal(new[] { "G1", "G2" }, label.Nodes.Select(n => n.Group.Name));
+        }
+
         [Fact]
         public void DocumentDatesAreGregorianUnderAThaiCulture()
         {
