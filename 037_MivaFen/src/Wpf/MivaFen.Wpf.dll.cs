@@ -73,7 +73,6 @@ namespace MivaFen.Wpf
 				_replaceFile.Sort(PaneOptions.SelectAssistant);
 				int currentIndex = 0;
 				int nextIndex = 1;
-				PaneOptions secondRange = _replaceFile[nextIndex];
 				while (nextIndex < _replaceFile.Count)
 				{
 					PaneOptions currentRange = _replaceFile[currentIndex];

@@ -123,7 +123,6 @@ namespace MivaFen.Wpf
       this.rootFilter.Sort(new Comparison<PackageEditor>(PackageEditor.NavigateSelection));
       int index1 = 0;
       int index2 = 1;
-      PackageEditor second = this.rootFilter[index2];
       while (index2 < this.rootFilter.Count)
       {
         if (this.rootFilter[index2].ChangeDialog == TextFileQueue.childNode)

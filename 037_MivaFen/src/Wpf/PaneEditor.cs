@@ -108,7 +108,6 @@ namespace MivaFen.Wpf
 
 			int previousIndex = 0;
 			Range previousRange = m_Ranges[previousIndex];
-			Range secondRange = m_Ranges[1];
 
 			for (int k = 1; k < m_Ranges.Count; k++)
 			{

@@ -124,7 +124,6 @@ namespace MivaFen.Wpf
       m_MapEntries.Sort(LineCollection.SelectControl);
       int mapEntryIndex = 0;
       int nextMapEntryIndex = 1;
-      LineCollection nextMapEntry = m_MapEntries[nextMapEntryIndex];
 
       while (nextMapEntryIndex < m_MapEntries.Count)
       {
