@@ -169,8 +169,7 @@ namespace MivaFen.Wpf
 
         internal static int AllocateContext(int activeCancel)
         {
-            if (activeCancel >= 32) return 0;
-            return 001 << activeCancel;
+            return DeleteConnection(activeCancel);
         }
 
         /// <summary>
