@@ -168,7 +168,7 @@ namespace MivaFen.Graphics
         public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
         {
             // Scales to 0 to 255 with rounding; for example 0.5 gives 128.
-            var value = (int)(color[0] * 255 + 0.5);
+            var value = (int)(color[colorOffset] * 255 + 0.5);
             // Clamping keeps the table index in range when the input lies outside 0.0 to 1.0.
             if (value > 255)
             {
@@ -179,8 +179,8 @@ namespace MivaFen.Graphics
                 value = 0;
             }
 
-            // Shifts unpack the channels from the packed entry; colorOffset is not used, so the
-            // gray value is always read from color[0].
+            // Shifts unpack the channels from the packed entry; the gray value is read from
+            // color[colorOffset].
             rgb[rgbOffset] = (byte)((_grayToRgb[value] >> 16) & 0xFF); //red
             rgb[rgbOffset + 1] = (byte)((_grayToRgb[value] >> 8) & 0xFF); //green
             rgb[rgbOffset + 2] = (byte)(_grayToRgb[value] & 0xFF); //blue
@@ -190,7 +190,7 @@ namespace MivaFen.Graphics
         {
             // Same rounding and clamping as ConvertToRgb, so both conversions use the same table
             // index.
-            var value = (int)(color[0] * 255 + 0.5);
+            var value = (int)(color[colorOffset] * 255 + 0.5);
             if (value > 255)
             {
                 value = 255;
