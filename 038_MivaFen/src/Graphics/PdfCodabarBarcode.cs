@@ -54,7 +54,7 @@ namespace MivaFen.Graphics
             windowCache['.'] = new GroupStream('.', 0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
             windowCache['+'] = new GroupStream('+', 0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
             windowCache['A'] = new GroupStream('A', 0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-            windowCache['B'] = new GroupStream('B', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+            windowCache['B'] = new GroupStream('B', 0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
         }
     }
 }
