@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
             windowCache['ÿ'] = new GroupStream('ÿ', 0, new byte[7] { 1, 1, 1, 1, 4, 1, 1 }); // termination bar symbol
 
             // "special symbols"
-            windowCache['û'] = new GroupStream('û', 43, new byte[6] { 1, 2, 1, 2, 2, 0 });
+            windowCache['û'] = new GroupStream('û', 43, new byte[6] { 1, 2, 1, 2, 2, 1 });
             // The shift symbols take values 43..46 after '%' at 42, giving the 47 values that the
             // modulo-47 checksum can produce.
             windowCache['ü'] = new GroupStream('ü', 44, new byte[6] { 3, 1, 2, 1, 1, 1 });
