@@ -332,7 +332,7 @@ namespace MivaFen.Graphics
 						{
 							stringBuilder.Append(FileCollection.DetachQueue(30666));
 							double value = -(charWidth - lastPosition - advance) * 1000.0 / Size;
-							stringBuilder.AppendFormat(FileCollection.DetachQueue(66574), value);
+							stringBuilder.AppendFormat(CultureInfo.InvariantCulture, FileCollection.DetachQueue(66574), value);
 							stringBuilder.Append(FileCollection.DetachQueue(30663));
 						}
 						lastPosition = charWidth;
@@ -628,7 +628,7 @@ namespace MivaFen.Graphics
 			}
 			else if (subtype == FileCollection.DetachQueue(78352))
 			{
-				if (Array.IndexOf(MivaFen.Xamarin.Mac.QueueLoader.addressInstance, baseFont) > 0)
+				if (Array.IndexOf(MivaFen.Xamarin.Mac.QueueLoader.addressInstance, baseFont) != -1)
 				{
 					result = new VectorLayout(fontDictionary);
 				}
