@@ -140,7 +140,7 @@ namespace MivaFen.Graphics
 					break;
 				case PdfImageOrientation.BottomLeft:
 					{
-                        graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+                        graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
 
 					}
 					break;
