@@ -306,7 +306,7 @@ namespace MivaFen.Graphics
                                     colors[j] = (double)indxTbl[i * cmpCount + j] / 255;
                                 }
 
-                                m_baseColorSpace.AllocateReference(colors, 0, m_devColorTable, i * cmpCount);
+                                m_baseColorSpace.AllocateReference(colors, 0, m_devColorTable, i * compCount);
                             }
                         }
                         break;
