@@ -57,6 +57,10 @@ namespace MivaFen.Graphics
 				{
 					checkSumString[0] = '0';
 				}
+				else if (checkSumSum % 11 == 1)
+				{
+					checkSumString = new char[] {'1', '0'};
+				}
 				else
 				{
 					checkSumString[0] = (char)(48 + (11 - (checkSumSum % 11)));
