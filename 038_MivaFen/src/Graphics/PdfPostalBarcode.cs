@@ -52,7 +52,7 @@ namespace MivaFen.Graphics
 				textHeight = font.Size;
 				barHeight = barHeight - textHeight - 1;
 				if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
-					barTop = this.top + textHeight + 1;
+					barTop = this.top + quietZoneTopSize * xDimension + textHeight + 1;
 			}
 
 			if (backgroundColor != null)
