@@ -49,7 +49,7 @@ namespace MivaFen.Graphics
 
 		protected override string GetBarcodeSymbols()
 		{
-			return base.GetBarcodeSymbols().Insert(1, "+");
+			return base.GetBarcodeSymbols().Insert(1, "-");
 		}
 
 		protected override string GetBarcodeText()
