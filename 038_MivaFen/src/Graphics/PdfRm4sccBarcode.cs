@@ -23,7 +23,7 @@ namespace MivaFen.Graphics
 			startSymbol = '(';
 			stopSymbol = ')';
 			enableCheckSum = true;
-			allowedSymbols = "ABCDEFGHIJKLMNOPQRSTUVWXYZ1234501";
+			allowedSymbols = "ABCDEFGHIJKLMNOPQRSTUVWXYZ1234567890";
 			checkSumTable = new char[6][];
 			checkSumTable[0] = new char[] {'Z', 'U', 'V', 'W', 'X', 'Y'};
 			checkSumTable[1] = new char[] {'5', '0', '1', '2', '3', '4'};
