@@ -52,7 +52,7 @@ namespace MivaFen.Graphics
 			// Eight range values bound the four CMYK outputs, matching the CMYK alternate space
 			// set above.
 			this.tintTransform.Range = new double[] { 0, 1, 0, 1, 0, 1, 0, 1 };
-			((PdfPostScriptFunction)this.tintTransform).PostScript = MenuResolver.CheckDatabase.GetBytes("{1 exch sub dup dup}");
+			((PdfPostScriptFunction)this.tintTransform).PostScript = MenuResolver.CheckDatabase.GetBytes("{dup dup dup}");
 			this.CosArray.Add(this.tintTransform.CosObject);
 			this.type = PdfColorSpaceType.Separation;
 			this.strokeOperator = "CS";
@@ -170,11 +170,11 @@ namespace MivaFen.Graphics
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
 		{
-			// Only color[0] is the key since the space has one component; colorOffset is not
-			// applied here or below.
-			if (this.tc[threadID].ContainsKey(color[0]))
+			// Only color[colorOffset] is the key since the space has one component.
+			double tint = color[colorOffset];
+			if (this.tc[threadID].ContainsKey(tint))
 			{
-				byte[] r = this.tc[threadID][color[0]];
+				byte[] r = this.tc[threadID][tint];
 				rgb[rgbOffset] = r[0];
 				rgb[rgbOffset + 1] = r[1];
 				rgb[rgbOffset + 2] = r[2];
@@ -182,14 +182,14 @@ namespace MivaFen.Graphics
 			else
 			{
 				byte[] b = new byte[3];
-				double[] c = this.tintTransform.Calculate(color);
+				double[] c = this.tintTransform.Calculate(new double[] { tint });
 				// Result is written straight into rgb, then copied into the cache so the cached
 				// bytes cannot be changed through rgb.
 				this.alternateColorSpace.ConvertToRgb(c, 0, rgb, rgbOffset);
 				b[0] = rgb[rgbOffset];
 				b[1] = rgb[rgbOffset + 1];
 				b[2] = rgb[rgbOffset + 2];
-				this.tc[threadID][color[0]] = b;
+				this.tc[threadID][tint] = b;
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		internal override void ConvertToRgb(double[] color, int colorOffset, double[] rgb, int rgbOffset)
 		{
-			double[] c = this.tintTransform.Calculate(color);
+			double[] c = this.tintTransform.Calculate(new double[] { color[colorOffset] });
 			this.alternateColorSpace.ConvertToRgb(c, 0, rgb, rgbOffset);
 		}
 
