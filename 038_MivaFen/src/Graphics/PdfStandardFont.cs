@@ -443,6 +443,7 @@ namespace MivaFen.Graphics
             // implementation, font dictionary and encoding. Every member below that checks
             // fontImplementation for null splits on this same boundary.
             if (faceIndex < 100) {
+                fontImplementation = null;
                 fontDictionary = new Core.Cos.PdfCosDictionaryContainer();
                 fontDictionary[Core.PdfNames.Type] = Core.PdfNames.Font;
                 fontDictionary[Core.PdfNames.Subtype] = Core.PdfNames.Type1;
