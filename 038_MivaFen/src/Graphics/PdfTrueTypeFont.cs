@@ -704,12 +704,12 @@ namespace MivaFen.Graphics
 			}
 
 			// The per-space gap is in text-space thousandths. For example, width 200, measured
-			// 180, 4 spaces and Size 10 give 1000 * 20 / 4 / 10 = 500. With no spaces, moveToken
-			// stays empty, so no gap number is written.
+			// 180, 4 spaces and Size 10 give -1000 * 20 / 4 / 10 = -500, which widens each space.
+			// With no spaces, moveToken stays empty, so no gap number is written.
 			string moveToken = "";
 			if(whiteSpaceCount > 0)
 			{
-				double moveDistance = 1000.0 * (width - ComputeStringWidth(text)) / whiteSpaceCount / Size;
+				double moveDistance = -1000.0 * (width - ComputeStringWidth(text)) / whiteSpaceCount / Size;
 				moveToken = String.Format(CultureInfo.InvariantCulture, "{0:0.####}", moveDistance);
 			}
 
