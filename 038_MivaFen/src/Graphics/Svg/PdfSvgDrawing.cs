@@ -1876,8 +1876,7 @@ namespace MivaFen.Graphics.Svg
 				font.Underline = false;
 				font.Strikethrough = false;
 			}
-			if(node.Attributes.ContainsKey(this.nameCache.GetName(
-											   FileCollection.DetachQueue(84490))) == true)
+			if(transform != null)
 			{
 				graphics.RestoreGraphicsState();
 			}
