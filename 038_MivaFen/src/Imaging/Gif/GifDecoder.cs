@@ -108,12 +108,15 @@ namespace MivaFen.Imaging.Gif
                         switch (token)
                         {
                             case 0xfe:
-                                continue;
+                                SkipDataSubBlocks(input);
+                                break;
                             case 0x01:
                                 transparencyIndex = -1;
+                                SkipDataSubBlocks(input);
                                 break;
                             case 0xff:
-                                continue;
+                                SkipDataSubBlocks(input);
+                                break;
                             case 0xf9:
                                 int blockSize = input.ReadByte();
                                 int flags = input.ReadByte();
@@ -125,6 +128,9 @@ namespace MivaFen.Imaging.Gif
                                     transparencyIndex = -1;
                                 }
                                 int terminator = input.ReadByte();
+                                break;
+                            default:
+                                SkipDataSubBlocks(input);
                                 break;
                         }
                         break;
@@ -147,6 +153,21 @@ namespace MivaFen.Imaging.Gif
                 return true;
             }
             return false;
+        }
+
+        private static void SkipDataSubBlocks(Stream input)
+        {
+            int size;
+            while ((size = input.ReadByte()) > 0)
+            {
+                for (int i = 0; i < size; i++)
+                {
+                    if (input.ReadByte() < 0)
+                    {
+                        return;
+                    }
+                }
+            }
         }
 
         private void BuildActivity(PathResolver reader)
