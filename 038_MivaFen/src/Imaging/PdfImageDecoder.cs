@@ -160,7 +160,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type == PdfColorSpaceType.DeviceN)
+                        if ((colorSpace != null) && (colorSpace.Type == PdfColorSpaceType.DeviceN))
                         {
                             PdfDeviceNColorSpace ncs = colorSpace as PdfDeviceNColorSpace;
 
@@ -225,7 +225,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type != PdfColorSpaceType.Lab)
+                        if ((colorSpace != null) && (colorSpace.Type != PdfColorSpaceType.Lab))
                         {
                             if ((colorSpace.Type == PdfColorSpaceType.IccBased) || (colorSpace.Type == PdfColorSpaceType.Rgb))
                             {
@@ -1003,7 +1003,7 @@ namespace MivaFen.Imaging
 
                     if (anyMask)
                     {
-                        image = ConvertIndexed8ToRgba(image, indexedMask);
+                        image = (image.BitsPerComponent == 1) ? ConvertIndexed1ToRgba(image, indexedMask) : ConvertIndexed8ToRgba(image, indexedMask);
                     }
                     else
                     {
