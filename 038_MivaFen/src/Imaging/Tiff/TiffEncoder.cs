@@ -171,9 +171,13 @@ namespace MivaFen.Imaging.Tiff
 			WriteIFDEntry(tw, (short)TiffTagType.BitsPerSample, (short)TiffFieldType.Short, bitsPerItem);
 			if (this._photometricInterpretation == (short)TiffPhotometricInterpretation.WhiteIsZero || this._photometricInterpretation == (short)TiffPhotometricInterpretation.BlackIsZero)
 			{
-				//Bilevel grayscale images are tagged as CCITT group 4 compressed.
+				//Bilevel grayscale images are tagged as CCITT group 4 compressed: the caller hands them
+				//over G4-encoded, so their data is written as it is.
 				if (bitsPerComponent == 1)
+				{
+					tiffCompressionType = TiffCompression.Uncompressed;
 					WriteIFDEntry(tw, (short)TiffTagType.Compression, (short)TiffFieldType.Short, 4);
+				}
 				else
 					WriteIFDEntry(tw, (short)TiffTagType.Compression, (short)TiffFieldType.Short, (int)tiffCompressionType);
 			}
@@ -505,8 +509,8 @@ namespace MivaFen.Imaging.Tiff
 				if (this.imageDataProvider != null) 
 				{
 					int lineByteCount = ProcessLine();
-					// The buffer assumes one byte per sample, width × samples per row.
-					byte[] buffer = new byte[this.width * lineByteCount];
+					// One row of bytes: width × samples × bits, rounded up to whole bytes.
+					byte[] buffer = new byte[(this.width * lineByteCount * this.bitsPerComponent + 7) / 8];
 
 					for (int i = 0; i < height; i++) 
 					{
