@@ -117,20 +117,43 @@ namespace MivaFen.LogicalStructure
 
             newItem = ReferenceSite.ChangeNode(newItem, true);
 
-            cosArray[index] = new PdfCosName(newItem);
+            if (cosArray == null)
+            {
+                cosName = new PdfCosName(newItem);
+            }
+            else
+            {
+                cosArray[index] = new PdfCosName(newItem);
+            }
 		}
 
 		protected override void RemoveItem(int index)
 		{
 			base.RemoveItem(index);
-			// Removing or clearing on a collection built from a single name reaches a null array.
-			this.cosArray.RemoveAt(index);
+			// A collection built from a single name starts an empty array when removing or clearing.
+			if (this.cosArray == null)
+			{
+				this.cosArray = new PdfCosArray();
+				this.cosName = null;
+			}
+			else
+			{
+				this.cosArray.RemoveAt(index);
+			}
 		}
 
 		protected override void ClearItems()
 		{
 			base.ClearItems();
-			this.cosArray.Clear();
+			if (this.cosArray == null)
+			{
+				this.cosArray = new PdfCosArray();
+				this.cosName = null;
+			}
+			else
+			{
+				this.cosArray.Clear();
+			}
 		}
 		#endregion
 	}
