@@ -23,8 +23,8 @@ namespace MivaFen.LogicalStructure
         }
 
         /// <summary>
-        /// Entries for which EnableMemory returns null are skipped, so after such a skip the list
-        /// can be shorter than the array and the indices of the two no longer match.
+        /// Entries for which EnableMemory returns null are removed from the array, so the indices
+        /// of the list and the array match.
         /// </summary>
         internal PdfStructureElementContentCollection(PdfStructureElement parent, PdfCosArray array, 
             PdfFixedDocument document, Dictionary<PdfCosObject, IPdfStructureElementContent> objectMap)
@@ -37,8 +37,12 @@ namespace MivaFen.LogicalStructure
                 IPdfStructureElementContent content = PdfStructureElement.EnableMemory(parent, array[i], document, objectMap);
                 if (content != null)
                 {
-                    // Base call so the existing array is not modified while it is being read.
+                    // Base call so the entry is not inserted into the array it was read from.
                     base.InsertItem(i, content);
+                }
+                else
+                {
+                    array.RemoveAt(i--);
                 }
             }
         }
