@@ -275,6 +275,12 @@ namespace MivaFen.LogicalStructure
         /// </summary>
         internal void ListDatabase()
         {
+            if (parentTree == null)
+            {
+                parentTree = new MemoryLoader();
+                cosDictionary[PdfNames.ParentTree] = parentTree.DetachQueue;
+            }
+
             // document must be set before this runs, since its pages are walked below.
             int nextKey = DisconnectPlugin;
 
