@@ -40,7 +40,7 @@ namespace MivaFen.PdfFunctions
 					PdfFunction actualFunction = PdfFunction.CreateFromCosFunction(actualCosFunction);
 					// Calls the base insert directly so nothing is written back into the array the
 					// functions were read from.
-					base.InsertItem(i, actualFunction);
+					base.InsertItem(Count, actualFunction);
 				}
 			}
 		}
