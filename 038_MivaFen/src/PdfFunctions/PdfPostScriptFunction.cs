@@ -163,6 +163,7 @@ namespace MivaFen.PdfFunctions
 				cs.PushNumber(d);
 			}
 
+			ProcessLine();
 			ExecuteOperations(this.operations, cs);
 
 			for (int i = outputs - 1; i >= 0; i--)
