@@ -254,7 +254,7 @@ namespace MivaFen.PdfFunctions
             indexCoefficients[0] = outputDimensions;
             for (i = 1; i < inputDimensions; ++i)
             {
-                indexCoefficients[i] = indexCoefficients[i - 1] * size[i];
+                indexCoefficients[i] = indexCoefficients[i - 1] * size[i - 1];
             }
 
             //for performance reasons one and two input dimensions are interpolated directly,
