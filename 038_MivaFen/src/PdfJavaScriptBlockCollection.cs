@@ -141,7 +141,8 @@ namespace MivaFen
                     // An unnamed block gets a key from the current tick count plus the new count,
                     // e.g. ticks 638000000000000000 and count 3 give "6380000000000000003"; two
                     // adds within one tick at the same count would give the same key.
-                    _cosArray.Insert(index * 2, new PdfCosString(DateTime.Now.Ticks.ToString() + base.Count.ToString()));
+                    newItem.JoinPlugin = new PdfCosString(DateTime.Now.Ticks.ToString() + base.Count.ToString());
+                    _cosArray.Insert(index * 2, newItem.JoinPlugin);
                 }
                 else
                 {
