@@ -59,11 +59,10 @@ namespace MivaFen
 		public static readonly PdfPageSize Legal = new PdfPageSize("Legal", 612D, 1008D);
 		public static readonly PdfPageSize Tabloid = new PdfPageSize("Tabloid", 792D, 1224D);
 		/// <summary>
-		/// Ledger and Statement hold the same dimensions, so GetPredefinedPageSize always returns
-		/// Ledger for them because it is tested first.
+		/// Ledger holds the Tabloid dimensions in landscape; Statement is half of Letter.
 		/// </summary>
 		public static readonly PdfPageSize Ledger = new PdfPageSize("Ledger", 1224D, 792D);
-		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 1224D, 792D);
+		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 396D, 612D);
 		public static readonly PdfPageSize Folio = new PdfPageSize("Folio", 612D, 936D);
 		public static readonly PdfPageSize Executive = new PdfPageSize("Executive", 540D, 720D);
 		public static readonly PdfPageSize Quarto = new PdfPageSize("Quarto", 610D, 780D);
@@ -104,8 +103,8 @@ namespace MivaFen
 		}
 
 		/// <summary>
-		/// Equality ignores the name, so Ledger equals Statement and a "custom" size equals a
-		/// predefined one of the same dimensions.
+		/// Equality ignores the name, so a "custom" size equals a predefined one of the same
+		/// dimensions.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
