@@ -225,7 +225,7 @@ namespace MivaFen.Portfolios
 
 				// The getter and the setter build the key the same way, so a lookup finds what the
 				// setter stored.
-				key = ".." + PdfString.PdfStringToChars(key);
+				key = "/" + PdfString.PdfStringToChars(key);
 				if (_definitions.ContainsKey(key))
 				{
 					return _definitions[key];
@@ -243,7 +243,7 @@ namespace MivaFen.Portfolios
 					throw new ArgumentException(ExceptionMessages.PdfPortfolioAttributeDefinitions_IndexerKeyTypeInvalid, "key");
 
 
-				key = ".." + PdfString.PdfStringToChars(key);
+				key = "/" + PdfString.PdfStringToChars(key);
 				// A non-null value updates both the COS dictionary and the wrapper map so they
 				// stay in step. Null removes the entry from both.
 				if (value != null)
@@ -340,7 +340,7 @@ namespace MivaFen.Portfolios
 					throw new ArgumentNullException("attributeKey", ExceptionMessages.PdfPortfolioItemAttributes_IndexerAttributeKeyNotEmpty);
 				}
 
-				attributeKey = ".." + PdfString.PdfStringToChars(attributeKey);
+				attributeKey = "/" + PdfString.PdfStringToChars(attributeKey);
 				return _attributes[attributeKey];
 			}
 
@@ -355,7 +355,7 @@ namespace MivaFen.Portfolios
 					throw new ArgumentException(ExceptionMessages.PdfPortfolioItemAttributes_IndexerAttributeKeyTypeInvalid, "attributeKey");
 				}
 
-				attributeKey = ".." + PdfString.PdfStringToChars(attributeKey);
+				attributeKey = "/" + PdfString.PdfStringToChars(attributeKey);
 				// Null removes the entry rather than storing a null object.
 				if (value != null)
 				{
