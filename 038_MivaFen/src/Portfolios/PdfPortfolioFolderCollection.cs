@@ -131,6 +131,8 @@ namespace MivaFen.Portfolios
 			{
 				// Clears nested folders first so their Child entries are detached as well.
 				item.Folders.Clear();
+				item.Node[PdfNames.Next] = null;
+				item.Parent = null;
 			}
 			base.ClearItems();
 		}
