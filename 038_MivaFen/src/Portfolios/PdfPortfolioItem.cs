@@ -49,11 +49,13 @@ namespace MivaFen.Portfolios
 				attributes = new PdfPortfolioItemAttributes(ciNode);
 			}
 
-			// Loading an item overwrites its stored creation and modify dates with the current
-			// time.
+			// Loading an item keeps its stored creation and modify dates; a missing date is set
+			// to the current time.
 			DateTime now = DateTime.Now;
-			CreationDate = now;
-			ModifyDate = now;
+			if (CreationDate == DateTime.MinValue)
+				CreationDate = now;
+			if (ModifyDate == DateTime.MinValue)
+				ModifyDate = now;
 		}
 
 		/// <summary>
