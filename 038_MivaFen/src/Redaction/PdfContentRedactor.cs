@@ -268,6 +268,7 @@ namespace MivaFen.Redaction
 							textContentsSectionCount = 0;
 							currentContents.Insert(textContentsSectionStart, mergedTextContent);
 
+							i = textContentsSectionStart;
 							textContentsSectionStart = -1;
 							contentStream.SetLength(0);
 						}
@@ -296,6 +297,24 @@ namespace MivaFen.Redaction
 						contentStream.WriteByte(ASCIIEncoding.ASCII.GetBytes(" ")[0]);
 						textContentsSectionCount++;
 					}
+				}
+
+				if (contentStream.Position > 0)
+				{
+					contentStream.Position = 0;
+					parser.ContentStream = new PdfBlockStream();
+					parser.ParseContent(contentStream, true, true, parsedFormXObjects);
+
+					parser.ContentStream.Position = 0;
+
+					PdfCosStream mergedTextContent = new PdfCosStream();
+					mergedTextContent[PdfNames.Filter] = PdfNames.FlateDecode;
+					mergedTextContent.InternalStream = Filter.EncodeFlate(parser.ContentStream);
+					for (int j = textContentsSectionCount; j > 0; j--)
+					{
+						currentContents.RemoveAt(textContentsSectionStart);
+					}
+					currentContents.Insert(textContentsSectionStart, mergedTextContent);
 				}
 			}
 
