@@ -55,7 +55,7 @@ namespace MivaFen.Services
         public static double ReadFixed(Stream stream, byte[] buffer)
         {
             // 16.16 fixed point: 0x00018000 reads as 1.5.
-            return ReadUInt(stream, buffer) / 65536f;
+            return ReadInt(stream, buffer) / 65536f;
         }
 
         public static ushort ReadUShort(Stream stream, byte[] buffer)
