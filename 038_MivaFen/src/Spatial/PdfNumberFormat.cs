@@ -239,7 +239,7 @@ namespace MivaFen.Spatial
 		/// </summary>
 		public bool DisplayMeasureUnitAsPrefix
 		{
-			get { return cosNumberFormat.EditActivator(FileCollection.DetachQueue(12787), false); }
+			get { return cosNumberFormat.AddDomain(FileCollection.DetachQueue(12787), null) == PdfNames.P.Value; }
 			// True writes P and false writes S, so the entry is always present after a set.
 			set { cosNumberFormat[PdfNames.O] = value ? PdfNames.P : PdfNames.S; }
 		}
