@@ -38,7 +38,7 @@ namespace MivaFen.Spatial
 					// Calls the base insert directly so the wrapped array is not touched while it
 					// is being read; calling the override would find each dictionary already
 					// present anyway.
-					base.InsertItem(i, numberFormat);
+					base.InsertItem(this.Count, numberFormat);
 				}
 			}
 		}
@@ -75,8 +75,17 @@ namespace MivaFen.Spatial
 		/// <param name="viewport"></param>
 		protected override void SetItem(int index, PdfNumberFormat viewport)
 		{
-			// Only the managed list is replaced; the array keeps the old dictionary at this index.
+			// The old dictionary is replaced in the array at its own position as well.
+			int arrayIndex = this.addressInstance.IndexOf(this[index].DetachQueue);
 			base.SetItem(index, viewport);
+			if(arrayIndex == -1)
+			{
+				this.addressInstance.Add(viewport.DetachQueue);
+			}
+			else
+			{
+				this.addressInstance[arrayIndex] = viewport.DetachQueue;
+			}
 		}
 
 		/// <summary>
