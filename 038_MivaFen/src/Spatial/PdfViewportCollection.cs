@@ -35,7 +35,7 @@ namespace MivaFen.Spatial
 				{
 					PdfViewport viewport = new PdfViewport(cosDictionary);
 					// Calls the base insert directly so the array being read is left alone.
-					base.InsertItem(i, viewport);
+					base.InsertItem(this.Count, viewport);
 				}
 			}
 		}
@@ -72,8 +72,17 @@ namespace MivaFen.Spatial
 		/// <param name="viewport"></param>
 		protected override void SetItem(int index, PdfViewport viewport)
 		{
-			// Only the managed list changes; the array keeps the previous dictionary.
+			// The previous dictionary is replaced in the array at its own position.
+			int arrayIndex = this.addressInstance.IndexOf(this[index].PrintDockingPane);
 			base.SetItem(index, viewport);
+			if(arrayIndex == -1)
+			{
+				this.addressInstance.Add(viewport.PrintDockingPane);
+			}
+			else
+			{
+				this.addressInstance[arrayIndex] = viewport.PrintDockingPane;
+			}
 		}
 
 		/// <summary>
