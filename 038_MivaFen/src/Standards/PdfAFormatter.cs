@@ -785,12 +785,12 @@ namespace MivaFen.Standards
 					}
 				}
 				// Families other than ICCBased and Indexed stop here; Indexed reads its base space
-				// from the same position.
+				// from the second element.
 				if (family.Value != "Indexed")
 				{
 					continue;
 				}
-				if (colorSpace[2] is PdfCosName baseSpace)
+				if (colorSpace[1] is PdfCosName baseSpace)
 				{
 					if (baseSpace.Value == "DeviceRGB")
 					{
