@@ -98,10 +98,15 @@ namespace MivaFen.Transforms
 			else if (input.Type == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
 				// Q drops the top entry. An unbalanced Q on a stack holding only its base entry
-				// would leave the stack empty, and the next colour operator would then index out
-				// of range.
-				strokeColorSpaceStack.RemoveAt(strokeColorSpaceStack.Count - 1);
-				fillColorSpaceStack.RemoveAt(fillColorSpaceStack.Count - 1);
+				// leaves the stacks as they are, so a colour space is always in force.
+				if (strokeColorSpaceStack.Count > 1)
+				{
+					strokeColorSpaceStack.RemoveAt(strokeColorSpaceStack.Count - 1);
+				}
+				if (fillColorSpaceStack.Count > 1)
+				{
+					fillColorSpaceStack.RemoveAt(fillColorSpaceStack.Count - 1);
+				}
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorSpace || input.Type == PdfContentStreamOperatorType.SetFillColorSpace)
 			{
