@@ -54,9 +54,15 @@ namespace MivaFen.Transforms
             else if (input.Type == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
                 // Each stack starts with one DeviceGray entry from the constructor; an unmatched
-                // "Q" would empty it and the next color operator would then index at -1.
-                _colorSpaceStroke.RemoveAt(_colorSpaceStroke.Count - 1);
-                _colorSpaceFill.RemoveAt(_colorSpaceFill.Count - 1);
+                // "Q" leaves that entry in place so later color operators still find a space.
+                if (_colorSpaceStroke.Count > 1)
+                {
+                    _colorSpaceStroke.RemoveAt(_colorSpaceStroke.Count - 1);
+                }
+                if (_colorSpaceFill.Count > 1)
+                {
+                    _colorSpaceFill.RemoveAt(_colorSpaceFill.Count - 1);
+                }
             }
             else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorSpace || input.Type == PdfContentStreamOperatorType.SetFillColorSpace)
             {
@@ -465,7 +471,11 @@ namespace MivaFen.Transforms
             else
             {
                 PdfVisualImage visualImage = PdfImageDecoder.GeneratePlugin(imageStream);
-                imageStream = CreateGrayImage(visualImage, convertToStream);
+                // Other depths are not converted; the original image is kept.
+                if (visualImage.BitsPerComponent == 8)
+                {
+                    imageStream = CreateGrayImage(visualImage, convertToStream);
+                }
             }
 
             imageStream[PdfNames.SMask] = softMask;
@@ -493,8 +503,8 @@ namespace MivaFen.Transforms
             double b = 0.0;
             double gray = 0.0;
 
-            // Only 8-bit sources are converted; for other depths no pixel data is written, while
-            // the dictionary still declares 8 bits per component.
+            // Only 8-bit sources are converted; ConvertImageToGray keeps images of any other
+            // depth.
             if (image.BitsPerComponent == 8)
             {
                 double[] colorNumbers = new double[colorComponentCount];
