@@ -31,12 +31,16 @@ namespace MivaFen.Transforms
 
             PdfCosArray container = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
-            // When Contents is not an array, the container itself is wrapped as the single entry
-            // to parse.
+            // When Contents is a single stream, that stream is wrapped as the single entry to
+            // parse; otherwise the container itself is wrapped.
             if (container == null)
             {
                 container = new PdfCosArray();
-                container.Add(Context.ContentStreamContainer);
+                PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                if (singleStream != null)
+                    container.Add(singleStream);
+                else
+                    container.Add(Context.ContentStreamContainer);
             }
 
             if (container != null)
