@@ -30,7 +30,7 @@ namespace MivaFen.Xamarin.Mac
 		internal override uint TestComponent(ushort glyphIndex, ushort firstGlyphIndex)
 		{
 			int index = glyphIndex - firstGlyphIndex;
-			if (index >= widths.Length)
+			if (index < 0 || index >= widths.Length)
 			{
 				return 0;
 
