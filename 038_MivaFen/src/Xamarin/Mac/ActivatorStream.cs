@@ -188,7 +188,7 @@ namespace MivaFen.Xamarin.Mac
             {
                 int xClass = x.ProcessMenu;
                 int yClass = y.ProcessMenu;
-                return xClass > yClass ? 1 : -1;
+                return xClass.CompareTo(yClass);
             }
         }
 
