@@ -949,8 +949,8 @@ namespace MivaFen.Xamarin.Mac
       PdfPathVisualObject pathVisual = new PdfPathVisualObject(contentStreamContainer);
       pathVisual.PathItems = new PdfPathItemCollection(pathParts);
 
-      // Only FillEvenOddStroke is matched here, so CloseFillEvenOddStroke is filled with Winding.
-      pathVisual.FillMode = (operatorType == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
+      // Both even-odd operators give Alternate. The nonzero forms give Winding.
+      pathVisual.FillMode = (operatorType == PdfContentStreamOperatorType.FillEvenOddStroke || operatorType == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
       UpdatePen(gs, pathVisual);
 
       if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
