@@ -44,6 +44,10 @@ namespace MivaFen.Xamarin.Mac
                 {
                     stream.WriteByte(value1);
                 }
+                else
+                {
+                    stream.WriteByte(0);
+                }
             }
 
             alphaChannel.InternalStream = Filter.FindPane(stream);
