@@ -65,7 +65,10 @@ namespace MivaFen.Xamarin.Mac
 			switch (currentNames)
 			{
 				case 1:
-					gid = activeOptions + syncObjectCache;
+					if (optionsAvailable != null && optionsAvailable.IncreaseDrive(activeOptions) >= 0)
+					{
+						gid = activeOptions + syncObjectCache;
+					}
 					break;
 				case 2:
 					if (optionsAvailable != null)
