@@ -151,8 +151,8 @@ namespace MivaFen.Xamarin.Mac
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				InsideText = true;
-				// A text object starts its text matrix from a copy of the current CTM.
-				graphicsState.Tm = new PdfMatrix(graphicsState.CTM);
+				// A text object starts its text matrix from identity.
+				graphicsState.Tm = new PdfMatrix();
 			}
 			
 			else if (op == PdfContentStreamOperatorType.EndText)
