@@ -208,20 +208,23 @@ namespace MivaFen.Xamarin.Mac
                         {
                             // do substitution now
                             ___innerWindow = 0;
+                            ushort[] ___sequence = new ushort[this.filterHandle.Length];
+                            Array.Copy(activeOptions, a, ___sequence, 0, ___sequence.Length);
                             for (; ___innerWindow < this.pathCount.Length; ___innerWindow += 2)
                             {
                                 int ___xMinimum = this.pathCount[___innerWindow] & (int)0xffff;
                                 int ___yMinimum = this.pathCount[___innerWindow + 1] & (int)0xffff;
-                                if (a + ___xMinimum >= activeOptions.Length)
+                                if (___xMinimum >= ___sequence.Length)
                                 {
                                     continue;
                                 }
 
-                                int m = activeOptions[a + ___xMinimum];
+                                int m = ___sequence[___xMinimum];
                                 m = (ushort)(this.CopyAssembly.PrintConnection.EditAction[___yMinimum] as FunctionList).ResolveStub((ushort)m);
-                                ___endpointWindow.Add((ushort)m);
+                                ___sequence[___xMinimum] = (ushort)m;
                             }
 
+                            ___endpointWindow.AddRange(___sequence);
                             ___width = true;
                             a = a + this.filterHandle.Length - 1;
                         }
