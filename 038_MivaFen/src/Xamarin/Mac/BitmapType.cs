@@ -487,10 +487,10 @@ namespace MivaFen.Xamarin.Mac
 		/// </summary>
 		static private PdfColor DisconnectQueue(XmlNode lineMap, PdfVisualRectangle nextSession)
 		{
-			double x1 = UnregisterStub(lineMap, new XmlName("x1"), 0);
-			double y1 = UnregisterStub(lineMap, new XmlName("y1"), 0);
-			double x2 = UnregisterStub(lineMap, new XmlName("x2"), 1);
-			double y2 = UnregisterStub(lineMap, new XmlName("y2"), 1);
+			double x1 = ReadFraction(lineMap, new XmlName("x1"), 0);
+			double y1 = ReadFraction(lineMap, new XmlName("y1"), 0);
+			double x2 = ReadFraction(lineMap, new XmlName("x2"), 1);
+			double y2 = ReadFraction(lineMap, new XmlName("y2"), 1);
 
 			string gradientUnits = "objectBoundingBox";
 
@@ -531,11 +531,11 @@ namespace MivaFen.Xamarin.Mac
 		/// </summary>
 		static private PdfColor DisconnectDevice(XmlNode lineMap, PdfVisualRectangle nextSession)
 		{
-			double cx = UnregisterStub(lineMap, new XmlName("cx"), 0);
-			double cy = UnregisterStub(lineMap, new XmlName("cy"), 0);
-			double r = UnregisterStub(lineMap, new XmlName("r"), 0.5);
-			double fx = UnregisterStub(lineMap, new XmlName("fx"), 1);
-			double fy = UnregisterStub(lineMap, new XmlName("fy"), 1);
+			double cx = ReadFraction(lineMap, new XmlName("cx"), 0.5);
+			double cy = ReadFraction(lineMap, new XmlName("cy"), 0.5);
+			double r = ReadFraction(lineMap, new XmlName("r"), 0.5);
+			double fx = ReadFraction(lineMap, new XmlName("fx"), cx);
+			double fy = ReadFraction(lineMap, new XmlName("fy"), cy);
 
 			string gradientUnits = "objectBoundingBox";
 
@@ -570,6 +570,16 @@ namespace MivaFen.Xamarin.Mac
 			PdfPattern pattern = new PdfShadingPattern(radial);
 
 			return new PdfPatternColor(new PdfPatternColorSpace(pattern));
+		}
+
+		/// <summary>
+		/// Reads a gradient coordinate, turning a percentage such as "50%" into 0.5.
+		/// </summary>
+		static private double ReadFraction(XmlNode lineMap, XmlName nextSession, double nextAddress)
+		{
+			bool percentage;
+			double value = UnregisterStub(lineMap, nextSession, nextAddress, out percentage);
+			return percentage ? value / 100d : value;
 		}
 
 		/// <summary>
