@@ -277,7 +277,7 @@ namespace MivaFen.Xamarin.Mac
 			stream.Read(header, 0, 8);
 			if (header[0] == 137)
 			{
-				if (header[1] == 80 && header[2] == 78 && header[3] == 81 && header[4] == 13 && header[5] == 10 && header[6] == 26)
+				if (header[1] == 80 && header[2] == 78 && header[3] == 71 && header[4] == 13 && header[5] == 10 && header[6] == 26)
 				{
 					return header[7] == 10;
 				}
