@@ -88,15 +88,17 @@ namespace MivaFen.Xamarin.Mac
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override void WriteNoCheck(object saveContextObj, long objectNumber)
         {
-            // The signature reports how many bytes its contents need, and that many zero bytes are
-            // written as hex so the signature can be patched into the file later without moving
-            // anything.
-            int uriSize = signature.ExitQueue();
-
             LineTable savecontext = saveContextObj as LineTable;
 
-            string contentHex = SelectionTable.HideDevice(new byte[uriSize]);
-            this[PdfNames.Contents] = new NetworkScope(contentHex);
+            // For a new signature, the signature reports how many bytes its contents need, and that
+            // many zero bytes are written as hex so the signature can be patched into the file later
+            // without moving anything. A copied dictionary keeps its own Contents.
+            if (signature != null)
+            {
+                int uriSize = signature.ExitQueue();
+                string contentHex = SelectionTable.HideDevice(new byte[uriSize]);
+                this[PdfNames.Contents] = new NetworkScope(contentHex);
+            }
 
             this[PdfNames.ByteRange] = new NetworkScope(DatabaseResolver.AttachAction(102729));
 
