@@ -235,7 +235,7 @@ namespace MivaFen.Xamarin.Mac
             {
                 if (pathSet.ContainsKey(ToolboxOptions.lockCache))
                 {
-                    NodeResolver stripByteCountsEntry = pathSet[ToolboxOptions.currentNames];
+                    NodeResolver stripByteCountsEntry = pathSet[ToolboxOptions.managerID];
 
                     if (stripByteCountsEntry.FindPane > versionPosition.CheckVector.Length)
                     {
@@ -265,7 +265,7 @@ namespace MivaFen.Xamarin.Mac
                         }
                     }
 
-                    NodeResolver stripOffsetsEntry = pathSet[ToolboxOptions.firstAddress];
+                    NodeResolver stripOffsetsEntry = pathSet[ToolboxOptions.lockCache];
 
                     if (stripOffsetsEntry.FindPane > versionPosition.CheckVector.Length)
                     {
@@ -997,11 +997,11 @@ namespace MivaFen.Xamarin.Mac
                     alphaLen = 3;
                     mul = 1;
                 }
-
-                bytesToRead = pixelLen * dataLen;
-
-                bytesToWrite = alphaLen * dataLen;
             }
+
+            bytesToRead = pixelLen * dataLen;
+
+            bytesToWrite = alphaLen * dataLen;
 
             byte[] inbuf = new byte[bytesToRead];
             byte[] outbuf = new byte[bytesToWrite];
@@ -1147,6 +1147,11 @@ namespace MivaFen.Xamarin.Mac
 
                             if (queryToken != null)
                             {
+                                if (decodingBuffer.Length < imageDataSize)
+                                {
+                                    decodingBuffer = new byte[imageDataSize];
+                                }
+
                                 aOffset = 0;
 
                                 for (int j = 0; j < imageDataSize; j += 4)
@@ -1195,6 +1200,11 @@ namespace MivaFen.Xamarin.Mac
                         {
                             if (queryToken != null)
                             {
+                                if (decodingBuffer.Length < imageDataSize)
+                                {
+                                    decodingBuffer = new byte[imageDataSize];
+                                }
+
                                 aOffset = 0;
 
                                 for (int j = 0; j < imageDataSize; j += 4)
@@ -1265,6 +1275,10 @@ namespace MivaFen.Xamarin.Mac
                         case MenuItemScope.pathSet:
                             pixelLen = 4;
                             break;
+
+                        default:
+                            pixelLen = 1;
+                            break;
                     }
 
                     if (queryToken != null)
@@ -1322,6 +1336,11 @@ namespace MivaFen.Xamarin.Mac
 
                             if (queryToken != null)
                             {
+                                if (decodingBuffer.Length < imageDataSize)
+                                {
+                                    decodingBuffer = new byte[imageDataSize];
+                                }
+
                                 aOffset = 0;
 
                                 for (int j = 0; j < imageDataSize; j += 4)
