@@ -57,13 +57,13 @@ namespace MivaFen.Xamarin.Mac
 			}
 
 			XmlName nodeXmlnsName = new XmlName("xmlns");
-			if (nodeParam.Attributes.ContainsKey(nodeXmlnsName))
+			if (resNode != null && nodeParam.Attributes.ContainsKey(nodeXmlnsName))
 			{
 				resNode.Attributes[nodeXmlnsName] = nodeParam.Attributes[nodeXmlnsName];
 			}
 
 			XmlName nodeXlinksName = new XmlName("xmlns:xlink");
-			if (nodeParam.Attributes.ContainsKey(nodeXlinksName))
+			if (resNode != null && nodeParam.Attributes.ContainsKey(nodeXlinksName))
 			{
 				resNode.Attributes[nodeXlinksName] = nodeParam.Attributes[nodeXlinksName];
 			}
@@ -403,7 +403,7 @@ namespace MivaFen.Xamarin.Mac
 
 			XmlNode gradientNode = ChangeNode(nodeParam, nameSpace);
 
-			if (gradientNode != null)
+			if (gradientNode != null && gradientNode.ChildNodes.Count > 0)
 			{
 				if (gradientNode.Name.Value == "linearGradient")
 				{
@@ -425,10 +425,10 @@ namespace MivaFen.Xamarin.Mac
 		/// </summary>
 		private static PdfColor ProcessLine(XmlNode nodeParam, PdfVisualRectangle nameSpace)
 		{
-			double x1 = ToggleForm(nodeParam, new XmlName("x1"), 0);
-			double y1 = ToggleForm(nodeParam, new XmlName("y1"), 0);
-			double x2 = ToggleForm(nodeParam, new XmlName("x2"), 1);
-			double y2 = ToggleForm(nodeParam, new XmlName("y2"), 1);
+			double x1 = ReadFraction(nodeParam, new XmlName("x1"), 0);
+			double y1 = ReadFraction(nodeParam, new XmlName("y1"), 0);
+			double x2 = ReadFraction(nodeParam, new XmlName("x2"), 1);
+			double y2 = ReadFraction(nodeParam, new XmlName("y2"), 1);
 
 			String gradientUnits = "objectBoundingBox";
 			// A missing gradientUnits attribute makes TryGetValue write null, so the default is
@@ -466,12 +466,12 @@ namespace MivaFen.Xamarin.Mac
 		/// </summary>
 		private static PdfColor BuildActivity(XmlNode nodeParam, PdfVisualRectangle nameSpace)
 		{
-			double x1 = ToggleForm(nodeParam, new XmlName("cx"), 0);
-			double y1 = ToggleForm(nodeParam, new XmlName("cy"), 0);
-			double r = ToggleForm(nodeParam, new XmlName("r"), 0.5);
+			double x1 = ReadFraction(nodeParam, new XmlName("cx"), 0);
+			double y1 = ReadFraction(nodeParam, new XmlName("cy"), 0);
+			double r = ReadFraction(nodeParam, new XmlName("r"), 0.5);
 
-			double x2 = ToggleForm(nodeParam, new XmlName("fx"), 1);
-			double y2 = ToggleForm(nodeParam, new XmlName("fy"), 1);
+			double x2 = ReadFraction(nodeParam, new XmlName("fx"), 1);
+			double y2 = ReadFraction(nodeParam, new XmlName("fy"), 1);
 
 			String gradientUnits = "objectBoundingBox";
 			if (!nodeParam.Attributes.TryGetValue(new XmlName("gradientUnits"), out gradientUnits))
@@ -797,6 +797,13 @@ namespace MivaFen.Xamarin.Mac
 			double.TryParse(strValue, NumberStyles.Float, CultureInfo.InvariantCulture, out resVal);
 
 			return resVal * resFactor;
+		}
+
+		private static double ReadFraction(XmlNode nodeParam, XmlName nameSpace, double defaultVal)
+		{
+			bool percent;
+			double value = ToggleForm(nodeParam, nameSpace, defaultVal, out percent);
+			return percent ? value / 100 : value;
 		}
 
 		internal static double ToggleForm(XmlNode nodeParam, XmlName nameSpace, double defaultVal)
