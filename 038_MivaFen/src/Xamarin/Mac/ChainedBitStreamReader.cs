@@ -55,9 +55,9 @@ namespace MivaFen.Xamarin.Mac
 			else
 			{
 				long num = (this.stream.Length - this.stream.Position) * 8L + this.bitsAvailable;
-				// With no next stream, a request longer than the remaining bits returns -1 and
-				// consumes nothing.
-				if (bitCount > num && this.nextStream == null)
+				// A request longer than the bits remaining in the current and next streams returns
+				// -1 and consumes nothing.
+				if (bitCount > num && (this.nextStream == null || bitCount > num + (this.nextStream.Length - this.nextStream.Position) * 8L))
 				{
 					result = -1;
 				}
