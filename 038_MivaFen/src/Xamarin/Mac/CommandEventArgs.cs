@@ -38,8 +38,8 @@ namespace MivaFen.Xamarin.Mac
 		}
 		internal bool DisposeAssistant => head == null;
 		/// <summary>
-		/// Insertion sort by opening position; a list longer than 64 pairs is left unsorted and
-		/// unchanged instead of being sorted.
+		/// Insertion sort by opening position; past 64 pairs the sorted ones are kept and the rest
+		/// is appended after them unsorted.
 		/// </summary>
 		internal void ToggleServer()
 		{
@@ -50,6 +50,8 @@ namespace MivaFen.Xamarin.Mac
 			{
 				if (count > 63)
 				{
+					head = sorted;
+					ReplaceView(current);
 					return;
 				}
 				count++;
