@@ -980,9 +980,8 @@ namespace MivaFen.Xamarin.Mac
 
             PdfPathVisualObject pathVisualObject = new PdfPathVisualObject(contentStreamContainer);
             pathVisualObject.PathItems = new PdfPathItemCollection(tranformedPathItems);
-            // Only the even-odd fill-and-stroke operator gives even-odd. The closing even-odd
-            // variant falls through to nonzero here.
-            pathVisualObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+            // Only the even-odd fill-and-stroke operator and its closing variant give even-odd.
+            pathVisualObject.FillMode = ((op == PdfContentStreamOperatorType.FillEvenOddStroke) || (op == PdfContentStreamOperatorType.CloseFillEvenOddStroke)) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
             DeploySelection(initialState, pathVisualObject);
 
             if (initialState.FillColorSpace.Type == PdfColorSpaceType.Pattern)
