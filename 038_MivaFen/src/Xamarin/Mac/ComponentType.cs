@@ -167,9 +167,8 @@ namespace MivaFen.Xamarin.Mac
             {
                 return 0;
             }
-            // The count is limited by the buffer length, not by the room left after offset, so a
-            // nonzero offset can write past the end.
-            int count = Math.Min(text.Length, buffer.Length);
+            // The count is limited by the room left in the buffer after offset.
+            int count = Math.Min(text.Length, buffer.Length - offset);
             for (int index = 0; index < count; index++)
             {
                 int position = messageDisposed.IndexOf(text[index]);
