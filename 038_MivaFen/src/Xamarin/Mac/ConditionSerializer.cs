@@ -47,6 +47,15 @@ namespace MivaFen.Xamarin.Mac
 
         private static void CollectFonts(PdfCosDictionary resourcesDictionary, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> result)
         {
+            CollectFonts(resourcesDictionary, includeEmbedded, includeNonEmbedded, result, new HashSet<PdfCosDictionary>());
+        }
+
+        private static void CollectFonts(PdfCosDictionary resourcesDictionary, bool includeEmbedded, bool includeNonEmbedded, HashSet<PdfCosDictionary> result, HashSet<PdfCosDictionary> visited)
+        {
+            if (!visited.Add(resourcesDictionary))
+            {
+                return;
+            }
 
             PdfCosDictionary fonts = resourcesDictionary[PdfNames.Font] as PdfCosDictionary;
 
@@ -87,7 +96,7 @@ namespace MivaFen.Xamarin.Mac
 
                         if (resources != null)
                         {
-                            CollectFonts(resources, includeEmbedded, includeNonEmbedded, result);
+                            CollectFonts(resources, includeEmbedded, includeNonEmbedded, result, visited);
                         }
                     }
                 }
