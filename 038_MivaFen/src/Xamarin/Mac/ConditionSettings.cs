@@ -311,10 +311,9 @@ namespace MivaFen.Xamarin.Mac
                         }
                     }
 
-                    LoadEncoding(name, false);
-                    // Custom encodings are only looked at when LoadEncoding left the encoding
-                    // null. The first one with a matching name wins.
-                    if (this.encoding == null && customEncodings != null)
+                    // Custom encodings are looked at first. The first one with a matching name
+                    // wins, and LoadEncoding is used only when none matches.
+                    if (customEncodings != null)
                     {
                         for (int index = 0; index < customEncodings.Count; index++)
                         {
@@ -324,6 +323,10 @@ namespace MivaFen.Xamarin.Mac
                                 break;
                             }
                         }
+                    }
+                    if (this.encoding == null)
+                    {
+                        LoadEncoding(name, false);
                     }
                 }
             }
