@@ -100,6 +100,9 @@ namespace MivaFen.Xamarin.Mac
 				k = (int)Math.Pow(2, m_bits);
 				m_golobalColorTable = new byte[3 * k];
 
+				// the color table follows the info header, whatever its size
+				stream.Seek(14 + (long)headsize, SeekOrigin.Begin);
+
 				// in BMP - BGRA, in golbal - RGB
 				for (int counter = 0; counter < k; counter++)
 				{
