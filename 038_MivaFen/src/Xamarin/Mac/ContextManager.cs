@@ -149,7 +149,7 @@ namespace MivaFen.Xamarin.Mac
 
         internal override bool PublishQueue(int activeOptions)
         {
-            return pathCache.PublishQueue(activeOptions);
+            return pathCache != null && pathCache.PublishQueue(activeOptions);
         }
 
         private static bool HasRemaining(Stream stream, long byteCount)
