@@ -204,9 +204,12 @@ namespace MivaFen.Xamarin.Mac
 					if (NC > 4096)
 						break;
 					outCodeList[ch++] = suffix[i];
-					prefix[NC] = old;
-					suffix[NC] = start;
-					NC++;
+					if (NC < 4096)
+					{
+						prefix[NC] = old;
+						suffix[NC] = start;
+						NC++;
+					}
 					if (NC == mask + 1 && NC < 4096)
 					{
 						L++;
