@@ -16,7 +16,7 @@ namespace MivaFen.Xamarin.Mac
 		/// <summary>
 		/// Packed flags. Bits 0 to 4 hold a category from 0 to 31, and bits 5, 6 and 7 are single
 		/// flags. Bits 8 and up hold the value read by ConnectDevice and ProcessSymbol.
-		/// IncreaseNetwork also sets bit 8 as a flag in one case, so the two uses can overlap.
+		/// IncreaseNetwork also sets bit 8 or bit 9 as a flag in two cases, so the two uses can overlap.
 		/// </summary>
 		private short currentContainer;
 
@@ -316,7 +316,7 @@ namespace MivaFen.Xamarin.Mac
 					flags |= 32;
 					if (this.versionToken == 8204)
 					{
-						flags |= 32;
+						flags |= 512;
 					}
 					else if (this.versionToken == 8205L)
 					{
@@ -454,15 +454,15 @@ namespace MivaFen.Xamarin.Mac
 
 		internal bool RegisterConfig()
 		{
-			return this.UpdateAssembly() && ((int)this.currentContainer & 32) != 0;
+			return this.UpdateAssembly() && ((int)this.currentContainer & 512) != 0;
 		}
 
 		/// <summary>
-		/// 288 is 256 | 32, so either bit counts, but only for category 1.
+		/// 768 is 512 | 256, so either bit counts, but only for category 1.
 		/// </summary>
 		internal bool UnregisterSelection()
 		{
-			return this.UpdateAssembly() && ((int)this.currentContainer & 288) != 0;
+			return this.UpdateAssembly() && ((int)this.currentContainer & 768) != 0;
 		}
 
 		internal bool SaveDrive()
@@ -558,12 +558,12 @@ namespace MivaFen.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Returns 1 unless bit 4 of firstLock is set and childTimer is non-zero. In that case it
+		/// Returns 1 unless bit 4 of firstLock is set and bit 4 of childTimer is set. In that case it
 		/// returns the low four bits.
 		/// </summary>
 		internal int CloseMethod()
 		{
-			if ((int)this.childTimer * 4 != 0 && this.DisconnectTeltanex())
+			if (((int)this.childTimer & 4) != 0 && this.DisconnectTeltanex())
 			{
 				return (int)this.firstLock & 15;
 			}
