@@ -16,7 +16,7 @@ namespace MivaFen.Xamarin.Mac
 			System.IO.MemoryStream output = new System.IO.MemoryStream();
 			for (int i = 0; i < data.Length; i++)
 			{
-				if (data[i] < 127)
+				if (data[i] < 128)
 				{
 					bool encodedPair = false;
 					if (data[i] >= 48 && data[i] <= 57 && i + 1 < data.Length && data[i + 1] >= 48 && data[i + 1] <= 57)
@@ -52,7 +52,7 @@ namespace MivaFen.Xamarin.Mac
 			int count = 0;
 			for (int i = 0; i < data.Length; i++)
 			{
-				if (data[i] < 127)
+				if (data[i] < 128)
 				{
 					bool encodedPair = false;
 					if (data[i] >= 48 && data[i] <= 57 && i + 1 < data.Length && data[i + 1] >= 48 && data[i + 1] <= 57)
