@@ -17,6 +17,7 @@ namespace MivaFen.Xamarin.Mac
 		private PdfBlockStream dataList, transparencyData, smaskData;
 		private int bitDepth;
 		private int colorType;
+		private bool interlaced;
 
 		/// <summary>
 		/// Initializes a new instance of the class.
@@ -91,6 +92,7 @@ namespace MivaFen.Xamarin.Mac
 								int compressionMethod = png.ShowDisk();
 								int filterMethod = png.ShowDisk();
 								interlaceMethod = png.ShowDisk();
+								interlaced = interlaceMethod != 0;
 							}
 							break;
 						case 0x49444154://IDAT chunk: image data
@@ -289,7 +291,7 @@ namespace MivaFen.Xamarin.Mac
 
 			imgStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
-			if (colorType == 2 && decodePngg == true)
+			if (colorType == 2 && decodePngg == true && !interlaced)
 			{
 				PdfCosDictionary decodeParms = new PdfCosDictionary();
 				decodeParms[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -372,9 +374,8 @@ namespace MivaFen.Xamarin.Mac
 						else if (bitDepth == 16)
 						{
 							byte alphaMostSignificantValue = decodeBuffer[(i * (datalength + 1) * 16) / 8 + datalength * 16 / 8];
-							byte alphaLeastSignificantValue = decodeBuffer[(i * (datalength + 1) * 16) / 8 + datalength * 16 / 8 + 1];
 							
-							alphaValue = (byte)((alphaMostSignificantValue + alphaLeastSignificantValue) / 2);
+							alphaValue = alphaMostSignificantValue;
 						}
 						else
 						{
