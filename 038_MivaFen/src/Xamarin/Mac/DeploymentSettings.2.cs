@@ -963,7 +963,7 @@ namespace MivaFen.Xamarin.Mac
         {
             FaxCode code;
             bool stop = false;
-            while (this.versionDisposed < this.addressInstance)
+            while (!stop && this.versionDisposed < this.addressInstance)
             {
                 if (!this.ReadModeCode(out code, 7))
                 {
