@@ -230,10 +230,7 @@ namespace MivaFen.Xamarin.Mac
 					delta = Math.Max(delta, next - parentFilter);
 					next -= delta;
 				}
-				for (int n = parentFilter - next - 1; n >= 0; n--)
-				{
-					messageCount[next + delta + n] = messageCount[next + n];
-				}
+				Array.Copy(messageCount, next, messageCount, next + delta, parentFilter - next);
 				next += delta;
 				parentFilter += delta;
 				// The positions of glyphs inserted by the lookup follow one another consecutively.
