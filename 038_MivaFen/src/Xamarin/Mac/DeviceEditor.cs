@@ -1725,7 +1725,7 @@ namespace MivaFen.Xamarin.Mac
 							{
 								valuesInitialized[propStoreList].ExitProcess = firstFilter.ExitProcess;
 							}
-							else if (valuesInitialized[propStoreList].AttachSolution != -1)
+							else if (valuesInitialized[propStoreList].ExitProcess != -1)
 							{ break; }
 
 						}
