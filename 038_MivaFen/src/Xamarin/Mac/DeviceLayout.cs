@@ -136,7 +136,7 @@ namespace MivaFen.Xamarin.Mac
 			{
 				if (operatorType == PdfContentStreamOperatorType.ShowText3)
 				{
-					OutlineSettings.ReplaceView(_contentStream, "\r\n");
+					OutlineSettings.ReplaceView(_contentStream, "\r\nT*\r\n");
 				}
 				else if (operatorType == PdfContentStreamOperatorType.ShowText4)
 				{
@@ -146,9 +146,10 @@ namespace MivaFen.Xamarin.Mac
 					OutlineSettings.SplitAddin(_contentStream, new double[] { graphicsState.CharacterSpacing });
 					OutlineSettings.ReplaceView(_contentStream, " Tc ");
 
-					OutlineSettings.ReplaceView(_contentStream, "\r\n");
+					OutlineSettings.ReplaceView(_contentStream, "T*\r\n");
 				}
 
+				OutlineSettings.ReplaceView(_contentStream, "[");
 				ActivatorTable filteringContentStreamVisitor = new ActivatorTable(0, _contentStream, new ReferenceDesigner(), false);
 				filteredOperands.RegisterGroup(filteringContentStreamVisitor, 0);
 				OutlineSettings.ReplaceView(_contentStream, "] TJ ");
