@@ -92,7 +92,7 @@ namespace MivaFen.Xamarin.Mac
 
 		internal virtual object UncheckEmulator()
 		{
-			return AddStub;
+			return MemberwiseClone();
 		}
 	}
 }
