@@ -559,6 +559,9 @@ namespace MivaFen.Xamarin.Mac {
 			// Degenerate rectangles of zero width or height are skipped.
 			if (appearanceStream != null && width > 0.0 && height > 0.0) {
 				PdfCosDictionary page = widget [PdfNames.P] as PdfCosDictionary;
+				if (page == null) {
+					return;
+				}
 				PdfCosDictionary resources = page [PdfNames.Resources] as PdfCosDictionary;
 				// Resources may be inherited from the page tree, so the parents are walked. A new
 				// dictionary is attached to the page only when no ancestor has one.
@@ -706,6 +709,9 @@ namespace MivaFen.Xamarin.Mac {
 			PdfCosStream appearanceStream = DeviceToken.RebuildSolution (annotation, widget, !inlineContent);
 			if (appearanceStream != null && width > 0.0 && height > 0.0) {
 				PdfCosDictionary page = widget [PdfNames.P] as PdfCosDictionary;
+				if (page == null) {
+					return;
+				}
 				PdfCosDictionary resources = page [PdfNames.Resources] as PdfCosDictionary;
 				if (resources == null) {
 					PdfCosDictionary node = page;
@@ -793,13 +799,15 @@ namespace MivaFen.Xamarin.Mac {
 						pageFonts = new PdfCosDictionary ();
 						resources [PdfNames.Font] = pageFonts;
 					}
-					PdfCosDictionary appearanceFonts = (appearanceStream [PdfNames.Resources] as PdfCosDictionary) [PdfNames.Font] as PdfCosDictionary;
+					PdfCosDictionary appearanceResources = appearanceStream [PdfNames.Resources] as PdfCosDictionary;
+					PdfCosDictionary appearanceFonts = appearanceResources != null ? appearanceResources [PdfNames.Font] as PdfCosDictionary : null;
 					// Inlined content refers to fonts by the names used in the appearance
 					// resources, so those entries are copied into the page font dictionary.
 					// Same-named page fonts are replaced.
-					foreach (string fontKey in appearanceFonts.Keys) {
-						pageFonts [fontKey] = appearanceFonts [fontKey];
-					}
+					if (appearanceFonts != null)
+						foreach (string fontKey in appearanceFonts.Keys) {
+							pageFonts [fontKey] = appearanceFonts [fontKey];
+						}
 				}
 				else {
 					int index = 1;
