@@ -127,8 +127,8 @@ namespace MivaFen.Xamarin.Mac
 
 		/// <summary>
 		/// Returns how many characters start the line. A line break ends the line and is counted in
-		/// the result. Otherwise the break falls after the last space, or after the last fitting
-		/// character when there is no space.
+		/// the result. Otherwise the break falls after the last fitting character; when not even the
+		/// first one fits, it falls after the next space or line break, or at the end of the text.
 		/// </summary>
 		protected internal override int GetFittedTextLength(string text, double width, PdfStringLayoutOptions slo)
 		{
@@ -166,7 +166,7 @@ namespace MivaFen.Xamarin.Mac
 			{
 				result = lineBreak + 1;
 			}
-			else if (lastIndex == index || index == length)
+			else if ((lastIndex == index && index > 0) || index == length)
 			{
 				result = index;
 			}
