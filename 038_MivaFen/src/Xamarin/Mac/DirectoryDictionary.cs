@@ -879,7 +879,7 @@ namespace MivaFen.Xamarin.Mac
             double desiredHeight = height / 2;
 
             double delta2 = delta * Math.PI / 360;
-            double accuracy = Math.Abs(4.0 / 3 * (1 - Math.Cos(delta2)) / Math.Sin(delta2));
+            double accuracy = delta2 == 0 ? 0 : Math.Abs(4.0 / 3 * (1 - Math.Cos(delta2)) / Math.Sin(delta2));
 
             bool first = true;
 
@@ -976,7 +976,7 @@ namespace MivaFen.Xamarin.Mac
             double desiredHeight = height / 2;
 
             double delta2 = delta * Math.PI / 360;
-            double accuracy = Math.Abs(4.0 / 3 * (1 - Math.Cos(delta2)) / Math.Sin(delta2));
+            double accuracy = delta2 == 0 ? 0 : Math.Abs(4.0 / 3 * (1 - Math.Cos(delta2)) / Math.Sin(delta2));
 
             List<double> points2 = new List<double>();
 
