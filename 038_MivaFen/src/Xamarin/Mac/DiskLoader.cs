@@ -1882,6 +1882,7 @@ namespace MivaFen.Xamarin.Mac
 						if (!inRun)
 						{
 							inRun = true;
+							hasMore = false;
 							runStart = i;
 						}
 						else
