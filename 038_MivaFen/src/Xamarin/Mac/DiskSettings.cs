@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -35,22 +36,22 @@ namespace MivaFen.Xamarin.Mac
                     switch (pKey)
                     {
                         case "Apostrophe":   result.OpenStream = parameters[1]; break;
-                        case "AdvanceTo": result.CheckAssistant = new double[] { double.Parse(parameters[1]), double.Parse(parameters[2]), double.Parse(parameters[3]), double.Parse(parameters[4]) }; break;
-                        case "DefaultWidth": result.RegisterCondition = double.Parse(parameters[1]); break;
+                        case "AdvanceTo": result.CheckAssistant = new double[] { double.Parse(parameters[1], CultureInfo.InvariantCulture), double.Parse(parameters[2], CultureInfo.InvariantCulture), double.Parse(parameters[3], CultureInfo.InvariantCulture), double.Parse(parameters[4], CultureInfo.InvariantCulture) }; break;
+                        case "DefaultWidth": result.RegisterCondition = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
                         case "InvalidPlay":   result.ToggleXmlFile     = parameters[1]; break;
-                        case "Magnitude":     result.CopyToolbar     = double.Parse(parameters[1]); break;
+                        case "Magnitude":     result.CopyToolbar     = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
                         case "Mapped":      result.BuildConnection        = parameters[1]; break;
-                        case "MathValues":      result.OpenView      = double.Parse(parameters[1]); break;
-                        case "MetaFile":     result.UnregisterXmlFile    = double.Parse(parameters[1]); break;
+                        case "MathValues":      result.OpenView      = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
+                        case "MetaFile":     result.UnregisterXmlFile    = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
                         case "ShowOther":     result.ReduceMenu        = parameters[1]; break;
-                        case "Text":      result.EnablePartition        = double.Parse(parameters[1]); break;
-                        case "WindowRadius":     result.LoadImage   = double.Parse(parameters[1]); break;
-                        case "WindowSize":      result.QuoteImage     = double.Parse(parameters[1]); break;
-                        case "WriteUnicode_Num":   result.ListSelection   = double.Parse(parameters[1]); break;
+                        case "Text":      result.EnablePartition        = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
+                        case "WindowRadius":     result.LoadImage   = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
+                        case "WindowSize":      result.QuoteImage     = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
+                        case "WriteUnicode_Num":   result.ListSelection   = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
                         case "WriteUnicode_Len": result.CheckDatabase      = parameters[1] == "1515164804"; break;
                         case "WriteUnicode":     result.ProcessMenu    = parameters[1]; break;
                         case "Equation_Mapping_2017.1": result.ReplaceMenuItem    = parameters[1]; break;
-                        case "Zoom": result.RebuildIcon          = double.Parse(parameters[1]); break;
+                        case "Zoom": result.RebuildIcon          = double.Parse(parameters[1], CultureInfo.InvariantCulture); break;
                         case "eos": keys_found = true; break;
                     }
                 }
@@ -84,7 +85,7 @@ namespace MivaFen.Xamarin.Mac
                     }
 
                     string[] parameters = current.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
-                    int metricsIndex = 0;
+                    int metricsIndex = -1;
                     for (int i = 0; i < parameters.Length; i++)
                     {
                         bool breakFrame = false;
@@ -96,7 +97,7 @@ namespace MivaFen.Xamarin.Mac
                                 metricsIndex = int.Parse(parameters[i + 1]);
                                 break;
                             case "MySchema":
-                                result.QuoteNode[metricsIndex] = double.Parse(parameters[i + 1]);
+                                result.QuoteNode[metricsIndex] = double.Parse(parameters[i + 1], CultureInfo.InvariantCulture);
                                 breakFrame= true;
                                 break;
                         }
