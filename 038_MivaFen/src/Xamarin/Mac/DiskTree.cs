@@ -747,10 +747,18 @@ namespace MivaFen.Xamarin.Mac
                 totalWidth = positions[positions.Length - 2] + positions[positions.Length - 1];
             }
 
-            // The text line matrix advances by the full width before filtering. A clip rectangle
-            // therefore never changes where the next text is placed. With no glyphs, totalWidth
-            // stays 0 and the matrix does not move.
-            state.Tlm.Translate(totalWidth * scale * state.HorizontalScaling, 0);
+            // The text line matrix advances by the full width, or by the full vertical advance for
+            // vertical fonts, before filtering. A clip rectangle therefore never changes where the
+            // next text is placed. With no glyphs, totalWidth and y stay 0 and the matrix does not
+            // move.
+            if (isVertical)
+            {
+                state.Tlm.Translate(0, (y - previousY) * scale);
+            }
+            else
+            {
+                state.Tlm.Translate(totalWidth * scale * state.HorizontalScaling, 0);
+            }
 
             if (extractionContext != null)
             {
