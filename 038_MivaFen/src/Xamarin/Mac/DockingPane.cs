@@ -36,6 +36,7 @@ namespace MivaFen.Xamarin.Mac
 			tresResult [PdfNames.Parent] = fontHeader;
 			kids.Add (tresResult);
 			ReplaceView ("MK", fontHeader, tresResult);
+			ReplaceView ("Rect", fontHeader, tresResult);
 			ReplaceView ("Subtype", fontHeader, tresResult);
 			ReplaceView ("BS", fontHeader, tresResult);
 			ReplaceView ("OC", fontHeader, tresResult);
@@ -253,7 +254,7 @@ namespace MivaFen.Xamarin.Mac
 					}
 					else
 					{
-						if (key == "AS" || parent [PdfNames.AA] != null)
+						if (key == "AA" || parent [PdfNames.AA] != null)
 						{
 							var targetAA = tresResult [PdfNames.AA] as PdfCosDictionary;
 							if (targetAA == null)
@@ -371,7 +372,7 @@ namespace MivaFen.Xamarin.Mac
 		internal static PdfField DeleteView (PdfCosDictionary fontHeader, bool reasonPosition, bool messageToken)
 		{
 			string fieldName = fontHeader.ExitReference ("Fields", "");
-			string fieldType = fontHeader.ExitReference ("T", "");
+			string fieldType = fontHeader.ExitReference ("FT", "");
 			var fieldFlags = fontHeader.ExitView ("Ff", 0);
 			var type = UncheckPartition (fieldType, fieldFlags);
 
@@ -383,7 +384,7 @@ namespace MivaFen.Xamarin.Mac
 					if (parentFieldDictionary != null)
 					{
 						fieldName = parentFieldDictionary.ExitReference ("Fields", "");
-						fieldType = parentFieldDictionary.ExitReference ("T", "");
+						fieldType = parentFieldDictionary.ExitReference ("FT", "");
 						fieldFlags = parentFieldDictionary.ExitView ("Ff", 0);
 						type = UncheckPartition (fieldType, fieldFlags);
 					}
@@ -802,6 +803,7 @@ namespace MivaFen.Xamarin.Mac
 					currentName = "BgFrmX" + i.ToString ();
 				}
 				OutlineSettings.ReplaceView (messageToken, currentName + " Do");  // Do XObject
+				OutlineSettings.ReplaceView (messageToken, "Q"); // Restore Graphics State
 
 				resourcesXObject [currentName] = formXObject;
 			}
