@@ -64,7 +64,7 @@ namespace MivaFen.Xamarin.Mac
                     // After sorting, classes after a starter never decrease, so "different" here
                     // means higher. A mark with the same class as the previous one is blocked from
                     // composing.
-                    if (srcJamo == 0 || srcJamo != newSrc)
+                    if (srcJamo == 0 || (newSrc != 0 && srcJamo != newSrc))
                     {
                         char s1 = stringBuilder[dstJamo];
                         char s2 = stringBuilder[j];
