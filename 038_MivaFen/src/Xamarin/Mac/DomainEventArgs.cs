@@ -131,6 +131,7 @@ namespace MivaFen.Xamarin.Mac
     {
       headerBlock = source.headerBlock;
       trailerBlock = source.trailerBlock;
+      insertedBlock = source.insertedBlock;
       firstDataBlock = source.firstDataBlock;
       lastDataBlock = source.lastDataBlock;
       writeBlock = source.writeBlock;
@@ -139,6 +140,7 @@ namespace MivaFen.Xamarin.Mac
       readOffset = source.readOffset;
       messageToken = source.messageToken;
       outputHeader = source.outputHeader;
+      capacity = source.capacity;
       singleByteBuffer = new byte[1];
     }
 
