@@ -1990,6 +1990,16 @@ namespace MivaFen.Xamarin.Mac
 
         internal bool HideStub(byte[] firstGenerator, long childData, int addressDisposed)
         {
+            return this.HideStub(firstGenerator, childData, addressDisposed, new HashSet<long>());
+        }
+
+        private bool HideStub(byte[] firstGenerator, long childData, int addressDisposed, HashSet<long> visited)
+        {
+            if (!visited.Add(childData))
+            {
+                return false;
+            }
+
             if (this.FormatPage(firstGenerator, childData, addressDisposed))
             {
                 PdfCosDictionary trailer = this.rootMessage[this.rootMessage.Count - 1];
@@ -1997,7 +2007,7 @@ namespace MivaFen.Xamarin.Mac
                 long prevOffset = (long)trailer.FreeClient(BookmarkSet.RegisterOutline(458150), -1);
                 if (prevOffset > 0)
                 {
-                    if (!this.HideStub(firstGenerator, prevOffset, addressDisposed))
+                    if (!this.HideStub(firstGenerator, prevOffset, addressDisposed, visited))
                     {
                         return false;
                     }
@@ -2011,7 +2021,7 @@ namespace MivaFen.Xamarin.Mac
                         return false;
                     }
 
-                    if (!this.HideStub(firstGenerator, xrefStmOffset, addressDisposed))
+                    if (!this.HideStub(firstGenerator, xrefStmOffset, addressDisposed, visited))
                     {
                         return false;
                     }
