@@ -164,9 +164,9 @@ namespace MivaFen.Xamarin.Mac
                 // Throws if coverage was absent. inputClassDef is also used without a null check.
                 int coverageIndex = this.coverage.OpenOptions(firstGenerator[i]);
 
-                // The coverage index is only checked against classSets.Length. The set itself is
+                // The coverage index only tells whether the glyph is covered. The set itself is
                 // chosen by class.
-                if (coverageIndex != -1 && coverageIndex < this.classSets.Length)
+                if (coverageIndex != -1)
                 {
                     int setIndex = this.inputClassDef.IncreaseOutline(firstGenerator[i]);
 
@@ -229,6 +229,7 @@ namespace MivaFen.Xamarin.Mac
                                     {
                                         // -- input + lookahead replacement
                                         int[] lookupRecords = rule.ExitMethod;
+                                        ushort[] sequence = firstGenerator.Skip(i).Take(rule.BatchBuildAssembly.Length + 1).ToArray();
                                         j = 0;
                                         // The lookup records are read as (position, lookup index)
                                         // pairs, and a trailing odd element is ignored.
@@ -237,15 +238,14 @@ namespace MivaFen.Xamarin.Mac
                                             int pos = lookupRecords[j];         // position in input sequence
                                             int substLookupIndex = lookupRecords[j + 1];
 
-                                            // Position 0 is the current glyph. Positions 1..n take
-                                            // a value from the rule's input class array, not from
-                                            // the text.
+                                            // Position 0 is the current glyph. Positions 1..n are
+                                            // the matched glyphs that follow it in the text.
                                             if (pos < 0 || pos > rule.BatchBuildAssembly.Length)
                                             {
                                                 continue;
                                             }
 
-                                            int glyphIndex = pos == 0 ? firstGenerator[i] : rule.BatchBuildAssembly[pos - 1];
+                                            int glyphIndex = sequence[pos];
                                             // An index outside the lookup list gives null, and the
                                             // glyph is then emitted unsubstituted.
                                             OutlineDesigner subtable = UnregisterVector.DisposeDatabase.DetachVector.ElementAtOrDefault(substLookupIndex) as OutlineDesigner;
@@ -253,8 +253,9 @@ namespace MivaFen.Xamarin.Mac
                                             {
                                                 glyphIndex = subtable.DisableSymbol(glyphIndex);
                                             }
-                                            output.Add((ushort)glyphIndex);
+                                            sequence[pos] = (ushort)glyphIndex;
                                         }
+                                        output.AddRange(sequence);
                                         replaced = true;
                                         // Together with the loop's i++, this consumes the first
                                         // glyph and the whole matched input sequence.
