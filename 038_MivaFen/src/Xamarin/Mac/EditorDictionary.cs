@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace MivaFen.Xamarin.Mac
 {
@@ -47,7 +48,7 @@ namespace MivaFen.Xamarin.Mac
 				float num;
 				try
 				{
-					num = float.Parse(text);
+					num = float.Parse(text, CultureInfo.InvariantCulture);
 				}
 				catch (Exception)
 				{
