@@ -135,6 +135,8 @@ namespace MivaFen.Xamarin.Mac
 
 					for (int i = 0; i < data.Length; ++i)
 					{
+						code = 0;
+
 						if (unicodeMap.FreeForm(data[i]))
 						{
 							code = data[i];
@@ -220,7 +222,7 @@ namespace MivaFen.Xamarin.Mac
 
 					LoadNamedEncoding(name, false);
 
-					if (this.encoding == null && customEncodings != null)
+					if ((this.encoding == null || this.encoding == StoreCollection.DisableMethod) && customEncodings != null)
 					{
 						for (int i = 0; i < customEncodings.Count; ++i)
 						{
