@@ -51,7 +51,7 @@ namespace MivaFen.Xamarin.Mac
             height = reader.ReadInt32();
             short planes = reader.ReadInt16();
             bitPerPixel = reader.ReadInt16();
-            // Skips the rest of the 40-byte info header; palette entries follow directly after it.
+            // Skips the rest of the base 40-byte info header.
             byte[] unused = reader.ReadBytes(24);
 
             // Rejects sizes that would overflow later int arithmetic; height int.MinValue is
@@ -102,6 +102,8 @@ namespace MivaFen.Xamarin.Mac
 
             if ((bitPerPixel == 1) || (bitPerPixel == 4) || (bitPerPixel == 8))
             {
+                // Palette entries start right after the info header, whose size is headerLength.
+                stream.Seek(14 + (long)headerLength, SeekOrigin.Begin);
                 // Palette size is 2, 16 or 256 entries for 1, 4 or 8 bits.
                 int colors = (int)Math.Pow(2, bitPerPixel);
                 colorSpace = new byte[3 * colors];
@@ -364,7 +366,7 @@ namespace MivaFen.Xamarin.Mac
 
             if (buffer[1] != 80 ||
                 buffer[2] != 78 ||
-                buffer[3] != 81 ||
+                buffer[3] != 71 ||
                 buffer[4] != 13 ||
                 buffer[5] != 10 ||
                 buffer[6] != 26 ||
