@@ -893,7 +893,7 @@ namespace MivaFen.Xamarin.Mac
 			List<PdfPathItem> a = UpdateReference(addressInstance);
 			PdfPathVisualObject b = new PdfPathVisualObject(contentStreamContainer);
 			b.PathItems = new PdfPathItemCollection(a);
-			b.FillMode = (queryHeader == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding);
+			b.FillMode = (queryHeader == PdfContentStreamOperatorType.FillEvenOddStroke || queryHeader == PdfContentStreamOperatorType.CloseFillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding);
 			OpenCommand(addressInstance, b);
 
 			if (addressInstance.FillColorSpace.Type == PdfColorSpaceType.Pattern)
