@@ -95,7 +95,7 @@ namespace MivaFen.Xamarin.Mac
 
                 for (; entryCount > 0; entryCount--)
                 {
-                    ResourceInfo entry = this.ReadEntry(reader);
+                    ResourceInfo entry = this.ReadEntry(reader, baseOffset);
 
                     if (entry == null)
                     {
@@ -148,7 +148,7 @@ namespace MivaFen.Xamarin.Mac
         /// Reads one 12-byte directory entry: tag, type, count and value or offset. It returns null
         /// for tag 0, which stops reading that directory.
         /// </summary>
-        private ResourceInfo ReadEntry(DeploymentOptions reader)
+        private ResourceInfo ReadEntry(DeploymentOptions reader, long baseOffset)
         {
             ushort tag = reader.JoinPlugin();
             uint value = 0;
@@ -185,7 +185,7 @@ namespace MivaFen.Xamarin.Mac
             if (type == PackageDictionary.urlHandle)
             {
                 long position = reader.ConnectActivity.Position;
-                reader.ConnectActivity.Seek(value, SeekOrigin.Begin);
+                reader.ConnectActivity.Seek(baseOffset + value, SeekOrigin.Begin);
                 var numerator = reader.ChangeNode();
                 var denominator = reader.ChangeNode();
 
