@@ -181,12 +181,12 @@ namespace MivaFen.Xamarin.Mac
                 // itself only gates entry.
                 int localSecond = lockInstance.SortLine(addressInstance[itemInHash]);
 
-                if (localSecond != -1 && localSecond < previousWrapper.Length)
+                if (localSecond != -1)
                 {
                     // The rule set is selected by the input class of the current glyph.
                     int viewItem = colorCollection.ViewTemplate(addressInstance[itemInHash]);
 
-                    if (viewItem != -1 && viewItem < previousWrapper.Length)
+                    if (viewItem != -1 && viewItem < previousWrapper.Length && previousWrapper[viewItem] != null)
                     {
                         // Rules are tried in order, and the first full match wins.
                         foreach (ProcessAttribute itemOperations in previousWrapper[viewItem])
