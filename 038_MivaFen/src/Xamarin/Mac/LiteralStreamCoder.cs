@@ -138,15 +138,19 @@ namespace MivaFen.Xamarin.Mac
 
                         if(r == activeCaption.Length)
                         {
+                            ushort	[]	matched	= new	ushort	[ idSet.Length];
+
+                            Array.Copy(firstGenerator, i, matched, 0, idSet.Length);
+
                             for(r = 0 ; r < captionPosition.Length ; r += 2)
                             {
                                 int	sequenceIndex	= captionPosition[ r] & 0xFFFF;
                                 int	lookupIndex		= captionPosition[ r + 1] & 0xFFFF;
 
-                                if(i + sequenceIndex >= firstGenerator.Length)
+                                if(sequenceIndex >= matched.Length)
                                     continue;
 
-                                int	glyph			= firstGenerator[ i + sequenceIndex];
+                                int	glyph			= matched[ sequenceIndex];
                                 var	lookups			= UnregisterVector.DisposeDatabase.DetachVector;
 
                                 if(lookups != null && lookupIndex < ((System.Collections.ICollection)lookups).Count)
@@ -157,8 +161,10 @@ namespace MivaFen.Xamarin.Mac
                                         glyph = (ushort)lookup.DisableSymbol(glyph);
                                 }
 
-                                bitmapList.Add((ushort)glyph);
+                                matched[ sequenceIndex] = (ushort)glyph;
                             }
+
+                            bitmapList.AddRange(matched);
 
                             isFind = true;
                             i = i + idSet.Length - 1;
@@ -518,7 +524,8 @@ namespace MivaFen.Xamarin.Mac
             switch(lineCount)
             {
                 case	1	:
-                    ret = firstGenerator + lineHeader;
+                    if(colorDisposed != null && colorDisposed.OpenOptions(firstGenerator) >= 0)
+                        ret = firstGenerator + lineHeader;
                     break;
                 case	2	:
                     if(colorDisposed != null)
