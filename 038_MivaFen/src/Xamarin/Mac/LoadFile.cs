@@ -469,6 +469,9 @@ namespace MivaFen.Xamarin.Mac
 
 						if (j == this.childCategory.Length)
 						{
+							ushort[] inputGlyphs = new ushort[this.nextCancel.Length];
+							Array.Copy(lineMap, i, inputGlyphs, 0, inputGlyphs.Length);
+
 							for (j = 0; j < this.windowCollection.Length; j += 2)
 							{
 								int lastLoad = this.windowCollection[j] & 0x0000FFFF;
@@ -479,12 +482,13 @@ namespace MivaFen.Xamarin.Mac
 									continue;
 								}
 
-								int usageID = lineMap[i + lastLoad];
+								int usageID = inputGlyphs[lastLoad];
 
 								usageID = (ushort)((object)DisablePage.ResolveEmulator.ProcessComponent[emptyOption] as SelectionQueue).RegisterMethod(usageID);
-								result.Add((ushort)usageID);
+								inputGlyphs[lastLoad] = (ushort)usageID;
 							}
 
+							result.AddRange(inputGlyphs);
 							rtlOption = true;
 							i = i + this.nextCancel.Length - 1;
 						}
