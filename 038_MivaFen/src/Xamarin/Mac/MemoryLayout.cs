@@ -181,9 +181,9 @@ namespace MivaFen.Xamarin.Mac
             {
                 this.insideTextObject = true;
 
-                // The text matrix starts from the current CTM. Since CTM is reset at every save,
-                // this is relative to the innermost saved level.
-                graphicsState.Tm = new PdfMatrix(graphicsState.CTM);
+                // The text matrix starts as identity. The CTM is kept and replayed separately, so
+                // it is not folded into the text matrix.
+                graphicsState.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
