@@ -96,7 +96,7 @@ namespace MivaFen.Xamarin.Mac
             {
                 match = false;
 
-                if ((classID = firstCategory.SplitMemory(previousFilter[i])) != -1 && classID < nextCategory.Length)
+                if ((classID = firstCategory.SplitMemory(previousFilter[i])) != -1)
                 {
                     if ((classID = variableToken.EditDomain(previousFilter[i])) != -1 && classID < nextCategory.Length)
                     {
@@ -114,6 +114,7 @@ namespace MivaFen.Xamarin.Mac
                             if (match_count == scsRule.PublishActivator.Length)
                             {
                                 var lookUpPairs = scsRule.FormatProcess;
+                                ushort[] sequence = previousFilter.Skip(i).Take(scsRule.PublishActivator.Length + 1).ToArray();
                                 for (match_count = 0; match_count + 1 < lookUpPairs.Length; match_count += 2)
                                 {
                                     int sequenceIndex = lookUpPairs[match_count];
@@ -124,12 +125,13 @@ namespace MivaFen.Xamarin.Mac
                                         continue;
                                     }
 
-                                    int glyphID = sequenceIndex == 0 ? previousFilter[i] : scsRule.PublishActivator[sequenceIndex - 1];
+                                    int glyphID = sequence[sequenceIndex];
                                     var lookup = DisposeMethod.ConnectReference.DeleteTemplate.ElementAtOrDefault(lookUpListIndex) as NodeSerializer;
                                     glyphID = lookup != null ? (ushort)(lookup.ClearImage(glyphID)) : glyphID;
-                                    newGlyphs.Add((ushort)glyphID);
+                                    sequence[sequenceIndex] = (ushort)glyphID;
                                 }
 
+                                newGlyphs.AddRange(sequence);
                                 match = true;
                                 i += scsRule.PublishActivator.Length;
                                 break;
