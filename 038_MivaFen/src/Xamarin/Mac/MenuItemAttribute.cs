@@ -143,7 +143,7 @@ namespace MivaFen.Xamarin.Mac
 
             for (; index < mappings.Count; index++)
             {
-                if ((item.ConnectActivity == MethodHelper.urlHandle))
+                if ((mappings[index].ConnectActivity == MethodHelper.urlHandle))
                 {
                     mappings[++destIndex] = mappings[index];
                 }
@@ -206,7 +206,7 @@ namespace MivaFen.Xamarin.Mac
                                 int added0 = ListDatabase(mappings[destIndex].ProcessLine) ? 1 : 0;
                                 int added1 = ListDatabase(mappings[index].ProcessLine) ? 1 : 0;
 
-                                if (((added0 | added1) == 0))
+                                if (((added0 & added1) != 0))
                                 {
                                     mappings[destIndex].ConnectActivity = MethodHelper.currentCategory;
                                     mappings[destIndex].ChangeNode = (ushort)(mappings[index].PrintServer - mappings[destIndex].PrintDockingPane);
@@ -229,7 +229,7 @@ namespace MivaFen.Xamarin.Mac
                             {
                                 if (((mappings[index].PrintServer - mappings[destIndex].PrintDockingPane) <= 16383))
                                 {
-                                    if ((ListDatabase(mappings[index].ProcessLine) == false))
+                                    if (ListDatabase(mappings[index].ProcessLine))
                                     {
                                         mappings[destIndex].ChangeNode = (ushort)(mappings[index].PrintServer - mappings[destIndex].PrintDockingPane);
 
