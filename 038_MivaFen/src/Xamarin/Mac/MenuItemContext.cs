@@ -47,9 +47,15 @@ namespace MivaFen.Xamarin.Mac
 			transformedStreams.Push(new PdfBlockStream());
 			outputOperators = new List<PdfContentStreamOperator>();
 			Setup();
-			// Only an array of content streams is parsed; a single stream under Contents yields no
-			// operators.
-			PdfCosArray array = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			PdfCosObject contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+			PdfCosArray array = contentsEntry as PdfCosArray;
+			// A page whose Contents entry is a single stream parses that stream.
+			PdfCosStream singleStream = contentsEntry as PdfCosStream;
+			if (array == null && singleStream != null)
+			{
+				array = new PdfCosArray();
+				array.Add(singleStream);
+			}
 			if (array != null)
 			{
 				StreamService streamService = new StreamService(null, this, workBuffer);
