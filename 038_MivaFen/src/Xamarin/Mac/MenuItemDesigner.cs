@@ -159,13 +159,14 @@ namespace MivaFen.Xamarin.Mac
 
         private int LoadStub(int fontHeader)
         {
-            // Any width from 1 to 128 makes this return 1, so a single byte is read per value.
+            // Returns the width in bits rounded up to whole bytes, which is the number of bytes
+            // read per value.
             int r = RegisterGroup(fontHeader);
-            if ((r / 8) + (r % 8) != 0)
+            if ((r % 8) != 0)
             {
-                return 1;
+                return (r / 8) + 1;
             }
-            return 0;
+            return r / 8;
         }
     }
 }
