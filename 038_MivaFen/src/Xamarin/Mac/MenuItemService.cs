@@ -246,6 +246,8 @@ namespace MivaFen.Xamarin.Mac
                                     {
                                         // do substitution now
                                         int[] ___pathCount = ___isValid.ToggleDialog;
+                                        ushort[] ___matched = new ushort[___isValid.FreeVector.Length + 1];
+                                        Array.Copy(activeOptions, a, ___matched, 0, ___matched.Length);
                                         for (i = 0; i + 1 < ___pathCount.Length; i += 2)
                                         {
                                             int ___counterLeft = ___pathCount[i];
@@ -255,10 +257,11 @@ namespace MivaFen.Xamarin.Mac
                                                 continue;
                                             }
 
-                                            int m = ___counterLeft == 0 ? activeOptions[a] : ___isValid.FreeVector[___counterLeft - 1];
+                                            int m = ___matched[___counterLeft];
                                             m = (ushort)(this.CopyAssembly.PrintConnection.EditAction[___counterRight] as FunctionList).ResolveStub((ushort)m);
-                                            ___maximumEndpoints.Add((ushort)m);
+                                            ___matched[___counterLeft] = (ushort)m;
                                         }
+                                        ___maximumEndpoints.AddRange(___matched);
 
                                         ___innerList = true;
                                         a += ___isValid.FreeVector.Length;
