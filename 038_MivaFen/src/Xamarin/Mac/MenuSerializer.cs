@@ -85,7 +85,7 @@ namespace MivaFen.Xamarin.Mac
         /// ProjectConverter.FindPane code, which CloseDialog reads back through the 0x1F mask.
         /// Codes below 0x80 get no flags and leave range untouched. Higher codes set bit 1 on
         /// range.uriCount, and when RebuildSolution matches, also bit 2 and flag 32; a few specific
-        /// values add 256 or 64. The InsertXmlFile value lands at bit 8 and up, and the short cast
+        /// values add 256, 512 or 64. The InsertXmlFile value lands at bit 8 and up, and the short cast
         /// keeps only 16 bits.
         /// </summary>
         internal void RemoveView(FormScope range)
@@ -101,7 +101,7 @@ namespace MivaFen.Xamarin.Mac
 					temp = temp | 32;
                     if (this.activeEditor == 8204)
 					{
-						temp = temp | 32;
+						temp = temp | 512;
                     }
                     else if (this.activeEditor == 8205)
 					{
@@ -229,13 +229,13 @@ namespace MivaFen.Xamarin.Mac
 
         internal bool SearchDevice()
 		{
-            return UnregisterReference() && (this.commandSet & 32) != 0;
+            return UnregisterReference() && (this.commandSet & 512) != 0;
 		}
 
         internal bool HideNode()
 		{
-            // 288 is 32 | 256, so this holds whenever SearchDevice or ShowPage would.
-            return UnregisterReference() && (this.commandSet & 288) != 0;
+            // 768 is 512 | 256, so this holds whenever SearchDevice or ShowPage would.
+            return UnregisterReference() && (this.commandSet & 768) != 0;
 		}
 
         internal bool AddMemory()
