@@ -217,8 +217,8 @@ namespace MivaFen.Xamarin.Mac
             {      
                 this.inTextObject = true;
 
-                // The text matrix starts as a copy of the CTM at BeginText, not as identity.
-                graphics.Tm = new PdfMatrix(graphics.CTM);
+                // The text matrix starts as identity at BeginText.
+                graphics.Tm = new PdfMatrix();
             }
 
             if (op == PdfContentStreamOperatorType.EndText)
