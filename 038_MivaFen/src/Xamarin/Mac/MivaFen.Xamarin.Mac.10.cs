@@ -703,9 +703,7 @@ namespace MivaFen.Xamarin.Mac {
 														|| (clsidInformation < 0))) {
 												continue;
 											}
-											int instanceSolution = ((domainContext == 0) 
-														? firstFilter[domainLine] 
-														: container.HidePath[(domainContext - 1)]);
+											int instanceSolution = firstFilter[(domainLine + domainContext)];
 											QueueManager substitution = ((object)DisableMemory.FindBookmark.UncheckReference[clsidInformation]) as QueueManager;
 											if ((substitution != null)) {
 												instanceSolution = (ushort)(substitution.BuildFunction(instanceSolution));
