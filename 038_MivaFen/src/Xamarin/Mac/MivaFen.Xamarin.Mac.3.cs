@@ -75,6 +75,8 @@ namespace MivaFen.Xamarin.Mac
 				}
 				if (matchedCount == this.coverages.Length)
 				{
+					ushort[] sequence = new ushort[this.coverages.Length];
+					Array.Copy(glyphs, i, sequence, 0, sequence.Length);
 					for (int record = 0; record < this.lookupRecords.Length; record += 2)
 					{
 						int sequenceIndex = this.lookupRecords[record];
@@ -83,7 +85,7 @@ namespace MivaFen.Xamarin.Mac
 						{
 							continue;
 						}
-						int glyph = (int)glyphs[i + sequenceIndex];
+						int glyph = (int)sequence[sequenceIndex];
 						OptionsAttribute lookup = null;
 						if (lookupIndex >= 0 && lookupIndex < ((System.Collections.ICollection)LoadSolution.ReduceForm.CloseAssembly).Count)
 						{
@@ -93,8 +95,9 @@ namespace MivaFen.Xamarin.Mac
 						{
 							glyph = (ushort)lookup.LoadWindow(glyph);
 						}
-						list.Add((ushort)glyph);
+						sequence[sequenceIndex] = (ushort)glyph;
 					}
+					list.AddRange(sequence);
 					matched = true;
 					i = i + this.coverages.Length - 1;
 				}
@@ -669,7 +672,10 @@ namespace MivaFen.Xamarin.Mac
 			}
 			else
 			{
-				result = glyph + (int)this.deltaGlyph;
+				if (this.coverage != null && this.coverage.SortLine(glyph) >= 0)
+				{
+					result = glyph + (int)this.deltaGlyph;
+				}
 			}
 			return result;
 		}
