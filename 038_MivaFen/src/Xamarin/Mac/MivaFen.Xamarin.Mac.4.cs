@@ -163,7 +163,7 @@ namespace MivaFen.Xamarin.Mac
                     break;
 
                 case SeekOrigin.End:
-                    Position = _innerStream.Length - offset;
+                    Position = _innerStream.Length + offset;
                     break;
             }
             return Position;
@@ -179,12 +179,16 @@ namespace MivaFen.Xamarin.Mac
             while (iCount < line.Length && firstByte != -1)
             {
                 firstByte = ReadByte();
+                if (firstByte == -1)
+                {
+                    break;
+                }
                 line[iCount] = (byte)firstByte;
                 iCount++;
                 if (firstByte == 0x0d)
                 {
                     firstByte = Peek();
-                    if (firstByte == 0x0a)
+                    if (firstByte == 0x0a && iCount < line.Length)
                     {
                         firstByte = ReadByte();
                         line[iCount] = (byte)firstByte;
