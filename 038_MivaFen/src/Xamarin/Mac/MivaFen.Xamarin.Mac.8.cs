@@ -420,6 +420,7 @@ namespace MivaFen.Xamarin.Mac
                 }
                 else
                 {
+                    if ((rawTag & 192) == 0)
                     switch (tag)
                     {
                         case MivaFen.DigitalSignatures.Asn1.Asn1Tag.Null:
@@ -516,7 +517,7 @@ namespace MivaFen.Xamarin.Mac
         internal static uint QuoteDisk(byte[] data, int offset, int count, out int contentOffset)
         {
             bool longForm = (data[offset] & 128) != 0;
-            int size = data[offset] & 31;
+            int size = data[offset] & 127;
             contentOffset = offset;
             uint length = 0;
             if (longForm)
