@@ -44,7 +44,6 @@ namespace MivaFen.Xamarin.Mac
 			// left absent on both.
 			DetachQueue("Rect", address, widget);
 			DetachQueue("Subtype", address, widget);
-			DetachQueue("Ff", address, widget);
 			DetachQueue("DA", address, widget);
 			DetachQueue("DS", address, widget);
 			DetachQueue("RV", address, widget);
@@ -286,7 +285,7 @@ namespace MivaFen.Xamarin.Mac
 					{
 						field[key] = parent[key].ClearDisk();
 					}
-					else if (key == "RV" || parent["AA"] != null)
+					else if (key == "AA" || parent["AA"] != null)
 					{
 						PdfCosDictionary aa = field["AA"] as PdfCosDictionary;
 
@@ -922,6 +921,7 @@ namespace MivaFen.Xamarin.Mac
 
 				Resource.DetachQueue(currentCategory, name + " Do\n");
 				xObject[name] = stream;
+				Resource.DetachQueue(currentCategory, "Q");
 			}
 		} //DisconnectPlugin
 
@@ -1118,10 +1118,12 @@ namespace MivaFen.Xamarin.Mac
 							resources["Font"] = dest;
 						}
 
-						PdfCosDictionary frm = (stream["Resources"] as PdfCosDictionary)["Font"] as PdfCosDictionary;
+						PdfCosDictionary frmResources = stream["Resources"] as PdfCosDictionary;
+						PdfCosDictionary frm = frmResources == null ? null : frmResources["Font"] as PdfCosDictionary;
 
 						// Fonts used by the inlined content are copied into the page's Font
 						// resources; same-named entries on the page are overwritten.
+						if (frm != null)
 						foreach (string key in frm.Keys)
 						{
 							dest[key] = frm[key];
