@@ -52,6 +52,7 @@ namespace MivaFen.Xamarin.Mac
 				childColor++;
 				if (childColor >= variableID.windowLength)
 				{
+					variableID.windowLength = childColor + 1;
 					int slot;
 					for (slot = childColor; slot < variableID.windowLength; slot++)
 					{
