@@ -2934,7 +2934,7 @@ namespace MivaFen.Xamarin.Mac
 				}
 
 				string strLength = dic.SaveTeltanex(SR.ContractEnglish, "");
-				length = dic.CloneActivity(PdfNames.Type, 0);
+				length = dic.CloneActivity(PdfNames.Length, 0);
 
 				if (length == 0)
 				{
