@@ -68,7 +68,11 @@ namespace MivaFen.Xamarin.Mac
 			
 			int index = currentCategory.ShowFile.SortLine(state.TestStub);
 
-			// Coverage is assumed here; an index of -1 would throw.
+			// A glyph outside the coverage table is not substituted.
+			if (index == -1)
+			{
+				return false;
+			}
 			QueueSite[] urlHandle = currentCategory.OpenEmulator[index];
 
 			for (int y = 0; y < urlHandle.Length; y++)
