@@ -58,10 +58,12 @@ namespace MivaFen.Xamarin.Mac
             
             while (entity != null)
             {
-                // Handles at most 64 entries; on the 65th it returns without assigning the sorted
-                // head.
+                // Sorts at most 64 entries; from the 65th on, the remaining entries are kept in
+                // their order after the sorted ones.
                 if (loopCounter > 63)
                 {
+                    firstGenerator = newFirstGenerator;
+                    RegisterOutline(entity);
                     return;
                 }
                 else
