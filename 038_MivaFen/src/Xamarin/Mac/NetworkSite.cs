@@ -150,7 +150,7 @@ namespace MivaFen.Xamarin.Mac
 		{
 			TreeNodeCollection e = null;
 
-			if (fontHeader < currentManager.Length)
+			if (currentManager != null && fontHeader < currentManager.Length)
 			{
 				if (reasonPosition < currentManager[fontHeader].Length && currentManager[fontHeader][reasonPosition] != null)
 				{
