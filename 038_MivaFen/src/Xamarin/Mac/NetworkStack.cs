@@ -733,7 +733,7 @@ namespace MivaFen.Xamarin.Mac
                     // ZWNJ, 0x200C, Zero Width Non-Joiner
                     if (codePoint == 0x200c)
                     {
-                        clearUnicodeCategory |= 1 << 5;
+                        clearUnicodeCategory |= 1 << 9;
                     }
 
                     // ZWJ, 0x200D, Zero Width Joiner
@@ -878,13 +878,13 @@ namespace MivaFen.Xamarin.Mac
         internal bool LoadCondition()
         {
             return FormatPlugin() &&
-                      (properties & 1 << 5) != 0;
+                      (properties & 1 << 9) != 0;
         }
 
         internal bool DeployStub()
         {
             return FormatPlugin() &&
-                      (properties & ((1 << 5) | (1 << 8))) != 0;
+                      (properties & ((1 << 9) | (1 << 8))) != 0;
         }
 
         internal bool FormatVector()
@@ -975,7 +975,7 @@ namespace MivaFen.Xamarin.Mac
 
         internal Int32 FormatPage()
         {
-            if (stateFlags * 4 != 0)
+            if ((stateFlags & 4) != 0)
             {
                 if (ReduceStream())
                 {
