@@ -61,10 +61,13 @@ namespace MivaFen.Xamarin.Mac
                     // transparent.
                     if (decodedMask.Peek() != 0x00)
                         decodedMask.WriteByte(alphaByte);
+                    else
+                        decodedMask.WriteByte(0);
                 }
 
                 //set the new decoded mask
                 softMask.InternalStream = Filter.BuildActivity(decodedMask);
+                softMask[PdfNames.Filter] = PdfNames.FlateDecode;
                 softMask[PdfNames.Length] = new PdfCosNumber(softMask.Stream.Length);
             }
         }
