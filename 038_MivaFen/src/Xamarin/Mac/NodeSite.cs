@@ -10,7 +10,6 @@ namespace MivaFen.Xamarin.Mac
       int upper;
       double lowerPosition;
       double position;
-      double step = (float)(curve.userDataPosition - 1) / (float)(size - 1);
       {
         double lowValue;
         double highValue;
@@ -18,7 +17,7 @@ namespace MivaFen.Xamarin.Mac
         int i = 0;
         while (i < size)
         {
-          position = i * step;
+          position = (double)i * (curve.userDataPosition - 1) / (size - 1);
           lowerPosition = System.Math.Floor(position);
           lower = (int)lowerPosition;
           upper = (int)System.Math.Ceiling(position);
