@@ -45,9 +45,9 @@ namespace MivaFen.Xamarin.Mac
 					array2 = SearchMemory(text, idHandle);
 					b = ((b == 2) ? ((byte)3) : ((byte)1));
 					break;
-				// Text is made lower-case before this switch, so the upper-case case can never
-				// match; only the three listed keywords get past the check that follows.
-				case 'R':
+				// Text is made lower-case before this switch, so the cases are lower-case too;
+				// only the three listed keywords get past the check that follows.
+				case 'r':
 				case 'd':
 				case 'e':
 					if (!text.ToUpper().Equals(TreeNodeService.ClearVector(512545).ToUpper()) && !text.ToUpper().Equals(TreeNodeService.ClearVector(512566).ToUpper()) && !text.ToUpper().Equals(TreeNodeService.ClearVector(512611).ToUpper()))
