@@ -204,7 +204,7 @@ namespace MivaFen.Xamarin.Mac {
                     token = new SolutionTree(this.parentManager.Substring(i, 1), this.EnableMemory);
                     // Spaces and newlines get different categories, so later steps can tell a line
                     // break from a plain gap.
-                    token.TestStub = (this.parentManager[i] == ' ') ? ConditionEditor.WizardTable : ConditionEditor.HelpGenerator;
+                    token.TestStub = (this.parentManager[i] == ' ') ? ConditionEditor.WizardTable : ConditionEditor.queryHeader;
                     tokens.Add(token);
                 }
                 else {
