@@ -160,9 +160,9 @@ namespace MivaFen.Xamarin.Mac
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				insideText = true;
-				// The text matrix starts from the current CTM here, not from identity. This
-				// matches the identity CTM kept on each pushed level.
-				state.Tm = new PdfMatrix(state.CTM);
+				// The text matrix starts from identity here, not from the current CTM. The CTM is
+				// written separately for each saved level.
+				state.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
