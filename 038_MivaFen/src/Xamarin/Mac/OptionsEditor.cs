@@ -370,7 +370,7 @@ namespace MivaFen.Xamarin.Mac
 					Double[] colorOperands = new Double[GetOperandCount(doubleOperands)];
 					Array.Copy(doubleOperands, 1, colorOperands, 0, colorOperands.Length);
 
-					currentSyncObject.AnalyzeSetFillColorOperator(colorOperands);
+					currentSyncObject.AnalyzeSetStrokeColorOperator(colorOperands);
 					break;
 				}
 
