@@ -162,6 +162,8 @@ namespace MivaFen.Xamarin.Mac
                                 if (i == ___isValid.FreeOutline.Length)
                                 {
                                     int[] ___pathCount = ___isValid.ToggleDialog;
+                                    ushort[] ___matched = new ushort[___isValid.FreeVector.Length + 1];
+                                    Array.Copy(activeOptions, a, ___matched, 0, ___matched.Length);
                                     for (i = 0; i + 1 < ___pathCount.Length; i += 2)
                                     {
                                         int ___counterLeft = ___pathCount[i];
@@ -171,10 +173,11 @@ namespace MivaFen.Xamarin.Mac
                                             continue;
                                         }
 
-                                        int m = ___counterLeft == 0 ? activeOptions[a] : ___isValid.FreeVector[___counterLeft - 1];
+                                        int m = ___matched[___counterLeft];
                                         m = (ushort)(this.CopyAssembly.PrintConnection.EditAction[___counterRight] as FunctionList).ResolveStub((ushort)m);
-                                        ___endpointWindow.Add((ushort)m);
+                                        ___matched[___counterLeft] = (ushort)m;
                                     }
+                                    ___endpointWindow.AddRange(___matched);
 
                                     ___innerList = true;
                                     a += ___isValid.FreeVector.Length;
