@@ -61,7 +61,10 @@ namespace MivaFen.Xamarin.Mac {
 			AspectSettings OrderBuilder = ReplaceDockingPane.AttachReference;
 			int item = 
 				OrderBuilder.IncreaseOutline(Holder.BatchBuildDatabase.FormatVector().DeleteFile);			
-			// The class value indexes ChangeDisk without a bounds check.
+			// The class value indexes ChangeDisk once it is known to be in range.
+			if (item >= ReplaceDockingPane.ChangeDisk.Length) {
+				return false;
+			}
 			AssemblyEventArgs[] PrintMemory = ReplaceDockingPane.ChangeDisk[item];
 			ProcessType DeleteProcess =
 			new ProcessType(null, null,
