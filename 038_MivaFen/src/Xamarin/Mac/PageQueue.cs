@@ -147,7 +147,7 @@ namespace MivaFen.Xamarin.Mac
 		/// </summary>
 		internal override bool SplitServer(int activeContainer)
 		{
-			return optionsCollection.SplitServer(activeContainer);
+			return optionsCollection != null && optionsCollection.SplitServer(activeContainer);
 		}
 
 		public override string ToString()
