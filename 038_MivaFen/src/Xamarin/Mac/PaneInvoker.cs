@@ -54,7 +54,16 @@ namespace MivaFen.Xamarin.Mac
                 }
 
                 byte[] fileSection = new byte[sectionLength];
-                int bytesRead = activeOptions.Read(fileSection, 0, fileSection.Length);
+                int bytesRead = 0;
+                while (bytesRead < sectionLength)
+                {
+                    int n = activeOptions.Read(fileSection, bytesRead, sectionLength - bytesRead);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    bytesRead += n;
+                }
                 pf.Write(fileSection, 0, sectionLength);
             }
 
