@@ -244,14 +244,14 @@ namespace MivaFen.Xamarin.Mac
 				// update low limit
 				if (string.CompareOrdinal(name, lowLimit) < 0)
 				{
-					(limits[0] as PdfCosString).Value = name;
+					limits[0] = new PdfCosString(name);
 					limits.ShowAspect = true;
 				}
 
 				// update higher limit
 				if (string.CompareOrdinal(name, highLimit) > 0)
 				{
-					(limits[1] as PdfCosString).Value = name;
+					limits[1] = new PdfCosString(name);
 					limits.ShowAspect = true;
 				}
 			}
