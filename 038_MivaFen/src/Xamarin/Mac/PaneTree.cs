@@ -221,7 +221,12 @@ namespace MivaFen.Xamarin.Mac
 
 		internal PdfCosDictionary DeleteView(byte[] fontHeader, long reasonPosition, int messageToken)
 		{
-			return new PdfCosDictionary(this.UncheckPartition(fontHeader, reasonPosition, messageToken));
+			Dictionary<PdfCosName, PdfCosObject> dictionary = this.UncheckPartition(fontHeader, reasonPosition, messageToken);
+			if (dictionary == null)
+			{
+				return null;
+			}
+			return new PdfCosDictionary(dictionary);
 		}
 
 		/// <summary>
