@@ -244,7 +244,10 @@ namespace MivaFen.Xamarin.Mac
                 if (showMenu > pathBackup)
                     return 1;
 
-                return -1;
+                if (showMenu < pathBackup)
+                    return -1;
+
+                return 0;
             }
         }
     }
