@@ -99,6 +99,11 @@ namespace MivaFen.Xamarin.Mac
         private int variableCollection;
 
         /// <summary>
+        /// 已解析的trailer偏移量
+        /// </summary>
+        private HashSet<long> visitedTrailerOffsets = new HashSet<long>();
+
+        /// <summary>
         /// 初始化PartitionQueue类的新实例
         /// </summary>
         /// <param name="inputStream">The input stream.</param>
@@ -1945,6 +1950,11 @@ namespace MivaFen.Xamarin.Mac
         /// <returns>返回打开的结果</returns>
         internal bool DeployConnection(byte[] buffer, long trailerOffset, int trailerVersionOffset)
         {
+            if (!this.visitedTrailerOffsets.Add(trailerOffset))
+            {
+                return false;
+            }
+
             if (this.FreeDialog(buffer, trailerOffset, trailerVersionOffset))
             {
                 var lastTrailer = this.activeUrl[this.activeUrl.Count - 1];
