@@ -244,7 +244,7 @@ namespace MivaFen.Xamarin.Mac
                     // Colour operators carry a variable number of components, so only the counted
                     // values are copied, without the leading count.
                     double[] strokeColors = CopyCountedOperands(doubleOperands);
-                    analysis.AnalyzeSetFillColorOperator(strokeColors);
+                    analysis.AnalyzeSetStrokeColorOperator(strokeColors);
                     break;
                 case PdfContentStreamOperatorType.SetFillColor:
                     double[] fillColors = CopyCountedOperands(doubleOperands);
