@@ -86,7 +86,7 @@ namespace MivaFen.Xamarin.Mac
             // The range is inclusive at both ends, and fontMatrix is indexed from 0. With a first
             // code of 32 and a last code of 126, that gives 95 entries, and code 32 maps to
             // fontMatrix[0].
-            for (var charcode = asciiSectionLengths.currentWrapper; charcode <= asciiSectionLengths.nameHeader; charcode++)
+            for (int charcode = asciiSectionLengths.currentWrapper; charcode <= asciiSectionLengths.nameHeader; charcode++)
             {
                 fontInfo.ViewMemory[charcode] = fontMatrix[charcode - asciiSectionLengths.currentWrapper];
                 // The width of code 32 is kept separately. If 32 lies outside the range,
