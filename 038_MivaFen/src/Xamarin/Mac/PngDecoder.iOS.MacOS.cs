@@ -24,6 +24,8 @@ namespace MivaFen.Xamarin.Mac
 
         private PdfBlockStream m_tRNSData;
 
+        private bool m_interlaced;
+
         internal ViewToken()
         {
             m_imageData = new PdfBlockStream();
@@ -117,6 +119,7 @@ namespace MivaFen.Xamarin.Mac
                 long offset = input.Seek(4, SeekOrigin.Current);
             }
             m_imageData.Position = 0;
+            m_interlaced = interlace != 0;
             if (interlace == 0)
             {
                 if (m_pngColorSpaceType != 2 || !detectPNGColorSpace)
@@ -242,7 +245,7 @@ namespace MivaFen.Xamarin.Mac
                     break;
             }
             xImage[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (m_pngColorSpaceType == 2 && asAlphaMask)
+            if (m_pngColorSpaceType == 2 && asAlphaMask && !m_interlaced)
             {
                 PdfCosDictionary decodeParms = new PdfCosDictionary();
                 decodeParms[PdfNames.Predictor] = new PdfCosNumber(15.0);
@@ -304,8 +307,7 @@ namespace MivaFen.Xamarin.Mac
                         if (m_bitsPerComponent == 16)
                         {
                             byte best_Higher = lineWithAlpha[j * (i + 1) * 16 / 8 + i * 16 / 8];
-                            byte bot_Lower = lineWithAlpha[j * (i + 1) * 16 / 8 + i * 16 / 8 + 1];
-                            alphaBlendValue = (byte)((best_Higher + bot_Lower) / 2);
+                            alphaBlendValue = best_Higher;
                         }
 
                         alpha.WriteByte(alphaBlendValue);
