@@ -173,9 +173,9 @@ namespace MivaFen.Xamarin.Mac
 					this.Position = this.Position + offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					// The offset is subtracted from Length here, so End with 10 lands 10 bytes
+					// The offset is added to Length here, so End with -10 lands 10 bytes
 					// before the end.
-					this.Position = this.m_SourceStream.Length - offset;
+					this.Position = this.m_SourceStream.Length + offset;
 					break;
 			}
 
@@ -203,7 +203,7 @@ namespace MivaFen.Xamarin.Mac
 				{
 					value = this.Peek();
 
-					if (value == 0x0A) //LF
+					if ((value == 0x0A) && (count < buffer.Length)) //LF
 					{
 						value = this.ReadByte();
 
