@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -58,7 +59,7 @@ namespace MivaFen.Xamarin.Mac
                     {
                         // Takes four numbers, so a line with this keyword needs at least five
                         // tokens or the index is out of range.
-                        queueConfiguration.PublishCommand = new double[] { double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]), double.Parse(tokens[4]) };
+                        queueConfiguration.PublishCommand = new double[] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
                     }
                     else if (keyword == TreeNodeService.ClearVector(69371))
                     {
@@ -70,39 +71,39 @@ namespace MivaFen.Xamarin.Mac
                     }
                     else if (keyword == TreeNodeService.ClearVector(69425))
                     {
-                        queueConfiguration.CloseDialog = double.Parse(tokens[1]);
+                        queueConfiguration.CloseDialog = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69444))
                     {
-                        queueConfiguration.Exit = double.Parse(tokens[1]);
+                        queueConfiguration.Exit = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69459))
                     {
-                        queueConfiguration.DisconnectClient = double.Parse(tokens[1]);
+                        queueConfiguration.DisconnectClient = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69476))
                     {
-                        queueConfiguration.AllocateClient = double.Parse(tokens[1]);
+                        queueConfiguration.AllocateClient = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69495))
                     {
-                        queueConfiguration.IncreaseStore = double.Parse(tokens[1]);
+                        queueConfiguration.IncreaseStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69506))
                     {
-                        queueConfiguration.PublishStore = double.Parse(tokens[1]);
+                        queueConfiguration.PublishStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69517))
                     {
-                        queueConfiguration.OpenPane = double.Parse(tokens[1]);
+                        queueConfiguration.OpenPane = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69552))
                     {
-                        queueConfiguration.SearchDatabase = double.Parse(tokens[1]);
+                        queueConfiguration.SearchDatabase = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69589))
                     {
-                        queueConfiguration.OpenTreeNode = double.Parse(tokens[1]);
+                        queueConfiguration.OpenTreeNode = double.Parse(tokens[1], CultureInfo.InvariantCulture);
                     }
                     else if (keyword == TreeNodeService.ClearVector(69612))
                     {
@@ -157,7 +158,7 @@ namespace MivaFen.Xamarin.Mac
                     }
                     else if (token == TreeNodeService.ClearVector(69817))
                     {
-                        queueConfiguration.ViewMemory[gindex] = double.Parse(tokens[i + 1]);
+                        queueConfiguration.ViewMemory[gindex] = double.Parse(tokens[i + 1], CultureInfo.InvariantCulture);
                         // The width follows the code on the line, so the scan stops after the
                         // width and ignores the remaining tokens.
                         forLoopBreakNeeded = true;
