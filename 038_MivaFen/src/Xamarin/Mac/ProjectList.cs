@@ -271,7 +271,7 @@ namespace MivaFen.Xamarin.Mac
 						// b} gives a 3-element array copied from index 1.
 						double[] colorComponents = new double[(int)doubleOperands[0]];
 						Array.Copy(doubleOperands, 1, colorComponents, 0, colorComponents.Length);
-						analysis.AnalyzeSetFillColorOperator(colorComponents);
+						analysis.AnalyzeSetStrokeColorOperator(colorComponents);
 					}
 					break;
 				case PdfContentStreamOperatorType.SetFillColorSpace:
