@@ -24,8 +24,8 @@ namespace MivaFen.Xamarin.Mac
 
 		public ProjectStack(byte activeContainer, byte versionToken, byte activeWrapper, byte keywordsLength, byte colorHandle, byte currentContainer, byte childTimer, byte firstLock)
 		{
-			this.activeContainer = versionToken;
-			this.versionToken = activeContainer;
+			this.activeContainer = activeContainer;
+			this.versionToken = versionToken;
 			this.activeWrapper = activeWrapper;
 			this.keywordsLength = keywordsLength;
 			this.colorHandle = colorHandle;
