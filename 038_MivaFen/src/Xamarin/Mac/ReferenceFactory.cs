@@ -130,9 +130,9 @@ namespace MivaFen.Xamarin.Mac
             {
                 match = false;
 
-                if ((classID = firstCategory.SplitMemory(previousFilter[i])) != -1 && classID < rootNode.Length)
+                if ((classID = firstCategory.SplitMemory(previousFilter[i])) != -1)
                 {
-                    if ((classID = keywordsList.EditDomain(previousFilter[i])) != -1 && classID < rootNode.Length)
+                    if ((classID = keywordsList.EditDomain(previousFilter[i])) != -1 && classID < rootNode.Length && rootNode[classID] != null)
                     {
                         foreach (PathInvoker scsRule in rootNode[classID])
                         {
@@ -173,6 +173,7 @@ namespace MivaFen.Xamarin.Mac
                                     if (match_count == scsRule.TestWindow.Length)
                                     {
                                         var lookUpPairs = scsRule.FormatProcess;
+                                        ushort[] sequence = previousFilter.Skip(i).Take(scsRule.PublishActivator.Length + 1).ToArray();
                                         for (match_count = 0; match_count + 1 < lookUpPairs.Length; match_count += 2)
                                         {
                                             int sequenceIndex = lookUpPairs[match_count];
@@ -183,12 +184,13 @@ namespace MivaFen.Xamarin.Mac
                                                 continue;
                                             }
 
-                                            int glyphID = sequenceIndex == 0 ? previousFilter[i] : scsRule.PublishActivator[sequenceIndex - 1];
+                                            int glyphID = sequence[sequenceIndex];
                                             var lookup = DisposeMethod.ConnectReference.DeleteTemplate.ElementAtOrDefault(lookUpListIndex) as NodeSerializer;
                                             glyphID = lookup != null ? (ushort)(lookup.ClearImage(glyphID)) : glyphID;
-                                            newGlyphs.Add((ushort)glyphID);
+                                            sequence[sequenceIndex] = (ushort)glyphID;
                                         }
 
+                                        newGlyphs.AddRange(sequence);
                                         match = true;
                                         i += scsRule.PublishActivator.Length;
                                         break;
