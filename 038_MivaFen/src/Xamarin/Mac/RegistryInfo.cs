@@ -67,13 +67,13 @@ namespace MivaFen.Xamarin.Mac
             int checkingColumns = (int)cgImage.Width;
             if (!WriteRawData)
             {
-                // Rows with 8 bits per pixel are copied whole, padding included.
+                // Rows with 8 bits per pixel are copied without their padding.
                 if (cgImage.BitsPerPixel == 8)
                 {
                     for (int rowIndex = 0; rowIndex < checkingRows; rowIndex++)
                     {
                         int wasRead = imageDataStream.Read(buffer, 0, buffer.Length);
-                        dictionary.Write(buffer, 0, buffer.Length);
+                        dictionary.Write(buffer, 0, checkingColumns);
                     }
                 }
                 else
