@@ -63,6 +63,10 @@ namespace MivaFen.Xamarin.Mac
 					{
 						decodedMask.WriteByte(alpha);
 					}
+					else
+					{
+						decodedMask.WriteByte(0);
+					}
 				}
 
 				// The mask is re-encoded, and Length is reset from the new stream so the
