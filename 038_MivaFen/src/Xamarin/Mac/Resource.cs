@@ -180,13 +180,13 @@ namespace MivaFen.Xamarin.Mac
 
                 else
                 {
-                    // Digits fill from the buffer's end. The negative remainder gives a negative
-                    // digit for negative input, and only the sign check below is based on the
-                    // original value.
+                    // Digits fill from the buffer's end. The remainder's magnitude is used so
+                    // negative input still gives digits, and only the sign check below is based
+                    // on the original value.
                     int p = data.Length;
                     while (parentCategory != 0)
                     {
-                        byte digit = (byte)(parentCategory % 10);
+                        byte digit = (byte)System.Math.Abs(parentCategory % 10);
                         parentCategory /= 10;
                         p--;
                         data[p] = (byte)(digit + 48);
