@@ -123,7 +123,7 @@ namespace MivaFen.Xamarin.Mac
 					this.Position = this.Position + offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					this.Position = m_Length - offset;
+					this.Position = m_Length + offset;
 					break;
 			}
 
