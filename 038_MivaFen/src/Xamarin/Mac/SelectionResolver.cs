@@ -271,10 +271,7 @@ namespace MivaFen.Xamarin.Mac
 									delta = Math.Max(delta, next - firstValues);
 									next -= delta;
 								}
-								for (int k = firstValues - next - 1; k >= 0; k--)
-								{
-									lockHandle[next + delta + k] = lockHandle[next + k];
-								}
+								Array.Copy(lockHandle, next, lockHandle, next + delta, firstValues - next);
 								next += delta;
 								firstValues += delta;
 								// Positions opened by growth get consecutive glyphs after the one
