@@ -107,6 +107,7 @@ namespace MivaFen.Xamarin.Mac
 					break;
 				}
 				glyphRuns.RemoveAt(0);
+				directionalRuns.RemoveAt(0);
 			}
 		}
 
@@ -123,6 +124,7 @@ namespace MivaFen.Xamarin.Mac
 					break;
 				}
 				glyphRuns.RemoveAt(glyphRuns.Count - 1);
+				directionalRuns.RemoveAt(directionalRuns.Count - 1);
 			}
 		}
 
