@@ -371,7 +371,7 @@ namespace MivaFen.Inspector
 
         internal static double CheckPath(Stream lineAvailable, ref bool managerInitialized)
         {
-            return (float)ReplaceTreeNode(lineAvailable, ref managerInitialized) / 65536;
+            return (double)(int)ReplaceTreeNode(lineAvailable, ref managerInitialized) / 65536;
         }
 
         internal static ushort UpdateAddin(Stream lineAvailable, ref bool managerInitialized)
