@@ -666,7 +666,7 @@ namespace MivaFen.Inspector {
         /// </summary>
         private bool DecodeTwoDimensionalLine(string context, int changingElement) {
             bool failed = PaneManagerContextEditor.SaveLine(1080694) != 0;
-            while (position < width) {
+            while (!failed && position < width) {
                 CommandInfo.Code code;
                 if (runIndex - lineStart > width || (ReadModeCode(out code, PaneManagerContextEditor.SaveLine(1080698)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1080702)) {
                     CompleteLine(context);
