@@ -181,8 +181,8 @@ internal class ComponentHelper : PdfStream {
         while (bytesRead < buffer.Length && data != -1) {
 
             data = ReadByte ();
-            // At end of stream -1 is stored as 0xFF and counted, so the count includes one extra
-            // byte.
+            if (data == -1)
+                break;
             buffer[bytesRead] = (byte) data;
             bytesRead++;
 
