@@ -2498,6 +2498,7 @@ namespace MivaFen.Inspector
                         if ((isLeft ? 1 : 0) == MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1610176))
                         {
                             isLeft = MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1610180) != 0;
+                            isRight = false;
 
                             startIndex = actualCount;
                         }
