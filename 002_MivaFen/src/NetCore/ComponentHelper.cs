@@ -176,11 +176,10 @@ internal class ComponentHelper : PdfStream {
     /// </summary>
     internal int BuildCondition (byte[] buffer) {
         int bytesRead = 0;
-        int data = 0;
 
-        while (bytesRead < buffer.Length && data != -1) {
+        while (bytesRead < buffer.Length) {
 
-            data = ReadByte ();
+            int data = ReadByte ();
             if (data == -1)
                 break;
             buffer[bytesRead] = (byte) data;
