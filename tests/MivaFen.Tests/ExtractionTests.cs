@@ -123,6 +123,15 @@ namespace MivaFen.Tests
             Assert.Single(new PdfContentExtractor(Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>());
         }
 
+        // The decoded content of the named layer of the reloaded first page, as ASCII text.
+        static string LayerText(PdfFixedDocument doc, string name)
+        {
+            PdfPageOptionalContent layer = new PdfContentExtractor(Reload(doc).Pages[0]).ExtractOptionalContentGroup(name);
+            MemoryStream content = new MemoryStream();
+            ((Core.Cos.PdfCosStream)layer.CosDictionary).DecodedStream.CopyTo(content);
+            return System.Text.Encoding.ASCII.GetString(content.ToArray());
+        }
+
         // A filtered inline image is shorter than width x height x components: its layer ends at its EI.
         [Fact]
         public void FilteredInlineImageEndsItsLayerAtEI()
@@ -138,11 +147,7 @@ namespace MivaFen.Tests
             new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 100 l S\n"));
             page.Graphics.EndOptionalContentGroup();
 
-            PdfPageOptionalContent layer = new PdfContentExtractor(Reload(doc).Pages[0]).ExtractOptionalContentGroup("Image");
-            MemoryStream content = new MemoryStream();
-            ((Core.Cos.PdfCosStream)layer.CosDictionary).DecodedStream.CopyTo(content);
-
-            string text = System.Text.Encoding.ASCII.GetString(content.ToArray());
+            string text = LayerText(doc, "Image");
             Assert.Contains("EI", text);
             Assert.DoesNotContain("100 100 l", text);
         }
@@ -160,11 +165,7 @@ namespace MivaFen.Tests
             page.Graphics.EndOptionalContentGroup();
             new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("ET\n"));
 
-            PdfPageOptionalContent layer = new PdfContentExtractor(Reload(doc).Pages[0]).ExtractOptionalContentGroup("Text");
-            MemoryStream content = new MemoryStream();
-            ((Core.Cos.PdfCosStream)layer.CosDictionary).DecodedStream.CopyTo(content);
-
-            string text = System.Text.Encoding.ASCII.GetString(content.ToArray());
+            string text = LayerText(doc, "Text");
             Assert.True(text.LastIndexOf("EMC") < text.LastIndexOf("ET"), text);
         }
 
