@@ -6,7 +6,6 @@ namespace MivaFen.Xamarin.iOS
 	class ControlInvoker
 	{
 		List<StubScope> directories;
-		long currentBaseOffset;
 		internal ControlInvoker()
 		{
 			directories = new List<StubScope>();
@@ -26,7 +25,6 @@ namespace MivaFen.Xamarin.iOS
 		/// </summary>
 		internal void UncheckTemplate(Stream stream, long baseOffset, bool readValues, bool completeDirectories)
 		{
-			this.currentBaseOffset = baseOffset;
 			PartitionList reader = null;
 			int firstByte = stream.ReadByte();
 			int secondByte = stream.ReadByte();
@@ -71,7 +69,7 @@ namespace MivaFen.Xamarin.iOS
 					this.directories.Add(directory);
 					for (; entryCount > 0; entryCount--)
 					{
-						ToolboxTable entry = AttachServer(reader);
+						ToolboxTable entry = AttachServer(reader, baseOffset);
 						if (entry == null)
 						{
 							break;
@@ -108,7 +106,7 @@ namespace MivaFen.Xamarin.iOS
 				}
 			}
 		}
-		ToolboxTable AttachServer(PartitionList reader)
+		ToolboxTable AttachServer(PartitionList reader, long baseOffset)
 		{
 			ushort tag = reader.AttachServer();
 			// The tag is unsigned, so this is only true for tag 0, which ends the directory early.
@@ -140,7 +138,7 @@ namespace MivaFen.Xamarin.iOS
 				// A rational is read at its offset, and the stream position is restored afterwards
 				// so entry parsing continues where it left off.
 				long pos = reader.LoadDialog.Position;
-				reader.LoadDialog.Seek(currentBaseOffset + offset, SeekOrigin.Begin);
+				reader.LoadDialog.Seek(baseOffset + offset, SeekOrigin.Begin);
 				uint numerator = reader.DisposeDialog();
 				uint denominator = reader.DisposeDialog();
 				reader.LoadDialog.Position = pos;
