@@ -14,8 +14,6 @@
  
  		private List<DockingPaneLayout> directories;
 
- 		private long currentBaseOffset;
-
  		internal TiffDirectoryReader() {
 
  			directories = new List<DockingPaneLayout>();
@@ -41,8 +39,6 @@
  		internal void Read(Stream stream, long baseOffset, bool readValues, bool resolveValues) {
  
  			FormHelper provider = null;
-
- 			currentBaseOffset = baseOffset;
  
  			int byteVal = stream.ReadByte();
  
@@ -133,7 +129,7 @@
  
 				while (tagCount > 0) {
 
-					tag = ReadEntry(provider);
+					tag = ReadEntry(provider, baseOffset);
  
  
 					// A zero tag ends this directory early; entries read so far are kept.
@@ -196,7 +192,7 @@
 
  		}
  
- 		private AspectCollection ReadEntry(FormHelper reader) {
+ 		private AspectCollection ReadEntry(FormHelper reader, long baseOffset) {
 
  			ushort tag = reader.ResolveServer();
 
@@ -245,7 +241,7 @@
 
  				long savedPosition = reader.SplitBookmark.Position;
 
- 				long jump = reader.SplitBookmark.Seek(currentBaseOffset + valueOffset, SeekOrigin.Begin);
+ 				long jump = reader.SplitBookmark.Seek(baseOffset + valueOffset, SeekOrigin.Begin);
  
  				uint numerator = reader.DeleteAddin();
 
