@@ -152,7 +152,8 @@ namespace MivaFen.Xamarin.iOS
                             if (j == rule.ActiveCondition.Length)
                             {
                                 int[] substitutions = rule.ActualPosition;
-                                ushort[] sequence = glyphs.Skip(i).Take(rule.ActiveCondition.Length + 1).ToArray();
+                                ushort[] sequence = new ushort[rule.ActiveCondition.Length + 1];
+                                System.Array.Copy(glyphs, i, sequence, 0, sequence.Length);
 
                                 j = 0;
                                 for (; j < substitutions.Length; j += 2)
