@@ -113,21 +113,23 @@ namespace MivaFen.Xamarin.iOS {
                         }
 
                         if (matched == lookaheadCoverages.Length) {
-                            for (int i = 0; i < inputCoverages.Length; i++) {
-                                int glyph = glyphs[position + i];
+                            ushort[] sequence = new ushort[inputCoverages.Length];
+                            System.Array.Copy(glyphs, position, sequence, 0, sequence.Length);
 
-                                for (int k = 0; k < substitutions.Length; k += 2) {
-                                    int sequenceIndex = substitutions[k] & 0xffff;
-                                    int lookupIndex = substitutions[k + 1] & 0xffff;
+                            for (int k = 0; k < substitutions.Length; k += 2) {
+                                int sequenceIndex = substitutions[k] & 0xffff;
+                                int lookupIndex = substitutions[k + 1] & 0xffff;
 
-                                    if (sequenceIndex != i)
-                                        continue;
+                                if (sequenceIndex >= sequence.Length)
+                                    continue;
 
-                                    glyph = (ushort) (BatchBuildSymbol.UncheckConfig.BatchBuildWindow[lookupIndex] as CommandStack).GenerateDeployment(glyph);
-                                }
+                                int glyph = sequence[sequenceIndex];
 
-                                result.Add((ushort) glyph);
+                                glyph = (ushort) (BatchBuildSymbol.UncheckConfig.BatchBuildWindow[lookupIndex] as CommandStack).GenerateDeployment(glyph);
+                                sequence[sequenceIndex] = (ushort) glyph;
                             }
+
+                            result.AddRange(sequence);
 
                             substituted = true;
                             position += inputCoverages.Length - 1;
