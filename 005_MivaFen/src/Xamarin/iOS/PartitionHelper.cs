@@ -111,7 +111,7 @@ namespace MivaFen.Xamarin.iOS {
 				} else {
 					int num2 = array.Length;
 					while (num != 0L) {
-						byte b = (byte)(num < 0L ? -(num % 10L) : num % 10L);
+						byte b = (byte)System.Math.Abs(num % 10L);
 						num /= 10L;
 						num2--;
 						array[num2] = (byte)(b + 48);
