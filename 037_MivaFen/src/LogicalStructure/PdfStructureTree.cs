@@ -83,8 +83,7 @@ namespace MivaFen.LogicalStructure
 
 					if (cArray != null)
 					{
-						m_structureElement = new PdfStructureElementCollection(cArray, document, mcidMap);
-						(m_structureElement as PdfStructureElementCollection).Parent = cDictionary;
+						m_structureElement = new PdfStructureElementCollection(cArray, document, mcidMap) { Parent = cDictionary };
 					}
 				}
 
