@@ -864,12 +864,12 @@ namespace MivaFen.Wpf
             double height = Math.Abs(y2 - y1);
 
             PdfCosStream icon = RegistryDictionary.ReplaceFile(handlerHeader, timerID, true);
+            PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
 
             // A missing appearance or a zero-area Rect writes nothing to the stream.
-            if (icon != null && width > 0 && height > 0 && timerID[PdfNames.P] is PdfCosDictionary)
+            if (icon != null && width > 0 && height > 0 && page != null)
             {
                 // content stream
-                PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
                 if (resources == null)
                 {
@@ -1061,11 +1061,11 @@ namespace MivaFen.Wpf
 
             PdfCosStream icon = null;
             icon = RegistryDictionary.ReplaceFile(handlerHeader, timerID, !messageToken);
+            PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
 
-            if (icon != null && width > 0 && height > 0 && timerID[PdfNames.P] is PdfCosDictionary)
+            if (icon != null && width > 0 && height > 0 && page != null)
             {
                 // content stream
-                PdfCosDictionary page = timerID[PdfNames.P] as PdfCosDictionary;
                 PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
                 if (resources == null)
                 {
