@@ -115,7 +115,7 @@ namespace MivaFen.Wpf
                                     num3 += 2;
                                     continue;
                                 }
-                                int num7 = ((num5 == 0) ? userData[i] : userData[i + num5]);
+                                int num7 = userData[i + num5];
                                 num7 = (ushort)(SelectBookmark.EditEditor.ReplaceXmlFile[num6] as FileManager).SortTeltanex(num7);
                                 list.Add((ushort)num7);
                                 num3 += 2;
