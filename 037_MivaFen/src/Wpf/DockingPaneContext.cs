@@ -115,7 +115,8 @@ namespace MivaFen.Wpf
                         if (j == lookaheadCoverages.Length)
                         {
                             j = 0;
-                            ushort[] sequence = glyphIds.Skip(i).Take(inputCoverages.Length).ToArray();
+                            ushort[] sequence = new ushort[inputCoverages.Length];
+                            System.Array.Copy(glyphIds, i, sequence, 0, sequence.Length);
                             for (; j < lookupRecords.Length; j += 2)
                             {
                                 int sequenceIndex = lookupRecords[j] & 0xFFFF;
