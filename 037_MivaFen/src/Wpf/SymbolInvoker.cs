@@ -145,10 +145,7 @@ namespace MivaFen.Wpf
 						{
 							matched = 0;
 							ushort[] sequence = new ushort[this.inputCoverages.Length];
-							for (int s = 0; s < sequence.Length; s++)
-							{
-								sequence[s] = glyphs[i + s];
-							}
+							System.Array.Copy(glyphs, i, sequence, 0, sequence.Length);
 							while (matched < this.lookupRecords.Length)
 							{
 								int sequenceIndex = this.lookupRecords[matched] & 65535;
