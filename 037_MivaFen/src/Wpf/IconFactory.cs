@@ -242,6 +242,7 @@ namespace MivaFen.Wpf
             int column;
             byte[] buffer = new byte[height * stride];
             image.CopyPixels(buffer, stride, 0);
+            bool isBgr32 = image.Format.Equals(PixelFormats.Bgr32);
             for (int i = 0; i < height; i++)
             {
                 column = i * stride;
@@ -250,7 +251,7 @@ namespace MivaFen.Wpf
                     byte b = buffer[column + 4 * j + 0]; // B
                     byte g = buffer[column + 4 * j + 1]; // G
                     byte r = buffer[column + 4 * j + 2]; // R
-                    byte a = image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : buffer[column + 4 * j + 3]; // A
+                    byte a = isBgr32 ? (byte)255 : buffer[column + 4 * j + 3]; // A
                     alphaStream.WriteByte(a);
                     colorStream.WriteByte(r);
                     colorStream.WriteByte(g);
