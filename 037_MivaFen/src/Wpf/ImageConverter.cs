@@ -237,6 +237,7 @@ namespace MivaFen.Wpf
 			int stride = image.PixelWidth * 4;
 			byte[] pixels = new byte[height * stride];
 			image.CopyPixels(pixels, stride, 0);
+			bool isBgr32 = image.Format.Equals(PixelFormats.Bgr32);
 			int row;
 
 			for (row = 0; row < height; row++)
@@ -247,7 +248,7 @@ namespace MivaFen.Wpf
 				{
 					// WPF stores pixels as B, G, R, A; alpha goes to the mask, and colour is
 					// reordered to R, G, B for DeviceRGB.
-					alphaData.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + (4 * column + 3)]);
+					alphaData.WriteByte(isBgr32 ? (byte)255 : pixels[rowOffset + (4 * column + 3)]);
 					colorData.WriteByte(pixels[rowOffset + (4 * column + 2)]);
 					colorData.WriteByte(pixels[rowOffset + (4 * column + 1)]);
 					colorData.WriteByte(pixels[rowOffset + 4 * column]);
