@@ -36,12 +36,11 @@ namespace MivaFen.Wpf
 			bool applied = false;
 			bool positionsReset = false;
 			subtableIndex = 0;
-			MenuSettings subtable = table.BuildDrive[0];
 			// The index is a field so it stays readable after the loop; each pass uses
 			// BuildDrive[subtableIndex].
 			for (int count = table.BuildDrive.Length; subtableIndex < count; ++subtableIndex)
 			{
-				subtable = table.BuildDrive[subtableIndex];
+				MenuSettings subtable = table.BuildDrive[subtableIndex];
 				if (CommandSet.PrintDisk(buffer.UncheckMethod.managerInitialized) == subtable.CleanConnection)
 				{
 					// Reverse when the subtable's flag disagrees with whether the buffer direction
