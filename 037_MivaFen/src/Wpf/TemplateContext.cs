@@ -289,7 +289,7 @@ namespace MivaFen.Wpf
 						{
 							image = new PdfPngImage(stream);
 						}
-						if (imageType.IndexOf("JPEG") != -1 || imageType.IndexOf("JPEG.Silverlight") != -1)
+						if (imageType.IndexOf("JPEG") != -1)
 						{
 							image = new PdfJpegImage(stream);
 						}
