@@ -248,26 +248,10 @@ namespace MivaFen.Redaction
 						// index.
 						if (contentStream.Position > 0)
 						{
-							contentStream.Position = 0;
-							parser.ContentStream = new PdfBlockStream();
-							parser.ParseContent(contentStream, true, true, parsedFormXObjects);
+							ReplaceRun();
 
-							parser.ContentStream.Position = 0;
-
-							PdfCosStream mergedTextContent = new PdfCosStream();
-							mergedTextContent[PdfNames.Filter] = PdfNames.FlateDecode;
-							mergedTextContent.InternalStream = Filter.EncodeFlate(parser.ContentStream);
-							// Removing at the same index count times deletes the whole run, e.g.
-							// start 2, count 3 removes entries 2, 3 and 4 before the insert.
-							for (int j = textContentsSectionCount; j > 0; j--)
-							{
-								currentContents.RemoveAt(textContentsSectionStart);
-							}
-							// The run's count returns to zero and its buffer is emptied so the
-							// next run starts fresh.
-							textContentsSectionCount = 0;
-							currentContents.Insert(textContentsSectionStart, mergedTextContent);
-
+							// The buffer is emptied so the next run starts fresh, and the loop
+							// index steps back so the stream that ended the run is handled next.
 							i = textContentsSectionStart;
 							textContentsSectionStart = -1;
 							contentStream.SetLength(0);
@@ -301,6 +285,13 @@ namespace MivaFen.Redaction
 
 				if (contentStream.Position > 0)
 				{
+					ReplaceRun();
+				}
+
+				// Parses the buffered run as one unit and puts a single Flate stream in place of
+				// its members, at the run's first index.
+				void ReplaceRun()
+				{
 					contentStream.Position = 0;
 					parser.ContentStream = new PdfBlockStream();
 					parser.ParseContent(contentStream, true, true, parsedFormXObjects);
@@ -310,10 +301,14 @@ namespace MivaFen.Redaction
 					PdfCosStream mergedTextContent = new PdfCosStream();
 					mergedTextContent[PdfNames.Filter] = PdfNames.FlateDecode;
 					mergedTextContent.InternalStream = Filter.EncodeFlate(parser.ContentStream);
+					// Removing at the same index count times deletes the whole run, e.g.
+					// start 2, count 3 removes entries 2, 3 and 4 before the insert.
 					for (int j = textContentsSectionCount; j > 0; j--)
 					{
 						currentContents.RemoveAt(textContentsSectionStart);
 					}
+					// The run's count returns to zero so the next run starts fresh.
+					textContentsSectionCount = 0;
 					currentContents.Insert(textContentsSectionStart, mergedTextContent);
 				}
 			}
