@@ -107,14 +107,8 @@ namespace MivaFen.Imaging.Gif
                         token = input.ReadByte();
                         switch (token)
                         {
-                            case 0xfe:
-                                SkipDataSubBlocks(input);
-                                break;
                             case 0x01:
                                 transparencyIndex = -1;
-                                SkipDataSubBlocks(input);
-                                break;
-                            case 0xff:
                                 SkipDataSubBlocks(input);
                                 break;
                             case 0xf9:
@@ -129,6 +123,8 @@ namespace MivaFen.Imaging.Gif
                                 }
                                 int terminator = input.ReadByte();
                                 break;
+                            case 0xfe:
+                            case 0xff:
                             default:
                                 SkipDataSubBlocks(input);
                                 break;
