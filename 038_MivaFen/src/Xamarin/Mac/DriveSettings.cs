@@ -42,9 +42,9 @@ namespace MivaFen.Xamarin.Mac
 			var animate = false;
 			var found = false;
 			this.cancelID = 0;
-			for(var i = updateOptions.SelectPath.Length; i > 0; i--)
+			for(var i = 0; i < updateOptions.SelectPath.Length; i++)
 			{
-				var parent = updateOptions.SelectPath[updateOptions.SelectPath.Length - i];
+				var parent = updateOptions.SelectPath[i];
 				var desiredParent = ConfigResolver.RebuildSolution( this.messageCount.CloseDialog.parentFilter );
 				if(parent.InsertConfig == desiredParent)
 				{
