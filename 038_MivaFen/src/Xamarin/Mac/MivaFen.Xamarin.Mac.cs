@@ -1124,10 +1124,10 @@ namespace MivaFen.Xamarin.Mac
 						// Fonts used by the inlined content are copied into the page's Font
 						// resources; same-named entries on the page are overwritten.
 						if (frm != null)
-						foreach (string key in frm.Keys)
-						{
-							dest[key] = frm[key];
-						}
+							foreach (string key in frm.Keys)
+							{
+								dest[key] = frm[key];
+							}
 
 						templateWritten = true;
 					}
