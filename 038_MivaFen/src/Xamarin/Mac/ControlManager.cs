@@ -558,7 +558,7 @@ namespace MivaFen.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Returns 1 unless bit 4 of firstLock is set and bit 4 of childTimer is set. In that case it
+		/// Returns 1 unless bit 4 of firstLock is set and bit 2 of childTimer is set. In that case it
 		/// returns the low four bits.
 		/// </summary>
 		internal int CloseMethod()
