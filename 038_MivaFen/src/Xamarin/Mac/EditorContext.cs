@@ -229,7 +229,8 @@ namespace MivaFen.Xamarin.Mac
                                     {
                                         // -- input + lookahead replacement
                                         int[] lookupRecords = rule.ExitMethod;
-                                        ushort[] sequence = firstGenerator.Skip(i).Take(rule.BatchBuildAssembly.Length + 1).ToArray();
+                                        ushort[] sequence = new ushort[rule.BatchBuildAssembly.Length + 1];
+                                        System.Array.Copy(firstGenerator, i, sequence, 0, sequence.Length);
                                         j = 0;
                                         // The lookup records are read as (position, lookup index)
                                         // pairs, and a trailing odd element is ignored.

@@ -173,7 +173,8 @@ namespace MivaFen.Xamarin.Mac
                                     if (match_count == scsRule.TestWindow.Length)
                                     {
                                         var lookUpPairs = scsRule.FormatProcess;
-                                        ushort[] sequence = previousFilter.Skip(i).Take(scsRule.PublishActivator.Length + 1).ToArray();
+                                        ushort[] sequence = new ushort[scsRule.PublishActivator.Length + 1];
+                                        System.Array.Copy(previousFilter, i, sequence, 0, sequence.Length);
                                         for (match_count = 0; match_count + 1 < lookUpPairs.Length; match_count += 2)
                                         {
                                             int sequenceIndex = lookUpPairs[match_count];
