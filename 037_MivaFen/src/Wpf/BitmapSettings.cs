@@ -222,6 +222,7 @@ namespace MivaFen.Wpf
 				int stride = image.PixelWidth * 4;
 				byte[] pixels = new byte[pixelHeight * stride];
 				image.CopyPixels(pixels, stride, 0);
+				bool isBgr32 = image.Format.Equals(PixelFormats.Bgr32);
 				for (int i = 0; i < pixelHeight; i++)
 				{
 					int rowOffset = i * stride;
@@ -230,7 +231,7 @@ namespace MivaFen.Wpf
 						// WPF Bgra32/Bgr32 memory order is B,G,R,A per pixel: alpha (offset 3)
 						// goes to the mask stream, then R, G, B are written in that order because
 						// DeviceRGB samples are R,G,B.
-						pdfBlockStream2.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + 4 * j + 3]);
+						pdfBlockStream2.WriteByte(isBgr32 ? (byte)255 : pixels[rowOffset + 4 * j + 3]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j + 2]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j + 1]);
 						pdfBlockStream.WriteByte(pixels[rowOffset + 4 * j]);

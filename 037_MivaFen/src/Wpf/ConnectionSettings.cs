@@ -251,6 +251,7 @@ namespace MivaFen.Wpf
             int stride = image.PixelWidth * 4;
             byte[] pixels = new byte[height * stride];
             image.CopyPixels(pixels, stride, 0);
+            bool isBgr32 = image.Format.Equals(PixelFormats.Bgr32);
             int row = 0;
             while (row < height)
             {
@@ -260,7 +261,7 @@ namespace MivaFen.Wpf
                 {
                     // WPF stores these pixels as B, G, R, A in memory; alpha goes to its own
                     // stream and colour is rewritten in R, G, B order for DeviceRGB.
-                    alphaData.WriteByte(image.Format.Equals(PixelFormats.Bgr32) ? (byte)255 : pixels[rowOffset + 4 * column + 3]);
+                    alphaData.WriteByte(isBgr32 ? (byte)255 : pixels[rowOffset + 4 * column + 3]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column + 2]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column + 1]);
                     colorData.WriteByte(pixels[rowOffset + 4 * column]);
