@@ -439,7 +439,7 @@ namespace MivaFen.Xamarin.Mac
                     {
                         pdfDate = DateTime.ParseExact(text, ProcessTable.HideMenu(448699), null);
                         int offHour = offSign * int.Parse(offsetString.Substring(0, 2));
-                        int offMinute = offSign * int.Parse(offsetString.Substring(2, 2));
+                        int offMinute = offsetString.Length > 2 ? offSign * int.Parse(offsetString.Substring(2, 2)) : 0;
                         // Subtracting the signed offset turns the local time stated in the text
                         // into UTC.
                         pdfDate = pdfDate.AddHours(-offHour);
