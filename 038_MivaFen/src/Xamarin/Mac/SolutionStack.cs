@@ -159,7 +159,7 @@ namespace MivaFen.Xamarin.Mac
             }
             ActivatorInvoker subst = new ActivatorInvoker();
             subst.AllocateDirectory = 2;
-            subst.ShowFile = new SolutionSet(extractWindow, extractWindow.Length);
+            subst.ShowFile = new SolutionSet(extractWindow, matchCount);
             subst.UncheckPane = connectFile;
             OptionsAttribute rule = new OptionsAttribute
             {
