@@ -16,8 +16,8 @@ namespace MivaFen.Xamarin.Mac
 
         public StreamInvoker(byte firstByte, byte secondByte, byte thirdByte, byte fourthByte, byte fifthByte, byte sixthByte, byte seventhByte, byte eighthByte)
         {
-            this.firstByte = secondByte;
-            this.secondByte = firstByte;
+            this.firstByte = firstByte;
+            this.secondByte = secondByte;
             this.thirdByte = thirdByte;
             this.fourthByte = fourthByte;
             this.fifthByte = fifthByte;
