@@ -114,8 +114,8 @@ namespace MivaFen.Xamarin.Mac
         /// <param name="addressInstance">Glyph sequences.</param>
         internal override ushort[] SplitPartition(params UInt16[] addressInstance)
         {
-            // The input length is only the starting capacity. Each matched rule appends one glyph
-            // per substitution record, so the output can be shorter or longer than the input.
+            // Each matched rule adds its whole matched sequence, so the output is as long as the
+            // input.
             List<UInt16> columnInterface = new List<UInt16>(addressInstance.Length);
 
             for (int itemInHash = 0; itemInHash < addressInstance.Length; itemInHash++)
@@ -126,7 +126,7 @@ namespace MivaFen.Xamarin.Mac
                 // means the glyph is not covered.
                 int localSecond = lockInstance.SortLine(addressInstance[itemInHash]);
 
-                if (localSecond != -1 && localSecond < activeCategory.Length)
+                if (localSecond != -1 && localSecond < activeCategory.Length && activeCategory[localSecond] != null)
                 {
                     // Rules are tried in order, and the first one that fully matches wins because
                     // of the break below.
@@ -198,6 +198,9 @@ namespace MivaFen.Xamarin.Mac
 
                                     int[] policyValidate = itemOperations.BatchBuildMemory;
 
+                                    ushort[] sequenceGlyphs = new ushort[itemOperations.ClearProcess.Length + 1];
+                                    Array.Copy(addressInstance, itemInHash, sequenceGlyphs, 0, sequenceGlyphs.Length);
+
                                     // Substitution records are stored as flat pairs of a sequence
                                     // index and a lookup index.
                                     for (positionSecond = 0; positionSecond < policyValidate.Length; positionSecond += 2)
@@ -213,7 +216,7 @@ namespace MivaFen.Xamarin.Mac
                                         }
 
                                         // Sequence index 0 refers to the current glyph.
-                                        int waitTime = (selector == 0) ? addressInstance[itemInHash] : itemOperations.ClearProcess[selector - 1];
+                                        int waitTime = sequenceGlyphs[selector];
 
                                         OptionsAttribute lookup = null;
 
@@ -235,10 +238,12 @@ namespace MivaFen.Xamarin.Mac
                                             waitTime = lookup.LoadWindow(waitTime);
                                         }
 
-                                        // Only substitution records add output, so a matched rule
-                                        // with no records drops its matched glyphs.
-                                        columnInterface.Add((ushort)waitTime);
+                                        // Substitution records replace glyphs in the matched sequence,
+                                        // and unreferenced glyphs keep their original values.
+                                        sequenceGlyphs[selector] = (ushort)waitTime;
                                     }
+
+                                    columnInterface.AddRange(sequenceGlyphs);
 
                                     moveMemory = true;
 
