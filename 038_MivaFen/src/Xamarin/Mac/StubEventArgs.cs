@@ -125,13 +125,13 @@ namespace MivaFen.Xamarin.Mac
         private int ProcessTreeNode(int variableID)
         {
             int bitCount = RebuildControl(variableID);
-            if (bitCount / 8 + bitCount % 8 != 0)
+            if (bitCount % 8 != 0)
             {
-                return 1;
+                return bitCount / 8 + 1;
             }
             else
             {
-                return 0;
+                return bitCount / 8;
             }
         }
     }
