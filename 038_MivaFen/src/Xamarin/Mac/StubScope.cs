@@ -331,6 +331,7 @@ namespace MivaFen.Xamarin.Mac
             RemoveEditor("Font", output, first);
             RemoveEditor("Pattern", output, first);
             RemoveEditor("Properties", output, first);
+            RemoveEditor("Shading", output, first);
             RemoveEditor("XObject", output, first);
             RemoveEditor("Annots", output, second);
             RemoveEditor("ColorSpace", output, second);
@@ -338,6 +339,7 @@ namespace MivaFen.Xamarin.Mac
             RemoveEditor("Font", output, second);
             RemoveEditor("Pattern", output, second);
             RemoveEditor("Properties", output, second);
+            RemoveEditor("Shading", output, second);
             RemoveEditor("XObject", output, second);
             PdfCosArray ProcSetArray = new PdfCosArray();
             ProcSetArray.Add(new PdfCosName("PDF"));
