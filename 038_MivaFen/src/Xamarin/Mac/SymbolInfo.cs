@@ -91,16 +91,19 @@ namespace MivaFen.Xamarin.Mac
 						if (j == emulatorCollection.CheckAssembly.Length)
 						{
 							int[] selectVector = emulatorCollection.SelectVector;
+							ushort[] array2 = new ushort[emulatorCollection.CheckAssembly.Length + 1];
+							System.Array.Copy(originalGlyphIDs, i, array2, 0, array2.Length);
 							// SelectVector holds pairs: a sequence index (0 is the covered glyph,
 							// n is the n-th following glyph) and a lookup index to apply.
 							for (j = 0; j < selectVector.Length; j += 2)
 							{
 								int num3 = selectVector[j];
 								int num4 = selectVector[j + 1];
-								ushort num5 = (ushort)((num3 > 0) ? emulatorCollection.CheckAssembly[num3 - 1] : originalGlyphIDs[i]);
+								ushort num5 = array2[num3];
 								num5 = (ushort)(ProcessView.EnableCondition.DeployStream[num4] as WindowLayout).CleanAssistant(num5);
-								list.Add(num5);
+								array2[num3] = num5;
 							}
+							list.AddRange(array2);
 							flag = true;
 							// Skips the glyphs the rule consumed; the loop increment then moves
 							// past them.
