@@ -124,12 +124,12 @@ namespace MivaFen.Xamarin.Mac
         private int ClearDisk(int arrayOffset)
         {
             var num = UpdateDisk(arrayOffset);
-            if (((num/8) + num%8) != 0)
+            if ((num%8) != 0)
             {
-                return 1;
+                return (num/8) + 1;
             }
 
-            return 0;
+            return num/8;
         }
     }
 }
