@@ -10,9 +10,8 @@ namespace MivaFen.Xamarin.Mac
     internal class TeltanexContext
     {
         /// <summary>
-        /// Keyed by a leading presentation-form letter. Keys are not unique: 0xFED3 appears twice
-        /// with different followers, so a lookup that stops at the first matching key never reaches
-        /// the second entry's pairs.
+        /// Keyed by a leading presentation-form letter. Each key appears once, so a lookup can stop
+        /// at the first matching key.
         /// </summary>
         internal static PageSerializer[] addressInstance = new PageSerializer[]
 						{
@@ -77,7 +76,7 @@ namespace MivaFen.Xamarin.Mac
 							{
 									new TemplateSettings(new int[]{0xFEF2}, 0xFC32)
 							}),
-							new PageSerializer(0xFED3, new TemplateSettings[]
+							new PageSerializer(0xFEDF, new TemplateSettings[]
 							{
 									new TemplateSettings(new int[]{0xFE9E}, 0xFC3F),
 									new TemplateSettings(new int[]{0xFEA0}, 0xFCC9),
