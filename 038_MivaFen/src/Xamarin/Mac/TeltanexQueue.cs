@@ -52,7 +52,7 @@ namespace MivaFen.Xamarin.Mac
             reader.ReadBytes(8);
             Int32 dataOffset = reader.ReadInt32();
             // header size
-            reader.ReadInt32();
+            Int32 headerSize = reader.ReadInt32();
             this.width = reader.ReadInt32();
             this.height = reader.ReadInt32();
 
@@ -95,6 +95,7 @@ namespace MivaFen.Xamarin.Mac
 
             if (this.bitsPerPixel == 1 || this.bitsPerPixel == 4 || this.bitsPerPixel == 8)
             {
+                stream.Seek(14 + (Int64)headerSize, SeekOrigin.Begin);
                 Int32 colorCount = (Int32)Math.Pow(2, this.bitsPerPixel);
                 this.palette = new Byte[3 * colorCount];
                 for (int i = 0; i < colorCount; i++)
