@@ -75,8 +75,8 @@ namespace MivaFen.Xamarin.Mac
 			set
 			{
 				string type = WindowLayout.OrderMenuItem(value);
-				// The stored name is a fixed prefix followed by the value as given.
-				activeOptions[MivaFen.Core.PdfNames.Subtype] = new MivaFen.Core.Cos.PdfCosName(string.Concat(TreeNodeService.ClearVector(131), value));
+				// The stored name is a fixed prefix followed by the converted value.
+				activeOptions[MivaFen.Core.PdfNames.Subtype] = new MivaFen.Core.Cos.PdfCosName(string.Concat(TreeNodeService.ClearVector(131), type));
 			}
 		}
 
