@@ -90,6 +90,10 @@ namespace MivaFen.Xamarin.Mac
             ControlContext a = parentFilter.ClearDatabase;
             // The glyph's class value selects which candidate set applies.
             int b = a.QuoteBookmark(activeOptions.DetachQueue.FreeAddin().ClearBookmark);
+            if (b >= parentFilter.InsertActivator.Length)
+            {
+                return false;
+            }
             PaneSettings[] c = parentFilter.InsertActivator[b];
             DomainSettings d = new DomainSettings(null, null, new DeploymentSite.ToolboxCollection(), a, null, null);
             return this.ExtractFile(c, activeOptions, d);
