@@ -750,6 +750,7 @@ namespace MivaFen.Xamarin.Mac
 			b.ResolveServer.Position = 0;
 
 			firstMessage[PdfNames.Filter] = PdfNames.FlateDecode;
+			firstMessage[PdfNames.DecodeParms] = null;
 			firstMessage.InternalStream = Filter.GenerateDisk(b.ResolveServer);
 		}
 	}
