@@ -47,6 +47,8 @@ namespace MivaFen.Xamarin.Mac
                     // transparent stay hidden.
                     if (mask.Peek() != 0)
                         mask.WriteByte(source);
+                    else
+                        mask.WriteByte(0);
                 }
                 smask.InternalStream = MivaFen.Core.Filters.Filter.DisposeResource(mask);
                 smask[MivaFen.Core.PdfNames.Length] = new MivaFen.Core.Cos.PdfCosNumber(smask.Stream.Length);
