@@ -505,8 +505,9 @@ namespace MivaFen.Xamarin.Mac
             {
                 onePixelPixel = parentFilter.Left + parentFilter.Width * onePixelPixel;
                 posterPixel = parentFilter.Top + parentFilter.Height * posterPixel;
-                consumerMode = parentFilter.Left + parentFilter.Width * consumerMode;
-                consoleChannel = parentFilter.Top + parentFilter.Height * consoleChannel;
+                consumerMode = parentFilter.Width * consumerMode;
+                consoleChannel = parentFilter.Left + parentFilter.Width * consoleChannel;
+                consoleLength = parentFilter.Top + parentFilter.Height * consoleLength;
             }
 
             PdfFunction queryReadonly = RebuildSolution(activeOptions);
@@ -787,7 +788,7 @@ namespace MivaFen.Xamarin.Mac
             }
             if (activeOptions.EndsWith("px"))
             {
-                palletCash = 28.346456692913385;
+                palletCash = 1.0;
                 activeOptions = activeOptions.Substring(0, activeOptions.Length - 2);
             }
             else if (activeOptions.EndsWith("mm"))
@@ -798,9 +799,9 @@ namespace MivaFen.Xamarin.Mac
             }
             else if (activeOptions.EndsWith("pt"))
             {
-                // Example: "10pt" gives 720. Only the first of the two "pt" checks can match a
+                // Example: "10pt" gives 10. Only the first of the two "pt" checks can match a
                 // lowercase suffix. Only "Pt" reaches the later branch.
-                palletCash = 72.0;
+                palletCash = 1.0;
                 activeOptions = activeOptions.Substring(0, activeOptions.Length - 2);
             }
             else if (activeOptions.EndsWith("em"))
