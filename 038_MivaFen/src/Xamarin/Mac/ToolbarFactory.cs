@@ -95,7 +95,7 @@ namespace MivaFen.Xamarin.Mac {
 		internal PathLayout AllocatePackage (int addressInstance, int queryHeader) {
 			PathLayout result;
 			result = null;
-			if (addressInstance < lastColor.Length) {
+			if (lastColor != null && addressInstance < lastColor.Length) {
 				if (lastColor [(int)addressInstance] != null) {
 					if (queryHeader < lastColor [(int)addressInstance].Length) {
 						result = (lastColor [(int)addressInstance] [(int)queryHeader]);
