@@ -49,6 +49,7 @@ namespace MivaFen.Xamarin.Mac
 				num++;
 				if (num >= previousFilter.previousNames)
 				{
+					previousFilter.previousNames = num + 1;
 					for (int i = num; i < previousFilter.previousNames; i++)
 					{
 						previousFilter.firstPropStore.Add(new ToolbarOptions());
