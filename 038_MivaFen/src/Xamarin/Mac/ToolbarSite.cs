@@ -184,11 +184,11 @@ namespace MivaFen.Xamarin.Mac
                     return 0;
                 }
 
-                // Any other status ends the read with 0 bytes reported, even if some output was
-                // already written to the caller's buffer.
+                // Any other status ends the read and reports the bytes already written to the
+                // caller's buffer.
                 if ((compressionStatus != StatusOk) && (compressionStatus != StatusStreamEnd))
                 {
-                    return 0;
+                    return count - _codec.namesInstance;
                 }
 
                 // Stop once input is finished or the stream has ended and nothing was produced, so
