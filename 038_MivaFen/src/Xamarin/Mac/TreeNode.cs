@@ -901,6 +901,7 @@ namespace MivaFen.Xamarin.Mac
             parser.ParseContent(messageCount.DecodedStream, true, true, cancelID);
             parser.PublishDomain.Position = 0;
             messageCount[PdfNames.Filter] = PdfNames.FlateDecode;
+            messageCount[PdfNames.DecodeParms] = null;
             messageCount.InternalStream = Filter.FindPane(parser.PublishDomain);
 
             // Removed after parsing so the same form can still be processed again when it is
