@@ -128,8 +128,12 @@ namespace MivaFen.Xamarin.Mac
             bool hasComponents = (!firstFlag && !secondFlag);
             StoreManager item = buffer.ExitDevice();
             int flags = hasComponents ? 4 : 0;
-            // The id is masked to three bits, so it is always 0 to 7.
+            // The id is masked to three bits; when components are assigned it is 1 to 7.
             int id = hasComponents ? buffer.RegisterImage() & 7 : 0;
+            if (hasComponents && id == 0)
+            {
+                id = buffer.RegisterImage() & 7;
+            }
 
             int lastId = item.InsertImage();
             int length = item.LoadView();
