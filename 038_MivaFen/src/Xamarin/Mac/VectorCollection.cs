@@ -172,7 +172,11 @@ namespace MivaFen.Xamarin.Mac
         internal void ViewMemory()
         {
             // Cuts the tail node off, so WriteTo, Encrypt and DisposeXmlFile stop after the data.
-            // Length still includes the tail's bytes.
+            // Length no longer counts the tail's bytes.
+            if (this.lastDataNode.next != null)
+            {
+                this.currentCategory -= this.tailNode.length;
+            }
             this.lastDataNode.next = null;
         }
 
@@ -401,8 +405,8 @@ namespace MivaFen.Xamarin.Mac
                     this.readNode = this.firstDataNode;
                 }
 
-                // An offset equal to Length runs past the last node and reaches null.
-                while (offset >= this.readNode.length)
+                // An offset equal to Length stops at the end of the last node.
+                while (offset >= this.readNode.length && this.readNode.next != null)
                 {
                     offset -= this.readNode.length;                    // adjust offset
                     this.readNode = this.readNode.next;
