@@ -247,13 +247,13 @@ namespace MivaFen.Xamarin.Mac
 
                 if (String.CompareOrdinal(name, first) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = name;
+                    limits[0] = new PdfCosString(name);
                     limits.JoinEditor = true;
                 }
 
                 if (String.CompareOrdinal(name, last) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = name;
+                    limits[1] = new PdfCosString(name);
                     limits.JoinEditor = true;
                 }
             }
