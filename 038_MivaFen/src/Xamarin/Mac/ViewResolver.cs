@@ -239,12 +239,9 @@ namespace MivaFen.Xamarin.Mac
 									last += -level;
 								}
 
-								// Copied backward so overlapping moves do not overwrite entries
-								// not yet moved.
-								for (int k = queryHeader - last - 1; k >= 0; k--)
-								{
-									currentCategory[last + level + k] = currentCategory[last + k];
-								}
+								// Array.Copy handles the overlap in either direction, so no entry is
+								// overwritten before it is moved.
+								Array.Copy(currentCategory, last, currentCategory, last + level, queryHeader - last);
 								last += level;
 								queryHeader += level;
 								for (int i = slot + 1; i < last; i++)
