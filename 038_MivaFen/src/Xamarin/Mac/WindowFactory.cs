@@ -132,6 +132,8 @@ namespace MivaFen.Xamarin.Mac
 
                 for (int i = 0; i < encoded.Length; i++)
                 {
+                    charCode = 0;
+
                     if (cmap.IsBlockStart(encoded[i]))
                     {
                         charCode = encoded[i];
