@@ -19,7 +19,7 @@ namespace MivaFen.Xamarin.Mac
       this.addressInstance = new int[this.queryHeader];
       for (int i = 0; i < this.queryHeader; i++)
       {
-        this.addressInstance[this.queryHeader - 1 - i] = MenuSet.DetachConnection(data, offset + 12 + i * 2) & 0xffff;
+        this.addressInstance[i] = MenuSet.DetachConnection(data, offset + 12 + i * 2) & 0xffff;
       }
     }
 
