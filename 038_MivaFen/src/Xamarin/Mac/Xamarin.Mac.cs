@@ -848,6 +848,7 @@ namespace MivaFen.Xamarin.Mac
 			parser.CheckActivator.Position = 0;
 
 			currentCategory[PdfNames.Filter] = PdfNames.FlateDecode;
+			currentCategory[PdfNames.DecodeParms] = null;
 			currentCategory.InternalStream = Filter.BuildActivity(parser.CheckActivator);
 			// Removed after the parse so that the same form can be processed again when it is
 			// drawn somewhere else, as long as it is not its own ancestor.
