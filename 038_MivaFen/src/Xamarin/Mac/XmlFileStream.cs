@@ -10,7 +10,7 @@ namespace MivaFen.Xamarin.Mac
     {
       this.urlHandle = MenuSet.PublishPage(data, offset);
       this.currentCategory = MenuSet.PublishPage(data, offset + 4);
-      this.lockHeader = MenuSet.PublishPage(data, offset + 4);
+      this.lockHeader = MenuSet.PublishPage(data, offset + 8);
     }
   }
 }
