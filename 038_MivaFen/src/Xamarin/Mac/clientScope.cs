@@ -133,7 +133,7 @@ namespace MivaFen.Xamarin.Mac
 					{
 						pdfVisualImage.Mask.DisplayWidth = pdfVisualImage.DisplayWidth;
 						pdfVisualImage.Mask.DisplayHeight = pdfVisualImage.DisplayHeight;
-						pdfVisualImage.ImageCorners = array;
+						pdfVisualImage.Mask.ImageCorners = array;
 						if (pdfVisualImage.Mask.DisplayWidth != 0.0)
 						{
 							pdfVisualImage.Mask.DpiX = pdfVisualImage.Mask.Width * 72 / pdfVisualImage.Mask.DisplayWidth;
