@@ -431,7 +431,7 @@ namespace MivaFen.Inspector
                     result = System.DateTime.ParseExact(text, IconConverterContextEditor.NavigateXmlFile(497129), null);
 
                     int hours = sign * int.Parse(zone.Substring(PaneManagerContextEditor.SaveLine(1669980), PaneManagerContextEditor.SaveLine(1669984)));
-                    int minutes = sign * int.Parse(zone.Substring(PaneManagerContextEditor.SaveLine(1669988), PaneManagerContextEditor.SaveLine(1669992)));
+                    int minutes = zone.Length > PaneManagerContextEditor.SaveLine(1669988) ? sign * int.Parse(zone.Substring(PaneManagerContextEditor.SaveLine(1669988), PaneManagerContextEditor.SaveLine(1669992))) : 0;
 
                     // Subtracting the offset gives UTC. ToLocalTime then converts it, because it
                     // treats an Unspecified value as UTC.
