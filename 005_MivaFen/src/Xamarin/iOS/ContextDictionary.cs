@@ -362,7 +362,7 @@ namespace MivaFen.Xamarin.iOS
             streamDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 
             //Image data is still compressed with PNG predictors, so the predictor parameters are written to the stream
-            if (this.colorType == 2 && usePredictor == true && this.predictorData)
+            if (usePredictor == true && this.predictorData)
             {
                 PdfCosDictionary predictorDictionary = new PdfCosDictionary();
                 predictorDictionary[PdfNames.Predictor] = new PdfCosNumber((Double)15);
