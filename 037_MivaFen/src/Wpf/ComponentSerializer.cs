@@ -139,27 +139,25 @@ namespace MivaFen.Wpf
 						}
 						if (num == (int)this.managerSet.Length)
 						{
-							for (int m = 0; m < (int)this.uriHeader.Length; m++)
-							{
-							ushort num4 = valuesEnabled[i + m];
+							ushort[] matched = new ushort[(int)this.uriHeader.Length];
+							System.Array.Copy(valuesEnabled, i, matched, 0, matched.Length);
 							num = 0;
 							while (num < (int)this.activeGenerator.Length)
 							{
 								int num2 = this.activeGenerator[num] & 65535;
 								int num3 = this.activeGenerator[num + 1] & 65535;
-								if (num2 == m)
+								if (num2 < matched.Length)
 								{
 									var attachForm = this.ConnectBitmap.ToggleDialog.AttachForm;
 									RegistryList registryList = (attachForm != null && num3 < (int)attachForm.Length ? attachForm[num3] as RegistryList : null);
 									if (registryList != null)
 									{
-										num4 = (ushort)registryList.ToggleSelection(num4);
+										matched[num2] = (ushort)registryList.ToggleSelection(matched[num2]);
 									}
 								}
 								num += 2;
 							}
-							nums.Add(num4);
-							}
+							nums.AddRange(matched);
 							flag = true;
 							i = i + (int)this.uriHeader.Length - 1;
 						}
