@@ -218,7 +218,7 @@ namespace MivaFen.Wpf
 										{
 											int stateMachine = languageSystemOffsets[j];
 											int classSets = languageSystemOffsets[j + 1];
-											int glyph = (stateMachine == 0) ? glyphFeatures[i] : glyphFeatures[i + stateMachine];
+											int glyph = glyphFeatures[i + stateMachine];
 											
 											glyph = (ushort)(((ConditionStream)FindDirectory.ShowTemplate.HideProcess[classSets]).ResolveMenuItem(glyph));
 											resultGlyphs.Add((ushort)glyph);
