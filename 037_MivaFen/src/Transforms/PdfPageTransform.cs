@@ -52,13 +52,14 @@ namespace MivaFen.Transforms
             this.outputOperators = new List<PdfContentStreamOperator>();
             Setup();
             PdfCosArray arrayObject;
-            arrayObject = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosObject contentsEntry = this.context.ContentStreamContainer[PdfNames.Contents];
+            arrayObject = contentsEntry as PdfCosArray;
             // A lone stream in Contents, or a form or pattern stream, is treated as a one-element
             // array.
             if (arrayObject == null)
             {
                 arrayObject = new PdfCosArray();
-                PdfCosStream singleStream = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                PdfCosStream singleStream = contentsEntry as PdfCosStream;
                 if (singleStream != null)
                     arrayObject.Add(singleStream);
                 else
