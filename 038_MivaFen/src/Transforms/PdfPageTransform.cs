@@ -29,14 +29,15 @@ namespace MivaFen.Transforms
 
             Setup();
 
-            PdfCosArray container = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            PdfCosObject contentsEntry = context.ContentStreamContainer[PdfNames.Contents];
+            PdfCosArray container = contentsEntry as PdfCosArray;
 
             // When Contents is a single stream, that stream is wrapped as the single entry to
             // parse; otherwise the container itself is wrapped.
             if (container == null)
             {
                 container = new PdfCosArray();
-                PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                PdfCosStream singleStream = contentsEntry as PdfCosStream;
                 if (singleStream != null)
                     container.Add(singleStream);
                 else
