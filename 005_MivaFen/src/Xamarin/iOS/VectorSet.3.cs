@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Xamarin.iOS
 {
-    class VectorSet
+    partial class VectorSet
     {
         internal string BuildPage { get; set; }
 
