@@ -29,11 +29,10 @@ namespace MivaFen.Xamarin.iOS
             bool applied = false;
             bool positionsReset = false;
             lookupIndex = 0;
-            SelectionSettings lookup = feature.LoadOptions[0];
-            // Every lookup is tested against the first entry's CloseNode flag, not its own, so all
-            // lookups of the feature share one direction test.
+            // Every lookup is tested against its own CloseNode flag.
             for (int count = feature.LoadOptions.Length, index = 0; index < count; index++)
             {
+                SelectionSettings lookup = feature.LoadOptions[index];
                 if (ContextSettings.EnableForm(layout.CopyToolbox.activePath) == lookup.CloseNode)
                 {
                     // Reverse when the lookup's EnableFile flag differs from whether the run's
