@@ -205,7 +205,7 @@ internal class ViewLayout : MenuItemResolver
           {
           return 1;
           }
-        return -1;
+        return xInput < yInput ? -1 : 0;
         }
       }
     }
