@@ -16,6 +16,7 @@ namespace MivaFen.Xamarin.iOS
         private PdfBlockStream palette;
         private PdfBlockStream transparency;
         private PdfBlockStream imageData;
+        private bool interlaced;
 
         internal ViewManager()
         {
@@ -127,6 +128,7 @@ namespace MivaFen.Xamarin.iOS
             }
 
             imageData.Position = 0;
+            this.interlaced = interlace != 0;
             if (interlace == 0)
             {
                 if (colorType != 2 || keepRgbCompressed == false)
@@ -262,7 +264,7 @@ namespace MivaFen.Xamarin.iOS
             }
 
             image[PdfNames.Filter] = PdfNames.FlateDecode;
-            if ((colorType == 2 && keepRgbCompressed))
+            if ((colorType == 2 && keepRgbCompressed && !this.interlaced))
             {
                 PdfCosDictionary parms = new PdfCosDictionary();
                 parms[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -310,7 +312,6 @@ namespace MivaFen.Xamarin.iOS
 
             byte[] colorLine = new byte[colorLineLength];
 
-            byte low;
             byte alphaValue = 255;
             while (input.Read(sourceLine, 0, sourceLine.Length) > 0)
             {
@@ -331,8 +332,7 @@ namespace MivaFen.Xamarin.iOS
                         if (bitsPerComponent == 16)
                         {
                             byte high = sourceLine[((i * (colorChannels + 1) * 16) + (colorChannels * 16)) / 8];
-                            low = sourceLine[((i * (colorChannels + 1) * 16) + (colorChannels * 16)) / 8 + 1];
-                            alphaValue = (byte)((high + low) / 2);
+                            alphaValue = high;
                         }
 
                         alpha.WriteByte(alphaValue);
