@@ -166,9 +166,9 @@ namespace MivaFen.Xamarin.iOS
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 this._isText = true;
-                // The text matrix starts from the CTM, not identity, at the start of each text
+                // The text matrix starts from identity at the start of each text
                 // object.
-                gstate.Tm = new PdfMatrix(gstate.CTM);
+                gstate.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
