@@ -231,15 +231,18 @@ namespace MivaFen.Xamarin.iOS
             }
 
             /// <summary>
-            /// Orders by the position byte only. It never returns 0, even for x compared with
-            /// itself, so sorting is unstable and the result breaks the IComparer contract.
+            /// Orders by the position byte only. Equal position bytes compare as 0, and the
+            /// framework sort is not stable for such glyphs.
             /// </summary>
             public int Compare(SelectionTable x, SelectionTable y)
             {
                 if (x.ViewTreeNode > y.ViewTreeNode)
                     return 1;
 
-                return -1;
+                if (x.ViewTreeNode < y.ViewTreeNode)
+                    return -1;
+
+                return 0;
             }
         }
 
