@@ -65,6 +65,9 @@ namespace MivaFen.Xamarin.iOS
 
 			int lookupIndex = this.filterInitialized.PrintEmulator.DeployComponent (current.DisconnectFunction);
 
+			if (lookupIndex == -1)
+				return false;
+
 			NodeStream [] candidates = this.filterInitialized.UnregisterSolution [lookupIndex];
 
 			for (int i = 0; i < candidates.Length; i++) {
@@ -129,6 +132,8 @@ namespace MivaFen.Xamarin.iOS
 			int flags = (assignComponents) ? 4 : 0;
 			// Only the low three bits of the new group id are kept.
 			int groupId = (assignComponents) ? buffer.CloseDockingPane () & 0x7 : 0;
+			if (assignComponents && groupId == 0)
+				groupId = buffer.CloseDockingPane () & 0x7;
 
 			int lastId = item.JoinOptions ();
 			int lastCount = item.PrintLine ();
