@@ -398,7 +398,10 @@ namespace MivaFen.Xamarin.iOS
                             break;
 
                         if (methodQuery0 > 0)
+                        {
                             wrapperHeader.RemoveAt(methodQuery0);
+                            methodQuery0--;
+                        }
                     }
                 }
             }
@@ -425,7 +428,7 @@ namespace MivaFen.Xamarin.iOS
             {
                 PdfFormattedTextBlock methodQuery1 = wrapperHeader[urlCount] as PdfFormattedTextBlock;
 
-                if (methodQuery1 != null)
+                if (methodQuery1 != null && methodQuery1.EnableDatabase.Count > 0)
                 {
                     if (methodQuery1.EnableDatabase[0].DeployToolbar == PdfTextDirection.RightToLeft)
                         methodQuery.Add(methodQuery1);
@@ -443,8 +446,8 @@ namespace MivaFen.Xamarin.iOS
                 }
                 else
                 {
-                    // Non-text blocks keep their reversed position and do not break or start a
-                    // left-to-right run.
+                    // Non-text blocks, and text blocks with an empty EnableDatabase, keep their
+                    // reversed position and do not break or start a left-to-right run.
                     methodQuery.Add(wrapperHeader[urlCount]);
                 }
             }
