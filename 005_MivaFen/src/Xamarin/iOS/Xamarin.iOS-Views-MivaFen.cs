@@ -42,15 +42,18 @@ namespace MivaFen.Xamarin.iOS
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			int count = sessionInitialized.NavigateTemplate();
 			CommandInvoker commandInvoker = saveContextObj as CommandInvoker;
-			// The zero-filled buffer only fixes the length of the encoded Contents value. Its
-			// bytes are overwritten later.
-			string value = ActionLayout.ProcessDockingPane(new byte[count]);
-			this[PdfNames.Contents] = new FileToken(value);
-			// Both values are placeholders. Contents is sized from NavigateTemplate() so the final
-			// signature can be written over it in place, and ByteRange is patched once the offsets
-			// below are known.
+			if (sessionInitialized != null)
+			{
+				int count = sessionInitialized.NavigateTemplate();
+				// The zero-filled buffer only fixes the length of the encoded Contents value. Its
+				// bytes are overwritten later.
+				string value = ActionLayout.ProcessDockingPane(new byte[count]);
+				this[PdfNames.Contents] = new FileToken(value);
+			}
+			// Both values are placeholders when a signature is attached. Contents is sized from
+			// NavigateTemplate() so the final signature can be written over it in place, and
+			// ByteRange is patched once the offsets below are known.
 			this[PdfNames.ByteRange] = new FileToken(MethodContext.EditConnection(140664));
 			// The byte offset of this object is recorded under its object number before anything
 			// is written, so it matches where the object header starts.
