@@ -32,7 +32,7 @@ namespace MivaFen.Xamarin.iOS
 					namesCount.AddIcon = keywordsAvailable[lastUserData];
 					namesCount.Text = ((char)keywordsAvailable[lastUserData]).ToString();
 				}
-				else if ((keywordsAvailable[lastUserData] >= 0x81 && keywordsAvailable[lastUserData] <= 0x84) || (keywordsAvailable[lastUserData] >= 0x87 && keywordsAvailable[lastUserData] <= 0x9f) || (keywordsAvailable[lastUserData] >= 0xe0 && keywordsAvailable[lastUserData] <= 0xea))
+				else if (lastUserData + 1 < keywordsAvailable.Length && ((keywordsAvailable[lastUserData] >= 0x81 && keywordsAvailable[lastUserData] <= 0x84) || (keywordsAvailable[lastUserData] >= 0x87 && keywordsAvailable[lastUserData] <= 0x9f) || (keywordsAvailable[lastUserData] >= 0xe0 && keywordsAvailable[lastUserData] <= 0xea)))
 				{
 					namesCount = new PdfTextGlyph();
 					// The code joins lead and trail bytes high byte first, so 0x82 0xA0 gives
@@ -77,7 +77,7 @@ namespace MivaFen.Xamarin.iOS
 				{
 					keywordsCount.Append((char)keywordsAvailable[lastUserData]);
 				}
-				else if ((keywordsAvailable[lastUserData] >= 0x81 && keywordsAvailable[lastUserData] <= 0x84) || (keywordsAvailable[lastUserData] >= 0x87 && keywordsAvailable[lastUserData] <= 0x9f) || (keywordsAvailable[lastUserData] >= 0xe0 && keywordsAvailable[lastUserData] <= 0xea))
+				else if (lastUserData + 1 < keywordsAvailable.Length && ((keywordsAvailable[lastUserData] >= 0x81 && keywordsAvailable[lastUserData] <= 0x84) || (keywordsAvailable[lastUserData] >= 0x87 && keywordsAvailable[lastUserData] <= 0x9f) || (keywordsAvailable[lastUserData] >= 0xe0 && keywordsAvailable[lastUserData] <= 0xea)))
 				{
 					keywordsCount.Append((char)nodeHeader[keywordsAvailable[lastUserData] * 256 + keywordsAvailable[lastUserData + 1]]);
 					lastUserData++;
@@ -164,14 +164,14 @@ namespace MivaFen.Xamarin.iOS
 		/// <summary>
 		/// Writes into lastUserData starting at offset namesCount and returns how many bytes were
 		/// written. Null or empty text writes nothing and returns 0. The count is capped by the
-		/// whole buffer length, not by the space left after the offset.
+		/// space left in the buffer after the offset.
 		/// </summary>
 		internal override int FormatBookmark(string keywordsAvailable, byte[] lastUserData, int namesCount)
 		{
 			if (string.IsNullOrEmpty(keywordsAvailable))
 				return 0;
 
-			int handlerCollection = System.Math.Min(keywordsAvailable.Length, lastUserData.Length);
+			int handlerCollection = System.Math.Min(keywordsAvailable.Length, lastUserData.Length - namesCount);
 			for (int propStoreHeader = 0; propStoreHeader < handlerCollection; propStoreHeader++)
 			{
 				int parentData = this.outputInitialized.IndexOf(keywordsAvailable[propStoreHeader]);
