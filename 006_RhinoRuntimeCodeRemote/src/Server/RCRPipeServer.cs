@@ -104,6 +104,8 @@ namespace Rhino.Runtime.Code.Remote.Server
           {
             pipeServer.WaitForConnection();
             _logger.Info($"RhinoCode server client connected");
+            try
+            {
 
             var reader = new StreamReader(pipeServer);
             var writer = new StreamWriter(pipeServer);
@@ -129,6 +131,11 @@ namespace Rhino.Runtime.Code.Remote.Server
               case RemoteExecRequest exec:
                 WriteResponse(PostJob(exec));
                 break;
+            }
+            }
+            catch (Exception ex)
+            {
+              _logger.Error($"RhinoCode server client error: {ex}");
             }
           }
         }
