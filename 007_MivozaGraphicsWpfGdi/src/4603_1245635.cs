@@ -199,8 +199,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         void ReadCoordinates(ref double x, ref double y)
         {
             // This is a linear map: raw 0 gives xMin and the largest raw value gives xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
