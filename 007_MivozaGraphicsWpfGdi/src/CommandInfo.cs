@@ -629,7 +629,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             {
                 vertices[i] = new BuilderFactory();
             }
-            if (!reader.ReplaceBuilder(vertices, 0, vertices.Length, matrix, colorParameter))
+            if (!reader.ReplaceBuilder(vertices, 0, verticesPerRow, matrix, colorParameter))
             {
                 return;
             }
@@ -671,7 +671,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             {
                 vertices[i] = new BuilderFactory();
             }
-            if (!reader.ReplaceBuilder(vertices, 0, vertices.Length, matrix, colorParameter))
+            if (!reader.ReplaceBuilder(vertices, 0, verticesPerRow, matrix, colorParameter))
             {
                 return;
             }
@@ -1281,7 +1281,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             {
                 vertices[i] = new BuilderFactory();
             }
-            if (!reader.ReplaceBuilder(vertices, 0, vertices.Length, matrix, colorParameter))
+            if (!reader.ReplaceBuilder(vertices, 0, verticesPerRow, matrix, colorParameter))
             {
                 return;
             }
