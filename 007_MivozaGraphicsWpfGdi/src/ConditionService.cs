@@ -139,8 +139,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // Raw values are scaled linearly: with 8 bits the maximum is 255, so 0 gives xMin, 255
             // gives xMax and 51 gives xMin + 0.2 × (xMax − xMin).
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -158,8 +158,21 @@ namespace Mivoza.Graphics.Wpf.Gdi
 
             if (functions.Length > 0)
             {
-                // Only the last function in the array is applied to the components.
-                components = functions[functions.Length - 1].Calculate(components);
+                // A single function yields all components; otherwise each function yields one component.
+                if (functions.Length == 1)
+                {
+                    components = functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] output = new double[8];
+                    for (int j = 0; j < functions.Length; j++)
+                    {
+                        output[j] = functions[j].Calculate(components)[0];
+                    }
+
+                    components = output;
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, pixelCount);
