@@ -627,7 +627,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				rows[i] = new PageScope();
 			}
-			if (!reader.ToggleDevice(rows, 0, rows.Length, matrix, conversionOption))
+			if (!reader.ToggleDevice(rows, 0, verticesPerRow, matrix, conversionOption))
 			{
 				return;
 			}
@@ -671,7 +671,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				rows[i] = new PageScope();
 			}
-			if (!reader.ToggleDevice(rows, 0, rows.Length, matrix, conversionOption))
+			if (!reader.ToggleDevice(rows, 0, verticesPerRow, matrix, conversionOption))
 			{
 				return;
 			}
@@ -1283,7 +1283,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				rows[i] = new PageScope();
 			}
-			if (!reader.ToggleDevice(rows, 0, rows.Length, matrix, conversionOption))
+			if (!reader.ToggleDevice(rows, 0, verticesPerRow, matrix, conversionOption))
 			{
 				return;
 			}
