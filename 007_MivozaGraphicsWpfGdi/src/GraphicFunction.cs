@@ -215,8 +215,21 @@ namespace Mivoza.Graphics.Wpf.Gdi
             byte[] rgb = new byte[3];
             if (functions.Length != 0)
             {
-                // Only the last function is applied, and it gets the whole buffer.
-                map = functions[functions.Length - 1].Calculate(map);
+                // A single function gets the whole buffer and yields every component; an array of
+                // functions yields one component each from the same buffer.
+                double[] input = map;
+                if (functions.Length == 1)
+                {
+                    map = functions[0].Calculate(input);
+                }
+                else
+                {
+                    map = new double[8];
+                    for (int f = 0; f < functions.Length; f++)
+                    {
+                        map[f] = functions[f].Calculate(input)[0];
+                    }
+                }
             }
 
             colorSpace.ConvertToRgb(map, 0, rgb, 0, count);
