@@ -144,7 +144,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 				colorComponentCount = 1;
 			}
 			// With 32 bits, (1 << 32) would wrap to 1 in C#, so the all-ones value is written as
-			// -1 instead; the scaling divides by it as stored.
+			// -1 instead; the scaling reads it back as unsigned.
 			maxCoordinateValue = ((bitsPerCoordinate == 32) ? -1 : ((1 << bitsPerCoordinate) - 1));
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 			PdfCosArray pdfCosArray = pdfCosStream[PdfNames.Decode] as PdfCosArray;
@@ -180,8 +180,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
 
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int renderingIntent)
@@ -196,8 +196,20 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			byte[] array2 = new byte[3];
 			if (functions.Length != 0)
 			{
-				// Only the last function is evaluated on the decoded value.
-				array = functions[functions.Length - 1].Calculate(array);
+				// A single function yields all components; otherwise each function yields one.
+				if (functions.Length == 1)
+				{
+					array = functions[0].Calculate(array);
+				}
+				else
+				{
+					double[] array3 = new double[8];
+					for (int j = 0; j < functions.Length; j++)
+					{
+						array3[j] = functions[j].Calculate(array)[0];
+					}
+					array = array3;
+				}
 			}
 			colorSpace.ConvertToRgb(array, 0, array2, 0, renderingIntent);
 			// ConvertToRgb yields bytes, so each channel is rescaled to the range 0 to 1.
