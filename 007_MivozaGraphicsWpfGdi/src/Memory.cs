@@ -80,8 +80,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 colorComponentCount = 1;
             }
 
-            // At 32 bits the shift would wrap, so -1 is used; the divisor in ReadCoordinates is
-            // then negative.
+            // At 32 bits the shift would wrap, so -1 is used; ReadCoordinates reads it as unsigned,
+            // giving the full 32-bit maximum.
             maxCoordinateValue = (bitsPerCoordinate == 32) ? -1 : (1 << bitsPerCoordinate) - 1;
 
             // E.g. 8 bits gives 255, so raw 255 maps to the Decode maximum.
@@ -135,9 +135,9 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // Linear map of the raw value into [minX, maxX]; e.g. raw 128 of 255 with range 0..100
             // gives about 50.2.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
 
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int componentCount)
@@ -153,10 +153,19 @@ namespace Mivoza.Graphics.Wpf.Gdi
 
             byte[] color = new byte[3];
 
-            // Only the last function is applied.
-            if (functions.Length != 0)
+            // A single function gives all components; an array gives one component per function.
+            if (functions.Length == 1)
             {
-                colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+                colorComponents = functions[0].Calculate(colorComponents);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] input = colorComponents;
+                colorComponents = new double[8];
+                for (int functionIndex = 0; functionIndex < functions.Length; functionIndex++)
+                {
+                    colorComponents[functionIndex] = functions[functionIndex].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(colorComponents, 0, color, 0, componentCount);
 
