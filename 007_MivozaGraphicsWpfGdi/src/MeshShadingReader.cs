@@ -80,8 +80,8 @@ internal class MeshShadingReader
   {
     // Linear map from raw to the Decode range, e.g. 8 bits give max 255, so 0 maps to xMin and 255
     // to xMax.
-    x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double) this.maxCoordinateValue;
-    y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double) this.maxCoordinateValue;
+    x = this.xMin + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double) (uint) this.maxCoordinateValue;
+    y = this.yMin + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double) (uint) this.maxCoordinateValue;
   }
 
   private void ReadColor(
@@ -94,9 +94,17 @@ internal class MeshShadingReader
     for (int index = 0; index < this.componentCount; ++index)
       numArray[index] = this.componentMin[index] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[index] - this.componentMin[index]) / (double) this.maxComponentValue;
     byte[] data = new byte[3];
-    // The last function maps the single parametric value to colour-space components.
-    if (this.functions.Length != 0)
-      numArray = this.functions[this.functions.Length - 1].Calculate(numArray);
+    // The function, or one function per component, maps the single parametric value to colour-space
+    // components.
+    if (this.functions.Length == 1)
+      numArray = this.functions[0].Calculate(numArray);
+    else if (this.functions.Length > 1)
+    {
+      double[] input = numArray;
+      numArray = new double[8];
+      for (int index = 0; index < this.functions.Length; ++index)
+        numArray[index] = this.functions[index].Calculate(input)[0];
+    }
     this.colorSpace.ConvertToRgb(numArray, 0, data, 0, pixelCount);
     red = (double) data[0] / (double) byte.MaxValue;
     green = (double) data[1] / (double) byte.MaxValue;
