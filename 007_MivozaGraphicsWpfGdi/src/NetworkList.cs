@@ -132,8 +132,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 return false;
             }
 
-            // With functions, each vertex carries a single value that the last function maps to
-            // the colour components.
+            // With functions, each vertex carries a single value that the functions map to the
+            // colour components.
             if (shading.Functions.Length != 0)
             {
                 componentCount = 1;
@@ -194,8 +194,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // This is a linear map of the raw value into the Decode range. With 8 bits, xMin 0 and
             // xMax 100, a raw 51 gives 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         /// <summary>
@@ -221,9 +221,22 @@ namespace Mivoza.Graphics.Wpf.Gdi
 
             if (functions.Length != 0)
             {
-                // Only the last function is applied, and its result replaces the buffer passed to
-                // the colour conversion.
-                components = functions[functions.Length - 1].Calculate(components);
+                // A single function gives all components; otherwise each function gives one
+                // component. The result replaces the buffer passed to the colour conversion.
+                if (functions.Length == 1)
+                {
+                    components = functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] input = components;
+                    components = new double[8];
+
+                    for (i = 0; i < functions.Length; i++)
+                    {
+                        components[i] = functions[i].Calculate(input)[0];
+                    }
+                }
             }
 
             // The conversion writes bytes from 0 to 255, which are divided by 255 to give the 0 to
