@@ -120,8 +120,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
     private void ReadCoordinates (ref double x, ref double y)
     {
       // Linear mapping: with 8 bits and range 0 to 100, raw 51 gives 20.
-      x = xMin + reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-      y = yMin + reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+      x = xMin + (uint) reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / (uint) maxCoordinate;
+      y = yMin + (uint) reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / (uint) maxCoordinate;
     }
 
     private void ReadColor (ref double red, ref double green, ref double blue, int colorComponentCount)
@@ -137,10 +137,20 @@ namespace Mivoza.Graphics.Wpf.Gdi
 
       // perform potential color transformation.
       var rgb = new byte[3];
-      if (functions.Length != 0)
+      if (functions.Length == 1)
       {
-        // Only the last function in the array is applied.
-        values = functions[functions.Length - 1].Calculate (values);
+        // A single function yields all colour components.
+        values = functions[0].Calculate (values);
+      }
+      else if (functions.Length > 1)
+      {
+        // One function per colour component, each giving a single output.
+        var input = values;
+        values = new double[8];
+        for (index = 0; index < functions.Length; index++)
+        {
+          values[index] = functions[index].Calculate (input)[0];
+        }
       }
       colorSpace.ConvertToRgb (values, 0, rgb, 0, colorComponentCount);
 
