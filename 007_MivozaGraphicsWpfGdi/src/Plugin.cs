@@ -717,7 +717,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 triangles[i] = new MenuItemSite();
             }
             
-            if (!reader.JoinConfig(triangles, 0, triangles.Length, matrix, ratio))
+            if (!reader.JoinConfig(triangles, 0, k, matrix, ratio))
             {
                 return;
             }
@@ -771,7 +771,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 triangles[i] = new MenuItemSite();
             }
             
-            if (!reader.JoinConfig(triangles, 0, triangles.Length, matrix, ratio))
+            if (!reader.JoinConfig(triangles, 0, k, matrix, ratio))
             {
                 return;
             }
@@ -1451,7 +1451,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 triangles[i] = new MenuItemSite();
             }
 
-            if (!reader.JoinConfig(triangles, 0, triangles.Length, matrix, ratio))
+            if (!reader.JoinConfig(triangles, 0, k, matrix, ratio))
             {
                 return;
             }
