@@ -567,7 +567,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             for (int i = 0; i < points.Length; i++)
                 points[i] = new StreamTable();
 
-            if (!gShadingMemory.DeleteFunction(points, 0, points.Length, matrix, renderingIntent)) return;
+            if (!gShadingMemory.DeleteFunction(points, 0, VerticesPerRow, matrix, renderingIntent)) return;
 
             int position = 0;
             while (true)
@@ -610,7 +610,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             for (int i = 0; i < points.Length; i++)
                 points[i] = new StreamTable();
 
-            if (!gShadingMemory.DeleteFunction(points, 0, points.Length, matrix, renderingIntent)) return;
+            if (!gShadingMemory.DeleteFunction(points, 0, VerticesPerRow, matrix, renderingIntent)) return;
 
             int position = 0;
 
@@ -1380,7 +1380,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
             for (int i = 0; i < points.Length; i++)
                 points[i] = new StreamTable();
 
-            if (!gShadingMemory.DeleteFunction(points, 0, points.Length, matrix, renderingIntent)) return;
+            if (!gShadingMemory.DeleteFunction(points, 0, VerticesPerRow, matrix, renderingIntent)) return;
 
             int position = 0;
             while (true)
