@@ -608,7 +608,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				vertices[index] = new MemoryResolver();
 			}
-			if (!reader.RemoveDevice(vertices, 0, vertices.Length, transform, conversionOptions))
+			if (!reader.RemoveDevice(vertices, 0, verticesPerRow, transform, conversionOptions))
 			{
 				return;
 			}
@@ -653,7 +653,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				vertices[index] = new MemoryResolver();
 			}
-			if (!reader.RemoveDevice(vertices, 0, vertices.Length, transform, conversionOptions))
+			if (!reader.RemoveDevice(vertices, 0, verticesPerRow, transform, conversionOptions))
 			{
 				return;
 			}
@@ -1216,7 +1216,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			{
 				vertices[index] = new MemoryResolver();
 			}
-			if (!reader.RemoveDevice(vertices, 0, vertices.Length, transform, conversionOptions))
+			if (!reader.RemoveDevice(vertices, 0, verticesPerRow, transform, conversionOptions))
 			{
 				return;
 			}
