@@ -843,7 +843,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 vertices[index] = new NodeCollection();
             }
 
-            if (!coordinates.CopyReference(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!coordinates.CopyReference(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -909,7 +909,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 vertices[index] = new NodeCollection();
             }
 
-            if (!coordinates.CopyReference(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!coordinates.CopyReference(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -1671,7 +1671,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 vertices[index] = new NodeCollection();
             }
 
-            if (!coordinates.CopyReference(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!coordinates.CopyReference(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
