@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // Raw values map linearly onto the Decode range, e.g. 8 bits, raw 255, range 0 to 100
             // gives 100.
-            x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-            y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+            x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+            y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponents)
@@ -119,10 +119,20 @@ namespace Mivoza.Graphics.Wpf.Gdi
                 numArray[i] = colorMin[i] + bitReader.ReadBits(bitsPerComponent) * (colorMax[i] - colorMin[i]) / componentMax;
             }
             byte[] numArray1 = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the decoded inputs.
-                numArray = functions[functions.Length - 1].Calculate(numArray);
+                // A single function maps the decoded input to all colour components.
+                numArray = functions[0].Calculate(numArray);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per colour component, each taking the same parametric value.
+                double t = numArray[0];
+                numArray = new double[8];
+                for (int i = 0; i < functions.Length; i++)
+                {
+                    numArray[i] = functions[i].Calculate(new double[] { t })[0];
+                }
             }
             colorSpace.ConvertToRgb(numArray, 0, numArray1, 0, colorComponents);
             // Converted bytes are scaled to 0 to 1, e.g. 128 gives about 0.502.
