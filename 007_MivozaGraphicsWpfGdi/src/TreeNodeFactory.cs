@@ -578,7 +578,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			int currentRow, previousOffset, nextOffset;
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new VectorDesigner();
-			if (!reader.ShowLine(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.ShowLine(vertices, 0, verticesPerRow, matrix, conversionFlags))
 				return;
 			currentRow = 0;
 			while (true)
@@ -615,7 +615,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			int currentRow, previousOffset, nextOffset;
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new VectorDesigner();
-			if (!reader.ShowLine(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.ShowLine(vertices, 0, verticesPerRow, matrix, conversionFlags))
 				return;
 			currentRow = 0;
 			while (true)
@@ -1184,7 +1184,7 @@ namespace Mivoza.Graphics.Wpf.Gdi
 			int currentRow, previousOffset, nextOffset;
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new VectorDesigner();
-			if (!reader.ShowLine(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.ShowLine(vertices, 0, verticesPerRow, matrix, conversionFlags))
 				return;
 			currentRow = 0;
 			while (true)
