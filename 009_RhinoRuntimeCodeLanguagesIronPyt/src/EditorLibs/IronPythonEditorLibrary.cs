@@ -44,7 +44,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2.EditorLibs
 
     protected EditorLibraryFilter FixFilter(EditorLibraryFilter filter)
     {
-      var kind = EditorLibraryKind.None;
+      var kind = filter.Kind;
       if (kind.HasFlag(EditorLibraryKind.Function))
         kind |= EditorLibraryKind.Package;
       if (kind.HasFlag(EditorLibraryKind.Package))
