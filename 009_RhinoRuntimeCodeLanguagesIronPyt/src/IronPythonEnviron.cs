@@ -148,10 +148,11 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
 
     public IronPythonEnviron(string location)
     {
-      // Reverses the naming above: the text before the first dash is taken as Id, so an id
-      // containing a dash is cut short.
-      var info = Path.GetFileName(location).Split('-');
-      Id = info[0];
+      // Reverses the naming above: the text before the last dash is taken as Id, so an id
+      // containing a dash is kept whole.
+      var info = Path.GetFileName(location);
+      var dash = info.LastIndexOf('-');
+      Id = dash >= 0 ? info.Substring(0, dash) : info;
       InitFromLocation(location);
     }
     

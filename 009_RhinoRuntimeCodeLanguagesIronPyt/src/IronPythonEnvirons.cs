@@ -93,7 +93,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
       Location = Path.Combine(_runtime.RuntimeDirectory, "site-envs");
       Location.EnsureDirectory();
 
-      // Each subfolder becomes an environ whose Id is the folder name's text before the first
+      // Each subfolder becomes an environ whose Id is the folder name's text before the last
       // dash.
       foreach (var dir in Directory.GetDirectories(Location))
       {
