@@ -263,6 +263,9 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
 
       // we need to re-add the paths that were removed
       ScriptEngine.SetSearchPaths(_searchPaths);
+
+      // utility scripts must be compiled against the new engine
+      InitUtilityScripts(null);
       Id = Guid.NewGuid();
     }
 
@@ -416,7 +419,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
 
     void InitUtilityScripts(IronPythonStartupSteps startup)
     {
-      startup.BeginStep(IronPythonStartupSteps.InitializingUtilityScripts);
+      startup?.BeginStep(IronPythonStartupSteps.InitializingUtilityScripts);
 
       var begin = ScriptEngine.CreateScriptSourceFromString(s_trace_begin, SourceCodeKind.Statements);
       BeginTraceCode = begin.Compile();
