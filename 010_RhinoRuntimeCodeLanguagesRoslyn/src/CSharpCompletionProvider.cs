@@ -295,7 +295,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
 
           var doccomm = mst.GetDocumentationCommentXml();
 
-          var commparse = DocumentationComment.From(doccomm, "\n");
+          var commparse = DocumentationComment.From(doccomm, "\n") ?? DocumentationComment.Empty;
 
           var parsitems = mst.Parameters.Select(psymb =>
           {
