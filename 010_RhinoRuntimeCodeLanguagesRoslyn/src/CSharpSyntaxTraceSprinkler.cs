@@ -397,13 +397,15 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
 
         public override SyntaxNode VisitElseClause(ElseClauseSyntax node)
         {
-            node = base.VisitElseClause(node) as ElseClauseSyntax;
-
             if (!(node.Statement is BlockSyntax))
             {
                 var block = ConvertStatementToBlock(node.Statement);
 
                 node = node.WithStatement(block);
+            }
+            else
+            {
+                node = base.VisitElseClause(node) as ElseClauseSyntax;
             }
 
             return node;
@@ -590,9 +592,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
 
         public override SyntaxNode VisitDoStatement(DoStatementSyntax node)
         {
-            var scope = PushScope();
-
-            CollectVariables(node.Condition, scope);
+            PushScope();
 
             var trace = ComposeTrace(node);
             var block = ConvertStatementToBlock(node.Statement);
@@ -618,13 +618,18 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
             var scope = PushScope();
 
             CollectVariables(node.Declaration, VariableKind.Default, scope);
-            node = base.VisitUsingStatement(node) as UsingStatementSyntax;
 
             if (!(node.Statement is BlockSyntax))
             {
+                var declaration = Visit(node.Declaration) as VariableDeclarationSyntax;
+                var expression = Visit(node.Expression) as ExpressionSyntax;
                 var block = ConvertStatementToBlock(node.Statement);
 
-                node = node.WithStatement(block);
+                node = node.WithDeclaration(declaration).WithExpression(expression).WithStatement(block);
+            }
+            else
+            {
+                node = base.VisitUsingStatement(node) as UsingStatementSyntax;
             }
 
             PopScope();
@@ -952,7 +957,9 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
                 if (statement is ReturnStatementSyntax returnSyntax && ComposeTrace(returnSyntax, ExecEvent.Exit) is StatementSyntax returnTrace)
                 {
                     var returnExpression = returnSyntax.Expression;
-                    if (returnExpression != null)
+                    if (returnExpression != null
+                        && !returnExpression.IsKind(SyntaxKind.NullLiteralExpression)
+                        && !returnExpression.IsKind(SyntaxKind.DefaultLiteralExpression))
                     {
                         // The counter gives every rewritten return a distinct local name, for
                         // example "__roslynreturn__0__", across the whole tree.
@@ -1229,7 +1236,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
                     {
                         if (declarationPattern.Designation is SingleVariableDesignationSyntax designation)
                         {
-                            CollectVariable(designation.Identifier, VariableKind.Default, scope);
+                            CollectVariable(designation.Identifier, VariableKind.IsPatternExpression, scope);
                         }
                     }
 
