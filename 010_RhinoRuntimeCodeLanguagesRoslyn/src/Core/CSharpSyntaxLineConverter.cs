@@ -36,7 +36,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
       var lines = Convert(positions.Select(p => p.LineNumber).Distinct());
       foreach (var p in positions)
       {
-        var newLine = lines[p.LineNumber];
+        var newLine = lines.TryGetValue(p.LineNumber, out var mapped) ? mapped : 0;
         // A line that maps to zero had no annotated node, so it becomes TextPosition.None.
         results[p] = newLine > 0 ? new TextPosition(newLine, p.ColumnNumber) : TextPosition.None;
       }
@@ -102,7 +102,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
       var span = CSharpSyntaxAnnotator.GetSpanLineNumbers(node);
       for (var i = span.LeadingTriviaStart; i <= span.TrailingTriviaEnd; i++)
       {
-        if (!results.ContainsKey(i))
+        if (!results.TryGetValue(i, out var mapped) || mapped != 0)
           continue;
 
         var a = node.GetAnnotations("line").FirstOrDefault();
