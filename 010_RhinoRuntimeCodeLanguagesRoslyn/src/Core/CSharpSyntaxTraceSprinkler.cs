@@ -233,7 +233,8 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
         if (expressionBody != null)
         {
           // convert trace on body behavior
-          var block = ConvertFunctionExpressionToBlock(node, expressionBody, true);
+          var isVoid = (node.ReturnType as PredefinedTypeSyntax)?.Keyword.IsKind(SyntaxKind.VoidKeyword) == true;
+          var block = ConvertFunctionExpressionToBlock(node, expressionBody, !isVoid);
 
           // reassign
           node = node.WithExpressionBody(null).WithBody(block);
@@ -270,7 +271,8 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
         if (expressionBody != null)
         {
           // convert trace on body behavior
-          var block = ConvertFunctionExpressionToBlock(node, expressionBody, true);
+          var isVoid = (node.ReturnType as PredefinedTypeSyntax)?.Keyword.IsKind(SyntaxKind.VoidKeyword) == true;
+          var block = ConvertFunctionExpressionToBlock(node, expressionBody, !isVoid);
 
           // reassign
           node = node.WithExpressionBody(null).WithSemicolonToken(SyntaxFactory.Token(SyntaxKind.None)).WithBody(block);
@@ -493,7 +495,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
       _locals.Push(new HashSet<string>());
 
       // not an empty catch?
-      if (!node.Declaration.Identifier.IsKind(SyntaxKind.None))
+      if (node.Declaration != null && !node.Declaration.Identifier.IsKind(SyntaxKind.None))
       {
         // collect any catch exception variables (except for empty catch)
         CollectVariable(node.Declaration.Identifier);
