@@ -207,16 +207,12 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
 
     protected override void Execute(RunContext context)
     {
+      var previousCulture = Thread.CurrentThread.CurrentCulture;
       try
       {
-        var previousCulture = Thread.CurrentThread.CurrentCulture;
         Thread.CurrentThread.CurrentCulture = Language.Runtime.CurrentCulture;
 
         m_cache.RunScript(This, context);
-
-        // The culture is restored only on success; if the script throws, the thread keeps the
-        // runtime culture.
-        Thread.CurrentThread.CurrentCulture = previousCulture;
       }
       catch (Exception e)
       {
@@ -226,6 +222,11 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
           RoslynTracer.TraceCatch(Id, Uri, e);
 
         throw;
+      }
+      finally
+      {
+        // The culture is restored whether the script succeeds or throws.
+        Thread.CurrentThread.CurrentCulture = previousCulture;
       }
     }
 
