@@ -65,11 +65,11 @@ namespace Rhino.Runtime.Code.Languages.Roslyn.Core
     #region Instance
 
     /// <summary>
-    /// Matches "#" or "//", one or more spaces, "load", and a quoted path that ends the line. The
+    /// Matches "#" or "//", optional spaces, "load", and a quoted path that ends the line. The
     /// match is case-insensitive.
     /// </summary>
     private readonly Regex _pathFinder =
-      new(@"^(\/\/|#)\s+load \s*""(?<path>.+)""$", RegexOptions.IgnoreCase);
+      new(@"^(\/\/|#)\s*load \s*""(?<path>.+)""$", RegexOptions.IgnoreCase);
 
     public RoslynLoadSpecifier() : base(LoadSpecResult.NotSpecified)
     {
