@@ -8,8 +8,8 @@ using Microsoft.CodeAnalysis;
 namespace Rhino.Runtime.Code.Languages.Roslyn
 {
   /// <summary>
-  /// Line range of a syntax node, widened by the line breaks in its leading trivia. All values are
-  /// one-based line numbers.
+  /// Line range of a syntax node, widened by the line breaks in its leading trivia and those inside
+  /// its trailing trivia. All values are one-based line numbers.
   /// </summary>
   internal readonly struct SyntaxLineSpan
   {
@@ -55,15 +55,16 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
       // LeadingTriviaStart 8.
       LeadingTriviaStart = StartLineNumber - nextLines;
 
-      if (node.HasLeadingTrivia)
+      nextLines = 0;
+      if (node.HasTrailingTrivia)
       {
-        var leadingTrivia = node.GetLeadingTrivia();
-        nextLines = leadingTrivia.ToFullString().Count(c => c == LINEFEED);
+        var trailingTrivia = node.GetTrailingTrivia();
+        // The end-of-line that closes the trailing trivia stays on the node's last line, so only
+        // line feeds before it, as in a block comment, widen the end.
+        nextLines = trailingTrivia.ToFullString().TrimEnd('\r', '\n').Count(c => c == LINEFEED);
       }
 
       EndLineNumber = lineSpan.EndLinePosition.Line + 1;
-      // The trailing end is widened by the leading trivia's line feed count, not the trailing
-      // trivia's.
       TrailingTriviaEnd = EndLineNumber + nextLines;
     }
 
