@@ -631,8 +631,8 @@ namespace MivaFen.View.Win
                 resizeStartRectangles = new Dictionary<EmulatorInvoker, PdfVisualRectangle>();
                 foreach (EmulatorInvoker annotation in selectedAnnotations)
                 {
-                    resizeStartRectangle = annotation.BatchBuildAssistant.VisualRectangle;
-                    PdfVisualAnnotationResizeEventArgs resizeArgs = new PdfVisualAnnotationResizeEventArgs(filterCollection.BatchBuildAssistant, resizeStartRectangle, resizeStartRectangle);
+                    PdfVisualRectangle startRectangle = annotation.BatchBuildAssistant.VisualRectangle;
+                    PdfVisualAnnotationResizeEventArgs resizeArgs = new PdfVisualAnnotationResizeEventArgs(annotation.BatchBuildAssistant, startRectangle, startRectangle);
                     captionID.DetachMemory(resizeArgs);
                     if (!(horizontal && resizeArgs.AllowHorizontalResize) && !(vertical && resizeArgs.AllowVerticalResize))
                     {
@@ -1333,7 +1333,7 @@ namespace MivaFen.View.Win
                         }
                     }
                 }
-                double newTop = pageMiddle - bounds.Height / 2d;
+                double newTop = (object)bounds != null ? pageMiddle - bounds.Height / 2d : 0d;
                 foreach (KeyValuePair<EmulatorInvoker, PdfVisualRectangle> entry in moveStartRectangles)
                 {
                     EmulatorInvoker annotation = entry.Key;
@@ -1374,7 +1374,7 @@ namespace MivaFen.View.Win
                         }
                     }
                 }
-                double newLeft = pageCenter - bounds.Width / 2d;
+                double newLeft = (object)bounds != null ? pageCenter - bounds.Width / 2d : 0d;
                 foreach (KeyValuePair<EmulatorInvoker, PdfVisualRectangle> entry in moveStartRectangles)
                 {
                     EmulatorInvoker annotation = entry.Key;
@@ -1416,8 +1416,8 @@ namespace MivaFen.View.Win
                         }
                     }
                 }
-                double newLeft = pageCenter - bounds.Width / 2d;
-                double newTop = pageMiddle - bounds.Height / 2d;
+                double newLeft = (object)bounds != null ? pageCenter - bounds.Width / 2d : 0d;
+                double newTop = (object)bounds != null ? pageMiddle - bounds.Height / 2d : 0d;
                 foreach (KeyValuePair<EmulatorInvoker, PdfVisualRectangle> entry in moveStartRectangles)
                 {
                     EmulatorInvoker annotation = entry.Key;
@@ -1471,6 +1471,8 @@ namespace MivaFen.View.Win
                         position = position + rectangle.Height + spacing;
                     }
                 }
+                moveStartRectangles.Clear();
+                moveStartRectangles = null;
             }
         }
 
@@ -1508,6 +1510,8 @@ namespace MivaFen.View.Win
                         position = position + rectangle.Width + spacing;
                     }
                 }
+                moveStartRectangles.Clear();
+                moveStartRectangles = null;
             }
         }
 
