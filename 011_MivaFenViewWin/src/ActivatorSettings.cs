@@ -794,8 +794,8 @@ namespace MivaFen.View.Win
 				{
 					// The size shouldn't be based on annotation visual rectangle. 
 					// Annotations form fields may have border etc different from annotation rectangle.
-					_boundingRectangle = item.GenerateBuilder.VisualRectangle;
-					PdfVisualAnnotationResizeEventArgs eventArgs = new PdfVisualAnnotationResizeEventArgs(item.GenerateBuilder, _boundingRectangle, _boundingRectangle);
+					PdfVisualRectangle boundingRectangle = item.GenerateBuilder.VisualRectangle;
+					PdfVisualAnnotationResizeEventArgs eventArgs = new PdfVisualAnnotationResizeEventArgs(item.GenerateBuilder, boundingRectangle, boundingRectangle);
 					messageSet.SearchPage(eventArgs);
 
 					// && binds tighter than ||. An annotation is included if the requested axis is
