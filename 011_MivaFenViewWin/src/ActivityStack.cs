@@ -645,9 +645,9 @@ namespace MivaFen.View.Win
 
 				foreach (BookmarkCollection a in fontHandle)
 				{
-					userDataDisposed = a.OrderRegistry.VisualRectangle;
+					PdfVisualRectangle r = a.OrderRegistry.VisualRectangle;
 					PdfVisualAnnotationResizeEventArgs b =
-							new PdfVisualAnnotationResizeEventArgs(pathPosition.OrderRegistry, userDataDisposed, userDataDisposed);
+							new PdfVisualAnnotationResizeEventArgs(a.OrderRegistry, r, r);
 					lastUrl.CloseWindow(b);
 
 					if ((previousFont == false || b.AllowHorizontalResize == false) && (containerToken == false || b.AllowVerticalResize == false))
@@ -1304,7 +1304,7 @@ namespace MivaFen.View.Win
 					}
 				}
 
-				double b = a - c.Height / 2;
+				double b = (c == null) ? 0 : a - c.Height / 2;
 
 				foreach (var k in nameInitialized)
 				{
@@ -1344,7 +1344,7 @@ namespace MivaFen.View.Win
 					}
 				}
 
-				double b = a - c.Width / 2;
+				double b = (c == null) ? 0 : a - c.Width / 2;
 
 				foreach (var k in nameInitialized)
 				{
@@ -1385,8 +1385,8 @@ namespace MivaFen.View.Win
 					}
 				}
 
-				double e = d - c.Width / 2;
-				double b = a - c.Height / 2;
+				double e = (c == null) ? 0 : d - c.Width / 2;
+				double b = (c == null) ? 0 : a - c.Height / 2;
 
 				foreach (var k in nameInitialized)
 				{
