@@ -786,12 +786,10 @@ namespace MivaFen.View.Win
 
                 foreach (ToolboxTree node in selectedNodes)
                 {
-                    // This overwrites resizeStartBounds, which is the field that marks a mouse
-                    // resize as in progress.
-                    resizeStartBounds = node.JoinImage.VisualRectangle;
-                    // The event is raised with the active node's annotation for every selected
-                    // node, while the bounds passed are those of the current node.
-                    PdfVisualAnnotationResizeEventArgs arg = new PdfVisualAnnotationResizeEventArgs(activeVersion.JoinImage, resizeStartBounds, resizeStartBounds);
+                    // These are the node's bounds before the size change.
+                    PdfVisualRectangle startBounds = node.JoinImage.VisualRectangle;
+                    // The event is raised with each node's own annotation and bounds.
+                    PdfVisualAnnotationResizeEventArgs arg = new PdfVisualAnnotationResizeEventArgs(node.JoinImage, startBounds, startBounds);
 
                     handlerHeader.ResolveQueue(arg);
 
@@ -1533,7 +1531,7 @@ namespace MivaFen.View.Win
                 // If no moved node allows vertical movement, boundingRectangle stays null here.
                 // The union is shifted as a block, so the spacing between nodes is kept. Example:
                 // a page Height of 800 and a union Height of 100 give a target Top of 350.
-                double targetTop = center - (boundingRectangle.Height / 2);
+                double targetTop = (boundingRectangle == null) ? 0 : center - (boundingRectangle.Height / 2);
                 foreach (KeyValuePair<ToolboxTree, PdfVisualRectangle> pair in moveBounds)
                 {
                     ToolboxTree node = pair.Key;
@@ -1588,7 +1586,7 @@ namespace MivaFen.View.Win
 
                 // Only nodes that may move horizontally add to the union. If none may,
                 // boundingRectangle stays null.
-                double targetLeft = center - (boundingRectangle.Width / 2);
+                double targetLeft = (boundingRectangle == null) ? 0 : center - (boundingRectangle.Width / 2);
                 foreach (KeyValuePair<ToolboxTree, PdfVisualRectangle> pair in moveBounds)
                 {
                     ToolboxTree node = pair.Key;
@@ -1643,8 +1641,8 @@ namespace MivaFen.View.Win
 
                 // Example: a page of 600 x 800 and a union of 200 x 100 give a target Left of 200
                 // and a target Top of 350.
-                double targetLeft = centerX - (boundingRectangle.Width / 2);
-                double targetTop = centerY - (boundingRectangle.Height / 2);
+                double targetLeft = (boundingRectangle == null) ? 0 : centerX - (boundingRectangle.Width / 2);
+                double targetTop = (boundingRectangle == null) ? 0 : centerY - (boundingRectangle.Height / 2);
 
                 foreach (KeyValuePair<ToolboxTree, PdfVisualRectangle> pair in moveBounds)
                 {
