@@ -294,12 +294,16 @@ namespace MivaFen.View.Win
 
             // dirtyRect still holds the previous frame's segment. The union covers both, so the
             // old rubber band is painted over by the new frame.
-            if (!dirtyRect.IsEmpty)
+            if (dirtyRect != RectangleF.Empty)
             {
                 if (!dirtyRect.Contains(CurrentRect))
                 {
                     dirtyRect = RectangleF.Union(dirtyRect, CurrentRect);
                 }
+            }
+            else
+            {
+                dirtyRect = CurrentRect;
             }
 
             int borderWidth = 0;
@@ -311,8 +315,8 @@ namespace MivaFen.View.Win
                 borderWidth = (int)(appearance.Outline.Width + 5.5);
             }
 
-            int newWidth = (int)(dirtyRect.Width + 2 * borderWidth + 0.5);
-            int newHeight = (int)(dirtyRect.Height + 2 * borderWidth + 0.5);
+            int newWidth = Math.Max(1, (int)(dirtyRect.Width + 2 * borderWidth + 0.5));
+            int newHeight = Math.Max(1, (int)(dirtyRect.Height + 2 * borderWidth + 0.5));
 
             using (Bitmap bmp = new Bitmap(newWidth, newHeight, PixelFormat.Format32bppArgb))
             {
