@@ -35,7 +35,7 @@ namespace MivaFen.View.Win
                         {
                             // Each row is copied out of the page's pixel memory, masked, and
                             // written back, so the rendered page is modified in place.
-                            Marshal.Copy(IntPtr.Add(page.CopyDatabase.SaveNetwork, y * page.ViewDeployment), row, 0, page.ViewDeployment);
+                            Marshal.Copy(IntPtr.Add(page.CopyDatabase.SaveNetwork, y * page.ViewDeployment * sizeof(int)), row, 0, page.ViewDeployment);
                             int x = 0;
                             while (x < page.ViewDeployment)
                             {
@@ -44,7 +44,7 @@ namespace MivaFen.View.Win
                                 row[x] = row[x] & 1090519039;
                                 x++;
                             }
-                            Marshal.Copy(row, 0, IntPtr.Add(page.CopyDatabase.SaveNetwork, y * page.ViewDeployment), page.ViewDeployment);
+                            Marshal.Copy(row, 0, IntPtr.Add(page.CopyDatabase.SaveNetwork, y * page.ViewDeployment * sizeof(int)), page.ViewDeployment);
                             y++;
                         }
                     }
