@@ -130,7 +130,9 @@ namespace MivaFen.View.Win {
             Rectangle rect = new Rectangle(x, y, width, height);
             // Grows lastBounds to cover the new rectangle, so the area under the old outline is
             // repainted too.
-            if (!lastBounds.IsEmpty && !lastBounds.Contains(rect)) {
+            if (lastBounds.IsEmpty) {
+                lastBounds = rect;
+            } else if (!lastBounds.Contains(rect)) {
                 lastBounds = Rectangle.Union(lastBounds, rect);
             }
 
@@ -141,7 +143,7 @@ namespace MivaFen.View.Win {
                 margin = (int)(appearance.Outline.Width + 5.5);
             }
 
-            using (Bitmap bitmap = new Bitmap(lastBounds.Width + 2 * margin, lastBounds.Height + 2 * margin, System.Drawing.Imaging.PixelFormat.Format32bppArgb)) {
+            using (Bitmap bitmap = new Bitmap(System.Math.Max(1, lastBounds.Width + 2 * margin), System.Math.Max(1, lastBounds.Height + 2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb)) {
                 using (Graphics graphics = Graphics.FromImage(bitmap)) {
                     // Shifts control coordinates so the margin-expanded corner of lastBounds lands
                     // at the bitmap origin.
