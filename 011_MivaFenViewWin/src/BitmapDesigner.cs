@@ -65,6 +65,7 @@ namespace MivaFen.View.Win
         {
             using (var sw = new StreamWriter(fileName))
             {
+                this.ClearAction(sw);
                 sw.Flush();
             }
         }
