@@ -120,7 +120,11 @@ namespace MivaFen.View.Win
         {
             ClientSerializer renderer = (ClientSerializer)state;
             renderer.generatorDisposed -= new SendOrPostCallback(OrderCondition);
-            bool removed = renderers.Remove(renderer.DisposeResource.lastReason.PrintOutline);
+            ClientSerializer current;
+            if (renderers.TryGetValue(renderer.DisposeResource.lastReason.PrintOutline, out current) && object.ReferenceEquals(current, renderer))
+            {
+                bool removed = renderers.Remove(renderer.DisposeResource.lastReason.PrintOutline);
+            }
             if (renderer.currentWrapper == false)
             {
                 bitmapCache.UncheckDockingPane(renderer.DisposeResource);
