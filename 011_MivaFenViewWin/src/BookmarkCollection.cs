@@ -1030,11 +1030,11 @@ namespace MivaFen.View.Win
 
                 foreach (ConfigInfo aActive in optionsEnabled)
                 {
-                    // propStoreCollection is overwritten here for each annotation, so the resize
-                    // event sent on mouse up can report a rectangle from an unrelated command.
-                    this.propStoreCollection = aActive.ViewActivator.VisualRectangle;
+                    // The original rectangle is kept in a local, so propStoreCollection, which
+                    // belongs to the mouse resize, is left untouched.
+                    PdfVisualRectangle aOriginal = aActive.ViewActivator.VisualRectangle;
                     PdfVisualAnnotationResizeEventArgs dateDisposed = new PdfVisualAnnotationResizeEventArgs(aActive.ViewActivator, 
-                        this.propStoreCollection, this.propStoreCollection);
+                        aOriginal, aOriginal);
                     wrapperMap.RegisterToolbar(dateDisposed);
 
                     // An annotation is kept when the required width change is allowed, or when a
@@ -1935,7 +1935,7 @@ namespace MivaFen.View.Win
         internal void RemovePlugin()
         {
             // Only the annotations allowed to move vertically form the group. If none of them is,
-            // the Height read below would dereference null.
+            // nothing is moved.
             if (CheckPage() == true)
             {
                 // Перенос аннотации - возможен.
@@ -1958,7 +1958,7 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                Double aNewTop = aHalfPageHeight - aHalfOfAllAnnotations.Height / 2;
+                Double aNewTop = (object.ReferenceEquals(aHalfOfAllAnnotations, null) == true) ? 0 : aHalfPageHeight - aHalfOfAllAnnotations.Height / 2;
                 foreach (KeyValuePair<ConfigInfo, PdfVisualRectangle> aActive in this.cancelHandle)
                 {
                     ConfigInfo aToProcess = aActive.Key;
@@ -2005,7 +2005,7 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                Double aNewLeft = aHalfPageWidth - aHalfOfAllAnnotations.Width / 2;
+                Double aNewLeft = (object.ReferenceEquals(aHalfOfAllAnnotations, null) == true) ? 0 : aHalfPageWidth - aHalfOfAllAnnotations.Width / 2;
                 foreach (KeyValuePair<ConfigInfo, PdfVisualRectangle> aActive in this.cancelHandle)
                 {
                     ConfigInfo aToProcess = aActive.Key;
@@ -2052,8 +2052,8 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                Double aNewLeft = aHalfPageWidth - aHalfOfAllAnnotations.Width / 2;
-                Double aNewTop = aHalfPageHeight - aHalfOfAllAnnotations.Height / 2;
+                Double aNewLeft = (object.ReferenceEquals(aHalfOfAllAnnotations, null) == true) ? 0 : aHalfPageWidth - aHalfOfAllAnnotations.Width / 2;
+                Double aNewTop = (object.ReferenceEquals(aHalfOfAllAnnotations, null) == true) ? 0 : aHalfPageHeight - aHalfOfAllAnnotations.Height / 2;
                 foreach (KeyValuePair<ConfigInfo, PdfVisualRectangle> aActive in this.cancelHandle)
                 {
                     ConfigInfo aToProcess = aActive.Key;
@@ -2078,7 +2078,7 @@ namespace MivaFen.View.Win
         /// </summary>
         internal void CloseTextFile()
         {
-            // cancelHandle is not cleared afterwards, so a later move or alignment reuses the same
+            // cancelHandle is cleared afterwards, so a later move or alignment builds a new
             // permission map.
             if (CheckPage() == true)
             {
@@ -2128,6 +2128,9 @@ namespace MivaFen.View.Win
                         iterationFollowingTop += aNewRect.Height + distancePerComment;
                     }
                 }
+
+                this.cancelHandle.Clear();
+                this.cancelHandle = null;
             }
         }
 
@@ -2137,7 +2140,7 @@ namespace MivaFen.View.Win
         /// </summary>
         internal void EnableBitmap()
         {
-            // cancelHandle is not cleared afterwards, so a later move or alignment reuses the same
+            // cancelHandle is cleared afterwards, so a later move or alignment builds a new
             // permission map.
             if (CheckPage() == true)
             {
@@ -2183,6 +2186,9 @@ namespace MivaFen.View.Win
                         iterationFollowingTop += aNewRect.Width + distancePerComment;
                     }
                 }
+
+                this.cancelHandle.Clear();
+                this.cancelHandle = null;
             }
         }
 
