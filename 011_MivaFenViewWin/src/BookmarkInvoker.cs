@@ -76,7 +76,8 @@ namespace MivaFen.View.Win {
 		/// </summary>
 		void OnTileRendered(object state) {
 			DiskLayout model = (DiskLayout)state; model.containerID -= new SendOrPostCallback(OnTileRendered);
-			pendingTiles.Remove(model.DeployAspect.activeUri.TestTeltanex);
+			int key = model.DeployAspect.activeUri.TestTeltanex; DiskLayout current;
+			if(pendingTiles.TryGetValue(key, out current) && ReferenceEquals(current, model)) pendingTiles.Remove(key);
 			// Cancelled jobs are discarded instead of being cached or shown.
 			if(!model.syncObjectCount) {
 				this.cache.ToggleDialog(model.DeployAspect); this.view.OrderBuilder(model.DeployAspect);
