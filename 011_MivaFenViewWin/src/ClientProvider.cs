@@ -149,6 +149,10 @@ namespace MivaFen.View.Win
 					traceRect = Rectangle.Union(traceRect, rect);
 				}
 			}
+			else
+			{
+				traceRect = rect;
+			}
 
 			// window margin around the shape
 			int outline = 0;
@@ -158,7 +162,7 @@ namespace MivaFen.View.Win
 				outline = (int)(appearance.Outline.Width + 5.5);
 			}
 
-			using (Bitmap tempImg = new Bitmap(traceRect.Width + 2 * outline, traceRect.Height + 2 * outline, PixelFormat.Format32bppArgb))
+			using (Bitmap tempImg = new Bitmap(Math.Max(1, traceRect.Width + 2 * outline), Math.Max(1, traceRect.Height + 2 * outline), PixelFormat.Format32bppArgb))
 			{
 				using (Graphics tempGraphics = Graphics.FromImage(tempImg))
 				{
