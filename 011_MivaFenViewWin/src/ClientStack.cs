@@ -35,12 +35,12 @@ namespace MivaFen.View.Win
 					int[] pixelBuffer = new int[info.JoinActivator];
 					for (int y = 0; y < info.AttachActivator; y++)
 					{
-						Marshal.Copy(IntPtr.Add(info.BatchBuildReference.DisconnectGroup, y * info.JoinActivator), pixelBuffer, 0, info.JoinActivator);
+						Marshal.Copy(IntPtr.Add(info.BatchBuildReference.DisconnectGroup, y * info.JoinActivator * sizeof(int)), pixelBuffer, 0, info.JoinActivator);
 						for (int i = 0; i < info.JoinActivator; i++)
 						{
 							pixelBuffer[i] = pixelBuffer[i] & 0x40FFFFFF;
 						}
-						Marshal.Copy(pixelBuffer, 0, IntPtr.Add(info.BatchBuildReference.DisconnectGroup, y * info.JoinActivator), info.JoinActivator);
+						Marshal.Copy(pixelBuffer, 0, IntPtr.Add(info.BatchBuildReference.DisconnectGroup, y * info.JoinActivator * sizeof(int)), info.JoinActivator);
 					}
 				}
 			}
