@@ -168,13 +168,16 @@ namespace MivaFen.View.Win
                         // IndexOf returns -1 if the annotation was removed from the page, which
                         // would make the slot index -2.
                         int id = page.ConnectGroup.Annotations.IndexOf(page.DisposeDrive);
-                        settings.InternalContext.Data = page.BuildReference.TogglePage[2 * id];
-                        PdfRenderList caller = this.assemblyList.ConvertAnnotationToRenderList(page.ConnectGroup.Annotations[id], settings, 0);
-
-                        if (page.BuildReference.TogglePage[(2 * id) + 1] != null)
+                        if (id >= 0)
                         {
-                            settings.InternalContext.Data = page.BuildReference.TogglePage[(2 * id) + 1];
-                            PdfRenderList logName = this.assemblyList.ConvertAnnotationToRenderList(page.ConnectGroup.Annotations[id], settings, 1);
+                            settings.InternalContext.Data = page.BuildReference.TogglePage[2 * id];
+                            PdfRenderList caller = this.assemblyList.ConvertAnnotationToRenderList(page.ConnectGroup.Annotations[id], settings, 0);
+
+                            if (page.BuildReference.TogglePage[(2 * id) + 1] != null)
+                            {
+                                settings.InternalContext.Data = page.BuildReference.TogglePage[(2 * id) + 1];
+                                PdfRenderList logName = this.assemblyList.ConvertAnnotationToRenderList(page.ConnectGroup.Annotations[id], settings, 1);
+                            }
                         }
                     }
 
