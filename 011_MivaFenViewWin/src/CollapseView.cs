@@ -662,6 +662,8 @@ namespace MivaFen.View.Win
                 return;  //no caching for bitmaps that are in use or already disposed
             }
             CacheEntry point = new CacheEntry(bitmap);
+            CacheEntry previous;
+            if (entries.TryGetValue(bitmap.ExitContext, out previous) && previous.Bitmap != bitmap) previous.Bitmap.Dispose();
             point.LastAccess = DateTime.Now.Ticks;
             entries[bitmap.ExitContext] = point;
             // Evicts the entry with the smallest LastAccess until the count is back within
@@ -680,9 +682,8 @@ namespace MivaFen.View.Win
                             oldestKey = entry.Key;
                         }
                     }
-                    // Zero doubles as "none found", so when the oldest key is not positive the
-                    // loop stops without evicting.
-                    if (oldestKey > 0)
+                    // When no entry is found the loop stops without evicting.
+                    if (oldestTicks < long.MaxValue)
                     {
                         bitmap = entries[oldestKey].Bitmap;
                         bitmap.Dispose();
