@@ -29,7 +29,7 @@ namespace MivaFen.View.Win
 					for (int i = 0; i < provider.RemoveLine; i++)
 					{
 						// Each row is copied out, masked and written back in place.
-						Marshal.Copy(new System.IntPtr(provider.RebuildDomain.EditResource.ToInt64() + i * provider.ResolveClient), colors, 0, provider.ResolveClient);
+						Marshal.Copy(new System.IntPtr(provider.RebuildDomain.EditResource.ToInt64() + (long)i * provider.ResolveClient * sizeof(int)), colors, 0, provider.ResolveClient);
 
 						for (int j = 0; j < provider.ResolveClient; j++)
 						{
@@ -38,7 +38,7 @@ namespace MivaFen.View.Win
 							colors[j] = colors[j] & 0x40FFFFFF;
 						}
 
-						Marshal.Copy(colors, 0, new System.IntPtr(provider.RebuildDomain.EditResource.ToInt64() + i * provider.ResolveClient), provider.ResolveClient);
+						Marshal.Copy(colors, 0, new System.IntPtr(provider.RebuildDomain.EditResource.ToInt64() + (long)i * provider.ResolveClient * sizeof(int)), provider.ResolveClient);
 					}
 				}
 			}
