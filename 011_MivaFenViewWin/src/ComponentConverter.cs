@@ -227,6 +227,10 @@ namespace MivaFen.View.Win
           this.boundingRectangle = Rectangle.Union(this.boundingRectangle, rectangle);
         }
       }
+      else
+      {
+        this.boundingRectangle = rectangle;
+      }
 
       int margin = 0;
 
@@ -237,7 +241,7 @@ namespace MivaFen.View.Win
 
       // The size is the union plus the margin on each side, e.g. 100x50 with a 1-pixel pen (margin
       // 6) gives 112x62.
-      using (Bitmap bitmap = new Bitmap(this.boundingRectangle.Width + (2 * margin), this.boundingRectangle.Height + (2 * margin), PixelFormat.Format32bppArgb))
+      using (Bitmap bitmap = new Bitmap(System.Math.Max(1, this.boundingRectangle.Width + (2 * margin)), System.Math.Max(1, this.boundingRectangle.Height + (2 * margin)), PixelFormat.Format32bppArgb))
       {
         using (System.Drawing.Graphics bitmapGraphics = System.Drawing.Graphics.FromImage(bitmap))
         {
