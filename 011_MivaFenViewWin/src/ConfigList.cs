@@ -140,9 +140,13 @@ internal class ConfigList : WindowLayout
 		}
 		Rectangle rect = new Rectangle(left, top, width, height);
 		// Growing the previous rectangle to cover the new one lets the repaint erase the old
-		// outline when the drag shrinks. On the first move lastRectangle is still empty, so no
-		// union is taken.
-		if (!lastRectangle.IsEmpty && !lastRectangle.Contains(rect))
+		// outline when the drag shrinks. On the first move lastRectangle is still empty, so the
+		// new rectangle is taken as it is.
+		if (lastRectangle.IsEmpty)
+		{
+			lastRectangle = rect;
+		}
+		else if (!lastRectangle.Contains(rect))
 		{
 			lastRectangle = Rectangle.Union(lastRectangle, rect);
 		}
@@ -154,7 +158,7 @@ internal class ConfigList : WindowLayout
 			margin = (int)(appearance.Outline.Width + 5.5);
 		}
 		// The background and preview are composed off-screen and copied to the screen in one call.
-		using (Bitmap bitmap = new Bitmap(lastRectangle.Width + 2 * margin, lastRectangle.Height + 2 * margin, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+		using (Bitmap bitmap = new Bitmap(System.Math.Max(1, lastRectangle.Width + 2 * margin), System.Math.Max(1, lastRectangle.Height + 2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 		{
 			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 			{
