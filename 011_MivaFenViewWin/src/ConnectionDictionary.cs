@@ -36,8 +36,8 @@ namespace MivaFen.View.Win
 					while (row < buffer.Height)
 					{
 						// Each row is copied out as ints, starting at a byte offset of row ×
-						// RowLength.
-						Marshal.Copy(buffer.PointerOnColor.BytePtr + row * buffer.RowLength, d, 0, buffer.RowLength);
+						// RowLength × sizeof(int).
+						Marshal.Copy(buffer.PointerOnColor.BytePtr + row * buffer.RowLength * sizeof(int), d, 0, buffer.RowLength);
 						for (int i = 0; i < buffer.RowLength; i++)
 						{
 							// Keeps the colour bits and limits alpha to the bits of 0x40. 0xFF
@@ -45,7 +45,7 @@ namespace MivaFen.View.Win
 							d[i] = d[i] & 0x40FFFFFF;
 						}
 
-						Marshal.Copy(d, 0, buffer.PointerOnColor.BytePtr + row * buffer.RowLength, buffer.RowLength);
+						Marshal.Copy(d, 0, buffer.PointerOnColor.BytePtr + row * buffer.RowLength * sizeof(int), buffer.RowLength);
 
 						row++;
 					}
