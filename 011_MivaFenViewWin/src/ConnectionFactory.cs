@@ -156,10 +156,13 @@ namespace MivaFen.View.Win
             {
                 float dpi = 96 * dpiSize / 100;
 
-                Bitmap bitmap = (Bitmap)Image.FromStream(stream);
-                bitmap.SetResolution(dpi, dpi);
+                using (Image image = Image.FromStream(stream))
+                {
+                    Bitmap bitmap = new Bitmap(image);
+                    bitmap.SetResolution(dpi, dpi);
 
-                return bitmap;
+                    return bitmap;
+                }
             }
         }
     }
