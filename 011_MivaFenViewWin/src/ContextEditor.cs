@@ -135,7 +135,9 @@ namespace MivaFen.View.Win
 		{
 			var tileRenderer = (ViewSerializer)state;
 			tileRenderer.rootReason -= ReduceProcess;
-			renderers.Remove(tileRenderer.UncheckPane.lastFilter.SelectProject);
+			ViewSerializer storedRenderer;
+			if (renderers.TryGetValue(tileRenderer.UncheckPane.lastFilter.SelectProject, out storedRenderer) && storedRenderer == tileRenderer)
+				renderers.Remove(tileRenderer.UncheckPane.lastFilter.SelectProject);
 
 			if (tileRenderer.previousFilter == false)
 			{
