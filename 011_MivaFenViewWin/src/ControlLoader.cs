@@ -164,6 +164,10 @@ namespace MivaFen.View.Win
      drawnRectangle = Rectangle.Union(drawnRectangle, currentRectangle);
     }
    }
+   else
+   {
+    drawnRectangle = currentRectangle;
+   }
 
    int margin = 0;
    if (appearance.Outline != null)
@@ -173,7 +177,7 @@ namespace MivaFen.View.Win
     margin = (int)(appearance.Outline.Width + 5.5);
    }
 
-   using (Bitmap bitmap = new Bitmap(drawnRectangle.Width + (2 * margin), drawnRectangle.Height + (2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+   using (Bitmap bitmap = new Bitmap(Math.Max(1, drawnRectangle.Width + (2 * margin)), Math.Max(1, drawnRectangle.Height + (2 * margin)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
    {
     using (Graphics graphics = Graphics.FromImage(bitmap))
     {
