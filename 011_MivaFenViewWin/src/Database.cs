@@ -567,6 +567,7 @@ namespace MivaFen.View.Win
 		{
 			if (entries.ContainsKey(provider.DisposeReference))
 			{
+				entries[provider.DisposeReference].tile.ClearCommand();
 				bool removed = entries.Remove(provider.DisposeReference);
 			}
 		}
@@ -947,7 +948,8 @@ namespace MivaFen.View.Win
 			GroupDesigner job = (GroupDesigner)state;
 			// Unsubscribed so the job holds no reference back to this site.
 			job.generatorDisposed -= OnRenderCompleted;
-			bool removed = pendingJobs.Remove(job.ConnectAssembly.firstLock.DisposeReference);
+			GroupDesigner current;
+			bool removed = pendingJobs.TryGetValue(job.ConnectAssembly.firstLock.DisposeReference, out current) && current == job && pendingJobs.Remove(job.ConnectAssembly.firstLock.DisposeReference);
 
 			// When the job's userDataCache flag is false, the tile goes into the cache and the
 			// view is told. Otherwise its bitmap is released here.
