@@ -109,6 +109,9 @@ namespace MivaFen.View.Win
             offScreenTileRenderer = new PdfTileRenderer(0, 1);
             offScreenTileRenderer.TileRenderingProgress += DeployTeltanex;
             offScreenTileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
+            MivaFen.Rendering.Core.IGraphicRendererFactory graphicFactory = textColor;
+            if (graphicFactory != null)
+                offScreenTileRenderer.GraphicRenderer = graphicFactory.CreateRenderer();
             SynchronizationContext programSourceContext = null;
 
             while (!childId)
