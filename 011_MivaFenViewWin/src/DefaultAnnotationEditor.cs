@@ -207,7 +207,7 @@ namespace MivaFen.View.Win
 						// Each row is copied into a managed buffer, changed, and written back to
 						// the same address, because Marshal.Copy moves data only between managed
 						// arrays and native memory.
-						Marshal.Copy(IntPtr.Add(region.ResolveStub.GenerateTreeNode, i * region.PrintPage), supportFs, 0,
+						Marshal.Copy(IntPtr.Add(region.ResolveStub.GenerateTreeNode, i * region.PrintPage * sizeof(Int32)), supportFs, 0,
 							region.PrintPage);
 
 						// The mask keeps the three color bytes and only the 0x40 bit of the alpha
@@ -216,7 +216,7 @@ namespace MivaFen.View.Win
 						for (Int32 j = 0; j < region.PrintPage; j++)
 							supportFs[j] = supportFs[j] & 0x40FFFFFF;
 
-						Marshal.Copy(supportFs, 0, IntPtr.Add(region.ResolveStub.GenerateTreeNode, i * region.PrintPage), region.PrintPage);
+						Marshal.Copy(supportFs, 0, IntPtr.Add(region.ResolveStub.GenerateTreeNode, i * region.PrintPage * sizeof(Int32)), region.PrintPage);
 					}
 				}
 			}
