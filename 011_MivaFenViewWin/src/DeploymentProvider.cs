@@ -140,7 +140,11 @@ namespace MivaFen.View.Win
             DirectoryType rendering = (DirectoryType)state;
             rendering.rootQuery -= new SendOrPostCallback(OnRenderingCompleted);
             bool ret;
-            ret = renderings.Remove(rendering.PrintPath.childPath.AddStub);
+            DirectoryType current;
+            if (renderings.TryGetValue(rendering.PrintPath.childPath.AddStub, out current) && ReferenceEquals(current, rendering))
+            {
+                ret = renderings.Remove(rendering.PrintPath.childPath.AddStub);
+            }
             // Cancelled results are released rather than cached, so stale pixels never reach the
             // view.
             if (!rendering.lastMessage)
