@@ -320,7 +320,7 @@ namespace MivaFen.View.Win
 			RectangleF updateRectangle = new RectangleF(x, y, w, h);
 
 			// get invalidate rect union for multiple redraws or by update
-			if (!valuesHandle.IsEmpty)
+			if (valuesHandle != RectangleF.Empty)
 			{
 				// Including the previous rectangle repaints where the old segment was drawn, which
 				// erases it.
@@ -328,6 +328,10 @@ namespace MivaFen.View.Win
 				{
 					valuesHandle = RectangleF.Union(valuesHandle, updateRectangle);
 				}
+			}
+			else
+			{
+				valuesHandle = updateRectangle;
 			}
 
 			int outline = 0;
@@ -338,8 +342,8 @@ namespace MivaFen.View.Win
 				outline = (int)(captionInitialized.Outline.Width + 5.5);
 			}
 
-			int tmpW = (int) (valuesHandle.Width + 2 * outline + 0.5);
-			int tmpH = (int) (valuesHandle.Height + 2 * outline + 0.5);
+			int tmpW = Math.Max(1, (int) (valuesHandle.Width + 2 * outline + 0.5));
+			int tmpH = Math.Max(1, (int) (valuesHandle.Height + 2 * outline + 0.5));
 
 			using (Bitmap bitmap = new Bitmap(tmpW, tmpH, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
