@@ -260,12 +260,16 @@ namespace MivaFen.View.Win
             RectangleF touched = new RectangleF(vlTmpWidth, lineZ, widthZ, widthTmp);
 
             // The old line's box is merged so the repaint also wipes the previous preview.
-            if (!JobClassification.IsEmpty)
+            if (JobClassification != RectangleF.Empty)
             {
                 if (!JobClassification.Contains(touched))
                 {
                     JobClassification = RectangleF.Union(JobClassification, touched);
                 }
+            }
+            else
+            {
+                JobClassification = touched;
             }
 
             int trevOffset = 0;
@@ -277,8 +281,8 @@ namespace MivaFen.View.Win
                 trevOffset = (int)(CommonResult.Outline.Width + 5.5);
             }
 
-            int bitmapWidth = ((int)(JobClassification.Width + 2 * trevOffset + 0.5));
-            int BitmapHeight = ((int)(JobClassification.Height + 2 * trevOffset + 0.5));
+            int bitmapWidth = Math.Max(1, (int)(JobClassification.Width + 2 * trevOffset + 0.5));
+            int BitmapHeight = Math.Max(1, (int)(JobClassification.Height + 2 * trevOffset + 0.5));
 
             using (Bitmap spel = new Bitmap(bitmapWidth, BitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
