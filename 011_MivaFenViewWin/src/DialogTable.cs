@@ -138,7 +138,8 @@ namespace MivaFen.View.Win
 		{
 			XmlFileToken workItem = (XmlFileToken) state;
 			workItem.userDataCache -= OnTileRendered;
-			bool r = pendingTiles.Remove(workItem.ProcessTreeNode.childCancel.BatchBuildDeployment);
+			XmlFileToken current;
+			bool r = pendingTiles.TryGetValue(workItem.ProcessTreeNode.childCancel.BatchBuildDeployment, out current) && current == workItem && pendingTiles.Remove(workItem.ProcessTreeNode.childCancel.BatchBuildDeployment);
 
 			if (!workItem.childCategory)
 			{
