@@ -38,7 +38,7 @@ namespace MivaFen.View.Win
                         {
                             // Each row is copied out, masked and written back in place into the
                             // same buffer.
-                            Marshal.Copy(IntPtr.Add(outlineInfo.ReduceBookmark.AllocateRegistry, row * outlineInfo.NavigateEditor), pixels, 0, outlineInfo.NavigateEditor);
+                            Marshal.Copy(IntPtr.Add(outlineInfo.ReduceBookmark.AllocateRegistry, row * outlineInfo.NavigateEditor * 4), pixels, 0, outlineInfo.NavigateEditor);
                             for (int i = 0; i < outlineInfo.NavigateEditor; i++)
                             {
                                 // Keeps RGB and only the 0x40 alpha bit. Opaque alpha 0xFF becomes
@@ -46,7 +46,7 @@ namespace MivaFen.View.Win
                                 // alpha without that bit becomes fully transparent.
                                 pixels[i] = (pixels[i] & 0x40FFFFFF);
                             }
-                            Marshal.Copy(pixels, 0, IntPtr.Add(outlineInfo.ReduceBookmark.AllocateRegistry, row * outlineInfo.NavigateEditor), outlineInfo.NavigateEditor);
+                            Marshal.Copy(pixels, 0, IntPtr.Add(outlineInfo.ReduceBookmark.AllocateRegistry, row * outlineInfo.NavigateEditor * 4), outlineInfo.NavigateEditor);
                             row++;
                         }
                     }
