@@ -70,6 +70,10 @@ namespace MivaFen.View.Win
                 if (this.queryList - viewY + height > viewHeight)
                     height = viewHeight - (this.queryList - viewY);
             }
+            if (width < 0)
+                width = 0;
+            if (height < 0)
+                height = 0;
             containerInstance = width * height / (this.lastReason * this.firstGenerator);
         }
     }
