@@ -96,9 +96,10 @@ namespace MivaFen.View.Win
            conversionStoppedEvent = resetEvent;
 
            // Interrupts a conversion already running so the worker reaches its stop check sooner.
-           if (renderer != null)
+           PdfPageRenderer currentRenderer = renderer;
+           if (currentRenderer != null)
            {
-               renderer.StopPageToRenderListConversion();
+               currentRenderer.StopPageToRenderListConversion();
            }
 
            // request render page thread to stop.
