@@ -161,6 +161,10 @@ namespace MivaFen.View.Win
 					_drawingRect = Rectangle.Union(_drawingRect, currentRect);
 				}
 			}
+			else
+			{
+				_drawingRect = currentRect;
+			}
 
 			//refresh pdfdocumentview.
 			int outlineWidth = 0;
@@ -171,7 +175,7 @@ namespace MivaFen.View.Win
 				outlineWidth = (int)(_transformActiveComponent.Outline.Width + 5.5);
 			}
 
-			using (Bitmap bitmap = new Bitmap(_drawingRect.Width + 2 * outlineWidth, _drawingRect.Height + 2 * outlineWidth, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, _drawingRect.Width + 2 * outlineWidth), Math.Max(1, _drawingRect.Height + 2 * outlineWidth), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bitmap))
 				{
