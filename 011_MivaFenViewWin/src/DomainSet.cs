@@ -127,7 +127,11 @@ namespace MivaFen.View.Win
 			Rectangle newBounds = new Rectangle(left, top, width, height);
 			// Repainting the union of the old and new rectangles erases the previous outline. When
 			// the old bounds already contain the new ones, they cover the area alone.
-			if (!this.selectionBounds.IsEmpty && !this.selectionBounds.Contains(newBounds))
+			if (this.selectionBounds.IsEmpty)
+			{
+				this.selectionBounds = newBounds;
+			}
+			else if (!this.selectionBounds.Contains(newBounds))
 			{
 				this.selectionBounds = Rectangle.Union(this.selectionBounds, newBounds);
 			}
@@ -142,7 +146,7 @@ namespace MivaFen.View.Win
 
 			// Page and outline are composed off-screen and copied in one step, so the view never
 			// shows the page without the outline.
-			using (Bitmap buffer = new Bitmap(this.selectionBounds.Width + 2 * margin, this.selectionBounds.Height + 2 * margin, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap buffer = new Bitmap(Math.Max(1, this.selectionBounds.Width + 2 * margin), Math.Max(1, this.selectionBounds.Height + 2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics bufferGraphics = System.Drawing.Graphics.FromImage(buffer))
 				{
