@@ -129,7 +129,9 @@ namespace MivaFen.View.Win
 				// Uses integer arithmetic before the float conversion. For example, zoom 150 gives
 				// 144 and zoom 133 gives 127.
 				float resolution = 96 * this.zoom / 100;
-				Bitmap image = (Bitmap)Bitmap.FromStream(stream);
+				Bitmap image;
+				using (Image source = Image.FromStream(stream))
+					image = new Bitmap(source);
 				image.SetResolution(resolution, resolution);
 				return image;
 			}
