@@ -144,15 +144,18 @@ namespace MivaFen.View.Win
             }
 
             Rectangle current = new Rectangle(left, top, width, height);
-            // Rectangle.IsEmpty is true only when X, Y, width and height are all zero. On the
-            // first move after a press, the repaint therefore covers only the margin around that
-            // default rectangle.
+            // Rectangle.IsEmpty is true only when X, Y, width and height are all zero. In that
+            // case the current rectangle is taken as it is.
             if (!feedbackRectangle.IsEmpty)
             {
                 if (!this.feedbackRectangle.Contains(current))
                 {
                     this.feedbackRectangle = Rectangle.Union(this.feedbackRectangle, current);
                 }
+            }
+            else
+            {
+                this.feedbackRectangle = current;
             }
 
             int margin = 0;
@@ -161,7 +164,7 @@ namespace MivaFen.View.Win
                 margin = (int)(this.appearance.Outline.Width + 5.5);
             }
 
-            using (Bitmap bitmap = new Bitmap(this.feedbackRectangle.Width + 2 * margin, this.feedbackRectangle.Height + (2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(System.Math.Max(1, this.feedbackRectangle.Width + 2 * margin), System.Math.Max(1, this.feedbackRectangle.Height + (2 * margin)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (Graphics bitmapGraphics = Graphics.FromImage(bitmap))
                 {
