@@ -165,6 +165,10 @@ namespace MivaFen.View.Win
                     dirtyRect = Rectangle.Union(dirtyRect, CurrentRect);
                 }
             }
+            else
+            {
+                dirtyRect = CurrentRect;
+            }
 
             int borderWidth = 0;
 
@@ -174,7 +178,7 @@ namespace MivaFen.View.Win
                 borderWidth = (int)(appearance.Outline.Width + 5.5);
             }
 
-            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(dirtyRect.Width + 2 * borderWidth, dirtyRect.Height + 2 * borderWidth, PixelFormat.Format32bppArgb))
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(Math.Max(1, dirtyRect.Width + 2 * borderWidth), Math.Max(1, dirtyRect.Height + 2 * borderWidth), PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics gph = System.Drawing.Graphics.FromImage(bmp))
                 {
