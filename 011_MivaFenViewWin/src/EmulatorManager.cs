@@ -155,6 +155,10 @@ namespace MivaFen.View.Win
                     this.drawingRect = Rectangle.Union(this.drawingRect, rect);
                 }
             }
+            else
+            {
+                this.drawingRect = rect;
+            }
 
             //calculate bitmap size
             int borderWidth = 0;
@@ -165,7 +169,7 @@ namespace MivaFen.View.Win
                 borderWidth = (int)(this.appearance.Outline.Width + 5.5);
             }
 
-            using (Bitmap bitmap = new Bitmap(this.drawingRect.Width + 2 * borderWidth, this.drawingRect.Height + 2 * borderWidth, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.drawingRect.Width + 2 * borderWidth), Math.Max(1, this.drawingRect.Height + 2 * borderWidth), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics gc = System.Drawing.Graphics.FromImage(bitmap))
                 {
