@@ -297,7 +297,11 @@ namespace MivaFen.View.Win
             // The repaint area is the new segment's bounds joined with the previous ones, so the
             // old preview segment is erased.
             RectangleF foundAnnotation = new RectangleF(dataPosition1, xDocument, xPosition, fileClient);
-            if (!this.managerToken.IsEmpty)
+            if (this.managerToken == RectangleF.Empty)
+            {
+                this.managerToken = foundAnnotation;
+            }
+            else
             {
                 if (!this.managerToken.Contains(foundAnnotation))
                 {
@@ -313,8 +317,8 @@ namespace MivaFen.View.Win
             }
 
             // Float bounds are rounded to whole pixels with +.5, the same way as the origin below.
-            int clearRectangle = (int)(this.managerToken.Width + 2 * nextCaption + .5);
-            int segment = (int)(this.managerToken.Height + 2 * nextCaption + .5);
+            int clearRectangle = System.Math.Max(1, (int)(this.managerToken.Width + 2 * nextCaption + .5));
+            int segment = System.Math.Max(1, (int)(this.managerToken.Height + 2 * nextCaption + .5));
 
             using (Bitmap bitmap = new Bitmap(clearRectangle, segment, PixelFormat.Format32bppArgb))
             {
