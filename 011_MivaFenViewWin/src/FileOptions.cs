@@ -253,13 +253,17 @@ namespace MivaFen.View.Win
                 }
 
             RectangleF newSelectionRectangle = new RectangleF(startX, startY, width, height);
-            if (!mBoundingRectangle.IsEmpty)
+            if (mBoundingRectangle != RectangleF.Empty)
             {
                 // Widen the stored box to cover the new one, so the vacated area is repainted too.
                 if (!mBoundingRectangle.Contains(newSelectionRectangle))
             {
                     mBoundingRectangle = RectangleF.Union(mBoundingRectangle, newSelectionRectangle);
             }
+            }
+            else
+            {
+                mBoundingRectangle = newSelectionRectangle;
             }
 
             int padding = 0;
@@ -270,8 +274,8 @@ namespace MivaFen.View.Win
 
             // Sizes are rounded half up. For example, width 40.6 with a padding of 7 gives
             // (int)(54.6 + 0.5) = 55.
-            int realSelectionWidth = (int)(mBoundingRectangle.Width + 2 * padding + 0.5);
-            int realSelectionHeight = (int)(mBoundingRectangle.Height + 2 * padding + 0.5);
+            int realSelectionWidth = Math.Max(1, (int)(mBoundingRectangle.Width + 2 * padding + 0.5));
+            int realSelectionHeight = Math.Max(1, (int)(mBoundingRectangle.Height + 2 * padding + 0.5));
             using (Bitmap bitmap = new Bitmap(realSelectionWidth, realSelectionHeight,
                                                                         System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
