@@ -30,7 +30,7 @@ namespace MivaFen.View.Win
             double left = pdfVisualRectangle.Left;
             double top = pdfVisualRectangle.Top;
             double right = pdfVisualRectangle.Left + pdfVisualRectangle.Width;
-            double bottom = pdfVisualRectangle.Top + (double)(dataSet.Height);
+            double bottom = pdfVisualRectangle.Top + pdfVisualRectangle.Height;
             PdfPoint startPoint = (this.childUri as PdfVisualLineAnnotation).StartPoint;
             PdfPoint endPoint = (this.childUri as PdfVisualLineAnnotation).EndPoint;
             // Reject early when both endpoints lie beyond the same edge of the rectangle. The
