@@ -57,6 +57,11 @@ namespace MivaFen.View.Win
 			}
 			ConfigStack configStack = new ConfigStack(valuesCount);
 			configStack.handlerCollection = DateTime.Now.Ticks;
+			ConfigStack previous;
+			if (userDataLength.TryGetValue(valuesCount.NavigateComponent, out previous) && !object.ReferenceEquals(previous.valuesCount, valuesCount))
+			{
+				previous.valuesCount.Dispose();
+			}
 			userDataLength[valuesCount.NavigateComponent] = configStack;
 			if (userDataLength.Count <= handlerCollection)
 			{
