@@ -918,7 +918,11 @@ namespace MivaFen.View.Win
             LineEventArgs task = (LineEventArgs)state;
             task.parentMessage -= OnTileRendered;
 
-            this.pendingTasks.Remove(task.UncheckDirectory.previousKeywords.CopyComponent);
+            LineEventArgs pendingTask;
+            if (this.pendingTasks.TryGetValue(task.UncheckDirectory.previousKeywords.CopyComponent, out pendingTask) && pendingTask == task)
+            {
+                this.pendingTasks.Remove(task.UncheckDirectory.previousKeywords.CopyComponent);
+            }
 
             if (!task.captionCollection)
             {
