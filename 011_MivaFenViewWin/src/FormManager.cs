@@ -137,7 +137,7 @@ namespace MivaFen.View.Win
 				bitmapArea = (int)(colorMap.Outline.Width + 5.5);
 			}
 
-			using (Bitmap bitmap = new Bitmap(lineHeader.Width + 2 * bitmapArea, lineHeader.Height + 2 * bitmapArea, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, lineHeader.Width + 2 * bitmapArea), Math.Max(1, lineHeader.Height + 2 * bitmapArea), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics Drawing2D = System.Drawing.Graphics.FromImage(bitmap))
 				{
