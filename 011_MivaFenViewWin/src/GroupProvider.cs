@@ -150,7 +150,11 @@ namespace MivaFen.View.Win
                 // Integer division happens before the float conversion: 150% gives 96 * 150 / 100
                 // = 144, and 125% gives 120.
                 float dpi = 96 * this.scalePercent / 100;
-                Bitmap bitmap = (Bitmap)Image.FromStream(stream);
+                Bitmap bitmap;
+                using (Image image = Image.FromStream(stream))
+                {
+                    bitmap = new Bitmap(image);
+                }
                 bitmap.SetResolution(dpi, dpi);
                 return bitmap;
             }
