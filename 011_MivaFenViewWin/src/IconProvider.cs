@@ -142,7 +142,11 @@ namespace MivaFen.View.Win
 
             // An empty old frame is skipped. Only the new rectangle is then redrawn, at its own
             // position and size.
-            if (!containerHeader.IsEmpty && !containerHeader.Contains(rect))
+            if (containerHeader.IsEmpty)
+            {
+                containerHeader = rect;
+            }
+            else if (!containerHeader.Contains(rect))
             {
                 containerHeader = Rectangle.Union(containerHeader, rect);
             }
@@ -156,7 +160,7 @@ namespace MivaFen.View.Win
             }
 
             // The frame is drawn off-screen and copied in one step to avoid flicker.
-            using (Bitmap bitmap = new Bitmap(containerHeader.Width + 2 * num3, containerHeader.Height + 2 * num3, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, containerHeader.Width + 2 * num3), Math.Max(1, containerHeader.Height + 2 * num3), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
