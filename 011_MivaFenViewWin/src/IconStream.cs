@@ -177,7 +177,7 @@ namespace MivaFen.View.Win
 			}
 
 			// The bitmap is rendered off-screen first and then blitted once, which avoids flicker.
-			using (Bitmap tempImg = new Bitmap(traceRect.Width + 2 * outline, traceRect.Height + 2 * outline, PixelFormat.Format32bppArgb))
+			using (Bitmap tempImg = new Bitmap(Math.Max(1, traceRect.Width + 2 * outline), Math.Max(1, traceRect.Height + 2 * outline), PixelFormat.Format32bppArgb))
 			{
 				using (Graphics tempGraphics = Graphics.FromImage(tempImg))
 				{
