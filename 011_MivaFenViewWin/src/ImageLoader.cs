@@ -123,6 +123,11 @@ namespace MivaFen.View.Win
             tileRenderer = new PdfTileRenderer(0, 1);
             tileRenderer.TileRenderingProgress += this.OnTileRenderingProgress;
             tileRenderer.RenderNodeProvider = new Rendering.Core.PdfRenderNode.PdfRenderNodeViewerProvider();
+            var factory = this.rendererFactory;
+            if (factory != null)
+            {
+                tileRenderer.GraphicRenderer = factory.CreateRenderer();
+            }
 
             var dequeued = false;
             System.Threading.SynchronizationContext context = null;
