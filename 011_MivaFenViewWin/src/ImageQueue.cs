@@ -34,7 +34,7 @@ namespace MivaFen.View.Win
                     {
                         // Each row is read into the buffer, changed and written back at the same
                         // address, so every page is changed in place.
-                        System.Runtime.InteropServices.Marshal.Copy(System.IntPtr.Add(bmpData.FreeContext.ViewForm, y * bmpData.NavigateBuilder), pixels, 0, bmpData.NavigateBuilder);
+                        System.Runtime.InteropServices.Marshal.Copy(System.IntPtr.Add(bmpData.FreeContext.ViewForm, y * bmpData.NavigateBuilder * sizeof(int)), pixels, 0, bmpData.NavigateBuilder);
 
                         // The mask keeps RGB and only the 64 bit of alpha, so an opaque 0xFF336699
                         // becomes 0x40336699 and the text beneath shows through.
@@ -44,7 +44,7 @@ namespace MivaFen.View.Win
                             pixels[x] = pixels[x] & (64 << 24 | 255 << 16 | 255 << 8 | 255 << 0);
                         }
 
-                        System.Runtime.InteropServices.Marshal.Copy(pixels, 0, System.IntPtr.Add(bmpData.FreeContext.ViewForm, y * bmpData.NavigateBuilder), bmpData.NavigateBuilder);
+                        System.Runtime.InteropServices.Marshal.Copy(pixels, 0, System.IntPtr.Add(bmpData.FreeContext.ViewForm, y * bmpData.NavigateBuilder * sizeof(int)), bmpData.NavigateBuilder);
                     }
                 }
             }
