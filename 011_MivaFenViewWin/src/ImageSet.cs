@@ -251,7 +251,10 @@ namespace MivaFen.View.Win
                         break;
                     }
 
-                    this.CloseDockingPane(element);
+                    if (this.logInstance != -1 && this.optionsSet != -1 && this.parentReason != -1 && this.@lock != -1)
+                    {
+                        this.CloseDockingPane(element);
+                    }
                 }
                 else
                 {
@@ -299,7 +302,7 @@ namespace MivaFen.View.Win
             // one call, so the page is never shown without its highlight partway through.
             using (Bitmap category = new Bitmap(this.idInitialized.Width + 2 * dependencyService, this.idInitialized.Height + 2 * dependencyService, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
-                using (Graphics categoryEvidence = Graphics.FromImage(category))
+                using (System.Drawing.Graphics categoryEvidence = System.Drawing.Graphics.FromImage(category))
                 {
                     // Shifts drawing so the padded area's top-left corner lands at the bitmap
                     // origin.
@@ -326,7 +329,7 @@ namespace MivaFen.View.Win
             this.idInitialized = containerToken;
         }
 
-        internal override void UnregisterSymbol(Graphics previousFont)
+        internal override void UnregisterSymbol(System.Drawing.Graphics previousFont)
         {
             if (this.syncObjectInitialized != null)
             {
