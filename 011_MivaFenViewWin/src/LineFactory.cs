@@ -186,7 +186,7 @@ namespace MivaFen.View.Win
 
 			Rectangle rectangle = new Rectangle(x1, y1, width, height);
 
-			// On the first call lastBounds is empty, so only the margin around it is repainted;
+			// On the first call lastBounds is empty, so it takes the new rectangle;
 			// from then on it covers both old and new rectangles.
 			if (!lastBounds.IsEmpty)
 			{
@@ -194,6 +194,10 @@ namespace MivaFen.View.Win
 				{
 					lastBounds = Rectangle.Union(lastBounds, rectangle);
 				}
+			}
+			else
+			{
+				lastBounds = rectangle;
 			}
 
 			int extra = 0;
@@ -205,7 +209,7 @@ namespace MivaFen.View.Win
 				extra = (int)(appearance.Outline.Width + 5.5);
 			}
 
-			using (Bitmap image = new Bitmap(lastBounds.Width + (2 * extra), lastBounds.Height + (2 * extra), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap image = new Bitmap(Math.Max(1, lastBounds.Width + (2 * extra)), Math.Max(1, lastBounds.Height + (2 * extra)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
 				{
