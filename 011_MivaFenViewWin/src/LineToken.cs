@@ -36,7 +36,7 @@ namespace MivaFen.View.Win
                     {
                         // Each run of RegisterDeployment ints is copied into a managed buffer,
                         // masked, and copied back to the same address.
-                        Marshal.Copy(builderCache.OrderDisk.UnregisterPartition + addr * builderCache.RegisterDeployment, lineCount, 0, builderCache.RegisterDeployment);
+                        Marshal.Copy(builderCache.OrderDisk.UnregisterPartition + addr * builderCache.RegisterDeployment * sizeof(int), lineCount, 0, builderCache.RegisterDeployment);
 
                         for (int count = 0; count < builderCache.RegisterDeployment; count++)
                         {
@@ -46,7 +46,7 @@ namespace MivaFen.View.Win
                             lineCount[count] &= (64 << 24) | (255 << 16) | (255 << 8) | 255;
                         }
 
-                        Marshal.Copy(lineCount, 0, builderCache.OrderDisk.UnregisterPartition + addr * builderCache.RegisterDeployment, builderCache.RegisterDeployment);
+                        Marshal.Copy(lineCount, 0, builderCache.OrderDisk.UnregisterPartition + addr * builderCache.RegisterDeployment * sizeof(int), builderCache.RegisterDeployment);
                     }
                 }
             }
