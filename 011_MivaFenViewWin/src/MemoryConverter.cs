@@ -156,6 +156,10 @@ namespace MivaFen.View.Win
                     this.keywordsID = Rectangle.Union(this.keywordsID, rectangle);
                 }
             }
+            else
+            {
+                this.keywordsID = rectangle;
+            }
             int data = 0;
             if (this.uriCount.Outline != null)
             {
@@ -165,7 +169,7 @@ namespace MivaFen.View.Win
             }
             // The bitmap is the area plus the margin on both sides. A 100x40 area with margin 7
             // gives 114x54.
-            using (Bitmap bitmap = new Bitmap(this.keywordsID.Width + 2 * data, this.keywordsID.Height + 2 * data, PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.keywordsID.Width + 2 * data), Math.Max(1, this.keywordsID.Height + 2 * data), PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
