@@ -174,7 +174,11 @@ namespace MivaFen.View.Win
 				// This is integer arithmetic, so the fraction is dropped before the float: 150%
 				// gives 144, and 133% gives 12768 / 100 = 127.
 				float resolution = 96 * this.zoomPercent / 100;
-				Bitmap bitmap = (Bitmap)Image.FromStream(stream);
+				Bitmap bitmap;
+				using (Image image = Image.FromStream(stream))
+				{
+					bitmap = new Bitmap(image);
+				}
 				// Only the DPI stamp changes; the bitmap keeps its pixel size.
 				bitmap.SetResolution(resolution, resolution);
 
