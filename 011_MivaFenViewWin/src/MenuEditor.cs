@@ -195,6 +195,10 @@ namespace MivaFen.View.Win
                     this.lastRectangle = Rectangle.Union(this.lastRectangle, current);
                 }
             }
+            else
+            {
+                this.lastRectangle = current;
+            }
             int margin = 0;
             if (this.appearance.Outline != null)
             {
@@ -202,7 +206,7 @@ namespace MivaFen.View.Win
                 // 6.
                 margin = (int)(this.appearance.Outline.Width + 0.5 + 5);
             }
-            using (Bitmap bitmap = new Bitmap(this.lastRectangle.Width + (2 * margin), this.lastRectangle.Height + (2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.lastRectangle.Width + (2 * margin)), Math.Max(1, this.lastRectangle.Height + (2 * margin)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
