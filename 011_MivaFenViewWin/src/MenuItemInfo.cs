@@ -273,12 +273,16 @@ namespace MivaFen.View.Win
             }
             RectangleF touched = new RectangleF(xLeft, yTop, widthValid, heightArg);
 
-            if (!JobClassification.IsEmpty)
+            if (JobClassification != RectangleF.Empty)
             {
                 if (!JobClassification.Contains(touched))
                 {
                     JobClassification = RectangleF.Union(JobClassification, touched);
                 }
+            }
+            else
+            {
+                JobClassification = touched;
             }
 
             int trevOffset = 0;
@@ -289,8 +293,8 @@ namespace MivaFen.View.Win
                 trevOffset = (int)(DesignAnimation.Outline.Width + 5.5);
             }
 
-            int bitmapWidth = ((int)(JobClassification.Width + 2 * trevOffset + 0.5));
-            int BitmapHeight = ((int)(JobClassification.Height + 2 * trevOffset + 0.5));
+            int bitmapWidth = Math.Max(1, (int)(JobClassification.Width + 2 * trevOffset + 0.5));
+            int BitmapHeight = Math.Max(1, (int)(JobClassification.Height + 2 * trevOffset + 0.5));
 
             using (Bitmap spel = new Bitmap(bitmapWidth, BitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
