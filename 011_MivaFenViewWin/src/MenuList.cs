@@ -131,7 +131,10 @@ namespace MivaFen.View.Win
 			TextFileEventArgs renderer = (TextFileEventArgs)state;
 			renderer.nextData -= OnRenderCompleted;
 
-			bool flag = this.renderers.Remove(renderer.SortPath.propStoreID.DeployClient);
+			TextFileEventArgs current;
+			bool flag = this.renderers.TryGetValue(renderer.SortPath.propStoreID.DeployClient, out current)
+				&& object.ReferenceEquals(current, renderer)
+				&& this.renderers.Remove(renderer.SortPath.propStoreID.DeployClient);
 
 			// A finished tile goes to the cache and the viewer. A cancelled one releases its
 			// bitmap and pin.
