@@ -136,6 +136,10 @@ namespace MivaFen.View.Win
 					invalidRectangle = Rectangle.Union(invalidRectangle, base_rect);
 				}
 			}
+			else
+			{
+				invalidRectangle = base_rect;
+			}
 
 			int rect_offset=0;
 			if(appearance.Outline!=null)
@@ -143,7 +147,7 @@ namespace MivaFen.View.Win
 				rect_offset = (int)(appearance.Outline.Width + 5.5);
 			}
 
-			using (var gbmp = new Bitmap(invalidRectangle.Width + 2 * rect_offset, invalidRectangle.Height + 2 * rect_offset, PixelFormat.Format32bppArgb))
+			using (var gbmp = new Bitmap(Math.Max(1, invalidRectangle.Width + 2 * rect_offset), Math.Max(1, invalidRectangle.Height + 2 * rect_offset), PixelFormat.Format32bppArgb))
 			{
 				using (var drawingGraphics = System.Drawing.Graphics.FromImage(gbmp))
 				{
