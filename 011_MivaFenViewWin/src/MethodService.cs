@@ -248,12 +248,16 @@ namespace MivaFen.View.Win
             RectangleF boxRic = new RectangleF(x, y, width, height);
 
             // The union with the last frame's box lets one repaint erase the old line.
-            if (!this.drawnRectangle.IsEmpty)
+            if (this.drawnRectangle != RectangleF.Empty)
             {
                 if (!this.drawnRectangle.Contains(boxRic))
                 {
                     this.drawnRectangle = RectangleF.Union(this.drawnRectangle, boxRic);
                 }
+            }
+            else
+            {
+                this.drawnRectangle = boxRic;
             }
 
             int margin = 0;
@@ -265,8 +269,8 @@ namespace MivaFen.View.Win
 
             // (int)(v + 0.5) rounds to nearest for non-negative values: width 40.6 with margin 7
             // gives 55.
-            int w2 = (int)(this.drawnRectangle.Width + 2 * margin + 0.5);
-            int h2 = (int)(this.drawnRectangle.Height + 2 * margin + 0.5);
+            int w2 = Math.Max(1, (int)(this.drawnRectangle.Width + 2 * margin + 0.5));
+            int h2 = Math.Max(1, (int)(this.drawnRectangle.Height + 2 * margin + 0.5));
             using (Bitmap bitmap = new Bitmap(w2, h2, PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(bitmap))
