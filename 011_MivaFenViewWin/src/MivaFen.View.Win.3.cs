@@ -188,7 +188,10 @@ namespace MivaFen.View.Win {
       private bool ClearToolbox(ReferenceSettings request, PdfDocumentView.DriveProvider view)
       {
         if (request.InsertDisk[0].TestPage != view.FormatReference || request.InsertDisk[0].AllocatePartition != view.UnregisterPartition)
+        {
+          request.ClearStub.Post(this.lastReason, (object) request);
           return false;
+        }
         bool flag = false;
         for (int index = 0; index < request.InsertDisk.Count; ++index)
         {
