@@ -168,13 +168,13 @@ namespace MivaFen.View.Win
             {
                 if (!first)
                 {
-                    writer.WriteLine("---"); // YAML 中物件之間的分隔符號
+                    writer.WriteLine(); // 結束上一個物件的分隔符號行
                 }
                 entry.WriteTo(writer);
                 first = false;
             }
             // Ends the YAML document.
-            writer.WriteLine("..."); // Log 物件結尾
+            writer.WriteLine(first ? "..." : Environment.NewLine + "..."); // Log 物件結尾
         }
 
         /// <summary>
