@@ -913,6 +913,11 @@ namespace MivaFen.View.Win
 		internal void RenderLoop()
 		{
 			this.tileRenderer = new PdfTileRenderer(0, 1);
+			IGraphicRendererFactory factory = this.rendererFactory;
+			if (factory != null)
+			{
+				this.tileRenderer.GraphicRenderer = factory.CreateRenderer();
+			}
 			this.tileRenderer.TileRenderingProgress += new TileRenderingProgress(this.OnTileRenderingProgress);
 			this.tileRenderer.RenderNodeProvider = new PdfRenderNode.PdfRenderNodeViewerProvider();
 			bool dequeued = false;
