@@ -389,9 +389,10 @@ namespace MivaFen.View.Win {
         internal void ReplaceMenuItem(ManualResetEventSlim stoppedEvent) {
             this.stoppedEvent = stoppedEvent;
 
-            if (this.pageRenderer != null) {
+            var renderer = this.pageRenderer;
+            if (renderer != null) {
                 // Interrupts a long page conversion so stop does not wait for it to finish.
-                this.pageRenderer.StopPageToRenderListConversion();
+                renderer.StopPageToRenderListConversion();
             }
 
             this.stopRequested = true;
