@@ -101,7 +101,8 @@ namespace MivaFen.View.Annotations
         /// <param name="item">The annotation to set.</param>
         protected override void SetItem(int index, PdfVisualAnnotation item)
         {
-            base.SetItem(index, item);
+            this.RemoveItem(index);
+            this.InsertItem(index, item);
         }
 
         /// <summary>
