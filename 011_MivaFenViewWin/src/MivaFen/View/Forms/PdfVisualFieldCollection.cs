@@ -110,9 +110,9 @@ namespace MivaFen.View.Forms
         {
             PdfVisualField fieldToRemove = this[index];
             base.RemoveItem(index);
-            // Removal by index assumes this collection and the page's field list keep the same
-            // order.
-            visualPage.Page.Fields.RemoveAt(index);
+            // The field is looked up in the page's list, since its position there may differ.
+            int fieldIndex = visualPage.Page.Fields.IndexOf(fieldToRemove.Field);
+            visualPage.Page.Fields.RemoveAt(fieldIndex >= 0 ? fieldIndex : index);
 
             visualPage.VisualAnnotations.Remove(fieldToRemove.VisualWidgets);
         }
