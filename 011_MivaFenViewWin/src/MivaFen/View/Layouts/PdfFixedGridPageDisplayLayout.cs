@@ -135,9 +135,9 @@ namespace MivaFen.View.Layouts
 
                 var pageCount = _rowCount * _columnCount;
 
-                // The screen number is pageIndex divided by the page count per screen, rounded up.
-                // Example: 4 pages per screen maps pageIndex 0 to 0, 1..4 to 1 and 5 to 2.
-                _startPage = (pageIndex + pageCount - 1) / pageCount;
+                // The screen number is pageIndex divided by the page count per screen, rounded down.
+                // Example: 4 pages per screen maps pageIndex 0..3 to 0, 4..7 to 1 and 8 to 2.
+                _startPage = pageIndex / pageCount;
 
                 var startPage = _startPage * pageCount;
                 var endPage = Math.Min(pages.Count, startPage + pageCount);
@@ -220,7 +220,7 @@ namespace MivaFen.View.Layouts
 
         /// <summary>
         /// True when pageIndex lies on the screen laid out last. Here the screen number is rounded
-        /// down, unlike in ReduceGroup.
+        /// down, as in ReduceGroup.
         /// </summary>
         internal override bool DisconnectFile(int pageIndex)
         {
