@@ -260,9 +260,27 @@ namespace MivaFen.View
         // picked up by AddTreeNodes when the parent is first expanded.
         if (this.m_WrapperMap.TryGetValue(parent, out parentNode) == true)
         {
-          TreeNode node = this.GetTreeNodeFromOutlineItem(outlineItem);
+          TreeNode node = null;
 
-          parentNode.Nodes.Insert(index, node);
+          PdfTreeNode firstChild = parentNode.Nodes.Count == 1 ? parentNode.Nodes[0] as PdfTreeNode : null;
+
+          // A lone placeholder child means the real children were never built. They are built now,
+          // and the new item gets its node from that build when the model already holds it.
+          if (firstChild != null && firstChild.OutlineItem == null)
+          {
+            parentNode.Nodes.Clear();
+
+            this.AddTreeNodes(parent.Items, parentNode.Nodes);
+
+            this.m_WrapperMap.TryGetValue(outlineItem, out node);
+          }
+
+          if (node == null)
+          {
+            node = this.GetTreeNodeFromOutlineItem(outlineItem);
+
+            parentNode.Nodes.Insert(index, node);
+          }
 
           // Expanding makes sure the new child is visible before label editing starts on it.
           parentNode.Expand();
@@ -476,11 +494,26 @@ namespace MivaFen.View
       this.FreeFonts();
 
       this.m_Font = this.Font;
-      // The derived fonts follow the new base font. Nodes already built keep the font objects they
-      // were given earlier.
+      // The derived fonts follow the new base font. Nodes already built are given the new font
+      // objects below.
       this.m_BoldFont = new Font(this.Font, FontStyle.Bold);
       this.m_ItalicFont = new Font(this.Font, FontStyle.Italic);
       this.m_BoldItalicFont = new Font(this.Font, FontStyle.Bold | FontStyle.Italic);
+
+      foreach (KeyValuePair<PdfVisualOutlineItem, TreeNode> pair in this.m_WrapperMap)
+      {
+        if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true && pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
+          pair.Value.NodeFont = this.m_BoldItalicFont;
+
+        else if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true)
+          pair.Value.NodeFont = this.m_BoldFont;
+
+        else if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
+          pair.Value.NodeFont = this.m_ItalicFont;
+
+        else
+          pair.Value.NodeFont = this.m_Font;
+      }
 
     }
 
