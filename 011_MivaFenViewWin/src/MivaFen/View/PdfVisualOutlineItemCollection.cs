@@ -206,12 +206,23 @@ namespace MivaFen.View
 
 
 		/// <summary>
-		/// Only the visual list is replaced; no document notice is sent.
+		/// The visual list and the document outline are replaced at the same index; no document
+		/// notice is sent.
 		/// </summary>
 		protected override void SetItem(int index, PdfVisualOutlineItem item)
 		{
 			PdfVisualOutlineItem oldItem = this[index];
 			base.SetItem(index, item);
+			item.Parent = this.parentItem;
+			item.Items.SelectSolution = this.document;
+			if (this.parentItem != null)
+			{
+				this.parentItem.OutlineItem.Items[index] = item.OutlineItem;
+			}
+			else
+			{
+				this.document.FixedDocument.Outline[index] = item.OutlineItem;
+			}
 			NotifyCollectionChangedEventArgs e = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, oldItem, item, index);
 			this.RaiseCollectionChanged(e);
 		}
