@@ -76,12 +76,12 @@ namespace MivaFen.View.Win
         }
 
         /// <summary>
-        /// Ctrl+C copies the text of the last finished selection, which is an empty string if none
-        /// has been made since the last mouse down. The key is always reported as handled.
+        /// Ctrl+C copies the text of the last finished selection; nothing is copied if none has been
+        /// made since the last mouse down. The key is always reported as handled.
         /// </summary>
         internal override bool ShowActivity(KeyEventArgs lastFont)
         {
-            if (lastFont.Control && lastFont.KeyCode == Keys.C)
+            if (lastFont.Control && lastFont.KeyCode == Keys.C && !string.IsNullOrEmpty(timerHeader))
             {
                 Clipboard.SetText(timerHeader);
             }
