@@ -177,6 +177,10 @@ namespace MivaFen.View.Win
                     this.nextLog = Rectangle.Union(this.nextLog, rectangle);
                 }
             }
+            else
+            {
+                this.nextLog = rectangle;
+            }
 
             int minPadding = 0;
 
@@ -187,7 +191,7 @@ namespace MivaFen.View.Win
                 minPadding = (int)(childGenerator.Outline.Width + 5.5);
             }
 
-            using (Bitmap bmp = new Bitmap(this.nextLog.Width + (2 * minPadding), this.nextLog.Height + (2 * minPadding), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bmp = new Bitmap(Math.Max(1, this.nextLog.Width + (2 * minPadding)), Math.Max(1, this.nextLog.Height + (2 * minPadding)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
