@@ -668,8 +668,8 @@ namespace MivaFen.View.Win
 				this.resizeStartRectangles = new Dictionary<ContextScope, PdfVisualRectangle>();
 				foreach (ContextScope selected in this.selectedAnnotations)
 				{
-					this.resizeStartRectangle = selected.CheckMemory.VisualRectangle;
-					PdfVisualAnnotationResizeEventArgs resizeArgs = new PdfVisualAnnotationResizeEventArgs(this.generatorHeader.CheckMemory, this.resizeStartRectangle, this.resizeStartRectangle);
+					PdfVisualRectangle startRectangle = selected.CheckMemory.VisualRectangle;
+					PdfVisualAnnotationResizeEventArgs resizeArgs = new PdfVisualAnnotationResizeEventArgs(selected.CheckMemory, startRectangle, startRectangle);
 					this.lineList.FindAssistant(resizeArgs);
 					if ((resizeWidth && resizeArgs.AllowHorizontalResize) || (resizeHeight && resizeArgs.AllowVerticalResize))
 					{
