@@ -177,6 +177,10 @@ namespace MivaFen.View.Win
           this.selectionRectangle = Rectangle.Union(this.selectionRectangle, tmp_r);
         }
       }
+      else
+      {
+        this.selectionRectangle = tmp_r;
+      }
 
       int tmp_offset = 0;
 
@@ -186,7 +190,7 @@ namespace MivaFen.View.Win
         // pixels on each side.
         tmp_offset = (int)(this.appearance.Outline.Width + 5.5);
       }
-      using (Bitmap tmp_bitmap = new Bitmap(this.selectionRectangle.Width + 2 * tmp_offset, this.selectionRectangle.Height + 2 * tmp_offset, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+      using (Bitmap tmp_bitmap = new Bitmap(Math.Max(1, this.selectionRectangle.Width + 2 * tmp_offset), Math.Max(1, this.selectionRectangle.Height + 2 * tmp_offset), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
       {
         using (System.Drawing.Graphics tmp_g = System.Drawing.Graphics.FromImage(tmp_bitmap))
         {
