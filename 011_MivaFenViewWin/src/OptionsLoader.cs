@@ -155,15 +155,19 @@ namespace MivaFen.View.Win
 
             Rectangle rect = new Rectangle(x1, y1, width, height);
 
-            // Rectangle.IsEmpty holds only when all four values are zero, so the first move merges
-            // nothing. Later moves merge the previous box so the repaint also covers the old
-            // outline.
+            // Rectangle.IsEmpty holds only when all four values are zero, so the first move takes
+            // the new box as is. Later moves merge the previous box so the repaint also covers the
+            // old outline.
             if (!this.drawingRect.IsEmpty)
             {
                 if (!this.drawingRect.Contains(rect))
                 {
                     this.drawingRect = Rectangle.Union(this.drawingRect, rect);
                 }
+            }
+            else
+            {
+                this.drawingRect = rect;
             }
 
             //calculate bitmap size
@@ -175,7 +179,7 @@ namespace MivaFen.View.Win
                 borderWidth = (int)(this.appearance.Outline.Width + 5.5);
             }
 
-            using (Bitmap bitmap = new Bitmap(this.drawingRect.Width + 2 * borderWidth, this.drawingRect.Height + 2 * borderWidth, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.drawingRect.Width + 2 * borderWidth), Math.Max(1, this.drawingRect.Height + 2 * borderWidth), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics gc = System.Drawing.Graphics.FromImage(bitmap))
                 {
