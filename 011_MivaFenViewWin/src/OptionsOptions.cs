@@ -26,6 +26,8 @@ internal class OptionsOptions
 
 	private IGraphicRendererFactory graphicRendererFactory;
 
+	private volatile bool graphicRendererFactoryChanged;
+
 	private PdfTileRenderer tileRenderer;
 
 	private ManualResetEventSlim stoppedEvent;
@@ -57,17 +59,8 @@ internal class OptionsOptions
 		set
 		{
 			graphicRendererFactory = value;
-			if (tileRenderer != null)
-			{
-				if (graphicRendererFactory != null)
-				{
-					tileRenderer.GraphicRenderer = graphicRendererFactory.CreateRenderer();
-				}
-				else
-				{
-					tileRenderer.GraphicRenderer = null;
-				}
-			}
+			// The render thread applies the factory before its next render.
+			graphicRendererFactoryChanged = true;
 		}
 	}
 
@@ -145,6 +138,12 @@ internal class OptionsOptions
 				if (!IsRequestCurrent(currentRequest, state))
 				{
 					continue;
+				}
+				if (graphicRendererFactoryChanged)
+				{
+					graphicRendererFactoryChanged = false;
+					IGraphicRendererFactory factory = graphicRendererFactory;
+					tileRenderer.GraphicRenderer = (factory != null) ? factory.CreateRenderer() : null;
 				}
 				RegistryOptions layout = currentRequest.ResolveConfig[0].HideBuilder;
 				rendererSettings.BackgroundColor = (layout.CloneOutline ? -1 : 16777215);
