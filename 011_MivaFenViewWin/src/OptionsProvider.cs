@@ -179,6 +179,10 @@ namespace MivaFen.View.Win
 					this.annotationEraseRectangle = Rectangle.Union(this.annotationEraseRectangle, rectangle);
 				}
 			}
+			else
+			{
+				this.annotationEraseRectangle = rectangle;
+			}
 
 			int outlineThickness = 0;
 
@@ -189,7 +193,7 @@ namespace MivaFen.View.Win
 				outlineThickness = (int)(this.pathVisualAppearance.Outline.Width + 0.5 + 5);
 			}
 
-			using (Bitmap bitmap = new Bitmap(this.annotationEraseRectangle.Width + 2 * outlineThickness, this.annotationEraseRectangle.Height + 2 * outlineThickness, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, this.annotationEraseRectangle.Width + 2 * outlineThickness), Math.Max(1, this.annotationEraseRectangle.Height + 2 * outlineThickness), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (Graphics bitmapGraphics = Graphics.FromImage(bitmap))
 				{
