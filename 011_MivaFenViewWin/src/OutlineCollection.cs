@@ -255,20 +255,24 @@ namespace MivaFen.View.Win
             // Only the newest segment sets the repaint area. Older segments inside it are redrawn
             // by ReplaceDockingPane.
             RectangleF bounds = new RectangleF(left, top, width, height);
-            if (!this.lastBounds.IsEmpty)
+            if (this.lastBounds != RectangleF.Empty)
             {
                 if (!this.lastBounds.Contains(bounds))
                 {
                     this.lastBounds = RectangleF.Union(this.lastBounds, bounds);
                 }
             }
+            else
+            {
+                this.lastBounds = bounds;
+            }
             int margin = 0;
             if (this.appearance.Outline != null)
             {
                 margin = (int)((this.appearance.Outline.Width) + 5.5);
             }
-            int bitmapWidth = (int)(this.lastBounds.Width + (2 * margin) + 0.5);
-            int bitmapHeight = (int)(this.lastBounds.Height + (2 * margin) + 0.5);
+            int bitmapWidth = Math.Max(1, (int)(this.lastBounds.Width + (2 * margin) + 0.5));
+            int bitmapHeight = Math.Max(1, (int)(this.lastBounds.Height + (2 * margin) + 0.5));
             using (Bitmap bitmap = new Bitmap(bitmapWidth, bitmapHeight, PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics bitmapGraphics = System.Drawing.Graphics.FromImage(bitmap))
