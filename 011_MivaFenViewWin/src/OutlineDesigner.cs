@@ -161,6 +161,10 @@ namespace MivaFen.View.Win
                     this.valuesHandle = Rectangle.Union(this.valuesHandle, tmpRectangle);
                 }
             }
+            else
+            {
+                this.valuesHandle = tmpRectangle;
+            }
 
             // Padding for the outline stroke. For example, an outline width of 1 gives (int)6.5 =
             // 6 pixels on each side.
@@ -172,7 +176,7 @@ namespace MivaFen.View.Win
 
             // Page content and frame are composed off screen, then copied to the control in one
             // draw.
-            using (Bitmap tmpImage = new Bitmap(this.valuesHandle.Width + (2 * tmpMargin), (this.valuesHandle.Height + (2 * tmpMargin)), PixelFormat.Format32bppArgb))
+            using (Bitmap tmpImage = new Bitmap(Math.Max(1, this.valuesHandle.Width + (2 * tmpMargin)), Math.Max(1, this.valuesHandle.Height + (2 * tmpMargin)), PixelFormat.Format32bppArgb))
             {
                 using (Graphics tmpGraphics = Graphics.FromImage(tmpImage))
                 {
