@@ -133,7 +133,11 @@ internal class OutlineLayout : RegistryTable
         }
         Rectangle rectangle = new Rectangle(num, num3, num2, num4);
         // The repaint covers both the old and new rectangles, so the previous outline is erased.
-        if (!areaChanged.IsEmpty && !areaChanged.Contains(rectangle))
+        if (areaChanged.IsEmpty)
+        {
+            areaChanged = rectangle;
+        }
+        else if (!areaChanged.Contains(rectangle))
         {
             areaChanged = Rectangle.Union(areaChanged, rectangle);
         }
@@ -145,7 +149,7 @@ internal class OutlineLayout : RegistryTable
             num5 = (int)((double)pictureAppearance.Outline.Width + 5.5);
         }
         // The page and outline are composed off-screen and copied to the control in a single draw.
-        using (Bitmap bitmap = new Bitmap(areaChanged.Width + 2 * num5, areaChanged.Height + 2 * num5, PixelFormat.Format32bppArgb))
+        using (Bitmap bitmap = new Bitmap(Math.Max(1, areaChanged.Width + 2 * num5), Math.Max(1, areaChanged.Height + 2 * num5), PixelFormat.Format32bppArgb))
         {
             using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
             {
