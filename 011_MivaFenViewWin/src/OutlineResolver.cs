@@ -296,7 +296,11 @@ namespace MivaFen.View.Win
 			RectangleF activeMode = new RectangleF(uni, scenario, state, tmpModify);
 
 			//if region is not empty, extend it by the new rectangle
-			if (!handlerEnabled.IsEmpty)
+			if (handlerEnabled == RectangleF.Empty)
+			{
+				handlerEnabled = activeMode;
+			}
+			else
 			{
 				if (!handlerEnabled.Contains(activeMode))
 				{
@@ -313,8 +317,8 @@ namespace MivaFen.View.Win
 				offSet = (int)(urlPosition.Outline.Width + 0.5 + 5);
 			}
 
-			int subTitleColor = (int)(handlerEnabled.Width + 2 * offSet + 0.5);
-			int subTitle = (int)(handlerEnabled.Height + 2 * offSet + 0.5);
+			int subTitleColor = Math.Max(1, (int)(handlerEnabled.Width + 2 * offSet + 0.5));
+			int subTitle = Math.Max(1, (int)(handlerEnabled.Height + 2 * offSet + 0.5));
 
 			//image
 			using (Bitmap bitmap = new Bitmap(subTitleColor, subTitle, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
