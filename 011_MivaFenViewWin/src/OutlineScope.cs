@@ -383,9 +383,13 @@ namespace MivaFen.View.Win
       RectangleF rectangle = new RectangleF(x, y, width, height);
 
       // The previous segment's rectangle is merged in so one repaint erases the old rubberband and
-      // draws the new one. On the first call the bounds are empty, so only the margin area is
-      // redrawn.
-      if (!this.boundingRectangle.IsEmpty)
+      // draws the new one. On the first call there is no previous segment, so only this segment's
+      // rectangle is used.
+      if (this.boundingRectangle == RectangleF.Empty)
+      {
+        this.boundingRectangle = rectangle;
+      }
+      else
       {
         if (!this.boundingRectangle.Contains(rectangle))
         {
@@ -402,8 +406,8 @@ namespace MivaFen.View.Win
         margin = (int)(this.appearance.Outline.Width + 5.5);
       }
 
-      int bitmapWidth = (int)(this.boundingRectangle.Width + (2 * margin) + 0.5);
-      int bitmapHeight = (int)(this.boundingRectangle.Height + (2 * margin) + 0.5);
+      int bitmapWidth = Math.Max(1, (int)(this.boundingRectangle.Width + (2 * margin) + 0.5));
+      int bitmapHeight = Math.Max(1, (int)(this.boundingRectangle.Height + (2 * margin) + 0.5));
 
       using (Bitmap bitmap = new Bitmap(bitmapWidth, bitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
       {
