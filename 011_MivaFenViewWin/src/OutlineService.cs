@@ -1544,7 +1544,11 @@ namespace MivaFen.View.Win
                 // with the fraction dropped. This value replaces the DPI stored in the loaded
                 // bitmap.
                 float resolution = 96 * dpi / 100;
-                Bitmap res = (Bitmap)Bitmap.FromStream(stream);
+                Bitmap res;
+                using (Image loaded = Bitmap.FromStream(stream))
+                {
+                    res = new Bitmap(loaded);
+                }
                 res.SetResolution(resolution, resolution);
                 return res;
             }
