@@ -195,6 +195,10 @@ namespace MivaFen.View.Win
           this.boundingRectangle = Rectangle.Union(this.boundingRectangle, rectangle);
         }
       }
+      else
+      {
+        this.boundingRectangle = rectangle;
+      }
 
       int margin = 0;
 
@@ -204,8 +208,8 @@ namespace MivaFen.View.Win
       }
 
       // The bitmap covers the union plus the margin on every side; a zero-size first rectangle
-      // with no outline gives a 0-sized bitmap.
-      using (Bitmap bitmap = new Bitmap(this.boundingRectangle.Width + (2 * margin), this.boundingRectangle.Height + (2 * margin), PixelFormat.Format32bppArgb))
+      // with no outline is given at least one pixel of width and height.
+      using (Bitmap bitmap = new Bitmap(System.Math.Max(1, this.boundingRectangle.Width + (2 * margin)), System.Math.Max(1, this.boundingRectangle.Height + (2 * margin)), PixelFormat.Format32bppArgb))
       {
         using (System.Drawing.Graphics bitmapGraphics = System.Drawing.Graphics.FromImage(bitmap))
         {
