@@ -59,9 +59,9 @@ namespace MivaFen.View.Win
             AddRotateClockwiseItem(result);
             AddRotateCounterClockwiseItem(result);
 
-            // Delete is offered only when the viewer holds more than one page, so this menu can
+            // Delete is offered only when the viewer holds more pages than are selected, so this menu can
             // never remove the last page. Pages must be a List<ProcessService> or the cast throws.
-            if (((List<ProcessService>)controller.Pages).Count > 1)
+            if (((List<ProcessService>)controller.Pages).Count > pages.Length)
             {
                 AddDeleteItem(result);
             }
