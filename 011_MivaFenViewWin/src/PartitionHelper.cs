@@ -132,7 +132,8 @@ namespace MivaFen.View.Win
 
             mgr.captionID -= OnTileRendered;
 
-			bool success = this.jobs.Remove(mgr.SplitStore.valuesEnabled.JoinDialog);
+			MemoryManager current;
+			bool success = this.jobs.TryGetValue(mgr.SplitStore.valuesEnabled.JoinDialog, out current) && current == mgr && this.jobs.Remove(mgr.SplitStore.valuesEnabled.JoinDialog);
 
             // Cancelled results are disposed rather than cached, which frees the pinned buffer.
             if (!mgr.firstPath)
