@@ -320,7 +320,10 @@ namespace MivaFen.View.Win
 				}
 			}
 
-			imageAssignment = Rectangle.Union(imageAssignment, contextRuntime);
+			if (imageAssignment.IsEmpty)
+				imageAssignment = contextRuntime;
+			else
+				imageAssignment = Rectangle.Union(imageAssignment, contextRuntime);
 			FormatEditor(showName);
 
 			ComponentDisplay(showName, imageAssignment);
@@ -483,7 +486,7 @@ namespace MivaFen.View.Win
 			int xR = Math.Min(currentMessage + childFont, showName.Width);
 			int yR = Math.Min(activeColor + containerAvailable, showName.Height);
 
-			return (double)((xR - xL) * (yR - yL)) / (childFont * containerAvailable);
+			return (double)(Math.Max(xR - xL, 0) * Math.Max(yR - yL, 0)) / (childFont * containerAvailable);
 		}
 
 		internal Rectangle ToggleCondition (PdfVisualRectangle showName)
