@@ -134,7 +134,11 @@ namespace MivaFen.View.Win
                 // Integer arithmetic runs before the float conversion, so the result is truncated:
                 // zoom 150 gives 144 dpi, and 133 gives 12768 / 100 = 127.
                 float res = 96 * imageZoom / 100;
-                Bitmap img = (Bitmap)Image.FromStream(stream);
+                Bitmap img;
+                using (Image src = Image.FromStream(stream))
+                {
+                    img = new Bitmap(src);
+                }
                 img.SetResolution(res, res);
                 return img;
             }
