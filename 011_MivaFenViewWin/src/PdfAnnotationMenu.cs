@@ -1235,9 +1235,13 @@ namespace MivaFen.View.Win
 				// truncated: scale 125 gives 96*125 = 12000, /100 = 120; scale 150 gives 144;
 				// scale 175 gives 168.
 				float dpi = 96 * scalePercent / 100;
-				// The bitmap is returned after its source stream is disposed; GDI+ bitmaps created
-				// from a stream generally expect that stream to remain open for their lifetime.
-				Bitmap bitmap = (Bitmap)Image.FromStream(stream);
+				// The bitmap is copied from the decoded image, so it does not depend on the source
+				// stream after that stream is disposed.
+				Bitmap bitmap;
+				using (Image image = Image.FromStream(stream))
+				{
+					bitmap = new Bitmap(image);
+				}
 				// Setting the resolution to the display DPI makes the menu draw the bitmap at a
 				// size matching the scale, instead of the 96 DPI the image may carry.
 				bitmap.SetResolution(dpi, dpi);
