@@ -159,7 +159,11 @@ namespace MivaFen.View.Win
         {
             SymbolTable syncData = (SymbolTable)state;
             syncData.outputInstance -= AllocateDirectory;
-            this.RCTable.Remove(syncData.CleanDeployment.childObject.PublishSymbol);
+            SymbolTable current;
+            if (this.RCTable.TryGetValue(syncData.CleanDeployment.childObject.PublishSymbol, out current) && current == syncData)
+            {
+                this.RCTable.Remove(syncData.CleanDeployment.childObject.PublishSymbol);
+            }
             // A cancelled render's bitmap is released rather than cached.
             if (syncData.IsDeleted == false)
             {
