@@ -781,8 +781,8 @@ namespace MivaFen.View.Win
 
                 foreach (AssistantToken annotation in this._selectedVisualAnnotations)
                 {
-                    this._initialDeviceScaledVisualRectangle = annotation.CopyIcon.VisualRectangle;
-                    PdfVisualAnnotationResizeEventArgs visualAnnotationResizing = new PdfVisualAnnotationResizeEventArgs(annotation.CopyIcon, this._initialDeviceScaledVisualRectangle, this._initialDeviceScaledVisualRectangle);
+                    PdfVisualRectangle initialVisualRectangle = annotation.CopyIcon.VisualRectangle;
+                    PdfVisualAnnotationResizeEventArgs visualAnnotationResizing = new PdfVisualAnnotationResizeEventArgs(annotation.CopyIcon, initialVisualRectangle, initialVisualRectangle);
                     this.syncObjectInstance.PrintDatabase(visualAnnotationResizing);
 
                     if ((horizontal && visualAnnotationResizing.AllowHorizontalResize) || (vertical && visualAnnotationResizing.AllowVerticalResize))
@@ -1584,7 +1584,7 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                newY = pageCenterY - (combinedRect.Height / 2);
+                newY = combinedRect != null ? pageCenterY - (combinedRect.Height / 2) : 0;
 
                 foreach (KeyValuePair<AssistantToken, PdfVisualRectangle> kvp in this._initialVisualAnnotationsRectangles)
                 {
@@ -1635,7 +1635,7 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                newX = pageCenterX - (combinedRect.Width / 2);
+                newX = combinedRect != null ? pageCenterX - (combinedRect.Width / 2) : 0;
 
                 foreach (KeyValuePair<AssistantToken, PdfVisualRectangle> kvp in this._initialVisualAnnotationsRectangles)
                 {
@@ -1687,8 +1687,8 @@ namespace MivaFen.View.Win
                     }
                 }
 
-                newX = pageCenterX - (combinedRect.Width / 2);
-                newY = pageCenterY - (combinedRect.Height / 2);
+                newX = combinedRect != null ? pageCenterX - (combinedRect.Width / 2) : 0;
+                newY = combinedRect != null ? pageCenterY - (combinedRect.Height / 2) : 0;
 
                 foreach (KeyValuePair<AssistantToken, PdfVisualRectangle> kvp in this._initialVisualAnnotationsRectangles)
                 {
