@@ -352,6 +352,11 @@ namespace MivaFen.View.Wpf
 
             CacheEntry buildingItem = new CacheEntry(item);
             buildingItem.lastAccessTicks = DateTime.Now.Ticks;
+            CacheEntry previous;
+            if (entries.TryGetValue(item.ImageHash, out previous) && !object.ReferenceEquals(previous.item, item))
+            {
+                previous.item.Dispose();
+            }
 
             entries[item.ImageHash] = buildingItem;
 
