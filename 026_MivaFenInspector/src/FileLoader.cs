@@ -236,7 +236,11 @@ namespace MivaFen.Inspector
             Rectangle current = new Rectangle(x, y, width, height);
 
             // Expand the last rectangle with current rectangle if not empty and not the same.
-            if (!this.lastRectangle.IsEmpty && !this.lastRectangle.Contains(current))
+            if (this.lastRectangle.IsEmpty)
+            {
+                this.lastRectangle = current;
+            }
+            else if (!this.lastRectangle.Contains(current))
             {
                 // The union covers both the previous preview and the new one, so shrinking the
                 // drag repaints the area the older, larger preview left behind.

@@ -307,7 +307,11 @@ namespace MivaFen.Inspector
             Rectangle current = new Rectangle(x, y, width, height);
 
             // Expand the last rectangle with current rectangle if not empty and not the same.
-            if (!this.lastRectangle.IsEmpty && !this.lastRectangle.Contains(current))
+            if (this.lastRectangle.IsEmpty)
+            {
+                this.lastRectangle = current;
+            }
+            else if (!this.lastRectangle.Contains(current))
             {
                 // The union covers the previous and current preview, so shrinking the drag
                 // repaints what the larger preview left behind.
