@@ -417,7 +417,7 @@ page.SelectActivator.Pages.IndexOf(page)),null);
 
 protected override void SetItem(int index,PdfVisualAnnotation item)
 {
-base.SetItem(index,item);
+RemoveItem(index);InsertItem(index,item);
 }
 /// <summary>Clears all items in this collection.</summary>
 protected override void ClearItems()
