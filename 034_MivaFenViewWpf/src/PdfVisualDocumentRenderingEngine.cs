@@ -661,11 +661,13 @@ namespace MivaFen.View.Wpf
             {
                 if (task.Items[0].IndexedImageID != viewState.LoadDisk)
                 {
+                    task.SyncContext.Post(this.TaskDiscarded, task);
                     return false;
                 }
 
                 if (task.Items[0].CacheImage != viewState.ConnectPath)
                 {
+                    task.SyncContext.Post(this.TaskDiscarded, task);
                     return false;
                 }
 
