@@ -87,9 +87,9 @@ namespace MivaFen.Inspector
 
         internal override bool QuoteWindow(KeyEventArgs lineAvailable)
         {
-            if (lineAvailable.Control && lineAvailable.KeyCode == Keys.C)
+            if (lineAvailable.Control && lineAvailable.KeyCode == Keys.C && !string.IsNullOrEmpty(managerSet))
             {
-                // Copies the last finished selection, or an empty string when none was made. The
+                // Copies the last finished selection; nothing is copied when none was made. The
                 // method returns false in every case.
                 Clipboard.SetText(managerSet);
             }
