@@ -96,6 +96,18 @@ public sealed class RhinoCodeCliTests : IDisposable
     }
 
     [Fact]
+    public void HostStillAnswersAfterAClientLeavesWithoutARequest()
+    {
+        StartHost();
+        var socket = Path.Combine(_dir, $"CoreFxPipe_rhinocode_remotepipe_{_host.Id}");
+        using (var client = new System.IO.Pipes.NamedPipeClientStream(".", socket))
+            client.Connect(5000);
+
+        Assert.True(SpinWait.SpinUntil(() => Rhinocode("list").Contains($"rhinocode_remotepipe_{_host.Id}"), 5000),
+            "the host stopped serving after a client left without a request");
+    }
+
+    [Fact]
     public void CmdIsNotImplemented()
     {
         Assert.Equal("This command is not implemented yet", Rhinocode("cmd"));

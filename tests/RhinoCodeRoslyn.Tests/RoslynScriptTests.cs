@@ -103,6 +103,28 @@ namespace RhinoCodeRoslyn.Tests
     }
 
     [Fact]
+    public void TracedRunCompilesNullReturnAndPatternWithElse()
+    {
+      var code = CreateCode(RoslynHost.CSharp, "string F() { return null; }\nobject o = x;\nif (o is int k && k > 0) { z = k; }\nelse { z = F() == null ? -1 : 0; }\n", new Param("z", typeof(int)));
+      var context = new RunContext { BuildKind = BuildKind.Debug, Tracer = new Recorder() };
+      context.Inputs["x"] = 5;
+
+      code.Run(context);
+
+      Assert.Equal(5, context.Outputs["z"]);
+    }
+
+    [Fact]
+    public void ErrorAfterCommentedStatementAndClassReportsItsLine()
+    {
+      var code = RoslynHost.CSharp.CreateCode("int a = 1;\n// note\nint b = 2;\nclass Foo { }\nint d = c;\n");
+
+      var e = Assert.Throws<ExecuteException>(() => code.Run(new RunContext()));
+
+      Assert.Equal(5, e.Position.LineNumber);
+    }
+
+    [Fact]
     public void CompletionOffersMemberOfLocalObject()
     {
       var text = "class Point { public int Left; }\nvar p = new Point();\np.";
