@@ -251,7 +251,7 @@ namespace MivaFen.View.Win
                         break;
                     }
 
-                    if (this.logInstance != -1 && this.optionsSet != -1 && this.parentReason != -1 && this.@lock != -1)
+                    if (backupEvent.Count > 0)
                     {
                         this.CloseDockingPane(element);
                     }
