@@ -314,19 +314,7 @@ namespace MivaFen.View
 
         node.Text = outlineItem.Title;
 
-        // Bold and italic are tested together first. Testing Bold alone first would hide the
-        // combined case.
-        if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true && outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          node.NodeFont = this.m_BoldItalicFont;
-
-        else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true)
-          node.NodeFont = this.m_BoldFont;
-
-        else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          node.NodeFont = this.m_ItalicFont;
-
-        else
-          node.NodeFont = this.m_Font;
+        node.NodeFont = this.GetOutlineItemFont(outlineItem);
       }
     }
 
@@ -401,17 +389,7 @@ namespace MivaFen.View
         if (outlineItem.Color != null)
           node.ForeColor = Color.FromArgb(outlineItem.Color.R, outlineItem.Color.G, outlineItem.Color.B);
 
-        if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true && outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          node.NodeFont = this.m_BoldItalicFont;
-
-        else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true)
-          node.NodeFont = this.m_BoldFont;
-
-        else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          node.NodeFont = this.m_ItalicFont;
-
-        else
-          node.NodeFont = this.m_Font;
+        node.NodeFont = this.GetOutlineItemFont(outlineItem);
 
         // Indexer assignment, so rebuilding a node for the same item replaces the old mapping
         // instead of throwing on a duplicate key.
@@ -419,6 +397,23 @@ namespace MivaFen.View
       }
 
       return node;
+    }
+
+    private Font GetOutlineItemFont(PdfVisualOutlineItem outlineItem)
+    {
+      // Bold and italic are tested together first. Testing Bold alone first would hide the
+      // combined case.
+      if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true && outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
+        return this.m_BoldItalicFont;
+
+      else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true)
+        return this.m_BoldFont;
+
+      else if (outlineItem.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
+        return this.m_ItalicFont;
+
+      else
+        return this.m_Font;
     }
 
     /// <summary>
@@ -502,17 +497,7 @@ namespace MivaFen.View
 
       foreach (KeyValuePair<PdfVisualOutlineItem, TreeNode> pair in this.m_WrapperMap)
       {
-        if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true && pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          pair.Value.NodeFont = this.m_BoldItalicFont;
-
-        else if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Bold) == true)
-          pair.Value.NodeFont = this.m_BoldFont;
-
-        else if (pair.Key.VisualStyle.HasFlag(PdfOutlineItemVisualStyle.Italic) == true)
-          pair.Value.NodeFont = this.m_ItalicFont;
-
-        else
-          pair.Value.NodeFont = this.m_Font;
+        pair.Value.NodeFont = this.GetOutlineItemFont(pair.Key);
       }
 
     }
