@@ -133,7 +133,8 @@ namespace MivaFen.View.Win
             mgr.captionID -= OnTileRendered;
 
 			MemoryManager current;
-			bool success = this.jobs.TryGetValue(mgr.SplitStore.valuesEnabled.JoinDialog, out current) && current == mgr && this.jobs.Remove(mgr.SplitStore.valuesEnabled.JoinDialog);
+			if (this.jobs.TryGetValue(mgr.SplitStore.valuesEnabled.JoinDialog, out current) && current == mgr)
+				this.jobs.Remove(mgr.SplitStore.valuesEnabled.JoinDialog);
 
             // Cancelled results are disposed rather than cached, which frees the pinned buffer.
             if (!mgr.firstPath)
