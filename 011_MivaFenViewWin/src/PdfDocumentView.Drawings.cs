@@ -146,13 +146,17 @@ namespace MivaFen.View.Win
 			Rectangle seed = new Rectangle(x, y, width, height);
 
 			// The buffer must cover both the previous and the new rectangle so the old preview is
-			// erased; the first call leaves it empty and repaints only the current area.
+			// erased; the first call seeds it and repaints only the current area.
 			if (!this.trackingRectangle.IsEmpty)
 			{
 				if (!this.trackingRectangle.Contains(seed))
 				{
 					this.trackingRectangle = Rectangle.Union(this.trackingRectangle, seed);
 				}
+			}
+			else
+			{
+				this.trackingRectangle = seed;
 			}
 			
 			var padding = 0;
@@ -163,7 +167,7 @@ namespace MivaFen.View.Win
 				padding = (int)(this.appearance.Outline.Width + 5.5);
 			}
 			
-			using (Bitmap buffer = new Bitmap(this.trackingRectangle.Width + 2 * padding, this.trackingRectangle.Height + 2 * padding, PixelFormat.Format32bppArgb))
+			using (Bitmap buffer = new Bitmap(Math.Max(1, this.trackingRectangle.Width + 2 * padding), Math.Max(1, this.trackingRectangle.Height + 2 * padding), PixelFormat.Format32bppArgb))
 			{
 				using (Graphics graphics = Graphics.FromImage(buffer))
 				{
@@ -601,12 +605,16 @@ namespace MivaFen.View.Win
 			
 			var seed = new RectangleF(x, y, width, height);
 			
-			if(!this.trackingRectangle.IsEmpty)
+			if(this.trackingRectangle != RectangleF.Empty)
 			{
 				if(!this.trackingRectangle.Contains(seed))
 				{
 					this.trackingRectangle = RectangleF.Union(this.trackingRectangle, seed);
 				}
+			}
+			else
+			{
+				this.trackingRectangle = seed;
 			}
 
 			int padding = 0;
@@ -617,8 +625,8 @@ namespace MivaFen.View.Win
 			
 			// Float sizes are rounded to whole pixels; the offsets below use the same rounding so
 			// buffer and screen align.
-			int bufferWidth  = (int)(this.trackingRectangle.Width + 2 * padding + 0.5);
-			int bufferHeight = (int)(this.trackingRectangle.Height + 2 * padding + 0.5);
+			int bufferWidth  = Math.Max(1, (int)(this.trackingRectangle.Width + 2 * padding + 0.5));
+			int bufferHeight = Math.Max(1, (int)(this.trackingRectangle.Height + 2 * padding + 0.5));
 			
 			using (Bitmap buffer = new Bitmap(bufferWidth, bufferHeight, PixelFormat.Format32bppArgb))
 			{
@@ -802,6 +810,10 @@ namespace MivaFen.View.Win
 					this.trackingRectangle = Rectangle.Union(this.trackingRectangle, seed);
 				}
 			}
+			else
+			{
+				this.trackingRectangle = seed;
+			}
 			
 			var padding = 0;
 			if (this.appearance.Outline != null)
@@ -809,7 +821,7 @@ namespace MivaFen.View.Win
 				padding = (int)(this.appearance.Outline.Width + 5.5);
 			}
 			
-			using (Bitmap buffer = new Bitmap(this.trackingRectangle.Width + 2 * padding, this.trackingRectangle.Height + 2 * padding, PixelFormat.Format32bppArgb))
+			using (Bitmap buffer = new Bitmap(Math.Max(1, this.trackingRectangle.Width + 2 * padding), Math.Max(1, this.trackingRectangle.Height + 2 * padding), PixelFormat.Format32bppArgb))
 			{
 				using (Graphics graphics = Graphics.FromImage(buffer))
 				{
