@@ -91,6 +91,13 @@ namespace MivaFen.View.Win
 
             GenerateXOR(firstValues, location, false);
 
+            // A click without movement, or a purely horizontal or vertical drag, creates no
+            // field.
+            if (_outlineRectangle.Width <= 0 || _outlineRectangle.Height <= 0)
+            {
+                return;
+            }
+
             PdfField field = null;
 
             // yyMMddHHmmss gives twelve digits at one-second resolution, so names differ only if
@@ -275,6 +282,11 @@ namespace MivaFen.View.Win
                     _outlineRectangle = Rectangle.Union(_outlineRectangle, newOutlineRectangle);
                 }
             }
+            else
+            {
+                // With nothing drawn yet, the new rectangle alone is repainted.
+                _outlineRectangle = newOutlineRectangle;
+            }
 
             // The margin covers pen strokes that reach past the rectangle edge. Pen width 1 gives
             // offset 6; width 2.5 gives 8; with no outline pen it is 0.
@@ -283,7 +295,7 @@ namespace MivaFen.View.Win
             {
                 offset = (int)(visualAppearance.Outline.Width + 5.5);
             }
-            using (Bitmap bmp = new Bitmap(_outlineRectangle.Width + 2 * offset, _outlineRectangle.Height + 2 * offset, PixelFormat.Format32bppArgb))
+            using (Bitmap bmp = new Bitmap(Math.Max(1, _outlineRectangle.Width + 2 * offset), Math.Max(1, _outlineRectangle.Height + 2 * offset), PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
@@ -479,13 +491,17 @@ namespace MivaFen.View.Win
                     _outlineRectangle = Rectangle.Union(_outlineRectangle, newOutlineRectangle);
                 }
             }
+            else
+            {
+                _outlineRectangle = newOutlineRectangle;
+            }
 
             int offset = 0;
             if (visualAppearance.Outline != null)
             {
                 offset = (int)(visualAppearance.Outline.Width + 5.5);
             }
-            using (Bitmap bmp = new Bitmap(_outlineRectangle.Width + 2 * offset, _outlineRectangle.Height + 2 * offset, PixelFormat.Format32bppArgb))
+            using (Bitmap bmp = new Bitmap(Math.Max(1, _outlineRectangle.Width + 2 * offset), Math.Max(1, _outlineRectangle.Height + 2 * offset), PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
@@ -931,12 +947,16 @@ namespace MivaFen.View.Win
             RectangleF newOutlineRectangle = new RectangleF(xLeft, yTop, width1, height1);
 
             //calc sum rectangle of old and new
-            if (!_outlineRectangle.IsEmpty)
+            if (_outlineRectangle != RectangleF.Empty)
             {
                 if (!_outlineRectangle.Contains(newOutlineRectangle))
                 {
                     _outlineRectangle = RectangleF.Union(_outlineRectangle, newOutlineRectangle);
                 }
+            }
+            else
+            {
+                _outlineRectangle = newOutlineRectangle;
             }
 
             int offset = 0;
@@ -946,8 +966,8 @@ namespace MivaFen.View.Win
             }
             // Adding 0.5 before the int cast rounds to nearest for non-negative values. A width of
             // 40.6 plus offset 6 on each side gives 53.
-            int width2 = (int)(_outlineRectangle.Width + 2 * offset + 0.5);
-            int height2 = (int)(_outlineRectangle.Height + 2 * offset + 0.5);
+            int width2 = Math.Max(1, (int)(_outlineRectangle.Width + 2 * offset + 0.5));
+            int height2 = Math.Max(1, (int)(_outlineRectangle.Height + 2 * offset + 0.5));
             using (Bitmap bmp = new Bitmap(width2, height2, PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
