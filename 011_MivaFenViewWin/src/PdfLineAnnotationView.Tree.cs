@@ -38,9 +38,9 @@ namespace MivaFen.View.Win
             var left = pdfRectangle.Left;
             var top = pdfRectangle.Top;
             var right = pdfRectangle.Left + pdfRectangle.Width;
-            // The bottom adds the screen selection height rather than the converted page height,
-            // unlike the right edge, which uses the page width.
-            var bottom = pdfRectangle.Top + selection.Height;
+            // The bottom adds the converted page height, like the right edge, which uses the page
+            // width.
+            var bottom = pdfRectangle.Top + pdfRectangle.Height;
 
             PdfPoint startPoint = (childVersion as PdfVisualLineAnnotation).StartPoint;
             PdfPoint endPoint = (childVersion as PdfVisualLineAnnotation).EndPoint;
