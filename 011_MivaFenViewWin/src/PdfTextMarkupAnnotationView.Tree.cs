@@ -36,9 +36,9 @@ namespace MivaFen.View.Win
 
                     for (int rowIndex = 0; rowIndex < image.ClearTemplate; rowIndex++)
                     {
-                        // The row offset is rowIndex × InsertBookmark, in bytes for IntPtr.Add,
-                        // while the copy counts ints; the stride here is InsertBookmark bytes.
-                        System.Runtime.InteropServices.Marshal.Copy(System.IntPtr.Add(image.ExtractOptions.InsertOutline, rowIndex * image.InsertBookmark), row, 0, image.InsertBookmark);
+                        // The row offset is rowIndex × InsertBookmark ints, given in bytes for IntPtr.Add,
+                        // while the copy counts ints; the stride here is InsertBookmark ints.
+                        System.Runtime.InteropServices.Marshal.Copy(System.IntPtr.Add(image.ExtractOptions.InsertOutline, rowIndex * image.InsertBookmark * sizeof(int)), row, 0, image.InsertBookmark);
 
                         // keep the color and lower the alpha
                         for (int column = 0; column < image.InsertBookmark; column++)
@@ -48,7 +48,7 @@ namespace MivaFen.View.Win
                             row[column] = row[column] & 0x40FFFFFF;
                         }
 
-                        System.Runtime.InteropServices.Marshal.Copy(row, 0, System.IntPtr.Add(image.ExtractOptions.InsertOutline, rowIndex * image.InsertBookmark), image.InsertBookmark);
+                        System.Runtime.InteropServices.Marshal.Copy(row, 0, System.IntPtr.Add(image.ExtractOptions.InsertOutline, rowIndex * image.InsertBookmark * sizeof(int)), image.InsertBookmark);
                     }
                 }
             }
