@@ -59,6 +59,9 @@ namespace MivaFen.View.Win
     {
       if (tile.DeleteOptions || tile.DeployEmulator)
         return;
+      ProcessHelper.CacheEntry previous;
+      if (this.cache.TryGetValue(tile.RegisterGroup, out previous) && !object.ReferenceEquals((object) previous.Tile, (object) tile))
+        previous.Tile.Dispose();
       ProcessHelper.CacheEntry cacheEntry = new ProcessHelper.CacheEntry(tile);
       cacheEntry.LastAccess = DateTime.Now.Ticks;
       this.cache[tile.RegisterGroup] = cacheEntry;
