@@ -163,6 +163,10 @@ namespace MivaFen.View.Win
 					handlerEnabled = Rectangle.Union(handlerEnabled, activeMode);
 				}
 			}
+			else
+			{
+				handlerEnabled = activeMode;
+			}
 
 			//image offset
 			int offSet = 0;
@@ -174,7 +178,7 @@ namespace MivaFen.View.Win
 			}
 
 			//image
-			using (Bitmap bitmap = new Bitmap(handlerEnabled.Width + 2 * offSet, handlerEnabled.Height + 2 * offSet, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, handlerEnabled.Width + 2 * offSet), Math.Max(1, handlerEnabled.Height + 2 * offSet), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (Graphics graphics = Graphics.FromImage(bitmap))
 				{
