@@ -154,6 +154,10 @@ namespace MivaFen.View.Win
                     this.drawnRectangle = Rectangle.Union(this.drawnRectangle, boxRic);
                 }
             }
+            else
+            {
+                this.drawnRectangle = boxRic;
+            }
 
             int margin = 0;
 
@@ -166,7 +170,7 @@ namespace MivaFen.View.Win
 
             // Composed off-screen and copied to the control in one call, so the screen never shows
             // the area half drawn.
-            using (Bitmap bitmap = new Bitmap(this.drawnRectangle.Width + 2 * margin, this.drawnRectangle.Height + 2 * margin, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.drawnRectangle.Width + 2 * margin), Math.Max(1, this.drawnRectangle.Height + 2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(bitmap))
                 {
