@@ -257,12 +257,16 @@ namespace MivaFen.View.Win
 
 			// Grow the repaint area to cover both the previous preview and the new one, so the old
 			// frame is painted over.
-			if (!lineHeader.IsEmpty)
+			if (lineHeader != RectangleF.Empty)
 			{
 				if (!lineHeader.Contains(rectangle))
 				{
 					lineHeader = RectangleF.Union(lineHeader, rectangle);
 				}
+			}
+			else
+			{
+				lineHeader = rectangle;
 			}
 
 			// Margin is the outline width plus 5, rounded: a width of 2 gives 7 px, room for the
@@ -273,8 +277,8 @@ namespace MivaFen.View.Win
 				bitmapArea = (int)(filterCollection.Outline.Width + 5.5);
 			}
 
-			int bitmapWidth = (int)(lineHeader.Width + 2 * bitmapArea + 0.5);
-			int bitmapHeight = (int)(lineHeader.Height + 2 * bitmapArea + 0.5);
+			int bitmapWidth = Math.Max(1, (int)(lineHeader.Width + 2 * bitmapArea + 0.5));
+			int bitmapHeight = Math.Max(1, (int)(lineHeader.Height + 2 * bitmapArea + 0.5));
 			// The frame is composed off-screen and copied with one draw, so erasing and redrawing
 			// reach the window together.
 			using (Bitmap bitmap = new Bitmap(bitmapWidth, bitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
