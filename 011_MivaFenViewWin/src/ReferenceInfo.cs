@@ -86,8 +86,8 @@ namespace MivaFen.View.Win
             }
 
             // Example: 100x200 placed with half its width visible and all its height gives 0.5; a
-            // rectangle fully outside can give a negative value.
-            this.sessionCount = (visWidth * visHeight) / (this.childPath * this.currentGenerator);
+            // rectangle fully outside gives 0.
+            this.sessionCount = (System.Math.Max(visWidth, 0) * System.Math.Max(visHeight, 0)) / (this.childPath * this.currentGenerator);
         }
 
     }
