@@ -321,12 +321,16 @@ namespace MivaFen.View.Win
 
             // Merging the previous segment's rectangle makes the repainted area cover the last
             // preview too.
-            if (!this.drawingRect.IsEmpty)
+            if (this.drawingRect != RectangleF.Empty)
             {
                 if (!this.drawingRect.Contains(rect))
                 {
                     this.drawingRect = RectangleF.Union(this.drawingRect, rect);
                 }
+            }
+            else
+            {
+                this.drawingRect = rect;
             }
 
             //calculate bitmap size
@@ -338,8 +342,8 @@ namespace MivaFen.View.Win
                 borderWidth = (int)(this.appearance.Outline.Width + 5.5);
             }
 
-            int imageWidth = (int)(this.drawingRect.Width + 2 * borderWidth + 0.5);
-            int imageHeight = (int)(this.drawingRect.Height + 2 * borderWidth + 0.5);
+            int imageWidth = Math.Max(1, (int)(this.drawingRect.Width + 2 * borderWidth + 0.5));
+            int imageHeight = Math.Max(1, (int)(this.drawingRect.Height + 2 * borderWidth + 0.5));
 
             using (Bitmap bitmap = new Bitmap(imageWidth, imageHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
