@@ -1359,7 +1359,10 @@ namespace MivaFen.View.Win
 				float resolution = 96 * displayScale / 100;
 				// Image.FromStream is called inside the using block, while the stream is still
 				// open.
-				bitmap = (Bitmap)Image.FromStream(resourceStream);
+				using (Image streamImage = Image.FromStream(resourceStream))
+				{
+					bitmap = new Bitmap(streamImage);
+				}
 				// The bitmap is returned to the caller, who owns it from then on; the menu item
 				// that receives it keeps it as its image.
 				bitmap.SetResolution(resolution, resolution);
