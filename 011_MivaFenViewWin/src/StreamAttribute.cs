@@ -131,6 +131,10 @@ namespace MivaFen.View.Win
                     ModLeft = Rectangle.Union(ModLeft, touched);
                 }
             }
+            else
+            {
+                ModLeft = touched;
+            }
 
             int trevOffset = 0;
 
@@ -139,7 +143,7 @@ namespace MivaFen.View.Win
                 trevOffset = (int)(Modifiers.Outline.Width + 5.5);
             }
 
-            using (Bitmap spel = new Bitmap(ModLeft.Width + 2 * trevOffset, ModLeft.Height + 2 * trevOffset, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap spel = new Bitmap(Math.Max(1, ModLeft.Width + 2 * trevOffset), Math.Max(1, ModLeft.Height + 2 * trevOffset), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics paddingZoom = System.Drawing.Graphics.FromImage(spel))
                 {
