@@ -163,6 +163,10 @@ namespace MivaFen.View.Win
                     _selectionRectangle = Rectangle.Union(_selectionRectangle, currentClientSelectionRectangle);
                 }
             }
+            else
+            {
+                _selectionRectangle = currentClientSelectionRectangle;
+            }
 
             int borderWithMargin = 0;
 
@@ -175,7 +179,7 @@ namespace MivaFen.View.Win
 
             // The page and band are drawn off screen and copied in one step, which keeps the band
             // from flickering during the drag.
-            using (Bitmap bmp = new Bitmap(_selectionRectangle.Width + 2 * borderWithMargin, _selectionRectangle.Height + 2 * borderWithMargin, PixelFormat.Format32bppArgb))
+            using (Bitmap bmp = new Bitmap(Math.Max(1, _selectionRectangle.Width + 2 * borderWithMargin), Math.Max(1, _selectionRectangle.Height + 2 * borderWithMargin), PixelFormat.Format32bppArgb))
             {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
