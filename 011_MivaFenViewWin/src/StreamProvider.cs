@@ -153,7 +153,11 @@ namespace MivaFen.View.Win
             }
 
             Rectangle foundAnnotation = new Rectangle(fieldDocument, validItem, serviceVisiblePageArea, syncLoginPanel);
-            if (!this.managerToken.IsEmpty && !this.managerToken.Contains(foundAnnotation))
+            if (this.managerToken.IsEmpty)
+            {
+                this.managerToken = foundAnnotation;
+            }
+            else if (!this.managerToken.Contains(foundAnnotation))
             {
                 this.managerToken = Rectangle.Union(this.managerToken, foundAnnotation);
             }
@@ -168,7 +172,7 @@ namespace MivaFen.View.Win
 
             // The page area and the preview are composed off-screen, then copied to the control in
             // one call.
-            using (Bitmap bitmap = new Bitmap(this.managerToken.Width + 2 * dataPosition1, this.managerToken.Height + 2 * dataPosition1, PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.managerToken.Width + 2 * dataPosition1), Math.Max(1, this.managerToken.Height + 2 * dataPosition1), PixelFormat.Format32bppArgb))
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
