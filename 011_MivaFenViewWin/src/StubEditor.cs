@@ -28,7 +28,7 @@ namespace MivaFen.View.Win
 			double lightLeft = rect.Left;
 			double lightTop = rect.Top;
 			double lightRight = rect.Left + rect.Width;
-			double lightBottom = rect.Top + aRect.Height;
+			double lightBottom = rect.Top + rect.Height;
 
 			PdfPoint startPoint = ((PdfVisualLineAnnotation)syncObjectInitialized).StartPoint;
 			PdfPoint endPoint = ((PdfVisualLineAnnotation)syncObjectInitialized).EndPoint;
