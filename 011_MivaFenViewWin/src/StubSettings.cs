@@ -149,6 +149,10 @@ namespace MivaFen.View.Win
                     this.feedbackRectangle = Rectangle.Union(this.feedbackRectangle, current);
                 }
             }
+            else
+            {
+                this.feedbackRectangle = current;
+            }
 
             int margin = 0;
             if (this.appearance.Outline != null)
@@ -156,7 +160,7 @@ namespace MivaFen.View.Win
                 margin = (int)(this.appearance.Outline.Width + 5.5);
             }
 
-            using (Bitmap bitmap = new Bitmap(this.feedbackRectangle.Width + 2 * margin, this.feedbackRectangle.Height + (2 * margin), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap bitmap = new Bitmap(Math.Max(1, this.feedbackRectangle.Width + 2 * margin), Math.Max(1, this.feedbackRectangle.Height + (2 * margin)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (Graphics bitmapGraphics = Graphics.FromImage(bitmap))
                 {
