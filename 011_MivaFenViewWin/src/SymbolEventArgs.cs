@@ -151,13 +151,17 @@ namespace MivaFen.View.Win
 			Rectangle rectangle = new Rectangle(x, y, width, height);
 
 			// Merge the old and new rectangles so the previous preview is painted over. While
-			// lineHeader is all zero, only the margin at the origin is repainted.
+			// lineHeader is all zero, it takes the new rectangle.
 			if (!lineHeader.IsEmpty)
 			{
 				if (!lineHeader.Contains(rectangle))
 				{
 					lineHeader = Rectangle.Union(lineHeader, rectangle);
 				}
+			}
+			else
+			{
+				lineHeader = rectangle;
 			}
 
 			// Margin is the outline width plus 5, rounded: a width of 1 gives 6 px.
@@ -167,7 +171,7 @@ namespace MivaFen.View.Win
 				bitmapArea = (int)(uriCollection.Outline.Width + 5.5);
 			}
 
-			using (Bitmap bitmap = new Bitmap(lineHeader.Width + 2 * bitmapArea, lineHeader.Height + 2 * bitmapArea, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, lineHeader.Width + 2 * bitmapArea), Math.Max(1, lineHeader.Height + 2 * bitmapArea), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics Graphics2D = System.Drawing.Graphics.FromImage(bitmap))
 				{
