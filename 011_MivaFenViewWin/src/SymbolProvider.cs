@@ -77,6 +77,7 @@ namespace MivaFen.View.Win
         {
             using (StreamWriter writer = new StreamWriter(path))
             {
+                UnregisterDirectory(writer);
                 writer.Flush();
             }
         }
