@@ -55,6 +55,8 @@ namespace MivaFen.View.Win
 			// keeps them.
 			if (page.ShowDockingPane || page.LoadPartition) return;
 
+			CacheEntry oldItem;
+			if (cache.TryGetValue(page.CleanDialog, out oldItem) && !ReferenceEquals(oldItem.page, page)) oldItem.page.Dispose();
 			CacheEntry cacheItem = new CacheEntry(page);
 			// Ticks is the last-use stamp. Two entries stored in the same tick share a stamp, and
 			// the first one met in dictionary order is evicted.
