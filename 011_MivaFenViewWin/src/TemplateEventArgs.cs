@@ -22,6 +22,7 @@ namespace MivaFen.View.Win
         volatile bool stopRequested;
         TreeNodeOptions currentItem;
         IGraphicRendererFactory graphicRendererFactory;
+        volatile bool graphicRendererFactoryChanged;
         PdfTileRenderer tileRenderer;
         ManualResetEventSlim stoppedEvent;
 
@@ -71,18 +72,8 @@ namespace MivaFen.View.Win
             {
                 this.graphicRendererFactory = value;
 
-                // Applied only when the tile renderer already exists.
-                if (this.tileRenderer != null)
-                {
-                    if (this.graphicRendererFactory != null)
-                    {
-                        this.tileRenderer.GraphicRenderer = this.graphicRendererFactory.CreateRenderer();
-                    }
-                    else
-                    {
-                        this.tileRenderer.GraphicRenderer = null;
-                    }
-                }
+                // The worker applies the factory before its next render.
+                this.graphicRendererFactoryChanged = true;
             }
         }
 
@@ -198,6 +189,13 @@ namespace MivaFen.View.Win
                     // -1 is opaque white in ARGB. 0x00ffffff is white with zero alpha, used when
                     // ResolveTextFile is false.
                     this.settings.BackgroundColor = context.ResolveTextFile ? -1 : 0x00ffffff;
+
+                    if (this.graphicRendererFactoryChanged)
+                    {
+                        this.graphicRendererFactoryChanged = false;
+                        IGraphicRendererFactory factory = this.graphicRendererFactory;
+                        this.tileRenderer.GraphicRenderer = factory != null ? factory.CreateRenderer() : null;
+                    }
 
                     // BuildContext holds left, top, right and bottom of the rendered area, and
                     // width and height are passed as differences. Rendering errors are ignored, so
