@@ -162,7 +162,11 @@ namespace MivaFen.View.Win
             Rectangle current = new Rectangle(x, y, width, height);
 
             // Expand annotation rectangle.
-            if (!this.bounds.IsEmpty && !this.bounds.Contains(current))
+            if (this.bounds.IsEmpty)
+            {
+                this.bounds = current;
+            }
+            else if (!this.bounds.Contains(current))
             {
                 this.bounds = Rectangle.Union(this.bounds, current);
             }
@@ -177,7 +181,7 @@ namespace MivaFen.View.Win
             }
 
             // Create image.
-            using (Bitmap image = new Bitmap(this.bounds.Width + 2 * expand, this.bounds.Height + 2 * expand, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (Bitmap image = new Bitmap(Math.Max(1, this.bounds.Width + 2 * expand), Math.Max(1, this.bounds.Height + 2 * expand), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 // Initialize graphics.
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
