@@ -146,7 +146,7 @@ namespace MivaFen.View.Win
 			Rectangle curRectangle = new Rectangle(left, top, width, height);
 
 			// The union makes the repaint also cover the area the old rectangle leaves behind. On
-			// the first move the stored rectangle is still empty, so only that (empty) rectangle
+			// the first move the stored rectangle is still empty, so only the new rectangle
 			// is repainted.
 			if (!selectionRectangle.IsEmpty)
 			{
@@ -154,6 +154,10 @@ namespace MivaFen.View.Win
 				{
 					selectionRectangle = Rectangle.Union(selectionRectangle, curRectangle);
 				}
+			}
+			else
+			{
+				selectionRectangle = curRectangle;
 			}
 
 			int adj = 0;
@@ -166,7 +170,7 @@ namespace MivaFen.View.Win
 			}
 
 			//Bitmap
-			using (Bitmap img = new Bitmap(selectionRectangle.Width + (2 * adj), selectionRectangle.Height + (2 * adj), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap img = new Bitmap(Math.Max(1, selectionRectangle.Width + (2 * adj)), Math.Max(1, selectionRectangle.Height + (2 * adj)), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (Graphics g = Graphics.FromImage(img))
 				{
