@@ -277,7 +277,10 @@ namespace MivaFen.View.Win
 				// Integer arithmetic runs before the cast, e.g. scale 125 gives 96*125/100 = 120
 				// DPI.
 				float num = (float)(96 * this.dpiScale / 100);
-				bitmap = (Bitmap)Image.FromStream(manifestResourceStream);
+				using (Image image = Image.FromStream(manifestResourceStream))
+				{
+					bitmap = new Bitmap(image);
+				}
 				// Setting the bitmap DPI to the screen DPI keeps the icon at its pixel size when
 				// drawn.
 				bitmap.SetResolution(num, num);
