@@ -80,9 +80,10 @@ namespace MivaFen.View.Win
 		{
 			this.stoppedEvent = stoppedEvent;
 
-			if (this.renderer != null)
+			PdfPageRenderer currentRenderer = this.renderer;
+			if (currentRenderer != null)
 			{
-				this.renderer.StopPageToRenderListConversion();
+				currentRenderer.StopPageToRenderListConversion();
 			}
 
 			this.stopRequested = true;
@@ -181,20 +182,28 @@ namespace MivaFen.View.Win
 
 							// Annotation slots follow the 2*i and 2*i+1 layout; the pressed
 							// appearance is drawn only when its slot exists.
-							for (int i = 0; i < request.FindTemplate.Annotations.Count; i++)
+							try
 							{
-								renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[2 * i];
-								PdfRenderList normalModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[i], renderSettings, PdfAppearanceMode.Normal);
-
-								if (request.FindComponent.DisconnectMemory[(2 * i) + 1] != null)
+								for (int i = 0; i < request.FindTemplate.Annotations.Count; i++)
 								{
-									renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * i) + 1];
-									this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[i], renderSettings, PdfAppearanceMode.Down);
+									renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[2 * i];
+									PdfRenderList normalModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[i], renderSettings, PdfAppearanceMode.Normal);
+
+									if (request.FindComponent.DisconnectMemory[(2 * i) + 1] != null)
+									{
+										renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * i) + 1];
+										this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[i], renderSettings, PdfAppearanceMode.Down);
+									}
 								}
+
+								PdfContentExtractor extractor = new PdfContentExtractor(request.FindTemplate);
+								request.FindComponent.GenerateToolbar = extractor.ExtractTextFragments(extractContext);
+							}
+							catch (Exception e)
+							{
+								request.ReduceGroup = e;
 							}
 
-							PdfContentExtractor extractor = new PdfContentExtractor(request.FindTemplate);
-							request.FindComponent.GenerateToolbar = extractor.ExtractTextFragments(extractContext);
 							// Context is cleared so text from this page does not carry into the
 							// next.
 							extractContext.Clear();
@@ -205,13 +214,16 @@ namespace MivaFen.View.Win
 							// in the page's annotation list.
 							int index = request.FindTemplate.Annotations.IndexOf(request.SelectDisk);
 
-							renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * index)];
-							PdfRenderList normalModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[index], renderSettings, PdfAppearanceMode.Normal);
-
-							if (request.FindComponent.DisconnectMemory[(2 * index) + 1] != null)
+							if (index >= 0)
 							{
-								renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * index) + 1];
-								PdfRenderList downModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[index], renderSettings, PdfAppearanceMode.Down);
+								renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * index)];
+								PdfRenderList normalModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[index], renderSettings, PdfAppearanceMode.Normal);
+
+								if (request.FindComponent.DisconnectMemory[(2 * index) + 1] != null)
+								{
+									renderSettings.InternalContext.Data = request.FindComponent.DisconnectMemory[(2 * index) + 1];
+									PdfRenderList downModeRenderList = this.renderer.ConvertAnnotationToRenderList(request.FindTemplate.Annotations[index], renderSettings, PdfAppearanceMode.Down);
+								}
 							}
 						}
 
