@@ -152,6 +152,10 @@ namespace MivaFen.View.Win
 					valuesHandle = System.Drawing.Rectangle.Union(valuesHandle, updateRectangle);
 				}
 			}
+			else
+			{
+				valuesHandle = updateRectangle;
+			}
 
 			int outline = 0;
 			if (captionInitialized.Outline != null)
@@ -160,7 +164,7 @@ namespace MivaFen.View.Win
 				outline = (int)(captionInitialized.Outline.Width + 5.5);
 			}
 
-			using (Bitmap bitmap = new Bitmap(valuesHandle.Width + 2 * outline, valuesHandle.Height + 2 * outline, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(System.Math.Max(1, valuesHandle.Width + 2 * outline), System.Math.Max(1, valuesHandle.Height + 2 * outline), System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 			{
 				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 				{
