@@ -753,10 +753,9 @@ namespace MivaFen.View.Win
                         }
                     }
 
-                    // Stops when the oldest key is zero or negative (keys with bit 63 set are
-                    // negative). Such an entry is not evicted here, and the pool can stay above
-                    // its limit.
-                    if (itemId <= 0)
+                    // Stops when no entry was found. Any key, including zero or negative ones
+                    // (keys with bit 63 set are negative), can be evicted here.
+                    if (minTime == long.MaxValue)
                         break;
 
                     tile = visibleActive[itemId].key;
