@@ -138,7 +138,10 @@ internal class TileRenderManager
     {
         TileRenderJob job = (TileRenderJob)state;
         job.Completed -= new SendOrPostCallback(OnRenderingCompleted);
-        pendingJobs.Remove(job.TileBitmap.Tile.Key);
+        if (pendingJobs.TryGetValue(job.TileBitmap.Tile.Key, out TileRenderJob currentJob) && currentJob == job)
+        {
+            pendingJobs.Remove(job.TileBitmap.Tile.Key);
+        }
         if (!job.Cancelled)
         {
             // A finished bitmap passes to the cache, while a cancelled one is released here so its
