@@ -337,22 +337,29 @@ namespace                  MivaFen.   View.Win
                                     pageInformation.TestProcess = e;
                                 }
 
-                                for (int i = 0; i < pageInformation.ExtractOutline.Annotations.Count; i++)
+                                try
                                 {
-                                    renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * i];
-                                    var renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[i], renderingContext, 0);
-
-                                    // The second appearance slot is rendered only when a list was
-                                    // supplied for it.
-                                    if (pageInformation.DisconnectControl.RemoveFunction[2 * i + 1] != null)
+                                    for (int i = 0; i < pageInformation.ExtractOutline.Annotations.Count; i++)
                                     {
-                                        renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * i + 1];
-                                        renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[i], renderingContext, 1);
-                                    }
-                                }
+                                        renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * i];
+                                        var renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[i], renderingContext, 0);
 
-                                var contentExtractor = new PdfContentExtractor(pageInformation.ExtractOutline);
-                                pageInformation.DisconnectControl.FindFunction = contentExtractor.ExtractTextFragments(renderContext);
+                                        // The second appearance slot is rendered only when a list was
+                                        // supplied for it.
+                                        if (pageInformation.DisconnectControl.RemoveFunction[2 * i + 1] != null)
+                                        {
+                                            renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * i + 1];
+                                            renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[i], renderingContext, 1);
+                                        }
+                                    }
+
+                                    var contentExtractor = new PdfContentExtractor(pageInformation.ExtractOutline);
+                                    pageInformation.DisconnectControl.FindFunction = contentExtractor.ExtractTextFragments(renderContext);
+                                }
+                                catch (Exception e)
+                                {
+                                    pageInformation.TestProcess = e;
+                                }
 
                                 // The extraction context is cleared so the next request starts
                                 // from empty state.
@@ -362,13 +369,16 @@ namespace                  MivaFen.   View.Win
                             {
                                 var index = pageInformation.ExtractOutline.Annotations.IndexOf(pageInformation.ConnectToolbox);
 
-                                renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * index];
-                                var renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[index], renderingContext, 0);
-
-                                if (pageInformation.DisconnectControl.RemoveFunction[2 * index + 1] != null)
+                                if (index >= 0)
                                 {
-                                    renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * index + 1];
-                                    renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[index], renderingContext, 1);
+                                    renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * index];
+                                    var renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[index], renderingContext, 0);
+
+                                    if (pageInformation.DisconnectControl.RemoveFunction[2 * index + 1] != null)
+                                    {
+                                        renderingContext.InternalContext.Data = pageInformation.DisconnectControl.RemoveFunction[2 * index + 1];
+                                        renderList = pageRenderer.ConvertAnnotationToRenderList(pageInformation.ExtractOutline.Annotations[index], renderingContext, 1);
+                                    }
                                 }
                             }
 
