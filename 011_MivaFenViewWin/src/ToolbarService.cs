@@ -34,9 +34,9 @@ namespace MivaFen.View.Win
 
                     for (Int32 i = 0; i < glyph.LoadOptions; i++)
                     {
-                        // The row offset is i × DisconnectPartition bytes, while each copy moves
+                        // The row offset is i × DisconnectPartition ints in bytes, and each copy moves
                         // DisconnectPartition ints.
-                        System.Runtime.InteropServices.Marshal.Copy(IntPtr.Add(glyph.InsertComponent.DisconnectMemory, i * glyph.DisconnectPartition), args, 0, glyph.DisconnectPartition);
+                        System.Runtime.InteropServices.Marshal.Copy(IntPtr.Add(glyph.InsertComponent.DisconnectMemory, i * glyph.DisconnectPartition * sizeof(int)), args, 0, glyph.DisconnectPartition);
 
                         for (int j = 0; j < glyph.DisconnectPartition; j++)
                         {
@@ -45,7 +45,7 @@ namespace MivaFen.View.Win
                             args[j] = args[j] & 0x40FFFFFF;
                         }
 
-                        System.Runtime.InteropServices.Marshal.Copy(args, 0, IntPtr.Add(glyph.InsertComponent.DisconnectMemory, i * glyph.DisconnectPartition), glyph.DisconnectPartition);
+                        System.Runtime.InteropServices.Marshal.Copy(args, 0, IntPtr.Add(glyph.InsertComponent.DisconnectMemory, i * glyph.DisconnectPartition * sizeof(int)), glyph.DisconnectPartition);
                     }
                 }
             }
