@@ -251,7 +251,7 @@ namespace MivaFen.View.Win
 		private void AddAnnotationEditorMenu(ContextMenuStrip menu)
 		{
 			DeviceEditor item = new DeviceEditor();
-			item.Image = this.LoadImage("ContextMenu.Delete.png");
+			item.Image = this.LoadImage("Delete");
 
 			// RegistryScope is given the underlying annotation rather than the visual one.
 			RegistryScope editor = new RegistryScope(this.annotation.Annotation);
