@@ -110,7 +110,11 @@ namespace MivaFen.View.Win
             // Repaint the union of the previous and new rectangles so one copy both erases the old
             // band and draws the new one. The first move has an empty rect, so only the new area
             // is painted.
-            if (!this.rect.IsEmpty && !this.rect.Contains(rect))
+            if (this.rect.IsEmpty)
+            {
+                this.rect = rect;
+            }
+            else if (!this.rect.Contains(rect))
             {
                 this.rect = Rectangle.Union(this.rect, rect);
             }
@@ -121,7 +125,7 @@ namespace MivaFen.View.Win
                 // also covered. For example, width 2 gives 7 pixels per side.
                 num3 = (int)(previousHandler.Outline.Width + 5.5);
             }
-            using (var image = new Bitmap(this.rect.Width + 2 * num3, this.rect.Height + 2 * num3, PixelFormat.Format32bppArgb))
+            using (var image = new Bitmap(Math.Max(1, this.rect.Width + 2 * num3), Math.Max(1, this.rect.Height + 2 * num3), PixelFormat.Format32bppArgb))
             {
                 using (var graphics = System.Drawing.Graphics.FromImage(image))
                 {
