@@ -55,6 +55,10 @@ using MivaFen.Annotations;
         private bool IsOverSelection(Point location)
         {
             bool isOver = false;
+
+            if (firstValues == null)
+                return isOver;
+
             Point pagePoint = new Point(location.X - firstValues.DisconnectAddin, location.Y - firstValues.SearchNetwork);
 
             for (int i = 0; i < selectionPaths.Count; i++)
@@ -214,7 +218,10 @@ using MivaFen.Annotations;
                             break;
                     }
 
-                    BatchBuildIcon(annotation);
+                    if (fragments.Count > 0)
+                    {
+                        BatchBuildIcon(annotation);
+                    }
                 }
                 else
                 {
@@ -326,6 +333,9 @@ using MivaFen.Annotations;
         {
             base.RegisterPage(pageIndex);
 
+            if (firstValues == null)
+                return;
+
             // The paths hold view coordinates, so they are rebuilt whenever the page is
             // registered.
             this.BuildSelectionPaths();
@@ -339,9 +349,9 @@ using MivaFen.Annotations;
             int toGlyph = -1;
             int toFragment = VectorInvoker.ListComponent(firstValues, pageFragments, to, out toGlyph);
 
-            // If either point misses every fragment, the previous range is kept, so dragging over
+            // If either point misses every glyph, the previous range is kept, so dragging over
             // empty space does not drop the selection.
-            if (fromFragment != -1 && toFragment != -1)
+            if (fromFragment != -1 && toFragment != -1 && fromGlyph != -1 && toGlyph != -1)
             {
                 startFragment = fromFragment;
                 startGlyph = fromGlyph;
