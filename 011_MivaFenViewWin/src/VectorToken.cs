@@ -155,13 +155,17 @@ namespace MivaFen.View.Win
 
 			Rectangle rawRectangle = new Rectangle(originX, originY, width, height);
 
-			// The stored rectangle is empty on the first move, so no union is taken then.
+			// The stored rectangle is empty on the first move, so it takes the new rectangle then.
 			if (!this.rectangle.IsEmpty)
 			{
 				if (!this.rectangle.Contains(rawRectangle))
 				{
 					this.rectangle = Rectangle.Union(this.rectangle, rawRectangle);
 				}
+			}
+			else
+			{
+				this.rectangle = rawRectangle;
 			}
 
 			int addition = 0;
@@ -173,7 +177,7 @@ namespace MivaFen.View.Win
 				addition = (int) (appearance.Outline.Width + 5.5);
 			}
 
-			using (Bitmap spot = new Bitmap(this.rectangle.Width + 2 * addition, this.rectangle.Height + 2 * addition, PixelFormat.Format32bppArgb))
+			using (Bitmap spot = new Bitmap(Math.Max(1, this.rectangle.Width + 2 * addition), Math.Max(1, this.rectangle.Height + 2 * addition), PixelFormat.Format32bppArgb))
 			{
 				using (Graphics graphics = Graphics.FromImage(spot))
 				{
