@@ -50,6 +50,12 @@ namespace MivaFen.View.Win
                 return;
             }
 
+            DeviceManager previous;
+            if (this.parsedPage.TryGetValue(header.SaveForm, out previous) && !object.ReferenceEquals(previous.InstalledModule, header))
+            {
+                previous.InstalledModule.Dispose();
+            }
+
             DeviceManager accessToken = new DeviceManager(header);
             accessToken.Ticks = DateTime.Now.Ticks;
             this.parsedPage[header.SaveForm] = accessToken;
@@ -72,9 +78,9 @@ namespace MivaFen.View.Win
                         }
                     }
 
-                    // It stops if the oldest key is 0 or negative, because that value also means
-                    // nothing was found. Such a tile is never evicted this way.
-                    if (lowerCostKey <= 0)
+                    // Stops when no entry was found. Any key, including zero or negative ones,
+                    // can be evicted here.
+                    if (lowerCost == long.MaxValue)
                     {
                         break;
                     }
