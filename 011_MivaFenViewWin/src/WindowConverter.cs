@@ -1340,7 +1340,11 @@ namespace MivaFen.View.Win
                 // gives 10560 / 100 = 105 rather than 105.6. Passing the result to SetResolution
                 // changes only the bitmap's stated resolution, not its pixels.
                 float resDpi = ((96 * dpi) / 100);
-                Bitmap img = (Bitmap)Bitmap.FromStream(str);
+                Bitmap img;
+                using (Image source = Bitmap.FromStream(str))
+                {
+                    img = new Bitmap(source);
+                }
 
                 img.SetResolution(resDpi, resDpi);
 
