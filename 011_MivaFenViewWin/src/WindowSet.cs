@@ -67,6 +67,9 @@ namespace MivaFen.View.Win
         {
             bool isSelected = false;
 
+            if (this.pathPosition == null)
+                return isSelected;
+
             // The point is moved into path coordinates. Each path's bounding box is tested, so
             // corners outside a slanted quad still count.
             Point p = new Point(point.X - this.pathPosition.OpenView, point.Y - this.pathPosition.CopyForm);
@@ -231,7 +234,10 @@ namespace MivaFen.View.Win
                             }
                     }
 
-                    AllocateNode(annotation);
+                    if (selectedFragments.Count > 0)
+                    {
+                        AllocateNode(annotation);
+                    }
                 }
                 else
                 {
@@ -355,6 +361,9 @@ namespace MivaFen.View.Win
         {
             base.EditDirectory(scrollOffset);
 
+            if (this.pathPosition == null)
+                return;
+
             // The paths are rebuilt from the current indices after base handling. The returned
             // rectangle is not used.
             GetPaintRectangle();
@@ -368,9 +377,9 @@ namespace MivaFen.View.Win
             int startFragIndex = GetFragmentIndex(this.pathPosition, this.fragments, start, out index1);
             int endFragIndex = GetFragmentIndex(this.pathPosition, this.fragments, end, out index2);
 
-            // When either end lies outside every fragment, the last valid selection is kept. A
+            // When either end lies outside every glyph, the last valid selection is kept. A
             // drag across empty page space therefore does not clear it.
-            if (startFragIndex != -1 && endFragIndex != -1)
+            if (startFragIndex != -1 && endFragIndex != -1 && index1 != -1 && index2 != -1)
             {
                 this.fragmentIndex1 = startFragIndex;
                 this.fragmentIndex2 = endFragIndex;
