@@ -35,8 +35,8 @@ namespace MivaFen.View.Win
 			double left = bBox.Left;
 			double top = bBox.Top;
 			double right = bBox.Left + bBox.Width;
-			// The bottom edge uses the client clip height, not the converted box height.
-			double bottom = bBox.Top + annotationClipBounds.Height;
+			// The bottom edge uses the converted box height.
+			double bottom = bBox.Top + bBox.Height;
 
 			PdfPoint p1 = (_control as PdfVisualLineAnnotation).StartPoint;
 			PdfPoint p2 = (_control as PdfVisualLineAnnotation).EndPoint;
