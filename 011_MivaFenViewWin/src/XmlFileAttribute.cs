@@ -58,9 +58,10 @@ namespace MivaFen.View.Win
 		{
 			this.stoppedEvent = stoppedEvent;
 
-			if (this.renderer != null)
+			PdfPageRenderer currentRenderer = this.renderer;
+			if (currentRenderer != null)
 			{
-				this.renderer.StopPageToRenderListConversion();
+				currentRenderer.StopPageToRenderListConversion();
 			}
 
 			this.stopRequested = true;
