@@ -47,10 +47,10 @@ namespace MivaFen.View.Win
 				case PdfAnnotationType.FileAttachment:
 					editMode = new FormDictionary(annotation as PdfVisualFileAttachmentAnnotation, viewSettings);
 					break;
-				case PdfAnnotationType.Square:
+				case PdfAnnotationType.Circle:
 					editMode = new ControlList(annotation as PdfVisualCircleAnnotation, viewSettings);
 					break;
-				case PdfAnnotationType.Circle:
+				case PdfAnnotationType.Square:
 				case PdfAnnotationType.Highlight:
 					editMode = new AspectList(annotation as PdfVisualSquareAnnotation, viewSettings);
 					break;
