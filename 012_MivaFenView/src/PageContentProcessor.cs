@@ -124,7 +124,7 @@ namespace MivaFen.View {
 					rs.IsViewerContext = true;
 					// Any failure, including one caused by stopping mid-conversion, is swallowed,
 					// so the render list stays null and completion is still reported.
-					this.renderList = this.pageRenderer.ConvertPageToRenderList();
+					this.renderList = this.pageRenderer.ConvertPageToRenderList(rs);
 				} catch(Exception) { }
 			}
 
