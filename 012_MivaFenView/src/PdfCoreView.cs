@@ -625,6 +625,10 @@ namespace MivaFen.View
 			// systemScaleFactor itself.
 			this.ContentScaleFactor = 1;
 			int pagesCount = document.Document.Pages.Count;
+			if (pageNumber >= pagesCount)
+			{
+				pageNumber = 0;
+			}
 			int[] pageImageRect = null;
 			// Zoom must be settled before the page boxes are measured, because FitWidth derives it
 			// from the control width.
@@ -1126,9 +1130,9 @@ namespace MivaFen.View
 						tileDefinition = view.Tile.Definition;
 						tileLeft = tileDefinition.ViewerPage.Left + tileDefinition.Column * 512;
 						tileTop = tileDefinition.ViewerPage.Top + tileDefinition.Row * 512;
-						// Frames are set without per-tile-type handling; the 2-pixel padding is
-						// always subtracted.
-						tileRect = new CGRect((double)tileLeft / systemScaleFactor, (double)tileTop / systemScaleFactor, (double)(tileDefinition.X2 - tileDefinition.X1 - 2 )/ systemScaleFactor, (double)(tileDefinition.Y2 - tileDefinition.Y1 - 2)/ systemScaleFactor);
+						// The 2-pixel padding is subtracted only for padded (non-Aurora) tiles.
+						int padding = tileDefinition.IsAuroraTile ? 0 : 2;
+						tileRect = new CGRect((double)tileLeft / systemScaleFactor, (double)tileTop / systemScaleFactor, (double)(tileDefinition.X2 - tileDefinition.X1 - padding )/ systemScaleFactor, (double)(tileDefinition.Y2 - tileDefinition.Y1 - padding)/ systemScaleFactor);
 						view.Frame = tileRect;
 					}
 				}
@@ -1238,7 +1242,7 @@ namespace MivaFen.View
 			}
 
 			int count = this.Subviews.Length;
-			// Outside a pinch, all tile views are removed without Release and are rebuilt at the
+			// Outside a pinch, all tile views are removed and released and are rebuilt at the
 			// new zoom on the next paint.
 			if (isPinchToZoomInProgress == false)
 			{
@@ -1248,6 +1252,7 @@ namespace MivaFen.View
 					if (view != null)
 					{
 						view.Tile.TileView = null;
+						view.Tile.Release();
 						view.Tile = null;
 						view.RemoveFromSuperview();
 					}
@@ -1264,8 +1269,10 @@ namespace MivaFen.View
 						CGRect frame = view.Frame;
 						frame.X = (nfloat)tileDefinition.ViewerPage.Left / systemScaleFactor + actualScaleFactor * tileDefinition.Column * 512 / systemScaleFactor;
 						frame.Y = (nfloat)tileDefinition.ViewerPage.Top / systemScaleFactor + actualScaleFactor * tileDefinition.Row * 512 / systemScaleFactor;
-						frame.Width = (nfloat)(tileDefinition.X2 - tileDefinition.X1 - 2) * actualScaleFactor / systemScaleFactor;
-						frame.Height = (nfloat)(tileDefinition.Y2 - tileDefinition.Y1 - 2) * actualScaleFactor / systemScaleFactor;
+						// The 2-pixel padding is subtracted only for padded (non-Aurora) tiles.
+						int padding = tileDefinition.IsAuroraTile ? 0 : 2;
+						frame.Width = (nfloat)(tileDefinition.X2 - tileDefinition.X1 - padding) * actualScaleFactor / systemScaleFactor;
+						frame.Height = (nfloat)(tileDefinition.Y2 - tileDefinition.Y1 - padding) * actualScaleFactor / systemScaleFactor;
 						view.Frame = frame;
 					}
 				}
@@ -1340,6 +1347,7 @@ namespace MivaFen.View
 
 			ComputeContentSize();
 			ArrangePagesInView();
+			ContentSize = new CGSize(contentSize.Width / systemScaleFactor, contentSize.Height / systemScaleFactor);
 
 			PaintView();
 		}
