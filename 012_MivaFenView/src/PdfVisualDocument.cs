@@ -210,6 +210,11 @@ namespace MivaFen.View
 			PageContentProcessor processor = state as PageContentProcessor;
 			
 			processor.PageCompleted -= this.OnPageProcessingCompleted;
+			PageContentProcessor current;
+			if (this.processingPages.TryGetValue(processor.Page, out current) && current != processor)
+			{
+				return;
+			}
 			this.processingPages.Remove(processor.Page);
 			
 			if (this.interestedViewers.ContainsKey(processor.Page))
