@@ -135,7 +135,11 @@ namespace MivaFen.View
 			TileRenderer tr = (TileRenderer)state;
 			
 			tr.TileRenderingCompleted -= this.OnTileRenderingCompleted;			
-			this.runningRenderers.Remove(tr.Tile.Definition.ID);
+			TileRenderer current;
+			if (this.runningRenderers.TryGetValue(tr.Tile.Definition.ID, out current) && current == tr)
+			{
+				this.runningRenderers.Remove(tr.Tile.Definition.ID);
+			}
 			
 			if (!tr.Cancelled)
 			{
