@@ -39,10 +39,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (y0 == y1)
 				return false;
 			if (y0 < y1) {
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 					return false;
 			} else {
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 					return false;
 			}
 
@@ -55,7 +55,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			PdfMatrix matrix = GetPixelToDomainMatrix(shading, transform);
 			if (matrix == null)
 				return;
-			if (!((shading.CosShading[PdfNames.Domain] is PdfCosArray domainArray) && domainArray.Length >= 4))
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x0, x1, y0, y1;
@@ -104,7 +105,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			PdfMatrix matrix = GetPixelToDomainMatrix(shading, transform);
 			if (matrix == null)
 				return;
-			if (!((shading.CosShading[PdfNames.Domain] is PdfCosArray domainArray) && domainArray.Length >= 4))
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x0, x1, y0, y1;
@@ -621,7 +623,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				point[i] = new TreeNodeStack();
 			}
 
-			if (!divide.ShowOutline(point, 0, point.Length, transform, colorMode))
+			if (!divide.ShowOutline(point, 0, count, transform, colorMode))
 				return;
 			int ix = 0, oldStart, newStart;
 
@@ -664,7 +666,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				point[i] = new TreeNodeStack();
 			}
 
-			if (!divide.ShowOutline(point, 0, point.Length, transform, colorMode))
+			if (!divide.ShowOutline(point, 0, count, transform, colorMode))
 				return;
 			int ix = 0, oldStart, newStart;
 
@@ -869,7 +871,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			PdfMatrix matrix = GetPixelToDomainMatrix(shading, transform);
 			if (matrix == null)
 				return;
-			if (!((shading.CosShading[PdfNames.Domain] is PdfCosArray domainArray) && domainArray.Length >= 4))
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x0, x1, y0, y1;
@@ -1198,7 +1201,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				point[i] = new TreeNodeStack();
 			}
 
-			if (!divide.ShowOutline(point, 0, point.Length, transform, colorMode))
+			if (!divide.ShowOutline(point, 0, count, transform, colorMode))
 				return;
 			int ix = 0, oldStart, newStart;
 
