@@ -57,9 +57,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		}
 
 		/// <summary>
-		/// Reads exactly two rows of lattice vertices, one at a time, so the caller starts with
-		/// both row buffers full. It returns null if any single vertex cannot be read, and then no
-		/// partial row is ever rasterized.
+		/// Reads the first row of lattice vertices, one at a time, and allocates fresh vertices for
+		/// the second row buffer, which the caller fills. It returns null if any single vertex
+		/// cannot be read, and then no partial row is ever rasterized.
 		/// </summary>
 		private static TextFileEventArgs[] ReadFirstRows(StreamInvoker reader, int verticesPerRow, PdfMatrix matrix, int options)
 		{
@@ -80,7 +80,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				// Reusing one instance would leave every entry pointing at the last vertex read.
 				single[0] = new TextFileEventArgs();
 
-				if (reader.EditFunction(single, 0, 1, matrix, options) == false)
+				if (i < verticesPerRow && reader.EditFunction(single, 0, 1, matrix, options) == false)
 				{
 					return null;
 				}
@@ -93,8 +93,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 		/// <summary>
 		/// Finds where the horizontal line y = scanLine crosses the edge from start to end. The
-		/// test is inclusive at both ends, so a scan line through a shared vertex counts on both
-		/// edges that meet there.
+		/// test includes the lower-y end and excludes the higher-y end, so a scan line through a
+		/// vertex passed by two edges counts on only one of them.
 		/// </summary>
 		private static bool IntersectEdge(int scanLine, double startX, double startY, double endX, double endY, ref double intersectionX)
 		{
@@ -107,12 +107,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (startY < endY)
 			{
-				if (scanLine < startY || scanLine > endY)
+				if (scanLine < startY || scanLine >= endY)
 				{
 					return false;
 				}
 			}
-			else if (scanLine < endY || scanLine > startY)
+			else if (scanLine < endY || scanLine >= startY)
 			{
 				return false;
 			}
@@ -138,10 +138,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain;
-			// A function-based shading needs the full four-number Domain [xmin xmax ymin ymax].
-			// Without it nothing is drawn.
-			if ((domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray) == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			// A function-based shading reads the four-number Domain [xmin xmax ymin ymax]; a
+			// missing one defaults to [0 1 0 1], and a shorter one draws nothing.
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -217,8 +217,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain;
-			if ((domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray) == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1092,8 +1092,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					TextFileEventArgs end = triangle[(edge + 1)%3];
 
 					// Crossings are stored in order of discovery, so count is at most 3. Only rows
-					// with exactly two crossings are filled. A row through a vertex can produce
-					// three crossings and is then skipped.
+					// with exactly two crossings are filled. Each edge excludes its higher-y end,
+					// so a row through a vertex still produces two crossings.
 					bool intersects = IntersectEdge(row, start.versionCache, start.rootContainer, end.versionCache, end.rootContainer, ref edgeX[count]);
 
 					if (intersects)
@@ -1300,8 +1300,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain;
-			if ((domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray) == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
