@@ -535,8 +535,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Raw values are mapped linearly into the Decode range. For example, with 8 bits, a
 			// range of 0 to 100 and a raw value of 255, the result is 0 + 255 * 100 / 255 = 100.
-			x = (xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-			y = (yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+			x = (xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+			y = (yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -551,9 +551,18 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			var colorBytes = new byte[3];
 
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				numbers = functions[functions.Length - 1].Calculate(numbers);
+				numbers = functions[0].Calculate(numbers);
+			}
+			else if (functions.Length > 1)
+			{
+				var results = new double[8];
+				for (i = 0; i < functions.Length; i++)
+				{
+					results[i] = functions[i].Calculate(numbers)[0];
+				}
+				numbers = results;
 			}
 
 			colorSpace.ConvertToRgb(numbers, 0, colorBytes, 0, colorCount);
