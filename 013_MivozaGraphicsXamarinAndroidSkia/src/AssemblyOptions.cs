@@ -35,12 +35,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             }
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
             {
                 return false;
             }
@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -98,8 +98,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -650,7 +650,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 rows[i] = new TeltanexSite();
             }
-            if (!meshReader.RemoveFunction(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.RemoveFunction(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -695,7 +695,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 rows[i] = new TeltanexSite();
             }
-            if (!meshReader.RemoveFunction(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.RemoveFunction(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -955,8 +955,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1332,7 +1332,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             {
                 rows[i] = new TeltanexSite();
             }
-            if (!meshReader.RemoveFunction(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.RemoveFunction(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
