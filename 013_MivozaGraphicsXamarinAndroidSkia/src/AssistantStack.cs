@@ -111,8 +111,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // Scales the raw value linearly into the Decode range. With 8 bits, raw 255 and range
             // 0 to 100, the result is 100.
-            x = this.xMin + bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-            y = this.yMin + bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+            x = this.xMin + (uint)bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+            y = this.yMin + (uint)bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -126,9 +126,16 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied to the decoded values.
-            if (this.functions.Length != 0)
-                colors = this.functions[this.functions.Length - 1].Calculate(colors);
+            // A single function gives all components; otherwise each function gives one component.
+            if (this.functions.Length == 1)
+                colors = this.functions[0].Calculate(colors);
+            else if (this.functions.Length > 1)
+            {
+                double[] outputs = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                    outputs[i] = this.functions[i].Calculate(colors)[0];
+                colors = outputs;
+            }
 
             this.colorSpace.ConvertToRgb(colors, 0, rgb, 0, count);
 
