@@ -84,12 +84,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                         // v is the weight the existing pixel keeps: 255 minus the source alpha
                         // after opacity.
                         v = 255 - ControlLayout.BatchBuildQueue(value, opacity);
+                        destination.GetNthPixel(off, z, 0);
                         for (i = 0; i < bpp; i++)
                         {
                             value = InterpolateBilinear(a00[i], a01[i], a10[i], a11[i], fx, fy);
-                            // z is never loaded from the destination here, so the second term
-                            // blends against the previous result in z (zero on the first pixel),
-                            // not against what the surface holds.
+                            // z is loaded from the destination above, so the second term
+                            // blends against what the surface holds.
                             z[i] = (byte)(ControlLayout.BatchBuildQueue(value, opacity) + ControlLayout.BatchBuildQueue(z[i], v));
                         }
                         destination.SetNthPixel(off, z, 0);
@@ -131,6 +131,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                         GetClampedPixel(source, aw, ah, 2, px + 1, py + 1, v4);
                         alpha = InterpolateBilinear(v1[1], v2[1], v3[1], v4[1], fx, fy);
                         v = 255 - ControlLayout.BatchBuildQueue(alpha, opacity);
+                        destination.GetNthPixel(off, p, 0);
                         gray = InterpolateBilinear(v1[0], v2[0], v3[0], v4[0], fx, fy);
                         gray = ControlLayout.BatchBuildQueue(gray, opacity);
                         p[0] = (byte)(gray + ControlLayout.BatchBuildQueue(p[0], v));
@@ -168,6 +169,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                     {
                         source.GetNthPixel(ry * aw + rx, p, 0);
                         v = 255 - ControlLayout.BatchBuildQueue(p[bpp - 1], opacity);
+                        destination.GetNthPixel(off, z, 0);
                         for (i = 0; i < bpp; i++)
                         {
                             z[i] = (byte)(ControlLayout.BatchBuildQueue(p[i], opacity) + ControlLayout.BatchBuildQueue(z[i], v));
@@ -201,6 +203,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                     {
                         source.GetNthPixel(ry * aw + rx, p, 0);
                         v0 = 255 - ControlLayout.BatchBuildQueue(p[1], opacity);
+                        destination.GetNthPixel(off, z, 0);
                         v = ControlLayout.BatchBuildQueue(p[0], opacity);
                         z[0] = (byte)(v + ControlLayout.BatchBuildQueue(z[0], v0));
                         z[1] = (byte)(v + ControlLayout.BatchBuildQueue(z[1], v0));
@@ -347,7 +350,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         }
 
         /// <summary>
-        /// Full-opacity nearest gray plus alpha; z is not loaded from the destination first.
+        /// Full-opacity nearest gray plus alpha; z is loaded from the destination first.
         /// </summary>
         static void BlendGrayAlphaNearest(PdfRenderingSurface destination, int x, int y, PdfRenderingSurface source, int sourceX, int sourceY, int stepX, int stepY, int count, bool isAxisAligned)
         {
@@ -365,6 +368,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                     {
                         source.GetNthPixel(ry * aw + rx, p, 0);
                         v = 255 - p[1];
+                        destination.GetNthPixel(off, z, 0);
                         z[0] = (byte)(p[0] + ControlLayout.BatchBuildQueue(z[0], v));
                         z[1] = (byte)(p[0] + ControlLayout.BatchBuildQueue(z[1], v));
                         z[2] = (byte)(p[0] + ControlLayout.BatchBuildQueue(z[2], v));
@@ -410,9 +414,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                         v = ControlLayout.SelectIcon(ControlLayout.ResolveTemplate(InterpolateBilinear(z[0], z[1], z[2], z[3], fx, fy)), colorAlpha);
                         for (i = 0; i < bpp - 1; i++)
                         {
-                            // Only colour bytes from index 0 are used, so a non-zero colorOffset
-                            // affects just the alpha read above.
-                            p[i] = (byte)(ControlLayout.TestProcess(color[i], p[i], v));
+                            // Colour bytes are taken from the entry starting at colorOffset,
+                            // like the alpha read above.
+                            p[i] = (byte)(ControlLayout.TestProcess(color[colorOffset + i], p[i], v));
                         }
                         // After the loop i equals bpp - 1, so the alpha channel is pushed toward
                         // 255 by the same weight.
@@ -454,7 +458,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                         value = ControlLayout.SelectIcon(ControlLayout.ResolveTemplate(p[0]), colorAlpha);
                         for (i = 0; i < bpp - 1; i++)
                         {
-                            z[pos + i] = (byte)(ControlLayout.TestProcess(color[i], z[pos + i], value));
+                            z[pos + i] = (byte)(ControlLayout.TestProcess(color[colorOffset + i], z[pos + i], value));
                         }
                         z[pos + i] = (byte)(ControlLayout.TestProcess(255, z[pos + i], value));
                     }
