@@ -42,14 +42,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (y1 < y2)
             {
-                if (scanline < y1 || scanline > y2)
+                if (scanline < y1 || scanline >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanline < y2 || scanline > y1)
+                if (scanline < y2 || scanline >= y1)
                 {
                     return false;
                 }
@@ -69,9 +69,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -121,9 +121,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -805,7 +805,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 vertices[index] = new DatabaseProvider();
             }
 
-            if (!reader.CloneContext(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.CloneContext(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -861,7 +861,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 vertices[index] = new DatabaseProvider();
             }
 
-            if (!reader.CloneContext(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.CloneContext(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -1163,9 +1163,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1624,7 +1624,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 vertices[index] = new DatabaseProvider();
             }
 
-            if (!reader.CloneContext(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.CloneContext(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
