@@ -228,7 +228,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				srcMaskValue = srcMaskBuffer[srcMaskOffset++];
 				if (srcMaskValue > 0)
 				{
-					if (srcMaskValue < 255)
+					if (srcMaskValue < 255 || m_srcColorWeight < 256)
 					{
 						// Scales coverage by colour alpha: both are widened from 0..255 to 0..256
 						// by adding the top bit, so 255 becomes 256 and the product shifted by 8
@@ -246,9 +246,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					}
 					else
 					{
-						// Full coverage writes the colour bytes outright with opaque alpha. Colour
-						// alpha is ignored on this path, so a translucent colour under a solid
-						// mask still lands as opaque.
+						// Full coverage with an opaque colour writes the colour bytes outright
+						// with opaque alpha.
 						destColorBuffer[destColorOffset] = color[0];
 						destColorBuffer[destColorOffset + 1] = color[1];
 						destColorBuffer[destColorOffset + 2] = color[2];
@@ -283,7 +282,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				srcMaskValue = srcMaskBuffer[srcMaskOffset++];
 				if (srcMaskValue > 0)
 				{
-					if (srcMaskValue < 255)
+					if (srcMaskValue < 255 || m_srcColorWeight < 256)
 					{
 						srcMaskValue = (srcMaskValue + (srcMaskValue >> 7)) * m_srcColorWeight >> 8;
 
