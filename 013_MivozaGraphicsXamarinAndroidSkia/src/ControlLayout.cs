@@ -95,7 +95,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             if (source <= 127)
                 return Multiply(backdrop, d);
             else
-                return Screen(backdrop, d);
+                return Screen(backdrop, d - 255);
         }
 
         internal static int ColorDodge(int backdrop, int source)
@@ -134,7 +134,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 // used, so h = sqrt(255*b) stays within 0..255.
                 if (backdrop < 64)
                 {
-                    h = Multiply(Multiply(((backdrop << 4) - 12), backdrop) + 4, backdrop);
+                    h = Multiply(Multiply(((backdrop << 4) - (12 * 255)), backdrop) + (4 * 255), backdrop);
                 }
                 else
                 {
