@@ -166,8 +166,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // Maps a raw integer linearly onto the Decode range. Example: 8 bits with a range of
             // 0..100 maps the value 255 to 100 and 0 to 0.
-            x = (minX + (reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue));
-            y = (minY + (reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue));
+            x = (minX + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue));
+            y = (minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue));
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
@@ -185,8 +185,21 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             // use function.
             if (functions.Length != 0)
             {
-                // Only the last function is applied, to the single parametric value.
-                color = functions[functions.Length - 1].Calculate(color);
+                // A single function maps the parametric value to all components; otherwise one
+                // function per component.
+                if (functions.Length == 1)
+                {
+                    color = functions[0].Calculate(color);
+                }
+                else
+                {
+                    double[] input = color;
+                    color = new double[8];
+                    for (int j = 0; j < functions.Length; ++j)
+                    {
+                        color[j] = functions[j].Calculate(input)[0];
+                    }
+                }
             }
             colorSpace.ConvertToRgb(color, 0, data, 0, colorComponentCount);
 
