@@ -37,10 +37,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         return false;
 
       if (y1 < y2) {
-        if (y < y1 || y > y2)
+        if (y < y1 || y >= y2)
           return false;
       } else {
-        if (y < y2 || y > y1)
+        if (y < y2 || y >= y1)
           return false;
       }
 
@@ -55,8 +55,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       if (transform == null)
         return;
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
 
       double xMin = domain.GetElementAsNumber (0);
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       if (transform == null)
         return;
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
 
       double xMin = domain.GetElementAsNumber (0);
@@ -677,7 +677,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new AspectEventArgs ();
 
-      if (meshReader.IncreaseConfig (vertices, 0, vertices.Length, matrix, intent) == false)
+      if (meshReader.IncreaseConfig (vertices, 0, verticesPerRow, matrix, intent) == false)
         return;
 
       var rowSelector = 0;
@@ -722,7 +722,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new AspectEventArgs ();
 
-      if (meshReader.IncreaseConfig (vertices, 0, vertices.Length, matrix, intent) == false)
+      if (meshReader.IncreaseConfig (vertices, 0, verticesPerRow, matrix, intent) == false)
         return;
 
       var rowSelector = 0;
@@ -976,8 +976,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       if (transform == null)
         return;
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
 
       double xMin = domain.GetElementAsNumber (0);
@@ -1362,7 +1362,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
       for (int i = 0; i < vertices.Length; i++)
         vertices[i] = new AspectEventArgs ();
 
-      if (meshReader.IncreaseConfig (vertices, 0, vertices.Length, matrix, intent) == false)
+      if (meshReader.IncreaseConfig (vertices, 0, verticesPerRow, matrix, intent) == false)
         return;
 
       var rowSelector = 0;
