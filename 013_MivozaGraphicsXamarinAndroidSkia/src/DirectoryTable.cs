@@ -42,14 +42,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 				{
 					return false;
 				}
@@ -68,8 +68,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -130,8 +130,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -810,7 +810,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new AssemblyInvoker();
 			}
 
-			if (!provider.BatchBuildTemplate(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!provider.BatchBuildTemplate(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -862,7 +862,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new AssemblyInvoker();
 			}
 
-			if (!provider.BatchBuildTemplate(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!provider.BatchBuildTemplate(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -1168,8 +1168,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1656,7 +1656,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new AssemblyInvoker();
 			}
 
-			if (!provider.BatchBuildTemplate(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!provider.BatchBuildTemplate(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
