@@ -47,11 +47,11 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 
 			if (y1 < y2) {
-				if (y < y1 || y > y2) {
+				if (y < y1 || y >= y2) {
 					return false;
 				}
 			} else {
-				if (y < y2 || y > y1) {
+				if (y < y2 || y >= y1) {
 					return false;
 				}
 			}
@@ -69,9 +69,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4) {
+			if (domain.Length < 4) {
 				return;
 			}
 
@@ -123,9 +123,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading [ PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading [ PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4) {
+			if (domain.Length < 4) {
 				return;
 			}
 
@@ -721,7 +721,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				data [i] = new NodeAttribute ();
 			}
 
-			if (bitStream.AttachMethod (data, 0, data.Length, transform, renderingIntent) == false) {
+			if (bitStream.AttachMethod (data, 0, vertexCount, transform, renderingIntent) == false) {
 				return;
 			}
 
@@ -775,7 +775,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				data [i] = new NodeAttribute ();
 			}
 
-			if (bitStream.AttachMethod (data, 0, data.Length, transform, renderingIntent) == false) {
+			if (bitStream.AttachMethod (data, 0, vertexCount, transform, renderingIntent) == false) {
 				return;
 			}
 
@@ -1068,9 +1068,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4) {
+			if (domain.Length < 4) {
 				return;
 			}
 
@@ -1494,7 +1494,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				data [i] = new NodeAttribute ();
 			}
 
-			if (bitStream.AttachMethod (data, 0, data.Length, transform, renderingIntent) == false) {
+			if (bitStream.AttachMethod (data, 0, vertexCount, transform, renderingIntent) == false) {
 				return;
 			}
 
