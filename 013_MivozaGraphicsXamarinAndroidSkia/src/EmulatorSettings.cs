@@ -48,12 +48,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             if (y0 < y1)
             {
                 // verify whether the value we want to test is included
-                if (scanLine < y0 || scanLine > y1)
+                if (scanLine < y0 || scanLine >= y1)
                 {
                     return false; // outside of range
                 }
             }
-            else if (scanLine < y1 || scanLine > y0)
+            else if (scanLine < y1 || scanLine >= y0)
             {
                 return false;
             }
@@ -73,9 +73,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             }
 
             // shading domain
-            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingDomain == null || shadingDomain.Length < 4)
+            if (shadingDomain.Length < 4)
                 return;
 
             double x0 = shadingDomain.GetElementAsNumber(0);
@@ -132,9 +132,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             }
 
             // shading domain
-            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingDomain == null || shadingDomain.Length < 4)
+            if (shadingDomain.Length < 4)
                 return;
 
             double x0 = shadingDomain.GetElementAsNumber(0);
@@ -836,7 +836,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < twoRowsVertices.Length; i++)
                 twoRowsVertices[i] = new TreeNodeProvider();
 
-            if (!indexRead.EditSolution(twoRowsVertices, 0, twoRowsVertices.Length, ctm, colorOptions))
+            if (!indexRead.EditSolution(twoRowsVertices, 0, verticesInRow, ctm, colorOptions))
             {
                 return;
             }
@@ -892,7 +892,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < twoRowsVertices.Length; i++)
                 twoRowsVertices[i] = new TreeNodeProvider();
 
-            if (!indexRead.EditSolution(twoRowsVertices, 0, twoRowsVertices.Length, ctm, colorOptions))
+            if (!indexRead.EditSolution(twoRowsVertices, 0, verticesInRow, ctm, colorOptions))
             {
                 return;
             }
@@ -1201,9 +1201,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             }
 
             // shading domain
-            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray shadingDomain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingDomain == null || shadingDomain.Length < 4)
+            if (shadingDomain.Length < 4)
                 return;
 
             double x0 = shadingDomain.GetElementAsNumber(0);
@@ -1662,7 +1662,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < twoRowsVertices.Length; i++)
                 twoRowsVertices[i] = new TreeNodeProvider();
 
-            if (!indexRead.EditSolution(twoRowsVertices, 0, twoRowsVertices.Length, ctm, colorOptions))
+            if (!indexRead.EditSolution(twoRowsVertices, 0, verticesInRow, ctm, colorOptions))
             {
                 return;
             }
