@@ -38,9 +38,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
         /// <summary>
         /// Linear interpolation of z along the segment from (x1, z1) to (x2, z2) at integer
-        /// position x. Both ends are inclusive. It returns false, leaving z untouched, when x is
-        /// outside the segment or when x1 == x2, which would divide by zero. For example, x = 5 on
-        /// (0, 10)-(10, 20) gives z = 15.
+        /// position x. The lower end is inclusive and the upper end exclusive, so a row through a
+        /// vertex counts on only one of the two edges meeting there. It returns false, leaving z
+        /// untouched, when x is outside the segment or when x1 == x2, which would divide by zero.
+        /// For example, x = 5 on (0, 10)-(10, 20) gives z = 15.
         /// </summary>
         private static bool InterpolatePoint(int x, double x1, double z1, double x2, double z2, ref double z)
         {
@@ -51,12 +52,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (x1 < x2)
             {
-                if (x < x1 || x > x2)
+                if (x < x1 || x >= x2)
                 {
                     return false;
                 }
             }
-            else if (x < x2 || x > x1)
+            else if (x < x2 || x >= x1)
             {
                 return false;
             }
@@ -103,9 +104,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // Domain needs four numbers; with fewer, nothing is drawn.
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -162,8 +163,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -936,20 +937,24 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
+            bool firstPass = true;
 
             while (true)
             {
                 // vTemp is the half kept from the previous pass; vLast is the other half, which is
-                // refilled with the next row before the pair is drawn.
+                // refilled with the next row before the pair is drawn, except on the first pass,
+                // when both rows are already loaded.
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
                 // The loop ends only when a whole row cannot be read, so a trailing partial row is
                 // never drawn.
-                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
+
+                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
@@ -994,16 +999,19 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
+            bool firstPass = true;
 
             while (true)
             {
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
-                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
+
+                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
@@ -1103,8 +1111,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                     }
                 }
 
-                // Only rows with exactly two edge crossings are filled. A row passing exactly
-                // through a vertex, where three edges report a crossing, is left unpainted.
+                // Only rows with exactly two edge crossings are filled. Each edge leaves out its
+                // upper end, so a row passing exactly through a vertex still gives two.
                 if (n == 2)
                 {
                     int xmin;
@@ -1325,8 +1333,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1801,16 +1809,19 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
+            bool firstPass = true;
 
             while (true)
             {
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
-                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
+
+                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
