@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // Linear decode. For example, with 8 bits, a raw value of 51 and a range of 0 to 100,
             // x comes out as 20.
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / maxCoordinateValue;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / maxCoordinateValue;
+            x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)maxCoordinateValue;
+            y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -127,10 +127,17 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             byte[] clrData = new byte[3];
 
-            // Only the last function is evaluated, and it replaces the components before colour
-            // conversion.
-            if (this.functions.Length != 0)
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+            // A single function, or one function per colour component, replaces the components
+            // before colour conversion.
+            if (this.functions.Length == 1)
+                components = this.functions[0].Calculate(components);
+            else if (this.functions.Length > 1)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                    components[i] = this.functions[i].Calculate(input)[0];
+            }
 
             this.colorSpace.ConvertToRgb(components, 0, clrData, 0, colorCount);
             red = (clrData[0] / 255.0);
