@@ -345,9 +345,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 								subpixel = 4 * ((height - y - 1) * width + x);
 
-								renderingBitmap[subpixel] = (byte)(nibble1);
-								renderingBitmap[subpixel + 1] = (byte)(nibble2);
-								renderingBitmap[subpixel + 2] = (byte)(nibble3);
+								renderingBitmap[subpixel] = (byte)(nibble1 * 0x11);
+								renderingBitmap[subpixel + 1] = (byte)(nibble2 * 0x11);
+								renderingBitmap[subpixel + 2] = (byte)(nibble3 * 0x11);
 								renderingBitmap[subpixel + 3] = alpha;
 							}
 						}
