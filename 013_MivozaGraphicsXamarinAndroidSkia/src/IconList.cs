@@ -364,8 +364,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					bmap_index++;
 					count = bmap[bmap_index];
 					bmap_index++;
-					// With the flip, the source index is mirrored twice, at this line and inside
-					// the read loop.
+					// With the flip, the source index is mirrored once at this line and then walks
+					// downward inside the read loop.
 					pixel = sourceHeight - pixel;
 					k = 0;
 					for (; k < pixelSize; ++k)
@@ -373,12 +373,13 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 					while (count-- > 0)
 					{
-						source.GetNthPixel(sourceHeight - pixel, row, 0);
+						source.GetNthPixel(pixel, row, 0);
 						k = 0;
 						for (; k < pixelSize; ++k)
 						{
 							sums[k] += row[k] * bmap[bmap_index];
 						}
+						pixel--;
 						bmap_index++;
 					}
 
@@ -529,7 +530,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			int bmap_index = weights.RemoveStore[0];
 			int sum, n, k, count;
 			int first;
-			byte[] row = new byte[weights.RebuildView * 1024];
+			byte[] row = new byte[source.CloseOptions * source.Width];
 
 			if (weights.DisableDockingPane)
 			{
@@ -638,7 +639,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			int k, first, n, count;
 			int sum1, sum2, sum3, sum4;
 			int x_width = weights.RebuildView;
-			byte[] row = new byte[x_width * 2048];
+			byte[] row = new byte[source.CloseOptions * source.Width];
 
 			if (weights.DisableDockingPane)
 			{
