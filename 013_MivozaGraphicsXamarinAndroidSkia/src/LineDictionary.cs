@@ -100,8 +100,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// The raw value maps linearly onto the Decode range. With 8 bits, 0 gives xMin and 255
 			// gives xMax.
-			x = xMin + reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor (ref double red, ref double green, ref double blue, int colorCount)
@@ -112,9 +112,15 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				values [i] = componentMin [i] + reader.ReadBits (bitsPerComponent) * (componentMax [i] - componentMin [i]) / maxComponent;
 			}
 			byte[] data = new byte[3];
-			if (functions.Length != 0) {
-				// Only the last function is applied.
-				values = functions [functions.Length - 1].Calculate (values);
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1) {
+				values = functions [0].Calculate (values);
+			} else if (functions.Length != 0) {
+				double[] input = values;
+				values = new double[8];
+				for (int i = 0; i < functions.Length; i++) {
+					values [i] = functions [i].Calculate (input) [0];
+				}
 			}
 			colorSpace.ConvertToRgb (values, 0, data, 0, colorCount);
 			red = data [0] / 255.0;
