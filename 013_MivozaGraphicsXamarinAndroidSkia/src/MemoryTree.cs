@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // The raw sample maps linearly onto [min, max]. For example, with 8 bits, 255 maps to
             // xMax and 0 maps to xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMaxValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMaxValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMaxValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -127,9 +127,19 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             byte[] rgb = new byte[3];
             if (functions.Length != 0)
             {
-                // Only the last function is applied, and its output replaces the raw components
-                // before colour-space conversion.
-                components = functions[functions.Length - 1].Calculate(components);
+                // A single function yields all components; otherwise each function yields one
+                // component. The output replaces the raw components before colour-space conversion.
+                if (functions.Length == 1)
+                {
+                    components = functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] input = components;
+                    components = new double[8];
+                    for (int j = 0; j < functions.Length; j++)
+                        components[j] = functions[j].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
             red = rgb[0] / 255.0;
