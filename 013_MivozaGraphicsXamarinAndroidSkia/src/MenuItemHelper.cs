@@ -45,14 +45,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (y1 < y2)
             {
-                if (y < y1 || y > y2)
+                if (y < y1 || y >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y2 || y > y1)
+                if (y < y2 || y >= y1)
                 {
                     return false;
                 }
@@ -71,8 +71,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -125,8 +125,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -786,7 +786,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = groups.Length;
+            int count = vertexPerRow;
 
             if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
             {
@@ -841,7 +841,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = groups.Length;
+            int count = vertexPerRow;
 
             if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
             {
@@ -1150,8 +1150,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -1574,7 +1574,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = groups.Length;
+            int count = vertexPerRow;
 
             if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
             {
