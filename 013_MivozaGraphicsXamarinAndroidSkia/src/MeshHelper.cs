@@ -137,14 +137,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + (bitReader.ReadBits(this.bitsPerCoordinate)) * (xMax - xMin) / maxCoordinateValue;
+            x = xMin + ((uint)bitReader.ReadBits(this.bitsPerCoordinate)) * (xMax - xMin) / (uint)maxCoordinateValue;
 
-            y = yMin + bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            y = yMin + (uint)bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         /// <summary>
-        /// Components beyond componentCount stay zero in the 8-slot buffer; with functions, only
-        /// the last function is applied.
+        /// Components beyond componentCount stay zero in the 8-slot buffer; with several functions,
+        /// each one gives one colour component.
         /// </summary>
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
         {
@@ -156,9 +156,18 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             }
 
             var data = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                var input = components;
+                components = new double[8];
+                for (int i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, data, 0, colorCount);
