@@ -109,9 +109,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
 
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue,
@@ -129,8 +129,17 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             var rgb = new byte[3];
 
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1)
+            {
+                var outputs = new double[8];
+
+                for (var j = 0; j < functions.Length; j++)
+                    outputs[j] = functions[j].Calculate(components)[0];
+
+                components = outputs;
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, componentCount);
 
