@@ -138,8 +138,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Maps the raw value linearly onto the Decode range; with 8 bits, 255 gives xMax and 0
 			// gives xMin.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int conversionOption)
@@ -156,9 +156,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				double[] output = new double[8];
+
+				for (i = 0; i < functions.Length; i++)
+				{
+					output[i] = functions[i].Calculate(components)[0];
+				}
+
+				components = output;
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionOption);
