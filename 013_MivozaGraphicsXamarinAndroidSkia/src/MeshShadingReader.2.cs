@@ -112,8 +112,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Scales the raw value linearly into the Decode range. For 8 bits, raw 255 with range
 			// 0..100 gives 100.
-			x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / maxCoordinateValue;
-			y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / maxCoordinateValue;
+			x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)maxCoordinateValue;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -130,8 +130,21 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (this.functions.Length != 0)
 			{
-				// Only the last function is applied to the components.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				// A single function yields all components; an array yields one component per
+				// function.
+				if (this.functions.Length == 1)
+				{
+					components = this.functions[0].Calculate(components);
+				}
+				else
+				{
+					double[] outputs = new double[8];
+					for (index = 0; index < this.functions.Length; index++)
+					{
+						outputs[index] = this.functions[index].Calculate(components)[0];
+					}
+					components = outputs;
+				}
 			}
 
 			this.colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
