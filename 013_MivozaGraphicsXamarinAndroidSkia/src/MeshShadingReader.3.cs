@@ -91,7 +91,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				this.colorComponentCount = 1;
 			}
 
-			// At 32 bits the shift would overflow, so -1 is used as the maximum.
+			// At 32 bits the shift would overflow, so -1 is stored; ReadCoordinates reads it as
+			// unsigned, 2^32 - 1.
 			this.maxCoordinate = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
 			this.maxComponent = (1 << this.bitsPerComponent) - 1;
 
@@ -137,8 +138,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Maps the raw value linearly onto the Decode range: with 8 bits and range 0 to 100, a
 			// raw 255 gives 100 and 51 gives 20.
-			x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinate;
-			y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinate;
+			x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinate;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -155,8 +156,21 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (this.functions.Length != 0)
 			{
-				// Only the last function is evaluated.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				// A single function gives all components; otherwise each function gives one
+				// component.
+				if (this.functions.Length == 1)
+				{
+					components = this.functions[0].Calculate(components);
+				}
+				else
+				{
+					var outputs = new double[8];
+					for (int j = 0; j < this.functions.Length; j++)
+					{
+						outputs[j] = this.functions[j].Calculate(components)[0];
+					}
+					components = outputs;
+				}
 			}
 
 			this.colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
