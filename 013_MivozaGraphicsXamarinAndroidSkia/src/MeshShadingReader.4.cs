@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+            x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+            y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionOption)
@@ -135,8 +135,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             byte[] rgb = new byte[3];
             if (this.functions.Length != 0)
             {
-                // Only the last function is applied.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                // A single function yields all components; otherwise each function yields one.
+                if (this.functions.Length == 1)
+                {
+                    components = this.functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] input = components;
+                    components = new double[8];
+                    for (index = 0; index < this.functions.Length; index++)
+                    {
+                        components[index] = this.functions[index].Calculate(input)[0];
+                    }
+                }
             }
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionOption);
             // Scales byte channels to 0 to 1, e.g. 255 becomes 1.0.
