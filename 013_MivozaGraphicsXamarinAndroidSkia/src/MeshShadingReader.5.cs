@@ -141,8 +141,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Linear map from the raw integer to the Decode range, e.g. 8 bits with raw 255 gives
 			// maxX.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -157,10 +157,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			var dest = new byte[3];
 
-			if (functions.Length > 0)
+			if (functions.Length > 1)
 			{
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				// One function per colour component, each giving a single output.
+				var results = new double[8];
+				for (i = 0; i < functions.Length; i++)
+				{
+					results[i] = functions[i].Calculate(components)[0];
+				}
+				components = results;
+			}
+			else if (functions.Length > 0)
+			{
+				// A single function gives all colour components.
+				components = functions[0].Calculate(components);
 			}
 
 			colorSpace.ConvertToRgb(components, 0, dest, 0, colorCount);
