@@ -121,8 +121,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // Scales the raw value linearly into [min, max], e.g. 8 bits with a raw value of 255
             // gives maxX.
-            x = this.minX + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / this.maxCoordinateValue;
-            y = this.minY + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / this.maxCoordinateValue;
+            x = this.minX + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (uint)this.maxCoordinateValue;
+            y = this.minY + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -135,10 +135,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 array[i] = this.componentMin[i] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / this.maxComponentValue;
             }
             byte[] array2 = new byte[3];
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied.
-                array = this.functions[this.functions.Length - 1].Calculate(array);
+                // A single function produces all colour components.
+                array = this.functions[0].Calculate(array);
+            }
+            else if (this.functions.Length > 1)
+            {
+                // One function per colour component, each giving one output.
+                var input = array;
+                array = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    array[i] = this.functions[i].Calculate(input)[0];
+                }
             }
             this.colorSpace.ConvertToRgb(array, 0, array2, 0, colorCount);
             red = array2[0] / 255.0;
