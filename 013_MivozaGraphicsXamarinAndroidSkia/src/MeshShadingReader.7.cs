@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Maps a raw value linearly into the Decode range: 8 bits, range 0..100 and raw 255
 			// give 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -126,8 +126,17 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length != 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length > 1)
+			{
+				double[] outputs = new double[8];
+
+				for (i = 0; i < functions.Length; ++i)
+					outputs[i] = functions[i].Calculate(components)[0];
+
+				components = outputs;
+			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			red = rgb[0] / 255.0;
