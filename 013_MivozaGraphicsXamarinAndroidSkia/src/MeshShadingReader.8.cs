@@ -112,8 +112,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// This maps the raw value linearly into Decode's range. With 8 bits, a raw 255 gives
 			// xMax and a raw 0 gives xMin.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -127,9 +127,16 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 
 			var buffer = new byte[3];
-			// Only the last function in the array is applied.
-			if (functions.Length > 0)
-				decoded = functions[functions.Length - 1].Calculate(decoded);
+			// A single function yields all components; an array holds one function per component.
+			if (functions.Length == 1)
+				decoded = functions[0].Calculate(decoded);
+			else if (functions.Length > 1)
+			{
+				var input = decoded;
+				decoded = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					decoded[i] = functions[i].Calculate(input)[0];
+			}
 			colorSpace.ConvertToRgb(decoded, 0, buffer, 0, count);
 
 			red = buffer[0] / 255.0;
