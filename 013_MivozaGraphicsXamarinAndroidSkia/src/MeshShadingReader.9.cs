@@ -131,8 +131,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		/// </summary>
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue;
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue;
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue;
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -149,8 +149,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			byte[] rgb = new byte[3];
 			if (functions.Length != 0)
 			{
-				// Only the last function is evaluated.
-				colors = functions[functions.Length - 1].Calculate(colors);
+				// A single function yields all components; otherwise each function yields one.
+				if (functions.Length == 1)
+				{
+					colors = functions[0].Calculate(colors);
+				}
+				else
+				{
+					double[] input = colors;
+					colors = new double[MaxColorComponents];
+					for (int f = 0; f < functions.Length; f++)
+					{
+						colors[f] = functions[f].Calculate(input)[0];
+					}
+				}
 			}
 
 			colorSpace.ConvertToRgb(colors, 0, rgb, 0, colorCount);
