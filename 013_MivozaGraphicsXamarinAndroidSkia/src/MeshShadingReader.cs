@@ -127,8 +127,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         /// </summary>
         void ReadCoordinates(ref double x, ref double y)
         {
-            x = this.xMin + ((double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / maxCoordinate);
-            y = this.yMin + ((double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / maxCoordinate);
+            x = this.xMin + ((double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / maxCoordinate);
+            y = this.yMin + ((double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / maxCoordinate);
         }
 
         void ReadColor(ref double r, ref double g, ref double b, int colorComponentCount)
@@ -143,10 +143,21 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is evaluated, and its output replaces the decoded components.
-            if (this.functions.Length != 0)
+            // A single function yields all components; an array of functions yields one component each.
+            if (this.functions.Length == 1)
             {
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length > 1)
+            {
+                double[] outputs = new double[8];
+
+                for (int functionIndex = 0; functionIndex < this.functions.Length; ++functionIndex)
+                {
+                    outputs[functionIndex] = this.functions[functionIndex].Calculate(components)[0];
+                }
+
+                components = outputs;
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorComponentCount);
