@@ -467,8 +467,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 			// This maps the raw value linearly into the decode range. With 8 bits, 0 gives xMin,
 			// 255 gives xMax, and 128 gives about the midpoint.
-			x = xMin + reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint) reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / (uint) maxCoordinateValue;
+			y = yMin + (uint) reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / (uint) maxCoordinateValue;
 			}
 
 		private void ReadColor (ref double red, ref double green, ref double blue, int colorCount)
@@ -483,8 +483,15 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			var rgb = new byte[3];
 
-			if (functions.Length != 0)
-				colors = functions[functions.Length - 1].Calculate (colors);
+			if (functions.Length == 1)
+				colors = functions[0].Calculate (colors);
+			else if (functions.Length > 1)
+				{
+				var input = colors;
+				colors = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					colors[i] = functions[i].Calculate (input)[0];
+				}
 
 			colorSpace.ConvertToRgb (colors, 0, rgb, 0, colorCount);
 
