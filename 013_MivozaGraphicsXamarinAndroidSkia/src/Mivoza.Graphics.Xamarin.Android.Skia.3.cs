@@ -39,12 +39,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 			if (startY < endY)
 			{
-				if (row < startY || row > endY)
+				if (row < startY || row >= endY)
 				{
 					return false;
 				}
 			}
-			else if (row < endY || row > startY)
+			else if (row < endY || row >= startY)
 			{
 				return false;
 			}
@@ -60,8 +60,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -710,7 +710,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[index] = new MenuResolver();
 			}
 
-			if (!reader.PublishVector(vertices, 0, vertices.Length, matrix, options))
+			if (!reader.PublishVector(vertices, 0, verticesPerRow, matrix, options))
 			{
 				return;
 			}
@@ -759,7 +759,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[index] = new MenuResolver();
 			}
 
-			if (!reader.PublishVector(vertices, 0, vertices.Length, matrix, options))
+			if (!reader.PublishVector(vertices, 0, verticesPerRow, matrix, options))
 			{
 				return;
 			}
@@ -1032,8 +1032,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1441,7 +1441,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[index] = new MenuResolver();
 			}
 
-			if (!reader.PublishVector(vertices, 0, vertices.Length, matrix, options))
+			if (!reader.PublishVector(vertices, 0, verticesPerRow, matrix, options))
 			{
 				return;
 			}
