@@ -1628,6 +1628,7 @@ namespace Mivoza.Graphics.Skia
 			else
 			{
 				_surface.Dispose();
+				softMaskSurface.Unpin();
 			}
 
 			_canvas = parentCanvas;
