@@ -245,7 +245,7 @@ namespace MivaFen.View.Wpf
 
         /// <summary>
         /// Both points are resolved against the fragments of the page under the press; if either
-        /// misses every fragment the previous indices stay, so the selection keeps its last valid
+        /// misses every glyph the previous indices stay, so the selection keeps its last valid
         /// extent while the pointer is over blank space.
         /// </summary>
         private void UpdateSelection(Point start, Point end)
@@ -254,7 +254,7 @@ namespace MivaFen.View.Wpf
             int startFragment = PrintXmlFile(this.pageContainer, this.textFragments, start, out startGlyph);
             int endGlyph;
             int endFragment = PrintXmlFile(this.pageContainer, this.textFragments, end, out endGlyph);
-            if (startFragment != -1 && endFragment != -1)
+            if (startFragment != -1 && endFragment != -1 && startGlyph != -1 && endGlyph != -1)
             {
                 this.startFragmentIndex = startFragment;
                 this.startGlyphIndex = startGlyph;
