@@ -48,6 +48,8 @@ namespace MivaFen.View.Wpf
         private bool IsAtStartPoint(Point point)
         {
             bool result = false;
+            if (this.pageContainer == null)
+                return result;
             Point vector = new Point(point.X - this.pageContainer.JoinImage, point.Y - this.pageContainer.AttachProject);
             return result;
         }
@@ -239,6 +241,8 @@ namespace MivaFen.View.Wpf
         internal override void OnZoomChanged(int value)
         {
             base.OnZoomChanged(value);
+            if (this.pageContainer == null)
+                return;
             var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
             visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
         }
