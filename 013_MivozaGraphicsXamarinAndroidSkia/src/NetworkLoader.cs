@@ -45,9 +45,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
         /// <summary>
         /// Finds where the horizontal line at y crosses the edge from (x0,y0) to (x1,y1). The
-        /// result goes into x by linear interpolation. Horizontal edges never count. Both endpoints
-        /// count, so a row passing exactly through a vertex is reported by both edges meeting
-        /// there.
+        /// result goes into x by linear interpolation. Horizontal edges never count. Only the
+        /// endpoint with the smaller y counts, so a row passing exactly through a middle vertex is
+        /// reported by just one of the edges meeting there.
         /// </summary>
         private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -58,12 +58,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
             {
                 return false;
             }
@@ -86,10 +86,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // Domain must hold xMin, xMax, yMin and yMax. With fewer than four numbers nothing is
             // drawn.
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -143,8 +143,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -804,9 +804,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 rows[i] = new EditorSerializer();
             }
 
-            // Reads enough vertices to fill both halves before the first cell. A failed read ends
+            // Reads the first row into the first half before the first cell. A failed read ends
             // drawing.
-            if (!decoder.DisposeServer(rows, 0, rows.Length, transform, conversionMode))
+            if (!decoder.DisposeServer(rows, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -866,7 +866,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 rows[i] = new EditorSerializer();
             }
 
-            if (!decoder.DisposeServer(rows, 0, rows.Length, transform, conversionMode))
+            if (!decoder.DisposeServer(rows, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -971,9 +971,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                     }
                 }
 
-                // Only rows crossed by exactly two edges are filled. A row passing exactly through
-                // a vertex reports three crossings and is skipped. A row outside the triangle
-                // reports none or one.
+                // Only rows crossed by exactly two edges are filled. A row outside the triangle
+                // reports none.
                 if (edgeCount != 2)
                 {
                     continue;
@@ -1176,8 +1175,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1593,7 +1592,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 rows[i] = new EditorSerializer();
             }
 
-            if (!decoder.DisposeServer(rows, 0, rows.Length, transform, conversionMode))
+            if (!decoder.DisposeServer(rows, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
