@@ -70,7 +70,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 		/// <summary>
 		/// Hard-light style: the second value is doubled, then below 128 the first is multiplied
-		/// and from 128 screened; 128 doubles to 256, which screens.
+		/// and from 128 screened with the doubled value minus 255, so 128 screens with 1.
 		/// </summary>
 		internal static int RebuildView(int fontCache, int lastHandler)
 		{
@@ -81,7 +81,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 			else
 			{
-				return ReduceSymbol(fontCache, product);
+				return ReduceSymbol(fontCache, product - 255);
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				int mb;
 				if (fontCache < 64)
 				{
-					mb = RegisterResource(RegisterResource((fontCache << 4) - 12, fontCache) + 4, fontCache);
+					mb = RegisterResource(RegisterResource((fontCache << 4) - (12 * 255), fontCache) + (4 * 255), fontCache);
 				}
 				else
 				{
