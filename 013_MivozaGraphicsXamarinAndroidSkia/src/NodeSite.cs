@@ -51,12 +51,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (ya < yb)
             {
-                if ((y < ya) || (y > yb))
+                if ((y < ya) || (y >= yb))
                     return false;
             }
             else
             {
-                if ((y < yb) || (y > ya))
+                if ((y < yb) || (y >= ya))
                     return false;
             }
 
@@ -75,8 +75,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             if (beta == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double matrix0 = domain.GetElementAsNumber(0);
@@ -124,8 +124,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             if (beta == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double matrix0 = domain.GetElementAsNumber(0);
@@ -737,7 +737,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < q.Length; i++)
                 q[i] = new FileStream();
 
-            if (!reader.TestIcon(q, 0, q.Length, transform, renderingIntent))
+            if (!reader.TestIcon(q, 0, verticesPerRow, transform, renderingIntent))
                 return;
 
 
@@ -785,7 +785,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < q.Length; i++)
                 q[i] = new FileStream();
 
-            if (!reader.TestIcon(q, 0, q.Length, transform, renderingIntent))
+            if (!reader.TestIcon(q, 0, verticesPerRow, transform, renderingIntent))
                 return;
 
             int row = 0;
@@ -1040,8 +1040,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             if (beta == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double matrix0 = domain.GetElementAsNumber(0);
@@ -1478,7 +1478,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (int i = 0; i < q.Length; i++)
                 q[i] = new FileStream();
 
-            if (!reader.TestIcon(q, 0, q.Length, transform, renderingIntent))
+            if (!reader.TestIcon(q, 0, verticesPerRow, transform, renderingIntent))
                 return;
 
 
