@@ -44,14 +44,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                 {
                     return false;
                 }
@@ -74,7 +74,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             for (long i = 0; i < count; i++)
             {
                 vertex[0] = new ToolbarScope();
-                if (!reader.RebuildNetwork(vertex, 0, 1, matrix, renderingIntent))
+                if (i < verticesPerRow && !reader.RebuildNetwork(vertex, 0, 1, matrix, renderingIntent))
                 {
                     return null;
                 }
@@ -92,8 +92,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -149,8 +149,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1188,8 +1188,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
