@@ -164,8 +164,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		}
 
 		/// <summary>
-		/// Grey becomes K only: C, M and Y are zero, K is the grey byte and the fifth channel
-		/// carries alpha.
+		/// Grey becomes K only: C, M and Y are zero, K is 255 minus the grey byte and the fifth
+		/// channel carries alpha.
 		/// </summary>
 		internal static PdfRenderingSurface PublishDeployment(PdfRenderingSurface fontCache, int lastHandler, int pathList)
 		{
@@ -180,7 +180,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				for (int x = 0; x < lastHandler; x++)
 				{
 					nchannelData[5 * x] = nchannelData[5 * x + 1] = nchannelData[5 * x + 2] = 0;
-					nchannelData[5 * x + 3] = cieData[2 * x];
+					nchannelData[5 * x + 3] = (byte)(255 - cieData[2 * x]);
 					nchannelData[5 * x + 4] = cieData[2 * x + 1];
 				}
 
