@@ -113,8 +113,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // A raw value is mapped linearly onto its range, e.g. 8 bits, raw 255 gives xMax and
             // raw 0 gives xMin.
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate)*(this.xMax - this.xMin)/ this.maxCoordinate;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate)*(this.yMax - this.yMin)/ this.maxCoordinate;
+            x = this.xMin + (uint) this.reader.ReadBits(this.bitsPerCoordinate)*(this.xMax - this.xMin)/ (uint) this.maxCoordinate;
+            y = this.yMin + (uint) this.reader.ReadBits(this.bitsPerCoordinate)*(this.yMax - this.yMin)/ (uint) this.maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -129,10 +129,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             var rgba = new byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied to the component values.
-                c = this.functions[this.functions.Length - 1].Calculate(c);
+                // A single function maps the parametric value to all colour components.
+                c = this.functions[0].Calculate(c);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // Each function yields one colour component from the parametric value.
+                var outputs = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    outputs[i] = this.functions[i].Calculate(c)[0];
+                }
+                c = outputs;
             }
 
             this.colorSpace.ConvertToRgb(c, 0, rgba, 0, colorCount);
