@@ -41,11 +41,11 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 					return false;
 			} else
 			{
-				if (y < y2 || y > y1)
+				if (y < y2 || y >= y1)
 					return false;
 			}
 
@@ -61,9 +61,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (windowMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double domainMinX = domain.GetElementAsNumber (0);
@@ -109,9 +109,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (windowMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double domainMinX = domain.GetElementAsNumber(0);
@@ -720,7 +720,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < windowCollection1.Length; i++)
 				windowCollection1[i] = new WindowManager();
 
-			if (!formList.SearchDrive(windowCollection1, 0, windowCollection1.Length, transform, intent))
+			if (!formList.SearchDrive(windowCollection1, 0, verticesPerRow, transform, intent))
 				return;
 
 			int count = 0;
@@ -768,7 +768,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < windowCollection1.Length; i++)
 				windowCollection1[i] = new WindowManager();
 
-			if (!formList.SearchDrive(windowCollection1, 0, windowCollection1.Length, transform, intent))
+			if (!formList.SearchDrive(windowCollection1, 0, verticesPerRow, transform, intent))
 				return;
 
 			int count = 0;
@@ -1053,9 +1053,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (windowMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double domainMinX = domain.GetElementAsNumber(0);
@@ -1472,7 +1472,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < windowCollection1.Length; i++)
 				windowCollection1[i] = new WindowManager();
 
-			if (!formList.SearchDrive(windowCollection1, 0, windowCollection1.Length, transform, intent))
+			if (!formList.SearchDrive(windowCollection1, 0, verticesPerRow, transform, intent))
 				return;
 
 			int count = 0;
