@@ -43,12 +43,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
-			else if (y < y1 || y > y0)
+			else if (y < y1 || y >= y0)
 			{
 				return false;
 			}
@@ -66,8 +66,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -647,7 +647,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				vertices[i] = new DriveEditor();
 			}
-			if (!meshReader.FindSolution(vertices, 0, vertices.Length, transform, renderingIntent))
+			if (!meshReader.FindSolution(vertices, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}
@@ -691,7 +691,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				vertices[i] = new DriveEditor();
 			}
-			if (!meshReader.FindSolution(vertices, 0, vertices.Length, transform, renderingIntent))
+			if (!meshReader.FindSolution(vertices, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}
@@ -943,8 +943,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1316,7 +1316,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				vertices[i] = new DriveEditor();
 			}
-			if (!meshReader.FindSolution(vertices, 0, vertices.Length, transform, renderingIntent))
+			if (!meshReader.FindSolution(vertices, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}
