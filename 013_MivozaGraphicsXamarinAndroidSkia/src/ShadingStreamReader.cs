@@ -128,8 +128,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         {
             // Maps linearly from 0..mask to min..max. For example, with 8 bits, a raw value of 255
             // gives xMax and 0 gives xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMask;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMask;
+            x = xMin + (uint) reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint) coordinateMask;
+            y = yMin + (uint) reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint) coordinateMask;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -145,10 +145,19 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                comp = functions[functions.Length - 1].Calculate(comp);
+                comp = functions[0].Calculate(comp);
+            }
+            else if (functions.Length > 1)
+            {
+                // One single-output function per colour component.
+                double[] input = comp;
+                comp = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    comp[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(comp, 0, rgb, 0, count);
