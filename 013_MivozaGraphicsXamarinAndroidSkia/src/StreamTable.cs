@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		{
 			// Scales raw values into the decode range. For example, with 8 bits, a raw 255 in
 			// range 0..100 gives 100.
-			x = minX + (reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue);
-			y = minY + (reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue);
+			x = minX + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue);
+			y = minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int renderingIntent)
@@ -131,10 +131,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				components[index] = minComponents[index] + (reader.ReadBits(bitsPerComponent) * (maxComponents[index] - minComponents[index]) / maxComponentValue);
 			}
 			var rgb = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function yields all colour components.
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				// Each function yields one colour component.
+				var input = components;
+				components = new double[8];
+				for (index = 0; index < functions.Length; index++)
+				{
+					components[index] = functions[index].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 			red = rgb[0] / 255d;
