@@ -47,12 +47,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             if (y1 < y2)
             {
-                if (scanline < y1 || scanline > y2)
+                if (scanline < y1 || scanline >= y2)
                 {
                     return (false);
                 }
             }
-            else if (scanline < y2 || scanline > y1)
+            else if (scanline < y2 || scanline >= y1)
             {
                 return (false);
             }
@@ -70,8 +70,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -819,7 +819,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 gridPointInformation[i] = new ToolboxManager();
             }
 
-            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPointInformation.Length, matrix, renderingIntent))
+            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPoints, matrix, renderingIntent))
             {
                 return;
             }
@@ -879,7 +879,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 gridPointInformation[i] = new ToolboxManager();
             }
 
-            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPointInformation.Length, matrix, renderingIntent))
+            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPoints, matrix, renderingIntent))
             {
                 return;
             }
@@ -1198,8 +1198,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1677,7 +1677,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 gridPointInformation[i] = new ToolboxManager();
             }
 
-            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPointInformation.Length, matrix, renderingIntent))
+            if (!fastGeometryData.FindSolution(gridPointInformation, 0, gridPoints, matrix, renderingIntent))
             {
                 return;
             }
