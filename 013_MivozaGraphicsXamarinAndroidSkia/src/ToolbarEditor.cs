@@ -48,13 +48,13 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (startY < endY)
 			{
 				if ((scanline < startY) ||
-					(scanline > endY))
+					(scanline >= endY))
 					return false;
 			}
 			else
 			{
 				if ((scanline < endY) ||
-					(scanline > startY))
+					(scanline >= startY))
 					return false;
 			}
 
@@ -70,9 +70,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (matrix == null)
 				return;
 
-			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (arrDomain == null ||
-				arrDomain.Length < 4)
+			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (arrDomain.Length < 4)
 				return;
 
 			double xmin = arrDomain.GetElementAsNumber(0); 
@@ -122,9 +121,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (matrix == null)
 				return;
 
-			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (arrDomain == null ||
-				arrDomain.Length < 4)
+			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (arrDomain.Length < 4)
 				return;
 
 			double xmin = arrDomain.GetElementAsNumber(0);
@@ -730,7 +728,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new IconStack();
 
-			if (bitReader.NavigateClient(stack, 0, stack.Length, transform, renderOptions) == false)
+			if (bitReader.NavigateClient(stack, 0, verticesPerRow, transform, renderOptions) == false)
 				return;
 
 			int left = 0;
@@ -782,7 +780,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new IconStack();
 
-			if (bitReader.NavigateClient(stack, 0, stack.Length, transform, renderOptions) == false)
+			if (bitReader.NavigateClient(stack, 0, verticesPerRow, transform, renderOptions) == false)
 				return;
 
 			int left = 0;
@@ -1070,9 +1068,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (matrix == null)
 				return;
 
-			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (arrDomain == null ||
-				arrDomain.Length < 4)
+			PdfCosArray arrDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (arrDomain.Length < 4)
 				return;
 
 			double xmin = arrDomain.GetElementAsNumber(0);
@@ -1495,7 +1492,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new IconStack();
 
-			if (bitReader.NavigateClient(stack, 0, stack.Length, transform, renderOptions) == false)
+			if (bitReader.NavigateClient(stack, 0, verticesPerRow, transform, renderOptions) == false)
 				return;
 
 			int left = 0;
