@@ -53,9 +53,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 		/// <summary>
 		/// Finds where a triangle edge crosses a horizontal scan line, writing the crossing into x.
-		/// Horizontal edges return false because they have no single crossing. Both end rows count
-		/// as inside, so a scan line through a shared vertex is reported by both edges that meet
-		/// there. Example: an edge from (0,0) to (10,10) crosses scan line 5 at x = 5.
+		/// Horizontal edges return false because they have no single crossing. The lower end row
+		/// counts as inside and the upper one does not, so a scan line through a triangle's middle
+		/// vertex is reported by one edge only. Example: an edge from (0,0) to (10,10) crosses scan
+		/// line 5 at x = 5.
 		/// </summary>
 		static bool ClearAction(int scanLine, double x1, double y1, double x2, double y2, ref double x)
 		{
@@ -66,12 +67,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (y1 < y2)
 			{
-				if (scanLine < y1 || scanLine > y2)
+				if (scanLine < y1 || scanLine >= y2)
 				{
 					return false;
 				}
 			}
-			else if (scanLine < y2 || scanLine > y1)
+			else if (scanLine < y2 || scanLine >= y1)
 			{
 				return false;
 			}
@@ -96,10 +97,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			// Domain must hold xMin, xMax, yMin, yMax. With fewer than four entries nothing is
 			// painted.
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -165,8 +166,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -827,6 +828,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					triangle[1] = triangle[2];
 					triangle[2] = vertex;
 				}
+
+				ReduceVector(surface, opacity, triangle);
 			}
 		}
 
@@ -867,6 +870,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					triangle[1] = triangle[2];
 					triangle[2] = vertex;
 				}
+
+				ReduceVector(surface, opacity, triangle);
 			}
 		}
 
@@ -896,8 +901,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new PaneCollection();
 			}
 
-			// Both initial rows must be read completely, or nothing is painted.
-			if (!reader.ListView(vertices, 0, vertices.Length, transform, colorMode))
+			// The first row must be read completely, or nothing is painted.
+			if (!reader.ListView(vertices, 0, verticesPerRow, transform, colorMode))
 			{
 				return;
 			}
@@ -966,7 +971,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new PaneCollection();
 			}
 
-			if (!reader.ListView(vertices, 0, vertices.Length, transform, colorMode))
+			if (!reader.ListView(vertices, 0, verticesPerRow, transform, colorMode))
 			{
 				return;
 			}
@@ -1048,8 +1053,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			var pixel = new byte[4];
 
-			// There are three slots because a scan line through a vertex can be reported by up to
-			// three edges.
+			// There are three slots, one for each edge of the triangle.
 			var edgeX = new double[3];//x
 			var edgeColor0 = new double[3];//color
 			var edgeColor1 = new double[3];
@@ -1102,8 +1106,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					}
 				}
 
-				// Only rows with exactly two crossings are filled. A row that passes exactly
-				// through a vertex can report three crossings and is then left unfilled.
+				// Only rows with exactly two crossings are filled. Each edge leaves out its upper
+				// end, so a row passing exactly through a vertex still gives two.
 				if (edgeCount == 2)
 				{
 					int left;
@@ -1328,8 +1332,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1774,6 +1778,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					triangle[1] = triangle[2];
 					triangle[2] = vertex;
 				}
+
+				ReduceVector(surface, opacity, triangle);
 			}
 		}
 
@@ -1802,7 +1808,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				vertices[i] = new PaneCollection();
 			}
 
-			if (!reader.ListView(vertices, 0, vertices.Length, transform, colorMode))
+			if (!reader.ListView(vertices, 0, verticesPerRow, transform, colorMode))
 			{
 				return;
 			}
