@@ -38,14 +38,14 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			}
 			if (y0 < y1)
 			{
-				if (scanY < y0 || scanY > y1)
+				if (scanY < y0 || scanY >= y1)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (scanY < y1 || scanY > y0)
+				if (scanY < y1 || scanY >= y0)
 				{
 					return false;
 				}
@@ -61,8 +61,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -105,8 +105,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -671,7 +671,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				rows[i] = new MenuItemStream();
 			}
-			if (!reader.ChangePlugin(rows, 0, rows.Length, transform, colorFlags))
+			if (!reader.ChangePlugin(rows, 0, verticesPerRow, transform, colorFlags))
 			{
 				return;
 			}
@@ -709,7 +709,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				rows[i] = new MenuItemStream();
 			}
-			if (!reader.ChangePlugin(rows, 0, rows.Length, transform, colorFlags))
+			if (!reader.ChangePlugin(rows, 0, verticesPerRow, transform, colorFlags))
 			{
 				return;
 			}
@@ -943,8 +943,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1331,7 +1331,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			{
 				rows[i] = new MenuItemStream();
 			}
-			if (!reader.ChangePlugin(rows, 0, rows.Length, transform, colorFlags))
+			if (!reader.ChangePlugin(rows, 0, verticesPerRow, transform, colorFlags))
 			{
 				return;
 			}
