@@ -463,8 +463,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
         void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -478,8 +478,19 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
             byte[] color = new byte[3];
             if (functions.Length != 0)
             {
-                // Only the last function is applied, and its output replaces the decoded inputs.
-                inputValues = functions[functions.Length - 1].Calculate(inputValues);
+                // A single function yields all components; otherwise each function yields one
+                // component. The output replaces the decoded inputs.
+                if (functions.Length == 1)
+                {
+                    inputValues = functions[0].Calculate(inputValues);
+                }
+                else
+                {
+                    double[] outputValues = new double[8];
+                    for (int i = 0; i < functions.Length; i++)
+                        outputValues[i] = functions[i].Calculate(inputValues)[0];
+                    inputValues = outputValues;
+                }
             }
 
             // The colour space writes 8-bit RGB, which is then scaled to the range 0 to 1.
