@@ -47,10 +47,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
                 if (y1 < y2)
                 {
-                    if (scanline < y1 || scanline > y2)
+                    if (scanline < y1 || scanline >= y2)
                         return false;
                 }
-                else if (scanline < y2 || scanline > y1)
+                else if (scanline < y2 || scanline >= y1)
                     return false;
 
                 x = x1 + (x2 - x1) * (scanline - y1) / (y2 - y1);
@@ -66,9 +66,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 if (matrix == null)
                     return;
 
-                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-                if (domain == null || domain.Length < 4)
+                if (domain.Length < 4)
                     return;
 
                 double xMin = domain.GetElementAsNumber(0);
@@ -120,9 +120,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 if (matrix == null)
                     return;
 
-                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-                if (domain == null || domain.Length < 4)
+                if (domain.Length < 4)
                     return;
 
                 double xMin = domain.GetElementAsNumber(0);
@@ -681,7 +681,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 for (int index = 0; index < vertices.Length; index++)
                     vertices[index] = new StoreAttribute();
 
-                if (!reader.CloneLine(vertices, 0, vertices.Length, transform, conversionMode))
+                if (!reader.CloneLine(vertices, 0, verticesPerRow, transform, conversionMode))
                     return;
 
                 int current = 0;
@@ -727,7 +727,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 for (int index = 0; index < vertices.Length; index++)
                     vertices[index] = new StoreAttribute();
 
-                if (!reader.CloneLine(vertices, 0, vertices.Length, transform, conversionMode))
+                if (!reader.CloneLine(vertices, 0, verticesPerRow, transform, conversionMode))
                     return;
 
                 int current = 0;
@@ -967,9 +967,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 if (matrix == null)
                     return;
 
-                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+                PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-                if (domain == null || domain.Length < 4)
+                if (domain.Length < 4)
                     return;
 
                 double xMin = domain.GetElementAsNumber(0);
@@ -1356,7 +1356,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 for (int index = 0; index < vertices.Length; index++)
                     vertices[index] = new StoreAttribute();
 
-                if (!reader.CloneLine(vertices, 0, vertices.Length, transform, conversionMode))
+                if (!reader.CloneLine(vertices, 0, verticesPerRow, transform, conversionMode))
                     return;
 
                 int current = 0;
