@@ -215,7 +215,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 {
                     continue;
                 }
-                if (coverage < 255)
+                if (coverage < 255 || alpha < 256)
                 {
                     // The coverage is widened the same way and then scaled by the color alpha.
                     // With coverage 128 and alpha 255: (128 + 1) * 256 >> 8 = 129.
@@ -257,7 +257,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 {
                     continue;
                 }
-                if (coverage < 255)
+                if (coverage < 255 || alpha < 256)
                 {
                     coverage = (coverage + (coverage >> 7)) * alpha >> 8;
                     // red, green and blue are reused as scratch for the blended destination
