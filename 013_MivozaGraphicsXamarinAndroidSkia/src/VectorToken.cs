@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		/// <summary>
 		/// Finds where the horizontal line at row y crosses the segment (x0,y0)-(x1,y1), writing
 		/// the x value into x. Horizontal segments never report a crossing, which keeps the
-		/// division below away from zero. Both end rows count as inside, so a row through a shared
-		/// vertex can match two edges.
+		/// division below away from zero. The lower end row counts as inside and the upper one does
+		/// not, so a row through a shared vertex matches only one of the two edges meeting there.
 		/// </summary>
 		private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1, ref double x)
 		{
@@ -66,12 +66,12 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 					return false;
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 					return false;
 			}
 
@@ -92,11 +92,11 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 			// A Domain with fewer than four numbers gives no x/y rectangle to test against, so
 			// nothing is painted.
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0);
@@ -152,9 +152,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0);
@@ -1044,8 +1044,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 					}
 				}
 
-				// Only rows that cross exactly two edges are filled. A row through a vertex can
-				// match three edges, and that row is then skipped.
+				// Only rows that cross exactly two edges are filled.
 				if (count == 2)
 				{
 					int left;
@@ -1252,9 +1251,9 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0);
@@ -1724,9 +1723,10 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 		}
 
 		/// <summary>
-		/// Reads the first two lattice rows. The buffer grows by doubling, starting at no more than
-		/// 1024 entries. Example: 600 vertices per row gives a total of 1200; the first read fills
-		/// 1024, then the array grows to 1200 and only the remaining 176 are read.
+		/// Reads the first lattice row into a buffer of two rows; the caller reads each next row
+		/// into the other half. The buffer grows by doubling, starting at no more than 1024
+		/// entries. Example: 600 vertices per row gives a total of 1200; the first read fills 600
+		/// of 1024 entries, then the array grows to 1200 and the new entries are left unread.
 		/// </summary>
 		private static TemplateInvoker[] ReadFirstRows(StreamTable mesh, int verticesPerRow, PdfMatrix matrix, int renderingIntent)
 		{
@@ -1748,7 +1748,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 				}
 
 				// A short mesh stream returns null, and the caller then draws nothing.
-				if (!mesh.ViewLine(vertices, read, vertices.Length - read, matrix, renderingIntent))
+				if (read < verticesPerRow && !mesh.ViewLine(vertices, read, Math.Min(vertices.Length, verticesPerRow) - read, matrix, renderingIntent))
 					return null;
 
 				read = vertices.Length;
