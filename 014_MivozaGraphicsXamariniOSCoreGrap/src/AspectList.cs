@@ -49,14 +49,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             if (y1 < y2)
             {
-                if (row < y1 || row > y2)
+                if (row < y1 || row >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (row < y2 || row > y1)
+                if (row < y2 || row >= y1)
                 {
                     return false;
                 }
@@ -78,9 +78,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -134,9 +134,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -811,7 +811,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 controlLayout[i] = new ControlLayout();
             }
 
-            if (!paneToken.InsertContext(controlLayout, 0, controlLayout.Length, transform, conversionMode))
+            if (!paneToken.InsertContext(controlLayout, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -871,7 +871,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 controlLayout[i] = new ControlLayout();
             }
 
-            if (!paneToken.InsertContext(controlLayout, 0, controlLayout.Length, transform, conversionMode))
+            if (!paneToken.InsertContext(controlLayout, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -1191,9 +1191,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1650,7 +1650,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 controlLayout[i] = new ControlLayout();
             }
 
-            if (!paneToken.InsertContext(controlLayout, 0, controlLayout.Length, transform, conversionMode))
+            if (!paneToken.InsertContext(controlLayout, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
