@@ -49,14 +49,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (y < y2 || y > y1)
+				if (y < y2 || y >= y1)
 				{
 					return false;
 				}
@@ -77,9 +77,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if ((domain == null) || (domain.Length < 4))
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -137,9 +137,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if ((domain == null) || (domain.Length < 4))
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -863,7 +863,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[i] = new ProcessTree();
 			}
 
-			if (!meshReader.HideGroup(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!meshReader.HideGroup(vertices, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}
@@ -925,7 +925,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[i] = new ProcessTree();
 			}
 
-			if (!meshReader.HideGroup(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!meshReader.HideGroup(vertices, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}
@@ -1261,9 +1261,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if ((domain == null) || (domain.Length < 4))
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1757,7 +1757,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[i] = new ProcessTree();
 			}
 
-			if (!meshReader.HideGroup(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!meshReader.HideGroup(vertices, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}
