@@ -56,14 +56,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
       if (y0 < y1)
       {
-        if (y < y0 || y > y1)
+        if (y < y0 || y >= y1)
         {
           return false;
         }
       }
       else
       {
-        if (y < y1 || y > y0)
+        if (y < y1 || y >= y0)
         {
           return false;
         }
@@ -81,8 +81,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         return;
       }
 
-      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -133,8 +133,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         return;
       }
 
-      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -868,7 +868,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         myVertices[i] = new PathTable();
       }
 
-      if (vertexExtractor.EditVector(myVertices, 0, myVertices.Length, transform, conversionOptions) == false)
+      if (vertexExtractor.EditVector(myVertices, 0, verticesPerRow, transform, conversionOptions) == false)
       {
         return;
       }
@@ -926,7 +926,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         myVertices[i] = new PathTable();
       }
 
-      if (vertexExtractor.EditVector(myVertices, 0, myVertices.Length, transform, conversionOptions) == false)
+      if (vertexExtractor.EditVector(myVertices, 0, verticesPerRow, transform, conversionOptions) == false)
       {
         return;
       }
@@ -1233,8 +1233,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         return;
       }
 
-      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -1724,7 +1724,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         myVertices[i] = new PathTable();
       }
 
-      if (vertexExtractor.EditVector(myVertices, 0, myVertices.Length, transform, conversionOptions) == false)
+      if (vertexExtractor.EditVector(myVertices, 0, verticesPerRow, transform, conversionOptions) == false)
       {
         return;
       }
