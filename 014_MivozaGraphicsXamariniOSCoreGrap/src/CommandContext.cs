@@ -65,14 +65,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 			if (y1 < y2)
 			{
-				if ((y < y1) || (y > y2))
+				if ((y < y1) || (y >= y2))
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if ((y < y2) || (y > y1))
+				if ((y < y2) || (y >= y1))
 				{
 					return false;
 				}
@@ -98,11 +98,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (shadingDomainsAsArray == null)
-			{
-				return;
-			}
+			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (shadingDomainsAsArray.Length < 4)
 			{
 				return;
@@ -163,11 +159,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (shadingDomainsAsArray == null)
-			{
-				return;
-			}
+			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (shadingDomainsAsArray.Length < 4)
 			{
 				return;
@@ -886,7 +878,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				items[i] = new ToolboxSite();
 			}
-			if (!navigator.DisconnectClient(items, 0, items.Length, matrix, colorOptions))
+			if (!navigator.DisconnectClient(items, 0, vertexNumber, matrix, colorOptions))
 			{
 				return;
 			}
@@ -938,7 +930,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				items[i] = new ToolboxSite();
 			}
-			if (!navigator.DisconnectClient(items, 0, items.Length, matrix, colorOptions))
+			if (!navigator.DisconnectClient(items, 0, vertexNumber, matrix, colorOptions))
 			{
 				return;
 			}
@@ -1216,11 +1208,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (shadingDomainsAsArray == null)
-			{
-				return;
-			}
+			PdfCosArray shadingDomainsAsArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (shadingDomainsAsArray.Length < 4)
 			{
 				return;
@@ -1703,7 +1691,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				items[i] = new ToolboxSite();
 			}
-			if (!navigator.DisconnectClient(items, 0, items.Length, matrix, colorOptions))
+			if (!navigator.DisconnectClient(items, 0, vertexNumber, matrix, colorOptions))
 			{
 				return;
 			}
