@@ -43,9 +43,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         /// <summary>
         /// Finds where the horizontal row scanLine crosses the edge from (startX, startY) to (endX,
-        /// endY), whichever way the edge points. The row test includes both endpoints, so a row
-        /// through a vertex matches both edges that meet there. Callers use only rows that produce
-        /// exactly two crossings.
+        /// endY), whichever way the edge points. The row test includes the lower endpoint and
+        /// leaves out the upper one, so a row through a vertex matches only one of the two edges
+        /// that meet there. Callers use only rows that produce exactly two crossings.
         /// </summary>
         static bool IntersectEdge(int scanLine, double startX, double startY, double endX, double endY, ref double intersectionX)
         {
@@ -55,12 +55,12 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return false;
             if (startY < endY)
             {
-                if ((scanLine < startY) || (scanLine > endY))
+                if ((scanLine < startY) || (scanLine >= endY))
                     return false;
             }
             else
             {
-                if ((scanLine < endY) || (scanLine > startY))
+                if ((scanLine < endY) || (scanLine >= startY))
                     return false;
             }
 
@@ -84,8 +84,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             // Domain holds xmin, xmax, ymin, ymax here, not a pair. Fewer than four numbers means
             // nothing is drawn.
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             var x0 = domain.GetElementAsNumber(0);
             var x1 = domain.GetElementAsNumber(1);
@@ -131,8 +131,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (matrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             var x0 = domain.GetElementAsNumber(0);
             var x1 = domain.GetElementAsNumber(1);
@@ -677,8 +677,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
 
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((domain == null) || (domain.Length < 4))
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             var x0 = domain.GetElementAsNumber(0);
             var x1 = domain.GetElementAsNumber(1);
@@ -1122,7 +1122,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 vertices[i] = new PageCollection();
             }
-            if (!stream.RebuildContext(vertices, 0, vertices.Length, transform, colorOptions))
+            if (!stream.RebuildContext(vertices, 0, columns, transform, colorOptions))
                 return;
 
             var row = 0;
@@ -1173,7 +1173,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 vertices[i] = new PageCollection();
             }
-            if (!stream.RebuildContext(vertices, 0, vertices.Length, transform, colorOptions))
+            if (!stream.RebuildContext(vertices, 0, columns, transform, colorOptions))
                 return;
 
             var row = 0;
@@ -1264,8 +1264,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     }
                 }
 
-                // Rows that touch only one vertex, or that meet a shared vertex as well as a
-                // second edge, do not produce exactly two crossings and are skipped.
+                // Rows that do not produce exactly two crossings are skipped.
                 if (count != 2)
                     continue;
 
@@ -1484,7 +1483,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 vertices[i] = new PageCollection();
             }
-            if (!stream.RebuildContext(vertices, 0, vertices.Length, transform, colorOptions))
+            if (!stream.RebuildContext(vertices, 0, columns, transform, colorOptions))
                 return;
 
             var row = 0;
