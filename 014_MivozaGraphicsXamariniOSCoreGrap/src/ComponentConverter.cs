@@ -253,8 +253,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Scales the raw value linearly into the Decode range. With 8 bits and a range of 0 to
             // 100, a raw value of 255 gives 100 and 51 gives 20.
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+            x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+            y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
         }
         /// <summary>
         /// Reads color.
@@ -268,11 +268,20 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 components[i] = this.componentMin[i] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / this.maxComponentValue;
             }
             byte[] rgb = new byte[3];
-            // The last function turns the decoded components into the colour-space input that
-            // ConvertToRgb reads.
-            if (functions.Length != 0)
+            // The function, or one function per colour component, turns the decoded components
+            // into the colour-space input that ConvertToRgb reads.
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
             // Converts the RGB bytes to the 0 to 1 range.
