@@ -25,8 +25,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             PdfMatrix shadingMatrix = TestAction(gs, inverseMatrix);
             if (shadingMatrix == null) return;
-            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (array == null || array.Length < 4) return;
+            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (array.Length < 4) return;
             double domainX0 = array.GetElementAsNumber(0);
             double domainX1 = array.GetElementAsNumber(1);
             double domainY0 = array.GetElementAsNumber(2);
@@ -71,8 +71,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             PdfMatrix shadingMatrix = TestAction(gs, inverseMatrix);
             if (shadingMatrix == null) return;
-            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (array == null || array.Length < 4) return;
+            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (array.Length < 4) return;
             double domainX0 = array.GetElementAsNumber(0);
             double domainX1 = array.GetElementAsNumber(1);
             double domainY0 = array.GetElementAsNumber(2);
@@ -131,18 +131,18 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         }
 
         /// <summary>
-        /// Finds where the edge from (x0,y0) to (x1,y1) crosses scanline y, with both end rows
-        /// included. Horizontal edges give no crossing, which also stops the division by zero
-        /// below. For example, the edge (0,0)-(10,10) crosses row 4 at x = 4.
+        /// Finds where the edge from (x0,y0) to (x1,y1) crosses scanline y, with the lower end row
+        /// included and the upper one left out. Horizontal edges give no crossing, which also stops
+        /// the division by zero below. For example, the edge (0,0)-(10,10) crosses row 4 at x = 4.
         /// </summary>
         static private bool EnableDialog(int y, double x0, double y0, double x1, double y1, ref double x)
         {
             if (y0 == y1) return false;
             if (y0 < y1)
             {
-                if (y < y0 || y > y1) return false;
+                if (y < y0 || y >= y1) return false;
             }
-            else if (y < y1 || y > y0) return false;
+            else if (y < y1 || y >= y0) return false;
 
             x = x0 + (x1 - x0) * (y - y0) / (y1 - y0);
             return true;
@@ -708,8 +708,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int n = 0; n < verticesFlow.Length; n++)
                 verticesFlow[n] = new BitmapSettings();
 
-            // The first fill reads both rows.
-            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesFlow.Length, inverseMatrix, quality))
+            // The first fill reads the first row.
+            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesPerRow, inverseMatrix, quality))
                 return;
 
             int start1, start2;
@@ -758,7 +758,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int n = 0; n < verticesFlow.Length; n++)
                 verticesFlow[n] = new BitmapSettings();
 
-            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesFlow.Length, inverseMatrix, quality))
+            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesPerRow, inverseMatrix, quality))
                 return;
 
             int start1, start2;
@@ -859,8 +859,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     }
                 }
 
-                // Only rows crossed by exactly two edges are filled; rows through a vertex get
-                // three hits and are skipped.
+                // Only rows crossed by exactly two edges are filled.
                 if (count != 2) continue;
 
                 if (findGap[0] < findGap[1])
@@ -975,8 +974,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     }
                 }
 
-                // Only rows crossed by exactly two edges are filled; rows through a vertex get
-                // three hits and are skipped.
+                // Only rows crossed by exactly two edges are filled.
                 if (count != 2) continue;
 
                 if (findGap[0] < findGap[1])
@@ -1026,8 +1024,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             PdfMatrix shadingMatrix = TestAction(gs, inverseMatrix);
             if (shadingMatrix == null) return;
-            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (array == null || array.Length < 4) return;
+            PdfCosArray array = gs.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (array.Length < 4) return;
             double domainX0 = array.GetElementAsNumber(0);
             double domainX1 = array.GetElementAsNumber(1);
             double domainY0 = array.GetElementAsNumber(2);
@@ -1408,7 +1406,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int n = 0; n < verticesFlow.Length; n++)
                 verticesFlow[n] = new BitmapSettings();
 
-            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesFlow.Length, inverseMatrix, quality))
+            if (!iterator.DeployTreeNode(verticesFlow, 0, verticesPerRow, inverseMatrix, quality))
                 return;
 
             int start1, start2;
@@ -1541,9 +1539,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     count++;
                 }
 
-                // A row is filled only when exactly two edges cross it. A row that passes exactly
-                // through a vertex is crossed by both edges that meet there, giving three hits, so
-                // that row is skipped.
+                // A row is filled only when exactly two edges cross it.
                 if (count != 2) continue;
 
                 // Order the two crossings left to right, and remember which crossing's colour
