@@ -35,8 +35,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 		/// <summary>
 		/// Finds where the horizontal line at row y crosses the edge (x1,y1)-(x2,y2). Horizontal
-		/// edges return false, so a flat edge never adds a crossing. Both end rows count as hits,
-		/// so a vertex on the scan line is hit by both edges that meet there.
+		/// edges return false, so a flat edge never adds a crossing. The lower end row counts as a
+		/// hit and the upper one does not, so a middle vertex on the scan line is hit only once.
 		/// </summary>
 		private static bool IntersectScanLine(int y, double x1, double y1, double x2, double y2, ref double x)
 		{
@@ -44,12 +44,12 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return false;
 			if (y1 < y2)
 			{
-				if ((y < y1) || (y > y2))
+				if ((y < y1) || (y >= y2))
 					return false;
 			}
 			else
 			{
-				if ((y < y2) || (y > y1))
+				if ((y < y2) || (y >= y1))
 					return false;
 			}
 			// Linear interpolation along the edge. For example, for the edge (0,0)-(10,20) at y =
@@ -68,10 +68,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			PdfMatrix pixelMatrix = ComputePixelToDomainMatrix(shading, matrix);
 			if (pixelMatrix == null)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			// Type 1 needs all four Domain bounds [xmin xmax ymin ymax]. When they are absent,
-			// nothing is painted.
-			if ((domain == null) || (domain.Length < 4))
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			// Type 1 needs all four Domain bounds [xmin xmax ymin ymax]. A missing Domain is
+			// [0 1 0 1]; a shorter array paints nothing.
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1), yMin = domain.GetElementAsNumber(2), yMax = domain.GetElementAsNumber(3);
@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			PdfMatrix pixelMatrix = ComputePixelToDomainMatrix(shading, matrix);
 			if (pixelMatrix == null)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((domain == null) || (domain.Length < 4))
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1), yMin = domain.GetElementAsNumber(2), yMax = domain.GetElementAsNumber(3);
@@ -650,10 +650,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		}
 
 		/// <summary>
-		/// Reads the first two lattice rows into one buffer, growing it by doubling from at most 64
-		/// entries. This avoids allocating a huge array up front from an untrusted VerticesPerRow
-		/// value before the stream proves it holds that many vertices. Returns null when the stream
-		/// runs short.
+		/// Reads the first lattice row into a buffer of two rows, growing it by doubling from at
+		/// most 64 entries; the caller reads each next row into the other half. This avoids
+		/// allocating a huge array up front from an untrusted VerticesPerRow value before the
+		/// stream proves it holds that many vertices. Returns null when the stream runs short.
 		/// </summary>
 		private static OptionsTree[] ReadLatticeRows(TeltanexType reader, int verticesPerRow, PdfMatrix matrix, int renderingIntent)
 		{
@@ -666,7 +666,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				for (int index = filled; index < vertices.Length; index++)
 					vertices[index] = new OptionsTree();
-				if (!reader.BatchBuildFile(vertices, filled, vertices.Length - filled, matrix, renderingIntent))
+				if (filled < verticesPerRow && !reader.BatchBuildFile(vertices, filled, Math.Min(vertices.Length, verticesPerRow) - filled, matrix, renderingIntent))
 					return null;
 				filled = vertices.Length;
 				if (filled == total)
@@ -987,8 +987,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			PdfMatrix pixelMatrix = ComputePixelToDomainMatrix(shading, matrix);
 			if (pixelMatrix == null)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((domain == null) || (domain.Length < 4))
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1), yMin = domain.GetElementAsNumber(2), yMax = domain.GetElementAsNumber(3);
