@@ -55,14 +55,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 			if (x1 < x3)
 			{
-				if (x < x1 || x > x3)
+				if (x < x1 || x >= x3)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (x < x3 || x > x1)
+				if (x < x3 || x >= x1)
 				{
 					return false;
 				}
@@ -99,8 +99,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			// get bounding box.
 			double x0, y0, x1, y1;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -148,8 +148,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			// get bounding box.
 			double x0, y0, x1, y1;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -769,7 +769,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				vertex[i] = new VectorType();
 			}
-			if (!loader.CloseStub(vertex, 0, vertex.Length, matrix, splashBackground))
+			if (!loader.CloseStub(vertex, 0, rowCount, matrix, splashBackground))
 			{
 				return;
 			}
@@ -830,7 +830,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				vertex[i] = new VectorType();
 			}
-			if (!loader.CloseStub(vertex, 0, vertex.Length, matrix, splashBackground))
+			if (!loader.CloseStub(vertex, 0, rowCount, matrix, splashBackground))
 			{
 				return;
 			}
@@ -1135,8 +1135,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             // get bounding box.
             double x0, y0, x1, y1;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1556,7 +1556,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 vertex[i] = new VectorType();
             }
-            if (!loader.CloseStub(vertex, 0, vertex.Length, matrix, splashBackground))
+            if (!loader.CloseStub(vertex, 0, rowCount, matrix, splashBackground))
             {
                 return;
             }
