@@ -224,8 +224,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         }
 
         /// <summary>
-        /// Whole tile rows are copied at 4 bytes per pixel. The tile rows repeat vertically through
-        /// toY % fromHeight.
+        /// Tile rows are copied at 4 bytes per pixel; the last copy in a row is cut to the width
+        /// left. The tile rows repeat vertically through toY % fromHeight.
         /// </summary>
         internal static void TileSurface(PdfRgbaByteRenderingSurface target, PdfRgbaByteRenderingSurface tile)
         {
@@ -241,7 +241,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 for (int toX = 0; toX < toWidth; toX += fromWidth)
                 {
-                    Buffer.BlockCopy(from, (toY % fromHeight) * fromWidth * 4, to, ((toY * toWidth) + toX) * 4, fromWidth * 4);
+                    Buffer.BlockCopy(from, (toY % fromHeight) * fromWidth * 4, to, ((toY * toWidth) + toX) * 4, Math.Min(fromWidth, toWidth - toX) * 4);
                 }
             }
         }
@@ -472,11 +472,11 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Raw coordinates are mapped linearly onto the Decode range. With 8 bits, a raw 0
             // gives xMin and a raw 255 gives xMax.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) *
-                (xMax - xMin)) / maxCoordinateValue;
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) *
+                (xMax - xMin)) / (uint)maxCoordinateValue;
 
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) 
-                * (yMax - yMin)) / maxCoordinateValue;
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) 
+                * (yMax - yMin)) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(
@@ -496,9 +496,18 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             byte[] buffer = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] outputs = new double[functions.Length];
+                for (int f = 0; f < functions.Length; f++)
+                {
+                    outputs[f] = functions[f].Calculate(components)[0];
+                }
+                components = outputs;
             }
 
             // Colours are converted to 8-bit RGB and then scaled to the 0 to 1 range.
