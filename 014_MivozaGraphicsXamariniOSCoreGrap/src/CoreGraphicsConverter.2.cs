@@ -153,8 +153,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         /// <summary>
         /// Both surfaces are RGBA at 4 bytes per pixel. Destination rows cycle through source rows
-        /// by j % height1. Each step copies a whole source row, so the destination width is
-        /// expected to be a whole multiple of the source width.
+        /// by j % height1. Each step copies a source row, cut short where it would pass the end
+        /// of the destination row.
         /// </summary>
         internal static void TileBitmap(PdfRgbaByteRenderingSurface destination, PdfRgbaByteRenderingSurface source)
         {
@@ -171,7 +171,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 {
                     // Source offset is the start of row j % height1. Destination offset is pixel i
                     // of row j.
-                    Buffer.BlockCopy(b1, j % height1 * width1 * 4, b0, (j * width0 + i) * 4, width1 * 4);
+                    Buffer.BlockCopy(b1, j % height1 * width1 * 4, b0, (j * width0 + i) * 4, Math.Min(width1, width0 - i) * 4);
                 }
             }
         }
