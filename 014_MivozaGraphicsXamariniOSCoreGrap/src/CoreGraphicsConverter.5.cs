@@ -187,13 +187,13 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
       // row * width * 4.
       for (int row = 0; row < destinationHeight; row++)
       {
-        // Each copy writes a whole pattern row, so the destination width must be a multiple of the
-        // pattern width or the last copy runs into the next row or past the buffer end.
+        // Each copy writes a whole pattern row, except the last copy of a row, which is clipped
+        // at the destination row end so it never runs into the next row or past the buffer end.
         for (int column = 0; column < destinationWidth; column += patternWidth)
         {
           // row % patternHeight repeats the pattern vertically; for a 3-row pattern, destination
           // row 7 takes pattern row 1.
-          System.Buffer.BlockCopy(patternBitmap, (row % patternHeight) *patternWidth * 4, destinationBitmap, (row * destinationWidth + column) * 4, patternWidth * 4);
+          System.Buffer.BlockCopy(patternBitmap, (row % patternHeight) *patternWidth * 4, destinationBitmap, (row * destinationWidth + column) * 4, System.Math.Min(patternWidth, destinationWidth - column) * 4);
         }
       }
     }
