@@ -165,9 +165,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 int column = 0;
                 while (column < targetWidth)
                 {
-                    // Every copy is a full tile row, so the target width must be a multiple of the
-                    // tile width, or the last copy runs past the row end.
-                    Buffer.BlockCopy(tileBitmap, row % tileHeight * tileWidth * 4, targetBitmap, (row * targetWidth + column) * 4, tileWidth * 4);
+                    // Every copy is a full tile row, except the last one, which is cut at the row
+                    // end when the target width is not a multiple of the tile width.
+                    Buffer.BlockCopy(tileBitmap, row % tileHeight * tileWidth * 4, targetBitmap, (row * targetWidth + column) * 4, Math.Min(tileWidth, targetWidth - column) * 4);
                     column += tileWidth;
                 }
             }
