@@ -137,8 +137,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 		/// <summary>
 		/// Repeats the tile over the target as 4-byte pixels, wrapping rows by tile height. Every
-		/// copy is a full tile row, so the target width must be a multiple of the tile width, or
-		/// the last copy of a row runs into the next row or past the buffer end.
+		/// copy is a tile row, cut short at the end of the target row when the target width is
+		/// not a multiple of the tile width.
 		/// </summary>
 		internal static void TileSurface(PdfRgbaByteRenderingSurface target, PdfRgbaByteRenderingSurface tile)
 		{
@@ -152,7 +152,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				for (int x = 0; x < targetWidth; x += tileWidth)
 				{
-					Buffer.BlockCopy(tileBitmap, (y % tileHeight) * tileWidth * 4, targetBitmap, ((y * targetWidth) + x) * 4, tileWidth * 4);
+					Buffer.BlockCopy(tileBitmap, (y % tileHeight) * tileWidth * 4, targetBitmap, ((y * targetWidth) + x) * 4, Math.Min(tileWidth, targetWidth - x) * 4);
 				}
 			}
 		}
