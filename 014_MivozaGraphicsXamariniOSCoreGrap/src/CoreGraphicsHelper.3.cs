@@ -168,10 +168,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                                 int x = 0;
                                 while (x < targetWidth)
                                 {
-                                        // Each copy is a full tile row, so when targetWidth is not
-                                        // a multiple of tileWidth the last copy runs past the row
-                                        // end into the next row or beyond the buffer.
-                                        Buffer.BlockCopy(tileBitmap, y % tileHeight * tileWidth * 4, targetBitmap, (y * targetWidth + x) * 4, tileWidth * 4);
+                                        // Each copy is a full tile row, except that the last copy
+                                        // in a row is clipped to the pixels remaining in that row.
+                                        Buffer.BlockCopy(tileBitmap, y % tileHeight * tileWidth * 4, targetBitmap, (y * targetWidth + x) * 4, Math.Min(tileWidth, targetWidth - x) * 4);
                                         x += tileWidth;
                                 }
                         }
