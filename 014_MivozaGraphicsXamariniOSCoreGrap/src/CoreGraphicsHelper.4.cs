@@ -243,14 +243,13 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 // source base index in the pattern bitmap: the pattern repeats vertically every patternHeight rows
                 int patternOffset = (row % patternHeight) * (patternWidth * 4);
 
-                // Each copy writes a full pattern row, so when width is not a multiple of
-                // patternWidth the last copy runs past the row end and goes into the next row or
-                // past the buffer.
+                // Each copy writes a full pattern row, except that when width is not a multiple of
+                // patternWidth the last copy is cut short at the row end.
                 for (int column = 0; column < width; column += patternWidth)
                 {                    
                     int offset = rowOffset + (column * 4);
 
-                    Buffer.BlockCopy(patternBitmap, patternOffset, bitmap, offset, patternWidth*4);
+                    Buffer.BlockCopy(patternBitmap, patternOffset, bitmap, offset, Math.Min(patternWidth, width - column) * 4);
                 }
             }
         }
