@@ -250,8 +250,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         /// <summary>
         /// Fills destination with copies of tile repeated across and down. Both surfaces use 4
-        /// bytes per pixel. Destination row i takes tile row i % tileHeight, copied whole at x = 0,
-        /// tileWidth, 2*tileWidth and so on.
+        /// bytes per pixel. Destination row i takes tile row i % tileHeight, copied at x = 0,
+        /// tileWidth, 2*tileWidth and so on, with the last copy clipped to the destination width.
         /// </summary>
         internal static void TileSurface(PdfRgbaByteRenderingSurface destination,
             PdfRgbaByteRenderingSurface tile)
@@ -272,7 +272,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 {
                     // The shift by 2 turns a pixel index into a byte offset. For example, tile row
                     // 3 with tileWidth 10 starts at byte 120.
-                    Buffer.BlockCopy(tileBitmap, (i % tileHeight) * tileWidth << 2, destinationBitmap, (i * destinationWidth + x) << 2, tileWidth << 2);
+                    Buffer.BlockCopy(tileBitmap, (i % tileHeight) * tileWidth << 2, destinationBitmap, (i * destinationWidth + x) << 2, Math.Min(tileWidth, destinationWidth - x) << 2);
                     x += tileWidth;
                 }
             }
