@@ -137,8 +137,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         /// <summary>
         /// Repeats the source image across the destination, assuming 4 bytes per pixel. Row destY
-        /// takes source row destY % sourceHeight. Each row is copied as whole source rows starting
-        /// at x = 0, sourceWidth, 2*sourceWidth and so on.
+        /// takes source row destY % sourceHeight. Each row is copied as source rows starting at
+        /// x = 0, sourceWidth, 2*sourceWidth and so on; the last copy is cut to the width left.
         /// </summary>
         internal static void TileSurface(PdfRgbaByteRenderingSurface destination, PdfRgbaByteRenderingSurface source)
         {
@@ -154,7 +154,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 int destX = 0;
                 while (destX < destWidth)
                 {
-                    Buffer.BlockCopy(sourceBitmap, ((destY % sourceHeight) * sourceWidth * 4), destBitmap, (destY * destWidth + destX) * 4, (sourceWidth * 4));
+                    Buffer.BlockCopy(sourceBitmap, ((destY % sourceHeight) * sourceWidth * 4), destBitmap, (destY * destWidth + destX) * 4, (Math.Min(sourceWidth, destWidth - destX) * 4));
                     destX += sourceWidth;
                 }
             }
