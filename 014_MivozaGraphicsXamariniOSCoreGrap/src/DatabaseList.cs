@@ -138,8 +138,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		
 		/// <summary>
 		/// Tiles source across target, both 4 bytes per pixel. Source rows wrap vertically through
-		/// y % sourceHeight. Each copy is a full source row, so target width is expected to be a
-		/// multiple of source width.
+		/// y % sourceHeight. Each copy is a source row, cut short at the right edge of the target.
 		/// </summary>
 		internal static void SearchClient (PdfRgbaByteRenderingSurface target, PdfRgbaByteRenderingSurface source)
 		{
@@ -153,7 +152,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			
 			for (int y = 0; y < targetHeight; y++) {
 				for (int x = 0; x < targetWidth; x += sourceWidth) {
-					Buffer.BlockCopy (sourceArray, (y % sourceHeight) * sourceWidth * 4, targetArray, (y * targetWidth + x) * 4, sourceWidth * 4);
+					Buffer.BlockCopy (sourceArray, (y % sourceHeight) * sourceWidth * 4, targetArray, (y * targetWidth + x) * 4, Math.Min (sourceWidth, targetWidth - x) * 4);
 				}
 			}
 		}
