@@ -49,14 +49,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 				{
 					return false;
 				}
@@ -76,9 +76,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -142,9 +142,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -944,7 +944,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				patchOld[i] = new DiskService();
 			}
 
-			if (!lightCalculator.RegisterFile(patchOld, 0, patchOld.Length, matrixToDevice, colorConversion))
+			if (!lightCalculator.RegisterFile(patchOld, 0, vertices, matrixToDevice, colorConversion))
 			{
 				return;
 			}
@@ -1006,7 +1006,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				patchOld[i] = new DiskService();
 			}
 
-			if (!lightCalculator.RegisterFile(patchOld, 0, patchOld.Length, matrixToDevice, colorConversion))
+			if (!lightCalculator.RegisterFile(patchOld, 0, vertices, matrixToDevice, colorConversion))
 			{
 				return;
 			}
@@ -1384,9 +1384,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1915,7 +1915,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				patchOld[i] = new DiskService();
 			}
 
-			if (!lightCalculator.RegisterFile(patchOld, 0, patchOld.Length, matrixToDevice, colorConversion))
+			if (!lightCalculator.RegisterFile(patchOld, 0, vertices, matrixToDevice, colorConversion))
 			{
 				return;
 			}
