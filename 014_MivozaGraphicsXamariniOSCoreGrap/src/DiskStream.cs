@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		
 		void ReadCoordinates (ref double x, ref double y)
 		{
-			x = xRangeMin + _input.ReadBits (bitsPerCoordinate) * (xRangeMax - xRangeMin) / coordMaxValue;
-			y = yRangeMin + _input.ReadBits (bitsPerCoordinate) * (yRangeMax - yRangeMin) / coordMaxValue;
+			x = xRangeMin + (uint)_input.ReadBits (bitsPerCoordinate) * (xRangeMax - xRangeMin) / (uint)coordMaxValue;
+			y = yRangeMin + (uint)_input.ReadBits (bitsPerCoordinate) * (yRangeMax - yRangeMin) / (uint)coordMaxValue;
 		}
 		
 		void ReadColor (ref double r, ref double g, ref double b, int count)
@@ -119,8 +119,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				components [i] = compRangeMin [i] + _input.ReadBits (bitsPerComponent) * (compRangeMax [i] - compRangeMin [i]) / compMaxValue;
 			
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
-				components = functions [functions.Length - 1].Calculate (components);
+			if (functions.Length == 1)
+				components = functions [0].Calculate (components);
+			else if (functions.Length > 1) {
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components [i] = functions [i].Calculate (input) [0];
+			}
 			
 			colorSpace.ConvertToRgb (components, 0, rgb, 0, count);
 			r = rgb [0] / 255d;
