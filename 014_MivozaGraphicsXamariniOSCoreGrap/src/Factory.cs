@@ -225,8 +225,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // The raw value is scaled linearly into the decode range. For example, with 8 bits, a
             // range of 0 to 100 and a raw value of 51, the result is 51 × 100 / 255 = 20.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
 
         /// <summary>
@@ -242,9 +242,17 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            // The last function's output replaces the decoded values before conversion to RGB.
-            if (functions.Length != 0)
-                values = functions[functions.Length - 1].Calculate(values);
+            // The function output replaces the decoded values before conversion to RGB; with one
+            // function per component, each function yields one component.
+            if (functions.Length == 1)
+                values = functions[0].Calculate(values);
+            else if (functions.Length > 1)
+            {
+                double[] input = values;
+                values = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                    values[index] = functions[index].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(values, 0, rgb, 0, colorCount);
 
