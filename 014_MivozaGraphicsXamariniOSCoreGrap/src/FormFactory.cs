@@ -42,14 +42,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             }
             else if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                 {
                     return false;
                 }
@@ -66,8 +66,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -754,7 +754,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 tcs[i] = new GroupToken();
             }
 
-            if (!tokenBlock.LoadGroup(tcs, 0, tcs.Length, transform, colorMode))
+            if (!tokenBlock.LoadGroup(tcs, 0, verticesPerRow, transform, colorMode))
             {
                 return;
             }
@@ -807,7 +807,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 tcs[i] = new GroupToken();
             }
 
-            if (!tokenBlock.LoadGroup(tcs, 0, tcs.Length, transform, colorMode))
+            if (!tokenBlock.LoadGroup(tcs, 0, verticesPerRow, transform, colorMode))
             {
                 return;
             }
@@ -1062,8 +1062,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1504,7 +1504,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 tcs[i] = new GroupToken();
             }
 
-            if (!tokenBlock.LoadGroup(tcs, 0, tcs.Length, transform, colorMode))
+            if (!tokenBlock.LoadGroup(tcs, 0, verticesPerRow, transform, colorMode))
             {
                 return;
             }
