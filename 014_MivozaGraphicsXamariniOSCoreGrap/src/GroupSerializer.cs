@@ -50,12 +50,12 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 			if (y1 < y2)
 			{
-				if (scanline < y1 || scanline > y2)
+				if (scanline < y1 || scanline >= y2)
 				{
 					return false;
 				}
 			}
-			else if (scanline < y2 || scanline > y1)
+			else if (scanline < y2 || scanline >= y1)
 			{
 				return false;
 			}
@@ -70,7 +70,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -111,7 +112,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -638,7 +640,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				vertices[i] = new DirectoryCollection();
 			}
-			if (!solution.OpenContext(vertices, 0, vertices.Length, transform, colorConversion))
+			if (!solution.OpenContext(vertices, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
@@ -682,7 +684,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				vertices[i] = new DirectoryCollection();
 			}
-			if (!solution.OpenContext(vertices, 0, vertices.Length, transform, colorConversion))
+			if (!solution.OpenContext(vertices, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
@@ -932,7 +934,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1283,7 +1286,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				vertices[i] = new DirectoryCollection();
 			}
-			if (!solution.OpenContext(vertices, 0, vertices.Length, transform, colorConversion))
+			if (!solution.OpenContext(vertices, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
