@@ -174,12 +174,13 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             for (int y = 0; y < sourceCy; y++)
             {
-                // Each step copies a whole tile row of tileCx pixels, starting at column x.
+                // Each step copies a tile row of up to tileCx pixels, starting at column x and
+                // clamped to the surface width.
                 for (int x = 0; x < sourceCx; x += tileCx)
                 {
                     // The source row is y modulo the tile height, so tile rows repeat vertically.
                     Buffer.BlockCopy(tileBitmap, (((y % tileCy) * tileCx)) * 4, sourceBitmap,
-                        (((y * sourceCx) + x) * 4), tileCx * 4);
+                        (((y * sourceCx) + x) * 4), Math.Min(tileCx, sourceCx - x) * 4);
                 }
             }
         }
