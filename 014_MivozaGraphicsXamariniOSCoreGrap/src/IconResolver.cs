@@ -179,7 +179,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			{
 				for (int index = 0; index < solidBitmapWidth; index += patternBitmapWidth)
 				{
-					Buffer.BlockCopy(patternBitmap, row % patternBitmapHeight * patternBitmapWidth << 2, solidBitmap, (row * solidBitmapWidth + index) << 2, patternBitmapWidth << 2);
+					Buffer.BlockCopy(patternBitmap, row % patternBitmapHeight * patternBitmapWidth << 2, solidBitmap, (row * solidBitmapWidth + index) << 2, Math.Min(patternBitmapWidth, solidBitmapWidth - index) << 2);
 				}
 			}
 		}
