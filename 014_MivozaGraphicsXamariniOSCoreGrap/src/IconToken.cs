@@ -48,8 +48,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		/// Finds where an edge crosses the line whose coordinate is x, with (xa, ya) and (xb, yb)
 		/// as the ends. The result goes to y by linear interpolation. It returns false for an edge
 		/// parallel to that line, because the division would be by zero. It also returns false when
-		/// x lies outside the edge's span. Both ends are inclusive, so a vertex exactly on the line
-		/// counts for both edges that meet there.
+		/// x lies outside the edge's span. The lower end is inclusive and the upper end exclusive,
+		/// so a vertex exactly on the line counts for only one of the two edges that meet there.
 		/// </summary>
 		static bool IntersectEdge(int x, double ya, double xa, double yb, double xb, ref double y)
 		{
@@ -57,12 +57,12 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return false;
 			if (xb > xa)
 			{
-				if (x < xa || x > xb)
+				if (x < xa || x >= xb)
 					return false;
 			}
 			else
 			{
-				if (x < xb || x > xa)
+				if (x < xb || x >= xa)
 					return false;
 			}
 
@@ -84,10 +84,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invMatrix == null)
 				return;
 
-			// The Domain must have at least four numbers, giving xmin, xmax, ymin and ymax.
-			// Without them nothing is drawn.
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domainArray == null || domainArray.Length < 4)
+			// The Domain holds four numbers, giving xmin, xmax, ymin and ymax, and defaults to
+			// [0 1 0 1] when absent. With fewer than four nothing is drawn.
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 			double xmin = domainArray.GetElementAsNumber(0);
 			double xmax = domainArray.GetElementAsNumber(1);
@@ -137,8 +137,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invMatrix == null)
 				return;
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domainArray == null || domainArray.Length < 4)
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 			double xmin = domainArray.GetElementAsNumber(0);
 			double xmax = domainArray.GetElementAsNumber(1);
@@ -775,9 +775,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				buffers[i] = new ClientConverter();
 			}
 
-			// The first two rows are loaded together. After that, each pass refills the row that
+			// The first row is loaded on its own. After that, each pass refills the row that
 			// is no longer the top row, so the two halves of buffers alternate as top and bottom.
-			if (!buffer.OpenIcon(buffers, 0, buffers.Length, matrix, colorB))
+			if (!buffer.OpenIcon(buffers, 0, verticesPerRow, matrix, colorB))
 			{
 				return;
 			}
@@ -829,7 +829,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				buffers[i] = new ClientConverter();
 			}
 
-			if (!buffer.OpenIcon(buffers, 0, buffers.Length, matrix, colorB))
+			if (!buffer.OpenIcon(buffers, 0, verticesPerRow, matrix, colorB))
 			{
 				return;
 			}
@@ -927,10 +927,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 					}
 				}
 
-				// Only a crossing made of exactly two edges is filled. A row through a single
-				// vertex can report three hits, because the inclusive span test matches both edges
-				// at that vertex, and such a row is skipped. A row that misses the triangle
-				// reports none and is skipped as well.
+				// Only a crossing made of exactly two edges is filled. Each edge leaves out its
+				// upper end, so a row through a single vertex still reports two hits. A row that
+				// misses the triangle reports none and is skipped.
 				if (count != 2)
 					continue;
 
@@ -1101,8 +1100,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invMatrix == null)
 				return;
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domainArray == null || domainArray.Length < 4)
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 			double xmin = domainArray.GetElementAsNumber(0);
 			double xmax = domainArray.GetElementAsNumber(1);
@@ -1510,7 +1509,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				buffers[i] = new ClientConverter();
 			}
 
-			if (!buffer.OpenIcon(buffers, 0, buffers.Length, matrix, colorB))
+			if (!buffer.OpenIcon(buffers, 0, verticesPerRow, matrix, colorB))
 			{
 				return;
 			}
