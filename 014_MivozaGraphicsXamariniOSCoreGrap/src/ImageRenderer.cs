@@ -103,8 +103,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Maps a raw value linearly into the Decode range, e.g. 8-bit value 255 with range 0
             // to 100 gives 100, and 0 gives 0.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue;
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue;
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue;
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -115,8 +115,15 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 t[idx] = componentMin[idx] + (reader.ReadBits(bitsPerComponent) * (componentMax[idx] - componentMin[idx])) / maxComponentValue;
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
-                t = functions[functions.Length - 1].Calculate(t);
+            if (functions.Length == 1)
+                t = functions[0].Calculate(t);
+            else if (functions.Length > 1)
+            {
+                double[] input = t;
+                t = new double[8];
+                for (int idx = 0; idx < functions.Length; idx++)
+                    t[idx] = functions[idx].Calculate(input)[0];
+            }
             colorSpace.ConvertToRgb(t, 0, rgb, 0, pixelCount);
             red = rgb[0] / 255.0;
             green = rgb[1] / 255.0;
