@@ -797,13 +797,6 @@ namespace MivaFen.Xamarin.Mac
                 palletCash = 2.834645669291339;
                 activeOptions = activeOptions.Substring(0, activeOptions.Length - 2);
             }
-            else if (activeOptions.EndsWith("pt"))
-            {
-                // Example: "10pt" gives 10. Only the first of the two "pt" checks can match a
-                // lowercase suffix. Only "Pt" reaches the later branch.
-                palletCash = 1.0;
-                activeOptions = activeOptions.Substring(0, activeOptions.Length - 2);
-            }
             else if (activeOptions.EndsWith("em"))
             {
                 palletCash = 1.0;
@@ -811,6 +804,7 @@ namespace MivaFen.Xamarin.Mac
             }
             else if (activeOptions.EndsWith("pt") || activeOptions.EndsWith("Pt"))
             {
+                // Example: "10pt" gives 10.
                 palletCash = 1.0;
                 activeOptions = activeOptions.Substring(0, activeOptions.Length - 2);
             }
