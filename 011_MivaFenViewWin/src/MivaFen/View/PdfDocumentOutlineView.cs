@@ -262,18 +262,10 @@ namespace MivaFen.View
         {
           TreeNode node = null;
 
-          PdfTreeNode firstChild = parentNode.Nodes.Count == 1 ? parentNode.Nodes[0] as PdfTreeNode : null;
-
           // A lone placeholder child means the real children were never built. They are built now,
           // and the new item gets its node from that build when the model already holds it.
-          if (firstChild != null && firstChild.OutlineItem == null)
-          {
-            parentNode.Nodes.Clear();
-
-            this.AddTreeNodes(parent.Items, parentNode.Nodes);
-
+          if (this.LoadPlaceholderChildren(parentNode) == true)
             this.m_WrapperMap.TryGetValue(outlineItem, out node);
-          }
 
           if (node == null)
           {
@@ -425,30 +417,43 @@ namespace MivaFen.View
 
       if (e.Cancel == false)
       {
-        // A collapsed item with children gets exactly one placeholder child, whose OutlineItem is
-        // null. Finding that lone child is the cue to build the real children now.
-        if (e.Node.Nodes.Count == 1)
+        this.LoadPlaceholderChildren(e.Node);
+      }
+    }
+
+    /// <summary>
+    /// Builds the real children of node in place of its lazy-load placeholder. Returns true when
+    /// the placeholder was found and replaced, false when the children were already built.
+    /// </summary>
+    private bool LoadPlaceholderChildren(TreeNode node)
+    {
+      // A collapsed item with children gets exactly one placeholder child, whose OutlineItem is
+      // null. Finding that lone child is the cue to build the real children now.
+      if (node.Nodes.Count == 1)
+      {
+        PdfTreeNode firstChild = node.Nodes[0] as PdfTreeNode;
+
+        if (firstChild != null)
         {
-          PdfTreeNode firstChild = e.Node.Nodes[0] as PdfTreeNode;
-
-          if (firstChild != null)
+          if (firstChild.OutlineItem == null)
           {
-            if (firstChild.OutlineItem == null)
+            // The placeholder has to go first, or it would stay among the real child nodes.
+            node.Nodes.Clear();
+
+            PdfTreeNode currentNode = node as PdfTreeNode;
+
+            if (currentNode != null)
             {
-              // The placeholder has to go first, or it would stay among the real child nodes.
-              e.Node.Nodes.Clear();
-
-              PdfTreeNode currentNode = e.Node as PdfTreeNode;
-
-              if (currentNode != null)
-              {
-                if (currentNode.OutlineItem != null)
-                  this.AddTreeNodes(currentNode.OutlineItem.Items, e.Node.Nodes);
-              }
+              if (currentNode.OutlineItem != null)
+                this.AddTreeNodes(currentNode.OutlineItem.Items, node.Nodes);
             }
+
+            return true;
           }
         }
       }
+
+      return false;
     }
 
     /// <summary>
