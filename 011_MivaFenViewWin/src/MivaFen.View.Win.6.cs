@@ -161,20 +161,15 @@ namespace MivaFen.View.Win
         internal void Save(StreamWriter writer)
         {
             writer.WriteLine("log: ");
-            bool first = true;
             // Enumerating a ConcurrentQueue walks a snapshot, so entries added while Save runs are
             // not written.
             foreach (var entry in this.entries)
             {
-                if (!first)
-                {
-                    writer.WriteLine(); // 結束上一個物件的分隔符號行
-                }
                 entry.WriteTo(writer);
-                first = false;
+                writer.WriteLine(); // 結束物件的分隔符號行
             }
             // Ends the YAML document.
-            writer.WriteLine(first ? "..." : Environment.NewLine + "..."); // Log 物件結尾
+            writer.WriteLine("..."); // Log 物件結尾
         }
 
         /// <summary>
