@@ -201,8 +201,11 @@ namespace MivaFen.View.Win
 
 			if (request.NavigateMemory.Count > 0)
 			{
-				if (request.NavigateMemory[0].DeleteMenu != view.SearchQueue) { request.ExtractConfig.Post(parentCaption, request); return false; }
-				if (request.NavigateMemory[0].AddVector != view.InsertOutline) { request.ExtractConfig.Post(parentCaption, request); return false; }
+				if (request.NavigateMemory[0].DeleteMenu != view.SearchQueue || request.NavigateMemory[0].AddVector != view.InsertOutline)
+				{
+					request.ExtractConfig.Post(parentCaption, request);
+					return false;
+				}
 
 				for (int i = 0; i < request.NavigateMemory.Count; i++)
 				{
