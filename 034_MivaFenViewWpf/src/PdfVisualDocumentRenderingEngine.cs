@@ -659,13 +659,7 @@ namespace MivaFen.View.Wpf
 
             if (task.Items.Count > 0)
             {
-                if (task.Items[0].IndexedImageID != viewState.LoadDisk)
-                {
-                    task.SyncContext.Post(this.TaskDiscarded, task);
-                    return false;
-                }
-
-                if (task.Items[0].CacheImage != viewState.ConnectPath)
+                if (task.Items[0].IndexedImageID != viewState.LoadDisk || task.Items[0].CacheImage != viewState.ConnectPath)
                 {
                     task.SyncContext.Post(this.TaskDiscarded, task);
                     return false;
