@@ -67,19 +67,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
         }
 
         /// <summary>
-        /// Reads count vertices one at a time into a new array. It returns null if the stream runs
-        /// out first, so callers never see a partial set of rows.
+        /// Reads the first row of verticesPerRow vertices one at a time into a new two-row array
+        /// and fills the second row with fresh vertices, which the caller reads. It returns null
+        /// if the stream runs out first, so callers never see a partial row.
         /// </summary>
-        private static TestVertexData[] ReadVertexRows(ShadingVertexReader reader, int count, PdfMatrix paintMatrix, int spotIndex)
+        private static TestVertexData[] ReadVertexRows(ShadingVertexReader reader, int verticesPerRow, PdfMatrix paintMatrix, int spotIndex)
         {
             System.Collections.Generic.List<TestVertexData> list = new System.Collections.Generic.List<TestVertexData>();
             TestVertexData[] one = new TestVertexData[1];
-            while (list.Count < count)
+            while (list.Count < verticesPerRow * 2)
             {
                 // A new object goes into the one-element buffer on every pass, because the list
                 // keeps a reference to each vertex read.
                 one[0] = new TestVertexData();
-                if (!reader.ReadVertices(one, 0, 1, paintMatrix, spotIndex))
+                if (list.Count < verticesPerRow && !reader.ReadVertices(one, 0, 1, paintMatrix, spotIndex))
                 {
                     return null;
                 }
@@ -929,7 +930,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             // The buffer holds exactly two rows, the first half at offset 0 and the second at
             // offset verticesPerRow; the halves are reused alternately.
-            vertices = ReadVertexRows(reader, verticesPerRow * 2, paintMatrix, spotIndex);
+            vertices = ReadVertexRows(reader, verticesPerRow, paintMatrix, spotIndex);
             if (vertices == null)
             {
                 return;
@@ -937,24 +938,20 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
-            bool firstPass = true;
 
             while (true)
             {
                 // vTemp is the half kept from the previous pass; vLast is the other half, which is
-                // refilled with the next row before the pair is drawn, except on the first pass,
-                // when both rows are already loaded.
+                // refilled with the next row before the pair is drawn.
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
                 // The loop ends only when a whole row cannot be read, so a trailing partial row is
                 // never drawn.
-                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
-
-                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
@@ -991,7 +988,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             TestVertexData[] vertices;
 
-            vertices = ReadVertexRows(reader, verticesPerRow * 2, paintMatrix, spotIndex);
+            vertices = ReadVertexRows(reader, verticesPerRow, paintMatrix, spotIndex);
             if (vertices == null)
             {
                 return;
@@ -999,19 +996,16 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
-            bool firstPass = true;
 
             while (true)
             {
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
-                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
-
-                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
@@ -1801,7 +1795,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             TestVertexData[] vertices;
 
-            vertices = ReadVertexRows(reader, verticesPerRow * 2, paintMatrix, spotIndex);
+            vertices = ReadVertexRows(reader, verticesPerRow, paintMatrix, spotIndex);
             if (vertices == null)
             {
                 return;
@@ -1809,19 +1803,16 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
 
             int vCurrent = 0;
             int vTemp;
-            bool firstPass = true;
 
             while (true)
             {
                 vTemp = vCurrent * verticesPerRow;
                 int vLast = (1 - vCurrent) * verticesPerRow;
 
-                if (!firstPass && !reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
+                if (!reader.ReadVertices(vertices, vLast, verticesPerRow, paintMatrix, spotIndex))
                 {
                     return;
                 }
-
-                firstPass = false;
 
                 TestVertexData[] triangle = new TestVertexData[3];
 
