@@ -33,11 +33,13 @@ public sealed class RhinoCodeCliTests : IDisposable
         return output.Trim();
     }
 
+    // The Unix socket behind the started host's pipe.
+    string HostSocket => Path.Combine(_dir, $"CoreFxPipe_rhinocode_remotepipe_{_host.Id}");
+
     void StartHost()
     {
         _host = Start("RhinoHost", "");
-        var socket = Path.Combine(_dir, $"CoreFxPipe_rhinocode_remotepipe_{_host.Id}");
-        Assert.True(SpinWait.SpinUntil(() => File.Exists(socket), 10000), "the host did not open its pipe");
+        Assert.True(SpinWait.SpinUntil(() => File.Exists(HostSocket), 10000), "the host did not open its pipe");
     }
 
     void StopHost()
@@ -99,8 +101,7 @@ public sealed class RhinoCodeCliTests : IDisposable
     public void HostStillAnswersAfterAClientLeavesWithoutARequest()
     {
         StartHost();
-        var socket = Path.Combine(_dir, $"CoreFxPipe_rhinocode_remotepipe_{_host.Id}");
-        using (var client = new System.IO.Pipes.NamedPipeClientStream(".", socket))
+        using (var client = new System.IO.Pipes.NamedPipeClientStream(".", HostSocket))
             client.Connect(5000);
 
         Assert.True(SpinWait.SpinUntil(() => Rhinocode("list").Contains($"rhinocode_remotepipe_{_host.Id}"), 5000),
