@@ -17,8 +17,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (baseMatrix is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -65,8 +65,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (baseMatrix is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -653,7 +653,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int index = 0; index < entries.Length; index++)
                 entries[index] = new TextFileLoader();
 
-            if (!tree.BatchBuildEditor(entries, 0, entries.Length, matrix, colorOptions))
+            if (!tree.BatchBuildEditor(entries, 0, vertex, matrix, colorOptions))
                 return;
 
             int offset = 0;
@@ -701,7 +701,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int index = 0; index < entries.Length; index++)
                 entries[index] = new TextFileLoader();
 
-            if (!tree.BatchBuildEditor(entries, 0, entries.Length, matrix, colorOptions))
+            if (!tree.BatchBuildEditor(entries, 0, vertex, matrix, colorOptions))
                 return;
 
             int offset = 0;
@@ -983,8 +983,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (baseMatrix is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -1370,7 +1370,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int index = 0; index < entries.Length; index++)
                 entries[index] = new TextFileLoader();
 
-            if (!tree.BatchBuildEditor(entries, 0, entries.Length, matrix, colorOptions))
+            if (!tree.BatchBuildEditor(entries, 0, vertex, matrix, colorOptions))
                 return;
 
             int offset = 0;
