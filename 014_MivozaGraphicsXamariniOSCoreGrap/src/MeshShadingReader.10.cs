@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.maxCoordinate;
-            y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.maxCoordinate;
+            x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (uint)this.maxCoordinate;
+            y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (uint)this.maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -128,8 +128,21 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             if (this.functions.Length != 0)
             {
-                // Only the last function is evaluated, and its output replaces the components.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                // A single function yields all components; otherwise each function yields one
+                // component.
+                if (this.functions.Length == 1)
+                {
+                    components = this.functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] outputs = new double[8];
+                    for (index = 0; index < this.functions.Length; index++)
+                    {
+                        outputs[index] = this.functions[index].Calculate(components)[0];
+                    }
+                    components = outputs;
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
