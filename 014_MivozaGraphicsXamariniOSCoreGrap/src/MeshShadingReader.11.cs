@@ -129,8 +129,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		{
 			// Scales a raw value into its Decode range. For example, with 8 bits, a raw value of
 			// 255 maps to xMax and 0 maps to xMin.
-			x = xMin + ((reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue);
-			y = yMin + ((reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue);
+			x = xMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue);
+			y = yMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -145,9 +145,19 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			var result = new byte[3];
 
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				value = functions[functions.Length - 1].Calculate(value);
+				value = functions[0].Calculate(value);
+			}
+			else if (functions.Length > 1)
+			{
+				var input = value;
+				value = new double[8];
+
+				for (var i = 0; i < functions.Length; i++)
+				{
+					value[i] = functions[i].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(value, 0, result, 0, colorCount);
