@@ -126,8 +126,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		/// </summary>
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinate;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinate;
+			x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinate;
+			y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -140,9 +140,18 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				components[i] = componentMin[i] + (double)reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)maxComponent;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				double[] outputs = new double[8];
+				for (int j = 0; j < functions.Length; j++)
+				{
+					outputs[j] = functions[j].Calculate(components)[0];
+				}
+				components = outputs;
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = rgb[0] / 255d;
