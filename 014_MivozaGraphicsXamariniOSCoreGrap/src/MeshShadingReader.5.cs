@@ -114,8 +114,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		{
 			// Scales raw integers linearly: with 8 bits and a range of 0 to 100, a raw 255 gives
 			// 100.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+			x = minX + (uint) reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint) maxCoordinateValue;
+			y = minY + (uint) reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint) maxCoordinateValue;
 		}
 		
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorOptions)
@@ -129,8 +129,15 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 			
 			byte[] rgb = new byte[3];
-			if (functions.Length > 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length > 1)
+			{
+				double[] outputs = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					outputs[i] = functions[i].Calculate(components)[0];
+				components = outputs;
+			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorOptions);
 			red = rgb[0] / 255.0d;
