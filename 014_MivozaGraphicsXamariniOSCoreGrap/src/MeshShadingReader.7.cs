@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
     {
       // Raw values scale linearly into the decode range: with 8 bits and range 0 to 100, a raw 51
       // gives 20.
-      x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-      y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+      x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+      y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -132,10 +132,19 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
       }
       byte[] rgb = new byte[3];
-      //Apply last function.
-      if (functions.Length != 0)
+      // A single function gives all components; otherwise each function gives one.
+      if (functions.Length == 1)
       {
-        components = functions[functions.Length - 1].Calculate(components);
+        components = functions[0].Calculate(components);
+      }
+      else if (functions.Length != 0)
+      {
+        double[] input = components;
+        components = new double[8];
+        for (i = 0; i < functions.Length; i++)
+        {
+          components[i] = functions[i].Calculate(input)[0];
+        }
       }
       colorSpace.ConvertToRgb(components, 0, rgb, 0, pixelCount);
       red = (double)rgb[0] / 255;
