@@ -112,8 +112,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 /// </summary>
                 private void ReadCoordinates(ref double x, ref double y)
                 {
-                        x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-                        y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+                        x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+                        y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
                 }
 
                 private void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)
@@ -129,9 +129,20 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
                         byte[] rgb = new byte[3];
 
-                        if (functions.Length != 0)
+                        // A single function gives all components; otherwise each function
+                        // gives one.
+                        if (functions.Length == 1)
                         {
-                                components = functions[functions.Length - 1].Calculate(components);
+                                components = functions[0].Calculate(components);
+                        }
+                        else if (functions.Length != 0)
+                        {
+                                double[] input = components;
+                                components = new double[8];
+                                for (i = 0; i < functions.Length; i++)
+                                {
+                                        components[i] = functions[i].Calculate(input)[0];
+                                }
                         }
 
                         colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionMode);
