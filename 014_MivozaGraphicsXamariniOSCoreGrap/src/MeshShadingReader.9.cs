@@ -139,8 +139,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.coordinateMax;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.coordinateMax;
+            x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.coordinateMax;
+            y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -158,8 +158,21 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             if (this.functions.Length > 0)
             {
-                // Only the last function is applied to the components.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                // A single function yields all components; an array yields one component per
+                // function.
+                if (this.functions.Length == 1)
+                {
+                    components = this.functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] results = new double[8];
+                    for (i = 0; i < this.functions.Length; i++)
+                    {
+                        results[i] = this.functions[i].Calculate(components)[0];
+                    }
+                    components = results;
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
