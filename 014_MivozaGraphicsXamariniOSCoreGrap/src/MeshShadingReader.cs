@@ -72,8 +72,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 componentCount = 1;
             }
 
-            // In C#, 1 << 32 evaluates to 1, so 32-bit coordinates take -1 as their divisor
-            // instead.
+            // In C#, 1 << 32 evaluates to 1, so 32-bit coordinates store -1, which read as
+            // unsigned is the maximum value.
             maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
             maxComponentValue = (1 << bitsPerComponent) - 1;
             MivaFen.Core.Cos.PdfCosArray decode = stream[MivaFen.Core.PdfNames.Decode] as MivaFen.Core.Cos.PdfCosArray;
@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -135,10 +135,19 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied to the decoded components.
-            if (functions.Length != 0)
+            // A single function yields all components; an array holds one function per component.
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] values = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    values[i] = functions[i].Calculate(components)[0];
+                }
+                components = values;
             }
 
             // RGB output is bytes 0–255 and is scaled down to 0–1 below.
