@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 return;
             }
-            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
             {
                 return;
             }
@@ -97,8 +97,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 return;
             }
-            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
             {
                 return;
             }
@@ -640,7 +640,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 array[i] = new ComponentAttribute();
             }
-            if (!configScope.ProcessCondition(array, 0, array.Length, activeAddress, lineInitialized))
+            if (!configScope.ProcessCondition(array, 0, num, activeAddress, lineInitialized))
             {
                 return;
             }
@@ -687,7 +687,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 array[i] = new ComponentAttribute();
             }
-            if (!configScope.ProcessCondition(array, 0, array.Length, activeAddress, lineInitialized))
+            if (!configScope.ProcessCondition(array, 0, num, activeAddress, lineInitialized))
             {
                 return;
             }
@@ -933,8 +933,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 return;
             }
-            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = parentReason.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
             {
                 return;
             }
@@ -1305,7 +1305,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 array[i] = new ComponentAttribute();
             }
-            if (!configScope.ProcessCondition(array, 0, array.Length, activeAddress, lineInitialized))
+            if (!configScope.ProcessCondition(array, 0, num, activeAddress, lineInitialized))
             {
                 return;
             }
