@@ -448,13 +448,14 @@ namespace Mivoza.Graphics.CoreGraphics
 				// draw call.
 				if (withholding)
 				{
-					if (hasPushClip)
+					if (hasPushClip && pushClip != null)
 					{
 						pushClip.AddPath(path);
 					}
 					else
 					{
 						pushClip = path.Copy();
+						hasPushClip = true;
 					}
 
 					// Only the latest matrix is kept, so every path merged into pushClip is later
@@ -1117,10 +1118,12 @@ namespace Mivoza.Graphics.CoreGraphics
 			if (intersectBoundingBox.Width <= 0 || intersectBoundingBox.Height <= 0)
 			{
 				// An empty intersection still gets a 1x1 surface so the nested drawing calls have
-				// a context to draw into, but the mask surface and bounds are not recorded for
-				// this thread. EndSoftMask then sees whatever was stored there before.
+				// a context to draw into. The mask for this thread is cleared, so EndSoftMask and
+				// SetSoftMask find no mask and nothing is masked.
 				rendersession = finalsession.CreateCompatibleSurface(0, 0, 1, 1);
 				graphics = CreateContext(rendersession);
+				maskDescription.SoftMaskSurface[currentThreadId] = null;
+				maskDescription.SoftMaskBounds[currentThreadId] = null;
 			}
 			else
 			{
@@ -1220,6 +1223,11 @@ namespace Mivoza.Graphics.CoreGraphics
 			if (maskDescription != null)
 			{
 				var softMask = maskDescription.SoftMaskSurface[currentThreadId] as PdfGray8RenderingSurface;
+				if (softMask == null)
+				{
+					return;
+				}
+
 				var colorSpace = CGColorSpace.CreateDeviceGray();
 				CGImageAlphaInfo imageAlphaInfo = CGImageAlphaInfo.None;
 
