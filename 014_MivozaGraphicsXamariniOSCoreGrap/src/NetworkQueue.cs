@@ -99,9 +99,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			// Domain must hold four numbers [x0 x1 y0 y1]. With fewer, nothing is painted.
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			// Domain must hold four numbers [x0 x1 y0 y1]; a missing one defaults to [0 1 0 1].
+			// With fewer, nothing is painted.
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -165,8 +166,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1249,8 +1250,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1754,8 +1755,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		}
 
 		/// <summary>
-		/// Reads the first two rows (2 * verticesPerRow vertices). Returns null if the count
-		/// overflows an int or the stream runs out.
+		/// Reads the first row (verticesPerRow vertices) into a two-row buffer whose second row
+		/// gets fresh vertices, which the caller reads. Returns null if the count overflows an
+		/// int or the stream runs out.
 		/// </summary>
 		private static ProjectOptions[] ReadFirstRows(RegistryFactory lat, int verticesPerRow, PdfMatrix renderMatrix, int conversionFlags)
 		{
@@ -1768,7 +1770,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// Grow the buffer only as far as vertices are actually read
-			ProjectOptions[] nn = new ProjectOptions[(int)Math.Min(total, 256)];
+			ProjectOptions[] nn = new ProjectOptions[Math.Min(verticesPerRow, 256)];
 			int read = 0;
 
 			while (true)
@@ -1785,14 +1787,19 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				}
 
 				read = nn.Length;
-				if (read >= total)
+				if (read >= verticesPerRow)
 				{
+					Array.Resize(ref nn, (int)total);
+					for (int i = read; i < nn.Length; i++)
+					{
+						nn[i] = new ProjectOptions();
+					}
 					return nn;
 				}
 
-				// Doubles the array, capped at total. For example, with total 600 it grows 256,
-				// then 512, then 600.
-				Array.Resize(ref nn, (int)Math.Min(total, (long)read * 2));
+				// Doubles the array, capped at one row. For example, with 600 vertices per row it
+				// grows 256, then 512, then 600.
+				Array.Resize(ref nn, (int)Math.Min(verticesPerRow, (long)read * 2));
 			}
 		}
 
