@@ -106,9 +106,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             PdfMatrix inverse = NavigateProcess(shading, matrix);
             if (inverse == null) return;
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Four domain numbers are required. A missing or short Domain draws nothing.
-            if (domainArray == null || domainArray.Length < 4) return;
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // Four domain numbers are required; a missing Domain defaults to [0 1 0 1]. A short
+            // one draws nothing.
+            if (domainArray.Length < 4) return;
             double xmin = domainArray.GetElementAsNumber(0);
             double xmax = domainArray.GetElementAsNumber(1);
             double ymin = domainArray.GetElementAsNumber(2);
@@ -166,9 +167,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             inverse = NavigateProcess(shading, matrix);
             if (inverse == null) return;
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domainArray == null || domainArray.Length < 4)
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -903,8 +904,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 triangles[i] = new ProjectList();
             }
 
-            // Fills both halves before the loop. A short or unreadable stream ends the fill.
-            if (!sourceBlock.InsertWindow(triangles, 0, triangles.Length, matrix, conversionFlags))
+            // Fills the first half before the loop. A short or unreadable stream ends the fill.
+            if (!sourceBlock.InsertWindow(triangles, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -965,7 +966,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 triangles[i] = new ProjectList();
             }
 
-            if (!sourceBlock.InsertWindow(triangles, 0, triangles.Length, matrix, conversionFlags))
+            if (!sourceBlock.InsertWindow(triangles, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -1281,9 +1282,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             PdfMatrix inverse = NavigateProcess(shading, matrix);
             if (inverse == null) return;
 
-            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domainArray == null || domainArray.Length < 4)
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -1761,7 +1762,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 triangles[i] = new ProjectList();
             }
 
-            if (!sourceBlock.InsertWindow(triangles, 0, triangles.Length, matrix, conversionFlags))
+            if (!sourceBlock.InsertWindow(triangles, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
