@@ -120,8 +120,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         /// </summary>
         void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -135,10 +135,20 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             }
 
             byte[] np = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied.
-                value = functions[functions.Length - 1].Calculate(value);
+                // A single function yields all color components.
+                value = functions[0].Calculate(value);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per color component, each fed the same parametric value.
+                double[] input = value;
+                value = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                {
+                    value[index] = functions[index].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(value, 0, np, 0, count);
             red = np[0] / 255d;
