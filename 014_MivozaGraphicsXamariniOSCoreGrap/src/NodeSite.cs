@@ -53,9 +53,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (toShading == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -108,9 +108,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (toShading == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -748,7 +748,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int i = 0; i < vertices.Length; i++)
                 vertices[i] = new SelectionQueue();
 
-            if (!processor.ClearPath(vertices, 0, vertices.Length, versionSet, previousKeywords))
+            if (!processor.ClearPath(vertices, 0, verticesPerRow, versionSet, previousKeywords))
                 return;
 
             int numPrev = 0;
@@ -805,7 +805,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int i = 0; i < vertices.Length; i++)
                 vertices[i] = new SelectionQueue();
 
-            if (!processor.ClearPath(vertices, 0, vertices.Length, versionSet, previousKeywords))
+            if (!processor.ClearPath(vertices, 0, verticesPerRow, versionSet, previousKeywords))
                 return;
 
             int numPrev = 0;
@@ -1110,9 +1110,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (toShading == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = activeNames.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -1572,7 +1572,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             for (int i = 0; i < vertices.Length; i++)
                 vertices[i] = new SelectionQueue();
 
-            if (!processor.ClearPath(vertices, 0, vertices.Length, versionSet, previousKeywords))
+            if (!processor.ClearPath(vertices, 0, verticesPerRow, versionSet, previousKeywords))
                 return;
 
             int numPrev = 0;
