@@ -98,7 +98,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 获取形状坐标的x，y取值范围
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -166,7 +167,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 获取形状坐标的x，y取值范围
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1021,7 +1023,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 从"命令序列"对象中读出顶点到缓冲区中
-			if (!reader.SplitTextFile(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.SplitTextFile(vertices, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -1099,7 +1101,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 从"命令序列"对象中读出顶点到缓冲区中
-			if (!reader.SplitTextFile(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.SplitTextFile(vertices, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -1479,7 +1481,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 获取形状坐标的x，y取值范围
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -2025,7 +2028,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			}
 
 			// 从"命令序列"对象中读出顶点到缓冲区中
-			if (!reader.SplitTextFile(vertices, 0, vertices.Length, matrix, conversionFlags))
+			if (!reader.SplitTextFile(vertices, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
