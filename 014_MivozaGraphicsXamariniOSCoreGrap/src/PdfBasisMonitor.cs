@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Linear map from raw value to the Decode range. With 8 bits and a range of 0 to 100,
             // a raw 51 gives 20.
-            x = xMin + (bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-            y = yMin + (bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+            x = xMin + ((uint) bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint) maxCoordinateValue);
+            y = yMin + ((uint) bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint) maxCoordinateValue);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -129,9 +129,17 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             var colorBytes = new byte[3];
 
-            // Only the last function is applied, and its output replaces the raw components.
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            // One function gives all components; an array gives one function per component. The
+            // output replaces the raw components.
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length != 0)
+            {
+                var input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(components, 0, colorBytes, 0, count);
             r = colorBytes[0] / 255.0;
