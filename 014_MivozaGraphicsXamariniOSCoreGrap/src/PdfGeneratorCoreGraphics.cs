@@ -216,8 +216,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         /// <summary>
         /// Tiles the source RGBA bitmap across the target. Row j reads source row j % from_height,
-        /// so the pattern repeats vertically. Each step copies one full source row of from_width *
-        /// 4 bytes at column i, so it repeats horizontally.
+        /// so the pattern repeats vertically. Each step copies one source row of from_width * 4
+        /// bytes at column i, so it repeats horizontally; the last copy in a row is cut to the
+        /// width left.
         /// </summary>
         internal static void SearchNetwork(PdfRgbaByteRenderingSurface toSurface, PdfRgbaByteRenderingSurface fromSurface)
         {
@@ -234,9 +235,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             {
                 for (int i = 0; i < to_width; i += from_width)
                 {
-                    // Every copy is a whole source row, even at the right edge. The target width
-                    // is expected to be a multiple of the source width.
-                    Buffer.BlockCopy(from, (j % from_height) * from_width * 4, to, (j * to_width + i) * 4, (from_width * 4));
+                    Buffer.BlockCopy(from, (j % from_height) * from_width * 4, to, (j * to_width + i) * 4, (Math.Min(from_width, to_width - i) * 4));
                 }
             }
         }
@@ -504,8 +503,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Maps the raw integer linearly into the Decode range. With 8 bits, a raw value of 255
             // and a range of 0..100, the result is 100.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorBits)
@@ -520,10 +519,19 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated.
-                gc = functions[functions.Length - 1].Calculate(gc);
+                gc = functions[0].Calculate(gc);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per colour component, each giving a single output.
+                double[] fc = new double[8];
+                for (j = 0; j < functions.Length; j++)
+                {
+                    fc[j] = functions[j].Calculate(gc)[0];
+                }
+                gc = fc;
             }
             colorSpace.ConvertToRgb(gc, 0, rgb, 0, colorBits);
 
