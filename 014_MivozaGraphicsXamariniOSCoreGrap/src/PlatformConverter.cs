@@ -207,13 +207,12 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             for (int y = 0; y < viewportBitmapHeight; y++)
             {
-                // Every destination row is filled with whole copies of one source row, picked by y
-                // modulo the source height. The row must divide evenly into source-width steps.
-                // Otherwise the last copy writes past the row end and into the next row, or past
-                // the end of the bitmap.
+                // Every destination row is filled with copies of one source row, picked by y
+                // modulo the source height. When the row does not divide evenly into source-width
+                // steps, the last copy is cut short at the row end.
                 for (int x = 0; x < viewportBitmapWidth; x += viewportSurfaceBitmapWidth)
                 {
-                    System.Buffer.BlockCopy(viewportSurfaceBitmap, (y % viewportSurfaceBitmapHeight) * viewportSurfaceBitmapWidth * 4, viewportBitmap, (y * viewportBitmapWidth + x) * 4, viewportSurfaceBitmapWidth * 4);
+                    System.Buffer.BlockCopy(viewportSurfaceBitmap, (y % viewportSurfaceBitmapHeight) * viewportSurfaceBitmapWidth * 4, viewportBitmap, (y * viewportBitmapWidth + x) * 4, Math.Min(viewportSurfaceBitmapWidth, viewportBitmapWidth - x) * 4);
                 }
             }
         }
