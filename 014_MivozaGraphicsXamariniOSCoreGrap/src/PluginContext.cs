@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		/// </summary>
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / coordinateMaxValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / coordinateMaxValue;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / coordinateMaxValue;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / coordinateMaxValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -126,8 +126,20 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			if (functions.Length != 0)
 			{
-				// Only the last function is applied.
-				componentValues = functions[functions.Length - 1].Calculate(componentValues);
+				// A single function yields all components; an array holds one function per component.
+				double[] parametricValues = componentValues;
+				if (functions.Length == 1)
+				{
+					componentValues = functions[0].Calculate(parametricValues);
+				}
+				else
+				{
+					componentValues = new double[8];
+					for (int f = 0; f < functions.Length; f++)
+					{
+						componentValues[f] = functions[f].Calculate(parametricValues)[0];
+					}
+				}
 			}
 
 			colorSpace.ConvertToRgb(componentValues, 0, rgbValues, 0, colorCount);
