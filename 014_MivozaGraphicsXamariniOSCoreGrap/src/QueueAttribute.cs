@@ -78,9 +78,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 			{
 				return;
 			}
@@ -150,9 +150,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 			{
 				return;
 			}
@@ -858,7 +858,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				inf[i] = new ProcessEventArgs();
 			}
 
-			if (!ddict.FreeBookmark(inf, 0, inf.Length, objBlock, picture))
+			if (!ddict.FreeBookmark(inf, 0, numPerRow, objBlock, picture))
 			{
 				return;
 			}
@@ -915,7 +915,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				inf[i] = new ProcessEventArgs();
 			}
 
-			if (!ddict.FreeBookmark(inf, 0, inf.Length, objBlock, picture))
+			if (!ddict.FreeBookmark(inf, 0, numPerRow, objBlock, picture))
 			{
 				return;
 			}
@@ -1215,9 +1215,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = arguments.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 			{
 				return;
 			}
@@ -1719,7 +1719,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				inf[i] = new ProcessEventArgs();
 			}
 
-			if (!ddict.FreeBookmark(inf, 0, inf.Length, objBlock, picture))
+			if (!ddict.FreeBookmark(inf, 0, numPerRow, objBlock, picture))
 			{
 				return;
 			}
