@@ -63,8 +63,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invshadingMatrix == null)
 				return;
 
-			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double x0 = domain.GetElementAsNumber(0);
@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invshadingMatrix == null)
 				return;
 
-			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double x0 = domain.GetElementAsNumber(0);
@@ -689,7 +689,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			for (int i = 0; i < points.Length; i++)
 				points[i] = new ToolbarResolver();
-			bool rt = decoder.SelectStream(points, 0, points.Length, matrix, paintOperator);
+			bool rt = decoder.SelectStream(points, 0, vpr, matrix, paintOperator);
 
 			if (rt == false)
 				return;
@@ -736,7 +736,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			for (int i = 0; i < points.Length; i++)
 				points[i] = new ToolbarResolver();
-			bool rt = decoder.SelectStream(points, 0, points.Length, matrix, paintOperator);
+			bool rt = decoder.SelectStream(points, 0, vpr, matrix, paintOperator);
 
 			if (rt == false)
 				return;
@@ -1023,8 +1023,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 			if (invshadingMatrix == null)
 				return;
 
-			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double x0 = domain.GetElementAsNumber(0);
@@ -1399,7 +1399,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
 			for (int i = 0; i < points.Length; i++)
 				points[i] = new ToolbarResolver();
-			bool rt = decoder.SelectStream(points, 0, points.Length, matrix, paintOperator);
+			bool rt = decoder.SelectStream(points, 0, vpr, matrix, paintOperator);
 
 			if (rt == false)
 				return;
