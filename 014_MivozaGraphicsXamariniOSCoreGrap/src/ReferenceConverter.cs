@@ -60,9 +60,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (inverseMatrix == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
 
@@ -117,9 +117,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (inverseMatrix == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
 
@@ -781,7 +781,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 vertices[index] = new WindowOptions();
             }
 
-            if (!reader.ReplaceTreeNode(vertices, 0, vertices.Length, transform, colorFlags))
+            if (!reader.ReplaceTreeNode(vertices, 0, verticesPerRow, transform, colorFlags))
                 return;
 
             int currentRow = 0;
@@ -832,7 +832,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 vertices[index] = new WindowOptions();
             }
 
-            if (!reader.ReplaceTreeNode(vertices, 0, vertices.Length, transform, colorFlags))
+            if (!reader.ReplaceTreeNode(vertices, 0, verticesPerRow, transform, colorFlags))
                 return;
 
             int currentRow = 0;
@@ -1111,9 +1111,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
             if (inverseMatrix == null)
                 return;
 
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
 
@@ -1582,7 +1582,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 vertices[index] = new WindowOptions();
             }
 
-            if (!reader.ReplaceTreeNode(vertices, 0, vertices.Length, transform, colorFlags))
+            if (!reader.ReplaceTreeNode(vertices, 0, verticesPerRow, transform, colorFlags))
                 return;
 
             int currentRow = 0;
