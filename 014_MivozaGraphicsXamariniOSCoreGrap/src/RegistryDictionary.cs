@@ -60,8 +60,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             // get domain array
 
-            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (dom == null || dom.Length < 4)
+            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (dom.Length < 4)
             {
                 return;
             }
@@ -117,8 +117,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             // get domain array
 
-            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (dom == null || dom.Length < 4)
+            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (dom.Length < 4)
             {
                 return;
             }
@@ -809,7 +809,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 arr[i] = new ResourceInvoker();
             }
 
-            if (!computerId.OrderTemplate(arr, 0, arr.Length, lastNames, rootSession))
+            if (!computerId.OrderTemplate(arr, 0, verticesPerRow, lastNames, rootSession))
             {
                 return;
             }
@@ -873,7 +873,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 arr[i] = new ResourceInvoker();
             }
 
-            if (!computerId.OrderTemplate(arr, 0, arr.Length, lastNames, rootSession))
+            if (!computerId.OrderTemplate(arr, 0, verticesPerRow, lastNames, rootSession))
             {
                 return;
             }
@@ -1215,8 +1215,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             // get domain array
 
-            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (dom == null || dom.Length < 4)
+            PdfCosArray dom = previousOutput.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (dom.Length < 4)
             {
                 return;
             }
@@ -1675,7 +1675,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 arr[i] = new ResourceInvoker();
             }
 
-            if (!computerId.OrderTemplate(arr, 0, arr.Length, lastNames, rootSession))
+            if (!computerId.OrderTemplate(arr, 0, verticesPerRow, lastNames, rootSession))
             {
                 return;
             }
