@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -135,9 +135,18 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             byte[] buffer = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, buffer, 0, count);
