@@ -75,9 +75,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -123,9 +123,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -745,7 +745,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[index] = new IconTable();
 			}
 
-			if (!decoder.SplitFunction(vertices, 0, vertices.Length, transform, intent))
+			if (!decoder.SplitFunction(vertices, 0, verticesPerRow, transform, intent))
 			{
 				return;
 			}
@@ -805,7 +805,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[index] = new IconTable();
 			}
 
-			if (!decoder.SplitFunction(vertices, 0, vertices.Length, transform, intent))
+			if (!decoder.SplitFunction(vertices, 0, verticesPerRow, transform, intent))
 			{
 				return;
 			}
@@ -1139,9 +1139,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1560,7 +1560,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				vertices[index] = new IconTable();
 			}
 
-			if (!decoder.SplitFunction(vertices, 0, vertices.Length, transform, intent))
+			if (!decoder.SplitFunction(vertices, 0, verticesPerRow, transform, intent))
 			{
 				return;
 			}
