@@ -109,9 +109,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Maps the raw code linearly onto [min, max]. With 8 bits, 0 gives xMin and 255 gives
             // xMax.
-            x = this.xMin + this.reader.ReadBits(this.coordinateBits) * (this.xMax - this.xMin) / this.maxCoordinate;
+            x = this.xMin + (uint)this.reader.ReadBits(this.coordinateBits) * (this.xMax - this.xMin) / (uint)this.maxCoordinate;
 
-            y = this.yMin + this.reader.ReadBits(this.coordinateBits) * (this.yMax - this.yMin) / this.maxCoordinate;
+            y = this.yMin + (uint)this.reader.ReadBits(this.coordinateBits) * (this.yMax - this.yMin) / (uint)this.maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)
@@ -128,9 +128,20 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
                 components = this.functions[this.functions.Length - 1].Calculate(components);
+            }
+            else if (this.functions.Length > 1)
+            {
+                double[] input = components;
+
+                components = new double[8];
+
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    components[i] = this.functions[i].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionMode);
