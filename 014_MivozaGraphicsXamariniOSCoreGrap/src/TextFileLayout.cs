@@ -86,8 +86,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics {
 		private void ReadCoordinates(ref double x, ref double y) {
 			// Linear mapping of the raw value. Example: with 8 bits, xMin 0 and xMax 100, a raw
 			// value of 51 gives 20 and 255 gives 100.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count) {
@@ -97,8 +97,14 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics {
 			for (i = 0; i < colorComponentCount; i++)
 				components[i] = componentMin[i] + (reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue);
 			var rgb = new byte[3];
-			if (functions.Length > 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length > 1) {
+				var input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
+			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			red = rgb[0] / 255.0;
 			green = rgb[1] / 255.0;
