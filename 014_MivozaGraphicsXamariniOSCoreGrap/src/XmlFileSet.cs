@@ -90,8 +90,9 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         }
 
         /// <summary>
-        /// Reads 'count' lattice vertices. Returns null as soon as the reader fails, so callers
-        /// never see a partly filled array.
+        /// Makes room for 'count' lattice vertices, two rows, and reads the first row, count / 2
+        /// of them; the caller reads each next row into the other half. Returns null as soon as
+        /// the reader fails, so callers never see a partly filled row.
         /// </summary>
         static AssistantEventArgs[] ReadLatticeRows(MemoryEventArgs reader, int count, PdfMatrix transform, int conversionFlags)
         {
@@ -117,13 +118,13 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     rows[i] = new AssistantEventArgs();
                 }
 
-                if (!reader.SplitToolbar(rows, filled, rows.Length - filled, transform, conversionFlags))
+                if (filled < count / 2 && !reader.SplitToolbar(rows, filled, Math.Min(rows.Length, count / 2) - filled, transform, conversionFlags))
                 {
                     return null;
                 }
 
-                // After a successful read every slot up to rows.Length holds a vertex, so the next
-                // pass resizes or the loop ends.
+                // Every slot up to rows.Length now holds an object (the first row read, blank slots
+                // past it), so the next pass resizes or the loop ends.
                 filled = rows.Length;
             }
 
@@ -143,9 +144,10 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Domain must hold four numbers. With fewer, nothing is painted.
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // Domain must hold four numbers; a missing Domain is [0 1 0 1]. With fewer, nothing is
+            // painted.
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -206,8 +208,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1387,8 +1389,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
