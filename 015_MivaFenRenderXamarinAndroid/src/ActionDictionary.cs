@@ -300,8 +300,8 @@ namespace MivaFen.Render.Xamarin.Android
                         // which collapses the appearance instead of throwing.
                         double scaleX = bbox[2] == bbox[0] ? 0 : annotRectWidth / (bbox[2] - bbox[0]);
                         double scaleY = bbox[3] == bbox[1] ? 0 : annotRectHeight / (bbox[3] - bbox[1]);
-                        double translateX = llx - bbox[0];
-                        double translateY = lly - bbox[1];
+                        double translateX = llx - bbox[0] * scaleX;
+                        double translateY = lly - bbox[1] * scaleY;
 
                         PdfRenderingGraphicsState gstate = new PdfRenderingGraphicsState();
 
@@ -634,12 +634,12 @@ namespace MivaFen.Render.Xamarin.Android
                     PdfTransparencyGroup transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                     {
-                        if (gstate.BlendMode == PdfBlendMode.Normal)
+                        if (gstate.BlendMode == PdfBlendMode.Normal && gstate.ListFile == null)
                         {
-                            // Under a non-Normal blend mode the bbox was already transformed into
-                            // device space by the block above, so it is transformed here only in
-                            // the Normal case. Transforming it twice would misplace the group
-                            // bounds.
+                            // Under a non-Normal blend mode or a soft mask the bbox was already
+                            // transformed into device space by the block above, so it is
+                            // transformed here only otherwise. Transforming it twice would
+                            // misplace the group bounds.
                             AssemblyScope.EnableEditor(current, bbox);
                         }
                         this.BuildImage(bbox, nextGState, transparencyGroup);
