@@ -82,8 +82,11 @@ namespace MivaFen.Render.Xamarin.Android
 						// 65 = 191.
 						resultA = (Byte)(resultA + sourceA - ((resultA * sourceA + 0xFF) >> 8));
 
-						// The result is written as premultiplied colour even though the target was
-						// read as straight colour above.
+						// The premultiplied result is divided by the union alpha so it is written as
+						// straight colour, matching how the target is read above.
+						sourceR = (Byte)Math.Min(0xFF, sourceR * 0xFF / resultA);
+						sourceG = (Byte)Math.Min(0xFF, sourceG * 0xFF / resultA);
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / resultA);
 						target[targetOffset + i] = (Int32)((resultA << 24) + (sourceR << 16) + (sourceG << 8) + sourceB);
 					}
 				}
@@ -149,6 +152,10 @@ namespace MivaFen.Render.Xamarin.Android
 
 						resultA = (Byte)(resultA + sourceA - ((resultA * sourceA + 0xFF) >> 8));
 
+						sourceR = (Byte)Math.Min(0xFF, sourceR * 0xFF / resultA);
+						sourceG = (Byte)Math.Min(0xFF, sourceG * 0xFF / resultA);
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / resultA);
+
 						target[targetOffset + i] = (Int32)((resultA << 24) + (sourceR << 16) + (sourceG << 8) + sourceB);
 					}
 				}
@@ -211,6 +218,10 @@ namespace MivaFen.Render.Xamarin.Android
 						sourceB = (Byte)((Math.Max(resultB * sourceA, premulB * resultA) + resultB * temp4 + premulB * temp5 + 0xFF) >> 8);
 
 						resultA = (Byte)(resultA + sourceA - ((resultA * sourceA + 0xFF) >> 8));
+
+						sourceR = (Byte)Math.Min(0xFF, sourceR * 0xFF / resultA);
+						sourceG = (Byte)Math.Min(0xFF, sourceG * 0xFF / resultA);
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / resultA);
 
 						target[targetOffset + 4 * i] = sourceR;
 						target[targetOffset + 4 * i + 1] = sourceG;
@@ -278,6 +289,10 @@ namespace MivaFen.Render.Xamarin.Android
 						sourceB = (Byte)((Math.Max(colorB * sourceA, premulB * resultA) + colorB * temp4 + premulB * temp5 + 0xFF) >> 8);
 
 						resultA = (Byte)(resultA + sourceA - ((resultA * sourceA + 0xFF) >> 8));
+
+						sourceR = (Byte)Math.Min(0xFF, sourceR * 0xFF / resultA);
+						sourceG = (Byte)Math.Min(0xFF, sourceG * 0xFF / resultA);
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / resultA);
 
 						target[targetOffset + 4 * i] = sourceR;
 						target[targetOffset + 4 * i + 1] = sourceG;
@@ -546,6 +561,7 @@ namespace MivaFen.Render.Xamarin.Android
 						// Computed after the colour, since the colour formula needs the old
 						// backdrop alpha.
 						sourceA = (Byte)(alpha + sourceA - ((alpha * sourceA + 0xFF) >> 8));
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / sourceA);
 
 						target[targetOffset + 2 * i] = sourceB;
 						target[targetOffset + 2 * i + 1] = sourceA;
@@ -594,6 +610,7 @@ namespace MivaFen.Render.Xamarin.Android
 						sourceB = (Byte)((Math.Max(premulGray * sourceA, sourceC * alpha) + premulGray * temp4 + sourceC * temp5 + 0xFF) >> 8);
 
 						sourceA = (Byte)(alpha + sourceA - ((alpha * sourceA + 0xFF) >> 8));
+						sourceB = (Byte)Math.Min(0xFF, sourceB * 0xFF / sourceA);
 
 						target[targetOffset + 2 * i] = sourceB;
 						target[targetOffset + 2 * i + 1] = sourceA;
