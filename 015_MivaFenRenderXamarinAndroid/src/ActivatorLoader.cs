@@ -451,7 +451,7 @@ namespace MivaFen.Render.Xamarin.Android
                         }
                         else if (solidColor.SortRegistry.SaveView.RemoveActivity == "WinAnsiEncoding")
                         {
-                            glyphNames = DriveManager.UpdateStream("Symbol");
+                            glyphNames = DriveManager.UpdateStream("WinAnsiEncoding");
                         }
                     }
 
@@ -1060,7 +1060,7 @@ namespace MivaFen.Render.Xamarin.Android
             PdfCosArray fontBBoxArray = cHParam1[PdfNames.FontBBox] as PdfCosArray;
             if (fontBBoxArray != null)
             {
-                if (fontBBoxArray.Length == 6)
+                if (fontBBoxArray.Length == 4)
                 {
                     // convert array to rectangle and set the font bounding box property
                     cffCSHelper.ProcessTemplate = StreamLayout.AttachSelection(fontBBoxArray);
