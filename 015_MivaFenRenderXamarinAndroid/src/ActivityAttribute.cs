@@ -84,7 +84,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		/// <summary>
 		/// Hard light: multiply with 2s below the midpoint, screen with 2s - 255 above it. Here
-		/// doubled is passed to screen unshifted, so the second branch receives values 256..510.
+		/// doubled minus 255 is passed to screen, so the second branch receives values 1..255.
 		/// </summary>
 		internal static int OpenTextFile(int backdrop, int source)
 		{
@@ -93,7 +93,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				return GenerateResource(backdrop, doubled);
 			}
-			return TogglePane(backdrop, doubled);
+			return TogglePane(backdrop, doubled - ProcessToken.containerAvailable);
 		} 
 
 		/// <summary>
@@ -138,7 +138,7 @@ namespace MivaFen.Render.Xamarin.Android
 				// floating-point Math.Sqrt call.
 				if (backdrop < (ProcessToken.nameEnabled >> 2))
 				{
-					root = GenerateResource(GenerateResource((backdrop << 4) - 12, backdrop) + 4, backdrop);
+					root = GenerateResource(GenerateResource((backdrop << 4) - 12 * ProcessToken.containerAvailable, backdrop) + 4 * ProcessToken.containerAvailable, backdrop);
 				}
 				else
 				{ 
@@ -149,8 +149,8 @@ namespace MivaFen.Render.Xamarin.Android
 		} 
 			
 		/// <summary>
-		/// Luminosity mode: source colour carrying the backdrop luminosity. Here the argument order
-		/// is swapped so the backdrop supplies the hue and the source supplies the luminance.
+		/// Source colour carrying the backdrop luminosity: the colour blend in this argument order,
+		/// and the luminosity blend when a caller passes the two colours the other way round.
 		/// </summary>
 		internal static void InsertDatabase(int backdropRed, int backdropGreen, int backdropBlue, int sourceRed, int sourceGreen, int sourceBlue, out int resultRed, out int resultGreen, out int resultBlue)
 		{
