@@ -84,7 +84,7 @@ namespace MivaFen.Render.Xamarin.Android
             var bitmap = this.surface.Bitmap[y - this.surface.Bounds.Y1];
 
             this.generatorCount.SelectSymbol(bitmap, (x - this.surface.Bounds.X1),
-                count, this.lineBuffer, colorOffset * 2, mask, maskOffset);
+                count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
