@@ -47,8 +47,8 @@ namespace MivaFen.Render.Xamarin.Android
 
         internal override void AllocatePath(int windowCount, int logSet, int activeLog, int[] userDataPosition, int generatorToken, byte[] valuesMap, int containerEnabled)
         {
-            // Converts each packed colour to a grey byte and an alpha byte before writing, so the
-            // source offset doubles to generatorToken * 2.
+            // Converts each packed colour to a grey byte and an alpha byte in the scratch buffer
+            // before writing, so the scratch buffer is read from offset 0.
             for (int nameCount = 0; nameCount < activeLog; nameCount++)
             {
                 byte timerCache = (byte)((userDataPosition[generatorToken + nameCount] >> 24) & 0xFF);
@@ -58,7 +58,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.logSet[(2 * nameCount)] = (byte)((rootGenerator + filterCollection + commandLine) / 3);
                 this.logSet[(2 * nameCount) + 1] = timerCache;
             }
-            this.valuesMap.ClearMemory(this.windowCount.Bitmap, ((logSet - this.windowCount.Bounds.Y1) * this.windowCount.containerEnabled + (windowCount - this.windowCount.Bounds.X1)) * 2, activeLog, this.logSet, generatorToken * 2, valuesMap, containerEnabled);
+            this.valuesMap.ClearMemory(this.windowCount.Bitmap, ((logSet - this.windowCount.Bounds.Y1) * this.windowCount.containerEnabled + (windowCount - this.windowCount.Bounds.X1)) * 2, activeLog, this.logSet, 0, valuesMap, containerEnabled);
         }
 
         internal override void DeleteDockingPane(PdfRenderingSurface windowCount, int logSet, int activeLog, int userDataPosition, int generatorToken, int valuesMap, int containerEnabled, IMaskRenderingSurface nameCount, int rootGenerator)
