@@ -55,7 +55,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 
 			this.idPosition.ExitTreeNode(this.surface.Bitmap[y - this.surface.Bounds.Y1],
-				(x - this.surface.Bounds.X1) * 3, count, this.buffer, offset * 4,
+				(x - this.surface.Bounds.X1) * 3, count, this.buffer, 0,
 				mask, maskOffset);
 
 		}
