@@ -59,8 +59,8 @@ namespace MivaFen.Render.Xamarin.Android
 							var i_da = (byte)(0xff - da);
 
 							// Computes S*D + S*(1-Da) + D*(1-Sa) on premultiplied values. The
-							// result is written back as premultiplied, not converted back to
-							// straight colour.
+							// result is converted back to straight colour below, once the new
+							// alpha is known.
 							dr = (byte)((spr * dr + spr * i_da + dr * i_sa + 0xff) >> 8);
 							dg = (byte)((spg * dg + spg * i_da + dg * i_sa + 0xff) >> 8);
 							db = (byte)((spb * db + spb * i_da + db * i_sa + 0xff) >> 8);
@@ -68,6 +68,9 @@ namespace MivaFen.Render.Xamarin.Android
 							// Union of alphas, Sa + Da - Sa*Da. For example sa 128 and da 128
 							// gives 128 + 128 - 64 = 192.
 							da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 						}
 						else
 						{
@@ -134,6 +137,9 @@ namespace MivaFen.Render.Xamarin.Android
 							db = (byte)((spb * db + spb * i_da + db * i_sa + 0xff) >> 8);
 
 							da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 						}
 						else
 						{
@@ -195,6 +201,9 @@ namespace MivaFen.Render.Xamarin.Android
 							db = (byte)((spb * db + spb * i_da + db * i_sa + 0xff) >> 8);
 
 							da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 						}
 						else
 						{
@@ -258,6 +267,9 @@ namespace MivaFen.Render.Xamarin.Android
 							db = (byte)((spb * db + spb * i_da + db * i_sa + 0xff) >> 8);
 
 							da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 						}
 						else
 						{
