@@ -73,6 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
                     break;
                 default:
                     currentWindow = 0xFF;
+                    currentMessage = visualImage.Width;
                     break;
             }
         }
