@@ -52,7 +52,7 @@ namespace MivaFen.Render.Xamarin.Android
 					(x - this.containerHandle.Bounds.X1) * 3,
 					widthToCopy,
 					this.processService,
-					inputOffset * 4,
+					0,
 					maskBitmap,
 					maskOffset
 					);
