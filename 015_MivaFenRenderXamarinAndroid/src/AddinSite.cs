@@ -130,17 +130,19 @@ namespace MivaFen.Render.Xamarin.Android
 			caption.URX += w;
 			caption.URY += w;
 
-			double llx, lly, urx, ury;
+			double llx, lly, urx, ury, ulx, uly, lrx, lry;
 
 			state.CTM.TransformPoint(caption.LLX, caption.LLY, out llx, out lly);
 			state.CTM.TransformPoint(caption.URX, caption.URY, out urx, out ury);
+			state.CTM.TransformPoint(caption.LLX, caption.URY, out ulx, out uly);
+			state.CTM.TransformPoint(caption.URX, caption.LLY, out lrx, out lry);
 
-			// Only two corners are transformed. Min/max keeps the box ordered under flips, but a
-			// rotating CTM can give a box smaller than the transformed shape.
-			caption.LLX = Math.Min(llx, urx);
-			caption.LLY = Math.Min(lly, ury);
-			caption.URX = Math.Max(llx, urx);
-			caption.URY = Math.Max(lly, ury);
+			// All four corners are transformed, so min/max gives a box that covers the shape
+			// under flips and rotations.
+			caption.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			caption.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			caption.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			caption.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
             
             caption.DisplayItem = path;
 			caption.CTM.UpdateFrom(state.CTM);
@@ -195,15 +197,17 @@ namespace MivaFen.Render.Xamarin.Android
 
 			path.ToggleView(ref caption.LLX, ref caption.LLY, ref caption.URX, ref caption.URY);
 
-			double llx, lly, urx, ury;
+			double llx, lly, urx, ury, ulx, uly, lrx, lry;
 
 			state.CTM.TransformPoint(caption.LLX, caption.LLY, out llx, out lly);
 			state.CTM.TransformPoint(caption.URX, caption.URY, out urx, out ury);
+			state.CTM.TransformPoint(caption.LLX, caption.URY, out ulx, out uly);
+			state.CTM.TransformPoint(caption.URX, caption.LLY, out lrx, out lry);
 
-			caption.LLX = Math.Min(llx, urx);
-			caption.LLY = Math.Min(lly, ury);
-			caption.URX = Math.Max(llx, urx);
-			caption.URY = Math.Max(lly, ury);
+			caption.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			caption.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			caption.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			caption.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 			caption.DisplayItem = path;
 
