@@ -167,9 +167,9 @@ namespace MivaFen.Render.Xamarin.Android
                             short GetColor = PdfNumberReader.ReadShort(GenerateToken, this.currentWindow);
                             PdfMatrix controlDetails = new PdfMatrix(1.0 / this.managerLength.DeleteTemplate, 0.0, 0.0, 1.0 / this.managerLength.DeleteTemplate, 0.0, 0.0);
                             // When a target width is given and no flag is set, a glyph narrower
-                            // than the target is centred by shifting it half the difference. For
-                            // 600 against 500 the shift is 50 font units. A wider glyph is
-                            // squeezed horizontally instead.
+                            // than the target is shifted right by the whole difference. For 600
+                            // against 500 the shift is 100 font units. A wider glyph is squeezed
+                            // horizontally instead.
                             if (!managerLength && currentMessage > 0)
                             {
                                 OtfHmtxTable QuestionAtCursorPos = this.managerLength.ChangeTextFile.HmtxTable;
@@ -325,12 +325,13 @@ namespace MivaFen.Render.Xamarin.Android
                     commandCollection.YScale = PdfNumberReader.ReadF2Dot14(currentWindow, this.currentWindow);
                 }
             } while ((DeleteFile & 0x20) != 0);
-            // The matrix values persist from one component to the next, so a component without its
-            // own scale inherits the previous one.
+            // The matrix values are reset for each component, so a component without its own
+            // scale or offset uses the identity.
             double HideAllCondition = 1; double FormatEngine = 0; double ModelEngine = 0; double UpdateToolbar = 1; double AdjustToolbar = 0; double ResetEngine = 0; int DeleteTask;
             for (int CreatePages = 0; CreatePages < OpenWindow.Count; CreatePages++)
             {
                 commandCollection = OpenWindow[CreatePages];
+                HideAllCondition = 1; FormatEngine = 0; ModelEngine = 0; UpdateToolbar = 1; AdjustToolbar = 0; ResetEngine = 0;
                 DeleteTask = commandCollection.GlyphIndex;
                 // Offsets are used only when flag bit 2 marks the arguments as x,y values.
                 if ((commandCollection.Flags & 2) == 2) { AdjustToolbar = commandCollection.Argument1; ResetEngine = commandCollection.Argument2; }
