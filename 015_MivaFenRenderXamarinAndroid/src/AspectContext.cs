@@ -103,8 +103,8 @@ namespace MivaFen.Render.Xamarin.Android
 
 
 		internal override void FormatDeployment( Stream stream ){
-			// Writes Width*Height bytes, which is only half of the interleaved gray/alpha buffer.
-			stream.Write( bitmap, 0, Width * Height );
+			// Writes Width*Height*2 bytes, the whole interleaved gray/alpha buffer.
+			stream.Write( bitmap, 0, Width * Height * 2 );
 		}
 
 
