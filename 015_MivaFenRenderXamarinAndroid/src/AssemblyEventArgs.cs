@@ -620,7 +620,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
 					bmpImage = new GroupLoader(img, null, (byte)(alpha*255.0d + 0.5d), bmpMask);
-					bmpImage = new DockingPaneManager(img, null, (byte)(alpha*255.0d + 0.5d));
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
 					DomainProvider rsrc = new DomainProvider();
