@@ -346,11 +346,6 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 return;
             }
-            // A span from above the first row to below zero is dropped outright.
-            if (managerHandle > 0 && nextColor < 0)
-            {
-                return;
-            }
             // Rows are bucketed from nextColor (the minimum cell y); each row's chain is kept in
             // order of increasing x.
             int rowCount = managerHandle - nextColor + 1;
