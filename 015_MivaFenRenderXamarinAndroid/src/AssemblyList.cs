@@ -38,7 +38,7 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[4 * i + 1] = (byte)((pixels[pixelOffset + i] & 0xFF00) >> 8);
 				buffer[4 * i + 2] = (byte)((pixels[pixelOffset + i] & 255) >> 0);
 			}
-			categoryID.PublishDevice(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, buffer, pixelOffset * 4, mask, maskOffset);
+			categoryID.PublishDevice(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
