@@ -801,9 +801,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 
 			// The two curves return to the starting height: the second curve's vertical offset
-			// reverses dy2 by staying flat.
+			// reverses dy2.
 			path.FormatDatabase(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.FormatDatabase(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.FormatDatabase(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 
 			stack.AttachControl();
 		}
@@ -833,9 +833,11 @@ namespace MivaFen.Render.Xamarin.Android
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = d6;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = d6;
 			}
 
@@ -860,7 +862,7 @@ namespace MivaFen.Render.Xamarin.Android
 			double dx6 = stack.CloneDockingPane();
 			 
 			path.FormatDatabase(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.FormatDatabase(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.FormatDatabase(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
 			stack.AttachControl();
 		}
