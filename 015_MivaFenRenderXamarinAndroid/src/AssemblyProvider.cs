@@ -56,7 +56,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.buffer[2 * i + 1] = alpha;
 			}
 
-			this.idPosition.EditDockingPane(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, this.buffer, colorOffset * 2, covers, coverOffset);
+			this.idPosition.EditDockingPane(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, this.buffer, 0, covers, coverOffset);
 		}
 
 		internal override void OpenImage(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
