@@ -857,7 +857,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (position < end)
             {
-                // skip '[' character if it is '['
+                // skip the opening '[' or '{' character
                 if (data[position] == openChar)
                 {
                     position++;
@@ -874,12 +874,14 @@ namespace MivaFen.Render.Xamarin.Android
                         break;
                     }
 
-                    // A closing bracket stuck to the last number (as in "0]") is trimmed off, and
-                    // that number still counts. A bracket standing alone ends the array without
-                    // adding a number.
-                    if (this.tokenBuffer[tokenLength - 1] == closeChar)
+                    // A closing bracket stuck to the last number (as in "0]" or "898}readonly") is
+                    // cut off with any word after it, and that number still counts. A bracket
+                    // standing alone ends the array without adding a number.
+                    int close = Array.IndexOf(this.tokenBuffer, (byte)closeChar, 0, tokenLength);
+
+                    if (close >= 0)
                     {
-                        tokenLength--;
+                        tokenLength = close;
 
                         if (tokenLength == 0)
                         {
@@ -950,7 +952,15 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (found != -1)
             {
-                double[] box = ReadNumberArray(data, found + SymbolHelper.QuoteStub(17549).Length, length, '[', ']');
+                int boxStart = found + SymbolHelper.QuoteStub(17549).Length;
+
+                while (boxStart < length && (data[boxStart] == 32 || data[boxStart] == 13 || data[boxStart] == 10))
+                {
+                    boxStart++;
+                }
+
+                bool braced = boxStart < length && data[boxStart] == '{';
+                double[] box = ReadNumberArray(data, boxStart, length, braced ? '{' : '[', braced ? '}' : ']');
 
                 if (box.Length >= 4)
                 {
