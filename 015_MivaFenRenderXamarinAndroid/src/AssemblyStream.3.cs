@@ -9,33 +9,8 @@ namespace MivaFen.Render.Xamarin.Android
     /// <summary>
     /// Represents a platform font mapping source.
     /// </summary>
-    internal class AssemblyStream
+    internal partial class AssemblyStream
     {
-        /// <summary>
-        /// Gets the base font name.
-        /// </summary>
-        internal string ResolveDialog { get; set; }
-
-        /// <summary>
-        /// Gets a value indicating whether font is italic.
-        /// </summary>
-        internal bool TestToolbar { get; set; }
-
-        /// <summary>
-        /// Gets the font to font file mapping.
-        /// </summary>
-        internal List<StubTree> ShowForm { get; } = new List<StubTree>();
-
-        /// <summary>
-        /// Gets the encoding to mapping path.
-        /// </summary>
-        internal List<ConfigDesigner> OpenTeltanex { get; } = new List<ConfigDesigner>();
-
-        /// <summary>
-        /// Gets the encoding definition.
-        /// </summary>
-        internal List<UInt16> GenerateSymbol { get; } = new List<UInt16>();
-
         /// <summary>
         /// Builds the larger mapping, which covers punctuation, arrows, box drawing, kana, squared
         /// unit symbols and fullwidth forms. It returns a new, fully populated instance on each
