@@ -130,11 +130,10 @@ namespace MivaFen.Render.Xamarin.Android
 
    int nIndex = 0;
    int nCount = 1;
-   ConfigDesigner lineSectionNext = this.rangeSections[nCount];
    while (nCount < this.rangeSections.Count)
    {
     // if repeated entry continue will enumerate rest of the ranges
-    if (lineSectionNext.SelectImage == EmulatorSite.lineInstance)
+    if (this.rangeSections[nCount].SelectImage == EmulatorSite.lineInstance)
     {
      this.rangeSections[++nIndex] = this.rangeSections[nCount];
     }
@@ -180,8 +179,8 @@ namespace MivaFen.Render.Xamarin.Android
         this.rangeSections[nCount].SelectImage == EmulatorSite.lastNode)
       {
        bool bResult = this.RemoveClient(this.rangeSections[nIndex].TestToolbar);
-       bResult |= this.RemoveClient(this.rangeSections[nCount].TestToolbar);
-       if (!bResult)
+       bResult &= this.RemoveClient(this.rangeSections[nCount].TestToolbar);
+       if (bResult)
        {
         this.rangeSections[nIndex].SelectImage = EmulatorSite.captionPosition;
         this.rangeSections[nIndex].OpenMenuItem = (UInt16)(this.rangeSections[nCount].ResolveDialog - this.rangeSections[nIndex].JoinAction);
@@ -196,7 +195,7 @@ namespace MivaFen.Render.Xamarin.Android
       {
        if (this.rangeSections[nCount].SelectImage == EmulatorSite.lastNode && this.rangeSections[nCount].ResolveDialog - this.rangeSections[nIndex].JoinAction <= 0x3FFF)
        {
-        if (!this.RemoveClient(this.rangeSections[nCount].TestToolbar))
+        if (this.RemoveClient(this.rangeSections[nCount].TestToolbar))
          this.rangeSections[nIndex].OpenMenuItem = (UInt16)(this.rangeSections[nCount].ResolveDialog - this.rangeSections[nIndex].JoinAction);
         else
          this.rangeSections[++nIndex] = this.rangeSections[nCount];
@@ -219,6 +218,8 @@ namespace MivaFen.Render.Xamarin.Android
 
     ++nCount;
    }
+
+   this.rangeSections.RemoveRange(nIndex + 1, this.rangeSections.Count - nIndex - 1);
   }
 
   internal int FreeTreeNode(byte[] data, int offset, out int length)
