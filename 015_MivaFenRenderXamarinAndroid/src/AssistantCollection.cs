@@ -49,22 +49,26 @@ namespace MivaFen.Render.Xamarin.Android
 						var i_da = (byte)(0xff - da);
 						var i_sa = (byte)(0xff - sa);
 						var i_s_a = sa * da;
-						// The branch compares the raw destination channel against alpha, while the
-						// formulas use the premultiplied dp* values.
-						if (2 * dr < da)
+						// The branch compares the premultiplied destination channel against alpha,
+						// as the formulas use the premultiplied dp* values.
+						if (2 * dpr < da)
 							dr = (byte)((2 * spr * dpr + spr * i_da + dpr * i_sa) >> 8);
 						else
 							dr = (byte)((spr * (0xff + da) + dpr * (0xff + sa) - 2 * dpr * spr - i_s_a + 0xff) >> 8);
-						if (2 * dg < da)
+						if (2 * dpg < da)
 							dg = (byte)((2 * spg * dpg + spg * i_da + dpg * i_sa) >> 8);
 						else
 							dg = (byte)((spg * (0xff + da) + dpg * (0xff + sa) - 2 * dpg * spg - i_s_a + 0xff) >> 8);
-						if (2 * db < da)
+						if (2 * dpb < da)
 							db = (byte)((2 * spb * dpb + spb * i_da + dpb * i_sa) >> 8);
 						else
 							db = (byte)((spb * (0xff + da) + dpb * (0xff + sa) - 2 * dpb * spb - i_s_a + 0xff) >> 8);
-						// Union of alphas, as in normal compositing.
+						// Union of alphas, as in normal compositing. The premultiplied result is
+						// divided by it, as the target is read as straight colour.
 						da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						timerPosition[parentContainer + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 					}
@@ -112,19 +116,22 @@ namespace MivaFen.Render.Xamarin.Android
 						var i_da = (byte)(0xff - da);
 						var i_sa = (byte)(0xff - sa);
 						var i_s_a = sa * da;
-						if (2 * dr < da)
+						if (2 * dpr < da)
 							dr = (byte)((2 * spr * dpr + spr * i_da + dpr * i_sa) >> 8);
 						else
 							dr = (byte)((spr * (0xff + da) + dpr * (0xff + sa) - 2 * dpr * spr - i_s_a + 0xff) >> 8);
-						if (2 * dg < da)
+						if (2 * dpg < da)
 							dg = (byte)((2 * spg * dpg + spg * i_da + dpg * i_sa) >> 8);
 						else
 							dg = (byte)((spg * (0xff + da) + dpg * (0xff + sa) - 2 * dpg * spg - i_s_a + 0xff) >> 8);
-						if (2 * db < da)
+						if (2 * dpb < da)
 							db = (byte)((2 * spb * dpb + spb * i_da + dpb * i_sa) >> 8);
 						else
 							db = (byte)((spb * (0xff + da) + dpb * (0xff + sa) - 2 * dpb * spb - i_s_a + 0xff) >> 8);
 						da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						timerPosition[parentContainer + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 					}
@@ -171,19 +178,22 @@ namespace MivaFen.Render.Xamarin.Android
 						var i_da = (byte)(0xff - da);
 						var i_sa = (byte)(0xff - sa);
 						var i_s_a = sa * da;
-						if (2 * dr < da)
+						if (2 * dpr < da)
 							dr = (byte)((2 * spr * dpr + spr * i_da + dpr * i_sa) >> 8);
 						else
 							dr = (byte)((spr * (0xff + da) + dpr * (0xff + sa) - 2 * dpr * spr - i_s_a + 0xff) >> 8);
-						if (2 * dg < da)
+						if (2 * dpg < da)
 							dg = (byte)((2 * spg * dpg + spg * i_da + dpg * i_sa) >> 8);
 						else
 							dg = (byte)((spg * (0xff + da) + dpg * (0xff + sa) - 2 * dpg * spg - i_s_a + 0xff) >> 8);
-						if (2 * db < da)
+						if (2 * dpb < da)
 							db = (byte)((2 * spb * dpb + spb * i_da + dpb * i_sa) >> 8);
 						else
 							db = (byte)((spb * (0xff + da) + dpb * (0xff + sa) - 2 * dpb * spb - i_s_a + 0xff) >> 8);
 						da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						timerPosition[parentContainer + 4 * i] = dr;
 						timerPosition[parentContainer + 4 * i + 1] = dg;
@@ -232,19 +242,22 @@ namespace MivaFen.Render.Xamarin.Android
 						var i_da = (byte)(0xff - da);
 						var i_sa = (byte)(0xff - sa);
 						var i_s_a = sa * da;
-						if (2 * dr < da)
+						if (2 * dpr < da)
 							dr = (byte)((2 * spr * dpr + spr * i_da + dpr * i_sa) >> 8);
 						else
 							dr = (byte)((spr * (0xff + da) + dpr * (0xff + sa) - 2 * dpr * spr - i_s_a + 0xff) >> 8);
-						if (2 * dg < da)
+						if (2 * dpg < da)
 							dg = (byte)((2 * spg * dpg + spg * i_da + dpg * i_sa) >> 8);
 						else
 							dg = (byte)((spg * (0xff + da) + dpg * (0xff + sa) - 2 * dpg * spg - i_s_a + 0xff) >> 8);
-						if (2 * db < da)
+						if (2 * dpb < da)
 							db = (byte)((2 * spb * dpb + spb * i_da + dpb * i_sa) >> 8);
 						else
 							db = (byte)((spb * (0xff + da) + dpb * (0xff + sa) - 2 * dpb * spb - i_s_a + 0xff) >> 8);
 						da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						timerPosition[parentContainer + 4 * i] = dr;
 						timerPosition[parentContainer + 4 * i + 1] = dg;
@@ -257,8 +270,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		/// <summary>
 		/// RGBA source into an opaque RGB destination. Here the coverage scales the colour channels
-		/// as well as alpha, so the source is treated as premultiplied by coverage only, not by its
-		/// own alpha.
+		/// as well as alpha, after the source colour is premultiplied by its own alpha.
 		/// </summary>
 		internal override void DetachCondition(byte[] timerPosition, int parentContainer, int uriCount, byte[] pathToken, int messagePosition, byte[] variableCollection, int nodePosition)
 		{
@@ -274,6 +286,9 @@ namespace MivaFen.Render.Xamarin.Android
 					sg = pathToken[messagePosition + 4 * i + 1];
 					sb = pathToken[messagePosition + 4 * i + 2];
 					sa = pathToken[messagePosition + 4 * i + 3];
+					sr = (byte)((sr * sa + 0xff) >> 8);
+					sg = (byte)((sg * sa + 0xff) >> 8);
+					sb = (byte)((sb * sa + 0xff) >> 8);
 
 					if (variableCollection[nodePosition + i] < 255)
 					{
@@ -332,6 +347,9 @@ namespace MivaFen.Render.Xamarin.Android
 					sr = (byte)((pathToken >> 16) & 0xff);
 					sg = (byte)((pathToken >> 8) & 0xff);
 					sb = (byte)(pathToken & 0xff);
+					sr = (byte)((sr * sa + 0xff) >> 8);
+					sg = (byte)((sg * sa + 0xff) >> 8);
+					sb = (byte)((sb * sa + 0xff) >> 8);
 
 					if (messagePosition[variableCollection + i] < 255)
 					{
@@ -387,6 +405,7 @@ namespace MivaFen.Render.Xamarin.Android
 				{
 					sv = pathToken[messagePosition + 2 * i];
 					sa = pathToken[messagePosition + 2 * i + 1];
+					sv = (byte)((sv * sa + 0xff) >> 8);
 
 					if (variableCollection[nodePosition + i] < 255)
 					{
@@ -427,6 +446,7 @@ namespace MivaFen.Render.Xamarin.Android
 				{
 					sa = (byte)((pathToken >> 8) & 0xff);
 					sv = (byte)(pathToken & 0xff);
+					sv = (byte)((sv * sa + 0xff) >> 8);
 
 					if (messagePosition[variableCollection + i] < 255)
 					{
