@@ -109,19 +109,23 @@ namespace MivaFen.Render.Xamarin.Android
 			this.valuesToken.URX += width;
 			this.valuesToken.URY += width;
 
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 
-			// Only two opposite corners are transformed, so the box is not a full bound when the
+			// All four corners are transformed, so the box stays a full bound when the
 			// CTM rotates or skews.
 			state.CTM.TransformPoint(this.valuesToken.LLX, this.valuesToken.LLY, out x1, out y1);
 
 			state.CTM.TransformPoint(this.valuesToken.URX, this.valuesToken.URY, out x2, out y2);
 
+			state.CTM.TransformPoint(this.valuesToken.LLX, this.valuesToken.URY, out x3, out y3);
+
+			state.CTM.TransformPoint(this.valuesToken.URX, this.valuesToken.LLY, out x4, out y4);
+
 			// Reorders the corners because a flipping CTM can swap them.
-			this.valuesToken.LLX = Math.Min(x1, x2);
-			this.valuesToken.LLY = Math.Min(y1, y2);
-			this.valuesToken.URX = Math.Max(x1, x2);
-			this.valuesToken.URY = Math.Max(y1, y2);
+			this.valuesToken.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			this.valuesToken.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			this.valuesToken.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			this.valuesToken.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			this.valuesToken.DisplayItem = path;
 
@@ -166,16 +170,20 @@ namespace MivaFen.Render.Xamarin.Android
 
 			path.TogglePane(ref this.valuesToken.LLX, ref this.valuesToken.LLY, ref this.valuesToken.URX, ref this.valuesToken.URY);
 
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 
 			state.CTM.TransformPoint(this.valuesToken.LLX, this.valuesToken.LLY, out x1, out y1);
 
 			state.CTM.TransformPoint(this.valuesToken.URX, this.valuesToken.URY, out x2, out y2);
 
-			this.valuesToken.LLX = Math.Min(x1, x2);
-			this.valuesToken.LLY = Math.Min(y1, y2);
-			this.valuesToken.URX = Math.Max(x1, x2);
-			this.valuesToken.URY = Math.Max(y1, y2);
+			state.CTM.TransformPoint(this.valuesToken.LLX, this.valuesToken.URY, out x3, out y3);
+
+			state.CTM.TransformPoint(this.valuesToken.URX, this.valuesToken.LLY, out x4, out y4);
+
+			this.valuesToken.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			this.valuesToken.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			this.valuesToken.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			this.valuesToken.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			this.valuesToken.DisplayItem = path;
 
