@@ -29,7 +29,7 @@ namespace MivaFen.Render.Xamarin.Android {
 			distanceToleranceSquare = 0.25;
 			manhattanTolerance = 4;
 			InsertDatabase(x1 * scale,y1 * scale,x2 * scale,y2 * scale,x3 * scale,y3 * scale,x4 * scale,y4 * scale);
-			if(scale > 1) {
+			if(scale != 1 && scale != 0) {
 				int i = 0;
 				while(i < points.Count) {
 					points[i].firstWindow = points[i].firstWindow / scale;
