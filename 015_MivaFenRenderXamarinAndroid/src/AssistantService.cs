@@ -64,9 +64,8 @@ namespace MivaFen.Render.Xamarin.Android
                 buffer[2 * i + 1] = alpha;
             }
             rows = surface.Bitmap;
-            // The source offset is offset * 2 into the scratch buffer, although the loop fills it
-            // from index 0.
-            this.lastSession.AttachSelection(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, offset * 2, mask, maskOffset);
+            // The source offset is 0 into the scratch buffer, since the loop fills it from index 0.
+            this.lastSession.AttachSelection(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 0, mask, maskOffset);
         }
 
         internal override void SaveView(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
