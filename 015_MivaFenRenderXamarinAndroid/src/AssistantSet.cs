@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.Android
 				tempBuffer[4*i+2] = (byte)((color[index + i]  & 0xFF));
 			}
 			
-            variableCollection.DetachCondition(surface.Bitmap, ((y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1))*3 ,packed,tempBuffer, index << 2,alpha,alphaOffset);
+            variableCollection.DetachCondition(surface.Bitmap, ((y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1))*3 ,packed,tempBuffer, 0,alpha,alphaOffset);
 			
 		}
 
