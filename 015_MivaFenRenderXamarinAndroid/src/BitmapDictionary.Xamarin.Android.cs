@@ -63,9 +63,9 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             byte[][] bitmap = targetSurface.Bitmap;
-            // The target offset stays in pixels while the source offset j*2 counts two-byte
-            // gray-and-alpha pairs.
-            activeCancel.OpenNode(bitmap[y - targetSurface.Bounds.Y1], x - targetSurface.Bounds.X1, count, lineBuffer, j * 2, mask, mOffset);
+            // The target offset stays in pixels while the two-byte gray-and-alpha pairs are read
+            // from the start of the buffer.
+            activeCancel.OpenNode(bitmap[y - targetSurface.Bounds.Y1], x - targetSurface.Bounds.X1, count, lineBuffer, 0, mask, mOffset);
         }
 
         internal override void NavigateRegistry(PdfRenderingSurface dest, int i, int j, int k, int l, int m, int n, Rendering.RenderingSurfaces.IMaskRenderingSurface maskSurface, int width)
