@@ -633,7 +633,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					imageData = new AssistantList(image, null, (byte) (opacity * 255.0 + 0.5), maskImageData);
-					imageData = new QueueResolver(image, null, (byte) (opacity * 255.0 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 				{
