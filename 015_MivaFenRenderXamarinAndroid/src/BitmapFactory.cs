@@ -66,7 +66,7 @@ namespace MivaFen.Render.Xamarin.Android
 				x - this.containerHandle.Bounds.X1,
 				widthToCopy,
 				this.processService,
-				inputOffset * 2,
+				0,
 				maskBitmap,
 				maskOffset
 				);
