@@ -1515,6 +1515,7 @@ namespace MivaFen.Render.Xamarin.Android
 			TextFileSerializer.OpenDisk (30907),
 			TextFileSerializer.OpenDisk (30907),
 			TextFileSerializer.OpenDisk (30907),
+			TextFileSerializer.OpenDisk (30907),
 			TextFileSerializer.OpenDisk (38015),
 			TextFileSerializer.OpenDisk (38671),
 			TextFileSerializer.OpenDisk (38688),
