@@ -644,7 +644,6 @@ namespace MivaFen.Render.Xamarin.Android
                 case PdfRendererImageScalingMode.Bilinear:
                     maskSplitter = new ReferenceEditor(image, null, (byte) (opacity * 255 + 0.5),
                         trSplitter);
-                    maskSplitter = new AssistantResolver(image, null, (byte) (opacity * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     ReferenceLoader bcsplitter = new ReferenceLoader();
@@ -1043,8 +1042,8 @@ namespace MivaFen.Render.Xamarin.Android
 
             PdfMatrix imtx = new PdfMatrix(mtx);
             imtx.Invert();
-            // This variant maps the area from the origin rather than from the clip's top-left, and
-            // places tiles in the fast path without subtracting bounds.X1/Y1.
+            // This variant maps the area from the origin rather than from the clip's top-left;
+            // tiles are still placed relative to the clip's top-left.
             double[] isOnDrawArea = imtx.TransformRectangle(0, 0, bounds.X2, bounds.Y2);
 
             int from_h = (int) Math.Floor((isOnDrawArea[0] - pattern.Bbox[2]) / pattern.XStep);
@@ -1097,11 +1096,11 @@ namespace MivaFen.Render.Xamarin.Android
                 tile.SetColorForOpaquePixels(pattern.ArgbFill);
             }
 
-            int x1 = (int) (mtx.TX + from_h * width - 0 + 0.5);
+            int x1 = (int) (mtx.TX + from_h * width + 0.5) - bounds.X1;
             if (x1 > 0)
                 from_h -= 1;
 
-            int yi = (int) (mtx.TY + from_v * height - 0 + 0.5);
+            int yi = (int) (mtx.TY + from_v * height + 0.5) - bounds.Y1;
             if (yi > 0)
                 from_v -= 1;
 
@@ -1112,7 +1111,7 @@ namespace MivaFen.Render.Xamarin.Android
                 int xd, yd, xs, ys, hh, vv;
                 for (int h = from_h; h <= toh; h++)
                 {
-                    x1 = (int) (mtx.TX + h * width - 0 + 0.5);
+                    x1 = (int) (mtx.TX + h * width + 0.5) - bounds.X1;
                     if (x1 + pattern.Tile.Bounds.Width < 0)
                         continue;
 
@@ -1139,7 +1138,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     for (int v = from_v; v <= tov; v++)
                     {
-                        yi = (int) (mtx.TY + v * height - 0 + 0.5);
+                        yi = (int) (mtx.TY + v * height + 0.5) - bounds.Y1;
                         if (yi + pattern.Tile.Bounds.Height < 0 || yi >= bounds.Height)
                             continue;
 
