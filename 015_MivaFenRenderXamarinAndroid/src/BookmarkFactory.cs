@@ -435,9 +435,8 @@ namespace MivaFen.Render.Xamarin.Android
          if (shading.UseBackground)
          {
             shading.ColorSpace.ConvertToRgb(shading.Background, 0, _imageColor, 0);
-            // The alpha byte goes right after the colour components, so for a 3-component space it
-            // lands at index 3.
-            _imageColor[shading.ColorSpace.ColorComponentCount] = 255;
+            // The alpha byte goes right after the three RGB components, so it lands at index 3.
+            _imageColor[3] = 255;
 
             if (prevSurface.Type == PdfRenderingSurfaceType.GrayscaleByte || prevSurface.ExitWindow == 2)
             {
@@ -456,7 +455,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
          }
 
-         MethodManager.FormatQueue(shading, renderingMatrix, _renderingSurface, finalShadingBounds);
+         MethodManager.FormatQueue(shading, renderingMatrix, prevSurface, finalShadingBounds);
 
          if(node.Alpha < 1)
          {
