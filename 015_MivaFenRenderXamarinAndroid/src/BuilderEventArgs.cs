@@ -36,6 +36,7 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				default:
 					_mask = 255;
+					_bufferbytes = keywordsAvailable;
 					break;
 			}
 		}
