@@ -63,7 +63,7 @@ namespace MivaFen.Render.Xamarin.Android
 				tempBuffer[2*i+1] = a;
 			}
 			
-            variableCollection.EnablePartition(surface.Bitmap, ((y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1))<<1 ,packed,tempBuffer, index << 1,alpha,alphaOffset);
+            variableCollection.EnablePartition(surface.Bitmap, ((y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1))<<1 ,packed,tempBuffer, 0,alpha,alphaOffset);
 			
 		}
 		internal override void AttachNetwork(
