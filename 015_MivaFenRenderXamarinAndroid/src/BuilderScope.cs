@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Android
                 return CleanMenuItem(size, i);
             }
 
-            return InsertNetwork(size, i);
+            return InsertNetwork(size, i - 255);
         }
 
         internal static int FormatBookmark(int rA, int rZ)
