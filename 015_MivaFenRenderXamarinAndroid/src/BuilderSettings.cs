@@ -62,8 +62,8 @@ namespace MivaFen.Render.Xamarin.Android
         internal static int ReduceSymbol(int x, int y) => (x + y) - RegisterResource(x, y);
 
         /// <summary>
-        /// Overlay-style split: below 128, multiply with 2y; otherwise screen with 2y. For y = 200,
-        /// t = 400, so screen pushes the result above x.
+        /// Overlay-style split: below 128, multiply with 2y; otherwise screen with 2y - 255. For
+        /// y = 200, the screen operand is 145, so screen pushes the result above x.
         /// </summary>
         internal static int RebuildView(int x, int y)
         {
@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             else
             {
-                return ReduceSymbol(x, t);
+                return ReduceSymbol(x, t - 0xFF);
             }
         }
 
