@@ -73,9 +73,9 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             byte[][] bits = this.surface.Bitmap;
-            // The color offset is doubled to match the two-byte packing of lineBuffer. It points
-            // at lineBuffer, not at the colors array.
-            this.keywordsList.FormatMethod(bits[y - this.surface.Bounds.Y1], 2 * (x - this.surface.Bounds.X1), count, this.lineBuffer, colorOffset * 2, mask, maskOffset);
+            // lineBuffer was filled from index zero, so it is read from offset 0. The color
+            // offset was already applied to the colors array when filling it.
+            this.keywordsList.FormatMethod(bits[y - this.surface.Bounds.Y1], 2 * (x - this.surface.Bounds.X1), count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void IncreaseAspect(PdfRenderingSurface backdropSurface, int backdropX, int backdropY, int width, int height, int x, int y, IMaskRenderingSurface maskSurface, int maskOffset)
