@@ -793,7 +793,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// hflex takes 7 arguments. The first curve rises by dy2, and the second curve returns to
-        /// the starting height with no dy.
+        /// the starting height by falling dy2.
         /// </summary>
         private void HFlex(SolutionEventArgs input, ExtensibleGraphicPath path)
         {
@@ -807,7 +807,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = input.FindCommand();
 
             path.RegisterWindow(dx1, 0, dx2, dy2, dx3, 0);
-            path.RegisterWindow(dx4, 0, dx5, 0, dx6, 0);
+            path.RegisterWindow(dx4, 0, dx5, -dy2, dx6, 0);
 
             input.PrintImage();
         }
@@ -815,7 +815,7 @@ namespace MivaFen.Render.Xamarin.Android
         /// <summary>
         /// flex1 takes 11 arguments. The last one is a single delta whose axis depends on the
         /// larger total displacement. For example, sumX=50 and sumY=10 put d7 on x and end with dy
-        /// 0.
+        /// -10.
         /// </summary>
         private void Flex1(SolutionEventArgs input, ExtensibleGraphicPath path)
         {
@@ -840,9 +840,11 @@ namespace MivaFen.Render.Xamarin.Android
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 d8 = d7;
+                d9 = -sumY;
             }
             else
             {
+                d8 = -sumX;
                 d9 = d7;
             }
             path.RegisterWindow(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -852,8 +854,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// hflex1 takes 9 arguments. Both curves start and end horizontally, with dy1 and dy5
-        /// giving the vertical offsets.
+        /// hflex1 takes 9 arguments. The first curve ends and the second starts horizontally, and
+        /// the second curve ends back at the starting height.
         /// </summary>
         private void HFlex1(SolutionEventArgs input, ExtensibleGraphicPath path)
         {
@@ -868,7 +870,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = input.FindCommand();
 
             path.RegisterWindow(dx1, dy1, dx2, dy2, dx3, 0);
-            path.RegisterWindow(dx4, 0, dx5, dy5, dx6, 0);
+            path.RegisterWindow(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             input.PrintImage();
         }
