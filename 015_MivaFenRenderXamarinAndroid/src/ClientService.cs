@@ -896,7 +896,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             nextNames.DisableActivity(copyValue, 0, indexSize, assignType, pasteValue, 0);
 
-            nextNames.DisableActivity(activateCheck, 0, disableItem, 0, parseMemory, 0);
+            nextNames.DisableActivity(activateCheck, 0, disableItem, -assignType, parseMemory, 0);
 
             reasonCount.EditPartition();
         }
@@ -904,7 +904,7 @@ namespace MivaFen.Render.Xamarin.Android
         /// <summary>
         /// Flex whose last operand is one coordinate. The summed dx and dy of the first five points
         /// decide its axis. For example, sums dx = 30 and dy = -10 put it on x, with the final dy
-        /// set to 0.
+        /// set to 10.
         /// </summary>
         private void OpenMenuItem(ReferenceQueue reasonCount, ExtensibleGraphicPath nextNames)
         {
@@ -930,9 +930,11 @@ namespace MivaFen.Render.Xamarin.Android
             if (System.Math.Abs(recordVolume) > System.Math.Abs(dirtySource))
             {
                 windowFilter = handleQueue;
+                ignoreEnabled = -dirtySource;
             }
             else
             {
+                windowFilter = -recordVolume;
                 ignoreEnabled = handleQueue;
             }
 
@@ -944,8 +946,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Flex with one middle y offset, from nine operands. The second curve's dy values are zero
-        /// apart from its middle point, so the end returns to the start height.
+        /// Flex with one middle y offset, from nine operands. The second curve ends with the
+        /// negated sum of the other dy values, so the end returns to the start height.
         /// </summary>
         private void ListStream(ReferenceQueue reasonCount, ExtensibleGraphicPath nextNames)
         {
@@ -961,7 +963,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 
             nextNames.DisableActivity(activateBlock, openResult, cloneConfig, releaseProperty, parseDepth, 0);
-            nextNames.DisableActivity(enableFolder, 0, selectValue, showPriority, handleProcess, 0);
+            nextNames.DisableActivity(enableFolder, 0, selectValue, showPriority, handleProcess, -(openResult + releaseProperty + showPriority));
 
             reasonCount.EditPartition();
         }
