@@ -70,8 +70,8 @@ namespace MivaFen.Render.Xamarin.Android
 				this.buffer[(p << 1) + 1] = alpha;
 			}
 
-			// The source offset is doubled because each pixel took two bytes in the buffer.
-			this.nodeCache.ShowDomain(this.surface.Bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, length, this.buffer, offset << 1, mask, maskOffset);
+			// The pixels were packed from buffer index 0, so the buffer is read from its start.
+			this.nodeCache.ShowDomain(this.surface.Bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, length, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void FindCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, 
