@@ -330,8 +330,8 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// Gray variant. The source has 2 bytes per pixel, gray then alpha, and the destination has
-        /// 1 gray byte per pixel, treated as opaque. Only source alpha is scaled by the mask,
-        /// unlike the colour variants, which also scale colour.
+        /// 1 gray byte per pixel, treated as opaque. The mask scales source gray and alpha alike,
+        /// as in the colour variants.
         /// </summary>
         internal override void OpenDisk(byte[] firstWindow, int currentSession, int valuesMap, byte[] valuesToken, int queryInitialized, byte[] propStoreHeader, int childWrapper)
         {
@@ -347,6 +347,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (propStoreHeader[childWrapper + i] < 255)
                     {
+                        g2 = (byte)((g2 * propStoreHeader[childWrapper + i] + 255) >> 8);
                         a2 = (byte)((a2 * propStoreHeader[childWrapper + i] + 255) >> 8);
                     }
 
@@ -383,6 +384,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (queryInitialized[propStoreHeader + i] < 255)
                     {
+                        g2 = (byte)((g2 * queryInitialized[propStoreHeader + i] + 255) >> 8);
                         a2 = (byte)((a2 * queryInitialized[propStoreHeader + i] + 255) >> 8);
                     }
 
