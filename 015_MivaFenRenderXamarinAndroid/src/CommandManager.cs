@@ -435,7 +435,7 @@ namespace MivaFen.Render.Xamarin.Android
         private void ClearPlugin(ReferenceQueue reasonCount, ExtensibleGraphicPath nextNames)
         {
             double ddx = reasonCount.ListMenuItem();
-            double ddy = ddx;
+            double ddy = reasonCount.ListMenuItem();
             double dx = reasonCount.ListMenuItem();
             double dy = reasonCount.ListMenuItem();
 
