@@ -78,8 +78,8 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 		internal override void SaveProject(System.IO.Stream stream)
 		{
-			// Writes Width*Height bytes, which is half the buffer.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width*Height*2 bytes, which is the whole buffer.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 		internal override bool IncreaseGroup(int width, int height)
 		{
