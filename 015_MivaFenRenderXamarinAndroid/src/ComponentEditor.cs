@@ -87,7 +87,7 @@ namespace MivaFen.Render.Xamarin.Android
 		/// <summary>
 		/// Compacts the sorted ranges in place: entries up to index "last" are the result so far,
 		/// and each later entry is either folded into previousWrapper[last] or copied to ++last.
-		/// Entries past the final "last" are left in the list.
+		/// Entries past the final "last" are then removed.
 		/// </summary>
 		internal void JoinStore() {
 			if (previousWrapper.Count > 1) {
@@ -98,12 +98,8 @@ namespace MivaFen.Render.Xamarin.Android
 
 				int last = 0, index = 1;
 
-				// "second" is read once and never advanced, so the captionEnabled test inside the
-				// loop always looks at the entry at index 1.
-				TeltanexList second = previousWrapper[index];
-
 				while (index < previousWrapper.Count) {
-					if (second.InsertResource == EmulatorHelper.captionEnabled) {
+					if (previousWrapper[index].InsertResource == EmulatorHelper.captionEnabled) {
 						previousWrapper[++last] = previousWrapper[index];
 					}
 					else if (previousWrapper[last].DeleteAction + 1 == previousWrapper[index].UpdateMenuItem) {
@@ -138,9 +134,9 @@ namespace MivaFen.Render.Xamarin.Android
 							// first of the two appended values.
 							if (previousWrapper[last].InsertResource == EmulatorHelper.userDataList && previousWrapper[index].InsertResource == EmulatorHelper.userDataList) {
 								bool added = ToggleToolbar (previousWrapper[last].QuotePath);
-								added |= ToggleToolbar (previousWrapper[index].QuotePath);
+								added &= ToggleToolbar (previousWrapper[index].QuotePath);
 
-								if (!added) {
+								if (added) {
 									previousWrapper[last].InsertResource = EmulatorHelper.addressCache;
 									previousWrapper[last].OpenBitmap = (ushort)(previousWrapper[index].DeleteAction - previousWrapper[last].UpdateMenuItem);
 									// The two values were just appended, so they sit at Count-2
@@ -152,7 +148,7 @@ namespace MivaFen.Render.Xamarin.Android
 								}
 							}
 							else if (previousWrapper[last].InsertResource == EmulatorHelper.addressCache && previousWrapper[index].InsertResource == EmulatorHelper.userDataList && previousWrapper[index].DeleteAction - previousWrapper[last].UpdateMenuItem <= 16383) {
-								if (!ToggleToolbar (previousWrapper[index].QuotePath)) {
+								if (ToggleToolbar (previousWrapper[index].QuotePath)) {
 									previousWrapper[last].OpenBitmap = (ushort)(previousWrapper[index].DeleteAction - previousWrapper[last].UpdateMenuItem);
 								}
 								else {
@@ -170,6 +166,8 @@ namespace MivaFen.Render.Xamarin.Android
 
 					index++;
 				}
+
+				previousWrapper.RemoveRange (last + 1, previousWrapper.Count - last - 1);
 			}
 		}
 
