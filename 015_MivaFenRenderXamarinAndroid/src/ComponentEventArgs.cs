@@ -47,7 +47,7 @@ namespace MivaFen.Render.Xamarin.Android
                 pixelBuffer[i * 4 + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
                 pixelBuffer[i * 4 + 2] = (byte)(colors[colorOffset + i] & 0xFF);
             }
-            lockCache.UncheckOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.captionSet + (x - surface.Bounds.X1)) * 3, count, pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+            lockCache.UncheckOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.captionSet + (x - surface.Bounds.X1)) * 3, count, pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void ProcessCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
