@@ -100,10 +100,9 @@ namespace MivaFen.Render.Xamarin.Android
             mRanges.Sort(new System.Comparison<AssemblyCollection>(AssemblyCollection.UpdateMethod));
 
             int j = 0;
-            AssemblyCollection current = mRanges[1];
             for (int i = 1; i < mRanges.Count; ++i)
             {
-                if (current.AllocateTemplate == SolutionSet.logInitialized) // error
+                if (mRanges[i].AllocateTemplate == SolutionSet.logInitialized) // error
                 {
                     mRanges[++j] = mRanges[i];
                     continue;
@@ -148,8 +147,8 @@ namespace MivaFen.Render.Xamarin.Android
                         {
                             bool isNew1 = BuildPlugin(mRanges[j].RemoveAssistant);
                             bool isNew2 = BuildPlugin(mRanges[i].RemoveAssistant);
-                            isNew2 |= isNew1;
-                            if (!isNew2)
+                            isNew2 &= isNew1;
+                            if (isNew2)
                             {
                                 mRanges[j].AllocateTemplate = SolutionSet.userDataHandle;
                                 mRanges[j].DeleteOptions = (UInt16)(mRanges[i].DisableBitmap - mRanges[j].EditToolbox);
@@ -165,7 +164,7 @@ namespace MivaFen.Render.Xamarin.Android
                             if (mRanges[i].AllocateTemplate == SolutionSet.keywordsInstance
                                 && (mRanges[i].DisableBitmap - mRanges[j].EditToolbox) <= 0x3fff) // 14 bits
                             {
-                                if (!BuildPlugin(mRanges[i].RemoveAssistant))
+                                if (BuildPlugin(mRanges[i].RemoveAssistant))
                                 {
                                     mRanges[j].DeleteOptions = (UInt16)(mRanges[i].DisableBitmap - mRanges[j].EditToolbox); // so we merge into last
                                 }
@@ -190,6 +189,8 @@ namespace MivaFen.Render.Xamarin.Android
                     mRanges[++j] = mRanges[i]; // changed the range
                 }
             }
+
+            mRanges.RemoveRange(j + 1, mRanges.Count - j - 1);
         }
     
         // parse the input, the caller must ensure the case such that
