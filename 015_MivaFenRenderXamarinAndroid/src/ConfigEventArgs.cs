@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			}
 			
-            variableCollection.GenerateWindow(surface.Bitmap, (y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1) ,packed,tempBuffer, index << 1,alpha,alphaOffset);
+            variableCollection.GenerateWindow(surface.Bitmap, (y-surface.Bounds.Y1)*surface.nodePosition+(x1-surface.Bounds.X1) ,packed,tempBuffer, 0,alpha,alphaOffset);
 			
 		}
 		internal override void AttachNetwork(PdfRenderingSurface bd, int originX, int originY, int countx, int county,
