@@ -130,7 +130,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 
             if (this.functions.Length == 1)
             {
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
             }
             else if (this.functions.Length > 1)
             {
