@@ -44,8 +44,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         /// <summary>
         /// Finds where the horizontal row scanLine crosses the edge from (startX, startY) to (endX,
         /// endY), whichever way the edge points. The row test includes the lower endpoint and
-        /// leaves out the upper one, so a row through a vertex matches only one of the two edges
-        /// that meet there. Callers use only rows that produce exactly two crossings.
+        /// leaves out the upper one, so a row through a middle vertex matches only one of the two
+        /// edges that meet there. Callers use only rows that produce exactly two crossings.
         /// </summary>
         static bool IntersectEdge(int scanLine, double startX, double startY, double endX, double endY, ref double intersectionX)
         {
