@@ -49,7 +49,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		/// as the ends. The result goes to y by linear interpolation. It returns false for an edge
 		/// parallel to that line, because the division would be by zero. It also returns false when
 		/// x lies outside the edge's span. The lower end is inclusive and the upper end exclusive,
-		/// so a vertex exactly on the line counts for only one of the two edges that meet there.
+		/// so a middle vertex exactly on the line counts for only one of the two edges that meet
+		/// there.
 		/// </summary>
 		static bool IntersectEdge(int x, double ya, double xa, double yb, double xb, ref double y)
 		{
@@ -928,7 +929,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				}
 
 				// Only a crossing made of exactly two edges is filled. Each edge leaves out its
-				// upper end, so a row through a single vertex still reports two hits. A row that
+				// upper end, so a row through the middle vertex still reports two hits. A row that
 				// misses the triangle reports none and is skipped.
 				if (count != 2)
 					continue;
