@@ -32,11 +32,7 @@ namespace MivaFen.Wpf
 				
 				PdfCosDictionary descriptor = null;
 				PdfCosArray descendantFonts = CosFont[PdfNames.DescendantFonts] as PdfCosArray;
-				PdfCosDictionary descendantFont = descendantFonts != null ? descendantFonts[0] as PdfCosDictionary : null;
-				if (descendantFont != null)
-				{
-					descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
-				}
+				descriptor = (descendantFonts?[0] as PdfCosDictionary)?[PdfNames.FontDescriptor] as PdfCosDictionary;
 				if (descriptor == null)
 				{
 					return Size * rasterArray / 1000.0;
