@@ -126,7 +126,7 @@ namespace MivaFen.Xamarin.iOS
 			return content;
 		}
 
-		private static int ReadFully(Stream stream, byte[] buffer, int offset, int count)
+		internal static int ReadFully(Stream stream, byte[] buffer, int offset, int count)
 		{
 			int total = 0;
 			while (total < count)

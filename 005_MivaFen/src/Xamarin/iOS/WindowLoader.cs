@@ -52,16 +52,7 @@ namespace MivaFen.Xamarin.iOS
 					throw new System.Exception("Type 1 segment headers corrupt at " + blockCount + ".  Segment length is incorrect");
 				}
 				byte[] type1 = new byte[stride];
-				int offset = 0;
-				while (offset < type1.Length)
-				{
-					int count = pfbStream.Read(type1, offset, type1.Length - offset);
-					if (count <= 0)
-					{
-						break;
-					}
-					offset += count;
-				}
+				ClientTree.ReadFully(pfbStream, type1, 0, type1.Length);
 				cleartext.Write(type1, 0, stride);
 			}
 			return cleartext;
