@@ -857,7 +857,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// Both curves start and end at the same y, except that the first curve's second control
-        /// point takes dy2. The second curve is flat in y.
+        /// point takes dy2. The second curve's second control point takes -dy2 to return to it.
         /// </summary>
         private void HFlex(CommandLayout stack, ExtensibleGraphicPath path)
         {
@@ -870,13 +870,14 @@ namespace MivaFen.Render.Xamarin.Android
             Double dx6 = stack.AttachSolution();
 
             path.CloneMenu(dx1, 0, dx2, dy2, dx3, 0);
-            path.CloneMenu(dx4, 0, dx5, 0, dx6, 0);
+            path.CloneMenu(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.BuildNetwork();
         }
 
         /// <summary>
-        /// The last point gets only one coordinate. It goes to x when the five deltas travel
+        /// The last operand gives only one coordinate of the last point, and the other coordinate
+        /// brings the flex back to its start. It goes to x when the five deltas travel
         /// further horizontally than vertically, and to y otherwise. For example, sums of (200, 10)
         /// make the final operand dx6.
         /// </summary>
@@ -901,9 +902,15 @@ namespace MivaFen.Render.Xamarin.Android
             Double dy6 = 0;
 
             if (Math.Abs(sumX) > Math.Abs(sumY))
+            {
                 dx6 = lastDelta;
+                dy6 = -sumY;
+            }
             else
+            {
+                dx6 = -sumX;
                 dy6 = lastDelta;
+            }
 
             path.CloneMenu(dx1, dy1, dx2, dy2, dx3, dy3);
             path.CloneMenu(dx4, dy4, dx5, dy5, dx6, dy6);
@@ -927,15 +934,15 @@ namespace MivaFen.Render.Xamarin.Android
             Double dx6 = stack.AttachSolution();
 
             path.CloneMenu(dx1, dy1, dx2, dy2, dx3, 0);
-            path.CloneMenu(dx4, 0, dx5, dy5, dx6, 0);
+            path.CloneMenu(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.BuildNetwork();
         }
 
         /// <summary>
         /// Handles the accented-character form of endchar. The base glyph is drawn first, then the
-        /// origin is moved by (adx, ady) and the accent is drawn. The stem count is reset because
-        /// the accent's program declares its own hints.
+        /// origin is moved by (adx, ady) and the accent is drawn. The stem count is reset before
+        /// each part because each program declares its own hints.
         /// </summary>
         private void EndChar(Int32 subrContext, CommandLayout stack, ref Int32 stemCount, ExtensibleGraphicPath path)
         {
@@ -948,6 +955,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (accentCharString != null && baseCharString != null)
             {
+                stemCount = 0;
                 ExecuteNested(baseCharString, subrContext, stack, ref stemCount, path);
                 path.RegisterOptions(adx, ady);
                 stemCount = 0;
