@@ -282,11 +282,11 @@ namespace MivaFen.Render.Xamarin.Android
 								}
 							}
 						}
-						// Each BDC pushes one visibility flag that a matching EMC pops. The flag
-						// pushed is only this group's own visibility, while idLength is ANDed so
-						// that nested hidden content stays hidden.
-						managerToken.Push(visible);
+						// Each BDC pushes one visibility flag that a matching EMC pops. idLength is
+						// ANDed so that nested hidden content stays hidden, and the combined flag
+						// is what is pushed.
 						idLength &= visible;
+						managerToken.Push(idLength);
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BMC)
@@ -317,9 +317,9 @@ namespace MivaFen.Render.Xamarin.Android
 					}
 					if (managerToken.Count > 0)
 					{
-						// After a pop, visibility is taken from the new top only, not from an AND
-						// of every level. An outer hidden group is therefore visible again once an
-						// inner visible group closes.
+						// After a pop, visibility is taken from the new top, which already holds
+						// the combined visibility of every enclosing level. An outer hidden group
+						// therefore stays hidden once an inner visible group closes.
 						idLength = managerToken.Peek();
 					}
 					else
