@@ -43,7 +43,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.rowBuffer[4 * i + 1] = (byte)(colors[colorsOffset + i] >> 8 & 255);
                 this.rowBuffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 255);
             }
-            this.nodeAvailable.RebuildConfig(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.rowBuffer, colorsOffset * 4, mask, maskOffset);
+            this.nodeAvailable.RebuildConfig(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void RemoveAssistant(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset)
@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Source rows are read at four bytes per pixel and destination rows written at
                 // three.
-                this.nodeAvailable.RebuildConfig(this.surface.Bitmap, ((j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBitmap, j * maskStride + maskX);
+                this.nodeAvailable.RebuildConfig(this.surface.Bitmap, ((j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBitmap, j * maskStride + maskX);
             }
         }
     }
