@@ -231,10 +231,10 @@ namespace MivaFen.Render.Xamarin.Android
                                 }
                             }
                         }
-                        markedContentVisibility.Push(childVisible);
                         // Visibility can only narrow inside nested marked content. A visible child
                         // cannot reveal content whose parent is hidden.
                         isContentVisible = childVisible && isContentVisible;
+                        markedContentVisibility.Push(isContentVisible);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BMC)
