@@ -77,7 +77,7 @@ namespace MivaFen.Render.Xamarin.Android
         internal static int RemoveAssistant(int backdrop, int source)
         {
             // Hard light: a source of 127 or less multiplies the backdrop by twice the source, and
-            // a higher one screens with it.
+            // a higher one screens with twice the source less 255.
             var half = (int)(source << 1);
 
             if (source <= 127)
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Xamarin.Android
                 return DisableBitmap(backdrop, half);
             }
 
-            return AllocateTemplate(backdrop, half);
+            return AllocateTemplate(backdrop, half - 255);
         }
 
         internal static int UpdateMethod(int backdrop, int source)
@@ -145,7 +145,7 @@ namespace MivaFen.Render.Xamarin.Android
                 // backdrop 100 gives d = 159.
                 if (backdrop < 64)
                 {
-                    d = DisableBitmap(DisableBitmap(((16 * backdrop) - 12), backdrop) + 4, backdrop);
+                    d = DisableBitmap(DisableBitmap(((16 * backdrop) - 12 * 255), backdrop) + 4 * 255, backdrop);
                 }
                 else
                 {
