@@ -1025,7 +1025,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             PdfCosArray bbox = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 
-            if (bbox != null && bbox.Length == 6)
+            if (bbox != null && bbox.Length == 4)
             {
                 type3Font.JoinBuilder = StoreManager.EditDockingPane(bbox);
             }
