@@ -871,7 +871,7 @@ namespace MivaFen.Render.Xamarin.Android
 			// In hflex, the first curve ends at the height dy2, and the second curve returns to
 			// the starting height.
 			path.CopyRegistry(dx1, 0, dx2, dy2, dx3, 0);
-			path.CopyRegistry(dx4, 0, dx5, 0, dx6, 0);
+			path.CopyRegistry(dx4, 0, dx5, -dy2, dx6, 0);
 
 			stack.JoinControl();
 		}
@@ -909,7 +909,7 @@ namespace MivaFen.Render.Xamarin.Android
 			dy5 = stack.SortRegistry();
 
 			// The sum of the first five deltas decides the axis of the last point. The single d6
-			// is applied along the dominant axis, and the other coordinate stays 0.
+			// is applied along the dominant axis, and the other coordinate returns to the start.
 			double dx = dx1 + dx2 + dx3 + dx4 + dx5;
 			double dy = dy1 + dy2 + dy3 + dy4 + dy5;
 
@@ -921,9 +921,11 @@ namespace MivaFen.Render.Xamarin.Android
 			if (Math.Abs(dx) > Math.Abs(dy))
 			{
 				dx6 = d6;
+				dy6 = -dy;
 			}
 			else
 			{
+				dx6 = -dx;
 				dy6 = d6;
 			}
 
@@ -964,9 +966,9 @@ namespace MivaFen.Render.Xamarin.Android
 			dx6 = stack.SortRegistry();
 
 			// In hflex1, the outer points stay on the baseline of the start, so the y deltas for
-			// points 3, 4 and 6 are 0.
+			// points 3 and 4 are 0 and point 6 returns to the starting height.
 			path.CopyRegistry(dx1, dy1, dx2, dy2, dx3, 0);
-			path.CopyRegistry(dx4, 0, dx5, dy5, dx6, 0);
+			path.CopyRegistry(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
 			stack.JoinControl();
 		}
@@ -989,6 +991,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.callDepth++;
 				try
 				{
+					stemCount = 0; // the base character starts without stems
 					this.ExecuteCharString(baseCharString, fontDictIndex, stack, ref stemCount, path);
 					// The accent is positioned by the offset before its outline is added.
 					path.FreeActivator(accentX, accentY);
