@@ -79,13 +79,13 @@ internal class ContextDictionary
 	}
 
 	/// <summary>
-	/// Hard light: multiply with twice the source below 128, otherwise screen with it. The source
-	/// decides the branch.
+	/// Hard light: multiply with twice the source below 128, otherwise screen with twice the
+	/// source less 255. The source decides the branch.
 	/// </summary>
 	internal static int RebuildAddin(int backdrop, int source)
 	{
 		int doubledSource = source << 1;
-		return (((source <= 127) ? UpdateDomain(backdrop, doubledSource) : PrintComponent(backdrop, doubledSource)));
+		return (((source <= 127) ? UpdateDomain(backdrop, doubledSource) : PrintComponent(backdrop, doubledSource - 255)));
 	}
 
 	/// <summary>
@@ -146,7 +146,7 @@ internal class ContextDictionary
 			// square root curve is steepest.
 			if (backdrop < 64)
 			{
-				int intermediate = UpdateDomain((backdrop << 4) - 12, backdrop) + 4;
+				int intermediate = UpdateDomain((backdrop << 4) - 12 * 255, backdrop) + 4 * 255;
 				adjusted = UpdateDomain(intermediate, backdrop);
 			}
 			else
