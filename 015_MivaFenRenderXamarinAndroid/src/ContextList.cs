@@ -71,6 +71,9 @@ internal class ContextList : OptionsTree
                         // over alpha 128: (16384 + 255) >> 8 = 64, so the new alpha is 256 - 64 =
                         // 192.
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                        destRed = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destGreen = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destBlue = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                     else
                     {
@@ -136,6 +139,9 @@ internal class ContextList : OptionsTree
                         destGreen = (byte)(srcGreenPremul * destGreenPremul + srcGreenPremul * destAlphaInverse + destGreenPremul * srcAlphaInverse + 255 >> 8);
                         destBlue = (byte)(srcBluePremul * destBluePremul + srcBluePremul * destAlphaInverse + destBluePremul * srcAlphaInverse + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                        destRed = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destGreen = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destBlue = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                     else
                     {
@@ -191,6 +197,9 @@ internal class ContextList : OptionsTree
                         destGreen = (byte)(srcGreenPremul * destGreenPremul + srcGreenPremul * destAlphaInverse + destGreenPremul * srcAlphaInverse + 255 >> 8);
                         destBlue = (byte)(srcBluePremul * destBluePremul + srcBluePremul * destAlphaInverse + destBluePremul * srcAlphaInverse + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                        destRed = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destGreen = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destBlue = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                     else
                     {
@@ -249,6 +258,9 @@ internal class ContextList : OptionsTree
                         destGreen = (byte)(srcGreenPremul * destGreenPremul + srcGreenPremul * destAlphaInverse + destGreenPremul * srcAlphaInverse + 255 >> 8);
                         destBlue = (byte)(srcBluePremul * destBluePremul + srcBluePremul * destAlphaInverse + destBluePremul * srcAlphaInverse + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                        destRed = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destGreen = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destBlue = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                     else
                     {
@@ -457,17 +469,18 @@ internal class ContextList : OptionsTree
                     srcGrayPremul = (byte)(srcGray * srcAlpha + 255 >> 8);
                     destGray = destination[destinationOffset + 2 * index];
                     destAlpha = destination[destinationOffset + 2 * index + 1];
-                    backdropGray = destGray;
+                    backdropGray = (byte)(destGray * destAlpha + 255 >> 8);
                     byte srcAlphaInverse = (byte)(255 - srcAlpha);
                     byte destAlphaInverse = (byte)(255 - destAlpha);
-                    // The destination gray is used as the backdrop as stored, without being
-                    // premultiplied by the destination alpha. Only its alpha takes part, through
-                    // the inverse term.
+                    // The destination gray is premultiplied by the destination alpha before it
+                    // serves as the backdrop. Its alpha also takes part, through the inverse
+                    // term.
                     destGray = (byte)(srcGrayPremul * backdropGray + srcGrayPremul * destAlphaInverse + backdropGray * srcAlphaInverse + 255 >> 8);
                     // Alpha is combined as a union, so a full-alpha source or destination keeps
                     // the result at 255. For example, 255 with 40 gives 255 + 40 - ((10200 + 255)
                     // >> 8) = 255.
                     destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                    destGray = (byte)System.Math.Min(255, destGray * 255 / destAlpha);
                     destination[destinationOffset + 2 * index] = destGray;
                     destination[destinationOffset + 2 * index + 1] = destAlpha;
                 }
@@ -500,11 +513,12 @@ internal class ContextList : OptionsTree
                     byte srcGrayPremul = (byte)(srcGray * srcAlpha + 255 >> 8);
                     destGray = destination[destinationOffset + 2 * index];
                     destAlpha = destination[destinationOffset + 2 * index + 1];
-                    backdropGray = destGray;
+                    backdropGray = (byte)(destGray * destAlpha + 255 >> 8);
                     byte srcAlphaInverse = (byte)(255 - srcAlpha);
                     byte destAlphaInverse = (byte)(255 - destAlpha);
                     destGray = (byte)(srcGrayPremul * backdropGray + srcGrayPremul * destAlphaInverse + backdropGray * srcAlphaInverse + 255 >> 8);
                     destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
+                    destGray = (byte)System.Math.Min(255, destGray * 255 / destAlpha);
                     destination[destinationOffset + 2 * index] = destGray;
                     destination[destinationOffset + 2 * index + 1] = destAlpha;
                 }
