@@ -90,8 +90,8 @@ namespace MivaFen.Render.Xamarin.Android
 
 		internal override void WritePixels(System.IO.Stream stream)
 		{
-			// Writes only Width*Height bytes, which is half the interleaved gray and alpha buffer.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width*Height*2 bytes, the whole interleaved gray and alpha buffer.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool ArePreAllocatedBuffersValid(int length, int widthPerStrip)
