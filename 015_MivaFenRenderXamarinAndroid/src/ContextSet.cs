@@ -115,13 +115,10 @@ namespace MivaFen.Render.Xamarin.Android
 
 			int i = 0;
 			int j = 1;
-			// e2 is read once before the loop and never advanced, so the first branch tests only
-			// the second entry's kind on every pass.
-			MenuItemLoader e2 = this.colorSet[j];
 
 			for (; j < this.colorSet.Count; j++)
 			{
-				if (e2.ToggleView == DeploymentDesigner.caption)
+				if (this.colorSet[j].ToggleView == DeploymentDesigner.caption)
 				{
 					this.colorSet[++i] = this.colorSet[j];
 				}
@@ -181,16 +178,16 @@ namespace MivaFen.Render.Xamarin.Android
 					{
 						// Two adjacent single codes with unrelated values are considered for
 						// joining into a list-kind entry whose start index is the list count minus
-						// 2. That rewrite happens only when neither value was stored, so entry i
-						// is normally kept as it is and entry j copied forward.
+						// 2. That rewrite happens only when both values were stored; otherwise
+						// entry i is kept as it is and entry j copied forward.
 						if (this.colorSet[i].ToggleView == DeploymentDesigner.currentWindow)
 						{
 							if (this.colorSet[j].ToggleView == DeploymentDesigner.currentWindow)
 							{
 								bool stored = this.ToggleStore(this.colorSet[i].CloneLine);
-								stored |= this.ToggleStore(this.colorSet[j].CloneLine);
+								stored = stored && this.ToggleStore(this.colorSet[j].CloneLine);
 
-								if (!stored)
+								if (stored)
 								{
 									this.colorSet[i].ToggleView = DeploymentDesigner.currentMessage;
 									this.colorSet[i].ViewQueue = (ushort)(this.colorSet[j].ConnectStub - this.colorSet[i].IncreaseControl);
@@ -211,7 +208,7 @@ namespace MivaFen.Render.Xamarin.Android
 							{
 								if (this.colorSet[j].ConnectStub - this.colorSet[i].IncreaseControl <= 16383)
 								{
-									if (!this.ToggleStore(this.colorSet[j].CloneLine))
+									if (this.ToggleStore(this.colorSet[j].CloneLine))
 									{
 										this.colorSet[i].ViewQueue = (ushort)(this.colorSet[j].ConnectStub - this.colorSet[i].IncreaseControl);
 
@@ -233,6 +230,8 @@ namespace MivaFen.Render.Xamarin.Android
 					this.colorSet[++i] = this.colorSet[j];
 				}
 			}
+
+			this.colorSet.RemoveRange(i + 1, this.colorSet.Count - i - 1);
 		}
 
 		/// <summary>
