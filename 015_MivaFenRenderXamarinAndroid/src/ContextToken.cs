@@ -37,9 +37,9 @@ namespace MivaFen.Render.Xamarin.Android
                 this.rowBuffer[4 * i + 1] = (byte)((pixels[offset + i] >> 0x08) & 0xff);
                 this.rowBuffer[4 * i + 2] = (byte)((pixels[offset + i] >> 0x00) & 0xff);
             }
-            // Strip rows hold 3 bytes per pixel and the row buffer 4, hence the different offset
-            // scales. The row index is made relative to the strip's top.
-            this.keywordsLength.SaveGroup(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.rowBuffer, offset * 4, alpha, alphaOffset);
+            // Strip rows hold 3 bytes per pixel and the row buffer 4, filled from its start.
+            // The row index is made relative to the strip's top.
+            this.keywordsLength.SaveGroup(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.rowBuffer, 0, alpha, alphaOffset);
         }
         internal override void RemoveToolbox(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
         {
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int j = 0; j < height; j++)
             {
-                this.keywordsLength.SaveGroup(this.surface.Bitmap[j + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, bitmap[j + sourceY - source.Bounds.Y1], (sourceX * 4), maskBits[j * maskRowStep], maskOffset);
+                this.keywordsLength.SaveGroup(this.surface.Bitmap[j + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, bitmap[j + sourceY - source.Bounds.Y1], ((sourceX - source.Bounds.X1) * 4), maskBits[j * maskRowStep], maskOffset);
             }
         }
     }
