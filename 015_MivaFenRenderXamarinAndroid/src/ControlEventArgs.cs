@@ -350,9 +350,10 @@ namespace MivaFen.Render.Xamarin.Android
 
                     while (j-- > 0)
                     {
-                        source.GetNthPixel(sourceHeight - sx, pixel, 0);
+                        source.GetNthPixel(sx, pixel, 0);
                         for (int s = 0; s < channels; s++)
                             sums[s] += pixel[s] * data[position];
+                        sx--;
                         position++;
                     }
 
@@ -495,9 +496,8 @@ namespace MivaFen.Render.Xamarin.Android
 
             int k, j, s, count;
             int channels = weights.DisposeConnection;
-            // The scratch buffer must hold the count pixels of each weight entry: at most 1024 per
-            // channel.
-            byte[] pixels = new byte[channels * 1024];
+            // The scratch buffer holds a full source row, so any run count within the row fits.
+            byte[] pixels = new byte[channels * source.Width];
             if (weights.OpenMethod)
             {
                 // Mirrored single channel: starts one past the end and pre-decrements, filling the
@@ -606,9 +606,9 @@ namespace MivaFen.Render.Xamarin.Android
             int k, j, s, count;
             var dx = weights.DisposeConnection;
 
-            // Scratch space for 2048 pixels. Each tap reads four values at a stride of dx
+            // Scratch space for a full source row. Each tap reads four values at a stride of dx
             // channels.
-            byte[] pixels = new byte[dx * 2048];
+            byte[] pixels = new byte[dx * source.Width];
             if (weights.OpenMethod)
             {
                 offset = offset + 4 * weights.BatchBuildQueue;
