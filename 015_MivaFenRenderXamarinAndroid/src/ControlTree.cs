@@ -111,7 +111,10 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				if(namePosition.ExtractMethod)
 				{
+					MivaFen.Graphics.PdfFillMode mode = fillMode;
 					EditFunction();
+					fillMode = mode;
+					clipping = true;
 				}
 				if(status == ControlTree.PathStatus.Open)
 				{
