@@ -100,7 +100,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             else
             {
-                return AddConfig(lockHeader, carry);
+                return AddConfig(lockHeader, carry - 255);
             }
         }
 
@@ -169,7 +169,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                 if (lockHeader < 64)
                 {
-                    int a = DisconnectBookmark((lockHeader << 4) - 12, lockHeader) + 4;
+                    int a = DisconnectBookmark((lockHeader << 4) - (12 * 255), lockHeader) + (4 * 255);
                     b = DisconnectBookmark(a, lockHeader);
 
                 }
@@ -437,12 +437,16 @@ namespace MivaFen.Render.Xamarin.Android
             double urx, ury;
             lastVariable.CTM.TransformPoint(this.session.URX, this.session.URY, out urx, out ury);
 
-            // After the transform the corners may be swapped by flips or negative scales. Min and
-            // max restore LL as the lower-left corner.
-            this.session.LLX = Math.Min(llx, urx);
-            this.session.LLY = Math.Min(lly, ury);
-            this.session.URX = Math.Max(llx, urx);
-            this.session.URY = Math.Max(lly, ury);
+            // All four corners are transformed, so the device box also holds under rotation or
+            // skew. Min and max restore LL as the lower-left corner.
+            double ulx, uly;
+            lastVariable.CTM.TransformPoint(this.session.LLX, this.session.URY, out ulx, out uly);
+            double lrx, lry;
+            lastVariable.CTM.TransformPoint(this.session.URX, this.session.LLY, out lrx, out lry);
+            this.session.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            this.session.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            this.session.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            this.session.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 
             this.session.DisplayItem = lockHeader;
@@ -498,11 +502,15 @@ namespace MivaFen.Render.Xamarin.Android
             double urx, ury;
 
             lastVariable.CTM.TransformPoint(this.session.URX, this.session.URY, out urx, out ury);
+            double ulx, uly;
+            lastVariable.CTM.TransformPoint(this.session.LLX, this.session.URY, out ulx, out uly);
+            double lrx, lry;
+            lastVariable.CTM.TransformPoint(this.session.URX, this.session.LLY, out lrx, out lry);
 
-            this.session.LLX = Math.Min(llx, urx);
-            this.session.LLY = Math.Min(lly, ury);
-            this.session.URX = Math.Max(llx, urx);
-            this.session.URY = Math.Max(lly, ury);
+            this.session.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            this.session.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            this.session.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            this.session.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 
             this.session.DisplayItem = lockHeader;
