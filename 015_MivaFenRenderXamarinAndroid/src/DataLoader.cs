@@ -59,7 +59,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int row = 0; row < height; row++)
             {
-                generatorPosition.EnableMenu(surface.Bitmap[row + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX, maskRows[row * maskRowStep], maskX);
+                generatorPosition.EnableMenu(surface.Bitmap[row + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRows[row * maskRowStep], maskX);
             }
         }
     }
@@ -103,7 +103,7 @@ namespace MivaFen.Render.Xamarin.Android
                 pixelBuffer[4 * i + 2] = (Byte)(colors[colorOffset + i] & 0xff);
             }
 
-            generatorPosition.EnableMenu(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, pixelBuffer, colorOffset * 4, covers, coverOffset);
+            generatorPosition.EnableMenu(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, pixelBuffer, 0, covers, coverOffset);
         }
 
         internal override void BuildAspect(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int row = 0; row < height; row++)
             {
-                generatorPosition.EnableMenu(surface.Bitmap, ((row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 4, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskPixels, row * maskRowStep + maskX);
+                generatorPosition.EnableMenu(surface.Bitmap, ((row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 4, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskPixels, row * maskRowStep + maskX);
             }
         }
     }
@@ -849,7 +849,10 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 if (lastUri.SaveReference)
                 {
+                    MivaFen.Graphics.PdfFillMode mode = fillMode;
                     RegisterResource();
+                    fillMode = mode;
+                    clipping = true;
                 }
 
                 if (status == PathStatus.Open)
