@@ -105,17 +105,22 @@ namespace MivaFen.Render.Xamarin.Android
             this.firstKeywords.URY += halfWidth;
             double x1;
             double y1;
-            // Only two opposite corners are transformed and then re-sorted with Min and Max. This
-            // keeps the box valid under flips, but under rotation or skew it may not enclose the
-            // whole stroke.
+            // All four corners are transformed and then re-sorted with Min and Max. This keeps
+            // the box valid under flips, rotation and skew.
             state.CTM.TransformPoint(this.firstKeywords.LLX, this.firstKeywords.LLY, out x1, out y1);
             double x2;
             double y2;
             state.CTM.TransformPoint(this.firstKeywords.URX, this.firstKeywords.URY, out x2, out y2);
-            this.firstKeywords.LLX = Math.Min(x1, x2);
-            this.firstKeywords.LLY = Math.Min(y1, y2);
-            this.firstKeywords.URX = Math.Max(x1, x2);
-            this.firstKeywords.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.firstKeywords.LLX, this.firstKeywords.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.firstKeywords.URX, this.firstKeywords.LLY, out x4, out y4);
+            this.firstKeywords.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.firstKeywords.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.firstKeywords.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.firstKeywords.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.firstKeywords.DisplayItem = path;
             this.firstKeywords.CTM.UpdateFrom(state.CTM);
             // Bit 1 carries the flagged argument through to the renderer.
@@ -162,10 +167,16 @@ namespace MivaFen.Render.Xamarin.Android
             double x2;
             double y2;
             state.CTM.TransformPoint(this.firstKeywords.URX, this.firstKeywords.URY, out x2, out y2);
-            this.firstKeywords.LLX = Math.Min(x1, x2);
-            this.firstKeywords.LLY = Math.Min(y1, y2);
-            this.firstKeywords.URX = Math.Max(x1, x2);
-            this.firstKeywords.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.firstKeywords.LLX, this.firstKeywords.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.firstKeywords.URX, this.firstKeywords.LLY, out x4, out y4);
+            this.firstKeywords.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.firstKeywords.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.firstKeywords.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.firstKeywords.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.firstKeywords.DisplayItem = path;
             this.firstKeywords.CTM.UpdateFrom(state.CTM);
             this.firstKeywords.ColorSpace = state.FillColorSpace;
