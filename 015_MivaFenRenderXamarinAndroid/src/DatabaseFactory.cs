@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// Offsets are in whole ints, so sourceX is passed unscaled.
 				this.nodeCache.ConnectForm(this.surface.Bitmap[i + y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, width,
-					drawArea[i + sourceY - source.Bounds.Y1], sourceX, maskRef[i*maskInc], drawOffset);
+					drawArea[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRef[i*maskInc], drawOffset);
 			}
 		}
 	}
