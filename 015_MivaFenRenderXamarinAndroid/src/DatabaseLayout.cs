@@ -56,9 +56,8 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[2 * i + 1] = (byte)((pixels[pixelOffset + i] & -16777216) >> 24);
 			}
 			byte[][] bitmap = surface.Bitmap;
-			// As in the colour writers, the buffer is written from index 0 but read from
-			// pixelOffset * 2.
-			categoryID.UpdateWindow(bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, buffer, pixelOffset * 2, mask, maskOffset);
+			// The buffer is written from index 0 and read from index 0.
+			categoryID.UpdateWindow(bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -88,7 +87,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// Source and destination both use two bytes per pixel, so both column offsets are
 				// doubled.
-				categoryID.UpdateWindow(destBitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 2, width, sourceBitmap[row + sourceY - source.Bounds.Y1], sourceX * 2, maskBitmap[row * maskRowStep], maskOffset);
+				categoryID.UpdateWindow(destBitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 2, width, sourceBitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskBitmap[row * maskRowStep], maskOffset);
 			}
 		}
 	}
