@@ -65,7 +65,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int i = 0; i < height; i++)
             {
-                this.previousReason.ListPath(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, pix[i + sourceY - source.Bounds.Y1], sourceX, maskData[i * maskStep], maskWidth);
+                this.previousReason.ListPath(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, pix[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskData[i * maskStep], maskWidth);
             }
         }
     }
