@@ -342,6 +342,7 @@ namespace MivaFen.Render.Xamarin.Android
 				break;
 			default:
 				this.lockID = 255;
+				this.lastUri = lockID.Width;
 				break;
 			}
 		}
