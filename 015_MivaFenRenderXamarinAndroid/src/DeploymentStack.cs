@@ -47,6 +47,7 @@ namespace MivaFen.Render.Xamarin.Android
           break;
         default:
           bitMask = 255;
+          stride = image.Width;
           break;
       }
     }
