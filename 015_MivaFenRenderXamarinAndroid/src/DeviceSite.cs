@@ -58,7 +58,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.rowBuffer[2 * i + 1] = value_1;
             }
             var rows = this.surface.Bitmap;
-            this.generatorPosition.TestDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, offset * 2, mask, maskOffset);
+            this.generatorPosition.TestDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BuildAspect(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskOffset)
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.Android
             var destRows = this.surface.Bitmap;
             for (var row = 0; row < height; ++row)
             {
-                this.generatorPosition.TestDialog(destRows[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 2, maskRows[row * maskStep], maskX);
+                this.generatorPosition.TestDialog(destRows[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskRows[row * maskStep], maskX);
             }
         }
     }
