@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
 				(x - this.containerHandle.Bounds.X1) * 2,
 				widthToCopy,
 				this.processService,
-				inputOffset * 2,
+				0,
 				maskBitmap,
 				maskOffset
 				);
@@ -109,7 +109,7 @@ namespace MivaFen.Render.Xamarin.Android
 					(cx - this.containerHandle.Bounds.X1) * 2,
 					w2,
 					pdfRenderingSurface2BitmapBytes[j + y2 - pdfRenderingSurface2.Bounds.Y1],
-					x2 * 2,
+					(x2 - pdfRenderingSurface2.Bounds.X1) * 2,
 					maskBitmapBytes[j * maskstep],
 					i2offsetX
 					);
