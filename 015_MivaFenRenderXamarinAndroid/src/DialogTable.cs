@@ -15,8 +15,8 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// Hard light blend of packed ARGB source pixels into packed ARGB backdrop pixels. Only
-		/// source alpha is scaled by coverage. The colour channels are used as read, then compared
+		/// Hard light blend of packed ARGB source pixels into packed ARGB backdrop pixels. All
+		/// source channels are scaled by coverage. The colour channels are then compared
 		/// against that scaled alpha.
 		/// </summary>
 		internal override void ConnectForm (int [] versionCache, int currentHandler, int activeTimer, int [] optionsCount, int sessionSet, byte [] nodeCache, int lastWrapper)
@@ -34,8 +34,11 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (nodeCache [lastWrapper + x] < 255)
 				{
-					// Colour channels are deliberately left unscaled here, unlike the difference
+					// Colour channels are scaled with alpha here, like the difference
 					// and exclusion blends.
+					sourceR = (byte) ((sourceR * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * nodeCache [lastWrapper + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * nodeCache [lastWrapper + x] + 255) >> 8);
 				}
 
@@ -90,6 +93,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (sessionSet [nodeCache + x] < 255)
 				{
+					sourceR = (byte) ((sourceR * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * sessionSet [nodeCache + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * sessionSet [nodeCache + x] + 255) >> 8);
 				}
 
@@ -133,6 +139,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (nodeCache [lastWrapper + x] < 255)
 				{
+					sourceR = (byte) ((sourceR * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * nodeCache [lastWrapper + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * nodeCache [lastWrapper + x] + 255) >> 8);
 				}
 
@@ -180,6 +189,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (sessionSet [nodeCache + x] < 255)
 				{
+					sourceR = (byte) ((sourceR * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * sessionSet [nodeCache + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * sessionSet [nodeCache + x] + 255) >> 8);
 				}
 
@@ -229,6 +241,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (nodeCache [lastWrapper + x] < 255)
 				{
+					sourceR = (byte) ((sourceR * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * nodeCache [lastWrapper + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * nodeCache [lastWrapper + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * nodeCache [lastWrapper + x] + 255) >> 8);
 				}
 
@@ -276,6 +291,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (sessionSet [nodeCache + x] < 255)
 				{
+					sourceR = (byte) ((sourceR * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceG = (byte) ((sourceG * sessionSet [nodeCache + x] + 255) >> 8);
+					sourceB = (byte) ((sourceB * sessionSet [nodeCache + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * sessionSet [nodeCache + x] + 255) >> 8);
 				}
 
@@ -318,6 +336,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (nodeCache [lastWrapper + x] < 255)
 				{
+					sourceG = (byte) ((sourceG * nodeCache [lastWrapper + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * nodeCache [lastWrapper + x] + 255) >> 8);
 				}
 
@@ -355,6 +374,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (sessionSet [nodeCache + x] < 255)
 				{
+					sourceG = (byte) ((sourceG * sessionSet [nodeCache + x] + 255) >> 8);
 					sourceA = (byte) ((sourceA * sessionSet [nodeCache + x] + 255) >> 8);
 				}
 
