@@ -394,10 +394,10 @@ namespace MivaFen.Render.Xamarin.Android
                     newGray = captionEnabled[previousWrapper + 2 * i];
                     newAlpha = captionEnabled[previousWrapper + 2 * i + 1];
 
-                    // Only alpha is scaled by coverage here; the grey value itself is left
-                    // unscaled.
+                    // Grey and alpha are both scaled by coverage here, as in the colour overloads.
                     if (uriToken[currentWindow + i] < 255)
                     {
+                        newGray = (byte)(((newGray) * uriToken[currentWindow + i] + 255) >> 8);
                         newAlpha = (byte)(((newAlpha) * uriToken[currentWindow + i] + 255) >> 8);
                     }
 
@@ -440,6 +440,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (previousWrapper[uriToken + i] < 255)
                     {
+                        newGray = (byte)(((newGray) * previousWrapper[uriToken + i] + 255) >> 8);
                         newAlpha = (byte)(((newAlpha) * previousWrapper[uriToken + i] + 255) >> 8);
                     }
 
