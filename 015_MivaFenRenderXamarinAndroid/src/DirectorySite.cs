@@ -215,6 +215,8 @@ namespace MivaFen.Render.Xamarin.Android
 
 				RenderLine(x1, y1, mid_x, mid_y);
 				RenderLine(mid_x, mid_y, x2, y2);
+
+				return;
 			}
 
 			int         dy  = y2 - y1;
