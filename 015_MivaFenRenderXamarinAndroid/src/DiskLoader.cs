@@ -73,7 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
 			if (source <= 127) {
 				return BuildDomain(backdrop, t);
 			}
-			return ListMenuItem(backdrop, t);
+			return ListMenuItem(backdrop, t - 255);
 		}
 		/// <summary>
 		/// Colour dodge. A zero backdrop stays 0, and the result is saturated at 255 once the
@@ -115,7 +115,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			int t;
 			if (backdrop < 64) {
-				t = BuildDomain(BuildDomain((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				t = BuildDomain(BuildDomain((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
 			} else {
 				t = (int)Math.Sqrt(255d * backdrop);
 			}
@@ -129,8 +129,8 @@ namespace MivaFen.Render.Xamarin.Android
 		internal static void SortDevice(int red1, int green1, int blue1, int red2, int green2, int blue2, out int resultRed, out int resultGreen, out int resultBlue)
 		{
 			int r, g, b;
-			// Applies the saturation of the first colour to the second, then restores the second
-			// colour's luminosity.
+			// Moves the second colour to the first colour's luminosity, then sets its saturation
+			// from the first colour.
 			OpenContext(red2, green2, blue2, red1, green1, blue1, out r, out g, out b);
 			SaveProject(r, g, b, red1, green1, blue1, out resultRed, out resultGreen, out resultBlue);
 		}
