@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.componentCount = 1;
 			}
 			// At 32 bits the shift count wraps to 0 in C#, so 1 << 32 would give 1; -1 is used
-			// instead, though as a divisor it flips the sign of decoded coordinates.
+			// instead, which read as unsigned is the 32-bit maximum.
 			this.maxCoordinate = (this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1);
 			this.maxComponent = (1 << this.bitsPerComponent) - 1;
 			PdfCosArray decode = cosShading[PdfNames.Decode] as PdfCosArray;
@@ -116,8 +116,8 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			// Maps the raw integer linearly onto the Decode range, e.g. 8 bits, raw 255, range
 			// 0..100 gives 100.
-			x = this.minX + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)this.maxCoordinate;
-			y = this.minY + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)this.maxCoordinate;
+			x = this.minX + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)(uint)this.maxCoordinate;
+			y = this.minY + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)(uint)this.maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -131,8 +131,20 @@ namespace MivaFen.Render.Xamarin.Android
 			byte[] destination = new byte[3];
 			if (this.functions.Length != 0)
 			{
-				// Only the last function is applied to the parametric value.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				// A single function yields all components; otherwise each function yields one.
+				if (this.functions.Length == 1)
+				{
+					components = this.functions[0].Calculate(components);
+				}
+				else
+				{
+					double[] results = new double[8];
+					for (int f = 0; f < this.functions.Length; f++)
+					{
+						results[f] = this.functions[f].Calculate(components)[0];
+					}
+					components = results;
+				}
 			}
 			this.colorSpace.ConvertToRgb(components, 0, destination, 0, colorCount);
 			red = destination[0] / 255d;
