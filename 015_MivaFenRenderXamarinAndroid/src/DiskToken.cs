@@ -103,6 +103,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (; rangeIndex < previousQuery.Count; rangeIndex++)
             {
+                currentRange = previousQuery[rangeIndex];
 
                 if (currentRange.CloneImage == OutlineAttribute.firstKeywords)
                 {
@@ -167,11 +168,11 @@ namespace MivaFen.Render.Xamarin.Android
                         {
                             if (previousQuery[newIndex].CloneImage == OutlineAttribute.containerToken && previousQuery[rangeIndex].CloneImage == OutlineAttribute.containerToken)
                             {
-                                bool full = RemoveDrive(previousQuery[newIndex].ResolveReference);
+                                bool stored = RemoveDrive(previousQuery[newIndex].ResolveReference);
 
-                                full |= RemoveDrive(previousQuery[rangeIndex].ResolveReference);
+                                stored &= RemoveDrive(previousQuery[rangeIndex].ResolveReference);
 
-                                if (full == false)
+                                if (stored == true)
                                 {
                                     previousQuery[newIndex].CloneImage = OutlineAttribute.lockHeader;
 
@@ -196,7 +197,7 @@ namespace MivaFen.Render.Xamarin.Android
                                     if ((previousQuery[rangeIndex].DisconnectServer - previousQuery[newIndex].ListVector) <= 16383)
                                     {
 
-                                        if (RemoveDrive(previousQuery[rangeIndex].ResolveReference) == false)
+                                        if (RemoveDrive(previousQuery[rangeIndex].ResolveReference) == true)
                                         {
                                             previousQuery[newIndex].ConnectDomain = (ushort)(previousQuery[rangeIndex].DisconnectServer - previousQuery[newIndex].ListVector);
                                             continue;
@@ -223,6 +224,8 @@ namespace MivaFen.Render.Xamarin.Android
                     }
                 }
             }
+
+            previousQuery.RemoveRange(newIndex + 1, previousQuery.Count - newIndex - 1);
         }
 
         internal int QuoteForm(byte[] containerToken, int lastUserData, out int lockHeader)
@@ -442,13 +445,13 @@ namespace MivaFen.Render.Xamarin.Android
                 string syntaxElement = System.Text.Encoding.UTF8.GetString(dataSourceBytes, 0, bytesRead).Trim();
 
 
-                if (syntaxElement == "beginbfrange")
+                if (syntaxElement == "begincodespacerange")
                 {
                     listToken = true;
 
                     expectedValueAttributesCount = 0;
                 }
-                else if (syntaxElement == "endbfrange")
+                else if (syntaxElement == "endcodespacerange")
                 {
                     listToken = false;
                 }
@@ -503,13 +506,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (expectedValueAttributesCount == 4)
                     {
-                        if (rangeOn)
-                        {
-                            diskToken.SplitPage(extensionExpectedValuesCollection[0], extensionExpectedValuesCollection[0], OutlineAttribute.containerToken, extensionExpectedValuesCollection[2]);
-
-                            expectedValueAttributesCount = 0;
-                        }
-                        else if (!rangeOnLocked)
+                        if (!rangeOn && !rangeOnLocked)
                         {
                             expectedValueAttributesCount = 0;
                         }
@@ -518,7 +515,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (expectedValueAttributesCount == 6)
                     {
-                        if (rangeOnLocked)
+                        if (rangeOn | rangeOnLocked)
                         {
                             diskToken.SplitPage(extensionExpectedValuesCollection[0], extensionExpectedValuesCollection[2], OutlineAttribute.lastUserData, extensionExpectedValuesCollection[4]);
                         }
