@@ -55,8 +55,9 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Reads exactly vertexCount vertices, one at a time. If any read fails, it returns null
-        /// rather than a partial array, so callers never see a lattice row with missing vertices.
+        /// Makes room for vertexCount vertices, two rows, and reads the first row, vertexCount / 2
+        /// of them, one at a time; the caller reads each next row into the other half. If any
+        /// read fails, it returns null, so callers never see a lattice row with missing vertices.
         /// </summary>
         private static VectorService[] ReadLatticeVertices(ClientContext shadingMeshClient, int vertexCount, PdfMatrix matrix, int colorSkew)
         {
@@ -69,7 +70,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 vertex[0] = new VectorService();
 
-                if (shadingMeshClient.RegisterDisk(vertex, 0, 1, matrix, colorSkew) == false)
+                if (vertices.Count < vertexCount / 2 && shadingMeshClient.RegisterDisk(vertex, 0, 1, matrix, colorSkew) == false)
                 {
                     return null;
                 }
@@ -131,10 +132,10 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             // The Domain of a function-based shading holds four numbers: xmin, xmax, ymin, ymax.
-            // With fewer than four, nothing is painted.
-            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            // When absent, 0..1 is used on both axes. With fewer than four, nothing is painted.
+            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingBoundCosArray == null || shadingBoundCosArray.Length < 4)
+            if (shadingBoundCosArray.Length < 4)
             {
                 return;
             }
@@ -204,9 +205,9 @@ namespace MivaFen.Render.Xamarin.Android
                 return;
             }
 
-            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingBoundCosArray == null || shadingBoundCosArray.Length < 4)
+            if (shadingBoundCosArray.Length < 4)
             {
                 return;
             }
@@ -1485,9 +1486,9 @@ namespace MivaFen.Render.Xamarin.Android
                 return;
             }
 
-            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var shadingBoundCosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (shadingBoundCosArray == null || shadingBoundCosArray.Length < 4)
+            if (shadingBoundCosArray.Length < 4)
             {
                 return;
             }
