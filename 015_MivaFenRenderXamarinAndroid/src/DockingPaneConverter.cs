@@ -209,12 +209,12 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (dx >= dxLimit || dx <= -dxLimit)
             {
-                // After recursing on both halves, execution still falls through and draws the full
-                // line as well.
+                // Draws the line as two halves, each within the limit, and returns.
                 int cx = (x1 + x2) >> 1;
                 int cy = (y1 + y2) >> 1;
                 RenderLine(x1, y1, cx, cy);
                 RenderLine(cx, cy, x2, y2);
+                return;
             }
 
             int dy;
