@@ -328,10 +328,10 @@ namespace MivaFen.Render.Xamarin.Android
 
 			if (strokeFormat != null)
 			{
-				var scaleX = this.resfreshCurrentState.M11;
+				var scaleX = Math.Abs(this.resfreshCurrentState.M11);
 				// A near-zero horizontal scale, such as under a 90-degree rotation, falls back to
 				// M12 so the stroke width still scales.
-				if (scaleX < 0.0001) { scaleX = this.resfreshCurrentState.M12; }
+				if (scaleX < 0.0001) { scaleX = Math.Abs(this.resfreshCurrentState.M12); }
 
 				maxSourceDepth = rasterizer.ExitOptions(pathFlattener, strokeFormat, this.resfreshCurrentState, scaleX, false, false);
 			}
@@ -648,7 +648,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					mainRenderer = new GroupDesigner(image, null, (byte)(opacity * 255.0 + 0.5), imageMaskRenderer);
-					mainRenderer = new MenuInvoker(image, null, (byte)(opacity * 255.0 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					var boolTransformer = new ProcessStream();
@@ -1109,9 +1108,8 @@ namespace MivaFen.Render.Xamarin.Android
 			var patternToGroupInv = new PdfMatrix(patternToGroup);
 			patternToGroupInv.Invert();
 
-			// Unlike SearchStream, the group box is taken from 0,0 here, and tile positions below
-			// are not offset by bBox.X1 and bBox.Y1. Tile coordinates therefore equal group-buffer
-			// coordinates only when the group origin is 0,0.
+			// Unlike SearchStream, the group box is taken from 0,0 here. Tile positions below are
+			// offset by bBox.X1 and bBox.Y1, so tile coordinates are group-buffer coordinates.
 			var bBoxPattern = patternToGroupInv.TransformRectangle(0, 0, bBox.X2, bBox.Y2);
 
 			// These are the tile index ranges whose pattern cell can overlap the box. A cell at
@@ -1189,7 +1187,7 @@ namespace MivaFen.Render.Xamarin.Android
 				tileRenderingSurface.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			var tileX = (int)(patternToGroup.TX + loopx1 * stepWidth - 0 + 0.5);
+			var tileX = (int)(patternToGroup.TX + loopx1 * stepWidth + 0.5) - bBox.X1;
 
 			// If the first computed tile starts inside the buffer, the strip to its left would
 			// stay empty, so one more column is added in front. The same applies to rows below.
@@ -1198,7 +1196,7 @@ namespace MivaFen.Render.Xamarin.Android
 				loopx1--;
 			}
 
-			var tileY = (int)(patternToGroup.TY + loopy1 * stepHeight - 0 + 0.5);
+			var tileY = (int)(patternToGroup.TY + loopy1 * stepHeight + 0.5) - bBox.Y1;
 
 			if (tileY > 0)
 			{
@@ -1211,7 +1209,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				for (var x = loopx1; x <= loopx2; x++)
 				{
-					tileX = (int)(patternToGroup.TX + x * stepWidth - 0 + 0.5);
+					tileX = (int)(patternToGroup.TX + x * stepWidth + 0.5) - bBox.X1;
 
 					if (tileX + pattern.Tile.Bounds.Width >= 0)
 					{
@@ -1246,7 +1244,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 							for (var y = loopy1; y <= loopy2; y++)
 							{
-								tileY = (int)(patternToGroup.TY + y * stepHeight - 0 + 0.5);
+								tileY = (int)(patternToGroup.TY + y * stepHeight + 0.5) - bBox.Y1;
 
 								if (tileY + pattern.Tile.Bounds.Height >= 0)
 								{
