@@ -39,7 +39,7 @@ namespace MivaFen.Render.Xamarin.Android
 			this.distanceToleranceSquare = 0.25;
 			this.flatnessTolerance = 4.0;
 			ConnectIcon(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-			if (scale > 1.0)
+			if (scale != 1.0 && scale != 0.0)
 			{
 				int i = 0;
 				while (i < this.points.Count)
