@@ -255,13 +255,13 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
 
-                        // One entry is pushed for every BDC, even a visible one, so the matching
-                        // EMC pops exactly this level.
-                        m_OptionalContentStateStack.Push(renderOptionalContent);
                         // Hidden content stays hidden inside nested visible sections, because the
                         // new state is combined with the enclosing one. For example, outer false
                         // and inner true gives false.
                         m_OptionalContentState = renderOptionalContent && m_OptionalContentState;
+                        // One entry is pushed for every BDC, even a visible one, so the matching
+                        // EMC pops exactly this level.
+                        m_OptionalContentStateStack.Push(m_OptionalContentState);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
