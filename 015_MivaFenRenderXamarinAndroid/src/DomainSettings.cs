@@ -401,6 +401,12 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 component = components[i];
                 componentIndex = component.GlyphIndex;
+                scaleX = 1;
+                scale01 = 0;
+                scale10 = 0;
+                scaleY = 1;
+                offsetX = 0;
+                offsetY = 0;
 
                 // Get offset values.
                 if ((component.Flags & 0x02) == 0x02)
