@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             else if (pathInstance == null && mask == null)
             {
-                pathInstance = new byte[size];
+                pathInstance = new byte[capacity];
             }
             lastX = Int32.MaxValue - 15;
             originX = minX;
