@@ -51,16 +51,19 @@ namespace MivaFen.Render.Xamarin.Android
                             byte dstAlphaInverse = (byte)(255 - dstAlpha);
                             byte srcAlphaInverse = (byte)(255 - srcAlpha);
 
-                            // The branch test uses the unpremultiplied dstRed against dstAlpha.
+                            // The branch test uses the premultiplied dstRedPre against dstAlpha.
                             // The dark branch doubles the S*D product, and the light branch is the
                             // screen-like form. The light branch adds +255 for rounding and the
                             // dark branch does not, so the two round differently.
-                            dstRed = (byte)((((2 * dstRed) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstGreen = (byte)((((2 * dstGreen) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstBlue = (byte)((((2 * dstBlue) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstRed = (byte)((((2 * dstRedPre) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstGreen = (byte)((((2 * dstGreenPre) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstBlue = (byte)((((2 * dstBluePre) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
                             // Source-over alpha, as in the multiply blend. It is computed after
                             // the channels because they still need the old dstAlpha.
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha + 255) >> 8)));
+                            dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 
                             versionCache[rootContainer + index] = (int)((dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue);
                         }
@@ -110,10 +113,13 @@ namespace MivaFen.Render.Xamarin.Android
                             byte dstAlphaInverse = (byte)(255 - dstAlpha);
                             byte srcAlphaInverse = (byte)(255 - srcAlpha);
 
-                            dstRed = (byte)((((2 * dstRed) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstGreen = (byte)((((2 * dstGreen) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstBlue = (byte)((((2 * dstBlue) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstRed = (byte)((((2 * dstRedPre) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstGreen = (byte)((((2 * dstGreenPre) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstBlue = (byte)((((2 * dstBluePre) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha + 255) >> 8)));
+                            dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 
                             versionCache[rootContainer + index] = (int)((dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue);
                         }
@@ -163,10 +169,13 @@ namespace MivaFen.Render.Xamarin.Android
                             byte dstAlphaInverse = (byte)(255 - dstAlpha);
                             byte srcAlphaInverse = (byte)(255 - srcAlpha);
 
-                            dstRed = (byte)((((2 * dstRed) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstGreen = (byte)((((2 * dstGreen) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstBlue = (byte)((((2 * dstBlue) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstRed = (byte)((((2 * dstRedPre) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstGreen = (byte)((((2 * dstGreenPre) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstBlue = (byte)((((2 * dstBluePre) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha + 255) >> 8)));
+                            dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 
                             versionCache[rootContainer + 4 * index + 0] = dstRed;
                             versionCache[rootContainer + 4 * index + 1] = dstGreen;
@@ -218,10 +227,13 @@ namespace MivaFen.Render.Xamarin.Android
                             byte dstAlphaInverse = (byte)(255 - dstAlpha);
                             byte srcAlphaInverse = (byte)(255 - srcAlpha);
 
-                            dstRed = (byte)((((2 * dstRed) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstGreen = (byte)((((2 * dstGreen) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
-                            dstBlue = (byte)((((2 * dstBlue) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstRed = (byte)((((2 * dstRedPre) < dstAlpha) ? ((2 * srcRedPre * dstRedPre) + (srcRedPre * dstAlphaInverse) + (dstRedPre * srcAlphaInverse)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstGreen = (byte)((((2 * dstGreenPre) < dstAlpha) ? ((2 * srcGreenPre * dstGreenPre) + (srcGreenPre * dstAlphaInverse) + (dstGreenPre * srcAlphaInverse)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255)) >> 8);
+                            dstBlue = (byte)((((2 * dstBluePre) < dstAlpha) ? ((2 * srcBluePre * dstBluePre) + (srcBluePre * dstAlphaInverse) + (dstBluePre * srcAlphaInverse)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255)) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha + 255) >> 8)));
+                            dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 
                             versionCache[rootContainer + 4 * index + 0] = dstRed;
                             versionCache[rootContainer + 4 * index + 1] = dstGreen;
