@@ -321,7 +321,7 @@ namespace MivaFen.Render.Xamarin.Android
 						break;
 					// A '#' followed by two hex digits becomes one byte, so "#2F" gives (2 << 4) +
 					// 15 = 47. If either digit is not hex, the '#' and the bytes read so far are
-					// copied literally.
+					// copied literally; those that no longer fit in buffer are dropped.
 					case 35:
 						var isEscape = true;
 						int high = -1, low = -1;
@@ -332,7 +332,7 @@ namespace MivaFen.Render.Xamarin.Android
 						{
 							case -1:
 								buffer[count++] = 35;
-								buffer[count++] = (byte)first;
+								if (count < buffer.Length) buffer[count++] = (byte)first;
 								done = true;
 								break;
 							case 48:
@@ -365,7 +365,7 @@ namespace MivaFen.Render.Xamarin.Android
 								break;
 							default:
 								buffer[count++] = 35;
-								buffer[count++] = (byte)first;
+								if (count < buffer.Length) buffer[count++] = (byte)first;
 								isEscape = false;
 								break;
 						}
@@ -380,7 +380,7 @@ namespace MivaFen.Render.Xamarin.Android
 								{
 									case -1:
 										buffer[count++] = 35;
-										buffer[count++] = (byte)first;
+										if (count < buffer.Length) buffer[count++] = (byte)first;
 										done = true;
 										break;
 									case 48:
@@ -413,8 +413,8 @@ namespace MivaFen.Render.Xamarin.Android
 										break;
 									default:
 										buffer[count++] = 35;
-										buffer[count++] = (byte)first;
-										buffer[count++] = (byte)second;
+										if (count < buffer.Length) buffer[count++] = (byte)first;
+										if (count < buffer.Length) buffer[count++] = (byte)second;
 										break;
 								}
 							}
