@@ -58,8 +58,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Unpacks ARGB ints into R, G, B, A byte order. count plus colorOffset must stay within
-        /// maxPixels, or the buffer write throws.
+        /// Unpacks ARGB ints into R, G, B, A byte order. count must stay within maxPixels, or the
+        /// buffer write throws.
         /// </summary>
         internal override void ToggleView(int x, int y, int count, int[] colors, int colorOffset, byte[] mask, int maskOffset)
         {
@@ -73,10 +73,9 @@ namespace MivaFen.Render.Xamarin.Android
 
             var bitmap = this.surface.Bitmap[y - this.surface.Bounds.Y1];
 
-            // The buffer is filled from 0 but read at colorOffset*4, so the data lines up only
-            // when colorOffset is 0.
+            // The buffer is filled from 0 and read from 0, whatever colorOffset is.
             this.generatorCount.RemoveDevice(bitmap, (x - this.surface.Bounds.X1) * 4, count,
-                this.lineBuffer, colorOffset * 4, mask, maskOffset);
+                this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
@@ -114,7 +113,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int row = 0; row < height; row++)
             {
                 this.generatorCount.RemoveDevice(this.surface.Bitmap[row + targetY - this.surface.Bounds.Y1], (targetX - this.surface.Bounds.X1) * 4,
-                    width, bitmap[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * rowStep], maskStart);
+                    width, bitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * rowStep], maskStart);
             }
         }
 
