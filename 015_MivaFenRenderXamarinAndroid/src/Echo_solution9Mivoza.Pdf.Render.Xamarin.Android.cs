@@ -698,11 +698,11 @@ namespace MivaFen.Render.Xamarin.Android
                     rootCaption += offset;
                     break;
                 case SeekOrigin.End:
-                    rootCaption = captionMap - offset;
+                    rootCaption = captionMap + offset;
                     break;
             }
 
-            // Clamps to 0..Length for every origin; End subtracts the offset, so a positive offset
+            // Clamps to 0..Length for every origin; End adds the offset, so a negative offset
             // moves back from the end.
             if (rootCaption < 0) rootCaption = 0;
             if (rootCaption > captionMap) rootCaption = captionMap;
@@ -885,7 +885,7 @@ namespace MivaFen.Render.Xamarin.Android
         /// Hard light: brightness doubled, multiply below 128 and screen from 128 upward.
         /// </summary>
         internal static int AttachEmulator(int backdrop, int brightness) =>
-            brightness <= 127 ? UpdateView(backdrop, brightness << 1) : BatchBuildGroup(backdrop, brightness << 1);
+            brightness <= 127 ? UpdateView(backdrop, brightness << 1) : BatchBuildGroup(backdrop, (brightness << 1) - 255);
 
         internal static int QuoteComponent(int value1, int value2)
         {
@@ -919,7 +919,7 @@ namespace MivaFen.Render.Xamarin.Android
             // For a dark backdrop this uses a polynomial approximation in place of the square root
             // used above 64.
             if (backdrop < 64)
-                t = UpdateView(UpdateView((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                t = UpdateView(UpdateView((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             else t = (int) Math.Sqrt(255 * backdrop);
             return (backdrop + UpdateView((source << 1) - 255, t - backdrop));
         }
