@@ -24,7 +24,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         internal void FormatXmlFile(double value)
         {
-            if (this.top >= this.items.Length)
+            if ((this.top + 1) >= this.items.Length)
             {
                 double[] sourceArray = new double[this.items.Length + 0x80];
                 System.Array.Copy(this.items, 0, sourceArray, 0, this.items.Length);
