@@ -76,9 +76,8 @@ namespace MivaFen.Render.Xamarin.Android
                 }
             }
 
-            // The colour offset is doubled because the line buffer holds two bytes per pixel. The
-            // buffer was filled from index 0 though, so a non-zero colorOffset skips entries.
-            this.nextWrapper.FreePath(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.userDataHeader + (x - this.surface.Bounds.X1)) << 1, count, this.lineBuffer, colorOffset << 1, mask, maskOffset);
+            // The line buffer was filled from index 0, so it is read from index 0 as well.
+            this.nextWrapper.FreePath(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.userDataHeader + (x - this.surface.Bounds.X1)) << 1, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void SortBuilder(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -109,9 +108,8 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int i = 0; i < height; i++)
             {
-                // Source rows are taken relative to the source's Y bounds, but sourceX is used as
-                // is, with no X1 subtracted.
-                this.nextWrapper.FreePath(this.surface.Bitmap, ((i + destY - this.surface.Bounds.Y1) * this.surface.userDataHeader + (destX - this.surface.Bounds.X1)) << 1, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.userDataHeader + sourceX) << 1, maskBitmap, i * maskStride + maskX);
+                // Source rows and columns are taken relative to the source's Y and X bounds.
+                this.nextWrapper.FreePath(this.surface.Bitmap, ((i + destY - this.surface.Bounds.Y1) * this.surface.userDataHeader + (destX - this.surface.Bounds.X1)) << 1, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.userDataHeader + (sourceX - source.Bounds.X1)) << 1, maskBitmap, i * maskStride + maskX);
             }
         }
     }
