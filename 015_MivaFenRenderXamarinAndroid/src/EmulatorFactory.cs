@@ -230,9 +230,9 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 
 				case SeekOrigin.End:
-                    // A positive offset from End moves backwards, e.g. length 650 and offset 50
+                    // A negative offset from End moves backwards, e.g. length 650 and offset -50
                     // give 600.
-                    lastVariable = activeWindow - offset;
+                    lastVariable = activeWindow + offset;
 					break;
 			}
 
@@ -394,7 +394,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			bitmap = this.surface.Bitmap;
 
-			this.firstCancel.AddImage(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, length, this.lineBuffer, colorOffset * 2, covers, coverOffset);
+			this.firstCancel.AddImage(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, length, this.lineBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void AttachSolution(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset)
@@ -427,7 +427,7 @@ namespace MivaFen.Render.Xamarin.Android
 			byte[][] bitmap = this.surface.Bitmap;
 
 			for (int i = 0; i < height; i++)
-				this.firstCancel.AddImage(bitmap[i + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, width, bm[i + sourceY - source.Bounds.Y1], sourceX * 2, maskBytes[i * maskStride], stride);
+				this.firstCancel.AddImage(bitmap[i + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, width, bm[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskBytes[i * maskStride], stride);
 		}
 	}
 
@@ -476,7 +476,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
 
-			this.firstCancel.RegisterNetwork(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, length, this.lineBuffer, colorOffset * 4, covers, coverOffset);
+			this.firstCancel.RegisterNetwork(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, length, this.lineBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void AttachSolution(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset)
@@ -503,7 +503,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 			for (int i = 0; i < height; i++)
-				this.firstCancel.RegisterNetwork(this.surface.Bitmap[i + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, width, bm[i + sourceY - source.Bounds.Y1], sourceX * 4, maskBytes[i * maskStride], stride);
+				this.firstCancel.RegisterNetwork(this.surface.Bitmap[i + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, width, bm[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskBytes[i * maskStride], stride);
 		}
 	}
 
@@ -599,7 +599,7 @@ namespace MivaFen.Render.Xamarin.Android
 				}
 			}
 
-			this.firstCancel.AddImage(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.propStoreID + (x - this.surface.Bounds.X1)) * 2, length, this.lineBuffer, colorOffset * 2, covers, coverOffset);
+			this.firstCancel.AddImage(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.propStoreID + (x - this.surface.Bounds.X1)) * 2, length, this.lineBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void AttachSolution(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset)
@@ -634,7 +634,7 @@ namespace MivaFen.Render.Xamarin.Android
 					((i + y - this.surface.Bounds.Y1) * this.surface.propStoreID + (x - this.surface.Bounds.X1)) * 2,
 					width,
 					bm,
-					((i + sourceY - source.Bounds.Y1) * source.propStoreID + sourceX) * 2,
+					((i + sourceY - source.Bounds.Y1) * source.propStoreID + (sourceX - source.Bounds.X1)) * 2,
 					maskBytes, i * maskStride + stride);
 		}
 	}
