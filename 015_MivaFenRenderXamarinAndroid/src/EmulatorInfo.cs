@@ -204,6 +204,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         private void HideQueue()
         {
+            this.nextManager = null;
             this.nextOptions.ExtractMethod();
         }
 
@@ -270,10 +271,10 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
 
-                        this.reasonHeader.Push(isVisible);
                         // This is ANDed with the current flag, so a visible layer nested inside a
                         // hidden one stays hidden.
                         this.pathEnabled = isVisible && this.pathEnabled;
+                        this.reasonHeader.Push(this.pathEnabled);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
