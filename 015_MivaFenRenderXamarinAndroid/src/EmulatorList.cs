@@ -392,8 +392,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
             while ((flags & 0x20) != 0);
 
-            // These persist across components, so a component without its own offset or scale
-            // keeps the values of the one before it.
+            // These are reset for each component, so a component without its own offset or scale
+            // uses the identity values.
             double xScale = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -404,6 +404,12 @@ namespace MivaFen.Render.Xamarin.Android
             for (int gi = 0; gi < ranges.Count; ++gi)
             {
                 cg = ranges[gi];
+                xScale = 1;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
+                dx = 0;
+                dy = 0;
                 var glyphIndex = cg.GlyphIndex;
                 if ((cg.Flags & ARGS_ARE_XY_VALUES_FLAG) == ARGS_ARE_XY_VALUES_FLAG)
                 {
