@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.pixelBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xff);
 			}
 
-			this.propStoreHeader.FreeConfig(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+			this.propStoreHeader.FreeConfig(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
 		internal override void OpenTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -73,7 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			for (int row = 0; row < height; row++)
 			{
-				this.propStoreHeader.FreeConfig(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskRowStep], maskOffset);
+				this.propStoreHeader.FreeConfig(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskRowStep], maskOffset);
 			}
 		}
 #endregion
