@@ -189,7 +189,7 @@ namespace MivaFen.Render.Xamarin.Android
                 return ViewServer(backdrop, doubleTime);
             }
 
-            return SearchImage(backdrop, doubleTime);
+            return SearchImage(backdrop, doubleTime - 255);
         }
 
         internal static int CheckBookmark(int backdrop, int source)
@@ -242,7 +242,7 @@ namespace MivaFen.Render.Xamarin.Android
             if (backdrop < 64)
             {
                 // Polynomial used in place of the square root for dark backdrops below 64.
-                adjusted = ViewServer(ViewServer(backdrop * 16 - 12, backdrop) + 4, backdrop);
+                adjusted = ViewServer(ViewServer(backdrop * 16 - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else
             {
