@@ -124,7 +124,7 @@ namespace MivaFen.Render.Xamarin.Android
             m_ocProperties = settings.CloneMenu;
             m_fontSubstitution = settings.FontSubstitution;
             m_showPages = settings.ClearPlugin;
-            m_nextGenEngine = properties.ContainsKey(OutlineScope.UnregisterTextFile(2199));
+            m_nextGenEngine = properties.ContainsKey(OutlineScope.UnregisterTextFile(2199)) || properties.ContainsKey(OutlineScope.UnregisterTextFile(2224));
             m_renderingErrorHandling = settings.ErrorHandling;
 
             PdfStandardRectangle rectt = m_page.CropBox;
@@ -226,6 +226,8 @@ namespace MivaFen.Render.Xamarin.Android
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
+                try
+                {
                 if(settings.Data == null)
                 {
                     for (int annotIndex = 0; annotIndex < m_page.Annotations.Count;annotIndex++)
@@ -272,6 +274,10 @@ namespace MivaFen.Render.Xamarin.Android
                         }
                     }
 
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -698,7 +704,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (group != null)
                     {
-                        if (state.BlendMode == PdfBlendMode.Compatible && m_nextGenEngine == false)
+                        if (state.BlendMode == PdfBlendMode.Compatible && state.EnableServer == null && m_nextGenEngine == false)
                         {
                             TreeNodeList.RegisterNetwork(ctm, bbox);
                         }
