@@ -54,7 +54,7 @@ namespace MivaFen.Render.Xamarin.Android
 					(x - this.containerHandle.Bounds.X1) * 4,
 					widthToCopy,
 					this.processService,
-					inputOffset * 4,
+					0,
 					maskBitmap,
 					maskOffset
 					);
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Xamarin.Android
 						(cx - this.containerHandle.Bounds.X1) * 4,
 						w2,
 						pdfRenderingSurface2BitmapBytes[j + y2 - pdfRenderingSurface2.Bounds.Y1],
-						x2 * 4,
+						(x2 - pdfRenderingSurface2.Bounds.X1) * 4,
 						maskBitmapBytes[j * maskstep],
 						i2offsetX
 						);
