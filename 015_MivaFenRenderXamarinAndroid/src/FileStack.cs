@@ -62,8 +62,8 @@ namespace MivaFen.Render.Xamarin.Android
 			return first+second-RebuildForm(first,second);
 		}
 		/// <summary>
-		/// Hard light: multiply when the source is dark, screen when it is light, both using twice
-		/// the source.
+		/// Hard light: multiply by twice the source when it is dark, screen with twice the source
+		/// minus 255 when it is light.
 		/// </summary>
 		internal static int AttachNetwork(int backdrop, int source)
 		{
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
 			if(source <= 127)
 				return RebuildForm(backdrop,ph);
 			else
-				return SortPlugin(backdrop,ph);
+				return SortPlugin(backdrop,ph - 255);
 			
 		}
 		/// <summary>
@@ -126,7 +126,7 @@ namespace MivaFen.Render.Xamarin.Android
 			int factor = 0;
 			
 			if ( backdrop < 64)
-				factor = RebuildForm(RebuildForm((backdrop << 4) - 12,backdrop)+4,backdrop );
+				factor = RebuildForm(RebuildForm((backdrop << 4) - 12 * 255,backdrop)+4 * 255,backdrop );
 			else 
 				factor = (int)System.Math.Sqrt(255.0 * backdrop);
 			
@@ -134,8 +134,8 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 		
 		/// <summary>
-		/// Luminosity mode: the backdrop's hue and saturation are kept and given the source's
-		/// luminance.
+		/// Source colour carrying the backdrop luminosity: the colour blend in this argument order,
+		/// and the luminosity blend when a caller passes the two colours the other way round.
 		/// </summary>
 		internal static void  Publish(int backdropRed, int backdropGreen, int backdropBlue, int sourceRed, int sourceGreen, int sourceBlue, out int resultRed, out int resultGreen, out int resultBlue) 
 		{
