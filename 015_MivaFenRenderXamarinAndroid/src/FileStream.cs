@@ -102,7 +102,10 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 if (handlerList.SplitDomain)
                 {
+                    PdfFillMode keptFillMode = fillMode;
                     NavigateClient();
+                    fillMode = keptFillMode;
+                    clipping = true;
                 }
 
                 // Any open outline is closed before a new one starts, so the cover on each row
