@@ -49,8 +49,8 @@ namespace MivaFen.Render.Xamarin.Android
                 this.buffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
                 this.buffer[4 * i + 2] = (byte)((colors[colorOffset + i] >> 0) & 0xFF);
             }
-            // The buffer is filled starting at 0, yet it is read at colorOffset * 4.
-            this.previousReason.PublishWindow(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, colorOffset * 4, coverage, coverageOffset);
+            // The buffer is filled starting at 0, and it is read from 0.
+            this.previousReason.PublishWindow(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void TestToolbar(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Source rows are 4 bytes per pixel and destination rows 3 bytes per pixel, which
                 // is why sourceX is scaled by 4 and destX by 3.
-                this.previousReason.PublishWindow(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, pix[i + sourceY - source.Bounds.Y1], sourceX * 4, maskData[i * maskStep], maskWidth);
+                this.previousReason.PublishWindow(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 3, width, pix[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskData[i * maskStep], maskWidth);
             }
         }
     }
