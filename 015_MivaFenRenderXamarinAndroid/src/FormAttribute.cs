@@ -46,8 +46,8 @@ namespace MivaFen.Render.Xamarin.Android
 				rowBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				rowBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			// Source offset colorOffset * 4 assumes the run was packed from index colorOffset.
-			captionEnabled.ConnectMenuItem(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, rowBuffer, colorOffset * 4, mask, maskOffset);
+			// Source offset 0 matches the run being packed from index 0.
+			captionEnabled.ConnectMenuItem(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void AttachEmulator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			for (int row = 0; row < height; row++)
 			{
-				captionEnabled.ConnectMenuItem(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 3, width, sourceBitmap[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskRowStep], maskOffset);
+				captionEnabled.ConnectMenuItem(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 3, width, sourceBitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskRowStep], maskOffset);
 			}
 		}
 	}
