@@ -46,9 +46,8 @@ namespace MivaFen.Render.Xamarin.Android
                 this.pixelBuffer[4 * i + 1] = (byte)(pixels[offset + i] >> 8 & 255);
                 this.pixelBuffer[4 * i + 2] = (byte)(pixels[offset + i] & 255);
             }
-            // The buffer is filled starting at index 0, but it is read from offset * 4. The two
-            // match only when offset is 0.
-            this.nextColor.HidePackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.pixelBuffer, offset * 4, mask, maskOffset);
+            // The buffer is filled and read starting at index 0.
+            this.nextColor.HidePackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.pixelBuffer, 0, mask, maskOffset);
         }
 
         internal override void ResolveReference(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -78,7 +77,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Source rows are indexed relative to the source's Bounds.Y1. Mask rows are
                 // indexed only by j, which assumes the mask's first row lines up with sourceY.
-                this.nextColor.HidePackage(this.surface.Bitmap[j + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[j + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[j * maskStep], maskOffset);
+                this.nextColor.HidePackage(this.surface.Bitmap[j + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[j + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[j * maskStep], maskOffset);
             }
         }
     }
