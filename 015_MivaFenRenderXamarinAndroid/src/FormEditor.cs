@@ -57,8 +57,8 @@ namespace MivaFen.Render.Xamarin.Android
         return;
       }
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -103,8 +103,8 @@ namespace MivaFen.Render.Xamarin.Android
         return;
       }
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -708,7 +708,7 @@ namespace MivaFen.Render.Xamarin.Android
         rows[i] = new MemoryTable();
       }
 
-      if (!bookmark.ShowOutline(rows, 0, rows.Length, matrix, intent))
+      if (!bookmark.ShowOutline(rows, 0, verticesPerRow, matrix, intent))
       {
         return;
       }
@@ -759,7 +759,7 @@ namespace MivaFen.Render.Xamarin.Android
         rows[i] = new MemoryTable();
       }
 
-      if (!bookmark.ShowOutline(rows, 0, rows.Length, matrix, intent))
+      if (!bookmark.ShowOutline(rows, 0, verticesPerRow, matrix, intent))
       {
         return;
       }
@@ -1038,8 +1038,8 @@ namespace MivaFen.Render.Xamarin.Android
         return;
       }
 
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
       {
         return;
       }
@@ -1455,7 +1455,7 @@ namespace MivaFen.Render.Xamarin.Android
         rows[i] = new MemoryTable();
       }
 
-      if (!bookmark.ShowOutline(rows, 0, rows.Length, matrix, intent))
+      if (!bookmark.ShowOutline(rows, 0, verticesPerRow, matrix, intent))
       {
         return;
       }
