@@ -728,10 +728,10 @@ namespace MivaFen.Render.Xamarin.Android
 
             double tdy = stack.ResolveReference();
 
-            // Horizontal flex: both curves start and end at the same height, so only the middle
-            // control point carries a y offset.
+            // Horizontal flex: the first curve ends at the height dy2, and the second curve's
+            // second control point takes dy2 back, so the flex ends at the starting height.
             path.CleanSymbol(x, 0.0, y1, x2, y2, 0.0);
-            path.CleanSymbol(tdx, 0.0, y3, 0.0, tdy, 0.0);
+            path.CleanSymbol(tdx, 0.0, y3, -x2, tdy, 0.0);
             stack.AttachView();
         }
 
@@ -762,8 +762,8 @@ namespace MivaFen.Render.Xamarin.Android
             double sumX = x1 + x2 + x4 + x5 + x3;
             double sumY = y + y2 + y4 + y5 + y3;
             double tdx = stack.ResolveReference();
-            double preY = 0.0;
-            double x6 = 0.0;
+            double preY = -sumX;
+            double x6 = -sumY;
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 preY = tdx;
@@ -799,7 +799,7 @@ namespace MivaFen.Render.Xamarin.Android
             // The first curve ends with zero y offset, and the second carries the y change back;
             // the two curves together return to the starting height.
             path.CleanSymbol(x, y, x2, y2, tdx, 0.0);
-            path.CleanSymbol(x3, 0.0, y3, x4, y4, 0.0);
+            path.CleanSymbol(x3, 0.0, y3, x4, y4, -(y + y2 + x4));
             stack.AttachView();
         }
 
@@ -812,9 +812,10 @@ namespace MivaFen.Render.Xamarin.Android
             this.ReadAccentArguments(stack, out accent, out baseGlyph, out adx, out ady);
             // An end operator with at least four operands is an accented composite: the base glyph
             // is drawn first, then the origin is offset by adx, ady for the accent. Stem count is
-            // reset because the accent program declares its own hints.
+            // reset before each part because each program declares its own hints.
             if (accent != null && baseGlyph != null)
             {
+                stemCount = 0;
                 this.ExecuteNested(baseGlyph, fdIndex, stack, ref stemCount, path);
                 path.UpdateToolbar(adx, ady);
                 stemCount = 0;
