@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
 				((y - this.containerHandle.Bounds.Y1) * this.containerHandle.Width + (x - this.containerHandle.Bounds.X1)),
 				widthToCopy,
 				this.processService,
-				inputOffset * 2,
+				0,
 				maskBitmap,
 				maskOffset
 				);
@@ -108,7 +108,7 @@ namespace MivaFen.Render.Xamarin.Android
 						+ (cx - this.containerHandle.Bounds.X1)),
 					w2,
 					pdfRenderingSurface2BitmapBytes,
-					((j + y2 - pdfRenderingSurface2.Bounds.Y1) * pdfRenderingSurface2.Width + x2) * 2,
+					((j + y2 - pdfRenderingSurface2.Bounds.Y1) * pdfRenderingSurface2.Width + (x2 - pdfRenderingSurface2.Bounds.X1)) * 2,
 					maskBitmapBytes,
 					j * maskstep + i2offsetX
 					);
