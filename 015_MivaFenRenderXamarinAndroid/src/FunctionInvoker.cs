@@ -101,8 +101,8 @@ namespace MivaFen.Render.Xamarin.Android
         {
             // Linear map from raw value to range: with 8 bits, raw 0 gives xMin and 255 gives
             // xMax.
-            x = xMin + ((double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordMax);
-            y = yMin + ((double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordMax);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordMax);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordMax);
         }
 
         void GetColor(ref double r, ref double g, ref double b, int count)
@@ -118,9 +118,21 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (functions.Length > 0)
             {
-                // Only the last function is evaluated, and its output replaces the decoded
-                // components.
-                compArray = functions[functions.Length - 1].Calculate(compArray);
+                // A single function yields all components; otherwise each function yields one
+                // component. The output replaces the decoded components.
+                if (functions.Length == 1)
+                {
+                    compArray = functions[0].Calculate(compArray);
+                }
+                else
+                {
+                    double[] outArray = new double[8];
+                    for (int i = 0; i < functions.Length; i++)
+                    {
+                        outArray[i] = functions[i].Calculate(compArray)[0];
+                    }
+                    compArray = outArray;
+                }
             }
 
             colorSpace.ConvertToRgb(compArray, 0, rgbArray, 0, count);
