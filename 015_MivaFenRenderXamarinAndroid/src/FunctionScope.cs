@@ -189,17 +189,19 @@ namespace MivaFen.Render.Xamarin.Android
             newNode.URX += halfLinewidth;
             newNode.URY += halfLinewidth;
 
-            // Only the lower-left and upper-right corners are transformed. The resulting box is
-            // built from these two points alone.
+            // All four corners are transformed. The resulting box is built from these four
+            // points.
             PdfPoint ll = previousUserData.CTM.TransformPoint(newNode.LLX, newNode.LLY);
             PdfPoint ur = previousUserData.CTM.TransformPoint(newNode.URX, newNode.URY);
+            PdfPoint lr = previousUserData.CTM.TransformPoint(newNode.URX, newNode.LLY);
+            PdfPoint ul = previousUserData.CTM.TransformPoint(newNode.LLX, newNode.URY);
 
             // Min and max are taken because the CTM can flip an axis, which would otherwise leave
             // the lower corner above or right of the upper one.
-            newNode.LLX = System.Math.Min(ll.X, ur.X);
-            newNode.LLY = System.Math.Min(ll.Y, ur.Y);
-            newNode.URX = System.Math.Max(ll.X, ur.X);
-            newNode.URY = System.Math.Max(ll.Y, ur.Y);
+            newNode.LLX = System.Math.Min(System.Math.Min(ll.X, ur.X), System.Math.Min(lr.X, ul.X));
+            newNode.LLY = System.Math.Min(System.Math.Min(ll.Y, ur.Y), System.Math.Min(lr.Y, ul.Y));
+            newNode.URX = System.Math.Max(System.Math.Max(ll.X, ur.X), System.Math.Max(lr.X, ul.X));
+            newNode.URY = System.Math.Max(System.Math.Max(ll.Y, ur.Y), System.Math.Max(lr.Y, ul.Y));
 
             newNode.DisplayItem = uriList;
             newNode.CTM = new PdfMatrix(previousUserData.CTM);
@@ -267,11 +269,13 @@ namespace MivaFen.Render.Xamarin.Android
 
             PdfPoint ll = previousUserData.CTM.TransformPoint(newNode.LLX, newNode.LLY);
             PdfPoint ur = previousUserData.CTM.TransformPoint(newNode.URX, newNode.URY);
+            PdfPoint lr = previousUserData.CTM.TransformPoint(newNode.URX, newNode.LLY);
+            PdfPoint ul = previousUserData.CTM.TransformPoint(newNode.LLX, newNode.URY);
 
-            newNode.LLX = System.Math.Min(ll.X, ur.X);
-            newNode.LLY = System.Math.Min(ll.Y, ur.Y);
-            newNode.URX = System.Math.Max(ll.X, ur.X);
-            newNode.URY = System.Math.Max(ll.Y, ur.Y);
+            newNode.LLX = System.Math.Min(System.Math.Min(ll.X, ur.X), System.Math.Min(lr.X, ul.X));
+            newNode.LLY = System.Math.Min(System.Math.Min(ll.Y, ur.Y), System.Math.Min(lr.Y, ul.Y));
+            newNode.URX = System.Math.Max(System.Math.Max(ll.X, ur.X), System.Math.Max(lr.X, ul.X));
+            newNode.URY = System.Math.Max(System.Math.Max(ll.Y, ur.Y), System.Math.Max(lr.Y, ul.Y));
 
             newNode.DisplayItem = uriList;
             newNode.CTM = new PdfMatrix(previousUserData.CTM);
