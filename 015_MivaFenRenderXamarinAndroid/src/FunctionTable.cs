@@ -153,7 +153,7 @@ namespace MivaFen.Render.Xamarin.Android
             this.previousReason = logInitialized.SaveResource;
             this.keywordsCollection = logInitialized.FontSubstitution;
             this.versionEnabled = logInitialized.DeployProject;
-            this.namesPosition = namesPosition.ContainsKey(PaneStream.ListDevice(2199));
+            this.namesPosition = namesPosition.ContainsKey(PaneStream.ListDevice(2199)) || namesPosition.ContainsKey(PaneStream.ListDevice(2224));
             this.fontSet = logInitialized.ErrorHandling;
             MivaFen.Graphics.PdfStandardRectangle pageR = this.nodeAvailable.CropBox;
             if (pageR == null)
@@ -240,13 +240,16 @@ namespace MivaFen.Render.Xamarin.Android
                     bool removeResult = this.keywordsList.Remove(renderProcessor);
                 }
                 // Annotations and form fields are always drawn with text, images and graphics on.
-                // The caller's flags are saved here and restored after the loop.
+                // The caller's flags are saved here and restored when the annotation block is left,
+                // also on an early return or an exception.
                 bool renderTextSaved = logInitialized.RenderText;
                 bool renderImagesSaved = logInitialized.RenderImages;
                 bool renderGraphicsSaved = logInitialized.RenderGraphics;
                 logInitialized.RenderText = true;
                 logInitialized.RenderImages = true;
                 logInitialized.RenderGraphics = true;
+                try
+                {
                 // Annotations are drawn only when the internal context carries no Data.
                 if (logInitialized.InternalContext.Data == null)
                 {
@@ -287,6 +290,10 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
                     }
+                }
+                }
+                finally
+                {
                     logInitialized.RenderText = renderTextSaved;
                     logInitialized.RenderImages = renderImagesSaved;
                     logInitialized.RenderGraphics = renderGraphicsSaved;
@@ -326,7 +333,7 @@ namespace MivaFen.Render.Xamarin.Android
             this.previousReason = namesPosition.SaveResource;
             this.keywordsCollection = namesPosition.FontSubstitution;
             this.versionEnabled = namesPosition.DeployProject;
-            this.namesPosition = nodeAvailable.ContainsKey(PaneStream.ListDevice(2199));
+            this.namesPosition = nodeAvailable.ContainsKey(PaneStream.ListDevice(2199)) || nodeAvailable.ContainsKey(PaneStream.ListDevice(2224));
             this.fontSet = namesPosition.ErrorHandling;
             this.lineCollection = new MivaFen.Imaging.PdfImageDecoderContext();
             this.lineCollection.DecodeForRendering = nodeAvailable.ContainsKey(PaneStream.ListDevice(2249));
@@ -687,8 +694,8 @@ namespace MivaFen.Render.Xamarin.Android
                     if (transparencyGroup != null)
                     {
                         // Under Normal blend the box is transformed here instead, so it is not
-                        // transformed twice when a blend mode already did it above.
-                        if (valuesID.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal && this.namesPosition == false)
+                        // transformed twice when a blend mode or soft mask already did it above.
+                        if (valuesID.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal && valuesID.ClearClient == null && this.namesPosition == false)
                         {
                             DeploymentSet.RebuildConfig(parentMatrix, bboxSaved);
                         }
