@@ -337,14 +337,16 @@ namespace MivaFen.Render.Xamarin.Android
             }
             while ((flags & MORE_COMPONENTS) != 0);
 
-            // These are declared outside the loop, so a component without its own offset or scale
-            // flags reuses the values of the previous component.
+            // These are declared outside the loop and reset for each component, so a component
+            // without its own offset or scale flags uses no offset and no scale.
             double xScale = 1, scale01 = 0, scale10 = 0, yScale = 1;
             double dx = 0, dy = 0;
             int compositeElementsCount = compositeElements.Count;
             for (int i = 0; i < compositeElementsCount; i++)
             {
                 compositeElement = compositeElements[i];
+                xScale = 1; scale01 = 0; scale10 = 0; yScale = 1;
+                dx = 0; dy = 0;
                 if ((compositeElement.Flags & ARGS_ARE_XY_VALUES) == ARGS_ARE_XY_VALUES)
                 {
                     dx = compositeElement.Argument1;
