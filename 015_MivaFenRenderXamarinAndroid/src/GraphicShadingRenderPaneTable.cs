@@ -61,8 +61,8 @@ namespace MivaFen.Render.Xamarin.Android
 			if (workingMatrix == null)
 				return;
 			
-			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((domainArray == null) || (domainArray.Length < 4))
+			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x1 = domainArray.GetElementAsNumber(0);
@@ -99,8 +99,8 @@ namespace MivaFen.Render.Xamarin.Android
 			if (workingMatrix == null)
 				return;
 
-			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((domainArray == null) || (domainArray.Length < 4))
+			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x1 = domainArray.GetElementAsNumber(0);
@@ -651,7 +651,7 @@ namespace MivaFen.Render.Xamarin.Android
 				window[i] = new ContextResolver();
 			}
 
-			if (!directory.FindSolution(window, 0, window.Length, scaledSurfaceMatrix, backgroundColor))
+			if (!directory.FindSolution(window, 0, (int)verticesPerRow, scaledSurfaceMatrix, backgroundColor))
 			{
 				return;
 			}
@@ -700,7 +700,7 @@ namespace MivaFen.Render.Xamarin.Android
 				window[i] = new ContextResolver();
 			}
 
-			if (!directory.FindSolution(window, 0, window.Length, scaledSurfaceMatrix, backgroundColor))
+			if (!directory.FindSolution(window, 0, (int)verticesPerRow, scaledSurfaceMatrix, backgroundColor))
 			{
 				return;
 			}
@@ -955,8 +955,8 @@ namespace MivaFen.Render.Xamarin.Android
 			if (workingMatrix == null)
 				return;
 			
-			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((domainArray == null) || (domainArray.Length < 4))
+			PdfCosArray domainArray = shadingUnit.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double x1 = domainArray.GetElementAsNumber(0);
@@ -1343,7 +1343,7 @@ namespace MivaFen.Render.Xamarin.Android
 				window[i] = new ContextResolver();
 			}
 
-			if (!directory.FindSolution(window, 0, window.Length, scaledSurfaceMatrix, backgroundColor))
+			if (!directory.FindSolution(window, 0, (int)verticesPerRow, scaledSurfaceMatrix, backgroundColor))
 			{
 				return;
 			}
