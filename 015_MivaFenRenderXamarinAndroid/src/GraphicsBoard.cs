@@ -420,8 +420,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
       }
       while (((int) flags & 32) != 0);
-      // The matrix values are not reset between components, so a component without its own scale
-      // or offset reuses the previous component's values.
+      // The matrix values are reset for each component, so a component without its own scale
+      // or offset uses the identity.
       double m11 = 1.0;
       double m12 = 0.0;
       double m21 = 0.0;
@@ -432,6 +432,12 @@ namespace MivaFen.Render.Xamarin.Android
       while (componentIndex < components.Count)
       {
         component = components[componentIndex];
+        m11 = 1.0;
+        m12 = 0.0;
+        m21 = 0.0;
+        m22 = 1.0;
+        dx = 0.0;
+        dy = 0.0;
         int glyphIndex = component.GlyphIndex;
         // Flag 2 makes the arguments an x/y offset.
         if (((int) component.Flags & 2) == 2)
