@@ -42,9 +42,8 @@ namespace MivaFen.Render.Xamarin.Android
                 this.rowBuffer[4 * i + 1] = (byte)((pixels[offset + i] >> 8) & 0xFF);
                 this.rowBuffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xFF);
             }
-            // The source offset is offset * 4, while the buffer was filled from index 0. The two
-            // only line up when offset is 0.
-            this.generatorPosition.EnableMenu(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, offset * 4, mask, maskOffset);
+            // The buffer was filled from index 0, so it is read from index 0.
+            this.generatorPosition.EnableMenu(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BuildAspect(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskOffset)
@@ -75,7 +74,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (var row = 0; row < height; ++row)
             {
-                this.generatorPosition.EnableMenu(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskStep], maskX);
+                this.generatorPosition.EnableMenu(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskStep], maskX);
             }
         }
     }
