@@ -86,10 +86,10 @@ namespace MivaFen.Render.Xamarin.Android
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-            // Domain must give xMin, xMax, yMin, yMax. Fewer than four numbers, or no Domain
-            // array, leaves the surface unchanged.
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // Domain must give xMin, xMax, yMin, yMax; without one, 0..1 is used on both axes.
+            // Fewer than four numbers leaves the surface unchanged.
+            if (domainArray.Length < 4)
                 return;
 
             double xMin = domainArray.GetElementAsNumber(0);
@@ -139,8 +139,8 @@ namespace MivaFen.Render.Xamarin.Android
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
                 return;
 
             double xMin = domainArray.GetElementAsNumber(0);
@@ -808,7 +808,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int ii = 0; ii < vertices.Length; ++ii)
                 vertices[ii] = new AssistantManager();
 
-            if (!reader.NavigateClient(vertices, 0, vertices.Length, matrix, colorMode))
+            if (!reader.NavigateClient(vertices, 0, verticesPerRow, matrix, colorMode))
                 return;
 
             int currentRow = 0;
@@ -861,7 +861,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int ii = 0; ii < vertices.Length; ++ii)
                 vertices[ii] = new AssistantManager();
 
-            if (!reader.NavigateClient(vertices, 0, vertices.Length, matrix, colorMode))
+            if (!reader.NavigateClient(vertices, 0, verticesPerRow, matrix, colorMode))
                 return;
 
             int currentRow = 0;
@@ -1170,8 +1170,8 @@ namespace MivaFen.Render.Xamarin.Android
 			if (inverseMatrix == null)
 				return;
 
-            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray;
-			if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = shading.CosShading[MivaFen.Core.PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domainArray.Length < 4)
 				return;
 
 			double xMin = domainArray.GetElementAsNumber(0);
@@ -1593,7 +1593,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int ii = 0; ii < vertices.Length; ++ii)
                 vertices[ii] = new AssistantManager();
 
-			if (!reader.NavigateClient(vertices, 0, vertices.Length, matrix, colorMode))
+			if (!reader.NavigateClient(vertices, 0, verticesPerRow, matrix, colorMode))
 				return;
 
 			int currentRow = 0;
