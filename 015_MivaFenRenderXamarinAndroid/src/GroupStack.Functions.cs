@@ -796,13 +796,13 @@ namespace MivaFen.Render.Xamarin.Android
             // for it afterwards.
             int subrToken = (int)state.SortPlugin();
             // to prevent stack overflow
-            if (hints.ContainsKey(subrToken))
+            if (hints.ContainsKey(subrToken) || functionNestingCount >= 10)
                 return;
             hints[subrToken] = subrToken;
             byte[] instructions = m_cffStream.UnregisterPage(subrToken);
             if (instructions != null)
             {
-                InsertDevice(instructions, functionNestingCount, state, globalState, extensibleGraphicPath, hints);
+                InsertDevice(instructions, functionNestingCount + 1, state, globalState, extensibleGraphicPath, hints);
             }
             // Removed after the call so the same subroutine may run again later in sequence, only
             // not nested inside itself.
