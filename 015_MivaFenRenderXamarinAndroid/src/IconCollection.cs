@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.buffer[2 * index + 1] = (byte)alpha;
             }
 
-            this.addressInstance.IncreaseView(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, this.buffer, offset * 2, covers, coversOffset);
+            this.addressInstance.IncreaseView(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, this.buffer, 0, covers, coversOffset);
         }
 
         internal override void ReduceVector(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskX)
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // The source offset is scaled by 2 for the grey and alpha pairs, while the
                 // destination offset counts pixels.
-                this.addressInstance.IncreaseView(this.surface.Bitmap, (row + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBitmap, row * maskRowStep + maskOffset);
+                this.addressInstance.IncreaseView(this.surface.Bitmap, (row + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskRowStep + maskOffset);
             }
         }
     }
