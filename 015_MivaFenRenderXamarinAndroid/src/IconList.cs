@@ -726,9 +726,10 @@ namespace MivaFen.Render.Xamarin.Android
 						break;
 					}
 
-					if (_tokenBuffer[i - 1] == closeChar)
+					int close = Array.IndexOf(_tokenBuffer, (byte)closeChar, 0, i);
+					if (close >= 0)
 					{
-						i--;
+						i = close;
 						if (i == 0)
 						{
 							break;
@@ -787,7 +788,13 @@ namespace MivaFen.Render.Xamarin.Android
 			
 			if (startIndex != -1)
 			{
-				double[] fmds = ReadNumberArray(buffer, startIndex + ConditionResolver.PrintDevice(44570).Length, count, '[', ']');
+				int boxStart = startIndex + ConditionResolver.PrintDevice(44570).Length;
+				while (boxStart < count && (buffer[boxStart] == 32 || buffer[boxStart] == 13 || buffer[boxStart] == 10))
+				{
+					boxStart++;
+				}
+				bool braces = boxStart < count && buffer[boxStart] == '{';
+				double[] fmds = ReadNumberArray(buffer, boxStart, count, braces ? '{' : '[', braces ? '}' : ']');
 				if (fmds.Length >= 4)
 				{
 					dataCollection = new BoundingBox(fmds[0], fmds[1], fmds[2], fmds[3]);
