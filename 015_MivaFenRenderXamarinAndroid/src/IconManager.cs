@@ -117,10 +117,14 @@ namespace MivaFen.Render.Xamarin.Android
             // and the contour only starts if the point lies inside the box.
             if (clipping)
             {
-                // The rasterizer asks for a full reset before new cells are added.
+                // The rasterizer asks for a full reset before new cells are added; the fill mode
+                // and clipping are kept.
                 if (dataCount.UpdateDialog)
                 {
+                    PdfFillMode mode = fillMode;
                     RebuildProject();
+                    fillMode = mode;
+                    clipping = true;
                 }
                 if (state == PathState.Open)
                 {
