@@ -275,14 +275,14 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Tries the code, then the symbol area 0xF000 + code, then maps U+22EF to U+2026; 0 means
-        /// no glyph.
+        /// Tries the code, then the symbol area 0xF000 + code for codes below 0x1000, then maps
+        /// U+22EF to U+2026; 0 means no glyph.
         /// </summary>
         internal int CopyQueue(int unicode)
         {
             int glyphIndex = this.LoadVector(unicode);
 
-            if (glyphIndex == 0)
+            if (glyphIndex == 0 && unicode < 0x1000)
             {
                 // Symbol cmaps often place glyphs at 0xF000 to 0xF0FF, e.g. 0x41 is looked up as
                 // 0xF041.
