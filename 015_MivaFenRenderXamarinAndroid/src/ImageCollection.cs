@@ -45,9 +45,9 @@ namespace MivaFen.Render.Xamarin.Android
                 this.buffer[4 * index + 2] = (byte)((colors[offset + index]) & 0xff);
             }
 
-            // The colour offset is scaled by 4 even though the buffer was filled from index 0, so
-            // it is only correct when offset is 0.
-            this.addressInstance.AddMenu(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, width, this.buffer, offset * 4, covers, coversOffset);
+            // The colour offset was already applied while filling the buffer from index 0, so the
+            // buffer is read from its start.
+            this.addressInstance.AddMenu(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, width, this.buffer, 0, covers, coversOffset);
         }
 
         internal override void ReduceVector(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y,
@@ -77,7 +77,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int row = 0; row < height; row++)
             {
-                this.addressInstance.AddMenu(this.surface.Bitmap[row + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskRowStep], maskOffset);
+                this.addressInstance.AddMenu(this.surface.Bitmap[row + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskRowStep], maskOffset);
             }
         }
     }
