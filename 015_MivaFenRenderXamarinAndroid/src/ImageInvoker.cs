@@ -269,8 +269,8 @@ namespace MivaFen.Render.Xamarin.Android
 						// Each BDC pushes exactly one entry so it pairs with EMC. Visibility is
 						// ANDed with the enclosing state, so a hidden outer layer keeps inner
 						// content hidden even when the inner layer is on.
-						this.optionalContentVisibilityState.Push(visibilityState);
 						this.contentVisibility = visibilityState && this.contentVisibility;
+						this.optionalContentVisibilityState.Push(this.contentVisibility);
 					}
 					break;
 				case PdfContentStreamOperatorType.BMC:
@@ -1588,20 +1588,20 @@ namespace MivaFen.Render.Xamarin.Android
 						}
 						else if (policyType == PdfNames.AnyOff)
 						{
-							show = false;
+							show = true;
 							for (int i = 0; i < subShow.Length; i++)
 							{
-								show |= subShow[i];
+								show &= subShow[i];
 							}
 							// AnyOff shows the content only when at least one group is off.
 							show = !show;
 						}
 						else if (policyType == PdfNames.AllOff)
 						{
-							show = true;
+							show = false;
 							for (int i = 0; i < subShow.Length; i++)
 							{
-								show &= subShow[i];
+								show |= subShow[i];
 							}
 							show = !show;
 						}
