@@ -61,18 +61,21 @@ namespace MivaFen.Render.Xamarin.Android
 
                 invSrcA = (byte)(255 - srcA);
 
-                // The branch tests 2*dst < dstA, so the destination channel decides between
-                // multiply and screen, relative to its own alpha. Intermediate sums stay within
-                // int range and are scaled back by >> 8.
-                dstR = (byte)(((2 * dstR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
-                dstG = (byte)(((2 * dstG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
-                dstB = (byte)(((2 * dstB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
+                // The branch tests 2*dstP < dstA, so the premultiplied destination channel
+                // decides between multiply and screen, relative to its own alpha. Intermediate
+                // sums stay within int range and are scaled back by >> 8.
+                dstR = (byte)(((2 * dstPR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
+                dstG = (byte)(((2 * dstPG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
+                dstB = (byte)(((2 * dstPB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
                 // Alpha is combined as source-over: a + b - a*b/255. For example, 128 and 128 give
                 // 128 + 128 - 64 = 192.
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
-                // The result channels are written back as computed by the premultiplied formula,
-                // without un-premultiplying.
+                // The result channels are divided by the new alpha above, so they are written
+                // back straight.
                 lastManager[fontAvailable + i] = (dstA << 24) +
                        (dstR << 16) +
                        (dstG << 8) +
@@ -118,10 +121,13 @@ namespace MivaFen.Render.Xamarin.Android
 
                 invSrcA = (byte)(255 - srcA);
 
-                dstR = (byte)(((2 * dstR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
-                dstG = (byte)(((2 * dstG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
-                dstB = (byte)(((2 * dstB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
+                dstR = (byte)(((2 * dstPR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
+                dstG = (byte)(((2 * dstPG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
+                dstB = (byte)(((2 * dstPB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
                 lastManager[fontAvailable + i] = (dstA << 24) +
                        (dstR << 16) +
@@ -168,10 +174,13 @@ namespace MivaFen.Render.Xamarin.Android
 
                 invSrcA = (byte)(255 - srcA);
 
-                dstR = (byte)(((2 * dstR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
-                dstG = (byte)(((2 * dstG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
-                dstB = (byte)(((2 * dstB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
+                dstR = (byte)(((2 * dstPR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
+                dstG = (byte)(((2 * dstPG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
+                dstB = (byte)(((2 * dstPB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
                 lastManager[fontAvailable + 4 * i] = dstR;
                 lastManager[fontAvailable + 4 * i + 1] = dstG;
@@ -217,10 +226,13 @@ namespace MivaFen.Render.Xamarin.Android
 
                 invSrcA = (byte)(255 - srcA);
 
-                dstR = (byte)(((2 * dstR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
-                dstG = (byte)(((2 * dstG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
-                dstB = (byte)(((2 * dstB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
+                dstR = (byte)(((2 * dstPR < dstA) ? 2 * srcPR * dstPR + srcPR * invDstA + dstPR * invSrcA : srcPR * (255 + dstA) + dstPR * (255 + srcA) - 2 * dstPR * srcPR - dstA * srcA + 255) >> 8);
+                dstG = (byte)(((2 * dstPG < dstA) ? 2 * srcPG * dstPG + srcPG * invDstA + dstPG * invSrcA : srcPG * (255 + dstA) + dstPG * (255 + srcA) - 2 * dstPG * srcPG - dstA * srcA + 255) >> 8);
+                dstB = (byte)(((2 * dstPB < dstA) ? 2 * srcPB * dstPB + srcPB * invDstA + dstPB * invSrcA : srcPB * (255 + dstA) + dstPB * (255 + srcA) - 2 * dstPB * srcPB - dstA * srcA + 255) >> 8);
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
                 lastManager[fontAvailable + 4 * i] = dstR;
                 lastManager[fontAvailable + 4 * i + 1] = dstG;
