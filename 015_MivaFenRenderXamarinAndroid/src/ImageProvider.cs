@@ -42,7 +42,7 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[4 * i + 1] = (byte)((pixels[pixelOffset + i] & 0xFF00) >> 8);
 				buffer[4 * i + 2] = (byte)((pixels[pixelOffset + i] & 255) >> 0);
 			}
-			categoryID.FreeBitmap(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, buffer, pixelOffset * 4, mask, maskOffset);
+			categoryID.FreeBitmap(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// The destination column is scaled by 3, while the source column is scaled by 4
 				// because the source surface stores four bytes per pixel.
-				categoryID.FreeBitmap(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 3, width, sourceBitmap[row + sourceY - source.Bounds.Y1], sourceX * 4, maskBitmap[row * maskRowStep], maskOffset);
+				categoryID.FreeBitmap(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 3, width, sourceBitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskBitmap[row * maskRowStep], maskOffset);
 			}
 		}
 	}
