@@ -633,8 +633,9 @@ namespace MivaFen.Render.Xamarin.Android {
                         break;
                     }
 
-                    if (this.logCount[readed - 1] == lineID) {
-                        readed--;
+                    int close = Array.IndexOf(this.logCount, (byte)lineID, 0, readed);
+                    if (close >= 0) {
+                        readed = close;
                         if (readed == 0) {
                             break;
                         }
@@ -678,7 +679,12 @@ namespace MivaFen.Render.Xamarin.Android {
 
             nameFilter = FreeFile(logCount, 0, activeCaption, ToolbarScope.AttachSelection(44766));
             if (nameFilter != -1) {
-                double[] numbers = EnableXmlFile(logCount, nameFilter + ToolbarScope.AttachSelection(44766).Length, activeCaption, '[', ']');
+                int bboxStart = nameFilter + ToolbarScope.AttachSelection(44766).Length;
+                while (bboxStart < activeCaption && (logCount[bboxStart] == 32 || logCount[bboxStart] == 13 || logCount[bboxStart] == 10)) {
+                    bboxStart++;
+                }
+                bool braces = bboxStart < activeCaption && logCount[bboxStart] == '{';
+                double[] numbers = EnableXmlFile(logCount, bboxStart, activeCaption, braces ? '{' : '[', braces ? '}' : ']');
                 if (numbers.Length >= 4) {
                     uriInitialized = new MivaFen.Rendering.Core.BoundingBox(numbers[0], numbers[1], numbers[2], numbers[3]);
                 }
