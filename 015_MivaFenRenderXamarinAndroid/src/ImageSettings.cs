@@ -73,16 +73,18 @@ namespace MivaFen.Render.Xamarin.Android
                         work = (byte)(255 - ida);
                         converted = (byte)(255 - sa);
                         // Premultiplied multiply: Cs*Cd + Cs*(1-ad) + Cd*(1-as). The result is
-                        // written as the channel without dividing by the new alpha, so it stays
-                        // premultiplied even though loads treat channels as straight. The sum can
-                        // reach about 3*65025, and int arithmetic holds this before the shift. The
-                        // cast to byte keeps only the low 8 bits.
+                        // divided by the new alpha below, so it is stored straight, as loads treat
+                        // channels. The sum can reach about 3*65025, and int arithmetic holds this
+                        // before the shift. The cast to byte keeps only the low 8 bits.
                         dr = (byte)(((cdr * odr + cdr * work + odr * converted + 255) >> 8));
                         dg = (byte)(((cdg * odg + cdg * work + odg * converted + 255) >> 8));
                         db = (byte)(((cdb * odb + cdb * work + odb * converted + 255) >> 8));
                         // Union of the two alphas, as + ad - as*ad. For example 128 and 128 give
                         // 128+128-64 = 192.
                         ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
+                        dr = (byte)System.Math.Min(255, dr * 255 / ida);
+                        dg = (byte)System.Math.Min(255, dg * 255 / ida);
+                        db = (byte)System.Math.Min(255, db * 255 / ida);
                     }
                     else
                     {
@@ -143,6 +145,9 @@ namespace MivaFen.Render.Xamarin.Android
                         dg = (byte)(((cdg * odg + cdg * work + odg * converted + 255) >> 8));
                         db = (byte)(((cdb * odb + cdb * work + odb * converted + 255) >> 8));
                         ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
+                        dr = (byte)System.Math.Min(255, dr * 255 / ida);
+                        dg = (byte)System.Math.Min(255, dg * 255 / ida);
+                        db = (byte)System.Math.Min(255, db * 255 / ida);
                     }
                     else
                     {
@@ -203,6 +208,9 @@ namespace MivaFen.Render.Xamarin.Android
                         dg = (byte)(((cdg * odg + cdg * work + odg * converted + 255) >> 8));
                         db = (byte)(((cdb * odb + cdb * work + odb * converted + 255) >> 8));
                         ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
+                        dr = (byte)System.Math.Min(255, dr * 255 / ida);
+                        dg = (byte)System.Math.Min(255, dg * 255 / ida);
+                        db = (byte)System.Math.Min(255, db * 255 / ida);
                     }
                     else
                     {
@@ -263,6 +271,9 @@ namespace MivaFen.Render.Xamarin.Android
                         dg = (byte)(((cdg * odg + cdg * work + odg * converted + 255) >> 8));
                         db = (byte)(((cdb * odb + cdb * work + odb * converted + 255) >> 8));
                         ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
+                        dr = (byte)System.Math.Min(255, dr * 255 / ida);
+                        dg = (byte)System.Math.Min(255, dg * 255 / ida);
+                        db = (byte)System.Math.Min(255, db * 255 / ida);
                     }
                     else
                     {
@@ -449,7 +460,8 @@ namespace MivaFen.Render.Xamarin.Android
         {
             // Gray-alpha destination, two bytes per pixel. Unlike the 32-bit and RGBA variants,
             // there is no special case for a transparent destination. With oda = 0, dr reduces to
-            // the premultiplied source gray cdr.
+            // the premultiplied source gray cdr, which the division by the new alpha turns back
+            // into the straight source gray.
             byte sa, sr;
             byte cdr;
             byte odr, oda, dr;
@@ -469,7 +481,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     cdr = (byte)((sr * sa + 255) >> 8);
                     // Load destination
-                    odr = lockHeader[lastVariable + (2 * j) + 0];
+                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * lockHeader[lastVariable + (2 * j) + 1] + 255) >> 8);
                     oda = lockHeader[lastVariable + (2 * j) + 1];
                     work = (byte)(255 - oda);
                     converted = (byte)(255 - sa);
@@ -477,6 +489,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // The alpha union is computed after dr because dr needs the old destination
                     // alpha through work.
                     oda = (byte)(sa + oda - ((sa * oda + 255) >> 8));
+                    dr = (byte)System.Math.Min(255, dr * 255 / oda);
                     // Blends
                     lockHeader[lastVariable + (2 * j) + 0] = dr;
                     lockHeader[lastVariable + (2 * j) + 1] = oda;
@@ -511,12 +524,13 @@ namespace MivaFen.Render.Xamarin.Android
 
                     cdr = (byte)((sr * sa + 255) >> 8);
                     // Load destination
-                    odr = lockHeader[lastVariable + (2 * j) + 0];
+                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * lockHeader[lastVariable + (2 * j) + 1] + 255) >> 8);
                     oda = lockHeader[lastVariable + (2 * j) + 1];
                     work = (byte)(255 - oda);
                     converted = (byte)(255 - sa);
                     dr = (byte)((cdr * odr + cdr * work + odr * converted + 255) >> 8);
                     oda = (byte)(sa + oda - ((sa * oda + 255) >> 8));
+                    dr = (byte)System.Math.Min(255, dr * 255 / oda);
                     // Blends
                     lockHeader[lastVariable + (2 * j) + 0] = dr;
                     lockHeader[lastVariable + (2 * j) + 1] = oda;
