@@ -165,9 +165,9 @@ namespace MivaFen.Render.Xamarin.Android
             this.renderSettings = settings.RebuildServer;
             this.fontSubstitution = settings.FontSubstitution;
             this.colorSpaceCache = settings.SaveGroup;
-            // Only key 2199 is checked here, while the caller also accepts 2224. After the
-            // caller's check, this overwrites isContRender with this narrower test.
-            this.isContRender = config.ContainsKey(StreamSettings.UpdateDisk(2199));
+            // Both keys that the caller accepts are checked here as well, so isContRender matches
+            // the caller's test.
+            this.isContRender = config.ContainsKey(StreamSettings.UpdateDisk(2199)) || config.ContainsKey(StreamSettings.UpdateDisk(2224));
             this.errorHandling = settings.ErrorHandling;
             var box = page.CropBox;
             if (box == null)
@@ -273,12 +273,14 @@ namespace MivaFen.Render.Xamarin.Android
                 bool renderGraphics = settings.RenderGraphics;
 
                 // Annotations are always drawn with text, images and graphics enabled, whatever
-                // the page settings say. The saved flags are restored afterwards, but only on the
-                // normal path; an exception or a cancel inside the loop leaves them set to true.
+                // the page settings say. The saved flags are put back in the finally below, also
+                // on a cancel inside the loop or an exception.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 // Annotations are drawn only when settings.Data is null.
                 if (settings.Data == null)
                 {
@@ -321,7 +323,10 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
                     }
-
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -332,7 +337,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             catch (PdfInvalidPageContentException)
             {
-                if (settings.ErrorHandling == PdfRenderingErrorHandling.FixPageContentErrorsOrLogErrors || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                     throw;
             }
             catch (PdfInvalidDataException)
@@ -393,7 +398,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             catch (PdfInvalidPageContentException)
             {
-                if (settings.ErrorHandling == PdfRenderingErrorHandling.FixPageContentErrorsOrLogErrors || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                     throw;
             }
             catch (PdfInvalidDataException)
@@ -737,7 +742,7 @@ namespace MivaFen.Render.Xamarin.Android
                 PdfTransparencyGroup trGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
                 if (trGroup != null)
                 {
-                    if (state.BlendMode == PdfBlendMode.Compatible && !this.isContRender)
+                    if (state.BlendMode == PdfBlendMode.Compatible && state.ListMethod == null && !this.isContRender)
                     {
                         ImageLoader.TestSolution(formCTM, bounds);
                     }
@@ -770,7 +775,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // Other exception types pass through the catch, but the finally still clears
                     // the form's active mark. In that case the events stay attached and the
                     // renderer stays in the list.
-                    if (errorHandling == PdfRenderingErrorHandling.FixPageContentErrorsOrLogErrors || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                    if (errorHandling == PdfRenderingErrorHandling.ThrowException || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                         throw;
 
                 }
