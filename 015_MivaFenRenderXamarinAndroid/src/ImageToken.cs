@@ -766,7 +766,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Horizontal flex. Only dy2 is read, so both curves end at the starting height.
+        /// Horizontal flex. Only dy2 is read: the first curve ends at the height dy2, and the
+        /// second curve returns to the starting height.
         /// </summary>
         private void ToggleProject(LineService userDataInstance, GraphicPath timer)
         {
@@ -779,13 +780,13 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = userDataInstance.DisposeConnection();
 
             timer.ResolveOutline(dx1, 0, dx2, dy2, dx3, 0);
-            timer.ResolveOutline(dx4, 0, dx5, 0, dx6, 0);
+            timer.ResolveOutline(dx4, 0, dx5, -dy2, dx6, 0);
             userDataInstance.OpenMethod();
         }
 
         /// <summary>
         /// Flex in which the last point moves along one axis only. The axis is set by the larger of
-        /// the summed offsets. For example, dx sums of 50 and dy sums of 10 put d6 on x and 0 on y.
+        /// the summed offsets. For example, dx sums of 50 and dy sums of 10 put d6 on x and -10 on y.
         /// </summary>
         private void RemoveProcess(LineService userDataInstance, GraphicPath timer)
         {
@@ -806,9 +807,11 @@ namespace MivaFen.Render.Xamarin.Android
             if (Math.Abs(v) > Math.Abs(h))
             {
                 dx6 = d6;
+                dy6 = -h;
             }
             else
             {
+                dx6 = -v;
                 dy6 = d6;
             }
             timer.ResolveOutline(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -833,13 +836,13 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = userDataInstance.DisposeConnection();
 
             timer.ResolveOutline(dx1, dy1, dx2, dy2, dx3, 0);
-            timer.ResolveOutline(dx4, 0, dy5, dx5, dx6, 0);
+            timer.ResolveOutline(dx4, 0, dy5, dx5, dx6, -(dy1 + dy2 + dx5));
             userDataInstance.OpenMethod();
         }
 
         /// <summary>
         /// Accented glyph built from two charstrings. The second charstring is drawn first, then
-        /// the pen moves by x,y, and then the first is drawn. The stem count is reset between them
+        /// the pen moves by x,y, and then the first is drawn. The stem count is reset before each
         /// because each piece has its own hints.
         /// </summary>
         private void UpdateActivator(int userDataInstance, LineService timer, ref int parentValues, GraphicPath windowAvailable)
@@ -858,6 +861,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.subrDepth++;
                 try
                 {
+                    parentValues = 0;
                     ConnectToolbar(flexString, userDataInstance, timer, ref parentValues, windowAvailable);
                     windowAvailable.ViewDatabase(x, y);
                     parentValues = 0;
