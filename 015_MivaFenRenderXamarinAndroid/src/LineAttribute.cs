@@ -55,7 +55,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.rowBuffer[2 * i] = (byte)((red + green + blue) / 3);
                 this.rowBuffer[2 * i + 1] = alpha;
             }
-            this.nodeAvailable.ListDevice(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), length, this.rowBuffer, colorsOffset * 2, mask, maskOffset);
+            this.nodeAvailable.ListDevice(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), length, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void RemoveAssistant(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset)
@@ -84,7 +84,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int j = 0; j < height; j++)
             {
                 // The source offset is in bytes, two per source pixel.
-                this.nodeAvailable.ListDevice(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBitmap, j * maskStride + maskX);
+                this.nodeAvailable.ListDevice(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, sourceBitmap, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, j * maskStride + maskX);
             }
         }
     }
