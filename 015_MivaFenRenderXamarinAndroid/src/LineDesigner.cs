@@ -139,14 +139,14 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// Maps a character code to a glyph number, where 0 means not found. If the plain code
-        /// misses, it retries with the code plus 61440 (0xF000), the range that symbol cmaps use,
-        /// and then one fixed substitute for a single code.
+        /// misses and is below 4096 (0x1000), it retries with the code plus 61440 (0xF000), the
+        /// range that symbol cmaps use, and then one fixed substitute for a single code.
         /// </summary>
         internal int PrintFunction(int userDataList)
         {
             int gid = HideMethod(userDataList);
 
-            if (gid == 0)
+            if (gid == 0 && userDataList < 4096)
             {
                 gid = HideMethod(61440 + userDataList);
             }
