@@ -47,7 +47,8 @@ namespace MivaFen.Render.Xamarin.Android
                     }
                 default:
                     {
-                        // bytesPerRow stays unset here, so only packed depths get a row stride.
+                        // One byte per index, so the row stride equals the width.
+                        this.bytesPerRow = image.Width;
                         this.mask = 0xff; break;
                     }
             }
