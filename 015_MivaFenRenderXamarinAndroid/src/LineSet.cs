@@ -132,8 +132,8 @@ namespace MivaFen.Render.Xamarin.Android
 		/// </summary>
 		void DisconnectNode(ref double x, ref double y)
 		{
-			x = this.xDecodeMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xDecodeMax - this.xDecodeMin) / this.maxVertexValue);
-			y = this.yDecodeMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yDecodeMax - this.yDecodeMin) / this.maxVertexValue);
+			x = this.xDecodeMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xDecodeMax - this.xDecodeMin) / (uint)this.maxVertexValue);
+			y = this.yDecodeMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yDecodeMax - this.yDecodeMin) / (uint)this.maxVertexValue);
 		}
 
 		void ExtractBuilder(ref double r, ref double g, ref double b, int colorComponents)
@@ -150,8 +150,21 @@ namespace MivaFen.Render.Xamarin.Android
 
 			if (this.functions.Length > 0)
 			{
-				// Only the last function is applied to the decoded components.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				// A single function yields all components; otherwise each function yields one
+				// component.
+				if (this.functions.Length == 1)
+				{
+					components = this.functions[0].Calculate(components);
+				}
+				else
+				{
+					double[] input = components;
+					components = new double[8];
+					for (i = 0; i < this.functions.Length; i++)
+					{
+						components[i] = this.functions[i].Calculate(input)[0];
+					}
+				}
 			}
 
 			this.colorSpace.ConvertToRgb(components, 0, colorRgb, 0, colorComponents);
