@@ -122,17 +122,21 @@ namespace MivaFen.Render.Xamarin.Android
 			lineInstance.URY += delta;
 
 			double x1, y1;
-			// Only the two opposite corners are transformed and re-ordered with Min and Max. Under
-			// a rotation or skew the other two corners can fall outside this box.
+			// All four corners are transformed and bounded with Min and Max, so the box still
+			// covers the path under a rotation or skew.
 			state.CTM.TransformPoint(lineInstance.LLX, lineInstance.LLY, out x1, out y1);
 
 			double x2, y2;
 			state.CTM.TransformPoint(lineInstance.URX, lineInstance.URY, out x2, out y2);
 
-			lineInstance.LLX = Math.Min(x1, x2);
-			lineInstance.LLY = Math.Min(y1, y2);
-			lineInstance.URX = Math.Max(x1, x2);
-			lineInstance.URY = Math.Max(y1, y2);
+			double x3, y3, x4, y4;
+			state.CTM.TransformPoint(lineInstance.LLX, lineInstance.URY, out x3, out y3);
+			state.CTM.TransformPoint(lineInstance.URX, lineInstance.LLY, out x4, out y4);
+
+			lineInstance.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			lineInstance.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			lineInstance.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			lineInstance.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			lineInstance.DisplayItem = path;
 			lineInstance.CTM.UpdateFrom(state.CTM);
@@ -187,10 +191,14 @@ namespace MivaFen.Render.Xamarin.Android
 			double x2, y2;
 			state.CTM.TransformPoint(this.lineInstance.URX, this.lineInstance.URY, out x2, out y2);
 
-			this.lineInstance.LLX = Math.Min(x1, x2);
-			this.lineInstance.LLY = Math.Min(y1, y2);
-			this.lineInstance.URX = Math.Max(x1, x2);
-			this.lineInstance.URY = Math.Max(y1, y2);
+			double x3, y3, x4, y4;
+			state.CTM.TransformPoint(this.lineInstance.LLX, this.lineInstance.URY, out x3, out y3);
+			state.CTM.TransformPoint(this.lineInstance.URX, this.lineInstance.LLY, out x4, out y4);
+
+			this.lineInstance.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			this.lineInstance.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			this.lineInstance.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			this.lineInstance.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
 			this.lineInstance.DisplayItem = path;
 			this.lineInstance.CTM.UpdateFrom(state.CTM);
