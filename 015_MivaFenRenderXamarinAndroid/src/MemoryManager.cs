@@ -782,8 +782,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Seven operands make two curves. The first curve takes its off-axis value from the fourth
-        /// operand, and every other y delta is fixed at 0.
+        /// Seven operands make two curves. The first curve takes its off-axis value from the third
+        /// operand, the second curve takes its negation, and every other y delta is fixed at 0.
         /// </summary>
         private void HFlex(DriveAttribute stack, MivaFen.Rendering.Core.ExtensibleGraphicPath context)
         {
@@ -796,7 +796,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dy = stack.ProcessCommand();
 
             context.TestConnection(dx1, 0, dx2, dx3, dx4, 0);
-            context.TestConnection(dx5, 0, dx6, 0, dy, 0);
+            context.TestConnection(dx5, 0, dx6, -dx3, dy, 0);
 
             stack.SearchAssistant();
         }
@@ -819,11 +819,12 @@ namespace MivaFen.Render.Xamarin.Android
 
             double d6 = stack.ProcessCommand();
 
-            double dx6 = 0;
-            double dy6 = 0;
+            double dx6 = -dX;
+            double dy6 = -dY;
 
-            // The sixth point moves only along the axis where the first five deltas travelled
-            // further. For example, a sum of 10 across and 3 up makes d6 an x delta with y = 0.
+            // d6 applies along the axis where the first five deltas travelled further, and the
+            // other axis returns to the start. For example, a sum of 10 across and 3 up makes d6
+            // an x delta with y = -3.
             if (Math.Abs(dX) > Math.Abs(dY))
                 dx6 = d6;
             else
@@ -837,8 +838,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Nine operands make two curves. The first curve ends flat, and the second curve takes its
-        /// y movement only from dy5.
+        /// Nine operands make two curves. The first curve ends flat, and the second curve returns
+        /// the path to its starting height.
         /// </summary>
         private void HFlex1(DriveAttribute stack, MivaFen.Rendering.Core.ExtensibleGraphicPath context)
         {
@@ -853,7 +854,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = stack.ProcessCommand();
 
             context.TestConnection(dx1, dy1, dx2, dy2, dx3, 0);
-            context.TestConnection(dx4, 0, dx5, dy5, dx6, 0);
+            context.TestConnection(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.SearchAssistant();
         }
@@ -884,8 +885,9 @@ namespace MivaFen.Render.Xamarin.Android
                     {
                         // The program for the fourth value from the top runs first. ExtractStream
                         // then receives the width and height operands before the program for the
-                        // top value runs. The stem count is reset so the second program sizes its
-                        // hint masks from its own stems.
+                        // top value runs. The stem count is reset before each program so it sizes
+                        // its hint masks from its own stems.
+                        place = 0;
                         this.ExecuteCharString(message2, message, stack, ref place, context);
                         context.ExtractStream(w, h);
                         place = 0;
