@@ -97,8 +97,11 @@ namespace MivaFen.Render.Xamarin.Android
 
 		internal void RebuildAddin(IMaskRenderingSurface color)
 		{
-			this.nameInitialized = nameInitialized.Union(this.nameInitialized, color);
-			this.dataEnabled = ((nameInitialized as PdfRenderingSurface)).Bounds;
+			if(this.nameInitialized != null)
+			{
+				this.nameInitialized = nameInitialized.Union(this.nameInitialized, color);
+				this.dataEnabled = ((nameInitialized as PdfRenderingSurface)).Bounds;
+			}
 		}
 
 		void UpdateCombined()
