@@ -44,9 +44,8 @@ namespace MivaFen.Render.Xamarin.Android
 
             }
 
-            // The source offset is j*4, yet the packed row starts at 0, so j only lines up when it
-            // is 0.
-            activeCancel.FreeDialog(targetSurface.Bitmap[y - targetSurface.Bounds.Y1], (x - targetSurface.Bounds.X1) * 4, count, lineBuffer, j * 4, mask, mOffset);
+            // The packed row starts at 0, so the source offset is 0 whatever j is.
+            activeCancel.FreeDialog(targetSurface.Bitmap[y - targetSurface.Bounds.Y1], (x - targetSurface.Bounds.X1) * 4, count, lineBuffer, 0, mask, mOffset);
         }
 
         internal override void NavigateRegistry(PdfRenderingSurface dest, int i, int j, int k, int l, int m, int n, Rendering.RenderingSurfaces.IMaskRenderingSurface maskSurface, int width)
@@ -79,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Destination row is r+n and source row r+j, each taken relative to its own
                 // surface's Y1.
-                activeCancel.FreeDialog(targetSurface.Bitmap[r + n - targetSurface.Bounds.Y1], (m - targetSurface.Bounds.X1) * 4, k, srcBmp[r + j - dest.Bounds.Y1], i * 4, maskBmp[r * mStep], row);
+                activeCancel.FreeDialog(targetSurface.Bitmap[r + n - targetSurface.Bounds.Y1], (m - targetSurface.Bounds.X1) * 4, k, srcBmp[r + j - dest.Bounds.Y1], (i - dest.Bounds.X1) * 4, maskBmp[r * mStep], row);
             }
         }
     }
