@@ -282,7 +282,7 @@ namespace MivaFen.Render.Xamarin.Android
 			Int32 glyphIndex = this.UnregisterView(charCode);
 
 			// Symbol fonts map their codes into the private use area.
-			if (glyphIndex == 0)
+			if (glyphIndex == 0 && charCode < 0x1000)
 			{
 				// For example, code 0x41 retries as 0xF041.
 				glyphIndex = this.UnregisterView(0xF000 + charCode);
