@@ -907,7 +907,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dx5 = stack.UpdateStream();
             double dx6 = stack.UpdateStream();
             path.FreeComponent(dx1, 0, dx2, dy2, dx3, 0);
-            path.FreeComponent(dx4, 0, dx5, 0, dx6, 0);
+            path.FreeComponent(dx4, 0, dx5, -dy2, dx6, 0);
             stack.SaveView();
         }
 
@@ -937,9 +937,11 @@ namespace MivaFen.Render.Xamarin.Android
             if (Math.Abs(x) > Math.Abs(y))
             {
                 dxf = lastDelta;
+                dyf = -y;
             }
             else
             {
+                dxf = -x;
                 dyf = lastDelta;
             }
 
@@ -966,7 +968,7 @@ namespace MivaFen.Render.Xamarin.Android
             double dx6 = stack.UpdateStream();
 
             path.FreeComponent(dx1, dy1, dx2, dy2, dx3, 0);
-            path.FreeComponent(dx4, 0, dx5, dy5, dx6, 0);
+            path.FreeComponent(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.SaveView();
         }
 
@@ -989,6 +991,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     try
                     {
+                        stemCount = 0;
                         InterpretCharString(baseCharString, fontDictIndex, stack, ref stemCount, path);
                         path.CheckStore(adx, ady);
                         // Stem count restarts for the accent so its mask byte lengths match only
