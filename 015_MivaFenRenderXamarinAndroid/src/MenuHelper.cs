@@ -73,7 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
 				tempBuffer[2*i+1] = a;
 			}
 			byte [][] bitmap= surface.Bitmap;
-			variableCollection.EnablePartition(bitmap[y-surface.Bounds.Y1],(x1-surface.Bounds.X1) << 1 ,packed,tempBuffer, index << 1,alpha,alphaOffset);
+			variableCollection.EnablePartition(bitmap[y-surface.Bounds.Y1],(x1-surface.Bounds.X1) << 1 ,packed,tempBuffer, 0,alpha,alphaOffset);
 			
 		}
 		internal override void AttachNetwork(
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Xamarin.Android
 				                   (boxX0-surface.Bounds.X1) << 1         ,
 				                    countx  ,
 				                   destBits[j+originY-bd.Bounds.Y1],
-				                   originX  << 1    ,
+				                   (originX-bd.Bounds.X1) << 1    ,
 				                   clipBits[j*cStride], off);
 			}
 		}
