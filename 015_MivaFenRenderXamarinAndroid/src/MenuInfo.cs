@@ -867,7 +867,7 @@ namespace MivaFen.Render.Xamarin.Android
 			val = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 			if (val != null)
 			{
-				if (val.Length == 6)
+				if (val.Length == 4)
 				{
 					fontProgram.DisableBuilder = NetworkEditor.UnregisterIcon(val);
 				}
