@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.pixelBuffer[i * 2 + 1] = alpha;
 			}
 
-			this.propStoreHeader.SplitDirectory(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+			this.propStoreHeader.SplitDirectory(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void OpenTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -87,7 +87,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			for (int row = 0; row < height; row++)
 			{
-				this.propStoreHeader.SplitDirectory(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 2, width, sourcePixels, (((row + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 2, maskPixels, (row * maskStride) + maskOffset);
+				this.propStoreHeader.SplitDirectory(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 2, width, sourcePixels, (((row + sourceY - source.Bounds.Y1) * source.Width) + (sourceX - source.Bounds.X1)) * 2, maskPixels, (row * maskStride) + maskOffset);
 			}
 		}
 	}
