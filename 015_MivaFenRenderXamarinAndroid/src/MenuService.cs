@@ -42,6 +42,7 @@ namespace MivaFen.Render.Xamarin.Android {
 					break;
 				default:
 					sampleMask = 255;
+					bytesPerRow = image.Width;
 					break;
 			}
 		}
