@@ -172,7 +172,7 @@ namespace MivaFen.Render.Xamarin.Android {
 
 			globalCache = settings.GlobalCache;
 
-			noDeviceScale = options.ContainsKey("XFNODEVSCALE");
+			noDeviceScale = options.ContainsKey("XFNODEVSCALE") || options.ContainsKey("XFNODEV");
 
 			errorHandling = settings.ErrorHandling;
 
@@ -274,11 +274,13 @@ namespace MivaFen.Render.Xamarin.Android {
 				var renderGraphics = settings.RenderGraphics;
 
 				// Annotations and fields are drawn with text, images and graphics all switched on.
-				// The caller's flags are put back after the annotation loop.
+				// The caller's flags are put back in the finally below, also on a stop or an
+				// exception.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
 
+				try {
 				if (settings.InternalContext.Data == null) {
 					var i = 0;
 					bool isVisible = false;
@@ -318,7 +320,9 @@ namespace MivaFen.Render.Xamarin.Android {
 						}
 						i++;
 					}
-
+				}
+				}
+				finally {
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
@@ -327,10 +331,10 @@ namespace MivaFen.Render.Xamarin.Android {
 				renderTarget.OrderQueue();
 			}
 			catch (PdfInvalidPageContentException) {
-				// Invalid page content is rethrown under both IgnoreErrors and
+				// Invalid page content is rethrown under both ThrowException and
 				// ThrowExceptionForAnyErrors. Under other modes it is swallowed without being
 				// added to errors.
-				if (settings.ErrorHandling == PdfRenderingErrorHandling.IgnoreErrors || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) {
+				if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) {
 					throw;
 				}
 			}
@@ -359,7 +363,7 @@ namespace MivaFen.Render.Xamarin.Android {
 
 			globalCache = settings.GlobalCache;
 
-			noDeviceScale = options.ContainsKey("XFNODEVSCALE");
+			noDeviceScale = options.ContainsKey("XFNODEVSCALE") || options.ContainsKey("XFNODEV");
 
 			errorHandling = settings.ErrorHandling;
 
@@ -392,7 +396,7 @@ namespace MivaFen.Render.Xamarin.Android {
 				renderTarget.OrderQueue();
 			}
 			catch (PdfInvalidPageContentException) {
-				if (settings.ErrorHandling == PdfRenderingErrorHandling.IgnoreErrors || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) {
+				if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) {
 					throw;
 				}
 			}
@@ -698,7 +702,7 @@ namespace MivaFen.Render.Xamarin.Android {
 
 					var transparencyGroup = form.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null) {
-						if (parentState.BlendMode == PdfBlendMode.Normal && !noDeviceScale) {
+						if (parentState.BlendMode == PdfBlendMode.Normal && parentState.SelectQueue == null && !noDeviceScale) {
 							Client.ViewConnection(ctm, bbox);
 						}
 
@@ -729,7 +733,7 @@ namespace MivaFen.Render.Xamarin.Android {
 					// the page-level handler in RenderPage or OpenContext.
 					try { fr.ParseContent(formStream.DecodedStream, true, false, visited); }
 					catch (PdfInvalidPageContentException) {
-						if (errorHandling == PdfRenderingErrorHandling.IgnoreErrors || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) { throw; }
+						if (errorHandling == PdfRenderingErrorHandling.ThrowException || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) { throw; }
 					}
 
 					fr.HandleEndParsing();
