@@ -57,8 +57,8 @@ namespace MivaFen.Render.Xamarin.Android {
 			if (shading.Functions.Length != 0) {
 				componentCount = 1;
 			}
-			// A 32-bit coordinate has no int maximum, so -1 stands in; dividing by it negates the
-			// sample instead of scaling it into the decode range.
+			// A 32-bit coordinate has no int maximum, so -1 stands in; read as unsigned it is the
+			// 32-bit maximum.
 			maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 			PdfCosArray decode = ((PdfCosDictionary)stream)[PdfNames.Decode] as PdfCosArray;
@@ -92,8 +92,8 @@ namespace MivaFen.Render.Xamarin.Android {
 		private void ReadCoordinates(ref double x, ref double y) {
 			// Maps the raw sample linearly onto the decode range: with 8 bits and range 0..100, a
 			// sample of 255 gives 100 and 51 gives 20.
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinateValue;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinateValue;
+			x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinateValue;
+			y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinateValue;
 		}
 		
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount) {
@@ -104,9 +104,15 @@ namespace MivaFen.Render.Xamarin.Android {
 				components[i] = (double)componentMin[i] + (double)reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0) {
-				// Only the last function is applied to the components.
-				components = functions[functions.Length - 1].Calculate(components);
+			if (functions.Length == 1) {
+				components = functions[0].Calculate(components);
+			} else if (functions.Length > 1) {
+				// One function per colour component, each fed the same parametric value.
+				double[] output = new double[8];
+				for (i = 0; i < functions.Length; i++) {
+					output[i] = functions[i].Calculate(components)[0];
+				}
+				components = output;
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = (double)rgb[0] / 255;
