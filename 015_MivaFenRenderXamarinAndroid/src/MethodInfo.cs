@@ -43,7 +43,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.pixelBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xff);
 			}
 
-			this.propStoreHeader.DisableClient(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 4, count, this.pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+			this.propStoreHeader.DisableClient(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 4, count, this.pixelBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void OpenTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -70,7 +70,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			for (int row = 0; row < height; row++)
 			{
-				this.propStoreHeader.DisableClient(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 4, width, sourcePixels, (((row + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 4, maskPixels, (row * maskStride) + maskOffset);
+				this.propStoreHeader.DisableClient(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 4, width, sourcePixels, (((row + sourceY - source.Bounds.Y1) * source.Width) + (sourceX - source.Bounds.X1)) * 4, maskPixels, (row * maskStride) + maskOffset);
 			}
 		}
 	}
