@@ -53,7 +53,7 @@ namespace MivaFen.Render.Xamarin.Android
 						+ (x - this.containerHandle.Bounds.X1)) * 4,
 					widthToCopy,
 					this.processService,
-					inputOffset * 4,
+					0,
 					maskBitmap,
 					maskOffset
 					);
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Xamarin.Android
 						+ (cx - this.containerHandle.Bounds.X1)) * 4,
 					w2,
 					pdfRenderingSurface2BitmapBytes,
-					((j + y2 - pdfRenderingSurface2.Bounds.Y1) * pdfRenderingSurface2.Width + x2) * 4,
+					((j + y2 - pdfRenderingSurface2.Bounds.Y1) * pdfRenderingSurface2.Width + (x2 - pdfRenderingSurface2.Bounds.X1)) * 4,
 					maskBitmapBytes,
 					j * maskstep + i2offsetX
 					);
