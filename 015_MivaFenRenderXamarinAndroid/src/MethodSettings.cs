@@ -12,8 +12,8 @@ namespace MivaFen.Render.Xamarin.Android {
         /// <summary>
         /// Overlay of packed ARGB source pixels onto packed destination pixels, with one mask byte
         /// per pixel. It has no separate path for a transparent destination: with a1 = 0 the
-        /// premultiplied destination is zero and ia1 is 255, so the result is the premultiplied
-        /// source.
+        /// premultiplied destination is zero and ia1 is 255, so the blend gives the premultiplied
+        /// source, which the division by the new alpha turns back into the source colour.
         /// </summary>
         internal override void PublishDevice(int[] rootSyncObject, int childReason,
                                              int uriLength, int[] timerList, int colorToken,
@@ -46,16 +46,21 @@ namespace MivaFen.Render.Xamarin.Android {
                 byte b1pre = (byte)((b1 * (int)a1 + 255) >> 8);
                 byte ia1 = (byte)(255 - a1);
                 byte ia2 = (byte)(255 - a2);
-                // Comparing 2 * r1 with a1 picks the branch. A darker half multiplies: 2 * s * d +
-                // s * (1 - da) + d * (1 - sa). A lighter half screens: s * (1 + da) + d * (1 + sa)
-                // - 2 * s * d - sa * da. The ternary covers only the sum before the shift, and it
-                // is evaluated in int so intermediate values above 65535 do not wrap.
-                r1 = (byte)((2 * r1 < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
-                g1 = (byte)((2 * g1 < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
-                b1 = (byte)((2 * b1 < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
+                // Comparing 2 * r1pre with a1 picks the branch. A darker half multiplies: 2 * s * d
+                // + s * (1 - da) + d * (1 - sa). A lighter half screens: s * (1 + da) + d * (1 +
+                // sa) - 2 * s * d - sa * da. The ternary covers only the sum before the shift, and
+                // it is evaluated in int so intermediate values above 65535 do not wrap.
+                r1 = (byte)((2 * r1pre < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
+                g1 = (byte)((2 * g1pre < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
+                b1 = (byte)((2 * b1pre < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
                 // The alpha update comes after the three channels because they read the old a1 in
                 // both the branch test and ia1.
                 a1 = (byte)((a2 + a1) - ((a2 * a1 + 255) >> 8));
+                // The blended channels are premultiplied; store them as straight colour like the
+                // destination was read.
+                r1 = (byte)System.Math.Min(255, r1 * 255 / a1);
+                g1 = (byte)System.Math.Min(255, g1 * 255 / a1);
+                b1 = (byte)System.Math.Min(255, b1 * 255 / a1);
                 rootSyncObject[childReason + i] = (a1 << 24) + (r1 << 16) + (g1 << 8) + b1;
             }
         }
@@ -92,10 +97,13 @@ namespace MivaFen.Render.Xamarin.Android {
                 byte b1pre = (byte)((b1 * (int)a1 + 255) >> 8);
                 byte ia1 = (byte)(255 - a1);
                 byte ia2 = (byte)(255 - a2);
-                r1 = (byte)((2 * r1 < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
-                g1 = (byte)((2 * g1 < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
-                b1 = (byte)((2 * b1 < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
+                r1 = (byte)((2 * r1pre < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
+                g1 = (byte)((2 * g1pre < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
+                b1 = (byte)((2 * b1pre < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
                 a1 = (byte)((a2 + a1) - ((a2 * a1 + 255) >> 8));
+                r1 = (byte)System.Math.Min(255, r1 * 255 / a1);
+                g1 = (byte)System.Math.Min(255, g1 * 255 / a1);
+                b1 = (byte)System.Math.Min(255, b1 * 255 / a1);
                 rootSyncObject[childReason + i] = (a1 << 24) + (r1 << 16) + (g1 << 8) + b1;
             }
         }
@@ -132,10 +140,13 @@ namespace MivaFen.Render.Xamarin.Android {
                 byte b1pre = (byte)((b1 * (int)a1 + 255) >> 8);
                 byte ia1 = (byte)(255 - a1);
                 byte ia2 = (byte)(255 - a2);
-                r1 = (byte)((2 * r1 < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
-                g1 = (byte)((2 * g1 < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
-                b1 = (byte)((2 * b1 < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
+                r1 = (byte)((2 * r1pre < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
+                g1 = (byte)((2 * g1pre < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
+                b1 = (byte)((2 * b1pre < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
                 a1 = (byte)((a2 + a1) - ((a2 * a1 + 255) >> 8));
+                r1 = (byte)System.Math.Min(255, r1 * 255 / a1);
+                g1 = (byte)System.Math.Min(255, g1 * 255 / a1);
+                b1 = (byte)System.Math.Min(255, b1 * 255 / a1);
                 rootSyncObject[childReason + 4 * i] = r1;
                 rootSyncObject[childReason + 4 * i + 1] = g1;
                 rootSyncObject[childReason + 4 * i + 2] = b1;
@@ -174,10 +185,13 @@ namespace MivaFen.Render.Xamarin.Android {
                 byte b1pre = (byte)((b1 * (int)a1 + 255) >> 8);
                 byte ia1 = (byte)(255 - a1);
                 byte ia2 = (byte)(255 - a2);
-                r1 = (byte)((2 * r1 < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
-                g1 = (byte)((2 * g1 < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
-                b1 = (byte)((2 * b1 < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
+                r1 = (byte)((2 * r1pre < a1 ? 2 * r2pre * r1pre + r2pre * ia1 + r1pre * ia2 : r2pre * (255 + a1) + r1pre * (255 + a2) - 2 * r1pre * r2pre - a1 * a2 + 255) >> 8);
+                g1 = (byte)((2 * g1pre < a1 ? 2 * g2pre * g1pre + g2pre * ia1 + g1pre * ia2 : g2pre * (255 + a1) + g1pre * (255 + a2) - 2 * g1pre * g2pre - a1 * a2 + 255) >> 8);
+                b1 = (byte)((2 * b1pre < a1 ? 2 * b2pre * b1pre + b2pre * ia1 + b1pre * ia2 : b2pre * (255 + a1) + b1pre * (255 + a2) - 2 * b1pre * b2pre - a1 * a2 + 255) >> 8);
                 a1 = (byte)((a2 + a1) - ((a2 * a1 + 255) >> 8));
+                r1 = (byte)System.Math.Min(255, r1 * 255 / a1);
+                g1 = (byte)System.Math.Min(255, g1 * 255 / a1);
+                b1 = (byte)System.Math.Min(255, b1 * 255 / a1);
                 rootSyncObject[childReason + 4 * i] = r1;
                 rootSyncObject[childReason + 4 * i + 1] = g1;
                 rootSyncObject[childReason + 4 * i + 2] = b1;
