@@ -99,7 +99,7 @@ namespace MivaFen.Render.Xamarin.Android
 		/// <param name="origin">Origin.</param>
 		public override long Seek(long offset, SeekOrigin origin)
         {
-            // Offsets from End count backwards, so a positive offset moves towards the start.
+            // Offsets from End are added to the length, so a negative offset moves back.
             switch (origin)
             {
                 case SeekOrigin.Begin:
@@ -111,7 +111,7 @@ namespace MivaFen.Render.Xamarin.Android
                     break;
 
                 case SeekOrigin.End:
-                    mPosition = mStreamLength - offset;
+                    mPosition = mStreamLength + offset;
                     break;
             }
 
