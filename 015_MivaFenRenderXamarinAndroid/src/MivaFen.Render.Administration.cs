@@ -928,7 +928,7 @@ namespace MivaFen.Render.Xamarin.Android
 		internal int CloneDockingPane(byte[] rootSyncObject)
 		{
 			var num = 0;
-			var num2 = 0;
+			var num2 = rootSyncObject.Length;
 			var num3 = 1;
 			var num4 = 0;
 			var num5 = 0;
@@ -1064,7 +1064,7 @@ namespace MivaFen.Render.Xamarin.Android
 		internal int AttachControl(byte[] rootSyncObject)
 		{
 			var num = 0;
-			var num2 = 0;
+			var num2 = rootSyncObject.Length;
 			var flag = false;
 			var num3 = 0;
 			while (num < rootSyncObject.Length)
