@@ -518,7 +518,7 @@ namespace MivaFen.Render.Xamarin.Android
 				}
 			}
 
-			body = Decrypt(body, start, bodyLength, 0xD955, 0x0004);
+			body = Decrypt(body, start, bodyLength, 55665, 0x0004);
 			bodyLength = body.Length;
 
 			ParseHeader(header, headerLength);
@@ -549,7 +549,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		// This function reads the clear text part of the
-		// font file up to 'cleartomark' and returns its position.
+		// font file up to 'eexec' and returns its position.
 		private int ReadHeader(Stream stream, byte[] buffer)
 		{
 			int position = 0;
@@ -559,7 +559,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				if (buffer[position] == 'c')
 				{
-					string marker = "cleartomark";
+					string marker = "eexec";
 					int markerIndex = 4;
 					int bufferIndex = position;
 					bool found = true;
@@ -812,10 +812,12 @@ namespace MivaFen.Render.Xamarin.Android
 						break;
 					}
 
-					if (tokenBuffer[length - 1] == close)
+					int closeAt = Array.IndexOf(tokenBuffer, (byte)close, 0, length);
+					if (closeAt >= 0)
 					{
-						// there is a closing delimiter, back up one for our value conversion
-						length--;
+						// there is a closing delimiter, cut it and any word stuck to it (as in
+						// "898}readonly") for our value conversion
+						length = closeAt;
 						if (length == 0)
 						{
 							break;
@@ -989,7 +991,7 @@ namespace MivaFen.Render.Xamarin.Android
 		// to skip when decrypting char strings.
 		private void ReadSkipLength(byte[] data, int length)
 		{
-			int index = FindPattern(data, 0, length, "Subrs");
+			int index = FindPattern(data, 0, length, "lenIV");
 			if (index == -1)
 			{
 				return;
@@ -1010,7 +1012,7 @@ namespace MivaFen.Render.Xamarin.Android
 		private void ReadSubroutines(byte[] data, int length)
 		{
 			// Look for the array of local subroutines.
-			int index = FindPattern(data, 0, length, "CharStrings");
+			int index = FindPattern(data, 0, length, "/Subrs");
 			if (index == -1)
 			{
 				return;
