@@ -247,8 +247,9 @@ namespace MivaFen.Render.Xamarin.Android
 				x = QuoteStub(o00[0], o10[0], o01[0], o11[0], m00, m01);
 				x = BuilderSettings.RegisterResource(x, lastContainer);
 
-				// result is never refreshed from the target here, so the blend mixes with the
-				// previous loop's values, not with the surface contents.
+				// result is refreshed from the target here, so the blend mixes with the
+				// surface contents.
+				fontCache.GetNthPixel(offsetFillPixel, result, 0);
 				result[0] = (byte)(x + BuilderSettings.RegisterResource(result[0], e01));
 				result[1] = (byte)(x + BuilderSettings.RegisterResource(result[1], e01));
 				result[2] = (byte)(x + BuilderSettings.RegisterResource(result[2], e01));
@@ -350,7 +351,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		/// <summary>
 		/// Nearest-pixel grey-plus-alpha draw at partial opacity. As in the smooth variant, result
-		/// holds the previous pixel and is not read from the target.
+		/// is read from the target first.
 		/// </summary>
 		private static void RegisterResource(PdfRenderingSurface fontCache, int lastHandler, int pathList, PdfRenderingSurface variable, int versionHandle, int generatorSet, int outputAvailable, int reasonSet, int lockHeader, int lastContainer, bool variableLength)
 		{
@@ -404,6 +405,8 @@ namespace MivaFen.Render.Xamarin.Android
 					continue;
 				}
 				
+				fontCache.GetNthPixel(offsetFillPixel, result, 0);
+
 				variable.GetNthPixel((int)(v * sourceWidth + u), o00, 0);
 			
 				ea = 255 - BuilderSettings.RegisterResource(o00[1], lastContainer);
@@ -698,7 +701,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// Nearest-pixel grey-plus-alpha draw at full opacity. result is not read from the target
+		/// Nearest-pixel grey-plus-alpha draw at full opacity. result is read from the target
 		/// first.
 		/// </summary>
 		private static void CloseDisk(PdfRenderingSurface fontCache, int lastHandler, int pathList, PdfRenderingSurface variable, int versionHandle, int generatorSet, int outputAvailable, int reasonSet, int lockHeader, bool lastContainer)
@@ -753,6 +756,8 @@ namespace MivaFen.Render.Xamarin.Android
 					continue;
 				}
 				
+				fontCache.GetNthPixel(offsetFillPixel, result, 0);
+
 				variable.GetNthPixel((int)(v * sourceWidth + u), s00, 0);
 			
 				a = 255 - s00[1];
@@ -847,7 +852,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				for (i = 0; i < channels-1; i++)
 				{
-					result[i] = (byte)BuilderSettings.DeployMenuItem(lastContainer[i], result[i], e01);
+					result[i] = (byte)BuilderSettings.DeployMenuItem(lastContainer[variableLength + i], result[i], e01);
 				}
 
 				// After the loop, i is channels-1, so the alpha channel is blended towards 255.
@@ -930,7 +935,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				for (i = 0; i < channels - 1; i++)
 				{
-					dst[iDst + i] = (byte)BuilderSettings.DeployMenuItem(lastContainer[i], dst[iDst + i], e01);
+					dst[iDst + i] = (byte)BuilderSettings.DeployMenuItem(lastContainer[variableLength + i], dst[iDst + i], e01);
 				}
 
 				dst[iDst+i] = (byte)BuilderSettings.DeployMenuItem(255, dst[iDst + i], e01);
