@@ -55,12 +55,17 @@ namespace MivaFen.Render.Xamarin.Android
 
                         // Low branch: 2*s*d + s*(1-ad) + d*(1-as). High branch: s*(1+ad) +
                         // d*(1+as) - 2*s*d - as*ad. The +255 rounding appears only in the high
-                        // branch. The test uses the straight destination channel against its
+                        // branch. The test uses the premultiplied destination channel against its
                         // alpha.
-                        r2 = (byte)(((2 * r2 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
-                        g2 = (byte)(((2 * g2 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
-                        b2 = (byte)(((2 * b2 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
+                        r2 = (byte)(((2 * r3 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
+                        g2 = (byte)(((2 * g3 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
+                        b2 = (byte)(((2 * b3 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
                         a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                        // The premultiplied result is divided by the union alpha, as the target
+                        // is read as straight colour.
+                        r2 = (byte)System.Math.Min(0xff, r2 * 0xff / a2);
+                        g2 = (byte)System.Math.Min(0xff, g2 * 0xff / a2);
+                        b2 = (byte)System.Math.Min(0xff, b2 * 0xff / a2);
                         destination[destinationOffset + i] = (a2 << 24) + (r2 << 16) + (g2 << 8) + b2;
                     }
                 }
@@ -106,10 +111,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte _a2 = (byte)(0xff - a2);
                         byte _a1 = (byte)(0xff - a1);
 
-                        r2 = (byte)(((2 * r2 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
-                        g2 = (byte)(((2 * g2 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
-                        b2 = (byte)(((2 * b2 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
+                        r2 = (byte)(((2 * r3 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
+                        g2 = (byte)(((2 * g3 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
+                        b2 = (byte)(((2 * b3 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
                         a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                        r2 = (byte)System.Math.Min(0xff, r2 * 0xff / a2);
+                        g2 = (byte)System.Math.Min(0xff, g2 * 0xff / a2);
+                        b2 = (byte)System.Math.Min(0xff, b2 * 0xff / a2);
                         destination[destinationOffset + i] = (a2 << 24) + (r2 << 16) + (g2 << 8) + b2;
                     }
                 }
@@ -154,10 +162,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte _a2 = (byte)(0xff - a2);
                         byte _a1 = (byte)(0xff - a1);
 
-                        r2 = (byte)(((2 * r2 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
-                        g2 = (byte)(((2 * g2 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
-                        b2 = (byte)(((2 * b2 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
+                        r2 = (byte)(((2 * r3 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
+                        g2 = (byte)(((2 * g3 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
+                        b2 = (byte)(((2 * b3 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
                         a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                        r2 = (byte)System.Math.Min(0xff, r2 * 0xff / a2);
+                        g2 = (byte)System.Math.Min(0xff, g2 * 0xff / a2);
+                        b2 = (byte)System.Math.Min(0xff, b2 * 0xff / a2);
                         destination[destinationOffset + 4 * i] = r2;
                         destination[destinationOffset + 4 * i + 1] = g2;
                         destination[destinationOffset + 4 * i + 2] = b2;
@@ -205,10 +216,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte _a2 = (byte)(0xff - a2);
                         byte _a1 = (byte)(0xff - a1);
 
-                        r2 = (byte)(((2 * r2 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
-                        g2 = (byte)(((2 * g2 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
-                        b2 = (byte)(((2 * b2 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
+                        r2 = (byte)(((2 * r3 < a2) ? (2 * r4 * r3 + r4 * _a2 + r3 * _a1) : (r4 * (0xff + a2) + r3 * (0xff + a1) - 2 * r3 * r4 - a2 * a1 + 255)) >> 8);
+                        g2 = (byte)(((2 * g3 < a2) ? (2 * g4 * g3 + g4 * _a2 + g3 * _a1) : (g4 * (0xff + a2) + g3 * (0xff + a1) - 2 * g3 * g4 - a2 * a1 + 255)) >> 8);
+                        b2 = (byte)(((2 * b3 < a2) ? (2 * b4 * b3 + b4 * _a2 + b3 * _a1) : (b4 * (0xff + a2) + b3 * (0xff + a1) - 2 * b3 * b4 - a2 * a1 + 255)) >> 8);
                         a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                        r2 = (byte)System.Math.Min(0xff, r2 * 0xff / a2);
+                        g2 = (byte)System.Math.Min(0xff, g2 * 0xff / a2);
+                        b2 = (byte)System.Math.Min(0xff, b2 * 0xff / a2);
                         destination[destinationOffset + 4 * i] = r2;
                         destination[destinationOffset + 4 * i + 1] = g2;
                         destination[destinationOffset + 4 * i + 2] = b2;
