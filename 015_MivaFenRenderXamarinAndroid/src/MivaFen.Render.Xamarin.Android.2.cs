@@ -206,7 +206,7 @@ namespace MivaFen.Render.Xamarin.Android
 			_spaceManager = settings.AllocateDevice;
 			_glyphFactory = settings.FontSubstitution;
 			_applicationContext = settings.GlobalCache;
-            _outputList = appReg.ContainsKey(TemplateDesigner.OpenNode(2199));
+            _outputList = appReg.ContainsKey(TemplateDesigner.OpenNode(2199)) || appReg.ContainsKey(TemplateDesigner.OpenNode(2224));
 			_errorHandling = settings.ErrorHandling;
 
 			var rect = _page.CropBox ?? _page.MediaBox;
@@ -309,12 +309,13 @@ namespace MivaFen.Render.Xamarin.Android
 				var renderGraphics = settings.RenderGraphics;
 
 				// Annotations are drawn with text, images and graphics all enabled. The caller's
-				// values are put back only on this path; an abort or an exception leaves them
-				// forced on.
+				// values are put back in the finally below, also on an abort or an exception.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
 
+                try
+                {
                 // Annotations are only drawn when InternalContext.Data is null.
                 if (settings.InternalContext.Data == null)
                 {
@@ -367,7 +368,10 @@ namespace MivaFen.Render.Xamarin.Android
                             RenderAnnotation(_page.Annotations[i], -1);
                         }
                     }
-
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -408,7 +412,7 @@ namespace MivaFen.Render.Xamarin.Android
 			_spaceManager = settings.AllocateDevice;
 			_glyphFactory = settings.FontSubstitution;
 			_applicationContext = settings.GlobalCache;
-			_outputList = appReg.ContainsKey(TemplateDesigner.OpenNode(2199));
+			_outputList = appReg.ContainsKey(TemplateDesigner.OpenNode(2199)) || appReg.ContainsKey(TemplateDesigner.OpenNode(2224));
 			_errorHandling = settings.ErrorHandling;
 			_imageDecoderContext = new PdfImageDecoderContext();
             _imageDecoderContext.DecodeForRendering = appReg.ContainsKey(TemplateDesigner.OpenNode(2249));
@@ -856,7 +860,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 					if (transparencyGroup != null)
 					{
-						if (graphicsState.BlendMode == PdfBlendMode.Normal)
+						if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.ListEditor == null)
 						{
 							if (!_outputList)
 							{
