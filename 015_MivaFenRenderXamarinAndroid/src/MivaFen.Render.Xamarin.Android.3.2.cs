@@ -59,8 +59,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                         byte r3, g3, b3;
                         // An empty destination takes the straight, non-premultiplied source
-                        // values. Running the formula here would store premultiplied colour
-                        // instead.
+                        // values as they are.
                         if (a2 != 0)
                         {
                             r3 = (byte)((r2 * a2 + 0xFF) >> 8);
@@ -77,6 +76,10 @@ namespace MivaFen.Render.Xamarin.Android
                             // Union of the two alphas, as + ad - as*ad. Example: 128 and 128 give
                             // 256 - 64 = 192.
                             a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                            // Divides the colour by the union alpha so the pixel is stored straight.
+                            r2 = (byte)global::System.Math.Min(0xFF, r2 * 0xFF / a2);
+                            g2 = (byte)global::System.Math.Min(0xFF, g2 * 0xFF / a2);
+                            b2 = (byte)global::System.Math.Min(0xFF, b2 * 0xFF / a2);
                         }
                         else
                         {
@@ -86,9 +89,8 @@ namespace MivaFen.Render.Xamarin.Android
                             a2 = a1;
                         }
 
-                        // The result is stored premultiplied when the destination already had
-                        // alpha, and straight when it was empty. Callers reading this buffer see
-                        // both forms.
+                        // The result is stored straight, whether or not the destination already
+                        // had alpha.
                         destination[destinationOffset + i] = (a2 << 24) + (r2 << 16) + (g2 << 8) + b2;
                     }
                 }
@@ -142,6 +144,9 @@ namespace MivaFen.Render.Xamarin.Android
                             g2 = (byte)((g4 * g3 + g4 * _a2 + g3 * _a1 + 0xFF) >> 8);
                             b2 = (byte)((b4 * b3 + b4 * _a2 + b3 * _a1 + 0xFF) >> 8);
                             a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                            r2 = (byte)global::System.Math.Min(0xFF, r2 * 0xFF / a2);
+                            g2 = (byte)global::System.Math.Min(0xFF, g2 * 0xFF / a2);
+                            b2 = (byte)global::System.Math.Min(0xFF, b2 * 0xFF / a2);
                         }
                         else
                         {
@@ -201,6 +206,9 @@ namespace MivaFen.Render.Xamarin.Android
                             g2 = (byte)((g4 * g3 + g4 * _a2 + g3 * _a1 + 0xFF) >> 8);
                             b2 = (byte)((b4 * b3 + b4 * _a2 + b3 * _a1 + 0xFF) >> 8);
                             a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                            r2 = (byte)global::System.Math.Min(0xFF, r2 * 0xFF / a2);
+                            g2 = (byte)global::System.Math.Min(0xFF, g2 * 0xFF / a2);
+                            b2 = (byte)global::System.Math.Min(0xFF, b2 * 0xFF / a2);
                         }
                         else
                         {
@@ -264,6 +272,9 @@ namespace MivaFen.Render.Xamarin.Android
                             g2 = (byte)((g4 * g3 + g4 * _a2 + g3 * _a1 + 0xFF) >> 8);
                             b2 = (byte)((b4 * b3 + b4 * _a2 + b3 * _a1 + 0xFF) >> 8);
                             a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                            r2 = (byte)global::System.Math.Min(0xFF, r2 * 0xFF / a2);
+                            g2 = (byte)global::System.Math.Min(0xFF, g2 * 0xFF / a2);
+                            b2 = (byte)global::System.Math.Min(0xFF, b2 * 0xFF / a2);
                         }
                         else
                         {
@@ -474,15 +485,16 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r1 = destination[destinationOffset + 2 * i];
                         byte a2 = destination[destinationOffset + 2 * i + 1];
 
-                        byte r2 = r1;
+                        // The destination grey is premultiplied by its alpha, as in the colour
+                        // overloads; an empty destination is not special-cased.
+                        byte r2 = (byte)((r1 * a2 + 0xFF) >> 8);
                         // The names are swapped here: _a2 is the source complement and _a1 the
-                        // destination complement, and the formula relies on that. The destination
-                        // grey is used as stored, without premultiplying, and an empty destination
-                        // is not special-cased.
+                        // destination complement, and the formula relies on that.
                         byte _a2 = (byte)(0xff - a1);
                         byte _a1 = (byte)(0xff - a2);
                         r1 = (byte)((r4 * r2 + r4 * _a1 + r2 * _a2 + 0xff) >> 8);
                         a2 = (byte)(a1 + a2 - ((a1 * a2 + 0xFF) >> 8));
+                        r1 = (byte)global::System.Math.Min(0xFF, r1 * 0xFF / a2);
                         destination[destinationOffset + 2 * i] = r1;
                         destination[destinationOffset + 2 * i + 1] = a2;
                     }
@@ -516,11 +528,12 @@ namespace MivaFen.Render.Xamarin.Android
                         r1 = destination[destinationOffset + 2 * i];
                         a1 = destination[destinationOffset + 2 * i + 1];
 
-                        r2 = r1;
+                        r2 = (byte)((r1 * a1 + 0xFF) >> 8);
                         byte _a2 = (byte)(0xff - a2);
                         byte _a1 = (byte)(0xff - a1);
                         r1 = (byte)((r4 * r2 + r4 * _a1 + r2 * _a2 + 0xff) >> 8);
                         a1 = (byte)(a2 + a1 - ((a2 * a1 + 0xFF) >> 8));
+                        r1 = (byte)global::System.Math.Min(0xFF, r1 * 0xFF / a1);
                         destination[destinationOffset + 2 * i] = r1;
                         destination[destinationOffset + 2 * i + 1] = a1;
                     }
