@@ -575,9 +575,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 		internal override void SaveResultingBmp(Stream outputStream)
 		{
-			// Only Width×Height bytes are written, which is half of the interleaved grey/alpha
+			// Width×Height×2 bytes are written, which is the whole interleaved grey/alpha
 			// buffer.
-			outputStream.Write(this.bitmap, 0, Width * Height);
+			outputStream.Write(this.bitmap, 0, Width * Height * 2);
 		}
 
         internal override bool CheckMemoryAllocationPossible(int width, int height)
