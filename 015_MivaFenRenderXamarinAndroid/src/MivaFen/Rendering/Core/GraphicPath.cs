@@ -187,10 +187,12 @@ namespace MivaFen.Rendering.Core
             Buffer.BlockCopy(this.points, 0, newPoints, 0, this.points.Length * 8);
             Buffer.BlockCopy(path.Points, path.PointsStart * 8, newPoints, this.points.Length * 8, path.PointsCount * 8);
             this.points = newPoints;
+            this.pointsCount = newPoints.Length - this.pointsStart;
 
             var newOperators = new byte[this.operators.Length + path.Operators.Length];
             Buffer.BlockCopy(this.operators, 0, newOperators, 0, this.operators.Length);
             Buffer.BlockCopy(path.Operators, path.OperatorsStart, newOperators, this.operators.Length, path.OperatorsCount);
+            this.operatorsCount = this.operators.Length + path.OperatorsCount - this.operatorsStart;
             this.operators = newOperators;
         }
 
