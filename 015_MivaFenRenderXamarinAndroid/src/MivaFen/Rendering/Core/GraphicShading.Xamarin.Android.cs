@@ -81,9 +81,10 @@ namespace MivaFen.Rendering.Core
         {
             System.Collections.Generic.List<PdfFunction> list = new System.Collections.Generic.List<PdfFunction>();
             GraphicShading gs = new GraphicShading(pd);
-            // Read with a default of -1 but never stored, so Type keeps the constructor's value of
-            // 2.
-            int shadingType = (int)pd.GetKeyValueAsNumber(PdfNames.ShadingType, -1);
+            // Read into the shading's Type; without a ShadingType entry Type keeps the
+            // constructor's 2.
+            int shadingType = (int)pd.GetKeyValueAsNumber(PdfNames.ShadingType, gs.Type);
+            gs.Type = shadingType;
 
             // Returns before any other entry is read, so a shading without a color space yields
             // null and not a partial object.
