@@ -381,6 +381,10 @@ namespace MivaFen.Rendering
 				}
 			}
 			output.Flush();
+			if (bwToEncode)
+			{
+				settings.RenderingSurface = origRenderingSurface;
+			}
 			// Errors from an earlier conversion are cleared, so a run with no errors leaves this
 			// null, not an empty array.
 			this.renderingErrors = null;
