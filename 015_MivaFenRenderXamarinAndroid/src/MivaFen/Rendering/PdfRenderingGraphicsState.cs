@@ -38,7 +38,8 @@ namespace MivaFen.Rendering
         private PdfMatrix deleteBuilder;
 
         /// <summary>
-        /// Reset allocates both matrices here; the copy constructor does not call Reset.
+        /// Reset allocates both matrices here; the copy constructor gets them from the base
+        /// constructor, which calls the overridden Reset.
         /// </summary>
         internal PdfRenderingGraphicsState()
         {
@@ -46,8 +47,8 @@ namespace MivaFen.Rendering
         }
 
         /// <summary>
-        /// UpdateFromGraphicsState calls UpdateFrom on attachTemplate, which this path has not
-        /// allocated, and it also casts the source to this type.
+        /// The base constructor calls the overridden Reset, so attachTemplate already exists when
+        /// UpdateFromGraphicsState calls UpdateFrom on it; it also casts the source to this type.
         /// </summary>
         internal PdfRenderingGraphicsState(PdfRenderingGraphicsState state)
         {
