@@ -87,7 +87,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         /// <summary>
         /// Flattens onto white like the byte surface, but on packed ints. Fully transparent pixels
-        /// keep their colour bits and become opaque.
+        /// become opaque white.
         /// </summary>
         internal override void OpenTreeNode()
         {
@@ -106,7 +106,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     {
                         if (a == 0)
                         {
-                            this.bitmap[i] = unchecked(((int)0xFF000000) | (this.bitmap[i] & 0xFFFFFF));
+                            this.bitmap[i] = unchecked((int)0xFFFFFFFF);
                         }
                         else
                         {
