@@ -191,9 +191,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             {
                                 if (blue == 0)
                                 {
-                                    // -16777216 is 0xFF000000: alpha forced to 255 while the
-                                    // colour bits are kept.
-                                    line[i] = -16777216 + (line[i] & 0x00FFFFFF);
+                                    // -16777216 is 0xFF000000: alpha forced to 255 and every
+                                    // colour bit set, giving opaque white.
+                                    line[i] = -16777216 + 0x00FFFFFF;
                                 }
                                 else
                                 {
