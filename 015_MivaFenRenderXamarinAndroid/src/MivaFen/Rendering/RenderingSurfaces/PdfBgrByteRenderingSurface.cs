@@ -123,16 +123,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public override void Clear(int color)
 		{
-			// Alpha is ignored; red goes into the first byte of each group of three.
+			// Alpha is ignored; blue goes into the first byte of each group of three.
 			byte red = (byte)((color >> 16) & 0xFF);
 			byte green = (byte)((color >> 8) & 0xFF);
 			byte blue = (byte)((color) & 0xFF);
 
 			for (int i = 0; i < bitmap.Length; i += 3)
 			{
-				bitmap[i] = red;
+				bitmap[i] = blue;
 				bitmap[i + 1] = green;
-				bitmap[i + 2] = blue;
+				bitmap[i + 2] = red;
 			}
 		}
 
