@@ -132,8 +132,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
         internal override bool SearchView(int width, int height)
         {
             byte[][] bitmap = Bitmap;
-            // Uses the surface's own Width, not the width argument, for the row length check.
-            int neededLineSize = (Width + 7) / 8;
+            // Uses the width argument for the row length check.
+            int neededLineSize = (width + 7) / 8;
             return bitmap.Length >= height && bitmap[0].Length >= neededLineSize ? true : false;
         }
 
