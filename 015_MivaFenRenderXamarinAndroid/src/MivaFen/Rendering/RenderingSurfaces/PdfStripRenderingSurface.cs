@@ -81,7 +81,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// </summary>
         internal override void OpenReference(int x, int y, int width, int height)
         {
-            Bounds = new BoundingBox(x, y, x + Width, y + Height);
+            Bounds = new BoundingBox(x, y, x + width, y + height);
             var newBitmap = new T[height][];
             for (int i = 0; i < height; i++)
             {
