@@ -134,7 +134,10 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				if (addressEnabled.SortCommand)
 				{
+					PdfFillMode mode = fillMode;
 					RemoveFunction();
+					fillMode = mode;
+					clipEnabled = true;
 				}
 				if (state == PathState.Drawing)
 				{
@@ -766,7 +769,7 @@ namespace MivaFen.Render.Xamarin.Android
 				}
 				capacity = size;
 			}
-			else if (dataList == null && mask == null)
+			else if (mask == null && (dataList == null || dataList.Length < size))
 			{
 				dataList = new byte[size];
 			}
@@ -946,7 +949,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			for (int j = 0; j < height; j++)
 			{
-				idPosition.ExtractActivator(surface.Bitmap, (j + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + sourceX, maskBytes, j * maskStride + maskX);
+				idPosition.ExtractActivator(surface.Bitmap, (j + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), maskBytes, j * maskStride + maskX);
 			}
 		}
 	}
