@@ -800,14 +800,20 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (stack.ProcessVector >= 4)
             {
-                // Drops any extra operands from the front so that exactly four are left: x, y, the
-                // base code and the accent code.
-                while (stack.ProcessVector >= 5)
+                // Drops any extra operands from the front so that at most five are left: the
+                // accent side bearing, x, y, the base code and the accent code.
+                while (stack.ProcessVector >= 6)
                 {
                     double j = stack.OpenImage();
                 }
 
-                achar_x = stack.OpenImage();
+                double asb = 0;
+                if (stack.ProcessVector >= 5)
+                {
+                    asb = stack.OpenImage();
+                }
+
+                achar_x = stack.OpenImage() - asb;
                 achar_y = stack.OpenImage();
 
                 gid_bchar = ((int)stack.OpenImage());
@@ -827,11 +833,12 @@ namespace MivaFen.Render.Xamarin.Android
         private void CallSubroutine(int hintCount, DatabaseDesigner stack, DatabaseDesigner transientStack, 
             ExtensibleGraphicPath path, System.Collections.Generic.Dictionary<int, int> subroutines)
         {
-            // A subroutine number already running in this call chain is skipped. Its number is
-            // removed from the set after it runs, so later separate calls still work.
+            // A subroutine number already running in this call chain, or a call nested ten deep,
+            // is skipped. Its number is removed from the set after it runs, so later separate
+            // calls still work.
             int nSubrNumber = ((int)stack.SearchImage());
 
-            if (subroutines.ContainsKey(nSubrNumber))
+            if (subroutines.ContainsKey(nSubrNumber) || hintCount >= 10)
             {
                 return;
             }
@@ -842,7 +849,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (subr != null)
             {
-                Execute(subr, hintCount, stack, transientStack, path, subroutines);
+                Execute(subr, hintCount + 1, stack, transientStack, path, subroutines);
             }
 
             bool removed = subroutines.Remove(nSubrNumber);
