@@ -896,7 +896,7 @@ namespace MivaFen.Render.Xamarin.Android
 			// hflex keeps both curves level apart from dy2, so the end point returns to the
 			// starting height.
 			parentContainer.EnablePlugin(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			parentContainer.EnablePlugin(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			parentContainer.EnablePlugin(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 
 			timerPosition.InsertDevice();
 		}
@@ -926,9 +926,11 @@ namespace MivaFen.Render.Xamarin.Android
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				d6x = dy6;
+				d6y = -sumY;
 			}
 			else
 			{
+				d6x = -sumX;
 				d6y = dy6;
 			}
 
@@ -950,10 +952,9 @@ namespace MivaFen.Render.Xamarin.Android
 			double dy5 = timerPosition.AttachNetwork();
 			double dx6 = timerPosition.AttachNetwork();
 
-			// hflex1 ends at the height its own dy values reached, with both end segments
-			// horizontal.
+			// hflex1 returns to its starting height, with both middle segments horizontal.
 			parentContainer.EnablePlugin(dx1, dy1, dx2, dy2, dx3, 0.0);
-			parentContainer.EnablePlugin(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			parentContainer.EnablePlugin(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
 			timerPosition.InsertDevice();
 		}
@@ -979,6 +980,8 @@ namespace MivaFen.Render.Xamarin.Android
 					this.callDepth++;
 					try
 					{
+						uriCount = 0;
+
 						BuildCommand(glyphData2, timerPosition, parentContainer, ref uriCount, pathToken);
 
 						// The base glyph is drawn first, then the accent at the given offset.
