@@ -193,7 +193,7 @@ namespace MivaFen.Render.Xamarin.Android
 							}
 						}
 					}
-					_ocmd_states.Push(render);
+					_ocmd_states.Push(render && _renderingEnabled);
 					// An inner sequence can hide content but never re-show content that an outer
 					// sequence hid.
 					_renderingEnabled = render && _renderingEnabled;
