@@ -124,19 +124,22 @@ namespace MivaFen.Render.Xamarin.Android
             nextSyncObject.URY += halfWidth;
 
             Double llx, lly;
-            // Only the two opposite corners are transformed. This gives the right device box for
-            // scale and translation, but under rotation or skew the other two corners may fall
-            // outside it.
+            // All four corners are transformed, so the device box also holds under rotation or
+            // skew.
             desiredState.CTM.TransformPoint(nextSyncObject.LLX, nextSyncObject.LLY, out llx, out lly);
             Double urx, ury;
             desiredState.CTM.TransformPoint(nextSyncObject.URX, nextSyncObject.URY, out urx, out ury);
+            Double ulx, uly;
+            desiredState.CTM.TransformPoint(nextSyncObject.LLX, nextSyncObject.URY, out ulx, out uly);
+            Double lrx, lry;
+            desiredState.CTM.TransformPoint(nextSyncObject.URX, nextSyncObject.LLY, out lrx, out lry);
 
             // Min and max are taken again because a flipping CTM, such as one with a negative y
             // scale, swaps which corner is lower-left.
-            nextSyncObject.LLX = Math.Min(llx, urx);
-            nextSyncObject.LLY = Math.Min(lly, ury);
-            nextSyncObject.URX = Math.Max(llx, urx);
-            nextSyncObject.URY = Math.Max(lly, ury);
+            nextSyncObject.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            nextSyncObject.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            nextSyncObject.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            nextSyncObject.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             nextSyncObject.DisplayItem = path;
             nextSyncObject.CTM.UpdateFrom(desiredState.CTM);
@@ -183,11 +186,15 @@ namespace MivaFen.Render.Xamarin.Android
             desiredState.CTM.TransformPoint(nextSyncObject.LLX, nextSyncObject.LLY, out llx, out lly);
             Double urx, ury;
             desiredState.CTM.TransformPoint(nextSyncObject.URX, nextSyncObject.URY, out urx, out ury);
+            Double ulx, uly;
+            desiredState.CTM.TransformPoint(nextSyncObject.LLX, nextSyncObject.URY, out ulx, out uly);
+            Double lrx, lry;
+            desiredState.CTM.TransformPoint(nextSyncObject.URX, nextSyncObject.LLY, out lrx, out lry);
 
-            nextSyncObject.LLX = Math.Min(llx, urx);
-            nextSyncObject.LLY = Math.Min(lly, ury);
-            nextSyncObject.URX = Math.Max(llx, urx);
-            nextSyncObject.URY = Math.Max(lly, ury);
+            nextSyncObject.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            nextSyncObject.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            nextSyncObject.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            nextSyncObject.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             nextSyncObject.DisplayItem = path;
             nextSyncObject.CTM.UpdateFrom(desiredState.CTM);
