@@ -715,13 +715,13 @@ namespace MivaFen.Render.Uwp
 			// The guard entry is removed after the call, so the same subroutine may run again
 			// later in sequence, just not inside itself.
 			var subrIndex = (Int32)cmdStack.FormatDomain();
-			if (subrs.ContainsKey(subrIndex))
+			if (subrs.ContainsKey(subrIndex) || command >= 10)
 				return;
 			subrs[subrIndex] = subrIndex;
 			var subrCode = _module.GetSubr(subrIndex);
 			if (subrCode != null)
 			{
-				AddPlugin(subrCode, command, cmdStack, psStack, graphicPath, subrs);
+				AddPlugin(subrCode, command + 1, cmdStack, psStack, graphicPath, subrs);
 			}
 
 			var _ = subrs.Remove(subrIndex);
