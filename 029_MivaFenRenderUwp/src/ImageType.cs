@@ -693,13 +693,15 @@ namespace MivaFen.Render.Uwp
 			othersubrsIndex = subrsIndex = 0;
 			subrsOtherCode = subrsCode = null;
 
-			// Only the last four operands are used; any earlier values are discarded first.
+			// The last four operands are the accent offset and the two codes; of the earlier values
+			// only the one just below them, the accent side bearing, is kept.
 			if (cmdStack.DisconnectBitmap >= 4)
 			{
+				double accentSideBearing = 0;
 				while (cmdStack.DisconnectBitmap >= 5)
-					cmdStack.CopyDeployment();
+					accentSideBearing = cmdStack.CopyDeployment();
 
-				othersubrsIndex = cmdStack.CopyDeployment();
+				othersubrsIndex = cmdStack.CopyDeployment() - accentSideBearing;
 				subrsIndex = cmdStack.CopyDeployment();
 				subrIndex = (int)cmdStack.CopyDeployment();
 				otherSubrIndex = (int)cmdStack.CopyDeployment();
