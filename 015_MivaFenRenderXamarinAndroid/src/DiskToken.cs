@@ -504,21 +504,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     extensionExpectedValuesCollection[expectedValueAttributesCount++] = (ushort)bytesRead;
 
-                    if (expectedValueAttributesCount == 4)
-                    {
-                        if (!rangeOn && !rangeOnLocked)
-                        {
-                            expectedValueAttributesCount = 0;
-                        }
-
-                    }
-
                     if (expectedValueAttributesCount == 6)
                     {
-                        if (rangeOn | rangeOnLocked)
-                        {
-                            diskToken.SplitPage(extensionExpectedValuesCollection[0], extensionExpectedValuesCollection[2], OutlineAttribute.lastUserData, extensionExpectedValuesCollection[4]);
-                        }
+                        diskToken.SplitPage(extensionExpectedValuesCollection[0], extensionExpectedValuesCollection[2], OutlineAttribute.lastUserData, extensionExpectedValuesCollection[4]);
 
                         expectedValueAttributesCount = 0;
                     }
