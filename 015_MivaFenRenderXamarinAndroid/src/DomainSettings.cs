@@ -389,24 +389,17 @@ namespace MivaFen.Render.Xamarin.Android
             while ((flags & 0x20) != 0);
 
             // Combine the components of the composite glyph.
-            double scaleX = 1;
-            double scale01 = 0;
-            double scale10 = 0;
-            double scaleY = 1;
-            double offsetX = 0;
-            double offsetY = 0;
-
             int componentIndex;
             for (int i = 0; i < components.Count; i++)
             {
                 component = components[i];
                 componentIndex = component.GlyphIndex;
-                scaleX = 1;
-                scale01 = 0;
-                scale10 = 0;
-                scaleY = 1;
-                offsetX = 0;
-                offsetY = 0;
+                double scaleX = 1;
+                double scale01 = 0;
+                double scale10 = 0;
+                double scaleY = 1;
+                double offsetX = 0;
+                double offsetY = 0;
 
                 // Get offset values.
                 if ((component.Flags & 0x02) == 0x02)
