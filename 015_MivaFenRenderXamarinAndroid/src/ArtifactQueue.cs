@@ -327,11 +327,11 @@ namespace MivaFen.Render.Xamarin.Android
             } while ((DeleteFile & 0x20) != 0);
             // The matrix values are reset for each component, so a component without its own
             // scale or offset uses the identity.
-            double HideAllCondition = 1; double FormatEngine = 0; double ModelEngine = 0; double UpdateToolbar = 1; double AdjustToolbar = 0; double ResetEngine = 0; int DeleteTask;
+            int DeleteTask;
             for (int CreatePages = 0; CreatePages < OpenWindow.Count; CreatePages++)
             {
                 commandCollection = OpenWindow[CreatePages];
-                HideAllCondition = 1; FormatEngine = 0; ModelEngine = 0; UpdateToolbar = 1; AdjustToolbar = 0; ResetEngine = 0;
+                double HideAllCondition = 1; double FormatEngine = 0; double ModelEngine = 0; double UpdateToolbar = 1; double AdjustToolbar = 0; double ResetEngine = 0;
                 DeleteTask = commandCollection.GlyphIndex;
                 // Offsets are used only when flag bit 2 marks the arguments as x,y values.
                 if ((commandCollection.Flags & 2) == 2) { AdjustToolbar = commandCollection.Argument1; ResetEngine = commandCollection.Argument2; }
