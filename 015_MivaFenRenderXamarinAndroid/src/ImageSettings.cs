@@ -481,8 +481,8 @@ namespace MivaFen.Render.Xamarin.Android
 
                     cdr = (byte)((sr * sa + 255) >> 8);
                     // Load destination
-                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * lockHeader[lastVariable + (2 * j) + 1] + 255) >> 8);
                     oda = lockHeader[lastVariable + (2 * j) + 1];
+                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * oda + 255) >> 8);
                     work = (byte)(255 - oda);
                     converted = (byte)(255 - sa);
                     dr = (byte)((cdr * odr + cdr * work + odr * converted + 255) >> 8);
@@ -524,8 +524,8 @@ namespace MivaFen.Render.Xamarin.Android
 
                     cdr = (byte)((sr * sa + 255) >> 8);
                     // Load destination
-                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * lockHeader[lastVariable + (2 * j) + 1] + 255) >> 8);
                     oda = lockHeader[lastVariable + (2 * j) + 1];
+                    odr = (byte)((lockHeader[lastVariable + (2 * j) + 0] * oda + 255) >> 8);
                     work = (byte)(255 - oda);
                     converted = (byte)(255 - sa);
                     dr = (byte)((cdr * odr + cdr * work + odr * converted + 255) >> 8);
