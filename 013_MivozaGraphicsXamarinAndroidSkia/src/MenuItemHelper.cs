@@ -786,9 +786,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = vertexPerRow;
-
-            if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
+            if (!streamToken.DisableComponent(groups, 0, vertexPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -841,9 +839,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = vertexPerRow;
-
-            if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
+            if (!streamToken.DisableComponent(groups, 0, vertexPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -1574,9 +1570,7 @@ namespace Mivoza.Graphics.Xamarin.Android.Skia
                 groups[i] = new GroupType();
             }
 
-            int count = vertexPerRow;
-
-            if (!streamToken.DisableComponent(groups, 0, count, matrix, colorOptions))
+            if (!streamToken.DisableComponent(groups, 0, vertexPerRow, matrix, colorOptions))
             {
                 return;
             }
