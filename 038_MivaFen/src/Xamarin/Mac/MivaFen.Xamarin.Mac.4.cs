@@ -176,7 +176,7 @@ namespace MivaFen.Xamarin.Mac
         {
             int iCount = 0;
             int firstByte = 0;
-            while (iCount < line.Length && firstByte != -1)
+            while (iCount < line.Length)
             {
                 firstByte = ReadByte();
                 if (firstByte == -1)
