@@ -18,8 +18,8 @@ namespace BreakpadClientSharp {
             BreakpadClient = NativeMethods.LoadLibrary(bc);
             if (BreakpadClient == IntPtr.Zero)
                 throw new FileNotFoundException("Native BreakpadClient.dll not present", bc);
-            var aread = GetFunction<dInitialise>(BreakpadClient, "Initialise");
-            aread(dumpFolder, RegisteredCallback = callback);
+            var initialise = GetFunction<dInitialise>(BreakpadClient, "Initialise");
+            initialise(dumpFolder, RegisteredCallback = callback);
         }
 
         /// <summary>
