@@ -79,13 +79,13 @@ namespace Rhino.Runtime.Code.Remote.Client
       return await Task.Run((() =>
       {
         Logger?.Debug("Connecting => " + PipeInfo.Name);
-        using (var pipeServer = new NamedPipeClientStream(".", PipeInfo.Name, PipeDirection.InOut))
+        using (var pipeClient = new NamedPipeClientStream(".", PipeInfo.Name, PipeDirection.InOut))
         {
           try
           {
-            pipeServer.Connect(50);
-            var writer = new StreamWriter(pipeServer);
-            var reader = new StreamReader(pipeServer);
+            pipeClient.Connect(50);
+            var writer = new StreamWriter(pipeClient);
+            var reader = new StreamReader(pipeClient);
 
             var requestPayload = request.Serialize();
             Logger?.Debug("Request => " + requestPayload);
