@@ -28,13 +28,13 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
     public override bool Transform(BuildContext context, ICode code, string text, out string transformedText,
       CodeTransformOptions options)
     {
-      var options1 = CSharpParseOptions.Default
+      var parseOptions = CSharpParseOptions.Default
         .WithLanguageVersion(this.Code.LanguageVersion)
         .WithPreprocessorSymbols(context.CompileGuards.Select(c => c.Identifier));
 
       var text1 = s_directiveFinder.Replace(text, "// $1 ");
 
-      var tree = CSharpSyntaxTree.ParseText(text1, options1, "", Encoding.UTF8);
+      var tree = CSharpSyntaxTree.ParseText(text1, parseOptions, "", Encoding.UTF8);
 
       tree = CSharpSyntaxScriptClassMaker.Convert(tree, code, this.Code.Text.GetExecSpecs().GetAsyncOrDefault());
 

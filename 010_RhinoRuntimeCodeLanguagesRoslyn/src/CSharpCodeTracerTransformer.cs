@@ -12,11 +12,11 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
   {
     public static SyntaxTree Transform(BuildOptions options, ICode code, LanguageVersion langVersion, string text)
     {
-      var options1 = CSharpParseOptions.Default
+      var parseOptions = CSharpParseOptions.Default
         .WithLanguageVersion(langVersion)
         .WithPreprocessorSymbols(options.CompileGuards.Select(c => c.Identifier));
 
-      var tree = CSharpSyntaxTree.ParseText(text, options1, "", Encoding.UTF8);
+      var tree = CSharpSyntaxTree.ParseText(text, parseOptions, "", Encoding.UTF8);
 
       var xformedTree = CSharpSyntaxTraceSprinkler.Sprinkle(tree, code);
 
