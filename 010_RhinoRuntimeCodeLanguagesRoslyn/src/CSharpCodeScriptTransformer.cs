@@ -32,9 +32,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
         .WithLanguageVersion(this.Code.LanguageVersion)
         .WithPreprocessorSymbols(context.CompileGuards.Select(c => c.Identifier));
 
-      var text1 = s_directiveFinder.Replace(text, "// $1 ");
-
-      var tree = CSharpSyntaxTree.ParseText(text1, parseOptions, "", Encoding.UTF8);
+      var tree = CSharpSyntaxTree.ParseText(s_directiveFinder.Replace(text, "// $1 "), parseOptions, "", Encoding.UTF8);
 
       tree = CSharpSyntaxScriptClassMaker.Convert(tree, code, this.Code.Text.GetExecSpecs().GetAsyncOrDefault());
 
