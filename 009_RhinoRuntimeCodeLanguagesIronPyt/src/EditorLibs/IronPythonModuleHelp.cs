@@ -131,7 +131,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2.EditorLibs
                 else if (pair.Value is PythonFunction func)
                 {
                     // Lists only functions defined in this module, not functions imported into it.
-                    if (func.__module__ is string module2 && module2 == moduleName)
+                    if (func.__module__ is string funcModuleName && funcModuleName == moduleName)
                         AddFunction(path, filter, func);
                 }
             }
