@@ -1,7 +1,7 @@
 // Stand-in for the host program of the script runtime (a CAD program that can't be had here): it starts the
 // remote pipe server of part 006, raises the platform's idle event so queued scripts run, and runs a script
-// through RhinoCode.RunScript, which prints its path and language. Scripts in the languages of parts 009/010
-// run in them once those register in RhinoCode.Languages; until then the host only reports them.
+// through RhinoCode.RunScript, which prints its path and language. Scripts run in the language registered for
+// their extension in RhinoCode.Languages: part 009's IronPython for .py, part 010's C# and VB for .cs and .vb.
 using System;
 using System.Threading;
 using Rhino.Runtime.Code;
