@@ -29,10 +29,10 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
 
     public IronPython(string name, string taxonomy)
     {
-      IronPythonId = new LanguageIdentity(name, taxonomy, new Version(2, 7, 12));
+      IronPythonId = new LanguageIdentity(name, taxonomy, new Version(IronPythonRuntime.PythonMajorVersion, IronPythonRuntime.PythonMinorVersion, IronPythonRuntime.PythonPatchVersion));
       // Must run before the runtime is created, since CreateRuntimeId is abstract and the runtime
       // is built from this instance.
-      RuntimeId = CreateRuntimeId(2, 7, 12);
+      RuntimeId = CreateRuntimeId(IronPythonRuntime.PythonMajorVersion, IronPythonRuntime.PythonMinorVersion, IronPythonRuntime.PythonPatchVersion);
 
       m_runtime = new IronPythonRuntime(this);
       if (m_runtime.IsConfigured)

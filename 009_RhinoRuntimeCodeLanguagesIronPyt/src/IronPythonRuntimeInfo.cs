@@ -32,11 +32,11 @@ public sealed class IronPythonRuntimeInfo : RuntimeInfo
   {
     var sb = new StringBuilder();
     sb.Append("IronPython ");
-    sb.Append(2);
+    sb.Append(IronPythonRuntime.PythonMajorVersion);
     sb.Append('.');
-    sb.Append(7);
+    sb.Append(IronPythonRuntime.PythonMinorVersion);
     sb.Append('.');
-    sb.Append(12);
+    sb.Append(IronPythonRuntime.PythonPatchVersion);
     sb.Append('/');
     sb.Append(Patch);
     sb.Append(" (");

@@ -31,7 +31,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2.EditorLibs
     {
       Name = BUILTIN_NAME;
       // Matches the 2.7.12 shown by IronPythonRuntimeInfo.
-      Version = new Version(2, 7, 12);
+      Version = new Version(IronPythonRuntime.PythonMajorVersion, IronPythonRuntime.PythonMinorVersion, IronPythonRuntime.PythonPatchVersion);
     }
 
     public override void Expand(EditorLibraryPath path)
