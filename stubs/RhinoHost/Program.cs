@@ -25,8 +25,6 @@ namespace RhinoHost
     {
       Rhino.Runtime.Code.Languages.IronPython2.Host.IronPythonHost.Register();
       Rhino.Runtime.Code.Languages.Roslyn.Host.RoslynHost.Register();
-      RhinoCode.Languages.TryAdd(".py", ("python", null));
-      RhinoCode.Languages.TryAdd(".cs", ("csharp", null));
 
       var platform = new HostPlatform();
       new RCRPipeServer(platform, RhinoCode.Logger).Start();
