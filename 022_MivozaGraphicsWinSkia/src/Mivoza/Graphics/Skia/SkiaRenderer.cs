@@ -658,19 +658,19 @@ namespace Mivoza.Graphics.Skia
                 {
                     case 1:
                         // Alpha is rounded to 0..255, so alpha 0.5 gives 128.
-                        DriveEventArgs.HideSolution(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        ShadingRasterizer.RenderFunctionShading(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 2:
-                        DriveEventArgs.NavigateDatabase(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        ShadingRasterizer.RenderAxialShading(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 3:
-                        DriveEventArgs.SelectLine(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        ShadingRasterizer.RenderRadialShading(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 4:
-                        DriveEventArgs.DetachProject(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        ShadingRasterizer.RenderFreeFormMeshShading(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 5:
-                        DriveEventArgs.RebuildTextFile(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        ShadingRasterizer.RenderLatticeMeshShading(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 6:
                         break;

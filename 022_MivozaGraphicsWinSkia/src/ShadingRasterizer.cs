@@ -11,11 +11,11 @@ using MivaFen.Graphics;
 
 namespace Mivoza.Graphics.Win.Skia
 {
-	internal class DriveEventArgs
+	internal class ShadingRasterizer
 	{
 		#region Fields
 
-		internal const int outputToken = 256;
+		internal const int ColorTableSize = 256;
 
 		#endregion
 
@@ -62,7 +62,7 @@ namespace Mivoza.Graphics.Win.Skia
 
 		#region Internal functions
 
-		internal static void HideSolution(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -103,7 +103,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void HideSolution(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -144,7 +144,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void NavigateDatabase(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -217,7 +217,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void NavigateDatabase(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -290,7 +290,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void SelectLine(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -419,7 +419,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void SelectLine(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -548,7 +548,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void DetachProject(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -581,7 +581,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void DetachProject(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -614,7 +614,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RebuildTextFile(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
@@ -658,7 +658,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RebuildTextFile(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
@@ -922,7 +922,7 @@ namespace Mivoza.Graphics.Win.Skia
 
 		#region Overloaded internal functions
 
-		internal static void HideSolution(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -988,7 +988,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void NavigateDatabase(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -1080,7 +1080,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void SelectLine(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -1228,7 +1228,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void DetachProject(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -1261,7 +1261,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RebuildTextFile(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
