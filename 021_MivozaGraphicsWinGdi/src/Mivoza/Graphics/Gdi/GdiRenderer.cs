@@ -247,7 +247,7 @@ namespace Mivoza.Graphics.Gdi
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void StrokePath(PdfRenderNode node)
 		{
-			using (GraphicsPath path = AspectType.InsertMethod(node.DisplayItem as GraphicPath))
+			using (GraphicsPath path = GdiConverter.ToGraphicsPath(node.DisplayItem as GraphicPath))
 			using (Pen pen = CreatePen(node))
 			{
 				Graphics g = BeginDraw(node);
@@ -265,7 +265,7 @@ namespace Mivoza.Graphics.Gdi
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ClipStrokePath(PdfRenderNode node)
 		{
-			using (GraphicsPath path = AspectType.InsertMethod(node.DisplayItem as GraphicPath))
+			using (GraphicsPath path = GdiConverter.ToGraphicsPath(node.DisplayItem as GraphicPath))
 			using (Pen pen = CreatePen(node))
 			{
 				path.Widen(pen);
@@ -279,7 +279,7 @@ namespace Mivoza.Graphics.Gdi
 		public void FillPath(PdfRenderNode node)
 		{
 			GraphicPath graphicPath = node.DisplayItem as GraphicPath;
-			using (GraphicsPath path = AspectType.InsertMethod(graphicPath))
+			using (GraphicsPath path = GdiConverter.ToGraphicsPath(graphicPath))
 			using (Brush brush = new SolidBrush(GetColor(node)))
 			{
 				// Bit 2 of Flags selects nonzero winding; otherwise the even-odd rule applies.
@@ -299,7 +299,7 @@ namespace Mivoza.Graphics.Gdi
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ClipPath(PdfRenderNode node)
 		{
-			using (GraphicsPath path = AspectType.InsertMethod(node.DisplayItem as GraphicPath))
+			using (GraphicsPath path = GdiConverter.ToGraphicsPath(node.DisplayItem as GraphicPath))
 			{
 				path.FillMode = (node.Flags & 2) == 2 ? FillMode.Winding : FillMode.Alternate;
 				// The clip is kept in device space and narrows until RestoreGraphicsState.
@@ -463,7 +463,7 @@ namespace Mivoza.Graphics.Gdi
 			using (Bitmap bitmap = new Bitmap(width, height, width * 4, PixelFormat.Format32bppArgb, handle.AddrOfPinnedObject()))
 			{
 				Graphics g = BeginDraw(node);
-				g.Transform = AspectType.ConnectActivity(ctm);
+				g.Transform = GdiConverter.ToMatrix(ctm);
 				g.InterpolationMode = interpolate ? InterpolationMode.HighQualityBilinear : InterpolationMode.NearestNeighbor;
 				g.DrawImage(bitmap, new Rectangle(0, 0, width, height));
 				EndDraw();
@@ -927,7 +927,7 @@ namespace Mivoza.Graphics.Gdi
 		{
 			PdfMatrix matrix = new PdfMatrix(currentMatrix);
 			matrix.Multiply(ctm);
-			return AspectType.ConnectActivity(matrix);
+			return GdiConverter.ToMatrix(matrix);
 		}
 
 		/// <summary>

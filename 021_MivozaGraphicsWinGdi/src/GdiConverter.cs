@@ -6,14 +6,14 @@ namespace Mivoza.Graphics.Win.Gdi
 	/// <summary>
 	/// Realiza la conversión de objetos propios de pdf a objetos compatibles con la librería GDI+
 	/// </summary>
-	class AspectType
+	class GdiConverter
     {
         /// <summary>
         /// Convierte un object GraphicPath a GraphicsPath
         /// </summary>
         /// <param name="path">Objeto a convertir</param>
         /// <returns>Objeto convertido</returns>
-        internal static System.Drawing.Drawing2D.GraphicsPath InsertMethod(GraphicPath path)
+        internal static System.Drawing.Drawing2D.GraphicsPath ToGraphicsPath(GraphicPath path)
         {
             // Points are read as x,y pairs starting at PointsStart, and each operator consumes
             // only the pairs it needs, so pointIndex must stay in step with the operator sequence.
@@ -102,7 +102,7 @@ namespace Mivoza.Graphics.Win.Gdi
         /// </summary>
         /// <param name="matrix">Objeto a convertir</param>
         /// <returns>Objeto convertido</returns>
-        internal static System.Drawing.Drawing2D.Matrix ConnectActivity(PdfMatrix matrix)
+        internal static System.Drawing.Drawing2D.Matrix ToMatrix(PdfMatrix matrix)
         {
             // A matrix whose linear part is all zero would collapse everything to a point and
             // cannot be inverted, so it is replaced by unit scale while TX and TY are kept.
@@ -119,7 +119,7 @@ namespace Mivoza.Graphics.Win.Gdi
         /// </summary>
         /// <param name="values">Objeto a convertir</param>
         /// <returns>Objeto convertido</returns>
-        internal static float[] RegisterClient(double[] values)
+        internal static float[] ToFloatArray(double[] values)
         {
             // Values are narrowed one by one and may lose precision. An empty array gives an empty
             // result.
