@@ -150,15 +150,15 @@ namespace Mivoza.Graphics.Win.Gdi
 			blue = data[2] / 255.0;
 		}
 
-		internal int ViewView(ControlDictionary vertex, PdfMatrix matrix, int pixelCount)
+		internal int ViewView(MeshVertex vertex, PdfMatrix matrix, int pixelCount)
 		{
 			int flag = ReadFlag();
 
-			ReadCoordinates(ref vertex.versionAvailable, ref vertex.generator);
+			ReadCoordinates(ref vertex.X, ref vertex.Y);
 
-			matrix.TransformPoint(ref vertex.versionAvailable, ref vertex.generator);
+			matrix.TransformPoint(ref vertex.X, ref vertex.Y);
 
-			ReadColor(ref vertex.parentCaption, ref vertex.handlerEnabled, ref vertex.urlInitialized, pixelCount);
+			ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, pixelCount);
 
 			// Each vertex starts on a byte boundary, so leftover bits are skipped.
 			reader.ByteAlign();
@@ -170,7 +170,7 @@ namespace Mivoza.Graphics.Win.Gdi
 		/// Reads count vertices without flags; returns false if data runs out first, leaving the
 		/// rest untouched.
 		/// </summary>
-		internal bool DisconnectOutline(ControlDictionary[] vertices, int start,
+		internal bool DisconnectOutline(MeshVertex[] vertices, int start,
 			int count, PdfMatrix matrix, int pixelCount)
 		{
 			for (int i = start; i < (start + count); i++)
@@ -178,11 +178,11 @@ namespace Mivoza.Graphics.Win.Gdi
 				if (reader.NoMoreData)
 					return false;
 
-				ReadCoordinates(ref vertices[i].versionAvailable, ref vertices[i].generator);
+				ReadCoordinates(ref vertices[i].X, ref vertices[i].Y);
 
-				matrix.TransformPoint(ref vertices[i].versionAvailable, ref vertices[i].generator);
+				matrix.TransformPoint(ref vertices[i].X, ref vertices[i].Y);
 
-				ReadColor(ref vertices[i].parentCaption, ref vertices[i].handlerEnabled, ref vertices[i].urlInitialized, pixelCount);
+				ReadColor(ref vertices[i].Red, ref vertices[i].Green, ref vertices[i].Blue, pixelCount);
 
 				reader.ByteAlign();
 			}

@@ -1,17 +1,15 @@
 namespace Mivoza.Graphics.Win.Gdi
 {
-    /// <summary>
-    /// One mesh vertex: transformed position and RGB color each scaled to 0 to 1.
-    /// </summary>
-    internal class MeshVertex
-    {
-        internal double x;
-        internal double y;
-
-        internal double red;
-
-        internal double green;
-
-        internal double blue;
-    }
+	/// <summary>
+	/// One decoded vertex: position in the first two fields, red, green and blue in 0..1 in the
+	/// last three.
+	/// </summary>
+	class MeshVertex
+	{
+		internal double X;
+		internal double Y;
+		internal double Red;
+		internal double Green;
+		internal double Blue;
+	}
 }

@@ -748,11 +748,11 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            ControlDictionary[] vertices = { new ControlDictionary(), new ControlDictionary(), new ControlDictionary() };
+            MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
             while (!reader.OrderView)
             {
-                ControlDictionary vertex = new ControlDictionary();
+                MeshVertex vertex = new MeshVertex();
                 int flag = reader.ViewView(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
@@ -783,11 +783,11 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            ControlDictionary[] vertices = { new ControlDictionary(), new ControlDictionary(), new ControlDictionary() };
+            MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
             while (!reader.OrderView)
             {
-                ControlDictionary vertex = new ControlDictionary();
+                MeshVertex vertex = new MeshVertex();
                 int flag = reader.ViewView(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
@@ -824,10 +824,10 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            ControlDictionary[] vertices = new ControlDictionary[vertsPerRow * 2];
+            MeshVertex[] vertices = new MeshVertex[vertsPerRow * 2];
             for (int i = 0; i < vertices.Length; i++)
             {
-                vertices[i] = new ControlDictionary();
+                vertices[i] = new MeshVertex();
             }
             if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
@@ -844,7 +844,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     break;
                 }
 
-                ControlDictionary[] triangle = new ControlDictionary[3];
+                MeshVertex[] triangle = new MeshVertex[3];
                 for (int j = 1; j < vertsPerRow; j++)
                 {
                     triangle[0] = vertices[row + j];
@@ -872,10 +872,10 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            ControlDictionary[] vertices = new ControlDictionary[vertsPerRow * 2];
+            MeshVertex[] vertices = new MeshVertex[vertsPerRow * 2];
             for (int i = 0; i < vertices.Length; i++)
             {
-                vertices[i] = new ControlDictionary();
+                vertices[i] = new MeshVertex();
             }
             if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
@@ -892,7 +892,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     break;
                 }
 
-                ControlDictionary[] triangle = new ControlDictionary[3];
+                MeshVertex[] triangle = new MeshVertex[3];
                 for (int j = 1; j < vertsPerRow; j++)
                 {
                     triangle[0] = vertices[row + j];
@@ -1069,11 +1069,11 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            ControlDictionary[] vertices = { new ControlDictionary(), new ControlDictionary(), new ControlDictionary() };
+            MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
             while (!reader.OrderView)
             {
-                ControlDictionary vertex = new ControlDictionary();
+                MeshVertex vertex = new MeshVertex();
                 int flag = reader.ViewView(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
@@ -1110,10 +1110,10 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            ControlDictionary[] vertices = new ControlDictionary[vertsPerRow * 2];
+            MeshVertex[] vertices = new MeshVertex[vertsPerRow * 2];
             for (int i = 0; i < vertices.Length; i++)
             {
-                vertices[i] = new ControlDictionary();
+                vertices[i] = new MeshVertex();
             }
             if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
@@ -1130,7 +1130,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     break;
                 }
 
-                ControlDictionary[] triangle = new ControlDictionary[3];
+                MeshVertex[] triangle = new MeshVertex[3];
                 for (int j = 1; j < vertsPerRow; j++)
                 {
                     triangle[0] = vertices[row + j];
@@ -1148,15 +1148,15 @@ namespace Mivoza.Graphics.Win.Gdi
 
         #region Private Methods
 
-        private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, ControlDictionary[] vertices)
+        private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, MeshVertex[] vertices)
         {
-            double minY = vertices[0].generator;
-            double maxY = vertices[0].generator;
+            double minY = vertices[0].Y;
+            double maxY = vertices[0].Y;
 
             for (int i = 1; i < 3; i++)
             {
-                if (minY > vertices[i].generator) minY = vertices[i].generator;
-                if (maxY < vertices[i].generator) maxY = vertices[i].generator;
+                if (minY > vertices[i].Y) minY = vertices[i].Y;
+                if (maxY < vertices[i].Y) maxY = vertices[i].Y;
             }
 
             if (minY == maxY)
@@ -1182,13 +1182,13 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    ControlDictionary w = vertices[j];
-                    ControlDictionary r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.versionAvailable, w.generator, r.versionAvailable, r.generator, ref ks[count]))
+                    MeshVertex w = vertices[j];
+                    MeshVertex r = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
                     {
-                        ky[count] = w.parentCaption + (r.parentCaption - w.parentCaption) * (i - w.generator) / (r.generator - w.generator);
-                        kb[count] = w.handlerEnabled + (r.handlerEnabled - w.handlerEnabled) * (i - w.generator) / (r.generator - w.generator);
-                        kg[count] = w.urlInitialized + (r.urlInitialized - w.urlInitialized) * (i - w.generator) / (r.generator - w.generator);
+                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
+                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
+                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
                         count++;
                     }
                 }
@@ -1236,15 +1236,15 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, ControlDictionary[] vertices)
+        private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, MeshVertex[] vertices)
         {
-            double minY = vertices[0].generator;
-            double maxY = vertices[0].generator;
+            double minY = vertices[0].Y;
+            double maxY = vertices[0].Y;
 
             for (int i = 1; i < 3; i++)
             {
-                if (minY > vertices[i].generator) minY = vertices[i].generator;
-                if (maxY < vertices[i].generator) maxY = vertices[i].generator;
+                if (minY > vertices[i].Y) minY = vertices[i].Y;
+                if (maxY < vertices[i].Y) maxY = vertices[i].Y;
             }
 
             if (minY == maxY)
@@ -1270,13 +1270,13 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    ControlDictionary w = vertices[j];
-                    ControlDictionary r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.versionAvailable, w.generator, r.versionAvailable, r.generator, ref ks[count]))
+                    MeshVertex w = vertices[j];
+                    MeshVertex r = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
                     {
-                        ky[count] = w.parentCaption + (r.parentCaption - w.parentCaption) * (i - w.generator) / (r.generator - w.generator);
-                        kb[count] = w.handlerEnabled + (r.handlerEnabled - w.handlerEnabled) * (i - w.generator) / (r.generator - w.generator);
-                        kg[count] = w.urlInitialized + (r.urlInitialized - w.urlInitialized) * (i - w.generator) / (r.generator - w.generator);
+                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
+                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
+                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
                         count++;
                     }
                 }
@@ -1324,15 +1324,15 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        private static void FillTriangle(PdfRenderingSurface surface, int alpha, ControlDictionary[] vertices)
+        private static void FillTriangle(PdfRenderingSurface surface, int alpha, MeshVertex[] vertices)
         {
-            double minY = vertices[0].generator;
-            double maxY = vertices[0].generator;
+            double minY = vertices[0].Y;
+            double maxY = vertices[0].Y;
 
             for (int i = 1; i < 3; i++)
             {
-                if (minY > vertices[i].generator) minY = vertices[i].generator;
-                if (maxY < vertices[i].generator) maxY = vertices[i].generator;
+                if (minY > vertices[i].Y) minY = vertices[i].Y;
+                if (maxY < vertices[i].Y) maxY = vertices[i].Y;
             }
 
             if (minY == maxY)
@@ -1379,13 +1379,13 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    ControlDictionary w = vertices[j];
-                    ControlDictionary r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.versionAvailable, w.generator, r.versionAvailable, r.generator, ref ks[count]))
+                    MeshVertex w = vertices[j];
+                    MeshVertex r = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
                     {
-                        ky[count] = w.parentCaption + (r.parentCaption - w.parentCaption) * (i - w.generator) / (r.generator - w.generator);
-                        kb[count] = w.handlerEnabled + (r.handlerEnabled - w.handlerEnabled) * (i - w.generator) / (r.generator - w.generator);
-                        kg[count] = w.urlInitialized + (r.urlInitialized - w.urlInitialized) * (i - w.generator) / (r.generator - w.generator);
+                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
+                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
+                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
                         count++;
                     }
                 }
