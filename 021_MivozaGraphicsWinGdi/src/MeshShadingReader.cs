@@ -1,177 +1,193 @@
-using MivaFen.Core;
-using MivaFen.Core.Cos;
-using MivaFen.Graphics;
 using MivaFen.PdfFunctions;
 using MivaFen.Rendering.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.Core;
 
 namespace Mivoza.Graphics.Win.Gdi
 {
-  /// <summary>
-  /// Reads packed mesh-shading vertices in order; Init must return true before any read, and each
-  /// vertex starts on a byte boundary.
-  /// </summary>
-  internal class MeshShadingReader
-  {
-    private int bitsPerCoordinate;
+	class MeshShadingReader
+	{
+		int bitsPerCoordinate;
+		int bitsPerComponent;
+		int bitsPerFlag;
+		int componentCount;
+		int maxCoordinate;
+		int maxComponent;
 
-    private int bitsPerComponent;
+		double xMin;
+		double xMax;
+		double yMin;
+		double yMax;
+		double[] componentMin;
+		double[] componentMax;
 
-    private int bitsPerFlag;
+		PdfColorSpace colorSpace;
+		PdfFunction[] functions;
+		BitStreamReader reader;
 
-    private int componentCount;
+		internal MeshShadingReader()
+		{
+		}
 
-    private int maxCoordinateValue;
+		internal bool EndOfData
+		{
+			get
+			{
+				return reader.NoMoreData;
+			}
+		}
 
-    private int maxComponentValue;
+		/// <summary>
+		/// Loads the bit widths and Decode ranges; returns false when the shading cannot be read,
+		/// leaving the reader unset.
+		/// </summary>
+		internal bool Init(GraphicShading shading)
+		{
+			PdfCosStream shape = shading.CosShading as PdfCosStream;
 
-    private double minX;
+			if (shape == null)
+				return false;
 
-    private double maxX;
+			bitsPerCoordinate = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerCoordinate, 0);
+			bitsPerComponent = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerComponent, 10);
+			bitsPerFlag = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerFlag, 1);
 
-    private double minY;
+			if (bitsPerCoordinate == 0 || bitsPerComponent == 0)
+				return false;
 
-    private double maxY;
+			componentCount = shading.ColorSpace.ColorComponentCount;
 
-    private double[] minComponents;
+			if (componentCount > 8)
+				return false;
 
-    private double[] maxComponents;
+			// With a function, each vertex carries one parametric value that the function expands
+			// into colour, so Decode then holds one pair.
+			if (shading.Functions.Length != 0)
+				componentCount = 1;
 
-    private PdfColorSpace colorSpace;
+			// A 32-bit shift would wrap to 1 << 0, so the width is special-cased; -1 is read as
+			// unsigned, 2^32 - 1.
+			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
+			maxComponent = (1 << bitsPerComponent) - 1;
 
-    private PdfFunction[] functions;
+			PdfCosArray imageData = shape[PdfNames.Decode] as PdfCosArray;
 
-    private BitStreamReader reader;
+			// Four coordinate bounds plus a min/max pair per component, e.g. 10 entries for three
+			// components.
+			if (imageData == null || imageData.Length != 4 + (componentCount * 2))
+				return false;
 
-    internal MeshShadingReader()
-    {
-    }
+			xMin = imageData.GetElementAsNumber(0);
+			xMax = imageData.GetElementAsNumber(1);
+			yMin = imageData.GetElementAsNumber(2);
+			yMax = imageData.GetElementAsNumber(3);
+			componentMin = new double[componentCount];
+			componentMax = new double[componentCount];
 
-    internal bool NoMoreData
-    {
-      get
-      {
-        return this.reader.NoMoreData;
-      }
-    }
+			for (int i = 0; i < componentCount; i++)
+			{
+				componentMin[i] = imageData.GetElementAsNumber(i * 2 + 4);
+				componentMax[i] = imageData.GetElementAsNumber(i * 2 + 5);
+			}
 
-    internal bool Init(GraphicShading shading)
-    {
-      PdfCosStream pdfCosStream = shading.CosShading as PdfCosStream;
-      if (pdfCosStream == null)
-      {
-        return false;
-      }
-      PdfCosDictionary pdfDictionary = (PdfCosDictionary) pdfCosStream;
-      this.bitsPerCoordinate = (int) pdfDictionary.GetKeyValueAsNumber(PdfNames.BitsPerCoordinate, 0.0);
-      this.bitsPerComponent = (int) pdfDictionary.GetKeyValueAsNumber(PdfNames.BitsPerComponent, 10.0);
-      this.bitsPerFlag = (int) pdfDictionary.GetKeyValueAsNumber(PdfNames.BitsPerFlag, 1.0);
-      if (this.bitsPerCoordinate == 0 || this.bitsPerComponent == 0)
-      {
-        return false;
-      }
-      this.componentCount = shading.ColorSpace.ColorComponentCount;
-      // ReadColor fills a fixed eight-slot input buffer, so wider colour spaces are refused.
-      if (this.componentCount > 8)
-      {
-        return false;
-      }
-      // With shading functions each vertex carries a single parametric value, so Decode holds only
-      // one range after x and y.
-      if (shading.Functions.Length != 0)
-      {
-        this.componentCount = 1;
-      }
-      // A 32-bit shift would wrap to 1 << 0, so -1 is kept; read as unsigned it is 2^32 - 1.
-      this.maxCoordinateValue = this.bitsPerCoordinate != 32 ? (1 << this.bitsPerCoordinate) - 1 : -1;
-      this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
-      PdfCosArray pdfCosArray = pdfDictionary[PdfNames.Decode] as PdfCosArray;
-      // Decode must hold exactly xmin, xmax, ymin, ymax and then one min/max pair per component;
-      // for three components that is 10 numbers.
-      if (pdfCosArray == null || pdfCosArray.Length != 4 + this.componentCount * 2)
-      {
-        return false;
-      }
-      this.minX = pdfCosArray.GetElementAsNumber(0);
-      this.maxX = pdfCosArray.GetElementAsNumber(1);
-      this.minY = pdfCosArray.GetElementAsNumber(2);
-      this.maxY = pdfCosArray.GetElementAsNumber(3);
-      this.minComponents = new double[this.componentCount];
-      this.maxComponents = new double[this.componentCount];
-      for (int index = 0; index < this.componentCount; ++index)
-      {
-        this.minComponents[index] = pdfCosArray.GetElementAsNumber(index * 2 + 4);
-        this.maxComponents[index] = pdfCosArray.GetElementAsNumber(index * 2 + 5);
-      }
-      this.reader = new BitStreamReader(pdfCosStream.DecodedStream);
-      this.reader.Init();
-      this.colorSpace = shading.ColorSpace;
-      this.functions = shading.Functions;
-      return true;
-    }
+			reader = new BitStreamReader(shape.DecodedStream);
+			reader.Init();
+			colorSpace = shading.ColorSpace;
+			functions = shading.Functions;
 
-    private int ReadFlag()
-    {
-      // Only the low two bits are kept, so the flag is always 0 to 3.
-      return this.reader.ReadBits(this.bitsPerFlag) & 3;
-    }
+			return true;
+		}
 
-    private void ReadCoordinates(ref double x, ref double y)
-    {
-      // Maps the raw integer linearly onto the decode range; with 8 bits, 255 gives maxX and 0
-      // gives minX.
-      x = this.minX + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double) (uint) this.maxCoordinateValue;
-      y = this.minY + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double) (uint) this.maxCoordinateValue;
-    }
+		int ReadFlag()
+		{
+			// Only the low two bits count, so flags 0 to 3 come back even with wider flag fields.
+			return reader.ReadBits(bitsPerFlag) & 3;
+		}
+		void ReadCoordinates(ref double x, ref double y)
+		{
+			double rawX = ((double)(uint)reader.ReadBits(bitsPerCoordinate));
+			double rawY = ((double)(uint)reader.ReadBits(bitsPerCoordinate));
 
-    private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
-    {
-      double[] input = new double[8];
-      for (int index = 0; index < this.componentCount; ++index)
-        input[index] = this.minComponents[index] + (double) this.reader.ReadBits(this.bitsPerComponent) * (this.maxComponents[index] - this.minComponents[index]) / (double) this.maxComponentValue;
-      byte[] buf = new byte[3];
-      if (this.functions.Length == 1)
-        input = this.functions[0].Calculate(input);
-      else if (this.functions.Length != 0)
-      {
-        double[] values = input;
-        input = new double[8];
-        for (int index = 0; index < this.functions.Length; ++index)
-          input[index] = this.functions[index].Calculate(values)[0];
-      }
-      this.colorSpace.ConvertToRgb(input, 0, buf, 0, colorCount);
-      // Bytes from the colour space are scaled to 0..1, so 255 becomes 1.0.
-      red = (double) buf[0] / (double) byte.MaxValue;
-      green = (double) buf[1] / (double) byte.MaxValue;
-      blue = (double) buf[2] / (double) byte.MaxValue;
-    }
+			// Maps the raw range onto Decode, e.g. 8 bits, raw 255, Decode 0..100 gives 100.
+			x = xMin + (rawX * (xMax - xMin))
+				/ (uint)maxCoordinate;
 
-    internal int ReadVertex(ShadingVertex vertex, PdfMatrix matrix, int colorCount)
-    {
-      int num = this.ReadFlag();
-      this.ReadCoordinates(ref vertex.x, ref vertex.y);
-      matrix.TransformPoint(ref vertex.x, ref vertex.y);
-      this.ReadColor(ref vertex.red, ref vertex.green, ref vertex.blue, colorCount);
-      // The next vertex begins at a byte boundary, so leftover bits are skipped.
-      this.reader.ByteAlign();
-      return num;
-    }
+			y = yMin + (rawY * (yMax - yMin))
+				/ (uint)maxCoordinate;
+		}
 
-    /// <summary>
-    /// Reads vertices without flags into the slots from start to start + count - 1; returns false
-    /// if data runs out, leaving the remaining slots unchanged.
-    /// </summary>
-    internal bool ReadVertices(ShadingVertex[] vertices, int start, int count, PdfMatrix matrix, int colorCount)
-    {
-      for (int index = start; index < start + count; ++index)
-      {
-        if (this.reader.NoMoreData)
-          return false;
-        this.ReadCoordinates(ref vertices[index].x, ref vertices[index].y);
-        matrix.TransformPoint(ref vertices[index].x, ref vertices[index].y);
-        this.ReadColor(ref vertices[index].red, ref vertices[index].green, ref vertices[index].blue, colorCount);
-        this.reader.ByteAlign();
-      }
-      return true;
-    }
-  }
+		void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
+		{
+			int i;
+			// Sized 8 to match the component limit checked when loading.
+			double[] components = new double[8];
+
+			for (i = 0; i < componentCount; i++)
+			{
+				double result = reader.ReadBits(bitsPerComponent);
+				components[i] = componentMin[i] +
+					(result * (componentMax[i] - componentMin[i])) / maxComponent;
+			}
+
+			byte[] data = new byte[3];
+
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
+			}
+
+			colorSpace.ConvertToRgb(components, 0, data, 0, pixelCount);
+
+			red = data[0] / 255.0;
+			green = data[1] / 255.0;
+			blue = data[2] / 255.0;
+		}
+
+		internal int ReadVertex(MeshVertex vertex, PdfMatrix matrix, int pixelCount)
+		{
+			int flag = ReadFlag();
+
+			ReadCoordinates(ref vertex.X, ref vertex.Y);
+
+			matrix.TransformPoint(ref vertex.X, ref vertex.Y);
+
+			ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, pixelCount);
+
+			// Each vertex starts on a byte boundary, so leftover bits are skipped.
+			reader.ByteAlign();
+
+			return flag;
+		}
+
+		/// <summary>
+		/// Reads count vertices without flags; returns false if data runs out first, leaving the
+		/// rest untouched.
+		/// </summary>
+		internal bool ReadVertices(MeshVertex[] vertices, int start,
+			int count, PdfMatrix matrix, int pixelCount)
+		{
+			for (int i = start; i < (start + count); i++)
+			{
+				if (reader.NoMoreData)
+					return false;
+
+				ReadCoordinates(ref vertices[i].X, ref vertices[i].Y);
+
+				matrix.TransformPoint(ref vertices[i].X, ref vertices[i].Y);
+
+				ReadColor(ref vertices[i].Red, ref vertices[i].Green, ref vertices[i].Blue, pixelCount);
+
+				reader.ByteAlign();
+			}
+
+			return true;
+		}
+	}
 }

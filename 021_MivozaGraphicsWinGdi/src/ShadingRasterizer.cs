@@ -743,24 +743,24 @@ namespace Mivoza.Graphics.Win.Gdi
         }
         internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
         {
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
             MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-            while (!reader.OrderView)
+            while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ViewView(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ViewView(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
                     }
                 }
                 else
@@ -778,24 +778,24 @@ namespace Mivoza.Graphics.Win.Gdi
         }
         internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
         {
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
             MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-            while (!reader.OrderView)
+            while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ViewView(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ViewView(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
                     }
                 }
                 else
@@ -818,8 +818,8 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
@@ -829,7 +829,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -839,7 +839,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.DisconnectOutline(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
                 {
                     break;
                 }
@@ -866,8 +866,8 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
@@ -877,7 +877,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -887,7 +887,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.DisconnectOutline(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
                 {
                     break;
                 }
@@ -1064,24 +1064,24 @@ namespace Mivoza.Graphics.Win.Gdi
         }
         internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent)
         {
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
             MeshVertex[] vertices = { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-            while (!reader.OrderView)
+            while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ViewView(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ViewView(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
                     }
                 }
                 else
@@ -1104,8 +1104,8 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 return;
             }
-            FunctionList reader = new FunctionList();
-            if (!reader.QuoteNode(shading))
+            MeshShadingReader reader = new MeshShadingReader();
+            if (!reader.Init(shading))
             {
                 return;
             }
@@ -1115,7 +1115,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -1125,7 +1125,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.DisconnectOutline(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
                 {
                     break;
                 }
