@@ -178,9 +178,9 @@ namespace Mivoza.Graphics.Win.Skia
 			double[] input = new double[1];
 			byte[] colorTable = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
-				input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
 				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -204,7 +204,7 @@ namespace Mivoza.Graphics.Win.Skia
 						}
 						index = 0;
 					}
-					else if (index >= 256)
+					else if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 						{
@@ -251,9 +251,9 @@ namespace Mivoza.Graphics.Win.Skia
 			double[] input = new double[1];
 			byte[] colorTable = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
-				input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
 				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -277,7 +277,7 @@ namespace Mivoza.Graphics.Win.Skia
 						}
 						index = 0;
 					}
-					else if (index >= 256)
+					else if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 						{
@@ -329,9 +329,9 @@ namespace Mivoza.Graphics.Win.Skia
 			double[] input = new double[1];
 			byte[] colorTable = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
-				input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
 				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -406,7 +406,7 @@ namespace Mivoza.Graphics.Win.Skia
 						}
 						index = 0;
 					}
-					if (index >= 256)
+					if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 						{
@@ -458,9 +458,9 @@ namespace Mivoza.Graphics.Win.Skia
 			double[] input = new double[1];
 			byte[] colorTable = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
-				input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
 				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -535,7 +535,7 @@ namespace Mivoza.Graphics.Win.Skia
 						}
 						index = 0;
 					}
-					if (index >= 256)
+					if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 						{
@@ -1040,9 +1040,9 @@ namespace Mivoza.Graphics.Win.Skia
 				double[] input = new double[1];
 				byte[] colorTable = new byte[1024];
 				byte[] rgb = new byte[3];
-				for (int i = 0; i < 256; i++)
+				for (int i = 0; i < ColorTableSize; i++)
 				{
-					input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+					input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 					double[] components = shading.CalculateColor(input);
 					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 					colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -1066,7 +1066,7 @@ namespace Mivoza.Graphics.Win.Skia
 							}
 							index = 0;
 						}
-						else if (index >= 256)
+						else if (index >= ColorTableSize)
 						{
 							if (!shading.Extend[1])
 							{
@@ -1137,9 +1137,9 @@ namespace Mivoza.Graphics.Win.Skia
 				double[] input = new double[1];
 				byte[] colorTable = new byte[1024];
 				byte[] rgb = new byte[3];
-				for (int i = 0; i < 256; i++)
+				for (int i = 0; i < ColorTableSize; i++)
 				{
-					input[0] = (t1 - t0) * (double)i / 256.0 + t0;
+					input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 					double[] components = shading.CalculateColor(input);
 					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 					colorTable[4 * i + alphaIndex] = (byte)alpha;
@@ -1214,7 +1214,7 @@ namespace Mivoza.Graphics.Win.Skia
 							}
 							index = 0;
 						}
-						if (index >= 256)
+						if (index >= ColorTableSize)
 						{
 							if (!shading.Extend[1])
 							{
