@@ -48,8 +48,7 @@ namespace Mivoza.Graphics.Win.Gdi
             else
             {
                 ret = new IntegerRecord();
-                IntegerRecord item = ret;
-                items.Add(item);
+                items.Add(ret);
             }
 
             ++count;
