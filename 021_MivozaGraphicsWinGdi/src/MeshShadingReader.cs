@@ -125,9 +125,8 @@ namespace Mivoza.Graphics.Win.Gdi
 
 			for (i = 0; i < componentCount; i++)
 			{
-				double result = reader.ReadBits(bitsPerComponent);
 				components[i] = componentMin[i] +
-					(result * (componentMax[i] - componentMin[i])) / maxComponent;
+					(reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i])) / maxComponent;
 			}
 
 			byte[] data = new byte[3];
