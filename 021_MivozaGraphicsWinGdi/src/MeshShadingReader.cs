@@ -117,7 +117,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				/ (uint)maxCoordinate;
 		}
 
-		void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
+		void ReadColor(ref double red, ref double green, ref double blue, int threadId)
 		{
 			int i;
 			// Sized 8 to match the component limit checked when loading.
@@ -142,14 +142,14 @@ namespace Mivoza.Graphics.Win.Gdi
 					components[i] = functions[i].Calculate(input)[0];
 			}
 
-			colorSpace.ConvertToRgb(components, 0, data, 0, pixelCount);
+			colorSpace.ConvertToRgb(components, 0, data, 0, threadId);
 
 			red = data[0] / 255.0;
 			green = data[1] / 255.0;
 			blue = data[2] / 255.0;
 		}
 
-		internal int ReadVertex(MeshVertex vertex, PdfMatrix matrix, int pixelCount)
+		internal int ReadVertex(MeshVertex vertex, PdfMatrix matrix, int threadId)
 		{
 			int flag = ReadFlag();
 
@@ -157,7 +157,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
 			matrix.TransformPoint(ref vertex.X, ref vertex.Y);
 
-			ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, pixelCount);
+			ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, threadId);
 
 			// Each vertex starts on a byte boundary, so leftover bits are skipped.
 			reader.ByteAlign();
@@ -170,7 +170,7 @@ namespace Mivoza.Graphics.Win.Gdi
 		/// rest untouched.
 		/// </summary>
 		internal bool ReadVertices(MeshVertex[] vertices, int start,
-			int count, PdfMatrix matrix, int pixelCount)
+			int count, PdfMatrix matrix, int threadId)
 		{
 			for (int i = start; i < (start + count); i++)
 			{
@@ -181,7 +181,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
 				matrix.TransformPoint(ref vertices[i].X, ref vertices[i].Y);
 
-				ReadColor(ref vertices[i].Red, ref vertices[i].Green, ref vertices[i].Blue, pixelCount);
+				ReadColor(ref vertices[i].Red, ref vertices[i].Green, ref vertices[i].Blue, threadId);
 
 				reader.ByteAlign();
 			}
