@@ -11,7 +11,7 @@ namespace Mivoza.Graphics.Win.Gdi
     {
         #region Public Methods
 
-        internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfMatrix inverseMatrix = GetInverseShadingMatrix(shading, matrix);
             if (inverseMatrix == null)
@@ -53,13 +53,13 @@ namespace Mivoza.Graphics.Win.Gdi
                     point[1] = y;
 
                     color = shading.CalculateColor(point);
-                    shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, renderingIntent);
+                    shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, threadId);
                     bmap[yPixel][xPixel] = ((alpha) << 24) | ((rgba[0]) << 16) | ((rgba[1]) << 8) | (rgba[2]);
                 }
             }
         }
 
-        internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfMatrix inverseMatrix = GetInverseShadingMatrix(shading, matrix);
             if (inverseMatrix == null)
@@ -102,14 +102,14 @@ namespace Mivoza.Graphics.Win.Gdi
                     point[1] = y;
 
                     color = shading.CalculateColor(point);
-                    shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, renderingIntent);
+                    shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, threadId);
 
                     Buffer.BlockCopy(rgba, 0, bmap[yPixel], xPixel * 4, 4);
                 }
             }
         }
 
-        internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 4)
@@ -151,7 +151,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                 color = shading.CalculateColor(dt);
-                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                 bi[4 * i + alphaIndex] = (byte)alpha;
                 bi[4 * i + redIndex] = colorData[0];
                 bi[4 * i + greenIndex] = colorData[1];
@@ -180,7 +180,7 @@ namespace Mivoza.Graphics.Win.Gdi
             }
         }
 
-        internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 4)
@@ -222,7 +222,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                 color = shading.CalculateColor(dt);
-                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                 bi[4 * i + alphaIndex] = (byte)alpha;
                 bi[4 * i + redIndex] = colorData[0];
                 bi[4 * i + greenIndex] = colorData[1];
@@ -304,7 +304,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
         #endregion
 
-        internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent) 
+        internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int threadId) 
         {
             PdfMatrix inverseMatrix = GetInverseShadingMatrix(shading, matrix);
             if (inverseMatrix == null) 
@@ -349,7 +349,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         point[1] = y;
 
                         color = shading.CalculateColor(point);
-                        shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, renderingIntent);
+                        shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, threadId);
                         bmap[yPixel * width + xPixel] = ((alpha) << 24) | ((rgba[0]) << 16) | ((rgba[1]) << 8) | (rgba[2]);
                     }
                 }
@@ -375,7 +375,7 @@ namespace Mivoza.Graphics.Win.Gdi
                             point[1] = y;
 
                             color = shading.CalculateColor(point);
-                            shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, renderingIntent);
+                            shading.ColorSpace.ConvertToRgb(color, 0, rgba, 0, threadId);
 
                             Buffer.BlockCopy(rgba, 0, bmap, (yPixel * width + xPixel) * 4, 4);
                         }
@@ -383,7 +383,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 4)
@@ -447,7 +447,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 {
                     dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                     color = shading.CalculateColor(dt);
-                    shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                    shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                     bi[4 * i + alphaIndex] = (byte)alpha;
                     bi[4 * i + redIndex] = colorData[0];
                     bi[4 * i + greenIndex] = colorData[1];
@@ -477,7 +477,7 @@ namespace Mivoza.Graphics.Win.Gdi
             }
         }
 
-        internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 6)
@@ -529,7 +529,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                 color = shading.CalculateColor(dt);
-                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                 bi[4 * i + alphaIndex] = (byte)alpha;
                 bi[4 * i + redIndex] = colorData[0];
                 bi[4 * i + greenIndex] = colorData[1];
@@ -609,7 +609,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 6)
@@ -661,7 +661,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                 color = shading.CalculateColor(dt);
-                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                 bi[4 * i + alphaIndex] = (byte)alpha;
                 bi[4 * i + redIndex] = colorData[0];
                 bi[4 * i + greenIndex] = colorData[1];
@@ -741,7 +741,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             MeshShadingReader reader = new MeshShadingReader();
             if (!reader.Init(shading))
@@ -753,14 +753,14 @@ namespace Mivoza.Graphics.Win.Gdi
             while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, threadId);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, threadId);
                     }
                 }
                 else
@@ -776,7 +776,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 FillTriangle(surface, alpha, vertices);
             }
         }
-        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             MeshShadingReader reader = new MeshShadingReader();
             if (!reader.Init(shading))
@@ -788,14 +788,14 @@ namespace Mivoza.Graphics.Win.Gdi
             while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, threadId);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, threadId);
                     }
                 }
                 else
@@ -811,7 +811,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 FillTriangle(surface, alpha, vertices);
             }
         }
-        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             int vertsPerRow;
             if (!TryGetVerticesPerRow(shading, out vertsPerRow))
@@ -829,7 +829,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, threadId))
             {
                 return;
             }
@@ -839,7 +839,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, threadId))
                 {
                     break;
                 }
@@ -859,7 +859,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 flip = 1 - flip;
             }
         }
-        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int threadId)
         {
             int vertsPerRow;
             if (!TryGetVerticesPerRow(shading, out vertsPerRow))
@@ -877,7 +877,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, threadId))
             {
                 return;
             }
@@ -887,7 +887,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, threadId))
                 {
                     break;
                 }
@@ -907,7 +907,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 flip = 1 - flip;
             }
         }
-        internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int threadId)
         {
             PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
             if (coords == null || coords.Length < 6)
@@ -981,7 +981,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 {
                     dt[0] = (t1 - t0) * i / ColorTableSize + t0;
                     color = shading.CalculateColor(dt);
-                    shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, renderingIntent);
+                    shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
                     bi[4 * i + alphaIndex] = (byte)alpha;
                     bi[4 * i + redIndex] = colorData[0];
                     bi[4 * i + greenIndex] = colorData[1];
@@ -1062,7 +1062,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 }
             }
         }
-        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int threadId)
         {
             MeshShadingReader reader = new MeshShadingReader();
             if (!reader.Init(shading))
@@ -1074,14 +1074,14 @@ namespace Mivoza.Graphics.Win.Gdi
             while (!reader.EndOfData)
             {
                 MeshVertex vertex = new MeshVertex();
-                int flag = reader.ReadVertex(vertex, matrix, renderingIntent);
+                int flag = reader.ReadVertex(vertex, matrix, threadId);
 
                 if (flag == 0)
                 {
                     vertices[0] = vertex;
                     for (int i = 1; i < 3; i++)
                     {
-                        reader.ReadVertex(vertices[i], matrix, renderingIntent);
+                        reader.ReadVertex(vertices[i], matrix, threadId);
                     }
                 }
                 else
@@ -1097,7 +1097,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 FillTriangle(surface, alpha, vertices);
             }
         }
-        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int renderingIntent)
+        internal static void RenderLatticeMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int threadId)
         {
             int vertsPerRow;
             if (!TryGetVerticesPerRow(shading, out vertsPerRow))
@@ -1115,7 +1115,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new MeshVertex();
             }
-            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, renderingIntent))
+            if (!reader.ReadVertices(vertices, 0, vertsPerRow, matrix, threadId))
             {
                 return;
             }
@@ -1125,7 +1125,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 int row = flip * vertsPerRow;
                 int oldRow = (1 - flip) * vertsPerRow;
-                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, renderingIntent))
+                if (!reader.ReadVertices(vertices, oldRow, vertsPerRow, matrix, threadId))
                 {
                     break;
                 }
