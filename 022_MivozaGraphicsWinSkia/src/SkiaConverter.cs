@@ -459,7 +459,7 @@ namespace Mivoza.Graphics.Win.Skia
             y = minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue);
         }
 
-        private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
+        private void ReadColor(ref double red, ref double green, ref double blue, int threadId)
         {
             int index;
 
@@ -488,7 +488,7 @@ namespace Mivoza.Graphics.Win.Skia
                 }
             }
 
-            colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
+            colorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 
             // Scales each RGB byte to the 0 to 1 range.
             red = rgb[0] / (double)byte.MaxValue;
@@ -500,14 +500,14 @@ namespace Mivoza.Graphics.Win.Skia
         /// Reads a flagged vertex in the order flag, coordinates, color. The point is transformed
         /// by the matrix, and the flag is returned to the caller.
         /// </summary>
-        internal int ReadVertex(MeshVertex vertex, PdfMatrix matrix, int colorCount)
+        internal int ReadVertex(MeshVertex vertex, PdfMatrix matrix, int threadId)
         {
             int flag = ReadFlag();
 
             ReadCoordinates(ref vertex.X, ref vertex.Y);
             matrix.TransformPoint(ref vertex.X, ref vertex.Y);
 
-            ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, colorCount);
+            ReadColor(ref vertex.Red, ref vertex.Green, ref vertex.Blue, threadId);
 
             // Each vertex starts on a byte boundary, so leftover bits are dropped after every
             // vertex.
@@ -520,7 +520,7 @@ namespace Mivoza.Graphics.Win.Skia
         /// Fills vertices[start..start+count) without reading flags. Returns false if the data runs
         /// out first, leaving the earlier entries already filled.
         /// </summary>
-        internal bool ReadVertices(MeshVertex[] vertices, int start, int count, PdfMatrix matrix, int colorCount)
+        internal bool ReadVertices(MeshVertex[] vertices, int start, int count, PdfMatrix matrix, int threadId)
         {
             for (int index = start; index < start + count; index += 1)
             {
@@ -532,7 +532,7 @@ namespace Mivoza.Graphics.Win.Skia
                 ReadCoordinates(ref vertices[index].X, ref vertices[index].Y);
                 matrix.TransformPoint(ref vertices[index].X, ref vertices[index].Y);
 
-                ReadColor(ref vertices[index].Red, ref vertices[index].Green, ref vertices[index].Blue, colorCount);
+                ReadColor(ref vertices[index].Red, ref vertices[index].Green, ref vertices[index].Blue, threadId);
 
                 reader.ByteAlign();
             }
