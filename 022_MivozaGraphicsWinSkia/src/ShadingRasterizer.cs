@@ -62,7 +62,7 @@ namespace Mivoza.Graphics.Win.Skia
 
 		#region Internal functions
 
-		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -96,14 +96,14 @@ namespace Mivoza.Graphics.Win.Skia
 						point[0] = tx;
 						point[1] = ty;
 						double[] components = shading.CalculateColor(point);
-						shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, renderingIntent);
+						shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, threadId);
 						bitmap[i][j] = (alpha << 24) + ((int)rgba[0] << 16) + ((int)rgba[1] << 8) + (int)rgba[2];
 					}
 				}
 			}
 		}
 
-		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -137,14 +137,14 @@ namespace Mivoza.Graphics.Win.Skia
 						point[0] = tx;
 						point[1] = ty;
 						double[] components = shading.CalculateColor(point);
-						shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, renderingIntent);
+						shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, threadId);
 						Buffer.BlockCopy(rgba, 0, bitmap[i], j * 4, 4);
 					}
 				}
 			}
 		}
 
-		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -182,7 +182,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
-				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
 				colorTable[4 * i + redIndex] = rgb[0];
 				colorTable[4 * i + greenIndex] = rgb[1];
@@ -217,7 +217,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -255,7 +255,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
-				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
 				colorTable[4 * i + redIndex] = rgb[0];
 				colorTable[4 * i + greenIndex] = rgb[1];
@@ -290,7 +290,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -333,7 +333,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
-				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
 				colorTable[4 * i + redIndex] = rgb[0];
 				colorTable[4 * i + greenIndex] = rgb[1];
@@ -419,7 +419,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -462,7 +462,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 				double[] components = shading.CalculateColor(input);
-				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+				shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 				colorTable[4 * i + alphaIndex] = (byte)alpha;
 				colorTable[4 * i + redIndex] = rgb[0];
 				colorTable[4 * i + greenIndex] = rgb[1];
@@ -548,7 +548,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -559,13 +559,13 @@ namespace Mivoza.Graphics.Win.Skia
 			while (!meshReader.EndOfData)
 			{
 				MeshVertex vertex = new MeshVertex();
-				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, threadId);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, threadId);
 					}
 				}
 				else
@@ -581,7 +581,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -592,13 +592,13 @@ namespace Mivoza.Graphics.Win.Skia
 			while (!meshReader.EndOfData)
 			{
 				MeshVertex vertex = new MeshVertex();
-				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, threadId);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, threadId);
 					}
 				}
 				else
@@ -614,7 +614,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
@@ -631,7 +631,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, threadId))
 			{
 				return;
 			}
@@ -640,7 +640,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, threadId))
 				{
 					break;
 				}
@@ -658,7 +658,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
@@ -675,7 +675,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, threadId))
 			{
 				return;
 			}
@@ -684,7 +684,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, threadId))
 				{
 					break;
 				}
@@ -922,7 +922,7 @@ namespace Mivoza.Graphics.Win.Skia
 
 		#region Overloaded internal functions
 
-		internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfMatrix inverseMatrix = GetPatternInverseMatrix(shading, transform);
 			if (inverseMatrix == null)
@@ -958,7 +958,7 @@ namespace Mivoza.Graphics.Win.Skia
 							point[0] = tx;
 							point[1] = ty;
 							double[] components = shading.CalculateColor(point);
-							shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, renderingIntent);
+							shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, threadId);
 							intBitmap[i * width + j] = (alpha << 24) + ((int)rgba[0] << 16) + ((int)rgba[1] << 8) + (int)rgba[2];
 						}
 					}
@@ -980,7 +980,7 @@ namespace Mivoza.Graphics.Win.Skia
 							point[0] = tx;
 							point[1] = ty;
 							double[] components = shading.CalculateColor(point);
-							shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, renderingIntent);
+							shading.ColorSpace.ConvertToRgb(components, 0, rgba, 0, threadId);
 							Buffer.BlockCopy(rgba, 0, byteBitmap, (k * width + l) * 4, 4);
 						}
 					}
@@ -988,7 +988,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -1044,7 +1044,7 @@ namespace Mivoza.Graphics.Win.Skia
 				{
 					input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 					double[] components = shading.CalculateColor(input);
-					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 					colorTable[4 * i + alphaIndex] = (byte)alpha;
 					colorTable[4 * i + redIndex] = rgb[0];
 					colorTable[4 * i + greenIndex] = rgb[1];
@@ -1080,7 +1080,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -1141,7 +1141,7 @@ namespace Mivoza.Graphics.Win.Skia
 				{
 					input[0] = (t1 - t0) * (double)i / ColorTableSize + t0;
 					double[] components = shading.CalculateColor(input);
-					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
+					shading.ColorSpace.ConvertToRgb(components, 0, rgb, 0, threadId);
 					colorTable[4 * i + alphaIndex] = (byte)alpha;
 					colorTable[4 * i + redIndex] = rgb[0];
 					colorTable[4 * i + greenIndex] = rgb[1];
@@ -1228,7 +1228,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderFreeFormMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			MeshShadingReader meshReader = new MeshShadingReader();
 			if (!meshReader.Init(shading))
@@ -1239,13 +1239,13 @@ namespace Mivoza.Graphics.Win.Skia
 			while (!meshReader.EndOfData)
 			{
 				MeshVertex vertex = new MeshVertex();
-				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, threadId);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, threadId);
 					}
 				}
 				else
@@ -1261,7 +1261,7 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
+		internal static void RenderLatticeMeshShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int threadId)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0.0);
 			if (verticesPerRow < 2)
@@ -1278,7 +1278,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, threadId))
 			{
 				return;
 			}
@@ -1287,7 +1287,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, threadId))
 				{
 					break;
 				}
