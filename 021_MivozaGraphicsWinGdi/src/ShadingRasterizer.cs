@@ -142,20 +142,20 @@ namespace Mivoza.Graphics.Win.Gdi
             int[][] bm = surface.Bitmap;
             int alphaIndex = 3, redIndex = 2, greenIndex = 1, blueIndex = 0;
 
-            double[] dt = new double[1];
+            double[] input = new double[1];
             double[] color;
-            byte[] bi = new byte[ColorTableSize * 4];
+            byte[] colorTable = new byte[ColorTableSize * 4];
             byte[] colorData = new byte[3];
 
             for (int i = 0; i < ColorTableSize; i++)
             {
-                dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                color = shading.CalculateColor(dt);
+                input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                color = shading.CalculateColor(input);
                 shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                bi[4 * i + alphaIndex] = (byte)alpha;
-                bi[4 * i + redIndex] = colorData[0];
-                bi[4 * i + greenIndex] = colorData[1];
-                bi[4 * i + blueIndex] = colorData[2];
+                colorTable[4 * i + alphaIndex] = (byte)alpha;
+                colorTable[4 * i + redIndex] = colorData[0];
+                colorTable[4 * i + greenIndex] = colorData[1];
+                colorTable[4 * i + blueIndex] = colorData[2];
             }
             for (int yPixel = 0; yPixel < height; yPixel++)
             {
@@ -175,7 +175,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         if (!shading.Extend[1]) continue;
                         iColor = ColorTableSize - 1;
                     }
-                    Buffer.BlockCopy(bi, iColor * 4, bm[yPixel], xPixel * 4, 4);
+                    Buffer.BlockCopy(colorTable, iColor * 4, bm[yPixel], xPixel * 4, 4);
                 }
             }
         }
@@ -213,20 +213,20 @@ namespace Mivoza.Graphics.Win.Gdi
             int redIndex = 0, greenIndex = 1, blueIndex = 2, alphaIndex = 3;
             byte[][] bm = surface.Bitmap;
 
-            double[] dt = new double[1];
+            double[] input = new double[1];
             double[] color;
-            byte[] bi = new byte[ColorTableSize * 4];
+            byte[] colorTable = new byte[ColorTableSize * 4];
             byte[] colorData = new byte[3];
 
             for (int i = 0; i < ColorTableSize; i++)
             {
-                dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                color = shading.CalculateColor(dt);
+                input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                color = shading.CalculateColor(input);
                 shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                bi[4 * i + alphaIndex] = (byte)alpha;
-                bi[4 * i + redIndex] = colorData[0];
-                bi[4 * i + greenIndex] = colorData[1];
-                bi[4 * i + blueIndex] = colorData[2];
+                colorTable[4 * i + alphaIndex] = (byte)alpha;
+                colorTable[4 * i + redIndex] = colorData[0];
+                colorTable[4 * i + greenIndex] = colorData[1];
+                colorTable[4 * i + blueIndex] = colorData[2];
             }
             for (int yPixel = 0; yPixel < height; yPixel++)
             {
@@ -246,7 +246,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         if (!shading.Extend[1]) continue;
                         iColor = ColorTableSize - 1;
                     }
-                    Buffer.BlockCopy(bi, iColor * 4, bm[yPixel], xPixel * 4, 4);
+                    Buffer.BlockCopy(colorTable, iColor * 4, bm[yPixel], xPixel * 4, 4);
                 }
             }
         }
@@ -438,20 +438,20 @@ namespace Mivoza.Graphics.Win.Gdi
             }
             if (bm != null)
             {
-                double[] dt = new double[1];
+                double[] input = new double[1];
                 double[] color;
-                byte[] bi = new byte[ColorTableSize * 4];
+                byte[] colorTable = new byte[ColorTableSize * 4];
                 byte[] colorData = new byte[3];
 
                 for (int i = 0; i < ColorTableSize; i++)
                 {
-                    dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                    color = shading.CalculateColor(dt);
+                    input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                    color = shading.CalculateColor(input);
                     shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                    bi[4 * i + alphaIndex] = (byte)alpha;
-                    bi[4 * i + redIndex] = colorData[0];
-                    bi[4 * i + greenIndex] = colorData[1];
-                    bi[4 * i + blueIndex] = colorData[2];
+                    colorTable[4 * i + alphaIndex] = (byte)alpha;
+                    colorTable[4 * i + redIndex] = colorData[0];
+                    colorTable[4 * i + greenIndex] = colorData[1];
+                    colorTable[4 * i + blueIndex] = colorData[2];
                 }
                 for (int yPixel = 0; yPixel < height; yPixel++)
                 {
@@ -471,7 +471,7 @@ namespace Mivoza.Graphics.Win.Gdi
                             if (!shading.Extend[1]) continue;
                             iColor = ColorTableSize - 1;
                         }
-                        Buffer.BlockCopy(bi, iColor * 4, bm, (yPixel * width + xPixel) * 4, 4);
+                        Buffer.BlockCopy(colorTable, iColor * 4, bm, (yPixel * width + xPixel) * 4, 4);
                     }
                 }
             }
@@ -520,20 +520,20 @@ namespace Mivoza.Graphics.Win.Gdi
             int redIndex = 2, greenIndex = 1, blueIndex = 0, alphaIndex = 3;
             int[][] bm = surface.Bitmap;
 
-            double[] dt = new double[1];
+            double[] input = new double[1];
             double[] color;
-            byte[] bi = new byte[ColorTableSize * 4];
+            byte[] colorTable = new byte[ColorTableSize * 4];
             byte[] colorData = new byte[3];
 
             for (int i = 0; i < ColorTableSize; i++)
             {
-                dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                color = shading.CalculateColor(dt);
+                input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                color = shading.CalculateColor(input);
                 shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                bi[4 * i + alphaIndex] = (byte)alpha;
-                bi[4 * i + redIndex] = colorData[0];
-                bi[4 * i + greenIndex] = colorData[1];
-                bi[4 * i + blueIndex] = colorData[2];
+                colorTable[4 * i + alphaIndex] = (byte)alpha;
+                colorTable[4 * i + redIndex] = colorData[0];
+                colorTable[4 * i + greenIndex] = colorData[1];
+                colorTable[4 * i + blueIndex] = colorData[2];
             }
             for (int yPixel = 0; yPixel < height; yPixel++)
             {
@@ -605,7 +605,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         if (!shading.Extend[1]) continue;
                         iColor = ColorTableSize - 1;
                     }
-                    Buffer.BlockCopy(bi, iColor * 4, bm[yPixel], xPixel * 4, 4);
+                    Buffer.BlockCopy(colorTable, iColor * 4, bm[yPixel], xPixel * 4, 4);
                 }
             }
         }
@@ -652,20 +652,20 @@ namespace Mivoza.Graphics.Win.Gdi
             int redIndex = 0, greenIndex = 1, blueIndex = 2, alphaIndex = 3;
             byte[][] bm = surface.Bitmap;
 
-            double[] dt = new double[1];
+            double[] input = new double[1];
             double[] color;
-            byte[] bi = new byte[ColorTableSize * 4];
+            byte[] colorTable = new byte[ColorTableSize * 4];
             byte[] colorData = new byte[3];
 
             for (int i = 0; i < ColorTableSize; i++)
             {
-                dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                color = shading.CalculateColor(dt);
+                input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                color = shading.CalculateColor(input);
                 shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                bi[4 * i + alphaIndex] = (byte)alpha;
-                bi[4 * i + redIndex] = colorData[0];
-                bi[4 * i + greenIndex] = colorData[1];
-                bi[4 * i + blueIndex] = colorData[2];
+                colorTable[4 * i + alphaIndex] = (byte)alpha;
+                colorTable[4 * i + redIndex] = colorData[0];
+                colorTable[4 * i + greenIndex] = colorData[1];
+                colorTable[4 * i + blueIndex] = colorData[2];
             }
             for (int yPixel = 0; yPixel < height; yPixel++)
             {
@@ -737,7 +737,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         if (!shading.Extend[1]) continue;
                         iColor = ColorTableSize - 1;
                     }
-                    Buffer.BlockCopy(bi, iColor * 4, bm[yPixel], xPixel * 4, 4);
+                    Buffer.BlockCopy(colorTable, iColor * 4, bm[yPixel], xPixel * 4, 4);
                 }
             }
         }
@@ -972,20 +972,20 @@ namespace Mivoza.Graphics.Win.Gdi
             }
             if (bm != null)
             {
-                double[] dt = new double[1];
+                double[] input = new double[1];
                 double[] color;
-                byte[] bi = new byte[ColorTableSize * 4];
+                byte[] colorTable = new byte[ColorTableSize * 4];
                 byte[] colorData = new byte[3];
 
                 for (int i = 0; i < ColorTableSize; i++)
                 {
-                    dt[0] = (t1 - t0) * i / ColorTableSize + t0;
-                    color = shading.CalculateColor(dt);
+                    input[0] = (t1 - t0) * i / ColorTableSize + t0;
+                    color = shading.CalculateColor(input);
                     shading.ColorSpace.ConvertToRgb(color, 0, colorData, 0, threadId);
-                    bi[4 * i + alphaIndex] = (byte)alpha;
-                    bi[4 * i + redIndex] = colorData[0];
-                    bi[4 * i + greenIndex] = colorData[1];
-                    bi[4 * i + blueIndex] = colorData[2];
+                    colorTable[4 * i + alphaIndex] = (byte)alpha;
+                    colorTable[4 * i + redIndex] = colorData[0];
+                    colorTable[4 * i + greenIndex] = colorData[1];
+                    colorTable[4 * i + blueIndex] = colorData[2];
                 }
                 for (int yPixel = 0; yPixel < height; yPixel++)
                 {
@@ -1057,7 +1057,7 @@ namespace Mivoza.Graphics.Win.Gdi
                             if (!shading.Extend[1]) continue;
                             iColor = ColorTableSize - 1;
                         }
-                        Buffer.BlockCopy(bi, iColor * 4, bm, (yPixel * width + xPixel) * 4, 4);
+                        Buffer.BlockCopy(colorTable, iColor * 4, bm, (yPixel * width + xPixel) * 4, 4);
                     }
                 }
             }
