@@ -397,8 +397,7 @@ namespace Mivoza.Graphics.Skia
 
 						// This runs after the layer setup because that setup reset the matrix to
 						// identity for its device-space clip.
-						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
-						this.currentCanvas.SetMatrix(matrix);
+						this.currentCanvas.SetMatrix(SkiaConverter.ToSkiaMatrix(ctm));
 
 						this.currentCanvas.DrawPath(path, skPaint);
 
@@ -478,8 +477,7 @@ namespace Mivoza.Graphics.Skia
 						PdfMatrix ctm = new PdfMatrix(currentMatrix);
 						ctm.Multiply(node.CTM);
 
-						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
-						this.currentCanvas.SetMatrix(matrix);
+						this.currentCanvas.SetMatrix(SkiaConverter.ToSkiaMatrix(ctm));
 
 						// The clip is intersected and accumulates until RestoreGraphicsState pops
 						// the canvas save.
@@ -531,8 +529,7 @@ namespace Mivoza.Graphics.Skia
 							this.currentCanvas.ClipRect(new SKRect(softMaskSurface.Bounds.X1, softMaskSurface.Bounds.Y1, softMaskSurface.Bounds.X2, softMaskSurface.Bounds.Y2));
 						}
 
-						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
-						this.currentCanvas.SetMatrix(matrix);
+						this.currentCanvas.SetMatrix(SkiaConverter.ToSkiaMatrix(ctm));
 
 						this.currentCanvas.DrawPath(path, skPaint);
 
@@ -585,8 +582,7 @@ namespace Mivoza.Graphics.Skia
 					PdfMatrix ctm = new PdfMatrix(currentMatrix);
 					ctm.Multiply(node.CTM);
 
-					SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
-					this.currentCanvas.SetMatrix(matrix);
+					this.currentCanvas.SetMatrix(SkiaConverter.ToSkiaMatrix(ctm));
 
 					this.currentCanvas.ClipPath(path, SKClipOperation.Intersect, true);
 
