@@ -1168,10 +1168,10 @@ namespace Mivoza.Graphics.Win.Gdi
             int width = surface.Width;
             int height = surface.Height;
             byte[] pixel = new byte[4];
-            double[] ks = new double[3];
-            double[] ky = new double[3];
-            double[] kb = new double[3];
-            double[] kg = new double[3];
+            double[] edgeX = new double[3];
+            double[] edgeRed = new double[3];
+            double[] edgeGreen = new double[3];
+            double[] edgeBlue = new double[3];
             int redIndex = 2, greenIndex = 1, blueIndex = 0, alphaIndex = 3;
             int[][] bm = surface.Bitmap;
             pixel[alphaIndex] = (byte)alpha;
@@ -1182,32 +1182,32 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    MeshVertex w = vertices[j];
-                    MeshVertex r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
+                    MeshVertex from = vertices[j];
+                    MeshVertex to = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, from.X, from.Y, to.X, to.Y, ref edgeX[count]))
                     {
-                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
-                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
-                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
+                        edgeRed[count] = from.Red + (to.Red - from.Red) * (i - from.Y) / (to.Y - from.Y);
+                        edgeGreen[count] = from.Green + (to.Green - from.Green) * (i - from.Y) / (to.Y - from.Y);
+                        edgeBlue[count] = from.Blue + (to.Blue - from.Blue) * (i - from.Y) / (to.Y - from.Y);
                         count++;
                     }
                 }
                 if (count == 2)
                 {
-                    int colMin, colMax, colaIndex, colbIndex;
-                    if (ks[0] < ks[1])
+                    int colMin, colMax, leftEdge, rightEdge;
+                    if (edgeX[0] < edgeX[1])
                     {
-                        colMin = (int)System.Math.Floor(ks[0]);
-                        colMax = (int)System.Math.Ceiling(ks[1]);
-                        colaIndex = 0;
-                        colbIndex = 1;
+                        colMin = (int)System.Math.Floor(edgeX[0]);
+                        colMax = (int)System.Math.Ceiling(edgeX[1]);
+                        leftEdge = 0;
+                        rightEdge = 1;
                     }
                     else
                     {
-                        colMin = (int)System.Math.Floor(ks[1]);
-                        colMax = (int)System.Math.Ceiling(ks[0]);
-                        colaIndex = 1;
-                        colbIndex = 0;
+                        colMin = (int)System.Math.Floor(edgeX[1]);
+                        colMax = (int)System.Math.Ceiling(edgeX[0]);
+                        leftEdge = 1;
+                        rightEdge = 0;
                     }
 
                     int xMin = colMin;
@@ -1215,22 +1215,22 @@ namespace Mivoza.Graphics.Win.Gdi
                     if (xMin < 0) xMin = 0;
                     if (xMax > width) xMax = width;
 
-                    double yDifv = (ky[colbIndex] - ky[colaIndex]) / (colMax - colMin);
-                    double yDifb = (kb[colbIndex] - kb[colaIndex]) / (colMax - colMin);
-                    double yDifg = (kg[colbIndex] - kg[colaIndex]) / (colMax - colMin);
+                    double redStep = (edgeRed[rightEdge] - edgeRed[leftEdge]) / (colMax - colMin);
+                    double greenStep = (edgeGreen[rightEdge] - edgeGreen[leftEdge]) / (colMax - colMin);
+                    double blueStep = (edgeBlue[rightEdge] - edgeBlue[leftEdge]) / (colMax - colMin);
 
-                    double newv = ky[colaIndex] + (xMin - colMin) * yDifv;
-                    double newb = kb[colaIndex] + (xMin - colMin) * yDifb;
-                    double newg = kg[colaIndex] + (xMin - colMin) * yDifg;
+                    double red = edgeRed[leftEdge] + (xMin - colMin) * redStep;
+                    double green = edgeGreen[leftEdge] + (xMin - colMin) * greenStep;
+                    double blue = edgeBlue[leftEdge] + (xMin - colMin) * blueStep;
 
                     for (int j = xMin; j < xMax; j++)
                     {
-                        newv += yDifv;
-                        newb += yDifb;
-                        newg += yDifg;
-                        pixel[redIndex] = (byte)(newv * 255 + 0.5);
-                        pixel[greenIndex] = (byte)(newb * 255 + 0.5);
-                        pixel[blueIndex] = (byte)(newg * 255 + 0.5);
+                        red += redStep;
+                        green += greenStep;
+                        blue += blueStep;
+                        pixel[redIndex] = (byte)(red * 255 + 0.5);
+                        pixel[greenIndex] = (byte)(green * 255 + 0.5);
+                        pixel[blueIndex] = (byte)(blue * 255 + 0.5);
                         Buffer.BlockCopy(pixel, 0, bm[i], j * 4, 4);
                     }
                 }
@@ -1256,10 +1256,10 @@ namespace Mivoza.Graphics.Win.Gdi
             int width = surface.Width;
             int height = surface.Height;
             byte[] pixel = new byte[4];
-            double[] ks = new double[3];
-            double[] ky = new double[3];
-            double[] kb = new double[3];
-            double[] kg = new double[3];
+            double[] edgeX = new double[3];
+            double[] edgeRed = new double[3];
+            double[] edgeGreen = new double[3];
+            double[] edgeBlue = new double[3];
             int redIndex = 0, greenIndex = 1, blueIndex = 2, alphaIndex = 3;
             byte[][] bm = surface.Bitmap;
             pixel[alphaIndex] = (byte)alpha;
@@ -1270,32 +1270,32 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    MeshVertex w = vertices[j];
-                    MeshVertex r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
+                    MeshVertex from = vertices[j];
+                    MeshVertex to = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, from.X, from.Y, to.X, to.Y, ref edgeX[count]))
                     {
-                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
-                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
-                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
+                        edgeRed[count] = from.Red + (to.Red - from.Red) * (i - from.Y) / (to.Y - from.Y);
+                        edgeGreen[count] = from.Green + (to.Green - from.Green) * (i - from.Y) / (to.Y - from.Y);
+                        edgeBlue[count] = from.Blue + (to.Blue - from.Blue) * (i - from.Y) / (to.Y - from.Y);
                         count++;
                     }
                 }
                 if (count == 2)
                 {
-                    int colMin, colMax, colaIndex, colbIndex;
-                    if (ks[0] < ks[1])
+                    int colMin, colMax, leftEdge, rightEdge;
+                    if (edgeX[0] < edgeX[1])
                     {
-                        colMin = (int)System.Math.Floor(ks[0]);
-                        colMax = (int)System.Math.Ceiling(ks[1]);
-                        colaIndex = 0;
-                        colbIndex = 1;
+                        colMin = (int)System.Math.Floor(edgeX[0]);
+                        colMax = (int)System.Math.Ceiling(edgeX[1]);
+                        leftEdge = 0;
+                        rightEdge = 1;
                     }
                     else
                     {
-                        colMin = (int)System.Math.Floor(ks[1]);
-                        colMax = (int)System.Math.Ceiling(ks[0]);
-                        colaIndex = 1;
-                        colbIndex = 0;
+                        colMin = (int)System.Math.Floor(edgeX[1]);
+                        colMax = (int)System.Math.Ceiling(edgeX[0]);
+                        leftEdge = 1;
+                        rightEdge = 0;
                     }
 
                     int xMin = colMin;
@@ -1303,22 +1303,22 @@ namespace Mivoza.Graphics.Win.Gdi
                     if (xMin < 0) xMin = 0;
                     if (xMax > width) xMax = width;
 
-                    double yDifv = (ky[colbIndex] - ky[colaIndex]) / (colMax - colMin);
-                    double yDifb = (kb[colbIndex] - kb[colaIndex]) / (colMax - colMin);
-                    double yDifg = (kg[colbIndex] - kg[colaIndex]) / (colMax - colMin);
+                    double redStep = (edgeRed[rightEdge] - edgeRed[leftEdge]) / (colMax - colMin);
+                    double greenStep = (edgeGreen[rightEdge] - edgeGreen[leftEdge]) / (colMax - colMin);
+                    double blueStep = (edgeBlue[rightEdge] - edgeBlue[leftEdge]) / (colMax - colMin);
 
-                    double newv = ky[colaIndex] + (xMin - colMin) * yDifv;
-                    double newb = kb[colaIndex] + (xMin - colMin) * yDifb;
-                    double newg = kg[colaIndex] + (xMin - colMin) * yDifg;
+                    double red = edgeRed[leftEdge] + (xMin - colMin) * redStep;
+                    double green = edgeGreen[leftEdge] + (xMin - colMin) * greenStep;
+                    double blue = edgeBlue[leftEdge] + (xMin - colMin) * blueStep;
 
                     for (int j = xMin; j < xMax; j++)
                     {
-                        newv += yDifv;
-                        newb += yDifb;
-                        newg += yDifg;
-                        pixel[redIndex] = (byte)(newv * 255 + 0.5);
-                        pixel[greenIndex] = (byte)(newb * 255 + 0.5);
-                        pixel[blueIndex] = (byte)(newg * 255 + 0.5);
+                        red += redStep;
+                        green += greenStep;
+                        blue += blueStep;
+                        pixel[redIndex] = (byte)(red * 255 + 0.5);
+                        pixel[greenIndex] = (byte)(green * 255 + 0.5);
+                        pixel[blueIndex] = (byte)(blue * 255 + 0.5);
                         Buffer.BlockCopy(pixel, 0, bm[i], j * 4, 4);
                     }
                 }
@@ -1344,10 +1344,10 @@ namespace Mivoza.Graphics.Win.Gdi
             int width = surface.Width;
             int height = surface.Height;
             byte[] pixel = new byte[4];
-            double[] ks = new double[3];
-            double[] ky = new double[3];
-            double[] kb = new double[3];
-            double[] kg = new double[3];
+            double[] edgeX = new double[3];
+            double[] edgeRed = new double[3];
+            double[] edgeGreen = new double[3];
+            double[] edgeBlue = new double[3];
             Array bm = null;
             int redIndex = 0, greenIndex = 0, blueIndex = 0, alphaIndex = 0;
             PdfIntRenderingSurface intSurface = surface as PdfIntRenderingSurface;
@@ -1379,32 +1379,32 @@ namespace Mivoza.Graphics.Win.Gdi
                 int count = 0;
                 for (int j = 0; j < 3; j++)
                 {
-                    MeshVertex w = vertices[j];
-                    MeshVertex r = vertices[(j + 1) % 3];
-                    if (IntersectEdge(i, w.X, w.Y, r.X, r.Y, ref ks[count]))
+                    MeshVertex from = vertices[j];
+                    MeshVertex to = vertices[(j + 1) % 3];
+                    if (IntersectEdge(i, from.X, from.Y, to.X, to.Y, ref edgeX[count]))
                     {
-                        ky[count] = w.Red + (r.Red - w.Red) * (i - w.Y) / (r.Y - w.Y);
-                        kb[count] = w.Green + (r.Green - w.Green) * (i - w.Y) / (r.Y - w.Y);
-                        kg[count] = w.Blue + (r.Blue - w.Blue) * (i - w.Y) / (r.Y - w.Y);
+                        edgeRed[count] = from.Red + (to.Red - from.Red) * (i - from.Y) / (to.Y - from.Y);
+                        edgeGreen[count] = from.Green + (to.Green - from.Green) * (i - from.Y) / (to.Y - from.Y);
+                        edgeBlue[count] = from.Blue + (to.Blue - from.Blue) * (i - from.Y) / (to.Y - from.Y);
                         count++;
                     }
                 }
                 if (count == 2)
                 {
-                    int colMin, colMax, colaIndex, colbIndex;
-                    if (ks[0] < ks[1])
+                    int colMin, colMax, leftEdge, rightEdge;
+                    if (edgeX[0] < edgeX[1])
                     {
-                        colMin = (int)System.Math.Floor(ks[0]);
-                        colMax = (int)System.Math.Ceiling(ks[1]);
-                        colaIndex = 0;
-                        colbIndex = 1;
+                        colMin = (int)System.Math.Floor(edgeX[0]);
+                        colMax = (int)System.Math.Ceiling(edgeX[1]);
+                        leftEdge = 0;
+                        rightEdge = 1;
                     }
                     else
                     {
-                        colMin = (int)System.Math.Floor(ks[1]);
-                        colMax = (int)System.Math.Ceiling(ks[0]);
-                        colaIndex = 1;
-                        colbIndex = 0;
+                        colMin = (int)System.Math.Floor(edgeX[1]);
+                        colMax = (int)System.Math.Ceiling(edgeX[0]);
+                        leftEdge = 1;
+                        rightEdge = 0;
                     }
 
                     int xMin = colMin;
@@ -1412,22 +1412,22 @@ namespace Mivoza.Graphics.Win.Gdi
                     if (xMin < 0) xMin = 0;
                     if (xMax > width) xMax = width;
 
-                    double yDifv = (ky[colbIndex] - ky[colaIndex]) / (colMax - colMin);
-                    double yDifb = (kb[colbIndex] - kb[colaIndex]) / (colMax - colMin);
-                    double yDifg = (kg[colbIndex] - kg[colaIndex]) / (colMax - colMin);
+                    double redStep = (edgeRed[rightEdge] - edgeRed[leftEdge]) / (colMax - colMin);
+                    double greenStep = (edgeGreen[rightEdge] - edgeGreen[leftEdge]) / (colMax - colMin);
+                    double blueStep = (edgeBlue[rightEdge] - edgeBlue[leftEdge]) / (colMax - colMin);
 
-                    double newv = ky[colaIndex] + (xMin - colMin) * yDifv;
-                    double newb = kb[colaIndex] + (xMin - colMin) * yDifb;
-                    double newg = kg[colaIndex] + (xMin - colMin) * yDifg;
+                    double red = edgeRed[leftEdge] + (xMin - colMin) * redStep;
+                    double green = edgeGreen[leftEdge] + (xMin - colMin) * greenStep;
+                    double blue = edgeBlue[leftEdge] + (xMin - colMin) * blueStep;
 
                     for (int j = xMin; j < xMax; j++)
                     {
-                        newv += yDifv;
-                        newb += yDifb;
-                        newg += yDifg;
-                        pixel[redIndex] = (byte)(newv * 255 + 0.5);
-                        pixel[greenIndex] = (byte)(newb * 255 + 0.5);
-                        pixel[blueIndex] = (byte)(newg * 255 + 0.5);
+                        red += redStep;
+                        green += greenStep;
+                        blue += blueStep;
+                        pixel[redIndex] = (byte)(red * 255 + 0.5);
+                        pixel[greenIndex] = (byte)(green * 255 + 0.5);
+                        pixel[blueIndex] = (byte)(blue * 255 + 0.5);
                         Buffer.BlockCopy(pixel, 0, bm, (i * width + j) * 4, 4);
                     }
                 }
