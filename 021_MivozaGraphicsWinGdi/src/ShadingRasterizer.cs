@@ -501,7 +501,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     t1 = domain.GetElementAsNumber(1);
                 }
             }
-            double c = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
+            double quadA = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -543,58 +543,58 @@ namespace Mivoza.Graphics.Win.Gdi
                     double y = yPixel;
                     invertedGpMatrix.TransformPoint(ref x, ref y);
 
-                    double b = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
-                    double a = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
+                    double quadB = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
+                    double quadC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 
-                    double s;
-                    if (c == 0)
+                    double t;
+                    if (quadA == 0)
                     {
-                        s = -a / b;
+                        t = -quadC / quadB;
                     }
                     else
                     {
-                        double det = b * b - 4 * c * a;
-                        if (det < 0)
+                        double discriminant = quadB * quadB - 4 * quadA * quadC;
+                        if (discriminant < 0)
                             continue;
-                        double sqDet = System.Math.Sqrt(det);
-                        double s0, s1;
-                        if (c > 0)
+                        double sqrtDiscriminant = System.Math.Sqrt(discriminant);
+                        double tLow, tHigh;
+                        if (quadA > 0)
                         {
-                            s0 = (-b - sqDet) / (2 * c);
-                            s1 = (-b + sqDet) / (2 * c);
+                            tLow = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                            tHigh = (-quadB + sqrtDiscriminant) / (2 * quadA);
                         }
                         else
                         {
-                            s1 = (-b - sqDet) / (2 * c);
-                            s0 = (-b + sqDet) / (2 * c);
+                            tHigh = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                            tLow = (-quadB + sqrtDiscriminant) / (2 * quadA);
                         }
                         if (circleInCircle)
                         {
-                            if (s0 >= 0 || shading.Extend[0])
+                            if (tLow >= 0 || shading.Extend[0])
                             {
-                                s = s0;
+                                t = tLow;
                             }
                             else
                             {
-                                s = s1;
+                                t = tHigh;
                             }
                         }
                         else
                         {
-                            if (s1 <= 1 || shading.Extend[1])
+                            if (tHigh <= 1 || shading.Extend[1])
                             {
-                                s = s1;
+                                t = tHigh;
                             }
                             else
                             {
-                                s = s0;
+                                t = tLow;
                             }
                         }
-                        if (r0 + s * (r1 - r0) < 0)
+                        if (r0 + t * (r1 - r0) < 0)
                             continue;
                     }
 
-                    int iColor = (int)(s * (ColorTableSize - 1));
+                    int iColor = (int)(t * (ColorTableSize - 1));
                     if (iColor < 0)
                     {
                         if (!shading.Extend[0]) continue;
@@ -633,7 +633,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     t1 = domain.GetElementAsNumber(1);
                 }
             }
-            double c = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
+            double quadA = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -675,58 +675,58 @@ namespace Mivoza.Graphics.Win.Gdi
                     double y = yPixel;
                     invertedGpMatrix.TransformPoint(ref x, ref y);
 
-                    double b = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
-                    double a = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
+                    double quadB = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
+                    double quadC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 
-                    double s;
-                    if (c == 0)
+                    double t;
+                    if (quadA == 0)
                     {
-                        s = -a / b;
+                        t = -quadC / quadB;
                     }
                     else
                     {
-                        double det = b * b - 4 * c * a;
-                        if (det < 0)
+                        double discriminant = quadB * quadB - 4 * quadA * quadC;
+                        if (discriminant < 0)
                             continue;
-                        double sqDet = System.Math.Sqrt(det);
-                        double s0, s1;
-                        if (c > 0)
+                        double sqrtDiscriminant = System.Math.Sqrt(discriminant);
+                        double tLow, tHigh;
+                        if (quadA > 0)
                         {
-                            s0 = (-b - sqDet) / (2 * c);
-                            s1 = (-b + sqDet) / (2 * c);
+                            tLow = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                            tHigh = (-quadB + sqrtDiscriminant) / (2 * quadA);
                         }
                         else
                         {
-                            s1 = (-b - sqDet) / (2 * c);
-                            s0 = (-b + sqDet) / (2 * c);
+                            tHigh = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                            tLow = (-quadB + sqrtDiscriminant) / (2 * quadA);
                         }
                         if (circleInCircle)
                         {
-                            if (s0 >= 0 || shading.Extend[0])
+                            if (tLow >= 0 || shading.Extend[0])
                             {
-                                s = s0;
+                                t = tLow;
                             }
                             else
                             {
-                                s = s1;
+                                t = tHigh;
                             }
                         }
                         else
                         {
-                            if (s1 <= 1 || shading.Extend[1])
+                            if (tHigh <= 1 || shading.Extend[1])
                             {
-                                s = s1;
+                                t = tHigh;
                             }
                             else
                             {
-                                s = s0;
+                                t = tLow;
                             }
                         }
-                        if (r0 + s * (r1 - r0) < 0)
+                        if (r0 + t * (r1 - r0) < 0)
                             continue;
                     }
 
-                    int iColor = (int)(s * (ColorTableSize - 1));
+                    int iColor = (int)(t * (ColorTableSize - 1));
                     if (iColor < 0)
                     {
                         if (!shading.Extend[0]) continue;
@@ -931,7 +931,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     t1 = domain.GetElementAsNumber(1);
                 }
             }
-            double c = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
+            double quadA = ((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) - (r0 - r1) * (r0 - r1);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -995,58 +995,58 @@ namespace Mivoza.Graphics.Win.Gdi
                         double y = yPixel;
                         invertedGpMatrix.TransformPoint(ref x, ref y);
 
-                        double b = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
-                        double a = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
+                        double quadB = -2 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
+                        double quadC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 
-                        double s;
-                        if (c == 0)
+                        double t;
+                        if (quadA == 0)
                         {
-                            s = -a / b;
+                            t = -quadC / quadB;
                         }
                         else
                         {
-                            double det = b * b - 4 * c * a;
-                            if (det < 0)
+                            double discriminant = quadB * quadB - 4 * quadA * quadC;
+                            if (discriminant < 0)
                                 continue;
-                            double sqDet = System.Math.Sqrt(det);
-                            double s0, s1;
-                            if (c > 0)
+                            double sqrtDiscriminant = System.Math.Sqrt(discriminant);
+                            double tLow, tHigh;
+                            if (quadA > 0)
                             {
-                                s0 = (-b - sqDet) / (2 * c);
-                                s1 = (-b + sqDet) / (2 * c);
+                                tLow = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                                tHigh = (-quadB + sqrtDiscriminant) / (2 * quadA);
                             }
                             else
                             {
-                                s1 = (-b - sqDet) / (2 * c);
-                                s0 = (-b + sqDet) / (2 * c);
+                                tHigh = (-quadB - sqrtDiscriminant) / (2 * quadA);
+                                tLow = (-quadB + sqrtDiscriminant) / (2 * quadA);
                             }
                             if (circleInCircle)
                             {
-                                if (s0 >= 0 || shading.Extend[0])
+                                if (tLow >= 0 || shading.Extend[0])
                                 {
-                                    s = s0;
+                                    t = tLow;
                                 }
                                 else
                                 {
-                                    s = s1;
+                                    t = tHigh;
                                 }
                             }
                             else
                             {
-                                if (s1 <= 1 || shading.Extend[1])
+                                if (tHigh <= 1 || shading.Extend[1])
                                 {
-                                    s = s1;
+                                    t = tHigh;
                                 }
                                 else
                                 {
-                                    s = s0;
+                                    t = tLow;
                                 }
                             }
-                            if (r0 + s * (r1 - r0) < 0)
+                            if (r0 + t * (r1 - r0) < 0)
                                 continue;
                         }
 
-                        int iColor = (int)(s * (ColorTableSize - 1));
+                        int iColor = (int)(t * (ColorTableSize - 1));
                         if (iColor < 0)
                         {
                             if (!shading.Extend[0]) continue;
