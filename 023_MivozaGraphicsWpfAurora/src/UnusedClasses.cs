@@ -39,7 +39,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // The colour's four components go down as one packed structure, so the constructor
             // reads no other state from the colour.
-            this.handlerHeader = ActivityToken.IncreaseContext(color.handlerHeader);
+            this.handlerHeader = AuroraNative.IncreaseContext(color.handlerHeader);
 
             // A zero handle means the native allocation failed, so the object is never left
             // holding an unusable handle.
@@ -56,7 +56,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    ActivityToken.DisconnectMemory(handlerHeader);
+                    AuroraNative.DisconnectMemory(handlerHeader);
 
                 disposed = true;
             }
@@ -83,12 +83,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal void AttachEmulator(double a, double b, double c, double d)
         {
-            ActivityToken.DeployPlugin(handlerHeader, a, b, c, d);
+            AuroraNative.DeployPlugin(handlerHeader, a, b, c, d);
         }
 
         internal void LoadDisk(GroupList group)
         {
-            ActivityToken.ToggleConnection(handlerHeader, group.handlerHeader);
+            AuroraNative.ToggleConnection(handlerHeader, group.handlerHeader);
         }
     };
 
@@ -348,7 +348,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal MethodProvider(ActivatorManager surface)
         {
-            timerID = ActivityToken.OrderView(surface.timerID);
+            timerID = AuroraNative.OrderView(surface.timerID);
 
             if (timerID == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(125));
@@ -363,7 +363,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (timerID != IntPtr.Zero)
-                    ActivityToken.DetachIcon(timerID);
+                    AuroraNative.DetachIcon(timerID);
 
                 disposed = true;
             }
@@ -386,17 +386,17 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal override void AttachEmulator(double a, double b, double c, double d, double e, double f)
         {
-            ActivityToken.AddQueue(timerID, a, b, c, d, e, f);
+            AuroraNative.AddQueue(timerID, a, b, c, d, e, f);
         }
 
         internal override void LoadDisk(double a, double b, double c, double d, double e, double f)
         {
-            ActivityToken.ShowNode(timerID, a, b, c, d, e, f);
+            AuroraNative.ShowNode(timerID, a, b, c, d, e, f);
         }
 
         internal override void ConnectPath(double a, double b, double c, double d)
         {
-            ActivityToken.RemoveContext(timerID, a, b, c, d);
+            AuroraNative.RemoveContext(timerID, a, b, c, d);
         }
 
         /// <summary>
@@ -405,23 +405,23 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void SelectActivator(int value)
         {
-            if (ActivityToken.BuildActivator(timerID, value) != 0)
+            if (AuroraNative.BuildActivator(timerID, value) != 0)
                 throw new InvalidOperationException(WindowProvider.BatchBuildMethod(64));
         }
 
         internal override void CheckBuilder(int value)
         {
-            ActivityToken.HideVector(timerID, value);
+            AuroraNative.HideVector(timerID, value);
         }
 
         internal override void CloseConnection(int value)
         {
-            ActivityToken.BuildMethod(timerID, value);
+            AuroraNative.BuildMethod(timerID, value);
         }
 
         internal override void SelectAssistant(double a, double b, double c, double d, double e, double f)
         {
-            ActivityToken.ViewProcess(timerID, a, b, c, d, e, f);
+            AuroraNative.ViewProcess(timerID, a, b, c, d, e, f);
         }
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            ActivityToken.AddAddin(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.AddAddin(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
@@ -453,23 +453,23 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            ActivityToken.JoinActivator(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.JoinActivator(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
         internal override void GenerateMenuItem(FunctionDesigner hDC, ReferenceHelper hPen)
         {
-            ActivityToken.SplitPartition(timerID, hDC.handlerHeader, hPen.handlerHeader);
+            AuroraNative.SplitPartition(timerID, hDC.handlerHeader, hPen.handlerHeader);
         }
 
         internal override void EditToolbar(ActionType hDC, ReferenceHelper hBrush, int dwRop, int wdkLogicalOperation)
         {
-            ActivityToken.FindMenuItem(timerID, hDC.handlerHeader, hBrush.handlerHeader, dwRop, wdkLogicalOperation);
+            AuroraNative.FindMenuItem(timerID, hDC.handlerHeader, hBrush.handlerHeader, dwRop, wdkLogicalOperation);
         }
 
         internal override void DeletePath(GroupList hdc, double wMatrix)
         {
-            ActivityToken.ShowOptions(timerID, hdc.handlerHeader, wMatrix);
+            AuroraNative.ShowOptions(timerID, hdc.handlerHeader, wMatrix);
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handlerHeader;
             
-            ActivityToken.DisableDrive(timerID, hBrush.handlerHeader, wDC, wfgBrushType, wbkBrushStyle);
+            AuroraNative.DisableDrive(timerID, hBrush.handlerHeader, wDC, wfgBrushType, wbkBrushStyle);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void OpenToolbar(int xSrc, int ySrc, int width, int height)
         {
-            ActivityToken.SearchTextFile(timerID, xSrc, ySrc, xSrc + width, ySrc + height);
+            AuroraNative.SearchTextFile(timerID, xSrc, ySrc, xSrc + width, ySrc + height);
         }
 
         /// <summary>
@@ -497,10 +497,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
         internal override void SaveQueue(ActivatorManager surface)
         {
             if (surface != null)
-                ActivityToken.JoinImage(timerID, surface.timerID);
+                AuroraNative.JoinImage(timerID, surface.timerID);
 
             else
-                ActivityToken.JoinImage(timerID, IntPtr.Zero);
+                AuroraNative.JoinImage(timerID, IntPtr.Zero);
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             int xp = 0;
             int yp = 0;
 
-            ActivityToken.AttachProject(timerID, ref x, ref y, ref xp, ref yp);
+            AuroraNative.AttachProject(timerID, ref x, ref y, ref xp, ref yp);
 
             width = xp - x;
             height = yp - y;
@@ -520,63 +520,63 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal override void HideDialog(ActivatorManager surface, int x, int y)
         {
-            ActivityToken.DetachPackage(timerID, surface.timerID, x, y);
+            AuroraNative.DetachPackage(timerID, surface.timerID, x, y);
         }
 
 
         internal override void CopyDevice(byte[] devCaps, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.PrintAspect(timerID, devCaps, wDest, hDest, rasterOperation, a);
+            AuroraNative.PrintAspect(timerID, devCaps, wDest, hDest, rasterOperation, a);
         }
 
         internal override void CopyDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.BuildTeltanex(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.BuildTeltanex(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void ToggleQueue(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.UnregisterFile(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.UnregisterFile(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void ToggleQueue(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.InsertDomain(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.InsertDomain(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void CloneDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.GenerateQueue(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.GenerateQueue(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
     
         internal override void BuildPartition(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.ProcessEmulator(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.ProcessEmulator(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void BuildPartition(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            ActivityToken.CleanConfig(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.CleanConfig(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void EnableContext(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            ActivityToken.DisconnectWindow(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DisconnectWindow(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
         internal override void EnableContext(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            ActivityToken.DisableXmlFile(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DisableXmlFile(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
         internal override void BatchBuildXmlFile(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            ActivityToken.RebuildConnection(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.RebuildConnection(timerID, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
         internal override void BatchBuildXmlFile(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            ActivityToken.GeneratePlugin(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.GeneratePlugin(timerID, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
         /// <summary>
@@ -585,12 +585,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void ChangeEditor(double a, double b, double c, double d, IconDictionary clr, IconDictionary clr1, bool enabled)
         {
-            ActivityToken.ViewContext(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
+            AuroraNative.ViewContext(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
         }
 
         internal override void ToggleSelection(ActivatorManager surface, double dwRop)
         {
-            ActivityToken.GenerateAction(timerID, surface.timerID, dwRop);
+            AuroraNative.GenerateAction(timerID, surface.timerID, dwRop);
         }
     }
 
@@ -606,7 +606,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal ReferenceHelper(int style, int nWidth)
         {
-            handlerHeader = ActivityToken.OpenFile(style, nWidth);
+            handlerHeader = AuroraNative.OpenFile(style, nWidth);
 
             if (handlerHeader == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(194));
@@ -620,7 +620,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    ActivityToken.ViewConnection(handlerHeader);
+                    AuroraNative.ViewConnection(handlerHeader);
 
                 disposed = true;
             }
@@ -639,22 +639,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal void AttachEmulator(double width, double height)
         {
-            ActivityToken.AddAssembly(handlerHeader, width, height);
+            AuroraNative.AddAssembly(handlerHeader, width, height);
         }
 
         internal void LoadDisk(double width, double height)
         {
-            ActivityToken.ToggleBookmark(handlerHeader, width, height);
+            AuroraNative.ToggleBookmark(handlerHeader, width, height);
         }
 
         internal void ConnectPath(double cxSrc, double cySrc, double width, double height, double nXdest, double nYDest)
         {
-            ActivityToken.UncheckProcess(handlerHeader, cxSrc, cySrc, width, height, nXdest, nYDest);
+            AuroraNative.UncheckProcess(handlerHeader, cxSrc, cySrc, width, height, nXdest, nYDest);
         }
 
         internal void SelectActivator()
         {
-            ActivityToken.PublishDisk(handlerHeader);
+            AuroraNative.PublishDisk(handlerHeader);
         }
 
         /// <summary>
@@ -663,7 +663,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal void CheckBuilder(byte[] bytes, double[] values)
         {
-            ActivityToken.CopyDisk(handlerHeader, bytes, bytes.Length, values, values.Length);
+            AuroraNative.CopyDisk(handlerHeader, bytes, bytes.Length, values, values.Length);
         }
     };
 
@@ -679,7 +679,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal GroupList(ActivatorManager surface, double a, double b, double c, double d, double e, double f, double g, double h, double i, double j, double k, double l, int m)
         {
-            handlerHeader = ActivityToken.SelectDrive(surface.timerID, a, b, c, d, e, f, g, h, i, j, k, l, m);
+            handlerHeader = AuroraNative.SelectDrive(surface.timerID, a, b, c, d, e, f, g, h, i, j, k, l, m);
 
             if (handlerHeader == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(255));
@@ -693,7 +693,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    ActivityToken.AllocateBuilder(handlerHeader);
+                    AuroraNative.AllocateBuilder(handlerHeader);
 
                 disposed = true;
             }
@@ -746,12 +746,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = ActivityToken.ToggleForm(left, top, right, bottom);
+                timerID = AuroraNative.ToggleForm(left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = ActivityToken.HideSolution(left, top, right, bottom);
+                timerID = AuroraNative.HideSolution(left, top, right, bottom);
             }
 
             if (timerID == IntPtr.Zero)
@@ -770,12 +770,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = ActivityToken.LoadTreeNode(hDC, left, top, right, bottom);
+                timerID = AuroraNative.LoadTreeNode(hDC, left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = ActivityToken.HideSolution(left, top, right, bottom);
+                timerID = AuroraNative.HideSolution(left, top, right, bottom);
             }
 
             if (timerID == IntPtr.Zero)
@@ -791,7 +791,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             this.uriMap = right - left;
             this.reasonHeader = bottom - top;
 
-            this.timerID = ActivityToken.UncheckNode(source.timerID, left, top, right, bottom);
+            this.timerID = AuroraNative.UncheckNode(source.timerID, left, top, right, bottom);
 
             if (timerID == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(381));
@@ -807,7 +807,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (timerID != IntPtr.Zero)
-                    ActivityToken.CheckPane(timerID);
+                    AuroraNative.CheckPane(timerID);
 
                 disposed = true;
             }
@@ -832,22 +832,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal void SelectActivator(int width, int height)
         {
-            ActivityToken.CloneDisk(this.timerID, width, height, this.uriMap, this.reasonHeader);
+            AuroraNative.CloneDisk(this.timerID, width, height, this.uriMap, this.reasonHeader);
         }
 
         internal void CheckBuilder(int width, int height, int sourceWidth, int sourceHeight)
         {
-            ActivityToken.CloneDisk(this.timerID, width, height, sourceWidth, sourceHeight);
+            AuroraNative.CloneDisk(this.timerID, width, height, sourceWidth, sourceHeight);
         }
 
         internal void CloseConnection(byte[] pixels)
         {
-            ActivityToken.OpenAssembly(timerID, pixels);
+            AuroraNative.OpenAssembly(timerID, pixels);
         }
 
         internal void SelectAssistant(byte[] pixels)
         {
-            ActivityToken.EditDirectory(timerID, pixels);
+            AuroraNative.EditDirectory(timerID, pixels);
         }
     };
 }

@@ -4,180 +4,180 @@ using System.Runtime.InteropServices;
 
 namespace Mivoza.Graphics.Wpf.Aurora
 {
-	class ActivityToken
+	class AuroraNative
 	{
-        const string handlerHeader = "Mivoza.Graphics.Aurora";
+        const string LibraryName = "Mivoza.Graphics.Aurora";
 
-        static readonly Lazy<IntPtr> timerID = new Lazy<IntPtr>(() =>
+        static readonly Lazy<IntPtr> library = new Lazy<IntPtr>(() =>
 		{
 			// The module handle is resolved lazily and only once. Lazy<T> in its default mode also
-			// makes the first concurrent access wait for a single load. Every RemoveServer call
-			// below reads timerID.Value, so the textual order of these initializers does not
+			// makes the first concurrent access wait for a single load. Every GetFunction call
+			// below reads library.Value, so the textual order of these initializers does not
 			// matter for the handle.
-			return AssistantSet.CloneMenu<ActivityToken>(WindowProvider.BatchBuildMethod(3882));
+			return AssistantSet.CloneMenu<AuroraNative>(WindowProvider.BatchBuildMethod(3882));
 		});
 
 		/// <summary>
 		/// All entry points are bound in the static initializer. If any one of them cannot be
-		/// resolved, the first touch of ActivityToken fails with a TypeInitializationException, and
+		/// resolved, the first touch of AuroraNative fails with a TypeInitializationException, and
 		/// every later touch fails the same way. No call is ever made with a half-bound table.
 		/// </summary>
-		static StreamScope.DiskDesigner uriMap = RemoveServer<StreamScope.DiskDesigner>(WindowProvider.BatchBuildMethod(1589));
+		static NativeDelegates.DiskDesigner uriMap = GetFunction<NativeDelegates.DiskDesigner>(WindowProvider.BatchBuildMethod(1589));
 
-		static StreamScope.PaneLayout reasonHeader = RemoveServer<StreamScope.PaneLayout>(WindowProvider.BatchBuildMethod(1622));
+		static NativeDelegates.PaneLayout reasonHeader = GetFunction<NativeDelegates.PaneLayout>(WindowProvider.BatchBuildMethod(1622));
 
-		static StreamScope.DialogProvider messageToken = RemoveServer<StreamScope.DialogProvider>(WindowProvider.BatchBuildMethod(1679));
+		static NativeDelegates.DialogProvider messageToken = GetFunction<NativeDelegates.DialogProvider>(WindowProvider.BatchBuildMethod(1679));
 
-		static StreamScope.TemplateLoader firstVersion = RemoveServer<StreamScope.TemplateLoader>(WindowProvider.BatchBuildMethod(1738));
+		static NativeDelegates.TemplateLoader firstVersion = GetFunction<NativeDelegates.TemplateLoader>(WindowProvider.BatchBuildMethod(1738));
 
-		static StreamScope.ConfigEditor outputInstance = RemoveServer<StreamScope.ConfigEditor>(WindowProvider.BatchBuildMethod(1773));
+		static NativeDelegates.ConfigEditor outputInstance = GetFunction<NativeDelegates.ConfigEditor>(WindowProvider.BatchBuildMethod(1773));
 
-		static StreamScope.FormSerializer variableInstance = RemoveServer<StreamScope.FormSerializer>(WindowProvider.BatchBuildMethod(1804));
+		static NativeDelegates.FormSerializer variableInstance = GetFunction<NativeDelegates.FormSerializer>(WindowProvider.BatchBuildMethod(1804));
 
-		static StreamScope.TreeNodeResolver currentLine = RemoveServer<StreamScope.TreeNodeResolver>(WindowProvider.BatchBuildMethod(1859));
+		static NativeDelegates.TreeNodeResolver currentLine = GetFunction<NativeDelegates.TreeNodeResolver>(WindowProvider.BatchBuildMethod(1859));
 
-		static StreamScope.DialogToken rootLog = RemoveServer<StreamScope.DialogToken>(WindowProvider.BatchBuildMethod(1920));
+		static NativeDelegates.DialogToken rootLog = GetFunction<NativeDelegates.DialogToken>(WindowProvider.BatchBuildMethod(1920));
 
-		static StreamScope.PackageSerializer lastOutput = RemoveServer<StreamScope.PackageSerializer>(WindowProvider.BatchBuildMethod(1965));
+		static NativeDelegates.PackageSerializer lastOutput = GetFunction<NativeDelegates.PackageSerializer>(WindowProvider.BatchBuildMethod(1965));
 
-		static StreamScope.IconCollection rootUserData = RemoveServer<StreamScope.IconCollection>(WindowProvider.BatchBuildMethod(2004));
+		static NativeDelegates.IconCollection rootUserData = GetFunction<NativeDelegates.IconCollection>(WindowProvider.BatchBuildMethod(2004));
 
-		static StreamScope.NetworkCollection urlList = RemoveServer<StreamScope.NetworkCollection>(WindowProvider.BatchBuildMethod(2061));
+		static NativeDelegates.NetworkCollection urlList = GetFunction<NativeDelegates.NetworkCollection>(WindowProvider.BatchBuildMethod(2061));
 
-		static StreamScope.LineTable urlHeader = RemoveServer<StreamScope.LineTable>(WindowProvider.BatchBuildMethod(2100));
+		static NativeDelegates.LineTable urlHeader = GetFunction<NativeDelegates.LineTable>(WindowProvider.BatchBuildMethod(2100));
 
-		static StreamScope.DialogCollection uriHeader = RemoveServer<StreamScope.DialogCollection>(WindowProvider.BatchBuildMethod(2141));
+		static NativeDelegates.DialogCollection uriHeader = GetFunction<NativeDelegates.DialogCollection>(WindowProvider.BatchBuildMethod(2141));
 
-		static StreamScope.TextFileSerializer rootGenerator = RemoveServer<StreamScope.TextFileSerializer>(WindowProvider.BatchBuildMethod(2178));
+		static NativeDelegates.TextFileSerializer rootGenerator = GetFunction<NativeDelegates.TextFileSerializer>(WindowProvider.BatchBuildMethod(2178));
 
-		static StreamScope.ActivatorSerializer firstPath = RemoveServer<StreamScope.ActivatorSerializer>(WindowProvider.BatchBuildMethod(2237));
+		static NativeDelegates.ActivatorSerializer firstPath = GetFunction<NativeDelegates.ActivatorSerializer>(WindowProvider.BatchBuildMethod(2237));
 
-		static StreamScope.LineTree namesMap = RemoveServer<StreamScope.LineTree>(WindowProvider.BatchBuildMethod(2280));
+		static NativeDelegates.LineTree namesMap = GetFunction<NativeDelegates.LineTree>(WindowProvider.BatchBuildMethod(2280));
 
-		static StreamScope.FileList sessionDisposed = RemoveServer<StreamScope.FileList>(WindowProvider.BatchBuildMethod(2333));
+		static NativeDelegates.FileList sessionDisposed = GetFunction<NativeDelegates.FileList>(WindowProvider.BatchBuildMethod(2333));
 
-		static StreamScope.DatabaseList logCollection = RemoveServer<StreamScope.DatabaseList>(WindowProvider.BatchBuildMethod(2376));
+		static NativeDelegates.DatabaseList logCollection = GetFunction<NativeDelegates.DatabaseList>(WindowProvider.BatchBuildMethod(2376));
 
-		static StreamScope.ActionQueue userDataHeader = RemoveServer<StreamScope.ActionQueue>(WindowProvider.BatchBuildMethod(2423));
+		static NativeDelegates.ActionQueue userDataHeader = GetFunction<NativeDelegates.ActionQueue>(WindowProvider.BatchBuildMethod(2423));
 
 		/// <summary>
 		/// This entry name is the same one passed for childLock below. The byte[] and IntPtr
 		/// delegates are two managed views of one native function, so their parameter lists must
 		/// stay identical apart from the pixel argument.
 		/// </summary>
-		static StreamScope.ImageAttribute childHandler = RemoveServer<StreamScope.ImageAttribute>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.ImageAttribute childHandler = GetFunction<NativeDelegates.ImageAttribute>(WindowProvider.BatchBuildMethod(2466));
 
-		static StreamScope.CommandManager childLock = RemoveServer<StreamScope.CommandManager>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.CommandManager childLock = GetFunction<NativeDelegates.CommandManager>(WindowProvider.BatchBuildMethod(2466));
 
 		/// <summary>
 		/// This field shares its entry name with currentKeywords. The same pairing of a byte[] form
 		/// and an IntPtr form repeats for each pair of fields with an equal argument down to
 		/// generatorPosition.
 		/// </summary>
-		static StreamScope.ToolboxLayout windowHandle = RemoveServer<StreamScope.ToolboxLayout>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.ToolboxLayout windowHandle = GetFunction<NativeDelegates.ToolboxLayout>(WindowProvider.BatchBuildMethod(2511));
 
-		static StreamScope.StoreStream currentKeywords = RemoveServer<StreamScope.StoreStream>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.StoreStream currentKeywords = GetFunction<NativeDelegates.StoreStream>(WindowProvider.BatchBuildMethod(2511));
 
-		static StreamScope.ActivatorHelper nameSet = RemoveServer<StreamScope.ActivatorHelper>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.ActivatorHelper nameSet = GetFunction<NativeDelegates.ActivatorHelper>(WindowProvider.BatchBuildMethod(2556));
 
-		static StreamScope.ToolbarResolver userDataCollection = RemoveServer<StreamScope.ToolbarResolver>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.ToolbarResolver userDataCollection = GetFunction<NativeDelegates.ToolbarResolver>(WindowProvider.BatchBuildMethod(2556));
 
-		static StreamScope.QueueProvider filterDisposed = RemoveServer<StreamScope.QueueProvider>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.QueueProvider filterDisposed = GetFunction<NativeDelegates.QueueProvider>(WindowProvider.BatchBuildMethod(2603));
 
-		static StreamScope.MemoryFactory childCategory = RemoveServer<StreamScope.MemoryFactory>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.MemoryFactory childCategory = GetFunction<NativeDelegates.MemoryFactory>(WindowProvider.BatchBuildMethod(2603));
 
-		static StreamScope.WindowList rootKeywords = RemoveServer<StreamScope.WindowList>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.WindowList rootKeywords = GetFunction<NativeDelegates.WindowList>(WindowProvider.BatchBuildMethod(2666));
 
-		static StreamScope.BuilderContext activeLine = RemoveServer<StreamScope.BuilderContext>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.BuilderContext activeLine = GetFunction<NativeDelegates.BuilderContext>(WindowProvider.BatchBuildMethod(2666));
 
-		static StreamScope.SelectionTree propStoreMap = RemoveServer<StreamScope.SelectionTree>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.SelectionTree propStoreMap = GetFunction<NativeDelegates.SelectionTree>(WindowProvider.BatchBuildMethod(2725));
 
-		static StreamScope.OutlineSettings rootSession = RemoveServer<StreamScope.OutlineSettings>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.OutlineSettings rootSession = GetFunction<NativeDelegates.OutlineSettings>(WindowProvider.BatchBuildMethod(2725));
 
 		/// <summary>
 		/// This field is paired with session on one entry name. These two take a palette plus a
 		/// bits value, while managerPosition and generatorPosition take a palette without one, so
 		/// the two pairs are not interchangeable.
 		/// </summary>
-		static StreamScope.NodeDesigner nameDisposed = RemoveServer<StreamScope.NodeDesigner>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.NodeDesigner nameDisposed = GetFunction<NativeDelegates.NodeDesigner>(WindowProvider.BatchBuildMethod(2772));
 
-		static StreamScope.SolutionManager session = RemoveServer<StreamScope.SolutionManager>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.SolutionManager session = GetFunction<NativeDelegates.SolutionManager>(WindowProvider.BatchBuildMethod(2772));
 
-		static StreamScope.DialogLayout managerPosition = RemoveServer<StreamScope.DialogLayout>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.DialogLayout managerPosition = GetFunction<NativeDelegates.DialogLayout>(WindowProvider.BatchBuildMethod(2849));
 
-		static StreamScope.ReferenceStream generatorPosition = RemoveServer<StreamScope.ReferenceStream>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.ReferenceStream generatorPosition = GetFunction<NativeDelegates.ReferenceStream>(WindowProvider.BatchBuildMethod(2849));
 
-		static StreamScope.DirectoryInfo dataPosition = RemoveServer<StreamScope.DirectoryInfo>(WindowProvider.BatchBuildMethod(2922));
+		static NativeDelegates.DirectoryInfo dataPosition = GetFunction<NativeDelegates.DirectoryInfo>(WindowProvider.BatchBuildMethod(2922));
 
-		static StreamScope.NetworkManager firstSession = RemoveServer<StreamScope.NetworkManager>(WindowProvider.BatchBuildMethod(2979));
+		static NativeDelegates.NetworkManager firstSession = GetFunction<NativeDelegates.NetworkManager>(WindowProvider.BatchBuildMethod(2979));
 
-		static StreamScope.ActivatorEditor firstFilter = RemoveServer<StreamScope.ActivatorEditor>(WindowProvider.BatchBuildMethod(3024));
+		static NativeDelegates.ActivatorEditor firstFilter = GetFunction<NativeDelegates.ActivatorEditor>(WindowProvider.BatchBuildMethod(3024));
 
-		static StreamScope.MethodStack keywordsDisposed = RemoveServer<StreamScope.MethodStack>(WindowProvider.BatchBuildMethod(3051));
+		static NativeDelegates.MethodStack keywordsDisposed = GetFunction<NativeDelegates.MethodStack>(WindowProvider.BatchBuildMethod(3051));
 
-		static StreamScope.MethodResolver childMessage = RemoveServer<StreamScope.MethodResolver>(WindowProvider.BatchBuildMethod(3080));
+		static NativeDelegates.MethodResolver childMessage = GetFunction<NativeDelegates.MethodResolver>(WindowProvider.BatchBuildMethod(3080));
 
-		static StreamScope.ControlAttribute containerMap = RemoveServer<StreamScope.ControlAttribute>(WindowProvider.BatchBuildMethod(3111));
+		static NativeDelegates.ControlAttribute containerMap = GetFunction<NativeDelegates.ControlAttribute>(WindowProvider.BatchBuildMethod(3111));
 
-		static StreamScope.TemplateTree lockList = RemoveServer<StreamScope.TemplateTree>(WindowProvider.BatchBuildMethod(3146));
+		static NativeDelegates.TemplateTree lockList = GetFunction<NativeDelegates.TemplateTree>(WindowProvider.BatchBuildMethod(3146));
 
-		static StreamScope.FunctionLoader propStoreLength = RemoveServer<StreamScope.FunctionLoader>(WindowProvider.BatchBuildMethod(3171));
+		static NativeDelegates.FunctionLoader propStoreLength = GetFunction<NativeDelegates.FunctionLoader>(WindowProvider.BatchBuildMethod(3171));
 
-		static StreamScope.RegistryOptions parentKeywords = RemoveServer<StreamScope.RegistryOptions>(WindowProvider.BatchBuildMethod(3198));
+		static NativeDelegates.RegistryOptions parentKeywords = GetFunction<NativeDelegates.RegistryOptions>(WindowProvider.BatchBuildMethod(3198));
 
-		static StreamScope.ReferenceDesigner nodeHeader = RemoveServer<StreamScope.ReferenceDesigner>(WindowProvider.BatchBuildMethod(3223));
+		static NativeDelegates.ReferenceDesigner nodeHeader = GetFunction<NativeDelegates.ReferenceDesigner>(WindowProvider.BatchBuildMethod(3223));
 
-		static StreamScope.QueueSerializer childColor = RemoveServer<StreamScope.QueueSerializer>(WindowProvider.BatchBuildMethod(3248));
+		static NativeDelegates.QueueSerializer childColor = GetFunction<NativeDelegates.QueueSerializer>(WindowProvider.BatchBuildMethod(3248));
 
-		static StreamScope.StoreProvider lastKeywords = RemoveServer<StreamScope.StoreProvider>(WindowProvider.BatchBuildMethod(3275));
+		static NativeDelegates.StoreProvider lastKeywords = GetFunction<NativeDelegates.StoreProvider>(WindowProvider.BatchBuildMethod(3275));
 
-		static StreamScope.PathFactory syncObjectMap = RemoveServer<StreamScope.PathFactory>(WindowProvider.BatchBuildMethod(3312));
+		static NativeDelegates.PathFactory syncObjectMap = GetFunction<NativeDelegates.PathFactory>(WindowProvider.BatchBuildMethod(3312));
 
-		static StreamScope.SymbolDictionary optionsCache = RemoveServer<StreamScope.SymbolDictionary>(WindowProvider.BatchBuildMethod(3339));
+		static NativeDelegates.SymbolDictionary optionsCache = GetFunction<NativeDelegates.SymbolDictionary>(WindowProvider.BatchBuildMethod(3339));
 
-		static StreamScope.DirectoryAttribute rootManager = RemoveServer<StreamScope.DirectoryAttribute>(WindowProvider.BatchBuildMethod(3370));
+		static NativeDelegates.DirectoryAttribute rootManager = GetFunction<NativeDelegates.DirectoryAttribute>(WindowProvider.BatchBuildMethod(3370));
 
-		static StreamScope.EmulatorTree parentLock = RemoveServer<StreamScope.EmulatorTree>(WindowProvider.BatchBuildMethod(3403));
+		static NativeDelegates.EmulatorTree parentLock = GetFunction<NativeDelegates.EmulatorTree>(WindowProvider.BatchBuildMethod(3403));
 
-		static StreamScope.AddinLayout queryCollection = RemoveServer<StreamScope.AddinLayout>(WindowProvider.BatchBuildMethod(3426));
+		static NativeDelegates.AddinLayout queryCollection = GetFunction<NativeDelegates.AddinLayout>(WindowProvider.BatchBuildMethod(3426));
 
-		static StreamScope.PluginHelper urlMap = RemoveServer<StreamScope.PluginHelper>(WindowProvider.BatchBuildMethod(3451));
+		static NativeDelegates.PluginHelper urlMap = GetFunction<NativeDelegates.PluginHelper>(WindowProvider.BatchBuildMethod(3451));
 
-		static StreamScope.OptionsProvider generatorLength = RemoveServer<StreamScope.OptionsProvider>(WindowProvider.BatchBuildMethod(3478));
+		static NativeDelegates.OptionsProvider generatorLength = GetFunction<NativeDelegates.OptionsProvider>(WindowProvider.BatchBuildMethod(3478));
 
-		static StreamScope.ComponentToken rootValues = RemoveServer<StreamScope.ComponentToken>(WindowProvider.BatchBuildMethod(3515));
+		static NativeDelegates.ComponentToken rootValues = GetFunction<NativeDelegates.ComponentToken>(WindowProvider.BatchBuildMethod(3515));
 
-		static StreamScope.QueueAttribute currentUri = RemoveServer<StreamScope.QueueAttribute>(WindowProvider.BatchBuildMethod(3546));
+		static NativeDelegates.QueueAttribute currentUri = GetFunction<NativeDelegates.QueueAttribute>(WindowProvider.BatchBuildMethod(3546));
 
-		static StreamScope.DriveEditor activeColor = RemoveServer<StreamScope.DriveEditor>(WindowProvider.BatchBuildMethod(3585));
+		static NativeDelegates.DriveEditor activeColor = GetFunction<NativeDelegates.DriveEditor>(WindowProvider.BatchBuildMethod(3585));
 
-		static StreamScope.ResourceEditor activeSession = RemoveServer<StreamScope.ResourceEditor>(WindowProvider.BatchBuildMethod(3646));
+		static NativeDelegates.ResourceEditor activeSession = GetFunction<NativeDelegates.ResourceEditor>(WindowProvider.BatchBuildMethod(3646));
 
-		static StreamScope.TextFileSet cancelList = RemoveServer<StreamScope.TextFileSet>(WindowProvider.BatchBuildMethod(3685));
+		static NativeDelegates.TextFileSet cancelList = GetFunction<NativeDelegates.TextFileSet>(WindowProvider.BatchBuildMethod(3685));
 
-		static StreamScope.ToolboxService firstId = RemoveServer<StreamScope.ToolboxService>(WindowProvider.BatchBuildMethod(3738));
+		static NativeDelegates.ToolboxService firstId = GetFunction<NativeDelegates.ToolboxService>(WindowProvider.BatchBuildMethod(3738));
 
-		static StreamScope.FormSite windowInitialized = RemoveServer<StreamScope.FormSite>(WindowProvider.BatchBuildMethod(3771));
+		static NativeDelegates.FormSite windowInitialized = GetFunction<NativeDelegates.FormSite>(WindowProvider.BatchBuildMethod(3771));
 
-		static StreamScope.LineToken rootCancel = RemoveServer<StreamScope.LineToken>(WindowProvider.BatchBuildMethod(3808));
+		static NativeDelegates.LineToken rootCancel = GetFunction<NativeDelegates.LineToken>(WindowProvider.BatchBuildMethod(3808));
 
-		static StreamScope.OptionsAttribute activeVersion = RemoveServer<StreamScope.OptionsAttribute>(WindowProvider.BatchBuildMethod(3845));
+		static NativeDelegates.OptionsAttribute activeVersion = GetFunction<NativeDelegates.OptionsAttribute>(WindowProvider.BatchBuildMethod(3845));
 
         /// <summary>
         /// This binds a named export to a delegate type. The delegate's signature and its Cdecl
         /// convention must match the native export exactly. A mismatch is not detected here and
         /// shows up only as a corrupted stack or bad values at call time.
         /// </summary>
-        static TDelegate RemoveServer<TDelegate>(string name) where TDelegate : Delegate
+        static TDelegate GetFunction<TDelegate>(string name) where TDelegate : Delegate
 		{
-			return AssistantSet.SortOutline<TDelegate>(timerID.Value, name);
+			return AssistantSet.SortOutline<TDelegate>(library.Value, name);
 		}
         /// <summary>
         /// Each delegate declares the managed shape of one native export. Parameter types, their
         /// order and their widths (int vs byte vs uint vs double) are part of the binary contract.
         /// Change them only together with the native side.
         /// </summary>
-        static class StreamScope
+        static class NativeDelegates
         {
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 			public delegate IntPtr DiskDesigner(IntPtr surface);
@@ -436,21 +436,21 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		/// <summary>
 		/// The parameters here are named like the static fields and shadow them. The qualifier
-		/// ActivityToken. is what makes reasonHeader refer to the delegate and not to the double
+		/// AuroraNative. is what makes reasonHeader refer to the delegate and not to the double
 		/// parameter. Dropping it would not compile.
 		/// </summary>
 		internal static void AddQueue(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
 		{
-			ActivityToken.reasonHeader(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
+			AuroraNative.reasonHeader(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
 		}
 
 		/// <summary>
 		/// The parameter messageToken shadows the field of the same name, so the field must be
-		/// reached through ActivityToken.messageToken.
+		/// reached through AuroraNative.messageToken.
 		/// </summary>
 		internal static void ShowNode(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
 		{
-			ActivityToken.messageToken(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
+			AuroraNative.messageToken(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
 		}
 
 		internal static void DetachIcon(IntPtr handlerHeader)
@@ -534,7 +534,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		}
 
 		/// <summary>
-		/// timerID is a managed pixel array. It must hold at least messageToken * reasonHeader
+		/// library is a managed pixel array. It must hold at least messageToken * reasonHeader
 		/// bytes, that is stride times height.
 		/// </summary>
 		internal static void PrintAspect(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
