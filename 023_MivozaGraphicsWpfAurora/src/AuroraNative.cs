@@ -22,146 +22,146 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// resolved, the first touch of AuroraNative fails with a TypeInitializationException, and
 		/// every later touch fails the same way. No call is ever made with a half-bound table.
 		/// </summary>
-		static NativeDelegates.DiskDesigner uriMap = GetFunction<NativeDelegates.DiskDesigner>(WindowProvider.BatchBuildMethod(1589));
+		static NativeDelegates.CreateGraphicsFunction uriMap = GetFunction<NativeDelegates.CreateGraphicsFunction>(WindowProvider.BatchBuildMethod(1589));
 
-		static NativeDelegates.PaneLayout reasonHeader = GetFunction<NativeDelegates.PaneLayout>(WindowProvider.BatchBuildMethod(1622));
+		static NativeDelegates.SetPageTransformFunction reasonHeader = GetFunction<NativeDelegates.SetPageTransformFunction>(WindowProvider.BatchBuildMethod(1622));
 
-		static NativeDelegates.DialogProvider messageToken = GetFunction<NativeDelegates.DialogProvider>(WindowProvider.BatchBuildMethod(1679));
+		static NativeDelegates.SetViewTransformFunction messageToken = GetFunction<NativeDelegates.SetViewTransformFunction>(WindowProvider.BatchBuildMethod(1679));
 
-		static NativeDelegates.TemplateLoader firstVersion = GetFunction<NativeDelegates.TemplateLoader>(WindowProvider.BatchBuildMethod(1738));
+		static NativeDelegates.DestroyGraphicsFunction firstVersion = GetFunction<NativeDelegates.DestroyGraphicsFunction>(WindowProvider.BatchBuildMethod(1738));
 
-		static NativeDelegates.ConfigEditor outputInstance = GetFunction<NativeDelegates.ConfigEditor>(WindowProvider.BatchBuildMethod(1773));
+		static NativeDelegates.ClearFunction outputInstance = GetFunction<NativeDelegates.ClearFunction>(WindowProvider.BatchBuildMethod(1773));
 
-		static NativeDelegates.FormSerializer variableInstance = GetFunction<NativeDelegates.FormSerializer>(WindowProvider.BatchBuildMethod(1804));
+		static NativeDelegates.SaveStateFunction variableInstance = GetFunction<NativeDelegates.SaveStateFunction>(WindowProvider.BatchBuildMethod(1804));
 
-		static NativeDelegates.TreeNodeResolver currentLine = GetFunction<NativeDelegates.TreeNodeResolver>(WindowProvider.BatchBuildMethod(1859));
+		static NativeDelegates.RestoreStateFunction currentLine = GetFunction<NativeDelegates.RestoreStateFunction>(WindowProvider.BatchBuildMethod(1859));
 
-		static NativeDelegates.DialogToken rootLog = GetFunction<NativeDelegates.DialogToken>(WindowProvider.BatchBuildMethod(1920));
+		static NativeDelegates.SetBlendModeFunction rootLog = GetFunction<NativeDelegates.SetBlendModeFunction>(WindowProvider.BatchBuildMethod(1920));
 
-		static NativeDelegates.PackageSerializer lastOutput = GetFunction<NativeDelegates.PackageSerializer>(WindowProvider.BatchBuildMethod(1965));
+		static NativeDelegates.SetTransformFunction lastOutput = GetFunction<NativeDelegates.SetTransformFunction>(WindowProvider.BatchBuildMethod(1965));
 
-		static NativeDelegates.IconCollection rootUserData = GetFunction<NativeDelegates.IconCollection>(WindowProvider.BatchBuildMethod(2004));
+		static NativeDelegates.GetPageTransformFunction rootUserData = GetFunction<NativeDelegates.GetPageTransformFunction>(WindowProvider.BatchBuildMethod(2004));
 
-		static NativeDelegates.NetworkCollection urlList = GetFunction<NativeDelegates.NetworkCollection>(WindowProvider.BatchBuildMethod(2061));
+		static NativeDelegates.GetTransformFunction urlList = GetFunction<NativeDelegates.GetTransformFunction>(WindowProvider.BatchBuildMethod(2061));
 
-		static NativeDelegates.LineTable urlHeader = GetFunction<NativeDelegates.LineTable>(WindowProvider.BatchBuildMethod(2100));
+		static NativeDelegates.StrokePathFunction urlHeader = GetFunction<NativeDelegates.StrokePathFunction>(WindowProvider.BatchBuildMethod(2100));
 
-		static NativeDelegates.DialogCollection uriHeader = GetFunction<NativeDelegates.DialogCollection>(WindowProvider.BatchBuildMethod(2141));
+		static NativeDelegates.FillPathFunction uriHeader = GetFunction<NativeDelegates.FillPathFunction>(WindowProvider.BatchBuildMethod(2141));
 
-		static NativeDelegates.TextFileSerializer rootGenerator = GetFunction<NativeDelegates.TextFileSerializer>(WindowProvider.BatchBuildMethod(2178));
+		static NativeDelegates.FillPatternFunction rootGenerator = GetFunction<NativeDelegates.FillPatternFunction>(WindowProvider.BatchBuildMethod(2178));
 
-		static NativeDelegates.ActivatorSerializer firstPath = GetFunction<NativeDelegates.ActivatorSerializer>(WindowProvider.BatchBuildMethod(2237));
+		static NativeDelegates.ClipPathFunction firstPath = GetFunction<NativeDelegates.ClipPathFunction>(WindowProvider.BatchBuildMethod(2237));
 
-		static NativeDelegates.LineTree namesMap = GetFunction<NativeDelegates.LineTree>(WindowProvider.BatchBuildMethod(2280));
+		static NativeDelegates.ClipRectangleFunction namesMap = GetFunction<NativeDelegates.ClipRectangleFunction>(WindowProvider.BatchBuildMethod(2280));
 
-		static NativeDelegates.FileList sessionDisposed = GetFunction<NativeDelegates.FileList>(WindowProvider.BatchBuildMethod(2333));
+		static NativeDelegates.SetSoftMaskFunction sessionDisposed = GetFunction<NativeDelegates.SetSoftMaskFunction>(WindowProvider.BatchBuildMethod(2333));
 
-		static NativeDelegates.DatabaseList logCollection = GetFunction<NativeDelegates.DatabaseList>(WindowProvider.BatchBuildMethod(2376));
+		static NativeDelegates.GetClipBoundsFunction logCollection = GetFunction<NativeDelegates.GetClipBoundsFunction>(WindowProvider.BatchBuildMethod(2376));
 
-		static NativeDelegates.ActionQueue userDataHeader = GetFunction<NativeDelegates.ActionQueue>(WindowProvider.BatchBuildMethod(2423));
+		static NativeDelegates.DrawSurfaceFunction userDataHeader = GetFunction<NativeDelegates.DrawSurfaceFunction>(WindowProvider.BatchBuildMethod(2423));
 
 		/// <summary>
 		/// This entry name is the same one passed for childLock below. The byte[] and IntPtr
 		/// delegates are two managed views of one native function, so their parameter lists must
 		/// stay identical apart from the pixel argument.
 		/// </summary>
-		static NativeDelegates.ImageAttribute childHandler = GetFunction<NativeDelegates.ImageAttribute>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.DrawBgrImageFunction childHandler = GetFunction<NativeDelegates.DrawBgrImageFunction>(WindowProvider.BatchBuildMethod(2466));
 
-		static NativeDelegates.CommandManager childLock = GetFunction<NativeDelegates.CommandManager>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.DrawBgrImagePointerFunction childLock = GetFunction<NativeDelegates.DrawBgrImagePointerFunction>(WindowProvider.BatchBuildMethod(2466));
 
 		/// <summary>
 		/// This field shares its entry name with currentKeywords. The same pairing of a byte[] form
 		/// and an IntPtr form repeats for each pair of fields with an equal argument down to
 		/// generatorPosition.
 		/// </summary>
-		static NativeDelegates.ToolboxLayout windowHandle = GetFunction<NativeDelegates.ToolboxLayout>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.DrawRgbImageFunction windowHandle = GetFunction<NativeDelegates.DrawRgbImageFunction>(WindowProvider.BatchBuildMethod(2511));
 
-		static NativeDelegates.StoreStream currentKeywords = GetFunction<NativeDelegates.StoreStream>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.DrawRgbImagePointerFunction currentKeywords = GetFunction<NativeDelegates.DrawRgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2511));
 
-		static NativeDelegates.ActivatorHelper nameSet = GetFunction<NativeDelegates.ActivatorHelper>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.DrawArgbImageFunction nameSet = GetFunction<NativeDelegates.DrawArgbImageFunction>(WindowProvider.BatchBuildMethod(2556));
 
-		static NativeDelegates.ToolbarResolver userDataCollection = GetFunction<NativeDelegates.ToolbarResolver>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.DrawArgbImagePointerFunction userDataCollection = GetFunction<NativeDelegates.DrawArgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2556));
 
-		static NativeDelegates.QueueProvider filterDisposed = GetFunction<NativeDelegates.QueueProvider>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.DrawRgbaImageFunction filterDisposed = GetFunction<NativeDelegates.DrawRgbaImageFunction>(WindowProvider.BatchBuildMethod(2603));
 
-		static NativeDelegates.MemoryFactory childCategory = GetFunction<NativeDelegates.MemoryFactory>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.DrawRgbaImagePointerFunction childCategory = GetFunction<NativeDelegates.DrawRgbaImagePointerFunction>(WindowProvider.BatchBuildMethod(2603));
 
-		static NativeDelegates.WindowList rootKeywords = GetFunction<NativeDelegates.WindowList>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.DrawCmykImageFunction rootKeywords = GetFunction<NativeDelegates.DrawCmykImageFunction>(WindowProvider.BatchBuildMethod(2666));
 
-		static NativeDelegates.BuilderContext activeLine = GetFunction<NativeDelegates.BuilderContext>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.DrawCmykImagePointerFunction activeLine = GetFunction<NativeDelegates.DrawCmykImagePointerFunction>(WindowProvider.BatchBuildMethod(2666));
 
-		static NativeDelegates.SelectionTree propStoreMap = GetFunction<NativeDelegates.SelectionTree>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.DrawBgraImageFunction propStoreMap = GetFunction<NativeDelegates.DrawBgraImageFunction>(WindowProvider.BatchBuildMethod(2725));
 
-		static NativeDelegates.OutlineSettings rootSession = GetFunction<NativeDelegates.OutlineSettings>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.DrawBgraImagePointerFunction rootSession = GetFunction<NativeDelegates.DrawBgraImagePointerFunction>(WindowProvider.BatchBuildMethod(2725));
 
 		/// <summary>
 		/// This field is paired with session on one entry name. These two take a palette plus a
 		/// bits value, while managerPosition and generatorPosition take a palette without one, so
 		/// the two pairs are not interchangeable.
 		/// </summary>
-		static NativeDelegates.NodeDesigner nameDisposed = GetFunction<NativeDelegates.NodeDesigner>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.DrawIndexedImageFunction nameDisposed = GetFunction<NativeDelegates.DrawIndexedImageFunction>(WindowProvider.BatchBuildMethod(2772));
 
-		static NativeDelegates.SolutionManager session = GetFunction<NativeDelegates.SolutionManager>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.DrawIndexedImagePointerFunction session = GetFunction<NativeDelegates.DrawIndexedImagePointerFunction>(WindowProvider.BatchBuildMethod(2772));
 
-		static NativeDelegates.DialogLayout managerPosition = GetFunction<NativeDelegates.DialogLayout>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.DrawPaletteImageFunction managerPosition = GetFunction<NativeDelegates.DrawPaletteImageFunction>(WindowProvider.BatchBuildMethod(2849));
 
-		static NativeDelegates.ReferenceStream generatorPosition = GetFunction<NativeDelegates.ReferenceStream>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.DrawPaletteImagePointerFunction generatorPosition = GetFunction<NativeDelegates.DrawPaletteImagePointerFunction>(WindowProvider.BatchBuildMethod(2849));
 
-		static NativeDelegates.DirectoryInfo dataPosition = GetFunction<NativeDelegates.DirectoryInfo>(WindowProvider.BatchBuildMethod(2922));
+		static NativeDelegates.FillAxialGradientFunction dataPosition = GetFunction<NativeDelegates.FillAxialGradientFunction>(WindowProvider.BatchBuildMethod(2922));
 
-		static NativeDelegates.NetworkManager firstSession = GetFunction<NativeDelegates.NetworkManager>(WindowProvider.BatchBuildMethod(2979));
+		static NativeDelegates.CompositeSurfaceFunction firstSession = GetFunction<NativeDelegates.CompositeSurfaceFunction>(WindowProvider.BatchBuildMethod(2979));
 
-		static NativeDelegates.ActivatorEditor firstFilter = GetFunction<NativeDelegates.ActivatorEditor>(WindowProvider.BatchBuildMethod(3024));
+		static NativeDelegates.CreateSolidBrushFunction firstFilter = GetFunction<NativeDelegates.CreateSolidBrushFunction>(WindowProvider.BatchBuildMethod(3024));
 
-		static NativeDelegates.MethodStack keywordsDisposed = GetFunction<NativeDelegates.MethodStack>(WindowProvider.BatchBuildMethod(3051));
+		static NativeDelegates.DestroyBrushFunction keywordsDisposed = GetFunction<NativeDelegates.DestroyBrushFunction>(WindowProvider.BatchBuildMethod(3051));
 
-		static NativeDelegates.MethodResolver childMessage = GetFunction<NativeDelegates.MethodResolver>(WindowProvider.BatchBuildMethod(3080));
+		static NativeDelegates.SetBrushColorFunction childMessage = GetFunction<NativeDelegates.SetBrushColorFunction>(WindowProvider.BatchBuildMethod(3080));
 
-		static NativeDelegates.ControlAttribute containerMap = GetFunction<NativeDelegates.ControlAttribute>(WindowProvider.BatchBuildMethod(3111));
+		static NativeDelegates.SetBrushPatternFunction containerMap = GetFunction<NativeDelegates.SetBrushPatternFunction>(WindowProvider.BatchBuildMethod(3111));
 
-		static NativeDelegates.TemplateTree lockList = GetFunction<NativeDelegates.TemplateTree>(WindowProvider.BatchBuildMethod(3146));
+		static NativeDelegates.CreatePathFunction lockList = GetFunction<NativeDelegates.CreatePathFunction>(WindowProvider.BatchBuildMethod(3146));
 
-		static NativeDelegates.FunctionLoader propStoreLength = GetFunction<NativeDelegates.FunctionLoader>(WindowProvider.BatchBuildMethod(3171));
+		static NativeDelegates.DestroyPathFunction propStoreLength = GetFunction<NativeDelegates.DestroyPathFunction>(WindowProvider.BatchBuildMethod(3171));
 
-		static NativeDelegates.RegistryOptions parentKeywords = GetFunction<NativeDelegates.RegistryOptions>(WindowProvider.BatchBuildMethod(3198));
+		static NativeDelegates.MoveToFunction parentKeywords = GetFunction<NativeDelegates.MoveToFunction>(WindowProvider.BatchBuildMethod(3198));
 
-		static NativeDelegates.ReferenceDesigner nodeHeader = GetFunction<NativeDelegates.ReferenceDesigner>(WindowProvider.BatchBuildMethod(3223));
+		static NativeDelegates.LineToFunction nodeHeader = GetFunction<NativeDelegates.LineToFunction>(WindowProvider.BatchBuildMethod(3223));
 
-		static NativeDelegates.QueueSerializer childColor = GetFunction<NativeDelegates.QueueSerializer>(WindowProvider.BatchBuildMethod(3248));
+		static NativeDelegates.CurveToFunction childColor = GetFunction<NativeDelegates.CurveToFunction>(WindowProvider.BatchBuildMethod(3248));
 
-		static NativeDelegates.StoreProvider lastKeywords = GetFunction<NativeDelegates.StoreProvider>(WindowProvider.BatchBuildMethod(3275));
+		static NativeDelegates.ClosePathFunction lastKeywords = GetFunction<NativeDelegates.ClosePathFunction>(WindowProvider.BatchBuildMethod(3275));
 
-		static NativeDelegates.PathFactory syncObjectMap = GetFunction<NativeDelegates.PathFactory>(WindowProvider.BatchBuildMethod(3312));
+		static NativeDelegates.CopyPathDataFunction syncObjectMap = GetFunction<NativeDelegates.CopyPathDataFunction>(WindowProvider.BatchBuildMethod(3312));
 
-		static NativeDelegates.SymbolDictionary optionsCache = GetFunction<NativeDelegates.SymbolDictionary>(WindowProvider.BatchBuildMethod(3339));
+		static NativeDelegates.CreateTilingPatternFunction optionsCache = GetFunction<NativeDelegates.CreateTilingPatternFunction>(WindowProvider.BatchBuildMethod(3339));
 
-		static NativeDelegates.DirectoryAttribute rootManager = GetFunction<NativeDelegates.DirectoryAttribute>(WindowProvider.BatchBuildMethod(3370));
+		static NativeDelegates.DestroyPatternFunction rootManager = GetFunction<NativeDelegates.DestroyPatternFunction>(WindowProvider.BatchBuildMethod(3370));
 
-		static NativeDelegates.EmulatorTree parentLock = GetFunction<NativeDelegates.EmulatorTree>(WindowProvider.BatchBuildMethod(3403));
+		static NativeDelegates.CreatePenFunction parentLock = GetFunction<NativeDelegates.CreatePenFunction>(WindowProvider.BatchBuildMethod(3403));
 
-		static NativeDelegates.AddinLayout queryCollection = GetFunction<NativeDelegates.AddinLayout>(WindowProvider.BatchBuildMethod(3426));
+		static NativeDelegates.DestroyPenFunction queryCollection = GetFunction<NativeDelegates.DestroyPenFunction>(WindowProvider.BatchBuildMethod(3426));
 
-		static NativeDelegates.PluginHelper urlMap = GetFunction<NativeDelegates.PluginHelper>(WindowProvider.BatchBuildMethod(3451));
+		static NativeDelegates.SetPenColorFunction urlMap = GetFunction<NativeDelegates.SetPenColorFunction>(WindowProvider.BatchBuildMethod(3451));
 
-		static NativeDelegates.OptionsProvider generatorLength = GetFunction<NativeDelegates.OptionsProvider>(WindowProvider.BatchBuildMethod(3478));
+		static NativeDelegates.SetPenStyleFunction generatorLength = GetFunction<NativeDelegates.SetPenStyleFunction>(WindowProvider.BatchBuildMethod(3478));
 
-		static NativeDelegates.ComponentToken rootValues = GetFunction<NativeDelegates.ComponentToken>(WindowProvider.BatchBuildMethod(3515));
+		static NativeDelegates.SetPenPatternFunction rootValues = GetFunction<NativeDelegates.SetPenPatternFunction>(WindowProvider.BatchBuildMethod(3515));
 
-		static NativeDelegates.QueueAttribute currentUri = GetFunction<NativeDelegates.QueueAttribute>(WindowProvider.BatchBuildMethod(3546));
+		static NativeDelegates.CreateSurfaceFunction currentUri = GetFunction<NativeDelegates.CreateSurfaceFunction>(WindowProvider.BatchBuildMethod(3546));
 
-		static NativeDelegates.DriveEditor activeColor = GetFunction<NativeDelegates.DriveEditor>(WindowProvider.BatchBuildMethod(3585));
+		static NativeDelegates.CreateSurfaceFromPixelsFunction activeColor = GetFunction<NativeDelegates.CreateSurfaceFromPixelsFunction>(WindowProvider.BatchBuildMethod(3585));
 
-		static NativeDelegates.ResourceEditor activeSession = GetFunction<NativeDelegates.ResourceEditor>(WindowProvider.BatchBuildMethod(3646));
+		static NativeDelegates.CreateMaskSurfaceFunction activeSession = GetFunction<NativeDelegates.CreateMaskSurfaceFunction>(WindowProvider.BatchBuildMethod(3646));
 
-		static NativeDelegates.TextFileSet cancelList = GetFunction<NativeDelegates.TextFileSet>(WindowProvider.BatchBuildMethod(3685));
+		static NativeDelegates.CreateSubSurfaceFunction cancelList = GetFunction<NativeDelegates.CreateSubSurfaceFunction>(WindowProvider.BatchBuildMethod(3685));
 
-		static NativeDelegates.ToolboxService firstId = GetFunction<NativeDelegates.ToolboxService>(WindowProvider.BatchBuildMethod(3738));
+		static NativeDelegates.DestroySurfaceFunction firstId = GetFunction<NativeDelegates.DestroySurfaceFunction>(WindowProvider.BatchBuildMethod(3738));
 
-		static NativeDelegates.FormSite windowInitialized = GetFunction<NativeDelegates.FormSite>(WindowProvider.BatchBuildMethod(3771));
+		static NativeDelegates.ClearSurfaceRectangleFunction windowInitialized = GetFunction<NativeDelegates.ClearSurfaceRectangleFunction>(WindowProvider.BatchBuildMethod(3771));
 
-		static NativeDelegates.LineToken rootCancel = GetFunction<NativeDelegates.LineToken>(WindowProvider.BatchBuildMethod(3808));
+		static NativeDelegates.ReadSurfaceDataFunction rootCancel = GetFunction<NativeDelegates.ReadSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3808));
 
-		static NativeDelegates.OptionsAttribute activeVersion = GetFunction<NativeDelegates.OptionsAttribute>(WindowProvider.BatchBuildMethod(3845));
+		static NativeDelegates.WriteSurfaceDataFunction activeVersion = GetFunction<NativeDelegates.WriteSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3845));
 
         /// <summary>
         /// This binds a named export to a delegate type. The delegate's signature and its Cdecl
@@ -180,31 +180,31 @@ namespace Mivoza.Graphics.Wpf.Aurora
         static class NativeDelegates
         {
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr DiskDesigner(IntPtr surface);
+			public delegate IntPtr CreateGraphicsFunction(IntPtr surface);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void PaneLayout(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
+			public delegate void SetPageTransformFunction(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DialogProvider(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
+			public delegate void SetViewTransformFunction(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void TemplateLoader(IntPtr graphics);
+			public delegate void DestroyGraphicsFunction(IntPtr graphics);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ConfigEditor(IntPtr graphics, double r, double g, double b, double a);
+			public delegate void ClearFunction(IntPtr graphics, double r, double g, double b, double a);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate int FormSerializer(IntPtr graphics, int id);
+			public delegate int SaveStateFunction(IntPtr graphics, int id);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void TreeNodeResolver(IntPtr graphics, int id);
+			public delegate void RestoreStateFunction(IntPtr graphics, int id);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DialogToken(IntPtr graphics, int blendMode);
+			public delegate void SetBlendModeFunction(IntPtr graphics, int blendMode);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void PackageSerializer(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
+			public delegate void SetTransformFunction(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty);
 
 			/// <summary>
 			/// The six ref doubles are passed by address, so the native side can write results back
@@ -212,41 +212,41 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			/// read according to the native code.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void IconCollection(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty);
+			public delegate void GetPageTransformFunction(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void NetworkCollection(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty);
+			public delegate void GetTransformFunction(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void LineTable(IntPtr graphics, IntPtr pen, IntPtr path);
+			public delegate void StrokePathFunction(IntPtr graphics, IntPtr pen, IntPtr path);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DialogCollection(IntPtr graphics, IntPtr brush, IntPtr path, int fillMode, int fullCover);
+			public delegate void FillPathFunction(IntPtr graphics, IntPtr brush, IntPtr path, int fillMode, int fullCover);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void TextFileSerializer(IntPtr graphics, IntPtr pattern, double alpha);
+			public delegate void FillPatternFunction(IntPtr graphics, IntPtr pattern, double alpha);
 
 			/// <summary>
-			/// fillMode and isTextPath are marshalled as single bytes here. DialogCollection passes
+			/// fillMode and isTextPath are marshalled as single bytes here. FillPathFunction passes
 			/// its fill mode as an int, so the two are not interchangeable.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ActivatorSerializer(IntPtr graphics, IntPtr path, IntPtr pen, byte fillMode, byte isTextPath);
+			public delegate void ClipPathFunction(IntPtr graphics, IntPtr path, IntPtr pen, byte fillMode, byte isTextPath);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void LineTree(IntPtr graphics, int x1, int y1, int x2, int y2);
+			public delegate void ClipRectangleFunction(IntPtr graphics, int x1, int y1, int x2, int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void FileList(IntPtr graphics, IntPtr softMask);
+			public delegate void SetSoftMaskFunction(IntPtr graphics, IntPtr softMask);
 
 			/// <summary>
 			/// The four ref ints receive values written by the native side through their addresses.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DatabaseList(IntPtr graphics, ref int x1, ref int y1, ref int x2, ref int y2);
+			public delegate void GetClipBoundsFunction(IntPtr graphics, ref int x1, ref int y1, ref int x2, ref int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ActionQueue(IntPtr graphics, IntPtr surface, int x, int y);
+			public delegate void DrawSurfaceFunction(IntPtr graphics, IntPtr surface, int x, int y);
 
 			/// <summary>
 			/// A byte[] marked [In] is marshalled for input only, and changes made on the native
@@ -254,104 +254,104 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			/// example, a stride of 400 and a height of 50 need 20000 bytes.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ImageAttribute(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawBgrImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			/// <summary>
 			/// With the IntPtr form the caller owns the pixel memory. It must stay valid and must
 			/// not move until the call returns.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void CommandManager(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawBgrImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ToolboxLayout(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawRgbImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void StoreStream(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawRgbImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ActivatorHelper(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawArgbImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ToolbarResolver(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawArgbImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void QueueProvider(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawRgbaImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void MemoryFactory(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawRgbaImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void WindowList(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawCmykImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void BuilderContext(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawCmykImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void SelectionTree(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawBgraImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void OutlineSettings(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
+			public delegate void DrawBgraImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha);
 
 			/// <summary>
 			/// palette is input-only. bits is passed through unchanged, and the palette size must
 			/// agree with it as the native side expects.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void NodeDesigner(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha);
+			public delegate void DrawIndexedImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void SolutionManager(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha);
+			public delegate void DrawIndexedImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DialogLayout(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha);
+			public delegate void DrawPaletteImageFunction(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ReferenceStream(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha);
+			public delegate void DrawPaletteImagePointerFunction(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha);
 
 			/// <summary>
 			/// The colours travel as uint and extend as int. Keep these widths, because swapping
 			/// them for double or long would shift every following argument.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DirectoryInfo(IntPtr graphics, double x1, double y1, double x2, double y2, uint startColor, uint endColor, int extend);
+			public delegate void FillAxialGradientFunction(IntPtr graphics, double x1, double y1, double x2, double y2, uint startColor, uint endColor, int extend);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void NetworkManager(IntPtr graphics, IntPtr surface, double alpha);
+			public delegate void CompositeSurfaceFunction(IntPtr graphics, IntPtr surface, double alpha);
 
 			/// <summary>
 			/// IconDictionary.ComponentContext is passed by value. Its managed layout must match
 			/// the native struct the export expects.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr ActivatorEditor(IconDictionary.ComponentContext color);
+			public delegate IntPtr CreateSolidBrushFunction(IconDictionary.ComponentContext color);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void MethodStack(IntPtr brush);
+			public delegate void DestroyBrushFunction(IntPtr brush);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void MethodResolver(IntPtr brush, double a, double r, double g, double b);
+			public delegate void SetBrushColorFunction(IntPtr brush, double a, double r, double g, double b);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ControlAttribute(IntPtr brush, IntPtr pattern);
+			public delegate void SetBrushPatternFunction(IntPtr brush, IntPtr pattern);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr TemplateTree(int operatorCount, int operandCount);
+			public delegate IntPtr CreatePathFunction(int operatorCount, int operandCount);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void FunctionLoader(IntPtr path);
+			public delegate void DestroyPathFunction(IntPtr path);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void RegistryOptions(IntPtr path, double x, double y);
+			public delegate void MoveToFunction(IntPtr path, double x, double y);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ReferenceDesigner(IntPtr path, double x, double y);
+			public delegate void LineToFunction(IntPtr path, double x, double y);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void QueueSerializer(IntPtr path, double x1, double y1, double x2, double y2, double x3, double y3);
+			public delegate void CurveToFunction(IntPtr path, double x1, double y1, double x2, double y2, double x3, double y3);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void StoreProvider(IntPtr path);
+			public delegate void ClosePathFunction(IntPtr path);
 
 			/// <summary>
 			/// operators and operands are [In, Out], so the native side can fill them and the
@@ -359,7 +359,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			/// lengths, or the native side reads or writes past the buffers.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void PathFactory(IntPtr path, [In, Out]byte[] operators, int operatorCount, [In, Out]double[] operands, int operandCount);
+			public delegate void CopyPathDataFunction(IntPtr path, [In, Out]byte[] operators, int operatorCount, [In, Out]double[] operands, int operandCount);
 
 			/// <summary>
 			/// There are fourteen arguments in a fixed order: the pattern bitmap, the x and y
@@ -368,61 +368,61 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			/// the pattern.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr SymbolDictionary(IntPtr patternBitmap, double xStep, double yStep, double bboxLlx, double bboxLly, double bboxUrx, double bboxUry, double matrixM11, double matrixM12, double matrixM21, double matrixM22, double matrixTx, double matrixTy, int argbFill);
+			public delegate IntPtr CreateTilingPatternFunction(IntPtr patternBitmap, double xStep, double yStep, double bboxLlx, double bboxLly, double bboxUrx, double bboxUry, double matrixM11, double matrixM12, double matrixM21, double matrixM22, double matrixTx, double matrixTy, int argbFill);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void DirectoryAttribute(IntPtr pattern);
+			public delegate void DestroyPatternFunction(IntPtr pattern);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr EmulatorTree(IconDictionary.ComponentContext color, double width);
+			public delegate IntPtr CreatePenFunction(IconDictionary.ComponentContext color, double width);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void AddinLayout(IntPtr pen);
+			public delegate void DestroyPenFunction(IntPtr pen);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void PluginHelper(IntPtr pen, double a, double r, double g, double b);
+			public delegate void SetPenColorFunction(IntPtr pen, double a, double r, double g, double b);
 
 			/// <summary>
 			/// dashPatternCount must not exceed dashPattern.Length. A null array with a count of 0
 			/// reaches the native side as a null pointer.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void OptionsProvider(IntPtr pen, double a, double r, double g, double b, double width, double dashOffset, double[] dashPattern, int dashPatternCount, int lineCap, int lineJoin, double miterLimit);
+			public delegate void SetPenStyleFunction(IntPtr pen, double a, double r, double g, double b, double width, double dashOffset, double[] dashPattern, int dashPatternCount, int lineCap, int lineJoin, double miterLimit);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ComponentToken(IntPtr pen, IntPtr pattern);
+			public delegate void SetPenPatternFunction(IntPtr pen, IntPtr pattern);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr QueueAttribute(int x1, int y1, int x2, int y2);
+			public delegate IntPtr CreateSurfaceFunction(int x1, int y1, int x2, int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr DriveEditor(IntPtr surface, int x1, int y1, int x2, int y2);
+			public delegate IntPtr CreateSurfaceFromPixelsFunction(IntPtr surface, int x1, int y1, int x2, int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr ResourceEditor(int x1, int y1, int x2, int y2);
+			public delegate IntPtr CreateMaskSurfaceFunction(int x1, int y1, int x2, int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr TextFileSet(IntPtr surface, int x1, int y1, int x2, int y2);
+			public delegate IntPtr CreateSubSurfaceFunction(IntPtr surface, int x1, int y1, int x2, int y2);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void ToolboxService(IntPtr surface);
+			public delegate void DestroySurfaceFunction(IntPtr surface);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void FormSite(IntPtr surface, int x1, int y1, int x2, int y2);
+			public delegate void ClearSurfaceRectangleFunction(IntPtr surface, int x1, int y1, int x2, int y2);
 
 			/// <summary>
 			/// dest is [In, Out], so the bytes written by the native side come back into the array.
 			/// It must be large enough for the requested surface contents.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void LineToken(IntPtr surface, [In, Out]byte[] dest);
+			public delegate void ReadSurfaceDataFunction(IntPtr surface, [In, Out]byte[] dest);
 
 			/// <summary>
-			/// dest is marked only [In] here. Unlike LineToken, whatever the native side writes is
+			/// dest is marked only [In] here. Unlike ReadSurfaceDataFunction, whatever the native side writes is
 			/// not guaranteed to be copied back into the managed array.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate void OptionsAttribute(IntPtr surface, [In]byte[] dest);
+			public delegate void WriteSurfaceDataFunction(IntPtr surface, [In]byte[] dest);
 		}
 		
 		/// <summary>
