@@ -429,269 +429,260 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// The wrappers below forward their arguments unchanged, with no checks. Every precondition
 		/// of the native call therefore lies with the caller.
 		/// </summary>
-		internal static IntPtr OrderView(IntPtr handlerHeader)
+		internal static IntPtr CreateGraphics(IntPtr surface)
 		{
-			return uriMap(handlerHeader);
+			return uriMap(surface);
+		}
+
+		internal static void SetPageTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
+		{
+			AuroraNative.reasonHeader(graphics, m11, m12, m21, m22, tx, ty);
+		}
+
+		internal static void SetViewTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
+		{
+			AuroraNative.messageToken(graphics, m11, m12, m21, m22, tx, ty);
+		}
+
+		internal static void DestroyGraphics(IntPtr graphics)
+		{
+			firstVersion(graphics);
+		}
+
+		internal static void Clear(IntPtr graphics, double r, double g, double b, double a)
+		{
+			outputInstance(graphics, r, g, b, a);
+		}
+
+		internal static int SaveState(IntPtr graphics, int id)
+		{
+			return variableInstance(graphics, id);
+		}
+
+		internal static void RestoreState(IntPtr graphics, int id)
+		{
+			currentLine(graphics, id);
+		}
+
+		internal static void SetBlendMode(IntPtr graphics, int blendMode)
+		{
+			rootLog(graphics, blendMode);
+		}
+
+		internal static void SetTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
+		{
+			lastOutput(graphics, m11, m12, m21, m22, tx, ty);
+		}
+
+		internal static void GetPageTransform(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty)
+		{
+			rootUserData(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+		}
+
+		internal static void GetTransform(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty)
+		{
+			urlList(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+		}
+
+		internal static void StrokePath(IntPtr graphics, IntPtr pen, IntPtr path)
+		{
+			urlHeader(graphics, pen, path);
+		}
+
+		internal static void FillPath(IntPtr graphics, IntPtr brush, IntPtr path, int fillMode, int fullCover)
+		{
+			uriHeader(graphics, brush, path, fillMode, fullCover);
+		}
+
+		internal static void FillPattern(IntPtr graphics, IntPtr pattern, double alpha)
+		{
+			rootGenerator(graphics, pattern, alpha);
+		}
+
+		internal static void ClipPath(IntPtr graphics, IntPtr path, IntPtr pen, byte fillMode, byte isTextPath)
+		{
+			firstPath(graphics, path, pen, fillMode, isTextPath);
+		}
+
+		internal static void ClipRectangle(IntPtr graphics, int x1, int y1, int x2, int y2)
+		{
+			namesMap(graphics, x1, y1, x2, y2);
+		}
+
+		internal static void SetSoftMask(IntPtr graphics, IntPtr softMask)
+		{
+			sessionDisposed(graphics, softMask);
+		}
+
+		internal static void GetClipBounds(IntPtr graphics, ref int x1, ref int y1, ref int x2, ref int y2)
+		{
+			logCollection(graphics, ref x1, ref y1, ref x2, ref y2);
+		}
+
+		internal static void DrawSurface(IntPtr graphics, IntPtr surface, int x, int y)
+		{
+			userDataHeader(graphics, surface, x, y);
 		}
 
 		/// <summary>
-		/// The parameters here are named like the static fields and shadow them. The qualifier
-		/// AuroraNative. is what makes reasonHeader refer to the delegate and not to the double
-		/// parameter. Dropping it would not compile.
-		/// </summary>
-		internal static void AddQueue(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
-		{
-			AuroraNative.reasonHeader(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
-		}
-
-		/// <summary>
-		/// The parameter messageToken shadows the field of the same name, so the field must be
-		/// reached through AuroraNative.messageToken.
-		/// </summary>
-		internal static void ShowNode(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
-		{
-			AuroraNative.messageToken(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
-		}
-
-		internal static void DetachIcon(IntPtr handlerHeader)
-		{
-			firstVersion(handlerHeader);
-		}
-
-		internal static void RemoveContext(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken)
-		{
-			outputInstance(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
-		}
-
-		internal static int BuildActivator(IntPtr handlerHeader, int timerID)
-		{
-			return variableInstance(handlerHeader, timerID);
-		}
-
-		internal static void HideVector(IntPtr handlerHeader, int timerID)
-		{
-			currentLine(handlerHeader, timerID);
-		}
-
-		internal static void BuildMethod(IntPtr handlerHeader, int timerID)
-		{
-			rootLog(handlerHeader, timerID);
-		}
-
-		internal static void ViewProcess(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
-		{
-			lastOutput(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
-		}
-
-		internal static void JoinActivator(IntPtr handlerHeader, ref double timerID, ref double uriMap, ref double reasonHeader, ref double messageToken, ref double firstVersion, ref double outputInstance)
-		{
-			rootUserData(handlerHeader, ref timerID, ref uriMap, ref reasonHeader, ref messageToken, ref firstVersion, ref outputInstance);
-		}
-
-		internal static void AddAddin(IntPtr handlerHeader, ref double timerID, ref double uriMap, ref double reasonHeader, ref double messageToken, ref double firstVersion, ref double outputInstance)
-		{
-			urlList(handlerHeader, ref timerID, ref uriMap, ref reasonHeader, ref messageToken, ref firstVersion, ref outputInstance);
-		}
-
-		internal static void SplitPartition(IntPtr handlerHeader, IntPtr timerID, IntPtr uriMap)
-		{
-			urlHeader(handlerHeader, timerID, uriMap);
-		}
-
-		internal static void FindMenuItem(IntPtr handlerHeader, IntPtr timerID, IntPtr uriMap, int reasonHeader, int messageToken)
-		{
-			uriHeader(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
-		}
-
-		internal static void ShowOptions(IntPtr handlerHeader, IntPtr timerID, double uriMap)
-		{
-			rootGenerator(handlerHeader, timerID, uriMap);
-		}
-
-		internal static void DisableDrive(IntPtr handlerHeader, IntPtr timerID, IntPtr uriMap, byte reasonHeader, byte messageToken)
-		{
-			firstPath(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
-		}
-
-		internal static void SearchTextFile(IntPtr handlerHeader, int timerID, int uriMap, int reasonHeader, int messageToken)
-		{
-			namesMap(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
-		}
-
-		internal static void JoinImage(IntPtr handlerHeader, IntPtr timerID)
-		{
-			sessionDisposed(handlerHeader, timerID);
-		}
-
-		internal static void AttachProject(IntPtr handlerHeader, ref int timerID, ref int uriMap, ref int reasonHeader, ref int messageToken)
-		{
-			logCollection(handlerHeader, ref timerID, ref uriMap, ref reasonHeader, ref messageToken);
-		}
-
-		internal static void DetachPackage(IntPtr handlerHeader, IntPtr timerID, int uriMap, int reasonHeader)
-		{
-			userDataHeader(handlerHeader, timerID, uriMap, reasonHeader);
-		}
-
-		/// <summary>
-		/// library is a managed pixel array. It must hold at least messageToken * reasonHeader
+		/// imageData is a managed pixel array. It must hold at least stride * height
 		/// bytes, that is stride times height.
 		/// </summary>
-		internal static void PrintAspect(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawBgrImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			childHandler(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			childHandler(graphics, imageData, width, height, stride, alpha);
 		}
 
 		/// <summary>
-		/// The IntPtr counterpart of PrintAspect goes to the same native entry. The caller keeps
+		/// The IntPtr counterpart of DrawBgrImage goes to the same native entry. The caller keeps
 		/// the memory pinned or unmanaged for the duration of the call.
 		/// </summary>
-		internal static void BuildTeltanex(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawBgrImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			childLock(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			childLock(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void CloseStub(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawRgbImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			windowHandle(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			windowHandle(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void SearchForm(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawRgbImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			currentKeywords(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			currentKeywords(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void UnregisterFile(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawArgbImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			nameSet(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			nameSet(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void InsertDomain(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawArgbImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			userDataCollection(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			userDataCollection(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void SearchConnection(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawRgbaImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			filterDisposed(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			filterDisposed(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void AllocateQueue(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawRgbaImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			childCategory(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			childCategory(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void SelectEditor(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawCmykImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			rootKeywords(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			rootKeywords(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void GenerateQueue(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawCmykImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			activeLine(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			activeLine(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void ProcessEmulator(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawBgraImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			propStoreMap(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			propStoreMap(graphics, imageData, width, height, stride, alpha);
 		}
 
-		internal static void CleanConfig(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, double firstVersion)
+		internal static void DrawBgraImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			rootSession(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion);
+			rootSession(graphics, imageData, width, height, stride, alpha);
 		}
 
 		/// <summary>
-		/// firstVersion is the palette and outputInstance its bits value. Both are passed through
-		/// to the paired native entry shared with DisableXmlFile.
+		/// The palette and its bits value are passed through
+		/// to the paired native entry shared with DrawIndexedImagePointer.
 		/// </summary>
-		internal static void DisconnectWindow(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, [In]byte[] firstVersion, uint outputInstance, double variableInstance)
+		internal static void DrawIndexedImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha)
 		{
-			nameDisposed(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance, variableInstance);
+			nameDisposed(graphics, imageData, width, height, stride, palette, bits, alpha);
 		}
 
-		internal static void DisableXmlFile(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, [In]byte[] firstVersion, uint outputInstance, double variableInstance)
+		internal static void DrawIndexedImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha)
 		{
-			session(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance, variableInstance);
+			session(graphics, imageData, width, height, stride, palette, bits, alpha);
 		}
 
-		internal static void RebuildConnection(IntPtr handlerHeader, [In]byte[] timerID, uint uriMap, uint reasonHeader, int messageToken, [In]byte[] firstVersion, double outputInstance)
+		internal static void DrawPaletteImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha)
 		{
-			managerPosition(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
+			managerPosition(graphics, imageData, width, height, stride, palette, alpha);
 		}
 
-		internal static void GeneratePlugin(IntPtr handlerHeader, IntPtr timerID, uint uriMap, uint reasonHeader, int messageToken, [In]byte[] firstVersion, double outputInstance)
+		internal static void DrawPaletteImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha)
 		{
-			generatorPosition(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
+			generatorPosition(graphics, imageData, width, height, stride, palette, alpha);
 		}
 
-		internal static void ViewContext(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, uint firstVersion, uint outputInstance, int variableInstance)
+		internal static void FillAxialGradient(IntPtr graphics, double x1, double y1, double x2, double y2, uint startColor, uint endColor, int extend)
 		{
-			dataPosition(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance, variableInstance);
+			dataPosition(graphics, x1, y1, x2, y2, startColor, endColor, extend);
 		}
 
-		internal static void GenerateAction(IntPtr handlerHeader, IntPtr timerID, double uriMap)
+		internal static void CompositeSurface(IntPtr graphics, IntPtr surface, double alpha)
 		{
-			firstSession(handlerHeader, timerID, uriMap);
+			firstSession(graphics, surface, alpha);
 		}
 
-		internal static IntPtr IncreaseContext(IconDictionary.ComponentContext handlerHeader)
+		internal static IntPtr CreateSolidBrush(IconDictionary.ComponentContext color)
 		{
-			return firstFilter(handlerHeader);
+			return firstFilter(color);
 		}
 
-		internal static void DisconnectMemory(IntPtr handlerHeader)
+		internal static void DestroyBrush(IntPtr brush)
 		{
-			keywordsDisposed(handlerHeader);
+			keywordsDisposed(brush);
 		}
 
-		internal static void DeployPlugin(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken)
+		internal static void SetBrushColor(IntPtr brush, double a, double r, double g, double b)
 		{
-			childMessage(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			childMessage(brush, a, r, g, b);
 		}
 
-		internal static void ToggleConnection(IntPtr handlerHeader, IntPtr timerID)
+		internal static void SetBrushPattern(IntPtr brush, IntPtr pattern)
 		{
-			containerMap(handlerHeader, timerID);
+			containerMap(brush, pattern);
 		}
 
-		internal static IntPtr OpenFile(int handlerHeader, int timerID)
+		internal static IntPtr CreatePath(int operatorCount, int operandCount)
 		{
-			return lockList(handlerHeader, timerID);
+			return lockList(operatorCount, operandCount);
 		}
 
-		internal static void ViewConnection(IntPtr handlerHeader)
+		internal static void DestroyPath(IntPtr path)
 		{
-			propStoreLength(handlerHeader);
+			propStoreLength(path);
 		}
 
-		internal static void AddAssembly(IntPtr handlerHeader, double timerID, double uriMap)
+		internal static void MoveTo(IntPtr path, double x, double y)
 		{
-			parentKeywords(handlerHeader, timerID, uriMap);
+			parentKeywords(path, x, y);
 		}
 
-		internal static void ToggleBookmark(IntPtr handlerHeader, double timerID, double uriMap)
+		internal static void LineTo(IntPtr path, double x, double y)
 		{
-			nodeHeader(handlerHeader, timerID, uriMap);
+			nodeHeader(path, x, y);
 		}
 
-		internal static void UncheckProcess(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance)
+		internal static void CurveTo(IntPtr path, double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			childColor(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance);
+			childColor(path, x1, y1, x2, y2, x3, y3);
 		}
 
-		internal static void PublishDisk(IntPtr handlerHeader)
+		internal static void ClosePath(IntPtr path)
 		{
-			lastKeywords(handlerHeader);
+			lastKeywords(path);
 		}
 
 		/// <summary>
-		/// The arrays are updated in place by the native call. uriMap and messageToken are the
+		/// The arrays are updated in place by the native call. operatorCount and operandCount are the
 		/// usable lengths and must be no greater than the arrays' sizes.
 		/// </summary>
-		internal static void CopyDisk(IntPtr handlerHeader, [In, Out]byte[] timerID, int uriMap, [In, Out]double[] reasonHeader, int messageToken)
+		internal static void CopyPathData(IntPtr path, [In, Out]byte[] operators, int operatorCount, [In, Out]double[] operands, int operandCount)
 		{
-			syncObjectMap(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			syncObjectMap(path, operators, operatorCount, operands, operandCount);
 		}
 
 		/// <summary>
@@ -699,91 +690,91 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// optionsCache exactly, because every value except the pointer and the trailing int is a
 		/// double, and the compiler cannot catch a swap.
 		/// </summary>
-		internal static IntPtr SelectDrive(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance, double variableInstance, double currentLine, double rootLog, double lastOutput, double rootUserData, double urlList, int urlHeader)
+		internal static IntPtr CreateTilingPattern(IntPtr patternBitmap, double xStep, double yStep, double bboxLlx, double bboxLly, double bboxUrx, double bboxUry, double matrixM11, double matrixM12, double matrixM21, double matrixM22, double matrixTx, double matrixTy, int argbFill)
 		{
-			return optionsCache(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance, variableInstance, currentLine, rootLog, lastOutput, rootUserData, urlList, urlHeader);
+			return optionsCache(patternBitmap, xStep, yStep, bboxLlx, bboxLly, bboxUrx, bboxUry, matrixM11, matrixM12, matrixM21, matrixM22, matrixTx, matrixTy, argbFill);
 		}
 
-		internal static void AllocateBuilder(IntPtr handlerHeader)
+		internal static void DestroyPattern(IntPtr pattern)
 		{
-			rootManager(handlerHeader);
+			rootManager(pattern);
 		}
 
-		internal static IntPtr EditPane(IconDictionary.ComponentContext handlerHeader, double timerID)
+		internal static IntPtr CreatePen(IconDictionary.ComponentContext color, double width)
 		{
-			return parentLock(handlerHeader, timerID);
+			return parentLock(color, width);
 		}
 
-		internal static void DisposeCondition(IntPtr handlerHeader)
+		internal static void DestroyPen(IntPtr pen)
 		{
-			queryCollection(handlerHeader);
+			queryCollection(pen);
 		}
 
-		internal static void SaveBookmark(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken)
+		internal static void SetPenColor(IntPtr pen, double a, double r, double g, double b)
 		{
-			urlMap(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			urlMap(pen, a, r, g, b);
 		}
 
 		/// <summary>
-		/// variableInstance is the dash array and currentLine its count. The count must not exceed
+		/// dashPattern is the dash array and dashPatternCount its count. The count must not exceed
 		/// the array length.
 		/// </summary>
-		internal static void DeleteTextFile(IntPtr handlerHeader, double timerID, double uriMap, double reasonHeader, double messageToken, double firstVersion, double outputInstance, double[] variableInstance, int currentLine, int rootLog, int lastOutput, double rootUserData)
+		internal static void SetPenStyle(IntPtr pen, double a, double r, double g, double b, double width, double dashOffset, double[] dashPattern, int dashPatternCount, int lineCap, int lineJoin, double miterLimit)
 		{
-			generatorLength(handlerHeader, timerID, uriMap, reasonHeader, messageToken, firstVersion, outputInstance, variableInstance, currentLine, rootLog, lastOutput, rootUserData);
+			generatorLength(pen, a, r, g, b, width, dashOffset, dashPattern, dashPatternCount, lineCap, lineJoin, miterLimit);
 		}
 
-		internal static void EditIcon(IntPtr handlerHeader, IntPtr timerID)
+		internal static void SetPenPattern(IntPtr pen, IntPtr pattern)
 		{
-			rootValues(handlerHeader, timerID);
+			rootValues(pen, pattern);
 		}
 
-		internal static IntPtr ToggleForm(int handlerHeader, int timerID, int uriMap, int reasonHeader)
+		internal static IntPtr CreateSurface(int x1, int y1, int x2, int y2)
 		{
-			return currentUri(handlerHeader, timerID, uriMap, reasonHeader);
+			return currentUri(x1, y1, x2, y2);
 		}
 
-		internal static IntPtr LoadTreeNode(IntPtr handlerHeader, int timerID, int uriMap, int reasonHeader, int messageToken)
+		internal static IntPtr CreateSurfaceFromPixels(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			return activeColor(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			return activeColor(surface, x1, y1, x2, y2);
 		}
 
-		internal static IntPtr HideSolution(int handlerHeader, int timerID, int uriMap, int reasonHeader)
+		internal static IntPtr CreateMaskSurface(int x1, int y1, int x2, int y2)
 		{
-			return activeSession(handlerHeader, timerID, uriMap, reasonHeader);
+			return activeSession(x1, y1, x2, y2);
 		}
 
-		internal static IntPtr UncheckNode(IntPtr handlerHeader, int timerID, int uriMap, int reasonHeader, int messageToken)
+		internal static IntPtr CreateSubSurface(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			return cancelList(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			return cancelList(surface, x1, y1, x2, y2);
 		}
 
-		internal static void CheckPane(IntPtr handlerHeader)
+		internal static void DestroySurface(IntPtr surface)
 		{
-			firstId(handlerHeader);
+			firstId(surface);
 		}
 
-		internal static void CloneDisk(IntPtr handlerHeader, int timerID, int uriMap, int reasonHeader, int messageToken)
+		internal static void ClearSurfaceRectangle(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			windowInitialized(handlerHeader, timerID, uriMap, reasonHeader, messageToken);
+			windowInitialized(surface, x1, y1, x2, y2);
 		}
 
 		/// <summary>
 		/// The array is filled by the native side and copied back. It must be sized for the whole
 		/// surface region read.
 		/// </summary>
-		internal static void OpenAssembly(IntPtr handlerHeader, [In, Out]byte[] timerID)
+		internal static void ReadSurfaceData(IntPtr surface, [In, Out]byte[] dest)
 		{
-			rootCancel(handlerHeader, timerID);
+			rootCancel(surface, dest);
 		}
 
 		/// <summary>
 		/// The buffer is passed as input only. Native writes are not guaranteed to appear in it
 		/// afterwards.
 		/// </summary>
-		internal static void EditDirectory(IntPtr handlerHeader, [In]byte[] timerID)
+		internal static void WriteSurfaceData(IntPtr surface, [In]byte[] dest)
 		{
-			activeVersion(handlerHeader, timerID);
+			activeVersion(surface, dest);
 		}
 	}
 }

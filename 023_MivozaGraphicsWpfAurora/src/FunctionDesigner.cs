@@ -5,8 +5,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 {
     /// <summary>
     /// Native pen of AuroraRenderer and MethodProvider (stroke colour, width and style). It was missing from this
-    /// part; it is written from its callers and the pen entry points of AuroraNative (EditPane, DeleteTextFile,
-    /// DisposeCondition), in the shape of the other handle wrappers in UnusedClasses.cs.
+    /// part; it is written from its callers and the pen entry points of AuroraNative (CreatePen, SetPenStyle,
+    /// DestroyPen), in the shape of the other handle wrappers in UnusedClasses.cs.
     /// </summary>
     [SuppressUnmanagedCodeSecurity]
     class FunctionDesigner : IDisposable
@@ -16,7 +16,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal FunctionDesigner(IconDictionary color, double width)
         {
-            handlerHeader = AuroraNative.EditPane(color.handlerHeader, width);
+            handlerHeader = AuroraNative.CreatePen(color.handlerHeader, width);
 
             // 322 is the message the pen classes of the other copies in this part pass.
             if (handlerHeader == IntPtr.Zero)
@@ -28,7 +28,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DisposeCondition(handlerHeader);
+                    AuroraNative.DestroyPen(handlerHeader);
 
                 disposed = true;
             }
@@ -50,7 +50,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal void LoadDisk(double a, double r, double g, double b, double width, double dashPhase, double[] dashPattern, int lineCap, int lineJoin, double miterLimit)
         {
-            AuroraNative.DeleteTextFile(handlerHeader, a, r, g, b, width, dashPhase, dashPattern, dashPattern != null ? dashPattern.Length : 0, lineCap, lineJoin, miterLimit);
+            AuroraNative.SetPenStyle(handlerHeader, a, r, g, b, width, dashPhase, dashPattern, dashPattern != null ? dashPattern.Length : 0, lineCap, lineJoin, miterLimit);
         }
     };
 }

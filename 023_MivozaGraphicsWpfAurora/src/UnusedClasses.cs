@@ -39,7 +39,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // The colour's four components go down as one packed structure, so the constructor
             // reads no other state from the colour.
-            this.handlerHeader = AuroraNative.IncreaseContext(color.handlerHeader);
+            this.handlerHeader = AuroraNative.CreateSolidBrush(color.handlerHeader);
 
             // A zero handle means the native allocation failed, so the object is never left
             // holding an unusable handle.
@@ -56,7 +56,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DisconnectMemory(handlerHeader);
+                    AuroraNative.DestroyBrush(handlerHeader);
 
                 disposed = true;
             }
@@ -83,12 +83,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal void AttachEmulator(double a, double b, double c, double d)
         {
-            AuroraNative.DeployPlugin(handlerHeader, a, b, c, d);
+            AuroraNative.SetBrushColor(handlerHeader, a, b, c, d);
         }
 
         internal void LoadDisk(GroupList group)
         {
-            AuroraNative.ToggleConnection(handlerHeader, group.handlerHeader);
+            AuroraNative.SetBrushPattern(handlerHeader, group.handlerHeader);
         }
     };
 
@@ -348,7 +348,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal MethodProvider(ActivatorManager surface)
         {
-            timerID = AuroraNative.OrderView(surface.timerID);
+            timerID = AuroraNative.CreateGraphics(surface.timerID);
 
             if (timerID == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(125));
@@ -363,7 +363,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (timerID != IntPtr.Zero)
-                    AuroraNative.DetachIcon(timerID);
+                    AuroraNative.DestroyGraphics(timerID);
 
                 disposed = true;
             }
@@ -386,17 +386,17 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal override void AttachEmulator(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.AddQueue(timerID, a, b, c, d, e, f);
+            AuroraNative.SetPageTransform(timerID, a, b, c, d, e, f);
         }
 
         internal override void LoadDisk(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.ShowNode(timerID, a, b, c, d, e, f);
+            AuroraNative.SetViewTransform(timerID, a, b, c, d, e, f);
         }
 
         internal override void ConnectPath(double a, double b, double c, double d)
         {
-            AuroraNative.RemoveContext(timerID, a, b, c, d);
+            AuroraNative.Clear(timerID, a, b, c, d);
         }
 
         /// <summary>
@@ -405,23 +405,23 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void SelectActivator(int value)
         {
-            if (AuroraNative.BuildActivator(timerID, value) != 0)
+            if (AuroraNative.SaveState(timerID, value) != 0)
                 throw new InvalidOperationException(WindowProvider.BatchBuildMethod(64));
         }
 
         internal override void CheckBuilder(int value)
         {
-            AuroraNative.HideVector(timerID, value);
+            AuroraNative.RestoreState(timerID, value);
         }
 
         internal override void CloseConnection(int value)
         {
-            AuroraNative.BuildMethod(timerID, value);
+            AuroraNative.SetBlendMode(timerID, value);
         }
 
         internal override void SelectAssistant(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.ViewProcess(timerID, a, b, c, d, e, f);
+            AuroraNative.SetTransform(timerID, a, b, c, d, e, f);
         }
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            AuroraNative.AddAddin(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.GetTransform(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
@@ -453,23 +453,23 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            AuroraNative.JoinActivator(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.GetPageTransform(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
         internal override void GenerateMenuItem(FunctionDesigner hDC, ReferenceHelper hPen)
         {
-            AuroraNative.SplitPartition(timerID, hDC.handlerHeader, hPen.handlerHeader);
+            AuroraNative.StrokePath(timerID, hDC.handlerHeader, hPen.handlerHeader);
         }
 
         internal override void EditToolbar(ActionType hDC, ReferenceHelper hBrush, int dwRop, int wdkLogicalOperation)
         {
-            AuroraNative.FindMenuItem(timerID, hDC.handlerHeader, hBrush.handlerHeader, dwRop, wdkLogicalOperation);
+            AuroraNative.FillPath(timerID, hDC.handlerHeader, hBrush.handlerHeader, dwRop, wdkLogicalOperation);
         }
 
         internal override void DeletePath(GroupList hdc, double wMatrix)
         {
-            AuroraNative.ShowOptions(timerID, hdc.handlerHeader, wMatrix);
+            AuroraNative.FillPattern(timerID, hdc.handlerHeader, wMatrix);
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handlerHeader;
             
-            AuroraNative.DisableDrive(timerID, hBrush.handlerHeader, wDC, wfgBrushType, wbkBrushStyle);
+            AuroraNative.ClipPath(timerID, hBrush.handlerHeader, wDC, wfgBrushType, wbkBrushStyle);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void OpenToolbar(int xSrc, int ySrc, int width, int height)
         {
-            AuroraNative.SearchTextFile(timerID, xSrc, ySrc, xSrc + width, ySrc + height);
+            AuroraNative.ClipRectangle(timerID, xSrc, ySrc, xSrc + width, ySrc + height);
         }
 
         /// <summary>
@@ -497,10 +497,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
         internal override void SaveQueue(ActivatorManager surface)
         {
             if (surface != null)
-                AuroraNative.JoinImage(timerID, surface.timerID);
+                AuroraNative.SetSoftMask(timerID, surface.timerID);
 
             else
-                AuroraNative.JoinImage(timerID, IntPtr.Zero);
+                AuroraNative.SetSoftMask(timerID, IntPtr.Zero);
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             int xp = 0;
             int yp = 0;
 
-            AuroraNative.AttachProject(timerID, ref x, ref y, ref xp, ref yp);
+            AuroraNative.GetClipBounds(timerID, ref x, ref y, ref xp, ref yp);
 
             width = xp - x;
             height = yp - y;
@@ -520,63 +520,63 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal override void HideDialog(ActivatorManager surface, int x, int y)
         {
-            AuroraNative.DetachPackage(timerID, surface.timerID, x, y);
+            AuroraNative.DrawSurface(timerID, surface.timerID, x, y);
         }
 
 
         internal override void CopyDevice(byte[] devCaps, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.PrintAspect(timerID, devCaps, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImage(timerID, devCaps, wDest, hDest, rasterOperation, a);
         }
 
         internal override void CopyDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.BuildTeltanex(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void ToggleQueue(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.UnregisterFile(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImage(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void ToggleQueue(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.InsertDomain(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void CloneDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.GenerateQueue(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawCmykImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
     
         internal override void BuildPartition(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.ProcessEmulator(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImage(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void BuildPartition(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.CleanConfig(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
         }
 
         internal override void EnableContext(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            AuroraNative.DisconnectWindow(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImage(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
         internal override void EnableContext(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            AuroraNative.DisableXmlFile(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImagePointer(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
         internal override void BatchBuildXmlFile(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            AuroraNative.RebuildConnection(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImage(timerID, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
         internal override void BatchBuildXmlFile(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            AuroraNative.GeneratePlugin(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImagePointer(timerID, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
         /// <summary>
@@ -585,12 +585,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void ChangeEditor(double a, double b, double c, double d, IconDictionary clr, IconDictionary clr1, bool enabled)
         {
-            AuroraNative.ViewContext(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
+            AuroraNative.FillAxialGradient(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
         }
 
         internal override void ToggleSelection(ActivatorManager surface, double dwRop)
         {
-            AuroraNative.GenerateAction(timerID, surface.timerID, dwRop);
+            AuroraNative.CompositeSurface(timerID, surface.timerID, dwRop);
         }
     }
 
@@ -606,7 +606,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal ReferenceHelper(int style, int nWidth)
         {
-            handlerHeader = AuroraNative.OpenFile(style, nWidth);
+            handlerHeader = AuroraNative.CreatePath(style, nWidth);
 
             if (handlerHeader == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(194));
@@ -620,7 +620,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.ViewConnection(handlerHeader);
+                    AuroraNative.DestroyPath(handlerHeader);
 
                 disposed = true;
             }
@@ -639,22 +639,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal void AttachEmulator(double width, double height)
         {
-            AuroraNative.AddAssembly(handlerHeader, width, height);
+            AuroraNative.MoveTo(handlerHeader, width, height);
         }
 
         internal void LoadDisk(double width, double height)
         {
-            AuroraNative.ToggleBookmark(handlerHeader, width, height);
+            AuroraNative.LineTo(handlerHeader, width, height);
         }
 
         internal void ConnectPath(double cxSrc, double cySrc, double width, double height, double nXdest, double nYDest)
         {
-            AuroraNative.UncheckProcess(handlerHeader, cxSrc, cySrc, width, height, nXdest, nYDest);
+            AuroraNative.CurveTo(handlerHeader, cxSrc, cySrc, width, height, nXdest, nYDest);
         }
 
         internal void SelectActivator()
         {
-            AuroraNative.PublishDisk(handlerHeader);
+            AuroraNative.ClosePath(handlerHeader);
         }
 
         /// <summary>
@@ -663,7 +663,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal void CheckBuilder(byte[] bytes, double[] values)
         {
-            AuroraNative.CopyDisk(handlerHeader, bytes, bytes.Length, values, values.Length);
+            AuroraNative.CopyPathData(handlerHeader, bytes, bytes.Length, values, values.Length);
         }
     };
 
@@ -679,7 +679,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal GroupList(ActivatorManager surface, double a, double b, double c, double d, double e, double f, double g, double h, double i, double j, double k, double l, int m)
         {
-            handlerHeader = AuroraNative.SelectDrive(surface.timerID, a, b, c, d, e, f, g, h, i, j, k, l, m);
+            handlerHeader = AuroraNative.CreateTilingPattern(surface.timerID, a, b, c, d, e, f, g, h, i, j, k, l, m);
 
             if (handlerHeader == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(255));
@@ -693,7 +693,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.AllocateBuilder(handlerHeader);
+                    AuroraNative.DestroyPattern(handlerHeader);
 
                 disposed = true;
             }
@@ -746,12 +746,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = AuroraNative.ToggleForm(left, top, right, bottom);
+                timerID = AuroraNative.CreateSurface(left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = AuroraNative.HideSolution(left, top, right, bottom);
+                timerID = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
             if (timerID == IntPtr.Zero)
@@ -770,12 +770,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = AuroraNative.LoadTreeNode(hDC, left, top, right, bottom);
+                timerID = AuroraNative.CreateSurfaceFromPixels(hDC, left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = AuroraNative.HideSolution(left, top, right, bottom);
+                timerID = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
             if (timerID == IntPtr.Zero)
@@ -791,7 +791,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             this.uriMap = right - left;
             this.reasonHeader = bottom - top;
 
-            this.timerID = AuroraNative.UncheckNode(source.timerID, left, top, right, bottom);
+            this.timerID = AuroraNative.CreateSubSurface(source.timerID, left, top, right, bottom);
 
             if (timerID == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(381));
@@ -807,7 +807,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (disposed == false)
             {
                 if (timerID != IntPtr.Zero)
-                    AuroraNative.CheckPane(timerID);
+                    AuroraNative.DestroySurface(timerID);
 
                 disposed = true;
             }
@@ -832,22 +832,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal void SelectActivator(int width, int height)
         {
-            AuroraNative.CloneDisk(this.timerID, width, height, this.uriMap, this.reasonHeader);
+            AuroraNative.ClearSurfaceRectangle(this.timerID, width, height, this.uriMap, this.reasonHeader);
         }
 
         internal void CheckBuilder(int width, int height, int sourceWidth, int sourceHeight)
         {
-            AuroraNative.CloneDisk(this.timerID, width, height, sourceWidth, sourceHeight);
+            AuroraNative.ClearSurfaceRectangle(this.timerID, width, height, sourceWidth, sourceHeight);
         }
 
         internal void CloseConnection(byte[] pixels)
         {
-            AuroraNative.OpenAssembly(timerID, pixels);
+            AuroraNative.ReadSurfaceData(timerID, pixels);
         }
 
         internal void SelectAssistant(byte[] pixels)
         {
-            AuroraNative.EditDirectory(timerID, pixels);
+            AuroraNative.WriteSurfaceData(timerID, pixels);
         }
     };
 }
