@@ -22,146 +22,146 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// resolved, the first touch of AuroraNative fails with a TypeInitializationException, and
 		/// every later touch fails the same way. No call is ever made with a half-bound table.
 		/// </summary>
-		static NativeDelegates.CreateGraphicsFunction uriMap = GetFunction<NativeDelegates.CreateGraphicsFunction>(WindowProvider.BatchBuildMethod(1589));
+		static NativeDelegates.CreateGraphicsFunction createGraphics = GetFunction<NativeDelegates.CreateGraphicsFunction>(WindowProvider.BatchBuildMethod(1589));
 
-		static NativeDelegates.SetPageTransformFunction reasonHeader = GetFunction<NativeDelegates.SetPageTransformFunction>(WindowProvider.BatchBuildMethod(1622));
+		static NativeDelegates.SetPageTransformFunction setPageTransform = GetFunction<NativeDelegates.SetPageTransformFunction>(WindowProvider.BatchBuildMethod(1622));
 
-		static NativeDelegates.SetViewTransformFunction messageToken = GetFunction<NativeDelegates.SetViewTransformFunction>(WindowProvider.BatchBuildMethod(1679));
+		static NativeDelegates.SetViewTransformFunction setViewTransform = GetFunction<NativeDelegates.SetViewTransformFunction>(WindowProvider.BatchBuildMethod(1679));
 
-		static NativeDelegates.DestroyGraphicsFunction firstVersion = GetFunction<NativeDelegates.DestroyGraphicsFunction>(WindowProvider.BatchBuildMethod(1738));
+		static NativeDelegates.DestroyGraphicsFunction destroyGraphics = GetFunction<NativeDelegates.DestroyGraphicsFunction>(WindowProvider.BatchBuildMethod(1738));
 
-		static NativeDelegates.ClearFunction outputInstance = GetFunction<NativeDelegates.ClearFunction>(WindowProvider.BatchBuildMethod(1773));
+		static NativeDelegates.ClearFunction clear = GetFunction<NativeDelegates.ClearFunction>(WindowProvider.BatchBuildMethod(1773));
 
-		static NativeDelegates.SaveStateFunction variableInstance = GetFunction<NativeDelegates.SaveStateFunction>(WindowProvider.BatchBuildMethod(1804));
+		static NativeDelegates.SaveStateFunction saveState = GetFunction<NativeDelegates.SaveStateFunction>(WindowProvider.BatchBuildMethod(1804));
 
-		static NativeDelegates.RestoreStateFunction currentLine = GetFunction<NativeDelegates.RestoreStateFunction>(WindowProvider.BatchBuildMethod(1859));
+		static NativeDelegates.RestoreStateFunction restoreState = GetFunction<NativeDelegates.RestoreStateFunction>(WindowProvider.BatchBuildMethod(1859));
 
-		static NativeDelegates.SetBlendModeFunction rootLog = GetFunction<NativeDelegates.SetBlendModeFunction>(WindowProvider.BatchBuildMethod(1920));
+		static NativeDelegates.SetBlendModeFunction setBlendMode = GetFunction<NativeDelegates.SetBlendModeFunction>(WindowProvider.BatchBuildMethod(1920));
 
-		static NativeDelegates.SetTransformFunction lastOutput = GetFunction<NativeDelegates.SetTransformFunction>(WindowProvider.BatchBuildMethod(1965));
+		static NativeDelegates.SetTransformFunction setTransform = GetFunction<NativeDelegates.SetTransformFunction>(WindowProvider.BatchBuildMethod(1965));
 
-		static NativeDelegates.GetPageTransformFunction rootUserData = GetFunction<NativeDelegates.GetPageTransformFunction>(WindowProvider.BatchBuildMethod(2004));
+		static NativeDelegates.GetPageTransformFunction getPageTransform = GetFunction<NativeDelegates.GetPageTransformFunction>(WindowProvider.BatchBuildMethod(2004));
 
-		static NativeDelegates.GetTransformFunction urlList = GetFunction<NativeDelegates.GetTransformFunction>(WindowProvider.BatchBuildMethod(2061));
+		static NativeDelegates.GetTransformFunction getTransform = GetFunction<NativeDelegates.GetTransformFunction>(WindowProvider.BatchBuildMethod(2061));
 
-		static NativeDelegates.StrokePathFunction urlHeader = GetFunction<NativeDelegates.StrokePathFunction>(WindowProvider.BatchBuildMethod(2100));
+		static NativeDelegates.StrokePathFunction strokePath = GetFunction<NativeDelegates.StrokePathFunction>(WindowProvider.BatchBuildMethod(2100));
 
-		static NativeDelegates.FillPathFunction uriHeader = GetFunction<NativeDelegates.FillPathFunction>(WindowProvider.BatchBuildMethod(2141));
+		static NativeDelegates.FillPathFunction fillPath = GetFunction<NativeDelegates.FillPathFunction>(WindowProvider.BatchBuildMethod(2141));
 
-		static NativeDelegates.FillPatternFunction rootGenerator = GetFunction<NativeDelegates.FillPatternFunction>(WindowProvider.BatchBuildMethod(2178));
+		static NativeDelegates.FillPatternFunction fillPattern = GetFunction<NativeDelegates.FillPatternFunction>(WindowProvider.BatchBuildMethod(2178));
 
-		static NativeDelegates.ClipPathFunction firstPath = GetFunction<NativeDelegates.ClipPathFunction>(WindowProvider.BatchBuildMethod(2237));
+		static NativeDelegates.ClipPathFunction clipPath = GetFunction<NativeDelegates.ClipPathFunction>(WindowProvider.BatchBuildMethod(2237));
 
-		static NativeDelegates.ClipRectangleFunction namesMap = GetFunction<NativeDelegates.ClipRectangleFunction>(WindowProvider.BatchBuildMethod(2280));
+		static NativeDelegates.ClipRectangleFunction clipRectangle = GetFunction<NativeDelegates.ClipRectangleFunction>(WindowProvider.BatchBuildMethod(2280));
 
-		static NativeDelegates.SetSoftMaskFunction sessionDisposed = GetFunction<NativeDelegates.SetSoftMaskFunction>(WindowProvider.BatchBuildMethod(2333));
+		static NativeDelegates.SetSoftMaskFunction setSoftMask = GetFunction<NativeDelegates.SetSoftMaskFunction>(WindowProvider.BatchBuildMethod(2333));
 
-		static NativeDelegates.GetClipBoundsFunction logCollection = GetFunction<NativeDelegates.GetClipBoundsFunction>(WindowProvider.BatchBuildMethod(2376));
+		static NativeDelegates.GetClipBoundsFunction getClipBounds = GetFunction<NativeDelegates.GetClipBoundsFunction>(WindowProvider.BatchBuildMethod(2376));
 
-		static NativeDelegates.DrawSurfaceFunction userDataHeader = GetFunction<NativeDelegates.DrawSurfaceFunction>(WindowProvider.BatchBuildMethod(2423));
+		static NativeDelegates.DrawSurfaceFunction drawSurface = GetFunction<NativeDelegates.DrawSurfaceFunction>(WindowProvider.BatchBuildMethod(2423));
 
 		/// <summary>
-		/// This entry name is the same one passed for childLock below. The byte[] and IntPtr
+		/// This entry name is the same one passed for drawBgrImagePointer below. The byte[] and IntPtr
 		/// delegates are two managed views of one native function, so their parameter lists must
 		/// stay identical apart from the pixel argument.
 		/// </summary>
-		static NativeDelegates.DrawBgrImageFunction childHandler = GetFunction<NativeDelegates.DrawBgrImageFunction>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.DrawBgrImageFunction drawBgrImage = GetFunction<NativeDelegates.DrawBgrImageFunction>(WindowProvider.BatchBuildMethod(2466));
 
-		static NativeDelegates.DrawBgrImagePointerFunction childLock = GetFunction<NativeDelegates.DrawBgrImagePointerFunction>(WindowProvider.BatchBuildMethod(2466));
+		static NativeDelegates.DrawBgrImagePointerFunction drawBgrImagePointer = GetFunction<NativeDelegates.DrawBgrImagePointerFunction>(WindowProvider.BatchBuildMethod(2466));
 
 		/// <summary>
-		/// This field shares its entry name with currentKeywords. The same pairing of a byte[] form
+		/// This field shares its entry name with drawRgbImagePointer. The same pairing of a byte[] form
 		/// and an IntPtr form repeats for each pair of fields with an equal argument down to
-		/// generatorPosition.
+		/// drawPaletteImagePointer.
 		/// </summary>
-		static NativeDelegates.DrawRgbImageFunction windowHandle = GetFunction<NativeDelegates.DrawRgbImageFunction>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.DrawRgbImageFunction drawRgbImage = GetFunction<NativeDelegates.DrawRgbImageFunction>(WindowProvider.BatchBuildMethod(2511));
 
-		static NativeDelegates.DrawRgbImagePointerFunction currentKeywords = GetFunction<NativeDelegates.DrawRgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2511));
+		static NativeDelegates.DrawRgbImagePointerFunction drawRgbImagePointer = GetFunction<NativeDelegates.DrawRgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2511));
 
-		static NativeDelegates.DrawArgbImageFunction nameSet = GetFunction<NativeDelegates.DrawArgbImageFunction>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.DrawArgbImageFunction drawArgbImage = GetFunction<NativeDelegates.DrawArgbImageFunction>(WindowProvider.BatchBuildMethod(2556));
 
-		static NativeDelegates.DrawArgbImagePointerFunction userDataCollection = GetFunction<NativeDelegates.DrawArgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2556));
+		static NativeDelegates.DrawArgbImagePointerFunction drawArgbImagePointer = GetFunction<NativeDelegates.DrawArgbImagePointerFunction>(WindowProvider.BatchBuildMethod(2556));
 
-		static NativeDelegates.DrawRgbaImageFunction filterDisposed = GetFunction<NativeDelegates.DrawRgbaImageFunction>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.DrawRgbaImageFunction drawRgbaImage = GetFunction<NativeDelegates.DrawRgbaImageFunction>(WindowProvider.BatchBuildMethod(2603));
 
-		static NativeDelegates.DrawRgbaImagePointerFunction childCategory = GetFunction<NativeDelegates.DrawRgbaImagePointerFunction>(WindowProvider.BatchBuildMethod(2603));
+		static NativeDelegates.DrawRgbaImagePointerFunction drawRgbaImagePointer = GetFunction<NativeDelegates.DrawRgbaImagePointerFunction>(WindowProvider.BatchBuildMethod(2603));
 
-		static NativeDelegates.DrawCmykImageFunction rootKeywords = GetFunction<NativeDelegates.DrawCmykImageFunction>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.DrawCmykImageFunction drawCmykImage = GetFunction<NativeDelegates.DrawCmykImageFunction>(WindowProvider.BatchBuildMethod(2666));
 
-		static NativeDelegates.DrawCmykImagePointerFunction activeLine = GetFunction<NativeDelegates.DrawCmykImagePointerFunction>(WindowProvider.BatchBuildMethod(2666));
+		static NativeDelegates.DrawCmykImagePointerFunction drawCmykImagePointer = GetFunction<NativeDelegates.DrawCmykImagePointerFunction>(WindowProvider.BatchBuildMethod(2666));
 
-		static NativeDelegates.DrawBgraImageFunction propStoreMap = GetFunction<NativeDelegates.DrawBgraImageFunction>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.DrawBgraImageFunction drawBgraImage = GetFunction<NativeDelegates.DrawBgraImageFunction>(WindowProvider.BatchBuildMethod(2725));
 
-		static NativeDelegates.DrawBgraImagePointerFunction rootSession = GetFunction<NativeDelegates.DrawBgraImagePointerFunction>(WindowProvider.BatchBuildMethod(2725));
+		static NativeDelegates.DrawBgraImagePointerFunction drawBgraImagePointer = GetFunction<NativeDelegates.DrawBgraImagePointerFunction>(WindowProvider.BatchBuildMethod(2725));
 
 		/// <summary>
-		/// This field is paired with session on one entry name. These two take a palette plus a
-		/// bits value, while managerPosition and generatorPosition take a palette without one, so
+		/// This field is paired with drawIndexedImagePointer on one entry name. These two take a palette plus a
+		/// bits value, while drawPaletteImage and drawPaletteImagePointer take a palette without one, so
 		/// the two pairs are not interchangeable.
 		/// </summary>
-		static NativeDelegates.DrawIndexedImageFunction nameDisposed = GetFunction<NativeDelegates.DrawIndexedImageFunction>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.DrawIndexedImageFunction drawIndexedImage = GetFunction<NativeDelegates.DrawIndexedImageFunction>(WindowProvider.BatchBuildMethod(2772));
 
-		static NativeDelegates.DrawIndexedImagePointerFunction session = GetFunction<NativeDelegates.DrawIndexedImagePointerFunction>(WindowProvider.BatchBuildMethod(2772));
+		static NativeDelegates.DrawIndexedImagePointerFunction drawIndexedImagePointer = GetFunction<NativeDelegates.DrawIndexedImagePointerFunction>(WindowProvider.BatchBuildMethod(2772));
 
-		static NativeDelegates.DrawPaletteImageFunction managerPosition = GetFunction<NativeDelegates.DrawPaletteImageFunction>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.DrawPaletteImageFunction drawPaletteImage = GetFunction<NativeDelegates.DrawPaletteImageFunction>(WindowProvider.BatchBuildMethod(2849));
 
-		static NativeDelegates.DrawPaletteImagePointerFunction generatorPosition = GetFunction<NativeDelegates.DrawPaletteImagePointerFunction>(WindowProvider.BatchBuildMethod(2849));
+		static NativeDelegates.DrawPaletteImagePointerFunction drawPaletteImagePointer = GetFunction<NativeDelegates.DrawPaletteImagePointerFunction>(WindowProvider.BatchBuildMethod(2849));
 
-		static NativeDelegates.FillAxialGradientFunction dataPosition = GetFunction<NativeDelegates.FillAxialGradientFunction>(WindowProvider.BatchBuildMethod(2922));
+		static NativeDelegates.FillAxialGradientFunction fillAxialGradient = GetFunction<NativeDelegates.FillAxialGradientFunction>(WindowProvider.BatchBuildMethod(2922));
 
-		static NativeDelegates.CompositeSurfaceFunction firstSession = GetFunction<NativeDelegates.CompositeSurfaceFunction>(WindowProvider.BatchBuildMethod(2979));
+		static NativeDelegates.CompositeSurfaceFunction compositeSurface = GetFunction<NativeDelegates.CompositeSurfaceFunction>(WindowProvider.BatchBuildMethod(2979));
 
-		static NativeDelegates.CreateSolidBrushFunction firstFilter = GetFunction<NativeDelegates.CreateSolidBrushFunction>(WindowProvider.BatchBuildMethod(3024));
+		static NativeDelegates.CreateSolidBrushFunction createSolidBrush = GetFunction<NativeDelegates.CreateSolidBrushFunction>(WindowProvider.BatchBuildMethod(3024));
 
-		static NativeDelegates.DestroyBrushFunction keywordsDisposed = GetFunction<NativeDelegates.DestroyBrushFunction>(WindowProvider.BatchBuildMethod(3051));
+		static NativeDelegates.DestroyBrushFunction destroyBrush = GetFunction<NativeDelegates.DestroyBrushFunction>(WindowProvider.BatchBuildMethod(3051));
 
-		static NativeDelegates.SetBrushColorFunction childMessage = GetFunction<NativeDelegates.SetBrushColorFunction>(WindowProvider.BatchBuildMethod(3080));
+		static NativeDelegates.SetBrushColorFunction setBrushColor = GetFunction<NativeDelegates.SetBrushColorFunction>(WindowProvider.BatchBuildMethod(3080));
 
-		static NativeDelegates.SetBrushPatternFunction containerMap = GetFunction<NativeDelegates.SetBrushPatternFunction>(WindowProvider.BatchBuildMethod(3111));
+		static NativeDelegates.SetBrushPatternFunction setBrushPattern = GetFunction<NativeDelegates.SetBrushPatternFunction>(WindowProvider.BatchBuildMethod(3111));
 
-		static NativeDelegates.CreatePathFunction lockList = GetFunction<NativeDelegates.CreatePathFunction>(WindowProvider.BatchBuildMethod(3146));
+		static NativeDelegates.CreatePathFunction createPath = GetFunction<NativeDelegates.CreatePathFunction>(WindowProvider.BatchBuildMethod(3146));
 
-		static NativeDelegates.DestroyPathFunction propStoreLength = GetFunction<NativeDelegates.DestroyPathFunction>(WindowProvider.BatchBuildMethod(3171));
+		static NativeDelegates.DestroyPathFunction destroyPath = GetFunction<NativeDelegates.DestroyPathFunction>(WindowProvider.BatchBuildMethod(3171));
 
-		static NativeDelegates.MoveToFunction parentKeywords = GetFunction<NativeDelegates.MoveToFunction>(WindowProvider.BatchBuildMethod(3198));
+		static NativeDelegates.MoveToFunction moveTo = GetFunction<NativeDelegates.MoveToFunction>(WindowProvider.BatchBuildMethod(3198));
 
-		static NativeDelegates.LineToFunction nodeHeader = GetFunction<NativeDelegates.LineToFunction>(WindowProvider.BatchBuildMethod(3223));
+		static NativeDelegates.LineToFunction lineTo = GetFunction<NativeDelegates.LineToFunction>(WindowProvider.BatchBuildMethod(3223));
 
-		static NativeDelegates.CurveToFunction childColor = GetFunction<NativeDelegates.CurveToFunction>(WindowProvider.BatchBuildMethod(3248));
+		static NativeDelegates.CurveToFunction curveTo = GetFunction<NativeDelegates.CurveToFunction>(WindowProvider.BatchBuildMethod(3248));
 
-		static NativeDelegates.ClosePathFunction lastKeywords = GetFunction<NativeDelegates.ClosePathFunction>(WindowProvider.BatchBuildMethod(3275));
+		static NativeDelegates.ClosePathFunction closePath = GetFunction<NativeDelegates.ClosePathFunction>(WindowProvider.BatchBuildMethod(3275));
 
-		static NativeDelegates.CopyPathDataFunction syncObjectMap = GetFunction<NativeDelegates.CopyPathDataFunction>(WindowProvider.BatchBuildMethod(3312));
+		static NativeDelegates.CopyPathDataFunction copyPathData = GetFunction<NativeDelegates.CopyPathDataFunction>(WindowProvider.BatchBuildMethod(3312));
 
-		static NativeDelegates.CreateTilingPatternFunction optionsCache = GetFunction<NativeDelegates.CreateTilingPatternFunction>(WindowProvider.BatchBuildMethod(3339));
+		static NativeDelegates.CreateTilingPatternFunction createTilingPattern = GetFunction<NativeDelegates.CreateTilingPatternFunction>(WindowProvider.BatchBuildMethod(3339));
 
-		static NativeDelegates.DestroyPatternFunction rootManager = GetFunction<NativeDelegates.DestroyPatternFunction>(WindowProvider.BatchBuildMethod(3370));
+		static NativeDelegates.DestroyPatternFunction destroyPattern = GetFunction<NativeDelegates.DestroyPatternFunction>(WindowProvider.BatchBuildMethod(3370));
 
-		static NativeDelegates.CreatePenFunction parentLock = GetFunction<NativeDelegates.CreatePenFunction>(WindowProvider.BatchBuildMethod(3403));
+		static NativeDelegates.CreatePenFunction createPen = GetFunction<NativeDelegates.CreatePenFunction>(WindowProvider.BatchBuildMethod(3403));
 
-		static NativeDelegates.DestroyPenFunction queryCollection = GetFunction<NativeDelegates.DestroyPenFunction>(WindowProvider.BatchBuildMethod(3426));
+		static NativeDelegates.DestroyPenFunction destroyPen = GetFunction<NativeDelegates.DestroyPenFunction>(WindowProvider.BatchBuildMethod(3426));
 
-		static NativeDelegates.SetPenColorFunction urlMap = GetFunction<NativeDelegates.SetPenColorFunction>(WindowProvider.BatchBuildMethod(3451));
+		static NativeDelegates.SetPenColorFunction setPenColor = GetFunction<NativeDelegates.SetPenColorFunction>(WindowProvider.BatchBuildMethod(3451));
 
-		static NativeDelegates.SetPenStyleFunction generatorLength = GetFunction<NativeDelegates.SetPenStyleFunction>(WindowProvider.BatchBuildMethod(3478));
+		static NativeDelegates.SetPenStyleFunction setPenStyle = GetFunction<NativeDelegates.SetPenStyleFunction>(WindowProvider.BatchBuildMethod(3478));
 
-		static NativeDelegates.SetPenPatternFunction rootValues = GetFunction<NativeDelegates.SetPenPatternFunction>(WindowProvider.BatchBuildMethod(3515));
+		static NativeDelegates.SetPenPatternFunction setPenPattern = GetFunction<NativeDelegates.SetPenPatternFunction>(WindowProvider.BatchBuildMethod(3515));
 
-		static NativeDelegates.CreateSurfaceFunction currentUri = GetFunction<NativeDelegates.CreateSurfaceFunction>(WindowProvider.BatchBuildMethod(3546));
+		static NativeDelegates.CreateSurfaceFunction createSurface = GetFunction<NativeDelegates.CreateSurfaceFunction>(WindowProvider.BatchBuildMethod(3546));
 
-		static NativeDelegates.CreateSurfaceFromPixelsFunction activeColor = GetFunction<NativeDelegates.CreateSurfaceFromPixelsFunction>(WindowProvider.BatchBuildMethod(3585));
+		static NativeDelegates.CreateSurfaceFromPixelsFunction createSurfaceFromPixels = GetFunction<NativeDelegates.CreateSurfaceFromPixelsFunction>(WindowProvider.BatchBuildMethod(3585));
 
-		static NativeDelegates.CreateMaskSurfaceFunction activeSession = GetFunction<NativeDelegates.CreateMaskSurfaceFunction>(WindowProvider.BatchBuildMethod(3646));
+		static NativeDelegates.CreateMaskSurfaceFunction createMaskSurface = GetFunction<NativeDelegates.CreateMaskSurfaceFunction>(WindowProvider.BatchBuildMethod(3646));
 
-		static NativeDelegates.CreateSubSurfaceFunction cancelList = GetFunction<NativeDelegates.CreateSubSurfaceFunction>(WindowProvider.BatchBuildMethod(3685));
+		static NativeDelegates.CreateSubSurfaceFunction createSubSurface = GetFunction<NativeDelegates.CreateSubSurfaceFunction>(WindowProvider.BatchBuildMethod(3685));
 
-		static NativeDelegates.DestroySurfaceFunction firstId = GetFunction<NativeDelegates.DestroySurfaceFunction>(WindowProvider.BatchBuildMethod(3738));
+		static NativeDelegates.DestroySurfaceFunction destroySurface = GetFunction<NativeDelegates.DestroySurfaceFunction>(WindowProvider.BatchBuildMethod(3738));
 
-		static NativeDelegates.ClearSurfaceRectangleFunction windowInitialized = GetFunction<NativeDelegates.ClearSurfaceRectangleFunction>(WindowProvider.BatchBuildMethod(3771));
+		static NativeDelegates.ClearSurfaceRectangleFunction clearSurfaceRectangle = GetFunction<NativeDelegates.ClearSurfaceRectangleFunction>(WindowProvider.BatchBuildMethod(3771));
 
-		static NativeDelegates.ReadSurfaceDataFunction rootCancel = GetFunction<NativeDelegates.ReadSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3808));
+		static NativeDelegates.ReadSurfaceDataFunction readSurfaceData = GetFunction<NativeDelegates.ReadSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3808));
 
-		static NativeDelegates.WriteSurfaceDataFunction activeVersion = GetFunction<NativeDelegates.WriteSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3845));
+		static NativeDelegates.WriteSurfaceDataFunction writeSurfaceData = GetFunction<NativeDelegates.WriteSurfaceDataFunction>(WindowProvider.BatchBuildMethod(3845));
 
         /// <summary>
         /// This binds a named export to a delegate type. The delegate's signature and its Cdecl
@@ -431,97 +431,97 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static IntPtr CreateGraphics(IntPtr surface)
 		{
-			return uriMap(surface);
+			return createGraphics(surface);
 		}
 
 		internal static void SetPageTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
 		{
-			AuroraNative.reasonHeader(graphics, m11, m12, m21, m22, tx, ty);
+			AuroraNative.setPageTransform(graphics, m11, m12, m21, m22, tx, ty);
 		}
 
 		internal static void SetViewTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
 		{
-			AuroraNative.messageToken(graphics, m11, m12, m21, m22, tx, ty);
+			AuroraNative.setViewTransform(graphics, m11, m12, m21, m22, tx, ty);
 		}
 
 		internal static void DestroyGraphics(IntPtr graphics)
 		{
-			firstVersion(graphics);
+			destroyGraphics(graphics);
 		}
 
 		internal static void Clear(IntPtr graphics, double r, double g, double b, double a)
 		{
-			outputInstance(graphics, r, g, b, a);
+			clear(graphics, r, g, b, a);
 		}
 
 		internal static int SaveState(IntPtr graphics, int id)
 		{
-			return variableInstance(graphics, id);
+			return saveState(graphics, id);
 		}
 
 		internal static void RestoreState(IntPtr graphics, int id)
 		{
-			currentLine(graphics, id);
+			restoreState(graphics, id);
 		}
 
 		internal static void SetBlendMode(IntPtr graphics, int blendMode)
 		{
-			rootLog(graphics, blendMode);
+			setBlendMode(graphics, blendMode);
 		}
 
 		internal static void SetTransform(IntPtr graphics, double m11, double m12, double m21, double m22, double tx, double ty)
 		{
-			lastOutput(graphics, m11, m12, m21, m22, tx, ty);
+			setTransform(graphics, m11, m12, m21, m22, tx, ty);
 		}
 
 		internal static void GetPageTransform(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty)
 		{
-			rootUserData(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+			getPageTransform(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
 		}
 
 		internal static void GetTransform(IntPtr graphics, ref double m11, ref double m12, ref double m21, ref double m22, ref double tx, ref double ty)
 		{
-			urlList(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+			getTransform(graphics, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
 		}
 
 		internal static void StrokePath(IntPtr graphics, IntPtr pen, IntPtr path)
 		{
-			urlHeader(graphics, pen, path);
+			strokePath(graphics, pen, path);
 		}
 
 		internal static void FillPath(IntPtr graphics, IntPtr brush, IntPtr path, int fillMode, int fullCover)
 		{
-			uriHeader(graphics, brush, path, fillMode, fullCover);
+			fillPath(graphics, brush, path, fillMode, fullCover);
 		}
 
 		internal static void FillPattern(IntPtr graphics, IntPtr pattern, double alpha)
 		{
-			rootGenerator(graphics, pattern, alpha);
+			fillPattern(graphics, pattern, alpha);
 		}
 
 		internal static void ClipPath(IntPtr graphics, IntPtr path, IntPtr pen, byte fillMode, byte isTextPath)
 		{
-			firstPath(graphics, path, pen, fillMode, isTextPath);
+			clipPath(graphics, path, pen, fillMode, isTextPath);
 		}
 
 		internal static void ClipRectangle(IntPtr graphics, int x1, int y1, int x2, int y2)
 		{
-			namesMap(graphics, x1, y1, x2, y2);
+			clipRectangle(graphics, x1, y1, x2, y2);
 		}
 
 		internal static void SetSoftMask(IntPtr graphics, IntPtr softMask)
 		{
-			sessionDisposed(graphics, softMask);
+			setSoftMask(graphics, softMask);
 		}
 
 		internal static void GetClipBounds(IntPtr graphics, ref int x1, ref int y1, ref int x2, ref int y2)
 		{
-			logCollection(graphics, ref x1, ref y1, ref x2, ref y2);
+			getClipBounds(graphics, ref x1, ref y1, ref x2, ref y2);
 		}
 
 		internal static void DrawSurface(IntPtr graphics, IntPtr surface, int x, int y)
 		{
-			userDataHeader(graphics, surface, x, y);
+			drawSurface(graphics, surface, x, y);
 		}
 
 		/// <summary>
@@ -530,7 +530,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void DrawBgrImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			childHandler(graphics, imageData, width, height, stride, alpha);
+			drawBgrImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		/// <summary>
@@ -539,57 +539,57 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void DrawBgrImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			childLock(graphics, imageData, width, height, stride, alpha);
+			drawBgrImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawRgbImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			windowHandle(graphics, imageData, width, height, stride, alpha);
+			drawRgbImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawRgbImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			currentKeywords(graphics, imageData, width, height, stride, alpha);
+			drawRgbImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawArgbImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			nameSet(graphics, imageData, width, height, stride, alpha);
+			drawArgbImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawArgbImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			userDataCollection(graphics, imageData, width, height, stride, alpha);
+			drawArgbImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawRgbaImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			filterDisposed(graphics, imageData, width, height, stride, alpha);
+			drawRgbaImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawRgbaImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			childCategory(graphics, imageData, width, height, stride, alpha);
+			drawRgbaImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawCmykImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			rootKeywords(graphics, imageData, width, height, stride, alpha);
+			drawCmykImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawCmykImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			activeLine(graphics, imageData, width, height, stride, alpha);
+			drawCmykImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawBgraImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, double alpha)
 		{
-			propStoreMap(graphics, imageData, width, height, stride, alpha);
+			drawBgraImage(graphics, imageData, width, height, stride, alpha);
 		}
 
 		internal static void DrawBgraImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, double alpha)
 		{
-			rootSession(graphics, imageData, width, height, stride, alpha);
+			drawBgraImagePointer(graphics, imageData, width, height, stride, alpha);
 		}
 
 		/// <summary>
@@ -598,82 +598,82 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void DrawIndexedImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha)
 		{
-			nameDisposed(graphics, imageData, width, height, stride, palette, bits, alpha);
+			drawIndexedImage(graphics, imageData, width, height, stride, palette, bits, alpha);
 		}
 
 		internal static void DrawIndexedImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, uint bits, double alpha)
 		{
-			session(graphics, imageData, width, height, stride, palette, bits, alpha);
+			drawIndexedImagePointer(graphics, imageData, width, height, stride, palette, bits, alpha);
 		}
 
 		internal static void DrawPaletteImage(IntPtr graphics, [In]byte[] imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha)
 		{
-			managerPosition(graphics, imageData, width, height, stride, palette, alpha);
+			drawPaletteImage(graphics, imageData, width, height, stride, palette, alpha);
 		}
 
 		internal static void DrawPaletteImagePointer(IntPtr graphics, IntPtr imageData, uint width, uint height, int stride, [In]byte[] palette, double alpha)
 		{
-			generatorPosition(graphics, imageData, width, height, stride, palette, alpha);
+			drawPaletteImagePointer(graphics, imageData, width, height, stride, palette, alpha);
 		}
 
 		internal static void FillAxialGradient(IntPtr graphics, double x1, double y1, double x2, double y2, uint startColor, uint endColor, int extend)
 		{
-			dataPosition(graphics, x1, y1, x2, y2, startColor, endColor, extend);
+			fillAxialGradient(graphics, x1, y1, x2, y2, startColor, endColor, extend);
 		}
 
 		internal static void CompositeSurface(IntPtr graphics, IntPtr surface, double alpha)
 		{
-			firstSession(graphics, surface, alpha);
+			compositeSurface(graphics, surface, alpha);
 		}
 
 		internal static IntPtr CreateSolidBrush(IconDictionary.ComponentContext color)
 		{
-			return firstFilter(color);
+			return createSolidBrush(color);
 		}
 
 		internal static void DestroyBrush(IntPtr brush)
 		{
-			keywordsDisposed(brush);
+			destroyBrush(brush);
 		}
 
 		internal static void SetBrushColor(IntPtr brush, double a, double r, double g, double b)
 		{
-			childMessage(brush, a, r, g, b);
+			setBrushColor(brush, a, r, g, b);
 		}
 
 		internal static void SetBrushPattern(IntPtr brush, IntPtr pattern)
 		{
-			containerMap(brush, pattern);
+			setBrushPattern(brush, pattern);
 		}
 
 		internal static IntPtr CreatePath(int operatorCount, int operandCount)
 		{
-			return lockList(operatorCount, operandCount);
+			return createPath(operatorCount, operandCount);
 		}
 
 		internal static void DestroyPath(IntPtr path)
 		{
-			propStoreLength(path);
+			destroyPath(path);
 		}
 
 		internal static void MoveTo(IntPtr path, double x, double y)
 		{
-			parentKeywords(path, x, y);
+			moveTo(path, x, y);
 		}
 
 		internal static void LineTo(IntPtr path, double x, double y)
 		{
-			nodeHeader(path, x, y);
+			lineTo(path, x, y);
 		}
 
 		internal static void CurveTo(IntPtr path, double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			childColor(path, x1, y1, x2, y2, x3, y3);
+			curveTo(path, x1, y1, x2, y2, x3, y3);
 		}
 
 		internal static void ClosePath(IntPtr path)
 		{
-			lastKeywords(path);
+			closePath(path);
 		}
 
 		/// <summary>
@@ -682,37 +682,37 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void CopyPathData(IntPtr path, [In, Out]byte[] operators, int operatorCount, [In, Out]double[] operands, int operandCount)
 		{
-			syncObjectMap(path, operators, operatorCount, operands, operandCount);
+			copyPathData(path, operators, operatorCount, operands, operandCount);
 		}
 
 		/// <summary>
 		/// All fourteen arguments are forwarded positionally. The order here must match
-		/// optionsCache exactly, because every value except the pointer and the trailing int is a
+		/// createTilingPattern exactly, because every value except the pointer and the trailing int is a
 		/// double, and the compiler cannot catch a swap.
 		/// </summary>
 		internal static IntPtr CreateTilingPattern(IntPtr patternBitmap, double xStep, double yStep, double bboxLlx, double bboxLly, double bboxUrx, double bboxUry, double matrixM11, double matrixM12, double matrixM21, double matrixM22, double matrixTx, double matrixTy, int argbFill)
 		{
-			return optionsCache(patternBitmap, xStep, yStep, bboxLlx, bboxLly, bboxUrx, bboxUry, matrixM11, matrixM12, matrixM21, matrixM22, matrixTx, matrixTy, argbFill);
+			return createTilingPattern(patternBitmap, xStep, yStep, bboxLlx, bboxLly, bboxUrx, bboxUry, matrixM11, matrixM12, matrixM21, matrixM22, matrixTx, matrixTy, argbFill);
 		}
 
 		internal static void DestroyPattern(IntPtr pattern)
 		{
-			rootManager(pattern);
+			destroyPattern(pattern);
 		}
 
 		internal static IntPtr CreatePen(IconDictionary.ComponentContext color, double width)
 		{
-			return parentLock(color, width);
+			return createPen(color, width);
 		}
 
 		internal static void DestroyPen(IntPtr pen)
 		{
-			queryCollection(pen);
+			destroyPen(pen);
 		}
 
 		internal static void SetPenColor(IntPtr pen, double a, double r, double g, double b)
 		{
-			urlMap(pen, a, r, g, b);
+			setPenColor(pen, a, r, g, b);
 		}
 
 		/// <summary>
@@ -721,42 +721,42 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void SetPenStyle(IntPtr pen, double a, double r, double g, double b, double width, double dashOffset, double[] dashPattern, int dashPatternCount, int lineCap, int lineJoin, double miterLimit)
 		{
-			generatorLength(pen, a, r, g, b, width, dashOffset, dashPattern, dashPatternCount, lineCap, lineJoin, miterLimit);
+			setPenStyle(pen, a, r, g, b, width, dashOffset, dashPattern, dashPatternCount, lineCap, lineJoin, miterLimit);
 		}
 
 		internal static void SetPenPattern(IntPtr pen, IntPtr pattern)
 		{
-			rootValues(pen, pattern);
+			setPenPattern(pen, pattern);
 		}
 
 		internal static IntPtr CreateSurface(int x1, int y1, int x2, int y2)
 		{
-			return currentUri(x1, y1, x2, y2);
+			return createSurface(x1, y1, x2, y2);
 		}
 
 		internal static IntPtr CreateSurfaceFromPixels(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			return activeColor(surface, x1, y1, x2, y2);
+			return createSurfaceFromPixels(surface, x1, y1, x2, y2);
 		}
 
 		internal static IntPtr CreateMaskSurface(int x1, int y1, int x2, int y2)
 		{
-			return activeSession(x1, y1, x2, y2);
+			return createMaskSurface(x1, y1, x2, y2);
 		}
 
 		internal static IntPtr CreateSubSurface(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			return cancelList(surface, x1, y1, x2, y2);
+			return createSubSurface(surface, x1, y1, x2, y2);
 		}
 
 		internal static void DestroySurface(IntPtr surface)
 		{
-			firstId(surface);
+			destroySurface(surface);
 		}
 
 		internal static void ClearSurfaceRectangle(IntPtr surface, int x1, int y1, int x2, int y2)
 		{
-			windowInitialized(surface, x1, y1, x2, y2);
+			clearSurfaceRectangle(surface, x1, y1, x2, y2);
 		}
 
 		/// <summary>
@@ -765,7 +765,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void ReadSurfaceData(IntPtr surface, [In, Out]byte[] dest)
 		{
-			rootCancel(surface, dest);
+			readSurfaceData(surface, dest);
 		}
 
 		/// <summary>
@@ -774,7 +774,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void WriteSurfaceData(IntPtr surface, [In]byte[] dest)
 		{
-			activeVersion(surface, dest);
+			writeSurfaceData(surface, dest);
 		}
 	}
 }
