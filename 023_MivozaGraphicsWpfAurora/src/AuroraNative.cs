@@ -14,7 +14,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			// makes the first concurrent access wait for a single load. Every GetFunction call
 			// below reads library.Value, so the textual order of these initializers does not
 			// matter for the handle.
-			return AssistantSet.CloneMenu<AuroraNative>(WindowProvider.BatchBuildMethod(3882));
+			return LibraryLoader.Load<AuroraNative>(WindowProvider.BatchBuildMethod(3882));
 		});
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         static TDelegate GetFunction<TDelegate>(string name) where TDelegate : Delegate
 		{
-			return AssistantSet.SortOutline<TDelegate>(library.Value, name);
+			return LibraryLoader.GetFunction<TDelegate>(library.Value, name);
 		}
         /// <summary>
         /// Each delegate declares the managed shape of one native export. Parameter types, their

@@ -9,11 +9,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
     /// <summary>
     /// Locates, loads and unloads native libraries and resolves their exports on each platform.
     /// </summary>
-    internal static class AssistantSet
+    internal static class LibraryLoader
     {
         private static readonly string extension;
 
-        static AssistantSet()
+        static LibraryLoader()
         {
 
             if (AddinContext.IsWindows)
@@ -38,10 +38,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         /// <param name="fileName">The name of the library.</param>
         /// <returns>A handle to the library.</returns>
-        public static IntPtr CloneMenu<TAssistant>(string fileName)
+        public static IntPtr Load<T>(string fileName)
         {
             // A zero handle means the load failed, which is reported as DllNotFoundException.
-            IntPtr handle = FindView(ResolveLibraryPath<TAssistant>(fileName));
+            IntPtr handle = LoadLibrary(ResolveLibraryPath<T>(fileName));
 
             if (handle == IntPtr.Zero)
                 throw new DllNotFoundException(TextFileContext.CloneMenu(689) + fileName + TextFileContext.CloneMenu(738));
@@ -49,7 +49,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return handle;
         }
 
-        static string ResolveLibraryPath<TAssistant>(string fileName)
+        static string ResolveLibraryPath<T>(string fileName)
         {
             // The processor-specific subfolder is chosen from the pointer size and ARM detection.
             string platformFolder = AddinContext.Is64Bit ?
@@ -64,7 +64,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 libraryName = fileName + Extension; // The library itself
 
             // Step 2: Determine the absolute path to the lookup directory
-            string directory = typeof(TAssistant).Assembly.Location;
+            string directory = typeof(T).Assembly.Location;
             if (!string.IsNullOrEmpty(directory))
             {
                 directory = Path.GetDirectoryName(directory);
@@ -131,70 +131,70 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return libraryName;
         }
 
-        internal static TAssistant SortOutline<TAssistant>(IntPtr handle, string symbol)
-                where TAssistant : Delegate
+        internal static T GetFunction<T>(IntPtr handle, string symbol)
+                where T : Delegate
         {
-            IntPtr address = EnableNetwork(handle, symbol);
+            IntPtr address = GetSymbol(handle, symbol);
 
             // A missing export becomes EntryPointNotFoundException instead of a null delegate.
             if (address == IntPtr.Zero)
                 throw new EntryPointNotFoundException(TextFileContext.CloneMenu(1088) + symbol + TextFileContext.CloneMenu(1135));
             return
-                Marshal.GetDelegateForFunctionPointer(address, typeof(TAssistant)) as TAssistant;
+                Marshal.GetDelegateForFunctionPointer(address, typeof(T)) as T;
         }
 
-        internal static IntPtr FindView(string fileName)
+        internal static IntPtr LoadLibrary(string fileName)
         {
             if (string.IsNullOrEmpty(fileName))
                 throw new ArgumentNullException(TextFileContext.CloneMenu(1140));
 
             IntPtr handle;
             if (AddinContext.IsWindows)
-                handle = AssistantSet.WindowsNative.LoadLibrary(fileName);
+                handle = LibraryLoader.WindowsNative.LoadLibrary(fileName);
             else
             if (AddinContext.IsLinux)
-                handle = AssistantSet.LinuxNative.Open(fileName, true);
+                handle = LibraryLoader.LinuxNative.Open(fileName, true);
             else
             if (AddinContext.IsMac)
-                handle = AssistantSet.MacNative.Open(fileName, true);
+                handle = LibraryLoader.MacNative.Open(fileName, true);
             else
                 throw new PlatformNotSupportedException(TextFileContext.CloneMenu(1163) + fileName + TextFileContext.CloneMenu(1135));
 
             return handle;
         }
 
-        internal static IntPtr EnableNetwork(IntPtr handle, string symbol)
+        internal static IntPtr GetSymbol(IntPtr handle, string symbol)
         {
             if (string.IsNullOrEmpty(symbol))
                 throw new ArgumentNullException(TextFileContext.CloneMenu(1270));
 
             IntPtr address;
             if (AddinContext.IsWindows)
-                address = AssistantSet.WindowsNative.GetProcAddress(handle, symbol);
+                address = LibraryLoader.WindowsNative.GetProcAddress(handle, symbol);
             else
                 if (AddinContext.IsLinux)
-                    address = AssistantSet.LinuxNative.Symbol(handle, symbol);
+                    address = LibraryLoader.LinuxNative.Symbol(handle, symbol);
                 else
                     if (AddinContext.IsMac)
-                        address = AssistantSet.MacNative.Symbol(handle, symbol);
+                        address = LibraryLoader.MacNative.Symbol(handle, symbol);
                     else
                         throw new PlatformNotSupportedException(string.Format(TextFileContext.CloneMenu(1291), symbol, handle));
             return address;
         }
 
-        internal static void TestAssembly(IntPtr handle)
+        internal static void Free(IntPtr handle)
         {
             // A zero handle is a no-op, so unloading a failed load is harmless.
             if (handle == IntPtr.Zero) return;
 
             if (AddinContext.IsWindows)
-                AssistantSet.WindowsNative.FreeLibrary(handle);
+                LibraryLoader.WindowsNative.FreeLibrary(handle);
             else
             if (AddinContext.IsLinux)
-                AssistantSet.LinuxNative.Close(handle);
+                LibraryLoader.LinuxNative.Close(handle);
             else
             if (AddinContext.IsMac)
-                AssistantSet.MacNative.Close(handle);
+                LibraryLoader.MacNative.Close(handle);
             else
                 throw new PlatformNotSupportedException(string.Format(TextFileContext.CloneMenu(1441), handle));
         }
