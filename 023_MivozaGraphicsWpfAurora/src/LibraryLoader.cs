@@ -16,10 +16,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
         static LibraryLoader()
         {
 
-            if (AddinContext.IsWindows)
+            if (PlatformFlags.IsWindows)
                 extension = TextFileContext.CloneMenu(1560);
             else
-            if (AddinContext.IsMac)
+            if (PlatformFlags.IsMac)
                 extension = TextFileContext.CloneMenu(1569);
             else
                 extension = TextFileContext.CloneMenu(1582);
@@ -52,9 +52,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         static string ResolveLibraryPath<T>(string fileName)
         {
             // The processor-specific subfolder is chosen from the pointer size and ARM detection.
-            string platformFolder = AddinContext.Is64Bit ?
-                (AddinContext.IsArm ? TextFileContext.CloneMenu(1077) : TextFileContext.CloneMenu(1070)) :
-                (AddinContext.IsArm ? TextFileContext.CloneMenu(1063) : TextFileContext.CloneMenu(1056));
+            string platformFolder = PlatformFlags.Is64Bit ?
+                (PlatformFlags.IsArm ? TextFileContext.CloneMenu(1077) : TextFileContext.CloneMenu(1070)) :
+                (PlatformFlags.IsArm ? TextFileContext.CloneMenu(1063) : TextFileContext.CloneMenu(1056));
 
             // step 1: Build the target library names
             string libraryName = fileName;
@@ -149,13 +149,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 throw new ArgumentNullException(TextFileContext.CloneMenu(1140));
 
             IntPtr handle;
-            if (AddinContext.IsWindows)
+            if (PlatformFlags.IsWindows)
                 handle = LibraryLoader.WindowsNative.LoadLibrary(fileName);
             else
-            if (AddinContext.IsLinux)
+            if (PlatformFlags.IsLinux)
                 handle = LibraryLoader.LinuxNative.Open(fileName, true);
             else
-            if (AddinContext.IsMac)
+            if (PlatformFlags.IsMac)
                 handle = LibraryLoader.MacNative.Open(fileName, true);
             else
                 throw new PlatformNotSupportedException(TextFileContext.CloneMenu(1163) + fileName + TextFileContext.CloneMenu(1135));
@@ -169,13 +169,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 throw new ArgumentNullException(TextFileContext.CloneMenu(1270));
 
             IntPtr address;
-            if (AddinContext.IsWindows)
+            if (PlatformFlags.IsWindows)
                 address = LibraryLoader.WindowsNative.GetProcAddress(handle, symbol);
             else
-                if (AddinContext.IsLinux)
+                if (PlatformFlags.IsLinux)
                     address = LibraryLoader.LinuxNative.Symbol(handle, symbol);
                 else
-                    if (AddinContext.IsMac)
+                    if (PlatformFlags.IsMac)
                         address = LibraryLoader.MacNative.Symbol(handle, symbol);
                     else
                         throw new PlatformNotSupportedException(string.Format(TextFileContext.CloneMenu(1291), symbol, handle));
@@ -187,13 +187,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
             // A zero handle is a no-op, so unloading a failed load is harmless.
             if (handle == IntPtr.Zero) return;
 
-            if (AddinContext.IsWindows)
+            if (PlatformFlags.IsWindows)
                 LibraryLoader.WindowsNative.FreeLibrary(handle);
             else
-            if (AddinContext.IsLinux)
+            if (PlatformFlags.IsLinux)
                 LibraryLoader.LinuxNative.Close(handle);
             else
-            if (AddinContext.IsMac)
+            if (PlatformFlags.IsMac)
                 LibraryLoader.MacNative.Close(handle);
             else
                 throw new PlatformNotSupportedException(string.Format(TextFileContext.CloneMenu(1441), handle));

@@ -7,7 +7,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
     /// <summary>
     /// Holds the platform and processor flags used for native library selection.
     /// </summary>
-    internal static class AddinContext
+    internal static class PlatformFlags
     {
         static readonly bool isUnix;
         static readonly bool isWindows;
@@ -16,7 +16,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         static readonly bool isArm;
         static readonly bool is64Bit;
 
-        static AddinContext()
+        static PlatformFlags()
         {
             // The platform is fixed to Windows on a non-ARM processor, so the Mac and Linux
             // branches elsewhere are never taken.
