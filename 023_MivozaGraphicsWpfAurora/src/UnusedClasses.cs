@@ -276,7 +276,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {}
         internal virtual void OpenToolbar(int xSrc, int ySrc, int width, int height)
         {}
-        internal virtual void SaveQueue(ActivatorManager surface)
+        internal virtual void SaveQueue(AuroraSurface surface)
         {}
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             height = 0;
         }
 
-        internal virtual void HideDialog(ActivatorManager surface, int x, int y)
+        internal virtual void HideDialog(AuroraSurface surface, int x, int y)
         {}
 
         internal virtual void CopyDevice(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
@@ -330,7 +330,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
         }
 
-        internal virtual void ToggleSelection(ActivatorManager surface, double dwRop)
+        internal virtual void ToggleSelection(AuroraSurface surface, double dwRop)
         {
         }
     }
@@ -346,9 +346,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// The context draws onto the surface's handle, so the surface has to stay undisposed for
         /// as long as this context is used.
         /// </summary>
-        internal MethodProvider(ActivatorManager surface)
+        internal MethodProvider(AuroraSurface surface)
         {
-            timerID = AuroraNative.CreateGraphics(surface.timerID);
+            timerID = AuroraNative.CreateGraphics(surface.handle);
 
             if (timerID == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(125));
@@ -494,10 +494,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>
         /// A null surface is passed down as a zero handle instead of throwing.
         /// </summary>
-        internal override void SaveQueue(ActivatorManager surface)
+        internal override void SaveQueue(AuroraSurface surface)
         {
             if (surface != null)
-                AuroraNative.SetSoftMask(timerID, surface.timerID);
+                AuroraNative.SetSoftMask(timerID, surface.handle);
 
             else
                 AuroraNative.SetSoftMask(timerID, IntPtr.Zero);
@@ -518,9 +518,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             height = yp - y;
         }
 
-        internal override void HideDialog(ActivatorManager surface, int x, int y)
+        internal override void HideDialog(AuroraSurface surface, int x, int y)
         {
-            AuroraNative.DrawSurface(timerID, surface.timerID, x, y);
+            AuroraNative.DrawSurface(timerID, surface.handle, x, y);
         }
 
 
@@ -588,9 +588,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             AuroraNative.FillAxialGradient(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
         }
 
-        internal override void ToggleSelection(ActivatorManager surface, double dwRop)
+        internal override void ToggleSelection(AuroraSurface surface, double dwRop)
         {
-            AuroraNative.CompositeSurface(timerID, surface.timerID, dwRop);
+            AuroraNative.CompositeSurface(timerID, surface.handle, dwRop);
         }
     }
 
@@ -677,9 +677,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// Built on the surface's native handle; the surface must be alive when this is
         /// constructed.
         /// </summary>
-        internal GroupList(ActivatorManager surface, double a, double b, double c, double d, double e, double f, double g, double h, double i, double j, double k, double l, int m)
+        internal GroupList(AuroraSurface surface, double a, double b, double c, double d, double e, double f, double g, double h, double i, double j, double k, double l, int m)
         {
-            handlerHeader = AuroraNative.CreateTilingPattern(surface.timerID, a, b, c, d, e, f, g, h, i, j, k, l, m);
+            handlerHeader = AuroraNative.CreateTilingPattern(surface.handle, a, b, c, d, e, f, g, h, i, j, k, l, m);
 
             if (handlerHeader == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(255));
@@ -712,25 +712,25 @@ namespace Mivoza.Graphics.Wpf.Aurora
     }
 
     [SuppressUnmanagedCodeSecurity]
-    class ActivatorManager : IDisposable
+    class AuroraSurface : IDisposable
     {
         /// <summary>
         /// Set to 4 when the surface is built with useDIBits and 1 otherwise; sub-surfaces copy it
         /// from their source.
         /// </summary>
         int pixelFormat;
-        internal IntPtr timerID;
+        internal IntPtr handle;
         /// <summary>
         /// Surface width in pixels, right minus left: left 10, right 110 gives 100.
         /// </summary>
-        internal int uriMap;
+        internal int width;
         /// <summary>
         /// Surface height in pixels, bottom minus top.
         /// </summary>
-        internal int reasonHeader;
+        internal int height;
         bool disposed;
 
-        internal ActivatorManager(int left, int top, int right, int bottom)
+        internal AuroraSurface(int left, int top, int right, int bottom)
             : this(left, top, right, bottom, true)
         { }
 
@@ -738,62 +738,62 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// The size is stored before the native call, so it is set even when the allocation then
         /// fails and throws.
         /// </summary>
-        internal ActivatorManager(int left, int top, int right, int bottom, bool useDIBits)
+        internal AuroraSurface(int left, int top, int right, int bottom, bool useDIBits)
         {
-            this.uriMap = right - left;
-            this.reasonHeader = bottom - top;
+            this.width = right - left;
+            this.height = bottom - top;
 
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = AuroraNative.CreateSurface(left, top, right, bottom);
+                handle = AuroraNative.CreateSurface(left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = AuroraNative.CreateMaskSurface(left, top, right, bottom);
+                handle = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
-            if (timerID == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(381));
         }
 
         /// <summary>
-        /// Only the useDIBits path uses hDC; the other path creates the same surface as the
+        /// Only the useDIBits path uses pixels; the other path creates the same surface as the
         /// constructor without a device context.
         /// </summary>
-        internal ActivatorManager(IntPtr hDC, int left, int top, int right, int bottom, bool useDIBits)
+        internal AuroraSurface(IntPtr pixels, int left, int top, int right, int bottom, bool useDIBits)
         {
-            this.uriMap = right - left;
-            this.reasonHeader = bottom - top;
+            this.width = right - left;
+            this.height = bottom - top;
 
             if (useDIBits == true)
             {
                 pixelFormat = 4;
-                timerID = AuroraNative.CreateSurfaceFromPixels(hDC, left, top, right, bottom);
+                handle = AuroraNative.CreateSurfaceFromPixels(pixels, left, top, right, bottom);
             }
             else
             {
                 pixelFormat = 1;
-                timerID = AuroraNative.CreateMaskSurface(left, top, right, bottom);
+                handle = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
-            if (timerID == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(381));
         }
 
         /// <summary>
         /// Cuts a region out of an existing surface; the source handle must still be valid here.
         /// </summary>
-        internal ActivatorManager(ActivatorManager source, int left, int top, int right, int bottom)
+        internal AuroraSurface(AuroraSurface source, int left, int top, int right, int bottom)
         {
             this.pixelFormat = source.pixelFormat;
-            this.uriMap = right - left;
-            this.reasonHeader = bottom - top;
+            this.width = right - left;
+            this.height = bottom - top;
 
-            this.timerID = AuroraNative.CreateSubSurface(source.timerID, left, top, right, bottom);
+            this.handle = AuroraNative.CreateSubSurface(source.handle, left, top, right, bottom);
 
-            if (timerID == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(381));
         }
 
@@ -806,15 +806,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (timerID != IntPtr.Zero)
-                    AuroraNative.DestroySurface(timerID);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroySurface(handle);
 
                 disposed = true;
             }
         }
 
 
-        ~ActivatorManager()
+        ~AuroraSurface()
         {
             Dispose(false);
         }
@@ -827,27 +827,27 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
         /// <summary>
-        /// Uses the surface's own stored size as the source size, unlike CheckBuilder, where the
+        /// Uses the surface's own stored size as the source size, unlike the four-argument Clear, where the
         /// caller supplies it.
         /// </summary>
-        internal void SelectActivator(int width, int height)
+        internal void Clear(int x, int y)
         {
-            AuroraNative.ClearSurfaceRectangle(this.timerID, width, height, this.uriMap, this.reasonHeader);
+            AuroraNative.ClearSurfaceRectangle(this.handle, x, y, this.width, this.height);
         }
 
-        internal void CheckBuilder(int width, int height, int sourceWidth, int sourceHeight)
+        internal void Clear(int x1, int y1, int x2, int y2)
         {
-            AuroraNative.ClearSurfaceRectangle(this.timerID, width, height, sourceWidth, sourceHeight);
+            AuroraNative.ClearSurfaceRectangle(this.handle, x1, y1, x2, y2);
         }
 
-        internal void CloseConnection(byte[] pixels)
+        internal void CopyTo(byte[] pixels)
         {
-            AuroraNative.ReadSurfaceData(timerID, pixels);
+            AuroraNative.ReadSurfaceData(handle, pixels);
         }
 
-        internal void SelectAssistant(byte[] pixels)
+        internal void CopyFrom(byte[] pixels)
         {
-            AuroraNative.WriteSurfaceData(timerID, pixels);
+            AuroraNative.WriteSurfaceData(handle, pixels);
         }
     };
 }

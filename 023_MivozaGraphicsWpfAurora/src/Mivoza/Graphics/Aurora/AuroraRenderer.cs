@@ -18,20 +18,20 @@ namespace Mivoza.Graphics.Aurora
             capabilities = new Dictionary<String, String>();
             capabilities[WindowProvider.BatchBuildMethod(618)] = WindowProvider.BatchBuildMethod(643);
             capabilities[WindowProvider.BatchBuildMethod(652)] = WindowProvider.BatchBuildMethod(643);
-            patternsStack = new Stack<ActivatorManager>();
+            patternsStack = new Stack<AuroraSurface>();
             patternContextStack = new Stack<BitmapDictionary>();
         }
 
         int threadID;
         private Dictionary<String, String> capabilities;
         private PdfRenderingSurface surface;
-        private ActivatorManager safeStrokeBase;
+        private AuroraSurface safeStrokeBase;
         private BitmapDictionary context;
         private ReferenceHelper pen;
         private FunctionDesigner brush;
         private ActionType solidColorBrush;
         byte[] buffer;
-        Stack<ActivatorManager> patternsStack;
+        Stack<AuroraSurface> patternsStack;
         Stack<BitmapDictionary> patternContextStack;
         private bool enableRoundingTextPosition;
         private PdfMatrix rootUserSpaceToPixelSpaceUnits;
@@ -132,7 +132,7 @@ namespace Mivoza.Graphics.Aurora
             // bytes, R, G and B, are read.
             buffer = new byte[65536];
             this.surface = renderingSurface;
-            safeStrokeBase = new ActivatorManager(renderingSurface.Pin(), renderingSurface.Bounds.X1, renderingSurface.Bounds.Y1, renderingSurface.Bounds.X2, renderingSurface.Bounds.Y2, true);
+            safeStrokeBase = new AuroraSurface(renderingSurface.Pin(), renderingSurface.Bounds.X1, renderingSurface.Bounds.Y1, renderingSurface.Bounds.X2, renderingSurface.Bounds.Y2, true);
             context = new MethodProvider(safeStrokeBase);
             if (initialClipRectangle != null)
             {
@@ -405,9 +405,9 @@ namespace Mivoza.Graphics.Aurora
                 default:
                     break;
             }
-            using (ActivatorManager ss = new ActivatorManager(s.Pin(), 0, 0, sfcBounds.Width, sfcBounds.Height, true))
+            using (AuroraSurface ss = new AuroraSurface(s.Pin(), 0, 0, sfcBounds.Width, sfcBounds.Height, true))
                 context.HideDialog(ss, renderingBounds.X1, renderingBounds.Y1);
-            // Unpinned only after the ActivatorManager that uses the pinned buffer has been
+            // Unpinned only after the AuroraSurface that uses the pinned buffer has been
             // disposed.
             s.Unpin();
         }
@@ -523,7 +523,7 @@ namespace Mivoza.Graphics.Aurora
             // Width and height are rounded to the nearest pixel: 40.5 gives 41 and 40.4 gives 40.
             int width = (int)(b1[2] - b1[0] + 0.5);
             int height = (int)(b1[3] - b1[1] + 0.5);
-            safeStrokeBase = new ActivatorManager(0, 0, width, height);
+            safeStrokeBase = new AuroraSurface(0, 0, width, height);
             context = new MethodProvider(safeStrokeBase);
             context.OpenToolbar(0, 0, width, height);
             context.AttachEmulator(ctm1.M11, ctm1.M12, ctm1.M21, ctm1.M22, ctm1.TX, ctm1.TY);
@@ -563,8 +563,8 @@ namespace Mivoza.Graphics.Aurora
             GraphicPattern gp = node.DisplayItem as GraphicPattern;
             // Copies the tile pixels into a standalone surface before the tile surface is
             // disposed. RenderPattern reads it through gp.Tile and the cache.
-            PdfBgraByteRenderingSurface s = new PdfBgraByteRenderingSurface(safeStrokeBase.uriMap, safeStrokeBase.reasonHeader);
-            safeStrokeBase.CloseConnection(s.Bitmap);
+            PdfBgraByteRenderingSurface s = new PdfBgraByteRenderingSurface(safeStrokeBase.width, safeStrokeBase.height);
+            safeStrokeBase.CopyTo(s.Bitmap);
             gp.Tile = s;
             renderingCache[gp] = s;
             context.Dispose();
@@ -583,9 +583,9 @@ namespace Mivoza.Graphics.Aurora
             if (gp == null || gp.Tile == null) return;
             PdfRenderingSurface f = gp.Tile;
             PdfBgraByteRenderingSurface s = f as PdfBgraByteRenderingSurface;
-            using (ActivatorManager t = new ActivatorManager(f.Bounds.X1, f.Bounds.Y1, f.Bounds.X2, f.Bounds.Y2, true))
+            using (AuroraSurface t = new AuroraSurface(f.Bounds.X1, f.Bounds.Y1, f.Bounds.X2, f.Bounds.Y2, true))
             {
-                t.SelectAssistant(s.Bitmap);
+                t.CopyFrom(s.Bitmap);
                 using (GroupList v = new GroupList(t, gp.XStep, gp.YStep, gp.Bbox[0], gp.Bbox[1], gp.Bbox[2], gp.Bbox[3], gp.Matrix.M11, gp.Matrix.M12, gp.Matrix.M21, gp.Matrix.M22, gp.Matrix.TX, gp.Matrix.TY, gp.ArgbFill))
                     context.DeletePath(v, node.Alpha);
             }
@@ -635,7 +635,7 @@ namespace Mivoza.Graphics.Aurora
             // SetSoftMask therefore find an entry for this thread.
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
-                safeStrokeBase = new ActivatorManager(0, 0, 1, 1);
+                safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
                 context = new BitmapDictionary();
                 ns.SoftMaskSurface[threadID] = new PdfBgraByteRenderingSurface(0, 0);
                 ns.SoftMaskBounds[threadID] = new BoundingBox(0, 0, 0, 0);
@@ -647,7 +647,7 @@ namespace Mivoza.Graphics.Aurora
                 sfc.Bounds.Y1 = bounds.Y1;
                 sfc.Bounds.X2 = bounds.X2;
                 sfc.Bounds.Y2 = bounds.Y2;
-                safeStrokeBase = new ActivatorManager(sfc.Pin(), 0, 0, bounds.Width, bounds.Height, true);
+                safeStrokeBase = new AuroraSurface(sfc.Pin(), 0, 0, bounds.Width, bounds.Height, true);
                 context = new MethodProvider(safeStrokeBase);
                 // The mask surface starts fully transparent black.
                 context.ConnectPath(0, 0, 0, 0);
@@ -678,7 +678,7 @@ namespace Mivoza.Graphics.Aurora
         {
             GraphicSoftMask n = node.DisplayItem as GraphicSoftMask;
             BitmapDictionary tempContext = patternContextStack.Pop();
-            ActivatorManager tempSfc = patternsStack.Pop();
+            AuroraSurface tempSfc = patternsStack.Pop();
             if (n.SoftMaskSurface != null)
             {
                 PdfBgraByteRenderingSurface s1 = n.SoftMaskSurface[threadID] as PdfBgraByteRenderingSurface;
@@ -749,9 +749,9 @@ namespace Mivoza.Graphics.Aurora
                 if (n.SoftMaskSurface != null)
                 {
                     PdfGray8RenderingSurface s2 = n.SoftMaskSurface[threadID] as PdfGray8RenderingSurface;
-                    using (ActivatorManager a = new ActivatorManager(s2.Bounds.X1, s2.Bounds.Y1, s2.Bounds.X2, s2.Bounds.Y2, false))
+                    using (AuroraSurface a = new AuroraSurface(s2.Bounds.X1, s2.Bounds.Y1, s2.Bounds.X2, s2.Bounds.Y2, false))
                     {
-                        a.SelectAssistant(s2.Bitmap);
+                        a.CopyFrom(s2.Bitmap);
                         context.SaveQueue(a);
                     }
                     return;
@@ -801,7 +801,7 @@ namespace Mivoza.Graphics.Aurora
             bounds = BoundingBox.Intersect(bounds, clipBounds);
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
-                safeStrokeBase = new ActivatorManager(0, 0, 1, 1);
+                safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
                 context = new BitmapDictionary();
             }
             else
@@ -810,13 +810,13 @@ namespace Mivoza.Graphics.Aurora
                 // inside bounds. Any other group starts on its own transparent surface.
                 if (!ns.Isolated && node.BlendMode == 0)
                 {
-                    safeStrokeBase = new ActivatorManager(safeStrokeBase, bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
+                    safeStrokeBase = new AuroraSurface(safeStrokeBase, bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
                 }
                 else
                 {
-                    safeStrokeBase = new ActivatorManager(bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
+                    safeStrokeBase = new AuroraSurface(bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
                 }
-                safeStrokeBase.SelectActivator(0, 0);
+                safeStrokeBase.Clear(0, 0);
                 context = new MethodProvider(safeStrokeBase);
                 if (ns.Isolated || node.BlendMode != 0)
                 {
@@ -838,10 +838,10 @@ namespace Mivoza.Graphics.Aurora
         {
             BoundingBox b = context.handlerHeader as BoundingBox;
             BitmapDictionary tempContext = patternContextStack.Pop();
-            ActivatorManager tempSfc = patternsStack.Pop();
+            AuroraSurface tempSfc = patternsStack.Pop();
             // This runs before the stacks are restored, and tempContext then draws the group
             // surface onto the parent with the node's alpha.
-            safeStrokeBase.CheckBuilder(b.X1, b.Y1, b.X2, b.Y2);
+            safeStrokeBase.Clear(b.X1, b.Y1, b.X2, b.Y2);
             tempContext.ToggleSelection(safeStrokeBase, node.Alpha);
             context.Dispose();
             safeStrokeBase.Dispose();
