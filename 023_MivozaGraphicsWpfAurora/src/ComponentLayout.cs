@@ -12,7 +12,7 @@ namespace Mivoza.Graphics.Wpf.Aurora {
         /// example, operators 0, 1, 5 with points (1,2),(3,4) give three command bytes and the
         /// coordinates 1, 2, 3, 4.
         /// </summary>
-        internal static void ConnectTemplate(GraphicPath path, ReferenceHelper builder) {
+        internal static void ConnectTemplate(GraphicPath path, AuroraPath builder) {
             byte[] commands = new byte[path.OperatorsCount];
             int commandCount = 0;
             // This array is sized by PointsCount, so Points holds individual double values (x then
@@ -65,7 +65,7 @@ namespace Mivoza.Graphics.Wpf.Aurora {
                 }
                 operatorIndex = (operatorIndex + 1);
             }
-            builder.CheckBuilder(commands, coordinates);
+            builder.SetData(commands, coordinates);
         }
     }
 }

@@ -266,13 +266,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return new MivaFen.Graphics.PdfMatrix();
         }
 
-        internal virtual void GenerateMenuItem(FunctionDesigner hDC, ReferenceHelper hPen)
+        internal virtual void GenerateMenuItem(FunctionDesigner hDC, AuroraPath hPen)
         {}
-        internal virtual void EditToolbar(ActionType hDC, ReferenceHelper hBrush, int dwRop, int wdkLogicalOperation)
+        internal virtual void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {}
         internal virtual void DeletePath(GroupList hdc, double wMatrix)
         {}
-        internal virtual void OpenDevice(ReferenceHelper hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal virtual void OpenDevice(AuroraPath hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
         {}
         internal virtual void OpenToolbar(int xSrc, int ySrc, int width, int height)
         {}
@@ -457,14 +457,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
-        internal override void GenerateMenuItem(FunctionDesigner hDC, ReferenceHelper hPen)
+        internal override void GenerateMenuItem(FunctionDesigner hDC, AuroraPath hPen)
         {
-            AuroraNative.StrokePath(timerID, hDC.handlerHeader, hPen.handlerHeader);
+            AuroraNative.StrokePath(timerID, hDC.handlerHeader, hPen.handle);
         }
 
-        internal override void EditToolbar(ActionType hDC, ReferenceHelper hBrush, int dwRop, int wdkLogicalOperation)
+        internal override void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {
-            AuroraNative.FillPath(timerID, hDC.handlerHeader, hBrush.handlerHeader, dwRop, wdkLogicalOperation);
+            AuroraNative.FillPath(timerID, hDC.handlerHeader, hBrush.handle, dwRop, wdkLogicalOperation);
         }
 
         internal override void DeletePath(GroupList hdc, double wMatrix)
@@ -475,11 +475,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>
         /// The brush is required, but hDC may be null and is then passed as a zero handle.
         /// </summary>
-        internal override void OpenDevice(ReferenceHelper hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal override void OpenDevice(AuroraPath hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
         {
             IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handlerHeader;
             
-            AuroraNative.ClipPath(timerID, hBrush.handlerHeader, wDC, wfgBrushType, wbkBrushStyle);
+            AuroraNative.ClipPath(timerID, hBrush.handle, wDC, wfgBrushType, wbkBrushStyle);
         }
 
         /// <summary>
@@ -595,20 +595,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
     }
 
     [SuppressUnmanagedCodeSecurity]
-    class ReferenceHelper : IDisposable
+    class AuroraPath : IDisposable
     {
-        internal IntPtr handlerHeader;
+        internal IntPtr handle;
         bool disposed;
 
         /// <summary>
-        /// The handle comes from style and width; a zero result throws so the instance never holds
+        /// The handle comes from the operator and operand counts; a zero result throws so the instance never holds
         /// a null handle.
         /// </summary>
-        internal ReferenceHelper(int style, int nWidth)
+        internal AuroraPath(int operatorCount, int operandCount)
         {
-            handlerHeader = AuroraNative.CreatePath(style, nWidth);
+            handle = AuroraNative.CreatePath(operatorCount, operandCount);
 
-            if (handlerHeader == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(194));
         }
 
@@ -619,14 +619,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DestroyPath(handlerHeader);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroyPath(handle);
 
                 disposed = true;
             }
         }
 
-        ~ReferenceHelper()
+        ~AuroraPath()
         {
             Dispose(false);
         }
@@ -637,33 +637,33 @@ namespace Mivoza.Graphics.Wpf.Aurora
             GC.SuppressFinalize(this);
         }
 
-        internal void AttachEmulator(double width, double height)
+        internal void MoveTo(double x, double y)
         {
-            AuroraNative.MoveTo(handlerHeader, width, height);
+            AuroraNative.MoveTo(handle, x, y);
         }
 
-        internal void LoadDisk(double width, double height)
+        internal void LineTo(double x, double y)
         {
-            AuroraNative.LineTo(handlerHeader, width, height);
+            AuroraNative.LineTo(handle, x, y);
         }
 
-        internal void ConnectPath(double cxSrc, double cySrc, double width, double height, double nXdest, double nYDest)
+        internal void CurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
-            AuroraNative.CurveTo(handlerHeader, cxSrc, cySrc, width, height, nXdest, nYDest);
+            AuroraNative.CurveTo(handle, x1, y1, x2, y2, x3, y3);
         }
 
-        internal void SelectActivator()
+        internal void ClosePath()
         {
-            AuroraNative.ClosePath(handlerHeader);
+            AuroraNative.ClosePath(handle);
         }
 
         /// <summary>
         /// Array lengths are passed along with the arrays; both arrays must be non-null, because
         /// their Length is read before the native call.
         /// </summary>
-        internal void CheckBuilder(byte[] bytes, double[] values)
+        internal void SetData(byte[] operators, double[] operands)
         {
-            AuroraNative.CopyPathData(handlerHeader, bytes, bytes.Length, values, values.Length);
+            AuroraNative.CopyPathData(handle, operators, operators.Length, operands, operands.Length);
         }
     };
 

@@ -27,7 +27,7 @@ namespace Mivoza.Graphics.Aurora
         private PdfRenderingSurface surface;
         private AuroraSurface safeStrokeBase;
         private BitmapDictionary context;
-        private ReferenceHelper pen;
+        private AuroraPath pen;
         private FunctionDesigner brush;
         private ActionType solidColorBrush;
         byte[] buffer;
@@ -153,7 +153,7 @@ namespace Mivoza.Graphics.Aurora
             context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
             // The surface is cleared to opaque white.
             context.ConnectPath(1.0, 1.0, 1.0, 1);
-            pen = new ReferenceHelper(32, 160);
+            pen = new AuroraPath(32, 160);
             brush = new FunctionDesigner(new IconDictionary(1.0, 0, 0, 0), 1.0);
             solidColorBrush = new ActionType(new IconDictionary(1.0, 0, 0, 0));
             enableRoundingTextPosition = snapRectanglesToGrid;
