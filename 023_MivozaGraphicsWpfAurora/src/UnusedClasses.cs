@@ -266,13 +266,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return new MivaFen.Graphics.PdfMatrix();
         }
 
-        internal virtual void GenerateMenuItem(FunctionDesigner hDC, AuroraPath hPen)
+        internal virtual void GenerateMenuItem(AuroraPen hDC, AuroraPath hPen)
         {}
         internal virtual void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {}
         internal virtual void DeletePath(GroupList hdc, double wMatrix)
         {}
-        internal virtual void OpenDevice(AuroraPath hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal virtual void OpenDevice(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
         {}
         internal virtual void OpenToolbar(int xSrc, int ySrc, int width, int height)
         {}
@@ -457,9 +457,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
-        internal override void GenerateMenuItem(FunctionDesigner hDC, AuroraPath hPen)
+        internal override void GenerateMenuItem(AuroraPen hDC, AuroraPath hPen)
         {
-            AuroraNative.StrokePath(timerID, hDC.handlerHeader, hPen.handle);
+            AuroraNative.StrokePath(timerID, hDC.handle, hPen.handle);
         }
 
         internal override void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
@@ -475,9 +475,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>
         /// The brush is required, but hDC may be null and is then passed as a zero handle.
         /// </summary>
-        internal override void OpenDevice(AuroraPath hBrush, FunctionDesigner hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal override void OpenDevice(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
         {
-            IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handlerHeader;
+            IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handle;
             
             AuroraNative.ClipPath(timerID, hBrush.handle, wDC, wfgBrushType, wbkBrushStyle);
         }

@@ -28,7 +28,7 @@ namespace Mivoza.Graphics.Aurora
         private AuroraSurface safeStrokeBase;
         private BitmapDictionary context;
         private AuroraPath pen;
-        private FunctionDesigner brush;
+        private AuroraPen brush;
         private ActionType solidColorBrush;
         byte[] buffer;
         Stack<AuroraSurface> patternsStack;
@@ -154,7 +154,7 @@ namespace Mivoza.Graphics.Aurora
             // The surface is cleared to opaque white.
             context.ConnectPath(1.0, 1.0, 1.0, 1);
             pen = new AuroraPath(32, 160);
-            brush = new FunctionDesigner(new IconDictionary(1.0, 0, 0, 0), 1.0);
+            brush = new AuroraPen(new IconDictionary(1.0, 0, 0, 0), 1.0);
             solidColorBrush = new ActionType(new IconDictionary(1.0, 0, 0, 0));
             enableRoundingTextPosition = snapRectanglesToGrid;
             this.rotation = rotation;
@@ -220,7 +220,7 @@ namespace Mivoza.Graphics.Aurora
             GraphicPath p = node.DisplayItem as GraphicPath;
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
-            brush.LoadDisk(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
+            brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
             context.GenerateMenuItem(brush, pen);
         }
@@ -231,7 +231,7 @@ namespace Mivoza.Graphics.Aurora
             GraphicPath p = node.DisplayItem as GraphicPath;
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
-            brush.LoadDisk(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
+            brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
             context.OpenDevice(pen, brush, 0, 0);
         }

@@ -9,17 +9,17 @@ namespace Mivoza.Graphics.Wpf.Aurora
     /// DestroyPen), in the shape of the other handle wrappers in UnusedClasses.cs.
     /// </summary>
     [SuppressUnmanagedCodeSecurity]
-    class FunctionDesigner : IDisposable
+    class AuroraPen : IDisposable
     {
-        internal IntPtr handlerHeader;
+        internal IntPtr handle;
         bool disposed;
 
-        internal FunctionDesigner(IconDictionary color, double width)
+        internal AuroraPen(IconDictionary color, double width)
         {
-            handlerHeader = AuroraNative.CreatePen(color.handlerHeader, width);
+            handle = AuroraNative.CreatePen(color.handlerHeader, width);
 
             // 322 is the message the pen classes of the other copies in this part pass.
-            if (handlerHeader == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(322));
         }
 
@@ -27,14 +27,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DestroyPen(handlerHeader);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroyPen(handle);
 
                 disposed = true;
             }
         }
 
-        ~FunctionDesigner()
+        ~AuroraPen()
         {
             Dispose(false);
         }
@@ -48,9 +48,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>
         /// A null dash array goes down with a count of 0 (a solid line).
         /// </summary>
-        internal void LoadDisk(double a, double r, double g, double b, double width, double dashPhase, double[] dashPattern, int lineCap, int lineJoin, double miterLimit)
+        internal void SetStyle(double a, double r, double g, double b, double width, double dashPhase, double[] dashPattern, int lineCap, int lineJoin, double miterLimit)
         {
-            AuroraNative.SetPenStyle(handlerHeader, a, r, g, b, width, dashPhase, dashPattern, dashPattern != null ? dashPattern.Length : 0, lineCap, lineJoin, miterLimit);
+            AuroraNative.SetPenStyle(handle, a, r, g, b, width, dashPhase, dashPattern, dashPattern != null ? dashPattern.Length : 0, lineCap, lineJoin, miterLimit);
         }
     };
 }
