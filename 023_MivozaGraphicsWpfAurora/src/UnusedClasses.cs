@@ -26,24 +26,24 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
     }
     [SuppressUnmanagedCodeSecurity]
-    class ActionType : IDisposable
+    class AuroraBrush : IDisposable
     {
         /// <summary>
         /// Native handle built from a colour; every constructor call takes a fresh handle that this
         /// instance owns and releases on dispose.
         /// </summary>
-        internal IntPtr handlerHeader;
+        internal IntPtr handle;
         bool disposed;
 
-        internal ActionType(IconDictionary color)
+        internal AuroraBrush(IconDictionary color)
         {
             // The colour's four components go down as one packed structure, so the constructor
             // reads no other state from the colour.
-            this.handlerHeader = AuroraNative.CreateSolidBrush(color.handlerHeader);
+            this.handle = AuroraNative.CreateSolidBrush(color.handlerHeader);
 
             // A zero handle means the native allocation failed, so the object is never left
             // holding an unusable handle.
-            if (this.handlerHeader == IntPtr.Zero)
+            if (this.handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(1));
         }
 
@@ -55,8 +55,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DestroyBrush(handlerHeader);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroyBrush(handle);
 
                 disposed = true;
             }
@@ -67,7 +67,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// Releases the handle when the caller never disposed; no managed members are touched on
         /// this path.
         /// </summary>
-        ~ActionType()
+        ~AuroraBrush()
         {
             Dispose(false);
         }
@@ -81,14 +81,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
 
-        internal void AttachEmulator(double a, double b, double c, double d)
+        internal void SetColor(double a, double b, double c, double d)
         {
-            AuroraNative.SetBrushColor(handlerHeader, a, b, c, d);
+            AuroraNative.SetBrushColor(handle, a, b, c, d);
         }
 
-        internal void LoadDisk(GroupList group)
+        internal void SetPattern(GroupList pattern)
         {
-            AuroraNative.SetBrushPattern(handlerHeader, group.handlerHeader);
+            AuroraNative.SetBrushPattern(handle, pattern.handlerHeader);
         }
     };
 
@@ -268,7 +268,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         internal virtual void GenerateMenuItem(AuroraPen hDC, AuroraPath hPen)
         {}
-        internal virtual void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal virtual void EditToolbar(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {}
         internal virtual void DeletePath(GroupList hdc, double wMatrix)
         {}
@@ -462,9 +462,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             AuroraNative.StrokePath(timerID, hDC.handle, hPen.handle);
         }
 
-        internal override void EditToolbar(ActionType hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal override void EditToolbar(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {
-            AuroraNative.FillPath(timerID, hDC.handlerHeader, hBrush.handle, dwRop, wdkLogicalOperation);
+            AuroraNative.FillPath(timerID, hDC.handle, hBrush.handle, dwRop, wdkLogicalOperation);
         }
 
         internal override void DeletePath(GroupList hdc, double wMatrix)

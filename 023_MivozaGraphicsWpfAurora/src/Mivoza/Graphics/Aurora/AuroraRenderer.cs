@@ -29,7 +29,7 @@ namespace Mivoza.Graphics.Aurora
         private BitmapDictionary context;
         private AuroraPath pen;
         private AuroraPen brush;
-        private ActionType solidColorBrush;
+        private AuroraBrush solidColorBrush;
         byte[] buffer;
         Stack<AuroraSurface> patternsStack;
         Stack<BitmapDictionary> patternContextStack;
@@ -155,7 +155,7 @@ namespace Mivoza.Graphics.Aurora
             context.ConnectPath(1.0, 1.0, 1.0, 1);
             pen = new AuroraPath(32, 160);
             brush = new AuroraPen(new IconDictionary(1.0, 0, 0, 0), 1.0);
-            solidColorBrush = new ActionType(new IconDictionary(1.0, 0, 0, 0));
+            solidColorBrush = new AuroraBrush(new IconDictionary(1.0, 0, 0, 0));
             enableRoundingTextPosition = snapRectanglesToGrid;
             this.rotation = rotation;
             this.originalMediaBox = pageBox;
@@ -266,7 +266,7 @@ namespace Mivoza.Graphics.Aurora
             GraphicPath p = node.DisplayItem as GraphicPath;
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
-            solidColorBrush.AttachEmulator(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0);
+            solidColorBrush.SetColor(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0);
             context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
 
             // The third argument is 1 when flag bit 1 is clear and 0 when it is set: Flags=0 gives
