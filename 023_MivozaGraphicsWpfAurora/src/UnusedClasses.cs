@@ -86,9 +86,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             AuroraNative.SetBrushColor(handle, a, b, c, d);
         }
 
-        internal void SetPattern(GroupList pattern)
+        internal void SetPattern(AuroraPattern pattern)
         {
-            AuroraNative.SetBrushPattern(handle, pattern.handlerHeader);
+            AuroraNative.SetBrushPattern(handle, pattern.handle);
         }
     };
 
@@ -270,7 +270,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {}
         internal virtual void EditToolbar(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {}
-        internal virtual void DeletePath(GroupList hdc, double wMatrix)
+        internal virtual void DeletePath(AuroraPattern hdc, double wMatrix)
         {}
         internal virtual void OpenDevice(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
         {}
@@ -467,9 +467,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             AuroraNative.FillPath(timerID, hDC.handle, hBrush.handle, dwRop, wdkLogicalOperation);
         }
 
-        internal override void DeletePath(GroupList hdc, double wMatrix)
+        internal override void DeletePath(AuroraPattern hdc, double wMatrix)
         {
-            AuroraNative.FillPattern(timerID, hdc.handlerHeader, wMatrix);
+            AuroraNative.FillPattern(timerID, hdc.handle, wMatrix);
         }
 
         /// <summary>
@@ -668,20 +668,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
     };
 
     [SuppressUnmanagedCodeSecurity]
-    class GroupList : IDisposable
+    class AuroraPattern : IDisposable
     {
-        internal IntPtr handlerHeader;
+        internal IntPtr handle;
         bool disposed;
 
         /// <summary>
         /// Built on the surface's native handle; the surface must be alive when this is
         /// constructed.
         /// </summary>
-        internal GroupList(AuroraSurface surface, double a, double b, double c, double d, double e, double f, double g, double h, double i, double j, double k, double l, int m)
+        internal AuroraPattern(AuroraSurface surface, double xStep, double yStep, double bboxLlx, double bboxLly, double bboxUrx, double bboxUry, double matrixM11, double matrixM12, double matrixM21, double matrixM22, double matrixTx, double matrixTy, int argbFill)
         {
-            handlerHeader = AuroraNative.CreateTilingPattern(surface.handle, a, b, c, d, e, f, g, h, i, j, k, l, m);
+            handle = AuroraNative.CreateTilingPattern(surface.handle, xStep, yStep, bboxLlx, bboxLly, bboxUrx, bboxUry, matrixM11, matrixM12, matrixM21, matrixM22, matrixTx, matrixTy, argbFill);
 
-            if (handlerHeader == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(255));
         }
 
@@ -692,14 +692,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (handlerHeader != IntPtr.Zero)
-                    AuroraNative.DestroyPattern(handlerHeader);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroyPattern(handle);
 
                 disposed = true;
             }
         }
 
-        ~GroupList()
+        ~AuroraPattern()
         {
             Dispose(false);
         }

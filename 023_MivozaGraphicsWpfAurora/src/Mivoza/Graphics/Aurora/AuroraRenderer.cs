@@ -586,7 +586,7 @@ namespace Mivoza.Graphics.Aurora
             using (AuroraSurface t = new AuroraSurface(f.Bounds.X1, f.Bounds.Y1, f.Bounds.X2, f.Bounds.Y2, true))
             {
                 t.CopyFrom(s.Bitmap);
-                using (GroupList v = new GroupList(t, gp.XStep, gp.YStep, gp.Bbox[0], gp.Bbox[1], gp.Bbox[2], gp.Bbox[3], gp.Matrix.M11, gp.Matrix.M12, gp.Matrix.M21, gp.Matrix.M22, gp.Matrix.TX, gp.Matrix.TY, gp.ArgbFill))
+                using (AuroraPattern v = new AuroraPattern(t, gp.XStep, gp.YStep, gp.Bbox[0], gp.Bbox[1], gp.Bbox[2], gp.Bbox[3], gp.Matrix.M11, gp.Matrix.M12, gp.Matrix.M21, gp.Matrix.M22, gp.Matrix.TX, gp.Matrix.TY, gp.ArgbFill))
                     context.DeletePath(v, node.Alpha);
             }
         }
