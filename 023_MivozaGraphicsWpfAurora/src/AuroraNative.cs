@@ -320,11 +320,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			public delegate void CompositeSurfaceFunction(IntPtr graphics, IntPtr surface, double alpha);
 
 			/// <summary>
-			/// IconDictionary.ComponentContext is passed by value. Its managed layout must match
+			/// AuroraColor.Channels is passed by value. Its managed layout must match
 			/// the native struct the export expects.
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr CreateSolidBrushFunction(IconDictionary.ComponentContext color);
+			public delegate IntPtr CreateSolidBrushFunction(AuroraColor.Channels color);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 			public delegate void DestroyBrushFunction(IntPtr brush);
@@ -374,7 +374,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			public delegate void DestroyPatternFunction(IntPtr pattern);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-			public delegate IntPtr CreatePenFunction(IconDictionary.ComponentContext color, double width);
+			public delegate IntPtr CreatePenFunction(AuroraColor.Channels color, double width);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 			public delegate void DestroyPenFunction(IntPtr pen);
@@ -626,7 +626,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			compositeSurface(graphics, surface, alpha);
 		}
 
-		internal static IntPtr CreateSolidBrush(IconDictionary.ComponentContext color)
+		internal static IntPtr CreateSolidBrush(AuroraColor.Channels color)
 		{
 			return createSolidBrush(color);
 		}
@@ -700,7 +700,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			destroyPattern(pattern);
 		}
 
-		internal static IntPtr CreatePen(IconDictionary.ComponentContext color, double width)
+		internal static IntPtr CreatePen(AuroraColor.Channels color, double width)
 		{
 			return createPen(color, width);
 		}

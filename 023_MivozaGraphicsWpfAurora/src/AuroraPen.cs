@@ -14,9 +14,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         internal IntPtr handle;
         bool disposed;
 
-        internal AuroraPen(IconDictionary color, double width)
+        internal AuroraPen(AuroraColor color, double width)
         {
-            handle = AuroraNative.CreatePen(color.handlerHeader, width);
+            handle = AuroraNative.CreatePen(color.channels, width);
 
             // 322 is the message the pen classes of the other copies in this part pass.
             if (handle == IntPtr.Zero)

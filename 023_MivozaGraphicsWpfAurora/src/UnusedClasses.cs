@@ -35,11 +35,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
         internal IntPtr handle;
         bool disposed;
 
-        internal AuroraBrush(IconDictionary color)
+        internal AuroraBrush(AuroraColor color)
         {
             // The colour's four components go down as one packed structure, so the constructor
             // reads no other state from the colour.
-            this.handle = AuroraNative.CreateSolidBrush(color.handlerHeader);
+            this.handle = AuroraNative.CreateSolidBrush(color.channels);
 
             // A zero handle means the native allocation failed, so the object is never left
             // holding an unusable handle.
@@ -180,21 +180,21 @@ namespace Mivoza.Graphics.Wpf.Aurora
     };
 
     /// <summary>
-    /// Holds four colour components in fixed order; BatchBuildMethod expects each of them between 0
+    /// Holds four colour components in fixed order; ToPackedColor expects each of them between 0
     /// and 1.
     /// </summary>
-    class IconDictionary
+    class AuroraColor
     {
-        internal ComponentContext handlerHeader;
+        internal Channels channels;
 
-        internal IconDictionary(double a, double b, double c, double d)
+        internal AuroraColor(double alpha, double red, double green, double blue)
         {
-            handlerHeader = new ComponentContext();
+            channels = new Channels();
 
-            handlerHeader.handlerHeader = a;
-            handlerHeader.timerID = b;
-            handlerHeader.uriMap = c;
-            handlerHeader.reasonHeader = d;
+            channels.alpha = alpha;
+            channels.red = red;
+            channels.green = green;
+            channels.blue = blue;
         }
 
         /// <summary>
@@ -202,9 +202,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// byte down. For 1, 0.5, 0, 1: 255, 128, 0, 255, giving 0xFF8000FF. A component outside
         /// 0..1 spills into the neighbouring byte.
         /// </summary>
-        internal uint BatchBuildMethod()
+        internal uint ToPackedColor()
         {
-            return ((uint)((handlerHeader.handlerHeader * 255.0) + 0.5) << 24) + ((uint)((handlerHeader.timerID * 255.0) + 0.5) << 16) + ((uint)((handlerHeader.uriMap * 255.0) + 0.5) << 8) + (uint)((handlerHeader.reasonHeader * 255.0) + 0.5);
+            return ((uint)((channels.alpha * 255.0) + 0.5) << 24) + ((uint)((channels.red * 255.0) + 0.5) << 16) + ((uint)((channels.green * 255.0) + 0.5) << 8) + (uint)((channels.blue * 255.0) + 0.5);
         }
 
         /// <summary>
@@ -212,12 +212,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// order, which is how the structure goes to native code.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        internal struct ComponentContext
+        internal struct Channels
         {
-            internal double handlerHeader;
-            internal double timerID;
-            internal double uriMap;
-            internal double reasonHeader;
+            internal double alpha;
+            internal double red;
+            internal double green;
+            internal double blue;
         };
     };
 
@@ -326,7 +326,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
         }
 
-        internal virtual void ChangeEditor(double a, double b, double c, double d, IconDictionary clr, IconDictionary clr1, bool enabled)
+        internal virtual void ChangeEditor(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
         {
         }
 
@@ -580,12 +580,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
         /// <summary>
-        /// Both colours are packed with IconDictionary.BatchBuildMethod, and the flag is passed as
+        /// Both colours are packed with AuroraColor.ToPackedColor, and the flag is passed as
         /// 1 or 0.
         /// </summary>
-        internal override void ChangeEditor(double a, double b, double c, double d, IconDictionary clr, IconDictionary clr1, bool enabled)
+        internal override void ChangeEditor(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
         {
-            AuroraNative.FillAxialGradient(timerID, a, b, c, d, clr.BatchBuildMethod(), clr1.BatchBuildMethod(), enabled ? 1 : 0);
+            AuroraNative.FillAxialGradient(timerID, a, b, c, d, clr.ToPackedColor(), clr1.ToPackedColor(), enabled ? 1 : 0);
         }
 
         internal override void ToggleSelection(AuroraSurface surface, double dwRop)

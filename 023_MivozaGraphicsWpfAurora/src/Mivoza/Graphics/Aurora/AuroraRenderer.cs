@@ -154,8 +154,8 @@ namespace Mivoza.Graphics.Aurora
             // The surface is cleared to opaque white.
             context.ConnectPath(1.0, 1.0, 1.0, 1);
             pen = new AuroraPath(32, 160);
-            brush = new AuroraPen(new IconDictionary(1.0, 0, 0, 0), 1.0);
-            solidColorBrush = new AuroraBrush(new IconDictionary(1.0, 0, 0, 0));
+            brush = new AuroraPen(new AuroraColor(1.0, 0, 0, 0), 1.0);
+            solidColorBrush = new AuroraBrush(new AuroraColor(1.0, 0, 0, 0));
             enableRoundingTextPosition = snapRectanglesToGrid;
             this.rotation = rotation;
             this.originalMediaBox = pageBox;
