@@ -4,7 +4,7 @@ using System.Security;
 namespace Mivoza.Graphics.Wpf.Aurora
 {
     /// <summary>
-    /// Native pen of AuroraRenderer and MethodProvider (stroke colour, width and style). It was missing from this
+    /// Native pen of AuroraRenderer and AuroraGraphics (stroke colour, width and style). It was missing from this
     /// part; it is written from its callers and the pen entry points of AuroraNative (CreatePen, SetPenStyle,
     /// DestroyPen), in the shape of the other handle wrappers in UnusedClasses.cs.
     /// </summary>

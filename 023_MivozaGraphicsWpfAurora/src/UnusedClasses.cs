@@ -222,135 +222,135 @@ namespace Mivoza.Graphics.Wpf.Aurora
     };
 
     /// <summary>
-    /// Base drawing context with empty defaults; MethodProvider overrides these to forward them to
+    /// Base drawing context with empty defaults; AuroraGraphics overrides these to forward them to
     /// a native context.
     /// </summary>
-    class BitmapDictionary
+    class GraphicsContext
     {
-        internal object handlerHeader;
+        internal object bounds;
 
-        internal BitmapDictionary()
+        internal GraphicsContext()
         {}
 
         public virtual void Dispose()
         {}
 
-        internal virtual void AttachEmulator(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetPageTransform(double a, double b, double c, double d, double e, double f)
         {}
 
-        internal virtual void LoadDisk(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetViewTransform(double a, double b, double c, double d, double e, double f)
         {}
 
-        internal virtual void ConnectPath(double a, double b, double c, double d)
+        internal virtual void Clear(double a, double b, double c, double d)
         {}
 
-        internal virtual void SelectActivator(int value)
+        internal virtual void SaveState(int value)
         {}
-        internal virtual void CheckBuilder(int value)
+        internal virtual void RestoreState(int value)
         {}
-        internal virtual void CloseConnection(int value)
+        internal virtual void SetBlendMode(int value)
         {}
-        internal virtual void SelectAssistant(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetTransform(double a, double b, double c, double d, double e, double f)
         {}
 
         /// <summary>
         /// Without a native context the base returns a default matrix.
         /// </summary>
-        internal virtual MivaFen.Graphics.PdfMatrix ReplaceFile()
+        internal virtual MivaFen.Graphics.PdfMatrix GetTransform()
         {
             return new MivaFen.Graphics.PdfMatrix();
         }
 
-        internal virtual MivaFen.Graphics.PdfMatrix ShowDockingPane()
+        internal virtual MivaFen.Graphics.PdfMatrix GetPageTransform()
         {
             return new MivaFen.Graphics.PdfMatrix();
         }
 
-        internal virtual void GenerateMenuItem(AuroraPen hDC, AuroraPath hPen)
+        internal virtual void StrokePath(AuroraPen hDC, AuroraPath hPen)
         {}
-        internal virtual void EditToolbar(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal virtual void FillPath(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {}
-        internal virtual void DeletePath(AuroraPattern hdc, double wMatrix)
+        internal virtual void FillPattern(AuroraPattern hdc, double wMatrix)
         {}
-        internal virtual void OpenDevice(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal virtual void ClipPath(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
         {}
-        internal virtual void OpenToolbar(int xSrc, int ySrc, int width, int height)
+        internal virtual void ClipRectangle(int xSrc, int ySrc, int width, int height)
         {}
-        internal virtual void SaveQueue(AuroraSurface surface)
+        internal virtual void SetSoftMask(AuroraSurface surface)
         {}
 
         /// <summary>
         /// The base reports an empty area: x and y stay as given and the size becomes zero.
         /// </summary>
-        internal virtual void ToggleAspect(ref int x, ref int y, ref int width, ref int height)
+        internal virtual void GetClipBounds(ref int x, ref int y, ref int width, ref int height)
         {
             width = 0;
             height = 0;
         }
 
-        internal virtual void HideDialog(AuroraSurface surface, int x, int y)
+        internal virtual void DrawSurface(AuroraSurface surface, int x, int y)
         {}
 
-        internal virtual void CopyDevice(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgrImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void CopyDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgrImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void ToggleQueue(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawArgbImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void ToggleQueue(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawArgbImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void CloneDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawCmykImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void BuildPartition(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgraImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void BuildPartition(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgraImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {}
 
-        internal virtual void EnableContext(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal virtual void DrawIndexedImage(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {}
 
-        internal virtual void EnableContext(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal virtual void DrawIndexedImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {}
 
-        internal virtual void BatchBuildXmlFile(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal virtual void DrawPaletteImage(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
         }
 
-        internal virtual void BatchBuildXmlFile(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal virtual void DrawPaletteImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
         }
 
-        internal virtual void ChangeEditor(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
+        internal virtual void FillAxialGradient(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
         {
         }
 
-        internal virtual void ToggleSelection(AuroraSurface surface, double dwRop)
+        internal virtual void CompositeSurface(AuroraSurface surface, double dwRop)
         {
         }
     }
     
 
     [SuppressUnmanagedCodeSecurity]
-    class MethodProvider : BitmapDictionary, IDisposable
+    class AuroraGraphics : GraphicsContext, IDisposable
     {
-        internal IntPtr timerID;
+        internal IntPtr handle;
         bool disposed;
 
         /// <summary>
         /// The context draws onto the surface's handle, so the surface has to stay undisposed for
         /// as long as this context is used.
         /// </summary>
-        internal MethodProvider(AuroraSurface surface)
+        internal AuroraGraphics(AuroraSurface surface)
         {
-            timerID = AuroraNative.CreateGraphics(surface.handle);
+            handle = AuroraNative.CreateGraphics(surface.handle);
 
-            if (timerID == IntPtr.Zero)
+            if (handle == IntPtr.Zero)
                 throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(125));
         }
 
@@ -362,20 +362,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             if (disposed == false)
             {
-                if (timerID != IntPtr.Zero)
-                    AuroraNative.DestroyGraphics(timerID);
+                if (handle != IntPtr.Zero)
+                    AuroraNative.DestroyGraphics(handle);
 
                 disposed = true;
             }
         }
 
-        ~MethodProvider()
+        ~AuroraGraphics()
         {
             Dispose(false);
         }
 
         /// <summary>
-        /// Overrides the base Dispose, so disposing through a BitmapDictionary reference still
+        /// Overrides the base Dispose, so disposing through a GraphicsContext reference still
         /// releases the native context.
         /// </summary>
         public override void Dispose()
@@ -384,51 +384,51 @@ namespace Mivoza.Graphics.Wpf.Aurora
             GC.SuppressFinalize(this);
         }
 
-        internal override void AttachEmulator(double a, double b, double c, double d, double e, double f)
+        internal override void SetPageTransform(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.SetPageTransform(timerID, a, b, c, d, e, f);
+            AuroraNative.SetPageTransform(handle, a, b, c, d, e, f);
         }
 
-        internal override void LoadDisk(double a, double b, double c, double d, double e, double f)
+        internal override void SetViewTransform(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.SetViewTransform(timerID, a, b, c, d, e, f);
+            AuroraNative.SetViewTransform(handle, a, b, c, d, e, f);
         }
 
-        internal override void ConnectPath(double a, double b, double c, double d)
+        internal override void Clear(double a, double b, double c, double d)
         {
-            AuroraNative.Clear(timerID, a, b, c, d);
+            AuroraNative.Clear(handle, a, b, c, d);
         }
 
         /// <summary>
         /// A nonzero native result is reported as InvalidOperationException; the other setters here
         /// ignore their native result.
         /// </summary>
-        internal override void SelectActivator(int value)
+        internal override void SaveState(int value)
         {
-            if (AuroraNative.SaveState(timerID, value) != 0)
+            if (AuroraNative.SaveState(handle, value) != 0)
                 throw new InvalidOperationException(WindowProvider.BatchBuildMethod(64));
         }
 
-        internal override void CheckBuilder(int value)
+        internal override void RestoreState(int value)
         {
-            AuroraNative.RestoreState(timerID, value);
+            AuroraNative.RestoreState(handle, value);
         }
 
-        internal override void CloseConnection(int value)
+        internal override void SetBlendMode(int value)
         {
-            AuroraNative.SetBlendMode(timerID, value);
+            AuroraNative.SetBlendMode(handle, value);
         }
 
-        internal override void SelectAssistant(double a, double b, double c, double d, double e, double f)
+        internal override void SetTransform(double a, double b, double c, double d, double e, double f)
         {
-            AuroraNative.SetTransform(timerID, a, b, c, d, e, f);
+            AuroraNative.SetTransform(handle, a, b, c, d, e, f);
         }
 
         /// <summary>
         /// Starts from the identity matrix (1,0,0,1,0,0), so that is the result if the native call
         /// writes nothing back.
         /// </summary>
-        internal override MivaFen.Graphics.PdfMatrix ReplaceFile()
+        internal override MivaFen.Graphics.PdfMatrix GetTransform()
         {
             double a = 1;
             double b = 0;
@@ -437,14 +437,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            AuroraNative.GetTransform(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.GetTransform(handle, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
         /// <summary>
-        /// Same identity starting values as ReplaceFile.
+        /// Same identity starting values as GetTransform.
         /// </summary>
-        internal override MivaFen.Graphics.PdfMatrix ShowDockingPane()
+        internal override MivaFen.Graphics.PdfMatrix GetPageTransform()
         {
             double a = 1;
             double b = 0;
@@ -453,144 +453,144 @@ namespace Mivoza.Graphics.Wpf.Aurora
             double e = 0;
             double f = 0;
 
-            AuroraNative.GetPageTransform(timerID, ref a, ref b, ref c, ref d, ref e, ref f);
+            AuroraNative.GetPageTransform(handle, ref a, ref b, ref c, ref d, ref e, ref f);
             return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
         }
 
-        internal override void GenerateMenuItem(AuroraPen hDC, AuroraPath hPen)
+        internal override void StrokePath(AuroraPen hDC, AuroraPath hPen)
         {
-            AuroraNative.StrokePath(timerID, hDC.handle, hPen.handle);
+            AuroraNative.StrokePath(handle, hDC.handle, hPen.handle);
         }
 
-        internal override void EditToolbar(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal override void FillPath(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
         {
-            AuroraNative.FillPath(timerID, hDC.handle, hBrush.handle, dwRop, wdkLogicalOperation);
+            AuroraNative.FillPath(handle, hDC.handle, hBrush.handle, dwRop, wdkLogicalOperation);
         }
 
-        internal override void DeletePath(AuroraPattern hdc, double wMatrix)
+        internal override void FillPattern(AuroraPattern hdc, double wMatrix)
         {
-            AuroraNative.FillPattern(timerID, hdc.handle, wMatrix);
+            AuroraNative.FillPattern(handle, hdc.handle, wMatrix);
         }
 
         /// <summary>
         /// The brush is required, but hDC may be null and is then passed as a zero handle.
         /// </summary>
-        internal override void OpenDevice(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal override void ClipPath(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
         {
             IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handle;
             
-            AuroraNative.ClipPath(timerID, hBrush.handle, wDC, wfgBrushType, wbkBrushStyle);
+            AuroraNative.ClipPath(handle, hBrush.handle, wDC, wfgBrushType, wbkBrushStyle);
         }
 
         /// <summary>
         /// Native side takes edges, not a size: x 10, y 5, width 20, height 30 become 10, 5, 30,
         /// 35.
         /// </summary>
-        internal override void OpenToolbar(int xSrc, int ySrc, int width, int height)
+        internal override void ClipRectangle(int xSrc, int ySrc, int width, int height)
         {
-            AuroraNative.ClipRectangle(timerID, xSrc, ySrc, xSrc + width, ySrc + height);
+            AuroraNative.ClipRectangle(handle, xSrc, ySrc, xSrc + width, ySrc + height);
         }
 
         /// <summary>
         /// A null surface is passed down as a zero handle instead of throwing.
         /// </summary>
-        internal override void SaveQueue(AuroraSurface surface)
+        internal override void SetSoftMask(AuroraSurface surface)
         {
             if (surface != null)
-                AuroraNative.SetSoftMask(timerID, surface.handle);
+                AuroraNative.SetSoftMask(handle, surface.handle);
 
             else
-                AuroraNative.SetSoftMask(timerID, IntPtr.Zero);
+                AuroraNative.SetSoftMask(handle, IntPtr.Zero);
         }
 
         /// <summary>
         /// Native side returns left, top, right and bottom; converting back to a size gives, for
         /// 10, 5, 30, 35, width 20 and height 30.
         /// </summary>
-        internal override void ToggleAspect(ref int x, ref int y, ref int width, ref int height)
+        internal override void GetClipBounds(ref int x, ref int y, ref int width, ref int height)
         {
             int xp = 0;
             int yp = 0;
 
-            AuroraNative.GetClipBounds(timerID, ref x, ref y, ref xp, ref yp);
+            AuroraNative.GetClipBounds(handle, ref x, ref y, ref xp, ref yp);
 
             width = xp - x;
             height = yp - y;
         }
 
-        internal override void HideDialog(AuroraSurface surface, int x, int y)
+        internal override void DrawSurface(AuroraSurface surface, int x, int y)
         {
-            AuroraNative.DrawSurface(timerID, surface.handle, x, y);
+            AuroraNative.DrawSurface(handle, surface.handle, x, y);
         }
 
 
-        internal override void CopyDevice(byte[] devCaps, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgrImage(byte[] devCaps, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawBgrImage(timerID, devCaps, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImage(handle, devCaps, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void CopyDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgrImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawBgrImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void ToggleQueue(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawArgbImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawArgbImage(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImage(handle, hDC, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void ToggleQueue(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawArgbImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawArgbImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void CloneDevice(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawCmykImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawCmykImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawCmykImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
         }
     
-        internal override void BuildPartition(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgraImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawBgraImage(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImage(handle, hDC, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void BuildPartition(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgraImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
         {
-            AuroraNative.DrawBgraImagePointer(timerID, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
         }
 
-        internal override void EnableContext(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal override void DrawIndexedImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            AuroraNative.DrawIndexedImage(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImage(handle, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
-        internal override void EnableContext(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal override void DrawIndexedImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
         {
-            AuroraNative.DrawIndexedImagePointer(timerID, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImagePointer(handle, hDC, wDest, hDest, rasterOperation, context, bpp, a);
         }
 
-        internal override void BatchBuildXmlFile(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal override void DrawPaletteImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            AuroraNative.DrawPaletteImage(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImage(handle, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
-        internal override void BatchBuildXmlFile(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal override void DrawPaletteImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
         {
-            AuroraNative.DrawPaletteImagePointer(timerID, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImagePointer(handle, hDC, wDest, hDest, rasterOperation, context, a);
         }
 
         /// <summary>
         /// Both colours are packed with AuroraColor.ToPackedColor, and the flag is passed as
         /// 1 or 0.
         /// </summary>
-        internal override void ChangeEditor(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
+        internal override void FillAxialGradient(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
         {
-            AuroraNative.FillAxialGradient(timerID, a, b, c, d, clr.ToPackedColor(), clr1.ToPackedColor(), enabled ? 1 : 0);
+            AuroraNative.FillAxialGradient(handle, a, b, c, d, clr.ToPackedColor(), clr1.ToPackedColor(), enabled ? 1 : 0);
         }
 
-        internal override void ToggleSelection(AuroraSurface surface, double dwRop)
+        internal override void CompositeSurface(AuroraSurface surface, double dwRop)
         {
-            AuroraNative.CompositeSurface(timerID, surface.handle, dwRop);
+            AuroraNative.CompositeSurface(handle, surface.handle, dwRop);
         }
     }
 

@@ -19,20 +19,20 @@ namespace Mivoza.Graphics.Aurora
             capabilities[WindowProvider.BatchBuildMethod(618)] = WindowProvider.BatchBuildMethod(643);
             capabilities[WindowProvider.BatchBuildMethod(652)] = WindowProvider.BatchBuildMethod(643);
             patternsStack = new Stack<AuroraSurface>();
-            patternContextStack = new Stack<BitmapDictionary>();
+            patternContextStack = new Stack<GraphicsContext>();
         }
 
         int threadID;
         private Dictionary<String, String> capabilities;
         private PdfRenderingSurface surface;
         private AuroraSurface safeStrokeBase;
-        private BitmapDictionary context;
+        private GraphicsContext context;
         private AuroraPath pen;
         private AuroraPen brush;
         private AuroraBrush solidColorBrush;
         byte[] buffer;
         Stack<AuroraSurface> patternsStack;
-        Stack<BitmapDictionary> patternContextStack;
+        Stack<GraphicsContext> patternContextStack;
         private bool enableRoundingTextPosition;
         private PdfMatrix rootUserSpaceToPixelSpaceUnits;
         private PdfMatrix rootModelViewInPixels;
@@ -133,14 +133,14 @@ namespace Mivoza.Graphics.Aurora
             buffer = new byte[65536];
             this.surface = renderingSurface;
             safeStrokeBase = new AuroraSurface(renderingSurface.Pin(), renderingSurface.Bounds.X1, renderingSurface.Bounds.Y1, renderingSurface.Bounds.X2, renderingSurface.Bounds.Y2, true);
-            context = new MethodProvider(safeStrokeBase);
+            context = new AuroraGraphics(safeStrokeBase);
             if (initialClipRectangle != null)
             {
-                context.OpenToolbar(initialClipRectangle.X1, initialClipRectangle.Y1, initialClipRectangle.Width, initialClipRectangle.Height);
+                context.ClipRectangle(initialClipRectangle.X1, initialClipRectangle.Y1, initialClipRectangle.Width, initialClipRectangle.Height);
             }
             else
             {
-                context.OpenToolbar(0, 0, renderingSurface.Bounds.Width, renderingSurface.Bounds.Height);
+                context.ClipRectangle(0, 0, renderingSurface.Bounds.Width, renderingSurface.Bounds.Height);
             }
             // The page-box matrix is scaled by sx and sy, then shifted so the page image bounds
             // line up with the surface origin.
@@ -149,10 +149,10 @@ namespace Mivoza.Graphics.Aurora
             rootUserSpaceToPixelSpaceUnits.TX -= (renderingSurface.Bounds.X1 - pageImageBounds.X1);
             rootUserSpaceToPixelSpaceUnits.TY -= (renderingSurface.Bounds.Y1 - pageImageBounds.Y1);
             rootModelViewInPixels = new Pdf.Graphics.PdfMatrix(rootUserSpaceToPixelSpaceUnits);
-            context.AttachEmulator(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
-            context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
+            context.SetPageTransform(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
+            context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
             // The surface is cleared to opaque white.
-            context.ConnectPath(1.0, 1.0, 1.0, 1);
+            context.Clear(1.0, 1.0, 1.0, 1);
             pen = new AuroraPath(32, 160);
             brush = new AuroraPen(new AuroraColor(1.0, 0, 0, 0), 1.0);
             solidColorBrush = new AuroraBrush(new AuroraColor(1.0, 0, 0, 0));
@@ -197,7 +197,7 @@ namespace Mivoza.Graphics.Aurora
             // A null or non-string DisplayItem hashes to 0. Save and Restore must receive the same
             // string for the hashes to match.
             int hash = d == null ? 0 : d.GetHashCode();
-            context.SelectActivator(hash);
+            context.SaveState(hash);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -205,13 +205,13 @@ namespace Mivoza.Graphics.Aurora
         {
             String d = node.DisplayItem as String;
             int hash = d == null ? 0 : d.GetHashCode();
-            context.CheckBuilder(hash);
+            context.RestoreState(hash);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void SetBlendMode(PdfRenderNode node)
         {
-            context.CloseConnection((int)node.BlendMode);
+            context.SetBlendMode((int)node.BlendMode);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -221,8 +221,8 @@ namespace Mivoza.Graphics.Aurora
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
-            context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-            context.GenerateMenuItem(brush, pen);
+            context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+            context.StrokePath(brush, pen);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -232,8 +232,8 @@ namespace Mivoza.Graphics.Aurora
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
-            context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-            context.OpenDevice(pen, brush, 0, 0);
+            context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+            context.ClipPath(pen, brush, 0, 0);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -267,12 +267,12 @@ namespace Mivoza.Graphics.Aurora
             ComponentLayout.ConnectTemplate(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             solidColorBrush.SetColor(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0);
-            context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+            context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
 
             // The third argument is 1 when flag bit 1 is clear and 0 when it is set: Flags=0 gives
             // 1, Flags=2 gives 0, Flags=3 gives 0. The last argument is 1 only for a
             // nonzero-winding fill of an axis-aligned rectangle while grid snapping is enabled.
-            context.EditToolbar(solidColorBrush, pen, (int)(~((node.Flags & 2u) >> 1) & 1u), !evenOdd && useFastPath && enableRoundingTextPosition ? 1 : 0);
+            context.FillPath(solidColorBrush, pen, (int)(~((node.Flags & 2u) >> 1) & 1u), !evenOdd && useFastPath && enableRoundingTextPosition ? 1 : 0);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -321,13 +321,13 @@ namespace Mivoza.Graphics.Aurora
             {
                 // An axis-aligned rectangle becomes a plain integer clip box instead of a path
                 // clip.
-                context.OpenToolbar((int)_x, (int)_y, (int)(_x1 - _x), (int)(_y1 - _y));
+                context.ClipRectangle((int)_x, (int)_y, (int)(_x1 - _x), (int)(_y1 - _y));
             }
             else {
                 GraphicPath p = node.DisplayItem as GraphicPath;
                 ComponentLayout.ConnectTemplate(p, pen);
-                context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-                context.OpenDevice(pen, null, (byte)(~((node.Flags & 2u) >> 1) & 1u), windingRule);
+                context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+                context.ClipPath(pen, null, (byte)(~((node.Flags & 2u) >> 1) & 1u), windingRule);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Mivoza.Graphics.Aurora
             PdfMatrix renderingMatrix = new Pdf.Graphics.PdfMatrix(this.rootUserSpaceToPixelSpaceUnits);
             renderingMatrix.Multiply(ns.CTM);
             int x = 0, y = 0, w = 0, h = 0;
-            context.ToggleAspect(ref x, ref y, ref w, ref h);
+            context.GetClipBounds(ref x, ref y, ref w, ref h);
             // An empty current clip means nothing can be visible.
             if (w == 0 || h == 0) return;
 
@@ -406,7 +406,7 @@ namespace Mivoza.Graphics.Aurora
                     break;
             }
             using (AuroraSurface ss = new AuroraSurface(s.Pin(), 0, 0, sfcBounds.Width, sfcBounds.Height, true))
-                context.HideDialog(ss, renderingBounds.X1, renderingBounds.Y1);
+                context.DrawSurface(ss, renderingBounds.X1, renderingBounds.Y1);
             // Unpinned only after the AuroraSurface that uses the pinned buffer has been
             // disposed.
             s.Unpin();
@@ -418,23 +418,23 @@ namespace Mivoza.Graphics.Aurora
             GraphicImage i = node.DisplayItem as GraphicImage;
             ImageRenderingSurface grs = i.Image as ImageRenderingSurface;
             PdfImageStream stream = grs.VisualImage.ImageStream as PdfImageStream;
-            context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+            context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
             // A strip of width*height*4 bytes is taken as 4 bytes per pixel. Otherwise it is 3
             // bytes per pixel when there is no palette, or indexed when there is one. Strides are
             // passed negative.
             if (stream.Strips[0].Length == grs.Width * grs.Height * 4)
             {
-                context.ToggleQueue(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width * 4, node.Alpha);
+                context.DrawArgbImage(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width * 4, node.Alpha);
             }
             else
             {
                 if (grs.VisualImage.Palette == null)
                 {
-                    context.CopyDevice(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width * 3, node.Alpha);
+                    context.DrawBgrImage(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width * 3, node.Alpha);
                 }
                 else
                 {
-                    if (grs.VisualImage.BitsPerComponent == 8) context.BatchBuildXmlFile(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width, grs.VisualImage.Palette, node.Alpha);
+                    if (grs.VisualImage.BitsPerComponent == 8) context.DrawPaletteImage(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -i.Image.Width, grs.VisualImage.Palette, node.Alpha);
                     else {
                         int bpl;
                         switch (grs.VisualImage.BitsPerComponent)
@@ -452,7 +452,7 @@ namespace Mivoza.Graphics.Aurora
                                 bpl = (i.Image.Width + 7) / 8;
                                 break;
                         }
-                        context.EnableContext(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -bpl, grs.VisualImage.Palette, (uint)grs.VisualImage.BitsPerComponent, node.Alpha);
+                        context.DrawIndexedImage(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -bpl, grs.VisualImage.Palette, (uint)grs.VisualImage.BitsPerComponent, node.Alpha);
                     }
                 }
             }
@@ -469,7 +469,7 @@ namespace Mivoza.Graphics.Aurora
             GraphicImage i = node.DisplayItem as GraphicImage;
             ImageRenderingSurface grs = i.Image as ImageRenderingSurface;
             PdfImageStream stream = grs.VisualImage.ImageStream as PdfImageStream;
-            context.SelectAssistant(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
+            context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
             int bpl;
             switch (grs.VisualImage.BitsPerComponent)
             {
@@ -483,7 +483,7 @@ namespace Mivoza.Graphics.Aurora
                     bpl = (i.Image.Width + 7) / 8;
                     break;
             }
-            context.EnableContext(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -bpl, palette, (uint)grs.VisualImage.BitsPerComponent, node.Alpha);
+            context.DrawIndexedImage(stream.Strips[0], (uint)i.Image.Width, (uint)i.Image.Height, -bpl, palette, (uint)grs.VisualImage.BitsPerComponent, node.Alpha);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -524,11 +524,11 @@ namespace Mivoza.Graphics.Aurora
             int width = (int)(b1[2] - b1[0] + 0.5);
             int height = (int)(b1[3] - b1[1] + 0.5);
             safeStrokeBase = new AuroraSurface(0, 0, width, height);
-            context = new MethodProvider(safeStrokeBase);
-            context.OpenToolbar(0, 0, width, height);
-            context.AttachEmulator(ctm1.M11, ctm1.M12, ctm1.M21, ctm1.M22, ctm1.TX, ctm1.TY);
-            context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12 , rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
-            context.ConnectPath(1, 1, 1, 0);
+            context = new AuroraGraphics(safeStrokeBase);
+            context.ClipRectangle(0, 0, width, height);
+            context.SetPageTransform(ctm1.M11, ctm1.M12, ctm1.M21, ctm1.M22, ctm1.TX, ctm1.TY);
+            context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12 , rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
+            context.Clear(1, 1, 1, 0);
             // Nested drawing inside the tile uses the tile mapping. EndPatternTile takes the outer
             // mapping back from the restored context.
             rootUserSpaceToPixelSpaceUnits = ctm1;
@@ -571,7 +571,7 @@ namespace Mivoza.Graphics.Aurora
             safeStrokeBase.Dispose();
             safeStrokeBase = patternsStack.Pop();
             context = patternContextStack.Pop();
-            rootUserSpaceToPixelSpaceUnits = context.ShowDockingPane();
+            rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -587,7 +587,7 @@ namespace Mivoza.Graphics.Aurora
             {
                 t.CopyFrom(s.Bitmap);
                 using (AuroraPattern v = new AuroraPattern(t, gp.XStep, gp.YStep, gp.Bbox[0], gp.Bbox[1], gp.Bbox[2], gp.Bbox[3], gp.Matrix.M11, gp.Matrix.M12, gp.Matrix.M21, gp.Matrix.M22, gp.Matrix.TX, gp.Matrix.TY, gp.ArgbFill))
-                    context.DeletePath(v, node.Alpha);
+                    context.FillPattern(v, node.Alpha);
             }
         }
 
@@ -624,19 +624,19 @@ namespace Mivoza.Graphics.Aurora
             BoundingBox bounds = new BoundingBox(lx, by, rx1, ry1);
 
             BoundingBox clipBounds = new BoundingBox();
-            context.ToggleAspect(ref clipBounds.X1, ref clipBounds.Y1, ref clipBounds.X2, ref clipBounds.Y2);
-            // ToggleAspect returns x, y, width and height. These lines turn width and height into
+            context.GetClipBounds(ref clipBounds.X1, ref clipBounds.Y1, ref clipBounds.X2, ref clipBounds.Y2);
+            // GetClipBounds returns x, y, width and height. These lines turn width and height into
             // the right and bottom corners so the box can be intersected.
             clipBounds.X2 = clipBounds.X1 + clipBounds.X2;
             clipBounds.Y2 = clipBounds.Y1 + clipBounds.Y2;
             bounds = BoundingBox.Intersect(bounds, clipBounds);
-            // When nothing is visible, a 1x1 surface and a plain BitmapDictionary take the
+            // When nothing is visible, a 1x1 surface and a plain GraphicsContext take the
             // drawing, and empty per-thread mask entries are still stored. EndSoftMask and
             // SetSoftMask therefore find an entry for this thread.
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
                 safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
-                context = new BitmapDictionary();
+                context = new GraphicsContext();
                 ns.SoftMaskSurface[threadID] = new PdfBgraByteRenderingSurface(0, 0);
                 ns.SoftMaskBounds[threadID] = new BoundingBox(0, 0, 0, 0);
             }
@@ -648,16 +648,16 @@ namespace Mivoza.Graphics.Aurora
                 sfc.Bounds.X2 = bounds.X2;
                 sfc.Bounds.Y2 = bounds.Y2;
                 safeStrokeBase = new AuroraSurface(sfc.Pin(), 0, 0, bounds.Width, bounds.Height, true);
-                context = new MethodProvider(safeStrokeBase);
+                context = new AuroraGraphics(safeStrokeBase);
                 // The mask surface starts fully transparent black.
-                context.ConnectPath(0, 0, 0, 0);
+                context.Clear(0, 0, 0, 0);
                 // Shifts the mapping so the top-left of bounds becomes pixel 0,0 of the mask
                 // surface. EndSoftMask restores the unshifted matrix from the parent context.
                 rootUserSpaceToPixelSpaceUnits.TX -= bounds.X1;
                 rootUserSpaceToPixelSpaceUnits.TY -= bounds.Y1;
-                context.AttachEmulator(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
-                context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
-                context.OpenToolbar(0, 0, bounds.Width, bounds.Height);
+                context.SetPageTransform(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
+                context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
+                context.ClipRectangle(0, 0, bounds.Width, bounds.Height);
                 ns.SoftMaskSurface[threadID] = sfc;
                 ns.SoftMaskBounds[threadID] = bounds;
             }
@@ -669,7 +669,7 @@ namespace Mivoza.Graphics.Aurora
                 if (cs == null) cs = PdfGrayColorSpace.Instance;
                 byte[] b = new byte[3];
                 cs.ConvertToRgb(ns.BackdropColor, 0, b, 0, threadID);
-                context.ConnectPath(b[0] / 255.0, b[1] / 255.0, b[2] / 255.0, 1.0);
+                context.Clear(b[0] / 255.0, b[1] / 255.0, b[2] / 255.0, 1.0);
             }
         }
 
@@ -677,7 +677,7 @@ namespace Mivoza.Graphics.Aurora
         public void EndSoftMask(PdfRenderNode node)
         {
             GraphicSoftMask n = node.DisplayItem as GraphicSoftMask;
-            BitmapDictionary tempContext = patternContextStack.Pop();
+            GraphicsContext tempContext = patternContextStack.Pop();
             AuroraSurface tempSfc = patternsStack.Pop();
             if (n.SoftMaskSurface != null)
             {
@@ -737,7 +737,7 @@ namespace Mivoza.Graphics.Aurora
             safeStrokeBase.Dispose();
             context = tempContext;
             safeStrokeBase = tempSfc;
-            rootUserSpaceToPixelSpaceUnits = context.ShowDockingPane();
+            rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -752,14 +752,14 @@ namespace Mivoza.Graphics.Aurora
                     using (AuroraSurface a = new AuroraSurface(s2.Bounds.X1, s2.Bounds.Y1, s2.Bounds.X2, s2.Bounds.Y2, false))
                     {
                         a.CopyFrom(s2.Bitmap);
-                        context.SaveQueue(a);
+                        context.SetSoftMask(a);
                     }
                     return;
                 }
             }
             // Passing null clears any active soft mask. This also happens when the node carries no
             // mask.
-            context.SaveQueue(null);
+            context.SetSoftMask(null);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -795,14 +795,14 @@ namespace Mivoza.Graphics.Aurora
 
 
             BoundingBox clipBounds = new BoundingBox();
-            context.ToggleAspect(ref clipBounds.X1, ref clipBounds.Y1, ref clipBounds.X2, ref clipBounds.Y2);
+            context.GetClipBounds(ref clipBounds.X1, ref clipBounds.Y1, ref clipBounds.X2, ref clipBounds.Y2);
             clipBounds.X2 = clipBounds.X1 + clipBounds.X2;
             clipBounds.Y2 = clipBounds.Y1 + clipBounds.Y2;
             bounds = BoundingBox.Intersect(bounds, clipBounds);
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
                 safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
-                context = new BitmapDictionary();
+                context = new GraphicsContext();
             }
             else
             {
@@ -817,39 +817,39 @@ namespace Mivoza.Graphics.Aurora
                     safeStrokeBase = new AuroraSurface(bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
                 }
                 safeStrokeBase.Clear(0, 0);
-                context = new MethodProvider(safeStrokeBase);
+                context = new AuroraGraphics(safeStrokeBase);
                 if (ns.Isolated || node.BlendMode != 0)
                 {
-                    context.ConnectPath(0, 0, 0, 0);
+                    context.Clear(0, 0, 0, 0);
                 }
                 rootUserSpaceToPixelSpaceUnits.TX -= bounds.X1;
                 rootUserSpaceToPixelSpaceUnits.TY -= bounds.Y1;
-                context.AttachEmulator(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
-                context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
-                context.OpenToolbar(0, 0, bounds.Width, bounds.Height);
+                context.SetPageTransform(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
+                context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
+                context.ClipRectangle(0, 0, bounds.Width, bounds.Height);
             }
             // The group bounds travel with the context so that EndTransparencyGroup can composite
             // the same region.
-            context.handlerHeader = bounds;
+            context.bounds = bounds;
         }
         
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void EndTransparencyGroup(PdfRenderNode node)
         {
-            BoundingBox b = context.handlerHeader as BoundingBox;
-            BitmapDictionary tempContext = patternContextStack.Pop();
+            BoundingBox b = context.bounds as BoundingBox;
+            GraphicsContext tempContext = patternContextStack.Pop();
             AuroraSurface tempSfc = patternsStack.Pop();
             // This runs before the stacks are restored, and tempContext then draws the group
             // surface onto the parent with the node's alpha.
             safeStrokeBase.Clear(b.X1, b.Y1, b.X2, b.Y2);
-            tempContext.ToggleSelection(safeStrokeBase, node.Alpha);
+            tempContext.CompositeSurface(safeStrokeBase, node.Alpha);
             context.Dispose();
             safeStrokeBase.Dispose();
             context = tempContext;
             safeStrokeBase = tempSfc;
             // The parent's matrix comes back, undoing the offset applied in
             // BeginTransparencyGroup.
-            rootUserSpaceToPixelSpaceUnits = context.ShowDockingPane();
+            rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
         }
     }
 }
