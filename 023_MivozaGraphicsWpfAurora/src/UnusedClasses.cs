@@ -235,13 +235,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
         public virtual void Dispose()
         {}
 
-        internal virtual void SetPageTransform(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetPageTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {}
 
-        internal virtual void SetViewTransform(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetViewTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {}
 
-        internal virtual void Clear(double a, double b, double c, double d)
+        internal virtual void Clear(double r, double g, double b, double a)
         {}
 
         internal virtual void SaveState(int value)
@@ -250,7 +250,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {}
         internal virtual void SetBlendMode(int value)
         {}
-        internal virtual void SetTransform(double a, double b, double c, double d, double e, double f)
+        internal virtual void SetTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {}
 
         /// <summary>
@@ -266,15 +266,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return new MivaFen.Graphics.PdfMatrix();
         }
 
-        internal virtual void StrokePath(AuroraPen hDC, AuroraPath hPen)
+        internal virtual void StrokePath(AuroraPen pen, AuroraPath path)
         {}
-        internal virtual void FillPath(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal virtual void FillPath(AuroraBrush brush, AuroraPath path, int fillMode, int fullCover)
         {}
-        internal virtual void FillPattern(AuroraPattern hdc, double wMatrix)
+        internal virtual void FillPattern(AuroraPattern pattern, double alpha)
         {}
-        internal virtual void ClipPath(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal virtual void ClipPath(AuroraPath path, AuroraPen pen, byte fillMode, byte isTextPath)
         {}
-        internal virtual void ClipRectangle(int xSrc, int ySrc, int width, int height)
+        internal virtual void ClipRectangle(int x, int y, int width, int height)
         {}
         internal virtual void SetSoftMask(AuroraSurface surface)
         {}
@@ -291,46 +291,46 @@ namespace Mivoza.Graphics.Wpf.Aurora
         internal virtual void DrawSurface(AuroraSurface surface, int x, int y)
         {}
 
-        internal virtual void DrawBgrImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgrImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawBgrImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgrImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawArgbImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawArgbImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawArgbImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawArgbImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawCmykImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawCmykImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawBgraImage(byte[] data, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgraImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawBgraImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal virtual void DrawBgraImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {}
 
-        internal virtual void DrawIndexedImage(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal virtual void DrawIndexedImage(byte[] imageData, uint width, uint height, int stride, byte[] palette, uint bits, double alpha)
         {}
 
-        internal virtual void DrawIndexedImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal virtual void DrawIndexedImage(IntPtr imageData, uint width, uint height, int stride, byte[] palette, uint bits, double alpha)
         {}
 
-        internal virtual void DrawPaletteImage(byte[] data, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal virtual void DrawPaletteImage(byte[] imageData, uint width, uint height, int stride, byte[] palette, double alpha)
         {
         }
 
-        internal virtual void DrawPaletteImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal virtual void DrawPaletteImage(IntPtr imageData, uint width, uint height, int stride, byte[] palette, double alpha)
         {
         }
 
-        internal virtual void FillAxialGradient(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
+        internal virtual void FillAxialGradient(double x1, double y1, double x2, double y2, AuroraColor startColor, AuroraColor endColor, bool extend)
         {
         }
 
-        internal virtual void CompositeSurface(AuroraSurface surface, double dwRop)
+        internal virtual void CompositeSurface(AuroraSurface surface, double alpha)
         {
         }
     }
@@ -384,19 +384,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
             GC.SuppressFinalize(this);
         }
 
-        internal override void SetPageTransform(double a, double b, double c, double d, double e, double f)
+        internal override void SetPageTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {
-            AuroraNative.SetPageTransform(handle, a, b, c, d, e, f);
+            AuroraNative.SetPageTransform(handle, m11, m12, m21, m22, tx, ty);
         }
 
-        internal override void SetViewTransform(double a, double b, double c, double d, double e, double f)
+        internal override void SetViewTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {
-            AuroraNative.SetViewTransform(handle, a, b, c, d, e, f);
+            AuroraNative.SetViewTransform(handle, m11, m12, m21, m22, tx, ty);
         }
 
-        internal override void Clear(double a, double b, double c, double d)
+        internal override void Clear(double r, double g, double b, double a)
         {
-            AuroraNative.Clear(handle, a, b, c, d);
+            AuroraNative.Clear(handle, r, g, b, a);
         }
 
         /// <summary>
@@ -419,9 +419,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
             AuroraNative.SetBlendMode(handle, value);
         }
 
-        internal override void SetTransform(double a, double b, double c, double d, double e, double f)
+        internal override void SetTransform(double m11, double m12, double m21, double m22, double tx, double ty)
         {
-            AuroraNative.SetTransform(handle, a, b, c, d, e, f);
+            AuroraNative.SetTransform(handle, m11, m12, m21, m22, tx, ty);
         }
 
         /// <summary>
@@ -430,15 +430,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override MivaFen.Graphics.PdfMatrix GetTransform()
         {
-            double a = 1;
-            double b = 0;
-            double c = 0;
-            double d = 1;
-            double e = 0;
-            double f = 0;
+            double m11 = 1;
+            double m12 = 0;
+            double m21 = 0;
+            double m22 = 1;
+            double tx = 0;
+            double ty = 0;
 
-            AuroraNative.GetTransform(handle, ref a, ref b, ref c, ref d, ref e, ref f);
-            return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
+            AuroraNative.GetTransform(handle, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+            return new MivaFen.Graphics.PdfMatrix(m11, m12, m21, m22, tx, ty);
         }
 
         /// <summary>
@@ -446,49 +446,49 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override MivaFen.Graphics.PdfMatrix GetPageTransform()
         {
-            double a = 1;
-            double b = 0;
-            double c = 0;
-            double d = 1;
-            double e = 0;
-            double f = 0;
+            double m11 = 1;
+            double m12 = 0;
+            double m21 = 0;
+            double m22 = 1;
+            double tx = 0;
+            double ty = 0;
 
-            AuroraNative.GetPageTransform(handle, ref a, ref b, ref c, ref d, ref e, ref f);
-            return new MivaFen.Graphics.PdfMatrix(a, b, c, d, e, f);
+            AuroraNative.GetPageTransform(handle, ref m11, ref m12, ref m21, ref m22, ref tx, ref ty);
+            return new MivaFen.Graphics.PdfMatrix(m11, m12, m21, m22, tx, ty);
         }
 
-        internal override void StrokePath(AuroraPen hDC, AuroraPath hPen)
+        internal override void StrokePath(AuroraPen pen, AuroraPath path)
         {
-            AuroraNative.StrokePath(handle, hDC.handle, hPen.handle);
+            AuroraNative.StrokePath(handle, pen.handle, path.handle);
         }
 
-        internal override void FillPath(AuroraBrush hDC, AuroraPath hBrush, int dwRop, int wdkLogicalOperation)
+        internal override void FillPath(AuroraBrush brush, AuroraPath path, int fillMode, int fullCover)
         {
-            AuroraNative.FillPath(handle, hDC.handle, hBrush.handle, dwRop, wdkLogicalOperation);
+            AuroraNative.FillPath(handle, brush.handle, path.handle, fillMode, fullCover);
         }
 
-        internal override void FillPattern(AuroraPattern hdc, double wMatrix)
+        internal override void FillPattern(AuroraPattern pattern, double alpha)
         {
-            AuroraNative.FillPattern(handle, hdc.handle, wMatrix);
+            AuroraNative.FillPattern(handle, pattern.handle, alpha);
         }
 
         /// <summary>
-        /// The brush is required, but hDC may be null and is then passed as a zero handle.
+        /// The path is required, but pen may be null and is then passed as a zero handle.
         /// </summary>
-        internal override void ClipPath(AuroraPath hBrush, AuroraPen hDC, byte wfgBrushType, byte wbkBrushStyle)
+        internal override void ClipPath(AuroraPath path, AuroraPen pen, byte fillMode, byte isTextPath)
         {
-            IntPtr wDC = hDC == null ? IntPtr.Zero : hDC.handle;
+            IntPtr penHandle = pen == null ? IntPtr.Zero : pen.handle;
             
-            AuroraNative.ClipPath(handle, hBrush.handle, wDC, wfgBrushType, wbkBrushStyle);
+            AuroraNative.ClipPath(handle, path.handle, penHandle, fillMode, isTextPath);
         }
 
         /// <summary>
         /// Native side takes edges, not a size: x 10, y 5, width 20, height 30 become 10, 5, 30,
         /// 35.
         /// </summary>
-        internal override void ClipRectangle(int xSrc, int ySrc, int width, int height)
+        internal override void ClipRectangle(int x, int y, int width, int height)
         {
-            AuroraNative.ClipRectangle(handle, xSrc, ySrc, xSrc + width, ySrc + height);
+            AuroraNative.ClipRectangle(handle, x, y, x + width, y + height);
         }
 
         /// <summary>
@@ -509,13 +509,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal override void GetClipBounds(ref int x, ref int y, ref int width, ref int height)
         {
-            int xp = 0;
-            int yp = 0;
+            int right = 0;
+            int bottom = 0;
 
-            AuroraNative.GetClipBounds(handle, ref x, ref y, ref xp, ref yp);
+            AuroraNative.GetClipBounds(handle, ref x, ref y, ref right, ref bottom);
 
-            width = xp - x;
-            height = yp - y;
+            width = right - x;
+            height = bottom - y;
         }
 
         internal override void DrawSurface(AuroraSurface surface, int x, int y)
@@ -524,73 +524,73 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
 
-        internal override void DrawBgrImage(byte[] devCaps, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgrImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawBgrImage(handle, devCaps, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImage(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawBgrImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgrImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawBgrImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgrImagePointer(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawArgbImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawArgbImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawArgbImage(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImage(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawArgbImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawArgbImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawArgbImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawArgbImagePointer(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawCmykImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawCmykImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawCmykImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawCmykImagePointer(handle, imageData, width, height, stride, alpha);
         }
     
-        internal override void DrawBgraImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgraImage(byte[] imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawBgraImage(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImage(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawBgraImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, double a)
+        internal override void DrawBgraImage(IntPtr imageData, uint width, uint height, int stride, double alpha)
         {
-            AuroraNative.DrawBgraImagePointer(handle, hDC, wDest, hDest, rasterOperation, a);
+            AuroraNative.DrawBgraImagePointer(handle, imageData, width, height, stride, alpha);
         }
 
-        internal override void DrawIndexedImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal override void DrawIndexedImage(byte[] imageData, uint width, uint height, int stride, byte[] palette, uint bits, double alpha)
         {
-            AuroraNative.DrawIndexedImage(handle, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImage(handle, imageData, width, height, stride, palette, bits, alpha);
         }
 
-        internal override void DrawIndexedImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, uint bpp, double a)
+        internal override void DrawIndexedImage(IntPtr imageData, uint width, uint height, int stride, byte[] palette, uint bits, double alpha)
         {
-            AuroraNative.DrawIndexedImagePointer(handle, hDC, wDest, hDest, rasterOperation, context, bpp, a);
+            AuroraNative.DrawIndexedImagePointer(handle, imageData, width, height, stride, palette, bits, alpha);
         }
 
-        internal override void DrawPaletteImage(byte[] hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal override void DrawPaletteImage(byte[] imageData, uint width, uint height, int stride, byte[] palette, double alpha)
         {
-            AuroraNative.DrawPaletteImage(handle, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImage(handle, imageData, width, height, stride, palette, alpha);
         }
 
-        internal override void DrawPaletteImage(IntPtr hDC, uint wDest, uint hDest, int rasterOperation, byte[] context, double a)
+        internal override void DrawPaletteImage(IntPtr imageData, uint width, uint height, int stride, byte[] palette, double alpha)
         {
-            AuroraNative.DrawPaletteImagePointer(handle, hDC, wDest, hDest, rasterOperation, context, a);
+            AuroraNative.DrawPaletteImagePointer(handle, imageData, width, height, stride, palette, alpha);
         }
 
         /// <summary>
         /// Both colours are packed with AuroraColor.ToPackedColor, and the flag is passed as
         /// 1 or 0.
         /// </summary>
-        internal override void FillAxialGradient(double a, double b, double c, double d, AuroraColor clr, AuroraColor clr1, bool enabled)
+        internal override void FillAxialGradient(double x1, double y1, double x2, double y2, AuroraColor startColor, AuroraColor endColor, bool extend)
         {
-            AuroraNative.FillAxialGradient(handle, a, b, c, d, clr.ToPackedColor(), clr1.ToPackedColor(), enabled ? 1 : 0);
+            AuroraNative.FillAxialGradient(handle, x1, y1, x2, y2, startColor.ToPackedColor(), endColor.ToPackedColor(), extend ? 1 : 0);
         }
 
-        internal override void CompositeSurface(AuroraSurface surface, double dwRop)
+        internal override void CompositeSurface(AuroraSurface surface, double alpha)
         {
-            AuroraNative.CompositeSurface(handle, surface.handle, dwRop);
+            AuroraNative.CompositeSurface(handle, surface.handle, alpha);
         }
     }
 
