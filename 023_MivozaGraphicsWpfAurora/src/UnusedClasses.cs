@@ -6,15 +6,15 @@ using System.Security;
 
 namespace Mivoza.Graphics.Wpf.Aurora
 {
-    class ToolbarList
+    class VersionConstants
     {
         const string productVersion = "15.4.1";
 
-        internal const string timerID = "15.4.1.0";
+        internal const string assemblyVersion = "15.4.1.0";
 
-        internal const string uriMap = "15.4.1";
+        internal const string fileVersion = "15.4.1";
 
-        public ToolbarList()
+        public VersionConstants()
         {
         }
     }
