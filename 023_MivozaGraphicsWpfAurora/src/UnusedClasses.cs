@@ -92,7 +92,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
     };
 
-    class CommandSet
+    class ResourceAssemblyLoader
     {
         /// <summary>
         /// Assigned once in the static constructor; stays null only if that load never completes.
@@ -103,7 +103,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// Both resolve handlers are attached before Assembly.Load, so the load below can already
         /// be served by OnAssemblyResolve from the embedded resource.
         /// </summary>
-        static CommandSet()
+        static ResourceAssemblyLoader()
         {            
             AppDomain.CurrentDomain.ResourceResolve += new ResolveEventHandler(OnResourceResolve);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
@@ -113,10 +113,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
             resourceAssembly = Assembly.Load(name);
         }
     
-        public CommandSet()
+        public ResourceAssemblyLoader()
         {}
 
-        internal static void BatchBuildMethod()
+        internal static void Initialize()
         {}
 
         /// <summary>
