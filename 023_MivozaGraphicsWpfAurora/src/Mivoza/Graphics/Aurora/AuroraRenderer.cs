@@ -218,7 +218,7 @@ namespace Mivoza.Graphics.Aurora
         public void StrokePath(PdfRenderNode node)
         {
             GraphicPath p = node.DisplayItem as GraphicPath;
-            ComponentLayout.ConnectTemplate(p, pen);
+            PathConverter.Convert(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
@@ -229,7 +229,7 @@ namespace Mivoza.Graphics.Aurora
         public void ClipStrokePath(PdfRenderNode node)
         {
             GraphicPath p = node.DisplayItem as GraphicPath;
-            ComponentLayout.ConnectTemplate(p, pen);
+            PathConverter.Convert(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
@@ -264,7 +264,7 @@ namespace Mivoza.Graphics.Aurora
                 else useFastPath = false;
             }
             GraphicPath p = node.DisplayItem as GraphicPath;
-            ComponentLayout.ConnectTemplate(p, pen);
+            PathConverter.Convert(p, pen);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             solidColorBrush.SetColor(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
@@ -325,7 +325,7 @@ namespace Mivoza.Graphics.Aurora
             }
             else {
                 GraphicPath p = node.DisplayItem as GraphicPath;
-                ComponentLayout.ConnectTemplate(p, pen);
+                PathConverter.Convert(p, pen);
                 context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
                 context.ClipPath(pen, null, (byte)(~((node.Flags & 2u) >> 1) & 1u), windingRule);
             }

@@ -2,8 +2,8 @@ namespace Mivoza.Graphics.Wpf.Aurora {
     using MivaFen.Rendering.Core;
     
     
-    internal class ComponentLayout {
-        public ComponentLayout() {
+    internal class PathConverter {
+        public PathConverter() {
         }
         
         /// <summary>
@@ -12,7 +12,7 @@ namespace Mivoza.Graphics.Wpf.Aurora {
         /// example, operators 0, 1, 5 with points (1,2),(3,4) give three command bytes and the
         /// coordinates 1, 2, 3, 4.
         /// </summary>
-        internal static void ConnectTemplate(GraphicPath path, AuroraPath builder) {
+        internal static void Convert(GraphicPath path, AuroraPath builder) {
             byte[] commands = new byte[path.OperatorsCount];
             int commandCount = 0;
             // This array is sized by PointsCount, so Points holds individual double values (x then
