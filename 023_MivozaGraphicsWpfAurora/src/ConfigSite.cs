@@ -152,16 +152,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
             currentNames = rgb[2] / 255d;
         }
 
-        internal int NavigateIcon(DeviceToken queryToken, PdfMatrix dataInitialized, int currentNames)
+        internal int NavigateIcon(MeshVertex queryToken, PdfMatrix dataInitialized, int currentNames)
         {
             // The flag is read before the coordinates because that is the order within each
             // vertex.
             int bufferData = AttachQueue();
-            EditAssistant(ref queryToken.queryToken, ref queryToken.dataInitialized);
+            EditAssistant(ref queryToken.X, ref queryToken.Y);
             // Positions are moved into device space before the colour is read; the colour reads do
             // not depend on them.
-            dataInitialized.TransformPoint(ref queryToken.queryToken, ref queryToken.dataInitialized);
-            RegisterPackage(ref queryToken.currentNames, ref queryToken.nextTimer, ref queryToken.activeValues, currentNames);
+            dataInitialized.TransformPoint(ref queryToken.X, ref queryToken.Y);
+            RegisterPackage(ref queryToken.Red, ref queryToken.Green, ref queryToken.Blue, currentNames);
             // Each vertex starts on a byte boundary, so leftover bits are skipped after every
             // vertex.
             reasonSet.ByteAlign();
@@ -169,7 +169,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             return bufferData;
         }
 
-        internal bool RemoveDevice(DeviceToken[] queryToken, int dataInitialized, int currentNames, PdfMatrix nextTimer, int activeValues)
+        internal bool RemoveDevice(MeshVertex[] queryToken, int dataInitialized, int currentNames, PdfMatrix nextTimer, int activeValues)
         {
             // Fills the given number of vertices starting at the given index, and stops with false
             // as soon as the data runs out, leaving the remaining entries unchanged.
@@ -180,9 +180,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
                     return false;
                 }
 
-                EditAssistant(ref queryToken[lastPackage].queryToken, ref queryToken[lastPackage].dataInitialized);
-                nextTimer.TransformPoint(ref queryToken[lastPackage].queryToken, ref queryToken[lastPackage].dataInitialized);
-                RegisterPackage(ref queryToken[lastPackage].currentNames, ref queryToken[lastPackage].nextTimer, ref queryToken[lastPackage].activeValues, activeValues);
+                EditAssistant(ref queryToken[lastPackage].X, ref queryToken[lastPackage].Y);
+                nextTimer.TransformPoint(ref queryToken[lastPackage].X, ref queryToken[lastPackage].Y);
+                RegisterPackage(ref queryToken[lastPackage].Red, ref queryToken[lastPackage].Green, ref queryToken[lastPackage].Blue, activeValues);
                 reasonSet.ByteAlign();
             }
             return true;

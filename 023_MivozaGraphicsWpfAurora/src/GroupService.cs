@@ -651,12 +651,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (!shadingReader.DisconnectAspect(shading))
 				return;
 
-			DeviceToken[] points = new DeviceToken[] { new DeviceToken(), new DeviceToken(), new DeviceToken() };
+			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
 			// ConnectFile ends the loop once the reader reports no more data.
 			while (!shadingReader.ConnectFile)
 			{
-				DeviceToken p = new DeviceToken();
+				MeshVertex p = new MeshVertex();
 				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
 				// Flag 0 starts a fresh triangle: this vertex and the next two read are its
 				// corners.
@@ -693,11 +693,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (!shadingReader.DisconnectAspect(shading))
 				return;
 
-			DeviceToken[] points = new DeviceToken[] { new DeviceToken(), new DeviceToken(), new DeviceToken() };
+			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
 			while (!shadingReader.ConnectFile)
 			{
-				DeviceToken p = new DeviceToken();
+				MeshVertex p = new MeshVertex();
 				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
 				if (edgeFlag == 0)
 				{
@@ -741,7 +741,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			// Two rows are kept in one buffer of 2 * verticesPerRow; each pass overwrites the
 			// older row with the next one read.
-			DeviceToken[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
+			MeshVertex[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
 			if (nextPoints == null)
 				return;
 
@@ -754,7 +754,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
-				DeviceToken[] points = new DeviceToken[3];
+				MeshVertex[] points = new MeshVertex[3];
 				// Cell j spans vertices j-1 and j of both rows; it is cut along the diagonal from
 				// firstPage + j to secondPage + j - 1.
 				for (int j = 1; j < verticesPerRow; ++j)
@@ -784,7 +784,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (!shadingReader.DisconnectAspect(shading))
 				return;
 
-			DeviceToken[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
+			MeshVertex[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
 			if (nextPoints == null)
 				return;
 
@@ -795,7 +795,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
-				DeviceToken[] points = new DeviceToken[3];
+				MeshVertex[] points = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; ++j)
 				{
 					points[0] = nextPoints[(firstPage + j)];
@@ -814,16 +814,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// down the edges, then across each span.
 		/// </summary>
 		private static void FillTriangle(
-			MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, int opacity, DeviceToken[] vertices)
+			MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, int opacity, MeshVertex[] vertices)
 		{
-			double t0 = vertices[0].dataInitialized;
-			double t1 = vertices[0].dataInitialized;
+			double t0 = vertices[0].Y;
+			double t1 = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (t0 > vertices[i].dataInitialized)
-					t0 = vertices[i].dataInitialized;
-				if (t1 < vertices[i].dataInitialized)
-					t1 = vertices[i].dataInitialized;
+				if (t0 > vertices[i].Y)
+					t0 = vertices[i].Y;
+				if (t1 < vertices[i].Y)
+					t1 = vertices[i].Y;
 			}
 
 			// A triangle with no height covers no scanline, and returning here also avoids
@@ -866,15 +866,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				int crIndex = 0;
 				for (int i = 0; i < 3; ++i)
 				{
-					DeviceToken i1 = vertices[i];
-					DeviceToken i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.queryToken, i1.dataInitialized, i2.queryToken, i2.dataInitialized, ref roots[crIndex]))
+					MeshVertex i1 = vertices[i];
+					MeshVertex i2 = vertices[(i + 1) % 3];
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
 					{
 						// Each channel is interpolated along the edge with the same factor used
 						// for x, so the span ends carry their edge colours.
-						colorValues[crIndex] = i1.currentNames + (i2.currentNames - i1.currentNames) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						alphaValues[crIndex] = i1.nextTimer + (i2.nextTimer - i1.nextTimer) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						factorNext[crIndex] = i1.activeValues + (i2.activeValues - i1.activeValues) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
+						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -944,16 +944,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Byte-surface twin of the triangle fill; bytes are written in R, G, B, A order.
 		/// </summary>
 		private static void FillTriangle(
-			MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, int opacity, DeviceToken[] vertices)
+			MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, int opacity, MeshVertex[] vertices)
 		{
-			double t0 = vertices[0].dataInitialized;
-			double t1 = vertices[0].dataInitialized;
+			double t0 = vertices[0].Y;
+			double t1 = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (t0 > vertices[i].dataInitialized)
-					t0 = vertices[i].dataInitialized;
-				if (t1 < vertices[i].dataInitialized)
-					t1 = vertices[i].dataInitialized;
+				if (t0 > vertices[i].Y)
+					t0 = vertices[i].Y;
+				if (t1 < vertices[i].Y)
+					t1 = vertices[i].Y;
 			}
 
 			if (t0 == t1)
@@ -992,13 +992,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				int crIndex = 0;
 				for (int i = 0; i < 3; ++i)
 				{
-					DeviceToken i1 = vertices[i];
-					DeviceToken i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.queryToken, i1.dataInitialized, i2.queryToken, i2.dataInitialized, ref roots[crIndex]))
+					MeshVertex i1 = vertices[i];
+					MeshVertex i2 = vertices[(i + 1) % 3];
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
 					{
-						colorValues[crIndex] = i1.currentNames + (i2.currentNames - i1.currentNames) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						alphaValues[crIndex] = i1.nextTimer + (i2.nextTimer - i1.nextTimer) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						factorNext[crIndex] = i1.activeValues + (i2.activeValues - i1.activeValues) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
+						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -1430,11 +1430,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (!shadingReader.DisconnectAspect(shading))
 				return;
 
-			DeviceToken[] points = new DeviceToken[] { new DeviceToken(), new DeviceToken(), new DeviceToken() };
+			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
 			while (!shadingReader.ConnectFile)
 			{
-				DeviceToken p = new DeviceToken();
+				MeshVertex p = new MeshVertex();
 				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
 				if (edgeFlag == 0)
 				{
@@ -1473,7 +1473,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (!shadingReader.DisconnectAspect(shading))
 				return;
 
-			DeviceToken[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
+			MeshVertex[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
 			if (nextPoints == null)
 				return;
 
@@ -1484,7 +1484,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
-				DeviceToken[] points = new DeviceToken[3];
+				MeshVertex[] points = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; ++j)
 				{
 					points[0] = nextPoints[(firstPage + j)];
@@ -1503,16 +1503,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// null and the indices stay 0.
 		/// </summary>
 		private static void FillTriangle(
-			MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, int opacity, DeviceToken[] vertices)
+			MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, int opacity, MeshVertex[] vertices)
 		{
-			double t0 = vertices[0].dataInitialized;
-			double t1 = vertices[0].dataInitialized;
+			double t0 = vertices[0].Y;
+			double t1 = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (t0 > vertices[i].dataInitialized)
-					t0 = vertices[i].dataInitialized;
-				if (t1 < vertices[i].dataInitialized)
-					t1 = vertices[i].dataInitialized;
+				if (t0 > vertices[i].Y)
+					t0 = vertices[i].Y;
+				if (t1 < vertices[i].Y)
+					t1 = vertices[i].Y;
 			}
 
 			if (t0 == t1)
@@ -1572,13 +1572,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				int crIndex = 0;
 				for (int i = 0; i < 3; ++i)
 				{
-					DeviceToken i1 = vertices[i];
-					DeviceToken i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.queryToken, i1.dataInitialized, i2.queryToken, i2.dataInitialized, ref roots[crIndex]))
+					MeshVertex i1 = vertices[i];
+					MeshVertex i2 = vertices[(i + 1) % 3];
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
 					{
-						colorValues[crIndex] = i1.currentNames + (i2.currentNames - i1.currentNames) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						alphaValues[crIndex] = i1.nextTimer + (i2.nextTimer - i1.nextTimer) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
-						factorNext[crIndex] = i1.activeValues + (i2.activeValues - i1.activeValues) * (y - i1.dataInitialized) / (i2.dataInitialized - i1.dataInitialized);
+						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -1638,11 +1638,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// ColorTableSize up to the row, so a short stream fails before a large array is made. For
 		/// 1000 vertices per row: 256, 512, 1000, then 2000.
 		/// </summary>
-		private static DeviceToken[] ReadFirstRows(ConfigSite shadingReader, int verticesPerRow, PdfMatrix transform, int conversionMode)
+		private static MeshVertex[] ReadFirstRows(ConfigSite shadingReader, int verticesPerRow, PdfMatrix transform, int conversionMode)
 		{
 			// Grow the buffer only as vertex data is actually present in the stream.
 			int total = verticesPerRow;
-			DeviceToken[] points = new DeviceToken[0];
+			MeshVertex[] points = new MeshVertex[0];
 			while (points.Length < total)
 			{
 				int read = points.Length;
@@ -1651,7 +1651,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				int size = (int)Math.Min((long)total, Math.Max((long)read * 2, (long)ColorTableSize));
 				Array.Resize(ref points, size);
 				for (int i = read; i < size; i++)
-					points[i] = new DeviceToken();
+					points[i] = new MeshVertex();
 
 				// Returns null when the stream holds less than a full row, so no partial row is
 				// drawn.
@@ -1661,7 +1661,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			Array.Resize(ref points, total * 2);
 			for (int i = total; i < points.Length; i++)
-				points[i] = new DeviceToken();
+				points[i] = new MeshVertex();
 			return points;
 		}
 
