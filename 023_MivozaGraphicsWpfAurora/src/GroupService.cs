@@ -647,17 +647,17 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-			// ConnectFile ends the loop once the reader reports no more data.
-			while (!shadingReader.ConnectFile)
+			// NoMoreData ends the loop once the reader reports no more data.
+			while (!shadingReader.NoMoreData)
 			{
 				MeshVertex p = new MeshVertex();
-				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
+				int edgeFlag = shadingReader.ReadVertex(p, transform, conversionMode);
 				// Flag 0 starts a fresh triangle: this vertex and the next two read are its
 				// corners.
 				if (edgeFlag == 0)
@@ -665,7 +665,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					points[0] = p;
 					for (int i = 1; i < 3; i++)
 					{
-						shadingReader.NavigateIcon(points[i], transform, conversionMode);
+						shadingReader.ReadVertex(points[i], transform, conversionMode);
 					}
 				}
 				else
@@ -689,22 +689,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-			while (!shadingReader.ConnectFile)
+			while (!shadingReader.NoMoreData)
 			{
 				MeshVertex p = new MeshVertex();
-				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
+				int edgeFlag = shadingReader.ReadVertex(p, transform, conversionMode);
 				if (edgeFlag == 0)
 				{
 					points[0] = p;
 					for (int i = 1; i < 3; i++)
 					{
-						shadingReader.NavigateIcon(points[i], transform, conversionMode);
+						shadingReader.ReadVertex(points[i], transform, conversionMode);
 					}
 				}
 				else
@@ -735,8 +735,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if ((verticesPerRow < 2) || (verticesPerRow > int.MaxValue / 2))
 				return;
 
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			// Two rows are kept in one buffer of 2 * verticesPerRow; each pass overwrites the
@@ -751,7 +751,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			{
 				int firstPage = (k * verticesPerRow);
 				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
@@ -780,8 +780,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if ((verticesPerRow < 2) || (verticesPerRow > int.MaxValue / 2))
 				return;
 
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			MeshVertex[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
@@ -792,7 +792,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			{
 				int firstPage = (k * verticesPerRow);
 				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
@@ -1426,22 +1426,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// </summary>
 		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			MeshVertex[] points = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
 
-			while (!shadingReader.ConnectFile)
+			while (!shadingReader.NoMoreData)
 			{
 				MeshVertex p = new MeshVertex();
-				int edgeFlag = shadingReader.NavigateIcon(p, transform, conversionMode);
+				int edgeFlag = shadingReader.ReadVertex(p, transform, conversionMode);
 				if (edgeFlag == 0)
 				{
 					points[0] = p;
 					for (int i = 1; i < 3; i++)
 					{
-						shadingReader.NavigateIcon(points[i], transform, conversionMode);
+						shadingReader.ReadVertex(points[i], transform, conversionMode);
 					}
 				}
 				else
@@ -1469,8 +1469,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if ((verticesPerRow < 2) || (verticesPerRow > int.MaxValue / 2))
 				return;
 
-			ConfigSite shadingReader = new ConfigSite();
-			if (!shadingReader.DisconnectAspect(shading))
+			MeshVertexReader shadingReader = new MeshVertexReader();
+			if (!shadingReader.Init(shading))
 				return;
 
 			MeshVertex[] nextPoints = ReadFirstRows(shadingReader, verticesPerRow, transform, conversionMode);
@@ -1481,7 +1481,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			{
 				int firstPage = (k * verticesPerRow);
 				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.RemoveDevice(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
@@ -1638,7 +1638,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// ColorTableSize up to the row, so a short stream fails before a large array is made. For
 		/// 1000 vertices per row: 256, 512, 1000, then 2000.
 		/// </summary>
-		private static MeshVertex[] ReadFirstRows(ConfigSite shadingReader, int verticesPerRow, PdfMatrix transform, int conversionMode)
+		private static MeshVertex[] ReadFirstRows(MeshVertexReader shadingReader, int verticesPerRow, PdfMatrix transform, int conversionMode)
 		{
 			// Grow the buffer only as vertex data is actually present in the stream.
 			int total = verticesPerRow;
@@ -1655,7 +1655,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 				// Returns null when the stream holds less than a full row, so no partial row is
 				// drawn.
-				if (!shadingReader.RemoveDevice(points, read, size - read, transform, conversionMode))
+				if (!shadingReader.ReadVertices(points, read, size - read, transform, conversionMode))
 					return null;
 			}
 
