@@ -382,19 +382,19 @@ namespace Mivoza.Graphics.Aurora
             {
                 case 1:
                     // Alpha is scaled to 0 to 255 with rounding, so 0.5 gives 128.
-                    GroupService.SaveQueue(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    ShadingRasterizer.FillFunctionShading(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 2:
-                    GroupService.InsertAspect(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    ShadingRasterizer.FillAxialShading(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 3:
-                    GroupService.EnableFile(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    ShadingRasterizer.FillRadialShading(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 4:
-                    GroupService.ListVector(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    ShadingRasterizer.FillFreeFormShading(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 5:
-                    GroupService.DetachTeltanex(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    ShadingRasterizer.FillLatticeFormShading(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 6:
                     // Shading types 6 and 7 and unknown types paint nothing, apart from any

@@ -10,7 +10,7 @@ using MivaFen.Graphics;
 
 namespace Mivoza.Graphics.Wpf.Aurora
 {
-	internal class GroupService
+	internal class ShadingRasterizer
 	{
 		#region Axial
 
@@ -46,7 +46,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Function-based shading: every pixel is mapped back into shading space and the colour
 		/// function is evaluated per pixel, with no lookup table.
 		/// </summary>
-		internal static void SaveQueue(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFunctionShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfMatrix shading_matrix = GetShadingMatrix(shading, transform);
 			if (shading_matrix == null)
@@ -103,7 +103,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Byte-surface twin of the int version; the four bytes are written in R, G, B, A order.
 		/// </summary>
-		internal static void SaveQueue(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFunctionShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfMatrix shading_matrix = GetShadingMatrix(shading, transform);
 			if (shading_matrix == null)
@@ -153,7 +153,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Axial shading. The colour function is sampled into a 256-entry table once, then each
 		/// pixel picks an entry by projecting onto the axis.
 		/// </summary>
-		internal static void InsertAspect(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillAxialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 4))
@@ -257,7 +257,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Byte-surface twin of the axial renderer; table bytes are in R, G, B, A order.
 		/// </summary>
-		internal static void InsertAspect(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillAxialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 4))
@@ -344,7 +344,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Radial shading between circle (x0,y0,r0) and circle (x1,y1,r1). For each pixel it solves
 		/// for the parameter t whose interpolated circle passes through the point.
 		/// </summary>
-		internal static void EnableFile(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillRadialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 6))
@@ -503,7 +503,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Byte-surface twin of the radial renderer; table bytes are in R, G, B, A order.
 		/// </summary>
-		internal static void EnableFile(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillRadialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 6))
@@ -645,7 +645,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Free-form triangle mesh. The edge flag of each vertex decides whether it starts a new
 		/// triangle or reuses two vertices of the previous one.
 		/// </summary>
-		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFreeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			MeshVertexReader shadingReader = new MeshVertexReader();
 			if (!shadingReader.Init(shading))
@@ -687,7 +687,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			}
 		}
 
-		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFreeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			MeshVertexReader shadingReader = new MeshVertexReader();
 			if (!shadingReader.Init(shading))
@@ -726,7 +726,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Lattice mesh: vertices come in rows of VerticesPerRow, and each pair of adjacent rows is
 		/// split into two triangles per cell.
 		/// </summary>
-		internal static void DetachTeltanex(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillLatticeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 
@@ -773,7 +773,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Byte-surface twin of the lattice renderer.
 		/// </summary>
-		internal static void DetachTeltanex(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillLatticeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 
@@ -1055,7 +1055,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Function-based shading for a surface that keeps one flat buffer; pixel (x,y) is at y *
 		/// width + x.
 		/// </summary>
-		internal static void SaveQueue(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFunctionShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfMatrix shading_matrix =
 				GetShadingMatrix(shading, transform);
@@ -1140,7 +1140,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Axial shading for a flat-buffer surface. The table byte order is picked per surface type
 		/// before sampling.
 		/// </summary>
-		internal static void InsertAspect(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillAxialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 4))
@@ -1256,7 +1256,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Radial shading for a flat-buffer surface; the root selection matches the strip version.
 		/// </summary>
-		internal static void EnableFile(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillRadialShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			PdfCosArray array = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if ((array == null) || (array.Length < 6))
@@ -1424,7 +1424,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// Free-form triangle mesh for a flat-buffer surface; same edge-flag handling as the strip
 		/// versions.
 		/// </summary>
-		internal static void ListVector(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillFreeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			MeshVertexReader shadingReader = new MeshVertexReader();
 			if (!shadingReader.Init(shading))
@@ -1462,7 +1462,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		/// <summary>
 		/// Lattice mesh for a flat-buffer surface; same row alternation as the strip versions.
 		/// </summary>
-		internal static void DetachTeltanex(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
+		internal static void FillLatticeFormShading(GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface surface, PdfMatrix transform, int opacity, int conversionMode)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 
