@@ -202,7 +202,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			// 256 entries of 4 bytes each; entry i starts at byte 4 * i.
 			byte[] lut = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
 				// Entry i samples t0 + (t1 - t0) * i / 256, so with Domain [0 1] entry 128 is t =
 				// 0.5 and t1 itself is never sampled.
@@ -238,7 +238,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 							continue;
 						index = 0;
 					}
-					else if (index >= 256)
+					else if (index >= ColorTableSize)
 					{
 						// Past the end point the pixel is left untouched unless Extend[1] asks for
 						// the last colour to be repeated.
@@ -299,7 +299,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			double[] pout;
 			byte[] lut = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
 				val[0] = (t1 - t0) * i / 256 + t0;
 				pout = shading.CalculateColor(val);
@@ -328,7 +328,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 							continue;
 						index = 0;
 					}
-					else if (index >= 256)
+					else if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 							continue;
@@ -401,7 +401,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			double[] pout;
 			byte[] lut = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
 				val[0] = (t1 - t0) * i / 256 + t0;
 				pout = shading.CalculateColor(val);
@@ -488,7 +488,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 							continue;
 						index = 0;
 					}
-					if (index >= 256)
+					if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 							continue;
@@ -550,7 +550,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			double[] pout;
 			byte[] lut = new byte[1024];
 			byte[] rgb = new byte[3];
-			for (int i = 0; i < 256; i++)
+			for (int i = 0; i < ColorTableSize; i++)
 			{
 				val[0] = (t1 - t0) * i / 256 + t0;
 				pout = shading.CalculateColor(val);
@@ -625,7 +625,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 							continue;
 						index = 0;
 					}
-					if (index >= 256)
+					if (index >= ColorTableSize)
 					{
 						if (!shading.Extend[1])
 							continue;
@@ -1210,7 +1210,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				double[] pout;
 				byte[] lut = new byte[1024];
 				byte[] rgb = new byte[3];
-				for (int i = 0; i < 256; i++)
+				for (int i = 0; i < ColorTableSize; i++)
 				{
 					val[0] = (t1 - t0) * i / 256 + t0;
 					pout = shading.CalculateColor(val);
@@ -1239,7 +1239,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 								continue;
 							index = 0;
 						}
-						else if (index >= 256)
+						else if (index >= ColorTableSize)
 						{
 							if (!shading.Extend[1])
 								continue;
@@ -1330,7 +1330,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				double[] pout;
 				byte[] lut = new byte[1024];
 				byte[] rgb = new byte[3];
-				for (int i = 0; i < 256; i++)
+				for (int i = 0; i < ColorTableSize; i++)
 				{
 					val[0] = (t1 - t0) * i / 256 + t0;
 					pout = shading.CalculateColor(val);
@@ -1405,7 +1405,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 								continue;
 							index = 0;
 						}
-						if (index >= 256)
+						if (index >= ColorTableSize)
 						{
 							if (!shading.Extend[1])
 								continue;
@@ -1696,7 +1696,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		}
 
 		/// <summary>
-		/// Initial growth step for the lattice row buffer in ReadFirstRows.
+		/// Entries in the colour tables of the axial and radial fills; also the initial growth step
+		/// for the lattice row buffer in ReadFirstRows.
 		/// </summary>
 		internal const int ColorTableSize = 256;
 	}
