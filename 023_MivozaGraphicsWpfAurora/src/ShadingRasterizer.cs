@@ -749,22 +749,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			// row. The loop ends only when a row cannot be read.
 			for (int k = 0; ; k = 1 - k)
 			{
-				int firstPage = (k * verticesPerRow);
-				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				int firstRow = (k * verticesPerRow);
+				int secondRow = ((1 - k) * verticesPerRow);
+				if (!shadingReader.ReadVertices(nextPoints, secondRow, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
 				// Cell j spans vertices j-1 and j of both rows; it is cut along the diagonal from
-				// firstPage + j to secondPage + j - 1.
+				// firstRow + j to secondRow + j - 1.
 				for (int j = 1; j < verticesPerRow; ++j)
 				{
-					points[0] = nextPoints[(firstPage + j)];
-					points[1] = nextPoints[(secondPage + j - 1)];
-					points[2] = nextPoints[(firstPage + j - 1)];
+					points[0] = nextPoints[(firstRow + j)];
+					points[1] = nextPoints[(secondRow + j - 1)];
+					points[2] = nextPoints[(firstRow + j - 1)];
 					FillTriangle(surface, opacity, points);
 
-					points[2] = nextPoints[(secondPage + j)];
+					points[2] = nextPoints[(secondRow + j)];
 					FillTriangle(surface, opacity, points);
 				}
 			}
@@ -790,20 +790,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			for (int k = 0; ; k = 1 - k)
 			{
-				int firstPage = (k * verticesPerRow);
-				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				int firstRow = (k * verticesPerRow);
+				int secondRow = ((1 - k) * verticesPerRow);
+				if (!shadingReader.ReadVertices(nextPoints, secondRow, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; ++j)
 				{
-					points[0] = nextPoints[(firstPage + j)];
-					points[1] = nextPoints[(secondPage + j - 1)];
-					points[2] = nextPoints[(firstPage + j - 1)];
+					points[0] = nextPoints[(firstRow + j)];
+					points[1] = nextPoints[(secondRow + j - 1)];
+					points[2] = nextPoints[(firstRow + j - 1)];
 					FillTriangle(surface, opacity, points);
 
-					points[2] = nextPoints[(secondPage + j)];
+					points[2] = nextPoints[(secondRow + j)];
 					FillTriangle(surface, opacity, points);
 				}
 			}
@@ -844,9 +844,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			byte[] rgba = new byte[4];
 
 			double[] roots = new double[3];
-			double[] colorValues = new double[3];
-			double[] alphaValues = new double[3];
-			double[] factorNext = new double[3];
+			double[] reds = new double[3];
+			double[] greens = new double[3];
+			double[] blues = new double[3];
 
 			// Int surface layout: BGRA bytes so the int reads as ARGB.
 			int r = 2;
@@ -872,9 +872,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					{
 						// Each channel is interpolated along the edge with the same factor used
 						// for x, so the span ends carry their edge colours.
-						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -914,14 +914,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				// Colour step per pixel over the unclipped span, so clipping does not shift the
 				// gradient. If the span rounds to zero width the division gives infinity or NaN,
 				// but then the loop draws no pixel.
-				double di0 = (colorValues[index] - colorValues[k]) / (xmax - xmin);
-				double di1 = (alphaValues[index] - alphaValues[k]) / (xmax - xmin);
-				double di2 = (factorNext[index] - factorNext[k]) / (xmax - xmin);
+				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
+				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
+				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
 				// Starting colour moved forward by the clipped pixels: a span from -10 with x1 = 0
 				// starts 10 steps in.
-				double i3 = colorValues[k] + (x1 - xmin) * di0;
-				double ci1 = alphaValues[k] + (x1 - xmin) * di1;
-				double cin2 = factorNext[k] + (x1 - xmin) * di2;
+				double i3 = reds[k] + (x1 - xmin) * di0;
+				double ci1 = greens[k] + (x1 - xmin) * di1;
+				double cin2 = blues[k] + (x1 - xmin) * di2;
 				for (int ii = x1; ii < x2; ii++)
 				{
 					// Steps before writing, so the first pixel gets the colour one step inside the
@@ -971,9 +971,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			byte[] rgba = new byte[4];
 
 			double[] roots = new double[3];
-			double[] colorValues = new double[3];
-			double[] alphaValues = new double[3];
-			double[] factorNext = new double[3];
+			double[] reds = new double[3];
+			double[] greens = new double[3];
+			double[] blues = new double[3];
 
 			int r = 0;
 			int g = 1;
@@ -996,9 +996,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					MeshVertex i2 = vertices[(i + 1) % 3];
 					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
 					{
-						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -1031,12 +1031,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (x2 > width)
 					x2 = width;
 
-				double di0 = (colorValues[index] - colorValues[k]) / (xmax - xmin);
-				double di1 = (alphaValues[index] - alphaValues[k]) / (xmax - xmin);
-				double di2 = (factorNext[index] - factorNext[k]) / (xmax - xmin);
-				double i3 = colorValues[k] + (x1 - xmin) * di0;
-				double ci1 = alphaValues[k] + (x1 - xmin) * di1;
-				double cin2 = factorNext[k] + (x1 - xmin) * di2;
+				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
+				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
+				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
+				double i3 = reds[k] + (x1 - xmin) * di0;
+				double ci1 = greens[k] + (x1 - xmin) * di1;
+				double cin2 = blues[k] + (x1 - xmin) * di2;
 				for (int ii = x1; ii < x2; ii++)
 				{
 					i3 += di0;
@@ -1479,20 +1479,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			for (int k = 0; ; k = 1 - k)
 			{
-				int firstPage = (k * verticesPerRow);
-				int secondPage = ((1 - k) * verticesPerRow);
-				if (!shadingReader.ReadVertices(nextPoints, secondPage, verticesPerRow, transform, conversionMode))
+				int firstRow = (k * verticesPerRow);
+				int secondRow = ((1 - k) * verticesPerRow);
+				if (!shadingReader.ReadVertices(nextPoints, secondRow, verticesPerRow, transform, conversionMode))
 					return;
 
 				MeshVertex[] points = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; ++j)
 				{
-					points[0] = nextPoints[(firstPage + j)];
-					points[1] = nextPoints[(secondPage + j - 1)];
-					points[2] = nextPoints[(firstPage + j - 1)];
+					points[0] = nextPoints[(firstRow + j)];
+					points[1] = nextPoints[(secondRow + j - 1)];
+					points[2] = nextPoints[(firstRow + j - 1)];
 					FillTriangle(surface, opacity, points);
 
-					points[2] = nextPoints[(secondPage + j)];
+					points[2] = nextPoints[(secondRow + j)];
 					FillTriangle(surface, opacity, points);
 				}
 			}
@@ -1530,9 +1530,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			byte[] rgba = new byte[4];
 
 			double[] roots = new double[3];
-			double[] colorValues = new double[3];
-			double[] alphaValues = new double[3];
-			double[] factorNext = new double[3];
+			double[] reds = new double[3];
+			double[] greens = new double[3];
+			double[] blues = new double[3];
 
 			Array bitmap = null;
 			int r = 0;
@@ -1576,9 +1576,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					MeshVertex i2 = vertices[(i + 1) % 3];
 					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
 					{
-						colorValues[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						alphaValues[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						factorNext[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
 						++crIndex;
 					}
 				}
@@ -1611,12 +1611,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (x2 > width)
 					x2 = width;
 
-				double di0 = (colorValues[index] - colorValues[k]) / (xmax - xmin);
-				double di1 = (alphaValues[index] - alphaValues[k]) / (xmax - xmin);
-				double di2 = (factorNext[index] - factorNext[k]) / (xmax - xmin);
-				double i3 = colorValues[k] + (x1 - xmin) * di0;
-				double ci1 = alphaValues[k] + (x1 - xmin) * di1;
-				double cin2 = factorNext[k] + (x1 - xmin) * di2;
+				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
+				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
+				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
+				double i3 = reds[k] + (x1 - xmin) * di0;
+				double ci1 = greens[k] + (x1 - xmin) * di1;
+				double cin2 = blues[k] + (x1 - xmin) * di2;
 				for (int ii = x1; ii < x2; ii++)
 				{
 					i3 += di0;
