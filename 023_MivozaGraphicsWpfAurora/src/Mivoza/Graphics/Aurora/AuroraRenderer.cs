@@ -25,10 +25,10 @@ namespace Mivoza.Graphics.Aurora
         int threadID;
         private Dictionary<String, String> capabilities;
         private PdfRenderingSurface surface;
-        private AuroraSurface safeStrokeBase;
+        private AuroraSurface targetSurface;
         private GraphicsContext context;
-        private AuroraPath pen;
-        private AuroraPen brush;
+        private AuroraPath path;
+        private AuroraPen pen;
         private AuroraBrush solidColorBrush;
         byte[] buffer;
         Stack<AuroraSurface> patternsStack;
@@ -132,8 +132,8 @@ namespace Mivoza.Graphics.Aurora
             // bytes, R, G and B, are read.
             buffer = new byte[65536];
             this.surface = renderingSurface;
-            safeStrokeBase = new AuroraSurface(renderingSurface.Pin(), renderingSurface.Bounds.X1, renderingSurface.Bounds.Y1, renderingSurface.Bounds.X2, renderingSurface.Bounds.Y2, true);
-            context = new AuroraGraphics(safeStrokeBase);
+            targetSurface = new AuroraSurface(renderingSurface.Pin(), renderingSurface.Bounds.X1, renderingSurface.Bounds.Y1, renderingSurface.Bounds.X2, renderingSurface.Bounds.Y2, true);
+            context = new AuroraGraphics(targetSurface);
             if (initialClipRectangle != null)
             {
                 context.ClipRectangle(initialClipRectangle.X1, initialClipRectangle.Y1, initialClipRectangle.Width, initialClipRectangle.Height);
@@ -153,8 +153,8 @@ namespace Mivoza.Graphics.Aurora
             context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
             // The surface is cleared to opaque white.
             context.Clear(1.0, 1.0, 1.0, 1);
-            pen = new AuroraPath(32, 160);
-            brush = new AuroraPen(new AuroraColor(1.0, 0, 0, 0), 1.0);
+            path = new AuroraPath(32, 160);
+            pen = new AuroraPen(new AuroraColor(1.0, 0, 0, 0), 1.0);
             solidColorBrush = new AuroraBrush(new AuroraColor(1.0, 0, 0, 0));
             enableRoundingTextPosition = snapRectanglesToGrid;
             this.rotation = rotation;
@@ -169,10 +169,10 @@ namespace Mivoza.Graphics.Aurora
             // The surface is unpinned before the objects built on its pinned memory are disposed.
             surface.Unpin();
             context.Dispose();
-            safeStrokeBase.Dispose();
-            brush.Dispose();
-            solidColorBrush.Dispose();
+            targetSurface.Dispose();
             pen.Dispose();
+            solidColorBrush.Dispose();
+            path.Dispose();
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -218,22 +218,22 @@ namespace Mivoza.Graphics.Aurora
         public void StrokePath(PdfRenderNode node)
         {
             GraphicPath p = node.DisplayItem as GraphicPath;
-            PathConverter.Convert(p, pen);
+            PathConverter.Convert(p, path);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
-            brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
+            pen.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth,  node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-            context.StrokePath(brush, pen);
+            context.StrokePath(pen, path);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ClipStrokePath(PdfRenderNode node)
         {
             GraphicPath p = node.DisplayItem as GraphicPath;
-            PathConverter.Convert(p, pen);
+            PathConverter.Convert(p, path);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
-            brush.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
+            pen.SetStyle(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0, node.StrokeCtx.LineWidth, node.StrokeCtx.DashPhase, node.StrokeCtx.DashPattern, (int)node.StrokeCtx.LineCap, (int)node.StrokeCtx.LineJoin, node.StrokeCtx.MiterLimit);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-            context.ClipPath(pen, brush, 0, 0);
+            context.ClipPath(path, pen, 0, 0);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -264,7 +264,7 @@ namespace Mivoza.Graphics.Aurora
                 else useFastPath = false;
             }
             GraphicPath p = node.DisplayItem as GraphicPath;
-            PathConverter.Convert(p, pen);
+            PathConverter.Convert(p, path);
             node.ColorSpace.ConvertToRgb(node.Color, 0, buffer, 0, threadID);
             solidColorBrush.SetColor(node.Alpha, buffer[0] / 255.0, buffer[1] / 255.0, buffer[2] / 255.0);
             context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
@@ -272,7 +272,7 @@ namespace Mivoza.Graphics.Aurora
             // The third argument is 1 when flag bit 1 is clear and 0 when it is set: Flags=0 gives
             // 1, Flags=2 gives 0, Flags=3 gives 0. The last argument is 1 only for a
             // nonzero-winding fill of an axis-aligned rectangle while grid snapping is enabled.
-            context.FillPath(solidColorBrush, pen, (int)(~((node.Flags & 2u) >> 1) & 1u), !evenOdd && useFastPath && enableRoundingTextPosition ? 1 : 0);
+            context.FillPath(solidColorBrush, path, (int)(~((node.Flags & 2u) >> 1) & 1u), !evenOdd && useFastPath && enableRoundingTextPosition ? 1 : 0);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -325,9 +325,9 @@ namespace Mivoza.Graphics.Aurora
             }
             else {
                 GraphicPath p = node.DisplayItem as GraphicPath;
-                PathConverter.Convert(p, pen);
+                PathConverter.Convert(p, path);
                 context.SetTransform(node.CTM.M11, node.CTM.M12, node.CTM.M21, node.CTM.M22, node.CTM.TX, node.CTM.TY);
-                context.ClipPath(pen, null, (byte)(~((node.Flags & 2u) >> 1) & 1u), windingRule);
+                context.ClipPath(path, null, (byte)(~((node.Flags & 2u) >> 1) & 1u), windingRule);
             }
         }
 
@@ -492,7 +492,7 @@ namespace Mivoza.Graphics.Aurora
             // The current context and surface are saved here and popped by EndPatternTile. Begin
             // and End calls must pair exactly, or the two stacks drift apart.
             patternContextStack.Push(context);
-            patternsStack.Push(safeStrokeBase);
+            patternsStack.Push(targetSurface);
 
             GraphicPattern gp = node.DisplayItem as GraphicPattern;
             PdfMatrix ctm = new Pdf.Graphics.PdfMatrix(rootUserSpaceToPixelSpaceUnits);
@@ -518,13 +518,13 @@ namespace Mivoza.Graphics.Aurora
             double[] b1 = ctm.TransformRectangle(b0[0], b0[1], b0[2], b0[3]);
             // The box is moved to the origin, so b1 holds 0,0,width,height of the tile bitmap.
             b1[2] -= b1[0]; b1[0] = 0; b1[3] -= b1[1]; b1[1] = 0;
-            PdfMatrix ctm1 = SelectFunction(result, b1);
+            PdfMatrix ctm1 = GetMappingMatrix(result, b1);
             ctm1.Multiply(rootUserSpaceToPixelSpaceUnits);
             // Width and height are rounded to the nearest pixel: 40.5 gives 41 and 40.4 gives 40.
             int width = (int)(b1[2] - b1[0] + 0.5);
             int height = (int)(b1[3] - b1[1] + 0.5);
-            safeStrokeBase = new AuroraSurface(0, 0, width, height);
-            context = new AuroraGraphics(safeStrokeBase);
+            targetSurface = new AuroraSurface(0, 0, width, height);
+            context = new AuroraGraphics(targetSurface);
             context.ClipRectangle(0, 0, width, height);
             context.SetPageTransform(ctm1.M11, ctm1.M12, ctm1.M21, ctm1.M22, ctm1.TX, ctm1.TY);
             context.SetViewTransform(rootModelViewInPixels.M11, rootModelViewInPixels.M12 , rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
@@ -539,7 +539,7 @@ namespace Mivoza.Graphics.Aurora
         /// onto r1. For r0 x from 100 to 300 and r1 x from 0 to 400, M11=(0-400)/(100-300)=2 and
         /// TX=0-100*2=-200. A span under 0.001 keeps scale 1, which avoids division by zero.
         /// </summary>
-        PdfMatrix SelectFunction(double[] r0, double[] r1)
+        PdfMatrix GetMappingMatrix(double[] r0, double[] r1)
         {
             int _x1 = 0;
             int _y1 = 1;
@@ -563,13 +563,13 @@ namespace Mivoza.Graphics.Aurora
             GraphicPattern gp = node.DisplayItem as GraphicPattern;
             // Copies the tile pixels into a standalone surface before the tile surface is
             // disposed. RenderPattern reads it through gp.Tile and the cache.
-            PdfBgraByteRenderingSurface s = new PdfBgraByteRenderingSurface(safeStrokeBase.width, safeStrokeBase.height);
-            safeStrokeBase.CopyTo(s.Bitmap);
+            PdfBgraByteRenderingSurface s = new PdfBgraByteRenderingSurface(targetSurface.width, targetSurface.height);
+            targetSurface.CopyTo(s.Bitmap);
             gp.Tile = s;
             renderingCache[gp] = s;
             context.Dispose();
-            safeStrokeBase.Dispose();
-            safeStrokeBase = patternsStack.Pop();
+            targetSurface.Dispose();
+            targetSurface = patternsStack.Pop();
             context = patternContextStack.Pop();
             rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
         }
@@ -596,7 +596,7 @@ namespace Mivoza.Graphics.Aurora
         {
             // The parent surface and context are saved here and popped in EndSoftMask, in the
             // reverse order of these pushes.
-            patternsStack.Push(safeStrokeBase);
+            patternsStack.Push(targetSurface);
             patternContextStack.Push(context);
             object[] parts = node.DisplayItem as object[];
             GraphicSoftMask ns = parts[0] as GraphicSoftMask;
@@ -635,7 +635,7 @@ namespace Mivoza.Graphics.Aurora
             // SetSoftMask therefore find an entry for this thread.
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
-                safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
+                targetSurface = new AuroraSurface(0, 0, 1, 1);
                 context = new GraphicsContext();
                 ns.SoftMaskSurface[threadID] = new PdfBgraByteRenderingSurface(0, 0);
                 ns.SoftMaskBounds[threadID] = new BoundingBox(0, 0, 0, 0);
@@ -647,8 +647,8 @@ namespace Mivoza.Graphics.Aurora
                 sfc.Bounds.Y1 = bounds.Y1;
                 sfc.Bounds.X2 = bounds.X2;
                 sfc.Bounds.Y2 = bounds.Y2;
-                safeStrokeBase = new AuroraSurface(sfc.Pin(), 0, 0, bounds.Width, bounds.Height, true);
-                context = new AuroraGraphics(safeStrokeBase);
+                targetSurface = new AuroraSurface(sfc.Pin(), 0, 0, bounds.Width, bounds.Height, true);
+                context = new AuroraGraphics(targetSurface);
                 // The mask surface starts fully transparent black.
                 context.Clear(0, 0, 0, 0);
                 // Shifts the mapping so the top-left of bounds becomes pixel 0,0 of the mask
@@ -734,9 +734,9 @@ namespace Mivoza.Graphics.Aurora
             }
 
             context.Dispose();
-            safeStrokeBase.Dispose();
+            targetSurface.Dispose();
             context = tempContext;
-            safeStrokeBase = tempSfc;
+            targetSurface = tempSfc;
             rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
         }
 
@@ -765,7 +765,7 @@ namespace Mivoza.Graphics.Aurora
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void BeginTransparencyGroup(PdfRenderNode node, double sx, double sy)
         {
-            patternsStack.Push(safeStrokeBase);
+            patternsStack.Push(targetSurface);
             patternContextStack.Push(context);
             object[] parts = node.DisplayItem as object[];
             PdfTransparencyGroup ns = parts[0] as PdfTransparencyGroup;
@@ -801,7 +801,7 @@ namespace Mivoza.Graphics.Aurora
             bounds = BoundingBox.Intersect(bounds, clipBounds);
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
-                safeStrokeBase = new AuroraSurface(0, 0, 1, 1);
+                targetSurface = new AuroraSurface(0, 0, 1, 1);
                 context = new GraphicsContext();
             }
             else
@@ -810,14 +810,14 @@ namespace Mivoza.Graphics.Aurora
                 // inside bounds. Any other group starts on its own transparent surface.
                 if (!ns.Isolated && node.BlendMode == 0)
                 {
-                    safeStrokeBase = new AuroraSurface(safeStrokeBase, bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
+                    targetSurface = new AuroraSurface(targetSurface, bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
                 }
                 else
                 {
-                    safeStrokeBase = new AuroraSurface(bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
+                    targetSurface = new AuroraSurface(bounds.X1, bounds.Y1, bounds.X2, bounds.Y2);
                 }
-                safeStrokeBase.Clear(0, 0);
-                context = new AuroraGraphics(safeStrokeBase);
+                targetSurface.Clear(0, 0);
+                context = new AuroraGraphics(targetSurface);
                 if (ns.Isolated || node.BlendMode != 0)
                 {
                     context.Clear(0, 0, 0, 0);
@@ -841,12 +841,12 @@ namespace Mivoza.Graphics.Aurora
             AuroraSurface tempSfc = patternsStack.Pop();
             // This runs before the stacks are restored, and tempContext then draws the group
             // surface onto the parent with the node's alpha.
-            safeStrokeBase.Clear(b.X1, b.Y1, b.X2, b.Y2);
-            tempContext.CompositeSurface(safeStrokeBase, node.Alpha);
+            targetSurface.Clear(b.X1, b.Y1, b.X2, b.Y2);
+            tempContext.CompositeSurface(targetSurface, node.Alpha);
             context.Dispose();
-            safeStrokeBase.Dispose();
+            targetSurface.Dispose();
             context = tempContext;
-            safeStrokeBase = tempSfc;
+            targetSurface = tempSfc;
             // The parent's matrix comes back, undoing the offset applied in
             // BeginTransparencyGroup.
             rootUserSpaceToPixelSpaceUnits = context.GetPageTransform();
