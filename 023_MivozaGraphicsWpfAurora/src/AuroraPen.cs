@@ -6,7 +6,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
     /// <summary>
     /// Native pen of AuroraRenderer and AuroraGraphics (stroke colour, width and style). It was missing from this
     /// part; it is written from its callers and the pen entry points of AuroraNative (CreatePen, SetPenStyle,
-    /// DestroyPen), in the shape of the other handle wrappers in UnusedClasses.cs.
+    /// DestroyPen), in the shape of the other handle wrappers in AuroraGraphics.cs.
     /// </summary>
     [SuppressUnmanagedCodeSecurity]
     class AuroraPen : IDisposable
