@@ -863,24 +863,24 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			for (int y = ymin; y <= ymax; ++y)
 			{
-				int crIndex = 0;
+				int crossingCount = 0;
 				for (int i = 0; i < 3; ++i)
 				{
 					MeshVertex i1 = vertices[i];
 					MeshVertex i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crossingCount]))
 					{
 						// Each channel is interpolated along the edge with the same factor used
 						// for x, so the span ends carry their edge colours.
-						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
-						++crIndex;
+						reds[crossingCount] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crossingCount] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crossingCount] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						++crossingCount;
 					}
 				}
 
 				// Exactly two crossings make a span.
-				if (crIndex != 2)
+				if (crossingCount != 2)
 					continue;
 
 				int xmin, xmax;
@@ -914,26 +914,26 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				// Colour step per pixel over the unclipped span, so clipping does not shift the
 				// gradient. If the span rounds to zero width the division gives infinity or NaN,
 				// but then the loop draws no pixel.
-				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
-				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
-				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
+				double redStep = (reds[index] - reds[k]) / (xmax - xmin);
+				double greenStep = (greens[index] - greens[k]) / (xmax - xmin);
+				double blueStep = (blues[index] - blues[k]) / (xmax - xmin);
 				// Starting colour moved forward by the clipped pixels: a span from -10 with x1 = 0
 				// starts 10 steps in.
-				double i3 = reds[k] + (x1 - xmin) * di0;
-				double ci1 = greens[k] + (x1 - xmin) * di1;
-				double cin2 = blues[k] + (x1 - xmin) * di2;
+				double red = reds[k] + (x1 - xmin) * redStep;
+				double green = greens[k] + (x1 - xmin) * greenStep;
+				double blue = blues[k] + (x1 - xmin) * blueStep;
 				for (int ii = x1; ii < x2; ii++)
 				{
 					// Steps before writing, so the first pixel gets the colour one step inside the
 					// span.
-					i3 += di0;
-					ci1 += di1;
-					cin2 += di2;
+					red += redStep;
+					green += greenStep;
+					blue += blueStep;
 					// Channels are 0..1 values scaled and rounded: 0.5 gives 128. The byte cast
 					// does not clamp out-of-range values.
-					rgba[r] = (byte)(i3 * 255 + 0.5);
-					rgba[g] = (byte)(ci1 * 255 + 0.5);
-					rgba[b] = (byte)(cin2 * 255 + 0.5);
+					rgba[r] = (byte)(red * 255 + 0.5);
+					rgba[g] = (byte)(green * 255 + 0.5);
+					rgba[b] = (byte)(blue * 255 + 0.5);
 
 					Buffer.BlockCopy(rgba, 0, bitmap[y], ii * 4, 4);
 				}
@@ -989,21 +989,21 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			for (int y = ymin; y <= ymax; ++y)
 			{
-				int crIndex = 0;
+				int crossingCount = 0;
 				for (int i = 0; i < 3; ++i)
 				{
 					MeshVertex i1 = vertices[i];
 					MeshVertex i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crossingCount]))
 					{
-						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
-						++crIndex;
+						reds[crossingCount] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crossingCount] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crossingCount] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						++crossingCount;
 					}
 				}
 
-				if (crIndex != 2)
+				if (crossingCount != 2)
 					continue;
 
 				int xmin, xmax;
@@ -1031,20 +1031,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (x2 > width)
 					x2 = width;
 
-				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
-				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
-				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
-				double i3 = reds[k] + (x1 - xmin) * di0;
-				double ci1 = greens[k] + (x1 - xmin) * di1;
-				double cin2 = blues[k] + (x1 - xmin) * di2;
+				double redStep = (reds[index] - reds[k]) / (xmax - xmin);
+				double greenStep = (greens[index] - greens[k]) / (xmax - xmin);
+				double blueStep = (blues[index] - blues[k]) / (xmax - xmin);
+				double red = reds[k] + (x1 - xmin) * redStep;
+				double green = greens[k] + (x1 - xmin) * greenStep;
+				double blue = blues[k] + (x1 - xmin) * blueStep;
 				for (int ii = x1; ii < x2; ii++)
 				{
-					i3 += di0;
-					ci1 += di1;
-					cin2 += di2;
-					rgba[r] = (byte)(i3 * 255 + 0.5);
-					rgba[g] = (byte)(ci1 * 255 + 0.5);
-					rgba[b] = (byte)(cin2 * 255 + 0.5);
+					red += redStep;
+					green += greenStep;
+					blue += blueStep;
+					rgba[r] = (byte)(red * 255 + 0.5);
+					rgba[g] = (byte)(green * 255 + 0.5);
+					rgba[b] = (byte)(blue * 255 + 0.5);
 
 					Buffer.BlockCopy(rgba, 0, bitmap[y], ii * 4, 4);
 				}
@@ -1569,21 +1569,21 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			for (int y = ymin; y <= ymax; ++y)
 			{
-				int crIndex = 0;
+				int crossingCount = 0;
 				for (int i = 0; i < 3; ++i)
 				{
 					MeshVertex i1 = vertices[i];
 					MeshVertex i2 = vertices[(i + 1) % 3];
-					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crIndex]))
+					if (FindEdgeIntersection(y, i1.X, i1.Y, i2.X, i2.Y, ref roots[crossingCount]))
 					{
-						reds[crIndex] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
-						greens[crIndex] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
-						blues[crIndex] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
-						++crIndex;
+						reds[crossingCount] = i1.Red + (i2.Red - i1.Red) * (y - i1.Y) / (i2.Y - i1.Y);
+						greens[crossingCount] = i1.Green + (i2.Green - i1.Green) * (y - i1.Y) / (i2.Y - i1.Y);
+						blues[crossingCount] = i1.Blue + (i2.Blue - i1.Blue) * (y - i1.Y) / (i2.Y - i1.Y);
+						++crossingCount;
 					}
 				}
 
-				if (crIndex != 2)
+				if (crossingCount != 2)
 					continue;
 
 				int xmin, xmax;
@@ -1611,20 +1611,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				if (x2 > width)
 					x2 = width;
 
-				double di0 = (reds[index] - reds[k]) / (xmax - xmin);
-				double di1 = (greens[index] - greens[k]) / (xmax - xmin);
-				double di2 = (blues[index] - blues[k]) / (xmax - xmin);
-				double i3 = reds[k] + (x1 - xmin) * di0;
-				double ci1 = greens[k] + (x1 - xmin) * di1;
-				double cin2 = blues[k] + (x1 - xmin) * di2;
+				double redStep = (reds[index] - reds[k]) / (xmax - xmin);
+				double greenStep = (greens[index] - greens[k]) / (xmax - xmin);
+				double blueStep = (blues[index] - blues[k]) / (xmax - xmin);
+				double red = reds[k] + (x1 - xmin) * redStep;
+				double green = greens[k] + (x1 - xmin) * greenStep;
+				double blue = blues[k] + (x1 - xmin) * blueStep;
 				for (int ii = x1; ii < x2; ii++)
 				{
-					i3 += di0;
-					ci1 += di1;
-					cin2 += di2;
-					rgba[r] = (byte)(i3 * 255 + 0.5);
-					rgba[g] = (byte)(ci1 * 255 + 0.5);
-					rgba[b] = (byte)(cin2 * 255 + 0.5);
+					red += redStep;
+					green += greenStep;
+					blue += blueStep;
+					rgba[r] = (byte)(red * 255 + 0.5);
+					rgba[g] = (byte)(green * 255 + 0.5);
+					rgba[b] = (byte)(blue * 255 + 0.5);
 
 					Buffer.BlockCopy(rgba, 0, bitmap, (y * width + ii) * 4, 4);
 				}
