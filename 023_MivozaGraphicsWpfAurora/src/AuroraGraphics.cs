@@ -81,9 +81,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
 
-        internal void SetColor(double a, double b, double c, double d)
+        internal void SetColor(double a, double r, double g, double b)
         {
-            AuroraNative.SetBrushColor(handle, a, b, c, d);
+            AuroraNative.SetBrushColor(handle, a, r, g, b);
         }
 
         internal void SetPattern(AuroraPattern pattern)
