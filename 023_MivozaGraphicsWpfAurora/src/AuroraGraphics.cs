@@ -715,10 +715,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
     class AuroraSurface : IDisposable
     {
         /// <summary>
-        /// Set to 4 when the surface is built with useDIBits and 1 otherwise; sub-surfaces copy it
+        /// Set to 4 when the surface is built with fullColor and 1 otherwise; sub-surfaces copy it
         /// from their source.
         /// </summary>
-        int pixelFormat;
+        int bytesPerPixel;
         internal IntPtr handle;
         /// <summary>
         /// Surface width in pixels, right minus left: left 10, right 110 gives 100.
@@ -738,19 +738,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// The size is stored before the native call, so it is set even when the allocation then
         /// fails and throws.
         /// </summary>
-        internal AuroraSurface(int left, int top, int right, int bottom, bool useDIBits)
+        internal AuroraSurface(int left, int top, int right, int bottom, bool fullColor)
         {
             this.width = right - left;
             this.height = bottom - top;
 
-            if (useDIBits == true)
+            if (fullColor == true)
             {
-                pixelFormat = 4;
+                bytesPerPixel = 4;
                 handle = AuroraNative.CreateSurface(left, top, right, bottom);
             }
             else
             {
-                pixelFormat = 1;
+                bytesPerPixel = 1;
                 handle = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
@@ -759,22 +759,22 @@ namespace Mivoza.Graphics.Wpf.Aurora
         }
 
         /// <summary>
-        /// Only the useDIBits path uses pixels; the other path creates the same surface as the
+        /// Only the fullColor path uses pixels; the other path creates the same surface as the
         /// constructor without a device context.
         /// </summary>
-        internal AuroraSurface(IntPtr pixels, int left, int top, int right, int bottom, bool useDIBits)
+        internal AuroraSurface(IntPtr pixels, int left, int top, int right, int bottom, bool fullColor)
         {
             this.width = right - left;
             this.height = bottom - top;
 
-            if (useDIBits == true)
+            if (fullColor == true)
             {
-                pixelFormat = 4;
+                bytesPerPixel = 4;
                 handle = AuroraNative.CreateSurfaceFromPixels(pixels, left, top, right, bottom);
             }
             else
             {
-                pixelFormat = 1;
+                bytesPerPixel = 1;
                 handle = AuroraNative.CreateMaskSurface(left, top, right, bottom);
             }
 
@@ -787,7 +787,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         internal AuroraSurface(AuroraSurface source, int left, int top, int right, int bottom)
         {
-            this.pixelFormat = source.pixelFormat;
+            this.bytesPerPixel = source.bytesPerPixel;
             this.width = right - left;
             this.height = bottom - top;
 
