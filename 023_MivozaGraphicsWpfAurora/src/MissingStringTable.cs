@@ -1,5 +1,5 @@
-// Stand-in: the Aurora backend (AuroraRenderer, the native wrappers in UnusedClasses.cs/FunctionDesigner.cs and
-// ActivityToken, which binds the native library's entry points) reads the library file name, the entry-point
+// Stand-in: the Aurora backend (AuroraRenderer, the native wrappers in AuroraGraphics.cs/AuroraPen.cs and
+// AuroraNative, which binds the native library's entry points) reads the library file name, the entry-point
 // names, the capability keys and its messages through a hidden string table by number. That table and its
 // reader WindowProvider are not shipped with this part; the call throws instead.
 using System;
