@@ -638,25 +638,25 @@ namespace MivaFen.Render.Uwp
 
 		internal static void PublishFile(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] triangle = new TeltanexFactory[] { new TeltanexFactory(), new TeltanexFactory(), new TeltanexFactory() };
+			ShadingVertex[] triangle = new ShadingVertex[] { new ShadingVertex(), new ShadingVertex(), new ShadingVertex() };
 
-			while (!reader.RegisterOutline)
+			while (!reader.NoMoreData)
 			{
-				TeltanexFactory vertex = new TeltanexFactory();
-				int flag = reader.EnableControl(vertex, matrix, intent);
+				ShadingVertex vertex = new ShadingVertex();
+				int flag = reader.ReadVertexWithFlag(vertex, matrix, intent);
 				if (flag == 0)
 				{
 					triangle[0] = vertex;
 					for (int index = 1; index < 3; index++)
 					{
-						reader.EnableControl(triangle[index], matrix, intent);
+						reader.ReadVertexWithFlag(triangle[index], matrix, intent);
 					}
 				}
 				else
@@ -676,25 +676,25 @@ namespace MivaFen.Render.Uwp
 
 		internal static void PublishFile(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] triangle = new TeltanexFactory[] { new TeltanexFactory(), new TeltanexFactory(), new TeltanexFactory() };
+			ShadingVertex[] triangle = new ShadingVertex[] { new ShadingVertex(), new ShadingVertex(), new ShadingVertex() };
 
-			while (!reader.RegisterOutline)
+			while (!reader.NoMoreData)
 			{
-				TeltanexFactory vertex = new TeltanexFactory();
-				int flag = reader.EnableControl(vertex, matrix, intent);
+				ShadingVertex vertex = new ShadingVertex();
+				int flag = reader.ReadVertexWithFlag(vertex, matrix, intent);
 				if (flag == 0)
 				{
 					triangle[0] = vertex;
 					for (int index = 1; index < 3; index++)
 					{
-						reader.EnableControl(triangle[index], matrix, intent);
+						reader.ReadVertexWithFlag(triangle[index], matrix, intent);
 					}
 				}
 				else
@@ -720,20 +720,20 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] vertices = new TeltanexFactory[verticesPerRow * 2];
+			ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 			{
-				vertices[index] = new TeltanexFactory();
+				vertices[index] = new ShadingVertex();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
@@ -743,12 +743,12 @@ namespace MivaFen.Render.Uwp
 			{
 				int currentOffset = current * verticesPerRow;
 				int nextOffset = (1 - current) * verticesPerRow;
-				if (!reader.ResolveControl(vertices, nextOffset, verticesPerRow, matrix, intent))
+				if (!reader.ReadVertices(vertices, nextOffset, verticesPerRow, matrix, intent))
 				{
 					return;
 				}
 
-				TeltanexFactory[] triangle = new TeltanexFactory[3];
+				ShadingVertex[] triangle = new ShadingVertex[3];
 				for (int column = 1; column < verticesPerRow; column++)
 				{
 					triangle[0] = vertices[currentOffset + column];
@@ -774,20 +774,20 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] vertices = new TeltanexFactory[verticesPerRow * 2];
+			ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 			{
-				vertices[index] = new TeltanexFactory();
+				vertices[index] = new ShadingVertex();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
@@ -797,12 +797,12 @@ namespace MivaFen.Render.Uwp
 			{
 				int currentOffset = current * verticesPerRow;
 				int nextOffset = (1 - current) * verticesPerRow;
-				if (!reader.ResolveControl(vertices, nextOffset, verticesPerRow, matrix, intent))
+				if (!reader.ReadVertices(vertices, nextOffset, verticesPerRow, matrix, intent))
 				{
 					return;
 				}
 
-				TeltanexFactory[] triangle = new TeltanexFactory[3];
+				ShadingVertex[] triangle = new ShadingVertex[3];
 				for (int column = 1; column < verticesPerRow; column++)
 				{
 					triangle[0] = vertices[currentOffset + column];
@@ -820,20 +820,20 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, TeltanexFactory[] vertices)
+		private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, ShadingVertex[] vertices)
 		{
-			double minY = vertices[0].idInitialized;
-			double maxY = vertices[0].idInitialized;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 
 			for (int index = 1; index < 3; index++)
 			{
-				if (minY > vertices[index].idInitialized)
+				if (minY > vertices[index].Y)
 				{
-					minY = vertices[index].idInitialized;
+					minY = vertices[index].Y;
 				}
-				if (maxY < vertices[index].idInitialized)
+				if (maxY < vertices[index].Y)
 				{
-					maxY = vertices[index].idInitialized;
+					maxY = vertices[index].Y;
 				}
 			}
 
@@ -879,14 +879,14 @@ namespace MivaFen.Render.Uwp
 
 				for (int edge = 0; edge < 3; edge++)
 				{
-					TeltanexFactory start = vertices[edge];
-					TeltanexFactory end = vertices[(edge + 1) % 3];
+					ShadingVertex start = vertices[edge];
+					ShadingVertex end = vertices[(edge + 1) % 3];
 
-					if (IntersectEdge(row, start.keywordsToken, start.idInitialized, end.keywordsToken, end.idInitialized, ref edgeX[count]))
+					if (IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]))
 					{
-						edgeRed[count] = start.pathAvailable + (end.pathAvailable - start.pathAvailable) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeGreen[count] = start.handler + (end.handler - start.handler) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeBlue[count] = start.nodeMap + (end.nodeMap - start.nodeMap) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
+						edgeRed[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+						edgeGreen[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+						edgeBlue[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
 						count++;
 					}
 				}
@@ -948,20 +948,20 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, TeltanexFactory[] vertices)
+		private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, ShadingVertex[] vertices)
 		{
-			double minY = vertices[0].idInitialized;
-			double maxY = vertices[0].idInitialized;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 
 			for (int index = 1; index < 3; index++)
 			{
-				if (minY > vertices[index].idInitialized)
+				if (minY > vertices[index].Y)
 				{
-					minY = vertices[index].idInitialized;
+					minY = vertices[index].Y;
 				}
-				if (maxY < vertices[index].idInitialized)
+				if (maxY < vertices[index].Y)
 				{
-					maxY = vertices[index].idInitialized;
+					maxY = vertices[index].Y;
 				}
 			}
 
@@ -1007,14 +1007,14 @@ namespace MivaFen.Render.Uwp
 
 				for (int edge = 0; edge < 3; edge++)
 				{
-					TeltanexFactory start = vertices[edge];
-					TeltanexFactory end = vertices[(edge + 1) % 3];
+					ShadingVertex start = vertices[edge];
+					ShadingVertex end = vertices[(edge + 1) % 3];
 
-					if (IntersectEdge(row, start.keywordsToken, start.idInitialized, end.keywordsToken, end.idInitialized, ref edgeX[count]))
+					if (IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]))
 					{
-						edgeRed[count] = start.pathAvailable + (end.pathAvailable - start.pathAvailable) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeGreen[count] = start.handler + (end.handler - start.handler) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeBlue[count] = start.nodeMap + (end.nodeMap - start.nodeMap) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
+						edgeRed[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+						edgeGreen[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+						edgeBlue[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
 						count++;
 					}
 				}
@@ -1448,25 +1448,25 @@ namespace MivaFen.Render.Uwp
 
 		internal static void PublishFile(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] triangle = new TeltanexFactory[] { new TeltanexFactory(), new TeltanexFactory(), new TeltanexFactory() };
+			ShadingVertex[] triangle = new ShadingVertex[] { new ShadingVertex(), new ShadingVertex(), new ShadingVertex() };
 
-			while (!reader.RegisterOutline)
+			while (!reader.NoMoreData)
 			{
-				TeltanexFactory vertex = new TeltanexFactory();
-				int flag = reader.EnableControl(vertex, matrix, intent);
+				ShadingVertex vertex = new ShadingVertex();
+				int flag = reader.ReadVertexWithFlag(vertex, matrix, intent);
 				if (flag == 0)
 				{
 					triangle[0] = vertex;
 					for (int index = 1; index < 3; index++)
 					{
-						reader.EnableControl(triangle[index], matrix, intent);
+						reader.ReadVertexWithFlag(triangle[index], matrix, intent);
 					}
 				}
 				else
@@ -1492,20 +1492,20 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			ProjectDictionary reader = new ProjectDictionary();
+			MeshShadingReader reader = new MeshShadingReader();
 
-			if (!reader.IncreaseXmlFile(shading))
+			if (!reader.Init(shading))
 			{
 				return;
 			}
 
-			TeltanexFactory[] vertices = new TeltanexFactory[verticesPerRow * 2];
+			ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 			{
-				vertices[index] = new TeltanexFactory();
+				vertices[index] = new ShadingVertex();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
@@ -1515,12 +1515,12 @@ namespace MivaFen.Render.Uwp
 			{
 				int currentOffset = current * verticesPerRow;
 				int nextOffset = (1 - current) * verticesPerRow;
-				if (!reader.ResolveControl(vertices, nextOffset, verticesPerRow, matrix, intent))
+				if (!reader.ReadVertices(vertices, nextOffset, verticesPerRow, matrix, intent))
 				{
 					return;
 				}
 
-				TeltanexFactory[] triangle = new TeltanexFactory[3];
+				ShadingVertex[] triangle = new ShadingVertex[3];
 				for (int column = 1; column < verticesPerRow; column++)
 				{
 					triangle[0] = vertices[currentOffset + column];
@@ -1538,20 +1538,20 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private static void FillTriangle(PdfRenderingSurface surface, int alpha, TeltanexFactory[] vertices)
+		private static void FillTriangle(PdfRenderingSurface surface, int alpha, ShadingVertex[] vertices)
 		{
-			double minY = vertices[0].idInitialized;
-			double maxY = vertices[0].idInitialized;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 
 			for (int index = 1; index < 3; index++)
 			{
-				if (minY > vertices[index].idInitialized)
+				if (minY > vertices[index].Y)
 				{
-					minY = vertices[index].idInitialized;
+					minY = vertices[index].Y;
 				}
-				if (maxY < vertices[index].idInitialized)
+				if (maxY < vertices[index].Y)
 				{
-					maxY = vertices[index].idInitialized;
+					maxY = vertices[index].Y;
 				}
 			}
 
@@ -1618,14 +1618,14 @@ namespace MivaFen.Render.Uwp
 
 				for (int edge = 0; edge < 3; edge++)
 				{
-					TeltanexFactory start = vertices[edge];
-					TeltanexFactory end = vertices[(edge + 1) % 3];
+					ShadingVertex start = vertices[edge];
+					ShadingVertex end = vertices[(edge + 1) % 3];
 
-					if (IntersectEdge(row, start.keywordsToken, start.idInitialized, end.keywordsToken, end.idInitialized, ref edgeX[count]))
+					if (IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]))
 					{
-						edgeRed[count] = start.pathAvailable + (end.pathAvailable - start.pathAvailable) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeGreen[count] = start.handler + (end.handler - start.handler) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
-						edgeBlue[count] = start.nodeMap + (end.nodeMap - start.nodeMap) * (row - start.idInitialized) / (end.idInitialized - start.idInitialized);
+						edgeRed[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+						edgeGreen[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+						edgeBlue[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
 						count++;
 					}
 				}
