@@ -7,14 +7,14 @@ namespace MivaFen.Render.Uwp
 	/// coverage mask with one byte per pixel. Each overload handles one pairing of pixel format and
 	/// source kind.
 	/// </summary>
-	class TreeNodeDesigner : ReferenceResolver
+	class TreeNodeDesigner : BlendCompositor
 	{
 		/// <summary>
 		/// Blends a count of pixels from a packed int source row into a packed int destination. The
 		/// destination, source and mask offsets advance together by one per pixel, and a count of 0
 		/// or less changes nothing.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -75,7 +75,7 @@ namespace MivaFen.Render.Uwp
 		/// Same blend, but with one packed colour for every pixel instead of a source row. The mask
 		/// row and its offset follow the colour.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -119,7 +119,7 @@ namespace MivaFen.Render.Uwp
 		/// Same blend on 4-byte rows. Both row offsets advance by 4 per pixel while the mask offset
 		/// advances by 1.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -162,7 +162,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination row with one solid packed colour.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -206,12 +206,12 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Exclusion blend. The parameters, layouts and skip rules match the difference blend above.
 	/// </summary>
-	class FileScope : ReferenceResolver
+	class FileScope : BlendCompositor
 	{
 		/// <summary>
 		/// Packed int source row onto a packed int destination.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -263,7 +263,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Packed int destination with one solid packed colour.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -306,7 +306,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 4-byte destination.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -350,7 +350,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination with one solid packed colour.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -395,12 +395,12 @@ namespace MivaFen.Render.Uwp
 	/// Hard light blend. Besides the packed int and 4-byte forms, it also handles 3-byte and
 	/// single-channel destinations.
 	/// </summary>
-	class ContextAttribute : ReferenceResolver
+	class ContextAttribute : BlendCompositor
 	{
 		/// <summary>
 		/// Packed int source row onto a packed int destination.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -457,7 +457,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Packed int destination with one solid packed colour.
 		/// </summary>
-		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -509,7 +509,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 4-byte destination.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -560,7 +560,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination with one solid packed colour.
 		/// </summary>
-		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			{
 				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
@@ -611,7 +611,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 3-byte destination that has no alpha channel.
 		/// </summary>
-		internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			// The 3-byte destination has no alpha channel and is treated as opaque. With 255 here,
 			// the (255 - da) terms are 0, and the result alpha is never written back.
@@ -666,7 +666,7 @@ namespace MivaFen.Render.Uwp
 		/// One packed colour onto a 3-byte destination. The colour keeps its alpha in bits 24 to
 		/// 31.
 		/// </summary>
-		internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			byte var_alpha = 255;
 			{
@@ -716,7 +716,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Two-byte source row onto a single-channel destination, one byte per pixel.
 		/// </summary>
-		internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			byte var_alpha = 255;
 			{
@@ -757,7 +757,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// One solid value with its alpha onto a single-channel destination.
 		/// </summary>
-		internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
 		{
 			byte var_alpha = 255;
 			{

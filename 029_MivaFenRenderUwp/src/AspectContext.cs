@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Derived writers blend through pathInstance, so it must be set before any write.
     /// </summary>
-    internal ReferenceResolver pathInstance;
+    internal BlendCompositor pathInstance;
 
     /// <summary> Constructor. </summary>
     public AspectContext()

@@ -24,14 +24,14 @@ namespace MivaFen.Render.Uwp
                 FileEditor range = job.addressInitialized[k];
 
                 // One int per pixel, so pixel offsets are used unscaled.
-                pathInstance.ConnectDatabase(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
             }
         }
 
         internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             // Colours are passed as they are, with no filler copy.
-            this.pathInstance.ConnectDatabase(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
+            this.pathInstance.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Mask rows follow the output lines, starting at di, which is sourceX or 0.
-                this.pathInstance.ConnectDatabase(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
+                this.pathInstance.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
             }
         }
     }

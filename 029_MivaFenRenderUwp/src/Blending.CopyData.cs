@@ -1,12 +1,12 @@
 namespace MivaFen.Render.Uwp
 {
-    internal partial class ActivityTable : ReferenceResolver
+    internal partial class ActivityTable : BlendCompositor
     {
 
         /// <summary>
         /// Two-byte gray-plus-alpha destination blended from a gray-plus-alpha source.
         /// </summary>
-        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte s, g, b, sa;
             double f, sd, ad;
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
         /// Solid gray fill packed as alpha in bits 8..15 and gray in bits 0..7, drawn into a
         /// gray-plus-alpha destination.
         /// </summary>
-        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte r, g;
             byte alpha = (byte)((reasonHeader >> 8) & 0xFF);
@@ -91,7 +91,7 @@ namespace MivaFen.Render.Uwp
         /// Blends 4-byte source pixels into a 3-byte destination that has no alpha; the source
         /// alpha only weights the mix.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte r, g, b, dr, dg, db, alpha;
             double a, sd;
@@ -132,7 +132,7 @@ namespace MivaFen.Render.Uwp
         /// Solid fill into a 3-byte opaque destination; the top byte of the packed colour is the
         /// alpha.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte s, g, b;
             byte sourceAlpha = (byte)((reasonHeader >> 24) & 0xFF);

@@ -1,13 +1,13 @@
 namespace MivaFen.Render.Uwp
 {
-    internal partial class ActivityTable : ReferenceResolver
+    internal partial class ActivityTable : BlendCompositor
     {
 
         /// <summary>
         /// Single-channel destination from a 2-byte source, where byte 0 is the value and byte 1 is
         /// alpha. The destination has no alpha of its own, so this is a plain linear mix.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte sourceAlpha, alpha, destinationAlpha;
             double a, s;
@@ -38,7 +38,7 @@ namespace MivaFen.Render.Uwp
         /// The fill packs the value in bits 8..15 and the alpha in bits 0..7; note the alpha test
         /// uses the high byte.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte alpha;
             byte sourceAlpha = (byte)((reasonHeader >> 8) & 0xFF);

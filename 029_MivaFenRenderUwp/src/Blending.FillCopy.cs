@@ -1,13 +1,13 @@
 namespace MivaFen.Render.Uwp
 {
-    internal partial class ActivityTable : ReferenceResolver
+    internal partial class ActivityTable : BlendCompositor
     {
 
         /// <summary>
         /// Blends packed 32-bit source pixels into packed destination pixels, with the alpha in the
         /// top byte, weighted per pixel by the coverage mask.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte s, r, g, b, sa, alpha, ga, ba;
             double d, sd, ad;
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill version: one packed colour is blended into packed pixels under the mask.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte s, r, g, b;
             byte sourceAlpha = (byte)((reasonHeader >> 24) & 0xFF);
@@ -125,7 +125,7 @@ namespace MivaFen.Render.Uwp
         /// Blends a 4-byte source buffer into a 4-byte destination, with byte 3 of each pixel as
         /// alpha. Destination bytes are read in the same order as the source.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte s, r, g, b, sa, alpha, ga, ba;
             double d, sd, ad;
@@ -181,7 +181,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill into a 4-byte destination laid out as red, green, blue, alpha.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte s, r, g, b, sa;
             byte red = (byte)((reasonHeader >> 16) & 0xFF);

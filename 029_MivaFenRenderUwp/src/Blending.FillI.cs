@@ -4,9 +4,9 @@ namespace MivaFen.Render.Uwp
     /// Second routine set, for the special blend mode. All four destination layouts share the same
     /// integer per-channel formula.
     /// </summary>
-    internal class TeltanexToken : ReferenceResolver
+    internal class TeltanexToken : BlendCompositor
     {
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte sd, A, aA, asd, R, rA, G, gA, B, bA;
             int i = 0;
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
         /// Solid-fill form of the same blend into packed pixels; the fill alpha is re-read for
         /// every pixel before coverage scaling.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte sd, A, aA, asd, R, G, B;
 
@@ -148,7 +148,7 @@ namespace MivaFen.Render.Uwp
         /// Same blend for 4-byte source and destination buffers laid out as red, green, blue,
         /// alpha.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte sd, A, aA, asd, R, rA, G, gA, B, bA;
             int i = 0;
@@ -216,7 +216,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill of the same blend into a 4-byte red, green, blue, alpha destination.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte sd, A, aA, asd, R, G, B;
 
@@ -284,7 +284,7 @@ namespace MivaFen.Render.Uwp
         /// The 3-byte destination is treated as opaque: A is fixed at 255, so aA is 0 and no alpha
         /// is written back.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte A = 0xFF;
             byte sd, aA, asd, R, rA, G, gA, B, bA;
@@ -346,7 +346,7 @@ namespace MivaFen.Render.Uwp
         /// Here partial coverage scales the fill colour channels as well as its alpha, unlike the
         /// other solid-fill routines.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte A = 0xFF, sd, aA, asd, R, rA, G, gA, B, bA;
             byte red = (byte)((reasonHeader >> 16) & 0xFF);
@@ -414,7 +414,7 @@ namespace MivaFen.Render.Uwp
         /// Single-channel opaque destination from a 2-byte value-plus-alpha source, with the
         /// destination alpha fixed at 255.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte A = 0xFF, s, sd, aA, asd, R;
 
@@ -456,7 +456,7 @@ namespace MivaFen.Render.Uwp
         /// Solid gray fill packed as alpha in bits 8..15 and gray in bits 0..7, drawn into an
         /// opaque single-channel destination.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte A = 0xFF, s, sd, aA, asd;
 
@@ -500,7 +500,7 @@ namespace MivaFen.Render.Uwp
         /// Two-byte gray-plus-alpha destination; the destination alpha is read from byte 1 and
         /// updated with the union formula.
         /// </summary>
-        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte A, s, sd, aA, asd, R;
 
@@ -547,7 +547,7 @@ namespace MivaFen.Render.Uwp
         /// Solid gray fill into a gray-plus-alpha destination, updating both the value and alpha
         /// bytes.
         /// </summary>
-        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte A, s, sd, aA, asd;
 

@@ -5,14 +5,14 @@ namespace MivaFen.Render.Uwp
     /// premultiplied by their own alpha. Each overload covers one destination layout and either a
     /// per-pixel source or one solid colour.
     /// </summary>
-    internal class BookmarkOptions : ReferenceResolver
+    internal class BookmarkOptions : BlendCompositor
     {
         /// <summary>
         /// Packed ARGB destination and source, one int per pixel, alpha in the top byte. Mask,
         /// source and destination are each indexed by their own offset plus i, so all three arrays
         /// must hold at least that offset plus colorInitialized entries.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
         /// covered pixel. It is unpacked inside the loop, so each pixel starts again from the
         /// unscaled colour.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
@@ -146,7 +146,7 @@ namespace MivaFen.Render.Uwp
         /// Byte RGBA layout with four bytes per pixel in R, G, B, A order. Offsets are in bytes, so
         /// pixel i starts at offset + 4*i.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
@@ -205,7 +205,7 @@ namespace MivaFen.Render.Uwp
         /// Solid ARGB colour onto a byte RGBA destination. The int colour keeps alpha in the top
         /// byte, while the destination keeps it last.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
@@ -264,7 +264,7 @@ namespace MivaFen.Render.Uwp
         /// RGB destination with three bytes per pixel and no alpha channel, so it is treated as
         /// opaque.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             // With da fixed at 255, the premultiply step below returns each destination channel
             // unchanged, for example (200*255 + 255) >> 8 = 200.
@@ -318,7 +318,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte da = 255;
             {
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Uwp
         /// Gray destination with one byte per pixel. The source is gray+alpha pairs at stride 2,
         /// screened onto an opaque gray value.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             byte da = 255;
             {
@@ -412,7 +412,7 @@ namespace MivaFen.Render.Uwp
         /// Solid gray colour: the low byte is gray and the next byte up is alpha. The upper two
         /// bytes are ignored.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             byte da = 255;
             {

@@ -7,7 +7,7 @@ namespace MivaFen.Render.Uwp
   /// and leaves those destination bytes untouched. Pixels with non-zero coverage are rewritten in
   /// place.
   /// </summary>
-  internal class ColorDodgeCompositor : ReferenceResolver
+  internal class ColorDodgeCompositor : BlendCompositor
   {
     public ColorDodgeCompositor()
     {
@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
     /// `destinationOffset + i`, so both runs and the mask must hold at least `count` entries past
     /// their offsets.
     /// </summary>
-    internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+    internal override void BlendRgba(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
     {
       for (var i = 0; i < count; i++)
       {
@@ -84,7 +84,7 @@ namespace MivaFen.Render.Uwp
     /// and RGB below. Alpha is re-read for every covered pixel, because the mask scaling overwrites
     /// the local copy.
     /// </summary>
-    internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+    internal override void BlendRgba(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
     {
       // The colour channels are fixed for the whole run and are not scaled by coverage; only alpha
       // is.
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Uwp
     /// destination, so both need 4 * `count` bytes past their offsets. The mask is indexed one byte
     /// per pixel.
     /// </summary>
-    internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+    internal override void BlendRgba(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
     {
       for (var i = 0; i < count; i++)
       {
@@ -183,7 +183,7 @@ namespace MivaFen.Render.Uwp
     /// Solid-colour variant for four-byte runs. `color` uses the packed layout (alpha in bits
     /// 24–31), while the destination is stored R, G, B, A in memory order.
     /// </summary>
-    internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+    internal override void BlendRgba(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
     {
       var sourceRed = (byte)(color >> 16 & 255);
       var sourceGreen = (byte)(color >> 8 & 255);
@@ -231,7 +231,7 @@ namespace MivaFen.Render.Uwp
     /// Three-byte destination with no alpha channel, read at stride 3. The source is four-byte R,
     /// G, B, A at stride 4. The destination is treated as fully opaque throughout.
     /// </summary>
-    internal override void ToggleView(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+    internal override void BlendRgb(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
     {
       // Fixing destination alpha at 255 makes 255 − da = 0, so the source-only terms drop out of
       // both branches. The destination alpha is never stored.
@@ -280,7 +280,7 @@ namespace MivaFen.Render.Uwp
     /// Solid colour over a three-byte opaque destination. Unlike the pixel-run variant above,
     /// partial coverage here scales the colour channels as well as alpha.
     /// </summary>
-    internal override void ToggleView(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+    internal override void BlendRgb(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
     {
       // The destination is treated as opaque, so this value stays 255 for the whole run.
       var destinationAlpha = byte.MaxValue;
@@ -336,7 +336,7 @@ namespace MivaFen.Render.Uwp
     /// One-byte grey destination treated as opaque, one byte per pixel. The source is two-byte grey
     /// plus alpha at stride 2.
     /// </summary>
-    internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+    internal override void BlendGray(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
     {
       // Held at 255 so the opaque-destination simplification applies; the destination stores no
       // alpha.
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Uwp
     /// Solid grey colour over a one-byte opaque grey destination. The grey value is in bits 0–7 of
     /// `color` and alpha in bits 8–15, not the packed-colour positions.
     /// </summary>
-    internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+    internal override void BlendGray(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
     {
       var destinationAlpha = byte.MaxValue;
       byte destinationGray;
@@ -407,7 +407,7 @@ namespace MivaFen.Render.Uwp
     /// Two-byte grey-plus-alpha destination, with grey then alpha at stride 2, matching the source
     /// stride. Both bytes are updated for every covered pixel.
     /// </summary>
-    internal override void EnableClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+    internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
     {
       for (var i = 0; i < count; i++)
       {
@@ -445,7 +445,7 @@ namespace MivaFen.Render.Uwp
     /// Solid grey colour over two-byte grey-plus-alpha pixels. As in the one-byte variant, grey
     /// sits in bits 0–7 and alpha in bits 8–15 of `color`.
     /// </summary>
-    internal override void EnableClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+    internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
     {
       byte destinationAlpha;
       var sourceGray = (byte)(color & 255);

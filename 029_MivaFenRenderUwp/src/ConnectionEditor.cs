@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
 
 				// The destination offset is relative to the surface bounds and multiplied by two
 				// because each pixel takes two bytes.
-				this.pathInstance.EnableClient(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.pathInstance.EnableClient(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 2, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 2, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
 		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are addressed on the source surface's own bounds and width, at two
 				// bytes per pixel.
-				this.pathInstance.EnableClient(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ namespace MivaFen.Render.Uwp
 	/// Burn-style compositing of a source colour into destination buffers under a per-pixel
 	/// coverage mask. Every method skips pixels whose mask byte is zero and leaves them untouched.
 	/// </summary>
-	internal class ContextSettings : ReferenceResolver
+	internal class ContextSettings : BlendCompositor
 	{
 		public ContextSettings ()
 		{
@@ -16,7 +16,7 @@ namespace MivaFen.Render.Uwp
 		/// destination's lowest byte and its byte at bits 16-23 goes with the destination's byte at
 		/// bits 16-23, so the two packings are channel-reversed against each other.
 		/// </summary>
-		internal override void ConnectDatabase ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgba ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   int [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
 		{
 			for ( int i = 0; i < wrapperCollection; i++ )
@@ -80,7 +80,7 @@ namespace MivaFen.Render.Uwp
 		/// Single packed source colour for every pixel. Its colour bytes are unpacked once outside
 		/// the loop, and only its alpha is rescaled per pixel by the mask.
 		/// </summary>
-		internal override void ConnectDatabase ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgba ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
 		{
 			byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul;
@@ -136,7 +136,7 @@ namespace MivaFen.Render.Uwp
 		/// byte 0 is paired with the destination's byte 2 and its byte 2 with the destination's
 		/// byte 0, so the source is stored in the opposite channel order.
 		/// </summary>
-		internal override void ConnectDatabase ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgba ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
 		{
 			for ( int i = 0; i < wrapperCollection; i++ )
@@ -192,7 +192,7 @@ namespace MivaFen.Render.Uwp
 		/// Byte RGBA destination with one packed source colour. The low byte of the packed value
 		/// pairs with destination byte 2, matching the ordering used by the per-pixel overload.
 		/// </summary>
-		internal override void ConnectDatabase ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgba ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
 		{
 			byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul;
@@ -249,7 +249,7 @@ namespace MivaFen.Render.Uwp
 		/// taken as opaque 255, so dsa is zero and the source colour term drops out of the
 		/// source-over part.
 		/// </summary>
-		internal override void ToggleView ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgb ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                     byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
 		{
 			const byte sourceAlpha = 255;
@@ -307,7 +307,7 @@ namespace MivaFen.Render.Uwp
 		/// colour channels, not only the alpha, unlike the RGB overload that takes a per-pixel
 		/// source.
 		/// </summary>
-		internal override void ToggleView ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendRgb ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                     int pathInitialized, byte [ ] sessionLength, int messageList )
 		{
 			const byte sourceAlpha = 255;
@@ -367,7 +367,7 @@ namespace MivaFen.Render.Uwp
 		/// Single-channel gray destination with no alpha, treated as opaque. The source supplies 2
 		/// bytes per pixel: a gray value at even offsets and its alpha at odd offsets.
 		/// </summary>
-		internal override void UnregisterClient ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendGray ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                        byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
 		{
 			const byte sourceAlpha = 255;
@@ -407,7 +407,7 @@ namespace MivaFen.Render.Uwp
 		/// Gray destination with one source packed as gray in the low byte and alpha in the next
 		/// byte. The alpha is kept in temp so each pixel can rescale a fresh copy.
 		/// </summary>
-		internal override void UnregisterClient ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendGray ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                        int pathInitialized, byte [ ] sessionLength, int messageList )
 		{
 			const byte sourceAlpha = 255;
@@ -450,7 +450,7 @@ namespace MivaFen.Render.Uwp
 		/// Gray-with-alpha destination, 2 bytes per pixel (value, alpha), with a per-pixel 2-byte
 		/// source. The destination alpha is updated by the same union formula as the colour paths.
 		/// </summary>
-		internal override void EnableClient ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendGrayAlpha ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
 		{
 			for ( int i = 0; i < wrapperCollection; i++ )
@@ -490,7 +490,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Gray-with-alpha destination with one packed gray-and-alpha source colour.
 		/// </summary>
-		internal override void EnableClient ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
+		internal override void BlendGrayAlpha ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
 		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
 		{
 			byte sourceAlphaMul;

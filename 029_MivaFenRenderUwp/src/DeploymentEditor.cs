@@ -27,14 +27,14 @@ namespace MivaFen.Render.Uwp
       {
         span = site.addressInitialized[i];
 
-        pathInstance.ConnectDatabase(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
+        pathInstance.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
             span.lastData, site.categoryCollection, site.variable, span.colorInitialized);
       }
     }
 
     internal override void ExtractResource(int x, int y, int length, int[] source, int sourceOffset, byte[] coverage, int coverageOffset)
     {
-      this.pathInstance.ConnectDatabase(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
+      this.pathInstance.BlendRgba(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
           length, source, sourceOffset, coverage, coverageOffset);
     }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
 
       for (int j = 0; j < height; j++)
       {
-        this.pathInstance.ConnectDatabase(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1),
+        this.pathInstance.BlendRgba(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1),
             width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1),
             maskBitmap, j * maskWidth + maskOffsetX);
       }

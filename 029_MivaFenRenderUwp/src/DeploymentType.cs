@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
                 // Two bytes per pixel, so the byte offset is twice the pixel offset.
                 int xx = (range.versionID - this.ggc.Bounds.X1) * 2;
 
-                pathInstance.EnableClient(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
             }
         }
 
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[2 * u + 1] = alpha;
             }
 
-            this.pathInstance.EnableClient(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
+            this.pathInstance.BlendGrayAlpha(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
             byte[][] w = this.ggc.Bitmap;
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.EnableClient(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.pathInstance.BlendGrayAlpha(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace MivaFen.Render.Uwp
 				FileEditor segment = versionID.addressInitialized[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.pathInstance.ToggleView(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.pathInstance.ToggleView(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.pathInstance.BlendRgb(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
 		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Destination is addressed at three bytes per pixel, while the source is read at
 				// four bytes per pixel.
-				this.pathInstance.ToggleView(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
+				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
 			}
 		}
 	}

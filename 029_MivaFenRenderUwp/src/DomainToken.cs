@@ -34,7 +34,7 @@ namespace MivaFen.Render.Uwp
                 // Four bytes per pixel, so x = X1 + 2 starts at byte 8 of the row.
                 int xx = (range.versionID - this.clip.Bounds.X1) * 4;
 
-                pathInstance.ConnectDatabase(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
             }
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.ConnectDatabase(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
+            this.pathInstance.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.ConnectDatabase(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.pathInstance.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }

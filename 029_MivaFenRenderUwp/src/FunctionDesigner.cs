@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// alpha-weighted values is kept, plus the parts each layer leaves uncovered. A zero mask
     /// leaves the pixel untouched.
     /// </summary>
-    internal class FunctionDesigner : ReferenceResolver
+    internal class FunctionDesigner : BlendCompositor
     {
         public FunctionDesigner()
         {
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
         /// here scales all three colour channels as well as alpha, so the source is premultiplied
         /// by the coverage.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData,
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -79,7 +79,7 @@ namespace MivaFen.Render.Uwp
         /// One packed colour is used for all pixels. The mask scales its colour and alpha for each
         /// pixel.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader,
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader,
                         byte[] currentData, int pathInstance)
         {
             unsafe
@@ -131,7 +131,7 @@ namespace MivaFen.Render.Uwp
         /// Four bytes per pixel: colour in bytes 0-2 and alpha in byte 3. The index steps by 4
         /// bytes per pixel.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -185,7 +185,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// A single packed colour is applied to a four-byte destination with alpha.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe
@@ -241,7 +241,7 @@ namespace MivaFen.Render.Uwp
         /// 255, so the min compares the source at full weight against the destination scaled by
         /// source alpha.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -294,7 +294,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// One packed colour is applied to a three-byte destination that has no alpha.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe
@@ -346,7 +346,7 @@ namespace MivaFen.Render.Uwp
         /// The source is grey-with-alpha, two bytes per pixel, and the destination is one opaque
         /// grey byte per pixel. The grey value and alpha are both mask-scaled here.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -390,7 +390,7 @@ namespace MivaFen.Render.Uwp
         /// The packed source supplies grey from byte 0 and alpha from byte 1. Its upper bytes are
         /// ignored.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe

@@ -7,13 +7,13 @@ namespace MivaFen.Render.Uwp
     /// by destination alpha. The result is rounded back to bytes, and alpha is combined with the
     /// integer union formula.
     /// </summary>
-    internal class IconContext : ReferenceResolver
+    internal class IconContext : BlendCompositor
     {
         /// <summary>
         /// Packed ARGB source and destination. Same indexing rules as the screen variant: each
         /// array is read at its own offset plus i.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;
@@ -120,7 +120,7 @@ namespace MivaFen.Render.Uwp
         /// Solid colour variant. The constant colour is unpacked once before the loop, because only
         /// the mask changes per pixel.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             {
                 byte sa, ca, cr, cg, cb;
@@ -211,7 +211,7 @@ namespace MivaFen.Render.Uwp
         /// Byte RGBA destination and source at four bytes per pixel, using the same soft-light
         /// maths as the packed version.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;
@@ -304,7 +304,7 @@ namespace MivaFen.Render.Uwp
         /// Solid ARGB colour onto byte RGBA with soft light. The colour is unpacked once outside
         /// the loop.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
         {
             {
                 byte sa, ca, cr, cg, cb;
@@ -396,7 +396,7 @@ namespace MivaFen.Render.Uwp
         /// RGB destination with no alpha channel. It is treated as opaque, so the (1 - da) terms
         /// vanish and no alpha is written back.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;

@@ -6,7 +6,7 @@ namespace MivaFen.Render.Uwp
     /// so a fully opaque source covers at most half the destination. Each method walks count
     /// pixels, and a zero mask byte or a zero halved alpha leaves the pixel untouched.
     /// </summary>
-    internal class IconInvoker : ReferenceResolver
+    internal class IconInvoker : BlendCompositor
     {
         
         public IconInvoker()
@@ -17,7 +17,7 @@ namespace MivaFen.Render.Uwp
         /// Packed int pixels with alpha in bits 24-31, then red, green and blue. The mask scales
         /// source alpha before it is halved.
         /// </summary>
-        internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, srcAlpha, srcRed, srcGreen, srcBlue;
             double srcWeight, destWeight, resultAlpha;
@@ -75,7 +75,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The colour is packed like a destination pixel. It is unpacked once, outside the loop.
         /// </summary>
-        internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue;
             byte colorAlpha = (byte)(color >> 24 & 255);
@@ -124,7 +124,7 @@ namespace MivaFen.Render.Uwp
         /// Four bytes per pixel, ordered red, green, blue, alpha, in both source and destination.
         /// The mask holds one byte per pixel.
         /// </summary>
-        internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, srcAlpha, srcRed, srcGreen, srcBlue;
             double srcWeight, destWeight, resultAlpha;
@@ -172,7 +172,7 @@ namespace MivaFen.Render.Uwp
         /// Four-byte destination filled with one colour. Here the halving comes before the mask
         /// scaling, which is the reverse of the order used for the packed int buffer.
         /// </summary>
-        internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, srcAlpha;
             byte colorRed = (byte)(color >> 16 & 255);
@@ -229,7 +229,7 @@ namespace MivaFen.Render.Uwp
         /// Grey destination with one byte per pixel and no alpha of its own. The source pairs a
         /// grey byte with an alpha byte, so the blend is a plain weighted mix.
         /// </summary>
-        internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destGray, srcAlpha, srcGray;
             double srcWeight, destWeight;
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// For grey fills, the colour keeps grey in bits 0-7 and alpha in bits 8-15.
         /// </summary>
-        internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destGray;
             byte colorAlpha = (byte)(color >> 8 & 255);
@@ -282,7 +282,7 @@ namespace MivaFen.Render.Uwp
         /// Grey-with-alpha destination with two bytes per pixel. It composites alpha the same way
         /// the four-channel version does.
         /// </summary>
-        internal override void EnableClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destGray, srcAlpha, srcGray;
             double srcWeight, destWeight, resultAlpha;
@@ -318,7 +318,7 @@ namespace MivaFen.Render.Uwp
         /// The colour is laid out as in the grey fill, with alpha in bits 8-15 and grey in bits
         /// 0-7.
         /// </summary>
-        internal override void EnableClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destGray;
             byte colorAlpha = (byte)(color >> 8 & 255);
@@ -354,7 +354,7 @@ namespace MivaFen.Render.Uwp
         /// Three-byte RGB destination with no alpha, and a four-byte RGBA source. The destination
         /// is treated as opaque, so only the colour mix is done.
         /// </summary>
-        internal override void ToggleView(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destRed, destGreen, destBlue, srcAlpha, srcRed, srcGreen, srcBlue;
             double srcWeight, destWeight;
@@ -389,7 +389,7 @@ namespace MivaFen.Render.Uwp
         /// Fills a three-byte RGB destination. Only the red, green and blue bytes of the colour are
         /// written, and its alpha only sets the weight.
         /// </summary>
-        internal override void ToggleView(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destRed, destGreen, destBlue;
             byte colorAlpha = (byte)(color >> 24 & 255);

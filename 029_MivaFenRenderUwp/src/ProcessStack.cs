@@ -7,7 +7,7 @@ namespace MivaFen.Render.Uwp
     /// coverage. Every product uses (x * y + 255) &gt;&gt; 8 to approximate x * y / 255, so 255 *
     /// 255 gives 255 and 128 * 255 gives 128.
     /// </summary>
-    internal class ProcessStack : ReferenceResolver
+    internal class ProcessStack : BlendCompositor
     {
         public ProcessStack() { }
 
@@ -16,7 +16,7 @@ namespace MivaFen.Render.Uwp
         /// blue in the low byte. Frame, source and mask are all read at offset + j for j below
         /// count, so each must hold count entries past its offset.
         /// </summary>
-        internal override void ConnectDatabase(int[] frame, int frameOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] frame, int frameOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte src_a;
             byte src_r, src_g, src_b;
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
         /// Same blend as the packed source overload, but with one solid ARGB colour for every
         /// pixel. Only the alpha varies per pixel, through the mask.
         /// </summary>
-        internal override void ConnectDatabase(int[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte src_a;
             byte src_r, src_g, src_b;
@@ -185,7 +185,7 @@ namespace MivaFen.Render.Uwp
         /// offset + j * 4, so each needs count * 4 bytes past its offset. The mask stays one byte
         /// per pixel.
         /// </summary>
-        internal override void ConnectDatabase(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte src_r, src_g, src_b, src_a;
 
@@ -259,7 +259,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid ARGB colour onto a 4-byte R, G, B, A frame. The mask is one byte per pixel.
         /// </summary>
-        internal override void ConnectDatabase(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte src_a;
             byte src_r, src_g, src_b;
@@ -332,7 +332,7 @@ namespace MivaFen.Render.Uwp
         /// The frame has 3 bytes per pixel and no alpha channel, so every frame pixel is treated as
         /// opaque. The source has 4 bytes per pixel, in R, G, B, A order.
         /// </summary>
-        internal override void ToggleView(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             // Because frame alpha is fixed at 255, back_tmp below is always 0 and the Sc*(1-Da)
             // term drops out. The alpha-free layout gives nothing to write back for coverage.
@@ -387,7 +387,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid ARGB colour onto a 3-byte frame with no alpha, treated as opaque.
         /// </summary>
-        internal override void ToggleView(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
 
@@ -444,7 +444,7 @@ namespace MivaFen.Render.Uwp
         /// the first is read into src_a and used as the grey value, and the second is read into
         /// src_r and acts as alpha.
         /// </summary>
-        internal override void UnregisterClient(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
 
@@ -490,7 +490,7 @@ namespace MivaFen.Render.Uwp
         /// Solid colour onto a one-byte grey frame. The low byte of the colour is the grey value
         /// and bits 8 to 15 act as alpha. The top two bytes are not read.
         /// </summary>
-        internal override void UnregisterClient(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
             byte src_a, src_r, src_g;
@@ -532,7 +532,7 @@ namespace MivaFen.Render.Uwp
         /// Grey frame with 2 bytes per pixel, value then alpha, so both value and alpha are
         /// updated. The source has the same 2-byte layout as the one-byte grey overload.
         /// </summary>
-        internal override void EnableClient(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte src_a, src_r, src_g;
 
@@ -577,7 +577,7 @@ namespace MivaFen.Render.Uwp
         /// Solid colour onto a 2-byte grey frame with alpha. The low byte of the colour is grey and
         /// bits 8 to 15 are alpha.
         /// </summary>
-        internal override void EnableClient(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte src_a, src_r, src_g;
             byte src_b = (byte)((color) & 0xff);

@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 
                 // The target holds one byte per pixel, so its offset is a pixel offset and is not
                 // scaled.
-                pathInstance.UnregisterClient(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
             }
         }
 
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
             byte[][] xx = this.clip.Bitmap;
 
             // The filler holds two bytes per pixel, but the target offset stays in pixels.
-            this.pathInstance.UnregisterClient(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
+            this.pathInstance.BlendGray(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // The source has two bytes per pixel, so sourceX is doubled; the target is not.
-                this.pathInstance.UnregisterClient(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.pathInstance.BlendGray(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

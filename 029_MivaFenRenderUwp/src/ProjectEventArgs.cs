@@ -32,7 +32,7 @@ namespace MivaFen.Render.Uwp
                 int xx = (range.versionID - this.clip.Bounds.X1) * 3;
 
                 // Target offsets are scaled by 3 and source offsets by 4.
-                pathInstance.ToggleView(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.ToggleView(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
+            this.pathInstance.BlendRgb(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Source offsets step in fours and target offsets in threes.
-                this.pathInstance.ToggleView(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.pathInstance.BlendRgb(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }

@@ -6,14 +6,14 @@ namespace MivaFen.Render.Uwp
     /// as the multiply set. Each channel multiplies where the backdrop is dark and screens where it
     /// is light. Products use (x * y + 255) &gt;&gt; 8, about x * y / 255.
     /// </summary>
-    internal class SelectionSet : ReferenceResolver
+    internal class SelectionSet : BlendCompositor
     {
         public SelectionSet() { }
 
         /// <summary>
         /// Packed-int ARGB frame and source, one int per pixel, with alpha in the top byte.
         /// </summary>
-        internal override void ConnectDatabase(int[] frame, int frameOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] frame, int frameOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte src_a;
             byte src_r, src_g, src_b;
@@ -84,7 +84,7 @@ namespace MivaFen.Render.Uwp
         /// Overlay of one solid ARGB colour. The colour channels are unpacked once, and alpha
         /// varies only through the mask.
         /// </summary>
-        internal override void ConnectDatabase(int[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte src_a;
 
@@ -151,7 +151,7 @@ namespace MivaFen.Render.Uwp
         /// Byte frame and source with 4 bytes per pixel in R, G, B, A order. The mask is one byte
         /// per pixel.
         /// </summary>
-        internal override void ConnectDatabase(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte src_r, src_g, src_b, src_a;
 
@@ -219,7 +219,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid ARGB colour overlaid onto a 4-byte R, G, B, A frame.
         /// </summary>
-        internal override void ConnectDatabase(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte src_a;
             byte opacity_r, opacity_g, opacity_b;
@@ -286,7 +286,7 @@ namespace MivaFen.Render.Uwp
         /// The frame has 3 bytes per pixel with no alpha and is taken as opaque. The source has 4
         /// bytes per pixel in R, G, B, A order.
         /// </summary>
-        internal override void ToggleView(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
             byte src_r, src_g, src_b, src_a;
@@ -358,7 +358,7 @@ namespace MivaFen.Render.Uwp
         /// Solid ARGB colour overlaid onto a 3-byte opaque frame. All four colour bytes are scaled
         /// by the mask, as in the source overload.
         /// </summary>
-        internal override void ToggleView(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
 
@@ -427,7 +427,7 @@ namespace MivaFen.Render.Uwp
         /// One-byte grey frame, taken as opaque. Each source pixel is 2 bytes: the first is read
         /// into src_a and used as grey, and the second is read into src_r and acts as alpha.
         /// </summary>
-        internal override void UnregisterClient(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] frame, int frameOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
             byte src_a, src_r, result_r, back_r;
@@ -476,7 +476,7 @@ namespace MivaFen.Render.Uwp
         /// Solid colour onto a one-byte opaque grey frame. The low byte of the colour is grey and
         /// bits 8 to 15 are alpha. Both are reloaded and mask-scaled for every pixel.
         /// </summary>
-        internal override void UnregisterClient(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] frame, int frameOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dst_a = 255;
             byte src_g, src_b, result_r, back_r;

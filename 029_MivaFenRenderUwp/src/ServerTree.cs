@@ -6,14 +6,14 @@ namespace MivaFen.Render.Uwp
     /// terms, then adds the parts of source and destination not covered by the other. A zero mask
     /// byte or a zero source alpha leaves the pixel untouched.
     /// </summary>
-    internal class ServerTree : ReferenceResolver
+    internal class ServerTree : BlendCompositor
     {
         
         public ServerTree()
         {
         }
         
-        internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, premultDestRed, premultDestGreen, premultDestBlue;
             byte srcAlpha, srcRed, srcGreen, srcBlue, premultSrcRed, premultSrcGreen, premultSrcBlue;
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The same lighten blend with one packed ARGB colour in place of per-pixel source values.
         /// </summary>
-        internal override void ConnectDatabase(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, premultDestRed, premultDestGreen, premultDestBlue, srcAlpha;
             byte colorRed = (byte)(color >> 16 & 255);
@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The same lighten blend on four-byte buffers ordered red, green, blue, alpha.
         /// </summary>
-        internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, premultDestRed, premultDestGreen, premultDestBlue;
             byte srcAlpha, srcRed, srcGreen, srcBlue, premultSrcRed, premultSrcGreen, premultSrcBlue;
@@ -156,7 +156,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Four-byte RGBA fill with one packed ARGB colour.
         /// </summary>
-        internal override void ConnectDatabase(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destRed, destGreen, destBlue, premultDestRed, premultDestGreen, premultDestBlue, srcAlpha;
             byte colorRed = (byte)(color >> 16 & 255);
@@ -199,7 +199,7 @@ namespace MivaFen.Render.Uwp
             }
         }
         
-        internal override void ToggleView(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             // A three-byte destination has no alpha, so it is fixed at opaque. invDestAlpha is
             // then zero and the source-only term drops out.
@@ -242,7 +242,7 @@ namespace MivaFen.Render.Uwp
             }
         }
         
-        internal override void ToggleView(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             // The opaque destination assumption as above, for a single colour.
             byte destAlpha = 255;
@@ -284,7 +284,7 @@ namespace MivaFen.Render.Uwp
             }
         }
         
-        internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             // A grey destination has no alpha, so it is treated as fully opaque.
             byte destAlpha = 255;
@@ -313,7 +313,7 @@ namespace MivaFen.Render.Uwp
             }
         }
         
-        internal override void UnregisterClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha = 255;
             byte destGray, premultDestGray, srcAlpha;
@@ -347,7 +347,7 @@ namespace MivaFen.Render.Uwp
         /// Lighten blend for grey-with-alpha buffers. The destination alpha is read per pixel and
         /// updated as the union of the two alphas.
         /// </summary>
-        internal override void EnableClient(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             byte destAlpha, destGray, premultDestGray, srcAlpha, srcGray, premultSrcGray;
             for (int i = 0; i < count; i++)
@@ -379,7 +379,7 @@ namespace MivaFen.Render.Uwp
             }
         }
         
-        internal override void EnableClient(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte destAlpha, destGray, premultDestGray, srcAlpha;
             byte colorGray = (byte)(color & 255);

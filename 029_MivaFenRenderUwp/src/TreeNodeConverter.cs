@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 
 				// The destination offset counts single bytes, one per pixel, relative to the
 				// surface bounds.
-				this.pathInstance.UnregisterClient(this.versionID.Bitmap, (y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1), segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendGray(this.versionID.Bitmap, (y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1), segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
 			}
 		}
 
@@ -73,7 +73,7 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// Scratch data holds gray and alpha pairs from index 0, so it is read from there.
-			this.pathInstance.UnregisterClient(this.versionID.Bitmap, (lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1), colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.pathInstance.BlendGray(this.versionID.Bitmap, (lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1), colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
 		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
@@ -109,7 +109,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are read at two bytes per pixel using the source surface's bounds
 				// and width.
-				this.pathInstance.UnregisterClient(this.versionID.Bitmap, (j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1), reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.pathInstance.BlendGray(this.versionID.Bitmap, (j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1), reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}

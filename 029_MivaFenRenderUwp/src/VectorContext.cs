@@ -4,7 +4,7 @@ namespace MivaFen.Render.Uwp
     /// Blends a source colour onto a destination buffer pixel by pixel, each pixel scaled by a mask
     /// byte. A mask byte of zero leaves that destination pixel untouched.
     /// </summary>
-    internal class VectorContext : ReferenceResolver
+    internal class VectorContext : BlendCompositor
     {
         public VectorContext()
         {
@@ -17,7 +17,7 @@ namespace MivaFen.Render.Uwp
         /// mask are per pixel, read from their own offsets. Every array must hold at least
         /// colorInitialized entries past its offset.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData,
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Uwp
         /// Same blend as the per-pixel version, but one packed colour is used for every pixel. Only
         /// the mask varies.
         /// </summary>
-        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader,
+        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader,
                         byte[] currentData, int pathInstance)
         {
             unsafe
@@ -158,7 +158,7 @@ namespace MivaFen.Render.Uwp
         /// Four bytes per pixel, with colour in bytes 0-2 and alpha in byte 3, for both source and
         /// destination. The offsets are byte offsets, and each pixel advances the index by 4.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -221,7 +221,7 @@ namespace MivaFen.Render.Uwp
         /// The source is a single packed colour, alpha in the high byte, applied to a four-byte
         /// destination.
         /// </summary>
-        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe
@@ -285,7 +285,7 @@ namespace MivaFen.Render.Uwp
         /// as opaque. With a at 255, srca is zero and the source's uncovered term drops out. No
         /// alpha is written back.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -346,7 +346,7 @@ namespace MivaFen.Render.Uwp
         /// One packed colour is applied to a three-byte destination that has no alpha. The
         /// destination is treated as opaque.
         /// </summary>
-        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe
@@ -405,7 +405,7 @@ namespace MivaFen.Render.Uwp
         /// Grey-with-alpha source: two bytes per pixel, the grey value first and then alpha. The
         /// destination is one grey byte per pixel, treated as opaque.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
         {
             unsafe
@@ -456,7 +456,7 @@ namespace MivaFen.Render.Uwp
         /// For a packed source colour on a grey destination, only byte 0 is used as the grey value
         /// and byte 1 as alpha. The upper two bytes are ignored.
         /// </summary>
-        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
+        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
                         int pathInstance)
         {
             unsafe

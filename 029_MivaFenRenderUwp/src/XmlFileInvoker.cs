@@ -36,7 +36,7 @@ namespace MivaFen.Render.Uwp
                 // e.g. Width 100, row 2 and column 5 give (2*100+5)*4 = 820.
                 int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.versionID - this.clip.Bounds.X1)) * 4;
 
-                pathInstance.ConnectDatabase(this.clip.Bitmap, xx, reader.lastData, job.categoryCollection, job.variable, reader.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.categoryCollection, job.variable, reader.colorInitialized);
             }
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
+            this.pathInstance.BlendRgba(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
+                this.pathInstance.BlendRgba(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
             }
         }
     }
