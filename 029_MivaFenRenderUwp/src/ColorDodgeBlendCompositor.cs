@@ -4,9 +4,9 @@ namespace MivaFen.Render.Uwp
     /// Blends a source colour onto a destination buffer pixel by pixel, each pixel scaled by a mask
     /// byte. A mask byte of zero leaves that destination pixel untouched.
     /// </summary>
-    internal class VectorContext : BlendCompositor
+    internal class ColorDodgeBlendCompositor : BlendCompositor
     {
-        public VectorContext()
+        public ColorDodgeBlendCompositor()
         {
         }
 
@@ -15,44 +15,44 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Packed 32-bit layout: alpha in bits 24-31, then the three colour channels. Source and
         /// mask are per pixel, read from their own offsets. Every array must hold at least
-        /// colorInitialized entries past its offset.
+        /// count entries past its offset.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData,
-                        byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset,
+                        byte[] mask, int maskOffset)
         {
             unsafe
             {
                 byte a, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
                     // A zero mask skips the pixel entirely, so no read or write of the destination
                     // happens there.
-                    if (pathInstance[firstOptions + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        ia = (byte)((reasonHeader[currentData + index] >> 24) & 0xff);
-                        r = (byte)((reasonHeader[currentData + index] >> 16) & 0xff);
-                        g = (byte)((reasonHeader[currentData + index] >> 8) & 0xff);
-                        bnumber = (byte)(reasonHeader[currentData + index] & 0xff);
+                        ia = (byte)((src[srcOffset + index] >> 24) & 0xff);
+                        r = (byte)((src[srcOffset + index] >> 16) & 0xff);
+                        g = (byte)((src[srcOffset + index] >> 8) & 0xff);
+                        bnumber = (byte)(src[srcOffset + index] & 0xff);
 
                         // At full coverage the source alpha is used unscaled. Below it, alpha is
                         // multiplied by the mask and divided by 256 with +255 rounding. For
                         // example, alpha 200 and mask 128 give (25600+255)>>8 = 100.
-                        if (pathInstance[firstOptions + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
                             // Only alpha is scaled by the mask here. The colour channels stay at
                             // full strength.
-                            ia = (byte)(((ia * pathInstance[firstOptions + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         // Once masking rounds alpha down to zero, the pixel is left as it was.
                         // This also keeps the division by ia below from ever seeing zero.
                         if (ia != 0)
                         {
-                            a = (byte)((versionID[lastData + index] >> 24) & 0xff);
-                            b = (byte)((versionID[lastData + index] >> 16) & 0xff);
-                            c = (byte)((versionID[lastData + index] >> 8) & 0xff);
-                            d = (byte)(versionID[lastData + index] & 0xff);
+                            a = (byte)((dst[dstOffset + index] >> 24) & 0xff);
+                            b = (byte)((dst[dstOffset + index] >> 16) & 0xff);
+                            c = (byte)((dst[dstOffset + index] >> 8) & 0xff);
+                            d = (byte)(dst[dstOffset + index] & 0xff);
 
                             // These are the inverse weights: one minus the destination alpha, and
                             // one minus the source alpha, on a 0-255 scale.
@@ -86,7 +86,7 @@ namespace MivaFen.Render.Uwp
                             a = (byte)(ia + a - ((ia * a + 255) >> 8));
 
                             // Channels are repacked in the same order they were unpacked.
-                            versionID[lastData + index] = (a << 24) + (b << 16) + (c << 8) + d;
+                            dst[dstOffset + index] = (a << 24) + (b << 16) + (c << 8) + d;
                         }
                     }
                 }
@@ -98,33 +98,33 @@ namespace MivaFen.Render.Uwp
         /// Same blend as the per-pixel version, but one packed colour is used for every pixel. Only
         /// the mask varies.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader,
-                        byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color,
+                        byte[] mask, int maskOffset)
         {
             unsafe
             {
                 byte a, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (currentData[pathInstance + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        ia = (byte)((reasonHeader >> 24) & 0xff);
-                        r = (byte)((reasonHeader >> 16) & 0xff);
-                        g = (byte)((reasonHeader >> 8) & 0xff);
-                        bnumber = (byte)(reasonHeader & 0xff);
+                        ia = (byte)((color >> 24) & 0xff);
+                        r = (byte)((color >> 16) & 0xff);
+                        g = (byte)((color >> 8) & 0xff);
+                        bnumber = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            ia = (byte)(((ia * currentData[pathInstance + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (ia != 0)
                         {
-                            a = (byte)((versionID[lastData + index] >> 24) & 0xff);
-                            b = (byte)((versionID[lastData + index] >> 16) & 0xff);
-                            c = (byte)((versionID[lastData + index] >> 8) & 0xff);
-                            d = (byte)(versionID[lastData + index] & 0xff);
+                            a = (byte)((dst[dstOffset + index] >> 24) & 0xff);
+                            b = (byte)((dst[dstOffset + index] >> 16) & 0xff);
+                            c = (byte)((dst[dstOffset + index] >> 8) & 0xff);
+                            d = (byte)(dst[dstOffset + index] & 0xff);
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - ia);
@@ -146,7 +146,7 @@ namespace MivaFen.Render.Uwp
 
                             a = (byte)(ia + a - ((ia * a + 255) >> 8));
 
-                            versionID[lastData + index] = (a << 24) + (b << 16) + (c << 8) + d;
+                            dst[dstOffset + index] = (a << 24) + (b << 16) + (c << 8) + d;
                         }
                     }
                 }
@@ -158,33 +158,33 @@ namespace MivaFen.Render.Uwp
         /// Four bytes per pixel, with colour in bytes 0-2 and alpha in byte 3, for both source and
         /// destination. The offsets are byte offsets, and each pixel advances the index by 4.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
-                        byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset,
+                        byte[] mask, int maskOffset)
         {
             unsafe
             {
                 byte a, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (pathInstance[firstOptions + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        r = reasonHeader[currentData + 4 * index + 0];
-                        g = reasonHeader[currentData + 4 * index + 1];
-                        bnumber = reasonHeader[currentData + 4 * index + 2];
-                        ia = reasonHeader[currentData + 4 * index + 3];
+                        r = src[srcOffset + 4 * index + 0];
+                        g = src[srcOffset + 4 * index + 1];
+                        bnumber = src[srcOffset + 4 * index + 2];
+                        ia = src[srcOffset + 4 * index + 3];
 
-                        if (pathInstance[firstOptions + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            ia = (byte)(((ia * pathInstance[firstOptions + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (ia != 0)
                         {
-                            b = versionID[lastData + 4 * index + 0];
-                            c = versionID[lastData + 4 * index + 1];
-                            d = versionID[lastData + 4 * index + 2];
-                            a = versionID[lastData + 4 * index + 3];
+                            b = dst[dstOffset + 4 * index + 0];
+                            c = dst[dstOffset + 4 * index + 1];
+                            d = dst[dstOffset + 4 * index + 2];
+                            a = dst[dstOffset + 4 * index + 3];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - ia);
@@ -206,10 +206,10 @@ namespace MivaFen.Render.Uwp
 
                             a = (byte)(ia + a - ((ia * a + 255) >> 8));
 
-                            versionID[lastData + 4 * index + 0] = b;
-                            versionID[lastData + 4 * index + 1] = c;
-                            versionID[lastData + 4 * index + 2] = d;
-                            versionID[lastData + 4 * index + 3] = a;
+                            dst[dstOffset + 4 * index + 0] = b;
+                            dst[dstOffset + 4 * index + 1] = c;
+                            dst[dstOffset + 4 * index + 2] = d;
+                            dst[dstOffset + 4 * index + 3] = a;
                         }
                     }
                 }
@@ -221,33 +221,33 @@ namespace MivaFen.Render.Uwp
         /// The source is a single packed colour, alpha in the high byte, applied to a four-byte
         /// destination.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
-                        int pathInstance)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask,
+                        int maskOffset)
         {
             unsafe
             {
                 byte a, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (currentData[pathInstance + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        ia = (byte)((reasonHeader >> 24) & 0xff);
-                        r = (byte)((reasonHeader >> 16) & 0xff);
-                        g = (byte)((reasonHeader >> 8) & 0xff);
-                        bnumber = (byte)(reasonHeader & 0xff);
+                        ia = (byte)((color >> 24) & 0xff);
+                        r = (byte)((color >> 16) & 0xff);
+                        g = (byte)((color >> 8) & 0xff);
+                        bnumber = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            ia = (byte)(((ia * currentData[pathInstance + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (ia != 0)
                         {
-                            b = versionID[lastData + 4 * index + 0];
-                            c = versionID[lastData + 4 * index + 1];
-                            d = versionID[lastData + 4 * index + 2];
-                            a = versionID[lastData + 4 * index + 3];
+                            b = dst[dstOffset + 4 * index + 0];
+                            c = dst[dstOffset + 4 * index + 1];
+                            d = dst[dstOffset + 4 * index + 2];
+                            a = dst[dstOffset + 4 * index + 3];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - ia);
@@ -269,10 +269,10 @@ namespace MivaFen.Render.Uwp
 
                             a = (byte)(ia + a - ((ia * a + 255) >> 8));
 
-                            versionID[lastData + 4 * index + 0] = b;
-                            versionID[lastData + 4 * index + 1] = c;
-                            versionID[lastData + 4 * index + 2] = d;
-                            versionID[lastData + 4 * index + 3] = a;
+                            dst[dstOffset + 4 * index + 0] = b;
+                            dst[dstOffset + 4 * index + 1] = c;
+                            dst[dstOffset + 4 * index + 2] = d;
+                            dst[dstOffset + 4 * index + 3] = a;
                         }
                     }
                 }
@@ -285,8 +285,8 @@ namespace MivaFen.Render.Uwp
         /// as opaque. With a at 255, srca is zero and the source's uncovered term drops out. No
         /// alpha is written back.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
-                        byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset,
+                        byte[] mask, int maskOffset)
         {
             unsafe
             {
@@ -294,25 +294,25 @@ namespace MivaFen.Render.Uwp
                 // opaque destination.
                 byte a = 255, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (pathInstance[firstOptions + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        r = reasonHeader[currentData + 4 * index + 0];
-                        g = reasonHeader[currentData + 4 * index + 1];
-                        bnumber = reasonHeader[currentData + 4 * index + 2];
-                        ia = reasonHeader[currentData + 4 * index + 3];
+                        r = src[srcOffset + 4 * index + 0];
+                        g = src[srcOffset + 4 * index + 1];
+                        bnumber = src[srcOffset + 4 * index + 2];
+                        ia = src[srcOffset + 4 * index + 3];
 
-                        if (pathInstance[firstOptions + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            ia = (byte)(((ia * pathInstance[firstOptions + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (ia != 0)
                         {
-                            b = versionID[lastData + 3 * index + 0];
-                            c = versionID[lastData + 3 * index + 1];
-                            d = versionID[lastData + 3 * index + 2];
+                            b = dst[dstOffset + 3 * index + 0];
+                            c = dst[dstOffset + 3 * index + 1];
+                            d = dst[dstOffset + 3 * index + 2];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - ia);
@@ -332,9 +332,9 @@ namespace MivaFen.Render.Uwp
                             d = td + sd >= ta ?
                                     (byte)((ta + bnumber * srca + d * srcai + 255) >> 8) : (byte)(sd / (255 - ((bnumber << 8) / ia)) + (((bnumber * srca + d * srcai + 255)) >> 8));
 
-                            versionID[lastData + 3 * index + 0] = b;
-                            versionID[lastData + 3 * index + 1] = c;
-                            versionID[lastData + 3 * index + 2] = d;
+                            dst[dstOffset + 3 * index + 0] = b;
+                            dst[dstOffset + 3 * index + 1] = c;
+                            dst[dstOffset + 3 * index + 2] = d;
                         }
                     }
                 }
@@ -346,32 +346,32 @@ namespace MivaFen.Render.Uwp
         /// One packed colour is applied to a three-byte destination that has no alpha. The
         /// destination is treated as opaque.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
-                        int pathInstance)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask,
+                        int maskOffset)
         {
             unsafe
             {
                 byte a = 255, b, c, d, ia, r, g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (currentData[pathInstance + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        ia = (byte)((reasonHeader >> 24) & 0xff);
-                        r = (byte)((reasonHeader >> 16) & 0xff);
-                        g = (byte)((reasonHeader >> 8) & 0xff);
-                        bnumber = (byte)(reasonHeader & 0xff);
+                        ia = (byte)((color >> 24) & 0xff);
+                        r = (byte)((color >> 16) & 0xff);
+                        g = (byte)((color >> 8) & 0xff);
+                        bnumber = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            ia = (byte)(((ia * currentData[pathInstance + index]) + 255) >> 8);
+                            ia = (byte)(((ia * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (ia != 0)
                         {
-                            b = versionID[lastData + 3 * index + 0];
-                            c = versionID[lastData + 3 * index + 1];
-                            d = versionID[lastData + 3 * index + 2];
+                            b = dst[dstOffset + 3 * index + 0];
+                            c = dst[dstOffset + 3 * index + 1];
+                            d = dst[dstOffset + 3 * index + 2];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - ia);
@@ -391,9 +391,9 @@ namespace MivaFen.Render.Uwp
                             d = td + sd >= ta ?
                                     (byte)((ta + bnumber * srca + d * srcai + 255) >> 8) : (byte)(sd / (255 - ((bnumber << 8) / ia)) + (((bnumber * srca + d * srcai + 255)) >> 8));
 
-                            versionID[lastData + 3 * index + 0] = b;
-                            versionID[lastData + 3 * index + 1] = c;
-                            versionID[lastData + 3 * index + 2] = d;
+                            dst[dstOffset + 3 * index + 0] = b;
+                            dst[dstOffset + 3 * index + 1] = c;
+                            dst[dstOffset + 3 * index + 2] = d;
                         }
                     }
                 }
@@ -405,32 +405,32 @@ namespace MivaFen.Render.Uwp
         /// Grey-with-alpha source: two bytes per pixel, the grey value first and then alpha. The
         /// destination is one grey byte per pixel, treated as opaque.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
-                        byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset,
+                        byte[] mask, int maskOffset)
         {
             unsafe
             {
                 byte a = 255, b, d;
                 byte g;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (pathInstance[firstOptions + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
                         // Here d holds the source grey and g holds the source alpha.
-                        d = reasonHeader[currentData + 2 * index + 0];
-                        g = reasonHeader[currentData + 2 * index + 1];
+                        d = src[srcOffset + 2 * index + 0];
+                        g = src[srcOffset + 2 * index + 1];
 
-                        if (pathInstance[firstOptions + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            g = (byte)(((g * pathInstance[firstOptions + index]) + 255) >> 8);
+                            g = (byte)(((g * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         // g is the masked alpha. Zero skips the pixel and also guards the divide
                         // by g below.
                         if (g != 0)
                         {
-                            b = versionID[lastData + index];
+                            b = dst[dstOffset + index];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - g);
@@ -444,7 +444,7 @@ namespace MivaFen.Render.Uwp
                             b = td + sb >= ta ?
                                     (byte)((ta + d * srca + b * srcai + 255) >> 8) : (byte)(sb / (255 - ((d << 8) / g)) + (((d * srca + b * srcai + 255)) >> 8));
 
-                            versionID[lastData + index] = b;
+                            dst[dstOffset + index] = b;
                         }
                     }
                 }
@@ -456,29 +456,29 @@ namespace MivaFen.Render.Uwp
         /// For a packed source colour on a grey destination, only byte 0 is used as the grey value
         /// and byte 1 as alpha. The upper two bytes are ignored.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData,
-                        int pathInstance)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask,
+                        int maskOffset)
         {
             unsafe
             {
                 byte a = 255, b;
                 byte g, bnumber;
 
-                for (int index = 0; index < colorInitialized; ++index)
+                for (int index = 0; index < count; ++index)
                 {
-                    if (currentData[pathInstance + index] != 0)
+                    if (mask[maskOffset + index] != 0)
                     {
-                        g = (byte)((reasonHeader >> 8) & 0xff);
-                        bnumber = (byte)(reasonHeader & 0xff);
+                        g = (byte)((color >> 8) & 0xff);
+                        bnumber = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + index] < 255)
+                        if (mask[maskOffset + index] < 255)
                         {
-                            g = (byte)(((g * currentData[pathInstance + index]) + 255) >> 8);
+                            g = (byte)(((g * mask[maskOffset + index]) + 255) >> 8);
                         }
 
                         if (g != 0)
                         {
-                            b = versionID[lastData + index];
+                            b = dst[dstOffset + index];
 
                             byte srca = (byte)(255 - a);
                             byte srcai = (byte)(255 - g);
@@ -490,7 +490,7 @@ namespace MivaFen.Render.Uwp
                             b = td + sb >= ta ?
                                     (byte)((ta + bnumber * srca + b * srcai + 255) >> 8) : (byte)(sb / (255 - ((bnumber << 8) / g)) + (((bnumber * srca + b * srcai + 255)) >> 8));
 
-                            versionID[lastData + index] = b;
+                            dst[dstOffset + index] = b;
                         }
                     }
                 }
