@@ -7,9 +7,9 @@ namespace MivaFen.Render.Uwp
     /// coverage. Every product uses (x * y + 255) &gt;&gt; 8 to approximate x * y / 255, so 255 *
     /// 255 gives 255 and 128 * 255 gives 128.
     /// </summary>
-    internal class ProcessStack : BlendCompositor
+    internal class MultiplyBlendCompositor : BlendCompositor
     {
-        public ProcessStack() { }
+        public MultiplyBlendCompositor() { }
 
         /// <summary>
         /// Packed-int ARGB frame and source, one int per pixel, with alpha in bits 24 to 31 and
