@@ -6,9 +6,9 @@ namespace MivaFen.Render.Uwp
     /// as the multiply set. Each channel multiplies where the backdrop is dark and screens where it
     /// is light. Products use (x * y + 255) &gt;&gt; 8, about x * y / 255.
     /// </summary>
-    internal class SelectionSet : BlendCompositor
+    internal class OverlayBlendCompositor : BlendCompositor
     {
-        public SelectionSet() { }
+        public OverlayBlendCompositor() { }
 
         /// <summary>
         /// Packed-int ARGB frame and source, one int per pixel, with alpha in the top byte.
