@@ -6,10 +6,10 @@ namespace MivaFen.Render.Uwp
     /// terms, then adds the parts of source and destination not covered by the other. A zero mask
     /// byte or a zero source alpha leaves the pixel untouched.
     /// </summary>
-    internal class ServerTree : BlendCompositor
+    internal class LightenBlendCompositor : BlendCompositor
     {
         
-        public ServerTree()
+        public LightenBlendCompositor()
         {
         }
         
