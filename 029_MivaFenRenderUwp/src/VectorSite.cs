@@ -18,7 +18,7 @@ namespace MivaFen.Render.Uwp
     private IMaskRenderingSurface mask;
 
     internal bool userDataAvailable;
-    internal TemplateType childContainer;
+    internal AlphaMask childContainer;
 
     internal byte[] variable;
     internal FileEditor[] addressInitialized;
@@ -167,8 +167,8 @@ namespace MivaFen.Render.Uwp
             // relative offset in colorInitialized.
             indexIntoMask = mask.GetIndexForPixel(addressInitialized[i].versionID, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
             lineOfMask = mask.GetMaskLine(addressInitialized[i].versionID, y);
-            alpha = childContainer.RebuildActivity(addressInitialized[i].versionID, y);
-            byte[] maskLineOfInterest1 = childContainer.RegisterView(y);
+            alpha = childContainer.GetIndex(addressInitialized[i].versionID, y);
+            byte[] maskLineOfInterest1 = childContainer.GetLine(y);
             for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
             {
               lineOfMask[indexIntoMask + towrite] = (byte)(((255 + (lineOfMask[indexIntoMask + towrite] * maskLineOfInterest1[alpha + towrite])) >> 8));
@@ -182,8 +182,8 @@ namespace MivaFen.Render.Uwp
           int towrite, i;
           for (i = 1; i <= this.RebuildAssembly(); i++)
           {
-            alpha = childContainer.RebuildActivity(addressInitialized[i].versionID, y);
-            maskLineOfInterest2 = childContainer.RegisterView(y);
+            alpha = childContainer.GetIndex(addressInitialized[i].versionID, y);
+            maskLineOfInterest2 = childContainer.GetLine(y);
             for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
             {
               variable[offset + addressInitialized[i].colorInitialized + towrite] = (byte)(((255 + (variable[offset + addressInitialized[i].colorInitialized + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
