@@ -38,7 +38,7 @@ namespace MivaFen.Render.Uwp
 
     internal byte[] GetLine(int y)
     {
-      // Mask row for y; VectorSite reads it from the index GetIndex returns.
+      // Mask row for y; ScanLine reads it from the index GetIndex returns.
       return Mask.GetMaskLine(y, offsetY);
     }
 

@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
     {
     }
 
-    internal virtual void RegisterView(VectorSite site)
+    internal virtual void RegisterView(ScanLine site)
     {
     }
 

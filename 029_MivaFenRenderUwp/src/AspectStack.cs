@@ -14,17 +14,17 @@ namespace MivaFen.Render.Uwp
             this.clip = clip;
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 // One int per pixel, so pixel offsets are used unscaled.
-                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 

@@ -37,20 +37,20 @@ namespace MivaFen.Render.Uwp
 			return (alpha << 8) | gray;
 		}
 
-		internal override void RegisterView(VectorSite versionID)
+		internal override void RegisterView(ScanLine versionID)
 		{
-			int y = versionID.UncheckAssembly;
-			int length = versionID.RebuildAssembly();
+			int y = versionID.Y;
+			int length = versionID.SpanCount();
 
 			// Span records start at index 1, so the loop runs up to and including the count
 			// returned by RebuildAssembly.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.addressInitialized[i];
+				FileEditor segment = versionID.Spans[i];
 
 				// The destination offset is relative to the surface bounds and multiplied by two
 				// because each pixel takes two bytes.
-				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 

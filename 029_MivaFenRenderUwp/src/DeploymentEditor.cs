@@ -14,21 +14,21 @@ namespace MivaFen.Render.Uwp
       surface = target;
     }
 
-    internal override void RegisterView(VectorSite site)
+    internal override void RegisterView(ScanLine site)
     {
       // Each span is blended into the bitmap at row-major index (y - Y1) * Width + (x - X1):
       // bounds at (100, 50) with width 200 put pixel (110, 52) at 410.
-      int adjy = site.UncheckAssembly;
+      int adjy = site.Y;
       int i;
       FileEditor span = null;
-      int count = site.RebuildAssembly();
+      int count = site.SpanCount();
 
       for (i = 1; i <= count; i++)
       {
-        span = site.addressInitialized[i];
+        span = site.Spans[i];
 
         pathInstance.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
-            span.lastData, site.categoryCollection, site.variable, span.colorInitialized);
+            span.lastData, site.Color, site.Covers, span.colorInitialized);
       }
     }
 

@@ -35,19 +35,19 @@ namespace MivaFen.Render.Uwp
             return (alpha << 8) | v;
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 // Two bytes per pixel, so the byte offset is twice the pixel offset.
                 int xx = (range.versionID - this.ggc.Bounds.X1) * 2;
 
-                pathInstance.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 

@@ -19,18 +19,18 @@ namespace MivaFen.Render.Uwp
 			this.lastData = new byte[64 * 1024];
 		}
 
-		internal override void RegisterView(VectorSite versionID)
+		internal override void RegisterView(ScanLine versionID)
 		{
-			int y = versionID.UncheckAssembly;
-			int length = versionID.RebuildAssembly();
+			int y = versionID.Y;
+			int length = versionID.SpanCount();
 
 			// Span records are 1-based, so the loop runs up to and including the count.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.addressInitialized[i];
+				FileEditor segment = versionID.Spans[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 

@@ -22,19 +22,19 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 // Four bytes per pixel, so x = X1 + 2 starts at byte 8 of the row.
                 int xx = (range.versionID - this.clip.Bounds.X1) * 4;
 
-                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 

@@ -19,18 +19,18 @@ namespace MivaFen.Render.Uwp
             return this.clip;
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 // Span bytes are copied into the row as they are, with no blending; one byte per
                 // pixel.
-                System.Buffer.BlockCopy(job.variable, range.colorInitialized, this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData);
+                System.Buffer.BlockCopy(job.Covers, range.colorInitialized, this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData);
             }
         }
     }

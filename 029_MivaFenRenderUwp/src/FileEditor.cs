@@ -1,7 +1,7 @@
 namespace MivaFen.Render.Uwp
 {
 	/// <summary>
-	/// One run of covered pixels in a scan line (VectorSite): the first pixel's x, the run length
+	/// One run of covered pixels in a scan line (ScanLine): the first pixel's x, the run length
 	/// and the index of its first coverage byte in the scan line's coverage array.
 	/// </summary>
 	internal class FileEditor

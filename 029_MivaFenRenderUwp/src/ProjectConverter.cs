@@ -36,18 +36,18 @@ namespace MivaFen.Render.Uwp
             return (alpha << 8) | v;
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 // The target holds one byte per pixel, so its offset is a pixel offset and is not
                 // scaled.
-                pathInstance.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 

@@ -20,19 +20,19 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.addressInitialized[k];
+                FileEditor range = job.Spans[k];
 
                 int xx = (range.versionID - this.clip.Bounds.X1) * 3;
 
                 // Target offsets are scaled by 3 and source offsets by 4.
-                pathInstance.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+                pathInstance.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 

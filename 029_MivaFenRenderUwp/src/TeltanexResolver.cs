@@ -20,18 +20,18 @@ namespace MivaFen.Render.Uwp
 			return this.lastData;
 		}
 
-		internal override void RegisterView(VectorSite versionID)
+		internal override void RegisterView(ScanLine versionID)
 		{
-			int y = versionID.UncheckAssembly;
-			int length = versionID.RebuildAssembly();
+			int y = versionID.Y;
+			int length = versionID.SpanCount();
 
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.addressInitialized[i];
+				FileEditor segment = versionID.Spans[i];
 
 				// Copies each span's bytes unchanged, with the destination offset relative to the
 				// surface bounds.
-				Buffer.BlockCopy(versionID.variable, segment.colorInitialized, this.lastData.Bitmap, (y - this.lastData.Bounds.Y1) * this.lastData.Width + (segment.versionID - this.lastData.Bounds.X1), segment.lastData);
+				Buffer.BlockCopy(versionID.Covers, segment.colorInitialized, this.lastData.Bitmap, (y - this.lastData.Bounds.Y1) * this.lastData.Width + (segment.versionID - this.lastData.Bounds.X1), segment.lastData);
 			}
 		}
 	}

@@ -35,19 +35,19 @@ namespace MivaFen.Render.Uwp
 			return (alpha << 8) | gray;
 		}
 
-		internal override void RegisterView(VectorSite versionID)
+		internal override void RegisterView(ScanLine versionID)
 		{
-			int y = versionID.UncheckAssembly;
-			int length = versionID.RebuildAssembly();
+			int y = versionID.Y;
+			int length = versionID.SpanCount();
 
 			// Span records are 1-based, so the loop runs up to and including the count.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.addressInitialized[i];
+				FileEditor segment = versionID.Spans[i];
 
 				// The destination offset counts single bytes, one per pixel, relative to the
 				// surface bounds.
-				this.pathInstance.BlendGray(this.versionID.Bitmap, (y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1), segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+				this.pathInstance.BlendGray(this.versionID.Bitmap, (y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1), segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 

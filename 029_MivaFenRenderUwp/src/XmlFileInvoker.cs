@@ -24,19 +24,19 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(VectorSite job)
+        internal override void RegisterView(ScanLine job)
         {
-            int i = job.UncheckAssembly;
+            int i = job.Y;
 
-            int count = job.RebuildAssembly();
+            int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor reader = job.addressInitialized[k];
+                FileEditor reader = job.Spans[k];
 
                 // e.g. Width 100, row 2 and column 5 give (2*100+5)*4 = 820.
                 int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.versionID - this.clip.Bounds.X1)) * 4;
 
-                pathInstance.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.categoryCollection, job.variable, reader.colorInitialized);
+                pathInstance.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.Color, job.Covers, reader.colorInitialized);
             }
         }
 

@@ -5,7 +5,7 @@ using MivaFen.Rendering.RenderingSurfaces;
 namespace MivaFen.Render.Uwp
 {
   /// <summary> Pixel intensity coverage cell storage for rasterizing 8 bit opacity images. </summary>
-  internal class VectorSite
+  internal class ScanLine
   {
     private int originX;
     private int capacity;
@@ -17,29 +17,29 @@ namespace MivaFen.Render.Uwp
 
     private IMaskRenderingSurface mask;
 
-    internal bool userDataAvailable;
-    internal AlphaMask childContainer;
+    internal bool Aliased;
+    internal AlphaMask AlphaMask;
 
-    internal byte[] variable;
-    internal FileEditor[] addressInitialized;
+    internal byte[] Covers;
+    internal FileEditor[] Spans;
 
-    internal int categoryCollection;
+    internal int Color;
 
     /// <summary> Constructor. </summary>
-    internal VectorSite()
+    internal ScanLine()
     {
       originX = 0;
       capacity = 0;
       // Far from any real x, so the first pixel of a row always opens a new span; the margin keeps
       // lastX + 1 from overflowing.
       lastX = Int32.MaxValue - 15;
-      variable = null;
-      addressInitialized = null;
+      Covers = null;
+      Spans = null;
       spanCount = 0;
       offset = 0;
     }
 
-    internal void SelectLine(int minX, int maxX, IMaskRenderingSurface maskSurface)
+    internal void Reset(int minX, int maxX, IMaskRenderingSurface maskSurface)
     {
       this.mask = maskSurface;
       this.offset = 0;
@@ -50,36 +50,36 @@ namespace MivaFen.Render.Uwp
       {
         // With a mask, coverage goes into the mask and no byte row is kept. On growth, span
         // objects are copied and only the new slots are created.
-        this.variable = maskSurface == null ? (new byte[needed]) : null;
+        this.Covers = maskSurface == null ? (new byte[needed]) : null;
         FileEditor[] buf = new FileEditor[needed];
-        if (addressInitialized == null)
+        if (Spans == null)
         {
-          addressInitialized = buf;
+          Spans = buf;
         }
         else
         {
-          Array.Copy(addressInitialized, buf, addressInitialized.Length);
-          addressInitialized = buf;
+          Array.Copy(Spans, buf, Spans.Length);
+          Spans = buf;
         }
         for (int i = this.capacity; i < needed; i++)
         {
-          addressInitialized[i] = new FileEditor();
+          Spans[i] = new FileEditor();
         }
         this.capacity = needed;
       }
-      else if (variable == null && maskSurface == null)
+      else if (Covers == null && maskSurface == null)
       {
-        variable = new byte[this.capacity];
+        Covers = new byte[this.capacity];
       }
       this.lastX = Int32.MaxValue - 15;
       this.originX = minX;
       spanCount = 0;
     }
 
-    internal void BatchBuildDrive(int x, int alpha)
+    internal void AddCell(int x, int alpha)
     {
-      // userDataAvailable forces full opacity.
-      if (userDataAvailable)
+      // Aliased forces full opacity.
+      if (Aliased)
         alpha = 255;
 
       // Update coordinates
@@ -93,7 +93,7 @@ namespace MivaFen.Render.Uwp
       }
       else
       {
-        variable[this.offset + x] = (byte)alpha;
+        Covers[this.offset + x] = (byte)alpha;
       }
 
       // A pixel right after the previous one extends the current span, else a new span opens with
@@ -101,21 +101,21 @@ namespace MivaFen.Render.Uwp
       // calls going left to right.
       if (x == (lastX + 1))
       {
-        addressInitialized[spanCount].lastData++;
+        Spans[spanCount].lastData++;
       }
       else
       {
         spanCount++;
-        addressInitialized[spanCount].versionID = x + this.originX;
-        addressInitialized[spanCount].lastData = 1;
-        addressInitialized[spanCount].colorInitialized = x;
+        Spans[spanCount].versionID = x + this.originX;
+        Spans[spanCount].lastData = 1;
+        Spans[spanCount].colorInitialized = x;
       }
       lastX = x;
     }
 
-    internal void UnregisterStub(int x, int length, int alpha)
+    internal void AddSpan(int x, int length, int alpha)
     {
-      if (userDataAvailable)
+      if (Aliased)
         alpha = 255;
 
       // Update coordinates
@@ -128,19 +128,19 @@ namespace MivaFen.Render.Uwp
       }
       else
       {
-        SymbolToken.ConnectPlugin(variable, (offset + x), (byte)alpha, length);
+        SymbolToken.ConnectPlugin(Covers, (offset + x), (byte)alpha, length);
       }
 
       if (x == (this.lastX + 1))
       {
-        addressInitialized[spanCount].lastData += length;
+        Spans[spanCount].lastData += length;
       }
       else
       {
         spanCount++;
-        addressInitialized[spanCount].versionID = x + this.originX;
-        addressInitialized[spanCount].lastData = length;
-        addressInitialized[spanCount].colorInitialized = x;
+        Spans[spanCount].versionID = x + this.originX;
+        Spans[spanCount].lastData = length;
+        Spans[spanCount].colorInitialized = x;
       }
 
       // lastX ends at the last pixel of the run: x 5 with length 3 leaves 7.
@@ -148,28 +148,28 @@ namespace MivaFen.Render.Uwp
     }
 
     /// <summary>
-    /// Each covered pixel is multiplied by the childContainer mask value as (255 + a * m) &gt;&gt;
+    /// Each covered pixel is multiplied by the AlphaMask mask value as (255 + a * m) &gt;&gt;
     /// 8, so 255 and 255 give 255, 128 and 128 give 64, and m 0 gives 0.
     /// </summary>
-    internal void ReduceComponent(int y)
+    internal void Finish(int y)
     {
       currentY = y;
-      if (childContainer != null)
+      if (AlphaMask != null)
       {
         if (mask != null) // 8bit mask provided
         {
           int alpha, indexIntoMask;
           byte[] lineOfMask;
           int towrite, i;
-          for (i = 1; i <= this.RebuildAssembly(); i++)
+          for (i = 1; i <= this.SpanCount(); i++)
           {
             // The mask branch indexes by absolute x and mask bounds; the byte row branch uses the
             // relative offset in colorInitialized.
-            indexIntoMask = mask.GetIndexForPixel(addressInitialized[i].versionID, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
-            lineOfMask = mask.GetMaskLine(addressInitialized[i].versionID, y);
-            alpha = childContainer.GetIndex(addressInitialized[i].versionID, y);
-            byte[] maskLineOfInterest1 = childContainer.GetLine(y);
-            for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
+            indexIntoMask = mask.GetIndexForPixel(Spans[i].versionID, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
+            lineOfMask = mask.GetMaskLine(Spans[i].versionID, y);
+            alpha = AlphaMask.GetIndex(Spans[i].versionID, y);
+            byte[] maskLineOfInterest1 = AlphaMask.GetLine(y);
+            for (towrite = 0; towrite < Spans[i].lastData; towrite++)
             {
               lineOfMask[indexIntoMask + towrite] = (byte)(((255 + (lineOfMask[indexIntoMask + towrite] * maskLineOfInterest1[alpha + towrite])) >> 8));
             }
@@ -180,20 +180,20 @@ namespace MivaFen.Render.Uwp
           int alpha;
           byte[] maskLineOfInterest2;
           int towrite, i;
-          for (i = 1; i <= this.RebuildAssembly(); i++)
+          for (i = 1; i <= this.SpanCount(); i++)
           {
-            alpha = childContainer.GetIndex(addressInitialized[i].versionID, y);
-            maskLineOfInterest2 = childContainer.GetLine(y);
-            for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
+            alpha = AlphaMask.GetIndex(Spans[i].versionID, y);
+            maskLineOfInterest2 = AlphaMask.GetLine(y);
+            for (towrite = 0; towrite < Spans[i].lastData; towrite++)
             {
-              variable[offset + addressInitialized[i].colorInitialized + towrite] = (byte)(((255 + (variable[offset + addressInitialized[i].colorInitialized + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
+              Covers[offset + Spans[i].colorInitialized + towrite] = (byte)(((255 + (Covers[offset + Spans[i].colorInitialized + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
             }
           }
         }
       }
     }
 
-    internal void SortImage(int y)
+    internal void ResetSpans(int y)
     {
       // Starts an empty span list for row y.
       lastX = Int32.MaxValue - 15;
@@ -203,11 +203,11 @@ namespace MivaFen.Render.Uwp
 
     /// <summary> Returns the y coordinate of the current pixel intensity coverage cell storage. </summary>
     /// <value> The y coordinate. </value>
-    internal int UncheckAssembly { get { return currentY; } }
+    internal int Y { get { return currentY; } }
 
     /// <summary> Returns the number of spans of the current pixel intensity coverage cell storage. </summary>
     /// <value> The number of spans. </value>
-    internal int RebuildAssembly()
+    internal int SpanCount()
     {
       return (spanCount);
     }
