@@ -360,15 +360,15 @@ namespace MivaFen.Rendering
 					break;
 				case 1:
 					events = new ManualResetEventSlim[2];
-					tileRenderer = new TeltanexHelper(pageIndex, 1, this._graphicRenderer, events);
+					tileRenderer = new PdfRenderingThread(pageIndex, 1, this._graphicRenderer, events);
 					break;
 				case 4:
 					events = new ManualResetEventSlim[5];
-					tileRenderer = new TeltanexHelper(pageIndex, 4, this._graphicRenderer, events);
+					tileRenderer = new PdfRenderingThread(pageIndex, 4, this._graphicRenderer, events);
 					break;
 				default:
 					events = new ManualResetEventSlim[3];
-					tileRenderer = new TeltanexHelper(pageIndex, 2, this._graphicRenderer, events);
+					tileRenderer = new PdfRenderingThread(pageIndex, 2, this._graphicRenderer, events);
 					break;
 			}
 
@@ -428,10 +428,10 @@ namespace MivaFen.Rendering
 
 				tileRenderer.ClearStub();
 
-				TeltanexHelper renderingThread = (TeltanexHelper)tileRenderer;
+				PdfRenderingThread renderingThread = (PdfRenderingThread)tileRenderer;
 				if (_graphicRenderer != null)
 				{
-					renderingThread.SelectLine();
+					renderingThread.PostProcess();
 				}
 				else
 				{
@@ -456,7 +456,7 @@ namespace MivaFen.Rendering
 
 				// Errors reported by the render threads throw only when they are of the
 				// UnhandledException kind.
-				List<PdfRenderingError> threadErrors = renderingThread.BatchBuildDrive();
+				List<PdfRenderingError> threadErrors = renderingThread.GetRenderingErrors();
 
 				for (int i = 0; i < threadErrors.Count; i++)
 				{

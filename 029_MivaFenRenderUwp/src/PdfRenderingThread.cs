@@ -8,13 +8,13 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class TeltanexHelper : PdfTileRenderer
+	internal class PdfRenderingThread : PdfTileRenderer
 	{
 		private int pageNumber;
 		private int threadCount;
 		private FormLayout[] workers;
 		private ManualResetEventSlim[] completionEvents;
-		internal TeltanexHelper(int pageNumber, int threadCount, IGraphicRenderer renderer, ManualResetEventSlim[] completionEvents) : base(0, threadCount)
+		internal PdfRenderingThread(int pageNumber, int threadCount, IGraphicRenderer renderer, ManualResetEventSlim[] completionEvents) : base(0, threadCount)
 		{
 			this.pageNumber = pageNumber;
 			this.threadCount = threadCount;
@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp
 				workers[thread].ExtractResource.ClearStub();
 		}
 
-		internal void SelectLine()
+		internal void PostProcess()
 		{
 			for (int thread = 0; thread < threadCount; thread++)
 				workers[thread].ExtractResource.GraphicRenderer.PostProcessRenderingSurface();
@@ -77,7 +77,7 @@ namespace MivaFen.Render.Uwp
 				workers[thread].SelectBitmap((RegistryLayout)node);
 		}
 
-		internal List<PdfRenderingError> BatchBuildDrive()
+		internal List<PdfRenderingError> GetRenderingErrors()
 		{
 			List<PdfRenderingError> renderingErrors = new List<PdfRenderingError>();
 
