@@ -404,8 +404,8 @@ namespace MivaFen.Rendering
 				PartitionQueue xpsContentHandler = new PartitionQueue(tileRenderer, settings);
 				ManualResetEventSlim batchBuildFile = new ManualResetEventSlim(false);
 				events[0] = batchBuildFile;
-				StreamScope scheduler = new StreamScope(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);
-				scheduler.ClearStub();
+				PdfContentScheduler scheduler = new PdfContentScheduler(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);
+				scheduler.Start();
 
 				WaitHandle[] waitHandles = new WaitHandle[events.Length];
 				for (int i = 0; i < waitHandles.Length; i++)
@@ -441,7 +441,7 @@ namespace MivaFen.Rendering
 				// An UnhandledException error always throws. Other scheduler errors throw only
 				// under Default or ThrowExceptionForAnyErrors error handling; otherwise they are
 				// tolerated.
-				PdfRenderingError lastError = scheduler.Allocate;
+				PdfRenderingError lastError = scheduler.LastError;
 				if (lastError != null)
 				{
 					if (lastError.ErrorType == PdfRenderingErrorType.UnhandledException)

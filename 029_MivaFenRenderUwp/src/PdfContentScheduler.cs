@@ -8,7 +8,7 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class StreamScope
+	internal class PdfContentScheduler
 	{
 		private Thread thread;
 		private DeviceInvoker parser;
@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
 		private ManualResetEventSlim completedEvent;
 		private PdfRenderingError error;
 
-		internal StreamScope(DeviceInvoker parser, OutlineOptions renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
+		internal PdfContentScheduler(DeviceInvoker parser, OutlineOptions renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
 		{
 			this.thread = new Thread(ThreadLoop);
 			this.thread.Name = "Parser";
@@ -32,7 +32,7 @@ namespace MivaFen.Render.Uwp
 			this.completedEvent = completedEvent;
 		}
 
-		internal PdfRenderingError Allocate => error;
+		internal PdfRenderingError LastError => error;
 
 		private void ThreadLoop()
 		{
@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
 			completedEvent.Set();
 		}
 
-		internal void ClearStub()
+		internal void Start()
 		{
 			thread.Start();
 		}
