@@ -3,7 +3,7 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class PartitionQueue : OutlineOptions
+	internal class PartitionQueue : PdfRenderingSurfaceContentHandler
 	{
 		private StubLayout nodePool;
 
@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
 			this.nodePool = new StubLayout(settings.RenderThreadCount);
 		}
 
-		internal override PdfRenderNode RebuildActivity(PdfRenderCommand command)
+		internal override PdfRenderNode CreateNode(PdfRenderCommand command)
 		{
 			return this.nodePool.EnableClient(command);
 		}

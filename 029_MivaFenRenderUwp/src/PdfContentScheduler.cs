@@ -12,14 +12,14 @@ namespace MivaFen.Render.Uwp
 	{
 		private Thread thread;
 		private DeviceInvoker parser;
-		private OutlineOptions renderContext;
+		private PdfRenderingSurfaceContentHandler renderContext;
 		private double zoom;
 		private Dictionary<string, string> options;
 		private PdfRendererSettings settings;
 		private ManualResetEventSlim completedEvent;
 		private PdfRenderingError error;
 
-		internal PdfContentScheduler(DeviceInvoker parser, OutlineOptions renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
+		internal PdfContentScheduler(DeviceInvoker parser, PdfRenderingSurfaceContentHandler renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
 		{
 			this.thread = new Thread(ThreadLoop);
 			this.thread.Name = "Parser";
@@ -40,7 +40,7 @@ namespace MivaFen.Render.Uwp
 			try
 			{
 				// Scale converts points at 72 per inch to pixels at the configured DPI.
-				parser.ShowPlugin(renderContext.ClearPlugin, renderContext, zoom * settings.DpiX / 72.0, zoom * settings.DpiY / 72.0, settings, options);
+				parser.ShowPlugin(renderContext.TileRenderer, renderContext, zoom * settings.DpiX / 72.0, zoom * settings.DpiY / 72.0, settings, options);
 			}
 			catch (PdfException ex)
 			{
@@ -57,7 +57,7 @@ namespace MivaFen.Render.Uwp
 			// releasing.
 			node = new RegistryLayout(PdfRenderCommand.ParseComplete, null, 999);
 
-			renderContext.ClearPlugin.SelectBitmap(node, settings);
+			renderContext.TileRenderer.SelectBitmap(node, settings);
 			// Signalled only after the end node is queued to every worker.
 			completedEvent.Set();
 		}

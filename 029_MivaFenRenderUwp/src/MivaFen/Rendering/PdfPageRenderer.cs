@@ -386,7 +386,7 @@ namespace MivaFen.Rendering
 
 			if (settings.RenderThreadCount < 1)
 			{
-				OutlineOptions renderingSurfaceContentHandler = new OutlineOptions(tileRenderer, settings);
+				PdfRenderingSurfaceContentHandler renderingSurfaceContentHandler = new PdfRenderingSurfaceContentHandler(tileRenderer, settings);
 				_pageParser.ShowPlugin(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
 				tileRenderer.ClearStub();
 

@@ -5,13 +5,13 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class OutlineOptions : TreeNodeEventArgs
+	internal class PdfRenderingSurfaceContentHandler : TreeNodeEventArgs
 	{
 		private PdfRendererSettings settings;
     
     	private PdfTileRenderer tileRenderer;
     
-    	internal OutlineOptions(PdfTileRenderer renderer, PdfRendererSettings settings)
+    	internal PdfRenderingSurfaceContentHandler(PdfTileRenderer renderer, PdfRendererSettings settings)
 		{
 			tileRenderer = renderer;
 			this.settings = settings;
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.StrokeCtx = new StrokeContext();
 		}
 
-		internal PdfTileRenderer ClearPlugin
+		internal PdfTileRenderer TileRenderer
 		{
 			get
 			{
@@ -32,7 +32,7 @@ namespace MivaFen.Render.Uwp
 		/// Every command reuses the same node, so a tile renderer must copy what it needs from it
 		/// before the next command is built.
 		/// </summary>
-		internal virtual PdfRenderNode RebuildActivity(PdfRenderCommand command)
+		internal virtual PdfRenderNode CreateNode(PdfRenderCommand command)
 		{
 			reasonHeader.Command = command;
 			return reasonHeader;
@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
 		{
 			// Save and restore both carry the full stroke colour, alpha, pattern, blend mode and
 			// mask so the renderer can match its own state to this one.
-			reasonHeader = RebuildActivity(PdfRenderCommand.SaveGraphicsState);
+			reasonHeader = CreateNode(PdfRenderCommand.SaveGraphicsState);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = state.RemoveDomain;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -59,7 +59,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void ExtractResource(PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.RestoreGraphicsState);
+			reasonHeader = CreateNode(PdfRenderCommand.RestoreGraphicsState);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = state.RemoveDomain;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -75,7 +75,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void Allocate(PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.SetBlendMode);
+			reasonHeader = CreateNode(PdfRenderCommand.SetBlendMode);
 			reasonHeader.Flags = 0u;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.BlendMode = state.BlendMode;
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void RemoveProject(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.StrokePath);
+			reasonHeader = CreateNode(PdfRenderCommand.StrokePath);
 			reasonHeader.Flags = 0u;
 			// The path bounds come back in user space; they are grown by half the line width
 			// before the transform so the stroke's outer edge stays inside the box. For a path
@@ -139,7 +139,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void ClearStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
 		{
-			this.reasonHeader = RebuildActivity(PdfRenderCommand.FillPath);
+			this.reasonHeader = CreateNode(PdfRenderCommand.FillPath);
 			this.reasonHeader.Flags = 0u;
 			path.ExtractResource(ref this.reasonHeader.LLX, ref this.reasonHeader.LLY, ref this.reasonHeader.URX, ref this.reasonHeader.URY);
 			double[] bounds = { this.reasonHeader.LLX, this.reasonHeader.LLY, this.reasonHeader.URX, this.reasonHeader.URY };
@@ -176,7 +176,7 @@ namespace MivaFen.Render.Uwp
 			// ClipDepth is raised on the state before the command is sent, so every clip command,
 			// including an even-odd or flagged one, counts one level.
 			state.ClipDepth++;
-			this.reasonHeader = RebuildActivity(PdfRenderCommand.ClipPath);
+			this.reasonHeader = CreateNode(PdfRenderCommand.ClipPath);
 			this.reasonHeader.Flags = 0u;
 			this.reasonHeader.DisplayItem = path.Deploy();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -206,7 +206,7 @@ namespace MivaFen.Render.Uwp
 		internal override void SelectLine(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
 		{
 			state.ClipDepth++;
-			reasonHeader = RebuildActivity(PdfRenderCommand.ClipStrokePath);
+			reasonHeader = CreateNode(PdfRenderCommand.ClipStrokePath);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = path.Deploy();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -236,7 +236,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void BatchBuildDrive(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool isStroke)
 		{
-			this.reasonHeader = RebuildActivity(PdfRenderCommand.FillShading);
+			this.reasonHeader = CreateNode(PdfRenderCommand.FillShading);
 			this.reasonHeader.Flags = 0u;
 			this.reasonHeader.DisplayItem = shading;
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -265,7 +265,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void UnregisterStub(GraphicImage image, PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.FillImage);
+			reasonHeader = CreateNode(PdfRenderCommand.FillImage);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = image;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -281,7 +281,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void ReduceComponent(GraphicImage image, PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.FillImageMask);
+			reasonHeader = CreateNode(PdfRenderCommand.FillImageMask);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = image;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -297,7 +297,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void SortImage(GraphicPattern pattern, PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.BeginPatternTile);
+			reasonHeader = CreateNode(PdfRenderCommand.BeginPatternTile);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = pattern;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
@@ -308,7 +308,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void UncheckAssembly(GraphicPattern pattern)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.EndPatternTile);
+			reasonHeader = CreateNode(PdfRenderCommand.EndPatternTile);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = pattern;
 			// The end of a pattern tile uses a fresh identity-free PdfMatrix rather than the page
@@ -320,7 +320,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void RebuildAssembly(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool isStroke)
 		{
-			this.reasonHeader = RebuildActivity(PdfRenderCommand.RenderPattern);
+			this.reasonHeader = CreateNode(PdfRenderCommand.RenderPattern);
 			// DisplayItem holds the path and the pattern for the stroke or fill side as a two-item
 			// array, read by position.
 			this.reasonHeader.DisplayItem = new object[2]
@@ -354,7 +354,7 @@ namespace MivaFen.Render.Uwp
 			// in matched pairs for the same mask.
 			if (state.PublishActivity != null)
 			{
-				reasonHeader = RebuildActivity(PdfRenderCommand.BeginSoftMask);
+				reasonHeader = CreateNode(PdfRenderCommand.BeginSoftMask);
 				reasonHeader.Flags = 0u;
 				reasonHeader.DisplayItem = new object[2]
 				{
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Uwp
 		{
 			if (state.PublishActivity != null)
 			{
-				reasonHeader = RebuildActivity(PdfRenderCommand.EndSoftMask);
+				reasonHeader = CreateNode(PdfRenderCommand.EndSoftMask);
 				reasonHeader.Flags = 0u;
 				reasonHeader.DisplayItem = state.PublishActivity;
 				reasonHeader.SoftMask = state.PublishActivity;
@@ -384,7 +384,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void BuildAction(PdfRenderingGraphicsState state)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.SetSoftMask);
+			reasonHeader = CreateNode(PdfRenderCommand.SetSoftMask);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = state.PublishActivity;
 			reasonHeader.SoftMask = state.PublishActivity;
@@ -395,7 +395,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void GenerateServer(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
-			this.reasonHeader = RebuildActivity(PdfRenderCommand.BeginTransparencyGroup);
+			this.reasonHeader = CreateNode(PdfRenderCommand.BeginTransparencyGroup);
 			this.reasonHeader.Flags = 0u;
 			// The array order is group, secondValues, firstValues, the reverse of the parameter
 			// order; the consumer of the command reads it by position.
@@ -423,7 +423,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void EnableXmlFile(PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
-			reasonHeader = RebuildActivity(PdfRenderCommand.EndTransparencyGroup);
+			reasonHeader = CreateNode(PdfRenderCommand.EndTransparencyGroup);
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = group;
 			// The end of a group is sent with a new matrix; the alpha, blend mode and mask read
