@@ -401,7 +401,7 @@ namespace MivaFen.Rendering
 			}
 			else
 			{
-				PartitionQueue xpsContentHandler = new PartitionQueue(tileRenderer, settings);
+				PdfPooledContentHandler xpsContentHandler = new PdfPooledContentHandler(tileRenderer, settings);
 				ManualResetEventSlim batchBuildFile = new ManualResetEventSlim(false);
 				events[0] = batchBuildFile;
 				PdfContentScheduler scheduler = new PdfContentScheduler(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);

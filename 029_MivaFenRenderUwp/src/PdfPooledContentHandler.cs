@@ -3,14 +3,14 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class PartitionQueue : PdfRenderingSurfaceContentHandler
+	internal class PdfPooledContentHandler : PdfRenderingSurfaceContentHandler
 	{
 		private StubLayout nodePool;
 
 		/// <summary>
 		/// Nodes are pooled per renderer, each shared by all render threads.
 		/// </summary>
-		internal PartitionQueue(PdfTileRenderer renderer, PdfRendererSettings settings) : base(renderer, settings)
+		internal PdfPooledContentHandler(PdfTileRenderer renderer, PdfRendererSettings settings) : base(renderer, settings)
 		{
 			this.nodePool = new StubLayout(settings.RenderThreadCount);
 		}
