@@ -4,13 +4,13 @@ namespace MivaFen.Render.Uwp
 {
 	internal class RegistryLayout : PdfRenderNode
 	{
-		private StubLayout pool;
+		private RenderNodePool pool;
 		/// <summary>
 		/// Number of workers that must still finish with this node before it returns to the pool.
 		/// </summary>
 		private int referenceCount;
 
-		internal RegistryLayout(PdfRenderCommand command, StubLayout pool, int referenceCount) : base(command)
+		internal RegistryLayout(PdfRenderCommand command, RenderNodePool pool, int referenceCount) : base(command)
 		{
 			this.pool = pool;
 			this.referenceCount = referenceCount;
@@ -23,7 +23,7 @@ namespace MivaFen.Render.Uwp
 			// Interlocked so the last of several concurrent workers is the only one to return the
 			// node.
 			if (System.Threading.Interlocked.Decrement(ref referenceCount) == 0)
-				pool.ToggleView(this);
+				pool.Release(this);
 		}
 	}
 }

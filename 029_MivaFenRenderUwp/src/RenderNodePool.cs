@@ -4,12 +4,12 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class StubLayout
+	internal class RenderNodePool
 	{
 		private int threadCount;
 		private ConcurrentQueue<RegistryLayout> freeNodes;
 
-		internal StubLayout(int threadCount)
+		internal RenderNodePool(int threadCount)
 		{
 			freeNodes = new ConcurrentQueue<RegistryLayout>();
 			this.threadCount = threadCount;
@@ -22,7 +22,7 @@ namespace MivaFen.Render.Uwp
 			freeNodes.Enqueue(node);
 		}
 
-		internal RegistryLayout EnableClient(PdfRenderCommand command)
+		internal RegistryLayout Acquire(PdfRenderCommand command)
 		{
 			if (freeNodes.TryDequeue(out RegistryLayout node))
 				node.EnableClient = this.threadCount; //otherwise Release counter won't work
@@ -53,7 +53,7 @@ namespace MivaFen.Render.Uwp
 		/// Called by the last worker to release a node; ConcurrentQueue allows calls from any
 		/// thread.
 		/// </summary>
-		internal void ToggleView(RegistryLayout node)
+		internal void Release(RegistryLayout node)
 		{
 			freeNodes.Enqueue(node);
 		}
