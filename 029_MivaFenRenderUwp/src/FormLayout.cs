@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
 		private PdfTileRenderer renderer;
 		private PdfRendererSettings settings;
 		private Thread thread;
-		private ConcurrentQueue<RegistryLayout> queue;
+		private ConcurrentQueue<PooledRenderNode> queue;
 		private ManualResetEventSlim completedEvent;
 		private PdfRenderingError error;
 
@@ -23,7 +23,7 @@ namespace MivaFen.Render.Uwp
 			this.settings = settings;
 			this.thread = new Thread(ThreadLoop);
 			this.thread.IsBackground = true;
-			this.queue = new ConcurrentQueue<RegistryLayout>();
+			this.queue = new ConcurrentQueue<PooledRenderNode>();
 			this.completedEvent = completedEvent;
 			error = null;
 		}
@@ -39,14 +39,14 @@ namespace MivaFen.Render.Uwp
 			thread.Start();
 		}
 
-		internal void SelectBitmap(RegistryLayout node)
+		internal void SelectBitmap(PooledRenderNode node)
 		{
 			queue.Enqueue(node);
 		}
 
 		internal void ThreadLoop()
 		{
-			RegistryLayout node;
+			PooledRenderNode node;
 
 			// Polls the queue without waiting, so an idle worker spins until a node arrives.
 			while (true)
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
 						break;
 					}
 
-					node.ToggleView();
+					node.Release();
 				}
 			}
 

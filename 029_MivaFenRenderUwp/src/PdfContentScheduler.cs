@@ -36,7 +36,7 @@ namespace MivaFen.Render.Uwp
 
 		private void ThreadLoop()
 		{
-			RegistryLayout node;
+			PooledRenderNode node;
 			try
 			{
 				// Scale converts points at 72 per inch to pixels at the configured DPI.
@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
 
 			// Completion node has no pool, so it must never be released; workers stop on it before
 			// releasing.
-			node = new RegistryLayout(PdfRenderCommand.ParseComplete, null, 999);
+			node = new PooledRenderNode(PdfRenderCommand.ParseComplete, null, 999);
 
 			renderContext.TileRenderer.SelectBitmap(node, settings);
 			// Signalled only after the end node is queued to every worker.

@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 		internal override void SelectBitmap(PdfRenderNode node, PdfRendererSettings settings)
 		{
 			for (int thread = 0; thread < this.threadCount; thread++)
-				workers[thread].SelectBitmap((RegistryLayout)node);
+				workers[thread].SelectBitmap((PooledRenderNode)node);
 		}
 
 		internal List<PdfRenderingError> GetRenderingErrors()

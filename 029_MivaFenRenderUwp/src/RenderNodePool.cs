@@ -7,28 +7,28 @@ namespace MivaFen.Render.Uwp
 	internal class RenderNodePool
 	{
 		private int threadCount;
-		private ConcurrentQueue<RegistryLayout> freeNodes;
+		private ConcurrentQueue<PooledRenderNode> freeNodes;
 
 		internal RenderNodePool(int threadCount)
 		{
-			freeNodes = new ConcurrentQueue<RegistryLayout>();
+			freeNodes = new ConcurrentQueue<PooledRenderNode>();
 			this.threadCount = threadCount;
 
 			//initial node
-			var node = new RegistryLayout(PdfRenderCommand.None, this, threadCount);
+			var node = new PooledRenderNode(PdfRenderCommand.None, this, threadCount);
 			node.CTM = new PdfMatrix();
 			node.StrokeCtx = new StrokeContext();
 
 			freeNodes.Enqueue(node);
 		}
 
-		internal RegistryLayout Acquire(PdfRenderCommand command)
+		internal PooledRenderNode Acquire(PdfRenderCommand command)
 		{
-			if (freeNodes.TryDequeue(out RegistryLayout node))
-				node.EnableClient = this.threadCount; //otherwise Release counter won't work
+			if (freeNodes.TryDequeue(out PooledRenderNode node))
+				node.ReferenceCount = this.threadCount; //otherwise Release counter won't work
 			else
 			{
-				node = new RegistryLayout(command, this, this.threadCount);
+				node = new PooledRenderNode(command, this, this.threadCount);
 				node.CTM = new PdfMatrix();
 			}
 
@@ -53,7 +53,7 @@ namespace MivaFen.Render.Uwp
 		/// Called by the last worker to release a node; ConcurrentQueue allows calls from any
 		/// thread.
 		/// </summary>
-		internal void Release(RegistryLayout node)
+		internal void Release(PooledRenderNode node)
 		{
 			freeNodes.Enqueue(node);
 		}

@@ -2,7 +2,7 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class RegistryLayout : PdfRenderNode
+	internal class PooledRenderNode : PdfRenderNode
 	{
 		private RenderNodePool pool;
 		/// <summary>
@@ -10,15 +10,15 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		private int referenceCount;
 
-		internal RegistryLayout(PdfRenderCommand command, RenderNodePool pool, int referenceCount) : base(command)
+		internal PooledRenderNode(PdfRenderCommand command, RenderNodePool pool, int referenceCount) : base(command)
 		{
 			this.pool = pool;
 			this.referenceCount = referenceCount;
 		}
 
-		internal int EnableClient { get => referenceCount; set => referenceCount = value; }
+		internal int ReferenceCount { get => referenceCount; set => referenceCount = value; }
 
-		internal void ToggleView()
+		internal void Release()
 		{
 			// Interlocked so the last of several concurrent workers is the only one to return the
 			// node.
