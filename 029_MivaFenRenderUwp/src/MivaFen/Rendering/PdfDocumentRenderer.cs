@@ -287,7 +287,7 @@ namespace MivaFen.Rendering
                         binarizationFilter.RebuildActivity(tempSurface as PdfGray8StripRenderingSurface, finalSurface);
                         tempSurface = finalSurface;
                         pixelData = tempSurface.ShowPlugin();
-                        (pixelData as WindowLoader).SortWindow = ((int)imageSize.Width + 7) / 8;
+                        (pixelData as PdfStripMemoryStream).RowLength = ((int)imageSize.Width + 7) / 8;
                     }
                     else
                     {

@@ -811,7 +811,7 @@ namespace MivaFen.Rendering
 						}
 						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfGray8StripRenderingSurface, blackWhite);
 						decodedStream = blackWhite.ShowPlugin();
-						((WindowLoader)decodedStream).SortWindow = (renderingSurface.Width + 7) / 8;
+						((PdfStripMemoryStream)decodedStream).RowLength = (renderingSurface.Width + 7) / 8;
 						renderingSurface = blackWhite;
 					}
 					else

@@ -134,7 +134,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override ImageQueue ShowPlugin()
         {
-            return new WindowLoader(this);
+            return new PdfStripMemoryStream(this);
         }
 
         internal override void CleanServer(Stream outputStream, int[] lineOffsets, int[] lineLengths)

@@ -717,7 +717,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             // Its row stride is then set to bytes per row at 1 bit per pixel,
                             // rounded up. Width 100 gives (100 + 7) / 8 = 13.
                             destination = bwSurface1.ShowPlugin();
-                            (destination as WindowLoader).SortWindow = ((nodeInitialized.Width + 7) / 8);
+                            (destination as PdfStripMemoryStream).RowLength = ((nodeInitialized.Width + 7) / 8);
                             nodeInitialized = bwSurface1;
                         }
                         else

@@ -3,21 +3,21 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class WindowLoader : BitmapDictionary
+	internal class PdfStripMemoryStream : BitmapDictionary
 	{
 		private int rowLength;
 
 		/// <summary>
-		/// SortWindow must be set to the row length in bytes before Read, or the divisions below
+		/// RowLength must be set to the row length in bytes before Read, or the divisions below
 		/// fail.
 		/// </summary>
-		internal WindowLoader(PdfBlackWhiteStripRenderingSurface surface) : base(surface)
+		internal PdfStripMemoryStream(PdfBlackWhiteStripRenderingSurface surface) : base(surface)
 		{
 			// Same packed size as the flat surface: (width + 7) / 8 bytes per row times height.
 			colorInitialized = ((surface.Width + 7) / 8) * surface.Height;
 		}
 
-		internal int SortWindow { get => rowLength; set => rowLength = value; }
+		internal int RowLength { get => rowLength; set => rowLength = value; }
 
 		public override int Read(byte[] buffer, int offset, int count)
 		{
