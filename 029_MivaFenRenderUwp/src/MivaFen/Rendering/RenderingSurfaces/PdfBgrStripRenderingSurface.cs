@@ -46,14 +46,14 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Creates x ProjectEventArgs entries, each bound to this surface.
+        /// Creates x PdfRgbStripRenderingWorkerThreadInfo entries, each bound to this surface.
         /// </summary>
         internal override void SelectLine(int x)
         {
-            pathInstance = new ProjectEventArgs[x];
+            pathInstance = new PdfRgbStripRenderingWorkerThreadInfo[x];
             for (int i = 0; i < x; i++)
             {
-                pathInstance[i] = new ProjectEventArgs(this);
+                pathInstance[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
             }
         }
 

@@ -47,9 +47,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 		internal override void SelectLine(int count)
 		{
-			pathInstance = new ProjectEventArgs[count];
+			pathInstance = new PdfRgbStripRenderingWorkerThreadInfo[count];
 			for (int i = 0; i < count; i++)
-				pathInstance[i] = new ProjectEventArgs(this);
+				pathInstance[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
 		}
 
 		internal override void UnregisterStub(int x, int y, int width, int height)

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Writes three bytes per pixel into the target, while source and filler hold four.
     /// </summary>
-    class ProjectEventArgs : AspectContext
+    class PdfRgbStripRenderingWorkerThreadInfo : AspectContext
     {
         PdfStripRenderingSurface<byte> clip;
 
@@ -13,7 +13,7 @@ namespace MivaFen.Render.Uwp
 
         const int TT = 65536;
 
-        internal ProjectEventArgs(PdfStripRenderingSurface<byte> clip)
+        internal PdfRgbStripRenderingWorkerThreadInfo(PdfStripRenderingSurface<byte> clip)
         {
             this.clip = clip;
 
