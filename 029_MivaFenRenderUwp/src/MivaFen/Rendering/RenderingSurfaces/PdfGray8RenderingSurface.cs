@@ -363,7 +363,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         public object GetMaskRenderer()
         {
-            return new TeltanexResolver(this);
+            return new PdfGray8MaskRenderer(this);
         }
 
         internal override int InsertWindow()

@@ -1,0 +1,38 @@
+using System;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Writes mask coverage directly into an 8-bit gray surface, one byte per pixel, without
+	/// blending.
+	/// </summary>
+	internal class PdfGray8MaskRenderer : AspectContext
+	{
+		Rendering.RenderingSurfaces.PdfGray8RenderingSurface surface;
+
+		internal PdfGray8MaskRenderer(Rendering.RenderingSurfaces.PdfGray8RenderingSurface surface)
+		{
+			this.surface = surface;
+		}
+
+		internal override Rendering.RenderingSurfaces.IMaskRenderingSurface ClearStub()
+		{
+			return this.surface;
+		}
+
+		internal override void RegisterView(ScanLine scanLine)
+		{
+			int y = scanLine.Y;
+			int length = scanLine.SpanCount();
+
+			for (int i = 1; i <= length; i++)
+			{
+				FileEditor segment = scanLine.Spans[i];
+
+				// Copies each span's bytes unchanged, with the destination offset relative to the
+				// surface bounds.
+				Buffer.BlockCopy(scanLine.Covers, segment.colorInitialized, this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1), segment.lastData);
+			}
+		}
+	}
+}
