@@ -43,10 +43,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override void SelectLine(int count)
         {
-            pathInstance = new TreeNodeConverter[count];
+            pathInstance = new PdfGray8RenderingWorkerThreadInfo[count];
             for (int i = 0; i < count; i++)
             {
-                pathInstance[i] = new TreeNodeConverter(this);
+                pathInstance[i] = new PdfGray8RenderingWorkerThreadInfo(this);
             }
         }
 
