@@ -50,11 +50,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 		internal override void SelectLine(int length)
 		{
-			pathInstance = new ProjectConverter[length];
+			pathInstance = new PdfGray8StripRenderingWorkerThreadInfo[length];
 
 			for (int i = 0; i < length; i++)
 			{
-				pathInstance[i] = new ProjectConverter(this);
+				pathInstance[i] = new PdfGray8StripRenderingWorkerThreadInfo(this);
 			}
 		}
 

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends gray-and-alpha pixels into a surface that holds one gray byte per pixel.
     /// </summary>
-    class ProjectConverter : AspectContext
+    class PdfGray8StripRenderingWorkerThreadInfo : AspectContext
     {
         PdfGray8StripRenderingSurface clip;
 
@@ -13,7 +13,7 @@ namespace MivaFen.Render.Uwp
 
         const int TT = 65536;
 
-        internal ProjectConverter(PdfGray8StripRenderingSurface clip)
+        internal PdfGray8StripRenderingWorkerThreadInfo(PdfGray8StripRenderingSurface clip)
         {
             this.clip = clip;
 
