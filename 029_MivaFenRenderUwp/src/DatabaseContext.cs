@@ -43,11 +43,11 @@ namespace MivaFen.Render.Uwp
 
         internal override void SelectLine(Int32 timer)
         {
-            this.pathInstance = new XmlFileInvoker[timer];
+            this.pathInstance = new PdfByteRenderingWorkerThreadInfo[timer];
 
             for (Int32 i = 0; i < timer; i++)
             {
-                this.pathInstance[i] = new XmlFileInvoker(this);
+                this.pathInstance[i] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 

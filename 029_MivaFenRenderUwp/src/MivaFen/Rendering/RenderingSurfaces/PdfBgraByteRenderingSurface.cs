@@ -46,15 +46,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Creates one XmlFileInvoker per requested slot, each bound to this surface; a count of
+        /// Creates one PdfByteRenderingWorkerThreadInfo per requested slot, each bound to this surface; a count of
         /// zero leaves an empty set.
         /// </summary>
         internal override void SelectLine(int count)
         {
-            pathInstance = new XmlFileInvoker[count];
+            pathInstance = new PdfByteRenderingWorkerThreadInfo[count];
             for (int index = 0; index < count; index++)
             {
-                pathInstance[index] = new XmlFileInvoker(this);
+                pathInstance[index] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 

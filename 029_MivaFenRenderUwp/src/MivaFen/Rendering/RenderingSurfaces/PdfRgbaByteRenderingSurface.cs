@@ -43,10 +43,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override void SelectLine(int count)
         {
-            pathInstance = new XmlFileInvoker[count];
+            pathInstance = new PdfByteRenderingWorkerThreadInfo[count];
             for (int index = 0; index < count; index++)
             {
-                pathInstance[index] = new XmlFileInvoker(this);
+                pathInstance[index] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 

@@ -6,7 +6,7 @@ namespace MivaFen.Render.Uwp
     /// Writes into one flat byte array with four bytes per pixel, where each row starts at its line
     /// index times Width.
     /// </summary>
-    class XmlFileInvoker : AspectContext
+    class PdfByteRenderingWorkerThreadInfo : AspectContext
     {
         PdfByteRenderingSurface clip;
 
@@ -17,7 +17,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         const int TT = 32768;
 
-        internal XmlFileInvoker(PdfByteRenderingSurface clip)
+        internal PdfByteRenderingWorkerThreadInfo(PdfByteRenderingSurface clip)
         {
             this.clip = clip;
 
