@@ -13,8 +13,8 @@ namespace MivaFen.Render.Uwp
 			// The two entries cover the one-byte codes 0 to 128 and the two-byte codes 41280
 			// (0xA140) to 65278 (0xFEFE). Every row's first code below lies inside one of these
 			// ranges.
-			info.RemoveProject.Add(new QueueAttribute(1, 0, 128));
-			info.RemoveProject.Add(new QueueAttribute(2, 41280, 65278));
+			info.RemoveProject.Add(new CodespaceRange(1, 0, 128));
+			info.RemoveProject.Add(new CodespaceRange(2, 41280, 65278));
 
 			// Each row is {first code, packed length and kind, start value}. Rows are in ascending
 			// order of first code, so keep new rows in that order. A packed value of 0 gives
@@ -301,8 +301,8 @@ namespace MivaFen.Render.Uwp
 
 			// The ranges must match the horizontal table so that codes fall back onto the same
 			// byte layout.
-			info.RemoveProject.Add(new QueueAttribute(1, 0, 128));
-			info.RemoveProject.Add(new QueueAttribute(2, 41280, 65278));
+			info.RemoveProject.Add(new CodespaceRange(1, 0, 128));
+			info.RemoveProject.Add(new CodespaceRange(2, 41280, 65278));
 
 			// The vertical table keeps only the codes whose mapping differs and falls back on the
 			// horizontal table for all the rest. Each call builds a new horizontal table here.

@@ -21,7 +21,7 @@ namespace MivaFen.Render.Uwp
             map.RegisterView = "UniJIS-UCS2-V";
             map.Allocate = true;
 
-            map.RemoveProject.Add(new QueueAttribute(0, 0, 0));
+            map.RemoveProject.Add(new CodespaceRange(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]
@@ -283,7 +283,7 @@ namespace MivaFen.Render.Uwp
             map.RegisterView = "UniJIS-UCS2-HW-H";
             map.Allocate = true;
 
-            map.RemoveProject.Add(new QueueAttribute(0, 0, 0));
+            map.RemoveProject.Add(new CodespaceRange(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]

@@ -18,9 +18,9 @@ namespace MivaFen.Render.Uwp
 
             // The first argument is the byte width, followed by the low and high codes of the
             // range.
-            line.RemoveProject.Add(new QueueAttribute(1, 0x0000, 0x0083));
-            line.RemoveProject.Add(new QueueAttribute(2, 0xA141, 0xFDFE));
-            line.RemoveProject.Add(new QueueAttribute(1, 0x00FE, 0x00FF));
+            line.RemoveProject.Add(new CodespaceRange(1, 0x0000, 0x0083));
+            line.RemoveProject.Add(new CodespaceRange(2, 0xA141, 0xFDFE));
+            line.RemoveProject.Add(new CodespaceRange(1, 0x00FE, 0x00FF));
 
             // Each row holds a start code, a packed count and kind, and a third value. Rows run in
             // ascending start order, and each run ends before the next row starts. For example,
@@ -523,8 +523,8 @@ namespace MivaFen.Render.Uwp
             // One-byte codes run from 0x00 to 0x80, and two-byte codes from 0xA1A1 to 0xFEFE. The
             // first row, 32 to 126, lies in the one-byte range. Every other row starts at or above
             // 41377, which is 0xA1A1. The last ends at 0xFDFE, inside the two-byte range.
-            line.RemoveProject.Add(new QueueAttribute(1, 0x0000, 0x0080));
-            line.RemoveProject.Add(new QueueAttribute(2, 0xA1A1, 0xFEFE));
+            line.RemoveProject.Add(new CodespaceRange(1, 0x0000, 0x0080));
+            line.RemoveProject.Add(new CodespaceRange(2, 0xA1A1, 0xFEFE));
 
             // Every two-byte row here starts at a lead byte followed by 0xA1. A full row has
             // packed 373, which is 94 codes ending at trail 0xFE. Example: 41377 (0xA1A1) through

@@ -16,13 +16,13 @@ namespace MivaFen.Render.Uwp
     private string versionID;
     private Pane lastData;
     private bool colorInitialized;
-    private List<QueueAttribute> reasonHeader;
+    private List<CodespaceRange> reasonHeader;
     private List<XmlFileInfo> currentData;
     private List<ushort> pathInstance;
 
     internal Pane()
     {
-      reasonHeader = new List<QueueAttribute>();
+      reasonHeader = new List<CodespaceRange>();
       currentData = new List<XmlFileInfo>();
       pathInstance = new List<ushort>();
     }
@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp
       set { colorInitialized = value; }
     }
 
-    internal List<QueueAttribute> RemoveProject
+    internal List<CodespaceRange> RemoveProject
     {
       get { return reasonHeader; }
     }
@@ -222,9 +222,9 @@ namespace MivaFen.Render.Uwp
 
         for (int j = 0; j < reasonHeader.Count; j++)
         {
-          if (reasonHeader[j].CloseConnection == i + 1)
+          if (reasonHeader[j].ByteCount == i + 1)
           {
-            if (val >= reasonHeader[j].HideRegistry && val <= reasonHeader[j].RebuildActivity)
+            if (val >= reasonHeader[j].Low && val <= reasonHeader[j].High)
             {
               colorInitialized = i + 1;
               return val;
@@ -348,7 +348,7 @@ namespace MivaFen.Render.Uwp
 
       pane.RegisterView = "Identity-" + ((versionID == false) ? "V" : "H");
       pane.Allocate = versionID;
-      pane.RemoveProject.Add(new QueueAttribute((ushort)lastData, 0, 0xFFFF));
+      pane.RemoveProject.Add(new CodespaceRange((ushort)lastData, 0, 0xFFFF));
 
       pane.UnregisterStub(0, 0xFFFF, 0);
 
@@ -435,7 +435,7 @@ namespace MivaFen.Render.Uwp
 
           if (idx == 4)
           {
-            tableMap.RemoveProject.Add(new QueueAttribute(current[1], current[0], current[2]));
+            tableMap.RemoveProject.Add(new CodespaceRange(current[1], current[0], current[2]));
             idx = 0;
           }
 

@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
             Pane newPane = new Pane();
             newPane.RegisterView = "UniGB-UCS2-V";
             newPane.Allocate = true;
-            newPane.RemoveProject.Add(new QueueAttribute(0, 0, 0));
+            newPane.RemoveProject.Add(new CodespaceRange(0, 0, 0));
             // Each row holds a code point, a packed value and a third number, passed in that order
             // to XmlFileInfo. 0x2225 and 0xFF1D share 7708.
             ushort[,] punctDict = new ushort[,] {
