@@ -27,12 +27,12 @@ internal enum DeploymentProvider
     reasonHeader = 3,
     currentData = 4
 }
-internal enum Drive
+internal enum CMapType
 {
-    versionID = 0,
-    lastData = 1,
-    colorInitialized = 2,
-    reasonHeader = 3
+    Single = 0,
+    Range = 1,
+    Table = 2,
+    Multiple = 3
 }
 internal delegate void ImageList(PdfCosStream formXObject, PdfRenderingGraphicsState gs, bool isType3Glyph, HashSet<PdfCosDictionary> ancestors);
 internal delegate void ImageSet(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);

@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
       return true;
     }
 
-    internal void BatchBuildDrive(ushort versionID, ushort lastData, Drive colorInitialized, ushort reasonHeader)
+    internal void BatchBuildDrive(ushort versionID, ushort lastData, CMapType colorInitialized, ushort reasonHeader)
     {
       if (versionID > lastData)
       {
@@ -99,7 +99,7 @@ namespace MivaFen.Render.Uwp
 
     internal void UnregisterStub(ushort versionID, ushort lastData, ushort colorInitialized)
     {
-      BatchBuildDrive(versionID, lastData, (Drive)((lastData == versionID) ? 0 : 1), colorInitialized);
+      BatchBuildDrive(versionID, lastData, (CMapType)((lastData == versionID) ? 0 : 1), colorInitialized);
     }
 
     internal void ReduceComponent()
@@ -115,7 +115,7 @@ namespace MivaFen.Render.Uwp
 
       for (int h = 1; h < currentData.Count; h++)
       {
-        if (currentData[h].ExtractResource == Drive.reasonHeader)
+        if (currentData[h].ExtractResource == CMapType.Multiple)
         {
           // only add range
           currentData[++i] = currentData[h];
@@ -133,19 +133,19 @@ namespace MivaFen.Render.Uwp
         {
           // offset identity
 
-          if (currentData[i].ExtractResource == Drive.versionID || currentData[i].ExtractResource == Drive.lastData)
+          if (currentData[i].ExtractResource == CMapType.Single || currentData[i].ExtractResource == CMapType.Range)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
               // combine this range with last range
 
-              currentData[i].ExtractResource = Drive.lastData;
+              currentData[i].ExtractResource = CMapType.Range;
               currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
               continue;
             }
           }
 
-          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.versionID)
+          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Single)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
@@ -163,7 +163,7 @@ namespace MivaFen.Render.Uwp
             // can't join
           }
 
-          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.lastData)
+          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Range)
           {
             currentData[++i] = currentData[h];
             continue;
@@ -173,11 +173,11 @@ namespace MivaFen.Render.Uwp
         }
         else
         {
-          if (currentData[i].ExtractResource == Drive.versionID && currentData[h].ExtractResource == Drive.versionID)
+          if (currentData[i].ExtractResource == CMapType.Single && currentData[h].ExtractResource == CMapType.Single)
           {
             if (SelectLine((ushort)currentData[i].Allocate) & SelectLine((ushort)currentData[h].Allocate))
             {
-              currentData[i].ExtractResource = Drive.colorInitialized;
+              currentData[i].ExtractResource = CMapType.Table;
               currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
               currentData[i].Allocate = (ushort)(pathInstance.Count - 2);
 
@@ -189,7 +189,7 @@ namespace MivaFen.Render.Uwp
             continue;
           }
 
-          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.versionID)
+          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Single)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
@@ -263,12 +263,12 @@ namespace MivaFen.Render.Uwp
 
         int offset = versionID - pl.HideRegistry + pl.Allocate;
 
-        if (pl.ExtractResource == Drive.colorInitialized)
+        if (pl.ExtractResource == CMapType.Table)
         {
           return pathInstance[offset];
         }
 
-        if (pl.ExtractResource == Drive.reasonHeader)
+        if (pl.ExtractResource == CMapType.Multiple)
         {
           return -1;
         }
@@ -310,13 +310,13 @@ namespace MivaFen.Render.Uwp
 
         int index = versionID - pl.HideRegistry + pl.Allocate;
 
-        if (pl.ExtractResource == Drive.colorInitialized)
+        if (pl.ExtractResource == CMapType.Table)
         {
           lastData[0] = pathInstance[index];
           return 1;
         }
 
-        if (pl.ExtractResource == Drive.reasonHeader)
+        if (pl.ExtractResource == CMapType.Multiple)
         {
           int countIndex = pl.Allocate;
           int count = pathInstance[countIndex];
@@ -459,7 +459,7 @@ namespace MivaFen.Render.Uwp
           {
             if (cidSequence == true)
             {
-              tableMap.BatchBuildDrive(current[0], current[0], Drive.versionID, current[2]);
+              tableMap.BatchBuildDrive(current[0], current[0], CMapType.Single, current[2]);
               idx = 0;
             }
             else if (!rangeSequence)
@@ -472,7 +472,7 @@ namespace MivaFen.Render.Uwp
           {
             if (rangeSequence)
             {
-              tableMap.BatchBuildDrive(current[0], current[2], Drive.lastData, current[4]);
+              tableMap.BatchBuildDrive(current[0], current[2], CMapType.Range, current[4]);
             }
 
             idx = 0;

@@ -28,7 +28,7 @@ namespace MivaFen.Render.Uwp
         internal TiffXmpPageInfo() { }
 
 
-        internal TiffXmpPageInfo(ushort xmpFooterOffset, ushort xmpFooterLength, Drive xmpFooterData, ushort compressedPageHeaderOffset)
+        internal TiffXmpPageInfo(ushort xmpFooterOffset, ushort xmpFooterLength, CMapType xmpFooterData, ushort compressedPageHeaderOffset)
         {
             this.xmpFooterOffset = xmpFooterOffset;
             this.xmpFooterLength = xmpFooterLength;
@@ -54,7 +54,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// xmp footer data.
         /// </summary>
-        internal Drive XmpFooterData { get => xmpFooterData; set => xmpFooterData = value; }
+        internal CMapType XmpFooterData { get => xmpFooterData; set => xmpFooterData = value; }
         /// <summary>
         /// offset to compressed page 1 header.
         /// </summary>
@@ -70,7 +70,7 @@ namespace MivaFen.Render.Uwp
 
         ushort xmpFooterOffset, xmpFooterLength;
 
-        Drive xmpFooterData;
+        CMapType xmpFooterData;
 
         ushort compressedPageHeaderOffset;
     }

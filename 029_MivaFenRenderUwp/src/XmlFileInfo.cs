@@ -8,14 +8,14 @@ namespace MivaFen.Render.Uwp
 	{
 		internal ushort HideRegistry;
 		internal ushort RebuildActivity;
-		internal Drive ExtractResource;
+		internal CMapType ExtractResource;
 		internal ushort Allocate;
 
 		internal XmlFileInfo()
 		{
 		}
 
-		internal XmlFileInfo(ushort start, ushort length, Drive kind, ushort value)
+		internal XmlFileInfo(ushort start, ushort length, CMapType kind, ushort value)
 		{
 			HideRegistry = start;
 			RebuildActivity = length;

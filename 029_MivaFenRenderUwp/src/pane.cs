@@ -42,11 +42,11 @@ namespace MivaFen.Render.Uwp
 
             int n = punctDict.GetLength(0);
             // Each middle entry packs two fields: bits 2 and up give the ushort argument, the low
-            // two bits give the Drive value. For example, 29 gives 7 and Drive 1, and 6 gives 1
-            // and Drive 2.
+            // two bits give the CMapType value. For example, 29 gives 7 and CMapType 1, and 6 gives 1
+            // and CMapType 2.
             for (int i = 0; i < n; i++)
                 newPane.ClearStub.Add(new XmlFileInfo(punctDict[i, 0],
-                    (ushort)((punctDict[i, 1] >> 2) & 0x3FFF), (Drive)(punctDict[i, 1] & 0x000003), punctDict[i, 2]));
+                    (ushort)((punctDict[i, 1] >> 2) & 0x3FFF), (CMapType)(punctDict[i, 1] & 0x000003), punctDict[i, 2]));
 
             ushort[] codeTable = { 0x023F, 0x023E, 0x0255, 0x1E18 };
             newPane.SelectBitmap.AddRange(codeTable);
