@@ -280,7 +280,7 @@ namespace MivaFen.Render.Uwp
 				// The middle column packs two fields: the value shifted right by two is the length
 				// and the low two bits are the CMapType kind. For example, {41280, 97, 99}
 				// gives length 24 and kind 1, and {41462, 6, 0} gives length 1 and kind 2.
-				info.ClearStub.Add(new XmlFileInfo(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
+				info.ClearStub.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0xF8, 0xF7, 0x15AF, 0x15AE, 0x3511, 0x353D, 0x3549 };
@@ -333,7 +333,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// This uses the same packing as the horizontal table. For example, {41309, 5, 130}
 				// gives length 1 and kind 1.
-				info.ClearStub.Add(new XmlFileInfo(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
+				info.ClearStub.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0 };

@@ -141,7 +141,7 @@ namespace MivaFen.Render.Uwp
                 // remaining bits become the ushort argument. Because >> binds tighter than &, the
                 // shift happens before the mask. For example, {9484,90,17} gives 90 >> 2 = 22 and
                 // 90 & 3 = 2, and {8592,14,6} gives 3 and 2.
-                map.ClearStub.Add(new XmlFileInfo(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.ClearStub.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array
@@ -300,7 +300,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Same packing as the vertical table. For example, {32,237,231} gives 237 >> 2 =
                 // 59 and 237 & 3 = 1, and {93,133,292} gives 33 and 1.
-                map.ClearStub.Add(new XmlFileInfo(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.ClearStub.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array

@@ -478,7 +478,7 @@ namespace MivaFen.Render.Uwp
                 // which is three codes. The shift yields an int, so the cast back to ushort is
                 // needed for the constructor. Only CMapType values 0 to 3 can come out, and these
                 // rows use just 0, 1 and 2.
-                line.ClearStub.Add(new XmlFileInfo(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
+                line.ClearStub.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
             }
 
             // Positions in this list matter because the kind-2 rows line up with them. Keep the
@@ -934,7 +934,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The decoding matches CheckEditor. For example, 373 gives 93 and kind 1, which is
                 // a run of 94 codes, and 6 gives 1 and kind 2, which is two codes.
-                line.ClearStub.Add(new XmlFileInfo(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
+                line.ClearStub.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
             }
 
             // These are the same 113 values as the list in CheckEditor. The kind-2 rows of both

@@ -17,13 +17,13 @@ namespace MivaFen.Render.Uwp
     private Pane lastData;
     private bool colorInitialized;
     private List<CodespaceRange> reasonHeader;
-    private List<XmlFileInfo> currentData;
+    private List<CMapRange> currentData;
     private List<ushort> pathInstance;
 
     internal Pane()
     {
       reasonHeader = new List<CodespaceRange>();
-      currentData = new List<XmlFileInfo>();
+      currentData = new List<CMapRange>();
       pathInstance = new List<ushort>();
     }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
       get { return reasonHeader; }
     }
 
-    internal List<XmlFileInfo> ClearStub
+    internal List<CMapRange> ClearStub
     {
       get { return currentData; }
     }
@@ -87,12 +87,12 @@ namespace MivaFen.Render.Uwp
         return;
       }
 
-      XmlFileInfo pl = new XmlFileInfo();
+      CMapRange pl = new CMapRange();
 
-      pl.HideRegistry = versionID;
-      pl.RebuildActivity = (ushort)(lastData - versionID);
-      pl.ExtractResource = colorInitialized;
-      pl.Allocate = reasonHeader;
+      pl.Start = versionID;
+      pl.Length = (ushort)(lastData - versionID);
+      pl.Type = colorInitialized;
+      pl.Value = reasonHeader;
 
       currentData.Add(pl);
     }
@@ -109,49 +109,49 @@ namespace MivaFen.Render.Uwp
         return;
       }
 
-      currentData.Sort(XmlFileInfo.RemoveProject);
+      currentData.Sort(CMapRange.CompareByStart);
 
       int i = 0;
 
       for (int h = 1; h < currentData.Count; h++)
       {
-        if (currentData[h].ExtractResource == CMapType.Multiple)
+        if (currentData[h].Type == CMapType.Multiple)
         {
           // only add range
           currentData[++i] = currentData[h];
           continue;
         }
 
-        if (currentData[i].RegisterView + 1 != currentData[h].HideRegistry)
+        if (currentData[i].End + 1 != currentData[h].Start)
         {
           // ranges are not joinable, add it
           currentData[++i] = currentData[h];
           continue;
         }
 
-        if (currentData[i].RegisterView - currentData[i].HideRegistry + currentData[i].Allocate + 1 == currentData[h].Allocate)
+        if (currentData[i].End - currentData[i].Start + currentData[i].Value + 1 == currentData[h].Value)
         {
           // offset identity
 
-          if (currentData[i].ExtractResource == CMapType.Single || currentData[i].ExtractResource == CMapType.Range)
+          if (currentData[i].Type == CMapType.Single || currentData[i].Type == CMapType.Range)
           {
-            if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
+            if (currentData[h].End - currentData[i].Start <= 0x3FFF)
             {
               // combine this range with last range
 
-              currentData[i].ExtractResource = CMapType.Range;
-              currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
+              currentData[i].Type = CMapType.Range;
+              currentData[i].Length = (ushort)(currentData[h].End - currentData[i].Start);
               continue;
             }
           }
 
-          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Single)
+          if (currentData[i].Type == CMapType.Table && currentData[h].Type == CMapType.Single)
           {
-            if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
+            if (currentData[h].End - currentData[i].Start <= 0x3FFF)
             {
-              if (SelectLine((ushort)currentData[h].Allocate))
+              if (SelectLine((ushort)currentData[h].Value))
               {
-                currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
+                currentData[i].Length = (ushort)(currentData[h].End - currentData[i].Start);
 
                 continue;
               }
@@ -163,7 +163,7 @@ namespace MivaFen.Render.Uwp
             // can't join
           }
 
-          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Range)
+          if (currentData[i].Type == CMapType.Table && currentData[h].Type == CMapType.Range)
           {
             currentData[++i] = currentData[h];
             continue;
@@ -173,13 +173,13 @@ namespace MivaFen.Render.Uwp
         }
         else
         {
-          if (currentData[i].ExtractResource == CMapType.Single && currentData[h].ExtractResource == CMapType.Single)
+          if (currentData[i].Type == CMapType.Single && currentData[h].Type == CMapType.Single)
           {
-            if (SelectLine((ushort)currentData[i].Allocate) & SelectLine((ushort)currentData[h].Allocate))
+            if (SelectLine((ushort)currentData[i].Value) & SelectLine((ushort)currentData[h].Value))
             {
-              currentData[i].ExtractResource = CMapType.Table;
-              currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
-              currentData[i].Allocate = (ushort)(pathInstance.Count - 2);
+              currentData[i].Type = CMapType.Table;
+              currentData[i].Length = (ushort)(currentData[h].End - currentData[i].Start);
+              currentData[i].Value = (ushort)(pathInstance.Count - 2);
 
               continue;
             }
@@ -189,13 +189,13 @@ namespace MivaFen.Render.Uwp
             continue;
           }
 
-          if (currentData[i].ExtractResource == CMapType.Table && currentData[h].ExtractResource == CMapType.Single)
+          if (currentData[i].Type == CMapType.Table && currentData[h].Type == CMapType.Single)
           {
-            if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
+            if (currentData[h].End - currentData[i].Start <= 0x3FFF)
             {
-              if (SelectLine((ushort)currentData[h].Allocate))
+              if (SelectLine((ushort)currentData[h].Value))
               {
-                currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
+                currentData[i].Length = (ushort)(currentData[h].End - currentData[i].Start);
                 continue;
               }
 
@@ -241,7 +241,7 @@ namespace MivaFen.Render.Uwp
     {
       int lo = 0;
       int hi = currentData.Count - 1;
-      XmlFileInfo pl;
+      CMapRange pl;
 
       while (lo <= hi)
       {
@@ -249,26 +249,26 @@ namespace MivaFen.Render.Uwp
 
         pl = currentData[mi];
 
-        if (versionID < pl.HideRegistry)
+        if (versionID < pl.Start)
         {
           hi = mi - 1;
           continue;
         }
 
-        if (versionID > pl.RegisterView)
+        if (versionID > pl.End)
         {
           lo = mi + 1;
           continue;
         }
 
-        int offset = versionID - pl.HideRegistry + pl.Allocate;
+        int offset = versionID - pl.Start + pl.Value;
 
-        if (pl.ExtractResource == CMapType.Table)
+        if (pl.Type == CMapType.Table)
         {
           return pathInstance[offset];
         }
 
-        if (pl.ExtractResource == CMapType.Multiple)
+        if (pl.Type == CMapType.Multiple)
         {
           return -1;
         }
@@ -288,7 +288,7 @@ namespace MivaFen.Render.Uwp
     {
       int lo = 0;
       int hi = currentData.Count - 1;
-      XmlFileInfo pl;
+      CMapRange pl;
 
       while (lo <= hi)
       {
@@ -296,29 +296,29 @@ namespace MivaFen.Render.Uwp
 
         pl = currentData[mi];
 
-        if (versionID < pl.HideRegistry)
+        if (versionID < pl.Start)
         {
           hi = mi - 1;
           continue;
         }
 
-        if (versionID > pl.RegisterView)
+        if (versionID > pl.End)
         {
           lo = mi + 1;
           continue;
         }
 
-        int index = versionID - pl.HideRegistry + pl.Allocate;
+        int index = versionID - pl.Start + pl.Value;
 
-        if (pl.ExtractResource == CMapType.Table)
+        if (pl.Type == CMapType.Table)
         {
           lastData[0] = pathInstance[index];
           return 1;
         }
 
-        if (pl.ExtractResource == CMapType.Multiple)
+        if (pl.Type == CMapType.Multiple)
         {
-          int countIndex = pl.Allocate;
+          int countIndex = pl.Value;
           int count = pathInstance[countIndex];
 
           for (int i = 0; i < count; i++)

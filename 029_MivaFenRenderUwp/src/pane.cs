@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
             newPane.Allocate = true;
             newPane.RemoveProject.Add(new CodespaceRange(0, 0, 0));
             // Each row holds a code point, a packed value and a third number, passed in that order
-            // to XmlFileInfo. 0x2225 and 0xFF1D share 7708.
+            // to CMapRange. 0x2225 and 0xFF1D share 7708.
             ushort[,] punctDict = new ushort[,] {
                 { 0x2014, 0, 598 },
                 { 0x2026, 0, 599 },
@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp
             // two bits give the CMapType value. For example, 29 gives 7 and CMapType 1, and 6 gives 1
             // and CMapType 2.
             for (int i = 0; i < n; i++)
-                newPane.ClearStub.Add(new XmlFileInfo(punctDict[i, 0],
+                newPane.ClearStub.Add(new CMapRange(punctDict[i, 0],
                     (ushort)((punctDict[i, 1] >> 2) & 0x3FFF), (CMapType)(punctDict[i, 1] & 0x000003), punctDict[i, 2]));
 
             ushort[] codeTable = { 0x023F, 0x023E, 0x0255, 0x1E18 };
