@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Uwp
 {
 	/// <summary>
-	/// One mapping range of a CMap (Pane): codes Start .. End map to Value
-	/// onwards; Type tells how (see Pane.UncheckAssembly).
+	/// One mapping range of a CMap: codes Start .. End map to Value
+	/// onwards; Type tells how (see CMap.Lookup).
 	/// </summary>
 	internal class CMapRange
 	{

@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Uwp
 {
 	/// <summary>
-	/// One codespace range of a CMap (Pane): codes of ByteCount bytes from Low to
-	/// High (see Pane.SortImage).
+	/// One codespace range of a CMap: codes of ByteCount bytes from Low to
+	/// High (see CMap.ReadCode).
 	/// </summary>
 	internal class CodespaceRange
 	{

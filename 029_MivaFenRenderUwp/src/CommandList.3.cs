@@ -1,20 +1,20 @@
 namespace MivaFen.Render.Uwp
 {
-	partial class Pane
+	partial class CMap
 	{
 		/// <summary>
 		/// Builds a new horizontal table on every call and fills it from the row data below.
 		/// </summary>
-		static Pane ConnectDrive()
+		static CMap ConnectDrive()
 		{
 			// "ETen-B5-H" is the predefined PDF CMap name for horizontal Big5 text.
-			var info = new Pane() { RegisterView = "ETen-B5-H", Allocate = true };
+			var info = new CMap() { Name = "ETen-B5-H", Allocate = true };
 
 			// The two entries cover the one-byte codes 0 to 128 and the two-byte codes 41280
 			// (0xA140) to 65278 (0xFEFE). Every row's first code below lies inside one of these
 			// ranges.
-			info.RemoveProject.Add(new CodespaceRange(1, 0, 128));
-			info.RemoveProject.Add(new CodespaceRange(2, 41280, 65278));
+			info.CodespaceRanges.Add(new CodespaceRange(1, 0, 128));
+			info.CodespaceRanges.Add(new CodespaceRange(2, 41280, 65278));
 
 			// Each row is {first code, packed length and kind, start value}. Rows are in ascending
 			// order of first code, so keep new rows in that order. A packed value of 0 gives
@@ -280,12 +280,12 @@ namespace MivaFen.Render.Uwp
 				// The middle column packs two fields: the value shifted right by two is the length
 				// and the low two bits are the CMapType kind. For example, {41280, 97, 99}
 				// gives length 24 and kind 1, and {41462, 6, 0} gives length 1 and kind 2.
-				info.ClearStub.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
+				info.Ranges.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0xF8, 0xF7, 0x15AF, 0x15AE, 0x3511, 0x353D, 0x3549 };
 
-			info.SelectBitmap.AddRange(remove);
+			info.Values.AddRange(remove);
 
 			return info;
 		}
@@ -294,19 +294,19 @@ namespace MivaFen.Render.Uwp
 		/// Builds a new vertical table on every call, with a fresh horizontal table as its
 		/// fallback.
 		/// </summary>
-		static Pane BatchBuildDatabase()
+		static CMap BatchBuildDatabase()
 		{
 			// "ETen-B5-V" is the predefined PDF CMap name for vertical Big5 text.
-			var info = new Pane() { RegisterView = "ETen-B5-V", Allocate = true };
+			var info = new CMap() { Name = "ETen-B5-V", Allocate = true };
 
 			// The ranges must match the horizontal table so that codes fall back onto the same
 			// byte layout.
-			info.RemoveProject.Add(new CodespaceRange(1, 0, 128));
-			info.RemoveProject.Add(new CodespaceRange(2, 41280, 65278));
+			info.CodespaceRanges.Add(new CodespaceRange(1, 0, 128));
+			info.CodespaceRanges.Add(new CodespaceRange(2, 41280, 65278));
 
 			// The vertical table keeps only the codes whose mapping differs and falls back on the
 			// horizontal table for all the rest. Each call builds a new horizontal table here.
-			info.ExtractResource = ConnectDrive();
+			info.UseCMap = ConnectDrive();
 
 			// These rows cover only the vertical forms. Any code not listed here resolves through
 			// the horizontal table.
@@ -333,12 +333,12 @@ namespace MivaFen.Render.Uwp
 			{
 				// This uses the same packing as the horizontal table. For example, {41309, 5, 130}
 				// gives length 1 and kind 1.
-				info.ClearStub.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
+				info.Ranges.Add(new CMapRange(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (CMapType)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0 };
 
-			info.SelectBitmap.AddRange(remove);
+			info.Values.AddRange(remove);
 
 			return info;
 		}

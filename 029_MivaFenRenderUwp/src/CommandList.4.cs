@@ -5,23 +5,23 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Contains data for interchange between CJK Unicodes and CPDucodes.
     /// </summary>
-    internal partial class Pane
+    internal partial class CMap
     {
         /// <summary>
         /// Builds a fresh map for the "UniJIS-UCS2-V" name on each call, so callers never share
-        /// list contents. Rows go into ClearStub and glyph codes into SelectBitmap, both in source
+        /// list contents. Rows go into Ranges and glyph codes into Values, both in source
         /// order.
         /// </summary>
-        private static Pane SelectView()
+        private static CMap SelectView()
         {
-            var map = new Pane();
+            var map = new CMap();
 
             // The name and flag are set before any rows are added. Each row's first column is the
             // Unicode value and its third column is the glyph code.
-            map.RegisterView = "UniJIS-UCS2-V";
+            map.Name = "UniJIS-UCS2-V";
             map.Allocate = true;
 
-            map.RemoveProject.Add(new CodespaceRange(0, 0, 0));
+            map.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]
@@ -141,7 +141,7 @@ namespace MivaFen.Render.Uwp
                 // remaining bits become the ushort argument. Because >> binds tighter than &, the
                 // shift happens before the mask. For example, {9484,90,17} gives 90 >> 2 = 22 and
                 // 90 & 3 = 2, and {8592,14,6} gives 3 and 2.
-                map.ClearStub.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.Ranges.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array
@@ -266,8 +266,8 @@ namespace MivaFen.Render.Uwp
                     7894,
                 };
             // AddRange appends in order and keeps duplicates, so 7894 appears twice here. Any
-            // position-based use of SelectBitmap depends on this exact sequence.
-            map.SelectBitmap.AddRange(verticalGroup);
+            // position-based use of Values depends on this exact sequence.
+            map.Values.AddRange(verticalGroup);
 
             return map;
         }
@@ -276,14 +276,14 @@ namespace MivaFen.Render.Uwp
         /// Builds a fresh map for the "UniJIS-UCS2-HW-H" name on each call. It uses the same row
         /// format as the vertical map, with only four rows.
         /// </summary>
-        private static Pane UncheckConnection()
+        private static CMap UncheckConnection()
         {
-            var map = new Pane();
+            var map = new CMap();
 
-            map.RegisterView = "UniJIS-UCS2-HW-H";
+            map.Name = "UniJIS-UCS2-HW-H";
             map.Allocate = true;
 
-            map.RemoveProject.Add(new CodespaceRange(0, 0, 0));
+            map.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]
@@ -300,7 +300,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Same packing as the vertical table. For example, {32,237,231} gives 237 >> 2 =
                 // 59 and 237 & 3 = 1, and {93,133,292} gives 33 and 1.
-                map.ClearStub.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.Ranges.Add(new CMapRange(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (CMapType)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array
@@ -308,9 +308,9 @@ namespace MivaFen.Render.Uwp
                 {
                     0,
                 };
-            // This list holds a single zero entry rather than being empty, so SelectBitmap always has
+            // This list holds a single zero entry rather than being empty, so Values always has
             // one element after this call.
-            map.SelectBitmap.AddRange(verticalGroup);
+            map.Values.AddRange(verticalGroup);
 
             return map;
         }

@@ -18,9 +18,9 @@ namespace MivaFen.Render.Uwp
         private NodeEditor valuesEnabled;
         private bool parentCancel;
         private bool parentAddress = true;
-        private Pane filterAvailable;
-        private Pane parentSession;
-        private Pane valuesList;
+        private CMap filterAvailable;
+        private CMap parentSession;
+        private CMap valuesList;
         private ushort[] childNames;
         private ushort[] logID = new ushort[0];
         /// <summary>
@@ -49,9 +49,9 @@ namespace MivaFen.Render.Uwp
         internal bool Deploy { get { return parentAddress; } set { parentAddress = value; } }
         // valuesList is the CID -> Unicode map DisablePane reads (the other copies assign it the
         // Adobe-*-UCS2 maps, as IconService does SortWindow); the encoding CMap is the other field.
-        internal Pane SortWindow { get { return valuesList; } set { valuesList = value; } }
-        internal Pane ReplaceStub { get { return parentSession; } set { parentSession = value; } }
-        internal Pane ClearPlugin { get { return filterAvailable; } set { filterAvailable = value; } }
+        internal CMap SortWindow { get { return valuesList; } set { valuesList = value; } }
+        internal CMap ReplaceStub { get { return parentSession; } set { parentSession = value; } }
+        internal CMap ClearPlugin { get { return filterAvailable; } set { filterAvailable = value; } }
 
         internal ushort[] InsertCommand { get { return childNames; } set { childNames = value; } }
         internal ushort[] EnableForm { get { return logID; } set { logID = value; } }
@@ -143,7 +143,7 @@ namespace MivaFen.Render.Uwp
             {
                 if (valuesList != null)
                 {
-                    nodeInitialized = valuesList.UncheckAssembly(nodeInitialized);
+                    nodeInitialized = valuesList.Lookup(nodeInitialized);
                     nodeInitialized = valuesEnabled.Allocate.CleanEditor(nodeInitialized);
                 }
                 // The bounds check keeps codes outside the table from throwing; they pass through

@@ -1267,8 +1267,8 @@ namespace MivaFen.Render.Uwp
 			int glyphCode = -1;
 			while (position < bytes.Length)
 			{
-				charCode = state.ResolveTemplate.ClearPlugin.SortImage(bytes, position, out byteCount);
-				glyphCode = state.ResolveTemplate.ClearPlugin.UncheckAssembly(charCode);
+				charCode = state.ResolveTemplate.ClearPlugin.ReadCode(bytes, position, out byteCount);
+				glyphCode = state.ResolveTemplate.ClearPlugin.Lookup(charCode);
 				// A negative glyph code means the code has no mapping. Nothing is drawn for it,
 				// but the word-spacing check still runs.
 				if (glyphCode >= 0)
@@ -1346,7 +1346,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
 				// It still advances the pen below.
-				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.ClearPlugin.RegisterView != "/WinAnsiEncoding")
+				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.ClearPlugin.Name != "/WinAnsiEncoding")
 				{
 					if (state.FontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "") == "/Symbol")
 					{

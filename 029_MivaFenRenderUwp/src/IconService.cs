@@ -585,10 +585,10 @@ namespace MivaFen.Render.Uwp
             service.UncheckSymbol = glyphNames;
 
             versionID.InsertCommand = cidGlyphCodes;
-            versionID.ClearPlugin = Pane.ShowPlugin(true, 1);
+            versionID.ClearPlugin = CMap.CreateIdentity(true, 1);
 
             if (encoding != null)
-                versionID.ClearPlugin.RegisterView = encoding.Value;
+                versionID.ClearPlugin.Name = encoding.Value;
         }
 
 
@@ -693,15 +693,15 @@ namespace MivaFen.Render.Uwp
 
                 if (cmapName1.Value == "/Identity-H")
                 {
-                    dataContext.ClearPlugin = Pane.ShowPlugin(true, 2);
+                    dataContext.ClearPlugin = CMap.CreateIdentity(true, 2);
                 }
                 else if (cmapName1.Value == "/Identity-V")
                 {
-                    dataContext.ClearPlugin = Pane.ShowPlugin(false, 2);
+                    dataContext.ClearPlugin = CMap.CreateIdentity(false, 2);
                 }
                 else
                 {
-                    dataContext.ClearPlugin = Pane.EditToolbar(cmapName1.Value);
+                    dataContext.ClearPlugin = CMap.GetPredefined(cmapName1.Value);
                 }
             }
             else if (lastData is PdfCosStream)
@@ -715,17 +715,17 @@ namespace MivaFen.Render.Uwp
                 {
                     if (cmapName.Value == "/GB-EUC-H")
                     {
-                        dataContext.ClearPlugin = Pane.EditToolbar("/GBK-EUC-H");
+                        dataContext.ClearPlugin = CMap.GetPredefined("/GBK-EUC-H");
                     }
                     else if (cmapName.Value == "/DLIdent-H")
                     {
-                        dataContext.ClearPlugin = Pane.ShowPlugin(true, 2);
+                        dataContext.ClearPlugin = CMap.CreateIdentity(true, 2);
                     }
                 }
 
                 if (dataContext.ClearPlugin == null)
                 {
-                    dataContext.ClearPlugin = Pane.CleanServer(
+                    dataContext.ClearPlugin = CMap.Parse(
                         (lastData as PdfCosStream));
                 }
             }
@@ -764,19 +764,19 @@ namespace MivaFen.Render.Uwp
                 switch (cidsystemInfoName)
                 {
                     case "Adobe-CNS1":
-                        dataContext.SortWindow = Pane.EditToolbar("/Adobe-CNS1-UCS2");
+                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-CNS1-UCS2");
                         break;
                     case "Adobe-GB1":
-                        dataContext.SortWindow = Pane.EditToolbar("/Adobe-GB1-UCS2");
+                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-GB1-UCS2");
                         break;
                     case "Adobe-Japan1":
-                        dataContext.SortWindow = Pane.EditToolbar("/Adobe-Japan1-UCS2");
+                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Japan1-UCS2");
                         break;
                     case "Adobe-Japan2":
-                        dataContext.SortWindow = Pane.EditToolbar("/Adobe-Japan2-UCS2");
+                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Japan2-UCS2");
                         break;
                     case "Adobe-Korea1":
-                        dataContext.SortWindow = Pane.EditToolbar("/Adobe-Korea1-UCS2");
+                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Korea1-UCS2");
                         break;
                 }
             }

@@ -2,17 +2,17 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class Pane
+    internal partial class CMap
     {
         /// <summary>
-        /// Returns a new Pane on every call; nothing is cached.
+        /// Returns a new CMap on every call; nothing is cached.
         /// </summary>
-        private static Pane CheckIcon()
+        private static CMap CreateUniGbUcs2V()
         {
-            Pane newPane = new Pane();
-            newPane.RegisterView = "UniGB-UCS2-V";
+            CMap newPane = new CMap();
+            newPane.Name = "UniGB-UCS2-V";
             newPane.Allocate = true;
-            newPane.RemoveProject.Add(new CodespaceRange(0, 0, 0));
+            newPane.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
             // Each row holds a code point, a packed value and a third number, passed in that order
             // to CMapRange. 0x2225 and 0xFF1D share 7708.
             ushort[,] punctDict = new ushort[,] {
@@ -45,11 +45,11 @@ namespace MivaFen.Render.Uwp
             // two bits give the CMapType value. For example, 29 gives 7 and CMapType 1, and 6 gives 1
             // and CMapType 2.
             for (int i = 0; i < n; i++)
-                newPane.ClearStub.Add(new CMapRange(punctDict[i, 0],
+                newPane.Ranges.Add(new CMapRange(punctDict[i, 0],
                     (ushort)((punctDict[i, 1] >> 2) & 0x3FFF), (CMapType)(punctDict[i, 1] & 0x000003), punctDict[i, 2]));
 
             ushort[] codeTable = { 0x023F, 0x023E, 0x0255, 0x1E18 };
-            newPane.SelectBitmap.AddRange(codeTable);
+            newPane.Values.AddRange(codeTable);
 
             return newPane;
         }

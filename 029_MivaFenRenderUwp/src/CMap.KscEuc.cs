@@ -2,25 +2,25 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class Pane
+    internal partial class CMap
     {
         /// <summary>
-        /// Builds the KSCpc-EUC-H table. Each call returns a new Pane filled with three code-space
-        /// ranges, the run rows and the extra value list. It differs from ViewDialog in its code
+        /// Builds the KSCpc-EUC-H table. Each call returns a new CMap filled with three code-space
+        /// ranges, the run rows and the extra value list. It differs from CreateKscEucH in its code
         /// space, in the third value of the row at 32, and in the rows below 45217. These include
         /// runs at 129 and 254 and runs whose low byte starts at 0x41 or 0x81.
         /// </summary>
-        private static Pane CheckEditor()
+        private static CMap CreateKscpcEucH()
         {
-            var line = new Pane();
-            line.RegisterView = "KSCpc-EUC-H";
+            var line = new CMap();
+            line.Name = "KSCpc-EUC-H";
             line.Allocate = true;
 
             // The first argument is the byte width, followed by the low and high codes of the
             // range.
-            line.RemoveProject.Add(new CodespaceRange(1, 0x0000, 0x0083));
-            line.RemoveProject.Add(new CodespaceRange(2, 0xA141, 0xFDFE));
-            line.RemoveProject.Add(new CodespaceRange(1, 0x00FE, 0x00FF));
+            line.CodespaceRanges.Add(new CodespaceRange(1, 0x0000, 0x0083));
+            line.CodespaceRanges.Add(new CodespaceRange(2, 0xA141, 0xFDFE));
+            line.CodespaceRanges.Add(new CodespaceRange(1, 0x00FE, 0x00FF));
 
             // Each row holds a start code, a packed count and kind, and a third value. Rows run in
             // ascending start order, and each run ends before the next row starts. For example,
@@ -478,7 +478,7 @@ namespace MivaFen.Render.Uwp
                 // which is three codes. The shift yields an int, so the cast back to ushort is
                 // needed for the constructor. Only CMapType values 0 to 3 can come out, and these
                 // rows use just 0, 1 and 2.
-                line.ClearStub.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
+                line.Ranges.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
             }
 
             // Positions in this list matter because the kind-2 rows line up with them. Keep the
@@ -505,32 +505,32 @@ namespace MivaFen.Render.Uwp
             };
             // AddRange appends in order, so each value keeps its res_1 position, offset by
             // whatever the list already held. Nothing earlier in this method adds to it.
-            line.SelectBitmap.AddRange(res_1);
+            line.Values.AddRange(res_1);
 
             return line;
         }
 
         /// <summary>
-        /// Builds the KSC-EUC-H table. Each call returns a new Pane with one one-byte and one
+        /// Builds the KSC-EUC-H table. Each call returns a new CMap with one one-byte and one
         /// two-byte code range, the run rows and the extra value list.
         /// </summary>
-        private static Pane ViewDialog()
+        private static CMap CreateKscEucH()
         {
-            var line = new Pane();
-            line.RegisterView = "KSC-EUC-H";
+            var line = new CMap();
+            line.Name = "KSC-EUC-H";
             line.Allocate = true;
 
             // One-byte codes run from 0x00 to 0x80, and two-byte codes from 0xA1A1 to 0xFEFE. The
             // first row, 32 to 126, lies in the one-byte range. Every other row starts at or above
             // 41377, which is 0xA1A1. The last ends at 0xFDFE, inside the two-byte range.
-            line.RemoveProject.Add(new CodespaceRange(1, 0x0000, 0x0080));
-            line.RemoveProject.Add(new CodespaceRange(2, 0xA1A1, 0xFEFE));
+            line.CodespaceRanges.Add(new CodespaceRange(1, 0x0000, 0x0080));
+            line.CodespaceRanges.Add(new CodespaceRange(2, 0xA1A1, 0xFEFE));
 
             // Every two-byte row here starts at a lead byte followed by 0xA1. A full row has
             // packed 373, which is 94 codes ending at trail 0xFE. Example: 41377 (0xA1A1) through
             // 41470 (0xA1FE). Some rows are split into shorter runs and single codes, as at 52176
             // to 52200. The row at 32 starts at 8094, where the other table starts the same 95
-            // codes at 1. From 45217 on, the rows match those of CheckEditor.
+            // codes at 1. From 45217 on, the rows match those of CreateKscpcEucH.
             ushort[,] res_0 =
             {
                 { 32, 377, 8094 },
@@ -932,12 +932,12 @@ namespace MivaFen.Render.Uwp
             int len_0 = res_0.GetLength(0);
             for (int i = 0; i < len_0; i++)
             {
-                // The decoding matches CheckEditor. For example, 373 gives 93 and kind 1, which is
+                // The decoding matches CreateKscpcEucH. For example, 373 gives 93 and kind 1, which is
                 // a run of 94 codes, and 6 gives 1 and kind 2, which is two codes.
-                line.ClearStub.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
+                line.Ranges.Add(new CMapRange(res_0[i, 0], (ushort)((res_0[i, 1] >> 2) & 0xFFFF), (CMapType)(res_0[i, 1] & 0x3), res_0[i, 2]));
             }
 
-            // These are the same 113 values as the list in CheckEditor. The kind-2 rows of both
+            // These are the same 113 values as the list in CreateKscpcEucH. The kind-2 rows of both
             // tables are identical too, so a change to one list needs the same change in the
             // other.
             ushort[] res_1 =
@@ -960,7 +960,7 @@ namespace MivaFen.Render.Uwp
             };
             // AddRange appends in order, so each value keeps its res_1 position, offset by
             // whatever the list already held. Nothing earlier in this method adds to it.
-            line.SelectBitmap.AddRange(res_1);
+            line.Values.AddRange(res_1);
 
             return line;
         }
