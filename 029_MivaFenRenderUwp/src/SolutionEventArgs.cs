@@ -10,7 +10,7 @@ namespace MivaFen.Render.Uwp
     {
         internal string syncObjectInstance;
 
-        internal SelectionLoader containerInitialized;
+        internal ClipMaskState containerInitialized;
 
         internal PdfBlendMode lastCategory;
 
@@ -22,9 +22,9 @@ namespace MivaFen.Render.Uwp
         // Copy constructor.
         internal SolutionEventArgs(SolutionEventArgs syncObjectInstance)
         {
-            // The mask state is copied with the SelectionLoader copy constructor, while
+            // The mask state is copied with the ClipMaskState copy constructor, while
             // syncObjectInstance is left null rather than copied.
-            containerInitialized = new SelectionLoader(syncObjectInstance.containerInitialized);
+            containerInitialized = new ClipMaskState(syncObjectInstance.containerInitialized);
             lastCategory = syncObjectInstance.lastCategory;
         }
     }
