@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
 		private double _hlvMaximalError;
 		private int _numberOfPadVertices;
 		private List<FileStream> _sqnGlobalPathList;
-		private ToolbarInfo _pickPool;
+		private PointNodePool _pickPool;
 
 		internal DriveTable(double sourceWidth,
 						   double sourceHeight,
@@ -30,7 +30,7 @@ namespace MivaFen.Render.Uwp
 						   double idc,
 						   double idd,
 						   double hlvInitialError,
-						   ToolbarInfo pickPool)
+						   PointNodePool pickPool)
 		{
 			_sqnGlobalPathList = new List<FileStream>();
 		}
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
 									  double idc,
 									  double idd,
 									  double hlvInitialError,
-									  ToolbarInfo hipPool)
+									  PointNodePool hipPool)
 		{
 			this._pickPool = hipPool;
 			_sqnGlobalPathList.Clear();
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Uwp
 									   double idc,
 									   double idd)
 		{
-			_sqnGlobalPathList.Add(_pickPool.UpdateImage(sourceWidth, sourceHeight, 0));
+			_sqnGlobalPathList.Add(_pickPool.Acquire(sourceWidth, sourceHeight, 0));
 
 			hlvTransformPoint(sourceWidth,
 							  sourceHeight,
@@ -149,7 +149,7 @@ namespace MivaFen.Render.Uwp
 							  idd,
 							  0);
 
-			_sqnGlobalPathList.Add(_pickPool.UpdateImage(idc,
+			_sqnGlobalPathList.Add(_pickPool.Acquire(idc,
 																 idd,
 																 0));
 		}
@@ -205,7 +205,7 @@ namespace MivaFen.Render.Uwp
 
 					if (hlvAddD <= _hlvMaximalError)
 					{
-						_sqnGlobalPathList.Add(_pickPool.UpdateImage(hlvAdd, hlvAddC, 128));
+						_sqnGlobalPathList.Add(_pickPool.Acquire(hlvAdd, hlvAddC, 128));
 						return;
 					}
 
@@ -216,7 +216,7 @@ namespace MivaFen.Render.Uwp
 					// of the two control points is stored, not the curve point.
 					if (d2 * d2 <= _hlvInitialError * (dx * dx + dy * dy))
 					{
-						_sqnGlobalPathList.Add(_pickPool.UpdateImage(hlvSource, hlvSourceC, 128));
+						_sqnGlobalPathList.Add(_pickPool.Acquire(hlvSource, hlvSourceC, 128));
 						return;
 					}
 
@@ -225,7 +225,7 @@ namespace MivaFen.Render.Uwp
 				case 2:
 					if (d3 * d3 <= _hlvInitialError * (dx * dx + dy * dy))
 					{
-						_sqnGlobalPathList.Add(_pickPool.UpdateImage(hlvSource, hlvSourceC, 128));
+						_sqnGlobalPathList.Add(_pickPool.Acquire(hlvSource, hlvSourceC, 128));
 						return;
 					}
 
@@ -234,7 +234,7 @@ namespace MivaFen.Render.Uwp
 				case 3:
 					if ((d3 + d2) * (d3 + d2) <= _hlvInitialError * (dx * dx + dy * dy))
 					{
-						_sqnGlobalPathList.Add(_pickPool.UpdateImage(hlvSource, hlvSourceC, 128));
+						_sqnGlobalPathList.Add(_pickPool.Acquire(hlvSource, hlvSourceC, 128));
 						return;
 					}
 

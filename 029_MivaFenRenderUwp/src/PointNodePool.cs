@@ -4,49 +4,49 @@ namespace MivaFen.Render.Uwp
     /// Same reuse scheme as DeploymentResolver, applied to FileStream. The head node from
     /// initialize is never handed out.
     /// </summary>
-    internal class ToolbarInfo
+    internal class PointNodePool
     {
-		private FileStream _init;
-		private FileStream _itailn;
+		private FileStream _head;
+		private FileStream _tail;
 
-		internal ToolbarInfo()
+		internal PointNodePool()
 		{
 			initialize();
 		}
 
-		internal FileStream UpdateImage(double lastx,
+		internal FileStream Acquire(double lastx,
 										  double lasty,
-										  int radingHlvSegment)
+										  int operatorFlag)
 		{
-			FileStream result = this._itailn.nextPath;
+			FileStream result = this._tail.nextPath;
 			if (result == null)
 			{
 				result =
 				  new FileStream(lastx,
-																  lasty, radingHlvSegment);
-				this._itailn.nextPath = result;
+																  lasty, operatorFlag);
+				this._tail.nextPath = result;
 			}
 			else
 			{
 				result.x1 = lastx;
 				result.y1 = lasty;
-				result.operatorFlag = radingHlvSegment;
+				result.operatorFlag = operatorFlag;
 			}
 
-			this._itailn = this._itailn.nextPath;
+			this._tail = this._tail.nextPath;
 
 			return result;
 		}
 
-		internal void gisReplace()
+		internal void Reset()
 		{
-			this._itailn = this._init;
+			this._tail = this._head;
 		}
 
 		internal void initialize()
 		{
-			_init =
-			  _itailn =
+			_head =
+			  _tail =
 				new FileStream(0, 0, 0);
 		}
 	}
