@@ -754,7 +754,7 @@ internal class DeviceInvoker
 
             if(bbox.Length >= 4)
             {
-                ExtensibleGraphicPath bboxPath = new OutlineTree(bbox);
+                ExtensibleGraphicPath bboxPath = new RectanglePath(bbox);
                 // For a blend mode other than normal or with a soft mask, the bbox is moved into
                 // form space in place on the older engine. The later transparency-group step works
                 // on that transformed box.

@@ -2,13 +2,13 @@ using SD = System.Diagnostics;
 
 namespace MivaFen.Render.Uwp
 {
-    internal class OutlineTree : MivaFen.Rendering.Core.ExtensibleGraphicPath
+    internal class RectanglePath : MivaFen.Rendering.Core.ExtensibleGraphicPath
     {
         /// <summary>
         /// Fixed closed rectangle in exactly 8 slots; any further append goes through
         /// EnsureCapacity and grows the buffers.
         /// </summary>
-        internal OutlineTree(double[] rect)
+        internal RectanglePath(double[] rect)
             : base(8)
         {
             points[0] = rect[0]; points[1] = rect[1];
