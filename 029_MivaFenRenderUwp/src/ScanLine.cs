@@ -124,11 +124,11 @@ namespace MivaFen.Render.Uwp
       if (this.mask != null)
       {
         int idx = this.mask.GetIndexForPixel(x, currentY, this.mask.MaskBounds.X1 - this.originX, this.mask.MaskBounds.Y1, this.mask.MaskBounds.Width);
-        SymbolToken.ConnectPlugin(this.mask.GetMaskLine(x, currentY), idx, (byte)alpha, length);
+        ByteArrayFill.Fill(this.mask.GetMaskLine(x, currentY), idx, (byte)alpha, length);
       }
       else
       {
-        SymbolToken.ConnectPlugin(Covers, (offset + x), (byte)alpha, length);
+        ByteArrayFill.Fill(Covers, (offset + x), (byte)alpha, length);
       }
 
       if (x == (this.lastX + 1))
