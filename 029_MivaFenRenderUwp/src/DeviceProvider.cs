@@ -178,7 +178,7 @@ namespace MivaFen.Render.Uwp {
 
             do {
                 character = this.stream.ReadByte();
-                isWhiteSpace = OutlineEditor.ToggleView(character);
+                isWhiteSpace = PdfSyntax.IsWhiteSpace(character);
             }
             while (isWhiteSpace);
 
@@ -361,7 +361,7 @@ namespace MivaFen.Render.Uwp {
                 if (character == -1) {
                     break;
                 }
-                else if (OutlineEditor.ToggleView(character) || OutlineEditor.CloseConnection(character) || (character == '%')) {
+                else if (PdfSyntax.IsWhiteSpace(character) || PdfSyntax.IsDelimiter(character) || (character == '%')) {
                     this.stream.Seek(-1, SeekOrigin.Current);
                     break;
                 }

@@ -4,15 +4,15 @@ using System.Globalization;
 using System.Security.Cryptography;
 
 namespace MivaFen.Render.Uwp {
-    internal class OutlineEditor {
-        private OutlineEditor() { }
+    internal class PdfSyntax {
+        private PdfSyntax() { }
         private static string randomCharacters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
 
         /// <summary>
         /// Boyer-Moore-Horspool style search for pattern in data from startIndex; returns the match
         /// position or -1. An empty pattern matches at startIndex.
         /// </summary>
-        internal static Int32 UnregisterClient(byte[] data, Int32 startIndex, byte[] pattern) {
+        internal static Int32 IndexOf(byte[] data, Int32 startIndex, byte[] pattern) {
             Int32 position = 0;
             byte[] shifts = new byte[256];
             for (position = 0; position < pattern.Length; position++) {
@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp {
         /// Compares count bytes starting at each offset; both ranges must be in bounds. A zero
         /// count returns true.
         /// </summary>
-        internal static bool EnableClient(byte[] source, Int32 sourceOffset, byte[] target, Int32 targetOffset, Int32 count) {
+        internal static bool BytesEqual(byte[] source, Int32 sourceOffset, byte[] target, Int32 targetOffset, Int32 count) {
             bool equal = true;
             for (Int32 index = 0; index < count; index++) {
                 if (source[sourceOffset + index] != target[targetOffset + index]) {
@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp {
         /// Whitespace set of the page content syntax: NUL, tab, line feed, form feed, carriage
         /// return and space. Takes an int so -1 from ReadByte returns false.
         /// </summary>
-        internal static bool ToggleView(Int32 character) {
+        internal static bool IsWhiteSpace(Int32 character) {
             if (character == 0x00 ||
                 character == '\x09' ||
                 character == '\x0A' ||
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp {
         /// <summary>
         /// Delimiter characters that end a name or keyword token.
         /// </summary>
-        internal static bool CloseConnection(Int32 character) {
+        internal static bool IsDelimiter(Int32 character) {
             if (character == '(' ||
                 character == ')' ||
                 character == '<' ||
@@ -95,15 +95,15 @@ namespace MivaFen.Render.Uwp {
             }
         }
 
-        internal static string HideRegistry(string name) {
-            return HideRegistry(name, false);
+        internal static string EscapeName(string name) {
+            return EscapeName(name, false);
         }
 
         /// <summary>
         /// Escapes a name as #XX per byte in UTF-8. With hasPrefix the first byte is replaced by a
         /// slash and skipped, so the name must already start with one.
         /// </summary>
-        internal static string HideRegistry(string name, bool hasPrefix) {
+        internal static string EscapeName(string name, bool hasPrefix) {
             StringBuilder builder = new StringBuilder();
 
             if (hasPrefix) {
@@ -115,8 +115,8 @@ namespace MivaFen.Render.Uwp {
             for (Int32 index = hasPrefix ? 1 : 0; index < bytes.Length; index++) {
                 // Delimiters, whitespace, bytes above 127, '#' and '%' are escaped; for example a
                 // space becomes #20.
-                if (CloseConnection((Int32)bytes[index]) ||
-                    ToggleView((Int32)bytes[index]) ||
+                if (IsDelimiter((Int32)bytes[index]) ||
+                    IsWhiteSpace((Int32)bytes[index]) ||
                     (Int32)bytes[index] > 127 ||
                     (Int32)bytes[index] == '#' ||
                     (Int32)bytes[index] == '%') {
@@ -133,7 +133,7 @@ namespace MivaFen.Render.Uwp {
         /// <summary>
         /// Reverses the #XX escaping character by character; a null name gives an empty string.
         /// </summary>
-        internal static String RebuildActivity(String name) {
+        internal static String UnescapeName(String name) {
             if (name == null) {
                 return "";
             }
@@ -166,7 +166,7 @@ namespace MivaFen.Render.Uwp {
         /// Fills the whole buffer with value by writing 32 bytes and then copying the filled prefix
         /// forward in doubling blocks.
         /// </summary>
-        internal static void RegisterView(byte[] buffer, byte value) {
+        internal static void Fill(byte[] buffer, byte value) {
             var blockSize = 0x20;
             Int32 index = 0;
             var limit = Math.Min(blockSize, buffer.Length);
@@ -191,7 +191,7 @@ namespace MivaFen.Render.Uwp {
         /// <summary>
         /// Returns length bytes from the cryptographic random number generator.
         /// </summary>
-        internal static byte[] ExtractResource(int length) {
+        internal static byte[] RandomBytes(int length) {
             byte[] bytes = new byte[length];
             using (var generator = RandomNumberGenerator.Create()) {
                 generator.GetBytes(bytes);
@@ -203,13 +203,13 @@ namespace MivaFen.Render.Uwp {
         /// Random letters and digits from a seed mixed from memory, clock and tick count; not
         /// suited to secrets.
         /// </summary>
-        internal static string Allocate(int length) {
+        internal static string RandomString(int length) {
             var random = new Random((Int32)(GC.GetTotalMemory(false) + DateTime.Now.Ticks + Environment.TickCount));
             var builder = new StringBuilder();
 
             for (Int32 index = 0; index < length; index++) {
                 // 0x3E is 62, the length of randomCharacters, so every index is valid.
-                builder.Append(OutlineEditor.randomCharacters[random.Next(0x3E)]);
+                builder.Append(PdfSyntax.randomCharacters[random.Next(0x3E)]);
             }
 
             return builder.ToString();
@@ -219,7 +219,7 @@ namespace MivaFen.Render.Uwp {
         /// Parses a name token such as "/Foo" into an enum member by dropping its first character;
         /// returns defaultValue when the rest is not a defined member name.
         /// </summary>
-        internal static TEnum RemoveProject<TEnum>(string name, TEnum defaultValue) {
+        internal static TEnum ParseEnum<TEnum>(string name, TEnum defaultValue) {
             TEnum result = defaultValue;
 
             if (name.Length > 1) {
