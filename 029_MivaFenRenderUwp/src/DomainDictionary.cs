@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 			{
 				int fontDictIndex = fontData.ShowAssembly(glyphIndex);
 				int stemCount = 0;
-				DomainFactory stack = new DomainFactory();
+				OperandStack stack = new OperandStack();
 				path.BatchBuildDrive();
 				try
 				{
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
 			return glyph;
 		}
 
-		private void Interpret(byte[] code, int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void Interpret(byte[] code, int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			bool widthPending = true;
 			int op = 0;
@@ -92,14 +92,14 @@ namespace MivaFen.Render.Uwp
 				if (op >= 32 && op <= 246)
 				{
 					value = op - 139;
-					stack.CleanAspect(value);
+					stack.Push(value);
 					continue;
 				}
 				if (op >= 247 && op <= 250)
 				{
 					int next = code[i + 1];
 					value = (op - 247) * 256 + next + 108;
-					stack.CleanAspect(value);
+					stack.Push(value);
 					i++;
 					continue;
 				}
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
 				{
 					int next = code[i + 1];
 					value = -(op - 251) * 256 - next - 108;
-					stack.CleanAspect(value);
+					stack.Push(value);
 					i++;
 					continue;
 				}
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Uwp
 				{
 					short shortValue = (short)((code[i + 1] << 8) + code[i + 2]);
 					value = shortValue;
-					stack.CleanAspect(value);
+					stack.Push(value);
 					i += 2;
 					break;
 				}
@@ -127,7 +127,7 @@ namespace MivaFen.Render.Uwp
 					int fraction = (code[i + 3] << 8) + code[i + 4];
 					float fractionalPart = fraction / 65536f;
 					value = integralPart + fractionalPart;
-					stack.CleanAspect(value);
+					stack.Push(value);
 					i += 4;
 					break;
 				}
@@ -291,40 +291,40 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void HStem(DomainFactory stack, ref int stemCount, ref bool widthPending)
+		private void HStem(OperandStack stack, ref int stemCount, ref bool widthPending)
 		{
-			if (widthPending && stack.DisconnectBitmap % 2 == 1)
+			if (widthPending && stack.Count % 2 == 1)
 			{
-				double width = stack.CopyDeployment();
+				double width = stack.Dequeue();
 				widthPending = false;
 			}
-			while (stack.DisconnectBitmap > 0)
+			while (stack.Count > 0)
 			{
 				stemCount++;
-				double value = stack.FormatDomain();
-				value = stack.FormatDomain();
+				double value = stack.Pop();
+				value = stack.Pop();
 			}
 		}
 
-		private void VStem(DomainFactory stack, ref int stemCount, ref bool widthPending)
+		private void VStem(OperandStack stack, ref int stemCount, ref bool widthPending)
 		{
-			if (widthPending && stack.DisconnectBitmap % 2 == 1)
+			if (widthPending && stack.Count % 2 == 1)
 			{
-				double width = stack.CopyDeployment();
+				double width = stack.Dequeue();
 				widthPending = false;
 			}
-			while (stack.DisconnectBitmap > 0)
+			while (stack.Count > 0)
 			{
 				stemCount++;
-				double value = stack.FormatDomain();
-				value = stack.FormatDomain();
+				double value = stack.Pop();
+				value = stack.Pop();
 			}
 		}
 
-		private int HintMask(DomainFactory stack, ref int stemCount, ref bool widthPending)
+		private int HintMask(OperandStack stack, ref int stemCount, ref bool widthPending)
 		{
 			int result = 0;
-			if (stack.DisconnectBitmap > 0)
+			if (stack.Count > 0)
 			{
 				VStem(stack, ref stemCount, ref widthPending);
 			}
@@ -332,14 +332,14 @@ namespace MivaFen.Render.Uwp
 			{
 				result = (stemCount - 1) / 8 + 1;
 			}
-			stack.AddMenu();
+			stack.Clear();
 			return result;
 		}
 
-		private int CntrMask(DomainFactory stack, ref int stemCount, ref bool widthPending)
+		private int CntrMask(OperandStack stack, ref int stemCount, ref bool widthPending)
 		{
 			int result = 0;
-			if (stack.DisconnectBitmap > 0)
+			if (stack.Count > 0)
 			{
 				VStem(stack, ref stemCount, ref widthPending);
 			}
@@ -347,306 +347,306 @@ namespace MivaFen.Render.Uwp
 			{
 				result = (stemCount - 1) / 8 + 1;
 			}
-			stack.AddMenu();
+			stack.Clear();
 			return result;
 		}
 
-		private void RMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void RMoveTo(OperandStack stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.DisconnectBitmap % 2 == 1)
+			if (widthPending && stack.Count % 2 == 1)
 			{
-				double width = stack.CopyDeployment();
+				double width = stack.Dequeue();
 				widthPending = false;
 			}
-			double dx = stack.CopyDeployment();
-			double dy = stack.CopyDeployment();
+			double dx = stack.Dequeue();
+			double dy = stack.Dequeue();
 			path.CleanServer(dx, dy);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void HMoveTo(OperandStack stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.DisconnectBitmap % 2 == 0)
+			if (widthPending && stack.Count % 2 == 0)
 			{
-				double width = stack.CopyDeployment();
+				double width = stack.Dequeue();
 				widthPending = false;
 			}
-			double dx = stack.CopyDeployment();
+			double dx = stack.Dequeue();
 			path.CleanServer(dx, 0.0);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void VMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void VMoveTo(OperandStack stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.DisconnectBitmap % 2 == 0)
+			if (widthPending && stack.Count % 2 == 0)
 			{
-				double width = stack.CopyDeployment();
+				double width = stack.Dequeue();
 				widthPending = false;
 			}
-			double dy = stack.CopyDeployment();
+			double dy = stack.Dequeue();
 			path.CleanServer(0.0, dy);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void RLineTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void RLineTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			while (stack.DisconnectBitmap >= 2)
+			while (stack.Count >= 2)
 			{
-				double x = stack.CopyDeployment();
-				double y = stack.CopyDeployment();
+				double x = stack.Dequeue();
+				double y = stack.Dequeue();
 				path.GenerateServer(x, y);
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HLineTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void HLineTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			if (stack.DisconnectBitmap % 2 == 1)
+			if (stack.Count % 2 == 1)
 			{
-				double x = stack.CopyDeployment();
+				double x = stack.Dequeue();
 				path.GenerateServer(x, 0.0);
-				while (stack.DisconnectBitmap > 0)
+				while (stack.Count > 0)
 				{
-					double y = stack.CopyDeployment();
+					double y = stack.Dequeue();
 					path.GenerateServer(0.0, y);
-					x = stack.CopyDeployment();
+					x = stack.Dequeue();
 					path.GenerateServer(x, 0.0);
 				}
 			}
 			else
 			{
-				while (stack.DisconnectBitmap > 0)
+				while (stack.Count > 0)
 				{
-					double x2 = stack.CopyDeployment();
+					double x2 = stack.Dequeue();
 					path.GenerateServer(x2, 0.0);
-					double y2 = stack.CopyDeployment();
+					double y2 = stack.Dequeue();
 					path.GenerateServer(0.0, y2);
 				}
 			}
 		}
 
-		private void VLineTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void VLineTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			if (stack.DisconnectBitmap % 2 == 1)
+			if (stack.Count % 2 == 1)
 			{
-				double y = stack.CopyDeployment();
+				double y = stack.Dequeue();
 				path.GenerateServer(0.0, y);
 				double x;
-				while (stack.DisconnectBitmap > 0)
+				while (stack.Count > 0)
 				{
-					x = stack.CopyDeployment();
+					x = stack.Dequeue();
 					path.GenerateServer(x, 0.0);
-					y = stack.CopyDeployment();
+					y = stack.Dequeue();
 					path.GenerateServer(0.0, y);
 				}
 				return;
 			}
-			while (stack.DisconnectBitmap > 0)
+			while (stack.Count > 0)
 			{
-				double y2 = stack.CopyDeployment();
+				double y2 = stack.Dequeue();
 				path.GenerateServer(0.0, y2);
-				double x2 = stack.CopyDeployment();
+				double x2 = stack.Dequeue();
 				path.GenerateServer(x2, 0.0);
 			}
 		}
 
-		private void RRCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void RRCurveTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			while (stack.DisconnectBitmap >= 6)
+			while (stack.Count >= 6)
 			{
-				double dx1 = stack.CopyDeployment();
-				double dy1 = stack.CopyDeployment();
-				double dx2 = stack.CopyDeployment();
-				double dy2 = stack.CopyDeployment();
-				double dx3 = stack.CopyDeployment();
-				double dy3 = stack.CopyDeployment();
+				double dx1 = stack.Dequeue();
+				double dy1 = stack.Dequeue();
+				double dx2 = stack.Dequeue();
+				double dy2 = stack.Dequeue();
+				double dx3 = stack.Dequeue();
+				double dy3 = stack.Dequeue();
 				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void RCurveLine(DomainFactory stack, ExtensibleGraphicPath path)
+		private void RCurveLine(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			while (stack.DisconnectBitmap >= 8)
+			while (stack.Count >= 8)
 			{
-				double dx1 = stack.CopyDeployment();
-				double dy1 = stack.CopyDeployment();
-				double dx2 = stack.CopyDeployment();
-				double dy2 = stack.CopyDeployment();
-				double dx3 = stack.CopyDeployment();
-				double dy3 = stack.CopyDeployment();
+				double dx1 = stack.Dequeue();
+				double dy1 = stack.Dequeue();
+				double dx2 = stack.Dequeue();
+				double dy2 = stack.Dequeue();
+				double dx3 = stack.Dequeue();
+				double dy3 = stack.Dequeue();
 				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
-			double dxLine = stack.CopyDeployment();
-			double dyLine = stack.CopyDeployment();
+			double dxLine = stack.Dequeue();
+			double dyLine = stack.Dequeue();
 			path.GenerateServer(dxLine, dyLine);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void RLineCurve(DomainFactory stack, ExtensibleGraphicPath path)
+		private void RLineCurve(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			while (stack.DisconnectBitmap >= 8)
+			while (stack.Count >= 8)
 			{
-				double x = stack.CopyDeployment();
-				double y = stack.CopyDeployment();
+				double x = stack.Dequeue();
+				double y = stack.Dequeue();
 				path.GenerateServer(x, y);
 			}
-			double dx1 = stack.CopyDeployment();
-			double dy1 = stack.CopyDeployment();
-			double dx2 = stack.CopyDeployment();
-			double dy2 = stack.CopyDeployment();
-			double dx3 = stack.CopyDeployment();
-			double dy3 = stack.CopyDeployment();
+			double dx1 = stack.Dequeue();
+			double dy1 = stack.Dequeue();
+			double dx2 = stack.Dequeue();
+			double dy2 = stack.Dequeue();
+			double dx3 = stack.Dequeue();
+			double dy3 = stack.Dequeue();
 			path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void VVCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void VVCurveTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
 			double dx1 = 0.0;
-			if (stack.DisconnectBitmap % 2 == 1)
+			if (stack.Count % 2 == 1)
 			{
-				dx1 = stack.CopyDeployment();
+				dx1 = stack.Dequeue();
 			}
-			while (stack.DisconnectBitmap >= 4)
+			while (stack.Count >= 4)
 			{
-				double dy1 = stack.CopyDeployment();
-				double dx2 = stack.CopyDeployment();
-				double dy2 = stack.CopyDeployment();
-				double dy3 = stack.CopyDeployment();
+				double dy1 = stack.Dequeue();
+				double dx2 = stack.Dequeue();
+				double dy2 = stack.Dequeue();
+				double dy3 = stack.Dequeue();
 				path.PublishReference(dx1, dy1, dx2, dy2, 0.0, dy3);
 				dx1 = 0.0;
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HHCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void HHCurveTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
 			double dy1 = 0.0;
-			if (stack.DisconnectBitmap % 2 == 1)
+			if (stack.Count % 2 == 1)
 			{
-				dy1 = stack.CopyDeployment();
+				dy1 = stack.Dequeue();
 			}
-			while (stack.DisconnectBitmap >= 4)
+			while (stack.Count >= 4)
 			{
-				double x = stack.CopyDeployment();
-				double dx2 = stack.CopyDeployment();
-				double dy2 = stack.CopyDeployment();
-				double dx3 = stack.CopyDeployment();
+				double x = stack.Dequeue();
+				double dx2 = stack.Dequeue();
+				double dy2 = stack.Dequeue();
+				double dx3 = stack.Dequeue();
 				path.PublishReference(x, dy1, dx2, dy2, dx3, 0.0);
 				dy1 = 0.0;
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void VHCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void VHCurveTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			int count = stack.DisconnectBitmap;
+			int count = stack.Count;
 			if ((count - 4) % 8 == 0 || (count - 4) % 8 == 1)
 			{
 				double last = 0.0;
 				if (count == 5)
 				{
-					last = stack.FormatDomain();
+					last = stack.Pop();
 				}
-				path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
-				while (stack.DisconnectBitmap >= 8)
+				path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
+				while (stack.Count >= 8)
 				{
-					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), 0.0, stack.CopyDeployment());
-					last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
-					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
+					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
+					last = ((stack.Count == 5) ? stack.Pop() : 0.0);
+					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
-				while (stack.DisconnectBitmap >= 8)
+				while (stack.Count >= 8)
 				{
-					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), 0.0);
-					double last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
-					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
+					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
+					double last = ((stack.Count == 5) ? stack.Pop() : 0.0);
+					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
 				}
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HVCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
+		private void HVCurveTo(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			int count = stack.DisconnectBitmap;
+			int count = stack.Count;
 			if ((count - 4) % 8 == 0 || (count - 4) % 8 == 1)
 			{
 				double last = 0.0;
 				if (count == 5)
 				{
-					last = stack.FormatDomain();
+					last = stack.Pop();
 				}
-				path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
-				while (stack.DisconnectBitmap >= 8)
+				path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
+				while (stack.Count >= 8)
 				{
-					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), 0.0);
-					last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
-					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
+					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
+					last = ((stack.Count == 5) ? stack.Pop() : 0.0);
+					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
-				while (stack.DisconnectBitmap >= 8)
+				while (stack.Count >= 8)
 				{
-					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), 0.0, stack.CopyDeployment());
-					double last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
-					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
+					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
+					double last = ((stack.Count == 5) ? stack.Pop() : 0.0);
+					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
 				}
 			}
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void Flex(DomainFactory stack, ExtensibleGraphicPath path)
+		private void Flex(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.CopyDeployment();
-			double y = stack.CopyDeployment();
-			double x2 = stack.CopyDeployment();
-			double y2 = stack.CopyDeployment();
-			double x3 = stack.CopyDeployment();
-			double y3 = stack.CopyDeployment();
+			double x = stack.Dequeue();
+			double y = stack.Dequeue();
+			double x2 = stack.Dequeue();
+			double y2 = stack.Dequeue();
+			double x3 = stack.Dequeue();
+			double y3 = stack.Dequeue();
 			path.PublishReference(x, y, x2, y2, x3, y3);
-			x = stack.CopyDeployment();
-			y = stack.CopyDeployment();
-			x2 = stack.CopyDeployment();
-			y2 = stack.CopyDeployment();
-			x3 = stack.CopyDeployment();
-			y3 = stack.CopyDeployment();
+			x = stack.Dequeue();
+			y = stack.Dequeue();
+			x2 = stack.Dequeue();
+			y2 = stack.Dequeue();
+			x3 = stack.Dequeue();
+			y3 = stack.Dequeue();
 			path.PublishReference(x, y, x2, y2, x3, y3);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HFlex(DomainFactory stack, ExtensibleGraphicPath path)
+		private void HFlex(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.CopyDeployment();
-			double x2 = stack.CopyDeployment();
-			double y2 = stack.CopyDeployment();
-			double x3 = stack.CopyDeployment();
-			double x4 = stack.CopyDeployment();
-			double x5 = stack.CopyDeployment();
-			double x6 = stack.CopyDeployment();
+			double x = stack.Dequeue();
+			double x2 = stack.Dequeue();
+			double y2 = stack.Dequeue();
+			double x3 = stack.Dequeue();
+			double x4 = stack.Dequeue();
+			double x5 = stack.Dequeue();
+			double x6 = stack.Dequeue();
 			path.PublishReference(x, 0.0, x2, y2, x3, 0.0);
 			path.PublishReference(x4, 0.0, x5, -y2, x6, 0.0);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void Flex1(DomainFactory stack, ExtensibleGraphicPath path)
+		private void Flex1(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.CopyDeployment();
-			double y = stack.CopyDeployment();
-			double x2 = stack.CopyDeployment();
-			double y2 = stack.CopyDeployment();
-			double x3 = stack.CopyDeployment();
-			double y3 = stack.CopyDeployment();
-			double x4 = stack.CopyDeployment();
-			double y4 = stack.CopyDeployment();
-			double x5 = stack.CopyDeployment();
-			double y5 = stack.CopyDeployment();
+			double x = stack.Dequeue();
+			double y = stack.Dequeue();
+			double x2 = stack.Dequeue();
+			double y2 = stack.Dequeue();
+			double x3 = stack.Dequeue();
+			double y3 = stack.Dequeue();
+			double x4 = stack.Dequeue();
+			double y4 = stack.Dequeue();
+			double x5 = stack.Dequeue();
+			double y5 = stack.Dequeue();
 			double sumX = x + x2 + x3 + x4 + x5;
 			double sumY = y + y2 + y3 + y4 + y5;
-			double last = stack.CopyDeployment();
+			double last = stack.Dequeue();
 			double x6 = -sumX;
 			double y6 = -sumY;
 			if (Math.Abs(sumX) > Math.Abs(sumY))
@@ -659,26 +659,26 @@ namespace MivaFen.Render.Uwp
 			}
 			path.PublishReference(x, y, x2, y2, x3, y3);
 			path.PublishReference(x4, y4, x5, y5, x6, y6);
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void HFlex1(DomainFactory stack, ExtensibleGraphicPath path)
+		private void HFlex1(OperandStack stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.CopyDeployment();
-			double y = stack.CopyDeployment();
-			double x2 = stack.CopyDeployment();
-			double y2 = stack.CopyDeployment();
-			double x3 = stack.CopyDeployment();
-			double x4 = stack.CopyDeployment();
-			double x5 = stack.CopyDeployment();
-			double y5 = stack.CopyDeployment();
-			double x6 = stack.CopyDeployment();
+			double x = stack.Dequeue();
+			double y = stack.Dequeue();
+			double x2 = stack.Dequeue();
+			double y2 = stack.Dequeue();
+			double x3 = stack.Dequeue();
+			double x4 = stack.Dequeue();
+			double x5 = stack.Dequeue();
+			double y5 = stack.Dequeue();
+			double x6 = stack.Dequeue();
 			path.PublishReference(x, y, x2, y2, x3, 0.0);
 			path.PublishReference(x4, 0.0, x5, y5, x6, -(y + y2 + y5));
-			stack.AddMenu();
+			stack.Clear();
 		}
 
-		private void Seac(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void Seac(int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			ReadSeacArguments(stack, out var accentCode, out var baseCode, out var offsetX, out var offsetY);
 			if (accentCode == null || baseCode == null || subrDepth >= MaxSubrDepth)
@@ -700,22 +700,22 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void ReadSeacArguments(DomainFactory stack, out byte[] accentCode, out byte[] baseCode, out double offsetX, out double offsetY)
+		private void ReadSeacArguments(OperandStack stack, out byte[] accentCode, out byte[] baseCode, out double offsetX, out double offsetY)
 		{
 			int accentChar = 0;
 			int baseChar = 0;
 			accentCode = (baseCode = null);
 			offsetX = (offsetY = 0.0);
-			if (stack.DisconnectBitmap >= 4)
+			if (stack.Count >= 4)
 			{
-				while (stack.DisconnectBitmap >= 5)
+				while (stack.Count >= 5)
 				{
-					double width = stack.CopyDeployment();
+					double width = stack.Dequeue();
 				}
-				offsetX = stack.CopyDeployment();
-				offsetY = stack.CopyDeployment();
-				baseChar = (int)stack.CopyDeployment();
-				accentChar = (int)stack.CopyDeployment();
+				offsetX = stack.Dequeue();
+				offsetY = stack.Dequeue();
+				baseChar = (int)stack.Dequeue();
+				accentChar = (int)stack.Dequeue();
 				accentChar = fontData.HideView(accentChar);
 				accentCode = fontData.ClosePartition(accentChar);
 				baseChar = fontData.HideView(baseChar);
@@ -723,9 +723,9 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void CallSubr(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void CallSubr(int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
-			int subrIndex = (int)stack.FormatDomain();
+			int subrIndex = (int)stack.Pop();
 			byte[] subr = fontData.QuoteDialog(fontDictIndex, subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
@@ -741,9 +741,9 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void CallGSubr(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void CallGSubr(int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
-			int subrIndex = (int)stack.FormatDomain();
+			int subrIndex = (int)stack.Pop();
 			byte[] subr = fontData.DeleteConnection(subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
@@ -759,199 +759,199 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void And(DomainFactory stack)
+		private void And(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
+			double first = stack.Pop();
+			double second = stack.Pop();
 			if (first == 0.0 || second == 0.0)
 			{
-				stack.CleanAspect(0.0);
+				stack.Push(0.0);
 			}
 			else
 			{
-				stack.CleanAspect(1.0);
+				stack.Push(1.0);
 			}
 		}
 
-		private void Or(DomainFactory stack)
+		private void Or(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
+			double first = stack.Pop();
+			double second = stack.Pop();
 			if (first == 0.0 && second == 0.0)
 			{
-				stack.CleanAspect(0.0);
+				stack.Push(0.0);
 			}
 			else
 			{
-				stack.CleanAspect(1.0);
+				stack.Push(1.0);
 			}
 		}
 
-		private void Not(DomainFactory stack)
+		private void Not(OperandStack stack)
 		{
-			double value = stack.FormatDomain();
+			double value = stack.Pop();
 			if (value == 0.0)
 			{
-				stack.CleanAspect(1.0);
+				stack.Push(1.0);
 			}
 			else
 			{
-				stack.CleanAspect(0.0);
+				stack.Push(0.0);
 			}
 		}
 
-		private void Eq(DomainFactory stack)
+		private void Eq(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
+			double first = stack.Pop();
+			double second = stack.Pop();
 			if (second == first)
 			{
-				stack.CleanAspect(1.0);
+				stack.Push(1.0);
 			}
 			else
 			{
-				stack.CleanAspect(0.0);
+				stack.Push(0.0);
 			}
 		}
 
-		private void IfElse(DomainFactory stack)
+		private void IfElse(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
-			double value = stack.FormatDomain();
-			double value2 = stack.FormatDomain();
+			double first = stack.Pop();
+			double second = stack.Pop();
+			double value = stack.Pop();
+			double value2 = stack.Pop();
 			if (second <= first)
 			{
-				stack.CleanAspect(value2);
+				stack.Push(value2);
 			}
 			else
 			{
-				stack.CleanAspect(value);
+				stack.Push(value);
 			}
 		}
 
-		private void Put(DomainFactory stack)
+		private void Put(OperandStack stack)
 		{
-			int index = (int)stack.FormatDomain();
-			double value = stack.FormatDomain();
+			int index = (int)stack.Pop();
+			double value = stack.Pop();
 			if (index >= 0 && index < transientArray.Length)
 			{
 				transientArray[index] = value;
 			}
 		}
 
-		private void Get(DomainFactory stack)
+		private void Get(OperandStack stack)
 		{
-			int index = (int)stack.FormatDomain();
+			int index = (int)stack.Pop();
 			if (index >= 0 && index < transientArray.Length)
 			{
-				stack.CleanAspect(transientArray[index]);
+				stack.Push(transientArray[index]);
 			}
 		}
 
-		private void Abs(DomainFactory stack)
+		private void Abs(OperandStack stack)
 		{
-			double value = stack.FormatDomain();
-			stack.CleanAspect(Math.Abs(value));
+			double value = stack.Pop();
+			stack.Push(Math.Abs(value));
 		}
 
-		private void Add(DomainFactory stack)
+		private void Add(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
-			stack.CleanAspect(second + first);
+			double first = stack.Pop();
+			double second = stack.Pop();
+			stack.Push(second + first);
 		}
 
-		private void Sub(DomainFactory stack)
+		private void Sub(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
-			stack.CleanAspect(second - first);
+			double first = stack.Pop();
+			double second = stack.Pop();
+			stack.Push(second - first);
 		}
 
-		private void Div(DomainFactory stack)
+		private void Div(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
+			double first = stack.Pop();
+			double second = stack.Pop();
 			if (first == 0.0)
 			{
-				stack.CleanAspect(0.0);
+				stack.Push(0.0);
 			}
 			else
 			{
-				stack.CleanAspect(second / first);
+				stack.Push(second / first);
 			}
 		}
 
-		private void Neg(DomainFactory stack)
+		private void Neg(OperandStack stack)
 		{
-			double value = stack.FormatDomain();
-			stack.CleanAspect(-value);
+			double value = stack.Pop();
+			stack.Push(-value);
 		}
 
-		private void PushRandom(DomainFactory stack)
+		private void PushRandom(OperandStack stack)
 		{
 			double value = (float)new Random().NextDouble();
 			if (value == 0.0)
 			{
 				value = 1.0;
 			}
-			stack.CleanAspect(value);
+			stack.Push(value);
 		}
 
-		private void Mul(DomainFactory stack)
+		private void Mul(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
-			stack.CleanAspect(second * first);
+			double first = stack.Pop();
+			double second = stack.Pop();
+			stack.Push(second * first);
 		}
 
-		private void Sqrt(DomainFactory stack)
+		private void Sqrt(OperandStack stack)
 		{
-			double value = stack.FormatDomain();
+			double value = stack.Pop();
 			if (value < 0.0)
 			{
 				value = 0.0;
 			}
-			stack.CleanAspect((float)Math.Sqrt(value));
+			stack.Push((float)Math.Sqrt(value));
 		}
 
-		private void Drop(DomainFactory stack)
+		private void Drop(OperandStack stack)
 		{
-			double value = stack.FormatDomain();
+			double value = stack.Pop();
 		}
 
-		private void Exch(DomainFactory stack)
+		private void Exch(OperandStack stack)
 		{
-			double first = stack.FormatDomain();
-			double second = stack.FormatDomain();
-			stack.CleanAspect(first);
-			stack.CleanAspect(second);
+			double first = stack.Pop();
+			double second = stack.Pop();
+			stack.Push(first);
+			stack.Push(second);
 		}
 
-		private void Index(DomainFactory stack)
+		private void Index(OperandStack stack)
 		{
-			int index = (int)stack.FormatDomain();
-			if (index < 0 || index >= stack.DisconnectBitmap)
+			int index = (int)stack.Pop();
+			if (index < 0 || index >= stack.Count)
 			{
 				index = 0;
 			}
-			stack.CleanAspect(stack[stack.DisconnectBitmap - index - 1]);
+			stack.Push(stack[stack.Count - index - 1]);
 		}
 
-		private void Roll(DomainFactory stack)
+		private void Roll(OperandStack stack)
 		{
-			int shift = (int)stack.FormatDomain();
-			int count = (int)stack.FormatDomain();
+			int shift = (int)stack.Pop();
+			int count = (int)stack.Pop();
 			if (count > 0)
 			{
-				stack.ExitDockingPane(count, shift);
+				stack.Roll(count, shift);
 			}
 		}
 
-		private void Dup(DomainFactory stack)
+		private void Dup(OperandStack stack)
 		{
-			stack.CleanAspect(stack.UnregisterNetwork());
+			stack.Push(stack.Peek());
 		}
 	}
 }

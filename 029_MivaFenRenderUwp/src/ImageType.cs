@@ -75,8 +75,8 @@ namespace MivaFen.Render.Uwp
 				_inFlex = false;
 				_flexCount = 0;
 				graphicPath.BatchBuildDrive();
-				var cmdStack = new DomainFactory();
-				var psStack = new DomainFactory();
+				var cmdStack = new OperandStack();
+				var psStack = new OperandStack();
 
 				AddPlugin(type1Code, 0, cmdStack, psStack, graphicPath, _lines);
 				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
 		/// Executes one charstring, or one subroutine body when called recursively. Subroutines and
 		/// seac components share the same operand stacks and path.
 		/// </summary>
-		void AddPlugin(Byte[] byteCode, Int32 command, DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void AddPlugin(Byte[] byteCode, Int32 command, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
 			var inFlex = true;
 			var idx = 0;
@@ -104,7 +104,7 @@ namespace MivaFen.Render.Uwp
 				if (code >= 32 && code <= 246)
 				{
 					var x = code - 139d;
-					cmdStack.CleanAspect(x);
+					cmdStack.Push(x);
 				}
 				else
 					if (code >= 247 && code <= 250)
@@ -113,14 +113,14 @@ namespace MivaFen.Render.Uwp
 					// stops this charstring.
 					if (idx + 1 >= byteCode.Length)
 					{
-						cmdStack.AddMenu();
+						cmdStack.Clear();
 						return;
 					}
 					var w = byteCode[idx + 1];
 					// Positive two-byte operand in the range 108..1131. For example, 247 followed
 					// by 0 gives 108, and 250 followed by 255 gives 3*256+255+108 = 1131.
 					var w2 = ((code - 247) * 256) + w + 108d;
-					cmdStack.CleanAspect(w2);
+					cmdStack.Push(w2);
 					idx += 1;
 				}
 				else
@@ -128,14 +128,14 @@ namespace MivaFen.Render.Uwp
 				{
 					if (idx + 1 >= byteCode.Length)
 					{
-						cmdStack.AddMenu();
+						cmdStack.Clear();
 						return;
 					}
 					var w = byteCode[idx + 1];
 					// Negative mirror of the two-byte form, in the range -108..-1131. For example,
 					// 251 followed by 0 gives -108.
 					var w2 = (-(code - 251) * 256) - w - 108d;
-					cmdStack.CleanAspect(w2);
+					cmdStack.Push(w2);
 					idx += 1;
 				}
 				else
@@ -145,13 +145,13 @@ namespace MivaFen.Render.Uwp
 					// needed.
 					if (idx + 4 >= byteCode.Length)
 					{
-						cmdStack.AddMenu();
+						cmdStack.Clear();
 					}
 					else
 					{
 						//32 bit
 						var w2 = byteCode[idx + 1] << 24 | byteCode[idx + 2] << 16 | byteCode[idx + 3] << 8 | byteCode[idx + 4];
-						cmdStack.CleanAspect(w2);
+						cmdStack.Push(w2);
 						idx += 4;
 					}
 				}
@@ -160,14 +160,14 @@ namespace MivaFen.Render.Uwp
 				{
 					if (idx + 2 >= byteCode.Length)
 					{
-						cmdStack.AddMenu();
+						cmdStack.Clear();
 					}
 					else
 					{
 						// The cast to short sign-extends the 16-bit value, so bytes 0xFF 0xFE give
 						// -2 and not 65534.
 						var value = (short)(byteCode[idx + 1] << 8 | byteCode[idx + 2]);
-						cmdStack.CleanAspect(value);
+						cmdStack.Push(value);
 						idx += 2;
 					}
 				}
@@ -226,7 +226,7 @@ namespace MivaFen.Render.Uwp
 						case 12://ESCAPE
 							if (idx + 1 >= byteCode.Length)
 							{
-								cmdStack.AddMenu();
+								cmdStack.Clear();
 								break;
 							}
 
@@ -278,101 +278,101 @@ namespace MivaFen.Render.Uwp
 				idx++;
 			}
 		}
-		void ExitDockingPane(DomainFactory cmdStack)
+		void ExitDockingPane(OperandStack cmdStack)
 		{
-			var dy = cmdStack.FormatDomain();
-			var dx = cmdStack.FormatDomain();
+			var dy = cmdStack.Pop();
+			var dx = cmdStack.Pop();
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void CheckGroup(DomainFactory cmdStack)
+		void CheckGroup(OperandStack cmdStack)
 		{
-			var dy4 = cmdStack.FormatDomain();
-			var dx4 = cmdStack.FormatDomain();
-			var dy3 = cmdStack.FormatDomain();
-			cmdStack.FormatDomain();
-			var dy1 = cmdStack.FormatDomain();
-			var dx2 = cmdStack.FormatDomain();
-			cmdStack.AddMenu();
+			var dy4 = cmdStack.Pop();
+			var dx4 = cmdStack.Pop();
+			var dy3 = cmdStack.Pop();
+			cmdStack.Pop();
+			var dy1 = cmdStack.Pop();
+			var dx2 = cmdStack.Pop();
+			cmdStack.Clear();
 		}
-		void FindXmlFile(DomainFactory cmdStack)
+		void FindXmlFile(OperandStack cmdStack)
 		{
-			var dx = cmdStack.FormatDomain();
-			var dy = cmdStack.FormatDomain();
-			cmdStack.AddMenu();
+			var dx = cmdStack.Pop();
+			var dy = cmdStack.Pop();
+			cmdStack.Clear();
 		}
-		void DisconnectQueue(DomainFactory cmdStack)
+		void DisconnectQueue(OperandStack cmdStack)
 		{
-			cmdStack.FormatDomain();
-			var hsbpoint = cmdStack.FormatDomain();
-			var bpoint = cmdStack.FormatDomain();
-			var wx = cmdStack.FormatDomain();
-			var sbx = cmdStack.FormatDomain();
-			cmdStack.FormatDomain();
-			cmdStack.AddMenu();
+			cmdStack.Pop();
+			var hsbpoint = cmdStack.Pop();
+			var bpoint = cmdStack.Pop();
+			var wx = cmdStack.Pop();
+			var sbx = cmdStack.Pop();
+			cmdStack.Pop();
+			cmdStack.Clear();
 		}
 
 		/// <summary>
 		/// Byte count for a bit mask with one bit per stem, rounded up: 8 stems need 1 byte and 9
 		/// stems need 2.
 		/// </summary>
-		int CloneFunction(DomainFactory cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		int CloneFunction(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
 		{
 			int size = 0;
-			if (cmdStack.DisconnectBitmap > 0)
+			if (cmdStack.Count > 0)
 				FindXmlFile(cmdStack);
 
 			if (subrsCount > 0)
 				size = (subrsCount - 1) / 8 + 1;
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 			return size;
 		}
-		int DisconnectMenuItem(DomainFactory cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		int DisconnectMenuItem(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
 		{
 			int size = 0;
 
-			if (cmdStack.DisconnectBitmap > 0)
+			if (cmdStack.Count > 0)
 				FindXmlFile(cmdStack);
 
 			if (subrsCount > 0)
 				size = (subrsCount - 1) / 8 + 1;
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 			return size;
 		}
-		void DeleteVector(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void DeleteVector(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var m = cmdStack.FormatDomain();
-			var n = cmdStack.FormatDomain();
-			cmdStack.AddMenu();
+			var m = cmdStack.Pop();
+			var n = cmdStack.Pop();
+			cmdStack.Clear();
 		}
-		void ViewActivator(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void ViewActivator(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var sbx = cmdStack.FormatDomain();
-			var wx = cmdStack.FormatDomain();
+			var sbx = cmdStack.Pop();
+			var wx = cmdStack.Pop();
 
 			// The width value is passed to the path together with a 0 vertical offset.
 			graphicPath.UncheckAssembly(wx, 0);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
 
-		void DeployPackage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void DeployPackage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var achar = cmdStack.FormatDomain();
-			var bchar = cmdStack.FormatDomain();
-			var asb = cmdStack.FormatDomain();
-			var adx = cmdStack.FormatDomain();
+			var achar = cmdStack.Pop();
+			var bchar = cmdStack.Pop();
+			var asb = cmdStack.Pop();
+			var adx = cmdStack.Pop();
 
 			// sbw positions by its x and y side-bearing operands; the character codes it also pops
 			// are not used.
 			graphicPath.UncheckAssembly(adx, asb);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void ReplaceEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void ReplaceEditor(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
-			var dy = cmdStack.FormatDomain();
-			var dx = cmdStack.FormatDomain();
+			var dy = cmdStack.Pop();
+			var dx = cmdStack.Pop();
 			// While a flex sequence is open, moves are recorded as flex points and not drawn. Only
 			// the first seven are kept; any extra move goes straight to the path.
 			if (_inFlex && _flexCount >= 0)
@@ -390,11 +390,11 @@ namespace MivaFen.Render.Uwp
 			{
 				graphicPath.CleanServer(dx, dy);
 			}
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void ResolveIcon(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void ResolveIcon(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
-			var dx = cmdStack.FormatDomain();
+			var dx = cmdStack.Pop();
 			if (_inFlex && _flexCount >= 0)
 			{
 				if (_flexCount < 7)
@@ -411,11 +411,11 @@ namespace MivaFen.Render.Uwp
 				graphicPath.CleanServer(dx, 0);
 			}
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void BatchBuildImage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void BatchBuildImage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
-			var dy = cmdStack.FormatDomain();
+			var dy = cmdStack.Pop();
 			if (_inFlex && _flexCount >= 0)
 			{
 				if (_flexCount < 7)
@@ -431,194 +431,194 @@ namespace MivaFen.Render.Uwp
 			{
 				graphicPath.CleanServer(0, dy);
 			}
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void ConnectWindow(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void ConnectWindow(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dy = cmdStack.FormatDomain();
-			var dx = cmdStack.FormatDomain();
+			var dy = cmdStack.Pop();
+			var dx = cmdStack.Pop();
 
 			graphicPath.GenerateServer(dx, dy);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void RegisterFile(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void RegisterFile(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dx = cmdStack.FormatDomain();
+			var dx = cmdStack.Pop();
 			graphicPath.GenerateServer(dx, 0);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void EnableConnection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void EnableConnection(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dy = cmdStack.FormatDomain();
+			var dy = cmdStack.Pop();
 			graphicPath.GenerateServer(0, dy);
 		}
 
-		void ProcessAddin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void ProcessAddin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			//dx1 dy1 dx2 dy2 dx3 dy3 rrcurveto
 			//to make a curve
-			var dy3 = cmdStack.FormatDomain();
-			var dx3 = cmdStack.FormatDomain();
-			var dy2 = cmdStack.FormatDomain();
-			var dx2 = cmdStack.FormatDomain();
-			var dy1 = cmdStack.FormatDomain();
-			var dx1 = cmdStack.FormatDomain();
+			var dy3 = cmdStack.Pop();
+			var dx3 = cmdStack.Pop();
+			var dy2 = cmdStack.Pop();
+			var dx2 = cmdStack.Pop();
+			var dy1 = cmdStack.Pop();
+			var dx1 = cmdStack.Pop();
 			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void SelectAddin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void SelectAddin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			// Consumes curves six operands at a time while at least eight remain, so that the last
 			// two operands are left for the closing line.
-			while (cmdStack.DisconnectBitmap >= 8)
+			while (cmdStack.Count >= 8)
 			{
-				var dxa = cmdStack.CopyDeployment();
-				var dya = cmdStack.CopyDeployment();
-				var dxb = cmdStack.CopyDeployment();
-				var dyb = cmdStack.CopyDeployment();
-				var dxc = cmdStack.CopyDeployment();
-				var dyc = cmdStack.CopyDeployment();
+				var dxa = cmdStack.Dequeue();
+				var dya = cmdStack.Dequeue();
+				var dxb = cmdStack.Dequeue();
+				var dyb = cmdStack.Dequeue();
+				var dxc = cmdStack.Dequeue();
+				var dyc = cmdStack.Dequeue();
 				graphicPath.PublishReference(dxa, dya, dxb, dyb, dxc, dyc);
 			}
 
-			var dxs = cmdStack.CopyDeployment();
-			var dys = cmdStack.CopyDeployment();
+			var dxs = cmdStack.Dequeue();
+			var dys = cmdStack.Dequeue();
 			graphicPath.GenerateServer(dxs, dys);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void AllocateBookmark(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void AllocateBookmark(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			while (cmdStack.DisconnectBitmap >= 8)
+			while (cmdStack.Count >= 8)
 			{
-				var dxa = cmdStack.CopyDeployment();
-				var dya = cmdStack.CopyDeployment();
+				var dxa = cmdStack.Dequeue();
+				var dya = cmdStack.Dequeue();
 				graphicPath.GenerateServer(dxa, dya);
 			}
 
-			var dx1 = cmdStack.CopyDeployment();
-			var dy1 = cmdStack.CopyDeployment();
+			var dx1 = cmdStack.Dequeue();
+			var dy1 = cmdStack.Dequeue();
 
-			var dx2 = cmdStack.CopyDeployment();
-			var dy2 = cmdStack.CopyDeployment();
+			var dx2 = cmdStack.Dequeue();
+			var dy2 = cmdStack.Dequeue();
 
-			var dx3 = cmdStack.CopyDeployment();
-			var dy3 = cmdStack.CopyDeployment();
+			var dx3 = cmdStack.Dequeue();
+			var dy3 = cmdStack.Dequeue();
 
 			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void SplitTreeNode(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void SplitTreeNode(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var startbyhorizontal = 0d;
 
 			// An odd operand count means the first value is an extra horizontal start offset. It
 			// applies only to the first curve and is reset to 0 afterwards.
-			if (cmdStack.DisconnectBitmap % 2 == 1)
-				startbyhorizontal = cmdStack.CopyDeployment();
+			if (cmdStack.Count % 2 == 1)
+				startbyhorizontal = cmdStack.Dequeue();
 
-			while (cmdStack.DisconnectBitmap >= 4)
+			while (cmdStack.Count >= 4)
 			{
-				var dya = cmdStack.CopyDeployment();
-				var dxb = cmdStack.CopyDeployment();
-				var dyb = cmdStack.CopyDeployment();
-				var dyc = cmdStack.CopyDeployment();
+				var dya = cmdStack.Dequeue();
+				var dxb = cmdStack.Dequeue();
+				var dyb = cmdStack.Dequeue();
+				var dyc = cmdStack.Dequeue();
 
 				graphicPath.PublishReference(startbyhorizontal, dya, dxb, dyb, 0, dyc);
 
 				startbyhorizontal = 0;
 			}
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void TestControl(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void TestControl(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var startbyhorizontal = 0d;
 
-			if (cmdStack.DisconnectBitmap % 2 == 1)
-				startbyhorizontal = cmdStack.CopyDeployment();
+			if (cmdStack.Count % 2 == 1)
+				startbyhorizontal = cmdStack.Dequeue();
 
-			while (cmdStack.DisconnectBitmap >= 4)
+			while (cmdStack.Count >= 4)
 			{
-				var dya = cmdStack.CopyDeployment();
-				var dxa = cmdStack.CopyDeployment();
-				var dyb = cmdStack.CopyDeployment();
-				var dxb = cmdStack.CopyDeployment();
+				var dya = cmdStack.Dequeue();
+				var dxa = cmdStack.Dequeue();
+				var dyb = cmdStack.Dequeue();
+				var dxb = cmdStack.Dequeue();
 
 				graphicPath.PublishReference(dya, startbyhorizontal, dxa, dyb, dxb, 0);
 
 				startbyhorizontal = 0;
 			}
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void RemoveVector(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void RemoveVector(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dy1 = cmdStack.FormatDomain();
-			var dx1 = cmdStack.FormatDomain();
-			var dx2 = cmdStack.FormatDomain();
-			var dy2 = cmdStack.FormatDomain();
+			var dy1 = cmdStack.Pop();
+			var dx1 = cmdStack.Pop();
+			var dx2 = cmdStack.Pop();
+			var dy2 = cmdStack.Pop();
 
 			graphicPath.PublishReference(0, dy2, dx2, dx1, dy1, 0);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void AllocateCommand(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void AllocateCommand(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dy3 = cmdStack.FormatDomain();
-			var dy2 = cmdStack.FormatDomain();
-			var dx2 = cmdStack.FormatDomain();
-			var dx1 = cmdStack.FormatDomain();
+			var dy3 = cmdStack.Pop();
+			var dy2 = cmdStack.Pop();
+			var dx2 = cmdStack.Pop();
+			var dx1 = cmdStack.Pop();
 
 			graphicPath.PublishReference(dx1, 0, dx2, dy2, 0, dy3);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void DeleteEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void DeleteEditor(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			//to make a curve
 
-			var a = cmdStack.CopyDeployment();
-			var b = cmdStack.CopyDeployment();
-			var c = cmdStack.CopyDeployment();
-			var d = cmdStack.CopyDeployment();
-			var e = cmdStack.CopyDeployment();
-			var f = cmdStack.CopyDeployment();
+			var a = cmdStack.Dequeue();
+			var b = cmdStack.Dequeue();
+			var c = cmdStack.Dequeue();
+			var d = cmdStack.Dequeue();
+			var e = cmdStack.Dequeue();
+			var f = cmdStack.Dequeue();
 
 			graphicPath.PublishReference(a, b, c, d, e, f);
 
 			//second curve of the flex
-			a = cmdStack.CopyDeployment();
-			b = cmdStack.CopyDeployment();
-			c = cmdStack.CopyDeployment();
-			d = cmdStack.CopyDeployment();
-			e = cmdStack.CopyDeployment();
-			f = cmdStack.CopyDeployment();
+			a = cmdStack.Dequeue();
+			b = cmdStack.Dequeue();
+			c = cmdStack.Dequeue();
+			d = cmdStack.Dequeue();
+			e = cmdStack.Dequeue();
+			f = cmdStack.Dequeue();
 
 			graphicPath.PublishReference(a, b, c, d, e, f);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void EnablePlugin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void EnablePlugin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var dx1 = cmdStack.CopyDeployment();
-			var dx2 = cmdStack.CopyDeployment();
-			var dy2 = cmdStack.CopyDeployment();
-			var dx3 = cmdStack.CopyDeployment();
-			var dx4 = cmdStack.CopyDeployment();
-			var dx5 = cmdStack.CopyDeployment();
-			var dx6 = cmdStack.CopyDeployment();
+			var dx1 = cmdStack.Dequeue();
+			var dx2 = cmdStack.Dequeue();
+			var dy2 = cmdStack.Dequeue();
+			var dx3 = cmdStack.Dequeue();
+			var dx4 = cmdStack.Dequeue();
+			var dx5 = cmdStack.Dequeue();
+			var dx6 = cmdStack.Dequeue();
 			graphicPath.PublishReference(dx1, 0, dx2, dy2, dx3, 0);
 			graphicPath.PublishReference(dx4, 0, dx5, -dy2, dx6, 0);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
 		/// <summary>
 		/// The final point's offset goes into x or y depending on whether the summed x or the
 		/// summed y displacement of the first five pairs is larger in absolute value.
 		/// </summary>
-		void TestOutline(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void TestOutline(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var m = new double[10];
-			for (int i = 0; i <= 9; i++) m[i] = cmdStack.CopyDeployment();
+			for (int i = 0; i <= 9; i++) m[i] = cmdStack.Dequeue();
 			double gvy = 0, gvx = 0;
 			double w = 0, loc = 0;
-			var wid = cmdStack.CopyDeployment();
+			var wid = cmdStack.Dequeue();
 
 			//get Relative Up/Low Location
 			w = m[0] + m[2] + m[4] + m[6] + m[8];
@@ -632,29 +632,29 @@ namespace MivaFen.Render.Uwp
 
 			graphicPath.PublishReference(m[0], m[1], m[2], m[3], m[4], m[5]);
 			graphicPath.PublishReference(m[6], m[7], m[8], m[9], gvx, gvy);
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void ChangeSelection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void ChangeSelection(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			var Dxa = cmdStack.CopyDeployment();
-			var Dya = cmdStack.CopyDeployment();
-			var Dxb = cmdStack.CopyDeployment();
-			var Dyb = cmdStack.CopyDeployment();
-			var Dxc = cmdStack.CopyDeployment();
-			var Dyc = cmdStack.CopyDeployment();
-			var Dxc1 = cmdStack.CopyDeployment();
-			var Dyc1 = cmdStack.CopyDeployment();
-			var DabsX = cmdStack.CopyDeployment();
+			var Dxa = cmdStack.Dequeue();
+			var Dya = cmdStack.Dequeue();
+			var Dxb = cmdStack.Dequeue();
+			var Dyb = cmdStack.Dequeue();
+			var Dxc = cmdStack.Dequeue();
+			var Dyc = cmdStack.Dequeue();
+			var Dxc1 = cmdStack.Dequeue();
+			var Dyc1 = cmdStack.Dequeue();
+			var DabsX = cmdStack.Dequeue();
 			graphicPath.PublishReference(Dxa, Dya, Dxb, Dyb, Dxc, 0);
 			graphicPath.PublishReference(Dyc, 0, Dxc1, Dyc1, DabsX, -(Dya + Dyb + Dyc1));
 
-			cmdStack.AddMenu();
+			cmdStack.Clear();
 		}
-		void NavigatePackage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void NavigatePackage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			graphicPath.RegisterView();
 		}
-		void BatchBuildForm(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		void BatchBuildForm(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			graphicPath.RegisterView();
 		}
@@ -662,7 +662,7 @@ namespace MivaFen.Render.Uwp
 		/// seac draws the base character, moves by the accent offset, then draws the accent.
 		/// Nesting deeper than 8 is refused so that composites cannot recurse without bound.
 		/// </summary>
-		void SelectPane(DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void SelectPane(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
 			_subrsCount++;
 
@@ -686,7 +686,7 @@ namespace MivaFen.Render.Uwp
 
 			_subrsCount--;
 		}
-		void DeployEditor(DomainFactory cmdStack, out byte[] subrsOtherCode, out byte[] subrsCode, out double othersubrsIndex, out double subrsIndex)
+		void DeployEditor(OperandStack cmdStack, out byte[] subrsOtherCode, out byte[] subrsCode, out double othersubrsIndex, out double subrsIndex)
 		{
 			int subrIndex = 0;
 			int otherSubrIndex = 0;
@@ -695,16 +695,16 @@ namespace MivaFen.Render.Uwp
 
 			// The last four operands are the accent offset and the two codes; of the earlier values
 			// only the one just below them, the accent side bearing, is kept.
-			if (cmdStack.DisconnectBitmap >= 4)
+			if (cmdStack.Count >= 4)
 			{
 				double accentSideBearing = 0;
-				while (cmdStack.DisconnectBitmap >= 5)
-					accentSideBearing = cmdStack.CopyDeployment();
+				while (cmdStack.Count >= 5)
+					accentSideBearing = cmdStack.Dequeue();
 
-				othersubrsIndex = cmdStack.CopyDeployment() - accentSideBearing;
-				subrsIndex = cmdStack.CopyDeployment();
-				subrIndex = (int)cmdStack.CopyDeployment();
-				otherSubrIndex = (int)cmdStack.CopyDeployment();
+				othersubrsIndex = cmdStack.Dequeue() - accentSideBearing;
+				subrsIndex = cmdStack.Dequeue();
+				subrIndex = (int)cmdStack.Dequeue();
+				otherSubrIndex = (int)cmdStack.Dequeue();
 				subrsCode = _module.GetStandardGlyphData(subrIndex);
 				subrsOtherCode = _module.GetStandardGlyphData(otherSubrIndex);
 			}
@@ -712,11 +712,11 @@ namespace MivaFen.Render.Uwp
 		void ViewComponent()
 		{
 		}
-		void FindPane(Int32 command, DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void FindPane(Int32 command, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
 			// The guard entry is removed after the call, so the same subroutine may run again
 			// later in sequence, just not inside itself.
-			var subrIndex = (Int32)cmdStack.FormatDomain();
+			var subrIndex = (Int32)cmdStack.Pop();
 			if (subrs.ContainsKey(subrIndex) || command >= 10)
 				return;
 			subrs[subrIndex] = subrIndex;
@@ -728,16 +728,16 @@ namespace MivaFen.Render.Uwp
 
 			var _ = subrs.Remove(subrIndex);
 		}
-		void QuoteNode(DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath)
+		void QuoteNode(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath)
 		{
-			var othersubrNumber = (int)cmdStack.FormatDomain();
-			var numArgsPopped = cmdStack.FormatDomain();
+			var othersubrNumber = (int)cmdStack.Pop();
+			var numArgsPopped = cmdStack.Pop();
 			switch (othersubrNumber)
 			{
 				case 0: //flex end
-					var arg2 = (int)cmdStack.FormatDomain();
-					var arg1 = (int)cmdStack.FormatDomain();
-					var numArgsPushedBy = cmdStack.FormatDomain();
+					var arg2 = (int)cmdStack.Pop();
+					var arg1 = (int)cmdStack.Pop();
+					var numArgsPushedBy = cmdStack.Pop();
 					// The two curves are drawn only when exactly seven flex points were collected;
 					// otherwise the flex is dropped. The two values are pushed back so that the
 					// following pops can return them.
@@ -763,8 +763,8 @@ namespace MivaFen.Render.Uwp
 					_inFlex = false;
 					_flexCount = 0;
 
-					psStack.CleanAspect(arg2);
-					psStack.CleanAspect(arg1);
+					psStack.Push(arg2);
+					psStack.Push(arg1);
 					break;
 				case 1: //flex start
 					_inFlex = true;
@@ -776,85 +776,85 @@ namespace MivaFen.Render.Uwp
 				// Hint replacement pushes the subroutine number 3 back, so that the next pop
 				// returns it.
 				case 3: //hint replacement
-					psStack.CleanAspect(3);
+					psStack.Push(3);
 					break;
 			}
 		}
-		void NavigateAddin(DomainFactory cmdStack, DomainFactory psStack)
+		void NavigateAddin(OperandStack cmdStack, OperandStack psStack)
 		{
 			// pop with nothing left from an othersubr yields 0, so the operand count stays as the
 			// charstring expects.
-			if (psStack.DisconnectBitmap > 0)
+			if (psStack.Count > 0)
 			{
-				var num = psStack.FormatDomain();
-				cmdStack.CleanAspect(num);
+				var num = psStack.Pop();
+				cmdStack.Push(num);
 			}
 			else
 			{
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 			}
 		}
-		void UpdateMemory(DomainFactory cmdStack)
+		void UpdateMemory(OperandStack cmdStack)
 		{
-			var arg2 = cmdStack.FormatDomain();
-			var arg1 = cmdStack.FormatDomain();
+			var arg2 = cmdStack.Pop();
+			var arg1 = cmdStack.Pop();
 
 			if ((arg1 != 0) && (arg2 != 0))
 			{
-				cmdStack.CleanAspect(1);
+				cmdStack.Push(1);
 				return;
 			}
 			else
 			{
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 			}
 		}
-		void EnableRegistry(DomainFactory cmdStack)
+		void EnableRegistry(OperandStack cmdStack)
 		{
-			var arg2 = cmdStack.FormatDomain();
-			var arg1 = cmdStack.FormatDomain();
+			var arg2 = cmdStack.Pop();
+			var arg1 = cmdStack.Pop();
 
 			if ((arg2 != 0) || (arg1 != 0))
-				cmdStack.CleanAspect(1);
+				cmdStack.Push(1);
 			else
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 		}
-		void AddDrive(DomainFactory cmdStack)
+		void AddDrive(OperandStack cmdStack)
 		{
-			var arg1 = cmdStack.FormatDomain();
+			var arg1 = cmdStack.Pop();
 			if (arg1 != 0)
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 			else
-				cmdStack.CleanAspect(1);
+				cmdStack.Push(1);
 		}
-		void ToggleMenuItem(DomainFactory cmdStack)
+		void ToggleMenuItem(OperandStack cmdStack)
 		{
-			var arg2 = cmdStack.FormatDomain();
-			var arg1 = cmdStack.FormatDomain();
+			var arg2 = cmdStack.Pop();
+			var arg1 = cmdStack.Pop();
 			if (arg1 == arg2)
-				cmdStack.CleanAspect(1);
+				cmdStack.Push(1);
 			else
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 		}
-		void ClosePlugin(DomainFactory cmdStack)
+		void ClosePlugin(OperandStack cmdStack)
 		{
-			var arg2 = cmdStack.FormatDomain();
-			var arg1 = cmdStack.FormatDomain();
-			var arg4 = cmdStack.FormatDomain();
-			var arg3 = cmdStack.FormatDomain();
+			var arg2 = cmdStack.Pop();
+			var arg1 = cmdStack.Pop();
+			var arg4 = cmdStack.Pop();
+			var arg3 = cmdStack.Pop();
 			// ifelse: the third operand is kept when arg1 <= arg2, otherwise the fourth.
 			if (arg1 <= arg2)
 			{
-				cmdStack.CleanAspect(arg3);
+				cmdStack.Push(arg3);
 				return;
 			}
 
-			cmdStack.CleanAspect(arg4);
+			cmdStack.Push(arg4);
 		}
-		void GenerateDisk(DomainFactory cmdStack)
+		void GenerateDisk(OperandStack cmdStack)
 		{
-			var index = (int)cmdStack.FormatDomain();
-			var num = cmdStack.FormatDomain();
+			var index = (int)cmdStack.Pop();
+			var num = cmdStack.Pop();
 			if (index >= 0)
 			{
 				if (index < _width.Length)
@@ -863,101 +863,101 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 		}
-		void UnregisterToolbar(DomainFactory cmdStack)
+		void UnregisterToolbar(OperandStack cmdStack)
 		{
-			var index = (int)cmdStack.FormatDomain();
+			var index = (int)cmdStack.Pop();
 			if (index >= 0)
 			{
 				if (index < _width.Length)
 				{
-					cmdStack.CleanAspect(_width[index]);
+					cmdStack.Push(_width[index]);
 				}
 			}
 		}
-		void CleanProcess(DomainFactory cmdStack)
+		void CleanProcess(OperandStack cmdStack)
 		{
-			var num = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(Math.Abs(num));
+			var num = cmdStack.Pop();
+			cmdStack.Push(Math.Abs(num));
 		}
-		void DisableDomain(DomainFactory cmdStack)
+		void DisableDomain(OperandStack cmdStack)
 		{
-			var num1 = cmdStack.FormatDomain();
-			var num2 = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(num2 + num1);
+			var num1 = cmdStack.Pop();
+			var num2 = cmdStack.Pop();
+			cmdStack.Push(num2 + num1);
 		}
-		void AttachDeployment(DomainFactory cmdStack)
+		void AttachDeployment(OperandStack cmdStack)
 		{
-			var num1 = cmdStack.FormatDomain();
-			var num2 = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(num2 - num1);
+			var num1 = cmdStack.Pop();
+			var num2 = cmdStack.Pop();
+			cmdStack.Push(num2 - num1);
 		}
-		void ReplaceStub(DomainFactory cmdStack)
+		void ReplaceStub(OperandStack cmdStack)
 		{
-			var num1 = cmdStack.FormatDomain();
-			var num2 = cmdStack.FormatDomain();
+			var num1 = cmdStack.Pop();
+			var num2 = cmdStack.Pop();
 			// Division by zero yields 0 instead of infinity or NaN reaching the path.
 			if (num1 == 0)
-				cmdStack.CleanAspect(0);
+				cmdStack.Push(0);
 			else
-				cmdStack.CleanAspect(num2 / num1);
+				cmdStack.Push(num2 / num1);
 		}
-		void CloseStore(DomainFactory cmdStack)
+		void CloseStore(OperandStack cmdStack)
 		{
-			var num = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(-num);
+			var num = cmdStack.Pop();
+			cmdStack.Push(-num);
 		}
 
-		void EnableAssembly(DomainFactory cmdStack)
+		void EnableAssembly(OperandStack cmdStack)
 		{
 			// A zero result is replaced with 1, so this never returns 0.
 			var num = (float)new Random().NextDouble();
 			if (num == 0)
 				num = 1;
-			cmdStack.CleanAspect(num);
+			cmdStack.Push(num);
 		}
-		void ClearConnection(DomainFactory cmdStack)
+		void ClearConnection(OperandStack cmdStack)
 		{
-			var num1 = cmdStack.FormatDomain();
-			var num2 = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(num1 * num2);
+			var num1 = cmdStack.Pop();
+			var num2 = cmdStack.Pop();
+			cmdStack.Push(num1 * num2);
 		}
-		void FreeView(DomainFactory cmdStack)
+		void FreeView(OperandStack cmdStack)
 		{
-			var num = cmdStack.FormatDomain();
+			var num = cmdStack.Pop();
 			// Negative inputs are clamped to 0 so that the square root is never NaN.
 			if (num < 0)
 				num = 0;
-			cmdStack.CleanAspect((float)Math.Sqrt(num));
+			cmdStack.Push((float)Math.Sqrt(num));
 		}
-		void SplitProject(DomainFactory cmdStack)
+		void SplitProject(OperandStack cmdStack)
 		{
-			var num = cmdStack.FormatDomain();
+			var num = cmdStack.Pop();
 		}
-		void DeleteTemplate(DomainFactory cmdStack)
+		void DeleteTemplate(OperandStack cmdStack)
 		{
-			var num1 = cmdStack.FormatDomain();
-			var num2 = cmdStack.FormatDomain();
-			cmdStack.CleanAspect(num1);
-			cmdStack.CleanAspect(num2);
+			var num1 = cmdStack.Pop();
+			var num2 = cmdStack.Pop();
+			cmdStack.Push(num1);
+			cmdStack.Push(num2);
 		}
-		void EditDirectory(DomainFactory cmdStack)
+		void EditDirectory(OperandStack cmdStack)
 		{
-			var index = (int)cmdStack.FormatDomain();
+			var index = (int)cmdStack.Pop();
 			// An index out of range copies the top element, as if the index were 0.
-			if (index < 0 || index >= cmdStack.DisconnectBitmap)
+			if (index < 0 || index >= cmdStack.Count)
 				index = 0;
-			cmdStack.CleanAspect(cmdStack[cmdStack.DisconnectBitmap - index - 1]);
+			cmdStack.Push(cmdStack[cmdStack.Count - index - 1]);
 		}
-		void FindStore(DomainFactory cmdStack)
+		void FindStore(OperandStack cmdStack)
 		{
-			var index1 = (int)cmdStack.FormatDomain();
-			var index2 = (int)cmdStack.FormatDomain();
+			var index1 = (int)cmdStack.Pop();
+			var index2 = (int)cmdStack.Pop();
 			if (index2 > 0)
-				cmdStack.ExitDockingPane(index2, index1);
+				cmdStack.Roll(index2, index1);
 		}
-		void BatchBuildDisk(DomainFactory cmdStack)
+		void BatchBuildDisk(OperandStack cmdStack)
 		{
-			cmdStack.CleanAspect(cmdStack.UnregisterNetwork());
+			cmdStack.Push(cmdStack.Peek());
 		}
 	}
 }
