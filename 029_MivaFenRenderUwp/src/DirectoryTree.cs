@@ -146,13 +146,13 @@ namespace MivaFen.Render.Uwp
 			}
 			var names = new string[256];
 			font.UncheckSymbol = names;
-			var charstrings = new ImageType(font);
+			var charstrings = new Type1Interpreter(font);
 			var glyphPath = new ExtensibleGraphicPath();
 			foreach (KeyValuePair<string, int> glyph in positions)
 			{
 				int width;
 				names[0] = glyph.Key;
-				GlyphDefinition outline = charstrings.AddMenu(0, glyphPath);
+				GlyphDefinition outline = charstrings.BuildGlyph(0, glyphPath);
 				if (glyphs[glyph.Value] != null || outline.Paths.Count == 0 || !metrics.TryGetValue(glyph.Key, out width))
 				{
 					continue;

@@ -404,8 +404,8 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition DeleteProject(int code, double fontSize, ExtensibleGraphicPath renderingPath)
         {
-            var glyphHelper = new ImageType(this);
-            return glyphHelper.AddMenu(code, renderingPath);
+            var glyphHelper = new Type1Interpreter(this);
+            return glyphHelper.BuildGlyph(code, renderingPath);
         }
 
         #endregion

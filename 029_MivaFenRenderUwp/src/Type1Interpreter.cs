@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace MivaFen.Render.Uwp
 {
 	// Interprets type 1 font charstrings into glyph outlines.
-	class ImageType
+	class Type1Interpreter
 	{
 		/// <summary>
 		/// Holds the seven relative points collected between the flex start and flex end othersubr
@@ -15,73 +15,73 @@ namespace MivaFen.Render.Uwp
 		/// curves are built.
 		/// </summary>
 		private PdfPoint[] _flexPoints;
-		private int _flexCount = 0;
+		private int _flexPointIndex = 0;
 		private bool _inFlex = false;
 
-		private Type1EmbeddedFont _module;
+		private Type1EmbeddedFont _font;
 
 		/// <summary>
 		/// Nesting depth of seac (accented character) calls. It is reset for each glyph so that an
 		/// earlier glyph cannot shorten this one's limit.
 		/// </summary>
-		private int _subrsCount = 0;
+		private int _accentDepth = 0;
 
 		/// <summary>
 		/// Indexes of the subroutines currently being executed. An index already present here is
 		/// not entered again, so a subroutine that calls itself cannot loop forever.
 		/// </summary>
-		private Dictionary<int, int> _lines;
+		private Dictionary<int, int> _activeSubrs;
 
-		private byte[] _xmlCode;
+		private byte[] _buffer;
 
 		/// <summary>
 		/// Storage for the put/get othersubr values. Indexes outside 0..63 are ignored on both
 		/// store and fetch.
 		/// </summary>
-		private double[] _width;
+		private double[] _transientArray;
 
-		internal ImageType(Type1EmbeddedFont module)
+		internal Type1Interpreter(Type1EmbeddedFont module)
 		{
-			_module = module;
+			_font = module;
 
-			_xmlCode = new byte[32];
+			_buffer = new byte[32];
 
-			_width = new double[64];
+			_transientArray = new double[64];
 
 			_flexPoints = new PdfPoint[7];
 
-			_lines = new Dictionary<int, int>();
+			_activeSubrs = new Dictionary<int, int>();
 		}
 
 		/// <summary>
 		/// Only single-byte codes (0..255) have a charstring here. Larger codes return an empty
 		/// definition that has no outline.
 		/// </summary>
-		internal GlyphDefinition AddMenu(int keyAscii, ExtensibleGraphicPath graphicPath)
+		internal GlyphDefinition BuildGlyph(int code, ExtensibleGraphicPath graphicPath)
 		{
 			GlyphDefinition outlineLine = new GlyphDefinition();
 
-			if (keyAscii >= 256)
+			if (code >= 256)
 				return outlineLine;
 
-			var type1Code = _module.GetGlyphData(keyAscii);
+			var type1Code = _font.GetGlyphData(code);
 			if (type1Code != null)
 			{
 				// The interpreter instance is reused across glyphs, so the subroutine guard, seac
 				// depth and flex state from the previous glyph must be cleared before this one
 				// runs.
-				_lines.Clear();
-				_subrsCount = 0;
+				_activeSubrs.Clear();
+				_accentDepth = 0;
 				_inFlex = false;
-				_flexCount = 0;
+				_flexPointIndex = 0;
 				graphicPath.BatchBuildDrive();
 				var cmdStack = new OperandStack();
 				var psStack = new OperandStack();
 
-				AddPlugin(type1Code, 0, cmdStack, psStack, graphicPath, _lines);
+				Execute(type1Code, 0, cmdStack, psStack, graphicPath, _activeSubrs);
 				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
-				var matrix = new PdfMatrix(1d / _module.ReplaceDockingPane, 0, 0, 1d / _module.ReplaceDockingPane, 0, 0);
+				var matrix = new PdfMatrix(1d / _font.ReplaceDockingPane, 0, 0, 1d / _font.ReplaceDockingPane, 0, 0);
 				graphicPath.Allocate(matrix);
 				outlineLine.Paths.Add(graphicPath.Deploy());
 			}
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
 		/// Executes one charstring, or one subroutine body when called recursively. Subroutines and
 		/// seac components share the same operand stacks and path.
 		/// </summary>
-		void AddPlugin(Byte[] byteCode, Int32 command, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void Execute(Byte[] byteCode, Int32 depth, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
 			var inFlex = true;
 			var idx = 0;
@@ -178,10 +178,10 @@ namespace MivaFen.Render.Uwp
 							break;
 						case 1://hstem
 
-							ExitDockingPane(cmdStack);
+							HStem(cmdStack);
 							break;
 						case 3://vstem
-							FindXmlFile(cmdStack);
+							VStem(cmdStack);
 							break;
 						// These operators have no effect on the outline here; their operands stay
 						// on the stack until the next operator clears it.
@@ -198,28 +198,28 @@ namespace MivaFen.Render.Uwp
 						case 29:
 							break;
 						case 4://vmoveto
-							BatchBuildImage(cmdStack, graphicPath, ref inFlex);
+							VMoveTo(cmdStack, graphicPath, ref inFlex);
 							break;
 						case 5://rlineto
-							ConnectWindow(cmdStack, graphicPath);
+							RLineTo(cmdStack, graphicPath);
 							break;
 						case 6://hlineto
-							RegisterFile(cmdStack, graphicPath);
+							HLineTo(cmdStack, graphicPath);
 							break;
 						case 7://vlineto
-							EnableConnection(cmdStack, graphicPath);
+							VLineTo(cmdStack, graphicPath);
 							break;
 						case 8://rrcurveto
-							ProcessAddin(cmdStack, graphicPath);
+							RRCurveTo(cmdStack, graphicPath);
 							break;
 						case 9://closepath						
-							NavigatePackage(cmdStack, graphicPath);
+							ClosePath(cmdStack, graphicPath);
 							break;
 						case 10://callsubr
-							FindPane(command, cmdStack, psStack, graphicPath, subrs);
+							CallSubr(depth, cmdStack, psStack, graphicPath, subrs);
 							break;
 						case 11://return
-							ViewComponent();
+							Return();
 							break;
 						// Two-byte operator. The second byte selects the operation and is skipped
 						// by the idx++ below, so it is never read as an operand.
@@ -232,60 +232,60 @@ namespace MivaFen.Render.Uwp
 
 							var subCommand = byteCode[idx + 1];
 							if (subCommand == 1)//vstem3
-								DisconnectQueue(cmdStack);
+								VStem3(cmdStack);
 							else if (subCommand == 2)//hstem3
-								CheckGroup(cmdStack);
+								HStem3(cmdStack);
 							else if (subCommand == 6)//seac
-								SelectPane(cmdStack, psStack, graphicPath, subrs);
+								Seac(cmdStack, psStack, graphicPath, subrs);
 							else if (subCommand == 7)//sbw
-								DeployPackage(cmdStack, graphicPath);
+								Sbw(cmdStack, graphicPath);
 							else if (subCommand == 12)//div
-								ReplaceStub(cmdStack);
+								Div(cmdStack);
 							else if (subCommand == 16)//callothersubr
-								QuoteNode(cmdStack, psStack, graphicPath);
+								CallOtherSubr(cmdStack, psStack, graphicPath);
 							else if (subCommand == 17)//pop
-								NavigateAddin(cmdStack, psStack);
+								Pop(cmdStack, psStack);
 							else if (subCommand == 33)//setcurrentpoint
-								DeleteVector(cmdStack, graphicPath);
+								SetCurrentPoint(cmdStack, graphicPath);
 
 							idx++;
 							break;
 						// hsbw sets the start point from the width operand only; the vertical part
 						// is 0.
 						case 13:	//hsbw
-							ViewActivator(cmdStack, graphicPath);
+							Hsbw(cmdStack, graphicPath);
 							break;
 						case 14:	//endchar
-							BatchBuildForm(cmdStack, graphicPath);
+							EndChar(cmdStack, graphicPath);
 							break;
 
 						case 18:	//hstemhm
-							ExitDockingPane(cmdStack);
+							HStem(cmdStack);
 							break;
 						case 21:	//rmoveto
-							ReplaceEditor(cmdStack, graphicPath, ref inFlex);
+							RMoveTo(cmdStack, graphicPath, ref inFlex);
 							break;
 						case 22:	//hmoveto
-							ResolveIcon(cmdStack, graphicPath, ref inFlex);
+							HMoveTo(cmdStack, graphicPath, ref inFlex);
 							break;
 						case 30:	//vhcurveto
-							RemoveVector(cmdStack, graphicPath);
+							VHCurveTo(cmdStack, graphicPath);
 							break;
 						case 31: //hvcurveto
-							AllocateCommand(cmdStack, graphicPath);
+							HVCurveTo(cmdStack, graphicPath);
 							break;
 					}
 				idx++;
 			}
 		}
-		void ExitDockingPane(OperandStack cmdStack)
+		void HStem(OperandStack cmdStack)
 		{
 			var dy = cmdStack.Pop();
 			var dx = cmdStack.Pop();
 
 			cmdStack.Clear();
 		}
-		void CheckGroup(OperandStack cmdStack)
+		void HStem3(OperandStack cmdStack)
 		{
 			var dy4 = cmdStack.Pop();
 			var dx4 = cmdStack.Pop();
@@ -295,13 +295,13 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.Pop();
 			cmdStack.Clear();
 		}
-		void FindXmlFile(OperandStack cmdStack)
+		void VStem(OperandStack cmdStack)
 		{
 			var dx = cmdStack.Pop();
 			var dy = cmdStack.Pop();
 			cmdStack.Clear();
 		}
-		void DisconnectQueue(OperandStack cmdStack)
+		void VStem3(OperandStack cmdStack)
 		{
 			cmdStack.Pop();
 			var hsbpoint = cmdStack.Pop();
@@ -316,11 +316,11 @@ namespace MivaFen.Render.Uwp
 		/// Byte count for a bit mask with one bit per stem, rounded up: 8 stems need 1 byte and 9
 		/// stems need 2.
 		/// </summary>
-		int CloneFunction(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		int HintMask(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
 		{
 			int size = 0;
 			if (cmdStack.Count > 0)
-				FindXmlFile(cmdStack);
+				VStem(cmdStack);
 
 			if (subrsCount > 0)
 				size = (subrsCount - 1) / 8 + 1;
@@ -328,12 +328,12 @@ namespace MivaFen.Render.Uwp
 			cmdStack.Clear();
 			return size;
 		}
-		int DisconnectMenuItem(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		int CntrMask(OperandStack cmdStack, ref Int32 subrsCount, ref bool inFlex)
 		{
 			int size = 0;
 
 			if (cmdStack.Count > 0)
-				FindXmlFile(cmdStack);
+				VStem(cmdStack);
 
 			if (subrsCount > 0)
 				size = (subrsCount - 1) / 8 + 1;
@@ -341,13 +341,13 @@ namespace MivaFen.Render.Uwp
 			cmdStack.Clear();
 			return size;
 		}
-		void DeleteVector(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void SetCurrentPoint(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var m = cmdStack.Pop();
 			var n = cmdStack.Pop();
 			cmdStack.Clear();
 		}
-		void ViewActivator(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void Hsbw(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var sbx = cmdStack.Pop();
 			var wx = cmdStack.Pop();
@@ -357,7 +357,7 @@ namespace MivaFen.Render.Uwp
 			cmdStack.Clear();
 		}
 
-		void DeployPackage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void Sbw(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var achar = cmdStack.Pop();
 			var bchar = cmdStack.Pop();
@@ -369,19 +369,19 @@ namespace MivaFen.Render.Uwp
 			graphicPath.UncheckAssembly(adx, asb);
 			cmdStack.Clear();
 		}
-		void ReplaceEditor(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void RMoveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
 			var dy = cmdStack.Pop();
 			var dx = cmdStack.Pop();
 			// While a flex sequence is open, moves are recorded as flex points and not drawn. Only
 			// the first seven are kept; any extra move goes straight to the path.
-			if (_inFlex && _flexCount >= 0)
+			if (_inFlex && _flexPointIndex >= 0)
 			{
-				if (_flexCount < 7)
+				if (_flexPointIndex < 7)
 				{
-					_flexPoints[_flexCount] = new PdfPoint();
-					_flexPoints[_flexCount].X = dx;
-					_flexPoints[_flexCount].Y = dy;
+					_flexPoints[_flexPointIndex] = new PdfPoint();
+					_flexPoints[_flexPointIndex].X = dx;
+					_flexPoints[_flexPointIndex].Y = dy;
 				}
 				else
 					graphicPath.CleanServer(dx, dy);
@@ -392,16 +392,16 @@ namespace MivaFen.Render.Uwp
 			}
 			cmdStack.Clear();
 		}
-		void ResolveIcon(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void HMoveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
 			var dx = cmdStack.Pop();
-			if (_inFlex && _flexCount >= 0)
+			if (_inFlex && _flexPointIndex >= 0)
 			{
-				if (_flexCount < 7)
+				if (_flexPointIndex < 7)
 				{
-					_flexPoints[_flexCount] = new PdfPoint();
-					_flexPoints[_flexCount].X = (float)dx;
-					_flexPoints[_flexCount].Y = 0;
+					_flexPoints[_flexPointIndex] = new PdfPoint();
+					_flexPoints[_flexPointIndex].X = (float)dx;
+					_flexPoints[_flexPointIndex].Y = 0;
 				}
 				else
 					graphicPath.CleanServer(dx, 0);
@@ -413,16 +413,16 @@ namespace MivaFen.Render.Uwp
 
 			cmdStack.Clear();
 		}
-		void BatchBuildImage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		void VMoveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
 		{
 			var dy = cmdStack.Pop();
-			if (_inFlex && _flexCount >= 0)
+			if (_inFlex && _flexPointIndex >= 0)
 			{
-				if (_flexCount < 7)
+				if (_flexPointIndex < 7)
 				{
-					_flexPoints[_flexCount] = new PdfPoint();
-					_flexPoints[_flexCount].X = 0;
-					_flexPoints[_flexCount].Y = dy;
+					_flexPoints[_flexPointIndex] = new PdfPoint();
+					_flexPoints[_flexPointIndex].X = 0;
+					_flexPoints[_flexPointIndex].Y = dy;
 				}
 				else
 					graphicPath.CleanServer(0, dy);
@@ -433,7 +433,7 @@ namespace MivaFen.Render.Uwp
 			}
 			cmdStack.Clear();
 		}
-		void ConnectWindow(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void RLineTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy = cmdStack.Pop();
 			var dx = cmdStack.Pop();
@@ -441,19 +441,19 @@ namespace MivaFen.Render.Uwp
 			graphicPath.GenerateServer(dx, dy);
 			cmdStack.Clear();
 		}
-		void RegisterFile(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void HLineTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dx = cmdStack.Pop();
 			graphicPath.GenerateServer(dx, 0);
 			cmdStack.Clear();
 		}
-		void EnableConnection(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void VLineTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy = cmdStack.Pop();
 			graphicPath.GenerateServer(0, dy);
 		}
 
-		void ProcessAddin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void RRCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			//dx1 dy1 dx2 dy2 dx3 dy3 rrcurveto
 			//to make a curve
@@ -467,7 +467,7 @@ namespace MivaFen.Render.Uwp
 
 			cmdStack.Clear();
 		}
-		void SelectAddin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void RCurveLine(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			// Consumes curves six operands at a time while at least eight remain, so that the last
 			// two operands are left for the closing line.
@@ -487,7 +487,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.GenerateServer(dxs, dys);
 			cmdStack.Clear();
 		}
-		void AllocateBookmark(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void RLineCurve(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			while (cmdStack.Count >= 8)
 			{
@@ -508,7 +508,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			cmdStack.Clear();
 		}
-		void SplitTreeNode(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void VVCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var startbyhorizontal = 0d;
 
@@ -530,7 +530,7 @@ namespace MivaFen.Render.Uwp
 			}
 			cmdStack.Clear();
 		}
-		void TestControl(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void HHCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var startbyhorizontal = 0d;
 
@@ -551,7 +551,7 @@ namespace MivaFen.Render.Uwp
 
 			cmdStack.Clear();
 		}
-		void RemoveVector(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void VHCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy1 = cmdStack.Pop();
 			var dx1 = cmdStack.Pop();
@@ -561,7 +561,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.PublishReference(0, dy2, dx2, dx1, dy1, 0);
 			cmdStack.Clear();
 		}
-		void AllocateCommand(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void HVCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy3 = cmdStack.Pop();
 			var dy2 = cmdStack.Pop();
@@ -571,7 +571,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.PublishReference(dx1, 0, dx2, dy2, 0, dy3);
 			cmdStack.Clear();
 		}
-		void DeleteEditor(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void Flex(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			//to make a curve
 
@@ -595,7 +595,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.PublishReference(a, b, c, d, e, f);
 			cmdStack.Clear();
 		}
-		void EnablePlugin(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void HFlex(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dx1 = cmdStack.Dequeue();
 			var dx2 = cmdStack.Dequeue();
@@ -612,7 +612,7 @@ namespace MivaFen.Render.Uwp
 		/// The final point's offset goes into x or y depending on whether the summed x or the
 		/// summed y displacement of the first five pairs is larger in absolute value.
 		/// </summary>
-		void TestOutline(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void Flex1(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var m = new double[10];
 			for (int i = 0; i <= 9; i++) m[i] = cmdStack.Dequeue();
@@ -634,7 +634,7 @@ namespace MivaFen.Render.Uwp
 			graphicPath.PublishReference(m[6], m[7], m[8], m[9], gvx, gvy);
 			cmdStack.Clear();
 		}
-		void ChangeSelection(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void HFlex1(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var Dxa = cmdStack.Dequeue();
 			var Dya = cmdStack.Dequeue();
@@ -650,11 +650,11 @@ namespace MivaFen.Render.Uwp
 
 			cmdStack.Clear();
 		}
-		void NavigatePackage(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void ClosePath(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			graphicPath.RegisterView();
 		}
-		void BatchBuildForm(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
+		void EndChar(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			graphicPath.RegisterView();
 		}
@@ -662,11 +662,11 @@ namespace MivaFen.Render.Uwp
 		/// seac draws the base character, moves by the accent offset, then draws the accent.
 		/// Nesting deeper than 8 is refused so that composites cannot recurse without bound.
 		/// </summary>
-		void SelectPane(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void Seac(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
-			_subrsCount++;
+			_accentDepth++;
 
-			if (_subrsCount >= 8)
+			if (_accentDepth >= 8)
 				return;
 
 			byte[] subrOtherCode = null;
@@ -675,18 +675,18 @@ namespace MivaFen.Render.Uwp
 			double othersubrs = 0;
 			double subrsIndex = 0;
 
-			DeployEditor(cmdStack, out subrOtherCode, out subrsCode, out othersubrs, out subrsIndex);
+			ReadSeacArguments(cmdStack, out subrOtherCode, out subrsCode, out othersubrs, out subrsIndex);
 
 			if (subrOtherCode != null && subrsCode != null)
 			{
-				AddPlugin(subrsCode, 0, cmdStack, psStack, graphicPath, subrs);
+				Execute(subrsCode, 0, cmdStack, psStack, graphicPath, subrs);
 				graphicPath.UncheckAssembly(othersubrs, subrsIndex);
-				AddPlugin(subrOtherCode, 0, cmdStack, psStack, graphicPath, subrs);
+				Execute(subrOtherCode, 0, cmdStack, psStack, graphicPath, subrs);
 			}
 
-			_subrsCount--;
+			_accentDepth--;
 		}
-		void DeployEditor(OperandStack cmdStack, out byte[] subrsOtherCode, out byte[] subrsCode, out double othersubrsIndex, out double subrsIndex)
+		void ReadSeacArguments(OperandStack cmdStack, out byte[] subrsOtherCode, out byte[] subrsCode, out double othersubrsIndex, out double subrsIndex)
 		{
 			int subrIndex = 0;
 			int otherSubrIndex = 0;
@@ -705,30 +705,30 @@ namespace MivaFen.Render.Uwp
 				subrsIndex = cmdStack.Dequeue();
 				subrIndex = (int)cmdStack.Dequeue();
 				otherSubrIndex = (int)cmdStack.Dequeue();
-				subrsCode = _module.GetStandardGlyphData(subrIndex);
-				subrsOtherCode = _module.GetStandardGlyphData(otherSubrIndex);
+				subrsCode = _font.GetStandardGlyphData(subrIndex);
+				subrsOtherCode = _font.GetStandardGlyphData(otherSubrIndex);
 			}
 		}
-		void ViewComponent()
+		void Return()
 		{
 		}
-		void FindPane(Int32 command, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		void CallSubr(Int32 depth, OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
 		{
 			// The guard entry is removed after the call, so the same subroutine may run again
 			// later in sequence, just not inside itself.
 			var subrIndex = (Int32)cmdStack.Pop();
-			if (subrs.ContainsKey(subrIndex) || command >= 10)
+			if (subrs.ContainsKey(subrIndex) || depth >= 10)
 				return;
 			subrs[subrIndex] = subrIndex;
-			var subrCode = _module.GetSubr(subrIndex);
+			var subrCode = _font.GetSubr(subrIndex);
 			if (subrCode != null)
 			{
-				AddPlugin(subrCode, command + 1, cmdStack, psStack, graphicPath, subrs);
+				Execute(subrCode, depth + 1, cmdStack, psStack, graphicPath, subrs);
 			}
 
 			var _ = subrs.Remove(subrIndex);
 		}
-		void QuoteNode(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath)
+		void CallOtherSubr(OperandStack cmdStack, OperandStack psStack, ExtensibleGraphicPath graphicPath)
 		{
 			var othersubrNumber = (int)cmdStack.Pop();
 			var numArgsPopped = cmdStack.Pop();
@@ -741,7 +741,7 @@ namespace MivaFen.Render.Uwp
 					// The two curves are drawn only when exactly seven flex points were collected;
 					// otherwise the flex is dropped. The two values are pushed back so that the
 					// following pops can return them.
-					if (_flexCount == 7)
+					if (_flexPointIndex == 7)
 					{
 						var X = _flexPoints[0].X;
 						var Y = _flexPoints[0].Y;
@@ -761,17 +761,17 @@ namespace MivaFen.Render.Uwp
 						graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 					}
 					_inFlex = false;
-					_flexCount = 0;
+					_flexPointIndex = 0;
 
 					psStack.Push(arg2);
 					psStack.Push(arg1);
 					break;
 				case 1: //flex start
 					_inFlex = true;
-					_flexCount = 0;
+					_flexPointIndex = 0;
 					break;
 				case 2: //flex point
-					_flexCount++;
+					_flexPointIndex++;
 					break;
 				// Hint replacement pushes the subroutine number 3 back, so that the next pop
 				// returns it.
@@ -780,7 +780,7 @@ namespace MivaFen.Render.Uwp
 					break;
 			}
 		}
-		void NavigateAddin(OperandStack cmdStack, OperandStack psStack)
+		void Pop(OperandStack cmdStack, OperandStack psStack)
 		{
 			// pop with nothing left from an othersubr yields 0, so the operand count stays as the
 			// charstring expects.
@@ -794,7 +794,7 @@ namespace MivaFen.Render.Uwp
 				cmdStack.Push(0);
 			}
 		}
-		void UpdateMemory(OperandStack cmdStack)
+		void And(OperandStack cmdStack)
 		{
 			var arg2 = cmdStack.Pop();
 			var arg1 = cmdStack.Pop();
@@ -809,7 +809,7 @@ namespace MivaFen.Render.Uwp
 				cmdStack.Push(0);
 			}
 		}
-		void EnableRegistry(OperandStack cmdStack)
+		void Or(OperandStack cmdStack)
 		{
 			var arg2 = cmdStack.Pop();
 			var arg1 = cmdStack.Pop();
@@ -819,7 +819,7 @@ namespace MivaFen.Render.Uwp
 			else
 				cmdStack.Push(0);
 		}
-		void AddDrive(OperandStack cmdStack)
+		void Not(OperandStack cmdStack)
 		{
 			var arg1 = cmdStack.Pop();
 			if (arg1 != 0)
@@ -827,7 +827,7 @@ namespace MivaFen.Render.Uwp
 			else
 				cmdStack.Push(1);
 		}
-		void ToggleMenuItem(OperandStack cmdStack)
+		void Eq(OperandStack cmdStack)
 		{
 			var arg2 = cmdStack.Pop();
 			var arg1 = cmdStack.Pop();
@@ -836,7 +836,7 @@ namespace MivaFen.Render.Uwp
 			else
 				cmdStack.Push(0);
 		}
-		void ClosePlugin(OperandStack cmdStack)
+		void IfElse(OperandStack cmdStack)
 		{
 			var arg2 = cmdStack.Pop();
 			var arg1 = cmdStack.Pop();
@@ -851,47 +851,47 @@ namespace MivaFen.Render.Uwp
 
 			cmdStack.Push(arg4);
 		}
-		void GenerateDisk(OperandStack cmdStack)
+		void Put(OperandStack cmdStack)
 		{
 			var index = (int)cmdStack.Pop();
 			var num = cmdStack.Pop();
 			if (index >= 0)
 			{
-				if (index < _width.Length)
+				if (index < _transientArray.Length)
 				{
-					_width[index] = num;
+					_transientArray[index] = num;
 				}
 			}
 		}
-		void UnregisterToolbar(OperandStack cmdStack)
+		void Get(OperandStack cmdStack)
 		{
 			var index = (int)cmdStack.Pop();
 			if (index >= 0)
 			{
-				if (index < _width.Length)
+				if (index < _transientArray.Length)
 				{
-					cmdStack.Push(_width[index]);
+					cmdStack.Push(_transientArray[index]);
 				}
 			}
 		}
-		void CleanProcess(OperandStack cmdStack)
+		void Abs(OperandStack cmdStack)
 		{
 			var num = cmdStack.Pop();
 			cmdStack.Push(Math.Abs(num));
 		}
-		void DisableDomain(OperandStack cmdStack)
+		void Add(OperandStack cmdStack)
 		{
 			var num1 = cmdStack.Pop();
 			var num2 = cmdStack.Pop();
 			cmdStack.Push(num2 + num1);
 		}
-		void AttachDeployment(OperandStack cmdStack)
+		void Sub(OperandStack cmdStack)
 		{
 			var num1 = cmdStack.Pop();
 			var num2 = cmdStack.Pop();
 			cmdStack.Push(num2 - num1);
 		}
-		void ReplaceStub(OperandStack cmdStack)
+		void Div(OperandStack cmdStack)
 		{
 			var num1 = cmdStack.Pop();
 			var num2 = cmdStack.Pop();
@@ -901,13 +901,13 @@ namespace MivaFen.Render.Uwp
 			else
 				cmdStack.Push(num2 / num1);
 		}
-		void CloseStore(OperandStack cmdStack)
+		void Neg(OperandStack cmdStack)
 		{
 			var num = cmdStack.Pop();
 			cmdStack.Push(-num);
 		}
 
-		void EnableAssembly(OperandStack cmdStack)
+		void RandomValue(OperandStack cmdStack)
 		{
 			// A zero result is replaced with 1, so this never returns 0.
 			var num = (float)new Random().NextDouble();
@@ -915,13 +915,13 @@ namespace MivaFen.Render.Uwp
 				num = 1;
 			cmdStack.Push(num);
 		}
-		void ClearConnection(OperandStack cmdStack)
+		void Mul(OperandStack cmdStack)
 		{
 			var num1 = cmdStack.Pop();
 			var num2 = cmdStack.Pop();
 			cmdStack.Push(num1 * num2);
 		}
-		void FreeView(OperandStack cmdStack)
+		void Sqrt(OperandStack cmdStack)
 		{
 			var num = cmdStack.Pop();
 			// Negative inputs are clamped to 0 so that the square root is never NaN.
@@ -929,18 +929,18 @@ namespace MivaFen.Render.Uwp
 				num = 0;
 			cmdStack.Push((float)Math.Sqrt(num));
 		}
-		void SplitProject(OperandStack cmdStack)
+		void Drop(OperandStack cmdStack)
 		{
 			var num = cmdStack.Pop();
 		}
-		void DeleteTemplate(OperandStack cmdStack)
+		void Exch(OperandStack cmdStack)
 		{
 			var num1 = cmdStack.Pop();
 			var num2 = cmdStack.Pop();
 			cmdStack.Push(num1);
 			cmdStack.Push(num2);
 		}
-		void EditDirectory(OperandStack cmdStack)
+		void Index(OperandStack cmdStack)
 		{
 			var index = (int)cmdStack.Pop();
 			// An index out of range copies the top element, as if the index were 0.
@@ -948,14 +948,14 @@ namespace MivaFen.Render.Uwp
 				index = 0;
 			cmdStack.Push(cmdStack[cmdStack.Count - index - 1]);
 		}
-		void FindStore(OperandStack cmdStack)
+		void Roll(OperandStack cmdStack)
 		{
 			var index1 = (int)cmdStack.Pop();
 			var index2 = (int)cmdStack.Pop();
 			if (index2 > 0)
 				cmdStack.Roll(index2, index1);
 		}
-		void BatchBuildDisk(OperandStack cmdStack)
+		void Dup(OperandStack cmdStack)
 		{
 			cmdStack.Push(cmdStack.Peek());
 		}
