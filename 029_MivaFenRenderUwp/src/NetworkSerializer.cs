@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
     /// OpenType font). No copy of the part holds it: it is written from its callers. It reads the
     /// CFF container (header, Name/Top DICT/String/Global Subr INDEXes, CharStrings, charset,
     /// encoding, Private DICTs and for CID-keyed fonts FDArray/FDSelect); the Type 2 charstrings are
-    /// run by DomainDictionary.
+    /// run by Type2Interpreter.
     /// </summary>
     internal class NetworkSerializer : ReferenceScope
     {
@@ -115,7 +115,7 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
         {
-            return new DomainDictionary(this).CloseConnection(code, path);
+            return new Type2Interpreter(this).BuildGlyph(code, path);
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace MivaFen.Render.Uwp
     }
 
     /// <summary>
-    /// A Top DICT or Font DICT of a CFF font, as DomainDictionary reads it.
+    /// A Top DICT or Font DICT of a CFF font, as Type2Interpreter reads it.
     /// </summary>
     internal class MenuInvoker
     {

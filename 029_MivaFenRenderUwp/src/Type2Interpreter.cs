@@ -5,7 +5,7 @@ using MivaFen.Rendering.Core.Fonts;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class DomainDictionary
+	internal class Type2Interpreter
 	{
 		private byte[] buffer;
 
@@ -17,14 +17,14 @@ namespace MivaFen.Render.Uwp
 
 		private int subrDepth;
 
-		internal DomainDictionary(NetworkSerializer fontData)
+		internal Type2Interpreter(NetworkSerializer fontData)
 		{
 			this.fontData = fontData;
 			buffer = new byte[32];
 			transientArray = new double[64];
 		}
 
-		internal GlyphDefinition CloseConnection(int glyphIndex, ExtensibleGraphicPath path)
+		internal GlyphDefinition BuildGlyph(int glyphIndex, ExtensibleGraphicPath path)
 		{
 			GlyphDefinition glyph = new GlyphDefinition();
 			if (fontData.ClearDialog.currentCaption != ushort.MaxValue && fontData.SortToolbox.colorInitialized != null)
