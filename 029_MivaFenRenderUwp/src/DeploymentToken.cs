@@ -70,7 +70,7 @@ namespace MivaFen.Render.Uwp
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.StrokePath);
 			// The path's own bounds are widened by half the line width on every side, since a
 			// stroke reaches that far past the geometry; with width 4 a box 0..10 becomes -2..12.
-			path.ExtractResource(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
+			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
 			double num = state.LineWidth / 2.0;
 			pdfRenderNode.LLX -= num;
 			pdfRenderNode.LLY -= num;
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Uwp
 		internal override void ClearStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
-			path.ExtractResource(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
+			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
 			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
 			BitmapScope.ToggleView(state.CTM, bounds);
 			pdfRenderNode.LLX = bounds[0];

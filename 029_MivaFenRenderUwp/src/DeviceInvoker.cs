@@ -697,7 +697,7 @@ internal class DeviceInvoker
     private void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool closePath)
     {
         // The path is closed off before it is used as a clip.
-        path.RegisterView();
+        path.ClosePath();
         device.SelectBitmap(path, state, fillMode, closePath);
     }
 
@@ -1041,9 +1041,9 @@ internal class DeviceInvoker
                     // transformed by the glyph matrix. Points from earlier glyphs keep their own
                     // placement.
                     pointsCount = this.graphicPath.PointsCount;
-                    this.graphicPath.RebuildActivity(state.QuoteMenuItem[i].VectorGlyph.Paths[j]);
-                    this.graphicPath.Allocate(glyphMatrix, pointsCount);
-                    this.graphicPath.RegisterView();
+                    this.graphicPath.Append(state.QuoteMenuItem[i].VectorGlyph.Paths[j]);
+                    this.graphicPath.Transform(glyphMatrix, pointsCount);
+                    this.graphicPath.ClosePath();
                 }
             }
         }
@@ -1093,7 +1093,7 @@ internal class DeviceInvoker
             case PdfTextRenderingMode.ClipText:
                 if(state.BuildStore != (ExtensibleGraphicPath)null)
                 {
-                    state.BuildStore.RebuildActivity(this.graphicPath);
+                    state.BuildStore.Append(this.graphicPath);
                 }
                 else
                 {

@@ -44,7 +44,7 @@ namespace MivaFen.Render.Uwp
             // infinity, with no exception.
             var fontScaleMatrix = new Graphics.PdfMatrix(1d / this.logCollection.ReplaceDockingPane, 0, 0, 1d / this.logCollection.ReplaceDockingPane, 0, 0);
 
-            childUrl.Allocate(fontScaleMatrix);
+            childUrl.Transform(fontScaleMatrix);
 
             glyphDefinition.Paths.Add(childUrl.Deploy());
 
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Uwp
                         }
                     case 104:
                         {
-                            childUrl.RegisterView();
+                            childUrl.ClosePath();
 
                             index++;
                             break;

@@ -162,8 +162,8 @@ namespace MivaFen.Render.Uwp
 				var data = new List<byte>();
 				for (int op = 0, point = 0; op < path.OperatorsCount; op++)
 				{
-					data.Add((byte)GraphicPath.lastData[path.Operators[op]]);
-					for (int end = point + GraphicPath.colorInitialized[path.Operators[op]]; point < end; point++)
+					data.Add((byte)GraphicPath.OperatorNames[path.Operators[op]]);
+					for (int end = point + GraphicPath.OperatorPointCounts[path.Operators[op]]; point < end; point++)
 					{
 						short value = (short)Math.Round(path.Points[point] * (1 << 11));
 						data.Add((byte)(value >> 8));

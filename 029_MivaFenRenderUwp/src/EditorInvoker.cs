@@ -496,7 +496,7 @@ namespace MivaFen.Render.Uwp
 				categoryCollection.BuildAction(x + width, y);
 				categoryCollection.BuildAction(x + width, y + height);
 				categoryCollection.BuildAction(x, y + height);
-				categoryCollection.RegisterView();
+				categoryCollection.ClosePath();
 				// After the rectangle is closed, the current point is set back to its start
 				// corner, as it is after re pre-closes.
 				categoryCollection.RebuildAssembly(x, y);
@@ -515,7 +515,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.CloseSubpath)
 			{
-				categoryCollection.RegisterView();
+				categoryCollection.ClosePath();
 			}
 			else if (op == PdfContentStreamOperatorType.EndPath)
 			{
@@ -566,7 +566,7 @@ namespace MivaFen.Render.Uwp
 				if (childContainer)
 				{
 					// s and b close the path before painting. S and B paint it as it is.
-					categoryCollection.RegisterView();
+					categoryCollection.ClosePath();
 					syncObjectInitialized.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
 					if (nextVersion != null)
 					{
@@ -606,7 +606,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					categoryCollection.RegisterView();
+					categoryCollection.ClosePath();
 					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
 					if (nextVersion != null)
 					{
@@ -620,7 +620,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					categoryCollection.RegisterView();
+					categoryCollection.ClosePath();
 					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
 					if (nextVersion != null)
 					{
@@ -664,7 +664,7 @@ namespace MivaFen.Render.Uwp
 				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
 				{
 					categoryCollection.BuildAction(categoryCollection.Points[categoryCollection.PointsStart], categoryCollection.Points[categoryCollection.PointsStart + 1]);
-					categoryCollection.RegisterView();
+					categoryCollection.ClosePath();
 				}
 				// The clip is only recorded here. It is applied by the next painting or n
 				// operator, after the path itself is painted, and cleared once used.

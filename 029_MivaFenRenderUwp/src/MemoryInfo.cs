@@ -471,7 +471,7 @@ namespace MivaFen.Render.Uwp
 				// early or moved back.
 				index = endPoints[contour] + 1;
 			}
-			path.RegisterView();
+			path.ClosePath();
 			path.ReduceComponent();
 			return true;
 		}

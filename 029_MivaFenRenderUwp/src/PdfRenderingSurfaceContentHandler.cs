@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
 			// The path bounds come back in user space; they are grown by half the line width
 			// before the transform so the stroke's outer edge stays inside the box. For a path
 			// from (10,10) to (50,30) with width 4, the box becomes (8,8)-(52,32).
-			path.ExtractResource(ref reasonHeader.LLX, ref reasonHeader.LLY, ref reasonHeader.URX, ref reasonHeader.URY);
+			path.GetBounds(ref reasonHeader.LLX, ref reasonHeader.LLY, ref reasonHeader.URX, ref reasonHeader.URY);
 			double halfWidth = state.LineWidth / 2.0;
 			reasonHeader.LLX -= halfWidth;
 			reasonHeader.LLY -= halfWidth;
@@ -141,7 +141,7 @@ namespace MivaFen.Render.Uwp
 		{
 			this.reasonHeader = CreateNode(PdfRenderCommand.FillPath);
 			this.reasonHeader.Flags = 0u;
-			path.ExtractResource(ref this.reasonHeader.LLX, ref this.reasonHeader.LLY, ref this.reasonHeader.URX, ref this.reasonHeader.URY);
+			path.GetBounds(ref this.reasonHeader.LLX, ref this.reasonHeader.LLY, ref this.reasonHeader.URX, ref this.reasonHeader.URY);
 			double[] bounds = { this.reasonHeader.LLX, this.reasonHeader.LLY, this.reasonHeader.URX, this.reasonHeader.URY };
 			BitmapScope.ToggleView(state.CTM, bounds);
 			this.reasonHeader.LLX = bounds[0];

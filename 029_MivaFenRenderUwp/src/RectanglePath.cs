@@ -23,7 +23,7 @@ namespace MivaFen.Render.Uwp
             operatorsStart = 0;
         }
 
-        internal override void RegisterView()
+        internal override void ClosePath()
         {
             // This path is already closed and must not be closed again.
         }

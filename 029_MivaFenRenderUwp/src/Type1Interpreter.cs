@@ -82,7 +82,7 @@ namespace MivaFen.Render.Uwp
 				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
 				var matrix = new PdfMatrix(1d / _font.ReplaceDockingPane, 0, 0, 1d / _font.ReplaceDockingPane, 0, 0);
-				graphicPath.Allocate(matrix);
+				graphicPath.Transform(matrix);
 				outlineLine.Paths.Add(graphicPath.Deploy());
 			}
 			return outlineLine;
@@ -652,11 +652,11 @@ namespace MivaFen.Render.Uwp
 		}
 		void ClosePath(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			graphicPath.RegisterView();
+			graphicPath.ClosePath();
 		}
 		void EndChar(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			graphicPath.RegisterView();
+			graphicPath.ClosePath();
 		}
 		/// <summary>
 		/// seac draws the base character, moves by the accent offset, then draws the accent.

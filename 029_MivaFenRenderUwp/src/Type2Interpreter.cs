@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
 						}
 					}
 					transformMatrix = new PdfMatrix(matrix);
-					path.Allocate(transformMatrix);
+					path.Transform(transformMatrix);
 					glyph.Paths.Add(path.Deploy());
 				}
 				catch

@@ -41,7 +41,7 @@ namespace MivaFen.Rendering.Core
         {
             pointsCount = 0;
             operatorsCount = 0;
-            RebuildActivity(path);
+            Append(path);
         }
 
         private double LastX => points[pointsCount - 2];
@@ -66,7 +66,7 @@ namespace MivaFen.Rendering.Core
             {
                 // Clears the slots for the operator's points, so the path starts with one operator
                 // at the origin; a code above 5 stores the operator with no points.
-                pointsCount = GraphicPath.colorInitialized[op];
+                pointsCount = GraphicPath.OperatorPointCounts[op];
                 System.Array.Clear(points, 0, pointsCount);
             }
             operators[0] = op;
@@ -100,7 +100,7 @@ namespace MivaFen.Rendering.Core
             }
         }
 
-        internal override void RebuildActivity(GraphicPath path)
+        internal override void Append(GraphicPath path)
         {
             EnsureCapacity(path.PointsCount, path.OperatorsCount);
             System.Buffer.BlockCopy(path.Points, path.PointsStart * 8, points, (pointsStart + pointsCount) * 8, path.PointsCount * 8);
@@ -117,8 +117,8 @@ namespace MivaFen.Rendering.Core
         {
             if (pointsCount > 0)
             {
-                pointsStart += colorInitialized[operators[operatorsStart]];
-                pointsCount -= colorInitialized[operators[operatorsStart]];
+                pointsStart += OperatorPointCounts[operators[operatorsStart]];
+                pointsCount -= OperatorPointCounts[operators[operatorsStart]];
                 operatorsStart++;
                 operatorsCount--;
             }
@@ -134,7 +134,7 @@ namespace MivaFen.Rendering.Core
             operatorsStart--; operators[operatorsStart] = MOVE_TO; operatorsCount++;
         }
 
-        internal override void RegisterView()
+        internal override void ClosePath()
         {
             EnsureCapacity(0, 1);
             // These writes index from 0 and ignore the start offset, so they are only correct

@@ -11,16 +11,16 @@ namespace MivaFen.Rendering.Core
     [EditorBrowsable(EditorBrowsableState.Never)]
     public class GraphicPath
     {
-        internal const int versionID = 8;
+        internal const int BytesPerCoordinate = 8;
         /// <summary>
         /// Indexed by operator code 0..5, giving the letter used when the path is printed.
         /// </summary>
-        internal static char[] lastData = new char[] { 'm', 'l', 'c', 'v', 'y', 'h' };
+        internal static char[] OperatorNames = new char[] { 'm', 'l', 'c', 'v', 'y', 'h' };
         /// <summary>
         /// Number of doubles each operator consumes, indexed by operator code: move and line take
         /// 2, c takes 6, v and y take 4, close takes 0.
         /// </summary>
-        internal static int[] colorInitialized = new int[] { 2, 2, 6, 4, 4, 0 };
+        internal static int[] OperatorPointCounts = new int[] { 2, 2, 6, 4, 4, 0 };
         protected byte[] operators;
         protected int operatorsStart;
         protected int operatorsCount;
@@ -88,7 +88,7 @@ namespace MivaFen.Rendering.Core
         [EditorBrowsable(EditorBrowsableState.Never)]
         public int PointsCount => pointsCount;
 
-        internal void ExtractResource(ref double minX, ref double minY, ref double maxX, ref double maxY)
+        internal void GetBounds(ref double minX, ref double minY, ref double maxX, ref double maxY)
         {
             // Starts inverted so the first point replaces every bound; an empty path returns these
             // sentinels unchanged.
@@ -111,7 +111,7 @@ namespace MivaFen.Rendering.Core
         /// Appends the given path's window after this path's full arrays; the count fields are not
         /// updated here.
         /// </summary>
-        internal virtual void RebuildActivity(GraphicPath path)
+        internal virtual void Append(GraphicPath path)
         {
             double[] newPoints = new double[points.Length + path.PointsCount];
             Buffer.BlockCopy(points, 0, newPoints, 0, points.Length * 8);
@@ -123,15 +123,15 @@ namespace MivaFen.Rendering.Core
             operators = newOperators;
         }
 
-        internal virtual void RegisterView()
+        internal virtual void ClosePath()
         { }
 
-        internal void Allocate(PdfMatrix matrix)
+        internal void Transform(PdfMatrix matrix)
         {
-            Allocate(matrix, 0);
+            Transform(matrix, 0);
         }
 
-        internal void Allocate(PdfMatrix matrix, int pointOffset)
+        internal void Transform(PdfMatrix matrix, int pointOffset)
         {
             matrix.TransformPoints(points, pointsStart + pointOffset, pointsCount - pointOffset);
         }
@@ -266,7 +266,7 @@ namespace MivaFen.Rendering.Core
         /// Builds a closed rectangle path from {x0, y0, x1, y1}, visiting the corners in the order
         /// (x0,y0), (x1,y0), (x1,y1), (x0,y1).
         /// </summary>
-        internal static GraphicPath RemoveProject(double[] rect)
+        internal static GraphicPath FromRectangle(double[] rect)
         {
             return new GraphicPath(new double[] { rect[0], rect[1], rect[2], rect[1], rect[2], rect[3], rect[0], rect[3] }, new byte[] { 0, 1, 1, 1, 5 });
         }
@@ -280,12 +280,12 @@ namespace MivaFen.Rendering.Core
             {
                 // Reads each operator's own points before its letter, in postfix form; for example
                 // "0 0 m 10 0 l h".
-                count = colorInitialized[operators[opIndex]];
+                count = OperatorPointCounts[operators[opIndex]];
                 for (; count > 0; count--)
                 {
                     builder.AppendFormat("{0:0.######} ", points[pointIndex++]);
                 }
-                builder.AppendFormat("{0} ", lastData[operators[opIndex]]);
+                builder.AppendFormat("{0} ", OperatorNames[operators[opIndex]]);
             }
             return builder.ToString();
         }
