@@ -84,7 +84,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.LLY = bounds[1];
 			pdfRenderNode.URX = bounds[2];
 			pdfRenderNode.URY = bounds[3];
-			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.DisplayItem = path.ToGraphicPath();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			if (flag)
 			{
@@ -124,7 +124,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.LLY = bounds[1];
 			pdfRenderNode.URX = bounds[2];
 			pdfRenderNode.URY = bounds[3];
-			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.DisplayItem = path.ToGraphicPath();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.FillColorSpace;
 			pdfRenderNode.Color = state.FillColor;
@@ -153,7 +153,7 @@ namespace MivaFen.Render.Uwp
 			// already counts this clip.
 			state.ClipDepth++;
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ClipPath);
-			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.DisplayItem = path.ToGraphicPath();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.FillColorSpace;
 			pdfRenderNode.Color = state.FillColor;
@@ -185,7 +185,7 @@ namespace MivaFen.Render.Uwp
 		{
 			state.ClipDepth++;
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ClipStrokePath);
-			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.DisplayItem = path.ToGraphicPath();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
 			pdfRenderNode.Color = state.StrokeColor;
@@ -288,7 +288,7 @@ namespace MivaFen.Render.Uwp
 			// The path and the stroke or fill pattern are packed as a pair, path first.
 			pdfRenderNode.DisplayItem = new object[2]
 			{
-				path.Deploy(),
+				path.ToGraphicPath(),
 				useStroke ? state.StrokePattern : state.FillPattern
 			};
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);

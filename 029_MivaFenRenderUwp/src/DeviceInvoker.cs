@@ -56,7 +56,7 @@ internal class DeviceInvoker
         if(settings.InternalContext.ParsingGraphicPath != (ExtensibleGraphicPath)null)
         {
             this.graphicPath = settings.InternalContext.ParsingGraphicPath;
-            this.graphicPath.BatchBuildDrive();
+            this.graphicPath.Clear();
         }
         else
         {
@@ -1025,7 +1025,7 @@ internal class DeviceInvoker
 
         PdfMatrix glyphMatrix = null;
         // The shared path is reset, so glyphs from an earlier run do not carry over.
-        this.graphicPath.SelectLine();
+        this.graphicPath.Reset();
         int pointsCount = 0;
         for(int i = 0; i < state.QuoteMenuItem.Count; i++)
         {
@@ -1036,7 +1036,7 @@ internal class DeviceInvoker
             {
                 for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.Paths.Count; j++)
                 {
-                    this.graphicPath.RebuildAssembly(glyphMatrix.TX, glyphMatrix.TY);
+                    this.graphicPath.MoveTo(glyphMatrix.TX, glyphMatrix.TY);
                     // Only the points added for this glyph, from pointsCount onward, are
                     // transformed by the glyph matrix. Points from earlier glyphs keep their own
                     // placement.
@@ -1048,7 +1048,7 @@ internal class DeviceInvoker
             }
         }
 
-        this.graphicPath.ReduceComponent();
+        this.graphicPath.RemoveFirstOperator();
         // A clip collected by earlier clip-only text is applied once text in another mode arrives,
         // and then cleared.
         if(state.TextRenderingMode != PdfTextRenderingMode.ClipText && state.BuildStore != (ExtensibleGraphicPath)null)

@@ -32,13 +32,13 @@ namespace MivaFen.Render.Uwp
                 return glyphDefinition;
             }
 
-            // The order is fixed: BatchBuildDrive, replay commands, ReduceComponent, scale, then
-            // Deploy reads the result.
-            childUrl.BatchBuildDrive();
+            // The order is fixed: Clear, replay commands, RemoveFirstOperator, scale, then
+            // ToGraphicPath reads the result.
+            childUrl.Clear();
 
             this.UpdateImage(glyphDefinitionData, childUrl);
 
-            childUrl.ReduceComponent();
+            childUrl.RemoveFirstOperator();
 
             // With ReplaceDockingPane 1000, point (500, -250) becomes (0.5, -0.25). A value of 0 gives
             // infinity, with no exception.
@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
 
             childUrl.Transform(fontScaleMatrix);
 
-            glyphDefinition.Paths.Add(childUrl.Deploy());
+            glyphDefinition.Paths.Add(childUrl.ToGraphicPath());
 
             return glyphDefinition;
         }
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
                             var previousPointX = (short)(((logCollection[index + 1]) * 256) + logCollection[index + 2]);
                             var previousPointY = (short)(((logCollection[index + 3]) * 256) + logCollection[index + 4]);
 
-                            childUrl.RebuildAssembly(previousPointX, previousPointY);
+                            childUrl.MoveTo(previousPointX, previousPointY);
 
                             index = index + 5;
                             break;
@@ -91,7 +91,7 @@ namespace MivaFen.Render.Uwp
                             var previousPointX = (short)((logCollection[index + 1] * 256) + logCollection[index + 2]);
                             var previousPointY = (short)((logCollection[index + 3] * 256) + logCollection[index + 4]);
 
-                            childUrl.BuildAction(previousPointX, previousPointY);
+                            childUrl.LineTo(previousPointX, previousPointY);
 
                             index = index + 5;
                             break;
@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
                             var x = (short)((logCollection[index + 9] * 256) + logCollection[index + 10]);
                             var y = (short)((logCollection[index + 11] * 256) + logCollection[index + 12]);
 
-                            childUrl.EnableXmlFile(x1, y1, x2, y2, x, y);
+                            childUrl.CurveTo(x1, y1, x2, y2, x, y);
 
                             index = index + 13;
                             break;

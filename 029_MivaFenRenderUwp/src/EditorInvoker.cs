@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
 				this.categoryCollection = path;
 				// A caller-supplied path is reset before use so earlier segments do not leak into
 				// this page.
-				this.categoryCollection.BatchBuildDrive();
+				this.categoryCollection.Clear();
 			}
 			this.optionsID = new Dictionary<string, PdfColorSpace>();
 			this.currentNode = new Dictionary<string, object>();
@@ -105,7 +105,7 @@ namespace MivaFen.Render.Uwp
 			else
 			{
 				this.categoryCollection = path;
-				this.categoryCollection.BatchBuildDrive();
+				this.categoryCollection.Clear();
 			}
 			this.optionsID = new Dictionary<string, PdfColorSpace>();
 			this.currentNode = new Dictionary<string, object>();
@@ -193,7 +193,7 @@ namespace MivaFen.Render.Uwp
 
 		private void FindBuilder()
 		{
-			categoryCollection.SelectLine();
+			categoryCollection.Reset();
 			nextVersion = null;
 		}
 
@@ -480,11 +480,11 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.MoveTo)
 			{
-				categoryCollection.ShowPlugin(doubleOperands[1], doubleOperands[2]);
+				categoryCollection.MoveToOrReplace(doubleOperands[1], doubleOperands[2]);
 			}
 			else if (op == PdfContentStreamOperatorType.LineTo)
 			{
-				categoryCollection.BuildAction(doubleOperands[1], doubleOperands[2]);
+				categoryCollection.LineTo(doubleOperands[1], doubleOperands[2]);
 			}
 			else if (op == PdfContentStreamOperatorType.Rectangle)
 			{
@@ -492,26 +492,26 @@ namespace MivaFen.Render.Uwp
 				double y = doubleOperands[2];
 				double width = doubleOperands[3];
 				double height = doubleOperands[4];
-				categoryCollection.ShowPlugin(x, y);
-				categoryCollection.BuildAction(x + width, y);
-				categoryCollection.BuildAction(x + width, y + height);
-				categoryCollection.BuildAction(x, y + height);
+				categoryCollection.MoveToOrReplace(x, y);
+				categoryCollection.LineTo(x + width, y);
+				categoryCollection.LineTo(x + width, y + height);
+				categoryCollection.LineTo(x, y + height);
 				categoryCollection.ClosePath();
 				// After the rectangle is closed, the current point is set back to its start
 				// corner, as it is after re pre-closes.
-				categoryCollection.RebuildAssembly(x, y);
+				categoryCollection.MoveTo(x, y);
 			}
 			else if (op == PdfContentStreamOperatorType.CCurveTo)
 			{
-				categoryCollection.EnableXmlFile(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+				categoryCollection.CurveTo(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
 			}
 			else if (op == PdfContentStreamOperatorType.VCurveTo)
 			{
-				categoryCollection.EditToolbar(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+				categoryCollection.CurveToV(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
 			else if (op == PdfContentStreamOperatorType.YCurveTo)
 			{
-				categoryCollection.DisconnectBookmark(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+				categoryCollection.CurveToY(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
 			else if (op == PdfContentStreamOperatorType.CloseSubpath)
 			{
@@ -663,7 +663,7 @@ namespace MivaFen.Render.Uwp
 				// clip path without a segment.
 				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
 				{
-					categoryCollection.BuildAction(categoryCollection.Points[categoryCollection.PointsStart], categoryCollection.Points[categoryCollection.PointsStart + 1]);
+					categoryCollection.LineTo(categoryCollection.Points[categoryCollection.PointsStart], categoryCollection.Points[categoryCollection.PointsStart + 1]);
 					categoryCollection.ClosePath();
 				}
 				// The clip is only recorded here. It is applied by the next painting or n
@@ -1255,7 +1255,7 @@ namespace MivaFen.Render.Uwp
 			}
 			// The shared path is cleared after glyph outlines were built in it, so the next path
 			// starts empty.
-			categoryCollection.BatchBuildDrive();
+			categoryCollection.Clear();
 		}
 
 		private void JoinIcon(PdfRenderingGraphicsState state, PdfCosString text)
@@ -1354,7 +1354,7 @@ namespace MivaFen.Render.Uwp
 					}
 					// The shared path is reset before ConnectPackage because the outline is built
 					// into categoryCollection.
-					categoryCollection.BatchBuildDrive();
+					categoryCollection.Clear();
 					GlyphDefinition glyph = state.ResolveTemplate.PublishReference.Allocate.ConnectPackage(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
 					glyphContext.VectorGlyph = glyph;
 				}

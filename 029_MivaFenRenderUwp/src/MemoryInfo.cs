@@ -60,7 +60,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Same dispatch as for the components in ReadCompositeGlyph.
 				stream.Seek(glyphOffsets[glyphIndex], SeekOrigin.Begin);
-				path.BatchBuildDrive();
+				path.Clear();
 				if (PdfNumberReader.ReadShort(stream, this.buffer) > 0)
 				{
 					ReadSimpleGlyph(stream, glyphOffsets, glyphIndex, glyph, matrix, path);
@@ -226,7 +226,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (this.BuildGlyphPath(endPoints, points, flags, path))
 				{
-					glyph.Paths.Add(path.Deploy());
+					glyph.Paths.Add(path.ToGraphicPath());
 				}
 			}
 			catch (Exception)
@@ -340,7 +340,7 @@ namespace MivaFen.Render.Uwp
 								if (PdfNumberReader.ReadShort(stream, this.buffer) > 0)
 								{
 									stream.Seek(-2L, SeekOrigin.Current);
-									path.BatchBuildDrive();
+									path.Clear();
 									ReadSimpleGlyph(stream, glyphOffsets, childIndex, glyph, componentMatrix, path);
 								}
 								else
@@ -391,14 +391,14 @@ namespace MivaFen.Render.Uwp
 					}
 					index--;
 				}
-				path.RebuildAssembly(startX, startY);
+				path.MoveTo(startX, startY);
 				while (index < last)
 				{
 					index++;
 					pointType = (byte)(flags[index] & 3);
 					if (pointType == 1)
 					{
-						path.BuildAction(points[index].X, points[index].Y);
+						path.LineTo(points[index].X, points[index].Y);
 						continue;
 					}
 					if (pointType == 0)
@@ -414,7 +414,7 @@ namespace MivaFen.Render.Uwp
 							double nextY = points[index].Y;
 							if (pointType == 1)
 							{
-								path.CloneProcess(controlX, controlY, nextX, nextY);
+								path.QuadraticCurveTo(controlX, controlY, nextX, nextY);
 								reachedOnCurve = true;
 								break;
 							}
@@ -426,7 +426,7 @@ namespace MivaFen.Render.Uwp
 							// them. For example, controls at (0,0) and (10,4) give (5,2).
 							double middleX = (controlX + nextX) / 2.0;
 							double middleY = (controlY + nextY) / 2.0;
-							path.CloneProcess(controlX, controlY, middleX, middleY);
+							path.QuadraticCurveTo(controlX, controlY, middleX, middleY);
 							controlX = nextX;
 							controlY = nextY;
 						}
@@ -436,7 +436,7 @@ namespace MivaFen.Render.Uwp
 						}
 						// When the contour ends while still off-curve, the curve closes back to
 						// the start point, so no closing line is added.
-						path.CloneProcess(controlX, controlY, startX, startY);
+						path.QuadraticCurveTo(controlX, controlY, startX, startY);
 						closeToStart = false;
 						break;
 					}
@@ -454,25 +454,25 @@ namespace MivaFen.Render.Uwp
 					{
 						double targetX = points[index].X;
 						double targetY = points[index].Y;
-						path.EnableXmlFile(control1X, control1Y, control2X, control2Y, targetX, targetY);
+						path.CurveTo(control1X, control1Y, control2X, control2Y, targetX, targetY);
 					}
 					else
 					{
-						path.EnableXmlFile(control1X, control1Y, control2X, control2Y, startX, startY);
+						path.CurveTo(control1X, control1Y, control2X, control2Y, startX, startY);
 						closeToStart = false;
 						break;
 					}
 				}
 				if (closeToStart)
 				{
-					path.BuildAction(startX, startY);
+					path.LineTo(startX, startY);
 				}
 				// Index is reset from the end table, because the stepping above may have stopped
 				// early or moved back.
 				index = endPoints[contour] + 1;
 			}
 			path.ClosePath();
-			path.ReduceComponent();
+			path.RemoveFirstOperator();
 			return true;
 		}
 	}

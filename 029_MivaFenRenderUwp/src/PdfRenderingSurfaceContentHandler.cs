@@ -104,7 +104,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.LLY = bounds[1];
 			reasonHeader.URX = bounds[2];
 			reasonHeader.URY = bounds[3];
-			reasonHeader.DisplayItem = path.Deploy();
+			reasonHeader.DisplayItem = path.ToGraphicPath();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			if (flag)
 			{
@@ -148,7 +148,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.LLY = bounds[1];
 			this.reasonHeader.URX = bounds[2];
 			this.reasonHeader.URY = bounds[3];
-			this.reasonHeader.DisplayItem = path.Deploy();
+			this.reasonHeader.DisplayItem = path.ToGraphicPath();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.ColorSpace = state.FillColorSpace;
 			this.reasonHeader.Color = state.FillColor;
@@ -178,7 +178,7 @@ namespace MivaFen.Render.Uwp
 			state.ClipDepth++;
 			this.reasonHeader = CreateNode(PdfRenderCommand.ClipPath);
 			this.reasonHeader.Flags = 0u;
-			this.reasonHeader.DisplayItem = path.Deploy();
+			this.reasonHeader.DisplayItem = path.ToGraphicPath();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.ColorSpace = state.FillColorSpace;
 			this.reasonHeader.Color = state.FillColor;
@@ -208,7 +208,7 @@ namespace MivaFen.Render.Uwp
 			state.ClipDepth++;
 			reasonHeader = CreateNode(PdfRenderCommand.ClipStrokePath);
 			reasonHeader.Flags = 0u;
-			reasonHeader.DisplayItem = path.Deploy();
+			reasonHeader.DisplayItem = path.ToGraphicPath();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.ColorSpace = state.StrokeColorSpace;
 			reasonHeader.Color = state.StrokeColor;

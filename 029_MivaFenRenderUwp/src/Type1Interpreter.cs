@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 				_accentDepth = 0;
 				_inFlex = false;
 				_flexPointIndex = 0;
-				graphicPath.BatchBuildDrive();
+				graphicPath.Clear();
 				var cmdStack = new OperandStack();
 				var psStack = new OperandStack();
 
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
 				var matrix = new PdfMatrix(1d / _font.ReplaceDockingPane, 0, 0, 1d / _font.ReplaceDockingPane, 0, 0);
 				graphicPath.Transform(matrix);
-				outlineLine.Paths.Add(graphicPath.Deploy());
+				outlineLine.Paths.Add(graphicPath.ToGraphicPath());
 			}
 			return outlineLine;
 		}
@@ -353,7 +353,7 @@ namespace MivaFen.Render.Uwp
 			var wx = cmdStack.Pop();
 
 			// The width value is passed to the path together with a 0 vertical offset.
-			graphicPath.UncheckAssembly(wx, 0);
+			graphicPath.SetMoveOffset(wx, 0);
 			cmdStack.Clear();
 		}
 
@@ -366,7 +366,7 @@ namespace MivaFen.Render.Uwp
 
 			// sbw positions by its x and y side-bearing operands; the character codes it also pops
 			// are not used.
-			graphicPath.UncheckAssembly(adx, asb);
+			graphicPath.SetMoveOffset(adx, asb);
 			cmdStack.Clear();
 		}
 		void RMoveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
@@ -384,11 +384,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexPointIndex].Y = dy;
 				}
 				else
-					graphicPath.CleanServer(dx, dy);
+					graphicPath.RelativeMoveTo(dx, dy);
 			}
 			else
 			{
-				graphicPath.CleanServer(dx, dy);
+				graphicPath.RelativeMoveTo(dx, dy);
 			}
 			cmdStack.Clear();
 		}
@@ -404,11 +404,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexPointIndex].Y = 0;
 				}
 				else
-					graphicPath.CleanServer(dx, 0);
+					graphicPath.RelativeMoveTo(dx, 0);
 			}
 			else
 			{
-				graphicPath.CleanServer(dx, 0);
+				graphicPath.RelativeMoveTo(dx, 0);
 			}
 
 			cmdStack.Clear();
@@ -425,11 +425,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexPointIndex].Y = dy;
 				}
 				else
-					graphicPath.CleanServer(0, dy);
+					graphicPath.RelativeMoveTo(0, dy);
 			}
 			else
 			{
-				graphicPath.CleanServer(0, dy);
+				graphicPath.RelativeMoveTo(0, dy);
 			}
 			cmdStack.Clear();
 		}
@@ -438,19 +438,19 @@ namespace MivaFen.Render.Uwp
 			var dy = cmdStack.Pop();
 			var dx = cmdStack.Pop();
 
-			graphicPath.GenerateServer(dx, dy);
+			graphicPath.RelativeLineTo(dx, dy);
 			cmdStack.Clear();
 		}
 		void HLineTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dx = cmdStack.Pop();
-			graphicPath.GenerateServer(dx, 0);
+			graphicPath.RelativeLineTo(dx, 0);
 			cmdStack.Clear();
 		}
 		void VLineTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy = cmdStack.Pop();
-			graphicPath.GenerateServer(0, dy);
+			graphicPath.RelativeLineTo(0, dy);
 		}
 
 		void RRCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -463,7 +463,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.Pop();
 			var dy1 = cmdStack.Pop();
 			var dx1 = cmdStack.Pop();
-			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+			graphicPath.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 
 			cmdStack.Clear();
 		}
@@ -479,12 +479,12 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.Dequeue();
 				var dxc = cmdStack.Dequeue();
 				var dyc = cmdStack.Dequeue();
-				graphicPath.PublishReference(dxa, dya, dxb, dyb, dxc, dyc);
+				graphicPath.RelativeCurveTo(dxa, dya, dxb, dyb, dxc, dyc);
 			}
 
 			var dxs = cmdStack.Dequeue();
 			var dys = cmdStack.Dequeue();
-			graphicPath.GenerateServer(dxs, dys);
+			graphicPath.RelativeLineTo(dxs, dys);
 			cmdStack.Clear();
 		}
 		void RLineCurve(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -493,7 +493,7 @@ namespace MivaFen.Render.Uwp
 			{
 				var dxa = cmdStack.Dequeue();
 				var dya = cmdStack.Dequeue();
-				graphicPath.GenerateServer(dxa, dya);
+				graphicPath.RelativeLineTo(dxa, dya);
 			}
 
 			var dx1 = cmdStack.Dequeue();
@@ -505,7 +505,7 @@ namespace MivaFen.Render.Uwp
 			var dx3 = cmdStack.Dequeue();
 			var dy3 = cmdStack.Dequeue();
 
-			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+			graphicPath.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 			cmdStack.Clear();
 		}
 		void VVCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -524,7 +524,7 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.Dequeue();
 				var dyc = cmdStack.Dequeue();
 
-				graphicPath.PublishReference(startbyhorizontal, dya, dxb, dyb, 0, dyc);
+				graphicPath.RelativeCurveTo(startbyhorizontal, dya, dxb, dyb, 0, dyc);
 
 				startbyhorizontal = 0;
 			}
@@ -544,7 +544,7 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.Dequeue();
 				var dxb = cmdStack.Dequeue();
 
-				graphicPath.PublishReference(dya, startbyhorizontal, dxa, dyb, dxb, 0);
+				graphicPath.RelativeCurveTo(dya, startbyhorizontal, dxa, dyb, dxb, 0);
 
 				startbyhorizontal = 0;
 			}
@@ -558,7 +558,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.Pop();
 			var dy2 = cmdStack.Pop();
 
-			graphicPath.PublishReference(0, dy2, dx2, dx1, dy1, 0);
+			graphicPath.RelativeCurveTo(0, dy2, dx2, dx1, dy1, 0);
 			cmdStack.Clear();
 		}
 		void HVCurveTo(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -568,7 +568,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.Pop();
 			var dx1 = cmdStack.Pop();
 
-			graphicPath.PublishReference(dx1, 0, dx2, dy2, 0, dy3);
+			graphicPath.RelativeCurveTo(dx1, 0, dx2, dy2, 0, dy3);
 			cmdStack.Clear();
 		}
 		void Flex(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -582,7 +582,7 @@ namespace MivaFen.Render.Uwp
 			var e = cmdStack.Dequeue();
 			var f = cmdStack.Dequeue();
 
-			graphicPath.PublishReference(a, b, c, d, e, f);
+			graphicPath.RelativeCurveTo(a, b, c, d, e, f);
 
 			//second curve of the flex
 			a = cmdStack.Dequeue();
@@ -592,7 +592,7 @@ namespace MivaFen.Render.Uwp
 			e = cmdStack.Dequeue();
 			f = cmdStack.Dequeue();
 
-			graphicPath.PublishReference(a, b, c, d, e, f);
+			graphicPath.RelativeCurveTo(a, b, c, d, e, f);
 			cmdStack.Clear();
 		}
 		void HFlex(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -604,8 +604,8 @@ namespace MivaFen.Render.Uwp
 			var dx4 = cmdStack.Dequeue();
 			var dx5 = cmdStack.Dequeue();
 			var dx6 = cmdStack.Dequeue();
-			graphicPath.PublishReference(dx1, 0, dx2, dy2, dx3, 0);
-			graphicPath.PublishReference(dx4, 0, dx5, -dy2, dx6, 0);
+			graphicPath.RelativeCurveTo(dx1, 0, dx2, dy2, dx3, 0);
+			graphicPath.RelativeCurveTo(dx4, 0, dx5, -dy2, dx6, 0);
 			cmdStack.Clear();
 		}
 		/// <summary>
@@ -630,8 +630,8 @@ namespace MivaFen.Render.Uwp
 			else
 				gvy = wid;
 
-			graphicPath.PublishReference(m[0], m[1], m[2], m[3], m[4], m[5]);
-			graphicPath.PublishReference(m[6], m[7], m[8], m[9], gvx, gvy);
+			graphicPath.RelativeCurveTo(m[0], m[1], m[2], m[3], m[4], m[5]);
+			graphicPath.RelativeCurveTo(m[6], m[7], m[8], m[9], gvx, gvy);
 			cmdStack.Clear();
 		}
 		void HFlex1(OperandStack cmdStack, ExtensibleGraphicPath graphicPath)
@@ -645,8 +645,8 @@ namespace MivaFen.Render.Uwp
 			var Dxc1 = cmdStack.Dequeue();
 			var Dyc1 = cmdStack.Dequeue();
 			var DabsX = cmdStack.Dequeue();
-			graphicPath.PublishReference(Dxa, Dya, Dxb, Dyb, Dxc, 0);
-			graphicPath.PublishReference(Dyc, 0, Dxc1, Dyc1, DabsX, -(Dya + Dyb + Dyc1));
+			graphicPath.RelativeCurveTo(Dxa, Dya, Dxb, Dyb, Dxc, 0);
+			graphicPath.RelativeCurveTo(Dyc, 0, Dxc1, Dyc1, DabsX, -(Dya + Dyb + Dyc1));
 
 			cmdStack.Clear();
 		}
@@ -680,7 +680,7 @@ namespace MivaFen.Render.Uwp
 			if (subrOtherCode != null && subrsCode != null)
 			{
 				Execute(subrsCode, 0, cmdStack, psStack, graphicPath, subrs);
-				graphicPath.UncheckAssembly(othersubrs, subrsIndex);
+				graphicPath.SetMoveOffset(othersubrs, subrsIndex);
 				Execute(subrOtherCode, 0, cmdStack, psStack, graphicPath, subrs);
 			}
 
@@ -751,14 +751,14 @@ namespace MivaFen.Render.Uwp
 						var dy2 = _flexPoints[2].Y;
 						var dx3 = _flexPoints[3].X;
 						var dy3 = _flexPoints[3].Y;
-						graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+						graphicPath.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 						dx1 = _flexPoints[4].X;
 						dy1 = _flexPoints[4].Y;
 						dx2 = _flexPoints[5].X;
 						dy2 = _flexPoints[5].Y;
 						dx3 = _flexPoints[6].X;
 						dy3 = _flexPoints[6].Y;
-						graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+						graphicPath.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 					}
 					_inFlex = false;
 					_flexPointIndex = 0;

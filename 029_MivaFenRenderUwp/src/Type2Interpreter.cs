@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
 				int fontDictIndex = fontData.ShowAssembly(glyphIndex);
 				int stemCount = 0;
 				OperandStack stack = new OperandStack();
-				path.BatchBuildDrive();
+				path.Clear();
 				try
 				{
 					Interpret(charString, fontDictIndex, stack, ref stemCount, path);
@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
 					}
 					transformMatrix = new PdfMatrix(matrix);
 					path.Transform(transformMatrix);
-					glyph.Paths.Add(path.Deploy());
+					glyph.Paths.Add(path.ToGraphicPath());
 				}
 				catch
 				{
@@ -360,7 +360,7 @@ namespace MivaFen.Render.Uwp
 			}
 			double dx = stack.Dequeue();
 			double dy = stack.Dequeue();
-			path.CleanServer(dx, dy);
+			path.RelativeMoveTo(dx, dy);
 			stack.Clear();
 		}
 
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Uwp
 				widthPending = false;
 			}
 			double dx = stack.Dequeue();
-			path.CleanServer(dx, 0.0);
+			path.RelativeMoveTo(dx, 0.0);
 			stack.Clear();
 		}
 
@@ -384,7 +384,7 @@ namespace MivaFen.Render.Uwp
 				widthPending = false;
 			}
 			double dy = stack.Dequeue();
-			path.CleanServer(0.0, dy);
+			path.RelativeMoveTo(0.0, dy);
 			stack.Clear();
 		}
 
@@ -394,7 +394,7 @@ namespace MivaFen.Render.Uwp
 			{
 				double x = stack.Dequeue();
 				double y = stack.Dequeue();
-				path.GenerateServer(x, y);
+				path.RelativeLineTo(x, y);
 			}
 			stack.Clear();
 		}
@@ -404,13 +404,13 @@ namespace MivaFen.Render.Uwp
 			if (stack.Count % 2 == 1)
 			{
 				double x = stack.Dequeue();
-				path.GenerateServer(x, 0.0);
+				path.RelativeLineTo(x, 0.0);
 				while (stack.Count > 0)
 				{
 					double y = stack.Dequeue();
-					path.GenerateServer(0.0, y);
+					path.RelativeLineTo(0.0, y);
 					x = stack.Dequeue();
-					path.GenerateServer(x, 0.0);
+					path.RelativeLineTo(x, 0.0);
 				}
 			}
 			else
@@ -418,9 +418,9 @@ namespace MivaFen.Render.Uwp
 				while (stack.Count > 0)
 				{
 					double x2 = stack.Dequeue();
-					path.GenerateServer(x2, 0.0);
+					path.RelativeLineTo(x2, 0.0);
 					double y2 = stack.Dequeue();
-					path.GenerateServer(0.0, y2);
+					path.RelativeLineTo(0.0, y2);
 				}
 			}
 		}
@@ -430,23 +430,23 @@ namespace MivaFen.Render.Uwp
 			if (stack.Count % 2 == 1)
 			{
 				double y = stack.Dequeue();
-				path.GenerateServer(0.0, y);
+				path.RelativeLineTo(0.0, y);
 				double x;
 				while (stack.Count > 0)
 				{
 					x = stack.Dequeue();
-					path.GenerateServer(x, 0.0);
+					path.RelativeLineTo(x, 0.0);
 					y = stack.Dequeue();
-					path.GenerateServer(0.0, y);
+					path.RelativeLineTo(0.0, y);
 				}
 				return;
 			}
 			while (stack.Count > 0)
 			{
 				double y2 = stack.Dequeue();
-				path.GenerateServer(0.0, y2);
+				path.RelativeLineTo(0.0, y2);
 				double x2 = stack.Dequeue();
-				path.GenerateServer(x2, 0.0);
+				path.RelativeLineTo(x2, 0.0);
 			}
 		}
 
@@ -460,7 +460,7 @@ namespace MivaFen.Render.Uwp
 				double dy2 = stack.Dequeue();
 				double dx3 = stack.Dequeue();
 				double dy3 = stack.Dequeue();
-				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+				path.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
 			stack.Clear();
 		}
@@ -475,11 +475,11 @@ namespace MivaFen.Render.Uwp
 				double dy2 = stack.Dequeue();
 				double dx3 = stack.Dequeue();
 				double dy3 = stack.Dequeue();
-				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+				path.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
 			double dxLine = stack.Dequeue();
 			double dyLine = stack.Dequeue();
-			path.GenerateServer(dxLine, dyLine);
+			path.RelativeLineTo(dxLine, dyLine);
 			stack.Clear();
 		}
 
@@ -489,7 +489,7 @@ namespace MivaFen.Render.Uwp
 			{
 				double x = stack.Dequeue();
 				double y = stack.Dequeue();
-				path.GenerateServer(x, y);
+				path.RelativeLineTo(x, y);
 			}
 			double dx1 = stack.Dequeue();
 			double dy1 = stack.Dequeue();
@@ -497,7 +497,7 @@ namespace MivaFen.Render.Uwp
 			double dy2 = stack.Dequeue();
 			double dx3 = stack.Dequeue();
 			double dy3 = stack.Dequeue();
-			path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
+			path.RelativeCurveTo(dx1, dy1, dx2, dy2, dx3, dy3);
 			stack.Clear();
 		}
 
@@ -514,7 +514,7 @@ namespace MivaFen.Render.Uwp
 				double dx2 = stack.Dequeue();
 				double dy2 = stack.Dequeue();
 				double dy3 = stack.Dequeue();
-				path.PublishReference(dx1, dy1, dx2, dy2, 0.0, dy3);
+				path.RelativeCurveTo(dx1, dy1, dx2, dy2, 0.0, dy3);
 				dx1 = 0.0;
 			}
 			stack.Clear();
@@ -533,7 +533,7 @@ namespace MivaFen.Render.Uwp
 				double dx2 = stack.Dequeue();
 				double dy2 = stack.Dequeue();
 				double dx3 = stack.Dequeue();
-				path.PublishReference(x, dy1, dx2, dy2, dx3, 0.0);
+				path.RelativeCurveTo(x, dy1, dx2, dy2, dx3, 0.0);
 				dy1 = 0.0;
 			}
 			stack.Clear();
@@ -549,21 +549,21 @@ namespace MivaFen.Render.Uwp
 				{
 					last = stack.Pop();
 				}
-				path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
+				path.RelativeCurveTo(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
 				while (stack.Count >= 8)
 				{
-					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
+					path.RelativeCurveTo(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
 					last = ((stack.Count == 5) ? stack.Pop() : 0.0);
-					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
+					path.RelativeCurveTo(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
 				while (stack.Count >= 8)
 				{
-					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
+					path.RelativeCurveTo(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
 					double last = ((stack.Count == 5) ? stack.Pop() : 0.0);
-					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
+					path.RelativeCurveTo(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
 				}
 			}
 			stack.Clear();
@@ -579,21 +579,21 @@ namespace MivaFen.Render.Uwp
 				{
 					last = stack.Pop();
 				}
-				path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
+				path.RelativeCurveTo(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
 				while (stack.Count >= 8)
 				{
-					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
+					path.RelativeCurveTo(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), 0.0);
 					last = ((stack.Count == 5) ? stack.Pop() : 0.0);
-					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
+					path.RelativeCurveTo(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), last, stack.Dequeue());
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
 				while (stack.Count >= 8)
 				{
-					path.PublishReference(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
+					path.RelativeCurveTo(stack.Dequeue(), 0.0, stack.Dequeue(), stack.Dequeue(), 0.0, stack.Dequeue());
 					double last = ((stack.Count == 5) ? stack.Pop() : 0.0);
-					path.PublishReference(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
+					path.RelativeCurveTo(0.0, stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), stack.Dequeue(), last);
 				}
 			}
 			stack.Clear();
@@ -607,14 +607,14 @@ namespace MivaFen.Render.Uwp
 			double y2 = stack.Dequeue();
 			double x3 = stack.Dequeue();
 			double y3 = stack.Dequeue();
-			path.PublishReference(x, y, x2, y2, x3, y3);
+			path.RelativeCurveTo(x, y, x2, y2, x3, y3);
 			x = stack.Dequeue();
 			y = stack.Dequeue();
 			x2 = stack.Dequeue();
 			y2 = stack.Dequeue();
 			x3 = stack.Dequeue();
 			y3 = stack.Dequeue();
-			path.PublishReference(x, y, x2, y2, x3, y3);
+			path.RelativeCurveTo(x, y, x2, y2, x3, y3);
 			stack.Clear();
 		}
 
@@ -627,8 +627,8 @@ namespace MivaFen.Render.Uwp
 			double x4 = stack.Dequeue();
 			double x5 = stack.Dequeue();
 			double x6 = stack.Dequeue();
-			path.PublishReference(x, 0.0, x2, y2, x3, 0.0);
-			path.PublishReference(x4, 0.0, x5, -y2, x6, 0.0);
+			path.RelativeCurveTo(x, 0.0, x2, y2, x3, 0.0);
+			path.RelativeCurveTo(x4, 0.0, x5, -y2, x6, 0.0);
 			stack.Clear();
 		}
 
@@ -657,8 +657,8 @@ namespace MivaFen.Render.Uwp
 			{
 				y6 = last;
 			}
-			path.PublishReference(x, y, x2, y2, x3, y3);
-			path.PublishReference(x4, y4, x5, y5, x6, y6);
+			path.RelativeCurveTo(x, y, x2, y2, x3, y3);
+			path.RelativeCurveTo(x4, y4, x5, y5, x6, y6);
 			stack.Clear();
 		}
 
@@ -673,8 +673,8 @@ namespace MivaFen.Render.Uwp
 			double x5 = stack.Dequeue();
 			double y5 = stack.Dequeue();
 			double x6 = stack.Dequeue();
-			path.PublishReference(x, y, x2, y2, x3, 0.0);
-			path.PublishReference(x4, 0.0, x5, y5, x6, -(y + y2 + y5));
+			path.RelativeCurveTo(x, y, x2, y2, x3, 0.0);
+			path.RelativeCurveTo(x4, 0.0, x5, y5, x6, -(y + y2 + y5));
 			stack.Clear();
 		}
 
@@ -690,7 +690,7 @@ namespace MivaFen.Render.Uwp
 			{
 				stemCount = 0;
 				Interpret(baseCode, fontDictIndex, stack, ref stemCount, path);
-				path.RebuildAssembly(offsetX, offsetY);
+				path.MoveTo(offsetX, offsetY);
 				stemCount = 0;
 				Interpret(accentCode, fontDictIndex, stack, ref stemCount, path);
 			}

@@ -22,7 +22,7 @@ namespace MivaFen.Rendering.Core
             // The 16384-entry buffers let typical paths be built without growing.
             points = new double[8192 * 2];
             operators = new byte[8192 * 2];
-            BatchBuildDrive();
+            Clear();
         }
 
         protected ExtensibleGraphicPath(int size)
@@ -48,7 +48,7 @@ namespace MivaFen.Rendering.Core
 
         private double LastY => points[pointsCount - 1];
 
-        internal void SelectLine()
+        internal void Reset()
         {
             offsetX = 0; offsetY = 0;
             pointsCount = 0;
@@ -57,26 +57,26 @@ namespace MivaFen.Rendering.Core
             operatorsStart = 0;
         }
 
-        internal void SelectLine(byte op)
+        internal void Reset(byte initialOperator)
         {
             offsetX = 0; offsetY = 0;
             pointsCount = 0;
             pointsStart = 0;
-            if (op <= 5)
+            if (initialOperator <= 5)
             {
                 // Clears the slots for the operator's points, so the path starts with one operator
                 // at the origin; a code above 5 stores the operator with no points.
-                pointsCount = GraphicPath.OperatorPointCounts[op];
+                pointsCount = GraphicPath.OperatorPointCounts[initialOperator];
                 System.Array.Clear(points, 0, pointsCount);
             }
-            operators[0] = op;
+            operators[0] = initialOperator;
             operatorsCount = 1;
             operatorsStart = 0;
         }
 
-        internal void BatchBuildDrive()
+        internal void Clear()
         {
-            SelectLine(MOVE_TO);
+            Reset(MOVE_TO);
         }
 
         private void EnsureCapacity(int pointCount, int operatorCount)
@@ -113,7 +113,7 @@ namespace MivaFen.Rendering.Core
         /// Drops the leading operator and its points by moving the start index forward; nothing is
         /// copied.
         /// </summary>
-        internal void ReduceComponent()
+        internal void RemoveFirstOperator()
         {
             if (pointsCount > 0)
             {
@@ -126,9 +126,9 @@ namespace MivaFen.Rendering.Core
 
         /// <summary>
         /// Needs at least two free point slots and one free operator slot before the start, as left
-        /// behind by ReduceComponent; otherwise the index goes negative.
+        /// behind by RemoveFirstOperator; otherwise the index goes negative.
         /// </summary>
-        internal void SortImage(double x, double y)
+        internal void PrependMoveTo(double x, double y)
         {
             pointsStart -= 2; points[pointsStart] = x; points[pointsStart + 1] = y; pointsCount += 2;
             operatorsStart--; operators[operatorsStart] = MOVE_TO; operatorsCount++;
@@ -142,20 +142,20 @@ namespace MivaFen.Rendering.Core
             operators[operatorsCount++] = CLOSE_PATH;
         }
 
-        internal void UncheckAssembly(double x, double y)
+        internal void SetMoveOffset(double x, double y)
         {
             offsetX = x;
             offsetY = y;
         }
 
-        internal void RebuildAssembly(double x, double y)
+        internal void MoveTo(double x, double y)
         {
             EnsureCapacity(2, 1);
             points[pointsCount++] = x; points[pointsCount++] = y;
             operators[operatorsCount++] = MOVE_TO;
         }
 
-        internal void ShowPlugin(double x, double y)
+        internal void MoveToOrReplace(double x, double y)
         {
             // Two moves in a row collapse into one: the later move replaces the earlier one's
             // point.
@@ -165,31 +165,31 @@ namespace MivaFen.Rendering.Core
             }
             else
             {
-                RebuildAssembly(x, y);
+                MoveTo(x, y);
             }
         }
 
-        internal void CleanServer(double dx, double dy)
+        internal void RelativeMoveTo(double dx, double dy)
         {
-            // Relative move: the pending offset from UncheckAssembly is added once and then
+            // Relative move: the pending offset from SetMoveOffset is added once and then
             // cleared.
-            RebuildAssembly(offsetX + LastX + dx, offsetY + LastY + dy);
+            MoveTo(offsetX + LastX + dx, offsetY + LastY + dy);
             offsetX = offsetY = 0;
         }
 
-        internal void BuildAction(double x, double y)
+        internal void LineTo(double x, double y)
         {
             EnsureCapacity(2, 1);
             points[pointsCount++] = x; points[pointsCount++] = y;
             operators[operatorsCount++] = LINE_TO;
         }
 
-        internal void GenerateServer(double dx, double dy)
+        internal void RelativeLineTo(double dx, double dy)
         {
-            BuildAction(LastX + dx, LastY + dy);
+            LineTo(LastX + dx, LastY + dy);
         }
 
-        internal void EnableXmlFile(double x1, double y1, double x2, double y2, double x3, double y3)
+        internal void CurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
             EnsureCapacity(6, 1);
             points[pointsCount++] = x1; points[pointsCount++] = y1;
@@ -198,7 +198,7 @@ namespace MivaFen.Rendering.Core
             operators[operatorsCount++] = C_CURVE_TO;
         }
 
-        internal void EditToolbar(double x2, double y2, double x3, double y3)
+        internal void CurveToV(double x2, double y2, double x3, double y3)
         {
             EnsureCapacity(4, 1);
             points[pointsCount++] = x2; points[pointsCount++] = y2;
@@ -206,7 +206,7 @@ namespace MivaFen.Rendering.Core
             operators[operatorsCount++] = V_CURVE_TO;
         }
 
-        internal void DisconnectBookmark(double x1, double y1, double x3, double y3)
+        internal void CurveToY(double x1, double y1, double x3, double y3)
         {
             EnsureCapacity(4, 1);
             points[pointsCount++] = x1; points[pointsCount++] = y1;
@@ -214,14 +214,14 @@ namespace MivaFen.Rendering.Core
             operators[operatorsCount++] = Y_CURVE_TO;
         }
 
-        internal void PublishReference(double dx1, double dy1, double dx2, double dy2, double dx3, double dy3)
+        internal void RelativeCurveTo(double dx1, double dy1, double dx2, double dy2, double dx3, double dy3)
         {
-            EnableXmlFile(LastX + dx1, LastY + dy1,
+            CurveTo(LastX + dx1, LastY + dy1,
             LastX + dx1 + dx2, LastY + dy1 + dy2,
             LastX + dx1 + dx2 + dx3, LastY + dy1 + dy2 + dy3);
         }
 
-        internal void CloneProcess(double controlX, double controlY, double endX, double endY)
+        internal void QuadraticCurveTo(double controlX, double controlY, double endX, double endY)
         {
             // Turns a quadratic curve into a cubic one; each cubic control point lies two thirds
             // of the way from an end point to the quadratic control point. For example, with last
@@ -230,11 +230,11 @@ namespace MivaFen.Rendering.Core
             double y1 = (LastY + controlY * 2) / 3;
             double x2 = (endX + controlX * 2) / 3;
             double y2 = (endY + controlY * 2) / 3;
-            EnableXmlFile(x1, y1, x2, y2, endX, endY);
+            CurveTo(x1, y1, x2, y2, endX, endY);
         }
 
         // Returns a copy that does not share buffers with this path.
-        internal GraphicPath Deploy()
+        internal GraphicPath ToGraphicPath()
         {
             return new GraphicPath(points, pointsStart, pointsCount, operators, operatorsStart, operatorsCount);
         }
