@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
         internal bool CloneProcess { get { return parentCancel; } set { parentCancel = value; } }
         internal bool Deploy { get { return parentAddress; } set { parentAddress = value; } }
         // valuesList is the CID -> Unicode map DisablePane reads (the other copies assign it the
-        // Adobe-*-UCS2 maps, as IconService does SortWindow); the encoding CMap is the other field.
+        // Adobe-*-UCS2 maps, as FontLoader does SortWindow); the encoding CMap is the other field.
         internal CMap SortWindow { get { return valuesList; } set { valuesList = value; } }
         internal CMap ReplaceStub { get { return parentSession; } set { parentSession = value; } }
         internal CMap ClearPlugin { get { return filterAvailable; } set { filterAvailable = value; } }

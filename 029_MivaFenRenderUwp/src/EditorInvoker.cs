@@ -1165,40 +1165,40 @@ namespace MivaFen.Render.Uwp
 				{
 					if (subtype.Value == "/Type0")
 					{
-						font = IconService.UnregisterClient(fontDictionary, activeNode);
+						font = FontLoader.LoadCompositeFont(fontDictionary, activeNode);
 					}
 					else if (subtype.Value == "/Type1")
 					{
-						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
 					}
 					else if (subtype.Value == "/MMType1")
 					{
-						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
 					}
 					else if (subtype.Value == "/TrueType")
 					{
-						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
 					}
 					else if (subtype.Value == "/Type3")
 					{
-						font = IconService.Allocate(fontDictionary);
+						font = FontLoader.LoadType3Font(fontDictionary);
 					}
 					else
 					{
-						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
 					}
 				}
 				else if (charProcs != null)
 				{
-					font = IconService.Allocate(fontDictionary);
+					font = FontLoader.LoadType3Font(fontDictionary);
 				}
 				else if (descendantFonts != null)
 				{
-					font = IconService.UnregisterClient(fontDictionary, activeNode);
+					font = FontLoader.LoadCompositeFont(fontDictionary, activeNode);
 				}
 				else
 				{
-					font = IconService.ConnectDatabase(fontDictionary, activeNode);
+					font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
 				}
 				// A font that fails to build is not cached, so the next Tf with the same name
 				// tries again.

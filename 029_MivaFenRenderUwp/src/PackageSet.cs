@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Glyph names of the named one-byte encodings a simple font's /Encoding (or /BaseEncoding)
     /// names, indexed by character code; null where the encoding has no glyph. No copy of the part
-    /// holds this class: it is written from its callers in IconService. The standard table is the
+    /// holds this class: it is written from its callers in FontLoader. The standard table is the
     /// one Type1EmbeddedFont builds; the WinAnsi and MacRoman names follow the library's
     /// WinAnsi/MacRoman character tables through the Adobe glyph list.
     /// </summary>

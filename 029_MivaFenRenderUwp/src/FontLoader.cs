@@ -11,44 +11,44 @@ using MivaFen.Rendering;
 
 namespace MivaFen.Render.Uwp
 {
-    internal class IconService
+    internal class FontLoader
     {
-        internal static ConnectionFactory ConnectDatabase(PdfCosDictionary versionID, PdfFontSubstitution lastData)
+        internal static ConnectionFactory LoadSimpleFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
         {
-            string item = versionID.GetKeyValueAsString(PdfNames.BaseFont, "");
-            String subtype = versionID.GetKeyValueAsString(PdfNames.Subtype, "");
-            Boolean encoding_dict_missing = (versionID[PdfNames.Encoding] as PdfCosDictionary) == null;
+            string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
+            String subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
+            Boolean encoding_dict_missing = (fontDictionary[PdfNames.Encoding] as PdfCosDictionary) == null;
 
             ConnectionFactory dataContext = new ConnectionFactory();
 
-            PdfCosDictionary descriptor = versionID[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary descriptor = fontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
             if (descriptor != null)
             {
-                EnableClient(dataContext, descriptor, item, subtype, false, lastData);
+                LoadFontProgram(dataContext, descriptor, item, subtype, false, fontSubstitution);
             }
             else
             {
                 if (item == "/ZapfDingbats")
                     encoding_dict_missing = true;
 
-                ToggleView(dataContext, item, false, encoding_dict_missing);
+                LoadStandardFont(dataContext, item, false, encoding_dict_missing);
             }
 
             if (dataContext.PublishReference.Allocate == null)
                 return null;
 
-            RebuildActivity(dataContext, versionID);
+            LoadEncoding(dataContext, fontDictionary);
 
-            RegisterView(dataContext, versionID);
+            LoadWidths(dataContext, fontDictionary);
 
             return dataContext;
         }
 
 
-        internal static ConnectionFactory UnregisterClient(PdfCosDictionary versionID, PdfFontSubstitution lastData)
+        internal static ConnectionFactory LoadCompositeFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
         {
-            PdfCosArray descendant_fonts = versionID[PdfNames.DescendantFonts] as PdfCosArray;
+            PdfCosArray descendant_fonts = fontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
 
             if ((descendant_fonts == null) || (descendant_fonts.Length == 0))
                 return null;
@@ -63,80 +63,80 @@ namespace MivaFen.Render.Uwp
             if ((subtype != "/CIDFontType0") && (subtype != "/CIDFontType2"))
                 return null;
 
-            PdfCosObject encoding = versionID[PdfNames.Encoding];
-            PdfCosStream to_unicode = versionID[PdfNames.ToUnicode] as PdfCosStream;
+            PdfCosObject encoding = fontDictionary[PdfNames.Encoding];
+            PdfCosStream to_unicode = fontDictionary[PdfNames.ToUnicode] as PdfCosStream;
 
-            string item1 = versionID.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string item1 = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
             string item2 = descendant_font_dict.GetKeyValueAsString(PdfNames.BaseFont, "");
 
             if (item1 != item2)
                 descendant_font_dict[PdfNames.BaseFont] = new PdfCosName(item1);
 
-            return ExtractResource(descendant_font_dict, encoding, to_unicode, lastData);
+            return LoadCidFont(descendant_font_dict, encoding, to_unicode, fontSubstitution);
         }
 
 
-        private static void EnableClient(ConnectionFactory versionID, PdfCosDictionary lastData, String colorInitialized,
-            string reasonHeader, bool currentData, PdfFontSubstitution pathInstance)
+        private static void LoadFontProgram(ConnectionFactory font, PdfCosDictionary fontDescriptor, String fontName,
+            string fontSubtype, bool isCidFont, PdfFontSubstitution fontSubstitution)
         {
-            string fontName = colorInitialized;
+            string effectiveFontName = fontName;
 
-            if (fontName == "")
-                fontName = lastData.GetKeyValueAsString(PdfNames.FontName, "");
+            if (effectiveFontName == "")
+                effectiveFontName = fontDescriptor.GetKeyValueAsString(PdfNames.FontName, "");
 
-            versionID.ShowPlugin = (int)lastData.GetKeyValueAsNumber(PdfNames.Flags, 0);
-            versionID.CleanServer = lastData.GetKeyValueAsNumber(PdfNames.ItalicAngle, 0);
-            versionID.BuildAction = lastData.GetKeyValueAsNumber(PdfNames.Ascent, 0);
-            versionID.GenerateServer = lastData.GetKeyValueAsNumber(PdfNames.Descent, 0);
-            versionID.EnableXmlFile = lastData.GetKeyValueAsNumber(PdfNames.CapHeight, 0);
-            versionID.EditToolbar = lastData.GetKeyValueAsNumber(PdfNames.XHeight, 0);
-            versionID.DisconnectBookmark = lastData.GetKeyValueAsNumber(PdfNames.MissingWidth, 0);
+            font.ShowPlugin = (int)fontDescriptor.GetKeyValueAsNumber(PdfNames.Flags, 0);
+            font.CleanServer = fontDescriptor.GetKeyValueAsNumber(PdfNames.ItalicAngle, 0);
+            font.BuildAction = fontDescriptor.GetKeyValueAsNumber(PdfNames.Ascent, 0);
+            font.GenerateServer = fontDescriptor.GetKeyValueAsNumber(PdfNames.Descent, 0);
+            font.EnableXmlFile = fontDescriptor.GetKeyValueAsNumber(PdfNames.CapHeight, 0);
+            font.EditToolbar = fontDescriptor.GetKeyValueAsNumber(PdfNames.XHeight, 0);
+            font.DisconnectBookmark = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, 0);
 
-            PdfCosStream font_file = lastData[PdfNames.FontFile] as PdfCosStream;
-            PdfCosStream font_file2 = lastData[PdfNames.FontFile2] as PdfCosStream;
-            PdfCosStream font_file3 = lastData[PdfNames.FontFile3] as PdfCosStream;
+            PdfCosStream font_file = fontDescriptor[PdfNames.FontFile] as PdfCosStream;
+            PdfCosStream font_file2 = fontDescriptor[PdfNames.FontFile2] as PdfCosStream;
+            PdfCosStream font_file3 = fontDescriptor[PdfNames.FontFile3] as PdfCosStream;
 
             PdfCosStream fontStream = (font_file != null) ? font_file : ((font_file2 != null) ? font_file2 : font_file3);
 
-            versionID.CloneProcess = fontStream != null;
+            font.CloneProcess = fontStream != null;
 
             bool resolved = false;
 
-            if (pathInstance != null)
+            if (fontSubstitution != null)
             {
-                if (pathInstance.Mappings.ContainsKey("/Default;forcesubstitution"))
+                if (fontSubstitution.Mappings.ContainsKey("/Default;forcesubstitution"))
                 {
-                    if (!pathInstance.FontCache.ContainsKey("/Default;forcesubstitution"))
+                    if (!fontSubstitution.FontCache.ContainsKey("/Default;forcesubstitution"))
                     {
-                        HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings["/Default;forcesubstitution"],
+                        LoadEmbeddedFont(font, effectiveFontName, fontSubtype, fontSubstitution.Mappings["/Default;forcesubstitution"],
                             false,
-                            currentData);
+                            isCidFont);
 
-                        pathInstance.FontCache["/Default;forcesubstitution"] = versionID;
+                        fontSubstitution.FontCache["/Default;forcesubstitution"] = font;
                     }
 
-                    versionID.PublishReference = pathInstance.FontCache["/Default;forcesubstitution"].PublishReference;
+                    font.PublishReference = fontSubstitution.FontCache["/Default;forcesubstitution"].PublishReference;
 
-                    versionID.CloneProcess = false;
+                    font.CloneProcess = false;
                     resolved = true;
                 }
             }
 
-            if (!resolved && pathInstance != null)
+            if (!resolved && fontSubstitution != null)
             {
-                if (pathInstance.Mappings.ContainsKey(colorInitialized + ";forcesubstitution"))
+                if (fontSubstitution.Mappings.ContainsKey(fontName + ";forcesubstitution"))
                 {
-                    if (!pathInstance.FontCache.ContainsKey(colorInitialized + ";forcesubstitution"))
+                    if (!fontSubstitution.FontCache.ContainsKey(fontName + ";forcesubstitution"))
                     {
-                        var result = HideRegistry(versionID, fontName, reasonHeader,
-                            pathInstance.Mappings[colorInitialized + ";forcesubstitution"], false, currentData);
+                        var result = LoadEmbeddedFont(font, effectiveFontName, fontSubtype,
+                            fontSubstitution.Mappings[fontName + ";forcesubstitution"], false, isCidFont);
 
-                        pathInstance.FontCache[colorInitialized + ";forcesubstitution"] = versionID;
+                        fontSubstitution.FontCache[fontName + ";forcesubstitution"] = font;
                     }
 
-                    versionID.PublishReference = pathInstance.FontCache[colorInitialized + ";forcesubstitution"].PublishReference;
+                    font.PublishReference = fontSubstitution.FontCache[fontName + ";forcesubstitution"].PublishReference;
 
-                    versionID.CloneProcess = false;
+                    font.CloneProcess = false;
                     resolved = true;
                 }
             }
@@ -145,121 +145,121 @@ namespace MivaFen.Render.Uwp
             {
                 if (fontStream != null)
                 {
-                    HideRegistry(versionID, fontName, reasonHeader, fontStream, currentData);
+                    LoadEmbeddedFont(font, effectiveFontName, fontSubtype, fontStream, isCidFont);
                 }
                 else
                 {
-                    if (pathInstance != null)
+                    if (fontSubstitution != null)
                     {
-                        if (pathInstance.Mappings.ContainsKey(colorInitialized))
+                        if (fontSubstitution.Mappings.ContainsKey(fontName))
                         {
-                            if (!pathInstance.FontCache.ContainsKey(colorInitialized))
+                            if (!fontSubstitution.FontCache.ContainsKey(fontName))
                             {
-                                var result = HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings[colorInitialized], false, currentData);
+                                var result = LoadEmbeddedFont(font, effectiveFontName, fontSubtype, fontSubstitution.Mappings[fontName], false, isCidFont);
 
-                                pathInstance.FontCache[colorInitialized] = versionID;
+                                fontSubstitution.FontCache[fontName] = font;
                             }
 
-                            versionID.PublishReference = pathInstance.FontCache[colorInitialized].PublishReference;
+                            font.PublishReference = fontSubstitution.FontCache[fontName].PublishReference;
 
-                            versionID.CloneProcess = false;
+                            font.CloneProcess = false;
                             resolved = true;
                         }
                     }
 
-                    if (!resolved && pathInstance != null)
+                    if (!resolved && fontSubstitution != null)
                     {
-                        if (pathInstance.Mappings.ContainsKey("/Default"))
+                        if (fontSubstitution.Mappings.ContainsKey("/Default"))
                         {
-                            if (!pathInstance.FontCache.ContainsKey("/Default"))
+                            if (!fontSubstitution.FontCache.ContainsKey("/Default"))
                             {
-                                var result = HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings["/Default"], false,
-                                    currentData);
+                                var result = LoadEmbeddedFont(font, effectiveFontName, fontSubtype, fontSubstitution.Mappings["/Default"], false,
+                                    isCidFont);
 
-                                pathInstance.FontCache["/Default"] = versionID;
+                                fontSubstitution.FontCache["/Default"] = font;
                             }
 
-                            versionID.PublishReference = pathInstance.FontCache["/Default"].PublishReference;
+                            font.PublishReference = fontSubstitution.FontCache["/Default"].PublishReference;
 
-                            versionID.CloneProcess = false;
+                            font.CloneProcess = false;
                             resolved = true;
                         }
                     }
 
-                    if (!resolved && currentData == false)
+                    if (!resolved && isCidFont == false)
                     {
-                        if (DirectoryTree.FreeConnection(fontName))
+                        if (DirectoryTree.FreeConnection(effectiveFontName))
                         {
-                            if ((reasonHeader != "/TrueType"))
+                            if ((fontSubtype != "/TrueType"))
                             {
-                                ToggleView(versionID, colorInitialized, true, false);
+                                LoadStandardFont(font, fontName, true, false);
                                 resolved = true;
                             }
                         }
                     }
 
                     if (!resolved)
-                        CloseConnection(versionID, colorInitialized, reasonHeader, true, currentData);
+                        LoadSystemFont(font, fontName, fontSubtype, true, isCidFont);
                 }
             }
 
-            if ((versionID.PublishReference == null) || (versionID.PublishReference.Allocate == null))
+            if ((font.PublishReference == null) || (font.PublishReference.Allocate == null))
             {
-                if (currentData == false)
-                    ToggleView(versionID, "/CourierNew", false, false);
+                if (isCidFont == false)
+                    LoadStandardFont(font, "/CourierNew", false, false);
             }
         }
 
 
-        private static void ToggleView(ConnectionFactory versionID, String lastData, bool colorInitialized, bool reasonHeader)
+        private static void LoadStandardFont(ConnectionFactory font, String fontName, bool isSubstitute, bool isSymbolic)
         {
-            versionID.CloneProcess = false;
+            font.CloneProcess = false;
 
-            versionID.PublishReference = NodeEditor.UncheckAssembly(null, "", lastData, 0, true, false, reasonHeader);
+            font.PublishReference = NodeEditor.UncheckAssembly(null, "", fontName, 0, true, false, isSymbolic);
 
-            if (versionID.PublishReference.Allocate != null)
-                versionID.ShowPlugin = versionID.PublishReference.Allocate.PrintQueue;
+            if (font.PublishReference.Allocate != null)
+                font.ShowPlugin = font.PublishReference.Allocate.PrintQueue;
         }
 
 
-        private static void CloseConnection(ConnectionFactory versionID, String lastData, String colorInitialized, bool reasonHeader, bool currentData)
+        private static void LoadSystemFont(ConnectionFactory font, String fontName, String fontSubtype, bool isSubstitute, bool isCidFont)
         {
-            versionID.CloneProcess = false;
+            font.CloneProcess = false;
 
-            versionID.PublishReference = NodeEditor.UncheckAssembly(null, colorInitialized, lastData, 0, true, currentData, false);
+            font.PublishReference = NodeEditor.UncheckAssembly(null, fontSubtype, fontName, 0, true, isCidFont, false);
         }
 
 
-        private static bool HideRegistry(ConnectionFactory versionID, String lastData, String colorInitialized, PdfCosStream reasonHeader, bool currentData)
+        private static bool LoadEmbeddedFont(ConnectionFactory font, String fontName, String fontSubtype, PdfCosStream fontFile, bool isCidFont)
         {
-            colorInitialized = reasonHeader.GetKeyValueAsString(PdfNames.Subtype, colorInitialized);
+            fontSubtype = fontFile.GetKeyValueAsString(PdfNames.Subtype, fontSubtype);
 
-            Stream stream = reasonHeader.DecodedStream;
+            Stream stream = fontFile.DecodedStream;
 
-            return HideRegistry(versionID, lastData, colorInitialized, stream, true, currentData);
+            return LoadEmbeddedFont(font, fontName, fontSubtype, stream, true, isCidFont);
         }
 
 
-        private static bool HideRegistry(ConnectionFactory versionID, String lastData, String colorInitialized, Stream reasonHeader, bool currentData, bool pathInstance)
+        private static bool LoadEmbeddedFont(ConnectionFactory font, String fontName, String fontSubtype, Stream embeddedFontProgram, bool isEmbedded, bool isCidFont)
         {
-            long position = reasonHeader.Position;
+            long position = embeddedFontProgram.Position;
 
-            versionID.CloneProcess = currentData;
+            font.CloneProcess = isEmbedded;
 
-            versionID.PublishReference = NodeEditor.UncheckAssembly(reasonHeader, colorInitialized, lastData, 0, true, pathInstance, false);
+            font.PublishReference = NodeEditor.UncheckAssembly(embeddedFontProgram, fontSubtype, fontName, 0, true, isCidFont, false);
 
-            reasonHeader.Position = position;
+            embeddedFontProgram.Position = position;
 
-            return versionID.PublishReference != null;
+            return font.PublishReference != null;
         }
 
-        private static void RebuildActivity(ConnectionFactory versionID, PdfCosDictionary lastData)
+        private static void LoadEncoding(ConnectionFactory font, PdfCosDictionary fontDictionary)
         {
-            ReferenceScope service = versionID.PublishReference.Allocate;
+            ReferenceScope service = font.PublishReference.Allocate;
 
             int i = 0;
 
-            bool symbolic = (versionID.ShowPlugin & 4) == 4;//FontDescriptor::Symbolic is set
+            bool symbolic = (font.ShowPlugin & 4) == 4;//FontDescriptor::Symbolic is set
 
             // get encoding and glyph codes
 
@@ -332,7 +332,7 @@ namespace MivaFen.Render.Uwp
             ushort[] cidGlyphCodes = new ushort[256];
 
             string[] glyphNames = new string[256];
-            PdfCosName encoding = lastData[PdfNames.Encoding] as PdfCosName;
+            PdfCosName encoding = fontDictionary[PdfNames.Encoding] as PdfCosName;
 
             if (encoding != null)
             {
@@ -341,7 +341,7 @@ namespace MivaFen.Render.Uwp
             else
             {
                 PdfCosDictionary encodingDict =
-                    lastData[PdfNames.Encoding] as PdfCosDictionary;
+                    fontDictionary[PdfNames.Encoding] as PdfCosDictionary;
                 if (encodingDict != null)
                 {
                     // "BaseEncoding" value in encoding dictionary
@@ -355,7 +355,7 @@ namespace MivaFen.Render.Uwp
                     {
                         // "StandardEnc" as default base encoding for non-symbolic fonts
                         // only for non-embedded fonts
-                        if (!versionID.CloneProcess && !symbolic)
+                        if (!font.CloneProcess && !symbolic)
                         {
                             glyphNames =
                                 PackageSet.ExtractResource("/StandardEncoding");
@@ -391,23 +391,23 @@ namespace MivaFen.Render.Uwp
                 {
                     // no encoding dictionary and embedded font - use builtin encoding
 
-                    if (versionID.CloneProcess &&
-                        versionID.PublishReference.Allocate.CheckAssembly == DeploymentProvider.lastData)
+                    if (font.CloneProcess &&
+                        font.PublishReference.Allocate.CheckAssembly == DeploymentProvider.lastData)
                     {
                         glyphNames =
-                            (versionID.PublishReference.Allocate as Type1EmbeddedFont).UncheckSymbol;
+                            (font.PublishReference.Allocate as Type1EmbeddedFont).UncheckSymbol;
                     }
-                    else if (!versionID.CloneProcess && !symbolic)
+                    else if (!font.CloneProcess && !symbolic)
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/StandardEncoding");
                     }
-                    else if (versionID.PublishReference.Allocate.EditImage == "Symbol")
+                    else if (font.PublishReference.Allocate.EditImage == "Symbol")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/Symbol");
                     }
-                    else if (versionID.PublishReference.Allocate.EditImage == "ZapfDingbats")
+                    else if (font.PublishReference.Allocate.EditImage == "ZapfDingbats")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/ZapfDingbats");
@@ -426,7 +426,7 @@ namespace MivaFen.Render.Uwp
                 cidGlyphCodes[i] = (ushort)service.CleanEditor(i);
             }
 
-            string subtype = lastData.GetKeyValueAsString(PdfNames.Subtype, "");
+            string subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
 
             DeploymentProvider encodingType = type;
 
@@ -584,25 +584,25 @@ namespace MivaFen.Render.Uwp
 
             service.UncheckSymbol = glyphNames;
 
-            versionID.InsertCommand = cidGlyphCodes;
-            versionID.ClearPlugin = CMap.CreateIdentity(true, 1);
+            font.InsertCommand = cidGlyphCodes;
+            font.ClearPlugin = CMap.CreateIdentity(true, 1);
 
             if (encoding != null)
-                versionID.ClearPlugin.Name = encoding.Value;
+                font.ClearPlugin.Name = encoding.Value;
         }
 
 
-        private static void RegisterView(ConnectionFactory versionID, PdfCosDictionary lastData)
+        private static void LoadWidths(ConnectionFactory font, PdfCosDictionary fontDictionary)
         {
-            RegisterView(versionID, lastData, 1);
+            LoadWidths(font, fontDictionary, 1);
         }
 
 
-        private static void RegisterView(ConnectionFactory versionID, PdfCosDictionary lastData, double colorInitialized)
+        private static void LoadWidths(ConnectionFactory font, PdfCosDictionary fontDictionary, double widthScale)
         {
-            versionID.SearchDrive[2] = (ushort)versionID.DisconnectBookmark;
+            font.SearchDrive[2] = (ushort)font.DisconnectBookmark;
 
-            PdfCosArray arrayVal = lastData[PdfNames.Widths] as PdfCosArray;
+            PdfCosArray arrayVal = fontDictionary[PdfNames.Widths] as PdfCosArray;
 
             int codeRange;
             int firstCharCode;
@@ -611,10 +611,10 @@ namespace MivaFen.Render.Uwp
 
             if (arrayVal != null)
             {
-                firstCharCode = (int)lastData.GetKeyValueAsNumber(
+                firstCharCode = (int)fontDictionary.GetKeyValueAsNumber(
                     PdfNames.FirstChar, 0);
 
-                lastCharCode = (int)lastData.GetKeyValueAsNumber(
+                lastCharCode = (int)fontDictionary.GetKeyValueAsNumber(
                     PdfNames.LastChar, 0);
 
                 // sanity checks
@@ -627,7 +627,7 @@ namespace MivaFen.Render.Uwp
 
                 glyphWidth = 0;
 
-                versionID.CheckIcon = new int[((3 * (lastCharCode - firstCharCode + 1)))];
+                font.CheckIcon = new int[((3 * (lastCharCode - firstCharCode + 1)))];
 
                 codeRange = lastCharCode - firstCharCode + 1;
                 if (codeRange > arrayVal.Length)
@@ -640,11 +640,11 @@ namespace MivaFen.Render.Uwp
 
                 for (int i = 0; i < codeRange; i++)
                 {
-                    glyphWidth = arrayVal.GetElementAsNumber(i) * colorInitialized;
+                    glyphWidth = arrayVal.GetElementAsNumber(i) * widthScale;
 
-                    versionID.CheckIcon[3 * i] = (i + firstCharCode);
-                    versionID.CheckIcon[3 * i + 1] = (i + firstCharCode);
-                    versionID.CheckIcon[3 * i + 2] = (int)glyphWidth;
+                    font.CheckIcon[3 * i] = (i + firstCharCode);
+                    font.CheckIcon[3 * i + 1] = (i + firstCharCode);
+                    font.CheckIcon[3 * i + 2] = (int)glyphWidth;
                 }
             }
 
@@ -652,30 +652,30 @@ namespace MivaFen.Render.Uwp
 
             else
             {
-                versionID.SearchDrive = new int[] { 0, 65535, 1000 };
+                font.SearchDrive = new int[] { 0, 65535, 1000 };
 
-                string item = lastData.GetKeyValueAsString(PdfNames.BaseFont, "");
+                string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
                 if (item == "")
                     item = "/Helvetica";
 
-                versionID.CheckIcon = DirectoryTree.EnableTemplate(item,
-                    versionID.PublishReference.Allocate.UncheckSymbol);
+                font.CheckIcon = DirectoryTree.EnableTemplate(item,
+                    font.PublishReference.Allocate.UncheckSymbol);
             }
         }
 
 
-        private static ConnectionFactory ExtractResource(PdfCosDictionary versionID, PdfCosObject lastData, PdfCosStream colorInitialized, PdfFontSubstitution reasonHeader)
+        private static ConnectionFactory LoadCidFont(PdfCosDictionary cidFontDictionary, PdfCosObject encoding, PdfCosStream toUnicode, PdfFontSubstitution fontSubstitution)
         {
             ConnectionFactory dataContext = new ConnectionFactory();
 
-            PdfCosDictionary descriptor = versionID[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary descriptor = cidFontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
             if (descriptor == null)
                 return null;
 
             string cidsystemInfoName = "";
 
-            PdfCosDictionary cidsystemInfo = versionID[PdfNames.CIDSystemInfo] as PdfCosDictionary;
+            PdfCosDictionary cidsystemInfo = cidFontDictionary[PdfNames.CIDSystemInfo] as PdfCosDictionary;
 
             if (cidsystemInfo != null)
             {
@@ -685,7 +685,7 @@ namespace MivaFen.Render.Uwp
                 cidsystemInfoName = registry + "-" + ordering;
             }
 
-            PdfCosName cmapName1 = lastData as PdfCosName;
+            PdfCosName cmapName1 = encoding as PdfCosName;
 
             if (cmapName1 != null)
             {
@@ -704,11 +704,11 @@ namespace MivaFen.Render.Uwp
                     dataContext.ClearPlugin = CMap.GetPredefined(cmapName1.Value);
                 }
             }
-            else if (lastData is PdfCosStream)
+            else if (encoding is PdfCosStream)
             {
                 // Embedded CMap
 
-                PdfCosName cmapName = ((PdfCosDictionary)(lastData as PdfCosStream))
+                PdfCosName cmapName = ((PdfCosDictionary)(encoding as PdfCosStream))
                     [PdfNames.CMapName] as PdfCosName;
 
                 if (cmapName != null)
@@ -726,15 +726,15 @@ namespace MivaFen.Render.Uwp
                 if (dataContext.ClearPlugin == null)
                 {
                     dataContext.ClearPlugin = CMap.Parse(
-                        (lastData as PdfCosStream));
+                        (encoding as PdfCosStream));
                 }
             }
 
-            string subtype = versionID.GetKeyValueAsString(
+            string subtype = cidFontDictionary.GetKeyValueAsString(
                 PdfNames.Subtype, "");
 
-            EnableClient(dataContext, descriptor, versionID.GetKeyValueAsString(PdfNames.BaseFont, ""),
-                subtype, true, reasonHeader);
+            LoadFontProgram(dataContext, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
+                subtype, true, fontSubstitution);
 
             ReferenceScope service = dataContext.PublishReference.Allocate;
 
@@ -742,7 +742,7 @@ namespace MivaFen.Render.Uwp
 
             var type = service.CheckAssembly;
 
-            PdfCosStream cidToGidMap = versionID[PdfNames.CIDToGIDMap] as PdfCosStream;
+            PdfCosStream cidToGidMap = cidFontDictionary[PdfNames.CIDToGIDMap] as PdfCosStream;
 
             if (cidToGidMap != null)
             {
@@ -787,7 +787,7 @@ namespace MivaFen.Render.Uwp
 
             if (type == 0 || type == DeploymentProvider.colorInitialized)
             {
-                PdfCosStream cidGidMap = versionID[PdfNames.CIDToGIDMap] as PdfCosStream;
+                PdfCosStream cidGidMap = cidFontDictionary[PdfNames.CIDToGIDMap] as PdfCosStream;
 
                 if (cidGidMap != null)
                 {
@@ -804,11 +804,11 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            ushort defaultWidth = (ushort)versionID.GetKeyValueAsNumber(PdfNames.DW, 1000);
+            ushort defaultWidth = (ushort)cidFontDictionary.GetKeyValueAsNumber(PdfNames.DW, 1000);
 
             dataContext.SearchDrive = new int[] { 0, 65535, defaultWidth };
 
-            PdfCosArray widthArray = versionID[PdfNames.W] as PdfCosArray;
+            PdfCosArray widthArray = cidFontDictionary[PdfNames.W] as PdfCosArray;
             if (widthArray != null)
             {
                 ushort elt0 = 0;
@@ -873,7 +873,7 @@ namespace MivaFen.Render.Uwp
                 dataContext.CheckIcon = list.ToArray();
             }
 
-            PdfCosArray widthArray2 = versionID[PdfNames.W2] as PdfCosArray;
+            PdfCosArray widthArray2 = cidFontDictionary[PdfNames.W2] as PdfCosArray;
             if (widthArray2 != null)
             {
                 ushort elt0 = 0;
@@ -952,9 +952,9 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        internal static ConnectionFactory Allocate(PdfCosDictionary versionID)
+        internal static ConnectionFactory LoadType3Font(PdfCosDictionary fontDictionary)
         {
-            string item = versionID.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
 
             ConnectionFactory dataContext = new ConnectionFactory();
 
@@ -962,7 +962,7 @@ namespace MivaFen.Render.Uwp
 
             AddinService type3Service = dataContext.PublishReference.Allocate as AddinService;
 
-            PdfCosArray fontMatrix = versionID[PdfNames.FontMatrix] as PdfCosArray;
+            PdfCosArray fontMatrix = fontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 
             if (fontMatrix != null)
             {
@@ -975,7 +975,7 @@ namespace MivaFen.Render.Uwp
                         matrix[3], matrix[4], matrix[5]);
                 }
             }
-            PdfCosArray fontBBox = versionID[PdfNames.FontBBox] as PdfCosArray;
+            PdfCosArray fontBBox = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 
             if ((fontBBox != null) && (fontBBox.Length == 4))
             {
@@ -987,13 +987,13 @@ namespace MivaFen.Render.Uwp
                 type3Service.IncreaseBuilder[0], type3Service.IncreaseBuilder[1],
                 type3Service.IncreaseBuilder[2], type3Service.IncreaseBuilder[3]);
 
-            RebuildActivity(dataContext, versionID);
+            LoadEncoding(dataContext, fontDictionary);
 
-            RegisterView(dataContext, versionID,
+            LoadWidths(dataContext, fontDictionary,
                 type3Service.OrderPartition.M11 * 1000);
 
             PdfCosDictionary charproc_dict =
-                versionID[PdfNames.CharProcs] as PdfCosDictionary;
+                fontDictionary[PdfNames.CharProcs] as PdfCosDictionary;
 
             if (charproc_dict != null)
                 type3Service.UncheckDirectory(charproc_dict);
