@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
         private double containerSet;
         private double syncObjectSet;
         private double userDataHeader;
-        private NodeEditor valuesEnabled;
+        private RenderingFontInfo valuesEnabled;
         private bool parentCancel;
         private bool parentAddress = true;
         private CMap filterAvailable;
@@ -44,7 +44,7 @@ namespace MivaFen.Render.Uwp
         internal double EnableXmlFile { get { return containerSet; } set { containerSet = value; } }
         internal double EditToolbar { get { return syncObjectSet; } set { syncObjectSet = value; } }
         internal double DisconnectBookmark { get { return userDataHeader; } set { userDataHeader = value; } }
-        internal NodeEditor PublishReference { get { return valuesEnabled; } set { valuesEnabled = value; } }
+        internal RenderingFontInfo PublishReference { get { return valuesEnabled; } set { valuesEnabled = value; } }
         internal bool CloneProcess { get { return parentCancel; } set { parentCancel = value; } }
         internal bool Deploy { get { return parentAddress; } set { parentAddress = value; } }
         // valuesList is the CID -> Unicode map DisablePane reads (the other copies assign it the
@@ -139,12 +139,12 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal int DisablePane(int nodeInitialized)
         {
-            if (valuesEnabled.Allocate != null)
+            if (valuesEnabled.FontProgram != null)
             {
                 if (valuesList != null)
                 {
                     nodeInitialized = valuesList.Lookup(nodeInitialized);
-                    nodeInitialized = valuesEnabled.Allocate.CleanEditor(nodeInitialized);
+                    nodeInitialized = valuesEnabled.FontProgram.CleanEditor(nodeInitialized);
                 }
                 // The bounds check keeps codes outside the table from throwing; they pass through
                 // as they are.

@@ -1017,7 +1017,7 @@ internal class DeviceInvoker
     /// </summary>
     private void DrawText(PdfRenderingGraphicsState state)
     {
-        if(state.ResolveTemplate.PublishReference.Allocate.CheckAssembly == DeploymentProvider.currentData)
+        if(state.ResolveTemplate.PublishReference.FontProgram.CheckAssembly == DeploymentProvider.currentData)
         {
             DrawType3Text(state);
             return;
@@ -1111,7 +1111,7 @@ internal class DeviceInvoker
     private void DrawType3Text(PdfRenderingGraphicsState state)
     {
         PdfMatrix glyphMatrix = null;
-        AddinService type3Font = state.ResolveTemplate.PublishReference.Allocate as AddinService;
+        AddinService type3Font = state.ResolveTemplate.PublishReference.FontProgram as AddinService;
         // Fonts without their own Resources get the page resources. This writes into the font
         // dictionary, so the change persists for later runs.
         if(state.FontDictionary[PdfNames.Resources] == null)

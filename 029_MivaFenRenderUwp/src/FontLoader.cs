@@ -35,7 +35,7 @@ namespace MivaFen.Render.Uwp
                 LoadStandardFont(dataContext, item, false, encoding_dict_missing);
             }
 
-            if (dataContext.PublishReference.Allocate == null)
+            if (dataContext.PublishReference.FontProgram == null)
                 return null;
 
             LoadEncoding(dataContext, fontDictionary);
@@ -203,7 +203,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            if ((font.PublishReference == null) || (font.PublishReference.Allocate == null))
+            if ((font.PublishReference == null) || (font.PublishReference.FontProgram == null))
             {
                 if (isCidFont == false)
                     LoadStandardFont(font, "/CourierNew", false, false);
@@ -215,10 +215,10 @@ namespace MivaFen.Render.Uwp
         {
             font.CloneProcess = false;
 
-            font.PublishReference = NodeEditor.UncheckAssembly(null, "", fontName, 0, true, false, isSymbolic);
+            font.PublishReference = RenderingFontInfo.LoadFont(null, "", fontName, 0, true, false, isSymbolic);
 
-            if (font.PublishReference.Allocate != null)
-                font.ShowPlugin = font.PublishReference.Allocate.PrintQueue;
+            if (font.PublishReference.FontProgram != null)
+                font.ShowPlugin = font.PublishReference.FontProgram.PrintQueue;
         }
 
 
@@ -226,7 +226,7 @@ namespace MivaFen.Render.Uwp
         {
             font.CloneProcess = false;
 
-            font.PublishReference = NodeEditor.UncheckAssembly(null, fontSubtype, fontName, 0, true, isCidFont, false);
+            font.PublishReference = RenderingFontInfo.LoadFont(null, fontSubtype, fontName, 0, true, isCidFont, false);
         }
 
 
@@ -246,7 +246,7 @@ namespace MivaFen.Render.Uwp
 
             font.CloneProcess = isEmbedded;
 
-            font.PublishReference = NodeEditor.UncheckAssembly(embeddedFontProgram, fontSubtype, fontName, 0, true, isCidFont, false);
+            font.PublishReference = RenderingFontInfo.LoadFont(embeddedFontProgram, fontSubtype, fontName, 0, true, isCidFont, false);
 
             embeddedFontProgram.Position = position;
 
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
 
         private static void LoadEncoding(ConnectionFactory font, PdfCosDictionary fontDictionary)
         {
-            ReferenceScope service = font.PublishReference.Allocate;
+            ReferenceScope service = font.PublishReference.FontProgram;
 
             int i = 0;
 
@@ -392,22 +392,22 @@ namespace MivaFen.Render.Uwp
                     // no encoding dictionary and embedded font - use builtin encoding
 
                     if (font.CloneProcess &&
-                        font.PublishReference.Allocate.CheckAssembly == DeploymentProvider.lastData)
+                        font.PublishReference.FontProgram.CheckAssembly == DeploymentProvider.lastData)
                     {
                         glyphNames =
-                            (font.PublishReference.Allocate as Type1EmbeddedFont).UncheckSymbol;
+                            (font.PublishReference.FontProgram as Type1EmbeddedFont).UncheckSymbol;
                     }
                     else if (!font.CloneProcess && !symbolic)
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/StandardEncoding");
                     }
-                    else if (font.PublishReference.Allocate.EditImage == "Symbol")
+                    else if (font.PublishReference.FontProgram.EditImage == "Symbol")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/Symbol");
                     }
-                    else if (font.PublishReference.Allocate.EditImage == "ZapfDingbats")
+                    else if (font.PublishReference.FontProgram.EditImage == "ZapfDingbats")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/ZapfDingbats");
@@ -659,7 +659,7 @@ namespace MivaFen.Render.Uwp
                     item = "/Helvetica";
 
                 font.CheckIcon = DirectoryTree.EnableTemplate(item,
-                    font.PublishReference.Allocate.UncheckSymbol);
+                    font.PublishReference.FontProgram.UncheckSymbol);
             }
         }
 
@@ -736,7 +736,7 @@ namespace MivaFen.Render.Uwp
             LoadFontProgram(dataContext, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
                 subtype, true, fontSubstitution);
 
-            ReferenceScope service = dataContext.PublishReference.Allocate;
+            ReferenceScope service = dataContext.PublishReference.FontProgram;
 
             if (service == null) return null;
 
@@ -958,9 +958,9 @@ namespace MivaFen.Render.Uwp
 
             ConnectionFactory dataContext = new ConnectionFactory();
 
-            dataContext.PublishReference = NodeEditor.UncheckAssembly(null, "/Type3", "", 0, false, false, false);
+            dataContext.PublishReference = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
 
-            AddinService type3Service = dataContext.PublishReference.Allocate as AddinService;
+            AddinService type3Service = dataContext.PublishReference.FontProgram as AddinService;
 
             PdfCosArray fontMatrix = fontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 
