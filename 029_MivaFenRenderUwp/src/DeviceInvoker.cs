@@ -1017,7 +1017,7 @@ internal class DeviceInvoker
     /// </summary>
     private void DrawText(PdfRenderingGraphicsState state)
     {
-        if(state.ResolveTemplate.PublishReference.FontProgram.CheckAssembly == DeploymentProvider.currentData)
+        if(state.ResolveTemplate.FontInfo.FontProgram.CheckAssembly == DeploymentProvider.currentData)
         {
             DrawType3Text(state);
             return;
@@ -1111,7 +1111,7 @@ internal class DeviceInvoker
     private void DrawType3Text(PdfRenderingGraphicsState state)
     {
         PdfMatrix glyphMatrix = null;
-        AddinService type3Font = state.ResolveTemplate.PublishReference.FontProgram as AddinService;
+        AddinService type3Font = state.ResolveTemplate.FontInfo.FontProgram as AddinService;
         // Fonts without their own Resources get the page resources. This writes into the font
         // dictionary, so the change persists for later runs.
         if(state.FontDictionary[PdfNames.Resources] == null)
@@ -1136,7 +1136,7 @@ internal class DeviceInvoker
             PdfStream glyphStream = type3Font.ReduceDevice(glyphState.QuoteMenuItem[i].GlyphIndex);
             if(glyphStream != (PdfStream)null)
             {
-                glyphState.ResolveTemplate.CloneIcon(glyphState.QuoteMenuItem[i].GlyphIndex, glyphMetrics);
+                glyphState.ResolveTemplate.GetWidth(glyphState.QuoteMenuItem[i].GlyphIndex, glyphMetrics);
                 // A zero metric falls back to 10. The form box is plus or minus ten times the
                 // metric, so the fallback gives a box from -100 to 100 on each axis.
                 if(glyphMetrics[2] == 0.0)

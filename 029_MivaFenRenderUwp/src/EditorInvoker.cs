@@ -1099,9 +1099,9 @@ namespace MivaFen.Render.Uwp
 			return shading;
 		}
 
-		private ConnectionFactory UpdateQueue(PdfGraphicsState state, PdfCosName fontName)
+		private LoadedFont UpdateQueue(PdfGraphicsState state, PdfCosName fontName)
 		{
-			ConnectionFactory font = null;
+			LoadedFont font = null;
 			// The per-page cache is keyed by resource name, and the shared fontCache by object
 			// number. Object number 0 means there is no identity, so those fonts are never shared
 			// across pages.
@@ -1147,11 +1147,11 @@ namespace MivaFen.Render.Uwp
 			state.FontDictionary = fontDictionary;
 			if (currentNode.ContainsKey(fontKey))
 			{
-				font = (ConnectionFactory)currentNode[fontKey];
+				font = (LoadedFont)currentNode[fontKey];
 			}
 			else if (objectNumber != 0L && uriList.ContainsKey(objectNumber))
 			{
-				font = (ConnectionFactory)uriList[objectNumber];
+				font = (LoadedFont)uriList[objectNumber];
 			}
 			else
 			{
@@ -1267,8 +1267,8 @@ namespace MivaFen.Render.Uwp
 			int glyphCode = -1;
 			while (position < bytes.Length)
 			{
-				charCode = state.ResolveTemplate.ClearPlugin.ReadCode(bytes, position, out byteCount);
-				glyphCode = state.ResolveTemplate.ClearPlugin.Lookup(charCode);
+				charCode = state.ResolveTemplate.Encoding.ReadCode(bytes, position, out byteCount);
+				glyphCode = state.ResolveTemplate.Encoding.Lookup(charCode);
 				// A negative glyph code means the code has no mapping. Nothing is drawn for it,
 				// but the word-spacing check still runs.
 				if (glyphCode >= 0)
@@ -1289,7 +1289,7 @@ namespace MivaFen.Render.Uwp
 
 		private void DisableAssembly(PdfRenderingGraphicsState state, double offset)
 		{
-			if (state.ResolveTemplate.Deploy)
+			if (state.ResolveTemplate.IsHorizontal)
 			{
 				// In horizontal mode the offset is scaled by Tz. In vertical mode it moves along y
 				// unscaled.
@@ -1305,15 +1305,15 @@ namespace MivaFen.Render.Uwp
 			// stretches x only, and text rise shifts y. For size 12, Tz 50 and rise 2 this gives
 			// [6 0 0 12 0 2].
 			PdfMatrix fontMatrix = new PdfMatrix(state.FontSize * state.HorizontalScaling, 0.0, 0.0, state.FontSize, 0.0, state.TextRise);
-			int glyphIndex = state.ResolveTemplate.DisablePane(code);
+			int glyphIndex = state.ResolveTemplate.MapToGlyph(code);
 			PdfMatrix savedMatrix = null;
-			// When Deploy is false, glyphs are placed relative to a vertical origin. The position
+			// When IsHorizontal is false, glyphs are placed relative to a vertical origin. The position
 			// is saved, moved back by that origin, and restored after the glyph so the origin
 			// shift does not build up from one glyph to the next.
-			if (!state.ResolveTemplate.Deploy)
+			if (!state.ResolveTemplate.IsHorizontal)
 			{
 				savedMatrix = new PdfMatrix(state.UncheckOptions);
-				state.ResolveTemplate.ConnectDrive(code, addressInitialized);
+				state.ResolveTemplate.GetVerticalMetrics(code, addressInitialized);
 				// Metric values are in thousandths of a text unit. With a value of 500 and a font
 				// size of 10, this is a 5-unit offset.
 				double originX = addressInitialized[3] * 0.001;
@@ -1337,16 +1337,16 @@ namespace MivaFen.Render.Uwp
 			glyphContext.X = glyphMatrix.TX;
 			glyphContext.Y = glyphMatrix.TY;
 			state.QuoteMenuItem.Add(glyphContext);
-			state.ResolveTemplate.CloneIcon(code, addressInitialized);
+			state.ResolveTemplate.GetWidth(code, addressInitialized);
 			// Slot 2 of the metric buffer holds the advance in thousandths of a text unit. The
 			// same 64-slot buffer is reused for every glyph, so it must be read before the next
 			// metric call overwrites it.
 			double glyphWidth = addressInitialized[2];
-			if (state.ResolveTemplate.PublishReference.FontProgram.CheckAssembly != DeploymentProvider.currentData)
+			if (state.ResolveTemplate.FontInfo.FontProgram.CheckAssembly != DeploymentProvider.currentData)
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
 				// It still advances the pen below.
-				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.ClearPlugin.Name != "/WinAnsiEncoding")
+				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.Encoding.Name != "/WinAnsiEncoding")
 				{
 					if (state.FontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "") == "/Symbol")
 					{
@@ -1355,11 +1355,11 @@ namespace MivaFen.Render.Uwp
 					// The shared path is reset before ConnectPackage because the outline is built
 					// into categoryCollection.
 					categoryCollection.Clear();
-					GlyphDefinition glyph = state.ResolveTemplate.PublishReference.FontProgram.ConnectPackage(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
+					GlyphDefinition glyph = state.ResolveTemplate.FontInfo.FontProgram.ConnectPackage(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
 					glyphContext.VectorGlyph = glyph;
 				}
 			}
-			if (state.ResolveTemplate.Deploy)
+			if (state.ResolveTemplate.IsHorizontal)
 			{
 				// The horizontal advance is (width/1000 * size + Tc) * Th. A width of 600, size
 				// 10, Tc 1 and Th 1 give 7 units.
@@ -1367,8 +1367,8 @@ namespace MivaFen.Render.Uwp
 				state.UncheckOptions.Translate(advance, 0.0);
 				return;
 			}
-			state.ResolveTemplate.ConnectDrive(code, addressInitialized);
-			// The vertical advance uses a freshly fetched metric because CloneIcon may have
+			state.ResolveTemplate.GetVerticalMetrics(code, addressInitialized);
+			// The vertical advance uses a freshly fetched metric because GetWidth may have
 			// overwritten the buffer. Horizontal scaling is not applied to it.
 			double verticalAdvance = addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing;
 			// Restoring the saved matrix first undoes the origin shift made above, so only the

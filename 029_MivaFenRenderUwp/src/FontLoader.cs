@@ -13,13 +13,13 @@ namespace MivaFen.Render.Uwp
 {
     internal class FontLoader
     {
-        internal static ConnectionFactory LoadSimpleFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
+        internal static LoadedFont LoadSimpleFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
         {
             string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
             String subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
             Boolean encoding_dict_missing = (fontDictionary[PdfNames.Encoding] as PdfCosDictionary) == null;
 
-            ConnectionFactory dataContext = new ConnectionFactory();
+            LoadedFont dataContext = new LoadedFont();
 
             PdfCosDictionary descriptor = fontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
@@ -35,7 +35,7 @@ namespace MivaFen.Render.Uwp
                 LoadStandardFont(dataContext, item, false, encoding_dict_missing);
             }
 
-            if (dataContext.PublishReference.FontProgram == null)
+            if (dataContext.FontInfo.FontProgram == null)
                 return null;
 
             LoadEncoding(dataContext, fontDictionary);
@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        internal static ConnectionFactory LoadCompositeFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
+        internal static LoadedFont LoadCompositeFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
         {
             PdfCosArray descendant_fonts = fontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
 
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        private static void LoadFontProgram(ConnectionFactory font, PdfCosDictionary fontDescriptor, String fontName,
+        private static void LoadFontProgram(LoadedFont font, PdfCosDictionary fontDescriptor, String fontName,
             string fontSubtype, bool isCidFont, PdfFontSubstitution fontSubstitution)
         {
             string effectiveFontName = fontName;
@@ -84,13 +84,13 @@ namespace MivaFen.Render.Uwp
             if (effectiveFontName == "")
                 effectiveFontName = fontDescriptor.GetKeyValueAsString(PdfNames.FontName, "");
 
-            font.ShowPlugin = (int)fontDescriptor.GetKeyValueAsNumber(PdfNames.Flags, 0);
-            font.CleanServer = fontDescriptor.GetKeyValueAsNumber(PdfNames.ItalicAngle, 0);
-            font.BuildAction = fontDescriptor.GetKeyValueAsNumber(PdfNames.Ascent, 0);
-            font.GenerateServer = fontDescriptor.GetKeyValueAsNumber(PdfNames.Descent, 0);
-            font.EnableXmlFile = fontDescriptor.GetKeyValueAsNumber(PdfNames.CapHeight, 0);
-            font.EditToolbar = fontDescriptor.GetKeyValueAsNumber(PdfNames.XHeight, 0);
-            font.DisconnectBookmark = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, 0);
+            font.Flags = (int)fontDescriptor.GetKeyValueAsNumber(PdfNames.Flags, 0);
+            font.ItalicAngle = fontDescriptor.GetKeyValueAsNumber(PdfNames.ItalicAngle, 0);
+            font.Ascent = fontDescriptor.GetKeyValueAsNumber(PdfNames.Ascent, 0);
+            font.Descent = fontDescriptor.GetKeyValueAsNumber(PdfNames.Descent, 0);
+            font.CapHeight = fontDescriptor.GetKeyValueAsNumber(PdfNames.CapHeight, 0);
+            font.XHeight = fontDescriptor.GetKeyValueAsNumber(PdfNames.XHeight, 0);
+            font.MissingWidth = fontDescriptor.GetKeyValueAsNumber(PdfNames.MissingWidth, 0);
 
             PdfCosStream font_file = fontDescriptor[PdfNames.FontFile] as PdfCosStream;
             PdfCosStream font_file2 = fontDescriptor[PdfNames.FontFile2] as PdfCosStream;
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Uwp
 
             PdfCosStream fontStream = (font_file != null) ? font_file : ((font_file2 != null) ? font_file2 : font_file3);
 
-            font.CloneProcess = fontStream != null;
+            font.IsEmbedded = fontStream != null;
 
             bool resolved = false;
 
@@ -115,9 +115,9 @@ namespace MivaFen.Render.Uwp
                         fontSubstitution.FontCache["/Default;forcesubstitution"] = font;
                     }
 
-                    font.PublishReference = fontSubstitution.FontCache["/Default;forcesubstitution"].PublishReference;
+                    font.FontInfo = fontSubstitution.FontCache["/Default;forcesubstitution"].FontInfo;
 
-                    font.CloneProcess = false;
+                    font.IsEmbedded = false;
                     resolved = true;
                 }
             }
@@ -134,9 +134,9 @@ namespace MivaFen.Render.Uwp
                         fontSubstitution.FontCache[fontName + ";forcesubstitution"] = font;
                     }
 
-                    font.PublishReference = fontSubstitution.FontCache[fontName + ";forcesubstitution"].PublishReference;
+                    font.FontInfo = fontSubstitution.FontCache[fontName + ";forcesubstitution"].FontInfo;
 
-                    font.CloneProcess = false;
+                    font.IsEmbedded = false;
                     resolved = true;
                 }
             }
@@ -160,9 +160,9 @@ namespace MivaFen.Render.Uwp
                                 fontSubstitution.FontCache[fontName] = font;
                             }
 
-                            font.PublishReference = fontSubstitution.FontCache[fontName].PublishReference;
+                            font.FontInfo = fontSubstitution.FontCache[fontName].FontInfo;
 
-                            font.CloneProcess = false;
+                            font.IsEmbedded = false;
                             resolved = true;
                         }
                     }
@@ -179,9 +179,9 @@ namespace MivaFen.Render.Uwp
                                 fontSubstitution.FontCache["/Default"] = font;
                             }
 
-                            font.PublishReference = fontSubstitution.FontCache["/Default"].PublishReference;
+                            font.FontInfo = fontSubstitution.FontCache["/Default"].FontInfo;
 
-                            font.CloneProcess = false;
+                            font.IsEmbedded = false;
                             resolved = true;
                         }
                     }
@@ -203,7 +203,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            if ((font.PublishReference == null) || (font.PublishReference.FontProgram == null))
+            if ((font.FontInfo == null) || (font.FontInfo.FontProgram == null))
             {
                 if (isCidFont == false)
                     LoadStandardFont(font, "/CourierNew", false, false);
@@ -211,26 +211,26 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        private static void LoadStandardFont(ConnectionFactory font, String fontName, bool isSubstitute, bool isSymbolic)
+        private static void LoadStandardFont(LoadedFont font, String fontName, bool isSubstitute, bool isSymbolic)
         {
-            font.CloneProcess = false;
+            font.IsEmbedded = false;
 
-            font.PublishReference = RenderingFontInfo.LoadFont(null, "", fontName, 0, true, false, isSymbolic);
+            font.FontInfo = RenderingFontInfo.LoadFont(null, "", fontName, 0, true, false, isSymbolic);
 
-            if (font.PublishReference.FontProgram != null)
-                font.ShowPlugin = font.PublishReference.FontProgram.PrintQueue;
+            if (font.FontInfo.FontProgram != null)
+                font.Flags = font.FontInfo.FontProgram.PrintQueue;
         }
 
 
-        private static void LoadSystemFont(ConnectionFactory font, String fontName, String fontSubtype, bool isSubstitute, bool isCidFont)
+        private static void LoadSystemFont(LoadedFont font, String fontName, String fontSubtype, bool isSubstitute, bool isCidFont)
         {
-            font.CloneProcess = false;
+            font.IsEmbedded = false;
 
-            font.PublishReference = RenderingFontInfo.LoadFont(null, fontSubtype, fontName, 0, true, isCidFont, false);
+            font.FontInfo = RenderingFontInfo.LoadFont(null, fontSubtype, fontName, 0, true, isCidFont, false);
         }
 
 
-        private static bool LoadEmbeddedFont(ConnectionFactory font, String fontName, String fontSubtype, PdfCosStream fontFile, bool isCidFont)
+        private static bool LoadEmbeddedFont(LoadedFont font, String fontName, String fontSubtype, PdfCosStream fontFile, bool isCidFont)
         {
             fontSubtype = fontFile.GetKeyValueAsString(PdfNames.Subtype, fontSubtype);
 
@@ -240,26 +240,26 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        private static bool LoadEmbeddedFont(ConnectionFactory font, String fontName, String fontSubtype, Stream embeddedFontProgram, bool isEmbedded, bool isCidFont)
+        private static bool LoadEmbeddedFont(LoadedFont font, String fontName, String fontSubtype, Stream embeddedFontProgram, bool isEmbedded, bool isCidFont)
         {
             long position = embeddedFontProgram.Position;
 
-            font.CloneProcess = isEmbedded;
+            font.IsEmbedded = isEmbedded;
 
-            font.PublishReference = RenderingFontInfo.LoadFont(embeddedFontProgram, fontSubtype, fontName, 0, true, isCidFont, false);
+            font.FontInfo = RenderingFontInfo.LoadFont(embeddedFontProgram, fontSubtype, fontName, 0, true, isCidFont, false);
 
             embeddedFontProgram.Position = position;
 
-            return font.PublishReference != null;
+            return font.FontInfo != null;
         }
 
-        private static void LoadEncoding(ConnectionFactory font, PdfCosDictionary fontDictionary)
+        private static void LoadEncoding(LoadedFont font, PdfCosDictionary fontDictionary)
         {
-            ReferenceScope service = font.PublishReference.FontProgram;
+            ReferenceScope service = font.FontInfo.FontProgram;
 
             int i = 0;
 
-            bool symbolic = (font.ShowPlugin & 4) == 4;//FontDescriptor::Symbolic is set
+            bool symbolic = (font.Flags & 4) == 4;//FontDescriptor::Symbolic is set
 
             // get encoding and glyph codes
 
@@ -355,7 +355,7 @@ namespace MivaFen.Render.Uwp
                     {
                         // "StandardEnc" as default base encoding for non-symbolic fonts
                         // only for non-embedded fonts
-                        if (!font.CloneProcess && !symbolic)
+                        if (!font.IsEmbedded && !symbolic)
                         {
                             glyphNames =
                                 PackageSet.ExtractResource("/StandardEncoding");
@@ -391,23 +391,23 @@ namespace MivaFen.Render.Uwp
                 {
                     // no encoding dictionary and embedded font - use builtin encoding
 
-                    if (font.CloneProcess &&
-                        font.PublishReference.FontProgram.CheckAssembly == DeploymentProvider.lastData)
+                    if (font.IsEmbedded &&
+                        font.FontInfo.FontProgram.CheckAssembly == DeploymentProvider.lastData)
                     {
                         glyphNames =
-                            (font.PublishReference.FontProgram as Type1EmbeddedFont).UncheckSymbol;
+                            (font.FontInfo.FontProgram as Type1EmbeddedFont).UncheckSymbol;
                     }
-                    else if (!font.CloneProcess && !symbolic)
+                    else if (!font.IsEmbedded && !symbolic)
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/StandardEncoding");
                     }
-                    else if (font.PublishReference.FontProgram.EditImage == "Symbol")
+                    else if (font.FontInfo.FontProgram.EditImage == "Symbol")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/Symbol");
                     }
-                    else if (font.PublishReference.FontProgram.EditImage == "ZapfDingbats")
+                    else if (font.FontInfo.FontProgram.EditImage == "ZapfDingbats")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/ZapfDingbats");
@@ -584,23 +584,23 @@ namespace MivaFen.Render.Uwp
 
             service.UncheckSymbol = glyphNames;
 
-            font.InsertCommand = cidGlyphCodes;
-            font.ClearPlugin = CMap.CreateIdentity(true, 1);
+            font.CidToGidMap = cidGlyphCodes;
+            font.Encoding = CMap.CreateIdentity(true, 1);
 
             if (encoding != null)
-                font.ClearPlugin.Name = encoding.Value;
+                font.Encoding.Name = encoding.Value;
         }
 
 
-        private static void LoadWidths(ConnectionFactory font, PdfCosDictionary fontDictionary)
+        private static void LoadWidths(LoadedFont font, PdfCosDictionary fontDictionary)
         {
             LoadWidths(font, fontDictionary, 1);
         }
 
 
-        private static void LoadWidths(ConnectionFactory font, PdfCosDictionary fontDictionary, double widthScale)
+        private static void LoadWidths(LoadedFont font, PdfCosDictionary fontDictionary, double widthScale)
         {
-            font.SearchDrive[2] = (ushort)font.DisconnectBookmark;
+            font.DefaultWidth[2] = (ushort)font.MissingWidth;
 
             PdfCosArray arrayVal = fontDictionary[PdfNames.Widths] as PdfCosArray;
 
@@ -627,7 +627,7 @@ namespace MivaFen.Render.Uwp
 
                 glyphWidth = 0;
 
-                font.CheckIcon = new int[((3 * (lastCharCode - firstCharCode + 1)))];
+                font.Widths = new int[((3 * (lastCharCode - firstCharCode + 1)))];
 
                 codeRange = lastCharCode - firstCharCode + 1;
                 if (codeRange > arrayVal.Length)
@@ -642,9 +642,9 @@ namespace MivaFen.Render.Uwp
                 {
                     glyphWidth = arrayVal.GetElementAsNumber(i) * widthScale;
 
-                    font.CheckIcon[3 * i] = (i + firstCharCode);
-                    font.CheckIcon[3 * i + 1] = (i + firstCharCode);
-                    font.CheckIcon[3 * i + 2] = (int)glyphWidth;
+                    font.Widths[3 * i] = (i + firstCharCode);
+                    font.Widths[3 * i + 1] = (i + firstCharCode);
+                    font.Widths[3 * i + 2] = (int)glyphWidth;
                 }
             }
 
@@ -652,21 +652,21 @@ namespace MivaFen.Render.Uwp
 
             else
             {
-                font.SearchDrive = new int[] { 0, 65535, 1000 };
+                font.DefaultWidth = new int[] { 0, 65535, 1000 };
 
                 string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
                 if (item == "")
                     item = "/Helvetica";
 
-                font.CheckIcon = DirectoryTree.EnableTemplate(item,
-                    font.PublishReference.FontProgram.UncheckSymbol);
+                font.Widths = DirectoryTree.EnableTemplate(item,
+                    font.FontInfo.FontProgram.UncheckSymbol);
             }
         }
 
 
-        private static ConnectionFactory LoadCidFont(PdfCosDictionary cidFontDictionary, PdfCosObject encoding, PdfCosStream toUnicode, PdfFontSubstitution fontSubstitution)
+        private static LoadedFont LoadCidFont(PdfCosDictionary cidFontDictionary, PdfCosObject encoding, PdfCosStream toUnicode, PdfFontSubstitution fontSubstitution)
         {
-            ConnectionFactory dataContext = new ConnectionFactory();
+            LoadedFont dataContext = new LoadedFont();
 
             PdfCosDictionary descriptor = cidFontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
@@ -693,15 +693,15 @@ namespace MivaFen.Render.Uwp
 
                 if (cmapName1.Value == "/Identity-H")
                 {
-                    dataContext.ClearPlugin = CMap.CreateIdentity(true, 2);
+                    dataContext.Encoding = CMap.CreateIdentity(true, 2);
                 }
                 else if (cmapName1.Value == "/Identity-V")
                 {
-                    dataContext.ClearPlugin = CMap.CreateIdentity(false, 2);
+                    dataContext.Encoding = CMap.CreateIdentity(false, 2);
                 }
                 else
                 {
-                    dataContext.ClearPlugin = CMap.GetPredefined(cmapName1.Value);
+                    dataContext.Encoding = CMap.GetPredefined(cmapName1.Value);
                 }
             }
             else if (encoding is PdfCosStream)
@@ -715,17 +715,17 @@ namespace MivaFen.Render.Uwp
                 {
                     if (cmapName.Value == "/GB-EUC-H")
                     {
-                        dataContext.ClearPlugin = CMap.GetPredefined("/GBK-EUC-H");
+                        dataContext.Encoding = CMap.GetPredefined("/GBK-EUC-H");
                     }
                     else if (cmapName.Value == "/DLIdent-H")
                     {
-                        dataContext.ClearPlugin = CMap.CreateIdentity(true, 2);
+                        dataContext.Encoding = CMap.CreateIdentity(true, 2);
                     }
                 }
 
-                if (dataContext.ClearPlugin == null)
+                if (dataContext.Encoding == null)
                 {
-                    dataContext.ClearPlugin = CMap.Parse(
+                    dataContext.Encoding = CMap.Parse(
                         (encoding as PdfCosStream));
                 }
             }
@@ -736,7 +736,7 @@ namespace MivaFen.Render.Uwp
             LoadFontProgram(dataContext, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
                 subtype, true, fontSubstitution);
 
-            ReferenceScope service = dataContext.PublishReference.FontProgram;
+            ReferenceScope service = dataContext.FontInfo.FontProgram;
 
             if (service == null) return null;
 
@@ -747,15 +747,15 @@ namespace MivaFen.Render.Uwp
             if (cidToGidMap != null)
             {
                 PdfStream cidGidMapStream = cidToGidMap.DecodedStream;
-                dataContext.InsertCommand = new ushort[cidGidMapStream.Length / 2];
+                dataContext.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
 
-                for (int i = 0; i < dataContext.InsertCommand.Length; i++)
+                for (int i = 0; i < dataContext.CidToGidMap.Length; i++)
                 {
-                    dataContext.InsertCommand[i] = (ushort)
+                    dataContext.CidToGidMap[i] = (ushort)
                         ((cidGidMapStream.ReadByte() << 8) + cidGidMapStream.ReadByte());
                 }
             }
-            else if (dataContext.CloneProcess == false)
+            else if (dataContext.IsEmbedded == false)
             {
                 //cid to gid is identity
                 service.SortDatabase();
@@ -764,26 +764,26 @@ namespace MivaFen.Render.Uwp
                 switch (cidsystemInfoName)
                 {
                     case "Adobe-CNS1":
-                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-CNS1-UCS2");
+                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-CNS1-UCS2");
                         break;
                     case "Adobe-GB1":
-                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-GB1-UCS2");
+                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-GB1-UCS2");
                         break;
                     case "Adobe-Japan1":
-                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Japan1-UCS2");
+                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Japan1-UCS2");
                         break;
                     case "Adobe-Japan2":
-                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Japan2-UCS2");
+                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Japan2-UCS2");
                         break;
                     case "Adobe-Korea1":
-                        dataContext.SortWindow = CMap.GetPredefined("/Adobe-Korea1-UCS2");
+                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Korea1-UCS2");
                         break;
                 }
             }
 
-            if (dataContext.ClearPlugin == null) return null;
+            if (dataContext.Encoding == null) return null;
 
-            dataContext.Deploy = dataContext.ClearPlugin.Allocate;
+            dataContext.IsHorizontal = dataContext.Encoding.Allocate;
 
             if (type == 0 || type == DeploymentProvider.colorInitialized)
             {
@@ -795,18 +795,18 @@ namespace MivaFen.Render.Uwp
 
                     PdfStream cidGidMapStream = cidGidMap.DecodedStream;
 
-                    dataContext.InsertCommand = new ushort[cidGidMapStream.Length / 2];
+                    dataContext.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
 
-                    for (int i = 0; i < dataContext.InsertCommand.Length; i++)
+                    for (int i = 0; i < dataContext.CidToGidMap.Length; i++)
                     {
-                        dataContext.InsertCommand[i] = PdfNumberReader.ReadUShort(cidGidMapStream, buffer);
+                        dataContext.CidToGidMap[i] = PdfNumberReader.ReadUShort(cidGidMapStream, buffer);
                     }
                 }
             }
 
             ushort defaultWidth = (ushort)cidFontDictionary.GetKeyValueAsNumber(PdfNames.DW, 1000);
 
-            dataContext.SearchDrive = new int[] { 0, 65535, defaultWidth };
+            dataContext.DefaultWidth = new int[] { 0, 65535, defaultWidth };
 
             PdfCosArray widthArray = cidFontDictionary[PdfNames.W] as PdfCosArray;
             if (widthArray != null)
@@ -870,7 +870,7 @@ namespace MivaFen.Render.Uwp
                     list.InsertRange(0, new int[] { 0, 0, 0 });
                 }
 
-                dataContext.CheckIcon = list.ToArray();
+                dataContext.Widths = list.ToArray();
             }
 
             PdfCosArray widthArray2 = cidFontDictionary[PdfNames.W2] as PdfCosArray;
@@ -945,22 +945,22 @@ namespace MivaFen.Render.Uwp
                     list.InsertRange(0, new int[] { 0, 0, 0, 0, 0 });
                 }
 
-                dataContext.ChangeComponent = list.ToArray();
+                dataContext.VerticalMetrics = list.ToArray();
             }
 
             return dataContext;
         }
 
 
-        internal static ConnectionFactory LoadType3Font(PdfCosDictionary fontDictionary)
+        internal static LoadedFont LoadType3Font(PdfCosDictionary fontDictionary)
         {
             string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
 
-            ConnectionFactory dataContext = new ConnectionFactory();
+            LoadedFont dataContext = new LoadedFont();
 
-            dataContext.PublishReference = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
+            dataContext.FontInfo = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
 
-            AddinService type3Service = dataContext.PublishReference.FontProgram as AddinService;
+            AddinService type3Service = dataContext.FontInfo.FontProgram as AddinService;
 
             PdfCosArray fontMatrix = fontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 

@@ -9,7 +9,7 @@ namespace MivaFen.Render.Uwp
 {
     internal partial class ReferenceScope
     {
-        private ConnectionFactory _serviceProvider;
+        private LoadedFont _serviceProvider;
         protected DeploymentProvider _deploymentProvider;
         private int _resolveDialog;
         private int _updateOutline;
@@ -37,7 +37,7 @@ namespace MivaFen.Render.Uwp
             _transformedGlyphs = new Dictionary<int, GlyphDefinition>();
         }
 
-        internal ConnectionFactory ReplaceRegistry => _serviceProvider;
+        internal LoadedFont ReplaceRegistry => _serviceProvider;
 
         internal DeploymentProvider CheckAssembly => _deploymentProvider;
 
@@ -325,7 +325,7 @@ namespace MivaFen.Render.Uwp
             return index;
         }
 
-        internal GlyphDefinition ConnectPackage(int glyphUnicode, ConnectionFactory serviceProvider, double fontSize, ExtensibleGraphicPath glyphPath)
+        internal GlyphDefinition ConnectPackage(int glyphUnicode, LoadedFont serviceProvider, double fontSize, ExtensibleGraphicPath glyphPath)
         {
             // The service provider is stored before the cache check, so it is updated even when a
             // cached glyph is returned.

@@ -155,18 +155,18 @@ namespace MivaFen.Render.Uwp
         {
             MemoryInfo memoryInfo = new MemoryInfo(this);
 
-            if ((ReplaceRegistry.ShowPlugin & 4) != 4)
+            if ((ReplaceRegistry.Flags & 4) != 4)
             {
                 if (childSession == 0)
                 {
-                    if (!ReplaceRegistry.CloneProcess)
+                    if (!ReplaceRegistry.IsEmbedded)
                     {
                         childSession = -1;
                     }
                 }
             }
 
-            return memoryInfo.CleanOptions(childSession, ReplaceRegistry.CloneProcess, firstId, query);
+            return memoryInfo.CleanOptions(childSession, ReplaceRegistry.IsEmbedded, firstId, query);
         }
 
         internal override int RegisterOutline(int childSession)

@@ -8,18 +8,18 @@ namespace MivaFen.Rendering
     /// </summary>
     public class PdfFontSubstitution
     {
-		private Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory> fontCache;
+		private Dictionary<string, MivaFen.Render.Uwp.LoadedFont> fontCache;
 		public PdfFontSubstitution()
         {
             mappings = new Dictionary<string, Stream>();
-            fontCache = new Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory>();
+            fontCache = new Dictionary<string, MivaFen.Render.Uwp.LoadedFont>();
         }
 		
 		/// <summary>
 		/// Shares the instance dictionary, so entries added by callers persist for the life of this
 		/// substitution object.
 		/// </summary>
-		internal System.Collections.Generic.Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory> FontCache
+		internal System.Collections.Generic.Dictionary<string, MivaFen.Render.Uwp.LoadedFont> FontCache
 		{
 			get
 			{

@@ -18,7 +18,7 @@ namespace MivaFen.Rendering
 		private GraphicSoftMask privateSoftMask;
 		private bool privateIsClippingRegionEnabled;
 		private int privateProgressBarStyle;
-		private ConnectionFactory privateClippingRegion;
+		private LoadedFont privateClippingRegion;
 		private List<GlyphDisplayContext> privateTextMaskGlyphs;
 		private ExtensibleGraphicPath privateTextMaskGlyphsOutline;
 		private PdfMatrix privateCumulativeMatrix;
@@ -185,7 +185,7 @@ namespace MivaFen.Rendering
             set { privateProgressBarStyle = value; }
         }
 
-        internal ConnectionFactory ResolveTemplate
+        internal LoadedFont ResolveTemplate
 		{
 			get { return privateClippingRegion; }
 			set { privateClippingRegion = value; }
