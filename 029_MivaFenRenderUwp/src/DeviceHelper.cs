@@ -5,12 +5,12 @@ using MivaFen.Rendering.Core.Fonts;
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Forwards font queries to an inner DirectoryTree. FreeAction must run first: until then
+    /// Forwards font queries to an inner StandardFont. FreeAction must run first: until then
     /// queryHandle is null and every forwarding member throws NullReferenceException.
     /// </summary>
     internal class DeviceHelper : ReferenceScope
     {
-        private DirectoryTree queryHandle;
+        private StandardFont queryHandle;
 
         public DeviceHelper()
         {
@@ -39,22 +39,22 @@ namespace MivaFen.Render.Uwp
         internal void FreeAction(string childSession)
         {
             // Each call replaces the inner object, so nothing from an earlier font is kept.
-            queryHandle = new DirectoryTree();
+            queryHandle = new StandardFont();
             // Only the exact, case-sensitive string with its leading slash matches.
             if (childSession == "/Lucida Console")
             {
-                queryHandle.FreeAction("/Courier"); // Changed LC to Courier because it doesn't look proper.
+                queryHandle.SelectFace("/Courier"); // Changed LC to Courier because it doesn't look proper.
             }
             else
             {
-                queryHandle.FreeAction(childSession);
+                queryHandle.SelectFace(childSession);
             }
-            // This runs after the inner FreeAction, so whatever UncheckSymbol that call left is
+            // This runs after the inner SelectFace, so whatever UncheckSymbol that call left is
             // replaced by 256 null entries.
             queryHandle.UncheckSymbol = new string[256];
 
             // These values are copied from the inner object and are valid only after its
-            // FreeAction has run.
+            // SelectFace has run.
             _emSize = queryHandle.ReplaceDockingPane;
             _boundingBox = queryHandle.DisposePackage;
         }

@@ -5,9 +5,9 @@ namespace MivaFen.Render.Uwp
 
     internal class Directory
     {
-        private DirectoryTree logCollection;
+        private StandardFont logCollection;
 
-        internal Directory(DirectoryTree logCollection)
+        internal Directory(StandardFont logCollection)
         {
             this.logCollection = logCollection;
         }
@@ -25,7 +25,7 @@ namespace MivaFen.Render.Uwp
                 return glyphDefinition;
             }
 
-            var glyphDefinitionData = this.logCollection.ListProcess(logCollection);
+            var glyphDefinitionData = this.logCollection.GetGlyphProgram(logCollection);
 
             if (glyphDefinitionData == null || glyphDefinitionData.Length == 0)
             {

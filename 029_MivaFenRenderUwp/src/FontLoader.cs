@@ -188,7 +188,7 @@ namespace MivaFen.Render.Uwp
 
                     if (!resolved && isCidFont == false)
                     {
-                        if (DirectoryTree.FreeConnection(effectiveFontName))
+                        if (StandardFont.IsStandardFontName(effectiveFontName))
                         {
                             if ((fontSubtype != "/TrueType"))
                             {
@@ -458,7 +458,7 @@ namespace MivaFen.Render.Uwp
 
                 case "/TrueType":
                     {
-                        if ((service is DirectoryTree) || (service is NetworkSerializer))
+                        if ((service is StandardFont) || (service is NetworkSerializer))
                             encodingType = DeploymentProvider.lastData;
                         else if (service is DeviceHelper)
                             encodingType = (service as DeviceHelper).SortDrive;
@@ -658,7 +658,7 @@ namespace MivaFen.Render.Uwp
                 if (item == "")
                     item = "/Helvetica";
 
-                font.Widths = DirectoryTree.EnableTemplate(item,
+                font.Widths = StandardFont.GetWidths(item,
                     font.FontInfo.FontProgram.UncheckSymbol);
             }
         }

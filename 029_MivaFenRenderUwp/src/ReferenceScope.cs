@@ -242,10 +242,10 @@ namespace MivaFen.Render.Uwp
             {
                 font = new AddinService();
             }
-            else if (DirectoryTree.FreeConnection(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
+            else if (StandardFont.IsStandardFontName(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
             {
-                var builtIn = new DirectoryTree();
-                builtIn.FreeAction(fontName);
+                var builtIn = new StandardFont();
+                builtIn.SelectFace(fontName);
                 font = builtIn;
             }
             else

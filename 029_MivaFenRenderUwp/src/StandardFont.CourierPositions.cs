@@ -1,0 +1,751 @@
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Uwp
+{
+    partial class StandardFont : ReferenceScope
+    {
+        /// <summary>
+        /// Internal, so only code in the same assembly can create an instance. The constructor sets
+        /// two base values only. The static name tables are filled by the static methods below, not
+        /// here.
+        /// </summary>
+        internal StandardFont()
+        {
+            // 1 << 11 is 2048, a single set bit.
+            _emSize = 1 << 11;
+            // 1 << 8 is 256. The two values use different bits (11 and 8), so both remain
+            // distinguishable when combined with bitwise OR.
+            FindForm = 1 << 8;
+        }
+        /// <summary>
+        /// Fills courierPositions with 223 name-to-position writes. Duplicate names collapse, so the
+        /// table ends with 216 keys whose values lie between 0 and 222. Each call builds a fresh
+        /// dictionary and stores it in the static field. Code that kept a reference to the previous
+        /// dictionary still holds that old object.
+        /// </summary>
+        static void FillCourierPositions()
+        {
+            // From this line on, the field points at the new, still empty dictionary while entries
+            // are being added. Anything reading the field during the fill sees a partial table, so
+            // this must finish before lookups begin.
+            courierPositions = new Dictionary<string, int>();
+            // Positions are consecutive: each line is one above the line before it, starting at 0.
+            // Inserting a name in the middle means renumbering every line after it, and the same
+            // change is needed in all three tables. The first 95 names follow printable ASCII
+            // order starting at space, so here a name's position is its ASCII code minus 32. For
+            // example, "A" is 65 - 32 = 33.
+            courierPositions["space"] = 0;
+            courierPositions["exclam"] = 1;
+            courierPositions["quotedbl"] = 2;
+            courierPositions["numbersign"] = 3;
+            courierPositions["dollar"] = 4;
+            courierPositions["percent"] = 5;
+            courierPositions["ampersand"] = 6;
+            courierPositions["quotesingle"] = 7;
+            courierPositions["parenleft"] = 8;
+            courierPositions["parenright"] = 9;
+            courierPositions["asterisk"] = 10;
+            courierPositions["plus"] = 11;
+            courierPositions["comma"] = 12;
+            courierPositions["hyphen"] = 13;
+            courierPositions["period"] = 14;
+            courierPositions["slash"] = 15;
+            courierPositions["zero"] = 16;
+            courierPositions["one"] = 17;
+            courierPositions["two"] = 18;
+            courierPositions["three"] = 19;
+            courierPositions["four"] = 20;
+            courierPositions["five"] = 21;
+            courierPositions["six"] = 22;
+            courierPositions["seven"] = 23;
+            courierPositions["eight"] = 24;
+            courierPositions["nine"] = 25;
+            courierPositions["colon"] = 26;
+            courierPositions["semicolon"] = 27;
+            courierPositions["less"] = 28;
+            courierPositions["equal"] = 29;
+            courierPositions["greater"] = 30;
+            courierPositions["question"] = 31;
+            courierPositions["at"] = 32;
+            // Keys use the default ordinal, case-sensitive string comparer. So "A" (33) and "a"
+            // (65) are separate entries, as are "Ydieresis" (127) and "ydieresis" (222).
+            courierPositions["A"] = 33;
+            courierPositions["B"] = 34;
+            courierPositions["C"] = 35;
+            courierPositions["D"] = 36;
+            courierPositions["E"] = 37;
+            courierPositions["F"] = 38;
+            courierPositions["G"] = 39;
+            courierPositions["H"] = 40;
+            courierPositions["I"] = 41;
+            courierPositions["J"] = 42;
+            courierPositions["K"] = 43;
+            courierPositions["L"] = 44;
+            courierPositions["M"] = 45;
+            courierPositions["N"] = 46;
+            courierPositions["O"] = 47;
+            courierPositions["P"] = 48;
+            courierPositions["Q"] = 49;
+            courierPositions["R"] = 50;
+            courierPositions["S"] = 51;
+            courierPositions["T"] = 52;
+            courierPositions["U"] = 53;
+            courierPositions["V"] = 54;
+            courierPositions["W"] = 55;
+            courierPositions["X"] = 56;
+            courierPositions["Y"] = 57;
+            courierPositions["Z"] = 58;
+            courierPositions["bracketleft"] = 59;
+            courierPositions["backslash"] = 60;
+            courierPositions["bracketright"] = 61;
+            courierPositions["asciicircum"] = 62;
+            courierPositions["underscore"] = 63;
+            courierPositions["grave"] = 64;
+            courierPositions["a"] = 65;
+            courierPositions["b"] = 66;
+            courierPositions["c"] = 67;
+            courierPositions["d"] = 68;
+            courierPositions["e"] = 69;
+            courierPositions["f"] = 70;
+            courierPositions["g"] = 71;
+            courierPositions["h"] = 72;
+            courierPositions["i"] = 73;
+            courierPositions["j"] = 74;
+            courierPositions["k"] = 75;
+            courierPositions["l"] = 76;
+            courierPositions["m"] = 77;
+            courierPositions["n"] = 78;
+            courierPositions["o"] = 79;
+            courierPositions["p"] = 80;
+            courierPositions["q"] = 81;
+            courierPositions["r"] = 82;
+            courierPositions["s"] = 83;
+            courierPositions["t"] = 84;
+            courierPositions["u"] = 85;
+            courierPositions["v"] = 86;
+            courierPositions["w"] = 87;
+            courierPositions["x"] = 88;
+            courierPositions["y"] = 89;
+            courierPositions["z"] = 90;
+            courierPositions["braceleft"] = 91;
+            courierPositions["bar"] = 92;
+            courierPositions["braceright"] = 93;
+            courierPositions["asciitilde"] = 94;
+            courierPositions["bullet"] = 95;
+            courierPositions["Euro"] = 96;
+            courierPositions["bullet"] = 97;
+            courierPositions["quotesinglbase"] = 98;
+            courierPositions["florin"] = 99;
+            courierPositions["quotedblbase"] = 100;
+            courierPositions["ellipsis"] = 101;
+            courierPositions["dagger"] = 102;
+            courierPositions["daggerdbl"] = 103;
+            courierPositions["circumflex"] = 104;
+            courierPositions["perthousand"] = 105;
+            courierPositions["Scaron"] = 106;
+            courierPositions["guilsinglleft"] = 107;
+            courierPositions["OE"] = 108;
+            courierPositions["bullet"] = 109;
+            courierPositions["Zcaron"] = 110;
+            courierPositions["bullet"] = 111;
+            courierPositions["bullet"] = 112;
+            courierPositions["quoteleft"] = 113;
+            courierPositions["quoteright"] = 114;
+            courierPositions["quotedblleft"] = 115;
+            courierPositions["quotedblright"] = 116;
+            courierPositions["bullet"] = 117;
+            courierPositions["endash"] = 118;
+            courierPositions["emdash"] = 119;
+            courierPositions["tilde"] = 120;
+            courierPositions["trademark"] = 121;
+            courierPositions["scaron"] = 122;
+            courierPositions["guilsinglright"] = 123;
+            courierPositions["oe"] = 124;
+            // "bullet" is written seven times in this table: at 95, 97, 109, 111, 112, 117 and
+            // here. The indexer replaces the value rather than adding a second entry, so only this
+            // last write survives and "bullet" reads back as 125. No name maps to 95, 97, 109,
+            // 111, 112 or 117. Moving or deleting this line changes what "bullet" resolves to.
+            courierPositions["bullet"] = 125;
+            courierPositions["zcaron"] = 126;
+            courierPositions["Ydieresis"] = 127;
+            // "exclamdown" directly follows "Ydieresis" at 128, with no gap in the numbering
+            // between the two runs of names.
+            courierPositions["exclamdown"] = 128;
+            courierPositions["cent"] = 129;
+            courierPositions["sterling"] = 130;
+            courierPositions["currency"] = 131;
+            courierPositions["yen"] = 132;
+            courierPositions["brokenbar"] = 133;
+            courierPositions["section"] = 134;
+            courierPositions["dieresis"] = 135;
+            courierPositions["copyright"] = 136;
+            courierPositions["ordfeminine"] = 137;
+            courierPositions["guillemotleft"] = 138;
+            courierPositions["logicalnot"] = 139;
+            // This is the second write of "hyphen". It replaces the 13 set earlier, so "hyphen"
+            // reads back as 140 and no name maps to 13. Swapping the order of the two "hyphen"
+            // lines flips the result.
+            courierPositions["hyphen"] = 140;
+            courierPositions["registered"] = 141;
+            courierPositions["macron"] = 142;
+            courierPositions["degree"] = 143;
+            courierPositions["plusminus"] = 144;
+            courierPositions["twosuperior"] = 145;
+            courierPositions["threesuperior"] = 146;
+            courierPositions["acute"] = 147;
+            courierPositions["mu"] = 148;
+            courierPositions["paragraph"] = 149;
+            courierPositions["periodcentered"] = 150;
+            courierPositions["cedilla"] = 151;
+            courierPositions["onesuperior"] = 152;
+            courierPositions["ordmasculine"] = 153;
+            courierPositions["guillemotright"] = 154;
+            courierPositions["onequarter"] = 155;
+            courierPositions["onehalf"] = 156;
+            courierPositions["threequarters"] = 157;
+            courierPositions["questiondown"] = 158;
+            courierPositions["Agrave"] = 159;
+            courierPositions["Aacute"] = 160;
+            courierPositions["Acircumflex"] = 161;
+            courierPositions["Atilde"] = 162;
+            courierPositions["Adieresis"] = 163;
+            courierPositions["Aring"] = 164;
+            courierPositions["AE"] = 165;
+            courierPositions["Ccedilla"] = 166;
+            courierPositions["Egrave"] = 167;
+            courierPositions["Eacute"] = 168;
+            courierPositions["Ecircumflex"] = 169;
+            courierPositions["Edieresis"] = 170;
+            courierPositions["Igrave"] = 171;
+            courierPositions["Iacute"] = 172;
+            courierPositions["Icircumflex"] = 173;
+            courierPositions["Idieresis"] = 174;
+            courierPositions["Eth"] = 175;
+            courierPositions["Ntilde"] = 176;
+            courierPositions["Ograve"] = 177;
+            courierPositions["Oacute"] = 178;
+            courierPositions["Ocircumflex"] = 179;
+            courierPositions["Otilde"] = 180;
+            courierPositions["Odieresis"] = 181;
+            courierPositions["multiply"] = 182;
+            courierPositions["Oslash"] = 183;
+            courierPositions["Ugrave"] = 184;
+            courierPositions["Uacute"] = 185;
+            courierPositions["Ucircumflex"] = 186;
+            courierPositions["Udieresis"] = 187;
+            courierPositions["Yacute"] = 188;
+            courierPositions["Thorn"] = 189;
+            courierPositions["germandbls"] = 190;
+            courierPositions["agrave"] = 191;
+            courierPositions["aacute"] = 192;
+            courierPositions["acircumflex"] = 193;
+            courierPositions["atilde"] = 194;
+            courierPositions["adieresis"] = 195;
+            courierPositions["aring"] = 196;
+            courierPositions["ae"] = 197;
+            courierPositions["ccedilla"] = 198;
+            courierPositions["egrave"] = 199;
+            courierPositions["eacute"] = 200;
+            courierPositions["ecircumflex"] = 201;
+            courierPositions["edieresis"] = 202;
+            courierPositions["igrave"] = 203;
+            courierPositions["iacute"] = 204;
+            courierPositions["icircumflex"] = 205;
+            courierPositions["idieresis"] = 206;
+            courierPositions["eth"] = 207;
+            courierPositions["ntilde"] = 208;
+            courierPositions["ograve"] = 209;
+            courierPositions["oacute"] = 210;
+            courierPositions["ocircumflex"] = 211;
+            courierPositions["otilde"] = 212;
+            courierPositions["odieresis"] = 213;
+            courierPositions["divide"] = 214;
+            courierPositions["oslash"] = 215;
+            courierPositions["ugrave"] = 216;
+            courierPositions["uacute"] = 217;
+            courierPositions["ucircumflex"] = 218;
+            courierPositions["udieresis"] = 219;
+            courierPositions["yacute"] = 220;
+            courierPositions["thorn"] = 221;
+            // 222 is the highest position any of the three tables holds, so every value fits in a
+            // byte. A glyph name not listed is simply absent. Reading it through the indexer
+            // throws KeyNotFoundException, while TryGetValue returns false.
+            courierPositions["ydieresis"] = 222;
+        }
+        /// <summary>
+        /// Builds courierBoldPositions with the same 223 writes as FillCourierPositions, in the same order. It
+        /// therefore ends with the same 216 keys and the same values, including the last-write
+        /// results for "bullet" and "hyphen". Editing one table without the others makes them
+        /// disagree.
+        /// </summary>
+        static void FillCourierBoldPositions()
+        {
+            // The field is assigned before it is filled, as with courierPositions, so this must finish
+            // before anything reads courierBoldPositions.
+            courierBoldPositions = new Dictionary<string, int>();
+            courierBoldPositions["space"] = 0;
+            courierBoldPositions["exclam"] = 1;
+            courierBoldPositions["quotedbl"] = 2;
+            courierBoldPositions["numbersign"] = 3;
+            courierBoldPositions["dollar"] = 4;
+            courierBoldPositions["percent"] = 5;
+            courierBoldPositions["ampersand"] = 6;
+            courierBoldPositions["quotesingle"] = 7;
+            courierBoldPositions["parenleft"] = 8;
+            courierBoldPositions["parenright"] = 9;
+            courierBoldPositions["asterisk"] = 10;
+            courierBoldPositions["plus"] = 11;
+            courierBoldPositions["comma"] = 12;
+            courierBoldPositions["hyphen"] = 13;
+            courierBoldPositions["period"] = 14;
+            courierBoldPositions["slash"] = 15;
+            courierBoldPositions["zero"] = 16;
+            courierBoldPositions["one"] = 17;
+            courierBoldPositions["two"] = 18;
+            courierBoldPositions["three"] = 19;
+            courierBoldPositions["four"] = 20;
+            courierBoldPositions["five"] = 21;
+            courierBoldPositions["six"] = 22;
+            courierBoldPositions["seven"] = 23;
+            courierBoldPositions["eight"] = 24;
+            courierBoldPositions["nine"] = 25;
+            courierBoldPositions["colon"] = 26;
+            courierBoldPositions["semicolon"] = 27;
+            courierBoldPositions["less"] = 28;
+            courierBoldPositions["equal"] = 29;
+            courierBoldPositions["greater"] = 30;
+            courierBoldPositions["question"] = 31;
+            courierBoldPositions["at"] = 32;
+            courierBoldPositions["A"] = 33;
+            courierBoldPositions["B"] = 34;
+            courierBoldPositions["C"] = 35;
+            courierBoldPositions["D"] = 36;
+            courierBoldPositions["E"] = 37;
+            courierBoldPositions["F"] = 38;
+            courierBoldPositions["G"] = 39;
+            courierBoldPositions["H"] = 40;
+            courierBoldPositions["I"] = 41;
+            courierBoldPositions["J"] = 42;
+            courierBoldPositions["K"] = 43;
+            courierBoldPositions["L"] = 44;
+            courierBoldPositions["M"] = 45;
+            courierBoldPositions["N"] = 46;
+            courierBoldPositions["O"] = 47;
+            courierBoldPositions["P"] = 48;
+            courierBoldPositions["Q"] = 49;
+            courierBoldPositions["R"] = 50;
+            courierBoldPositions["S"] = 51;
+            courierBoldPositions["T"] = 52;
+            courierBoldPositions["U"] = 53;
+            courierBoldPositions["V"] = 54;
+            courierBoldPositions["W"] = 55;
+            courierBoldPositions["X"] = 56;
+            courierBoldPositions["Y"] = 57;
+            courierBoldPositions["Z"] = 58;
+            courierBoldPositions["bracketleft"] = 59;
+            courierBoldPositions["backslash"] = 60;
+            courierBoldPositions["bracketright"] = 61;
+            courierBoldPositions["asciicircum"] = 62;
+            courierBoldPositions["underscore"] = 63;
+            courierBoldPositions["grave"] = 64;
+            courierBoldPositions["a"] = 65;
+            courierBoldPositions["b"] = 66;
+            courierBoldPositions["c"] = 67;
+            courierBoldPositions["d"] = 68;
+            courierBoldPositions["e"] = 69;
+            courierBoldPositions["f"] = 70;
+            courierBoldPositions["g"] = 71;
+            courierBoldPositions["h"] = 72;
+            courierBoldPositions["i"] = 73;
+            courierBoldPositions["j"] = 74;
+            courierBoldPositions["k"] = 75;
+            courierBoldPositions["l"] = 76;
+            courierBoldPositions["m"] = 77;
+            courierBoldPositions["n"] = 78;
+            courierBoldPositions["o"] = 79;
+            courierBoldPositions["p"] = 80;
+            courierBoldPositions["q"] = 81;
+            courierBoldPositions["r"] = 82;
+            courierBoldPositions["s"] = 83;
+            courierBoldPositions["t"] = 84;
+            courierBoldPositions["u"] = 85;
+            courierBoldPositions["v"] = 86;
+            courierBoldPositions["w"] = 87;
+            courierBoldPositions["x"] = 88;
+            courierBoldPositions["y"] = 89;
+            courierBoldPositions["z"] = 90;
+            courierBoldPositions["braceleft"] = 91;
+            courierBoldPositions["bar"] = 92;
+            courierBoldPositions["braceright"] = 93;
+            courierBoldPositions["asciitilde"] = 94;
+            courierBoldPositions["bullet"] = 95;
+            courierBoldPositions["Euro"] = 96;
+            courierBoldPositions["bullet"] = 97;
+            courierBoldPositions["quotesinglbase"] = 98;
+            courierBoldPositions["florin"] = 99;
+            courierBoldPositions["quotedblbase"] = 100;
+            courierBoldPositions["ellipsis"] = 101;
+            courierBoldPositions["dagger"] = 102;
+            courierBoldPositions["daggerdbl"] = 103;
+            courierBoldPositions["circumflex"] = 104;
+            courierBoldPositions["perthousand"] = 105;
+            courierBoldPositions["Scaron"] = 106;
+            courierBoldPositions["guilsinglleft"] = 107;
+            courierBoldPositions["OE"] = 108;
+            courierBoldPositions["bullet"] = 109;
+            courierBoldPositions["Zcaron"] = 110;
+            courierBoldPositions["bullet"] = 111;
+            courierBoldPositions["bullet"] = 112;
+            courierBoldPositions["quoteleft"] = 113;
+            courierBoldPositions["quoteright"] = 114;
+            courierBoldPositions["quotedblleft"] = 115;
+            courierBoldPositions["quotedblright"] = 116;
+            courierBoldPositions["bullet"] = 117;
+            courierBoldPositions["endash"] = 118;
+            courierBoldPositions["emdash"] = 119;
+            courierBoldPositions["tilde"] = 120;
+            courierBoldPositions["trademark"] = 121;
+            courierBoldPositions["scaron"] = 122;
+            courierBoldPositions["guilsinglright"] = 123;
+            courierBoldPositions["oe"] = 124;
+            // The last-write rule from the first table applies here too: "bullet" ends at 125.
+            courierBoldPositions["bullet"] = 125;
+            courierBoldPositions["zcaron"] = 126;
+            courierBoldPositions["Ydieresis"] = 127;
+            courierBoldPositions["exclamdown"] = 128;
+            courierBoldPositions["cent"] = 129;
+            courierBoldPositions["sterling"] = 130;
+            courierBoldPositions["currency"] = 131;
+            courierBoldPositions["yen"] = 132;
+            courierBoldPositions["brokenbar"] = 133;
+            courierBoldPositions["section"] = 134;
+            courierBoldPositions["dieresis"] = 135;
+            courierBoldPositions["copyright"] = 136;
+            courierBoldPositions["ordfeminine"] = 137;
+            courierBoldPositions["guillemotleft"] = 138;
+            courierBoldPositions["logicalnot"] = 139;
+            // As in the first table, this overwrites the earlier 13 and leaves "hyphen" at 140.
+            courierBoldPositions["hyphen"] = 140;
+            courierBoldPositions["registered"] = 141;
+            courierBoldPositions["macron"] = 142;
+            courierBoldPositions["degree"] = 143;
+            courierBoldPositions["plusminus"] = 144;
+            courierBoldPositions["twosuperior"] = 145;
+            courierBoldPositions["threesuperior"] = 146;
+            courierBoldPositions["acute"] = 147;
+            courierBoldPositions["mu"] = 148;
+            courierBoldPositions["paragraph"] = 149;
+            courierBoldPositions["periodcentered"] = 150;
+            courierBoldPositions["cedilla"] = 151;
+            courierBoldPositions["onesuperior"] = 152;
+            courierBoldPositions["ordmasculine"] = 153;
+            courierBoldPositions["guillemotright"] = 154;
+            courierBoldPositions["onequarter"] = 155;
+            courierBoldPositions["onehalf"] = 156;
+            courierBoldPositions["threequarters"] = 157;
+            courierBoldPositions["questiondown"] = 158;
+            courierBoldPositions["Agrave"] = 159;
+            courierBoldPositions["Aacute"] = 160;
+            courierBoldPositions["Acircumflex"] = 161;
+            courierBoldPositions["Atilde"] = 162;
+            courierBoldPositions["Adieresis"] = 163;
+            courierBoldPositions["Aring"] = 164;
+            courierBoldPositions["AE"] = 165;
+            courierBoldPositions["Ccedilla"] = 166;
+            courierBoldPositions["Egrave"] = 167;
+            courierBoldPositions["Eacute"] = 168;
+            courierBoldPositions["Ecircumflex"] = 169;
+            courierBoldPositions["Edieresis"] = 170;
+            courierBoldPositions["Igrave"] = 171;
+            courierBoldPositions["Iacute"] = 172;
+            courierBoldPositions["Icircumflex"] = 173;
+            courierBoldPositions["Idieresis"] = 174;
+            courierBoldPositions["Eth"] = 175;
+            courierBoldPositions["Ntilde"] = 176;
+            courierBoldPositions["Ograve"] = 177;
+            courierBoldPositions["Oacute"] = 178;
+            courierBoldPositions["Ocircumflex"] = 179;
+            courierBoldPositions["Otilde"] = 180;
+            courierBoldPositions["Odieresis"] = 181;
+            courierBoldPositions["multiply"] = 182;
+            courierBoldPositions["Oslash"] = 183;
+            courierBoldPositions["Ugrave"] = 184;
+            courierBoldPositions["Uacute"] = 185;
+            courierBoldPositions["Ucircumflex"] = 186;
+            courierBoldPositions["Udieresis"] = 187;
+            courierBoldPositions["Yacute"] = 188;
+            courierBoldPositions["Thorn"] = 189;
+            courierBoldPositions["germandbls"] = 190;
+            courierBoldPositions["agrave"] = 191;
+            courierBoldPositions["aacute"] = 192;
+            courierBoldPositions["acircumflex"] = 193;
+            courierBoldPositions["atilde"] = 194;
+            courierBoldPositions["adieresis"] = 195;
+            courierBoldPositions["aring"] = 196;
+            courierBoldPositions["ae"] = 197;
+            courierBoldPositions["ccedilla"] = 198;
+            courierBoldPositions["egrave"] = 199;
+            courierBoldPositions["eacute"] = 200;
+            courierBoldPositions["ecircumflex"] = 201;
+            courierBoldPositions["edieresis"] = 202;
+            courierBoldPositions["igrave"] = 203;
+            courierBoldPositions["iacute"] = 204;
+            courierBoldPositions["icircumflex"] = 205;
+            courierBoldPositions["idieresis"] = 206;
+            courierBoldPositions["eth"] = 207;
+            courierBoldPositions["ntilde"] = 208;
+            courierBoldPositions["ograve"] = 209;
+            courierBoldPositions["oacute"] = 210;
+            courierBoldPositions["ocircumflex"] = 211;
+            courierBoldPositions["otilde"] = 212;
+            courierBoldPositions["odieresis"] = 213;
+            courierBoldPositions["divide"] = 214;
+            courierBoldPositions["oslash"] = 215;
+            courierBoldPositions["ugrave"] = 216;
+            courierBoldPositions["uacute"] = 217;
+            courierBoldPositions["ucircumflex"] = 218;
+            courierBoldPositions["udieresis"] = 219;
+            courierBoldPositions["yacute"] = 220;
+            courierBoldPositions["thorn"] = 221;
+            courierBoldPositions["ydieresis"] = 222;
+        }
+        /// <summary>
+        /// A third copy of the same pairs, stored in courierBoldObliquePositions. The same ordering, duplicate and
+        /// case-sensitivity rules apply.
+        /// </summary>
+        static void FillCourierBoldObliquePositions()
+        {
+            // The field is published before any entry is added, so lookups must not start until
+            // this method has returned.
+            courierBoldObliquePositions = new Dictionary<string, int>();
+            courierBoldObliquePositions["space"] = 0;
+            courierBoldObliquePositions["exclam"] = 1;
+            courierBoldObliquePositions["quotedbl"] = 2;
+            courierBoldObliquePositions["numbersign"] = 3;
+            courierBoldObliquePositions["dollar"] = 4;
+            courierBoldObliquePositions["percent"] = 5;
+            courierBoldObliquePositions["ampersand"] = 6;
+            courierBoldObliquePositions["quotesingle"] = 7;
+            courierBoldObliquePositions["parenleft"] = 8;
+            courierBoldObliquePositions["parenright"] = 9;
+            courierBoldObliquePositions["asterisk"] = 10;
+            courierBoldObliquePositions["plus"] = 11;
+            courierBoldObliquePositions["comma"] = 12;
+            courierBoldObliquePositions["hyphen"] = 13;
+            courierBoldObliquePositions["period"] = 14;
+            courierBoldObliquePositions["slash"] = 15;
+            courierBoldObliquePositions["zero"] = 16;
+            courierBoldObliquePositions["one"] = 17;
+            courierBoldObliquePositions["two"] = 18;
+            courierBoldObliquePositions["three"] = 19;
+            courierBoldObliquePositions["four"] = 20;
+            courierBoldObliquePositions["five"] = 21;
+            courierBoldObliquePositions["six"] = 22;
+            courierBoldObliquePositions["seven"] = 23;
+            courierBoldObliquePositions["eight"] = 24;
+            courierBoldObliquePositions["nine"] = 25;
+            courierBoldObliquePositions["colon"] = 26;
+            courierBoldObliquePositions["semicolon"] = 27;
+            courierBoldObliquePositions["less"] = 28;
+            courierBoldObliquePositions["equal"] = 29;
+            courierBoldObliquePositions["greater"] = 30;
+            courierBoldObliquePositions["question"] = 31;
+            courierBoldObliquePositions["at"] = 32;
+            courierBoldObliquePositions["A"] = 33;
+            courierBoldObliquePositions["B"] = 34;
+            courierBoldObliquePositions["C"] = 35;
+            courierBoldObliquePositions["D"] = 36;
+            courierBoldObliquePositions["E"] = 37;
+            courierBoldObliquePositions["F"] = 38;
+            courierBoldObliquePositions["G"] = 39;
+            courierBoldObliquePositions["H"] = 40;
+            courierBoldObliquePositions["I"] = 41;
+            courierBoldObliquePositions["J"] = 42;
+            courierBoldObliquePositions["K"] = 43;
+            courierBoldObliquePositions["L"] = 44;
+            courierBoldObliquePositions["M"] = 45;
+            courierBoldObliquePositions["N"] = 46;
+            courierBoldObliquePositions["O"] = 47;
+            courierBoldObliquePositions["P"] = 48;
+            courierBoldObliquePositions["Q"] = 49;
+            courierBoldObliquePositions["R"] = 50;
+            courierBoldObliquePositions["S"] = 51;
+            courierBoldObliquePositions["T"] = 52;
+            courierBoldObliquePositions["U"] = 53;
+            courierBoldObliquePositions["V"] = 54;
+            courierBoldObliquePositions["W"] = 55;
+            courierBoldObliquePositions["X"] = 56;
+            courierBoldObliquePositions["Y"] = 57;
+            courierBoldObliquePositions["Z"] = 58;
+            courierBoldObliquePositions["bracketleft"] = 59;
+            courierBoldObliquePositions["backslash"] = 60;
+            courierBoldObliquePositions["bracketright"] = 61;
+            courierBoldObliquePositions["asciicircum"] = 62;
+            courierBoldObliquePositions["underscore"] = 63;
+            courierBoldObliquePositions["grave"] = 64;
+            courierBoldObliquePositions["a"] = 65;
+            courierBoldObliquePositions["b"] = 66;
+            courierBoldObliquePositions["c"] = 67;
+            courierBoldObliquePositions["d"] = 68;
+            courierBoldObliquePositions["e"] = 69;
+            courierBoldObliquePositions["f"] = 70;
+            courierBoldObliquePositions["g"] = 71;
+            courierBoldObliquePositions["h"] = 72;
+            courierBoldObliquePositions["i"] = 73;
+            courierBoldObliquePositions["j"] = 74;
+            courierBoldObliquePositions["k"] = 75;
+            courierBoldObliquePositions["l"] = 76;
+            courierBoldObliquePositions["m"] = 77;
+            courierBoldObliquePositions["n"] = 78;
+            courierBoldObliquePositions["o"] = 79;
+            courierBoldObliquePositions["p"] = 80;
+            courierBoldObliquePositions["q"] = 81;
+            courierBoldObliquePositions["r"] = 82;
+            courierBoldObliquePositions["s"] = 83;
+            courierBoldObliquePositions["t"] = 84;
+            courierBoldObliquePositions["u"] = 85;
+            courierBoldObliquePositions["v"] = 86;
+            courierBoldObliquePositions["w"] = 87;
+            courierBoldObliquePositions["x"] = 88;
+            courierBoldObliquePositions["y"] = 89;
+            courierBoldObliquePositions["z"] = 90;
+            courierBoldObliquePositions["braceleft"] = 91;
+            courierBoldObliquePositions["bar"] = 92;
+            courierBoldObliquePositions["braceright"] = 93;
+            courierBoldObliquePositions["asciitilde"] = 94;
+            courierBoldObliquePositions["bullet"] = 95;
+            courierBoldObliquePositions["Euro"] = 96;
+            courierBoldObliquePositions["bullet"] = 97;
+            courierBoldObliquePositions["quotesinglbase"] = 98;
+            courierBoldObliquePositions["florin"] = 99;
+            courierBoldObliquePositions["quotedblbase"] = 100;
+            courierBoldObliquePositions["ellipsis"] = 101;
+            courierBoldObliquePositions["dagger"] = 102;
+            courierBoldObliquePositions["daggerdbl"] = 103;
+            courierBoldObliquePositions["circumflex"] = 104;
+            courierBoldObliquePositions["perthousand"] = 105;
+            courierBoldObliquePositions["Scaron"] = 106;
+            courierBoldObliquePositions["guilsinglleft"] = 107;
+            courierBoldObliquePositions["OE"] = 108;
+            courierBoldObliquePositions["bullet"] = 109;
+            courierBoldObliquePositions["Zcaron"] = 110;
+            courierBoldObliquePositions["bullet"] = 111;
+            courierBoldObliquePositions["bullet"] = 112;
+            courierBoldObliquePositions["quoteleft"] = 113;
+            courierBoldObliquePositions["quoteright"] = 114;
+            courierBoldObliquePositions["quotedblleft"] = 115;
+            courierBoldObliquePositions["quotedblright"] = 116;
+            courierBoldObliquePositions["bullet"] = 117;
+            courierBoldObliquePositions["endash"] = 118;
+            courierBoldObliquePositions["emdash"] = 119;
+            courierBoldObliquePositions["tilde"] = 120;
+            courierBoldObliquePositions["trademark"] = 121;
+            courierBoldObliquePositions["scaron"] = 122;
+            courierBoldObliquePositions["guilsinglright"] = 123;
+            courierBoldObliquePositions["oe"] = 124;
+            // The last-write rule applies here as well: "bullet" ends at 125.
+            courierBoldObliquePositions["bullet"] = 125;
+            courierBoldObliquePositions["zcaron"] = 126;
+            courierBoldObliquePositions["Ydieresis"] = 127;
+            courierBoldObliquePositions["exclamdown"] = 128;
+            courierBoldObliquePositions["cent"] = 129;
+            courierBoldObliquePositions["sterling"] = 130;
+            courierBoldObliquePositions["currency"] = 131;
+            courierBoldObliquePositions["yen"] = 132;
+            courierBoldObliquePositions["brokenbar"] = 133;
+            courierBoldObliquePositions["section"] = 134;
+            courierBoldObliquePositions["dieresis"] = 135;
+            courierBoldObliquePositions["copyright"] = 136;
+            courierBoldObliquePositions["ordfeminine"] = 137;
+            courierBoldObliquePositions["guillemotleft"] = 138;
+            courierBoldObliquePositions["logicalnot"] = 139;
+            // This overwrites the earlier 13 and leaves "hyphen" at 140, matching the other two
+            // tables.
+            courierBoldObliquePositions["hyphen"] = 140;
+            courierBoldObliquePositions["registered"] = 141;
+            courierBoldObliquePositions["macron"] = 142;
+            courierBoldObliquePositions["degree"] = 143;
+            courierBoldObliquePositions["plusminus"] = 144;
+            courierBoldObliquePositions["twosuperior"] = 145;
+            courierBoldObliquePositions["threesuperior"] = 146;
+            courierBoldObliquePositions["acute"] = 147;
+            courierBoldObliquePositions["mu"] = 148;
+            courierBoldObliquePositions["paragraph"] = 149;
+            courierBoldObliquePositions["periodcentered"] = 150;
+            courierBoldObliquePositions["cedilla"] = 151;
+            courierBoldObliquePositions["onesuperior"] = 152;
+            courierBoldObliquePositions["ordmasculine"] = 153;
+            courierBoldObliquePositions["guillemotright"] = 154;
+            courierBoldObliquePositions["onequarter"] = 155;
+            courierBoldObliquePositions["onehalf"] = 156;
+            courierBoldObliquePositions["threequarters"] = 157;
+            courierBoldObliquePositions["questiondown"] = 158;
+            courierBoldObliquePositions["Agrave"] = 159;
+            courierBoldObliquePositions["Aacute"] = 160;
+            courierBoldObliquePositions["Acircumflex"] = 161;
+            courierBoldObliquePositions["Atilde"] = 162;
+            courierBoldObliquePositions["Adieresis"] = 163;
+            courierBoldObliquePositions["Aring"] = 164;
+            courierBoldObliquePositions["AE"] = 165;
+            courierBoldObliquePositions["Ccedilla"] = 166;
+            courierBoldObliquePositions["Egrave"] = 167;
+            courierBoldObliquePositions["Eacute"] = 168;
+            courierBoldObliquePositions["Ecircumflex"] = 169;
+            courierBoldObliquePositions["Edieresis"] = 170;
+            courierBoldObliquePositions["Igrave"] = 171;
+            courierBoldObliquePositions["Iacute"] = 172;
+            courierBoldObliquePositions["Icircumflex"] = 173;
+            courierBoldObliquePositions["Idieresis"] = 174;
+            courierBoldObliquePositions["Eth"] = 175;
+            courierBoldObliquePositions["Ntilde"] = 176;
+            courierBoldObliquePositions["Ograve"] = 177;
+            courierBoldObliquePositions["Oacute"] = 178;
+            courierBoldObliquePositions["Ocircumflex"] = 179;
+            courierBoldObliquePositions["Otilde"] = 180;
+            courierBoldObliquePositions["Odieresis"] = 181;
+            courierBoldObliquePositions["multiply"] = 182;
+            courierBoldObliquePositions["Oslash"] = 183;
+            courierBoldObliquePositions["Ugrave"] = 184;
+            courierBoldObliquePositions["Uacute"] = 185;
+            courierBoldObliquePositions["Ucircumflex"] = 186;
+            courierBoldObliquePositions["Udieresis"] = 187;
+            courierBoldObliquePositions["Yacute"] = 188;
+            courierBoldObliquePositions["Thorn"] = 189;
+            courierBoldObliquePositions["germandbls"] = 190;
+            courierBoldObliquePositions["agrave"] = 191;
+            courierBoldObliquePositions["aacute"] = 192;
+            courierBoldObliquePositions["acircumflex"] = 193;
+            courierBoldObliquePositions["atilde"] = 194;
+            courierBoldObliquePositions["adieresis"] = 195;
+            courierBoldObliquePositions["aring"] = 196;
+            courierBoldObliquePositions["ae"] = 197;
+            courierBoldObliquePositions["ccedilla"] = 198;
+            courierBoldObliquePositions["egrave"] = 199;
+            courierBoldObliquePositions["eacute"] = 200;
+            courierBoldObliquePositions["ecircumflex"] = 201;
+            courierBoldObliquePositions["edieresis"] = 202;
+            courierBoldObliquePositions["igrave"] = 203;
+            courierBoldObliquePositions["iacute"] = 204;
+            courierBoldObliquePositions["icircumflex"] = 205;
+            courierBoldObliquePositions["idieresis"] = 206;
+            courierBoldObliquePositions["eth"] = 207;
+            courierBoldObliquePositions["ntilde"] = 208;
+            courierBoldObliquePositions["ograve"] = 209;
+            courierBoldObliquePositions["oacute"] = 210;
+            courierBoldObliquePositions["ocircumflex"] = 211;
+            courierBoldObliquePositions["otilde"] = 212;
+            courierBoldObliquePositions["odieresis"] = 213;
+            courierBoldObliquePositions["divide"] = 214;
+            courierBoldObliquePositions["oslash"] = 215;
+            courierBoldObliquePositions["ugrave"] = 216;
+            courierBoldObliquePositions["uacute"] = 217;
+            courierBoldObliquePositions["ucircumflex"] = 218;
+            courierBoldObliquePositions["udieresis"] = 219;
+            courierBoldObliquePositions["yacute"] = 220;
+            courierBoldObliquePositions["thorn"] = 221;
+            courierBoldObliquePositions["ydieresis"] = 222;
+        }
+    }
+}
