@@ -84,8 +84,8 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
         {
-            Directory optionsConverter = new Directory(queryHandle);
-            return optionsConverter.RegisterContext(childSession, query);
+            GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(queryHandle);
+            return optionsConverter.BuildGlyph(childSession, query);
         }
     }
 }

@@ -392,8 +392,8 @@ namespace MivaFen.Render.Uwp
 		{
 			// A new converter bound to this instance is built on every call. No converter state
 			// carries over between glyphs.
-			Directory deviceGraphicsMap = new Directory(this);
-			return deviceGraphicsMap.RegisterContext(childSession, query);
+			GlyphProgramDecoder deviceGraphicsMap = new GlyphProgramDecoder(this);
+			return deviceGraphicsMap.BuildGlyph(childSession, query);
 		}
 
 		internal byte[] GetGlyphProgram(int code)
