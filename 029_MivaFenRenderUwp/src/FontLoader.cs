@@ -436,8 +436,8 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = DeploymentProvider.lastData;
 
-                        if (service is DeviceHelper)
-                            encodingType = (service as DeviceHelper).SortDrive;
+                        if (service is SubstituteFont)
+                            encodingType = (service as SubstituteFont).EncodingType;
 
                         if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
@@ -448,8 +448,8 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = DeploymentProvider.lastData;
 
-                        if (service is DeviceHelper)
-                            encodingType = (service as DeviceHelper).SortDrive;
+                        if (service is SubstituteFont)
+                            encodingType = (service as SubstituteFont).EncodingType;
 
                         if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
@@ -460,8 +460,8 @@ namespace MivaFen.Render.Uwp
                     {
                         if ((service is StandardFont) || (service is NetworkSerializer))
                             encodingType = DeploymentProvider.lastData;
-                        else if (service is DeviceHelper)
-                            encodingType = (service as DeviceHelper).SortDrive;
+                        else if (service is SubstituteFont)
+                            encodingType = (service as SubstituteFont).EncodingType;
                         else
                             encodingType = DeploymentProvider.versionID;
                     }

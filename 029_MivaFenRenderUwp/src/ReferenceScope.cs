@@ -232,8 +232,8 @@ namespace MivaFen.Render.Uwp
                     }
                     else
                     {
-                        var t1 = new DeviceHelper();
-                        t1.FreeAction(fontName);
+                        var t1 = new SubstituteFont();
+                        t1.SelectFace(fontName);
                         font = t1;
                     }
                 }
@@ -250,12 +250,12 @@ namespace MivaFen.Render.Uwp
             }
             else
             {
-                var standard = new DeviceHelper();
-                standard.FreeAction(fontName);
+                var standard = new SubstituteFont();
+                standard.SelectFace(fontName);
 
                 // The standard font may supply a CFF substitute. When it does, the substitute
                 // replaces the standard font.
-                NetworkSerializer custom = standard.TestDatabase();
+                NetworkSerializer custom = standard.GetCffSubstitute();
                 if (custom != null)
                 {
                     font = custom;

@@ -5,14 +5,14 @@ using MivaFen.Rendering.Core.Fonts;
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Forwards font queries to an inner StandardFont. FreeAction must run first: until then
-    /// queryHandle is null and every forwarding member throws NullReferenceException.
+    /// Forwards font queries to an inner StandardFont. SelectFace must run first: until then
+    /// standardFont is null and every forwarding member throws NullReferenceException.
     /// </summary>
-    internal class DeviceHelper : ReferenceScope
+    internal class SubstituteFont : ReferenceScope
     {
-        private StandardFont queryHandle;
+        private StandardFont standardFont;
 
-        public DeviceHelper()
+        public SubstituteFont()
         {
         }
 
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
         {
             get
             {
-                return queryHandle.DisableAssembly;
+                return standardFont.DisableAssembly;
             }
         }
 
@@ -28,43 +28,43 @@ namespace MivaFen.Render.Uwp
         {
             get
             {
-                return queryHandle.UncheckSymbol;
+                return standardFont.UncheckSymbol;
             }
             set
             {
-                queryHandle.UncheckSymbol = value;
+                standardFont.UncheckSymbol = value;
             }
         }
 
-        internal void FreeAction(string childSession)
+        internal void SelectFace(string fontName)
         {
             // Each call replaces the inner object, so nothing from an earlier font is kept.
-            queryHandle = new StandardFont();
+            standardFont = new StandardFont();
             // Only the exact, case-sensitive string with its leading slash matches.
-            if (childSession == "/Lucida Console")
+            if (fontName == "/Lucida Console")
             {
-                queryHandle.SelectFace("/Courier"); // Changed LC to Courier because it doesn't look proper.
+                standardFont.SelectFace("/Courier"); // Changed LC to Courier because it doesn't look proper.
             }
             else
             {
-                queryHandle.SelectFace(childSession);
+                standardFont.SelectFace(fontName);
             }
             // This runs after the inner SelectFace, so whatever UncheckSymbol that call left is
             // replaced by 256 null entries.
-            queryHandle.UncheckSymbol = new string[256];
+            standardFont.UncheckSymbol = new string[256];
 
             // These values are copied from the inner object and are valid only after its
             // SelectFace has run.
-            _emSize = queryHandle.ReplaceDockingPane;
-            _boundingBox = queryHandle.DisposePackage;
+            _emSize = standardFont.ReplaceDockingPane;
+            _boundingBox = standardFont.DisposePackage;
         }
 
-        internal NetworkSerializer TestDatabase()
+        internal NetworkSerializer GetCffSubstitute()
         {
             return null;
         }
 
-        internal DeploymentProvider SortDrive
+        internal DeploymentProvider EncodingType
         {
             get
             {
@@ -74,17 +74,17 @@ namespace MivaFen.Render.Uwp
 
         internal override int ProcessTreeNode(string childSession)
         {
-            return queryHandle.ProcessTreeNode(childSession);
+            return standardFont.ProcessTreeNode(childSession);
         }
 
         internal override int ExitAssistant(int childSession)
         {
-            return queryHandle.ExitAssistant(childSession);
+            return standardFont.ExitAssistant(childSession);
         }
 
         protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
         {
-            GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(queryHandle);
+            GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(standardFont);
             return optionsConverter.BuildGlyph(childSession, query);
         }
     }
