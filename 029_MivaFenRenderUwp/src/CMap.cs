@@ -373,12 +373,12 @@ namespace MivaFen.Render.Uwp
       int length = 0;
       int idx = 0;
       ushort[] current = new ushort[128];
-      DeviceProvider bin = new DeviceProvider(data);
+      PdfLexer bin = new PdfLexer(data);
       NodeSerializer read = NodeSerializer.wrapperToken;
 
       while (!hasEOF)
       {
-        length = bin.RemoveProject(buffer, out read);
+        length = bin.ReadToken(buffer, out read);
 
         if (length < 0 || read == NodeSerializer.wrapperToken)
         {

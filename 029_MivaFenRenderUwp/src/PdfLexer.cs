@@ -3,8 +3,8 @@ using System.IO;
 using MivaFen.Core;
 
 namespace MivaFen.Render.Uwp {
-    internal class DeviceProvider {
-        internal DeviceProvider(PdfStream stream) {
+    internal class PdfLexer {
+        internal PdfLexer(PdfStream stream) {
             this.stream = stream;
         }
 
@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp {
         /// </summary>
         /// <param name="character">The character</param>
         /// <returns>True if valid hex character, otherwise false.</returns>
-        internal static bool UnregisterClient(int character) {
+        internal static bool IsHexDigit(int character) {
             // Accepts 0-9, A-F and a-f.
             if ((character < 0x30 || character > 0x39) &&
                 (character < 0x41 || character > 0x46) &&
@@ -31,7 +31,7 @@ namespace MivaFen.Render.Uwp {
         /// <summary>
         /// Value of a hex digit, 0 for any other character.
         /// </summary>
-        internal static int EnableClient(int character) {
+        internal static int HexDigitValue(int character) {
             if (character >= 0x30 && character <= 0x39) {
                 return character - 0x30;
             }
@@ -51,7 +51,7 @@ namespace MivaFen.Render.Uwp {
         /// Maps a keyword held in the first length bytes of the buffer to its token type; anything
         /// unmatched returns childUri.
         /// </summary>
-        internal static NodeSerializer ToggleView(byte[] keyword, Int32 length) {
+        internal static NodeSerializer GetKeywordType(byte[] keyword, Int32 length) {
             if (length > 0) {
                 Int32 first = keyword[0];
 
@@ -172,7 +172,7 @@ namespace MivaFen.Render.Uwp {
         /// Skips whitespace and leaves the stream on the first non-whitespace byte; at end of
         /// stream nothing is stepped back.
         /// </summary>
-        internal void CloseConnection() {
+        internal void SkipWhitespace() {
             Int32 character;
             bool isWhiteSpace;
 
@@ -191,7 +191,7 @@ namespace MivaFen.Render.Uwp {
         /// Skips the rest of a comment line, stopping after a line feed or carriage return or at
         /// end of stream.
         /// </summary>
-        internal void HideRegistry() {
+        internal void SkipComment() {
             Int32 character;
 
             do {
@@ -207,7 +207,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads a number token into buffer and returns its byte count; tokenType becomes lastData
         /// when a point is seen, otherwise versionID.
         /// </summary>
-        internal Int32 RebuildActivity(byte[] buffer, out NodeSerializer tokenType) {
+        internal Int32 ReadNumber(byte[] buffer, out NodeSerializer tokenType) {
             Int32 count = 0;
             tokenType = NodeSerializer.versionID;
 
@@ -348,7 +348,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads a name or keyword up to whitespace, a delimiter, '%' or end of stream, decoding
         /// #XX escapes; returns the byte count.
         /// </summary>
-        internal Int32 RegisterView(byte[] buffer) {
+        internal Int32 ReadName(byte[] buffer) {
             Int32 count = 0;
             Int32 character;
 
@@ -491,7 +491,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads a literal string after its opening parenthesis until the balancing closing one;
         /// returns the decoded length.
         /// </summary>
-        internal Int32 ExtractResource(byte[] buffer) {
+        internal Int32 ReadLiteralString(byte[] buffer) {
             Int32 count = 0;
             Int32 length = -1;
             Int32 code;
@@ -625,7 +625,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads a hex string after its '&lt;' up to '&gt;' or end of stream; whitespace and other
         /// bytes are skipped.
         /// </summary>
-        internal Int32 Allocate(byte[] buffer) {
+        internal Int32 ReadHexString(byte[] buffer) {
             Int32 count = 0;
             Int32 length = -1;
             bool hasHigh = false;
@@ -665,11 +665,11 @@ namespace MivaFen.Render.Uwp {
                     case 0x66:
                         if (hasHigh) {
                             // Two digits form one byte: "4F" gives 4 * 16 + 15 = 79.
-                            buffer[count] = (byte)(high * 0x10 + EnableClient(character));
+                            buffer[count] = (byte)(high * 0x10 + HexDigitValue(character));
                             count++;
                         }
                         else {
-                            high = EnableClient(character);
+                            high = HexDigitValue(character);
                         }
                         hasHigh = !hasHigh;
                         break;
@@ -696,7 +696,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads the next token, skipping whitespace and comments, and returns its byte length with
         /// its type.
         /// </summary>
-        internal Int32 RemoveProject(byte[] buffer, out NodeSerializer tokenType) {
+        internal Int32 ReadToken(byte[] buffer, out NodeSerializer tokenType) {
             Int32 length = 0;
             Int32 character = 0;
             bool reading = true;
@@ -711,17 +711,17 @@ namespace MivaFen.Render.Uwp {
                     case '\x0A':
                     case '\x0C':
                     case '\x0D':
-                        CloseConnection();
+                        SkipWhitespace();
                         break;
                     case '%':
-                        HideRegistry();
+                        SkipComment();
                         break;
                     case '/':
-                        length = RegisterView(buffer);
+                        length = ReadName(buffer);
                         tokenType = NodeSerializer.nodeCollection;
                         return length;
                     case '(':
-                        length = ExtractResource(buffer);
+                        length = ReadLiteralString(buffer);
                         tokenType = NodeSerializer.idCount;
                         return length;
                     case ')':
@@ -737,7 +737,7 @@ namespace MivaFen.Render.Uwp {
                         }
                         else {
                             this.stream.Seek(-1, SeekOrigin.Current);
-                            length = Allocate(buffer);
+                            length = ReadHexString(buffer);
                             tokenType = NodeSerializer.idCount;
                         }
                         return length;
@@ -781,7 +781,7 @@ namespace MivaFen.Render.Uwp {
                         // The first byte is pushed back so the number reader sees the sign, point
                         // or digit.
                         this.stream.Seek(-1, SeekOrigin.Current);
-                        length = RebuildActivity(buffer, out tokenType);
+                        length = ReadNumber(buffer, out tokenType);
                         return length;
                     case -1:
                         tokenType = NodeSerializer.wrapperToken;
@@ -790,8 +790,8 @@ namespace MivaFen.Render.Uwp {
                         // Any other byte begins a keyword, read like a name and classified by its
                         // text.
                         this.stream.Seek(-1, SeekOrigin.Current);
-                        length = RegisterView(buffer);
-                        tokenType = ToggleView(buffer, length);
+                        length = ReadName(buffer);
+                        tokenType = GetKeywordType(buffer, length);
                         return length;
                 }
             }
