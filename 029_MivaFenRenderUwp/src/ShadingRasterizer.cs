@@ -7,7 +7,7 @@ namespace MivaFen.Render.Uwp
 	using MivaFen.Rendering.Core;
 	using MivaFen.Rendering.RenderingSurfaces;
 
-	internal class LineManager
+	internal class ShadingRasterizer
 	{
 		internal const int GradientSize = 256;
 
@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
 			return true;
 		}
 
-		internal static void CheckLine(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void CheckLine(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
@@ -159,7 +159,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void GenerateServer(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -253,7 +253,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void GenerateServer(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -343,7 +343,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ExitAssembly(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -491,7 +491,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ExitAssembly(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -636,7 +636,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void PublishFile(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFreeFormMesh(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			MeshShadingReader reader = new MeshShadingReader();
 
@@ -674,7 +674,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void PublishFile(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFreeFormMesh(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			MeshShadingReader reader = new MeshShadingReader();
 
@@ -712,7 +712,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ShowCommand(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderLatticeMesh(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 			if (verticesPerRow < 2 || verticesPerRow > int.MaxValue / 2)
@@ -766,7 +766,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ShowCommand(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderLatticeMesh(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 			if (verticesPerRow < 2 || verticesPerRow > int.MaxValue / 2)
@@ -1076,7 +1076,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void CheckLine(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFunctionShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
@@ -1162,7 +1162,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void GenerateServer(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderAxialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 4)
@@ -1277,7 +1277,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ExitAssembly(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderRadialShading(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			PdfCosArray coords = shading.CosShading[PdfNames.Coords] as PdfCosArray;
 			if (coords == null || coords.Length < 6)
@@ -1446,7 +1446,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void PublishFile(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderFreeFormMesh(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			MeshShadingReader reader = new MeshShadingReader();
 
@@ -1484,7 +1484,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal static void ShowCommand(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
+		internal static void RenderLatticeMesh(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix matrix, int alpha, int intent)
 		{
 			int verticesPerRow = (int)shading.CosShading.GetKeyValueAsNumber(PdfNames.VerticesPerRow, 0);
 			if (verticesPerRow < 2 || verticesPerRow > int.MaxValue / 2)
