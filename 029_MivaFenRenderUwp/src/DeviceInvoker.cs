@@ -1111,7 +1111,7 @@ internal class DeviceInvoker
     private void DrawType3Text(PdfRenderingGraphicsState state)
     {
         PdfMatrix glyphMatrix = null;
-        AddinService type3Font = state.ResolveTemplate.FontInfo.FontProgram as AddinService;
+        Type3Font type3Font = state.ResolveTemplate.FontInfo.FontProgram as Type3Font;
         // Fonts without their own Resources get the page resources. This writes into the font
         // dictionary, so the change persists for later runs.
         if(state.FontDictionary[PdfNames.Resources] == null)
@@ -1132,8 +1132,8 @@ internal class DeviceInvoker
             glyphMatrix.TY = glyphState.QuoteMenuItem[i].Y;
             glyphState.CTM.UpdateFrom(state.CTM);
             glyphState.CTM.Multiply(glyphMatrix);
-            PdfMatrix fontMatrix = type3Font.OrderPartition;
-            PdfStream glyphStream = type3Font.ReduceDevice(glyphState.QuoteMenuItem[i].GlyphIndex);
+            PdfMatrix fontMatrix = type3Font.FontMatrix;
+            PdfStream glyphStream = type3Font.GetCharProc(glyphState.QuoteMenuItem[i].GlyphIndex);
             if(glyphStream != (PdfStream)null)
             {
                 glyphState.ResolveTemplate.GetWidth(glyphState.QuoteMenuItem[i].GlyphIndex, glyphMetrics);

@@ -960,7 +960,7 @@ namespace MivaFen.Render.Uwp
 
             dataContext.FontInfo = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
 
-            AddinService type3Service = dataContext.FontInfo.FontProgram as AddinService;
+            Type3Font type3Service = dataContext.FontInfo.FontProgram as Type3Font;
 
             PdfCosArray fontMatrix = fontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 
@@ -970,7 +970,7 @@ namespace MivaFen.Render.Uwp
                 {
                     double[] matrix = CosArrayConverter.ToDoubleArray(fontMatrix);
 
-                    type3Service.OrderPartition = new PdfMatrix(
+                    type3Service.FontMatrix = new PdfMatrix(
                         matrix[0], matrix[1], matrix[2],
                         matrix[3], matrix[4], matrix[5]);
                 }
@@ -979,24 +979,24 @@ namespace MivaFen.Render.Uwp
 
             if ((fontBBox != null) && (fontBBox.Length == 4))
             {
-                type3Service.IncreaseBuilder =
+                type3Service.FontBBox =
                     CosArrayConverter.ToDoubleArray(fontBBox);
             }
 
-            type3Service.IncreaseBuilder = type3Service.OrderPartition.TransformRectangle(
-                type3Service.IncreaseBuilder[0], type3Service.IncreaseBuilder[1],
-                type3Service.IncreaseBuilder[2], type3Service.IncreaseBuilder[3]);
+            type3Service.FontBBox = type3Service.FontMatrix.TransformRectangle(
+                type3Service.FontBBox[0], type3Service.FontBBox[1],
+                type3Service.FontBBox[2], type3Service.FontBBox[3]);
 
             LoadEncoding(dataContext, fontDictionary);
 
             LoadWidths(dataContext, fontDictionary,
-                type3Service.OrderPartition.M11 * 1000);
+                type3Service.FontMatrix.M11 * 1000);
 
             PdfCosDictionary charproc_dict =
                 fontDictionary[PdfNames.CharProcs] as PdfCosDictionary;
 
             if (charproc_dict != null)
-                type3Service.UncheckDirectory(charproc_dict);
+                type3Service.LoadCharProcs(charproc_dict);
 
             return dataContext;
         }

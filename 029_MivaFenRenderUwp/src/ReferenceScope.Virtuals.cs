@@ -5,7 +5,7 @@ using MivaFen.Rendering.Core.Fonts;
 namespace MivaFen.Render.Uwp
 {
     // The two members of the font program base class that ReferenceScope.cs reads and the font
-    // programs (AddinService, ...) override, but that no copy of the part declares.
+    // programs (Type3Font, ...) override, but that no copy of the part declares.
     internal partial class ReferenceScope
     {
         /// <summary>

@@ -240,7 +240,7 @@ namespace MivaFen.Render.Uwp
             }
             else if (externalFontProgramSyntax == "/Type3")
             {
-                font = new AddinService();
+                font = new Type3Font();
             }
             else if (StandardFont.IsStandardFontName(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
             {

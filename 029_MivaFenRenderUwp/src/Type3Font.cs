@@ -12,49 +12,49 @@ namespace MivaFen.Render.Uwp
     /// Font whose characters are drawn by content streams. It keeps one stream per character code
     /// plus the font matrix and bounding box values.
     /// </summary>
-    internal class AddinService : ReferenceScope
+    internal class Type3Font : ReferenceScope
     {
-        private readonly Dictionary<int, PdfStream> _diaShapes;
-        private PdfMatrix _diaAppPos = new PdfMatrix();
+        private readonly Dictionary<int, PdfStream> _charProcs;
+        private PdfMatrix _fontMatrix = new PdfMatrix();
         /// <summary>
         /// Defaults to a unit box of 0,0 to 1,1 until the font supplies its own values.
         /// </summary>
-        private double[] _docsMembers = {0, 0, 1, 1};
+        private double[] _fontBBox = {0, 0, 1, 1};
 
-        private OtfEncodingRecordTable[] _drivePacket = new OtfEncodingRecordTable[1];
-        internal AddinService()
+        private OtfEncodingRecordTable[] _encodingRecords = new OtfEncodingRecordTable[1];
+        internal Type3Font()
         {
             _deploymentProvider = DeploymentProvider.currentData;
-            _diaAppPos = new PdfMatrix();
-            _docsMembers = new double[] {0, 0, 1, 1};
-            _diaShapes = new Dictionary<int, PdfStream>();
-            _drivePacket = new OtfEncodingRecordTable[1];
+            _fontMatrix = new PdfMatrix();
+            _fontBBox = new double[] {0, 0, 1, 1};
+            _charProcs = new Dictionary<int, PdfStream>();
+            _encodingRecords = new OtfEncodingRecordTable[1];
         }
 
-        internal PdfMatrix OrderPartition
+        internal PdfMatrix FontMatrix
         {
-            get { return _diaAppPos; }
-            set { _diaAppPos = value; }
+            get { return _fontMatrix; }
+            set { _fontMatrix = value; }
         }
 
-        internal double[] IncreaseBuilder
+        internal double[] FontBBox
         {
-            get { return _docsMembers; }
-            set { _docsMembers = value; }
+            get { return _fontBBox; }
+            set { _fontBBox = value; }
         }
 
         internal override OtfEncodingRecordTable[] DisableAssembly
         {
-            get { return _drivePacket; }
+            get { return _encodingRecords; }
         }
 
-        internal PdfStream ReduceDevice(int charCode)
+        internal PdfStream GetCharProc(int charCode)
         {
             PdfStream subst = null;
 
-            if (_diaShapes.ContainsKey(charCode))
+            if (_charProcs.ContainsKey(charCode))
             {
-                subst = _diaShapes[charCode];
+                subst = _charProcs[charCode];
             }
 
             return subst;
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Uwp
         /// dictionary, or entries that are not streams, leave no entry, and a later lookup for that
         /// code then returns null.
         /// </summary>
-        internal void UncheckDirectory(PdfCosDictionary charStrings)
+        internal void LoadCharProcs(PdfCosDictionary charStrings)
         {
             for (var i = 0; i < UncheckSymbol.Length; i++)
             {
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Uwp
                     var cosStream = charStrings["/" + UncheckSymbol[i]] as PdfCosStream;
                     if (cosStream != null)
                     {
-                        _diaShapes[i] = cosStream.DecodedStream;
+                        _charProcs[i] = cosStream.DecodedStream;
                     }
                 }
             }
