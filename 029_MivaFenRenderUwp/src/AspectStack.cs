@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends packed int pixels straight into an int strip surface, so no byte unpacking is needed.
     /// </summary>
-    class AspectStack : AspectContext
+    class AspectStack : SurfaceRenderer
     {
         PdfStripRenderingSurface<int> clip;
 
@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
             this.clip = clip;
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -24,17 +24,17 @@ namespace MivaFen.Render.Uwp
                 FileEditor range = job.Spans[k];
 
                 // One int per pixel, so pixel offsets are used unscaled.
-                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             // Colours are passed as they are, with no filler copy.
-            this.pathInstance.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
+            this.blender.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             int[][] bitmap = (source as PdfStripRenderingSurface<int>).Bitmap;
 
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Mask rows follow the output lines, starting at di, which is sourceX or 0.
-                this.pathInstance.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
+                this.blender.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
             }
         }
     }

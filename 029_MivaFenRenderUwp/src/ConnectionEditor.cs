@@ -3,7 +3,7 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Blends spans and image rows onto a byte surface using two bytes per pixel, gray then alpha.
 	/// </summary>
-	internal class ConnectionEditor : AspectContext
+	internal class ConnectionEditor : SurfaceRenderer
 	{
 		Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID;
 		byte[] lastData;
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
 			this.lastData = new byte[32768];
 		}
 
-		internal override int RemoveProject(int versionID)
+		internal override int SetShape(int versionID)
 		{
 			// Packed sample layout is ARGB, with alpha in the top byte and blue in the lowest.
 			byte alpha = (byte)((versionID >> 24) & 0xFF);
@@ -37,7 +37,7 @@ namespace MivaFen.Render.Uwp
 			return (alpha << 8) | gray;
 		}
 
-		internal override void RegisterView(ScanLine versionID)
+		internal override void RenderScanline(ScanLine versionID)
 		{
 			int y = versionID.Y;
 			int length = versionID.SpanCount();
@@ -50,11 +50,11 @@ namespace MivaFen.Render.Uwp
 
 				// The destination offset is relative to the surface bounds and multiplied by two
 				// because each pixel takes two bytes.
-				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 
-		internal override void ExtractResource(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRow(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			{
 				byte alpha;
@@ -77,10 +77,10 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 2, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 2, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
-		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
+		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
 		{
 			byte[] src = (versionID as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
 
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are addressed on the source surface's own bounds and width, at two
 				// bytes per pixel.
-				this.pathInstance.BlendGrayAlpha(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
   /// <summary>
   /// Writes coverage spans to a 32 bit rendering surface.
   /// </summary>
-  internal class DeploymentEditor : AspectContext
+  internal class DeploymentEditor : SurfaceRenderer
   {
     private PdfIntRenderingSurface surface;
 
@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
       surface = target;
     }
 
-    internal override void RegisterView(ScanLine site)
+    internal override void RenderScanline(ScanLine site)
     {
       // Each span is blended into the bitmap at row-major index (y - Y1) * Width + (x - X1):
       // bounds at (100, 50) with width 200 put pixel (110, 52) at 410.
@@ -27,18 +27,18 @@ namespace MivaFen.Render.Uwp
       {
         span = site.Spans[i];
 
-        pathInstance.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
+        blender.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
             span.lastData, site.Color, site.Covers, span.colorInitialized);
       }
     }
 
-    internal override void ExtractResource(int x, int y, int length, int[] source, int sourceOffset, byte[] coverage, int coverageOffset)
+    internal override void BlendRow(int x, int y, int length, int[] source, int sourceOffset, byte[] coverage, int coverageOffset)
     {
-      this.pathInstance.BlendRgba(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
+      this.blender.BlendRgba(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
           length, source, sourceOffset, coverage, coverageOffset);
     }
 
-    internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
+    internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
                                      int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
     {
       // Source pixels are read as a 32 bit PdfIntRenderingSurface bitmap.
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
 
       for (int j = 0; j < height; j++)
       {
-        this.pathInstance.BlendRgba(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1),
+        this.blender.BlendRgba(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1),
             width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1),
             maskBitmap, j * maskWidth + maskOffsetX);
       }

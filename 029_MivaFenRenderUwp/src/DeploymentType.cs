@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends spans into a two-byte-per-pixel surface, gray then alpha.
     /// </summary>
-    class DeploymentType : AspectContext
+    class DeploymentType : SurfaceRenderer
     {
         IconQueue ggc;
 
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[2 * TT];
         }
 
-        internal override int RemoveProject(int color)
+        internal override int SetShape(int color)
         {
             byte alpha = (byte)((color >> 24) & 255);
             byte r = (byte)((color >> 16) & 255);
@@ -35,7 +35,7 @@ namespace MivaFen.Render.Uwp
             return (alpha << 8) | v;
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -47,11 +47,11 @@ namespace MivaFen.Render.Uwp
                 // Two bytes per pixel, so the byte offset is twice the pixel offset.
                 int xx = (range.versionID - this.ggc.Bounds.X1) * 2;
 
-                pathInstance.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             byte alpha, r, g, b;
 
@@ -62,15 +62,15 @@ namespace MivaFen.Render.Uwp
                 g = (byte)((colors[offset + u] >> 8) & 255);
                 b = (byte)((colors[offset + u] >> 0) & 255);
 
-                // Each pixel becomes gray then alpha, in the same order RemoveProject packs them.
+                // Each pixel becomes gray then alpha, in the same order SetShape packs them.
                 this.filler[2 * u] = (byte)((r + g + b) / 3);
                 this.filler[2 * u + 1] = alpha;
             }
 
-            this.pathInstance.BlendGrayAlpha(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendGrayAlpha(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             byte[][] bitmap = (source as IconQueue).Bitmap;
 
@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
             byte[][] w = this.ggc.Bitmap;
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.BlendGrayAlpha(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.blender.BlendGrayAlpha(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

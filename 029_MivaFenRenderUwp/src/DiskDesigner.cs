@@ -3,7 +3,7 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Blends onto a three-bytes-per-pixel RGB surface from four-byte scratch samples.
 	/// </summary>
-	internal class DiskDesigner : AspectContext
+	internal class DiskDesigner : SurfaceRenderer
 	{
 		Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID;
 		byte[] lastData;
@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
 			this.lastData = new byte[64 * 1024];
 		}
 
-		internal override void RegisterView(ScanLine versionID)
+		internal override void RenderScanline(ScanLine versionID)
 		{
 			int y = versionID.Y;
 			int length = versionID.SpanCount();
@@ -30,11 +30,11 @@ namespace MivaFen.Render.Uwp
 				FileEditor segment = versionID.Spans[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 
-		internal override void ExtractResource(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRow(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
 		{
 			for (int i = 0; i < colorInitialized; i++)
 			{
@@ -47,10 +47,10 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.pathInstance.BlendRgb(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.blender.BlendRgb(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
-		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
+		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
 		{
 			byte[] src = (versionID as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
 
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Destination is addressed at three bytes per pixel, while the source is read at
 				// four bytes per pixel.
-				this.pathInstance.BlendRgb(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
+				this.blender.BlendRgb(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
 			}
 		}
 	}

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends spans into a byte strip surface with four bytes per pixel.
     /// </summary>
-    class DomainToken : AspectContext
+    class DomainToken : SurfaceRenderer
     {
         PdfStripRenderingSurface<byte> clip;
 
@@ -17,12 +17,12 @@ namespace MivaFen.Render.Uwp
         {
             this.clip = clip;
 
-            // Holds up to 65536 pixels of four bytes each, so a span passed to ExtractResource
+            // Holds up to 65536 pixels of four bytes each, so a span passed to BlendRow
             // must not be longer.
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -34,11 +34,11 @@ namespace MivaFen.Render.Uwp
                 // Four bytes per pixel, so x = X1 + 2 starts at byte 8 of the row.
                 int xx = (range.versionID - this.clip.Bounds.X1) * 4;
 
-                pathInstance.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             for (int u = 0; u < count; u++)
             {
@@ -50,10 +50,10 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             byte[][] bitmap = (source as PdfStripRenderingSurface<byte>).Bitmap;
 
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.blender.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }

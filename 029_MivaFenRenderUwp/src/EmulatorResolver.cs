@@ -3,9 +3,9 @@ using MivaFen.Rendering.RenderingSurfaces;
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// A gray mask target whose clip surface is returned through ClearStub as the mask surface.
+    /// A gray mask target whose clip surface is returned through GetMaskSurface as the mask surface.
     /// </summary>
-    class EmulatorResolver : AspectContext
+    class EmulatorResolver : SurfaceRenderer
     {
         PdfGray8StripRenderingSurface clip;
 
@@ -14,12 +14,12 @@ namespace MivaFen.Render.Uwp
             this.clip = clip;
         }
 
-        internal override IMaskRenderingSurface ClearStub()
+        internal override IMaskRenderingSurface GetMaskSurface()
         {
             return this.clip;
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 

@@ -6,7 +6,7 @@ namespace MivaFen.Render.Uwp
     /// Writes into one flat byte array with four bytes per pixel, where each row starts at its line
     /// index times Width.
     /// </summary>
-    class PdfByteRenderingWorkerThreadInfo : AspectContext
+    class PdfByteRenderingWorkerThreadInfo : SurfaceRenderer
     {
         PdfByteRenderingSurface clip;
 
@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -36,11 +36,11 @@ namespace MivaFen.Render.Uwp
                 // e.g. Width 100, row 2 and column 5 give (2*100+5)*4 = 820.
                 int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.versionID - this.clip.Bounds.X1)) * 4;
 
-                pathInstance.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.Color, job.Covers, reader.colorInitialized);
+                blender.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.Color, job.Covers, reader.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             for (int u = 0; u < count; u++)
             {
@@ -50,10 +50,10 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.BlendRgba(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgba(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             byte[] bitmap = (source as PdfByteRenderingSurface).Bitmap;
 
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.BlendRgba(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
+                this.blender.BlendRgba(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
             }
         }
     }

@@ -6,7 +6,7 @@ namespace MivaFen.Render.Uwp
 	/// Writes mask coverage directly into an 8-bit gray surface, one byte per pixel, without
 	/// blending.
 	/// </summary>
-	internal class PdfGray8MaskRenderer : AspectContext
+	internal class PdfGray8MaskRenderer : SurfaceRenderer
 	{
 		Rendering.RenderingSurfaces.PdfGray8RenderingSurface surface;
 
@@ -15,12 +15,12 @@ namespace MivaFen.Render.Uwp
 			this.surface = surface;
 		}
 
-		internal override Rendering.RenderingSurfaces.IMaskRenderingSurface ClearStub()
+		internal override Rendering.RenderingSurfaces.IMaskRenderingSurface GetMaskSurface()
 		{
 			return this.surface;
 		}
 
-		internal override void RegisterView(ScanLine scanLine)
+		internal override void RenderScanline(ScanLine scanLine)
 		{
 			int y = scanLine.Y;
 			int length = scanLine.SpanCount();

@@ -4,7 +4,7 @@ namespace MivaFen.Render.Uwp
 	/// Same conversion as the two-byte gray-alpha path, but the target holds one byte per pixel, so
 	/// destination offsets are not scaled.
 	/// </summary>
-	internal class PdfGray8RenderingWorkerThreadInfo : AspectContext
+	internal class PdfGray8RenderingWorkerThreadInfo : SurfaceRenderer
 	{
 		Rendering.RenderingSurfaces.PdfByteRenderingSurface surface;
 		byte[] filler;
@@ -21,7 +21,7 @@ namespace MivaFen.Render.Uwp
 			this.filler = new byte[32768];
 		}
 
-		internal override int RemoveProject(int color)
+		internal override int SetShape(int color)
 		{
 			// Packed sample layout is ARGB, with alpha in the top byte and blue in the lowest.
 			byte alpha = (byte)((color >> 24) & 0xFF);
@@ -35,7 +35,7 @@ namespace MivaFen.Render.Uwp
 			return (alpha << 8) | gray;
 		}
 
-		internal override void RegisterView(ScanLine job)
+		internal override void RenderScanline(ScanLine job)
 		{
 			int y = job.Y;
 			int length = job.SpanCount();
@@ -47,11 +47,11 @@ namespace MivaFen.Render.Uwp
 
 				// The destination offset counts single bytes, one per pixel, relative to the
 				// surface bounds.
-				this.pathInstance.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1), segment.lastData, job.Color, job.Covers, segment.colorInitialized);
+				this.blender.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1), segment.lastData, job.Color, job.Covers, segment.colorInitialized);
 			}
 		}
 
-		internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+		internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
 		{
 			{
 				byte alpha;
@@ -73,10 +73,10 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// Scratch data holds gray and alpha pairs from index 0, so it is read from there.
-			this.pathInstance.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.filler, 0, mask, maskOffset);
+			this.blender.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.filler, 0, mask, maskOffset);
 		}
 
-		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int count, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface softMask, int softMaskOffset)
+		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int count, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface softMask, int softMaskOffset)
 		{
 			byte[] src = (source as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
 
@@ -109,7 +109,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are read at two bytes per pixel using the source surface's bounds
 				// and width.
-				this.pathInstance.BlendGray(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, src, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.blender.BlendGray(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, src, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends gray-and-alpha pixels into a surface that holds one gray byte per pixel.
     /// </summary>
-    class PdfGray8StripRenderingWorkerThreadInfo : AspectContext
+    class PdfGray8StripRenderingWorkerThreadInfo : SurfaceRenderer
     {
         PdfGray8StripRenderingSurface clip;
 
@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
         /// Alpha goes in the high byte and the mean of R, G and B in the low one, e.g. 255, 255, 0
         /// at alpha 255 gives 0xFFAA.
         /// </summary>
-        internal override int RemoveProject(int color)
+        internal override int SetShape(int color)
         {
             byte alpha = (byte)((color >> 24) & 255);
             byte r = (byte)((color >> 16) & 255);
@@ -36,7 +36,7 @@ namespace MivaFen.Render.Uwp
             return (alpha << 8) | v;
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -47,11 +47,11 @@ namespace MivaFen.Render.Uwp
 
                 // The target holds one byte per pixel, so its offset is a pixel offset and is not
                 // scaled.
-                pathInstance.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             byte alpha, r, g, b;
 
@@ -69,10 +69,10 @@ namespace MivaFen.Render.Uwp
             byte[][] xx = this.clip.Bitmap;
 
             // The filler holds two bytes per pixel, but the target offset stays in pixels.
-            this.pathInstance.BlendGray(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendGray(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             byte[][] bitmap = (source as IconQueue).Bitmap;
 
@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // The source has two bytes per pixel, so sourceX is doubled; the target is not.
-                this.pathInstance.BlendGray(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.blender.BlendGray(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

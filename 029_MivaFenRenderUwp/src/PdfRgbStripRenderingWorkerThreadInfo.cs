@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Writes three bytes per pixel into the target, while source and filler hold four.
     /// </summary>
-    class PdfRgbStripRenderingWorkerThreadInfo : AspectContext
+    class PdfRgbStripRenderingWorkerThreadInfo : SurfaceRenderer
     {
         PdfStripRenderingSurface<byte> clip;
 
@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
             this.filler = new byte[4 * TT];
         }
 
-        internal override void RegisterView(ScanLine job)
+        internal override void RenderScanline(ScanLine job)
         {
             int i = job.Y;
 
@@ -32,11 +32,11 @@ namespace MivaFen.Render.Uwp
                 int xx = (range.versionID - this.clip.Bounds.X1) * 3;
 
                 // Target offsets are scaled by 3 and source offsets by 4.
-                pathInstance.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
-        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             for (int u = 0; u < count; u++)
             {
@@ -48,10 +48,10 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.BlendRgb(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgb(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
         }
 
-        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
             byte[][] bitmap = (source as PdfStripRenderingSurface<byte>).Bitmap;
 
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Source offsets step in fours and target offsets in threes.
-                this.pathInstance.BlendRgb(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.blender.BlendRgb(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }

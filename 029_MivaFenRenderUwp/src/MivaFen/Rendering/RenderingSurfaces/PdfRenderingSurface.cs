@@ -24,7 +24,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Filled by SelectLine overrides. DetachActivator indexes it directly, so an index must be
         /// below the count given to SelectLine.
         /// </summary>
-        internal AspectContext[] pathInstance;
+        internal SurfaceRenderer[] pathInstance;
 
         /// <summary>
         /// Type of rendering surface.
@@ -296,7 +296,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// No range check here; the index must lie within the array built by SelectLine.
         /// </summary>
-        internal AspectContext DetachActivator(int nodeInitialized)
+        internal SurfaceRenderer DetachActivator(int nodeInitialized)
         {
             return pathInstance[nodeInitialized];
         }
