@@ -29,11 +29,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // Creates one helper per thread index, from 0 to threadCount − 1, and each one is
             // bound to this surface.
-            MivaFen.Render.Uwp.SurfaceRenderer[] helpers = new MivaFen.Render.Uwp.DeploymentEditor[threadCount];
+            MivaFen.Render.Uwp.SurfaceRenderer[] helpers = new MivaFen.Render.Uwp.ArgbSurfaceRenderer[threadCount];
             pathInstance = helpers;
             for (int i = 0; i < threadCount; i++)
             {
-                pathInstance[i] = new MivaFen.Render.Uwp.DeploymentEditor(this);
+                pathInstance[i] = new MivaFen.Render.Uwp.ArgbSurfaceRenderer(this);
             }
         }
 

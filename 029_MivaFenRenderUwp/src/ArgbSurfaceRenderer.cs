@@ -5,11 +5,11 @@ namespace MivaFen.Render.Uwp
   /// <summary>
   /// Writes coverage spans to a 32 bit rendering surface.
   /// </summary>
-  internal class DeploymentEditor : SurfaceRenderer
+  internal class ArgbSurfaceRenderer : SurfaceRenderer
   {
     private PdfIntRenderingSurface surface;
 
-    internal DeploymentEditor(PdfIntRenderingSurface target)
+    internal ArgbSurfaceRenderer(PdfIntRenderingSurface target)
     {
       surface = target;
     }
