@@ -42,10 +42,10 @@ namespace MivaFen.Render.Uwp
 
         internal override void SelectLine(int count)
         {
-            this.pathInstance = new ConnectionEditor[count];
+            this.pathInstance = new GrayAlphaSurfaceRenderer[count];
             for(int i = 0; i < count; i++)
             {
-                pathInstance[i] = new ConnectionEditor(this);
+                pathInstance[i] = new GrayAlphaSurfaceRenderer(this);
             }
         }
 

@@ -3,10 +3,10 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Blends spans and image rows onto a byte surface using two bytes per pixel, gray then alpha.
 	/// </summary>
-	internal class ConnectionEditor : SurfaceRenderer
+	internal class GrayAlphaSurfaceRenderer : SurfaceRenderer
 	{
-		Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID;
-		byte[] lastData;
+		Rendering.RenderingSurfaces.PdfByteRenderingSurface surface;
+		byte[] buffer;
 
 		/// <summary>
 		/// Largest run of samples the scratch buffer holds: 16384 pixels at two bytes each fills
@@ -14,10 +14,10 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		const int colorInitialized = 16384;
 
-		internal ConnectionEditor(Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID)
+		internal GrayAlphaSurfaceRenderer(Rendering.RenderingSurfaces.PdfByteRenderingSurface surface)
 		{
-			this.versionID = versionID;
-			this.lastData = new byte[32768];
+			this.surface = surface;
+			this.buffer = new byte[32768];
 		}
 
 		internal override int SetShape(int versionID)
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
 
 				// The destination offset is relative to the surface bounds and multiplied by two
 				// because each pixel takes two bytes.
-				this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendGrayAlpha(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 
@@ -71,13 +71,13 @@ namespace MivaFen.Render.Uwp
 					green = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
 					blue = (byte)((reasonHeader[currentData + i]) & 0xFF);
 
-					this.lastData[2 * i] = (byte)((red + green + blue) / 3);
-					this.lastData[2 * i + 1] = alpha;
+					this.buffer[2 * i] = (byte)((red + green + blue) / 3);
+					this.buffer[2 * i + 1] = alpha;
 				}
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 2, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.blender.BlendGrayAlpha(this.surface.Bitmap, ((lastData - this.surface.Bounds.Y1) * this.surface.Width + (versionID - this.surface.Bounds.X1)) * 2, colorInitialized, this.buffer, 0, pathInstance, firstOptions);
 		}
 
 		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are addressed on the source surface's own bounds and width, at two
 				// bytes per pixel.
-				this.blender.BlendGrayAlpha(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.blender.BlendGrayAlpha(this.surface.Bitmap, ((j + firstOptions - this.surface.Bounds.Y1) * this.surface.Width + (pathInstance - this.surface.Bounds.X1)) * 2, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}
