@@ -452,7 +452,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public object GetMaskRenderer()
 		{
-			return new EmulatorResolver(this);
+			return new StripMaskSurfaceRenderer(this);
 		}
 
 		internal override void CleanServer(Stream streams, int[] length, int[] streamsId)

@@ -5,18 +5,18 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// A gray mask target whose clip surface is returned through GetMaskSurface as the mask surface.
     /// </summary>
-    class EmulatorResolver : SurfaceRenderer
+    class StripMaskSurfaceRenderer : SurfaceRenderer
     {
-        PdfGray8StripRenderingSurface clip;
+        PdfGray8StripRenderingSurface surface;
 
-        internal EmulatorResolver(PdfGray8StripRenderingSurface clip)
+        internal StripMaskSurfaceRenderer(PdfGray8StripRenderingSurface surface)
         {
-            this.clip = clip;
+            this.surface = surface;
         }
 
         internal override IMaskRenderingSurface GetMaskSurface()
         {
-            return this.clip;
+            return this.surface;
         }
 
         internal override void RenderScanline(ScanLine job)
@@ -30,7 +30,7 @@ namespace MivaFen.Render.Uwp
 
                 // Span bytes are copied into the row as they are, with no blending; one byte per
                 // pixel.
-                System.Buffer.BlockCopy(job.Covers, range.colorInitialized, this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData);
+                System.Buffer.BlockCopy(job.Covers, range.colorInitialized, this.surface.Bitmap[i - this.surface.Bounds.Y1], range.versionID - this.surface.Bounds.X1, range.lastData);
             }
         }
     }
