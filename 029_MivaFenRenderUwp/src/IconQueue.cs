@@ -45,11 +45,11 @@ namespace MivaFen.Render.Uwp
 
 		internal override void SelectLine(int length)
 		{
-			pathInstance = new DeploymentType[length];
+			pathInstance = new StripGrayAlphaSurfaceRenderer[length];
 
 			for (int i = 0; i < length; i++)
 			{
-				pathInstance[i] = new DeploymentType(this);
+				pathInstance[i] = new StripGrayAlphaSurfaceRenderer(this);
 			}
 		}
 

@@ -5,19 +5,19 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends spans into a two-byte-per-pixel surface, gray then alpha.
     /// </summary>
-    class DeploymentType : SurfaceRenderer
+    class StripGrayAlphaSurfaceRenderer : SurfaceRenderer
     {
-        IconQueue ggc;
+        IconQueue surface;
 
         byte[] filler;
 
-        const int TT = 65536;
+        const int maxRowLength = 65536;
 
-        internal DeploymentType(IconQueue clip)
+        internal StripGrayAlphaSurfaceRenderer(IconQueue surface)
         {
-            this.ggc = clip;
+            this.surface = surface;
 
-            this.filler = new byte[2 * TT];
+            this.filler = new byte[2 * maxRowLength];
         }
 
         internal override int SetShape(int color)
@@ -45,9 +45,9 @@ namespace MivaFen.Render.Uwp
                 FileEditor range = job.Spans[k];
 
                 // Two bytes per pixel, so the byte offset is twice the pixel offset.
-                int xx = (range.versionID - this.ggc.Bounds.X1) * 2;
+                int xx = (range.versionID - this.surface.Bounds.X1) * 2;
 
-                blender.BlendGrayAlpha(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendGrayAlpha(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[2 * u + 1] = alpha;
             }
 
-            this.blender.BlendGrayAlpha(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendGrayAlpha(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -105,10 +105,10 @@ namespace MivaFen.Render.Uwp
                 cvs = (softMask as PdfGray8StripRenderingSurface).Bitmap;
             }
 
-            byte[][] w = this.ggc.Bitmap;
+            byte[][] w = this.surface.Bitmap;
             for (int u = 0; u < height; u++)
             {
-                this.blender.BlendGrayAlpha(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.blender.BlendGrayAlpha(w[u + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }
