@@ -45,10 +45,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override void SelectLine(int count)
         {
-            pathInstance = new DiskDesigner[count];
+            pathInstance = new RgbSurfaceRenderer[count];
             for (int i = 0; i < count; i++)
             {
-                pathInstance[i] = new DiskDesigner(this);
+                pathInstance[i] = new RgbSurfaceRenderer(this);
             }
         }
 

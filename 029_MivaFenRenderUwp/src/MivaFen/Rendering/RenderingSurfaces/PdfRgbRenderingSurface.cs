@@ -56,10 +56,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
         internal override void SelectLine(int nodeInitialized)
         {
             // Each entry is bound to this surface. DetachActivator returns them by index.
-            pathInstance = new DiskDesigner[nodeInitialized];
+            pathInstance = new RgbSurfaceRenderer[nodeInitialized];
             for (int i = 0; i < nodeInitialized; i++)
             {
-                pathInstance[i] = new DiskDesigner(this);
+                pathInstance[i] = new RgbSurfaceRenderer(this);
             }
         }
 

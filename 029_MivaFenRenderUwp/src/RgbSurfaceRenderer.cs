@@ -3,20 +3,20 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Blends onto a three-bytes-per-pixel RGB surface from four-byte scratch samples.
 	/// </summary>
-	internal class DiskDesigner : SurfaceRenderer
+	internal class RgbSurfaceRenderer : SurfaceRenderer
 	{
-		Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID;
-		byte[] lastData;
+		Rendering.RenderingSurfaces.PdfByteRenderingSurface surface;
+		byte[] buffer;
 
 		/// <summary>
 		/// 16384 samples at four bytes each fill the 65536-byte scratch buffer exactly.
 		/// </summary>
 		const int colorInitialized = 16384;
 
-		internal DiskDesigner(Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID)
+		internal RgbSurfaceRenderer(Rendering.RenderingSurfaces.PdfByteRenderingSurface surface)
 		{
-			this.versionID = versionID;
-			this.lastData = new byte[64 * 1024];
+			this.surface = surface;
+			this.buffer = new byte[64 * 1024];
 		}
 
 		internal override void RenderScanline(ScanLine versionID)
@@ -30,7 +30,7 @@ namespace MivaFen.Render.Uwp
 				FileEditor segment = versionID.Spans[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.blender.BlendRgb(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
 			}
 		}
 
@@ -40,14 +40,14 @@ namespace MivaFen.Render.Uwp
 			{
 				// Unpacks ARGB into R, G, B, A byte order, with alpha stored last in each
 				// four-byte group.
-				this.lastData[4 * i + 3] = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
-				this.lastData[4 * i] = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
-				this.lastData[4 * i + 1] = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
-				this.lastData[4 * i + 2] = (byte)((reasonHeader[currentData + i]) & 0xFF);
+				this.buffer[4 * i + 3] = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
+				this.buffer[4 * i] = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
+				this.buffer[4 * i + 1] = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
+				this.buffer[4 * i + 2] = (byte)((reasonHeader[currentData + i]) & 0xFF);
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.blender.BlendRgb(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
+			this.blender.BlendRgb(this.surface.Bitmap, ((lastData - this.surface.Bounds.Y1) * this.surface.Width + (versionID - this.surface.Bounds.X1)) * 3, colorInitialized, this.buffer, 0, pathInstance, firstOptions);
 		}
 
 		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Destination is addressed at three bytes per pixel, while the source is read at
 				// four bytes per pixel.
-				this.blender.BlendRgb(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
+				this.blender.BlendRgb(this.surface.Bitmap, ((j + firstOptions - this.surface.Bounds.Y1) * this.surface.Width + (pathInstance - this.surface.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
 			}
 		}
 	}
