@@ -50,9 +50,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		{
 			if (this is PdfStripRenderingSurface<byte> stripSurf)
 			{
-				pathInstance = new MivaFen.Render.Uwp.DomainToken[count];
+				pathInstance = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer[count];
 				for (int i = 0; i < count; i++)
-					pathInstance[i] = new MivaFen.Render.Uwp.DomainToken(stripSurf);
+					pathInstance[i] = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer(stripSurf);
 			}
 			else
 			{

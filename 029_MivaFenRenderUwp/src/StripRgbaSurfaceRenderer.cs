@@ -5,21 +5,21 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends spans into a byte strip surface with four bytes per pixel.
     /// </summary>
-    class DomainToken : SurfaceRenderer
+    class StripRgbaSurfaceRenderer : SurfaceRenderer
     {
-        PdfStripRenderingSurface<byte> clip;
+        PdfStripRenderingSurface<byte> surface;
 
         byte[] filler;
 
-        const int TT = 65536;
+        const int maxRowLength = 65536;
 
-        internal DomainToken(PdfStripRenderingSurface<byte> clip)
+        internal StripRgbaSurfaceRenderer(PdfStripRenderingSurface<byte> surface)
         {
-            this.clip = clip;
+            this.surface = surface;
 
             // Holds up to 65536 pixels of four bytes each, so a span passed to BlendRow
             // must not be longer.
-            this.filler = new byte[4 * TT];
+            this.filler = new byte[4 * maxRowLength];
         }
 
         internal override void RenderScanline(ScanLine job)
@@ -32,9 +32,9 @@ namespace MivaFen.Render.Uwp
                 FileEditor range = job.Spans[k];
 
                 // Four bytes per pixel, so x = X1 + 2 starts at byte 8 of the row.
-                int xx = (range.versionID - this.clip.Bounds.X1) * 4;
+                int xx = (range.versionID - this.surface.Bounds.X1) * 4;
 
-                blender.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.blender.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgba(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.blender.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.blender.BlendRgba(this.surface.Bitmap[u + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }
