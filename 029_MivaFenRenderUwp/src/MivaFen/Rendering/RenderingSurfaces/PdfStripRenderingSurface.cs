@@ -58,9 +58,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			{
 				// For a T that is neither byte nor int the cast yields null, so the helpers
 				// receive no surface.
-				pathInstance = new MivaFen.Render.Uwp.AspectStack[count];
+				pathInstance = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer[count];
 				for (int i = 0; i < count; i++)
-					pathInstance[i] = new MivaFen.Render.Uwp.AspectStack(this as PdfStripRenderingSurface<int>);
+					pathInstance[i] = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer(this as PdfStripRenderingSurface<int>);
 			}
 		}
 

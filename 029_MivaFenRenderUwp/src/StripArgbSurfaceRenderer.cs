@@ -5,13 +5,13 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Blends packed int pixels straight into an int strip surface, so no byte unpacking is needed.
     /// </summary>
-    class AspectStack : SurfaceRenderer
+    class StripArgbSurfaceRenderer : SurfaceRenderer
     {
-        PdfStripRenderingSurface<int> clip;
+        PdfStripRenderingSurface<int> surface;
 
-        internal AspectStack(PdfStripRenderingSurface<int> clip)
+        internal StripArgbSurfaceRenderer(PdfStripRenderingSurface<int> surface)
         {
-            this.clip = clip;
+            this.surface = surface;
         }
 
         internal override void RenderScanline(ScanLine job)
@@ -24,14 +24,14 @@ namespace MivaFen.Render.Uwp
                 FileEditor range = job.Spans[k];
 
                 // One int per pixel, so pixel offsets are used unscaled.
-                blender.BlendRgba(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], range.versionID - this.surface.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
             }
         }
 
         internal override void BlendRow(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
         {
             // Colours are passed as they are, with no filler copy.
-            this.blender.BlendRgba(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
+            this.blender.BlendRgba(this.surface.Bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, colors, offset, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Mask rows follow the output lines, starting at di, which is sourceX or 0.
-                this.blender.BlendRgba(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
+                this.blender.BlendRgba(this.surface.Bitmap[u + y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
             }
         }
     }
