@@ -1,38 +1,38 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// A pool of cells chained through cancelMap; nodes are reused after a rewind instead of being
+    /// A pool of cells chained through next; nodes are reused after a rewind instead of being
     /// allocated again.
     /// </summary>
     internal class ProcessConverter
     {
-        private ComponentLayout first;
-        private ComponentLayout last;
+        private Cell first;
+        private Cell last;
         internal ProcessConverter()
         {
             AllocateSymbol();
         }
 
-        internal ComponentLayout CheckToolbox(int x, int y, int cover, int area)
+        internal Cell CheckToolbox(int x, int y, int cover, int area)
         {
             // Takes the node after the cursor, creating one only when the chain has run out.
-            ComponentLayout node = last.cancelMap;
+            Cell node = last.next;
             if (node == null)
             {
-                node = new ComponentLayout(x, y, cover, area);
-                last.cancelMap = node;
+                node = new Cell(x, y, cover, area);
+                last.next = node;
             }
             else
             {
-                node.timer = x;
-                node.nextContainer = y;
-                node.valuesMap = cover;
-                node.captionEnabled = area;
+                node.x = x;
+                node.y = y;
+                node.cover = cover;
+                node.area = area;
                 // Reused nodes keep old links, so both list pointers are cleared here.
-                node.containerID = null;
-                node.windowLength = null;
+                node.left = null;
+                node.right = null;
             }
-            last = last.cancelMap;
+            last = last.next;
             return node;
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
         internal void AllocateSymbol()
         {
             // The head is a sentinel and is never returned to callers.
-            first = last = new ComponentLayout(32767, 32767, 0, 0);
+            first = last = new Cell(32767, 32767, 0, 0);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// </summary>
     internal class ViewDictionary
     {
-        private ComponentLayout currentCell;
+        private Cell currentCell;
         private ProcessConverter cellPool;
         private int lastX;
         private int lastY;
@@ -17,15 +17,15 @@ namespace MivaFen.Render.Uwp
         internal int windowLength;
         internal int keywordsList;
         private bool sorted;
-        private ComponentLayout lastCell;
-        private ComponentLayout cellList;
-        private ComponentLayout[] rows;
+        private Cell lastCell;
+        private Cell cellList;
+        private Cell[] rows;
 
         internal ViewDictionary(ProcessConverter pool)
         {
-            cellList = new ComponentLayout(32767, 32767, 0, 0);
+            cellList = new Cell(32767, 32767, 0, 0);
             cellPool = pool;
-            rows = new ComponentLayout[0];
+            rows = new Cell[0];
             CheckIcon();
         }
 
@@ -47,11 +47,11 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal ComponentLayout ProcessSelection
+        internal Cell ProcessSelection
         {
             get
             {
-                return cellList.windowLength;
+                return cellList.right;
             }
         }
 
@@ -59,7 +59,7 @@ namespace MivaFen.Render.Uwp
         {
             // Only opens a new cell when the column or row changes, so consecutive pieces in the
             // same cell are summed.
-            if ((this.currentCell.timer != column) || (this.currentCell.nextContainer != row))
+            if ((this.currentCell.x != column) || (this.currentCell.y != row))
             {
                 RemoveSymbol();
                 this.currentCell = this.cellPool.CheckToolbox(column, row, 0, 0);
@@ -77,9 +77,9 @@ namespace MivaFen.Render.Uwp
         private void RemoveSymbol()
         {
             // Cells with zero cover and zero area are dropped instead of being linked in.
-            if ((currentCell != lastCell) && ((currentCell.captionEnabled != 0) || (currentCell.valuesMap != 0)))
+            if ((currentCell != lastCell) && ((currentCell.area != 0) || (currentCell.cover != 0)))
             {
-                lastCell.windowLength = currentCell;
+                lastCell.right = currentCell;
                 lastCell = currentCell;
             }
         }
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
                     delta = fracY2 - fracY1;
                     // The area is twice the trapezoid: (fracX1+fracX2)*delta, which pairs with the
                     // doubled x in the vertical case.
-                    this.currentCell.SearchMenuItem(delta, ((fracX1 + fracX2) * delta));
+                    this.currentCell.Change(delta, ((fracX1 + fracX2) * delta));
                 }
                 else
                 {
@@ -132,7 +132,7 @@ namespace MivaFen.Render.Uwp
                         delta--;
                         remainder += dx;
                     }
-                    this.currentCell.SearchMenuItem(delta, ((fracX1 + edge) * delta));
+                    this.currentCell.Change(delta, ((fracX1 + edge) * delta));
                     column += stepDir;
                     SelectSymbol(column, row);
                     fracY1 += delta;
@@ -160,7 +160,7 @@ namespace MivaFen.Render.Uwp
                                 remainder -= dx;
                                 delta++;
                             }
-                            this.currentCell.SearchMenuItem(delta, 0x100 * delta);
+                            this.currentCell.Change(delta, 0x100 * delta);
                             fracY1 += delta;
                             column += stepDir;
                             SelectSymbol(column, row);
@@ -169,7 +169,7 @@ namespace MivaFen.Render.Uwp
                     delta = fracY2 - fracY1;
                     // The final partial column takes whatever cover is left, so the total across
                     // columns is exactly fracY2 - the original fracY1.
-                    this.currentCell.SearchMenuItem(delta, ((fracX2 + 0x100) - edge) * delta);
+                    this.currentCell.Change(delta, ((fracX2 + 0x100) - edge) * delta);
                 }
             }
         }
@@ -212,7 +212,7 @@ namespace MivaFen.Render.Uwp
                         stepDir = -1;
                     }
                     int delta = edge - fracY1;
-                    this.currentCell.SearchMenuItem(delta, twiceFracX * delta);
+                    this.currentCell.Change(delta, twiceFracX * delta);
                     row += stepDir;
                     SelectSymbol(column, row);
                     // This gives +256 going down and -256 going up, the full cover of each
@@ -223,12 +223,12 @@ namespace MivaFen.Render.Uwp
                     {
                         // Interior cells are set rather than added to, since each is newly opened
                         // by SelectSymbol.
-                        this.currentCell.ReduceCommand(delta, area);
+                        this.currentCell.Set(delta, area);
                         row += stepDir;
                         SelectSymbol(column, row);
                     }
                     delta = (fracY2 - 0x100) + edge;
-                    this.currentCell.SearchMenuItem(delta, twiceFracX * delta);
+                    this.currentCell.Change(delta, twiceFracX * delta);
                 }
                 else
                 {
@@ -294,7 +294,7 @@ namespace MivaFen.Render.Uwp
 
         internal void CheckIcon()
         {
-            cellList.windowLength = null;
+            cellList.right = null;
             lastCell = cellList;
             // Clears stale row heads but keeps the array to avoid reallocating.
             Array.Clear(rows, 0, rows.Length);
@@ -336,46 +336,46 @@ namespace MivaFen.Render.Uwp
                 return;
             // Flushes the current cell before the list is walked.
             RemoveSymbol();
-            if (cellList.windowLength == null)
+            if (cellList.right == null)
                 return;
             // One slot for each row from the minimum to the maximum row, inclusive.
             int len = (int)(keywordsList - cancelMap + 1);
             if (rows.Length < len)
             {
-                rows = new ComponentLayout[len];
+                rows = new Cell[len];
             }
             Array.Clear(rows, 0, rows.Length);
-            ComponentLayout linkP = cellList.windowLength;
-            ComponentLayout linkC;
+            Cell linkP = cellList.right;
+            Cell linkC;
             while (linkP != null)
             {
-                // Insertion sort into each row's list, keyed by column, through containerID.
-                if (rows[linkP.nextContainer - cancelMap] == null)
+                // Insertion sort into each row's list, keyed by column, through left.
+                if (rows[linkP.y - cancelMap] == null)
                 {
-                    linkP.containerID = null;
-                    rows[linkP.nextContainer - cancelMap] = linkP;
+                    linkP.left = null;
+                    rows[linkP.y - cancelMap] = linkP;
                 }
                 else
                 {
                     linkC = null;
-                    var node0 = rows[linkP.nextContainer - cancelMap];
-                    while (node0 != null && node0.timer < linkP.timer)
+                    var node0 = rows[linkP.y - cancelMap];
+                    while (node0 != null && node0.x < linkP.x)
                     {
                         linkC = node0;
-                        node0 = node0.containerID;
+                        node0 = node0.left;
                     }
                     if (linkC == null)
                     {
-                        linkP.containerID = node0;
-                        rows[linkP.nextContainer - cancelMap] = linkP;
+                        linkP.left = node0;
+                        rows[linkP.y - cancelMap] = linkP;
                     }
                     else
                     {
-                        linkC.containerID = linkP;
-                        linkP.containerID = node0;
+                        linkC.left = linkP;
+                        linkP.left = node0;
                     }
                 }
-                linkP = linkP.windowLength;
+                linkP = linkP.right;
             }
 
             sorted = true;
@@ -385,7 +385,7 @@ namespace MivaFen.Render.Uwp
         /// The row is absolute and gets shifted by the minimum row; the cells must already be
         /// sorted.
         /// </summary>
-        internal ComponentLayout ConnectDirectory(uint row)
+        internal Cell ConnectDirectory(uint row)
         {
             return rows[(int)((long)row - cancelMap)];
         }
