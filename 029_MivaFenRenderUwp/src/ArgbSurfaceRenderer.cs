@@ -20,15 +20,15 @@ namespace MivaFen.Render.Uwp
       // bounds at (100, 50) with width 200 put pixel (110, 52) at 410.
       int adjy = site.Y;
       int i;
-      FileEditor span = null;
+      ScanlineSpan span = null;
       int count = site.SpanCount();
 
       for (i = 1; i <= count; i++)
       {
         span = site.Spans[i];
 
-        blender.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.versionID - surface.Bounds.X1),
-            span.lastData, site.Color, site.Covers, span.colorInitialized);
+        blender.BlendRgba(surface.Bitmap, (adjy - surface.Bounds.Y1) * surface.Width + (span.x - surface.Bounds.X1),
+            span.length, site.Color, site.Covers, span.coverOffset);
       }
     }
 

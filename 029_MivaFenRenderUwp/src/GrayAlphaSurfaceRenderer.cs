@@ -46,11 +46,11 @@ namespace MivaFen.Render.Uwp
 			// returned by RebuildAssembly.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.Spans[i];
+				ScanlineSpan segment = versionID.Spans[i];
 
 				// The destination offset is relative to the surface bounds and multiplied by two
 				// because each pixel takes two bytes.
-				this.blender.BlendGrayAlpha(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1)) * 2, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendGrayAlpha(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1)) * 2, segment.length, versionID.Color, versionID.Covers, segment.coverOffset);
 			}
 		}
 

@@ -31,12 +31,12 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor reader = job.Spans[k];
+                ScanlineSpan reader = job.Spans[k];
 
                 // e.g. Width 100, row 2 and column 5 give (2*100+5)*4 = 820.
-                int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.versionID - this.clip.Bounds.X1)) * 4;
+                int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.x - this.clip.Bounds.X1)) * 4;
 
-                blender.BlendRgba(this.clip.Bitmap, xx, reader.lastData, job.Color, job.Covers, reader.colorInitialized);
+                blender.BlendRgba(this.clip.Bitmap, xx, reader.length, job.Color, job.Covers, reader.coverOffset);
             }
         }
 

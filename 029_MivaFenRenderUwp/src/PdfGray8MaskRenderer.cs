@@ -27,11 +27,11 @@ namespace MivaFen.Render.Uwp
 
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = scanLine.Spans[i];
+				ScanlineSpan segment = scanLine.Spans[i];
 
 				// Copies each span's bytes unchanged, with the destination offset relative to the
 				// surface bounds.
-				Buffer.BlockCopy(scanLine.Covers, segment.colorInitialized, this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1), segment.lastData);
+				Buffer.BlockCopy(scanLine.Covers, segment.coverOffset, this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1), segment.length);
 			}
 		}
 	}

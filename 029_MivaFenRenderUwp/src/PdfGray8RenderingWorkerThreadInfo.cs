@@ -43,11 +43,11 @@ namespace MivaFen.Render.Uwp
 			// Span records are 1-based, so the loop runs up to and including the count.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = job.Spans[i];
+				ScanlineSpan segment = job.Spans[i];
 
 				// The destination offset counts single bytes, one per pixel, relative to the
 				// surface bounds.
-				this.blender.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1), segment.lastData, job.Color, job.Covers, segment.colorInitialized);
+				this.blender.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1), segment.length, job.Color, job.Covers, segment.coverOffset);
 			}
 		}
 

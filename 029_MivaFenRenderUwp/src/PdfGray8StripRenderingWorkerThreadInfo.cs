@@ -43,11 +43,11 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // The target holds one byte per pixel, so its offset is a pixel offset and is not
                 // scaled.
-                blender.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.x - this.clip.Bounds.X1, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 

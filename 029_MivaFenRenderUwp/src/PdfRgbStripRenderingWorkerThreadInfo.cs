@@ -27,12 +27,12 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
-                int xx = (range.versionID - this.clip.Bounds.X1) * 3;
+                int xx = (range.x - this.clip.Bounds.X1) * 3;
 
                 // Target offsets are scaled by 3 and source offsets by 4.
-                blender.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 

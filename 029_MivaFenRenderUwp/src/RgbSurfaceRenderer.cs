@@ -27,10 +27,10 @@ namespace MivaFen.Render.Uwp
 			// Span records are 1-based, so the loop runs up to and including the count.
 			for (int i = 1; i <= length; i++)
 			{
-				FileEditor segment = versionID.Spans[i];
+				ScanlineSpan segment = versionID.Spans[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.versionID - this.surface.Bounds.X1)) * 3, segment.lastData, versionID.Color, versionID.Covers, segment.colorInitialized);
+				this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1)) * 3, segment.length, versionID.Color, versionID.Covers, segment.coverOffset);
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace MivaFen.Render.Uwp
     internal AlphaMask AlphaMask;
 
     internal byte[] Covers;
-    internal FileEditor[] Spans;
+    internal ScanlineSpan[] Spans;
 
     internal int Color;
 
@@ -51,7 +51,7 @@ namespace MivaFen.Render.Uwp
         // With a mask, coverage goes into the mask and no byte row is kept. On growth, span
         // objects are copied and only the new slots are created.
         this.Covers = maskSurface == null ? (new byte[needed]) : null;
-        FileEditor[] buf = new FileEditor[needed];
+        ScanlineSpan[] buf = new ScanlineSpan[needed];
         if (Spans == null)
         {
           Spans = buf;
@@ -63,7 +63,7 @@ namespace MivaFen.Render.Uwp
         }
         for (int i = this.capacity; i < needed; i++)
         {
-          Spans[i] = new FileEditor();
+          Spans[i] = new ScanlineSpan();
         }
         this.capacity = needed;
       }
@@ -101,14 +101,14 @@ namespace MivaFen.Render.Uwp
       // calls going left to right.
       if (x == (lastX + 1))
       {
-        Spans[spanCount].lastData++;
+        Spans[spanCount].length++;
       }
       else
       {
         spanCount++;
-        Spans[spanCount].versionID = x + this.originX;
-        Spans[spanCount].lastData = 1;
-        Spans[spanCount].colorInitialized = x;
+        Spans[spanCount].x = x + this.originX;
+        Spans[spanCount].length = 1;
+        Spans[spanCount].coverOffset = x;
       }
       lastX = x;
     }
@@ -133,14 +133,14 @@ namespace MivaFen.Render.Uwp
 
       if (x == (this.lastX + 1))
       {
-        Spans[spanCount].lastData += length;
+        Spans[spanCount].length += length;
       }
       else
       {
         spanCount++;
-        Spans[spanCount].versionID = x + this.originX;
-        Spans[spanCount].lastData = length;
-        Spans[spanCount].colorInitialized = x;
+        Spans[spanCount].x = x + this.originX;
+        Spans[spanCount].length = length;
+        Spans[spanCount].coverOffset = x;
       }
 
       // lastX ends at the last pixel of the run: x 5 with length 3 leaves 7.
@@ -165,11 +165,11 @@ namespace MivaFen.Render.Uwp
           {
             // The mask branch indexes by absolute x and mask bounds; the byte row branch uses the
             // relative offset in colorInitialized.
-            indexIntoMask = mask.GetIndexForPixel(Spans[i].versionID, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
-            lineOfMask = mask.GetMaskLine(Spans[i].versionID, y);
-            alpha = AlphaMask.GetIndex(Spans[i].versionID, y);
+            indexIntoMask = mask.GetIndexForPixel(Spans[i].x, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
+            lineOfMask = mask.GetMaskLine(Spans[i].x, y);
+            alpha = AlphaMask.GetIndex(Spans[i].x, y);
             byte[] maskLineOfInterest1 = AlphaMask.GetLine(y);
-            for (towrite = 0; towrite < Spans[i].lastData; towrite++)
+            for (towrite = 0; towrite < Spans[i].length; towrite++)
             {
               lineOfMask[indexIntoMask + towrite] = (byte)(((255 + (lineOfMask[indexIntoMask + towrite] * maskLineOfInterest1[alpha + towrite])) >> 8));
             }
@@ -182,11 +182,11 @@ namespace MivaFen.Render.Uwp
           int towrite, i;
           for (i = 1; i <= this.SpanCount(); i++)
           {
-            alpha = AlphaMask.GetIndex(Spans[i].versionID, y);
+            alpha = AlphaMask.GetIndex(Spans[i].x, y);
             maskLineOfInterest2 = AlphaMask.GetLine(y);
-            for (towrite = 0; towrite < Spans[i].lastData; towrite++)
+            for (towrite = 0; towrite < Spans[i].length; towrite++)
             {
-              Covers[offset + Spans[i].colorInitialized + towrite] = (byte)(((255 + (Covers[offset + Spans[i].colorInitialized + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
+              Covers[offset + Spans[i].coverOffset + towrite] = (byte)(((255 + (Covers[offset + Spans[i].coverOffset + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
             }
           }
         }

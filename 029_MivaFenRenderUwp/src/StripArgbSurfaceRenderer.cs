@@ -21,10 +21,10 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // One int per pixel, so pixel offsets are used unscaled.
-                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], range.versionID - this.surface.Bounds.X1, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], range.x - this.surface.Bounds.X1, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 

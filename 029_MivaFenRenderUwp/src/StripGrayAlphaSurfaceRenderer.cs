@@ -42,12 +42,12 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // Two bytes per pixel, so the byte offset is twice the pixel offset.
-                int xx = (range.versionID - this.surface.Bounds.X1) * 2;
+                int xx = (range.x - this.surface.Bounds.X1) * 2;
 
-                blender.BlendGrayAlpha(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendGrayAlpha(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 

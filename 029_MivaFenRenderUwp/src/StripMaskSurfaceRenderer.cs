@@ -26,11 +26,11 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // Span bytes are copied into the row as they are, with no blending; one byte per
                 // pixel.
-                System.Buffer.BlockCopy(job.Covers, range.colorInitialized, this.surface.Bitmap[i - this.surface.Bounds.Y1], range.versionID - this.surface.Bounds.X1, range.lastData);
+                System.Buffer.BlockCopy(job.Covers, range.coverOffset, this.surface.Bitmap[i - this.surface.Bounds.Y1], range.x - this.surface.Bounds.X1, range.length);
             }
         }
     }

@@ -29,12 +29,12 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                FileEditor range = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // Four bytes per pixel, so x = X1 + 2 starts at byte 8 of the row.
-                int xx = (range.versionID - this.surface.Bounds.X1) * 4;
+                int xx = (range.x - this.surface.Bounds.X1) * 4;
 
-                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.lastData, job.Color, job.Covers, range.colorInitialized);
+                blender.BlendRgba(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 
