@@ -41,8 +41,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             if (typeof (T) == typeof (byte))
             {
-                this.baseSurface = new DatabaseContext(x, y, width, height);
-                this.bitmap = ((DatabaseContext)this.baseSurface).Bitmap;
+                this.baseSurface = new ArgbByteRenderingSurface(x, y, width, height);
+                this.bitmap = ((ArgbByteRenderingSurface)this.baseSurface).Bitmap;
             }
             else if (typeof (T) == typeof (int))
             {
@@ -96,7 +96,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             if (typeof(T) == typeof(byte))
             {
-                this.bitmap = ((DatabaseContext)this.baseSurface).Bitmap;
+                this.bitmap = ((ArgbByteRenderingSurface)this.baseSurface).Bitmap;
             }
             else if (typeof(T) == typeof(int))
             {

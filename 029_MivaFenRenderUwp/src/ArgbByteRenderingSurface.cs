@@ -10,42 +10,42 @@ namespace MivaFen.Render.Uwp
     /// Byte surface with four bytes per pixel. Pixels are kept as ARGB once ConvertFromRgba has
     /// run, and ReadProcessedImageLine and ReduceComponent turn them back to RGBA when reading out.
     /// </summary>
-    internal class DatabaseContext : PdfByteRenderingSurface
+    internal class ArgbByteRenderingSurface : PdfByteRenderingSurface
     {
         // Constructor
 
-        internal DatabaseContext(Int32 timer, Int32 nextContainer) : this(0, 0, timer, nextContainer) { /**/ }
+        internal ArgbByteRenderingSurface(Int32 width, Int32 height) : this(0, 0, width, height) { /**/ }
 
-        internal DatabaseContext()
+        internal ArgbByteRenderingSurface()
         {
             UnregisterStub(0, 0, 0, 0);
         }
 
-        internal DatabaseContext(Int32 timer, Int32 nextContainer, Int32 valuesMap, Int32 captionEnabled)
+        internal ArgbByteRenderingSurface(Int32 x, Int32 y, Int32 width, Int32 height)
         {
-            UnregisterStub(timer, nextContainer, valuesMap, captionEnabled);
+            UnregisterStub(x, y, width, height);
         }
 
         // Methods
 
-        internal override void UnregisterStub(Int32 timer, int nextContainer, Int32 valuesMap, Int32 captionEnabled)
+        internal override void UnregisterStub(Int32 x, int y, Int32 width, Int32 height)
         {
             hasAlphaChannel = true;
             // The buffer holds width * height * 4 bytes. A zero width or height gives an empty
             // bitmap, so every pixel loop here does nothing.
-            bitmap = new Byte[valuesMap * captionEnabled * 4];
+            bitmap = new Byte[width * height * 4];
             channelCount = 4;
             type = PdfRenderingSurfaceType.ArgbByte;
             // Bounds are absolute. X1 and Y1 are the origin, so CreateCompatibleSurface has to
             // subtract them to find a row offset.
-            Bounds = new BoundingBox(timer, nextContainer, timer + valuesMap, nextContainer + captionEnabled);
+            Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(Int32 timer)
+        internal override void SelectLine(Int32 length)
         {
-            this.pathInstance = new PdfByteRenderingWorkerThreadInfo[timer];
+            this.pathInstance = new PdfByteRenderingWorkerThreadInfo[length];
 
-            for (Int32 i = 0; i < timer; i++)
+            for (Int32 i = 0; i < length; i++)
             {
                 this.pathInstance[i] = new PdfByteRenderingWorkerThreadInfo(this);
             }
@@ -116,7 +116,7 @@ namespace MivaFen.Render.Uwp
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override PdfRenderingSurface CreateCompatibleSurface(Int32 x, Int32 y, Int32 width, Int32 height, Boolean copyData)
         {
-            DatabaseContext surface = new DatabaseContext(x, y, width, height);
+            ArgbByteRenderingSurface surface = new ArgbByteRenderingSurface(x, y, width, height);
 
             if (copyData)
             {
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Uwp
         /// Writes rows top to bottom as RGBA, with alpha moved from the front of each pixel to the
         /// end. One row buffer is reused for every row.
         /// </summary>
-        internal override void ReduceComponent(Stream timer)
+        internal override void ReduceComponent(Stream stream)
         {
             Int32 offset = 0;
             Byte[] temp = new Byte[4 * Width];
@@ -167,21 +167,21 @@ namespace MivaFen.Render.Uwp
                     offset += 4;
                 }
 
-                timer.Write(temp, 0, temp.Length);
+                stream.Write(temp, 0, temp.Length);
             }
         }
 
-        internal override Boolean SortImage(int timer, int nextContainer)
+        internal override Boolean SortImage(int width, int height)
         {
             // Checks whether a width by height image at 4 bytes per pixel fits in the current
             // buffer. The product can overflow Int32 for very large sizes.
-            Boolean valid = timer * nextContainer * 4 <= bitmap.Length;
+            Boolean valid = width * height * 4 <= bitmap.Length;
             return valid;
         }
 
-        internal override void ChangeResource(Object timer)
+        internal override void ChangeResource(Object data)
         {
-            bitmap = (Byte[])timer;
+            bitmap = (Byte[])data;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
