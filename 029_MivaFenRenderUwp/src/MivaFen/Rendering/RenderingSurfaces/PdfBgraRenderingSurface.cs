@@ -45,8 +45,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 // The caller's array is passed on only for int; the byte branch always allocates
                 // its own buffer and ignores the bitmap argument.
                 var intBitmap = bitmap as int[];
-                baseSurface = new ImageTree(intBitmap, x, y, width, height);
-                bitmapData = (baseSurface as ImageTree).Bitmap;
+                baseSurface = new BgraIntRenderingSurface(intBitmap, x, y, width, height);
+                bitmapData = (baseSurface as BgraIntRenderingSurface).Bitmap;
             }
             else
             {
@@ -107,7 +107,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
             else if (typeof(T) == typeof(int))
             {
-                bitmapData = (baseSurface as ImageTree).Bitmap;
+                bitmapData = (baseSurface as BgraIntRenderingSurface).Bitmap;
             }
         }
 

@@ -9,15 +9,15 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Represents rendering surface with PdfBitmap format that is Bgra32Int.
     /// </summary>
-    internal class ImageTree : PdfIntRenderingSurface
+    internal class BgraIntRenderingSurface : PdfIntRenderingSurface
     {
 
         /// <summary>
-        /// Constructs instance of <see cref="ImageTree"/>.
+        /// Constructs instance of <see cref="BgraIntRenderingSurface"/>.
         /// </summary>
         /// <param name="width">Surface width.</param>
         /// <param name="height">Surface height.</param>
-        internal ImageTree(int width, int height)
+        internal BgraIntRenderingSurface(int width, int height)
             : this(0, 0, width, height)
         {
         }
@@ -25,37 +25,37 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Starts with an empty 0x0 surface whose bitmap is allocated as a zero-length array.
         /// </summary>
-        internal ImageTree()
+        internal BgraIntRenderingSurface()
         {
             UnregisterStub(0, 0, 0, 0);
         }
 
         /// <summary>
-        /// Constructs instance of <see cref="ImageTree"/>.
+        /// Constructs instance of <see cref="BgraIntRenderingSurface"/>.
         /// </summary>
-        internal ImageTree(int x, int y, int width, int height)
+        internal BgraIntRenderingSurface(int x, int y, int width, int height)
         {
             UnregisterStub(x, y, width, height);
         }
 
-        internal ImageTree(int[] bitmap, int x, int y, int width, int height)
+        internal BgraIntRenderingSurface(int[] bitmap, int x, int y, int width, int height)
         {
             // Uses the caller's array as the pixel store, without copying it; it must hold at
             // least width * height values.
-            ConnectAspect(bitmap, x, y, width, height);
+            Initialize(bitmap, x, y, width, height);
         }
 
 
         internal override void UnregisterStub(int x, int y, int width, int height)
         {
-            ConnectAspect(null, x, y, width, height);
+            Initialize(null, x, y, width, height);
         }
 
         /// <summary>
         /// Every constructor ends up here, so the four-channel BGRA type, the alpha flag and the
         /// bounds are set in one place whether the bitmap is passed in or allocated.
         /// </summary>
-        internal void ConnectAspect(int[] bitmap, int x, int y, int width, int height)
+        internal void Initialize(int[] bitmap, int x, int y, int width, int height)
         {
             hasAlphaChannel = true;
             this.bitmap = bitmap;
@@ -148,7 +148,7 @@ namespace MivaFen.Render.Uwp
         public override PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
         {
             // The new surface owns a fresh bitmap of width * height pixels.
-            ImageTree result = new ImageTree(x, y, width, height);
+            BgraIntRenderingSurface result = new BgraIntRenderingSurface(x, y, width, height);
 
             if (copyData)
             {
