@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
-            byte[][] bitmap = (source as IconQueue).Bitmap;
+            byte[][] bitmap = (source as GrayAlphaStripRenderingSurface).Bitmap;
 
             int di = sourceX;
 

@@ -7,13 +7,13 @@ namespace MivaFen.Render.Uwp
     /// </summary>
     class StripGrayAlphaSurfaceRenderer : SurfaceRenderer
     {
-        IconQueue surface;
+        GrayAlphaStripRenderingSurface surface;
 
         byte[] filler;
 
         const int maxRowLength = 65536;
 
-        internal StripGrayAlphaSurfaceRenderer(IconQueue surface)
+        internal StripGrayAlphaSurfaceRenderer(GrayAlphaStripRenderingSurface surface)
         {
             this.surface = surface;
 
@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
         {
-            byte[][] bitmap = (source as IconQueue).Bitmap;
+            byte[][] bitmap = (source as GrayAlphaStripRenderingSurface).Bitmap;
 
             int di = sourceX;
 

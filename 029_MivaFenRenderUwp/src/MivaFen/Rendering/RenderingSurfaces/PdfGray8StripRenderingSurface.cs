@@ -98,7 +98,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		public override PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
 		{
 			// The copy is a grey-plus-alpha surface, so every copied pixel gets alpha 255.
-			IconQueue converter = new IconQueue(x, y, width, height);
+			GrayAlphaStripRenderingSurface converter = new GrayAlphaStripRenderingSurface(x, y, width, height);
 
 			if (copyData)
 			{

@@ -253,9 +253,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// Byte form only: for int pixels the cast yields null. Grey uses weights 0.299, 0.587 and
 		/// 0.114 and keeps the alpha byte.
 		/// </summary>
-		internal IconQueue ClearPlugin()
+		internal GrayAlphaStripRenderingSurface ClearPlugin()
 		{
-			IconQueue converter = new IconQueue(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
+			GrayAlphaStripRenderingSurface converter = new GrayAlphaStripRenderingSurface(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
 
 			byte[][] sourceBitmap = Bitmap as byte[][];
 			byte[][] destinationBitmap = converter.Bitmap;

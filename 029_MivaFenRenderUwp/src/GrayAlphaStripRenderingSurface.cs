@@ -8,19 +8,19 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Grey surface with an interleaved alpha byte: each pixel is two bytes, grey value then alpha.
 	/// </summary>
-	internal class IconQueue : PdfStripRenderingSurface<byte>
+	internal class GrayAlphaStripRenderingSurface : PdfStripRenderingSurface<byte>
 	{
-		internal IconQueue(int width, int height)
+		internal GrayAlphaStripRenderingSurface(int width, int height)
 			: this(0, 0, width, height)
 		{
 		}
 
-		internal IconQueue()
+		internal GrayAlphaStripRenderingSurface()
 			: this(0, 0, 0, 0)
 		{
 		}
 
-		internal IconQueue(int x, int y, int width, int height)
+		internal GrayAlphaStripRenderingSurface(int x, int y, int width, int height)
 			: this((byte[][])null, x, y, width, height)
 		{
 		}
@@ -28,7 +28,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// When bitmap is null the rows are allocated through UnregisterStub for the given bounds.
 		/// </summary>
-		[EditorBrowsable(EditorBrowsableState.Never)] internal IconQueue(byte[][] bitmap, int x, int y, int width, int height)
+		[EditorBrowsable(EditorBrowsableState.Never)] internal GrayAlphaStripRenderingSurface(byte[][] bitmap, int x, int y, int width, int height)
 			: base(bitmap, x, y, width, height)
 		{
 			type = PdfRenderingSurfaceType.Gray8;
@@ -111,7 +111,7 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public override PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
 		{
-			IconQueue converter = new IconQueue(x, y, width, height);
+			GrayAlphaStripRenderingSurface converter = new GrayAlphaStripRenderingSurface(x, y, width, height);
 
 			if (copyData)
 			{
