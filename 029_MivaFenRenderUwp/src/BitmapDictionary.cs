@@ -2,7 +2,7 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal abstract class BitmapDictionary : ImageQueue
+	internal abstract class BitmapDictionary : RenderingSurfaceStream
 	{
 		internal BitmapDictionary(PdfRenderingSurface surface) : base(surface)
 		{

@@ -14,27 +14,27 @@ namespace MivaFen.Render.Uwp
 		internal PdfStripMemoryStream(PdfBlackWhiteStripRenderingSurface surface) : base(surface)
 		{
 			// Same packed size as the flat surface: (width + 7) / 8 bytes per row times height.
-			colorInitialized = ((surface.Width + 7) / 8) * surface.Height;
+			length = ((surface.Width + 7) / 8) * surface.Height;
 		}
 
 		internal int RowLength { get => rowLength; set => rowLength = value; }
 
 		public override int Read(byte[] buffer, int offset, int count)
 		{
-			if (colorInitialized == 0 || reasonHeader == colorInitialized)
+			if (length == 0 || position == length)
 				return 0;
 
-			int readCnt = (int)Math.Min(colorInitialized - reasonHeader, count);
-			var bmp = ((PdfBlackWhiteStripRenderingSurface)lastData).Bitmap;
+			int readCnt = (int)Math.Min(length - position, count);
+			var bmp = ((PdfBlackWhiteStripRenderingSurface)surface).Bitmap;
 
 			//determine stripe
-			int stripeRow = (int)(reasonHeader / rowLength);
+			int stripeRow = (int)(position / rowLength);
 			// Position splits into row and offset, e.g. position 25 with rows of 10 bytes is row
 			// 2, offset 5.
-			int startOffset = (int)(reasonHeader % rowLength);
+			int startOffset = (int)(position % rowLength);
 
 			// Position moves ahead before copying; the loop uses only the local row and offset.
-			reasonHeader += readCnt;
+			position += readCnt;
 			int chunk;
 			int totalRemaining = readCnt;
 			while (totalRemaining > 0)

@@ -104,7 +104,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override ImageQueue ShowPlugin()
+        internal override RenderingSurfaceStream ShowPlugin()
         {
             return this.baseSurface.ShowPlugin();
         }

@@ -111,7 +111,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override ImageQueue ShowPlugin()
+        internal override RenderingSurfaceStream ShowPlugin()
         {
             return baseSurface.ShowPlugin();
         }

@@ -85,7 +85,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             output.Write(bitmap, 0, bitmap.Length);
         }
 
-        internal override ImageQueue ShowPlugin()
+        internal override RenderingSurfaceStream ShowPlugin()
         {
             return new DockingPaneSet(this);
         }

@@ -132,7 +132,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override ImageQueue ShowPlugin()
+        internal override RenderingSurfaceStream ShowPlugin()
         {
             return new PdfStripMemoryStream(this);
         }

@@ -555,7 +555,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal virtual ImageQueue ShowPlugin()
+        internal virtual RenderingSurfaceStream ShowPlugin()
         {
             return null;
         }

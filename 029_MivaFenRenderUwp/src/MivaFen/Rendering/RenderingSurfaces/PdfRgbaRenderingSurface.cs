@@ -131,7 +131,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override ImageQueue ShowPlugin()
+        internal override RenderingSurfaceStream ShowPlugin()
         {
             return (baseSurface.ShowPlugin());
         }

@@ -4,34 +4,34 @@ using MivaFen.Rendering.RenderingSurfaces;
 namespace MivaFen.Render.Uwp
 {
 	/// <summary>
-	/// Read-only stream over a rendered surface; colorInitialized is the total length and
-	/// reasonHeader the read position.
+	/// Read-only stream over a rendered surface; length is the total length and
+	/// position the read position.
 	/// </summary>
-	internal abstract class ImageQueue : PdfStream
+	internal abstract class RenderingSurfaceStream : PdfStream
 	{
-		protected PdfRenderingSurface lastData;
+		protected PdfRenderingSurface surface;
 
-		protected long colorInitialized;
-		protected long reasonHeader;
+		protected long length;
+		protected long position;
 
-		internal ImageQueue(PdfRenderingSurface surface)
+		internal RenderingSurfaceStream(PdfRenderingSurface surface)
 		{
-			lastData = surface;
-			reasonHeader = 0;
+			this.surface = surface;
+			position = 0;
 		}
 
-		internal PdfRenderingSurface InsertCommand => lastData;
+		internal PdfRenderingSurface Surface => surface;
 
-		public override long Length => colorInitialized;
+		public override long Length => length;
 
 		public override long Position
 		{
-			get => reasonHeader;
+			get => position;
 			// Ignored while length is zero; values past the end are clamped to the length.
 			set
 			{
-				if (colorInitialized > 0)
-					reasonHeader = value > colorInitialized ? colorInitialized : value;
+				if (length > 0)
+					position = value > length ? length : value;
 			}
 		}
 
@@ -67,24 +67,24 @@ namespace MivaFen.Render.Uwp
 			switch (origin)
 			{
 				case System.IO.SeekOrigin.Begin:
-					reasonHeader = offset;
+					position = offset;
 					break;
 				case System.IO.SeekOrigin.Current:
-					reasonHeader += offset;
+					position += offset;
 					break;
 				case System.IO.SeekOrigin.End:
 					// From End the offset is added, so a negative value moves backwards.
-					reasonHeader = (long)colorInitialized + offset;
+					position = (long)length + offset;
 					break;
 			}
 
 			// The result is always clamped to the range 0 to length.
-			if (reasonHeader < 0)
-				reasonHeader = 0;
-			if (reasonHeader > colorInitialized)
-				reasonHeader = colorInitialized;
+			if (position < 0)
+				position = 0;
+			if (position > length)
+				position = length;
 
-			return reasonHeader;
+			return position;
 		}
 
 		public override int Peek()
