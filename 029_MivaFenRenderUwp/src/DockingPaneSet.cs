@@ -3,7 +3,7 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class DockingPaneSet : BitmapDictionary
+	internal class DockingPaneSet : RenderingSurfaceReadStream
 	{
 		internal DockingPaneSet(PdfBlackWhiteRenderingSurface surface) : base(surface)
 		{

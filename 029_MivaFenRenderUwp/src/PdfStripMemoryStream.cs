@@ -3,7 +3,7 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class PdfStripMemoryStream : BitmapDictionary
+	internal class PdfStripMemoryStream : RenderingSurfaceReadStream
 	{
 		private int rowLength;
 

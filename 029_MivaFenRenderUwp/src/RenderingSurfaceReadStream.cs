@@ -2,9 +2,9 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal abstract class BitmapDictionary : RenderingSurfaceStream
+	internal abstract class RenderingSurfaceReadStream : RenderingSurfaceStream
 	{
-		internal BitmapDictionary(PdfRenderingSurface surface) : base(surface)
+		internal RenderingSurfaceReadStream(PdfRenderingSurface surface) : base(surface)
 		{
 		}
 
