@@ -87,7 +87,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override RenderingSurfaceStream ShowPlugin()
         {
-            return new DockingPaneSet(this);
+            return new BlackWhiteSurfaceStream(this);
         }
 
         internal override bool SortImage(int width, int height)

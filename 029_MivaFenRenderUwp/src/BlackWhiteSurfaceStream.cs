@@ -3,9 +3,9 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class DockingPaneSet : RenderingSurfaceReadStream
+	internal class BlackWhiteSurfaceStream : RenderingSurfaceReadStream
 	{
-		internal DockingPaneSet(PdfBlackWhiteRenderingSurface surface) : base(surface)
+		internal BlackWhiteSurfaceStream(PdfBlackWhiteRenderingSurface surface) : base(surface)
 		{
 			// One bit per pixel with each row padded to a whole byte, e.g. width 10 and height 4
 			// gives 2 * 4 = 8 bytes.
