@@ -18,7 +18,7 @@ namespace MivaFen.Render.Uwp
 		private double _hlvInitialError;
 		private double _hlvMaximalError;
 		private int _numberOfPadVertices;
-		private List<FileStream> _sqnGlobalPathList;
+		private List<PointNode> _sqnGlobalPathList;
 		private PointNodePool _pickPool;
 
 		internal DriveTable(double sourceWidth,
@@ -32,7 +32,7 @@ namespace MivaFen.Render.Uwp
 						   double hlvInitialError,
 						   PointNodePool pickPool)
 		{
-			_sqnGlobalPathList = new List<FileStream>();
+			_sqnGlobalPathList = new List<PointNode>();
 		}
 
 		internal void VxgInitializePath()
@@ -97,7 +97,7 @@ namespace MivaFen.Render.Uwp
 			// Returns 0 once every point is read, 1 for the first point and 2 for later ones.
 			if (_numberOfPadVertices >= _sqnGlobalPathList.Count)
 				return 0;
-			FileStream localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
+			PointNode localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
 			sourceWidth = localPathItem.x1;
 			sourceHeight = localPathItem.y1;
 			if (_numberOfPadVertices == 1)
@@ -114,7 +114,7 @@ namespace MivaFen.Render.Uwp
 		{
 			if (_numberOfPadVertices >= _sqnGlobalPathList.Count)
 				return 0;
-			FileStream localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
+			PointNode localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
 			sourceWidth = localPathItem.x1;
 			sourceHeight = localPathItem.y1;
 			sized = localPathItem.operatorFlag;

@@ -1,30 +1,30 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Same reuse scheme as DeploymentResolver, applied to FileStream. The head node from
+    /// Same reuse scheme as DeploymentResolver, applied to PointNode. The head node from
     /// initialize is never handed out.
     /// </summary>
     internal class PointNodePool
     {
-		private FileStream _head;
-		private FileStream _tail;
+		private PointNode _head;
+		private PointNode _tail;
 
 		internal PointNodePool()
 		{
 			initialize();
 		}
 
-		internal FileStream Acquire(double lastx,
+		internal PointNode Acquire(double lastx,
 										  double lasty,
 										  int operatorFlag)
 		{
-			FileStream result = this._tail.nextPath;
+			PointNode result = this._tail.next;
 			if (result == null)
 			{
 				result =
-				  new FileStream(lastx,
+				  new PointNode(lastx,
 																  lasty, operatorFlag);
-				this._tail.nextPath = result;
+				this._tail.next = result;
 			}
 			else
 			{
@@ -33,7 +33,7 @@ namespace MivaFen.Render.Uwp
 				result.operatorFlag = operatorFlag;
 			}
 
-			this._tail = this._tail.nextPath;
+			this._tail = this._tail.next;
 
 			return result;
 		}
@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 		{
 			_head =
 			  _tail =
-				new FileStream(0, 0, 0);
+				new PointNode(0, 0, 0);
 		}
 	}
 }

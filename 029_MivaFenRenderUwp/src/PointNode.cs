@@ -1,11 +1,11 @@
 namespace MivaFen.Render.Uwp
 {
 	/// <summary>
-	/// A pooled bezier point; nextPath links to the following record in the pool.
+	/// A pooled bezier point; next links to the following record in the pool.
 	/// </summary>
-	internal class FileStream
+	internal class PointNode
 	{
-		internal FileStream nextPath;
+		internal PointNode next;
 
 		internal double x1;
 
@@ -13,7 +13,7 @@ namespace MivaFen.Render.Uwp
 
 		internal int operatorFlag;
 
-		internal FileStream(double x1, double y1, int operatorFlag)
+		internal PointNode(double x1, double y1, int operatorFlag)
 		{
 			this.operatorFlag = operatorFlag;
 			this.x1 = x1;
