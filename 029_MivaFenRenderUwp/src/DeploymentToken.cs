@@ -79,7 +79,7 @@ namespace MivaFen.Render.Uwp
 			// All four corners are mapped, so under rotation or skew the box still covers the
 			// whole rectangle.
 			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
-			BitmapScope.ToggleView(state.CTM, bounds);
+			MatrixHelper.TransformBounds(state.CTM, bounds);
 			pdfRenderNode.LLX = bounds[0];
 			pdfRenderNode.LLY = bounds[1];
 			pdfRenderNode.URX = bounds[2];
@@ -119,7 +119,7 @@ namespace MivaFen.Render.Uwp
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
 			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
 			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
-			BitmapScope.ToggleView(state.CTM, bounds);
+			MatrixHelper.TransformBounds(state.CTM, bounds);
 			pdfRenderNode.LLX = bounds[0];
 			pdfRenderNode.LLY = bounds[1];
 			pdfRenderNode.URX = bounds[2];

@@ -497,7 +497,7 @@ internal class DeviceInvoker
                     // The BBox is transformed by the form Matrix in place before the scale is
                     // worked out. This makes the Rect receive the transformed box, not the raw
                     // one.
-                    BitmapScope.ToggleView((matrixArray != (PdfCosArray)null) ? BitmapScope.EnableClient(matrixArray) : new PdfMatrix(), bbox);
+                    MatrixHelper.TransformBounds((matrixArray != (PdfCosArray)null) ? MatrixHelper.FromArray(matrixArray) : new PdfMatrix(), bbox);
                     // A degenerate BBox side gives scale 0 instead of a division by zero. Example:
                     // BBox [0 0 100 50] and Rect [10 20 210 120] give scaleX 2 and scaleY 2. For a
                     // page placement (state -1), offsetX is 10 and offsetY is 20. Otherwise both
@@ -762,7 +762,7 @@ internal class DeviceInvoker
                 {
                     if(!nextGenEngine)
                     {
-                        BitmapScope.ToggleView(formMatrix, bbox);
+                        MatrixHelper.TransformBounds(formMatrix, bbox);
                     }
                 }
 
@@ -773,7 +773,7 @@ internal class DeviceInvoker
                     // engine transforms the box here instead.
                     if(state.BlendMode == PdfBlendMode.Normal && state.PublishActivity == (GraphicSoftMask)null && !nextGenEngine)
                     {
-                        BitmapScope.ToggleView(formMatrix, bbox);
+                        MatrixHelper.TransformBounds(formMatrix, bbox);
                     }
 
                     BeginTransparencyGroup(bbox, formState, transparencyGroup);
@@ -838,8 +838,8 @@ internal class DeviceInvoker
             // temporary CTM, which is restored right after the device call.
             if(!nextGenEngine)
             {
-                BitmapScope.ToggleView(maskMatrix, maskBox);
-                BitmapScope.ToggleView(renderingMatrix, maskBox);
+                MatrixHelper.TransformBounds(maskMatrix, maskBox);
+                MatrixHelper.TransformBounds(renderingMatrix, maskBox);
             }
             else
             {
@@ -1177,7 +1177,7 @@ internal class DeviceInvoker
     {
         double[] deviceBox = new double[bbox.Length];
         global::System.Array.Copy(bbox, deviceBox, bbox.Length);
-        BitmapScope.ToggleView(renderingMatrix, deviceBox);
+        MatrixHelper.TransformBounds(renderingMatrix, deviceBox);
         device.GenerateServer(bbox, deviceBox, state, transparencyGroup);
     }
 

@@ -99,7 +99,7 @@ namespace MivaFen.Render.Uwp
 			// All four corners are mapped, so under rotation or skew the box still covers the
 			// whole rectangle.
 			double[] bounds = { reasonHeader.LLX, reasonHeader.LLY, reasonHeader.URX, reasonHeader.URY };
-			BitmapScope.ToggleView(state.CTM, bounds);
+			MatrixHelper.TransformBounds(state.CTM, bounds);
 			reasonHeader.LLX = bounds[0];
 			reasonHeader.LLY = bounds[1];
 			reasonHeader.URX = bounds[2];
@@ -143,7 +143,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.Flags = 0u;
 			path.GetBounds(ref this.reasonHeader.LLX, ref this.reasonHeader.LLY, ref this.reasonHeader.URX, ref this.reasonHeader.URY);
 			double[] bounds = { this.reasonHeader.LLX, this.reasonHeader.LLY, this.reasonHeader.URX, this.reasonHeader.URY };
-			BitmapScope.ToggleView(state.CTM, bounds);
+			MatrixHelper.TransformBounds(state.CTM, bounds);
 			this.reasonHeader.LLX = bounds[0];
 			this.reasonHeader.LLY = bounds[1];
 			this.reasonHeader.URX = bounds[2];

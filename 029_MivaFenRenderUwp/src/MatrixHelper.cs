@@ -3,17 +3,17 @@ using MivaFen.Core.Cos;
 using System;
 
 namespace MivaFen.Render.Uwp {
-    internal class BitmapScope {
+    internal class MatrixHelper {
         private const double Tolerance = 2.220446049250313e-16;
 
-        public BitmapScope() {
+        public MatrixHelper() {
         }
 
         /// <summary>
         /// Square root of the absolute determinant, the average linear scale factor; for a uniform
         /// scale of 2 the determinant is 4 and this returns 2.
         /// </summary>
-        internal static double ConnectDatabase(PdfMatrix matrix) {
+        internal static double GetScaleFactor(PdfMatrix matrix) {
             return Math.Sqrt(Math.Abs(matrix.M11 * matrix.M22 - matrix.M12 * matrix.M21));
         }
 
@@ -21,7 +21,7 @@ namespace MivaFen.Render.Uwp {
         /// True when the matrix has no rotation or skew, or is a pure 90 degree style swap with
         /// zero diagonal; the tolerance is one double epsilon.
         /// </summary>
-        internal static bool UnregisterClient(PdfMatrix matrix) {
+        internal static bool IsAxisAligned(PdfMatrix matrix) {
             return (Math.Abs(matrix.M12) < Tolerance && Math.Abs(matrix.M21) < Tolerance) || (Math.Abs(matrix.M11) < Tolerance && Math.Abs(matrix.M22) < Tolerance);
         }
 
@@ -29,7 +29,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads the six matrix numbers in array order a b c d e f; the array must hold at least
         /// six numeric elements.
         /// </summary>
-        internal static PdfMatrix EnableClient(PdfCosArray values) {
+        internal static PdfMatrix FromArray(PdfCosArray values) {
             double m11 = values.GetElementAsNumber(0);
             double m12 = values.GetElementAsNumber(1);
             double m21 = values.GetElementAsNumber(2);
@@ -42,7 +42,7 @@ namespace MivaFen.Render.Uwp {
         /// <summary>
         /// Transforms a box given as x0 y0 x1 y1 in place and keeps it ordered as min then max.
         /// </summary>
-        internal static void ToggleView(PdfMatrix matrix, double[] bounds) {
+        internal static void TransformBounds(PdfMatrix matrix, double[] bounds) {
             // Scale-only matrix: mapping the two corners is enough, after swapping the coordinates
             // that a negative scale would reverse.
             if (Math.Abs(matrix.M12) < Tolerance && Math.Abs(matrix.M21) < Tolerance) {
