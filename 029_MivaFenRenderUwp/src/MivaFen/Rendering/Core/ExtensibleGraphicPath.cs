@@ -86,7 +86,7 @@ namespace MivaFen.Rendering.Core
                 // Grows by at least 8192 points, or to the exact size if more is needed, and moves
                 // the live window down to index 0.
                 double[] newPoints = new double[System.Math.Max(points.Length + 8192, pointsCount + pointCount)];
-                System.Buffer.BlockCopy(points, pointsStart * 8, newPoints, 0, pointsCount * 8);
+                System.Buffer.BlockCopy(points, pointsStart * BytesPerCoordinate, newPoints, 0, pointsCount * BytesPerCoordinate);
                 points = newPoints;
                 pointsStart = 0;
             }
@@ -103,7 +103,7 @@ namespace MivaFen.Rendering.Core
         internal override void Append(GraphicPath path)
         {
             EnsureCapacity(path.PointsCount, path.OperatorsCount);
-            System.Buffer.BlockCopy(path.Points, path.PointsStart * 8, points, (pointsStart + pointsCount) * 8, path.PointsCount * 8);
+            System.Buffer.BlockCopy(path.Points, path.PointsStart * BytesPerCoordinate, points, (pointsStart + pointsCount) * BytesPerCoordinate, path.PointsCount * BytesPerCoordinate);
             pointsCount += path.PointsCount;
             System.Buffer.BlockCopy(path.Operators, path.OperatorsStart, operators, operatorsStart + operatorsCount, path.OperatorsCount);
             operatorsCount += path.OperatorsCount;

@@ -44,7 +44,7 @@ namespace MivaFen.Rendering.Core
             points = new double[sourcePointsCount];
             pointsCount = sourcePointsCount;
             // Buffer.BlockCopy counts bytes, so double offsets and lengths are multiplied by 8.
-            Buffer.BlockCopy(sourcePoints, sourcePointsStart * 8, points, 0, sourcePointsCount * 8);
+            Buffer.BlockCopy(sourcePoints, sourcePointsStart * BytesPerCoordinate, points, 0, sourcePointsCount * BytesPerCoordinate);
             operators = new byte[sourceOperatorsCount];
             operatorsCount = sourceOperatorsCount;
             Buffer.BlockCopy(sourceOperators, sourceOperatorsStart, operators, 0, sourceOperatorsCount);
@@ -66,7 +66,7 @@ namespace MivaFen.Rendering.Core
             // Copies the whole arrays, not just the start/count window.
             points = new double[source.Points.Length];
             pointsCount = points.Length;
-            Buffer.BlockCopy(source.Points, 0, points, 0, source.Points.Length * 8);
+            Buffer.BlockCopy(source.Points, 0, points, 0, source.Points.Length * BytesPerCoordinate);
             operators = new byte[source.Operators.Length];
             operatorsCount = operators.Length;
             Buffer.BlockCopy(source.Operators, 0, operators, 0, source.Operators.Length);
@@ -114,8 +114,8 @@ namespace MivaFen.Rendering.Core
         internal virtual void Append(GraphicPath path)
         {
             double[] newPoints = new double[points.Length + path.PointsCount];
-            Buffer.BlockCopy(points, 0, newPoints, 0, points.Length * 8);
-            Buffer.BlockCopy(path.Points, path.PointsStart * 8, newPoints, points.Length * 8, path.PointsCount * 8);
+            Buffer.BlockCopy(points, 0, newPoints, 0, points.Length * BytesPerCoordinate);
+            Buffer.BlockCopy(path.Points, path.PointsStart * BytesPerCoordinate, newPoints, points.Length * BytesPerCoordinate, path.PointsCount * BytesPerCoordinate);
             points = newPoints;
             byte[] newOperators = new byte[operators.Length + path.Operators.Length];
             Buffer.BlockCopy(operators, 0, newOperators, 0, operators.Length);
