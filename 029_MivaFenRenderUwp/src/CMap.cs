@@ -685,7 +685,7 @@ namespace MivaFen.Render.Uwp
                 }
                 else if (name == "/UniJIS-UCS2-V")
                 {
-                  tableMap = SelectView();
+                  tableMap = CreateUniJisUcs2V();
                 }
                 break;
 
@@ -713,11 +713,11 @@ namespace MivaFen.Render.Uwp
               case 'E':
                 if (name == "/ETen-B5-H")
                 {
-                  tableMap = ConnectDrive();
+                  tableMap = CreateETenB5H();
                 }
                 else if (name == "/ETen-B5-V")
                 {
-                  tableMap = BatchBuildDatabase();
+                  tableMap = CreateETenB5V();
                 }
                 break;
 
@@ -766,7 +766,7 @@ namespace MivaFen.Render.Uwp
           case 0x11:
             if (name == "/UniJIS-UCS2-HW-H")
             {
-              tableMap = UncheckConnection();
+              tableMap = CreateUniJisUcs2HwH();
             }
             break;
         }

@@ -5,7 +5,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Builds a new horizontal table on every call and fills it from the row data below.
 		/// </summary>
-		static CMap ConnectDrive()
+		static CMap CreateETenB5H()
 		{
 			// "ETen-B5-H" is the predefined PDF CMap name for horizontal Big5 text.
 			var info = new CMap() { Name = "ETen-B5-H", Allocate = true };
@@ -294,7 +294,7 @@ namespace MivaFen.Render.Uwp
 		/// Builds a new vertical table on every call, with a fresh horizontal table as its
 		/// fallback.
 		/// </summary>
-		static CMap BatchBuildDatabase()
+		static CMap CreateETenB5V()
 		{
 			// "ETen-B5-V" is the predefined PDF CMap name for vertical Big5 text.
 			var info = new CMap() { Name = "ETen-B5-V", Allocate = true };
@@ -306,7 +306,7 @@ namespace MivaFen.Render.Uwp
 
 			// The vertical table keeps only the codes whose mapping differs and falls back on the
 			// horizontal table for all the rest. Each call builds a new horizontal table here.
-			info.UseCMap = ConnectDrive();
+			info.UseCMap = CreateETenB5H();
 
 			// These rows cover only the vertical forms. Any code not listed here resolves through
 			// the horizontal table.

@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
         /// list contents. Rows go into Ranges and glyph codes into Values, both in source
         /// order.
         /// </summary>
-        private static CMap SelectView()
+        private static CMap CreateUniJisUcs2V()
         {
             var map = new CMap();
 
@@ -276,7 +276,7 @@ namespace MivaFen.Render.Uwp
         /// Builds a fresh map for the "UniJIS-UCS2-HW-H" name on each call. It uses the same row
         /// format as the vertical map, with only four rows.
         /// </summary>
-        private static CMap UncheckConnection()
+        private static CMap CreateUniJisUcs2HwH()
         {
             var map = new CMap();
 
