@@ -422,14 +422,14 @@ namespace MivaFen
 			var pdfEnvelopeStart = new PdfCosStream();
 			pdfEnvelopeStart["/MIVOZA.Pdf:Type"] = new PdfCosName("/PageEnvelope");
 			pdfEnvelopeStart.InternalStream = new PdfBlockStream();
-			OutlineConverter.OpenDomain(pdfEnvelopeStart.InternalStream, " q\n");
+			ContentStreamWriter.WriteText(pdfEnvelopeStart.InternalStream, " q\n");
 			// The " q" stream goes in front of every existing content stream and the " Q" stream
 			// goes after them, so state left behind by the existing content is restored before the
 			// foreground graphics run.
 			contentsArray.Insert(0, pdfEnvelopeStart);
 			var pdfEnvelopeEnd = new PdfCosStream();
 			pdfEnvelopeEnd.InternalStream = new PdfBlockStream();
-			OutlineConverter.OpenDomain(pdfEnvelopeEnd.InternalStream, " Q\n");
+			ContentStreamWriter.WriteText(pdfEnvelopeEnd.InternalStream, " Q\n");
 			contentsArray.Add(pdfEnvelopeEnd);
 
 			if ((graphicsFlags & 2) == 2)

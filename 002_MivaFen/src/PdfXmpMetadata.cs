@@ -296,7 +296,7 @@ namespace MivaFen
                 // The packet header goes in as raw text before the XmlWriter opens, and
                 // OmitXmlDeclaration keeps an XML declaration from landing between it and the root
                 // element.
-                OutlineConverter.OpenDomain(m_cosMetadata.InternalStream, "<?xpacket begin=\"\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?>\r\n");
+                ContentStreamWriter.WriteText(m_cosMetadata.InternalStream, "<?xpacket begin=\"\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?>\r\n");
                 System.Xml.XmlWriterSettings writerSettings = new System.Xml.XmlWriterSettings();
                 writerSettings.Encoding = System.Text.Encoding.UTF8;
                 writerSettings.Indent = true;
@@ -307,7 +307,7 @@ namespace MivaFen
                 System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(m_cosMetadata.InternalStream,writerSettings);
                 doc.Root.Save(writer);
                 writer.Flush();
-                OutlineConverter.OpenDomain(m_cosMetadata.InternalStream, "\r\n<?xpacket end=\"w\"?>");
+                ContentStreamWriter.WriteText(m_cosMetadata.InternalStream, "\r\n<?xpacket end=\"w\"?>");
             }
             catch { }
         }

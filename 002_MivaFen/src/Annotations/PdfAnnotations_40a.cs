@@ -389,7 +389,7 @@ namespace MivaFen.Annotations
             double[] annotatioBoundingMatrix = DockingPaneLayout.ListSelection(annotationBoundingBox, rotationDegrees);
             annotationStream[PdfNames.Matrix] = new PdfCosArray(annotatioBoundingMatrix);
             annotationStream.InternalStream = new PdfBlockStream();
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, annotationOpacity);
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, annotationOpacity);
             double borderWidth = BorderWidth;
             // Index 0 draws nothing, 1 fills, 2 strokes and 3 fills and strokes. The border adds 2
             // and the interior adds 1, so a border plus an interior selects "B".
@@ -400,19 +400,19 @@ namespace MivaFen.Annotations
             if (BorderColor != null && borderWidth > 0)
             {
                 int colorEnd = BorderColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, true);
+                ContentStreamWriter.WriteColor(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, true);
                 drawOperatorIndex = 2;
             }
             if (InteriorColor != null)
             {
                 int colorEnd = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, false);
+                ContentStreamWriter.WriteColor(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, false);
                 drawOperatorIndex += 1;
             }
             if (borderWidth > 0) 
             { 
-                OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { borderWidth });
-                OutlineConverter.OpenDomain(annotationStream.InternalStream, "w\n");
+                ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { borderWidth });
+                ContentStreamWriter.WriteText(annotationStream.InternalStream, "w\n");
             }
             // 0.5523 is the Bezier control-point factor for a quarter ellipse: each control point
             // sits that fraction of the radius along the tangent from the arc's end point, so four
@@ -425,17 +425,17 @@ namespace MivaFen.Annotations
             // (100 - 2) / 2 - 1 = 48 about a centre at 50.
             double circleX = (annotationWidth - borderWidth) / 2 - 1;
             double circleY = (annotationHeight - borderWidth) / 2 - 1;
-            OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { circleCenterX + circleX, circleCenterY });
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, "m\n");
-            OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { circleCenterX + circleX, circleCenterY + circleY * c, circleCenterX + circleX * c, circleCenterY + circleY, circleCenterX, circleCenterY + circleY });
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, "c\n");
-            OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { circleCenterX - circleX * c, circleCenterY + circleY, circleCenterX - circleX, circleCenterY + circleY * c, circleCenterX - circleX, circleCenterY });
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, "c\n");
-            OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { circleCenterX - circleX, circleCenterY - circleY * c, circleCenterX - circleX * c, circleCenterY - circleY, circleCenterX, circleCenterY - circleY });
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, "c\n");
-            OutlineConverter.SelectStore(annotationStream.InternalStream, new double[] { circleCenterX + circleX * c, circleCenterY - circleY, circleCenterX + circleX, circleCenterY - circleY * c, circleCenterX + circleX, circleCenterY });
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, "c\n");
-            OutlineConverter.OpenDomain(annotationStream.InternalStream, annotationDrawOperators[drawOperatorIndex] + "\n");
+            ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { circleCenterX + circleX, circleCenterY });
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, "m\n");
+            ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { circleCenterX + circleX, circleCenterY + circleY * c, circleCenterX + circleX * c, circleCenterY + circleY, circleCenterX, circleCenterY + circleY });
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, "c\n");
+            ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { circleCenterX - circleX * c, circleCenterY + circleY, circleCenterX - circleX, circleCenterY + circleY * c, circleCenterX - circleX, circleCenterY });
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, "c\n");
+            ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { circleCenterX - circleX, circleCenterY - circleY * c, circleCenterX - circleX * c, circleCenterY - circleY, circleCenterX, circleCenterY - circleY });
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, "c\n");
+            ContentStreamWriter.WriteNumbers(annotationStream.InternalStream, new double[] { circleCenterX + circleX * c, circleCenterY - circleY, circleCenterX + circleX, circleCenterY - circleY * c, circleCenterX + circleX, circleCenterY });
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, "c\n");
+            ContentStreamWriter.WriteText(annotationStream.InternalStream, annotationDrawOperators[drawOperatorIndex] + "\n");
             // The content is compressed before the Filter entry is set, so the dictionary and the
             // data agree.
             annotationStream.InternalStream = SymbolQueue.ViewAddin(annotationStream.InternalStream);

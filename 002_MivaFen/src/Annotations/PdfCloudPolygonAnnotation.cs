@@ -127,7 +127,7 @@ namespace MivaFen.Annotations
 
             appearanceStream.InternalStream = new PdfBlockStream();
             // The opacity operator is written first so it covers everything drawn after it.
-            OutlineConverter.OpenDomain(appearanceStream.InternalStream, opacityCommand);
+            ContentStreamWriter.WriteText(appearanceStream.InternalStream, opacityCommand);
 
             PdfStandardRectangle rect = ToggleMemory;
 
@@ -144,8 +144,8 @@ namespace MivaFen.Annotations
                 height = rect.Width;
                 double newScaleX = rect.Width / width;
                 double newScaleY = rect.Height / height;
-                OutlineConverter.SelectStore(appearanceStream.InternalStream, new[] { newScaleY, 0, 0, newScaleX });
-                OutlineConverter.OpenDomain(appearanceStream.InternalStream, "0 0 cm" + "\n");
+                ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new[] { newScaleY, 0, 0, newScaleX });
+                ContentStreamWriter.WriteText(appearanceStream.InternalStream, "0 0 cm" + "\n");
             }
             double[] location = new double[] { 0, 0, width, height };
 

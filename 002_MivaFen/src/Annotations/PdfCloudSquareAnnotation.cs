@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
             appearanceStream[PdfNames.Matrix] = new PdfCosArray(invariant);
 
             appearanceStream.InternalStream = new PdfBlockStream();
-            OutlineConverter.OpenDomain(appearanceStream.InternalStream, opacityCommand);
+            ContentStreamWriter.WriteText(appearanceStream.InternalStream, opacityCommand);
 
             PdfFormXObject formXObject = new PdfFormXObject(appearanceStream);
 

@@ -508,7 +508,7 @@ namespace MivaFen.Annotations
                 extGStateResource["/Opacity"] = extGStateInfo;
                 resources[PdfNames.ExtGState] = extGStateResource;
 
-                OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "/Opacity gs\r\n"); // set opacity
+                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Opacity gs\r\n"); // set opacity
             }
 
             // Returns per-side insets (left, top, right, bottom). The area for the clip shrinks by
@@ -587,12 +587,12 @@ namespace MivaFen.Annotations
                 // it in the stream resources, even when it differs from Font.
                 resFont[drawFont.SplitPane] = drawFont.IncreaseIcon;
 
-                OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n"); // begin text
+                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n"); // begin text
 
                 // The text state uses drawFont, which may differ from the font named in DA.
                 string fontString = BuildDefaultAppearance(drawFont, this.TextColor);
-                OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, fontString);
-                OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "\n");
+                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, fontString);
+                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "\n");
 
                 List<string> richText = null;
                 double y = 0.0;
@@ -622,15 +622,15 @@ namespace MivaFen.Annotations
                     // Td moves relative to the previous line. So the first line moves by (dx, y),
                     // and each later line moves by (0, -size × 1.2). For example, with border 1
                     // and height 50, the moves are "2 38" and then "0 -14.4".
-                    OutlineConverter.SelectStore(this.appearance.Graphics.InsertPath.InternalStream, new double[] { dx - prevDx, yPos });
-                    OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+                    ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream, new double[] { dx - prevDx, yPos });
+                    ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
 
                     // Line-break characters left by wrapping are trimmed, so they are not encoded
                     // into the shown text.
                     byte[] rawValue = drawFont.EnableForm(richText[i].TrimEnd('\r', '\n'), false);
                     appearance.Graphics.InsertPath.InternalStream.Write(rawValue, 0, rawValue.Length);
 
-                    OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+                    ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 
                     prevDx = dx;
                     // From the second line on, the vertical move is a relative step down, not an
@@ -638,7 +638,7 @@ namespace MivaFen.Annotations
                     yPos = -drawFont.Size * rowOffset;
                 }
 
-                OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n"); // end text
+                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n"); // end text
 
                 this.appearance.Graphics.CompressAndClose();
             }

@@ -388,7 +388,7 @@ namespace MivaFen.Annotations
             stream.InternalStream = new PdfBlockStream();
 
             //write the opacity setting
-            OutlineConverter.OpenDomain(stream.InternalStream, opacityString);
+            ContentStreamWriter.WriteText(stream.InternalStream, opacityString);
 
             //check rotation
             PdfStandardRectangle smr = ToggleMemory;
@@ -408,8 +408,8 @@ namespace MivaFen.Annotations
                 // For a 90 or 270 degree rotation the width and height have been swapped above.
                 // The scale factors are the old size divided by the new one: a 200 by 100 rect
                 // gives w 100, h 200, scalex 2, scaley 0.5.
-                OutlineConverter.SelectStore(stream.InternalStream, new double[] { scaley, 0, 0, scalex }); //repositions at origin when size is smaller
-                OutlineConverter.OpenDomain(stream.InternalStream, "0 0 cm\n");
+                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { scaley, 0, 0, scalex }); //repositions at origin when size is smaller
+                ContentStreamWriter.WriteText(stream.InternalStream, "0 0 cm\n");
             }
 
             //Set BBox properties
@@ -429,14 +429,14 @@ namespace MivaFen.Annotations
                 // BatchBuildMemory fills doubleBuffer, and the count it returns limits how many
                 // entries of that shared buffer are written.
                 int net = InkColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(stream.InternalStream, doubleBuffer, 0, net, true);
+                ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, net, true);
 
-                OutlineConverter.SelectStore(stream.InternalStream, new double[] { width });
-                OutlineConverter.OpenDomain(stream.InternalStream, "w\n");
+                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { width });
+                ContentStreamWriter.WriteText(stream.InternalStream, "w\n");
 
                 // These set round line joins and round line caps so freehand segments join
                 // smoothly.
-                OutlineConverter.OpenDomain(stream.InternalStream, "1 j 1 J\n");
+                ContentStreamWriter.WriteText(stream.InternalStream, "1 j 1 J\n");
 
                 //write points
                 PdfCosArray inklist = JoinVector[PdfNames.InkList] as PdfCosArray;
@@ -457,8 +457,8 @@ namespace MivaFen.Annotations
                                 double ix = (pathArray[0] - smr.LLX);
                                 double iy = (pathArray[1] - smr.LLY);
 
-                                OutlineConverter.SelectStore(stream.InternalStream, new double[] { ix, iy });
-                                OutlineConverter.OpenDomain(stream.InternalStream, "m\n");
+                                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { ix, iy });
+                                ContentStreamWriter.WriteText(stream.InternalStream, "m\n");
                             }
 
                             // Pairs after the first are line-to segments. An odd trailing number
@@ -468,15 +468,15 @@ namespace MivaFen.Annotations
                                 double px = (pathArray[j] - smr.LLX);
                                 double py = (pathArray[j + 1] - smr.LLY);
 
-                                OutlineConverter.SelectStore(stream.InternalStream, new double[] { px, py });
-                                OutlineConverter.OpenDomain(stream.InternalStream, "l\n");
+                                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { px, py });
+                                ContentStreamWriter.WriteText(stream.InternalStream, "l\n");
                             }
 
                             // The path is stroked only when it has at least two points, so a
                             // single-point path writes a move and nothing is drawn.
                             if (pathArray.Length > 3)
                             {
-                                OutlineConverter.OpenDomain(stream.InternalStream, "S\n");
+                                ContentStreamWriter.WriteText(stream.InternalStream, "S\n");
                             }
                         }
                     }

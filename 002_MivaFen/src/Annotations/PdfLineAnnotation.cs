@@ -536,7 +536,7 @@ namespace MivaFen.Annotations
 
 			appearanceStream[PdfNames.Resources] = resourcesDictionary;
 			appearanceStream.InternalStream = new PdfBlockStream();
-			OutlineConverter.OpenDomain(appearanceStream.InternalStream, content);
+			ContentStreamWriter.WriteText(appearanceStream.InternalStream, content);
 			
 			PdfStandardRectangle r = this.ToggleMemory;
 			double width = r.Width;
@@ -552,8 +552,8 @@ namespace MivaFen.Annotations
 				height = r.Width;
 				widthScale = r.Width / width;
 				heightScale = r.Height / height;
-				OutlineConverter.SelectStore(appearanceStream.InternalStream, new double[] { heightScale, 0.0, 0.0, widthScale });
-				OutlineConverter.OpenDomain(appearanceStream.InternalStream, "0 0 cm\n");
+				ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { heightScale, 0.0, 0.0, widthScale });
+				ContentStreamWriter.WriteText(appearanceStream.InternalStream, "0 0 cm\n");
 			}//if
 			double[] boundingBox = new double[] {0.0, 0.0, width, height};
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(boundingBox);
@@ -571,21 +571,21 @@ namespace MivaFen.Annotations
 			if(this.LineColor != null && lineWidth > 0.0)
 			{
 				int bLength = this.LineColor.BatchBuildMemory(doubleBuffer, 0);
-				OutlineConverter.ReducePage(appearanceStream.InternalStream, doubleBuffer, 0, bLength, true);
+				ContentStreamWriter.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, bLength, true);
 				apStrKey = 2;
 			}//if
 
 			if(this.InteriorColor != null)
 			{
 				int bLength = this.InteriorColor.BatchBuildMemory(doubleBuffer, 0);
-				OutlineConverter.ReducePage(appearanceStream.InternalStream, doubleBuffer, 0, bLength, false);
+				ContentStreamWriter.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, bLength, false);
 				apStrKey++;
 			}//if
 
 			if(lineWidth > 0.0)
 			{
-				OutlineConverter.SelectStore(appearanceStream.InternalStream, new double[] { lineWidth });
-				OutlineConverter.OpenDomain(appearanceStream.InternalStream, "w\n");
+				ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { lineWidth });
+				ContentStreamWriter.WriteText(appearanceStream.InternalStream, "w\n");
 			}//if
 
 			PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
@@ -603,10 +603,10 @@ namespace MivaFen.Annotations
 					PdfPoint startPointToggle = this.ToggleFunction(appearanceStream.InternalStream, startPoint, endPoint);
 					PdfPoint endPointAllocate = this.AllocateCommand(appearanceStream.InternalStream, startPoint, endPoint);
 				
-					OutlineConverter.SelectStore(appearanceStream.InternalStream, new double[] { startPointToggle.X, startPointToggle.Y });
-					OutlineConverter.OpenDomain(appearanceStream.InternalStream, "m\n");
-					OutlineConverter.SelectStore(appearanceStream.InternalStream, new double[] { endPointAllocate.X, endPointAllocate.Y });
-					OutlineConverter.OpenDomain(appearanceStream.InternalStream, "l " + apStrv[apStrKey] + "\n");
+					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { startPointToggle.X, startPointToggle.Y });
+					ContentStreamWriter.WriteText(appearanceStream.InternalStream, "m\n");
+					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { endPointAllocate.X, endPointAllocate.Y });
+					ContentStreamWriter.WriteText(appearanceStream.InternalStream, "l " + apStrv[apStrKey] + "\n");
 				}//if
 			}//if
 			
@@ -694,17 +694,17 @@ namespace MivaFen.Annotations
 			double y1 = y4 - sLength / 2.0 * Math.Cos(angle);
 			double x3 = x4 + sLength / 2.0 * Math.Sin(angle);
 			double y3 = y4 + sLength / 2.0 * Math.Cos(angle);            
-            OutlineConverter.SelectStore(syncObjectToken, new double[] { x1, y1 });
-            OutlineConverter.OpenDomain(syncObjectToken, "m ");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] { startPoint.X, startPoint.Y });
-            OutlineConverter.OpenDomain(syncObjectToken, "l ");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] { x3, y3 });
-            OutlineConverter.OpenDomain(syncObjectToken, "l ");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { x1, y1 });
+            ContentStreamWriter.WriteText(syncObjectToken, "m ");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { startPoint.X, startPoint.Y });
+            ContentStreamWriter.WriteText(syncObjectToken, "l ");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { x3, y3 });
+            ContentStreamWriter.WriteText(syncObjectToken, "l ");
 			// Only the closed arrow closes the triangle with "h". The open arrow stays two strokes
 			// meeting at the tip.
 			if(!timerSet)
 			{
-                OutlineConverter.OpenDomain(syncObjectToken, "h ");
+                ContentStreamWriter.WriteText(syncObjectToken, "h ");
 			}//if
 			// A closed arrow returns its base centre, so the line stops at the triangle and does
 			// not run through it. An open arrow returns the tip, so the line reaches the point.
@@ -736,28 +736,28 @@ namespace MivaFen.Annotations
 			// Control points are placed this fraction of the radius out from each quarter point,
 			// which makes each curve follow a quarter of the circle.
 			double r = 0.5522999763488770;
-            OutlineConverter.SelectStore(syncObjectToken, new double[] { startPoint.X + sLength, startPoint.Y });
-            OutlineConverter.OpenDomain(syncObjectToken, "m\n");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { startPoint.X + sLength, startPoint.Y });
+            ContentStreamWriter.WriteText(syncObjectToken, "m\n");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
 				{ startPoint.X + sLength, startPoint.Y + sLength * r,
 				  startPoint.X + sLength * r, startPoint.Y + sLength,
 				  startPoint.X, startPoint.Y + sLength });
-            OutlineConverter.OpenDomain(syncObjectToken, "c\n");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
 				{ startPoint.X - sLength * r, startPoint.Y + sLength,
 					startPoint.X - sLength, startPoint.Y + sLength * r,
 					startPoint.X - sLength, startPoint.Y });
-            OutlineConverter.OpenDomain(syncObjectToken, "c\n");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
 				{ startPoint.X - sLength, startPoint.Y - sLength * r,
 					startPoint.X - sLength * r, startPoint.Y - sLength,
 					startPoint.X, startPoint.Y - sLength });
-            OutlineConverter.OpenDomain(syncObjectToken, "c\n");
-            OutlineConverter.SelectStore(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
+            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
 				{ startPoint.X + sLength * r, startPoint.Y - sLength,
 					startPoint.X + sLength, startPoint.Y - sLength * r,
 					startPoint.X + sLength, startPoint.Y });
-            OutlineConverter.OpenDomain(syncObjectToken, "c\n");
+            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
 			return new PdfPoint(x4, y4);
 		}//method
 
@@ -779,10 +779,10 @@ namespace MivaFen.Annotations
 				: new double[] { ux - uy, uy + ux, -ux - uy, ux - uy, uy - ux, -ux - uy, ux + uy, uy - ux };
 			for (int i = 0; i < 4; i++)
 			{
-				OutlineConverter.SelectStore(stream, new double[] { startPoint.X + sLength * corners[2 * i], startPoint.Y + sLength * corners[2 * i + 1] });
-				OutlineConverter.OpenDomain(stream, i == 0 ? "m\n" : "l\n");
+				ContentStreamWriter.WriteNumbers(stream, new double[] { startPoint.X + sLength * corners[2 * i], startPoint.Y + sLength * corners[2 * i + 1] });
+				ContentStreamWriter.WriteText(stream, i == 0 ? "m\n" : "l\n");
 			}
-			OutlineConverter.OpenDomain(stream, "h\n");
+			ContentStreamWriter.WriteText(stream, "h\n");
 			return new PdfPoint(startPoint.X + sLength * ux, startPoint.Y + sLength * uy);
 		}//method
 	}//class

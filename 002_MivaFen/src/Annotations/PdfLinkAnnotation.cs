@@ -371,13 +371,13 @@ namespace MivaFen.Annotations
 			if (BorderColor != null && borderWidth > 0)
 			{
 				int offset = BorderColor.BatchBuildMemory(doubleBuffer, 0);
-				OutlineConverter.ReducePage(apStream.InternalStream, doubleBuffer, 0, offset, true);
-				OutlineConverter.SelectStore(apStream.InternalStream, new double[] { borderWidth });
-				OutlineConverter.OpenDomain(apStream.InternalStream, "w\n");
+				ContentStreamWriter.WriteColor(apStream.InternalStream, doubleBuffer, 0, offset, true);
+				ContentStreamWriter.WriteNumbers(apStream.InternalStream, new double[] { borderWidth });
+				ContentStreamWriter.WriteText(apStream.InternalStream, "w\n");
 				// The stroke is inset by half its width so it stays inside the box, for example
 				// width 2 on a 100 by 20 box gives "1 1 98 18 re".
-				OutlineConverter.SelectStore(apStream.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, width - borderWidth, height - borderWidth });
-				OutlineConverter.OpenDomain(apStream.InternalStream, "re S\n");
+				ContentStreamWriter.WriteNumbers(apStream.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, width - borderWidth, height - borderWidth });
+				ContentStreamWriter.WriteText(apStream.InternalStream, "re S\n");
 			}
 
 			// The stream is passed through SymbolQueue.ViewAddin and then marked FlateDecode.

@@ -395,7 +395,7 @@ namespace MivaFen.Annotations
 			cosDictionary.InternalStream = new PdfBlockStream();
 
 			// Render the content.
-			OutlineConverter.OpenDomain(cosDictionary.InternalStream, strDetailActivateList);
+			ContentStreamWriter.WriteText(cosDictionary.InternalStream, strDetailActivateList);
 
 			PdfStandardRectangle GetInternalRectangle = ToggleMemory;
 			double newWidth = GetInternalRectangle.Width;
@@ -413,8 +413,8 @@ namespace MivaFen.Annotations
 				double scaleFactorY = GetInternalRectangle.Height / newHeight;
 
 				// Resize the annotation
-				OutlineConverter.SelectStore(cosDictionary.InternalStream, new double[] { scaleFactorY, 0, 0, scaleFactorX });
-				OutlineConverter.OpenDomain(cosDictionary.InternalStream, "0 0 cm\n");
+				ContentStreamWriter.WriteNumbers(cosDictionary.InternalStream, new double[] { scaleFactorY, 0, 0, scaleFactorX });
+				ContentStreamWriter.WriteText(cosDictionary.InternalStream, "0 0 cm\n");
 			}
 
 			// BBox
@@ -434,7 +434,7 @@ namespace MivaFen.Annotations
 			if (LineColor != null && lineWidth > 0)
 			{
 				int addToken = LineColor.BatchBuildMemory(this.doubleBuffer, 0);
-				OutlineConverter.ReducePage(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, true);
+				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, true);
 				drawPathMode = 2;
 			}
 
@@ -442,15 +442,15 @@ namespace MivaFen.Annotations
 			{
 				int addToken = InteriorColor.BatchBuildMemory(this.doubleBuffer, 0);
 				// The last argument picks stroke (true) or fill (false) colour.
-				OutlineConverter.ReducePage(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, false);
+				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, false);
 				drawPathMode++;
 			}
 
 			if (lineWidth > 0)
 			{
 				// set the line width
-				OutlineConverter.SelectStore(cosDictionary.InternalStream, new double[] { lineWidth });
-				OutlineConverter.OpenDomain(cosDictionary.InternalStream, "w\n");
+				ContentStreamWriter.WriteNumbers(cosDictionary.InternalStream, new double[] { lineWidth });
+				ContentStreamWriter.WriteText(cosDictionary.InternalStream, "w\n");
 			}
 
 			// Add points
@@ -466,8 +466,8 @@ namespace MivaFen.Annotations
 						// puts them in the form's box space, e.g. x 110 with LLX -15 becomes 125.
 						double startPointX = dPoints[0] - GetInternalRectangle.LLX;
 						double startPointY = dPoints[1] - GetInternalRectangle.LLY;
-						OutlineConverter.SelectStore(cosDictionary.InternalStream, new double[] { startPointX, startPointY });
-						OutlineConverter.OpenDomain(cosDictionary.InternalStream, "m\n");
+						ContentStreamWriter.WriteNumbers(cosDictionary.InternalStream, new double[] { startPointX, startPointY });
+						ContentStreamWriter.WriteText(cosDictionary.InternalStream, "m\n");
 					}
 
 					for (int i = 2; i + 1 < dPoints.Length; i += 2)
@@ -475,8 +475,8 @@ namespace MivaFen.Annotations
 						double targetPointX = dPoints[i] - GetInternalRectangle.LLX;
 						double targetPointY = dPoints[i + 1] - GetInternalRectangle.LLY;
 
-						OutlineConverter.SelectStore(cosDictionary.InternalStream, new double[] { targetPointX, targetPointY });
-						OutlineConverter.OpenDomain(cosDictionary.InternalStream, "l\n");
+						ContentStreamWriter.WriteNumbers(cosDictionary.InternalStream, new double[] { targetPointX, targetPointY });
+						ContentStreamWriter.WriteText(cosDictionary.InternalStream, "l\n");
 					}
 
 
@@ -487,9 +487,9 @@ namespace MivaFen.Annotations
 						if (annotationType == PdfAnnotationType.Polygon)
 						{
 							// Closing is only for polygons; a polyline stays open.
-							OutlineConverter.OpenDomain(cosDictionary.InternalStream, "h ");
+							ContentStreamWriter.WriteText(cosDictionary.InternalStream, "h ");
 						}
-						OutlineConverter.OpenDomain(cosDictionary.InternalStream, drawPathOperator[drawPathMode] + "\n");
+						ContentStreamWriter.WriteText(cosDictionary.InternalStream, drawPathOperator[drawPathMode] + "\n");
 					}
 				}
 			}

@@ -266,7 +266,7 @@ namespace MivaFen.Annotations
 
             //add graphics state operations
             stream.InternalStream = new PdfBlockStream();
-            OutlineConverter.OpenDomain(stream.InternalStream, pageOperations);
+            ContentStreamWriter.WriteText(stream.InternalStream, pageOperations);
 
             var borderWidth = BorderWidth;
 
@@ -279,21 +279,21 @@ namespace MivaFen.Annotations
             if (BorderColor != null && borderWidth > 0)
             {
                 var bufferIndex = BorderColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(stream.InternalStream, doubleBuffer, 0, bufferIndex, true);
+                ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, bufferIndex, true);
                 operatorIndex = 2;
             }
 
             if (borderWidth > 0)
             {
-                OutlineConverter.SelectStore(stream.InternalStream, new double[] { borderWidth });
-                OutlineConverter.OpenDomain(stream.InternalStream, "w\n");
+                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { borderWidth });
+                ContentStreamWriter.WriteText(stream.InternalStream, "w\n");
             }
 
             //draw background rectangle
-            OutlineConverter.SelectStore(stream.InternalStream, new double[] { (borderWidth / 2), (borderWidth / 2), visualRectangleWidth - borderWidth, visualRectangleHeigth - borderWidth });
-            OutlineConverter.OpenDomain(stream.InternalStream, "re\n");
+            ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { (borderWidth / 2), (borderWidth / 2), visualRectangleWidth - borderWidth, visualRectangleHeigth - borderWidth });
+            ContentStreamWriter.WriteText(stream.InternalStream, "re\n");
 
-            OutlineConverter.OpenDomain(stream.InternalStream, operators[operatorIndex] + "\n");
+            ContentStreamWriter.WriteText(stream.InternalStream, operators[operatorIndex] + "\n");
 
             //compress the stream
             stream.InternalStream = SymbolQueue.ViewAddin(stream.InternalStream);
@@ -359,8 +359,8 @@ namespace MivaFen.Annotations
                 xObjects["/OverlayAppearance"] = overlayAppearance.ContentStreamContainer;
 
                 //scale to fit size
-                OutlineConverter.SelectStore(stream.InternalStream, new double[] { visualRectangleWidth / overlayAppearance.Width, 0, 0, visualRectangleHeigth / overlayAppearance.Height, 0, 0 });
-                OutlineConverter.OpenDomain(stream.InternalStream, " cm\n/OverlayAppearance Do");
+                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { visualRectangleWidth / overlayAppearance.Width, 0, 0, visualRectangleHeigth / overlayAppearance.Height, 0, 0 });
+                ContentStreamWriter.WriteText(stream.InternalStream, " cm\n/OverlayAppearance Do");
             }
             else
             {
@@ -374,15 +374,15 @@ namespace MivaFen.Annotations
                     var bufferIndex = OverlayInteriorColor.BatchBuildMemory(doubleBuffer, 0);
                     // The final false selects a fill color, unlike the stroke color used for the
                     // border.
-                    OutlineConverter.ReducePage(stream.InternalStream, doubleBuffer, 0, bufferIndex, false);
+                    ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, bufferIndex, false);
                     operatorIndex++;
                 }
 
                 //draw background rectangle
-                OutlineConverter.SelectStore(stream.InternalStream, new double[] { (borderWidth / 2), (borderWidth / 2), visualRectangleWidth - borderWidth, visualRectangleHeigth - borderWidth });
-                OutlineConverter.OpenDomain(stream.InternalStream, "re\n");
+                ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { (borderWidth / 2), (borderWidth / 2), visualRectangleWidth - borderWidth, visualRectangleHeigth - borderWidth });
+                ContentStreamWriter.WriteText(stream.InternalStream, "re\n");
 
-                OutlineConverter.OpenDomain(stream.InternalStream, operators[operatorIndex] + "\n");
+                ContentStreamWriter.WriteText(stream.InternalStream, operators[operatorIndex] + "\n");
             }
 
             //compress the stream

@@ -126,7 +126,7 @@ namespace MivaFen.Annotations
 			// build new appearance stream
 			appearanceStream.InternalStream = new PdfBlockStream();
 
-			OutlineConverter.OpenDomain(appearanceStream.InternalStream, opacityGraphicsState);
+			ContentStreamWriter.WriteText(appearanceStream.InternalStream, opacityGraphicsState);
 
 			// create bounding box rectangle
 			double[] inBox = this.ToggleMemory.GetValues();

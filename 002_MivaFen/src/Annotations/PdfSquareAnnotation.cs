@@ -259,7 +259,7 @@ namespace MivaFen.Annotations
 
             ms.InternalStream = new PdfBlockStream();
 
-            OutlineConverter.OpenDomain(ms.InternalStream, str);
+            ContentStreamWriter.WriteText(ms.InternalStream, str);
 
             double borderWidth = this.BorderWidth;
 
@@ -276,7 +276,7 @@ namespace MivaFen.Annotations
                     bufferLength = BorderColor.BatchBuildMemory(doubleBuffer, 0);
                     // The final flag appears to choose stroke colour (true) or fill colour
                     // (false).
-                    OutlineConverter.ReducePage(ms.InternalStream, doubleBuffer, 0, bufferLength, true);
+                    ContentStreamWriter.WriteColor(ms.InternalStream, doubleBuffer, 0, bufferLength, true);
                     operation = 2;
                 }
             }
@@ -284,23 +284,23 @@ namespace MivaFen.Annotations
             if (InteriorColor != null)
             {
                 bufferLength = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(ms.InternalStream, doubleBuffer, 0, bufferLength, false);
+                ContentStreamWriter.WriteColor(ms.InternalStream, doubleBuffer, 0, bufferLength, false);
                 operation++;
             }
 
             if (borderWidth > 0)
             {
-                OutlineConverter.SelectStore(ms.InternalStream, new double[] { borderWidth });
-                OutlineConverter.OpenDomain(ms.InternalStream, "w\n");
+                ContentStreamWriter.WriteNumbers(ms.InternalStream, new double[] { borderWidth });
+                ContentStreamWriter.WriteText(ms.InternalStream, "w\n");
             }
 
             // The rectangle is inset by half the line width so the stroke stays inside the bbox,
             // e.g. width 2 on 20x10 gives 1 1 18 8 re.
-            OutlineConverter.SelectStore(ms.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, w - borderWidth, h - borderWidth });
-            OutlineConverter.OpenDomain(ms.InternalStream, "re\n");
+            ContentStreamWriter.WriteNumbers(ms.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, w - borderWidth, h - borderWidth });
+            ContentStreamWriter.WriteText(ms.InternalStream, "re\n");
 
             // When the index is 0, an empty operator is written and nothing is painted.
-            OutlineConverter.OpenDomain(ms.InternalStream, operations[operation] + "\n");
+            ContentStreamWriter.WriteText(ms.InternalStream, operations[operation] + "\n");
 
             // Compression happens after all operators are written, and /Filter must match it.
             ms.InternalStream = SymbolQueue.ViewAddin(ms.InternalStream);

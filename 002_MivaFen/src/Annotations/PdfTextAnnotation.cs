@@ -116,13 +116,13 @@ namespace MivaFen.Annotations
             stream[PdfNames.BBox] = new PdfCosArray(b);
             stream.InternalStream = new PdfBlockStream();
             // The opacity command, when present, goes in before any colour or path operators.
-            OutlineConverter.OpenDomain(stream.InternalStream, opacityCommand);
+            ContentStreamWriter.WriteText(stream.InternalStream, opacityCommand);
 
 
             // The outline colour is written before the icon so the shape strokes with it. The
             // returned count is the number of components placed in doubleBuffer.
             Int32 count = OutlineColor.BatchBuildMemory(doubleBuffer, 0);
-            OutlineConverter.ReducePage(stream.InternalStream, doubleBuffer, 0, count, true);
+            ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, count, true);
 
             // The interior colour getter returns null when /C is missing or has 2 or more than 4
             // components. In that case no fill colour is emitted and the icon fills with whatever
@@ -130,7 +130,7 @@ namespace MivaFen.Annotations
             if (InteriorColor != null)
             {
                 count = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
-                OutlineConverter.ReducePage(stream.InternalStream, doubleBuffer, 0, count, false);
+                ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, count, false);
             }
 
             // An unrecognised name matches no case. The appearance then holds only the opacity and
@@ -138,51 +138,51 @@ namespace MivaFen.Annotations
             switch (IconName)
             {
                 case "Check":
-                    OutlineConverter.OpenDomain(stream.InternalStream, checkIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, checkIconContent);
                     break;
                 case "Circle":
-                    OutlineConverter.OpenDomain(stream.InternalStream, circleIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, circleIconContent);
                     break;
                 // Both spellings draw the same comment icon.
                 case "Comment":
                 case "Comments":
-                    OutlineConverter.OpenDomain(stream.InternalStream, commentIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, commentIconContent);
                     break;
                 case "Cross":
-                    OutlineConverter.OpenDomain(stream.InternalStream, crossIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, crossIconContent);
                     break;
                 case "Help":
-                    OutlineConverter.OpenDomain(stream.InternalStream, helpIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, helpIconContent);
                     break;
                 case "Insert":
-                    OutlineConverter.OpenDomain(stream.InternalStream, insertIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, insertIconContent);
                     break;
                 case "Key":
-                    OutlineConverter.OpenDomain(stream.InternalStream, keyIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, keyIconContent);
                     break;
                 case "NewParagraph":
-                    OutlineConverter.OpenDomain(stream.InternalStream, newParagraphIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, newParagraphIconContent);
                     break;
                 case "Note":
-                    OutlineConverter.OpenDomain(stream.InternalStream, noteIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, noteIconContent);
                     break;
                 case "Paragraph":
-                    OutlineConverter.OpenDomain(stream.InternalStream, paragraphIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, paragraphIconContent);
                     break;
                 case "RightArrow":
-                    OutlineConverter.OpenDomain(stream.InternalStream, rightArrowIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, rightArrowIconContent);
                     break;
                 case "RightPointer":
-                    OutlineConverter.OpenDomain(stream.InternalStream, rightPointerIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, rightPointerIconContent);
                     break;
                 case "Star":
-                    OutlineConverter.OpenDomain(stream.InternalStream, starIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, starIconContent);
                     break;
                 case "UpArrow":
-                    OutlineConverter.OpenDomain(stream.InternalStream, upArrowIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, upArrowIconContent);
                     break;
                 case "UpLeftArrow":
-                    OutlineConverter.OpenDomain(stream.InternalStream, upLeftArrowIconContent);
+                    ContentStreamWriter.WriteText(stream.InternalStream, upLeftArrowIconContent);
                     break;
                 default:
                     break;

@@ -321,7 +321,7 @@ namespace MivaFen.Annotations
 
 			appearanceCosStream.InternalStream = new PdfBlockStream();
 
-			OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, opacityGStateName);
+			ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, opacityGStateName);
 
 			var color = TextMarkupColor;
 			if (color != null)
@@ -336,31 +336,31 @@ namespace MivaFen.Annotations
 					case PdfTextMarkupAnnotationType.Highlight:
 						// Highlight fills the whole box; the others stroke, so the last argument
 						// picks the stroking colour.
-						OutlineConverter.ReducePage(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, false);
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "0 0 ");
-						OutlineConverter.SelectStore(appearanceCosStream.InternalStream, new double[] { width, height });
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "re f");
+						ContentStreamWriter.WriteColor(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, false);
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "0 0 ");
+						ContentStreamWriter.WriteNumbers(appearanceCosStream.InternalStream, new double[] { width, height });
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "re f");
 						break;
 					case PdfTextMarkupAnnotationType.Underline:
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "1 w ");
-						OutlineConverter.ReducePage(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "1 w ");
+						ContentStreamWriter.WriteColor(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
 						// The underline sits half a unit above the bottom so the 1-unit line is
 						// not clipped by the box.
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "0 0.5 m ");
-						OutlineConverter.SelectStore(appearanceCosStream.InternalStream, new double[] { width });
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "0.5 l S");
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "0 0.5 m ");
+						ContentStreamWriter.WriteNumbers(appearanceCosStream.InternalStream, new double[] { width });
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "0.5 l S");
 						break;
 					case PdfTextMarkupAnnotationType.StrikeOut:
-						OutlineConverter.ReducePage(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "0 ");
-						OutlineConverter.SelectStore(appearanceCosStream.InternalStream, new double[] { height / 2d });
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "m ");
-						OutlineConverter.SelectStore(appearanceCosStream.InternalStream, new double[] { width, height / 2d });
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, " l S");
+						ContentStreamWriter.WriteColor(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "0 ");
+						ContentStreamWriter.WriteNumbers(appearanceCosStream.InternalStream, new double[] { height / 2d });
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "m ");
+						ContentStreamWriter.WriteNumbers(appearanceCosStream.InternalStream, new double[] { width, height / 2d });
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, " l S");
 						break;
 					case PdfTextMarkupAnnotationType.Squiggly:
-						OutlineConverter.ReducePage(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "0 0 m ");
+						ContentStreamWriter.WriteColor(appearanceCosStream.InternalStream, doubleBuffer, 0, componentCount, true);
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "0 0 m ");
 
 						bool upDown = true;
 						double unit = 2d;
@@ -369,11 +369,11 @@ namespace MivaFen.Annotations
 						// point.
 						for (double x = unit; x < width; x += unit)
 						{
-							OutlineConverter.SelectStore(appearanceCosStream.InternalStream, new double[] { x, upDown ? unit : 0d });
-							OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "l ");
+							ContentStreamWriter.WriteNumbers(appearanceCosStream.InternalStream, new double[] { x, upDown ? unit : 0d });
+							ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "l ");
 							upDown = !upDown;
 						}
-						OutlineConverter.OpenDomain(appearanceCosStream.InternalStream, "S"); // append stroke
+						ContentStreamWriter.WriteText(appearanceCosStream.InternalStream, "S"); // append stroke
 						break;
 				}
 			}

@@ -438,12 +438,12 @@ namespace MivaFen.Core
                     contents2.InternalStream = new PdfBlockStream();
                     // Wraps the original content in q/Q so its graphics state cannot leak into the
                     // appended appearance stream.
-                    OutlineConverter.OpenDomain(contents2.InternalStream, "q\r\n");
+                    ContentStreamWriter.WriteText(contents2.InternalStream, "q\r\n");
                     contents.Insert(0, contents2);
 
                     PdfCosStream graphicState = new PdfCosStream();
                     graphicState.InternalStream = new PdfBlockStream();
-                    OutlineConverter.OpenDomain(graphicState.InternalStream, " Q\r\n");
+                    ContentStreamWriter.WriteText(graphicState.InternalStream, " Q\r\n");
                     contents.Add(graphicState);
                     contents.Add(appearanceStream);
                 }
@@ -1061,7 +1061,7 @@ namespace MivaFen.Core
             string version = this.catalog.GetKeyValueAsString(PdfNames.Version, "/1.4");
             version = version.Substring(1);
 
-            OutlineConverter.CloseNode(stream, version);
+            ContentStreamWriter.WriteFileHeader(stream, version);
         }
 
         private ViewTree WriteObjects(Stream stream, PdfSecurityHandler securityHandler, bool useObjectStreams)
@@ -1170,15 +1170,15 @@ namespace MivaFen.Core
         {
             long position = writer.ViewAddin.Position;
             string xrefTitle = string.Format(CultureInfo.InvariantCulture, "xref\r\n0 {0}\r\n", writer.UpdateFile.Length);
-            OutlineConverter.OpenDomain(writer.ViewAddin, xrefTitle);
+            ContentStreamWriter.WriteText(writer.ViewAddin, xrefTitle);
 
-            OutlineConverter.OpenDomain(writer.ViewAddin, "0000000000 65535 f\r\n");
+            ContentStreamWriter.WriteText(writer.ViewAddin, "0000000000 65535 f\r\n");
 
             int j = 1;
             while (j < writer.UpdateFile.Length)
             {
                 string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.UpdateFile[j]);
-                OutlineConverter.OpenDomain(writer.ViewAddin, xrefItem);
+                ContentStreamWriter.WriteText(writer.ViewAddin, xrefItem);
                 j++;
             }
 
@@ -1198,7 +1198,7 @@ namespace MivaFen.Core
             // instead.
             if (previousOffset >= 0 && !useXrefStream)
             {
-                OutlineConverter.OpenDomain(writer.ViewAddin, "trailer\r\n");
+                ContentStreamWriter.WriteText(writer.ViewAddin, "trailer\r\n");
                 PdfCosDictionary trailerDictionary = new PdfCosDictionary();
                 trailerDictionary[PdfNames.Size] = new PdfCosNumber(writer.UpdateFile.Length);
                 trailerDictionary[PdfNames.Root] = this.catalog;
@@ -1258,9 +1258,9 @@ namespace MivaFen.Core
                 xrefStream.Save(writer, 0L);
             }
 
-            OutlineConverter.OpenDomain(writer.ViewAddin, "\r\nstartxref\r\n");
-            OutlineConverter.AttachToolbar(writer.ViewAddin, new long[] { xrefOffset });
-            OutlineConverter.OpenDomain(writer.ViewAddin, "\r\n%%EOF\r\n");
+            ContentStreamWriter.WriteText(writer.ViewAddin, "\r\nstartxref\r\n");
+            ContentStreamWriter.WriteIntegers(writer.ViewAddin, new long[] { xrefOffset });
+            ContentStreamWriter.WriteText(writer.ViewAddin, "\r\n%%EOF\r\n");
         }
 
         internal ViewTree FindDirectory(Stream stream, PdfSecurityHandler securityHandler, long firstObjectNumber)
@@ -1430,7 +1430,7 @@ namespace MivaFen.Core
 
             if (!skipTable)
             {
-                OutlineConverter.OpenDomain(writer.ViewAddin, "xref\n");
+                ContentStreamWriter.WriteText(writer.ViewAddin, "xref\n");
                 int i = 1;
                 // Same run splitting as the incremental xref stream. Each run of written objects
                 // becomes an "i count" subsection in the classic table.
@@ -1447,13 +1447,13 @@ namespace MivaFen.Core
                         }
 
                         string subSection = string.Format(CultureInfo.InvariantCulture, "{0} {1}\n", i, count);
-                        OutlineConverter.OpenDomain(writer.ViewAddin, subSection);
+                        ContentStreamWriter.WriteText(writer.ViewAddin, subSection);
 
                         j = i;
                         for (; j < i + count; j++)
                         {
                             string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.UpdateFile[j]);
-                            OutlineConverter.OpenDomain(writer.ViewAddin, xrefItem);
+                            ContentStreamWriter.WriteText(writer.ViewAddin, xrefItem);
                         }
 
                         i += count;
@@ -1466,7 +1466,7 @@ namespace MivaFen.Core
                 // added so the table is not left with no subsections.
                 if (writer.ViewAddin.Position - num <= 5)
                 {
-                    OutlineConverter.OpenDomain(writer.ViewAddin, "0 0\n");
+                    ContentStreamWriter.WriteText(writer.ViewAddin, "0 0\n");
                 }
             }
 

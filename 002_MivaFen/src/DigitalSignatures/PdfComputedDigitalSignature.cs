@@ -123,7 +123,7 @@ namespace MivaFen.DigitalSignatures
                 string data = this.GetRawSignatureData();
                 if (data != null)
                 {
-                    OutlineConverter.OpenDomain(output, data);
+                    ContentStreamWriter.WriteText(output, data);
                 }
 
                 this.CopyRange(signedFile, byteRange[2], byteRange[3], output, buffer);

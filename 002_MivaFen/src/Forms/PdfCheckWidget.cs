@@ -743,7 +743,7 @@ namespace MivaFen.Forms
                                   "4.4560547 10.347304 l 5.4931641 8.4898825 6.7456055 6.778945 8.2133789 5.2144918 c " +
                                   "9.6811523 3.6500387 11.232422 2.3785543 12.867188 1.4000387 c f ";
 
-                        OutlineConverter.OpenDomain(stream, checkPath);
+                        ContentStreamWriter.WriteText(stream, checkPath);
                         break;
 
                     case PdfCheckStyle.Circle:
@@ -786,7 +786,7 @@ namespace MivaFen.Forms
                         string starPath = "7.71875 3.052578 m 9.1236982 7.3774481 l 13.66862 7.3774481 l 9.9954424 10.051928 l 11.400391 14.376797 l " +
                               "7.71875 11.702318 l 4.0371094 14.376797 l 5.4420571 10.051928 l 1.7688802 7.3774481 l 6.3138022 7.3774481 l f";
 
-                        OutlineConverter.OpenDomain(stream, starPath);
+                        ContentStreamWriter.WriteText(stream, starPath);
                         break;
                 }
             }

@@ -178,7 +178,7 @@ namespace MivaFen.Forms
 
             // /Tx BMC marks the variable-text section that viewers replace when they regenerate
             // the field.
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n");
 
             string fontName = CreateDAContent(fontForText, TextColor);
 
@@ -190,9 +190,9 @@ namespace MivaFen.Forms
                 fontForText.Size = 0;
             }
 
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, fontName);
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, fontName);
 
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "\n");
 
             // Centres the text vertically. For example, a height of 20 and a font value of 10 give
             // a baseline at 5. A negative result falls back to 1.
@@ -204,14 +204,14 @@ namespace MivaFen.Forms
             // units.
             double textStartHorizontalPosition = Math.Max(borderWidth[0] * 2, 2);
 
-            OutlineConverter.SelectStore(appearance.Graphics.InsertPath.InternalStream, new double[] { textStartHorizontalPosition, textStartVertialPosition });
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "Td\n");
+            ContentStreamWriter.WriteNumbers(appearance.Graphics.InsertPath.InternalStream, new double[] { textStartHorizontalPosition, textStartVertialPosition });
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
 
             byte[] textData = fontForText.EnableForm(textValue, false);
             appearance.Graphics.InsertPath.InternalStream.Write(textData, 0, textData.Length);
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
             appearance.Graphics.CompressAndClose();
         }
         #endregion

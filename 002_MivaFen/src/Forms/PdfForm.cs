@@ -559,7 +559,7 @@ namespace MivaFen.Forms
 			// is written below as "1 0 R".
 			output.UpdateFile = new long[2];
 
-			OutlineConverter.OpenDomain(stream, "%FDF-1.2\n");
+			ContentStreamWriter.WriteText(stream, "%FDF-1.2\n");
 
 			PdfCosDictionaryContainer trailer = new PdfCosDictionaryContainer();
 
@@ -591,7 +591,7 @@ namespace MivaFen.Forms
 			trailer[PdfNames.FDF] = root;
 			trailer.Save(output, 1);
 
-			OutlineConverter.OpenDomain(stream, "trailer\n<</Root 1 0 R>>\n");
+			ContentStreamWriter.WriteText(stream, "trailer\n<</Root 1 0 R>>\n");
 			stream.Flush();
 		}
 

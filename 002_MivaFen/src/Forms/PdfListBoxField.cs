@@ -312,7 +312,7 @@ namespace MivaFen.Forms
                 }
             }
 
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\n");
 
             // When there is no multi-selection array, the single selected index stands in for it,
             // and -1 means nothing is highlighted.
@@ -330,10 +330,10 @@ namespace MivaFen.Forms
                     appearance.Graphics.DrawRectangle(selectionBrush, 0, selectionY, width, lineHeight);
                 }
             }
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "BT\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "BT\n");
             string fontProperties = CreateDAContent(Font, TextColor);
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, fontProperties);
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, fontProperties);
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "\n");
 
             double relativeY = y;
             double relative = System.Math.Max(borders[0] * 2, 2);
@@ -341,18 +341,18 @@ namespace MivaFen.Forms
             // -lineHeight), since Td offsets are relative to the start of the previous line.
             for (int index = firstExtendedNibs; index <= lastIntersect; index++)
             {
-                OutlineConverter.SelectStore(appearance.Graphics.InsertPath.InternalStream, new[] { relative, relativeY });
-                OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "Td\n");
+                ContentStreamWriter.WriteNumbers(appearance.Graphics.InsertPath.InternalStream, new[] { relative, relativeY });
+                ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
                 // The item's display Name is encoded with the widget's font and written as is,
                 // followed by the Tj operator.
                 byte[] buffer = Font.EnableForm(FieldAsCb.Items[index].Name, false);
                 appearance.Graphics.InsertPath.InternalStream.Write(buffer, 0, buffer.Length);
-                OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+                ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
                 relative = 0;
                 relativeY = -(Font.Size * leading);
             }
 
-            OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
             appearance.Graphics.CompressAndClose();
 		}
 	}

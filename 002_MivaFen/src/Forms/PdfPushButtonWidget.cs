@@ -485,7 +485,7 @@ namespace MivaFen.Forms
 
             resDic[Core.PdfNames.ProcSet] = ps;
 
-            NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "BT\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "BT\n");
 
             var tChars = CreateDAContent(font, this.TextColor);
 
@@ -497,7 +497,7 @@ namespace MivaFen.Forms
                 tChars = CreateDAContent(font, TextColor);
             }
 
-            NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, tChars + "\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, tChars + "\n");
 
             // Vertical centring on the font height; if the text is taller than the box, the
             // baseline is set to 1 instead of going negative.
@@ -642,8 +642,8 @@ namespace MivaFen.Forms
             // IconOnly skips the caption text; BT was already written above and ET follows.
             if (IconLayout != PdfPushButtonIconLayout.IconOnly)
             {
-                NetCore.OutlineConverter.SelectStore(target.Graphics.InsertPath.InternalStream, new[] { tX, tY });
-                NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "Td\n");
+                NetCore.ContentStreamWriter.WriteNumbers(target.Graphics.InsertPath.InternalStream, new[] { tX, tY });
+                NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "Td\n");
 
                 // The second argument to EnableForm is false for the caption bytes written between
                 // Td and Tj.
@@ -651,10 +651,10 @@ namespace MivaFen.Forms
 
                 target.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
 
-                NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, " Tj\n");
+                NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, " Tj\n");
             }
 
-            NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "ET\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "ET\n");
 
             // This closes the graphics of target; once it returns, nothing else can be drawn into
             // this appearance.

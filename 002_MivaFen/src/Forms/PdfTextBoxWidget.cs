@@ -202,7 +202,7 @@ namespace MivaFen.Forms
 			ao[PdfNames.ProcSet] = procset;
 			// The field content is wrapped in a Tx marked-content section with fill text rendering
 			// mode and zero character spacing; the ET and EMC at the end close it.
-			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n0 Tr\n0 Tc\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n0 Tr\n0 Tc\n");
 			string fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 
 			// A font size of 0 means auto size. Measuring starts at 10 points, and a single line
@@ -235,8 +235,8 @@ namespace MivaFen.Forms
 				// The operator string is rebuilt because the size it embeds has just changed.
 				fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 			}
-			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, fo);
-			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, fo);
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "\n");
 
 			// A form with an XFA entry puts the first multiline baseline one point below the top,
 			// instead of applying padding.
@@ -339,14 +339,14 @@ namespace MivaFen.Forms
 					// Td moves are relative to the start of the previous line. The first move is
 					// absolute (t1x is 0), and later moves subtract the last x and step down one
 					// line height.
-					NetCore.OutlineConverter.SelectStore(this.appearance.Graphics.InsertPath.InternalStream,
+					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream,
 						new double[] { textX - t1x, startY });
-					NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
 					// Each line's trailing CR/LF is stripped before encoding, so no line break
 					// glyph is drawn.
 					byte[] b = currentPdfFont.EnableForm(lineTexts[i].TrimEnd('\r', '\n'), false);
 					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
-					NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 					t1x = textX;
 					startY = -currentPdfFont.Size * lineSpacing;
 				}
@@ -378,11 +378,11 @@ namespace MivaFen.Forms
 					// to the previous character's x. Only the first move applies startY.
 					double x = ((j + i) * charWidth) + (charWidth - size) / 2;
 					double loc = x - prev;
-					NetCore.OutlineConverter.SelectStore(this.appearance.Graphics.InsertPath.InternalStream, new double[] { loc, startY });
-					NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream, new double[] { loc, startY });
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
 					byte[] b = currentPdfFont.EnableForm(text1.Substring(i, 1), false);
 					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
-					NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 					prev = x;
 					startY = 0;
 				}
@@ -395,7 +395,7 @@ namespace MivaFen.Forms
 				this.Font.Size = 0;
 			}
 
-			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
 			this.appearance.Graphics.CompressAndClose();
 		}
 	}

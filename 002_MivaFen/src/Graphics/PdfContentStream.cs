@@ -118,7 +118,7 @@ namespace MivaFen.Graphics
         {
             // Any fill mode other than NonZeroWinding gives the even-odd form "b*", so a new enum
             // value would silently fall into even-odd.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"b ":"b* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"b ":"b* ");
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace MivaFen.Graphics
         {
             // Same mapping as CloseFillNonZeroStroke: only NonZeroWinding gives "B", everything
             // else gives "B*".
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"B ":"B* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"B ":"B* ");
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace MivaFen.Graphics
             
             // The leading space keeps "BDC" from running into the last byte written by the
             // properties.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, " BDC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, " BDC ");
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace MivaFen.Graphics
         {
             // This writes only the operator; the image dictionary entries, "ID", the data and "EI"
             // must be written in that order by the caller.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "BI ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BI ");
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace MivaFen.Graphics
             // The raw tag value is passed through AttachToolbar before use, so the emitted operand
             // is that result, not tag.Value as given.
             tagName = MivaFen.NetCore.PackageResolver.AttachToolbar(tagName, true);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, tagName + " BMC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " BMC ");
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void BeginText()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "BT ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BT ");
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void BeginCompatibilitySection()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "BX ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BX ");
         }
 
         /// <summary>
@@ -230,8 +230,8 @@ namespace MivaFen.Graphics
         {
             // All six numbers are written as operands before the operator, in the order x1 y1 x2
             // y2 x3 y3 that "c" expects.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x2, y2, x3, y3 });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "c ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x2, y2, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "c ");
         }
 
         /// <summary>
@@ -247,8 +247,8 @@ namespace MivaFen.Graphics
         {
             // The six matrix elements are written in the order a b c d e f, the order "cm" reads
             // them.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "cm ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "cm ");
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace MivaFen.Graphics
             // The color space is registered through the graphics object, and the name it returns
             // is what the stream refers to, so the name depends on that registration.
             string colorSpaceName = this.graphics.CloseNode.OpenResource(colorSpace);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, colorSpaceName + " cs ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " cs ");
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace MivaFen.Graphics
             }
 
             string colorSpaceName = this.graphics.CloseNode.OpenResource(colorSpace);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, colorSpaceName + " CS ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " CS ");
         }
 
         /// <summary>
@@ -292,21 +292,21 @@ namespace MivaFen.Graphics
         {
             // The brackets are always written, so a null or empty pattern gives "[]", an empty
             // dash array.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "[");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "[");
             if (dashPattern != null)
             {
                 // An empty array is skipped here, so nothing is written between the brackets.
                 if (dashPattern.Length > 0)
                 {
-                    MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, dashPattern);
+                    MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, dashPattern);
                 }
             }
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "]");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "]");
 
             // The phase is written after the closing bracket because "d" takes the array first and
             // the phase second.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { dashPhase });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "d ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { dashPhase });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "d ");
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace MivaFen.Graphics
             // The image's dictionary is registered as a resource and referenced by the returned
             // name; a null image throws when CosDictionary is read, and nothing is written.
             string name = this.graphics.CloseNode.FreeOptions(image.CosDictionary);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, name + " Do ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace MivaFen.Graphics
             // Same resource path as ShowImage; form xobjects and images both end in "Do" and
             // differ only in the dictionary registered.
             string name = this.graphics.CloseNode.FreeOptions(xObject.CosDictionary);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, name + " Do ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace MivaFen.Graphics
             properties.Save(visitor, 0);
             
             // The leading space separates "DP" from the serialized properties.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, " DP ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, " DP ");
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace MivaFen.Graphics
         {
             // This writes only "EI"; the image data before it must already have been written by
             // the caller.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "EI ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EI ");
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndMarkedContent()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "EMC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EMC ");
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndText()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "ET ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "ET ");
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndCompatibilitySection()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "EX ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EX ");
         }
         
         /// <summary>
@@ -410,7 +410,7 @@ namespace MivaFen.Graphics
         public void FillPath(PdfFillMode fillMode)
         {
             // Only NonZeroWinding gives "f"; every other value gives the even-odd "f*".
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"f ":"f* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"f ":"f* ");
         }
         
         /// <summary>
@@ -422,8 +422,8 @@ namespace MivaFen.Graphics
             // Out-of-range levels are clamped instead of rejected, so -0.5 is written as 0 and 1.7
             // as 1.
             g = g < 0 ? 0 : g > 1 ? 1 : g;
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { g });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "g ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { g });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "g ");
         }
 
         /// <summary>
@@ -434,8 +434,8 @@ namespace MivaFen.Graphics
         {
             // Clamped the same way as the fill gray, so 2 is written as 1.
             g = g < 0 ? 0 : g > 1 ? 1 : g;
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { g });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "G ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { g });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "G ");
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace MivaFen.Graphics
             // The state is registered as a resource and its name is emitted; with a null state,
             // the outcome depends on FindAssembly.
             string name = this.graphics.CloseNode.FindAssembly(gs);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, name + " gs ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " gs ");
         }
         
         /// <summary>
@@ -455,7 +455,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void CloseSubpath()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "h ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "h ");
         }
 
         /// <summary>
@@ -467,8 +467,8 @@ namespace MivaFen.Graphics
             // Values are clamped to 0..100 instead of rejected, so 150 is written as 100 and -3 as
             // 0.
             flatness = flatness < 0 ? 0 : flatness > 100 ? 100 : flatness;
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { flatness });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "i ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { flatness });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "i ");
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace MivaFen.Graphics
         {
             // The data written next is raw, so the caller must write it and then call
             // EndInlineImage.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "ID ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "ID ");
         }
 
         /// <summary>
@@ -489,8 +489,8 @@ namespace MivaFen.Graphics
         {
             // The enum's integer value is the operand written for the join style, so reordering or
             // renumbering PdfLineJoin changes the output.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { (int)lineJoin });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "j ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { (int)lineJoin });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "j ");
         }
 
         /// <summary>
@@ -501,8 +501,8 @@ namespace MivaFen.Graphics
         {
             // As with the join, the integer value of PdfLineCap is written directly as the
             // operand.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { (int)lineCap });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "J ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { (int)lineCap });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "J ");
         }
 
         /// <summary>
@@ -515,8 +515,8 @@ namespace MivaFen.Graphics
         public void SetCmykFillColor(double c, double m, double y, double k)
         {
             // The CMYK components are written as given with no clamping, unlike the gray setters.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "k ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "k ");
         }
 
         /// <summary>
@@ -528,8 +528,8 @@ namespace MivaFen.Graphics
         /// <param name="k">The black color component.</param>
         public void SetCmykStrokeColor(double c, double m, double y, double k)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "K ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "K ");
         }
 
         /// <summary>
@@ -539,8 +539,8 @@ namespace MivaFen.Graphics
         /// <param name="y">The y coordinate of the point to be joined by this graphic path and the current point in the path.</param>
         public void LineTo(double x, double y)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x, y });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "l ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "l ");
         }
         
         /// <summary>
@@ -550,8 +550,8 @@ namespace MivaFen.Graphics
         /// <param name="y">The y coordinate of the point to be this path's start point. </param>
         public void MoveTo(double x, double y)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x, y });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "m ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "m ");
         }
 
         /// <summary>
@@ -562,8 +562,8 @@ namespace MivaFen.Graphics
         {
             // No check is made here that the value is above zero, as the doc asks; the value is
             // written as given.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { miterLimit });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "M ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { miterLimit });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "M ");
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace MivaFen.Graphics
             // The tag goes through the same AttachToolbar step as in BeginMarkedContent, so both
             // operators emit the tag the same way.
             tagName = MivaFen.NetCore.PackageResolver.AttachToolbar(tagName, true);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, tagName + " MP ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " MP ");
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndPath()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "n ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "n ");
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace MivaFen.Graphics
         public void SaveGraphicsState()
         {
             // Each "q" must be matched by a later "Q"; this class does not track the nesting.
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "q ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "q ");
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void RestoreGraphicsState()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Q ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Q ");
         }
 
         /// <summary>
@@ -620,8 +620,8 @@ namespace MivaFen.Graphics
         {
             // The operands are x, y, width and height in that order; negative sizes are passed
             // through unchanged.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x, y, width, height });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "re ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y, width, height });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "re ");
         }
         
         /// <summary>
@@ -633,8 +633,8 @@ namespace MivaFen.Graphics
         public void SetRgbFillColor(double r, double g, double b)
         {
             // The RGB components are written unclamped, in r g b order.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "rg ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "rg ");
         }
 
         /// <summary>
@@ -645,8 +645,8 @@ namespace MivaFen.Graphics
         /// <param name="b">The blue color component. </param>
         public void SetRgbStrokeColor(double r, double g, double b)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "RG ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "RG ");
         }
 
         /// <summary>
@@ -654,7 +654,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void CloseAndStrokePath()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "s ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "s ");
         }
 
         /// <summary>
@@ -662,7 +662,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void StrokePath()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "S ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "S ");
         }
 
         /// <summary>
@@ -673,8 +673,8 @@ namespace MivaFen.Graphics
         {
             // The number of components must match the current fill color space; no count check is
             // made here.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, color);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "sc ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "sc ");
         }
 
         /// <summary>
@@ -683,8 +683,8 @@ namespace MivaFen.Graphics
         /// <param name="color">An array containing the color components to be set.</param>
         public void SetStrokeColor(double[] color)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, color);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "SC ");                 
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "SC ");                 
         }
 
         /// <summary>
@@ -716,16 +716,16 @@ namespace MivaFen.Graphics
             // the pattern name comes before "scn".
             if (color != null)
             {
-                MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, color);
+                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
             }
             // The pattern name is written after any components, as "scn" expects for uncolored
             // tiling patterns: components first, then the name.
             if (pattern != null)
             {
                 string patternName = this.graphics.CloseNode.EnableNetwork(pattern);
-                MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, patternName + " ");
+                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
             }
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "scn ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "scn ");
         }
 
         /// <summary>
@@ -757,14 +757,14 @@ namespace MivaFen.Graphics
             // pattern name, then "SCN".
             if (color != null)
             {
-                MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, color);
+                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
             }
             if (pattern != null)
             {
                 string patternName = this.graphics.CloseNode.EnableNetwork(pattern);
-                MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, patternName + " ");
+                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
             }
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "SCN ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "SCN ");
         }
 
         /// <summary>
@@ -781,7 +781,7 @@ namespace MivaFen.Graphics
             // The shading is registered as a resource and painted by name; the current path and
             // clip are not changed here.
             string name = this.graphics.CloseNode.ToggleTemplate(sh);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, name + " sh ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " sh ");
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void MoveToStartOfNextTextLine()
         {
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "T* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "T* ");
         }
 
         /// <summary>
@@ -797,8 +797,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void SetCharacterSpacing(double characterSpacing)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { characterSpacing });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tc ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { characterSpacing });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tc ");
         }
 
         /// <summary>
@@ -806,8 +806,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void MoveTextPosition(double tx, double ty)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Td ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Td ");
         }
 
         /// <summary>
@@ -817,8 +817,8 @@ namespace MivaFen.Graphics
         /// <param name="ty">The vertical offset of the next line.</param>
         public void MoveTextPositionAndSetLeading(double tx, double ty)
         {       
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "TD ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TD ");
         }
 
         /// <summary>
@@ -836,10 +836,10 @@ namespace MivaFen.Graphics
             // The font is registered as a resource, and the returned name comes before the size,
             // giving "name size Tf".
             string fontName = this.graphics.CloseNode.DeployAddin(font);
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, fontName + " ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, fontName + " ");
 
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { size });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tf ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { size });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tf ");
         }
 
         /// <summary>
@@ -859,7 +859,7 @@ namespace MivaFen.Graphics
 
             text.Save(visitor, 0);
 
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tj ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tj ");
         }
 
         /// <summary>
@@ -879,7 +879,7 @@ namespace MivaFen.Graphics
 
             textArray.Save(visitor, 0);
 
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "TJ ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TJ ");
         }
 
         /// <summary>
@@ -888,8 +888,8 @@ namespace MivaFen.Graphics
         /// <param name="textLeading">Specify an amount of space to be increased.</param>
         public void SetTextLeading(double textLeading)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { textLeading });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "TL ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { textLeading });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TL ");
         }
 
         /// <summary>
@@ -903,8 +903,8 @@ namespace MivaFen.Graphics
         /// <param name="f">The f matrix element.</param>
         public void SetTextMatrix(double a, double b, double c, double d, double e, double f)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tm ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tm ");
         }
 
         /// <summary>
@@ -915,8 +915,8 @@ namespace MivaFen.Graphics
         {
             // The rendering mode is written through the integer path rather than the double one
             // used elsewhere, so it appears as a whole number.
-            MivaFen.NetCore.OutlineConverter.AttachToolbar(this.graphics.InsertPath.InternalStream, new long[] { (int)textRenderingMode });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tr ");
+            MivaFen.NetCore.ContentStreamWriter.WriteIntegers(this.graphics.InsertPath.InternalStream, new long[] { (int)textRenderingMode });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tr ");
         }
 
         /// <summary>
@@ -924,8 +924,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void SetTextRise(double textRise)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { textRise });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Ts ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { textRise });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Ts ");
         }
 
         /// <summary>
@@ -934,8 +934,8 @@ namespace MivaFen.Graphics
         /// <param name="wordSpacing">specify an amount of space to be increased</param>
         public void SetWordSpacing(double wordSpacing)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { wordSpacing });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tw ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { wordSpacing });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tw ");
         }
 
         /// <summary>
@@ -944,8 +944,8 @@ namespace MivaFen.Graphics
         /// <param name="horizontalScaling">A value specify the percentage of normal width</param>
         public void SetTextHorizontalScaling(double horizontalScaling)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { horizontalScaling });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "Tz ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { horizontalScaling });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tz ");
         }
         
         /// <summary>
@@ -955,8 +955,8 @@ namespace MivaFen.Graphics
         {
             // "v" takes only the second control point and the end point; the current point is the
             // first control point.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x2, y2, x3, y3 });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "v ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x2, y2, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "v ");
         }
 
         /// <summary>
@@ -965,8 +965,8 @@ namespace MivaFen.Graphics
         /// <param name="lineWidth">Line width (thickness) in user space units. </param>
         public void SetLineWidth(double lineWidth)
         {
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { lineWidth });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "w ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { lineWidth });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "w ");
         }
 
         /// <summary>
@@ -977,7 +977,7 @@ namespace MivaFen.Graphics
         {
             // Any mode but NonZeroWinding gives "W*"; the clip only takes effect after the next
             // path-painting operator such as "n".
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, (fillMode == PdfFillMode.NonZeroWinding) ? "W " : "W* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode == PdfFillMode.NonZeroWinding) ? "W " : "W* ");
         }
 
         /// <summary>
@@ -987,8 +987,8 @@ namespace MivaFen.Graphics
         {
             // "y" takes only the first control point and the end point; the end point also serves
             // as the second control point.
-            MivaFen.NetCore.OutlineConverter.SelectStore(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x3, y3 });
-            MivaFen.NetCore.OutlineConverter.OpenDomain(this.graphics.InsertPath.InternalStream, "y ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "y ");
         }
     }
 }

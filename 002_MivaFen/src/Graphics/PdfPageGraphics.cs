@@ -24,7 +24,7 @@ namespace MivaFen.Graphics
             m_footer.InternalStream = new PdfBlockStream();
             m_footer.FindFunction = true;
             // The footer's Q must pair with the q that UpdateHeader writes.
-            OutlineConverter.OpenDomain(m_footer.InternalStream, " Q\n");
+            ContentStreamWriter.WriteText(m_footer.InternalStream, " Q\n");
         }
 
         internal PdfCosStream HeaderStream
@@ -57,7 +57,7 @@ namespace MivaFen.Graphics
             m_header.InternalStream.Position = 0;
             m_header.InternalStream.SetLength(0);
             //write save graphics state operator
-            OutlineConverter.OpenDomain(m_header.InternalStream, " q\n");
+            ContentStreamWriter.WriteText(m_header.InternalStream, " q\n");
             //write an optional matrix to adjust coordinations to rotated page
             int rotation = (graphicsContainer as PdfPage).Rotation;
             // The matrix depends on the page rotation, so it must be written again after the
@@ -132,7 +132,7 @@ namespace MivaFen.Graphics
             m_footer = new PdfCosStream();
             m_footer.InternalStream = new PdfBlockStream();
             m_footer.FindFunction = true;
-            OutlineConverter.OpenDomain(m_footer.InternalStream, " Q\n");
+            ContentStreamWriter.WriteText(m_footer.InternalStream, " Q\n");
 
 
             // Order matters: header (q), main content, footer (Q).

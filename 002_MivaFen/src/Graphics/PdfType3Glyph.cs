@@ -33,13 +33,13 @@ namespace MivaFen.Graphics
 			// which defaults to an empty rectangle when null.
 			if (coloredGlyph)
 			{
-				NetCore.OutlineConverter.SelectStore(graphics.InsertPath.InternalStream, new double[] { size.Width });
-				NetCore.OutlineConverter.OpenDomain(graphics.InsertPath.InternalStream, " 0 d0\n");
+				NetCore.ContentStreamWriter.WriteNumbers(graphics.InsertPath.InternalStream, new double[] { size.Width });
+				NetCore.ContentStreamWriter.WriteText(graphics.InsertPath.InternalStream, " 0 d0\n");
 			}
 			else
 			{
-				NetCore.OutlineConverter.SelectStore(graphics.InsertPath.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
-				NetCore.OutlineConverter.OpenDomain(graphics.InsertPath.InternalStream, " d1\n");
+				NetCore.ContentStreamWriter.WriteNumbers(graphics.InsertPath.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
+				NetCore.ContentStreamWriter.WriteText(graphics.InsertPath.InternalStream, " d1\n");
 			}
 			NetCore.DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, 0, 0, size.Width, size.Height, 0);
 		}

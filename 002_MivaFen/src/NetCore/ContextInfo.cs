@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
         internal override void Save(ViewTree saveContext, long objectNumber)
         {
             // Writes the PDF null keyword whatever the context holds.
-            OutlineConverter.OpenDomain(saveContext.ViewAddin, "null");
+            ContentStreamWriter.WriteText(saveContext.ViewAddin, "null");
         }
     }
 }

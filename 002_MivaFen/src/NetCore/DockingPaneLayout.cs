@@ -338,58 +338,58 @@ namespace MivaFen.NetCore
 			// Translates to the first and fourth values, then mirrors the y axis.
 			if (windowToken == 0)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 1 ");
-				OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, wrapperToken });
-				OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 -1 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 1 ");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, wrapperToken });
+				ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 -1 0 0 cm\n");
 			}
 			if (windowToken == 90)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 1 ");
-				OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken });
-				OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "0 1 -1 0 0 0 cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 -1 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 1 ");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
+				ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "0 1 -1 0 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 -1 0 0 cm\n");
 			}
 			if (windowToken == 180)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 1 ");
-				OutlineConverter.SelectStore(syncObjectToken, new double[] { timerSet, lockToken });
-				OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "-1 0 0 1 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 1 ");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { timerSet, lockToken });
+				ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "-1 0 0 1 0 0 cm\n");
 			}
 			if (windowToken == 270 || windowToken == -90)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 1 ");
-				OutlineConverter.SelectStore(syncObjectToken, new double[] { timerSet, wrapperToken });
-				OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "0 -1 1 0 0 0 cm\n");
-				OutlineConverter.OpenDomain(syncObjectToken, "1 0 0 -1 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 1 ");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { timerSet, wrapperToken });
+				ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "0 -1 1 0 0 0 cm\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "1 0 0 -1 0 0 cm\n");
 			}
 		}
 
 		static internal void ExitTreeNode(Stream syncObjectToken, double optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "w\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "w\n");
 		}
 
 		static internal void BatchBuildMemory(Stream syncObjectToken, double optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "M\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "M\n");
 		}
 
 		static internal void ConnectQueue(Stream syncObjectToken, int optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "J\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "J\n");
 		}
 
 		static internal void DisposeGroup(Stream syncObjectToken, int optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "j\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "j\n");
 		}
 
 		/// <summary>
@@ -400,38 +400,38 @@ namespace MivaFen.NetCore
 		{
 			if (optionsList == null)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "[] 0 d\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "[] 0 d\n");
 			}
 			else
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, "[");
-				OutlineConverter.SelectStore(syncObjectToken, optionsList);
-				OutlineConverter.OpenDomain(syncObjectToken, "] ");
-				OutlineConverter.SelectStore(syncObjectToken, new double[] { lockToken });
-				OutlineConverter.OpenDomain(syncObjectToken, "d\n");
+				ContentStreamWriter.WriteText(syncObjectToken, "[");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, optionsList);
+				ContentStreamWriter.WriteText(syncObjectToken, "] ");
+				ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { lockToken });
+				ContentStreamWriter.WriteText(syncObjectToken, "d\n");
 			}
 		}
 
 		static internal void ExtractSymbol(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
-			OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
+			ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
 		}
 
 		static internal void EnableForm(Stream syncObjectToken, string optionsList)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList);
-			OutlineConverter.OpenDomain(syncObjectToken, " gs\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
+			ContentStreamWriter.WriteText(syncObjectToken, " gs\n");
 		}
 
 		static internal void BuildCondition(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "q\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "q\n");
 		}
 
 		static internal void SortMethod(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "Q\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "Q\n");
 		}
 
 		/// <summary>
@@ -440,7 +440,7 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void FindDirectory(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "W\nn\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "W\nn\n");
 		}
 
 		/// <summary>
@@ -448,19 +448,19 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void GenerateStore(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "W*\nn\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "W*\nn\n");
 		}
 
 		static internal void UnregisterNode(Stream syncObjectToken, string optionsList)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList);
-			OutlineConverter.OpenDomain(syncObjectToken, " CS\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
+			ContentStreamWriter.WriteText(syncObjectToken, " CS\n");
 		}
 
 		static internal void ListLine(Stream syncObjectToken, string optionsList)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList);
-			OutlineConverter.OpenDomain(syncObjectToken, " cs\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
+			ContentStreamWriter.WriteText(syncObjectToken, " cs\n");
 		}
 
 		/// <summary>
@@ -469,8 +469,8 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void PublishPackage(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, lockToken, timerSet, wrapperToken);
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList.OrderDockingPane + "\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList.OrderDockingPane + "\n");
 		}
 
 		/// <summary>
@@ -480,13 +480,13 @@ namespace MivaFen.NetCore
 		{
 			if (timerSet != null)
 			{
-				OutlineConverter.SelectStore(syncObjectToken, timerSet, wrapperToken, windowToken);
+				ContentStreamWriter.WriteNumbers(syncObjectToken, timerSet, wrapperToken, windowToken);
 			}
 			if (lockToken != null)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, lockToken + " ");
+				ContentStreamWriter.WriteText(syncObjectToken, lockToken + " ");
 			}
-			OutlineConverter.OpenDomain(syncObjectToken, "SCN\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "SCN\n");
 		}
 
 		/// <summary>
@@ -494,92 +494,92 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void CopyOutline(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, lockToken, timerSet, wrapperToken);
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList.ExtractSymbol + "\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList.ExtractSymbol + "\n");
 		}
 
 		static internal void UncheckToolbar(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)
 		{
 			if (timerSet != null)
 			{
-				OutlineConverter.SelectStore(syncObjectToken, timerSet, wrapperToken, windowToken);
+				ContentStreamWriter.WriteNumbers(syncObjectToken, timerSet, wrapperToken, windowToken);
 			}
 			if (lockToken != null)
 			{
-				OutlineConverter.OpenDomain(syncObjectToken, lockToken + " ");
+				ContentStreamWriter.WriteText(syncObjectToken, lockToken + " ");
 			}
-			OutlineConverter.OpenDomain(syncObjectToken, "scn\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "scn\n");
 		}
 
 		static internal void IncreaseIcon(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "S\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "S\n");
 		}
 
 		static internal void SplitPane(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "f\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "f\n");
 		}
 
 		static internal void DisposeStore(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "f*\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "f*\n");
 		}
 
 		static internal void SearchSolution(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "B\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "B\n");
 		}
 
 		static internal void FormatVector(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "B*\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "B*\n");
 		}
 
 		static internal void FreeOptions(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "n\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "n\n");
 		}
 
 		static internal void OpenResource(Stream syncObjectToken, string optionsList)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList);
-			OutlineConverter.OpenDomain(syncObjectToken, " sh\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
+			ContentStreamWriter.WriteText(syncObjectToken, " sh\n");
 		}
 
 		static internal void DeployAddin(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "h\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "h\n");
 		}
 
 		static internal void FindAssembly(Stream syncObjectToken, double optionsList, double lockToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "m\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "m\n");
 		}
 
 		static internal void EnableNetwork(Stream syncObjectToken, double optionsList, double lockToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "l\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "l\n");
 		}
 
 		static internal void ToggleTemplate(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
-			OutlineConverter.OpenDomain(syncObjectToken, "c\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
+			ContentStreamWriter.WriteText(syncObjectToken, "c\n");
 		}
 
 		static internal void ResolveTextFile(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "v\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "v\n");
 		}
 
 		static internal void InsertActivator(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "y\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "y\n");
 		}
 
 		static internal void ProcessRegistry(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
@@ -883,14 +883,14 @@ namespace MivaFen.NetCore
 			{
 				ReducePage(lockToken, timerSet, lockToken + wrapperToken, timerSet + windowToken, -sessionCollection, out queueInstance, out allocateObject);
 			}
-			OutlineConverter.OpenDomain(syncObjectToken, "q\n");
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { favoriteValue, nodeInstance, -nodeInstance, favoriteValue, queueInstance, allocateObject });
-			OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "q\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { favoriteValue, nodeInstance, -nodeInstance, favoriteValue, queueInstance, allocateObject });
+			ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
 			// The y scale is negative because the page y axis already points down, so this second
 			// flip draws the image upright.
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { nodeToken * childMessage, 0, 0, -previousColor * valuesInstance, 0, 0 });
-			OutlineConverter.OpenDomain(syncObjectToken, "cm\n");
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList + " Do\nQ\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { nodeToken * childMessage, 0, 0, -previousColor * valuesInstance, 0, 0 });
+			ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList + " Do\nQ\n");
 		}
 
 		/// <summary>
@@ -913,17 +913,17 @@ namespace MivaFen.NetCore
 		{
 			windowToken = -windowToken;
 			double sessionCollection = System.Math.Sin(System.Math.PI * windowToken / 180); double nodeToken = System.Math.Cos(System.Math.PI * windowToken / 180);
-			OutlineConverter.OpenDomain(syncObjectToken, "BT\n");
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { nodeToken, sessionCollection, sessionCollection, -nodeToken, timerSet, wrapperToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tm\n");
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList.ToString() + " Tr\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "BT\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { nodeToken, sessionCollection, sessionCollection, -nodeToken, timerSet, wrapperToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tm\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList.ToString() + " Tr\n");
 			PrintVector(syncObjectToken, lockToken);
 		}
 
 		static internal void ExitVector(Stream syncObjectToken, int optionsList)
 		{
-			OutlineConverter.AttachToolbar(syncObjectToken, new long[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tr\n");
+			ContentStreamWriter.WriteIntegers(syncObjectToken, new long[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tr\n");
 		}
 
 		/// <summary>
@@ -934,49 +934,49 @@ namespace MivaFen.NetCore
 		{
 			syncObjectToken.WriteByte(91);
 			syncObjectToken.Write(optionsList, 0, optionsList.Length);
-			OutlineConverter.OpenDomain(syncObjectToken, "] TJ\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "] TJ\n");
 		}
 
 		static internal void LoadDisk(Stream syncObjectToken, double optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tw\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tw\n");
 		}
 
 		static internal void NavigateFile(Stream syncObjectToken, double optionsList, double lockToken)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList, lockToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "Td\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "Td\n");
 		}
 
 		static internal void BuildActivator(Stream syncObjectToken, string optionsList, double lockToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, optionsList + " ");
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { lockToken });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tf\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList + " ");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { lockToken });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tf\n");
 		}
 
 		static internal void AllocateBookmark(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "ET\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "ET\n");
 		}
 
 		static internal void PrintVector(Stream syncObjectToken, double optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tc\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tc\n");
 		}
 
 		static internal void ToggleMemory(Stream syncObjectToken, double optionsList)
 		{
-			OutlineConverter.SelectStore(syncObjectToken, new double[] { optionsList });
-			OutlineConverter.OpenDomain(syncObjectToken, "Tz\n");
+			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
+			ContentStreamWriter.WriteText(syncObjectToken, "Tz\n");
 		}
 
 		static internal void HideAssembly(Stream syncObjectToken, string optionsList)
 		{
 			string lockToken = PackageResolver.AttachToolbar(optionsList, optionsList.StartsWith("/"));
-			OutlineConverter.OpenDomain(syncObjectToken, lockToken + " BMC\n");
+			ContentStreamWriter.WriteText(syncObjectToken, lockToken + " BMC\n");
 		}
 
 		/// <summary>
@@ -986,10 +986,10 @@ namespace MivaFen.NetCore
 		static internal void HideAssembly(Stream syncObjectToken, string optionsList, PdfCosDictionary lockToken)
 		{
 			string timerSet = PackageResolver.AttachToolbar(optionsList, optionsList.StartsWith("/"));
-			OutlineConverter.OpenDomain(syncObjectToken, timerSet + " ");
+			ContentStreamWriter.WriteText(syncObjectToken, timerSet + " ");
 			ViewTree wrapperToken = new ViewTree(0, syncObjectToken, new ViewSite(), false);
 			lockToken.Save(wrapperToken, 0L);
-			OutlineConverter.OpenDomain(syncObjectToken, " BDC\n");
+			ContentStreamWriter.WriteText(syncObjectToken, " BDC\n");
 		}
 
 		/// <summary>
@@ -998,12 +998,12 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void InsertPage(Stream syncObjectToken, string optionsList)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "/OC " + optionsList + " BDC\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "/OC " + optionsList + " BDC\n");
 		}
 
 		static internal void IncreaseTreeNode(Stream syncObjectToken)
 		{
-			OutlineConverter.OpenDomain(syncObjectToken, "EMC\n");
+			ContentStreamWriter.WriteText(syncObjectToken, "EMC\n");
 		}
 	}
 }

@@ -807,18 +807,18 @@ namespace MivaFen.NetCore
                 long position = stream.Seek(0, SeekOrigin.End);
                 // The appearance is wrapped in q/Q so that the clip and cm do not leak into later
                 // page content. The clip to the Rect keeps drawing from going outside it.
-                OutlineConverter.OpenDomain(stream, " q\n");
+                ContentStreamWriter.WriteText(stream, " q\n");
 
-                OutlineConverter.SelectStore(stream, new double[] { minX0X1, minY0Y1, SecondWidth, secondHeight });
-                OutlineConverter.OpenDomain(stream, " re W n\n");
+                ContentStreamWriter.WriteNumbers(stream, new double[] { minX0X1, minY0Y1, SecondWidth, secondHeight });
+                ContentStreamWriter.WriteText(stream, " re W n\n");
 
-                OutlineConverter.SelectStore(stream, new double[] { scaleX, 0, 0, scaleY, X, Y });
-                OutlineConverter.OpenDomain(stream, " cm\n");
+                ContentStreamWriter.WriteNumbers(stream, new double[] { scaleX, 0, 0, scaleY, X, Y });
+                ContentStreamWriter.WriteText(stream, " cm\n");
 
                 // build-in "Do" operator
                 string name = CharacterConstants.SOLIDUS + Guid.NewGuid().ToString().ToUpper();
-                OutlineConverter.OpenDomain(stream, name + " Do\n");
-                OutlineConverter.OpenDomain(stream, " Q\n");
+                ContentStreamWriter.WriteText(stream, name + " Do\n");
+                ContentStreamWriter.WriteText(stream, " Q\n");
 
                 // add to xobject of form properties
                 PdfCosDictionary resources = parent[PdfNames.Resources] as PdfCosDictionary;

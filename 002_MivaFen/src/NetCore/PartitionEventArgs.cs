@@ -76,12 +76,12 @@ namespace MivaFen.NetCore
 						RedactImage(graphicsState.Peek(), context as MenuItemOptions, xobject);
 						// The Do operator is written back even when the XObject was changed,
 						// because the redacted data stays under the same resource name.
-						OutlineConverter.OpenDomain(outputStream, xobjectName.Value + " Do\n");
+						ContentStreamWriter.WriteText(outputStream, xobjectName.Value + " Do\n");
 					}
 					else if (subtype == "/Form")
 					{
 						RedactForm(graphicsState.Peek(), context as MenuItemOptions, xobject);
-						OutlineConverter.OpenDomain(outputStream, xobjectName.Value + " Do\n");
+						ContentStreamWriter.WriteText(outputStream, xobjectName.Value + " Do\n");
 					}
 				}
 			}
@@ -116,21 +116,21 @@ namespace MivaFen.NetCore
 				// handler has already put in the state.
 				if (op != PdfContentStreamOperatorType.ShowText)
 				{
-					OutlineConverter.OpenDomain(outputStream, "\n");
+					ContentStreamWriter.WriteText(outputStream, "\n");
 					if (op == PdfContentStreamOperatorType.ShowText4)
 					{
-						OutlineConverter.SelectStore(outputStream, graphicsState.WordSpacing);
-						OutlineConverter.OpenDomain(outputStream, "Tw ");
-						OutlineConverter.SelectStore(outputStream, graphicsState.CharacterSpacing);
-						OutlineConverter.OpenDomain(outputStream, "Tc ");
+						ContentStreamWriter.WriteNumbers(outputStream, graphicsState.WordSpacing);
+						ContentStreamWriter.WriteText(outputStream, "Tw ");
+						ContentStreamWriter.WriteNumbers(outputStream, graphicsState.CharacterSpacing);
+						ContentStreamWriter.WriteText(outputStream, "Tc ");
 					}
-					OutlineConverter.OpenDomain(outputStream, "T*\n");
+					ContentStreamWriter.WriteText(outputStream, "T*\n");
 				}
 				ViewTree writer = new ViewTree(0, outputStream, new ViewSite(), false);
 				redactedArray.Save(writer, 0L);
 				// The rewritten string is always emitted as a TJ array, whatever text operator it
 				// came from, because removed glyphs become negative offsets.
-				OutlineConverter.OpenDomain(outputStream, "TJ\n");
+				ContentStreamWriter.WriteText(outputStream, "TJ\n");
 			}
 			else
 			{
@@ -149,7 +149,7 @@ namespace MivaFen.NetCore
 		private void WriteShowTextArray(PdfGraphicsState state, ToolbarEventArgs redactionContext, PdfCosArray operands)
 		{
 			// The leading newline keeps the array from running into the previous token.
-			OutlineConverter.OpenDomain(outputStream, "\n");
+			ContentStreamWriter.WriteText(outputStream, "\n");
 
 			PdfCosArray resultArray = new PdfCosArray();
 			double lastOffset = 0.0;
@@ -185,7 +185,7 @@ namespace MivaFen.NetCore
 			}
 			ViewTree writer = new ViewTree(0, outputStream, new ViewSite(), false);
 			resultArray.Save(writer, 0L);
-			OutlineConverter.OpenDomain(outputStream, "TJ\n");
+			ContentStreamWriter.WriteText(outputStream, "TJ\n");
 		}
 
 		/// <summary>

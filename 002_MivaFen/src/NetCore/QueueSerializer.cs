@@ -239,11 +239,11 @@ namespace MivaFen.NetCore {
 
 				if (this.layerDepth > 0) {
 					
-					OutlineConverter.OpenDomain(this.outputStream, "\nBI\n");
+					ContentStreamWriter.WriteText(this.outputStream, "\nBI\n");
 
 					dictionary.SaveInternal(this.cosWriter, 0L);
 
-					OutlineConverter.OpenDomain(this.outputStream, "\nID");
+					ContentStreamWriter.WriteText(this.outputStream, "\nID");
 				}
 
 				// One whitespace byte follows ID. A CR LF pair is taken as a single separator, and
@@ -438,7 +438,7 @@ namespace MivaFen.NetCore {
 						
 						if (this.layerDepth == 0) {
 
-							OutlineConverter.OpenDomain(this.outputStream, "\n");
+							ContentStreamWriter.WriteText(this.outputStream, "\n");
 							
 							// The stack is emptied into a list, bottom first, so every outer saved
 							// state can be written out with its own q. The stack is then pushed
@@ -457,7 +457,7 @@ namespace MivaFen.NetCore {
 							for (int i = 0; i < states - 1; i++) {
 								
 								this.WriteGraphicsState(this.outputStream, statestate[i]);
-								OutlineConverter.OpenDomain(this.outputStream, "q\n");
+								ContentStreamWriter.WriteText(this.outputStream, "q\n");
 							}
 
 							for (int i = 0; i < statestate.Count; i++) {
@@ -471,20 +471,20 @@ namespace MivaFen.NetCore {
 							// WriteGraphicsState closes its text block with ET, so an open text
 							// object has to be restarted with its font, render mode and matrix.
 							if (this.insideText) {
-								OutlineConverter.OpenDomain(this.outputStream, "BT\n");
+								ContentStreamWriter.WriteText(this.outputStream, "BT\n");
 
 								if (!String.IsNullOrEmpty(currentState.FontDictionaryID)) {
 
-									OutlineConverter.OpenDomain(this.outputStream, currentState.FontDictionaryID + " ");
-									OutlineConverter.SelectStore(this.outputStream, new double[] { currentState.FontSize });
-									OutlineConverter.OpenDomain(this.outputStream, "Tf\n");
+									ContentStreamWriter.WriteText(this.outputStream, currentState.FontDictionaryID + " ");
+									ContentStreamWriter.WriteNumbers(this.outputStream, new double[] { currentState.FontSize });
+									ContentStreamWriter.WriteText(this.outputStream, "Tf\n");
 								}
 
-								OutlineConverter.AttachToolbar(this.outputStream, new long[] { (int)currentState.TextRenderingMode });
-								OutlineConverter.OpenDomain(this.outputStream, "Tr\n");
+								ContentStreamWriter.WriteIntegers(this.outputStream, new long[] { (int)currentState.TextRenderingMode });
+								ContentStreamWriter.WriteText(this.outputStream, "Tr\n");
 
-								OutlineConverter.SelectStore(this.outputStream, new double[] { currentState.Tm.M11, currentState.Tm.M12, currentState.Tm.M21, currentState.Tm.M22, currentState.Tm.TX, currentState.Tm.TY });
-								OutlineConverter.OpenDomain(this.outputStream, "Tm\n");
+								ContentStreamWriter.WriteNumbers(this.outputStream, new double[] { currentState.Tm.M11, currentState.Tm.M12, currentState.Tm.M21, currentState.Tm.M22, currentState.Tm.TX, currentState.Tm.TY });
+								ContentStreamWriter.WriteText(this.outputStream, "Tm\n");
 							}
 						}
 					}
@@ -510,16 +510,16 @@ namespace MivaFen.NetCore {
 				// nesting written when the layer opened are closed here.
 				if (this.layerDepth == 1) {
 					
-					OutlineConverter.OpenDomain(this.outputStream, "\nEMC\n");
+					ContentStreamWriter.WriteText(this.outputStream, "\nEMC\n");
 
 					if (this.insideText) {
-						OutlineConverter.OpenDomain(this.outputStream, "ET\n");
+						ContentStreamWriter.WriteText(this.outputStream, "ET\n");
 					}
 					
 					// Emits Count-1 Q operators, mirroring the q run written when the layer
 					// opened, as long as the save depth has not changed since then.
 					for (int i = 0; i < this.graphicsState.Count - 1; i++) {
-						OutlineConverter.OpenDomain(this.outputStream, "Q\n");
+						ContentStreamWriter.WriteText(this.outputStream, "Q\n");
 					}
 				}
 				
@@ -538,7 +538,7 @@ namespace MivaFen.NetCore {
 				if (op == PdfContentStreamOperatorType.SetStrokeColorN || op == PdfContentStreamOperatorType.SetFillColorN) {
 
 					if (doubleOperands[0] > 0) {
-						OutlineConverter.SelectStore(this.outputStream, doubleOperands, 1, (int)doubleOperands[0]);
+						ContentStreamWriter.WriteNumbers(this.outputStream, doubleOperands, 1, (int)doubleOperands[0]);
 					}
 
 					for (int i = 0; i < objectOperands.Count; i++) {
@@ -555,13 +555,13 @@ namespace MivaFen.NetCore {
 					}
 
 					if (doubleOperands[0] > 0) {
-						OutlineConverter.SelectStore(this.outputStream, doubleOperands, 1, (int)doubleOperands[0]);
+						ContentStreamWriter.WriteNumbers(this.outputStream, doubleOperands, 1, (int)doubleOperands[0]);
 					}
 				}
 
 				string operatorString = PdfContentStreamOperator.BuildFile(op);
 
-				OutlineConverter.OpenDomain(this.outputStream, operatorString + "\n");
+				ContentStreamWriter.WriteText(this.outputStream, operatorString + "\n");
 			}
 		}
 		
@@ -604,22 +604,22 @@ namespace MivaFen.NetCore {
 
 			DockingPaneLayout.OrderDockingPane(stream, state.DashPattern, state.DashPhase);
 
-			OutlineConverter.OpenDomain(stream, "BT\n");
+			ContentStreamWriter.WriteText(stream, "BT\n");
 
 			if (!String.IsNullOrEmpty(state.FontDictionaryID)) {
 
-				OutlineConverter.OpenDomain(stream, state.FontDictionaryID + " ");
-				OutlineConverter.SelectStore(stream, new double[] { state.FontSize });
-				OutlineConverter.OpenDomain(stream, "Tf\n");
+				ContentStreamWriter.WriteText(stream, state.FontDictionaryID + " ");
+				ContentStreamWriter.WriteNumbers(stream, new double[] { state.FontSize });
+				ContentStreamWriter.WriteText(stream, "Tf\n");
 			}
 
-			OutlineConverter.AttachToolbar(stream, new long[] { (int)state.TextRenderingMode });
-			OutlineConverter.OpenDomain(stream, "Tr\n");
+			ContentStreamWriter.WriteIntegers(stream, new long[] { (int)state.TextRenderingMode });
+			ContentStreamWriter.WriteText(stream, "Tr\n");
 
-			OutlineConverter.SelectStore(stream, new double[] { state.Tm.M11, state.Tm.M12, state.Tm.M21, state.Tm.M22, state.Tm.TX, state.Tm.TY });
-			OutlineConverter.OpenDomain(stream, "Tm\n");
+			ContentStreamWriter.WriteNumbers(stream, new double[] { state.Tm.M11, state.Tm.M12, state.Tm.M21, state.Tm.M22, state.Tm.TX, state.Tm.TY });
+			ContentStreamWriter.WriteText(stream, "Tm\n");
 
-			OutlineConverter.OpenDomain(stream, "ET\n");
+			ContentStreamWriter.WriteText(stream, "ET\n");
 		}
 	} // class
 } // namespace

@@ -97,12 +97,12 @@ namespace MivaFen.NetCore
 			// Records this object's start offset before anything is written, so the
 			// cross-reference entry points at the object number.
 			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
-			OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
+			ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
 			{
 				ObjectNumber
 			});
-			OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 obj\n");
-			OutlineConverter.OpenDomain(viewTree.ViewAddin, "<<\n");
+			ContentStreamWriter.WriteText(viewTree.ViewAddin, "0 obj\n");
+			ContentStreamWriter.WriteText(viewTree.ViewAddin, "<<\n");
 			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in Objects)
 			{
 				// Nested dictionary containers are written as indirect references ("N 0 R") rather
@@ -110,15 +110,15 @@ namespace MivaFen.NetCore
 				PdfCosDictionaryContainer pdfCosDictionaryContainer = item.Value as PdfCosDictionaryContainer;
 				if (pdfCosDictionaryContainer != null)
 				{
-					OutlineConverter.OpenDomain(viewTree.ViewAddin, item.Key.Value + " ");
-					OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
+					ContentStreamWriter.WriteText(viewTree.ViewAddin, item.Key.Value + " ");
+					ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
 					{
 						pdfCosDictionaryContainer.ObjectNumber
 					});
-					OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 R\n");
+					ContentStreamWriter.WriteText(viewTree.ViewAddin, "0 R\n");
 					continue;
 				}
-				OutlineConverter.OpenDomain(viewTree.ViewAddin, item.Key.Value + " ");
+				ContentStreamWriter.WriteText(viewTree.ViewAddin, item.Key.Value + " ");
 				if (item.Key.Equals(PdfNames.ByteRange))
 				{
 					// Offset just after the /ByteRange key and its space, where the placeholder
@@ -137,8 +137,8 @@ namespace MivaFen.NetCore
 					outputMap = viewTree.ViewAddin.Position;
 				}
 			}
-			OutlineConverter.OpenDomain(viewTree.ViewAddin, ">>");
-			OutlineConverter.OpenDomain(viewTree.ViewAddin, "\nendobj\r\n");
+			ContentStreamWriter.WriteText(viewTree.ViewAddin, ">>");
+			ContentStreamWriter.WriteText(viewTree.ViewAddin, "\nendobj\r\n");
 		}
 	}
 }

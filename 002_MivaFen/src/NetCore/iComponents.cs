@@ -270,7 +270,7 @@ namespace MivaFen.NetCore
                 lastSaveContextId = saveContext.ClearConnection;
 
                 saveContext.UpdateFile[assignedNumber] = saveContext.ViewAddin.Position;
-                OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { assignedNumber });
+                ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { assignedNumber });
                 saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
 
                 this.ToggleTemplate.Save(saveContext, assignedNumber);
@@ -337,7 +337,7 @@ namespace MivaFen.NetCore
 
             saveContextID = saveContext.ClearConnection;
             saveContext.UpdateFile[ObjectNumber] = saveContext.ViewAddin.Position;
-            OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { ObjectNumber });
+            ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { ObjectNumber });
             saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
             // any additional entries
             SaveInternal(saveContext, ObjectNumber);

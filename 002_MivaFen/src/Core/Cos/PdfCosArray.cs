@@ -414,7 +414,7 @@ namespace MivaFen.Core.Cos
         /// <param name="objectNumber">Object number.</param>
         internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, "[");
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, "[");
 			for (int index = 0; index < m_objects.Count; index++)
 			{
 				// Indirect dictionaries are written as a reference, not inline, so each body is
@@ -423,18 +423,18 @@ namespace MivaFen.Core.Cos
 				{
 					// Writes the object number; "0 R" that follows gives generation 0 in every
 					// case.
-					OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { dictContainer.ObjectNumber });
-					OutlineConverter.OpenDomain(saveContext.ViewAddin, "0 R ");
+					ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { dictContainer.ObjectNumber });
+					ContentStreamWriter.WriteText(saveContext.ViewAddin, "0 R ");
 				}
 				else
 				{
 					// Direct elements inherit the enclosing object's number, which string
 					// encryption needs.
 					m_objects[index].Save(saveContext, objectNumber);
-					OutlineConverter.OpenDomain(saveContext.ViewAddin, " ");
+					ContentStreamWriter.WriteText(saveContext.ViewAddin, " ");
 				}
 			}
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, "]");
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, "]");
 		}
 
         /// <summary>

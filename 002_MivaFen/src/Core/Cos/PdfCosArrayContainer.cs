@@ -118,7 +118,7 @@ namespace MivaFen.Core.Cos
             ViewTree saveContext = (saveContextObj as ViewTree);
             this.saveContextID = saveContext.ClearConnection;
             saveContext.UpdateFile[this.lastData] = saveContext.ViewAddin.Position;
-            OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] {
+            ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] {
                     this.lastData});
             saveContext.ViewAddin.Write(sessionAvailable, 0, sessionAvailable.Length);
             // The base writer is called here because this class's own Save override would

@@ -111,7 +111,7 @@ namespace MivaFen.Core.Cos
         internal override void Save(ViewTree saveContext, long objectNumber)
         {
             string textValue = m_value ? "true" : "false";
-            OutlineConverter.OpenDomain(saveContext.ViewAddin, textValue);
+            ContentStreamWriter.WriteText(saveContext.ViewAddin, textValue);
         }
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

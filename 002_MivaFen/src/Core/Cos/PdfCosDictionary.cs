@@ -452,9 +452,9 @@ namespace MivaFen.Core.Cos
 
 		internal void SaveInternal(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, "<<");
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, "<<");
 			SaveKeyValuePairs(saveContext, objectNumber);
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, ">>");
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, ">>");
 		}
 
 		internal void SaveKeyValuePairs(ViewTree saveContext, long objectNumber)
@@ -468,8 +468,8 @@ namespace MivaFen.Core.Cos
                 // Any IPdfObject is written by reference, with generation 0.
                 if (pair.Value is DeviceCollection container)
                 {
-                    OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { container.Number });
-					OutlineConverter.OpenDomain(saveContext.ViewAddin, "0 R");
+                    ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { container.Number });
+					ContentStreamWriter.WriteText(saveContext.ViewAddin, "0 R");
 				}
 				else
 				{

@@ -258,7 +258,7 @@ namespace MivaFen.Core.Cos
 			// The cross-reference offset must be taken before the "N 0 obj" header is written.
 			saveContext.UpdateFile[m_number] = saveContext.ViewAddin.Position;
 
-			OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { m_number });
+			ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { m_number });
 			saveContext.ViewAddin.Write(sessionAvailable, 0, sessionAvailable.Length);
 
 			// Encrypts nested strings with this object's own number, not the passed one.

@@ -55,12 +55,12 @@ namespace MivaFen.Core.Cos
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[2]
+			ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[2]
 			{
 				optionsList,
 				nodeList
 			});
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, "R");
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, "R");
 		}
 
 		/// <summary>

@@ -32,7 +32,7 @@ namespace MivaFen.Core.Cos
 
 		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
 		{
-			NetCore.OutlineConverter.OpenDomain(saveContext.ViewAddin, "null");
+			NetCore.ContentStreamWriter.WriteText(saveContext.ViewAddin, "null");
 		}
 
 		/// <summary>

@@ -42,7 +42,7 @@ namespace MivaFen.Core.Cos
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.SelectStore(saveContext.ViewAddin, new double[1]
+			ContentStreamWriter.WriteNumbers(saveContext.ViewAddin, new double[1]
 			{
 				filterCollection
 			});

@@ -46,7 +46,7 @@ namespace MivaFen.Core.Cos
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, ToString());
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, ToString());
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

@@ -182,7 +182,7 @@ namespace MivaFen.Core.Cos
 			// The offset is recorded before the object number is written, so the cross-reference
 			// points at the object start.
 			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
-			OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
+			ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
 			{
 				ObjectNumber
 			});

@@ -51,7 +51,7 @@ namespace MivaFen.Core.Cos
 		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
 		{
 			// The name goes through PackageResolver before writing, unlike ControlProvider below.
-			NetCore.OutlineConverter.OpenDomain(saveContext.ViewAddin, NetCore.PackageResolver.AttachToolbar(value, true));
+			NetCore.ContentStreamWriter.WriteText(saveContext.ViewAddin, NetCore.PackageResolver.AttachToolbar(value, true));
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
@@ -101,7 +101,7 @@ namespace MivaFen.NetCore
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			OutlineConverter.OpenDomain(saveContext.ViewAddin, value);
+			ContentStreamWriter.WriteText(saveContext.ViewAddin, value);
 		}
 	}
 }

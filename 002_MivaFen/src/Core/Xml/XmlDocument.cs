@@ -29,7 +29,7 @@ namespace MivaFen.Core.Xml
 		{
 			// The declaration text is passed to OpenDomain before the XmlWriter exists, so
 			// whatever OpenDomain writes comes before the root element.
-			OutlineConverter.OpenDomain(stream, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
+			ContentStreamWriter.WriteText(stream, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
 			XmlWriterSettings settings = new XmlWriterSettings();
 			settings.Encoding = new UTF8Encoding(false);
 			settings.OmitXmlDeclaration = true;

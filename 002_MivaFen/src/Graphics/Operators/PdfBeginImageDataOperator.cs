@@ -107,12 +107,12 @@ namespace MivaFen.Graphics.Operators
 
 				// The keys and values are written as they stand. Filters and abbreviations are not
 				// checked here.
-				OutlineConverter.OpenDomain(output, "BI\n");
+				ContentStreamWriter.WriteText(output, "BI\n");
 				var context = new ViewTree(0, output, new ViewSite(), false);
 
 				foreach (var entry in imageDictionary.Objects)
 				{
-					OutlineConverter.OpenDomain(output, entry.Key.Value);
+					ContentStreamWriter.WriteText(output, entry.Key.Value);
 					output.WriteByte(0x20); // WriteByte Space														
 
 					// Dictionary containers are written as references instead of being inlined.
@@ -120,8 +120,8 @@ namespace MivaFen.Graphics.Operators
 					var indirectObject = entry.Value as PdfCosDictionaryContainer;
 					if (indirectObject != null) // Write indirect object as {objIndex} {objGen} R
 					{
-						OutlineConverter.AttachToolbar(output, new long[] { indirectObject.ObjectNumber });
-						OutlineConverter.OpenDomain(output, "0 R");
+						ContentStreamWriter.WriteIntegers(output, new long[] { indirectObject.ObjectNumber });
+						ContentStreamWriter.WriteText(output, "0 R");
 					}
 					else // other direct objects                
 					{
@@ -131,14 +131,14 @@ namespace MivaFen.Graphics.Operators
 					output.WriteByte(0x0A); // WriteByte LineFeed
 				}
 
-				OutlineConverter.OpenDomain(output, "ID\n");
+				ContentStreamWriter.WriteText(output, "ID\n");
 				// The samples are copied byte for byte with no encoding, so the stream must
 				// already hold data in the form the dictionary describes.
 				output.Write(imageData, 0, imageData.Length);
 				// This line feed separates the binary data from EI, so a reader does not take
 				// trailing sample bytes as part of the keyword.
 				output.WriteByte(0x0A); // WriteByte LineFeed                              
-				OutlineConverter.OpenDomain(output, "EI\n");
+				ContentStreamWriter.WriteText(output, "EI\n");
 			}
 		}
 	}

@@ -64,7 +64,7 @@ namespace MivaFen.Graphics.Operators
 			{
 				// Value is written as stored. Any leading slash or escaping must already be part
 				// of the name's value.
-				OutlineConverter.OpenDomain(output, tag.Value);
+				ContentStreamWriter.WriteText(output, tag.Value);
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 

@@ -120,7 +120,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			OutlineConverter.SelectStore(output, new double[] { x1, y1, x2, y2, x3, y3 });
+			ContentStreamWriter.WriteNumbers(output, new double[] { x1, y1, x2, y2, x3, y3 });
 			base.BuildConfig(output);
 		}
 	}

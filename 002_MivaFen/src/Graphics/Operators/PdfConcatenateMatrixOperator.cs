@@ -120,7 +120,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			OutlineConverter.SelectStore(output, new double[] { m11, m12, m21, m22, dx, dy });
+			ContentStreamWriter.WriteNumbers(output, new double[] { m11, m12, m21, m22, dx, dy });
 			base.BuildConfig(output);
 		}
 	}

@@ -148,7 +148,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal virtual void BuildConfig(Stream output)
 		{
-			OutlineConverter.OpenDomain(output, operatorCache[type]);
+			ContentStreamWriter.WriteText(output, operatorCache[type]);
 		}
 
 		/// <summary>

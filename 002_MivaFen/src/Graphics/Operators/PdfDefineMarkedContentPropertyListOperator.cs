@@ -87,7 +87,7 @@ namespace MivaFen.Graphics.Operators
 		{
 			if (tag != null)
 			{
-				OutlineConverter.OpenDomain(output, tag.Value);
+				ContentStreamWriter.WriteText(output, tag.Value);
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 

@@ -142,7 +142,7 @@ namespace MivaFen.Graphics.Operators
 		{
 			if (formXObjectID != null)
 			{
-				OutlineConverter.OpenDomain(output, formXObjectID.Value);
+				ContentStreamWriter.WriteText(output, formXObjectID.Value);
 				output.WriteByte(0x20); //SAVE_SPACE			
 				base.BuildConfig(output);
 			}

@@ -96,7 +96,7 @@ namespace MivaFen.Graphics.Operators
 		{
 			if (imageID != null)
 			{
-				OutlineConverter.OpenDomain(output, imageID.Value);
+				ContentStreamWriter.WriteText(output, imageID.Value);
 				output.WriteByte(0x20); //SAVE_SPACE			
 				base.BuildConfig(output);
 			}

@@ -68,7 +68,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			OutlineConverter.SelectStore(output, new double[] { tx, ty });
+			ContentStreamWriter.WriteNumbers(output, new double[] { tx, ty });
 			base.BuildConfig(output);
 		}
 	}

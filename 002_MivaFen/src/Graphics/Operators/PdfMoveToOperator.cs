@@ -66,7 +66,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			OutlineConverter.SelectStore(output, new double[] { x, y });
+			ContentStreamWriter.WriteNumbers(output, new double[] { x, y });
 			base.BuildConfig(output);
 		}
 	}

@@ -90,7 +90,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			OutlineConverter.SelectStore(output, new double[] { x, y, width, height });
+			ContentStreamWriter.WriteNumbers(output, new double[] { x, y, width, height });
 			base.BuildConfig(output);
 		}
 	}

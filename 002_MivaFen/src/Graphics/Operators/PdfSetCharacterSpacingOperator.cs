@@ -32,7 +32,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, new double[] { this.characterSpacing });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { this.characterSpacing });
 
             base.BuildConfig(stream);
         }

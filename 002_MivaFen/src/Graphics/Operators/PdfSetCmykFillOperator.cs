@@ -60,7 +60,7 @@ namespace MivaFen.Graphics.Operators
         {
             // The operands are written in the fixed order cyan, magenta, yellow, black, whatever
             // order the properties were set in.
-            OutlineConverter.SelectStore(stream, new double[] {cyan,magenta,yellow,black });
+            ContentStreamWriter.WriteNumbers(stream, new double[] {cyan,magenta,yellow,black });
 
             base.BuildConfig(stream);
         }

@@ -57,7 +57,7 @@ namespace MivaFen.Graphics.Operators
         internal override void BuildConfig(Stream stream)
         {
             // The operand order is cyan, magenta, yellow, black, as for the fill variant.
-            OutlineConverter.SelectStore(stream, new double[] { cyan, magenta, yellow, black });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { cyan, magenta, yellow, black });
 
             base.BuildConfig(stream);
         }

@@ -43,14 +43,14 @@ namespace MivaFen.Graphics.Operators
         {
             if (this.colorComponents != null)
             {
-                OutlineConverter.SelectStore(stream, this.colorComponents);
+                ContentStreamWriter.WriteNumbers(stream, this.colorComponents);
             }
 
             if (this.patternID != null)
             {
                 // Adds a space after the name so the operator keyword that follows stays a
                 // separate token.
-                OutlineConverter.OpenDomain(stream, this.patternID.Value);
+                ContentStreamWriter.WriteText(stream, this.patternID.Value);
                 stream.WriteByte((byte)' ');
             }
 

@@ -39,7 +39,7 @@ namespace MivaFen.Graphics.Operators
 
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, this.colorComponents);
+            ContentStreamWriter.WriteNumbers(stream, this.colorComponents);
 
             base.BuildConfig(stream);
         }

@@ -65,7 +65,7 @@ namespace MivaFen.Graphics.Operators
         {
             if (this.colorSpaceID != null)
             {
-                OutlineConverter.OpenDomain(stream, this.colorSpaceID.Value);
+                ContentStreamWriter.WriteText(stream, this.colorSpaceID.Value);
                 stream.WriteByte((byte)' ');
 
                 // The operator text is written before the resource registration, so the stream

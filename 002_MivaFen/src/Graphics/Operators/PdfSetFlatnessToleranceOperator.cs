@@ -28,7 +28,7 @@ namespace MivaFen.Graphics.Operators
 
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, new double[] { this.flatnessTolerance });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { this.flatnessTolerance });
 
             base.BuildConfig(stream);
         }

@@ -45,7 +45,7 @@ namespace MivaFen.Graphics.Operators
             // With a null name nothing is written, including the operator keyword.
             if (this.graphicsStateID != null)
             {
-                OutlineConverter.OpenDomain(stream, this.graphicsStateID.Value);
+                ContentStreamWriter.WriteText(stream, this.graphicsStateID.Value);
                 stream.WriteByte((byte)' ');
 
                 base.BuildConfig(stream);

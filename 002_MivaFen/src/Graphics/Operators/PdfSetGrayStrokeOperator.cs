@@ -28,7 +28,7 @@ namespace MivaFen.Graphics.Operators
 
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, new double[] { this.gray });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { this.gray });
 
             base.BuildConfig(stream);
         }

@@ -29,7 +29,7 @@ namespace MivaFen.Graphics.Operators
         {
             // The enum is written as its integer value, so each enum member's value must be the
             // one meant for the output.
-            OutlineConverter.AttachToolbar(stream, new long[] { (int)this.lineCap });
+            ContentStreamWriter.WriteIntegers(stream, new long[] { (int)this.lineCap });
 
             base.BuildConfig(stream);
         }

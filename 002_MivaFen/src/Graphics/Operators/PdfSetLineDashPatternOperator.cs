@@ -41,14 +41,14 @@ namespace MivaFen.Graphics.Operators
 
             if (dashArray != null)
             {
-                OutlineConverter.SelectStore(stream, dashArray);
+                ContentStreamWriter.WriteNumbers(stream, dashArray);
             }
             
             stream.WriteByte((byte)']');
             stream.WriteByte((byte)' ');
 
             // The phase follows the closing bracket and a separating space.
-            OutlineConverter.SelectStore(stream, new double[] { this.dashPhase });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { this.dashPhase });
 
             base.BuildConfig(stream);
         }

@@ -27,7 +27,7 @@ namespace MivaFen.Graphics.Operators
 
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, new double[] { this.lineWidth });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { this.lineWidth });
 
             base.BuildConfig(stream);
         }

@@ -44,7 +44,7 @@ namespace MivaFen.Graphics.Operators
         {
             if (this.renderingIntent != null)
             {
-                OutlineConverter.OpenDomain(stream, this.renderingIntent.Value);
+                ContentStreamWriter.WriteText(stream, this.renderingIntent.Value);
                 stream.WriteByte((byte)' ');
 
                 base.BuildConfig(stream);

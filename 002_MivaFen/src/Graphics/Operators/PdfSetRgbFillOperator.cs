@@ -48,7 +48,7 @@ namespace MivaFen.Graphics.Operators
         internal override void BuildConfig(Stream stream)
         {
             // The operand order is red, green, blue.
-            OutlineConverter.SelectStore(stream, new double[] { red, green, blue });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { red, green, blue });
 
             base.BuildConfig(stream);
         }

@@ -46,7 +46,7 @@ namespace MivaFen.Graphics.Operators
 
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, new double[] { red, green, blue });
+            ContentStreamWriter.WriteNumbers(stream, new double[] { red, green, blue });
 
             base.BuildConfig(stream);
         }

@@ -68,7 +68,7 @@ namespace MivaFen.Graphics.Operators
             // With a null name nothing is written, including the operator keyword.
             if (this.shadingID != null)
             {
-                OutlineConverter.OpenDomain(stream, this.shadingID.Value);
+                ContentStreamWriter.WriteText(stream, this.shadingID.Value);
                 stream.WriteByte((byte)' ');
 
                 base.BuildConfig(stream);

@@ -41,13 +41,13 @@ namespace MivaFen.Graphics.Operators
         {
             if (this.colorComponents != null)
             {
-                OutlineConverter.SelectStore(stream, this.colorComponents);
+                ContentStreamWriter.WriteNumbers(stream, this.colorComponents);
             }
 
             if (this.patternID != null)
             {
                 // The trailing space keeps the name separate from the operator keyword.
-                OutlineConverter.OpenDomain(stream, this.patternID.Value);
+                ContentStreamWriter.WriteText(stream, this.patternID.Value);
                 stream.WriteByte((byte)' ');
             }
 

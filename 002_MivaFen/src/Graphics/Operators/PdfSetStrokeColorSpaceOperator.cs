@@ -64,7 +64,7 @@ namespace MivaFen.Graphics.Operators
         {
             if (this.colorSpaceID != null)
             {
-                OutlineConverter.OpenDomain(stream, this.colorSpaceID.Value);
+                ContentStreamWriter.WriteText(stream, this.colorSpaceID.Value);
                 stream.WriteByte((byte)' ');
 
                 base.BuildConfig(stream);

@@ -99,9 +99,9 @@ namespace MivaFen.Graphics.Operators
         {
             if (fontID != null)
             {
-                OutlineConverter.OpenDomain(stream, fontID.Value);
+                ContentStreamWriter.WriteText(stream, fontID.Value);
                 stream.WriteByte((byte)' ');
-                OutlineConverter.SelectStore(stream, fontSize);
+                ContentStreamWriter.WriteNumbers(stream, fontSize);
                 base.BuildConfig(stream);
 
                 // The font is registered only when Font was assigned through the setter to a

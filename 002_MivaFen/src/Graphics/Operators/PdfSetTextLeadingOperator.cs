@@ -55,7 +55,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, textLeading);
+            ContentStreamWriter.WriteNumbers(stream, textLeading);
             base.BuildConfig(stream);
         }
 

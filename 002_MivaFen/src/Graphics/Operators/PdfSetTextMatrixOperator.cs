@@ -118,7 +118,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, m11, m12, m21, m22, dx, dy);
+            ContentStreamWriter.WriteNumbers(stream, m11, m12, m21, m22, dx, dy);
             base.BuildConfig(stream);
         }
 

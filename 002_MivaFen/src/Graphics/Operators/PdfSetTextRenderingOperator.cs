@@ -53,7 +53,7 @@ namespace MivaFen.Graphics.Operators
         {
             // Written through a separate integer writer rather than the double writer used by the
             // other operators.
-            OutlineConverter.AttachToolbar(stream, textRendering);
+            ContentStreamWriter.WriteIntegers(stream, textRendering);
             base.BuildConfig(stream);
         }
 

@@ -119,7 +119,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, wx, wy, llx, lly, urx, ury);
+            ContentStreamWriter.WriteNumbers(stream, wx, wy, llx, lly, urx, ury);
             base.BuildConfig(stream);
         }
 

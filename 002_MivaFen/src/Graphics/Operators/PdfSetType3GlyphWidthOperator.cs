@@ -66,7 +66,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, wx, wy);
+            ContentStreamWriter.WriteNumbers(stream, wx, wy);
             base.BuildConfig(stream);
         }
 

@@ -54,7 +54,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, wordSpacing);
+            ContentStreamWriter.WriteNumbers(stream, wordSpacing);
             base.BuildConfig(stream);
         }
 

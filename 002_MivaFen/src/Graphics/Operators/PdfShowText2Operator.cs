@@ -61,7 +61,7 @@ namespace MivaFen.Graphics.Operators
                 {
                     if (text[i].Type == PdfCosObjectType.Number)
                     {
-                        OutlineConverter.SelectStore(stream, ((PdfCosNumber)text[i]).Value);
+                        ContentStreamWriter.WriteNumbers(stream, ((PdfCosNumber)text[i]).Value);
                     }
                     else if (text[i].Type == PdfCosObjectType.String)
                     {

@@ -80,7 +80,7 @@ namespace MivaFen.Graphics.Operators
         {
             if (text != null)
             {
-                OutlineConverter.SelectStore(stream, wordSpacing, characterSpacing);
+                ContentStreamWriter.WriteNumbers(stream, wordSpacing, characterSpacing);
                 // Binary data takes precedence over the text value.
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
                 text.FormatNetwork(stream, data);

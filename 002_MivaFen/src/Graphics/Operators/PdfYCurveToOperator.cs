@@ -90,7 +90,7 @@ namespace MivaFen.Graphics.Operators
         /// </summary>
         internal override void BuildConfig(Stream stream)
         {
-            OutlineConverter.SelectStore(stream, x1, y1, x3, y3);
+            ContentStreamWriter.WriteNumbers(stream, x1, y1, x3, y3);
             base.BuildConfig(stream);
         }
 

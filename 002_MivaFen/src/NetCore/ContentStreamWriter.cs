@@ -8,12 +8,12 @@ namespace MivaFen.NetCore
     /// content streams. Every number is followed by one space, so callers can append the next
     /// number or operator directly.
     /// </summary>
-    internal static class OutlineConverter
+    internal static class ContentStreamWriter
     {
         /// <summary>
         /// Writes the text one byte per character (Latin-1); PDF syntax is ASCII.
         /// </summary>
-        internal static void OpenDomain(Stream stream, string text)
+        internal static void WriteText(Stream stream, string text)
         {
             if (string.IsNullOrEmpty(text))
             {
@@ -30,16 +30,16 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Writes each number followed by a space.
         /// </summary>
-        internal static void SelectStore(Stream stream, params double[] values)
+        internal static void WriteNumbers(Stream stream, params double[] values)
         {
-            SelectStore(stream, values, 0, values.Length);
+            WriteNumbers(stream, values, 0, values.Length);
         }
 
-        internal static void SelectStore(Stream stream, double[] values, int offset, int count)
+        internal static void WriteNumbers(Stream stream, double[] values, int offset, int count)
         {
             for (int i = offset; i < offset + count; i++)
             {
-                OpenDomain(stream, FormatNumber(values[i]));
+                WriteText(stream, FormatNumber(values[i]));
                 stream.WriteByte((byte)' ');
             }
         }
@@ -47,11 +47,11 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Writes each integer followed by a space.
         /// </summary>
-        internal static void AttachToolbar(Stream stream, params long[] values)
+        internal static void WriteIntegers(Stream stream, params long[] values)
         {
             for (int i = 0; i < values.Length; i++)
             {
-                OpenDomain(stream, values[i].ToString(CultureInfo.InvariantCulture));
+                WriteText(stream, values[i].ToString(CultureInfo.InvariantCulture));
                 stream.WriteByte((byte)' ');
             }
         }
@@ -60,7 +60,7 @@ namespace MivaFen.NetCore
         /// Writes a colour: the components and the operator for their count (1 gray, 3 RGB,
         /// 4 CMYK); uppercase for stroking, lowercase for filling. Other counts write nothing.
         /// </summary>
-        internal static void ReducePage(Stream stream, double[] components, int offset, int count, bool stroke)
+        internal static void WriteColor(Stream stream, double[] components, int offset, int count, bool stroke)
         {
             string op;
             switch (count)
@@ -70,17 +70,17 @@ namespace MivaFen.NetCore
                 case 4: op = "k"; break;
                 default: return;
             }
-            SelectStore(stream, components, offset, count);
-            OpenDomain(stream, (stroke ? op.ToUpperInvariant() : op) + "\n");
+            WriteNumbers(stream, components, offset, count);
+            WriteText(stream, (stroke ? op.ToUpperInvariant() : op) + "\n");
         }
 
         /// <summary>
         /// Writes the file header for the version (e.g. "1.7") followed by a comment line of
         /// bytes above 127, which marks the file as binary.
         /// </summary>
-        internal static void CloseNode(Stream stream, string version)
+        internal static void WriteFileHeader(Stream stream, string version)
         {
-            OpenDomain(stream, "%PDF-" + version + "\n%\u00E2\u00E3\u00CF\u00D3\n");
+            WriteText(stream, "%PDF-" + version + "\n%\u00E2\u00E3\u00CF\u00D3\n");
         }
 
         /// <summary>
