@@ -98,7 +98,7 @@ namespace MivaFen.NetCore
 				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(lastWrapper == ConfigFactory.optionsList);
 				parms[MivaFen.Core.PdfNames.Columns] = new MivaFen.Core.Cos.PdfCosNumber(syncObjectToken);
 				parms[MivaFen.Core.PdfNames.Rows] = new MivaFen.Core.Cos.PdfCosNumber(System.Math.Min(rowsPerStrip, optionsList - i * rowsPerStrip));
-				new ActionList(parms).BatchBuildToolbar(new System.IO.MemoryStream(strip), rows);
+				new CcittDecoder(parms).Decode(new System.IO.MemoryStream(strip), rows);
 			}
 			rows.Position = 0;
 			return rows;

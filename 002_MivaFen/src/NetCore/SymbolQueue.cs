@@ -134,9 +134,9 @@ namespace MivaFen.NetCore
                 }
                 else if(filterString == "/CCITTFaxDecode" || filterString == "/CCF")
                 {
-                    ActionList group = new ActionList(decodeParms[i] as PdfCosDictionary);
+                    CcittDecoder decoder = new CcittDecoder(decodeParms[i] as PdfCosDictionary);
 
-                    aux = group.BatchBuildToolbar(aux);
+                    aux = decoder.Decode(aux);
                 }
                 else if(filterString == "/JBIG2Decode" || filterString == "/JBIG2")
                 {
@@ -261,8 +261,8 @@ namespace MivaFen.NetCore
             }
             else if(filterString == "/CCITTFaxDecode" || filterString == "/CCF")
             {
-                ActionList group = new ActionList(parms);
-                group.BatchBuildToolbar(aux, stream);
+                CcittDecoder decoder = new CcittDecoder(parms);
+                decoder.Decode(aux, stream);
             }
             else if(filterString == "/JBIG2Decode" || filterString == "/JBIG2")
             {

@@ -748,14 +748,14 @@ namespace MivaFen.NetCore
                                     param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[EditorSettings.syncObjectCache].ShowFile);
                                 }
 
-                                ActionList outputStm = new ActionList(param);
+                                CcittDecoder ccittDecoder = new CcittDecoder(param);
 
                                 for (int i = 0; i < this.previousColor.Count; i++)
                                 {
                                     PdfBlockStream tmp = new PdfBlockStream();
-                                    outputStm.BatchBuildToolbar(new PdfMemoryStream(this.previousColor[i]), tmp);
+                                    ccittDecoder.Decode(new PdfMemoryStream(this.previousColor[i]), tmp);
                                     tmp.WriteTo(expander);
-                                    outputStm.OpenResource();
+                                    ccittDecoder.Reset();
                                 }
 
                                 param[PdfNames.Rows] = null;
@@ -1175,14 +1175,14 @@ namespace MivaFen.NetCore
                     PdfBlockStream inputStreamx = new PdfBlockStream();
                     PdfBlockStream outputStreamx = new PdfBlockStream();
 
-                    ActionList ccitt2DEncoder = new ActionList(param);
+                    CcittDecoder ccittDecoder = new CcittDecoder(param);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
                         var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
                         DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
 
-                        ccitt2DEncoder.BatchBuildToolbar(rle).WriteTo(inputStreamx);
+                        ccittDecoder.Decode(rle).WriteTo(inputStreamx);
                     }
 
                     inputStreamx.Position = 0;

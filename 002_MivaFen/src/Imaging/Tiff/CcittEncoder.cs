@@ -10,7 +10,7 @@ namespace MivaFen.Imaging.Tiff
     /// CCITT Group 4 (T.6) encoder for bilevel images: the source holds packed rows, one bit per
     /// pixel, each row padded to a byte. With blackIs1 a set bit is black, otherwise a clear bit is
     /// black. The result decodes with /K -1 and /Columns width, and ends with the end-of-block
-    /// code. The code tables are ActionList's (the decoder).
+    /// code. The code tables are CcittDecoder's (the decoder).
     /// </summary>
     public class CcittEncoder
     {
@@ -68,8 +68,8 @@ namespace MivaFen.Imaging.Tiff
                 reference = line;
             }
 
-            WriteCode(ActionList.EndOfLineCode);
-            WriteCode(ActionList.EndOfLineCode);
+            WriteCode(CcittDecoder.EndOfLineCode);
+            WriteCode(CcittDecoder.EndOfLineCode);
             if (bitCount > 0)
             {
                 output.WriteByte((byte)(bitBuffer << (8 - bitCount)));
@@ -118,22 +118,22 @@ namespace MivaFen.Imaging.Tiff
                 int a2 = index + 1 < line.Count ? line[index + 1] : width;
 
                 int b1, b2;
-                ActionList.FindB1B2(reference, a0, color, width, out b1, out b2);
+                CcittDecoder.FindB1B2(reference, a0, color, width, out b1, out b2);
 
                 if (b2 < a1)
                 {
-                    WriteCode(ActionList.PassCode);
+                    WriteCode(CcittDecoder.PassCode);
                     a0 = b2;
                 }
                 else if (Math.Abs(a1 - b1) <= 3)
                 {
-                    WriteCode(ActionList.VerticalCodes[a1 - b1 + 3]);
+                    WriteCode(CcittDecoder.VerticalCodes[a1 - b1 + 3]);
                     a0 = a1;
                     color ^= 1;
                 }
                 else
                 {
-                    WriteCode(ActionList.HorizontalCode);
+                    WriteCode(CcittDecoder.HorizontalCode);
                     WriteRun(a1 - Math.Max(a0, 0), color);
                     WriteRun(a2 - a1, color ^ 1);
                     a0 = a2;
@@ -145,7 +145,7 @@ namespace MivaFen.Imaging.Tiff
         {
             while (run > 2560)
             {
-                WriteCode(ActionList.ExtendedMakeUp[ActionList.ExtendedMakeUp.Length - 1]);
+                WriteCode(CcittDecoder.ExtendedMakeUp[CcittDecoder.ExtendedMakeUp.Length - 1]);
                 run -= 2560;
             }
             if (run >= 64)
@@ -153,15 +153,15 @@ namespace MivaFen.Imaging.Tiff
                 int makeUp = run / 64;
                 if (makeUp >= 28)
                 {
-                    WriteCode(ActionList.ExtendedMakeUp[makeUp - 28]);
+                    WriteCode(CcittDecoder.ExtendedMakeUp[makeUp - 28]);
                 }
                 else
                 {
-                    WriteCode(color == 0 ? ActionList.WhiteMakeUp[makeUp - 1] : ActionList.BlackMakeUp[makeUp - 1]);
+                    WriteCode(color == 0 ? CcittDecoder.WhiteMakeUp[makeUp - 1] : CcittDecoder.BlackMakeUp[makeUp - 1]);
                 }
                 run %= 64;
             }
-            WriteCode(color == 0 ? ActionList.WhiteTerminating[run] : ActionList.BlackTerminating[run]);
+            WriteCode(color == 0 ? CcittDecoder.WhiteTerminating[run] : CcittDecoder.BlackTerminating[run]);
         }
 
         private void WriteCode(string bits)

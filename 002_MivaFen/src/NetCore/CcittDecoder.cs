@@ -15,7 +15,7 @@ namespace MivaFen.NetCore
     /// damaged row; the rows decoded before it are kept. The code tables (ITU-T T.4) are shared
     /// with CcittEncoder.
     /// </summary>
-    internal class ActionList
+    internal class CcittDecoder
     {
         // Run-length codes per ITU-T T.4: entry i of a terminating table is the code of run i
         // (0 to 63); entry i of a make-up table is the code of run 64 * (i + 1).
@@ -93,7 +93,7 @@ namespace MivaFen.NetCore
         private long bitCount;
         private List<int> referenceLine;
 
-        internal ActionList(PdfCosDictionary parms)
+        internal CcittDecoder(PdfCosDictionary parms)
         {
             k = 0;
             columns = 1728;
@@ -106,26 +106,26 @@ namespace MivaFen.NetCore
                 rows = parms.GetKeyValueAsInteger(PdfNames.Rows, 0);
                 blackIs1 = parms.GetKeyValueAsBool(PdfNames.BlackIs1, false);
             }
-            OpenResource();
+            Reset();
         }
 
         /// <summary>
         /// Forgets the previous row, so the next data starts as a new image (TIFF strips).
         /// </summary>
-        internal void OpenResource()
+        internal void Reset()
         {
             referenceLine = new List<int>();
         }
 
-        internal PdfStream BatchBuildToolbar(Stream input)
+        internal PdfStream Decode(Stream input)
         {
             PdfBlockStream output = new PdfBlockStream();
-            BatchBuildToolbar(input, output);
+            Decode(input, output);
             output.Position = 0;
             return output;
         }
 
-        internal void BatchBuildToolbar(Stream input, Stream output)
+        internal void Decode(Stream input, Stream output)
         {
             MemoryStream encoded = new MemoryStream();
             input.Position = 0;
