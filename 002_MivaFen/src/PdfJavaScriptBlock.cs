@@ -128,7 +128,7 @@ namespace MivaFen
                 // replaced and /Filter is set to match.
                 if (stream.Length > 32)
                 {
-                    stream = SymbolQueue.ViewAddin(stream);
+                    stream = StreamFilters.FlateEncode(stream);
                     jsStream[PdfNames.Filter] = PdfNames.FlateDecode;
                 }
                 else

@@ -37,7 +37,7 @@ namespace MivaFen.Actions
                     // shorter ones are stored raw, where compression would gain little.
                     if (bytes.Length > 64)
                         {
-                        js.InternalStream = MivaFen.NetCore.SymbolQueue.ViewAddin(new System.IO.MemoryStream(bytes));
+                        js.InternalStream = MivaFen.NetCore.StreamFilters.FlateEncode(new System.IO.MemoryStream(bytes));
                         js[PdfNames.Filter] = PdfNames.FlateDecode;
                         }
                     else
@@ -85,7 +85,7 @@ namespace MivaFen.Actions
                 byte[] bytes = System.Text.Encoding.BigEndianUnicode.GetBytes((char)0xFEFF + value);
                 if (bytes.Length > 64)
                     {
-                    js.InternalStream = MivaFen.NetCore.SymbolQueue.ViewAddin(new System.IO.MemoryStream(bytes));
+                    js.InternalStream = MivaFen.NetCore.StreamFilters.FlateEncode(new System.IO.MemoryStream(bytes));
                     js[PdfNames.Filter] = PdfNames.FlateDecode;
                     }
                 else

@@ -75,7 +75,7 @@ namespace MivaFen.Annotations
                     throw new ArgumentNullException(nameof(Content), "Content canot be null.");
                 }
 
-                (dictionary as PdfCosStream).InternalStream = SymbolQueue.ViewAddin(new MemoryStream(value));
+                (dictionary as PdfCosStream).InternalStream = StreamFilters.FlateEncode(new MemoryStream(value));
 
                 // The data is marked as FlateDecode, so the wrapped stream is expected to produce
                 // compressed bytes.

@@ -438,7 +438,7 @@ namespace MivaFen.Annotations
             ContentStreamWriter.WriteText(annotationStream.InternalStream, annotationDrawOperators[drawOperatorIndex] + "\n");
             // The content is compressed before the Filter entry is set, so the dictionary and the
             // data agree.
-            annotationStream.InternalStream = SymbolQueue.ViewAddin(annotationStream.InternalStream);
+            annotationStream.InternalStream = StreamFilters.FlateEncode(annotationStream.InternalStream);
             annotationStream[PdfNames.Filter] = PdfNames.FlateDecode;
             PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
             appearanceDictionary[PdfNames.N] = annotationStream;

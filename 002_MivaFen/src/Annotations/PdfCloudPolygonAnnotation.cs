@@ -207,7 +207,7 @@ namespace MivaFen.Annotations
             
             // The stream is compressed; the /Filter entry set next must name the same filter, or
             // readers get the wrong bytes.
-            appearanceStream.InternalStream = SymbolQueue.ViewAddin(appearanceStream.InternalStream);
+            appearanceStream.InternalStream = StreamFilters.FlateEncode(appearanceStream.InternalStream);
 
             appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 

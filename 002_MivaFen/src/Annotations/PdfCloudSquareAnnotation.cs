@@ -174,7 +174,7 @@ namespace MivaFen.Annotations
             formXObject.Graphics.DrawCloud(pen, brush, points, arcLength, 25, true);
 
             // Compressed after drawing; the /Filter entry must agree with it.
-            appearanceStream.InternalStream = SymbolQueue.ViewAddin(appearanceStream.InternalStream);
+            appearanceStream.InternalStream = StreamFilters.FlateEncode(appearanceStream.InternalStream);
 
             appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 

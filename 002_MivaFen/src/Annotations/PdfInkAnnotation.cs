@@ -484,7 +484,7 @@ namespace MivaFen.Annotations
             }
 
             //compress the content stream
-            stream.InternalStream = SymbolQueue.ViewAddin(stream.InternalStream);
+            stream.InternalStream = StreamFilters.FlateEncode(stream.InternalStream);
 
             //finished with compression, now associate with normal AP
             stream[PdfNames.Filter] = PdfNames.FlateDecode; //must be last applied filter

@@ -610,7 +610,7 @@ namespace MivaFen.Annotations
 				}//if
 			}//if
 			
-			appearanceStream.InternalStream = SymbolQueue.ViewAddin(appearanceStream.InternalStream);
+			appearanceStream.InternalStream = StreamFilters.FlateEncode(appearanceStream.InternalStream);
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			PdfCosDictionary apDictionary = new PdfCosDictionary();
 			apDictionary[PdfNames.N] = appearanceStream;

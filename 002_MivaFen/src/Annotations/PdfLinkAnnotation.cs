@@ -380,8 +380,8 @@ namespace MivaFen.Annotations
 				ContentStreamWriter.WriteText(apStream.InternalStream, "re S\n");
 			}
 
-			// The stream is passed through SymbolQueue.ViewAddin and then marked FlateDecode.
-			apStream.InternalStream = SymbolQueue.ViewAddin(apStream.InternalStream);
+			// The stream is passed through StreamFilters.FlateEncode and then marked FlateDecode.
+			apStream.InternalStream = StreamFilters.FlateEncode(apStream.InternalStream);
 			apStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 			appearanceDictionary[PdfNames.N] = apStream;

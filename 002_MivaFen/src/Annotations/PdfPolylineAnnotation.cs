@@ -495,7 +495,7 @@ namespace MivaFen.Annotations
 			}
 
 			// The stream is processed before the FlateDecode filter is declared.
-			cosDictionary.InternalStream = SymbolQueue.ViewAddin(cosDictionary.InternalStream);
+			cosDictionary.InternalStream = StreamFilters.FlateEncode(cosDictionary.InternalStream);
 			// Use the flate filter.
 			cosDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 

@@ -296,7 +296,7 @@ namespace MivaFen.Annotations
             ContentStreamWriter.WriteText(stream.InternalStream, operators[operatorIndex] + "\n");
 
             //compress the stream
-            stream.InternalStream = SymbolQueue.ViewAddin(stream.InternalStream);
+            stream.InternalStream = StreamFilters.FlateEncode(stream.InternalStream);
             stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
             //initialize appearance dictionary
@@ -386,7 +386,7 @@ namespace MivaFen.Annotations
             }
 
             //compress the stream
-            stream.InternalStream = SymbolQueue.ViewAddin(stream.InternalStream);
+            stream.InternalStream = StreamFilters.FlateEncode(stream.InternalStream);
             stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
             return stream;

@@ -181,7 +181,7 @@ namespace MivaFen.Annotations
 				// leaves a 4-unit margin on each side. An 80-wide bbox gives the text 72 units.
 				DockingPaneLayout.BatchBuildDialog(appearanceStream.InternalStream, "/StampText", 4.0, 0.0, formXObject.Width, formXObject.Height, 0.0, (bbox[2] - 8.0) / formXObject.Width, bbox[3] / formXObject.Height, 1, 1);
 
-				appearanceStream.InternalStream = SymbolQueue.ViewAddin(appearanceStream.InternalStream);
+				appearanceStream.InternalStream = StreamFilters.FlateEncode(appearanceStream.InternalStream);
 
 				// Filter is set only here, after the content has gone through ViewAddin, so the
 				// entry always follows that call.

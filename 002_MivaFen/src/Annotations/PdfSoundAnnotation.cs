@@ -374,7 +374,7 @@ namespace MivaFen.Annotations
                 MemoryStream cosMemoryStream = new MemoryStream(value);
                 // The bytes are compressed as they are stored, and /Filter is set to FlateDecode
                 // so readers decode them; the two must stay together.
-                soundStream.InternalStream = SymbolQueue.ViewAddin(cosMemoryStream);
+                soundStream.InternalStream = StreamFilters.FlateEncode(cosMemoryStream);
                 soundStream[PdfNames.Filter] = PdfNames.FlateDecode;
                 // The stream is disposed only after ViewAddin has consumed it.
                 cosMemoryStream.Dispose();

@@ -303,7 +303,7 @@ namespace MivaFen.Annotations
             ContentStreamWriter.WriteText(ms.InternalStream, operations[operation] + "\n");
 
             // Compression happens after all operators are written, and /Filter must match it.
-            ms.InternalStream = SymbolQueue.ViewAddin(ms.InternalStream);
+            ms.InternalStream = StreamFilters.FlateEncode(ms.InternalStream);
             ms[PdfNames.Filter] = (PdfNames.FlateDecode);
 
             PdfCosDictionary apDict = new PdfCosDictionary();

@@ -190,7 +190,7 @@ namespace MivaFen.Annotations
 
             // The stream is replaced by the value returned here, and the Flate filter entry below
             // describes that returned data. Both steps have to change together.
-            stream.InternalStream = SymbolQueue.ViewAddin(stream.InternalStream);
+            stream.InternalStream = StreamFilters.FlateEncode(stream.InternalStream);
             stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
             PdfCosDictionary newAppearance = new PdfCosDictionary();

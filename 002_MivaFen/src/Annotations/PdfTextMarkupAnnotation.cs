@@ -380,7 +380,7 @@ namespace MivaFen.Annotations
 
 			// The content is compressed before the Filter entry is set, so the two stay in
 			// agreement.
-			appearanceCosStream.InternalStream = SymbolQueue.ViewAddin(appearanceCosStream.InternalStream);
+			appearanceCosStream.InternalStream = StreamFilters.FlateEncode(appearanceCosStream.InternalStream);
 			appearanceCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			PdfCosDictionary appearanceCosDictionary = new PdfCosDictionary();

@@ -181,7 +181,7 @@ namespace MivaFen.Content
                             pdfContentParser.JoinVector.Position = 0L;
                             pdfCosStream = new PdfCosStream();
                             pdfCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
-                            pdfCosStream.InternalStream = SymbolQueue.ViewAddin(pdfContentParser.JoinVector);
+                            pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
                             while (num3 > 0)
                             {
                                 // The buffered run is removed from its first index, then one
@@ -205,7 +205,7 @@ namespace MivaFen.Content
                             // and unfiltered ones get the raw result.
                             if (pdfCosStream[PdfNames.Filter] != null)
                             {
-                                pdfCosStream.InternalStream = SymbolQueue.ViewAddin(pdfContentParser.JoinVector);
+                                pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
                             }
                             else
                             {
@@ -226,7 +226,7 @@ namespace MivaFen.Content
                     pdfContentParser.JoinVector.Position = 0L;
                     var pdfCosStream2 = new PdfCosStream();
                     pdfCosStream2[PdfNames.Filter] = PdfNames.FlateDecode;
-                    pdfCosStream2.InternalStream = SymbolQueue.ViewAddin(pdfContentParser.JoinVector);
+                    pdfCosStream2.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
                     while (num3 > 0)
                     {
                         pdfCosArray.RemoveAt(num2);

@@ -372,7 +372,7 @@ namespace MivaFen.Content
 
 					PdfCosStream contentsStream = new PdfCosStream();
 
-					contentsStream.InternalStream = SymbolQueue.ViewAddin(extractor.QuoteCommand);
+					contentsStream.InternalStream = StreamFilters.FlateEncode(extractor.QuoteCommand);
 					contentsStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 					// The new page reuses the source page's boxes and rotation, so the layer lines

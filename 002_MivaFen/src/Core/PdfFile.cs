@@ -580,7 +580,7 @@ namespace MivaFen.Core
                 {
                     parser.QuoteCommand.Position = 0;
                     PdfCosStream pageContent = new PdfCosStream();
-                    pageContent.InternalStream = SymbolQueue.ViewAddin(parser.QuoteCommand);
+                    pageContent.InternalStream = StreamFilters.FlateEncode(parser.QuoteCommand);
                     pageContent[PdfNames.Filter] = PdfNames.FlateDecode;
 
                     content = new PdfPageOptionalContent(new PdfCosDictionary()
@@ -1541,7 +1541,7 @@ namespace MivaFen.Core
             PdfCosStream xrefStream = new PdfCosStream();
             writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
 
-            xrefStream.InternalStream = SymbolQueue.ViewAddin(xrefStreamBlock);
+            xrefStream.InternalStream = StreamFilters.FlateEncode(xrefStreamBlock);
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
             xrefStream[PdfNames.Type] = PdfNames.XRef;
             xrefStream[PdfNames.W] = new PdfCosArray(new double[] { 1, totalWidth, 1 });
@@ -1619,7 +1619,7 @@ namespace MivaFen.Core
 
             PdfCosStream xrefStream = new PdfCosStream();
             writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
-            xrefStream.InternalStream = SymbolQueue.ViewAddin(xrefStreamBlock);
+            xrefStream.InternalStream = StreamFilters.FlateEncode(xrefStreamBlock);
 
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
             xrefStream[PdfNames.Type] = PdfNames.XRef;

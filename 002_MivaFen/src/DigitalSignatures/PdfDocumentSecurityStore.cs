@@ -159,7 +159,7 @@ namespace MivaFen.DigitalSignatures
             streamObject.InternalStream = new PdfBlockStream();
             streamObject.InternalStream.Write(data, 0, data.Length);
             // Stream is compressed here, matching the FlateDecode filter set next.
-            streamObject.InternalStream = SymbolQueue.ViewAddin(streamObject.InternalStream);
+            streamObject.InternalStream = StreamFilters.FlateEncode(streamObject.InternalStream);
             streamObject[PdfNames.Filter] = PdfNames.FlateDecode;
         }
 

@@ -2281,7 +2281,7 @@ namespace MivaFen.Graphics
 			// The Filter entry is set at the same time as the stream is compressed, so the
 			// dictionary always describes the stored data.
 			contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
-			contentStream.InternalStream = SymbolQueue.ViewAddin(contentStream.InternalStream);
+			contentStream.InternalStream = StreamFilters.FlateEncode(contentStream.InternalStream);
 		}
 
 		public void SetExtendedGraphicState(PdfExtendedGraphicState extendedGraphicState)

@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
                     formXObject.InternalStream.WriteByte((byte)' ');
                 }
 
-                formXObject.InternalStream = SymbolQueue.ViewAddin(formXObject.InternalStream);
+                formXObject.InternalStream = StreamFilters.FlateEncode(formXObject.InternalStream);
                 formXObject[PdfNames.Filter] = PdfNames.FlateDecode;//Applied to the compression filter - combined streams				
             }
             else

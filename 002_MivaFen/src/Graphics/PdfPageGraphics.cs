@@ -89,7 +89,7 @@ namespace MivaFen.Graphics
 
             // The filter entry and the compressed stream are set together; the stream receives no
             // more writes after this, because a fresh uncompressed stream takes its place.
-            InsertPath.InternalStream = SymbolQueue.ViewAddin(InsertPath.InternalStream);
+            InsertPath.InternalStream = StreamFilters.FlateEncode(InsertPath.InternalStream);
             PdfCosArray contents = graphicsContainer.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             int index = contents.IndexOf(InsertPath);
 

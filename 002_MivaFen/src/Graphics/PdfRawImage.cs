@@ -31,7 +31,7 @@ namespace MivaFen.Graphics
             {
                 // The /Filter entry is set only on this branch, so uncompressed data is written
                 // with no filter.
-                imageStream = SymbolQueue.ViewAddin(stream);
+                imageStream = StreamFilters.FlateEncode(stream);
                 //FlateDecode
                 InsertRegistry[PdfNames.Filter] = PdfNames.FlateDecode;
             }

@@ -97,7 +97,7 @@ namespace MivaFen.Graphics
 				lengths = new int[3];
 				PdfBlockStream charsStream = MivaFen.NetCore.ActionToken.ReducePage(fontStream, out lengths);
 				PdfCosStream fontDescriptorStream = new PdfCosStream();
-				fontDescriptorStream.InternalStream = MivaFen.NetCore.SymbolQueue.ViewAddin(charsStream);
+				fontDescriptorStream.InternalStream = MivaFen.NetCore.StreamFilters.FlateEncode(charsStream);
 				charsStream.Dispose();
 				charsStream = null;
 				fontDescriptorStream[PdfNames.Filter] = PdfNames.FlateDecode;

@@ -280,12 +280,12 @@ namespace MivaFen.Imaging {
 			PdfCosArray ptypes = new PdfCosArray();
 			PdfCosArray poptions = new PdfCosArray();
 
-			SymbolQueue.ReducePage(imageObject, ptypes, poptions);
+			StreamFilters.PrepareFilters(imageObject, ptypes, poptions);
 
 			if (imageObject.ShowTreeNode)
 				imageStream.Position = imageObject.InternalStream.Position;
 
-			var pimg = SymbolQueue.ListSelection(imageStream, ptypes, poptions, imageObject.ShowTreeNode, noSMaskInData, strideBytes, ref width, ref height);
+			var pimg = StreamFilters.DecodeImage(imageStream, ptypes, poptions, imageObject.ShowTreeNode, noSMaskInData, strideBytes, ref width, ref height);
 
 			//reset raw stream position
 			if (imageObject.ShowTreeNode)

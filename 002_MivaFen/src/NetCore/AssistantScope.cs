@@ -459,7 +459,7 @@ namespace MivaFen.NetCore
 
             result[PdfNames.Filter] = PdfNames.FlateDecode;
                         
-            result.InternalStream = SymbolQueue.ViewAddin(this.imageStream);
+            result.InternalStream = StreamFilters.FlateEncode(this.imageStream);
 
             if (this.alphaStream != null)
             {
@@ -477,7 +477,7 @@ namespace MivaFen.NetCore
                 
                 smask[PdfNames.Filter] = PdfNames.FlateDecode;
 
-                smask.InternalStream = SymbolQueue.ViewAddin(this.alphaStream);
+                smask.InternalStream = StreamFilters.FlateEncode(this.alphaStream);
 
                 result[PdfNames.SMask] = smask;
             }

@@ -169,18 +169,18 @@ namespace MivaFen.NetCore
 			// End of stream. Now processing image data...
 			imageData.Position = 0;
 
-			PdfBlockStream stream = SymbolQueue.ClearConnection(imageData);
+			PdfBlockStream stream = StreamFilters.FlateDecode(imageData);
 			imageData.SetLength(0, false);
 
 			if (interlace_method == 0)
 			{
-				SymbolQueue.InsertRegistry(stream, dictionary, imageData);
+				StreamFilters.DecodePredictor(stream, dictionary, imageData);
 			}
 			else
 			{
 				int number_of_bytes_per_pixel = (bitDepth * (int)number_of_rgb_colors.Value + 7) / 8;
 
-				SymbolQueue.DetachCommand(stream, width, height, number_of_bytes_per_pixel, imageData);
+				StreamFilters.Deinterlace(stream, width, height, number_of_bytes_per_pixel, imageData);
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace MivaFen.NetCore
 				case 3:                    
                     //indexed image, the palette is stored as a lookup table.
 					PdfCosStream table = new PdfCosStream();
-					table.InternalStream = SymbolQueue.ViewAddin(palette);
+					table.InternalStream = StreamFilters.FlateEncode(palette);
 					table[PdfNames.Filter] = PdfNames.FlateDecode;
 					PdfCosArray color_space = new PdfCosArray();
 
@@ -313,7 +313,7 @@ namespace MivaFen.NetCore
 			}
 
 			stream[PdfNames.Filter] = PdfNames.FlateDecode;
-			stream.InternalStream = SymbolQueue.ViewAddin(imageData);
+			stream.InternalStream = StreamFilters.FlateEncode(imageData);
 
 			if (decoded_alpha_data != null)
 			{
@@ -328,7 +328,7 @@ namespace MivaFen.NetCore
 					mask[PdfNames.Subtype] = PdfNames.Image;
 					mask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
 
-					mask.InternalStream = SymbolQueue.ViewAddin(decoded_alpha_data);
+					mask.InternalStream = StreamFilters.FlateEncode(decoded_alpha_data);
 					stream[PdfNames.SMask] = mask;
 				}
 			}

@@ -108,7 +108,7 @@ namespace MivaFen.NetCore
 			image[PdfNames.Width] = new PdfCosNumber(InsertRegistry);
 			image[PdfNames.Height] = new PdfCosNumber(UpdateFile);
 			image[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-			image.InternalStream = SymbolQueue.ViewAddin(DecodeImageData());
+			image.InternalStream = StreamFilters.FlateEncode(DecodeImageData());
 
 			if (transparentColorIndex != -1)
 			{
@@ -120,7 +120,7 @@ namespace MivaFen.NetCore
 
 			PdfCosStream local_color_table = new PdfCosStream();
 			local_color_table[PdfNames.Filter] = PdfNames.FlateDecode;
-			local_color_table.InternalStream = SymbolQueue.ViewAddin(new System.IO.MemoryStream(colorTable));
+			local_color_table.InternalStream = StreamFilters.FlateEncode(new System.IO.MemoryStream(colorTable));
 
 			PdfCosArray color_space = new PdfCosArray();
 

@@ -28,7 +28,7 @@ namespace MivaFen.NetCore {
             // uncompressed length, e.g. 1024 bytes gives 1024 for each.
             set {
                 if(value == null) throw new ArgumentNullException("fileData", "fileData cannot be null.");
-                stream.InternalStream = SymbolQueue.ViewAddin(new MemoryStream(value));
+                stream.InternalStream = StreamFilters.FlateEncode(new MemoryStream(value));
                 stream[PdfNames.Filter] = PdfNames.FlateDecode;
                 stream[PdfNames.DL] = new PdfCosNumber(value.Length);
                 PdfCosDictionary pdfCosDictionary = stream[PdfNames.Params] as PdfCosDictionary;

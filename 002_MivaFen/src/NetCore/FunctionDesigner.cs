@@ -649,7 +649,7 @@ namespace MivaFen.NetCore
             plain.Write(text, 0, text.Length);
             plain.Position = 0;
             PdfCosStream stream = new PdfCosStream();
-            stream.InternalStream = SymbolQueue.ViewAddin(plain);
+            stream.InternalStream = StreamFilters.FlateEncode(plain);
             stream["/Filter"] = new PdfCosName("/FlateDecode");
             return stream;
         }

@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
 				alphaMask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
 				// The mask's stream length is only known after the data is wrapped, so Length is
 				// written after this line.
-				alphaMask.InternalStream = SymbolQueue.ViewAddin(alphaMaskData);
+				alphaMask.InternalStream = StreamFilters.FlateEncode(alphaMaskData);
 				alphaMask[PdfNames.Length] = new PdfCosNumber((double)alphaMask.Stream.Length);
 				image[PdfNames.SMask] = alphaMask;
 			}
@@ -63,7 +63,7 @@ namespace MivaFen.NetCore
 				}
 				// The stream is replaced and Length is recomputed, because the rewritten data can
 				// differ in size from the original.
-				alphaMask.InternalStream = SymbolQueue.ViewAddin(alphaMaskStream);
+				alphaMask.InternalStream = StreamFilters.FlateEncode(alphaMaskStream);
 				alphaMask[PdfNames.Length] = new PdfCosNumber((double)alphaMask.Stream.Length);
 			}
 

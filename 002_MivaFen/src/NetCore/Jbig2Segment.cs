@@ -6,7 +6,7 @@ namespace MivaFen.NetCore
     // regions, symbol and pattern dictionaries, page composition) are in no copy of the library.
     // These classes let the JBIG2 filter (MethodContext in NetCore/0.cs, driven by
     // AssistantSerializer) compile; decoding throws NotSupportedException, which the filter's
-    // callers (SymbolQueue) catch, leaving the image data empty.
+    // callers (StreamFilters) catch, leaving the image data empty.
 
     /// <summary>
     /// One JBIG2 segment: its flags (optionsList, the low six bits are the type) and data length

@@ -211,7 +211,7 @@ namespace MivaFen.NetCore
 									descriptor[PdfNames.FontName] = new PdfCosName(fontNameOnly);
 
 									PdfCosStream cosStream = new PdfCosStream();
-									cosStream.InternalStream = SymbolQueue.ViewAddin(fontStream);
+									cosStream.InternalStream = StreamFilters.FlateEncode(fontStream);
 									cosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 									// Length1 records the uncompressed font program length, which
 									// font file streams require.
@@ -221,7 +221,7 @@ namespace MivaFen.NetCore
 									if (cidSetStream != null)
 									{
 										cosStream = new PdfCosStream();
-										cosStream.InternalStream = SymbolQueue.ViewAddin(cidSetStream);
+										cosStream.InternalStream = StreamFilters.FlateEncode(cidSetStream);
 										cosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 										descriptor[PdfNames.CIDSet] = cosStream;
 									}

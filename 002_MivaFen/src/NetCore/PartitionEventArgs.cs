@@ -470,14 +470,14 @@ namespace MivaFen.NetCore
 							strip[l] = (byte)(~strip[l]);
 						}
 					}
-					imageStream.InternalStream = SymbolQueue.ViewAddin(image.ImageStream);
+					imageStream.InternalStream = StreamFilters.FlateEncode(image.ImageStream);
 					imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 					imageStream[PdfNames.DecodeParms] = null;
 				}
 			}
 			else
 			{
-				imageStream.InternalStream = SymbolQueue.ViewAddin(image.ImageStream);
+				imageStream.InternalStream = StreamFilters.FlateEncode(image.ImageStream);
 				imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 				imageStream[PdfNames.DecodeParms] = null;
 			}
@@ -653,7 +653,7 @@ namespace MivaFen.NetCore
 			formRedactor.CloneResource.Position = 0L;
 			formStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			formStream[PdfNames.DecodeParms] = null;
-			formStream.InternalStream = SymbolQueue.ViewAddin(formRedactor.CloneResource);
+			formStream.InternalStream = StreamFilters.FlateEncode(formRedactor.CloneResource);
 		}
 	}
 }

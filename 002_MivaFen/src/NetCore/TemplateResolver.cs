@@ -516,7 +516,7 @@ namespace MivaFen.NetCore
                     {
                         PdfCosStream lookupTableObject = new PdfCosStream();
                         lookupTableObject[PdfNames.Filter] = PdfNames.FlateDecode;
-                        lookupTableObject.InternalStream = SymbolQueue.ViewAddin(new MemoryStream(this.childMessage));
+                        lookupTableObject.InternalStream = StreamFilters.FlateEncode(new MemoryStream(this.childMessage));
 
                         PdfCosArray array = new PdfCosArray();
                         array.Add(PdfNames.Indexed);
@@ -613,7 +613,7 @@ namespace MivaFen.NetCore
                         }
 
                         expander.Position = 0;
-                        pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                        pdfImage.InternalStream = StreamFilters.FlateEncode(expander);
                     }
 
                     pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -627,7 +627,7 @@ namespace MivaFen.NetCore
                     {
                         for (int i = 0; i < this.previousColor.Count; i++)
                         {
-                            PdfBlockStream streamWriter = SymbolQueue.ClearConnection(new MemoryStream(this.previousColor[i]));
+                            PdfBlockStream streamWriter = StreamFilters.FlateDecode(new MemoryStream(this.previousColor[i]));
 
                             if (this.filterCollection != null)
                             {
@@ -638,7 +638,7 @@ namespace MivaFen.NetCore
                         }
 
                         expander.Position = 0;
-                        pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                        pdfImage.InternalStream = StreamFilters.FlateEncode(expander);
                     }
 
                     pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -665,7 +665,7 @@ namespace MivaFen.NetCore
                             if (tiffPredictor == 2)
                             {
                                 PdfBlockStream temp2Stm = new PdfBlockStream();
-                                SymbolQueue.InsertRegistry(tempStm, decodeParms, temp2Stm);
+                                StreamFilters.DecodePredictor(tempStm, decodeParms, temp2Stm);
                                 tempStm = temp2Stm;
                             }
 
@@ -694,7 +694,7 @@ namespace MivaFen.NetCore
                         }
                         else
                         {
-                            pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                            pdfImage.InternalStream = StreamFilters.FlateEncode(expander);
                         }
                     }
                     break;
@@ -803,7 +803,7 @@ namespace MivaFen.NetCore
 
                 if (!this.syncObjectToken)
                 {
-                    smaskImage.InternalStream = SymbolQueue.ViewAddin(smaskStream);
+                    smaskImage.InternalStream = StreamFilters.FlateEncode(smaskStream);
                 }
 
                 pdfImage[PdfNames.SMask] = smaskImage;

@@ -265,7 +265,7 @@ namespace MivaFen.Redaction
                             args.CloneResource.Position = 0;
                             st = new PdfCosStream();
                             st[PdfNames.Filter] = PdfNames.FlateDecode;
-                            st.InternalStream = SymbolQueue.ViewAddin(args.CloneResource);
+                            st.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
                             // Each removal shifts later items down, so removing at startIdx that
                             // many times removes the whole run.
                             for (; noFilterStreamCount > 0; noFilterStreamCount--)
@@ -290,7 +290,7 @@ namespace MivaFen.Redaction
                             // declared encoding still matches its data.
                             if (st[PdfNames.Filter] != null)
                             {
-                                st.InternalStream = SymbolQueue.ViewAddin(args.CloneResource);
+                                st.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
                             }
                             else
                             {
@@ -309,7 +309,7 @@ namespace MivaFen.Redaction
                     args.CloneResource.Position = 0;
                     PdfCosStream joined = new PdfCosStream();
                     joined[PdfNames.Filter] = PdfNames.FlateDecode;
-                    joined.InternalStream = SymbolQueue.ViewAddin(args.CloneResource);
+                    joined.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
                     for (; noFilterStreamCount > 0; noFilterStreamCount--)
                     {
                         contents.RemoveAt(startIdx);

@@ -67,7 +67,7 @@ namespace MivaFen.Transforms
 				imageStream = new PdfCosStream(image.CosStream.Objects);
 				imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 				imageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
-				imageStream.InternalStream = SymbolQueue.ViewAddin(image.ImageStream);
+				imageStream.InternalStream = StreamFilters.FlateEncode(image.ImageStream);
 			}
 			else if (image.ColorSpace.Type == PdfColorSpaceType.Indexed)
 			{
@@ -152,7 +152,7 @@ namespace MivaFen.Transforms
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = PdfNames.DeviceGray,
 				[PdfNames.BitsPerComponent] = new PdfCosNumber(8),
-				InternalStream = SymbolQueue.ViewAddin(output)
+				InternalStream = StreamFilters.FlateEncode(output)
 			};
 
 			return convertedStream;
@@ -179,7 +179,7 @@ namespace MivaFen.Transforms
 			{
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = grayIndexedColorSpace.EnableForm,
-				InternalStream = SymbolQueue.ViewAddin(image.ImageStream)
+				InternalStream = StreamFilters.FlateEncode(image.ImageStream)
 			};
 			return convertedStream;
 		}
@@ -215,7 +215,7 @@ namespace MivaFen.Transforms
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = PdfNames.DeviceGray,
 				[PdfNames.BitsPerComponent] = new PdfCosNumber(8),
-				InternalStream = SymbolQueue.ViewAddin(output)
+				InternalStream = StreamFilters.FlateEncode(output)
 			};
 
 			return convertedStream;

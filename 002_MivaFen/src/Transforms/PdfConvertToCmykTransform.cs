@@ -506,7 +506,7 @@ namespace MivaFen.Transforms
 			if (compress)
 			{
 				result[PdfNames.Filter] = PdfNames.FlateDecode;
-				result.InternalStream = SymbolQueue.ViewAddin(data);
+				result.InternalStream = StreamFilters.FlateEncode(data);
 			}
 			else
 			{

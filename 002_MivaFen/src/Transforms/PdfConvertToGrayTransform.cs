@@ -468,7 +468,7 @@ namespace MivaFen.Transforms
 				// The Filter entry must be set only when the data is actually compressed.
 				// Otherwise readers would try to decode raw bytes.
 				gray8ImageStream[PdfNames.Filter] = PdfNames.FlateDecode;
-				gray8ImageStream.InternalStream = SymbolQueue.ViewAddin(blockStream);
+				gray8ImageStream.InternalStream = StreamFilters.FlateEncode(blockStream);
 			}
 			else
 			{

@@ -514,7 +514,7 @@ namespace MivaFen.Transforms
             else
             {
                 imgXObject[PdfNames.Filter] = PdfNames.FlateDecode;
-                imgXObject.InternalStream = SymbolQueue.ViewAddin(ms);
+                imgXObject.InternalStream = StreamFilters.FlateEncode(ms);
             }
 
             return imgXObject;

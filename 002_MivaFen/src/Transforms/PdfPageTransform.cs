@@ -95,7 +95,7 @@ namespace MivaFen.Transforms
             // the entry is effectively left out.
             if (toStoreStream.Length > 16)
             {
-                toStoreStream = SymbolQueue.ViewAddin(toStoreStream);
+                toStoreStream = StreamFilters.FlateEncode(toStoreStream);
                 filter = PdfNames.FlateDecode;
             }
 

@@ -101,12 +101,12 @@ namespace MivaFen.Core.Cos
 				}
 				PdfCosArray filters = new PdfCosArray();
 				PdfCosArray parms = new PdfCosArray();
-				SymbolQueue.ReducePage(this, filters, parms);
+				StreamFilters.PrepareFilters(this, filters, parms);
 				if (lastWrapper)
 				{
 					pdfStream.Position = activeLog.Position;
 				}
-				PdfStream result = SymbolQueue.OpenDomain(pdfStream, filters, parms, lastWrapper);
+				PdfStream result = StreamFilters.Decode(pdfStream, filters, parms, lastWrapper);
 				if (lastWrapper)
 				{
 					activeLog.Position = pdfStream.Position;

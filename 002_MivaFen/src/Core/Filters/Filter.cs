@@ -7,7 +7,7 @@ namespace MivaFen.Core.Filters
 {
     /// <summary>
     /// The public face of the stream filters for the rendering library, which compresses the
-    /// bitmaps it saves; the filters themselves are NetCore.SymbolQueue.
+    /// bitmaps it saves; the filters themselves are NetCore.StreamFilters.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     public class Filter
@@ -18,7 +18,7 @@ namespace MivaFen.Core.Filters
         /// </summary>
         public static long FlateEncode(Stream input, Stream output)
         {
-            return SymbolQueue.ViewAddin(input, output);
+            return StreamFilters.FlateEncode(input, output);
         }
     }
 }

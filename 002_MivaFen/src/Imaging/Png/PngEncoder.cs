@@ -135,7 +135,7 @@ namespace MivaFen.Imaging.Png
 				input.Write(scanline, 0, scanline.Length);
 			}
 
-			input = SymbolQueue.ViewAddin(input);
+			input = StreamFilters.FlateEncode(input);
 			long length = input.Length;
 
 			output.WriteByte((byte)(length >> 24 & 0xFF));

@@ -308,7 +308,7 @@ namespace MivaFen.Imaging.Tiff
 				long streamSize = 0L;
 
 				if (compressor == ConfigFactory.previousColor) {
-					streamSize = SymbolQueue.ViewAddin(this.input, outputStream);
+					streamSize = StreamFilters.FlateEncode(this.input, outputStream);
 				}
 				else
 				{

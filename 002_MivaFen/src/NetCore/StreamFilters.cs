@@ -7,14 +7,14 @@ using MivaFen.Core.Filters;
 
 namespace MivaFen.NetCore
 {
-    internal class SymbolQueue
+    internal class StreamFilters
     {
         /// <summary>
         /// Normalises the stream's /Filter and /DecodeParms into parallel arrays so that index i of
         /// decodeParms always belongs to filters[i]. A single name or dictionary becomes a
         /// one-element list, and a missing entry leaves the list empty.
         /// </summary>
-        internal static void ReducePage(PdfCosStream stream, PdfCosArray filters, PdfCosArray decodeParms)
+        internal static void PrepareFilters(PdfCosStream stream, PdfCosArray filters, PdfCosArray decodeParms)
         {
             PdfCosArray filterArray = stream[PdfNames.Filter] as PdfCosArray;
             PdfCosName filterName;
@@ -92,10 +92,10 @@ namespace MivaFen.NetCore
 
         /// <summary>
         /// Applies the filters in array order, each stage reading the previous stage's output.
-        /// "/Prediction" is the pseudo-filter that ReducePage inserts. Names that are not
+        /// "/Prediction" is the pseudo-filter that PrepareFilters inserts. Names that are not
         /// recognised are passed over and leave the data unchanged.
         /// </summary>
-        internal static PdfStream OpenDomain(PdfStream input, PdfCosArray filters, PdfCosArray decodeParms, bool alternateMode)
+        internal static PdfStream Decode(PdfStream input, PdfCosArray filters, PdfCosArray decodeParms, bool alternateMode)
         {
             PdfStream aux = input;
 
@@ -105,15 +105,15 @@ namespace MivaFen.NetCore
 
                 if(filterString == "/ASCIIHexDecode" || filterString == "/AHx")
                 {
-                    aux = AttachToolbar(aux);
+                    aux = AsciiHexDecode(aux);
                 }
                 else if(filterString == "/ASCII85Decode" || filterString == "/A85")
                 {
-                    aux = CloseNode(aux);
+                    aux = Ascii85Decode(aux);
                 }
                 else if(filterString == "/RunLengthDecode" || filterString == "/RL")
                 {
-                    aux = SelectStore(aux);
+                    aux = RunLengthDecode(aux);
                 }
                 else if(filterString == "/FlateDecode" || filterString == "/Fl")
                 {
@@ -121,16 +121,16 @@ namespace MivaFen.NetCore
                     // data and rewinds the input past it. Otherwise the whole input is fed
                     // through.
                     if(alternateMode)
-                        aux = ShowFile(aux);
+                        aux = FlateDecodeStopAtEnd(aux);
                     else
-                        aux = ClearConnection(aux);
+                        aux = FlateDecode(aux);
                 }
                 else if(filterString == "/Prediction")
                 {
                     PdfCosDictionary od = decodeParms[i] as PdfCosDictionary;
 
                     if(od != null)
-                        aux = InsertRegistry(aux, od);
+                        aux = DecodePredictor(aux, od);
                 }
                 else if(filterString == "/CCITTFaxDecode" || filterString == "/CCF")
                 {
@@ -204,11 +204,11 @@ namespace MivaFen.NetCore
 
         /// <summary>
         /// The last filter is taken off the list so that it writes straight into the image strips.
-        /// All earlier filters run through OpenDomain into intermediate streams. The list is
+        /// All earlier filters run through Decode into intermediate streams. The list is
         /// changed in place, so the caller's array loses its last entry. With no filters, "/None"
         /// copies the raw bytes into the strips.
         /// </summary>
-        internal static PdfImageStream ListSelection(PdfStream input, PdfCosArray filters, PdfCosArray decodeParms, bool alternateMode, bool jpxMode, int firstDimension, ref int jpxValue, ref int secondDimension)
+        internal static PdfImageStream DecodeImage(PdfStream input, PdfCosArray filters, PdfCosArray decodeParms, bool alternateMode, bool jpxMode, int firstDimension, ref int jpxValue, ref int secondDimension)
         {
             int filterItem = filters.Length - 1;
             PdfCosName altFilterName = new PdfCosName("/None");
@@ -221,7 +221,7 @@ namespace MivaFen.NetCore
                 filters.RemoveAt(filterItem);
             }
 
-            PdfStream aux = OpenDomain(input, filters, decodeParms, alternateMode);
+            PdfStream aux = Decode(input, filters, decodeParms, alternateMode);
 
             PdfImageStream stream = new PdfImageStream(firstDimension, secondDimension);
             string filterString = altFilterName.ToString();
@@ -237,27 +237,27 @@ namespace MivaFen.NetCore
             }
             else if(filterString == "/ASCIIHexDecode" || filterString == "/AHx")
             {
-                AttachToolbar(aux, stream);
+                AsciiHexDecode(aux, stream);
             }
             else if(filterString == "/ASCII85Decode" || filterString == "/A85")
             {
-                CloseNode(aux, stream);
+                Ascii85Decode(aux, stream);
             }
             else if(filterString == "/RunLengthDecode" || filterString == "/RL")
             {
-                SelectStore(aux, stream);
+                RunLengthDecode(aux, stream);
             }
             else if(filterString == "/FlateDecode" || filterString == "/Fl")
             {
                 if(alternateMode)
-                    ShowFile(aux, stream);
+                    FlateDecodeStopAtEnd(aux, stream);
                 else
-                    ClearConnection(aux, stream);
+                    FlateDecode(aux, stream);
             }
             else if(filterString == "/Prediction")
             {
                 if(parms != null)
-                    InsertRegistry(aux, parms, stream);
+                    DecodePredictor(aux, parms, stream);
             }
             else if(filterString == "/CCITTFaxDecode" || filterString == "/CCF")
             {
@@ -313,10 +313,10 @@ namespace MivaFen.NetCore
             return stream;
         }
 
-        internal static PdfBlockStream SelectStore(Stream input)
+        internal static PdfBlockStream RunLengthDecode(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            SelectStore(input, stream);
+            RunLengthDecode(input, stream);
 
             return stream;
         }
@@ -326,7 +326,7 @@ namespace MivaFen.NetCore
         /// A byte above 128 repeats the next byte 257 - length times; for example, 250 repeats it 7
         /// times. A byte of 128, or the end of input, ends the data.
         /// </summary>
-        internal static void SelectStore(Stream input, PdfStream output)
+        internal static void RunLengthDecode(Stream input, PdfStream output)
         {
             byte[] buffer = new byte[128];
             int length = 0;
@@ -363,10 +363,10 @@ namespace MivaFen.NetCore
             output.Position = 0;
         }
 
-        internal static PdfBlockStream AttachToolbar(Stream input)
+        internal static PdfBlockStream AsciiHexDecode(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            AttachToolbar(input, stream);
+            AsciiHexDecode(input, stream);
 
             return stream;
         }
@@ -376,7 +376,7 @@ namespace MivaFen.NetCore
         /// accepted by PackageResolver.ListSelection are skipped. '&gt;' ends the data, and any
         /// other character stops decoding silently.
         /// </summary>
-        internal static void AttachToolbar(Stream input, PdfStream output)
+        internal static void AsciiHexDecode(Stream input, PdfStream output)
         {
             int symbol = 0;
             int value = 0;
@@ -425,10 +425,10 @@ namespace MivaFen.NetCore
             output.Position = 0;
         }
 
-        internal static PdfBlockStream CloseNode(Stream input)
+        internal static PdfBlockStream Ascii85Decode(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            CloseNode(input, stream);
+            Ascii85Decode(input, stream);
 
             return stream;
         }
@@ -438,7 +438,7 @@ namespace MivaFen.NetCore
         /// big-endian bytes, with each character worth bt - 33. 'z' stands for four zero bytes, but
         /// only between groups. "~" ends the data, and the byte after it is read and dropped.
         /// </summary>
-        internal static void CloseNode(Stream input, PdfStream output)
+        internal static void Ascii85Decode(Stream input, PdfStream output)
         {
             int c = 0;
             int tuples = 0;
@@ -530,7 +530,7 @@ namespace MivaFen.NetCore
         /// Exceptions are swallowed, so corrupt or truncated data yields whatever was produced
         /// before the failure.
         /// </summary>
-        private static long InsertPath(Stream input, Stream output, Deployment mode)
+        private static long ProcessZlib(Stream input, Stream output, Deployment mode)
         {
             long lastPosition = output.Position;
             int BufferSize = 4096;
@@ -562,10 +562,10 @@ namespace MivaFen.NetCore
             return readedLength - lastPosition;
         }
 
-        internal static PdfBlockStream ShowFile(Stream input)
+        internal static PdfBlockStream FlateDecodeStopAtEnd(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            ShowFile(input, stream);
+            FlateDecodeStopAtEnd(input, stream);
 
             return stream;
         }
@@ -575,7 +575,7 @@ namespace MivaFen.NetCore
         /// that count, so data after the compressed part stays readable. This needs a seekable
         /// input.
         /// </summary>
-        private static void ShowFile(Stream input, PdfStream output)
+        private static void FlateDecodeStopAtEnd(Stream input, PdfStream output)
         {
             int BufferSize = 4096;
             int size = 0;
@@ -608,44 +608,44 @@ namespace MivaFen.NetCore
             output.Position = 0;
         }
 
-        internal static PdfBlockStream ClearConnection(Stream input)
+        internal static PdfBlockStream FlateDecode(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            InsertPath(input, stream, Deployment.optionsList);
+            ProcessZlib(input, stream, Deployment.optionsList);
 
             return stream;
         }
 
-        internal static void ClearConnection(Stream input, PdfStream output)
+        internal static void FlateDecode(Stream input, PdfStream output)
         {
-            long size = InsertPath(input, output, Deployment.optionsList);
+            long size = ProcessZlib(input, output, Deployment.optionsList);
         }
 
         /// <summary>
         /// Rewinds the input first, so it always decodes from the very start whatever the caller's
         /// position was.
         /// </summary>
-        internal static PdfBlockStream ViewAddin(Stream input)
+        internal static PdfBlockStream FlateEncode(Stream input)
         {
             input.Position = 0;
 
             PdfBlockStream stream = new PdfBlockStream();
-            long size = InsertPath(input, stream, Deployment.syncObjectToken);
+            long size = ProcessZlib(input, stream, Deployment.syncObjectToken);
 
             return stream;
         }
 
-        internal static long ViewAddin(Stream input, Stream output)
+        internal static long FlateEncode(Stream input, Stream output)
         {
             input.Position = 0;
 
-            return InsertPath(input, output, Deployment.syncObjectToken);
+            return ProcessZlib(input, output, Deployment.syncObjectToken);
         }
 
-        internal static PdfStream InsertRegistry(Stream input, PdfCosDictionary parms)
+        internal static PdfStream DecodePredictor(Stream input, PdfCosDictionary parms)
         {
             PdfBlockStream output = new PdfBlockStream();
-            InsertRegistry(input, parms, output);
+            DecodePredictor(input, parms, output);
 
             return output;
         }
@@ -654,7 +654,7 @@ namespace MivaFen.NetCore
         /// Undoes the row predictor named in /Predictor. /BitsPerComponent defaults to 8, /Colors
         /// to 1 and /Columns to 1.
         /// </summary>
-        internal static void InsertRegistry(Stream input, PdfCosDictionary parms, PdfStream output)
+        internal static void DecodePredictor(Stream input, PdfCosDictionary parms, PdfStream output)
         {
             //predictor, bits per component, colors, columns.
             int option = parms.GetKeyValueAsInteger("/Predictor", 0);
@@ -694,7 +694,7 @@ namespace MivaFen.NetCore
 
                 case 2: //The option is 'TIFF Predictor 2'
                 if(validLayout)
-                    UpdateFile(input, lineLength, imageWidth, rgbComponentesCount, numComponent, output);
+                    DecodeTiffPredictor(input, lineLength, imageWidth, rgbComponentesCount, numComponent, output);
                 break;
 
                 case 10: //The option is 'PNG None' or on 'PNG Sub' or on 'PNG Up' or on 'PNG Average' or on 'PNG Paeth' or on 'PNG Optimum'
@@ -704,7 +704,7 @@ namespace MivaFen.NetCore
                 case 14:
                 case 15:
                 if(validLayout)
-                    ConnectTemplate(input, lineLength, pixelBytes, output);
+                    DecodePngPredictor(input, lineLength, pixelBytes, output);
                 break;
             }
 
@@ -733,7 +733,7 @@ namespace MivaFen.NetCore
         /// For example, at 4 bits, 9 + 10 gives 3. Only whole rows are processed; a final partial
         /// row is dropped.
         /// </summary>
-        private static void UpdateFile(Stream input, int cdLength, int width, int colors, int bitsPerComponent, PdfStream output)
+        private static void DecodeTiffPredictor(Stream input, int cdLength, int width, int colors, int bitsPerComponent, PdfStream output)
         {
             byte[] buffer = new byte[cdLength];
             byte[] temp = new byte[cdLength];
@@ -842,7 +842,7 @@ namespace MivaFen.NetCore
         /// bytesDecoded holds the previous decoded row, which is all zeros before the first row.
         /// The input is rewound first, so it always decodes from the start.
         /// </summary>
-        private static void ConnectTemplate(Stream input, int cdLength, int pixelBytes, PdfStream output)
+        private static void DecodePngPredictor(Stream input, int cdLength, int pixelBytes, PdfStream output)
         {
             byte[] buffer = new byte[cdLength];
             byte[] temp = new byte[cdLength];
@@ -896,10 +896,10 @@ namespace MivaFen.NetCore
 
                     case 4: //The option is 'PNG Paeth'
                     for(int k = 0; k < pixelBytes; k++)
-                        temp[k] = (byte)(buffer[k] + DisposeView(0, bytesDecoded[k], 0));
+                        temp[k] = (byte)(buffer[k] + PaethPredictor(0, bytesDecoded[k], 0));
 
                     for(int l = pixelBytes; l < cdLength; l++)
-                        temp[l] = (byte)(buffer[l] + DisposeView(temp[l - pixelBytes], bytesDecoded[l], bytesDecoded[l - pixelBytes]));
+                        temp[l] = (byte)(buffer[l] + PaethPredictor(temp[l - pixelBytes], bytesDecoded[l], bytesDecoded[l - pixelBytes]));
 
                     Array.Copy(temp, bytesDecoded, cdLength);
                     break;
@@ -927,7 +927,7 @@ namespace MivaFen.NetCore
         /// 1 a width of (10 + 7) / 8 = 2. Each pass is first un-filtered row by row like PNG data,
         /// then every pixel is scattered into target.
         /// </summary>
-        internal static PdfBlockStream DetachCommand(Stream input, int width, int height, int depth, PdfBlockStream target)
+        internal static PdfBlockStream Deinterlace(Stream input, int width, int height, int depth, PdfBlockStream target)
         {
             int[] temp = new int[7];
             int[] temp1 = new int[7];
@@ -1024,10 +1024,10 @@ namespace MivaFen.NetCore
                         // the first three, and replaces the original value with the difference
                         case 4:
                         for(m = 0; m < depth; m++)
-                            currentRow[m] = (byte)(dataBlock[m] + DisposeView(0, prevRow[m], 0));
+                            currentRow[m] = (byte)(dataBlock[m] + PaethPredictor(0, prevRow[m], 0));
 
                         for(m = depth; m < imCorrectedDataBlockLen; m++)
-                            currentRow[m] = (byte)(dataBlock[m] + DisposeView(currentRow[m - depth], prevRow[m], prevRow[m - depth]));
+                            currentRow[m] = (byte)(dataBlock[m] + PaethPredictor(currentRow[m - depth], prevRow[m], prevRow[m - depth]));
 
                         Array.Copy(currentRow, prevRow, imCorrectedDataBlockLen);
                         break;
@@ -1111,7 +1111,7 @@ namespace MivaFen.NetCore
         /// above, then upperLeft. For example, with left 10, above 20 and upperLeft 15, cv is 5, vv
         /// is 5 and pv is 0, so upperLeft is returned.
         /// </summary>
-        private static int DisposeView(int left, int above, int upperLeft)
+        private static int PaethPredictor(int left, int above, int upperLeft)
         {
             int columnVariance = above - upperLeft;
             int valueVariance = left - upperLeft;
