@@ -7,7 +7,7 @@ namespace MivaFen.NetCore
 {
     internal class LineManager
     {
-        LineToken bitReader;
+        ZlibCodec bitReader;
         bool eof = false;
         FormContext flushMode;
         Deployment mode;
@@ -26,24 +26,24 @@ namespace MivaFen.NetCore
             this.baseStream = stream;
             this.mode = mode;
             this.level = level;
-            this.BitReader.lockToken = 0;
+            this.BitReader.AvailableBytesIn = 0;
         }
 
-        LineToken BitReader
+        ZlibCodec BitReader
         {
             get
             {
                 if (this.bitReader == null)
                 {
-                    this.bitReader = new LineToken();
+                    this.bitReader = new ZlibCodec();
                     if (this.mode == Deployment.optionsList)
                     {
-                        int unused = this.bitReader.ExitTreeNode(true);
+                        int unused = this.bitReader.InitializeInflate(true);
                     }
                     else
                     {
-                        this.bitReader.propStoreSet = this.outputStreamPool;
-                        this.bitReader.OrderDockingPane(this.level, true);
+                        this.bitReader.Strategy = this.outputStreamPool;
+                        this.bitReader.InitializeDeflate(this.level, true);
                     }
                 }
                 return this.bitReader;
@@ -92,28 +92,28 @@ namespace MivaFen.NetCore
             }
 
             int result = 0;
-            this.bitReader.wrapperToken = buffer;
-            this.bitReader.windowToken = offset;
-            this.bitReader.sessionCollection = count;
+            this.bitReader.OutputBuffer = buffer;
+            this.bitReader.NextOut = offset;
+            this.bitReader.AvailableBytesOut = count;
 
-            this.bitReader.syncObjectToken = InputBuffer;
+            this.bitReader.InputBuffer = InputBuffer;
 
             do
             {
                 // input buffer data get exhausted, Reads more data from input stream
-                if (this.bitReader.lockToken == 0 && !this.eof)
+                if (this.bitReader.AvailableBytesIn == 0 && !this.eof)
                 {
-                    this.bitReader.optionsList = 0;
+                    this.bitReader.NextIn = 0;
 
-                    this.bitReader.lockToken = baseStream.Read(inputBuffer, 0, inputBuffer.Length);
+                    this.bitReader.AvailableBytesIn = baseStream.Read(inputBuffer, 0, inputBuffer.Length);
 
-                    if (this.bitReader.lockToken == 0)
+                    if (this.bitReader.AvailableBytesIn == 0)
                     {
                         this.eof = true;
                     }
                 }
 
-                result = this.mode == 0 ? this.bitReader.EnableForm(this.flushMode) : this.bitReader.BatchBuildMemory(this.flushMode);
+                result = this.mode == 0 ? this.bitReader.Deflate(this.flushMode) : this.bitReader.Inflate(this.flushMode);
 
                 if (this.eof && result == -5)
                 {
@@ -125,18 +125,18 @@ namespace MivaFen.NetCore
                     return 0;
                 }
 
-                if ((this.eof || result == 1) && this.bitReader.sessionCollection == count)
+                if ((this.eof || result == 1) && this.bitReader.AvailableBytesOut == count)
                 { // end of data
                     break;
                 }
 
-            } while (this.bitReader.sessionCollection > 0 && (!this.eof && result == 0));
+            } while (this.bitReader.AvailableBytesOut > 0 && (!this.eof && result == 0));
 
-            if (this.bitReader.sessionCollection > 0)
+            if (this.bitReader.AvailableBytesOut > 0)
             {
                 if (this.eof && this.mode == 0)
                 {
-                    result = this.bitReader.EnableForm(FormContext.wrapperToken);
+                    result = this.bitReader.Deflate(FormContext.wrapperToken);
                     if (result != 0 && result != 1)
                     {
                         return 0;
@@ -144,7 +144,7 @@ namespace MivaFen.NetCore
                 }
             }
 
-            result = count - this.bitReader.sessionCollection;
+            result = count - this.bitReader.AvailableBytesOut;
 
             return result;
         }
@@ -156,34 +156,34 @@ namespace MivaFen.NetCore
                 return 0;
             }
 
-            this.BitReader.syncObjectToken = buffer;
-            this.bitReader.optionsList = offset;
-            this.bitReader.lockToken = count;
+            this.BitReader.InputBuffer = buffer;
+            this.bitReader.NextIn = offset;
+            this.bitReader.AvailableBytesIn = count;
 
             bool hasFullyEncoded = false;
 
             do
             {
-                this.bitReader.wrapperToken = InputBuffer;
-                this.bitReader.windowToken = 0;
-                this.bitReader.sessionCollection = inputBuffer.Length;
+                this.bitReader.OutputBuffer = InputBuffer;
+                this.bitReader.NextOut = 0;
+                this.bitReader.AvailableBytesOut = inputBuffer.Length;
 
                 int result = this.mode == 0
-                                       ? this.bitReader.EnableForm(this.flushMode)
-                                       : this.bitReader.BatchBuildMemory(this.flushMode);
+                                       ? this.bitReader.Deflate(this.flushMode)
+                                       : this.bitReader.Inflate(this.flushMode);
 
                 if (result != 0 && result != 1)
                 {
                     return 0;
                 }
 
-                baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.sessionCollection);
+                baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.AvailableBytesOut);
 
-                hasFullyEncoded = (this.bitReader.lockToken == 0 && this.bitReader.sessionCollection != 0) || (inputBuffer.Length - this.bitReader.sessionCollection == 0);
+                hasFullyEncoded = (this.bitReader.AvailableBytesIn == 0 && this.bitReader.AvailableBytesOut != 0) || (inputBuffer.Length - this.bitReader.AvailableBytesOut == 0);
 
             } while (!hasFullyEncoded);
 
-            return this.bitReader.lockToken;
+            return this.bitReader.AvailableBytesIn;
         }
 
         internal void DetachCommand()
@@ -197,23 +197,23 @@ namespace MivaFen.NetCore
 
             do
             {
-                this.bitReader.wrapperToken = InputBuffer;
-                this.bitReader.windowToken = 0;
-                this.bitReader.sessionCollection = inputBuffer.Length;
+                this.bitReader.OutputBuffer = InputBuffer;
+                this.bitReader.NextOut = 0;
+                this.bitReader.AvailableBytesOut = inputBuffer.Length;
 
-                int result = this.mode == 0 ? this.bitReader.EnableForm(FormContext.wrapperToken) : this.bitReader.BatchBuildMemory(FormContext.wrapperToken);
+                int result = this.mode == 0 ? this.bitReader.Deflate(FormContext.wrapperToken) : this.bitReader.Inflate(FormContext.wrapperToken);
 
                 if (result != 1 && result != 0)
                 {
                     return;
                 }
 
-                if (inputBuffer.Length - this.bitReader.sessionCollection > 0)
+                if (inputBuffer.Length - this.bitReader.AvailableBytesOut > 0)
                 {
-                    baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.sessionCollection);
+                    baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.AvailableBytesOut);
                 }
 
-                hasFullyEncoded = (this.bitReader.lockToken == 0 && this.bitReader.sessionCollection != 0) || (inputBuffer.Length - this.bitReader.sessionCollection == 0);
+                hasFullyEncoded = (this.bitReader.AvailableBytesIn == 0 && this.bitReader.AvailableBytesOut != 0) || (inputBuffer.Length - this.bitReader.AvailableBytesOut == 0);
 
             } while (!hasFullyEncoded);
         }
@@ -227,11 +227,11 @@ namespace MivaFen.NetCore
 
             if (this.mode == 0)
             {
-                this.bitReader.BuildCondition();
+                this.bitReader.EndDeflate();
             }
             else
             {
-                int unused = this.bitReader.ConnectQueue();
+                int unused = this.bitReader.EndInflate();
             }
 
             this.bitReader = null;

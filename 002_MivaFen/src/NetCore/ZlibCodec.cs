@@ -6,21 +6,21 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// The zlib (RFC 1950) codec that LineManager drives: the caller sets the input window
-    /// (syncObjectToken, optionsList, lockToken) and the output window (wrapperToken, windowToken,
-    /// sessionCollection), then calls EnableForm to deflate or BatchBuildMemory to inflate.
+    /// (InputBuffer, NextIn, AvailableBytesIn) and the output window (OutputBuffer, NextOut,
+    /// AvailableBytesOut), then calls Deflate to deflate or Inflate to inflate.
     /// Returns 0 (more to do), 1 (stream end) or -5 (nothing to do). No copy of the library holds
     /// a deflate engine, so the framework's DeflateStream does the compression work; the inflater
     /// gathers its input and decodes it when the input ends or a finish is asked for.
     /// </summary>
-    internal class LineToken
+    internal class ZlibCodec
     {
-        internal byte[] syncObjectToken;
-        internal int optionsList;
-        internal int lockToken;
-        internal byte[] wrapperToken;
-        internal int windowToken;
-        internal int sessionCollection;
-        internal NetworkDesigner propStoreSet;
+        internal byte[] InputBuffer;
+        internal int NextIn;
+        internal int AvailableBytesIn;
+        internal byte[] OutputBuffer;
+        internal int NextOut;
+        internal int AvailableBytesOut;
+        internal NetworkDesigner Strategy;
 
         private MemoryStream pending;
         private int pendingRead;
@@ -34,7 +34,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Starts inflating; with expectHeader the two-byte zlib header comes first.
         /// </summary>
-        internal int ExitTreeNode(bool expectHeader)
+        internal int InitializeInflate(bool expectHeader)
         {
             this.header = expectHeader;
             this.gathered = new MemoryStream();
@@ -45,7 +45,7 @@ namespace MivaFen.NetCore
         /// Starts deflating at the given level (0 stores, 1 to 3 favour speed); with wantHeader
         /// the zlib header and the Adler-32 trailer frame the data.
         /// </summary>
-        internal int OrderDockingPane(StubDesigner level, bool wantHeader)
+        internal int InitializeDeflate(StubDesigner level, bool wantHeader)
         {
             this.header = wantHeader;
             this.pending = new MemoryStream();
@@ -61,17 +61,17 @@ namespace MivaFen.NetCore
             return 0;
         }
 
-        internal int EnableForm(FormContext flush)
+        internal int Deflate(FormContext flush)
         {
-            if (this.lockToken > 0 && !this.finished)
+            if (this.AvailableBytesIn > 0 && !this.finished)
             {
-                this.deflater.Write(this.syncObjectToken, this.optionsList, this.lockToken);
+                this.deflater.Write(this.InputBuffer, this.NextIn, this.AvailableBytesIn);
                 if (this.header)
                 {
-                    this.checksum = this.adler.Checksum(this.checksum, this.syncObjectToken, this.optionsList, this.lockToken);
+                    this.checksum = this.adler.Checksum(this.checksum, this.InputBuffer, this.NextIn, this.AvailableBytesIn);
                 }
-                this.optionsList += this.lockToken;
-                this.lockToken = 0;
+                this.NextIn += this.AvailableBytesIn;
+                this.AvailableBytesIn = 0;
             }
 
             if (flush == FormContext.wrapperToken && !this.finished)
@@ -96,14 +96,14 @@ namespace MivaFen.NetCore
             return this.Drain();
         }
 
-        internal int BatchBuildMemory(FormContext flush)
+        internal int Inflate(FormContext flush)
         {
-            bool hadInput = this.lockToken > 0;
+            bool hadInput = this.AvailableBytesIn > 0;
             if (hadInput && !this.finished)
             {
-                this.gathered.Write(this.syncObjectToken, this.optionsList, this.lockToken);
-                this.optionsList += this.lockToken;
-                this.lockToken = 0;
+                this.gathered.Write(this.InputBuffer, this.NextIn, this.AvailableBytesIn);
+                this.NextIn += this.AvailableBytesIn;
+                this.AvailableBytesIn = 0;
             }
 
             if (!this.finished && (!hadInput || flush == FormContext.wrapperToken))
@@ -119,7 +119,7 @@ namespace MivaFen.NetCore
             return this.Drain();
         }
 
-        internal void BuildCondition()
+        internal void EndDeflate()
         {
             if (this.deflater != null)
             {
@@ -127,7 +127,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int ConnectQueue()
+        internal int EndInflate()
         {
             this.gathered = null;
             return 0;
@@ -168,13 +168,13 @@ namespace MivaFen.NetCore
         private int Drain()
         {
             int available = (int)this.pending.Length - this.pendingRead;
-            int count = Math.Min(available, this.sessionCollection);
+            int count = Math.Min(available, this.AvailableBytesOut);
             if (count > 0)
             {
-                Array.Copy(this.pending.GetBuffer(), this.pendingRead, this.wrapperToken, this.windowToken, count);
+                Array.Copy(this.pending.GetBuffer(), this.pendingRead, this.OutputBuffer, this.NextOut, count);
                 this.pendingRead += count;
-                this.windowToken += count;
-                this.sessionCollection -= count;
+                this.NextOut += count;
+                this.AvailableBytesOut -= count;
             }
 
             return this.finished && this.pendingRead == this.pending.Length ? 1 : 0;
