@@ -497,7 +497,7 @@ namespace MivaFen.Inspector
             var packedBuffer = new byte[PaneManagerContextEditor.SaveLine(1232698)];
             var compressedBuffer = new byte[PaneManagerContextEditor.SaveLine(1232702)];
             var compressedStream = new MemoryStream(compressedBuffer);
-            var compressor = new MivaFen.NetCore.LineManager(compressedStream, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1232706),
+            var compressor = new MivaFen.NetCore.ZlibBaseStream(compressedStream, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1232706),
                 (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1232710));
             var packedLength = PaneManagerContextEditor.SaveLine(1232714);
             var bytesRead = PaneManagerContextEditor.SaveLine(1232718);
@@ -528,14 +528,14 @@ namespace MivaFen.Inspector
                                 }
 
                                 compressedStream.Position = PaneManagerContextEditor.SaveLine(1232778);
-                                compressor.ConnectTemplate(packedBuffer, PaneManagerContextEditor.SaveLine(1232782), packedLength);
+                                compressor.Write(packedBuffer, PaneManagerContextEditor.SaveLine(1232782), packedLength);
                                 output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232786),
                                     (int) compressedStream.Position, output.DisposeMethod);
                             }
                             else
                             {
                                 compressedStream.Position = PaneManagerContextEditor.SaveLine(1232790);
-                                compressor.ConnectTemplate(readBuffer, PaneManagerContextEditor.SaveLine(1232794), bytesRead);
+                                compressor.Write(readBuffer, PaneManagerContextEditor.SaveLine(1232794), bytesRead);
                                 output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232798),
                                     (int) compressedStream.Position, output.DisposeMethod);
                             }
@@ -545,8 +545,8 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1232814);
-                    compressor.DetachCommand();
-                    compressor.DisposeView();
+                    compressor.Finish();
+                    compressor.End();
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232818),
                         (int) compressedStream.Position, output.DisposeMethod);
                     output.ExitAssistant.BuildBitmap(output.DisposeMethod);
@@ -733,14 +733,14 @@ namespace MivaFen.Inspector
                                 }
 
                                 compressedStream.Position = PaneManagerContextEditor.SaveLine(1233210);
-                                compressor.ConnectTemplate(packedBuffer, PaneManagerContextEditor.SaveLine(1233214), packedLength);
+                                compressor.Write(packedBuffer, PaneManagerContextEditor.SaveLine(1233214), packedLength);
                                 output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233218),
                                     (int) compressedStream.Position, output.DisposeMethod);
                             }
                             else
                             {
                                 compressedStream.Position = PaneManagerContextEditor.SaveLine(1233222);
-                                compressor.ConnectTemplate(decoded, PaneManagerContextEditor.SaveLine(1233226), (int) decodedLength);
+                                compressor.Write(decoded, PaneManagerContextEditor.SaveLine(1233226), (int) decodedLength);
                                 output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233230),
                                     (int) compressedStream.Position, output.DisposeMethod);
                             }
@@ -750,8 +750,8 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1233246);
-                    compressor.DetachCommand();
-                    compressor.DisposeView();
+                    compressor.Finish();
+                    compressor.End();
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233250),
                         (int) compressedStream.Position, output.DisposeMethod);
                     output.ExitAssistant.BuildBitmap(output.DisposeMethod);
@@ -774,7 +774,7 @@ namespace MivaFen.Inspector
             byte[] inflatedData = null;
             long inflatedLength = PaneManagerContextEditor.SaveLine(1232822);
             var inflated = new EditorHelper(PaneManagerContextEditor.SaveLine(1232826));
-            var decompressor = new MivaFen.NetCore.LineManager(inflated, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1232830),
+            var decompressor = new MivaFen.NetCore.ZlibBaseStream(inflated, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1232830),
                 (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1232834));
             output.ExitAssistant.SelectProcess((int) objectNumber, PaneManagerContextEditor.SaveLine(1232838));
             for (var i = PaneManagerContextEditor.SaveLine(1232842); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233006))
@@ -785,7 +785,7 @@ namespace MivaFen.Inspector
                 while (bytesRead > PaneManagerContextEditor.SaveLine(1232930))
                 {
                     inflated.Position = PaneManagerContextEditor.SaveLine(1232854);
-                    decompressor.ConnectTemplate(readBuffer, PaneManagerContextEditor.SaveLine(1232858), bytesRead);
+                    decompressor.Write(readBuffer, PaneManagerContextEditor.SaveLine(1232858), bytesRead);
                     inflatedData = inflated.ResolveNetwork;
                     inflatedLength = inflated.Position;
                     if (extraSamples != null)
@@ -809,14 +809,14 @@ namespace MivaFen.Inspector
                         }
 
                         compressedStream.Position = PaneManagerContextEditor.SaveLine(1232902);
-                        compressor.ConnectTemplate(packedBuffer, PaneManagerContextEditor.SaveLine(1232906), packedLength);
+                        compressor.Write(packedBuffer, PaneManagerContextEditor.SaveLine(1232906), packedLength);
                         output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232910),
                             (int) compressedStream.Position, output.DisposeMethod);
                     }
                     else
                     {
                         compressedStream.Position = PaneManagerContextEditor.SaveLine(1232914);
-                        compressor.ConnectTemplate(inflatedData, PaneManagerContextEditor.SaveLine(1232918), (int) inflatedLength);
+                        compressor.Write(inflatedData, PaneManagerContextEditor.SaveLine(1232918), (int) inflatedLength);
                         output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232922),
                             (int) compressedStream.Position, output.DisposeMethod);
                     }
@@ -825,8 +825,8 @@ namespace MivaFen.Inspector
                 }
 
                 inflated.Position = PaneManagerContextEditor.SaveLine(1232934);
-                decompressor.DetachCommand();
-                decompressor.DisposeView();
+                decompressor.Finish();
+                decompressor.End();
                 inflatedData = inflated.ResolveNetwork;
                 inflatedLength = inflated.Position;
                 if (inflatedLength > PaneManagerContextEditor.SaveLine(1232938))
@@ -852,14 +852,14 @@ namespace MivaFen.Inspector
                         }
 
                         compressedStream.Position = PaneManagerContextEditor.SaveLine(1232982);
-                        compressor.ConnectTemplate(packedBuffer, PaneManagerContextEditor.SaveLine(1232986), packedLength);
+                        compressor.Write(packedBuffer, PaneManagerContextEditor.SaveLine(1232986), packedLength);
                         output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1232990),
                             (int) compressedStream.Position, output.DisposeMethod);
                     }
                     else
                     {
                         compressedStream.Position = PaneManagerContextEditor.SaveLine(1232994);
-                        compressor.ConnectTemplate(inflatedData, PaneManagerContextEditor.SaveLine(1232998), (int) inflatedLength);
+                        compressor.Write(inflatedData, PaneManagerContextEditor.SaveLine(1232998), (int) inflatedLength);
                         output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233002),
                             (int) compressedStream.Position, output.DisposeMethod);
                     }
@@ -867,8 +867,8 @@ namespace MivaFen.Inspector
             }
 
             compressedStream.Position = PaneManagerContextEditor.SaveLine(1233010);
-            compressor.DetachCommand();
-            compressor.DisposeView();
+            compressor.Finish();
+            compressor.End();
             output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233014),
                 (int) compressedStream.Position, output.DisposeMethod);
             output.ExitAssistant.BuildBitmap(output.DisposeMethod);
@@ -891,7 +891,7 @@ namespace MivaFen.Inspector
             var alphaLength = PaneManagerContextEditor.SaveLine(1233378);
             var compressedBuffer = new byte[PaneManagerContextEditor.SaveLine(1233382)];
             var compressedStream = new MemoryStream(compressedBuffer);
-            var compressor = new MivaFen.NetCore.LineManager(compressedStream, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1233386),
+            var compressor = new MivaFen.NetCore.ZlibBaseStream(compressedStream, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1233386),
                 (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1233390));
             var bytesRead = PaneManagerContextEditor.SaveLine(1233394);
 
@@ -915,7 +915,7 @@ namespace MivaFen.Inspector
                             }
 
                             compressedStream.Position = PaneManagerContextEditor.SaveLine(1233442);
-                            compressor.ConnectTemplate(alphaBuffer, PaneManagerContextEditor.SaveLine(1233446), alphaLength);
+                            compressor.Write(alphaBuffer, PaneManagerContextEditor.SaveLine(1233446), alphaLength);
                             output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233450),
                                 (int) compressedStream.Position, output.DisposeMethod);
                             bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233454), readBuffer.Length);
@@ -923,8 +923,8 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1233466);
-                    compressor.DetachCommand();
-                    compressor.DisposeView();
+                    compressor.Finish();
+                    compressor.End();
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233470),
                         (int) compressedStream.Position, output.DisposeMethod);
                     output.ExitAssistant.BuildBitmap(output.DisposeMethod);
@@ -1001,7 +1001,7 @@ namespace MivaFen.Inspector
                             }
 
                             compressedStream.Position = PaneManagerContextEditor.SaveLine(1233774);
-                            compressor.ConnectTemplate(alphaBuffer, PaneManagerContextEditor.SaveLine(1233778), alphaLength);
+                            compressor.Write(alphaBuffer, PaneManagerContextEditor.SaveLine(1233778), alphaLength);
                             output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233782),
                                 (int) compressedStream.Position, output.DisposeMethod);
                             bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233786), readBuffer.Length);
@@ -1009,8 +1009,8 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1233798);
-                    compressor.DetachCommand();
-                    compressor.DisposeView();
+                    compressor.Finish();
+                    compressor.End();
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233802),
                         (int) compressedStream.Position, output.DisposeMethod);
                     output.ExitAssistant.BuildBitmap(output.DisposeMethod);
@@ -1033,7 +1033,7 @@ namespace MivaFen.Inspector
             byte[] inflatedData = null;
             long inflatedLength = PaneManagerContextEditor.SaveLine(1233474);
             var inflated = new EditorHelper(PaneManagerContextEditor.SaveLine(1233478));
-            var decompressor = new MivaFen.NetCore.LineManager(inflated, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1233482),
+            var decompressor = new MivaFen.NetCore.ZlibBaseStream(inflated, (MivaFen.NetCore.Deployment) PaneManagerContextEditor.SaveLine(1233482),
                 (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1233486));
             output.ExitAssistant.SelectProcess((int) objectNumber, PaneManagerContextEditor.SaveLine(1233490));
             for (var i = PaneManagerContextEditor.SaveLine(1233494); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233602))
@@ -1044,7 +1044,7 @@ namespace MivaFen.Inspector
                 while (bytesRead > PaneManagerContextEditor.SaveLine(1233554))
                 {
                     inflated.Position = PaneManagerContextEditor.SaveLine(1233506);
-                    decompressor.ConnectTemplate(readBuffer, PaneManagerContextEditor.SaveLine(1233510), bytesRead);
+                    decompressor.Write(readBuffer, PaneManagerContextEditor.SaveLine(1233510), bytesRead);
                     inflatedData = inflated.ResolveNetwork;
                     inflatedLength = inflated.Position;
                     alphaLength = PaneManagerContextEditor.SaveLine(1233514);
@@ -1058,15 +1058,15 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1233538);
-                    compressor.ConnectTemplate(alphaBuffer, PaneManagerContextEditor.SaveLine(1233542), alphaLength);
+                    compressor.Write(alphaBuffer, PaneManagerContextEditor.SaveLine(1233542), alphaLength);
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233546),
                         (int) compressedStream.Position, output.DisposeMethod);
                     bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233550), readBuffer.Length);
                 }
 
                 inflated.Position = PaneManagerContextEditor.SaveLine(1233558);
-                decompressor.DetachCommand();
-                decompressor.DisposeView();
+                decompressor.Finish();
+                decompressor.End();
                 inflatedData = inflated.ResolveNetwork;
                 inflatedLength = inflated.Position;
                 if (inflatedLength > PaneManagerContextEditor.SaveLine(1233562))
@@ -1082,15 +1082,15 @@ namespace MivaFen.Inspector
                     }
 
                     compressedStream.Position = PaneManagerContextEditor.SaveLine(1233590);
-                    compressor.ConnectTemplate(alphaBuffer, PaneManagerContextEditor.SaveLine(1233594), alphaLength);
+                    compressor.Write(alphaBuffer, PaneManagerContextEditor.SaveLine(1233594), alphaLength);
                     output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233598),
                         (int) compressedStream.Position, output.DisposeMethod);
                 }
             }
 
             compressedStream.Position = PaneManagerContextEditor.SaveLine(1233606);
-            compressor.DetachCommand();
-            compressor.DisposeView();
+            compressor.Finish();
+            compressor.End();
             output.ExitAssistant.DetachVector(compressedBuffer, PaneManagerContextEditor.SaveLine(1233610),
                 (int) compressedStream.Position, output.DisposeMethod);
             output.ExitAssistant.BuildBitmap(output.DisposeMethod);

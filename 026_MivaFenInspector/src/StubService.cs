@@ -507,7 +507,7 @@ namespace MivaFen.Inspector
 			int bufferSize = 4096;
 			byte[] inputBuffer = new byte[bufferSize];
 
-			MivaFen.NetCore.LineManager stream = new MivaFen.NetCore.LineManager(outputStream, inflater, MivaFen.NetCore.StubDesigner.previousColor);
+			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, inflater, MivaFen.NetCore.StubDesigner.previousColor);
 			int read;
 			
 			try
@@ -516,13 +516,13 @@ namespace MivaFen.Inspector
 
 				while (read > 0)
 				{
-					int result = stream.ConnectTemplate(inputBuffer, 0, read);
+					int result = stream.Write(inputBuffer, 0, read);
 
 					read = inputStream.Read(inputBuffer, 0, bufferSize);
 				}
 
-				stream.DetachCommand();
-				stream.DisposeView();
+				stream.Finish();
+				stream.End();
 			}
 			catch
 			{
@@ -547,13 +547,13 @@ namespace MivaFen.Inspector
 
 			byte[] inputBuffer = new byte[bufferSize];
 
-			MivaFen.NetCore.LineManager stream = new MivaFen.NetCore.LineManager(outputStream, MivaFen.NetCore.Deployment.optionsList, MivaFen.NetCore.StubDesigner.previousColor);
+			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, MivaFen.NetCore.Deployment.optionsList, MivaFen.NetCore.StubDesigner.previousColor);
 
 			int read = inputStream.Read(inputBuffer, 0, bufferSize);
 
 			while (read > 0)
 			{
-				result = stream.ConnectTemplate(inputBuffer, 0, read);
+				result = stream.Write(inputBuffer, 0, read);
 
 				if (result > 0)
 				{
@@ -565,8 +565,8 @@ namespace MivaFen.Inspector
 				read = inputStream.Read(inputBuffer, 0, bufferSize);
 			}
 
-			stream.DetachCommand();
-			stream.DisposeView();
+			stream.Finish();
+			stream.End();
 
 			outputStream.Position = 0;
 		}

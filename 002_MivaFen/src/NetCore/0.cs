@@ -5,65 +5,65 @@ using MivaFen.Core;
 
 namespace MivaFen.NetCore
 {
-    internal class LineManager
+    internal class ZlibBaseStream
     {
-        ZlibCodec bitReader;
+        ZlibCodec codec;
         bool eof = false;
         FormContext flushMode;
         Deployment mode;
 
         StubDesigner level;
-        byte[] inputBuffer;
+        byte[] workingBuffer;
 
         Stream baseStream;
-        NetworkDesigner outputStreamPool;
+        NetworkDesigner strategy;
 
-        int outputBufferMaxSize = 16384; // 16K
+        int bufferSize = 16384; // 16K
 
-        internal LineManager(Stream stream, Deployment mode, StubDesigner level)
+        internal ZlibBaseStream(Stream stream, Deployment mode, StubDesigner level)
         {
             this.flushMode = FormContext.syncObjectToken;
             this.baseStream = stream;
             this.mode = mode;
             this.level = level;
-            this.BitReader.AvailableBytesIn = 0;
+            this.Codec.AvailableBytesIn = 0;
         }
 
-        ZlibCodec BitReader
+        ZlibCodec Codec
         {
             get
             {
-                if (this.bitReader == null)
+                if (this.codec == null)
                 {
-                    this.bitReader = new ZlibCodec();
+                    this.codec = new ZlibCodec();
                     if (this.mode == Deployment.optionsList)
                     {
-                        int unused = this.bitReader.InitializeInflate(true);
+                        int unused = this.codec.InitializeInflate(true);
                     }
                     else
                     {
-                        this.bitReader.Strategy = this.outputStreamPool;
-                        this.bitReader.InitializeDeflate(this.level, true);
+                        this.codec.Strategy = this.strategy;
+                        this.codec.InitializeDeflate(this.level, true);
                     }
                 }
-                return this.bitReader;
+                return this.codec;
             }
         }
 
-        byte[] InputBuffer
+        byte[] WorkingBuffer
         {
             get
             {
-                if (this.inputBuffer == null)
+                if (this.workingBuffer == null)
                 {
-                    this.inputBuffer = new byte[outputBufferMaxSize];
+                    this.workingBuffer = new byte[bufferSize];
                 }
 
-                return this.inputBuffer;
+                return this.workingBuffer;
             }
         }
 
-        internal int UpdateFile(byte[] buffer, int offset, int count)
+        internal int Read(byte[] buffer, int offset, int count)
         {
             if (count == 0)
             {
@@ -92,28 +92,28 @@ namespace MivaFen.NetCore
             }
 
             int result = 0;
-            this.bitReader.OutputBuffer = buffer;
-            this.bitReader.NextOut = offset;
-            this.bitReader.AvailableBytesOut = count;
+            this.codec.OutputBuffer = buffer;
+            this.codec.NextOut = offset;
+            this.codec.AvailableBytesOut = count;
 
-            this.bitReader.InputBuffer = InputBuffer;
+            this.codec.InputBuffer = WorkingBuffer;
 
             do
             {
                 // input buffer data get exhausted, Reads more data from input stream
-                if (this.bitReader.AvailableBytesIn == 0 && !this.eof)
+                if (this.codec.AvailableBytesIn == 0 && !this.eof)
                 {
-                    this.bitReader.NextIn = 0;
+                    this.codec.NextIn = 0;
 
-                    this.bitReader.AvailableBytesIn = baseStream.Read(inputBuffer, 0, inputBuffer.Length);
+                    this.codec.AvailableBytesIn = baseStream.Read(workingBuffer, 0, workingBuffer.Length);
 
-                    if (this.bitReader.AvailableBytesIn == 0)
+                    if (this.codec.AvailableBytesIn == 0)
                     {
                         this.eof = true;
                     }
                 }
 
-                result = this.mode == 0 ? this.bitReader.Deflate(this.flushMode) : this.bitReader.Inflate(this.flushMode);
+                result = this.mode == 0 ? this.codec.Deflate(this.flushMode) : this.codec.Inflate(this.flushMode);
 
                 if (this.eof && result == -5)
                 {
@@ -125,18 +125,18 @@ namespace MivaFen.NetCore
                     return 0;
                 }
 
-                if ((this.eof || result == 1) && this.bitReader.AvailableBytesOut == count)
+                if ((this.eof || result == 1) && this.codec.AvailableBytesOut == count)
                 { // end of data
                     break;
                 }
 
-            } while (this.bitReader.AvailableBytesOut > 0 && (!this.eof && result == 0));
+            } while (this.codec.AvailableBytesOut > 0 && (!this.eof && result == 0));
 
-            if (this.bitReader.AvailableBytesOut > 0)
+            if (this.codec.AvailableBytesOut > 0)
             {
                 if (this.eof && this.mode == 0)
                 {
-                    result = this.bitReader.Deflate(FormContext.wrapperToken);
+                    result = this.codec.Deflate(FormContext.wrapperToken);
                     if (result != 0 && result != 1)
                     {
                         return 0;
@@ -144,51 +144,51 @@ namespace MivaFen.NetCore
                 }
             }
 
-            result = count - this.bitReader.AvailableBytesOut;
+            result = count - this.codec.AvailableBytesOut;
 
             return result;
         }
 
-        internal int ConnectTemplate(byte[] buffer, int offset, int count)
+        internal int Write(byte[] buffer, int offset, int count)
         {
             if (count == 0)
             {
                 return 0;
             }
 
-            this.BitReader.InputBuffer = buffer;
-            this.bitReader.NextIn = offset;
-            this.bitReader.AvailableBytesIn = count;
+            this.Codec.InputBuffer = buffer;
+            this.codec.NextIn = offset;
+            this.codec.AvailableBytesIn = count;
 
             bool hasFullyEncoded = false;
 
             do
             {
-                this.bitReader.OutputBuffer = InputBuffer;
-                this.bitReader.NextOut = 0;
-                this.bitReader.AvailableBytesOut = inputBuffer.Length;
+                this.codec.OutputBuffer = WorkingBuffer;
+                this.codec.NextOut = 0;
+                this.codec.AvailableBytesOut = workingBuffer.Length;
 
                 int result = this.mode == 0
-                                       ? this.bitReader.Deflate(this.flushMode)
-                                       : this.bitReader.Inflate(this.flushMode);
+                                       ? this.codec.Deflate(this.flushMode)
+                                       : this.codec.Inflate(this.flushMode);
 
                 if (result != 0 && result != 1)
                 {
                     return 0;
                 }
 
-                baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.AvailableBytesOut);
+                baseStream.Write(workingBuffer, 0, workingBuffer.Length - this.codec.AvailableBytesOut);
 
-                hasFullyEncoded = (this.bitReader.AvailableBytesIn == 0 && this.bitReader.AvailableBytesOut != 0) || (inputBuffer.Length - this.bitReader.AvailableBytesOut == 0);
+                hasFullyEncoded = (this.codec.AvailableBytesIn == 0 && this.codec.AvailableBytesOut != 0) || (workingBuffer.Length - this.codec.AvailableBytesOut == 0);
 
             } while (!hasFullyEncoded);
 
-            return this.bitReader.AvailableBytesIn;
+            return this.codec.AvailableBytesIn;
         }
 
-        internal void DetachCommand()
+        internal void Finish()
         {
-            if (this.bitReader == null)
+            if (this.codec == null)
             {
                 return;
             }
@@ -197,44 +197,44 @@ namespace MivaFen.NetCore
 
             do
             {
-                this.bitReader.OutputBuffer = InputBuffer;
-                this.bitReader.NextOut = 0;
-                this.bitReader.AvailableBytesOut = inputBuffer.Length;
+                this.codec.OutputBuffer = WorkingBuffer;
+                this.codec.NextOut = 0;
+                this.codec.AvailableBytesOut = workingBuffer.Length;
 
-                int result = this.mode == 0 ? this.bitReader.Deflate(FormContext.wrapperToken) : this.bitReader.Inflate(FormContext.wrapperToken);
+                int result = this.mode == 0 ? this.codec.Deflate(FormContext.wrapperToken) : this.codec.Inflate(FormContext.wrapperToken);
 
                 if (result != 1 && result != 0)
                 {
                     return;
                 }
 
-                if (inputBuffer.Length - this.bitReader.AvailableBytesOut > 0)
+                if (workingBuffer.Length - this.codec.AvailableBytesOut > 0)
                 {
-                    baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.AvailableBytesOut);
+                    baseStream.Write(workingBuffer, 0, workingBuffer.Length - this.codec.AvailableBytesOut);
                 }
 
-                hasFullyEncoded = (this.bitReader.AvailableBytesIn == 0 && this.bitReader.AvailableBytesOut != 0) || (inputBuffer.Length - this.bitReader.AvailableBytesOut == 0);
+                hasFullyEncoded = (this.codec.AvailableBytesIn == 0 && this.codec.AvailableBytesOut != 0) || (workingBuffer.Length - this.codec.AvailableBytesOut == 0);
 
             } while (!hasFullyEncoded);
         }
 
-        internal void DisposeView()
+        internal void End()
         {
-            if (this.BitReader == null)
+            if (this.Codec == null)
             {
                 return;
             }
 
             if (this.mode == 0)
             {
-                this.bitReader.EndDeflate();
+                this.codec.EndDeflate();
             }
             else
             {
-                int unused = this.bitReader.EndInflate();
+                int unused = this.codec.EndInflate();
             }
 
-            this.bitReader = null;
+            this.codec = null;
         }
     }
 

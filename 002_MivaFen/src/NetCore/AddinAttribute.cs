@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
     {
         private Stream stream;
 
-        private LineManager decoder;
+        private ZlibBaseStream decoder;
 
         // Read buffer.
         private byte[] buffer = new byte[16384];
@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
 
             // The decoder is bound to the stream given here, not to the source later read by
             // SelectStore.
-            decoder = new LineManager(stream, Deployment.syncObjectToken, StubDesigner.previousColor);
+            decoder = new ZlibBaseStream(stream, Deployment.syncObjectToken, StubDesigner.previousColor);
         }
 
         internal void SelectStore(Stream source)
@@ -35,7 +35,7 @@ namespace MivaFen.NetCore
             while (bytesRead > 0)
             {
                 // Pass bytes to the library.
-                bytesProcessed = this.decoder.ConnectTemplate(this.buffer, 0, bytesRead);
+                bytesProcessed = this.decoder.Write(this.buffer, 0, bytesRead);
 
                 // Read bytes to buffer.
                 bytesRead = source.Read(this.buffer, 0, this.buffer.Length);
@@ -48,9 +48,9 @@ namespace MivaFen.NetCore
         /// </summary>
         internal void AttachToolbar()
         {
-            decoder.DetachCommand();
+            decoder.Finish();
 
-            decoder.DisposeView();
+            decoder.End();
 
             stream.Position = 0;
         }

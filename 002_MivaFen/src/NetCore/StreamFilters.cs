@@ -535,7 +535,7 @@ namespace MivaFen.NetCore
             long lastPosition = output.Position;
             int BufferSize = 4096;
             byte[] buffer = new byte[BufferSize];
-            LineManager handleSession = new LineManager(output, mode, StubDesigner.previousColor);
+            ZlibBaseStream handleSession = new ZlibBaseStream(output, mode, StubDesigner.previousColor);
 
             try
             {
@@ -543,13 +543,13 @@ namespace MivaFen.NetCore
 
                 while(length > 0)
                 {
-                    int size = handleSession.ConnectTemplate(buffer, 0, length);
+                    int size = handleSession.Write(buffer, 0, length);
 
                     length = input.Read(buffer, 0, BufferSize);
                 }
 
-                handleSession.DetachCommand();
-                handleSession.DisposeView();
+                handleSession.Finish();
+                handleSession.End();
             }
             catch
             {
@@ -583,14 +583,14 @@ namespace MivaFen.NetCore
 
             Deployment sessionState = Deployment.optionsList;
 
-            LineManager handleSession = new LineManager(output, sessionState, StubDesigner.previousColor);
+            ZlibBaseStream handleSession = new ZlibBaseStream(output, sessionState, StubDesigner.previousColor);
 
             {
                 int length = input.Read(buffer, 0, BufferSize);
 
                 while(length > 0)
                 {
-                    size = handleSession.ConnectTemplate(buffer, 0, length);
+                    size = handleSession.Write(buffer, 0, length);
 
                     if(size > 0)
                     {
@@ -602,8 +602,8 @@ namespace MivaFen.NetCore
                 }
             }
 
-            handleSession.DetachCommand();
-            handleSession.DisposeView();
+            handleSession.Finish();
+            handleSession.End();
 
             output.Position = 0;
         }

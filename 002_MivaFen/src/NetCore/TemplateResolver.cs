@@ -868,7 +868,7 @@ namespace MivaFen.NetCore
             byte[] outbuffer2 = new byte[1048576 * 5];
 
             MemoryStream outstm = new MemoryStream(outbuffer2);
-            LineManager encoder = new LineManager(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
+            ZlibBaseStream encoder = new ZlibBaseStream(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
 
             int outcount = 0;
             int count = 0;
@@ -900,13 +900,13 @@ namespace MivaFen.NetCore
                                 }
 
                                 outstm.Position = 0;
-                                var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                var len = encoder.Write(outbuffer, 0, outcount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
-                                var len = encoder.ConnectTemplate(buffer, 0, (int)count);
+                                var len = encoder.Write(buffer, 0, (int)count);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
@@ -915,8 +915,8 @@ namespace MivaFen.NetCore
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
@@ -929,7 +929,7 @@ namespace MivaFen.NetCore
                     long decodedCount = 0;
 
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
-                    LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
+                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, Deployment.optionsList, StubDesigner.previousColor);
 
                     optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
@@ -943,7 +943,7 @@ namespace MivaFen.NetCore
                         while (count > 0)
                         {
                             tempStm.Position = 0;
-                            var len = decoder.ConnectTemplate(buffer, 0, count);
+                            var len = decoder.Write(buffer, 0, count);
                             outbytes = tempStm.Buffer;
                             decodedCount = tempStm.Position;
 
@@ -972,13 +972,13 @@ namespace MivaFen.NetCore
                                 }
 
                                 outstm.Position = 0;
-                                len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                len = encoder.Write(outbuffer, 0, outcount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
-                                int lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                int lenx = encoder.Write(outbytes, 0, (int)decodedCount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
@@ -986,8 +986,8 @@ namespace MivaFen.NetCore
                         }
 
                         tempStm.Position = 0;
-                        decoder.DetachCommand();
-                        decoder.DisposeView();
+                        decoder.Finish();
+                        decoder.End();
 
                         outbytes = tempStm.Buffer;
                         decodedCount = tempStm.Position;
@@ -1014,21 +1014,21 @@ namespace MivaFen.NetCore
                                 }
 
                                 outstm.Position = 0;
-                                var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                var len = encoder.Write(outbuffer, 0, outcount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
-                                var lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                var lenx = encoder.Write(outbytes, 0, (int)decodedCount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                         }
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
@@ -1135,14 +1135,14 @@ namespace MivaFen.NetCore
                                 }
 
                                 outstm.Position = 0;
-                                encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                encoder.Write(outbuffer, 0, outcount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
 
                                 outstm.Position = 0;
-                                encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                encoder.Write(outbytes, 0, (int)decodedCount);
                                 optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
@@ -1151,8 +1151,8 @@ namespace MivaFen.NetCore
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
                     break;
@@ -1222,7 +1222,7 @@ namespace MivaFen.NetCore
             byte[] outbuffer2 = new byte[1048576];
 
             MemoryStream outstm = new MemoryStream(outbuffer2);
-            LineManager encoder = new LineManager(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
+            ZlibBaseStream encoder = new ZlibBaseStream(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
 
             int count = 0;
             int i = 0;
@@ -1250,7 +1250,7 @@ namespace MivaFen.NetCore
                             }
 
                             outstm.Position = 0;
-                            var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            var len = encoder.Write(outbuffer, 0, outcount);
                             optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1258,8 +1258,8 @@ namespace MivaFen.NetCore
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
@@ -1272,7 +1272,7 @@ namespace MivaFen.NetCore
                     long decodedCount = 0;
 
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
-                    LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
+                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, Deployment.optionsList, StubDesigner.previousColor);
 
                     optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
@@ -1286,7 +1286,7 @@ namespace MivaFen.NetCore
                         while (count > 0)
                         {
                             tempStm.Position = 0;
-                            var len = decoder.ConnectTemplate(buffer, 0, count);
+                            var len = decoder.Write(buffer, 0, count);
                             outbytes = tempStm.Buffer;
                             decodedCount = tempStm.Position;
 
@@ -1301,15 +1301,15 @@ namespace MivaFen.NetCore
                             }
 
                             outstm.Position = 0;
-                            len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            len = encoder.Write(outbuffer, 0, outcount);
                             optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
 
                         tempStm.Position = 0;
-                        decoder.DetachCommand();
-                        decoder.DisposeView();
+                        decoder.Finish();
+                        decoder.End();
 
                         outbytes = tempStm.Buffer;
                         decodedCount = tempStm.Position;
@@ -1327,14 +1327,14 @@ namespace MivaFen.NetCore
                             }
 
                             outstm.Position = 0;
-                            var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            var len = encoder.Write(outbuffer, 0, outcount);
                             optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                         }
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
@@ -1413,7 +1413,7 @@ namespace MivaFen.NetCore
                             }
 
                             outstm.Position = 0;
-                            encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            encoder.Write(outbuffer, 0, outcount);
                             optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1421,8 +1421,8 @@ namespace MivaFen.NetCore
                     }
 
                     outstm.Position = 0;
-                    encoder.DetachCommand();
-                    encoder.DisposeView();
+                    encoder.Finish();
+                    encoder.End();
                     optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                     optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 

@@ -5,7 +5,7 @@ using System.IO.Compression;
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// The zlib (RFC 1950) codec that LineManager drives: the caller sets the input window
+    /// The zlib (RFC 1950) codec that ZlibBaseStream drives: the caller sets the input window
     /// (InputBuffer, NextIn, AvailableBytesIn) and the output window (OutputBuffer, NextOut,
     /// AvailableBytesOut), then calls Deflate to deflate or Inflate to inflate.
     /// Returns 0 (more to do), 1 (stream end) or -5 (nothing to do). No copy of the library holds
