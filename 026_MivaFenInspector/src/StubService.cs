@@ -500,7 +500,7 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		private static long ToggleDatabase(System.IO.Stream inputStream, System.IO.Stream outputStream, MivaFen.NetCore.Deployment inflater)
+		private static long ToggleDatabase(System.IO.Stream inputStream, System.IO.Stream outputStream, MivaFen.NetCore.CompressionMode inflater)
 		{
 			long startPosition = outputStream.Position;
 
@@ -547,7 +547,7 @@ namespace MivaFen.Inspector
 
 			byte[] inputBuffer = new byte[bufferSize];
 
-			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, MivaFen.NetCore.Deployment.optionsList, MivaFen.NetCore.StubDesigner.previousColor);
+			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, MivaFen.NetCore.CompressionMode.Decompress, MivaFen.NetCore.StubDesigner.previousColor);
 
 			int read = inputStream.Read(inputBuffer, 0, bufferSize);
 
@@ -573,13 +573,13 @@ namespace MivaFen.Inspector
 		internal static DirectoryContext RemoveProcess(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.optionsList);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
 
 			return outputStream;
 		}
 		internal static void RemoveProcess(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.optionsList);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
 		}
 
 		internal static DirectoryContext DisposeMethod(System.IO.Stream inputStream)
@@ -587,7 +587,7 @@ namespace MivaFen.Inspector
 			inputStream.Position = 0L;
 
 			DirectoryContext outputStream = new DirectoryContext();
-			ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.syncObjectToken);
+			ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
 
 			return outputStream;
 		}
@@ -597,7 +597,7 @@ namespace MivaFen.Inspector
 		{
 			inputStream.Position = 0L;
 
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.syncObjectToken);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
 
 			return totalLength;
 		}

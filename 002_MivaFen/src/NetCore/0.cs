@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
         ZlibCodec codec;
         bool eof = false;
         FormContext flushMode;
-        Deployment mode;
+        CompressionMode mode;
 
         StubDesigner level;
         byte[] workingBuffer;
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 
         int bufferSize = 16384; // 16K
 
-        internal ZlibBaseStream(Stream stream, Deployment mode, StubDesigner level)
+        internal ZlibBaseStream(Stream stream, CompressionMode mode, StubDesigner level)
         {
             this.flushMode = FormContext.syncObjectToken;
             this.baseStream = stream;
@@ -36,7 +36,7 @@ namespace MivaFen.NetCore
                 if (this.codec == null)
                 {
                     this.codec = new ZlibCodec();
-                    if (this.mode == Deployment.optionsList)
+                    if (this.mode == CompressionMode.Decompress)
                     {
                         int unused = this.codec.InitializeInflate(true);
                     }

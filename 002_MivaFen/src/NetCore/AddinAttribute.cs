@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
 
             // The decoder is bound to the stream given here, not to the source later read by
             // SelectStore.
-            decoder = new ZlibBaseStream(stream, Deployment.syncObjectToken, StubDesigner.previousColor);
+            decoder = new ZlibBaseStream(stream, CompressionMode.Compress, StubDesigner.previousColor);
         }
 
         internal void SelectStore(Stream source)

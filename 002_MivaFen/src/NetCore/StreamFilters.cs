@@ -530,7 +530,7 @@ namespace MivaFen.NetCore
         /// Exceptions are swallowed, so corrupt or truncated data yields whatever was produced
         /// before the failure.
         /// </summary>
-        private static long ProcessZlib(Stream input, Stream output, Deployment mode)
+        private static long ProcessZlib(Stream input, Stream output, CompressionMode mode)
         {
             long lastPosition = output.Position;
             int BufferSize = 4096;
@@ -581,7 +581,7 @@ namespace MivaFen.NetCore
             int size = 0;
             byte[] buffer = new byte[BufferSize];
 
-            Deployment sessionState = Deployment.optionsList;
+            CompressionMode sessionState = CompressionMode.Decompress;
 
             ZlibBaseStream handleSession = new ZlibBaseStream(output, sessionState, StubDesigner.previousColor);
 
@@ -611,14 +611,14 @@ namespace MivaFen.NetCore
         internal static PdfBlockStream FlateDecode(Stream input)
         {
             PdfBlockStream stream = new PdfBlockStream();
-            ProcessZlib(input, stream, Deployment.optionsList);
+            ProcessZlib(input, stream, CompressionMode.Decompress);
 
             return stream;
         }
 
         internal static void FlateDecode(Stream input, PdfStream output)
         {
-            long size = ProcessZlib(input, output, Deployment.optionsList);
+            long size = ProcessZlib(input, output, CompressionMode.Decompress);
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace MivaFen.NetCore
             input.Position = 0;
 
             PdfBlockStream stream = new PdfBlockStream();
-            long size = ProcessZlib(input, stream, Deployment.syncObjectToken);
+            long size = ProcessZlib(input, stream, CompressionMode.Compress);
 
             return stream;
         }
@@ -639,7 +639,7 @@ namespace MivaFen.NetCore
         {
             input.Position = 0;
 
-            return ProcessZlib(input, output, Deployment.syncObjectToken);
+            return ProcessZlib(input, output, CompressionMode.Compress);
         }
 
         internal static PdfStream DecodePredictor(Stream input, PdfCosDictionary parms)

@@ -145,7 +145,7 @@ namespace MivaFen.NetCore
 
             try
             {
-                using (DeflateStream inflater = new DeflateStream(new MemoryStream(data, start, data.Length - start), CompressionMode.Decompress))
+                using (DeflateStream inflater = new DeflateStream(new MemoryStream(data, start, data.Length - start), System.IO.Compression.CompressionMode.Decompress))
                 {
                     byte[] buffer = new byte[16384];
                     int count;
