@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         internal BookmarkEventArgs(Stream mainWindow)
         {
             MainWindow = mainWindow;
-            CrossCall = new MivaFen.NetCore.ZlibBaseStream(mainWindow, (MivaFen.NetCore.CompressionMode)PaneManagerContextEditor.SaveLine(0x1C003E), (MivaFen.NetCore.StubDesigner)PaneManagerContextEditor.SaveLine(0x1C0042));
+            CrossCall = new MivaFen.NetCore.ZlibBaseStream(mainWindow, (MivaFen.NetCore.CompressionMode)PaneManagerContextEditor.SaveLine(0x1C003E), (MivaFen.NetCore.CompressionLevel)PaneManagerContextEditor.SaveLine(0x1C0042));
         }
 
         /// <summary>

@@ -498,7 +498,7 @@ namespace MivaFen.Inspector
             var compressedBuffer = new byte[PaneManagerContextEditor.SaveLine(1232702)];
             var compressedStream = new MemoryStream(compressedBuffer);
             var compressor = new MivaFen.NetCore.ZlibBaseStream(compressedStream, (MivaFen.NetCore.CompressionMode) PaneManagerContextEditor.SaveLine(1232706),
-                (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1232710));
+                (MivaFen.NetCore.CompressionLevel) PaneManagerContextEditor.SaveLine(1232710));
             var packedLength = PaneManagerContextEditor.SaveLine(1232714);
             var bytesRead = PaneManagerContextEditor.SaveLine(1232718);
 
@@ -775,7 +775,7 @@ namespace MivaFen.Inspector
             long inflatedLength = PaneManagerContextEditor.SaveLine(1232822);
             var inflated = new EditorHelper(PaneManagerContextEditor.SaveLine(1232826));
             var decompressor = new MivaFen.NetCore.ZlibBaseStream(inflated, (MivaFen.NetCore.CompressionMode) PaneManagerContextEditor.SaveLine(1232830),
-                (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1232834));
+                (MivaFen.NetCore.CompressionLevel) PaneManagerContextEditor.SaveLine(1232834));
             output.ExitAssistant.SelectProcess((int) objectNumber, PaneManagerContextEditor.SaveLine(1232838));
             for (var i = PaneManagerContextEditor.SaveLine(1232842); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233006))
             {
@@ -892,7 +892,7 @@ namespace MivaFen.Inspector
             var compressedBuffer = new byte[PaneManagerContextEditor.SaveLine(1233382)];
             var compressedStream = new MemoryStream(compressedBuffer);
             var compressor = new MivaFen.NetCore.ZlibBaseStream(compressedStream, (MivaFen.NetCore.CompressionMode) PaneManagerContextEditor.SaveLine(1233386),
-                (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1233390));
+                (MivaFen.NetCore.CompressionLevel) PaneManagerContextEditor.SaveLine(1233390));
             var bytesRead = PaneManagerContextEditor.SaveLine(1233394);
 
             switch ((int) compression - PaneManagerContextEditor.SaveLine(1233398))
@@ -1034,7 +1034,7 @@ namespace MivaFen.Inspector
             long inflatedLength = PaneManagerContextEditor.SaveLine(1233474);
             var inflated = new EditorHelper(PaneManagerContextEditor.SaveLine(1233478));
             var decompressor = new MivaFen.NetCore.ZlibBaseStream(inflated, (MivaFen.NetCore.CompressionMode) PaneManagerContextEditor.SaveLine(1233482),
-                (MivaFen.NetCore.StubDesigner) PaneManagerContextEditor.SaveLine(1233486));
+                (MivaFen.NetCore.CompressionLevel) PaneManagerContextEditor.SaveLine(1233486));
             output.ExitAssistant.SelectProcess((int) objectNumber, PaneManagerContextEditor.SaveLine(1233490));
             for (var i = PaneManagerContextEditor.SaveLine(1233494); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233602))
             {

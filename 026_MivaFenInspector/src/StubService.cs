@@ -507,7 +507,7 @@ namespace MivaFen.Inspector
 			int bufferSize = 4096;
 			byte[] inputBuffer = new byte[bufferSize];
 
-			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, inflater, MivaFen.NetCore.StubDesigner.previousColor);
+			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, inflater, MivaFen.NetCore.CompressionLevel.Default);
 			int read;
 			
 			try
@@ -547,7 +547,7 @@ namespace MivaFen.Inspector
 
 			byte[] inputBuffer = new byte[bufferSize];
 
-			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, MivaFen.NetCore.CompressionMode.Decompress, MivaFen.NetCore.StubDesigner.previousColor);
+			MivaFen.NetCore.ZlibBaseStream stream = new MivaFen.NetCore.ZlibBaseStream(outputStream, MivaFen.NetCore.CompressionMode.Decompress, MivaFen.NetCore.CompressionLevel.Default);
 
 			int read = inputStream.Read(inputBuffer, 0, bufferSize);
 

@@ -12,7 +12,7 @@ namespace MivaFen.NetCore
         FormContext flushMode;
         CompressionMode mode;
 
-        StubDesigner level;
+        CompressionLevel level;
         byte[] workingBuffer;
 
         Stream baseStream;
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 
         int bufferSize = 16384; // 16K
 
-        internal ZlibBaseStream(Stream stream, CompressionMode mode, StubDesigner level)
+        internal ZlibBaseStream(Stream stream, CompressionMode mode, CompressionLevel level)
         {
             this.flushMode = FormContext.syncObjectToken;
             this.baseStream = stream;

@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
 
             // The decoder is bound to the stream given here, not to the source later read by
             // SelectStore.
-            decoder = new ZlibBaseStream(stream, CompressionMode.Compress, StubDesigner.previousColor);
+            decoder = new ZlibBaseStream(stream, CompressionMode.Compress, CompressionLevel.Default);
         }
 
         internal void SelectStore(Stream source)

@@ -535,7 +535,7 @@ namespace MivaFen.NetCore
             long lastPosition = output.Position;
             int BufferSize = 4096;
             byte[] buffer = new byte[BufferSize];
-            ZlibBaseStream handleSession = new ZlibBaseStream(output, mode, StubDesigner.previousColor);
+            ZlibBaseStream handleSession = new ZlibBaseStream(output, mode, CompressionLevel.Default);
 
             try
             {
@@ -583,7 +583,7 @@ namespace MivaFen.NetCore
 
             CompressionMode sessionState = CompressionMode.Decompress;
 
-            ZlibBaseStream handleSession = new ZlibBaseStream(output, sessionState, StubDesigner.previousColor);
+            ZlibBaseStream handleSession = new ZlibBaseStream(output, sessionState, CompressionLevel.Default);
 
             {
                 int length = input.Read(buffer, 0, BufferSize);

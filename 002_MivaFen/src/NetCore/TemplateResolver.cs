@@ -868,7 +868,7 @@ namespace MivaFen.NetCore
             byte[] outbuffer2 = new byte[1048576 * 5];
 
             MemoryStream outstm = new MemoryStream(outbuffer2);
-            ZlibBaseStream encoder = new ZlibBaseStream(outstm, CompressionMode.Compress, StubDesigner.previousColor);
+            ZlibBaseStream encoder = new ZlibBaseStream(outstm, CompressionMode.Compress, CompressionLevel.Default);
 
             int outcount = 0;
             int count = 0;
@@ -929,7 +929,7 @@ namespace MivaFen.NetCore
                     long decodedCount = 0;
 
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
-                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, StubDesigner.previousColor);
+                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
                     optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
@@ -1222,7 +1222,7 @@ namespace MivaFen.NetCore
             byte[] outbuffer2 = new byte[1048576];
 
             MemoryStream outstm = new MemoryStream(outbuffer2);
-            ZlibBaseStream encoder = new ZlibBaseStream(outstm, CompressionMode.Compress, StubDesigner.previousColor);
+            ZlibBaseStream encoder = new ZlibBaseStream(outstm, CompressionMode.Compress, CompressionLevel.Default);
 
             int count = 0;
             int i = 0;
@@ -1272,7 +1272,7 @@ namespace MivaFen.NetCore
                     long decodedCount = 0;
 
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
-                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, StubDesigner.previousColor);
+                    ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
                     optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 

@@ -45,7 +45,7 @@ namespace MivaFen.NetCore
         /// Starts deflating at the given level (0 stores, 1 to 3 favour speed); with wantHeader
         /// the zlib header and the Adler-32 trailer frame the data.
         /// </summary>
-        internal int InitializeDeflate(StubDesigner level, bool wantHeader)
+        internal int InitializeDeflate(CompressionLevel level, bool wantHeader)
         {
             this.header = wantHeader;
             this.pending = new MemoryStream();
@@ -56,7 +56,7 @@ namespace MivaFen.NetCore
                 this.pending.WriteByte(0x9C);
             }
 
-            CompressionLevel compressionLevel = (int)level == 0 ? CompressionLevel.NoCompression : (int)level <= 3 ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+            System.IO.Compression.CompressionLevel compressionLevel = (int)level == 0 ? System.IO.Compression.CompressionLevel.NoCompression : (int)level <= 3 ? System.IO.Compression.CompressionLevel.Fastest : System.IO.Compression.CompressionLevel.Optimal;
             this.deflater = new DeflateStream(this.pending, compressionLevel, true);
             return 0;
         }
