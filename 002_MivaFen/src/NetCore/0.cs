@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
     {
         ZlibCodec codec;
         bool eof = false;
-        FormContext flushMode;
+        FlushType flushMode;
         CompressionMode mode;
 
         CompressionLevel level;
@@ -22,7 +22,7 @@ namespace MivaFen.NetCore
 
         internal ZlibBaseStream(Stream stream, CompressionMode mode, CompressionLevel level)
         {
-            this.flushMode = FormContext.syncObjectToken;
+            this.flushMode = FlushType.None;
             this.baseStream = stream;
             this.mode = mode;
             this.level = level;
@@ -136,7 +136,7 @@ namespace MivaFen.NetCore
             {
                 if (this.eof && this.mode == 0)
                 {
-                    result = this.codec.Deflate(FormContext.wrapperToken);
+                    result = this.codec.Deflate(FlushType.Finish);
                     if (result != 0 && result != 1)
                     {
                         return 0;
@@ -201,7 +201,7 @@ namespace MivaFen.NetCore
                 this.codec.NextOut = 0;
                 this.codec.AvailableBytesOut = workingBuffer.Length;
 
-                int result = this.mode == 0 ? this.codec.Deflate(FormContext.wrapperToken) : this.codec.Inflate(FormContext.wrapperToken);
+                int result = this.mode == 0 ? this.codec.Deflate(FlushType.Finish) : this.codec.Inflate(FlushType.Finish);
 
                 if (result != 1 && result != 0)
                 {

@@ -61,7 +61,7 @@ namespace MivaFen.NetCore
             return 0;
         }
 
-        internal int Deflate(FormContext flush)
+        internal int Deflate(FlushType flush)
         {
             if (this.AvailableBytesIn > 0 && !this.finished)
             {
@@ -74,7 +74,7 @@ namespace MivaFen.NetCore
                 this.AvailableBytesIn = 0;
             }
 
-            if (flush == FormContext.wrapperToken && !this.finished)
+            if (flush == FlushType.Finish && !this.finished)
             {
                 this.deflater.Dispose();
                 if (this.pending.Length == (this.header ? 2 : 0))
@@ -96,7 +96,7 @@ namespace MivaFen.NetCore
             return this.Drain();
         }
 
-        internal int Inflate(FormContext flush)
+        internal int Inflate(FlushType flush)
         {
             bool hadInput = this.AvailableBytesIn > 0;
             if (hadInput && !this.finished)
@@ -106,7 +106,7 @@ namespace MivaFen.NetCore
                 this.AvailableBytesIn = 0;
             }
 
-            if (!this.finished && (!hadInput || flush == FormContext.wrapperToken))
+            if (!this.finished && (!hadInput || flush == FlushType.Finish))
             {
                 this.Inflate();
             }
