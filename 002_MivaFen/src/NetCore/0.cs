@@ -16,7 +16,7 @@ namespace MivaFen.NetCore
         byte[] workingBuffer;
 
         Stream baseStream;
-        NetworkDesigner strategy;
+        CompressionStrategy strategy;
 
         int bufferSize = 16384; // 16K
 

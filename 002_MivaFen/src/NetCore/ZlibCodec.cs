@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
         internal byte[] OutputBuffer;
         internal int NextOut;
         internal int AvailableBytesOut;
-        internal NetworkDesigner Strategy;
+        internal CompressionStrategy Strategy;
 
         private MemoryStream pending;
         private int pendingRead;
