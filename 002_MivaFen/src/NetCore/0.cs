@@ -374,7 +374,7 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class TreeNodeInfo
+    internal class LzwCodec
     {
         const short InitialCodeBits = 9;
         const short MaxLZWBits = 12;
@@ -414,12 +414,12 @@ namespace MivaFen.NetCore
         AssistantStack dataBuffer;
         bool limitInput = true;
 
-        internal TreeNodeInfo(AssistantStack tempStream, string fileName)
+        internal LzwCodec(AssistantStack tempStream, string fileName)
         {
             this.dataBuffer = tempStream;
         }
 
-        internal bool SplitPane()
+        internal bool Reset()
         {
             this.dictionary = null;
             this.headerFlagSet = false;
@@ -427,22 +427,22 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        internal bool DisposeStore(short bits)
+        internal bool PreDecode(short bits)
         {
             return InitializeDecoder(bits);
         }
 
-        internal bool SearchSolution()
+        internal bool PreEncode()
         {
             return InitializeEncoder();
         }
 
-        internal bool FormatVector()
+        internal bool PostEncode()
         {
             return FinishEncoding();
         }
 
-        internal void FreeOptions()
+        internal void Cleanup()
         {
             this.ReleaseTables();
         }
@@ -779,7 +779,7 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        internal bool ResolveTextFile()
+        internal bool SetupEncode()
         {
             this.hashTable = new HashEntry[HashTableSize];
             return true;
@@ -789,7 +789,7 @@ namespace MivaFen.NetCore
         {
             if (this.hashTable == null)
             {
-                ResolveTextFile();
+                SetupEncode();
             }
 
             this.codeBits = InitialCodeBits;
@@ -855,7 +855,7 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        internal bool FindStore(byte[] data, int offset, int count)
+        internal bool Encode(byte[] data, int offset, int count)
         {
             if (this.prefixCode == -1 && count > 0)
             {

@@ -218,18 +218,18 @@ namespace MivaFen.Core.Filters
 		public void Encode(Stream input, Stream output)
 		{
 			byte[] buffer = new byte[1048576];
-			TreeNodeInfo writer = new TreeNodeInfo(new AssistantStack(output), "");
-			writer.ResolveTextFile();
-			writer.SearchSolution();
+			LzwCodec writer = new LzwCodec(new AssistantStack(output), "");
+			writer.SetupEncode();
+			writer.PreEncode();
 
 			int count = input.Read(buffer, 0, buffer.Length);
 			while (count > 0)
 			{
-				writer.FindStore(buffer, 0, count);
+				writer.Encode(buffer, 0, count);
 				count = input.Read(buffer, 0, buffer.Length);
 			}
 
-			writer.FormatVector();
+			writer.PostEncode();
 		}
 	}
 }
