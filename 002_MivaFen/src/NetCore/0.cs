@@ -342,32 +342,32 @@ namespace MivaFen.NetCore
 
     }
 
-    internal class AssistantStack
+    internal class LzwDataBuffer
     {
-        internal byte[] syncObjectToken;
+        internal byte[] Data;
 
-        internal int optionsList;
+        internal int Size;
 
-        internal int lockToken;
-        internal int timerSet;
+        internal int Position;
+        internal int Count;
 
         private Stream stream;
-        internal AssistantStack(Stream stream)
+        internal LzwDataBuffer(Stream stream)
         {
             this.stream = stream;
-            this.optionsList = 1024 * 64; // 64K
-            this.syncObjectToken = new byte[this.optionsList];
-            this.lockToken = 0;
-            this.timerSet = 0;
+            this.Size = 1024 * 64; // 64K
+            this.Data = new byte[this.Size];
+            this.Position = 0;
+            this.Count = 0;
         }
 
-        internal bool CloseNode()
+        internal bool Flush()
         {
-            if (this.timerSet > 0)
+            if (this.Count > 0)
             {
-                this.stream.Write(syncObjectToken, 0, this.timerSet);
-                this.timerSet = 0;
-                this.lockToken = 0;
+                this.stream.Write(Data, 0, this.Count);
+                this.Count = 0;
+                this.Position = 0;
             }
 
             return true;
@@ -411,10 +411,10 @@ namespace MivaFen.NetCore
         int flushLimit;
         HashEntry[] hashTable;
 
-        AssistantStack dataBuffer;
+        LzwDataBuffer dataBuffer;
         bool limitInput = true;
 
-        internal LzwCodec(AssistantStack tempStream, string fileName)
+        internal LzwCodec(LzwDataBuffer tempStream, string fileName)
         {
             this.dataBuffer = tempStream;
         }
@@ -476,7 +476,7 @@ namespace MivaFen.NetCore
             {
                 bool unused = InitializeDictionary();
             }
-            if (dataBuffer.syncObjectToken[0] == 0 && (dataBuffer.syncObjectToken[1] & 0x1) != 0)
+            if (dataBuffer.Data[0] == 0 && (dataBuffer.Data[1] & 0x1) != 0)
             {
                 if (!this.headerFlagSet)
                 {
@@ -497,7 +497,7 @@ namespace MivaFen.NetCore
             this.pendingLength = 0;
             this.codeMask = InitialMaxCode;
 
-            this.remainingBits = (long)dataBuffer.timerSet << 3;
+            this.remainingBits = (long)dataBuffer.Count << 3;
 
             this.nextEntry = FirstCode;
             Array.Clear(this.dictionary, this.nextEntry, MaxDictionaryItems - FirstCode);
@@ -805,7 +805,7 @@ namespace MivaFen.NetCore
             this.bytesIn = 0;
             this.bitsOut = 0;
 
-            this.flushLimit = dataBuffer.optionsList - 1 - 4;
+            this.flushLimit = dataBuffer.Size - 1 - 4;
 
             ClearHashTable();
 
@@ -817,11 +817,11 @@ namespace MivaFen.NetCore
         bool FinishEncoding()
         {
 
-            if (dataBuffer.lockToken > 0)
+            if (dataBuffer.Position > 0)
             {
-                dataBuffer.timerSet = dataBuffer.lockToken;
-                dataBuffer.CloseNode();
-                dataBuffer.lockToken = 0;
+                dataBuffer.Count = dataBuffer.Position;
+                dataBuffer.Flush();
+                dataBuffer.Position = 0;
             }
 
             if (prefixCode != -1)
@@ -846,11 +846,11 @@ namespace MivaFen.NetCore
 
             if (this.bitCount > 0)
             {
-                dataBuffer.syncObjectToken[dataBuffer.lockToken++] = (byte)(this.bitBuffer << (8 - this.bitCount));
+                dataBuffer.Data[dataBuffer.Position++] = (byte)(this.bitBuffer << (8 - this.bitCount));
             }
 
-            dataBuffer.timerSet = dataBuffer.lockToken;
-            dataBuffer.CloseNode();
+            dataBuffer.Count = dataBuffer.Position;
+            dataBuffer.Flush();
 
             return true;
         }
@@ -909,11 +909,11 @@ namespace MivaFen.NetCore
                     // If the table is not full, add char and code to the table
                     if (!skipTable)
                     {
-                        if (dataBuffer.lockToken > this.flushLimit)
+                        if (dataBuffer.Position > this.flushLimit)
                         {
-                            dataBuffer.timerSet = dataBuffer.lockToken;
-                            bool unused = dataBuffer.CloseNode();
-                            dataBuffer.lockToken = 0;
+                            dataBuffer.Count = dataBuffer.Position;
+                            bool unused = dataBuffer.Flush();
+                            dataBuffer.Position = 0;
                         }
 
                         WriteCode(this.prefixCode);
@@ -996,13 +996,13 @@ namespace MivaFen.NetCore
         {
             this.bitBuffer = (this.bitBuffer << this.codeBits) | code;
             this.bitCount += this.codeBits;
-            dataBuffer.syncObjectToken[dataBuffer.lockToken] = (byte)(this.bitBuffer >> (this.bitCount - 8));
-            dataBuffer.lockToken++;
+            dataBuffer.Data[dataBuffer.Position] = (byte)(this.bitBuffer >> (this.bitCount - 8));
+            dataBuffer.Position++;
             this.bitCount -= 8;
             if (this.bitCount >= 8)
             {
-                dataBuffer.syncObjectToken[dataBuffer.lockToken] = (byte)(this.bitBuffer >> (this.bitCount - 8));
-                dataBuffer.lockToken++;
+                dataBuffer.Data[dataBuffer.Position] = (byte)(this.bitBuffer >> (this.bitCount - 8));
+                dataBuffer.Position++;
                 this.bitCount -= 8;
             }
             this.bitsOut += this.codeBits;
@@ -1073,11 +1073,11 @@ namespace MivaFen.NetCore
 
         void ReadCodeHighLow(out short code)
         {
-            this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.syncObjectToken[dataBuffer.lockToken++];
+            this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.Data[dataBuffer.Position++];
             this.bitCount += 8;
             if (this.bitCount < this.codeBits)
             {
-                this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.syncObjectToken[dataBuffer.lockToken++];
+                this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.Data[dataBuffer.Position++];
                 this.bitCount += 8;
             }
             code = (short)((this.bitBuffer >> (this.bitCount - this.codeBits)) & this.codeMask);
@@ -1086,11 +1086,11 @@ namespace MivaFen.NetCore
 
         void ReadCodeLowHigh(out short code)
         {
-            this.bitBuffer |= (dataBuffer.syncObjectToken[dataBuffer.lockToken++] << this.bitCount);
+            this.bitBuffer |= (dataBuffer.Data[dataBuffer.Position++] << this.bitCount);
             this.bitCount += 8;
             if (this.bitCount < this.codeBits)
             {
-                this.bitBuffer |= (dataBuffer.syncObjectToken[dataBuffer.lockToken++] << this.bitCount);
+                this.bitBuffer |= (dataBuffer.Data[dataBuffer.Position++] << this.bitCount);
                 this.bitCount += 8;
             }
             code = (short)(this.bitBuffer & this.codeMask);

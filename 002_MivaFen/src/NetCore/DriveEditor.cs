@@ -218,7 +218,7 @@ namespace MivaFen.Core.Filters
 		public void Encode(Stream input, Stream output)
 		{
 			byte[] buffer = new byte[1048576];
-			LzwCodec writer = new LzwCodec(new AssistantStack(output), "");
+			LzwCodec writer = new LzwCodec(new LzwDataBuffer(output), "");
 			writer.SetupEncode();
 			writer.PreEncode();
 
