@@ -238,10 +238,10 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class MethodContext
+    internal class Jbig2Decoder
     {
         GroupContext globalsContext;
-        internal MethodContext(PdfCosDictionary decodeParams)
+        internal Jbig2Decoder(PdfCosDictionary decodeParams)
         {
             if (decodeParams != null)
             {
@@ -255,14 +255,14 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfBlockStream OpenDomain(Stream encodedStream)
+        internal PdfBlockStream Decode(Stream encodedStream)
         {
             PdfBlockStream encodedData = new PdfBlockStream();
-            this.OpenDomain(encodedStream, encodedData);
+            this.Decode(encodedStream, encodedData);
             return encodedData;
         }
 
-        internal void OpenDomain(Stream encodedStream, PdfStream decodedStream)
+        internal void Decode(Stream encodedStream, PdfStream decodedStream)
         {
             byte[] buffer = new byte[encodedStream.Length];
             encodedStream.Read(buffer, 0, buffer.Length);

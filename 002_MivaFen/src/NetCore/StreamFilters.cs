@@ -144,8 +144,8 @@ namespace MivaFen.NetCore
                     // rather than an exception.
                     try
                     {
-                        MethodContext jbig2Group = new MethodContext(decodeParms[i] as PdfCosDictionary);
-                        aux = jbig2Group.OpenDomain(aux);
+                        Jbig2Decoder jbig2Decoder = new Jbig2Decoder(decodeParms[i] as PdfCosDictionary);
+                        aux = jbig2Decoder.Decode(aux);
                     }
                     catch
                     {
@@ -268,8 +268,8 @@ namespace MivaFen.NetCore
             {
                 try
                 {
-                    MethodContext jbig2Group = new MethodContext(parms);
-                    jbig2Group.OpenDomain(aux, stream);
+                    Jbig2Decoder jbig2Decoder = new Jbig2Decoder(parms);
+                    jbig2Decoder.Decode(aux, stream);
                 }
                 catch
                 {
