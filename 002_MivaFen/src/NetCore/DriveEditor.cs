@@ -10,7 +10,7 @@ namespace MivaFen.Core.Filters
 	/// </summary>
 	public class LzwFilter
 	{
-		private XmlFileEditor state;
+		private LzwDecoderState state;
 		private BitStreamReader reader;
 
 		private int initialCodeLength = 9;
@@ -37,35 +37,35 @@ namespace MivaFen.Core.Filters
 			set
 			{
 				this.initialCodeLength = value;
-				this.state.ConnectTemplate = this.initialCodeLength;
+				this.state.CodeLength = this.initialCodeLength;
 			}
 		}
 
 		internal void ViewAddin(PdfCosDictionary decodeParameters, bool useAlternateReader)
 		{
 			if (this.state == null)
-				this.state = new XmlFileEditor();
-			this.state.InsertRegistry = false;
-			this.state.UpdateFile = decodeParameters != null ? decodeParameters.GetKeyValueAsInteger("/EarlyChange", 1) : 1;
+				this.state = new LzwDecoderState();
+			this.state.EndOfData = false;
+			this.state.EarlyChange = decodeParameters != null ? decodeParameters.GetKeyValueAsInteger("/EarlyChange", 1) : 1;
 
 			for (int i = 0; i < 256; i++)
 			{
-				this.state.BatchBuildMemory[i].InsertPath = (byte)i;
-				this.state.BatchBuildMemory[i].ShowFile = (byte)i;
-				this.state.BatchBuildMemory[i].CloseNode = 1;
-				this.state.BatchBuildMemory[i].AttachToolbar = -1;
+				this.state.Table[i].InsertPath = (byte)i;
+				this.state.Table[i].ShowFile = (byte)i;
+				this.state.Table[i].CloseNode = 1;
+				this.state.Table[i].AttachToolbar = -1;
 			}
-			for (int j = 256; j < this.state.BatchBuildMemory.Length; j++)
+			for (int j = 256; j < this.state.Table.Length; j++)
 			{
-				this.state.BatchBuildMemory[j].InsertPath = 0;
-				this.state.BatchBuildMemory[j].ShowFile = 0;
-				this.state.BatchBuildMemory[j].CloseNode = 0;
-				this.state.BatchBuildMemory[j].AttachToolbar = -1;
+				this.state.Table[j].InsertPath = 0;
+				this.state.Table[j].ShowFile = 0;
+				this.state.Table[j].CloseNode = 0;
+				this.state.Table[j].AttachToolbar = -1;
 			}
-			this.state.ConnectTemplate = this.initialCodeLength;
-			this.state.DetachCommand = -1;
-			this.state.ExitTreeNode = 258;
-			this.state.DisposeView = -1;
+			this.state.CodeLength = this.initialCodeLength;
+			this.state.Code = -1;
+			this.state.NextCode = 258;
+			this.state.OldCode = -1;
 
 			if (useAlternateReader == true)
 				this.reader = new MultiStreamBitReader();
@@ -75,15 +75,15 @@ namespace MivaFen.Core.Filters
 
 		internal void InsertRegistry()
 		{
-			this.state.InsertRegistry = false;
+			this.state.EndOfData = false;
 		}
 
 		internal void UpdateFile()
 		{
-			this.codeLength = this.state.ConnectTemplate;
-			this.code = this.state.DetachCommand;
-			this.oldCode = this.state.DisposeView;
-			this.nextCode = this.state.ExitTreeNode;
+			this.codeLength = this.state.CodeLength;
+			this.code = this.state.Code;
+			this.oldCode = this.state.OldCode;
+			this.nextCode = this.state.NextCode;
 			this.entryLength = 0;
 		}
 
@@ -102,7 +102,7 @@ namespace MivaFen.Core.Filters
 
 			while (true)
 			{
-				if (this.state.InsertRegistry == true)
+				if (this.state.EndOfData == true)
 					break;
 
 				this.code = this.reader.ReadBits(this.codeLength);
@@ -113,13 +113,13 @@ namespace MivaFen.Core.Filters
 				// The end of the input ends decoding after this last code, which is still decoded.
 				if (input.Length == input.Position && this.reader.NoMoreData == true)
 				{
-					this.state.InsertRegistry = true;
+					this.state.EndOfData = true;
 				}
 
 				{
 					if (this.code == 257)
 					{
-						this.state.InsertRegistry = true;
+						this.state.EndOfData = true;
 						return;
 					}
 					if (this.code == 256)
@@ -138,14 +138,14 @@ namespace MivaFen.Core.Filters
 							this.oldCode = this.code;
 							if (this.code > 255)
 							{
-								this.entryLength = this.state.BatchBuildMemory[this.code].CloseNode;
-								this.state.DisposeGroup = 0;
-								this.state.OrderDockingPane = this.entryLength;
-								int index = this.state.OrderDockingPane;
+								this.entryLength = this.state.Table[this.code].CloseNode;
+								this.state.DecodedPosition = 0;
+								this.state.DecodedLength = this.entryLength;
+								int index = this.state.DecodedLength;
 								do
 								{
-									this.state.ConnectQueue[--index] = this.state.BatchBuildMemory[this.code].InsertPath;
-									this.code = this.state.BatchBuildMemory[this.code].AttachToolbar;
+									this.state.DecodedBytes[--index] = this.state.Table[this.code].InsertPath;
+									this.code = this.state.Table[this.code].AttachToolbar;
 									if (this.code < 0)
 										break;
 								}
@@ -153,30 +153,30 @@ namespace MivaFen.Core.Filters
 							}
 							else
 							{
-								this.state.ConnectQueue[0] = (byte)this.code;
-								this.state.DisposeGroup = 0;
-								this.state.OrderDockingPane = 1;
+								this.state.DecodedBytes[0] = (byte)this.code;
+								this.state.DecodedPosition = 0;
+								this.state.DecodedLength = 1;
 							}
 						}
 						else
 						{
-							if (this.nextCode >= this.state.BatchBuildMemory.Length)
+							if (this.nextCode >= this.state.Table.Length)
 								break;
 
 							if (this.code > this.nextCode)
 								break;
 
-							this.state.BatchBuildMemory[this.nextCode].AttachToolbar = this.oldCode;
-							this.state.BatchBuildMemory[this.nextCode].ShowFile = this.state.BatchBuildMemory[this.oldCode].ShowFile;
-							this.state.BatchBuildMemory[this.nextCode].CloseNode = (ushort)(this.state.BatchBuildMemory[this.oldCode].CloseNode + 1);
+							this.state.Table[this.nextCode].AttachToolbar = this.oldCode;
+							this.state.Table[this.nextCode].ShowFile = this.state.Table[this.oldCode].ShowFile;
+							this.state.Table[this.nextCode].CloseNode = (ushort)(this.state.Table[this.oldCode].CloseNode + 1);
 
 							if (this.code < this.nextCode)
-								this.state.BatchBuildMemory[this.nextCode].InsertPath = this.state.BatchBuildMemory[this.code].ShowFile;
+								this.state.Table[this.nextCode].InsertPath = this.state.Table[this.code].ShowFile;
 							else if (this.code == this.nextCode)
-								this.state.BatchBuildMemory[this.nextCode].InsertPath = this.state.BatchBuildMemory[this.nextCode].ShowFile;
+								this.state.Table[this.nextCode].InsertPath = this.state.Table[this.nextCode].ShowFile;
 
 							this.nextCode++;
-							if (this.nextCode > (1 << this.codeLength) - this.state.UpdateFile - 1)
+							if (this.nextCode > (1 << this.codeLength) - this.state.EarlyChange - 1)
 							{
 								this.codeLength++;
 								if (this.codeLength > 12)
@@ -187,15 +187,15 @@ namespace MivaFen.Core.Filters
 
 							if (this.code > 255)
 							{
-								this.entryLength = this.state.BatchBuildMemory[this.code].CloseNode;
+								this.entryLength = this.state.Table[this.code].CloseNode;
 
-								this.state.DisposeGroup = 0;
-								this.state.OrderDockingPane = this.entryLength;
-								int index = this.state.OrderDockingPane;
+								this.state.DecodedPosition = 0;
+								this.state.DecodedLength = this.entryLength;
+								int index = this.state.DecodedLength;
 								do
 								{
-									this.state.ConnectQueue[--index] = this.state.BatchBuildMemory[this.code].InsertPath;
-									this.code = this.state.BatchBuildMemory[this.code].AttachToolbar;
+									this.state.DecodedBytes[--index] = this.state.Table[this.code].InsertPath;
+									this.code = this.state.Table[this.code].AttachToolbar;
 									if (this.code < 0)
 										break;
 								}
@@ -203,13 +203,13 @@ namespace MivaFen.Core.Filters
 							}
 							else
 							{
-								this.state.ConnectQueue[0] = (byte)this.code;
-								this.state.DisposeGroup = 0;
-								this.state.OrderDockingPane = 1;
+								this.state.DecodedBytes[0] = (byte)this.code;
+								this.state.DecodedPosition = 0;
+								this.state.DecodedLength = 1;
 							}
 						}
-						while (this.state.DisposeGroup < this.state.OrderDockingPane)
-							output.WriteByte(this.state.ConnectQueue[this.state.DisposeGroup++]);
+						while (this.state.DecodedPosition < this.state.DecodedLength)
+							output.WriteByte(this.state.DecodedBytes[this.state.DecodedPosition++]);
 					}
 				}
 			}

@@ -1,6 +1,6 @@
 namespace MivaFen.NetCore
 {
-    internal class XmlFileEditor
+    internal class LzwDecoderState
     {
         private bool endOfData;
 
@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
 
         private int decodedLength;
 
-        internal XmlFileEditor()
+        internal LzwDecoderState()
         {
             this.table = new SymbolHelper[8192];
 
@@ -28,59 +28,59 @@ namespace MivaFen.NetCore
             this.decodedBytes = new byte[4097];
         }
 
-        internal bool InsertRegistry
+        internal bool EndOfData
         {
             get { return this.endOfData; }
             set { this.endOfData = value; }
         }
 
-        internal int UpdateFile
+        internal int EarlyChange
         {
             get { return this.earlyChange; }
             set { this.earlyChange = value; }
         }
 
-        internal int ConnectTemplate
+        internal int CodeLength
         {
             get { return this.codeLength; }
             set { this.codeLength = value; }
         }
 
-        internal int DetachCommand
+        internal int Code
         {
             get { return this.code; }
             set { this.code = value; }
         }
 
-        internal int DisposeView
+        internal int OldCode
         {
             get { return this.oldCode; }
             set { this.oldCode = value; }
         }
 
-        internal int ExitTreeNode
+        internal int NextCode
         {
             get { return this.nextCode; }
             set { this.nextCode = value; }
         }
 
-        internal SymbolHelper[] BatchBuildMemory
+        internal SymbolHelper[] Table
         {
             get { return this.table; }
         }
 
-        internal byte[] ConnectQueue
+        internal byte[] DecodedBytes
         {
             get { return this.decodedBytes; }
         }
 
-        internal int DisposeGroup
+        internal int DecodedPosition
         {
             get { return this.decodedPosition; }
             set { this.decodedPosition = value; }
         }
 
-        internal int OrderDockingPane
+        internal int DecodedLength
         {
             get { return this.decodedLength; }
             set { this.decodedLength = value; }
