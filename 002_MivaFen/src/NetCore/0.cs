@@ -282,61 +282,61 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class SymbolHelper
+    internal class LzwTableEntry
     {
-        int position;
-        ushort bits;
-        byte valueBits;
-        byte encodedValueBits;
+        int prefix;
+        ushort length;
+        byte lastByte;
+        byte firstByte;
 
-        internal SymbolHelper() { }
+        internal LzwTableEntry() { }
 
-        internal int AttachToolbar
+        internal int Prefix
         {
             get
             {
-                return this.position;
+                return this.prefix;
             }
             set
             {
-                this.position = value;
+                this.prefix = value;
             }
 
         }
 
-        internal ushort CloseNode
+        internal ushort Length
         {
             get
             {
-                return this.bits;
+                return this.length;
             }
             set
             {
-                this.bits = value;
+                this.length = value;
             }
         }
 
-        internal byte InsertPath
+        internal byte LastByte
         {
             get
             {
-                return this.valueBits;
+                return this.lastByte;
             }
             set
             {
-                this.valueBits = value;
+                this.lastByte = value;
             }
         }
 
-        internal byte ShowFile
+        internal byte FirstByte
         {
             get
             {
-                return this.encodedValueBits;
+                return this.firstByte;
             }
             set
             {
-                this.encodedValueBits = value;
+                this.firstByte = value;
             }
         }
 

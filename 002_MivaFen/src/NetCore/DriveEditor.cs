@@ -50,17 +50,17 @@ namespace MivaFen.Core.Filters
 
 			for (int i = 0; i < 256; i++)
 			{
-				this.state.Table[i].InsertPath = (byte)i;
-				this.state.Table[i].ShowFile = (byte)i;
-				this.state.Table[i].CloseNode = 1;
-				this.state.Table[i].AttachToolbar = -1;
+				this.state.Table[i].LastByte = (byte)i;
+				this.state.Table[i].FirstByte = (byte)i;
+				this.state.Table[i].Length = 1;
+				this.state.Table[i].Prefix = -1;
 			}
 			for (int j = 256; j < this.state.Table.Length; j++)
 			{
-				this.state.Table[j].InsertPath = 0;
-				this.state.Table[j].ShowFile = 0;
-				this.state.Table[j].CloseNode = 0;
-				this.state.Table[j].AttachToolbar = -1;
+				this.state.Table[j].LastByte = 0;
+				this.state.Table[j].FirstByte = 0;
+				this.state.Table[j].Length = 0;
+				this.state.Table[j].Prefix = -1;
 			}
 			this.state.CodeLength = this.initialCodeLength;
 			this.state.Code = -1;
@@ -138,14 +138,14 @@ namespace MivaFen.Core.Filters
 							this.oldCode = this.code;
 							if (this.code > 255)
 							{
-								this.entryLength = this.state.Table[this.code].CloseNode;
+								this.entryLength = this.state.Table[this.code].Length;
 								this.state.DecodedPosition = 0;
 								this.state.DecodedLength = this.entryLength;
 								int index = this.state.DecodedLength;
 								do
 								{
-									this.state.DecodedBytes[--index] = this.state.Table[this.code].InsertPath;
-									this.code = this.state.Table[this.code].AttachToolbar;
+									this.state.DecodedBytes[--index] = this.state.Table[this.code].LastByte;
+									this.code = this.state.Table[this.code].Prefix;
 									if (this.code < 0)
 										break;
 								}
@@ -166,14 +166,14 @@ namespace MivaFen.Core.Filters
 							if (this.code > this.nextCode)
 								break;
 
-							this.state.Table[this.nextCode].AttachToolbar = this.oldCode;
-							this.state.Table[this.nextCode].ShowFile = this.state.Table[this.oldCode].ShowFile;
-							this.state.Table[this.nextCode].CloseNode = (ushort)(this.state.Table[this.oldCode].CloseNode + 1);
+							this.state.Table[this.nextCode].Prefix = this.oldCode;
+							this.state.Table[this.nextCode].FirstByte = this.state.Table[this.oldCode].FirstByte;
+							this.state.Table[this.nextCode].Length = (ushort)(this.state.Table[this.oldCode].Length + 1);
 
 							if (this.code < this.nextCode)
-								this.state.Table[this.nextCode].InsertPath = this.state.Table[this.code].ShowFile;
+								this.state.Table[this.nextCode].LastByte = this.state.Table[this.code].FirstByte;
 							else if (this.code == this.nextCode)
-								this.state.Table[this.nextCode].InsertPath = this.state.Table[this.nextCode].ShowFile;
+								this.state.Table[this.nextCode].LastByte = this.state.Table[this.nextCode].FirstByte;
 
 							this.nextCode++;
 							if (this.nextCode > (1 << this.codeLength) - this.state.EarlyChange - 1)
@@ -187,15 +187,15 @@ namespace MivaFen.Core.Filters
 
 							if (this.code > 255)
 							{
-								this.entryLength = this.state.Table[this.code].CloseNode;
+								this.entryLength = this.state.Table[this.code].Length;
 
 								this.state.DecodedPosition = 0;
 								this.state.DecodedLength = this.entryLength;
 								int index = this.state.DecodedLength;
 								do
 								{
-									this.state.DecodedBytes[--index] = this.state.Table[this.code].InsertPath;
-									this.code = this.state.Table[this.code].AttachToolbar;
+									this.state.DecodedBytes[--index] = this.state.Table[this.code].LastByte;
+									this.code = this.state.Table[this.code].Prefix;
 									if (this.code < 0)
 										break;
 								}

@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
         private int oldCode;
         private int nextCode;
 
-        private SymbolHelper[] table;
+        private LzwTableEntry[] table;
         private byte[] decodedBytes;
 
         private int decodedPosition;
@@ -20,10 +20,10 @@ namespace MivaFen.NetCore
 
         internal LzwDecoderState()
         {
-            this.table = new SymbolHelper[8192];
+            this.table = new LzwTableEntry[8192];
 
             for (int i = 0; i < this.table.Length; i++)
-                this.table[i] = new SymbolHelper();
+                this.table[i] = new LzwTableEntry();
 
             this.decodedBytes = new byte[4097];
         }
@@ -64,7 +64,7 @@ namespace MivaFen.NetCore
             set { this.nextCode = value; }
         }
 
-        internal SymbolHelper[] Table
+        internal LzwTableEntry[] Table
         {
             get { return this.table; }
         }
