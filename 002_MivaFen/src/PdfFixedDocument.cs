@@ -21,7 +21,7 @@ namespace MivaFen
     /// </summary>
     public class PdfFixedDocument : PdfDocument
     {
-        private ViewTree incrementalUpdater;
+        private SaveContext incrementalUpdater;
         private PdfDocumentFeatures optionsList;
         private long xrefCount;
         private PdfCosObject[] xrefEntries;
@@ -442,7 +442,7 @@ namespace MivaFen
         }
         #region PdfFile      
 
-        internal ViewTree IncrementalUpdater
+        internal SaveContext IncrementalUpdater
         {
             get { return incrementalUpdater; }
         }
@@ -1226,8 +1226,8 @@ namespace MivaFen
             // The stream is flushed before it is patched with signatures, so the position used as
             // the file length counts every written byte.
             pdfFile.UnregisterNode(incrementalUpdater, id);
-            incrementalUpdater.ViewAddin.Flush();
-            FlushDocumentSignature(incrementalUpdater.ViewAddin);
+            incrementalUpdater.Stream.Flush();
+            FlushDocumentSignature(incrementalUpdater.Stream);
         }
 
         #endregion

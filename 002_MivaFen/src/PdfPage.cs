@@ -1280,7 +1280,7 @@ namespace MivaFen
 			// All objects reachable from the page are numbered consecutively starting at the
 			// writer's next free number, and the range is reserved before any object is written.
 			var dependecies = document.InternalFile.UpdateFile.IncreaseVector(contentStreamContainer);
-			var objectNumber = document.IncrementalUpdater.ConnectTemplate;
+			var objectNumber = document.IncrementalUpdater.NextObjectNumber;
 
 			foreach (var pair in dependecies)
 			{
@@ -1289,7 +1289,7 @@ namespace MivaFen
 
 			// objectNumber is the next free number after the loop, so the last number used is
 			// objectNumber - 1.
-			document.IncrementalUpdater.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.ResizeOffsets(objectNumber - 1);
 
 			PdfCosDictionaryContainer container = null;
 
@@ -1303,7 +1303,7 @@ namespace MivaFen
 				}
 			}
 
-			document.IncrementalUpdater.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.NextObjectNumber = objectNumber;
 
 			annotations        = null;
 			fields             = null;
@@ -1368,21 +1368,21 @@ namespace MivaFen
 				}
 			}
 
-			var objectNumber = document.IncrementalUpdater.ConnectTemplate;
+			var objectNumber = document.IncrementalUpdater.NextObjectNumber;
 
 			for (int i = 0; i < dependecies.Count; i++)
 			{
 				objectNumber = dependecies[i].AssignObjectNumber(document.IncrementalUpdater, objectNumber);
 			}
 
-			document.IncrementalUpdater.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.ResizeOffsets(objectNumber - 1);
 
 			for (int i = 0; i < dependecies.Count; i++)
 			{
 				dependecies[i].Write(document.IncrementalUpdater, dependecies[i].Number);
 			}
 
-			document.IncrementalUpdater.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.NextObjectNumber = objectNumber;
 
 			// The image data is released only after every dependency has been written.
 			for (int i = 0; i < dependecies.Count; i++)
@@ -1412,7 +1412,7 @@ namespace MivaFen
 				throw new InvalidOperationException("Save procedure must be initiated using PdfDocument.BeginSave before saving the images.");
 			}
 
-			var objectNumber  = document.IncrementalUpdater.ConnectTemplate;
+			var objectNumber  = document.IncrementalUpdater.NextObjectNumber;
 			var contentsArray = contentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
 			// A single content stream is saved like a one-element array; a missing entry saves nothing.
@@ -1441,7 +1441,7 @@ namespace MivaFen
 				}
 			}
 
-			document.IncrementalUpdater.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.ResizeOffsets(objectNumber - 1);
 
 			for (int i = 0; i < contentsArray.Length; i++)
 			{
@@ -1457,7 +1457,7 @@ namespace MivaFen
 				}
 			}
 
-			document.IncrementalUpdater.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.NextObjectNumber = objectNumber;
 		}
 
 		/// <summary>Converts a visual point of the page to a standard point.</summary>

@@ -1044,7 +1044,7 @@ namespace MivaFen.Core
         internal void OrderDockingPane(Stream stream, byte[] fileId, PdfSecurityHandler securityHandler, bool useObjectStreams)
         {
             this.WriteHeader(stream);
-            ViewTree writer = this.WriteObjects(stream, securityHandler, useObjectStreams);
+            SaveContext writer = this.WriteObjects(stream, securityHandler, useObjectStreams);
 
             long xrefPosition = 0;
 
@@ -1064,7 +1064,7 @@ namespace MivaFen.Core
             ContentStreamWriter.WriteFileHeader(stream, version);
         }
 
-        private ViewTree WriteObjects(Stream stream, PdfSecurityHandler securityHandler, bool useObjectStreams)
+        private SaveContext WriteObjects(Stream stream, PdfSecurityHandler securityHandler, bool useObjectStreams)
         {
             PdfSecurityHandler handler = securityHandler;
             if (securityHandler == null)
@@ -1072,10 +1072,10 @@ namespace MivaFen.Core
                 handler = new ViewSite();
             }
 
-            ViewTree writer = new ViewTree(this.random.Next(), stream, handler, false);
+            SaveContext writer = new SaveContext(this.random.Next(), stream, handler, false);
 
             long num = 1;
-            writer.ConnectTemplate = num;
+            writer.NextObjectNumber = num;
 
             if (this.info != null)
             {
@@ -1101,7 +1101,7 @@ namespace MivaFen.Core
             // Offsets are indexed by object number, starting at writer.ConnectTemplate (1). The
             // extra slot is kept for the xref stream's own entry, which CreateXrefStream fills
             // last.
-            writer.UpdateFile = new long[num - writer.ConnectTemplate + 1];
+            writer.Offsets = new long[num - writer.NextObjectNumber + 1];
 
             if (this.info != null)
             {
@@ -1112,10 +1112,10 @@ namespace MivaFen.Core
             {
                 // The /Encrypt dictionary is written unencrypted, so the writer's handler is
                 // swapped out only around this save and then restored.
-                PdfSecurityHandler savedHandler = writer.InsertRegistry;
-                writer.InsertRegistry = new ViewSite();
+                PdfSecurityHandler savedHandler = writer.SecurityHandler;
+                writer.SecurityHandler = new ViewSite();
                 this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
-                writer.InsertRegistry = savedHandler;
+                writer.SecurityHandler = savedHandler;
             }
 
             // Streams cannot go inside object streams, and the catalog is also kept outside them,
@@ -1144,8 +1144,8 @@ namespace MivaFen.Core
                 List<PdfCosStream> objStmStreams = this.CreateObjectStreams(writer, objectsStreamAllowedObjects, ref num);
                 // Object stream numbers were taken from num in CreateObjectStreams, so the
                 // writer's counters are moved past them before anything else is written.
-                writer.DisposeView(num);
-                writer.ConnectTemplate = num;
+                writer.ResizeOffsets(num);
+                writer.NextObjectNumber = num;
                 for (int i = 0; i < objectsStreamUnallowedObjects.Count; i++)
                 {
                     objectsStreamUnallowedObjects[i].WriteNoCheck(writer, objectsStreamUnallowedObjects[i].Number);
@@ -1166,26 +1166,26 @@ namespace MivaFen.Core
             return writer;
         }
 
-        private long WriteXrefTable(ViewTree writer)
+        private long WriteXrefTable(SaveContext writer)
         {
-            long position = writer.ViewAddin.Position;
-            string xrefTitle = string.Format(CultureInfo.InvariantCulture, "xref\r\n0 {0}\r\n", writer.UpdateFile.Length);
-            ContentStreamWriter.WriteText(writer.ViewAddin, xrefTitle);
+            long position = writer.Stream.Position;
+            string xrefTitle = string.Format(CultureInfo.InvariantCulture, "xref\r\n0 {0}\r\n", writer.Offsets.Length);
+            ContentStreamWriter.WriteText(writer.Stream, xrefTitle);
 
-            ContentStreamWriter.WriteText(writer.ViewAddin, "0000000000 65535 f\r\n");
+            ContentStreamWriter.WriteText(writer.Stream, "0000000000 65535 f\r\n");
 
             int j = 1;
-            while (j < writer.UpdateFile.Length)
+            while (j < writer.Offsets.Length)
             {
-                string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.UpdateFile[j]);
-                ContentStreamWriter.WriteText(writer.ViewAddin, xrefItem);
+                string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.Offsets[j]);
+                ContentStreamWriter.WriteText(writer.Stream, xrefItem);
                 j++;
             }
 
             return position;
         }
 
-        private void WriteTrailer(ViewTree writer, long xrefOffset, long previousOffset, byte[] fileId, bool useXrefStream)
+        private void WriteTrailer(SaveContext writer, long xrefOffset, long previousOffset, byte[] fileId, bool useXrefStream)
         {
             string id = string.Format(CultureInfo.InvariantCulture, "<{0:X02}{1:X02}{2:X02}{3:X02}{4:X02}{5:X02}{6:X02}{7:X02}{8:X02}{9:X02}{10:X02}{11:X02}{12:X02}{13:X02}{14:X02}{15:X02}>", fileId[0], fileId[1], fileId[2], fileId[3], fileId[4], fileId[5], fileId[6], fileId[7], fileId[8], fileId[9], fileId[10], fileId[11], fileId[12], fileId[13], fileId[14], fileId[15]);
 
@@ -1198,9 +1198,9 @@ namespace MivaFen.Core
             // instead.
             if (previousOffset >= 0 && !useXrefStream)
             {
-                ContentStreamWriter.WriteText(writer.ViewAddin, "trailer\r\n");
+                ContentStreamWriter.WriteText(writer.Stream, "trailer\r\n");
                 PdfCosDictionary trailerDictionary = new PdfCosDictionary();
-                trailerDictionary[PdfNames.Size] = new PdfCosNumber(writer.UpdateFile.Length);
+                trailerDictionary[PdfNames.Size] = new PdfCosNumber(writer.Offsets.Length);
                 trailerDictionary[PdfNames.Root] = this.catalog;
 
                 if (this.info != null)
@@ -1230,7 +1230,7 @@ namespace MivaFen.Core
                 PdfCosStream xrefStream;
                 if (useXrefStream)
                 {
-                    xrefOffset = writer.ViewAddin.Position;
+                    xrefOffset = writer.Stream.Position;
                     xrefStream = this.CreateXrefStream(writer, xrefOffset);
                     if (this.encryptDictionary != null)
                     {
@@ -1243,7 +1243,7 @@ namespace MivaFen.Core
                 }
 
                 xrefStream[PdfNames.Root] = this.catalog;
-                xrefStream[PdfNames.Size] = new PdfCosNumber(writer.UpdateFile.Length);
+                xrefStream[PdfNames.Size] = new PdfCosNumber(writer.Offsets.Length);
 
                 if (previousOffset != 0)
                 {
@@ -1254,16 +1254,16 @@ namespace MivaFen.Core
 
                 // The xref stream is saved with a pass-through handler, because cross-reference
                 // streams must not be encrypted.
-                writer.InsertRegistry = new ViewSite();
+                writer.SecurityHandler = new ViewSite();
                 xrefStream.Save(writer, 0L);
             }
 
-            ContentStreamWriter.WriteText(writer.ViewAddin, "\r\nstartxref\r\n");
-            ContentStreamWriter.WriteIntegers(writer.ViewAddin, new long[] { xrefOffset });
-            ContentStreamWriter.WriteText(writer.ViewAddin, "\r\n%%EOF\r\n");
+            ContentStreamWriter.WriteText(writer.Stream, "\r\nstartxref\r\n");
+            ContentStreamWriter.WriteIntegers(writer.Stream, new long[] { xrefOffset });
+            ContentStreamWriter.WriteText(writer.Stream, "\r\n%%EOF\r\n");
         }
 
-        internal ViewTree FindDirectory(Stream stream, PdfSecurityHandler securityHandler, long firstObjectNumber)
+        internal SaveContext FindDirectory(Stream stream, PdfSecurityHandler securityHandler, long firstObjectNumber)
         {
             bool isIncremental = true;
             // An object number of 1 means a full file rather than an update, so a header is
@@ -1282,11 +1282,11 @@ namespace MivaFen.Core
             Random random = new Random();
             securityHandler = securityHandler ?? new ViewSite();
 
-            ViewTree writer = new ViewTree(random.Next(), stream, securityHandler, isIncremental);
+            SaveContext writer = new SaveContext(random.Next(), stream, securityHandler, isIncremental);
 
             PdfCosDictionaryContainer pages = this.catalog[PdfNames.Pages] as PdfCosDictionaryContainer;
             firstObjectNumber = this.AssignPageTreeNumbers(pages, writer, firstObjectNumber);
-            writer.ConnectTemplate = firstObjectNumber;
+            writer.NextObjectNumber = firstObjectNumber;
             return writer;
         }
 
@@ -1294,7 +1294,7 @@ namespace MivaFen.Core
         /// Numbers the page tree depth-first, node before kids, and returns the next free object
         /// number.
         /// </summary>
-        private long AssignPageTreeNumbers(PdfCosDictionaryContainer node, ViewTree writer, long objectNumber)
+        private long AssignPageTreeNumbers(PdfCosDictionaryContainer node, SaveContext writer, long objectNumber)
         {
             objectNumber = node.AssignObjNum(writer, objectNumber);
 
@@ -1314,9 +1314,9 @@ namespace MivaFen.Core
             return objectNumber;
         }
 
-        internal void UnregisterNode(ViewTree writer, byte[] fileId)
+        internal void UnregisterNode(SaveContext writer, byte[] fileId)
         {
-            long num = writer.ConnectTemplate;
+            long num = writer.NextObjectNumber;
             if (this.info != null)
             {
                 num = this.info.AssignObjNum(writer, num);
@@ -1335,8 +1335,8 @@ namespace MivaFen.Core
 
             // The argument is the last slot: the last assigned number, or num when the xref
             // stream of an update to an xref-stream file needs its slot.
-            writer.ConnectTemplate = num;
-            writer.DisposeView(this.previousXref < 0 ? num : num - 1);
+            writer.NextObjectNumber = num;
+            writer.ResizeOffsets(this.previousXref < 0 ? num : num - 1);
 
             if (this.info != null)
             {
@@ -1345,10 +1345,10 @@ namespace MivaFen.Core
 
             if (this.encryptDictionary != null)
             {
-                PdfSecurityHandler savedHandler = writer.InsertRegistry;
-                writer.InsertRegistry = new ViewSite();
+                PdfSecurityHandler savedHandler = writer.SecurityHandler;
+                writer.SecurityHandler = new ViewSite();
                 this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
-                writer.InsertRegistry = savedHandler;
+                writer.SecurityHandler = savedHandler;
             }
 
             foreach (KeyValuePair<DeviceCollection, bool> item in objectStack)
@@ -1358,7 +1358,7 @@ namespace MivaFen.Core
 
             long xref = 0;
 
-            if (writer.DetachCommand)
+            if (writer.Incremental)
             {
                 xref = this.WriteIncrementalXrefTable(writer, this.previousXref < 0);
             }
@@ -1377,18 +1377,18 @@ namespace MivaFen.Core
             var num = stream.Seek(0, SeekOrigin.End);
             stream.WriteByte(10);
 
-            ViewTree registry = this.WriteIncrementalObjects(stream, securityHandler, firstObjectNumber);
+            SaveContext registry = this.WriteIncrementalObjects(stream, securityHandler, firstObjectNumber);
             long xref  = this.WriteIncrementalXrefTable(registry, this.previousXref < 0);
             this.WriteTrailer(registry, xref, this.previousXref, fileId, false);
         }
 
-        private ViewTree WriteIncrementalObjects(Stream stream, PdfSecurityHandler securityHandler, long objectNumber)
+        private SaveContext WriteIncrementalObjects(Stream stream, PdfSecurityHandler securityHandler, long objectNumber)
         {
             Random random = new Random();
             securityHandler = securityHandler ?? new ViewSite();
 
-            ViewTree writer = new ViewTree(random.Next(), stream, securityHandler, true);
-            writer.ConnectTemplate = objectNumber;
+            SaveContext writer = new SaveContext(random.Next(), stream, securityHandler, true);
+            writer.NextObjectNumber = objectNumber;
 
             if (this.info != null)
             {
@@ -1401,7 +1401,7 @@ namespace MivaFen.Core
                 objectNumber = pdfCosObject.Key.AssignObjectNumber(writer, objectNumber);
             }
 
-            writer.ConnectTemplate = objectNumber;
+            writer.NextObjectNumber = objectNumber;
             // When the source ended in an xref stream, one more slot is reserved. This follows the
             // previousXref sign convention described above.
             if (this.previousXref < 0)
@@ -1409,7 +1409,7 @@ namespace MivaFen.Core
                 objectNumber++;
             }
 
-            writer.UpdateFile = new long[objectNumber];
+            writer.Offsets = new long[objectNumber];
 
             if (this.info != null)
             {
@@ -1424,36 +1424,36 @@ namespace MivaFen.Core
             return writer;
         }
 
-        private long WriteIncrementalXrefTable(ViewTree writer, bool skipTable)
+        private long WriteIncrementalXrefTable(SaveContext writer, bool skipTable)
         {
-            long num = writer.ViewAddin.Position;
+            long num = writer.Stream.Position;
 
             if (!skipTable)
             {
-                ContentStreamWriter.WriteText(writer.ViewAddin, "xref\n");
+                ContentStreamWriter.WriteText(writer.Stream, "xref\n");
                 int i = 1;
                 // Same run splitting as the incremental xref stream. Each run of written objects
                 // becomes an "i count" subsection in the classic table.
-                while (i < writer.UpdateFile.Length)
+                while (i < writer.Offsets.Length)
                 {
-                    if (writer.UpdateFile[i] != 0L)
+                    if (writer.Offsets[i] != 0L)
                     {
                         int count = 0;
                         int j = i;
-                        while (j < writer.UpdateFile.Length && writer.UpdateFile[j] != 0L)
+                        while (j < writer.Offsets.Length && writer.Offsets[j] != 0L)
                         {
                             count++;
                             j++;
                         }
 
                         string subSection = string.Format(CultureInfo.InvariantCulture, "{0} {1}\n", i, count);
-                        ContentStreamWriter.WriteText(writer.ViewAddin, subSection);
+                        ContentStreamWriter.WriteText(writer.Stream, subSection);
 
                         j = i;
                         for (; j < i + count; j++)
                         {
-                            string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.UpdateFile[j]);
-                            ContentStreamWriter.WriteText(writer.ViewAddin, xrefItem);
+                            string xrefItem = string.Format(CultureInfo.InvariantCulture, "{0:0000000000} 00000 n\r\n", writer.Offsets[j]);
+                            ContentStreamWriter.WriteText(writer.Stream, xrefItem);
                         }
 
                         i += count;
@@ -1464,9 +1464,9 @@ namespace MivaFen.Core
 
                 // If nothing beyond "xref\n" (5 bytes) was written, an empty "0 0" subsection is
                 // added so the table is not left with no subsections.
-                if (writer.ViewAddin.Position - num <= 5)
+                if (writer.Stream.Position - num <= 5)
                 {
-                    ContentStreamWriter.WriteText(writer.ViewAddin, "0 0\n");
+                    ContentStreamWriter.WriteText(writer.Stream, "0 0\n");
                 }
             }
 
@@ -1488,16 +1488,16 @@ namespace MivaFen.Core
             }
         }
 
-        private PdfCosStream CreateXrefStream(ViewTree writer, long xrefOffset)
+        private PdfCosStream CreateXrefStream(SaveContext writer, long xrefOffset)
         {
             // The last xref slot belongs to the xref stream itself, so its offset is filled in
             // here before the field width is derived from it.
-            writer.UpdateFile[writer.UpdateFile.Length - 1] = xrefOffset;
+            writer.Offsets[writer.Offsets.Length - 1] = xrefOffset;
 
             // Field width is the number of bytes needed for the largest value. It is measured on
             // the xref stream's own offset, which is the last and highest one. For example, an
             // offset of 70000 (0x11170) needs 3 bytes. An offset of 0 would give width 0.
-            long maxOffset = writer.UpdateFile[writer.UpdateFile.Length - 1];
+            long maxOffset = writer.Offsets[writer.Offsets.Length - 1];
             var totalWidth = 0;
             for (; maxOffset > 0; maxOffset >>= 8)
             {
@@ -1516,12 +1516,12 @@ namespace MivaFen.Core
             byte type = 0;
             byte second = 0;
 
-            for (int j = 1; j < writer.UpdateFile.Length; j++)
+            for (int j = 1; j < writer.Offsets.Length; j++)
             {
                 type = 1;
                 second = 0;
 
-                var value2 = writer.UpdateFile[j];
+                var value2 = writer.Offsets[j];
                 // A negative slot marks an object inside an object stream. After negation the low
                 // byte is its index and the remaining bits are the stream number, giving a type 2
                 // entry: stream number in the middle field and index in the last one.
@@ -1539,7 +1539,7 @@ namespace MivaFen.Core
                 xrefStreamBlock.WriteByte(second);
             }
             PdfCosStream xrefStream = new PdfCosStream();
-            writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
+            writer.NextObjectNumber = xrefStream.AssignObjNum(writer, writer.NextObjectNumber);
 
             xrefStream.InternalStream = StreamFilters.FlateEncode(xrefStreamBlock);
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -1547,7 +1547,7 @@ namespace MivaFen.Core
             xrefStream[PdfNames.W] = new PdfCosArray(new double[] { 1, totalWidth, 1 });
             PdfCosArray values = new PdfCosArray();
             values.Add(new PdfCosNumber(0));
-            values.Add(new PdfCosNumber(writer.UpdateFile.Length));
+            values.Add(new PdfCosNumber(writer.Offsets.Length));
             xrefStream[PdfNames.Index] = values;
 
             if (this.info != null)
@@ -1559,11 +1559,11 @@ namespace MivaFen.Core
 
         }
 
-        private PdfCosStream CreateIncrementalXrefStream(ViewTree writer)
+        private PdfCosStream CreateIncrementalXrefStream(SaveContext writer)
         {
             // The width is taken from the largest offset in this update.
-            var maxOffset = writer.UpdateFile[writer.UpdateFile.Length - 2];
-            foreach (var entry in writer.UpdateFile)
+            var maxOffset = writer.Offsets[writer.Offsets.Length - 2];
+            foreach (var entry in writer.Offsets)
                 if (entry > maxOffset)
                     maxOffset = entry;
             var totalWidth = 0;
@@ -1582,13 +1582,13 @@ namespace MivaFen.Core
             // written in this update, so it splits the runs. For example, slots [_,a,b,0,c] give
             // the index [1 2 4 1].
             int j = 1;
-            while (j < writer.UpdateFile.Length)
+            while (j < writer.Offsets.Length)
             {
-                if (writer.UpdateFile[j] != 0)
+                if (writer.Offsets[j] != 0)
                 {
                     var numElements = 0;
                     int k = j;
-                    while (k < writer.UpdateFile.Length && writer.UpdateFile[k] != 0)
+                    while (k < writer.Offsets.Length && writer.Offsets[k] != 0)
                     {
                         numElements++;
                         k++;
@@ -1602,7 +1602,7 @@ namespace MivaFen.Core
                     {
                         xrefStreamBlock.WriteByte(1);
 
-                        var offset = writer.UpdateFile[k];
+                        var offset = writer.Offsets[k];
 
                         this.WriteBigEndian(offset, indexSegment);
                         xrefStreamBlock.Write(indexSegment, 0, totalWidth);
@@ -1618,7 +1618,7 @@ namespace MivaFen.Core
             }
 
             PdfCosStream xrefStream = new PdfCosStream();
-            writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
+            writer.NextObjectNumber = xrefStream.AssignObjNum(writer, writer.NextObjectNumber);
             xrefStream.InternalStream = StreamFilters.FlateEncode(xrefStreamBlock);
 
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -1634,14 +1634,14 @@ namespace MivaFen.Core
             return xrefStream;
         }
 
-        private List<PdfCosStream> CreateObjectStreams(ViewTree writer, List<DeviceCollection> objects, ref long objectNumber)
+        private List<PdfCosStream> CreateObjectStreams(SaveContext writer, List<DeviceCollection> objects, ref long objectNumber)
         {
             List<PdfCosStream> result = new List<PdfCosStream>();
 
             int i = 0;
             PdfBlockStream pdfBlockStream = new PdfBlockStream();
 
-            ViewTree streamWriter = new ViewTree(this.random.Next(), pdfBlockStream, new ViewSite(), false);
+            SaveContext streamWriter = new SaveContext(this.random.Next(), pdfBlockStream, new ViewSite(), false);
             StringBuilder sb = new StringBuilder();
             for (int j = 0; j < objects.Count; j++)
             {
@@ -1653,7 +1653,7 @@ namespace MivaFen.Core
                 // << 8) + index). For example, stream 40 and index 3 store -(10240 + 3) = -10243.
                 // CreateXrefStream turns this back into a type 2 entry. The index fits in the low
                 // byte only because a stream is closed after 256 objects.
-                writer.UpdateFile[cosObject.Number] = -((objectNumber << 8) + i);
+                writer.Offsets[cosObject.Number] = -((objectNumber << 8) + i);
 
                 i++;
                 // Closes the current object stream after 256 objects, or at the last object. This

@@ -554,10 +554,10 @@ namespace MivaFen.Forms
 
 		private void DisposeGroup(Stream stream, string fileName)
 		{
-			ViewTree output = new ViewTree(1, stream, new ViewSite(), false);
+			SaveContext output = new SaveContext(1, stream, new ViewSite(), false);
 			// The two-entry array and object number 1 set up a single-object FDF body whose root
 			// is written below as "1 0 R".
-			output.UpdateFile = new long[2];
+			output.Offsets = new long[2];
 
 			ContentStreamWriter.WriteText(stream, "%FDF-1.2\n");
 

@@ -866,9 +866,9 @@ namespace MivaFen.Graphics
             }
         }
 
-        private void WriteViewData(Stream stream, NetCore.ViewTree viewTree, long position)
+        private void WriteViewData(Stream stream, NetCore.SaveContext viewTree, long position)
         {
-            viewTree.InsertRegistry.EncryptStream(stream, viewTree.ViewAddin, (int)position, 0);
+            viewTree.SecurityHandler.EncryptStream(stream, viewTree.Stream, (int)position, 0);
         }
     }
 

@@ -49,10 +49,10 @@ namespace MivaFen.NetCore
             return "null";
         }
 
-        internal override void Save(ViewTree saveContext, long objectNumber)
+        internal override void Save(SaveContext saveContext, long objectNumber)
         {
             // Writes the PDF null keyword whatever the context holds.
-            ContentStreamWriter.WriteText(saveContext.ViewAddin, "null");
+            ContentStreamWriter.WriteText(saveContext.Stream, "null");
         }
     }
 }

@@ -3,6 +3,6 @@ using System.IO;
 
 namespace MivaFen.NetCore
 {
-  internal delegate void ReferenceAttribute(Stream sourceStream, ViewTree saveContext, long objectNumber);
+  internal delegate void ReferenceAttribute(Stream sourceStream, SaveContext saveContext, long objectNumber);
 }
 #endif

@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 		/// Depth-first walk from this dictionary that collects, in visit order, the objects that
 		/// ProcessObject accepts for the given save context.
 		/// </summary>
-		internal LinkedList<DeviceCollection> BuildFile(ViewTree syncObjectToken)
+		internal LinkedList<DeviceCollection> BuildFile(SaveContext syncObjectToken)
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(this);
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
 				PdfCosObject pdfCosObject = stack.Pop();
 				// A container already handled in this save context is skipped, which also stops
 				// cycles through shared objects.
-				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HaveSaved(syncObjectToken.ClearConnection))
+				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HaveSaved(syncObjectToken.Id))
 				{
 					continue;
 				}

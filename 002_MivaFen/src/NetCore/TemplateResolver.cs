@@ -854,7 +854,7 @@ namespace MivaFen.NetCore
             return targetStream;
         }
 
-        private void DisposeStore(Stream syncObjectToken, ViewTree optionsList, long lockToken)
+        private void DisposeStore(Stream syncObjectToken, SaveContext optionsList, long lockToken)
         {
             this.UnregisterNode();
 
@@ -878,7 +878,7 @@ namespace MivaFen.NetCore
             {
                 case ConfigFactory.syncObjectToken:
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -901,13 +901,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var len = encoder.Write(buffer, 0, (int)count);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -917,8 +917,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
 
@@ -931,7 +931,7 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -973,13 +973,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 int lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1015,13 +1015,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                         }
                     }
@@ -1029,8 +1029,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
 
@@ -1065,7 +1065,7 @@ namespace MivaFen.NetCore
 
                     int tiffImageWidth = this.DisposeGroup;
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1136,14 +1136,14 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 encoder.Write(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
 
                                 outstm.Position = 0;
                                 encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1153,8 +1153,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
                     break;
 
                 case ConfigFactory.optionsList:
@@ -1189,8 +1189,8 @@ namespace MivaFen.NetCore
 
                     CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == DirectoryProvider.syncObjectToken);
                     inputStreamx = (PdfBlockStream)codedStream.Encode();
-                    inputStreamx = (PdfBlockStream)optionsList.InsertRegistry.EncryptData(inputStreamx, (int)lockToken, 0);
-                    inputStreamx.WriteTo(optionsList.ViewAddin);
+                    inputStreamx = (PdfBlockStream)optionsList.SecurityHandler.EncryptData(inputStreamx, (int)lockToken, 0);
+                    inputStreamx.WriteTo(optionsList.Stream);
 
                     break;
 
@@ -1204,7 +1204,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        private void SearchSolution(Stream syncObjectToken, ViewTree optionsList, long lockToken)
+        private void SearchSolution(Stream syncObjectToken, SaveContext optionsList, long lockToken)
         {
             if (this.sessionCollection == null)
             {
@@ -1231,7 +1231,7 @@ namespace MivaFen.NetCore
             {
                 case ConfigFactory.syncObjectToken:
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1251,7 +1251,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1260,8 +1260,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
 
@@ -1274,7 +1274,7 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1302,7 +1302,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1328,15 +1328,15 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                         }
                     }
 
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
 
@@ -1358,7 +1358,7 @@ namespace MivaFen.NetCore
 
                     int tiffImageWidth = this.DisposeGroup;
 
-                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
+                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1414,7 +1414,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             encoder.Write(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1423,8 +1423,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
+                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
 

@@ -74,7 +74,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			WriteNoCheck(saveContext, objectNumber);
 		}
@@ -82,7 +82,7 @@ namespace MivaFen.NetCore
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			ViewTree viewTree = saveContextObj as ViewTree;
+			SaveContext viewTree = saveContextObj as SaveContext;
 			// When a signature is attached, the /Contents placeholder is built from a zeroed buffer
 			// of the size the signature reports, so the reserved hole has that exact length.
 			if (syncObjectCache != null)
@@ -96,13 +96,13 @@ namespace MivaFen.NetCore
 			this[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
 			// Records this object's start offset before anything is written, so the
 			// cross-reference entry points at the object number.
-			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
-			ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
+			viewTree.Offsets[ObjectNumber] = viewTree.Stream.Position;
+			ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
 			{
 				ObjectNumber
 			});
-			ContentStreamWriter.WriteText(viewTree.ViewAddin, "0 obj\n");
-			ContentStreamWriter.WriteText(viewTree.ViewAddin, "<<\n");
+			ContentStreamWriter.WriteText(viewTree.Stream, "0 obj\n");
+			ContentStreamWriter.WriteText(viewTree.Stream, "<<\n");
 			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in Objects)
 			{
 				// Nested dictionary containers are written as indirect references ("N 0 R") rather
@@ -110,35 +110,35 @@ namespace MivaFen.NetCore
 				PdfCosDictionaryContainer pdfCosDictionaryContainer = item.Value as PdfCosDictionaryContainer;
 				if (pdfCosDictionaryContainer != null)
 				{
-					ContentStreamWriter.WriteText(viewTree.ViewAddin, item.Key.Value + " ");
-					ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
+					ContentStreamWriter.WriteText(viewTree.Stream, item.Key.Value + " ");
+					ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
 					{
 						pdfCosDictionaryContainer.ObjectNumber
 					});
-					ContentStreamWriter.WriteText(viewTree.ViewAddin, "0 R\n");
+					ContentStreamWriter.WriteText(viewTree.Stream, "0 R\n");
 					continue;
 				}
-				ContentStreamWriter.WriteText(viewTree.ViewAddin, item.Key.Value + " ");
+				ContentStreamWriter.WriteText(viewTree.Stream, item.Key.Value + " ");
 				if (item.Key.Equals(PdfNames.ByteRange))
 				{
 					// Offset just after the /ByteRange key and its space, where the placeholder
 					// array starts.
-					propStoreCount = viewTree.ViewAddin.Position;
+					propStoreCount = viewTree.Stream.Position;
 				}
 				if (item.Key.Equals(PdfNames.Contents))
 				{
 					// Offsets before and after writing /Contents bound the reserved signature
 					// hole; both must be taken around the same Save call.
-					lastNode = viewTree.ViewAddin.Position;
+					lastNode = viewTree.Stream.Position;
 				}
 				item.Value.Save(viewTree, objectNumber);
 				if (item.Key.Equals(PdfNames.Contents))
 				{
-					outputMap = viewTree.ViewAddin.Position;
+					outputMap = viewTree.Stream.Position;
 				}
 			}
-			ContentStreamWriter.WriteText(viewTree.ViewAddin, ">>");
-			ContentStreamWriter.WriteText(viewTree.ViewAddin, "\nendobj\r\n");
+			ContentStreamWriter.WriteText(viewTree.Stream, ">>");
+			ContentStreamWriter.WriteText(viewTree.Stream, "\nendobj\r\n");
 		}
 	}
 }

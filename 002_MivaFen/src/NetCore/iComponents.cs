@@ -196,8 +196,8 @@ namespace MivaFen.NetCore
         private long assignedNumber; // <-- assigned objnum
         private long assignedGeneration; // <-- assigned obj gen
         private int lastAssignContextId; // <-- last document id, for which assignment was done
-        private int lastSaveContextId; // <-- Last saveContext.ClearConnection
-        private int lastProcessContextId; // <-- Last used in ProcessObject SaveContext.ClearConnection
+        private int lastSaveContextId; // <-- Last saveContext.Id
+        private int lastProcessContextId; // <-- Last used in ProcessObject SaveContext.Id
 
         internal ProjectDesigner(PdfCosObject obj)
         {
@@ -230,11 +230,11 @@ namespace MivaFen.NetCore
             set { assignedGeneration = value; }
         }
 
-        internal long EnableNetwork(ViewTree saveContext, long nextNumber)
+        internal long EnableNetwork(SaveContext saveContext, long nextNumber)
         {
-            if (saveContext.ClearConnection != lastAssignContextId) // first time for this document
+            if (saveContext.Id != lastAssignContextId) // first time for this document
             {
-                lastAssignContextId = saveContext.ClearConnection;
+                lastAssignContextId = saveContext.Id;
                 assignedNumber = nextNumber;
                 nextNumber++;
             }
@@ -243,52 +243,52 @@ namespace MivaFen.NetCore
 
         public bool ProcessObject(object saveContext)
         {
-            ViewTree ec = saveContext as ViewTree;
-            bool returnResult = lastProcessContextId != ec.ClearConnection;
-            lastProcessContextId = ec.ClearConnection;
+            SaveContext ec = saveContext as SaveContext;
+            bool returnResult = lastProcessContextId != ec.Id;
+            lastProcessContextId = ec.Id;
             return returnResult;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumber(Object saveContext, long objectNumber)
         {
-            return EnableNetwork(saveContext as ViewTree, objectNumber);
+            return EnableNetwork(saveContext as SaveContext, objectNumber);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumberNoCheck(object saveContext, long objectNumber)
         {
-            lastAssignContextId = (saveContext as ViewTree).ClearConnection;
+            lastAssignContextId = (saveContext as SaveContext).Id;
             assignedNumber = objectNumber;
             return objectNumber += 1;
         }
 
-        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        internal override void Save(MivaFen.NetCore.SaveContext saveContext, long objectNumber)
         {
-            if (saveContext.ClearConnection != lastSaveContextId)
+            if (saveContext.Id != lastSaveContextId)
             {
-                lastSaveContextId = saveContext.ClearConnection;
+                lastSaveContextId = saveContext.Id;
 
-                saveContext.UpdateFile[assignedNumber] = saveContext.ViewAddin.Position;
-                ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { assignedNumber });
-                saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
+                saveContext.Offsets[assignedNumber] = saveContext.Stream.Position;
+                ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { assignedNumber });
+                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
 
                 this.ToggleTemplate.Save(saveContext, assignedNumber);
 
-                saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
             }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void Write(object saveContext, long objectNumber)
         {
-            Save(saveContext as ViewTree, objectNumber);
+            Save(saveContext as SaveContext, objectNumber);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void WriteNoCheck(object saveContext, long objectNumber)
         {
-            Save(saveContext as ViewTree, objectNumber);
+            Save(saveContext as SaveContext, objectNumber);
         }
     }
 
@@ -319,11 +319,11 @@ namespace MivaFen.NetCore
                 ObjectNumber, GenerationNumber, base.ToString());
         }
 
-        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        internal override void Save(MivaFen.NetCore.SaveContext saveContext, long objectNumber)
         {
-            if (MayContainReferences || !saveContext.DetachCommand)
+            if (MayContainReferences || !saveContext.Incremental)
             {
-                if (saveContext.ClearConnection != saveContextID) // not written in this doc before
+                if (saveContext.Id != saveContextID) // not written in this doc before
                 {
                     WriteNoCheck(saveContext, objectNumber);
                 }
@@ -333,23 +333,23 @@ namespace MivaFen.NetCore
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override void WriteNoCheck(Object saveContextObj, long objectNumber)
         {
-            ViewTree saveContext = saveContextObj as ViewTree;
+            SaveContext saveContext = saveContextObj as SaveContext;
 
-            saveContextID = saveContext.ClearConnection;
-            saveContext.UpdateFile[ObjectNumber] = saveContext.ViewAddin.Position;
-            ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { ObjectNumber });
-            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
+            saveContextID = saveContext.Id;
+            saveContext.Offsets[ObjectNumber] = saveContext.Stream.Position;
+            ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { ObjectNumber });
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
             // any additional entries
             SaveInternal(saveContext, ObjectNumber);
-            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
-            long streamStartPos = saveContext.ViewAddin.Position; // remember this position
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
+            long streamStartPos = saveContext.Stream.Position; // remember this position
             if (previousColor != null)
             {
                 previousColor(sessionCollection, saveContext, ObjectNumber);
             }
-            long streamEndPos = saveContext.ViewAddin.Position;
-            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
-            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+            long streamEndPos = saveContext.Stream.Position;
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
             // calculate actual stream length and save it to the length object
             ((this[MivaFen.Core.PdfNames.Length] as ProjectDesigner).ToggleTemplate as
                 PdfCosNumber).Value = streamEndPos - streamStartPos;

@@ -412,9 +412,9 @@ namespace MivaFen.Core.Cos
         /// </summary>
         /// <param name="saveContext">Save context.</param>
         /// <param name="objectNumber">Object number.</param>
-        internal override void Save(ViewTree saveContext, long objectNumber)
+        internal override void Save(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, "[");
+			ContentStreamWriter.WriteText(saveContext.Stream, "[");
 			for (int index = 0; index < m_objects.Count; index++)
 			{
 				// Indirect dictionaries are written as a reference, not inline, so each body is
@@ -423,18 +423,18 @@ namespace MivaFen.Core.Cos
 				{
 					// Writes the object number; "0 R" that follows gives generation 0 in every
 					// case.
-					ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { dictContainer.ObjectNumber });
-					ContentStreamWriter.WriteText(saveContext.ViewAddin, "0 R ");
+					ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { dictContainer.ObjectNumber });
+					ContentStreamWriter.WriteText(saveContext.Stream, "0 R ");
 				}
 				else
 				{
 					// Direct elements inherit the enclosing object's number, which string
 					// encryption needs.
 					m_objects[index].Save(saveContext, objectNumber);
-					ContentStreamWriter.WriteText(saveContext.ViewAddin, " ");
+					ContentStreamWriter.WriteText(saveContext.Stream, " ");
 				}
 			}
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, "]");
+			ContentStreamWriter.WriteText(saveContext.Stream, "]");
 		}
 
         /// <summary>

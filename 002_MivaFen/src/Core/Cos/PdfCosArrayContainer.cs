@@ -90,55 +90,55 @@ namespace MivaFen.Core.Cos
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumber(object saveContext, long objectNumber)
         {
-            return this.CheckEditor((saveContext as ViewTree), objectNumber);
+            return this.CheckEditor((saveContext as SaveContext), objectNumber);
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumberNoCheck(object saveContext, long objectNumber)
         {
-            this.setObjectNumberContextID = (saveContext as ViewTree).ClearConnection;
+            this.setObjectNumberContextID = (saveContext as SaveContext).Id;
             this.lastData = objectNumber;
             return (objectNumber = (objectNumber + 1));
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ProcessObject(object saveContext)
         {
-            ViewTree saveContextObj = (saveContext as ViewTree);
-            bool result = (this.processContextID != saveContextObj.ClearConnection);
-            this.processContextID = saveContextObj.ClearConnection;
+            SaveContext saveContextObj = (saveContext as SaveContext);
+            bool result = (this.processContextID != saveContextObj.Id);
+            this.processContextID = saveContextObj.Id;
             return result;
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void Write(object saveContext, long objectNumber)
         {
-            this.Save((saveContext as ViewTree), objectNumber);
+            this.Save((saveContext as SaveContext), objectNumber);
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void WriteNoCheck(object saveContextObj, long objectNumber)
         {
-            ViewTree saveContext = (saveContextObj as ViewTree);
-            this.saveContextID = saveContext.ClearConnection;
-            saveContext.UpdateFile[this.lastData] = saveContext.ViewAddin.Position;
-            ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] {
+            SaveContext saveContext = (saveContextObj as SaveContext);
+            this.saveContextID = saveContext.Id;
+            saveContext.Offsets[this.lastData] = saveContext.Stream.Position;
+            ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] {
                     this.lastData});
-            saveContext.ViewAddin.Write(sessionAvailable, 0, sessionAvailable.Length);
+            saveContext.Stream.Write(sessionAvailable, 0, sessionAvailable.Length);
             // The base writer is called here because this class's own Save override would
             // send the call back to WriteNoCheck.
             base.Save(saveContext, this.lastData);
-            saveContext.ViewAddin.Write(wrapperCount, 0, wrapperCount.Length);
+            saveContext.Stream.Write(wrapperCount, 0, wrapperCount.Length);
         }
         /// <summary>
         /// Gives this array an object number once per save context and returns the next free
         /// number. In an incremental save an array that already has an original number keeps it and
         /// does not use up a new one, so the returned value stays unchanged.
         /// </summary>
-        internal virtual long CheckEditor(ViewTree saveContext, long lastData)
+        internal virtual long CheckEditor(SaveContext saveContext, long lastData)
         {
             // A second call within the same save context leaves the number alone and returns the
             // input unchanged, so shared arrays are numbered once.
-            if ((saveContext.ClearConnection != this.setObjectNumberContextID))
+            if ((saveContext.Id != this.setObjectNumberContextID))
             {
-                this.setObjectNumberContextID = saveContext.ClearConnection;
-                if ((saveContext.DetachCommand == false))
+                this.setObjectNumberContextID = saveContext.Id;
+                if ((saveContext.Incremental == false))
                 {
                     this.lastData = lastData;
                     lastData++;
@@ -158,16 +158,16 @@ namespace MivaFen.Core.Cos
             }
             return lastData;
         }
-        internal override void Save(ViewTree saveContext, long lastData)
+        internal override void Save(SaveContext saveContext, long lastData)
         {
             // An indirect array is written only when something in it changed, when the save is not
             // incremental, or when its object number differs from the one it was read with; the
             // context ID check then stops it being written twice in one save.
             if ((this.MayContainReferences 
-                        || ((saveContext.DetachCommand == false) 
+                        || ((saveContext.Incremental == false) 
                         || (this.EnableProject != this.RemoveDomain))))
             {
-                if ((saveContext.ClearConnection != this.saveContextID))
+                if ((saveContext.Id != this.saveContextID))
                 {
                     this.WriteNoCheck(saveContext, lastData);
                 }

@@ -74,26 +74,26 @@ namespace MivaFen.Core.Cos
 			return "<" + sb.ToString() + ">";
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			const string hex = "0123456789ABCDEF";
 			int workingValue = 0;
 			// Encrypted with the enclosing object's number and generation 0; a null result writes
 			// "<>".
-			byte[] encryptedBuffer = saveContext.InsertRegistry.EncryptData(m_value, (int)objectNumber, 0);
-			saveContext.ViewAddin.WriteByte((byte)'<');
+			byte[] encryptedBuffer = saveContext.SecurityHandler.EncryptData(m_value, (int)objectNumber, 0);
+			saveContext.Stream.WriteByte((byte)'<');
 			if (encryptedBuffer != null)
 			{
 				for (int index = 0; index < encryptedBuffer.Length; index++)
 				{
 					workingValue = (encryptedBuffer[index] >> 4) & 0x0F;
-					saveContext.ViewAddin.WriteByte((byte)hex[workingValue]);
+					saveContext.Stream.WriteByte((byte)hex[workingValue]);
 					workingValue = encryptedBuffer[index] & 0x0F;
-					saveContext.ViewAddin.WriteByte((byte)hex[workingValue]);
+					saveContext.Stream.WriteByte((byte)hex[workingValue]);
 				}
 			}
 
-			saveContext.ViewAddin.WriteByte((byte)'>');
+			saveContext.Stream.WriteByte((byte)'>');
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

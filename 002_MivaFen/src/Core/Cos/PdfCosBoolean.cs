@@ -108,10 +108,10 @@ namespace MivaFen.Core.Cos
         /// </summary>
         /// <param name="saveContext">Save context.</param>
         /// <param name="objectNumber">Object number.</param>
-        internal override void Save(ViewTree saveContext, long objectNumber)
+        internal override void Save(SaveContext saveContext, long objectNumber)
         {
             string textValue = m_value ? "true" : "false";
-            ContentStreamWriter.WriteText(saveContext.ViewAddin, textValue);
+            ContentStreamWriter.WriteText(saveContext.Stream, textValue);
         }
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

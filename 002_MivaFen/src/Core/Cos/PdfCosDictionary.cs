@@ -445,31 +445,31 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		/// <param name="saveContext">Save context.</param>
 		/// <param name="objectNumber">Object number.</param>
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			SaveInternal(saveContext, objectNumber);
 		}
 
-		internal void SaveInternal(ViewTree saveContext, long objectNumber)
+		internal void SaveInternal(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, "<<");
+			ContentStreamWriter.WriteText(saveContext.Stream, "<<");
 			SaveKeyValuePairs(saveContext, objectNumber);
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, ">>");
+			ContentStreamWriter.WriteText(saveContext.Stream, ">>");
 		}
 
-		internal void SaveKeyValuePairs(ViewTree saveContext, long objectNumber)
+		internal void SaveKeyValuePairs(SaveContext saveContext, long objectNumber)
 		{
 			foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in items)
 			{
 				// The key writes itself, with one space before the value.
 				pair.Key.Save(saveContext, objectNumber);
-				saveContext.ViewAddin.WriteByte((byte)' ');
+				saveContext.Stream.WriteByte((byte)' ');
 
                 // Any IPdfObject is written by reference, with generation 0.
                 if (pair.Value is DeviceCollection container)
                 {
-                    ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { container.Number });
-					ContentStreamWriter.WriteText(saveContext.ViewAddin, "0 R");
+                    ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { container.Number });
+					ContentStreamWriter.WriteText(saveContext.Stream, "0 R");
 				}
 				else
 				{

@@ -153,13 +153,13 @@ namespace MivaFen.Core.Cos
 		/// Assigns at most once per save context, so repeated visits keep the first number and the
 		/// counter.
 		/// </summary>
-		internal virtual long AssignObjNum(ViewTree saveContext, long objectNumber)
+		internal virtual long AssignObjNum(SaveContext saveContext, long objectNumber)
 		{
-			if (setObjectNumberContextID != saveContext.ClearConnection)
+			if (setObjectNumberContextID != saveContext.Id)
 			{
-				setObjectNumberContextID = saveContext.ClearConnection;
+				setObjectNumberContextID = saveContext.Id;
 
-				if (!saveContext.DetachCommand)
+				if (!saveContext.Incremental)
 				{
 					ObjectNumber = objectNumber;
 					objectNumber++;
@@ -185,7 +185,7 @@ namespace MivaFen.Core.Cos
 
 		public bool ProcessObject(object saveContext)
 		{
-			int id = (saveContext as ViewTree).ClearConnection;
+			int id = (saveContext as SaveContext).Id;
 			// True only on the first call in a save context; the call itself marks the object as
 			// processed.
 			bool result = processContextID != id;
@@ -202,7 +202,7 @@ namespace MivaFen.Core.Cos
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public long AssignObjectNumber(object saveContext, long objectNumber)
 		{
-			return AssignObjNum(saveContext as ViewTree, objectNumber);
+			return AssignObjNum(saveContext as SaveContext, objectNumber);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -210,18 +210,18 @@ namespace MivaFen.Core.Cos
 		{
 			// Always takes the next number and records the context, so a later AssignObjNum in
 			// this context makes no change.
-			setObjectNumberContextID = (saveContext as ViewTree).ClearConnection;
+			setObjectNumberContextID = (saveContext as SaveContext).Id;
 			ObjectNumber = objectNumber;
 			return ++objectNumber;
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			// In incremental mode an unmodified object whose number equals CreatedFlag is skipped.
-			if (MayContainReferences || !saveContext.DetachCommand || CreatedFlag != ObjectNumber)
+			if (MayContainReferences || !saveContext.Incremental || CreatedFlag != ObjectNumber)
 			{
 				// Writes once per save context.
-				if (saveContext.ClearConnection != saveContextID)
+				if (saveContext.Id != saveContextID)
 				{
 					WriteNoCheck(saveContext, objectNumber);
 				}
@@ -239,7 +239,7 @@ namespace MivaFen.Core.Cos
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void Write(object saveContext, long objectNumber)
 		{
-			Save(saveContext as ViewTree, objectNumber);
+			Save(saveContext as SaveContext, objectNumber);
 		}
 
 		/// <summary>
@@ -250,21 +250,21 @@ namespace MivaFen.Core.Cos
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public virtual void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			ViewTree saveContext = saveContextObj as ViewTree;
+			SaveContext saveContext = saveContextObj as SaveContext;
 
 			// Marked as saved before writing, so a reference cycle back to this object does not
 			// write it again.
-			saveContextID = saveContext.ClearConnection;
+			saveContextID = saveContext.Id;
 			// The cross-reference offset must be taken before the "N 0 obj" header is written.
-			saveContext.UpdateFile[m_number] = saveContext.ViewAddin.Position;
+			saveContext.Offsets[m_number] = saveContext.Stream.Position;
 
-			ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[] { m_number });
-			saveContext.ViewAddin.Write(sessionAvailable, 0, sessionAvailable.Length);
+			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { m_number });
+			saveContext.Stream.Write(sessionAvailable, 0, sessionAvailable.Length);
 
 			// Encrypts nested strings with this object's own number, not the passed one.
 			base.Save(saveContext, m_number);
 
-			saveContext.ViewAddin.Write(wrapperCount, 0, wrapperCount.Length);
+			saveContext.Stream.Write(wrapperCount, 0, wrapperCount.Length);
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

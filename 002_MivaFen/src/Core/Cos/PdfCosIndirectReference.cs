@@ -53,14 +53,14 @@ namespace MivaFen.Core.Cos
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} R", optionsList, nodeList);
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteIntegers(saveContext.ViewAddin, new long[2]
+			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[2]
 			{
 				optionsList,
 				nodeList
 			});
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, "R");
+			ContentStreamWriter.WriteText(saveContext.Stream, "R");
 		}
 
 		/// <summary>

@@ -30,9 +30,9 @@ namespace MivaFen.Core.Cos
 			return "null";
 		}
 
-		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
+		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)
 		{
-			NetCore.ContentStreamWriter.WriteText(saveContext.ViewAddin, "null");
+			NetCore.ContentStreamWriter.WriteText(saveContext.Stream, "null");
 		}
 
 		/// <summary>

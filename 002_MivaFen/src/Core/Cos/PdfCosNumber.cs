@@ -40,9 +40,9 @@ namespace MivaFen.Core.Cos
 			return filterCollection.ToString("0.#########", CultureInfo.InvariantCulture);
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteNumbers(saveContext.ViewAddin, new double[1]
+			ContentStreamWriter.WriteNumbers(saveContext.Stream, new double[1]
 			{
 				filterCollection
 			});

@@ -38,7 +38,7 @@ namespace MivaFen.Core.Cos
         internal static byte[] nodeSet = Encoding.UTF8.GetBytes("\nendstream");
         internal static int valuesList = nodeSet.Length;
 
-        internal virtual void Save(ViewTree saveContext, long objectNumber)
+        internal virtual void Save(SaveContext saveContext, long objectNumber)
         {
         }
 

@@ -44,9 +44,9 @@ namespace MivaFen.Core.Cos
 			return value;
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, ToString());
+			ContentStreamWriter.WriteText(saveContext.Stream, ToString());
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

@@ -155,11 +155,11 @@ namespace MivaFen.Core.Cos
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} obj\r\n{2}\r\nstream\r\n...\r\nendstream\r\nendobj", ObjectNumber, GenerationNumber, base.ToString());
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			// Written at most once per save context; saveContextID marks the context that already
 			// wrote it.
-			if ((MayContainReferences || !saveContext.DetachCommand || CreatedFlag != ObjectNumber) && saveContext.ClearConnection != saveContextID)
+			if ((MayContainReferences || !saveContext.Incremental || CreatedFlag != ObjectNumber) && saveContext.Id != saveContextID)
 			{
 				WriteNoCheck(saveContext, objectNumber);
 			}
@@ -168,33 +168,33 @@ namespace MivaFen.Core.Cos
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			ViewTree viewTree = saveContextObj as ViewTree;
-			saveContextID = viewTree.ClearConnection;
+			SaveContext viewTree = saveContextObj as SaveContext;
+			saveContextID = viewTree.Id;
 			PdfStream pdfStream = activeLog;
 			if (pdfStream != null)
 			{
 				pdfStream.Position = 0L;
 				// The body is passed through the registry for this object number before writing,
 				// and /Length is taken from that result, so it matches the bytes actually written.
-				pdfStream = (viewTree.InsertRegistry.EncryptData(pdfStream, (int)ObjectNumber, 0) as PdfStream);
+				pdfStream = (viewTree.SecurityHandler.EncryptData(pdfStream, (int)ObjectNumber, 0) as PdfStream);
 				this["/Length"] = new PdfCosNumber(pdfStream.Length);
 			}
 			// The offset is recorded before the object number is written, so the cross-reference
 			// points at the object start.
-			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
-			ContentStreamWriter.WriteIntegers(viewTree.ViewAddin, new long[1]
+			viewTree.Offsets[ObjectNumber] = viewTree.Stream.Position;
+			ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
 			{
 				ObjectNumber
 			});
-			viewTree.ViewAddin.Write(sessionAvailable, 0, userData);
+			viewTree.Stream.Write(sessionAvailable, 0, userData);
 			SaveInternal(viewTree, ObjectNumber);
 			if (pdfStream != null)
 			{
-				viewTree.ViewAddin.Write(previousUrl, 0, handlerPosition);
-				pdfStream.WriteTo(viewTree.ViewAddin);
-				viewTree.ViewAddin.Write(nodeSet, 0, valuesList);
+				viewTree.Stream.Write(previousUrl, 0, handlerPosition);
+				pdfStream.WriteTo(viewTree.Stream);
+				viewTree.Stream.Write(nodeSet, 0, valuesList);
 			}
-			viewTree.ViewAddin.Write(wrapperCount, 0, lineMap);
+			viewTree.Stream.Write(wrapperCount, 0, lineMap);
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

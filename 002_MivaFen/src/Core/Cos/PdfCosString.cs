@@ -53,7 +53,7 @@ namespace MivaFen.Core.Cos
             return stringValue;
         }
 
-        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        internal override void Save(MivaFen.NetCore.SaveContext saveContext, long objectNumber)
         {
             // The text is converted first, then replaced by the raw bytes when they exist, so
             // binary content always takes precedence over the text.
@@ -66,9 +66,9 @@ namespace MivaFen.Core.Cos
             // escaping, so escaping applies to the transformed bytes rather than to the source
             // text.
             if (bytes != null)
-                bytes = saveContext.InsertRegistry.EncryptData(bytes, (int)objectNumber, 0);
+                bytes = saveContext.SecurityHandler.EncryptData(bytes, (int)objectNumber, 0);
 
-            FormatNetwork(saveContext.ViewAddin, bytes);
+            FormatNetwork(saveContext.Stream, bytes);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace MivaFen.Core.Cos
 				return messageInstance;
 			}
 		}
-		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
+		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)
 		{
 		}
 	}

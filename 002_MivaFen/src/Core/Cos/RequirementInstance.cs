@@ -48,10 +48,10 @@ namespace MivaFen.Core.Cos
 			return value;
 		}
 
-		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
+		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)
 		{
 			// The name goes through PackageResolver before writing, unlike ControlProvider below.
-			NetCore.ContentStreamWriter.WriteText(saveContext.ViewAddin, NetCore.PackageResolver.AttachToolbar(value, true));
+			NetCore.ContentStreamWriter.WriteText(saveContext.Stream, NetCore.PackageResolver.AttachToolbar(value, true));
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
@@ -99,9 +99,9 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal override void Save(ViewTree saveContext, long objectNumber)
+		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
-			ContentStreamWriter.WriteText(saveContext.ViewAddin, value);
+			ContentStreamWriter.WriteText(saveContext.Stream, value);
 		}
 	}
 }

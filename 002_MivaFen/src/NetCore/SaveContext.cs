@@ -10,13 +10,13 @@ namespace MivaFen.NetCore
 	/// The save context: the output stream, the security handler, the cross-reference offsets
 	/// and the next object number of one save.
 	/// </summary>
-	internal class ViewTree
+	internal class SaveContext
 	{
 		/// <summary>
 		/// The number, stream and incremental flag are fixed here; only the formatter, security
 		/// handler, offsets and next object number can change later.
 		/// </summary>
-		internal ViewTree(int number, Stream stream, PdfSecurityHandler securityHandler, bool incremental)
+		internal SaveContext(int number, Stream stream, PdfSecurityHandler securityHandler, bool incremental)
 		{
 			this.number = number;
 			this.stream = stream;
@@ -30,40 +30,40 @@ namespace MivaFen.NetCore
 			set { formatter = value; }
 		}
 
-		internal int ClearConnection
+		internal int Id
 		{
 			get { return number; }
 		}
 
-		internal Stream ViewAddin
+		internal Stream Stream
 		{
 			get { return stream; }
 		}
 
-		internal PdfSecurityHandler InsertRegistry
+		internal PdfSecurityHandler SecurityHandler
 		{
 			get { return securityHandler; }
 			set { securityHandler = value; }
 		}
 
-		internal long[] UpdateFile
+		internal long[] Offsets
 		{
 			get { return offsets; }
 			set { offsets = value; }
 		}
 
-		internal long ConnectTemplate
+		internal long NextObjectNumber
 		{
 			get { return offset; }
 			set { offset = value; }
 		}
 
-		internal bool DetachCommand
+		internal bool Incremental
 		{
 			get { return incremental; }
 		}
 
-		internal void DisposeView(long lastIndex)
+		internal void ResizeOffsets(long lastIndex)
 		{
 			// The upper bound keeps lastIndex + 1 within int range for the cast, so a negative or
 			// too-large index throws instead of resizing.
