@@ -149,8 +149,8 @@ namespace MivaFen.Core
 
             if (reader.EnableNetwork != null)
             {
-                // ViewSite is the pass-through handler, so it counts as no encryption.
-                if (reader.EnableNetwork is ViewSite)
+                // PassThroughSecurityHandler is the pass-through handler, so it counts as no encryption.
+                if (reader.EnableNetwork is PassThroughSecurityHandler)
                 {
                     encryption = PdfEncryptionAlgorithm.None;
                 }
@@ -1069,7 +1069,7 @@ namespace MivaFen.Core
             PdfSecurityHandler handler = securityHandler;
             if (securityHandler == null)
             {
-                handler = new ViewSite();
+                handler = new PassThroughSecurityHandler();
             }
 
             SaveContext writer = new SaveContext(this.random.Next(), stream, handler, false);
@@ -1113,7 +1113,7 @@ namespace MivaFen.Core
                 // The /Encrypt dictionary is written unencrypted, so the writer's handler is
                 // swapped out only around this save and then restored.
                 PdfSecurityHandler savedHandler = writer.SecurityHandler;
-                writer.SecurityHandler = new ViewSite();
+                writer.SecurityHandler = new PassThroughSecurityHandler();
                 this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
                 writer.SecurityHandler = savedHandler;
             }
@@ -1254,7 +1254,7 @@ namespace MivaFen.Core
 
                 // The xref stream is saved with a pass-through handler, because cross-reference
                 // streams must not be encrypted.
-                writer.SecurityHandler = new ViewSite();
+                writer.SecurityHandler = new PassThroughSecurityHandler();
                 xrefStream.Save(writer, 0L);
             }
 
@@ -1280,7 +1280,7 @@ namespace MivaFen.Core
             }
 
             Random random = new Random();
-            securityHandler = securityHandler ?? new ViewSite();
+            securityHandler = securityHandler ?? new PassThroughSecurityHandler();
 
             SaveContext writer = new SaveContext(random.Next(), stream, securityHandler, isIncremental);
 
@@ -1346,7 +1346,7 @@ namespace MivaFen.Core
             if (this.encryptDictionary != null)
             {
                 PdfSecurityHandler savedHandler = writer.SecurityHandler;
-                writer.SecurityHandler = new ViewSite();
+                writer.SecurityHandler = new PassThroughSecurityHandler();
                 this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
                 writer.SecurityHandler = savedHandler;
             }
@@ -1385,7 +1385,7 @@ namespace MivaFen.Core
         private SaveContext WriteIncrementalObjects(Stream stream, PdfSecurityHandler securityHandler, long objectNumber)
         {
             Random random = new Random();
-            securityHandler = securityHandler ?? new ViewSite();
+            securityHandler = securityHandler ?? new PassThroughSecurityHandler();
 
             SaveContext writer = new SaveContext(random.Next(), stream, securityHandler, true);
             writer.NextObjectNumber = objectNumber;
@@ -1641,7 +1641,7 @@ namespace MivaFen.Core
             int i = 0;
             PdfBlockStream pdfBlockStream = new PdfBlockStream();
 
-            SaveContext streamWriter = new SaveContext(this.random.Next(), pdfBlockStream, new ViewSite(), false);
+            SaveContext streamWriter = new SaveContext(this.random.Next(), pdfBlockStream, new PassThroughSecurityHandler(), false);
             StringBuilder sb = new StringBuilder();
             for (int j = 0; j < objects.Count; j++)
             {

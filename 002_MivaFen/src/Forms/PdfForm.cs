@@ -554,7 +554,7 @@ namespace MivaFen.Forms
 
 		private void DisposeGroup(Stream stream, string fileName)
 		{
-			SaveContext output = new SaveContext(1, stream, new ViewSite(), false);
+			SaveContext output = new SaveContext(1, stream, new PassThroughSecurityHandler(), false);
 			// The two-entry array and object number 1 set up a single-object FDF body whose root
 			// is written below as "1 0 R".
 			output.Offsets = new long[2];

@@ -161,7 +161,7 @@ namespace MivaFen.Graphics
 
             // The tag and properties are serialized straight into the content stream by this
             // visitor, so they land as operands ahead of the operator text written below.
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new ViewSite(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
 
             tag.Save(visitor, 0);
             // The properties follow the tag with no separator written here, so any spacing between
@@ -360,7 +360,7 @@ namespace MivaFen.Graphics
                 }
             }
 
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new ViewSite(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
 
             tag.Save(visitor, 0);
             properties.Save(visitor, 0);
@@ -855,7 +855,7 @@ namespace MivaFen.Graphics
 
             // The string is serialized through the COS visitor so its encoding follows
             // PdfCosBinaryString.Save, not any conversion done here.
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new ViewSite(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
 
             text.Save(visitor, 0);
 
@@ -875,7 +875,7 @@ namespace MivaFen.Graphics
 
             // The array of strings and kerning numbers is written as one COS array operand for
             // "TJ".
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new ViewSite(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
 
             textArray.Save(visitor, 0);
 

@@ -987,7 +987,7 @@ namespace MivaFen.NetCore
 		{
 			string timerSet = PackageResolver.AttachToolbar(optionsList, optionsList.StartsWith("/"));
 			ContentStreamWriter.WriteText(syncObjectToken, timerSet + " ");
-			SaveContext wrapperToken = new SaveContext(0, syncObjectToken, new ViewSite(), false);
+			SaveContext wrapperToken = new SaveContext(0, syncObjectToken, new PassThroughSecurityHandler(), false);
 			lockToken.Save(wrapperToken, 0L);
 			ContentStreamWriter.WriteText(syncObjectToken, " BDC\n");
 		}

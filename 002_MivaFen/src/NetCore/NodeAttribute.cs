@@ -48,7 +48,7 @@ namespace MivaFen.NetCore
             }
 
             PdfCosDictionary fakeDict = null;
-            this.securityHandler = new ViewSite();
+            this.securityHandler = new PassThroughSecurityHandler();
             PdfCosIndirectReference encryptReference = this.trailers[0]["/Encrypt"] as PdfCosIndirectReference;			
 			if (encryptReference != null)
 			{
@@ -79,7 +79,7 @@ namespace MivaFen.NetCore
         internal bool ConnectQueue(string password, int permissionCheck)
         {
             var result = true;
-			this.securityHandler = new ViewSite();
+			this.securityHandler = new PassThroughSecurityHandler();
 			PdfCosObject encryptEntry = this.trailers[0]["/Encrypt"];
 			PdfCosIndirectReference encryptReference = encryptEntry as PdfCosIndirectReference;
 			PdfCosDictionary encryptDictionaryContainer = encryptEntry as PdfCosDictionary;

@@ -126,7 +126,7 @@ namespace MivaFen.NetCore
 					}
 					ContentStreamWriter.WriteText(outputStream, "T*\n");
 				}
-				SaveContext writer = new SaveContext(0, outputStream, new ViewSite(), false);
+				SaveContext writer = new SaveContext(0, outputStream, new PassThroughSecurityHandler(), false);
 				redactedArray.Save(writer, 0L);
 				// The rewritten string is always emitted as a TJ array, whatever text operator it
 				// came from, because removed glyphs become negative offsets.
@@ -183,7 +183,7 @@ namespace MivaFen.NetCore
 					}
 				}
 			}
-			SaveContext writer = new SaveContext(0, outputStream, new ViewSite(), false);
+			SaveContext writer = new SaveContext(0, outputStream, new PassThroughSecurityHandler(), false);
 			resultArray.Save(writer, 0L);
 			ContentStreamWriter.WriteText(outputStream, "TJ\n");
 		}

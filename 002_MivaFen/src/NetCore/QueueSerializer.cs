@@ -47,7 +47,7 @@ namespace MivaFen.NetCore {
 		internal QueueSerializer(PdfGraphicsState initialState) : base(initialState) {
 
 			this.outputStream = new PdfBlockStream();
-			this.cosWriter = new SaveContext(0, this.outputStream, new ViewSite(), false);
+			this.cosWriter = new SaveContext(0, this.outputStream, new PassThroughSecurityHandler(), false);
 			this.layerDepth = 0;
 			this.insideText = false;
 
@@ -81,7 +81,7 @@ namespace MivaFen.NetCore {
 			get { return this.outputStream; }
 			set {
 				this.outputStream = value;
-				this.cosWriter = new SaveContext(0, this.outputStream, new ViewSite(), false);
+				this.cosWriter = new SaveContext(0, this.outputStream, new PassThroughSecurityHandler(), false);
 			}
 		}
 		

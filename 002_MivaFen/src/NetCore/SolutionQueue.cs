@@ -27,7 +27,7 @@ namespace MivaFen.NetCore
             stream = pdfStream;
             lexer = new ActivityDesigner(pdfStream);
             // The default handler is used until another one is assigned through CloseNode.
-            securityHandler = new ViewSite();
+            securityHandler = new PassThroughSecurityHandler();
         }
 
         #endregion

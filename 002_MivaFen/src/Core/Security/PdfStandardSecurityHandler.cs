@@ -776,7 +776,7 @@ namespace MivaFen.Core.Security
         {
             if (encryptDictionary == null)
             {
-                return new ViewSite();
+                return new PassThroughSecurityHandler();
             }
             byte[] tmpOwnerKeyArray;
             byte[] tmpUserkeyArray;

@@ -108,7 +108,7 @@ namespace MivaFen.Graphics.Operators
 				// The keys and values are written as they stand. Filters and abbreviations are not
 				// checked here.
 				ContentStreamWriter.WriteText(output, "BI\n");
-				var context = new SaveContext(0, output, new ViewSite(), false);
+				var context = new SaveContext(0, output, new PassThroughSecurityHandler(), false);
 
 				foreach (var entry in imageDictionary.Objects)
 				{

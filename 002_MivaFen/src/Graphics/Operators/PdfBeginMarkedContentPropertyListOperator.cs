@@ -89,7 +89,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			var context = new SaveContext(0, output, new ViewSite(), false);
+			var context = new SaveContext(0, output, new PassThroughSecurityHandler(), false);
 
 			if (tag != null)
 			{

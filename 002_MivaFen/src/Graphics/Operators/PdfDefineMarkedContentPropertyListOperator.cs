@@ -93,7 +93,7 @@ namespace MivaFen.Graphics.Operators
 
 			if (properties != null)
 			{
-				var context = new SaveContext(0, output, new ViewSite(), false);
+				var context = new SaveContext(0, output, new PassThroughSecurityHandler(), false);
 				properties.Save(context, 0);
 				output.WriteByte(0x20); //SAVE_SPACE
 			}

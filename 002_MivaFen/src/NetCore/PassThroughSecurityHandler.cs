@@ -6,9 +6,9 @@ namespace MivaFen.NetCore
     /// A pass-through handler: data and streams come back unchanged, and the same instance is
     /// returned rather than a copy.
     /// </summary>
-    internal class ViewSite : MivaFen.Core.Security.PdfSecurityHandler
+    internal class PassThroughSecurityHandler : MivaFen.Core.Security.PdfSecurityHandler
     {
-        public ViewSite() { }
+        public PassThroughSecurityHandler() { }
 
         internal override byte[] EncryptData(byte[] data, int objectNumber, int generationNumber)
         {
