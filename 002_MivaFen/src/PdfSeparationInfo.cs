@@ -119,7 +119,7 @@ namespace MivaFen
                     if (dc[0] == '/')
                     {
                         dc = dc.Substring(1);
-                        dc = PackageResolver.CloseNode(dc);
+                        dc = PdfSyntaxHelper.DecodeName(dc);
                     }
                 }
 

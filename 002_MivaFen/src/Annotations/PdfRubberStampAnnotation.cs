@@ -205,7 +205,7 @@ namespace MivaFen.Annotations
 				// yields an empty string.
 				string stampName = this.JoinVector.GetKeyValueAsString("/Name", "/").Substring(1);
 
-				stampName = PackageResolver.CloseNode(stampName);
+				stampName = PdfSyntaxHelper.DecodeName(stampName);
 
 				return stampName;
 			}
@@ -230,7 +230,7 @@ namespace MivaFen.Annotations
 					}
 					else
 					{
-						string stampName = PackageResolver.AttachToolbar(value);
+						string stampName = PdfSyntaxHelper.EncodeName(value);
 
 						JoinVector[PdfNames.Name] = PdfNames.GetMatchingName("/" + stampName);
 					}

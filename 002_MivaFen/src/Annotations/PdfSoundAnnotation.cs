@@ -64,7 +64,7 @@ namespace MivaFen.Annotations
             {
                 // Drops the leading slash of the stored name; a missing /Name falls back to "/"
                 // and so yields an empty string.
-                return PackageResolver.CloseNode(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
+                return PdfSyntaxHelper.DecodeName(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -79,7 +79,7 @@ namespace MivaFen.Annotations
                 {
                     // Only a name accepted by PdfTextAnnotationName.ReducePage triggers a redraw;
                     // any other name is stored after passing through
-                    // PackageResolver.AttachToolbar, and no redraw happens.
+                    // PdfSyntaxHelper.EncodeName, and no redraw happens.
                     if (PdfTextAnnotationName.IsStandardName(value))
                     {
                         JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
@@ -87,7 +87,7 @@ namespace MivaFen.Annotations
                     }
                     else
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PackageResolver.AttachToolbar(value));
+                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
                     }
                 }
             }

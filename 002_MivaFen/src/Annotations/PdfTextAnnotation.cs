@@ -314,7 +314,7 @@ namespace MivaFen.Annotations
             {
                 // A missing /Name defaults to "/". Stripping the first character then leaves an
                 // empty string, so the getter never fails on a missing name.
-                return PackageResolver.CloseNode(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
+                return PdfSyntaxHelper.DecodeName(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -337,7 +337,7 @@ namespace MivaFen.Annotations
                     }
                     else
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PackageResolver.AttachToolbar(value));
+                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
                     }
                 }
             }

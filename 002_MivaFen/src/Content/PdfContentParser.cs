@@ -1026,9 +1026,9 @@ namespace MivaFen.Content
 
                     if (cStrippedByte == 'I')
                     {
-                        if (PackageResolver.ListSelection(previousUrl.SelectStore.Peek()))
+                        if (PdfSyntaxHelper.IsWhiteSpace(previousUrl.SelectStore.Peek()))
                         {
-                            if (PackageResolver.ListSelection(nPrevByte) || nPrevByte == '>' || nPrevByte == '~')
+                            if (PdfSyntaxHelper.IsWhiteSpace(nPrevByte) || nPrevByte == '>' || nPrevByte == '~')
                             {
                                 break;
                             }

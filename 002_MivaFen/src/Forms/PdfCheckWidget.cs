@@ -61,7 +61,7 @@ namespace MivaFen.Forms
                         // decoded key name as the export value.
                         if (key != "/Off")
                         {
-                            this.exportValue = PackageResolver.CloseNode(key.Substring(1));
+                            this.exportValue = PdfSyntaxHelper.DecodeName(key.Substring(1));
 
                             // /Opt is looked up on the widget first, then on its parent field
                             // dictionary, because the options can be stored on either.
@@ -112,7 +112,7 @@ namespace MivaFen.Forms
             {
                 string st = "";
                 if (this.optionIndex == -1)
-                    st = "/" + PackageResolver.AttachToolbar(this.ExportValue);
+                    st = "/" + PdfSyntaxHelper.EncodeName(this.ExportValue);
                 else
                     st = "/" + this.optionIndex.ToString();
 
@@ -259,7 +259,7 @@ namespace MivaFen.Forms
                 if (this.optionIndex == -1)
                 {
                     // The old state name must be captured before exportValue is overwritten.
-                    string oldStateName = "/" + PackageResolver.AttachToolbar(this.exportValue);
+                    string oldStateName = "/" + PdfSyntaxHelper.EncodeName(this.exportValue);
                     bool wasChecked = this.Checked;
                     this.exportValue = value;
                     // A checked widget stays checked under its new state name.
@@ -276,7 +276,7 @@ namespace MivaFen.Forms
                             var stateAppearance = normalAppearanceDictionary[oldStateName];
 
                             normalAppearanceDictionary.RemoveKey(oldStateName);
-                            normalAppearanceDictionary["/" + PackageResolver.AttachToolbar(this.exportValue)] = stateAppearance;
+                            normalAppearanceDictionary["/" + PdfSyntaxHelper.EncodeName(this.exportValue)] = stateAppearance;
 
                             // If no /N dictionary exists, only the field value changes.
                             return;
@@ -333,7 +333,7 @@ namespace MivaFen.Forms
                         {
                             // Widgets that share this export value are all turned on together, and
                             // /V ends up as the last matching widget's state name.
-                            checkWidget.IncreaseTreeNode = PackageResolver.CloseNode(checkWidget.InsertPage);
+                            checkWidget.IncreaseTreeNode = PdfSyntaxHelper.DecodeName(checkWidget.InsertPage);
                             fieldDictionary[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(checkWidget.IncreaseTreeNode);
                         }
                         else
@@ -487,7 +487,7 @@ namespace MivaFen.Forms
             // "Yes", then the processed name, then "/" plus that name.
             stateName = stateName.Substring(1);
 
-            stateName = PackageResolver.AttachToolbar(stateName);
+            stateName = PdfSyntaxHelper.EncodeName(stateName);
 
             stateName = "/" + stateName;
 

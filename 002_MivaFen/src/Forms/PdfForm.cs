@@ -702,11 +702,11 @@ namespace MivaFen.Forms
 				{
 					xml.WriteStartElement("value");
 					// Name-type values are written with the leading slash removed and passed
-					// through PackageResolver.CloseNode.
+					// through PdfSyntaxHelper.DecodeName.
 					if (v.StartsWith("/"))
 					{
 						v = v.Substring(1);
-						v = PackageResolver.CloseNode(v);
+						v = PdfSyntaxHelper.DecodeName(v);
 					}
 					xml.WriteString(v);
 					xml.WriteEndElement();
@@ -785,7 +785,7 @@ namespace MivaFen.Forms
 					if (v.StartsWith("/"))
 					{
 						v = v.Substring(1);
-						v = PackageResolver.CloseNode(v);
+						v = PdfSyntaxHelper.DecodeName(v);
 					}
 					xml.WriteString(v);
 				}

@@ -197,7 +197,7 @@ namespace MivaFen.Graphics
             string tagName = tag.Value;
             // The raw tag value is passed through AttachToolbar before use, so the emitted operand
             // is that result, not tag.Value as given.
-            tagName = MivaFen.NetCore.PackageResolver.AttachToolbar(tagName, true);
+            tagName = MivaFen.NetCore.PdfSyntaxHelper.EncodeName(tagName, true);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " BMC ");
         }
 
@@ -580,7 +580,7 @@ namespace MivaFen.Graphics
             string tagName = tag.Value;
             // The tag goes through the same AttachToolbar step as in BeginMarkedContent, so both
             // operators emit the tag the same way.
-            tagName = MivaFen.NetCore.PackageResolver.AttachToolbar(tagName, true);
+            tagName = MivaFen.NetCore.PdfSyntaxHelper.EncodeName(tagName, true);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " MP ");
         }
 

@@ -20,7 +20,7 @@ namespace MivaFen.Graphics
         PdfCosName pdfCosName = colorantNames.GetElement(i) as PdfCosName;
         if (pdfCosName != null)
         {
-          string item = PackageResolver.CloseNode(pdfCosName.Value.Substring(1));
+          string item = PdfSyntaxHelper.DecodeName(pdfCosName.Value.Substring(1));
           // The base method is called directly to avoid the override, which would insert the name
           // into the Cos array a second time.
           base.InsertItem(index, item);
@@ -34,12 +34,12 @@ namespace MivaFen.Graphics
       base.InsertItem(index, newItem);
       // Every change is mirrored into the Cos array at the same index, so both stay in the same
       // order.
-      colorantNames.Insert(index, new PdfCosName("/" + PackageResolver.AttachToolbar(newItem)));
+      colorantNames.Insert(index, new PdfCosName("/" + PdfSyntaxHelper.EncodeName(newItem)));
     }
     protected override void SetItem(int index, string newItem)
     {
       base.SetItem(index, newItem);
-      colorantNames[index] = new PdfCosName("/" + PackageResolver.AttachToolbar(newItem));
+      colorantNames[index] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(newItem));
     }
     protected override void RemoveItem(int index)
     {

@@ -103,7 +103,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				// Substring(1) strops the leading slash from the stored name.
-				return PackageResolver.CloseNode(PublishPackage.GetElementAsString(1).Substring(1));
+				return PdfSyntaxHelper.DecodeName(PublishPackage.GetElementAsString(1).Substring(1));
 			}
 			set
 			{
@@ -113,7 +113,7 @@ namespace MivaFen.Graphics
 					throw new ArgumentNullException("Colorant", "Colorant cannot be null or empty.");
 				}
 				// The stored name gets a leading slash, which the getter removes again.
-				PublishPackage[1] = new PdfCosName("/" + PackageResolver.AttachToolbar(value));
+				PublishPackage[1] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
 			}
 		}
 

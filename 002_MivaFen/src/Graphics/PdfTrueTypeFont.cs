@@ -317,7 +317,7 @@ namespace MivaFen.Graphics
             }
             if (descriptor != null)
             {
-                string name = PackageResolver.CloseNode(descriptor.GetKeyValueAsString("/FontName", "/").Substring(1));
+                string name = PdfSyntaxHelper.DecodeName(descriptor.GetKeyValueAsString("/FontName", "/").Substring(1));
                 PdfCosArray bBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (bBox == null)
                 {

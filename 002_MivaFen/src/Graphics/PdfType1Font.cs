@@ -83,7 +83,7 @@ namespace MivaFen.Graphics
 			int[] lengths;
 			PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
 			fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
-			fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
+			fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
 			fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.IncreaseIcon);
 			fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.DisposeStore);
 			fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.SearchSolution);
@@ -114,8 +114,8 @@ namespace MivaFen.Graphics
 				[PdfNames.Subtype] = PdfNames.Type1
 			};
 
-			fontDictionary[PdfNames.BaseFont] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
-			fontDictionary[PdfNames.Name] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
+			fontDictionary[PdfNames.BaseFont] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
+			fontDictionary[PdfNames.Name] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
 			fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 			fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
 			fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
@@ -132,7 +132,7 @@ namespace MivaFen.Graphics
 
 			if (fontDescriptorDictionary != null)
 			{
-				string fontName = MivaFen.NetCore.PackageResolver.CloseNode(fontDescriptorDictionary.GetKeyValueAsString("/FontName", "/").Substring(1));
+				string fontName = MivaFen.NetCore.PdfSyntaxHelper.DecodeName(fontDescriptorDictionary.GetKeyValueAsString("/FontName", "/").Substring(1));
 				PdfCosArray fontBBoxArray = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
 
 				if (fontBBoxArray == null)

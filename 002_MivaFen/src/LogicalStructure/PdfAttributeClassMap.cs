@@ -85,7 +85,7 @@ namespace MivaFen.LogicalStructure
             }
 
             // The trimmed name without a slash is kept in the list, while the array gets the
-            // slash-prefixed name converted by PackageResolver.AttachToolbar.
+            // slash-prefixed name converted by PdfSyntaxHelper.EncodeName.
             newItem = newItem.Trim();
             base.InsertItem(index, newItem);
 
@@ -94,7 +94,7 @@ namespace MivaFen.LogicalStructure
                 newItem = "/" + newItem;
             }
 
-            newItem = PackageResolver.AttachToolbar(newItem, true);
+            newItem = PdfSyntaxHelper.EncodeName(newItem, true);
             m_cosArray.Insert(index, new PdfCosName(newItem));
         }
 
@@ -113,7 +113,7 @@ namespace MivaFen.LogicalStructure
                 newItem = "/" + newItem;
             }
 
-            newItem = PackageResolver.AttachToolbar(newItem, true);
+            newItem = PdfSyntaxHelper.EncodeName(newItem, true);
             if (m_cosArray == null)
             {
                 m_cosName = new PdfCosName(newItem);
@@ -206,7 +206,7 @@ namespace MivaFen.LogicalStructure
                 name = "/" + name;
             }
 
-            name = PackageResolver.AttachToolbar(name, true);
+            name = PdfSyntaxHelper.EncodeName(name, true);
             m_cosDictionary[name] = attribute.CosDictionary;
         }
 
@@ -229,7 +229,7 @@ namespace MivaFen.LogicalStructure
                 name = "/" + name;
             }
 
-            name = PackageResolver.AttachToolbar(name, true);
+            name = PdfSyntaxHelper.EncodeName(name, true);
             m_cosDictionary[name] = attributes.OpenDomain;
         }
 
@@ -247,7 +247,7 @@ namespace MivaFen.LogicalStructure
                 name = "/" + name;
             }
 
-            name = PackageResolver.AttachToolbar(name, true);
+            name = PdfSyntaxHelper.EncodeName(name, true);
             m_cosDictionary.RemoveKey(name);
         }
 

@@ -47,7 +47,7 @@ namespace MivaFen.LogicalStructure
 				if (value != null)
 				{
 					// Drops the leading slash of the stored name before decoding it.
-					value = PackageResolver.CloseNode(value.Substring(1));
+					value = PdfSyntaxHelper.DecodeName(value.Substring(1));
 				}
 				return value;
 			}
@@ -73,7 +73,7 @@ namespace MivaFen.LogicalStructure
 				}
 				if (value != null)
 				{
-					dictionary[structureType] = new PdfCosName(prefix + PackageResolver.AttachToolbar(value, hasStandardRoleIntro));
+					dictionary[structureType] = new PdfCosName(prefix + PdfSyntaxHelper.EncodeName(value, hasStandardRoleIntro));
 				}
 				else
 				{

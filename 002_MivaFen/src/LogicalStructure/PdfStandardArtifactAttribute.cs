@@ -26,7 +26,7 @@ namespace MivaFen.LogicalStructure
 			get
 			{
 				// A missing or unrecognised Type falls back to Layout.
-				return PackageResolver.ClearConnection(CosDictionary.GetKeyValueAsString(PdfNames.Type, ""), PdfStandardArtifactType.Layout);
+				return PdfSyntaxHelper.ParseEnum(CosDictionary.GetKeyValueAsString(PdfNames.Type, ""), PdfStandardArtifactType.Layout);
 			}
 			set
 			{
@@ -42,7 +42,7 @@ namespace MivaFen.LogicalStructure
 			get
 			{
 				// A missing or unrecognised Subtype falls back to Unknown.
-				return PackageResolver.ClearConnection(CosDictionary.GetKeyValueAsString(PdfNames.Subtype, ""), PdfStandardArtifactSubtype.Unknown);
+				return PdfSyntaxHelper.ParseEnum(CosDictionary.GetKeyValueAsString(PdfNames.Subtype, ""), PdfStandardArtifactSubtype.Unknown);
 			}
 			set
 			{

@@ -18,7 +18,7 @@ namespace MivaFen.LogicalStructure
             {
                 // Reads the stored name and maps it to the enum through PackageResolver, falling
                 // back to None when the key is absent.
-                return PackageResolver.ClearConnection<PdfStandardListNumbering>(CosDictionary.GetKeyValueAsString(PdfNames.ListNumbering, ""), PdfStandardListNumbering.None);
+                return PdfSyntaxHelper.ParseEnum<PdfStandardListNumbering>(CosDictionary.GetKeyValueAsString(PdfNames.ListNumbering, ""), PdfStandardListNumbering.None);
             }
 
             set

@@ -71,7 +71,7 @@ namespace MivaFen.LogicalStructure
             {
                 // Falls back to Both when the key is missing or the stored name does not map to
                 // the enum.
-                return PackageResolver.ClearConnection<PdfStandardTableScope>(CosDictionary.GetKeyValueAsString(PdfNames.Scope, ""), PdfStandardTableScope.Both);
+                return PdfSyntaxHelper.ParseEnum<PdfStandardTableScope>(CosDictionary.GetKeyValueAsString(PdfNames.Scope, ""), PdfStandardTableScope.Both);
             }
 
             set

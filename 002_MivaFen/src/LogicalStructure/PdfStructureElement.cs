@@ -168,7 +168,7 @@ namespace MivaFen.LogicalStructure
 
                 // The name is passed through PackageResolver before it is returned, so the result
                 // may differ from the raw S value.
-                type = PackageResolver.CloseNode(type);
+                type = PdfSyntaxHelper.DecodeName(type);
 
                 return type;
             }
@@ -191,7 +191,7 @@ namespace MivaFen.LogicalStructure
                     value = "/" + value;
                 }
 
-                value = PackageResolver.AttachToolbar(value, true);
+                value = PdfSyntaxHelper.EncodeName(value, true);
 
                 cosDictionary[PdfNames.S] = new PdfCosName(value);
             }

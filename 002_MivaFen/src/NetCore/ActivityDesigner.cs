@@ -137,7 +137,7 @@ namespace MivaFen.NetCore
    while (true)
    {
     b = syncObjectToken.ReadByte();
-    if (!PackageResolver.ListSelection(b))
+    if (!PdfSyntaxHelper.IsWhiteSpace(b))
      break;
    }
 

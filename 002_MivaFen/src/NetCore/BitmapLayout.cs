@@ -140,7 +140,7 @@ namespace MivaFen.NetCore
                         num = previousUrl.SelectStore.ReadByte();
                         // The data ends at "EI" preceded by whitespace, '>' or '~' and followed by
                         // the byte that ListSelection accepts.
-                        if (num == 73 && (PackageResolver.ListSelection(previousUrl.SelectStore.Peek()) && (PackageResolver.ListSelection(num2) || num2 == 62 || num2 == 126)))
+                        if (num == 73 && (PdfSyntaxHelper.IsWhiteSpace(previousUrl.SelectStore.Peek()) && (PdfSyntaxHelper.IsWhiteSpace(num2) || num2 == 62 || num2 == 126)))
                         {
                             break;
                         }

@@ -975,7 +975,7 @@ namespace MivaFen.NetCore
 
 		static internal void HideAssembly(Stream syncObjectToken, string optionsList)
 		{
-			string lockToken = PackageResolver.AttachToolbar(optionsList, optionsList.StartsWith("/"));
+			string lockToken = PdfSyntaxHelper.EncodeName(optionsList, optionsList.StartsWith("/"));
 			ContentStreamWriter.WriteText(syncObjectToken, lockToken + " BMC\n");
 		}
 
@@ -985,7 +985,7 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal void HideAssembly(Stream syncObjectToken, string optionsList, PdfCosDictionary lockToken)
 		{
-			string timerSet = PackageResolver.AttachToolbar(optionsList, optionsList.StartsWith("/"));
+			string timerSet = PdfSyntaxHelper.EncodeName(optionsList, optionsList.StartsWith("/"));
 			ContentStreamWriter.WriteText(syncObjectToken, timerSet + " ");
 			SaveContext wrapperToken = new SaveContext(0, syncObjectToken, new PassThroughSecurityHandler(), false);
 			lockToken.Save(wrapperToken, 0L);

@@ -45,13 +45,13 @@ namespace MivaFen.NetCore {
                 // Subtype is a PDF name; the leading slash is dropped before decoding, and an
                 // empty result means no MIME type.
                 string mimeType = stream.GetKeyValueAsString("/Subtype", "");
-                if(mimeType.Length > 0) mimeType = PackageResolver.CloseNode(mimeType.Substring(1));
+                if(mimeType.Length > 0) mimeType = PdfSyntaxHelper.DecodeName(mimeType.Substring(1));
                 return mimeType;
             }
             set {
                 // The value is encoded before it is written, since characters such as '/' cannot
                 // appear raw in a name.
-                string encodedMimeType = PackageResolver.AttachToolbar(value);
+                string encodedMimeType = PdfSyntaxHelper.EncodeName(value);
                 stream[PdfNames.Subtype] = new PdfCosName("/" + encodedMimeType);
             }
         }

@@ -1462,7 +1462,7 @@ namespace MivaFen.NetCore
             var seekResult = this.fileStream.Seek(0, System.IO.SeekOrigin.Begin);
             var readBytes = this.fileStream.Read(this.buffer, 0, 1024);
             byte[] magicBytes = new byte[] { 0x25, 0x50, 0x44, 0x46, 0x2d }; //%PDF-
-            int findIndex = PackageResolver.ReducePage(this.buffer, 0, magicBytes);
+            int findIndex = PdfSyntaxHelper.IndexOf(this.buffer, 0, magicBytes);
             if (findIndex >= 0)
             {
                 this.pdfVersion = SymbolTable.BatchBuildMemory.ConnectTemplate(this.buffer, findIndex + 5, 3);
@@ -1483,10 +1483,10 @@ namespace MivaFen.NetCore
                 byte[] xrefBytes = new byte[] { 0x73, 0x74, 0x61, 0x72, 0x74, 0x78, 0x72, 0x65, 0x66 }; //startxref
                 for (int i = readBytes - xrefBytes.Length; i >= 0; i--)
                 {
-                    if (PackageResolver.OpenDomain(trailerBytes, i, xrefBytes, 0, xrefBytes.Length))
+                    if (PdfSyntaxHelper.Matches(trailerBytes, i, xrefBytes, 0, xrefBytes.Length))
                     {
                         i = i + 9;
-                        while (PackageResolver.ListSelection(trailerBytes[i]) && i < readBytes)
+                        while (PdfSyntaxHelper.IsWhiteSpace(trailerBytes[i]) && i < readBytes)
                         {
                             i++;
                         }
@@ -1554,7 +1554,7 @@ namespace MivaFen.NetCore
             bool result = false;
             var seekResult = this.fileStream.Seek(offset, System.IO.SeekOrigin.Begin);
             int readByte = this.fileStream.ReadByte();
-			while (PackageResolver.ListSelection(readByte))
+			while (PdfSyntaxHelper.IsWhiteSpace(readByte))
 			{
                 readByte = this.fileStream.ReadByte();
 			}
@@ -2167,7 +2167,7 @@ namespace MivaFen.NetCore
 			int readBytesCount = this.fileStream.Read(this.buffer, 0, 1024);
 			this.fileStream.Position = xrefPos;
 			byte[] magicBytes = new byte[] { 0x25, 0x50, 0x44, 0x46, 0x2d }; //%PDF-
-			int findIndex = PackageResolver.ReducePage(this.buffer, 0, magicBytes);
+			int findIndex = PdfSyntaxHelper.IndexOf(this.buffer, 0, magicBytes);
 			if (findIndex >= 0)
 			{
 				this.fileStream.Position = xrefPos + findIndex + 8;
@@ -2380,7 +2380,7 @@ namespace MivaFen.NetCore
 						byte[] endObjBytes = new byte[] { 0x65, 0x6e, 0x64, 0x6f, 0x62, 0x6a }; //endobj
 						int limit = endObjBytes.Length; 
 						int tmpReadBytesCount = this.fileStream.Read(this.buffer, 0, limit);
-						while (!PackageResolver.OpenDomain(this.buffer, 0, endStreamBytes, 0, limit) && !PackageResolver.OpenDomain(this.buffer, 0, endObjBytes, 0, limit))
+						while (!PdfSyntaxHelper.Matches(this.buffer, 0, endStreamBytes, 0, limit) && !PdfSyntaxHelper.Matches(this.buffer, 0, endObjBytes, 0, limit))
 						{
 							int readByte = this.fileStream.ReadByte();
                             if (readByte == -1)

@@ -338,8 +338,8 @@ namespace MivaFen.NetCore {
 
 						if (rawByte == 'I') {
 							
-							if (PackageResolver.ListSelection(this.previousUrl.SelectStore.Peek())) {
-								if (PackageResolver.ListSelection(lastByte) || lastByte == '>' || lastByte == '~') {
+							if (PdfSyntaxHelper.IsWhiteSpace(this.previousUrl.SelectStore.Peek())) {
+								if (PdfSyntaxHelper.IsWhiteSpace(lastByte) || lastByte == '>' || lastByte == '~') {
 									if (this.layerDepth > 0) {
 										this.outputStream.WriteByte((byte)'\n');
 									}

@@ -373,7 +373,7 @@ namespace MivaFen.NetCore
 
         /// <summary>
         /// Hex decoding. Each pair of hex digits becomes one byte, high digit first. Characters
-        /// accepted by PackageResolver.ListSelection are skipped. '&gt;' ends the data, and any
+        /// accepted by PdfSyntaxHelper.IsWhiteSpace are skipped. '&gt;' ends the data, and any
         /// other character stops decoding silently.
         /// </summary>
         internal static void AsciiHexDecode(Stream input, PdfStream output)
@@ -416,7 +416,7 @@ namespace MivaFen.NetCore
 
                     break;
                 }
-                else if(!PackageResolver.ListSelection(current))
+                else if(!PdfSyntaxHelper.IsWhiteSpace(current))
                 {
                     break;
                 }
@@ -516,7 +516,7 @@ namespace MivaFen.NetCore
 
                         break;
                     }
-                    else if(!PackageResolver.ListSelection(bt))
+                    else if(!PdfSyntaxHelper.IsWhiteSpace(bt))
                         break;
                 }
             }

@@ -231,7 +231,7 @@ internal class ToolbarManager : PdfFont
 	{
 		PdfCosDictionary pdfCosDictionary = (base.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
 		PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
-		string sItemCnt = PackageResolver.CloseNode(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
+		string sItemCnt = PdfSyntaxHelper.DecodeName(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
 		PdfCosArray storePos = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;
 		if (storePos == null)
 		{

@@ -70,7 +70,7 @@ namespace MivaFen.Portfolios
 
 				// Lookups use the same slash-prefixed, converted form that the constructor and
 				// setter store, so a plain key and a stored key only match after this step.
-				key = "/" + PackageResolver.AttachToolbar(key);
+				key = "/" + PdfSyntaxHelper.EncodeName(key);
 				if (fields.ContainsKey(key))
 				{
 					return fields[key];
@@ -93,7 +93,7 @@ namespace MivaFen.Portfolios
 					throw new ArgumentException("key", "'Type' is a reserved key.");
 				}
 
-				key = "/" + PackageResolver.AttachToolbar(key);
+				key = "/" + PdfSyntaxHelper.EncodeName(key);
 				// A null value removes the field from both the map and the underlying dictionary,
 				// so the two never disagree.
 				if (value != null)
@@ -127,7 +127,7 @@ namespace MivaFen.Portfolios
 				{
 					// Strips the leading slash and reverses the key conversion applied in the
 					// indexer, so the returned keys can be passed back to it.
-					keys[i] = PackageResolver.CloseNode(keys[i].Substring(1));
+					keys[i] = PdfSyntaxHelper.DecodeName(keys[i].Substring(1));
 				}
 				return keys;
 			}

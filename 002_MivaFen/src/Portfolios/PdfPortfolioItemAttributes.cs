@@ -54,7 +54,7 @@ namespace MivaFen.Portfolios
 
                 // Keys are stored slash-prefixed and converted, the same form that the Keys
                 // property reverses.
-                attributeKey = "/" + PackageResolver.AttachToolbar(attributeKey);
+                attributeKey = "/" + PdfSyntaxHelper.EncodeName(attributeKey);
                 return dictionary[attributeKey];
             }
             set
@@ -71,7 +71,7 @@ namespace MivaFen.Portfolios
                     throw new ArgumentException("attributeKey", "'Type' is a reserved key, it cannot be used as an attribute key.");
                 }
 
-                attributeKey = "/" + PackageResolver.AttachToolbar(attributeKey);
+                attributeKey = "/" + PdfSyntaxHelper.EncodeName(attributeKey);
                 // A null value deletes the entry instead of storing a null.
                 if (value != null)
                 {
@@ -101,7 +101,7 @@ namespace MivaFen.Portfolios
                     // The Type entry is a structural key, so it is left out of the attribute list.
                     if (cosKeys[i] != "/Type")
                     {
-                        string key = PackageResolver.CloseNode(cosKeys[i].Substring(1));
+                        string key = PdfSyntaxHelper.DecodeName(cosKeys[i].Substring(1));
                         keys.Add(key);
                     }
                 }

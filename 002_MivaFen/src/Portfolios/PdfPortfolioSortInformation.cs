@@ -130,13 +130,13 @@ namespace MivaFen.Portfolios
                         string value = sfArray.GetElementAsString(i);
 
                         // The leading slash of the name form is stripped before the value is
-                        // converted by PackageResolver.CloseNode.
+                        // converted by PdfSyntaxHelper.DecodeName.
                         if (value.StartsWith("/"))
                         {
                             value = value.Substring(1);
                         }
 
-                        value = PackageResolver.CloseNode(value);
+                        value = PdfSyntaxHelper.DecodeName(value);
                         result[i] = value;
                     }
                 }
@@ -156,9 +156,9 @@ namespace MivaFen.Portfolios
 
                 for (int i = 0; i < value.Length; i++)
                 {
-                    // Each field is converted by PackageResolver.AttachToolbar and prefixed with a
+                    // Each field is converted by PdfSyntaxHelper.EncodeName and prefixed with a
                     // slash to form a name.
-                    string name = "/" + PackageResolver.AttachToolbar(value[i]);
+                    string name = "/" + PdfSyntaxHelper.EncodeName(value[i]);
                     array.Add(new PdfCosName(name));
                 }
 

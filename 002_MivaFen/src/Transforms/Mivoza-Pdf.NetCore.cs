@@ -264,11 +264,11 @@ namespace MivaFen.NetCore
                         {
                             int n = previousUrl.SelectStore.Peek();
 
-                            if (PackageResolver.ListSelection(n))
+                            if (PdfSyntaxHelper.IsWhiteSpace(n))
                             {
                                 // The byte before "EI" must satisfy ListSelection or be '>' or
                                 // '~', so data ending in a filter terminator is also accepted.
-                                if (PackageResolver.ListSelection(p) || p == '>' || p == '~')
+                                if (PdfSyntaxHelper.IsWhiteSpace(p) || p == '>' || p == '~')
                                 {
                                     // found end of inline image data
                                     break;

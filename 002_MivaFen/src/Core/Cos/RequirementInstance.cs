@@ -51,7 +51,7 @@ namespace MivaFen.Core.Cos
 		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)
 		{
 			// The name goes through PackageResolver before writing, unlike ControlProvider below.
-			NetCore.ContentStreamWriter.WriteText(saveContext.Stream, NetCore.PackageResolver.AttachToolbar(value, true));
+			NetCore.ContentStreamWriter.WriteText(saveContext.Stream, NetCore.PdfSyntaxHelper.EncodeName(value, true));
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

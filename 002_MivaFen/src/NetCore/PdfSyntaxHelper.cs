@@ -7,14 +7,14 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// Byte-search and PDF name helpers: #XX escaping of names, white-space test, enum lookup.
 	/// </summary>
-	internal static class PackageResolver
+	internal static class PdfSyntaxHelper
 	{
 		/// <summary>
 		/// Returns the first index at or after startIndex where pattern starts, or -1. The pattern
 		/// is compared from its last byte backwards and the scan always advances at least one byte.
 		/// An empty pattern matches at startIndex.
 		/// </summary>
-		internal static int ReducePage(byte[] data, int startIndex, byte[] pattern)
+		internal static int IndexOf(byte[] data, int startIndex, byte[] pattern)
 		{
 			int index = 0;
 			byte[] shiftTable = new byte[256];
@@ -49,7 +49,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Compares count bytes starting at the two offsets. A count of 0 gives true.
 		/// </summary>
-		internal static bool OpenDomain(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)
+		internal static bool Matches(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)
 		{
 			bool result = true;
 
@@ -68,7 +68,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// The PDF white-space bytes: NUL, space, tab, line feed, form feed and carriage return.
 		/// </summary>
-		internal static bool ListSelection(int value)
+		internal static bool IsWhiteSpace(int value)
 		{
 			return value == 0x0 || value == 0x20 || value == 0X9 || value == 0XA || value == 0XC || value == 0XD;
 		}
@@ -78,9 +78,9 @@ namespace MivaFen.NetCore
 			return value == 0X28 || value == 0X3C || value == 0X3E || value == 0X5B || value == 0X5D || value == 0X7B || value == 0X7D || value == 0X29 || value == 0X2F;
 		}
 
-		internal static string AttachToolbar(string text)
+		internal static string EncodeName(string text)
 		{
-			return AttachToolbar(text, false);
+			return EncodeName(text, false);
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace MivaFen.NetCore
 		/// plus two upper-case hex digits, so "a#b" gives "a#23b". With hasLeadingSlash the output
 		/// starts with "/" and the first input byte is dropped.
 		/// </summary>
-		internal static string AttachToolbar(string text, bool hasLeadingSlash)
+		internal static string EncodeName(string text, bool hasLeadingSlash)
 		{
 			StringBuilder builder = new StringBuilder(hasLeadingSlash ? "/" : "");
 
@@ -96,7 +96,7 @@ namespace MivaFen.NetCore
 
 			for (int i = hasLeadingSlash ? 1 : 0; i < value.Length; i++)
 			{
-				if (IsDelimiter(value[i]) || ListSelection(value[i]) || value[i] > 127 || value[i] == '#' || value[i] == '%')
+				if (IsDelimiter(value[i]) || IsWhiteSpace(value[i]) || value[i] > 127 || value[i] == '#' || value[i] == '%')
 				{
 					builder.AppendFormat(CultureInfo.InvariantCulture, "#{0:X2}", value[i]);
 				}
@@ -114,7 +114,7 @@ namespace MivaFen.NetCore
 		/// escape becomes several chars. A '#' without two hex digits after it is kept. Null gives
 		/// "".
 		/// </summary>
-		internal static string CloseNode(string text)
+		internal static string DecodeName(string text)
 		{
 			if (text == null)
 			{
@@ -162,7 +162,7 @@ namespace MivaFen.NetCore
 		/// case-sensitive, so the name must match exactly even though Parse ignores case. Values of
 		/// length 0 or 1 return defaultValue.
 		/// </summary>
-		internal static T ClearConnection<T>(string value, T defaultValue)
+		internal static T ParseEnum<T>(string value, T defaultValue)
 		{
 			T result = defaultValue;
 
