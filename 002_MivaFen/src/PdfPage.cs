@@ -718,17 +718,17 @@ namespace MivaFen
 		internal override void UncheckToolbar()
 		{
 			// Both calls act on the middle stream of the current graphics layer.
-			DockingPaneLayout.SortMethod(graphics.InsertPath.InternalStream);
+			ContentOperatorWriter.RestoreGraphicsState(graphics.InsertPath.InternalStream);
 		}
 
 		/// <summary>Updates the current graphics content stream for the visible page area and rotation.</summary>
 		internal override void IncreaseIcon()
 		{
-			DockingPaneLayout.BuildCondition(graphics.InsertPath.InternalStream);
+			ContentOperatorWriter.SaveGraphicsState(graphics.InsertPath.InternalStream);
 			var rect = cropBox ?? mediaBox;
 			// The visible box and the rotation are handed over together so the content can be
 			// oriented to match the page.
-			DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY, Rotation);
+			ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY, Rotation);
 		}
 
 		/// <summary>Removes image references from the XObject dictionaries of the resources, including nested resources.</summary>

@@ -386,7 +386,7 @@ namespace MivaFen.Annotations
             }
             double[] annotationBoundingBox = new double[]{0, 0, annotationWidth, annotationHeight};
             annotationStream[PdfNames.BBox] = new PdfCosArray(annotationBoundingBox);
-            double[] annotatioBoundingMatrix = DockingPaneLayout.ListSelection(annotationBoundingBox, rotationDegrees);
+            double[] annotatioBoundingMatrix = ContentOperatorWriter.GetQuarterTurnMatrix(annotationBoundingBox, rotationDegrees);
             annotationStream[PdfNames.Matrix] = new PdfCosArray(annotatioBoundingMatrix);
             annotationStream.InternalStream = new PdfBlockStream();
             ContentStreamWriter.WriteText(annotationStream.InternalStream, annotationOpacity);

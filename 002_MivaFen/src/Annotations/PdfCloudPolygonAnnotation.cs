@@ -152,7 +152,7 @@ namespace MivaFen.Annotations
             appearanceStream[PdfNames.BBox] = new PdfCosArray(location);
             // The /Matrix is derived from the unrotated box and the rotation, so the form is
             // turned back onto the page rectangle.
-            double[] invariant = DockingPaneLayout.ListSelection(location, rotation);
+            double[] invariant = ContentOperatorWriter.GetQuarterTurnMatrix(location, rotation);
 
             appearanceStream[PdfNames.Matrix] = new PdfCosArray(invariant);
 

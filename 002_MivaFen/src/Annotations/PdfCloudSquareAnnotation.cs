@@ -124,7 +124,7 @@ namespace MivaFen.Annotations
             double[] location = new double[] { 0, 0, width, height };
 
             appearanceStream[PdfNames.BBox] = new PdfCosArray(location);
-            double[] invariant = DockingPaneLayout.ListSelection(location, rotation);
+            double[] invariant = ContentOperatorWriter.GetQuarterTurnMatrix(location, rotation);
 
             appearanceStream[PdfNames.Matrix] = new PdfCosArray(invariant);
 

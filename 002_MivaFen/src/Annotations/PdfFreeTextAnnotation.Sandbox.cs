@@ -515,9 +515,9 @@ namespace MivaFen.Annotations
             // them. For example, with width 100 and border 1, the area starts at x 1 and is 98
             // wide.
             double[] fourSides = DrawBorder(this.appearance, false);
-            DockingPaneLayout.FindStore(this.appearance.Graphics.InsertPath.InternalStream, fourSides[0], fourSides[1], (width - fourSides[0] - fourSides[2]), (height - fourSides[1] - fourSides[3]), 0);
+            ContentOperatorWriter.Rectangle(this.appearance.Graphics.InsertPath.InternalStream, fourSides[0], fourSides[1], (width - fourSides[0] - fourSides[2]), (height - fourSides[1] - fourSides[3]), 0);
             // Draws clipping path.
-            DockingPaneLayout.FindDirectory(this.appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Clip(this.appearance.Graphics.InsertPath.InternalStream);
 
             // The background is written after the clip path, so the clip bounds what this full-box
             // fill covers.
@@ -662,19 +662,19 @@ namespace MivaFen.Annotations
                     double height = appearance.Height;
 
                     // Draws the path.
-                    DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, borderThickness / 2.0);
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, borderThickness / 2.0);
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, height - borderThickness / 2.0);
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, height - borderThickness / 2.0);
-                    DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, height - borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, height - borderThickness / 2.0);
+                    ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                    DockingPaneLayout.UnregisterNode(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
                     // The border colour's components are packed into the shared doubleBuffer and
                     // passed with their count.
                     int length = borderColor.BatchBuildMemory(this.doubleBuffer, 0);
-                    DockingPaneLayout.PublishPackage(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, this.doubleBuffer, 0, length);
-                    DockingPaneLayout.ExitTreeNode(appearance.Graphics.InsertPath.InternalStream, borderThickness);
-                    DockingPaneLayout.IncreaseIcon(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, this.doubleBuffer, 0, length);
+                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderThickness);
+                    ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);
 
                     // The stroke runs along the centre line at half the thickness in from each
                     // edge, so it covers 0..thickness on every side. The inset therefore equals
@@ -692,16 +692,16 @@ namespace MivaFen.Annotations
             double height = appearance.Height;
 
             // Draws the path.
-            DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, 0, 0);
-            DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, width, 0);
-            DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, width, height);
-            DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, 0, height);
-            DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, 0, 0);
+            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width, 0);
+            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width, height);
+            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, height);
+            ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-            DockingPaneLayout.ListLine(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.ExitTreeNode);
+            ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.ExitTreeNode);
             int length = color.BatchBuildMemory(this.doubleBuffer, 0);
-            DockingPaneLayout.CopyOutline(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
-            DockingPaneLayout.SplitPane(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
+            ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
         }
     }
 }

@@ -417,7 +417,7 @@ namespace MivaFen.Annotations
             stream[PdfNames.BBox] = new PdfCosArray(bbox);
 
             //need to adjust matrix when annotation has roation
-            double[] outmatrix = DockingPaneLayout.ListSelection(bbox, rotation);
+            double[] outmatrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotation);
             stream[PdfNames.Matrix] = new PdfCosArray(outmatrix);
 
             //draw the line coordinates

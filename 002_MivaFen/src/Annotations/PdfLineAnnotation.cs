@@ -557,7 +557,7 @@ namespace MivaFen.Annotations
 			}//if
 			double[] boundingBox = new double[] {0.0, 0.0, width, height};
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(boundingBox);
-			double[] m = DockingPaneLayout.ListSelection(boundingBox, rotation);
+			double[] m = ContentOperatorWriter.GetQuarterTurnMatrix(boundingBox, rotation);
 			appearanceStream[PdfNames.Matrix] = new PdfCosArray(m);
 				
 			double lineWidth = this.LineWidth;			

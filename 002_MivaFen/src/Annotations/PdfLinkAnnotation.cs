@@ -343,7 +343,7 @@ namespace MivaFen.Annotations
 			double[] bbox = new double[] { 0, 0, width, height };
 			apStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-			double[] matrix = DockingPaneLayout.ListSelection(bbox, rotation);
+			double[] matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotation);
 			apStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 			apStream.InternalStream = new PdfBlockStream();
 

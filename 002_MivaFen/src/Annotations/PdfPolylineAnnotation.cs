@@ -422,7 +422,7 @@ namespace MivaFen.Annotations
 			cosDictionary[PdfNames.BBox] = new PdfCosArray(bboxArray);
 
 			// Matrix
-			double[] matrix = DockingPaneLayout.ListSelection(bboxArray, currentRotation);
+			double[] matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bboxArray, currentRotation);
 			cosDictionary[PdfNames.Matrix] = new PdfCosArray(matrix);
 
 			double lineWidth = this.LineWidth;

@@ -261,7 +261,7 @@ namespace MivaFen.Annotations
             var bbox = new double[4] { 0, 0, visualRectangleWidth, visualRectangleHeigth };
             stream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-            var matrix = DockingPaneLayout.ListSelection(bbox, rotation);
+            var matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotation);
             stream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             //add graphics state operations
@@ -346,7 +346,7 @@ namespace MivaFen.Annotations
             var bbox = new double[4] { 0, 0, visualRectangleWidth, visualRectangleHeigth };
             stream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-            var matrix = DockingPaneLayout.ListSelection(bbox, rotation);
+            var matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotation);
             stream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             stream.InternalStream = new PdfBlockStream();

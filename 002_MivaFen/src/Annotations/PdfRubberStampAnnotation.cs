@@ -149,7 +149,7 @@ namespace MivaFen.Annotations
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
 			// create the matrix to unskew appearance
-			double[] matrix = DockingPaneLayout.ListSelection(bbox, this.Rotation);
+			double[] matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, this.Rotation);
 
 			appearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
@@ -159,27 +159,27 @@ namespace MivaFen.Annotations
 				// draw border
 				int colorComponentsCount = this.Color.BatchBuildMemory(doubleBuffer, 0);
 
-				DockingPaneLayout.UnregisterNode(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
+				ContentOperatorWriter.SetStrokeColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
 
-				DockingPaneLayout.PublishPackage(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
+				ContentOperatorWriter.SetStrokeColor(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
 
-				DockingPaneLayout.ListLine(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
+				ContentOperatorWriter.SetFillColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
 
-				DockingPaneLayout.CopyOutline(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
+				ContentOperatorWriter.SetFillColor(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
 
 				// set line width
-				DockingPaneLayout.ExitTreeNode(appearanceStream.InternalStream, 1.0);
+				ContentOperatorWriter.SetLineWidth(appearanceStream.InternalStream, 1.0);
 
 				// rectangle is in the center of the annotation rectancle bbox
-				DockingPaneLayout.BatchBuildToolbar(appearanceStream.InternalStream, 1.0, 1.0, bbox[2] - 2.0, bbox[3] - 2.0, 5.0, 5.0, 0.0);
+				ContentOperatorWriter.RoundedRectangleWithYCurves(appearanceStream.InternalStream, 1.0, 1.0, bbox[2] - 2.0, bbox[3] - 2.0, 5.0, 5.0, 0.0);
 
-				DockingPaneLayout.IncreaseIcon(appearanceStream.InternalStream);
+				ContentOperatorWriter.Stroke(appearanceStream.InternalStream);
 
-				DockingPaneLayout.ExtractSymbol(appearanceStream.InternalStream, 1.0, 0, 0, -1, 0, 10.0);
+				ContentOperatorWriter.ConcatMatrix(appearanceStream.InternalStream, 1.0, 0, 0, -1, 0, 10.0);
 
 				// The text form starts 4 units in and is scaled to bbox width minus 8, which
 				// leaves a 4-unit margin on each side. An 80-wide bbox gives the text 72 units.
-				DockingPaneLayout.BatchBuildDialog(appearanceStream.InternalStream, "/StampText", 4.0, 0.0, formXObject.Width, formXObject.Height, 0.0, (bbox[2] - 8.0) / formXObject.Width, bbox[3] / formXObject.Height, 1, 1);
+				ContentOperatorWriter.DrawXObject(appearanceStream.InternalStream, "/StampText", 4.0, 0.0, formXObject.Width, formXObject.Height, 0.0, (bbox[2] - 8.0) / formXObject.Width, bbox[3] / formXObject.Height, 1, 1);
 
 				appearanceStream.InternalStream = StreamFilters.FlateEncode(appearanceStream.InternalStream);
 

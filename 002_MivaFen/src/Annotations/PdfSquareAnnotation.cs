@@ -254,7 +254,7 @@ namespace MivaFen.Annotations
             ms[PdfNames.BBox] = new PdfCosArray(bbox);
 
             // The matrix maps the unrotated bbox back onto the rotated rectangle.
-            double[] m = DockingPaneLayout.ListSelection(bbox, rotate);
+            double[] m = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotate);
             ms[PdfNames.Matrix] = new PdfCosArray(m);
 
             ms.InternalStream = new PdfBlockStream();

@@ -315,7 +315,7 @@ namespace MivaFen.Annotations
 			double[] bbox = new double[] { 0, 0, width, height }; ;
 			appearanceCosStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-			double[] matrix = DockingPaneLayout.ListSelection(bbox, rotation);
+			double[] matrix = ContentOperatorWriter.GetQuarterTurnMatrix(bbox, rotation);
 
 			appearanceCosStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 

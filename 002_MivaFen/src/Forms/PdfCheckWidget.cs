@@ -710,10 +710,10 @@ namespace MivaFen.Forms
 
                 // The text color is set as both the stroking and non-stroking color, because the
                 // Cross is stroked while the other marks are filled.
-                DockingPaneLayout.ListLine(stream, va.ColorSpace.ExitTreeNode);
-                DockingPaneLayout.CopyOutline(stream, va.ColorSpace, this.doubleBuffer, 0, index);
-                DockingPaneLayout.UnregisterNode(stream, va.ColorSpace.ExitTreeNode);
-                DockingPaneLayout.PublishPackage(stream, va.ColorSpace, this.doubleBuffer, 0, index);
+                ContentOperatorWriter.SetFillColorSpace(stream, va.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetFillColor(stream, va.ColorSpace, this.doubleBuffer, 0, index);
+                ContentOperatorWriter.SetStrokeColorSpace(stream, va.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetStrokeColor(stream, va.ColorSpace, this.doubleBuffer, 0, index);
 
                 var style = this.CheckStyle;
 
@@ -723,10 +723,10 @@ namespace MivaFen.Forms
                         // The mark is placed at the top-left of the inset area, scaled from its
                         // 11.83 x 11.426 design box, shifted to the path's own origin, and then
                         // flipped vertically, because the path coordinates grow downward.
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, 1, rect.LLX, rect.URY);
-                        DockingPaneLayout.ExtractSymbol(stream, rect.Width / 11.83, 0, 0, rect.Height / 11.426, 0, 0);
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, 1, -1.3007813, 1.4000387);
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, -1, 0, 0);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, 1, rect.LLX, rect.URY);
+                        ContentOperatorWriter.ConcatMatrix(stream, rect.Width / 11.83, 0, 0, rect.Height / 11.426, 0, 0);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, 1, -1.3007813, 1.4000387);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, -1, 0, 0);
 
                         string checkPath = "12.867188 1.4000387 m " +
                                   "13.130859 1.85707 l " +
@@ -747,41 +747,41 @@ namespace MivaFen.Forms
                         break;
 
                     case PdfCheckStyle.Circle:
-                        DockingPaneLayout.LoadConfig(stream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
-                        DockingPaneLayout.SplitPane(stream);
+                        ContentOperatorWriter.Ellipse(stream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
+                        ContentOperatorWriter.Fill(stream);
                         break;
 
                     // A 1-unit line width, with the two diagonals drawn corner to corner.
                     case PdfCheckStyle.Cross:
-                        DockingPaneLayout.ExitTreeNode(stream, 1);
+                        ContentOperatorWriter.SetLineWidth(stream, 1);
 
-                        DockingPaneLayout.ProcessRegistry(stream, rect.LLX, rect.LLY, rect.URX, rect.URY);
-                        DockingPaneLayout.ProcessRegistry(stream, rect.LLX, rect.URY, rect.URX, rect.LLY);
+                        ContentOperatorWriter.MoveToLineTo(stream, rect.LLX, rect.LLY, rect.URX, rect.URY);
+                        ContentOperatorWriter.MoveToLineTo(stream, rect.LLX, rect.URY, rect.URX, rect.LLY);
 
-                        DockingPaneLayout.IncreaseIcon(stream);
+                        ContentOperatorWriter.Stroke(stream);
                         break;
 
                     // The diamond's four vertices are the midpoints of the inset area's edges.
                     case PdfCheckStyle.Diamond:
-                        DockingPaneLayout.FindAssembly(stream, rect.LLX, rect.LLY + rect.Height / 2);
-                        DockingPaneLayout.EnableNetwork(stream, rect.LLX + rect.Width / 2, rect.URY);
-                        DockingPaneLayout.EnableNetwork(stream, rect.URX, rect.LLY + rect.Height / 2);
-                        DockingPaneLayout.EnableNetwork(stream, rect.LLX + rect.Width / 2, rect.LLY);
-                        DockingPaneLayout.SplitPane(stream);
+                        ContentOperatorWriter.MoveTo(stream, rect.LLX, rect.LLY + rect.Height / 2);
+                        ContentOperatorWriter.LineTo(stream, rect.LLX + rect.Width / 2, rect.URY);
+                        ContentOperatorWriter.LineTo(stream, rect.URX, rect.LLY + rect.Height / 2);
+                        ContentOperatorWriter.LineTo(stream, rect.LLX + rect.Width / 2, rect.LLY);
+                        ContentOperatorWriter.Fill(stream);
                         break;
 
                     case PdfCheckStyle.Square:
-                        DockingPaneLayout.FindStore(stream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
-                        DockingPaneLayout.SplitPane(stream);
+                        ContentOperatorWriter.Rectangle(stream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
+                        ContentOperatorWriter.Fill(stream);
                         break;
 
                     case PdfCheckStyle.Star:
                         // The star uses the same placement and flip as the check, with an 11.9 x
                         // 11.324 design box.
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, 1, rect.LLX, rect.URY);
-                        DockingPaneLayout.ExtractSymbol(stream, rect.Width / 11.9, 0, 0, rect.Height / 11.324, 0, 0);
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, 1, -1.7688802, 3.052578);
-                        DockingPaneLayout.ExtractSymbol(stream, 1, 0, 0, -1, 0, 0);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, 1, rect.LLX, rect.URY);
+                        ContentOperatorWriter.ConcatMatrix(stream, rect.Width / 11.9, 0, 0, rect.Height / 11.324, 0, 0);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, 1, -1.7688802, 3.052578);
+                        ContentOperatorWriter.ConcatMatrix(stream, 1, 0, 0, -1, 0, 0);
 
                         string starPath = "7.71875 3.052578 m 9.1236982 7.3774481 l 13.66862 7.3774481 l 9.9954424 10.051928 l 11.400391 14.376797 l " +
                               "7.71875 11.702318 l 4.0371094 14.376797 l 5.4420571 10.051928 l 1.7688802 7.3774481 l 6.3138022 7.3774481 l f";

@@ -83,11 +83,11 @@ namespace MivaFen.Forms
 
             // Clips to the rectangle inside the border. For example, a 100x20 box with 1-unit
             // insets gives a 98x18 clip at (1,1).
-            DockingPaneLayout.FindStore(appearance.Graphics.InsertPath.InternalStream, borderWidth[0] /*(single border inset) x*/,
+            ContentOperatorWriter.Rectangle(appearance.Graphics.InsertPath.InternalStream, borderWidth[0] /*(single border inset) x*/,
                 borderWidth[1] /*(single border inset) y*/,
                 appearanceWidth - borderWidth[0] - borderWidth[2], appearanceHeight - borderWidth[1] - borderWidth[3], 0);
 
-            DockingPaneLayout.FindDirectory(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Clip(appearance.Graphics.InsertPath.InternalStream);
 
 
             // With no font or no selection, only the empty box is drawn; /DA and /DR are left

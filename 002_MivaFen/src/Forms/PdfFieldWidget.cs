@@ -633,16 +633,16 @@ namespace MivaFen.Forms {
                 double w = appearance.Width;
                 double h = appearance.Height;
                 
-                DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, 0, 0);
-                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w, 0);
-                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w, h);
-                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, 0, h);
-                DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
+                ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, 0, 0);
+                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w, 0);
+                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w, h);
+                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, h);
+                ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                DockingPaneLayout.ListLine(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.ExitTreeNode);
                 int count = backgroundColor.BatchBuildMemory(doubleBuffer, 0);
-                DockingPaneLayout.CopyOutline(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
-                DockingPaneLayout.SplitPane(appearance.Graphics.InsertPath.InternalStream);
+                ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
+                ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
             }
         }
 
@@ -663,17 +663,17 @@ namespace MivaFen.Forms {
                     double w = appearance.Width;
                     double h = appearance.Height;
 
-                    DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, borderWidth/2);
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), borderWidth/2);
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), h - (borderWidth/2));
-                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, h - (borderWidth/2));
-                    DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, borderWidth/2);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), borderWidth/2);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), h - (borderWidth/2));
+                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, h - (borderWidth/2));
+                    ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                    DockingPaneLayout.UnregisterNode(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
                     int count = borderColor.BatchBuildMemory(doubleBuffer, 0);
-                    DockingPaneLayout.PublishPackage(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
-                    DockingPaneLayout.ExitTreeNode(appearance.Graphics.InsertPath.InternalStream, borderWidth);
-                    DockingPaneLayout.IncreaseIcon(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
+                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderWidth);
+                    ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);
 
                     // Returns the insets left, bottom, right, top so content can be placed inside
                     // the border; all zero when no border is drawn. forceDraw is not consulted.

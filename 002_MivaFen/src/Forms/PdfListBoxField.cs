@@ -222,8 +222,8 @@ namespace MivaFen.Forms
 
             // The content is clipped to the area inside the borders, so selection bars and text
             // can't spill over them.
-            DockingPaneLayout.FindStore(appearance.Graphics.InsertPath.InternalStream, borders[0], borders[1], width - borders[0] - borders[2], height - borders[1] - borders[3], 0);
-            DockingPaneLayout.FindDirectory(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Rectangle(appearance.Graphics.InsertPath.InternalStream, borders[0], borders[1], width - borders[0] - borders[2], height - borders[1] - borders[3], 0);
+            ContentOperatorWriter.Clip(appearance.Graphics.InsertPath.InternalStream);
 
             // With no font only the empty, clipped appearance is written, and no /DR or /DA
             // entries are added.

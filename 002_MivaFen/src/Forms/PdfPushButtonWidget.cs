@@ -432,8 +432,8 @@ namespace MivaFen.Forms
             // The down state gets its own offsets from PrintVector.
             var vec = AddBorder(target, appearanceState == "/D");
 
-            NetCore.DockingPaneLayout.FindStore(target.Graphics.InsertPath.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);
-            NetCore.DockingPaneLayout.FindDirectory(target.Graphics.InsertPath.InternalStream);
+            NetCore.ContentOperatorWriter.Rectangle(target.Graphics.InsertPath.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);
+            NetCore.ContentOperatorWriter.Clip(target.Graphics.InsertPath.InternalStream);
 
             var caption = Caption;
 

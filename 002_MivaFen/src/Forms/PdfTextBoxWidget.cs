@@ -105,9 +105,9 @@ namespace MivaFen.Forms
 			// Index 0 is treated as the left inset, 1 as the bottom, 2 as the right and 3 as the
 			// top; the box drawn next is the widget size less these insets.
 			double[] inWakeupProcess = this.AddBorder(this.appearance, false);
-			NetCore.DockingPaneLayout.FindStore(this.appearance.Graphics.InsertPath.InternalStream,
+			NetCore.ContentOperatorWriter.Rectangle(this.appearance.Graphics.InsertPath.InternalStream,
 				inWakeupProcess[0], inWakeupProcess[1], w - inWakeupProcess[0] - inWakeupProcess[2], h - inWakeupProcess[1] - inWakeupProcess[3], 0);
-            NetCore.DockingPaneLayout.FindDirectory(this.appearance.Graphics.InsertPath.InternalStream);
+            NetCore.ContentOperatorWriter.Clip(this.appearance.Graphics.InsertPath.InternalStream);
             
             double charWidth = 0;
 			// In comb mode each cell is w / MaxLength wide, for example 100 / 5 = 20 points. A

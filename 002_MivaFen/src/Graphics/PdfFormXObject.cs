@@ -60,7 +60,7 @@ namespace MivaFen.Graphics
             graphics.InsertPath.InternalStream = new PdfBlockStream();
 
             // Writes the form's sizing operation at the start of the content before any drawing.
-            DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace MivaFen.Graphics
             graphics.InsertPath = contentStreamContainer as PdfCosStream;
             graphics.InsertPath.InternalStream = new PdfBlockStream();
 
-            DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
 
             PdfImageOrientation orientation = image.Orientation;
 
@@ -225,10 +225,10 @@ namespace MivaFen.Graphics
         internal override void UncheckToolbar()
         {
             //move origin point to bottom left
-            DockingPaneLayout.ExtractSymbol(graphics.InsertPath.InternalStream, 1, 0, 0, 1, 0, Height);
+            ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, 1, 0, Height);
 
             //Flip Y axis
-            DockingPaneLayout.ExtractSymbol(graphics.InsertPath.InternalStream, 1, 0, 0, -1, 0, 0);
+            ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, -1, 0, 0);
         }
 
         internal override void IncreaseIcon()
@@ -242,7 +242,7 @@ namespace MivaFen.Graphics
             double right = BBox.GetElementAsNumber(2);
             double top = BBox.GetElementAsNumber(3);
 
-            DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, left, bottom, right, top, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, left, bottom, right, top, 0);
         }
 
         public PdfCosDictionary CosDictionary

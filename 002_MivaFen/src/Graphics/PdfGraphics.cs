@@ -78,8 +78,8 @@ namespace MivaFen.Graphics
 			if (pen != null)
 			{
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				DockingPaneLayout.ProcessRegistry(contentStream.InternalStream, x1, y1, x2, y2);
-				DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+				ContentOperatorWriter.MoveToLineTo(contentStream.InternalStream, x1, y1, x2, y2);
+				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
 		}
 
@@ -123,19 +123,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.FindStore(contentStream.InternalStream, x, y, width, height, rotation);
+				ContentOperatorWriter.Rectangle(contentStream.InternalStream, x, y, width, height, rotation);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -172,19 +172,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.BatchBuildProcess(contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
+				ContentOperatorWriter.RoundedRectangle(contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -230,20 +230,20 @@ namespace MivaFen.Graphics
 				if (pen != null && brush != null)
 				{
 					if (fillMode == PdfFillMode.NonZeroWinding)
-						DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+						ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 					else
-						DockingPaneLayout.FormatVector(contentStream.InternalStream);
+						ContentOperatorWriter.FillStrokeEvenOdd(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
 					if (fillMode == PdfFillMode.NonZeroWinding)
-						DockingPaneLayout.SplitPane(contentStream.InternalStream);
+						ContentOperatorWriter.Fill(contentStream.InternalStream);
 					else
-						DockingPaneLayout.DisposeStore(contentStream.InternalStream);
+						ContentOperatorWriter.FillEvenOdd(contentStream.InternalStream);
 				}
 			}
 		}
@@ -280,19 +280,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.LoadConfig(contentStream.InternalStream, x, y, width, height, rotation);
+				ContentOperatorWriter.Ellipse(contentStream.InternalStream, x, y, width, height, rotation);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -521,19 +521,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.CloneOptions(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
+				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -570,19 +570,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.CloneOptions(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
+				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -619,19 +619,19 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				DockingPaneLayout.CloneOptions(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
+				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
 
 				if (pen != null && brush != null)
 				{
-					DockingPaneLayout.SearchSolution(contentStream.InternalStream);
+					ContentOperatorWriter.FillStroke(contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
-					DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+					ContentOperatorWriter.Stroke(contentStream.InternalStream);
 				}
 				else
 				{
-					DockingPaneLayout.SplitPane(contentStream.InternalStream);
+					ContentOperatorWriter.Fill(contentStream.InternalStream);
 				}
 			}
 		}
@@ -646,8 +646,8 @@ namespace MivaFen.Graphics
 			if (pen != null)
 			{
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				DockingPaneLayout.UpdateView(contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
-				DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+				ContentOperatorWriter.MoveToCurveTo(contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
+				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
 		}
 
@@ -740,7 +740,7 @@ namespace MivaFen.Graphics
 				int vFlip = (flipDirection & PdfFlipDirection.VerticalFlip) == PdfFlipDirection.VerticalFlip ? -1 : 1;
 				int hFlip = (flipDirection & PdfFlipDirection.HorizontalFlip) == PdfFlipDirection.HorizontalFlip ? -1 : 1;
 
-				DockingPaneLayout.BatchBuildDialog(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
+				ContentOperatorWriter.DrawXObject(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
 			}
 			else
 			{
@@ -833,7 +833,7 @@ namespace MivaFen.Graphics
 			// The stencil mask is painted with the current fill colour, so the brush must be
 			// applied before the placement is written.
 			ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
-			DockingPaneLayout.BatchBuildDialog(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
+			ContentOperatorWriter.DrawXObject(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
 
 			return drawSize;
 		}
@@ -941,7 +941,7 @@ namespace MivaFen.Graphics
 				BeginStructureElement(structureElement);
 			}
 
-			DockingPaneLayout.IncreaseDomain(contentStream.InternalStream, tjParameter, fontName, font.Size, renderingMode, font.CharacterSpacing, x, y, rotation);
+			ContentOperatorWriter.TextObject(contentStream.InternalStream, tjParameter, fontName, font.Size, renderingMode, font.CharacterSpacing, x, y, rotation);
 
 			if (structureElement != null)
 			{
@@ -972,8 +972,8 @@ namespace MivaFen.Graphics
 
 					// The decoration end points are rotated about the text origin (x, y), so they
 					// follow rotated text.
-					DockingPaneLayout.ReducePage(x, y, underlineStartX, underlineStartY, rotation, out underlineStartX, out underlineStartY);
-					DockingPaneLayout.ReducePage(x, y, underlineEndX, underlineEndY, rotation, out underlineEndX, out underlineEndY);
+					ContentOperatorWriter.RotatePoint(x, y, underlineStartX, underlineStartY, rotation, out underlineStartX, out underlineStartY);
+					ContentOperatorWriter.RotatePoint(x, y, underlineEndX, underlineEndY, rotation, out underlineEndX, out underlineEndY);
 
 					DrawLine(decorationPen, underlineStartX, underlineStartY, underlineEndX, underlineEndY);
 				}
@@ -999,8 +999,8 @@ namespace MivaFen.Graphics
 						strikethroughEndY -= font.StrikethroughOffset;
 					}
 
-					DockingPaneLayout.ReducePage(x, y, strikethroughStartX, strikethroughStartY, rotation, out strikethroughStartX, out strikethroughStartY);
-					DockingPaneLayout.ReducePage(x, y, strikethroughEndX, strikethroughEndY, rotation, out strikethroughEndX, out strikethroughEndY);
+					ContentOperatorWriter.RotatePoint(x, y, strikethroughStartX, strikethroughStartY, rotation, out strikethroughStartX, out strikethroughStartY);
+					ContentOperatorWriter.RotatePoint(x, y, strikethroughEndX, strikethroughEndY, rotation, out strikethroughEndX, out strikethroughEndY);
 
 					DrawLine(decorationPen, strikethroughStartX, strikethroughStartY, strikethroughEndX, strikethroughEndY);
 				}
@@ -1070,8 +1070,8 @@ namespace MivaFen.Graphics
 				double moveCursorY = 0D;
 				double lineWidth = textLinesWidth;
 
-				DockingPaneLayout.ListCommand(contentStream.InternalStream, renderingMode, appearanceOptions.Font.CharacterSpacing, cursorX, cursorY, layoutOptions.Rotation);
-				DockingPaneLayout.BuildActivator(contentStream.InternalStream, fontName, appearanceOptions.Font.Size);
+				ContentOperatorWriter.BeginText(contentStream.InternalStream, renderingMode, appearanceOptions.Font.CharacterSpacing, cursorX, cursorY, layoutOptions.Rotation);
+				ContentOperatorWriter.SetFont(contentStream.InternalStream, fontName, appearanceOptions.Font.Size);
 
 				for (int i = 0; i < words.Count; i++)
 				{
@@ -1102,7 +1102,7 @@ namespace MivaFen.Graphics
 						emptyTextSequenceOffset = layoutOptions.Width - tjParameter;
 					}
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, (emptyTextSequenceOffset - moveCursorXY), moveCursorY);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, (emptyTextSequenceOffset - moveCursorXY), moveCursorY);
 
 					byte[] decodedBytes;
 					// Justified stretching is skipped on the last line and on lines ending in an
@@ -1123,7 +1123,7 @@ namespace MivaFen.Graphics
 						decodedBytes = appearanceOptions.Font.EnableForm(line, appearanceOptions.Font.SortMethod);
 					}
 
-					DockingPaneLayout.ExtractConfig(contentStream.InternalStream, decodedBytes);
+					ContentOperatorWriter.ShowTextArray(contentStream.InternalStream, decodedBytes);
 
 					// Each line adds a triple of start x, baseline y and width. The decoration
 					// loop reads them in steps of 3.
@@ -1139,7 +1139,7 @@ namespace MivaFen.Graphics
 					lineWidth -= moveCursorY;
 				}
 
-				DockingPaneLayout.AllocateBookmark(contentStream.InternalStream);
+				ContentOperatorWriter.EndText(contentStream.InternalStream);
 
 				if (structureElement != null)
 				{
@@ -1171,8 +1171,8 @@ namespace MivaFen.Graphics
 							double underlineEndX = underlineStartX + textLineDecorationMetrics[j + 2];
 							double underlineEndY = textLineDecorationMetrics[j + 1] + decorationLineThickness;
 
-							DockingPaneLayout.ReducePage(xStartLocation, yStartLocation, underlineStartX, underlineStartY, layoutOptions.Rotation, out underlineStartX, out underlineStartY);
-							DockingPaneLayout.ReducePage(xStartLocation, yStartLocation, underlineEndX, underlineEndY, layoutOptions.Rotation, out underlineEndX, out underlineEndY);
+							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, underlineStartX, underlineStartY, layoutOptions.Rotation, out underlineStartX, out underlineStartY);
+							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, underlineEndX, underlineEndY, layoutOptions.Rotation, out underlineEndX, out underlineEndY);
 
 							DrawLine(decorationPen, underlineStartX, underlineStartY, underlineEndX, underlineEndY);
 						}
@@ -1184,8 +1184,8 @@ namespace MivaFen.Graphics
 							double strikethroughEndX = strikethroughStartX + textLineDecorationMetrics[j + 2];
 							double strikethroughEndY = textLineDecorationMetrics[j + 1] - appearanceOptions.Font.DisposeGroup / 2;
 
-							DockingPaneLayout.ReducePage(xStartLocation, yStartLocation, strikethroughStartX, strikethroughStartY, layoutOptions.Rotation, out strikethroughStartX, out strikethroughStartY);
-							DockingPaneLayout.ReducePage(xStartLocation, yStartLocation, strikethroughEndX, strikethroughEndY, layoutOptions.Rotation, out strikethroughEndX, out strikethroughEndY);
+							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, strikethroughStartX, strikethroughStartY, layoutOptions.Rotation, out strikethroughStartX, out strikethroughStartY);
+							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, strikethroughEndX, strikethroughEndY, layoutOptions.Rotation, out strikethroughEndX, out strikethroughEndY);
 
 							DrawLine(decorationPen, strikethroughStartX, strikethroughStartY, strikethroughEndX, strikethroughEndY);
 						}
@@ -1271,17 +1271,17 @@ namespace MivaFen.Graphics
 			PdfGraphicsState currentState = new PdfGraphicsState(ShowFile);
 			graphicsState.Push(currentState);
 
-			DockingPaneLayout.BuildCondition(contentStream.InternalStream);
+			ContentOperatorWriter.SaveGraphicsState(contentStream.InternalStream);
 
 			PdfMatrix matrix = new PdfMatrix(1, 0, 0, 1, x, y);
 
 			matrix.Rotate(rotation);
 
-			DockingPaneLayout.ExtractSymbol(contentStream.InternalStream, matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+			ContentOperatorWriter.ConcatMatrix(contentStream.InternalStream, matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
 			// This second transform shifts down by the first line's ViewAddin value.
 			// AddLinkAnnotations adds the same offsetSumY to y, so the annotation rectangles line
 			// up with the drawn text.
-			DockingPaneLayout.ExtractSymbol(contentStream.InternalStream, 1, 0, 0, 1, 0, offsetSumY);
+			ContentOperatorWriter.ConcatMatrix(contentStream.InternalStream, 1, 0, 0, 1, 0, offsetSumY);
 
 			// cnt is the number of lines that fit in the height. All four passes below loop over
 			// cnt lines, not over the full list.
@@ -1313,7 +1313,7 @@ namespace MivaFen.Graphics
 			// The restore operator must stay paired with the save written above. It must come
 			// before the links are added, because links are page annotations and not stream
 			// content.
-			DockingPaneLayout.SortMethod(contentStream.InternalStream);
+			ContentOperatorWriter.RestoreGraphicsState(contentStream.InternalStream);
 
 			PdfGraphicsState restoredState = graphicsState.Pop();
 
@@ -1352,8 +1352,8 @@ namespace MivaFen.Graphics
 							// The rectangle runs from the previous paragraph end (sumAddY) to the
 							// current one. The height is negative, so it spans back up the page
 							// from the lower edge.
-							DockingPaneLayout.FindStore(contentStream.InternalStream, 0, offsetAddY - lines[i].ParagraphOwner.BackgroundBaselineOffset, width, -(offsetAddY - sumAddY + firstLineMaxHeight), 0D);
-							DockingPaneLayout.SplitPane(contentStream.InternalStream);
+							ContentOperatorWriter.Rectangle(contentStream.InternalStream, 0, offsetAddY - lines[i].ParagraphOwner.BackgroundBaselineOffset, width, -(offsetAddY - sumAddY + firstLineMaxHeight), 0D);
+							ContentOperatorWriter.Fill(contentStream.InternalStream);
 						}
 					}
 
@@ -1424,8 +1424,8 @@ namespace MivaFen.Graphics
 						if (textBlock.BackgroundColor.Color != null)
 						{
 							ShowFile.ResolveTextFile(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
-							DockingPaneLayout.FindStore(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].Height, 0D);
-							DockingPaneLayout.SplitPane(contentStream.InternalStream);
+							ContentOperatorWriter.Rectangle(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].Height, 0D);
+							ContentOperatorWriter.Fill(contentStream.InternalStream);
 						}
 					}
 
@@ -1462,8 +1462,8 @@ namespace MivaFen.Graphics
 								if (innerTextBlock.BackgroundColor.Color != null)
 								{
 									ShowFile.ResolveTextFile(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
-									DockingPaneLayout.FindStore(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.UpdateFile, 0D);
-									DockingPaneLayout.SplitPane(contentStream.InternalStream);
+									ContentOperatorWriter.Rectangle(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.UpdateFile, 0D);
+									ContentOperatorWriter.Fill(contentStream.InternalStream);
 								}
 							}
 
@@ -1514,7 +1514,7 @@ namespace MivaFen.Graphics
 
 			// The text object is opened once for all lines and closed at the end. Inside it, every
 			// move is relative to the previous line start.
-			DockingPaneLayout.ListCommand(contentStream.InternalStream, 2, 0, 0, 0, 0);
+			ContentOperatorWriter.BeginText(contentStream.InternalStream, 2, 0, 0, 0, 0);
 			for (int i = 0; i < lineCount; i++)
 			{
 				if (lines[i].ContainsParagraphStart)
@@ -1534,7 +1534,7 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingBefore);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingBefore);
 				}
 
 				blocks = lines[i].InnerBlocks;
@@ -1544,7 +1544,7 @@ namespace MivaFen.Graphics
 				// move can return the cursor by -offsetSumX.
 				if (offsetSumX != 0)
 				{
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, offsetSumX, 0);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, offsetSumX, 0);
 				}
 
 				for (z = 0; z < blocks.Count; z++)
@@ -1575,8 +1575,8 @@ namespace MivaFen.Graphics
 						renderingMode = TextLayoutHelper.GetTextRenderingMode(null, textBlock.TextColor);
 					}
 
-					DockingPaneLayout.ExitVector(contentStream.InternalStream, renderingMode);
-					DockingPaneLayout.PrintVector(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
+					ContentOperatorWriter.SetTextRenderingMode(contentStream.InternalStream, renderingMode);
+					ContentOperatorWriter.SetCharacterSpacing(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
 
 					string fontName = graphicsContainer.DeployAddin(textBlock.Font);
 
@@ -1594,7 +1594,7 @@ namespace MivaFen.Graphics
 						trueTypeFont.GenerateStore(textBlockText);
 					}
 
-					DockingPaneLayout.BuildActivator(contentStream.InternalStream, fontName, textBlock.Font.Size);
+					ContentOperatorWriter.SetFont(contentStream.InternalStream, fontName, textBlock.Font.Size);
 
 					byte[] tjParameter = null;
 					double textBlockWidth = 0;
@@ -1639,7 +1639,7 @@ namespace MivaFen.Graphics
 
 							if (fillCharCount > 0)
 							{
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, advanceLen - fillCharCount * fillCharLen, 0);
+								ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, advanceLen - fillCharCount * fillCharLen, 0);
 
 								string fillString = "".PadLeft(fillCharCount, activatorWidthStream.ExtractedChar);
 
@@ -1648,14 +1648,14 @@ namespace MivaFen.Graphics
 								// The fill characters are layout only, so they are tagged as
 								// artifacts and kept out of the structure tree.
 								BeginArtifactMarkedContent();
-								DockingPaneLayout.ExtractConfig(contentStream.InternalStream, fillStringBytes);
+								ContentOperatorWriter.ShowTextArray(contentStream.InternalStream, fillStringBytes);
 								EndMarkedContent();
 
 								advanceLen = fillCharCount * fillCharLen;
 							}
 						}
 
-						DockingPaneLayout.NavigateFile(contentStream.InternalStream, advanceLen, 0);
+						ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, advanceLen, 0);
 						// After the push, offsetSumX is set to where the block starts, which keeps
 						// the -offsetSumX line return correct.
 						offsetSumX = contentWidth - textBlockWidth;
@@ -1669,7 +1669,7 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					DockingPaneLayout.ExtractConfig(contentStream.InternalStream, tjParameter);
+					ContentOperatorWriter.ShowTextArray(contentStream.InternalStream, tjParameter);
 
 					if (textBlock.StructureElement != null)
 					{
@@ -1679,13 +1679,13 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, textBlockWidth, 0);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, textBlockWidth, 0);
 
 					// The script blocks are drawn relative to the end of the base text and return
 					// the cursor there before the extra-width advance.
 					DrawScriptBlocks(textBlock);
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, textBlockMaxHeightAdd, 0);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, textBlockMaxHeightAdd, 0);
 					offsetSumX = offsetSumX + textBlockWidth + textBlockMaxHeightAdd;
 
 					if (textBlock.OrderDockingPane)
@@ -1707,21 +1707,21 @@ namespace MivaFen.Graphics
 						// SpacingAfter is moved separately first, then the cursor returns to the
 						// line start and drops by the next line's height. Together the Y moves
 						// match the offsetSumY arithmetic in the other passes.
-						DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingAfter);
-						DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
+						ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingAfter);
+						ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
 					}
 					else
 					{
 						switch (lines[i + 1].ParagraphOwner.LineSpacingMode)
 						{
 							case PdfFormattedParagraphLineSpacing.Single:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
+								ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
 								break;
 							case PdfFormattedParagraphLineSpacing.Exact:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ParagraphOwner.LineSpacing);
+								ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ParagraphOwner.LineSpacing);
 								break;
 							case PdfFormattedParagraphLineSpacing.Multiple:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing);
+								ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing);
 								break;
 						}
 					}
@@ -1741,7 +1741,7 @@ namespace MivaFen.Graphics
 				}
 			}
 
-			DockingPaneLayout.AllocateBookmark(contentStream.InternalStream);
+			ContentOperatorWriter.EndText(contentStream.InternalStream);
 		}
 
 		private void DrawScriptBlocks(PdfFormattedTextBlock parentBlock)
@@ -1770,7 +1770,7 @@ namespace MivaFen.Graphics
 				x = 0;
 				// The cursor is moved up or down by the script offset. It is moved back at line
 				// 1514 by -x and -offset, so the parent block's cursor position is unchanged.
-				DockingPaneLayout.NavigateFile(contentStream.InternalStream, x, offset);
+				ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, x, offset);
 
 				for (int j = 0; j < textBlocks.Count; j++)
 				{
@@ -1790,8 +1790,8 @@ namespace MivaFen.Graphics
 						renderingMode = TextLayoutHelper.GetTextRenderingMode(null, textBlock.TextColor);
 					}
 
-					DockingPaneLayout.ExitVector(contentStream.InternalStream, renderingMode);
-					DockingPaneLayout.PrintVector(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
+					ContentOperatorWriter.SetTextRenderingMode(contentStream.InternalStream, renderingMode);
+					ContentOperatorWriter.SetCharacterSpacing(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
 
 					string fontName = graphicsContainer.DeployAddin(textBlock.Font);
 
@@ -1809,7 +1809,7 @@ namespace MivaFen.Graphics
 						trueTypeFont.GenerateStore(textBlock.Text);
 					}
 
-					DockingPaneLayout.BuildActivator(contentStream.InternalStream, fontName, textBlock.Font.Size);
+					ContentOperatorWriter.SetFont(contentStream.InternalStream, fontName, textBlock.Font.Size);
 
 					byte[] tjParameter = null;
 					double textBlockWidth = 0;
@@ -1839,7 +1839,7 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					DockingPaneLayout.ExtractConfig(contentStream.InternalStream, tjParameter);
+					ContentOperatorWriter.ShowTextArray(contentStream.InternalStream, tjParameter);
 
 					if (structureElement != null)
 					{
@@ -1849,11 +1849,11 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, textBlockWidth, 0);
+					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, textBlockWidth, 0);
 					x = x + textBlockWidth + textBlockMaxHeightAdd;
 				}
 
-				DockingPaneLayout.NavigateFile(contentStream.InternalStream, -x, -offset);
+				ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, -x, -offset);
 			}
 		}
 
@@ -1910,8 +1910,8 @@ namespace MivaFen.Graphics
 									// The underline sits 1.5 thicknesses below the baseline. Both
 									// segments are stroked together by the single stroke operator
 									// at line 1572.
-									DockingPaneLayout.FindAssembly(contentStream.InternalStream, offsetSumX, offsetSumY + decorationLineThickness * 1.5);
-									DockingPaneLayout.EnableNetwork(contentStream.InternalStream, offsetSumX + tmpWidth, offsetSumY + decorationLineThickness * 1.5);
+									ContentOperatorWriter.MoveTo(contentStream.InternalStream, offsetSumX, offsetSumY + decorationLineThickness * 1.5);
+									ContentOperatorWriter.LineTo(contentStream.InternalStream, offsetSumX + tmpWidth, offsetSumY + decorationLineThickness * 1.5);
 								}
 
 								if (textBlock.Font.Strikethrough)
@@ -1920,13 +1920,13 @@ namespace MivaFen.Graphics
 									// DisposeGroup above the baseline is used instead.
 									double textBlockHeightHalf = textBlock.Font.StrikethroughOffset == 0 ? textBlock.Font.DisposeGroup / 2 : textBlock.Font.StrikethroughOffset;
 
-									DockingPaneLayout.FindAssembly(contentStream.InternalStream, offsetSumX, offsetSumY - textBlockHeightHalf);
-									DockingPaneLayout.EnableNetwork(contentStream.InternalStream, offsetSumX + tmpWidth, offsetSumY - textBlockHeightHalf);
+									ContentOperatorWriter.MoveTo(contentStream.InternalStream, offsetSumX, offsetSumY - textBlockHeightHalf);
+									ContentOperatorWriter.LineTo(contentStream.InternalStream, offsetSumX + tmpWidth, offsetSumY - textBlockHeightHalf);
 								}
 
 								// One stroke operator per block ends whichever underline and
 								// strikethrough segments were added.
-								DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+								ContentOperatorWriter.Stroke(contentStream.InternalStream);
 							}
 						}
 					}
@@ -1971,17 +1971,17 @@ namespace MivaFen.Graphics
 
 										if (innerTextBlock.Font.Underline)
 										{
-											DockingPaneLayout.FindAssembly(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY + decorationLineThickness * 1.5);
-											DockingPaneLayout.EnableNetwork(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY + decorationLineThickness * 1.5);
+											ContentOperatorWriter.MoveTo(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY + decorationLineThickness * 1.5);
+											ContentOperatorWriter.LineTo(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY + decorationLineThickness * 1.5);
 										}
 
 										if (innerTextBlock.Font.Strikethrough)
 										{
-											DockingPaneLayout.FindAssembly(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
-											DockingPaneLayout.EnableNetwork(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
+											ContentOperatorWriter.MoveTo(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
+											ContentOperatorWriter.LineTo(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
 										}
 
-										DockingPaneLayout.IncreaseIcon(contentStream.InternalStream);
+										ContentOperatorWriter.Stroke(contentStream.InternalStream);
 									}
 								}
 							}
@@ -2227,7 +2227,7 @@ namespace MivaFen.Graphics
 			// a limited area is wanted.
 			string shadingName = graphicsContainer.ToggleTemplate(shading);
 
-			DockingPaneLayout.OpenResource(contentStream.InternalStream, shadingName);
+			ContentOperatorWriter.PaintShading(contentStream.InternalStream, shadingName);
 		}
 
 		public void SetClip(PdfPath path)
@@ -2247,9 +2247,9 @@ namespace MivaFen.Graphics
 			path.PathContent.WriteTo(contentStream.InternalStream);
 
 			if (fillMode == PdfFillMode.NonZeroWinding)
-				DockingPaneLayout.FindDirectory(contentStream.InternalStream);
+				ContentOperatorWriter.Clip(contentStream.InternalStream);
 			else
-				DockingPaneLayout.GenerateStore(contentStream.InternalStream);
+				ContentOperatorWriter.ClipEvenOdd(contentStream.InternalStream);
 		}
 
 		public void SaveGraphicsState()
@@ -2257,7 +2257,7 @@ namespace MivaFen.Graphics
 			PdfGraphicsState state = new PdfGraphicsState(ShowFile);
 			graphicsState.Push(state);
 
-			DockingPaneLayout.BuildCondition(contentStream.InternalStream);
+			ContentOperatorWriter.SaveGraphicsState(contentStream.InternalStream);
 		}
 
 		public void RestoreGraphicsState()
@@ -2271,7 +2271,7 @@ namespace MivaFen.Graphics
 			}
 			else
 			{
-				DockingPaneLayout.SortMethod(contentStream.InternalStream);
+				ContentOperatorWriter.RestoreGraphicsState(contentStream.InternalStream);
 				graphicsState.Pop();
 			}
 		}
@@ -2288,12 +2288,12 @@ namespace MivaFen.Graphics
 		{
 			string externalGraphicsState = graphicsContainer.FindAssembly(extendedGraphicState);
 
-			DockingPaneLayout.EnableForm(contentStream.InternalStream, externalGraphicsState);
+			ContentOperatorWriter.SetGraphicsState(contentStream.InternalStream, externalGraphicsState);
 		}
 
 		public void MultiplyTransform(double m11, double m12, double m21, double m22, double tx, double ty)
 		{
-			DockingPaneLayout.ExtractSymbol(contentStream.InternalStream, m11, m12, m21, m22, tx, ty);
+			ContentOperatorWriter.ConcatMatrix(contentStream.InternalStream, m11, m12, m21, m22, tx, ty);
 		}
 
 		public void TranslateTransform(double tx, double ty)
@@ -2386,7 +2386,7 @@ namespace MivaFen.Graphics
 			// Here the scale is relative to the form's own size. For example, a form 100 wide
 			// drawn at 250 gives a scale of 2.5. That is why a zero width or height is rejected
 			// above.
-			DockingPaneLayout.BatchBuildDialog(contentStream.InternalStream, formXObjectName, x, y, width, height, rotation, width / formXObject.Width, height / formXObject.Height, vFlip, hFlip);
+			ContentOperatorWriter.DrawXObject(contentStream.InternalStream, formXObjectName, x, y, width, height, rotation, width / formXObject.Width, height / formXObject.Height, vFlip, hFlip);
 
 			if (createdStructureElement)
 			{
@@ -2396,12 +2396,12 @@ namespace MivaFen.Graphics
 
 		public void BeginMarkedContent(string tag)
 		{
-			DockingPaneLayout.HideAssembly(contentStream.InternalStream, tag);
+			ContentOperatorWriter.BeginMarkedContent(contentStream.InternalStream, tag);
 		}
 
 		public void BeginMarkedContent(string tag, PdfCosDictionary inlineDictionary)
 		{
-			DockingPaneLayout.HideAssembly(contentStream.InternalStream, tag, inlineDictionary);
+			ContentOperatorWriter.BeginMarkedContent(contentStream.InternalStream, tag, inlineDictionary);
 		}
 
 		/// <summary>
@@ -2416,7 +2416,7 @@ namespace MivaFen.Graphics
 
 		public void EndMarkedContent()
 		{
-			DockingPaneLayout.IncreaseTreeNode(contentStream.InternalStream);
+			ContentOperatorWriter.EndMarkedContent(contentStream.InternalStream);
 		}
 
 		public void BeginStructureElement(PdfStructureElement structureElement)

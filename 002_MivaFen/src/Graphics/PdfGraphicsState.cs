@@ -568,7 +568,7 @@ namespace MivaFen.Graphics
                     // colour value follows on every change.
                     if (!pen.Color.ColorSpace.Equals(_strokeColorSpace))
                     {						
-						DockingPaneLayout.UnregisterNode(outputStream, resourceName);
+						ContentOperatorWriter.SetStrokeColorSpace(outputStream, resourceName);
                     }
                     // The pen's array is stored as is, not cloned, so the tracked colour shares it
                     // with the pen.
@@ -576,15 +576,15 @@ namespace MivaFen.Graphics
                     _strokeColorSpace = pen.Color.ColorSpace;
                     if (patternName == null)
                     {
-                        DockingPaneLayout.PublishPackage(outputStream, _strokeColorSpace, _strokeColor, 0, _strokeColor.Length);
+                        ContentOperatorWriter.SetStrokeColor(outputStream, _strokeColorSpace, _strokeColor, 0, _strokeColor.Length);
                     }
                     else if (color == null)
                     {
-                        DockingPaneLayout.UpdateTreeNode(outputStream, _strokeColorSpace, patternName, null, 0, 0);
+                        ContentOperatorWriter.SetStrokeColorN(outputStream, _strokeColorSpace, patternName, null, 0, 0);
                     }
                     else
                     {
-                        DockingPaneLayout.UpdateTreeNode(outputStream, _strokeColorSpace, patternName, color, 0, color.Length);
+                        ContentOperatorWriter.SetStrokeColorN(outputStream, _strokeColorSpace, patternName, color, 0, color.Length);
                     }
                 }
             }
@@ -593,17 +593,17 @@ namespace MivaFen.Graphics
             if (pen.Width != _lineWidth)
             {
                 _lineWidth = pen.Width;
-                DockingPaneLayout.ExitTreeNode(outputStream, _lineWidth);
+                ContentOperatorWriter.SetLineWidth(outputStream, _lineWidth);
             }
             if (pen.LineCap != _lineCap)
             {
                 _lineCap = pen.LineCap;
-                DockingPaneLayout.ConnectQueue(outputStream, (int)_lineCap);
+                ContentOperatorWriter.SetLineCap(outputStream, (int)_lineCap);
             }
             if (pen.LineJoin != _lineJoin)
             {
                 _lineJoin = pen.LineJoin;
-                DockingPaneLayout.DisposeGroup(outputStream, (int)_lineJoin);
+                ContentOperatorWriter.SetLineJoin(outputStream, (int)_lineJoin);
             }
             // Compares the dash arrays by reference, so a different array with equal values still
             // causes the dash to be emitted again. The array is cloned so that later edits to the
@@ -612,7 +612,7 @@ namespace MivaFen.Graphics
             {
                 _dashPhase = pen.DashOffset;
                 _dashPattern = pen.DashPattern != null ? (double[])pen.DashPattern.Clone() : null;
-                DockingPaneLayout.OrderDockingPane(outputStream, _dashPattern, _dashPhase);
+                ContentOperatorWriter.SetDashPattern(outputStream, _dashPattern, _dashPhase);
             }
         }
 
@@ -671,21 +671,21 @@ namespace MivaFen.Graphics
 			{
                 if (!brush.Color.ColorSpace.Equals(_fillColorSpace))
 				{					
-					DockingPaneLayout.ListLine(outputStream, resourceName);
+					ContentOperatorWriter.SetFillColorSpace(outputStream, resourceName);
 				}
 				_fillColor = brush.Color.ConnectQueue;
 				_fillColorSpace = brush.Color.ColorSpace;
 				if (patternName == null)
 				{
-					DockingPaneLayout.CopyOutline(outputStream, _fillColorSpace, _fillColor, 0, _fillColor.Length);
+					ContentOperatorWriter.SetFillColor(outputStream, _fillColorSpace, _fillColor, 0, _fillColor.Length);
 				}
 				else if (color == null)
 				{
-					DockingPaneLayout.UncheckToolbar(outputStream, _fillColorSpace, patternName, null, 0, 0);
+					ContentOperatorWriter.SetFillColorN(outputStream, _fillColorSpace, patternName, null, 0, 0);
 				}
 				else
 				{
-					DockingPaneLayout.UncheckToolbar(outputStream, _fillColorSpace, patternName, color, 0, color.Length);
+					ContentOperatorWriter.SetFillColorN(outputStream, _fillColorSpace, patternName, color, 0, color.Length);
 				}
 			}
         }

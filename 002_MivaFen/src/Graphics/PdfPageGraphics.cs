@@ -62,7 +62,7 @@ namespace MivaFen.Graphics
             int rotation = (graphicsContainer as PdfPage).Rotation;
             // The matrix depends on the page rotation, so it must be written again after the
             // rotation or the rectangle changes.
-            DockingPaneLayout.DisposeView(m_header.InternalStream, rectangle.LLX, rectangle.LLY, rectangle.URX, rectangle.URY, rotation);
+            ContentOperatorWriter.WritePageTransform(m_header.InternalStream, rectangle.LLX, rectangle.LLY, rectangle.URX, rectangle.URY, rotation);
         }
 
         internal override void SelectStore()
@@ -176,13 +176,13 @@ namespace MivaFen.Graphics
                 page.OptionalContentGroups.ItemInsertionAllowed = false;
             }
 
-            DockingPaneLayout.InsertPage(InsertPath.InternalStream, ocg.UniqueName);
+            ContentOperatorWriter.BeginOptionalContent(InsertPath.InternalStream, ocg.UniqueName);
         }
 
         public void EndOptionalContentGroup()
         {
             // Must be paired with a preceding BeginOptionalContentGroup on the same main stream.
-            DockingPaneLayout.IncreaseTreeNode(InsertPath.InternalStream);
+            ContentOperatorWriter.EndMarkedContent(InsertPath.InternalStream);
         }
 
         PdfCosStream m_header;

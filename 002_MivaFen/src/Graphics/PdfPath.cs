@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
             pdfCurrentPoint.Y = y;
             pdfStartPoint.X = x;
             pdfStartPoint.Y = y;
-            DockingPaneLayout.FindAssembly(pathContent, x, y);
+            ContentOperatorWriter.MoveTo(pathContent, x, y);
             // Clearing the reflected control point means a following smooth curve starts its
             // tangent from the current point instead.
             pathControlPoint = null;
@@ -101,7 +101,7 @@ namespace MivaFen.Graphics
             pdfCurrentPoint.Y += dy;
             pdfStartPoint.X = pdfCurrentPoint.X;
             pdfStartPoint.Y = pdfCurrentPoint.Y;
-            DockingPaneLayout.FindAssembly(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y);
+            ContentOperatorWriter.MoveTo(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y);
             pathControlPoint = null;
             UpdateBounds(pdfCurrentPoint.X, pdfCurrentPoint.Y);
         }
@@ -115,7 +115,7 @@ namespace MivaFen.Graphics
         {
             pdfCurrentPoint.X = x;
             pdfCurrentPoint.Y = y;
-            DockingPaneLayout.EnableNetwork(pathContent, x, y);
+            ContentOperatorWriter.LineTo(pathContent, x, y);
             pathControlPoint = null;
             UpdateBounds(pdfCurrentPoint.X, pdfCurrentPoint.Y);
         }
@@ -124,7 +124,7 @@ namespace MivaFen.Graphics
         {
             pdfCurrentPoint.X += dx;
             pdfCurrentPoint.Y += dy;
-            DockingPaneLayout.EnableNetwork(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y);
+            ContentOperatorWriter.LineTo(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y);
             pathControlPoint = null;
             UpdateBounds(pdfCurrentPoint.X, pdfCurrentPoint.Y);
         }
@@ -144,7 +144,7 @@ namespace MivaFen.Graphics
             // the current point where it was.
             for (int i = 0; i < points.Length; i++)
             {
-                DockingPaneLayout.EnableNetwork(pathContent, points[i].X, points[i].Y);
+                ContentOperatorWriter.LineTo(pathContent, points[i].X, points[i].Y);
                 UpdateBounds(points[i].X, points[i].Y);
             }
             if (points.Length > 0)
@@ -167,16 +167,16 @@ namespace MivaFen.Graphics
             {
                 throw new ArgumentNullException("points", "points cannot be null or empty.");
             }
-            DockingPaneLayout.FindAssembly(pathContent, points[0].X, points[0].Y);
+            ContentOperatorWriter.MoveTo(pathContent, points[0].X, points[0].Y);
             UpdateBounds(points[0].X, points[0].Y);
             for (int i = 1; i < points.Length; i++)
             {
-                DockingPaneLayout.EnableNetwork(pathContent, points[i].X, points[i].Y);
+                ContentOperatorWriter.LineTo(pathContent, points[i].X, points[i].Y);
                 UpdateBounds(points[i].X, points[i].Y);
             }
             // The closing operator is written after the last line, so the polygon always ends
             // closed even though the current point is left at the last vertex.
-            DockingPaneLayout.DeployAddin(pathContent);
+            ContentOperatorWriter.ClosePath(pathContent);
             pdfCurrentPoint.X = points[points.Length - 1].X;
             pdfCurrentPoint.Y = points[points.Length - 1].Y;
             pathControlPoint = null;
@@ -193,7 +193,7 @@ namespace MivaFen.Graphics
         /// <param name="sweepAngle">The sweep angle of the arc measured in degrees.</param>
         public void AddArc(double left, double top, double width, double height, double startAngle, double sweepAngle)
         {
-            DockingPaneLayout.CloneOptions(pathContent, left, top, width, height, startAngle, sweepAngle, 0d, 0);
+            ContentOperatorWriter.Arc(pathContent, left, top, width, height, startAngle, sweepAngle, 0d, 0);
             // Only the corners of the ellipse's bounding box are recorded, so the bounds cover the
             // whole ellipse even when the sweep draws only part of it.
             UpdateBounds(left, top);
@@ -207,7 +207,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void AddArcFromCurrentPoint(double left, double top, double width, double height, double startAngle, double sweepAngle, bool fromCurrentPoint)
         {
-            DockingPaneLayout.CloneOptions(pathContent, left, top, width, height, startAngle + sweepAngle, -sweepAngle, 0d, fromCurrentPoint ? 3 : 0);
+            ContentOperatorWriter.Arc(pathContent, left, top, width, height, startAngle + sweepAngle, -sweepAngle, 0d, fromCurrentPoint ? 3 : 0);
             UpdateBounds(left, top);
             UpdateBounds(left + width, top + height);
         }
@@ -221,7 +221,7 @@ namespace MivaFen.Graphics
         /// <param name="height">The height of the rectangle.</param>
         public void AddRectangle(double left, double top, double width, double height)
         {
-            DockingPaneLayout.FindStore(pathContent, left, top, width, height, 0d);
+            ContentOperatorWriter.Rectangle(pathContent, left, top, width, height, 0d);
             UpdateBounds(left, top);
             UpdateBounds(left + width, top + height);
         }
@@ -237,7 +237,7 @@ namespace MivaFen.Graphics
         /// <param name="ellipseHeight">The height of the ellipse used to draw the rounded corners.</param>
         public void AddRoundRectangle(double left, double top, double width, double height, double ellipseWidth, double ellipseHeight)
         {
-            DockingPaneLayout.BatchBuildToolbar(pathContent, left, top, width, height, ellipseWidth, ellipseHeight, 0d);
+            ContentOperatorWriter.RoundedRectangleWithYCurves(pathContent, left, top, width, height, ellipseWidth, ellipseHeight, 0d);
             UpdateBounds(left, top);
             UpdateBounds(left + width, top + height);
         }
@@ -253,7 +253,7 @@ namespace MivaFen.Graphics
         /// <param name="y3">The y-coordinate of the end point of the curve.</param>
         public void AddBezierTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
-            DockingPaneLayout.ToggleTemplate(pathContent, x1, y1, x2, y2, x3, y3);
+            ContentOperatorWriter.CurveTo(pathContent, x1, y1, x2, y2, x3, y3);
             pdfCurrentPoint.X = x3;
             pdfCurrentPoint.Y = y3;
             // The second control point is mirrored through the end point, e.g. x2=4 and x3=10 give
@@ -277,12 +277,12 @@ namespace MivaFen.Graphics
             // which gives no incoming tangent.
             if (pathControlPoint != null)
             {
-                DockingPaneLayout.ToggleTemplate(pathContent, pathControlPoint.X, pathControlPoint.Y, x2, y2, x3, y3);
+                ContentOperatorWriter.CurveTo(pathContent, pathControlPoint.X, pathControlPoint.Y, x2, y2, x3, y3);
                 UpdateBounds(pathControlPoint.X, pathControlPoint.Y);
             }
             else
             {
-                DockingPaneLayout.ToggleTemplate(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y, x2, y2, x3, y3);
+                ContentOperatorWriter.CurveTo(pathContent, pdfCurrentPoint.X, pdfCurrentPoint.Y, x2, y2, x3, y3);
                 UpdateBounds(pdfCurrentPoint.X, pdfCurrentPoint.Y);
             }
             UpdateBounds(x2, y2);
@@ -308,7 +308,7 @@ namespace MivaFen.Graphics
             double cb = cy * 2 / 3 + pdfCurrentPoint.Y * 1 / 3;
             double cc = cx * 2 / 3 + x * 1 / 3;
             double cd = cy * 2 / 3 + y * 1 / 3;
-            DockingPaneLayout.ToggleTemplate(pathContent, ca, cb, cc, cd, x, y);
+            ContentOperatorWriter.CurveTo(pathContent, ca, cb, cc, cd, x, y);
             pdfCurrentPoint.X = x;
             pdfCurrentPoint.Y = y;
             UpdateBounds(ca, cb);
@@ -375,7 +375,7 @@ namespace MivaFen.Graphics
         /// <param name="height">The height of the rectangle that defines the ellipse.</param>
         public void AddEllipse(double left, double top, double width, double height)
         {
-            DockingPaneLayout.LoadConfig(pathContent, left, top, width, height, 0d);
+            ContentOperatorWriter.Ellipse(pathContent, left, top, width, height, 0d);
             UpdateBounds(left, top);
             UpdateBounds(left + width, top + height);
         }
@@ -388,7 +388,7 @@ namespace MivaFen.Graphics
             // The current point is reset here, but the reflected control point is kept.
             pdfCurrentPoint.X = pdfStartPoint.X;
             pdfCurrentPoint.Y = pdfStartPoint.Y;
-            DockingPaneLayout.DeployAddin(pathContent);
+            ContentOperatorWriter.ClosePath(pathContent);
         }
     }
 }

@@ -278,7 +278,7 @@ namespace MivaFen.Graphics
 
         internal PdfPoint[] ToPointArray(PdfPoint[] points)
         {
-            return DockingPaneLayout.CloseNode(new PdfPoint[] { new PdfPoint(LLX, LLY), new PdfPoint(URX, URY) }, points);
+            return ContentOperatorWriter.ClipPolygon(new PdfPoint[] { new PdfPoint(LLX, LLY), new PdfPoint(URX, URY) }, points);
         }
 
         PdfCosArray m_values;

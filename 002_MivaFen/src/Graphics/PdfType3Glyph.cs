@@ -41,7 +41,7 @@ namespace MivaFen.Graphics
 				NetCore.ContentStreamWriter.WriteNumbers(graphics.InsertPath.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
 				NetCore.ContentStreamWriter.WriteText(graphics.InsertPath.InternalStream, " d1\n");
 			}
-			NetCore.DockingPaneLayout.DisposeView(graphics.InsertPath.InternalStream, 0, 0, size.Width, size.Height, 0);
+			NetCore.ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, size.Width, size.Height, 0);
 		}
 		internal byte EditMemory
 		{

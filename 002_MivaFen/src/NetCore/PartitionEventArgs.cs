@@ -244,13 +244,13 @@ namespace MivaFen.NetCore
 									bool redacted;
 									// The per-area flag picks which test of glyph corners against
 									// the area is applied.
-									if (options.ConnectTemplate[l] && DockingPaneLayout.AttachToolbar(options.InsertRegistry[l], glyphs[k].GlyphCorners))
+									if (options.ConnectTemplate[l] && ContentOperatorWriter.IntersectsRectangle(options.InsertRegistry[l], glyphs[k].GlyphCorners))
 									{
 										redacted = true;
 									}
 									else
 									{
-										redacted = !options.ConnectTemplate[l] && DockingPaneLayout.SelectStore(options.InsertRegistry[l], glyphs[k].GlyphCorners);
+										redacted = !options.ConnectTemplate[l] && ContentOperatorWriter.AllPointsInRectangle(options.InsertRegistry[l], glyphs[k].GlyphCorners);
 									}
 									if (redacted)
 									{

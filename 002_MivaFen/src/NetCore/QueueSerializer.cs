@@ -573,36 +573,36 @@ namespace MivaFen.NetCore {
 		/// </summary>
 		private void WriteGraphicsState(Stream stream, PdfGraphicsState state) {
 
-			DockingPaneLayout.ExtractSymbol(stream, state.CTM.M11, state.CTM.M12, state.CTM.M21, state.CTM.M22, state.CTM.TX, state.CTM.TY);
+			ContentOperatorWriter.ConcatMatrix(stream, state.CTM.M11, state.CTM.M12, state.CTM.M21, state.CTM.M22, state.CTM.TX, state.CTM.TY);
 
-			DockingPaneLayout.ConnectQueue(stream, (int)state.LineCap);
+			ContentOperatorWriter.SetLineCap(stream, (int)state.LineCap);
 
-			DockingPaneLayout.DisposeGroup(stream, (int)state.LineJoin);
+			ContentOperatorWriter.SetLineJoin(stream, (int)state.LineJoin);
 
-			DockingPaneLayout.ExitTreeNode(stream, state.LineWidth);
+			ContentOperatorWriter.SetLineWidth(stream, state.LineWidth);
 
-			DockingPaneLayout.BatchBuildMemory(stream, state.MiterLimit);
+			ContentOperatorWriter.SetMiterLimit(stream, state.MiterLimit);
 
-			DockingPaneLayout.UnregisterNode(stream, state.StrokeColorSpaceID);
+			ContentOperatorWriter.SetStrokeColorSpace(stream, state.StrokeColorSpaceID);
 
 			// Pattern colour spaces also need the pattern name, on top of any component values.
 			if (state.StrokeColorSpaceID == PdfNames.Pattern.Value || (state.StrokeColorSpace != null && state.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)) {
-				DockingPaneLayout.UpdateTreeNode(stream, state.StrokeColorSpace, state.StrokePatternColorID, state.StrokeColor, 0, state.StrokeColor.Length);
+				ContentOperatorWriter.SetStrokeColorN(stream, state.StrokeColorSpace, state.StrokePatternColorID, state.StrokeColor, 0, state.StrokeColor.Length);
 			}
 			else {
-				DockingPaneLayout.PublishPackage(stream, state.StrokeColorSpace, state.StrokeColor, 0, state.StrokeColor.Length);
+				ContentOperatorWriter.SetStrokeColor(stream, state.StrokeColorSpace, state.StrokeColor, 0, state.StrokeColor.Length);
 			}
 
-			DockingPaneLayout.ListLine(stream, state.FillColorSpaceID);
+			ContentOperatorWriter.SetFillColorSpace(stream, state.FillColorSpaceID);
 
 			if (state.FillColorSpaceID == PdfNames.Pattern.Value || (state.FillColorSpace != null && state.FillColorSpace.Type == PdfColorSpaceType.Pattern)) {
-				DockingPaneLayout.UncheckToolbar(stream, state.FillColorSpace, state.FillPatternColorID, state.FillColor, 0, state.FillColor.Length);
+				ContentOperatorWriter.SetFillColorN(stream, state.FillColorSpace, state.FillPatternColorID, state.FillColor, 0, state.FillColor.Length);
 			}
 			else {
-				DockingPaneLayout.CopyOutline(stream, state.FillColorSpace, state.FillColor, 0, state.FillColor.Length);
+				ContentOperatorWriter.SetFillColor(stream, state.FillColorSpace, state.FillColor, 0, state.FillColor.Length);
 			}
 
-			DockingPaneLayout.OrderDockingPane(stream, state.DashPattern, state.DashPhase);
+			ContentOperatorWriter.SetDashPattern(stream, state.DashPattern, state.DashPhase);
 
 			ContentStreamWriter.WriteText(stream, "BT\n");
 

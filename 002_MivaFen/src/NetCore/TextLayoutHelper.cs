@@ -107,7 +107,7 @@ namespace MivaFen.NetCore
 		{
 			double u1 = x - offsetX;
 			double v1 = y + offsetY;
-			DockingPaneLayout.ReducePage(x, y, u1, v1, rotation, out x, out y);
+			ContentOperatorWriter.RotatePoint(x, y, u1, v1, rotation, out x, out y);
 		}
 
 		internal static List<string> SplitTextIntoLines(string text, PdfFont font, PdfStringLayoutOptions layout)

@@ -165,7 +165,7 @@ namespace MivaFen.Graphics.Svg
                 this.contentStreamContainer[PdfNames.BBox] = bBoxCoordinates;
 
                 this.Graphics.InsertPath.InternalStream = new PdfBlockStream();
-                DockingPaneLayout.DisposeView(this.Graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+                ContentOperatorWriter.WritePageTransform(this.Graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
 
                 PdfGraphics graphics = this.Graphics;
                 PdfSize currentSize = new PdfSize(width, height);
@@ -1262,7 +1262,7 @@ namespace MivaFen.Graphics.Svg
                             double startAngle = -p[4];
                             double sweepAngle = -p[5];
 
-                            currents = DockingPaneLayout.DetachCommand(EndX, EndY, width, height, startAngle, sweepAngle);
+                            currents = ContentOperatorWriter.GetArcBezierPoints(EndX, EndY, width, height, startAngle, sweepAngle);
 
                             PdfMatrix transform1 = new PdfMatrix();
                             transform1.Translate(-p[2], -p[3]);

@@ -7,14 +7,14 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-	internal class DockingPaneLayout
+	internal class ContentOperatorWriter
 	{
 		/// <summary>
 		/// Rotates the point (lockToken, timerSet) about the centre (syncObjectToken, optionsList)
 		/// by wrapperToken degrees and returns it through the out parameters. A point equal to the
 		/// centre has radius 0 and comes back unchanged.
 		/// </summary>
-		static internal void ReducePage(double syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, out double windowToken, out double sessionCollection)
+		static internal void RotatePoint(double syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, out double windowToken, out double sessionCollection)
 		{
 			// The outs are assigned first because C# requires every out parameter to be set before
 			// the method returns.
@@ -29,7 +29,7 @@ namespace MivaFen.NetCore
 			sessionCollection = optionsList - value * System.Math.Sin(num * System.Math.PI / 180);
 		}
 
-		static internal double OpenDomain(double[] syncObjectToken)
+		static internal double GetRotationAngle(double[] syncObjectToken)
 		{
 			PdfMatrix optionsList = new PdfMatrix(syncObjectToken);
 			return optionsList.GetRotationAngle();
@@ -40,7 +40,7 @@ namespace MivaFen.NetCore
 		/// 90, 180 or 270 returns null, so callers must check for null. Negative angles also return
 		/// null.
 		/// </summary>
-		static internal double[] ListSelection(double[] syncObjectToken, int optionsList)
+		static internal double[] GetQuarterTurnMatrix(double[] syncObjectToken, int optionsList)
 		{
 			double[] lockToken = null;
 			switch (optionsList)
@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
 		/// Returns true only when every point lies in the rectangle. An empty point array returns
 		/// true.
 		/// </summary>
-		static internal bool SelectStore(PdfStandardRectangle syncObjectToken, PdfPoint[] optionsList)
+		static internal bool AllPointsInRectangle(PdfStandardRectangle syncObjectToken, PdfPoint[] optionsList)
 		{
 			bool lockToken = true;
 			for (int timerSet = 0; timerSet < optionsList.Length; timerSet++)
@@ -76,9 +76,9 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// True when the rectangle's AttachToolbar returns at least one point.
+		/// True when the rectangle's ToPointArray returns at least one point.
 		/// </summary>
-		static internal bool AttachToolbar(PdfStandardRectangle syncObjectToken, PdfPoint[] optionsList)
+		static internal bool IntersectsRectangle(PdfStandardRectangle syncObjectToken, PdfPoint[] optionsList)
 		{
 			PdfPoint[] lockToken = syncObjectToken.ToPointArray(optionsList);
 			return lockToken.Length > 0;
@@ -90,12 +90,12 @@ namespace MivaFen.NetCore
 		/// low corner and [1] the high corner. Each pass uses the output of the pass before it, so
 		/// an empty result stays empty.
 		/// </summary>
-		static internal PdfPoint[] CloseNode(PdfPoint[] syncObjectToken, PdfPoint[] optionsList)
+		static internal PdfPoint[] ClipPolygon(PdfPoint[] syncObjectToken, PdfPoint[] optionsList)
 		{
-			List<PdfPoint> lockToken = InsertPath(syncObjectToken[1].Y, new List<PdfPoint>(optionsList));
-			lockToken = ShowFile(syncObjectToken[1].X, lockToken);
-			lockToken = ClearConnection(syncObjectToken[0].Y, lockToken);
-			lockToken = ViewAddin(syncObjectToken[0].X, lockToken);
+			List<PdfPoint> lockToken = ClipToMaxY(syncObjectToken[1].Y, new List<PdfPoint>(optionsList));
+			lockToken = ClipToMaxX(syncObjectToken[1].X, lockToken);
+			lockToken = ClipToMinY(syncObjectToken[0].Y, lockToken);
+			lockToken = ClipToMinX(syncObjectToken[0].X, lockToken);
 			return lockToken.ToArray();
 		}
 
@@ -103,7 +103,7 @@ namespace MivaFen.NetCore
 		/// One clipping pass that keeps vertices with Y at or below the limit. The last vertex
 		/// pairs with the first, so the polygon is treated as closed.
 		/// </summary>
-		static private List<PdfPoint> InsertPath(double syncObjectToken, List<PdfPoint> optionsList)
+		static private List<PdfPoint> ClipToMaxY(double syncObjectToken, List<PdfPoint> optionsList)
 		{
 			List<PdfPoint> lockToken = new List<PdfPoint>();
 			for (int timerSet = 0; timerSet < optionsList.Count; timerSet++)
@@ -118,7 +118,7 @@ namespace MivaFen.NetCore
 				}
 				if ((wrapperToken.Y < syncObjectToken && windowToken.Y > syncObjectToken) || (wrapperToken.Y > syncObjectToken && windowToken.Y < syncObjectToken))
 				{
-					// A vertical edge would have an infinite slope in ConnectTemplate, so its
+					// A vertical edge would have an infinite slope in GetLineEquation, so its
 					// crossing is taken directly from the shared X.
 					if (wrapperToken.X == windowToken.X)
 					{
@@ -126,7 +126,7 @@ namespace MivaFen.NetCore
 					}
 					else
 					{
-						PdfPoint edge = UpdateFile(syncObjectToken, wrapperToken, windowToken);
+						PdfPoint edge = PointAtY(syncObjectToken, wrapperToken, windowToken);
 						lockToken.Add(edge);
 					}
 				}
@@ -135,9 +135,9 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// Same pass as InsertPath, but it keeps vertices with X at or left of the limit.
+		/// Same pass as ClipToMaxY, but it keeps vertices with X at or left of the limit.
 		/// </summary>
-		static private List<PdfPoint> ShowFile(double syncObjectToken, List<PdfPoint> optionsList)
+		static private List<PdfPoint> ClipToMaxX(double syncObjectToken, List<PdfPoint> optionsList)
 		{
 			List<PdfPoint> lockToken = new List<PdfPoint>();
 			for (int timerSet = 0; timerSet < optionsList.Count; timerSet++)
@@ -157,7 +157,7 @@ namespace MivaFen.NetCore
 					}
 					else
 					{
-						PdfPoint edge = InsertRegistry(syncObjectToken, wrapperToken, windowToken);
+						PdfPoint edge = PointAtX(syncObjectToken, wrapperToken, windowToken);
 						lockToken.Add(edge);
 					}
 				}
@@ -166,10 +166,10 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// Keeps vertices with Y at or above the limit. The crossing test matches InsertPath, with
+		/// Keeps vertices with Y at or above the limit. The crossing test matches ClipToMaxY, with
 		/// the two directions listed in the other order.
 		/// </summary>
-		static private List<PdfPoint> ClearConnection(double syncObjectToken, List<PdfPoint> optionsList)
+		static private List<PdfPoint> ClipToMinY(double syncObjectToken, List<PdfPoint> optionsList)
 		{
 			List<PdfPoint> lockToken = new List<PdfPoint>();
 			for (int timerSet = 0; timerSet < optionsList.Count; timerSet++)
@@ -188,7 +188,7 @@ namespace MivaFen.NetCore
 					}
 					else
 					{
-						PdfPoint edge = UpdateFile(syncObjectToken, wrapperToken, windowToken);
+						PdfPoint edge = PointAtY(syncObjectToken, wrapperToken, windowToken);
 						lockToken.Add(edge);
 					}
 				}
@@ -199,7 +199,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Keeps vertices with X at or right of the limit.
 		/// </summary>
-		static private List<PdfPoint> ViewAddin(double syncObjectToken, List<PdfPoint> optionsList)
+		static private List<PdfPoint> ClipToMinX(double syncObjectToken, List<PdfPoint> optionsList)
 		{
 			List<PdfPoint> lockToken = new List<PdfPoint>();
 			for (int timerSet = 0; timerSet < optionsList.Count; timerSet++)
@@ -218,7 +218,7 @@ namespace MivaFen.NetCore
 					}
 					else
 					{
-						PdfPoint edge = InsertRegistry(syncObjectToken, wrapperToken, windowToken);
+						PdfPoint edge = PointAtX(syncObjectToken, wrapperToken, windowToken);
 						lockToken.Add(edge);
 					}
 				}
@@ -230,10 +230,10 @@ namespace MivaFen.NetCore
 		/// Returns the point at the given X on the line through the two points. Callers only pass
 		/// edges whose ends have different X values.
 		/// </summary>
-		static private PdfPoint InsertRegistry(double syncObjectToken, PdfPoint optionsList, PdfPoint lockToken)
+		static private PdfPoint PointAtX(double syncObjectToken, PdfPoint optionsList, PdfPoint lockToken)
 		{
 			double a, b;
-			ConnectTemplate(optionsList, lockToken, out a, out b);
+			GetLineEquation(optionsList, lockToken, out a, out b);
 			return new PdfPoint { X = syncObjectToken, Y = a * syncObjectToken + b };
 		}
 
@@ -241,10 +241,10 @@ namespace MivaFen.NetCore
 		/// Returns the point at the given Y. A strict crossing of a horizontal limit means the two
 		/// Y values differ, so the slope k is not zero here.
 		/// </summary>
-		static private PdfPoint UpdateFile(double syncObjectToken, PdfPoint optionsList, PdfPoint lockToken)
+		static private PdfPoint PointAtY(double syncObjectToken, PdfPoint optionsList, PdfPoint lockToken)
 		{
 			double k, d;
-			ConnectTemplate(optionsList, lockToken, out k, out d);
+			GetLineEquation(optionsList, lockToken, out k, out d);
 			return new PdfPoint { X = (syncObjectToken - d) / k, Y = syncObjectToken };
 		}
 
@@ -252,7 +252,7 @@ namespace MivaFen.NetCore
 		/// Computes slope and intercept for y = k*x + d. Example: (0,0) and (10,10) give k = 1 and
 		/// d = 0, so y = 5 maps to x = 5.
 		/// </summary>
-		static private void ConnectTemplate(PdfPoint syncObjectToken, PdfPoint optionsList, out double lockToken, out double timerSet)
+		static private void GetLineEquation(PdfPoint syncObjectToken, PdfPoint optionsList, out double lockToken, out double timerSet)
 		{
 			lockToken = (optionsList.Y - syncObjectToken.Y) / (optionsList.X - syncObjectToken.X);
 			timerSet = (syncObjectToken.Y * optionsList.X - optionsList.Y * syncObjectToken.X) / (optionsList.X - syncObjectToken.X);
@@ -264,7 +264,7 @@ namespace MivaFen.NetCore
 		/// wrapperToken and the sweep is windowToken, both in degrees. Each segment adds 8 values:
 		/// start point, two control points and end point.
 		/// </summary>
-		static internal double[] DetachCommand(double syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
+		static internal double[] GetArcBezierPoints(double syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
 		{
 			double sessionCollection;
 			int nodeToken;
@@ -333,7 +333,7 @@ namespace MivaFen.NetCore
 		/// uses a top-left origin with y pointing down. Rotations other than 0, 90, 180, 270 and
 		/// -90 write nothing.
 		/// </summary>
-		static internal void DisposeView(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, int windowToken)
+		static internal void WritePageTransform(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, int windowToken)
 		{
 			// Translates to the first and fourth values, then mirrors the y axis.
 			if (windowToken == 0)
@@ -368,25 +368,25 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		static internal void ExitTreeNode(Stream syncObjectToken, double optionsList)
+		static internal void SetLineWidth(Stream syncObjectToken, double optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "w\n");
 		}
 
-		static internal void BatchBuildMemory(Stream syncObjectToken, double optionsList)
+		static internal void SetMiterLimit(Stream syncObjectToken, double optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "M\n");
 		}
 
-		static internal void ConnectQueue(Stream syncObjectToken, int optionsList)
+		static internal void SetLineCap(Stream syncObjectToken, int optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "J\n");
 		}
 
-		static internal void DisposeGroup(Stream syncObjectToken, int optionsList)
+		static internal void SetLineJoin(Stream syncObjectToken, int optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "j\n");
@@ -396,7 +396,7 @@ namespace MivaFen.NetCore
 		/// A null dash array resets to a solid line. The phase is then written as 0 and lockToken
 		/// is ignored.
 		/// </summary>
-		static internal void OrderDockingPane(Stream syncObjectToken, double[] optionsList, double lockToken)
+		static internal void SetDashPattern(Stream syncObjectToken, double[] optionsList, double lockToken)
 		{
 			if (optionsList == null)
 			{
@@ -412,24 +412,24 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		static internal void ExtractSymbol(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
+		static internal void ConcatMatrix(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
 			ContentStreamWriter.WriteText(syncObjectToken, "cm\n");
 		}
 
-		static internal void EnableForm(Stream syncObjectToken, string optionsList)
+		static internal void SetGraphicsState(Stream syncObjectToken, string optionsList)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
 			ContentStreamWriter.WriteText(syncObjectToken, " gs\n");
 		}
 
-		static internal void BuildCondition(Stream syncObjectToken)
+		static internal void SaveGraphicsState(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "q\n");
 		}
 
-		static internal void SortMethod(Stream syncObjectToken)
+		static internal void RestoreGraphicsState(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "Q\n");
 		}
@@ -438,26 +438,26 @@ namespace MivaFen.NetCore
 		/// The clip operator only takes effect together with a path-painting operator, so W is
 		/// paired with n to set the clip without painting.
 		/// </summary>
-		static internal void FindDirectory(Stream syncObjectToken)
+		static internal void Clip(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "W\nn\n");
 		}
 
 		/// <summary>
-		/// Even-odd version of FindDirectory.
+		/// Even-odd version of Clip.
 		/// </summary>
-		static internal void GenerateStore(Stream syncObjectToken)
+		static internal void ClipEvenOdd(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "W*\nn\n");
 		}
 
-		static internal void UnregisterNode(Stream syncObjectToken, string optionsList)
+		static internal void SetStrokeColorSpace(Stream syncObjectToken, string optionsList)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
 			ContentStreamWriter.WriteText(syncObjectToken, " CS\n");
 		}
 
-		static internal void ListLine(Stream syncObjectToken, string optionsList)
+		static internal void SetFillColorSpace(Stream syncObjectToken, string optionsList)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
 			ContentStreamWriter.WriteText(syncObjectToken, " cs\n");
@@ -467,7 +467,7 @@ namespace MivaFen.NetCore
 		/// Writes colour components followed by the stroke operator name that the colour space
 		/// provides.
 		/// </summary>
-		static internal void PublishPackage(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
+		static internal void SetStrokeColor(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList.OrderDockingPane + "\n");
@@ -476,7 +476,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Both the components and the pattern name are optional, but SCN is always written.
 		/// </summary>
-		static internal void UpdateTreeNode(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)
+		static internal void SetStrokeColorN(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)
 		{
 			if (timerSet != null)
 			{
@@ -490,15 +490,15 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// Fill counterpart of PublishPackage. The operator name comes from the colour space.
+		/// Fill counterpart of SetStrokeColor. The operator name comes from the colour space.
 		/// </summary>
-		static internal void CopyOutline(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
+		static internal void SetFillColor(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList.ExtractSymbol + "\n");
 		}
 
-		static internal void UncheckToolbar(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)
+		static internal void SetFillColorN(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)
 		{
 			if (timerSet != null)
 			{
@@ -511,100 +511,100 @@ namespace MivaFen.NetCore
 			ContentStreamWriter.WriteText(syncObjectToken, "scn\n");
 		}
 
-		static internal void IncreaseIcon(Stream syncObjectToken)
+		static internal void Stroke(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "S\n");
 		}
 
-		static internal void SplitPane(Stream syncObjectToken)
+		static internal void Fill(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "f\n");
 		}
 
-		static internal void DisposeStore(Stream syncObjectToken)
+		static internal void FillEvenOdd(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "f*\n");
 		}
 
-		static internal void SearchSolution(Stream syncObjectToken)
+		static internal void FillStroke(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "B\n");
 		}
 
-		static internal void FormatVector(Stream syncObjectToken)
+		static internal void FillStrokeEvenOdd(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "B*\n");
 		}
 
-		static internal void FreeOptions(Stream syncObjectToken)
+		static internal void EndPath(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "n\n");
 		}
 
-		static internal void OpenResource(Stream syncObjectToken, string optionsList)
+		static internal void PaintShading(Stream syncObjectToken, string optionsList)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList);
 			ContentStreamWriter.WriteText(syncObjectToken, " sh\n");
 		}
 
-		static internal void DeployAddin(Stream syncObjectToken)
+		static internal void ClosePath(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "h\n");
 		}
 
-		static internal void FindAssembly(Stream syncObjectToken, double optionsList, double lockToken)
+		static internal void MoveTo(Stream syncObjectToken, double optionsList, double lockToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "m\n");
 		}
 
-		static internal void EnableNetwork(Stream syncObjectToken, double optionsList, double lockToken)
+		static internal void LineTo(Stream syncObjectToken, double optionsList, double lockToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "l\n");
 		}
 
-		static internal void ToggleTemplate(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
+		static internal void CurveTo(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken, windowToken, sessionCollection });
 			ContentStreamWriter.WriteText(syncObjectToken, "c\n");
 		}
 
-		static internal void ResolveTextFile(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
+		static internal void CurveToV(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "v\n");
 		}
 
-		static internal void InsertActivator(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
+		static internal void CurveToY(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken, timerSet, wrapperToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "y\n");
 		}
 
-		static internal void ProcessRegistry(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
+		static internal void MoveToLineTo(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken)
 		{
-			FindAssembly(syncObjectToken, optionsList, lockToken);
-			EnableNetwork(syncObjectToken, timerSet, wrapperToken);
+			MoveTo(syncObjectToken, optionsList, lockToken);
+			LineTo(syncObjectToken, timerSet, wrapperToken);
 		}
 
 		/// <summary>
 		/// Draws a rectangle with its top-left corner at (optionsList, lockToken) and size timerSet
 		/// by wrapperToken, rotated windowToken degrees about that corner. It is closed with h.
 		/// </summary>
-		static internal void FindStore(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
+		static internal void Rectangle(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
 		{
 			double nodeToken, previousColor;
-			ReducePage(optionsList, lockToken, optionsList + timerSet, lockToken, windowToken, out nodeToken, out previousColor);
+			RotatePoint(optionsList, lockToken, optionsList + timerSet, lockToken, windowToken, out nodeToken, out previousColor);
 			double valuesInstance, childMessage;
-			ReducePage(optionsList, lockToken, optionsList + timerSet, lockToken + wrapperToken, windowToken, out valuesInstance, out childMessage);
+			RotatePoint(optionsList, lockToken, optionsList + timerSet, lockToken + wrapperToken, windowToken, out valuesInstance, out childMessage);
 			double nodeInstance, favoriteValue;
-			ReducePage(optionsList, lockToken, optionsList, lockToken + wrapperToken, windowToken, out nodeInstance, out favoriteValue);
-			FindAssembly(syncObjectToken, optionsList, lockToken);
-			EnableNetwork(syncObjectToken, nodeToken, previousColor);
-			EnableNetwork(syncObjectToken, valuesInstance, childMessage);
-			EnableNetwork(syncObjectToken, nodeInstance, favoriteValue);
-			DeployAddin(syncObjectToken);
+			RotatePoint(optionsList, lockToken, optionsList, lockToken + wrapperToken, windowToken, out nodeInstance, out favoriteValue);
+			MoveTo(syncObjectToken, optionsList, lockToken);
+			LineTo(syncObjectToken, nodeToken, previousColor);
+			LineTo(syncObjectToken, valuesInstance, childMessage);
+			LineTo(syncObjectToken, nodeInstance, favoriteValue);
+			ClosePath(syncObjectToken);
 		}
 
 		/// <summary>
@@ -613,7 +613,7 @@ namespace MivaFen.NetCore
 		/// sessionCollection, and every point is rotated nodeToken degrees about the top-left
 		/// corner.
 		/// </summary>
-		static internal void BatchBuildToolbar(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken)
+		static internal void RoundedRectangleWithYCurves(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken)
 		{
 			double previousColor = optionsList, valuesInstance = lockToken;
 			double childMessage = optionsList + timerSet, nodeInstance = lockToken;
@@ -630,29 +630,29 @@ namespace MivaFen.NetCore
 			double findValue = allocateObject + windowToken / 2, formData = showSite;
 			double preferenceHandle = allocateObject, queryDateTime = showSite - sessionCollection / 2;
 			double editArray = previousColor, viewTab = lockToken + sessionCollection / 2;
-			ReducePage(optionsList, lockToken, childMessage, nodeInstance, nodeToken, out childMessage, out nodeInstance);
-			ReducePage(optionsList, lockToken, favoriteValue, queueInstance, nodeToken, out favoriteValue, out queueInstance);
-			ReducePage(optionsList, lockToken, allocateObject, showSite, nodeToken, out allocateObject, out showSite);
-			ReducePage(optionsList, lockToken, dialogSize, domainDestination, nodeToken, out dialogSize, out domainDestination);
-			ReducePage(optionsList, lockToken, requestHeader, responseMemory, nodeToken, out requestHeader, out responseMemory);
-			ReducePage(optionsList, lockToken, stateColumn, objectDestination, nodeToken, out stateColumn, out objectDestination);
-			ReducePage(optionsList, lockToken, commandConnection, assignValue, nodeToken, out commandConnection, out assignValue);
-			ReducePage(optionsList, lockToken, bookmarkAssembly, toolbarGroup, nodeToken, out bookmarkAssembly, out toolbarGroup);
-			ReducePage(optionsList, lockToken, findValue, formData, nodeToken, out findValue, out formData);
-			ReducePage(optionsList, lockToken, preferenceHandle, queryDateTime, nodeToken, out preferenceHandle, out queryDateTime);
-			ReducePage(optionsList, lockToken, editArray, viewTab, nodeToken, out editArray, out viewTab);
-			FindAssembly(syncObjectToken, dialogSize, domainDestination);
-			EnableNetwork(syncObjectToken, requestHeader, responseMemory);
-			InsertActivator(syncObjectToken, childMessage, nodeInstance, stateColumn, objectDestination);
-			EnableNetwork(syncObjectToken, commandConnection, assignValue);
-			InsertActivator(syncObjectToken, favoriteValue, queueInstance, bookmarkAssembly, toolbarGroup);
-			EnableNetwork(syncObjectToken, findValue, formData);
-			InsertActivator(syncObjectToken, allocateObject, showSite, preferenceHandle, queryDateTime);
-			EnableNetwork(syncObjectToken, editArray, viewTab);
+			RotatePoint(optionsList, lockToken, childMessage, nodeInstance, nodeToken, out childMessage, out nodeInstance);
+			RotatePoint(optionsList, lockToken, favoriteValue, queueInstance, nodeToken, out favoriteValue, out queueInstance);
+			RotatePoint(optionsList, lockToken, allocateObject, showSite, nodeToken, out allocateObject, out showSite);
+			RotatePoint(optionsList, lockToken, dialogSize, domainDestination, nodeToken, out dialogSize, out domainDestination);
+			RotatePoint(optionsList, lockToken, requestHeader, responseMemory, nodeToken, out requestHeader, out responseMemory);
+			RotatePoint(optionsList, lockToken, stateColumn, objectDestination, nodeToken, out stateColumn, out objectDestination);
+			RotatePoint(optionsList, lockToken, commandConnection, assignValue, nodeToken, out commandConnection, out assignValue);
+			RotatePoint(optionsList, lockToken, bookmarkAssembly, toolbarGroup, nodeToken, out bookmarkAssembly, out toolbarGroup);
+			RotatePoint(optionsList, lockToken, findValue, formData, nodeToken, out findValue, out formData);
+			RotatePoint(optionsList, lockToken, preferenceHandle, queryDateTime, nodeToken, out preferenceHandle, out queryDateTime);
+			RotatePoint(optionsList, lockToken, editArray, viewTab, nodeToken, out editArray, out viewTab);
+			MoveTo(syncObjectToken, dialogSize, domainDestination);
+			LineTo(syncObjectToken, requestHeader, responseMemory);
+			CurveToY(syncObjectToken, childMessage, nodeInstance, stateColumn, objectDestination);
+			LineTo(syncObjectToken, commandConnection, assignValue);
+			CurveToY(syncObjectToken, favoriteValue, queueInstance, bookmarkAssembly, toolbarGroup);
+			LineTo(syncObjectToken, findValue, formData);
+			CurveToY(syncObjectToken, allocateObject, showSite, preferenceHandle, queryDateTime);
+			LineTo(syncObjectToken, editArray, viewTab);
 
 			// The last curve runs back to the starting point, which is why previousColor and
 			// valuesInstance keep their unrotated values until here. No h operator is written.
-			InsertActivator(syncObjectToken, previousColor, valuesInstance, dialogSize, domainDestination);
+			CurveToY(syncObjectToken, previousColor, valuesInstance, dialogSize, domainDestination);
 		}
 
 		/// <summary>
@@ -660,7 +660,7 @@ namespace MivaFen.NetCore
 		/// and half of sessionCollection, the rotation is nodeToken degrees about (optionsList,
 		/// lockToken), and the path is left open.
 		/// </summary>
-		static internal void BatchBuildProcess(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken)
+		static internal void RoundedRectangle(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken)
 		{
 			// 0.55 is the control-point factor for a quarter ellipse, close to the exact 0.5523.
 			double previousColor = 0.55, valuesInstance = windowToken / 2, childMessage = sessionCollection / 2, nodeInstance = optionsList + valuesInstance, favoriteValue = lockToken, queueInstance = optionsList + timerSet - valuesInstance, allocateObject = lockToken;
@@ -668,56 +668,56 @@ namespace MivaFen.NetCore
 			double bookmarkAssembly = commandConnection + previousColor * childMessage, toolbarGroup = optionsList + timerSet - valuesInstance + previousColor * valuesInstance, findValue = lockToken + wrapperToken, formData = optionsList + timerSet - valuesInstance, preferenceHandle = lockToken + wrapperToken, queryDateTime = optionsList + valuesInstance, editArray = lockToken + wrapperToken;
 			double viewTab = queryDateTime - previousColor * valuesInstance, modelParam = lockToken + wrapperToken, paramRecord = optionsList, valueEnumerator = lockToken + wrapperToken - childMessage + previousColor * childMessage, valuesIterator = optionsList, userValues = lockToken + wrapperToken - childMessage, arrayConfig = optionsList, array = lockToken + childMessage;
 			double config = optionsList, namespaceArray = lockToken + childMessage - previousColor * childMessage, configMessage = optionsList + valuesInstance - previousColor * valuesInstance, domainQueue = lockToken, queueMode = nodeInstance, userId = favoriteValue;
-			ReducePage(optionsList, lockToken, nodeInstance, favoriteValue, nodeToken, out nodeInstance, out favoriteValue);
-			ReducePage(optionsList, lockToken, queueInstance, allocateObject, nodeToken, out queueInstance, out allocateObject);
-			ReducePage(optionsList, lockToken, showSite, dialogSize, nodeToken, out showSite, out dialogSize);
-			ReducePage(optionsList, lockToken, domainDestination, requestHeader, nodeToken, out domainDestination, out requestHeader);
-			ReducePage(optionsList, lockToken, responseMemory, stateColumn, nodeToken, out responseMemory, out stateColumn);
-			ReducePage(optionsList, lockToken, objectDestination, commandConnection, nodeToken, out objectDestination, out commandConnection);
-			ReducePage(optionsList, lockToken, assignValue, bookmarkAssembly, nodeToken, out assignValue, out bookmarkAssembly);
-			ReducePage(optionsList, lockToken, toolbarGroup, findValue, nodeToken, out toolbarGroup, out findValue);
-			ReducePage(optionsList, lockToken, formData, preferenceHandle, nodeToken, out formData, out preferenceHandle);
-			ReducePage(optionsList, lockToken, queryDateTime, editArray, nodeToken, out queryDateTime, out editArray);
-			ReducePage(optionsList, lockToken, viewTab, modelParam, nodeToken, out viewTab, out modelParam);
-			ReducePage(optionsList, lockToken, paramRecord, valueEnumerator, nodeToken, out paramRecord, out valueEnumerator);
-			ReducePage(optionsList, lockToken, valuesIterator, userValues, nodeToken, out valuesIterator, out userValues);
-			ReducePage(optionsList, lockToken, arrayConfig, array, nodeToken, out arrayConfig, out array);
-			ReducePage(optionsList, lockToken, config, namespaceArray, nodeToken, out config, out namespaceArray);
-			ReducePage(optionsList, lockToken, configMessage, domainQueue, nodeToken, out configMessage, out domainQueue);
-			ReducePage(optionsList, lockToken, queueMode, userId, nodeToken, out queueMode, out userId);
-			FindAssembly(syncObjectToken, nodeInstance, favoriteValue);
-			EnableNetwork(syncObjectToken, queueInstance, allocateObject);
-			ToggleTemplate(syncObjectToken, showSite, dialogSize, domainDestination, requestHeader, responseMemory, stateColumn);
-			EnableNetwork(syncObjectToken, objectDestination, commandConnection);
-			ToggleTemplate(syncObjectToken, assignValue, bookmarkAssembly, toolbarGroup, findValue, formData, preferenceHandle);
-			EnableNetwork(syncObjectToken, queryDateTime, editArray);
-			ToggleTemplate(syncObjectToken, viewTab, modelParam, paramRecord, valueEnumerator, valuesIterator, userValues);
-			EnableNetwork(syncObjectToken, arrayConfig, array);
-			ToggleTemplate(syncObjectToken, config, namespaceArray, configMessage, domainQueue, queueMode, userId);
+			RotatePoint(optionsList, lockToken, nodeInstance, favoriteValue, nodeToken, out nodeInstance, out favoriteValue);
+			RotatePoint(optionsList, lockToken, queueInstance, allocateObject, nodeToken, out queueInstance, out allocateObject);
+			RotatePoint(optionsList, lockToken, showSite, dialogSize, nodeToken, out showSite, out dialogSize);
+			RotatePoint(optionsList, lockToken, domainDestination, requestHeader, nodeToken, out domainDestination, out requestHeader);
+			RotatePoint(optionsList, lockToken, responseMemory, stateColumn, nodeToken, out responseMemory, out stateColumn);
+			RotatePoint(optionsList, lockToken, objectDestination, commandConnection, nodeToken, out objectDestination, out commandConnection);
+			RotatePoint(optionsList, lockToken, assignValue, bookmarkAssembly, nodeToken, out assignValue, out bookmarkAssembly);
+			RotatePoint(optionsList, lockToken, toolbarGroup, findValue, nodeToken, out toolbarGroup, out findValue);
+			RotatePoint(optionsList, lockToken, formData, preferenceHandle, nodeToken, out formData, out preferenceHandle);
+			RotatePoint(optionsList, lockToken, queryDateTime, editArray, nodeToken, out queryDateTime, out editArray);
+			RotatePoint(optionsList, lockToken, viewTab, modelParam, nodeToken, out viewTab, out modelParam);
+			RotatePoint(optionsList, lockToken, paramRecord, valueEnumerator, nodeToken, out paramRecord, out valueEnumerator);
+			RotatePoint(optionsList, lockToken, valuesIterator, userValues, nodeToken, out valuesIterator, out userValues);
+			RotatePoint(optionsList, lockToken, arrayConfig, array, nodeToken, out arrayConfig, out array);
+			RotatePoint(optionsList, lockToken, config, namespaceArray, nodeToken, out config, out namespaceArray);
+			RotatePoint(optionsList, lockToken, configMessage, domainQueue, nodeToken, out configMessage, out domainQueue);
+			RotatePoint(optionsList, lockToken, queueMode, userId, nodeToken, out queueMode, out userId);
+			MoveTo(syncObjectToken, nodeInstance, favoriteValue);
+			LineTo(syncObjectToken, queueInstance, allocateObject);
+			CurveTo(syncObjectToken, showSite, dialogSize, domainDestination, requestHeader, responseMemory, stateColumn);
+			LineTo(syncObjectToken, objectDestination, commandConnection);
+			CurveTo(syncObjectToken, assignValue, bookmarkAssembly, toolbarGroup, findValue, formData, preferenceHandle);
+			LineTo(syncObjectToken, queryDateTime, editArray);
+			CurveTo(syncObjectToken, viewTab, modelParam, paramRecord, valueEnumerator, valuesIterator, userValues);
+			LineTo(syncObjectToken, arrayConfig, array);
+			CurveTo(syncObjectToken, config, namespaceArray, configMessage, domainQueue, queueMode, userId);
 		}
 
 		/// <summary>
 		/// Writes a closed polyline from flat x,y pairs. It needs at least two values and an even
 		/// count, otherwise indexing runs past the end.
 		/// </summary>
-		static internal void GenerateClient(Stream syncObjectToken, double[] optionsList)
+		static internal void Polygon(Stream syncObjectToken, double[] optionsList)
 		{
-			FindAssembly(syncObjectToken, optionsList[0], optionsList[1]);
+			MoveTo(syncObjectToken, optionsList[0], optionsList[1]);
 			for (int lockToken = 2; lockToken < optionsList.Length; lockToken += 2)
 			{
-				EnableNetwork(syncObjectToken, optionsList[lockToken], optionsList[lockToken + 1]);
+				LineTo(syncObjectToken, optionsList[lockToken], optionsList[lockToken + 1]);
 			}
-			DeployAddin(syncObjectToken);
+			ClosePath(syncObjectToken);
 		}
 
 		/// <summary>
 		/// Each inner array becomes its own closed subpath.
 		/// </summary>
-		static internal void RegisterForm(Stream syncObjectToken, double[][] optionsList)
+		static internal void Polygons(Stream syncObjectToken, double[][] optionsList)
 		{
 			for (int lockToken = 0; lockToken < optionsList.Length; lockToken++)
 			{
-				GenerateClient(syncObjectToken, optionsList[lockToken]);
+				Polygon(syncObjectToken, optionsList[lockToken]);
 			}
 		}
 
@@ -726,40 +726,40 @@ namespace MivaFen.NetCore
 		/// Bezier quarters using the 0.55 factor, rotated windowToken degrees about the box corner.
 		/// No h operator is written.
 		/// </summary>
-		static internal void LoadConfig(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
+		static internal void Ellipse(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
 		{
 			double previousColor = 0.55, valuesInstance = timerSet / 2, childMessage = wrapperToken / 2, nodeInstance = optionsList + timerSet, favoriteValue = lockToken + childMessage, queueInstance = optionsList + timerSet, allocateObject = lockToken + childMessage + previousColor * childMessage;
 			double showSite = optionsList + valuesInstance + previousColor * valuesInstance, dialogSize = lockToken + wrapperToken, domainDestination = optionsList + valuesInstance, requestHeader = lockToken + wrapperToken, responseMemory = optionsList + valuesInstance - previousColor * valuesInstance, stateColumn = lockToken + wrapperToken;
 			double objectDestination = optionsList, commandConnection = lockToken + childMessage + previousColor * childMessage, assignValue = optionsList, bookmarkAssembly = lockToken + childMessage, toolbarGroup = optionsList, findValue = lockToken + childMessage - previousColor * childMessage;
 			double formData = optionsList + valuesInstance - previousColor * valuesInstance, preferenceHandle = lockToken, queryDateTime = optionsList + valuesInstance, editArray = lockToken, viewTab = optionsList + valuesInstance + previousColor * valuesInstance, modelParam = lockToken;
 			double paramRecord = optionsList + timerSet, valueEnumerator = lockToken + childMessage - previousColor * childMessage, valuesIterator = optionsList + timerSet, userValues = lockToken + childMessage;
-			ReducePage(optionsList, lockToken, nodeInstance, favoriteValue, windowToken, out nodeInstance, out favoriteValue);
-			ReducePage(optionsList, lockToken, queueInstance, allocateObject, windowToken, out queueInstance, out allocateObject);
-			ReducePage(optionsList, lockToken, showSite, dialogSize, windowToken, out showSite, out dialogSize);
-			ReducePage(optionsList, lockToken, domainDestination, requestHeader, windowToken, out domainDestination, out requestHeader);
-			ReducePage(optionsList, lockToken, responseMemory, stateColumn, windowToken, out responseMemory, out stateColumn);
-			ReducePage(optionsList, lockToken, objectDestination, commandConnection, windowToken, out objectDestination, out commandConnection);
-			ReducePage(optionsList, lockToken, assignValue, bookmarkAssembly, windowToken, out assignValue, out bookmarkAssembly);
-			ReducePage(optionsList, lockToken, toolbarGroup, findValue, windowToken, out toolbarGroup, out findValue);
-			ReducePage(optionsList, lockToken, formData, preferenceHandle, windowToken, out formData, out preferenceHandle);
-			ReducePage(optionsList, lockToken, queryDateTime, editArray, windowToken, out queryDateTime, out editArray);
-			ReducePage(optionsList, lockToken, viewTab, modelParam, windowToken, out viewTab, out modelParam);
-			ReducePage(optionsList, lockToken, paramRecord, valueEnumerator, windowToken, out paramRecord, out valueEnumerator);
-			ReducePage(optionsList, lockToken, valuesIterator, userValues, windowToken, out valuesIterator, out userValues);
-			FindAssembly(syncObjectToken, nodeInstance, favoriteValue);
-			ToggleTemplate(syncObjectToken, queueInstance, allocateObject, showSite, dialogSize, domainDestination, requestHeader);
-			ToggleTemplate(syncObjectToken, responseMemory, stateColumn, objectDestination, commandConnection, assignValue, bookmarkAssembly);
-			ToggleTemplate(syncObjectToken, toolbarGroup, findValue, formData, preferenceHandle, queryDateTime, editArray);
-			ToggleTemplate(syncObjectToken, viewTab, modelParam, paramRecord, valueEnumerator, valuesIterator, userValues);
+			RotatePoint(optionsList, lockToken, nodeInstance, favoriteValue, windowToken, out nodeInstance, out favoriteValue);
+			RotatePoint(optionsList, lockToken, queueInstance, allocateObject, windowToken, out queueInstance, out allocateObject);
+			RotatePoint(optionsList, lockToken, showSite, dialogSize, windowToken, out showSite, out dialogSize);
+			RotatePoint(optionsList, lockToken, domainDestination, requestHeader, windowToken, out domainDestination, out requestHeader);
+			RotatePoint(optionsList, lockToken, responseMemory, stateColumn, windowToken, out responseMemory, out stateColumn);
+			RotatePoint(optionsList, lockToken, objectDestination, commandConnection, windowToken, out objectDestination, out commandConnection);
+			RotatePoint(optionsList, lockToken, assignValue, bookmarkAssembly, windowToken, out assignValue, out bookmarkAssembly);
+			RotatePoint(optionsList, lockToken, toolbarGroup, findValue, windowToken, out toolbarGroup, out findValue);
+			RotatePoint(optionsList, lockToken, formData, preferenceHandle, windowToken, out formData, out preferenceHandle);
+			RotatePoint(optionsList, lockToken, queryDateTime, editArray, windowToken, out queryDateTime, out editArray);
+			RotatePoint(optionsList, lockToken, viewTab, modelParam, windowToken, out viewTab, out modelParam);
+			RotatePoint(optionsList, lockToken, paramRecord, valueEnumerator, windowToken, out paramRecord, out valueEnumerator);
+			RotatePoint(optionsList, lockToken, valuesIterator, userValues, windowToken, out valuesIterator, out userValues);
+			MoveTo(syncObjectToken, nodeInstance, favoriteValue);
+			CurveTo(syncObjectToken, queueInstance, allocateObject, showSite, dialogSize, domainDestination, requestHeader);
+			CurveTo(syncObjectToken, responseMemory, stateColumn, objectDestination, commandConnection, assignValue, bookmarkAssembly);
+			CurveTo(syncObjectToken, toolbarGroup, findValue, formData, preferenceHandle, queryDateTime, editArray);
+			CurveTo(syncObjectToken, viewTab, modelParam, paramRecord, valueEnumerator, valuesIterator, userValues);
 		}
 
 		/// <summary>
-		/// Writes an arc as Bezier segments, using the same splitting as DetachCommand, and rotates
+		/// Writes an arc as Bezier segments, using the same splitting as GetArcBezierPoints, and rotates
 		/// it nodeToken degrees about (optionsList, lockToken). Mode previousColor 0 draws an open
 		/// arc, 1 starts at the centre and closes into a pie, 2 closes the arc into a chord, and 3
 		/// continues the current subpath with a line to the arc's start.
 		/// </summary>
-		static internal void CloneOptions(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, int previousColor)
+		static internal void Arc(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, int previousColor)
 		{
 			double valuesInstance; int childMessage;
 			if (System.Math.Abs(sessionCollection) <= 90)
@@ -807,11 +807,11 @@ namespace MivaFen.NetCore
 						requestHeader - favoriteValue * bookmarkAssembly };
 				}
 				// The centre is rotated as well, so mode 1's line starts from the rotated centre.
-				ReducePage(optionsList, lockToken, domainDestination, requestHeader, nodeToken, out domainDestination, out requestHeader);
-				ReducePage(optionsList, lockToken, findValue[0], findValue[1], nodeToken, out findValue[0], out findValue[1]);
-				ReducePage(optionsList, lockToken, findValue[2], findValue[3], nodeToken, out findValue[2], out findValue[3]);
-				ReducePage(optionsList, lockToken, findValue[4], findValue[5], nodeToken, out findValue[4], out findValue[5]);
-				ReducePage(optionsList, lockToken, findValue[6], findValue[7], nodeToken, out findValue[6], out findValue[7]);
+				RotatePoint(optionsList, lockToken, domainDestination, requestHeader, nodeToken, out domainDestination, out requestHeader);
+				RotatePoint(optionsList, lockToken, findValue[0], findValue[1], nodeToken, out findValue[0], out findValue[1]);
+				RotatePoint(optionsList, lockToken, findValue[2], findValue[3], nodeToken, out findValue[2], out findValue[3]);
+				RotatePoint(optionsList, lockToken, findValue[4], findValue[5], nodeToken, out findValue[4], out findValue[5]);
+				RotatePoint(optionsList, lockToken, findValue[6], findValue[7], nodeToken, out findValue[6], out findValue[7]);
 				// Only the first segment starts the subpath. Later segments continue from the
 				// previous end point.
 				if (showSite)
@@ -820,51 +820,51 @@ namespace MivaFen.NetCore
 					{
 						case 0:
 						case 2:
-							FindAssembly(syncObjectToken, findValue[0], findValue[1]);
+							MoveTo(syncObjectToken, findValue[0], findValue[1]);
 							break;
 						case 1:
-							FindAssembly(syncObjectToken, domainDestination, requestHeader);
-							EnableNetwork(syncObjectToken, findValue[0], findValue[1]);
+							MoveTo(syncObjectToken, domainDestination, requestHeader);
+							LineTo(syncObjectToken, findValue[0], findValue[1]);
 							break;
 						case 3:
-							EnableNetwork(syncObjectToken, findValue[0], findValue[1]);
+							LineTo(syncObjectToken, findValue[0], findValue[1]);
 							break;
 					}
 					showSite = false;
 				}
-				ToggleTemplate(syncObjectToken, findValue[2], findValue[3], findValue[4], findValue[5], findValue[6], findValue[7]);
+				CurveTo(syncObjectToken, findValue[2], findValue[3], findValue[4], findValue[5], findValue[6], findValue[7]);
 			}
 			if (previousColor == 1 || previousColor == 2)
 			{
-				DeployAddin(syncObjectToken);
+				ClosePath(syncObjectToken);
 			}
 		}
 
-		static internal void UpdateView(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor)
+		static internal void MoveToCurveTo(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor)
 		{
-			FindAssembly(syncObjectToken, optionsList, lockToken);
-			ToggleTemplate(syncObjectToken, timerSet, wrapperToken, windowToken, sessionCollection, nodeToken, previousColor);
+			MoveTo(syncObjectToken, optionsList, lockToken);
+			CurveTo(syncObjectToken, timerSet, wrapperToken, windowToken, sessionCollection, nodeToken, previousColor);
 		}
 
 		/// <summary>
 		/// Expects a start point followed by groups of six curve values, 2 + 6n in total. The path
 		/// is closed.
 		/// </summary>
-		static internal void EditMemory(Stream syncObjectToken, double[] optionsList)
+		static internal void ClosedBezierPath(Stream syncObjectToken, double[] optionsList)
 		{
-			FindAssembly(syncObjectToken, optionsList[0], optionsList[1]);
+			MoveTo(syncObjectToken, optionsList[0], optionsList[1]);
 			for (int lockToken = 2; lockToken < optionsList.Length; lockToken += 6)
 			{
-				ToggleTemplate(syncObjectToken, optionsList[lockToken], optionsList[lockToken + 1], optionsList[lockToken + 2], optionsList[lockToken + 3], optionsList[lockToken + 4], optionsList[lockToken + 5]);
+				CurveTo(syncObjectToken, optionsList[lockToken], optionsList[lockToken + 1], optionsList[lockToken + 2], optionsList[lockToken + 3], optionsList[lockToken + 4], optionsList[lockToken + 5]);
 			}
-			DeployAddin(syncObjectToken);
+			ClosePath(syncObjectToken);
 		}
 
 		/// <summary>
 		/// Places an XObject by name inside q and Q, so its matrices do not leak. The angle is
 		/// negated to match the y-down space.
 		/// </summary>
-		static internal void BatchBuildDialog(Stream syncObjectToken, string optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor, int valuesInstance, int childMessage)
+		static internal void DrawXObject(Stream syncObjectToken, string optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor, int valuesInstance, int childMessage)
 		{
 			sessionCollection = -sessionCollection;
 			double nodeInstance = System.Math.Sin(System.Math.PI * sessionCollection / 180); double favoriteValue = System.Math.Cos(System.Math.PI * sessionCollection / 180);
@@ -873,7 +873,7 @@ namespace MivaFen.NetCore
 			// a different corner of the box so the mirrored image still covers the same area.
 			if (valuesInstance == -1 && childMessage == -1)
 			{
-				ReducePage(lockToken, timerSet, lockToken + wrapperToken, timerSet, -sessionCollection, out queueInstance, out allocateObject);
+				RotatePoint(lockToken, timerSet, lockToken + wrapperToken, timerSet, -sessionCollection, out queueInstance, out allocateObject);
 			}
 			else if (valuesInstance == -1)
 			{
@@ -881,7 +881,7 @@ namespace MivaFen.NetCore
 			}
 			else if (childMessage == -1)
 			{
-				ReducePage(lockToken, timerSet, lockToken + wrapperToken, timerSet + windowToken, -sessionCollection, out queueInstance, out allocateObject);
+				RotatePoint(lockToken, timerSet, lockToken + wrapperToken, timerSet + windowToken, -sessionCollection, out queueInstance, out allocateObject);
 			}
 			ContentStreamWriter.WriteText(syncObjectToken, "q\n");
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { favoriteValue, nodeInstance, -nodeInstance, favoriteValue, queueInstance, allocateObject });
@@ -897,19 +897,19 @@ namespace MivaFen.NetCore
 		/// The operators must stay in this order: BT and text state, font (Tf), the TJ array, then
 		/// ET.
 		/// </summary>
-		static internal void IncreaseDomain(Stream syncObjectToken, byte[] optionsList, string lockToken, double timerSet, int wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor)
+		static internal void TextObject(Stream syncObjectToken, byte[] optionsList, string lockToken, double timerSet, int wrapperToken, double windowToken, double sessionCollection, double nodeToken, double previousColor)
 		{
-			ListCommand(syncObjectToken, wrapperToken, windowToken, sessionCollection, nodeToken, previousColor);
-			BuildActivator(syncObjectToken, lockToken, timerSet);
-			ExtractConfig(syncObjectToken, optionsList);
-			AllocateBookmark(syncObjectToken);
+			BeginText(syncObjectToken, wrapperToken, windowToken, sessionCollection, nodeToken, previousColor);
+			SetFont(syncObjectToken, lockToken, timerSet);
+			ShowTextArray(syncObjectToken, optionsList);
+			EndText(syncObjectToken);
 		}
 
 		/// <summary>
 		/// The text matrix uses a negated d term so glyphs are not drawn upside down under the
 		/// page's y flip.
 		/// </summary>
-		static internal void ListCommand(Stream syncObjectToken, int optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
+		static internal void BeginText(Stream syncObjectToken, int optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken)
 		{
 			windowToken = -windowToken;
 			double sessionCollection = System.Math.Sin(System.Math.PI * windowToken / 180); double nodeToken = System.Math.Cos(System.Math.PI * windowToken / 180);
@@ -917,10 +917,10 @@ namespace MivaFen.NetCore
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { nodeToken, sessionCollection, sessionCollection, -nodeToken, timerSet, wrapperToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tm\n");
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList.ToString() + " Tr\n");
-			PrintVector(syncObjectToken, lockToken);
+			SetCharacterSpacing(syncObjectToken, lockToken);
 		}
 
-		static internal void ExitVector(Stream syncObjectToken, int optionsList)
+		static internal void SetTextRenderingMode(Stream syncObjectToken, int optionsList)
 		{
 			ContentStreamWriter.WriteIntegers(syncObjectToken, new long[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tr\n");
@@ -930,50 +930,50 @@ namespace MivaFen.NetCore
 		/// 91 is the '[' byte. The bytes are copied without change, so they must already be valid
 		/// TJ array contents.
 		/// </summary>
-		static internal void ExtractConfig(Stream syncObjectToken, byte[] optionsList)
+		static internal void ShowTextArray(Stream syncObjectToken, byte[] optionsList)
 		{
 			syncObjectToken.WriteByte(91);
 			syncObjectToken.Write(optionsList, 0, optionsList.Length);
 			ContentStreamWriter.WriteText(syncObjectToken, "] TJ\n");
 		}
 
-		static internal void LoadDisk(Stream syncObjectToken, double optionsList)
+		static internal void SetWordSpacing(Stream syncObjectToken, double optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tw\n");
 		}
 
-		static internal void NavigateFile(Stream syncObjectToken, double optionsList, double lockToken)
+		static internal void MoveTextPosition(Stream syncObjectToken, double optionsList, double lockToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList, lockToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "Td\n");
 		}
 
-		static internal void BuildActivator(Stream syncObjectToken, string optionsList, double lockToken)
+		static internal void SetFont(Stream syncObjectToken, string optionsList, double lockToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, optionsList + " ");
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { lockToken });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tf\n");
 		}
 
-		static internal void AllocateBookmark(Stream syncObjectToken)
+		static internal void EndText(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "ET\n");
 		}
 
-		static internal void PrintVector(Stream syncObjectToken, double optionsList)
+		static internal void SetCharacterSpacing(Stream syncObjectToken, double optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tc\n");
 		}
 
-		static internal void ToggleMemory(Stream syncObjectToken, double optionsList)
+		static internal void SetHorizontalScaling(Stream syncObjectToken, double optionsList)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { optionsList });
 			ContentStreamWriter.WriteText(syncObjectToken, "Tz\n");
 		}
 
-		static internal void HideAssembly(Stream syncObjectToken, string optionsList)
+		static internal void BeginMarkedContent(Stream syncObjectToken, string optionsList)
 		{
 			string lockToken = PdfSyntaxHelper.EncodeName(optionsList, optionsList.StartsWith("/"));
 			ContentStreamWriter.WriteText(syncObjectToken, lockToken + " BMC\n");
@@ -983,7 +983,7 @@ namespace MivaFen.NetCore
 		/// The property dictionary is serialized between the tag and BDC, so the tag's trailing
 		/// space must be written first.
 		/// </summary>
-		static internal void HideAssembly(Stream syncObjectToken, string optionsList, PdfCosDictionary lockToken)
+		static internal void BeginMarkedContent(Stream syncObjectToken, string optionsList, PdfCosDictionary lockToken)
 		{
 			string timerSet = PdfSyntaxHelper.EncodeName(optionsList, optionsList.StartsWith("/"));
 			ContentStreamWriter.WriteText(syncObjectToken, timerSet + " ");
@@ -996,12 +996,12 @@ namespace MivaFen.NetCore
 		/// Marks content as optional content. optionsList must be a resource name including its
 		/// slash.
 		/// </summary>
-		static internal void InsertPage(Stream syncObjectToken, string optionsList)
+		static internal void BeginOptionalContent(Stream syncObjectToken, string optionsList)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "/OC " + optionsList + " BDC\n");
 		}
 
-		static internal void IncreaseTreeNode(Stream syncObjectToken)
+		static internal void EndMarkedContent(Stream syncObjectToken)
 		{
 			ContentStreamWriter.WriteText(syncObjectToken, "EMC\n");
 		}
