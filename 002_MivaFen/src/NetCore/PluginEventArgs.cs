@@ -17,7 +17,7 @@ namespace MivaFen.NetCore
         /// Every code 0 to 255 is seeded from the base encoding and marked kind 1; later overrides
         /// replace single entries.
         /// </summary>
-        internal PluginEventArgs(VectorEditor baseEncoding) : this()
+        internal PluginEventArgs(SingleByteEncoding baseEncoding) : this()
         {
             if (baseEncoding != null)
             {

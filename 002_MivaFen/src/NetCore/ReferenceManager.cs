@@ -49,7 +49,7 @@ namespace MivaFen.NetCore
 			List<PdfTextGlyph> glyphs = new List<PdfTextGlyph>();
 			// The branch is picked by the runtime type of the resolved encoding; a null encoding
 			// matches none of the type tests and falls through to the byte-as-character branch.
-			if (encoding is VectorEditor)
+			if (encoding is SingleByteEncoding)
 			{
 				for (int i = 0; i < inBytes.Length; i++)
 				{
@@ -196,7 +196,7 @@ namespace MivaFen.NetCore
 			// precedence over the base table.
 			if (!isWin && toUnicode != null)
 			{
-				encoding = new PluginEventArgs(encoding as VectorEditor);
+				encoding = new PluginEventArgs(encoding as SingleByteEncoding);
 				//--> Create the ToUnicode cmap.
 				ParseToUnicode(toUnicode);
 			}

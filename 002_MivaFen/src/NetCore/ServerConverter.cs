@@ -5,14 +5,14 @@ namespace MivaFen.NetCore
     /// code n. Codes the encoding leaves unused stand for the character with the same number.
     /// Generated from the PDF 1.7 Appendix D tables (as shipped in Debian's python3-pdfminer).
     /// </summary>
-    internal class ServerConverter : VectorEditor
+    internal class ServerConverter : SingleByteEncoding
     {
         /// <summary>Shared instance.</summary>
         internal static readonly ServerConverter BatchBuildMemory = new ServerConverter();
 
         internal ServerConverter()
         {
-            sessionCollection =
+            characters =
                 "\u0000\u0001\u0002\u0003\u0004\u0005\u0006\u0007\u0008\u0009\u000A\u000B\u000C\u000D\u000E\u000F" +
                 "\u0010\u0011\u0012\u0013\u0014\u0015\u0016\u0017\u0018\u0019\u001A\u001B\u001C\u001D\u001E\u001F" +
                 " !\u0022#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\u005C]^_`abcdefghijklmnopqrstu" +
@@ -27,7 +27,7 @@ namespace MivaFen.NetCore
                 "\u02DD\u02DB\u02C7";
             for (int i = 0; i < 256; i++)
             {
-                nodeToken[i] = (byte)i;
+                codes[i] = (byte)i;
             }
 
             SortMethod = "/MacRomanEncoding";

@@ -3,7 +3,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// WinAnsiEncoding (Windows-ANSI one-byte table). Joined from 033's ViewProvider.
     /// </summary>
-    internal class SymbolTable : VectorEditor
+    internal class SymbolTable : SingleByteEncoding
     {
         /// <summary>
         /// One shared instance serves every caller.
@@ -12,15 +12,15 @@ namespace MivaFen.NetCore
 
         /// <summary>
         /// Windows-ANSI table in which the byte value equals the character's position, since
-        /// nodeToken holds 0 to 255 in order.
+        /// codes holds 0 to 255 in order.
         /// </summary>
         internal SymbolTable()
         {
-            sessionCollection = "\0\x1\x2\x3\x4\x5\x6\a\b\t\n\v\f\r\xE\xF\x10\x11\x12\x13\x14\x15\x16\x17\x18\x19\x1A\x1B\x1C\x1D\x1E\x1F !\"#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_`abcdefghijklmnopqrstuvwxyz{|}~\u007f€ ‚ƒ„…†‡ˆ‰Š‹Œ Ž  ‘’“”•–—˜™š›œšžŸ\u00a0¡¢£¤¥¦§¨©ª«¬\u00ad®¯°±²³´µ¶·¸¹º»¼½¾¿ÀÁÂÃÄÅÆÇÈÉÊËÌÍÎÏÐÑÒÓÔÕÖ×ØÙÚÛÜÝÞßàáâãäåæçèéêëìíîïðñòóôõö÷øùúûüýþÿ";
+            characters = "\0\x1\x2\x3\x4\x5\x6\a\b\t\n\v\f\r\xE\xF\x10\x11\x12\x13\x14\x15\x16\x17\x18\x19\x1A\x1B\x1C\x1D\x1E\x1F !\"#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_`abcdefghijklmnopqrstuvwxyz{|}~\u007f€ ‚ƒ„…†‡ˆ‰Š‹Œ Ž  ‘’“”•–—˜™š›œšžŸ\u00a0¡¢£¤¥¦§¨©ª«¬\u00ad®¯°±²³´µ¶·¸¹º»¼½¾¿ÀÁÂÃÄÅÆÇÈÉÊËÌÍÎÏÐÑÒÓÔÕÖ×ØÙÚÛÜÝÞßàáâãäåæçèéêëìíîïðñòóôõö÷øùúûüýþÿ";
 
-            for (int i = 0; i < nodeToken.Length; i++)
+            for (int i = 0; i < codes.Length; i++)
             {
-                nodeToken[i] = (byte)i;
+                codes[i] = (byte)i;
             }
 
             SortMethod = "/WinAnsiEncoding";

@@ -49,36 +49,36 @@ namespace MivaFen.NetCore
     }
 
     // one byte charset encoding based on char[256] arrays
-    internal class VectorEditor : MivaFen.Core.Encodings.PdfEncoding
+    internal class SingleByteEncoding : MivaFen.Core.Encodings.PdfEncoding
     {
-        protected string sessionCollection;
-        protected byte[] nodeToken;
+        protected string characters;
+        protected byte[] codes;
 
-        internal VectorEditor()
+        internal SingleByteEncoding()
         {
-            nodeToken = new byte[256];
+            codes = new byte[256];
         }
 
         internal override void DetachCommand(int code, string unicode)
         {
-            int i = Array.IndexOf(nodeToken, (byte)code);
+            int i = Array.IndexOf(codes, (byte)code);
             if (i != -1)
             {
-                string start = sessionCollection.Substring(0, i);
-                string end = sessionCollection.Substring(i + 1);
-                sessionCollection = start + unicode + end;
+                string start = characters.Substring(0, i);
+                string end = characters.Substring(i + 1);
+                characters = start + unicode + end;
             }
         }
 
         internal override int ViewAddin(char ch)
         {
-            return sessionCollection.IndexOf(ch);
+            return characters.IndexOf(ch);
         }
 
         internal override char[] InsertRegistry(int code)
         {
-            int i = Array.IndexOf(nodeToken, (byte)code);
-            char[] charArr = new char[] { sessionCollection[i] };
+            int i = Array.IndexOf(codes, (byte)code);
+            char[] charArr = new char[] { characters[i] };
             return charArr;
         }
 
@@ -92,8 +92,8 @@ namespace MivaFen.NetCore
             byte[] retBytes = new byte[unicode.Length];
             for (int i = 0; i < unicode.Length; i++)
             {
-                int index = sessionCollection.IndexOf(unicode[i]);
-                retBytes[i] = index >= 0 ? nodeToken[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
+                int index = characters.IndexOf(unicode[i]);
+                retBytes[i] = index >= 0 ? codes[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
             }
 
             return retBytes;
@@ -109,8 +109,8 @@ namespace MivaFen.NetCore
             int minLen = Math.Min(unicode.Length, bytes.Length);
             for (int i = 0; i < minLen; i++)
             {
-                int index = sessionCollection.IndexOf(unicode[i]);
-                bytes[i] = index >= 0 ? nodeToken[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
+                int index = characters.IndexOf(unicode[i]);
+                bytes[i] = index >= 0 ? codes[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
             }
 
             return minLen;
@@ -128,8 +128,8 @@ namespace MivaFen.NetCore
 
             for (int i = byteOffset; i < byteOffset + length; i++)
             {
-                int index = Array.IndexOf(nodeToken, bytes[i]);
-                chars[i - byteOffset] = sessionCollection[index];
+                int index = Array.IndexOf(codes, bytes[i]);
+                chars[i - byteOffset] = characters[index];
             }
 
             return new string(chars);
@@ -141,7 +141,7 @@ namespace MivaFen.NetCore
             {
                 for (int i = 0; i < unicode.Length; i++)
                 {
-                    if (sessionCollection.IndexOf(unicode[i]) == -1)
+                    if (characters.IndexOf(unicode[i]) == -1)
                     {
                         return false;
                     }
