@@ -141,10 +141,10 @@ namespace MivaFen {
         /// </summary>
         internal void SortByName() {
             bool sorted = false;
-            SymbolTable symbolTable = SymbolTable.BatchBuildMemory;
+            WinAnsiEncoding encoding = WinAnsiEncoding.Instance;
             string[] keys = new string[Count];
             for(int i = 0; i < Count; i++) {
-                keys[i] = symbolTable.ConnectTemplate(symbolTable.UpdateFile(this[i].Name.Value));
+                keys[i] = encoding.ConnectTemplate(encoding.UpdateFile(this[i].Name.Value));
             }
             while(!sorted) {
                 sorted = true;

@@ -378,7 +378,7 @@ namespace MivaFen.Graphics
 		{
 			if (innerFont == null)
 			{
-				byte[] encodedBytes = SymbolTable.BatchBuildMemory.UpdateFile(character.ToString());
+				byte[] encodedBytes = WinAnsiEncoding.Instance.UpdateFile(character.ToString());
 				return OptionsSet.parentSyncObject[(int)fontFace][encodedBytes[0]];
 			}
 			return innerFont.PublishPackage(character);
@@ -438,7 +438,7 @@ namespace MivaFen.Graphics
 					fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 				}
 				fontDictionary[PdfNames.BaseFont] = new PdfCosName(OptionsSet.syncObjectToken[faceIndex]);
-				encoding = new SymbolTable();
+				encoding = new WinAnsiEncoding();
 			}
 			else
 			{
@@ -480,7 +480,7 @@ namespace MivaFen.Graphics
 			if (innerFont == null)
 			{
 				text = "(" + FindDirectory(text) + ")";
-				return SymbolTable.BatchBuildMemory.UpdateFile(text);
+				return WinAnsiEncoding.Instance.UpdateFile(text);
 			}
 
 			return innerFont.EnableForm(text, option);

@@ -287,7 +287,7 @@ namespace MivaFen.Graphics
         {
             this.subset = true;
             this.enableTextCopy = true;
-            this.encoding = SymbolTable.BatchBuildMemory;
+            this.encoding = WinAnsiEncoding.Instance;
             trueTypeFont.FindAssembly();
             baseFontName = trueTypeFont.GenerateStore;
             this.IncreaseIcon = trueTypeFont.DeployAddin(disposeStream, createWidths);
@@ -542,7 +542,7 @@ namespace MivaFen.Graphics
             if (ExtractSymbol)
             {
                 text = FindDirectory(text);
-                value = SymbolTable.BatchBuildMemory.UpdateFile(text);
+                value = WinAnsiEncoding.Instance.UpdateFile(text);
             }
             else
             {
@@ -628,7 +628,7 @@ namespace MivaFen.Graphics
                 }
                 sb.Append(">");
 
-                bytes = SymbolTable.BatchBuildMemory.UpdateFile(sb.ToString());
+                bytes = WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
             }
             return bytes;
         }
@@ -650,7 +650,7 @@ namespace MivaFen.Graphics
             }
 
             sb.Append(">");
-            return SymbolTable.BatchBuildMemory.UpdateFile(sb.ToString());
+            return WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
         }
 
 
@@ -740,7 +740,7 @@ namespace MivaFen.Graphics
                 }
                 sb.Append(">");
 
-                bytes = SymbolTable.BatchBuildMemory.UpdateFile(sb.ToString());
+                bytes = WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
             }
             return bytes;
         }

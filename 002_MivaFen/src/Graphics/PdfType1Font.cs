@@ -26,7 +26,7 @@ namespace MivaFen.Graphics
 			}
 
 			this.IncreaseIcon = this.CreateFontDictionary(metrics, embed ? fontStream : null);
-			this.encoding = MivaFen.NetCore.SymbolTable.BatchBuildMemory;
+			this.encoding = MivaFen.NetCore.WinAnsiEncoding.Instance;
 			this.LoadFontMetrics();
 		}
 

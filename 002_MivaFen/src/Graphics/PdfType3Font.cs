@@ -146,7 +146,7 @@ namespace MivaFen.Graphics
 		internal override byte[] EnableForm(string text, bool encodingCustomized)
 		{
 			text = "(" + FindDirectory(text) + ")";
-			return NetCore.SymbolTable.BatchBuildMemory.UpdateFile(text);
+			return NetCore.WinAnsiEncoding.Instance.UpdateFile(text);
 		}
 		internal override double DisposeGroup
 		{

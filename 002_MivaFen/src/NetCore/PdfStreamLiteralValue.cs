@@ -27,7 +27,7 @@ namespace MivaFen.NetCore
 					result[1] = 0xFF;
 					Encoding.BigEndianUnicode.GetBytes(stringValue, 0, stringValue.Length, result, 2);
 				}
-				else result = SymbolTable.BatchBuildMemory.UpdateFile(stringValue);
+				else result = WinAnsiEncoding.Instance.UpdateFile(stringValue);
 			}
 			return result;
 		}
@@ -56,9 +56,9 @@ namespace MivaFen.NetCore
 						}
 						// Anything without a byte order mark, and an out-of-range slice, falls
 						// back to the single-byte decoder.
-						return SymbolTable.BatchBuildMemory.ConnectTemplate(byteArray, start, length);
+						return WinAnsiEncoding.Instance.ConnectTemplate(byteArray, start, length);
 					}
-					else return SymbolTable.BatchBuildMemory.ConnectTemplate(byteArray, start, length);
+					else return WinAnsiEncoding.Instance.ConnectTemplate(byteArray, start, length);
 				}
 			}
 			// Null input or a non-positive length yields an empty string, not null.

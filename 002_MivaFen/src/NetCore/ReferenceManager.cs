@@ -228,7 +228,7 @@ namespace MivaFen.NetCore
 						}
 						else
 						{
-							encoding = SymbolTable.BatchBuildMemory;
+							encoding = WinAnsiEncoding.Instance;
 						}
 						break;
 					}
@@ -552,7 +552,7 @@ namespace MivaFen.NetCore
 						{
 							// Section keywords switch how the following hex strings are grouped;
 							// ai_index is reset so a new section never continues a partial entry.
-							string memoryUnit = SymbolTable.BatchBuildMemory.ConnectTemplate(inBytes, 0, length);
+							string memoryUnit = WinAnsiEncoding.Instance.ConnectTemplate(inBytes, 0, length);
 							//--> beginbfchar
 							if (memoryUnit == "beginbfchar")
 							{

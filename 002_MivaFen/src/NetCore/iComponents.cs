@@ -154,7 +154,7 @@ namespace MivaFen.NetCore
 
     // one byte charset encoding that can map
     // single code to multiple unicode characters
-    internal class VectorScope : SymbolTable
+    internal class VectorScope : WinAnsiEncoding
     {
         private Dictionary<int, char[]> multiCharCodes;
 

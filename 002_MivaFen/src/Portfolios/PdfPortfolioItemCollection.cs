@@ -187,7 +187,7 @@ namespace MivaFen.Portfolios
         /// </summary>
         internal void AttachToolbar()
         {
-            var cache = SymbolTable.BatchBuildMemory;
+            var cache = WinAnsiEncoding.Instance;
 
             string[] keys = new string[Count];
             for (int i = 0; i < Count; i++)

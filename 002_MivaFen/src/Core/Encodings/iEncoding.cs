@@ -47,7 +47,7 @@ namespace MivaFen.Core.Encodings
                 ch = stream.ReadByte();
             }
 
-            iEnc.SortMethod = SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
+            iEnc.SortMethod = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
 
             int byteval = 0;
             int unival = 0;
@@ -69,7 +69,7 @@ namespace MivaFen.Core.Encodings
         /// <returns>PDF encoding instance.</returns>
         internal static PdfEncoding EnableForm(string encoding)
         {
-            PdfEncoding retEncoding = new SymbolTable();
+            PdfEncoding retEncoding = new WinAnsiEncoding();
 
             switch (encoding)
             {
@@ -99,7 +99,7 @@ namespace MivaFen.Core.Encodings
         /// <returns>PDF encoding instance.</returns>
         internal static PdfEncoding BuildCondition(PdfCosObject obj)
         {
-            PdfEncoding encoding = new SymbolTable();
+            PdfEncoding encoding = new WinAnsiEncoding();
 
             PdfCosName encodingName = obj as PdfCosName;
             if (encodingName != null)
@@ -212,7 +212,7 @@ namespace MivaFen.Core.Encodings
                 return false;
             }
 
-            PdfEncoding enc = new SymbolTable();
+            PdfEncoding enc = new WinAnsiEncoding();
 
             for (int i = 0; i < unicode.Length; i++)
             {
