@@ -236,11 +236,11 @@ namespace MivaFen.NetCore
 					{
 						if (hasDifferences)
 						{
-							encoding = new NodeManager();
+							encoding = new PdfDocEncoding();
 						}
 						else
 						{
-							encoding = NodeManager.BatchBuildMemory;
+							encoding = PdfDocEncoding.Instance;
 						}
 						break;
 					}
