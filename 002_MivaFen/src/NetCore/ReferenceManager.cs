@@ -248,11 +248,11 @@ namespace MivaFen.NetCore
 					{
 						if (hasDifferences)
 						{
-							encoding = new ServerConverter();
+							encoding = new MacRomanEncoding();
 						}
 						else
 						{
-							encoding = ServerConverter.BatchBuildMemory;
+							encoding = MacRomanEncoding.Instance;
 						}
 						break;
 					}

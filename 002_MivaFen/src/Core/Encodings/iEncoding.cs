@@ -74,7 +74,7 @@ namespace MivaFen.Core.Encodings
             switch (encoding)
             {
                 case "/MacRomanEncoding":
-                    retEncoding = new ServerConverter();
+                    retEncoding = new MacRomanEncoding();
                     break;
                 case "/Identity-H":
                 case "/UniJIS-UCS2-H":

@@ -5,12 +5,12 @@ namespace MivaFen.NetCore
     /// code n. Codes the encoding leaves unused stand for the character with the same number.
     /// Generated from the PDF 1.7 Appendix D tables (as shipped in Debian's python3-pdfminer).
     /// </summary>
-    internal class ServerConverter : SingleByteEncoding
+    internal class MacRomanEncoding : SingleByteEncoding
     {
         /// <summary>Shared instance.</summary>
-        internal static readonly ServerConverter BatchBuildMemory = new ServerConverter();
+        internal static readonly MacRomanEncoding Instance = new MacRomanEncoding();
 
-        internal ServerConverter()
+        internal MacRomanEncoding()
         {
             characters =
                 "\u0000\u0001\u0002\u0003\u0004\u0005\u0006\u0007\u0008\u0009\u000A\u000B\u000C\u000D\u000E\u000F" +
