@@ -144,7 +144,7 @@ namespace MivaFen {
             WinAnsiEncoding encoding = WinAnsiEncoding.Instance;
             string[] keys = new string[Count];
             for(int i = 0; i < Count; i++) {
-                keys[i] = encoding.ConnectTemplate(encoding.UpdateFile(this[i].Name.Value));
+                keys[i] = encoding.GetString(encoding.GetBytes(this[i].Name.Value));
             }
             while(!sorted) {
                 sorted = true;

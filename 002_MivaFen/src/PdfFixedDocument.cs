@@ -1359,7 +1359,7 @@ namespace MivaFen
                         }
 
                         long tmp = stream.Seek(ss.InsertRegistry, SeekOrigin.Begin);
-                        byte[] byteRangeBuffer = WinAnsiEncoding.Instance.UpdateFile(byteRange);
+                        byte[] byteRangeBuffer = WinAnsiEncoding.Instance.GetBytes(byteRange);
                         stream.Write(byteRangeBuffer, 0, byteRangeBuffer.Length);
                     }
 
@@ -1393,7 +1393,7 @@ namespace MivaFen
                             // The hex signature overwrites the placeholder in place. The file
                             // length and the byte range just written stay the same.
                             long tmp = stream.Seek(byteRangeOffset, SeekOrigin.Begin);
-                            byte[] signatureHexBuffer = WinAnsiEncoding.Instance.UpdateFile(signatureHex);
+                            byte[] signatureHexBuffer = WinAnsiEncoding.Instance.GetBytes(signatureHex);
                             stream.Write(signatureHexBuffer, 0, signatureHexBuffer.Length);
                         }
                     }

@@ -116,7 +116,7 @@ namespace MivaFen
                     throw new ArgumentNullException("Script", "script cannot be null.");
                 }
 
-                byte[] mapArray = WinAnsiEncoding.Instance.UpdateFile(value);
+                byte[] mapArray = WinAnsiEncoding.Instance.GetBytes(value);
 
                 PdfBlockStream stream = new PdfBlockStream();
                 stream.Write(mapArray, 0, mapArray.Length);

@@ -565,7 +565,7 @@ namespace MivaFen.Annotations
                                 break;
                             }
                         }
-                        if (found || !font.UncheckToolbar.ExitTreeNode(value))
+                        if (found || !font.UncheckToolbar.CanEncode(value))
                         {
                             drawFont = font.FindAssembly();
                         }

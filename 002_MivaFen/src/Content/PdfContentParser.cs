@@ -145,7 +145,7 @@ namespace MivaFen.Content
                     case ToolbarOptions.nodeList:
                         // The leading slash is added back so the name matches the keys used in
                         // PdfNames, for example "/Font".
-                        context = Core.PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.ConnectTemplate(workBuffer, 0, bufferLength));
+                        context = Core.PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(workBuffer, 0, bufferLength));
                         objectOperandsList.Add(context);
                         break;
                     case ToolbarOptions.syncObjectToken:

@@ -1662,7 +1662,7 @@ namespace MivaFen.Core
                 if (i > 255 || j == objects.Count - 1)
                 {
                     PdfCosStream objStm = new PdfCosStream();
-                    byte[] objectTable = WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
+                    byte[] objectTable = WinAnsiEncoding.Instance.GetBytes(sb.ToString());
 
                     PdfBlockStream stm = new PdfBlockStream();
                     AddinAttribute compressor = new AddinAttribute(stm);

@@ -138,7 +138,7 @@ namespace MivaFen.Forms
 
                     // If the text has Unicode characters, or the TrueType font cannot encode it, a
                     // derived font is used and the text is loaded into it.
-                    if (unicodeText || !fastFont.UncheckToolbar.ExitTreeNode(textValue))
+                    if (unicodeText || !fastFont.UncheckToolbar.CanEncode(textValue))
                     {
                         fontForText = fastFont.FindAssembly();
                         fontForText.GenerateStore(textValue);

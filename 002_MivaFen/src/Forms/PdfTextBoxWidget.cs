@@ -167,7 +167,7 @@ namespace MivaFen.Forms
 							break;
 						}
 					}
-					if (big || !ttf.UncheckToolbar.ExitTreeNode(text1))
+					if (big || !ttf.UncheckToolbar.CanEncode(text1))
 					{
 						currentPdfFont = ttf.FindAssembly();
 						currentPdfFont.GenerateStore(text1);

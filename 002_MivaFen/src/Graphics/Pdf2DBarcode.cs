@@ -38,7 +38,7 @@ namespace MivaFen.Graphics
 
             if (this.data != null)
             {
-                return NetCore.WinAnsiEncoding.Instance.UpdateFile(this.data);
+                return NetCore.WinAnsiEncoding.Instance.GetBytes(this.data);
             }
 
             return null;

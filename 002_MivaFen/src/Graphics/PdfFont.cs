@@ -164,7 +164,7 @@ public abstract class PdfFont
 			syncObjectToken = syncObjectToken.Replace(" ", text);
 		}
 		syncObjectToken = "(" + syncObjectToken + ")";
-		return NetCore.WinAnsiEncoding.Instance.UpdateFile(syncObjectToken);
+		return NetCore.WinAnsiEncoding.Instance.GetBytes(syncObjectToken);
 	}
 
 	internal virtual string FindDirectory(string syncObjectToken)

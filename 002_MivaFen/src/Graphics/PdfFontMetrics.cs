@@ -285,7 +285,7 @@ namespace MivaFen.Graphics
 								var charWidths = OptionsSet.SearchSolution(faceIndex);
 								for (int code = 0; code < 256; code++)
 								{
-									char[] chars = encoding.InsertRegistry(code);
+									char[] chars = encoding.GetCharacters(code);
 									if ((chars != null) && (chars.Length > 0))
 									{
 										if (charWidths.ContainsKey(chars[0]))

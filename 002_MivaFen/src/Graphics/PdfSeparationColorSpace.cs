@@ -56,7 +56,7 @@ namespace MivaFen.Graphics
 			tintTransform = new PdfPostScriptFunction(); // tint transform
 			tintTransform.Domain = new double[] {0, 1};
 			tintTransform.Range = new double[] {0, 1, 0, 1, 0, 1, 0, 1};
-			(tintTransform as PdfPostScriptFunction).PostScript = WinAnsiEncoding.Instance.UpdateFile("{dup dup dup}");
+			(tintTransform as PdfPostScriptFunction).PostScript = WinAnsiEncoding.Instance.GetBytes("{dup dup dup}");
 			PublishPackage.Add(tintTransform.InsertPath);
 			type = PdfColorSpaceType.Separation;
 			strokeOperator = "SCN";

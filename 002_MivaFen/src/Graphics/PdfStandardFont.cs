@@ -378,7 +378,7 @@ namespace MivaFen.Graphics
 		{
 			if (innerFont == null)
 			{
-				byte[] encodedBytes = WinAnsiEncoding.Instance.UpdateFile(character.ToString());
+				byte[] encodedBytes = WinAnsiEncoding.Instance.GetBytes(character.ToString());
 				return OptionsSet.parentSyncObject[(int)fontFace][encodedBytes[0]];
 			}
 			return innerFont.PublishPackage(character);
@@ -480,7 +480,7 @@ namespace MivaFen.Graphics
 			if (innerFont == null)
 			{
 				text = "(" + FindDirectory(text) + ")";
-				return WinAnsiEncoding.Instance.UpdateFile(text);
+				return WinAnsiEncoding.Instance.GetBytes(text);
 			}
 
 			return innerFont.EnableForm(text, option);

@@ -542,7 +542,7 @@ namespace MivaFen.Graphics
             if (ExtractSymbol)
             {
                 text = FindDirectory(text);
-                value = WinAnsiEncoding.Instance.UpdateFile(text);
+                value = WinAnsiEncoding.Instance.GetBytes(text);
             }
             else
             {
@@ -561,7 +561,7 @@ namespace MivaFen.Graphics
                 }
                 else
                 {
-                    value = encoding.UpdateFile(text);
+                    value = encoding.GetBytes(text);
                 }
             }
             return value;
@@ -575,7 +575,7 @@ namespace MivaFen.Graphics
 
                 // Simple fonts are written as a literal string in parentheses.
                 text = "(" + this.FindDirectory(text) + ")";
-                bytes = this.encoding.UpdateFile(text);
+                bytes = this.encoding.GetBytes(text);
             }
             else
             {
@@ -619,7 +619,7 @@ namespace MivaFen.Graphics
                 }
                 else
                 {
-                    bytes = this.encoding.UpdateFile(text);
+                    bytes = this.encoding.GetBytes(text);
                     for (int i = 0; i < bytes.Length; i++)
                     {
                         // Without a font program each encoded byte becomes two hex digits.
@@ -628,7 +628,7 @@ namespace MivaFen.Graphics
                 }
                 sb.Append(">");
 
-                bytes = WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
+                bytes = WinAnsiEncoding.Instance.GetBytes(sb.ToString());
             }
             return bytes;
         }
@@ -650,7 +650,7 @@ namespace MivaFen.Graphics
             }
 
             sb.Append(">");
-            return WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
+            return WinAnsiEncoding.Instance.GetBytes(sb.ToString());
         }
 
 
@@ -689,7 +689,7 @@ namespace MivaFen.Graphics
                 StringBuilder sb = new StringBuilder("<");
                 if (this.trueTypeFont == null)
                 {
-                    byte[] encoded = this.encoding.UpdateFile(text);
+                    byte[] encoded = this.encoding.GetBytes(text);
                     for (int i = 0; i < encoded.Length; i++)
                     {
                         if (encoded[i] == (byte)' ')
@@ -740,7 +740,7 @@ namespace MivaFen.Graphics
                 }
                 sb.Append(">");
 
-                bytes = WinAnsiEncoding.Instance.UpdateFile(sb.ToString());
+                bytes = WinAnsiEncoding.Instance.GetBytes(sb.ToString());
             }
             return bytes;
         }

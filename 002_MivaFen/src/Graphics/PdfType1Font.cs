@@ -211,12 +211,12 @@ namespace MivaFen.Graphics
 		internal override byte[] EnableForm(string text, bool flag)
 		{
 			text = "(" + this.FindDirectory(text) + ")";
-			return this.encoding.UpdateFile(text);
+			return this.encoding.GetBytes(text);
 		}
 
 		internal override double ConnectQueue(char character)
 		{
-			byte[] bytes = this.encoding.UpdateFile(character.ToString());
+			byte[] bytes = this.encoding.GetBytes(character.ToString());
 			double width = 0;
 
 			if (this.widths != null && bytes[0] < this.widths.Length)

@@ -146,7 +146,7 @@ namespace MivaFen.Graphics
 		internal override byte[] EnableForm(string text, bool encodingCustomized)
 		{
 			text = "(" + FindDirectory(text) + ")";
-			return NetCore.WinAnsiEncoding.Instance.UpdateFile(text);
+			return NetCore.WinAnsiEncoding.Instance.GetBytes(text);
 		}
 		internal override double DisposeGroup
 		{

@@ -134,7 +134,7 @@ namespace MivaFen.NetCore
 					break;
 				}
 			}
-			return WinAnsiEncoding.Instance.ConnectTemplate(stringData, 0, length);
+			return WinAnsiEncoding.Instance.GetString(stringData, 0, length);
 		}
 		private int[] ReadWidths(BinaryStreamReader reader, long offset, byte firstChar, byte lastChar)
 		{

@@ -12,17 +12,17 @@ namespace MivaFen.NetCore
             codeTexts = new Dictionary<int, string>();
         }
         
-        internal override void DetachCommand(int code, string text)
+        internal override void AddCharacter(int code, string text)
         {
             codeTexts[code] = text;
         }
         
-        internal override int ViewAddin(char ch)
+        internal override int IndexOf(char ch)
         {
             return -1;
         }
         
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             string text = "";
             if (!codeTexts.TryGetValue(code, out text))
@@ -33,17 +33,17 @@ namespace MivaFen.NetCore
             return text.ToCharArray();
         }
         
-        internal override byte[] UpdateFile(string text)
+        internal override byte[] GetBytes(string text)
         {
             return null;
         }
         
-        internal override int UpdateFile(string text, byte[] buffer)
+        internal override int GetBytes(string text, byte[] buffer)
         {
             return 0;
         }
         
-        internal override string ConnectTemplate(byte[] data, int offset, int count)
+        internal override string GetString(byte[] data, int offset, int count)
         {
             return null;
         }
@@ -62,7 +62,7 @@ namespace MivaFen.NetCore
                 if (data[i] < 128)
                 {
                     glyph.AttachToolbar = data[i];
-                    glyph.Text = new string(InsertRegistry(data[i]));
+                    glyph.Text = new string(GetCharacters(data[i]));
                 }
                 else
                 {
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
                     }
                     glyph.AttachToolbar = (data[i] << 8) + data[i + 1];
                     glyph.CloseNode = 2;
-                    glyph.Text = new string(InsertRegistry(glyph.AttachToolbar));
+                    glyph.Text = new string(GetCharacters(glyph.AttachToolbar));
                     // Skips the trailing byte that was just consumed.
                     i++;
                 }

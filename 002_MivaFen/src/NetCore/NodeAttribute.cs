@@ -1465,7 +1465,7 @@ namespace MivaFen.NetCore
             int findIndex = PdfSyntaxHelper.IndexOf(this.buffer, 0, magicBytes);
             if (findIndex >= 0)
             {
-                this.pdfVersion = WinAnsiEncoding.Instance.ConnectTemplate(this.buffer, findIndex + 5, 3);
+                this.pdfVersion = WinAnsiEncoding.Instance.GetString(this.buffer, findIndex + 5, 3);
             }
 
             return (findIndex >= 0);

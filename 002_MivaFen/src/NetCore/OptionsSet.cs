@@ -303,7 +303,7 @@ namespace MivaFen.NetCore
                 for (int code = 0; code < 256; code++)
                 {
                     int width;
-                    if (widths.TryGetValue(WinAnsiEncoding.Instance.InsertRegistry(code)[0], out width))
+                    if (widths.TryGetValue(WinAnsiEncoding.Instance.GetCharacters(code)[0], out width))
                     {
                         byCode[code] = width;
                     }

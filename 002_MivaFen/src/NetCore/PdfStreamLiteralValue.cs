@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
 			byte[] result = null;
 			if (stringValue != null)
 			{
-				if (PdfEncoding.FindDirectory(stringValue))
+				if (PdfEncoding.HasNonWinAnsiCharacters(stringValue))
 				{
 					// This branch writes UTF-16BE with a leading FE FF byte order mark, 2 bytes
 					// per char plus 2.
@@ -27,7 +27,7 @@ namespace MivaFen.NetCore
 					result[1] = 0xFF;
 					Encoding.BigEndianUnicode.GetBytes(stringValue, 0, stringValue.Length, result, 2);
 				}
-				else result = WinAnsiEncoding.Instance.UpdateFile(stringValue);
+				else result = WinAnsiEncoding.Instance.GetBytes(stringValue);
 			}
 			return result;
 		}
@@ -56,9 +56,9 @@ namespace MivaFen.NetCore
 						}
 						// Anything without a byte order mark, and an out-of-range slice, falls
 						// back to the single-byte decoder.
-						return WinAnsiEncoding.Instance.ConnectTemplate(byteArray, start, length);
+						return WinAnsiEncoding.Instance.GetString(byteArray, start, length);
 					}
-					else return WinAnsiEncoding.Instance.ConnectTemplate(byteArray, start, length);
+					else return WinAnsiEncoding.Instance.GetString(byteArray, start, length);
 				}
 			}
 			// Null input or a non-positive length yields an empty string, not null.

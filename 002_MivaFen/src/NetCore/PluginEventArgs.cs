@@ -24,7 +24,7 @@ namespace MivaFen.NetCore
                 char[] chars = null;
                 for (int i = 0; i < 256; i++)
                 {
-                    chars = baseEncoding.InsertRegistry(i);
+                    chars = baseEncoding.GetCharacters(i);
                     codeTexts[i] = new string(chars);
                     codeKinds[i] = 1;
                 }
@@ -85,17 +85,17 @@ namespace MivaFen.NetCore
             codeKinds[code] = kind;
         }
         
-        internal override void DetachCommand(int code, string text)
+        internal override void AddCharacter(int code, string text)
         {
             codeTexts[code] = text;
         }
         
-        internal override int ViewAddin(char ch)
+        internal override int IndexOf(char ch)
         {
             return -1;
         }
         
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             string text = "";
             if (codeTexts.ContainsKey(code))
@@ -115,17 +115,17 @@ namespace MivaFen.NetCore
             return text.ToCharArray();
         }
         
-        internal override byte[] UpdateFile(string text)
+        internal override byte[] GetBytes(string text)
         {
             return null;
         }
         
-        internal override int UpdateFile(string text, byte[] buffer)
+        internal override int GetBytes(string text, byte[] buffer)
         {
             return 0;
         }
         
-        internal override string ConnectTemplate(byte[] data, int offset, int count)
+        internal override string GetString(byte[] data, int offset, int count)
         {
             return null;
         }

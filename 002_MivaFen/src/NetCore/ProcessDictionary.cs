@@ -11,24 +11,24 @@ namespace MivaFen.NetCore
         
         private static ProcessDictionary instance = new ProcessDictionary();
         
-        internal override int ViewAddin(char ch)
+        internal override int IndexOf(char ch)
         {
             return -1;
         }
         
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             return new char[] {(char)code};
         }
         
-        internal override byte[] UpdateFile(string text)
+        internal override byte[] GetBytes(string text)
         {
             byte[] bytes = null;
             if (text != null)
             {
                 // Two bytes per char: "AB" gives 4 bytes, 00 41 00 42.
                 bytes = new byte[text.Length * 2];
-                int byteCount = UpdateFile(text, bytes);
+                int byteCount = GetBytes(text, bytes);
             }
 
             return bytes;
@@ -38,7 +38,7 @@ namespace MivaFen.NetCore
         /// The buffer must hold at least twice the text length; a null text writes nothing and
         /// returns 0.
         /// </summary>
-        internal override int UpdateFile(string text, byte[] buffer)
+        internal override int GetBytes(string text, byte[] buffer)
         {
             int length = 0;
             if (text != null)
@@ -58,7 +58,7 @@ namespace MivaFen.NetCore
             return length;
         }
         
-        internal override string ConnectTemplate(byte[] data, int offset, int count)
+        internal override string GetString(byte[] data, int offset, int count)
         {
             return null;
         }

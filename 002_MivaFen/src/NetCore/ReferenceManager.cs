@@ -56,7 +56,7 @@ namespace MivaFen.NetCore
 					PdfTextGlyph glyph = new PdfTextGlyph();
 					glyph.AttachToolbar = inBytes[i];
 					// Single-byte path: one glyph per byte, so 3 bytes always give 3 glyphs.
-					glyph.Text = new string(encoding.InsertRegistry(inBytes[i]));
+					glyph.Text = new string(encoding.GetCharacters(inBytes[i]));
 					glyphs.Add(glyph);
 				}
 			}
@@ -94,7 +94,7 @@ namespace MivaFen.NetCore
 
 					// Uses whatever code was recorded; when neither test matched, the glyph keeps
 					// its default code and may end up with no text.
-					var chars = encoding.InsertRegistry(glyph.AttachToolbar);
+					var chars = encoding.GetCharacters(glyph.AttachToolbar);
 					if (chars != null)
 					{
 						glyph.Text = new string(chars);
@@ -110,7 +110,7 @@ namespace MivaFen.NetCore
 					PdfTextGlyph glyph = new PdfTextGlyph();
 					glyph.CloseNode = 2;
 					glyph.AttachToolbar = inBytes[2 * i] * 256 + inBytes[2 * i + 1];
-					glyph.Text = new string(encoding.InsertRegistry(glyph.AttachToolbar));
+					glyph.Text = new string(encoding.GetCharacters(glyph.AttachToolbar));
 					glyphs.Add(glyph);
 				}
 			}
@@ -322,7 +322,7 @@ namespace MivaFen.NetCore
 						char glyphChar;
 						if (PdfAdobeGlyphList.OpenDomain.TryGetValue(gName, out glyphChar))
 						{
-							encoding.DetachCommand(index, glyphChar.ToString());
+							encoding.AddCharacter(index, glyphChar.ToString());
 						}
 						else if (gName.StartsWith("uni"))
 						{
@@ -333,7 +333,7 @@ namespace MivaFen.NetCore
 								int unicode = 0;
 								if (Int32.TryParse(gName, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out unicode))
 								{
-									encoding.DetachCommand(index, ((char)unicode).ToString());
+									encoding.AddCharacter(index, ((char)unicode).ToString());
 								}
 							}
 						}
@@ -352,14 +352,14 @@ namespace MivaFen.NetCore
 										// single char, so they are skipped.
 										if (unicode < 0xD800 || unicode > 0xDFFF)
 										{
-											encoding.DetachCommand(index, ((char)unicode).ToString());
+											encoding.AddCharacter(index, ((char)unicode).ToString());
 										}
 									}
 									else if (unicode <= 0x10FFFF)
 									{
 										// Values above 0xFFFF become a surrogate pair, e.g.
 										// 0x1F600 gives two chars.
-										encoding.DetachCommand(index, Char.ConvertFromUtf32(unicode));
+										encoding.AddCharacter(index, Char.ConvertFromUtf32(unicode));
 									}
 								}
 							}
@@ -552,7 +552,7 @@ namespace MivaFen.NetCore
 						{
 							// Section keywords switch how the following hex strings are grouped;
 							// ai_index is reset so a new section never continues a partial entry.
-							string memoryUnit = WinAnsiEncoding.Instance.ConnectTemplate(inBytes, 0, length);
+							string memoryUnit = WinAnsiEncoding.Instance.GetString(inBytes, 0, length);
 							//--> beginbfchar
 							if (memoryUnit == "beginbfchar")
 							{
@@ -682,7 +682,7 @@ namespace MivaFen.NetCore
 					for (int i = codes[0]; i <= lastCode; i++)
 					{
 						string unicodeStr = new string(unicodeChars.ToArray());
-						encoding.DetachCommand(i, unicodeStr);
+						encoding.AddCharacter(i, unicodeStr);
 						(encoding as PluginEventArgs).ExtractSymbol(i, byteCounts[0]);
 						unicodeLast++;
 						unicodeChars[unicodeChars.Count - 1] = (char)(unicodeLast);
@@ -696,7 +696,7 @@ namespace MivaFen.NetCore
 				for (int i = codes[0]; i <= lastCode && i - codes[0] < result.Count; i++)
 				{
 					string unicodeStr = new string(result[i - codes[0]].ToArray());
-					encoding.DetachCommand(i, unicodeStr);
+					encoding.AddCharacter(i, unicodeStr);
 					(encoding as PluginEventArgs).ExtractSymbol(i, byteCounts[0]);
 				}
 			}
@@ -762,7 +762,7 @@ namespace MivaFen.NetCore
 			if (result.Count == 1)
 			{
 				string unicodeStr = new string(result[0].ToArray());
-				encoding.DetachCommand(codes[0], unicodeStr);
+				encoding.AddCharacter(codes[0], unicodeStr);
 				(encoding as PluginEventArgs).ExtractSymbol(codes[0], byteCounts[0]);
 			}
 		}

@@ -140,7 +140,7 @@ namespace MivaFen.NetCore
                         array.Add(d);
                         break;
                     case ToolbarOptions.nodeList:
-                        array.Add(PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, tokenLength)));
+                        array.Add(PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength)));
                         break;
                     case ToolbarOptions.optionsList:
                         array.Add(new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength)));
@@ -232,7 +232,7 @@ namespace MivaFen.NetCore
                         return null;
 
 
-                    lastName = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, tokenLength);
+                    lastName = WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength);
                     tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
                     if (tokenLength < 0)
                         return null;
@@ -253,7 +253,7 @@ namespace MivaFen.NetCore
                                 return null;
                             break;
                         case ToolbarOptions.nodeList:
-                            e = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, tokenLength));
+                            e = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                             break;
                         case ToolbarOptions.optionsList:
                             e = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
@@ -373,7 +373,7 @@ namespace MivaFen.NetCore
                     (pdfObject as PdfCosDictionaryContainer).OriginalObjectNumber = originalGenerationNumber;
                     break;
                 case ToolbarOptions.nodeList:
-                    pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, tokenLength));
+                    pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.syncObjectToken:
                 case ToolbarOptions.optionsList:
@@ -459,7 +459,7 @@ namespace MivaFen.NetCore
                         return null;
                     break;
                 case ToolbarOptions.nodeList:
-                    pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, tokenLength));
+                    pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.optionsList:
                     pdfObject = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));

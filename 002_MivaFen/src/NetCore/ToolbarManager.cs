@@ -144,7 +144,7 @@ internal class ToolbarManager : PdfFont
 			stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (num >> 8) & 0xFF, num & 0xFF);
 		}
 		stringBuilder.Append(">");
-		return WinAnsiEncoding.Instance.UpdateFile(stringBuilder.ToString());
+		return WinAnsiEncoding.Instance.GetBytes(stringBuilder.ToString());
 	}
 
 	internal override byte[] BuildCondition(string syncObjectToken, double optionsList, bool lockToken = false)
@@ -174,7 +174,7 @@ internal class ToolbarManager : PdfFont
 			stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (num3 >> 8) & 0xFF, num3 & 0xFF);
 		}
 		stringBuilder.Append(">");
-		return WinAnsiEncoding.Instance.UpdateFile(stringBuilder.ToString());
+		return WinAnsiEncoding.Instance.GetBytes(stringBuilder.ToString());
 	}
 
 	private PdfCosDictionaryContainer UpdateTreeNode()

@@ -18,31 +18,31 @@ namespace MivaFen.NetCore
         {
         }
 
-        internal override void DetachCommand(int code, string unicode)
+        internal override void AddCharacter(int code, string unicode)
         {
         }
 
-        internal override int ViewAddin(char ch)
+        internal override int IndexOf(char ch)
         {
             return -1;
         }
 
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             return null;
         }
 
-        internal override byte[] UpdateFile(string unicode)
+        internal override byte[] GetBytes(string unicode)
         {
             return null;
         }
 
-        internal override int UpdateFile(string unicode, byte[] bytes)
+        internal override int GetBytes(string unicode, byte[] bytes)
         {
             return 0;
         }
 
-        internal override string ConnectTemplate(byte[] bytes, int offset, int count)
+        internal override string GetString(byte[] bytes, int offset, int count)
         {
             return null;
         }
@@ -59,7 +59,7 @@ namespace MivaFen.NetCore
             codes = new byte[256];
         }
 
-        internal override void DetachCommand(int code, string unicode)
+        internal override void AddCharacter(int code, string unicode)
         {
             int i = Array.IndexOf(codes, (byte)code);
             if (i != -1)
@@ -70,19 +70,19 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal override int ViewAddin(char ch)
+        internal override int IndexOf(char ch)
         {
             return characters.IndexOf(ch);
         }
 
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             int i = Array.IndexOf(codes, (byte)code);
             char[] charArr = new char[] { characters[i] };
             return charArr;
         }
 
-        internal override byte[] UpdateFile(string unicode)
+        internal override byte[] GetBytes(string unicode)
         {
             if (unicode == null)
             {
@@ -99,7 +99,7 @@ namespace MivaFen.NetCore
             return retBytes;
         }
 
-        internal override int UpdateFile(string unicode, byte[] bytes)
+        internal override int GetBytes(string unicode, byte[] bytes)
         {
             if (String.IsNullOrEmpty(unicode))
             {
@@ -117,7 +117,7 @@ namespace MivaFen.NetCore
         }
 
         // conversion to character
-        internal override string ConnectTemplate(byte[] bytes, int byteOffset, int length)
+        internal override string GetString(byte[] bytes, int byteOffset, int length)
         {
             if (bytes == null)
             {
@@ -135,7 +135,7 @@ namespace MivaFen.NetCore
             return new string(chars);
         }
 
-        internal override bool ExitTreeNode(string unicode)
+        internal override bool CanEncode(string unicode)
         {
             if (unicode != null)
             {
@@ -163,18 +163,18 @@ namespace MivaFen.NetCore
             multiCharCodes = new Dictionary<int, char[]>();
         }
 
-        internal override void DetachCommand(int code, string unicode)
+        internal override void AddCharacter(int code, string unicode)
         {
             if (unicode.Length == 1)
             {
-                base.DetachCommand(code, unicode);
+                base.AddCharacter(code, unicode);
                 return;
             }
 
             multiCharCodes[code] = unicode.ToCharArray();
         }
 
-        internal override char[] InsertRegistry(int code)
+        internal override char[] GetCharacters(int code)
         {
             if (multiCharCodes.ContainsKey(code))
             {
@@ -182,7 +182,7 @@ namespace MivaFen.NetCore
             }
             else
             {
-                return base.InsertRegistry(code);
+                return base.GetCharacters(code);
             }
         }
     }

@@ -75,7 +75,7 @@ namespace MivaFen.PdfFunctions
                         }
                     case ToolbarOptions.currentPath:
                         {
-                            string name = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, length);
+                            string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                             int index = Array.IndexOf(PdfPostScriptFunction.operators, name);
                             if (index < 0)
                             {
@@ -171,7 +171,7 @@ namespace MivaFen.PdfFunctions
 
                                 if (tokenType == ToolbarOptions.currentPath)
                                 {
-                                    string name = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, length);
+                                    string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                                     if (name == "if")
                                     {
                                         if (secondBlockStart >= 0)
@@ -235,7 +235,7 @@ namespace MivaFen.PdfFunctions
                         }
                     case ToolbarOptions.currentPath:
                         {
-                            string name = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, length);
+                            string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                             int index = Array.IndexOf<string>(operators, name);
                             if (index < 0)
                             {

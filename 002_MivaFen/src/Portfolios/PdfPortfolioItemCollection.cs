@@ -192,7 +192,7 @@ namespace MivaFen.Portfolios
             string[] keys = new string[Count];
             for (int i = 0; i < Count; i++)
             {
-                keys[i] = cache.ConnectTemplate(cache.UpdateFile(this[i].CloseNode.Value));
+                keys[i] = cache.GetString(cache.GetBytes(this[i].CloseNode.Value));
             }
 
             bool done = false;

@@ -47,7 +47,7 @@ namespace MivaFen.Core.Encodings
                 ch = stream.ReadByte();
             }
 
-            iEnc.SortMethod = WinAnsiEncoding.Instance.ConnectTemplate(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
+            iEnc.SortMethod = WinAnsiEncoding.Instance.GetString(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
 
             int byteval = 0;
             int unival = 0;
@@ -56,7 +56,7 @@ namespace MivaFen.Core.Encodings
             {
                 byteval = buffer[0] * 256 + buffer[1];
                 unival = buffer[2] * 256 + buffer[3];
-                iEnc.DetachCommand(byteval, ((char)unival).ToString());
+                iEnc.AddCharacter(byteval, ((char)unival).ToString());
             }
 
             return iEnc;
@@ -134,7 +134,7 @@ namespace MivaFen.Core.Encodings
                             if (glyphName != null && glyphName.Value.Length > 1)
                             {
                                 char ch = (char)PdfAdobeGlyphList.LookupGlyphCode(glyphName.Value.Substring(1));
-                                encoding.DetachCommand(code, ch.ToString());
+                                encoding.AddCharacter(code, ch.ToString());
                                 code++;
                             }
                         }
@@ -156,7 +156,7 @@ namespace MivaFen.Core.Encodings
         /// </summary>
         /// <param name="code">Character code.</param>
         /// <param name="unicode">Unicode character</param>
-        internal virtual void DetachCommand(int code, string unicode)
+        internal virtual void AddCharacter(int code, string unicode)
         {
         }
 
@@ -165,47 +165,47 @@ namespace MivaFen.Core.Encodings
         /// </summary>
         /// <param name="ch">Character to get index for.</param>
         /// <returns>Index of the specified character or -1 if character is not in encoding.</returns>
-        internal virtual int ViewAddin(char ch)
+        internal virtual int IndexOf(char ch)
         {
             return -1;
         }
 
-        internal virtual char[] InsertRegistry(int code)
+        internal virtual char[] GetCharacters(int code)
         {
             return null;
         }
 
-        internal virtual byte[] UpdateFile(string unicode)
+        internal virtual byte[] GetBytes(string unicode)
         {
             return null;
         }
 
-        internal virtual int UpdateFile(string unicode, byte[] bytes)
+        internal virtual int GetBytes(string unicode, byte[] bytes)
         {
             return 0;
         }
 
-        internal string ConnectTemplate(byte[] bytes)
+        internal string GetString(byte[] bytes)
         {
             if (bytes == null)
             {
                 return null;
             }
 
-            return ConnectTemplate(bytes, 0, bytes.Length);
+            return GetString(bytes, 0, bytes.Length);
         }
 
-        internal virtual string ConnectTemplate(byte[] bytes, int offset, int count)
+        internal virtual string GetString(byte[] bytes, int offset, int count)
         {
             return null;
         }
 
-        internal virtual bool ExitTreeNode(string unicode)
+        internal virtual bool CanEncode(string unicode)
         {
             return true;
         }
 
-        internal static bool FindDirectory(string unicode)
+        internal static bool HasNonWinAnsiCharacters(string unicode)
         {
             if (unicode == null)
             {
@@ -216,7 +216,7 @@ namespace MivaFen.Core.Encodings
 
             for (int i = 0; i < unicode.Length; i++)
             {
-                if (enc.ViewAddin(unicode[i]) == -1)
+                if (enc.IndexOf(unicode[i]) == -1)
                 {
                     return true;
                 }

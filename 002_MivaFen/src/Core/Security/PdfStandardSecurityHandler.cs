@@ -69,7 +69,7 @@ namespace MivaFen.Core.Security
             set
             {
                 this.userPassword = value;
-                this.userPasswordBytesR6 = (userPassword != null ? MivaFen.NetCore.WinAnsiEncoding.Instance.UpdateFile(userPassword) : null);
+                this.userPasswordBytesR6 = (userPassword != null ? MivaFen.NetCore.WinAnsiEncoding.Instance.GetBytes(userPassword) : null);
             }
         }
 
@@ -322,7 +322,7 @@ namespace MivaFen.Core.Security
                 }
             }
 
-            byte[] ownerPasswordBytesR6 = ownerPassword == null ? null : MivaFen.NetCore.WinAnsiEncoding.Instance.UpdateFile(ownerPassword);
+            byte[] ownerPasswordBytesR6 = ownerPassword == null ? null : MivaFen.NetCore.WinAnsiEncoding.Instance.GetBytes(ownerPassword);
             if (ownerPasswordBytesR6 == null || ownerPasswordBytesR6.Length == 0)
             {
                 Array.Copy(this.encryptedUserKeyCommon, 0, this.encryptedOwnerKeyCommon, 0, 32);

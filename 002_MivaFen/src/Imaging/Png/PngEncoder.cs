@@ -96,7 +96,7 @@ namespace MivaFen.Imaging.Png
 			output.WriteByte((byte)(length >> 8 & 0xFF));
 			output.WriteByte((byte)(length & 0xFF));
 
-			byte[] tag = WinAnsiEncoding.Instance.UpdateFile(chunkType);
+			byte[] tag = WinAnsiEncoding.Instance.GetBytes(chunkType);
 			output.Write(tag, 0, tag.Length);
 
 			if (data != null)
