@@ -320,7 +320,7 @@ namespace MivaFen.NetCore
 						if (gName.EndsWith(".sc")) gName = gName.Remove(gName.Length - 3);
 
 						char glyphChar;
-						if (PdfAdobeGlyphList.OpenDomain.TryGetValue(gName, out glyphChar))
+						if (PdfAdobeGlyphList.Glyphs.TryGetValue(gName, out glyphChar))
 						{
 							encoding.AddCharacter(index, glyphChar.ToString());
 						}

@@ -11,7 +11,7 @@ namespace MivaFen.Core.Encodings
         {
         }
         
-        internal static Dictionary<string, char> OpenDomain
+        internal static Dictionary<string, char> Glyphs
         {
             get
             {
