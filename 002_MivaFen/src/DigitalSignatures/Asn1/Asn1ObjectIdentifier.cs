@@ -116,7 +116,7 @@ namespace MivaFen.DigitalSignatures.Asn1
         /// <summary>
         /// Gets friendly name.
         /// </summary>
-        public string FriendlyName { get { return MivaFen.NetCore.EditorScope.ListSelection(this.Value); } }
+        public string FriendlyName { get { return MivaFen.NetCore.OidFriendlyNames.GetFriendlyName(this.Value); } }
 
         internal override int GetEncodedLength()
         {

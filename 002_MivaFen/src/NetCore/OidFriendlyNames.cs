@@ -1,11 +1,11 @@
 namespace MivaFen.NetCore
 {
-    partial class EditorScope
+    partial class OidFriendlyNames
     {
         /// <summary>
         /// Public parameterless constructor; this part performs no initialization itself.
         /// </summary>
-        public EditorScope()
+        public OidFriendlyNames()
         {
         }
     }
