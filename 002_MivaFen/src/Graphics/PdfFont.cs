@@ -386,7 +386,7 @@ public abstract class PdfFont
 					syncObjectToken[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 				}
 			}
-			else if (Array.IndexOf<string>(OptionsSet.syncObjectToken, value2) != -1 && syncObjectToken[PdfNames.Widths] == null)
+			else if (Array.IndexOf<string>(StandardFontMetrics.BaseFontNames, value2) != -1 && syncObjectToken[PdfNames.Widths] == null)
 			{
 				result = new PdfStandardFont(syncObjectToken);
 			}

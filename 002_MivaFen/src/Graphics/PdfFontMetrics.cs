@@ -216,7 +216,7 @@ namespace MivaFen.Graphics
 				XmlFileSettings type3Metrics = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 				type3Metrics.BatchBuildMemory = new int[256];
 
-				int[] widths = OptionsSet.parentSyncObject[8];
+				int[] widths = StandardFontMetrics.Widths[8];
 				Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
 				if (widthsArray != null)
 				{
@@ -256,7 +256,7 @@ namespace MivaFen.Graphics
 					fontDescriptor = fontDictionary[Core.PdfNames.FontDescriptor] as Core.Cos.PdfCosDictionary;
 					if (fontDescriptor == null)
 					{
-						int faceIndex = System.Array.IndexOf<string>(OptionsSet.syncObjectToken, baseFont);
+						int faceIndex = System.Array.IndexOf<string>(StandardFontMetrics.BaseFontNames, baseFont);
 						if (faceIndex == -1)
 						{
 							switch (baseFont)
@@ -277,12 +277,12 @@ namespace MivaFen.Graphics
 						}
 						if (faceIndex != -1)
 						{
-							XmlFileSettings fontEntry = new XmlFileSettings(baseFont, OptionsSet.reasonPosition[faceIndex], OptionsSet.syncObjectID[faceIndex], 0,
-								OptionsSet.syncObjectCache[faceIndex], OptionsSet.lastNode[faceIndex], 0, 0, OptionsSet.outputMap[faceIndex], 0, OptionsSet.propStoreCount[faceIndex]);
-							fontEntry.BatchBuildMemory = (int[])OptionsSet.parentSyncObject[faceIndex].Clone();
+							XmlFileSettings fontEntry = new XmlFileSettings(baseFont, StandardFontMetrics.Ascent[faceIndex], StandardFontMetrics.Descent[faceIndex], 0,
+								StandardFontMetrics.CapHeight[faceIndex], StandardFontMetrics.XHeight[faceIndex], 0, 0, StandardFontMetrics.AverageWidth[faceIndex], 0, StandardFontMetrics.FontBBox[faceIndex]);
+							fontEntry.BatchBuildMemory = (int[])StandardFontMetrics.Widths[faceIndex].Clone();
 							if ((faceIndex >= 0) && (faceIndex < 8))
 							{
-								var charWidths = OptionsSet.SearchSolution(faceIndex);
+								var charWidths = StandardFontMetrics.GetCharacterWidths(faceIndex);
 								for (int code = 0; code < 256; code++)
 								{
 									char[] chars = encoding.GetCharacters(code);
@@ -308,7 +308,7 @@ namespace MivaFen.Graphics
 						XmlFileSettings fontEntry = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 						fontEntry.BatchBuildMemory = new int[256];
 
-						int[] widths = OptionsSet.parentSyncObject[0];
+						int[] widths = StandardFontMetrics.Widths[0];
 
 						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
 						if (widthsArray != null)

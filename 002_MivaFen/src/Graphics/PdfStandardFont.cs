@@ -379,7 +379,7 @@ namespace MivaFen.Graphics
 			if (innerFont == null)
 			{
 				byte[] encodedBytes = WinAnsiEncoding.Instance.GetBytes(character.ToString());
-				return OptionsSet.parentSyncObject[(int)fontFace][encodedBytes[0]];
+				return StandardFontMetrics.Widths[(int)fontFace][encodedBytes[0]];
 			}
 			return innerFont.PublishPackage(character);
 		}
@@ -390,7 +390,7 @@ namespace MivaFen.Graphics
 			{
 				if (innerFont == null)
 				{
-					return this.Size * OptionsSet.syncObjectCache[(int)fontFace] / 1000;
+					return this.Size * StandardFontMetrics.CapHeight[(int)fontFace] / 1000;
 				}
 				return innerFont.DisposeGroup;
 			}
@@ -437,7 +437,7 @@ namespace MivaFen.Graphics
 				{
 					fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 				}
-				fontDictionary[PdfNames.BaseFont] = new PdfCosName(OptionsSet.syncObjectToken[faceIndex]);
+				fontDictionary[PdfNames.BaseFont] = new PdfCosName(StandardFontMetrics.BaseFontNames[faceIndex]);
 				encoding = new WinAnsiEncoding();
 			}
 			else
@@ -455,16 +455,16 @@ namespace MivaFen.Graphics
 			if (innerFont == null)
 			{
 				int faceIndex = (int)fontFace;
-				string name = OptionsSet.syncObjectToken[faceIndex].Substring(1);
-				double[] boundingBox = OptionsSet.propStoreCount[faceIndex];
-				double ascent = OptionsSet.reasonPosition[faceIndex];
-				double descent = OptionsSet.syncObjectID[faceIndex];
+				string name = StandardFontMetrics.BaseFontNames[faceIndex].Substring(1);
+				double[] boundingBox = StandardFontMetrics.FontBBox[faceIndex];
+				double ascent = StandardFontMetrics.Ascent[faceIndex];
+				double descent = StandardFontMetrics.Descent[faceIndex];
 				double leading = 0;
-				double capHeight = OptionsSet.syncObjectCache[faceIndex];
-				double xHeight = OptionsSet.lastNode[faceIndex];
+				double capHeight = StandardFontMetrics.CapHeight[faceIndex];
+				double xHeight = StandardFontMetrics.XHeight[faceIndex];
 				double stemV = 0;
 				double stemH = 0;
-				double averageWidth = OptionsSet.outputMap[faceIndex];
+				double averageWidth = StandardFontMetrics.AverageWidth[faceIndex];
 				double maxWidth = 0;
 				fontMetrics = new PdfFontMetrics(name, ascent, descent, leading, capHeight, xHeight,
 					stemV, stemH, averageWidth, maxWidth, boundingBox);

@@ -10,32 +10,32 @@ namespace MivaFen.NetCore
     /// (the font box for Symbol and ZapfDingbats); the average width is taken over the characters
     /// of the face's encoding.
     /// </summary>
-    internal static class OptionsSet
+    internal static class StandardFontMetrics
     {
         /// <summary>Base font names.</summary>
-        internal static readonly string[] syncObjectToken = {
+        internal static readonly string[] BaseFontNames = {
             "/Helvetica", "/Helvetica-Bold", "/Helvetica-Oblique", "/Helvetica-BoldOblique",
             "/Times-Roman", "/Times-Bold", "/Times-Italic", "/Times-BoldItalic",
             "/Courier", "/Courier-Bold", "/Courier-Oblique", "/Courier-BoldOblique",
             "/Symbol", "/ZapfDingbats" };
 
         /// <summary>Ascent.</summary>
-        internal static readonly double[] reasonPosition = { 729, 729, 729, 729, 683, 676, 683, 699, 603, 603, 603, 603, 1010, 819 };
+        internal static readonly double[] Ascent = { 729, 729, 729, 729, 683, 676, 683, 699, 603, 603, 603, 603, 1010, 819 };
 
         /// <summary>Descent.</summary>
-        internal static readonly double[] syncObjectID = { -218, -218, -213, -218, -217, -205, -205, -205, -182, -196, -182, -196, -293, -144 };
+        internal static readonly double[] Descent = { -218, -218, -213, -218, -217, -205, -205, -205, -182, -196, -182, -196, -293, -144 };
 
         /// <summary>Cap height.</summary>
-        internal static readonly double[] syncObjectCache = { 729, 729, 729, 729, 662, 676, 653, 669, 563, 583, 563, 583, 673, 691 };
+        internal static readonly double[] CapHeight = { 729, 729, 729, 729, 662, 676, 653, 669, 563, 583, 563, 583, 673, 691 };
 
         /// <summary>x-height.</summary>
-        internal static readonly double[] lastNode = { 524, 540, 524, 540, 450, 461, 432, 449, 417, 437, 417, 437, 500, 567 };
+        internal static readonly double[] XHeight = { 524, 540, 524, 540, 450, 461, 432, 449, 417, 437, 417, 437, 500, 567 };
 
         /// <summary>Average character width.</summary>
-        internal static readonly double[] outputMap = { 545, 564, 545, 564, 519, 541, 515, 525, 600, 600, 600, 600, 588, 746 };
+        internal static readonly double[] AverageWidth = { 545, 564, 545, 564, 519, 541, 515, 525, 600, 600, 600, 600, 588, 746 };
 
         /// <summary>Font bounding box: llx, lly, urx, ury.</summary>
-        internal static readonly double[][] propStoreCount = {
+        internal static readonly double[][] FontBBox = {
             new double[] { -210, -299, 1032, 1075 },
             new double[] { -188, -307, 1069, 1070 },
             new double[] { -144, -284, 1154, 1070 },
@@ -55,7 +55,7 @@ namespace MivaFen.NetCore
         /// Widths by character code: WinAnsiEncoding codes for the Latin faces, the built-in
         /// encoding for Symbol and ZapfDingbats. Codes without a glyph have width 0.
         /// </summary>
-        internal static readonly int[][] parentSyncObject;
+        internal static readonly int[][] Widths;
 
         // The Unicode characters of the Latin faces (one glyph set for all twelve), ascending.
         private const string glyphCharacters =
@@ -293,12 +293,12 @@ namespace MivaFen.NetCore
 
         private static readonly Dictionary<char, int>[] characterWidths = new Dictionary<char, int>[12];
 
-        static OptionsSet()
+        static StandardFontMetrics()
         {
-            parentSyncObject = new int[14][];
+            Widths = new int[14][];
             for (int face = 0; face < 12; face++)
             {
-                Dictionary<char, int> widths = SearchSolution(face);
+                Dictionary<char, int> widths = GetCharacterWidths(face);
                 int[] byCode = new int[256];
                 for (int code = 0; code < 256; code++)
                 {
@@ -308,18 +308,18 @@ namespace MivaFen.NetCore
                         byCode[code] = width;
                     }
                 }
-                parentSyncObject[face] = byCode;
+                Widths[face] = byCode;
             }
             for (int i = 0; i < symbolicWidths.Length; i++)
             {
-                parentSyncObject[12 + i] = Decode(symbolicWidths[i]);
+                Widths[12 + i] = Decode(symbolicWidths[i]);
             }
         }
 
         /// <summary>
         /// Width of every character a Latin face (0 to 11) has, by Unicode value.
         /// </summary>
-        internal static Dictionary<char, int> SearchSolution(int face)
+        internal static Dictionary<char, int> GetCharacterWidths(int face)
         {
             lock (characterWidths)
             {
