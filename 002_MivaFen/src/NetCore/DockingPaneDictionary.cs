@@ -5,24 +5,24 @@ namespace MivaFen.NetCore
 	/// </summary>
 	sealed class DockingPaneDictionary
 	{
-		private Control first;
-		private Control second;
+		private ByteArray first;
+		private ByteArray second;
 
 		/// <summary>
 		/// Only stores the two values: ListSelection returns the first and SelectStore the second.
 		/// </summary>
-		internal DockingPaneDictionary(Control t1, Control t2)
+		internal DockingPaneDictionary(ByteArray t1, ByteArray t2)
 		{
 			this.first = t1;
 			this.second = t2;
 		}
 
-		internal Control ListSelection()
+		internal ByteArray ListSelection()
 		{
 			return this.first;
 		}
 
-		internal Control SelectStore()
+		internal ByteArray SelectStore()
 		{
 			return this.second;
 		}

@@ -5,20 +5,20 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// A growable array of bytes.
 	/// </summary>
-	sealed class Control
+	sealed class ByteArray
 	{
 		private const int minimumCapacity = 32;
 		private byte[] bytes;
 		private int size;
 
-		internal Control()
+		internal ByteArray()
 		{
-			// bytes stays null until ShowFile or ClearConnection allocates it.
+			// bytes stays null until AppendByte or Reserve allocates it.
 			this.bytes = null;
 			this.size = 0;
 		}
 
-		internal Control(int length)
+		internal ByteArray(int length)
 		{
 			this.bytes = new byte[length];
 			this.size = length;
@@ -28,46 +28,46 @@ namespace MivaFen.NetCore
 		/// Uses the given array as storage without copying, so index writes change the caller's
 		/// array.
 		/// </summary>
-		internal Control(byte[] data)
+		internal ByteArray(byte[] data)
 		{
 			this.bytes = data;
 			this.size = bytes.Length;
 		}
 
-		internal int SelectStore(int index)
+		internal int At(int index)
 		{
 			return this.bytes[index] & 0xff;
 		}
 
-		internal void AttachToolbar(int index, int t)
+		internal void Set(int index, int t)
 		{
 			this.bytes[index] = (byte)t;
 		}
 
-		internal int CloseNode()
+		internal int Size()
 		{
 			return this.size;
 		}
 
-		internal bool InsertPath()
+		internal bool IsEmpty()
 		{
 			return this.size == 0;
 		}
 
-		internal void ShowFile(int value)
+		internal void AppendByte(int value)
 		{
 			// The size == 0 check also covers a null array. Growth is to max(32, 2 * size), for
 			// example a full 40 grows to 80.
 			if (this.size == 0 || this.size >= this.bytes.Length)
 			{
-				int newLength = Math.Max(Control.minimumCapacity, this.size << 1);
-				this.ClearConnection(newLength);
+				int newLength = Math.Max(ByteArray.minimumCapacity, this.size << 1);
+				this.Reserve(newLength);
 			}
 			this.bytes[this.size] = (byte)value;
 			this.size++;
 		}
 
-		internal void ClearConnection(int capacity)
+		internal void Reserve(int capacity)
 		{
 			// Never shrinks; a capacity at or below the current length keeps the array.
 			if (this.bytes == null || this.bytes.Length < capacity)
@@ -84,7 +84,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Replaces the content with a copy of count bytes from src, starting at offset.
 		/// </summary>
-		internal void AttachToolbar(byte[] src, int offset, int count)
+		internal void Set(byte[] src, int offset, int count)
 		{
 			this.bytes = new byte[count];
 			this.size = count;
