@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
 
             double alpha = 1.0;
 
-            PdfColor fillColor = RemoveToolbox(m_Appearance, out alpha);
+            PdfColor fillColor = CreateColor(m_Appearance, out alpha);
             square.InteriorColor = fillColor;
            
             if (fillColor != null)
@@ -37,14 +37,14 @@ namespace MivaFen.View.Wpf
          
             // When both a fill and a border exist, the border alpha is set last and so wins over
             // the fill alpha.
-            square.Border = UnregisterIcon(m_Appearance, out alpha);
+            square.Border = CreateBorder(m_Appearance, out alpha);
 
             if (square.Border != null)
             {
                 square.Opacity = alpha;
             }
 
-            ShowProcess(square);
+            BuildAnnotation(square);
             AddAnnotation(square);
         }
     }

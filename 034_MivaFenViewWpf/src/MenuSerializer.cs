@@ -10,7 +10,7 @@ namespace MivaFen.View.Wpf
     /// Places a rubber stamp annotation with the default stamp appearance when the left button is
     /// released over a page.
     /// </summary>
-    internal class MenuSerializer : PluginInvoker
+    internal class MenuSerializer : AnnotationCreator
     {        
         internal MenuSerializer(PdfDocumentView pdfView)
             : base(pdfView)
@@ -38,7 +38,7 @@ namespace MivaFen.View.Wpf
                 pageContainer = serializer;
  
                 PdfRubberStampAnnotation rubberStamp = new PdfRubberStampAnnotation();
-                ShowProcess(rubberStamp);
+                BuildAnnotation(rubberStamp);
                 rubberStamp.StampName = rubberStamp.StampName;
                 
                 // Moves the stamp left or up so its right and bottom edges stay inside the page,
@@ -59,7 +59,7 @@ namespace MivaFen.View.Wpf
                 }
 
                 double alpha = 1.0;
-                PdfColor fillColor = RemoveToolbox(m_Appearance, out alpha);
+                PdfColor fillColor = CreateColor(m_Appearance, out alpha);
                 // Opacity follows the fill alpha only when the appearance has a fill; otherwise
                 // the stamp keeps its default opacity.
                 if (fillColor != null)

@@ -11,7 +11,7 @@ namespace MivaFen.View.Wpf
     /// Places a sticky-note text annotation at the release point when the left button is released
     /// over a page.
     /// </summary>
-    internal class PageSet : PluginInvoker
+    internal class PageSet : AnnotationCreator
     {
         internal PageSet(PdfDocumentView pdfView)
             : base(pdfView)
@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
                 textAnnotation.Location = ToPdfPoint(b.X, b.Y);               
 
                 double alpha = 1.0;
-                textAnnotation.InteriorColor = RemoveToolbox(m_Appearance, out alpha);
+                textAnnotation.InteriorColor = CreateColor(m_Appearance, out alpha);
                
                 if (textAnnotation.InteriorColor != null)
                 {

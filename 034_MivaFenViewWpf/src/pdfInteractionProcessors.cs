@@ -12,57 +12,57 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Processor for annotation creation.
 	/// </summary>
-	internal class PluginInvoker
+	internal class AnnotationCreator
 		: DialogDictionary
 	{
 		/// <summary>
 		/// Mouse capture point.
 		/// </summary>
-		protected Point childLock;
+		protected Point pressPoint;
 
 		/// <summary>
 		/// Next point.
 		/// </summary>
-		protected Point windowHandle;
+		protected Point nextPoint;
 
 		/// <summary>
 		/// Current initial point.
 		/// </summary>
-		protected Point currentKeywords;
+		protected Point initialPoint;
 
 		/// <summary>
 		/// Current point.
 		/// </summary>
-		protected Point nameSet;
+		protected Point currentPoint;
 
 
 		/// <summary>
 		/// Current shape rect.
 		/// </summary>
-		protected Rect userDataCollection;
+		protected Rect shapeRect;
 
 		/// <summary>
 		/// Current clipped shape rect.
 		/// </summary>
-		protected Rect filterDisposed;
+		protected Rect clippedShapeRect;
 
 
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		internal PluginInvoker(PdfDocumentView pdfDocumentView)
+		internal AnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
 		{
-			this.userDataCollection = new Rect();
-			this.filterDisposed = new Rect();
+			this.shapeRect = new Rect();
+			this.clippedShapeRect = new Rect();
 		}
 
 		/// <summary>
 		/// Shape rect.
 		/// </summary>
-		internal Rect ProcessActivator
+		internal Rect ShapeRect
 		{
-			get { return this.userDataCollection; }
+			get { return this.shapeRect; }
 		}
 
 
@@ -71,10 +71,10 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			this.childLock = point;
-			this.windowHandle = point;
-			this.currentKeywords = clippedPoint;
-			this.nameSet = clippedPoint;
+			this.pressPoint = point;
+			this.nextPoint = point;
+			this.initialPoint = clippedPoint;
+			this.currentPoint = clippedPoint;
 
 			this.pageContainer = pdfPage;
 		}
@@ -84,8 +84,8 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			this.windowHandle = point;
-			this.nameSet = clippedPoint;
+			this.nextPoint = point;
+			this.currentPoint = clippedPoint;
 		}
 
 		/// <summary>
@@ -93,78 +93,78 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			this.windowHandle = point;
-			this.nameSet = clippedPoint;
+			this.nextPoint = point;
+			this.currentPoint = clippedPoint;
 		}
 
 		/// <summary>
 		/// Builds annotation.
 		/// </summary>
-		protected virtual void ShowProcess(MivaFen.Annotations.PdfAnnotation annotation)
+		protected virtual void BuildAnnotation(MivaFen.Annotations.PdfAnnotation annotation)
 		{
-			this.AddToolbar();
+			this.BuildClippedShapeRect();
 			// The clipped rect is rebuilt here because the end point may have changed on release.
-			annotation.VisualRectangle = this.ToPdfRectangle(this.filterDisposed);
+			annotation.VisualRectangle = this.ToPdfRectangle(this.clippedShapeRect);
 		}
 		/// <summary>
 		/// Builds clipped shape rect.
 		/// </summary>
-		protected void AddToolbar()
+		protected void BuildClippedShapeRect()
 		{
 			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// With the restriction on, both corners are limited before the rect is built, so
 				// the rect never extends past the visible page area.
-				this.currentKeywords = this.ClampToPageSize(this.currentKeywords);
-				this.nameSet = this.ClampToPageSize(this.nameSet);
+				this.initialPoint = this.ClampToPageSize(this.initialPoint);
+				this.currentPoint = this.ClampToPageSize(this.currentPoint);
 			}
 
-			this.filterDisposed.X = this.currentKeywords.X;
-			double dx = this.nameSet.X - this.currentKeywords.X;
+			this.clippedShapeRect.X = this.initialPoint.X;
+			double dx = this.currentPoint.X - this.initialPoint.X;
 			if (dx < 0)
 			{
-				this.filterDisposed.X = this.nameSet.X;
+				this.clippedShapeRect.X = this.currentPoint.X;
 				dx = -dx;
 			}
-			this.filterDisposed.Width = dx;
+			this.clippedShapeRect.Width = dx;
 
-			this.filterDisposed.Y = this.currentKeywords.Y;
-			double dy = this.nameSet.Y - this.currentKeywords.Y;
+			this.clippedShapeRect.Y = this.initialPoint.Y;
+			double dy = this.currentPoint.Y - this.initialPoint.Y;
 			if (dy < 0)
 			{
-				this.filterDisposed.Y = this.nameSet.Y;
+				this.clippedShapeRect.Y = this.currentPoint.Y;
 				dy = -dy;
 			}
-			this.filterDisposed.Height = dy;
+			this.clippedShapeRect.Height = dy;
 		}
 		/// <summary>
 		/// Builds shape rect.
 		/// </summary>
-		protected void SelectMethod(Point point, Point clippedPoint)
+		protected void BuildShapeRect(Point point, Point clippedPoint)
 		{
-			this.userDataCollection.X = point.X;
+			this.shapeRect.X = point.X;
 			double dx = clippedPoint.X - point.X;
 			if (dx < 0)
 			{
-				this.userDataCollection.X = clippedPoint.X;
+				this.shapeRect.X = clippedPoint.X;
 				dx = -dx;
 			}
-			this.userDataCollection.Width = dx;
+			this.shapeRect.Width = dx;
 
-			this.userDataCollection.Y = point.Y;
+			this.shapeRect.Y = point.Y;
 			double dy = clippedPoint.Y - point.Y;
 			if (dy < 0)
 			{
-				this.userDataCollection.Y = clippedPoint.Y;
+				this.shapeRect.Y = clippedPoint.Y;
 				dy = -dy;
 			}
-			this.userDataCollection.Height = dy;
+			this.shapeRect.Height = dy;
 		}
 
 		/// <summary>
 		/// Creates PDF border from shape brush.
 		/// </summary>
-		protected MivaFen.Annotations.PdfAnnotationBorder UnregisterIcon(PathVisualAppearance appearanceInfo, out double strokeOpacity)
+		protected MivaFen.Annotations.PdfAnnotationBorder CreateBorder(PathVisualAppearance appearanceInfo, out double strokeOpacity)
 		{
 			MivaFen.Annotations.PdfAnnotationBorder border = null;
 			strokeOpacity = 1;
@@ -193,7 +193,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Creates PDF color from shape brush.
 		/// </summary>
-		protected MivaFen.Graphics.PdfColor RemoveToolbox(PathVisualAppearance appearanceInfo, out double fillOpacity)
+		protected MivaFen.Graphics.PdfColor CreateColor(PathVisualAppearance appearanceInfo, out double fillOpacity)
 		{
 			MivaFen.Graphics.PdfColor color = null;
 			fillOpacity = 1;
@@ -212,14 +212,14 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Adds shape to canvas.
 		/// </summary>
-		protected void AddQueue(Shape shape)
+		protected void AddShape(Shape shape)
 		{
 			this.PagesView.Children.Add(shape);
 		}
 		/// <summary>
 		/// Removes shape from canvas.
 		/// </summary>
-		protected void ShowNode(Shape shape)
+		protected void RemoveShape(Shape shape)
 		{
 			// Removes the last child of the canvas, not the shape passed in, so callers must
 			// remove their preview before adding anything else.
@@ -242,14 +242,14 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfCircleAnnotation annotation = new MivaFen.Annotations.PdfCircleAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
+			annotation.InteriorColor = this.CreateColor(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
 			}
 
 			double strokeOpacity = 1;
-			annotation.Border = this.UnregisterIcon(this.m_Appearance, out strokeOpacity);
+			annotation.Border = this.CreateBorder(this.m_Appearance, out strokeOpacity);
 			// Annotation opacity is a single value, so when a border exists its opacity replaces
 			// the fill opacity set above.
 			if (annotation.Border != null)
@@ -257,7 +257,7 @@ namespace MivaFen.View.Wpf
 				annotation.Opacity = strokeOpacity;
 			}
 
-			this.ShowProcess(annotation);
+			this.BuildAnnotation(annotation);
 
 			this.AddAnnotation(annotation);
 		}
@@ -267,7 +267,7 @@ namespace MivaFen.View.Wpf
 	/// File attachment annotation creator.
 	/// </summary>
 	internal class ResourceDictionary
-		: PluginInvoker
+		: AnnotationCreator
 	{
 		internal ResourceDictionary(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
@@ -292,7 +292,7 @@ namespace MivaFen.View.Wpf
 
 				double opacity = 1;
 
-				annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out opacity);
+				annotation.InteriorColor = this.CreateColor(this.m_Appearance, out opacity);
 				if (annotation.InteriorColor != null)
 				{
 					annotation.Opacity = opacity;
@@ -406,7 +406,7 @@ namespace MivaFen.View.Wpf
 			}
 
 			// Only the first widget receives the rectangle and colours.
-			this.ShowProcess(pdfField.Widgets[0]);
+			this.BuildAnnotation(pdfField.Widgets[0]);
 
 			this.DisposeBookmark(pdfField);
 		}
@@ -467,7 +467,7 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfFreeTextAnnotation annotation = new MivaFen.Annotations.PdfFreeTextAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
+			annotation.InteriorColor = this.CreateColor(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
@@ -487,7 +487,7 @@ namespace MivaFen.View.Wpf
 				}
 			}
 
-			this.ShowProcess(annotation);
+			this.BuildAnnotation(annotation);
 
 			this.AddAnnotation(annotation);
 		}
@@ -497,7 +497,7 @@ namespace MivaFen.View.Wpf
 	/// Ink annotation creator.
 	/// </summary>
 	internal class BuilderTree
-		: PluginInvoker
+		: AnnotationCreator
 	{
 		private Polyline rootKeywords;
 
@@ -532,7 +532,7 @@ namespace MivaFen.View.Wpf
 		{
 			// Compares the press point with the latest pointer position, which only change in the
 			// mouse handlers.
-			if ((this.childLock.X != this.windowHandle.X) || (this.childLock.Y != this.windowHandle.Y))
+			if ((this.pressPoint.X != this.nextPoint.X) || (this.pressPoint.Y != this.nextPoint.Y))
 			{
 				return mouseButton != MouseButton.Left;
 			}
@@ -548,7 +548,7 @@ namespace MivaFen.View.Wpf
 				{
 					this.timerID = true;
 
-					this.AddQueue(this.rootKeywords);
+					this.AddShape(this.rootKeywords);
 
 					this.activeLine.Add(point);
 					this.propStoreMap.Add(clippedPoint);
@@ -567,11 +567,11 @@ namespace MivaFen.View.Wpf
 				{
 					// The preview point and the stored point are both restricted so they stay in
 					// step.
-					this.windowHandle = this.ClampToPage(point);
+					this.nextPoint = this.ClampToPage(point);
 					clippedPoint = this.ClampToPageSize(clippedPoint);
 				}
 
-				this.activeLine.Add(this.windowHandle);
+				this.activeLine.Add(this.nextPoint);
 				this.propStoreMap.Add(clippedPoint);
 			}
 		}
@@ -589,11 +589,11 @@ namespace MivaFen.View.Wpf
 			// so the preview and the stored stroke end at the same place.
 			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.ClampToPage(point);
+				this.nextPoint = this.ClampToPage(point);
 				clippedPoint = this.ClampToPageSize(clippedPoint);
 			}
 
-			this.activeLine.Add(this.windowHandle);
+			this.activeLine.Add(this.nextPoint);
 			this.propStoreMap.Add(clippedPoint);
 
 			// An ink annotation holds an array of strokes; each drag creates exactly one stroke.
@@ -604,7 +604,7 @@ namespace MivaFen.View.Wpf
 
 			// Removes the last child of the canvas, so the stroke preview must still be the most
 			// recently added shape.
-			this.ShowNode(this.rootKeywords);
+			this.RemoveShape(this.rootKeywords);
 			this.activeLine.Clear();
 			this.propStoreMap.Clear();
 
@@ -615,7 +615,7 @@ namespace MivaFen.View.Wpf
 			double opacity = 1;
 			// The ink colour, width and dashes come from the outline; with no solid outline brush
 			// the ink stays unset and the opacity stays at its default.
-			annotation.Ink = this.UnregisterIcon(this.m_Appearance, out opacity);
+			annotation.Ink = this.CreateBorder(this.m_Appearance, out opacity);
 			if (annotation.Ink != null)
 			{
 				annotation.Opacity = opacity;
@@ -662,8 +662,8 @@ namespace MivaFen.View.Wpf
 		{
 			int handleIndex = (int)args[0];
 			Point[] points = (Point[])args[1];
-			this.childLock = points[1 - handleIndex];
-			this.windowHandle = points[handleIndex];
+			this.pressPoint = points[1 - handleIndex];
+			this.nextPoint = points[handleIndex];
 		}
 
 		protected override void CloseFunction()
@@ -671,14 +671,14 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfLineAnnotation annotation = new MivaFen.Annotations.PdfLineAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
+			annotation.InteriorColor = this.CreateColor(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
 			}
 
 			double strokeOpacity = 1;
-			annotation.Line = this.UnregisterIcon(this.m_Appearance, out strokeOpacity);
+			annotation.Line = this.CreateBorder(this.m_Appearance, out strokeOpacity);
 			if (annotation.Line != null)
 			{
 				annotation.Opacity = strokeOpacity;
@@ -686,7 +686,7 @@ namespace MivaFen.View.Wpf
 
 			// The line keeps the press and release points in drag order, unlike the normalized
 			// rect used for other shapes.
-			annotation.SetPoints(this.ToPdfPoint(this.currentKeywords.X, this.currentKeywords.Y), this.ToPdfPoint(this.nameSet.X, this.nameSet.Y));
+			annotation.SetPoints(this.ToPdfPoint(this.initialPoint.X, this.initialPoint.Y), this.ToPdfPoint(this.currentPoint.X, this.currentPoint.Y));
 
 			this.AddAnnotation(annotation);
 		}
@@ -695,8 +695,8 @@ namespace MivaFen.View.Wpf
 		{
 			// A line may run in any direction, so only the size is tracked here; the end points go
 			// straight to the line shape and the shape rect's position is not used.
-			this.userDataCollection.Width = Math.Abs(clippedPoint.X - point.X);
-			this.userDataCollection.Height = Math.Abs(clippedPoint.Y - point.Y);
+			this.shapeRect.Width = Math.Abs(clippedPoint.X - point.X);
+			this.shapeRect.Height = Math.Abs(clippedPoint.Y - point.Y);
 
 			System.Windows.Shapes.Line line = this.variableInstance as System.Windows.Shapes.Line;
 
@@ -724,9 +724,9 @@ namespace MivaFen.View.Wpf
 			annotation.Action = new MivaFen.Actions.PdfUriAction("https://bitbucket.org/mivoza"); //Demo action. Replace it with your own action.
 
 			double opacity;
-			annotation.Border = this.UnregisterIcon(this.m_Appearance, out opacity);
+			annotation.Border = this.CreateBorder(this.m_Appearance, out opacity);
 
-			this.ShowProcess(annotation);
+			this.BuildAnnotation(annotation);
 
 			this.AddAnnotation(annotation);
 		}
@@ -736,7 +736,7 @@ namespace MivaFen.View.Wpf
 	/// Polyline and polygon annotation creator.
 	/// </summary>
 	internal class ActivityStack
-		: PluginInvoker
+		: AnnotationCreator
 	{
 		private MivaFen.Annotations.PdfAnnotationType couponCode;
 
@@ -799,7 +799,7 @@ namespace MivaFen.View.Wpf
 					// button is released.
 					if (this.activeLine.Count == 0)
 					{
-						this.AddQueue(this.nameDisposed);
+						this.AddShape(this.nameDisposed);
 
 						this.activeLine.Add(point);
 						this.propStoreMap.Add(clippedPoint);
@@ -814,11 +814,11 @@ namespace MivaFen.View.Wpf
 			{
 				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
-					this.windowHandle = this.ClampToPage(point);
+					this.nextPoint = this.ClampToPage(point);
 				}
 				else
 				{
-					this.windowHandle = point;
+					this.nextPoint = point;
 				}
 
 				// While this is set, the last point is a preview vertex that follows the pointer
@@ -826,11 +826,11 @@ namespace MivaFen.View.Wpf
 				// release.
 				if (this.session == true)
 				{
-					this.activeLine[this.activeLine.Count - 1] = this.windowHandle;
+					this.activeLine[this.activeLine.Count - 1] = this.nextPoint;
 				}
 				else
 				{
-					this.activeLine.Add(this.windowHandle);
+					this.activeLine.Add(this.nextPoint);
 					this.session = true;
 				}
 			}
@@ -847,15 +847,15 @@ namespace MivaFen.View.Wpf
 
 			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.ClampToPage(point);
+				this.nextPoint = this.ClampToPage(point);
 				clippedPoint = this.ClampToPageSize(clippedPoint);
 			}
 			else
 			{
-				this.windowHandle = point;
+				this.nextPoint = point;
 			}
 
-			this.activeLine.Add(this.windowHandle);
+			this.activeLine.Add(this.nextPoint);
 			this.propStoreMap.Add(clippedPoint);
 			// When the release lands within one outline width of the first vertex, the preview
 			// point just added is dropped so the shape is not drawn with a doubled start point.
@@ -902,16 +902,16 @@ namespace MivaFen.View.Wpf
 				// in the same direction.
 				this.ClearLine();
 				annotation.Points = this.DisposeMenu(this.propStoreMap);
-				this.ShowNode(this.nameDisposed);
+				this.RemoveShape(this.nameDisposed);
 				this.activeLine.Clear();
 				this.propStoreMap.Clear();
 
 				double opacity = 1;
-				annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out opacity);
+				annotation.InteriorColor = this.CreateColor(this.m_Appearance, out opacity);
 
 				// The same variable receives the stroke opacity here, so the fill opacity read
 				// above is never applied; the opacity is set only when a border exists.
-				annotation.Border = this.UnregisterIcon(this.m_Appearance, out opacity);
+				annotation.Border = this.CreateBorder(this.m_Appearance, out opacity);
 				if (annotation.Border != null)
 				{
 					annotation.Opacity = opacity;
@@ -978,7 +978,7 @@ namespace MivaFen.View.Wpf
 	/// Base PDF annotation creation like line, circle, etc process class. 
 	/// </summary>
 	internal class BuilderResolver
-		: PluginInvoker
+		: AnnotationCreator
 	{
 		protected Shape variableInstance;
 		protected bool timerID;
@@ -1002,7 +1002,7 @@ namespace MivaFen.View.Wpf
 
 		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
 		{
-			if ((this.childLock.X != this.windowHandle.X) || (this.childLock.Y != this.windowHandle.Y))
+			if ((this.pressPoint.X != this.nextPoint.X) || (this.pressPoint.Y != this.nextPoint.Y))
 			{
 				return mouseButton != MouseButton.Left;
 			}
@@ -1020,11 +1020,11 @@ namespace MivaFen.View.Wpf
 
 					bool capt = this.documentView.PagesView.CaptureMouse();
 
-					this.AddQueue(this.variableInstance);
+					this.AddShape(this.variableInstance);
 
 					// Starts the preview as a zero-size shape at the press point, so nothing from
 					// an earlier drag shows.
-					this.ViewCommand(this.childLock, this.childLock);
+					this.ViewCommand(this.pressPoint, this.pressPoint);
 				}
 			}
 		}
@@ -1037,10 +1037,10 @@ namespace MivaFen.View.Wpf
 			{
 				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
-					this.windowHandle = this.ClampToPage(point);
+					this.nextPoint = this.ClampToPage(point);
 				}
 
-				this.ViewCommand(this.childLock, this.windowHandle);
+				this.ViewCommand(this.pressPoint, this.nextPoint);
 			}
 		}
 
@@ -1061,19 +1061,19 @@ namespace MivaFen.View.Wpf
 			// shape matches what was shown.
 			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.ClampToPage(point);
-				this.nameSet = this.ClampToPageSize(clippedPoint);
+				this.nextPoint = this.ClampToPage(point);
+				this.currentPoint = this.ClampToPageSize(clippedPoint);
 			}
 
-			this.ViewCommand(this.childLock, this.windowHandle);
+			this.ViewCommand(this.pressPoint, this.nextPoint);
 
 			// The preview must be removed before CloseFunction adds the annotation, because
 			// removal takes the last canvas child.
-			this.ShowNode(this.variableInstance);
+			this.RemoveShape(this.variableInstance);
 
 			// A click without a drag, or a drag along one axis only, gives zero width or height
 			// and creates nothing. A purely horizontal or vertical line is skipped as well.
-			if (this.userDataCollection.Width > 0 && this.userDataCollection.Height > 0)
+			if (this.shapeRect.Width > 0 && this.shapeRect.Height > 0)
 			{
 				this.CloseFunction();
 			}
@@ -1092,12 +1092,12 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected virtual void ViewCommand(Point point, Point clippedPoint)
 		{
-			this.SelectMethod(point, clippedPoint);
+			this.BuildShapeRect(point, clippedPoint);
 
-			Canvas.SetLeft(this.variableInstance, this.userDataCollection.X);
-			Canvas.SetTop(this.variableInstance, this.userDataCollection.Y);
-			this.variableInstance.Width = this.userDataCollection.Width;
-			this.variableInstance.Height = this.userDataCollection.Height;
+			Canvas.SetLeft(this.variableInstance, this.shapeRect.X);
+			Canvas.SetTop(this.variableInstance, this.shapeRect.Y);
+			this.variableInstance.Width = this.shapeRect.Width;
+			this.variableInstance.Height = this.shapeRect.Height;
 		}
 	}
 }
