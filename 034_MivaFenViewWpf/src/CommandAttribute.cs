@@ -9,7 +9,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Builds a square or cloud-square annotation from the dragged rectangle when the drag ends.
     /// </summary>
-    internal class CommandAttribute : BuilderResolver
+    internal class CommandAttribute : ShapeAnnotationCreator
     {
         private bool m_Cloud;
 
@@ -19,7 +19,7 @@ namespace MivaFen.View.Wpf
             m_Cloud = cloud;
         }
 
-        protected override void CloseFunction()
+        protected override void CreateAnnotation()
         {
             // The cloud variant derives from the square type, so both share the same color setup
             // below.

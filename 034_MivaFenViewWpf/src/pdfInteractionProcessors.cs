@@ -231,13 +231,13 @@ namespace MivaFen.View.Wpf
 	/// Circle annotation creator.
 	/// </summary>
 	internal class ServerQueue
-		: BuilderResolver
+		: ShapeAnnotationCreator
 	{
 		internal ServerQueue(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultCircleAnnotationAppearance, new Ellipse()) { }
 
 
-		protected override void CloseFunction()
+		protected override void CreateAnnotation()
 		{
 			MivaFen.Annotations.PdfCircleAnnotation annotation = new MivaFen.Annotations.PdfCircleAnnotation();
 
@@ -324,7 +324,7 @@ namespace MivaFen.View.Wpf
 	/// Form field creator.
 	/// </summary>
 	internal class ActionProvider
-		: BuilderResolver
+		: ShapeAnnotationCreator
 	{
 		/// <summary>
 		/// Interaction mode.
@@ -338,7 +338,7 @@ namespace MivaFen.View.Wpf
 			this.productReference = userInteractionMode;
 		}
 
-		protected override void CloseFunction()
+		protected override void CreateAnnotation()
 		{
 			MivaFen.Forms.PdfField pdfField = null;
 			string name = "Field";
@@ -456,13 +456,13 @@ namespace MivaFen.View.Wpf
 	/// Free text  annotation creator.
 	/// </summary>
 	internal class ViewStack
-		: BuilderResolver
+		: ShapeAnnotationCreator
 	{
 		internal ViewStack(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultFreeTextAnnotationAppearance, new Rectangle()) { }
 
 
-		protected override void CloseFunction()
+		protected override void CreateAnnotation()
 		{
 			MivaFen.Annotations.PdfFreeTextAnnotation annotation = new MivaFen.Annotations.PdfFreeTextAnnotation();
 
@@ -644,7 +644,7 @@ namespace MivaFen.View.Wpf
 	/// Line annotation creator.
 	/// </summary>
 	internal class DomainEventArgs
-		: BuilderResolver
+		: ShapeAnnotationCreator
 	{
 		internal DomainEventArgs(PdfDocumentView pdfDocumentView, PaneFactory captionStyle)
 			: base(pdfDocumentView, pdfDocumentView.DefaultLineAnnotationAppearance, new System.Windows.Shapes.Line())
@@ -666,7 +666,7 @@ namespace MivaFen.View.Wpf
 			this.nextPoint = points[handleIndex];
 		}
 
-		protected override void CloseFunction()
+		protected override void CreateAnnotation()
 		{
 			MivaFen.Annotations.PdfLineAnnotation annotation = new MivaFen.Annotations.PdfLineAnnotation();
 
@@ -691,14 +691,14 @@ namespace MivaFen.View.Wpf
 			this.AddAnnotation(annotation);
 		}
 
-		protected override void ViewCommand(Point point, Point clippedPoint)
+		protected override void PlaceShape(Point point, Point clippedPoint)
 		{
 			// A line may run in any direction, so only the size is tracked here; the end points go
 			// straight to the line shape and the shape rect's position is not used.
 			this.shapeRect.Width = Math.Abs(clippedPoint.X - point.X);
 			this.shapeRect.Height = Math.Abs(clippedPoint.Y - point.Y);
 
-			System.Windows.Shapes.Line line = this.variableInstance as System.Windows.Shapes.Line;
+			System.Windows.Shapes.Line line = this.shape as System.Windows.Shapes.Line;
 
 			line.X1 = point.X;
 			line.Y1 = point.Y;
@@ -711,13 +711,13 @@ namespace MivaFen.View.Wpf
 	/// Link annotation creator.
 	/// </summary>
 	internal class ToolboxAttribute
-		: BuilderResolver
+		: ShapeAnnotationCreator
 	{
 		internal ToolboxAttribute(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultLinkAnnotationAppearance, new Rectangle()) { }
 
 
-		protected override void CloseFunction()
+		protected override void CreateAnnotation()
 		{
 			MivaFen.Annotations.PdfLinkAnnotation annotation = new MivaFen.Annotations.PdfLinkAnnotation();
 
@@ -977,13 +977,13 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Base PDF annotation creation like line, circle, etc process class. 
 	/// </summary>
-	internal class BuilderResolver
+	internal class ShapeAnnotationCreator
 		: AnnotationCreator
 	{
-		protected Shape variableInstance;
-		protected bool timerID;
+		protected Shape shape;
+		protected bool drawing;
 
-		internal BuilderResolver(PdfDocumentView pdfDocumentView, PathVisualAppearance appearenceInfo, Shape annotationShape)
+		internal ShapeAnnotationCreator(PdfDocumentView pdfDocumentView, PathVisualAppearance appearenceInfo, Shape annotationShape)
 			: base(pdfDocumentView)
 		{
 			this.m_Appearance = appearenceInfo;
@@ -997,7 +997,7 @@ namespace MivaFen.View.Wpf
 			}
 			annotationShape.Fill = appearenceInfo.Fill;
 
-			this.variableInstance = annotationShape;
+			this.shape = annotationShape;
 		}
 
 		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
@@ -1016,15 +1016,15 @@ namespace MivaFen.View.Wpf
 			{
 				if (pdfPage != null)
 				{
-					this.timerID = true;
+					this.drawing = true;
 
 					bool capt = this.documentView.PagesView.CaptureMouse();
 
-					this.AddShape(this.variableInstance);
+					this.AddShape(this.shape);
 
 					// Starts the preview as a zero-size shape at the press point, so nothing from
 					// an earlier drag shows.
-					this.ViewCommand(this.pressPoint, this.pressPoint);
+					this.PlaceShape(this.pressPoint, this.pressPoint);
 				}
 			}
 		}
@@ -1033,14 +1033,14 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
-			if (this.timerID == true)
+			if (this.drawing == true)
 			{
 				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
 					this.nextPoint = this.ClampToPage(point);
 				}
 
-				this.ViewCommand(this.pressPoint, this.nextPoint);
+				this.PlaceShape(this.pressPoint, this.nextPoint);
 			}
 		}
 
@@ -1048,14 +1048,14 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 
-			if (this.timerID == false)
+			if (this.drawing == false)
 				return;
 
 			// Capture is taken on a left press over a page and released here before any annotation
 			// is built.
 			this.documentView.PagesView.ReleaseMouseCapture();
 
-			this.timerID = false;
+			this.drawing = false;
 
 			// Both the preview end point and the stored end point are restricted, so the final
 			// shape matches what was shown.
@@ -1065,23 +1065,23 @@ namespace MivaFen.View.Wpf
 				this.currentPoint = this.ClampToPageSize(clippedPoint);
 			}
 
-			this.ViewCommand(this.pressPoint, this.nextPoint);
+			this.PlaceShape(this.pressPoint, this.nextPoint);
 
-			// The preview must be removed before CloseFunction adds the annotation, because
+			// The preview must be removed before CreateAnnotation adds the annotation, because
 			// removal takes the last canvas child.
-			this.RemoveShape(this.variableInstance);
+			this.RemoveShape(this.shape);
 
 			// A click without a drag, or a drag along one axis only, gives zero width or height
 			// and creates nothing. A purely horizontal or vertical line is skipped as well.
 			if (this.shapeRect.Width > 0 && this.shapeRect.Height > 0)
 			{
-				this.CloseFunction();
+				this.CreateAnnotation();
 			}
 			// Clears the page so the next press picks its own page.
 			this.pageContainer = null;
 		}
 
-		protected virtual void CloseFunction()
+		protected virtual void CreateAnnotation()
 		{
 			//override in the derived class.
 		}
@@ -1090,14 +1090,14 @@ namespace MivaFen.View.Wpf
 		/// Places the preview from two screen points in any order; derived classes can override it
 		/// to draw another kind of shape, such as a line.
 		/// </summary>
-		protected virtual void ViewCommand(Point point, Point clippedPoint)
+		protected virtual void PlaceShape(Point point, Point clippedPoint)
 		{
 			this.BuildShapeRect(point, clippedPoint);
 
-			Canvas.SetLeft(this.variableInstance, this.shapeRect.X);
-			Canvas.SetTop(this.variableInstance, this.shapeRect.Y);
-			this.variableInstance.Width = this.shapeRect.Width;
-			this.variableInstance.Height = this.shapeRect.Height;
+			Canvas.SetLeft(this.shape, this.shapeRect.X);
+			Canvas.SetTop(this.shape, this.shapeRect.Y);
+			this.shape.Width = this.shapeRect.Width;
+			this.shape.Height = this.shapeRect.Height;
 		}
 	}
 }
