@@ -265,7 +265,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddCircleAnnotation:
 					{
-                        assistant = new ServerQueue(view);
+                        assistant = new CircleAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddSquareAnnotation:

@@ -230,10 +230,10 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Circle annotation creator.
 	/// </summary>
-	internal class ServerQueue
+	internal class CircleAnnotationCreator
 		: ShapeAnnotationCreator
 	{
-		internal ServerQueue(PdfDocumentView pdfDocumentView)
+		internal CircleAnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultCircleAnnotationAppearance, new Ellipse()) { }
 
 
