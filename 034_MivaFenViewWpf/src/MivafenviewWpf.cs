@@ -260,7 +260,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddFileAttachmentAnnotation:
 					{
-						assistant = new ResourceDictionary(view);
+						assistant = new FileAttachmentAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddCircleAnnotation:

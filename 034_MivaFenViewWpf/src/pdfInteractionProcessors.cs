@@ -266,10 +266,10 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// File attachment annotation creator.
 	/// </summary>
-	internal class ResourceDictionary
+	internal class FileAttachmentAnnotationCreator
 		: AnnotationCreator
 	{
-		internal ResourceDictionary(PdfDocumentView pdfDocumentView)
+		internal FileAttachmentAnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
 		{
 			this.m_Appearance = pdfDocumentView.DefaultFileAttachmentAnnotationAppearance;
