@@ -335,7 +335,7 @@ namespace MivaFen.View.Wpf
 				case PdfUserInteractionMode.AddSignatureField:
 					{
 						Shape formFieldShape = mode == PdfUserInteractionMode.AddRadioButtonField ? (Shape)new System.Windows.Shapes.Ellipse() : new System.Windows.Shapes.Rectangle();
-						assistant = new ActionProvider(view, mode, view.DefaultFormFieldAppearance, formFieldShape);
+						assistant = new FormFieldCreator(view, mode, view.DefaultFormFieldAppearance, formFieldShape);
 						break;
 					}
 				case PdfUserInteractionMode.SelectContent:

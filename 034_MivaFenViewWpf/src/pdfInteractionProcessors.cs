@@ -323,19 +323,19 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Form field creator.
 	/// </summary>
-	internal class ActionProvider
+	internal class FormFieldCreator
 		: ShapeAnnotationCreator
 	{
 		/// <summary>
 		/// Interaction mode.
 		/// </summary>
-		private PdfUserInteractionMode productReference;
+		private PdfUserInteractionMode userInteractionMode;
 
 
-		internal ActionProvider(PdfDocumentView pdfDocumentView, PdfUserInteractionMode userInteractionMode, PathVisualAppearance appearenceInfo, Shape shape)
+		internal FormFieldCreator(PdfDocumentView pdfDocumentView, PdfUserInteractionMode userInteractionMode, PathVisualAppearance appearenceInfo, Shape shape)
 			: base(pdfDocumentView, appearenceInfo, shape)
 		{
-			this.productReference = userInteractionMode;
+			this.userInteractionMode = userInteractionMode;
 		}
 
 		protected override void CreateAnnotation()
@@ -348,7 +348,7 @@ namespace MivaFen.View.Wpf
 			// The name is made from the current minutes, month, day and hour.
 			name += DateTime.Now.ToString("mmMMddHH");
 
-			switch (this.productReference)
+			switch (this.userInteractionMode)
 			{
 				case PdfUserInteractionMode.AddTextBoxField:
 					pdfField = new MivaFen.Forms.PdfTextBoxField(name);
@@ -408,12 +408,12 @@ namespace MivaFen.View.Wpf
 			// Only the first widget receives the rectangle and colours.
 			this.BuildAnnotation(pdfField.Widgets[0]);
 
-			this.DisposeBookmark(pdfField);
+			this.AddField(pdfField);
 		}
 		/// <summary>
 		/// Adds form field to page.
 		/// </summary>
-		protected void DisposeBookmark(MivaFen.Forms.PdfField field)
+		protected void AddField(MivaFen.Forms.PdfField field)
 		{
 			MivaFen.View.Forms.PdfVisualField visualField = MivaFen.View.Forms.PdfVisualField.LoadDisk(field);
 
