@@ -315,7 +315,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddFreeTextAnnotation:
 					{
-						assistant = new ViewStack(view);
+						assistant = new FreeTextAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.EditFormFields:

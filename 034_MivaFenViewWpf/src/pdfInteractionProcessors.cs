@@ -455,10 +455,10 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Free text  annotation creator.
 	/// </summary>
-	internal class ViewStack
+	internal class FreeTextAnnotationCreator
 		: ShapeAnnotationCreator
 	{
-		internal ViewStack(PdfDocumentView pdfDocumentView)
+		internal FreeTextAnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultFreeTextAnnotationAppearance, new Rectangle()) { }
 
 
