@@ -295,7 +295,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddInkAnnotation:
 					{
-						assistant = new BuilderTree(view);
+						assistant = new InkAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddPolylineAnnotation:

@@ -496,35 +496,35 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Ink annotation creator.
 	/// </summary>
-	internal class BuilderTree
+	internal class InkAnnotationCreator
 		: AnnotationCreator
 	{
-		private Polyline rootKeywords;
+		private Polyline previewLine;
 
 		private PointCollection activeLine;
-		private List<Point> propStoreMap;
+		private List<Point> clippedPoints;
 
-		private bool timerID;
+		private bool drawing;
 
 
-		internal BuilderTree(PdfDocumentView pdfDocumentView)
+		internal InkAnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
 		{
 			this.m_Appearance = pdfDocumentView.DefaultInkAnnotationAppearance;
 
 			this.activeLine = new PointCollection();
-			this.propStoreMap = new List<Point>();
+			this.clippedPoints = new List<Point>();
 
-			this.rootKeywords = new Polyline();
+			this.previewLine = new Polyline();
 
-			this.rootKeywords.Points = this.activeLine;
+			this.previewLine.Points = this.activeLine;
 			// Without an outline the preview polyline keeps default stroke settings.
 			if (this.m_Appearance.Outline != null)
 			{
-				this.rootKeywords.Stroke = this.m_Appearance.Outline.Brush;
-				this.rootKeywords.StrokeThickness = this.m_Appearance.Outline.Thickness;
-				this.rootKeywords.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
-				this.rootKeywords.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
+				this.previewLine.Stroke = this.m_Appearance.Outline.Brush;
+				this.previewLine.StrokeThickness = this.m_Appearance.Outline.Thickness;
+				this.previewLine.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
+				this.previewLine.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
 			}
 		}
 
@@ -546,12 +546,12 @@ namespace MivaFen.View.Wpf
 			{
 				if (pdfPage != null)
 				{
-					this.timerID = true;
+					this.drawing = true;
 
-					this.AddShape(this.rootKeywords);
+					this.AddShape(this.previewLine);
 
 					this.activeLine.Add(point);
-					this.propStoreMap.Add(clippedPoint);
+					this.clippedPoints.Add(clippedPoint);
 				}
 			}
 		}
@@ -561,7 +561,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
 			// Points are recorded only after a left press on a page.
-			if (this.timerID == true)
+			if (this.drawing == true)
 			{
 				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
@@ -572,7 +572,7 @@ namespace MivaFen.View.Wpf
 				}
 
 				this.activeLine.Add(this.nextPoint);
-				this.propStoreMap.Add(clippedPoint);
+				this.clippedPoints.Add(clippedPoint);
 			}
 		}
 
@@ -580,10 +580,10 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 
-			if (this.timerID == false)
+			if (this.drawing == false)
 				return;
 
-			this.timerID = false;
+			this.drawing = false;
 
 			// The final point is restricted to the visible area the same way as the move points,
 			// so the preview and the stored stroke end at the same place.
@@ -594,19 +594,19 @@ namespace MivaFen.View.Wpf
 			}
 
 			this.activeLine.Add(this.nextPoint);
-			this.propStoreMap.Add(clippedPoint);
+			this.clippedPoints.Add(clippedPoint);
 
 			// An ink annotation holds an array of strokes; each drag creates exactly one stroke.
 			MivaFen.Graphics.PdfPoint[][] points = new MivaFen.Graphics.PdfPoint[1][];
 			// The page points are built before the lists are cleared below; clearing first would
 			// give an empty stroke.
-			points[0] = this.DisposeMenu(this.propStoreMap);
+			points[0] = this.ToPdfPoints(this.clippedPoints);
 
 			// Removes the last child of the canvas, so the stroke preview must still be the most
 			// recently added shape.
-			this.RemoveShape(this.rootKeywords);
+			this.RemoveShape(this.previewLine);
 			this.activeLine.Clear();
-			this.propStoreMap.Clear();
+			this.clippedPoints.Clear();
 
 			MivaFen.Annotations.PdfInkAnnotation annotation = new MivaFen.Annotations.PdfInkAnnotation();
 
@@ -627,7 +627,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Converts each stored point to page coordinates; an empty list gives an empty array.
 		/// </summary>
-		private MivaFen.Graphics.PdfPoint[] DisposeMenu(List<Point> points)
+		private MivaFen.Graphics.PdfPoint[] ToPdfPoints(List<Point> points)
 		{
 			MivaFen.Graphics.PdfPoint[] pagePoints = new MivaFen.Graphics.PdfPoint[points.Count];
 
