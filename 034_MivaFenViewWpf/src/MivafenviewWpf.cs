@@ -290,7 +290,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddLineAnnotation:
 					{
-                        assistant = new DomainEventArgs(view, null);
+                        assistant = new LineAnnotationCreator(view, null);
 						break;
 					}
 				case PdfUserInteractionMode.AddInkAnnotation:

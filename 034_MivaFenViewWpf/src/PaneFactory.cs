@@ -197,12 +197,12 @@ namespace MivaFen.View.Wpf
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
             int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)currentKeywords).StartPoint)) ? 1 : 0;
-            var query = new DomainEventArgs(urlHeader as PdfDocumentView, this);
+            var query = new LineAnnotationCreator(urlHeader as PdfDocumentView, this);
             PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
             PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
             var start = windowHandle.CloseFunction(startPoint.X, startPoint.Y);
             var end = windowHandle.CloseFunction(endPoint.X, endPoint.Y);
-            query.FormatOptions(new object[] { num, new Point[] { start, end } });
+            query.BeginEndPointDrag(new object[] { num, new Point[] { start, end } });
             return query;
         }
 

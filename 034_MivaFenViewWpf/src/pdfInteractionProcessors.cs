@@ -643,22 +643,22 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Line annotation creator.
 	/// </summary>
-	internal class DomainEventArgs
+	internal class LineAnnotationCreator
 		: ShapeAnnotationCreator
 	{
-		internal DomainEventArgs(PdfDocumentView pdfDocumentView, PaneFactory captionStyle)
+		internal LineAnnotationCreator(PdfDocumentView pdfDocumentView, PaneFactory lineElement)
 			: base(pdfDocumentView, pdfDocumentView.DefaultLineAnnotationAppearance, new System.Windows.Shapes.Line())
 		{
-			this.dataPosition = captionStyle;
+			this.lineElement = lineElement;
 		}
 
-		private PaneFactory dataPosition;
+		private PaneFactory lineElement;
 
 		/// <summary>
-		/// Starts a drag of one end of the line of dataPosition: args holds the grabbed end (0 the
+		/// Starts a drag of one end of the line of lineElement: args holds the grabbed end (0 the
 		/// start, 1 the end) and both end points in view coordinates; the other end stays put.
 		/// </summary>
-		internal void FormatOptions(object[] args)
+		internal void BeginEndPointDrag(object[] args)
 		{
 			int handleIndex = (int)args[0];
 			Point[] points = (Point[])args[1];
