@@ -280,7 +280,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddLinkAnnotation:
 					{
-                        assistant = new ToolboxAttribute(view);
+                        assistant = new LinkAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddRubberStampAnnotation:

@@ -710,10 +710,10 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Link annotation creator.
 	/// </summary>
-	internal class ToolboxAttribute
+	internal class LinkAnnotationCreator
 		: ShapeAnnotationCreator
 	{
-		internal ToolboxAttribute(PdfDocumentView pdfDocumentView)
+		internal LinkAnnotationCreator(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView, pdfDocumentView.DefaultLinkAnnotationAppearance, new Rectangle()) { }
 
 
