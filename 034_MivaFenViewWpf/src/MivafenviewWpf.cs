@@ -300,17 +300,17 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddPolylineAnnotation:
 					{
-						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.Polyline);
+						assistant = new PolylineAnnotationCreator(view, MivaFen.Annotations.PdfAnnotationType.Polyline);
 						break;
 					}
 				case PdfUserInteractionMode.AddPolygonAnnotation:
 					{
-						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.Polygon);
+						assistant = new PolylineAnnotationCreator(view, MivaFen.Annotations.PdfAnnotationType.Polygon);
 						break;
 					}
 				case PdfUserInteractionMode.AddCloudPolygonAnnotation:
 					{
-						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.CloudPolygon);
+						assistant = new PolylineAnnotationCreator(view, MivaFen.Annotations.PdfAnnotationType.CloudPolygon);
 						break;
 					}
 				case PdfUserInteractionMode.AddFreeTextAnnotation:

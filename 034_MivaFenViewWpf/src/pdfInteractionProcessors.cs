@@ -735,43 +735,43 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Polyline and polygon annotation creator.
 	/// </summary>
-	internal class ActivityStack
+	internal class PolylineAnnotationCreator
 		: AnnotationCreator
 	{
-		private MivaFen.Annotations.PdfAnnotationType couponCode;
+		private MivaFen.Annotations.PdfAnnotationType annotationType;
 
-		private Polyline nameDisposed;
+		private Polyline previewLine;
 
 		private PointCollection activeLine;
-		private List<Point> propStoreMap;
+		private List<Point> clippedPoints;
 
-		private bool session;
+		private bool previewPointAdded;
 
 
-		internal ActivityStack(PdfDocumentView pdfDocumentView, MivaFen.Annotations.PdfAnnotationType annotationType)
+		internal PolylineAnnotationCreator(PdfDocumentView pdfDocumentView, MivaFen.Annotations.PdfAnnotationType annotationType)
 			: base(pdfDocumentView)
 		{
-			this.couponCode = annotationType;
+			this.annotationType = annotationType;
 
 			this.m_Appearance = pdfDocumentView.DefaultPolylineAnnotationAppearance;
 
 			this.activeLine = new PointCollection();
-			this.propStoreMap = new List<Point>();
+			this.clippedPoints = new List<Point>();
 
-			this.nameDisposed = new Polyline();
+			this.previewLine = new Polyline();
 
-			this.nameDisposed.Points = this.activeLine;
+			this.previewLine.Points = this.activeLine;
 			if (this.m_Appearance.Outline != null)
 			{
-				this.nameDisposed.Stroke = this.m_Appearance.Outline.Brush;
-				this.nameDisposed.StrokeThickness = this.m_Appearance.Outline.Thickness;
-				this.nameDisposed.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
-				this.nameDisposed.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
+				this.previewLine.Stroke = this.m_Appearance.Outline.Brush;
+				this.previewLine.StrokeThickness = this.m_Appearance.Outline.Thickness;
+				this.previewLine.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
+				this.previewLine.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
 			}
 			// The preview fill shows the area a polygon will cover while it is drawn.
-			this.nameDisposed.Fill = this.m_Appearance.Fill;
+			this.previewLine.Fill = this.m_Appearance.Fill;
 
-			this.session = false;
+			this.previewPointAdded = false;
 		}
 
 		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
@@ -799,10 +799,10 @@ namespace MivaFen.View.Wpf
 					// button is released.
 					if (this.activeLine.Count == 0)
 					{
-						this.AddShape(this.nameDisposed);
+						this.AddShape(this.previewLine);
 
 						this.activeLine.Add(point);
-						this.propStoreMap.Add(clippedPoint);
+						this.clippedPoints.Add(clippedPoint);
 					}
 				}
 			}
@@ -824,14 +824,14 @@ namespace MivaFen.View.Wpf
 				// While this is set, the last point is a preview vertex that follows the pointer
 				// and is replaced on every move; it is appended on the first move after each
 				// release.
-				if (this.session == true)
+				if (this.previewPointAdded == true)
 				{
 					this.activeLine[this.activeLine.Count - 1] = this.nextPoint;
 				}
 				else
 				{
 					this.activeLine.Add(this.nextPoint);
-					this.session = true;
+					this.previewPointAdded = true;
 				}
 			}
 		}
@@ -840,7 +840,7 @@ namespace MivaFen.View.Wpf
 		{
 			// Clearing this makes the next move append a fresh preview vertex instead of
 			// overwriting the one just fixed by this release.
-			this.session = false;
+			this.previewPointAdded = false;
 
 			if (this.activeLine.Count == 0)
 				return;
@@ -856,10 +856,10 @@ namespace MivaFen.View.Wpf
 			}
 
 			this.activeLine.Add(this.nextPoint);
-			this.propStoreMap.Add(clippedPoint);
+			this.clippedPoints.Add(clippedPoint);
 			// When the release lands within one outline width of the first vertex, the preview
 			// point just added is dropped so the shape is not drawn with a doubled start point.
-			if (this.QuoteToolbar() == true)
+			if (this.IsLastPointNearFirst() == true)
 			{
 				//if last mouse position is near first mouse position don't add point to points array.
 				this.activeLine.RemoveAt(this.activeLine.Count - 1);
@@ -871,7 +871,7 @@ namespace MivaFen.View.Wpf
 			if (this.activeLine.Count > 0)
 			{
 				MivaFen.Annotations.PdfPolylineAnnotation annotation = null;
-				switch (this.couponCode)
+				switch (this.annotationType)
 				{
 					case MivaFen.Annotations.PdfAnnotationType.Polyline:
 						annotation = new MivaFen.Annotations.PdfPolylineAnnotation();
@@ -889,22 +889,22 @@ namespace MivaFen.View.Wpf
 
 				// Polygons are closed implicitly, so a last vertex close to the first one is
 				// removed from both lists; a polyline keeps it as an open end.
-				if (this.couponCode != MivaFen.Annotations.PdfAnnotationType.Polyline)
+				if (this.annotationType != MivaFen.Annotations.PdfAnnotationType.Polyline)
 				{
-					if (this.QuoteToolbar() == true)
+					if (this.IsLastPointNearFirst() == true)
 					{
 						this.activeLine.RemoveAt(this.activeLine.Count - 1);
-						this.propStoreMap.RemoveAt(this.propStoreMap.Count - 1);
+						this.clippedPoints.RemoveAt(this.clippedPoints.Count - 1);
 					}
 				}
 
 				// The winding is set before the points are converted, so every polygon is stored
 				// in the same direction.
-				this.ClearLine();
-				annotation.Points = this.DisposeMenu(this.propStoreMap);
-				this.RemoveShape(this.nameDisposed);
+				this.OrderClockwise();
+				annotation.Points = this.ToPdfPoints(this.clippedPoints);
+				this.RemoveShape(this.previewLine);
 				this.activeLine.Clear();
-				this.propStoreMap.Clear();
+				this.clippedPoints.Clear();
 
 				double opacity = 1;
 				annotation.InteriorColor = this.CreateColor(this.m_Appearance, out opacity);
@@ -924,7 +924,7 @@ namespace MivaFen.View.Wpf
 			this.pageContainer = null;
 		}
 
-		private MivaFen.Graphics.PdfPoint[] DisposeMenu(List<Point> points)
+		private MivaFen.Graphics.PdfPoint[] ToPdfPoints(List<Point> points)
 		{
 			MivaFen.Graphics.PdfPoint[] pagePoints = new MivaFen.Graphics.PdfPoint[points.Count];
 
@@ -941,7 +941,7 @@ namespace MivaFen.View.Wpf
 		/// last (12,11): distance is about 2.24, below 3, so it returns true. With no outline the
 		/// limit is 2.
 		/// </summary>
-		private bool QuoteToolbar()
+		private bool IsLastPointNearFirst()
 		{
 			// Needs at least one point; callers only reach it when the preview line is not empty.
 			Point p = this.activeLine[0];
@@ -957,19 +957,19 @@ namespace MivaFen.View.Wpf
 		/// point back to the first. The sign gives the winding. Example: (0,0),(1,0),(1,1),(0,1)
 		/// sums to -2, so the order is kept; a positive sum reverses the list.
 		/// </summary>
-		private void ClearLine()
+		private void OrderClockwise()
 		{
 			//clock-wise.
 			double areaTotal = 0;
-			for (int i = 0; i < this.propStoreMap.Count; i++)
+			for (int i = 0; i < this.clippedPoints.Count; i++)
 			{
-				Point previousPoint = (i == 0) ? this.propStoreMap[this.propStoreMap.Count - 1] : this.propStoreMap[i - 1];
-				areaTotal += ((this.propStoreMap[i].X - previousPoint.X) * (this.propStoreMap[i].Y + previousPoint.Y));
+				Point previousPoint = (i == 0) ? this.clippedPoints[this.clippedPoints.Count - 1] : this.clippedPoints[i - 1];
+				areaTotal += ((this.clippedPoints[i].X - previousPoint.X) * (this.clippedPoints[i].Y + previousPoint.Y));
 			}
 
 			if (areaTotal > 0)
 			{
-				this.propStoreMap.Reverse();
+				this.clippedPoints.Reverse();
 			}
 		}
 	}
