@@ -270,12 +270,12 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddSquareAnnotation:
 					{
-						assistant = new CommandAttribute(view, false, view.DefaultSquareAnnotationAppearance);
+						assistant = new SquareAnnotationCreator(view, false, view.DefaultSquareAnnotationAppearance);
 						break;
 					}
 				case PdfUserInteractionMode.AddCloudSquareAnnotation:
 					{
-						assistant = new CommandAttribute(view, true, view.DefaultCloudSquareAnnotationAppearance);
+						assistant = new SquareAnnotationCreator(view, true, view.DefaultCloudSquareAnnotationAppearance);
 						break;
 					}
 				case PdfUserInteractionMode.AddLinkAnnotation:

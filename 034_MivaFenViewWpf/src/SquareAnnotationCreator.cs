@@ -9,12 +9,12 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Builds a square or cloud-square annotation from the dragged rectangle when the drag ends.
     /// </summary>
-    internal class CommandAttribute : ShapeAnnotationCreator
+    internal class SquareAnnotationCreator : ShapeAnnotationCreator
     {
         private bool m_Cloud;
 
-        internal CommandAttribute(PdfDocumentView pageView, bool cloud, PathVisualAppearance k)
-            : base(pageView, k, new Rectangle())
+        internal SquareAnnotationCreator(PdfDocumentView pageView, bool cloud, PathVisualAppearance appearance)
+            : base(pageView, appearance, new Rectangle())
         {
             m_Cloud = cloud;
         }
