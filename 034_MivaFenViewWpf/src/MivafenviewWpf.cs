@@ -255,7 +255,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddTextAnnotation:
 					{
-                        assistant = new PageSet(view);
+                        assistant = new TextAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddFileAttachmentAnnotation:

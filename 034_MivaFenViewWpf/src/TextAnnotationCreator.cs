@@ -11,28 +11,28 @@ namespace MivaFen.View.Wpf
     /// Places a sticky-note text annotation at the release point when the left button is released
     /// over a page.
     /// </summary>
-    internal class PageSet : AnnotationCreator
+    internal class TextAnnotationCreator : AnnotationCreator
     {
-        internal PageSet(PdfDocumentView pdfView)
+        internal TextAnnotationCreator(PdfDocumentView pdfView)
             : base(pdfView)
         {
             m_Appearance = pdfView.DefaultTextAnnotationAppearance;
         }
 
-        internal override bool CanHandleMouse(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
         {
-            return b != MouseButton.Left;
+            return mouseButton != MouseButton.Left;
         }
 
-        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
         {
-            if (serializer != null)
+            if (pdfPage != null)
             {
-                pageContainer = serializer;
+                pageContainer = pdfPage;
 
                 PdfTextAnnotation textAnnotation = new PdfTextAnnotation();
-                // The note is anchored at the release point b, converted to page coordinates.
-                textAnnotation.Location = ToPdfPoint(b.X, b.Y);               
+                // The note is anchored at the release point clippedPoint, converted to page coordinates.
+                textAnnotation.Location = ToPdfPoint(clippedPoint.X, clippedPoint.Y);               
 
                 double alpha = 1.0;
                 textAnnotation.InteriorColor = CreateColor(m_Appearance, out alpha);
