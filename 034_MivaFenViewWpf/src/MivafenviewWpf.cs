@@ -285,7 +285,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddRubberStampAnnotation:
 					{
-						assistant = new MenuSerializer(view);
+						assistant = new RubberStampAnnotationCreator(view);
 						break;
 					}
 				case PdfUserInteractionMode.AddLineAnnotation:

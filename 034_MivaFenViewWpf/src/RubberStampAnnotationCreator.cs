@@ -10,9 +10,9 @@ namespace MivaFen.View.Wpf
     /// Places a rubber stamp annotation with the default stamp appearance when the left button is
     /// released over a page.
     /// </summary>
-    internal class MenuSerializer : AnnotationCreator
+    internal class RubberStampAnnotationCreator : AnnotationCreator
     {        
-        internal MenuSerializer(PdfDocumentView pdfView)
+        internal RubberStampAnnotationCreator(PdfDocumentView pdfView)
             : base(pdfView)
         {
             // The stamp takes its interior color and opacity from this appearance.
@@ -22,20 +22,20 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Only a left-button release places a stamp; any other button returns true here.
         /// </summary>
-        internal override bool CanHandleMouse(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
         {
-            return b != MouseButton.Left;
+            return mouseButton != MouseButton.Left;
         }
 
-        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
         {
-            base.OnMouseUp(serializer, p, b, m);
+            base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
             
-            if (serializer != null)
+            if (pdfPage != null)
             {
                 // Kept only for the duration of this call so the base helpers can map to the page;
                 // cleared again at the end.
-                pageContainer = serializer;
+                pageContainer = pdfPage;
  
                 PdfRubberStampAnnotation rubberStamp = new PdfRubberStampAnnotation();
                 BuildAnnotation(rubberStamp);
@@ -47,13 +47,13 @@ namespace MivaFen.View.Wpf
                 if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
                     PdfVisualRectangle visual = rubberStamp.VisualRectangle;
-                    if (visual.Left + visual.Width > serializer.OrderTeltanex.Page.Width)
+                    if (visual.Left + visual.Width > pdfPage.OrderTeltanex.Page.Width)
                     {
-                        visual.Left = serializer.OrderTeltanex.Page.Width - visual.Width;
+                        visual.Left = pdfPage.OrderTeltanex.Page.Width - visual.Width;
                     }
-                    if (visual.Top + visual.Height > serializer.OrderTeltanex.Page.Height)
+                    if (visual.Top + visual.Height > pdfPage.OrderTeltanex.Page.Height)
                     {
-                        visual.Top = serializer.OrderTeltanex.Page.Height - visual.Height;
+                        visual.Top = pdfPage.OrderTeltanex.Page.Height - visual.Height;
                     }
                     rubberStamp.VisualRectangle = visual;
                 }
