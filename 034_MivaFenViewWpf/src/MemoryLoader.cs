@@ -250,9 +250,9 @@ namespace MivaFen.View.Wpf
 
 			this.isDoubleClick = e.ClickCount > 1;
 
-            // The event stops here only under the WindowLoader handler; otherwise it bubbles on to
+            // The event stops here only under the PanAndScanAssistant handler; otherwise it bubbles on to
             // the page canvas.
-            e.Handled = this.userDataCollection.ShowOptions.ActiveInteractionHandler is WindowLoader;
+            e.Handled = this.userDataCollection.ShowOptions.ActiveInteractionHandler is PanAndScanAssistant;
          }
 
 		/// <summary>

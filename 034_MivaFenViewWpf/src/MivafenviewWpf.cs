@@ -245,7 +245,7 @@ namespace MivaFen.View.Wpf
 			{
 				case PdfUserInteractionMode.PanAndScan:
 					{
-                        assistant = new WindowLoader(view);
+                        assistant = new PanAndScanAssistant(view);
 						break;
 					}
 				case PdfUserInteractionMode.EditAnnotations:

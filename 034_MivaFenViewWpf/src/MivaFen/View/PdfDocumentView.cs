@@ -105,7 +105,7 @@ namespace MivaFen.View
       // UISyncContext hands it out.
       this.syncContext = SynchronizationContext.Current;
       this.uPdfPagesView.SnapsToDevicePixels = true;
-      this.interactionHandler = new WindowLoader(this);
+      this.interactionHandler = new PanAndScanAssistant(this);
       this.contentDesigner = new ToolbarDesigner(this);
       this.searchResultsViewList = new Dictionary<PdfVisualPage, List<PdfVisualTextSearchResult>>();
       this.ShowDefaultAnnotationContextMenu = true;

@@ -6,29 +6,29 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Panning mode: dragging with the left button scrolls the view by the pointer movement.
     /// </summary>
-    internal class WindowLoader : InteractionAssistant
+    internal class PanAndScanAssistant : InteractionAssistant
     {
         private bool m_CanPan;
         private Point m_PointerPosition;
 
-        internal WindowLoader(PdfDocumentView formHandler)
+        internal PanAndScanAssistant(PdfDocumentView formHandler)
             : base(formHandler)
         {
             m_CanPan = false;
         }
 
-        internal override bool CanHandleMouse(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point point, MouseButton button)
         {
             // Returns true for every button.
             return true;
         }
 
-        internal override void OnMouseDown(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseDown(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
-            if (m == MouseButton.Left)
+            if (button == MouseButton.Left)
             {
                 m_CanPan = true;
-                m_PointerPosition = p;
+                m_PointerPosition = viewPoint;
             }
         }
 
@@ -37,19 +37,19 @@ namespace MivaFen.View.Wpf
         /// so the offsets do not add up. For example, moving from (10,10) to (15,12) scrolls by
         /// (5,2).
         /// </summary>
-        internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseMove(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {                                    
             if (m_CanPan)
             {                
-                double xOffset = p.X - m_PointerPosition.X;
-                double yOffset = p.Y - m_PointerPosition.Y;
+                double xOffset = viewPoint.X - m_PointerPosition.X;
+                double yOffset = viewPoint.Y - m_PointerPosition.Y;
 
                 documentView.TogglePlugin(xOffset, yOffset);
-                m_PointerPosition = p;
+                m_PointerPosition = viewPoint;
             }
         }
 
-        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             // Any release ends panning, whichever button it is.
             m_CanPan = false;
