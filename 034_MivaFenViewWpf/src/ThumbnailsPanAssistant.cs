@@ -10,14 +10,14 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Pans the thumbnail strip while the left button is held, passing the offset of each move.
     /// </summary>
-    internal class AspectInfo : InteractionAssistant
+    internal class ThumbnailsPanAssistant : InteractionAssistant
     {
         private PdfThumbnailsView thumbnailsView;
         private bool isPanning;
         private Point lastPoint;
 
         /// <inheritdoc />
-        internal AspectInfo(PdfThumbnailsView thumbnailsView)
+        internal ThumbnailsPanAssistant(PdfThumbnailsView thumbnailsView)
             : base(null)
         {
             this.thumbnailsView = thumbnailsView;
