@@ -37,9 +37,9 @@ namespace MivaFen.View.Wpf
             PdfDocumentView documentView = owner.BuildActivator.ShowOptions as PdfDocumentView;
             if (documentView != null)
             {
-                ViewManager handler = documentView.ActiveInteractionHandler as ViewManager;
+                ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
                 if (handler != null)
-                    handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
             }
         }
 

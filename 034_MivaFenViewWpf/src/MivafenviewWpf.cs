@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
 					{
 						// Plain content selection uses markup type -1, which sets it apart from the
 						// highlight, underline, squiggly and strikeout modes below.
-						assistant = new ViewManager(view, view.TextSelectionAppearance, (MivaFen.Annotations.PdfTextMarkupAnnotationType)(-1));
+						assistant = new ContentSelectionAssistant(view, view.TextSelectionAppearance, (MivaFen.Annotations.PdfTextMarkupAnnotationType)(-1));
 						break;
 					}
 				case PdfUserInteractionMode.HighlightText:

@@ -70,12 +70,12 @@ namespace MivaFen.View.Wpf
             PdfDocumentView documentView = pageView.BuildActivator.ShowOptions as PdfDocumentView;
             if (documentView != null)
             {
-                ViewManager handler = documentView.ActiveInteractionHandler as ViewManager;
+                ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
                 // Under another interaction handler, such as a text markup mode, the right click
                 // opens no menu.
                 if (handler != null)
                 {
-                    handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
                 }
             }
         }
