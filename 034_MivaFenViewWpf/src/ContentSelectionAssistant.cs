@@ -36,14 +36,14 @@ namespace MivaFen.View.Wpf
 
         internal void RaiseTextSelect(Point start, Point end)
         {
-            PartitionType textSelection = m_CurrentMode as PartitionType;
+            TextSelectionAssistant textSelection = m_CurrentMode as TextSelectionAssistant;
 
             if (textSelection == null)
             {
                 return;
             }
 
-            textSelection.AddMenuItem(start, end);
+            textSelection.RaiseTextSelect(start, end);
         }
 
         internal override bool CanHandleMouse(Point point, MouseButton button)
@@ -77,11 +77,11 @@ namespace MivaFen.View.Wpf
                     pdfPage.OrderTeltanex.Page).TextFragments;
                 int currentSearchIndex;
                 // A result of -1 means no text fragment lies under the press point.
-                int foundIndex = PartitionType.PrintXmlFile(pdfPage, searchFragments, viewPoint, out currentSearchIndex);
+                int foundIndex = TextSelectionAssistant.FindFragmentAt(pdfPage, searchFragments, viewPoint, out currentSearchIndex);
               
                 if (foundIndex != -1)
                 {
-                    m_CurrentMode = new PartitionType(documentView, m_SelectionAppearance, m_PdfTextMarkupAnnotationType);
+                    m_CurrentMode = new TextSelectionAssistant(documentView, m_SelectionAppearance, m_PdfTextMarkupAnnotationType);
                 }
                 else
                 {

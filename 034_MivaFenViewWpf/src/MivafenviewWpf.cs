@@ -347,22 +347,22 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.HighlightText:
 					{
-						assistant = new PartitionType(view, view.DefaultHighlightAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Highlight);
+						assistant = new TextSelectionAssistant(view, view.DefaultHighlightAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Highlight);
 						break;
 					}
 				case PdfUserInteractionMode.FlatUnderlineText:
 					{
-						assistant = new PartitionType(view, view.DefaultUnderlineAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Underline);
+						assistant = new TextSelectionAssistant(view, view.DefaultUnderlineAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Underline);
 						break;
 					}
 				case PdfUserInteractionMode.SquigglyUnderlineText:
 					{
-						assistant = new PartitionType(view, view.DefaultSquigglyAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Squiggly);
+						assistant = new TextSelectionAssistant(view, view.DefaultSquigglyAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Squiggly);
 						break;
 					}
 				case PdfUserInteractionMode.StrikeoutText:
 					{
-						assistant = new PartitionType(view, view.DefaultStrikeoutAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.StrikeOut);
+						assistant = new TextSelectionAssistant(view, view.DefaultStrikeoutAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.StrikeOut);
 						break;
 					}
 				case PdfUserInteractionMode.None:

@@ -13,7 +13,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// 鼠标选择文字的类
     /// </summary>
-    internal class PartitionType : InteractionAssistant
+    internal class TextSelectionAssistant : InteractionAssistant
     {
         private bool isSelecting = false;
 
@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
         private string selectedText;
 
         // 构造函数
-        internal PartitionType(PdfDocumentView documentView, PathVisualAppearance appearance, PdfTextMarkupAnnotationType markupType) : base(documentView)
+        internal TextSelectionAssistant(PdfDocumentView documentView, PathVisualAppearance appearance, PdfTextMarkupAnnotationType markupType) : base(documentView)
         {
             this.appearance = appearance;
             this.markupType = markupType;
@@ -90,7 +90,7 @@ namespace MivaFen.View.Wpf
             return result;
         }
 
-        internal void AddMenuItem(Point start, Point end)
+        internal void RaiseTextSelect(Point start, Point end)
         {
             PdfTextFragmentCollection fragments = this.GetSelectedFragments();
             string text = this.GetSelectedText(fragments);
@@ -255,9 +255,9 @@ namespace MivaFen.View.Wpf
         private void UpdateSelection(Point start, Point end)
         {
             int startGlyph;
-            int startFragment = PrintXmlFile(this.pageContainer, this.textFragments, start, out startGlyph);
+            int startFragment = FindFragmentAt(this.pageContainer, this.textFragments, start, out startGlyph);
             int endGlyph;
-            int endFragment = PrintXmlFile(this.pageContainer, this.textFragments, end, out endGlyph);
+            int endFragment = FindFragmentAt(this.pageContainer, this.textFragments, end, out endGlyph);
             if (startFragment != -1 && endFragment != -1 && startGlyph != -1 && endGlyph != -1)
             {
                 this.startFragmentIndex = startFragment;
@@ -390,19 +390,19 @@ namespace MivaFen.View.Wpf
         /// glyphIndex can stay -1 even when a fragment is found, if the point falls between glyph
         /// boxes.
         /// </summary>
-        internal static int PrintXmlFile(GroupSerializer page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
+        internal static int FindFragmentAt(GroupSerializer page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
         {
             glyphIndex = -1;
             int result = -1;
             PdfPoint pdfPoint = page.ViewCommand(point.X, point.Y);
             for (int i = 0; i < fragments.Count; i++)
             {
-                if (PartitionType.IsPointInPolygon(fragments[i].FragmentCorners, pdfPoint))
+                if (TextSelectionAssistant.IsPointInPolygon(fragments[i].FragmentCorners, pdfPoint))
                 {
                     result = i;
                     for (int j = 0; j < fragments[i].Glyphs.Count; j++)
                     {
-                        if (PartitionType.IsPointInPolygon(fragments[i].Glyphs[j].GlyphCorners, pdfPoint))
+                        if (TextSelectionAssistant.IsPointInPolygon(fragments[i].Glyphs[j].GlyphCorners, pdfPoint))
                         {
                             glyphIndex = j;
                             break;
