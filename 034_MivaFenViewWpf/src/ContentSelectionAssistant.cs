@@ -87,7 +87,7 @@ namespace MivaFen.View.Wpf
                 {
                     // The rectangle is kept on the surface after release, so the selection stays
                     // visible.
-                    m_CurrentMode = new QueueSite(documentView, documentView.SelectionRectangleAppearance, true);
+                    m_CurrentMode = new RectangleSelectionAssistant(documentView, documentView.SelectionRectangleAppearance, true);
                 }
 
                 // The new sub-mode has to see the same press so that its drag starts at this

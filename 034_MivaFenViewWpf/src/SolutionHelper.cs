@@ -16,7 +16,7 @@ namespace MivaFen.View.Wpf
 		: DialogDictionary
 	{
 
-		private QueueSite selectionRectangle;
+		private RectangleSelectionAssistant selectionRectangle;
 
 		private bool formDesignerMode;
 
@@ -32,8 +32,8 @@ namespace MivaFen.View.Wpf
 			: base(documentView)
 		{
 			selectedAnnotations = new List<ResourceTable>();
-			selectionRectangle = new QueueSite(documentView, documentView.AnnotationSelectionRectangleAppearance, false);
-			selectionRectangle.OrderView = false;
+			selectionRectangle = new RectangleSelectionAssistant(documentView, documentView.AnnotationSelectionRectangleAppearance, false);
+			selectionRectangle.ExtractTextOnMouse = false;
 			moveOffsetX = 0;
 			moveOffsetY = 0;
 			formDesignerMode = designerMode;
@@ -1252,7 +1252,7 @@ namespace MivaFen.View.Wpf
 
 			if (lXSelectedAnnotationIndex != null)
 			{
-				Rect lXLocation = selectionRectangle.RemoveServer;
+				Rect lXLocation = selectionRectangle.SelectionRectangle;
 				for (int i = 0; i < lXSelectedAnnotationIndex.BuildAssembly.Count; i++)
 				{
 					if (lXSelectedAnnotationIndex.BuildAssembly[i].ViewTeltanex(lXLocation))

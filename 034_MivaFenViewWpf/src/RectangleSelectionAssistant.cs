@@ -12,10 +12,10 @@ namespace MivaFen.View.Wpf
     /// Rectangle drag mode that draws a rubber-band shape on the drawing surface and reports the
     /// selected area when the drag ends.
     /// </summary>
-    internal class QueueSite : InteractionAssistant
+    internal class RectangleSelectionAssistant : InteractionAssistant
     {
         private bool m_Static;
-        protected Shape m_ShapeSite;
+        protected Shape m_Shape;
 
         protected bool m_Drag;
         private Point m_StartPoint;
@@ -23,32 +23,32 @@ namespace MivaFen.View.Wpf
         private Rect m_SelectionRectangle;
         private bool m_ExtractTextOnMouse;
 
-        internal QueueSite(PdfDocumentView formHandler, PathVisualAppearance formType, bool anchoring)
+        internal RectangleSelectionAssistant(PdfDocumentView formHandler, PathVisualAppearance appearance, bool isStatic)
             : base(formHandler)
         {
             // When true, the shape stays on the surface after release and is removed only at the
             // next press or in LoadGroup.
-            m_Static = anchoring;
+            m_Static = isStatic;
            
-            m_ShapeSite = new Rectangle();
-            if (formType.Outline != null)
+            m_Shape = new Rectangle();
+            if (appearance.Outline != null)
             {
-                m_ShapeSite.Stroke = formType.Outline.Brush;
-                m_ShapeSite.StrokeThickness = formType.Outline.Thickness;
-                m_ShapeSite.StrokeDashArray = formType.Outline.DashStyle.Dashes;
-                m_ShapeSite.StrokeDashOffset = formType.Outline.DashStyle.Offset;
+                m_Shape.Stroke = appearance.Outline.Brush;
+                m_Shape.StrokeThickness = appearance.Outline.Thickness;
+                m_Shape.StrokeDashArray = appearance.Outline.DashStyle.Dashes;
+                m_Shape.StrokeDashOffset = appearance.Outline.DashStyle.Offset;
             }
-            m_ShapeSite.Fill = formType.Fill;
+            m_Shape.Fill = appearance.Fill;
            
             // A right-click on the finished shape raises the rectangle-selected notification again
             // for the current selection.
-            m_ShapeSite.MouseRightButtonUp += new MouseButtonEventHandler(TogglePlugin);
+            m_Shape.MouseRightButtonUp += new MouseButtonEventHandler(OnShapeMouseRightButtonUp);
 
             m_SelectionRectangle = new Rect();
             m_ExtractTextOnMouse = true;
         }
 
-        internal Rect RemoveServer
+        internal Rect SelectionRectangle
         {
             get
             {
@@ -56,7 +56,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal bool OrderView
+        internal bool ExtractTextOnMouse
         {
             get
             {
@@ -68,39 +68,39 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        private void AddQueue(Shape handler)
+        private void AddShape(Shape shape)
         {
-            int zindex = PagesView.Children.Add(handler);
+            int zindex = PagesView.Children.Add(shape);
         }
 
-        private void ShowNode(Shape handler)
+        private void RemoveShape(Shape shape)
         {
-            PagesView.Children.Remove(handler);
+            PagesView.Children.Remove(shape);
         }
 
-        private void TogglePlugin(object sender, MouseButtonEventArgs e)
+        private void OnShapeMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             PdfVisualRectangle rect = pageContainer.ToggleActivity(m_SelectionRectangle);
             PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.OrderTeltanex, m_SelectionRectangle, rect);
             documentView.OpenStub(args);            
         }
 
-        internal override bool CanHandleMouse(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point point, MouseButton button)
         {
             // A press and release at the same point, or a button other than left, gives true.
-            return (m_StartPoint.X == m_EndPoint.X && m_StartPoint.Y == m_EndPoint.Y) || b != MouseButton.Left;
+            return (m_StartPoint.X == m_EndPoint.X && m_StartPoint.Y == m_EndPoint.Y) || button != MouseButton.Left;
         }
 
-        internal override void OnMouseDown(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseDown(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
-            base.OnMouseDown(serializer, p, b, m);
-            pageContainer = serializer;
-            if (m == MouseButton.Left && serializer != null)
+            base.OnMouseDown(pdfPage, viewPoint, pagePoint, button);
+            pageContainer = pdfPage;
+            if (button == MouseButton.Left && pdfPage != null)
             {
                 if (m_Static)
                 {
                     // Removes the shape left from the previous selection so it is not added twice.
-                    ShowNode(m_ShapeSite);
+                    RemoveShape(m_Shape);
                 }
                 
                 m_Drag = true;                
@@ -108,36 +108,36 @@ namespace MivaFen.View.Wpf
                 // leaves the pages view.
                 documentView.PagesView.CaptureMouse();
                
-                m_StartPoint = p;
-                m_EndPoint = p;
+                m_StartPoint = viewPoint;
+                m_EndPoint = viewPoint;
                
-                AddQueue(m_ShapeSite);
+                AddShape(m_Shape);
                 // Resets the rectangle to zero size at the press point so an old selection is
                 // never reported.
-                ViewCommand(m_StartPoint, m_StartPoint);
+                UpdateSelectionRectangle(m_StartPoint, m_StartPoint);
             }
 
         }
 
-        internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseMove(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
-            base.OnMouseMove(serializer, p, b, m);
+            base.OnMouseMove(pdfPage, viewPoint, pagePoint, button);
             if (m_Drag)
             {
-                m_EndPoint = p;
+                m_EndPoint = viewPoint;
                 if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
                     // Limits the end point to the visible page area while that option is on.
-                    m_EndPoint = ClampToPage(p);
+                    m_EndPoint = ClampToPage(viewPoint);
                 }
-                ViewCommand(m_StartPoint, m_EndPoint);
+                UpdateSelectionRectangle(m_StartPoint, m_EndPoint);
             }
         }
 
-        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
 
-            base.OnMouseUp(serializer, p, b, m);
+            base.OnMouseUp(pdfPage, viewPoint, pagePoint, button);
 
             if (m_Drag)
             {
@@ -147,16 +147,16 @@ namespace MivaFen.View.Wpf
                 
                 m_Drag = false;
                
-                m_EndPoint = p;
+                m_EndPoint = viewPoint;
                 if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
-                    m_EndPoint = ClampToPage(p);
+                    m_EndPoint = ClampToPage(viewPoint);
                 }
-                ViewCommand(m_StartPoint, m_EndPoint);
+                UpdateSelectionRectangle(m_StartPoint, m_EndPoint);
                
                 if (!m_Static)
                 {
-                    ShowNode(m_ShapeSite);
+                    RemoveShape(m_Shape);
                 }
 
                 // A zero width or height, as with a plain click, reports nothing.
@@ -178,15 +178,15 @@ namespace MivaFen.View.Wpf
         {
             // Unsubscribing with a new delegate instance of the same method removes the handler
             // added in the constructor.
-            m_ShapeSite.MouseRightButtonUp -= new MouseButtonEventHandler(TogglePlugin);
-            ShowNode(m_ShapeSite);
+            m_Shape.MouseRightButtonUp -= new MouseButtonEventHandler(OnShapeMouseRightButtonUp);
+            RemoveShape(m_Shape);
         }
        
         /// <summary>
         /// Normalizes the two corners so width and height are never negative. For example, start
         /// (50,80) and end (20,100) give X 20, Y 80, width 30, height 20.
         /// </summary>
-        private void ViewCommand(Point startPoint, Point endPoint)
+        private void UpdateSelectionRectangle(Point startPoint, Point endPoint)
         {
             
             m_SelectionRectangle.X = startPoint.X;
@@ -206,11 +206,11 @@ namespace MivaFen.View.Wpf
             }
             m_SelectionRectangle.Height = height;
 
-            Canvas.SetLeft(m_ShapeSite, m_SelectionRectangle.X);
-            Canvas.SetTop(m_ShapeSite, m_SelectionRectangle.Y);
+            Canvas.SetLeft(m_Shape, m_SelectionRectangle.X);
+            Canvas.SetTop(m_Shape, m_SelectionRectangle.Y);
 
-            m_ShapeSite.Width = m_SelectionRectangle.Width;
-            m_ShapeSite.Height = m_SelectionRectangle.Height;
+            m_Shape.Width = m_SelectionRectangle.Width;
+            m_Shape.Height = m_SelectionRectangle.Height;
         }
     }
 }
