@@ -35,7 +35,7 @@ namespace MivaFen.View
 
     internal const int PageBorderWidth = 1;
 
-    private ToolbarDesigner contentDesigner;
+    private FormFieldEditor formFieldEditor;
     private HashSet<int> renderingPages;
     private HashSet<GroupSerializer> activePages;
     private GroupSerializer searchResultContent;
@@ -106,7 +106,7 @@ namespace MivaFen.View
       this.syncContext = SynchronizationContext.Current;
       this.uPdfPagesView.SnapsToDevicePixels = true;
       this.interactionHandler = new PanAndScanAssistant(this);
-      this.contentDesigner = new ToolbarDesigner(this);
+      this.formFieldEditor = new FormFieldEditor(this);
       this.searchResultsViewList = new Dictionary<PdfVisualPage, List<PdfVisualTextSearchResult>>();
       this.ShowDefaultAnnotationContextMenu = true;
       this.ShowDefaultPageContextMenu = true;
@@ -987,7 +987,7 @@ namespace MivaFen.View
 
     private void EditFreeTextAnnotation(ResourceTable annotation)
     {
-      this.contentDesigner.BuildActivator(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
+      this.formFieldEditor.OpenEditor(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
     }
 
     internal void DisableXmlFile(PdfAction action, PdfDestination destination)
@@ -1735,7 +1735,7 @@ namespace MivaFen.View
       // Any open field editor is closed first. Check boxes and radio buttons toggle on click.
       // Unknown, text box, combo box and list box fields open the editor over the widget's
       // bounds. Other field types fall through with no action.
-      this.contentDesigner.ViewProcess();
+      this.formFieldEditor.CommitEditor();
       PdfVisualFieldWidget genericField = annotation.GenerateQueue as PdfVisualFieldWidget;
       switch (genericField.Widget.Field.Type)
       {
@@ -1747,7 +1747,7 @@ namespace MivaFen.View
         case PdfFieldType.TextBox:
         case PdfFieldType.ComboBox:
         case PdfFieldType.ListBox:
-          this.contentDesigner.BuildActivator(annotation, genericField.Widget.Field.Type, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
+          this.formFieldEditor.OpenEditor(annotation, genericField.Widget.Field.Type, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
           break;
       }
     }
@@ -2449,7 +2449,7 @@ namespace MivaFen.View
     {
       get
       {
-        return this.contentDesigner.RemoveContext != null;
+        return this.formFieldEditor.Editor != null;
       }
     }
 
@@ -2957,7 +2957,7 @@ namespace MivaFen.View
     protected override void OnMouseUp(MouseButtonEventArgs e)
     {
       base.OnMouseUp(e);
-      this.contentDesigner.ViewProcess();
+      this.formFieldEditor.CommitEditor();
     }
 
     /// <summary>
@@ -3242,7 +3242,7 @@ namespace MivaFen.View
 
     /// <summary>
     /// Does nothing without pages. The origin is kept as a double but passed to the layout
-    /// truncated to int, so -10.7 places the pages at -10. contentDesigner.BuildMethod runs after
+    /// truncated to int, so -10.7 places the pages at -10. formFieldEditor.UpdateEditorBounds runs after
     /// every origin change.
     /// </summary>
     internal void SaveMethod(double x, double y)
@@ -3252,7 +3252,7 @@ namespace MivaFen.View
       this.documentSize.X = x;
       this.documentSize.Y = y;
       this.activePageDisplayLayout.GenerateMenuItem(this.activeActions, (int) x, (int) y);
-      this.contentDesigner.BuildMethod();
+      this.formFieldEditor.UpdateEditorBounds();
     }
 
     internal void RebuildFile()
@@ -3410,7 +3410,7 @@ namespace MivaFen.View
     {
       if (this.IsDocumentAvailable)
       {
-        this.contentDesigner.ViewProcess();
+        this.formFieldEditor.CommitEditor();
         foreach (GroupSerializer activePage in this.activePages)
           activePage.SearchTextFile.ConnectPath(0);
         double x = 0.0;
@@ -3601,7 +3601,7 @@ namespace MivaFen.View
     [EditorBrowsable(EditorBrowsableState.Never)]
     public void ClearDocument(bool resetPageNumber)
     {
-      this.contentDesigner.ViewProcess();
+      this.formFieldEditor.CommitEditor();
       this.interactionHandler.PageContainer = null;
       this.searchResultsViewList.Clear();
       this.uPdfPagesView.Children.Clear();
@@ -3889,7 +3889,7 @@ namespace MivaFen.View
       // is set.
       if (this.disposed)
         return;
-      this.contentDesigner.Deactivate();
+      this.formFieldEditor.Deactivate();
       if (this.tileManager != null)
       {
         this.tileManager.Dispose();

@@ -7,12 +7,12 @@ using MivaFen.View.Forms;
 
 namespace MivaFen.View.Wpf
 {
-	/// ToolbarDesigner class
+	/// FormFieldEditor class
 	///
 	/// FormFieldEditor for text box, list box, combo box and free text fields.
 	/// It hosts TextBox, ComboBox or ListBox within the PdfView and allows user to edit the text or choose values.
 
-	internal class ToolbarDesigner : InteractionAssistant
+	internal class FormFieldEditor : InteractionAssistant
 	{
 		/// Current editor being edited.
 		private Control editor;
@@ -24,28 +24,28 @@ namespace MivaFen.View.Wpf
 		private Rect editorBounds;
 
 		/// PdfView
-		private GroupSerializer documentView;
+		private GroupSerializer page;
 
 		/// IDocumentHost
 		private ResourceTable documentHost;
 
-		/// ToolbarDesigner constructor.
-		internal ToolbarDesigner(PdfDocumentView view) :
+		/// FormFieldEditor constructor.
+		internal FormFieldEditor(PdfDocumentView view) :
 			base(view)
 		{
 		}
 
-		internal Control RemoveContext { get { return editor; } }
+		internal Control Editor { get { return editor; } }
 
-		internal void BuildActivator(ResourceTable host, PdfFieldType fieldType, Rect bounds)
+		internal void OpenEditor(ResourceTable host, PdfFieldType fieldType, Rect bounds)
 		{
 			// Any open editor writes its value back and is removed first, so at most one editor is
 			// hosted at a time.
-			ViewProcess();
+			CommitEditor();
 
 			documentHost = host;
 
-			documentView = host.SelectEditor;
+			page = host.SelectEditor;
 
 			PdfVisualAnnotation annotation = host.GenerateQueue;
 
@@ -90,7 +90,7 @@ namespace MivaFen.View.Wpf
 					// choice in the list.
 					listBoxEditor.SelectedIndex = listBoxField.SelectedIndex;
 
-					documentView.DisableDrive.Children.Add(listBoxEditor);
+					page.DisableDrive.Children.Add(listBoxEditor);
 
 					listBoxEditor.Focus();
 
@@ -122,7 +122,7 @@ namespace MivaFen.View.Wpf
 
 					comboBoxEditor.SelectedIndex = comboBoxField.SelectedIndex;
 
-					documentView.DisableDrive.Children.Add(comboBoxEditor);
+					page.DisableDrive.Children.Add(comboBoxEditor);
 
 					// The drop-down opens right after the box is added to the canvas, so choices
 					// show without a second click.
@@ -147,7 +147,7 @@ namespace MivaFen.View.Wpf
 
 					textBoxEditor.Height = bounds.Size.Height;
 
-					documentView.DisableDrive.Children.Add(textBoxEditor);
+					page.DisableDrive.Children.Add(textBoxEditor);
 
 					// The text is assigned after the box is added to the canvas. A non-string
 					// field value shows as empty text.
@@ -187,7 +187,7 @@ namespace MivaFen.View.Wpf
 
 					freeTextEditor.Height = bounds.Size.Height;
 
-					documentView.DisableDrive.Children.Add(freeTextEditor);
+					page.DisableDrive.Children.Add(freeTextEditor);
 
 					// A free-text note always edits as multiline wrapped text, whatever its
 					// content.
@@ -214,7 +214,7 @@ namespace MivaFen.View.Wpf
 		/// This reapplies the stored field bounds to the open editor, for example after the view
 		/// layout changes. It does nothing when no editor is open.
 		/// </summary>
-		internal void BuildMethod()
+		internal void UpdateEditorBounds()
 		{
 			if (editor != null)
 			{
@@ -240,7 +240,7 @@ namespace MivaFen.View.Wpf
 		/// This commits the editor's value into the annotation or field, then removes the editor.
 		/// Clearing the field makes a second call do nothing.
 		/// </summary>
-		internal void ViewProcess()
+		internal void CommitEditor()
 		{
 			if (editor != null)
 			{
@@ -267,7 +267,7 @@ namespace MivaFen.View.Wpf
 						break;
 				}
 
-				documentView.DisableDrive.Children.Remove(editor);
+				page.DisableDrive.Children.Remove(editor);
 
 				editor = null;
 			}
@@ -279,9 +279,9 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override void Deactivate()
 		{
-			if (documentView != null && documentView.DisableDrive != null)
+			if (page != null && page.DisableDrive != null)
 			{
-				documentView.DisableDrive.Children.Remove(editor);
+				page.DisableDrive.Children.Remove(editor);
 			}
 		}
 
@@ -289,13 +289,13 @@ namespace MivaFen.View.Wpf
 		/// Returns false when no editor is open. Otherwise the point is shifted by the view's
 		/// offsets into the coordinates of the stored bounds before the hit test.
 		/// </summary>
-		internal bool JoinActivator(Point point)
+		internal bool EditorContains(Point point)
 		{
 			bool result = false;
 
 			if (editor != null)
 			{
-				point.Offset(-documentView.JoinImage, -documentView.AttachProject);
+				point.Offset(-page.JoinImage, -page.AttachProject);
 
 				result = editorBounds.Contains(point);
 			}
