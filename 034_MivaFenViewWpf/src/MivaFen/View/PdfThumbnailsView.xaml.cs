@@ -44,7 +44,7 @@ namespace MivaFen.View
             Color highlightColor = SystemColors.HighlightColor;
             selectionRectangleAppearance = new PathVisualAppearance(new Pen(SystemColors.HighlightBrush, 1),
                 new SolidColorBrush(Color.FromArgb(64, highlightColor.R, highlightColor.G, highlightColor.B)));
-            interactionHandler = new PartitionAttribute(this, selectionRectangleAppearance);
+            interactionHandler = new ThumbnailsSelectionAssistant(this, selectionRectangleAppearance);
             selectionManager = new FormStack(this);
             ShowDefaultPageContextMenu = true;
 

@@ -7,11 +7,11 @@ using MivaFen;
 
 namespace MivaFen.View.Wpf
 {
-	/// PartitionAttribute class
+	/// ThumbnailsSelectionAssistant class
 	///
 	/// WPF PdfThumbnailsView selection bounds editor.
 
-	internal class PartitionAttribute : InteractionAssistant
+	internal class ThumbnailsSelectionAssistant : InteractionAssistant
 	{
 		/// PdfThumbnailsView
 		private PdfThumbnailsView thumbnailsView;
@@ -26,46 +26,46 @@ namespace MivaFen.View.Wpf
 		private bool enabled;
 
 		/// UIElement like rectangle within wich use can change crop edges zoom or scroll.
-		protected Shape variableInstance;
+		protected Shape selectionShape;
 
 		/// Indicates thet selection is caprured by mouse.
-		protected bool currentLine;
+		protected bool isSelecting;
 
-		/// PartitionAttribute constructor
+		/// ThumbnailsSelectionAssistant constructor
 		/// 
 		/// param: thumbnailsView
 		///		PdfThumbnailsView.
 		/// 
 		/// param: appearance
 		///		Appearance of the crop box.
-		internal PartitionAttribute(PdfThumbnailsView thumbnailsView, PathVisualAppearance appearance) :
+		internal ThumbnailsSelectionAssistant(PdfThumbnailsView thumbnailsView, PathVisualAppearance appearance) :
 			base(null)
 		{
 			this.thumbnailsView = thumbnailsView;
 
-			variableInstance = new Rectangle();
+			selectionShape = new Rectangle();
 
 			if (appearance.Outline != null)
 			{
-				variableInstance.Stroke = appearance.Outline.Brush;
+				selectionShape.Stroke = appearance.Outline.Brush;
 
-				variableInstance.StrokeThickness = appearance.Outline.Thickness;
+				selectionShape.StrokeThickness = appearance.Outline.Thickness;
 
-				variableInstance.StrokeDashArray = appearance.Outline.DashStyle.Dashes;
+				selectionShape.StrokeDashArray = appearance.Outline.DashStyle.Dashes;
 
-				variableInstance.StrokeDashOffset = appearance.Outline.DashStyle.Offset;
+				selectionShape.StrokeDashOffset = appearance.Outline.DashStyle.Offset;
 			}
 
-			variableInstance.Fill = (Brush)appearance.Fill;
+			selectionShape.Fill = (Brush)appearance.Fill;
 
 			cropBounds = new Rect();
 
 			enabled = true;
 		}
 
-		internal Rect RemoveServer { get { return cropBounds; } }
+		internal Rect CropBounds { get { return cropBounds; } }
 
-		internal bool OrderView
+		internal bool Enabled
 		{
 			get
 			{
@@ -96,7 +96,7 @@ namespace MivaFen.View.Wpf
 
 			if (button == MouseButton.Left)
 			{
-				currentLine = true;
+				isSelecting = true;
 
 				// Capturing the mouse keeps move and release events coming while the pointer is
 				// outside the thumbnails panel, so the drag can always finish.
@@ -111,7 +111,7 @@ namespace MivaFen.View.Wpf
 
 				// The rectangle is added only for the length of one drag and is removed on release
 				// or in LoadGroup.
-				AddShape(variableInstance);
+				AddShape(selectionShape);
 
 				// This starts with a zero-size selection, so a click without movement still
 				// reports a selection to the manager.
@@ -125,7 +125,7 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseMove(view, position, viewPosition, button);
 
-			if (currentLine)
+			if (isSelecting)
 			{
 				endPoint = ToContentPoint(position);
 
@@ -141,7 +141,7 @@ namespace MivaFen.View.Wpf
 
 			// A release with no drag in progress, such as a non-left button press or a second
 			// release, is ignored.
-			if (!currentLine)
+			if (!isSelecting)
 			{
 				return;
 			}
@@ -150,7 +150,7 @@ namespace MivaFen.View.Wpf
 			// normally again.
 			thumbnailsView.ThumbnailsView.ReleaseMouseCapture();
 
-			currentLine = false;
+			isSelecting = false;
 			/// Ending point
 			endPoint = ToContentPoint(position);
 
@@ -158,7 +158,7 @@ namespace MivaFen.View.Wpf
 
 			// The rectangle is hidden once the drag ends. The selection manager still receives the
 			// final bounds.
-			RemoveShape(variableInstance);
+			RemoveShape(selectionShape);
 
 			thumbnailsView.SelectionManager.SetSelectionRectangle(startPoint, endPoint);
 		}
@@ -166,7 +166,7 @@ namespace MivaFen.View.Wpf
 		internal override void Deactivate()
 		{
 			/// Remove crop rectangle from the view.
-			RemoveShape(variableInstance);
+			RemoveShape(selectionShape);
 		}
 
 		/// Set selection crop area.
@@ -227,14 +227,14 @@ namespace MivaFen.View.Wpf
 
 
 			/// Set UIElement position to top left corner.
-			Canvas.SetLeft(variableInstance, cropBounds.X);
+			Canvas.SetLeft(selectionShape, cropBounds.X);
 
-			Canvas.SetTop(variableInstance, cropBounds.Y);
+			Canvas.SetTop(selectionShape, cropBounds.Y);
 
 			/// Set UIElement size to crop bounds.
-			variableInstance.Width = cropBounds.Width;
+			selectionShape.Width = cropBounds.Width;
 
-			variableInstance.Height = cropBounds.Height;
+			selectionShape.Height = cropBounds.Height;
 		}
 
 		/// <summary>
