@@ -183,7 +183,7 @@ namespace MivaFen.View.Wpf
 
 			if (showSelection == true)
 			{
-				SolutionHelper interactionHandler = options.ActiveInteractionHandler as SolutionHelper;
+				AnnotationEditAssistant interactionHandler = options.ActiveInteractionHandler as AnnotationEditAssistant;
 
 				if (interactionHandler != null)
 				{
@@ -366,7 +366,7 @@ namespace MivaFen.View.Wpf
                 {
                     if (annotation.AllocateQueue == false)
                     {
-						SolutionHelper interactionHandler = documentView.ActiveInteractionHandler as SolutionHelper;
+						AnnotationEditAssistant interactionHandler = documentView.ActiveInteractionHandler as AnnotationEditAssistant;
 
 						if (interactionHandler == null)
                         {

@@ -395,7 +395,7 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
 			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
@@ -408,7 +408,7 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = (annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper);
+			AnnotationEditAssistant annotationEditPanel = (annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant);
 
 			// Passes on only the change since the last delta, so the edit panel has to add the
 			// changes up itself.
@@ -418,7 +418,7 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// The end point leaves out the drag offset, unlike the start point.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
@@ -429,7 +429,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// Resize drags measure from the move frame's origin, not from the handle that was
 			// grabbed.
@@ -488,7 +488,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
@@ -538,7 +538,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
 			// The end point is converted with PointFromScreenEx, like the start point.

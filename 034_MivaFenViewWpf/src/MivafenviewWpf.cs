@@ -250,7 +250,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.EditAnnotations:
 					{
-						assistant = new SolutionHelper(view, false);
+						assistant = new AnnotationEditAssistant(view, false);
 						break;
 					}
 				case PdfUserInteractionMode.AddTextAnnotation:
@@ -320,7 +320,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.EditFormFields:
 					{
-						assistant = new SolutionHelper(view, true);
+						assistant = new AnnotationEditAssistant(view, true);
 						break;
 					}
 				// All form field modes share one assistant type, and the mode is passed through to

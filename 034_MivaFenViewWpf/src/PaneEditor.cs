@@ -127,7 +127,7 @@ namespace MivaFen.View.Wpf
 
 			// The cast gives null if the active handler is some other kind, and the call below
 			// would then throw.
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			bool target = viewModel.CleanConfig(position);
 		}
@@ -135,7 +135,7 @@ namespace MivaFen.View.Wpf
 		// Event raised while the move thumb's drag operation is ocuuring.
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			SolutionHelper viewModel = (this.AdornedElement as MemoryLoader).BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = (this.AdornedElement as MemoryLoader).BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 			viewModel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
 		}
 
@@ -151,7 +151,7 @@ namespace MivaFen.View.Wpf
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
 
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 			viewModel.DisableXmlFile(position);
 		}
 
@@ -159,7 +159,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// AttachAssembly runs before the start position is worked out and passed on.
 			designerItem.AttachAssembly();
@@ -177,7 +177,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
@@ -192,7 +192,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
@@ -204,7 +204,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);
@@ -220,7 +220,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
@@ -235,7 +235,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			AnnotationEditAssistant viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointFromScreenEx(position);

@@ -831,10 +831,10 @@ namespace MivaFen.View
     /// </returns>
     public PdfVisualAnnotation[] GetSelectedAnnotations()
     {
-      // Returns null, not an empty array, when the active handler is not a SolutionHelper. The
+      // Returns null, not an empty array, when the active handler is not an AnnotationEditAssistant. The
       // order follows the handler's InsertDomain list.
       PdfVisualAnnotation[] visualAnnotationArray = (PdfVisualAnnotation[]) null;
-      SolutionHelper selectionHandler = this.interactionHandler as SolutionHelper;
+      AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
       if (selectionHandler != null)
       {
         visualAnnotationArray = new PdfVisualAnnotation[selectionHandler.InsertDomain.Count];
@@ -1250,7 +1250,7 @@ namespace MivaFen.View
       // activePages are switched here.
       if (!visible)
       {
-        SolutionHelper selectionHandler = this.interactionHandler as SolutionHelper;
+        AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
         if (selectionHandler != null)
         {
           for (int index = 0; index < selectionHandler.InsertDomain.Count; ++index)
@@ -1529,7 +1529,7 @@ namespace MivaFen.View
     private void OnAnnotationsRemoved(PaneManager change)
     {
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
-      SolutionHelper selectionHandler = this.interactionHandler as SolutionHelper;
+      AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
       // A null ShowDockingPane means every annotation on the page was removed, so the page, the
       // selection and the view are cleared as a whole.
       if (change.ShowDockingPane == null)
@@ -2418,7 +2418,7 @@ namespace MivaFen.View
         // A new wrapper is created on each read; the value is null unless the mode is
         // EditFormFields.
         if (this.userInteractionMode == PdfUserInteractionMode.EditFormFields)
-          visualFormDesigner = new PdfVisualFormDesigner(this.interactionHandler as SolutionHelper);
+          visualFormDesigner = new PdfVisualFormDesigner(this.interactionHandler as AnnotationEditAssistant);
         return visualFormDesigner;
       }
     }

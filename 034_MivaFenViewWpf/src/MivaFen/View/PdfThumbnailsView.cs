@@ -476,7 +476,7 @@ namespace MivaFen.View
         {
             GroupSerializer pageAppearance = pageAppearances[change.DeletePath];
             ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
-            SolutionHelper handler = interactionHandler as SolutionHelper;
+            AnnotationEditAssistant handler = interactionHandler as AnnotationEditAssistant;
 
             // A null map means that every annotation on the page was removed.
             if (change.ShowDockingPane == null)

@@ -20,9 +20,9 @@ namespace MivaFen.View.Forms
         /// <summary>
         /// Every action on this class is passed to this handler.
         /// </summary>
-        private SolutionHelper vm;
+        private AnnotationEditAssistant vm;
 
-        internal PdfVisualFormDesigner(SolutionHelper vm)
+        internal PdfVisualFormDesigner(AnnotationEditAssistant vm)
         {
             this.vm = vm;
         }
@@ -45,7 +45,7 @@ namespace MivaFen.View.Forms
         /// <param name="left">The position to align to.</param>
         public void AlignLeft(double left)
         {
-            vm.AddAddin(left);
+            vm.AlignLeft(left);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace MivaFen.View.Forms
         /// <param name="center">The position to align to.</param>
         public void AlignCenter(double center)
         {
-            vm.SplitPartition(center);
+            vm.AlignCenter(center);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace MivaFen.View.Forms
         /// <param name="right">The position to align to.</param>
         public void AlignRight(double right)
         {
-            vm.FindMenuItem(right);
+            vm.AlignRight(right);
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace MivaFen.View.Forms
         /// <param name="top">The position to align to.</param>
         public void AlignTop(double top)
         {
-            vm.ShowOptions(top);
+            vm.AlignTop(top);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace MivaFen.View.Forms
         /// <param name="middle">The position to align to.</param>
         public void AlignMiddle(double middle)
         {
-            vm.DisableDrive(middle);
+            vm.AlignMiddle(middle);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace MivaFen.View.Forms
         /// <param name="bottom">The position to align to.</param>
         public void AlignBottom(double bottom)
         {
-            vm.SearchTextFile(bottom);
+            vm.AlignBottom(bottom);
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void CenterHorizontally()
         {
-            vm.AttachProject();
+            vm.CenterHorizontally();
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void CenterVertically()
         {
-            vm.JoinImage();
+            vm.CenterVertically();
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void CenterHorizontallyAndVertically()
         {
-            vm.DetachPackage();
+            vm.CenterHorizontallyAndVertically();
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void SpaceEquallyOnHorizontal()
         {
-            vm.BuildTeltanex();
+            vm.SpaceEquallyOnHorizontal();
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void SpaceEquallyOnVertical()
         {
-            vm.PrintAspect();
+            vm.SpaceEquallyOnVertical();
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace MivaFen.View.Forms
         /// <param name="height">The height to match.</param>
         public void MatchHeight(double height)
         {
-            vm.SearchForm(height);
+            vm.MatchHeight(height);
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace MivaFen.View.Forms
         /// <param name="width">The width to match.</param>
         public void MatchWidth(double width)
         {
-            vm.CloseStub(width);
+            vm.MatchWidth(width);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace MivaFen.View.Forms
         /// <param name="height">The height to match.</param>
         public void MatchWidthAndHeight(double width, double height)
         {
-            vm.UnregisterFile(width, height);
+            vm.MatchWidthAndHeight(width, height);
         }
     }
 }

@@ -12,7 +12,7 @@ using MivaFen.Annotations;
 
 namespace MivaFen.View.Wpf
 {
-	internal class SolutionHelper
+	internal class AnnotationEditAssistant
 		: DialogDictionary
 	{
 
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
 		private Dictionary<ResourceTable, PdfVisualRectangle> moveStartLocations;
 		private Dictionary<ResourceTable, PdfVisualRectangle> resizeStartLocations;
 
-		internal SolutionHelper(PdfDocumentView documentView, bool designerMode)
+		internal AnnotationEditAssistant(PdfDocumentView documentView, bool designerMode)
 			: base(documentView)
 		{
 			selectedAnnotations = new List<ResourceTable>();
@@ -40,7 +40,7 @@ namespace MivaFen.View.Wpf
 		}
 
 		#region alignment
-		internal void AddAddin(double left)
+		internal void AlignLeft(double left)
 		{
 			// CleanConfig with an empty point raises the move-starting event once per selected
 			// item and records only those allowed to move. It returns false when none may, and
@@ -66,7 +66,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void SplitPartition(double center)
+		internal void AlignCenter(double center)
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -87,7 +87,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void FindMenuItem(double right)
+		internal void AlignRight(double right)
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -107,7 +107,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void ShowOptions(double top)
+		internal void AlignTop(double top)
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -126,7 +126,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void DisableDrive(double middle)
+		internal void AlignMiddle(double middle)
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -147,7 +147,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void SearchTextFile(double bottom)
+		internal void AlignBottom(double bottom)
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -166,7 +166,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void JoinImage()
+		internal void CenterVertically()
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -213,7 +213,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void AttachProject()
+		internal void CenterHorizontally()
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -257,7 +257,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void DetachPackage()
+		internal void CenterHorizontallyAndVertically()
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -310,7 +310,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void PrintAspect()
+		internal void SpaceEquallyOnVertical()
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -366,7 +366,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void BuildTeltanex()
+		internal void SpaceEquallyOnHorizontal()
 		{
 			if (CleanConfig(new Point()))
 			{
@@ -411,7 +411,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void CloseStub(double width)
+		internal void MatchWidth(double width)
 		{
 			// Asks for horizontal resize permission only; items that may resize only vertically
 			// are not recorded.
@@ -432,7 +432,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void SearchForm(double height)
+		internal void MatchHeight(double height)
 		{
 			if (PrepareResize(false, true))
 			{
@@ -454,7 +454,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Each axis gets the new size only where the item allows resizing on that axis.
 		/// </summary>
-		internal void UnregisterFile(double width, double height)
+		internal void MatchWidthAndHeight(double width, double height)
 		{
 			if (PrepareResize(true, true))
 			{
