@@ -13,7 +13,7 @@ using MivaFen.Annotations;
 namespace MivaFen.View.Wpf
 {
 	internal class AnnotationEditAssistant
-		: DialogDictionary
+		: AnnotationAssistant
 	{
 
 		private RectangleSelectionAssistant selectionRectangle;
@@ -541,19 +541,19 @@ namespace MivaFen.View.Wpf
 
 				// While more than one item is selected, the previously focused item is switched to
 				// state 0 and its group reset, so only the newest keeps the full state.
-				if (m_ToolbarItemContainerStyle != null)
+				if (m_ActiveAnnotation != null)
 				{
-					if (m_ToolbarItemContainerStyle.ConnectClient() > 0)
+					if (m_ActiveAnnotation.ConnectClient() > 0)
 					{
-						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).LoadGroup();
-						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).JoinForm(0, false);
+						(m_ActiveAnnotation.DisableDrive as MemoryLoader).LoadGroup();
+						(m_ActiveAnnotation.DisableDrive as MemoryLoader).JoinForm(0, false);
 					}
 				}
 
 				selectedAnnotations.Add(annotation);
 				// The last item selected becomes the focus for resizing and for aspect-ratio
 				// handling.
-				m_ToolbarItemContainerStyle = annotation;
+				m_ActiveAnnotation = annotation;
 
 				documentView.OpenFile(annotation.GenerateQueue);
 			}
@@ -570,23 +570,23 @@ namespace MivaFen.View.Wpf
 
 				if (selectedAnnotations.Count == 0)
 				{
-					m_ToolbarItemContainerStyle = null;
+					m_ActiveAnnotation = null;
 				}
 				else
 				{
-					if (m_ToolbarItemContainerStyle == annotation)
+					if (m_ActiveAnnotation == annotation)
 					{
 						// When the focused item is removed, focus passes to the most recently
 						// added item that is still selected.
-						m_ToolbarItemContainerStyle = selectedAnnotations[selectedAnnotations.Count - 1];
+						m_ActiveAnnotation = selectedAnnotations[selectedAnnotations.Count - 1];
 					}
 
 					// With one item left, it gets back its own index state, the same as when it
 					// was selected alone.
 					if (selectedAnnotations.Count == 1)
 					{
-						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).LoadGroup();
-						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).JoinForm(m_ToolbarItemContainerStyle.ConnectClient(), false);
+						(m_ActiveAnnotation.DisableDrive as MemoryLoader).LoadGroup();
+						(m_ActiveAnnotation.DisableDrive as MemoryLoader).JoinForm(m_ActiveAnnotation.ConnectClient(), false);
 					}
 				}
 			}
@@ -604,7 +604,7 @@ namespace MivaFen.View.Wpf
 				lXCount++;
 			}
 			selectedAnnotations.Clear();
-			m_ToolbarItemContainerStyle = null;
+			m_ActiveAnnotation = null;
 		}
 
 		internal bool CleanConfig(Point position)
@@ -764,12 +764,12 @@ namespace MivaFen.View.Wpf
 		{
 			Dictionary<PdfVisualAnnotation, int> lXAnnotationIndexMap = new Dictionary<PdfVisualAnnotation, int>()
 			{
-				{m_ToolbarItemContainerStyle.GenerateQueue, pageContainer.BuildAssembly.IndexOf(m_ToolbarItemContainerStyle)}
+				{m_ActiveAnnotation.GenerateQueue, pageContainer.BuildAssembly.IndexOf(m_ActiveAnnotation)}
 			};
 
 			Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXAnnotationLocationMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>()
 			{
-				{m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation}
+				{m_ActiveAnnotation.GenerateQueue, resizeStartLocation}
 			};
 
 			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.OrderTeltanex,
@@ -781,11 +781,11 @@ namespace MivaFen.View.Wpf
 
 		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)
 		{
-			if (m_ToolbarItemContainerStyle.GenerateQueue.UnregisterTreeNode)
+			if (m_ActiveAnnotation.GenerateQueue.UnregisterTreeNode)
 			{
 				// The ratio is taken as width over height, since the height is derived as width
 				// divided by the ratio.
-				double lXRatio = m_ToolbarItemContainerStyle.ProcessEmulator;
+				double lXRatio = m_ActiveAnnotation.ProcessEmulator;
 
 				int lXDirectionX = Math.Sign(deltaX);
 				int lXDirectionY = Math.Sign(deltaY);
@@ -856,10 +856,10 @@ namespace MivaFen.View.Wpf
 			// not raised again and true is returned.
 			if (resizeStartLocation == null)
 			{
-				resizeStartLocation = m_ToolbarItemContainerStyle.GenerateQueue.VisualRectangle;
-				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation, resizeStartLocation);
+				resizeStartLocation = m_ActiveAnnotation.GenerateQueue.VisualRectangle;
+				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
 				documentView.AllocateBuilder(lXResizeEventArgs);
-				m_ToolbarItemContainerStyle.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+				m_ActiveAnnotation.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
 				lXResult = lXResizeEventArgs.AllowHorizontalResize || lXResizeEventArgs.AllowVerticalResize;
 			}
 
@@ -868,18 +868,18 @@ namespace MivaFen.View.Wpf
 
 		private void EndResize(Point position, LineEditor border)
 		{
-			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
-			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
-			m_ToolbarItemContainerStyle.ChangeServer(lXLeft, lXTop);
-			m_ToolbarItemContainerStyle.DisableDrive.RebuildOptions();
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
+			m_ActiveAnnotation.ChangeServer(lXLeft, lXTop);
+			m_ActiveAnnotation.DisableDrive.RebuildOptions();
 
 			// Each child of the panel is refreshed after the new bounds have been applied.
-			for (int i = 0; i < m_ToolbarItemContainerStyle.SortConnection; i++)
+			for (int i = 0; i < m_ActiveAnnotation.SortConnection; i++)
 			{
-				m_ToolbarItemContainerStyle.GenerateAction(i);
+				m_ActiveAnnotation.GenerateAction(i);
 			}
 
-			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation, m_ToolbarItemContainerStyle.GenerateQueue.Annotation.VisualRectangle);
+			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.GenerateQueue, resizeStartLocation, m_ActiveAnnotation.GenerateQueue.Annotation.VisualRectangle);
 
 			documentView.EditPane(lXResizeEventArgs);
 			// The start rectangle is cleared after the undo step is recorded, since
@@ -890,7 +890,7 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeLeft(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
@@ -900,41 +900,41 @@ namespace MivaFen.View.Wpf
 				{
 					delta = -lXLeft;
 				}
-				else if (delta > m_ToolbarItemContainerStyle.DisableDrive.ActualWidth - 1)
+				else if (delta > m_ActiveAnnotation.DisableDrive.ActualWidth - 1)
 				{
-					delta = m_ToolbarItemContainerStyle.DisableDrive.ActualWidth - 1;
+					delta = m_ActiveAnnotation.DisableDrive.ActualWidth - 1;
 				}
 			}
 
-			Canvas.SetLeft(m_ToolbarItemContainerStyle.DisableDrive, lXLeft + delta);
+			Canvas.SetLeft(m_ActiveAnnotation.DisableDrive, lXLeft + delta);
 			// Moving the left edge right by delta shrinks the width by the same amount, so the
 			// right edge stays where it is.
-			m_ToolbarItemContainerStyle.DisableDrive.Width -= delta;
+			m_ActiveAnnotation.DisableDrive.Width -= delta;
 		}
 
 		private void ResizeRight(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a width of at least 1 and stops the right edge at the page's right edge.
-				if (m_ToolbarItemContainerStyle.DisableDrive.ActualWidth + delta < 1)
+				if (m_ActiveAnnotation.DisableDrive.ActualWidth + delta < 1)
 				{
-					delta = 1 - m_ToolbarItemContainerStyle.DisableDrive.ActualWidth;
+					delta = 1 - m_ActiveAnnotation.DisableDrive.ActualWidth;
 				}
-				else if (lXLeft + m_ToolbarItemContainerStyle.DisableDrive.ActualWidth + delta > pageContainer.DisableDrive.ActualWidth)
+				else if (lXLeft + m_ActiveAnnotation.DisableDrive.ActualWidth + delta > pageContainer.DisableDrive.ActualWidth)
 				{
-					delta = pageContainer.DisableDrive.ActualWidth - lXLeft - m_ToolbarItemContainerStyle.DisableDrive.ActualWidth;
+					delta = pageContainer.DisableDrive.ActualWidth - lXLeft - m_ActiveAnnotation.DisableDrive.ActualWidth;
 				}
 			}
 
-			m_ToolbarItemContainerStyle.DisableDrive.Width += delta;
+			m_ActiveAnnotation.DisableDrive.Width += delta;
 		}
 
 		private void ResizeTop(double delta)
 		{
-			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
@@ -943,36 +943,36 @@ namespace MivaFen.View.Wpf
 				{
 					delta = -lXTop;
 				}
-				else if (delta > m_ToolbarItemContainerStyle.DisableDrive.ActualHeight - 1)
+				else if (delta > m_ActiveAnnotation.DisableDrive.ActualHeight - 1)
 				{
-					delta = m_ToolbarItemContainerStyle.DisableDrive.ActualHeight - 1;
+					delta = m_ActiveAnnotation.DisableDrive.ActualHeight - 1;
 				}
 			}
 
-			Canvas.SetTop(m_ToolbarItemContainerStyle.DisableDrive, lXTop + delta);
+			Canvas.SetTop(m_ActiveAnnotation.DisableDrive, lXTop + delta);
 			// Moving the top edge down shrinks the height by the same amount, so the bottom edge
 			// stays put.
-			m_ToolbarItemContainerStyle.DisableDrive.Height -= delta;
+			m_ActiveAnnotation.DisableDrive.Height -= delta;
 		}
 
 		private void ResizeBottom(double delta)
 		{
-			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a height of at least 1 and stops the bottom edge at the page bottom.
-				if (m_ToolbarItemContainerStyle.DisableDrive.ActualHeight + delta < 1)
+				if (m_ActiveAnnotation.DisableDrive.ActualHeight + delta < 1)
 				{
-					delta = 1 - m_ToolbarItemContainerStyle.DisableDrive.ActualHeight;
+					delta = 1 - m_ActiveAnnotation.DisableDrive.ActualHeight;
 				}
-				else if (lXTop + m_ToolbarItemContainerStyle.DisableDrive.ActualHeight + delta > pageContainer.DisableDrive.ActualHeight)
+				else if (lXTop + m_ActiveAnnotation.DisableDrive.ActualHeight + delta > pageContainer.DisableDrive.ActualHeight)
 				{
-					delta = pageContainer.DisableDrive.ActualHeight - lXTop - m_ToolbarItemContainerStyle.DisableDrive.ActualHeight;
+					delta = pageContainer.DisableDrive.ActualHeight - lXTop - m_ActiveAnnotation.DisableDrive.ActualHeight;
 				}
 			}
 
-			m_ToolbarItemContainerStyle.DisableDrive.Height += delta;
+			m_ActiveAnnotation.DisableDrive.Height += delta;
 		}
 
 		internal void ViewConnection(Point position)
@@ -983,7 +983,7 @@ namespace MivaFen.View.Wpf
 		internal void AddAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1007,7 +1007,7 @@ namespace MivaFen.View.Wpf
 
 		internal void PublishDisk(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[1])
+			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[1])
 			{
 				ResizeTop(deltaY);
 			}
@@ -1026,7 +1026,7 @@ namespace MivaFen.View.Wpf
 		internal void AllocateBuilder(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
-			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1050,7 +1050,7 @@ namespace MivaFen.View.Wpf
 
 		internal void SaveBookmark(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[0])
+			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[0])
 			{
 				ResizeRight(deltaX);
 			}
@@ -1069,7 +1069,7 @@ namespace MivaFen.View.Wpf
 		internal void ToggleForm(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1093,7 +1093,7 @@ namespace MivaFen.View.Wpf
 
 		internal void UncheckNode(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[1])
+			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[1])
 			{
 				ResizeBottom(deltaY);
 			}
@@ -1112,7 +1112,7 @@ namespace MivaFen.View.Wpf
 		internal void OpenAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
-			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1136,7 +1136,7 @@ namespace MivaFen.View.Wpf
 
 		internal void TestResource(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[0])
+			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[0])
 			{
 				ResizeLeft(deltaX);
 			}
@@ -1151,7 +1151,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ActiveAnnotation.DisableDrive as MemoryLoader;
 
 				// The panel's children are hidden while the drag runs; nothing shown here makes
 				// them visible again.
@@ -1164,7 +1164,7 @@ namespace MivaFen.View.Wpf
 
 		internal void NavigateAddin(ref double deltaX, ref double deltaY)
 		{
-			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
 			// A locked axis gets a zero delta, so the caller moves only along the allowed axes.
 			if (!lXAxises[0])
 			{
@@ -1186,7 +1186,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ActiveAnnotation.DisableDrive as MemoryLoader;
 
 				for (int i = 0; i < lXPanel.Children.Count; i++)
 				{

@@ -13,7 +13,7 @@ namespace MivaFen.View.Wpf
 	/// Processor for annotation creation.
 	/// </summary>
 	internal class AnnotationCreator
-		: DialogDictionary
+		: AnnotationAssistant
 	{
 		/// <summary>
 		/// Mouse capture point.

@@ -1538,7 +1538,7 @@ namespace MivaFen.View
         if (selectionHandler != null)
         {
           selectionHandler.ProcessEmulator();
-          selectionHandler.SearchMenuItem = null;
+          selectionHandler.ActiveAnnotation = null;
         }
         if (pageView != null)
           pageView.AddQueue();

@@ -486,7 +486,7 @@ namespace MivaFen.View
                 if (handler != null)
                 {
                     handler.ProcessEmulator();
-                    handler.SearchMenuItem = null;
+                    handler.ActiveAnnotation = null;
                 }
 
                 if (viewer != null)

@@ -33,9 +33,9 @@ namespace MivaFen.View.Forms
         public void AlignLeft()
         {
             // With no active field nothing happens, because there is no edge to align to.
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
-                this.AlignLeft(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Left);
+                this.AlignLeft(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left);
             }
         }
 
@@ -53,10 +53,10 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void AlignCenter()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
                 // The centre is Left plus half the Width; Left 100 and Width 40 give 120.
-                this.AlignCenter(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Left + vm.SearchMenuItem.GenerateQueue.VisualRectangle.Width / 2);
+                this.AlignCenter(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width / 2);
             }
         }
 
@@ -74,10 +74,10 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void AlignRight()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
                 // The right edge is Left plus Width; Left 100 and Width 40 give 140.
-                this.AlignRight(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Left + vm.SearchMenuItem.GenerateQueue.VisualRectangle.Width);
+                this.AlignRight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width);
             }
         }
 
@@ -95,9 +95,9 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void AlignTop()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
-                this.AlignTop(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Top);
+                this.AlignTop(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top);
             }
         }
 
@@ -115,10 +115,10 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void AlignMiddle()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
                 // The middle is Top plus half the Height; Top 50 and Height 20 give 60.
-                this.AlignMiddle(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Top + vm.SearchMenuItem.GenerateQueue.VisualRectangle.Height / 2);
+                this.AlignMiddle(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height / 2);
             }
         }
 
@@ -136,10 +136,10 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void AlignBottom()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
                 // The bottom edge is Top plus Height; Top 50 and Height 20 give 70.
-                this.AlignBottom(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Top + vm.SearchMenuItem.GenerateQueue.VisualRectangle.Height);
+                this.AlignBottom(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
             }
         }
 
@@ -199,9 +199,9 @@ namespace MivaFen.View.Forms
         {
             // With no active field nothing happens; the overload that takes a value works without
             // one.
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
-                this.MatchHeight(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Height);
+                this.MatchHeight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
             }
         }
 
@@ -219,9 +219,9 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void MatchWidth()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
-                this.MatchWidth(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Width);
+                this.MatchWidth(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width);
             }
         }
 
@@ -239,10 +239,10 @@ namespace MivaFen.View.Forms
         /// </summary>
         public void MatchWidthAndHeight()
         {
-            if (vm.SearchMenuItem != null)
+            if (vm.ActiveAnnotation != null)
             {
                 // Width and height both come from the same active rectangle.
-                this.MatchWidthAndHeight(vm.SearchMenuItem.GenerateQueue.VisualRectangle.Width, vm.SearchMenuItem.GenerateQueue.VisualRectangle.Height);
+                this.MatchWidthAndHeight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width, vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
             }
         }
 

@@ -5,25 +5,25 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Base for modes that draw with a path appearance and carry a resource table.
     /// </summary>
-    internal class DialogDictionary : InteractionAssistant
+    internal class AnnotationAssistant : InteractionAssistant
     {
         protected PathVisualAppearance m_Appearance;
-        protected ResourceTable m_ToolbarItemContainerStyle;
+        protected ResourceTable m_ActiveAnnotation;
 
-        internal DialogDictionary(PdfDocumentView formHandler)
-            : base(formHandler)
+        internal AnnotationAssistant(PdfDocumentView view)
+            : base(view)
         {
         }
 
-        internal ResourceTable SearchMenuItem
+        internal ResourceTable ActiveAnnotation
         {
             get
             {
-                return m_ToolbarItemContainerStyle;
+                return m_ActiveAnnotation;
             }
             set
             {
-                m_ToolbarItemContainerStyle = value;
+                m_ActiveAnnotation = value;
             }
         }
     }
