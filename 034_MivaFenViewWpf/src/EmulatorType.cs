@@ -32,7 +32,7 @@ namespace MivaFen.View.Wpf
       base(documentView)
     {
       this.AnnotationContentsClickCommand = new ImageSite(annotation, contentsTextBox);
-      this.AnnotationColorClickCommand = new ActionOptions(annotation);
+      this.AnnotationColorClickCommand = new SetColorCommand(annotation);
       this.AnnotationBorderWidthClickCommand = new BuilderInvoker(annotation);
       this.AnnotationBorderStyleClickCommand = new ViewLayout(annotation);
       this.AnnotationOpacityClickCommand = new ControlEventArgs(annotation);

@@ -11,11 +11,11 @@ namespace MivaFen.View.Wpf
   /// Command that applies a colour; the parameter has the form "id;colour", where the id picks
   /// fill, outline or text colour.
   /// </summary>
-  internal class ActionOptions : ICommand
+  internal class SetColorCommand : ICommand
   {
     private PdfVisualAnnotation mAnnotation;
 
-    public ActionOptions(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
+    public SetColorCommand(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
 
     public event EventHandler CanExecuteChanged;
 
