@@ -33,7 +33,7 @@ namespace MivaFen.View.Wpf
     {
       this.AnnotationContentsClickCommand = new ImageSite(annotation, contentsTextBox);
       this.AnnotationColorClickCommand = new SetColorCommand(annotation);
-      this.AnnotationBorderWidthClickCommand = new BuilderInvoker(annotation);
+      this.AnnotationBorderWidthClickCommand = new SetBorderWidthCommand(annotation);
       this.AnnotationBorderStyleClickCommand = new ViewLayout(annotation);
       this.AnnotationOpacityClickCommand = new ControlEventArgs(annotation);
       this.AnnotationFileAttachmentIconClickCommand = new GroupResolver(annotation);

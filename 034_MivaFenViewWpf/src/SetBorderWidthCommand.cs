@@ -9,11 +9,11 @@ namespace MivaFen.View.Wpf
   /// <summary>
   /// Command that sets the border width of the annotation from a numeric string parameter.
   /// </summary>
-  internal class BuilderInvoker: ICommand
+  internal class SetBorderWidthCommand: ICommand
   {
     private PdfVisualAnnotation mAnnotation;
 
-    public BuilderInvoker(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
+    public SetBorderWidthCommand(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
 
     public event EventHandler CanExecuteChanged;
 
