@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationContentsClickCommand = new ImageSite(annotation, contentsTextBox);
       this.AnnotationColorClickCommand = new SetColorCommand(annotation);
       this.AnnotationBorderWidthClickCommand = new SetBorderWidthCommand(annotation);
-      this.AnnotationBorderStyleClickCommand = new ViewLayout(annotation);
+      this.AnnotationBorderStyleClickCommand = new SetBorderStyleCommand(annotation);
       this.AnnotationOpacityClickCommand = new ControlEventArgs(annotation);
       this.AnnotationFileAttachmentIconClickCommand = new GroupResolver(annotation);
       this.AnnotationFileAttachmentUploadClickCommand = new VectorSet(annotation);

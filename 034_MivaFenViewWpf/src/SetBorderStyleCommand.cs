@@ -10,11 +10,11 @@ namespace MivaFen.View.Wpf
   /// Command that sets the border style of the annotation it was built for; the parameter is a
   /// style id string compared against ids from DockingPaneScope.BatchBuildMethod.
   /// </summary>
-  internal class ViewLayout: ICommand
+  internal class SetBorderStyleCommand: ICommand
   {
     private PdfVisualAnnotation mAnnotation;
 
-    public ViewLayout(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
+    public SetBorderStyleCommand(PdfVisualAnnotation annotation) { this.mAnnotation = annotation; }
 
     public event EventHandler CanExecuteChanged;
 
