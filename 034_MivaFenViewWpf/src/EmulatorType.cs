@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationColorClickCommand = new SetColorCommand(annotation);
       this.AnnotationBorderWidthClickCommand = new SetBorderWidthCommand(annotation);
       this.AnnotationBorderStyleClickCommand = new SetBorderStyleCommand(annotation);
-      this.AnnotationOpacityClickCommand = new ControlEventArgs(annotation);
+      this.AnnotationOpacityClickCommand = new SetOpacityCommand(annotation);
       this.AnnotationFileAttachmentIconClickCommand = new GroupResolver(annotation);
       this.AnnotationFileAttachmentUploadClickCommand = new VectorSet(annotation);
       this.AnnotationFileAttachmentDownloadClickCommand = new NetworkTable(annotation);

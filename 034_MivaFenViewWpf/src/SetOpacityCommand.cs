@@ -9,11 +9,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that parses the parameter as an opacity and applies it to the typed annotation.
 	/// </summary>
-	internal class ControlEventArgs : ICommand
+	internal class SetOpacityCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public ControlEventArgs(PdfVisualAnnotation annotation)
+        public SetOpacityCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
