@@ -36,7 +36,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationBorderWidthClickCommand = new SetBorderWidthCommand(annotation);
       this.AnnotationBorderStyleClickCommand = new SetBorderStyleCommand(annotation);
       this.AnnotationOpacityClickCommand = new SetOpacityCommand(annotation);
-      this.AnnotationFileAttachmentIconClickCommand = new GroupResolver(annotation);
+      this.AnnotationFileAttachmentIconClickCommand = new SetFileAttachmentIconCommand(annotation);
       this.AnnotationFileAttachmentUploadClickCommand = new VectorSet(annotation);
       this.AnnotationFileAttachmentDownloadClickCommand = new NetworkTable(annotation);
       this.AnnotationLineSymbolClickCommand = new WindowConverter(annotation);

@@ -7,11 +7,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that sets the icon of a file attachment annotation from the command parameter.
 	/// </summary>
-	internal class GroupResolver : ICommand
+	internal class SetFileAttachmentIconCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public GroupResolver(PdfVisualAnnotation annotation)
+        public SetFileAttachmentIconCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
