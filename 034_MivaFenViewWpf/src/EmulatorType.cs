@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationBorderStyleClickCommand = new SetBorderStyleCommand(annotation);
       this.AnnotationOpacityClickCommand = new SetOpacityCommand(annotation);
       this.AnnotationFileAttachmentIconClickCommand = new SetFileAttachmentIconCommand(annotation);
-      this.AnnotationFileAttachmentUploadClickCommand = new VectorSet(annotation);
+      this.AnnotationFileAttachmentUploadClickCommand = new LoadFileAttachmentCommand(annotation);
       this.AnnotationFileAttachmentDownloadClickCommand = new NetworkTable(annotation);
       this.AnnotationLineSymbolClickCommand = new WindowConverter(annotation);
       this.AnnotationCloudIntensityClickCommand = new SymbolStack(annotation);

@@ -8,11 +8,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that replaces the attachment's payload and file name with a file the user opens.
 	/// </summary>
-	internal class VectorSet : ICommand
+	internal class LoadFileAttachmentCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public VectorSet(PdfVisualAnnotation annotation)
+        public LoadFileAttachmentCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
