@@ -38,7 +38,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationOpacityClickCommand = new SetOpacityCommand(annotation);
       this.AnnotationFileAttachmentIconClickCommand = new SetFileAttachmentIconCommand(annotation);
       this.AnnotationFileAttachmentUploadClickCommand = new LoadFileAttachmentCommand(annotation);
-      this.AnnotationFileAttachmentDownloadClickCommand = new NetworkTable(annotation);
+      this.AnnotationFileAttachmentDownloadClickCommand = new SaveFileAttachmentCommand(annotation);
       this.AnnotationLineSymbolClickCommand = new WindowConverter(annotation);
       this.AnnotationCloudIntensityClickCommand = new SymbolStack(annotation);
       this.AnnotationRubberStampIconClickCommand = new IconManager(annotation);

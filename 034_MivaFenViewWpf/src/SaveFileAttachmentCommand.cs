@@ -7,11 +7,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that writes the attached file's payload to a path the user picks in a save dialog.
 	/// </summary>
-	internal class NetworkTable : ICommand
+	internal class SaveFileAttachmentCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public NetworkTable(PdfVisualAnnotation annotation)
+        public SaveFileAttachmentCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
