@@ -39,7 +39,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationFileAttachmentIconClickCommand = new SetFileAttachmentIconCommand(annotation);
       this.AnnotationFileAttachmentUploadClickCommand = new LoadFileAttachmentCommand(annotation);
       this.AnnotationFileAttachmentDownloadClickCommand = new SaveFileAttachmentCommand(annotation);
-      this.AnnotationLineSymbolClickCommand = new WindowConverter(annotation);
+      this.AnnotationLineSymbolClickCommand = new SetLineSymbolCommand(annotation);
       this.AnnotationCloudIntensityClickCommand = new SymbolStack(annotation);
       this.AnnotationRubberStampIconClickCommand = new IconManager(annotation);
       this.AnnotationTextIconClickCommand = new ToolbarProvider(annotation);

@@ -9,11 +9,11 @@ namespace MivaFen.View.Wpf
 	/// Command that sets a line-end symbol, where the position of the bar in the parameter selects
 	/// the end.
 	/// </summary>
-	internal class WindowConverter : ICommand
+	internal class SetLineSymbolCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public WindowConverter(PdfVisualAnnotation annotation)
+        public SetLineSymbolCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
