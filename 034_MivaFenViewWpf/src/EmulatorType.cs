@@ -40,7 +40,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationFileAttachmentUploadClickCommand = new LoadFileAttachmentCommand(annotation);
       this.AnnotationFileAttachmentDownloadClickCommand = new SaveFileAttachmentCommand(annotation);
       this.AnnotationLineSymbolClickCommand = new SetLineSymbolCommand(annotation);
-      this.AnnotationCloudIntensityClickCommand = new SymbolStack(annotation);
+      this.AnnotationCloudIntensityClickCommand = new SetCloudIntensityCommand(annotation);
       this.AnnotationRubberStampIconClickCommand = new IconManager(annotation);
       this.AnnotationTextIconClickCommand = new ToolbarProvider(annotation);
       // Delete is the only command that also needs the document view.

@@ -9,11 +9,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that parses the parameter as an integer cloud intensity for cloud annotations.
 	/// </summary>
-	internal class SymbolStack : ICommand
+	internal class SetCloudIntensityCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public SymbolStack(PdfVisualAnnotation annotation)
+        public SetCloudIntensityCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
