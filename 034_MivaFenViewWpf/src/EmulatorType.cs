@@ -41,7 +41,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationFileAttachmentDownloadClickCommand = new SaveFileAttachmentCommand(annotation);
       this.AnnotationLineSymbolClickCommand = new SetLineSymbolCommand(annotation);
       this.AnnotationCloudIntensityClickCommand = new SetCloudIntensityCommand(annotation);
-      this.AnnotationRubberStampIconClickCommand = new IconManager(annotation);
+      this.AnnotationRubberStampIconClickCommand = new SetRubberStampIconCommand(annotation);
       this.AnnotationTextIconClickCommand = new ToolbarProvider(annotation);
       // Delete is the only command that also needs the document view.
       this.AnnotationDeleteClickCommand = new TextFileEventArgs(documentView, annotation);

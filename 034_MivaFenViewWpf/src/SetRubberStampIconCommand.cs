@@ -7,11 +7,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that sets the stamp name of a rubber stamp annotation from the parameter string.
 	/// </summary>
-	internal class IconManager : ICommand
+	internal class SetRubberStampIconCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public IconManager(PdfVisualAnnotation annotation)
+        public SetRubberStampIconCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
