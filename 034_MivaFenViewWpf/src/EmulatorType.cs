@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
     public EmulatorType(PdfDocumentView documentView, PdfVisualAnnotation annotation, System.Windows.Controls.TextBox contentsTextBox) :
       base(documentView)
     {
-      this.AnnotationContentsClickCommand = new ImageSite(annotation, contentsTextBox);
+      this.AnnotationContentsClickCommand = new SetContentsCommand(annotation, contentsTextBox);
       this.AnnotationColorClickCommand = new SetColorCommand(annotation);
       this.AnnotationBorderWidthClickCommand = new SetBorderWidthCommand(annotation);
       this.AnnotationBorderStyleClickCommand = new SetBorderStyleCommand(annotation);

@@ -10,12 +10,12 @@ namespace MivaFen.View.Wpf
   /// <summary>
   /// Command that copies the text box contents into the annotation's note text.
   /// </summary>
-  internal class ImageSite: ICommand
+  internal class SetContentsCommand: ICommand
   {
     private PdfVisualAnnotation mAnnotation;
     private TextBox mTextBox;
 
-    public ImageSite(PdfVisualAnnotation annotation, TextBox textBox) 
+    public SetContentsCommand(PdfVisualAnnotation annotation, TextBox textBox) 
     {
       this.mAnnotation = annotation;
       this.mTextBox = textBox;
