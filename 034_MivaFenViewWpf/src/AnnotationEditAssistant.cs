@@ -510,7 +510,7 @@ namespace MivaFen.View.Wpf
 			selectedAnnotations.CopyTo(lXAnnotations, 0);
 			foreach (ResourceTable lXAnnotation in lXAnnotations)
 			{
-				documentView.GeneratePlugin(lXAnnotation.GenerateQueue);
+				documentView.DeleteAnnotation(lXAnnotation.GenerateQueue);
 			}
 		}
 

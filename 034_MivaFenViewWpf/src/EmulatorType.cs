@@ -44,7 +44,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationRubberStampIconClickCommand = new SetRubberStampIconCommand(annotation);
       this.AnnotationTextIconClickCommand = new ToolbarProvider(annotation);
       // Delete is the only command that also needs the document view.
-      this.AnnotationDeleteClickCommand = new TextFileEventArgs(documentView, annotation);
+      this.AnnotationDeleteClickCommand = new DeleteAnnotationCommand(documentView, annotation);
     }
 
     /// <summary>

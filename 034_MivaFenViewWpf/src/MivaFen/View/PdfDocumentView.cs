@@ -847,7 +847,7 @@ namespace MivaFen.View
     /// <summary>
     /// Deletes the annotation unless a BeforeAnnotationDelete handler clears AllowDelete.
     /// </summary>
-    internal void GeneratePlugin(PdfVisualAnnotation annotation)
+    internal void DeleteAnnotation(PdfVisualAnnotation annotation)
     {
       PdfVisualAnnotationDeleteEventArgs e = new PdfVisualAnnotationDeleteEventArgs(annotation);
       this.UncheckProcess(e);

@@ -7,14 +7,14 @@ using MivaFen.View.Forms;
 namespace MivaFen.View.Wpf
 {
   /// <summary>
-  /// Command that hands its annotation to the document view through GeneratePlugin.
+  /// Command that hands its annotation to the document view through DeleteAnnotation.
   /// </summary>
-  internal class TextFileEventArgs: ICommand
+  internal class DeleteAnnotationCommand: ICommand
   {
     private PdfDocumentView mDocumentView;
     private PdfVisualAnnotation mAnnotation;
 
-    public TextFileEventArgs(PdfDocumentView documentView, PdfVisualAnnotation annotation) 
+    public DeleteAnnotationCommand(PdfDocumentView documentView, PdfVisualAnnotation annotation) 
     {
       this.mDocumentView = documentView;
       this.mAnnotation = annotation;
@@ -32,7 +32,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     public void Execute(object parameter)
     {
-      mDocumentView.GeneratePlugin(mAnnotation);
+      mDocumentView.DeleteAnnotation(mAnnotation);
     }
   }
 }
