@@ -42,7 +42,7 @@ namespace MivaFen.View.Wpf
       this.AnnotationLineSymbolClickCommand = new SetLineSymbolCommand(annotation);
       this.AnnotationCloudIntensityClickCommand = new SetCloudIntensityCommand(annotation);
       this.AnnotationRubberStampIconClickCommand = new SetRubberStampIconCommand(annotation);
-      this.AnnotationTextIconClickCommand = new ToolbarProvider(annotation);
+      this.AnnotationTextIconClickCommand = new SetTextIconCommand(annotation);
       // Delete is the only command that also needs the document view.
       this.AnnotationDeleteClickCommand = new DeleteAnnotationCommand(documentView, annotation);
     }

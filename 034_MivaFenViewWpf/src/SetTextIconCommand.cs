@@ -7,11 +7,11 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Command that sets the icon name of a text annotation from the parameter string.
 	/// </summary>
-	internal class ToolbarProvider : ICommand
+	internal class SetTextIconCommand : ICommand
 	{
 		PdfVisualAnnotation annotation;
 
-        public ToolbarProvider(PdfVisualAnnotation annotation)
+        public SetTextIconCommand(PdfVisualAnnotation annotation)
 		{
 			this.annotation = annotation;
 		}
