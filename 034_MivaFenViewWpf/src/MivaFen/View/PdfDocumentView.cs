@@ -920,7 +920,7 @@ namespace MivaFen.View
       ContextMenu resource = this.Resources[(object) key] as ContextMenu;
       resource.PlacementTarget = (UIElement) this;
       resource.Placement = PlacementMode.MousePoint;
-      resource.DataContext = (object) new EmulatorType(this, annotation, currentContentTextBox);
+      resource.DataContext = (object) new AnnotationContextMenuModel(this, annotation, currentContentTextBox);
       for (int index = 0; index < resource.Items.Count; ++index)
       {
         MenuItem menuItem = resource.Items[index] as MenuItem;

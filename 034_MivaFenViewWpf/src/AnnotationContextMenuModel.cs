@@ -9,7 +9,7 @@ namespace MivaFen.View.Wpf
   /// Context-menu model exposing one command per annotation action, each bound to the same
   /// annotation.
   /// </summary>
-  internal class EmulatorType : PagesViewModelBase
+  internal class AnnotationContextMenuModel : PagesViewModelBase
   {
     private ICommand contentsCommand;
     private ICommand colorCommand;
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// All commands are created once per menu, so a menu is tied to the annotation passed here.
     /// </summary>
-    public EmulatorType(PdfDocumentView documentView, PdfVisualAnnotation annotation, System.Windows.Controls.TextBox contentsTextBox) :
+    public AnnotationContextMenuModel(PdfDocumentView documentView, PdfVisualAnnotation annotation, System.Windows.Controls.TextBox contentsTextBox) :
       base(documentView)
     {
       this.AnnotationContentsClickCommand = new SetContentsCommand(annotation, contentsTextBox);
