@@ -3,11 +3,11 @@ using System.Windows.Input;
 
 namespace MivaFen.View.Wpf.Commands
 {
-    internal class PackageTree : ICommand
+    internal class RotatePageCounterclockwiseCommand : ICommand
     {
-        public PackageTree(PdfDocumentView node, PdfVisualPage page)
+        public RotatePageCounterclockwiseCommand(PdfDocumentView owner, PdfVisualPage page)
         {
-            _owner = node;
+            _owner = owner;
             _page = page;
         }
         public event EventHandler CanExecuteChanged;

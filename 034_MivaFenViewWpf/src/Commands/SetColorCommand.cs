@@ -9,9 +9,9 @@ using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace MivaFen.View.Wpf.Commands
 {
-    internal class FormSet : ICommand
+    internal class SetColorCommand : ICommand
     {
-        public FormSet(PdfVisualAnnotation annotation)
+        public SetColorCommand(PdfVisualAnnotation annotation)
         {
             _annotation = annotation;
         }

@@ -9,9 +9,9 @@ namespace MivaFen.View.Wpf.Commands
     /// <summary>
     /// Copies the text box content into the annotation's Contents.
     /// </summary>
-    internal class PartitionContext : ICommand
+    internal class SetContentsCommand : ICommand
     {
-        public PartitionContext(PdfVisualAnnotation annotation, TextBox textBox)
+        public SetContentsCommand(PdfVisualAnnotation annotation, TextBox textBox)
         {
             _markup = annotation;
             _textBox = textBox;
