@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class AddinLoader : ResourceTable
     {
-        internal AddinLoader(PdfVisualSquareAnnotation square, GroupSerializer page) : base(square, page)
+        internal AddinLoader(PdfVisualSquareAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

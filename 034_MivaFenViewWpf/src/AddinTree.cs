@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class AddinTree : ResourceTable
     {
-        internal AddinTree(PdfVisualPolylineAnnotation square, GroupSerializer page) : base(square, page)
+        internal AddinTree(PdfVisualPolylineAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

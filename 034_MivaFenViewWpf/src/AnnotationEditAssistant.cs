@@ -171,7 +171,7 @@ namespace MivaFen.View.Wpf
 			if (CleanConfig(new Point()))
 			{
 				// Half the page height, used for vertical centring.
-				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Height / 2;
+				double lXPdfPage2Center = pageContainer.VisualPage.Page.Height / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -218,7 +218,7 @@ namespace MivaFen.View.Wpf
 			if (CleanConfig(new Point()))
 			{
 				// Half the page width, used for horizontal centring.
-				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Width / 2;
+				double lXPdfPage2Center = pageContainer.VisualPage.Page.Width / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -263,8 +263,8 @@ namespace MivaFen.View.Wpf
 			{
 				// Page height drives the vertical centre and page width drives the horizontal
 				// centre, despite the variable names.
-				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Height / 2;
-				double lYPdfPage2Middle = pageContainer.OrderTeltanex.Page.Width / 2;
+				double lXPdfPage2Center = pageContainer.VisualPage.Page.Height / 2;
+				double lYPdfPage2Middle = pageContainer.VisualPage.Page.Width / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -617,8 +617,8 @@ namespace MivaFen.View.Wpf
 
 				foreach (var lXSelectedAnnotation in selectedAnnotations)
 				{
-					PdfPage lXPdfPage = pageContainer.OrderTeltanex.Page;
-					PdfPoint lXMouse2VisualPage = pageContainer.ViewCommand(position.X, position.Y);
+					PdfPage lXPdfPage = pageContainer.VisualPage.Page;
+					PdfPoint lXMouse2VisualPage = pageContainer.ToPagePoint(position.X, position.Y);
 
 					PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
 					PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXSelectedAnnotation.GenerateQueue,
@@ -720,8 +720,8 @@ namespace MivaFen.View.Wpf
 						lXData.Key.GenerateQueue.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
 						lXData.Key.GenerateQueue.BuildPartition(lXOldLocation, lXNewLocation);
 
-						PdfPage lXPdfPage = pageContainer.OrderTeltanex.Page;
-						PdfPoint lXMouse2VisualPage = pageContainer.ViewCommand(position.X, position.Y);
+						PdfPage lXPdfPage = pageContainer.VisualPage.Page;
+						PdfPoint lXMouse2VisualPage = pageContainer.ToPagePoint(position.X, position.Y);
 
 						PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
 						PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXData.Key.GenerateQueue,
@@ -740,13 +740,13 @@ namespace MivaFen.View.Wpf
 					Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXSelectedAnnotationsRectMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
 					foreach (var lXData in moveStartLocations)
 					{
-						int lXAnnotationIndex = pageContainer.OrderTeltanex.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
+						int lXAnnotationIndex = pageContainer.VisualPage.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
 						lXSelectedAnnotations.Add(lXData.Key.GenerateQueue, lXAnnotationIndex);
 						lXSelectedAnnotationsRectMap.Add(lXData.Key.GenerateQueue, lXData.Value);
 					}
 
-					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.OrderTeltanex,
-						pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
+					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
+						pageContainer.VisualPage.SelectActivator.Pages.IndexOf(pageContainer.VisualPage));
 
 					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
 					documentView.Document.ProcessDocumentChange(lXTool, documentView);
@@ -764,7 +764,7 @@ namespace MivaFen.View.Wpf
 		{
 			Dictionary<PdfVisualAnnotation, int> lXAnnotationIndexMap = new Dictionary<PdfVisualAnnotation, int>()
 			{
-				{m_ActiveAnnotation.GenerateQueue, pageContainer.BuildAssembly.IndexOf(m_ActiveAnnotation)}
+				{m_ActiveAnnotation.GenerateQueue, pageContainer.Overlays.IndexOf(m_ActiveAnnotation)}
 			};
 
 			Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXAnnotationLocationMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>()
@@ -772,8 +772,8 @@ namespace MivaFen.View.Wpf
 				{m_ActiveAnnotation.GenerateQueue, resizeStartLocation}
 			};
 
-			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.OrderTeltanex,
-				pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
+			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
+				pageContainer.VisualPage.SelectActivator.Pages.IndexOf(pageContainer.VisualPage));
 
 			lXTool.EditToolbar = lXAnnotationLocationMap;
 			documentView.Document.ProcessDocumentChange(lXTool, documentView);
@@ -1226,19 +1226,19 @@ namespace MivaFen.View.Wpf
 			return selectionRectangle.CanHandleMouse(position, button);
 		}
 
-		internal override void OnMouseDown(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseDown(PageContainer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
 			base.OnMouseDown(pageView, viewPosition, pagePosition, button);
 			selectionRectangle.OnMouseDown(pageView, viewPosition, pagePosition, button);
 		}
 
-		internal override void OnMouseMove(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseMove(PageContainer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
 			base.OnMouseMove(pageView, viewPosition, pagePosition, button);
 			selectionRectangle.OnMouseMove(pageView, viewPosition, pagePosition, button);
 		}
 
-		internal override void OnMouseUp(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseUp(PageContainer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
 			base.OnMouseUp(pageView, viewPosition, pagePosition, button);
 			// A rectangle selection always starts from an empty selection.
@@ -1253,21 +1253,21 @@ namespace MivaFen.View.Wpf
 			if (lXSelectedAnnotationIndex != null)
 			{
 				Rect lXLocation = selectionRectangle.SelectionRectangle;
-				for (int i = 0; i < lXSelectedAnnotationIndex.BuildAssembly.Count; i++)
+				for (int i = 0; i < lXSelectedAnnotationIndex.Overlays.Count; i++)
 				{
-					if (lXSelectedAnnotationIndex.BuildAssembly[i].ViewTeltanex(lXLocation))
+					if (lXSelectedAnnotationIndex.Overlays[i].ViewTeltanex(lXLocation))
 					{
-						if (lXSelectedAnnotationIndex.BuildAssembly[i].SearchConnection)
+						if (lXSelectedAnnotationIndex.Overlays[i].SearchConnection)
 						{
-							if (!lXSelectedAnnotationIndex.BuildAssembly[i].AllocateQueue)
+							if (!lXSelectedAnnotationIndex.Overlays[i].AllocateQueue)
 							{
 								// In form designer mode only form fields can be selected, and
 								// outside it only other annotations; each also needs its display
 								// option to be on.
-								if ((lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
-									(lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
+								if ((lXSelectedAnnotationIndex.Overlays[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
+									(lXSelectedAnnotationIndex.Overlays[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
 								{
-									GenerateQueue(lXSelectedAnnotationIndex.BuildAssembly[i], true);
+									GenerateQueue(lXSelectedAnnotationIndex.Overlays[i], true);
 								}
 							}
 						}

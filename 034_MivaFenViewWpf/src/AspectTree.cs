@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class AspectTree : ResourceTable
     {
-        internal AspectTree(PdfVisualTextAnnotation square, GroupSerializer page) : base(square, page)
+        internal AspectTree(PdfVisualTextAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

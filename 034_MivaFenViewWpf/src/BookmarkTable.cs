@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class BookmarkTable : ResourceTable
     {
-        internal BookmarkTable(PdfVisualInkAnnotation square, GroupSerializer page) : base(square, page)
+        internal BookmarkTable(PdfVisualInkAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class ComponentDictionary : ResourceTable
     {
-        internal ComponentDictionary(PdfVisualFileAttachmentAnnotation square, GroupSerializer page) : base(square, page)
+        internal ComponentDictionary(PdfVisualFileAttachmentAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class ComponentLoader : ResourceTable
     {
-        internal ComponentLoader(PdfVisualRubberStampAnnotation square, GroupSerializer page) : base(square, page)
+        internal ComponentLoader(PdfVisualRubberStampAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -56,7 +56,7 @@ namespace MivaFen.View.Wpf
             return m_CurrentMode.CanHandleMouse(point, button);
         }
 
-        internal override void OnMouseDown(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseDown(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             // A press on a different page first finishes the sub-mode still active on the previous
             // page.
@@ -74,7 +74,7 @@ namespace MivaFen.View.Wpf
                 FinishCurrentMode();
 
                 PdfTextFragmentCollection searchFragments = documentView.Document.RequestPageRender(documentView.UISyncContext,
-                    pdfPage.OrderTeltanex.Page).TextFragments;
+                    pdfPage.VisualPage.Page).TextFragments;
                 int currentSearchIndex;
                 // A result of -1 means no text fragment lies under the press point.
                 int foundIndex = TextSelectionAssistant.FindFragmentAt(pdfPage, searchFragments, viewPoint, out currentSearchIndex);
@@ -96,17 +96,17 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void OnMouseMove(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseMove(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {            
 			m_CurrentMode?.OnMouseMove(pdfPage, viewPoint, pagePoint, button); 
         }
 
-        internal override void OnMouseUp(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseUp(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
 			m_CurrentMode?.OnMouseUp(pdfPage, viewPoint, pagePoint, button);
         }
 
-        internal override void OnMouseLeave(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseLeave(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
 			m_CurrentMode?.OnMouseLeave(pdfPage, viewPoint, pagePoint, button);
         }

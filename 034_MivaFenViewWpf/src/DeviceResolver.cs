@@ -53,10 +53,10 @@ namespace MivaFen.View.Wpf
         /// <param name="x">The x coordinate.</param>
         /// <param name="y">The y coordinate.</param>
         /// <returns></returns>
-        private GroupSerializer GetPageViewAt(double x, double y)
+        private PageContainer GetPageViewAt(double x, double y)
         {
-            GroupSerializer result = null;
-            foreach (GroupSerializer pageView in (System.Collections.Generic.HashSet<GroupSerializer>)this.documentView.VisiblePages)
+            PageContainer result = null;
+            foreach (PageContainer pageView in (System.Collections.Generic.HashSet<PageContainer>)this.documentView.VisiblePages)
             {
                 // Coordinates are truncated to whole pixels, so 12.9 tests as 12.
                 if (pageView.RebuildOptions((int)x, (int)y) == true)
@@ -180,7 +180,7 @@ namespace MivaFen.View.Wpf
 
             Point pointOnPagesView = e.GetPosition(documentView);
 
-            GroupSerializer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
+            PageContainer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
  
              if (pagesView != null)
             {
@@ -232,7 +232,7 @@ namespace MivaFen.View.Wpf
 
             Point pointOnPagesView = e.GetPosition(documentView);
 
-            GroupSerializer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
+            PageContainer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
 
 			// Moves are always forwarded, even off-page, where pagesView is null.
 			InteractionAssistant interactionHandler = (InteractionAssistant)documentView.ActiveInteractionHandler;
@@ -267,7 +267,7 @@ namespace MivaFen.View.Wpf
 
             Point pointOnPagesView = e.GetPosition(documentView);
 
-            GroupSerializer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
+            PageContainer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
             InteractionAssistant interactionHandler = (InteractionAssistant)documentView.ActiveInteractionHandler;
 
             if (pagesView != null)
@@ -277,23 +277,23 @@ namespace MivaFen.View.Wpf
                 // current page may alter its answer.
                 if (interactionHandler.CanHandleMouse(pointOnPagesView, e.ChangedButton) == true)
                 {
-                    if (documentView.PageNumber != documentView.Document.Pages.IndexOf(pagesView.OrderTeltanex))
+                    if (documentView.PageNumber != documentView.Document.Pages.IndexOf(pagesView.VisualPage))
                     {
                         // Clicking on a page that is not current makes it current before click
                         // events are raised.
-                        documentView.HideCondition(documentView.Document.Pages.IndexOf(pagesView.OrderTeltanex));
+                        documentView.HideCondition(documentView.Document.Pages.IndexOf(pagesView.VisualPage));
                     }
 
                     if (interactionHandler.CanHandleMouse(pointOnPagesView, e.ChangedButton) == true)
                     {
-                        PdfPage page = pagesView.OrderTeltanex.Page;
+                        PdfPage page = pagesView.VisualPage.Page;
 
-                        PdfPoint pointOnVisualPage = pagesView.ViewCommand(documentView.AdjustSizeWithScreenDpi(pointOnPagesView.X), documentView.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPoint pointOnVisualPage = pagesView.ToPagePoint(documentView.AdjustSizeWithScreenDpi(pointOnPagesView.X), documentView.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnVisualPage);
 
 						// Coordinates are rounded to the nearest pixel for annotation hit-testing,
 						// e.g. 10.5 becomes 11.
-						ResourceTable annotation = pagesView.FormatOptions((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5));
+						ResourceTable annotation = pagesView.GetOverlayAt((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5));
 
                         if (annotation != null)
                         {
@@ -327,7 +327,7 @@ namespace MivaFen.View.Wpf
 						}
                         else
                         {
-                            PdfVisualPageClickEventArgs ea = new PdfVisualPageClickEventArgs(pagesView.OrderTeltanex, documentView.PageNumber, pointOnPagesView, pointOnVisualPage, pointOnStandardPage, e.ChangedButton);
+                            PdfVisualPageClickEventArgs ea = new PdfVisualPageClickEventArgs(pagesView.VisualPage, documentView.PageNumber, pointOnPagesView, pointOnVisualPage, pointOnStandardPage, e.ChangedButton);
 
 							if (isDoubleClick)
 							{
@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
 							{
 								if (documentView.ShowDefaultPageContextMenu == true)
 								{
-									documentView.UnregisterIcon(pagesView.OrderTeltanex);
+									documentView.UnregisterIcon(pagesView.VisualPage);
 								}
 
 								documentView.SelectMethod(ea);

@@ -8,7 +8,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class DirectoryOptions : Canvas
     {
-        private GroupSerializer pageView;
+        private PageContainer pageView;
 
         #region Methods
 
@@ -16,7 +16,7 @@ namespace MivaFen.View.Wpf
         /// Initializes a new instance of the <see cref="MivaFen.View.Wpf.DirectoryOptions"/> class.
         /// </summary>
         /// <param name="pageView">The page view.</param>
-        internal DirectoryOptions(GroupSerializer pageView)
+        internal DirectoryOptions(PageContainer pageView)
         {
             this.pageView = pageView;
         }

@@ -24,7 +24,7 @@ namespace MivaFen.View.Wpf
 		private Rect editorBounds;
 
 		/// PdfView
-		private GroupSerializer page;
+		private PageContainer page;
 
 		/// IDocumentHost
 		private ResourceTable documentHost;

@@ -99,9 +99,9 @@ namespace MivaFen.View.Wpf
         {
             // Only visible thumbnails are cleared here, while m_SelectedPages and the rectangle
             // are reset in full.
-            foreach (GroupSerializer page in (HashSet<GroupSerializer>)m_ParentView.VisiblePages)
+            foreach (PageContainer page in (HashSet<PageContainer>)m_ParentView.VisiblePages)
             {
-                page.AddAddin();
+                page.RemoveHighlightAdorner();
             }
             m_SelectedPages = null;
             m_SelectionRectangle = new Rect();
@@ -113,14 +113,14 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void SelectAll(int[] pages)
         {
-            IList<GroupSerializer> thumbnailItems = (List<GroupSerializer>)m_ParentView.Pages;
+            IList<PageContainer> thumbnailItems = (List<PageContainer>)m_ParentView.Pages;
             if (m_SelectedPages != null)
             {
                 for (int i = 0; i < m_SelectedPages.Length; i++)
                 {
                     // Indexes into Pages are taken straight from the stored array and must be in
                     // range.
-                    thumbnailItems[m_SelectedPages[i]].AddAddin();
+                    thumbnailItems[m_SelectedPages[i]].RemoveHighlightAdorner();
                 }
             }
             m_SelectedPages = pages;
@@ -128,7 +128,7 @@ namespace MivaFen.View.Wpf
             {
                 for (int i = 0; i < m_SelectedPages.Length; i++)
                 {
-                    thumbnailItems[m_SelectedPages[i]].JoinActivator(m_ParentView.SelectionRectangleAppearance);
+                    thumbnailItems[m_SelectedPages[i]].AddHighlightAdorner(m_ParentView.SelectionRectangleAppearance);
                 }
             }
             else
@@ -138,11 +138,11 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal bool PageIsSelected(GroupSerializer item)
+        internal bool PageIsSelected(PageContainer item)
         {
             // IndexOf returns -1 for an item not in Pages; that index is never stored, so the
             // result is false.
-            int itemIndex = ((List<GroupSerializer>)m_ParentView.Pages).IndexOf(item);
+            int itemIndex = ((List<PageContainer>)m_ParentView.Pages).IndexOf(item);
             return m_SelectedPages != null && Array.IndexOf(m_SelectedPages, itemIndex) != -1;
         }
 
@@ -153,7 +153,7 @@ namespace MivaFen.View.Wpf
         internal int[] GetSelectedPages()
         {
             List<int> pages = new List<int>();
-            IList<GroupSerializer> thumbnailItems = (List<GroupSerializer>)m_ParentView.Pages;
+            IList<PageContainer> thumbnailItems = (List<PageContainer>)m_ParentView.Pages;
             for (int i = 0; i < thumbnailItems.Count; i++)
             {
                 Rect pageRect = new Rect(thumbnailItems[i].JoinImage, thumbnailItems[i].AttachProject, thumbnailItems[i].DetachPackage, thumbnailItems[i].PrintAspect);
@@ -161,7 +161,7 @@ namespace MivaFen.View.Wpf
                 {
                     // The stored value is the page's index in the document, not the thumbnail
                     // position, so SelectAll indexes Pages with it.
-                    pages.Add(m_ParentView.Document.Pages.IndexOf(thumbnailItems[i].OrderTeltanex));
+                    pages.Add(m_ParentView.Document.Pages.IndexOf(thumbnailItems[i].VisualPage));
                 }
             }
             pages.Sort();
@@ -202,7 +202,7 @@ namespace MivaFen.View.Wpf
         private bool m_PreviewNetwork;
         private IntPtr m_Buffer = IntPtr.Zero;
 
-        internal StubDesigner(GroupSerializer groupItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
+        internal StubDesigner(PageContainer groupItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
         {
             m_JpegAvailable = true;
             m_RequestHandle = widthInt;
@@ -213,7 +213,7 @@ namespace MivaFen.View.Wpf
             // at 16, rank at 8 and angle in the low bits; values wider than their field overlap
             // the next field.
             m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.ShowOptions.DocumentID << StrideMask;
-            m_LookupTable = m_LookupTable | (long)groupItem.OrderTeltanex.ConnectPath << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
+            m_LookupTable = m_LookupTable | (long)groupItem.VisualPage.ConnectPath << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
 
             m_LuminosityMask = groupItem.SearchForm;
         }

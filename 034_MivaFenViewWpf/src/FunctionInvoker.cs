@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class FunctionInvoker : ResourceTable
     {
-        internal FunctionInvoker(PdfVisualLinkAnnotation square, GroupSerializer page) : base(square, page)
+        internal FunctionInvoker(PdfVisualLinkAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -274,8 +274,8 @@ namespace MivaFen.View.Wpf
                     {
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
-                        PdfPage page = annotation.SelectEditor.OrderTeltanex.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ViewCommand(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPage page = annotation.SelectEditor.VisualPage.Page;
+                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
 						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
@@ -334,8 +334,8 @@ namespace MivaFen.View.Wpf
 
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
-                        PdfPage page = annotation.SelectEditor.OrderTeltanex.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ViewCommand(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPage page = annotation.SelectEditor.VisualPage.Page;
+                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
 						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class MenuQueue : ResourceTable
     {
-        internal MenuQueue(PdfVisualFreeTextAnnotation square, GroupSerializer page) : base(square, page)
+        internal MenuQueue(PdfVisualFreeTextAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -680,11 +680,11 @@ namespace MivaFen.View.Wpf
 
 				Point mouseEventPosition = e.GetPosition(documentView.PagesView);
 
-				PdfPage page = annotationView.SelectEditor.OrderTeltanex.Page;
+				PdfPage page = annotationView.SelectEditor.VisualPage.Page;
 
 				// The position is scaled for screen DPI before it is mapped to the page's visual
 				// coordinates, and then converted to standard page coordinates.
-				MivaFen.Graphics.PdfPoint pageVisualPoint = annotationView.SelectEditor.ViewCommand(documentView.AdjustSizeWithScreenDpi(mouseEventPosition.X), documentView.AdjustSizeWithScreenDpi(mouseEventPosition.Y));
+				MivaFen.Graphics.PdfPoint pageVisualPoint = annotationView.SelectEditor.ToPagePoint(documentView.AdjustSizeWithScreenDpi(mouseEventPosition.X), documentView.AdjustSizeWithScreenDpi(mouseEventPosition.Y));
 				MivaFen.Graphics.PdfPoint pageStandardPoint = page.ConvertVisualPointToStandardPoint(pageVisualPoint);
 
 				PdfVisualAnnotationClickEventArgs clickArgs = new PdfVisualAnnotationClickEventArgs(annotationView.GenerateQueue, mouseEventPosition, pageVisualPoint, pageStandardPoint, e.ChangedButton);

@@ -16,7 +16,7 @@ namespace MivaFen.View.Wpf
 		#region Fields
 
 		protected MivaFen.View.PdfDocumentView documentView;
-		protected MivaFen.View.Wpf.GroupSerializer pageContainer;
+		protected MivaFen.View.Wpf.PageContainer pageContainer;
 		protected int zoom;
 
 		#endregion
@@ -44,7 +44,7 @@ namespace MivaFen.View.Wpf
 		/// Must be set before any clamp or conversion helper is used, because they all read it
 		/// without a null check.
 		/// </summary>
-		internal MivaFen.View.Wpf.GroupSerializer PageContainer
+		internal MivaFen.View.Wpf.PageContainer PageContainer
 		{
 			get
 			{
@@ -72,23 +72,23 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal virtual void OnMouseDown(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseDown(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseMove(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseMove(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseUp(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseUp(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseDoubleClick(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseDoubleClick(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseLeave(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseLeave(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
 		{
 		}
 
@@ -176,8 +176,8 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal MivaFen.Graphics.PdfPoint ToPdfPoint(double x, double y)
 		{
-			double pdfX = pageContainer.OrderTeltanex.Page.Width * x / pageContainer.DetachPackage;
-			double pdfY = pageContainer.OrderTeltanex.Page.Height * y / pageContainer.PrintAspect;
+			double pdfX = pageContainer.VisualPage.Page.Width * x / pageContainer.DetachPackage;
+			double pdfY = pageContainer.VisualPage.Page.Height * y / pageContainer.PrintAspect;
 
 			return new MivaFen.Graphics.PdfPoint(pdfX, pdfY);
 		}
@@ -204,7 +204,7 @@ namespace MivaFen.View.Wpf
 			MivaFen.View.Annotations.PdfVisualAnnotation visualAnnotation = MivaFen.View.Annotations.PdfVisualAnnotation.EnableContext(annotation);
 
 			visualAnnotation.BatchBuildXmlFile = false;
-			visualAnnotation.VisualPage = pageContainer.OrderTeltanex;
+			visualAnnotation.VisualPage = pageContainer.VisualPage;
 
 			PdfVisualAnnotationAddEventArgs e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
 
@@ -219,7 +219,7 @@ namespace MivaFen.View.Wpf
 
 			visualAnnotation.ChangeEditor = true;
 
-			pageContainer.OrderTeltanex.VisualAnnotations.Add(visualAnnotation);
+			pageContainer.VisualPage.VisualAnnotations.Add(visualAnnotation);
 
 			visualAnnotation.ChangeEditor = false;
 

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class PackageEventArgs : ResourceTable
     {
-        internal PackageEventArgs(PdfVisualFieldWidget field, GroupSerializer page) : base(field, page)
+        internal PackageEventArgs(PdfVisualFieldWidget field, PageContainer page) : base(field, page)
         {
         }
 

@@ -23,7 +23,7 @@ namespace MivaFen.View.Wpf
             return true;
         }
 
-        internal override void OnMouseDown(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseDown(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             if (button == MouseButton.Left)
             {
@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
         /// so the offsets do not add up. For example, moving from (10,10) to (15,12) scrolls by
         /// (5,2).
         /// </summary>
-        internal override void OnMouseMove(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseMove(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {                                    
             if (m_CanPan)
             {                
@@ -49,7 +49,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void OnMouseUp(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseUp(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             // Any release ends panning, whichever button it is.
             m_CanPan = false;

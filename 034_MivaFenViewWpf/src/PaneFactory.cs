@@ -8,7 +8,7 @@ namespace MivaFen.View.Wpf
 {
     internal class PaneFactory : ResourceTable
     {
-        internal PaneFactory(PdfVisualLineAnnotation square, GroupSerializer page) : base(square, page)
+        internal PaneFactory(PdfVisualLineAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
@@ -30,7 +30,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override bool ViewTeltanex(Rect profile)
         {
-            PdfVisualRectangle contentBox = windowHandle.ToggleActivity(profile);
+            PdfVisualRectangle contentBox = windowHandle.ToPageRectangle(profile);
 
             double left = contentBox.Left;
             double right = contentBox.Left + contentBox.Width;
@@ -103,7 +103,7 @@ namespace MivaFen.View.Wpf
             var _flag = base.RebuildOptions(posX, posY);
             if (_flag == true)
             {
-                var point = windowHandle.ViewCommand(posX, posY);
+                var point = windowHandle.ToPagePoint(posX, posY);
                 PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
                 PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
                 double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)currentKeywords).Line.Width;
@@ -155,7 +155,7 @@ namespace MivaFen.View.Wpf
 
         private bool InsertDomain(double x, double y, MivaFen.Graphics.PdfPoint point)
         {
-            var _point = windowHandle.CloseFunction(point.X, point.Y);
+            var _point = windowHandle.ToPixelPoint(point.X, point.Y);
             // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
             Rect _rect = new Rect(windowHandle.JoinImage + _point.X - 6, windowHandle.AttachProject + _point.Y - 6, 12, 12);
             return _rect.Contains(x, y);
@@ -200,8 +200,8 @@ namespace MivaFen.View.Wpf
             var query = new LineAnnotationCreator(urlHeader as PdfDocumentView, this);
             PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
             PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
-            var start = windowHandle.CloseFunction(startPoint.X, startPoint.Y);
-            var end = windowHandle.CloseFunction(endPoint.X, endPoint.Y);
+            var start = windowHandle.ToPixelPoint(startPoint.X, startPoint.Y);
+            var end = windowHandle.ToPixelPoint(endPoint.X, endPoint.Y);
             query.BeginEndPointDrag(new object[] { num, new Point[] { start, end } });
             return query;
         }

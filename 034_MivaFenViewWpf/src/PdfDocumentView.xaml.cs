@@ -207,10 +207,10 @@ namespace MivaFen.View.Wpf
         {
             isDoubleClick = false;
         }
-        private GroupSerializer GetPageAt(double x, double y)
+        private PageContainer GetPageAt(double x, double y)
         {
-            GroupSerializer result = null;
-            foreach (GroupSerializer page in (HashSet<GroupSerializer>)thumbnailsView.VisiblePages)
+            PageContainer result = null;
+            foreach (PageContainer page in (HashSet<PageContainer>)thumbnailsView.VisiblePages)
             {
                 // Coordinates are truncated to int before the hit test, and the first visible page
                 // that matches wins.
@@ -279,7 +279,7 @@ namespace MivaFen.View.Wpf
             Point pagePoint;
             pagePoint = default(Point);
             Point position = e.GetPosition(thumbnailsView);
-            GroupSerializer page = GetPageAt(position.X, position.Y);
+            PageContainer page = GetPageAt(position.X, position.Y);
             if (page != null)
             {
                 Point screenPoint = thumbnailsView.PointToScreen(position);
@@ -320,7 +320,7 @@ namespace MivaFen.View.Wpf
             Point pagePoint;
             pagePoint = default(Point);
             Point position = e.GetPosition(thumbnailsView);
-            GroupSerializer page = GetPageAt(position.X, position.Y);
+            PageContainer page = GetPageAt(position.X, position.Y);
             InteractionAssistant handler = (InteractionAssistant)thumbnailsView.ActiveInteractionHandler;
             // The page point stays at its default unless the handler has a current page to map
             // against.
@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
                 return;
             }
             Point position = e.GetPosition(thumbnailsView);
-            GroupSerializer page = GetPageAt(position.X, position.Y);
+            PageContainer page = GetPageAt(position.X, position.Y);
             InteractionAssistant handler = (InteractionAssistant)thumbnailsView.ActiveInteractionHandler;
             Point pagePoint;
             if (page != null)
@@ -354,7 +354,7 @@ namespace MivaFen.View.Wpf
                     // A left click syncs the thumbnail page number and the linked document view
                     // page number to the clicked page, so the click event args carry the new page
                     // number.
-                    int pageIndex = thumbnailsView.Document.Pages.IndexOf(page.OrderTeltanex);
+                    int pageIndex = thumbnailsView.Document.Pages.IndexOf(page.VisualPage);
                     if (e.ChangedButton == MouseButton.Left)
                     {
                         thumbnailsView.PageNumber = pageIndex;
@@ -363,12 +363,12 @@ namespace MivaFen.View.Wpf
                             thumbnailsView.DocumentView.PageNumber = pageIndex;
                         }
                     }
-                    PdfPage pdfPage = page.OrderTeltanex.Page;
+                    PdfPage pdfPage = page.VisualPage.Page;
                     // Positions are adjusted for screen DPI before being mapped to page
                     // coordinates, then converted to the page's standard coordinates.
-                    PdfPoint visualPoint = page.ViewCommand(thumbnailsView.AdjustSizeWithScreenDpi(position.X), thumbnailsView.AdjustSizeWithScreenDpi(position.Y));
+                    PdfPoint visualPoint = page.ToPagePoint(thumbnailsView.AdjustSizeWithScreenDpi(position.X), thumbnailsView.AdjustSizeWithScreenDpi(position.Y));
                     PdfPoint standardPoint = pdfPage.ConvertVisualPointToStandardPoint(visualPoint);
-                    PdfVisualPageClickEventArgs args = new PdfVisualPageClickEventArgs(page.OrderTeltanex, pageIndex, position, visualPoint, standardPoint, e.ChangedButton);
+                    PdfVisualPageClickEventArgs args = new PdfVisualPageClickEventArgs(page.VisualPage, pageIndex, position, visualPoint, standardPoint, e.ChangedButton);
                     if (isDoubleClick)
                     {
                         thumbnailsView.AddToolbar(args);
@@ -382,7 +382,7 @@ namespace MivaFen.View.Wpf
                         // The default page context menu is shown before the click event is raised.
                         if (thumbnailsView.ShowDefaultPageContextMenu)
                         {
-                            thumbnailsView.UnregisterIcon(page.OrderTeltanex);
+                            thumbnailsView.UnregisterIcon(page.VisualPage);
                         }
                         thumbnailsView.SelectMethod(args);
                     }
@@ -412,11 +412,11 @@ namespace MivaFen.View.Wpf
             // The selection manager is updated on every mouse up, whether or not a page was hit.
             thumbnailsView.SelectionManager.InitializeSelectionRectangle();
         }
-        internal GroupSerializer CheckBuilder(double x, double y, out string location)
+        internal PageContainer CheckBuilder(double x, double y, out string location)
         {
             return thumbnailsView.DetachMemory(x, y, out location);
         }
-        internal void CloseConnection(GroupSerializer page, string location)
+        internal void CloseConnection(PageContainer page, string location)
         {
             // A null geometry leaves the marker as it was, hidden or still showing its earlier
             // position.
@@ -435,7 +435,7 @@ namespace MivaFen.View.Wpf
         {
             insertionMarker.Visibility = Visibility.Collapsed;
         }
-        internal void ReplaceFile(GroupSerializer sourcePage, GroupSerializer targetPage, string location)
+        internal void ReplaceFile(PageContainer sourcePage, PageContainer targetPage, string location)
         {
             thumbnailsView.DeployConnection(sourcePage, targetPage, location);
         }

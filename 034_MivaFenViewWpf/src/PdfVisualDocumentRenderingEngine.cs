@@ -92,11 +92,11 @@ namespace MivaFen.View.Wpf
 
             if (missingItems.Count > 0)
             {
-                GroupSerializer missingGroup = source as GroupSerializer;
+                PageContainer missingGroup = source as PageContainer;
 
                 if (missingGroup != null)
                 {
-                    missingGroup.ToggleStream();
+                    missingGroup.BeginRendering();
                 }
 
                 int[] chunkDimensions = this.ComputeBounds(missingItems);
@@ -106,7 +106,7 @@ namespace MivaFen.View.Wpf
 
                 if (missingGroup != null)
                 {
-                    eventargs = this.context.Document.RequestPageRender(this.context.UISyncContext, missingGroup.OrderTeltanex.Page);
+                    eventargs = this.context.Document.RequestPageRender(this.context.UISyncContext, missingGroup.VisualPage.Page);
                     list = eventargs.PageRenderList;
                 }
                 else

@@ -80,8 +80,8 @@ namespace MivaFen.View.Wpf
 
         private void OnShapeMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
-            PdfVisualRectangle rect = pageContainer.ToggleActivity(m_SelectionRectangle);
-            PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.OrderTeltanex, m_SelectionRectangle, rect);
+            PdfVisualRectangle rect = pageContainer.ToPageRectangle(m_SelectionRectangle);
+            PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.VisualPage, m_SelectionRectangle, rect);
             documentView.OpenStub(args);            
         }
 
@@ -91,7 +91,7 @@ namespace MivaFen.View.Wpf
             return (m_StartPoint.X == m_EndPoint.X && m_StartPoint.Y == m_EndPoint.Y) || button != MouseButton.Left;
         }
 
-        internal override void OnMouseDown(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseDown(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             base.OnMouseDown(pdfPage, viewPoint, pagePoint, button);
             pageContainer = pdfPage;
@@ -119,7 +119,7 @@ namespace MivaFen.View.Wpf
 
         }
 
-        internal override void OnMouseMove(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseMove(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
             base.OnMouseMove(pdfPage, viewPoint, pagePoint, button);
             if (m_Drag)
@@ -134,7 +134,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void OnMouseUp(GroupSerializer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseUp(PageContainer pdfPage, Point viewPoint, Point pagePoint, MouseButton button)
         {
 
             base.OnMouseUp(pdfPage, viewPoint, pagePoint, button);
@@ -164,9 +164,9 @@ namespace MivaFen.View.Wpf
                 {
                     if (m_ExtractTextOnMouse)
                     {                       
-                        PdfVisualRectangle rectangle = pageContainer.ToggleActivity(m_SelectionRectangle);
+                        PdfVisualRectangle rectangle = pageContainer.ToPageRectangle(m_SelectionRectangle);
 
-                        PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.OrderTeltanex, m_SelectionRectangle, rectangle);
+                        PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.VisualPage, m_SelectionRectangle, rectangle);
 
                         documentView.ToggleAddin(args);                        
                     }

@@ -25,7 +25,7 @@ namespace MivaFen.View.Wpf
 	class ResourceTable : Assembly
 	{
 		#region Fields
-		protected GroupSerializer windowHandle;
+		protected PageContainer windowHandle;
 		protected PdfVisualAnnotation currentKeywords;
 
 		private double annotationNameSet;
@@ -39,7 +39,7 @@ namespace MivaFen.View.Wpf
 		private object menuItemLine;
 		#endregion
 		#region Constructors
-		protected ResourceTable(PdfVisualAnnotation context, GroupSerializer sessionHasBrowser)
+		protected ResourceTable(PdfVisualAnnotation context, PageContainer sessionHasBrowser)
 		{
 			this.windowHandle = sessionHasBrowser;
 			this.currentKeywords = context;
@@ -85,7 +85,7 @@ namespace MivaFen.View.Wpf
 		}
 		#endregion
 		#region Properties
-		internal GroupSerializer SelectEditor
+		internal PageContainer SelectEditor
 		{
 			get
 			{
@@ -248,7 +248,7 @@ namespace MivaFen.View.Wpf
             #region Set Box Parameters
             // The view position is truncated to whole pixels, so it can drift by up to one pixel
             // from the exact value.
-            Point leftTop = this.windowHandle.CloseFunction(visualRect.Left, visualRect.Top);
+            Point leftTop = this.windowHandle.ToPixelPoint(visualRect.Left, visualRect.Top);
 			this.firstPath = (int)leftTop.X;
 			this.namesMap = (int)leftTop.Y;
 			#endregion
@@ -451,7 +451,7 @@ namespace MivaFen.View.Wpf
 			return result;
 		}
 
-		internal static ResourceTable IncreaseContext(PdfVisualAnnotation context, GroupSerializer sessionHasBrowser)
+		internal static ResourceTable IncreaseContext(PdfVisualAnnotation context, PageContainer sessionHasBrowser)
 		{
 			ResourceTable modifyComparer = null;
 			// Square and Redaction share one presenter, as do Polygon, Polyline and CloudPolygon.

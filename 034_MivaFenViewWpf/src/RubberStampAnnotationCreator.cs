@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
             return mouseButton != MouseButton.Left;
         }
 
-        internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+        internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
         {
             base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
             
@@ -47,13 +47,13 @@ namespace MivaFen.View.Wpf
                 if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
                     PdfVisualRectangle visual = rubberStamp.VisualRectangle;
-                    if (visual.Left + visual.Width > pdfPage.OrderTeltanex.Page.Width)
+                    if (visual.Left + visual.Width > pdfPage.VisualPage.Page.Width)
                     {
-                        visual.Left = pdfPage.OrderTeltanex.Page.Width - visual.Width;
+                        visual.Left = pdfPage.VisualPage.Page.Width - visual.Width;
                     }
-                    if (visual.Top + visual.Height > pdfPage.OrderTeltanex.Page.Height)
+                    if (visual.Top + visual.Height > pdfPage.VisualPage.Page.Height)
                     {
-                        visual.Top = pdfPage.OrderTeltanex.Page.Height - visual.Height;
+                        visual.Top = pdfPage.VisualPage.Page.Height - visual.Height;
                     }
                     rubberStamp.VisualRectangle = visual;
                 }

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
 {
     internal class StoreResolver : ResourceTable
     {
-        internal StoreResolver(PdfVisualCircleAnnotation square, GroupSerializer page) : base(square, page)
+        internal StoreResolver(PdfVisualCircleAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

@@ -24,7 +24,7 @@ namespace MivaFen.View.Wpf
             return mouseButton != MouseButton.Left;
         }
 
-        internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+        internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
         {
             if (pdfPage != null)
             {

@@ -96,7 +96,7 @@ namespace MivaFen.View.Wpf
             string text = this.GetSelectedText(fragments);
 
             //拖拉结束时 回调的方法
-            var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.OrderTeltanex, fragments, text);
+            var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.VisualPage, fragments, text);
             this.documentView.OpenStub(textSelectEventArgs);
         }
 
@@ -107,7 +107,7 @@ namespace MivaFen.View.Wpf
         /// <param name="position">鼠标左键按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void OnMouseDown(GroupSerializer page, Point position, Point current, MouseButton button)
+        internal override void OnMouseDown(PageContainer page, Point position, Point current, MouseButton button)
         {
             if (button == MouseButton.Left)
             {
@@ -124,7 +124,7 @@ namespace MivaFen.View.Wpf
                     this.selectedText = "";
                     this.ClearSelection();
 
-                    PageRenderData pageText = this.documentView.Document.RequestPageRender(this.documentView.UISyncContext, page.OrderTeltanex.Page);
+                    PageRenderData pageText = this.documentView.Document.RequestPageRender(this.documentView.UISyncContext, page.VisualPage.Page);
                     this.textFragments = pageText.TextFragments;
                 }
             }
@@ -137,7 +137,7 @@ namespace MivaFen.View.Wpf
         /// <param name="position">按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void OnMouseMove(GroupSerializer page, Point position, Point current, MouseButton button)
+        internal override void OnMouseMove(PageContainer page, Point position, Point current, MouseButton button)
         {
             if (this.isSelecting)
             {
@@ -158,7 +158,7 @@ namespace MivaFen.View.Wpf
         /// <param name="position">鼠标左键按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void OnMouseUp(GroupSerializer page, Point position, Point current, MouseButton button)
+        internal override void OnMouseUp(PageContainer page, Point position, Point current, MouseButton button)
         {
             if (!this.isSelecting)
             {
@@ -227,7 +227,7 @@ namespace MivaFen.View.Wpf
                 else
                 {
 
-                    var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.OrderTeltanex, fragments, this.selectedText);
+                    var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.VisualPage, fragments, this.selectedText);
                     this.documentView.ToggleAddin(textSelectEventArgs);
                 }
 
@@ -390,11 +390,11 @@ namespace MivaFen.View.Wpf
         /// glyphIndex can stay -1 even when a fragment is found, if the point falls between glyph
         /// boxes.
         /// </summary>
-        internal static int FindFragmentAt(GroupSerializer page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
+        internal static int FindFragmentAt(PageContainer page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
         {
             glyphIndex = -1;
             int result = -1;
-            PdfPoint pdfPoint = page.ViewCommand(point.X, point.Y);
+            PdfPoint pdfPoint = page.ToPagePoint(point.X, point.Y);
             for (int i = 0; i < fragments.Count; i++)
             {
                 if (TextSelectionAssistant.IsPointInPolygon(fragments[i].FragmentCorners, pdfPoint))

@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
         }
 
         /// <inheritdoc />
-        internal override void OnMouseDown(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseDown(PageContainer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             if (button == MouseButton.Left)
             {
@@ -42,7 +42,7 @@ namespace MivaFen.View.Wpf
         }
 
         /// <inheritdoc />
-        internal override void OnMouseMove(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseMove(PageContainer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             if (this.isPanning)
             {
@@ -56,7 +56,7 @@ namespace MivaFen.View.Wpf
         }
 
         /// <inheritdoc />
-        internal override void OnMouseUp(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseUp(PageContainer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             // Any button release ends panning.
             this.isPanning = false;

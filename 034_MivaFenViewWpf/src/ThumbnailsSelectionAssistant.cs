@@ -88,7 +88,7 @@ namespace MivaFen.View.Wpf
 			thumbnailsView.ThumbnailsView.Children.Remove(shape);
 		}
 
-		internal override void OnMouseDown(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseDown(PageContainer view, Point position, Point viewPosition, MouseButton button)
 		{
 			base.OnMouseDown(view, position, viewPosition, button);
 
@@ -121,7 +121,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseMove(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseMove(PageContainer view, Point position, Point viewPosition, MouseButton button)
 		{
 			base.OnMouseMove(view, position, viewPosition, button);
 
@@ -135,7 +135,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseUp(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseUp(PageContainer view, Point position, Point viewPosition, MouseButton button)
 		{
 			base.OnMouseUp(view, position, viewPosition, button);
 

@@ -6,7 +6,7 @@ namespace MivaFen.View.Wpf
 {
     internal class ToolbarService : PackageEventArgs
     {
-        internal ToolbarService(PdfVisualCheckWidget field, GroupSerializer page) : base(field, page)
+        internal ToolbarService(PdfVisualCheckWidget field, PageContainer page) : base(field, page)
         {
         }
 

@@ -94,7 +94,7 @@ namespace MivaFen.View.Wpf
 			return m_drawing;
 		}
 
-		internal void SelectActivator(double offsetLeft, double offsetTop, GroupSerializer group, string name)
+		internal void SelectActivator(double offsetLeft, double offsetTop, PageContainer group, string name)
 		{
 			this.m_offsetLeft = offsetLeft;
 			this.m_offsetTop = offsetTop;
@@ -133,7 +133,7 @@ namespace MivaFen.View.Wpf
 
 		private double m_offsetLeft;
 		private double m_offsetTop;
-		private GroupSerializer m_group;
+		private PageContainer m_group;
 		private string m_name;
 		internal const int SelectionVisualChildrenCount = 1;
 		internal const int SelectionVisualMinWidth = 3;

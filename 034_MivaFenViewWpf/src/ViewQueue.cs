@@ -19,7 +19,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class ViewQueue : ResourceCollection
     {
-        private GroupSerializer dropTarget;
+        private PageContainer dropTarget;
         private string dropLocation;
         private bool canDrag;
         private Border border;
@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
         /// Tiles are added later, so at construction the canvas holds only the page's layers, in
         /// the page's order.
         /// </summary>
-        internal ViewQueue(GroupSerializer page, bool allowDrag)
+        internal ViewQueue(PageContainer page, bool allowDrag)
             : base(page)
         {
             border = new Border();
@@ -45,9 +45,9 @@ namespace MivaFen.View.Wpf
             pageCanvas = new DirectoryOptions(page);
             border.Child = pageCanvas;
             canDrag = allowDrag;
-            for (int i = 0; i < page.BuildAssembly.Count; i++)
+            for (int i = 0; i < page.Overlays.Count; i++)
             {
-                MemoryLoader layer = page.BuildAssembly[i].AttachAssembly();
+                MemoryLoader layer = page.Overlays[i].AttachAssembly();
                 pageCanvas.Children.Add(layer);
             }
             // Markup and search shapes are added after the border, so they draw over the page
@@ -87,7 +87,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override void SelectFunction()
         {
-            GroupSerializer page = userDataCollection as GroupSerializer;
+            PageContainer page = userDataCollection as PageContainer;
             AssemblyContext view = page.ShowOptions;
             pageCanvas.Width = (double)view.AdjustSizeWithScreenDpi(page.DetachPackage);
             pageCanvas.Height = (double)view.AdjustSizeWithScreenDpi(page.PrintAspect);
@@ -115,7 +115,7 @@ namespace MivaFen.View.Wpf
             }
             // Search hits are rebuilt last because their outlines use the Width and Height set
             // above.
-            FormatOptions((userDataCollection as GroupSerializer).BatchBuildDomain);
+            FormatOptions((userDataCollection as PageContainer).SearchResults);
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void ViewCommand()
         {
-            GroupSerializer page = userDataCollection as GroupSerializer;
+            PageContainer page = userDataCollection as PageContainer;
             pageCanvas.Width = (double)page.ShowOptions.AdjustSizeWithScreenDpi(page.DetachPackage);
             pageCanvas.Height = (double)page.ShowOptions.AdjustSizeWithScreenDpi(page.PrintAspect);
             Width = 2d + pageCanvas.Width;
@@ -139,7 +139,7 @@ namespace MivaFen.View.Wpf
                     layer.CloneView(true);
                 }
             }
-            FormatOptions((userDataCollection as GroupSerializer).BatchBuildDomain);
+            FormatOptions((userDataCollection as PageContainer).SearchResults);
         }
 
         /// <summary>
@@ -148,8 +148,8 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override Point UncheckDirectory(double x, double y)
         {
-            x = x / Width * (userDataCollection as GroupSerializer).OrderTeltanex.Page.Width;
-            y = y / Height * (userDataCollection as GroupSerializer).OrderTeltanex.Page.Height;
+            x = x / Width * (userDataCollection as PageContainer).VisualPage.Page.Width;
+            y = y / Height * (userDataCollection as PageContainer).VisualPage.Page.Height;
             return new Point(x, y);
         }
 
@@ -159,8 +159,8 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal Point ToggleActivity(double x, double y)
         {
-            x = x / (userDataCollection as GroupSerializer).OrderTeltanex.Page.Width * Width;
-            y = y / (userDataCollection as GroupSerializer).OrderTeltanex.Page.Height * Height;
+            x = x / (userDataCollection as PageContainer).VisualPage.Page.Width * Width;
+            y = y / (userDataCollection as PageContainer).VisualPage.Page.Height * Height;
             return new Point(x, y);
         }
 
@@ -170,13 +170,13 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override void DisconnectNetwork()
         {
-            GroupSerializer page = userDataCollection as GroupSerializer;
+            PageContainer page = userDataCollection as PageContainer;
             AddQueue();
             int insertIndex = CloseFunction;
             int i = 0;
-            while (i < page.BuildAssembly.Count)
+            while (i < page.Overlays.Count)
             {
-                MemoryLoader layer = page.BuildAssembly[i].AttachAssembly();
+                MemoryLoader layer = page.Overlays[i].AttachAssembly();
                 pageCanvas.Children.Insert(insertIndex, layer);
                 insertIndex++;
                 i++;
@@ -462,7 +462,7 @@ namespace MivaFen.View.Wpf
                     container.SelectAssistant();
                     if (dropTarget != null && !cancel && !string.IsNullOrEmpty(dropLocation))
                     {
-                        container.ReplaceFile(userDataCollection as GroupSerializer, dropTarget, dropLocation);
+                        container.ReplaceFile(userDataCollection as PageContainer, dropTarget, dropLocation);
                     }
                 }
             }

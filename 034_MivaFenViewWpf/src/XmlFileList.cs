@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
 {
     internal class XmlFileList : ResourceTable
     {
-        internal XmlFileList(PdfVisualTextMarkupAnnotation square, GroupSerializer page) : base(square, page)
+        internal XmlFileList(PdfVisualTextMarkupAnnotation square, PageContainer page) : base(square, page)
         {
         }
 

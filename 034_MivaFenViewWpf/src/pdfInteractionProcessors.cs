@@ -69,7 +69,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Mouse down.
 		/// </summary>
-		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.pressPoint = point;
 			this.nextPoint = point;
@@ -82,7 +82,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Mouse move.
 		/// </summary>
-		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.nextPoint = point;
 			this.currentPoint = clippedPoint;
@@ -91,7 +91,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Mouse up.
 		/// </summary>
-		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.nextPoint = point;
 			this.currentPoint = clippedPoint;
@@ -280,7 +280,7 @@ namespace MivaFen.View.Wpf
 			return mouseButton != MouseButton.Left;
 		}
 
-		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (pdfPage != null)
 			{
@@ -428,7 +428,7 @@ namespace MivaFen.View.Wpf
 			{
 				// The page is attached before the event so handlers can see where the field will
 				// go.
-				visualField.VisualWidgets[0].VisualPage = this.pageContainer.OrderTeltanex;
+				visualField.VisualWidgets[0].VisualPage = this.pageContainer.VisualPage;
 				PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
 
 				this.documentView.CloseDatabase(eveArgs);
@@ -438,7 +438,7 @@ namespace MivaFen.View.Wpf
 
 			if (allowAdd == true)
 			{
-				this.pageContainer.OrderTeltanex.VisualFields.Add(visualField);
+				this.pageContainer.VisualPage.VisualFields.Add(visualField);
 
 				if (this.documentView.AfterFieldAddSupported == true)
 				{
@@ -539,7 +539,7 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseDown(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
@@ -556,7 +556,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
@@ -576,7 +576,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 
@@ -779,7 +779,7 @@ namespace MivaFen.View.Wpf
 			return mouseButton != MouseButton.Left;
 		}
 
-		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			// Once a shape has started, later clicks stay on its first page even if the pointer is
 			// over another page, so all vertices belong to one page.
@@ -808,7 +808,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (this.activeLine.Count > 0)
 			{
@@ -836,7 +836,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			// Clearing this makes the next move append a fresh preview vertex instead of
 			// overwriting the one just fixed by this release.
@@ -866,7 +866,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseDoubleClick(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDoubleClick(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (this.activeLine.Count > 0)
 			{
@@ -1009,7 +1009,7 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseDown(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
@@ -1029,7 +1029,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
@@ -1044,7 +1044,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(PageContainer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 

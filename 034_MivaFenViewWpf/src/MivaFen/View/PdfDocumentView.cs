@@ -37,8 +37,8 @@ namespace MivaFen.View
 
     private FormFieldEditor formFieldEditor;
     private HashSet<int> renderingPages;
-    private HashSet<GroupSerializer> activePages;
-    private GroupSerializer searchResultContent;
+    private HashSet<PageContainer> activePages;
+    private PageContainer searchResultContent;
     private Dictionary<PdfVisualPage, List<PdfVisualTextSearchResult>> searchResultsViewList;
     private System.Windows.Size activeLayoutSize;
     private int pageBorderWidth;
@@ -57,8 +57,8 @@ namespace MivaFen.View
     private double currentDpi;
     private double dpi;
     private System.Windows.Rect documentSize;
-    private Dictionary<PdfVisualPage, GroupSerializer> activePaths;
-    private List<GroupSerializer> activeActions;
+    private Dictionary<PdfVisualPage, PageContainer> activePaths;
+    private List<PageContainer> activeActions;
     private SynchronizationContext syncContext;
     private int activeVisiblePageIndex;
     private PdfZoomMode activeZoom;
@@ -96,9 +96,9 @@ namespace MivaFen.View
       this.currentDpi = 0.0;
       // Zoom equals its default of 100 here, so no change callback runs.
       this.Zoom = 100;
-      this.activeActions = new List<GroupSerializer>();
-      this.activePages = new HashSet<GroupSerializer>();
-      this.activePaths = new Dictionary<PdfVisualPage, GroupSerializer>();
+      this.activeActions = new List<PageContainer>();
+      this.activePages = new HashSet<PageContainer>();
+      this.activePaths = new Dictionary<PdfVisualPage, PageContainer>();
       this.renderingPages = new HashSet<int>();
       this.userInteractionMode = PdfUserInteractionMode.PanAndScan;
       // Captured on the constructing thread, which for a WPF control is the UI thread;
@@ -1258,12 +1258,12 @@ namespace MivaFen.View
           selectionHandler.InsertDomain.Clear();
         }
       }
-      foreach (GroupSerializer activePage in this.activePages)
+      foreach (PageContainer activePage in this.activePages)
       {
         if (annotations)
-          activePage.DetachIcon(visible);
+          activePage.SetAnnotationsVisible(visible);
         else
-          activePage.RemoveContext(visible);
+          activePage.SetFieldsVisible(visible);
       }
     }
 
@@ -1322,9 +1322,9 @@ namespace MivaFen.View
 
     private void OnPageInserted(ConfigService change)
     {
-      GroupSerializer page = new GroupSerializer(this.documentView.Pages[change.DeletePath], this);
+      PageContainer page = new PageContainer(this.documentView.Pages[change.DeletePath], this);
       this.activeActions.Insert(change.DeletePath, page);
-      this.activePaths[page.OrderTeltanex] = page;
+      this.activePaths[page.VisualPage] = page;
       this.RebuildFile();
       this.CenterDocument();
       this.UpdateScrollBars();
@@ -1354,7 +1354,7 @@ namespace MivaFen.View
         // D E with [B, D] moved to index 4 gives anchor E, then A C E, anchor at 2, then A C B D
         // E. The page at the target index must not be one of the moved pages, because IndexOf
         // would then return -1.
-        GroupSerializer anchorPage = this.activeActions[index];
+        PageContainer anchorPage = this.activeActions[index];
         foreach (PdfVisualPage visualPage in change.OpenDevice)
           this.activeActions.Remove(this.activePaths[visualPage]);
         index = this.activeActions.IndexOf(anchorPage);
@@ -1373,9 +1373,9 @@ namespace MivaFen.View
 
     private void OnPageRemoved(ConfigService change)
     {
-      GroupSerializer removedPage = this.activeActions[change.DeletePath];
+      PageContainer removedPage = this.activeActions[change.DeletePath];
       this.activeActions.RemoveAt(change.DeletePath);
-      this.activePaths.Remove(removedPage.OrderTeltanex);
+      this.activePaths.Remove(removedPage.VisualPage);
       // With no pages left there is nothing to lay out, so the display area is cleared.
       if (this.activeActions.Count == 0)
       {
@@ -1401,13 +1401,13 @@ namespace MivaFen.View
       // and the indicator are up to date.
       if (!pageNumberChanged || this.PageNumberChanged == null)
         return;
-      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[this.activeVisiblePageIndex].OrderTeltanex, this.activeVisiblePageIndex));
+      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[this.activeVisiblePageIndex].VisualPage, this.activeVisiblePageIndex));
     }
 
     private void RefreshPage(ViewProvider change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1421,7 +1421,7 @@ namespace MivaFen.View
     private void RefreshPageContent(ConfigService change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1435,7 +1435,7 @@ namespace MivaFen.View
     private void RefreshPageLayout(ConfigService change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1457,7 +1457,7 @@ namespace MivaFen.View
       // ones exist. Example: [a, b] with new items at 1 and 3 gives [a, null, b], then [a, null,
       // b, null].
       Array.Sort<int>(indices);
-      List<ResourceTable> annotations = this.activeActions[change.DeletePath].BuildAssembly;
+      List<ResourceTable> annotations = this.activeActions[change.DeletePath].Overlays;
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       int offset = pageView != null ? pageView.CloseFunction : 0;
       for (int index = 0; index < indices.Length; ++index)
@@ -1495,8 +1495,8 @@ namespace MivaFen.View
       Dictionary<PdfVisualAnnotation, PdfVisualRectangle> originalRectangles = (Dictionary<PdfVisualAnnotation, PdfVisualRectangle>) change.EditToolbar;
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].BuildAssembly[pair.Value];
-        System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ShowProcess(annotation.GenerateQueue.VisualRectangle);
+        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.GenerateQueue.VisualRectangle);
         MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
         // Adding 0.5 then casting to int rounds non-negative bounds to the nearest unit, so 10.6
         // gives 11 and 10.4 gives 10.
@@ -1534,7 +1534,7 @@ namespace MivaFen.View
       // selection and the view are cleared as a whole.
       if (change.ShowDockingPane == null)
       {
-        this.activeActions[change.DeletePath].ShowNode();
+        this.activeActions[change.DeletePath].ClearOverlays();
         if (selectionHandler != null)
         {
           selectionHandler.ProcessEmulator();
@@ -1548,7 +1548,7 @@ namespace MivaFen.View
         // The removed annotations are collected first so the page's list is not changed while it
         // is scanned.
         List<ResourceTable> removedAnnotations = new List<ResourceTable>();
-        List<ResourceTable> annotations = this.activeActions[change.DeletePath].BuildAssembly;
+        List<ResourceTable> annotations = this.activeActions[change.DeletePath].Overlays;
         for (int index = 0; index < annotations.Count; ++index)
         {
           if (change.ShowDockingPane.ContainsKey(annotations[index].GenerateQueue))
@@ -1566,7 +1566,7 @@ namespace MivaFen.View
           if (pageView != null && removedAnnotations[index].DisableDrive != null)
             pageView.ShowProcess.Children.Remove((UIElement) removedAnnotations[index].DisableDrive);
           removedAnnotations[index].DisableDrive = null;
-          this.activeActions[change.DeletePath].AddQueue(removedAnnotations[index]);
+          this.activeActions[change.DeletePath].RemoveOverlay(removedAnnotations[index]);
         }
       }
     }
@@ -1576,7 +1576,7 @@ namespace MivaFen.View
       // Rebuilds each listed annotation's view and parts in place; list positions do not change.
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].BuildAssembly[pair.Value];
+        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
@@ -1589,7 +1589,7 @@ namespace MivaFen.View
     {
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].BuildAssembly[pair.Value];
+        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
@@ -1615,7 +1615,7 @@ namespace MivaFen.View
     {
       // Returns -1 when the page is not in the list. A non-null argument of another type throws
       // InvalidCastException.
-      return this.activeActions.IndexOf((GroupSerializer) displayedPage);
+      return this.activeActions.IndexOf((PageContainer) displayedPage);
     }
 
     /// <summary>
@@ -1781,7 +1781,7 @@ namespace MivaFen.View
     {
       // This starts as a copy of the visible set. Pages that already have a view are removed from
       // it, so only the pages that need one are left.
-      HashSet<GroupSerializer> newPages = new HashSet<GroupSerializer>((IEnumerable<GroupSerializer>) this.activePages);
+      HashSet<PageContainer> newPages = new HashSet<PageContainer>((IEnumerable<PageContainer>) this.activePages);
       List<ViewQueue> reusableViews = new List<ViewQueue>();
       // The loop runs backwards because RemoveAt shifts the later children, and a forward loop
       // would skip one.
@@ -1790,7 +1790,7 @@ namespace MivaFen.View
         ViewQueue pageView = this.uPdfPagesView.Children[index] as ViewQueue;
         if (pageView == null)
           continue;
-        GroupSerializer page = (GroupSerializer) pageView.BuildActivator;
+        PageContainer page = (PageContainer) pageView.BuildActivator;
         if (!this.activePages.Contains(page))
         {
           // The view is released and unlinked from its page before it can be handed to another
@@ -1798,7 +1798,7 @@ namespace MivaFen.View
           reusableViews.Add(pageView);
           pageView.CopyEmulator();
           page.DisableDrive = null;
-          page.EditAssistant();
+          page.CancelRendering();
           page.SortCommand(0);
           pageView.SortConnection();
           pageView.SelectStore();
@@ -1819,7 +1819,7 @@ namespace MivaFen.View
           newPages.Remove(page);
         }
       }
-      foreach (GroupSerializer page in newPages)
+      foreach (PageContainer page in newPages)
       {
         ViewQueue pageView;
         // A pooled view is relinked in both directions, view to page and page to view, before it
@@ -1837,7 +1837,7 @@ namespace MivaFen.View
         pageView.OrderView(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
         // Pages show the navigation state, true, only in None, PanAndScan and SelectContent. These
         // are the same modes in which PrintToolbox activates links and fields.
-        page.ViewProcess(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);
+        page.ShowLinkCursors(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);
         this.uPdfPagesView.Children.Add((UIElement) pageView);
       }
     }
@@ -1865,7 +1865,7 @@ namespace MivaFen.View
         return;
       // pageNumber is used as an index into activeActions and must be in range whenever a handler
       // is attached.
-      this.PageRenderingStarted((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].OrderTeltanex, pageNumber));
+      this.PageRenderingStarted((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].VisualPage, pageNumber));
     }
 
     /// <exclude />
@@ -1875,7 +1875,7 @@ namespace MivaFen.View
       this.UpdateBusyIndicator(pageNumber, false);
       if (this.PageRenderingCompleted == null)
         return;
-      this.PageRenderingCompleted((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].OrderTeltanex, pageNumber));
+      this.PageRenderingCompleted((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].VisualPage, pageNumber));
     }
 
     /// <exclude />
@@ -1885,7 +1885,7 @@ namespace MivaFen.View
       this.UpdateBusyIndicator(pageNumber, false);
       if (this.PageRenderingCancelled == null)
         return;
-      this.PageRenderingCancelled((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].OrderTeltanex, pageNumber));
+      this.PageRenderingCancelled((object) this, new PdfVisualPageEventArgs(this.activeActions[pageNumber].VisualPage, pageNumber));
     }
 
     /// <exclude />
@@ -2859,7 +2859,7 @@ namespace MivaFen.View
     internal bool DisposeMenu(PdfVisualTextSearchResult searchResult)
     {
       if (this.searchResultContent != null)
-        this.searchResultContent.BuildMethod();
+        this.searchResultContent.ClearSearchResults();
       if (this.searchResultsViewList.ContainsKey(searchResult.VisualPage))
       {
         this.searchResultsViewList[searchResult.VisualPage].Clear();
@@ -2870,11 +2870,11 @@ namespace MivaFen.View
         this.searchResultsViewList[searchResult.VisualPage] = visualTextSearchResultList;
       }
       this.searchResultsViewList[searchResult.VisualPage].Add(searchResult);
-      GroupSerializer groupSerializer;
+      PageContainer groupSerializer;
       if (!this.activePaths.TryGetValue(searchResult.VisualPage, out groupSerializer))
         return false;
       this.searchResultContent = groupSerializer;
-      this.searchResultContent.BuildActivator(searchResult);
+      this.searchResultContent.SetSearchResult(searchResult);
       this.ScrollToPageLocation(searchResult.VisualPage, searchResult.VisualBounds.Left, searchResult.VisualBounds.Top);
       return true;
     }
@@ -2882,7 +2882,7 @@ namespace MivaFen.View
     internal void QuoteToolbar(List<PdfVisualTextSearchResult> searchResultsView)
     {
       // Lists are emptied rather than removed. A page that had results and now has none still gets
-      // HideVector with an empty list, so its old highlights go.
+      // SetSearchResults with an empty list, so its old highlights go.
       foreach (KeyValuePair<PdfVisualPage, List<PdfVisualTextSearchResult>> keyValuePair in this.searchResultsViewList)
         keyValuePair.Value.Clear();
       for (int index = 0; index < searchResultsView.Count; ++index)
@@ -2898,7 +2898,7 @@ namespace MivaFen.View
       {
         // Only pages present in activePaths are redrawn.
         if (this.activePaths.ContainsKey(keyValuePair.Key))
-          this.activePaths[keyValuePair.Key].HideVector(keyValuePair.Value);
+          this.activePaths[keyValuePair.Key].SetSearchResults(keyValuePair.Value);
       }
     }
 
@@ -3090,7 +3090,7 @@ namespace MivaFen.View
       // silently because RebuildFile follows here.
       if (dpiAdjustedZoomValue != this.Zoom)
       {
-        foreach (GroupSerializer activePage in this.activePages)
+        foreach (PageContainer activePage in this.activePages)
           activePage.SearchTextFile.ConnectPath(0);
         this.SetZoomSilently(dpiAdjustedZoomValue);
         this.RebuildFile();
@@ -3130,7 +3130,7 @@ namespace MivaFen.View
       int index = this.documentView.Pages.IndexOf(visualPage);
       if (index == -1)
         return;
-      System.Windows.Point point = this.activeActions[index].CloseFunction(x, y);
+      System.Windows.Point point = this.activeActions[index].ToPixelPoint(x, y);
       point.X += (double) this.activeActions[index].JoinImage;
       point.Y += (double) this.activeActions[index].AttachProject;
       // The converted point, offset by the page's position, is scrolled to the top-left within
@@ -3149,10 +3149,10 @@ namespace MivaFen.View
         ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
         this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
       }
-      // The origin places the page's SavePackage and UncheckPane coordinates one unit inside the
+      // The origin places the page's PageX and PageY coordinates one unit inside the
       // viewport. A value of 250 gives -249, and CenterDocument then corrects any overshoot.
-      this.documentSize.X = (double) -(this.activeActions[pageIndex].SavePackage - 1);
-      this.documentSize.Y = (double) -(this.activeActions[pageIndex].UncheckPane - 1);
+      this.documentSize.X = (double) -(this.activeActions[pageIndex].PageX - 1);
+      this.documentSize.Y = (double) -(this.activeActions[pageIndex].PageY - 1);
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
@@ -3303,28 +3303,28 @@ namespace MivaFen.View
       this.UpdatePageNumberIndicator();
       if (this.PageNumberChanged == null)
         return;
-      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[this.activeVisiblePageIndex].OrderTeltanex, this.activeVisiblePageIndex));
+      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[this.activeVisiblePageIndex].VisualPage, this.activeVisiblePageIndex));
     }
 
     /// <summary>
-    /// Picks the page to report as current. The current page stays current when its QuoteSymbol
+    /// Picks the page to report as current. The current page stays current when its GetVisibleFraction
     /// against the viewport is above 0.99. Otherwise later visible pages are tried first, in
-    /// FunctionService order, and the first that scores above the current page wins. Earlier pages
+    /// PageIndexComparer order, and the first that scores above the current page wins. Earlier pages
     /// are tried next, from the end of their sorted list. If none beats it, the index is kept. A
     /// current page that is not visible keeps a score of 0, so any visible page with a positive
     /// score replaces it.
     /// </summary>
     private int FindActivePage(int pageIndex)
     {
-      List<GroupSerializer> groupSerializerList1 = new List<GroupSerializer>();
-      List<GroupSerializer> groupSerializerList2 = new List<GroupSerializer>();
+      List<PageContainer> groupSerializerList1 = new List<PageContainer>();
+      List<PageContainer> groupSerializerList2 = new List<PageContainer>();
       double num1 = 0.0;
-      foreach (GroupSerializer activePage in this.activePages)
+      foreach (PageContainer activePage in this.activePages)
       {
         int index = this.activeActions.IndexOf(activePage);
         if (index == pageIndex)
         {
-          num1 = activePage.QuoteSymbol(this.activeLayoutSize);
+          num1 = activePage.GetVisibleFraction(this.activeLayoutSize);
           if (num1 > 0.99D)
             return pageIndex;
         }
@@ -3333,17 +3333,17 @@ namespace MivaFen.View
         else
           groupSerializerList2.Add(activePage);
       }
-      groupSerializerList2.Sort((IComparer<GroupSerializer>) new GroupSerializer.FunctionService());
-      foreach (GroupSerializer groupSerializer in groupSerializerList2)
+      groupSerializerList2.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
+      foreach (PageContainer groupSerializer in groupSerializerList2)
       {
-        if (groupSerializer.QuoteSymbol(this.activeLayoutSize) > num1)
+        if (groupSerializer.GetVisibleFraction(this.activeLayoutSize) > num1)
           return this.activeActions.IndexOf(groupSerializer);
       }
-      groupSerializerList1.Sort((IComparer<GroupSerializer>) new GroupSerializer.FunctionService());
+      groupSerializerList1.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
       for (int index = groupSerializerList1.Count - 1; index >= 0; --index)
       {
-        GroupSerializer groupSerializer = groupSerializerList1[index];
-        if (groupSerializer.QuoteSymbol(this.activeLayoutSize) > num1)
+        PageContainer groupSerializer = groupSerializerList1[index];
+        if (groupSerializer.GetVisibleFraction(this.activeLayoutSize) > num1)
           return this.activeActions.IndexOf(groupSerializer);
       }
       return pageIndex;
@@ -3390,7 +3390,7 @@ namespace MivaFen.View
       {
         this.SearchMenuItem(this.activeVisiblePageIndex);
         this.UpdatePageNumberIndicator();
-        pdfVisualPage = this.activeActions[this.activeVisiblePageIndex].OrderTeltanex;
+        pdfVisualPage = this.activeActions[this.activeVisiblePageIndex].VisualPage;
       }
       // Without a document the event still fires, with a null page.
       if (this.PageNumberChanged == null)
@@ -3411,7 +3411,7 @@ namespace MivaFen.View
       if (this.IsDocumentAvailable)
       {
         this.formFieldEditor.CommitEditor();
-        foreach (GroupSerializer activePage in this.activePages)
+        foreach (PageContainer activePage in this.activePages)
           activePage.SearchTextFile.ConnectPath(0);
         double x = 0.0;
         double y = 0.0;
@@ -3495,8 +3495,8 @@ namespace MivaFen.View
       }
       ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
-      // Only Y is set here, and X is left to CenterDocument. An UncheckPane of 120 gives Y = -119.
-      this.documentSize.Y = (double) -(this.activeActions[this.activeVisiblePageIndex].UncheckPane - 1);
+      // Only Y is set here, and X is left to CenterDocument. A PageY of 120 gives Y = -119.
+      this.documentSize.Y = (double) -(this.activeActions[this.activeVisiblePageIndex].PageY - 1);
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
@@ -3512,7 +3512,7 @@ namespace MivaFen.View
       this.activeVisiblePageIndex = pageIndex;
       if (this.PageNumberChanged == null)
         return;
-      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[pageIndex].OrderTeltanex, pageIndex));
+      this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[pageIndex].VisualPage, pageIndex));
     }
 
     internal void UncheckDialog(PdfVisualPageDeleteEventArgs pageEventArgs)
@@ -3542,8 +3542,8 @@ namespace MivaFen.View
 
     private void UpdateInteractionMode()
     {
-      foreach (GroupSerializer activePage in this.activePages)
-        activePage.ViewProcess(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);
+      foreach (PageContainer activePage in this.activePages)
+        activePage.ShowLinkCursors(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);
     }
 
     #endregion
@@ -3577,9 +3577,9 @@ namespace MivaFen.View
       int pageCount = this.documentView.Pages.Count;
       for (int index = 0; index < pageCount; ++index)
       {
-        GroupSerializer page = new GroupSerializer(this.documentView.Pages[index], this);
+        PageContainer page = new PageContainer(this.documentView.Pages[index], this);
         this.activeActions.Add(page);
-        this.activePaths[page.OrderTeltanex] = page;
+        this.activePaths[page.VisualPage] = page;
       }
       // The FitWidth zoom is computed before RebuildFile so the layout uses it. The set is silent,
       // so ZoomChanged is raised here.
@@ -3607,7 +3607,7 @@ namespace MivaFen.View
       this.uPdfPagesView.Children.Clear();
       this.activePaths.Clear();
       this.activePages.Clear();
-      foreach (GroupSerializer page in this.activeActions)
+      foreach (PageContainer page in this.activeActions)
       {
         if (page.DisableDrive != null)
         {

@@ -163,20 +163,20 @@ namespace MivaFen.View
         }
 
         /// <summary>
-        /// Only pages in visiblePages are updated. annotations selects DetachIcon; otherwise
-        /// RemoveContext is called.
+        /// Only pages in visiblePages are updated. annotations selects SetAnnotationsVisible; otherwise
+        /// SetFieldsVisible is called.
         /// </summary>
         private void UpdateAnnotationsVisibility(bool annotations, bool visible)
         {
-            foreach (GroupSerializer pageAppearance in visiblePages)
+            foreach (PageContainer pageAppearance in visiblePages)
             {
                 if (annotations)
                 {
-                    pageAppearance.DetachIcon(visible);
+                    pageAppearance.SetAnnotationsVisible(visible);
                 }
                 else
                 {
-                    pageAppearance.RemoveContext(visible);
+                    pageAppearance.SetFieldsVisible(visible);
                 }
             }
         }
@@ -234,9 +234,9 @@ namespace MivaFen.View
         /// </summary>
         private void OnPageInserted(ConfigService change)
         {
-            GroupSerializer pageAppearance = new GroupSerializer(document.Pages[change.DeletePath], this);
+            PageContainer pageAppearance = new PageContainer(document.Pages[change.DeletePath], this);
             pageAppearances.Insert(change.DeletePath, pageAppearance);
-            pageAppearanceMap[pageAppearance.OrderTeltanex] = pageAppearance;
+            pageAppearanceMap[pageAppearance.VisualPage] = pageAppearance;
 
             // The order matters. Sizes are rebuilt first, the offset is clamped to them, the
             // scroll bars are set from the clamped offset, visibility is computed from the new
@@ -277,7 +277,7 @@ namespace MivaFen.View
                 // of it shifts its index, so its position is looked up again afterwards. Example:
                 // list A B C D, moving A to index 3 (before D): after removing A the list is B C
                 // D, D is found at 2, and inserting A there gives B C A D.
-                GroupSerializer target = pageAppearances[index];
+                PageContainer target = pageAppearances[index];
                 foreach (PdfVisualPage page in change.OpenDevice)
                 {
                     pageAppearances.Remove(pageAppearanceMap[page]);
@@ -318,9 +318,9 @@ namespace MivaFen.View
                 DisableWindow();
             }
 
-            GroupSerializer removedPage = pageAppearances[change.DeletePath];
+            PageContainer removedPage = pageAppearances[change.DeletePath];
             pageAppearances.RemoveAt(change.DeletePath);
-            pageAppearanceMap.Remove(removedPage.OrderTeltanex);
+            pageAppearanceMap.Remove(removedPage.VisualPage);
 
             // With no pages left there is nothing to lay out, so the display area is cleared.
             if (pageAppearances.Count == 0)
@@ -357,15 +357,15 @@ namespace MivaFen.View
             // is rebuilt.
             if (pageNumberChanged && PageNumberChanged != null)
             {
-                PageNumberChanged(this, new PdfVisualPageEventArgs(pageAppearances[currentPageNumber].OrderTeltanex, currentPageNumber));
+                PageNumberChanged(this, new PdfVisualPageEventArgs(pageAppearances[currentPageNumber].VisualPage, currentPageNumber));
             }
         }
 
         private void RefreshPage(int pageIndex)
         {
-            GroupSerializer pageAppearance = pageAppearances[pageIndex];
+            PageContainer pageAppearance = pageAppearances[pageIndex];
             pageAppearance.SortCommand(0);
-            tileManager.InvalidateTiles(pageAppearance.OrderTeltanex.ConnectPath);
+            tileManager.InvalidateTiles(pageAppearance.VisualPage.ConnectPath);
 
             ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
             if (viewer != null)
@@ -390,8 +390,8 @@ namespace MivaFen.View
             change.ShowDockingPane.Values.CopyTo(indices, 0);
             Array.Sort(indices);
 
-            GroupSerializer pageAppearance = pageAppearances[change.DeletePath];
-            List<ResourceTable> annotations = pageAppearance.BuildAssembly;
+            PageContainer pageAppearance = pageAppearances[change.DeletePath];
+            List<ResourceTable> annotations = pageAppearance.Overlays;
             ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
             // In the viewer's children the annotation elements start after CloseFunction leading
             // children, so annotation index i is child offset + i.
@@ -438,11 +438,11 @@ namespace MivaFen.View
 
         private void OnAnnotationsMoved(PaneManager change, bool resized)
         {
-            GroupSerializer pageAppearance = pageAppearances[change.DeletePath];
+            PageContainer pageAppearance = pageAppearances[change.DeletePath];
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
-                ResourceTable annotation = pageAppearance.BuildAssembly[entry.Value];
-                Rect bounds = pageAppearance.ShowProcess(annotation.GenerateQueue.VisualRectangle);
+                ResourceTable annotation = pageAppearance.Overlays[entry.Value];
+                Rect bounds = pageAppearance.ToPixelRect(annotation.GenerateQueue.VisualRectangle);
                 MemoryLoader annotationViewer = annotation.DisableDrive as MemoryLoader;
 
                 // Rounded half up to whole pixels for non-negative values. Example: 12.5 becomes
@@ -474,7 +474,7 @@ namespace MivaFen.View
 
         private void OnAnnotationsRemoved(PaneManager change)
         {
-            GroupSerializer pageAppearance = pageAppearances[change.DeletePath];
+            PageContainer pageAppearance = pageAppearances[change.DeletePath];
             ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
             AnnotationEditAssistant handler = interactionHandler as AnnotationEditAssistant;
 
@@ -482,7 +482,7 @@ namespace MivaFen.View
             if (change.ShowDockingPane == null)
             {
                 // all annotations removed
-                pageAppearance.ShowNode();
+                pageAppearance.ClearOverlays();
                 if (handler != null)
                 {
                     handler.ProcessEmulator();
@@ -497,7 +497,7 @@ namespace MivaFen.View
             else
             {
                 List<ResourceTable> removedAnnotations = new List<ResourceTable>();
-                List<ResourceTable> annotations = pageAppearance.BuildAssembly;
+                List<ResourceTable> annotations = pageAppearance.Overlays;
                 // Matches are found by annotation object, not by index, and are only collected
                 // here. Removal happens in the later loops, so the list is not changed while it is
                 // being indexed.
@@ -526,7 +526,7 @@ namespace MivaFen.View
 
                     // DisableDrive is cleared whether or not a viewer exists.
                     removedAnnotations[i].DisableDrive = null;
-                    pageAppearance.AddQueue(removedAnnotations[i]);
+                    pageAppearance.RemoveOverlay(removedAnnotations[i]);
                 }
             }
         }
@@ -535,7 +535,7 @@ namespace MivaFen.View
         {
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
-                ResourceTable annotation = pageAppearances[change.DeletePath].BuildAssembly[entry.Value];
+                ResourceTable annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
                 MemoryLoader annotationViewer = annotation.DisableDrive as MemoryLoader;
                 if (annotationViewer != null)
                 {
@@ -632,7 +632,7 @@ namespace MivaFen.View
         private HashSet<DependencyProperty> suppressedProperties = new HashSet<DependencyProperty>(); // Set of DependencyProperty for which changes should be ignored
 
         private HashSet<int> renderingPages;
-        private HashSet<GroupSerializer> visiblePages;
+        private HashSet<PageContainer> visiblePages;
         private WindowSettings logger;
         private ContextTable container;
         private bool isRuntime;
@@ -648,12 +648,12 @@ namespace MivaFen.View
         /// layout size in device pixels.
         /// </summary>
         private Rect contentBounds;
-        private Dictionary<PdfVisualPage, GroupSerializer> pageAppearanceMap;
+        private Dictionary<PdfVisualPage, PageContainer> pageAppearanceMap;
         /// <summary>
         /// Kept in document page order, with pageAppearanceMap holding the same entries keyed by
         /// page.
         /// </summary>
-        private List<GroupSerializer> pageAppearances;
+        private List<PageContainer> pageAppearances;
         private SynchronizationContext uiContext;
         private PathVisualAppearance selectionRectangleAppearance;
         /// <summary>
@@ -843,9 +843,9 @@ namespace MivaFen.View
                 return;
             }
 
-            GroupSerializer visualPageAppearance = pageAppearances[pageIndex];
+            PageContainer visualPageAppearance = pageAppearances[pageIndex];
 
-            Point realCoordinates = visualPageAppearance.CloseFunction(x, y);
+            Point realCoordinates = visualPageAppearance.ToPixelPoint(x, y);
             realCoordinates.X = realCoordinates.X + visualPageAppearance.JoinImage;
             realCoordinates.Y = realCoordinates.Y + visualPageAppearance.AttachProject;
 
@@ -871,8 +871,8 @@ namespace MivaFen.View
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
             }
-            contentBounds.X = -(pageAppearances[pageNumber].SavePackage - 1);
-            contentBounds.Y = -(pageAppearances[pageNumber].UncheckPane - 1);
+            contentBounds.X = -(pageAppearances[pageNumber].PageX - 1);
+            contentBounds.Y = -(pageAppearances[pageNumber].PageY - 1);
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
@@ -1109,7 +1109,7 @@ namespace MivaFen.View
                     SearchMenuItem(currentPageNumber);
                 }
 
-                visualPage = pageAppearances[currentPageNumber].OrderTeltanex;
+                visualPage = pageAppearances[currentPageNumber].VisualPage;
                 DisableWindow();
                 ChangeAssistant(pageAppearances[currentPageNumber]);
             }
@@ -1125,7 +1125,7 @@ namespace MivaFen.View
         /// Without an adorner layer nothing is added, and currentPageAdorner keeps its previous
         /// value.
         /// </summary>
-        internal void ChangeAssistant(GroupSerializer visualPageAppearance)
+        internal void ChangeAssistant(PageContainer visualPageAppearance)
         {
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
             if (layer != null)
@@ -1197,7 +1197,7 @@ namespace MivaFen.View
                     contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                     // The offset is re-anchored on the current page's vertical position and then
                     // clamped by AlignContent.
-                    contentBounds.Y = -(pageAppearances[currentPageNumber].UncheckPane - 1);
+                    contentBounds.Y = -(pageAppearances[currentPageNumber].PageY - 1);
                     AlignContent();
                     UpdateScrollBars();
                     UpdateVisiblePages();
@@ -1215,7 +1215,7 @@ namespace MivaFen.View
             // zoom level changed
             if (IsDocumentAvailable)
             {
-                foreach (GroupSerializer pageAppearance in visiblePages)
+                foreach (PageContainer pageAppearance in visiblePages)
                 {
                     pageAppearance.SearchTextFile.ConnectPath(0);
                 }
@@ -1279,7 +1279,7 @@ namespace MivaFen.View
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                 // The view is re-anchored on the current page; images are not reloaded.
-                contentBounds.Y = -(pageAppearances[currentPageNumber].UncheckPane - 1);
+                contentBounds.Y = -(pageAppearances[currentPageNumber].PageY - 1);
                 AlignContent();
                 UpdateScrollBars();
                 UpdateVisiblePages();
@@ -1421,7 +1421,7 @@ namespace MivaFen.View
             cmenu.IsOpen = true;
         }
 
-        internal GroupSerializer DetachMemory(double x, double y, out string position)
+        internal PageContainer DetachMemory(double x, double y, out string position)
         {
             return pageDisplayLayout.OpenDevice(visiblePages, x, y, out position);
         }
@@ -1430,7 +1430,7 @@ namespace MivaFen.View
         /// Builds the triangular drop marker drawn beside a page during drag and drop. An empty
         /// position returns null, and an unknown position returns a figure with no segments.
         /// </summary>
-        internal PathGeometry IncreaseResource(GroupSerializer pageAppearance, string position)
+        internal PathGeometry IncreaseResource(PageContainer pageAppearance, string position)
         {
             if (String.IsNullOrEmpty(position))
             {
@@ -1482,9 +1482,9 @@ namespace MivaFen.View
                 figure.StartPoint = new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset,
                     pageAppearance.AttachProject);
                 figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject + pageAppearance.CloneView), false));
+                    pageAppearance.AttachProject + pageAppearance.LayoutHeight), false));
                 figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset - DragDropMarkerThickness,
-                    pageAppearance.AttachProject + pageAppearance.CloneView / 2), false));
+                    pageAppearance.AttachProject + pageAppearance.LayoutHeight / 2), false));
             }
             else if (position == DockingPaneScope.BatchBuildMethod(5844))
             {
@@ -1492,9 +1492,9 @@ namespace MivaFen.View
                 figure.StartPoint = new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset,
                     pageAppearance.AttachProject);
                 figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject + pageAppearance.CloneView), false));
+                    pageAppearance.AttachProject + pageAppearance.LayoutHeight), false));
                 figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset + DragDropMarkerThickness,
-                    pageAppearance.AttachProject + pageAppearance.CloneView / 2), false));
+                    pageAppearance.AttachProject + pageAppearance.LayoutHeight / 2), false));
             }
 
             return geometry;
@@ -1505,7 +1505,7 @@ namespace MivaFen.View
         /// dragged page when nothing is selected. They go before currentPageAppearance, or after it
         /// for the right and bottom marker positions.
         /// </summary>
-        internal void DeployConnection(GroupSerializer dragPointPageAppearance, GroupSerializer
+        internal void DeployConnection(PageContainer dragPointPageAppearance, PageContainer
             currentPageAppearance, string position)
         {
             bool canceled = false;
@@ -1578,7 +1578,7 @@ namespace MivaFen.View
         internal void RemoveToolbox(bool reloadImages)
         {
             // visualise
-            HashSet<GroupSerializer> visiblePagesClone = new HashSet<GroupSerializer>(visiblePages);
+            HashSet<PageContainer> visiblePagesClone = new HashSet<PageContainer>(visiblePages);
             List<ViewQueue> unusedViewers = new List<ViewQueue>();
             // The loop walks backwards because children are removed at index i inside it.
             for (int i = container.Children.Count - 1; i >= 0; --i)
@@ -1586,7 +1586,7 @@ namespace MivaFen.View
                 ViewQueue viewer = container.Children[i] as ViewQueue;
                 if (null != viewer)
                 {
-                    GroupSerializer pageAppearance = (GroupSerializer)viewer.BuildActivator;
+                    PageContainer pageAppearance = (PageContainer)viewer.BuildActivator;
 
                     if (!visiblePages.Contains(pageAppearance))
                     {
@@ -1595,10 +1595,10 @@ namespace MivaFen.View
                         viewer.CopyEmulator();
                         if (selectionManager.PageIsSelected(pageAppearance))
                         {
-                            pageAppearance.AddAddin();
+                            pageAppearance.RemoveHighlightAdorner();
                         }
                         pageAppearance.DisableDrive = null;
-                        pageAppearance.EditAssistant();
+                        pageAppearance.CancelRendering();
                         pageAppearance.SortCommand(0);
                         viewer.SortConnection();
                         viewer.SelectStore();
@@ -1633,7 +1633,7 @@ namespace MivaFen.View
                             TextBlock textBlock = container.Children[i + 1] as TextBlock;
                             textBlock.Text = (pageAppearances.IndexOf(pageAppearance) + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             textBlock.FontSize = FONT_HEIGHT;
-                            textBlock.Width = pageAppearance.DeleteDialog;
+                            textBlock.Width = pageAppearance.LayoutWidth;
                             textBlock.TextAlignment = TextAlignment.Center;
                             Canvas.SetLeft(textBlock, AdjustSizeWithScreenDpi(pageAppearance.JoinImage));
                             Canvas.SetTop(textBlock, AdjustSizeWithScreenDpi(pageAppearance.AttachProject + pageAppearance.PrintAspect + PageNumberOffset));
@@ -1652,7 +1652,7 @@ namespace MivaFen.View
             }
 
             // new images
-            foreach (GroupSerializer pageAppearance in visiblePagesClone)
+            foreach (PageContainer pageAppearance in visiblePagesClone)
             {
                 // reuse old viewers for better performance
                 ViewQueue viewer = null;
@@ -1680,7 +1680,7 @@ namespace MivaFen.View
                 textBox.Tag = DockingPaneScope.BatchBuildMethod(5794);
                 textBox.Text = (pageAppearances.IndexOf(pageAppearance) + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 textBox.FontSize = FONT_HEIGHT;
-                textBox.Width = pageAppearance.DeleteDialog;
+                textBox.Width = pageAppearance.LayoutWidth;
                 textBox.TextAlignment = TextAlignment.Center;
                 textBox.Visibility = ShowPageNumbers ? Visibility.Visible : Visibility.Collapsed;
                 container.Children.Add(textBox);
@@ -1696,7 +1696,7 @@ namespace MivaFen.View
                 // draw border if needed
                 if (selectionManager.PageIsSelected(pageAppearance))
                 {
-                    pageAppearance.JoinActivator(selectionRectangleAppearance);
+                    pageAppearance.AddHighlightAdorner(selectionRectangleAppearance);
                 }
             }
         }
@@ -1730,7 +1730,7 @@ namespace MivaFen.View
 
             if (this.PageRenderingStarted != null)
             {
-                this.PageRenderingStarted(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].OrderTeltanex, pageNumber));
+                this.PageRenderingStarted(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].VisualPage, pageNumber));
             }
         }
 
@@ -1745,7 +1745,7 @@ namespace MivaFen.View
 
             if (this.PageRenderingCompleted != null)
             {
-                this.PageRenderingCompleted(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].OrderTeltanex, pageNumber));
+                this.PageRenderingCompleted(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].VisualPage, pageNumber));
             }
         }
 
@@ -1760,7 +1760,7 @@ namespace MivaFen.View
 
             if (this.PageRenderingCancelled != null)
             {
-                this.PageRenderingCancelled(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].OrderTeltanex, pageNumber));
+                this.PageRenderingCancelled(this, new PdfVisualPageEventArgs(pageAppearances[pageNumber].VisualPage, pageNumber));
             }
         }
 
@@ -1781,7 +1781,7 @@ namespace MivaFen.View
         public int GetPageIndex(object displayedPage)
         {
             // Returns -1 when the object is not in the list.
-            return pageAppearances.IndexOf((GroupSerializer)displayedPage);
+            return pageAppearances.IndexOf((PageContainer)displayedPage);
         }
 
         /// <summary>
@@ -2276,9 +2276,9 @@ namespace MivaFen.View
             int pageCount = Document.Pages.Count;
             for (int i = 0; i < pageCount; ++i)
             {
-                GroupSerializer pageAppearance = new GroupSerializer(Document.Pages[i], this);
+                PageContainer pageAppearance = new PageContainer(Document.Pages[i], this);
                 pageAppearances.Add(pageAppearance);
-                pageAppearanceMap[pageAppearance.OrderTeltanex] = pageAppearance;
+                pageAppearanceMap[pageAppearance.VisualPage] = pageAppearance;
             }
 
             RebuildFile();
@@ -2308,7 +2308,7 @@ namespace MivaFen.View
             container.Children.Clear();
             pageAppearanceMap.Clear();
             visiblePages.Clear();
-            foreach (GroupSerializer subLine in pageAppearances)
+            foreach (PageContainer subLine in pageAppearances)
             {
                 if (null != subLine.DisableDrive)
                 {

@@ -32,9 +32,9 @@ namespace MivaFen.View
             ShowPageNumbers = true;
             Zoom = 100;
 
-            pageAppearances = new List<GroupSerializer>();
-            visiblePages = new HashSet<GroupSerializer>();
-            pageAppearanceMap = new Dictionary<PdfVisualPage, GroupSerializer>();
+            pageAppearances = new List<PageContainer>();
+            visiblePages = new HashSet<PageContainer>();
+            pageAppearanceMap = new Dictionary<PdfVisualPage, PageContainer>();
             renderingPages = new HashSet<int>();
             // Taken from the thread that runs the constructor.
             uiContext = SynchronizationContext.Current;

@@ -525,14 +525,14 @@ namespace MivaFen.View
 
 			foreach (AssemblyContext view in views)
 			{
-				var visiblePages = (HashSet<GroupSerializer>)view.VisiblePages;
+				var visiblePages = (HashSet<PageContainer>)view.VisiblePages;
 
 				int[] hashCodes = new int[visiblePages.Count];
 				int index = 0;
 
-				foreach (GroupSerializer visiblePage in visiblePages)
+				foreach (PageContainer visiblePage in visiblePages)
 				{
-					hashCodes[index] = visiblePage.OrderTeltanex.Page.GetHashCode();
+					hashCodes[index] = visiblePage.VisualPage.Page.GetHashCode();
 					index++;
 				}
 

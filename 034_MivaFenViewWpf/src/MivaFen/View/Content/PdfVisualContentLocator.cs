@@ -45,7 +45,7 @@ namespace MivaFen.View.Content
         /// <returns>Text search results collection.</returns>
         public PdfVisualTextSearchResultCollection SearchText(string text, PdfVisualSearchRange searchRange,  PdfVisualTextSearchOptions searchOptions, bool incrementalHighlight)
         {
-            List<GroupSerializer> pages = (List<GroupSerializer>)m_DocumentView.Pages;
+            List<PageContainer> pages = (List<PageContainer>)m_DocumentView.Pages;
 
             // Kept so that the Next and Previous methods refuse to step after a search that
             // highlighted everything at once.
@@ -61,10 +61,10 @@ namespace MivaFen.View.Content
                     pagesToSearch = new int[1] { m_DocumentView.PageNumber };
                     break;
                 case PdfVisualSearchRange.VisiblePages:
-                    var visiblePages = (HashSet<GroupSerializer>)m_DocumentView.VisiblePages;
+                    var visiblePages = (HashSet<PageContainer>)m_DocumentView.VisiblePages;
                     pagesToSearch = new int[visiblePages.Count];
                     int pagesCount = 0;
-                    foreach (GroupSerializer visiblePage in visiblePages)
+                    foreach (PageContainer visiblePage in visiblePages)
                     {
                         // IndexOf returns -1 for a visible page that is not in Pages, and such an
                         // entry would make the page lookup below throw.
@@ -96,11 +96,11 @@ namespace MivaFen.View.Content
 
             for (int i = 0; i < pagesToSearch.Length; i++)
             {
-                PdfTextSearchResultCollection searchResults = new PdfContentExtractor(pages[pagesToSearch[i]].OrderTeltanex.Page).SearchText(text, textSearchOptions, extractionContext);
+                PdfTextSearchResultCollection searchResults = new PdfContentExtractor(pages[pagesToSearch[i]].VisualPage.Page).SearchText(text, textSearchOptions, extractionContext);
 
                 for (int s = 0; s < searchResults.Count; s++)
                 {
-                    m_SearchResults.Add(new PdfVisualTextSearchResult(searchResults[s], pages[pagesToSearch[i]].OrderTeltanex));
+                    m_SearchResults.Add(new PdfVisualTextSearchResult(searchResults[s], pages[pagesToSearch[i]].VisualPage));
                 }
             }
 

@@ -64,7 +64,7 @@ namespace MivaFen.View.Layouts
         /// Returns the zoom percentage at which the current page's row fits availableSize. Each
         /// page adds spacing plus a 2 pixel border, and the offset is counted at both ends.
         /// </summary>
-        internal override int SelectAssistant(List<Wpf.GroupSerializer> pageProcessingInfos, int currentPageIndex, int availableSize, int pageOffsetY, int pageSpacing, double zoomFactor)
+        internal override int SelectAssistant(List<Wpf.PageContainer> pageProcessingInfos, int currentPageIndex, int availableSize, int pageOffsetY, int pageSpacing, double zoomFactor)
         {
             int num = Math.Min(this.columns == 0 ? 1 : this.columns, pageProcessingInfos.Count);
             // Rounds down to the first page of the row. With 3 columns, page 7 starts its row at
@@ -75,7 +75,7 @@ namespace MivaFen.View.Layouts
             int accumulateY = pageOffsetY;
             for (int i = num2; i < num3; i++)
             {
-                PdfPage page = pageProcessingInfos[i].OrderTeltanex.Page;
+                PdfPage page = pageProcessingInfos[i].VisualPage.Page;
                 int[] array = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * zoomFactor, page.UserUnit * zoomFactor);
                 num4 += (double)(array[2] - array[0]);
                 accumulateY += pageSpacing + 2;
@@ -84,7 +84,7 @@ namespace MivaFen.View.Layouts
             return (int)(100.0 * (double)(availableSize - accumulateY) / num4);
         }
 
-        internal override Wpf.ToolboxLoader ReplaceFile(List<Wpf.GroupSerializer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
+        internal override Wpf.ToolboxLoader ReplaceFile(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
         {
             int num = 0;
             int num2 = 0;
@@ -100,14 +100,14 @@ namespace MivaFen.View.Layouts
                 {
                     int num4 = num3 / this.actualColumns;
                     int num5 = num3 % this.actualColumns;
-                    if (this.columnWidths[num5] < pageProcessingInfos[num3].DeleteDialog)
+                    if (this.columnWidths[num5] < pageProcessingInfos[num3].LayoutWidth)
                     {
-                        this.columnWidths[num5] = pageProcessingInfos[num3].DeleteDialog;
+                        this.columnWidths[num5] = pageProcessingInfos[num3].LayoutWidth;
                     }
 
-                    if (this.rowHeights[num4] < pageProcessingInfos[num3].CloneView)
+                    if (this.rowHeights[num4] < pageProcessingInfos[num3].LayoutHeight)
                     {
-                        this.rowHeights[num4] = pageProcessingInfos[num3].CloneView;
+                        this.rowHeights[num4] = pageProcessingInfos[num3].LayoutHeight;
                     }
 
                     num3++;
@@ -149,12 +149,12 @@ namespace MivaFen.View.Layouts
                         num9 = 0;
                     }
 
-                    pageProcessingInfos[num11].JoinForm = num12;
-                    pageProcessingInfos[num11].LoadGroup = num13;
+                    pageProcessingInfos[num11].Row = num12;
+                    pageProcessingInfos[num11].Column = num13;
                     // Each page is centred within its column width and row height. The +1 skips
-                    // the border counted in DeleteDialog.
-                    pageProcessingInfos[num11].SavePackage = num7 + num9 + num13 * num6 + 1 + (this.columnWidths[num13] - pageProcessingInfos[num11].DeleteDialog) / 2;
-                    pageProcessingInfos[num11].UncheckPane = pageOffsetYMin + num10 + num12 * maxPageHeight + 1 + (this.rowHeights[num12] - pageProcessingInfos[num11].CloneView) / 2;
+                    // the border counted in LayoutWidth.
+                    pageProcessingInfos[num11].PageX = num7 + num9 + num13 * num6 + 1 + (this.columnWidths[num13] - pageProcessingInfos[num11].LayoutWidth) / 2;
+                    pageProcessingInfos[num11].PageY = pageOffsetYMin + num10 + num12 * maxPageHeight + 1 + (this.rowHeights[num12] - pageProcessingInfos[num11].LayoutHeight) / 2;
                     num9 += this.columnWidths[num13];
                     num11++;
                 }
@@ -183,7 +183,7 @@ namespace MivaFen.View.Layouts
         /// In automatic mode, adds columns while the total width still fits the viewport. It stops
         /// before the count exceeds the number of pages, then steps back one.
         /// </summary>
-        private int DeletePath(List<Wpf.GroupSerializer> pageProcessingInfos, int pageOffsetXMin, int maxPageHeight)
+        private int DeletePath(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetXMin, int maxPageHeight)
         {
             int num = 1;
             if (this.columns >= 1)
@@ -202,9 +202,9 @@ namespace MivaFen.View.Layouts
                         int num4 = i;
                         while (num4 < pageProcessingInfos.Count)
                         {
-                            if (num3 < pageProcessingInfos[num4].DeleteDialog)
+                            if (num3 < pageProcessingInfos[num4].LayoutWidth)
                             {
-                                num3 = pageProcessingInfos[num4].DeleteDialog;
+                                num3 = pageProcessingInfos[num4].LayoutWidth;
                             }
 
                             num4 += num;
@@ -256,10 +256,10 @@ namespace MivaFen.View.Layouts
         #region Helper classes
         internal class ActivatorScope
         {
-            private Wpf.GroupSerializer pageProcessingInfo;
+            private Wpf.PageContainer pageProcessingInfo;
             private int[][] regions;
 
-            internal ActivatorScope(Wpf.GroupSerializer pageProcessingInfo)
+            internal ActivatorScope(Wpf.PageContainer pageProcessingInfo)
             {
                 this.pageProcessingInfo = pageProcessingInfo;
                 this.regions = new int[4][];
@@ -269,7 +269,7 @@ namespace MivaFen.View.Layouts
                 this.regions[3] = new int[4];
             }
 
-            internal Wpf.GroupSerializer GenerateIcon
+            internal Wpf.PageContainer GenerateIcon
             {
                 get
                 {

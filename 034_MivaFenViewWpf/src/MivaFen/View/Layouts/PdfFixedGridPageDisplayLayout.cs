@@ -44,7 +44,7 @@ namespace MivaFen.View.Layouts
             _actualPageRowIndex = 0;
         }
 
-        internal override int SelectAssistant(List<GroupSerializer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal override int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
             // Fit-to-width zoom in percent for the grid row that holds pageIndex; with a 2x2 grid
             // and pageIndex 5 the row is pages 4..5.
@@ -58,7 +58,7 @@ namespace MivaFen.View.Layouts
             int contentWidth = columnGap;
             for (int index = pageRowStart; index < pageRowEnd; index++)
             {
-                var page = pages[index].OrderTeltanex.Page;
+                var page = pages[index].VisualPage.Page;
                 int[] pageImageBox = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * dip, page.UserUnit * dip);
                 pagesOutputWidth += pageImageBox[2] - pageImageBox[0];
                 contentWidth += columnGap + 2;
@@ -76,7 +76,7 @@ namespace MivaFen.View.Layouts
         /// The visible range is the current grid only, with endIndex exclusive and clamped to the
         /// page count.
         /// </summary>
-        internal override void ShowDockingPane(List<GroupSerializer> pages, out int startIndex, out int endIndex)
+        internal override void ShowDockingPane(List<PageContainer> pages, out int startIndex, out int endIndex)
         {
             int pageCountPerGrid = _rows * _columns;
             startIndex = _actualPageRowIndex * pageCountPerGrid;
@@ -87,7 +87,7 @@ namespace MivaFen.View.Layouts
         /// Screen positions are updated only for the pages of the current grid; pages outside it
         /// keep their old values.
         /// </summary>
-        internal override void GenerateMenuItem(List<GroupSerializer> pages, int horizontalOffset, int verticalOffset)
+        internal override void GenerateMenuItem(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
         {
             int pageCountPerGrid = _rows * _columns;
             int gridStart = _actualPageRowIndex * pageCountPerGrid;
@@ -95,8 +95,8 @@ namespace MivaFen.View.Layouts
 
             for (int i = gridStart; i < gridEnd; i++)
             {
-                pages[i].JoinImage = horizontalOffset + pages[i].SavePackage;
-                pages[i].AttachProject = verticalOffset + pages[i].UncheckPane;
+                pages[i].JoinImage = horizontalOffset + pages[i].PageX;
+                pages[i].AttachProject = verticalOffset + pages[i].PageY;
             }
         }
 
@@ -104,7 +104,7 @@ namespace MivaFen.View.Layouts
         /// Places the pages of the current grid and returns the layout size. An empty list returns
         /// 0 x 0 and leaves the row, column and grid state unchanged.
         /// </summary>
-        internal override ToolboxLoader ReplaceFile(List<GroupSerializer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -135,14 +135,14 @@ namespace MivaFen.View.Layouts
                     int rowIndex = (pageIndex - gridStart) / actualColumns;
                     int columnIndex = (pageIndex - gridStart) % actualColumns;
 
-                    if (_maxColumnWidths[columnIndex] < pages[pageIndex].DeleteDialog)
+                    if (_maxColumnWidths[columnIndex] < pages[pageIndex].LayoutWidth)
                     {
-                        _maxColumnWidths[columnIndex] = pages[pageIndex].DeleteDialog;
+                        _maxColumnWidths[columnIndex] = pages[pageIndex].LayoutWidth;
                     }
 
-                    if (_maxRowHeigths[rowIndex] < pages[pageIndex].CloneView)
+                    if (_maxRowHeigths[rowIndex] < pages[pageIndex].LayoutHeight)
                     {
-                        _maxRowHeigths[rowIndex] = pages[pageIndex].CloneView;
+                        _maxRowHeigths[rowIndex] = pages[pageIndex].LayoutHeight;
                     }
                 }
 
@@ -164,12 +164,12 @@ namespace MivaFen.View.Layouts
                     }
 
                     var pageClient = pages[pageIndex];
-                    pageClient.JoinForm = rowIndex;
-                    pageClient.LoadGroup = columnIndex;
+                    pageClient.Row = rowIndex;
+                    pageClient.Column = columnIndex;
                     // Pages are centered in a column as wide as its widest page. The + 1 leaves
                     // room for the border that is counted as 2 in SelectAssistant.
-                    pageClient.SavePackage = horizontalMargin + columnOffset + columnIndex * columnGap + 1 + (_maxColumnWidths[columnIndex] - pageClient.DeleteDialog) / 2;
-                    pageClient.UncheckPane = verticalMargin + rowOffset + rowIndex * rowGap + 1 + (_maxRowHeigths[rowIndex] - pageClient.CloneView) / 2;
+                    pageClient.PageX = horizontalMargin + columnOffset + columnIndex * columnGap + 1 + (_maxColumnWidths[columnIndex] - pageClient.LayoutWidth) / 2;
+                    pageClient.PageY = verticalMargin + rowOffset + rowIndex * rowGap + 1 + (_maxRowHeigths[rowIndex] - pageClient.LayoutHeight) / 2;
 
                     columnOffset += _maxColumnWidths[columnIndex];
                 }

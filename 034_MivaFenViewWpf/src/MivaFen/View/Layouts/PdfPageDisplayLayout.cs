@@ -34,30 +34,30 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// The default zoom is 100 percent, and the default range is all pages.
         /// </summary>
-        internal virtual int SelectAssistant(List<GroupSerializer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal virtual int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
             return 100;
         }
 
-        internal virtual void ShowDockingPane(List<GroupSerializer> pages, out int startIndex, out int endIndex)
+        internal virtual void ShowDockingPane(List<PageContainer> pages, out int startIndex, out int endIndex)
         {
             startIndex = 0;
             endIndex = pages.Count;
         }
 
-        internal virtual void GenerateMenuItem(List<GroupSerializer> pages, int horizontalOffset, int verticalOffset)
+        internal virtual void GenerateMenuItem(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
         {
             for (int i = 0; i < pages.Count; i++)
             {
-                pages[i].JoinImage = horizontalOffset + pages[i].SavePackage;
-                pages[i].AttachProject = verticalOffset + pages[i].UncheckPane;
+                pages[i].JoinImage = horizontalOffset + pages[i].PageX;
+                pages[i].AttachProject = verticalOffset + pages[i].PageY;
             }
         }
 
         /// <summary>
         /// The base layout has no arrangement and returns a default size.
         /// </summary>
-        internal virtual ToolboxLoader ReplaceFile(List<GroupSerializer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal virtual ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             return default(ToolboxLoader);
         }
@@ -71,7 +71,7 @@ namespace MivaFen.View.Layouts
         /// Finds the visible tile whose navigation region holds the given offset. Returns null if
         /// none does. neighborText stays empty then.
         /// </summary>
-        internal GroupSerializer OpenDevice(HashSet<GroupSerializer> visibleTiles, double horizontalOffset, double verticalOffset, out string neighborText)
+        internal PageContainer OpenDevice(HashSet<PageContainer> visibleTiles, double horizontalOffset, double verticalOffset, out string neighborText)
         {
             neighborText = string.Empty;
 
@@ -162,7 +162,7 @@ namespace MivaFen.View.Layouts
         /// The matrix covers only the bounding box of the visible tiles, so cells with no visible
         /// tile stay null.
         /// </summary>
-        private PdfColumnBasedPageDisplayLayout.ActivatorScope[,] BuildTileMatrix(HashSet<GroupSerializer> visibleTiles)
+        private PdfColumnBasedPageDisplayLayout.ActivatorScope[,] BuildTileMatrix(HashSet<PageContainer> visibleTiles)
         {
             // An empty set leaves min at int.MaxValue and max at int.MinValue, so the sizes
             // computed below are not meaningful. Callers pass a non-empty set.
@@ -176,7 +176,7 @@ namespace MivaFen.View.Layouts
             {
                 // Two tiles with the same row and column would overwrite each other; the last one
                 // enumerated wins.
-                matrix[tile.JoinForm - minRow, tile.LoadGroup - minColumn] = new PdfColumnBasedPageDisplayLayout.ActivatorScope(tile);
+                matrix[tile.Row - minRow, tile.Column - minColumn] = new PdfColumnBasedPageDisplayLayout.ActivatorScope(tile);
             }
 
             // Each row or column uses two slots: the start position, then the extent (bottom or
@@ -204,7 +204,7 @@ namespace MivaFen.View.Layouts
             return matrix;
         }
 
-        private void GetTileRange(HashSet<GroupSerializer> visibleTiles, out int minRow, out int minColumn, out int maxRow, out int maxColumn)
+        private void GetTileRange(HashSet<PageContainer> visibleTiles, out int minRow, out int minColumn, out int maxRow, out int maxColumn)
         {
             minRow = int.MaxValue;
             minColumn = int.MaxValue;
@@ -213,24 +213,24 @@ namespace MivaFen.View.Layouts
 
             foreach (var tile in visibleTiles)
             {
-                if (tile.JoinForm < minRow)
+                if (tile.Row < minRow)
                 {
-                    minRow = tile.JoinForm;
+                    minRow = tile.Row;
                 }
 
-                if (tile.LoadGroup < minColumn)
+                if (tile.Column < minColumn)
                 {
-                    minColumn = tile.LoadGroup;
+                    minColumn = tile.Column;
                 }
 
-                if (tile.JoinForm > maxRow)
+                if (tile.Row > maxRow)
                 {
-                    maxRow = tile.JoinForm;
+                    maxRow = tile.Row;
                 }
 
-                if (tile.LoadGroup > maxColumn)
+                if (tile.Column > maxColumn)
                 {
-                    maxColumn = tile.LoadGroup;
+                    maxColumn = tile.Column;
                 }
             }
         }

@@ -44,15 +44,15 @@ namespace MivaFen.View.Layouts
         /// Zoom fits only the page at pageIndex to the viewport, less both margins and 2 units of
         /// border. A viewport of 1000 with margins of 10 and a page 489 wide gives 200.
         /// </summary>
-        internal override int SelectAssistant(List<GroupSerializer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal override int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
-            var page = pages[pageIndex].OrderTeltanex.Page;
+            var page = pages[pageIndex].VisualPage.Page;
             int[] pageImageBox = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * dip, page.UserUnit * dip);
             int pageImageWidth = pageImageBox[2] - pageImageBox[0];
             return (int)((100.0 * (viewportWidth - 2 * horizontalMargin - 2)) / pageImageWidth);
         }
 
-        internal override ToolboxLoader ReplaceFile(List<GroupSerializer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -73,14 +73,14 @@ namespace MivaFen.View.Layouts
                     int actuallRowIndex = i % actualRows;
                     int actuallColumnIndex = i / actualRows;
 
-                    if (_maxColumnWidths[actuallColumnIndex] < pages[i].DeleteDialog)
+                    if (_maxColumnWidths[actuallColumnIndex] < pages[i].LayoutWidth)
                     {
-                        _maxColumnWidths[actuallColumnIndex] = pages[i].DeleteDialog;
+                        _maxColumnWidths[actuallColumnIndex] = pages[i].LayoutWidth;
                     }
 
-                    if (_maxRowHeigths[actuallRowIndex] < pages[i].CloneView)
+                    if (_maxRowHeigths[actuallRowIndex] < pages[i].LayoutHeight)
                     {
-                        _maxRowHeigths[actuallRowIndex] = pages[i].CloneView;
+                        _maxRowHeigths[actuallRowIndex] = pages[i].LayoutHeight;
                     }
                 }
 
@@ -102,12 +102,12 @@ namespace MivaFen.View.Layouts
                     }
 
                     var page = pages[i];
-                    page.JoinForm = actuallRowIndex;
-                    page.LoadGroup = actuallColumnIndex;
+                    page.Row = actuallRowIndex;
+                    page.Column = actuallColumnIndex;
                     // Each page is centered in its cell. The + 1 matches the border that
                     // SelectAssistant allows for.
-                    page.SavePackage = horizontalMargin + columnOffset + actuallColumnIndex * columnGap + 1 + (_maxColumnWidths[actuallColumnIndex] - page.DeleteDialog) / 2;
-                    page.UncheckPane = verticalMargin + rowOffset + actuallRowIndex * rowGap + 1 + (_maxRowHeigths[actuallRowIndex] - page.CloneView) / 2;
+                    page.PageX = horizontalMargin + columnOffset + actuallColumnIndex * columnGap + 1 + (_maxColumnWidths[actuallColumnIndex] - page.LayoutWidth) / 2;
+                    page.PageY = verticalMargin + rowOffset + actuallRowIndex * rowGap + 1 + (_maxRowHeigths[actuallRowIndex] - page.LayoutHeight) / 2;
 
                     rowOffset += _maxRowHeigths[actuallRowIndex];
                 }

@@ -14,14 +14,14 @@ namespace MivaFen.View.Wpf
     /// Per-page rendering state: pixel size at the current zoom, grid row and column, search
     /// results and annotation and form-field overlays. Pixel fields live in the base class.
     /// </summary>
-    internal class GroupSerializer : Assembly
+    internal class PageContainer : Assembly
     {
         #region  Class FunctionService 
 
-        internal class FunctionService
-            : IComparer<GroupSerializer>
+        internal class PageIndexComparer
+            : IComparer<PageContainer>
         {
-            public FunctionService()
+            public PageIndexComparer()
             {
             }
 
@@ -29,7 +29,7 @@ namespace MivaFen.View.Wpf
             /// Orders pages by their index in the viewer, so each page must be registered with
             /// ShowOptions. Subtraction is safe because page indices are non-negative and small.
             /// </summary>
-            public int Compare(GroupSerializer x, GroupSerializer y)
+            public int Compare(PageContainer x, PageContainer y)
             {
                 int result = x.ShowOptions.GetPageIndex(x);
                 int num = y.ShowOptions.GetPageIndex(y);
@@ -58,7 +58,7 @@ namespace MivaFen.View.Wpf
         /// One overlay is built per visual annotation, in annotation order. Later entries are
         /// treated as topmost by hit testing.
         /// </summary>
-        internal GroupSerializer(PdfVisualPage visualPage, AssemblyContext viewer)
+        internal PageContainer(PdfVisualPage visualPage, AssemblyContext viewer)
         {
             this.visualPage = visualPage;
             this.urlHeader = viewer;
@@ -81,7 +81,7 @@ namespace MivaFen.View.Wpf
         #endregion Construction
 
         #region Public properties
-        internal List<PdfVisualTextSearchResult> BatchBuildDomain
+        internal List<PdfVisualTextSearchResult> SearchResults
         {
             get
             {
@@ -89,7 +89,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal List<ResourceTable> BuildAssembly
+        internal List<ResourceTable> Overlays
         {
             get
             {
@@ -97,7 +97,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal PdfVisualPage OrderTeltanex
+        internal PdfVisualPage VisualPage
         {
             get
             {
@@ -105,7 +105,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int SavePackage
+        internal int PageX
         {
             get
             {
@@ -117,7 +117,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int UncheckPane
+        internal int PageY
         {
             get
             {
@@ -133,7 +133,7 @@ namespace MivaFen.View.Wpf
         /// Page pixel width plus 2. The extra 2 makes room for a one-pixel border on each side, so
         /// a 600 pixel page takes 602 in layout.
         /// </summary>
-        internal int DeleteDialog
+        internal int LayoutWidth
         {
             get
             {
@@ -142,9 +142,9 @@ namespace MivaFen.View.Wpf
         }
 
         /// <summary>
-        /// Page pixel height plus 2, for the same border as DeleteDialog.
+        /// Page pixel height plus 2, for the same border as LayoutWidth.
         /// </summary>
-        internal int CloneView
+        internal int LayoutHeight
         {
             get
             {
@@ -152,7 +152,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int JoinForm
+        internal int Row
         {
             get
             {
@@ -164,7 +164,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int LoadGroup
+        internal int Column
         {
             get
             {
@@ -361,7 +361,7 @@ namespace MivaFen.View.Wpf
         /// Visible fraction of the page inside the viewport, from 0 to 1. It becomes negative when
         /// the page lies fully outside, and divides by zero when the page size is 0.
         /// </summary>
-        internal double QuoteSymbol(Size viewportSize)
+        internal double GetVisibleFraction(Size viewportSize)
         {
             int num = Math.Max(this.firstPath, 0);
             int num2 = Math.Max(this.namesMap, 0);
@@ -374,15 +374,15 @@ namespace MivaFen.View.Wpf
         /// Converts a rectangle from page units to pixels, rounding to the nearest pixel. The
         /// result is relative to the page, not the viewport.
         /// </summary>
-        internal Rect ShowProcess(PdfVisualRectangle rectangle)
+        internal Rect ToPixelRect(PdfVisualRectangle rectangle)
         {
-            Point point = CloseFunction(rectangle.Left, rectangle.Top);
+            Point point = ToPixelPoint(rectangle.Left, rectangle.Top);
             int num = (int)((double)this.sessionDisposed * rectangle.Width / this.visualPage.Page.Width + 0.5);
             int num2 = (int)((double)this.logCollection * rectangle.Height / this.visualPage.Page.Height + 0.5);
             return new Rect(point.X, point.Y, num, num2);
         }
 
-        internal Point CloseFunction(double location_x, double location_y)
+        internal Point ToPixelPoint(double location_x, double location_y)
         {
             int num = (int)((double)this.sessionDisposed * location_x / this.visualPage.Page.Width + 0.5);
             int y = (int)((double)this.logCollection * location_y / this.visualPage.Page.Height + 0.5);
@@ -390,20 +390,20 @@ namespace MivaFen.View.Wpf
         }
 
         /// <summary>
-        /// Reverse of CloseFunction. It subtracts the page's screen origin first, so it takes
+        /// Reverse of ToPixelPoint. It subtracts the page's screen origin first, so it takes
         /// viewport pixels. Results are not rounded.
         /// </summary>
-        internal PdfPoint ViewCommand(double page_x, double page_y)
+        internal PdfPoint ToPagePoint(double page_x, double page_y)
         {
             double x = (double)this.visualPage.Page.Width * (page_x - (double)base.JoinImage) / (double)this.sessionDisposed;
             double y = (double)this.visualPage.Page.Height * (page_y - (double)base.AttachProject) / (double)this.logCollection;
             return new PdfPoint(x, y);
         }
 
-        internal PdfVisualRectangle ToggleActivity(Rect pixelBounds)
+        internal PdfVisualRectangle ToPageRectangle(Rect pixelBounds)
         {
-            PdfPoint pdfPoint = ViewCommand(pixelBounds.X, pixelBounds.Y);
-            PdfPoint pdfPoint2 = ViewCommand(pixelBounds.X + pixelBounds.Width, pixelBounds.Y + pixelBounds.Height);
+            PdfPoint pdfPoint = ToPagePoint(pixelBounds.X, pixelBounds.Y);
+            PdfPoint pdfPoint2 = ToPagePoint(pixelBounds.X + pixelBounds.Width, pixelBounds.Y + pixelBounds.Height);
             return new PdfVisualRectangle(pdfPoint.X, pdfPoint.Y, pdfPoint2.X - pdfPoint.X, pdfPoint2.Y - pdfPoint.Y);
         }
         #endregion Public methods
@@ -439,7 +439,7 @@ namespace MivaFen.View.Wpf
         /// Marks rendering as started. It must come before DetachDeployment can report completion,
         /// because that step checks isRendering.
         /// </summary>
-        internal void ToggleStream()
+        internal void BeginRendering()
         {
             this.isRenderingCompleted = false;
             this.isRendering = true;
@@ -452,7 +452,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Does nothing unless rendering is in progress, so the cancel event is never raised twice.
         /// </summary>
-        internal void EditAssistant()
+        internal void CancelRendering()
         {
             if (this.urlHeader != null)
             {
@@ -470,7 +470,7 @@ namespace MivaFen.View.Wpf
         /// Searches backwards so the overlay added last wins when overlays overlap. A hit on a
         /// hidden overlay type returns null and does not fall through to overlays beneath it.
         /// </summary>
-        internal ResourceTable FormatOptions(int location_x, int location_y)
+        internal ResourceTable GetOverlayAt(int location_x, int location_y)
         {
             ResourceTable result = null;
             for (int i = this.overlays.Count - 1; i >= 0; i--)
@@ -506,7 +506,7 @@ namespace MivaFen.View.Wpf
             return result;
         }
 
-        internal List<ResourceTable> RemoveServer(Rect pixelRect)
+        internal List<ResourceTable> GetOverlaysIn(Rect pixelRect)
         {
             List<ResourceTable> list = new List<ResourceTable>();
             int i = 0;
@@ -530,7 +530,7 @@ namespace MivaFen.View.Wpf
         /// Bounding box of the given overlays in pixels. With an empty sequence, the sentinels
         /// produce a rectangle with negative size.
         /// </summary>
-        internal Rect OrderView(IEnumerable<ResourceTable> overlays)
+        internal Rect GetPixelBounds(IEnumerable<ResourceTable> overlays)
         {
             int num = 999999;
             int num2 = -999999;
@@ -562,13 +562,13 @@ namespace MivaFen.View.Wpf
             return new Rect(num, num3, num2 - num, num4 - num3);
         }
 
-        internal void AddQueue(ResourceTable overlay)
+        internal void RemoveOverlay(ResourceTable overlay)
         {
             overlay.SelectEditor = null;
             this.overlays.Remove(overlay);
         }
 
-        internal void ShowNode()
+        internal void ClearOverlays()
         {
             int i = 0;
             while (i < this.overlays.Count)
@@ -580,7 +580,7 @@ namespace MivaFen.View.Wpf
             this.overlays.Clear();
         }
 
-        internal void DetachIcon(bool visible)
+        internal void SetAnnotationsVisible(bool visible)
         {
             int num = 0;
             while (num < this.overlays.Count)
@@ -597,7 +597,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void RemoveContext(bool visible)
+        internal void SetFieldsVisible(bool visible)
         {
             for (int i = 0; i < this.overlays.Count; i++)
             {
@@ -614,7 +614,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Replaces all highlights with a single result. It always returns false.
         /// </summary>
-        internal bool BuildActivator(PdfVisualTextSearchResult searchResult)
+        internal bool SetSearchResult(PdfVisualTextSearchResult searchResult)
         {
             this.searchResults.Clear();
             this.searchResults.Add(searchResult);
@@ -626,7 +626,7 @@ namespace MivaFen.View.Wpf
             return false;
         }
 
-        internal void HideVector(List<PdfVisualTextSearchResult> searchResults)
+        internal void SetSearchResults(List<PdfVisualTextSearchResult> searchResults)
         {
             this.searchResults.Clear();
             this.searchResults.AddRange(searchResults);
@@ -636,7 +636,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void BuildMethod()
+        internal void ClearSearchResults()
         {
             this.searchResults.Clear();
             if (this.uriHeader != null)
@@ -649,7 +649,7 @@ namespace MivaFen.View.Wpf
         /// A hand cursor is shown only on link annotations, and only while value is true. Every
         /// overlay must have a visual and an annotation here.
         /// </summary>
-        internal void ViewProcess(bool value)
+        internal void ShowLinkCursors(bool value)
         {
             int i = 0;
             while (i < this.overlays.Count)
@@ -671,7 +671,7 @@ namespace MivaFen.View.Wpf
         /// Needs an adorner layer above the page visual. Without one, nothing is added and
         /// highlightAdorner stays null.
         /// </summary>
-        internal void JoinActivator(PathVisualAppearance kind)
+        internal void AddHighlightAdorner(PathVisualAppearance kind)
         {
             if (this.uriHeader != null)
             {
@@ -684,7 +684,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void AddAddin()
+        internal void RemoveHighlightAdorner()
         {
             if (this.highlightAdorner != null)
             {
