@@ -72,23 +72,23 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal virtual void OnMouseDown(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseDown(MivaFen.View.Wpf.PageContainer container, Point viewPoint, Point pagePoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseMove(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseMove(MivaFen.View.Wpf.PageContainer container, Point viewPoint, Point pagePoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseUp(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseUp(MivaFen.View.Wpf.PageContainer container, Point viewPoint, Point pagePoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseDoubleClick(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseDoubleClick(MivaFen.View.Wpf.PageContainer container, Point viewPoint, Point pagePoint, MouseButton button)
 		{
 		}
 
-		internal virtual void OnMouseLeave(MivaFen.View.Wpf.PageContainer container, Point pagePoint, Point viewPoint, MouseButton button)
+		internal virtual void OnMouseLeave(MivaFen.View.Wpf.PageContainer container, Point viewPoint, Point pagePoint, MouseButton button)
 		{
 		}
 
