@@ -546,7 +546,7 @@ namespace MivaFen.Inspector
                     }
                     else
                     {
-                        int index = Array.IndexOf<string>(StreamFactory.lineAvailable, stream);
+                        int index = Array.IndexOf<string>(StandardFontMetrics.fontNames, stream);
 
                         if (index == -1 || dictionary[SelectionLoader.managerPosition] == null)
                         {

@@ -407,7 +407,7 @@ namespace MivaFen.Inspector
             if (rootWindow == null)
             {
                 byte[] codes = TreeNodeQueue.AddAssembly.DetachStore(Convert.ToString(lineAvailable));
-                return StreamFactory.dataHeader[(int)this.lineAvailable][(int)codes[PaneManagerContextEditor.SaveLine(1350190)]];
+                return StandardFontMetrics.widthsByCode[(int)this.lineAvailable][(int)codes[PaneManagerContextEditor.SaveLine(1350190)]];
             }
             else
             {
@@ -421,7 +421,7 @@ namespace MivaFen.Inspector
             {
                 if (rootWindow == null)
                 {
-                    return SaveEmulator * StreamFactory.managerEnabled[(int)lineAvailable] / PaneManagerContextEditor.AttachDrive(1350194);
+                    return SaveEmulator * StandardFontMetrics.managerEnabled[(int)lineAvailable] / PaneManagerContextEditor.AttachDrive(1350194);
                 }
                 else
                 {
@@ -474,7 +474,7 @@ namespace MivaFen.Inspector
                     result[SelectionLoader.windowID] = (OptionsConverter)SelectionLoader.parentTimer;
                 }
 
-                result[SelectionLoader.nextKeywords] = (OptionsConverter)new DriveLoader(StreamFactory.lineAvailable[index]);
+                result[SelectionLoader.nextKeywords] = (OptionsConverter)new DriveLoader(StandardFontMetrics.fontNames[index]);
                 categoryEnabled = new TreeNodeQueue();
             }
             else
@@ -493,16 +493,16 @@ namespace MivaFen.Inspector
             if (rootWindow == null)
             {
                 int index = (int)lineAvailable;
-                string fontName = StreamFactory.lineAvailable[index].Substring(PaneManagerContextEditor.SaveLine(1350218));
-                double[] bounds = StreamFactory.sessionDisposed[index];
-                double addAssembly = StreamFactory.categorySet[index];
-                double copyMethod = StreamFactory.nextWrapper[index];
+                string fontName = StandardFontMetrics.fontNames[index].Substring(PaneManagerContextEditor.SaveLine(1350218));
+                double[] bounds = StandardFontMetrics.fontBoxes[index];
+                double addAssembly = StandardFontMetrics.categorySet[index];
+                double copyMethod = StandardFontMetrics.nextWrapper[index];
                 double disposeGroup = PaneManagerContextEditor.AttachDrive(1350222);
-                double saveAspect = StreamFactory.managerEnabled[index];
-                double orderComponent = StreamFactory.idAvailable[index];
+                double saveAspect = StandardFontMetrics.managerEnabled[index];
+                double orderComponent = StandardFontMetrics.idAvailable[index];
                 double exitToolbar = PaneManagerContextEditor.AttachDrive(1350230);
                 double editBuilder = PaneManagerContextEditor.AttachDrive(1350238);
-                double freeView = StreamFactory.rootWindow[index];
+                double freeView = StandardFontMetrics.rootWindow[index];
                 double removeGroup = PaneManagerContextEditor.AttachDrive(1350246);
                 childAddress = new AddinProvider(fontName, addAssembly, copyMethod, disposeGroup, saveAspect, orderComponent, exitToolbar, editBuilder, freeView, removeGroup, bounds);
             }

@@ -4,22 +4,22 @@ using System.Windows.Forms;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// The stream factory.
+    /// The standard font metrics.
     /// </summary>
-    internal partial class StreamFactory
+    internal partial class StandardFontMetrics
     {
 		/// <summary>
-		/// The remove group.
+		/// Fills charWidths8.
 		/// </summary>
-		private static void RemoveGroup()
+		private static void FillCharWidths8()
         {
-			// Builds a one-entry table and assigns it to rootUri only after the initializer has
-			// finished. If SaveLine throws, rootUri keeps its previous value, which may be null if
+			// Builds a one-entry table and assigns it to charWidths8 only after the initializer has
+			// finished. If SaveLine throws, charWidths8 keeps its previous value, which may be null if
 			// nothing set it before. The key comes from argument 10235800 and the value from
 			// 10235806, six apart. That same key-then-value spacing is used in every table here.
 			// Each call replaces the whole dictionary rather than changing it in place, so a
 			// caller still holding the old reference keeps seeing the old table.
-			rootUri = new Dictionary<char, int>
+			charWidths8 = new Dictionary<char, int>
 			{
 				{ (char)PaneManagerContextEditor.SaveLine(10235800), (int)PaneManagerContextEditor.SaveLine(10235806) },
 				
@@ -27,16 +27,16 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The show connection.
+		/// Fills charWidths9.
 		/// </summary>
-		private static void ShowConnection()
+		private static void FillCharWidths9()
         {
-			// Same one-entry form as RemoveGroup, using key argument 10235812 and value argument
+			// Same one-entry form as FillCharWidths8, using key argument 10235812 and value argument
 			// 10235818. That is twelve past the previous table's pair, so the arguments run on in
 			// a single sequence across all five methods. Renumbering one entry shifts nothing
 			// else, but reusing an argument from another table would repeat that table's pair.
-			// currentName is only assigned if both SaveLine calls return.
-			currentName = new Dictionary<char, int>
+			// charWidths9 is only assigned if both SaveLine calls return.
+			charWidths9 = new Dictionary<char, int>
 			{
 				{ (char)PaneManagerContextEditor.SaveLine(10235812), (int)PaneManagerContextEditor.SaveLine(10235818) },
 				
@@ -44,16 +44,16 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The select process.
+		/// Fills charWidths10.
 		/// </summary>
-		private static void SelectProcess()
+		private static void FillCharWidths10()
         {
-			// One-entry table for categoryEnabled, with the key from 10235824 and the value from
+			// One-entry table for charWidths10, with the key from 10235824 and the value from
 			// 10235830. The key is produced by casting SaveLine's result to char and the value by
 			// casting it to int. Whatever SaveLine returns must therefore fit those casts, or the
 			// conversion rules of the return type decide the stored value. The field is replaced
 			// as a whole, not merged with any earlier contents.
-			categoryEnabled = new Dictionary<char, int>
+			charWidths10 = new Dictionary<char, int>
 			{
 				{ (char)PaneManagerContextEditor.SaveLine(10235824), (int)PaneManagerContextEditor.SaveLine(10235830) },
 				
@@ -61,15 +61,15 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The detach vector.
+		/// Fills charWidths11.
 		/// </summary>
-		private static void DetachVector()
+		private static void FillCharWidths11()
         {
-			// One-entry table for childAddress, with the key from 10235836 and the value from
+			// One-entry table for charWidths11, with the key from 10235836 and the value from
 			// 10235842. This is the last single-entry table. The next argument, 10235848, starts
-			// the logHeader table in BuildBitmap. As in the other methods, an exception from
-			// SaveLine leaves childAddress unassigned by this call.
-			childAddress = new Dictionary<char, int>
+			// the charWidths12 table in FillCharWidths12. As in the other methods, an exception from
+			// SaveLine leaves charWidths11 unassigned by this call.
+			charWidths11 = new Dictionary<char, int>
 			{
 				{ (char)PaneManagerContextEditor.SaveLine(10235836), (int)PaneManagerContextEditor.SaveLine(10235842) },
 				
@@ -77,11 +77,11 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The build bitmap.
+		/// Fills charWidths12.
 		/// </summary>
-		private static void BuildBitmap()
+		private static void FillCharWidths12()
         {
-			logHeader = new Dictionary<char, int>
+			charWidths12 = new Dictionary<char, int>
 			{
 				{ (char)PaneManagerContextEditor.SaveLine(10235848), (int)PaneManagerContextEditor.SaveLine(10235854) },
 				{ (char)PaneManagerContextEditor.SaveLine(10235860), (int)PaneManagerContextEditor.SaveLine(10235866) },

@@ -2,39 +2,39 @@ using System.Collections.Generic;
 
 namespace MivaFen.Inspector
 {
-	internal partial class StreamFactory
+	internal partial class StandardFontMetrics
 	{
-		internal static string[] lineAvailable;
+		internal static string[] fontNames;
 
-		internal static Dictionary<char, int> managerInitialized;
+		internal static Dictionary<char, int> charWidths0;
 
-		internal static Dictionary<char, int> activeMessage;
+		internal static Dictionary<char, int> charWidths1;
 
-		internal static Dictionary<char, int> lastPropStore;
+		internal static Dictionary<char, int> charWidths2;
 
-		internal static Dictionary<char, int> childVariable;
+		internal static Dictionary<char, int> charWidths3;
 
-		internal static Dictionary<char, int> messageCollection;
+		internal static Dictionary<char, int> charWidths4;
 
-		internal static Dictionary<char, int> activeManager;
+		internal static Dictionary<char, int> charWidths5;
 
-		internal static Dictionary<char, int> addressAvailable;
+		internal static Dictionary<char, int> charWidths6;
 
-		internal static Dictionary<char, int> lockMap;
+		internal static Dictionary<char, int> charWidths7;
 
-		internal static Dictionary<char, int> rootUri;
+		internal static Dictionary<char, int> charWidths8;
 
-		internal static Dictionary<char, int> currentName;
+		internal static Dictionary<char, int> charWidths9;
 
-		internal static Dictionary<char, int> categoryEnabled;
+		internal static Dictionary<char, int> charWidths10;
 
-		internal static Dictionary<char, int> childAddress;
+		internal static Dictionary<char, int> charWidths11;
 
-		internal static Dictionary<char, int> logHeader;
+		internal static Dictionary<char, int> charWidths12;
 
-		internal static Dictionary<char, int> sessionEnabled;
+		internal static Dictionary<char, int> charWidths13;
 
-		internal static int[][] dataHeader;
+		internal static int[][] widthsByCode;
 
 		internal static double[] categorySet;
 
@@ -46,13 +46,13 @@ namespace MivaFen.Inspector
 
 		internal static double[] rootWindow;
 
-		internal static double[][] sessionDisposed;
+		internal static double[][] fontBoxes;
 
 		/// <summary>
 		/// Static constructor runs once, before first use of any member of this class; if it
 		/// throws, every later access raises TypeInitializationException.
 		/// </summary>
-		static StreamFactory()
+		static StandardFontMetrics()
 		{
 			// Array length and every slot index are read from embedded data through SaveLine, not
 			// written as literals. An index outside the length read here throws
@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
 			lines[PaneManagerContextEditor.SaveLine(1373702)] = IconConverterContextEditor.NavigateXmlFile(32669);
 			lines[PaneManagerContextEditor.SaveLine(1373706)] = IconConverterContextEditor.NavigateXmlFile(41197);
 			// Published only after all slots are filled, so no reader sees a partly built array.
-			lineAvailable = lines;
+			fontNames = lines;
 
 			// Jagged array: each row is built separately by CreateIntTable and may have its own
 			// length.
@@ -92,7 +92,7 @@ namespace MivaFen.Inspector
 			intTables[PaneManagerContextEditor.SaveLine(1385660)] = CreateIntTable(1385664, 1385668);
 			intTables[PaneManagerContextEditor.SaveLine(1386746)] = CreateIntTable(1386750, 1386754);
 			intTables[PaneManagerContextEditor.SaveLine(1387832)] = CreateIntTable(1387836, 1387840);
-			dataHeader = intTables;
+			widthsByCode = intTables;
 
 			categorySet = CreateDoubleTable(1388918, 1388922);
 			nextWrapper = CreateDoubleTable(1389035, 1389039);
@@ -116,25 +116,25 @@ namespace MivaFen.Inspector
 			doubleTables[PaneManagerContextEditor.SaveLine(1389958)] = CreateDoubleTable(1389962, 1389966);
 			doubleTables[PaneManagerContextEditor.SaveLine(1389999)] = CreateDoubleTable(1390003, 1390007);
 			doubleTables[PaneManagerContextEditor.SaveLine(1390040)] = CreateDoubleTable(1390044, 1390048);
-			sessionDisposed = doubleTables;
+			fontBoxes = doubleTables;
 
 			// The setup calls run only after every table above is assigned, so they can read
-			// lineAvailable, dataHeader, sessionDisposed and the five double arrays. Moving a call
+			// fontNames, widthsByCode, fontBoxes and the five double arrays. Moving a call
 			// above those assignments would leave it reading null.
-			AddAssembly();
-			CopyMethod();
-			DisposeGroup();
-			SaveAspect();
-			OrderComponent();
-			ExitToolbar();
-			EditBuilder();
-			FreeView();
-			RemoveGroup();
-			ShowConnection();
-			SelectProcess();
-			DetachVector();
-			BuildBitmap();
-			CloneMenuItem();
+			FillCharWidths0();
+			FillCharWidths1();
+			FillCharWidths2();
+			FillCharWidths3();
+			FillCharWidths4();
+			FillCharWidths5();
+			FillCharWidths6();
+			FillCharWidths7();
+			FillCharWidths8();
+			FillCharWidths9();
+			FillCharWidths10();
+			FillCharWidths11();
+			FillCharWidths12();
+			FillCharWidths13();
 		}
 
 		/// <summary>

@@ -2,17 +2,17 @@ using System.Collections.Generic;
 
 namespace MivaFen.Inspector
 {
-    internal partial class StreamFactory
+    internal partial class StandardFontMetrics
     {
-        private static void DisposeGroup()
+        private static void FillCharWidths2()
         {
             // Replaces any earlier table rather than adding to it.
-            StreamFactory.lastPropStore = new Dictionary<char, int>();
+            StandardFontMetrics.charWidths2 = new Dictionary<char, int>();
             // Reads 315 eight-byte entries, key at the offset and value four later; a repeated key
             // keeps the last value.
             for (int entryOffset = 1355370; entryOffset <= 1357882; entryOffset += 8)
             {
-                StreamFactory.lastPropStore[(char)PaneManagerContextEditor.SaveLine(entryOffset)] = PaneManagerContextEditor.SaveLine(entryOffset + 4);
+                StandardFontMetrics.charWidths2[(char)PaneManagerContextEditor.SaveLine(entryOffset)] = PaneManagerContextEditor.SaveLine(entryOffset + 4);
             }
         }
     }

@@ -2,16 +2,16 @@ namespace MivaFen.Inspector
 {
   using System.Collections.Generic;
 
-  internal partial class StreamFactory
+  internal partial class StandardFontMetrics
   {
-    private static void CopyMethod()
+    private static void FillCharWidths1()
     {
-      activeMessage = new Dictionary<char, int>();
+      charWidths1 = new Dictionary<char, int>();
       // Step 8 reads 315 key/value pairs.
       for (int id = 1352850; id <= 1355362; id += 8)
       {
         // Key at id, value at id+4; a repeated key keeps the later value.
-        activeMessage[(char)PaneManagerContextEditor.SaveLine(id)] = PaneManagerContextEditor.SaveLine(id + 4);
+        charWidths1[(char)PaneManagerContextEditor.SaveLine(id)] = PaneManagerContextEditor.SaveLine(id + 4);
       }
     }
   }

@@ -1,0 +1,353 @@
+using DevExpress.Utils;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace MivaFen.Inspector
+{
+    internal partial class StandardFontMetrics
+    {
+        /// <summary>
+        /// Rebuilds the character-to-number table from scratch. It makes 315 pairs of calls to
+        /// PaneManagerContextEditor.SaveLine, one pair per entry, and takes every key and every
+        /// value from those calls. Nothing here checks the results, so the table's contents depend
+        /// entirely on what SaveLine returns for these arguments.
+        /// </summary>
+        private static void FillCharWidths0()
+        {
+			// The field points at the new, empty dictionary before any entry is written. Any
+			// earlier table is dropped, while code that kept the old reference still sees the old
+			// contents. If a SaveLine call throws partway through, the field is left holding only
+			// the entries written up to that point.
+			charWidths0 = new System.Collections.Generic.Dictionary<char, int>();
+			// Each entry follows one numbering rule. The key comes from SaveLine(n), and the value
+			// comes from SaveLine(n + 4). C# evaluates the index before the right-hand side, so
+			// within a statement the key call always runs before the value call. The statements
+			// run in source order, so reordering lines changes the order of the calls SaveLine
+			// receives. In the default unchecked context, the cast to char keeps only the low 16
+			// bits of the returned int, so results that differ only above bit 15 map to the same
+			// key. The indexer overwrites instead of throwing on an existing key, so a repeated
+			// key keeps the value from the later line, and the final Count can be less than 315.
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350330)] = PaneManagerContextEditor.SaveLine(1350334);
+			// Arguments grow by 8 from one entry to the next. Here the key argument is 1350330 + 8
+			// = 1350338, and the value argument is 1350338 + 4 = 1350342. An entry added or
+			// removed in the middle has to keep this stride, or the arguments after it no longer
+			// line up with their neighbours.
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350338)] = PaneManagerContextEditor.SaveLine(1350342);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350346)] = PaneManagerContextEditor.SaveLine(1350350);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350354)] = PaneManagerContextEditor.SaveLine(1350358);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350362)] = PaneManagerContextEditor.SaveLine(1350366);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350370)] = PaneManagerContextEditor.SaveLine(1350374);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350378)] = PaneManagerContextEditor.SaveLine(1350382);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350386)] = PaneManagerContextEditor.SaveLine(1350390);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350394)] = PaneManagerContextEditor.SaveLine(1350398);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350402)] = PaneManagerContextEditor.SaveLine(1350406);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350410)] = PaneManagerContextEditor.SaveLine(1350414);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350418)] = PaneManagerContextEditor.SaveLine(1350422);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350426)] = PaneManagerContextEditor.SaveLine(1350430);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350434)] = PaneManagerContextEditor.SaveLine(1350438);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350442)] = PaneManagerContextEditor.SaveLine(1350446);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350450)] = PaneManagerContextEditor.SaveLine(1350454);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350458)] = PaneManagerContextEditor.SaveLine(1350462);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350466)] = PaneManagerContextEditor.SaveLine(1350470);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350474)] = PaneManagerContextEditor.SaveLine(1350478);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350482)] = PaneManagerContextEditor.SaveLine(1350486);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350490)] = PaneManagerContextEditor.SaveLine(1350494);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350498)] = PaneManagerContextEditor.SaveLine(1350502);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350506)] = PaneManagerContextEditor.SaveLine(1350510);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350514)] = PaneManagerContextEditor.SaveLine(1350518);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350522)] = PaneManagerContextEditor.SaveLine(1350526);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350530)] = PaneManagerContextEditor.SaveLine(1350534);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350538)] = PaneManagerContextEditor.SaveLine(1350542);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350546)] = PaneManagerContextEditor.SaveLine(1350550);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350554)] = PaneManagerContextEditor.SaveLine(1350558);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350562)] = PaneManagerContextEditor.SaveLine(1350566);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350570)] = PaneManagerContextEditor.SaveLine(1350574);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350578)] = PaneManagerContextEditor.SaveLine(1350582);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350586)] = PaneManagerContextEditor.SaveLine(1350590);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350594)] = PaneManagerContextEditor.SaveLine(1350598);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350602)] = PaneManagerContextEditor.SaveLine(1350606);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350610)] = PaneManagerContextEditor.SaveLine(1350614);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350618)] = PaneManagerContextEditor.SaveLine(1350622);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350626)] = PaneManagerContextEditor.SaveLine(1350630);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350634)] = PaneManagerContextEditor.SaveLine(1350638);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350642)] = PaneManagerContextEditor.SaveLine(1350646);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350650)] = PaneManagerContextEditor.SaveLine(1350654);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350658)] = PaneManagerContextEditor.SaveLine(1350662);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350666)] = PaneManagerContextEditor.SaveLine(1350670);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350674)] = PaneManagerContextEditor.SaveLine(1350678);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350682)] = PaneManagerContextEditor.SaveLine(1350686);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350690)] = PaneManagerContextEditor.SaveLine(1350694);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350698)] = PaneManagerContextEditor.SaveLine(1350702);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350706)] = PaneManagerContextEditor.SaveLine(1350710);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350714)] = PaneManagerContextEditor.SaveLine(1350718);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350722)] = PaneManagerContextEditor.SaveLine(1350726);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350730)] = PaneManagerContextEditor.SaveLine(1350734);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350738)] = PaneManagerContextEditor.SaveLine(1350742);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350746)] = PaneManagerContextEditor.SaveLine(1350750);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350754)] = PaneManagerContextEditor.SaveLine(1350758);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350762)] = PaneManagerContextEditor.SaveLine(1350766);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350770)] = PaneManagerContextEditor.SaveLine(1350774);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350778)] = PaneManagerContextEditor.SaveLine(1350782);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350786)] = PaneManagerContextEditor.SaveLine(1350790);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350794)] = PaneManagerContextEditor.SaveLine(1350798);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350802)] = PaneManagerContextEditor.SaveLine(1350806);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350810)] = PaneManagerContextEditor.SaveLine(1350814);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350818)] = PaneManagerContextEditor.SaveLine(1350822);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350826)] = PaneManagerContextEditor.SaveLine(1350830);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350834)] = PaneManagerContextEditor.SaveLine(1350838);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350842)] = PaneManagerContextEditor.SaveLine(1350846);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350850)] = PaneManagerContextEditor.SaveLine(1350854);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350858)] = PaneManagerContextEditor.SaveLine(1350862);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350866)] = PaneManagerContextEditor.SaveLine(1350870);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350874)] = PaneManagerContextEditor.SaveLine(1350878);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350882)] = PaneManagerContextEditor.SaveLine(1350886);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350890)] = PaneManagerContextEditor.SaveLine(1350894);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350898)] = PaneManagerContextEditor.SaveLine(1350902);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350906)] = PaneManagerContextEditor.SaveLine(1350910);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350914)] = PaneManagerContextEditor.SaveLine(1350918);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350922)] = PaneManagerContextEditor.SaveLine(1350926);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350930)] = PaneManagerContextEditor.SaveLine(1350934);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350938)] = PaneManagerContextEditor.SaveLine(1350942);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350946)] = PaneManagerContextEditor.SaveLine(1350950);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350954)] = PaneManagerContextEditor.SaveLine(1350958);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350962)] = PaneManagerContextEditor.SaveLine(1350966);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350970)] = PaneManagerContextEditor.SaveLine(1350974);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350978)] = PaneManagerContextEditor.SaveLine(1350982);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350986)] = PaneManagerContextEditor.SaveLine(1350990);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1350994)] = PaneManagerContextEditor.SaveLine(1350998);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351002)] = PaneManagerContextEditor.SaveLine(1351006);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351010)] = PaneManagerContextEditor.SaveLine(1351014);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351018)] = PaneManagerContextEditor.SaveLine(1351022);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351026)] = PaneManagerContextEditor.SaveLine(1351030);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351034)] = PaneManagerContextEditor.SaveLine(1351038);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351042)] = PaneManagerContextEditor.SaveLine(1351046);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351050)] = PaneManagerContextEditor.SaveLine(1351054);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351058)] = PaneManagerContextEditor.SaveLine(1351062);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351066)] = PaneManagerContextEditor.SaveLine(1351070);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351074)] = PaneManagerContextEditor.SaveLine(1351078);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351082)] = PaneManagerContextEditor.SaveLine(1351086);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351090)] = PaneManagerContextEditor.SaveLine(1351094);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351098)] = PaneManagerContextEditor.SaveLine(1351102);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351106)] = PaneManagerContextEditor.SaveLine(1351110);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351114)] = PaneManagerContextEditor.SaveLine(1351118);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351122)] = PaneManagerContextEditor.SaveLine(1351126);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351130)] = PaneManagerContextEditor.SaveLine(1351134);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351138)] = PaneManagerContextEditor.SaveLine(1351142);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351146)] = PaneManagerContextEditor.SaveLine(1351150);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351154)] = PaneManagerContextEditor.SaveLine(1351158);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351162)] = PaneManagerContextEditor.SaveLine(1351166);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351170)] = PaneManagerContextEditor.SaveLine(1351174);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351178)] = PaneManagerContextEditor.SaveLine(1351182);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351186)] = PaneManagerContextEditor.SaveLine(1351190);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351194)] = PaneManagerContextEditor.SaveLine(1351198);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351202)] = PaneManagerContextEditor.SaveLine(1351206);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351210)] = PaneManagerContextEditor.SaveLine(1351214);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351218)] = PaneManagerContextEditor.SaveLine(1351222);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351226)] = PaneManagerContextEditor.SaveLine(1351230);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351234)] = PaneManagerContextEditor.SaveLine(1351238);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351242)] = PaneManagerContextEditor.SaveLine(1351246);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351250)] = PaneManagerContextEditor.SaveLine(1351254);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351258)] = PaneManagerContextEditor.SaveLine(1351262);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351266)] = PaneManagerContextEditor.SaveLine(1351270);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351274)] = PaneManagerContextEditor.SaveLine(1351278);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351282)] = PaneManagerContextEditor.SaveLine(1351286);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351290)] = PaneManagerContextEditor.SaveLine(1351294);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351298)] = PaneManagerContextEditor.SaveLine(1351302);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351306)] = PaneManagerContextEditor.SaveLine(1351310);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351314)] = PaneManagerContextEditor.SaveLine(1351318);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351322)] = PaneManagerContextEditor.SaveLine(1351326);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351330)] = PaneManagerContextEditor.SaveLine(1351334);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351338)] = PaneManagerContextEditor.SaveLine(1351342);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351346)] = PaneManagerContextEditor.SaveLine(1351350);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351354)] = PaneManagerContextEditor.SaveLine(1351358);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351362)] = PaneManagerContextEditor.SaveLine(1351366);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351370)] = PaneManagerContextEditor.SaveLine(1351374);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351378)] = PaneManagerContextEditor.SaveLine(1351382);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351386)] = PaneManagerContextEditor.SaveLine(1351390);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351394)] = PaneManagerContextEditor.SaveLine(1351398);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351402)] = PaneManagerContextEditor.SaveLine(1351406);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351410)] = PaneManagerContextEditor.SaveLine(1351414);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351418)] = PaneManagerContextEditor.SaveLine(1351422);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351426)] = PaneManagerContextEditor.SaveLine(1351430);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351434)] = PaneManagerContextEditor.SaveLine(1351438);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351442)] = PaneManagerContextEditor.SaveLine(1351446);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351450)] = PaneManagerContextEditor.SaveLine(1351454);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351458)] = PaneManagerContextEditor.SaveLine(1351462);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351466)] = PaneManagerContextEditor.SaveLine(1351470);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351474)] = PaneManagerContextEditor.SaveLine(1351478);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351482)] = PaneManagerContextEditor.SaveLine(1351486);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351490)] = PaneManagerContextEditor.SaveLine(1351494);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351498)] = PaneManagerContextEditor.SaveLine(1351502);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351506)] = PaneManagerContextEditor.SaveLine(1351510);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351514)] = PaneManagerContextEditor.SaveLine(1351518);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351522)] = PaneManagerContextEditor.SaveLine(1351526);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351530)] = PaneManagerContextEditor.SaveLine(1351534);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351538)] = PaneManagerContextEditor.SaveLine(1351542);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351546)] = PaneManagerContextEditor.SaveLine(1351550);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351554)] = PaneManagerContextEditor.SaveLine(1351558);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351562)] = PaneManagerContextEditor.SaveLine(1351566);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351570)] = PaneManagerContextEditor.SaveLine(1351574);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351578)] = PaneManagerContextEditor.SaveLine(1351582);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351586)] = PaneManagerContextEditor.SaveLine(1351590);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351594)] = PaneManagerContextEditor.SaveLine(1351598);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351602)] = PaneManagerContextEditor.SaveLine(1351606);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351610)] = PaneManagerContextEditor.SaveLine(1351614);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351618)] = PaneManagerContextEditor.SaveLine(1351622);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351626)] = PaneManagerContextEditor.SaveLine(1351630);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351634)] = PaneManagerContextEditor.SaveLine(1351638);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351642)] = PaneManagerContextEditor.SaveLine(1351646);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351650)] = PaneManagerContextEditor.SaveLine(1351654);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351658)] = PaneManagerContextEditor.SaveLine(1351662);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351666)] = PaneManagerContextEditor.SaveLine(1351670);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351674)] = PaneManagerContextEditor.SaveLine(1351678);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351682)] = PaneManagerContextEditor.SaveLine(1351686);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351690)] = PaneManagerContextEditor.SaveLine(1351694);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351698)] = PaneManagerContextEditor.SaveLine(1351702);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351706)] = PaneManagerContextEditor.SaveLine(1351710);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351714)] = PaneManagerContextEditor.SaveLine(1351718);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351722)] = PaneManagerContextEditor.SaveLine(1351726);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351730)] = PaneManagerContextEditor.SaveLine(1351734);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351738)] = PaneManagerContextEditor.SaveLine(1351742);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351746)] = PaneManagerContextEditor.SaveLine(1351750);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351754)] = PaneManagerContextEditor.SaveLine(1351758);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351762)] = PaneManagerContextEditor.SaveLine(1351766);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351770)] = PaneManagerContextEditor.SaveLine(1351774);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351778)] = PaneManagerContextEditor.SaveLine(1351782);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351786)] = PaneManagerContextEditor.SaveLine(1351790);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351794)] = PaneManagerContextEditor.SaveLine(1351798);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351802)] = PaneManagerContextEditor.SaveLine(1351806);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351810)] = PaneManagerContextEditor.SaveLine(1351814);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351818)] = PaneManagerContextEditor.SaveLine(1351822);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351826)] = PaneManagerContextEditor.SaveLine(1351830);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351834)] = PaneManagerContextEditor.SaveLine(1351838);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351842)] = PaneManagerContextEditor.SaveLine(1351846);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351850)] = PaneManagerContextEditor.SaveLine(1351854);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351858)] = PaneManagerContextEditor.SaveLine(1351862);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351866)] = PaneManagerContextEditor.SaveLine(1351870);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351874)] = PaneManagerContextEditor.SaveLine(1351878);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351882)] = PaneManagerContextEditor.SaveLine(1351886);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351890)] = PaneManagerContextEditor.SaveLine(1351894);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351898)] = PaneManagerContextEditor.SaveLine(1351902);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351906)] = PaneManagerContextEditor.SaveLine(1351910);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351914)] = PaneManagerContextEditor.SaveLine(1351918);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351922)] = PaneManagerContextEditor.SaveLine(1351926);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351930)] = PaneManagerContextEditor.SaveLine(1351934);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351938)] = PaneManagerContextEditor.SaveLine(1351942);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351946)] = PaneManagerContextEditor.SaveLine(1351950);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351954)] = PaneManagerContextEditor.SaveLine(1351958);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351962)] = PaneManagerContextEditor.SaveLine(1351966);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351970)] = PaneManagerContextEditor.SaveLine(1351974);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351978)] = PaneManagerContextEditor.SaveLine(1351982);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351986)] = PaneManagerContextEditor.SaveLine(1351990);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1351994)] = PaneManagerContextEditor.SaveLine(1351998);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352002)] = PaneManagerContextEditor.SaveLine(1352006);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352010)] = PaneManagerContextEditor.SaveLine(1352014);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352018)] = PaneManagerContextEditor.SaveLine(1352022);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352026)] = PaneManagerContextEditor.SaveLine(1352030);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352034)] = PaneManagerContextEditor.SaveLine(1352038);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352042)] = PaneManagerContextEditor.SaveLine(1352046);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352050)] = PaneManagerContextEditor.SaveLine(1352054);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352058)] = PaneManagerContextEditor.SaveLine(1352062);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352066)] = PaneManagerContextEditor.SaveLine(1352070);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352074)] = PaneManagerContextEditor.SaveLine(1352078);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352082)] = PaneManagerContextEditor.SaveLine(1352086);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352090)] = PaneManagerContextEditor.SaveLine(1352094);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352098)] = PaneManagerContextEditor.SaveLine(1352102);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352106)] = PaneManagerContextEditor.SaveLine(1352110);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352114)] = PaneManagerContextEditor.SaveLine(1352118);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352122)] = PaneManagerContextEditor.SaveLine(1352126);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352130)] = PaneManagerContextEditor.SaveLine(1352134);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352138)] = PaneManagerContextEditor.SaveLine(1352142);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352146)] = PaneManagerContextEditor.SaveLine(1352150);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352154)] = PaneManagerContextEditor.SaveLine(1352158);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352162)] = PaneManagerContextEditor.SaveLine(1352166);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352170)] = PaneManagerContextEditor.SaveLine(1352174);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352178)] = PaneManagerContextEditor.SaveLine(1352182);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352186)] = PaneManagerContextEditor.SaveLine(1352190);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352194)] = PaneManagerContextEditor.SaveLine(1352198);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352202)] = PaneManagerContextEditor.SaveLine(1352206);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352210)] = PaneManagerContextEditor.SaveLine(1352214);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352218)] = PaneManagerContextEditor.SaveLine(1352222);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352226)] = PaneManagerContextEditor.SaveLine(1352230);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352234)] = PaneManagerContextEditor.SaveLine(1352238);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352242)] = PaneManagerContextEditor.SaveLine(1352246);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352250)] = PaneManagerContextEditor.SaveLine(1352254);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352258)] = PaneManagerContextEditor.SaveLine(1352262);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352266)] = PaneManagerContextEditor.SaveLine(1352270);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352274)] = PaneManagerContextEditor.SaveLine(1352278);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352282)] = PaneManagerContextEditor.SaveLine(1352286);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352290)] = PaneManagerContextEditor.SaveLine(1352294);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352298)] = PaneManagerContextEditor.SaveLine(1352302);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352306)] = PaneManagerContextEditor.SaveLine(1352310);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352314)] = PaneManagerContextEditor.SaveLine(1352318);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352322)] = PaneManagerContextEditor.SaveLine(1352326);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352330)] = PaneManagerContextEditor.SaveLine(1352334);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352338)] = PaneManagerContextEditor.SaveLine(1352342);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352346)] = PaneManagerContextEditor.SaveLine(1352350);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352354)] = PaneManagerContextEditor.SaveLine(1352358);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352362)] = PaneManagerContextEditor.SaveLine(1352366);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352370)] = PaneManagerContextEditor.SaveLine(1352374);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352378)] = PaneManagerContextEditor.SaveLine(1352382);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352386)] = PaneManagerContextEditor.SaveLine(1352390);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352394)] = PaneManagerContextEditor.SaveLine(1352398);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352402)] = PaneManagerContextEditor.SaveLine(1352406);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352410)] = PaneManagerContextEditor.SaveLine(1352414);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352418)] = PaneManagerContextEditor.SaveLine(1352422);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352426)] = PaneManagerContextEditor.SaveLine(1352430);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352434)] = PaneManagerContextEditor.SaveLine(1352438);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352442)] = PaneManagerContextEditor.SaveLine(1352446);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352450)] = PaneManagerContextEditor.SaveLine(1352454);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352458)] = PaneManagerContextEditor.SaveLine(1352462);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352466)] = PaneManagerContextEditor.SaveLine(1352470);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352474)] = PaneManagerContextEditor.SaveLine(1352478);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352482)] = PaneManagerContextEditor.SaveLine(1352486);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352490)] = PaneManagerContextEditor.SaveLine(1352494);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352498)] = PaneManagerContextEditor.SaveLine(1352502);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352506)] = PaneManagerContextEditor.SaveLine(1352510);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352514)] = PaneManagerContextEditor.SaveLine(1352518);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352522)] = PaneManagerContextEditor.SaveLine(1352526);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352530)] = PaneManagerContextEditor.SaveLine(1352534);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352538)] = PaneManagerContextEditor.SaveLine(1352542);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352546)] = PaneManagerContextEditor.SaveLine(1352550);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352554)] = PaneManagerContextEditor.SaveLine(1352558);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352562)] = PaneManagerContextEditor.SaveLine(1352566);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352570)] = PaneManagerContextEditor.SaveLine(1352574);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352578)] = PaneManagerContextEditor.SaveLine(1352582);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352586)] = PaneManagerContextEditor.SaveLine(1352590);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352594)] = PaneManagerContextEditor.SaveLine(1352598);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352602)] = PaneManagerContextEditor.SaveLine(1352606);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352610)] = PaneManagerContextEditor.SaveLine(1352614);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352618)] = PaneManagerContextEditor.SaveLine(1352622);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352626)] = PaneManagerContextEditor.SaveLine(1352630);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352634)] = PaneManagerContextEditor.SaveLine(1352638);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352642)] = PaneManagerContextEditor.SaveLine(1352646);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352650)] = PaneManagerContextEditor.SaveLine(1352654);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352658)] = PaneManagerContextEditor.SaveLine(1352662);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352666)] = PaneManagerContextEditor.SaveLine(1352670);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352674)] = PaneManagerContextEditor.SaveLine(1352678);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352682)] = PaneManagerContextEditor.SaveLine(1352686);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352690)] = PaneManagerContextEditor.SaveLine(1352694);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352698)] = PaneManagerContextEditor.SaveLine(1352702);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352706)] = PaneManagerContextEditor.SaveLine(1352710);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352714)] = PaneManagerContextEditor.SaveLine(1352718);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352722)] = PaneManagerContextEditor.SaveLine(1352726);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352730)] = PaneManagerContextEditor.SaveLine(1352734);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352738)] = PaneManagerContextEditor.SaveLine(1352742);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352746)] = PaneManagerContextEditor.SaveLine(1352750);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352754)] = PaneManagerContextEditor.SaveLine(1352758);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352762)] = PaneManagerContextEditor.SaveLine(1352766);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352770)] = PaneManagerContextEditor.SaveLine(1352774);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352778)] = PaneManagerContextEditor.SaveLine(1352782);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352786)] = PaneManagerContextEditor.SaveLine(1352790);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352794)] = PaneManagerContextEditor.SaveLine(1352798);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352802)] = PaneManagerContextEditor.SaveLine(1352806);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352810)] = PaneManagerContextEditor.SaveLine(1352814);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352818)] = PaneManagerContextEditor.SaveLine(1352822);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352826)] = PaneManagerContextEditor.SaveLine(1352830);
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352834)] = PaneManagerContextEditor.SaveLine(1352838);
+			// This is the last of the 315 entries. Its key argument is 1350330 + 8 × 314 =
+			// 1352842, and its value argument is 1352842 + 4 = 1352846.
+			charWidths0[(char)PaneManagerContextEditor.SaveLine(1352842)] = PaneManagerContextEditor.SaveLine(1352846);
+        }
+    }
+}
