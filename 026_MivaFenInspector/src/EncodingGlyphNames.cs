@@ -1,6 +1,6 @@
 namespace MivaFen.Inspector
 {
-    internal partial class BookmarkDictionary
+    internal partial class EncodingGlyphNames
     {
         /// <summary>
         /// Shared key-name list; null until assigned elsewhere, so readers must tolerate null
