@@ -625,15 +625,15 @@ namespace MivaFen.Inspector
                             parameters[SelectionLoader.lockCollection] = (OptionsConverter) new Component((double) rowsPerStrip);
                         }
 
-                        var filter = new ComponentSet(parameters);
+                        var filter = new CcittFaxDecoder(parameters);
                         for (var i = PaneManagerContextEditor.SaveLine(1233346); i < stripList.Count; i += PaneManagerContextEditor.SaveLine(1233354))
                         {
                             input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233350));
                             var strip = new FileFactory(input, stripByteCounts[i]);
                             var decodedStrip = new DirectoryContext();
-                            filter.IncreaseDockingPane(strip, decodedStrip);
+                            filter.Decode(strip, decodedStrip);
                             decodedStrip.WriteTo(encoded);
-                            filter.SelectIcon();
+                            filter.Reset();
                         }
 
                         parameters[SelectionLoader.lockCollection] = (OptionsConverter) null;

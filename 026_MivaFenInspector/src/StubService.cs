@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
 				}
 				else if (name == "CCITTFaxDecode" || name == "CCF")
 				{
-					aux = new ComponentSet(parms).IncreaseDockingPane(aux);
+					aux = new CcittFaxDecoder(parms).Decode(aux);
 				}
 				else if (name == "DCTDecode" || name == "DCT")
 				{
@@ -220,7 +220,7 @@ namespace MivaFen.Inspector
 			}
 			else if (name == "CCITTFaxDecode" || name == "CCF")
 			{
-				new ComponentSet(parms).IncreaseDockingPane(aux).WriteTo(image);
+				new CcittFaxDecoder(parms).Decode(aux).WriteTo(image);
 			}
 			else if (name == "DCTDecode" || name == "DCT")
 			{

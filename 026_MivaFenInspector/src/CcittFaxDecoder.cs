@@ -1,8 +1,8 @@
 namespace MivaFen.Inspector
 {
-	internal partial class ComponentSet
+	internal partial class CcittFaxDecoder
 	{
-		internal ComponentSet(AddinHelper lineAvailable)
+		internal CcittFaxDecoder(AddinHelper lineAvailable)
 		{
 			// With no helper supplied, a default one is used, so every setting below falls back to
 			// its default value.
@@ -17,21 +17,21 @@ namespace MivaFen.Inspector
 			this.activeMessage = lineAvailable.SaveMemory(IconConverterContextEditor.NavigateXmlFile(500781), PaneManagerContextEditor.SaveLine(1811031) != 0);
 			this.lastPropStore = lineAvailable.SaveMemory(IconConverterContextEditor.NavigateXmlFile(500713), PaneManagerContextEditor.SaveLine(1811035) != 0);
 			this.activeManager = lineAvailable.SaveMemory(IconConverterContextEditor.NavigateXmlFile(499237), PaneManagerContextEditor.SaveLine(1811039) != 0);
-			this.childVariable = lineAvailable.AttachConnection(IconConverterContextEditor.NavigateXmlFile(499882), PaneManagerContextEditor.SaveLine(1811043));
-			// Buffer size is derived from childVariable, so childVariable must be read first:
+			this.columns = lineAvailable.AttachConnection(IconConverterContextEditor.NavigateXmlFile(499882), PaneManagerContextEditor.SaveLine(1811043));
+			// Buffer size is derived from columns, so columns must be read first:
 			// subtract a base, shift right, then add an offset. The right shift on an int is
 			// arithmetic, so a value below the base stays negative. A negative result makes the
 			// allocations below throw OverflowException.
-			this.addressAvailable = ((this.childVariable - PaneManagerContextEditor.SaveLine(1811047) >> PaneManagerContextEditor.SaveLine(1811051)) + PaneManagerContextEditor.SaveLine(1811055));
-			// dataHeader and categorySet always share the length addressAvailable, so an index
+			this.addressAvailable = ((this.columns - PaneManagerContextEditor.SaveLine(1811047) >> PaneManagerContextEditor.SaveLine(1811051)) + PaneManagerContextEditor.SaveLine(1811055));
+			// dataHeader and referenceRow always share the length addressAvailable, so an index
 			// valid in one is valid in the other.
 			this.dataHeader = new byte[this.addressAvailable];
-			this.categorySet = new byte[this.addressAvailable];
+			this.referenceRow = new byte[this.addressAvailable];
 			this.lockMap = PaneManagerContextEditor.SaveLine(1811059);
-			this.rootUri = PaneManagerContextEditor.SaveLine(1811063);
-			this.sessionEnabled = (uint)PaneManagerContextEditor.SaveLine(1811067);
+			this.usedBits = PaneManagerContextEditor.SaveLine(1811063);
+			this.bitBuffer = (uint)PaneManagerContextEditor.SaveLine(1811067);
 			this.nextWrapper = (ResourceInvoker)PaneManagerContextEditor.SaveLine(1811071);
-			this.currentName = PaneManagerContextEditor.SaveLine(1811075);
+			this.position = PaneManagerContextEditor.SaveLine(1811075);
 			this.logHeader = (PaneManagerContextEditor.SaveLine(1811079) != 0);
 			this.categoryEnabled = PaneManagerContextEditor.SaveLine(1811083);
 			// childAddress takes one of two values depending on whether lineAvailable is under a
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
 
 		private bool lastPropStore;
 
-		private int childVariable;
+		private int columns;
 
 		private int messageCollection;
 
@@ -58,9 +58,9 @@ namespace MivaFen.Inspector
 
 		private int lockMap;
 
-		private int rootUri;
+		private int usedBits;
 
-		private int currentName;
+		private int position;
 
 		private int categoryEnabled;
 
@@ -68,11 +68,11 @@ namespace MivaFen.Inspector
 
 		private bool logHeader;
 
-		private uint sessionEnabled;
+		private uint bitBuffer;
 
 		private byte[] dataHeader;
 
-		private byte[] categorySet;
+		private byte[] referenceRow;
 
 		private ResourceInvoker nextWrapper;
 
