@@ -193,12 +193,12 @@ namespace MivaFen.Inspector
             SolutionList managerRegistryConstructor2 = new SolutionList();
             // Fills the two lists from the image entries before decoding. The decoder at line 31
             // reads them, so this call must come first.
-            StubService.OrderPartition(lineAvailable, managerRegistryConstructor, managerRegistryConstructor2);
+            StubService.ListFilters(lineAvailable, managerRegistryConstructor, managerRegistryConstructor2);
             if (lineAvailable.UseInternalResolutionForModification)
             {
                 teltanexManager.Position = lineAvailable.RemoveImage.Position;
             }
-            CommandQueue result = StubService.SaveLine(teltanexManager, managerRegistryConstructor, managerRegistryConstructor2, activeMessage, lineAvailable.UseInternalResolutionForModification, lastPropStore, managerInitialized, ref childVariable, ref messageCollection);
+            CommandQueue result = StubService.DecodeImage(teltanexManager, managerRegistryConstructor, managerRegistryConstructor2, activeMessage, lineAvailable.UseInternalResolutionForModification, lastPropStore, managerInitialized, ref childVariable, ref messageCollection);
             // Writes the advanced position back so that later reads from RemoveImage start after
             // the consumed data.
             if (lineAvailable.UseInternalResolutionForModification)

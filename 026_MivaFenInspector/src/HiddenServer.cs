@@ -188,7 +188,7 @@ namespace MivaFen.Inspector
                     if (arr != null && arr.Length > 2 && arr[0] == 31 && arr[1] == 139 && arr[2] == 8)
                     {
                         MemoryStream stream = new MemoryStream(arr);
-                        DirectoryContext d = StubService.RemoveProcess(stream);
+                        DirectoryContext d = StubService.FlateDecode(stream);
                         arr = d.DetachVector();
                         addressHeader[index].FreeOptions = arr;
                     }

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
 		/// stream's height, and a Flate filter with parameters is split into Flate and a following
 		/// "Prediction" step that undoes the row predictor after inflating.
 		/// </summary>
-		internal static void OrderPartition(WindowType stream, SolutionList filters, SolutionList decodeParms)
+		internal static void ListFilters(WindowType stream, SolutionList filters, SolutionList decodeParms)
 		{
 			SolutionList filterList = stream[SelectionLoader.queryHandle] as SolutionList;
 			if (filterList != null)
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
 		/// alternate Flate reader stops at the end of the compressed data. Names with no decoder
 		/// here leave the data as it is; the stream comes back at position 0 when a filter ran.
 		/// </summary>
-		internal static TeltanexManager NavigateXmlFile(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool alternateMode)
+		internal static TeltanexManager DecodeStream(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool alternateMode)
 		{
 			System.IO.Stream aux = input;
 
@@ -93,25 +93,25 @@ namespace MivaFen.Inspector
 
 				if (name == "ASCIIHexDecode" || name == "AHx")
 				{
-					aux = ReplaceComponent(aux);
+					aux = AsciiHexDecode(aux);
 				}
 				else if (name == "ASCII85Decode" || name == "A85")
 				{
-					aux = AttachDrive(aux);
+					aux = Ascii85Decode(aux);
 				}
 				else if (name == "RunLengthDecode" || name == "RL")
 				{
-					aux = RebuildAddin(aux);
+					aux = RunLengthDecode(aux);
 				}
 				else if (name == "FlateDecode" || name == "Fl")
 				{
-					aux = alternateMode ? EditConfig(aux) : RemoveProcess(aux);
+					aux = alternateMode ? EditConfig(aux) : FlateDecode(aux);
 				}
 				else if (name == "Prediction")
 				{
 					if (parms != null)
 					{
-						aux = ExitAssistant(aux, parms);
+						aux = ApplyPredictor(aux, parms);
 					}
 				}
 				else if (name == "CCITTFaxDecode" || name == "CCF")
@@ -161,11 +161,11 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Decodes image data straight into an image buffer of the given row size and height. The
 		/// last filter is taken off the list and writes into the buffer; the ones before it run
-		/// through NavigateXmlFile. With no filter the raw bytes fill the rows. The first flag is
+		/// through DecodeStream. With no filter the raw bytes fill the rows. The first flag is
 		/// not used by the filters; jpxMode ignores the alpha of JPX data, which may also report the
 		/// real width and height.
 		/// </summary>
-		internal static CommandQueue SaveLine(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool isMask, bool alternateMode, bool jpxMode, int stride, ref int width, ref int height)
+		internal static CommandQueue DecodeImage(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool isMask, bool alternateMode, bool jpxMode, int stride, ref int width, ref int height)
 		{
 			string name = "None";
 			AddinHelper parms = null;
@@ -177,7 +177,7 @@ namespace MivaFen.Inspector
 				filters.TestSelection(last);
 			}
 
-			System.IO.Stream aux = NavigateXmlFile(input, filters, decodeParms, alternateMode);
+			System.IO.Stream aux = DecodeStream(input, filters, decodeParms, alternateMode);
 			CommandQueue image = new CommandQueue(stride, height);
 
 			if (name == "None")
@@ -190,15 +190,15 @@ namespace MivaFen.Inspector
 			}
 			else if (name == "ASCIIHexDecode" || name == "AHx")
 			{
-				ReplaceComponent(aux, image);
+				AsciiHexDecode(aux, image);
 			}
 			else if (name == "ASCII85Decode" || name == "A85")
 			{
-				AttachDrive(aux, image);
+				Ascii85Decode(aux, image);
 			}
 			else if (name == "RunLengthDecode" || name == "RL")
 			{
-				RebuildAddin(aux, image);
+				RunLengthDecode(aux, image);
 			}
 			else if (name == "FlateDecode" || name == "Fl")
 			{
@@ -208,14 +208,14 @@ namespace MivaFen.Inspector
 				}
 				else
 				{
-					RemoveProcess(aux, image);
+					FlateDecode(aux, image);
 				}
 			}
 			else if (name == "Prediction")
 			{
 				if (parms != null)
 				{
-					ExitAssistant(aux, parms, image);
+					ApplyPredictor(aux, parms, image);
 				}
 			}
 			else if (name == "CCITTFaxDecode" || name == "CCF")
@@ -255,14 +255,14 @@ namespace MivaFen.Inspector
 			return image;
 		}
 
-		internal static DirectoryContext RebuildAddin(System.IO.Stream inputStream)
+		internal static DirectoryContext RunLengthDecode(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			RebuildAddin(inputStream, outputStream);
+			RunLengthDecode(inputStream, outputStream);
 			return outputStream;
 		}
 
-		internal static void RebuildAddin(System.IO.Stream inputStream, TeltanexManager outputStream)
+		internal static void RunLengthDecode(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
 			byte[] buffer = new byte[4096];
 
@@ -338,14 +338,14 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		internal static DirectoryContext ReplaceComponent(System.IO.Stream inputStream)
+		internal static DirectoryContext AsciiHexDecode(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			ReplaceComponent(inputStream, outputStream);
+			AsciiHexDecode(inputStream, outputStream);
 			return outputStream;
 		}
 
-		internal static void ReplaceComponent(System.IO.Stream inputStream, TeltanexManager outputStream)
+		internal static void AsciiHexDecode(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
 			int lastNibble = 0;
 			int nibble = 0;
@@ -399,14 +399,14 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		internal static DirectoryContext AttachDrive(System.IO.Stream inputStream)
+		internal static DirectoryContext Ascii85Decode(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			AttachDrive(inputStream, outputStream);
+			Ascii85Decode(inputStream, outputStream);
 			return outputStream;
 		}
 
-		internal static void AttachDrive(System.IO.Stream inputStream, TeltanexManager outputStream)
+		internal static void Ascii85Decode(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
 			int state = 0x00;
 			int aggregate = 0;
@@ -500,7 +500,7 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		private static long ToggleDatabase(System.IO.Stream inputStream, System.IO.Stream outputStream, MivaFen.NetCore.CompressionMode inflater)
+		private static long Inflate(System.IO.Stream inputStream, System.IO.Stream outputStream, MivaFen.NetCore.CompressionMode inflater)
 		{
 			long startPosition = outputStream.Position;
 
@@ -570,16 +570,16 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		internal static DirectoryContext RemoveProcess(System.IO.Stream inputStream)
+		internal static DirectoryContext FlateDecode(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
+			long totalLength = Inflate(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
 
 			return outputStream;
 		}
-		internal static void RemoveProcess(System.IO.Stream inputStream, TeltanexManager outputStream)
+		internal static void FlateDecode(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
+			long totalLength = Inflate(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Decompress);
 		}
 
 		internal static DirectoryContext DisposeMethod(System.IO.Stream inputStream)
@@ -587,7 +587,7 @@ namespace MivaFen.Inspector
 			inputStream.Position = 0L;
 
 			DirectoryContext outputStream = new DirectoryContext();
-			ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
+			Inflate(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
 
 			return outputStream;
 		}
@@ -597,20 +597,20 @@ namespace MivaFen.Inspector
 		{
 			inputStream.Position = 0L;
 
-			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
+			long totalLength = Inflate(inputStream, outputStream, MivaFen.NetCore.CompressionMode.Compress);
 
 			return totalLength;
 		}
 
-		internal static TeltanexManager ExitAssistant(System.IO.Stream inputStream, AddinHelper parameters)
+		internal static TeltanexManager ApplyPredictor(System.IO.Stream inputStream, AddinHelper parameters)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			ExitAssistant(inputStream, parameters, outputStream);
+			ApplyPredictor(inputStream, parameters, outputStream);
 
 			return outputStream;
 		}
 
-		internal static void ExitAssistant(System.IO.Stream inputStream, AddinHelper parameters, TeltanexManager outputStream)
+		internal static void ApplyPredictor(System.IO.Stream inputStream, AddinHelper parameters, TeltanexManager outputStream)
 		{
 			int predictor = parameters.AttachConnection("Predictor", 1);
 			int colors = parameters.AttachConnection("Colors", 1);

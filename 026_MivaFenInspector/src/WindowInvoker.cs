@@ -100,13 +100,13 @@ namespace MivaFen.Inspector
 			activeManager.Position = PaneManagerContextEditor.SaveLine(1233974);
 			if (interlace == PaneManagerContextEditor.SaveLine(1233978)) {
 				if (lastPropStore != PaneManagerContextEditor.SaveLine(1233982) ? PaneManagerContextEditor.SaveLine(1233990) != 0 : (managerInitialized ? 1 : 0) == PaneManagerContextEditor.SaveLine(1233986)) {
-					DirectoryContext decoded = StubService.RemoveProcess(activeManager);
+					DirectoryContext decoded = StubService.FlateDecode(activeManager);
 					activeManager.LoadReference(PaneManagerContextEditor.SaveLine(1233994), PaneManagerContextEditor.SaveLine(1233998) != 0);
-					StubService.ExitAssistant(decoded, editor, activeManager);
+					StubService.ApplyPredictor(decoded, editor, activeManager);
 				}
 			}
 			else {
-				DirectoryContext decoded = StubService.RemoveProcess(activeManager);
+				DirectoryContext decoded = StubService.FlateDecode(activeManager);
 				activeManager.LoadReference(PaneManagerContextEditor.SaveLine(1234002), PaneManagerContextEditor.SaveLine(1234006) != 0);
 				int align = (activeMessage * (int)color.AddMethod + PaneManagerContextEditor.SaveLine(1234010)) / PaneManagerContextEditor.SaveLine(1234014);
 				StubService.ReduceDialog(decoded, this.lineAvailable, this.managerInitialized, activeMessage, align, activeManager);

@@ -79,13 +79,13 @@ namespace MivaFen.Inspector {
                 SolutionList disposeOfDecodeParameters = new SolutionList();
                 // The filter and decode-parameter lists are filled from this object's own entries
                 // and must be ready before decoding.
-                StubService.OrderPartition(this, filterList, disposeOfDecodeParameters);
+                StubService.ListFilters(this, filterList, disposeOfDecodeParameters);
 
                 if (_useInternalResolutionForModification == true) {
                     mask.Position = _image.Position;
                 }
 
-                TeltanexManager resultMask = StubService.NavigateXmlFile(mask, filterList, disposeOfDecodeParameters, _useInternalResolutionForModification);
+                TeltanexManager resultMask = StubService.DecodeStream(mask, filterList, disposeOfDecodeParameters, _useInternalResolutionForModification);
 
                 // The stored stream's position is synced with where decoding left the copy, so the
                 // next read carries on from there.
