@@ -92,9 +92,9 @@ namespace MivaFen.Inspector
             lineAvailable.Write(this.lineAvailable, PaneManagerContextEditor.SaveLine(38833), this.lineAvailable.Length);
         }
 
-        internal override AddinOptions AttachCommand()
+        internal override ImageBufferStream CreateStream()
         {
-            return new WindowEventArgs(this);
+            return new FlatImageStream(this);
         }
 
         /// <summary>

@@ -342,9 +342,9 @@ namespace MivaFen.Inspector
 			}
 		}
 
-		internal override AddinOptions AttachCommand()
+		internal override ImageBufferStream CreateStream()
 		{
-			return sessionEnabled.AttachCommand();
+			return sessionEnabled.CreateStream();
 		}
 
 		internal override bool ViewVector(int lineAvailable, int managerInitialized)

@@ -207,7 +207,7 @@ namespace MivaFen.Inspector {
          }
       }
 
-      internal virtual AddinOptions AttachCommand() => null;
+      internal virtual ImageBufferStream CreateStream() => null;
 
       internal virtual bool ViewVector(int lineAvailable, int managerInitialized) => throw new NotImplementedException();
 
@@ -278,8 +278,8 @@ namespace MivaFen.Inspector {
                }
 
                streamType.AttachBitmap.ToggleDatabase(lineAvailable as PaneDesigner, streamType);
-               options = streamType.AttachCommand();
-               (options as ComponentCollection).CloneMenuItem = (lineAvailable.SelectIcon + PaneManagerContextEditor.SaveLine(40281)) / PaneManagerContextEditor.SaveLine(40285);
+               options = streamType.CreateStream();
+               (options as RowImageStream).RowLength = (lineAvailable.SelectIcon + PaneManagerContextEditor.SaveLine(40281)) / PaneManagerContextEditor.SaveLine(40285);
                lineAvailable = streamType;
             } else {
                BitmapStream bitmapStream = managerInitialized.DetachVector as BitmapStream;
@@ -291,7 +291,7 @@ namespace MivaFen.Inspector {
                // target never keeps an older size.
                bitmapStream.lockMap = new PartitionAttribute(PaneManagerContextEditor.SaveLine(40293), PaneManagerContextEditor.SaveLine(40297), lineAvailable.SelectIcon, lineAvailable.SaveDevice);
                bitmapStream.AttachBitmap.ToggleDatabase(lineAvailable as ControlHelper, bitmapStream);
-               options = bitmapStream.AttachCommand();
+               options = bitmapStream.CreateStream();
                lineAvailable = bitmapStream;
             }
             ControlSite site = new(lineAvailable.SelectIcon, lineAvailable.SaveDevice, options, PaneManagerContextEditor.SaveLine(40301) != 0);

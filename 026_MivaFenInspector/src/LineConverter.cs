@@ -56,7 +56,7 @@ namespace MivaFen.Inspector {
       }
     }
 
-    internal override AddinOptions AttachCommand() => this.sessionEnabled.AttachCommand();
+    internal override ImageBufferStream CreateStream() => this.sessionEnabled.CreateStream();
 
     internal override bool ViewVector(int lineAvailable, int managerInitialized) => this.sessionEnabled.ViewVector(lineAvailable, managerInitialized);
 

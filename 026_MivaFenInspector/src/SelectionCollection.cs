@@ -599,8 +599,8 @@ namespace MivaFen.Inspector {
                         managerInitialized.DetachVector = sbox;
                     }
                     sbox.AttachBitmap.ToggleDatabase(lineAvailable as PaneDesigner, sbox);
-                    command = sbox.AttachCommand();
-                    (command as ComponentCollection).CloneMenuItem = (lineAvailable.SelectIcon + 1) / 2;
+                    command = sbox.CreateStream();
+                    (command as RowImageStream).RowLength = (lineAvailable.SelectIcon + 1) / 2;
                     lineAvailable = sbox;
                 }
                 else {
@@ -611,7 +611,7 @@ namespace MivaFen.Inspector {
                     }
                     proxy.lockMap = new PartitionAttribute(0, 0, lineAvailable.SelectIcon, lineAvailable.SaveDevice);
                     proxy.AttachBitmap.ToggleDatabase(lineAvailable as ControlHelper, proxy);
-                    command = proxy.AttachCommand();
+                    command = proxy.CreateStream();
                     lineAvailable = proxy;
                 }
 

@@ -148,9 +148,9 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override AddinOptions AttachCommand()
+        internal override ImageBufferStream CreateStream()
         {
-            return new ComponentCollection(this);
+            return new RowImageStream(this);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System.IO;
 
 namespace MivaFen.Inspector
 {
-    internal abstract class TemplateCollection : AddinOptions
+    internal abstract class TemplateCollection : ImageBufferStream
     {
         internal TemplateCollection(FormAttribute attachmentInfo)
             : base(attachmentInfo)

@@ -2,45 +2,45 @@ using System;
 
 namespace MivaFen.Inspector
 {
-    internal class WindowEventArgs : TemplateCollection
+    internal class FlatImageStream : TemplateCollection
     {
-        internal WindowEventArgs(BitmapStream bitmap)
+        internal FlatImageStream(BitmapStream bitmap)
             : base(bitmap)
         {
             // Length is packed rows at one bit per pixel, each rounded up to whole bytes; 10
             // pixels wide by 4 high gives 2 * 4 = 8 bytes.
-            this.activeMessage = ((bitmap.SelectIcon + 8 - 1) / 8 * bitmap.SaveDevice);
+            this.length = ((bitmap.SelectIcon + 8 - 1) / 8 * bitmap.SaveDevice);
         }
 
         public override int Read(byte[] buffer, int offset, int count)
         {
-            if (this.activeMessage == 0L || this.lastPropStore == this.activeMessage)
+            if (this.length == 0L || this.position == this.length)
             {
                 return 0;
             }
 
-            int n = (int)Math.Min(this.activeMessage - this.lastPropStore, count);
-            var src = this.managerInitialized as BitmapStream;
+            int n = (int)Math.Min(this.length - this.position, count);
+            var src = this.image as BitmapStream;
             // TestOutline is treated as one flat array here, so the position indexes it directly.
-            Array.Copy(src.TestOutline, (int)this.lastPropStore, buffer, offset, n);
-            this.lastPropStore += n;
+            Array.Copy(src.TestOutline, (int)this.position, buffer, offset, n);
+            this.position += n;
             return n;
         }
     }
 
 
-    internal class ComponentCollection : TemplateCollection
+    internal class RowImageStream : TemplateCollection
     {
         private int rowLength;
-        internal ComponentCollection(StreamType matrix)
+        internal RowImageStream(StreamType matrix)
             : base(matrix)
         {
             // Stream length is one bit per pixel, each row rounded up to whole bytes.
-            // CloneMenuItem must be set to that row length before Read.
-            this.activeMessage = ((matrix.SelectIcon + 8 - 1) / 8 * matrix.SaveDevice);
+            // RowLength must be set to that row length before Read.
+            this.length = ((matrix.SelectIcon + 8 - 1) / 8 * matrix.SaveDevice);
         }
 
-        internal int CloneMenuItem
+        internal int RowLength
         {
             get
             {
@@ -54,17 +54,17 @@ namespace MivaFen.Inspector
 
         public override int Read(byte[] buffer, int offset, int count)
         {
-            if (this.activeMessage == 0L || this.lastPropStore == this.activeMessage)
+            if (this.length == 0L || this.position == this.length)
             {
                 return 0;
             }
 
-            int len = (int)Math.Min(this.activeMessage - this.lastPropStore, count);
-            var src = this.managerInitialized as StreamType;
+            int len = (int)Math.Min(this.length - this.position, count);
+            var src = this.image as StreamType;
             var matrix = src.TestOutline;
             // Splits the flat position into a row index and an offset inside that row.
-            int i = (int)(this.lastPropStore / this.rowLength), o = (int)(this.lastPropStore % this.rowLength);
-            this.lastPropStore += len;
+            int i = (int)(this.position / this.rowLength), o = (int)(this.position % this.rowLength);
+            this.position += len;
             int r = len;
             while (r > 0)
             {

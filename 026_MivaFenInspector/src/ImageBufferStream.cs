@@ -6,23 +6,23 @@ namespace MivaFen.Inspector
     /// Read-only seekable stream over an image buffer; writes, flushes and length changes do
     /// nothing.
     /// </summary>
-    internal abstract class AddinOptions : TeltanexManager
+    internal abstract class ImageBufferStream : TeltanexManager
     {
-        protected FormAttribute managerInitialized;
-        protected long activeMessage;
-        protected long lastPropStore;
+        protected FormAttribute image;
+        protected long length;
+        protected long position;
 
-        internal AddinOptions(FormAttribute attachmentInfo)
+        internal ImageBufferStream(FormAttribute attachmentInfo)
         {
-            this.managerInitialized = attachmentInfo;
-            this.lastPropStore = 0;
+            this.image = attachmentInfo;
+            this.position = 0;
         }
 
-        internal FormAttribute DetachRegistry
+        internal FormAttribute Image
         {
             get
             {
-                return this.managerInitialized;
+                return this.image;
             }
         }
 
@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                return this.activeMessage;
+                return this.length;
             }
         }
 
@@ -42,13 +42,13 @@ namespace MivaFen.Inspector
         {
             get
             {
-                return this.lastPropStore;
+                return this.position;
             }
             set
             {
-                if (this.activeMessage > 0)
+                if (this.length > 0)
                 {
-                    this.lastPropStore = value > this.activeMessage ? this.activeMessage : value;
+                    this.position = value > this.length ? this.length : value;
                 }
             }
         }
@@ -110,27 +110,27 @@ namespace MivaFen.Inspector
             switch (origin)
             {
                 case SeekOrigin.Begin:
-                    this.lastPropStore = offset;
+                    this.position = offset;
                     break;
                 case SeekOrigin.Current:
-                    this.lastPropStore += offset;
+                    this.position += offset;
                     break;
                 case SeekOrigin.End:
-                    this.lastPropStore = this.activeMessage + offset;
+                    this.position = this.length + offset;
                     break;
             }
 
-            if (this.lastPropStore < 0)
+            if (this.position < 0)
             {
-                this.lastPropStore = 0;
+                this.position = 0;
             }
 
-            if (this.lastPropStore > this.activeMessage)
+            if (this.position > this.length)
             {
-                this.lastPropStore = this.activeMessage;
+                this.position = this.length;
             }
 
-            return this.lastPropStore;
+            return this.position;
         }
 
         public override int Peek()
