@@ -46,14 +46,14 @@ namespace MivaFen.Inspector
             if (this.sessionEnabled.FocusedNode != null && this.sessionEnabled.FocusedNode.Tag != null)
             {
                 string value = this.sessionEnabled.FocusedNode.Tag.ToString();
-                TreeListNode parentNode = ConfigOptions.NavigateXmlFile.DetachClient(this.lineAvailable.PublishBookmark as AspectStack);
+                TreeListNode parentNode = InspectorProgram.MainForm.DetachClient(this.lineAvailable.PublishBookmark as AspectStack);
                 if (parentNode != null)
                 {
-                    TreeListNode item = ConfigOptions.NavigateXmlFile.AddStub(parentNode, value, e.EditValue.ToString());
+                    TreeListNode item = InspectorProgram.MainForm.AddStub(parentNode, value, e.EditValue.ToString());
                     if (item != null)
                     {
                         item.Expanded = true;
-                        ConfigOptions.NavigateXmlFile.ViewPane(item);
+                        InspectorProgram.MainForm.ViewPane(item);
                     }
                 }
             }

@@ -837,7 +837,7 @@ namespace MivaFen.Inspector
 
                 XtraMessageBox.Show(@"The selected file could not be created or locked." + Environment.NewLine +
                                a.Message,
-                               ConfigOptions.NavigateXmlFile.Text);
+                               InspectorProgram.MainForm.Text);
             }
 
             return result;
@@ -2179,9 +2179,9 @@ namespace MivaFen.Inspector
                 if (view == null)
                 {
                     this.generatorInitialized.ShowWaitForm();
-                    ConfigOptions.NavigateXmlFile.generatorInitialized.SetWaitFormDescription(string.Format("Opening document ({0}), please wait...", index + 1));
+                    InspectorProgram.MainForm.generatorInitialized.SetWaitFormDescription(string.Format("Opening document ({0}), please wait...", index + 1));
 
-                    ConfigOptions.NavigateXmlFile.Enabled = false;
+                    InspectorProgram.MainForm.Enabled = false;
 
                     EmulatorToken properties = null;
                     // The document is parsed on a worker thread while the wait form is shown and
@@ -2196,7 +2196,7 @@ namespace MivaFen.Inspector
                     .ContinueWith((task) =>
                     {
                         this.generatorInitialized.CloseWaitForm();
-                        ConfigOptions.NavigateXmlFile.Enabled = true;
+                        InspectorProgram.MainForm.Enabled = true;
 
                         view = new ViewSettings();
                         view.SelectProcess = activity;

@@ -330,7 +330,7 @@ namespace MivaFen.Inspector
 					}
 					catch (IOException exc)
 					{
-						DialogResult result = DevExpress.XtraEditors.XtraMessageBox.Show("Error writing to file: " + exc.Message, ((Form)ConfigOptions.NavigateXmlFile).Text);
+						DialogResult result = DevExpress.XtraEditors.XtraMessageBox.Show("Error writing to file: " + exc.Message, ((Form)InspectorProgram.MainForm).Text);
 					}
 				}
 
@@ -351,7 +351,7 @@ namespace MivaFen.Inspector
 					}
 					catch (IOException exc)
 					{
-						DialogResult result = DevExpress.XtraEditors.XtraMessageBox.Show("Error writing to file: " + exc.Message, ((Form)ConfigOptions.NavigateXmlFile).Text);
+						DialogResult result = DevExpress.XtraEditors.XtraMessageBox.Show("Error writing to file: " + exc.Message, ((Form)InspectorProgram.MainForm).Text);
 					}
 				}
 			}

@@ -17,7 +17,7 @@ namespace MivaFen.Inspector
         {
             InitializeComponent();
 
-            this.treeListNavigator.StateImageList = ConfigOptions.NavigateXmlFile.TestOutline;
+            this.treeListNavigator.StateImageList = InspectorProgram.MainForm.TestOutline;
         }
 
         /// <summary>

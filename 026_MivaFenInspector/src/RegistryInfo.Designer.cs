@@ -34,7 +34,7 @@ namespace MivaFen.Inspector
         {
             this.InitializeComponent();
 
-            this.treeObjectStreams.StateImageList = ConfigOptions.NavigateXmlFile.TestOutline;
+            this.treeObjectStreams.StateImageList = InspectorProgram.MainForm.TestOutline;
         }
 
         internal AspectStack ReduceDialog

@@ -190,8 +190,8 @@ namespace MivaFen.Inspector
         /// </summary>
         private void OnBuildPanelItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            ConfigOptions.NavigateXmlFile.generatorInitialized.ShowWaitForm();
-            ConfigOptions.NavigateXmlFile.generatorInitialized.SetWaitFormDescription("Document creation in progress...");
+            InspectorProgram.MainForm.generatorInitialized.ShowWaitForm();
+            InspectorProgram.MainForm.generatorInitialized.SetWaitFormDescription("Document creation in progress...");
 
             // This must be taken here, on the UI thread. Taken inside the task, it would not post
             // back to the form.
@@ -1131,7 +1131,7 @@ namespace MivaFen.Inspector
             }
             finally
             {
-                ConfigOptions.NavigateXmlFile.generatorInitialized.CloseWaitForm();
+                InspectorProgram.MainForm.generatorInitialized.CloseWaitForm();
             }
         }
         #endregion

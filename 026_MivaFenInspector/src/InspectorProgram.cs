@@ -4,11 +4,11 @@ using DevExpress.Skins;
 
 namespace MivaFen.Inspector
 {
-    static class ConfigOptions
+    static class InspectorProgram
     {
         static ConnectionEventArgs mainForm;
 
-        public static ConnectionEventArgs NavigateXmlFile
+        public static ConnectionEventArgs MainForm
         {
             get{return mainForm;}
         }
@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
             // with no file.
             string sourcePath = arg.Length > 0 ? arg[PaneManagerContextEditor.SaveLine(2658260)] : null;
 
-            // Kept in a static field so NavigateXmlFile can return the running main window.
+            // Kept in a static field so MainForm can return the running main window.
             mainForm = new ConnectionEventArgs(sourcePath);
 
             Application.Run(mainForm);
