@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Tree entries registered by PublishPane. They are disposed and cleared on every load.
         /// </summary>
-        List<AssistantContext> addressAvailable = null;
+        List<NodeCaptionUpdater> addressAvailable = null;
         /// <summary>
         /// The current file path. It is used by Save and by the editors that resolve against the
         /// open file.
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
 
             // This list collects tree entries for disposal on the next load, so it must exist
             // before the first load.
-            this.addressAvailable = new List<AssistantContext>();
+            this.addressAvailable = new List<NodeCaptionUpdater>();
 
             this.managerInitialized = lineAvailable;
         }
@@ -199,19 +199,19 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Fills an expanding Object Tree node from its RegistryService. When the data is an
+        /// Fills an expanding Object Tree node from its ObjectNodeTag. When the data is an
         /// AspectStack, a "N.G Part" child is inserted first and the entries are attached under it.
         /// This is why other lookups step into Nodes[0] when Owner is null.
         /// </summary>
         private void QuoteWindow(TreeListNode lineAvailable)
         {
-            RegistryService a = (lineAvailable.Tag as RegistryService);
+            ObjectNodeTag a = (lineAvailable.Tag as ObjectNodeTag);
             AspectStack b = a.Data as AspectStack;
 
             if (b != null)
             {
                 string caption = string.Format("{0}.{1} Part", b.DetachForm, b.CleanAssistant);
-                lineAvailable = lineAvailable.TreeList.AppendNode(new object[] { caption }, lineAvailable, new PluginService(null, b, null));
+                lineAvailable = lineAvailable.TreeList.AppendNode(new object[] { caption }, lineAvailable, new NamedNodeTag(null, b, null));
                 lineAvailable.HasChildren = true;
                 lineAvailable.StateImageIndex = 1;
             }
@@ -222,19 +222,19 @@ namespace MivaFen.Inspector
                 // They differ only in how array element captions are built.
                 case 'r':
                 {
-                    PluginService service = (PluginService)a;
+                    NamedNodeTag service = (NamedNodeTag)a;
                     if (a.Data.ShowServer == ProcessDesigner.childVariable)
                     {
                         string key = service.Key.ToString();
 
                         SolutionList list = a.Data as SolutionList;
                         // Array elements get captions such as "Kids[0]:" and "Kids[1]:". Each
-                        // element is wrapped in a DeploymentInvoker that carries its index, which
+                        // element is wrapped in an IndexedNodeTag that carries its index, which
                         // the relocate and remove actions read later.
                         for (int i = 0; i < list.OpenQueue; i = i + 1)
                         {
                             string caption = key + "[" + i.ToString() + "]:";
-                            this.AttachBitmap(lineAvailable, caption, new DeploymentInvoker(list, list[i], i));
+                            this.AttachBitmap(lineAvailable, caption, new IndexedNodeTag(list, list[i], i));
                         }
                     }
                     else
@@ -244,7 +244,7 @@ namespace MivaFen.Inspector
 
                         foreach (string lineEditor in activity)
                         {
-                            this.AttachBitmap(lineAvailable, lineEditor, new PluginService(collection, collection[lineEditor], SelectionLoader.CheckClient(lineEditor)));
+                            this.AttachBitmap(lineAvailable, lineEditor, new NamedNodeTag(collection, collection[lineEditor], SelectionLoader.CheckClient(lineEditor)));
                         }
                     }
                 }
@@ -265,7 +265,7 @@ namespace MivaFen.Inspector
                         for (int i = 0; i < list.OpenQueue; i = i + 1)
                         {
                             string caption = source + "[" + i.ToString() + "]";
-                            this.AttachBitmap(lineAvailable, caption, new DeploymentInvoker(list, list[i], i));
+                            this.AttachBitmap(lineAvailable, caption, new IndexedNodeTag(list, list[i], i));
                         }
                     }
                     else
@@ -275,7 +275,7 @@ namespace MivaFen.Inspector
 
                         foreach (string lineEditor in activity)
                         {
-                            this.AttachBitmap(lineAvailable, lineEditor, new PluginService(collection, collection[lineEditor], SelectionLoader.CheckClient(lineEditor)));
+                            this.AttachBitmap(lineAvailable, lineEditor, new NamedNodeTag(collection, collection[lineEditor], SelectionLoader.CheckClient(lineEditor)));
                         }
                     }
                 }
@@ -295,17 +295,17 @@ namespace MivaFen.Inspector
         /// <summary>
         /// An index of -1 means the new node is appended at the end.
         /// </summary>
-        private void AttachBitmap(TreeListNode lineAvailable, string managerInitialized, RegistryService activeMessage)
+        private void AttachBitmap(TreeListNode lineAvailable, string managerInitialized, ObjectNodeTag activeMessage)
         {
             this.AttachBitmap(lineAvailable, managerInitialized, activeMessage, -1);
         }
 
         /// <summary>
-        /// The label is stored on the RegistryService before the node is created, and PublishPane
+        /// The label is stored on the ObjectNodeTag before the node is created, and PublishPane
         /// later builds the visible text from it. A non-negative position moves the new node to
         /// that index among its siblings.
         /// </summary>
-        private void AttachBitmap(TreeListNode lineAvailable, string managerInitialized, RegistryService activeMessage, int lastPropStore)
+        private void AttachBitmap(TreeListNode lineAvailable, string managerInitialized, ObjectNodeTag activeMessage, int lastPropStore)
         {
             if (activeMessage != null)
             {
@@ -326,7 +326,7 @@ namespace MivaFen.Inspector
         /// Sets the caption, the icon and the expandability of a node from the kind of its data.
         /// Arrays get their element count, records get "N.G", and scalars get ":value".
         /// </summary>
-        private void PublishPane(TreeListNode lineAvailable, string managerInitialized, RegistryService activeMessage)
+        private void PublishPane(TreeListNode lineAvailable, string managerInitialized, ObjectNodeTag activeMessage)
         {
             bool hasChildren = true;
             int imageIndex = 1;
@@ -366,7 +366,7 @@ namespace MivaFen.Inspector
                 {
                     // Scalar-like entries are remembered in addressAvailable so SaveEmulator can
                     // dispose of them when the next file is loaded.
-                    this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
+                    this.addressAvailable.Add(new NodeCaptionUpdater(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
                     imageIndex = 3;
                 }
@@ -374,7 +374,7 @@ namespace MivaFen.Inspector
 
                 case ProcessDesigner.activeManager:
                 {
-                    this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
+                    this.addressAvailable.Add(new NodeCaptionUpdater(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
                     imageIndex = 4;
                 }
@@ -389,7 +389,7 @@ namespace MivaFen.Inspector
 
                 case ProcessDesigner.addressAvailable:
                 {
-                    this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
+                    this.addressAvailable.Add(new NodeCaptionUpdater(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
                     imageIndex = 6;
                 }
@@ -397,7 +397,7 @@ namespace MivaFen.Inspector
 
                 case ProcessDesigner.lockMap:
                 {
-                    this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
+                    this.addressAvailable.Add(new NodeCaptionUpdater(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString() + " (OPEN)";
 
                     imageIndex = 7;
@@ -432,12 +432,12 @@ namespace MivaFen.Inspector
                 caption = caption.Substring(0, index);
             }
 
-            SolutionList list = (lineAvailable.Tag as RegistryService).Data as SolutionList;
+            SolutionList list = (lineAvailable.Tag as ObjectNodeTag).Data as SolutionList;
             lineAvailable.SetValue(0, caption + " (" + list.OpenQueue + ")");
 
             for (int i = 0; i < lineAvailable.Nodes.Count; i = i + 1)
             {
-                this.PublishPane(lineAvailable.Nodes[i], caption + @"[" + i + "]", lineAvailable.Nodes[i].Tag as RegistryService);
+                this.PublishPane(lineAvailable.Nodes[i], caption + @"[" + i + "]", lineAvailable.Nodes[i].Tag as ObjectNodeTag);
             }
         }
 
@@ -472,7 +472,7 @@ namespace MivaFen.Inspector
                 c.Expanded = true;
                 // A node with no Owner holds its entries under a single "Part" child, so the
                 // search continues one level below it.
-                if ((c.Tag as RegistryService).Owner == null)
+                if ((c.Tag as ObjectNodeTag).Owner == null)
                 {
                     c = c.Nodes[0];
                 }
@@ -494,7 +494,7 @@ namespace MivaFen.Inspector
                 if (flag)
                 {
                     c.Expanded = true;
-                    if ((c.Tag as RegistryService).Owner == null)
+                    if ((c.Tag as ObjectNodeTag).Owner == null)
                     {
                         c = c.Nodes[0];
                     }
@@ -504,7 +504,7 @@ namespace MivaFen.Inspector
                         if (c.Nodes[i2].GetDisplayText(childContainer).StartsWith(activeMessage))
                         {
                             c = c.Nodes[i2];
-                            if ((c.Tag as RegistryService).Owner == null)
+                            if ((c.Tag as ObjectNodeTag).Owner == null)
                             {
                                 c.Expanded = true;
                                 c = c.Nodes[0];
@@ -543,7 +543,7 @@ namespace MivaFen.Inspector
             DevExpress.XtraTreeList.Nodes.TreeListNode result = null;
             for (int i = 0; i < lineEditor.Nodes.Count; i++)
             {
-                RegistryService c = lineEditor.Nodes[i].Tag as RegistryService;
+                ObjectNodeTag c = lineEditor.Nodes[i].Tag as ObjectNodeTag;
                 // The starting point is the top-level node whose data is the same BuildBitmap
                 // object, compared by reference.
                 if (c.Data == this.activeMessage.ChangeDomain.BuildBitmap as object)
@@ -564,7 +564,7 @@ namespace MivaFen.Inspector
                     d = null;
                     for (int i2 = 0; i2 < nodes.Count; i2++)
                     {
-                        RegistryService service = nodes[i2].Tag as RegistryService;
+                        ObjectNodeTag service = nodes[i2].Tag as ObjectNodeTag;
                         if (service != null)
                         {
                             AspectStack stack = service.Data as AspectStack;
@@ -745,7 +745,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void SaveEmulator(string lineAvailable)
         {
-            foreach (AssistantContext assistantContext in this.addressAvailable)
+            foreach (NodeCaptionUpdater assistantContext in this.addressAvailable)
             {
                 assistantContext.Dispose();
             }
@@ -862,7 +862,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private void EditView(TreeListNode lineAvailable)
         {
-            RegistryService a = lineAvailable.Tag as RegistryService;
+            ObjectNodeTag a = lineAvailable.Tag as ObjectNodeTag;
             if (a != null)
             {
                 string source = (a.Label != null) ? a.Label : "";
@@ -983,7 +983,7 @@ namespace MivaFen.Inspector
                 return;
             }
 
-            PluginService service = managerInitialized.Node.Tag as PluginService;
+            NamedNodeTag service = managerInitialized.Node.Tag as NamedNodeTag;
             if ((service != null) && (service.Owner == null))
             {
                 AddinHelper collection = service.Data as AddinHelper;
@@ -1006,7 +1006,7 @@ namespace MivaFen.Inspector
                 if (profile.BuildBitmap != null)
                 {
                     string caption = string.Format("{0}.{1} - Registered", profile.BuildBitmap.DetachForm, profile.BuildBitmap.CleanAssistant);
-                    service = new PluginService(null, profile.BuildBitmap, null);
+                    service = new NamedNodeTag(null, profile.BuildBitmap, null);
                     service.Label = string.Format("Connections");
 
                     TreeListNode test = this.lastUrl.AppendNode(new object[] { caption }, managerInitialized.Node, service);
@@ -1018,7 +1018,7 @@ namespace MivaFen.Inspector
                 if (profile.CloneMenuItem != null)
                 {
                     string caption = string.Format("{0}.{1} - Fields", profile.CloneMenuItem.DetachForm, profile.CloneMenuItem.CleanAssistant);
-                    service = new PluginService(null, profile.CloneMenuItem, null);
+                    service = new NamedNodeTag(null, profile.CloneMenuItem, null);
                     service.Label = string.Format("Fields");
 
                     TreeListNode article = this.lastUrl.AppendNode(new object[] { caption }, managerInitialized.Node, service);
@@ -1029,7 +1029,7 @@ namespace MivaFen.Inspector
 
                 if (profile.DetachRegistry != null)
                 {
-                    service = new PluginService(null, profile.DetachRegistry, null);
+                    service = new NamedNodeTag(null, profile.DetachRegistry, null);
                     service.Label = string.Format("Collections");
 
                     TreeListNode node = this.lastUrl.AppendNode(new object[] { "Collections" }, managerInitialized.Node, service);
@@ -1102,7 +1102,7 @@ namespace MivaFen.Inspector
             }
             else
             {
-                RegistryService service = managerInitialized.Node.Tag as RegistryService;
+                ObjectNodeTag service = managerInitialized.Node.Tag as ObjectNodeTag;
 
                 AspectStack message = service.Data as AspectStack;
                 if (message != null)
@@ -1124,7 +1124,7 @@ namespace MivaFen.Inspector
                         {
                             d = d.ParentNode;
 
-                            service = d.Tag as RegistryService;
+                            service = d.Tag as ObjectNodeTag;
                         }
 
                         message = service.Data as AspectStack;
@@ -1134,21 +1134,21 @@ namespace MivaFen.Inspector
                     }
                     else
                     {
-                        message = (managerInitialized.Node.Tag as RegistryService).Data as AspectStack;
+                        message = (managerInitialized.Node.Tag as ObjectNodeTag).Data as AspectStack;
                         if (message != null)
                         {
                             a.JoinEmulator(message, managerInitialized.Node);
 
                             this.lastPropStore.Caption = string.Format("{0}.{1} - Record", message.DetachForm, message.CleanAssistant);
                         }
-                        else if (managerInitialized.OldNode != null && (managerInitialized.OldNode.Tag as RegistryService).Data is AspectStack)
+                        else if (managerInitialized.OldNode != null && (managerInitialized.OldNode.Tag as ObjectNodeTag).Data is AspectStack)
                         {
                             TreeListNode d = managerInitialized.Node;
                             while (service.Owner != null)
                             {
                                 d = d.ParentNode;
 
-                                service = d.Tag as RegistryService;
+                                service = d.Tag as ObjectNodeTag;
                             }
 
                             message = service.Data as AspectStack;
@@ -1170,14 +1170,14 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Builds the context menu for an Object Tree node. The root (no parent) and nodes without
-        /// a RegistryService get no extra items.
+        /// an ObjectNodeTag get no extra items.
         /// </summary>
         private void SearchControl(object lineAvailable, DevExpress.XtraTreeList.PopupMenuShowingEventArgs managerInitialized)
         {
             TreeListNodeMenu service = managerInitialized.Menu as TreeListNodeMenu;
             if ((service != null) && (service.Node.ParentNode != null))
             {
-                RegistryService a = service.Node.Tag as RegistryService;
+                ObjectNodeTag a = service.Node.Tag as ObjectNodeTag;
                 if (a != null)
                 {
                     bool bookmarkBit = false;
@@ -1201,7 +1201,7 @@ namespace MivaFen.Inspector
 
                     AddinHelper renderer = null;
 
-                    PluginService service2 = a as PluginService;
+                    NamedNodeTag service2 = a as NamedNodeTag;
                     if (service2 != null)
                     {
                         forms = true;
@@ -1246,9 +1246,9 @@ namespace MivaFen.Inspector
                         int compareFormat = service.Items.Add(item);
                     }
 
-                    num5 = a is DeploymentInvoker;
-                    index = a is DeploymentInvoker;
-                    // Add applies to dictionary-like nodes. Every PluginService is treated as one,
+                    num5 = a is IndexedNodeTag;
+                    index = a is IndexedNodeTag;
+                    // Add applies to dictionary-like nodes. Every NamedNodeTag is treated as one,
                     // whatever its Owner.
                     if (forms)
                     {
@@ -1441,7 +1441,7 @@ namespace MivaFen.Inspector
             {
                 DevExpress.Utils.Menu.DXMenuItem item = lineAvailable as DevExpress.Utils.Menu.DXMenuItem;
                 TreeListNode node = item.Tag as TreeListNode;
-                RegistryService a = node.Tag as RegistryService;
+                ObjectNodeTag a = node.Tag as ObjectNodeTag;
                 WindowType service = a.Data as WindowType;
 
                 using (var fileStream = File.Create(this.fontInitialized.FileName))
@@ -1464,8 +1464,8 @@ namespace MivaFen.Inspector
             TreeListNode lineEditor = item.Tag as TreeListNode;
             TreeListNode activity = lineEditor.ParentNode;
 
-            AddinHelper service = (activity.Tag as RegistryService).Data as AddinHelper;
-            SolutionList a = (lineEditor.Tag as RegistryService).Data as SolutionList;
+            AddinHelper service = (activity.Tag as ObjectNodeTag).Data as AddinHelper;
+            SolutionList a = (lineEditor.Tag as ObjectNodeTag).Data as SolutionList;
 
             DirectoryContext a2 = new DirectoryContext();
             for (int i = 0; i < a.OpenQueue; i = i + 1)
@@ -1495,7 +1495,7 @@ namespace MivaFen.Inspector
             lineEditor.SetValue(0, "Document");
             lineEditor.StateImageIndex = 2;
 
-            lineEditor.Tag = new PluginService(service, service3, SelectionLoader.pathPosition);
+            lineEditor.Tag = new NamedNodeTag(service, service3, SelectionLoader.pathPosition);
             lineEditor.Collapse(false);
             lineEditor.HasChildren = true;
         }
@@ -1514,9 +1514,9 @@ namespace MivaFen.Inspector
             DevExpress.Utils.Menu.DXMenuItem item = lineAvailable as DevExpress.Utils.Menu.DXMenuItem;
             TreeListNode node = item.Tag as TreeListNode;
 
-            BuilderResolver a2 = (node.Tag as RegistryService).Data as BuilderResolver;
+            BuilderResolver a2 = (node.Tag as ObjectNodeTag).Data as BuilderResolver;
             TreeListNode node2 = node.ParentNode;
-            AspectStack service = (node2.Tag as RegistryService).Data as AspectStack;
+            AspectStack service = (node2.Tag as ObjectNodeTag).Data as AspectStack;
 
             if (childVariable == null)
             {
@@ -1606,7 +1606,7 @@ namespace MivaFen.Inspector
             if (editSetProp.ShowDialog() == DialogResult.OK)
             {
                 OptionsConverter[] test = secondary.QuoteComponent();
-                PluginService service3 = node.Tag as PluginService;
+                NamedNodeTag service3 = node.Tag as NamedNodeTag;
                 // A node without an Owner is itself the dictionary, so the new child goes under
                 // it. Otherwise the owner dictionary is changed, and the new node becomes a
                 // sibling under the parent node.
@@ -1618,7 +1618,7 @@ namespace MivaFen.Inspector
                     // still appended.
                     part[bit] = test[1];
 
-                    this.AttachBitmap(node, bit.ToString(), new PluginService(part, test[2], bit));
+                    this.AttachBitmap(node, bit.ToString(), new NamedNodeTag(part, test[2], bit));
                 }
                 else
                 {
@@ -1626,7 +1626,7 @@ namespace MivaFen.Inspector
                     DriveLoader bit = (DriveLoader)test[0];
                     part[bit] = test[1];
 
-                    this.AttachBitmap(node.ParentNode, bit.ToString(), new PluginService(part, test[2], bit));
+                    this.AttachBitmap(node.ParentNode, bit.ToString(), new NamedNodeTag(part, test[2], bit));
                 }
             }
         }
@@ -1696,7 +1696,7 @@ namespace MivaFen.Inspector
             {
                 OptionsConverter[] test = form2.QuoteComponent();
 
-                PluginService service3 = node.Tag as PluginService;
+                NamedNodeTag service3 = node.Tag as NamedNodeTag;
                 AddinHelper part = service3.Data as AddinHelper;
                 DriveLoader bit = (DriveLoader)test[0];
                 part[bit] = test[1];
@@ -1704,7 +1704,7 @@ namespace MivaFen.Inspector
                 // builds the new entry itself when it is first expanded.
                 if (node.Expanded || (node.Nodes.Count > 0))
                 {
-                    this.AttachBitmap(node, bit.ToString(), new PluginService(part, test[2], bit));
+                    this.AttachBitmap(node, bit.ToString(), new NamedNodeTag(part, test[2], bit));
                 }
             }
         }
@@ -1727,8 +1727,8 @@ namespace MivaFen.Inspector
             }
 
             TreeListNode lineEditor = node.ParentNode;
-            AddinHelper activity = (lineEditor.Tag as RegistryService).Data as AddinHelper;
-            PluginService service = node.Tag as PluginService;
+            AddinHelper activity = (lineEditor.Tag as ObjectNodeTag).Data as AddinHelper;
+            NamedNodeTag service = node.Tag as NamedNodeTag;
             DialogResult lineAvailablY = XtraMessageBox.Show(
                 "Are you sure you want to remove " + private2 + "?",
                 "Confirm Delete",
@@ -1810,14 +1810,14 @@ namespace MivaFen.Inspector
             if (editSetProp.ShowDialog() == DialogResult.OK)
             {
                 OptionsConverter[] test = secondary.QuoteComponent();
-                DeploymentInvoker service3 = node.Tag as DeploymentInvoker;
+                IndexedNodeTag service3 = node.Tag as IndexedNodeTag;
                 SolutionList list = service3.Owner as SolutionList;
 
                 list.AddAspect(service3.Index + 1, test[0]);
 
                 // For an element at index 2, the new value goes to index 3 in the list and at tree
                 // position 3. The caption "[3]" is then replaced by BatchBuildNetwork.
-                this.AttachBitmap(node.ParentNode, "[" + (service3.Index + 1) + "]", new DeploymentInvoker(list, test[1], (service3.Index + 1)), (service3.Index + 1));
+                this.AttachBitmap(node.ParentNode, "[" + (service3.Index + 1) + "]", new IndexedNodeTag(list, test[1], (service3.Index + 1)), (service3.Index + 1));
 
                 this.BatchBuildNetwork(node.ParentNode);
             }
@@ -1887,7 +1887,7 @@ namespace MivaFen.Inspector
             if (editSetProp.ShowDialog() == DialogResult.OK)
             {
                 OptionsConverter[] test = secondary.QuoteComponent();
-                RegistryService service3 = node.Tag as RegistryService;
+                ObjectNodeTag service3 = node.Tag as ObjectNodeTag;
                 SolutionList list = service3.Data as SolutionList;
 
                 // The new element always goes to the front of the array. Later elements move up
@@ -1895,7 +1895,7 @@ namespace MivaFen.Inspector
                 list.AddAspect(0, test[0]);
                 if (node.Expanded || (node.Nodes.Count > 0))
                 {
-                    this.AttachBitmap(node, "NEW", new DeploymentInvoker(list, test[1], 0), 0);
+                    this.AttachBitmap(node, "NEW", new IndexedNodeTag(list, test[1], 0), 0);
                 }
 
                 this.BatchBuildNetwork(node);
@@ -1919,8 +1919,8 @@ namespace MivaFen.Inspector
             }
 
             TreeListNode lineEditor = node.ParentNode;
-            SolutionList activity = (lineEditor.Tag as RegistryService).Data as SolutionList;
-            RegistryService service = node.Tag as RegistryService;
+            SolutionList activity = (lineEditor.Tag as ObjectNodeTag).Data as SolutionList;
+            ObjectNodeTag service = node.Tag as ObjectNodeTag;
             DialogResult lineAvailablY = XtraMessageBox.Show(
                 "Are you sure you want to remove " + key + "?",
                 "Confirm Delete",
@@ -1939,7 +1939,7 @@ namespace MivaFen.Inspector
 
                 node.Remove();
 
-                PluginService service2 = lineEditor.Tag as PluginService;
+                NamedNodeTag service2 = lineEditor.Tag as NamedNodeTag;
                 lineEditor.SetValue(0, service2.Key.ToString() + string.Format(" ({0})", activity.OpenQueue));
 
                 for (int i = 0; i < lineEditor.Nodes.Count; i = i + 1)

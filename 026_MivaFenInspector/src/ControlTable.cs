@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
 				return;
 			}
 
-			PluginService nsNode = xniParent.Tag as PluginService;
+			NamedNodeTag nsNode = xniParent.Tag as NamedNodeTag;
 			// A node with no Owner whose AddinHelper reports a PublishBookmark of zero is not
 			// filled. The cast assumes such a node's Data is an AddinHelper; any other type throws
 			// here.
@@ -159,7 +159,7 @@ namespace MivaFen.Inspector
 					TreeListNode newNode = WHtreeList.AppendNode(new object[]
 					{
 						strText
-					}, xniParent, new PluginService(null, pNode.BuildBitmap, null));
+					}, xniParent, new NamedNodeTag(null, pNode.BuildBitmap, null));
 					newNode.StateImageIndex = 4;
 					newNode.HasChildren = false;
 				}
@@ -170,7 +170,7 @@ namespace MivaFen.Inspector
 					TreeListNode newNode = WHtreeList.AppendNode(new object[]
 					{
 						strText
-					}, xniParent, new PluginService(null, pNode.CloneMenuItem, null));
+					}, xniParent, new NamedNodeTag(null, pNode.CloneMenuItem, null));
 					newNode.StateImageIndex = 4;
 					newNode.HasChildren = false;
 				}
@@ -180,7 +180,7 @@ namespace MivaFen.Inspector
 					TreeListNode newNode = WHtreeList.AppendNode(new object[]
 					{
 						IconConverterContextEditor.NavigateXmlFile(495908)
-					}, xniParent, new PluginService(null, pNode.DetachRegistry, null));
+					}, xniParent, new NamedNodeTag(null, pNode.DetachRegistry, null));
 					newNode.StateImageIndex = 5;
 					newNode.HasChildren = false;
 				}
@@ -206,9 +206,9 @@ namespace MivaFen.Inspector
 		private
 		void ExtractStub(DevExpress.XtraTreeList.Nodes.TreeListNode node)
 		{
-			// The tag must be a RegistryService; any other non-DialogProvider tag throws on the
+			// The tag must be an ObjectNodeTag; any other non-DialogProvider tag throws on the
 			// next line.
-			RegistryService gnsNode = node.Tag as RegistryService;
+			ObjectNodeTag gnsNode = node.Tag as ObjectNodeTag;
 			AspectStack ldLink = gnsNode.Data as AspectStack;
 			string v;
 			// When Data is an AspectStack, an intermediate node is appended first and `node` is
@@ -220,7 +220,7 @@ namespace MivaFen.Inspector
 				node = node.TreeList.AppendNode(new object[]
 				{
 					v
-				}, node, new PluginService(null, ldLink, null));
+				}, node, new NamedNodeTag(null, ldLink, null));
 				node.HasChildren = true;
 				node.StateImageIndex = 4;
 			}
@@ -231,7 +231,7 @@ namespace MivaFen.Inspector
 			{
 				case '\x0001':
 				{
-					PluginService spLink = (PluginService)gnsNode;
+					NamedNodeTag spLink = (NamedNodeTag)gnsNode;
 					if (gnsNode.Data.ShowServer == ProcessDesigner.childVariable)
 					{
 						string gv = spLink.Key.ToString();
@@ -239,7 +239,7 @@ namespace MivaFen.Inspector
 						for (int i = 0; i < pvLoader.OpenQueue; i++)
 						{
 							string c = gv + System.String.Format(IconConverterContextEditor.NavigateXmlFile(683590), i);
-							AttachCommand(node, c, new DeploymentInvoker(pvLoader, pvLoader[i], i));
+							AttachCommand(node, c, new IndexedNodeTag(pvLoader, pvLoader[i], i));
 						}
 
 					}
@@ -250,7 +250,7 @@ namespace MivaFen.Inspector
 						string[] nnString = uspLoader.PublishProcess;
 						foreach (string qString in nnString)
 						{
-							AttachCommand(node, qString, new PluginService(uspLoader, uspLoader[qString], SelectionLoader.CheckClient(qString)));
+							AttachCommand(node, qString, new NamedNodeTag(uspLoader, uspLoader[qString], SelectionLoader.CheckClient(qString)));
 						}
 
 					}
@@ -274,7 +274,7 @@ namespace MivaFen.Inspector
 						for (int i = 0; i < pvLoader.OpenQueue; i++)
 						{
 							string c = gv + System.String.Format(IconConverterContextEditor.NavigateXmlFile(683590), i);
-							AttachCommand(node, c, new DeploymentInvoker(pvLoader, pvLoader[i], i));
+							AttachCommand(node, c, new IndexedNodeTag(pvLoader, pvLoader[i], i));
 						}
 
 					}
@@ -285,7 +285,7 @@ namespace MivaFen.Inspector
 						string[] nnString = uspLoader.PublishProcess;
 						foreach (string qString in nnString)
 						{
-							AttachCommand(node, qString, new PluginService(uspLoader, uspLoader[qString], SelectionLoader.CheckClient(qString)));
+							AttachCommand(node, qString, new NamedNodeTag(uspLoader, uspLoader[qString], SelectionLoader.CheckClient(qString)));
 						}
 
 					}
@@ -308,13 +308,13 @@ namespace MivaFen.Inspector
 		/// With index -1, the node is appended after the existing children.
 		/// </summary>
 		private
-		void AttachCommand(DevExpress.XtraTreeList.Nodes.TreeListNode pNode, string strText, RegistryService gnsParam)
+		void AttachCommand(DevExpress.XtraTreeList.Nodes.TreeListNode pNode, string strText, ObjectNodeTag gnsParam)
 		{
 			AttachCommand(pNode, strText, gnsParam, -1);
 		}
 
 		private
-		void AttachCommand(DevExpress.XtraTreeList.Nodes.TreeListNode pNode, string strText, RegistryService gnsParam, int index)
+		void AttachCommand(DevExpress.XtraTreeList.Nodes.TreeListNode pNode, string strText, ObjectNodeTag gnsParam, int index)
 		{
 			TreeListNode ynsNode = pNode.TreeList.AppendNode(new object[]
 			{
@@ -335,7 +335,7 @@ namespace MivaFen.Inspector
 		/// expanded.
 		/// </summary>
 		private
-		void FormatTeltanex(DevExpress.XtraTreeList.Nodes.TreeListNode spiNode, string strText, RegistryService gnsParam)
+		void FormatTeltanex(DevExpress.XtraTreeList.Nodes.TreeListNode spiNode, string strText, ObjectNodeTag gnsParam)
 		{
 			bool saLeaf = false;
 			int stiImage = 0;
@@ -414,7 +414,7 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// OK is enabled only for a RegistryService node without an Owner, that is, a top-level
+		/// OK is enabled only for an ObjectNodeTag node without an Owner, that is, a top-level
 		/// object. Focusing a node with no tag disables OK.
 		/// </summary>
 		private
@@ -422,7 +422,7 @@ namespace MivaFen.Inspector
 		{
 			if (e.Node != null)
 			{
-				RegistryService ccNode = e.Node.Tag as RegistryService;
+				ObjectNodeTag ccNode = e.Node.Tag as ObjectNodeTag;
 				_OkButton.Enabled = ccNode != null && ccNode.Owner == null;
 				if (ccNode != null)
 				{

@@ -295,27 +295,27 @@ namespace MivaFen.Inspector
 	/// Pairs two OptionsConverter values with a one-character type code and a label. Nothing here
 	/// checks the two values, and either may be null.
 	/// </summary>
-	internal class RegistryService
+	internal class ObjectNodeTag
 	{
-		public OptionsConverter Owner { get => this.managerInitialized; set => this.managerInitialized = value; }
-		public OptionsConverter Data { get => this.activeMessage; set => this.activeMessage = value; }
+		public OptionsConverter Owner { get => this.owner; set => this.owner = value; }
+		public OptionsConverter Data { get => this.data; set => this.data = value; }
 
-		public RegistryService(OptionsConverter lineAvailable, OptionsConverter managerInitialized)
+		public ObjectNodeTag(OptionsConverter owner, OptionsConverter data)
 		{
-			this.Owner = lineAvailable;
-			this.Data = managerInitialized;
+			this.Owner = owner;
+			this.Data = data;
 		}
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		OptionsConverter managerInitialized;
+		OptionsConverter owner;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		OptionsConverter activeMessage;
+		OptionsConverter data;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		char lastPropStore;
-		public char Type { get => this.lastPropStore; set => this.lastPropStore = value; }
+		char type;
+		public char Type { get => this.type; set => this.type = value; }
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		string childVariable;
-		public string Label { get => this.childVariable; set => this.childVariable = value; }
+		string label;
+		public string Label { get => this.label; set => this.label = value; }
 	}
 
 	/// <summary>
@@ -337,32 +337,32 @@ namespace MivaFen.Inspector
 	/// Keeps a tree node's first column in step with a value. The caption is rebuilt every time the
 	/// value raises childContainer.
 	/// </summary>
-	internal class AssistantContext : IDisposable
+	internal class NodeCaptionUpdater : IDisposable
 	{
-		OptionsConverter lineAvailable;
-		TreeListNode managerInitialized;
-		string activeMessage;
-		bool lastPropStore;
+		OptionsConverter value;
+		TreeListNode node;
+		string prefix;
+		bool disposed;
 
 		/// <summary>
 		/// Subscribes right away, so the value holds a reference back to this object until Dispose
 		/// removes the handler.
 		/// </summary>
-		internal AssistantContext(OptionsConverter lineAvailable, TreeListNode managerInitialized, string activeMessage)
+		internal NodeCaptionUpdater(OptionsConverter value, TreeListNode node, string prefix)
 		{
-			this.lineAvailable = lineAvailable;
-			this.lineAvailable.childContainer += this.AttachDrive;
-			this.managerInitialized = managerInitialized;
-			this.activeMessage = activeMessage;
+			this.value = value;
+			this.value.childContainer += this.OnValueChanged;
+			this.node = node;
+			this.prefix = prefix;
 		}
-		private void AttachDrive(object lineAvailable, EventArgs managerInitialized)
+		private void OnValueChanged(object sender, EventArgs e)
 		{
 			var activeMessage = "";
 			var lastPropStore = "";
 
 			// A string value's text is wrapped in parentheses. Any other kind of value is shown
 			// bare.
-			if (this.lineAvailable.ShowServer == ProcessDesigner.activeManager)
+			if (this.value.ShowServer == ProcessDesigner.activeManager)
 			{
 				activeMessage = "(";
 				lastPropStore = ")";
@@ -370,24 +370,24 @@ namespace MivaFen.Inspector
 
 			// The caption is the prefix, a space, then the value's text. For example, with prefix
 			// "Font" and the string "F1" the caption is "Font (F1)".
-			this.managerInitialized.SetValue(0, this.activeMessage + " " + activeMessage + this.lineAvailable.ToString() + lastPropStore);
+			this.node.SetValue(0, this.prefix + " " + activeMessage + this.value.ToString() + lastPropStore);
 		}
 		/// <summary>
 		/// The flag makes Dispose idempotent, so the handler is removed at most once. A call with
 		/// false only marks the object disposed and leaves the handler attached.
 		/// </summary>
-		protected virtual void ReplaceComponent(bool lineAvailable)
+		protected virtual void Dispose(bool disposing)
 		{
-			if (this.lastPropStore == false)
+			if (this.disposed == false)
 			{
-				if (lineAvailable)
-					this.lineAvailable.childContainer -= this.AttachDrive;
-				this.lastPropStore = true;
+				if (disposing)
+					this.value.childContainer -= this.OnValueChanged;
+				this.disposed = true;
 			}
 		}
 		public void Dispose()
 		{
-			this.ReplaceComponent(true);
+			this.Dispose(true);
 			// No finalizer is declared in this class, so this call only affects derived types that
 			// add one.
 			GC.SuppressFinalize(this);

@@ -1,8 +1,8 @@
 namespace MivaFen.Inspector
 {
-    internal class PluginService : RegistryService
+    internal class NamedNodeTag : ObjectNodeTag
     {
-        public PluginService(OptionsConverter left, OptionsConverter right, DriveLoader key) : base(left, right)
+        public NamedNodeTag(OptionsConverter left, OptionsConverter right, DriveLoader key) : base(left, right)
         {
             Key = key;
             // Type is always set to the escape character code 0x1B for this kind.
