@@ -311,7 +311,7 @@ namespace MivaFen.Inspector
                             name = name.Remove(name.Length - PaneManagerContextEditor.SaveLine(2636461));
                         }
                         char character;
-                        if (BitmapStack.NavigateXmlFile.TryGetValue(name, out character))
+                        if (BitmapStack.CharactersByName.TryGetValue(name, out character))
                         {
                             this.encoding.ProcessMenu(code, character.ToString());
                         }

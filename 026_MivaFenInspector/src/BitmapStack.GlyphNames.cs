@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
     {
         private static Dictionary<string, char> lineAvailable;
 
-        internal static Dictionary<string, char> NavigateXmlFile
+        internal static Dictionary<string, char> CharactersByName
         {
             get
             {
