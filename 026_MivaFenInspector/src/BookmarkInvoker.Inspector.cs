@@ -6,52 +6,52 @@ namespace MivaFen.Inspector
 {
 	/// <summary>
 	/// The part of the content panel that holds its page, the page's visual objects and the view
-	/// it reports to. Written from its callers: SelectionScope hands in the view (AddAssembly), the
-	/// page (SelectMenuItem), the built objects (DisableAssistant) and the points clicked on the
-	/// page (CopyMethod); the other parts read lineAvailable, managerInitialized and activeMessage.
+	/// it reports to. Written from its callers: SelectionScope hands in the view (SetView), the
+	/// page (Page), the built objects (VisualObjects) and the points clicked on the
+	/// page (ListObjectsAt); the other parts read page, visualObjects and view.
 	/// </summary>
 	public partial class BookmarkInvoker : XtraUserControl
 	{
-		private PaneInvoker lineAvailable;
+		private PaneInvoker page;
 
-		private IList<AssemblyConverter> managerInitialized;
+		private IList<AssemblyConverter> visualObjects;
 
-		private SelectionScope activeMessage;
+		private SelectionScope view;
 
 		public BookmarkInvoker()
 		{
-			SelectIcon();
+			InitializeComponent();
 		}
 
-		internal void AddAssembly(SelectionScope lineAvailable)
+		internal void SetView(SelectionScope lineAvailable)
 		{
-			activeMessage = lineAvailable;
+			view = lineAvailable;
 		}
 
 		/// <summary>
 		/// The page whose objects are shown; its mapping places the geometry rows.
 		/// </summary>
-		internal PaneInvoker SelectMenuItem
+		internal PaneInvoker Page
 		{
-			set { lineAvailable = value; }
+			set { page = value; }
 		}
 
 		/// <summary>
 		/// The page's visual objects, listed with the forms' children; null empties both trees.
 		/// </summary>
-		internal PaneProvider DisableAssistant
+		internal PaneProvider VisualObjects
 		{
 			set
 			{
-				managerInitialized = value;
-				sessionEnabled.Nodes.Clear();
+				visualObjects = value;
+				detailTree.Nodes.Clear();
 				if (value == null)
 				{
-					childAddress.Nodes.Clear();
+					objectTree.Nodes.Clear();
 				}
 				else
 				{
-					ViewVector(childAddress, value, true);
+					FillObjectTree(objectTree, value, true);
 				}
 			}
 		}
@@ -59,17 +59,17 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Lists the objects whose box holds the page point.
 		/// </summary>
-		internal void CopyMethod(ActionList lineAvailable)
+		internal void ListObjectsAt(ActionList lineAvailable)
 		{
-			ViewVector(childAddress, ChangeDomain(lineAvailable.SaveLine, lineAvailable.RebuildAddin), false);
+			FillObjectTree(objectTree, FindObjectsAt(lineAvailable.SaveLine, lineAvailable.RebuildAddin), false);
 		}
 
 		/// <summary>
 		/// Fills the details tree for the object and gives its box; null for no object.
 		/// </summary>
-		private NetworkScope DisposeGroup(AssemblyConverter lineAvailable)
+		private NetworkScope ShowDetails(AssemblyConverter lineAvailable)
 		{
-			sessionEnabled.Nodes.Clear();
+			detailTree.Nodes.Clear();
 			if (lineAvailable == null)
 			{
 				return null;
@@ -78,21 +78,21 @@ namespace MivaFen.Inspector
 			switch (lineAvailable.OpenQueue)
 			{
 				case DiskSite.lineAvailable:
-					return SaveAspect(lineAvailable as DialogLayout);
+					return ShowPathDetails(lineAvailable as DialogLayout);
 				case DiskSite.managerInitialized:
-					return FreeView(lineAvailable as ClientInfo);
+					return ShowTextDetails(lineAvailable as ClientInfo);
 				case DiskSite.lastPropStore:
-					return ShowConnection(lineAvailable as OptionsToken);
+					return ShowFormDetails(lineAvailable as OptionsToken);
 			}
 
 			return lineAvailable.ShowConnection;
 		}
 
 		/// <summary>
-		/// A detail row tagged with a resource key shows its value as a link, which CloneMenuItem
+		/// A detail row tagged with a resource key shows its value as a link, which OnDetailLinkOpen
 		/// follows into the object tree.
 		/// </summary>
-		private void BuildBitmap(object sender, GetCustomNodeCellEditEventArgs e)
+		private void OnDetailCellEdit(object sender, GetCustomNodeCellEditEventArgs e)
 		{
 			if (e.Column == categorySet && e.Node.Tag is string)
 			{

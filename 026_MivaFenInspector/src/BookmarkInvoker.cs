@@ -11,17 +11,17 @@ namespace MivaFen.Inspector
 {
 	public partial class BookmarkInvoker : DevExpress.XtraEditors.XtraUserControl
     {
-		private NetworkScope SaveAspect(DialogLayout lineAvailable)
+		private NetworkScope ShowPathDetails(DialogLayout lineAvailable)
 		{
 			// All appends run between BeginUnboundLoad and EndUnboundLoad, so the tree lists all
 			// nodes in one pass instead of updating once per row. Every return path has to reach
 			// EndUnboundLoad, or the control stays in load mode.
-			sessionEnabled.BeginUnboundLoad();
+			detailTree.BeginUnboundLoad();
 			// The returned scope is built before any node is added. It is both shown under the
 			// first root and handed back to the caller.
-			NetworkScope scope = OrderComponent(lineAvailable);
-			ResourceTree option = EditBuilder(scope);
-			TreeListNode treeListNode = sessionEnabled.AppendNode((object)new object[2]
+			NetworkScope scope = GetPathBounds(lineAvailable);
+			ResourceTree option = MapToPage(scope);
+			TreeListNode treeListNode = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(30557),
 				IconConverterContextEditor.NavigateXmlFile(539875)
@@ -37,27 +37,27 @@ namespace MivaFen.Inspector
 				option.ToggleDatabase
 			};
 			string text = string.Format(format, obj);
-			TreeListNode treeListNode2 = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode treeListNode2 = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(103076),
 				text
 			}, treeListNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694396),
                 string.Format(IconConverterContextEditor.NavigateXmlFile(33497), option.SaveLine)
             }, treeListNode2, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694403),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), option.RebuildAddin)
 			}, treeListNode2, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694410),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), option.AttachDrive)
 			}, treeListNode2, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694417),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), option.ToggleDatabase)
@@ -73,27 +73,27 @@ namespace MivaFen.Inspector
 				scope.EditConfig
 			};
 			text = string.Format(format, obj2);
-			TreeListNode treeListNode3 = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode treeListNode3 = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694424),
 				text
 			}, treeListNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(663750),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), scope.ReplaceComponent)
 			}, treeListNode3, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(663759),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), scope.AttachDrive)
 			}, treeListNode3, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(14923),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), scope.ToggleDatabase)
 			}, treeListNode3, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(14934),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), scope.EditConfig)
@@ -113,37 +113,37 @@ namespace MivaFen.Inspector
 				lineAvailable.TestOutline.EditSymbol
 			};
 			text = string.Format(format, obj3);
-			TreeListNode selectNode = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode selectNode = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694599),
 				text
 			}, null, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(35260),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.ToggleDatabase)
 			}, selectNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(35263),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.EditConfig)
 			}, selectNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(35266),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.RemoveProcess)
 			}, selectNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(33389),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.DisposeMethod)
 			}, selectNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(35269),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.ExitAssistant)
 			}, selectNode, null);
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(21785),
 				string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.TestOutline.EditSymbol)
@@ -152,13 +152,13 @@ namespace MivaFen.Inspector
 			// null string is not equal to "" and would still add one.
 			if (lineAvailable.ExtractOutline.ReduceDialog != "")
 			{
-				sessionEnabled.AppendNode((object)new object[2]
+				detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694606),
 					lineAvailable.ExtractOutline.ReduceDialog
 				}, null, IconConverterContextEditor.NavigateXmlFile(694653));
 			}
-			sessionEnabled.AppendNode((object)new object[2]
+			detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694666),
 				lineAvailable.ClearResource ? IconConverterContextEditor.NavigateXmlFile(19588) : IconConverterContextEditor.NavigateXmlFile(539998)
@@ -172,7 +172,7 @@ namespace MivaFen.Inspector
 			// case.
 			if (lineAvailable.ChangeDomain != null)
 			{
-				TreeListNode treeListNode7 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode7 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694693),
 					IconConverterContextEditor.NavigateXmlFile(539875)
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
 						text2 = IconConverterContextEditor.NavigateXmlFile(21855);
 					}
 				}
-				TreeListNode treeListNode8 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode8 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(101814),
 					text2
@@ -225,22 +225,22 @@ namespace MivaFen.Inspector
 					stringBuilder.Append(lineAvailable.ChangeDomain.EditConfig.EditBuilder.SaveAspect);
 					selectValue = IconConverterContextEditor.NavigateXmlFile(21855);
 				}
-				TreeListNode treeListNode9 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode9 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(99539),
 					stringBuilder.ToString()
 				}, treeListNode7, selectValue);
-				treeListNode4 = sessionEnabled.AppendNode((object)new object[2]
+				treeListNode4 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694706),
                     string.Format(IconConverterContextEditor.NavigateXmlFile(33497), (object)lineAvailable.ChangeDomain.DisposeMethod)
                 }, treeListNode7, null);
-				treeListNode5 = sessionEnabled.AppendNode((object)new object[2]
+				treeListNode5 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694727),
                     string.Format(IconConverterContextEditor.NavigateXmlFile(21197), (object)lineAvailable.ChangeDomain.ExitAssistant)
                 }, treeListNode7, null);
-				treeListNode6 = sessionEnabled.AppendNode((object)new object[2]
+				treeListNode6 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694746),
                     string.Format(IconConverterContextEditor.NavigateXmlFile(21197), (object)lineAvailable.ChangeDomain.EditSymbol)
@@ -249,12 +249,12 @@ namespace MivaFen.Inspector
 			}
 			if (lineAvailable.CleanComponent != null)
 			{
-				TreeListNode treeListNode13 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode13 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694763),
 					IconConverterContextEditor.NavigateXmlFile(539875)
 				}, null, null);
-				sessionEnabled.AppendNode((object)new object[2]
+				detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(694772),
                     string.Format(IconConverterContextEditor.NavigateXmlFile(21197), (object)lineAvailable.QuoteComponent)
@@ -274,7 +274,7 @@ namespace MivaFen.Inspector
 						text3 = IconConverterContextEditor.NavigateXmlFile(21855);
 					}
 				}
-				TreeListNode treeListNode14 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode14 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(101814),
 					text3
@@ -297,14 +297,14 @@ namespace MivaFen.Inspector
 					stringBuilder2.Append(lineAvailable.CleanComponent.SaveLine.EditBuilder.SaveAspect);
 					selectValue2 = IconConverterContextEditor.NavigateXmlFile(21855);
 				}
-				TreeListNode treeListNode15 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode15 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(99539),
 					stringBuilder2.ToString()
 				}, treeListNode13, selectValue2);
 				treeListNode13.Expanded = true;
 			}
-			TreeListNode next = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode next = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694781),
 				IconConverterContextEditor.NavigateXmlFile(539875)
@@ -322,10 +322,10 @@ namespace MivaFen.Inspector
 					for (int l = 0; l < list[k].RebuildAddin.Length; l++)
 					{
 						// Each point is replaced in place with its mapped value from the control's
-						// own lineAvailable field, not from the parameter of the same name. Later
+						// own page field, not from the parameter lineAvailable. Later
 						// nodes show the mapped geometry, while the raw geometry stays on the
 						// parameter.
-						list[k].RebuildAddin[l] = this.lineAvailable.ReduceOptions(list[k].RebuildAddin[l]);
+						list[k].RebuildAddin[l] = this.page.ReduceOptions(list[k].RebuildAddin[l]);
 					}
 					if (list[k].SaveLine == DirectoryEventArgs.activeMessage)
 					{
@@ -346,7 +346,7 @@ namespace MivaFen.Inspector
 			// per-entry ToString then give the transformed text, shown beside the untransformed
 			// text under selectNode3.
 			dialogLayout.LoadReference = new TreeNodeType(list);
-			TreeListNode selectNode2 = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode selectNode2 = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(103076),
 				dialogLayout.ToString()
@@ -356,20 +356,20 @@ namespace MivaFen.Inspector
 				// Each child node's tag is built from the source entry's RebuildAddin, not the
 				// mapped copy. Selecting either the mapped or the raw row therefore carries the
 				// same original points.
-				TreeListNode treeListNode16 = sessionEnabled.AppendNode((object)new object[2]
+				TreeListNode treeListNode16 = detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(21407) + m.ToString() + IconConverterContextEditor.NavigateXmlFile(21410),
 					dialogLayout.LoadReference[m].ToString()
 				}, selectNode2, new ProcessDictionary(lineAvailable.LoadReference[m].RebuildAddin));
 			}
-			TreeListNode selectNode3 = sessionEnabled.AppendNode((object)new object[2]
+			TreeListNode selectNode3 = detailTree.AppendNode((object)new object[2]
 			{
 				IconConverterContextEditor.NavigateXmlFile(694424),
 				lineAvailable.ToString()
 			}, next, null);
 			for (int n = 0; n < lineAvailable.LoadReference.Count; n++)
 			{
-				sessionEnabled.AppendNode((object)new object[2]
+				detailTree.AppendNode((object)new object[2]
 				{
 					IconConverterContextEditor.NavigateXmlFile(21407) + n.ToString() + IconConverterContextEditor.NavigateXmlFile(21410),
 					lineAvailable.LoadReference[n].ToString()
@@ -378,7 +378,7 @@ namespace MivaFen.Inspector
 			// Expanding here, before EndUnboundLoad, shows the geometry group open on the first
 			// paint.
 			next.Expanded = true;
-			sessionEnabled.EndUnboundLoad();
+			detailTree.EndUnboundLoad();
 			return scope;
 		}
 	}

@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
             imagePreview.propStoreEnabled += OnPaintScope;
             imagePreview.MouseMove += OnMouseMoveCanvas;
             panel = null;
-            propertyTree.AddAssembly(this);
+            propertyTree.SetView(this);
         }
 
         #endregion
@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
         {
             if ((int)e.ExitAssistant == 128)
             {
-                propertyTree.CopyMethod(e.RemoveProcess);
+                propertyTree.ListObjectsAt(e.RemoveProcess);
             }
         }
 
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
         {
             if ((int)e.ProcessMenu == 64)
             {
-                propertyTree.CopyMethod(e.DetachStore);
+                propertyTree.ListObjectsAt(e.DetachStore);
             }
         }
 
@@ -250,7 +250,7 @@ namespace MivaFen.Inspector
         internal void AddAspect(ContextConverter dObject, int dAddress)
         {
             panel = null;
-            propertyTree.DisableAssistant = panel;
+            propertyTree.VisualObjects = panel;
             dockPanelProps.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
             previewControl = null;
             imagePreview.CopyMenu = dAddress;
@@ -1125,8 +1125,8 @@ namespace MivaFen.Inspector
         {
             try
             {
-                propertyTree.SelectMenuItem = document.JoinEmulator[imagePreview.CopyMenu].RemoveProcess;
-                propertyTree.DisableAssistant = panel;
+                propertyTree.Page = document.JoinEmulator[imagePreview.CopyMenu].RemoveProcess;
+                propertyTree.VisualObjects = panel;
                 dockPanelProps.Show();
             }
             finally

@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 
     public partial class BookmarkInvoker : XtraUserControl
     {
-        private NetworkScope OrderComponent(
+        private NetworkScope GetPathBounds(
             DialogLayout lineAvailable)
         {
             NetworkScope result = new NetworkScope();
@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
             return new NetworkScope(left, bottom, right - left, top - bottom);
         }
 
-        private int ExitToolbar(DialogLayout lineAvailable)
+        private int CountPathPoints(DialogLayout lineAvailable)
         {
             int count = PaneManagerContextEditor.SaveLine(2662220);
 
@@ -88,10 +88,10 @@ namespace MivaFen.Inspector
             return count;
         }
 
-        private ResourceTree EditBuilder(NetworkScope lineAvailable)
+        private ResourceTree MapToPage(NetworkScope lineAvailable)
         {
-            ActionList p0 = this.lineAvailable.ReduceOptions(new ActionList(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive));
-            ActionList p1 = this.lineAvailable.ReduceOptions(new ActionList(lineAvailable.ReplaceComponent + lineAvailable.ToggleDatabase, lineAvailable.AttachDrive + lineAvailable.EditConfig));
+            ActionList p0 = this.page.ReduceOptions(new ActionList(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive));
+            ActionList p1 = this.page.ReduceOptions(new ActionList(lineAvailable.ReplaceComponent + lineAvailable.ToggleDatabase, lineAvailable.AttachDrive + lineAvailable.EditConfig));
             return new ResourceTree(p0.SaveLine, p0.RebuildAddin, p1.SaveLine, p1.RebuildAddin);
         }
     }

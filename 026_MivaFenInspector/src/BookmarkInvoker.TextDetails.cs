@@ -19,48 +19,48 @@ namespace MivaFen.Inspector
     /// in the tree. The page's AddAssembly and every function's ExitAssistant must hold at least
     /// four entries, because indexes 0 to 3 are read without a length check.
     /// </summary>
-    private NetworkScope FreeView(ClientInfo lineAvailable)
+    private NetworkScope ShowTextDetails(ClientInfo lineAvailable)
     {
       // Must stay paired with the EndUnboundLoad call at the end of the method. An exception
       // thrown in between skips that call.
-      sessionEnabled.BeginUnboundLoad();
+      detailTree.BeginUnboundLoad();
       // This scope feeds the ProcessEvent group below, and the ResourceTree derived from it feeds
       // the WindowListHelper group. The same pairing is repeated for each function further down.
-      NetworkScope eventObject = DetachVector(lineAvailable.SaveDevice.AddAssembly);
-      ResourceTree eventResourcesCmdTree = EditBuilder(eventObject);
+      NetworkScope eventObject = GetPointsBounds(lineAvailable.SaveDevice.AddAssembly);
+      ResourceTree eventResourcesCmdTree = MapToPage(eventObject);
       // The root row shows HidePartition, the same value later shown on the ProgramCmdRoot row
       // that parents the functions.
-      TreeListNode treeListNode1 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode treeListNode1 = detailTree.AppendNode(new object[] {
         Resources.FilterType, lineAvailable.SaveDevice.HidePartition }, null);
-      TreeListNode treeListNode2 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode treeListNode2 = detailTree.AppendNode(new object[] {
         Resources.DocsMasterToken, Resources.FileHandlerKeyword }, null);
       // The summary row formats the same four ResourceTree values, in the same order, as its four
       // child rows. If the order of the format arguments changes, the child rows must change with
       // it.
-      TreeListNode parentNode1 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode parentNode1 = detailTree.AppendNode(new object[] {
         Resources.WindowListHelper, string.Format(Resources.QuickityProps, eventResourcesCmdTree.SaveLine, eventResourcesCmdTree.RebuildAddin, eventResourcesCmdTree.AttachDrive, eventResourcesCmdTree.ToggleDatabase) }, treeListNode2);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.TraceProps, string.Format(Resources.AsyncAddr, eventResourcesCmdTree.SaveLine) }, parentNode1);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.UnitTests, string.Format(Resources.AsyncAddr, eventResourcesCmdTree.RebuildAddin) }, parentNode1);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.EngineConnection, string.Format(Resources.AsyncAddr, eventResourcesCmdTree.AttachDrive) }, parentNode1);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.AddCommands, string.Format(Resources.AsyncAddr, eventResourcesCmdTree.ToggleDatabase) }, parentNode1);
       string str1 = Resources.QuickityProps;
       // Fields are listed in the order the child rows below use: ReplaceComponent, AttachDrive,
       // ToggleDatabase, EditConfig.
       object[] objArray1 = new object[4] { eventObject.ReplaceComponent, eventObject.AttachDrive, eventObject.ToggleDatabase, eventObject.EditConfig };
       string str2 = string.Format(str1, objArray1);
-      TreeListNode parentNode2 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode parentNode2 = detailTree.AppendNode(new object[] {
         Resources.ProcessEvent, str2 }, treeListNode2);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.SortEvents, string.Format(Resources.AsyncAddr, eventObject.ReplaceComponent) }, parentNode2);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.OperationProps, string.Format(Resources.AsyncAddr, eventObject.AttachDrive) }, parentNode2);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.CommandProps, string.Format(Resources.AsyncAddr, eventObject.ToggleDatabase) }, parentNode2);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ComponentToggle, string.Format(Resources.AsyncAddr, eventObject.EditConfig) }, parentNode2);
       // Starts collapsed so the raw values stay hidden until the user expands the group.
       treeListNode2.Expanded = false;
@@ -68,24 +68,24 @@ namespace MivaFen.Inspector
       // Each raw entry is passed through ReduceOptions. The reduced results feed the
       // WindowListHelper group, while the raw entries feed the ProcessEvent group. This lets both
       // forms of the same four entries appear side by side.
-      ActionList setThreadRestrict = this.lineAvailable.ReduceOptions(relationalAssistant[0]);
-      ActionList updateRover = this.lineAvailable.ReduceOptions(relationalAssistant[1]);
-      ActionList applyControl = this.lineAvailable.ReduceOptions(relationalAssistant[2]);
-      ActionList testConsole = this.lineAvailable.ReduceOptions(relationalAssistant[3]);
-      TreeListNode parentNode3 = sessionEnabled.AppendNode(new object[] {
+      ActionList setThreadRestrict = this.page.ReduceOptions(relationalAssistant[0]);
+      ActionList updateRover = this.page.ReduceOptions(relationalAssistant[1]);
+      ActionList applyControl = this.page.ReduceOptions(relationalAssistant[2]);
+      ActionList testConsole = this.page.ReduceOptions(relationalAssistant[3]);
+      TreeListNode parentNode3 = detailTree.AppendNode(new object[] {
         Resources.DraftsRuntimeEvents, Resources.AddingUpTo100 }, null);
       // The tag is a ProcessDictionary over the whole array, and each child is tagged with the
       // single entry it shows. Code that reads node tags can therefore tell a group node from an
       // entry node.
-      TreeListNode parentNode11 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode parentNode11 = detailTree.AppendNode(new object[] {
         Resources.WindowListHelper, string.Format(Resources.AttachNetwork, setThreadRestrict.SaveLine, setThreadRestrict.RebuildAddin, updateRover.SaveLine, updateRover.RebuildAddin, applyControl.SaveLine, applyControl.RebuildAddin, testConsole.SaveLine, testConsole.RebuildAddin) }, parentNode3, (object) new ProcessDictionary(relationalAssistant));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.FilterEngine, string.Format(Resources.QueryOutput, setThreadRestrict.SaveLine, setThreadRestrict.RebuildAddin) }, parentNode11, (object) new ProcessDictionary(relationalAssistant[0]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ToplevelToken, string.Format(Resources.QueryOutput, updateRover.SaveLine, updateRover.RebuildAddin) }, parentNode11, (object) new ProcessDictionary(relationalAssistant[1]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ArrayRuntime, string.Format(Resources.QueryOutput, applyControl.SaveLine, applyControl.RebuildAddin) }, parentNode11, (object) new ProcessDictionary(relationalAssistant[2]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ToplevelOptions, string.Format(Resources.QueryOutput, testConsole.SaveLine, testConsole.RebuildAddin) }, parentNode11, (object) new ProcessDictionary(relationalAssistant[3]));
       // The same eight-value layout as above, but built from the raw entries rather than the
       // ReduceOptions results. Keep the two argument arrays in the same order so the two rows stay
@@ -99,15 +99,15 @@ namespace MivaFen.Inspector
         relationalAssistant[3].SaveLine, relationalAssistant[3].RebuildAddin
       };
       string str4 = string.Format(str3, objArray2);
-      TreeListNode treeListNode3 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode treeListNode3 = detailTree.AppendNode(new object[] {
         Resources.ProcessEvent, str4 }, parentNode3, (object) new ProcessDictionary(relationalAssistant));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.FilterEngine, string.Format(Resources.QueryOutput, relationalAssistant[0].SaveLine, relationalAssistant[0].RebuildAddin) }, treeListNode3, (object) new ProcessDictionary(relationalAssistant[0]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ToplevelToken, string.Format(Resources.QueryOutput, relationalAssistant[1].SaveLine, relationalAssistant[1].RebuildAddin) }, treeListNode3, (object) new ProcessDictionary(relationalAssistant[1]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ArrayRuntime, string.Format(Resources.QueryOutput, relationalAssistant[2].SaveLine, relationalAssistant[2].RebuildAddin) }, treeListNode3, (object) new ProcessDictionary(relationalAssistant[2]));
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ToplevelOptions, string.Format(Resources.QueryOutput, relationalAssistant[3].SaveLine, relationalAssistant[3].RebuildAddin) }, treeListNode3, (object) new ProcessDictionary(relationalAssistant[3]));
       // Unlike the other groups, this one opens expanded.
       parentNode3.Expanded = true;
@@ -115,43 +115,43 @@ namespace MivaFen.Inspector
       // Six TestOutline values, in the same order as the six child rows that follow.
       object[] objArray3 = new object[6] { lineAvailable.TestOutline.ToggleDatabase, lineAvailable.TestOutline.EditConfig, lineAvailable.TestOutline.RemoveProcess, lineAvailable.TestOutline.DisposeMethod, lineAvailable.TestOutline.ExitAssistant, lineAvailable.TestOutline.EditSymbol };
       string str6 = string.Format(str5, objArray3);
-      TreeListNode parentNode4 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode parentNode4 = detailTree.AppendNode(new object[] {
         Resources.MethodOperations, str6 }, null);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.DbToggle, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.ToggleDatabase) }, parentNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ConfigEditor, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.EditConfig) }, parentNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.RemovingTheProcess, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.RemoveProcess) }, parentNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.DisposingTheMethod, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.DisposeMethod) }, parentNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ExitAction, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.ExitAssistant) }, parentNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.SelectionSymbol, string.Format(Resources.AsyncAddr, lineAvailable.TestOutline.EditSymbol) }, parentNode4);
       TreeListNode parentNode5;
       // The style row is added only when ReduceDialog differs from the empty string, so a null
       // value also produces a row.
       if(lineAvailable.ExtractOutline.ReduceDialog != "")
-        parentNode5 = sessionEnabled.AppendNode(new object[2]
+        parentNode5 = detailTree.AppendNode(new object[2]
         {
           Resources.OperationStyle,
           lineAvailable.ExtractOutline.ReduceDialog
         }, null, Resources.PowertoyStyle);
-      TreeListNode treeListNode4 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode treeListNode4 = detailTree.AppendNode(new object[] {
         Resources.ToplevelTags, Resources.MenuProps }, null);
-      sessionEnabled.AppendNode(new object[2]
+      detailTree.AppendNode(new object[2]
       {
         Resources.Icon,
         lineAvailable.FreeActivator
       }, treeListNode4, Resources.Folder);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ClientHandler, string.Format(Resources.AsyncAddr, lineAvailable.SaveDevice.ProcessMenu) }, treeListNode4);
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.PingTheServer, lineAvailable.SaveDevice.PublishReference }, treeListNode4);
       // Substring(1) drops the first character of the lookup result. It throws if CleanPackage
       // returns an empty string.
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.AdmitObject, lineAvailable.ExtractTemplate.CleanPackage(SelectionLoader.messageID, Resources.RangeStart).Substring(1) }, treeListNode4);
       string str7 = Resources.MediaQueryState;
       // The windowID entry may be an AddinHelper or a DriveLoader. Any other type, or a missing
@@ -171,12 +171,12 @@ namespace MivaFen.Inspector
         if(local2 != null)
           str7 = local2.AddMethod.Substring(1);
       }
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.BroadcasterKeyword, str7 }, treeListNode4);
       string conceptID = lineAvailable.ExtractTemplate.CleanPackage(SelectionLoader.nextKeywords, "");
       // Shows Least when the Width text occurs anywhere in the lookup result, and Note otherwise,
       // including when the result is empty.
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.ToplevelRoot, conceptID.IndexOf(Resources.Width) != -1 ? Resources.Least : Resources.Note }, treeListNode4);
       string str8 = Resources.Note;
       AddinHelper local3 = lineAvailable.ExtractTemplate;
@@ -190,13 +190,13 @@ namespace MivaFen.Inspector
       // parentFilter or currentSession.
       if(local3 != null && (local3[SelectionLoader.log] is AddinHelper local5 && (local5[SelectionLoader.wrapperPosition] != null || local5[SelectionLoader.parentFilter] != null || local5[SelectionLoader.currentSession] != null)))
         str8 = Resources.Least;
-      sessionEnabled.AppendNode(new object[] {
+      detailTree.AppendNode(new object[] {
         Resources.RegionKeyword, str8 }, treeListNode4);
       // This group appears only when ExitToolbar is present, so a page without it simply has no
       // such row.
       if(lineAvailable.SaveDevice.ExitToolbar != null)
       {
-        TreeListNode treeListNode5 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode treeListNode5 = detailTree.AppendNode(new object[] {
           Resources.MediaArray, Resources.FolderChild }, null);
         // ResolveNetwork decides the display. Value 2 shows SaveAspect and tags the row with
         // EchoLeer. Values 1 and 3 show Note. Any other value shows the enum's own ToString name
@@ -213,7 +213,7 @@ namespace MivaFen.Inspector
           else
             str9 = Resources.Note;
         }
-        TreeListNode parentNode6 = sessionEnabled.AppendNode(new object[2]
+        TreeListNode parentNode6 = detailTree.AppendNode(new object[2]
         {
           Resources.GroupsFlush,
           str9
@@ -239,16 +239,16 @@ namespace MivaFen.Inspector
           StringBuilder stringBuilder2 = stringBuilder.Append(lineAvailable.SaveDevice.ExitToolbar.EditConfig.EditBuilder.SaveAspect);
           str11 = Resources.Note;
         }
-        TreeListNode parentNode7 = sessionEnabled.AppendNode(new object[2]
+        TreeListNode parentNode7 = detailTree.AppendNode(new object[2]
         {
           Resources.ScreenDictionary,
           stringBuilder.ToString()
         }, treeListNode5, str11);
-        TreeListNode treeListNode6 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode treeListNode6 = detailTree.AppendNode(new object[] {
           Resources.ExecutionProps, string.Format(Resources.AsyncAddr, lineAvailable.SaveDevice.ExitToolbar.DisposeMethod) }, treeListNode5);
-        TreeListNode treeListNode7 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode treeListNode7 = detailTree.AppendNode(new object[] {
           Resources.ExactStyle, string.Format(Resources.CacheUp, lineAvailable.SaveDevice.ExitToolbar.ExitAssistant) }, treeListNode5);
-        TreeListNode treeListNode8 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode treeListNode8 = detailTree.AppendNode(new object[] {
           Resources.CacheLimit, string.Format(Resources.CacheUp, lineAvailable.SaveDevice.ExitToolbar.EditSymbol) }, treeListNode5);
         treeListNode5.Expanded = false;
       }
@@ -256,7 +256,7 @@ namespace MivaFen.Inspector
       // blocks must be changed together.
       if(lineAvailable.SaveDevice.EditBuilder != null)
       {
-        TreeListNode treeListNode9 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode treeListNode9 = detailTree.AppendNode(new object[] {
           Resources.ServerStyle, Resources.FolderChild }, null);
         string str13 = lineAvailable.SaveDevice.EditBuilder.SaveLine.EditBuilder.ResolveNetwork.ToString();
         string str14 = (string) null;
@@ -270,7 +270,7 @@ namespace MivaFen.Inspector
           else
             str13 = Resources.Note;
         }
-        TreeListNode parentNode8 = sessionEnabled.AppendNode(new object[2]
+        TreeListNode parentNode8 = detailTree.AppendNode(new object[2]
         {
           Resources.GroupsFlush,
           str13
@@ -291,14 +291,14 @@ namespace MivaFen.Inspector
           StringBuilder stringBuilder2 = stringBuilder.Append(lineAvailable.SaveDevice.EditBuilder.SaveLine.EditBuilder.SaveAspect);
           str15 = Resources.Note;
         }
-        TreeListNode parentNode9 = sessionEnabled.AppendNode(new object[2]
+        TreeListNode parentNode9 = detailTree.AppendNode(new object[2]
         {
           Resources.ScreenDictionary,
           stringBuilder.ToString()
         }, treeListNode9, str15);
         treeListNode9.Expanded = false;
       }
-      TreeListNode parentNode10 = sessionEnabled.AppendNode(new object[] {
+      TreeListNode parentNode10 = detailTree.AppendNode(new object[] {
         Resources.ProgramCmdRoot, lineAvailable.SaveDevice.HidePartition }, null);
       // One subtree per function, parented under the ProgramCmdRoot row. An empty OrderComponent
       // leaves that row with no children.
@@ -306,54 +306,54 @@ namespace MivaFen.Inspector
       {
         // The node is tagged with the function object itself, so other code can recover the
         // function from the selected node.
-        TreeListNode treeListNode5 = sessionEnabled.AppendNode(new object[2]
+        TreeListNode treeListNode5 = detailTree.AppendNode(new object[2]
         {
           "functions [" + (object) index + Resources.EventDiagram,
           lineAvailable.SaveDevice.OrderComponent[index].DisposeMethod + Resources.AttachHtml + lineAvailable.SaveDevice.OrderComponent[index].ToggleDatabase + Resources.ProcessPath
         }, parentNode10, lineAvailable.SaveDevice.OrderComponent[index]);
         // functionScope and functionEvent refer to the same scope. It is built from the function's
         // ExitAssistant, just as the page scope was built from AddAssembly.
-        NetworkScope functionScope = DetachVector(lineAvailable.SaveDevice.OrderComponent[index].ExitAssistant);
+        NetworkScope functionScope = GetPointsBounds(lineAvailable.SaveDevice.OrderComponent[index].ExitAssistant);
         NetworkScope functionEvent = functionScope;
-        ResourceTree resourceTree = EditBuilder(functionEvent);
-        TreeListNode treeListNode6 = sessionEnabled.AppendNode(new object[] {
+        ResourceTree resourceTree = MapToPage(functionEvent);
+        TreeListNode treeListNode6 = detailTree.AppendNode(new object[] {
           Resources.TransformSrc, Resources.FolderChild }, treeListNode5, null);
         string str16 = Resources.QuickityProps;
         object[] objArray4 = new object[4] { resourceTree.SaveLine, resourceTree.RebuildAddin, resourceTree.AttachDrive, resourceTree.ToggleDatabase };
         string str17 = string.Format(str16, objArray4);
-        TreeListNode parentNode12 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode parentNode12 = detailTree.AppendNode(new object[] {
           Resources.DraftsTemplate, str17 }, treeListNode6);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.TraceProps, string.Format(Resources.AsyncAddr, resourceTree.SaveLine) }, parentNode12);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.UnitTests, string.Format(Resources.AsyncAddr, resourceTree.RebuildAddin) }, parentNode12);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.EngineConnection, string.Format(Resources.AsyncAddr, resourceTree.AttachDrive) }, parentNode12);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.AddCommands, string.Format(Resources.AsyncAddr, resourceTree.ToggleDatabase) }, parentNode12);
         string str18 = Resources.QuickityProps;
         object[] objArray5 = new object[4] { functionEvent.ReplaceComponent, functionEvent.AttachDrive, functionEvent.ToggleDatabase, functionEvent.EditConfig };
         string str19 = string.Format(str18, objArray5);
-        TreeListNode parentNode13 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode parentNode13 = detailTree.AppendNode(new object[] {
           Resources.ProcessEvent, str19 }, treeListNode6);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.SortEvents, string.Format(Resources.AsyncAddr, functionEvent.ReplaceComponent) }, parentNode13);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.OperationProps, string.Format(Resources.AsyncAddr, functionEvent.AttachDrive) }, parentNode13);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.CommandProps, string.Format(Resources.AsyncAddr, functionEvent.ToggleDatabase) }, parentNode13);
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ComponentToggle, string.Format(Resources.AsyncAddr, functionEvent.EditConfig) }, parentNode13);
         // The page-level variables are reused here, so after this line they no longer describe the
         // page. Any code that needs the page values must read them before the loop.
         relationalAssistant = lineAvailable.SaveDevice.OrderComponent[index].ExitAssistant;
-        setThreadRestrict = this.lineAvailable.ReduceOptions(relationalAssistant[0]);
-        updateRover = this.lineAvailable.ReduceOptions(relationalAssistant[1]);
-        applyControl = this.lineAvailable.ReduceOptions(relationalAssistant[2]);
-        testConsole = this.lineAvailable.ReduceOptions(relationalAssistant[3]);
+        setThreadRestrict = this.page.ReduceOptions(relationalAssistant[0]);
+        updateRover = this.page.ReduceOptions(relationalAssistant[1]);
+        applyControl = this.page.ReduceOptions(relationalAssistant[2]);
+        testConsole = this.page.ReduceOptions(relationalAssistant[3]);
         // parentNode3 is reassigned to the function's own group. The page-level group it pointed
         // to before was already added and expanded.
-        parentNode3 = sessionEnabled.AppendNode(new object[] {
+        parentNode3 = detailTree.AppendNode(new object[] {
           Resources.DraftsRuntimeEvents, Resources.AddingUpTo100 }, treeListNode5);
         string str20 = Resources.AttachNetwork;
         object[] objArray6 = new object[8]
@@ -367,15 +367,15 @@ namespace MivaFen.Inspector
         // Mirrors the page-level runtime groups: the ReduceOptions results go under
         // WindowListHelper and the raw entries under ProcessEvent. Each node is tagged the same
         // way as at page level.
-        TreeListNode parentNode14 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode parentNode14 = detailTree.AppendNode(new object[] {
           Resources.WindowListHelper, str21 }, parentNode3, (object) new ProcessDictionary(relationalAssistant));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.FilterEngine, string.Format(Resources.QueryOutput, setThreadRestrict.SaveLine, setThreadRestrict.RebuildAddin) }, parentNode14, (object) new ProcessDictionary(relationalAssistant[0]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ToplevelToken, string.Format(Resources.QueryOutput, updateRover.SaveLine, updateRover.RebuildAddin) }, parentNode14, (object) new ProcessDictionary(relationalAssistant[1]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ArrayRuntime, string.Format(Resources.QueryOutput, applyControl.SaveLine, applyControl.RebuildAddin) }, parentNode14, (object) new ProcessDictionary(relationalAssistant[2]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ToplevelOptions, string.Format(Resources.QueryOutput, testConsole.SaveLine, testConsole.RebuildAddin) }, parentNode14, (object) new ProcessDictionary(relationalAssistant[3]));
         string str22 = Resources.AttachNetwork;
         object[] objArray7 = new object[8]
@@ -386,18 +386,18 @@ namespace MivaFen.Inspector
           relationalAssistant[3].SaveLine, relationalAssistant[3].RebuildAddin
         };
         string str23 = string.Format(str22, objArray7);
-        TreeListNode parentNode15 = sessionEnabled.AppendNode(new object[] {
+        TreeListNode parentNode15 = detailTree.AppendNode(new object[] {
           Resources.ProcessEvent, str23 }, parentNode3, (object) new ProcessDictionary(relationalAssistant));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.FilterEngine, string.Format(Resources.QueryOutput, relationalAssistant[0].SaveLine, relationalAssistant[0].RebuildAddin) }, parentNode15, (object) new ProcessDictionary(relationalAssistant[0]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ToplevelToken, string.Format(Resources.QueryOutput, relationalAssistant[1].SaveLine, relationalAssistant[1].RebuildAddin) }, parentNode15, (object) new ProcessDictionary(relationalAssistant[1]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ArrayRuntime, string.Format(Resources.QueryOutput, relationalAssistant[2].SaveLine, relationalAssistant[2].RebuildAddin) }, parentNode15, (object) new ProcessDictionary(relationalAssistant[2]));
-        sessionEnabled.AppendNode(new object[] {
+        detailTree.AppendNode(new object[] {
           Resources.ToplevelOptions, string.Format(Resources.QueryOutput, relationalAssistant[3].SaveLine, relationalAssistant[3].RebuildAddin) }, parentNode15, (object) new ProcessDictionary(relationalAssistant[3]));
       }
-      sessionEnabled.EndUnboundLoad();
+      detailTree.EndUnboundLoad();
       // Returns the page scope only. The per-function scopes are used for display and then
       // discarded.
       return eventObject;

@@ -2,11 +2,11 @@ namespace MivaFen.Inspector
 {
     public partial class BookmarkInvoker : DevExpress.XtraEditors.XtraUserControl
     {
-        private void SelectIcon()
+        private void InitializeComponent()
         {
-            this.lastPropStore = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BookmarkInvoker));
-            this.childVariable = new DevExpress.XtraBars.BarManager(this.lastPropStore);
+            this.childVariable = new DevExpress.XtraBars.BarManager(this.components);
             this.messageCollection = new DevExpress.XtraBars.Bar();
             this.currentName = new DevExpress.XtraBars.BarButtonItem();
             this.activeManager = new DevExpress.XtraBars.BarDockControl();
@@ -14,14 +14,14 @@ namespace MivaFen.Inspector
             this.lockMap = new DevExpress.XtraBars.BarDockControl();
             this.rootUri = new DevExpress.XtraBars.BarDockControl();
             this.categoryEnabled = new DevExpress.XtraEditors.SplitContainerControl();
-            this.childAddress = new DevExpress.XtraTreeList.TreeList();
+            this.objectTree = new DevExpress.XtraTreeList.TreeList();
             this.logHeader = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.managerEnabled = new System.Windows.Forms.Label();
-            this.sessionEnabled = new DevExpress.XtraTreeList.TreeList();
+            this.detailTree = new DevExpress.XtraTreeList.TreeList();
             this.dataHeader = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.categorySet = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.nextWrapper = new DevExpress.XtraEditors.Repository.RepositoryItemHyperLinkEdit();
-            this.idAvailable = new DevExpress.Utils.SharedImageCollection(this.lastPropStore);
+            this.idAvailable = new DevExpress.Utils.SharedImageCollection(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.childVariable)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.categoryEnabled)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.categoryEnabled.Panel1)).BeginInit();
@@ -29,8 +29,8 @@ namespace MivaFen.Inspector
             ((System.ComponentModel.ISupportInitialize)(this.categoryEnabled.Panel2)).BeginInit();
             this.categoryEnabled.Panel2.SuspendLayout();
             this.categoryEnabled.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.childAddress)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.sessionEnabled)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.objectTree)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.detailTree)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.nextWrapper)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.idAvailable)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.idAvailable.ImageSource)).BeginInit();
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
             this.currentName.Id = 0;
             this.currentName.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("TransactionCollector.SvgImage")));
             this.currentName.Name = "currentName";
-            this.currentName.DownChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.ClearResource);
+            this.currentName.DownChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.OnShowAllChanged);
             // 
             // activeManager
             // 
@@ -114,13 +114,13 @@ namespace MivaFen.Inspector
             // 
             // categoryEnabled.Panel1
             // 
-            this.categoryEnabled.Panel1.Controls.Add(this.childAddress);
+            this.categoryEnabled.Panel1.Controls.Add(this.objectTree);
             this.categoryEnabled.Panel1.Text = "Panel1";
             // 
             // categoryEnabled.Panel2
             // 
             this.categoryEnabled.Panel2.Controls.Add(this.managerEnabled);
-            this.categoryEnabled.Panel2.Controls.Add(this.sessionEnabled);
+            this.categoryEnabled.Panel2.Controls.Add(this.detailTree);
             this.categoryEnabled.Panel2.Text = "Panel2";
             this.categoryEnabled.Size = new System.Drawing.Size(899, 347);
             this.categoryEnabled.SplitterPosition = 281;
@@ -128,38 +128,38 @@ namespace MivaFen.Inspector
             // 
             // treeList1
             // 
-            this.childAddress.Appearance.FocusedRow.BackColor = System.Drawing.SystemColors.Highlight;
-            this.childAddress.Appearance.FocusedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
-            this.childAddress.Appearance.FocusedRow.Options.UseBackColor = true;
-            this.childAddress.Appearance.FocusedRow.Options.UseForeColor = true;
-            this.childAddress.Appearance.Row.Options.UseTextOptions = true;
-            this.childAddress.Appearance.Row.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
-            this.childAddress.Appearance.SelectedRow.BackColor = System.Drawing.SystemColors.Highlight;
-            this.childAddress.Appearance.SelectedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
-            this.childAddress.Appearance.SelectedRow.Options.UseBackColor = true;
-            this.childAddress.Appearance.SelectedRow.Options.UseForeColor = true;
-            this.childAddress.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {
+            this.objectTree.Appearance.FocusedRow.BackColor = System.Drawing.SystemColors.Highlight;
+            this.objectTree.Appearance.FocusedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.objectTree.Appearance.FocusedRow.Options.UseBackColor = true;
+            this.objectTree.Appearance.FocusedRow.Options.UseForeColor = true;
+            this.objectTree.Appearance.Row.Options.UseTextOptions = true;
+            this.objectTree.Appearance.Row.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            this.objectTree.Appearance.SelectedRow.BackColor = System.Drawing.SystemColors.Highlight;
+            this.objectTree.Appearance.SelectedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.objectTree.Appearance.SelectedRow.Options.UseBackColor = true;
+            this.objectTree.Appearance.SelectedRow.Options.UseForeColor = true;
+            this.objectTree.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {
             this.logHeader});
-            this.childAddress.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.childAddress.FixedLineWidth = 3;
-            this.childAddress.HorzScrollStep = 100;
-            this.childAddress.Location = new System.Drawing.Point(0, 0);
-            this.childAddress.Margin = new System.Windows.Forms.Padding(2);
-            this.childAddress.MinWidth = 30;
-            this.childAddress.Name = "treeList1";
-            this.childAddress.OptionsCustomization.AllowColumnMoving = false;
-            this.childAddress.OptionsCustomization.AllowSort = false;
-            this.childAddress.OptionsFilter.AllowFilterEditor = false;
-            this.childAddress.OptionsLayout.AddNewColumns = false;
-            this.childAddress.OptionsMenu.ShowAddNodeItems = DevExpress.Utils.DefaultBoolean.False;
-            this.childAddress.OptionsSelection.EnableAppearanceFocusedCell = false;
-            this.childAddress.OptionsView.FocusRectStyle = DevExpress.XtraTreeList.DrawFocusRectStyle.RowFocus;
-            this.childAddress.OptionsView.ShowIndicator = false;
-            this.childAddress.Size = new System.Drawing.Size(281, 347);
-            this.childAddress.StateImageList = this.idAvailable;
-            this.childAddress.TabIndex = 1;
-            this.childAddress.TreeLevelWidth = 21;
-            this.childAddress.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.DetachRegistry);
+            this.objectTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.objectTree.FixedLineWidth = 3;
+            this.objectTree.HorzScrollStep = 100;
+            this.objectTree.Location = new System.Drawing.Point(0, 0);
+            this.objectTree.Margin = new System.Windows.Forms.Padding(2);
+            this.objectTree.MinWidth = 30;
+            this.objectTree.Name = "treeList1";
+            this.objectTree.OptionsCustomization.AllowColumnMoving = false;
+            this.objectTree.OptionsCustomization.AllowSort = false;
+            this.objectTree.OptionsFilter.AllowFilterEditor = false;
+            this.objectTree.OptionsLayout.AddNewColumns = false;
+            this.objectTree.OptionsMenu.ShowAddNodeItems = DevExpress.Utils.DefaultBoolean.False;
+            this.objectTree.OptionsSelection.EnableAppearanceFocusedCell = false;
+            this.objectTree.OptionsView.FocusRectStyle = DevExpress.XtraTreeList.DrawFocusRectStyle.RowFocus;
+            this.objectTree.OptionsView.ShowIndicator = false;
+            this.objectTree.Size = new System.Drawing.Size(281, 347);
+            this.objectTree.StateImageList = this.idAvailable;
+            this.objectTree.TabIndex = 1;
+            this.objectTree.TreeLevelWidth = 21;
+            this.objectTree.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.OnObjectFocusChanged);
             // 
             // logHeader
             // 
@@ -188,45 +188,45 @@ namespace MivaFen.Inspector
             // 
             // treeList2
             // 
-            this.sessionEnabled.Appearance.FocusedRow.BackColor = System.Drawing.SystemColors.Highlight;
-            this.sessionEnabled.Appearance.FocusedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
-            this.sessionEnabled.Appearance.FocusedRow.Options.UseBackColor = true;
-            this.sessionEnabled.Appearance.FocusedRow.Options.UseForeColor = true;
-            this.sessionEnabled.Appearance.Row.Options.UseTextOptions = true;
-            this.sessionEnabled.Appearance.Row.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
-            this.sessionEnabled.Appearance.SelectedRow.BackColor = System.Drawing.SystemColors.Highlight;
-            this.sessionEnabled.Appearance.SelectedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
-            this.sessionEnabled.Appearance.SelectedRow.Options.UseBackColor = true;
-            this.sessionEnabled.Appearance.SelectedRow.Options.UseForeColor = true;
-            this.sessionEnabled.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.detailTree.Appearance.FocusedRow.BackColor = System.Drawing.SystemColors.Highlight;
+            this.detailTree.Appearance.FocusedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.detailTree.Appearance.FocusedRow.Options.UseBackColor = true;
+            this.detailTree.Appearance.FocusedRow.Options.UseForeColor = true;
+            this.detailTree.Appearance.Row.Options.UseTextOptions = true;
+            this.detailTree.Appearance.Row.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            this.detailTree.Appearance.SelectedRow.BackColor = System.Drawing.SystemColors.Highlight;
+            this.detailTree.Appearance.SelectedRow.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.detailTree.Appearance.SelectedRow.Options.UseBackColor = true;
+            this.detailTree.Appearance.SelectedRow.Options.UseForeColor = true;
+            this.detailTree.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.sessionEnabled.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {
+            this.detailTree.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {
             this.dataHeader,
             this.categorySet});
-            this.sessionEnabled.FixedLineWidth = 3;
-            this.sessionEnabled.HorzScrollStep = 100;
-            this.sessionEnabled.Location = new System.Drawing.Point(0, 95);
-            this.sessionEnabled.Margin = new System.Windows.Forms.Padding(2);
-            this.sessionEnabled.MinWidth = 30;
-            this.sessionEnabled.Name = "treeList2";
-            this.sessionEnabled.OptionsBehavior.ReadOnly = true;
-            this.sessionEnabled.OptionsCustomization.AllowColumnMoving = false;
-            this.sessionEnabled.OptionsCustomization.AllowQuickHideColumns = false;
-            this.sessionEnabled.OptionsMenu.EnableColumnMenu = false;
-            this.sessionEnabled.OptionsMenu.EnableFooterMenu = false;
-            this.sessionEnabled.OptionsMenu.ShowAutoFilterRowItem = false;
-            this.sessionEnabled.OptionsSelection.EnableAppearanceFocusedCell = false;
-            this.sessionEnabled.OptionsView.AutoWidth = false;
-            this.sessionEnabled.OptionsView.FocusRectStyle = DevExpress.XtraTreeList.DrawFocusRectStyle.RowFocus;
-            this.sessionEnabled.OptionsView.ShowIndicator = false;
-            this.sessionEnabled.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
+            this.detailTree.FixedLineWidth = 3;
+            this.detailTree.HorzScrollStep = 100;
+            this.detailTree.Location = new System.Drawing.Point(0, 95);
+            this.detailTree.Margin = new System.Windows.Forms.Padding(2);
+            this.detailTree.MinWidth = 30;
+            this.detailTree.Name = "treeList2";
+            this.detailTree.OptionsBehavior.ReadOnly = true;
+            this.detailTree.OptionsCustomization.AllowColumnMoving = false;
+            this.detailTree.OptionsCustomization.AllowQuickHideColumns = false;
+            this.detailTree.OptionsMenu.EnableColumnMenu = false;
+            this.detailTree.OptionsMenu.EnableFooterMenu = false;
+            this.detailTree.OptionsMenu.ShowAutoFilterRowItem = false;
+            this.detailTree.OptionsSelection.EnableAppearanceFocusedCell = false;
+            this.detailTree.OptionsView.AutoWidth = false;
+            this.detailTree.OptionsView.FocusRectStyle = DevExpress.XtraTreeList.DrawFocusRectStyle.RowFocus;
+            this.detailTree.OptionsView.ShowIndicator = false;
+            this.detailTree.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
             this.nextWrapper});
-            this.sessionEnabled.Size = new System.Drawing.Size(614, 252);
-            this.sessionEnabled.TabIndex = 2;
-            this.sessionEnabled.TreeLevelWidth = 21;
-            this.sessionEnabled.CustomNodeCellEdit += new DevExpress.XtraTreeList.GetCustomNodeCellEditEventHandler(this.BuildBitmap);
-            this.sessionEnabled.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.ResolveImage);
+            this.detailTree.Size = new System.Drawing.Size(614, 252);
+            this.detailTree.TabIndex = 2;
+            this.detailTree.TreeLevelWidth = 21;
+            this.detailTree.CustomNodeCellEdit += new DevExpress.XtraTreeList.GetCustomNodeCellEditEventHandler(this.OnDetailCellEdit);
+            this.detailTree.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.OnDetailFocusChanged);
             // 
             // dataHeader
             // 
@@ -263,7 +263,7 @@ namespace MivaFen.Inspector
             // 
             this.nextWrapper.AutoHeight = false;
             this.nextWrapper.Name = "repositoryItemHyperLinkEdit2";
-            this.nextWrapper.OpenLink += new DevExpress.XtraEditors.Controls.OpenLinkEventHandler(this.CloneMenuItem);
+            this.nextWrapper.OpenLink += new DevExpress.XtraEditors.Controls.OpenLinkEventHandler(this.OnDetailLinkOpen);
             // 
             // idAvailable
             // 
@@ -318,8 +318,8 @@ namespace MivaFen.Inspector
             this.categoryEnabled.Panel2.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.categoryEnabled)).EndInit();
             this.categoryEnabled.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.childAddress)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.sessionEnabled)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.objectTree)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.detailTree)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.nextWrapper)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.idAvailable.ImageSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.idAvailable)).EndInit();
@@ -332,18 +332,18 @@ namespace MivaFen.Inspector
         private DevExpress.XtraBars.BarDockControl addressAvailable;
         private DevExpress.XtraEditors.SplitContainerControl categoryEnabled;
         private DevExpress.XtraTreeList.Columns.TreeListColumn categorySet;
-        private DevExpress.XtraTreeList.TreeList childAddress;
+        private DevExpress.XtraTreeList.TreeList objectTree;
         private DevExpress.XtraBars.BarManager childVariable;
         private DevExpress.XtraBars.BarButtonItem currentName;
         private DevExpress.XtraTreeList.Columns.TreeListColumn dataHeader;
         private DevExpress.Utils.SharedImageCollection idAvailable;
-        private System.ComponentModel.Container lastPropStore;
+        private System.ComponentModel.Container components;
         private DevExpress.XtraBars.BarDockControl lockMap;
         private DevExpress.XtraTreeList.Columns.TreeListColumn logHeader;
         private System.Windows.Forms.Label managerEnabled;
         private DevExpress.XtraBars.Bar messageCollection;
         private DevExpress.XtraEditors.Repository.RepositoryItemHyperLinkEdit nextWrapper;
         private DevExpress.XtraBars.BarDockControl rootUri;
-        private DevExpress.XtraTreeList.TreeList sessionEnabled;
+        private DevExpress.XtraTreeList.TreeList detailTree;
     }
 }

@@ -18,7 +18,7 @@ namespace MivaFen.Inspector
         /// leaves the seeds untouched, giving MaxValue origins and a negative infinite width and
         /// height.
         /// </summary>
-        private NetworkScope DetachVector(ActionList[] elementQueue)
+        private NetworkScope GetPointsBounds(ActionList[] elementQueue)
         {
             // Seeds start at the opposite extremes so the first element always replaces them.
             double val1 = double.MaxValue;
@@ -39,14 +39,14 @@ namespace MivaFen.Inspector
             return new NetworkScope(val1, val3, val2 - val1, val4 - val3);
         }
 
-        private void CloneMenuItem(object Sender, OpenLinkEventArgs e)
+        private void OnDetailLinkOpen(object Sender, OpenLinkEventArgs e)
         {
             // Resolves a link by searching under the pane's root node for the focused node's tag
             // and the clicked value.
-            if (this.sessionEnabled.FocusedNode != null && this.sessionEnabled.FocusedNode.Tag != null)
+            if (this.detailTree.FocusedNode != null && this.detailTree.FocusedNode.Tag != null)
             {
-                string value = this.sessionEnabled.FocusedNode.Tag.ToString();
-                TreeListNode parentNode = InspectorProgram.MainForm.DetachClient(this.lineAvailable.PublishBookmark as AspectStack);
+                string value = this.detailTree.FocusedNode.Tag.ToString();
+                TreeListNode parentNode = InspectorProgram.MainForm.DetachClient(this.page.PublishBookmark as AspectStack);
                 if (parentNode != null)
                 {
                     TreeListNode item = InspectorProgram.MainForm.AddStub(parentNode, value, e.EditValue.ToString());
@@ -61,32 +61,32 @@ namespace MivaFen.Inspector
             e.Handled = true;
         }
 
-        private void DetachRegistry(object Sender, FocusedNodeChangedEventArgs e)
+        private void OnObjectFocusChanged(object Sender, FocusedNodeChangedEventArgs e)
         {
-            ResolveNetwork(e.Node);
+            ShowObject(e.Node);
         }
 
         /// <summary>
         /// Reports the focused element's area for highlighting. A node with no tag clears the
-        /// sessionEnabled tree and reports null.
+        /// detailTree tree and reports null.
         /// </summary>
-        private void ResolveNetwork(TreeListNode node)
+        private void ShowObject(TreeListNode node)
         {
             if (node == null) return;
 
             NetworkScope result = null;
             // A tag that is not an AssemblyConverter is passed on as null.
-            if (node.Tag != null) result = this.DisposeGroup(node.Tag as AssemblyConverter);
-            else this.sessionEnabled.Nodes.Clear();
+            if (node.Tag != null) result = this.ShowDetails(node.Tag as AssemblyConverter);
+            else this.detailTree.Nodes.Clear();
 
-            this.activeMessage.TestSelection(result);
+            this.view.TestSelection(result);
         }
 
         /// <summary>
         /// Rebuilds a tree from the top-level elements. The caption shows only the top-level count,
         /// not nested children.
         /// </summary>
-        private void ViewVector(TreeList branch, IList<AssemblyConverter> elements, bool expanded)
+        private void FillObjectTree(TreeList branch, IList<AssemblyConverter> elements, bool expanded)
         {
             branch.Columns[0].Caption = string.Format(RS.EFRadarTitle, elements.Count);
             // The unbound load batches the clear and all appends into one update.
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
             branch.Nodes.Clear();
             for (int i = 0; i < elements.Count; i++)
             {
-                this.LoadReference(branch, null, elements[i], expanded);
+                this.AddObjectNode(branch, null, elements[i], expanded);
             }
             branch.EndUnboundLoad();
         }
@@ -103,7 +103,7 @@ namespace MivaFen.Inspector
         /// Adds one node tagged with its element and, when resetChildren is set, recurses into
         /// OptionsToken children. Element kinds not matched below keep empty text and image 4.
         /// </summary>
-        private void LoadReference(TreeList branch, TreeListNode parent, AssemblyConverter element, bool resetChildren)
+        private void AddObjectNode(TreeList branch, TreeListNode parent, AssemblyConverter element, bool resetChildren)
         {
             string text = "";
             string toolTip = element.ToString();
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
             {
                 case DiskSite.lineAvailable:
                     DialogLayout page = element as DialogLayout;
-                    text = string.Format(RS.EFPageTitle, ExitToolbar(page));
+                    text = string.Format(RS.EFPageTitle, CountPathPoints(page));
                     imageIndex = 1;
                     break;
                 case DiskSite.managerInitialized:
@@ -147,7 +147,7 @@ namespace MivaFen.Inspector
             {
                 for (int i = 0; i < pg.CloneMenuItem.Count; i++)
                 {
-                    this.LoadReference(branch, node, pg.CloneMenuItem[i], resetChildren);
+                    this.AddObjectNode(branch, node, pg.CloneMenuItem[i], resetChildren);
                 }
             }
         }
@@ -156,19 +156,19 @@ namespace MivaFen.Inspector
         /// Collects every element, at any depth, whose ShowConnection area passes ExitAssistant for
         /// the point. The result is empty when no elements are loaded.
         /// </summary>
-        private List<AssemblyConverter> ChangeDomain(double top, double left)
+        private List<AssemblyConverter> FindObjectsAt(double top, double left)
         {
             List<AssemblyConverter> res = new List<AssemblyConverter>();
 
-            if (this.managerInitialized != null)
+            if (this.visualObjects != null)
             {
-                this.CleanComponent(this.managerInitialized, top, left, res);
+                this.CollectObjectsAt(this.visualObjects, top, left, res);
             }
 
             return res;
         }
 
-        private void CleanComponent(IList<AssemblyConverter> elements, double top, double left, List<AssemblyConverter> res)
+        private void CollectObjectsAt(IList<AssemblyConverter> elements, double top, double left, List<AssemblyConverter> res)
         {
             for (int i = 0; i < elements.Count; i++)
             {
@@ -183,32 +183,32 @@ namespace MivaFen.Inspector
                 // OptionsToken.
                 if (elements[i].OpenQueue == DiskSite.lastPropStore)
                 {
-                    this.CleanComponent((elements[i] as OptionsToken).CloneMenuItem, top, left, res);
+                    this.CollectObjectsAt((elements[i] as OptionsToken).CloneMenuItem, top, left, res);
                 }
             }
         }
 
-        private void ClearResource(object Sender, ItemClickEventArgs e)
+        private void OnShowAllChanged(object Sender, ItemClickEventArgs e)
         {
             // The tree is rebuilt only while the toggle is down, fully expanded.
             if (currentName.Down)
             {
-                this.ViewVector(this.childAddress, this.managerInitialized, true);
+                this.FillObjectTree(this.objectTree, this.visualObjects, true);
             }
         }
 
-        private void ResolveImage(object Sender, FocusedNodeChangedEventArgs e)
+        private void OnDetailFocusChanged(object Sender, FocusedNodeChangedEventArgs e)
         {
             if (e.Node == null) return;
 
-            this.activeMessage.QuoteWindow(e.Node.Tag as ConditionStream);
+            this.view.QuoteWindow(e.Node.Tag as ConditionStream);
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && lastPropStore != null)
+            if (disposing && components != null)
             {
-                lastPropStore.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
