@@ -6,9 +6,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Stack node: the event of a waiting thread and the next node.
     /// </summary>
-    internal class FileAttributeAspectDesigner
+    internal class WaitQueueNode
     {
-        public EventWaitHandle firstContainer;
-        public FileAttributeAspectDesigner activeAddress;
+        public EventWaitHandle wakeEvent;
+        public WaitQueueNode next;
     }
 }

@@ -6,17 +6,17 @@ namespace MivaFen.Inspector
   /// Wait queue built on a shared lock token. Each waiter blocks on its own per-thread event, and
   /// the waiters form a singly linked LIFO list.
   /// </summary>
-  internal class LineQueueContextEditor
+  internal class WaitQueue
   {
-    public LineQueueContextEditor() { }
+    public WaitQueue() { }
 
     /// <summary>
     /// Returns null when the lock token cannot be created, so callers have to check the result.
     /// </summary>
-    public static LineQueueContextEditor lineAvailable()
+    public static WaitQueue Create()
     {
-      LineQueueContextEditor packageAvailable = new LineQueueContextEditor();
-      packageAvailable.lockToken = SolutionTokenContextEditor.lineAvailable();
+      WaitQueue packageAvailable = new WaitQueue();
+      packageAvailable.lockToken = MonitorLock.Create();
       if (packageAvailable.lockToken == null) return null;
       packageAvailable.waiterHead = null;
       return packageAvailable;
@@ -28,19 +28,19 @@ namespace MivaFen.Inspector
     /// </summary>
     public static readonly System.Threading.ThreadLocal<System.Threading.EventWaitHandle> threadEvent = new System.Threading.ThreadLocal<System.Threading.EventWaitHandle>();
 
-    public SolutionTokenContextEditor lockToken;
-    public FileAttributeAspectDesigner waiterHead;
+    public MonitorLock lockToken;
+    public WaitQueueNode waiterHead;
 
-    public void managerInitialized()
+    public void Destroy()
     {
-      lockToken.NavigateXmlFile();
+      lockToken.Destroy();
     }
 
     /// <summary>
     /// The caller's lock is released only after the waiter has been queued, so a wake-up cannot
     /// fall between the two steps. The wait gives up after 500 ms even if nobody signals.
     /// </summary>
-    public void activeMessage(SolutionTokenContextEditor lineAvailable)
+    public void Wait(MonitorLock lineAvailable)
     {
       System.Threading.EventWaitHandle activeEvent = threadEvent.Value;
       if (activeEvent == null)
@@ -50,39 +50,39 @@ namespace MivaFen.Inspector
       }
 
       // Protects waiterHead while the new node is pushed onto it.
-      lockToken.SaveLine();
+      lockToken.Enter();
 
-      FileAttributeAspectDesigner nextWaiter = new FileAttributeAspectDesigner();
-      nextWaiter.firstContainer = activeEvent;
-      nextWaiter.activeAddress = this.waiterHead;
+      WaitQueueNode nextWaiter = new WaitQueueNode();
+      nextWaiter.wakeEvent = activeEvent;
+      nextWaiter.next = this.waiterHead;
       this.waiterHead = nextWaiter;
 
-      lockToken.RebuildAddin();
+      lockToken.Exit();
 
-      lineAvailable.RebuildAddin();
+      lineAvailable.Exit();
       bool lockMap = activeEvent.WaitOne(500);
       // Takes the caller's lock back whether the wait was signalled or timed out.
-      lineAvailable.SaveLine();
+      lineAvailable.Enter();
     }
 
     /// <summary>
     /// Wakes exactly one waiter, the one queued most recently. If the list is empty, it does
     /// nothing.
     /// </summary>
-    public void RebuildAddin()
+    public void Signal()
     {
-      lockToken.SaveLine();
+      lockToken.Enter();
 
       var activeItem = waiterHead;
       if (activeItem != null)
       {
         // AutoResetEvent keeps the signal, so a waiter that has not yet reached WaitOne still gets
         // woken.
-        activeItem.firstContainer.Set();
-        this.waiterHead = activeItem.activeAddress;
+        activeItem.wakeEvent.Set();
+        this.waiterHead = activeItem.next;
       }
 
-      lockToken.RebuildAddin();
+      lockToken.Exit();
     }
   }
 }
