@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     /// interval registers, a bit counter and a byte cursor into a shared buffer. Encode and decode
     /// share fields, so one instance should run one mode between initialisations.
     /// </summary>
-    internal class DriveHelperContextEditor
+    internal class MqCoder
     {
         /// <summary>
         /// Each slot holds the current probability entry of one context; coding swaps the slot to
@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Holds the buffer bytes that initialisation overwrites at startOffset + ml, so
-        /// DetachStore can put them back once coding is done.
+        /// FinishDecoder can put them back once coding is done.
         /// </summary>
         private byte[] savedBytes = new byte[PaneManagerContextEditor.SaveLine(2721791)];
 
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
         /// Number of bytes from startOffset to the cursor; the uint cast wraps if the cursor is
         /// still before startOffset.
         /// </summary>
-        public uint lineAvailable()
+        public uint GetByteCount()
         {
             return (uint)(mk - startOffset);
         }
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
         /// Encoder setup: the cursor starts before startOffset, so the first byte written by
         /// AddAssembly lands at the offset after it steps forward.
         /// </summary>
-        public void activeMessage(byte[] lineAvailable, int managerInitialized)
+        public void InitEncoder(byte[] lineAvailable, int managerInitialized)
         {
             lastPropStore((byte)PaneManagerContextEditor.SaveLine(2721151));
             intervalRegister = (uint)PaneManagerContextEditor.SaveLine(2721155);
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
         /// The symbol equal to the context's current value takes the DisposeGroup path; any other
         /// symbol takes SaveAspect.
         /// </summary>
-        public void childVariable(uint lineAvailable)
+        public void Encode(uint lineAvailable)
         {
             if (contexts[contextIndex].managerInitialized == lineAvailable)
             {
@@ -98,7 +98,7 @@ namespace MivaFen.Inspector
             SaveAspect();
         }
 
-        public void messageCollection(bool lineAvailable)
+        public void EncodeBit(bool lineAvailable)
         {
             int num;
             if (!lineAvailable)
@@ -109,14 +109,14 @@ namespace MivaFen.Inspector
             {
                 num = PaneManagerContextEditor.SaveLine(2721179);
             }
-            childVariable((uint)num);
+            Encode((uint)num);
         }
 
         /// <summary>
         /// Flush order matters: OrderComponent picks the final code value first, then two
         /// AddAssembly calls push out the remaining high bits.
         /// </summary>
-        public void activeManager()
+        public void Flush()
         {
             OrderComponent();
             codeRegister <<= ((int)bitCounter & PaneManagerContextEditor.SaveLine(2721183));
@@ -142,7 +142,7 @@ namespace MivaFen.Inspector
         /// counter reaches zero, and a special byte value gives the next byte a different bit
         /// count, keeping stuffing consistent.
         /// </summary>
-        public void lockMap(uint lineAvailable)
+        public void BypassEncode(uint lineAvailable)
         {
             if ((int)bitCounter == PaneManagerContextEditor.SaveLine(2721207))
             {
@@ -178,7 +178,7 @@ namespace MivaFen.Inspector
         /// Finishes bit-level output: the partial byte is padded with alternating bits and stored,
         /// or trailing bytes that carry no information are dropped by moving the cursor back.
         /// </summary>
-        public void currentName(bool lineAvailable)
+        public void BypassFlush(bool lineAvailable)
         {
             if (bitCounter < (uint)PaneManagerContextEditor.SaveLine(2721267) || ((int)bitCounter == PaneManagerContextEditor.SaveLine(2721271) && (lineAvailable || buffer[mk - PaneManagerContextEditor.SaveLine(2721275)] != PaneManagerContextEditor.SaveLine(2721279))))
             {
@@ -245,7 +245,7 @@ namespace MivaFen.Inspector
             // each pass.
             for (uint num = (uint)PaneManagerContextEditor.SaveLine(2721435); num < (uint)PaneManagerContextEditor.SaveLine(2721447); num += (uint)PaneManagerContextEditor.SaveLine(2721443))
             {
-                childVariable(num % (uint)PaneManagerContextEditor.SaveLine(2721439));
+                Encode(num % (uint)PaneManagerContextEditor.SaveLine(2721439));
             }
         }
 
@@ -253,7 +253,7 @@ namespace MivaFen.Inspector
         /// Decoder setup: after the buffer is prepared, a zero length starts from a fixed code
         /// value instead of reading buffer[mk], so empty input never reads the buffer.
         /// </summary>
-        public void ReplaceTextFile(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
+        public void InitDecoder(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
         {
             ExitToolbar(lineAvailable, managerInitialized, activeMessage, lastPropStore);
             this.lastPropStore((byte)PaneManagerContextEditor.SaveLine(2721451));
@@ -281,7 +281,7 @@ namespace MivaFen.Inspector
             bitCounter = (uint)PaneManagerContextEditor.SaveLine(2721483);
         }
 
-        public void DetachStore()
+        public void FinishDecoder()
         {
             // Undoes ExitToolbar's overwrite; it must run after decoding, or the buffer keeps the
             // padding bytes.
@@ -292,7 +292,7 @@ namespace MivaFen.Inspector
         /// Decodes one bit in the current context into the ref argument and moves the context to
         /// its next state. Renormalisation only runs when the interval falls below its threshold.
         /// </summary>
-        public void PublishReference(ref uint lineAvailable)
+        public void Decode(ref uint lineAvailable)
         {
             ActionServiceContextEditor actionServiceContextEditor = contexts[contextIndex];
             intervalRegister -= actionServiceContextEditor.lineAvailable;
