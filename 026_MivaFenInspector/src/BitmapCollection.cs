@@ -3,7 +3,7 @@ using System.Threading;
 
 namespace MivaFen.Inspector
 {
-    internal class BitmapCollection : ActionQueue
+    internal class BitmapCollection : PdfTileRenderer
     {
         private int width;
         private int workerCount;
@@ -19,15 +19,15 @@ namespace MivaFen.Inspector
         {
             this.width = width;
             this.workerCount = height;
-            this.addressAvailable = procedure;
+            this.graphicRenderer = procedure;
             this.resets = resets;
         }
 
-        internal override void JoinEmulator(FormAttribute destination, PartitionAttribute destPart, PartitionAttribute srcPart, ResourceTree tree, ResourceList token, int width, double wf)
+        internal override void BeginRender(FormAttribute destination, PartitionAttribute destPart, PartitionAttribute srcPart, ResourceTree tree, ResourceList token, int width, double wf)
         {
-            if (this.addressAvailable == null)
+            if (this.graphicRenderer == null)
             {
-                this.addressAvailable = new OptionsEditor(this.workerCount, token);
+                this.graphicRenderer = new OptionsEditor(this.workerCount, token);
             }
 
             // Moves the destination region to origin zero so workers address it relative to its
@@ -45,9 +45,9 @@ namespace MivaFen.Inspector
             this.workers = new FormTable[this.workerCount];
             for (var i = 0; i < this.workerCount; i += 1)
             {
-                var ep = new ActionQueue(i, this.workerCount, token.CloneMenuItem);
-                ep.ReplaceTextFile = this.addressAvailable.CopyMethod();
-                ep.JoinEmulator(destination, destPart, srcParts[i], tree, token, width, wf);
+                var ep = new PdfTileRenderer(i, this.workerCount, token.CloneMenuItem);
+                ep.GraphicRenderer = this.graphicRenderer.CopyMethod();
+                ep.BeginRender(destination, destPart, srcParts[i], tree, token, width, wf);
                 this.resets[i + 1] = new ManualResetEventSlim(false);
                 this.workers[i] = new FormTable(ep, this.width, token, this.resets[i + 1]);
                 this.workers[i].DisposeMethod = "Worker-" + i;
@@ -56,11 +56,11 @@ namespace MivaFen.Inspector
         }
 
 
-        internal override void CopyLine()
+        internal override void EndRender()
         {
             for (var i = 0; i < this.workerCount; i += 1)
             {
-                this.workers[i].EditConfig.CopyLine();
+                this.workers[i].EditConfig.EndRender();
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Inspector
         {
             for (var i = 0; i < this.workerCount; i += 1)
             {
-                this.workers[i].EditConfig.ReplaceTextFile.AddAssembly();
+                this.workers[i].EditConfig.GraphicRenderer.AddAssembly();
             }
         }
 
@@ -76,7 +76,7 @@ namespace MivaFen.Inspector
         /// The same options object goes to every worker, so its pending count should equal the
         /// worker count before it is returned.
         /// </summary>
-        internal override void ReduceDialog(DialogOptions options, ResourceList token)
+        internal override void RenderCommand(DialogOptions options, ResourceList token)
         {
             for (var i = 0; i < this.workerCount; i += 1)
             {

@@ -113,7 +113,7 @@ namespace MivaFen.Inspector
         /// content is drawn through project at the given scale. Errors are rethrown or logged by
         /// the same rule as in CopyMethod; the canvas is the one project draws on.
         /// </summary>
-        internal void ProcessMenu(ActionQueue canvas, WindowSettings project, double scaleX, double scaleY, ResourceList resources, Dictionary<string, string> dictionary)
+        internal void ProcessMenu(PdfTileRenderer canvas, WindowSettings project, double scaleX, double scaleY, ResourceList resources, Dictionary<string, string> dictionary)
         {
             _rootContext = project;
             this.RunPage(project, resources, dictionary, delegate

@@ -7,14 +7,14 @@ namespace MivaFen.Inspector
     internal class FormTable
     {
         private int width;
-        private ActionQueue queue;
+        private PdfTileRenderer queue;
         private ResourceList token;
         private Thread thread;
         private ConcurrentQueue<ConditionScope> pending;
         private ManualResetEventSlim reset;
         private ReferenceInvoker error;
 
-        internal FormTable(ActionQueue callback, int width, ResourceList token, ManualResetEventSlim reset)
+        internal FormTable(PdfTileRenderer callback, int width, ResourceList token, ManualResetEventSlim reset)
         {
             this.queue = callback;
             this.width = width;
@@ -26,7 +26,7 @@ namespace MivaFen.Inspector
             this.error = null;
         }
 
-        internal ActionQueue EditConfig => this.queue;
+        internal PdfTileRenderer EditConfig => this.queue;
 
         internal ReferenceInvoker RemoveProcess => this.error;
 
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
 
                     try
                     {
-                        this.queue.ReduceDialog(options, this.token);
+                        this.queue.RenderCommand(options, this.token);
                     }
                     catch (Exception ex)
                     {

@@ -3,7 +3,7 @@ namespace MivaFen.Inspector
     internal class IconTable : MemorySite
     {
         private DatabaseInfo optionsPool;
-        internal IconTable(ActionQueue threadMenu, ResourceList resolver)
+        internal IconTable(PdfTileRenderer threadMenu, ResourceList resolver)
             : base(threadMenu, resolver)
         {
             // Option objects come from a pool whose reference count comes from the resolver.

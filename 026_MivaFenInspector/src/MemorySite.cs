@@ -6,7 +6,7 @@ using MivaFen.Graphics;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Turns each captured render step into a record and passes it to the ActionQueue given at
+    /// Turns each captured render step into a record and passes it to the PdfTileRenderer given at
     /// construction, tagged with the ResourceList given at construction. Each handler refills the
     /// single record held in sessionEnabled rather than allocating a new one, except
     /// QuoteComponent.
@@ -14,14 +14,14 @@ namespace MivaFen.Inspector
     class MemorySite : WindowSettings
     {
         private ResourceList lockMap;
-        private ActionQueue categorySet;
+        private PdfTileRenderer categorySet;
 
         /// <summary>
         /// Both arguments are stored as given, and every handler later forwards to them. The
         /// record's rootUri gets a fresh FunctionEditor here once, so the handlers that later clear
         /// and refill its arrays always find an instance in place.
         /// </summary>
-        internal MemorySite(ActionQueue lineAvailable, ResourceList managerInitialized)
+        internal MemorySite(PdfTileRenderer lineAvailable, ResourceList managerInitialized)
             : base()
         {
             categorySet = lineAvailable;
@@ -34,7 +34,7 @@ namespace MivaFen.Inspector
         /// Exposes the queue that receives every record, so callers can read what has been
         /// captured.
         /// </summary>
-        internal ActionQueue ExtractStub
+        internal PdfTileRenderer ExtractStub
         {
             get
             {
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
 
             // Forwarding comes last so the queue sees the record only once every field for this
             // step is set.
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
             sessionEnabled.currentName = lineAvailable.FindIcon;
             sessionEnabled.categoryEnabled = lineAvailable.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
             sessionEnabled.childVariable.DetachVector(lineAvailable.SortRegistry);
             sessionEnabled.currentName = lineAvailable.FindIcon;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -204,7 +204,7 @@ namespace MivaFen.Inspector
             sessionEnabled.currentName = managerInitialized.FindIcon;
             sessionEnabled.categoryEnabled = managerInitialized.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -261,7 +261,7 @@ namespace MivaFen.Inspector
                 sessionEnabled.childAddress += (uint)PaneManagerContextEditor.SaveLine(54257);
             }
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -304,7 +304,7 @@ namespace MivaFen.Inspector
                 sessionEnabled.childAddress += (start_mask << PaneManagerContextEditor.SaveLine(54293));
             }
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -346,7 +346,7 @@ namespace MivaFen.Inspector
             sessionEnabled.currentName = managerInitialized.FindIcon;
             sessionEnabled.categoryEnabled = managerInitialized.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -371,7 +371,7 @@ namespace MivaFen.Inspector
                 sessionEnabled.childAddress += (uint)PaneManagerContextEditor.SaveLine(54353);
             }
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -393,7 +393,7 @@ namespace MivaFen.Inspector
             // plus the SaveLine value only when no bits overlap.
             sessionEnabled.childAddress |= (uint)PaneManagerContextEditor.SaveLine(54365);
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -414,7 +414,7 @@ namespace MivaFen.Inspector
             sessionEnabled.currentName = managerInitialized.FindIcon;
             sessionEnabled.categoryEnabled = managerInitialized.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -431,7 +431,7 @@ namespace MivaFen.Inspector
             sessionEnabled.childVariable.DetachVector(managerInitialized.SortRegistry);
             sessionEnabled.categoryEnabled = managerInitialized.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -447,7 +447,7 @@ namespace MivaFen.Inspector
             // one.
             sessionEnabled.childVariable = new ActionEventArgs();
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -471,7 +471,7 @@ namespace MivaFen.Inspector
 
             sessionEnabled.categoryEnabled = managerInitialized.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -497,7 +497,7 @@ namespace MivaFen.Inspector
 
                 sessionEnabled.childVariable.DetachVector(managerInitialized.SortRegistry);
 
-                categorySet.ReduceDialog(sessionEnabled, lockMap);
+                categorySet.RenderCommand(sessionEnabled, lockMap);
             }
         }
 
@@ -516,7 +516,7 @@ namespace MivaFen.Inspector
 
                 sessionEnabled.childVariable.DetachVector(lineAvailable.SortRegistry);
 
-                categorySet.ReduceDialog(sessionEnabled, lockMap);
+                categorySet.RenderCommand(sessionEnabled, lockMap);
             }
         }
 
@@ -532,7 +532,7 @@ namespace MivaFen.Inspector
 
             sessionEnabled.childVariable.DetachVector(lineAvailable.SortRegistry);
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -567,7 +567,7 @@ namespace MivaFen.Inspector
             activeMessage.FindIcon = (PdfBlendMode)PaneManagerContextEditor.SaveLine(54493);
             activeMessage.FreeActivator = null;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -587,7 +587,7 @@ namespace MivaFen.Inspector
             sessionEnabled.currentName = lineAvailable.FindIcon;
             sessionEnabled.categoryEnabled = lineAvailable.FreeActivator;
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -598,7 +598,7 @@ namespace MivaFen.Inspector
             // defaults.
             sessionEnabled = new DialogOptions(RegistryTable.lineHeader);
 
-            categorySet.ReduceDialog(sessionEnabled, lockMap);
+            categorySet.RenderCommand(sessionEnabled, lockMap);
         }
     }
 }

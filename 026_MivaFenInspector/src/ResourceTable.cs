@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
 
             // The completion options are built with no pool, so they are never returned for reuse.
             var options = new ConditionScope(RegistryTable.reasonPosition, null, 2);
-            this.site.ExtractStub.ReduceDialog(options, this.token);
+            this.site.ExtractStub.RenderCommand(options, this.token);
             this.reset.Set();
         }
 

@@ -226,11 +226,11 @@ namespace MivaFen.Inspector {
 
             // A page that has no owning collection renders as index 0.
             int currentPageIndex = this.lineAvailable.PublishProcess != null ? this.lineAvailable.PublishProcess.NavigateAssembly.IndexOf(this.lineAvailable) : 0;
-            ActionQueue canvas;
+            PdfTileRenderer canvas;
             switch (activeMessage.ResolveImage) {
                 case 0:
-                    canvas = new ActionQueue(PaneManagerContextEditor.SaveLine(31289), PaneManagerContextEditor.SaveLine(31293), activeMessage.CloneMenuItem);
-                    canvas.ReplaceTextFile = childVariable;
+                    canvas = new PdfTileRenderer(PaneManagerContextEditor.SaveLine(31289), PaneManagerContextEditor.SaveLine(31293), activeMessage.CloneMenuItem);
+                    canvas.GraphicRenderer = childVariable;
                     break;
                 case 1:
                     countdownEvents = new System.Threading.ManualResetEventSlim[1];
@@ -246,7 +246,7 @@ namespace MivaFen.Inspector {
                     break;
             }
 
-            canvas.JoinEmulator(content, fixingInfo, null, propMgr, activeMessage, this.lineAvailable.CleanComponent, zoom);
+            canvas.BeginRender(content, fixingInfo, null, propMgr, activeMessage, this.lineAvailable.CleanComponent, zoom);
             List<ReferenceInvoker> hyperlinks = new List<ReferenceInvoker>();
             this.activeMessage = new DockingPaneDesigner(this.lineAvailable, currentPageIndex, activeMessage, hyperlinks);
             // With no OptionsLayout, bookmarks come from a one-entry "Default" map. With one, its
@@ -264,7 +264,7 @@ namespace MivaFen.Inspector {
                 MemorySite gr;
                 gr = new MemorySite(canvas, activeMessage);
                 this.activeMessage.ProcessMenu(canvas, gr, zoom * activeMessage.FreeView / 2.0, zoom * activeMessage.RemoveGroup / 2.0, activeMessage, bookmarks);
-                canvas.CopyLine();
+                canvas.EndRender();
                 // Finishing goes to the OptionsLayout when it exists. Otherwise it goes to the
                 // target options' own RemoveGroup.
                 if (childVariable != null) {
@@ -299,7 +299,7 @@ namespace MivaFen.Inspector {
 
                 // CopyLine runs only after every worker has signalled, so the canvas is never
                 // finished while a thread is still drawing into it.
-                canvas.CopyLine();
+                canvas.EndRender();
 
                 // This cast always holds on this path because the switch built a BitmapCollection
                 // for every ResolveImage value other than 0.
@@ -528,10 +528,10 @@ namespace MivaFen.Inspector {
 
             content.lockMap = new PartitionAttribute(fixingInfo);
 
-            ActionQueue gr = new ActionQueue(0, 0);
-            gr.ReplaceTextFile = childVariable;
-            gr.PublishReference(content, fixingInfo, null, propMgr, lastPropStore, lineAvailable, this.lineAvailable.CleanComponent, this.lineAvailable.SaveMemory);
-            gr.CopyLine();
+            PdfTileRenderer gr = new PdfTileRenderer(0, 0);
+            gr.GraphicRenderer = childVariable;
+            gr.RenderSurface(content, fixingInfo, null, propMgr, lastPropStore, lineAvailable, this.lineAvailable.CleanComponent, this.lineAvailable.SaveMemory);
+            gr.EndRender();
 
             if (childVariable != null) {
                 childVariable.AddAssembly();

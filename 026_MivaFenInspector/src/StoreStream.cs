@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
     private FormLoader activeManager;
     private WindowDesigner addressAvailable;
     
-    private ActionQueue lockMap;
+    private PdfTileRenderer lockMap;
     
     private System.Threading.ManualResetEventSlim rootUri;
     
@@ -67,11 +67,11 @@ namespace MivaFen.Inspector
         {
           if (addressAvailable != null)
           {
-            lockMap.ReplaceTextFile = addressAvailable.OrderPartition();
+            lockMap.GraphicRenderer = addressAvailable.OrderPartition();
           }
           else
           {
-            lockMap.ReplaceTextFile = null;
+            lockMap.GraphicRenderer = null;
           }
         }
       }
@@ -155,16 +155,16 @@ namespace MivaFen.Inspector
     /// </summary>
     internal void AddAssembly()
     {
-      // The ActionQueue is created on the worker thread itself, so it belongs to that thread.
-      this.lockMap = new ActionQueue(PaneManagerContextEditor.SaveLine(6884),PaneManagerContextEditor.SaveLine(6888));
+      // The PdfTileRenderer is created on the worker thread itself, so it belongs to that thread.
+      this.lockMap = new PdfTileRenderer(PaneManagerContextEditor.SaveLine(6884),PaneManagerContextEditor.SaveLine(6888));
       
-      this.lockMap.rootUri += CopyMethod;
-      this.lockMap.HidePartition = new DialogOptions.BitmapService();
+      this.lockMap.progressCallback += CopyMethod;
+      this.lockMap.RenderNodeProvider = new DialogOptions.BitmapService();
       
       WindowDesigner publishReference = this.addressAvailable;
       if (publishReference != null)
       {
-        this.lockMap.ReplaceTextFile = publishReference.OrderPartition();
+        this.lockMap.GraphicRenderer = publishReference.OrderPartition();
       }
       
       
@@ -197,7 +197,7 @@ namespace MivaFen.Inspector
           // thread. The outcome is then chosen by the request's CopyLine state.
           try
           {
-            this.lockMap.ProcessMenu(PaneManagerContextEditor.SaveLine(6912),activeManager.HidePartition,new PartitionAttribute(selectedComponent.CleanOptions,selectedComponent.SaveComponent,
+            this.lockMap.RenderTile(PaneManagerContextEditor.SaveLine(6912),activeManager.HidePartition,new PartitionAttribute(selectedComponent.CleanOptions,selectedComponent.SaveComponent,
               selectedComponent.CleanOptions + selectedComponent.SaveMemory,selectedComponent.SaveComponent + selectedComponent.AttachSymbol),selectedComponent.BuildBitmap,selectedComponent.CloneMenuItem,activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6916)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6920)],
               activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6924)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6928)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6932)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6936)],activeManager.ProcessMenu,
               activeManager.SelectMenuItem,activeManager.ReplaceTextFile,childVariable);
@@ -218,7 +218,7 @@ namespace MivaFen.Inspector
           }
           
           // Runs after every drawn request, whatever its outcome.
-          this.lockMap.DetachStore();
+          this.lockMap.Reset();
         }
         
         if (this.messageCollection)
@@ -270,7 +270,7 @@ namespace MivaFen.Inspector
         }
       }
       
-      this.lockMap.rootUri -= CopyMethod;
+      this.lockMap.progressCallback -= CopyMethod;
       
       // rootUri is assigned only in DisableAssistant, so reaching this point without a stop
       // request would throw.

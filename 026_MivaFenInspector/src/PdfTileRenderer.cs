@@ -6,11 +6,11 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Plays the render commands of a page (DialogOptions records) onto a surface through a graphic
     /// renderer (the renderer's tile renderer, as part 029 builds it with its real names:
-    /// PdfTileRenderer). JoinEmulator prepares the surface and the renderer, ReduceDialog executes
-    /// one command, CopyLine releases the renderer. BitmapCollection spreads the same commands over
+    /// PdfTileRenderer). BeginRender prepares the surface and the renderer, RenderCommand executes
+    /// one command, EndRender releases the renderer. BitmapCollection spreads the same commands over
     /// several of these, one per thread.
     /// </summary>
-    internal class ActionQueue
+    internal class PdfTileRenderer
     {
         private int threadID;
         private int threadCount;
@@ -19,45 +19,45 @@ namespace MivaFen.Inspector
         protected bool enableRenderingCache;
 
         /// <summary>
-        /// The graphic renderer; JoinEmulator creates the default one when none is set.
+        /// The graphic renderer; BeginRender creates the default one when none is set.
         /// </summary>
-        protected OptionsLayout addressAvailable;
+        protected OptionsLayout graphicRenderer;
 
         /// <summary>
         /// Called every 500 commands played by a whole-list render, to report progress.
         /// </summary>
-        internal Action rootUri;
+        internal Action progressCallback;
 
-        internal ActionQueue(int threadID, int threadCount)
+        internal PdfTileRenderer(int threadID, int threadCount)
         {
-            this.HidePartition = new DialogOptions.SymbolToken();
+            this.RenderNodeProvider = new DialogOptions.SymbolToken();
             this.threadID = threadID;
             this.threadCount = threadCount;
             this.renderingCache = new Dictionary<object, object>();
             this.enableRenderingCache = false;
         }
 
-        internal ActionQueue(int threadID, int threadCount, bool enableRenderingCache)
+        internal PdfTileRenderer(int threadID, int threadCount, bool enableRenderingCache)
             : this(threadID, threadCount)
         {
             this.enableRenderingCache = enableRenderingCache;
         }
 
-        internal OptionsLayout ReplaceTextFile
+        internal OptionsLayout GraphicRenderer
         {
-            get { return addressAvailable; }
-            set { addressAvailable = value; }
+            get { return graphicRenderer; }
+            set { graphicRenderer = value; }
         }
 
         /// <summary>
         /// Gives the command after a played one (a list render walks through it).
         /// </summary>
-        internal DialogOptions.SymbolToken HidePartition { get; set; }
+        internal DialogOptions.SymbolToken RenderNodeProvider { get; set; }
 
         /// <summary>
         /// Empties the rendering cache (pattern tiles kept for reuse).
         /// </summary>
-        internal void DetachStore()
+        internal void Reset()
         {
             renderingCache.Clear();
         }
@@ -66,14 +66,14 @@ namespace MivaFen.Inspector
         /// Renders a whole command list: prepare, play every command up to the end-of-content one,
         /// release.
         /// </summary>
-        internal void PublishReference(FormAttribute surface, PartitionAttribute pageImageBounds, PartitionAttribute initialClipRectangle,
+        internal void RenderSurface(FormAttribute surface, PartitionAttribute pageImageBounds, PartitionAttribute initialClipRectangle,
             ResourceTree pageBox, ResourceList settings, AddinLayout renderList, int rotation, double userUnit)
         {
-            JoinEmulator(surface, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
+            BeginRender(surface, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
 
             PlayCommands(renderList.SaveLine, settings);
 
-            CopyLine();
+            EndRender();
         }
 
         /// <summary>
@@ -82,27 +82,27 @@ namespace MivaFen.Inspector
         /// DPI given to the walk is 72 × scale). A renderer other than the default one gets
         /// rotation 0.
         /// </summary>
-        internal void ProcessMenu(int tileID, int[] tileSurface, PartitionAttribute pageImageBounds, ResourceTree pageBox, int pageRotation, int x, int y,
+        internal void RenderTile(int tileID, int[] tileSurface, PartitionAttribute pageImageBounds, ResourceTree pageBox, int pageRotation, int x, int y,
             int width, int height, double scaleX, double scaleY, AddinLayout renderList, ResourceList settings)
         {
-            if (addressAvailable == null)
+            if (graphicRenderer == null)
             {
-                addressAvailable = new OptionsEditor(1, settings);
+                graphicRenderer = new OptionsEditor(1, settings);
             }
-            else if (!(addressAvailable is OptionsEditor))
+            else if (!(graphicRenderer is OptionsEditor))
             {
                 pageRotation = 0;
             }
 
-            FormAttribute surface = addressAvailable.ProcessMenu(tileSurface, x, y, width, height);
-            addressAvailable.DisposeGroup(this.threadID);
+            FormAttribute surface = graphicRenderer.ProcessMenu(tileSurface, x, y, width, height);
+            graphicRenderer.DisposeGroup(this.threadID);
             surface.ResolveNetwork(settings.EditBuilder);
 
-            ActionEventArgs matrix = addressAvailable.PublishReference(pageBox.SaveLine, pageBox.RebuildAddin, pageBox.AttachDrive, pageBox.ToggleDatabase, pageRotation);
-            addressAvailable.SelectMenuItem(surface, matrix, pageImageBounds, null, pageBox, renderList.RebuildAddin, scaleX, scaleY, true);
+            ActionEventArgs matrix = graphicRenderer.PublishReference(pageBox.SaveLine, pageBox.RebuildAddin, pageBox.AttachDrive, pageBox.ToggleDatabase, pageRotation);
+            graphicRenderer.SelectMenuItem(surface, matrix, pageImageBounds, null, pageBox, renderList.RebuildAddin, scaleX, scaleY, true);
 
             PlayCommands(renderList.SaveLine, new ResourceList(72d * scaleX, 72d * scaleY));
-            addressAvailable.DisableAssistant();
+            graphicRenderer.DisableAssistant();
         }
 
         /// <summary>
@@ -114,13 +114,13 @@ namespace MivaFen.Inspector
             int count = 0;
             while (current != null && current.activeMessage != RegistryTable.lineHeader)
             {
-                ReduceDialog(current, settings);
-                current = HidePartition.OrderPartition(current);
+                RenderCommand(current, settings);
+                current = RenderNodeProvider.OrderPartition(current);
                 count++;
 
-                if (count % 500 == 0 && rootUri != null)
+                if (count % 500 == 0 && progressCallback != null)
                 {
-                    rootUri();
+                    progressCallback();
                 }
             }
         }
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
         /// Clears the surface with the background colour, moves the page bounds to the origin and
         /// initialises the renderer; scale = user unit × DPI / 72.
         /// </summary>
-        internal virtual void JoinEmulator(FormAttribute surface, PartitionAttribute pageImageBounds, PartitionAttribute initialClipRectangle,
+        internal virtual void BeginRender(FormAttribute surface, PartitionAttribute pageImageBounds, PartitionAttribute initialClipRectangle,
             ResourceTree pageBox, ResourceList settings, int rotation, double userUnit)
         {
             surface.ResolveNetwork(settings.EditBuilder);
@@ -141,22 +141,22 @@ namespace MivaFen.Inspector
             pageImageBounds.managerInitialized = 0;
             surface.lockMap = pageImageBounds;
 
-            if (this.addressAvailable == null)
+            if (this.graphicRenderer == null)
             {
-                this.addressAvailable = new OptionsEditor(this.threadCount, settings);
+                this.graphicRenderer = new OptionsEditor(this.threadCount, settings);
             }
 
-            this.addressAvailable.DisposeGroup(threadID);
+            this.graphicRenderer.DisposeGroup(threadID);
 
-            ActionEventArgs matrix = this.addressAvailable.PublishReference(pageBox.SaveLine, pageBox.RebuildAddin, pageBox.AttachDrive, pageBox.ToggleDatabase, rotation);
+            ActionEventArgs matrix = this.graphicRenderer.PublishReference(pageBox.SaveLine, pageBox.RebuildAddin, pageBox.AttachDrive, pageBox.ToggleDatabase, rotation);
 
-            this.addressAvailable.SelectMenuItem(surface, matrix, pageImageBounds, initialClipRectangle, pageBox, rotation,
+            this.graphicRenderer.SelectMenuItem(surface, matrix, pageImageBounds, initialClipRectangle, pageBox, rotation,
                 userUnit * settings.FreeView / 72d, userUnit * settings.RemoveGroup / 72d, settings.BuildBitmap);
         }
 
-        internal virtual void CopyLine()
+        internal virtual void EndRender()
         {
-            addressAvailable.DisableAssistant();
+            graphicRenderer.DisableAssistant();
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace MivaFen.Inspector
         /// setting; state, clip, pattern, soft-mask and group commands always run, so their pairs
         /// stay balanced.
         /// </summary>
-        internal virtual void ReduceDialog(DialogOptions current, ResourceList settings)
+        internal virtual void RenderCommand(DialogOptions current, ResourceList settings)
         {
             // 72 DPI maps to a scale of 1; used for soft masks and transparency groups only.
             double scaleX = settings.FreeView / 72.0;
@@ -175,73 +175,73 @@ namespace MivaFen.Inspector
             switch (current.activeMessage)
             {
                 case RegistryTable.managerInitialized:
-                    addressAvailable.SaveAspect(current);
+                    graphicRenderer.SaveAspect(current);
                     break;
                 case RegistryTable.activeMessage:
-                    addressAvailable.OrderComponent(current);
+                    graphicRenderer.OrderComponent(current);
                     break;
                 case RegistryTable.lastPropStore:
-                    addressAvailable.ExitToolbar(current);
+                    graphicRenderer.ExitToolbar(current);
                     break;
                 case RegistryTable.childVariable:
                     if (isText ? settings.ResolveNetwork : settings.LoadReference)
                     {
-                        addressAvailable.RemoveGroup(current);
+                        graphicRenderer.RemoveGroup(current);
                     }
                     break;
                 case RegistryTable.messageCollection:
                     if (isText ? settings.ResolveNetwork : settings.LoadReference)
                     {
-                        addressAvailable.EditBuilder(current);
+                        graphicRenderer.EditBuilder(current);
                     }
                     break;
                 case RegistryTable.addressAvailable:
-                    addressAvailable.FreeView(current);
+                    graphicRenderer.FreeView(current);
                     break;
                 case RegistryTable.lockMap:
-                    addressAvailable.ShowConnection(current);
+                    graphicRenderer.ShowConnection(current);
                     break;
                 case RegistryTable.currentName:
                     if (settings.LoadReference)
                     {
-                        addressAvailable.SelectProcess(current);
+                        graphicRenderer.SelectProcess(current);
                     }
                     break;
                 case RegistryTable.categoryEnabled:
                     if (settings.ViewVector)
                     {
-                        addressAvailable.DetachVector(current);
+                        graphicRenderer.DetachVector(current);
                     }
                     break;
                 case RegistryTable.childAddress:
                     if (settings.ViewVector)
                     {
-                        addressAvailable.BuildBitmap(current);
+                        graphicRenderer.BuildBitmap(current);
                     }
                     break;
                 case RegistryTable.logHeader:
-                    addressAvailable.CloneMenuItem(current);
+                    graphicRenderer.CloneMenuItem(current);
                     break;
                 case RegistryTable.sessionEnabled:
-                    addressAvailable.DetachRegistry(current, renderingCache);
+                    graphicRenderer.DetachRegistry(current, renderingCache);
                     break;
                 case RegistryTable.dataHeader:
-                    addressAvailable.ResolveNetwork(current, renderingCache);
+                    graphicRenderer.ResolveNetwork(current, renderingCache);
                     break;
                 case RegistryTable.categorySet:
-                    addressAvailable.ViewVector(current, scaleX, scaleY);
+                    graphicRenderer.ViewVector(current, scaleX, scaleY);
                     break;
                 case RegistryTable.nextWrapper:
-                    addressAvailable.LoadReference(current);
+                    graphicRenderer.LoadReference(current);
                     break;
                 case RegistryTable.managerEnabled:
-                    addressAvailable.QuoteComponent(current);
+                    graphicRenderer.QuoteComponent(current);
                     break;
                 case RegistryTable.sessionDisposed:
-                    addressAvailable.ChangeDomain(current, scaleX, scaleY);
+                    graphicRenderer.ChangeDomain(current, scaleX, scaleY);
                     break;
                 case RegistryTable.firstPath:
-                    addressAvailable.CleanComponent(current);
+                    graphicRenderer.CleanComponent(current);
                     break;
             }
         }
