@@ -6,13 +6,13 @@ using System.Linq;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Doubly linked collection of GroupList nodes. A node's left is its previous link,
+    /// Doubly linked collection of LinkedNode nodes. A node's left is its previous link,
     /// right its next link and parent the list that owns it; first is the head.
     /// </summary>
-    internal class SymbolSerializer : ICollection
+    internal class LinkedNodeList : ICollection
     {
         internal int count;
-        internal GroupList first;
+        internal LinkedNode first;
         /// <summary>
         /// Every insert, remove and clear changes version, so enumerators created earlier can
         /// detect the change.
@@ -22,24 +22,24 @@ namespace MivaFen.Inspector
 
         #region Construction
 
-        public SymbolSerializer()
+        public LinkedNodeList()
         {
         }
 
         /// <summary>
-        /// Appends each item in order. The foreach casts every element to GroupList, so an element
+        /// Appends each item in order. The foreach casts every element to LinkedNode, so an element
         /// of another type throws InvalidCastException.
         /// </summary>
-        public SymbolSerializer(IEnumerable items)
+        public LinkedNodeList(IEnumerable items)
         {
             if (items == null)
             {
                 throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(170));
             }
 
-            foreach (GroupList item in items)
+            foreach (LinkedNode item in items)
             {
-                RemoveProcess(item);
+                AddLast(item);
             }
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Head of the list, or null when the list is empty.
         /// </summary>
-        public GroupList ReplaceComponent
+        public LinkedNode First
         {
             get { return first; }
         }
@@ -62,31 +62,31 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Inserts newNode directly after node, which must already be linked into this list.
         /// </summary>
-        public void AttachDrive(GroupList node, GroupList newNode)
+        public void AddAfter(LinkedNode node, LinkedNode newNode)
         {
-            JoinEmulator(node, newNode);
+            InsertAfter(node, newNode);
         }
 
         /// <summary>
         /// Inserts newNode directly before node; if node is the head, newNode becomes the head.
         /// </summary>
-        public void ToggleDatabase(GroupList node, GroupList newNode)
+        public void AddBefore(LinkedNode node, LinkedNode newNode)
         {
-            CopyLine(node, newNode);
+            InsertBefore(node, newNode);
         }
 
         /// <summary>
         /// Adds node at the front, or makes it the only node when the list is empty.
         /// </summary>
-        public void EditConfig(GroupList node)
+        public void AddFirst(LinkedNode node)
         {
             if (first == null)
             {
-                PublishReference(node);
+                InsertFirstNode(node);
             }
             else
             {
-                CopyLine(first, node);
+                InsertBefore(first, node);
             }
         }
 
@@ -94,73 +94,73 @@ namespace MivaFen.Inspector
         /// Adds node at the end. Finding the tail walks the whole list, so each append costs time
         /// in proportion to the count.
         /// </summary>
-        public void RemoveProcess(GroupList node)
+        public void AddLast(LinkedNode node)
         {
             if (first == null)
             {
-                PublishReference(node);
+                InsertFirstNode(node);
             }
             else
             {
-                JoinEmulator(HidePartition(), node);
+                InsertAfter(GetLast(), node);
             }
         }
 
-        public void DisposeMethod(GroupList node)
+        public void Remove(LinkedNode node)
         {
-            ReplaceTextFile(node);
+            Unlink(node);
         }
 
         /// <summary>
         /// Removes the head and throws on an empty list.
         /// </summary>
-        public void ExitAssistant()
+        public void RemoveFirst()
         {
             if (first == null)
             {
                 throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(121));
             }
 
-            ReplaceTextFile(first);
+            Unlink(first);
         }
 
         /// <summary>
         /// Removes the tail and throws on an empty list. Finding the tail walks the list.
         /// </summary>
-        public void EditSymbol()
+        public void RemoveLast()
         {
             if (first == null)
             {
                 throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(121));
             }
 
-            ReplaceTextFile(HidePartition());
+            Unlink(GetLast());
         }
 
         /// <summary>
         /// Puts newNode in the place of node: newNode is linked after node first, then node is
         /// unlinked, so its neighbours end up joined to newNode.
         /// </summary>
-        public GroupList AttachNetwork(GroupList node, GroupList newNode)
+        public LinkedNode Replace(LinkedNode node, LinkedNode newNode)
         {
-            JoinEmulator(node, newNode);
-            ReplaceTextFile(node);
+            InsertAfter(node, newNode);
+            Unlink(node);
             return newNode;
         }
 
         /// <summary>
         /// Unlinks every node so that none keeps a reference to this list or to its neighbours.
         /// </summary>
-        public void ReduceDialog()
+        public void Clear()
         {
             // version keeps on increasing even if we clear the collection.
-            GroupList node = ReplaceComponent;
+            LinkedNode node = First;
             while (node != null)
             {
-                // The next node has to be read before DetachStore clears the links of the current
+                // The next node has to be read before ClearLinks clears the links of the current
                 // one.
-                GroupList next = node.Right;
-                DetachStore(node);
+                LinkedNode next = node.Right;
+                ClearLinks(node);
                 node = next;
             }
 
@@ -177,7 +177,7 @@ namespace MivaFen.Inspector
         /// Both of newNode's links are set from node before node.right is overwritten.
         /// The old successor, if there is one, is pointed back at newNode.
         /// </summary>
-        private void JoinEmulator(GroupList node, GroupList newNode)
+        private void InsertAfter(LinkedNode node, LinkedNode newNode)
         {
             newNode.left = node;
             newNode.right = node.right;
@@ -193,10 +193,10 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Mirrors JoinEmulator on the other side; when node is the head, first has to move to
+        /// Mirrors InsertAfter on the other side; when node is the head, first has to move to
         /// newNode so the list stays reachable.
         /// </summary>
-        private void CopyLine(GroupList node, GroupList newNode)
+        private void InsertBefore(LinkedNode node, LinkedNode newNode)
         {
             newNode.right = node;
             newNode.left = node.left;
@@ -220,10 +220,10 @@ namespace MivaFen.Inspector
         /// Joins the previous and next nodes to each other, then moves the head forward when the
         /// head itself is removed.
         /// </summary>
-        private void ReplaceTextFile(GroupList node)
+        private void Unlink(LinkedNode node)
         {
-            GroupList previous = node.left;
-            GroupList next = node.right;
+            LinkedNode previous = node.left;
+            LinkedNode next = node.right;
             if (previous != null)
             {
                 previous.right = next;
@@ -240,7 +240,7 @@ namespace MivaFen.Inspector
             }
 
             // The links are cleared only after they have been used to rejoin the neighbours.
-            DetachStore(node);
+            ClearLinks(node);
             count = count - PaneManagerContextEditor.SaveLine(100);
             version = version + PaneManagerContextEditor.SaveLine(104);
         }
@@ -249,10 +249,10 @@ namespace MivaFen.Inspector
         /// Returns the last node reached by following Right from the head, or null when the
         /// list is empty.
         /// </summary>
-        private GroupList HidePartition()
+        private LinkedNode GetLast()
         {
-            GroupList last = null;
-            GroupList node = ReplaceComponent;
+            LinkedNode last = null;
+            LinkedNode node = First;
             while (node != null)
             {
                 last = node;
@@ -262,7 +262,7 @@ namespace MivaFen.Inspector
             return last;
         }
 
-        private void DetachStore(GroupList node)
+        private void ClearLinks(LinkedNode node)
         {
             node.parent = null;
             node.right = null;
@@ -272,7 +272,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Only used when the list is empty: node becomes the sole element with no neighbours.
         /// </summary>
-        private void PublishReference(GroupList node)
+        private void InsertFirstNode(LinkedNode node)
         {
             node.parent = this;
             node.right = null;
@@ -287,16 +287,16 @@ namespace MivaFen.Inspector
         #region Explicit Interface Methods
 
         /// <summary>
-        /// Writes the nodes in list order starting at index; the array must be a GroupList[] with
+        /// Writes the nodes in list order starting at index; the array must be a LinkedNode[] with
         /// enough room.
         /// </summary>
         public void CopyTo(Array array, Int32 index)
         {
-            GroupList[] nodes = array as GroupList[];
-            GroupList node = ReplaceComponent;
+            LinkedNode[] nodes = array as LinkedNode[];
+            LinkedNode node = First;
             while (node != null)
             {
-                GroupList[] target = nodes;
+                LinkedNode[] target = nodes;
                 Int32 position = index;
                 index = position + PaneManagerContextEditor.SaveLine(116);
                 target[position] = node;
@@ -321,7 +321,7 @@ namespace MivaFen.Inspector
 
         public IEnumerator GetEnumerator()
         {
-            return new DockingPaneList(this);
+            return new Enumerator(this);
         }
 
         #endregion Explicit Interface Methods
@@ -332,14 +332,14 @@ namespace MivaFen.Inspector
         /// Enumerator that records the list's version when it is created and stops working once the
         /// list has been modified.
         /// </summary>
-        internal class DockingPaneList : IEnumerator, IDisposable
+        internal class Enumerator : IEnumerator, IDisposable
         {
-            private SymbolSerializer owner;
-            private GroupList current;
+            private LinkedNodeList owner;
+            private LinkedNode current;
             private int index;
             private int version;
 
-            internal DockingPaneList(SymbolSerializer list)
+            internal Enumerator(LinkedNodeList list)
             {
                 owner = list;
                 version = list.version;
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
                 // current node's Right link.
                 if (index == PaneManagerContextEditor.SaveLine(2976874))
                 {
-                    current = owner.ReplaceComponent;
+                    current = owner.First;
                 }
                 else
                 {

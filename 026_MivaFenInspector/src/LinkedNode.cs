@@ -4,11 +4,11 @@ namespace MivaFen.Inspector
     /// A base class for tree nodes. The left, right and parent links are internal fields that
     /// assembly code sets directly, while the public properties only read them.
     /// </summary>
-    internal abstract class GroupList
+    internal abstract class LinkedNode
     {
-        internal SymbolSerializer parent;
-        internal GroupList right;
-        internal GroupList left;
+        internal LinkedNodeList parent;
+        internal LinkedNode right;
+        internal LinkedNode left;
 
         public abstract long ValueMax
         {
@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public abstract void AlterCache(long num, long den);
 
-        public SymbolSerializer Parent
+        public LinkedNodeList Parent
         {
             get { return parent; }
         }
@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Represent Right Pointer of Node
         /// </summary>
-        public GroupList Right
+        public LinkedNode Right
         {
             get { return right; }
         }
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Represent Left Pointer of Node
         /// </summary>
-        public GroupList Left
+        public LinkedNode Left
         {
             get { return left; }
         }

@@ -6,18 +6,18 @@ namespace MivaFen.Inspector
     /// Tracks one free block by start and length. A region is carved out of it, and any remainder
     /// is kept here or handed on.
     /// </summary>
-    internal sealed class DiskLoader : GroupList
+    internal sealed class FreeBlock : LinkedNode
     {
         private long blockLength;
         private long blockStart;
 
-        public DiskLoader(long start, long length)
+        public FreeBlock(long start, long length)
         {
             blockStart = start;
             blockLength = length;
         }
 
-        public long EditSymbol
+        public long Start
         {
             get { return blockStart; }
         }
@@ -27,12 +27,12 @@ namespace MivaFen.Inspector
             get { return blockLength; }
         }
 
-        public void AttachNetwork(long start)
+        public void SetStart(long start)
         {
             blockStart = start;
         }
 
-        public void ReduceDialog(
+        public void TrimEnd(
             long count)
         {
             // A count equal to the length is allowed and leaves an empty block.
@@ -44,7 +44,7 @@ namespace MivaFen.Inspector
             blockLength -= count;
         }
 
-        public void JoinEmulator(long count)
+        public void TrimStart(long count)
         {
             if (count > blockLength)
             {
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
             {
                 blockStart = headStart;
                 blockLength = headLength;
-                this.parent.AttachDrive(this, new DiskLoader(tailStart, tailLength));
+                this.parent.AddAfter(this, new FreeBlock(tailStart, tailLength));
             }
             else if (headLength > PaneManagerContextEditor.SaveLine(468))
             {
