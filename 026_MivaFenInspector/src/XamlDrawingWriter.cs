@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
 	/// Writes one XAML-style element per drawing callback. Every override calls the base first and
 	/// ends by resetting dataHeader to sessionEnabled, so the next callback starts from that state.
 	/// </summary>
-	internal class EmulatorContext : Method
+	internal class XamlDrawingWriter : Method
 	{
 		private static string[] maskNames =
 		{
@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
 
 		private ActionEventArgs initialTransform;
 
-		internal EmulatorContext(XmlTextWriter writer, ResourceList options, ResourceTree page, int rotation) : base(null)
+		internal XamlDrawingWriter(XmlTextWriter writer, ResourceList options, ResourceTree page, int rotation) : base(null)
 		{
 			this.options = options;
 			this.xmlWriter = writer;
@@ -190,7 +190,7 @@ namespace MivaFen.Inspector
 			drawContext.DetachStore(this.dataHeader.childVariable);
 
 			this.xmlWriter.WriteStartElement("PolylineGeometry");
-			this.xmlWriter.WriteAttributeString("Geometry", ClearResource(path));
+			this.xmlWriter.WriteAttributeString("Geometry", FormatPathData(path));
 			this.xmlWriter.WriteAttributeString("Data", "Stroke");
 
 			// Only bytes 1 to 3 of colorBytes are written, and byte 0 is ignored.
@@ -200,8 +200,8 @@ namespace MivaFen.Inspector
 			this.xmlWriter.WriteAttributeString("StrokeThickness", string.Format(CultureInfo.InvariantCulture, "{0}", state.ExtractSelection));
 
 			// Both enum values are used as array indices, so they must be within 0 to 2.
-			this.xmlWriter.WriteAttributeString("StrokeLineCap", EmulatorContext.lineCapNames[(int)state.AddMethod]);
-			this.xmlWriter.WriteAttributeString("OpacityMask", EmulatorContext.maskNames[(int)state.SaveEmulator]);
+			this.xmlWriter.WriteAttributeString("StrokeLineCap", XamlDrawingWriter.lineCapNames[(int)state.AddMethod]);
+			this.xmlWriter.WriteAttributeString("OpacityMask", XamlDrawingWriter.maskNames[(int)state.SaveEmulator]);
 
 			if (state.PublishProcess != null && state.PublishProcess.Length > 0)
 			{
@@ -217,7 +217,7 @@ namespace MivaFen.Inspector
 				this.xmlWriter.WriteAttributeString("StrokeDash", sValue);
 				this.xmlWriter.WriteAttributeString("StrokeDashOffset", string.Format(CultureInfo.InvariantCulture, "{0}", state.PublishBookmark));
 			}
-			this.xmlWriter.WriteAttributeString("Transform", ResolveImage(drawContext));
+			this.xmlWriter.WriteAttributeString("Transform", FormatTransform(drawContext));
 			this.xmlWriter.WriteEndElement();
 
 			this.dataHeader = this.sessionEnabled;
@@ -241,15 +241,15 @@ namespace MivaFen.Inspector
 			drawContext.DetachStore(this.dataHeader.childVariable);
 
 			this.xmlWriter.WriteStartElement("PolylineGeometry");
-			this.xmlWriter.WriteAttributeString("Geometry", ClearResource(path));
+			this.xmlWriter.WriteAttributeString("Geometry", FormatPathData(path));
 			this.xmlWriter.WriteAttributeString("Data", string.Format("{0} {1} {2}", this.colorBytes[1], this.colorBytes[2], this.colorBytes[3]));
 
 			this.xmlWriter.WriteAttributeString("Fill", string.Format(CultureInfo.InvariantCulture, "{0}", state.EditView));
 			// The fill rule index comes from bits 16 to 23 of childAddress and must be 0 or 1. For
 			// example, 0x00010000 gives "evenodd".
-			this.xmlWriter.WriteAttributeString("FillRule", EmulatorContext.fillRuleNames[((int)this.dataHeader.childAddress & 0x00FF0000) >> 16]);
+			this.xmlWriter.WriteAttributeString("FillRule", XamlDrawingWriter.fillRuleNames[((int)this.dataHeader.childAddress & 0x00FF0000) >> 16]);
 
-			this.xmlWriter.WriteAttributeString("Transform", ResolveImage(drawContext));
+			this.xmlWriter.WriteAttributeString("Transform", FormatTransform(drawContext));
 			this.xmlWriter.WriteEndElement();
 
 			this.dataHeader = this.sessionEnabled;
@@ -264,7 +264,7 @@ namespace MivaFen.Inspector
 
 			drawContext.DetachStore(this.dataHeader.childVariable);
 
-			var geometryData = ClearResource(path);
+			var geometryData = FormatPathData(path);
 
 			// With flag false, the geometry is stored as a keyed resource and a PathGeometry that
 			// refers to it is left open. The depth counter lets PublishReference close it.
@@ -282,8 +282,8 @@ namespace MivaFen.Inspector
 					this.xmlWriter.WriteStartElement("PolylineGeometry");
 					this.xmlWriter.WriteAttributeString("Geometry", geometryData);
 
-					this.xmlWriter.WriteAttributeString("FillRule", EmulatorContext.fillRuleNames[((int)this.dataHeader.childAddress & 0x00FF0000) >> 16]);
-					this.xmlWriter.WriteAttributeString("Transform", ResolveImage(drawContext));
+					this.xmlWriter.WriteAttributeString("FillRule", XamlDrawingWriter.fillRuleNames[((int)this.dataHeader.childAddress & 0x00FF0000) >> 16]);
+					this.xmlWriter.WriteAttributeString("Transform", FormatTransform(drawContext));
 
 					this.xmlWriter.WriteEndElement();
 				}
@@ -604,7 +604,7 @@ namespace MivaFen.Inspector
 			this.dataHeader = this.sessionEnabled;
 		}
 
-		internal static string ClearResource(FormOptions path)
+		internal static string FormatPathData(FormOptions path)
 		{
 			// This start point is only used if a type 3 segment comes before any segment that sets
 			// the current point.
@@ -672,7 +672,7 @@ namespace MivaFen.Inspector
 			return sb.ToString();
 		}
 
-		static string ResolveImage(ActionEventArgs matrix)
+		static string FormatTransform(ActionEventArgs matrix)
 		{
 			// The output order is ToggleDatabase, EditConfig, RemoveProcess, DisposeMethod,
 			// ExitAssistant, EditSymbol. The values use the invariant culture.
