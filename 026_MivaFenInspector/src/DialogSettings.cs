@@ -105,7 +105,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		internal static bool ProcessBookmark(Stream fileName)
 		{
-			long xref = RegistryLayout.SaveLine(fileName, new byte[PaneManagerContextEditor.SaveLine(1068773)]);
+			long xref = BigEndianReader.ReadUInt32(fileName, new byte[PaneManagerContextEditor.SaveLine(1068773)]);
 			return (xref == PaneManagerContextEditor.SaveLine(1068777) || xref == PaneManagerContextEditor.SaveLine(1068781) || xref == PaneManagerContextEditor.SaveLine(1068785) || xref == PaneManagerContextEditor.SaveLine(1068789) || xref == PaneManagerContextEditor.SaveLine(1068793))
 				? PaneManagerContextEditor.SaveLine(1068801) != 0
 				: xref == PaneManagerContextEditor.SaveLine(1068797);

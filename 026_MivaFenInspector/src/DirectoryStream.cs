@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
 					{
 						stream.Seek(offsets[glyphIndex], SeekOrigin.Begin);
 
-						short contourCount = RegistryLayout.EditConfig(stream, this.buffer);
+						short contourCount = BigEndianReader.ReadInt16(stream, this.buffer);
 
 						ActionEventArgs transform = new ActionEventArgs(PaneManagerContextEditor.AttachDrive(1069147) / this.settings.LoadBitmap,
 												PaneManagerContextEditor.AttachDrive(1069155),
@@ -138,16 +138,16 @@ namespace MivaFen.Inspector
 
 			stream.Seek(offsets[glyphIndex], SeekOrigin.Begin);
 
-			short contourCount = RegistryLayout.EditConfig(stream, this.buffer);
+			short contourCount = BigEndianReader.ReadInt16(stream, this.buffer);
 
 			// The upper bound keeps a corrupt count from allocating a huge end-point array.
 			if (contourCount <= PaneManagerContextEditor.SaveLine(1069263) || contourCount > PaneManagerContextEditor.SaveLine(1069267))
 				return;
 
-			short xMin = RegistryLayout.EditConfig(stream, this.buffer);
-			short yMin = RegistryLayout.EditConfig(stream, this.buffer);
-			short xMax = RegistryLayout.EditConfig(stream, this.buffer);
-			short yMax = RegistryLayout.EditConfig(stream, this.buffer);
+			short xMin = BigEndianReader.ReadInt16(stream, this.buffer);
+			short yMin = BigEndianReader.ReadInt16(stream, this.buffer);
+			short xMax = BigEndianReader.ReadInt16(stream, this.buffer);
+			short yMax = BigEndianReader.ReadInt16(stream, this.buffer);
 
 			ActionList[] phantomPoints = new ActionList[]
 					{
@@ -162,10 +162,10 @@ namespace MivaFen.Inspector
 
 			for (i = PaneManagerContextEditor.SaveLine(1069299); i < contourCount; i += PaneManagerContextEditor.SaveLine(1069303))
 			{
-				endPoints[i] = RegistryLayout.ToggleDatabase(stream, this.buffer);
+				endPoints[i] = BigEndianReader.ReadUInt16(stream, this.buffer);
 			}
 
-			int instructionLength = RegistryLayout.ToggleDatabase(stream, this.buffer);
+			int instructionLength = BigEndianReader.ReadUInt16(stream, this.buffer);
 			// Hinting instructions are not interpreted, so their bytes are skipped.
 			stream.Seek(instructionLength, SeekOrigin.Current);
 			// The point total comes from the last contour's end index. End indices are expected to
@@ -184,14 +184,14 @@ namespace MivaFen.Inspector
 
 			for (i = PaneManagerContextEditor.SaveLine(1069327); i < pointCount; )
 			{
-				byte flag = (byte)RegistryLayout.OrderPartition(stream);
+				byte flag = (byte)BigEndianReader.ReadByte(stream);
 				flags[i] = flag;
 
 				points[i] = new ActionList();
 
 				if ((flags[i] & PaneManagerContextEditor.SaveLine(1069331)) == PaneManagerContextEditor.SaveLine(1069335))
 				{
-					byte repeatCount = (byte)RegistryLayout.OrderPartition(stream);
+					byte repeatCount = (byte)BigEndianReader.ReadByte(stream);
 
 					// A repeated flag is copied to the following points. Indices past pointCount
 					// are skipped, so a repeat count that overruns cannot write outside the
@@ -219,14 +219,14 @@ namespace MivaFen.Inspector
 
 				if ((flags[i] & PaneManagerContextEditor.SaveLine(1069371)) > (uint)PaneManagerContextEditor.SaveLine(1069375))
 				{
-					delta = RegistryLayout.OrderPartition(stream);
+					delta = BigEndianReader.ReadByte(stream);
 
 					if ((flags[i] & PaneManagerContextEditor.SaveLine(1069379)) == PaneManagerContextEditor.SaveLine(1069383))
 						delta = -delta;
 				}
 				else if ((flags[i] & PaneManagerContextEditor.SaveLine(1069387)) == PaneManagerContextEditor.SaveLine(1069391))
 				{
-					delta = RegistryLayout.EditConfig(stream, this.buffer);
+					delta = BigEndianReader.ReadInt16(stream, this.buffer);
 				}
 
 				// Coordinates are stored as deltas from the previous point. Deltas 10, -3 and 5
@@ -249,14 +249,14 @@ namespace MivaFen.Inspector
 
 				if ((flags[i] & PaneManagerContextEditor.SaveLine(1069419)) > (uint)PaneManagerContextEditor.SaveLine(1069423))
 				{
-					delta = RegistryLayout.OrderPartition(stream);
+					delta = BigEndianReader.ReadByte(stream);
 
 					if ((flags[i] & PaneManagerContextEditor.SaveLine(1069427)) == PaneManagerContextEditor.SaveLine(1069431))
 						delta = -delta;
 				}
 				else if ((flags[i] & PaneManagerContextEditor.SaveLine(1069435)) == PaneManagerContextEditor.SaveLine(1069439))
 				{
-					delta = RegistryLayout.EditConfig(stream, this.buffer);
+					delta = BigEndianReader.ReadInt16(stream, this.buffer);
 				}
 
 				coordinate += delta;
@@ -308,49 +308,49 @@ namespace MivaFen.Inspector
 			ushort componentFlags = (ushort)PaneManagerContextEditor.SaveLine(1069491);
 			List<AddinSerializer> components = new List<AddinSerializer>();
 
-			short contourCount = RegistryLayout.EditConfig(stream, this.buffer);
-			short xMin = RegistryLayout.EditConfig(stream, this.buffer);
-			short yMin = RegistryLayout.EditConfig(stream, this.buffer);
-			short xMax = RegistryLayout.EditConfig(stream, this.buffer);
+			short contourCount = BigEndianReader.ReadInt16(stream, this.buffer);
+			short xMin = BigEndianReader.ReadInt16(stream, this.buffer);
+			short yMin = BigEndianReader.ReadInt16(stream, this.buffer);
+			short xMax = BigEndianReader.ReadInt16(stream, this.buffer);
 
 			do
 			{
 				component = new AddinSerializer();
 				components.Add(component);
 
-				componentFlags = RegistryLayout.ToggleDatabase(stream, this.buffer);
+				componentFlags = BigEndianReader.ReadUInt16(stream, this.buffer);
 				component.lineAvailable = componentFlags;
-				component.managerInitialized = RegistryLayout.ToggleDatabase(stream, this.buffer);
+				component.managerInitialized = BigEndianReader.ReadUInt16(stream, this.buffer);
 				component.childVariable = PaneManagerContextEditor.AttachDrive(1069495);
 				component.messageCollection = PaneManagerContextEditor.AttachDrive(1069503);
 
 				if ((componentFlags & PaneManagerContextEditor.SaveLine(1069511)) == PaneManagerContextEditor.SaveLine(1069515))
 				{
-					component.activeMessage = RegistryLayout.EditConfig(stream, this.buffer);
-					component.lastPropStore = RegistryLayout.EditConfig(stream, this.buffer);
+					component.activeMessage = BigEndianReader.ReadInt16(stream, this.buffer);
+					component.lastPropStore = BigEndianReader.ReadInt16(stream, this.buffer);
 				}
 				else
 				{
-					component.activeMessage = (sbyte)RegistryLayout.OrderPartition(stream);
-					component.lastPropStore = (sbyte)RegistryLayout.OrderPartition(stream);
+					component.activeMessage = (sbyte)BigEndianReader.ReadByte(stream);
+					component.lastPropStore = (sbyte)BigEndianReader.ReadByte(stream);
 				}
 
 				if ((componentFlags & PaneManagerContextEditor.SaveLine(1069519)) == PaneManagerContextEditor.SaveLine(1069523))
 				{
-					component.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+					component.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
 					component.messageCollection = component.childVariable;
 				}
 				else if ((componentFlags & PaneManagerContextEditor.SaveLine(1069527)) == PaneManagerContextEditor.SaveLine(1069531))
 				{
-					component.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-					component.messageCollection = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+					component.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+					component.messageCollection = BigEndianReader.ReadF2Dot14(stream, this.buffer);
 				}
 				else if ((componentFlags & PaneManagerContextEditor.SaveLine(1069535)) == PaneManagerContextEditor.SaveLine(1069539) || componentFlags == PaneManagerContextEditor.SaveLine(1069543))
 				{
-					component.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-					component.activeManager = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-					component.addressAvailable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-					component.messageCollection = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+					component.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+					component.activeManager = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+					component.addressAvailable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+					component.messageCollection = BigEndianReader.ReadF2Dot14(stream, this.buffer);
 				}
 
 			} while ((componentFlags & PaneManagerContextEditor.SaveLine(1069551)) > (uint)PaneManagerContextEditor.SaveLine(1069555));
@@ -407,7 +407,7 @@ namespace MivaFen.Inspector
 					if (hasData)
 					{
 						stream.Seek(offsets[componentGlyph], SeekOrigin.Begin);
-						short componentContours = RegistryLayout.EditConfig(stream, this.buffer);
+						short componentContours = BigEndianReader.ReadInt16(stream, this.buffer);
 
 						if (componentContours > PaneManagerContextEditor.SaveLine(1069679))
 						{

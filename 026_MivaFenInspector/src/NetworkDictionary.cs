@@ -404,7 +404,7 @@ namespace MivaFen.Inspector
                             result = new ClientInvoker();
                             var s = new System.IO.MemoryStream(site.OpenOutline);
                             long xps = s.Seek(offsets[index], (System.IO.SeekOrigin)PaneManagerContextEditor.SaveLine(1622875));
-                            short type = RegistryLayout.EditConfig(s, this.buffer);
+                            short type = BigEndianReader.ReadInt16(s, this.buffer);
                             ActionEventArgs args = new ActionEventArgs();
 
                             // The first value of a record is the contour count: a count above the
@@ -440,13 +440,13 @@ namespace MivaFen.Inspector
             if (index < PaneManagerContextEditor.SaveLine(1622883) ? PaneManagerContextEditor.SaveLine(1622891) != 0 : (index < offsets.Length ? 1 : 0) == PaneManagerContextEditor.SaveLine(1622887)) return;
 
             long xps = stream.Seek(offsets[index], (System.IO.SeekOrigin)PaneManagerContextEditor.SaveLine(1622895));
-            short type = RegistryLayout.EditConfig(stream, this.buffer);
+            short type = BigEndianReader.ReadInt16(stream, this.buffer);
             if (type <= PaneManagerContextEditor.SaveLine(1622899) ? PaneManagerContextEditor.SaveLine(1622907) != 0 : type > PaneManagerContextEditor.SaveLine(1622903)) return;
 
-            short pos = RegistryLayout.EditConfig(stream, this.buffer);
-            short max = RegistryLayout.EditConfig(stream, this.buffer);
-            short maxCount = RegistryLayout.EditConfig(stream, this.buffer);
-            short count = RegistryLayout.EditConfig(stream, this.buffer);
+            short pos = BigEndianReader.ReadInt16(stream, this.buffer);
+            short max = BigEndianReader.ReadInt16(stream, this.buffer);
+            short maxCount = BigEndianReader.ReadInt16(stream, this.buffer);
+            short count = BigEndianReader.ReadInt16(stream, this.buffer);
             ActionList[] ol = new ActionList[PaneManagerContextEditor.SaveLine(1622911)];
             ol[PaneManagerContextEditor.SaveLine(1622915)] = new ActionList();
             ol[PaneManagerContextEditor.SaveLine(1622919)] = new ActionList();
@@ -459,12 +459,12 @@ namespace MivaFen.Inspector
 
             for (i = PaneManagerContextEditor.SaveLine(1622935); i < type; i += PaneManagerContextEditor.SaveLine(1622939))
             {
-                bounds[i] = RegistryLayout.ToggleDatabase(stream, this.buffer);
+                bounds[i] = BigEndianReader.ReadUInt16(stream, this.buffer);
             }
 
             // The value read here is a length of bytes to skip before the flags, taken relative to
             // the current position.
-            int skip = RegistryLayout.ToggleDatabase(stream, this.buffer);
+            int skip = BigEndianReader.ReadUInt16(stream, this.buffer);
 
             xps = stream.Seek(skip, (System.IO.SeekOrigin)PaneManagerContextEditor.SaveLine(1622943));
 
@@ -481,13 +481,13 @@ namespace MivaFen.Inspector
             // dropped so the arrays are never overrun.
             while (i < tsize)
             {
-                byte nb = (byte)RegistryLayout.OrderPartition(stream);
+                byte nb = (byte)BigEndianReader.ReadByte(stream);
                 ol2[i] = nb;
                 ol1[i] = new ActionList();
 
                 if ((ol2[i] & PaneManagerContextEditor.SaveLine(1622967)) == PaneManagerContextEditor.SaveLine(1622971))
                 {
-                    byte nc = (byte)RegistryLayout.OrderPartition(stream);
+                    byte nc = (byte)BigEndianReader.ReadByte(stream);
 
                     // The loop both consumes the count byte and advances i, so the outer increment
                     // below still moves one past the last repeated point.
@@ -521,13 +521,13 @@ namespace MivaFen.Inspector
                 // keeps the previous coordinate.
                 if ((uint)(ol2[i] & PaneManagerContextEditor.SaveLine(1623007)) > (uint)PaneManagerContextEditor.SaveLine(1623011))
                 {
-                    delta = RegistryLayout.OrderPartition(stream);
+                    delta = BigEndianReader.ReadByte(stream);
 
                     if ((ol2[i] & PaneManagerContextEditor.SaveLine(1623015)) == PaneManagerContextEditor.SaveLine(1623019)) delta = -delta;
                 }
                 else if ((ol2[i] & PaneManagerContextEditor.SaveLine(1623023)) == PaneManagerContextEditor.SaveLine(1623027))
                 {
-                    delta = RegistryLayout.EditConfig(stream, this.buffer);
+                    delta = BigEndianReader.ReadInt16(stream, this.buffer);
                 }
 
                 coord = coord + delta;
@@ -547,13 +547,13 @@ namespace MivaFen.Inspector
 
                 if ((uint)(ol2[i] & PaneManagerContextEditor.SaveLine(1623055)) > (uint)PaneManagerContextEditor.SaveLine(1623059))
                 {
-                    delta = RegistryLayout.OrderPartition(stream);
+                    delta = BigEndianReader.ReadByte(stream);
 
                     if ((ol2[i] & PaneManagerContextEditor.SaveLine(1623063)) == PaneManagerContextEditor.SaveLine(1623067)) delta = -delta;
                 }
                 else if ((ol2[i] & PaneManagerContextEditor.SaveLine(1623071)) == PaneManagerContextEditor.SaveLine(1623075))
                 {
-                    delta = RegistryLayout.EditConfig(stream, this.buffer);
+                    delta = BigEndianReader.ReadInt16(stream, this.buffer);
                 }
 
                 coord = coord + delta;
@@ -604,18 +604,18 @@ namespace MivaFen.Inspector
             AddinSerializer curPara = null;
             ushort flag = (ushort)PaneManagerContextEditor.SaveLine(1623127);
             List<AddinSerializer> lsParas = new List<AddinSerializer>();
-            short pos = RegistryLayout.EditConfig(stream, this.buffer);
-            short max = RegistryLayout.EditConfig(stream, this.buffer);
-            short maxCount = RegistryLayout.EditConfig(stream, this.buffer);
-            short count = RegistryLayout.EditConfig(stream, this.buffer);
+            short pos = BigEndianReader.ReadInt16(stream, this.buffer);
+            short max = BigEndianReader.ReadInt16(stream, this.buffer);
+            short maxCount = BigEndianReader.ReadInt16(stream, this.buffer);
+            short count = BigEndianReader.ReadInt16(stream, this.buffer);
 
             do
             {
                 curPara = new AddinSerializer();
                 lsParas.Add(curPara);
-                flag = RegistryLayout.ToggleDatabase(stream, this.buffer);
+                flag = BigEndianReader.ReadUInt16(stream, this.buffer);
                 curPara.lineAvailable = flag;
-                curPara.managerInitialized = RegistryLayout.ToggleDatabase(stream, this.buffer);
+                curPara.managerInitialized = BigEndianReader.ReadUInt16(stream, this.buffer);
                 curPara.childVariable = PaneManagerContextEditor.AttachDrive(1623131);
                 curPara.messageCollection = PaneManagerContextEditor.AttachDrive(1623139);
 
@@ -623,13 +623,13 @@ namespace MivaFen.Inspector
                 // as signed bytes; reading the wrong width desynchronises every following field.
                 if ((flag & PaneManagerContextEditor.SaveLine(1623147)) == PaneManagerContextEditor.SaveLine(1623151))
                 {
-                    curPara.activeMessage = RegistryLayout.EditConfig(stream, this.buffer);
-                    curPara.lastPropStore = RegistryLayout.EditConfig(stream, this.buffer);
+                    curPara.activeMessage = BigEndianReader.ReadInt16(stream, this.buffer);
+                    curPara.lastPropStore = BigEndianReader.ReadInt16(stream, this.buffer);
                 }
                 else
                 {
-                    curPara.activeMessage = (sbyte)RegistryLayout.OrderPartition(stream);
-                    curPara.lastPropStore = (sbyte)RegistryLayout.OrderPartition(stream);
+                    curPara.activeMessage = (sbyte)BigEndianReader.ReadByte(stream);
+                    curPara.lastPropStore = (sbyte)BigEndianReader.ReadByte(stream);
                 }
 
                 // Scale data comes in one of three forms: a single value used for both axes,
@@ -637,20 +637,20 @@ namespace MivaFen.Inspector
                 // above stay in place.
                 if ((flag & PaneManagerContextEditor.SaveLine(1623155)) == PaneManagerContextEditor.SaveLine(1623159))
                 {
-                    curPara.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+                    curPara.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
                     curPara.messageCollection = curPara.childVariable;
                 }
                 else if ((flag & PaneManagerContextEditor.SaveLine(1623163)) == PaneManagerContextEditor.SaveLine(1623167))
                 {
-                    curPara.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-                    curPara.messageCollection = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+                    curPara.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+                    curPara.messageCollection = BigEndianReader.ReadF2Dot14(stream, this.buffer);
                 }
                 else if ((flag & PaneManagerContextEditor.SaveLine(1623171)) == PaneManagerContextEditor.SaveLine(1623175) ? PaneManagerContextEditor.SaveLine(1623183) != 0 : flag == PaneManagerContextEditor.SaveLine(1623179))
                 {
-                    curPara.childVariable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-                    curPara.activeManager = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-                    curPara.addressAvailable = RegistryLayout.NavigateXmlFile(stream, this.buffer);
-                    curPara.messageCollection = RegistryLayout.NavigateXmlFile(stream, this.buffer);
+                    curPara.childVariable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+                    curPara.activeManager = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+                    curPara.addressAvailable = BigEndianReader.ReadF2Dot14(stream, this.buffer);
+                    curPara.messageCollection = BigEndianReader.ReadF2Dot14(stream, this.buffer);
                 }
 
             }

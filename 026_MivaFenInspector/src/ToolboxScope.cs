@@ -1673,7 +1673,7 @@ namespace MivaFen.Inspector
         private void SortRegistry()
         {
             var buffer = new byte[PaneManagerContextEditor.SaveLine(1834132)];
-            var length = RegistryLayout.ToggleDatabase(windowSet, buffer);
+            var length = BigEndianReader.ReadUInt16(windowSet, buffer);
             var data = new byte[length - PaneManagerContextEditor.SaveLine(1834136)];
             windowSet.Read(data, PaneManagerContextEditor.SaveLine(1834140), data.Length);
             var stream = new MemoryStream(data);
@@ -1682,7 +1682,7 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            if (RegistryLayout.ToggleDatabase(stream, buffer) > (uint)PaneManagerContextEditor.SaveLine(1834192))
+            if (BigEndianReader.ReadUInt16(stream, buffer) > (uint)PaneManagerContextEditor.SaveLine(1834192))
             {
                 return;
             }

@@ -285,11 +285,11 @@ namespace MivaFen.Inspector
         private List<byte[]> RegisterProcess(Stream lineAvailable)
         {
             List<byte[]> num0 = new List<byte[]>();
-            int num1 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+            int num1 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
 
             if (num1 > 0)
             {
-                int num2 = RegistryLayout.OrderPartition(lineAvailable);
+                int num2 = BigEndianReader.ReadByte(lineAvailable);
                 uint[] num3 = new uint[num1 + 1];
 
                 for (int num6 = 0; num6 < (num1 + 1); num6 += 1)
@@ -297,16 +297,16 @@ namespace MivaFen.Inspector
                     switch (num2)
                     {
                         case 1:
-                            num3[num6] = (uint)RegistryLayout.OrderPartition(lineAvailable);
+                            num3[num6] = (uint)BigEndianReader.ReadByte(lineAvailable);
                             break;
                         case 2:
-                            num3[num6] = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                            num3[num6] = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
                             break;
                         case 3:
-                            num3[num6] = RegistryLayout.ReplaceComponent(lineAvailable, this.lineAvailable);
+                            num3[num6] = BigEndianReader.ReadUInt24(lineAvailable, this.lineAvailable);
                             break;
                         case 4:
-                            num3[num6] = RegistryLayout.SaveLine(lineAvailable, this.lineAvailable);
+                            num3[num6] = BigEndianReader.ReadUInt32(lineAvailable, this.lineAvailable);
                             break;
                     }
                 }
@@ -673,21 +673,21 @@ namespace MivaFen.Inspector
         private void ListXmlFile(Stream lineAvailable)
         {
             rootUri = new int[messageCollection.Count];
-            int num0 = RegistryLayout.OrderPartition(lineAvailable);
+            int num0 = BigEndianReader.ReadByte(lineAvailable);
 
             if (num0 == 0)
             {
                 for (int num4 = 0; num4 < rootUri.Length; num4 += 1)
                 {
-                    rootUri[num4] = RegistryLayout.OrderPartition(lineAvailable);
+                    rootUri[num4] = BigEndianReader.ReadByte(lineAvailable);
                 }
             }
             else if (num0 == 3)
             {
-                for (int num1 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable), num2 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable), num3 = 0; num3 < num1; num3 += 1)
+                for (int num1 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable), num2 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable), num3 = 0; num3 < num1; num3 += 1)
                 {
-                    int num5 = RegistryLayout.OrderPartition(lineAvailable);
-                    int num6 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                    int num5 = BigEndianReader.ReadByte(lineAvailable);
+                    int num6 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
 
                     for (int num7 = num2; num7 < num6 && num7 < rootUri.Length; num7 += 1)
                     {
@@ -706,7 +706,7 @@ namespace MivaFen.Inspector
 
             if (managerInitialized > 2)
             {
-                sessionEnabled.count = (uint)RegistryLayout.OrderPartition(lineAvailable);
+                sessionEnabled.count = (uint)BigEndianReader.ReadByte(lineAvailable);
                 sessionEnabled.keys = new ushort[JoinAction];
                 sessionEnabled.keys[0] = 0;
 
@@ -716,7 +716,7 @@ namespace MivaFen.Inspector
 
                     for (; num0 < JoinAction; num0 += 1)
                     {
-                        sessionEnabled.keys[num0] = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                        sessionEnabled.keys[num0] = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
                     }
                 }
                 else if ((int)sessionEnabled.count == 1 || (int)sessionEnabled.count == 2)
@@ -725,17 +725,17 @@ namespace MivaFen.Inspector
 
                     while (num0 < JoinAction)
                     {
-                        ushort num1 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                        ushort num1 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
 
                         int num2;
 
                         if ((int)sessionEnabled.count == 2)
                         {
-                            num2 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                            num2 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
                         }
                         else
                         {
-                            num2 = RegistryLayout.OrderPartition(lineAvailable);
+                            num2 = BigEndianReader.ReadByte(lineAvailable);
                         }
 
                         if (num1 > 65535 - num2)
@@ -804,8 +804,8 @@ namespace MivaFen.Inspector
             if (managerInitialized > 1)
             {
                 int num2 = 0;
-                dataHeader.lineAvailable = (short)RegistryLayout.OrderPartition(lineAvailable);
-                int num4 = RegistryLayout.OrderPartition(lineAvailable);
+                dataHeader.lineAvailable = (short)BigEndianReader.ReadByte(lineAvailable);
+                int num4 = BigEndianReader.ReadByte(lineAvailable);
                 dataHeader.activeMessage = num4 + 1;
                 dataHeader.childVariable = new ushort[256];
                 dataHeader.lastPropStore = new ushort[256];
@@ -817,7 +817,7 @@ namespace MivaFen.Inspector
 
                     for (; num0 <= num4; num0 += 1)
                     {
-                        num2 = RegistryLayout.OrderPartition(lineAvailable);
+                        num2 = BigEndianReader.ReadByte(lineAvailable);
 
                         if (num0 < JoinAction)
                         {
@@ -836,8 +836,8 @@ namespace MivaFen.Inspector
 
                     for (; num0 < num4; num0 += 1, num9 += num7)
                     {
-                        num2 = RegistryLayout.OrderPartition(lineAvailable);
-                        num7 = RegistryLayout.OrderPartition(lineAvailable);
+                        num2 = BigEndianReader.ReadByte(lineAvailable);
+                        num7 = BigEndianReader.ReadByte(lineAvailable);
                         num7 = num7 + 1;
 
                         if (num7 > dataHeader.activeMessage)
@@ -865,13 +865,13 @@ namespace MivaFen.Inspector
 
                 if ((uint)(dataHeader.lineAvailable & 128) > (uint)0)
                 {
-                    num4 = RegistryLayout.OrderPartition(lineAvailable);
+                    num4 = BigEndianReader.ReadByte(lineAvailable);
                     num0 = 0;
 
                     for (; num0 < num4; num0 += 1)
                     {
-                        num2 = RegistryLayout.OrderPartition(lineAvailable);
-                        ushort num16 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                        num2 = BigEndianReader.ReadByte(lineAvailable);
+                        ushort num16 = BigEndianReader.ReadUInt16(lineAvailable, this.lineAvailable);
                         dataHeader.lastPropStore[num2] = num16;
 
                         for (int num20 = 0; num20 < JoinAction; num20 += 1)

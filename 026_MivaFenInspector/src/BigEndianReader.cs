@@ -9,26 +9,26 @@ namespace MivaFen.Inspector
 	/// 16-bit, the scale of a composite glyph is a 2.14 fixed-point number, and the font handlers'
 	/// table offsets and tags are unsigned 24- or 32-bit.
 	/// </summary>
-	internal static class RegistryLayout
+	internal static class BigEndianReader
 	{
-		internal static short EditConfig(Stream stream, byte[] buffer)
+		internal static short ReadInt16(Stream stream, byte[] buffer)
 		{
-			return (short)ToggleDatabase(stream, buffer);
+			return (short)ReadUInt16(stream, buffer);
 		}
 
-		internal static ushort ToggleDatabase(Stream stream, byte[] buffer)
+		internal static ushort ReadUInt16(Stream stream, byte[] buffer)
 		{
 			Fill(stream, buffer, 2);
 			return (ushort)(buffer[0] << 8 | buffer[1]);
 		}
 
-		internal static uint ReplaceComponent(Stream stream, byte[] buffer)
+		internal static uint ReadUInt24(Stream stream, byte[] buffer)
 		{
 			Fill(stream, buffer, 3);
 			return (uint)(buffer[0] << 16 | buffer[1] << 8 | buffer[2]);
 		}
 
-		internal static uint SaveLine(Stream stream, byte[] buffer)
+		internal static uint ReadUInt32(Stream stream, byte[] buffer)
 		{
 			Fill(stream, buffer, 4);
 			return (uint)buffer[0] << 24 | (uint)(buffer[1] << 16 | buffer[2] << 8 | buffer[3]);
@@ -46,12 +46,12 @@ namespace MivaFen.Inspector
 			}
 		}
 
-		internal static double NavigateXmlFile(Stream stream, byte[] buffer)
+		internal static double ReadF2Dot14(Stream stream, byte[] buffer)
 		{
-			return EditConfig(stream, buffer) / 16384.0;
+			return ReadInt16(stream, buffer) / 16384.0;
 		}
 
-		internal static int OrderPartition(Stream stream)
+		internal static int ReadByte(Stream stream)
 		{
 			int value = stream.ReadByte();
 			if (value < 0)
