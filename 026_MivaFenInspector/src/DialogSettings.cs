@@ -188,7 +188,7 @@ namespace MivaFen.Inspector
 
 		protected override QueueSite CleanAssistant(int size, double selectVariable, BuilderSerializer tag)
 		{
-			var t = new DirectoryStream(this);
+			var t = new TrueTypeGlyphReader(this);
 			// Under one flag combination a zero size is replaced by a fixed default before
 			// rendering.
 			if ((ResolveDialog.ProcessMenu & PaneManagerContextEditor.SaveLine(1068878)) != PaneManagerContextEditor.SaveLine(1068882) && size == 0
@@ -198,7 +198,7 @@ namespace MivaFen.Inspector
 				size = PaneManagerContextEditor.SaveLine(1068894);
 			}
 
-			QueueSite mf = t.SaveLine(size, ResolveDialog.ExitToolbar, selectVariable, tag);
+			QueueSite mf = t.ReadGlyph(size, ResolveDialog.ExitToolbar, selectVariable, tag);
 
 			return (mf);
 		}

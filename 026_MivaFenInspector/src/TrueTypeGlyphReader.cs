@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 	using System.Collections.Generic;
 	using System.IO;
 
-	class DirectoryStream
+	class TrueTypeGlyphReader
 	{
 		byte[] buffer;
 
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		HashSet<int> compositeGlyphs = new HashSet<int>();
 
-		internal DirectoryStream(DialogSettings settings)
+		internal TrueTypeGlyphReader(DialogSettings settings)
 		{
 			this.settings = settings;
 			this.buffer = new byte[PaneManagerContextEditor.SaveLine(1069887)];
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
 		/// optional width fit to every contour it collects. Any exception is swallowed, so the
 		/// caller gets whatever was collected up to that point, which may be nothing.
 		/// </summary>
-		internal QueueSite SaveLine(int glyphIndex, bool ignoreWidth, double width, BuilderSerializer builder)
+		internal QueueSite ReadGlyph(int glyphIndex, bool ignoreWidth, double width, BuilderSerializer builder)
 		{
 			QueueSite result = new QueueSite();
 
