@@ -5,13 +5,13 @@ namespace MivaFen.Inspector
     {
         byte[] lineAvailable;
 
-        WindowLoader managerInitialized;
+        CffFontProgram managerInitialized;
 
         double[] activeMessage;
 
         // Constructor. Initializes instance variables.
         internal AspectFactory(
-            WindowLoader lineAvailable)
+            CffFontProgram lineAvailable)
         {
             this.managerInitialized = lineAvailable;
             // Both buffers have fixed sizes. BuildBitmap and CloneMenuItem check bounds against

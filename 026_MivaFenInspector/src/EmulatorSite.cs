@@ -1,10 +1,10 @@
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Returns an array of WindowLoader objects.
+    /// Returns an array of CffFontProgram objects.
     /// </summary>
     internal interface EmulatorSite
     {
-        WindowLoader[] ListConfig ();
+        CffFontProgram[] ListConfig ();
     }
 }

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     using System.IO;
     using System.Text;
 
-    internal class WindowLoader : IconToken
+    internal class CffFontProgram : IconToken
     {
         private byte[] lineAvailable;
         private List<byte[]> managerInitialized;
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         private QueueProvider dataHeader;
         private AssistantDesigner[] categorySet;
         
-        internal WindowLoader()
+        internal CffFontProgram()
         {
             lineAvailable = new byte[4];
             managerEnabled = (DialogScope)PaneManagerContextEditor.SaveLine(81081);
