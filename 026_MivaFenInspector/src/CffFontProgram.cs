@@ -929,8 +929,8 @@ namespace MivaFen.Inspector
         
         protected override QueueSite CleanAssistant(int lineAvailable, double managerInitialized, BuilderSerializer activeMessage)
         {
-            AspectFactory num0 = new AspectFactory(this);
-            QueueSite num1 = num0.RebuildAddin(lineAvailable, activeMessage);
+            Type2Interpreter num0 = new Type2Interpreter(this);
+            QueueSite num1 = num0.BuildGlyph(lineAvailable, activeMessage);
             return num1;
         }
         

@@ -1,41 +1,41 @@
 using System;
 namespace MivaFen.Inspector
 {
-    class AspectFactory
+    class Type2Interpreter
     {
-        byte[] lineAvailable;
+        byte[] buffer;
 
-        CffFontProgram managerInitialized;
+        CffFontProgram font;
 
-        double[] activeMessage;
+        double[] stack;
 
         // Constructor. Initializes instance variables.
-        internal AspectFactory(
+        internal Type2Interpreter(
             CffFontProgram lineAvailable)
         {
-            this.managerInitialized = lineAvailable;
+            this.font = lineAvailable;
             // Both buffers have fixed sizes. BuildBitmap and CloneMenuItem check bounds against
-            // activeMessage, and these arrays persist across calls.
-            this.lineAvailable = new byte[PaneManagerContextEditor.SaveLine(82333)];
-            this.activeMessage = new double[PaneManagerContextEditor.SaveLine(82337)];
+            // stack, and these arrays persist across calls.
+            this.buffer = new byte[PaneManagerContextEditor.SaveLine(82333)];
+            this.stack = new double[PaneManagerContextEditor.SaveLine(82337)];
         }
 
-        internal QueueSite RebuildAddin(
+        internal QueueSite BuildGlyph(
             int lineAvailable,
             BuilderSerializer managerInitialized)
         {
             QueueSite expr;
             expr = new QueueSite();
 
-            if ((int)this.managerInitialized.ClearWindow.currentCategory == PaneManagerContextEditor.SaveLine(81085)
+            if ((int)this.font.ClearWindow.currentCategory == PaneManagerContextEditor.SaveLine(81085)
                 ? PaneManagerContextEditor.SaveLine(81089) != 0
-                : this.managerInitialized.GenerateBuilder.values != null)
+                : this.font.GenerateBuilder.values != null)
             {
                 // The unsigned cast sends negative indices down the same path as large ones, so
                 // both go through ReplaceComponent on GenerateBuilder.
                 if ((uint)lineAvailable > (uint)PaneManagerContextEditor.SaveLine(81093))
                 {
-                    lineAvailable = this.managerInitialized.GenerateBuilder.Lookup(
+                    lineAvailable = this.font.GenerateBuilder.Lookup(
                                         (ushort)lineAvailable);
                     // A result matching this sentinel means no entry could be mapped, and the
                     // empty expression is returned without reading any code.
@@ -45,17 +45,17 @@ namespace MivaFen.Inspector
                     }
                 }
             }
-            else if ((lineAvailable < this.managerInitialized.JoinAction ? 1 : 0) == PaneManagerContextEditor.SaveLine(81101))
+            else if ((lineAvailable < this.font.JoinAction ? 1 : 0) == PaneManagerContextEditor.SaveLine(81101))
             {
                 return expr;
             }
 
-            byte[] code = this.managerInitialized.SaveMenu(lineAvailable);
+            byte[] code = this.font.SaveMenu(lineAvailable);
 
             // A null code buffer skips evaluation, and the empty expression is returned.
             if (code != null)
             {
-                int activeProcess = this.managerInitialized.RemoveImage(lineAvailable);
+                int activeProcess = this.font.RemoveImage(lineAvailable);
                 int keyStore = PaneManagerContextEditor.SaveLine(81105);
                 StoreCollection stack = new StoreCollection();
                 // AddAssembly is called on the builder before evaluation starts. SelectIcon and
@@ -66,14 +66,14 @@ namespace MivaFen.Inspector
                     // The interpreter can throw on a short buffer or an underfilled stack
                     // (indexing past the end, popping too much). The catch below absorbs that, so
                     // expr stays empty instead of half-filled.
-                    ReplaceComponent(code, activeProcess, stack, ref keyStore, managerInitialized);
-                    ActionEventArgs parameters = this.managerInitialized.ClearWindow.childAddress;
-                    if (this.managerInitialized.UncheckAction == null
+                    Execute(code, activeProcess, stack, ref keyStore, managerInitialized);
+                    ActionEventArgs parameters = this.font.ClearWindow.childAddress;
+                    if (this.font.UncheckAction == null
                         ? PaneManagerContextEditor.SaveLine(81113) != 0
-                        : this.managerInitialized.UncheckAction.Count > PaneManagerContextEditor.SaveLine(81109))
+                        : this.font.UncheckAction.Count > PaneManagerContextEditor.SaveLine(81109))
                     {
                         AddinInfo function;
-                        function = this.managerInitialized.UncheckAction[PaneManagerContextEditor.SaveLine(81117)];
+                        function = this.font.UncheckAction[PaneManagerContextEditor.SaveLine(81117)];
                         if (function == null
                             ? PaneManagerContextEditor.SaveLine(81121) != 0
                             : function.childAddress != null)
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
                             // values are applied to the copy. This keeps the shared
                             // ClearWindow.childAddress object unchanged. Otherwise the function's
                             // object is used directly.
-                            if (this.managerInitialized.ClearWindow.logHeader)
+                            if (this.font.ClearWindow.logHeader)
                             {
                                 parameters = new ActionEventArgs(parameters);
                                 parameters.DetachStore(function.childAddress);
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
         /// ExitToolbar and EditBuilder call back into this method for nested buffers, and they all
         /// share the same stack and the same lastPropStore counter.
         /// </summary>
-        private void ReplaceComponent(
+        private void Execute(
             byte[] lineAvailable,
             int managerInitialized,
             StoreCollection activeMessage,
@@ -131,7 +131,7 @@ namespace MivaFen.Inspector
                 j += PaneManagerContextEditor.SaveLine(81305))
             {
                 // Reading lineAvailable[j + k] for an operand can run past the end of a truncated
-                // buffer. The resulting exception is caught by RebuildAddin.
+                // buffer. The resulting exception is caught by BuildGlyph.
                 symbol = lineAvailable[j];
                 // The first range is a single-byte number: the value is the byte minus a fixed
                 // bias.
@@ -1007,14 +1007,14 @@ namespace MivaFen.Inspector
                 ? PaneManagerContextEditor.SaveLine(82069) != 0
                 : subexpr1 != null)
             {
-                ReplaceComponent(subexpr1, lineAvailable, managerInitialized,
+                Execute(subexpr1, lineAvailable, managerInitialized,
                                     ref activeMessage, lastPropStore);
                 lastPropStore.ExitToolbar(step, step1);
                 // The counter is reset between the two halves so that hint counting in the first
                 // half starts fresh.
                 activeMessage = PaneManagerContextEditor.SaveLine(82073);
 
-                ReplaceComponent(subexpr, lineAvailable, managerInitialized,
+                Execute(subexpr, lineAvailable, managerInitialized,
                                     ref activeMessage, lastPropStore);
             }
         }
@@ -1049,11 +1049,11 @@ namespace MivaFen.Inspector
 
                 // Each raw index is mapped through HidePath before lookup. SaveMenu may return
                 // null, and SaveAspect checks for that.
-                index = this.managerInitialized.HidePath(index);
-                managerInitialized = this.managerInitialized.SaveMenu(index);
+                index = this.font.HidePath(index);
+                managerInitialized = this.font.SaveMenu(index);
 
-                code1 = this.managerInitialized.HidePath(code1);
-                activeMessage = this.managerInitialized.SaveMenu(code1);
+                code1 = this.font.HidePath(code1);
+                activeMessage = this.font.SaveMenu(code1);
             }
         }
 
@@ -1066,11 +1066,11 @@ namespace MivaFen.Inspector
              BuilderSerializer lastPropStore)
         {
             int offs = (int)managerInitialized.EditConfig();
-            byte[] subexpr = this.managerInitialized.ProcessImage(lineAvailable, offs,
+            byte[] subexpr = this.font.ProcessImage(lineAvailable, offs,
                              PaneManagerContextEditor.SaveLine(82109) != 0);
             if (subexpr != null)
             {
-                ReplaceComponent(subexpr, lineAvailable, managerInitialized,
+                Execute(subexpr, lineAvailable, managerInitialized,
                                 ref activeMessage, lastPropStore);
             }
         }
@@ -1084,11 +1084,11 @@ namespace MivaFen.Inspector
             BuilderSerializer lastPropStore)
         {
             int offs = (int)managerInitialized.EditConfig();
-            byte[] subexpr = this.managerInitialized.AllocateBookmark(offs,
+            byte[] subexpr = this.font.AllocateBookmark(offs,
                                     PaneManagerContextEditor.SaveLine(82113) != 0);
             if (subexpr != null)
             {
-                ReplaceComponent(subexpr, lineAvailable, managerInitialized,
+                Execute(subexpr, lineAvailable, managerInitialized,
                                 ref activeMessage, lastPropStore);
             }
         }
@@ -1196,9 +1196,9 @@ namespace MivaFen.Inspector
             // Out-of-range indices are ignored and nothing is stored. The value is still consumed.
             if (val < PaneManagerContextEditor.SaveLine(82245)
                 ? PaneManagerContextEditor.SaveLine(82249) != 0
-                : val < activeMessage.Length)
+                : val < stack.Length)
             {
-                activeMessage[val] = expr;
+                stack[val] = expr;
             }
         }
 
@@ -1212,9 +1212,9 @@ namespace MivaFen.Inspector
             // read.
             if (val < PaneManagerContextEditor.SaveLine(82253)
                 ? PaneManagerContextEditor.SaveLine(82257) != 0
-                : val < activeMessage.Length)
+                : val < stack.Length)
             {
-                lineAvailable.AttachDrive(activeMessage[val]);
+                lineAvailable.AttachDrive(stack[val]);
             }
         }
 
