@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 	{
 		byte[] buffer;
 
-		DialogSettings settings;
+		TrueTypeFontProgram settings;
 
 		/// <summary>
 		/// Indices of the composite glyphs on the chain now being expanded. ReadCompositeGlyph adds
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		HashSet<int> compositeGlyphs = new HashSet<int>();
 
-		internal TrueTypeGlyphReader(DialogSettings settings)
+		internal TrueTypeGlyphReader(TrueTypeFontProgram settings)
 		{
 			this.settings = settings;
 			this.buffer = new byte[PaneManagerContextEditor.SaveLine(1069887)];

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
 	/// Font handler that parses the file's tables, exposes their values and maps installed font
 	/// family names.
 	/// </summary>
-	internal class DialogSettings : IconToken
+	internal class TrueTypeFontProgram : IconToken
 	{
 		NetworkDictionary File;
 		/// <summary>
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		static Dictionary<String, String> _fontNames;
 
-		internal DialogSettings() : base()
+		internal TrueTypeFontProgram() : base()
 		{
 			managerEnabled = (DialogScope)PaneManagerContextEditor.SaveLine(1069095);
 		}
@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 		/// names and lowercasing do not depend on the user's locale; the finally block puts both
 		/// cultures back even if enumeration throws.
 		/// </summary>
-		static DialogSettings()
+		static TrueTypeFontProgram()
 		{
 			CultureInfo syncEditorPopup = Thread.CurrentThread.CurrentUICulture;
 			CultureInfo syncConfigType = Thread.CurrentThread.CurrentCulture;
