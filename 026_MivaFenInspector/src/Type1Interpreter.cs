@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace MivaFen.Inspector
 {
-	internal class MethodLayout
+	internal class Type1Interpreter
 	{
 		private Dictionary<int, int> lineAvailable;
 		private int managerInitialized;
-		private FormDictionary lastPropStore;
+		private Type1FontProgram font;
 		private double[] childVariable;
 		private bool messageCollection;
 		private ActionList[] activeManager;
@@ -18,9 +18,9 @@ namespace MivaFen.Inspector
 		/// Allocates fixed-size storage for the byte buffer, the indexed value storage and the
 		/// collected points; the sizes do not change per glyph.
 		/// </summary>
-		internal MethodLayout(FormDictionary lineAvailable)
+		internal Type1Interpreter(Type1FontProgram lineAvailable)
 		{
-			this.lastPropStore = lineAvailable;
+			this.font = lineAvailable;
 			activeMessage = new byte[PaneManagerContextEditor.SaveLine(1073163)];
 			childVariable = new double[PaneManagerContextEditor.SaveLine(1073167)];
 			activeManager = new ActionList[PaneManagerContextEditor.SaveLine(1073171)];
@@ -32,14 +32,14 @@ namespace MivaFen.Inspector
 		/// Builds the outline for one glyph index. An index below the lower bound returns an empty
 		/// result, and a glyph with no data returns a result with no shape added.
 		/// </summary>
-		internal QueueSite RemoveProcess(int lineAvailable, BuilderSerializer managerInitialized)
+		internal QueueSite BuildGlyph(int lineAvailable, BuilderSerializer managerInitialized)
 		{
 			QueueSite result = new QueueSite();
 			if ((lineAvailable < PaneManagerContextEditor.SaveLine(1072143) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1072147))
 			{
 				return result;
 			}
-			byte[] data = this.lastPropStore.SaveMenu(lineAvailable);
+			byte[] data = this.font.SaveMenu(lineAvailable);
 			if (data != null)
 			{
 				// Per-glyph state is reset before interpreting, since the nesting depth, the
@@ -52,10 +52,10 @@ namespace MivaFen.Inspector
 				managerInitialized.AddAssembly();
 				StoreCollection operandStack = new StoreCollection();
 				StoreCollection auxStack = new StoreCollection();
-				DisposeMethod(data, PaneManagerContextEditor.SaveLine(1072163), operandStack, auxStack, managerInitialized, this.lineAvailable);
+				Execute(data, PaneManagerContextEditor.SaveLine(1072163), operandStack, auxStack, managerInitialized, this.lineAvailable);
 				// The first and fourth values are divided by the font's LoadBitmap value, so glyph
 				// units are scaled by it before the shape is finalised.
-				ActionEventArgs args = new ActionEventArgs(PaneManagerContextEditor.AttachDrive(1072167) / lastPropStore.LoadBitmap, PaneManagerContextEditor.AttachDrive(1072175), PaneManagerContextEditor.AttachDrive(1072183), PaneManagerContextEditor.AttachDrive(1072191) / lastPropStore.LoadBitmap, PaneManagerContextEditor.AttachDrive(1072199), PaneManagerContextEditor.AttachDrive(1072207));
+				ActionEventArgs args = new ActionEventArgs(PaneManagerContextEditor.AttachDrive(1072167) / font.LoadBitmap, PaneManagerContextEditor.AttachDrive(1072175), PaneManagerContextEditor.AttachDrive(1072183), PaneManagerContextEditor.AttachDrive(1072191) / font.LoadBitmap, PaneManagerContextEditor.AttachDrive(1072199), PaneManagerContextEditor.AttachDrive(1072207));
 				managerInitialized.SelectIcon(args);
 				result.NavigateXmlFile.Add(managerInitialized.ResolveNetwork());
 			}
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
 		/// Recursive calls for subroutines and composites share the stacks, the builder and the set
 		/// of active subroutine indices.
 		/// </summary>
-		private void DisposeMethod(byte[] lineAvailable, int managerInitialized, StoreCollection activeMessage, StoreCollection lastPropStore, BuilderSerializer childVariable, Dictionary<int, int> messageCollection)
+		private void Execute(byte[] lineAvailable, int managerInitialized, StoreCollection activeMessage, StoreCollection lastPropStore, BuilderSerializer childVariable, Dictionary<int, int> messageCollection)
 		{
 			bool flag = PaneManagerContextEditor.SaveLine(1072215) != 0;
 			int value = PaneManagerContextEditor.SaveLine(1072219);
@@ -718,11 +718,11 @@ namespace MivaFen.Inspector
 			// composite adds no outline.
 			if (baseData == null ? PaneManagerContextEditor.SaveLine(1072799) != 0 : accentData != null)
 			{
-				DisposeMethod(accentData, PaneManagerContextEditor.SaveLine(1072803), lineAvailable, managerInitialized, activeMessage, lastPropStore);
+				Execute(accentData, PaneManagerContextEditor.SaveLine(1072803), lineAvailable, managerInitialized, activeMessage, lastPropStore);
 				// The accent is drawn first, then the builder is moved by the pushed offset before
 				// the base is drawn.
 				activeMessage.ExitToolbar(offsetX, offsetY);
-				DisposeMethod(baseData, PaneManagerContextEditor.SaveLine(1072807), lineAvailable, managerInitialized, activeMessage, lastPropStore);
+				Execute(baseData, PaneManagerContextEditor.SaveLine(1072807), lineAvailable, managerInitialized, activeMessage, lastPropStore);
 			}
 			this.managerInitialized -= PaneManagerContextEditor.SaveLine(1072811);
 		}
@@ -748,8 +748,8 @@ namespace MivaFen.Inspector
 				childVariable = lineAvailable.RemoveProcess();
 				accentCode = (int)lineAvailable.RemoveProcess();
 				baseCode = (int)lineAvailable.RemoveProcess();
-				activeMessage = this.lastPropStore.CopyRegistry(accentCode);
-				managerInitialized = this.lastPropStore.CopyRegistry(baseCode);
+				activeMessage = this.font.CopyRegistry(accentCode);
+				managerInitialized = this.font.CopyRegistry(baseCode);
 			}
 		}
 
@@ -769,10 +769,10 @@ namespace MivaFen.Inspector
 				return;
 			}
 			childVariable[index] = index;
-			byte[] data = this.lastPropStore.AttachReference(index);
+			byte[] data = this.font.AttachReference(index);
 			if (data != null)
 			{
-				DisposeMethod(data, lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable);
+				Execute(data, lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable);
 			}
 			// Removed after the call so the same subroutine can be called again later in the same
 			// glyph; only active calls are blocked.

@@ -7,9 +7,9 @@ using System.Text;
 
 namespace MivaFen.Inspector
 {
-	#region FormDictionary.
+	#region Type1FontProgram.
 
-	class FormDictionary : IconToken
+	class Type1FontProgram : IconToken
 	{
 		#region Fields.
 
@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
 
 		#region Constructors.
 
-		internal FormDictionary()
+		internal Type1FontProgram()
 		{
 			this.fontMatrix = new ActionEventArgs();
 			this.tokenBuffer = new byte[PaneManagerContextEditor.SaveLine(1072127)];
@@ -416,8 +416,8 @@ namespace MivaFen.Inspector
 		
 		protected override QueueSite CleanAssistant(int code, double size, BuilderSerializer serializer)
 		{
-			MethodLayout layout = new MethodLayout(this);
-			QueueSite result = layout.RemoveProcess(code, serializer);
+			Type1Interpreter layout = new Type1Interpreter(this);
+			QueueSite result = layout.BuildGlyph(code, serializer);
 			return result;
 		}
 
