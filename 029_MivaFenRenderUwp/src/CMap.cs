@@ -374,13 +374,13 @@ namespace MivaFen.Render.Uwp
       int idx = 0;
       ushort[] current = new ushort[128];
       PdfLexer bin = new PdfLexer(data);
-      NodeSerializer read = NodeSerializer.wrapperToken;
+      PdfTokenType read = PdfTokenType.EndOfStream;
 
       while (!hasEOF)
       {
         length = bin.ReadToken(buffer, out read);
 
-        if (length < 0 || read == NodeSerializer.wrapperToken)
+        if (length < 0 || read == PdfTokenType.EndOfStream)
         {
           hasEOF = true;
           break;
@@ -444,7 +444,7 @@ namespace MivaFen.Render.Uwp
         else if (cidSequence | rangeSequence)
         {
           // add value
-          if (read == NodeSerializer.idCount)
+          if (read == PdfTokenType.String)
           {
             current[idx++] = ReadCodeValue(buffer, length);
           }

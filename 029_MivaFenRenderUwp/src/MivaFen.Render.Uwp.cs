@@ -38,32 +38,32 @@ internal delegate void ImageList(PdfCosStream formXObject, PdfRenderingGraphicsS
 internal delegate void ImageSet(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
 internal delegate void MethodLoader(PdfRenderingGraphicsState gs);
 
-internal enum NodeSerializer
+internal enum PdfTokenType
 {
-    versionID = 0,
-    lastData = 1,
-    colorInitialized = 2,
-    reasonHeader = 3,
-    currentData = 4,
-    pathInstance = 5,
-    firstOptions = 6,
-    userDataAvailable = 7,
-    childContainer = 8,
-    variable = 9,
-    addressInitialized = 10,
-    categoryCollection = 11,
-    nextVersion = 12,
-    childUri = 13,
-    wrapperToken = 14,
-    uriInstance = 15,
-    timerToken = 16,
-    handlerCollection = 17,
-    activeNode = 18,
-    syncObjectInitialized = 19,
-    linePosition = 20,
-    childPropStore = 21,
-    nodeCollection = 22,
-    idCount = 23
+    Integer = 0,
+    Real = 1,
+    Reference = 2,
+    True = 3,
+    False = 4,
+    Trailer = 5,
+    Obj = 6,
+    EndObj = 7,
+    Null = 8,
+    Stream = 9,
+    EndStream = 10,
+    StartXRef = 11,
+    XRef = 12,
+    Keyword = 13,
+    EndOfStream = 14,
+    Invalid = 15,
+    DictionaryStart = 16,
+    DictionaryEnd = 17,
+    ArrayStart = 18,
+    ArrayEnd = 19,
+    ProcedureStart = 20,
+    ProcedureEnd = 21,
+    Name = 22,
+    String = 23
 }
 internal delegate void OutlineQueue(PdfRenderingGraphicsState gs);
 internal enum PackageAttribute

@@ -49,16 +49,16 @@ namespace MivaFen.Render.Uwp {
 
         /// <summary>
         /// Maps a keyword held in the first length bytes of the buffer to its token type; anything
-        /// unmatched returns childUri.
+        /// unmatched returns Keyword.
         /// </summary>
-        internal static NodeSerializer GetKeywordType(byte[] keyword, Int32 length) {
+        internal static PdfTokenType GetKeywordType(byte[] keyword, Int32 length) {
             if (length > 0) {
                 Int32 first = keyword[0];
 
                 switch (first) {
                     case 'R':
                         if (length == 0x01 && keyword[0] == 'R') {
-                            return NodeSerializer.colorInitialized;
+                            return PdfTokenType.Reference;
                         }
                         break;
                     case 't':
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[1] == 'r' &&
                             keyword[2] == 'u' &&
                             keyword[3] == 'e') {
-                            return NodeSerializer.reasonHeader;
+                            return PdfTokenType.True;
                         }
 
                         if (length == 0x07 &&
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[4] == 'l' &&
                             keyword[5] == 'e' &&
                             keyword[6] == 'r') {
-                            return NodeSerializer.pathInstance;
+                            return PdfTokenType.Trailer;
                         }
                         break;
                     case 'f':
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[2] == 'l' &&
                             keyword[3] == 's' &&
                             keyword[4] == 'e') {
-                            return NodeSerializer.currentData;
+                            return PdfTokenType.False;
                         }
                         break;
                     case 'n':
@@ -97,12 +97,12 @@ namespace MivaFen.Render.Uwp {
                             keyword[1] == 'u' &&
                             keyword[2] == 'l' &&
                             keyword[3] == 'l') {
-                            return NodeSerializer.childContainer;
+                            return PdfTokenType.Null;
                         }
                         break;
                     case 'o':
                         if (length == 0x03 && keyword[0] == 'o' && keyword[1] == 'b' && keyword[2] == 'j') {
-                            return NodeSerializer.firstOptions;
+                            return PdfTokenType.Obj;
                         }
                         break;
                     case 'e':
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[3] == 'o' &&
                             keyword[4] == 'b' &&
                             keyword[5] == 'j') {
-                            return NodeSerializer.userDataAvailable;
+                            return PdfTokenType.EndObj;
                         }
 
                         if (length == 0x09 &&
@@ -126,7 +126,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[6] == 'e' &&
                             keyword[7] == 'a' &&
                             keyword[8] == 'm') {
-                            return NodeSerializer.addressInitialized;
+                            return PdfTokenType.EndStream;
                         }
                         break;
                     case 's':
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[3] == 'e' &&
                             keyword[4] == 'a' &&
                             keyword[5] == 'm') {
-                            return NodeSerializer.variable;
+                            return PdfTokenType.Stream;
                         }
 
                         if (length == 0x09 &&
@@ -150,7 +150,7 @@ namespace MivaFen.Render.Uwp {
                             keyword[6] == 'r' &&
                             keyword[7] == 'e' &&
                             keyword[8] == 'f') {
-                            return NodeSerializer.categoryCollection;
+                            return PdfTokenType.StartXRef;
                         }
                         break;
                     case 'x':
@@ -159,13 +159,13 @@ namespace MivaFen.Render.Uwp {
                             keyword[1] == 'r' &&
                             keyword[2] == 'e' &&
                             keyword[3] == 'f') {
-                            return NodeSerializer.nextVersion;
+                            return PdfTokenType.XRef;
                         }
                         break;
                 }
             }
 
-            return NodeSerializer.childUri;
+            return PdfTokenType.Keyword;
         }
 
         /// <summary>
@@ -204,12 +204,12 @@ namespace MivaFen.Render.Uwp {
         }
 
         /// <summary>
-        /// Reads a number token into buffer and returns its byte count; tokenType becomes lastData
-        /// when a point is seen, otherwise versionID.
+        /// Reads a number token into buffer and returns its byte count; tokenType becomes Real
+        /// when a point is seen, otherwise Integer.
         /// </summary>
-        internal Int32 ReadNumber(byte[] buffer, out NodeSerializer tokenType) {
+        internal Int32 ReadNumber(byte[] buffer, out PdfTokenType tokenType) {
             Int32 count = 0;
-            tokenType = NodeSerializer.versionID;
+            tokenType = PdfTokenType.Integer;
 
             bool hasFraction = false;
             bool hasInteger = false;
@@ -220,7 +220,7 @@ namespace MivaFen.Render.Uwp {
                 switch (character) {
                     case '.':
                         buffer[count++] = (byte)character;
-                        tokenType = NodeSerializer.lastData;
+                        tokenType = PdfTokenType.Real;
                         hasFraction = true;
                         break;
                     case '+':
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp {
                         switch (character) {
                             case '.':
                                 buffer[count++] = (byte)character;
-                                tokenType = NodeSerializer.lastData;
+                                tokenType = PdfTokenType.Real;
                                 hasFraction = true;
                                 done = true;
                                 break;
@@ -696,7 +696,7 @@ namespace MivaFen.Render.Uwp {
         /// Reads the next token, skipping whitespace and comments, and returns its byte length with
         /// its type.
         /// </summary>
-        internal Int32 ReadToken(byte[] buffer, out NodeSerializer tokenType) {
+        internal Int32 ReadToken(byte[] buffer, out PdfTokenType tokenType) {
             Int32 length = 0;
             Int32 character = 0;
             bool reading = true;
@@ -718,14 +718,14 @@ namespace MivaFen.Render.Uwp {
                         break;
                     case '/':
                         length = ReadName(buffer);
-                        tokenType = NodeSerializer.nodeCollection;
+                        tokenType = PdfTokenType.Name;
                         return length;
                     case '(':
                         length = ReadLiteralString(buffer);
-                        tokenType = NodeSerializer.idCount;
+                        tokenType = PdfTokenType.String;
                         return length;
                     case ')':
-                        tokenType = NodeSerializer.uriInstance;
+                        tokenType = PdfTokenType.Invalid;
                         reading = false;
                         break;
                     case '<':
@@ -733,37 +733,37 @@ namespace MivaFen.Render.Uwp {
                         // byte is pushed back.
                         character = this.stream.ReadByte();
                         if (character == '<') {
-                            tokenType = NodeSerializer.timerToken;
+                            tokenType = PdfTokenType.DictionaryStart;
                         }
                         else {
                             this.stream.Seek(-1, SeekOrigin.Current);
                             length = ReadHexString(buffer);
-                            tokenType = NodeSerializer.idCount;
+                            tokenType = PdfTokenType.String;
                         }
                         return length;
                     case '>':
                         character = this.stream.ReadByte();
                         // A lone '>' is treated as an unexpected character and gives -1.
                         if (character == '>') {
-                            tokenType = NodeSerializer.handlerCollection;
+                            tokenType = PdfTokenType.DictionaryEnd;
                             return length;
                         }
                         else {
-                            tokenType = NodeSerializer.uriInstance;
+                            tokenType = PdfTokenType.Invalid;
                             reading = false;
                         }
                         break;
                     case '[':
-                        tokenType = NodeSerializer.activeNode;
+                        tokenType = PdfTokenType.ArrayStart;
                         return length;
                     case ']':
-                        tokenType = NodeSerializer.syncObjectInitialized;
+                        tokenType = PdfTokenType.ArrayEnd;
                         return length;
                     case '{':
-                        tokenType = NodeSerializer.linePosition;
+                        tokenType = PdfTokenType.ProcedureStart;
                         return length;
                     case '}':
-                        tokenType = NodeSerializer.childPropStore;
+                        tokenType = PdfTokenType.ProcedureEnd;
                         return length;
                     case '+':
                     case '-':
@@ -784,7 +784,7 @@ namespace MivaFen.Render.Uwp {
                         length = ReadNumber(buffer, out tokenType);
                         return length;
                     case -1:
-                        tokenType = NodeSerializer.wrapperToken;
+                        tokenType = PdfTokenType.EndOfStream;
                         return length;
                     default:
                         // Any other byte begins a keyword, read like a name and classified by its
@@ -797,7 +797,7 @@ namespace MivaFen.Render.Uwp {
             }
 
             // Reached only for a stray ')' or single '>'.
-            tokenType = NodeSerializer.uriInstance;
+            tokenType = PdfTokenType.Invalid;
             return -1;
         }
     }
