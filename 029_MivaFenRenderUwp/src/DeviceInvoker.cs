@@ -552,37 +552,37 @@ internal class DeviceInvoker
     /// </summary>
     private void AttachHandlers(EditorInvoker parser)
     {
-        parser.idCount += new MethodLoader(SaveGraphicsState);
-        parser.reason += new TemplateToken(RestoreGraphicsState);
-        parser.currentGenerator += new AssistantLayout(UpdateGraphicsState);
-        parser.syncObjectInitialized += new TemplateEventArgs(StrokePath);
-        parser.linePosition += new DatabaseSite(FillPath);
-        parser.childPropStore += new ImageSet(FillAndStrokePath);
-        parser.nodeCollection += new AspectTable(ClipPath);
+        parser.idCount += new SaveGraphicsStateCallback(SaveGraphicsState);
+        parser.reason += new RestoreGraphicsStateCallback(RestoreGraphicsState);
+        parser.currentGenerator += new UpdateGraphicsStateCallback(UpdateGraphicsState);
+        parser.syncObjectInitialized += new StrokePathCallback(StrokePath);
+        parser.linePosition += new FillPathCallback(FillPath);
+        parser.childPropStore += new FillStrokePathCallback(FillAndStrokePath);
+        parser.nodeCollection += new ClipPathCallback(ClipPath);
         parser.messageInstance += new ShadingRenderHandler(PaintShading);
-        parser.currentCaption += new OutlineQueue(ApplySoftMask);
-        parser.userDataHandle += new AddinDictionary(DrawImage);
-        parser.propStoreCount += new AddinDictionary(DrawImageMask);
-        parser.outputMap += new ImageList(DrawFormXObject);
-        parser.cancelInstance += new AspectSerializer(SetTilingPattern);
+        parser.currentCaption += new SoftMaskCallback(ApplySoftMask);
+        parser.userDataHandle += new ImageCallback(DrawImage);
+        parser.propStoreCount += new ImageCallback(DrawImageMask);
+        parser.outputMap += new FormXObjectCallback(DrawFormXObject);
+        parser.cancelInstance += new PatternCallback(SetTilingPattern);
         parser.logLength += new GraphicsStateHandler(DrawText);
     }
 
     private void DetachHandlers(EditorInvoker parser)
     {
-        parser.idCount -= new MethodLoader(SaveGraphicsState);
-        parser.reason -= new TemplateToken(RestoreGraphicsState);
-        parser.currentGenerator -= new AssistantLayout(UpdateGraphicsState);
-        parser.syncObjectInitialized -= new TemplateEventArgs(StrokePath);
-        parser.linePosition -= new DatabaseSite(FillPath);
-        parser.childPropStore -= new ImageSet(FillAndStrokePath);
-        parser.nodeCollection -= new AspectTable(ClipPath);
+        parser.idCount -= new SaveGraphicsStateCallback(SaveGraphicsState);
+        parser.reason -= new RestoreGraphicsStateCallback(RestoreGraphicsState);
+        parser.currentGenerator -= new UpdateGraphicsStateCallback(UpdateGraphicsState);
+        parser.syncObjectInitialized -= new StrokePathCallback(StrokePath);
+        parser.linePosition -= new FillPathCallback(FillPath);
+        parser.childPropStore -= new FillStrokePathCallback(FillAndStrokePath);
+        parser.nodeCollection -= new ClipPathCallback(ClipPath);
         parser.messageInstance -= new ShadingRenderHandler(PaintShading);
-        parser.currentCaption -= new OutlineQueue(ApplySoftMask);
-        parser.userDataHandle -= new AddinDictionary(DrawImage);
-        parser.propStoreCount -= new AddinDictionary(DrawImageMask);
-        parser.outputMap -= new ImageList(DrawFormXObject);
-        parser.cancelInstance -= new AspectSerializer(SetTilingPattern);
+        parser.currentCaption -= new SoftMaskCallback(ApplySoftMask);
+        parser.userDataHandle -= new ImageCallback(DrawImage);
+        parser.propStoreCount -= new ImageCallback(DrawImageMask);
+        parser.outputMap -= new FormXObjectCallback(DrawFormXObject);
+        parser.cancelInstance -= new PatternCallback(SetTilingPattern);
         parser.logLength -= new GraphicsStateHandler(DrawText);
     }
 

@@ -14,11 +14,11 @@ using MivaFen.Rendering;
 // ReSharper disable UseObjectOrCollectionInitializer
 namespace MivaFen.Render.Uwp;
 
-internal delegate void AddinDictionary(Rendering.Core.GraphicImage img, PdfRenderingGraphicsState gs);
-internal delegate void AspectSerializer(PdfCosDictionary cosPattern, PdfRenderingGraphicsState gs, bool isStroke, HashSet<PdfCosDictionary> ancestors);
-internal delegate void AspectTable(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
-internal delegate void AssistantLayout(PdfRenderingGraphicsState gs);
-internal delegate void DatabaseSite(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
+internal delegate void ImageCallback(Rendering.Core.GraphicImage img, PdfRenderingGraphicsState gs);
+internal delegate void PatternCallback(PdfCosDictionary cosPattern, PdfRenderingGraphicsState gs, bool isStroke, HashSet<PdfCosDictionary> ancestors);
+internal delegate void ClipPathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
+internal delegate void UpdateGraphicsStateCallback(PdfRenderingGraphicsState gs);
+internal delegate void FillPathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
 internal enum DeploymentProvider
 {
     versionID = 0,
@@ -34,9 +34,9 @@ internal enum CMapType
     Table = 2,
     Multiple = 3
 }
-internal delegate void ImageList(PdfCosStream formXObject, PdfRenderingGraphicsState gs, bool isType3Glyph, HashSet<PdfCosDictionary> ancestors);
-internal delegate void ImageSet(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
-internal delegate void MethodLoader(PdfRenderingGraphicsState gs);
+internal delegate void FormXObjectCallback(PdfCosStream formXObject, PdfRenderingGraphicsState gs, bool isType3Glyph, HashSet<PdfCosDictionary> ancestors);
+internal delegate void FillStrokePathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
+internal delegate void SaveGraphicsStateCallback(PdfRenderingGraphicsState gs);
 
 internal enum PdfTokenType
 {
@@ -65,12 +65,12 @@ internal enum PdfTokenType
     Name = 22,
     String = 23
 }
-internal delegate void OutlineQueue(PdfRenderingGraphicsState gs);
+internal delegate void SoftMaskCallback(PdfRenderingGraphicsState gs);
 internal enum PackageAttribute
 {
     versionID,
     lastData,
     colorInitialized
 }
-internal delegate void TemplateEventArgs(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, bool isTextPath);
-internal delegate void TemplateToken(PdfRenderingGraphicsState gs);
+internal delegate void StrokePathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, bool isTextPath);
+internal delegate void RestoreGraphicsStateCallback(PdfRenderingGraphicsState gs);
