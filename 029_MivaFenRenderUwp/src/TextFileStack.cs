@@ -153,7 +153,7 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
         {
-            MemoryInfo memoryInfo = new MemoryInfo(this);
+            TrueTypeGlyphReader glyphReader = new TrueTypeGlyphReader(this);
 
             if ((ReplaceRegistry.Flags & 4) != 4)
             {
@@ -166,7 +166,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            return memoryInfo.CleanOptions(childSession, ReplaceRegistry.IsEmbedded, firstId, query);
+            return glyphReader.ReadGlyph(childSession, ReplaceRegistry.IsEmbedded, firstId, query);
         }
 
         internal override int RegisterOutline(int childSession)

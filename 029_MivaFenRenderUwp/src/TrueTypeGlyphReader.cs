@@ -10,15 +10,15 @@ using MivaFen.Services;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class MemoryInfo
+	internal class TrueTypeGlyphReader
 	{
 		private byte[] buffer;
 
-		private TextFileStack fileStack;
+		private TextFileStack fontProgram;
 
-		internal MemoryInfo(TextFileStack fileStack)
+		internal TrueTypeGlyphReader(TextFileStack fontProgram)
 		{
-			this.fileStack = fileStack;
+			this.fontProgram = fontProgram;
 			this.buffer = new byte[32];
 		}
 
@@ -26,10 +26,10 @@ namespace MivaFen.Render.Uwp
 		/// Builds the outline of one glyph from the font's 'glyf' table, scaled from font units to
 		/// text space (1 / unitsPerEm). A missing glyph gives a definition without paths.
 		/// </summary>
-		internal GlyphDefinition CleanOptions(int glyphIndex, bool embedded, double width, ExtensibleGraphicPath path)
+		internal GlyphDefinition ReadGlyph(int glyphIndex, bool embedded, double width, ExtensibleGraphicPath path)
 		{
 			GlyphDefinition glyph = new GlyphDefinition();
-			OtfFont font = fileStack.UnregisterStore;
+			OtfFont font = fontProgram.UnregisterStore;
 			OtfTable head = font.GetFontTable(0x68656164); // head
 			OtfTable loca = font.GetFontTable(0x6C6F6361); // loca
 			OtfTable glyf = font.GetFontTable(0x676C7966); // glyf
@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
 				return glyph;
 			}
 
-			PdfMatrix matrix = new PdfMatrix(1d / fileStack.ReplaceDockingPane, 0, 0, 1d / fileStack.ReplaceDockingPane, 0, 0);
+			PdfMatrix matrix = new PdfMatrix(1d / fontProgram.ReplaceDockingPane, 0, 0, 1d / fontProgram.ReplaceDockingPane, 0, 0);
 			using (MemoryStream stream = new MemoryStream(glyf.TableData))
 			{
 				// Same dispatch as for the components in ReadCompositeGlyph.
