@@ -439,7 +439,7 @@ namespace MivaFen.Render.Uwp
                         if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;
 
-                        if (service is TextFileStack)
+                        if (service is TrueTypeFontProgram)
                             encodingType = DeploymentProvider.versionID;
                     }
                     break;
@@ -451,7 +451,7 @@ namespace MivaFen.Render.Uwp
                         if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;
 
-                        if (service is TextFileStack)
+                        if (service is TrueTypeFontProgram)
                             encodingType = DeploymentProvider.versionID;
                     }
                     break;

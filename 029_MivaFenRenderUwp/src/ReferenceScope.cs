@@ -175,17 +175,17 @@ namespace MivaFen.Render.Uwp
                 // Each probe reads from the stream, so the start position is saved and restored
                 // before every parser that reads it again. Without the resets a parser would begin
                 // partway into the font data.
-                if (TextFileStack.CloseTeltanex(fontProgramStream) == true)
+                if (TrueTypeFontProgram.IsFontStream(fontProgramStream) == true)
                 {
                     fontProgramStream.Position = position;
-                    TextFileStack likelyOpenTypeFor = new TextFileStack();
+                    TrueTypeFontProgram likelyOpenTypeFor = new TrueTypeFontProgram();
                     // A non-null result is treated as CFF data carried inside the OpenType wrapper
                     // and is parsed by a separate CFF reader. A null result means the glyphs are
                     // read from the OpenType tables themselves.
-                    byte[] fontData = likelyOpenTypeFor.FreeAction(fontProgramStream, flags);
+                    byte[] fontData = likelyOpenTypeFor.LoadFont(fontProgramStream, flags);
                     if (fontData == null)
                     {
-                        OtfTable locaTable = likelyOpenTypeFor.UnregisterStore.GetFontTable(0x6C6F6361); //'loca' table
+                        OtfTable locaTable = likelyOpenTypeFor.Font.GetFontTable(0x6C6F6361); //'loca' table
                         if (locaTable != null)
                         {
                             // The OpenType program is only accepted when a valid 'loca' table

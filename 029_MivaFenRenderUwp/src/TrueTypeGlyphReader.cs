@@ -14,9 +14,9 @@ namespace MivaFen.Render.Uwp
 	{
 		private byte[] buffer;
 
-		private TextFileStack fontProgram;
+		private TrueTypeFontProgram fontProgram;
 
-		internal TrueTypeGlyphReader(TextFileStack fontProgram)
+		internal TrueTypeGlyphReader(TrueTypeFontProgram fontProgram)
 		{
 			this.fontProgram = fontProgram;
 			this.buffer = new byte[32];
@@ -29,7 +29,7 @@ namespace MivaFen.Render.Uwp
 		internal GlyphDefinition ReadGlyph(int glyphIndex, bool embedded, double width, ExtensibleGraphicPath path)
 		{
 			GlyphDefinition glyph = new GlyphDefinition();
-			OtfFont font = fontProgram.UnregisterStore;
+			OtfFont font = fontProgram.Font;
 			OtfTable head = font.GetFontTable(0x68656164); // head
 			OtfTable loca = font.GetFontTable(0x6C6F6361); // loca
 			OtfTable glyf = font.GetFontTable(0x676C7966); // glyf

@@ -9,20 +9,20 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Represents an OpenType font.
     /// </summary>
-    internal class TextFileStack : ReferenceScope
+    internal class TrueTypeFontProgram : ReferenceScope
     {
-        private OtfFont nextLine;
+        private OtfFont font;
 
-        internal TextFileStack()
+        internal TrueTypeFontProgram()
         {
             _deploymentProvider = DeploymentProvider.versionID;
         }
 
-        internal OtfFont UnregisterStore
+        internal OtfFont Font
         {
             get
             {
-                return nextLine;
+                return font;
             }
         }
 
@@ -30,19 +30,19 @@ namespace MivaFen.Render.Uwp
         {
             get
             {
-                // Returns null when the font has no cmap. This member throws if FreeAction has not
+                // Returns null when the font has no cmap. This member throws if LoadFont has not
                 // loaded a font yet.
-                if (nextLine.CmapTable == null)
+                if (font.CmapTable == null)
                 {
                     return null;
                 }
-                return nextLine.CmapTable.EncodingRecords;
+                return font.CmapTable.EncodingRecords;
             }
         }
 
-        internal static bool CloseTeltanex(Stream childSession)
+        internal static bool IsFontStream(Stream stream)
         {
-            long tag = MivaFen.Services.PdfNumberReader.ReadUInt(childSession, new byte[8]);
+            long tag = MivaFen.Services.PdfNumberReader.ReadUInt(stream, new byte[8]);
 
             // The four-letter tags are ASCII packed big-endian, for example "OTTO" = 0x4F 0x54
             // 0x54 0x4F. Any other value returns false.
@@ -59,7 +59,7 @@ namespace MivaFen.Render.Uwp
             return false;
         }
 
-        internal byte[] FreeAction(Stream childSession, int firstId)
+        internal byte[] LoadFont(Stream stream, int fontIndex)
         {
             int[] requiredTables = new int[]
             {
@@ -76,12 +76,12 @@ namespace MivaFen.Render.Uwp
                 0x43464620 // CFF
             };
 
-            OtfStreamParser streamParser = new OtfStreamParser(childSession, firstId, requiredTables);
-            nextLine = streamParser.LoadFont();
+            OtfStreamParser streamParser = new OtfStreamParser(stream, fontIndex, requiredTables);
+            font = streamParser.LoadFont();
 
-            // When a CFF table exists, its raw bytes are returned and HideMemory is skipped, so
+            // When a CFF table exists, its raw bytes are returned and LoadMetrics is skipped, so
             // the metric fields stay unset.
-            OtfCffTable cffTable = nextLine.GetFontTable(0x43464620) as OtfCffTable; // CFF
+            OtfCffTable cffTable = font.GetFontTable(0x43464620) as OtfCffTable; // CFF
             if (cffTable != null)
             {
                 return cffTable.TableData;
@@ -90,33 +90,33 @@ namespace MivaFen.Render.Uwp
 
             // Metrics are filled only when head, hhea and maxp are all present. In every non-CFF
             // case the method returns null.
-            if (nextLine.HeadTable != null)
+            if (font.HeadTable != null)
             {
-                if (nextLine.HheaTable != null && nextLine.MaxpTable != null)
+                if (font.HheaTable != null && font.MaxpTable != null)
                 {
-                    HideMemory();
+                    LoadMetrics();
                 }
             }
             return null;
         }
 
-        private void HideMemory()
+        private void LoadMetrics()
         {
-            FindForm = nextLine.MaxpTable.NumGlyphs;
+            FindForm = font.MaxpTable.NumGlyphs;
 
-            OtfHeadTable headTable = nextLine.HeadTable;
+            OtfHeadTable headTable = font.HeadTable;
             _boundingBox = new BoundingBox((int)headTable.XMin, (int)headTable.YMin,
                 (int)headTable.XMax, (int)headTable.YMax);
             _emSize = headTable.UnitsPerEm;
 
-            OtfHheaTable hheaTable = nextLine.HheaTable;
+            OtfHheaTable hheaTable = font.HheaTable;
             _reduceCondition = hheaTable.Ascender;
             _size = hheaTable.Descender;
             // The descender is negative, so it adds to the height. Ascender 800, descender -200
             // and line gap 100 give 1100.
             RebuildAspect = (short)(_reduceCondition - _size + hheaTable.LineGap);
 
-            OtfOS2Table os2Table = nextLine.Os2Table;
+            OtfOS2Table os2Table = font.Os2Table;
             // The OS/2 values are used only when hhea reports both ascender and descender as 0.
             if (_reduceCondition == 0 && _size == 0 && os2Table != null)
             {
@@ -139,7 +139,7 @@ namespace MivaFen.Render.Uwp
             _reduceOutline = (short)hheaTable.AdvanceWidthMax;
             _ascender = _rebuildAspect;
 
-            OtfPostTable postTable = nextLine.PostTable;
+            OtfPostTable postTable = font.PostTable;
             if (postTable != null)
             {
                 // Integer halving: position -100 and thickness 50 give -125, and an odd thickness
@@ -151,51 +151,51 @@ namespace MivaFen.Render.Uwp
             SortDatabase();
         }
 
-        protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
+        protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
         {
             TrueTypeGlyphReader glyphReader = new TrueTypeGlyphReader(this);
 
             if ((ReplaceRegistry.Flags & 4) != 4)
             {
-                if (childSession == 0)
+                if (code == 0)
                 {
                     if (!ReplaceRegistry.IsEmbedded)
                     {
-                        childSession = -1;
+                        code = -1;
                     }
                 }
             }
 
-            return glyphReader.ReadGlyph(childSession, ReplaceRegistry.IsEmbedded, firstId, query);
+            return glyphReader.ReadGlyph(code, ReplaceRegistry.IsEmbedded, advWidth, path);
         }
 
-        internal override int RegisterOutline(int childSession)
+        internal override int RegisterOutline(int glyphIndex)
         {
             // Returns -1 when there is no hmtx table or the index is outside Widths.
             int width = -1;
-            OtfHmtxTable hmtxTable = nextLine.HmtxTable;
+            OtfHmtxTable hmtxTable = font.HmtxTable;
             if (hmtxTable != null)
             {
-                if (childSession >= 0 && childSession < hmtxTable.Widths.Length)
+                if (glyphIndex >= 0 && glyphIndex < hmtxTable.Widths.Length)
                 {
-                    width = hmtxTable.Widths[childSession];
+                    width = hmtxTable.Widths[glyphIndex];
                 }
             }
             return width;
         }
 
-        internal override int ProcessTreeNode(string childSession)
+        internal override int ProcessTreeNode(string glyphName)
         {
             // Lookup tries the post glyph names first, then the glyph list's code through
             // CleanEditor. It yields 0 when the post table is missing or neither lookup succeeds.
             int glyphIndex = 0;
-            if (nextLine.PostTable != null)
+            if (font.PostTable != null)
             {
-                glyphIndex = Array.IndexOf(nextLine.PostTable.GlyphNames, childSession);
+                glyphIndex = Array.IndexOf(font.PostTable.GlyphNames, glyphName);
                 if (glyphIndex == -1)
                 {
                     glyphIndex = 0;
-                    int unicode = MivaFen.Core.Encodings.PdfAdobeGlyphList.LookupGlyphCode(childSession);
+                    int unicode = MivaFen.Core.Encodings.PdfAdobeGlyphList.LookupGlyphCode(glyphName);
                     if (unicode != 0)
                     {
                         // The ushort cast makes a negative result positive, for example -1 becomes
