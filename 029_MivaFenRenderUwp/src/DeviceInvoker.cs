@@ -1017,7 +1017,7 @@ internal class DeviceInvoker
     /// </summary>
     private void DrawText(PdfRenderingGraphicsState state)
     {
-        if(state.ResolveTemplate.FontInfo.FontProgram.CheckAssembly == DeploymentProvider.currentData)
+        if(state.ResolveTemplate.FontInfo.FontProgram.ProgramType == DeploymentProvider.currentData)
         {
             DrawType3Text(state);
             return;

@@ -1342,7 +1342,7 @@ namespace MivaFen.Render.Uwp
 			// same 64-slot buffer is reused for every glyph, so it must be read before the next
 			// metric call overwrites it.
 			double glyphWidth = addressInitialized[2];
-			if (state.ResolveTemplate.FontInfo.FontProgram.CheckAssembly != DeploymentProvider.currentData)
+			if (state.ResolveTemplate.FontInfo.FontProgram.ProgramType != DeploymentProvider.currentData)
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
 				// It still advances the pen below.
@@ -1352,10 +1352,10 @@ namespace MivaFen.Render.Uwp
 					{
 						glyphWidth = 0.0;
 					}
-					// The shared path is reset before ConnectPackage because the outline is built
+					// The shared path is reset before GetGlyph because the outline is built
 					// into categoryCollection.
 					categoryCollection.Clear();
-					GlyphDefinition glyph = state.ResolveTemplate.FontInfo.FontProgram.ConnectPackage(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
+					GlyphDefinition glyph = state.ResolveTemplate.FontInfo.FontProgram.GetGlyph(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
 					glyphContext.VectorGlyph = glyph;
 				}
 			}

@@ -218,7 +218,7 @@ namespace MivaFen.Render.Uwp
             font.FontInfo = RenderingFontInfo.LoadFont(null, "", fontName, 0, true, false, isSymbolic);
 
             if (font.FontInfo.FontProgram != null)
-                font.Flags = font.FontInfo.FontProgram.PrintQueue;
+                font.Flags = font.FontInfo.FontProgram.Flags;
         }
 
 
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
 
         private static void LoadEncoding(LoadedFont font, PdfCosDictionary fontDictionary)
         {
-            ReferenceScope service = font.FontInfo.FontProgram;
+            FontProgram service = font.FontInfo.FontProgram;
 
             int i = 0;
 
@@ -265,19 +265,19 @@ namespace MivaFen.Render.Uwp
 
             OtfEncodingRecordTable cmap = null;
 
-            if (service.DisableAssembly != null)
+            if (service.EncodingRecords != null)
             {
-                if (service.DisableAssembly.Length > 0)
-                    cmap = service.DisableAssembly[0];
+                if (service.EncodingRecords.Length > 0)
+                    cmap = service.EncodingRecords[0];
             }
 
-            var type = service.CheckAssembly;
+            var type = service.ProgramType;
 
-            if (service.DisableAssembly != null)
+            if (service.EncodingRecords != null)
             {
-                for (i = 0; i < service.DisableAssembly.Length; i++)
+                for (i = 0; i < service.EncodingRecords.Length; i++)
                 {
-                    var tmpCmap = service.DisableAssembly[i];
+                    var tmpCmap = service.EncodingRecords[i];
 
                     if (type == DeploymentProvider.lastData)
                     {
@@ -323,7 +323,7 @@ namespace MivaFen.Render.Uwp
             }
 
             if (cmap != null)
-                service.JoinView = cmap;
+                service.CurrentCmap = cmap;
 
             // create encoding that will be used for this font
 
@@ -392,22 +392,22 @@ namespace MivaFen.Render.Uwp
                     // no encoding dictionary and embedded font - use builtin encoding
 
                     if (font.IsEmbedded &&
-                        font.FontInfo.FontProgram.CheckAssembly == DeploymentProvider.lastData)
+                        font.FontInfo.FontProgram.ProgramType == DeploymentProvider.lastData)
                     {
                         glyphNames =
-                            (font.FontInfo.FontProgram as Type1EmbeddedFont).UncheckSymbol;
+                            (font.FontInfo.FontProgram as Type1EmbeddedFont).GlyphNames;
                     }
                     else if (!font.IsEmbedded && !symbolic)
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/StandardEncoding");
                     }
-                    else if (font.FontInfo.FontProgram.EditImage == "Symbol")
+                    else if (font.FontInfo.FontProgram.FontName == "Symbol")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/Symbol");
                     }
-                    else if (font.FontInfo.FontProgram.EditImage == "ZapfDingbats")
+                    else if (font.FontInfo.FontProgram.FontName == "ZapfDingbats")
                     {
                         glyphNames =
                             PackageSet.ExtractResource("/ZapfDingbats");
@@ -417,13 +417,13 @@ namespace MivaFen.Render.Uwp
 
             // create mapping CID->GID
 
-            string[] fontGlyphNames = service.UncheckSymbol;
+            string[] fontGlyphNames = service.GlyphNames;
 
-            service.UncheckSymbol = glyphNames;
+            service.GlyphNames = glyphNames;
 
             for (i = 0; i < 256; i++)
             {
-                cidGlyphCodes[i] = (ushort)service.CleanEditor(i);
+                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(i);
             }
 
             string subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
@@ -490,14 +490,14 @@ namespace MivaFen.Render.Uwp
                     if (glyphNames[i] == null)
                         continue;
 
-                    cidGlyphCodes[i] = (ushort)service.ProcessTreeNode(glyphNames[i]);
+                    cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
                 }
             }
             else if (encodingType == 0)
             {
                 // Type1
 
-                if (!symbolic && (service.JoinView != null) && (service.JoinView.PlatformID == 3)) //MS
+                if (!symbolic && (service.CurrentCmap != null) && (service.CurrentCmap.PlatformID == 3)) //MS
                 {
                     // 1.) PDF: no symbo::lic
                     // 2.) Font: MS cmap present (3,1) or (3,0)
@@ -518,12 +518,12 @@ namespace MivaFen.Render.Uwp
                             }
                             else
                             {
-                                cidGlyphCodes[i] = (ushort)service.CleanEditor(unicode);
+                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(unicode);
                             }
                         }
                     }
                 }
-                else if (!symbolic && (service.JoinView != null) && (service.JoinView.PlatformID == 1)) //Mac
+                else if (!symbolic && (service.CurrentCmap != null) && (service.CurrentCmap.PlatformID == 1)) //Mac
                 {
                     // 1.) PDF: no symbo::lic
                     // 2.) Font: MAC cmap present (1,0)
@@ -547,21 +547,21 @@ namespace MivaFen.Render.Uwp
                                 PackageSet.colorInitialized, glyphNames[i]);
 
                             if (j <= 0)
-                                cidGlyphCodes[i] = (ushort)service.ProcessTreeNode(glyphNames[i]);
+                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
                             else
-                                cidGlyphCodes[i] = (ushort)service.CleanEditor(j);
+                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(j);
                         }
                     }
                 }
-                else if ((service.JoinView == null) || (service.JoinView.Encoding != PdfFontEncoding.MacRoman))
+                else if ((service.CurrentCmap == null) || (service.CurrentCmap.Encoding != PdfFontEncoding.MacRoman))
                 {
                     for (i = 0; i < 256; i++)
                     {
                         if (glyphNames[i] != null)
                         {
-                            cidGlyphCodes[i] = (ushort)service.ProcessTreeNode(glyphNames[i]);
+                            cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
                             if (cidGlyphCodes[i] == 0)
-                                cidGlyphCodes[i] = (ushort)service.CleanEditor(i);
+                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(i);
                         }
                     }
                 }
@@ -582,7 +582,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            service.UncheckSymbol = glyphNames;
+            service.GlyphNames = glyphNames;
 
             font.CidToGidMap = cidGlyphCodes;
             font.Encoding = CMap.CreateIdentity(true, 1);
@@ -659,7 +659,7 @@ namespace MivaFen.Render.Uwp
                     item = "/Helvetica";
 
                 font.Widths = StandardFont.GetWidths(item,
-                    font.FontInfo.FontProgram.UncheckSymbol);
+                    font.FontInfo.FontProgram.GlyphNames);
             }
         }
 
@@ -736,11 +736,11 @@ namespace MivaFen.Render.Uwp
             LoadFontProgram(dataContext, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
                 subtype, true, fontSubstitution);
 
-            ReferenceScope service = dataContext.FontInfo.FontProgram;
+            FontProgram service = dataContext.FontInfo.FontProgram;
 
             if (service == null) return null;
 
-            var type = service.CheckAssembly;
+            var type = service.ProgramType;
 
             PdfCosStream cidToGidMap = cidFontDictionary[PdfNames.CIDToGIDMap] as PdfCosStream;
 
@@ -758,7 +758,7 @@ namespace MivaFen.Render.Uwp
             else if (dataContext.IsEmbedded == false)
             {
                 //cid to gid is identity
-                service.SortDatabase();
+                service.SelectUnicodeCmap();
 
 
                 switch (cidsystemInfoName)

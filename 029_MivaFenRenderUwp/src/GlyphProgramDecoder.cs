@@ -40,9 +40,9 @@ namespace MivaFen.Render.Uwp
 
             path.RemoveFirstOperator();
 
-            // With ReplaceDockingPane 1000, point (500, -250) becomes (0.5, -0.25). A value of 0 gives
+            // With UnitsPerEm 1000, point (500, -250) becomes (0.5, -0.25). A value of 0 gives
             // infinity, with no exception.
-            var fontScaleMatrix = new Graphics.PdfMatrix(1d / this.font.ReplaceDockingPane, 0, 0, 1d / this.font.ReplaceDockingPane, 0, 0);
+            var fontScaleMatrix = new Graphics.PdfMatrix(1d / this.font.UnitsPerEm, 0, 0, 1d / this.font.UnitsPerEm, 0, 0);
 
             path.Transform(fontScaleMatrix);
 

@@ -144,7 +144,7 @@ namespace MivaFen.Render.Uwp
                 if (codeMap != null)
                 {
                     code = codeMap.Lookup(code);
-                    code = fontInfo.FontProgram.CleanEditor(code);
+                    code = fontInfo.FontProgram.GetGlyphIndexOrFallback(code);
                 }
                 // The bounds check keeps codes outside the table from throwing; they pass through
                 // as they are.

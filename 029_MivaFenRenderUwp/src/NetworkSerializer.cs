@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
     /// encoding, Private DICTs and for CID-keyed fonts FDArray/FDSelect); the Type 2 charstrings are
     /// run by Type2Interpreter.
     /// </summary>
-    internal class NetworkSerializer : ReferenceScope
+    internal class NetworkSerializer : FontProgram
     {
         private byte[] data;
         private List<byte[]> charStrings = new List<byte[]>();
@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
             globalSubrs = ReadIndex(ref pos);
             if (names.Count > 0)
             {
-                EditImage = System.Text.Encoding.ASCII.GetString(names[0]);
+                FontName = System.Text.Encoding.ASCII.GetString(names[0]);
             }
 
             Dictionary<int, double[]> top = ReadDict(topDicts[0], 0, topDicts[0].Length);
@@ -66,7 +66,7 @@ namespace MivaFen.Render.Uwp
             }
             int offset = (int)Get(top, 17, 0);
             charStrings = ReadIndex(ref offset);
-            FindForm = charStrings.Count;
+            GlyphCount = charStrings.Count;
             bool cid = top.ContainsKey(1230);
             topDict.currentCaption = cid ? (ushort)Math.Min(Get(top, 1234, 8720), 65534) : ushort.MaxValue;
 
@@ -102,18 +102,18 @@ namespace MivaFen.Render.Uwp
             _emSize = (ushort)(matrix.M11 != 0 ? (1.0 / matrix.M11) + 0.5 : 1000);
         }
 
-        internal override int ExitAssistant(int code)
+        internal override int GetGlyphIndex(int code)
         {
             return (code >= 0 && code < 256) ? encodingGlyphs[code] : 0;
         }
 
-        internal override int ProcessTreeNode(string glyphName)
+        internal override int GetGlyphIndexByName(string glyphName)
         {
             int gid;
             return (glyphName != null && glyphsByName.TryGetValue(glyphName, out gid)) ? gid : 0;
         }
 
-        protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
+        protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
         {
             return new Type2Interpreter(this).BuildGlyph(code, path);
         }
@@ -243,7 +243,7 @@ namespace MivaFen.Render.Uwp
                 for (int code = 0; code < 256; code++)
                 {
                     names[code] = PackageSet.currentData[code];
-                    encodingGlyphs[code] = ProcessTreeNode(names[code]);
+                    encodingGlyphs[code] = GetGlyphIndexByName(names[code]);
                 }
             }
             else if (offset > 1)
@@ -276,7 +276,7 @@ namespace MivaFen.Render.Uwp
                     int supplements = data[offset++];
                     for (int i = 0; i < supplements; i++, offset += 3)
                     {
-                        encodingGlyphs[data[offset]] = ProcessTreeNode(GetString(Card16(offset + 1)));
+                        encodingGlyphs[data[offset]] = GetGlyphIndexByName(GetString(Card16(offset + 1)));
                     }
                 }
                 for (int code = 0; code < 256; code++)
@@ -285,7 +285,7 @@ namespace MivaFen.Render.Uwp
                     names[code] = (glyph > 0 && glyph < charset.colorInitialized.Length) ? GetString(charset.colorInitialized[glyph]) : null;
                 }
             }
-            _uncheckSymbol = names;
+            _glyphNames = names;
         }
 
         private byte[] ReadFdSelect(int offset)

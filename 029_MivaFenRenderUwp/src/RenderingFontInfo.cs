@@ -2,7 +2,7 @@ namespace MivaFen.Render.Uwp
 {
     class RenderingFontInfo
     {
-        ReferenceScope fontProgram;
+        FontProgram fontProgram;
         bool isSymbolic;
         bool isFixedPitch;
         bool isVertical;
@@ -10,7 +10,7 @@ namespace MivaFen.Render.Uwp
         bool useDefaultEncoding;
         MivaFen.Rendering.Core.BoundingBox[] glyphBounds;
         int[] glyphMapping;
-        internal ReferenceScope FontProgram { get => fontProgram; set => fontProgram = value; }
+        internal FontProgram FontProgram { get => fontProgram; set => fontProgram = value; }
         internal bool IsSymbolic { get => isSymbolic; set => isSymbolic = value; }
         internal bool IsFixedPitch { get => isFixedPitch; set => isFixedPitch = value; }
         internal bool IsVertical { get => isVertical; set => isVertical = value; }
@@ -36,7 +36,7 @@ namespace MivaFen.Render.Uwp
             var info = new RenderingFontInfo();
             try
             {
-                info.FontProgram = ReferenceScope.ViewProcess(stream, fontSubtype, fontName, flags, firstOption, secondOption);
+                info.FontProgram = FontProgram.Create(stream, fontSubtype, fontName, flags, firstOption, secondOption);
             }
             catch { }
             // Set after the try block, so this flag is kept even when opening fails.

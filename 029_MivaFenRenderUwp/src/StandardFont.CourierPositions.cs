@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    partial class StandardFont : ReferenceScope
+    partial class StandardFont : FontProgram
     {
         /// <summary>
         /// Internal, so only code in the same assembly can create an instance. The constructor sets
@@ -17,7 +17,7 @@ namespace MivaFen.Render.Uwp
             _emSize = 1 << 11;
             // 1 << 8 is 256. The two values use different bits (11 and 8), so both remain
             // distinguishable when combined with bitwise OR.
-            FindForm = 1 << 8;
+            GlyphCount = 1 << 8;
         }
         /// <summary>
         /// Fills courierPositions with 223 name-to-position writes. Duplicate names collapse, so the

@@ -7,7 +7,7 @@ using MivaFen.Rendering.Core.Fonts;
 
 namespace MivaFen.Render.Uwp
 {
-	internal partial class StandardFont : ReferenceScope
+	internal partial class StandardFont : FontProgram
 	{
 		// Creates symbolic indexes for glyph names.
 		static void FillCourierObliquePositions()
@@ -244,7 +244,7 @@ namespace MivaFen.Render.Uwp
 			courierObliquePositions["ydieresis"] = 222;
 		}
 
-		internal override OtfEncodingRecordTable[] DisableAssembly
+		internal override OtfEncodingRecordTable[] EncodingRecords
 		{
 			get
 			{
@@ -325,17 +325,17 @@ namespace MivaFen.Render.Uwp
 			{
 				facePositions = symbolPositions;
 				faceGlyphs = symbolGlyphs;
-				// Only Symbol and ZapfDingbats set PrintQueue and EditImage; the other faces leave
+				// Only Symbol and ZapfDingbats set Flags and FontName; the other faces leave
 				// their current values.
-				PrintQueue = 4;
-				EditImage = "Symbol";
+				Flags = 4;
+				FontName = "Symbol";
 			}
 			else if (fontName == "ZapfDingbats")
 			{
 				facePositions = zapfDingbatsPositions;
 				faceGlyphs = zapfDingbatsGlyphs;
-				PrintQueue = 4;
-				EditImage = "ZapfDingbats";
+				Flags = 4;
+				FontName = "ZapfDingbats";
 			}
 
 			// Every face gets the same unit box regardless of its glyph extents.
@@ -357,7 +357,7 @@ namespace MivaFen.Render.Uwp
 		/// U+2018 becomes 0x91 and U+2013 becomes 0x96. Every other code, including U+201A and
 		/// U+201B, is returned unchanged.
 		/// </summary>
-		internal override int ExitAssistant(int childSession)
+		internal override int GetGlyphIndex(int childSession)
 		{
 			switch (childSession)
 			{
@@ -388,7 +388,7 @@ namespace MivaFen.Render.Uwp
 			return childSession;
 		}
 
-		protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
+		protected override GlyphDefinition BuildGlyph(int childSession, double firstId, ExtensibleGraphicPath query)
 		{
 			// A new converter bound to this instance is built on every call. No converter state
 			// carries over between glyphs.
@@ -399,12 +399,12 @@ namespace MivaFen.Render.Uwp
 		internal byte[] GetGlyphProgram(int code)
 		{
 			byte[] glyphData = null;
-			// _uncheckSymbol is indexed directly by the code, so codes of 0x100 or more return null
+			// _glyphNames is indexed directly by the code, so codes of 0x100 or more return null
 			// without a lookup.
 			if (code < 0x100)
 			{
 				String gn = null;
-				gn = _uncheckSymbol[code];
+				gn = _glyphNames[code];
 				if (gn != null)
 				{
 					int pos = 0;
@@ -421,14 +421,14 @@ namespace MivaFen.Render.Uwp
 			return glyphData;
 		}
 
-		internal override int ProcessTreeNode(string childSession)
+		internal override int GetGlyphIndexByName(string childSession)
 		{
 			int pos = 0;
 			// The first matching index wins. An unmatched name also returns 0, which is the same
 			// result as a match at index 0.
-			for (int i = 0; i < _uncheckSymbol.Length; i++)
+			for (int i = 0; i < _glyphNames.Length; i++)
 			{
-				if (_uncheckSymbol[i] == childSession)
+				if (_glyphNames[i] == childSession)
 				{
 					pos = i;
 					break;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class StandardFont : ReferenceScope
+    internal partial class StandardFont : FontProgram
     {
         /// <summary>
         /// Fills helveticaBoldPositions with 223 assignments for positions 0 through 222, in ascending

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-	internal partial class StandardFont: ReferenceScope
+	internal partial class StandardFont: FontProgram
 	{
      /// <summary>
      /// Fills symbolPositions with glyph names for the symbol font layout. Most values carry two

@@ -2,7 +2,7 @@ namespace MivaFen.Render.Uwp
 {
     using System.Collections.Generic;
 
-    internal partial class StandardFont : ReferenceScope
+    internal partial class StandardFont : FontProgram
     {
         /// <summary>
         /// Fills timesBoldPositions with pairs that map a glyph name to an integer code. FillTimesBoldPositions,

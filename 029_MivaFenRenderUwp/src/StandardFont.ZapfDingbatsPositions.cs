@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    partial class StandardFont : ReferenceScope
+    partial class StandardFont : FontProgram
     {
         /// <summary>
         /// Initializes  character to code table.

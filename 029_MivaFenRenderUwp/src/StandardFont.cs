@@ -7,7 +7,7 @@ using MivaFen.Rendering.Core.Fonts;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class StandardFont : ReferenceScope
+    internal partial class StandardFont : FontProgram
 	{
 		/// <summary>
 		/// The static fields below are shared by every StandardFont instance and are filled once,
@@ -145,7 +145,7 @@ namespace MivaFen.Render.Uwp
 				font.Load(stream);
 			}
 			var names = new string[256];
-			font.UncheckSymbol = names;
+			font.GlyphNames = names;
 			var charstrings = new Type1Interpreter(font);
 			var glyphPath = new ExtensibleGraphicPath();
 			foreach (KeyValuePair<string, int> glyph in positions)

@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// Forwards font queries to an inner StandardFont. SelectFace must run first: until then
     /// standardFont is null and every forwarding member throws NullReferenceException.
     /// </summary>
-    internal class SubstituteFont : ReferenceScope
+    internal class SubstituteFont : FontProgram
     {
         private StandardFont standardFont;
 
@@ -16,23 +16,23 @@ namespace MivaFen.Render.Uwp
         {
         }
 
-        internal override OtfEncodingRecordTable[] DisableAssembly
+        internal override OtfEncodingRecordTable[] EncodingRecords
         {
             get
             {
-                return standardFont.DisableAssembly;
+                return standardFont.EncodingRecords;
             }
         }
 
-        internal override string[] UncheckSymbol
+        internal override string[] GlyphNames
         {
             get
             {
-                return standardFont.UncheckSymbol;
+                return standardFont.GlyphNames;
             }
             set
             {
-                standardFont.UncheckSymbol = value;
+                standardFont.GlyphNames = value;
             }
         }
 
@@ -49,14 +49,14 @@ namespace MivaFen.Render.Uwp
             {
                 standardFont.SelectFace(fontName);
             }
-            // This runs after the inner SelectFace, so whatever UncheckSymbol that call left is
+            // This runs after the inner SelectFace, so whatever GlyphNames that call left is
             // replaced by 256 null entries.
-            standardFont.UncheckSymbol = new string[256];
+            standardFont.GlyphNames = new string[256];
 
             // These values are copied from the inner object and are valid only after its
             // SelectFace has run.
-            _emSize = standardFont.ReplaceDockingPane;
-            _boundingBox = standardFont.DisposePackage;
+            _emSize = standardFont.UnitsPerEm;
+            _boundingBox = standardFont.BoundingBox;
         }
 
         internal NetworkSerializer GetCffSubstitute()
@@ -72,17 +72,17 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override int ProcessTreeNode(string childSession)
+        internal override int GetGlyphIndexByName(string childSession)
         {
-            return standardFont.ProcessTreeNode(childSession);
+            return standardFont.GetGlyphIndexByName(childSession);
         }
 
-        internal override int ExitAssistant(int childSession)
+        internal override int GetGlyphIndex(int childSession)
         {
-            return standardFont.ExitAssistant(childSession);
+            return standardFont.GetGlyphIndex(childSession);
         }
 
-        protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
+        protected override GlyphDefinition BuildGlyph(int childSession, double firstId, ExtensibleGraphicPath query)
         {
             GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(standardFont);
             return optionsConverter.BuildGlyph(childSession, query);

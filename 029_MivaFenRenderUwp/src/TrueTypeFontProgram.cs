@@ -9,13 +9,13 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Represents an OpenType font.
     /// </summary>
-    internal class TrueTypeFontProgram : ReferenceScope
+    internal class TrueTypeFontProgram : FontProgram
     {
         private OtfFont font;
 
         internal TrueTypeFontProgram()
         {
-            _deploymentProvider = DeploymentProvider.versionID;
+            _programType = DeploymentProvider.versionID;
         }
 
         internal OtfFont Font
@@ -26,7 +26,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override OtfEncodingRecordTable[] DisableAssembly
+        internal override OtfEncodingRecordTable[] EncodingRecords
         {
             get
             {
@@ -102,7 +102,7 @@ namespace MivaFen.Render.Uwp
 
         private void LoadMetrics()
         {
-            FindForm = font.MaxpTable.NumGlyphs;
+            GlyphCount = font.MaxpTable.NumGlyphs;
 
             OtfHeadTable headTable = font.HeadTable;
             _boundingBox = new BoundingBox((int)headTable.XMin, (int)headTable.YMin,
@@ -110,66 +110,66 @@ namespace MivaFen.Render.Uwp
             _emSize = headTable.UnitsPerEm;
 
             OtfHheaTable hheaTable = font.HheaTable;
-            _reduceCondition = hheaTable.Ascender;
-            _size = hheaTable.Descender;
+            _ascent = hheaTable.Ascender;
+            _descent = hheaTable.Descender;
             // The descender is negative, so it adds to the height. Ascender 800, descender -200
             // and line gap 100 give 1100.
-            RebuildAspect = (short)(_reduceCondition - _size + hheaTable.LineGap);
+            LineHeight = (short)(_ascent - _descent + hheaTable.LineGap);
 
             OtfOS2Table os2Table = font.Os2Table;
             // The OS/2 values are used only when hhea reports both ascender and descender as 0.
-            if (_reduceCondition == 0 && _size == 0 && os2Table != null)
+            if (_ascent == 0 && _descent == 0 && os2Table != null)
             {
                 if (os2Table.STypoAscender != 0 || os2Table.STypoDescender != 0)
                 {
-                    _reduceCondition = os2Table.STypoAscender;
-                    _size = os2Table.STypoDescender;
-                    _rebuildAspect = (short)(_reduceCondition - _size + os2Table.STypoLineGap);
+                    _ascent = os2Table.STypoAscender;
+                    _descent = os2Table.STypoDescender;
+                    _lineHeight = (short)(_ascent - _descent + os2Table.STypoLineGap);
                 }
                 else
                 {
-                    _reduceCondition = (short)os2Table.UsWinAscent;
+                    _ascent = (short)os2Table.UsWinAscent;
                     // UsWinDescent is positive below the baseline and is negated to match the hhea
                     // sign. Win ascent 900 and descent 250 give 900, -250 and a height of 1150.
                     // The short casts wrap values above 32767.
-                    _size = (short)-os2Table.UsWinDescent;
-                    _rebuildAspect = (short)(_reduceCondition - _size);
+                    _descent = (short)-os2Table.UsWinDescent;
+                    _lineHeight = (short)(_ascent - _descent);
                 }
             }
-            _reduceOutline = (short)hheaTable.AdvanceWidthMax;
-            _ascender = _rebuildAspect;
+            _maxAdvanceWidth = (short)hheaTable.AdvanceWidthMax;
+            _ascender = _lineHeight;
 
             OtfPostTable postTable = font.PostTable;
             if (postTable != null)
             {
                 // Integer halving: position -100 and thickness 50 give -125, and an odd thickness
                 // of 51 also gives -125.
-                _count = (short)(postTable.UnderlinePosition - postTable.UnderlineThickness / 2);
-                _unitsPerEm = postTable.UnderlineThickness;
+                _underlinePosition = (short)(postTable.UnderlinePosition - postTable.UnderlineThickness / 2);
+                _underlineThickness = postTable.UnderlineThickness;
             }
 
-            SortDatabase();
+            SelectUnicodeCmap();
         }
 
-        protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
+        protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
         {
             TrueTypeGlyphReader glyphReader = new TrueTypeGlyphReader(this);
 
-            if ((ReplaceRegistry.Flags & 4) != 4)
+            if ((LoadedFont.Flags & 4) != 4)
             {
                 if (code == 0)
                 {
-                    if (!ReplaceRegistry.IsEmbedded)
+                    if (!LoadedFont.IsEmbedded)
                     {
                         code = -1;
                     }
                 }
             }
 
-            return glyphReader.ReadGlyph(code, ReplaceRegistry.IsEmbedded, advWidth, path);
+            return glyphReader.ReadGlyph(code, LoadedFont.IsEmbedded, advWidth, path);
         }
 
-        internal override int RegisterOutline(int glyphIndex)
+        internal override int GetGlyphWidth(int glyphIndex)
         {
             // Returns -1 when there is no hmtx table or the index is outside Widths.
             int width = -1;
@@ -184,10 +184,11 @@ namespace MivaFen.Render.Uwp
             return width;
         }
 
-        internal override int ProcessTreeNode(string glyphName)
+        internal override int GetGlyphIndexByName(string glyphName)
         {
             // Lookup tries the post glyph names first, then the glyph list's code through
-            // CleanEditor. It yields 0 when the post table is missing or neither lookup succeeds.
+            // GetGlyphIndexOrFallback. It yields 0 when the post table is missing or neither
+            // lookup succeeds.
             int glyphIndex = 0;
             if (font.PostTable != null)
             {
@@ -200,7 +201,7 @@ namespace MivaFen.Render.Uwp
                     {
                         // The ushort cast makes a negative result positive, for example -1 becomes
                         // 65535.
-                        glyphIndex = (ushort)CleanEditor(unicode);
+                        glyphIndex = (ushort)GetGlyphIndexOrFallback(unicode);
                     }
                 }
             }

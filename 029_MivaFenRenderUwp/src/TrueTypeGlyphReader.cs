@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
 				return glyph;
 			}
 
-			PdfMatrix matrix = new PdfMatrix(1d / fontProgram.ReplaceDockingPane, 0, 0, 1d / fontProgram.ReplaceDockingPane, 0, 0);
+			PdfMatrix matrix = new PdfMatrix(1d / fontProgram.UnitsPerEm, 0, 0, 1d / fontProgram.UnitsPerEm, 0, 0);
 			using (MemoryStream stream = new MemoryStream(glyf.TableData))
 			{
 				// Same dispatch as for the components in ReadCompositeGlyph.

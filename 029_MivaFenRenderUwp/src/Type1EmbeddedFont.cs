@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Class for embedded Type1 font programs.
     /// </summary>
-    sealed class Type1EmbeddedFont : ReferenceScope
+    sealed class Type1EmbeddedFont : FontProgram
     {
         private bool isStandardEncoding;
         private PdfMatrix fontMatrix;
@@ -38,7 +38,7 @@ namespace MivaFen.Render.Uwp
             subrs = new Dictionary<int, byte[]>();
             charStrings = new Dictionary<string, byte[]>();
 
-            _deploymentProvider = DeploymentProvider.lastData;
+            _programType = DeploymentProvider.lastData;
             InitCharsetGlyphNames();
             InitStandardEncoding();
 
@@ -53,12 +53,12 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        internal override string[] UncheckSymbol
+        internal override string[] GlyphNames
         {
             get { return charsetGlyphNames; }
         }
 
-        internal override OtfEncodingRecordTable[] DisableAssembly
+        internal override OtfEncodingRecordTable[] EncodingRecords
         {
             get { return encodingRecords; }
         }
@@ -392,7 +392,7 @@ namespace MivaFen.Render.Uwp
             charCodeToGlyphName[251] = "germandbls";
         }
 
-        internal override int ExitAssistant(int charCode)
+        internal override int GetGlyphIndex(int charCode)
         {
             return charCode;
         }
@@ -402,7 +402,7 @@ namespace MivaFen.Render.Uwp
         #region Glyphs
 
 
-        protected override GlyphDefinition DeleteProject(int code, double fontSize, ExtensibleGraphicPath renderingPath)
+        protected override GlyphDefinition BuildGlyph(int code, double fontSize, ExtensibleGraphicPath renderingPath)
         {
             var glyphHelper = new Type1Interpreter(this);
             return glyphHelper.BuildGlyph(code, renderingPath);
@@ -411,12 +411,12 @@ namespace MivaFen.Render.Uwp
         #endregion
 
 
-        internal override int ProcessTreeNode(string glyphName)
+        internal override int GetGlyphIndexByName(string glyphName)
         {
             int charCode = 0;
-            for (int i = 0; i < _uncheckSymbol.Length; i++)
+            for (int i = 0; i < _glyphNames.Length; i++)
             {
-                if (_uncheckSymbol[i] == glyphName)
+                if (_glyphNames[i] == glyphName)
                 {
                     charCode = i;
                     break;
@@ -431,7 +431,7 @@ namespace MivaFen.Render.Uwp
             byte[] privateDictionary = null;
             if (charCode < 256)
             {
-                string glyphName = _uncheckSymbol[charCode];
+                string glyphName = _glyphNames[charCode];
                 if (glyphName != null)
                 {
                     bool success = charStrings.TryGetValue(glyphName, out privateDictionary);
@@ -488,7 +488,7 @@ namespace MivaFen.Render.Uwp
             ReadSubrs(data, dataLen);
             ReadCharStrings(data, dataLen);
 
-            FindForm = charStrings.Count;
+            GlyphCount = charStrings.Count;
 
             if (fontMatrix == null)
             {

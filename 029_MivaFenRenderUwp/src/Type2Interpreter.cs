@@ -38,7 +38,7 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			else if (glyphIndex >= fontData.FindForm)
+			else if (glyphIndex >= fontData.GlyphCount)
 			{
 				return glyph;
 			}

@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
     /// Font whose characters are drawn by content streams. It keeps one stream per character code
     /// plus the font matrix and bounding box values.
     /// </summary>
-    internal class Type3Font : ReferenceScope
+    internal class Type3Font : FontProgram
     {
         private readonly Dictionary<int, PdfStream> _charProcs;
         private PdfMatrix _fontMatrix = new PdfMatrix();
@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
         private OtfEncodingRecordTable[] _encodingRecords = new OtfEncodingRecordTable[1];
         internal Type3Font()
         {
-            _deploymentProvider = DeploymentProvider.currentData;
+            _programType = DeploymentProvider.currentData;
             _fontMatrix = new PdfMatrix();
             _fontBBox = new double[] {0, 0, 1, 1};
             _charProcs = new Dictionary<int, PdfStream>();
@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
             set { _fontBBox = value; }
         }
 
-        internal override OtfEncodingRecordTable[] DisableAssembly
+        internal override OtfEncodingRecordTable[] EncodingRecords
         {
             get { return _encodingRecords; }
         }
@@ -60,7 +60,7 @@ namespace MivaFen.Render.Uwp
             return subst;
         }
 
-        internal override int ExitAssistant(int charCode)
+        internal override int GetGlyphIndex(int charCode)
         {
             // Code 0xF000 is mapped to 0, while all other codes pass through unchanged.
             if (charCode == 0xF000)
@@ -74,12 +74,12 @@ namespace MivaFen.Render.Uwp
         /// Always returns null, because the characters are drawn from the streams rather than from
         /// outlines.
         /// </summary>
-        protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
+        protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
         {
             return null;
         }
 
-        internal override int ProcessTreeNode(string glyphName)
+        internal override int GetGlyphIndexByName(string glyphName)
         {
             return -1;
         }
@@ -91,11 +91,11 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal void LoadCharProcs(PdfCosDictionary charStrings)
         {
-            for (var i = 0; i < UncheckSymbol.Length; i++)
+            for (var i = 0; i < GlyphNames.Length; i++)
             {
-                if (UncheckSymbol[i] != null)
+                if (GlyphNames[i] != null)
                 {
-                    var cosStream = charStrings["/" + UncheckSymbol[i]] as PdfCosStream;
+                    var cosStream = charStrings["/" + GlyphNames[i]] as PdfCosStream;
                     if (cosStream != null)
                     {
                         _charProcs[i] = cosStream.DecodedStream;

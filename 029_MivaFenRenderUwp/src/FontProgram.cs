@@ -7,39 +7,39 @@ using MivaFen.Rendering.Core.Fonts;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class ReferenceScope
+    internal partial class FontProgram
     {
-        private LoadedFont _serviceProvider;
-        protected DeploymentProvider _deploymentProvider;
+        private LoadedFont _loadedFont;
+        protected DeploymentProvider _programType;
         private int _resolveDialog;
         private int _updateOutline;
-        private int _printQueue;
+        private int _flags;
         private int _viewCondition;
-        private int _findForm;
-        private string _editImage;
+        private int _glyphCount;
+        private string _fontName;
         private string _enableFile;
         private int _buildLine;
         protected OtfEncodingRecordTable _currentTable;
-        protected string[] _uncheckSymbol;
+        protected string[] _glyphNames;
         protected BoundingBox _boundingBox;
         protected ushort _emSize;
-        protected short _reduceCondition;
-        protected short _size;
-        protected short _rebuildAspect;
-        protected short _reduceOutline;
+        protected short _ascent;
+        protected short _descent;
+        protected short _lineHeight;
+        protected short _maxAdvanceWidth;
         protected short _ascender;
-        protected short _count;
-        protected short _unitsPerEm;
+        protected short _underlinePosition;
+        protected short _underlineThickness;
         private Dictionary<int, GlyphDefinition> _transformedGlyphs;
 
-        internal ReferenceScope()
+        internal FontProgram()
         {
             _transformedGlyphs = new Dictionary<int, GlyphDefinition>();
         }
 
-        internal LoadedFont ReplaceRegistry => _serviceProvider;
+        internal LoadedFont LoadedFont => _loadedFont;
 
-        internal DeploymentProvider CheckAssembly => _deploymentProvider;
+        internal DeploymentProvider ProgramType => _programType;
 
         internal int ResolveDialog
         {
@@ -53,10 +53,10 @@ namespace MivaFen.Render.Uwp
             set { _updateOutline = value; }
         }
 
-        internal int PrintQueue
+        internal int Flags
         {
-            get { return _printQueue; }
-            set { _printQueue = value; }
+            get { return _flags; }
+            set { _flags = value; }
         }
 
         internal int ViewCondition
@@ -65,16 +65,16 @@ namespace MivaFen.Render.Uwp
             set { _viewCondition = value; }
         }
 
-        internal int FindForm
+        internal int GlyphCount
         {
-            get { return _findForm; }
-            set { _findForm = value; }
+            get { return _glyphCount; }
+            set { _glyphCount = value; }
         }
 
-        internal string EditImage
+        internal string FontName
         {
-            get { return _editImage; }
-            set { _editImage = value; }
+            get { return _fontName; }
+            set { _fontName = value; }
         }
 
         internal string EnableFile
@@ -89,52 +89,52 @@ namespace MivaFen.Render.Uwp
             set { _buildLine = value; }
         }
 
-        internal virtual OtfEncodingRecordTable JoinView
+        internal virtual OtfEncodingRecordTable CurrentCmap
         {
             get { return _currentTable; }
             set { _currentTable = value; }
         }
 
-        internal virtual string[] UncheckSymbol
+        internal virtual string[] GlyphNames
         {
-            get { return _uncheckSymbol; }
-            set { _uncheckSymbol = value; }
+            get { return _glyphNames; }
+            set { _glyphNames = value; }
         }
 
-        internal BoundingBox DisposePackage
+        internal BoundingBox BoundingBox
         {
             get { return _boundingBox; }
             set { _boundingBox = value; }
         }
 
-        internal ushort ReplaceDockingPane
+        internal ushort UnitsPerEm
         {
             get { return _emSize; }
             set { _emSize = value; }
         }
 
-        internal short ReduceCondition
+        internal short Ascent
         {
-            get { return _reduceCondition; }
-            set { _reduceCondition = value; }
+            get { return _ascent; }
+            set { _ascent = value; }
         }
 
-        internal short TogglePane
+        internal short Descent
         {
-            get { return _size; }
-            set { _size = value; }
+            get { return _descent; }
+            set { _descent = value; }
         }
 
-        internal short RebuildAspect
+        internal short LineHeight
         {
-            get { return _rebuildAspect; }
-            set { _rebuildAspect = value; }
+            get { return _lineHeight; }
+            set { _lineHeight = value; }
         }
 
-        internal short ReduceOutline
+        internal short MaxAdvanceWidth
         {
-            get { return _reduceOutline; }
-            set { _reduceOutline = value; }
+            get { return _maxAdvanceWidth; }
+            set { _maxAdvanceWidth = value; }
         }
 
         internal short SplitFunction
@@ -143,16 +143,16 @@ namespace MivaFen.Render.Uwp
             set { _ascender = value; }
         }
 
-        internal short AttachXmlFile
+        internal short UnderlinePosition
         {
-            get { return _count; }
-            set { _count = value; }
+            get { return _underlinePosition; }
+            set { _underlinePosition = value; }
         }
 
-        internal short RegisterTemplate
+        internal short UnderlineThickness
         {
-            get { return _unitsPerEm; }
-            set { _unitsPerEm = value; }
+            get { return _underlineThickness; }
+            set { _underlineThickness = value; }
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         /// <param name="fontProgramStream">Font program (undefined format)</param>
         /// <returns>Font program for given font.</returns>
-        internal static ReferenceScope ViewProcess(
+        internal static FontProgram Create(
             System.IO.Stream fontProgramStream,
             string externalFontProgramSyntax,
             string fontName,
@@ -168,7 +168,7 @@ namespace MivaFen.Render.Uwp
             bool symbolic,
             bool allowBuiltInGlyphs)
         {
-            ReferenceScope font = null;
+            FontProgram font = null;
             if (fontProgramStream != null)
             {
                 long position = fontProgramStream.Position;
@@ -272,30 +272,30 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The base class returns 0 for every name.
         /// </summary>
-        internal virtual int ProcessTreeNode(string key)
+        internal virtual int GetGlyphIndexByName(string key)
         {
             return 0;
         }
 
-        internal int CleanEditor(int key)
+        internal int GetGlyphIndexOrFallback(int key)
         {
             // Lookup order is the code itself, then the code shifted into the 0xF000 block (for
             // example 0x41 becomes 0xF041), then U+2026 for U+22EF. A result of 0 means no glyph
             // was found at any step.
-            int value = ExitAssistant(key);
+            int value = GetGlyphIndex(key);
             if (value == 0 && key < 0x1000)
             {
-                value = ExitAssistant(0xF000 + key);
+                value = GetGlyphIndex(0xF000 + key);
             }
             if (value == 0 && key == 0x22EF) //midline horizontal ellipsis
             {
-                value = ExitAssistant(0x2026);
+                value = GetGlyphIndex(0x2026);
             }
 
             return value;
         }
 
-        internal virtual int ExitAssistant(int key)
+        internal virtual int GetGlyphIndex(int key)
         {
             int index = 0;
 
@@ -325,11 +325,11 @@ namespace MivaFen.Render.Uwp
             return index;
         }
 
-        internal GlyphDefinition ConnectPackage(int glyphUnicode, LoadedFont serviceProvider, double fontSize, ExtensibleGraphicPath glyphPath)
+        internal GlyphDefinition GetGlyph(int glyphUnicode, LoadedFont loadedFont, double fontSize, ExtensibleGraphicPath glyphPath)
         {
             // The service provider is stored before the cache check, so it is updated even when a
             // cached glyph is returned.
-            _serviceProvider = serviceProvider;
+            _loadedFont = loadedFont;
 
             // The cache is keyed only by the character code. On a hit, fontSize and glyphPath are
             // ignored and the glyph built on the first request is returned.
@@ -338,7 +338,7 @@ namespace MivaFen.Render.Uwp
                 return _transformedGlyphs[glyphUnicode];
             }
 
-            GlyphDefinition gd = DeleteProject(glyphUnicode, fontSize, glyphPath);
+            GlyphDefinition gd = BuildGlyph(glyphUnicode, fontSize, glyphPath);
 
             // A null result from DeleteProject is cached as well, so later requests for that code
             // also get null.
@@ -351,30 +351,30 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The base class returns -1 for every key.
         /// </summary>
-        internal virtual int RegisterOutline(int key)
+        internal virtual int GetGlyphWidth(int key)
         {
             return -1;
         }
-        internal void SortDatabase()
+        internal void SelectUnicodeCmap()
         {
             // When no record qualifies, or DisableAssembly is null, _currentTable keeps its
             // previous value.
-            if (DisableAssembly != null)
+            if (EncodingRecords != null)
             {
                 // Records are scanned from last to first, so a later qualifying record wins over
                 // an earlier one. This first pass only accepts non-empty Unicode records with
                 // platform 3 / encoding 10 or platform 0 / encoding 4.
-                for (int i = (DisableAssembly.Length - 1); i >= 0; i--)
+                for (int i = (EncodingRecords.Length - 1); i >= 0; i--)
                 {
-                    if (DisableAssembly[i] != null)
+                    if (EncodingRecords[i] != null)
                     {
-                        if (DisableAssembly[i].Encoding == PdfFontEncoding.Unicode)
+                        if (EncodingRecords[i].Encoding == PdfFontEncoding.Unicode)
                         {
-                            if ((DisableAssembly[i].PlatformID == 3) && (DisableAssembly[i].EncodingID == 10) || (DisableAssembly[i].PlatformID == 0) && (DisableAssembly[i].EncodingID == 4))
+                            if ((EncodingRecords[i].PlatformID == 3) && (EncodingRecords[i].EncodingID == 10) || (EncodingRecords[i].PlatformID == 0) && (EncodingRecords[i].EncodingID == 4))
                             {
-                                if (DisableAssembly[i].EncodingMap.Count > 0)
+                                if (EncodingRecords[i].EncodingMap.Count > 0)
                                 {
-            _currentTable = DisableAssembly[i];
+            _currentTable = EncodingRecords[i];
                                     return;
                                 }
                             }
@@ -384,15 +384,15 @@ namespace MivaFen.Render.Uwp
 
                 // The second pass accepts any non-empty Unicode record, again preferring the last
                 // one.
-                for (int i = (DisableAssembly.Length - 1); i >= 0; i--)
+                for (int i = (EncodingRecords.Length - 1); i >= 0; i--)
                 {
-                    if (DisableAssembly[i] != null)
+                    if (EncodingRecords[i] != null)
                     {
-                        if (DisableAssembly[i].Encoding == PdfFontEncoding.Unicode)
+                        if (EncodingRecords[i].Encoding == PdfFontEncoding.Unicode)
                         {
-                            if (DisableAssembly[i].EncodingMap.Count > 0)
+                            if (EncodingRecords[i].EncodingMap.Count > 0)
                             {
-            _currentTable = DisableAssembly[i];
+            _currentTable = EncodingRecords[i];
                                 return;
                             }
                         }
