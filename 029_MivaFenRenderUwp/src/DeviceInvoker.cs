@@ -1017,7 +1017,7 @@ internal class DeviceInvoker
     /// </summary>
     private void DrawText(PdfRenderingGraphicsState state)
     {
-        if(state.ResolveTemplate.FontInfo.FontProgram.ProgramType == DeploymentProvider.currentData)
+        if(state.ResolveTemplate.FontInfo.FontProgram.ProgramType == FontProgramType.Type3)
         {
             DrawType3Text(state);
             return;

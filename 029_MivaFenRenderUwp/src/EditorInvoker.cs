@@ -1342,7 +1342,7 @@ namespace MivaFen.Render.Uwp
 			// same 64-slot buffer is reused for every glyph, so it must be read before the next
 			// metric call overwrites it.
 			double glyphWidth = addressInitialized[2];
-			if (state.ResolveTemplate.FontInfo.FontProgram.ProgramType != DeploymentProvider.currentData)
+			if (state.ResolveTemplate.FontInfo.FontProgram.ProgramType != FontProgramType.Type3)
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
 				// It still advances the pen below.

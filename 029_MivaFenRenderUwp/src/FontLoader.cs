@@ -279,7 +279,7 @@ namespace MivaFen.Render.Uwp
                 {
                     var tmpCmap = service.EncodingRecords[i];
 
-                    if (type == DeploymentProvider.lastData)
+                    if (type == FontProgramType.Type1)
                     {
                         if (tmpCmap.PlatformID == 7) //Windows:2000+ (Unicode UCS-4)
                             cmap = tmpCmap;
@@ -392,7 +392,7 @@ namespace MivaFen.Render.Uwp
                     // no encoding dictionary and embedded font - use builtin encoding
 
                     if (font.IsEmbedded &&
-                        font.FontInfo.FontProgram.ProgramType == DeploymentProvider.lastData)
+                        font.FontInfo.FontProgram.ProgramType == FontProgramType.Type1)
                     {
                         glyphNames =
                             (font.FontInfo.FontProgram as Type1EmbeddedFont).GlyphNames;
@@ -428,54 +428,54 @@ namespace MivaFen.Render.Uwp
 
             string subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
 
-            DeploymentProvider encodingType = type;
+            FontProgramType encodingType = type;
 
             switch (subtype)
             {
                 case "/Type1":
                     {
-                        encodingType = DeploymentProvider.lastData;
+                        encodingType = FontProgramType.Type1;
 
                         if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;
 
                         if (service is TrueTypeFontProgram)
-                            encodingType = DeploymentProvider.versionID;
+                            encodingType = FontProgramType.TrueType;
                     }
                     break;
 
                 case "/MMType1":
                     {
-                        encodingType = DeploymentProvider.lastData;
+                        encodingType = FontProgramType.Type1;
 
                         if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;
 
                         if (service is TrueTypeFontProgram)
-                            encodingType = DeploymentProvider.versionID;
+                            encodingType = FontProgramType.TrueType;
                     }
                     break;
 
                 case "/TrueType":
                     {
                         if ((service is StandardFont) || (service is NetworkSerializer))
-                            encodingType = DeploymentProvider.lastData;
+                            encodingType = FontProgramType.Type1;
                         else if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;
                         else
-                            encodingType = DeploymentProvider.versionID;
+                            encodingType = FontProgramType.TrueType;
                     }
                     break;
 
                 case "/CIDFontType0":
                     {
-                        encodingType = DeploymentProvider.lastData;
+                        encodingType = FontProgramType.Type1;
                     }
                     break;
 
                 case "/CIDFontType2":
                     {
-                        encodingType = DeploymentProvider.versionID;
+                        encodingType = FontProgramType.TrueType;
                     }
                     break;
 
@@ -483,7 +483,7 @@ namespace MivaFen.Render.Uwp
                     break;
             }
 
-            if (encodingType == DeploymentProvider.lastData)
+            if (encodingType == FontProgramType.Type1)
             {
                 for (i = 0; i < 256; i++)
                 {
@@ -785,7 +785,7 @@ namespace MivaFen.Render.Uwp
 
             dataContext.IsHorizontal = dataContext.Encoding.Allocate;
 
-            if (type == 0 || type == DeploymentProvider.colorInitialized)
+            if (type == 0 || type == FontProgramType.colorInitialized)
             {
                 PdfCosStream cidGidMap = cidFontDictionary[PdfNames.CIDToGIDMap] as PdfCosStream;
 

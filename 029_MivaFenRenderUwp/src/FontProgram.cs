@@ -10,7 +10,7 @@ namespace MivaFen.Render.Uwp
     internal partial class FontProgram
     {
         private LoadedFont _loadedFont;
-        protected DeploymentProvider _programType;
+        protected FontProgramType _programType;
         private int _resolveDialog;
         private int _updateOutline;
         private int _flags;
@@ -39,7 +39,7 @@ namespace MivaFen.Render.Uwp
 
         internal LoadedFont LoadedFont => _loadedFont;
 
-        internal DeploymentProvider ProgramType => _programType;
+        internal FontProgramType ProgramType => _programType;
 
         internal int ResolveDialog
         {

@@ -19,13 +19,13 @@ internal delegate void PatternCallback(PdfCosDictionary cosPattern, PdfRendering
 internal delegate void ClipPathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
 internal delegate void UpdateGraphicsStateCallback(PdfRenderingGraphicsState gs);
 internal delegate void FillPathCallback(Rendering.Core.ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);
-internal enum DeploymentProvider
+internal enum FontProgramType
 {
-    versionID = 0,
-    lastData = 1,
+    TrueType = 0,
+    Type1 = 1,
     colorInitialized = 2,
     reasonHeader = 3,
-    currentData = 4
+    Type3 = 4
 }
 internal enum CMapType
 {

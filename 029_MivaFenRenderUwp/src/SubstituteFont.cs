@@ -64,11 +64,11 @@ namespace MivaFen.Render.Uwp
             return null;
         }
 
-        internal DeploymentProvider EncodingType
+        internal FontProgramType EncodingType
         {
             get
             {
-                return DeploymentProvider.lastData;
+                return FontProgramType.Type1;
             }
         }
 

@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
 
         internal TrueTypeFontProgram()
         {
-            _programType = DeploymentProvider.versionID;
+            _programType = FontProgramType.TrueType;
         }
 
         internal OtfFont Font

@@ -38,7 +38,7 @@ namespace MivaFen.Render.Uwp
             subrs = new Dictionary<int, byte[]>();
             charStrings = new Dictionary<string, byte[]>();
 
-            _programType = DeploymentProvider.lastData;
+            _programType = FontProgramType.Type1;
             InitCharsetGlyphNames();
             InitStandardEncoding();
 

@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
         private OtfEncodingRecordTable[] _encodingRecords = new OtfEncodingRecordTable[1];
         internal Type3Font()
         {
-            _programType = DeploymentProvider.currentData;
+            _programType = FontProgramType.Type3;
             _fontMatrix = new PdfMatrix();
             _fontBBox = new double[] {0, 0, 1, 1};
             _charProcs = new Dictionary<int, PdfStream>();
