@@ -458,7 +458,7 @@ namespace MivaFen.Render.Uwp
 
                 case "/TrueType":
                     {
-                        if ((service is StandardFont) || (service is NetworkSerializer))
+                        if ((service is StandardFont) || (service is CffFontProgram))
                             encodingType = FontProgramType.Type1;
                         else if (service is SubstituteFont)
                             encodingType = (service as SubstituteFont).EncodingType;

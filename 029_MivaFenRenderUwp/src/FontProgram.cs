@@ -200,8 +200,8 @@ namespace MivaFen.Render.Uwp
                     else
                     {
                         var extraFontStream = new System.IO.MemoryStream(fontData);
-                        var cff = new NetworkSerializer();
-                        cff.CleanXmlFile(extraFontStream, true);
+                        var cff = new CffFontProgram();
+                        cff.Load(extraFontStream, true);
                         font = cff;
                     }
                 }
@@ -219,8 +219,8 @@ namespace MivaFen.Render.Uwp
                     else if (externalFontProgramSyntax == "/CIDFontType0C" || externalFontProgramSyntax == "/Type1C" || externalFontProgramSyntax == "/OpenType")
                     {
                         fontProgramStream.Position = position;
-                        var cff = new NetworkSerializer();
-                        cff.CleanXmlFile(fontProgramStream, true);
+                        var cff = new CffFontProgram();
+                        cff.Load(fontProgramStream, true);
                         font = cff;
                     }
                     else if (externalFontProgramSyntax == "/CIDFontType0")
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
 
                 // The standard font may supply a CFF substitute. When it does, the substitute
                 // replaces the standard font.
-                NetworkSerializer custom = standard.GetCffSubstitute();
+                CffFontProgram custom = standard.GetCffSubstitute();
                 if (custom != null)
                 {
                     font = custom;

@@ -59,7 +59,7 @@ namespace MivaFen.Render.Uwp
             _boundingBox = standardFont.BoundingBox;
         }
 
-        internal NetworkSerializer GetCffSubstitute()
+        internal CffFontProgram GetCffSubstitute()
         {
             return null;
         }

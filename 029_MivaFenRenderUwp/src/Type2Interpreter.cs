@@ -9,7 +9,7 @@ namespace MivaFen.Render.Uwp
 	{
 		private byte[] buffer;
 
-		private NetworkSerializer fontData;
+		private CffFontProgram fontData;
 
 		private double[] transientArray;
 
@@ -17,7 +17,7 @@ namespace MivaFen.Render.Uwp
 
 		private int subrDepth;
 
-		internal Type2Interpreter(NetworkSerializer fontData)
+		internal Type2Interpreter(CffFontProgram fontData)
 		{
 			this.fontData = fontData;
 			buffer = new byte[32];
@@ -27,11 +27,11 @@ namespace MivaFen.Render.Uwp
 		internal GlyphDefinition BuildGlyph(int glyphIndex, ExtensibleGraphicPath path)
 		{
 			GlyphDefinition glyph = new GlyphDefinition();
-			if (fontData.ClearDialog.currentCaption != ushort.MaxValue && fontData.SortToolbox.colorInitialized != null)
+			if (fontData.TopDict.cidCount != ushort.MaxValue && fontData.Charset.ids != null)
 			{
 				if (glyphIndex != 0)
 				{
-					glyphIndex = fontData.SortToolbox.HideRegistry((ushort)glyphIndex);
+					glyphIndex = fontData.Charset.GetGlyphOfCid((ushort)glyphIndex);
 					if (glyphIndex == 0)
 					{
 						return glyph;
@@ -42,31 +42,31 @@ namespace MivaFen.Render.Uwp
 			{
 				return glyph;
 			}
-			byte[] charString = fontData.ClosePartition(glyphIndex);
+			byte[] charString = fontData.GetCharString(glyphIndex);
 			if (charString != null)
 			{
-				int fontDictIndex = fontData.ShowAssembly(glyphIndex);
+				int fontDictIndex = fontData.GetFontDictIndex(glyphIndex);
 				int stemCount = 0;
 				OperandStack stack = new OperandStack();
 				path.Clear();
 				try
 				{
 					Interpret(charString, fontDictIndex, stack, ref stemCount, path);
-					PdfMatrix matrix = fontData.ClearDialog.nextVersion;
+					PdfMatrix matrix = fontData.TopDict.fontMatrix;
 					PdfMatrix transformMatrix;
-					if (fontData.UncheckSelection != null && fontData.UncheckSelection.Count > 0)
+					if (fontData.FontDicts != null && fontData.FontDicts.Count > 0)
 					{
-						MenuInvoker fontDict = fontData.UncheckSelection[Math.Min(fontDictIndex, fontData.UncheckSelection.Count - 1)];
-						if (fontDict != null && fontDict.nextVersion != null)
+						CffFontDict fontDict = fontData.FontDicts[Math.Min(fontDictIndex, fontData.FontDicts.Count - 1)];
+						if (fontDict != null && fontDict.fontMatrix != null)
 						{
-							if (fontData.ClearDialog.childUri)
+							if (fontData.TopDict.hasFontMatrix)
 							{
 								matrix = new PdfMatrix(matrix);
-								matrix.Multiply(fontDict.nextVersion);
+								matrix.Multiply(fontDict.fontMatrix);
 							}
 							else
 							{
-								matrix = fontDict.nextVersion;
+								matrix = fontDict.fontMatrix;
 							}
 						}
 					}
@@ -716,17 +716,17 @@ namespace MivaFen.Render.Uwp
 				offsetY = stack.Dequeue();
 				baseChar = (int)stack.Dequeue();
 				accentChar = (int)stack.Dequeue();
-				accentChar = fontData.HideView(accentChar);
-				accentCode = fontData.ClosePartition(accentChar);
-				baseChar = fontData.HideView(baseChar);
-				baseCode = fontData.ClosePartition(baseChar);
+				accentChar = fontData.GetStandardEncodingGlyph(accentChar);
+				accentCode = fontData.GetCharString(accentChar);
+				baseChar = fontData.GetStandardEncodingGlyph(baseChar);
+				baseCode = fontData.GetCharString(baseChar);
 			}
 		}
 
 		private void CallSubr(int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			int subrIndex = (int)stack.Pop();
-			byte[] subr = fontData.QuoteDialog(fontDictIndex, subrIndex, true);
+			byte[] subr = fontData.GetLocalSubr(fontDictIndex, subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
 				subrDepth++;
@@ -744,7 +744,7 @@ namespace MivaFen.Render.Uwp
 		private void CallGSubr(int fontDictIndex, OperandStack stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			int subrIndex = (int)stack.Pop();
-			byte[] subr = fontData.DeleteConnection(subrIndex, true);
+			byte[] subr = fontData.GetGlobalSubr(subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
 				subrDepth++;

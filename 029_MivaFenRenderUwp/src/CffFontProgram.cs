@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
     /// encoding, Private DICTs and for CID-keyed fonts FDArray/FDSelect); the Type 2 charstrings are
     /// run by Type2Interpreter.
     /// </summary>
-    internal class NetworkSerializer : FontProgram
+    internal class CffFontProgram : FontProgram
     {
         private byte[] data;
         private List<byte[]> charStrings = new List<byte[]>();
@@ -23,26 +23,26 @@ namespace MivaFen.Render.Uwp
         private byte[] fdSelect;
         private int[] encodingGlyphs = new int[256];
         private Dictionary<string, int> glyphsByName = new Dictionary<string, int>();
-        private MenuInvoker topDict;
-        private NetworkSerializerCharset charset;
-        private List<MenuInvoker> fontDicts = new List<MenuInvoker>();
+        private CffFontDict topDict;
+        private CffCharset charset;
+        private List<CffFontDict> fontDicts = new List<CffFontDict>();
 
         /// <summary>
         /// The Top DICT: its FontMatrix, local subrs and, for a CID-keyed font, its CIDCount.
         /// </summary>
-        internal MenuInvoker ClearDialog => topDict;
+        internal CffFontDict TopDict => topDict;
 
-        internal NetworkSerializerCharset SortToolbox => charset;
+        internal CffCharset Charset => charset;
 
         /// <summary>
         /// The Font DICTs of a CID-keyed font (FDArray); empty for a name-keyed font.
         /// </summary>
-        internal List<MenuInvoker> UncheckSelection => fontDicts;
+        internal List<CffFontDict> FontDicts => fontDicts;
 
         /// <summary>
         /// Reads the CFF data of the stream. The flag the callers pass is not needed here.
         /// </summary>
-        internal void CleanXmlFile(Stream stream, bool embedded)
+        internal void Load(Stream stream, bool embedded)
         {
             MemoryStream buffer = new MemoryStream();
             stream.CopyTo(buffer);
@@ -60,17 +60,17 @@ namespace MivaFen.Render.Uwp
 
             Dictionary<int, double[]> top = ReadDict(topDicts[0], 0, topDicts[0].Length);
             topDict = ReadFontDict(top);
-            if (topDict.nextVersion == null)
+            if (topDict.fontMatrix == null)
             {
-                topDict.nextVersion = new PdfMatrix(0.001, 0, 0, 0.001, 0, 0);
+                topDict.fontMatrix = new PdfMatrix(0.001, 0, 0, 0.001, 0, 0);
             }
             int offset = (int)Get(top, 17, 0);
             charStrings = ReadIndex(ref offset);
             GlyphCount = charStrings.Count;
             bool cid = top.ContainsKey(1230);
-            topDict.currentCaption = cid ? (ushort)Math.Min(Get(top, 1234, 8720), 65534) : ushort.MaxValue;
+            topDict.cidCount = cid ? (ushort)Math.Min(Get(top, 1234, 8720), 65534) : ushort.MaxValue;
 
-            charset = new NetworkSerializerCharset(ReadCharset((int)Get(top, 15, 0)));
+            charset = new CffCharset(ReadCharset((int)Get(top, 15, 0)));
             if (cid)
             {
                 offset = (int)Get(top, 1236, 0);
@@ -82,9 +82,9 @@ namespace MivaFen.Render.Uwp
             }
             else
             {
-                for (int gid = 0; gid < charset.colorInitialized.Length; gid++)
+                for (int gid = 0; gid < charset.ids.Length; gid++)
                 {
-                    string name = GetString(charset.colorInitialized[gid]);
+                    string name = GetString(charset.ids[gid]);
                     if (name != null && !glyphsByName.ContainsKey(name))
                     {
                         glyphsByName[name] = gid;
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Uwp
             {
                 _boundingBox = new BoundingBox(bbox[0], bbox[1], bbox[2], bbox[3]);
             }
-            PdfMatrix matrix = topDict.nextVersion;
+            PdfMatrix matrix = topDict.fontMatrix;
             _emSize = (ushort)(matrix.M11 != 0 ? (1.0 / matrix.M11) + 0.5 : 1000);
         }
 
@@ -121,7 +121,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The charstring of a glyph; null when the index is out of range.
         /// </summary>
-        internal byte[] ClosePartition(int glyphIndex)
+        internal byte[] GetCharString(int glyphIndex)
         {
             return (glyphIndex >= 0 && glyphIndex < charStrings.Count) ? charStrings[glyphIndex] : null;
         }
@@ -129,7 +129,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The Font DICT index of a glyph (FDSelect); 0 for a name-keyed font.
         /// </summary>
-        internal int ShowAssembly(int glyphIndex)
+        internal int GetFontDictIndex(int glyphIndex)
         {
             return (fdSelect != null && glyphIndex >= 0 && glyphIndex < fdSelect.Length) ? fdSelect[glyphIndex] : 0;
         }
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// The glyph of a StandardEncoding code (the seac operands).
         /// </summary>
-        internal int HideView(int code)
+        internal int GetStandardEncodingGlyph(int code)
         {
             if (code < 0 || code > 255 || PackageSet.currentData[code] == null)
             {
@@ -150,16 +150,16 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// A local subroutine of the Font DICT (or of the Top DICT's Private DICT).
         /// </summary>
-        internal byte[] QuoteDialog(int fontDictIndex, int subrIndex, bool biased)
+        internal byte[] GetLocalSubr(int fontDictIndex, int subrIndex, bool biased)
         {
-            MenuInvoker dict = (fontDicts.Count > 0) ? fontDicts[Math.Min(fontDictIndex, fontDicts.Count - 1)] : topDict;
+            CffFontDict dict = (fontDicts.Count > 0) ? fontDicts[Math.Min(fontDictIndex, fontDicts.Count - 1)] : topDict;
             return GetSubr(dict.localSubrs, subrIndex, biased);
         }
 
         /// <summary>
         /// A global subroutine.
         /// </summary>
-        internal byte[] DeleteConnection(int subrIndex, bool biased)
+        internal byte[] GetGlobalSubr(int subrIndex, bool biased)
         {
             return GetSubr(globalSubrs, subrIndex, biased);
         }
@@ -173,14 +173,14 @@ namespace MivaFen.Render.Uwp
             return (index >= 0 && index < subrs.Count) ? subrs[index] : null;
         }
 
-        private MenuInvoker ReadFontDict(Dictionary<int, double[]> dict)
+        private CffFontDict ReadFontDict(Dictionary<int, double[]> dict)
         {
-            MenuInvoker result = new MenuInvoker();
+            CffFontDict result = new CffFontDict();
             double[] m;
             if (dict.TryGetValue(1207, out m) && m.Length == 6)
             {
-                result.nextVersion = new PdfMatrix(m[0], m[1], m[2], m[3], m[4], m[5]);
-                result.childUri = true;
+                result.fontMatrix = new PdfMatrix(m[0], m[1], m[2], m[3], m[4], m[5]);
+                result.hasFontMatrix = true;
             }
             double[] priv;
             if (dict.TryGetValue(18, out priv) && priv.Length == 2)
@@ -282,7 +282,7 @@ namespace MivaFen.Render.Uwp
                 for (int code = 0; code < 256; code++)
                 {
                     int glyph = encodingGlyphs[code];
-                    names[code] = (glyph > 0 && glyph < charset.colorInitialized.Length) ? GetString(charset.colorInitialized[glyph]) : null;
+                    names[code] = (glyph > 0 && glyph < charset.ids.Length) ? GetString(charset.ids[glyph]) : null;
                 }
             }
             _glyphNames = names;
@@ -479,22 +479,22 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// A Top DICT or Font DICT of a CFF font, as Type2Interpreter reads it.
     /// </summary>
-    internal class MenuInvoker
+    internal class CffFontDict
     {
         /// <summary>
         /// FontMatrix; the Top DICT's defaults to 0.001 scaling, a Font DICT's is null when absent.
         /// </summary>
-        internal PdfMatrix nextVersion;
+        internal PdfMatrix fontMatrix;
 
         /// <summary>
         /// True when the DICT gives its FontMatrix itself.
         /// </summary>
-        internal bool childUri;
+        internal bool hasFontMatrix;
 
         /// <summary>
         /// CIDCount of a CID-keyed font's Top DICT; ushort.MaxValue for a name-keyed font.
         /// </summary>
-        internal ushort currentCaption;
+        internal ushort cidCount;
 
         internal List<byte[]> localSubrs = new List<byte[]>();
     }
@@ -502,21 +502,21 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// The charset of a CFF font: the string id (name-keyed) or CID of each glyph.
     /// </summary>
-    internal class NetworkSerializerCharset
+    internal class CffCharset
     {
-        internal ushort[] colorInitialized;
+        internal ushort[] ids;
 
-        internal NetworkSerializerCharset(ushort[] ids)
+        internal CffCharset(ushort[] ids)
         {
-            colorInitialized = ids;
+            this.ids = ids;
         }
 
         /// <summary>
         /// The glyph of a CID; 0 when the font has none.
         /// </summary>
-        internal int HideRegistry(ushort cid)
+        internal int GetGlyphOfCid(ushort cid)
         {
-            int gid = Array.IndexOf(colorInitialized, cid);
+            int gid = Array.IndexOf(ids, cid);
             return gid < 0 ? 0 : gid;
         }
     }
