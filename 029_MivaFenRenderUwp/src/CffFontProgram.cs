@@ -139,12 +139,12 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal int GetStandardEncodingGlyph(int code)
         {
-            if (code < 0 || code > 255 || PackageSet.currentData[code] == null)
+            if (code < 0 || code > 255 || EncodingGlyphNames.standard[code] == null)
             {
                 return 0;
             }
             int gid;
-            return glyphsByName.TryGetValue(PackageSet.currentData[code], out gid) ? gid : 0;
+            return glyphsByName.TryGetValue(EncodingGlyphNames.standard[code], out gid) ? gid : 0;
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace MivaFen.Render.Uwp
                 // Predefined StandardEncoding (the Expert encoding is not read).
                 for (int code = 0; code < 256; code++)
                 {
-                    names[code] = PackageSet.currentData[code];
+                    names[code] = EncodingGlyphNames.standard[code];
                     encodingGlyphs[code] = GetGlyphIndexByName(names[code]);
                 }
             }

@@ -336,7 +336,7 @@ namespace MivaFen.Render.Uwp
 
             if (encoding != null)
             {
-                glyphNames = PackageSet.ExtractResource(encoding.Value);
+                glyphNames = EncodingGlyphNames.GetGlyphNames(encoding.Value);
             }
             else
             {
@@ -349,7 +349,7 @@ namespace MivaFen.Render.Uwp
                         encodingDict[PdfNames.BaseEncoding] as PdfCosName;
                     if (baseEncoding != null)
                     {
-                        glyphNames = PackageSet.ExtractResource(baseEncoding.Value);
+                        glyphNames = EncodingGlyphNames.GetGlyphNames(baseEncoding.Value);
                     }
                     else
                     {
@@ -358,7 +358,7 @@ namespace MivaFen.Render.Uwp
                         if (!font.IsEmbedded && !symbolic)
                         {
                             glyphNames =
-                                PackageSet.ExtractResource("/StandardEncoding");
+                                EncodingGlyphNames.GetGlyphNames("/StandardEncoding");
                         }
                     }
 
@@ -400,17 +400,17 @@ namespace MivaFen.Render.Uwp
                     else if (!font.IsEmbedded && !symbolic)
                     {
                         glyphNames =
-                            PackageSet.ExtractResource("/StandardEncoding");
+                            EncodingGlyphNames.GetGlyphNames("/StandardEncoding");
                     }
                     else if (font.FontInfo.FontProgram.FontName == "Symbol")
                     {
                         glyphNames =
-                            PackageSet.ExtractResource("/Symbol");
+                            EncodingGlyphNames.GetGlyphNames("/Symbol");
                     }
                     else if (font.FontInfo.FontProgram.FontName == "ZapfDingbats")
                     {
                         glyphNames =
-                            PackageSet.ExtractResource("/ZapfDingbats");
+                            EncodingGlyphNames.GetGlyphNames("/ZapfDingbats");
                     }
                 }
             }
@@ -544,7 +544,7 @@ namespace MivaFen.Render.Uwp
                         if (glyphNames[i] != null)
                         {
                             j = System.Array.IndexOf(
-                                PackageSet.colorInitialized, glyphNames[i]);
+                                EncodingGlyphNames.macRoman, glyphNames[i]);
 
                             if (j <= 0)
                                 cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
@@ -578,7 +578,7 @@ namespace MivaFen.Render.Uwp
                             continue;
                         }
 
-                    glyphNames[i] = PackageSet.currentData[i];
+                    glyphNames[i] = EncodingGlyphNames.standard[i];
                 }
             }
 

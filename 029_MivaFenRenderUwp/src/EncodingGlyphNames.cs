@@ -9,23 +9,23 @@ namespace MivaFen.Render.Uwp
     /// one Type1EmbeddedFont builds; the WinAnsi and MacRoman names follow the library's
     /// WinAnsi/MacRoman character tables through the Adobe glyph list.
     /// </summary>
-    internal static class PackageSet
+    internal static class EncodingGlyphNames
     {
         /// <summary>
         /// A fresh array of 256 glyph names for the encoding; callers change it (Differences).
         /// Encodings with no table here (/Symbol, /ZapfDingbats, /MacExpertEncoding: the font's
         /// built-in encoding is used) give an array with no names.
         /// </summary>
-        internal static string[] ExtractResource(string encodingName)
+        internal static string[] GetGlyphNames(string encodingName)
         {
             switch (encodingName)
             {
                 case "/StandardEncoding":
-                    return (string[])currentData.Clone();
+                    return (string[])standard.Clone();
                 case "/WinAnsiEncoding":
                     return (string[])winAnsi.Clone();
                 case "/MacRomanEncoding":
-                    return (string[])colorInitialized.Clone();
+                    return (string[])macRoman.Clone();
                 default:
                     return new string[256];
             }
@@ -34,7 +34,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// MacRomanEncoding glyph names.
         /// </summary>
-        internal static readonly string[] colorInitialized = new string[256]
+        internal static readonly string[] macRoman = new string[256]
         {
             null, null, null, null, null, null, null, null,
             null, null, null, null, null, null, null, null,
@@ -73,7 +73,7 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// StandardEncoding glyph names.
         /// </summary>
-        internal static readonly string[] currentData = new string[256]
+        internal static readonly string[] standard = new string[256]
         {
             null, null, null, null, null, null, null, null,
             null, null, null, null, null, null, null, null,
