@@ -60,7 +60,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // The copy is a grey-plus-alpha surface, 2 bytes per pixel, with each copied pixel
             // given alpha 255.
-            var surface = new SolutionAttribute(x, y, width, height);
+            var surface = new GrayAlphaRenderingSurface(x, y, width, height);
 
             if (copyData)
             {

@@ -192,9 +192,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Builds a two-byte-per-pixel surface holding a weighted grey value followed by the
         /// original alpha.
         /// </summary>
-        internal SolutionAttribute RemoveCommand()
+        internal GrayAlphaRenderingSurface RemoveCommand()
         {
-            SolutionAttribute result = new SolutionAttribute(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
+            GrayAlphaRenderingSurface result = new GrayAlphaRenderingSurface(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
             byte[] toBitmap = result.Bitmap;
             for (int i = 0, max = Width * Height; i < max; i++)
             {

@@ -10,19 +10,19 @@ namespace MivaFen.Render.Uwp
     /// Each pixel takes two bytes, gray first and then alpha, so the pixel at column c and row r
     /// starts at byte (r * Width + c) * 2.
     /// </summary>
-    internal class SolutionAttribute : PdfByteRenderingSurface
+    internal class GrayAlphaRenderingSurface : PdfByteRenderingSurface
     {
-        internal SolutionAttribute(int width, int height) : this(0, 0, width, height)
+        internal GrayAlphaRenderingSurface(int width, int height) : this(0, 0, width, height)
         {
         }
 
-        internal SolutionAttribute()
+        internal GrayAlphaRenderingSurface()
         {
             UnregisterStub(0, 0, 0, 0);
             this.hasAlphaChannel = true;
         }
 
-        internal SolutionAttribute(int x, int y, int width, int height)
+        internal GrayAlphaRenderingSurface(int x, int y, int width, int height)
         {
             UnregisterStub(x, y, width, height);
             this.hasAlphaChannel = true;
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
         {
-            var solutionAttribute = new SolutionAttribute(x, y, width, height);
+            var surface = new GrayAlphaRenderingSurface(x, y, width, height);
 
             if (copyData)
             {
@@ -86,11 +86,11 @@ namespace MivaFen.Render.Uwp
                 {
                     // Source coordinates are made relative to this surface's bounds origin, and
                     // each row is copied separately because the two row strides differ.
-                    Array.Copy(bitmap, ((y - Bounds.Y1 + iy) * Width + (x - Bounds.X1)) * 2, solutionAttribute.bitmap, iy * width * 2, width * 2);
+                    Array.Copy(bitmap, ((y - Bounds.Y1 + iy) * Width + (x - Bounds.X1)) * 2, surface.bitmap, iy * width * 2, width * 2);
                 }
             }
 
-            return solutionAttribute;
+            return surface;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
