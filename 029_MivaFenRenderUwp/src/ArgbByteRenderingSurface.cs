@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
 
     /// <summary>
     /// Byte surface with four bytes per pixel. Pixels are kept as ARGB once ConvertFromRgba has
-    /// run, and ReadProcessedImageLine and ReduceComponent turn them back to RGBA when reading out.
+    /// run, and ReadProcessedImageLine and WriteRaw turn them back to RGBA when reading out.
     /// </summary>
     internal class ArgbByteRenderingSurface : PdfByteRenderingSurface
     {
@@ -18,17 +18,17 @@ namespace MivaFen.Render.Uwp
 
         internal ArgbByteRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal ArgbByteRenderingSurface(Int32 x, Int32 y, Int32 width, Int32 height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
         // Methods
 
-        internal override void UnregisterStub(Int32 x, int y, Int32 width, Int32 height)
+        internal override void AllocateBitmap(Int32 x, int y, Int32 width, Int32 height)
         {
             hasAlphaChannel = true;
             // The buffer holds width * height * 4 bytes. A zero width or height gives an empty
@@ -41,13 +41,13 @@ namespace MivaFen.Render.Uwp
             Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(Int32 length)
+        internal override void CreateRenderers(Int32 length)
         {
-            this.pathInstance = new PdfByteRenderingWorkerThreadInfo[length];
+            this.renderers = new PdfByteRenderingWorkerThreadInfo[length];
 
             for (Int32 i = 0; i < length; i++)
             {
-                this.pathInstance[i] = new PdfByteRenderingWorkerThreadInfo(this);
+                this.renderers[i] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
                 bitmap[i] = temp;
             }
 
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
                 Byte r, g, b, a;
 
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Uwp
         /// Writes rows top to bottom as RGBA, with alpha moved from the front of each pixel to the
         /// end. One row buffer is reused for every row.
         /// </summary>
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             Int32 offset = 0;
             Byte[] temp = new Byte[4 * Width];
@@ -171,7 +171,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override Boolean SortImage(int width, int height)
+        internal override Boolean CanReuseBuffer(int width, int height)
         {
             // Checks whether a width by height image at 4 bytes per pixel fits in the current
             // buffer. The product can overflow Int32 for very large sizes.
@@ -179,7 +179,7 @@ namespace MivaFen.Render.Uwp
             return valid;
         }
 
-        internal override void ChangeResource(Object data)
+        internal override void SetBitmap(Object data)
         {
             bitmap = (Byte[])data;
         }

@@ -27,7 +27,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal BgraIntRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal BgraIntRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
         internal BgraIntRenderingSurface(int[] bitmap, int x, int y, int width, int height)
@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             Initialize(null, x, y, width, height);
         }
@@ -73,16 +73,16 @@ namespace MivaFen.Render.Uwp
             Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             byte r;
             byte g;
             byte b;
             byte a;
 
-            // When RebuildAssembly is set, each pixel is composited over white and made opaque;
+            // When IsNativeFormat is set, each pixel is composited over white and made opaque;
             // otherwise only the byte order is rearranged.
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
                 int val;
 
@@ -173,7 +173,7 @@ namespace MivaFen.Render.Uwp
         public override void Clear(byte r, byte g, byte b, byte a)
         {
             // Packs the colour as A,R,G,B from the high byte down, which is the layout
-            // SelectBitmap reads.
+            // PostProcess reads.
             int rgba = ((a << 24) + (r << 16) + (g << 8) + b);
 
             for (int i = 0; i < bitmap.Length; i++)
@@ -186,7 +186,7 @@ namespace MivaFen.Render.Uwp
         /// Copies data of specified stream to surface bitmap data.
         /// </summary>
         /// <param name="stream">Stream to copy bitmap data from.</param>
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             // Writes at most 8192 pixels per pass. At 4 bytes each that exactly fills the
             // 32768-byte buffer. Despite the name, bytesLeft counts pixels.
@@ -201,7 +201,7 @@ namespace MivaFen.Render.Uwp
                 for (int i = 0; i < bufferCount; i++)
                 {
                     // Emits the low byte last, so the byte order follows the packed layout after
-                    // SelectBitmap: bits 8, 16 and 24, then bits 0.
+                    // PostProcess: bits 8, 16 and 24, then bits 0.
                     buffer[offset * 4] = (byte)(((bitmap[lineIdx]) >> 8) & 0xFF);
                     buffer[(offset * 4) + 1] = (byte)(((bitmap[lineIdx]) >> 16) & 0xFF);
                     buffer[(offset * 4) + 2] = (byte)(((bitmap[lineIdx]) >> 24) & 0xFF);
@@ -216,14 +216,14 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             // A request fits when its pixel count is no larger than the current array, even if the
             // dimensions differ.
             return width * height <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object data)
+        internal override void SetBitmap(object data)
         {
             bitmap = (int[])data;
         }

@@ -18,17 +18,17 @@ namespace MivaFen.Render.Uwp
 
         internal GrayAlphaRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
             this.hasAlphaChannel = true;
         }
 
         internal GrayAlphaRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
             this.hasAlphaChannel = true;
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             this.bitmap = new byte[width * height * 2];
             this.channelCount = 2;
@@ -40,12 +40,12 @@ namespace MivaFen.Render.Uwp
                 y + height);
         }
 
-        internal override void SelectLine(int count)
+        internal override void CreateRenderers(int count)
         {
-            this.pathInstance = new GrayAlphaSurfaceRenderer[count];
+            this.renderers = new GrayAlphaSurfaceRenderer[count];
             for(int i = 0; i < count; i++)
             {
-                pathInstance[i] = new GrayAlphaSurfaceRenderer(this);
+                renderers[i] = new GrayAlphaSurfaceRenderer(this);
             }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
         }
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
         }
 
@@ -103,11 +103,11 @@ namespace MivaFen.Render.Uwp
                 this.bitmap[i++] = a;
             }
         }
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             stream.Write(bitmap, 0, Width * Height * 2);
         }
-        internal override bool SortImage(int x, int y)
+        internal override bool CanReuseBuffer(int x, int y)
         {
             // Reports whether a surface x by y pixels fits in the current buffer.
             return (x * y * 2) <= this.bitmap.Length;

@@ -26,7 +26,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// When bitmap is null the rows are allocated through UnregisterStub for the given bounds.
+		/// When bitmap is null the rows are allocated through AllocateBitmap for the given bounds.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)] internal GrayAlphaStripRenderingSurface(byte[][] bitmap, int x, int y, int width, int height)
 			: base(bitmap, x, y, width, height)
@@ -36,26 +36,26 @@ namespace MivaFen.Render.Uwp
 
 			if (bitmap == null)
 			{
-				UnregisterStub(x, y, width, height);
+				AllocateBitmap(x, y, width, height);
 			}
 
 			hasAlphaChannel = true;
 			channelCount = 1;
 		}
 
-		internal override void SelectLine(int length)
+		internal override void CreateRenderers(int length)
 		{
-			pathInstance = new StripGrayAlphaSurfaceRenderer[length];
+			renderers = new StripGrayAlphaSurfaceRenderer[length];
 
 			for (int i = 0; i < length; i++)
 			{
-				pathInstance[i] = new StripGrayAlphaSurfaceRenderer(this);
+				renderers[i] = new StripGrayAlphaSurfaceRenderer(this);
 			}
 		}
 
-		internal override void UnregisterStub(int x, int y, int width, int height)
+		internal override void AllocateBitmap(int x, int y, int width, int height)
 		{
-			base.UnregisterStub(x, y, width, height);
+			base.AllocateBitmap(x, y, width, height);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -95,11 +95,11 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal override void SelectBitmap()
+		internal override void PostProcess()
 		{
 		}
 
-		internal override bool SortImage(int width, int height)
+		internal override bool CanReuseBuffer(int width, int height)
 		{
 			byte[][] bitmap = Bitmap;
 

@@ -286,14 +286,14 @@ namespace MivaFen.Rendering
                         }
                         binarizationFilter.RebuildActivity(tempSurface as PdfGray8StripRenderingSurface, finalSurface);
                         tempSurface = finalSurface;
-                        pixelData = tempSurface.ShowPlugin();
+                        pixelData = tempSurface.CreateStream();
                         (pixelData as PdfStripMemoryStream).RowLength = ((int)imageSize.Width + 7) / 8;
                     }
                     else
                     {
                         PdfBlackWhiteRenderingSurface finalSurface = null;
 
-                        if (surface.SortImage(tempSurface.Width, tempSurface.Height))
+                        if (surface.CanReuseBuffer(tempSurface.Width, tempSurface.Height))
                         {
                             finalSurface = surface as PdfBlackWhiteRenderingSurface;
                             finalSurface.Bounds = new BoundingBox(0, 0, tempSurface.Width, tempSurface.Height);
@@ -306,7 +306,7 @@ namespace MivaFen.Rendering
                        
                         binarizationFilter.RebuildActivity(tempSurface as PdfByteRenderingSurface, finalSurface);
                         tempSurface = finalSurface;
-                        pixelData = tempSurface.ShowPlugin();
+                        pixelData = tempSurface.CreateStream();
                     }
 
                     // Bilevel pages are CCITT-encoded here, so compression type 0 makes the TIFF
@@ -324,7 +324,7 @@ namespace MivaFen.Rendering
                 else
                 {
                     // The encoder reads the surface's lines when it is made, so it needs their count.
-                    encoder = new TiffEncoder(tempSurface.Width, tempSurface.Height, tempSurface, tempSurface.EnableXmlFile);
+                    encoder = new TiffEncoder(tempSurface.Width, tempSurface.Height, tempSurface, tempSurface.BitmapLength);
                 }
 
                 encoder.Width = (int)imageSize.Width;

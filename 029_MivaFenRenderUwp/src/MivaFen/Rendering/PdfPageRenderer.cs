@@ -308,7 +308,7 @@ namespace MivaFen.Rendering
 
 				// A caller-supplied surface that rejects the computed pixel size ends the call
 				// before any drawing.
-				if (!renderingSurface.SortImage(pageImageBox.X2 - pageImageBox.X1, pageImageBox.Y2 - pageImageBox.Y1))
+				if (!renderingSurface.CanReuseBuffer(pageImageBox.X2 - pageImageBox.X1, pageImageBox.Y2 - pageImageBox.Y1))
 				{
 					throw new ArgumentException(Messages.ATTEMPTING_TO_SET_INCORRECT_SIZE_TO_PDFREADERSETTINGS + Environment.NewLine
 						+ string.Format(Messages.RENDERING_SURFACE_SIZE, renderingSurface.Width, renderingSurface.Height) + Environment.NewLine
@@ -335,7 +335,7 @@ namespace MivaFen.Rendering
 			}
 
 			ManualResetEventSlim[] events = null;
-			// A count of 0 is treated as 1 for SelectLine. It still picks the single-threaded tile
+			// A count of 0 is treated as 1 for CreateRenderers. It still picks the single-threaded tile
 			// renderer in the switch and the inline parse path below.
 			int numberOfThreads = settings.RenderThreadCount;
 			if (numberOfThreads == 0)
@@ -343,7 +343,7 @@ namespace MivaFen.Rendering
 				numberOfThreads = 1;
 			}
 
-			renderingSurface.SelectLine(numberOfThreads);
+			renderingSurface.CreateRenderers(numberOfThreads);
 
 			// A page that belongs to no document gets index -1.
 			int pageIndex = _page.Document != null ? _page.Document.Pages.IndexOf(_page) : -1;
@@ -396,7 +396,7 @@ namespace MivaFen.Rendering
 				}
 				else
 				{
-					settings.RenderingSurface.BaseSurface.SelectBitmap();
+					settings.RenderingSurface.BaseSurface.PostProcess();
 				}
 			}
 			else
@@ -435,7 +435,7 @@ namespace MivaFen.Rendering
 				}
 				else
 				{
-					settings.RenderingSurface.BaseSurface.SelectBitmap();
+					settings.RenderingSurface.BaseSurface.PostProcess();
 				}
 
 				// An UnhandledException error always throws. Other scheduler errors throw only
@@ -711,7 +711,7 @@ namespace MivaFen.Rendering
 				renderingSurface = new PdfRgbaByteRenderingSurface(pageImageBox.X1, pageImageBox.Y1, pageImageBox.X2 - pageImageBox.X1, pageImageBox.Y2 - pageImageBox.Y1);
 			}
 
-			if (!renderingSurface.SortImage(pageImageBox.X2 - pageImageBox.X1, pageImageBox.Y2 - pageImageBox.Y1))
+			if (!renderingSurface.CanReuseBuffer(pageImageBox.X2 - pageImageBox.X1, pageImageBox.Y2 - pageImageBox.Y1))
 			{
 				throw new ArgumentException(Messages.ATTEMPTING_TO_SET_INCORRECT_SIZE_TO_PDFREADERSETTINGS + Environment.NewLine
 					+ string.Format(Messages.RENDERING_SURFACE_SIZE, renderingSurface.Width, renderingSurface.Height) + Environment.NewLine + string.Format(Messages.RENDERING_IMAGE_SIZE, pageImageBox.Width, pageImageBox.Height)
@@ -734,7 +734,7 @@ namespace MivaFen.Rendering
 			}
 			else
 			{
-				renderingSurface.BaseSurface.SelectBitmap();
+				renderingSurface.BaseSurface.PostProcess();
 			}
 
             //save
@@ -777,7 +777,7 @@ namespace MivaFen.Rendering
 				}
 			}
 
-			PngEncoder encoder = new PngEncoder(renderingSurface.Width, renderingSurface.Height, renderingSurface, renderingSurface.EnableXmlFile);
+			PngEncoder encoder = new PngEncoder(renderingSurface.Width, renderingSurface.Height, renderingSurface, renderingSurface.BitmapLength);
 			encoder.BitsPerComponent = bitDepth;
 			encoder.Encode(stream);
 		}
@@ -804,20 +804,20 @@ namespace MivaFen.Rendering
 						PdfBlackWhiteStripRenderingSurface blackWhite = settings.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
 						// A caller surface of the wrong size is replaced by a new one of the drawn
 						// size, and the replacement is stored in settings.
-						if (!blackWhite.SortImage(renderingSurface.Width, renderingSurface.Height))
+						if (!blackWhite.CanReuseBuffer(renderingSurface.Width, renderingSurface.Height))
 						{
 							blackWhite = new PdfBlackWhiteStripRenderingSurface(renderingSurface.Width, renderingSurface.Height);
 							settings.RenderingSurface = blackWhite;
 						}
 						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfGray8StripRenderingSurface, blackWhite);
-						decodedStream = blackWhite.ShowPlugin();
+						decodedStream = blackWhite.CreateStream();
 						((PdfStripMemoryStream)decodedStream).RowLength = (renderingSurface.Width + 7) / 8;
 						renderingSurface = blackWhite;
 					}
 					else
 					{
 						PdfBlackWhiteRenderingSurface blackWhite = settings.RenderingSurface as PdfBlackWhiteRenderingSurface;
-						if (!blackWhite.SortImage(renderingSurface.Width, renderingSurface.Height))
+						if (!blackWhite.CanReuseBuffer(renderingSurface.Width, renderingSurface.Height))
 						{
 							blackWhite = new PdfBlackWhiteRenderingSurface(renderingSurface.Width, renderingSurface.Height);
 							settings.RenderingSurface = blackWhite;
@@ -825,7 +825,7 @@ namespace MivaFen.Rendering
 
 						blackWhite.Bounds = new BoundingBox(0, 0, renderingSurface.Width, renderingSurface.Height);
 						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfByteRenderingSurface, blackWhite);
-						decodedStream = blackWhite.ShowPlugin();
+						decodedStream = blackWhite.CreateStream();
 						renderingSurface = blackWhite;
 					}
 
@@ -844,7 +844,7 @@ namespace MivaFen.Rendering
 			}
 			else
 			{
-				encoder = new TiffEncoder(renderingSurface.Width, renderingSurface.Height, renderingSurface, renderingSurface.EnableXmlFile);
+				encoder = new TiffEncoder(renderingSurface.Width, renderingSurface.Height, renderingSurface, renderingSurface.BitmapLength);
 			}
 			// The resolution tags come from InfoDpiX and InfoDpiY, truncated, so 299.9 is written
 			// as 299.

@@ -197,10 +197,10 @@ namespace MivaFen.Rendering
         internal virtual void RemoveProject(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
             PdfStandardRectangle pageBox, PdfRendererSettings settings, int rotation, double userUnit)
         {
-            // RebuildAssembly is the inverse of LoadImage. On an ARGB surface it decides whether
+            // IsNativeFormat is the inverse of LoadImage. On an ARGB surface it decides whether
             // UpdateGroup flattens pixels onto white.
             renderingSurface.Clear(settings.BackgroundColor);
-            renderingSurface.RebuildAssembly = !settings.LoadImage;
+            renderingSurface.IsNativeFormat = !settings.LoadImage;
 
             // Moves the bounds to the origin while keeping their size. For example, (100, 200,
             // 700, 1000) becomes (0, 0, 600, 800).

@@ -65,7 +65,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             get { return interpolate; }
         }
 
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             // Writes the image's stream as it is, not decoded pixels.
             this.visualImage.ImageStream.WriteTo(stream);

@@ -92,19 +92,19 @@ namespace MivaFen.Rendering.RenderingSurfaces
             Array.Copy(span, spanOffset, this.bitmap, index, width * this.channelCount);
         }
 
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             stream.Write(this.bitmap, 0, this.bitmap.Length);
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             // True when a width by height image with this channel count fits in the current
             // buffer.
             return (width * height * this.channelCount <= this.bitmap.Length);
         }
 
-        internal override void ChangeResource(object bitmap)
+        internal override void SetBitmap(object bitmap)
         {
             this.bitmap = (byte[])bitmap;
         }

@@ -26,12 +26,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         public PdfArgbIntRenderingSurface()
         {                        
             // Allocates an empty 0×0 bitmap.
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfArgbIntRenderingSurface(int x, int y, int width, int height)
         {  
-            UnregisterStub(x, y, width, height);             
+            AllocateBitmap(x, y, width, height);             
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             // Allocates a fresh zeroed bitmap of width × height, so every pixel starts fully
             // transparent.
@@ -102,9 +102,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal override void UpdateGroup()
         {
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
-                // Runs only when RebuildAssembly is set. Each partly transparent pixel is flattened onto
+                // Runs only when IsNativeFormat is set. Each partly transparent pixel is flattened onto
                 // white and made opaque. For example, a = 128 and r = 0 gives (0 + 128·255) >> 8 =
                 // 127. A fully transparent pixel becomes opaque white.
                 for (int i = 0; i < bitmap.Length; i++)
@@ -169,7 +169,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             // The count is in pixels. Up to 8192 pixels fill the 32768-byte buffer as R, G, B, A.
             // For example, 10000 pixels are written as 8192 and then 1808.
@@ -197,12 +197,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             return width * height <= bitmap.Length;
        }
 
-        internal override void ChangeResource(object bitmap)
+        internal override void SetBitmap(object bitmap)
         {
             this.bitmap = (int[])bitmap;
         }

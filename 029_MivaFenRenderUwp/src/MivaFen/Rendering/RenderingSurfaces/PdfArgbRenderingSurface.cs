@@ -76,10 +76,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// </summary>
         public T[] Bitmap { get { return this.bitmap as T[]; } }
 
-        internal override bool RebuildAssembly
+        internal override bool IsNativeFormat
         {
-            get { return this.baseSurface.RebuildAssembly; }
-            set { this.baseSurface.RebuildAssembly = value; }
+            get { return this.baseSurface.IsNativeFormat; }
+            set { this.baseSurface.IsNativeFormat = value; }
         }
 
         #endregion
@@ -87,12 +87,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         #region Methods
 
         /// <summary>
-        /// Re-reads the inner array after the reset, because UnregisterStub replaces the buffer and the
+        /// Re-reads the inner array after the reset, because AllocateBitmap replaces the buffer and the
         /// cached reference would otherwise go stale.
         /// </summary>
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
-            this.baseSurface.UnregisterStub(x, y, width, height);
+            this.baseSurface.AllocateBitmap(x, y, width, height);
 
             if (typeof(T) == typeof(byte))
             {
@@ -104,14 +104,14 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override RenderingSurfaceStream ShowPlugin()
+        internal override RenderingSurfaceStream CreateStream()
         {
-            return this.baseSurface.ShowPlugin();
+            return this.baseSurface.CreateStream();
         }
 
-        internal override bool SortImage(int stackId, int flag)
+        internal override bool CanReuseBuffer(int stackId, int flag)
         {
-            return this.baseSurface.SortImage(stackId, flag);
+            return this.baseSurface.CanReuseBuffer(stackId, flag);
         }
 
 
@@ -125,7 +125,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Writes rows to the stream: byte buffers get each pixel rotated left by one byte, int
         /// buffers get bytes 0 and 2 swapped.
         /// </summary>
-        internal override void CleanServer(Stream toClipboard, int[] argbPalette, int[] cmykPalette)
+        internal override void WriteTiffStrips(Stream toClipboard, int[] argbPalette, int[] cmykPalette)
         {
             int width = this.Bounds.Width;
             int height = this.Bounds.Height;

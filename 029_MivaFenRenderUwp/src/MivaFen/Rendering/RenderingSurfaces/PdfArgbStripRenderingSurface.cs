@@ -46,20 +46,20 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 pixelSize = 1;
             }
 
-            // With no bitmap supplied, UnregisterStub sets up the storage and bounds for the given
+            // With no bitmap supplied, AllocateBitmap sets up the storage and bounds for the given
             // rectangle.
             if (bitmap == null)
             {
-                UnregisterStub(x, y, width, height);
+                AllocateBitmap(x, y, width, height);
             }
 
             hasAlphaChannel = true;
             channelCount = 4;
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
-            base.UnregisterStub(x, y, width, height);
+            base.AllocateBitmap(x, y, width, height);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -100,10 +100,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         /// <summary>
         /// Rotates each byte pixel by one position, so the last byte moves to the front; when
-        /// RebuildAssembly is set, then blends partly transparent pixels onto white and makes them
+        /// IsNativeFormat is set, then blends partly transparent pixels onto white and makes them
         /// opaque.
         /// </summary>
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             if (typeof(T) == typeof(byte))
             {
@@ -127,7 +127,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
                 // This pass reads alpha from line[i], so it depends on the rotation above having
                 // run first.
-                if (RebuildAssembly)
+                if (IsNativeFormat)
                 {
                     byte a;
                     byte g;
@@ -174,7 +174,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             {
                 var bitmap = Bitmap as int[][];
 
-                if (RebuildAssembly)
+                if (IsNativeFormat)
                 {
                     byte a;
                     byte r;
@@ -218,7 +218,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Reports whether the bitmap has at least y rows and enough row elements for x pixels.
         /// </summary>
-        internal override bool SortImage(int x, int y)
+        internal override bool CanReuseBuffer(int x, int y)
         {
             T[][] bitmap = Bitmap;
             return !(bitmap.Length < y || bitmap[0].Length < x * pixelSize);
@@ -303,7 +303,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Writes one uncompressed TIFF row per line and records where each row starts and how long
         /// it is. The offsets are cast to int, so the stream position must stay below 2 GB.
         /// </summary>
-        internal override void CleanServer(Stream outputStream, int[] lineOffsets, int[] lineLengths)
+        internal override void WriteTiffStrips(Stream outputStream, int[] lineOffsets, int[] lineLengths)
         {
             int width = Width * 4;
             byte temp;
@@ -359,7 +359,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         /// <summary>
         /// Fills buffer starting at offset with one row in the same RGBA byte order that
-        /// CleanServer writes. count is not used.
+        /// WriteTiffStrips writes. count is not used.
         /// </summary>
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public override void ReadProcessedImageLine(int y, byte[] buffer, int offset, int count)

@@ -26,15 +26,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfBgrRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfBgrRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             // Reallocation discards all existing pixels; a 10 x 4 surface gets a 120-byte buffer.
             bitmap = new byte[width * height * 3];
@@ -43,12 +43,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(int count)
+        internal override void CreateRenderers(int count)
         {
-            pathInstance = new RgbSurfaceRenderer[count];
+            renderers = new RgbSurfaceRenderer[count];
             for (int i = 0; i < count; i++)
             {
-                pathInstance[i] = new RgbSurfaceRenderer(this);
+                renderers[i] = new RgbSurfaceRenderer(this);
             }
         }
 
@@ -111,31 +111,31 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void ReduceComponent(Stream output)
+        internal override void WriteRaw(Stream output)
         {
             output.Write(bitmap, 0, Width * Height * 3);
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             // Reports whether the existing buffer is large enough to be reused for the new size
             // without reallocating.
             return width * height * 3 <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object data)
+        internal override void SetBitmap(object data)
         {
             // The array is taken by reference, not copied, and must be a byte[]; its length is not
             // checked against Bounds.
             bitmap = (byte[])data;
         }
 
-        internal override int InsertWindow()
+        internal override int GetImageByteCount()
         {
             return Bounds.Height * Bounds.Width * 3;
         }
 
-        internal override void CleanServer(Stream output, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteTiffStrips(Stream output, int[] stripOffsets, int[] stripByteCounts)
         {
             // swap the red and blue channels
             var height = Bounds.Height;
@@ -160,7 +160,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void GenerateServer(Stream output, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteCompressedTiffStrips(Stream output, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
         {
             // swap the red and blue channels
             var data = Bitmap;

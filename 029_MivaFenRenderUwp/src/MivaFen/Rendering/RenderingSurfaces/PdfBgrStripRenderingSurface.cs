@@ -38,7 +38,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             if (bitmap == null)
             {
-                UnregisterStub(x, y, width, height);
+                AllocateBitmap(x, y, width, height);
             }
 
             hasAlphaChannel = false;
@@ -48,18 +48,18 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Creates x PdfRgbStripRenderingWorkerThreadInfo entries, each bound to this surface.
         /// </summary>
-        internal override void SelectLine(int x)
+        internal override void CreateRenderers(int x)
         {
-            pathInstance = new PdfRgbStripRenderingWorkerThreadInfo[x];
+            renderers = new PdfRgbStripRenderingWorkerThreadInfo[x];
             for (int i = 0; i < x; i++)
             {
-                pathInstance[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
+                renderers[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
             }
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
-            base.UnregisterStub(x, y, width, height);
+            base.AllocateBitmap(x, y, width, height);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -82,7 +82,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Swaps bytes 0 and 2 in every pixel and nothing else.
         /// </summary>
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             byte r;
 
@@ -97,7 +97,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int x, int y)
+        internal override bool CanReuseBuffer(int x, int y)
         {
             byte[][] bitmap = Bitmap;
             return !(bitmap.Length < y || bitmap[0].Length < x * pixelSize);
@@ -138,7 +138,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return bitmap;
         }
 
-        internal override void CleanServer(Stream outputStream, int[] lineOffsets, int[] lineLengths)
+        internal override void WriteTiffStrips(Stream outputStream, int[] lineOffsets, int[] lineLengths)
         {
             int width = Width * 3;
             byte temp;
@@ -166,7 +166,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Compresses each row on its own. The bitmap is swapped in place before encoding and
         /// swapped back afterwards, so it is only changed while this runs.
         /// </summary>
-        internal override void GenerateServer(Stream outputStream, TiffCompression compression, int[] imageIndexes, int[] imageLengths)
+        internal override void WriteCompressedTiffStrips(Stream outputStream, TiffCompression compression, int[] imageIndexes, int[] imageLengths)
         {
             int width = Bounds.Width * 3;
             int height = Bounds.Height;

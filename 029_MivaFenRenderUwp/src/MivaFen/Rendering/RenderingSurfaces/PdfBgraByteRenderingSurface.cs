@@ -20,12 +20,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfBgraByteRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfBgraByteRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
         #endregion
@@ -36,7 +36,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Resets the surface to a new, cleared buffer and sets its bounds; any earlier pixel data
         /// is dropped.
         /// </summary>
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             hasAlphaChannel = true;
             bitmap = new byte[width*height*4];
@@ -49,12 +49,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Creates one PdfByteRenderingWorkerThreadInfo per requested slot, each bound to this surface; a count of
         /// zero leaves an empty set.
         /// </summary>
-        internal override void SelectLine(int count)
+        internal override void CreateRenderers(int count)
         {
-            pathInstance = new PdfByteRenderingWorkerThreadInfo[count];
+            renderers = new PdfByteRenderingWorkerThreadInfo[count];
             for (int index = 0; index < count; index++)
             {
-                pathInstance[index] = new PdfByteRenderingWorkerThreadInfo(this);
+                renderers[index] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 
@@ -78,12 +78,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Does nothing unless RebuildAssembly is set. Otherwise it blends each pixel over white and
+        /// Does nothing unless IsNativeFormat is set. Otherwise it blends each pixel over white and
         /// makes it opaque, keeping BGRA order.
         /// </summary>
         public override void ConvertFromBgra()
         {
-            if (!RebuildAssembly)
+            if (!IsNativeFormat)
             {
                 return;
             }
@@ -136,12 +136,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Turns RGBA bytes into BGRA in place. With RebuildAssembly set, non-opaque pixels are also
+        /// Turns RGBA bytes into BGRA in place. With IsNativeFormat set, non-opaque pixels are also
         /// blended over white; otherwise only R and B are swapped.
         /// </summary>
         public override void ConvertFromRgba()
         {
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
                 int index = 0;
                 int bytemax = bitmap.Length;
@@ -242,7 +242,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Writes the pixels row by row in R, G, B, A order, reusing one row buffer.
         /// </summary>
-        internal override void ReduceComponent(Stream toClipboard)
+        internal override void WriteRaw(Stream toClipboard)
         {
             int index = 0;
 
@@ -293,12 +293,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// True when a stackId by flag block of 4-byte pixels fits in the buffer.
         /// </summary>
-        internal override bool SortImage(int stackId, int flag)
+        internal override bool CanReuseBuffer(int stackId, int flag)
         {
             return stackId*flag*4 <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object resource)
+        internal override void SetBitmap(object resource)
         {
             bitmap = (byte[]) resource;
         }

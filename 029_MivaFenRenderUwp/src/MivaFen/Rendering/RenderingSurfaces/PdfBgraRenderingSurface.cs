@@ -83,22 +83,22 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool RebuildAssembly
+        internal override bool IsNativeFormat
         {
             get
             {
-                return baseSurface.RebuildAssembly;
+                return baseSurface.IsNativeFormat;
             }
 
             set
             {
-                baseSurface.RebuildAssembly = value;
+                baseSurface.IsNativeFormat = value;
             }
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
-            baseSurface.UnregisterStub(x, y, width, height);
+            baseSurface.AllocateBitmap(x, y, width, height);
             if (typeof(T) == typeof(byte))
             {
                 // Reallocating replaces the backing array, so the cached reference must be fetched
@@ -111,17 +111,17 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override RenderingSurfaceStream ShowPlugin()
+        internal override RenderingSurfaceStream CreateStream()
         {
-            return baseSurface.ShowPlugin();
+            return baseSurface.CreateStream();
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return baseSurface.SortImage(width, height);
+            return baseSurface.CanReuseBuffer(width, height);
         }
 
-        internal override void CleanServer(Stream output, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteTiffStrips(Stream output, int[] stripOffsets, int[] stripByteCounts)
         {
             // swap the red and blue channels
             var width = Bounds.Width;

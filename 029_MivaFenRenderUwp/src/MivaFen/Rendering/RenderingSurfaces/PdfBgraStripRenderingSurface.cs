@@ -45,16 +45,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             if (bitmap == null)
             {
-                UnregisterStub(x, y, width, height);
+                AllocateBitmap(x, y, width, height);
             }
 
             hasAlphaChannel = true;
             channelCount = 4;
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
-            base.UnregisterStub(x, y, width, height);
+            base.AllocateBitmap(x, y, width, height);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -91,11 +91,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Swaps bytes 0 and 2 of every byte pixel. When RebuildAssembly is set, partly transparent
+        /// Swaps bytes 0 and 2 of every byte pixel. When IsNativeFormat is set, partly transparent
         /// pixels are first blended onto white, opaque pixels only get the swap, and alpha ends at
         /// 255. The int path reverses the byte order of each packed value.
         /// </summary>
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             byte a;
             byte b;
@@ -107,7 +107,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             {
                 var bitmap = Bitmap as byte[][];
 
-                if (RebuildAssembly)
+                if (IsNativeFormat)
                 {
                     for (int i = 0; i < bitmap.Length; i++)
                     {
@@ -174,7 +174,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
                 var bitmap = Bitmap as int[][];
 
-                if (RebuildAssembly)
+                if (IsNativeFormat)
                 {
                     for (int i = 0; i < bitmap.Length; i++)
                     {
@@ -226,7 +226,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int x, int y)
+        internal override bool CanReuseBuffer(int x, int y)
         {
             T[][] bitmap = Bitmap;
             return !(bitmap.Length < y || bitmap[0].Length < x * pixelSize);
@@ -265,7 +265,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return bitmap;
         }
 
-        internal override void CleanServer(Stream outputStream, int[] lineOffsets, int[] lineLengths)
+        internal override void WriteTiffStrips(Stream outputStream, int[] lineOffsets, int[] lineLengths)
         {
             int width = Width * 4;
             byte temp;

@@ -23,15 +23,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfBlackWhiteRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfBlackWhiteRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
-        internal override long EnableXmlFile
+        internal override long BitmapLength
         {
             get { return (Bounds.Width + 7) / 8 * Bounds.Height; }
         }
@@ -56,7 +56,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             hasAlphaChannel = false;
             // Reallocation also resets the binarization filter to Floyd–Steinberg dithering,
@@ -80,32 +80,32 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void ReduceComponent(Stream output)
+        internal override void WriteRaw(Stream output)
         {
             output.Write(bitmap, 0, bitmap.Length);
         }
 
-        internal override RenderingSurfaceStream ShowPlugin()
+        internal override RenderingSurfaceStream CreateStream()
         {
             return new BlackWhiteSurfaceStream(this);
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             return (width + 7) / 8 * height <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object data)
+        internal override void SetBitmap(object data)
         {
             bitmap = (byte[])data;
         }
 
-        internal override int InsertWindow()
+        internal override int GetImageByteCount()
         {
             return 0;
         }
 
-        internal override void CleanServer(Stream output, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteTiffStrips(Stream output, int[] stripOffsets, int[] stripByteCounts)
         {
             // convert surface to the image data
             var ccittEncoder = new MivaFen.Imaging.Tiff.CcittEncoder(Bounds.Width, Bounds.Height, new MemoryStream(Bitmap), true);

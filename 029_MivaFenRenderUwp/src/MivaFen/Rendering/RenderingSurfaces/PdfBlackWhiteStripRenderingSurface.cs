@@ -44,14 +44,14 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             if (bitmap == null)
             {
-                UnregisterStub(x, y, width, height);
+                AllocateBitmap(x, y, width, height);
             }
 
             hasAlphaChannel = false;
             channelCount = 1;
         }
 
-        internal override long EnableXmlFile
+        internal override long BitmapLength
         {
             get
             {
@@ -69,7 +69,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             set
             {
-                // Null is rejected so a filter is always set; UnregisterStub installs the default.
+                // Null is rejected so a filter is always set; AllocateBitmap installs the default.
                 if (value == null)
                 {
                     throw new ArgumentNullException("BinarizationFilter");
@@ -79,7 +79,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             hasAlphaChannel = false;
             binarizationFilter = new PdfFloydSteinbergDitheringFilter();
@@ -112,7 +112,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int x, int y)
+        internal override bool CanReuseBuffer(int x, int y)
         {
             byte[][] bitmap = Bitmap;
             int stride = (x + 7) >> 3;
@@ -120,7 +120,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return !(bitmap.Length < y || bitmap[0].Length < stride);
         }
 
-        internal override void ReduceComponent(Stream outputStream)
+        internal override void WriteRaw(Stream outputStream)
         {
             byte[][] bitmap = Bitmap;
             int stride = (Width + 7) >> 3;
@@ -132,12 +132,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override RenderingSurfaceStream ShowPlugin()
+        internal override RenderingSurfaceStream CreateStream()
         {
             return new PdfStripMemoryStream(this);
         }
 
-        internal override void CleanServer(Stream outputStream, int[] lineOffsets, int[] lineLengths)
+        internal override void WriteTiffStrips(Stream outputStream, int[] lineOffsets, int[] lineLengths)
         {
             byte[][] bitmap = Bitmap;
 

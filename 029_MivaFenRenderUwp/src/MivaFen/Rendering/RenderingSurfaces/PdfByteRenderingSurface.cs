@@ -58,7 +58,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             ConvertFromRgba();
         }

@@ -17,7 +17,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
     {
         public PdfGray8RenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         public PdfGray8RenderingSurface(int width, int height)
@@ -30,10 +30,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfGray8RenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             bitmap = new byte[width * height];
             channelCount = 1;
@@ -41,16 +41,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
             Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(int count)
+        internal override void CreateRenderers(int count)
         {
-            pathInstance = new PdfGray8RenderingWorkerThreadInfo[count];
+            renderers = new PdfGray8RenderingWorkerThreadInfo[count];
             for (int i = 0; i < count; i++)
             {
-                pathInstance[i] = new PdfGray8RenderingWorkerThreadInfo(this);
+                renderers[i] = new PdfGray8RenderingWorkerThreadInfo(this);
             }
         }
 
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             // do nothing
         }
@@ -92,12 +92,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             return bitmap.Length >= width * height;
         }
 
-        internal override void ReduceComponent(Stream output)
+        internal override void WriteRaw(Stream output)
         {
             output.Write(bitmap, 0, Width * Height);
         }
@@ -366,12 +366,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return new PdfGray8MaskRenderer(this);
         }
 
-        internal override int InsertWindow()
+        internal override int GetImageByteCount()
         {
             return Bounds.Height * Bounds.Width;
         }
 
-        internal override void CleanServer(Stream output, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteTiffStrips(Stream output, int[] stripOffsets, int[] stripByteCounts)
         {
             int width = Bounds.Width;
             int height = Bounds.Height;
@@ -381,7 +381,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             output.Write(bitmap, 0, width * height);
         }
 
-        internal override void GenerateServer(Stream output, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
+        internal override void WriteCompressedTiffStrips(Stream output, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
         {
             int width = Bounds.Width;
             int height = Bounds.Height;

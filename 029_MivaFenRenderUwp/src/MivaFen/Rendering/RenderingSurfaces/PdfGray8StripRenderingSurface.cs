@@ -41,26 +41,26 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 			if (bitmap == null)
 			{
-				UnregisterStub(x, y, width, height);
+				AllocateBitmap(x, y, width, height);
 			}
 
 			hasAlphaChannel = false;
 			channelCount = 1;
 		}
 
-		internal override void SelectLine(int length)
+		internal override void CreateRenderers(int length)
 		{
-			pathInstance = new PdfGray8StripRenderingWorkerThreadInfo[length];
+			renderers = new PdfGray8StripRenderingWorkerThreadInfo[length];
 
 			for (int i = 0; i < length; i++)
 			{
-				pathInstance[i] = new PdfGray8StripRenderingWorkerThreadInfo(this);
+				renderers[i] = new PdfGray8StripRenderingWorkerThreadInfo(this);
 			}
 		}
 
-		internal override void UnregisterStub(int x, int y, int width, int height)
+		internal override void AllocateBitmap(int x, int y, int width, int height)
 		{
-			base.UnregisterStub(x, y, width, height);
+			base.AllocateBitmap(x, y, width, height);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -81,11 +81,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		{
 		}
 
-		internal override void SelectBitmap()
+		internal override void PostProcess()
 		{
 		}
 
-		internal override bool SortImage(int width, int height)
+		internal override bool CanReuseBuffer(int width, int height)
 		{
 			byte[][] bitmap = Bitmap;
 
@@ -123,7 +123,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return converter;
 		}
 
-		internal override void ReduceComponent(Stream stream)
+		internal override void WriteRaw(Stream stream)
 		{
 			// using a local reference for the destiny bitmap should be faster
 			byte[][] bitmapToWrite = Bitmap;
@@ -455,7 +455,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return new StripMaskSurfaceRenderer(this);
 		}
 
-		internal override void CleanServer(Stream streams, int[] length, int[] streamsId)
+		internal override void WriteTiffStrips(Stream streams, int[] length, int[] streamsId)
 		{
 			int width = Width;
 
@@ -473,7 +473,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 		}
 
-		internal override void GenerateServer(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
+		internal override void WriteCompressedTiffStrips(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
 		{
 			int width = Bounds.Width;
 			int height = Bounds.Height;

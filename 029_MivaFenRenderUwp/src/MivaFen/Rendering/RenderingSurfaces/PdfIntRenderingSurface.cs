@@ -25,15 +25,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         }
 
-        internal override void SelectLine(int threadCount)
+        internal override void CreateRenderers(int threadCount)
         {
             // Creates one helper per thread index, from 0 to threadCount − 1, and each one is
             // bound to this surface.
             MivaFen.Render.Uwp.SurfaceRenderer[] helpers = new MivaFen.Render.Uwp.ArgbSurfaceRenderer[threadCount];
-            pathInstance = helpers;
+            renderers = helpers;
             for (int i = 0; i < threadCount; i++)
             {
-                pathInstance[i] = new MivaFen.Render.Uwp.ArgbSurfaceRenderer(this);
+                renderers[i] = new MivaFen.Render.Uwp.ArgbSurfaceRenderer(this);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void SelectBitmap()
+        internal override void PostProcess()
         {
             UpdateGroup();
         }

@@ -21,10 +21,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
     public abstract class PdfRenderingSurface: IImageDataProvider
     {    
         /// <summary>
-        /// Filled by SelectLine overrides. DetachActivator indexes it directly, so an index must be
-        /// below the count given to SelectLine.
+        /// Filled by CreateRenderers overrides. GetRenderer indexes it directly, so an index must be
+        /// below the count given to CreateRenderers.
         /// </summary>
-        internal SurfaceRenderer[] pathInstance;
+        internal SurfaceRenderer[] renderers;
 
         /// <summary>
         /// Type of rendering surface.
@@ -42,16 +42,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsable(EditorBrowsableState.Never)]
         public BoundingBox Bounds;
 
-        private bool userDataHeader; //using native format for pixel data?
+        private bool isNativeFormat; //using native format for pixel data?
 
         /// <summary>
         /// Whether this surface has alpha channel?
         /// </summary>
         protected bool hasAlphaChannel;
 
-        private bool valuesEnabled; //is isolated group transparency flag.
-        private bool parentCancel; //knockout group transparency flag.
-        private double parentAddress; //alpha value from group rendering.
+        private bool isIsolated; //is isolated group transparency flag.
+        private bool isKnockout; //knockout group transparency flag.
+        private double groupAlpha; //alpha value from group rendering.
         
         /// <summary>
         /// A surface that holds actual pixel data
@@ -63,7 +63,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Holds the handle from the parameterless Pin(). Only the latest one is kept, so each
         /// Pin() needs its Unpin() before the next call.
         /// </summary>
-        private GCHandle filterAvailable;
+        private GCHandle pinHandle;
 
         /// <summary>
         /// Creates surface, which holds its own pixel data.
@@ -139,7 +139,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Number of elements in underlying array, which holds bitmap data.
         /// </summary>
-        internal virtual long EnableXmlFile
+        internal virtual long BitmapLength
         {
             // Computed in long so that large pages do not overflow. For example, 30000 x 30000 x 4
             // is 3.6 billion, which is above int.MaxValue.
@@ -150,15 +150,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// When filter renders to image, if it is set to true, filter assumes that pixes contained on this surface 
         /// are native and are in same format as destination surface.
         /// </summary>
-        internal virtual bool RebuildAssembly
+        internal virtual bool IsNativeFormat
         {
             get
             {
-                return userDataHeader;
+                return isNativeFormat;
             }
             set
             {
-                userDataHeader = value;
+                isNativeFormat = value;
             }
         }
 
@@ -177,10 +177,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public bool IsIsolated
         {
-            get { return valuesEnabled; }
+            get { return isIsolated; }
             set
             {
-                valuesEnabled = value;
+                isIsolated = value;
             }
         }
 
@@ -190,8 +190,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public bool IsKnockout
         {
-            get { return parentCancel; }
-            set { parentCancel = value; }
+            get { return isKnockout; }
+            set { isKnockout = value; }
         }
 
 
@@ -201,10 +201,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public double Alpha
         {
-            get { return parentAddress; }
+            get { return groupAlpha; }
             set
             {
-                parentAddress = value;
+                groupAlpha = value;
             }
         }
 
@@ -229,7 +229,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // Passes origin 0,0. An override that rebuilds Bounds from these arguments, as the RGB
             // surface does, also moves the surface back to the origin and drops its pixels.
-            UnregisterStub(0, 0, width, height);
+            AllocateBitmap(0, 0, width, height);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         }
 
-        internal virtual void UnregisterStub(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal virtual void AllocateBitmap(int x, int y, int width, int height)
         {
 
         }
@@ -288,20 +288,20 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
         }
 
-        internal virtual void SelectLine(int nodeInitialized)
+        internal virtual void CreateRenderers(int count)
         {
 
         }
 
         /// <summary>
-        /// No range check here; the index must lie within the array built by SelectLine.
+        /// No range check here; the index must lie within the array built by CreateRenderers.
         /// </summary>
-        internal SurfaceRenderer DetachActivator(int nodeInitialized)
+        internal SurfaceRenderer GetRenderer(int index)
         {
-            return pathInstance[nodeInitialized];
+            return renderers[index];
         }
 
-        internal virtual void SelectBitmap()
+        internal virtual void PostProcess()
         {
 
         }
@@ -334,14 +334,14 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Creates mask surface with the specified bounds.
         /// </summary>
         /// <returns>Mask surface</returns>
-        internal virtual IMaskRenderingSurface DisconnectBookmark(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal virtual IMaskRenderingSurface CreateMaskSurface(int x, int y, int width, int height)
         {
-            return new PdfGray8RenderingSurface(nodeInitialized, nextData, childId, sessionLength);
+            return new PdfGray8RenderingSurface(x, y, width, height);
         }
 
-        internal virtual PdfRenderingSurface PublishReference(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal virtual PdfRenderingSurface PublishReference(int x, int y, int width, int height)
         {
-            return new PdfArgbIntRenderingSurface(nodeInitialized, nextData, childId, sessionLength);
+            return new PdfArgbIntRenderingSurface(x, y, width, height);
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // The handle is stored so that Unpin() can free it. A second call before Unpin()
             // replaces the stored handle.
-            return Pin(out filterAvailable);
+            return Pin(out pinHandle);
         }
 
         /// <summary>
@@ -403,8 +403,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
         public void Unpin()
         {
             // Allow gc to move the memory buffer again.
-            if (this.filterAvailable.IsAllocated)
-                this.filterAvailable.Free();
+            if (this.pinHandle.IsAllocated)
+                this.pinHandle.Free();
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         }
 
-        internal virtual void ReduceComponent(Stream nodeInitialized)
+        internal virtual void WriteRaw(Stream stream)
         {
 
         }
@@ -535,7 +535,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             {
                 case PdfPageImageFormat.Png:
                     {
-                        AttachIcon(this, settings, stream);
+                        SavePng(this, settings, stream);
                         break;
                     }
                 case PdfPageImageFormat.Tiff:
@@ -544,28 +544,28 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     {
                         // The format's numeric value is passed on and reaches EncodeFrame.
                         // Black-and-white output replaces it with 0.
-                        EnableForm(this, settings, stream, (int)format);
+                        SaveTiff(this, settings, stream, (int)format);
                         break;
                     }
                 default:
                     // Any other format writes the raw pixel buffer with no image header. The base
-                    // ReduceComponent writes nothing.
-                    ReduceComponent(stream);
+                    // WriteRaw writes nothing.
+                    WriteRaw(stream);
                     break;
             }
         }
 
-        internal virtual RenderingSurfaceStream ShowPlugin()
+        internal virtual RenderingSurfaceStream CreateStream()
         {
             return null;
         }
 
-        internal virtual bool SortImage(int nodeInitialized, int nextData)
+        internal virtual bool CanReuseBuffer(int width, int height)
         {
             throw new NotImplementedException();
         }
 
-        internal virtual void ChangeResource(object nodeInitialized)
+        internal virtual void SetBitmap(object data)
         {
         }
 
@@ -585,18 +585,18 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return (this.Bounds.Height);
         }
 
-        internal virtual int InsertWindow()
+        internal virtual int GetImageByteCount()
         {
             // Assumes four bytes per pixel whatever the channel count. The RGB surface overrides
             // this with three.
             return (this.Bounds.Height * this.Bounds.Width * 4);
         }
 
-        internal virtual void CleanServer(Stream nodeInitialized, int[] nextData, int[] childId)
+        internal virtual void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
         {
         }
 
-        internal virtual void GenerateServer(Stream nodeInitialized, TiffCompression nextData, int[] childId, int[] sessionLength)
+        internal virtual void WriteCompressedTiffStrips(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
         {
         }
 
@@ -618,33 +618,33 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Encodes PNG at 8 bits per component, unless the settings name a black-and-white
         /// rendering surface.
         /// </summary>
-        private void AttachIcon(PdfRenderingSurface nodeInitialized, PdfRendererSettings nextData, Stream childId)
+        private void SavePng(PdfRenderingSurface surface, PdfRendererSettings settings, Stream stream)
         {
             int bitsPerChannel = 8;
-            if (nextData != null)
+            if (settings != null)
             {
-                if (nextData.RenderingSurface != null)
+                if (settings.RenderingSurface != null)
                 {
-                    if (nextData.RenderingSurface.Type == PdfRenderingSurfaceType.BlackWhite)
+                    if (settings.RenderingSurface.Type == PdfRenderingSurfaceType.BlackWhite)
                     {
                         // The black-and-white target first receives the binarized pixels of this
                         // surface. That target is then encoded at 1 bit per component instead of
                         // the source.
                         bitsPerChannel = 1;
-                        PdfBlackWhiteRenderingSurface bwSurface = nextData.RenderingSurface as PdfBlackWhiteRenderingSurface;
+                        PdfBlackWhiteRenderingSurface bwSurface = settings.RenderingSurface as PdfBlackWhiteRenderingSurface;
                         if (bwSurface != null)
                         {
-                            bwSurface.BinarizationFilter.RebuildActivity(nodeInitialized as PdfByteRenderingSurface, bwSurface);
-                            nodeInitialized = (bwSurface);
+                            bwSurface.BinarizationFilter.RebuildActivity(surface as PdfByteRenderingSurface, bwSurface);
+                            surface = (bwSurface);
                         }
                         else
                         {
-                            PdfBlackWhiteStripRenderingSurface bwSurface1 = nextData.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
+                            PdfBlackWhiteStripRenderingSurface bwSurface1 = settings.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
                             if (bwSurface1 != null)
                             {
-                                bwSurface1.BinarizationFilter.RebuildActivity(nodeInitialized as PdfGray8StripRenderingSurface,
+                                bwSurface1.BinarizationFilter.RebuildActivity(surface as PdfGray8StripRenderingSurface,
                                     bwSurface1);
-                                nodeInitialized = (bwSurface1);
+                                surface = (bwSurface1);
                             }
                         }
                     }
@@ -653,16 +653,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             // Size and element count are read from the surface actually encoded, which may be the
             // black-and-white one.
-            PngEncoder encoder = new PngEncoder(nodeInitialized.Width, nodeInitialized.Height, nodeInitialized, nodeInitialized.EnableXmlFile);
+            PngEncoder encoder = new PngEncoder(surface.Width, surface.Height, surface, surface.BitmapLength);
             encoder.BitsPerComponent = (bitsPerChannel);
-            encoder.Encode(childId);
+            encoder.Encode(stream);
         }
 
         /// <summary>
         /// Writes one TIFF frame. sessionLength carries the format value from Save and reaches
         /// EncodeFrame unchanged, except for black-and-white output.
         /// </summary>
-        private void EnableForm(PdfRenderingSurface nodeInitialized, PdfRendererSettings nextData, Stream childId, int sessionLength)
+        private void SaveTiff(PdfRenderingSurface surface, PdfRendererSettings settings, Stream stream, int format)
         {
             // TIFF PhotometricInterpretation 2 is RGB, and Gray8 switches it to 1, BlackIsZero.
             // Resolution stays at 96 dpi unless the black-and-white path takes it from the
@@ -673,7 +673,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             int dpix = 96;
             int dpiy = 96;
 
-            if (nodeInitialized.Type == PdfRenderingSurfaceType.Gray8)
+            if (surface.Type == PdfRenderingSurfaceType.Gray8)
             {
                 photometricInterpretation = 1;
             }
@@ -690,63 +690,63 @@ namespace MivaFen.Rendering.RenderingSurfaces
             32946 Deflate
             32773: PackBits compression*/
 
-            if (nextData != null)
+            if (settings != null)
             {
-                if (nextData.RenderingSurface != null)
+                if (settings.RenderingSurface != null)
                 {
-                    if (nextData.RenderingSurface.Type == PdfRenderingSurfaceType.BlackWhite)
+                    if (settings.RenderingSurface.Type == PdfRenderingSurfaceType.BlackWhite)
                     {
                         bitsPerChannel = 1;
 
                         System.IO.Stream destination;
 
-                        if (nextData.RenderingSurface is PdfBlackWhiteStripRenderingSurface)
+                        if (settings.RenderingSurface is PdfBlackWhiteStripRenderingSurface)
                         {
-                            PdfBlackWhiteStripRenderingSurface bwSurface1 = nextData.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
+                            PdfBlackWhiteStripRenderingSurface bwSurface1 = settings.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
 
-                            // An existing black-and-white surface is reused only if SortImage says
+                            // An existing black-and-white surface is reused only if CanReuseBuffer says
                             // it can hold width x height. Otherwise a new one is created and
                             // stored back in the settings, so later pages reuse it.
-                            if (!bwSurface1.SortImage(nodeInitialized.Width, nodeInitialized.Height))
+                            if (!bwSurface1.CanReuseBuffer(surface.Width, surface.Height))
                             {
-                                bwSurface1 = new PdfBlackWhiteStripRenderingSurface(nodeInitialized.Width, nodeInitialized.Height);
-                                nextData.RenderingSurface = bwSurface1;
+                                bwSurface1 = new PdfBlackWhiteStripRenderingSurface(surface.Width, surface.Height);
+                                settings.RenderingSurface = bwSurface1;
                             }
 
-                            bwSurface1.BinarizationFilter.RebuildActivity(nodeInitialized as PdfGray8StripRenderingSurface, bwSurface1);
+                            bwSurface1.BinarizationFilter.RebuildActivity(surface as PdfGray8StripRenderingSurface, bwSurface1);
                             // Its row stride is then set to bytes per row at 1 bit per pixel,
                             // rounded up. Width 100 gives (100 + 7) / 8 = 13.
-                            destination = bwSurface1.ShowPlugin();
-                            (destination as PdfStripMemoryStream).RowLength = ((nodeInitialized.Width + 7) / 8);
-                            nodeInitialized = bwSurface1;
+                            destination = bwSurface1.CreateStream();
+                            (destination as PdfStripMemoryStream).RowLength = ((surface.Width + 7) / 8);
+                            surface = bwSurface1;
                         }
                         else
                         {
-                            PdfBlackWhiteRenderingSurface bwSurface = nextData.RenderingSurface as PdfBlackWhiteRenderingSurface;
+                            PdfBlackWhiteRenderingSurface bwSurface = settings.RenderingSurface as PdfBlackWhiteRenderingSurface;
 
-                            if (!bwSurface.SortImage(nodeInitialized.Width, nodeInitialized.Height))
+                            if (!bwSurface.CanReuseBuffer(surface.Width, surface.Height))
                             {
-                                bwSurface = new PdfBlackWhiteRenderingSurface(nodeInitialized.Width, nodeInitialized.Height);
-                                nextData.RenderingSurface = bwSurface;
+                                bwSurface = new PdfBlackWhiteRenderingSurface(surface.Width, surface.Height);
+                                settings.RenderingSurface = bwSurface;
                             }
 
                             // A reused surface may be larger than this page, so its bounds are
                             // reset to the source size. The Width and Height read below come from
                             // these bounds.
-                            bwSurface.Bounds = new MivaFen.Rendering.Core.BoundingBox(0, 0, nodeInitialized.Width, nodeInitialized.Height);
-                            bwSurface.BinarizationFilter.RebuildActivity(nodeInitialized as PdfByteRenderingSurface, bwSurface);
-                            destination = bwSurface.ShowPlugin();
-                            nodeInitialized = bwSurface;
+                            bwSurface.Bounds = new MivaFen.Rendering.Core.BoundingBox(0, 0, surface.Width, surface.Height);
+                            bwSurface.BinarizationFilter.RebuildActivity(surface as PdfByteRenderingSurface, bwSurface);
+                            destination = bwSurface.CreateStream();
+                            surface = bwSurface;
                         }
 
-                        CcittEncoder ccitt34ef = new CcittEncoder(nodeInitialized.Width, nodeInitialized.Height,
+                        CcittEncoder ccitt34ef = new CcittEncoder(surface.Width, surface.Height,
                             destination, true);
                         cpitt = ccitt34ef.Encode();
                         // Overrides the format value from Save for the CCITT-encoded output.
-                        sessionLength = 0;
+                        format = 0;
                         // Only the black-and-white path takes resolution from the settings.
-                        dpix = (int)nextData.InfoDpiX;
-                        dpiy = (int)nextData.InfoDpiY;
+                        dpix = (int)settings.InfoDpiX;
+                        dpiy = (int)settings.InfoDpiY;
                     }
                 }
             }
@@ -757,20 +757,20 @@ namespace MivaFen.Rendering.RenderingSurfaces
             // given the surface itself and its element count.
             if (cpitt != null)
             {
-                encoder = new TiffEncoder(nodeInitialized.Width, nodeInitialized.Height, cpitt);
+                encoder = new TiffEncoder(surface.Width, surface.Height, cpitt);
             }
             else
             {
-                encoder = new TiffEncoder(nodeInitialized.Width, nodeInitialized.Height, nodeInitialized, nodeInitialized.EnableXmlFile);
+                encoder = new TiffEncoder(surface.Width, surface.Height, surface, surface.BitmapLength);
             }
 
             encoder.DpiX = (dpix);
             encoder.DpiY = (dpiy);
             encoder.PhotometricInterpretation = (photometricInterpretation);
             // Alpha follows the surface finally encoded, not necessarily the source.
-            encoder.IncludeAlphaChannel = (nodeInitialized.HasAlphaChannel);
+            encoder.IncludeAlphaChannel = (surface.HasAlphaChannel);
             encoder.BitsPerComponent = (bitsPerChannel);
-            encoder.EncodeFrame(childId, 3, sessionLength, 0);
+            encoder.EncodeFrame(stream, 3, format, 0);
         }
     }
 }

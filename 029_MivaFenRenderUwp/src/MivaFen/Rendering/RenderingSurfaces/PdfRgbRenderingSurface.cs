@@ -35,35 +35,35 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // Allocates an empty buffer with zero bounds, so the bitmap is not null before
             // SetSize.
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfRgbRenderingSurface(int nodeInitialized, int nextData, int childId, int sessionLength)
         {
-            UnregisterStub(nodeInitialized, nextData, childId, sessionLength);
+            AllocateBitmap(nodeInitialized, nextData, childId, sessionLength);
         }
 
-        internal override void UnregisterStub(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             // Replaces the buffer with a zeroed one, so existing pixels are lost. Arguments (10,
             // 20, 100, 50) give 15000 bytes and bounds from 10,20 to 110,70.
-            bitmap = new byte[childId * sessionLength * 3];
+            bitmap = new byte[width * height * 3];
             channelCount = 3;
             type = PdfRenderingSurfaceType.RgbByte;
-            Bounds = new BoundingBox(nodeInitialized, nextData, nodeInitialized + childId, nextData + sessionLength);
+            Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(int nodeInitialized)
+        internal override void CreateRenderers(int count)
         {
-            // Each entry is bound to this surface. DetachActivator returns them by index.
-            pathInstance = new RgbSurfaceRenderer[nodeInitialized];
-            for (int i = 0; i < nodeInitialized; i++)
+            // Each entry is bound to this surface. GetRenderer returns them by index.
+            renderers = new RgbSurfaceRenderer[count];
+            for (int i = 0; i < count; i++)
             {
-                pathInstance[i] = new RgbSurfaceRenderer(this);
+                renderers[i] = new RgbSurfaceRenderer(this);
             }
         }
 
-        internal override int InsertWindow()
+        internal override int GetImageByteCount()
         {
             return (this.Bounds.Height * this.Bounds.Width * 3);
         }
@@ -128,36 +128,36 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void ReduceComponent(Stream nodeInitialized)
+        internal override void WriteRaw(Stream stream)
         {
             // Writes raw RGB bytes with no header.
-            nodeInitialized.Write(bitmap, 0, (Width * Height) * 3);
+            stream.Write(bitmap, 0, (Width * Height) * 3);
         }
 
-        internal override bool SortImage(int nodeInitialized, int nextData)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             // True when the current buffer already holds width x height RGB pixels, so it can be
             // reused instead of reallocated.
-            return ((nodeInitialized * nextData * 3) <= bitmap.Length);
+            return ((width * height * 3) <= bitmap.Length);
         }
 
-        internal override void ChangeResource(object nodeInitialized)
+        internal override void SetBitmap(object data)
         {
             // A value that is not a byte[] throws InvalidCastException. Bounds are left as they
             // are.
-            bitmap = (byte[])nodeInitialized;
+            bitmap = (byte[])data;
         }
 
-        internal override void CleanServer(Stream nodeInitialized, int[] nextData, int[] childId)
+        internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
         {
             int rowByteSize = (Bounds.Width) * 3;
             int height = Bounds.Height;
             byte[] data = this.Bitmap;
 
-            nodeInitialized.Write(data, 0, (rowByteSize * height));
+            stream.Write(data, 0, (rowByteSize * height));
         }
 
-        internal override void GenerateServer(Stream nodeInitialized, TiffCompression nextData, int[] childId, int[] sessionLength)
+        internal override void WriteCompressedTiffStrips(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
         {
             int width = Bounds.Width;
             int height = Bounds.Height;
@@ -165,19 +165,19 @@ namespace MivaFen.Rendering.RenderingSurfaces
             byte[] data = this.Bitmap;
             // 32946 is the Deflate code from the compression table in the base class. Any other
             // value takes the LZW path.
-            if ((int)nextData == 32946) //Deflate
+            if ((int)compression == 32946) //Deflate
             {
-                long offset = nodeInitialized.Position;
-                long length = Filter.FlateEncode(new MemoryStream(data), nodeInitialized);
+                long offset = stream.Position;
+                long length = Filter.FlateEncode(new MemoryStream(data), stream);
                 // Position is set explicitly to just past the compressed bytes: the start offset
                 // plus the returned length.
-                nodeInitialized.Position = offset + length;
+                stream.Position = offset + length;
             }
             else //LZW
             {
                 MemoryStream ms = new MemoryStream(data);
                 LzwFilter filter = new LzwFilter(new PdfCosDictionary());
-                filter.Encode(ms, nodeInitialized);
+                filter.Encode(ms, stream);
             }
         }
 

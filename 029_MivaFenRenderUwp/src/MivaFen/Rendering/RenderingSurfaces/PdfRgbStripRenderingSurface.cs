@@ -34,27 +34,27 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
 		internal PdfRgbStripRenderingSurface(byte[][] data, int x, int y, int width, int height) : base(data, x, y, width, height)
 		{
-			// Three bytes per pixel, no alpha; set before UnregisterStub so rows are sized
+			// Three bytes per pixel, no alpha; set before AllocateBitmap so rows are sized
 			// correctly.
 			type = PdfRenderingSurfaceType.RgbByte;
 			pixelSize = 3;
 			// Caller supplied rows are used as given; only a null buffer gets fresh rows.
 			if (data == null)
-				UnregisterStub(x, y, width, height);
+				AllocateBitmap(x, y, width, height);
 			hasAlphaChannel = false;
 			channelCount = 3;
 		}
 
-		internal override void SelectLine(int count)
+		internal override void CreateRenderers(int count)
 		{
-			pathInstance = new PdfRgbStripRenderingWorkerThreadInfo[count];
+			renderers = new PdfRgbStripRenderingWorkerThreadInfo[count];
 			for (int i = 0; i < count; i++)
-				pathInstance[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
+				renderers[i] = new PdfRgbStripRenderingWorkerThreadInfo(this);
 		}
 
-		internal override void UnregisterStub(int x, int y, int width, int height)
+		internal override void AllocateBitmap(int x, int y, int width, int height)
 		{
-			base.UnregisterStub(x, y, width, height);
+			base.AllocateBitmap(x, y, width, height);
 		}
 
 		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
@@ -73,7 +73,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 		}
 
-		internal override void SelectBitmap()
+		internal override void PostProcess()
 		{
 		}
 
@@ -81,7 +81,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// True when the existing rows can hold the requested size, checking only the first row's
 		/// length.
 		/// </summary>
-		internal override bool SortImage(int width, int height)
+		internal override bool CanReuseBuffer(int width, int height)
 		{
 			byte[][] rows = Bitmap;
 			return rows.Length >= height && rows[0].Length >= width * pixelSize;
@@ -117,7 +117,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// <summary>
 		/// Uncompressed output: one strip per row, so both arrays need at least Height entries.
 		/// </summary>
-		internal override void CleanServer(Stream stream, int[] stripOffsets, int[] stripByteCounts)
+		internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
 		{
 			int rowLength = Bounds.Width * 3;
 			int height = Bounds.Height;
@@ -131,7 +131,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 		}
 
-		internal override void GenerateServer(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
+		internal override void WriteCompressedTiffStrips(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
 		{
 			int rowLength = Bounds.Width * 3;
 			int height = Bounds.Height;

@@ -20,19 +20,19 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfRgbaByteRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         internal PdfRgbaByteRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
 
         #endregion
 
         #region Methods
 
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             hasAlphaChannel = true;
             bitmap = new byte[width * height * 4];
@@ -41,22 +41,22 @@ namespace MivaFen.Rendering.RenderingSurfaces
             Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal override void SelectLine(int count)
+        internal override void CreateRenderers(int count)
         {
-            pathInstance = new PdfByteRenderingWorkerThreadInfo[count];
+            renderers = new PdfByteRenderingWorkerThreadInfo[count];
             for (int index = 0; index < count; index++)
             {
-                pathInstance[index] = new PdfByteRenderingWorkerThreadInfo(this);
+                renderers[index] = new PdfByteRenderingWorkerThreadInfo(this);
             }
         }
 
         /// <summary>
-        /// Does nothing unless RebuildAssembly is set. Otherwise it blends non-opaque pixels over white
+        /// Does nothing unless IsNativeFormat is set. Otherwise it blends non-opaque pixels over white
         /// and keeps RGBA order.
         /// </summary>
         public override void ConvertFromRgba()
         {
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
                 int index = 0;
                 int bytemax = bitmap.Length;
@@ -147,7 +147,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void ReduceComponent(Stream toClipboard)
+        internal override void WriteRaw(Stream toClipboard)
         {
             // Memory order is already R, G, B, A, so the buffer is written out unchanged.
             toClipboard.Write(bitmap, 0, Width * Height * 4);
@@ -178,12 +178,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int stackId, int flag)
+        internal override bool CanReuseBuffer(int stackId, int flag)
         {
             return stackId * flag * 4 <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object resource)
+        internal override void SetBitmap(object resource)
         {
             bitmap = (byte[])resource;
         }

@@ -18,7 +18,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         public PdfRgbaIntRenderingSurface()
         {
-            UnregisterStub(0, 0, 0, 0);
+            AllocateBitmap(0, 0, 0, 0);
         }
 
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -29,7 +29,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
         internal PdfRgbaIntRenderingSurface(int x, int y, int width, int height)
         {
-            UnregisterStub(x, y, width, height);
+            AllocateBitmap(x, y, width, height);
         }
         #endregion
 
@@ -39,7 +39,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Always allocates a fresh array, so the null branch of OpenPath is never reached from
         /// here.
         /// </summary>
-        internal override void UnregisterStub(int x, int y, int width, int height)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             OpenPath(new int[width * height], x, y, width, height);
         }
@@ -60,7 +60,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Turns ARGB ints into RGBA-packed ints; with RebuildAssembly set it also blends over white and
+        /// Turns ARGB ints into RGBA-packed ints; with IsNativeFormat set it also blends over white and
         /// forces alpha to 255.
         /// </summary>
         internal override void UpdateGroup()
@@ -68,7 +68,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             byte alpha, red, green, blue;
 
-            if (RebuildAssembly)
+            if (IsNativeFormat)
             {
                 for(int p=0;p<bitmap.Length;p++)
                 {
@@ -143,7 +143,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Writes each int low byte first in chunks of 8192 pixels, which fill exactly the
         /// 32768-byte buffer.
         /// </summary>
-        internal override void ReduceComponent(Stream toClipboard)
+        internal override void WriteRaw(Stream toClipboard)
         {
             int index = System.Math.Min(8192, bitmap.Length);
             int len = bitmap.Length;
@@ -170,12 +170,12 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool SortImage(int stackId, int flag)
+        internal override bool CanReuseBuffer(int stackId, int flag)
         {
             return stackId * flag <= bitmap.Length;
         }
 
-        internal override void ChangeResource(object resource)
+        internal override void SetBitmap(object resource)
         {
             bitmap = (int[])resource;
         }

@@ -101,25 +101,25 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// are native and are in same format as destination surface. Also surface user data should be not modified,
         /// if user wants to use platform depenedent pixel format.
         /// </summary>
-        internal override bool RebuildAssembly
+        internal override bool IsNativeFormat
         {
             get
             {
                 // The flag lives on the inner surface, so wrapper and inner surface always report
                 // the same value.
-                return (baseSurface.RebuildAssembly);
+                return (baseSurface.IsNativeFormat);
             }
             set
             {
-                baseSurface.RebuildAssembly = value;
+                baseSurface.IsNativeFormat = value;
             }
         }
 
-        internal override void UnregisterStub(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal override void AllocateBitmap(int x, int y, int width, int height)
         {
             // The inner surface may allocate a new array. The cached reference is refreshed
             // afterwards; without this, Bitmap would keep returning the old buffer.
-            baseSurface.UnregisterStub(nodeInitialized, nextData, childId, sessionLength);
+            baseSurface.AllocateBitmap(x, y, width, height);
 
             if (typeof(T) == typeof(byte))
             {
@@ -131,17 +131,17 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override RenderingSurfaceStream ShowPlugin()
+        internal override RenderingSurfaceStream CreateStream()
         {
-            return (baseSurface.ShowPlugin());
+            return (baseSurface.CreateStream());
         }
 
-        internal override bool SortImage(int nodeInitialized, int nextData)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return (baseSurface.SortImage(nodeInitialized, nextData));
+            return (baseSurface.CanReuseBuffer(width, height));
         }
 
-        internal override void CleanServer(Stream nodeInitialized, int[] nextData, int[] childId)
+        internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
         {
             // Four bytes per pixel for both byte and int storage.
             int rowByteSize = (Bounds.Width) * 4;
@@ -151,7 +151,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             if (typeof(T) == typeof(byte))
             {
                 byte[] data = Bitmap as byte[];
-                nodeInitialized.Write(data, 0, (rowByteSize * height));
+                stream.Write(data, 0, (rowByteSize * height));
             }
             else
             {
@@ -176,7 +176,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                         row[(j + 2)] = temp;
                     }
 
-                    nodeInitialized.Write(row, 0, rowByteSize);
+                    stream.Write(row, 0, rowByteSize);
                 }
             }
         }
@@ -207,7 +207,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 Buffer.BlockCopy(data, (y * lineLength), buffer, offset, lineLength);
 
                 byte temp;
-                // The same per-pixel byte reversal as in CleanServer, done in place in the
+                // The same per-pixel byte reversal as in WriteTiffStrips, done in place in the
                 // caller's buffer.
                 for (int i = offset, end = lineLength + offset; i < end; i += 4)
                 {

@@ -46,16 +46,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 			if (bitmap == null)
 			{
-				UnregisterStub(x, y, width, height);
+				AllocateBitmap(x, y, width, height);
 			}
 
 			hasAlphaChannel = true;
 			channelCount = 4;
 		}
 
-		internal override void UnregisterStub(int x, int y, int width, int height)
+		internal override void AllocateBitmap(int x, int y, int width, int height)
 		{
-			base.UnregisterStub(x, y, width, height);
+			base.AllocateBitmap(x, y, width, height);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -78,7 +78,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 			else
 			{
-				// Packs A, R, G, B from high byte to low, matching how SelectBitmap reads the int
+				// Packs A, R, G, B from high byte to low, matching how PostProcess reads the int
 				// form.
 				int value = (a << 24) + (r << 16) + (g << 8) + b;
 
@@ -96,13 +96,13 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 
 
-		internal override void SelectBitmap()
+		internal override void PostProcess()
 		{
 			if (typeof(T) == typeof(byte))
 			{
 				byte[][] bitmap = Bitmap as byte[][];
 
-				if (RebuildAssembly)
+				if (IsNativeFormat)
 				{
 					foreach (byte[] line in bitmap)
 					{
@@ -151,7 +151,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				int[][] bitmap = Bitmap as int[][];
 				int alpha;
 
-				if (RebuildAssembly)
+				if (IsNativeFormat)
 				{
 					for (int y = 0; y < bitmap.Length; y++)
 					{
@@ -205,7 +205,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		}
 
 
-		internal override bool SortImage(int width, int height)
+		internal override bool CanReuseBuffer(int width, int height)
 		{
 			T[][] bitmap = Bitmap;
 
@@ -272,7 +272,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return converter;
 		}
 
-		internal override void CleanServer(Stream streams, int[] length, int[] streamsId)
+		internal override void WriteTiffStrips(Stream streams, int[] length, int[] streamsId)
 		{
 			if (typeof(T) == typeof(byte))
 			{
@@ -323,7 +323,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 		}
 
-		internal override void GenerateServer(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
+		internal override void WriteCompressedTiffStrips(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
 		{
 			int length1 = Bounds.Width * 4;
 			int height = Bounds.Height;

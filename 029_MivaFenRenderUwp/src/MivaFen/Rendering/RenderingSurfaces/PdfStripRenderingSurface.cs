@@ -46,21 +46,21 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// Creates one path helper per worker; byte surfaces get DomainToken, every other T is
 		/// treated as int and gets AspectStack.
 		/// </summary>
-		internal override void SelectLine(int count)
+		internal override void CreateRenderers(int count)
 		{
 			if (this is PdfStripRenderingSurface<byte> stripSurf)
 			{
-				pathInstance = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer[count];
+				renderers = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer[count];
 				for (int i = 0; i < count; i++)
-					pathInstance[i] = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer(stripSurf);
+					renderers[i] = new MivaFen.Render.Uwp.StripRgbaSurfaceRenderer(stripSurf);
 			}
 			else
 			{
 				// For a T that is neither byte nor int the cast yields null, so the helpers
 				// receive no surface.
-				pathInstance = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer[count];
+				renderers = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer[count];
 				for (int i = 0; i < count; i++)
-					pathInstance[i] = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer(this as PdfStripRenderingSurface<int>);
+					renderers[i] = new MivaFen.Render.Uwp.StripArgbSurfaceRenderer(this as PdfStripRenderingSurface<int>);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// <summary>
 		/// Bounds take the width and height passed in, which also size the new rows.
 		/// </summary>
-		internal override void UnregisterStub(int x, int y, int width, int height)
+		internal override void AllocateBitmap(int x, int y, int width, int height)
 		{
 			Bounds = new Core.BoundingBox(x, y, x + width, y + height);
 
@@ -115,7 +115,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			}
 		}
 
-		internal override IMaskRenderingSurface DisconnectBookmark(int x, int y, int width, int height)
+		internal override IMaskRenderingSurface CreateMaskSurface(int x, int y, int width, int height)
 		{
 			return new PdfGray8StripRenderingSurface(x, y, width, height);
 		}
@@ -137,7 +137,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// <summary>
 		/// Byte rows are written whole, including any padding beyond Width.
 		/// </summary>
-		internal override void ReduceComponent(System.IO.Stream stream)
+		internal override void WriteRaw(System.IO.Stream stream)
 		{
 			if (typeof(T) == typeof(byte))
 			{

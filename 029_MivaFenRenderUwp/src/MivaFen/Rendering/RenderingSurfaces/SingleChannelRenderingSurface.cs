@@ -85,18 +85,18 @@ namespace MivaFen.Rendering.RenderingSurfaces
             Array.Copy(span, spanOffset, this.bitmap, (y * this.Width + x), width);
         }
 
-        internal override void ReduceComponent(Stream stream)
+        internal override void WriteRaw(Stream stream)
         {
             stream.Write(this.bitmap, 0, this.bitmap.Length);
         }
 
-        internal override bool SortImage(int width, int height)
+        internal override bool CanReuseBuffer(int width, int height)
         {
             // Compares pixel counts, one byte per pixel.
             return (width * height <= this.bitmap.Length);
         }
 
-        internal override void ChangeResource(object bitmap)
+        internal override void SetBitmap(object bitmap)
         {
             this.bitmap = (byte[])bitmap;
         }
