@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
 			int length = versionID.SpanCount();
 
 			// Span records start at index 1, so the loop runs up to and including the count
-			// returned by RebuildAssembly.
+			// returned by SpanCount.
 			for (int i = 1; i <= length; i++)
 			{
 				ScanlineSpan segment = versionID.Spans[i];
