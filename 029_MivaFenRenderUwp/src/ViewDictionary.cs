@@ -9,7 +9,7 @@ namespace MivaFen.Render.Uwp
     internal class ViewDictionary
     {
         private Cell currentCell;
-        private ProcessConverter cellPool;
+        private CellPool cellPool;
         private int lastX;
         private int lastY;
         internal int containerID;
@@ -21,7 +21,7 @@ namespace MivaFen.Render.Uwp
         private Cell cellList;
         private Cell[] rows;
 
-        internal ViewDictionary(ProcessConverter pool)
+        internal ViewDictionary(CellPool pool)
         {
             cellList = new Cell(32767, 32767, 0, 0);
             cellPool = pool;
@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
             if ((this.currentCell.x != column) || (this.currentCell.y != row))
             {
                 RemoveSymbol();
-                this.currentCell = this.cellPool.CheckToolbox(column, row, 0, 0);
+                this.currentCell = this.cellPool.Enqueue(column, row, 0, 0);
                 if (column < containerID)
                     containerID = column;
                 if (column > windowLength)
@@ -299,7 +299,7 @@ namespace MivaFen.Render.Uwp
             // Clears stale row heads but keeps the array to avoid reallocating.
             Array.Clear(rows, 0, rows.Length);
             // A sentinel cell at 32767,32767 forces the next SelectSymbol to open a real cell.
-            currentCell = cellPool.CheckToolbox(32767, 32767, 0, 0);
+            currentCell = cellPool.Enqueue(32767, 32767, 0, 0);
             lastX = 0;
             lastY = 0;
             containerID = int.MaxValue;

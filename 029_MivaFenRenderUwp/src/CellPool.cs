@@ -4,16 +4,16 @@ namespace MivaFen.Render.Uwp
     /// A pool of cells chained through next; nodes are reused after a rewind instead of being
     /// allocated again.
     /// </summary>
-    internal class ProcessConverter
+    internal class CellPool
     {
         private Cell first;
         private Cell last;
-        internal ProcessConverter()
+        internal CellPool()
         {
-            AllocateSymbol();
+            Clear();
         }
 
-        internal Cell CheckToolbox(int x, int y, int cover, int area)
+        internal Cell Enqueue(int x, int y, int cover, int area)
         {
             // Takes the node after the cursor, creating one only when the chain has run out.
             Cell node = last.next;
@@ -40,12 +40,12 @@ namespace MivaFen.Render.Uwp
         /// Rewinds the cursor so the existing nodes get handed out again; their contents become
         /// stale.
         /// </summary>
-        internal void HideBookmark()
+        internal void Rewind()
         {
             last = first;
         }
 
-        internal void AllocateSymbol()
+        internal void Clear()
         {
             // The head is a sentinel and is never returned to callers.
             first = last = new Cell(32767, 32767, 0, 0);
