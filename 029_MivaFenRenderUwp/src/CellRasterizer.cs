@@ -6,30 +6,30 @@ namespace MivaFen.Render.Uwp
     /// Splits lines in 24.8 fixed point into per-cell cover and area, then buckets the cells by
     /// row, sorted by x.
     /// </summary>
-    internal class ViewDictionary
+    internal class CellRasterizer
     {
         private Cell currentCell;
         private CellPool cellPool;
         private int lastX;
         private int lastY;
-        internal int containerID;
-        internal int cancelMap;
-        internal int windowLength;
-        internal int keywordsList;
+        internal int minX;
+        internal int minY;
+        internal int maxX;
+        internal int maxY;
         private bool sorted;
         private Cell lastCell;
         private Cell cellList;
         private Cell[] rows;
 
-        internal ViewDictionary(CellPool pool)
+        internal CellRasterizer(CellPool pool)
         {
             cellList = new Cell(32767, 32767, 0, 0);
             cellPool = pool;
             rows = new Cell[0];
-            CheckIcon();
+            Reset();
         }
 
-        internal bool ShowDockingPane
+        internal bool IsSorted
         {
             get
             {
@@ -37,17 +37,17 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal bool SaveConnection
+        internal bool HasCells
         {
             get
             {
-                // containerID holds the minimum column and stays at int.MaxValue until a cell has
+                // minX holds the minimum column and stays at int.MaxValue until a cell has
                 // been started.
-                return !(containerID == Int32.MaxValue);
+                return !(minX == Int32.MaxValue);
             }
         }
 
-        internal Cell ProcessSelection
+        internal Cell FirstCell
         {
             get
             {
@@ -55,26 +55,26 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        private void SelectSymbol(int column, int row)
+        private void SetCurrentCell(int column, int row)
         {
             // Only opens a new cell when the column or row changes, so consecutive pieces in the
             // same cell are summed.
             if ((this.currentCell.x != column) || (this.currentCell.y != row))
             {
-                RemoveSymbol();
+                AddCurrentCell();
                 this.currentCell = this.cellPool.Enqueue(column, row, 0, 0);
-                if (column < containerID)
-                    containerID = column;
-                if (column > windowLength)
-                    windowLength = column;
-                if (row < cancelMap)
-                    cancelMap = row;
-                if (row > keywordsList)
-                    keywordsList = row;
+                if (column < minX)
+                    minX = column;
+                if (column > maxX)
+                    maxX = column;
+                if (row < minY)
+                    minY = row;
+                if (row > maxY)
+                    maxY = row;
             }
         }
 
-        private void RemoveSymbol()
+        private void AddCurrentCell()
         {
             // Cells with zero cover and zero area are dropped instead of being linked in.
             if ((currentCell != lastCell) && ((currentCell.area != 0) || (currentCell.cover != 0)))
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
         /// Handles part of a line inside one cell row; fracY1 and fracY2 are 0..256 within that
         /// row, and x is 24.8.
         /// </summary>
-        private void ShowWindow(int row, int x1, int fracY1, int x2, int fracY2)
+        private void RenderRow(int row, int x1, int fracY1, int x2, int fracY2)
         {
             int column = x1 >> 8;
             int lastColumn = x2 >> 8;
@@ -97,7 +97,7 @@ namespace MivaFen.Render.Uwp
             // A horizontal piece adds no cover, so it only moves to the end cell.
             if (fracY1 == fracY2)
             {
-                SelectSymbol(lastColumn, row);
+                SetCurrentCell(lastColumn, row);
             }
             else
             {
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Uwp
                     }
                     this.currentCell.Change(delta, ((fracX1 + edge) * delta));
                     column += stepDir;
-                    SelectSymbol(column, row);
+                    SetCurrentCell(column, row);
                     fracY1 += delta;
                     if (column != lastColumn)
                     {
@@ -163,7 +163,7 @@ namespace MivaFen.Render.Uwp
                             this.currentCell.Change(delta, 0x100 * delta);
                             fracY1 += delta;
                             column += stepDir;
-                            SelectSymbol(column, row);
+                            SetCurrentCell(column, row);
                         }
                     }
                     delta = fracY2 - fracY1;
@@ -174,7 +174,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        private void AttachNode(int x1, int y1, int x2, int y2)
+        private void RenderLine(int x1, int y1, int x2, int y2)
         {
             // Lines with |dx| of 2^22 or more are halved recursively, which keeps products like
             // 256*dx inside int range.
@@ -184,8 +184,8 @@ namespace MivaFen.Render.Uwp
             {
                 int midX = (x1 + x2) >> 1;
                 int midY = (y1 + y2) >> 1;
-                AttachNode(x1, y1, midX, midY);
-                AttachNode(midX, midY, x2, y2);
+                RenderLine(x1, y1, midX, midY);
+                RenderLine(midX, midY, x2, y2);
             }
             else
             {
@@ -197,7 +197,7 @@ namespace MivaFen.Render.Uwp
                 // Both ends are in the same row, so only a horizontal walk is needed.
                 if (row == lastRow)
                 {
-                    ShowWindow(row, x1, fracY1, x2, fracY2);
+                    RenderRow(row, x1, fracY1, x2, fracY2);
                 }
                 else if (dx == 0)
                 {
@@ -214,7 +214,7 @@ namespace MivaFen.Render.Uwp
                     int delta = edge - fracY1;
                     this.currentCell.Change(delta, twiceFracX * delta);
                     row += stepDir;
-                    SelectSymbol(column, row);
+                    SetCurrentCell(column, row);
                     // This gives +256 going down and -256 going up, the full cover of each
                     // interior row.
                     delta = edge + edge - 0x100;
@@ -222,10 +222,10 @@ namespace MivaFen.Render.Uwp
                     while (row != lastRow)
                     {
                         // Interior cells are set rather than added to, since each is newly opened
-                        // by SelectSymbol.
+                        // by SetCurrentCell.
                         this.currentCell.Set(delta, area);
                         row += stepDir;
-                        SelectSymbol(column, row);
+                        SetCurrentCell(column, row);
                     }
                     delta = (fracY2 - 0x100) + edge;
                     this.currentCell.Change(delta, twiceFracX * delta);
@@ -254,9 +254,9 @@ namespace MivaFen.Render.Uwp
                         remainder += dy;
                     }
                     x = x1 + delta;
-                    ShowWindow(row, x1, fracY1, x, edge);
+                    RenderRow(row, x1, fracY1, x, edge);
                     row += stepDir;
-                    SelectSymbol(x >> 8, row);
+                    SetCurrentCell(x >> 8, row);
                     if (row != lastRow)
                     {
                         numerator = 0x100 * dx;
@@ -280,41 +280,41 @@ namespace MivaFen.Render.Uwp
                             int nextX = x + delta;
                             // Interior rows run from one edge to the other: 0→256 going down,
                             // 256→0 going up.
-                            ShowWindow(row, x, 0x100 - edge, nextX, edge);
+                            RenderRow(row, x, 0x100 - edge, nextX, edge);
                             x = nextX;
                             row += stepDir;
-                            SelectSymbol(x >> 8, row);
+                            SetCurrentCell(x >> 8, row);
                         }
                         while (row != lastRow);
                     }
-                    ShowWindow(row, x, 0x100 - edge, x2, fracY2);
+                    RenderRow(row, x, 0x100 - edge, x2, fracY2);
                 }
             }
         }
 
-        internal void CheckIcon()
+        internal void Reset()
         {
             cellList.right = null;
             lastCell = cellList;
             // Clears stale row heads but keeps the array to avoid reallocating.
             Array.Clear(rows, 0, rows.Length);
-            // A sentinel cell at 32767,32767 forces the next SelectSymbol to open a real cell.
+            // A sentinel cell at 32767,32767 forces the next SetCurrentCell to open a real cell.
             currentCell = cellPool.Enqueue(32767, 32767, 0, 0);
             lastX = 0;
             lastY = 0;
-            containerID = int.MaxValue;
-            cancelMap = int.MaxValue;
-            windowLength = int.MinValue;
-            keywordsList = int.MinValue;
+            minX = int.MaxValue;
+            minY = int.MaxValue;
+            maxX = int.MinValue;
+            maxY = int.MinValue;
             sorted = false;
         }
 
-        internal void OpenResource(int x, int y)
+        internal void MoveTo(int x, int y)
         {
             // Starting a new path after sorting throws away the previous cells.
             if (sorted)
-                CheckIcon();
-            SelectSymbol(x >> 8, y >> 8);
+                Reset();
+            SetCurrentCell(x >> 8, y >> 8);
             lastX = x;
             lastY = y;
         }
@@ -322,24 +322,24 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Every new edge invalidates any earlier sort.
         /// </summary>
-        internal void FindBuilder(int x, int y)
+        internal void LineTo(int x, int y)
         {
-            AttachNode(lastX, lastY, x, y);
+            RenderLine(lastX, lastY, x, y);
             lastX = x;
             lastY = y;
             sorted = false;
         }
 
-        internal void UnregisterConnection()
+        internal void SortCells()
         {
             if (sorted)
                 return;
             // Flushes the current cell before the list is walked.
-            RemoveSymbol();
+            AddCurrentCell();
             if (cellList.right == null)
                 return;
             // One slot for each row from the minimum to the maximum row, inclusive.
-            int len = (int)(keywordsList - cancelMap + 1);
+            int len = (int)(maxY - minY + 1);
             if (rows.Length < len)
             {
                 rows = new Cell[len];
@@ -350,15 +350,15 @@ namespace MivaFen.Render.Uwp
             while (linkP != null)
             {
                 // Insertion sort into each row's list, keyed by column, through left.
-                if (rows[linkP.y - cancelMap] == null)
+                if (rows[linkP.y - minY] == null)
                 {
                     linkP.left = null;
-                    rows[linkP.y - cancelMap] = linkP;
+                    rows[linkP.y - minY] = linkP;
                 }
                 else
                 {
                     linkC = null;
-                    var node0 = rows[linkP.y - cancelMap];
+                    var node0 = rows[linkP.y - minY];
                     while (node0 != null && node0.x < linkP.x)
                     {
                         linkC = node0;
@@ -367,7 +367,7 @@ namespace MivaFen.Render.Uwp
                     if (linkC == null)
                     {
                         linkP.left = node0;
-                        rows[linkP.y - cancelMap] = linkP;
+                        rows[linkP.y - minY] = linkP;
                     }
                     else
                     {
@@ -385,9 +385,9 @@ namespace MivaFen.Render.Uwp
         /// The row is absolute and gets shifted by the minimum row; the cells must already be
         /// sorted.
         /// </summary>
-        internal Cell ConnectDirectory(uint row)
+        internal Cell GetRow(uint row)
         {
-            return rows[(int)((long)row - cancelMap)];
+            return rows[(int)((long)row - minY)];
         }
     }
 }
