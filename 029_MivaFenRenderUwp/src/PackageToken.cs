@@ -65,7 +65,7 @@ namespace MivaFen.Render.Uwp
                         break;
                     case Status.Accumulate:
                         {
-                            if (ToolbarService.ReduceComponent(lastCommand))
+                            if (PathCommands.IsStop(lastCommand))
                                 return 0;
 
                             generator.CloneProcess();
@@ -79,14 +79,14 @@ namespace MivaFen.Render.Uwp
 
                                 // Commands 1–14 go to the generator; a command that is none of
                                 // these, a stop or an end of contour is dropped.
-                                if (ToolbarService.BatchBuildDrive(command))
+                                if (PathCommands.IsVertex(command))
                                 {
                                     lastCommand = command;
 
                                     // A new start point ends this contour; it is kept in startX
                                     // and startY and fed to the generator when the next contour
                                     // begins.
-                                    if (ToolbarService.SortImage(command))
+                                    if (PathCommands.IsMoveTo(command))
                                     {
                                         startX = x;
                                         startY = y;
@@ -96,14 +96,14 @@ namespace MivaFen.Render.Uwp
 
                                     generator.Deploy(x, y, command);
                                 }
-                                else if (ToolbarService.ReduceComponent(command))
+                                else if (PathCommands.IsStop(command))
                                 {
                                     // Makes the next Accumulate return 0.
                                     lastCommand = 0;
 
                                     break;
                                 }
-                                else if (ToolbarService.BuildAction(command))
+                                else if (PathCommands.IsEndPoly(command))
                                 {
                                     generator.Deploy(x, y, command);
 
@@ -120,7 +120,7 @@ namespace MivaFen.Render.Uwp
                         {
                             command = generator.SplitAssistant(ref x, ref y);
 
-                            if (ToolbarService.ReduceComponent(command))
+                            if (PathCommands.IsStop(command))
                                 status = Status.Accumulate;
                             else
                                 done = true;
