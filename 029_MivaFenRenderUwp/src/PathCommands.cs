@@ -107,14 +107,14 @@ namespace MivaFen.Render.Uwp
         {
             command &= ~0x80;
 
-            return (command & 0x20) != 0;
+            return (command & FlagCw) != 0;
         }
 
         internal static bool IsCcw(int command)
         {
             command &= ~0x80;
 
-            return (command & 0x10) != 0;
+            return (command & FlagCcw) != 0;
         }
 
         internal static bool IsOriented(int command)
@@ -128,7 +128,7 @@ namespace MivaFen.Render.Uwp
         {
             command &= ~0x80;
 
-            return (command & 0x40) != 0;
+            return (command & FlagClose) != 0;
         }
 
 
@@ -136,7 +136,7 @@ namespace MivaFen.Render.Uwp
         {
             command &= ~0x80;
 
-            return command & 0x40;
+            return command & FlagClose;
         }
 
         internal static int ClearOrientation(int command)
