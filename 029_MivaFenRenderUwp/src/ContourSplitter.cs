@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// Splits the source path into contours and hands each one to the generator, then returns the
     /// generator's vertices in place of the source's.
     /// </summary>
-    class PackageToken : XmlFileLayout
+    class ContourSplitter : VertexSource
     {
         enum Status
         {
@@ -17,26 +17,26 @@ namespace MivaFen.Render.Uwp
             Generate
         }
 
-        XmlFileLayout source;
+        VertexSource source;
         DatabaseDictionary generator;
         Status status;
         int lastCommand;
         double startX;
         double startY;
 
-        internal PackageToken()
+        internal ContourSplitter()
         {
         }
 
-        internal void BatchBuildDrive(XmlFileLayout source, DatabaseDictionary generator)
+        internal void Attach(VertexSource source, DatabaseDictionary generator)
         {
             this.source = source;
             this.generator = generator;
         }
 
-        internal override void SelectBitmap(int pathId)
+        internal override void Rewind(int pathId)
         {
-            source.SelectBitmap(pathId);
+            source.Rewind(pathId);
 
             status = Status.Initial;
         }
@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp
         /// Returns 0 once the source is exhausted; a contour for which the generator yields only a
         /// stop is skipped without returning.
         /// </summary>
-        internal override int SelectLine(ref double x, ref double y)
+        internal override int Vertex(ref double x, ref double y)
         {
             int command = 0;
             bool done = false;
@@ -58,7 +58,7 @@ namespace MivaFen.Render.Uwp
                         {
                             // The first vertex is taken as the contour start whatever its command;
                             // a stop is only detected in Accumulate.
-                            lastCommand = source.SelectLine(ref startX, ref startY);
+                            lastCommand = source.Vertex(ref startX, ref startY);
 
                             status = Status.Accumulate;
                         }
@@ -75,7 +75,7 @@ namespace MivaFen.Render.Uwp
 
                             while (true)
                             {
-                                command = source.SelectLine(ref x, ref y);
+                                command = source.Vertex(ref x, ref y);
 
                                 // Commands 1–14 go to the generator; a command that is none of
                                 // these, a stop or an end of contour is dropped.
