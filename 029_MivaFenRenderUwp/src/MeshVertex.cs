@@ -1,19 +1,19 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Represents the ProjectManager class.
+    /// Represents the MeshVertex class.
     /// </summary>
-    internal class ProjectManager
+    internal class MeshVertex
     {
         /// <summary>
-        /// Initializes a new instance of the ProjectManager type class.
+        /// Initializes a new instance of the MeshVertex type class.
         /// </summary>
-        public ProjectManager() { }
+        public MeshVertex() { }
 
         /// <summary>
         /// One mesh vertex: the first two fields hold the transformed position, the last three the
         /// red, green and blue in 0..1.
         /// </summary>
-        internal double dataHeader, wrapperSet, variableHandle, firstLine, keywordsHeader;
+        internal double x, y, r, g, b;
     }
 }
