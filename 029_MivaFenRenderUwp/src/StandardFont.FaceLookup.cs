@@ -357,27 +357,27 @@ namespace MivaFen.Render.Uwp
 		/// U+2018 becomes 0x91 and U+2013 becomes 0x96. Every other code, including U+201A and
 		/// U+201B, is returned unchanged.
 		/// </summary>
-		internal override int GetGlyphIndex(int childSession)
+		internal override int GetGlyphIndex(int code)
 		{
-			switch (childSession)
+			switch (code)
 			{
 				case 0x2018:
-					childSession = 0x91;
+					code = 0x91;
 					break;
 				case 0x2019:
-					childSession = 0x92;
+					code = 0x92;
 					break;
 				case 0x201C:
-					childSession = 0x93;
+					code = 0x93;
 					break;
 				case 0x201D:
-					childSession = 0x94;
+					code = 0x94;
 					break;
 				case 0x2013:
-					childSession = 0x96;
+					code = 0x96;
 					break;
 				case 0x2014:
-					childSession = 0x97;
+					code = 0x97;
 					break;
 				// These cases leave the value as it is; they only stop the switch.
 				case 0x201A:
@@ -385,15 +385,15 @@ namespace MivaFen.Render.Uwp
 				case 0x201B:
 					break;
 			}
-			return childSession;
+			return code;
 		}
 
-		protected override GlyphDefinition BuildGlyph(int childSession, double firstId, ExtensibleGraphicPath query)
+		protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
 		{
 			// A new converter bound to this instance is built on every call. No converter state
 			// carries over between glyphs.
 			GlyphProgramDecoder deviceGraphicsMap = new GlyphProgramDecoder(this);
-			return deviceGraphicsMap.BuildGlyph(childSession, query);
+			return deviceGraphicsMap.BuildGlyph(code, path);
 		}
 
 		internal byte[] GetGlyphProgram(int code)
@@ -421,14 +421,14 @@ namespace MivaFen.Render.Uwp
 			return glyphData;
 		}
 
-		internal override int GetGlyphIndexByName(string childSession)
+		internal override int GetGlyphIndexByName(string glyphName)
 		{
 			int pos = 0;
 			// The first matching index wins. An unmatched name also returns 0, which is the same
 			// result as a match at index 0.
 			for (int i = 0; i < _glyphNames.Length; i++)
 			{
-				if (_glyphNames[i] == childSession)
+				if (_glyphNames[i] == glyphName)
 				{
 					pos = i;
 					break;

@@ -72,20 +72,20 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override int GetGlyphIndexByName(string childSession)
+        internal override int GetGlyphIndexByName(string glyphName)
         {
-            return standardFont.GetGlyphIndexByName(childSession);
+            return standardFont.GetGlyphIndexByName(glyphName);
         }
 
-        internal override int GetGlyphIndex(int childSession)
+        internal override int GetGlyphIndex(int code)
         {
-            return standardFont.GetGlyphIndex(childSession);
+            return standardFont.GetGlyphIndex(code);
         }
 
-        protected override GlyphDefinition BuildGlyph(int childSession, double firstId, ExtensibleGraphicPath query)
+        protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
         {
             GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(standardFont);
-            return optionsConverter.BuildGlyph(childSession, query);
+            return optionsConverter.BuildGlyph(code, path);
         }
     }
 }
