@@ -31,7 +31,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.StrokeAlpha;
 			pdfRenderNode.Pattern = state.StrokePattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			// Each method links its node after the tail and makes it the new tail, so nodes stay
 			// in call order.
 			currentData.Next = pdfRenderNode;
@@ -49,7 +49,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.StrokeAlpha;
 			pdfRenderNode.Pattern = state.StrokePattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.Offset = 0;
 			pdfRenderNode.StrokeCtx.Phase = 0.0;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -131,7 +131,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.Pattern = state.FillPattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.Flags = 0u;
 			if (flag)
 			{
@@ -159,7 +159,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Color = state.FillColor;
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.Flags = 0u;
 			// Flags bits: 1 marks the flag or clip level, 2 marks the nonzero rule; the fill and
 			// clip records share this layout.
@@ -170,10 +170,10 @@ namespace MivaFen.Render.Uwp
 			if (withClipLevel)
 			{
 				pdfRenderNode.Flags++;
-				// Only the low 8 bits of IncreaseAssistant are kept and stored in the top byte of
+				// Only the low 8 bits of TextObjectNumber are kept and stored in the top byte of
 				// Flags, above the fill-rule bit 2 and clip-level bit 1; a value of 300 is stored
 				// as 44.
-				uint num = (uint)(state.IncreaseAssistant & 255);
+				uint num = (uint)(state.TextObjectNumber & 255);
 				pdfRenderNode.Flags += num << 24;
 			}
 			currentData.Next = pdfRenderNode;
@@ -204,7 +204,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.Offset = 0;
 			pdfRenderNode.StrokeCtx.Phase = 0.0;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -217,7 +217,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			// Bit 4 is added rather than assigned, leaving any earlier bits in place.
 			if (flag)
 			{
@@ -235,7 +235,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			// Images are marked with bit 16 so they differ from image masks, which carry no such
 			// bit.
 			pdfRenderNode.Flags |= 16u;
@@ -254,7 +254,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.Pattern = state.FillPattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -265,7 +265,7 @@ namespace MivaFen.Render.Uwp
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginPatternTile);
 			pdfRenderNode.DisplayItem = pattern;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -299,7 +299,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.LineWidth = state.LineWidth;
 			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
 			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}
@@ -309,11 +309,11 @@ namespace MivaFen.Render.Uwp
 		{
 			// With no soft mask in the state nothing is recorded, so begin and end soft-mask nodes
 			// appear only in pairs when the mask is unchanged between them.
-			if (state.PublishActivity != null)
+			if (state.SoftMask != null)
 			{
 				PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginSoftMask);
-				pdfRenderNode.DisplayItem = new object[2] { state.PublishActivity, values };
-				pdfRenderNode.SoftMask = state.PublishActivity;
+				pdfRenderNode.DisplayItem = new object[2] { state.SoftMask, values };
+				pdfRenderNode.SoftMask = state.SoftMask;
 				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 				currentData.Next = pdfRenderNode;
 				currentData = pdfRenderNode;
@@ -323,11 +323,11 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void CleanServer(PdfRenderingGraphicsState state)
 		{
-			if (state.PublishActivity != null)
+			if (state.SoftMask != null)
 			{
 				PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndSoftMask);
-				pdfRenderNode.DisplayItem = state.PublishActivity;
-				pdfRenderNode.SoftMask = state.PublishActivity;
+				pdfRenderNode.DisplayItem = state.SoftMask;
+				pdfRenderNode.SoftMask = state.SoftMask;
 				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 				currentData.Next = pdfRenderNode;
 				currentData = pdfRenderNode;
@@ -338,8 +338,8 @@ namespace MivaFen.Render.Uwp
 		internal override void BuildAction(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SetSoftMask);
-			pdfRenderNode.DisplayItem = state.PublishActivity;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.DisplayItem = state.SoftMask;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
@@ -354,7 +354,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 			// After the group node records the outer alpha, blend mode and soft mask, the state is
@@ -363,7 +363,7 @@ namespace MivaFen.Render.Uwp
 			state.FillAlpha = 1.0;
 			state.StrokeAlpha = 1.0;
 			state.BlendMode = PdfBlendMode.Normal;
-			state.PublishActivity = null;
+			state.SoftMask = null;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -374,7 +374,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.CTM = new PdfMatrix();
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
-			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.SoftMask;
 			currentData.Next = pdfRenderNode;
 			currentData = pdfRenderNode;
 		}

@@ -758,7 +758,7 @@ internal class DeviceInvoker
                 // For a blend mode other than normal or with a soft mask, the bbox is moved into
                 // form space in place on the older engine. The later transparency-group step works
                 // on that transformed box.
-                if(state.BlendMode != 0 || state.PublishActivity != (GraphicSoftMask)null)
+                if(state.BlendMode != 0 || state.SoftMask != (GraphicSoftMask)null)
                 {
                     if(!nextGenEngine)
                     {
@@ -771,7 +771,7 @@ internal class DeviceInvoker
                 {
                     // With a transparency group, normal blending and no soft mask, the older
                     // engine transforms the box here instead.
-                    if(state.BlendMode == PdfBlendMode.Normal && state.PublishActivity == (GraphicSoftMask)null && !nextGenEngine)
+                    if(state.BlendMode == PdfBlendMode.Normal && state.SoftMask == (GraphicSoftMask)null && !nextGenEngine)
                     {
                         MatrixHelper.TransformBounds(formMatrix, bbox);
                     }
@@ -823,14 +823,14 @@ internal class DeviceInvoker
     /// </summary>
     private void ApplySoftMask(PdfRenderingGraphicsState state)
     {
-        if(state.PublishActivity != (GraphicSoftMask)null)
+        if(state.SoftMask != (GraphicSoftMask)null)
         {
-            double[] maskBox = CosArrayConverter.ToDoubleArray(state.PublishActivity.Mask.CosDictionary[PdfNames.BBox] as PdfCosArray);
+            double[] maskBox = CosArrayConverter.ToDoubleArray(state.SoftMask.Mask.CosDictionary[PdfNames.BBox] as PdfCosArray);
             PdfMatrix maskMatrix = new PdfMatrix(state.CTM);
             PdfMatrix savedCtm = state.CTM;
-            if(state.PublishActivity.Mask.Matrix != (PdfMatrix)null)
+            if(state.SoftMask.Mask.Matrix != (PdfMatrix)null)
             {
-                maskMatrix.Multiply(state.PublishActivity.Mask.Matrix, false);
+                maskMatrix.Multiply(state.SoftMask.Mask.Matrix, false);
             }
 
             // The older engine transforms the mask box through the mask matrix and the page
@@ -851,16 +851,16 @@ internal class DeviceInvoker
             // The mask content is drawn with normal blending, full alpha and no nested soft mask,
             // so the mask itself is not masked or faded.
             PdfRenderingGraphicsState maskState = new PdfRenderingGraphicsState(state);
-            maskState.PublishActivity = null;
+            maskState.SoftMask = null;
             maskState.BlendMode = PdfBlendMode.Normal;
             maskState.FillAlpha = 1.0;
             maskState.StrokeAlpha = 1.0;
             // The mask's group is cleared while it is drawn, so DrawFormXObject does not open a
             // second transparency group. It is then set back on the shared mask object.
-            PdfGroupXObject transparencyGroup = state.PublishActivity.Mask.TransparencyGroup;
-            state.PublishActivity.Mask.TransparencyGroup = null;
-            DrawFormXObject(state.PublishActivity.Mask.CosDictionary as PdfCosStream, maskState, false, new HashSet<PdfCosDictionary>());
-            state.PublishActivity.Mask.TransparencyGroup = transparencyGroup;
+            PdfGroupXObject transparencyGroup = state.SoftMask.Mask.TransparencyGroup;
+            state.SoftMask.Mask.TransparencyGroup = null;
+            DrawFormXObject(state.SoftMask.Mask.CosDictionary as PdfCosStream, maskState, false, new HashSet<PdfCosDictionary>());
+            state.SoftMask.Mask.TransparencyGroup = transparencyGroup;
             device.CleanServer(state);
         }
 
@@ -1017,7 +1017,7 @@ internal class DeviceInvoker
     /// </summary>
     private void DrawText(PdfRenderingGraphicsState state)
     {
-        if(state.ResolveTemplate.FontInfo.FontProgram.ProgramType == FontProgramType.Type3)
+        if(state.Font.FontInfo.FontProgram.ProgramType == FontProgramType.Type3)
         {
             DrawType3Text(state);
             return;
@@ -1027,21 +1027,21 @@ internal class DeviceInvoker
         // The shared path is reset, so glyphs from an earlier run do not carry over.
         this.graphicPath.Reset();
         int pointsCount = 0;
-        for(int i = 0; i < state.QuoteMenuItem.Count; i++)
+        for(int i = 0; i < state.TextMaskGlyphs.Count; i++)
         {
-            glyphMatrix = new PdfMatrix(state.NavigateNode);
-            glyphMatrix.TX = state.QuoteMenuItem[i].X;
-            glyphMatrix.TY = state.QuoteMenuItem[i].Y;
-            if(state.QuoteMenuItem[i].VectorGlyph != (GlyphDefinition)null)
+            glyphMatrix = new PdfMatrix(state.TextRenderingMatrix);
+            glyphMatrix.TX = state.TextMaskGlyphs[i].X;
+            glyphMatrix.TY = state.TextMaskGlyphs[i].Y;
+            if(state.TextMaskGlyphs[i].VectorGlyph != (GlyphDefinition)null)
             {
-                for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.Paths.Count; j++)
+                for(int j = 0; j < state.TextMaskGlyphs[i].VectorGlyph.Paths.Count; j++)
                 {
                     this.graphicPath.MoveTo(glyphMatrix.TX, glyphMatrix.TY);
                     // Only the points added for this glyph, from pointsCount onward, are
                     // transformed by the glyph matrix. Points from earlier glyphs keep their own
                     // placement.
                     pointsCount = this.graphicPath.PointsCount;
-                    this.graphicPath.Append(state.QuoteMenuItem[i].VectorGlyph.Paths[j]);
+                    this.graphicPath.Append(state.TextMaskGlyphs[i].VectorGlyph.Paths[j]);
                     this.graphicPath.Transform(glyphMatrix, pointsCount);
                     this.graphicPath.ClosePath();
                 }
@@ -1051,10 +1051,10 @@ internal class DeviceInvoker
         this.graphicPath.RemoveFirstOperator();
         // A clip collected by earlier clip-only text is applied once text in another mode arrives,
         // and then cleared.
-        if(state.TextRenderingMode != PdfTextRenderingMode.ClipText && state.BuildStore != (ExtensibleGraphicPath)null)
+        if(state.TextRenderingMode != PdfTextRenderingMode.ClipText && state.TextMaskGlyphsOutline != (ExtensibleGraphicPath)null)
         {
-            ClipPath(state.BuildStore, state, PdfFillMode.NonZeroWinding, false);
-            state.BuildStore = null;
+            ClipPath(state.TextMaskGlyphsOutline, state, PdfFillMode.NonZeroWinding, false);
+            state.TextMaskGlyphsOutline = null;
         }
 
         // An empty glyph path paints nothing. A pending clip is still applied above first.
@@ -1088,16 +1088,16 @@ internal class DeviceInvoker
                 StrokePath(this.graphicPath, state, true);
                 ClipPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 break;
-            // Clip-only text does not paint. Its outlines are added to BuildStore and become a
-            // clip later.
+            // Clip-only text does not paint. Its outlines are added to TextMaskGlyphsOutline and
+            // become a clip later.
             case PdfTextRenderingMode.ClipText:
-                if(state.BuildStore != (ExtensibleGraphicPath)null)
+                if(state.TextMaskGlyphsOutline != (ExtensibleGraphicPath)null)
                 {
-                    state.BuildStore.Append(this.graphicPath);
+                    state.TextMaskGlyphsOutline.Append(this.graphicPath);
                 }
                 else
                 {
-                    state.BuildStore = new ExtensibleGraphicPath(this.graphicPath);
+                    state.TextMaskGlyphsOutline = new ExtensibleGraphicPath(this.graphicPath);
                 }
 
                 break;
@@ -1111,7 +1111,7 @@ internal class DeviceInvoker
     private void DrawType3Text(PdfRenderingGraphicsState state)
     {
         PdfMatrix glyphMatrix = null;
-        Type3Font type3Font = state.ResolveTemplate.FontInfo.FontProgram as Type3Font;
+        Type3Font type3Font = state.Font.FontInfo.FontProgram as Type3Font;
         // Fonts without their own Resources get the page resources. This writes into the font
         // dictionary, so the change persists for later runs.
         if(state.FontDictionary[PdfNames.Resources] == null)
@@ -1125,18 +1125,18 @@ internal class DeviceInvoker
         glyphState.StrokeColor = state.FillColor;
         glyphState.StrokeColorSpace = state.FillColorSpace;
         double[] glyphMetrics = new double[3];
-        for(int i = 0; i < glyphState.QuoteMenuItem.Count; i++)
+        for(int i = 0; i < glyphState.TextMaskGlyphs.Count; i++)
         {
-            glyphMatrix = new PdfMatrix(glyphState.NavigateNode);
-            glyphMatrix.TX = glyphState.QuoteMenuItem[i].X;
-            glyphMatrix.TY = glyphState.QuoteMenuItem[i].Y;
+            glyphMatrix = new PdfMatrix(glyphState.TextRenderingMatrix);
+            glyphMatrix.TX = glyphState.TextMaskGlyphs[i].X;
+            glyphMatrix.TY = glyphState.TextMaskGlyphs[i].Y;
             glyphState.CTM.UpdateFrom(state.CTM);
             glyphState.CTM.Multiply(glyphMatrix);
             PdfMatrix fontMatrix = type3Font.FontMatrix;
-            PdfStream glyphStream = type3Font.GetCharProc(glyphState.QuoteMenuItem[i].GlyphIndex);
+            PdfStream glyphStream = type3Font.GetCharProc(glyphState.TextMaskGlyphs[i].GlyphIndex);
             if(glyphStream != (PdfStream)null)
             {
-                glyphState.ResolveTemplate.GetWidth(glyphState.QuoteMenuItem[i].GlyphIndex, glyphMetrics);
+                glyphState.Font.GetWidth(glyphState.TextMaskGlyphs[i].GlyphIndex, glyphMetrics);
                 // A zero metric falls back to 10. The form box is plus or minus ten times the
                 // metric, so the fallback gives a box from -100 to 100 on each axis.
                 if(glyphMetrics[2] == 0.0)

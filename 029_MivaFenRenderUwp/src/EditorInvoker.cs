@@ -114,7 +114,7 @@ namespace MivaFen.Render.Uwp
 			// Continues clip depth and text-object numbering from the state handed in, so nested
 			// content keeps counting from where its parent stopped.
 			this.wrapperToken = initialState.ClipDepth;
-			this.uriInstance = initialState.IncreaseAssistant;
+			this.uriInstance = initialState.TextObjectNumber;
 			this.handlerCollection = PdfRenderingErrorHandling.IgnorePageContentErrors;
 			this.versionID = pageIndex;
 			this.colorInitialized = errors;
@@ -859,20 +859,20 @@ namespace MivaFen.Render.Uwp
 				// Each BT gets a new, increasing text-object number that is stored in the state
 				// and continued across nested content.
 				uriInstance++;
-				textState.IncreaseAssistant = uriInstance;
+				textState.TextObjectNumber = uriInstance;
 				textState.Tm = new PdfMatrix();
 				// Tlm and Tm refer to the same matrix object here. Td and TD translate Tlm in
 				// place, so Tm then follows it until a new matrix is assigned.
 				textState.Tlm = textState.Tm;
-				textState.UncheckOptions = new PdfMatrix();
+				textState.CumulativeMatrix = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
 				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
-				if (textState2.BuildStore != null)
+				if (textState2.TextMaskGlyphsOutline != null)
 				{
-					nodeCollection.Invoke(textState2.BuildStore, textState2, PdfFillMode.NonZeroWinding, true);
-					textState2.BuildStore = null;
+					nodeCollection.Invoke(textState2.TextMaskGlyphsOutline, textState2, PdfFillMode.NonZeroWinding, true);
+					textState2.TextMaskGlyphsOutline = null;
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextMatrix)
@@ -881,7 +881,7 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState3 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				textState3.Tm = textMatrix;
 				textState3.Tlm = textMatrix;
-				textState3.UncheckOptions = new PdfMatrix(textMatrix);
+				textState3.CumulativeMatrix = new PdfMatrix(textMatrix);
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextRendering)
 			{
@@ -913,7 +913,7 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState4 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				textState4.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
 				textState4.Tm = new PdfMatrix(textState4.Tlm);
-				textState4.UncheckOptions = new PdfMatrix(textState4.Tlm);
+				textState4.CumulativeMatrix = new PdfMatrix(textState4.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.MoveTextPositionSetLeading)
 			{
@@ -923,7 +923,7 @@ namespace MivaFen.Render.Uwp
 				textState5.TextLeading = -doubleOperands[2];
 				textState5.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
 				textState5.Tm = new PdfMatrix(textState5.Tlm);
-				textState5.UncheckOptions = new PdfMatrix(textState5.Tlm);
+				textState5.CumulativeMatrix = new PdfMatrix(textState5.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.MoveStartNextTextLine)
 			{
@@ -931,7 +931,7 @@ namespace MivaFen.Render.Uwp
 				// T* moves down by the current leading, starting from the start of the line.
 				textState6.Tlm.Translate(0.0, -textState6.TextLeading);
 				textState6.Tm = new PdfMatrix(textState6.Tlm);
-				textState6.UncheckOptions = new PdfMatrix(textState6.Tlm);
+				textState6.CumulativeMatrix = new PdfMatrix(textState6.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextFontAndSize)
 			{
@@ -939,8 +939,8 @@ namespace MivaFen.Render.Uwp
 				double fontSize = doubleOperands[1];
 				PdfRenderingGraphicsState textState7 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// The font is resolved before the size is stored. A font that cannot be resolved
-				// leaves ResolveTemplate null, and text shows then do nothing.
-				textState7.ResolveTemplate = UpdateQueue(textState7, fontName);
+				// leaves Font null, and text shows then do nothing.
+				textState7.Font = UpdateQueue(textState7, fontName);
 				textState7.FontSize = fontSize;
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2)
@@ -952,7 +952,7 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState8 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				textState8.Tlm.Translate(0.0, -textState8.TextLeading);
 				textState8.Tm = new PdfMatrix(textState8.Tlm);
-				textState8.UncheckOptions = new PdfMatrix(textState8.Tlm);
+				textState8.CumulativeMatrix = new PdfMatrix(textState8.Tlm);
 				ClearFunction(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText4)
@@ -964,7 +964,7 @@ namespace MivaFen.Render.Uwp
 				textState9.CharacterSpacing = doubleOperands[2];
 				textState9.Tlm.Translate(0.0, -textState9.TextLeading);
 				textState9.Tm = new PdfMatrix(textState9.Tlm);
-				textState9.UncheckOptions = new PdfMatrix(textState9.Tlm);
+				textState9.CumulativeMatrix = new PdfMatrix(textState9.Tlm);
 				ClearFunction(objectOperands[0]);
 			}
 			else if (!Enum.IsDefined(typeof(PdfContentStreamOperatorType), op))
@@ -1024,7 +1024,7 @@ namespace MivaFen.Render.Uwp
 			PdfCosDictionary softMask = extGState[PdfNames.SMask] as PdfCosDictionary;
 			if (softMask != null)
 			{
-				(state as PdfRenderingGraphicsState).PublishActivity = GraphicSoftMask.RemoveProject(softMask, currentData);
+				(state as PdfRenderingGraphicsState).SoftMask = GraphicSoftMask.RemoveProject(softMask, currentData);
 			}
 			else
 			{
@@ -1032,7 +1032,7 @@ namespace MivaFen.Render.Uwp
 				// Only an explicit /None clears the soft mask. Any other name leaves it as it is.
 				if (softMaskName != null && softMaskName.Value == "/None")
 				{
-					(state as PdfRenderingGraphicsState).PublishActivity = null;
+					(state as PdfRenderingGraphicsState).SoftMask = null;
 				}
 			}
 			currentCaption.Invoke(state as PdfRenderingGraphicsState);
@@ -1217,13 +1217,13 @@ namespace MivaFen.Render.Uwp
 		private void ClearFunction(PdfCosObject textOperand)
 		{
 			PdfRenderingGraphicsState state = graphicsState.Peek() as PdfRenderingGraphicsState;
-			if (state.ResolveTemplate == null)
+			if (state.Font == null)
 			{
 				return;
 			}
 			// Each show operation starts a new glyph list. logLength reads it after all strings
 			// are placed.
-			state.QuoteMenuItem = new List<GlyphDisplayContext>();
+			state.TextMaskGlyphs = new List<GlyphDisplayContext>();
 			if (textOperand.Type == PdfCosObjectType.Array)
 			{
 				PdfCosArray items = textOperand as PdfCosArray;
@@ -1267,8 +1267,8 @@ namespace MivaFen.Render.Uwp
 			int glyphCode = -1;
 			while (position < bytes.Length)
 			{
-				charCode = state.ResolveTemplate.Encoding.ReadCode(bytes, position, out byteCount);
-				glyphCode = state.ResolveTemplate.Encoding.Lookup(charCode);
+				charCode = state.Font.Encoding.ReadCode(bytes, position, out byteCount);
+				glyphCode = state.Font.Encoding.Lookup(charCode);
 				// A negative glyph code means the code has no mapping. Nothing is drawn for it,
 				// but the word-spacing check still runs.
 				if (glyphCode >= 0)
@@ -1289,14 +1289,14 @@ namespace MivaFen.Render.Uwp
 
 		private void DisableAssembly(PdfRenderingGraphicsState state, double offset)
 		{
-			if (state.ResolveTemplate.IsHorizontal)
+			if (state.Font.IsHorizontal)
 			{
 				// In horizontal mode the offset is scaled by Tz. In vertical mode it moves along y
 				// unscaled.
-				state.UncheckOptions.Translate(offset * state.HorizontalScaling, 0.0);
+				state.CumulativeMatrix.Translate(offset * state.HorizontalScaling, 0.0);
 				return;
 			}
-			state.UncheckOptions.Translate(0.0, offset);
+			state.CumulativeMatrix.Translate(0.0, offset);
 		}
 
 		private void DeleteProject(PdfRenderingGraphicsState state, int code)
@@ -1305,48 +1305,48 @@ namespace MivaFen.Render.Uwp
 			// stretches x only, and text rise shifts y. For size 12, Tz 50 and rise 2 this gives
 			// [6 0 0 12 0 2].
 			PdfMatrix fontMatrix = new PdfMatrix(state.FontSize * state.HorizontalScaling, 0.0, 0.0, state.FontSize, 0.0, state.TextRise);
-			int glyphIndex = state.ResolveTemplate.MapToGlyph(code);
+			int glyphIndex = state.Font.MapToGlyph(code);
 			PdfMatrix savedMatrix = null;
 			// When IsHorizontal is false, glyphs are placed relative to a vertical origin. The position
 			// is saved, moved back by that origin, and restored after the glyph so the origin
 			// shift does not build up from one glyph to the next.
-			if (!state.ResolveTemplate.IsHorizontal)
+			if (!state.Font.IsHorizontal)
 			{
-				savedMatrix = new PdfMatrix(state.UncheckOptions);
-				state.ResolveTemplate.GetVerticalMetrics(code, addressInitialized);
+				savedMatrix = new PdfMatrix(state.CumulativeMatrix);
+				state.Font.GetVerticalMetrics(code, addressInitialized);
 				// Metric values are in thousandths of a text unit. With a value of 500 and a font
 				// size of 10, this is a 5-unit offset.
 				double originX = addressInitialized[3] * 0.001;
 				double originY = addressInitialized[4] * 0.001;
 				double offsetX = originX * state.FontSize;
 				double offsetY = originY * state.FontSize;
-				state.UncheckOptions.Translate(-offsetX, -offsetY);
+				state.CumulativeMatrix.Translate(-offsetX, -offsetY);
 			}
-			PdfMatrix glyphMatrix = new PdfMatrix(state.UncheckOptions);
+			PdfMatrix glyphMatrix = new PdfMatrix(state.CumulativeMatrix);
 			glyphMatrix.Multiply(fontMatrix);
-			// Only the first glyph of a show operation sets NavigateNode. Its translation is
+			// Only the first glyph of a show operation sets TextRenderingMatrix. Its translation is
 			// zeroed so that only the rotation, scale and skew of the run are kept.
-			if (state.QuoteMenuItem.Count == 0)
+			if (state.TextMaskGlyphs.Count == 0)
 			{
-				state.NavigateNode = new PdfMatrix(glyphMatrix);
-				state.NavigateNode.TX = 0.0;
-				state.NavigateNode.TY = 0.0;
+				state.TextRenderingMatrix = new PdfMatrix(glyphMatrix);
+				state.TextRenderingMatrix.TX = 0.0;
+				state.TextRenderingMatrix.TY = 0.0;
 			}
 			GlyphDisplayContext glyphContext = new GlyphDisplayContext();
 			glyphContext.GlyphIndex = glyphIndex;
 			glyphContext.X = glyphMatrix.TX;
 			glyphContext.Y = glyphMatrix.TY;
-			state.QuoteMenuItem.Add(glyphContext);
-			state.ResolveTemplate.GetWidth(code, addressInitialized);
+			state.TextMaskGlyphs.Add(glyphContext);
+			state.Font.GetWidth(code, addressInitialized);
 			// Slot 2 of the metric buffer holds the advance in thousandths of a text unit. The
 			// same 64-slot buffer is reused for every glyph, so it must be read before the next
 			// metric call overwrites it.
 			double glyphWidth = addressInitialized[2];
-			if (state.ResolveTemplate.FontInfo.FontProgram.ProgramType != FontProgramType.Type3)
+			if (state.Font.FontInfo.FontProgram.ProgramType != FontProgramType.Type3)
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
 				// It still advances the pen below.
-				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.Encoding.Name != "/WinAnsiEncoding")
+				if (code != 32 || glyphIndex != 0 || state.Font.Encoding.Name != "/WinAnsiEncoding")
 				{
 					if (state.FontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "") == "/Symbol")
 					{
@@ -1355,26 +1355,26 @@ namespace MivaFen.Render.Uwp
 					// The shared path is reset before GetGlyph because the outline is built
 					// into categoryCollection.
 					categoryCollection.Clear();
-					GlyphDefinition glyph = state.ResolveTemplate.FontInfo.FontProgram.GetGlyph(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
+					GlyphDefinition glyph = state.Font.FontInfo.FontProgram.GetGlyph(glyphIndex, state.Font, glyphWidth, categoryCollection);
 					glyphContext.VectorGlyph = glyph;
 				}
 			}
-			if (state.ResolveTemplate.IsHorizontal)
+			if (state.Font.IsHorizontal)
 			{
 				// The horizontal advance is (width/1000 * size + Tc) * Th. A width of 600, size
 				// 10, Tc 1 and Th 1 give 7 units.
 				double advance = (addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing) * state.HorizontalScaling;
-				state.UncheckOptions.Translate(advance, 0.0);
+				state.CumulativeMatrix.Translate(advance, 0.0);
 				return;
 			}
-			state.ResolveTemplate.GetVerticalMetrics(code, addressInitialized);
+			state.Font.GetVerticalMetrics(code, addressInitialized);
 			// The vertical advance uses a freshly fetched metric because GetWidth may have
 			// overwritten the buffer. Horizontal scaling is not applied to it.
 			double verticalAdvance = addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing;
 			// Restoring the saved matrix first undoes the origin shift made above, so only the
 			// advance is kept.
-			state.UncheckOptions = savedMatrix;
-			state.UncheckOptions.Translate(0.0, verticalAdvance);
+			state.CumulativeMatrix = savedMatrix;
+			state.CumulativeMatrix.Translate(0.0, verticalAdvance);
 		}
 
 		internal bool ExitAssistant(PdfCosDictionary properties, PdfLayerRenderTarget target)

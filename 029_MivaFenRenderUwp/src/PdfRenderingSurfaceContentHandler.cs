@@ -52,7 +52,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Alpha = state.StrokeAlpha;
 			reasonHeader.Pattern = state.StrokePattern;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, settings);
 		}
 
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Alpha = state.StrokeAlpha;
 			reasonHeader.Pattern = state.StrokePattern;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, settings);
 		}
 
@@ -132,7 +132,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.StrokeCtx.Offset = 0;
 			reasonHeader.StrokeCtx.Phase = 0.0;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			this.tileRenderer.SelectBitmap(reasonHeader, this.settings);
 		}
 
@@ -155,7 +155,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.Alpha = state.FillAlpha;
 			this.reasonHeader.Pattern = state.FillPattern;
 			this.reasonHeader.BlendMode = state.BlendMode;
-			this.reasonHeader.SoftMask = state.PublishActivity;
+			this.reasonHeader.SoftMask = state.SoftMask;
 			// Flags is rebuilt from zero here because the bounds work above may share the node;
 			// bit 1 means flag and bit 2 means nonzero, so a nonzero flagged fill gives 3.
 			this.reasonHeader.Flags = 0u;
@@ -184,7 +184,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.Color = state.FillColor;
 			this.reasonHeader.Alpha = state.FillAlpha;
 			this.reasonHeader.BlendMode = state.BlendMode;
-			this.reasonHeader.SoftMask = state.PublishActivity;
+			this.reasonHeader.SoftMask = state.SoftMask;
 			this.reasonHeader.Flags = 0u;
 			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
@@ -193,10 +193,10 @@ namespace MivaFen.Render.Uwp
 			if (flag)
 			{
 				this.reasonHeader.Flags++;
-				// Bits 24 to 31 of Flags carry the low byte of IncreaseAssistant, so only values 0
-				// to 255 survive; higher bits are masked off. With flag set and IncreaseAssistant
+				// Bits 24 to 31 of Flags carry the low byte of TextObjectNumber, so only values 0
+				// to 255 survive; higher bits are masked off. With flag set and TextObjectNumber
 				// 0x1234, Flags gains 1 plus 0x34 << 24.
-				uint num = (uint)(state.IncreaseAssistant & 0xFF);
+				uint num = (uint)(state.TextObjectNumber & 0xFF);
 				this.reasonHeader.Flags += num << 24;
 			}
 			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
@@ -229,7 +229,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.StrokeCtx.Offset = 0;
 			reasonHeader.StrokeCtx.Phase = 0.0;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, this.settings);
 		}
 
@@ -252,7 +252,7 @@ namespace MivaFen.Render.Uwp
 			}
 			node.Alpha = alpha;
 			this.reasonHeader.BlendMode = state.BlendMode;
-			this.reasonHeader.SoftMask = state.PublishActivity;
+			this.reasonHeader.SoftMask = state.SoftMask;
 			if (flag)
 			{
 				// Bit 4 marks the flagged shading; the alpha is taken from the stroke or fill side
@@ -271,7 +271,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.Alpha = state.FillAlpha;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			// Bit 16 marks a plain image; an image mask instead carries fill colour, colour space
 			// and pattern and leaves this bit clear.
 			reasonHeader.Flags |= 16u;
@@ -290,7 +290,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Alpha = state.FillAlpha;
 			reasonHeader.Pattern = state.FillPattern;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, this.settings);
 		}
 
@@ -301,7 +301,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Flags = 0u;
 			reasonHeader.DisplayItem = pattern;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, this.settings);
 		}
 
@@ -343,7 +343,7 @@ namespace MivaFen.Render.Uwp
 			node.Flags = flags;
 			this.reasonHeader.Alpha = (isStroke ? state.StrokeAlpha : state.FillAlpha);
 			this.reasonHeader.BlendMode = state.BlendMode;
-			this.reasonHeader.SoftMask = state.PublishActivity;
+			this.reasonHeader.SoftMask = state.SoftMask;
 			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
 		}
 
@@ -352,16 +352,16 @@ namespace MivaFen.Render.Uwp
 		{
 			// Soft mask begin and end are only emitted when a mask is set, so a renderer sees them
 			// in matched pairs for the same mask.
-			if (state.PublishActivity != null)
+			if (state.SoftMask != null)
 			{
 				reasonHeader = CreateNode(PdfRenderCommand.BeginSoftMask);
 				reasonHeader.Flags = 0u;
 				reasonHeader.DisplayItem = new object[2]
 				{
-					state.PublishActivity,
+					state.SoftMask,
 					values
 				};
-				reasonHeader.SoftMask = state.PublishActivity;
+				reasonHeader.SoftMask = state.SoftMask;
 				reasonHeader.CTM.UpdateFrom(state.CTM);
 				tileRenderer.SelectBitmap(reasonHeader, this.settings);
 			}
@@ -370,12 +370,12 @@ namespace MivaFen.Render.Uwp
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal override void CleanServer(PdfRenderingGraphicsState state)
 		{
-			if (state.PublishActivity != null)
+			if (state.SoftMask != null)
 			{
 				reasonHeader = CreateNode(PdfRenderCommand.EndSoftMask);
 				reasonHeader.Flags = 0u;
-				reasonHeader.DisplayItem = state.PublishActivity;
-				reasonHeader.SoftMask = state.PublishActivity;
+				reasonHeader.DisplayItem = state.SoftMask;
+				reasonHeader.SoftMask = state.SoftMask;
 				reasonHeader.CTM.UpdateFrom(state.CTM);
 				tileRenderer.SelectBitmap(reasonHeader, settings);
 			}
@@ -386,8 +386,8 @@ namespace MivaFen.Render.Uwp
 		{
 			reasonHeader = CreateNode(PdfRenderCommand.SetSoftMask);
 			reasonHeader.Flags = 0u;
-			reasonHeader.DisplayItem = state.PublishActivity;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.DisplayItem = state.SoftMask;
+			reasonHeader.SoftMask = state.SoftMask;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			tileRenderer.SelectBitmap(reasonHeader, settings);
 		}
@@ -408,7 +408,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.Alpha = state.FillAlpha;
 			this.reasonHeader.BlendMode = state.BlendMode;
-			this.reasonHeader.SoftMask = state.PublishActivity;
+			this.reasonHeader.SoftMask = state.SoftMask;
 			// The group's alpha, blend mode and soft mask are recorded on the node first and then
 			// reset on the state, so content inside the group draws at full opacity with Normal
 			// blending and no mask; the group applies them once when it is composited. Changing
@@ -416,7 +416,7 @@ namespace MivaFen.Render.Uwp
 			state.FillAlpha = 1.0;
 			state.StrokeAlpha = 1.0;
 			state.BlendMode = PdfBlendMode.Normal;
-			state.PublishActivity = null;
+			state.SoftMask = null;
 			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
 		}
 
@@ -431,7 +431,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.CTM = new PdfMatrix();
 			reasonHeader.Alpha = state.FillAlpha;
 			reasonHeader.BlendMode = state.BlendMode;
-			reasonHeader.SoftMask = state.PublishActivity;
+			reasonHeader.SoftMask = state.SoftMask;
 			tileRenderer.SelectBitmap(reasonHeader, this.settings);
 		}
 

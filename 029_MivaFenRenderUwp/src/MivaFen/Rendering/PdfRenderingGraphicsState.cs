@@ -17,8 +17,8 @@ namespace MivaFen.Rendering
 		private GraphicPattern privateFillPattern;
 		private GraphicSoftMask privateSoftMask;
 		private bool privateIsClippingRegionEnabled;
-		private int privateProgressBarStyle;
-		private LoadedFont privateClippingRegion;
+		private int privateTextObjectNumber;
+		private LoadedFont privateFont;
 		private List<GlyphDisplayContext> privateTextMaskGlyphs;
 		private ExtensibleGraphicPath privateTextMaskGlyphsOutline;
 		private PdfMatrix privateCumulativeMatrix;
@@ -46,11 +46,11 @@ namespace MivaFen.Rendering
 			base.Reset();
 
 			// New matrix objects are created, so a matrix obtained earlier through
-			// UncheckOptions or NavigateNode is not changed by a reset.
+			// CumulativeMatrix or TextRenderingMatrix is not changed by a reset.
 			privateCumulativeMatrix = new PdfMatrix();
 			privateTextRenderingMatrix = new PdfMatrix();
 			privateIsClippingRegionEnabled = false;
-			privateProgressBarStyle = 0;
+			privateTextObjectNumber = 0;
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace MivaFen.Rendering
 			this.privateStrokePattern = src.privateStrokePattern;
 			this.privateFillPattern = src.privateFillPattern;
 			this.privateSoftMask = src.privateSoftMask;
-			this.privateClippingRegion = src.privateClippingRegion;
+			this.privateFont = src.privateFont;
 
 			// The glyphs are copied into a new list, so later additions in either state stay
 			// separate while the glyphs themselves are shared. A null source list leaves this
@@ -87,7 +87,7 @@ namespace MivaFen.Rendering
 			// from the source's.
 			this.privateCumulativeMatrix.UpdateFrom(src.privateCumulativeMatrix);
 			this.privateIsClippingRegionEnabled = src.privateIsClippingRegionEnabled;
-			this.privateProgressBarStyle = src.privateProgressBarStyle;
+			this.privateTextObjectNumber = src.privateTextObjectNumber;
 
 		}
 
@@ -167,7 +167,7 @@ namespace MivaFen.Rendering
 		}
 
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-		internal GraphicSoftMask PublishActivity
+		internal GraphicSoftMask SoftMask
 		{
 			get { return privateSoftMask; }
 			set { privateSoftMask = value; }
@@ -179,25 +179,25 @@ namespace MivaFen.Rendering
             set { privateIsClippingRegionEnabled = value; }
         }
 
-        internal int IncreaseAssistant
+        internal int TextObjectNumber
         {
-            get { return privateProgressBarStyle; }
-            set { privateProgressBarStyle = value; }
+            get { return privateTextObjectNumber; }
+            set { privateTextObjectNumber = value; }
         }
 
-        internal LoadedFont ResolveTemplate
+        internal LoadedFont Font
 		{
-			get { return privateClippingRegion; }
-			set { privateClippingRegion = value; }
+			get { return privateFont; }
+			set { privateFont = value; }
 		}
 
-        internal List<GlyphDisplayContext> QuoteMenuItem
+        internal List<GlyphDisplayContext> TextMaskGlyphs
 		{
             get { return privateTextMaskGlyphs; }
             set { privateTextMaskGlyphs = value; }
 		}
 
-        internal ExtensibleGraphicPath BuildStore
+        internal ExtensibleGraphicPath TextMaskGlyphsOutline
 		{
             get { return privateTextMaskGlyphsOutline; }
             set { privateTextMaskGlyphsOutline = value; }
@@ -206,7 +206,7 @@ namespace MivaFen.Rendering
       /// <summary>
       /// Gets the cumulative matrix. This property is reserved for internal library usage.
       /// </summary>
-        internal PdfMatrix UncheckOptions
+        internal PdfMatrix CumulativeMatrix
 		{
             get { return privateCumulativeMatrix; }
             set { privateCumulativeMatrix = value; }
@@ -215,7 +215,7 @@ namespace MivaFen.Rendering
       /// <summary>
       /// Gets the text rendering matrix. This property is reserved for internal library usage.
       /// </summary>
-        internal PdfMatrix NavigateNode
+        internal PdfMatrix TextRenderingMatrix
 		{
             get { return privateTextRenderingMatrix; }
             set { privateTextRenderingMatrix = value; }
