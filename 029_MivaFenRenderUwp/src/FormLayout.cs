@@ -59,7 +59,7 @@ namespace MivaFen.Render.Uwp
 
 					try
 					{
-						renderer.SelectBitmap(node, settings);
+						renderer.RenderNodes(node, settings);
 					}
 					catch (Exception ex)
 					{

@@ -57,7 +57,7 @@ namespace MivaFen.Render.Uwp
 			// releasing.
 			node = new PooledRenderNode(PdfRenderCommand.ParseComplete, null, 999);
 
-			renderContext.TileRenderer.SelectBitmap(node, settings);
+			renderContext.TileRenderer.RenderNodes(node, settings);
 			// Signalled only after the end node is queued to every worker.
 			completedEvent.Set();
 		}

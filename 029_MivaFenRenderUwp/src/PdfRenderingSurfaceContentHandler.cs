@@ -53,7 +53,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Pattern = state.StrokePattern;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Pattern = state.StrokePattern;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -79,7 +79,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Flags = 0u;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.BlendMode = state.BlendMode;
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -133,7 +133,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.StrokeCtx.Phase = 0.0;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			this.tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -167,7 +167,7 @@ namespace MivaFen.Render.Uwp
 			{
 				this.reasonHeader.Flags += 2u;
 			}
-			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(this.reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -199,7 +199,7 @@ namespace MivaFen.Render.Uwp
 				uint num = (uint)(state.TextObjectNumber & 0xFF);
 				this.reasonHeader.Flags += num << 24;
 			}
-			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(this.reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -230,7 +230,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.StrokeCtx.Phase = 0.0;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -259,7 +259,7 @@ namespace MivaFen.Render.Uwp
 				// according to isStroke.
 				this.reasonHeader.Flags += 4u;
 			}
-			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(this.reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -275,7 +275,7 @@ namespace MivaFen.Render.Uwp
 			// Bit 16 marks a plain image; an image mask instead carries fill colour, colour space
 			// and pattern and leaves this bit clear.
 			reasonHeader.Flags |= 16u;
-			tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -291,7 +291,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Pattern = state.FillPattern;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -302,7 +302,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.DisplayItem = pattern;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -314,7 +314,7 @@ namespace MivaFen.Render.Uwp
 			// The end of a pattern tile uses a fresh identity-free PdfMatrix rather than the page
 			// transform, since it only closes the tile begun earlier.
 			reasonHeader.CTM = new PdfMatrix();
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -344,7 +344,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.Alpha = (isStroke ? state.StrokeAlpha : state.FillAlpha);
 			this.reasonHeader.BlendMode = state.BlendMode;
 			this.reasonHeader.SoftMask = state.SoftMask;
-			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(this.reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -363,7 +363,7 @@ namespace MivaFen.Render.Uwp
 				};
 				reasonHeader.SoftMask = state.SoftMask;
 				reasonHeader.CTM.UpdateFrom(state.CTM);
-				tileRenderer.SelectBitmap(reasonHeader, this.settings);
+				tileRenderer.RenderNodes(reasonHeader, this.settings);
 			}
 		}
 
@@ -377,7 +377,7 @@ namespace MivaFen.Render.Uwp
 				reasonHeader.DisplayItem = state.SoftMask;
 				reasonHeader.SoftMask = state.SoftMask;
 				reasonHeader.CTM.UpdateFrom(state.CTM);
-				tileRenderer.SelectBitmap(reasonHeader, settings);
+				tileRenderer.RenderNodes(reasonHeader, settings);
 			}
 		}
 
@@ -389,7 +389,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.DisplayItem = state.SoftMask;
 			reasonHeader.SoftMask = state.SoftMask;
 			reasonHeader.CTM.UpdateFrom(state.CTM);
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -417,7 +417,7 @@ namespace MivaFen.Render.Uwp
 			state.StrokeAlpha = 1.0;
 			state.BlendMode = PdfBlendMode.Normal;
 			state.SoftMask = null;
-			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
+			this.tileRenderer.RenderNodes(this.reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -432,7 +432,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.Alpha = state.FillAlpha;
 			reasonHeader.BlendMode = state.BlendMode;
 			reasonHeader.SoftMask = state.SoftMask;
-			tileRenderer.SelectBitmap(reasonHeader, this.settings);
+			tileRenderer.RenderNodes(reasonHeader, this.settings);
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
@@ -441,7 +441,7 @@ namespace MivaFen.Render.Uwp
 			// The parse-complete command gets a new node rather than the shared one, so it carries
 			// none of the previous command's values.
 			reasonHeader = new PdfRenderNode(PdfRenderCommand.ParseComplete);
-			tileRenderer.SelectBitmap(reasonHeader, settings);
+			tileRenderer.RenderNodes(reasonHeader, settings);
 		}
 	}
 }

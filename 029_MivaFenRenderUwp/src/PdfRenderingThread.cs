@@ -22,7 +22,7 @@ namespace MivaFen.Render.Uwp
 			this.completionEvents = completionEvents;
 		}
 
-		internal override void RemoveProject(PdfRenderingSurface surface, BoundingBox bounds, BoundingBox renderWindow, MivaFen.Graphics.PdfStandardRectangle cropBox, PdfRendererSettings settings, int rotation, double zoom)
+		internal override void Initialize(PdfRenderingSurface surface, BoundingBox bounds, BoundingBox renderWindow, MivaFen.Graphics.PdfStandardRectangle cropBox, PdfRendererSettings settings, int rotation, double zoom)
 		{
 			if (graphicRenderer == null)
 				graphicRenderer = new ContextSerializer(threadCount, settings);
@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp
 				// threads.
 				renderer.GraphicRenderer = graphicRenderer.Clone();
 
-				renderer.RemoveProject(surface, bounds, renderWindows[thread], cropBox, settings, rotation, zoom);
+				renderer.Initialize(surface, bounds, renderWindows[thread], cropBox, settings, rotation, zoom);
 
 				// Slot 0 is left for another party, so worker events start at index 1.
 				this.completionEvents[thread + 1] = new ManualResetEventSlim();
@@ -55,10 +55,10 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		internal override void ClearStub()
+		internal override void Release()
 		{
 			for (int thread = 0; thread < threadCount; thread++)
-				workers[thread].ExtractResource.ClearStub();
+				workers[thread].ExtractResource.Release();
 		}
 
 		internal void PostProcess()
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
 		/// The same node goes to every worker; its reference count equals the thread count, so it
 		/// is pooled only after all of them release it.
 		/// </summary>
-		internal override void SelectBitmap(PdfRenderNode node, PdfRendererSettings settings)
+		internal override void RenderNodes(PdfRenderNode node, PdfRendererSettings settings)
 		{
 			for (int thread = 0; thread < this.threadCount; thread++)
 				workers[thread].SelectBitmap((PooledRenderNode)node);

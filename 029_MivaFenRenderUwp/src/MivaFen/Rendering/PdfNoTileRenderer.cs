@@ -41,7 +41,7 @@ namespace MivaFen.Rendering
         /// <summary>
         /// Left empty, so this renderer does nothing at this step for any node or settings.
         /// </summary>
-        internal override void SelectBitmap(MivaFen.Rendering.Core.PdfRenderNode node, PdfRendererSettings settings)
+        internal override void RenderNodes(MivaFen.Rendering.Core.PdfRenderNode node, PdfRendererSettings settings)
         {
         }
     }

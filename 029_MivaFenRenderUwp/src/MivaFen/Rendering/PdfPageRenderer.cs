@@ -372,7 +372,7 @@ namespace MivaFen.Rendering
 					break;
 			}
 
-			tileRenderer.RemoveProject(renderingSurface, pageImageBox, null, renderArea, settings, _page.Rotation, pageUserUnit);
+			tileRenderer.Initialize(renderingSurface, pageImageBox, null, renderArea, settings, _page.Rotation, pageUserUnit);
 
 			List<PdfRenderingError> errors = new List<PdfRenderingError>();
 			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
@@ -388,7 +388,7 @@ namespace MivaFen.Rendering
 			{
 				PdfRenderingSurfaceContentHandler renderingSurfaceContentHandler = new PdfRenderingSurfaceContentHandler(tileRenderer, settings);
 				_pageParser.ShowPlugin(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
-				tileRenderer.ClearStub();
+				tileRenderer.Release();
 
 				if (_graphicRenderer != null)
 				{
@@ -426,7 +426,7 @@ namespace MivaFen.Rendering
 					events[i].Dispose();
 				}
 
-				tileRenderer.ClearStub();
+				tileRenderer.Release();
 
 				PdfRenderingThread renderingThread = (PdfRenderingThread)tileRenderer;
 				if (_graphicRenderer != null)
@@ -726,7 +726,7 @@ namespace MivaFen.Rendering
 				                               GraphicRenderer = this._graphicRenderer
 			                               };
 			tileRenderer.RenderSurface(renderingSurface, pageImageBox, null, renderArea, settings, renderList, _page.Rotation, _page.UserUnit);
-			tileRenderer.ClearStub();
+			tileRenderer.Release();
 
 			if (_graphicRenderer != null)
 			{

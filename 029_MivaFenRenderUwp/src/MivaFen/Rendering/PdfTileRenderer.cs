@@ -15,7 +15,7 @@ namespace MivaFen.Rendering
     {
         /// <summary>
         /// Each instance has its own thread index and the total thread count, which is passed on to
-        /// the default renderer that RemoveProject creates.
+        /// the default renderer that Initialize creates.
         /// </summary>
         private int threadID;
         private int tileID;
@@ -23,7 +23,7 @@ namespace MivaFen.Rendering
         private Dictionary<object, object> renderingCache;
         /// <summary>
         /// Volatile because CancelRendering may be called from another thread while
-        /// SelectBitmap reads this flag before every node. Nothing in this class clears it,
+        /// RenderNodes reads this flag before every node. Nothing in this class clears it,
         /// so once set, every later walk by this instance stops before its first node.
         /// </summary>
         private volatile bool cancelRendering;
@@ -37,7 +37,7 @@ namespace MivaFen.Rendering
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfTileRenderer(int threadID, int threadCount)
         {
-			// SelectBitmap moves from node to node through this provider, so it has to
+			// RenderNodes moves from node to node through this provider, so it has to
 			// exist before any rendering call.
 			renderNodeProvider = new PdfRenderNode.PdfRenderNodeProvider();
                 
@@ -119,13 +119,13 @@ namespace MivaFen.Rendering
             PdfStandardRectangle pageBox, PdfRendererSettings settings, PdfRenderList renderList, int rotation, double userUnit)
 		{
 
-            // The order matters. RemoveProject clears the surface and initialises the graphic
-            // renderer, the walk then draws into it, and ClearStub releases the renderer last.
-            RemoveProject(rs, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
+            // The order matters. Initialize clears the surface and initialises the graphic
+            // renderer, the walk then draws into it, and Release releases the renderer last.
+            Initialize(rs, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
 
-            SelectBitmap(renderList.Root, settings);
+            RenderNodes(renderList.Root, settings);
 
-            ClearStub();
+            Release();
         }
 
 
@@ -179,7 +179,7 @@ namespace MivaFen.Rendering
 
             // The walk gets DPI values of 72 × scale, so the soft-mask and group scale it derives
             // equals the tile scale. For example, scale 1.5 gives 108 DPI, which gives back 1.5.
-            SelectBitmap(renderList.Root, new PdfRendererSettings(72d * scaleX, 72d * scaleY));
+            RenderNodes(renderList.Root, new PdfRendererSettings(72d * scaleX, 72d * scaleY));
             graphicRenderer.Release();            
         }
 
@@ -194,7 +194,7 @@ namespace MivaFen.Rendering
             cancelRendering = true;
         }
 
-        internal virtual void RemoveProject(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
+        internal virtual void Initialize(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
             PdfStandardRectangle pageBox, PdfRendererSettings settings, int rotation, double userUnit)
         {
             // IsNativeFormat is the inverse of LoadImage. On an ARGB surface it decides whether
@@ -228,12 +228,12 @@ namespace MivaFen.Rendering
 
         }
 
-        internal virtual void ClearStub()
+        internal virtual void Release()
         {
             graphicRenderer.Release();
         }
 
-		internal virtual void SelectBitmap(Core.PdfRenderNode root, PdfRendererSettings settings)
+		internal virtual void RenderNodes(Core.PdfRenderNode root, PdfRendererSettings settings)
         {
             // 72 DPI maps to a scale of 1. This scale is used only for soft masks and transparency
             // groups.
