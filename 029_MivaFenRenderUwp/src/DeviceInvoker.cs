@@ -182,7 +182,7 @@ internal class DeviceInvoker
     private void RenderPageContent(TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
     {
         layerRenderTarget = settings.LayerRenderTarget;
-        layerConfiguration = settings.DisconnectBookmark;
+        layerConfiguration = settings.OptionalContentProperties;
         fontSubstitution = settings.FontSubstitution;
         globalCache = settings.GlobalCache;
         this.nextGenEngine = options.ContainsKey("Quadrifoglio") || options.ContainsKey("Experimental");
@@ -263,7 +263,7 @@ internal class DeviceInvoker
 
         try
         {
-            EditorInvoker parser = new EditorInvoker(globalCache, renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.DisconnectBookmark, this.concurrentRendering, this.threadCount);
+            EditorInvoker parser = new EditorInvoker(globalCache, renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
             if(contentStream != (PdfStream)null)
             {
                 // The stream was just written to, so it is rewound before parsing.
@@ -380,7 +380,7 @@ internal class DeviceInvoker
     internal void EnableXmlFile(PdfAnnotation annotation, TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
     {
         layerRenderTarget = settings.LayerRenderTarget;
-        layerConfiguration = settings.DisconnectBookmark;
+        layerConfiguration = settings.OptionalContentProperties;
         fontSubstitution = settings.FontSubstitution;
         globalCache = settings.GlobalCache;
         this.nextGenEngine = options.ContainsKey("Quadrifoglio") || options.ContainsKey("Experimental");
@@ -406,7 +406,7 @@ internal class DeviceInvoker
 
         try
         {
-            new EditorInvoker(globalCache, this.renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.DisconnectBookmark, this.concurrentRendering, this.threadCount);
+            new EditorInvoker(globalCache, this.renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
             DrawAnnotationAppearance(annotation, appearanceState);
             device.EditToolbar();
         }

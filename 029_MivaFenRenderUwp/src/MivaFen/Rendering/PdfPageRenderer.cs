@@ -236,8 +236,8 @@ namespace MivaFen.Rendering
 				if(_page.Document.OptionalContentProperties != null)
 				{
 					// Copied from the document on every call, replacing whatever the caller put in
-					// DisconnectBookmark.
-					settings.DisconnectBookmark = _page.Document.OptionalContentProperties.CosOCPropertiesDictionary;
+					// OptionalContentProperties.
+					settings.OptionalContentProperties = _page.Document.OptionalContentProperties.CosOCPropertiesDictionary;
 				}
 			}
 

@@ -147,7 +147,8 @@ namespace MivaFen.Rendering
 			_infoDpiY = dpiY;
             _renderingSurface = renderingSurface;
 			// Background is a packed RGB integer; 0xFFFFFF is white. Setting BackgroundColor
-			// afterwards also raises the LoadImage flag, which the constructor leaves false.
+			// afterwards also raises the IsBackgroundColorSet flag, which the constructor leaves
+			// false.
 			_background = 0xFFFFFF;
 			_context_loadimage = false;
 			_roundRectangles = false;
@@ -186,7 +187,7 @@ namespace MivaFen.Rendering
 			}
         }
 
-		internal PdfCosDictionary DisconnectBookmark
+		internal PdfCosDictionary OptionalContentProperties
         {
 			get
 			{
@@ -199,7 +200,7 @@ namespace MivaFen.Rendering
 			}
         }
 
-		internal Boolean LoadImage
+		internal Boolean IsBackgroundColorSet
         {
 			get
 			{
@@ -216,8 +217,8 @@ namespace MivaFen.Rendering
 
             set
             {
-				// Writing the background, even with the same value, sets LoadImage; nothing shown
-				// ever clears it again.
+				// Writing the background, even with the same value, sets IsBackgroundColorSet;
+				// nothing shown ever clears it again.
 				_context_loadimage = true;
 
                 _background = value;

@@ -197,10 +197,10 @@ namespace MivaFen.Rendering
         internal virtual void Initialize(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
             PdfStandardRectangle pageBox, PdfRendererSettings settings, int rotation, double userUnit)
         {
-            // IsNativeFormat is the inverse of LoadImage. On an ARGB surface it decides whether
-            // UpdateGroup flattens pixels onto white.
+            // IsNativeFormat is the inverse of IsBackgroundColorSet. On an ARGB surface it decides
+            // whether UpdateGroup flattens pixels onto white.
             renderingSurface.Clear(settings.BackgroundColor);
-            renderingSurface.IsNativeFormat = !settings.LoadImage;
+            renderingSurface.IsNativeFormat = !settings.IsBackgroundColorSet;
 
             // Moves the bounds to the origin while keeping their size. For example, (100, 200,
             // 700, 1000) becomes (0, 0, 600, 800).
