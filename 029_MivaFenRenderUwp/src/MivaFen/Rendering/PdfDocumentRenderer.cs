@@ -284,7 +284,7 @@ namespace MivaFen.Rendering
                         {
                             finalSurface = new PdfBlackWhiteStripRenderingSurface(tempSurface.Width, tempSurface.Height);
                         }
-                        binarizationFilter.RebuildActivity(tempSurface as PdfGray8StripRenderingSurface, finalSurface);
+                        binarizationFilter.Binarize(tempSurface as PdfGray8StripRenderingSurface, finalSurface);
                         tempSurface = finalSurface;
                         pixelData = tempSurface.CreateStream();
                         (pixelData as PdfStripMemoryStream).RowLength = ((int)imageSize.Width + 7) / 8;
@@ -304,7 +304,7 @@ namespace MivaFen.Rendering
                             finalSurface = new PdfBlackWhiteRenderingSurface(tempSurface.Width, tempSurface.Height);
                         }
                        
-                        binarizationFilter.RebuildActivity(tempSurface as PdfByteRenderingSurface, finalSurface);
+                        binarizationFilter.Binarize(tempSurface as PdfByteRenderingSurface, finalSurface);
                         tempSurface = finalSurface;
                         pixelData = tempSurface.CreateStream();
                     }

@@ -762,7 +762,7 @@ namespace MivaFen.Rendering
 					PdfBlackWhiteRenderingSurface blackWhite = settings.RenderingSurface as PdfBlackWhiteRenderingSurface;
 					if (blackWhite != null)
 					{
-						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfByteRenderingSurface, blackWhite);
+						blackWhite.BinarizationFilter.Binarize(renderingSurface as PdfByteRenderingSurface, blackWhite);
 						renderingSurface = blackWhite;
 					}
 					else
@@ -770,7 +770,7 @@ namespace MivaFen.Rendering
 						PdfBlackWhiteStripRenderingSurface strip = settings.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
 						if (strip != null)
 						{
-							strip.BinarizationFilter.RebuildActivity(renderingSurface as PdfGray8StripRenderingSurface, strip);
+							strip.BinarizationFilter.Binarize(renderingSurface as PdfGray8StripRenderingSurface, strip);
 							renderingSurface = strip;
 						}
 					}
@@ -809,7 +809,7 @@ namespace MivaFen.Rendering
 							blackWhite = new PdfBlackWhiteStripRenderingSurface(renderingSurface.Width, renderingSurface.Height);
 							settings.RenderingSurface = blackWhite;
 						}
-						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfGray8StripRenderingSurface, blackWhite);
+						blackWhite.BinarizationFilter.Binarize(renderingSurface as PdfGray8StripRenderingSurface, blackWhite);
 						decodedStream = blackWhite.CreateStream();
 						((PdfStripMemoryStream)decodedStream).RowLength = (renderingSurface.Width + 7) / 8;
 						renderingSurface = blackWhite;
@@ -824,7 +824,7 @@ namespace MivaFen.Rendering
 						}
 
 						blackWhite.Bounds = new BoundingBox(0, 0, renderingSurface.Width, renderingSurface.Height);
-						blackWhite.BinarizationFilter.RebuildActivity(renderingSurface as PdfByteRenderingSurface, blackWhite);
+						blackWhite.BinarizationFilter.Binarize(renderingSurface as PdfByteRenderingSurface, blackWhite);
 						decodedStream = blackWhite.CreateStream();
 						renderingSurface = blackWhite;
 					}

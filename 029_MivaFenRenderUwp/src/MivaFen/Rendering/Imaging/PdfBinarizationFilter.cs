@@ -6,7 +6,7 @@ namespace MivaFen.Rendering.Imaging
 	public abstract class PdfBinarizationFilter
 	{
 		/// <summary>
-		/// Subclasses override the RebuildActivity pair that matches the surface kinds they
+		/// Subclasses override the Binarize pair that matches the surface kinds they
 		/// support; the base versions do nothing.
 		/// </summary>
 		protected PdfBinarizationFilter()
@@ -24,7 +24,7 @@ namespace MivaFen.Rendering.Imaging
 		//   destImage:
 		//     The target image.
 		//------------------------------------------------------------------------
-		internal virtual void RebuildActivity(RenderingSurfaces.PdfByteRenderingSurface srcImage, RenderingSurfaces.PdfBlackWhiteRenderingSurface destImage)
+		internal virtual void Binarize(RenderingSurfaces.PdfByteRenderingSurface srcImage, RenderingSurfaces.PdfBlackWhiteRenderingSurface destImage)
 		{
 		}
 
@@ -39,7 +39,7 @@ namespace MivaFen.Rendering.Imaging
 		//   destImage:
 		//     The target image.
 		//------------------------------------------------------------------------
-		internal virtual void RebuildActivity(RenderingSurfaces.PdfGray8StripRenderingSurface srcImage, RenderingSurfaces.PdfBlackWhiteStripRenderingSurface destImage)
+		internal virtual void Binarize(RenderingSurfaces.PdfGray8StripRenderingSurface srcImage, RenderingSurfaces.PdfBlackWhiteStripRenderingSurface destImage)
 		{
 		}
 	}

@@ -49,7 +49,7 @@ namespace MivaFen.Rendering.Imaging
         /// The source bitmap is modified in place as error is pushed ahead, so it cannot be reused
         /// unchanged afterwards. Destination bits are only ever set, so rfdst must start cleared.
         /// </summary>
-        internal override void RebuildActivity(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
+        internal override void Binarize(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
         {
             int k, l;
 
@@ -167,7 +167,7 @@ namespace MivaFen.Rendering.Imaging
         /// Same as the flat-buffer overload, but reads rows from a jagged array and indexes the
         /// destination by row.
         /// </summary>
-        internal override void RebuildActivity(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
+        internal override void Binarize(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
         {
             int k, l;
 

@@ -44,7 +44,7 @@ namespace MivaFen.Rendering.Imaging
             this.columns = matrix.GetLength(1);
         }
 
-        internal override void RebuildActivity(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
+        internal override void Binarize(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
         {
             int k, l;
 
@@ -76,7 +76,7 @@ namespace MivaFen.Rendering.Imaging
         /// <summary>
         /// Strip variant with one array per row; the bit layout is the same as the flat overload.
         /// </summary>
-        internal override void RebuildActivity(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
+        internal override void Binarize(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
         {
             int stride = (rfdst.Width + 7) / 8;
 

@@ -20,7 +20,7 @@ namespace MivaFen.Rendering.Imaging
             blacknessThreshold = threshold;
         }
 
-        internal override void RebuildActivity(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
+        internal override void Binarize(PdfByteRenderingSurface rfsrc, PdfBlackWhiteRenderingSurface rfdst)
         {
             int k, l;
 
@@ -47,7 +47,7 @@ namespace MivaFen.Rendering.Imaging
             }
         }
 
-        internal override void RebuildActivity(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
+        internal override void Binarize(PdfGray8StripRenderingSurface rfsrc, PdfBlackWhiteStripRenderingSurface rfdst)
         {
             int stride = (rfdst.Width + 7) / 8;
 

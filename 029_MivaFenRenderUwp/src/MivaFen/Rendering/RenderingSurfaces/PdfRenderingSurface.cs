@@ -634,7 +634,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                         PdfBlackWhiteRenderingSurface bwSurface = settings.RenderingSurface as PdfBlackWhiteRenderingSurface;
                         if (bwSurface != null)
                         {
-                            bwSurface.BinarizationFilter.RebuildActivity(surface as PdfByteRenderingSurface, bwSurface);
+                            bwSurface.BinarizationFilter.Binarize(surface as PdfByteRenderingSurface, bwSurface);
                             surface = (bwSurface);
                         }
                         else
@@ -642,7 +642,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             PdfBlackWhiteStripRenderingSurface bwSurface1 = settings.RenderingSurface as PdfBlackWhiteStripRenderingSurface;
                             if (bwSurface1 != null)
                             {
-                                bwSurface1.BinarizationFilter.RebuildActivity(surface as PdfGray8StripRenderingSurface,
+                                bwSurface1.BinarizationFilter.Binarize(surface as PdfGray8StripRenderingSurface,
                                     bwSurface1);
                                 surface = (bwSurface1);
                             }
@@ -713,7 +713,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                                 settings.RenderingSurface = bwSurface1;
                             }
 
-                            bwSurface1.BinarizationFilter.RebuildActivity(surface as PdfGray8StripRenderingSurface, bwSurface1);
+                            bwSurface1.BinarizationFilter.Binarize(surface as PdfGray8StripRenderingSurface, bwSurface1);
                             // Its row stride is then set to bytes per row at 1 bit per pixel,
                             // rounded up. Width 100 gives (100 + 7) / 8 = 13.
                             destination = bwSurface1.CreateStream();
@@ -734,7 +734,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             // reset to the source size. The Width and Height read below come from
                             // these bounds.
                             bwSurface.Bounds = new MivaFen.Rendering.Core.BoundingBox(0, 0, surface.Width, surface.Height);
-                            bwSurface.BinarizationFilter.RebuildActivity(surface as PdfByteRenderingSurface, bwSurface);
+                            bwSurface.BinarizationFilter.Binarize(surface as PdfByteRenderingSurface, bwSurface);
                             destination = bwSurface.CreateStream();
                             surface = bwSurface;
                         }
