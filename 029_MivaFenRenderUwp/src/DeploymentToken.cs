@@ -10,18 +10,18 @@ namespace MivaFen.Render.Uwp
 	/// Appends each drawing call as a node to a singly linked list that starts at the given root,
 	/// or at an empty node when the root is null.
 	/// </summary>
-	internal class DeploymentToken : TreeNodeEventArgs
+	internal class DeploymentToken : RenderDevice
 	{
 		internal DeploymentToken(PdfRenderNode rootNode)
 		{
 			// The root is kept as the head and the tail pointer starts on it, so every later node
 			// is linked after it.
-			reasonHeader = ((rootNode != null) ? rootNode : new PdfRenderNode(PdfRenderCommand.None));
-			currentData = reasonHeader;
+			firstNode = ((rootNode != null) ? rootNode : new PdfRenderNode(PdfRenderCommand.None));
+			lastNode = firstNode;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		internal override void RegisterView(PdfRenderingGraphicsState state)
+		internal override void SaveGraphicsState(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SaveGraphicsState);
 			pdfRenderNode.DisplayItem = state.RemoveDomain;
@@ -34,12 +34,12 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.SoftMask = state.SoftMask;
 			// Each method links its node after the tail and makes it the new tail, so nodes stay
 			// in call order.
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ExtractResource(PdfRenderingGraphicsState state)
+		internal override void RestoreGraphicsState(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RestoreGraphicsState);
 			pdfRenderNode.DisplayItem = state.RemoveDomain;
@@ -50,22 +50,22 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Pattern = state.StrokePattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void Allocate(PdfRenderingGraphicsState state)
+		internal override void SetBlendMode(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SetBlendMode);
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.BlendMode = state.BlendMode;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void RemoveProject(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
+		internal override void StrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.StrokePath);
 			// The path's own bounds are widened by half the line width on every side, since a
@@ -109,12 +109,12 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.Phase = 0.0;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ClearStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
+		internal override void FillPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
 			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
@@ -142,12 +142,12 @@ namespace MivaFen.Render.Uwp
 			{
 				pdfRenderNode.Flags += 2u;
 			}
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void SelectBitmap(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool withClipLevel)
+		internal override void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool withClipLevel)
 		{
 			// The clip depth is raised before the node is built, so the state a caller sees
 			// already counts this clip.
@@ -176,12 +176,12 @@ namespace MivaFen.Render.Uwp
 				uint num = (uint)(state.TextObjectNumber & 255);
 				pdfRenderNode.Flags += num << 24;
 			}
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void SelectLine(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
+		internal override void ClipStrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
 		{
 			state.ClipDepth++;
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ClipStrokePath);
@@ -205,12 +205,12 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.Phase = 0.0;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BatchBuildDrive(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool useStroke)
+		internal override void FillShading(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool useStroke)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillShading);
 			pdfRenderNode.DisplayItem = shading;
@@ -223,12 +223,12 @@ namespace MivaFen.Render.Uwp
 			{
 				pdfRenderNode.Flags += 4u;
 			}
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void UnregisterStub(GraphicImage image, PdfRenderingGraphicsState state)
+		internal override void FillImage(GraphicImage image, PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillImage);
 			pdfRenderNode.DisplayItem = image;
@@ -239,12 +239,12 @@ namespace MivaFen.Render.Uwp
 			// Images are marked with bit 16 so they differ from image masks, which carry no such
 			// bit.
 			pdfRenderNode.Flags |= 16u;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ReduceComponent(GraphicImage image, PdfRenderingGraphicsState state)
+		internal override void FillImageMask(GraphicImage image, PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillImageMask);
 			pdfRenderNode.DisplayItem = image;
@@ -255,34 +255,34 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Pattern = state.FillPattern;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void SortImage(GraphicPattern pattern, PdfRenderingGraphicsState state)
+		internal override void BeginPatternTile(GraphicPattern pattern, PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginPatternTile);
 			pdfRenderNode.DisplayItem = pattern;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void UncheckAssembly(GraphicPattern pattern)
+		internal override void EndPatternTile(GraphicPattern pattern)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndPatternTile);
 			pdfRenderNode.DisplayItem = pattern;
 			// Ending nodes get an identity matrix rather than the current CTM.
 			pdfRenderNode.CTM = new PdfMatrix();
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void RebuildAssembly(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool useStroke)
+		internal override void RenderPattern(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool useStroke)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RenderPattern);
 			// The path and the stroke or fill pattern are packed as a pair, path first.
@@ -300,12 +300,12 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
 			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ShowPlugin(double[] values, PdfRenderingGraphicsState state)
+		internal override void BeginSoftMask(double[] values, PdfRenderingGraphicsState state)
 		{
 			// With no soft mask in the state nothing is recorded, so begin and end soft-mask nodes
 			// appear only in pairs when the mask is unchanged between them.
@@ -315,13 +315,13 @@ namespace MivaFen.Render.Uwp
 				pdfRenderNode.DisplayItem = new object[2] { state.SoftMask, values };
 				pdfRenderNode.SoftMask = state.SoftMask;
 				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-				currentData.Next = pdfRenderNode;
-				currentData = pdfRenderNode;
+				lastNode.Next = pdfRenderNode;
+				lastNode = pdfRenderNode;
 			}
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void CleanServer(PdfRenderingGraphicsState state)
+		internal override void EndSoftMask(PdfRenderingGraphicsState state)
 		{
 			if (state.SoftMask != null)
 			{
@@ -329,24 +329,24 @@ namespace MivaFen.Render.Uwp
 				pdfRenderNode.DisplayItem = state.SoftMask;
 				pdfRenderNode.SoftMask = state.SoftMask;
 				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-				currentData.Next = pdfRenderNode;
-				currentData = pdfRenderNode;
+				lastNode.Next = pdfRenderNode;
+				lastNode = pdfRenderNode;
 			}
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BuildAction(PdfRenderingGraphicsState state)
+		internal override void SetSoftMask(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SetSoftMask);
 			pdfRenderNode.DisplayItem = state.SoftMask;
 			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void GenerateServer(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		internal override void BeginTransparencyGroup(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginTransparencyGroup);
 			// The array holds the group, then the second values, then the first, in that order.
@@ -355,8 +355,8 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 			// After the group node records the outer alpha, blend mode and soft mask, the state is
 			// reset so content inside the group is drawn plain; those settings are applied once
 			// when the group is composited.
@@ -367,7 +367,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void EnableXmlFile(PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		internal override void EndTransparencyGroup(PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndTransparencyGroup);
 			pdfRenderNode.DisplayItem = group;
@@ -375,17 +375,17 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void EditToolbar()
+		internal override void CompleteParsing()
 		{
 			// Marks the end of the recorded list.
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ParseComplete);
-			currentData.Next = pdfRenderNode;
-			currentData = pdfRenderNode;
+			lastNode.Next = pdfRenderNode;
+			lastNode = pdfRenderNode;
 		}
 	}
 }

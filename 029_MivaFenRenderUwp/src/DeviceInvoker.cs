@@ -26,7 +26,7 @@ internal class DeviceInvoker
     private List<PdfRenderingError> errors;
     private PdfRenderingErrorHandling errorHandling;
     private PdfMatrix renderingMatrix;
-    private TreeNodeEventArgs device;
+    private RenderDevice device;
     private List<EditorInvoker> activeParsers;
     private PdfImageDecoderContext imageDecoderContext;
     private PdfFontSubstitution fontSubstitution;
@@ -80,7 +80,7 @@ internal class DeviceInvoker
     /// Sets up the page-to-device matrix and renders the page unless BuildAction has already
     /// stopped this invoker.
     /// </summary>
-    internal void ShowPlugin(PdfTileRenderer tileRenderer, TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
+    internal void ShowPlugin(PdfTileRenderer tileRenderer, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
     {
         PdfStandardRectangle pageBox = this.page.CropBox;
         if(pageBox == (PdfStandardRectangle)null)
@@ -127,7 +127,7 @@ internal class DeviceInvoker
     /// <summary>
     /// Renders a single annotation appearance. An annotation without a Rect array draws nothing.
     /// </summary>
-    internal void CleanServer(PdfAnnotation annotation, TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
+    internal void CleanServer(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
     {
         this.device = device;
         PdfCosArray rect = annotation.CosDictionary[PdfNames.Rect] as PdfCosArray;
@@ -179,7 +179,7 @@ internal class DeviceInvoker
     /// annotations and form fields that pass the visibility checks. Errors are rethrown or recorded
     /// according to settings.ErrorHandling.
     /// </summary>
-    private void RenderPageContent(TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
+    private void RenderPageContent(RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
     {
         layerRenderTarget = settings.LayerRenderTarget;
         layerConfiguration = settings.OptionalContentProperties;
@@ -344,7 +344,7 @@ internal class DeviceInvoker
                 settings.RenderText = renderText;
                 settings.RenderImages = renderImages;
                 settings.RenderGraphics = renderGraphics;
-                device.EditToolbar();
+                device.CompleteParsing();
             }
         }
         catch(PdfInvalidPageContentException)
@@ -377,7 +377,7 @@ internal class DeviceInvoker
     /// Renders a single annotation without the page content. The decoder options and error settings
     /// are set up the same way as for a page.
     /// </summary>
-    internal void EnableXmlFile(PdfAnnotation annotation, TreeNodeEventArgs device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
+    internal void EnableXmlFile(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
     {
         layerRenderTarget = settings.LayerRenderTarget;
         layerConfiguration = settings.OptionalContentProperties;
@@ -408,7 +408,7 @@ internal class DeviceInvoker
         {
             new EditorInvoker(globalCache, this.renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
             DrawAnnotationAppearance(annotation, appearanceState);
-            device.EditToolbar();
+            device.CompleteParsing();
         }
         catch(PdfInvalidPageContentException)
         {
@@ -588,17 +588,17 @@ internal class DeviceInvoker
 
     private void SaveGraphicsState(PdfRenderingGraphicsState state)
     {
-        device.RegisterView(state);
+        device.SaveGraphicsState(state);
     }
 
     private void RestoreGraphicsState(PdfRenderingGraphicsState state)
     {
-        device.ExtractResource(state);
+        device.RestoreGraphicsState(state);
     }
 
     private void UpdateGraphicsState(PdfRenderingGraphicsState state)
     {
-        device.Allocate(state);
+        device.SetBlendMode(state);
     }
 
     /// <summary>
@@ -617,27 +617,27 @@ internal class DeviceInvoker
         {
             if(state.StrokePattern.Shading != (GraphicShading)null)
             {
-                device.RegisterView(state);
-                device.SelectLine(path, state);
-                device.BatchBuildDrive(state.StrokePattern.Shading, state, false, true);
+                device.SaveGraphicsState(state);
+                device.ClipStrokePath(path, state);
+                device.FillShading(state.StrokePattern.Shading, state, false, true);
                 // The clip depth is lowered by one between the clip and the restore. Keep this
-                // step paired with the RegisterView and ExtractResource around it.
+                // step paired with the SaveGraphicsState and RestoreGraphicsState around it.
                 state.ClipDepth = state.ClipDepth - 1;
-                device.ExtractResource(state);
+                device.RestoreGraphicsState(state);
             }
             else
             {
-                device.RegisterView(state);
-                device.SelectLine(path, state);
-                device.RebuildAssembly(path, state, renderingMatrix, true);
+                device.SaveGraphicsState(state);
+                device.ClipStrokePath(path, state);
+                device.RenderPattern(path, state, renderingMatrix, true);
                 state.ClipDepth = state.ClipDepth - 1;
-                device.ExtractResource(state);
+                device.RestoreGraphicsState(state);
             }
 
             return;
         }
 
-        device.RemoveProject(path, state, closePath);
+        device.StrokePath(path, state, closePath);
     }
 
     /// <summary>
@@ -655,25 +655,25 @@ internal class DeviceInvoker
         {
             if(state.FillPattern.Shading != (GraphicShading)null)
             {
-                device.RegisterView(state);
-                device.SelectBitmap(path, state, fillMode, closePath);
-                device.BatchBuildDrive(state.FillPattern.Shading, state, closePath, false);
+                device.SaveGraphicsState(state);
+                device.ClipPath(path, state, fillMode, closePath);
+                device.FillShading(state.FillPattern.Shading, state, closePath, false);
                 state.ClipDepth = state.ClipDepth - 1;
-                device.ExtractResource(state);
+                device.RestoreGraphicsState(state);
             }
             else
             {
-                device.RegisterView(state);
-                device.SelectBitmap(path, state, fillMode, closePath);
-                device.RebuildAssembly(path, state, renderingMatrix, closePath);
+                device.SaveGraphicsState(state);
+                device.ClipPath(path, state, fillMode, closePath);
+                device.RenderPattern(path, state, renderingMatrix, closePath);
                 state.ClipDepth = state.ClipDepth - 1;
-                device.ExtractResource(state);
+                device.RestoreGraphicsState(state);
             }
 
             return;
         }
 
-        device.ClearStub(path, state, fillMode, closePath);
+        device.FillPath(path, state, fillMode, closePath);
     }
 
     private void FillAndStrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool closePath)
@@ -698,22 +698,22 @@ internal class DeviceInvoker
     {
         // The path is closed off before it is used as a clip.
         path.ClosePath();
-        device.SelectBitmap(path, state, fillMode, closePath);
+        device.ClipPath(path, state, fillMode, closePath);
     }
 
     private void PaintShading(GraphicShading shading, PdfRenderingGraphicsState state)
     {
-        device.BatchBuildDrive(shading, state, true, false);
+        device.FillShading(shading, state, true, false);
     }
 
     private void DrawImage(GraphicImage image, PdfRenderingGraphicsState state)
     {
-        device.UnregisterStub(image, state);
+        device.FillImage(image, state);
     }
 
     private void DrawImageMask(GraphicImage image, PdfRenderingGraphicsState state)
     {
-        device.ReduceComponent(image, state);
+        device.FillImageMask(image, state);
     }
 
     /// <summary>
@@ -846,7 +846,7 @@ internal class DeviceInvoker
                 state.CTM = maskMatrix;
             }
 
-            device.ShowPlugin(maskBox, state);
+            device.BeginSoftMask(maskBox, state);
             state.CTM = savedCtm;
             // The mask content is drawn with normal blending, full alpha and no nested soft mask,
             // so the mask itself is not masked or faded.
@@ -861,20 +861,20 @@ internal class DeviceInvoker
             state.SoftMask.Mask.TransparencyGroup = null;
             DrawFormXObject(state.SoftMask.Mask.CosDictionary as PdfCosStream, maskState, false, new HashSet<PdfCosDictionary>());
             state.SoftMask.Mask.TransparencyGroup = transparencyGroup;
-            device.CleanServer(state);
+            device.EndSoftMask(state);
         }
 
-        device.BuildAction(state);
+        device.SetSoftMask(state);
     }
 
     private void BeginPattern(GraphicPattern pattern, PdfRenderingGraphicsState state)
     {
-        device.SortImage(pattern, state);
+        device.BeginPatternTile(pattern, state);
     }
 
     private void EndPattern(GraphicPattern pattern)
     {
-        device.UncheckAssembly(pattern);
+        device.EndPatternTile(pattern);
     }
 
     /// <summary>
@@ -1178,11 +1178,11 @@ internal class DeviceInvoker
         double[] deviceBox = new double[bbox.Length];
         global::System.Array.Copy(bbox, deviceBox, bbox.Length);
         MatrixHelper.TransformBounds(renderingMatrix, deviceBox);
-        device.GenerateServer(bbox, deviceBox, state, transparencyGroup);
+        device.BeginTransparencyGroup(bbox, deviceBox, state, transparencyGroup);
     }
 
     private void EndTransparencyGroup(PdfRenderingGraphicsState state, PdfTransparencyGroup transparencyGroup)
     {
-        device.EnableXmlFile(state, transparencyGroup);
+        device.EndTransparencyGroup(state, transparencyGroup);
     }
 }

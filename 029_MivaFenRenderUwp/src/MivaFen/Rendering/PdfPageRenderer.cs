@@ -553,7 +553,7 @@ namespace MivaFen.Rendering
 			// A render list is built without rasterizing, so no tile renderer is given and both
 			// scale factors are 0.
 			_pageParser.ShowPlugin(null, buildInfo, 0, 0, settings, capabilities);
-			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FreeTemplate);
+			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
 			renderListStructure.BatchBuildLine = _page.Rotation;
 
             this._renderingErrors = null;
@@ -616,7 +616,7 @@ namespace MivaFen.Rendering
 			DeploymentToken buildInfo = new DeploymentToken(renderListRootNode);
 
 			_pageParser.CleanServer(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
-			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FreeTemplate);
+			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
 			renderListStructure.BatchBuildLine = _page.Rotation;
 
             this._renderingErrors = null;
