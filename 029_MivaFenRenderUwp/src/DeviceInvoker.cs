@@ -252,8 +252,8 @@ internal class DeviceInvoker
         }
 
         // Parsing is concurrent in a viewer context, when an explicit thread count is given, or
-        // when the device is a DeploymentToken.
-        this.concurrentRendering = settings.IsViewerContext || settings.RenderThreadCount > 0 || device is DeploymentToken;
+        // when the device is a RenderNodeListBuilder.
+        this.concurrentRendering = settings.IsViewerContext || settings.RenderThreadCount > 0 || device is RenderNodeListBuilder;
         this.threadCount = settings.RenderThreadCount;
         // A count of 0 means unset and becomes one thread, so the parser always gets at least 1.
         if(this.threadCount == 0)
@@ -397,7 +397,7 @@ internal class DeviceInvoker
             return;
         }
 
-        this.concurrentRendering = settings.IsViewerContext || settings.RenderThreadCount > 0 || device is DeploymentToken;
+        this.concurrentRendering = settings.IsViewerContext || settings.RenderThreadCount > 0 || device is RenderNodeListBuilder;
         this.threadCount = settings.RenderThreadCount;
         if(this.threadCount == 0)
         {

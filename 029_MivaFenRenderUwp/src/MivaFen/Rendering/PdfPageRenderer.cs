@@ -548,7 +548,7 @@ namespace MivaFen.Rendering
 			{
 				renderListRootNode = renderList.Root;
 			}
-			DeploymentToken buildInfo = new DeploymentToken(renderListRootNode);
+			RenderNodeListBuilder buildInfo = new RenderNodeListBuilder(renderListRootNode);
 
 			// A render list is built without rasterizing, so no tile renderer is given and both
 			// scale factors are 0.
@@ -613,7 +613,7 @@ namespace MivaFen.Rendering
 			{
 				renderListRootNode = renderList.Root;
 			}
-			DeploymentToken buildInfo = new DeploymentToken(renderListRootNode);
+			RenderNodeListBuilder buildInfo = new RenderNodeListBuilder(renderListRootNode);
 
 			_pageParser.CleanServer(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);

@@ -10,9 +10,9 @@ namespace MivaFen.Render.Uwp
 	/// Appends each drawing call as a node to a singly linked list that starts at the given root,
 	/// or at an empty node when the root is null.
 	/// </summary>
-	internal class DeploymentToken : RenderDevice
+	internal class RenderNodeListBuilder : RenderDevice
 	{
-		internal DeploymentToken(PdfRenderNode rootNode)
+		internal RenderNodeListBuilder(PdfRenderNode rootNode)
 		{
 			// The root is kept as the head and the tail pointer starts on it, so every later node
 			// is linked after it.
