@@ -11,7 +11,7 @@ namespace MivaFen.Render.Uwp
 	internal class PdfContentScheduler
 	{
 		private Thread thread;
-		private DeviceInvoker parser;
+		private PageContentRenderer parser;
 		private PdfRenderingSurfaceContentHandler renderContext;
 		private double zoom;
 		private Dictionary<string, string> options;
@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
 		private ManualResetEventSlim completedEvent;
 		private PdfRenderingError error;
 
-		internal PdfContentScheduler(DeviceInvoker parser, PdfRenderingSurfaceContentHandler renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
+		internal PdfContentScheduler(PageContentRenderer parser, PdfRenderingSurfaceContentHandler renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
 		{
 			this.thread = new Thread(ThreadLoop);
 			this.thread.Name = "Parser";
@@ -40,17 +40,17 @@ namespace MivaFen.Render.Uwp
 			try
 			{
 				// Scale converts points at 72 per inch to pixels at the configured DPI.
-				parser.ShowPlugin(renderContext.TileRenderer, renderContext, zoom * settings.DpiX / 72.0, zoom * settings.DpiY / 72.0, settings, options);
+				parser.RenderPage(renderContext.TileRenderer, renderContext, zoom * settings.DpiX / 72.0, zoom * settings.DpiY / 72.0, settings, options);
 			}
 			catch (PdfException ex)
 			{
 				// Errors are recorded rather than rethrown, so the completion node below is still
 				// sent.
-				error = new PdfRenderingError(parser.RebuildAssembly, PdfRenderingErrorType.GenericError, ex.Message);
+				error = new PdfRenderingError(parser.RenderingId, PdfRenderingErrorType.GenericError, ex.Message);
 			}
 			catch (Exception ex)
 			{
-				error = new PdfRenderingError(parser.RebuildAssembly, PdfRenderingErrorType.UnhandledException, ex.Message);
+				error = new PdfRenderingError(parser.RenderingId, PdfRenderingErrorType.UnhandledException, ex.Message);
 			}
 
 			// Completion node has no pool, so it must never be released; workers stop on it before

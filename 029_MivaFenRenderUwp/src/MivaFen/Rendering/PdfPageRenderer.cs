@@ -26,7 +26,7 @@ namespace MivaFen.Rendering
 		private PdfPage _page;
 		private PdfMatrix _pageToVisualTransform;
 
-		private DeviceInvoker _pageParser;
+		private PageContentRenderer _pageParser;
 		private volatile bool _conversionCancelled;
 		private IGraphicRenderer _graphicRenderer;
 		private PdfRenderingError[] _renderingErrors;
@@ -375,7 +375,7 @@ namespace MivaFen.Rendering
 			tileRenderer.Initialize(renderingSurface, pageImageBox, null, renderArea, settings, _page.Rotation, pageUserUnit);
 
 			List<PdfRenderingError> errors = new List<PdfRenderingError>();
-			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
+			_pageParser = new PageContentRenderer(_page, pageIndex, settings, errors);
 
 			Dictionary<string, string> capabilities = _graphicRenderer != null ? _graphicRenderer.Capabilities : new Dictionary<string, string>();
 			if (this._graphicRenderer == null)//在没有设置图形生成时，直设置中文文本可以使用。
@@ -387,7 +387,7 @@ namespace MivaFen.Rendering
 			if (settings.RenderThreadCount < 1)
 			{
 				PdfRenderingSurfaceContentHandler renderingSurfaceContentHandler = new PdfRenderingSurfaceContentHandler(tileRenderer, settings);
-				_pageParser.ShowPlugin(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
+				_pageParser.RenderPage(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
 				tileRenderer.Release();
 
 				if (_graphicRenderer != null)
@@ -518,7 +518,7 @@ namespace MivaFen.Rendering
 				pageIndex = _page.Document.Pages.IndexOf(_page);
 			}
 
-			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
+			_pageParser = new PageContentRenderer(_page, pageIndex, settings, errors);
 
 			// This flag is only ever set, never cleared, so after one
 			// StopPageToRenderListConversion call every later conversion on this instance returns
@@ -552,7 +552,7 @@ namespace MivaFen.Rendering
 
 			// A render list is built without rasterizing, so no tile renderer is given and both
 			// scale factors are 0.
-			_pageParser.ShowPlugin(null, buildInfo, 0, 0, settings, capabilities);
+			_pageParser.RenderPage(null, buildInfo, 0, 0, settings, capabilities);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
 			renderListStructure.BatchBuildLine = _page.Rotation;
 
@@ -588,7 +588,7 @@ namespace MivaFen.Rendering
 				pageIndex = _page.Document.Pages.IndexOf(_page);
 			}
 
-			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
+			_pageParser = new PageContentRenderer(_page, pageIndex, settings, errors);
 
 			if (_conversionCancelled)
 			{
@@ -615,7 +615,7 @@ namespace MivaFen.Rendering
 			}
 			RenderNodeListBuilder buildInfo = new RenderNodeListBuilder(renderListRootNode);
 
-			_pageParser.CleanServer(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
+			_pageParser.RenderAnnotation(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
 			renderListStructure.BatchBuildLine = _page.Rotation;
 
@@ -638,7 +638,7 @@ namespace MivaFen.Rendering
 			_conversionCancelled = true;
 			if(_pageParser != null)
             {
-				_pageParser.BuildAction();
+				_pageParser.Stop();
             }
 		}
 

@@ -14,7 +14,7 @@ using MivaFen.Annotations;
 using MivaFen.Forms;
 using MivaFen.Core;
 namespace MivaFen.Render.Uwp;
-internal class DeviceInvoker
+internal class PageContentRenderer
 {
     private ExtensibleGraphicPath graphicPath;
     private bool concurrentRendering;
@@ -34,7 +34,7 @@ internal class DeviceInvoker
     private PdfLayerRenderTarget layerRenderTarget;
     private PdfCosDictionary layerConfiguration;
     private bool stopped;
-    internal DeviceInvoker(PdfPage page, int renderingId, PdfRendererSettings settings, List<PdfRenderingError> errors)
+    internal PageContentRenderer(PdfPage page, int renderingId, PdfRendererSettings settings, List<PdfRenderingError> errors)
     {
         this.page = page;
         activeParsers = new List<EditorInvoker>();
@@ -68,7 +68,7 @@ internal class DeviceInvoker
     /// Gets rendering operation unique ID.
     /// </summary>
     /// <value>The rendering operation unique ID.</value>
-    internal int RebuildAssembly
+    internal int RenderingId
     {
         get
         {
@@ -77,10 +77,10 @@ internal class DeviceInvoker
     }
 
     /// <summary>
-    /// Sets up the page-to-device matrix and renders the page unless BuildAction has already
-    /// stopped this invoker.
+    /// Sets up the page-to-device matrix and renders the page unless Stop has already
+    /// stopped this renderer.
     /// </summary>
-    internal void ShowPlugin(PdfTileRenderer tileRenderer, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
+    internal void RenderPage(PdfTileRenderer tileRenderer, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options)
     {
         PdfStandardRectangle pageBox = this.page.CropBox;
         if(pageBox == (PdfStandardRectangle)null)
@@ -127,7 +127,7 @@ internal class DeviceInvoker
     /// <summary>
     /// Renders a single annotation appearance. An annotation without a Rect array draws nothing.
     /// </summary>
-    internal void CleanServer(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
+    internal void RenderAnnotation(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
     {
         this.device = device;
         PdfCosArray rect = annotation.CosDictionary[PdfNames.Rect] as PdfCosArray;
@@ -156,7 +156,7 @@ internal class DeviceInvoker
                 }
             }
 
-            EnableXmlFile(annotation, device, width, height, settings, options, appearanceState);
+            RenderAnnotationContent(annotation, device, width, height, settings, options, appearanceState);
         }
     }
 
@@ -164,7 +164,7 @@ internal class DeviceInvoker
     /// Stops rendering: parse loops check the flag, and parsers currently in activeParsers are told
     /// to stop.
     /// </summary>
-    internal void BuildAction()
+    internal void Stop()
     {
         stopped = true;
         int i = 0;
@@ -214,7 +214,7 @@ internal class DeviceInvoker
             contentStream.WriteByte(10);
             for(int i = 0; i < contentsArray.Length; i++)
             {
-                // The stop flag set by BuildAction is checked between parts so a cancelled render
+                // The stop flag set by Stop is checked between parts so a cancelled render
                 // returns quickly.
                 if(stopped)
                 {
@@ -272,7 +272,7 @@ internal class DeviceInvoker
                 parser.SelectCommand = imageDecoderContext;
                 parser.Context = page;
                 parser.SaveGroup = errorHandling;
-                // While parsing, the parser stays in activeParsers so BuildAction can stop it.
+                // While parsing, the parser stays in activeParsers so Stop can stop it.
                 // Handlers are attached only for this parse and detached afterwards.
                 activeParsers.Add(parser);
                 AttachHandlers(parser);
@@ -377,7 +377,7 @@ internal class DeviceInvoker
     /// Renders a single annotation without the page content. The decoder options and error settings
     /// are set up the same way as for a page.
     /// </summary>
-    internal void EnableXmlFile(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
+    internal void RenderAnnotationContent(PdfAnnotation annotation, RenderDevice device, double width, double height, PdfRendererSettings settings, Dictionary<string, string> options, int appearanceState)
     {
         layerRenderTarget = settings.LayerRenderTarget;
         layerConfiguration = settings.OptionalContentProperties;
@@ -502,7 +502,7 @@ internal class DeviceInvoker
                     // BBox [0 0 100 50] and Rect [10 20 210 120] give scaleX 2 and scaleY 2. For a
                     // page placement (state -1), offsetX is 10 and offsetY is 20. Otherwise both
                     // offsets are 0, so the appearance sits at the origin, as the annotation-only
-                    // matrix in CleanServer expects.
+                    // matrix in RenderAnnotation expects.
                     double scaleX = (bbox[2] == bbox[0]) ? 0.0 : (rectWidth / (bbox[2] - bbox[0]));
                     double scaleY = (bbox[3] == bbox[1]) ? 0.0 : (rectHeight / (bbox[3] - bbox[1]));
                     double offsetX = 0.0 - bbox[0] * scaleX;
@@ -547,7 +547,7 @@ internal class DeviceInvoker
     }
 
     /// <summary>
-    /// Subscribes this invoker's drawing callbacks to a parser's events. Every AttachHandlers must
+    /// Subscribes this renderer's drawing callbacks to a parser's events. Every AttachHandlers must
     /// be paired with DetachHandlers on the same parser, or a reused parser would call back twice.
     /// </summary>
     private void AttachHandlers(EditorInvoker parser)
@@ -938,7 +938,7 @@ internal class DeviceInvoker
                 BeginPattern(graphicPattern, patternState);
                 // Pattern content is always parsed with AllContent as the layer target, so
                 // optional content inside a cell is not filtered. This parser is not added to
-                // activeParsers, so BuildAction does not stop it.
+                // activeParsers, so Stop does not stop it.
                 EditorInvoker parser = new EditorInvoker(patternState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, PdfLayerRenderTarget.AllContent, layerConfiguration, this.concurrentRendering, this.threadCount);
                 parser.Context = tilingPattern.PatternContainer;
                 parser.SelectCommand = imageDecoderContext;
