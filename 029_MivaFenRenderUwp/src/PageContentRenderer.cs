@@ -27,7 +27,7 @@ internal class PageContentRenderer
     private PdfRenderingErrorHandling errorHandling;
     private PdfMatrix renderingMatrix;
     private RenderDevice device;
-    private List<EditorInvoker> activeParsers;
+    private List<RenderingContentParser> activeParsers;
     private PdfImageDecoderContext imageDecoderContext;
     private PdfFontSubstitution fontSubstitution;
     private Dictionary<long,object> globalCache;
@@ -37,7 +37,7 @@ internal class PageContentRenderer
     internal PageContentRenderer(PdfPage page, int renderingId, PdfRendererSettings settings, List<PdfRenderingError> errors)
     {
         this.page = page;
-        activeParsers = new List<EditorInvoker>();
+        activeParsers = new List<RenderingContentParser>();
         stopped = false;
         nextGenEngine = false;
         this.renderingId = renderingId;
@@ -263,15 +263,15 @@ internal class PageContentRenderer
 
         try
         {
-            EditorInvoker parser = new EditorInvoker(globalCache, renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
+            RenderingContentParser parser = new RenderingContentParser(globalCache, renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
             if(contentStream != (PdfStream)null)
             {
                 // The stream was just written to, so it is rewound before parsing.
                 contentStream.Position = 0L;
-                parser.activeNode = fontSubstitution;
-                parser.SelectCommand = imageDecoderContext;
+                parser.fontSubstitution = fontSubstitution;
+                parser.ImageDecoderContext = imageDecoderContext;
                 parser.Context = page;
-                parser.SaveGroup = errorHandling;
+                parser.ErrorHandling = errorHandling;
                 // While parsing, the parser stays in activeParsers so Stop can stop it.
                 // Handlers are attached only for this parse and detached afterwards.
                 activeParsers.Add(parser);
@@ -310,7 +310,7 @@ internal class PageContentRenderer
                         PdfCosDictionary optionalContent = page.Annotations[j].CosDictionary[PdfNames.OC] as PdfCosDictionary;
                         if(optionalContent != (PdfCosDictionary)null)
                         {
-                            visible = parser.ExitAssistant(optionalContent, settings.LayerRenderTarget);
+                            visible = parser.IsOptionalContentVisible(optionalContent, settings.LayerRenderTarget);
                         }
 
                         if(!visible)
@@ -406,7 +406,7 @@ internal class PageContentRenderer
 
         try
         {
-            new EditorInvoker(globalCache, this.renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
+            new RenderingContentParser(globalCache, this.renderingId, errors, this.workBuffer, settings.InternalContext.RenderingGraphicPath, settings.LayerRenderTarget, settings.OptionalContentProperties, this.concurrentRendering, this.threadCount);
             DrawAnnotationAppearance(annotation, appearanceState);
             device.CompleteParsing();
         }
@@ -550,40 +550,40 @@ internal class PageContentRenderer
     /// Subscribes this renderer's drawing callbacks to a parser's events. Every AttachHandlers must
     /// be paired with DetachHandlers on the same parser, or a reused parser would call back twice.
     /// </summary>
-    private void AttachHandlers(EditorInvoker parser)
+    private void AttachHandlers(RenderingContentParser parser)
     {
-        parser.idCount += new SaveGraphicsStateCallback(SaveGraphicsState);
-        parser.reason += new RestoreGraphicsStateCallback(RestoreGraphicsState);
-        parser.currentGenerator += new UpdateGraphicsStateCallback(UpdateGraphicsState);
-        parser.syncObjectInitialized += new StrokePathCallback(StrokePath);
-        parser.linePosition += new FillPathCallback(FillPath);
-        parser.childPropStore += new FillStrokePathCallback(FillAndStrokePath);
-        parser.nodeCollection += new ClipPathCallback(ClipPath);
-        parser.messageInstance += new ShadingRenderHandler(PaintShading);
-        parser.currentCaption += new SoftMaskCallback(ApplySoftMask);
-        parser.userDataHandle += new ImageCallback(DrawImage);
-        parser.propStoreCount += new ImageCallback(DrawImageMask);
-        parser.outputMap += new FormXObjectCallback(DrawFormXObject);
-        parser.cancelInstance += new PatternCallback(SetTilingPattern);
-        parser.logLength += new GraphicsStateHandler(DrawText);
+        parser.saveGraphicsState += new SaveGraphicsStateCallback(SaveGraphicsState);
+        parser.restoreGraphicsState += new RestoreGraphicsStateCallback(RestoreGraphicsState);
+        parser.updateGraphicsState += new UpdateGraphicsStateCallback(UpdateGraphicsState);
+        parser.strokePath += new StrokePathCallback(StrokePath);
+        parser.fillPath += new FillPathCallback(FillPath);
+        parser.fillStrokePath += new FillStrokePathCallback(FillAndStrokePath);
+        parser.clipPath += new ClipPathCallback(ClipPath);
+        parser.paintShading += new ShadingRenderHandler(PaintShading);
+        parser.applySoftMask += new SoftMaskCallback(ApplySoftMask);
+        parser.drawImage += new ImageCallback(DrawImage);
+        parser.drawImageMask += new ImageCallback(DrawImageMask);
+        parser.drawForm += new FormXObjectCallback(DrawFormXObject);
+        parser.setTilingPattern += new PatternCallback(SetTilingPattern);
+        parser.drawText += new GraphicsStateHandler(DrawText);
     }
 
-    private void DetachHandlers(EditorInvoker parser)
+    private void DetachHandlers(RenderingContentParser parser)
     {
-        parser.idCount -= new SaveGraphicsStateCallback(SaveGraphicsState);
-        parser.reason -= new RestoreGraphicsStateCallback(RestoreGraphicsState);
-        parser.currentGenerator -= new UpdateGraphicsStateCallback(UpdateGraphicsState);
-        parser.syncObjectInitialized -= new StrokePathCallback(StrokePath);
-        parser.linePosition -= new FillPathCallback(FillPath);
-        parser.childPropStore -= new FillStrokePathCallback(FillAndStrokePath);
-        parser.nodeCollection -= new ClipPathCallback(ClipPath);
-        parser.messageInstance -= new ShadingRenderHandler(PaintShading);
-        parser.currentCaption -= new SoftMaskCallback(ApplySoftMask);
-        parser.userDataHandle -= new ImageCallback(DrawImage);
-        parser.propStoreCount -= new ImageCallback(DrawImageMask);
-        parser.outputMap -= new FormXObjectCallback(DrawFormXObject);
-        parser.cancelInstance -= new PatternCallback(SetTilingPattern);
-        parser.logLength -= new GraphicsStateHandler(DrawText);
+        parser.saveGraphicsState -= new SaveGraphicsStateCallback(SaveGraphicsState);
+        parser.restoreGraphicsState -= new RestoreGraphicsStateCallback(RestoreGraphicsState);
+        parser.updateGraphicsState -= new UpdateGraphicsStateCallback(UpdateGraphicsState);
+        parser.strokePath -= new StrokePathCallback(StrokePath);
+        parser.fillPath -= new FillPathCallback(FillPath);
+        parser.fillStrokePath -= new FillStrokePathCallback(FillAndStrokePath);
+        parser.clipPath -= new ClipPathCallback(ClipPath);
+        parser.paintShading -= new ShadingRenderHandler(PaintShading);
+        parser.applySoftMask -= new SoftMaskCallback(ApplySoftMask);
+        parser.drawImage -= new ImageCallback(DrawImage);
+        parser.drawImageMask -= new ImageCallback(DrawImageMask);
+        parser.drawForm -= new FormXObjectCallback(DrawFormXObject);
+        parser.setTilingPattern -= new PatternCallback(SetTilingPattern);
+        parser.drawText -= new GraphicsStateHandler(DrawText);
     }
 
     private void SaveGraphicsState(PdfRenderingGraphicsState state)
@@ -784,11 +784,11 @@ internal class PageContentRenderer
                 // have changed the CTM while saving.
                 formMatrix = formState.CTM;
                 ClipPath(bboxPath, formState, PdfFillMode.NonZeroWinding, false);
-                EditorInvoker parser = new EditorInvoker(formState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, layerRenderTarget, layerConfiguration, this.concurrentRendering, this.threadCount);
-                parser.SaveGroup = errorHandling;
-                parser.activeNode = fontSubstitution;
+                RenderingContentParser parser = new RenderingContentParser(formState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, layerRenderTarget, layerConfiguration, this.concurrentRendering, this.threadCount);
+                parser.ErrorHandling = errorHandling;
+                parser.fontSubstitution = fontSubstitution;
                 parser.Context = new PdfFormXObject(formStream);
-                parser.SelectCommand = imageDecoderContext;
+                parser.ImageDecoderContext = imageDecoderContext;
                 activeParsers.Add(parser);
                 AttachHandlers(parser);
                 try
@@ -939,10 +939,10 @@ internal class PageContentRenderer
                 // Pattern content is always parsed with AllContent as the layer target, so
                 // optional content inside a cell is not filtered. This parser is not added to
                 // activeParsers, so Stop does not stop it.
-                EditorInvoker parser = new EditorInvoker(patternState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, PdfLayerRenderTarget.AllContent, layerConfiguration, this.concurrentRendering, this.threadCount);
+                RenderingContentParser parser = new RenderingContentParser(patternState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, PdfLayerRenderTarget.AllContent, layerConfiguration, this.concurrentRendering, this.threadCount);
                 parser.Context = tilingPattern.PatternContainer;
-                parser.SelectCommand = imageDecoderContext;
-                parser.SaveGroup = errorHandling;
+                parser.ImageDecoderContext = imageDecoderContext;
+                parser.ErrorHandling = errorHandling;
                 AttachHandlers(parser);
                 visitedForms.Add(patternDictionary);
                 parser.ParseContent((patternDictionary as PdfCosStream).DecodedStream, true, true, visitedForms);

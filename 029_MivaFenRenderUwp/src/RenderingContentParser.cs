@@ -15,49 +15,49 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal partial class EditorInvoker : PdfContentParser
+	internal partial class RenderingContentParser : PdfContentParser
 	{
-		private int versionID;
-		private Stack<PdfRenderingGraphicsState> lastData;
-		private List<PdfRenderingError> colorInitialized;
-		private bool reasonHeader;
-		private int currentData;
-		private PdfCosDictionary pathInstance;
-		private PdfLayerRenderTarget firstOptions;
-		private Stack<bool> userDataAvailable;
-		private bool childContainer;
-		private string variable;
-		private double[] addressInitialized;
-		private ExtensibleGraphicPath categoryCollection;
-		private ExtensibleGraphicPath nextVersion;
-		private PdfFillMode childUri;
-		private int wrapperToken;
-		private int uriInstance;
-		protected PdfImageDecoderContext timerToken;
-		private PdfRenderingErrorHandling handlerCollection;
-		internal PdfFontSubstitution activeNode;
-		internal StrokePathCallback syncObjectInitialized;
-		internal FillPathCallback linePosition;
-		internal FillStrokePathCallback childPropStore;
-		internal ClipPathCallback nodeCollection;
-		internal SaveGraphicsStateCallback idCount;
-		internal RestoreGraphicsStateCallback reason;
-		internal ShadingRenderHandler messageInstance;
-		internal SoftMaskCallback currentCaption;
-		internal UpdateGraphicsStateCallback currentGenerator;
-		internal ImageCallback userDataHandle;
-		internal ImageCallback propStoreCount;
-		internal FormXObjectCallback outputMap;
-		internal PatternCallback cancelInstance;
-		internal GraphicsStateHandler logLength;
-		private Dictionary<string, PdfColorSpace> optionsID;
-		private Dictionary<string, object> currentNode;
-		private Dictionary<long, object> uriList;
+		private int pageIndex;
+		private Stack<PdfRenderingGraphicsState> graphicsStatePool;
+		private List<PdfRenderingError> errors;
+		private bool concurrentRendering;
+		private int threadCount;
+		private PdfCosDictionary optionalContentProperties;
+		private PdfLayerRenderTarget layerRenderTarget;
+		private Stack<bool> visibilityStack;
+		private bool isVisible;
+		private string uniqueIdentifier;
+		private double[] glyphMetrics;
+		private ExtensibleGraphicPath currentPath;
+		private ExtensibleGraphicPath pendingClipPath;
+		private PdfFillMode clipFillMode;
+		private int clipDepth;
+		private int textObjectCount;
+		protected PdfImageDecoderContext imageDecoderContext;
+		private PdfRenderingErrorHandling errorHandling;
+		internal PdfFontSubstitution fontSubstitution;
+		internal StrokePathCallback strokePath;
+		internal FillPathCallback fillPath;
+		internal FillStrokePathCallback fillStrokePath;
+		internal ClipPathCallback clipPath;
+		internal SaveGraphicsStateCallback saveGraphicsState;
+		internal RestoreGraphicsStateCallback restoreGraphicsState;
+		internal ShadingRenderHandler paintShading;
+		internal SoftMaskCallback applySoftMask;
+		internal UpdateGraphicsStateCallback updateGraphicsState;
+		internal ImageCallback drawImage;
+		internal ImageCallback drawImageMask;
+		internal FormXObjectCallback drawForm;
+		internal PatternCallback setTilingPattern;
+		internal GraphicsStateHandler drawText;
+		private Dictionary<string, PdfColorSpace> colorSpaces;
+		private Dictionary<string, object> fontReferences;
+		private Dictionary<long, object> fontCache;
 
-		internal EditorInvoker(Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool renderContent, int renderOptions) : base((PdfContentStreamContainer)null, content)
+		internal RenderingContentParser(Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool concurrentRendering, int threadCount) : base((PdfContentStreamContainer)null, content)
 		{
 			// A unique id per instance. Nothing in this class reads it after it is assigned.
-			this.variable = Guid.NewGuid().ToString();
+			this.uniqueIdentifier = Guid.NewGuid().ToString();
 			// The base constructor pushes a plain graphics state. It is replaced with the
 			// rendering subtype because many handlers cast the top of the stack to
 			// PdfRenderingGraphicsState.
@@ -65,136 +65,136 @@ namespace MivaFen.Render.Uwp
 			this.graphicsState.Push(new PdfRenderingGraphicsState());
 			if (path == null)
 			{
-				this.categoryCollection = new ExtensibleGraphicPath();
+				this.currentPath = new ExtensibleGraphicPath();
 			}
 			else
 			{
-				this.categoryCollection = path;
+				this.currentPath = path;
 				// A caller-supplied path is reset before use so earlier segments do not leak into
 				// this page.
-				this.categoryCollection.Clear();
+				this.currentPath.Clear();
 			}
-			this.optionsID = new Dictionary<string, PdfColorSpace>();
-			this.currentNode = new Dictionary<string, object>();
-			this.uriList = fontCache;
-			this.addressInitialized = new double[64];
-			this.wrapperToken = 0;
-			this.uriInstance = 0;
-			this.handlerCollection = PdfRenderingErrorHandling.IgnorePageContentErrors;
-			this.versionID = pageIndex;
-			this.colorInitialized = errors;
-			this.firstOptions = layerTarget;
-			this.pathInstance = optionalContentProperties;
-			this.userDataAvailable = new Stack<bool>();
-			this.childContainer = true;
-			this.reasonHeader = renderContent;
-			this.lastData = new Stack<PdfRenderingGraphicsState>();
-			this.currentData = renderOptions;
+			this.colorSpaces = new Dictionary<string, PdfColorSpace>();
+			this.fontReferences = new Dictionary<string, object>();
+			this.fontCache = fontCache;
+			this.glyphMetrics = new double[64];
+			this.clipDepth = 0;
+			this.textObjectCount = 0;
+			this.errorHandling = PdfRenderingErrorHandling.IgnorePageContentErrors;
+			this.pageIndex = pageIndex;
+			this.errors = errors;
+			this.layerRenderTarget = layerTarget;
+			this.optionalContentProperties = optionalContentProperties;
+			this.visibilityStack = new Stack<bool>();
+			this.isVisible = true;
+			this.concurrentRendering = concurrentRendering;
+			this.graphicsStatePool = new Stack<PdfRenderingGraphicsState>();
+			this.threadCount = threadCount;
 		}
 
-		internal EditorInvoker(PdfRenderingGraphicsState initialState, Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool renderContent, int renderOptions) : base((PdfContentStreamContainer)null, initialState, content)
+		internal RenderingContentParser(PdfRenderingGraphicsState initialState, Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool concurrentRendering, int threadCount) : base((PdfContentStreamContainer)null, initialState, content)
 		{
-			this.lastData = new Stack<PdfRenderingGraphicsState>();
-			this.variable = Guid.NewGuid().ToString();
+			this.graphicsStatePool = new Stack<PdfRenderingGraphicsState>();
+			this.uniqueIdentifier = Guid.NewGuid().ToString();
 			graphicsState.Pop();
-			graphicsState.Push(PrintReference(initialState));
+			graphicsState.Push(RentGraphicsState(initialState));
 			if (path == null)
 			{
-				this.categoryCollection = new ExtensibleGraphicPath();
+				this.currentPath = new ExtensibleGraphicPath();
 			}
 			else
 			{
-				this.categoryCollection = path;
-				this.categoryCollection.Clear();
+				this.currentPath = path;
+				this.currentPath.Clear();
 			}
-			this.optionsID = new Dictionary<string, PdfColorSpace>();
-			this.currentNode = new Dictionary<string, object>();
-			this.uriList = fontCache;
-			this.addressInitialized = new double[64];
+			this.colorSpaces = new Dictionary<string, PdfColorSpace>();
+			this.fontReferences = new Dictionary<string, object>();
+			this.fontCache = fontCache;
+			this.glyphMetrics = new double[64];
 			// Continues clip depth and text-object numbering from the state handed in, so nested
 			// content keeps counting from where its parent stopped.
-			this.wrapperToken = initialState.ClipDepth;
-			this.uriInstance = initialState.TextObjectNumber;
-			this.handlerCollection = PdfRenderingErrorHandling.IgnorePageContentErrors;
-			this.versionID = pageIndex;
-			this.colorInitialized = errors;
-			this.firstOptions = layerTarget;
-			this.pathInstance = optionalContentProperties;
-			this.userDataAvailable = new Stack<bool>();
-			this.childContainer = true;
-			this.reasonHeader = renderContent;
-			this.currentData = renderOptions;
+			this.clipDepth = initialState.ClipDepth;
+			this.textObjectCount = initialState.TextObjectNumber;
+			this.errorHandling = PdfRenderingErrorHandling.IgnorePageContentErrors;
+			this.pageIndex = pageIndex;
+			this.errors = errors;
+			this.layerRenderTarget = layerTarget;
+			this.optionalContentProperties = optionalContentProperties;
+			this.visibilityStack = new Stack<bool>();
+			this.isVisible = true;
+			this.concurrentRendering = concurrentRendering;
+			this.threadCount = threadCount;
 		}
 
-		internal int AttachDevice
+		internal int ClipDepth
 		{
 			get
 			{
-				return wrapperToken;
+				return clipDepth;
 			}
 			set
 			{
-				wrapperToken = value;
+				clipDepth = value;
 			}
 		}
 
-		internal int PrintDockingPane
+		internal int TextObjectCount
 		{
 			get
 			{
-				return uriInstance;
+				return textObjectCount;
 			}
 			set
 			{
-				uriInstance = value;
+				textObjectCount = value;
 			}
 		}
 
-		internal PdfImageDecoderContext SelectCommand
+		internal PdfImageDecoderContext ImageDecoderContext
 		{
 			get
 			{
-				return timerToken;
+				return imageDecoderContext;
 			}
 			set
 			{
-				timerToken = value;
+				imageDecoderContext = value;
 			}
 		}
 
-		internal PdfRenderingErrorHandling SaveGroup
+		internal PdfRenderingErrorHandling ErrorHandling
 		{
 			get
 			{
-				return handlerCollection;
+				return errorHandling;
 			}
 			set
 			{
-				handlerCollection = value;
+				errorHandling = value;
 			}
 		}
 
-		private PdfRenderingGraphicsState PrintReference(PdfRenderingGraphicsState source)
+		private PdfRenderingGraphicsState RentGraphicsState(PdfRenderingGraphicsState source)
 		{
 			PdfRenderingGraphicsState state;
 			// Reuses a state returned by an earlier Q if one is available. UpdateFromGraphicsState
 			// must overwrite every field, because a reused state still holds old values.
-			if (lastData.Count == 0)
+			if (graphicsStatePool.Count == 0)
 			{
 				state = new PdfRenderingGraphicsState();
 			}
 			else
 			{
-				state = lastData.Pop();
+				state = graphicsStatePool.Pop();
 			}
 			state.UpdateFromGraphicsState(source);
 			return state;
 		}
 
-		private void FindBuilder()
+		private void ResetPath()
 		{
-			categoryCollection.Reset();
-			nextVersion = null;
+			currentPath.Reset();
+			pendingClipPath = null;
 		}
 
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
@@ -202,13 +202,13 @@ namespace MivaFen.Render.Uwp
 			if (!IsValidOperator(op, doubleOperands, objectOperands))
 			{
 				string text = string.Format("Invalid page content. Incorrect operator definition. Op: {0}; Double operands: {1}; Object operands: {2}", op, doubleOperands[0], objectOperands.Count);
-				if (handlerCollection == PdfRenderingErrorHandling.ThrowException || handlerCollection == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+				if (errorHandling == PdfRenderingErrorHandling.ThrowException || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
 				{
 					throw new PdfInvalidPageContentException(text);
 				}
-				PdfRenderingError error = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidPageContentOperator, text);
-				colorInitialized.Add(error);
-				if (handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors || handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+				PdfRenderingError error = new PdfRenderingError(pageIndex, PdfRenderingErrorType.InvalidPageContentOperator, text);
+				errors.Add(error);
+				if (errorHandling == PdfRenderingErrorHandling.IgnorePageContentErrors || errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 				{
 					throw new PdfInvalidPageContentException(error.Message);
 				}
@@ -218,9 +218,9 @@ namespace MivaFen.Render.Uwp
 			// later branches match them, so they only change layer visibility.
 			if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList)
 			{
-				// Layer tracking runs only when a render target is set. Otherwise childContainer
+				// Layer tracking runs only when a render target is set. Otherwise isVisible
 				// stays true and everything is drawn.
-				if (firstOptions != PdfLayerRenderTarget.AllContent)
+				if (layerRenderTarget != PdfLayerRenderTarget.AllContent)
 				{
 					bool flag = true;
 					// Only "/OC <name>" sequences are checked against layers. Any other BDC keeps
@@ -237,74 +237,74 @@ namespace MivaFen.Render.Uwp
 								PdfCosDictionary properties = (context as PdfContentStreamContainer).GetPropertyResource(propertyName);
 								if (properties != null)
 								{
-									flag = ExitAssistant(properties, firstOptions);
+									flag = IsOptionalContentVisible(properties, layerRenderTarget);
 								}
 							}
 						}
 					}
 					// Visibility combines with the enclosing level, so a visible layer inside a
 					// hidden one stays hidden. The combined value is pushed.
-					childContainer = flag & childContainer;
-					userDataAvailable.Push(childContainer);
+					isVisible = flag & isVisible;
+					visibilityStack.Push(isVisible);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
 			{
-				if (firstOptions != PdfLayerRenderTarget.AllContent)
+				if (layerRenderTarget != PdfLayerRenderTarget.AllContent)
 				{
 					// BMC has no layer of its own. It inherits the current level's visibility so
 					// that its EMC pops a value that pairs with it.
-					bool flag2 = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
-					userDataAvailable.Push(flag2);
+					bool flag2 = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
+					visibilityStack.Push(flag2);
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.EndMarkedContent && firstOptions != PdfLayerRenderTarget.AllContent)
+			else if (op == PdfContentStreamOperatorType.EndMarkedContent && layerRenderTarget != PdfLayerRenderTarget.AllContent)
 			{
 				// An unbalanced EMC on an empty stack is tolerated, and visibility falls back to
 				// true.
-				if (userDataAvailable.Count > 0)
+				if (visibilityStack.Count > 0)
 				{
-					userDataAvailable.Pop();
+					visibilityStack.Pop();
 				}
 				// After EMC, visibility is taken from the top entry, which already includes the
 				// enclosing levels.
-				childContainer = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
+				isVisible = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
 			}
 			if (op == PdfContentStreamOperatorType.SaveGraphicsState || op == PdfContentStreamOperatorType.SaveGraphicsState2)
 			{
 				PdfGraphicsState current = graphicsState.Peek();
-				graphicsState.Push(PrintReference(current as PdfRenderingGraphicsState));
+				graphicsState.Push(RentGraphicsState(current as PdfRenderingGraphicsState));
 				// The helper is given the newly pushed copy so it can record the save. It runs
 				// after the push.
-				idCount.Invoke(graphicsState.Peek() as PdfRenderingGraphicsState);
+				saveGraphicsState.Invoke(graphicsState.Peek() as PdfRenderingGraphicsState);
 			}
 			else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
 				// Any clip still pending when the state is restored is dropped, so it cannot act
 				// on the restored state.
-				nextVersion = null;
+				pendingClipPath = null;
 				// The bottom state is never popped. An extra Q is reported as an error instead of
 				// emptying the stack.
 				if (graphicsState.Count > 1)
 				{
 					PdfGraphicsState restored = graphicsState.Peek();
 					graphicsState.Pop();
-					// Popped states go to lastData so that PrintReference can reuse them on the
-					// next q instead of allocating new ones.
-					lastData.Push(restored as PdfRenderingGraphicsState);
+					// Popped states go to graphicsStatePool so that RentGraphicsState can reuse them
+					// on the next q instead of allocating new ones.
+					graphicsStatePool.Push(restored as PdfRenderingGraphicsState);
 					restored = graphicsState.Peek();
 					// The helper is given the state that is current after the pop.
-					reason.Invoke(restored as PdfRenderingGraphicsState);
+					restoreGraphicsState.Invoke(restored as PdfRenderingGraphicsState);
 				}
 				else
 				{
-					if (handlerCollection == PdfRenderingErrorHandling.ThrowException || handlerCollection == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+					if (errorHandling == PdfRenderingErrorHandling.ThrowException || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
 					{
 						throw new PdfInvalidPageContentException("Invalid page content. Too many restore graphics state operations");
 					}
-					PdfRenderingError error2 = new PdfRenderingError(versionID, PdfRenderingErrorType.TooManyGraphicsStateRestores, "Invalid page content. Too many restore graphics state operations");
-					colorInitialized.Add(error2);
-					if (handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors || handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					PdfRenderingError error2 = new PdfRenderingError(pageIndex, PdfRenderingErrorType.TooManyGraphicsStateRestores, "Invalid page content. Too many restore graphics state operations");
+					errors.Add(error2);
+					if (errorHandling == PdfRenderingErrorHandling.IgnorePageContentErrors || errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 					{
 						throw new PdfInvalidPageContentException(error2.Message);
 					}
@@ -313,17 +313,17 @@ namespace MivaFen.Render.Uwp
 			else if (op == PdfContentStreamOperatorType.SetGraphicsState)
 			{
 				PdfCosName stateName = objectOperands[0] as PdfCosName;
-				TestDevice(stateName, graphicsState.Peek());
+				ApplyExtendedGraphicsState(stateName, graphicsState.Peek());
 			}
 			else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
 			{
 				PdfCosName colorSpaceName = objectOperands[0] as PdfCosName;
-				TestServer(colorSpaceName);
+				SetStrokeColorSpace(colorSpaceName);
 			}
 			else if (op == PdfContentStreamOperatorType.SetFillColorSpace)
 			{
 				PdfCosName colorSpaceName2 = objectOperands[0] as PdfCosName;
-				DetachDeployment(colorSpaceName2);
+				SetFillColorSpace(colorSpaceName2);
 			}
 			else if (op == PdfContentStreamOperatorType.SetStrokeColor)
 			{
@@ -360,12 +360,12 @@ namespace MivaFen.Render.Uwp
 									Array.Copy(doubleOperands, 1, array2, 0, array2.Length);
 									state2.StrokeColor = array2;
 								}
-								cancelInstance.Invoke(pattern, state2 as PdfRenderingGraphicsState, true, ancestors);
+								setTilingPattern.Invoke(pattern, state2 as PdfRenderingGraphicsState, true, ancestors);
 							}
 							else if (patternType == 2)
 							{
 								(state2 as PdfRenderingGraphicsState).StrokePattern = new GraphicPattern();
-								(state2 as PdfRenderingGraphicsState).StrokePattern.Shading = ExtractPath(state2, pattern);
+								(state2 as PdfRenderingGraphicsState).StrokePattern.Shading = GetShading(state2, pattern);
 							}
 						}
 					}
@@ -404,12 +404,12 @@ namespace MivaFen.Render.Uwp
 									Array.Copy(doubleOperands, 1, array5, 0, array5.Length);
 									state4.FillColor = array5;
 								}
-								cancelInstance.Invoke(pattern2, state4 as PdfRenderingGraphicsState, false, ancestors);
+								setTilingPattern.Invoke(pattern2, state4 as PdfRenderingGraphicsState, false, ancestors);
 							}
 							else if (patternType2 == 2)
 							{
 								(state4 as PdfRenderingGraphicsState).FillPattern = new GraphicPattern();
-								(state4 as PdfRenderingGraphicsState).FillPattern.Shading = ExtractPath(state4, pattern2);
+								(state4 as PdfRenderingGraphicsState).FillPattern.Shading = GetShading(state4, pattern2);
 							}
 						}
 					}
@@ -425,7 +425,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// RG, K and G first switch the stroke space, so the component count below is 3, 4
 				// or 1 respectively.
-				TestServer(PdfNames.DeviceRGB);
+				SetStrokeColorSpace(PdfNames.DeviceRGB);
 				PdfGraphicsState state5 = graphicsState.Peek();
 				double[] array7 = new double[state5.StrokeColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array7, 0, array7.Length);
@@ -433,7 +433,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetRgbFill)
 			{
-				DetachDeployment(PdfNames.DeviceRGB);
+				SetFillColorSpace(PdfNames.DeviceRGB);
 				PdfGraphicsState state6 = graphicsState.Peek();
 				double[] array8 = new double[state6.FillColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array8, 0, array8.Length);
@@ -441,7 +441,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetCmykStroke)
 			{
-				TestServer(PdfNames.DeviceCMYK);
+				SetStrokeColorSpace(PdfNames.DeviceCMYK);
 				PdfGraphicsState state7 = graphicsState.Peek();
 				double[] array9 = new double[state7.StrokeColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array9, 0, array9.Length);
@@ -449,7 +449,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetCmykFill)
 			{
-				DetachDeployment(PdfNames.DeviceCMYK);
+				SetFillColorSpace(PdfNames.DeviceCMYK);
 				PdfGraphicsState state8 = graphicsState.Peek();
 				double[] array10 = new double[state8.FillColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array10, 0, array10.Length);
@@ -457,7 +457,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetGrayStroke)
 			{
-				TestServer(PdfNames.DeviceGray);
+				SetStrokeColorSpace(PdfNames.DeviceGray);
 				PdfGraphicsState state9 = graphicsState.Peek();
 				double[] array11 = new double[state9.StrokeColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array11, 0, array11.Length);
@@ -465,7 +465,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetGrayFill)
 			{
-				DetachDeployment(PdfNames.DeviceGray);
+				SetFillColorSpace(PdfNames.DeviceGray);
 				PdfGraphicsState state10 = graphicsState.Peek();
 				double[] array12 = new double[state10.FillColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array12, 0, array12.Length);
@@ -480,11 +480,11 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.MoveTo)
 			{
-				categoryCollection.MoveToOrReplace(doubleOperands[1], doubleOperands[2]);
+				currentPath.MoveToOrReplace(doubleOperands[1], doubleOperands[2]);
 			}
 			else if (op == PdfContentStreamOperatorType.LineTo)
 			{
-				categoryCollection.LineTo(doubleOperands[1], doubleOperands[2]);
+				currentPath.LineTo(doubleOperands[1], doubleOperands[2]);
 			}
 			else if (op == PdfContentStreamOperatorType.Rectangle)
 			{
@@ -492,41 +492,41 @@ namespace MivaFen.Render.Uwp
 				double y = doubleOperands[2];
 				double width = doubleOperands[3];
 				double height = doubleOperands[4];
-				categoryCollection.MoveToOrReplace(x, y);
-				categoryCollection.LineTo(x + width, y);
-				categoryCollection.LineTo(x + width, y + height);
-				categoryCollection.LineTo(x, y + height);
-				categoryCollection.ClosePath();
+				currentPath.MoveToOrReplace(x, y);
+				currentPath.LineTo(x + width, y);
+				currentPath.LineTo(x + width, y + height);
+				currentPath.LineTo(x, y + height);
+				currentPath.ClosePath();
 				// After the rectangle is closed, the current point is set back to its start
 				// corner, as it is after re pre-closes.
-				categoryCollection.MoveTo(x, y);
+				currentPath.MoveTo(x, y);
 			}
 			else if (op == PdfContentStreamOperatorType.CCurveTo)
 			{
-				categoryCollection.CurveTo(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+				currentPath.CurveTo(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
 			}
 			else if (op == PdfContentStreamOperatorType.VCurveTo)
 			{
-				categoryCollection.CurveToV(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+				currentPath.CurveToV(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
 			else if (op == PdfContentStreamOperatorType.YCurveTo)
 			{
-				categoryCollection.CurveToY(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+				currentPath.CurveToY(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
 			else if (op == PdfContentStreamOperatorType.CloseSubpath)
 			{
-				categoryCollection.ClosePath();
+				currentPath.ClosePath();
 			}
 			else if (op == PdfContentStreamOperatorType.EndPath)
 			{
-				if (nextVersion != null)
+				if (pendingClipPath != null)
 				{
 					// n paints nothing, but it still applies a pending clip before the path is
 					// cleared.
-					nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-					nextVersion = null;
+					clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+					pendingClipPath = null;
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.SetLineWidth)
 			{
@@ -550,150 +550,150 @@ namespace MivaFen.Render.Uwp
 			{
 				// Hidden optional content skips painting and any pending clip, but the path is
 				// still cleared.
-				if (childContainer)
+				if (isVisible)
 				{
-					syncObjectInitialized.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
-					if (nextVersion != null)
+					strokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.CloseStroke)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
 					// s and b close the path before painting. S and B paint it as it is.
-					categoryCollection.ClosePath();
-					syncObjectInitialized.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
-					if (nextVersion != null)
+					currentPath.ClosePath();
+					strokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.FillNonZero || op == PdfContentStreamOperatorType.FillNonZero2)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
-					if (nextVersion != null)
+					fillPath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.FillOddEven)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
-					if (nextVersion != null)
+					fillPath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.CloseFillNonZeroStroke)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					categoryCollection.ClosePath();
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
-					if (nextVersion != null)
+					currentPath.ClosePath();
+					fillStrokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.CloseFillEvenOddStroke)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					categoryCollection.ClosePath();
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
-					if (nextVersion != null)
+					currentPath.ClosePath();
+					fillStrokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.FillNonZeroStroke)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
-					if (nextVersion != null)
+					fillStrokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.FillEvenOddStroke)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
-					if (nextVersion != null)
+					fillStrokePath.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
+					if (pendingClipPath != null)
 					{
-						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
-						nextVersion = null;
+						clipPath.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
+						pendingClipPath = null;
 					}
 				}
-				FindBuilder();
+				ResetPath();
 			}
 			else if (op == PdfContentStreamOperatorType.SetClipNonZero)
 			{
 				// A clip path made only of a single moveto (two coordinates, first operator 0) is
 				// turned into a degenerate closed subpath. This keeps an empty W from leaving the
 				// clip path without a segment.
-				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
+				if (currentPath.PointsCount == 2 && currentPath.Operators[currentPath.OperatorsStart] == 0)
 				{
-					categoryCollection.LineTo(categoryCollection.Points[categoryCollection.PointsStart], categoryCollection.Points[categoryCollection.PointsStart + 1]);
-					categoryCollection.ClosePath();
+					currentPath.LineTo(currentPath.Points[currentPath.PointsStart], currentPath.Points[currentPath.PointsStart + 1]);
+					currentPath.ClosePath();
 				}
 				// The clip is only recorded here. It is applied by the next painting or n
 				// operator, after the path itself is painted, and cleared once used.
-				nextVersion = categoryCollection;
-				childUri = PdfFillMode.NonZeroWinding;
+				pendingClipPath = currentPath;
+				clipFillMode = PdfFillMode.NonZeroWinding;
 			}
 			else if (op == PdfContentStreamOperatorType.SetClipEvenOdd)
 			{
 				// For W* the same single-point path is ignored, so no pending clip is recorded.
-				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
+				if (currentPath.PointsCount == 2 && currentPath.Operators[currentPath.OperatorsStart] == 0)
 				{
 					return;
 				}
-				nextVersion = categoryCollection;
-				childUri = PdfFillMode.EvenOdd;
+				pendingClipPath = currentPath;
+				clipFillMode = PdfFillMode.EvenOdd;
 			}
 			else if (op == PdfContentStreamOperatorType.SetShading)
 			{
-				if (childContainer)
+				if (isVisible)
 				{
 					PdfCosName shadingName = objectOperands[0] as PdfCosName;
-					GraphicShading shading = ExtractPath(graphicsState.Peek(), shadingName);
-					messageInstance.Invoke(shading, (PdfRenderingGraphicsState)graphicsState.Peek());
+					GraphicShading shading = GetShading(graphicsState.Peek(), shadingName);
+					paintShading.Invoke(shading, (PdfRenderingGraphicsState)graphicsState.Peek());
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.DisplayXObject)
 			{
 				// Hidden content skips XObjects completely, with no lookup and no error.
-				if (!childContainer)
+				if (!isVisible)
 				{
 					return;
 				}
@@ -704,7 +704,7 @@ namespace MivaFen.Render.Uwp
 					// Under ThrowExceptionForAnyErrors a missing XObject throws at once. Every
 					// other policy records the error, and only IgnoreAllErrors then throws as
 					// well.
-					switch (handlerCollection)
+					switch (errorHandling)
 					{
 					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 						throw new PdfInvalidDataException("XObject " + xObjectName.Value + " could not be found");
@@ -713,9 +713,9 @@ namespace MivaFen.Render.Uwp
 					case PdfRenderingErrorHandling.IgnoreAllErrors:
 					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-						PdfRenderingError missingError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingObject, "XObject " + xObjectName.Value + " could not be found");
-						colorInitialized.Add(missingError);
-						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						PdfRenderingError missingError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.MissingObject, "XObject " + xObjectName.Value + " could not be found");
+						errors.Add(missingError);
+						if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 						{
 							throw new PdfInvalidDataException(missingError.Message);
 						}
@@ -726,7 +726,7 @@ namespace MivaFen.Render.Uwp
 				PdfCosStream xObjectStream = xObject as PdfCosStream;
 				if (xObjectStream == null)
 				{
-					switch (handlerCollection)
+					switch (errorHandling)
 					{
 					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 						throw new PdfInvalidDataException("XObject " + xObjectName.Value + " is not a stream object");
@@ -735,9 +735,9 @@ namespace MivaFen.Render.Uwp
 					case PdfRenderingErrorHandling.IgnoreAllErrors:
 					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-						PdfRenderingError typeError = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidObjectType, "XObject " + xObjectName.Value + " is not a stream object");
-						colorInitialized.Add(typeError);
-						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						PdfRenderingError typeError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.InvalidObjectType, "XObject " + xObjectName.Value + " is not a stream object");
+						errors.Add(typeError);
+						if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 						{
 							throw new PdfInvalidDataException(typeError.Message);
 						}
@@ -749,7 +749,7 @@ namespace MivaFen.Render.Uwp
 				// check.
 				if (xObjectStream.InternalStream == null || xObjectStream.InternalStream.Length == 0L)
 				{
-					switch (handlerCollection)
+					switch (errorHandling)
 					{
 					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 						throw new PdfInvalidDataException("Missing data for XObject " + xObjectName.Value);
@@ -758,9 +758,9 @@ namespace MivaFen.Render.Uwp
 					case PdfRenderingErrorHandling.IgnoreAllErrors:
 					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-						PdfRenderingError dataError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Missing data for XObject " + xObjectName.Value);
-						colorInitialized.Add(dataError);
-						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						PdfRenderingError dataError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.MissingImageData, "Missing data for XObject " + xObjectName.Value);
+						errors.Add(dataError);
+						if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 						{
 							throw new PdfInvalidDataException(dataError.Message);
 						}
@@ -776,18 +776,18 @@ namespace MivaFen.Render.Uwp
 				if (subtype.Value == "/Image")
 				{
 					// The last argument is the caller's decoder context, which may be null.
-					PdfVisualImage image = PdfImageDecoder.Decode(xObjectStream, true, false, timerToken);
+					PdfVisualImage image = PdfImageDecoder.Decode(xObjectStream, true, false, imageDecoderContext);
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
 						{
-							propStoreCount.Invoke(new GraphicImage(new ImageRenderingSurface(image, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
+							drawImageMask.Invoke(new GraphicImage(new ImageRenderingSurface(image, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
 							return;
 						}
-						userDataHandle.Invoke(new GraphicImage(new ImageRenderingSurface(image, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
+						drawImage.Invoke(new GraphicImage(new ImageRenderingSurface(image, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
 						return;
 					}
-					switch (handlerCollection)
+					switch (errorHandling)
 					{
 					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 						throw new PdfInvalidDataException("Data for XObject " + xObjectName.Value + " could not be decoded");
@@ -796,9 +796,9 @@ namespace MivaFen.Render.Uwp
 					case PdfRenderingErrorHandling.IgnoreAllErrors:
 					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-						PdfRenderingError decodeError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Data for XObject " + xObjectName.Value + " could not be decoded");
-						colorInitialized.Add(decodeError);
-						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						PdfRenderingError decodeError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.MissingImageData, "Data for XObject " + xObjectName.Value + " could not be decoded");
+						errors.Add(decodeError);
+						if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 						{
 							throw new PdfInvalidDataException(decodeError.Message);
 						}
@@ -812,7 +812,7 @@ namespace MivaFen.Render.Uwp
 					// can fall back to this container. It is then cleared so the document object
 					// is not left changed.
 					xObjectStream[PdfNames.Parent] = (PdfCosObject)(context as PdfContentStreamContainer).ContentStreamContainer;
-					outputMap.Invoke(xObjectStream, graphicsState.Peek() as PdfRenderingGraphicsState, false, ancestors);
+					drawForm.Invoke(xObjectStream, graphicsState.Peek() as PdfRenderingGraphicsState, false, ancestors);
 					xObjectStream[PdfNames.Parent] = null;
 				}
 			}
@@ -820,8 +820,8 @@ namespace MivaFen.Render.Uwp
 			{
 				// The image data is read from the content stream itself, so this runs even when
 				// the image is not drawn.
-				PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, timerToken);
-				if (!childContainer)
+				PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, imageDecoderContext);
+				if (!isVisible)
 				{
 					return;
 				}
@@ -829,13 +829,13 @@ namespace MivaFen.Render.Uwp
 				{
 					if (inlineImage.IsImageMask)
 					{
-						propStoreCount.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
+						drawImageMask.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
 						return;
 					}
-					userDataHandle.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
+					drawImage.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
 					return;
 				}
-				switch (handlerCollection)
+				switch (errorHandling)
 				{
 				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 					throw new PdfInvalidDataException("Data for inline image could not be decoded");
@@ -844,9 +844,9 @@ namespace MivaFen.Render.Uwp
 				case PdfRenderingErrorHandling.IgnoreAllErrors:
 				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-					PdfRenderingError inlineError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Data for inline image could not be decoded");
-					colorInitialized.Add(inlineError);
-					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					PdfRenderingError inlineError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.MissingImageData, "Data for inline image could not be decoded");
+					errors.Add(inlineError);
+					if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 					{
 						throw new PdfInvalidDataException(inlineError.Message);
 					}
@@ -858,8 +858,8 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// Each BT gets a new, increasing text-object number that is stored in the state
 				// and continued across nested content.
-				uriInstance++;
-				textState.TextObjectNumber = uriInstance;
+				textObjectCount++;
+				textState.TextObjectNumber = textObjectCount;
 				textState.Tm = new PdfMatrix();
 				// Tlm and Tm refer to the same matrix object here. Td and TD translate Tlm in
 				// place, so Tm then follows it until a new matrix is assigned.
@@ -871,7 +871,7 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				if (textState2.TextMaskGlyphsOutline != null)
 				{
-					nodeCollection.Invoke(textState2.TextMaskGlyphsOutline, textState2, PdfFillMode.NonZeroWinding, true);
+					clipPath.Invoke(textState2.TextMaskGlyphsOutline, textState2, PdfFillMode.NonZeroWinding, true);
 					textState2.TextMaskGlyphsOutline = null;
 				}
 			}
@@ -940,12 +940,12 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState7 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// The font is resolved before the size is stored. A font that cannot be resolved
 				// leaves Font null, and text shows then do nothing.
-				textState7.Font = UpdateQueue(textState7, fontName);
+				textState7.Font = LoadFont(textState7, fontName);
 				textState7.FontSize = fontSize;
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2)
 			{
-				ClearFunction(objectOperands[0]);
+				ShowText(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText3)
 			{
@@ -953,7 +953,7 @@ namespace MivaFen.Render.Uwp
 				textState8.Tlm.Translate(0.0, -textState8.TextLeading);
 				textState8.Tm = new PdfMatrix(textState8.Tlm);
 				textState8.CumulativeMatrix = new PdfMatrix(textState8.Tlm);
-				ClearFunction(objectOperands[0]);
+				ShowText(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText4)
 			{
@@ -965,12 +965,12 @@ namespace MivaFen.Render.Uwp
 				textState9.Tlm.Translate(0.0, -textState9.TextLeading);
 				textState9.Tm = new PdfMatrix(textState9.Tlm);
 				textState9.CumulativeMatrix = new PdfMatrix(textState9.Tlm);
-				ClearFunction(objectOperands[0]);
+				ShowText(objectOperands[0]);
 			}
 			else if (!Enum.IsDefined(typeof(PdfContentStreamOperatorType), op))
 			{
 				string text2 = "Invalid token in page content stream";
-				switch (handlerCollection)
+				switch (errorHandling)
 				{
 				case PdfRenderingErrorHandling.ThrowException:
 				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
@@ -980,9 +980,9 @@ namespace MivaFen.Render.Uwp
 				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
 				{
-					PdfRenderingError tokenError = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidPageContentToken, text2);
-					colorInitialized.Add(tokenError);
-					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors || handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors)
+					PdfRenderingError tokenError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.InvalidPageContentToken, text2);
+					errors.Add(tokenError);
+					if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors || errorHandling == PdfRenderingErrorHandling.IgnorePageContentErrors)
 					{
 						throw new PdfInvalidPageContentException(text2);
 					}
@@ -996,17 +996,17 @@ namespace MivaFen.Render.Uwp
 		{
 		}
 
-		private void TestServer(PdfCosName colorSpaceName)
+		private void SetStrokeColorSpace(PdfCosName colorSpaceName)
 		{
 			HandleSetStrokeColorSpace(graphicsState.Peek(), (context as PdfContentStreamContainer).ContentStreamContainer, colorSpaceName);
 		}
 
-		private void DetachDeployment(PdfCosName colorSpaceName)
+		private void SetFillColorSpace(PdfCosName colorSpaceName)
 		{
 			HandleSetFillColorSpace(graphicsState.Peek(), (context as PdfContentStreamContainer).ContentStreamContainer, colorSpaceName);
 		}
 
-		private void TestDevice(PdfCosName stateName, PdfGraphicsState state)
+		private void ApplyExtendedGraphicsState(PdfCosName stateName, PdfGraphicsState state)
 		{
 			// An unknown ExtGState name is ignored. Each key that is missing keeps the current
 			// value because that value is passed as the default.
@@ -1024,7 +1024,7 @@ namespace MivaFen.Render.Uwp
 			PdfCosDictionary softMask = extGState[PdfNames.SMask] as PdfCosDictionary;
 			if (softMask != null)
 			{
-				(state as PdfRenderingGraphicsState).SoftMask = GraphicSoftMask.RemoveProject(softMask, currentData);
+				(state as PdfRenderingGraphicsState).SoftMask = GraphicSoftMask.RemoveProject(softMask, threadCount);
 			}
 			else
 			{
@@ -1035,7 +1035,7 @@ namespace MivaFen.Render.Uwp
 					(state as PdfRenderingGraphicsState).SoftMask = null;
 				}
 			}
-			currentCaption.Invoke(state as PdfRenderingGraphicsState);
+			applySoftMask.Invoke(state as PdfRenderingGraphicsState);
 			try
 			{
 				string text = extGState.GetKeyValueAsString(PdfNames.BM, "/" + state.BlendMode.ToString());
@@ -1046,20 +1046,20 @@ namespace MivaFen.Render.Uwp
 					text = "/Normal";
 				}
 				state.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), text.Substring(1), true);
-				currentGenerator.Invoke(state as PdfRenderingGraphicsState);
+				updateGraphicsState.Invoke(state as PdfRenderingGraphicsState);
 			}
 			catch
 			{
 			}
 		}
 
-		private GraphicShading ExtractPath(PdfGraphicsState state, PdfCosName shadingName)
+		private GraphicShading GetShading(PdfGraphicsState state, PdfCosName shadingName)
 		{
 			PdfCosDictionary shadingDictionary = (context as PdfContentStreamContainer).GetShadingResource(shadingName);
-			return ExtractPath(state, shadingDictionary);
+			return GetShading(state, shadingDictionary);
 		}
 
-		private GraphicShading ExtractPath(PdfGraphicsState state, PdfCosDictionary shadingDictionary)
+		private GraphicShading GetShading(PdfGraphicsState state, PdfCosDictionary shadingDictionary)
 		{
 			GraphicShading shading = null;
 			PdfMatrix patternMatrix = null;
@@ -1080,7 +1080,7 @@ namespace MivaFen.Render.Uwp
 				}
 				if (shadingDictionary != null)
 				{
-					shading = GraphicShading.UnregisterStub(shadingDictionary, currentData);
+					shading = GraphicShading.UnregisterStub(shadingDictionary, threadCount);
 				}
 			}
 			if (shading != null)
@@ -1099,7 +1099,7 @@ namespace MivaFen.Render.Uwp
 			return shading;
 		}
 
-		private LoadedFont UpdateQueue(PdfGraphicsState state, PdfCosName fontName)
+		private LoadedFont LoadFont(PdfGraphicsState state, PdfCosName fontName)
 		{
 			LoadedFont font = null;
 			// The per-page cache is keyed by resource name, and the shared fontCache by object
@@ -1111,7 +1111,7 @@ namespace MivaFen.Render.Uwp
 			if (fontDictionary == null)
 			{
 				string text = "Font " + fontName.Value + " cannot be found";
-				switch (handlerCollection)
+				switch (errorHandling)
 				{
 				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
 					throw new PdfInvalidPageContentException(text);
@@ -1120,9 +1120,9 @@ namespace MivaFen.Render.Uwp
 				case PdfRenderingErrorHandling.IgnoreAllErrors:
 				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
-					PdfRenderingError error = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingObject, text);
-					colorInitialized.Add(error);
-					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					PdfRenderingError error = new PdfRenderingError(pageIndex, PdfRenderingErrorType.MissingObject, text);
+					errors.Add(error);
+					if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 					{
 						throw new PdfInvalidPageContentException(text);
 					}
@@ -1145,13 +1145,13 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 			state.FontDictionary = fontDictionary;
-			if (currentNode.ContainsKey(fontKey))
+			if (fontReferences.ContainsKey(fontKey))
 			{
-				font = (LoadedFont)currentNode[fontKey];
+				font = (LoadedFont)fontReferences[fontKey];
 			}
-			else if (objectNumber != 0L && uriList.ContainsKey(objectNumber))
+			else if (objectNumber != 0L && fontCache.ContainsKey(objectNumber))
 			{
-				font = (LoadedFont)uriList[objectNumber];
+				font = (LoadedFont)fontCache[objectNumber];
 			}
 			else
 			{
@@ -1165,19 +1165,19 @@ namespace MivaFen.Render.Uwp
 				{
 					if (subtype.Value == "/Type0")
 					{
-						font = FontLoader.LoadCompositeFont(fontDictionary, activeNode);
+						font = FontLoader.LoadCompositeFont(fontDictionary, fontSubstitution);
 					}
 					else if (subtype.Value == "/Type1")
 					{
-						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, fontSubstitution);
 					}
 					else if (subtype.Value == "/MMType1")
 					{
-						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, fontSubstitution);
 					}
 					else if (subtype.Value == "/TrueType")
 					{
-						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, fontSubstitution);
 					}
 					else if (subtype.Value == "/Type3")
 					{
@@ -1185,7 +1185,7 @@ namespace MivaFen.Render.Uwp
 					}
 					else
 					{
-						font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
+						font = FontLoader.LoadSimpleFont(fontDictionary, fontSubstitution);
 					}
 				}
 				else if (charProcs != null)
@@ -1194,34 +1194,34 @@ namespace MivaFen.Render.Uwp
 				}
 				else if (descendantFonts != null)
 				{
-					font = FontLoader.LoadCompositeFont(fontDictionary, activeNode);
+					font = FontLoader.LoadCompositeFont(fontDictionary, fontSubstitution);
 				}
 				else
 				{
-					font = FontLoader.LoadSimpleFont(fontDictionary, activeNode);
+					font = FontLoader.LoadSimpleFont(fontDictionary, fontSubstitution);
 				}
 				// A font that fails to build is not cached, so the next Tf with the same name
 				// tries again.
 				if (font != null)
 				{
-					currentNode[fontKey] = font;
+					fontReferences[fontKey] = font;
 					if (objectNumber != 0L)
 					{
-						uriList[objectNumber] = font;
+						fontCache[objectNumber] = font;
 					}
 				}
 			}
 			return font;
 		}
 
-		private void ClearFunction(PdfCosObject textOperand)
+		private void ShowText(PdfCosObject textOperand)
 		{
 			PdfRenderingGraphicsState state = graphicsState.Peek() as PdfRenderingGraphicsState;
 			if (state.Font == null)
 			{
 				return;
 			}
-			// Each show operation starts a new glyph list. logLength reads it after all strings
+			// Each show operation starts a new glyph list. drawText reads it after all strings
 			// are placed.
 			state.TextMaskGlyphs = new List<GlyphDisplayContext>();
 			if (textOperand.Type == PdfCosObjectType.Array)
@@ -1232,13 +1232,13 @@ namespace MivaFen.Render.Uwp
 				{
 					if (items[index].Type == PdfCosObjectType.String)
 					{
-						JoinIcon(state, (PdfCosString)items[index]);
+						ShowString(state, (PdfCosString)items[index]);
 					}
 					else if (items[index].Type == PdfCosObjectType.Number)
 					{
 						// Numbers in a TJ array are in thousandths of a text unit and move the pen
 						// backwards. With -250 at size 12 the pen moves 3 units forward.
-						DisableAssembly(state, -((PdfCosNumber)items[index]).Value * state.FontSize * 0.001);
+						AdvanceText(state, -((PdfCosNumber)items[index]).Value * state.FontSize * 0.001);
 					}
 					index++;
 				}
@@ -1246,19 +1246,19 @@ namespace MivaFen.Render.Uwp
 			else if (textOperand.Type == PdfCosObjectType.String)
 			{
 				PdfCosString text = textOperand as PdfCosString;
-				JoinIcon(state, text);
+				ShowString(state, text);
 			}
 			// Hidden text moves the text position like shown text but is not drawn.
-			if (childContainer)
+			if (isVisible)
 			{
-				logLength.Invoke(state);
+				drawText.Invoke(state);
 			}
 			// The shared path is cleared after glyph outlines were built in it, so the next path
 			// starts empty.
-			categoryCollection.Clear();
+			currentPath.Clear();
 		}
 
-		private void JoinIcon(PdfRenderingGraphicsState state, PdfCosString text)
+		private void ShowString(PdfRenderingGraphicsState state, PdfCosString text)
 		{
 			byte[] bytes = text.BinaryValue;
 			int position = 0;
@@ -1273,13 +1273,13 @@ namespace MivaFen.Render.Uwp
 				// but the word-spacing check still runs.
 				if (glyphCode >= 0)
 				{
-					DeleteProject(state, glyphCode);
+					ShowGlyph(state, glyphCode);
 				}
 				// Word spacing is added only for a single-byte code 32. A two-byte code whose
 				// value happens to be 32 gets no extra spacing.
 				if (charCode == 32 && byteCount == 1)
 				{
-					DisableAssembly(state, state.WordSpacing);
+					AdvanceText(state, state.WordSpacing);
 				}
 				// The decoder reports how many bytes the code used, so multi-byte encodings
 				// advance correctly. The loop depends on that count being at least one.
@@ -1287,7 +1287,7 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void DisableAssembly(PdfRenderingGraphicsState state, double offset)
+		private void AdvanceText(PdfRenderingGraphicsState state, double offset)
 		{
 			if (state.Font.IsHorizontal)
 			{
@@ -1299,7 +1299,7 @@ namespace MivaFen.Render.Uwp
 			state.CumulativeMatrix.Translate(0.0, offset);
 		}
 
-		private void DeleteProject(PdfRenderingGraphicsState state, int code)
+		private void ShowGlyph(PdfRenderingGraphicsState state, int code)
 		{
 			// Glyph space to text space: the font size scales x and y, horizontal scaling
 			// stretches x only, and text rise shifts y. For size 12, Tz 50 and rise 2 this gives
@@ -1313,11 +1313,11 @@ namespace MivaFen.Render.Uwp
 			if (!state.Font.IsHorizontal)
 			{
 				savedMatrix = new PdfMatrix(state.CumulativeMatrix);
-				state.Font.GetVerticalMetrics(code, addressInitialized);
+				state.Font.GetVerticalMetrics(code, glyphMetrics);
 				// Metric values are in thousandths of a text unit. With a value of 500 and a font
 				// size of 10, this is a 5-unit offset.
-				double originX = addressInitialized[3] * 0.001;
-				double originY = addressInitialized[4] * 0.001;
+				double originX = glyphMetrics[3] * 0.001;
+				double originY = glyphMetrics[4] * 0.001;
 				double offsetX = originX * state.FontSize;
 				double offsetY = originY * state.FontSize;
 				state.CumulativeMatrix.Translate(-offsetX, -offsetY);
@@ -1337,11 +1337,11 @@ namespace MivaFen.Render.Uwp
 			glyphContext.X = glyphMatrix.TX;
 			glyphContext.Y = glyphMatrix.TY;
 			state.TextMaskGlyphs.Add(glyphContext);
-			state.Font.GetWidth(code, addressInitialized);
+			state.Font.GetWidth(code, glyphMetrics);
 			// Slot 2 of the metric buffer holds the advance in thousandths of a text unit. The
 			// same 64-slot buffer is reused for every glyph, so it must be read before the next
 			// metric call overwrites it.
-			double glyphWidth = addressInitialized[2];
+			double glyphWidth = glyphMetrics[2];
 			if (state.Font.FontInfo.FontProgram.ProgramType != FontProgramType.Type3)
 			{
 				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
@@ -1353,9 +1353,9 @@ namespace MivaFen.Render.Uwp
 						glyphWidth = 0.0;
 					}
 					// The shared path is reset before GetGlyph because the outline is built
-					// into categoryCollection.
-					categoryCollection.Clear();
-					GlyphDefinition glyph = state.Font.FontInfo.FontProgram.GetGlyph(glyphIndex, state.Font, glyphWidth, categoryCollection);
+					// into currentPath.
+					currentPath.Clear();
+					GlyphDefinition glyph = state.Font.FontInfo.FontProgram.GetGlyph(glyphIndex, state.Font, glyphWidth, currentPath);
 					glyphContext.VectorGlyph = glyph;
 				}
 			}
@@ -1363,30 +1363,30 @@ namespace MivaFen.Render.Uwp
 			{
 				// The horizontal advance is (width/1000 * size + Tc) * Th. A width of 600, size
 				// 10, Tc 1 and Th 1 give 7 units.
-				double advance = (addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing) * state.HorizontalScaling;
+				double advance = (glyphMetrics[2] * 0.001 * state.FontSize + state.CharacterSpacing) * state.HorizontalScaling;
 				state.CumulativeMatrix.Translate(advance, 0.0);
 				return;
 			}
-			state.Font.GetVerticalMetrics(code, addressInitialized);
+			state.Font.GetVerticalMetrics(code, glyphMetrics);
 			// The vertical advance uses a freshly fetched metric because GetWidth may have
 			// overwritten the buffer. Horizontal scaling is not applied to it.
-			double verticalAdvance = addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing;
+			double verticalAdvance = glyphMetrics[2] * 0.001 * state.FontSize + state.CharacterSpacing;
 			// Restoring the saved matrix first undoes the origin shift made above, so only the
 			// advance is kept.
 			state.CumulativeMatrix = savedMatrix;
 			state.CumulativeMatrix.Translate(0.0, verticalAdvance);
 		}
 
-		internal bool ExitAssistant(PdfCosDictionary properties, PdfLayerRenderTarget target)
+		internal bool IsOptionalContentVisible(PdfCosDictionary properties, PdfLayerRenderTarget target)
 		{
 			bool result = true;
 			// Without optional-content properties every group counts as visible.
-			if (pathInstance != null)
+			if (optionalContentProperties != null)
 			{
 				string type = properties.GetKeyValueAsString(PdfNames.Type, "");
 				if (type == "/OCG")
 				{
-					result = ProcessTreeNode(properties, target);
+					result = IsGroupVisible(properties, target);
 				}
 				else if (type == "/OCMD")
 				{
@@ -1411,7 +1411,7 @@ namespace MivaFen.Render.Uwp
 							PdfCosDictionary group = groups[i] as PdfCosDictionary;
 							if (group != null)
 							{
-								states.Add(ProcessTreeNode(group, target));
+								states.Add(IsGroupVisible(group, target));
 							}
 						}
 						bool[] array = states.ToArray();
@@ -1459,7 +1459,7 @@ namespace MivaFen.Render.Uwp
 			return result;
 		}
 
-		private bool ProcessTreeNode(PdfCosDictionary group, PdfLayerRenderTarget target)
+		private bool IsGroupVisible(PdfCosDictionary group, PdfLayerRenderTarget target)
 		{
 			if (target == PdfLayerRenderTarget.AllContent)
 			{
