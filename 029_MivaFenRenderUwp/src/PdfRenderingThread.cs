@@ -12,7 +12,7 @@ namespace MivaFen.Render.Uwp
 	{
 		private int pageNumber;
 		private int threadCount;
-		private FormLayout[] workers;
+		private TileRenderWorker[] workers;
 		private ManualResetEventSlim[] completionEvents;
 		internal PdfRenderingThread(int pageNumber, int threadCount, IGraphicRenderer renderer, ManualResetEventSlim[] completionEvents) : base(0, threadCount)
 		{
@@ -37,7 +37,7 @@ namespace MivaFen.Render.Uwp
 			// Each thread renders its own slice of the page into the shared surface.
 			BoundingBox[] renderWindows = threadCount > 1 ? bounds.Split(threadCount) : new BoundingBox[] { bounds };
 
-			workers = new FormLayout[threadCount];
+			workers = new TileRenderWorker[threadCount];
 			for (int thread = 0; thread < threadCount; thread++)
 			{
 				var renderer = new PdfTileRenderer(thread, threadCount, settings.EnableRenderingCache);
@@ -49,22 +49,22 @@ namespace MivaFen.Render.Uwp
 
 				// Slot 0 is left for another party, so worker events start at index 1.
 				this.completionEvents[thread + 1] = new ManualResetEventSlim();
-				workers[thread] = new FormLayout(renderer, this.pageNumber, settings, this.completionEvents[thread + 1]);
-				workers[thread].RemoveProject = "Renderer " + thread.ToString();
-				workers[thread].ClearStub();
+				workers[thread] = new TileRenderWorker(renderer, this.pageNumber, settings, this.completionEvents[thread + 1]);
+				workers[thread].Name = "Renderer " + thread.ToString();
+				workers[thread].Start();
 			}
 		}
 
 		internal override void Release()
 		{
 			for (int thread = 0; thread < threadCount; thread++)
-				workers[thread].ExtractResource.Release();
+				workers[thread].Renderer.Release();
 		}
 
 		internal void PostProcess()
 		{
 			for (int thread = 0; thread < threadCount; thread++)
-				workers[thread].ExtractResource.GraphicRenderer.PostProcessRenderingSurface();
+				workers[thread].Renderer.GraphicRenderer.PostProcessRenderingSurface();
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 		internal override void RenderNodes(PdfRenderNode node, PdfRendererSettings settings)
 		{
 			for (int thread = 0; thread < this.threadCount; thread++)
-				workers[thread].SelectBitmap((PooledRenderNode)node);
+				workers[thread].Enqueue((PooledRenderNode)node);
 		}
 
 		internal List<PdfRenderingError> GetRenderingErrors()
@@ -83,8 +83,8 @@ namespace MivaFen.Render.Uwp
 
 			for (int thread = 0; thread < workers.Length; thread++)
 			{
-				if (workers[thread].Allocate != null)
-					renderingErrors.Add(workers[thread].Allocate);
+				if (workers[thread].Error != null)
+					renderingErrors.Add(workers[thread].Error);
 			}
 
 			return renderingErrors;

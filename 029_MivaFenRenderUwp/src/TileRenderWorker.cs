@@ -6,7 +6,7 @@ using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class FormLayout
+	internal class TileRenderWorker
 	{
 		private int pageNumber;
 		private PdfTileRenderer renderer;
@@ -16,7 +16,7 @@ namespace MivaFen.Render.Uwp
 		private ManualResetEventSlim completedEvent;
 		private PdfRenderingError error;
 
-		internal FormLayout(PdfTileRenderer renderer, int pageNumber, PdfRendererSettings settings, ManualResetEventSlim completedEvent)
+		internal TileRenderWorker(PdfTileRenderer renderer, int pageNumber, PdfRendererSettings settings, ManualResetEventSlim completedEvent)
 		{
 			this.renderer = renderer;
 			this.pageNumber = pageNumber;
@@ -28,18 +28,18 @@ namespace MivaFen.Render.Uwp
 			error = null;
 		}
 
-		internal PdfTileRenderer ExtractResource => renderer;
+		internal PdfTileRenderer Renderer => renderer;
 
-		internal PdfRenderingError Allocate => error;
+		internal PdfRenderingError Error => error;
 
-		internal string RemoveProject { get => thread.Name; set => thread.Name = value; }
+		internal string Name { get => thread.Name; set => thread.Name = value; }
 
-		internal void ClearStub()
+		internal void Start()
 		{
 			thread.Start();
 		}
 
-		internal void SelectBitmap(PooledRenderNode node)
+		internal void Enqueue(PooledRenderNode node)
 		{
 			queue.Enqueue(node);
 		}
