@@ -25,7 +25,7 @@ namespace MivaFen.Render.Uwp
 		internal override void Initialize(PdfRenderingSurface surface, BoundingBox bounds, BoundingBox renderWindow, MivaFen.Graphics.PdfStandardRectangle cropBox, PdfRendererSettings settings, int rotation, double zoom)
 		{
 			if (graphicRenderer == null)
-				graphicRenderer = new ContextSerializer(threadCount, settings);
+				graphicRenderer = new DefaultGraphicRenderer(threadCount, settings);
 
 			//adjust so bounding box starts at [0,0]
 			bounds.X2 = bounds.X2 - bounds.X1;

@@ -160,9 +160,9 @@ namespace MivaFen.Rendering
             if (graphicRenderer == null)
             {
                 //if GraphicRenderer is not supplied use the default
-                graphicRenderer = new Render.Uwp.ContextSerializer(1, rendererSettings);
+                graphicRenderer = new Render.Uwp.DefaultGraphicRenderer(1, rendererSettings);
             }
-            else if (!(graphicRenderer is Render.Uwp.ContextSerializer))
+            else if (!(graphicRenderer is Render.Uwp.DefaultGraphicRenderer))
             {
                 //tile rotation is not supported
                 pageRotation = 0;
@@ -214,7 +214,7 @@ namespace MivaFen.Rendering
             {
                 // The default renderer is created with the total thread count, and SetThreadID
                 // then selects this renderer's thread index.
-                this.graphicRenderer = new Render.Uwp.ContextSerializer(this.totalThreadCount, settings);                
+                this.graphicRenderer = new Render.Uwp.DefaultGraphicRenderer(this.totalThreadCount, settings);                
             }
 
             this.graphicRenderer.SetThreadID(threadID);

@@ -1,5 +1,5 @@
 // Stand-in: replaces the built-in software renderer that the tile renderer creates when no
-// GraphicRenderer is set (TeltanexHelper, PdfTileRenderer). That renderer is missing in every copy
+// GraphicRenderer is set (PdfRenderingThread, PdfTileRenderer). That renderer is missing in every copy
 // of the part. This stand-in lets the rendering code run: it supplies the page surface and the
 // device matrix and draws nothing. Callers set PdfPageRenderer.GraphicRenderer (for example
 // Mivoza.Graphics.Skia.SkiaRenderer) to get pixels.
@@ -11,13 +11,13 @@ using MivaFen.Rendering.RenderingSurfaces;
 
 namespace MivaFen.Render.Uwp
 {
-	internal class ContextSerializer : IGraphicRenderer
+	internal class DefaultGraphicRenderer : IGraphicRenderer
 	{
 		private readonly int threadCount;
 		private readonly PdfRendererSettings settings;
 		private readonly Dictionary<string, string> capabilities = new Dictionary<string, string>();
 
-		internal ContextSerializer(int threadCount, PdfRendererSettings settings)
+		internal DefaultGraphicRenderer(int threadCount, PdfRendererSettings settings)
 		{
 			this.threadCount = threadCount;
 			this.settings = settings;
@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
 		public void Init(PdfRenderingSurface renderingSurface, PdfMatrix renderingMatrix, BoundingBox pageImageBounds, BoundingBox initialClipRectangle, PdfStandardRectangle pageBox, int rotation, double sx, double sy, bool snapRectanglesToGrid) { }
 		public void Release() { }
 		public void PostProcessRenderingSurface() { }
-		public IGraphicRenderer Clone() => new ContextSerializer(threadCount, settings);
+		public IGraphicRenderer Clone() => new DefaultGraphicRenderer(threadCount, settings);
 		public void SetThreadID(int threadID) { }
 		public void SaveGraphicsState(PdfRenderNode node) { }
 		public void RestoreGraphicsState(PdfRenderNode node) { }
