@@ -7,64 +7,64 @@ namespace MivaFen.Render.Uwp
 	/// coverage mask with one byte per pixel. Each overload handles one pairing of pixel format and
 	/// source kind.
 	/// </summary>
-	class TreeNodeDesigner : BlendCompositor
+	class DifferenceBlendCompositor : BlendCompositor
 	{
 		/// <summary>
 		/// Blends a count of pixels from a packed int source row into a packed int destination. The
 		/// destination, source and mask offsets advance together by one per pixel, and a count of 0
 		/// or less changes nothing.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
 					// A mask byte of 0 leaves the destination pixel untouched. The scaled alpha
 					// would be 0 anyway, so this check only saves the work.
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// Source pixels are packed as A<<24 | R<<16 | G<<8 | B. The & 0xFF after
 						// >> 24 is needed because >> on a negative int shifts in sign bits.
-						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+						srcAlpha = unchecked((byte)((src[srcOffset + i] >> 24) & 0xFF)); srcRed = unchecked((byte)((src[srcOffset + i] >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((src[srcOffset + i] >> 8) & 0xFF)); srcBlue = unchecked((byte)(src[srcOffset + i] & 0xFF));
 
 						// Coverage scaling uses (c * m + 255) >> 8 as a cheap c * m / 255. For
 						// example, c = 200 and m = 128 give 25855 >> 8 = 100, against an exact
 						// 100.4. At m = 255 the expression already returns c unchanged, since 255
 						// * (c + 1) >> 8 = c, so skipping it is only a shortcut.
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
 						// A source alpha of 0 after coverage also leaves the pixel exactly as it
 						// was, including its alpha.
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
 							// Difference on colours premultiplied by alpha is s + d - 2 * min(s *
 							// da, d * sa) / 255, rounded up by the + 255. With both alphas 255, s
 							// = 200 and d = 100 give 300 - (51255 >> 8 = 200) = 100, which equals
 							// |s - d|.
-							var_red = unchecked((byte)(var_tune + var_red - ((2*(System.Math.Min(var_tune*var_alpha, var_red*var_pent)) + 255) >> 8)));
-							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
-							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
+							dstRed = unchecked((byte)(srcRed + dstRed - ((2*(System.Math.Min(srcRed*dstAlpha, dstRed*srcAlpha)) + 255) >> 8)));
+							dstGreen = unchecked((byte)(srcGreen + dstGreen - ((2 * (System.Math.Min(srcGreen * dstAlpha, dstGreen * srcAlpha)) + 255) >> 8)));
+							dstBlue = unchecked((byte)(srcBlue + dstBlue - ((2 * (System.Math.Min(srcBlue * dstAlpha, dstBlue * srcAlpha)) + 255) >> 8)));
 							// The result alpha is sa + da - sa * da / 255. For sa = da = 128 it is
 							// 256 - (16639 >> 8 = 64) = 192. At sa = da = 255 it stays at 255, so
 							// the byte cast does not wrap for byte inputs.
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
 							// Alpha values of 128 or more set the sign bit, so the packed int goes
 							// negative. The four fields never overlap, so + builds the same bits
 							// as | would.
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -75,40 +75,40 @@ namespace MivaFen.Render.Uwp
 		/// Same blend, but with one packed colour for every pixel instead of a source row. The mask
 		/// row and its offset follow the colour.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// The solid colour is unpacked again for every pixel because the coverage
 						// step below overwrites these locals. Hoisting this out of the loop would
 						// compound the scaling from one pixel to the next.
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
-							var_red = unchecked((byte)(var_tune + var_red - ((2 * (System.Math.Min(var_tune * var_alpha, var_red * var_pent)) + 255) >> 8)));
-							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
-							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(srcRed + dstRed - ((2 * (System.Math.Min(srcRed * dstAlpha, dstRed * srcAlpha)) + 255) >> 8)));
+							dstGreen = unchecked((byte)(srcGreen + dstGreen - ((2 * (System.Math.Min(srcGreen * dstAlpha, dstGreen * srcAlpha)) + 255) >> 8)));
+							dstBlue = unchecked((byte)(srcBlue + dstBlue - ((2 * (System.Math.Min(srcBlue * dstAlpha, dstBlue * srcAlpha)) + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -119,40 +119,40 @@ namespace MivaFen.Render.Uwp
 		/// Same blend on 4-byte rows. Both row offsets advance by 4 per pixel while the mask offset
 		/// advances by 1.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// Byte rows store each pixel as R, G, B, A at offsets 0 to 3. The start
 						// offsets count bytes, not pixels.
-						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
-						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+						srcRed = src[srcOffset + 4 * i + 0]; srcGreen = src[srcOffset + 4 * i + 1];
+						srcBlue = src[srcOffset + 4 * i + 2]; srcAlpha = src[srcOffset + 4 * i + 3];
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							var_red = unchecked((byte)(var_tune + var_red - ((2 * (System.Math.Min(var_tune * var_alpha, var_red * var_pent)) + 255) >> 8)));
-							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
-							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(srcRed + dstRed - ((2 * (System.Math.Min(srcRed * dstAlpha, dstRed * srcAlpha)) + 255) >> 8)));
+							dstGreen = unchecked((byte)(srcGreen + dstGreen - ((2 * (System.Math.Min(srcGreen * dstAlpha, dstGreen * srcAlpha)) + 255) >> 8)));
+							dstBlue = unchecked((byte)(srcBlue + dstBlue - ((2 * (System.Math.Min(srcBlue * dstAlpha, dstBlue * srcAlpha)) + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
@@ -162,41 +162,41 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination row with one solid packed colour.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// The packed colour is read as A, R, G, B bits even though the destination
 						// row stores R, G, B, A. It is re-read per pixel for the same reason as in
 						// the int overload.
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							var_red = unchecked((byte)(var_tune + var_red - ((2 * System.Math.Min(var_tune * var_alpha, var_red * var_pent) + 255) >> 8)));
-							var_green = unchecked((byte)(var_third + var_green - ((2 * System.Math.Min(var_third * var_alpha, var_green * var_pent) + 255) >> 8)));
-							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * System.Math.Min(var_speak * var_alpha, var_blue * var_pent) + 255) >> 8)));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(srcRed + dstRed - ((2 * System.Math.Min(srcRed * dstAlpha, dstRed * srcAlpha) + 255) >> 8)));
+							dstGreen = unchecked((byte)(srcGreen + dstGreen - ((2 * System.Math.Min(srcGreen * dstAlpha, dstGreen * srcAlpha) + 255) >> 8)));
+							dstBlue = unchecked((byte)(srcBlue + dstBlue - ((2 * System.Math.Min(srcBlue * dstAlpha, dstBlue * srcAlpha) + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
