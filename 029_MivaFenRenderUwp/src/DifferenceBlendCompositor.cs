@@ -206,41 +206,41 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// Exclusion blend. The parameters, layouts and skip rules match the difference blend above.
 	/// </summary>
-	class FileScope : BlendCompositor
+	class ExclusionBlendCompositor : BlendCompositor
 	{
 		/// <summary>
 		/// Packed int source row onto a packed int destination.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+						srcAlpha = unchecked((byte)((src[srcOffset + i] >> 24) & 0xFF)); srcRed = unchecked((byte)((src[srcOffset + i] >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((src[srcOffset + i] >> 8) & 0xFF)); srcBlue = unchecked((byte)(src[srcOffset + i] & 0xFF));
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
 							// These are the complements of the two alphas. They weight the plain
 							// source and the plain destination colour where the other layer is
 							// absent.
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
 
 							// Exclusion is s * da + d * sa - 2 * s * d, plus the plain source and
 							// plain destination where the other layer is absent. The sum stays
@@ -248,12 +248,12 @@ namespace MivaFen.Render.Uwp
 							// alpha; otherwise the unchecked cast wraps. With both alphas 255, s =
 							// 200 and d = 100 give (51000 + 25500 - 40000 + 255) >> 8 = 143,
 							// against an exact 143.1.
-							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
-							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
-							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(((srcRed * dstAlpha) + (dstRed * srcAlpha) - 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8));
+							dstGreen = unchecked((byte)(((srcGreen * dstAlpha) + (dstGreen * srcAlpha) - 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8));
+							dstBlue = unchecked((byte)(((srcBlue * dstAlpha) + (dstBlue * srcAlpha) - 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -263,40 +263,40 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Packed int destination with one solid packed colour.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
 
-							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
-							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
-							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(((srcRed * dstAlpha) + (dstRed * srcAlpha) - 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8));
+							dstGreen = unchecked((byte)(((srcGreen * dstAlpha) + (dstGreen * srcAlpha) - 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8));
+							dstBlue = unchecked((byte)(((srcBlue * dstAlpha) + (dstBlue * srcAlpha) - 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -306,41 +306,41 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 4-byte destination.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
-						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+						srcRed = src[srcOffset + 4 * i + 0]; srcGreen = src[srcOffset + 4 * i + 1];
+						srcBlue = src[srcOffset + 4 * i + 2]; srcAlpha = src[srcOffset + 4 * i + 3];
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
 
-							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
-							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
-							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(((srcRed * dstAlpha) + (dstRed * srcAlpha) - 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8));
+							dstGreen = unchecked((byte)(((srcGreen * dstAlpha) + (dstGreen * srcAlpha) - 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8));
+							dstBlue = unchecked((byte)(((srcBlue * dstAlpha) + (dstBlue * srcAlpha) - 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
@@ -350,41 +350,41 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination with one solid packed colour.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
 
-							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
-							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
-							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstRed = unchecked((byte)(((srcRed * dstAlpha) + (dstRed * srcAlpha) - 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8));
+							dstGreen = unchecked((byte)(((srcGreen * dstAlpha) + (dstGreen * srcAlpha) - 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8));
+							dstBlue = unchecked((byte)(((srcBlue * dstAlpha) + (dstBlue * srcAlpha) - 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
