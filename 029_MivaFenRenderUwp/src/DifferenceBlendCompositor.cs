@@ -395,59 +395,59 @@ namespace MivaFen.Render.Uwp
 	/// Hard light blend. Besides the packed int and 4-byte forms, it also handles 3-byte and
 	/// single-channel destinations.
 	/// </summary>
-	class ContextAttribute : BlendCompositor
+	class HardLightBlendCompositor : BlendCompositor
 	{
 		/// <summary>
 		/// Packed int source row onto a packed int destination.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+						srcAlpha = unchecked((byte)((src[srcOffset + i] >> 24) & 0xFF)); srcRed = unchecked((byte)((src[srcOffset + i] >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((src[srcOffset + i] >> 8) & 0xFF)); srcBlue = unchecked((byte)(src[srcOffset + i] & 0xFF));
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
 							// sa * da is the fully covered term of the screen branch, shared by
 							// all three channels.
-							int d_series = var_pent * var_alpha;
+							int alphaProduct = srcAlpha * dstAlpha;
 
 							// Hard light uses multiply when twice the source colour is below the
 							// source alpha after coverage, and screen otherwise. With both alphas
 							// 255, s = 50 and d = 100 take the multiply branch: (2 * 50 * 100) >>
 							// 8 = 39. With s = 200 and d = 100 the screen branch gives (65025 - 2
 							// * 55 * 155 + 255) >> 8 = 188.
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -457,49 +457,49 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Packed int destination with one solid packed colour.
 		/// </summary>
-		internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// Re-read per pixel because coverage scaling below overwrites the source
 						// colour and alpha.
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
-							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+							dstAlpha = unchecked((byte)((dst[dstOffset + i] >> 24) & 0xFF)); dstRed = unchecked((byte)((dst[dstOffset + i] >> 16) & 0xFF));
+							dstGreen = unchecked((byte)((dst[dstOffset + i] >> 8) & 0xFF)); dstBlue = unchecked((byte)(dst[dstOffset + i] & 0xFF));
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+							dst[dstOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 						}
 					}
 				}
@@ -509,48 +509,48 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 4-byte destination.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
-						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+						srcRed = src[srcOffset + 4 * i + 0]; srcGreen = src[srcOffset + 4 * i + 1];
+						srcBlue = src[srcOffset + 4 * i + 2]; srcAlpha = src[srcOffset + 4 * i + 3];
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
@@ -560,48 +560,48 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte destination with one solid packed colour.
 		/// </summary>
-		internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			{
-				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstAlpha; byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+							dstRed = dst[dstOffset + 4 * i + 0]; dstGreen = dst[dstOffset + 4 * i + 1];
+							dstBlue = dst[dstOffset + 4 * i + 2]; dstAlpha = dst[dstOffset + 4 * i + 3];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+							dstAlpha = unchecked((byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8)));
 
-							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+							dst[dstOffset + 4 * i + 0] = dstRed; dst[dstOffset + 4 * i + 1] = dstGreen;
+							dst[dstOffset + 4 * i + 2] = dstBlue; dst[dstOffset + 4 * i + 3] = dstAlpha;
 						}
 					}
 				}
@@ -611,51 +611,51 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 4-byte source row onto a 3-byte destination that has no alpha channel.
 		/// </summary>
-		internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			// The 3-byte destination has no alpha channel and is treated as opaque. With 255 here,
 			// the (255 - da) terms are 0, and the result alpha is never written back.
-			byte var_alpha = 255;
+			byte dstAlpha = 255;
 			{
-				byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
-						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+						srcRed = src[srcOffset + 4 * i + 0]; srcGreen = src[srcOffset + 4 * i + 1];
+						srcBlue = src[srcOffset + 4 * i + 2]; srcAlpha = src[srcOffset + 4 * i + 3];
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
 							// The destination steps 3 bytes per pixel while the source steps 4 and
 							// the mask 1, so the three offsets advance at different rates.
-							var_red = versionID[lastData + 3 * num_mob_wire_code + 0]; var_green = versionID[lastData + 3 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 3 * num_mob_wire_code + 2];
+							dstRed = dst[dstOffset + 3 * i + 0]; dstGreen = dst[dstOffset + 3 * i + 1];
+							dstBlue = dst[dstOffset + 3 * i + 2];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							versionID[lastData + 3 * num_mob_wire_code + 0] = var_red; versionID[lastData + 3 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 3 * num_mob_wire_code + 2] = var_blue;
+							dst[dstOffset + 3 * i + 0] = dstRed; dst[dstOffset + 3 * i + 1] = dstGreen;
+							dst[dstOffset + 3 * i + 2] = dstBlue;
 						}
 					}
 				}
@@ -666,47 +666,47 @@ namespace MivaFen.Render.Uwp
 		/// One packed colour onto a 3-byte destination. The colour keeps its alpha in bits 24 to
 		/// 31.
 		/// </summary>
-		internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
-			byte var_alpha = 255;
+			byte dstAlpha = 255;
 			{
-				byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstRed; byte dstGreen; byte dstBlue; byte srcAlpha; byte srcRed; byte srcGreen; byte srcBlue;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
-						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
-						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 24) & 0xFF)); srcRed = unchecked((byte)((color >> 16) & 0xFF));
+						srcGreen = unchecked((byte)((color >> 8) & 0xFF)); srcBlue = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcRed = unchecked((byte)((srcRed * mask[maskOffset + i] + 255) >> 8));
+							srcGreen = unchecked((byte)((srcGreen * mask[maskOffset + i] + 255) >> 8));
+							srcBlue = unchecked((byte)((srcBlue * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 3 * num_mob_wire_code + 0]; var_green = versionID[lastData + 3 * num_mob_wire_code + 1];
-							var_blue = versionID[lastData + 3 * num_mob_wire_code + 2];
+							dstRed = dst[dstOffset + 3 * i + 0]; dstGreen = dst[dstOffset + 3 * i + 1];
+							dstBlue = dst[dstOffset + 3 * i + 2];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstRed = unchecked((byte)((2 * srcRed < srcAlpha ? 2 * srcRed * dstRed + srcRed * invDstAlpha + dstRed * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8));
 
-							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
-							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+							dstGreen = unchecked((byte)((2 * srcGreen < srcAlpha ? 2 * srcGreen * dstGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8));
 
-							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
-							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+							dstBlue = unchecked((byte)((2 * srcBlue < srcAlpha ? 2 * srcBlue * dstBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8));
 
-							versionID[lastData + 3 * num_mob_wire_code + 0] = var_red; versionID[lastData + 3 * num_mob_wire_code + 1] = var_green;
-							versionID[lastData + 3 * num_mob_wire_code + 2] = var_blue;
+							dst[dstOffset + 3 * i + 0] = dstRed; dst[dstOffset + 3 * i + 1] = dstGreen;
+							dst[dstOffset + 3 * i + 2] = dstBlue;
 						}
 					}
 				}
@@ -716,38 +716,38 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Two-byte source row onto a single-channel destination, one byte per pixel.
 		/// </summary>
-		internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
-			byte var_alpha = 255;
+			byte dstAlpha = 255;
 			{
-				byte var_red; byte var_pent; byte var_tune;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstGray; byte srcAlpha; byte srcGray;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// The source holds two bytes per pixel, value then alpha. The destination
 						// holds one byte per pixel.
-						var_tune = reasonHeader[currentData + 2 * num_mob_wire_code + 0]; var_pent = reasonHeader[currentData + 2 * num_mob_wire_code + 1];
+						srcGray = src[srcOffset + 2 * i + 0]; srcAlpha = src[srcOffset + 2 * i + 1];
 
-						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcGray = unchecked((byte)((srcGray * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 1 * num_mob_wire_code + 0];
+							dstGray = dst[dstOffset + 1 * i + 0];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstGray = unchecked((byte)((2 * srcGray < srcAlpha ? 2 * srcGray * dstGray + srcGray * invDstAlpha + dstGray * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGray) * (srcAlpha - srcGray) + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8));
 
-							versionID[lastData + 1 * num_mob_wire_code + 0] = var_red;
+							dst[dstOffset + 1 * i + 0] = dstGray;
 						}
 					}
 				}
@@ -757,38 +757,38 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// One solid value with its alpha onto a single-channel destination.
 		/// </summary>
-		internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
-			byte var_alpha = 255;
+			byte dstAlpha = 255;
 			{
-				byte var_red; byte var_pent; byte var_tune;
-				int num_mob_wire_code = 0;
-				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				byte dstGray; byte srcAlpha; byte srcGray;
+				int i = 0;
+				for (; i < count; i++)
 				{
-					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					if (mask[maskOffset + i] != 0)
 					{
 						// The solid colour carries its alpha in bits 8 to 15 and its value in bits
 						// 0 to 7. Bits above 15 are ignored.
-						var_pent = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_tune = unchecked((byte)(reasonHeader & 0xFF));
+						srcAlpha = unchecked((byte)((color >> 8) & 0xFF)); srcGray = unchecked((byte)(color & 0xFF));
 
-						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						if (mask[maskOffset + i] < 255)
 						{
-							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
-							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							srcAlpha = unchecked((byte)((srcAlpha * mask[maskOffset + i] + 255) >> 8));
+							srcGray = unchecked((byte)((srcGray * mask[maskOffset + i] + 255) >> 8));
 						}
 
-						if (var_pent != 0)
+						if (srcAlpha != 0)
 						{
-							var_red = versionID[lastData + 1 * num_mob_wire_code + 0];
+							dstGray = dst[dstOffset + 1 * i + 0];
 
-							byte var_series = unchecked((byte)(255 - var_alpha));
-							byte var_rest = unchecked((byte)(255 - var_pent));
-							int d_series = var_pent * var_alpha;
+							byte invDstAlpha = unchecked((byte)(255 - dstAlpha));
+							byte invSrcAlpha = unchecked((byte)(255 - srcAlpha));
+							int alphaProduct = srcAlpha * dstAlpha;
 
-							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
-							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+							dstGray = unchecked((byte)((2 * srcGray < srcAlpha ? 2 * srcGray * dstGray + srcGray * invDstAlpha + dstGray * invSrcAlpha :
+							(alphaProduct - 2 * (dstAlpha - dstGray) * (srcAlpha - srcGray) + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8));
 
-							versionID[lastData + 1 * num_mob_wire_code + 0] = var_red;
+							dst[dstOffset + 1 * i + 0] = dstGray;
 						}
 					}
 				}
