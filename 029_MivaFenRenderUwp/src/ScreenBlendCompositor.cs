@@ -5,40 +5,40 @@ namespace MivaFen.Render.Uwp
     /// premultiplied by their own alpha. Each overload covers one destination layout and either a
     /// per-pixel source or one solid colour.
     /// </summary>
-    internal class BookmarkOptions : BlendCompositor
+    internal class ScreenBlendCompositor : BlendCompositor
     {
         /// <summary>
         /// Packed ARGB destination and source, one int per pixel, alpha in the top byte. Mask,
         /// source and destination are each indexed by their own offset plus i, so all three arrays
-        /// must hold at least that offset plus colorInitialized entries.
+        /// must hold at least that offset plus count entries.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
                     // A zero mask byte leaves the destination pixel untouched, so fully uncovered
                     // pixels cost no arithmetic.
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader[currentData + i] >> 24) & 0xff);
-                        sr = (byte)((reasonHeader[currentData + i] >> 16) & 0xff);
-                        sg = (byte)((reasonHeader[currentData + i] >> 8) & 0xff);
-                        sb = (byte)(reasonHeader[currentData + i] & 0xff);
+                        sa = (byte)((src[srcOffset + i] >> 24) & 0xff);
+                        sr = (byte)((src[srcOffset + i] >> 16) & 0xff);
+                        sg = (byte)((src[srcOffset + i] >> 8) & 0xff);
+                        sb = (byte)(src[srcOffset + i] & 0xff);
 
                         // Full coverage skips the scaling, because (x*255 + 255) >> 8 gives back x
                         // only by rounding. For example 200 gives (51000 + 255) >> 8 = 200, but
                         // skipping the step is cheaper and exact.
-                        if (pathInstance[firstOptions + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
                             // (a*b + 255) >> 8 stands in for a*b/255 without a division. For
                             // example 128 * 128 gives (16384 + 255) >> 8 = 64.
-                            sr = (byte)((sr * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sg = (byte)((sg * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sb = (byte)((sb * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         // A source alpha of zero after masking would add nothing, so the pixel is
@@ -52,10 +52,10 @@ namespace MivaFen.Render.Uwp
                             ssg = (byte)((sg * sa + 255) >> 8);
                             ssb = (byte)((sb * sa + 255) >> 8);
 
-                            da = (byte)((versionID[lastData + i] >> 24) & 0xff);
-                            dr = (byte)((versionID[lastData + i] >> 16) & 0xff);
-                            dg = (byte)((versionID[lastData + i] >> 8) & 0xff);
-                            db = (byte)(versionID[lastData + i] & 0xff);
+                            da = (byte)((dst[dstOffset + i] >> 24) & 0xff);
+                            dr = (byte)((dst[dstOffset + i] >> 16) & 0xff);
+                            dg = (byte)((dst[dstOffset + i] >> 8) & 0xff);
+                            db = (byte)(dst[dstOffset + i] & 0xff);
 
                             // The destination is premultiplied by its own alpha before screening.
                             // The result is divided back by the new alpha before it is written.
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
                             // Packs the bytes back into ARGB. With da at 128 or more, da << 24
                             // goes past int.MaxValue and the stored int comes out negative, which
                             // is still the intended bit pattern.
-                            versionID[lastData + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
+                            dst[dstOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
                         }
                     }
                 }
@@ -86,30 +86,30 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// Solid colour variant: reasonHeader is a single packed ARGB value applied at every
+        /// Solid colour variant: color is a single packed ARGB value applied at every
         /// covered pixel. It is unpacked inside the loop, so each pixel starts again from the
         /// unscaled colour.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader >> 24) & 0xff);
-                        sr = (byte)((reasonHeader >> 16) & 0xff);
-                        sg = (byte)((reasonHeader >> 8) & 0xff);
-                        sb = (byte)(reasonHeader & 0xff);
+                        sa = (byte)((color >> 24) & 0xff);
+                        sr = (byte)((color >> 16) & 0xff);
+                        sg = (byte)((color >> 8) & 0xff);
+                        sb = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            sr = (byte)((sr * currentData[pathInstance + i] + 0xff) >> 8);
-                            sg = (byte)((sg * currentData[pathInstance + i] + 0xff) >> 8);
-                            sb = (byte)((sb * currentData[pathInstance + i] + 0xff) >> 8);
-                            sa = (byte)((sa * currentData[pathInstance + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -118,10 +118,10 @@ namespace MivaFen.Render.Uwp
                             ssg = (byte)((sg * sa + 255) >> 8);
                             ssb = (byte)((sb * sa + 255) >> 8);
 
-                            da = (byte)((versionID[lastData + i] >> 24) & 0xff);
-                            dr = (byte)((versionID[lastData + i] >> 16) & 0xff);
-                            dg = (byte)((versionID[lastData + i] >> 8) & 0xff);
-                            db = (byte)(versionID[lastData + i] & 0xff);
+                            da = (byte)((dst[dstOffset + i] >> 24) & 0xff);
+                            dr = (byte)((dst[dstOffset + i] >> 16) & 0xff);
+                            dg = (byte)((dst[dstOffset + i] >> 8) & 0xff);
+                            db = (byte)(dst[dstOffset + i] & 0xff);
 
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
@@ -135,7 +135,7 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)System.Math.Min(255, dg * 255 / da);
                             db = (byte)System.Math.Min(255, db * 255 / da);
 
-                            versionID[lastData + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
+                            dst[dstOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
                         }
                     }
                 }
@@ -146,26 +146,26 @@ namespace MivaFen.Render.Uwp
         /// Byte RGBA layout with four bytes per pixel in R, G, B, A order. Offsets are in bytes, so
         /// pixel i starts at offset + 4*i.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sr = reasonHeader[currentData + 4 * i];
-                        sg = reasonHeader[currentData + 4 * i + 1];
-                        sb = reasonHeader[currentData + 4 * i + 2];
-                        sa = reasonHeader[currentData + 4 * i + 3];
+                        sr = src[srcOffset + 4 * i];
+                        sg = src[srcOffset + 4 * i + 1];
+                        sb = src[srcOffset + 4 * i + 2];
+                        sa = src[srcOffset + 4 * i + 3];
 
-                        if (pathInstance[firstOptions + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            sr = (byte)((sr * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sg = (byte)((sg * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sb = (byte)((sb * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -174,10 +174,10 @@ namespace MivaFen.Render.Uwp
                             ssg = (byte)((sg * sa + 255) >> 8);
                             ssb = (byte)((sb * sa + 255) >> 8);
 
-                            dr = versionID[lastData + 4 * i];
-                            dg = versionID[lastData + 4 * i + 1];
-                            db = versionID[lastData + 4 * i + 2];
-                            da = versionID[lastData + 4 * i + 3];
+                            dr = dst[dstOffset + 4 * i];
+                            dg = dst[dstOffset + 4 * i + 1];
+                            db = dst[dstOffset + 4 * i + 2];
+                            da = dst[dstOffset + 4 * i + 3];
 
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
@@ -191,10 +191,10 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)System.Math.Min(255, dg * 255 / da);
                             db = (byte)System.Math.Min(255, db * 255 / da);
 
-                            versionID[lastData + 4 * i] = dr;
-                            versionID[lastData + 4 * i + 1] = dg;
-                            versionID[lastData + 4 * i + 2] = db;
-                            versionID[lastData + 4 * i + 3] = da;
+                            dst[dstOffset + 4 * i] = dr;
+                            dst[dstOffset + 4 * i + 1] = dg;
+                            dst[dstOffset + 4 * i + 2] = db;
+                            dst[dstOffset + 4 * i + 3] = da;
                         }
                     }
                 }
@@ -205,26 +205,26 @@ namespace MivaFen.Render.Uwp
         /// Solid ARGB colour onto a byte RGBA destination. The int colour keeps alpha in the top
         /// byte, while the destination keeps it last.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             {
                 byte da, dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader >> 24) & 0xff);
-                        sr = (byte)((reasonHeader >> 16) & 0xff);
-                        sg = (byte)((reasonHeader >> 8) & 0xff);
-                        sb = (byte)(reasonHeader & 0xff);
+                        sa = (byte)((color >> 24) & 0xff);
+                        sr = (byte)((color >> 16) & 0xff);
+                        sg = (byte)((color >> 8) & 0xff);
+                        sb = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            sr = (byte)((sr * currentData[pathInstance + i] + 0xff) >> 8);
-                            sg = (byte)((sg * currentData[pathInstance + i] + 0xff) >> 8);
-                            sb = (byte)((sb * currentData[pathInstance + i] + 0xff) >> 8);
-                            sa = (byte)((sa * currentData[pathInstance + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -233,10 +233,10 @@ namespace MivaFen.Render.Uwp
                             ssg = (byte)((sg * sa + 255) >> 8);
                             ssb = (byte)((sb * sa + 255) >> 8);
 
-                            dr = versionID[lastData + 4 * i];
-                            dg = versionID[lastData + 4 * i + 1];
-                            db = versionID[lastData + 4 * i + 2];
-                            da = versionID[lastData + 4 * i + 3];
+                            dr = dst[dstOffset + 4 * i];
+                            dg = dst[dstOffset + 4 * i + 1];
+                            db = dst[dstOffset + 4 * i + 2];
+                            da = dst[dstOffset + 4 * i + 3];
 
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
@@ -250,10 +250,10 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)System.Math.Min(255, dg * 255 / da);
                             db = (byte)System.Math.Min(255, db * 255 / da);
 
-                            versionID[lastData + 4 * i] = dr;
-                            versionID[lastData + 4 * i + 1] = dg;
-                            versionID[lastData + 4 * i + 2] = db;
-                            versionID[lastData + 4 * i + 3] = da;
+                            dst[dstOffset + 4 * i] = dr;
+                            dst[dstOffset + 4 * i + 1] = dg;
+                            dst[dstOffset + 4 * i + 2] = db;
+                            dst[dstOffset + 4 * i + 3] = da;
                         }
                     }
                 }
@@ -264,7 +264,7 @@ namespace MivaFen.Render.Uwp
         /// RGB destination with three bytes per pixel and no alpha channel, so it is treated as
         /// opaque.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             // With da fixed at 255, the premultiply step below returns each destination channel
             // unchanged, for example (200*255 + 255) >> 8 = 200.
@@ -272,21 +272,21 @@ namespace MivaFen.Render.Uwp
             {
                 byte dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sr = reasonHeader[currentData + 4 * i];
-                        sg = reasonHeader[currentData + 4 * i + 1];
-                        sb = reasonHeader[currentData + 4 * i + 2];
-                        sa = reasonHeader[currentData + 4 * i + 3];
+                        sr = src[srcOffset + 4 * i];
+                        sg = src[srcOffset + 4 * i + 1];
+                        sb = src[srcOffset + 4 * i + 2];
+                        sa = src[srcOffset + 4 * i + 3];
 
-                        if (pathInstance[firstOptions + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            sr = (byte)((sr * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sg = (byte)((sg * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sb = (byte)((sb * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -297,9 +297,9 @@ namespace MivaFen.Render.Uwp
 
                             // Stride is 3 here, against 4 for the source, so the two offsets
                             // advance at different rates.
-                            dr = versionID[lastData + 3 * i];
-                            dg = versionID[lastData + 3 * i + 1];
-                            db = versionID[lastData + 3 * i + 2];
+                            dr = dst[dstOffset + 3 * i];
+                            dg = dst[dstOffset + 3 * i + 1];
+                            db = dst[dstOffset + 3 * i + 2];
 
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
@@ -309,36 +309,36 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(ssg + pg - ((ssg * pg + 0xff) >> 8));
                             db = (byte)(ssb + pb - ((ssb * pb + 0xff) >> 8));
 
-                            versionID[lastData + 3 * i] = dr;
-                            versionID[lastData + 3 * i + 1] = dg;
-                            versionID[lastData + 3 * i + 2] = db;
+                            dst[dstOffset + 3 * i] = dr;
+                            dst[dstOffset + 3 * i + 1] = dg;
+                            dst[dstOffset + 3 * i + 2] = db;
                         }
                     }
                 }
             }
         }
 
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte da = 255;
             {
                 byte dr, dg, db, pr, pg, pb, sa, sr, sg, sb, ssr, ssg, ssb;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader >> 24) & 0xff);
-                        sr = (byte)((reasonHeader >> 16) & 0xff);
-                        sg = (byte)((reasonHeader >> 8) & 0xff);
-                        sb = (byte)(reasonHeader & 0xff);
+                        sa = (byte)((color >> 24) & 0xff);
+                        sr = (byte)((color >> 16) & 0xff);
+                        sg = (byte)((color >> 8) & 0xff);
+                        sb = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            sr = (byte)((sr * currentData[pathInstance + i] + 0xff) >> 8);
-                            sg = (byte)((sg * currentData[pathInstance + i] + 0xff) >> 8);
-                            sb = (byte)((sb * currentData[pathInstance + i] + 0xff) >> 8);
-                            sa = (byte)((sa * currentData[pathInstance + i] + 0xff) >> 8);
+                            sr = (byte)((sr * mask[maskOffset + i] + 0xff) >> 8);
+                            sg = (byte)((sg * mask[maskOffset + i] + 0xff) >> 8);
+                            sb = (byte)((sb * mask[maskOffset + i] + 0xff) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -347,9 +347,9 @@ namespace MivaFen.Render.Uwp
                             ssg = (byte)((sg * sa + 255) >> 8);
                             ssb = (byte)((sb * sa + 255) >> 8);
 
-                            dr = versionID[lastData + 3 * i];
-                            dg = versionID[lastData + 3 * i + 1];
-                            db = versionID[lastData + 3 * i + 2];
+                            dr = dst[dstOffset + 3 * i];
+                            dg = dst[dstOffset + 3 * i + 1];
+                            db = dst[dstOffset + 3 * i + 2];
 
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
@@ -359,9 +359,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(ssg + pg - ((ssg * pg + 0xff) >> 8));
                             db = (byte)(ssb + pb - ((ssb * pb + 0xff) >> 8));
 
-                            versionID[lastData + 3 * i] = dr;
-                            versionID[lastData + 3 * i + 1] = dg;
-                            versionID[lastData + 3 * i + 2] = db;
+                            dst[dstOffset + 3 * i] = dr;
+                            dst[dstOffset + 3 * i + 1] = dg;
+                            dst[dstOffset + 3 * i + 2] = db;
                         }
                     }
                 }
@@ -372,36 +372,36 @@ namespace MivaFen.Render.Uwp
         /// Gray destination with one byte per pixel. The source is gray+alpha pairs at stride 2,
         /// screened onto an opaque gray value.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte da = 255;
             {
                 byte ra, ga, gray, alpha, sga;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        gray = reasonHeader[currentData + 2 * i];
-                        alpha = reasonHeader[currentData + 2 * i + 1];
+                        gray = src[srcOffset + 2 * i];
+                        alpha = src[srcOffset + 2 * i + 1];
 
-                        if (pathInstance[firstOptions + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            gray = (byte)((gray * pathInstance[firstOptions + i] + 0xff) >> 8);
-                            alpha = (byte)((alpha * pathInstance[firstOptions + i] + 0xff) >> 8);
+                            gray = (byte)((gray * mask[maskOffset + i] + 0xff) >> 8);
+                            alpha = (byte)((alpha * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (alpha != 0)
                         {
                             sga = (byte)((gray * alpha + 255) >> 8);
 
-                            ra = versionID[lastData + i];
+                            ra = dst[dstOffset + i];
 
                             ga = (byte)((ra * da + 255) >> 8);
 
                             ra = (byte)(sga + ga - ((sga * ga + 0xff) >> 8));
 
-                            versionID[lastData + i] = ra;
+                            dst[dstOffset + i] = ra;
                         }
                     }
                 }
@@ -412,36 +412,36 @@ namespace MivaFen.Render.Uwp
         /// Solid gray colour: the low byte is gray and the next byte up is alpha. The upper two
         /// bytes are ignored.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte da = 255;
             {
                 byte ra, ga, gray, alpha, sga;
 
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        alpha = (byte)((reasonHeader >> 8) & 0xff);
-                        gray = (byte)(reasonHeader & 0xff);
+                        alpha = (byte)((color >> 8) & 0xff);
+                        gray = (byte)(color & 0xff);
 
-                        if (currentData[pathInstance + i] < 255)
+                        if (mask[maskOffset + i] < 255)
                         {
-                            gray = (byte)((gray * currentData[pathInstance + i] + 0xff) >> 8);
-                            alpha = (byte)((alpha * currentData[pathInstance + i] + 0xff) >> 8);
+                            gray = (byte)((gray * mask[maskOffset + i] + 0xff) >> 8);
+                            alpha = (byte)((alpha * mask[maskOffset + i] + 0xff) >> 8);
                         }
 
                         if (alpha != 0)
                         {
                             sga = (byte)((gray * alpha + 255) >> 8);
 
-                            ra = versionID[lastData + i];
+                            ra = dst[dstOffset + i];
 
                             ga = (byte)((ra * da + 255) >> 8);
 
                             ra = (byte)(sga + ga - ((sga * ga + 0xff) >> 8));
 
-                            versionID[lastData + i] = ra;
+                            dst[dstOffset + i] = ra;
                         }
                     }
                 }
