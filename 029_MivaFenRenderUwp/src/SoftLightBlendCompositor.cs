@@ -7,40 +7,40 @@ namespace MivaFen.Render.Uwp
     /// by destination alpha. The result is rounded back to bytes, and alpha is combined with the
     /// integer union formula.
     /// </summary>
-    internal class IconContext : BlendCompositor
+    internal class SoftLightBlendCompositor : BlendCompositor
     {
         /// <summary>
         /// Packed ARGB source and destination. Same indexing rules as the screen variant: each
         /// array is read at its own offset plus i.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader[currentData + i] >> 24) & 0xff);
-                        sr = (byte)((reasonHeader[currentData + i] >> 16) & 0xff);
-                        sg = (byte)((reasonHeader[currentData + i] >> 8) & 0xff);
-                        sb = (byte)(reasonHeader[currentData + i] & 0xff);
+                        sa = (byte)((src[srcOffset + i] >> 24) & 0xff);
+                        sr = (byte)((src[srcOffset + i] >> 16) & 0xff);
+                        sg = (byte)((src[srcOffset + i] >> 8) & 0xff);
+                        sb = (byte)(src[srcOffset + i] & 0xff);
 
                         // Dividing by 65025 (255*255) scales the channel by coverage and
                         // normalises it to 0..1 in one step. For example 255 * 255 / 65025 = 1.0.
-                        double ssr = sr * pathInstance[firstOptions + i] / 65025.0;
-                        double ssg = sg * pathInstance[firstOptions + i] / 65025.0;
-                        double ssb = sb * pathInstance[firstOptions + i] / 65025.0;
-                        double ssa = sa * pathInstance[firstOptions + i] / 65025.0;
+                        double ssr = sr * mask[maskOffset + i] / 65025.0;
+                        double ssg = sg * mask[maskOffset + i] / 65025.0;
+                        double ssb = sb * mask[maskOffset + i] / 65025.0;
+                        double ssa = sa * mask[maskOffset + i] / 65025.0;
 
                         // Skips pixels whose masked source alpha is zero. The test is on the
                         // double, so any nonzero alpha and mask product passes.
                         if (ssa > 0)
                         {
-                            ca = (byte)((versionID[lastData + i] >> 24) & 0xff);
-                            cr = (byte)((versionID[lastData + i] >> 16) & 0xff);
-                            cg = (byte)((versionID[lastData + i] >> 8) & 0xff);
-                            cb = (byte)(versionID[lastData + i] & 0xff);
+                            ca = (byte)((dst[dstOffset + i] >> 24) & 0xff);
+                            cr = (byte)((dst[dstOffset + i] >> 16) & 0xff);
+                            cg = (byte)((dst[dstOffset + i] >> 8) & 0xff);
+                            cb = (byte)(dst[dstOffset + i] & 0xff);
 
                             double dr = cr / 255.0;
                             double dg = cg / 255.0;
@@ -50,9 +50,9 @@ namespace MivaFen.Render.Uwp
                             double da = (ca == 0 ? 1 : ca) / 255.0;
                             // The byte alpha is scaled separately for the final alpha union. The
                             // colour terms use ssa instead.
-                            if (pathInstance[firstOptions + i] < 255)
+                            if (mask[maskOffset + i] < 255)
                             {
-                                sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                                sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                             }
 
                             // First soft-light branch, taken when the source is darker than half
@@ -109,7 +109,7 @@ namespace MivaFen.Render.Uwp
 
                             // Same packing as the screen variant. A high alpha makes the stored
                             // int negative.
-                            versionID[lastData + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb;
+                            dst[dstOffset + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb;
                         }
                     }
                 }
@@ -120,28 +120,28 @@ namespace MivaFen.Render.Uwp
         /// Solid colour variant. The constant colour is unpacked once before the loop, because only
         /// the mask changes per pixel.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             {
                 byte sa, ca, cr, cg, cb;
-                byte sa0 = (byte)((reasonHeader >> 24) & 0xff);
-                byte sr0 = (byte)((reasonHeader >> 16) & 0xff);
-                byte sg0 = (byte)((reasonHeader >> 8) & 0xff);
-                byte sb0 = (byte)(reasonHeader & 0xff);
-                for (int i = 0; i < colorInitialized; i++)
+                byte sa0 = (byte)((color >> 24) & 0xff);
+                byte sr0 = (byte)((color >> 16) & 0xff);
+                byte sg0 = (byte)((color >> 8) & 0xff);
+                byte sb0 = (byte)(color & 0xff);
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        double ssr = sr0 * currentData[pathInstance + i] / 65025.0;
-                        double ssg = sg0 * currentData[pathInstance + i] / 65025.0;
-                        double ssb = sb0 * currentData[pathInstance + i] / 65025.0;
-                        double ssa = sa0 * currentData[pathInstance + i] / 65025.0;
+                        double ssr = sr0 * mask[maskOffset + i] / 65025.0;
+                        double ssg = sg0 * mask[maskOffset + i] / 65025.0;
+                        double ssb = sb0 * mask[maskOffset + i] / 65025.0;
+                        double ssa = sa0 * mask[maskOffset + i] / 65025.0;
                         if (ssa > 0)
                         {
-                            ca = (byte)((versionID[lastData + i] >> 24) & 0xff);
-                            cr = (byte)((versionID[lastData + i] >> 16) & 0xff);
-                            cg = (byte)((versionID[lastData + i] >> 8) & 0xff);
-                            cb = (byte)(versionID[lastData + i] & 0xff);
+                            ca = (byte)((dst[dstOffset + i] >> 24) & 0xff);
+                            cr = (byte)((dst[dstOffset + i] >> 16) & 0xff);
+                            cg = (byte)((dst[dstOffset + i] >> 8) & 0xff);
+                            cb = (byte)(dst[dstOffset + i] & 0xff);
 
                             double dr = cr / 255.0;
                             double dg = cg / 255.0;
@@ -151,9 +151,9 @@ namespace MivaFen.Render.Uwp
                             // sa is reset from sa0 for every pixel, so scaling by one pixel's
                             // coverage never carries over to the next.
                             sa = sa0;
-                            if (currentData[pathInstance + i] < 255)
+                            if (mask[maskOffset + i] < 255)
                             {
-                                sa = (byte)((sa0 * currentData[pathInstance + i] + 0xff) >> 8);
+                                sa = (byte)((sa0 * mask[maskOffset + i] + 0xff) >> 8);
                             }
 
                             if ((2.0 * ssr) < ssa)
@@ -200,7 +200,7 @@ namespace MivaFen.Render.Uwp
                             cb = (byte)((db * 255) + 0.5);
                             ca = (byte)(sa + ca - ((sa * ca + 0xff) >> 8));
 
-                            versionID[lastData + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb;
+                            dst[dstOffset + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb;
                         }
                     }
                 }
@@ -211,39 +211,39 @@ namespace MivaFen.Render.Uwp
         /// Byte RGBA destination and source at four bytes per pixel, using the same soft-light
         /// maths as the packed version.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sr = reasonHeader[currentData + 4 * i];
-                        sg = reasonHeader[currentData + 4 * i + 1];
-                        sb = reasonHeader[currentData + 4 * i + 2];
-                        sa = reasonHeader[currentData + 4 * i + 3];
+                        sr = src[srcOffset + 4 * i];
+                        sg = src[srcOffset + 4 * i + 1];
+                        sb = src[srcOffset + 4 * i + 2];
+                        sa = src[srcOffset + 4 * i + 3];
 
-                        double ssr = sr * pathInstance[firstOptions + i] / 65025.0;
-                        double ssg = sg * pathInstance[firstOptions + i] / 65025.0;
-                        double ssb = sb * pathInstance[firstOptions + i] / 65025.0;
-                        double ssa = sa * pathInstance[firstOptions + i] / 65025.0;
+                        double ssr = sr * mask[maskOffset + i] / 65025.0;
+                        double ssg = sg * mask[maskOffset + i] / 65025.0;
+                        double ssb = sb * mask[maskOffset + i] / 65025.0;
+                        double ssa = sa * mask[maskOffset + i] / 65025.0;
 
                         if (ssa > 0)
                         {
-                            cr = versionID[lastData + 4 * i];
-                            cg = versionID[lastData + 4 * i + 1];
-                            cb = versionID[lastData + 4 * i + 2];
-                            ca = versionID[lastData + 4 * i + 3];
+                            cr = dst[dstOffset + 4 * i];
+                            cg = dst[dstOffset + 4 * i + 1];
+                            cb = dst[dstOffset + 4 * i + 2];
+                            ca = dst[dstOffset + 4 * i + 3];
 
                             double dr = cr / 255.0;
                             double dg = cg / 255.0;
                             double db = cb / 255.0;
                             double da = (ca == 0 ? 1 : ca) / 255.0;
 
-                            if (pathInstance[firstOptions + i] < 255)
+                            if (mask[maskOffset + i] < 255)
                             {
-                                sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                                sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                             }
 
                             if ((2.0 * ssr) < ssa)
@@ -290,10 +290,10 @@ namespace MivaFen.Render.Uwp
                             cb = (byte)((db * 255) + 0.5);
                             ca = (byte)(sa + ca - ((sa * ca + 0xff) >> 8));
 
-                            versionID[lastData + 4 * i] = cr;
-                            versionID[lastData + 4 * i + 1] = cg;
-                            versionID[lastData + 4 * i + 2] = cb;
-                            versionID[lastData + 4 * i + 3] = ca;
+                            dst[dstOffset + 4 * i] = cr;
+                            dst[dstOffset + 4 * i + 1] = cg;
+                            dst[dstOffset + 4 * i + 2] = cb;
+                            dst[dstOffset + 4 * i + 3] = ca;
                         }
                     }
                 }
@@ -304,28 +304,28 @@ namespace MivaFen.Render.Uwp
         /// Solid ARGB colour onto byte RGBA with soft light. The colour is unpacked once outside
         /// the loop.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             {
                 byte sa, ca, cr, cg, cb;
-                byte sa0 = (byte)((reasonHeader >> 24) & 0xff);
-                byte sr0 = (byte)((reasonHeader >> 16) & 0xff);
-                byte sg0 = (byte)((reasonHeader >> 8) & 0xff);
-                byte sb0 = (byte)(reasonHeader & 0xff);
-                for (int i = 0; i < colorInitialized; i++)
+                byte sa0 = (byte)((color >> 24) & 0xff);
+                byte sr0 = (byte)((color >> 16) & 0xff);
+                byte sg0 = (byte)((color >> 8) & 0xff);
+                byte sb0 = (byte)(color & 0xff);
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        double ssr = sr0 * currentData[pathInstance + i] / 65025.0;
-                        double ssg = sg0 * currentData[pathInstance + i] / 65025.0;
-                        double ssb = sb0 * currentData[pathInstance + i] / 65025.0;
-                        double ssa = sa0 * currentData[pathInstance + i] / 65025.0;
+                        double ssr = sr0 * mask[maskOffset + i] / 65025.0;
+                        double ssg = sg0 * mask[maskOffset + i] / 65025.0;
+                        double ssb = sb0 * mask[maskOffset + i] / 65025.0;
+                        double ssa = sa0 * mask[maskOffset + i] / 65025.0;
                         if (ssa > 0)
                         {
-                            cr = versionID[lastData + 4 * i];
-                            cg = versionID[lastData + 4 * i + 1];
-                            cb = versionID[lastData + 4 * i + 2];
-                            ca = versionID[lastData + 4 * i + 3];
+                            cr = dst[dstOffset + 4 * i];
+                            cg = dst[dstOffset + 4 * i + 1];
+                            cb = dst[dstOffset + 4 * i + 2];
+                            ca = dst[dstOffset + 4 * i + 3];
 
                             double dr = cr / 255.0;
                             double dg = cg / 255.0;
@@ -333,9 +333,9 @@ namespace MivaFen.Render.Uwp
                             double da = (ca == 0 ? 1 : ca) / 255.0;
 
                             sa = sa0;
-                            if (currentData[pathInstance + i] < 255)
+                            if (mask[maskOffset + i] < 255)
                             {
-                                sa = (byte)((sa0 * currentData[pathInstance + i] + 0xff) >> 8);
+                                sa = (byte)((sa0 * mask[maskOffset + i] + 0xff) >> 8);
                             }
 
                             if ((2.0 * ssr) < ssa)
@@ -382,10 +382,10 @@ namespace MivaFen.Render.Uwp
                             cb = (byte)((db * 255) + 0.5);
                             ca = (byte)(sa + ca - ((sa * ca + 0xff) >> 8));
 
-                            versionID[lastData + 4 * i] = cr;
-                            versionID[lastData + 4 * i + 1] = cg;
-                            versionID[lastData + 4 * i + 2] = cb;
-                            versionID[lastData + 4 * i + 3] = ca;
+                            dst[dstOffset + 4 * i] = cr;
+                            dst[dstOffset + 4 * i + 1] = cg;
+                            dst[dstOffset + 4 * i + 2] = cb;
+                            dst[dstOffset + 4 * i + 3] = ca;
                         }
                     }
                 }
@@ -396,29 +396,29 @@ namespace MivaFen.Render.Uwp
         /// RGB destination with no alpha channel. It is treated as opaque, so the (1 - da) terms
         /// vanish and no alpha is written back.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             {
                 byte sa, sr, sg, sb, ca, cr, cg, cb;
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (pathInstance[firstOptions + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sr = reasonHeader[currentData + 4 * i];
-                        sg = reasonHeader[currentData + 4 * i + 1];
-                        sb = reasonHeader[currentData + 4 * i + 2];
-                        sa = reasonHeader[currentData + 4 * i + 3];
+                        sr = src[srcOffset + 4 * i];
+                        sg = src[srcOffset + 4 * i + 1];
+                        sb = src[srcOffset + 4 * i + 2];
+                        sa = src[srcOffset + 4 * i + 3];
 
-                        double ssr = sr * pathInstance[firstOptions + i] / 65025.0;
-                        double ssg = sg * pathInstance[firstOptions + i] / 65025.0;
-                        double ssb = sb * pathInstance[firstOptions + i] / 65025.0;
-                        double ssa = sa * pathInstance[firstOptions + i] / 65025.0;
+                        double ssr = sr * mask[maskOffset + i] / 65025.0;
+                        double ssg = sg * mask[maskOffset + i] / 65025.0;
+                        double ssb = sb * mask[maskOffset + i] / 65025.0;
+                        double ssa = sa * mask[maskOffset + i] / 65025.0;
 
                         if (ssa > 0)
                         {
-                            cr = versionID[lastData + 3 * i];
-                            cg = versionID[lastData + 3 * i + 1];
-                            cb = versionID[lastData + 3 * i + 2];
+                            cr = dst[dstOffset + 3 * i];
+                            cg = dst[dstOffset + 3 * i + 1];
+                            cb = dst[dstOffset + 3 * i + 2];
                             // Fixing ca at 255 makes da exactly 1.0, so the zero-alpha guard below
                             // never applies here.
                             ca = 0xFF;
@@ -430,9 +430,9 @@ namespace MivaFen.Render.Uwp
 
                             // The scaled sa is never used in this overload, because no alpha is
                             // written for RGB.
-                            if (pathInstance[firstOptions + i] < 255)
+                            if (mask[maskOffset + i] < 255)
                             {
-                                sa = (byte)((sa * pathInstance[firstOptions + i] + 0xff) >> 8);
+                                sa = (byte)((sa * mask[maskOffset + i] + 0xff) >> 8);
                             }
 
                             if ((2.0 * ssr) < ssa)
@@ -478,9 +478,9 @@ namespace MivaFen.Render.Uwp
                             cg = (byte)((dg * 255) + 0.5);
                             cb = (byte)((db * 255) + 0.5);
 
-                            versionID[lastData + 3 * i] = cr;
-                            versionID[lastData + 3 * i + 1] = cg;
-                            versionID[lastData + 3 * i + 2] = cb;
+                            dst[dstOffset + 3 * i] = cr;
+                            dst[dstOffset + 3 * i + 1] = cg;
+                            dst[dstOffset + 3 * i + 2] = cb;
                         }
                     }
                 }
