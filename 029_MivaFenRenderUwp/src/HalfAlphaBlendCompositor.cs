@@ -6,10 +6,10 @@ namespace MivaFen.Render.Uwp
     /// so a fully opaque source covers at most half the destination. Each method walks count
     /// pixels, and a zero mask byte or a zero halved alpha leaves the pixel untouched.
     /// </summary>
-    internal class IconInvoker : BlendCompositor
+    internal class HalfAlphaBlendCompositor : BlendCompositor
     {
         
-        public IconInvoker()
+        public HalfAlphaBlendCompositor()
         {
         }
         
