@@ -1,23 +1,23 @@
 namespace MivaFen.Render.Uwp
 {
-    internal partial class ActivityTable : BlendCompositor
+    internal partial class NormalBlendCompositor : BlendCompositor
     {
 
         /// <summary>
         /// Blends packed 32-bit source pixels into packed destination pixels, with the alpha in the
         /// top byte, weighted per pixel by the coverage mask.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte s, r, g, b, sa, alpha, ga, ba;
             double d, sd, ad;
             int i = 0;
 
-            for (; i < colorInitialized; i++)
+            for (; i < count; i++)
             {
                 // Scales source alpha by coverage; the +255 before >>8 keeps full alpha at full
                 // coverage: (255*255+255)>>8 = 255.
-                alpha = (byte)((((reasonHeader[currentData + i] >> 24) & 0xFF) * pathInstance[firstOptions + i] + 255) >> 8);
+                alpha = (byte)((((src[srcOffset + i] >> 24) & 0xFF) * mask[maskOffset + i] + 255) >> 8);
 
                 if (alpha != 0)
                 {
@@ -25,18 +25,18 @@ namespace MivaFen.Render.Uwp
                     {
                         // Fully opaque result, so the source pixel replaces the destination
                         // unchanged.
-                        versionID[lastData + i] = reasonHeader[currentData + i];
+                        dst[dstOffset + i] = src[srcOffset + i];
                     }
                     else
                     {
-                        r = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
-                        g = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
-                        b = (byte)(reasonHeader[currentData + i] & 0xFF);
+                        r = (byte)((src[srcOffset + i] >> 16) & 0xFF);
+                        g = (byte)((src[srcOffset + i] >> 8) & 0xFF);
+                        b = (byte)(src[srcOffset + i] & 0xFF);
 
-                        s = (byte)((versionID[lastData + i] >> 24) & 0xFF);
-                        sa = (byte)((versionID[lastData + i] >> 16) & 0xFF);
-                        ga = (byte)((versionID[lastData + i] >> 8) & 0xFF);
-                        ba = (byte)(versionID[lastData + i] & 0xFF);
+                        s = (byte)((dst[dstOffset + i] >> 24) & 0xFF);
+                        sa = (byte)((dst[dstOffset + i] >> 16) & 0xFF);
+                        ga = (byte)((dst[dstOffset + i] >> 8) & 0xFF);
+                        ba = (byte)(dst[dstOffset + i] & 0xFF);
 
                         d = alpha / 255.0;
 
@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
 
                         // The channel order is kept as alpha, red, green, blue from high byte to
                         // low.
-                        versionID[lastData + i] = (s << 24) + (sa << 16) + (ga << 8) + ba;
+                        dst[dstOffset + i] = (s << 24) + (sa << 16) + (ga << 8) + ba;
                     }
                 }
             }
@@ -71,33 +71,33 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill version: one packed colour is blended into packed pixels under the mask.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte s, r, g, b;
-            byte sourceAlpha = (byte)((reasonHeader >> 24) & 0xFF);
+            byte sourceAlpha = (byte)((color >> 24) & 0xFF);
             byte alpha;
-            byte red = (byte)((reasonHeader >> 16) & 0xFF);
-            byte green = (byte)((reasonHeader >> 8) & 0xFF);
-            byte source = (byte)(reasonHeader & 0xFF);
+            byte red = (byte)((color >> 16) & 0xFF);
+            byte green = (byte)((color >> 8) & 0xFF);
+            byte source = (byte)(color & 0xFF);
             double d, sd, ad;
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
                 // Coverage times fill alpha, rounded up so that full values stay at 255.
-                alpha = (byte)((sourceAlpha * currentData[pathInstance + i] + 255) >> 8);
+                alpha = (byte)((sourceAlpha * mask[maskOffset + i] + 255) >> 8);
 
                 if (alpha != 0)
                 {
                     if (alpha == 0xFF)
                     {
-                        versionID[lastData + i] = reasonHeader;
+                        dst[dstOffset + i] = color;
                     }
                     else
                     {
-                        s = (byte)((versionID[lastData + i] >> 24) & 0xFF);
-                        r = (byte)((versionID[lastData + i] >> 16) & 0xFF);
-                        g = (byte)((versionID[lastData + i] >> 8) & 0xFF);
-                        b = (byte)(versionID[lastData + i] & 0xFF);
+                        s = (byte)((dst[dstOffset + i] >> 24) & 0xFF);
+                        r = (byte)((dst[dstOffset + i] >> 16) & 0xFF);
+                        g = (byte)((dst[dstOffset + i] >> 8) & 0xFF);
+                        b = (byte)(dst[dstOffset + i] & 0xFF);
 
                         d = alpha / 255.0;
 
@@ -115,7 +115,7 @@ namespace MivaFen.Render.Uwp
                         g = (byte)(g * sd + green * d);
                         r = (byte)(r * sd + red * d);
 
-                        versionID[lastData + i] = (s << 24) + (r << 16) + (g << 8) + b;
+                        dst[dstOffset + i] = (s << 24) + (r << 16) + (g << 8) + b;
                     }
                 }
             }
@@ -125,35 +125,35 @@ namespace MivaFen.Render.Uwp
         /// Blends a 4-byte source buffer into a 4-byte destination, with byte 3 of each pixel as
         /// alpha. Destination bytes are read in the same order as the source.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte s, r, g, b, sa, alpha, ga, ba;
             double d, sd, ad;
             int i = 0;
 
-            for (; i < colorInitialized; i++)
+            for (; i < count; i++)
             {
 
                 // Zero coverage and transparent source pixels are skipped, so the destination
                 // stays untouched.
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    alpha = reasonHeader[currentData + (4 * i) + 3];
+                    alpha = src[srcOffset + (4 * i) + 3];
 
                     if (alpha != 0)
                     {
-                        r = reasonHeader[currentData + (4 * i)];
-                        g = reasonHeader[currentData + (4 * i) + 1];
-                        b = reasonHeader[currentData + (4 * i) + 2];
+                        r = src[srcOffset + (4 * i)];
+                        g = src[srcOffset + (4 * i) + 1];
+                        b = src[srcOffset + (4 * i) + 2];
 
-                        s = versionID[lastData + (4 * i)];
-                        sa = versionID[lastData + (4 * i) + 1];
-                        ga = versionID[lastData + (4 * i) + 2];
-                        ba = versionID[lastData + (4 * i) + 3];
+                        s = dst[dstOffset + (4 * i)];
+                        sa = dst[dstOffset + (4 * i) + 1];
+                        ga = dst[dstOffset + (4 * i) + 2];
+                        ba = dst[dstOffset + (4 * i) + 3];
 
                         // The effective opacity is coverage times source alpha, in 0..1. For
                         // example, 128*255/255/255 is about 0.502.
-                        d = (pathInstance[firstOptions + i] * alpha / 255.0) / 255.0;
+                        d = (mask[maskOffset + i] * alpha / 255.0) / 255.0;
 
                         if (ba != 0xFF)
                         {
@@ -169,10 +169,10 @@ namespace MivaFen.Render.Uwp
                         sa = (byte)(sa * sd + g * d);
                         s = (byte)(s * sd + r * d);
 
-                        versionID[lastData + (4 * i)] = s;
-                        versionID[lastData + (4 * i) + 1] = sa;
-                        versionID[lastData + (4 * i) + 2] = ga;
-                        versionID[lastData + (4 * i) + 3] = ba;
+                        dst[dstOffset + (4 * i)] = s;
+                        dst[dstOffset + (4 * i) + 1] = sa;
+                        dst[dstOffset + (4 * i) + 2] = ga;
+                        dst[dstOffset + (4 * i) + 3] = ba;
                     }
                 }
             }
@@ -181,42 +181,42 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill into a 4-byte destination laid out as red, green, blue, alpha.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte s, r, g, b, sa;
-            byte red = (byte)((reasonHeader >> 16) & 0xFF);
-            byte green = (byte)((reasonHeader >> 8) & 0xFF);
-            byte blue = (byte)(reasonHeader & 0xFF);
+            byte red = (byte)((color >> 16) & 0xFF);
+            byte green = (byte)((color >> 8) & 0xFF);
+            byte blue = (byte)(color & 0xFF);
             double d, sd, ad;
 
             {
-                for (int i = 0; i < colorInitialized; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    if (currentData[pathInstance + i] != 0)
+                    if (mask[maskOffset + i] != 0)
                     {
-                        sa = (byte)((reasonHeader >> 24) & 0xFF);
+                        sa = (byte)((color >> 24) & 0xFF);
 
                         if (sa != 0)
                         {
-                            sa = (byte)((sa * currentData[pathInstance + i] + 255) >> 8);
+                            sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
 
                             if (sa == 0xFF)
                             {
 
-                                versionID[lastData + (4 * i)] = red;
-                                versionID[lastData + (4 * i) + 1] = green;
-                                versionID[lastData + (4 * i) + 2] = blue;
+                                dst[dstOffset + (4 * i)] = red;
+                                dst[dstOffset + (4 * i) + 1] = green;
+                                dst[dstOffset + (4 * i) + 2] = blue;
                                 // Full effective alpha writes the fill colour directly, with alpha
                                 // 255.
-                                versionID[lastData + (4 * i) + 3] = sa;
+                                dst[dstOffset + (4 * i) + 3] = sa;
                             }
                             else
                             {
 
-                                r = versionID[lastData + (4 * i)];
-                                g = versionID[lastData + (4 * i) + 1];
-                                b = versionID[lastData + (4 * i) + 2];
-                                s = versionID[lastData + (4 * i) + 3];
+                                r = dst[dstOffset + (4 * i)];
+                                g = dst[dstOffset + (4 * i) + 1];
+                                b = dst[dstOffset + (4 * i) + 2];
+                                s = dst[dstOffset + (4 * i) + 3];
 
                                 d = sa / 255.0;
 
@@ -234,10 +234,10 @@ namespace MivaFen.Render.Uwp
                                 g = (byte)(g * sd + green * d);
                                 r = (byte)(r * sd + red * d);
 
-                                versionID[lastData + (4 * i)] = r;
-                                versionID[lastData + (4 * i) + 1] = g;
-                                versionID[lastData + (4 * i) + 2] = b;
-                                versionID[lastData + (4 * i) + 3] = s;
+                                dst[dstOffset + (4 * i)] = r;
+                                dst[dstOffset + (4 * i) + 1] = g;
+                                dst[dstOffset + (4 * i) + 2] = b;
+                                dst[dstOffset + (4 * i) + 3] = s;
                             }
                         }
                     }
