@@ -4,37 +4,37 @@ namespace MivaFen.Render.Uwp
     /// Second routine set, for the special blend mode. All four destination layouts share the same
     /// integer per-channel formula.
     /// </summary>
-    internal class TeltanexToken : BlendCompositor
+    internal class ColorBurnBlendCompositor : BlendCompositor
     {
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte sd, A, aA, asd, R, rA, G, gA, B, bA;
             int i = 0;
 
-            for (; i < colorInitialized; i++)
+            for (; i < count; i++)
             {
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    sd = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
+                    sd = (byte)((src[srcOffset + i] >> 24) & 0xFF);
 
-                    rA = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
-                    gA = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
-                    bA = (byte)(reasonHeader[currentData + i] & 0xFF);
+                    rA = (byte)((src[srcOffset + i] >> 16) & 0xFF);
+                    gA = (byte)((src[srcOffset + i] >> 8) & 0xFF);
+                    bA = (byte)(src[srcOffset + i] & 0xFF);
 
                     // Coverage below 255 scales source alpha; full coverage leaves the source
                     // alpha exact.
-                    if (pathInstance[firstOptions + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
-                        A = (byte)((versionID[lastData + i] >> 24) & 0xFF);
-                        R = (byte)((versionID[lastData + i] >> 16) & 0xFF);
-                        G = (byte)((versionID[lastData + i] >> 8) & 0xFF);
-                        B = (byte)(versionID[lastData + i] & 0xFF);
+                        A = (byte)((dst[dstOffset + i] >> 24) & 0xFF);
+                        R = (byte)((dst[dstOffset + i] >> 16) & 0xFF);
+                        G = (byte)((dst[dstOffset + i] >> 8) & 0xFF);
+                        B = (byte)(dst[dstOffset + i] & 0xFF);
 
                         // Complements of destination alpha and effective source alpha, used for
                         // the uncovered parts of each layer.
@@ -73,7 +73,7 @@ namespace MivaFen.Render.Uwp
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
 
-                        versionID[lastData + i] = (A << 24) + (R << 16) + (G << 8) + B;
+                        dst[dstOffset + i] = (A << 24) + (R << 16) + (G << 8) + B;
                     }
                 }
             }
@@ -83,33 +83,33 @@ namespace MivaFen.Render.Uwp
         /// Solid-fill form of the same blend into packed pixels; the fill alpha is re-read for
         /// every pixel before coverage scaling.
         /// </summary>
-        internal override void BlendRgba(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte sd, A, aA, asd, R, G, B;
 
-            byte red = (byte)((reasonHeader >> 16) & 0xFF);
-            byte green = (byte)((reasonHeader >> 8) & 0xFF);
-            byte blue = (byte)(reasonHeader & 0xFF);
+            byte red = (byte)((color >> 16) & 0xFF);
+            byte green = (byte)((color >> 8) & 0xFF);
+            byte blue = (byte)(color & 0xFF);
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (currentData[pathInstance + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+                    sd = (byte)((color >> 24) & 0xFF);
 
-                    if (currentData[pathInstance + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
 
-                        A = (byte)((versionID[lastData + i] >> 24) & 0xFF);
-                        R = (byte)((versionID[lastData + i] >> 16) & 0xFF);
-                        G = (byte)((versionID[lastData + i] >> 8) & 0xFF);
-                        B = (byte)(versionID[lastData + i] & 0xFF);
+                        A = (byte)((dst[dstOffset + i] >> 24) & 0xFF);
+                        R = (byte)((dst[dstOffset + i] >> 16) & 0xFF);
+                        G = (byte)((dst[dstOffset + i] >> 8) & 0xFF);
+                        B = (byte)(dst[dstOffset + i] & 0xFF);
 
                         aA = (byte)(255 - A);
 
@@ -138,7 +138,7 @@ namespace MivaFen.Render.Uwp
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
 
-                        versionID[lastData + i] = (A << 24) + (R << 16) + (G << 8) + B;
+                        dst[dstOffset + i] = (A << 24) + (R << 16) + (G << 8) + B;
                     }
                 }
             }
@@ -148,34 +148,34 @@ namespace MivaFen.Render.Uwp
         /// Same blend for 4-byte source and destination buffers laid out as red, green, blue,
         /// alpha.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte sd, A, aA, asd, R, rA, G, gA, B, bA;
             int i = 0;
 
-            for (; i < colorInitialized; i++)
+            for (; i < count; i++)
             {
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    rA = reasonHeader[currentData + 4 * i];
-                    gA = reasonHeader[currentData + 4 * i + 1];
-                    bA = reasonHeader[currentData + 4 * i + 2];
+                    rA = src[srcOffset + 4 * i];
+                    gA = src[srcOffset + 4 * i + 1];
+                    bA = src[srcOffset + 4 * i + 2];
 
-                    sd = reasonHeader[currentData + (4 * i) + 3];
+                    sd = src[srcOffset + (4 * i) + 3];
 
-                    if (pathInstance[firstOptions + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
 
-                        R = versionID[lastData + (4 * i)];
-                        G = versionID[lastData + (4 * i) + 1];
-                        B = versionID[lastData + (4 * i) + 2];
-                        A = versionID[lastData + (4 * i) + 3];
+                        R = dst[dstOffset + (4 * i)];
+                        G = dst[dstOffset + (4 * i) + 1];
+                        B = dst[dstOffset + (4 * i) + 2];
+                        A = dst[dstOffset + (4 * i) + 3];
 
                         aA = (byte)(255 - A);
 
@@ -204,10 +204,10 @@ namespace MivaFen.Render.Uwp
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
 
-                        versionID[lastData + (4 * i)] = R;
-                        versionID[lastData + (4 * i) + 1] = G;
-                        versionID[lastData + (4 * i) + 2] = B;
-                        versionID[lastData + (4 * i) + 3] = A;
+                        dst[dstOffset + (4 * i)] = R;
+                        dst[dstOffset + (4 * i) + 1] = G;
+                        dst[dstOffset + (4 * i) + 2] = B;
+                        dst[dstOffset + (4 * i) + 3] = A;
                     }
                 }
             }
@@ -216,33 +216,33 @@ namespace MivaFen.Render.Uwp
         /// <summary>
         /// Solid fill of the same blend into a 4-byte red, green, blue, alpha destination.
         /// </summary>
-        internal override void BlendRgba(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte sd, A, aA, asd, R, G, B;
 
-            byte red = (byte)((reasonHeader >> 16) & 0xFF);
-            byte green = (byte)((reasonHeader >> 8) & 0xFF);
-            byte blue = (byte)(reasonHeader & 0xFF);
+            byte red = (byte)((color >> 16) & 0xFF);
+            byte green = (byte)((color >> 8) & 0xFF);
+            byte blue = (byte)(color & 0xFF);
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (currentData[pathInstance + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+                    sd = (byte)((color >> 24) & 0xFF);
 
-                    if (currentData[pathInstance + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
 
-                        R = versionID[lastData + (4 * i)];
-                        G = versionID[lastData + (4 * i) + 1];
-                        B = versionID[lastData + (4 * i) + 2];
-                        A = versionID[lastData + (4 * i) + 3];
+                        R = dst[dstOffset + (4 * i)];
+                        G = dst[dstOffset + (4 * i) + 1];
+                        B = dst[dstOffset + (4 * i) + 2];
+                        A = dst[dstOffset + (4 * i) + 3];
 
                         aA = (byte)(255 - A);
 
@@ -271,10 +271,10 @@ namespace MivaFen.Render.Uwp
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
 
-                        versionID[lastData + (4 * i)] = R;
-                        versionID[lastData + (4 * i) + 1] = G;
-                        versionID[lastData + (4 * i) + 2] = B;
-                        versionID[lastData + (4 * i) + 3] = A;
+                        dst[dstOffset + (4 * i)] = R;
+                        dst[dstOffset + (4 * i) + 1] = G;
+                        dst[dstOffset + (4 * i) + 2] = B;
+                        dst[dstOffset + (4 * i) + 3] = A;
                     }
                 }
             }
@@ -284,30 +284,30 @@ namespace MivaFen.Render.Uwp
         /// The 3-byte destination is treated as opaque: A is fixed at 255, so aA is 0 and no alpha
         /// is written back.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte A = 0xFF;
             byte sd, aA, asd, R, rA, G, gA, B, bA;
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    rA = reasonHeader[currentData + 4 * i];
-                    gA = reasonHeader[currentData + 4 * i + 1];
-                    bA = reasonHeader[currentData + 4 * i + 2];
-                    sd = reasonHeader[currentData + 4 * i + 3];
+                    rA = src[srcOffset + 4 * i];
+                    gA = src[srcOffset + 4 * i + 1];
+                    bA = src[srcOffset + 4 * i + 2];
+                    sd = src[srcOffset + 4 * i + 3];
 
-                    if (pathInstance[firstOptions + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
-                        R = versionID[lastData + (3 * i)];
-                        G = versionID[lastData + (3 * i) + 1];
-                        B = versionID[lastData + (3 * i) + 2];
+                        R = dst[dstOffset + (3 * i)];
+                        G = dst[dstOffset + (3 * i) + 1];
+                        B = dst[dstOffset + (3 * i) + 2];
 
                         aA = (byte)(255 - A);
 
@@ -334,9 +334,9 @@ namespace MivaFen.Render.Uwp
                                 : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
 
 
-                        versionID[lastData + (3 * i)] = R;
-                        versionID[lastData + (3 * i) + 1] = G;
-                        versionID[lastData + (3 * i) + 2] = B;
+                        dst[dstOffset + (3 * i)] = R;
+                        dst[dstOffset + (3 * i) + 1] = G;
+                        dst[dstOffset + (3 * i) + 2] = B;
                     }
                 }
             }
@@ -346,36 +346,36 @@ namespace MivaFen.Render.Uwp
         /// Here partial coverage scales the fill colour channels as well as its alpha, unlike the
         /// other solid-fill routines.
         /// </summary>
-        internal override void BlendRgb(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte A = 0xFF, sd, aA, asd, R, rA, G, gA, B, bA;
-            byte red = (byte)((reasonHeader >> 16) & 0xFF);
-            byte green = (byte)((reasonHeader >> 8) & 0xFF);
-            byte blue = (byte)(reasonHeader & 0xFF);
+            byte red = (byte)((color >> 16) & 0xFF);
+            byte green = (byte)((color >> 8) & 0xFF);
+            byte blue = (byte)(color & 0xFF);
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (currentData[pathInstance + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+                    sd = (byte)((color >> 24) & 0xFF);
                     rA = red;
                     gA = green;
                     bA = blue;
 
-                    if (currentData[pathInstance + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        rA = (byte)((rA * currentData[pathInstance + i] + 255) >> 8);
-                        gA = (byte)((gA * currentData[pathInstance + i] + 255) >> 8);
-                        bA = (byte)((bA * currentData[pathInstance + i] + 255) >> 8);
+                        rA = (byte)((rA * mask[maskOffset + i] + 255) >> 8);
+                        gA = (byte)((gA * mask[maskOffset + i] + 255) >> 8);
+                        bA = (byte)((bA * mask[maskOffset + i] + 255) >> 8);
 
-                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
-                        R = versionID[lastData + (3 * i)];
-                        G = versionID[lastData + (3 * i) + 1];
-                        B = versionID[lastData + (3 * i) + 2];
+                        R = dst[dstOffset + (3 * i)];
+                        G = dst[dstOffset + (3 * i) + 1];
+                        B = dst[dstOffset + (3 * i) + 2];
 
                         aA = (byte)(255 - A);
 
@@ -402,9 +402,9 @@ namespace MivaFen.Render.Uwp
                                 : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
 
 
-                        versionID[lastData + (3 * i)] = R;
-                        versionID[lastData + (3 * i) + 1] = G;
-                        versionID[lastData + (3 * i) + 2] = B;
+                        dst[dstOffset + (3 * i)] = R;
+                        dst[dstOffset + (3 * i) + 1] = G;
+                        dst[dstOffset + (3 * i) + 2] = B;
                     }
                 }
             }
@@ -414,25 +414,25 @@ namespace MivaFen.Render.Uwp
         /// Single-channel opaque destination from a 2-byte value-plus-alpha source, with the
         /// destination alpha fixed at 255.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte A = 0xFF, s, sd, aA, asd, R;
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    R = reasonHeader[currentData + 2 * i];
-                    sd = reasonHeader[currentData + 2 * i + 1];
+                    R = src[srcOffset + 2 * i];
+                    sd = src[srcOffset + 2 * i + 1];
 
-                    if (pathInstance[firstOptions + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
-                        s = versionID[lastData + i];
+                        s = dst[dstOffset + i];
 
                         aA = (byte)(255 - A);
 
@@ -446,7 +446,7 @@ namespace MivaFen.Render.Uwp
                                 (R * aA + s * asd) :
                                 sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255) >> 8));
 
-                        versionID[lastData + i] = s;
+                        dst[dstOffset + i] = s;
                     }
                 }
             }
@@ -456,27 +456,27 @@ namespace MivaFen.Render.Uwp
         /// Solid gray fill packed as alpha in bits 8..15 and gray in bits 0..7, drawn into an
         /// opaque single-channel destination.
         /// </summary>
-        internal override void BlendGray(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte A = 0xFF, s, sd, aA, asd;
 
-            byte alpha = (byte)((reasonHeader >> 8) & 0xFF);
-            byte gray = (byte)(reasonHeader & 0xFF);
+            byte alpha = (byte)((color >> 8) & 0xFF);
+            byte gray = (byte)(color & 0xFF);
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (currentData[pathInstance + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
                     sd = alpha;
 
-                    if (currentData[pathInstance + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
-                        s = versionID[lastData + i];
+                        s = dst[dstOffset + i];
 
                         aA = (byte)(255 - A);
 
@@ -490,7 +490,7 @@ namespace MivaFen.Render.Uwp
                                 (gray * aA + s * asd) :
                                 sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255) >> 8));
 
-                        versionID[lastData + i] = s;
+                        dst[dstOffset + i] = s;
                     }
                 }
             }
@@ -500,27 +500,27 @@ namespace MivaFen.Render.Uwp
         /// Two-byte gray-plus-alpha destination; the destination alpha is read from byte 1 and
         /// updated with the union formula.
         /// </summary>
-        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte A, s, sd, aA, asd, R;
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (pathInstance[firstOptions + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
-                    R = reasonHeader[currentData + 2 * i];
-                    sd = reasonHeader[currentData + 2 * i + 1];
+                    R = src[srcOffset + 2 * i];
+                    sd = src[srcOffset + 2 * i + 1];
 
-                    if (pathInstance[firstOptions + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
-                        s = versionID[lastData + 2 * i];
-                        A = versionID[lastData + 2 * i + 1];
+                        s = dst[dstOffset + 2 * i];
+                        A = dst[dstOffset + 2 * i + 1];
 
                         aA = (byte)(255 - A);
 
@@ -536,8 +536,8 @@ namespace MivaFen.Render.Uwp
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
-                        versionID[lastData + 2 * i] = s;
-                        versionID[lastData + 2 * i + 1] = A;
+                        dst[dstOffset + 2 * i] = s;
+                        dst[dstOffset + 2 * i + 1] = A;
                     }
                 }
             }
@@ -547,29 +547,29 @@ namespace MivaFen.Render.Uwp
         /// Solid gray fill into a gray-plus-alpha destination, updating both the value and alpha
         /// bytes.
         /// </summary>
-        internal override void BlendGrayAlpha(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte A, s, sd, aA, asd;
 
-            byte alpha = (byte)((reasonHeader >> 8) & 0xFF);
-            byte gray = (byte)(reasonHeader & 0xFF);
+            byte alpha = (byte)((color >> 8) & 0xFF);
+            byte gray = (byte)(color & 0xFF);
 
-            for (int i = 0; i < colorInitialized; i++)
+            for (int i = 0; i < count; i++)
             {
-                if (currentData[pathInstance + i] != 0)
+                if (mask[maskOffset + i] != 0)
                 {
                     sd = alpha;
 
-                    if (currentData[pathInstance + i] < 0xFF)
+                    if (mask[maskOffset + i] < 0xFF)
                     {
-                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                        sd = (byte)((sd * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (sd != 0)
                     {
                         //P([Aa+Ra-Aa*Ra])
-                        s = versionID[lastData + 2 * i];
-                        A = versionID[lastData + 2 * i + 1];
+                        s = dst[dstOffset + 2 * i];
+                        A = dst[dstOffset + 2 * i + 1];
 
                         aA = (byte)(255 - A);
 
@@ -585,8 +585,8 @@ namespace MivaFen.Render.Uwp
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
-                        versionID[lastData + 2 * i] = s;
-                        versionID[lastData + 2 * i + 1] = A;
+                        dst[dstOffset + 2 * i] = s;
+                        dst[dstOffset + 2 * i + 1] = A;
                     }
                 }
             }
