@@ -4,9 +4,9 @@ namespace MivaFen.Render.Uwp
 	/// Burn-style compositing of a source colour into destination buffers under a per-pixel
 	/// coverage mask. Every method skips pixels whose mask byte is zero and leaves them untouched.
 	/// </summary>
-	internal class ContextSettings : BlendCompositor
+	internal class ColorBurnCompositor : BlendCompositor
 	{
-		public ContextSettings ()
+		public ColorBurnCompositor ()
 		{
 		}
 
@@ -16,35 +16,35 @@ namespace MivaFen.Render.Uwp
 		/// destination's lowest byte and its byte at bits 16-23 goes with the destination's byte at
 		/// bits 16-23, so the two packings are channel-reversed against each other.
 		/// </summary>
-		internal override void BlendRgba ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   int [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
+		internal override void BlendRgba ( int [ ] dst, int dstOffset, int count,
+		                                   int [ ] src, int srcOffset, byte [ ] mask, int maskOffset )
 		{
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( messageList[ nextAddress + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul, destinationRedMul, destinationGreenMul, destinationBlueMul;
 
-					destinationRedMul = ( byte ) ( pathInitialized[ sessionLength + i ] & 0xff );
-					destinationGreenMul = ( byte ) ( ( pathInitialized[ sessionLength + i ] >> 8 ) & 0xff );
-					destinationBlueMul = ( byte ) ( ( pathInitialized[ sessionLength + i ] >> 16 ) & 0xff );
-					sourceAlphaMul = ( byte ) ( ( pathInitialized[ sessionLength + i ] >> 24 ) & 0xff );
+					destinationRedMul = ( byte ) ( src[ srcOffset + i ] & 0xff );
+					destinationGreenMul = ( byte ) ( ( src[ srcOffset + i ] >> 8 ) & 0xff );
+					destinationBlueMul = ( byte ) ( ( src[ srcOffset + i ] >> 16 ) & 0xff );
+					sourceAlphaMul = ( byte ) ( ( src[ srcOffset + i ] >> 24 ) & 0xff );
 
-					if ( messageList[ nextAddress + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
 						// Coverage below 255 scales only the source alpha, with +255 rounding. For
 						// example, alpha 200 at coverage 128 gives (25600+255)>>8 = 100. Full
 						// coverage keeps alpha unchanged, so 255*255 never reaches the shift.
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * messageList[ nextAddress + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					// A pixel whose scaled alpha rounds to zero is left untouched, which also
 					// avoids pointless work.
 					if ( sourceAlphaMul != 0 )
 					{
-						sourceAlpha = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 24 ) & 0xff );
-						destinationRed = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 16 ) & 0xff );
-						destinationGreen = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 8 ) & 0xff );
-						destinationBlue = ( byte ) ( keywordsSet[ handlerInstance + i ] & 0xff );
+						sourceAlpha = ( byte ) ( ( dst[ dstOffset + i ] >> 24 ) & 0xff );
+						destinationRed = ( byte ) ( ( dst[ dstOffset + i ] >> 16 ) & 0xff );
+						destinationGreen = ( byte ) ( ( dst[ dstOffset + i ] >> 8 ) & 0xff );
+						destinationBlue = ( byte ) ( dst[ dstOffset + i ] & 0xff );
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
 						// Union of alphas: sa + da - sa*da/255, rounded. For example, 128 and 128
 						// give 256 - (16384+255>>8) = 256 - 64 = 192.
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + i ] = ( sourceAlpha << 24 ) + ( destinationRed << 16 ) + ( destinationGreen << 8 ) + destinationBlue;
+						dst[ dstOffset + i ] = ( sourceAlpha << 24 ) + ( destinationRed << 16 ) + ( destinationGreen << 8 ) + destinationBlue;
 					}
 				}
 		}
@@ -80,32 +80,32 @@ namespace MivaFen.Render.Uwp
 		/// Single packed source colour for every pixel. Its colour bytes are unpacked once outside
 		/// the loop, and only its alpha is rescaled per pixel by the mask.
 		/// </summary>
-		internal override void BlendRgba ( int [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
+		internal override void BlendRgba ( int [ ] dst, int dstOffset, int count,
+		                                   int color, byte [ ] mask, int maskOffset )
 		{
 			byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul;
 
-			byte destinationRedMul = ( byte ) ( pathInitialized & 0xff );
-			byte destinationGreenMul = ( byte ) ( ( pathInitialized >> 8 ) & 0xff );
-			byte destinationBlueMul = ( byte ) ( ( pathInitialized >> 16 ) & 0xff );
+			byte destinationRedMul = ( byte ) ( color & 0xff );
+			byte destinationGreenMul = ( byte ) ( ( color >> 8 ) & 0xff );
+			byte destinationBlueMul = ( byte ) ( ( color >> 16 ) & 0xff );
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( sessionLength[ messageList + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					// Reloaded on every pixel because the previous pixel's coverage may have
 					// scaled it.
-					sourceAlphaMul = ( byte ) ( ( pathInitialized >> 24 ) & 0xff );
+					sourceAlphaMul = ( byte ) ( ( color >> 24 ) & 0xff );
 
-					if ( sessionLength[ messageList + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 					if ( sourceAlphaMul != 0 )
 					{
-						sourceAlpha = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 24 ) & 0xff );
-						destinationRed = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 16 ) & 0xff );
-						destinationGreen = ( byte ) ( ( keywordsSet[ handlerInstance + i ] >> 8 ) & 0xff );
-						destinationBlue = ( byte ) ( keywordsSet[ handlerInstance + i ] & 0xff );
+						sourceAlpha = ( byte ) ( ( dst[ dstOffset + i ] >> 24 ) & 0xff );
+						destinationRed = ( byte ) ( ( dst[ dstOffset + i ] >> 16 ) & 0xff );
+						destinationGreen = ( byte ) ( ( dst[ dstOffset + i ] >> 8 ) & 0xff );
+						destinationBlue = ( byte ) ( dst[ dstOffset + i ] & 0xff );
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -126,7 +126,7 @@ namespace MivaFen.Render.Uwp
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + i ] = ( sourceAlpha << 24 ) + ( destinationRed << 16 ) + ( destinationGreen << 8 ) + destinationBlue;
+						dst[ dstOffset + i ] = ( sourceAlpha << 24 ) + ( destinationRed << 16 ) + ( destinationGreen << 8 ) + destinationBlue;
 					}
 				}
 		}
@@ -136,30 +136,30 @@ namespace MivaFen.Render.Uwp
 		/// byte 0 is paired with the destination's byte 2 and its byte 2 with the destination's
 		/// byte 0, so the source is stored in the opposite channel order.
 		/// </summary>
-		internal override void BlendRgba ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
+		internal override void BlendRgba ( byte [ ] dst, int dstOffset, int count,
+		                                   byte [ ] src, int srcOffset, byte [ ] mask, int maskOffset )
 		{
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( messageList[ nextAddress + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul, destinationRedMul, destinationGreenMul, destinationBlueMul;
 
-					destinationRedMul = pathInitialized[ sessionLength + 4 * i + 2 ];
-					destinationGreenMul = pathInitialized[ sessionLength + 4 * i + 1 ];
-					destinationBlueMul = pathInitialized[ sessionLength + 4 * i ];
-					sourceAlphaMul = pathInitialized[ sessionLength + 4 * i + 3 ];
+					destinationRedMul = src[ srcOffset + 4 * i + 2 ];
+					destinationGreenMul = src[ srcOffset + 4 * i + 1 ];
+					destinationBlueMul = src[ srcOffset + 4 * i ];
+					sourceAlphaMul = src[ srcOffset + 4 * i + 3 ];
 
-					if ( messageList[ nextAddress + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * messageList[ nextAddress + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationRed = keywordsSet[ handlerInstance + 4 * i ];
-						destinationGreen = keywordsSet[ handlerInstance + 4 * i + 1 ];
-						destinationBlue = keywordsSet[ handlerInstance + 4 * i + 2 ];
-						sourceAlpha = keywordsSet[ handlerInstance + 4 * i + 3 ];
+						destinationRed = dst[ dstOffset + 4 * i ];
+						destinationGreen = dst[ dstOffset + 4 * i + 1 ];
+						destinationBlue = dst[ dstOffset + 4 * i + 2 ];
+						sourceAlpha = dst[ dstOffset + 4 * i + 3 ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -180,10 +180,10 @@ namespace MivaFen.Render.Uwp
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + 4 * i ] = destinationRed;
-						keywordsSet[ handlerInstance + 4 * i + 1 ] = destinationGreen;
-						keywordsSet[ handlerInstance + 4 * i + 2 ] = destinationBlue;
-						keywordsSet[ handlerInstance + 4 * i + 3 ] = sourceAlpha;
+						dst[ dstOffset + 4 * i ] = destinationRed;
+						dst[ dstOffset + 4 * i + 1 ] = destinationGreen;
+						dst[ dstOffset + 4 * i + 2 ] = destinationBlue;
+						dst[ dstOffset + 4 * i + 3 ] = sourceAlpha;
 					}
 				}
 		}
@@ -192,30 +192,30 @@ namespace MivaFen.Render.Uwp
 		/// Byte RGBA destination with one packed source colour. The low byte of the packed value
 		/// pairs with destination byte 2, matching the ordering used by the per-pixel overload.
 		/// </summary>
-		internal override void BlendRgba ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
+		internal override void BlendRgba ( byte [ ] dst, int dstOffset, int count,
+		                                   int color, byte [ ] mask, int maskOffset )
 		{
 			byte sourceAlpha, destinationRed, destinationGreen, destinationBlue, sourceAlphaMul;
 
-			byte destinationRedMul = ( byte ) ( pathInitialized & 0xff );
-			byte destinationGreenMul = ( byte ) ( ( pathInitialized >> 8 ) & 0xff );
-			byte destinationBlueMul = ( byte ) ( ( pathInitialized >> 16 ) & 0xff );
+			byte destinationRedMul = ( byte ) ( color & 0xff );
+			byte destinationGreenMul = ( byte ) ( ( color >> 8 ) & 0xff );
+			byte destinationBlueMul = ( byte ) ( ( color >> 16 ) & 0xff );
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( sessionLength[ messageList + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
-					sourceAlphaMul = ( byte ) ( ( pathInitialized >> 24 ) & 0xff );
+					sourceAlphaMul = ( byte ) ( ( color >> 24 ) & 0xff );
 
-					if ( sessionLength[ messageList + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationRed = keywordsSet[ handlerInstance + 4 * i ];
-						destinationGreen = keywordsSet[ handlerInstance + 4 * i + 1 ];
-						destinationBlue = keywordsSet[ handlerInstance + 4 * i + 2 ];
-						sourceAlpha = keywordsSet[ handlerInstance + 4 * i + 3 ];
+						destinationRed = dst[ dstOffset + 4 * i ];
+						destinationGreen = dst[ dstOffset + 4 * i + 1 ];
+						destinationBlue = dst[ dstOffset + 4 * i + 2 ];
+						sourceAlpha = dst[ dstOffset + 4 * i + 3 ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -236,10 +236,10 @@ namespace MivaFen.Render.Uwp
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + 4 * i ] = destinationRed;
-						keywordsSet[ handlerInstance + 4 * i + 1 ] = destinationGreen;
-						keywordsSet[ handlerInstance + 4 * i + 2 ] = destinationBlue;
-						keywordsSet[ handlerInstance + 4 * i + 3 ] = sourceAlpha;
+						dst[ dstOffset + 4 * i ] = destinationRed;
+						dst[ dstOffset + 4 * i + 1 ] = destinationGreen;
+						dst[ dstOffset + 4 * i + 2 ] = destinationBlue;
+						dst[ dstOffset + 4 * i + 3 ] = sourceAlpha;
 					}
 				}
 		}
@@ -249,33 +249,33 @@ namespace MivaFen.Render.Uwp
 		/// taken as opaque 255, so dsa is zero and the source colour term drops out of the
 		/// source-over part.
 		/// </summary>
-		internal override void BlendRgb ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                     byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
+		internal override void BlendRgb ( byte [ ] dst, int dstOffset, int count,
+		                                     byte [ ] src, int srcOffset, byte [ ] mask, int maskOffset )
 		{
 			const byte sourceAlpha = 255;
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( messageList[ nextAddress + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					byte destinationRed, destinationGreen, destinationBlue, sourceAlphaMul, destinationRedMul, destinationGreenMul, destinationBlueMul;
 
-					destinationRedMul = pathInitialized[ sessionLength + 4 * i + 2 ];
-					destinationGreenMul = pathInitialized[ sessionLength + 4 * i + 1 ];
-					destinationBlueMul = pathInitialized[ sessionLength + 4 * i ];
-					sourceAlphaMul = pathInitialized[ sessionLength + 4 * i + 3 ];
+					destinationRedMul = src[ srcOffset + 4 * i + 2 ];
+					destinationGreenMul = src[ srcOffset + 4 * i + 1 ];
+					destinationBlueMul = src[ srcOffset + 4 * i ];
+					sourceAlphaMul = src[ srcOffset + 4 * i + 3 ];
 
-					if ( messageList[ nextAddress + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * messageList[ nextAddress + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
 						// The destination stride is 3 while the source stride stays 4, so the two
 						// indices advance at different rates.
-						destinationRed = keywordsSet[ handlerInstance + 3 * i ];
-						destinationGreen = keywordsSet[ handlerInstance + 3 * i + 1 ];
-						destinationBlue = keywordsSet[ handlerInstance + 3 * i + 2 ];
+						destinationRed = dst[ dstOffset + 3 * i ];
+						destinationGreen = dst[ dstOffset + 3 * i + 1 ];
+						destinationBlue = dst[ dstOffset + 3 * i + 2 ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -295,9 +295,9 @@ namespace MivaFen.Render.Uwp
 						destinationBlue = ( byte ) ( ( csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
-						keywordsSet[ handlerInstance + 3 * i ] = destinationRed;
-						keywordsSet[ handlerInstance + 3 * i + 1 ] = destinationGreen;
-						keywordsSet[ handlerInstance + 3 * i + 2 ] = destinationBlue;
+						dst[ dstOffset + 3 * i ] = destinationRed;
+						dst[ dstOffset + 3 * i + 1 ] = destinationGreen;
+						dst[ dstOffset + 3 * i + 2 ] = destinationBlue;
 					}
 				}
 		}
@@ -307,36 +307,36 @@ namespace MivaFen.Render.Uwp
 		/// colour channels, not only the alpha, unlike the RGB overload that takes a per-pixel
 		/// source.
 		/// </summary>
-		internal override void BlendRgb ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                     int pathInitialized, byte [ ] sessionLength, int messageList )
+		internal override void BlendRgb ( byte [ ] dst, int dstOffset, int count,
+		                                     int color, byte [ ] mask, int maskOffset )
 		{
 			const byte sourceAlpha = 255;
 			byte destinationRed, destinationGreen, destinationBlue, sourceAlphaMul;
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( sessionLength[ messageList + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
-					byte destinationRedMul = ( byte ) ( pathInitialized & 0xff );
-					byte destinationGreenMul = ( byte ) ( ( pathInitialized >> 8 ) & 0xff );
-					byte destinationBlueMul = ( byte ) ( ( pathInitialized >> 16 ) & 0xff );
-					sourceAlphaMul = ( byte ) ( ( pathInitialized >> 24 ) & 0xff );
+					byte destinationRedMul = ( byte ) ( color & 0xff );
+					byte destinationGreenMul = ( byte ) ( ( color >> 8 ) & 0xff );
+					byte destinationBlueMul = ( byte ) ( ( color >> 16 ) & 0xff );
+					sourceAlphaMul = ( byte ) ( ( color >> 24 ) & 0xff );
 
-					if ( sessionLength[ messageList + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
 						// Premultiplying colour by coverage keeps the channels no larger than the
 						// scaled alpha. For example, channel 200 at coverage 64 gives
 						// (12800+255)>>8 = 50.
-						destinationRedMul = ( byte ) ( ( destinationRedMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
-						destinationGreenMul = ( byte ) ( ( destinationGreenMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
-						destinationBlueMul = ( byte ) ( ( destinationBlueMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
+						destinationRedMul = ( byte ) ( ( destinationRedMul * mask[ maskOffset + i ] + 255 ) >> 8 );
+						destinationGreenMul = ( byte ) ( ( destinationGreenMul * mask[ maskOffset + i ] + 255 ) >> 8 );
+						destinationBlueMul = ( byte ) ( ( destinationBlueMul * mask[ maskOffset + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationRed = keywordsSet[ handlerInstance + 3 * i ];
-						destinationGreen = keywordsSet[ handlerInstance + 3 * i + 1 ];
-						destinationBlue = keywordsSet[ handlerInstance + 3 * i + 2 ];
+						destinationRed = dst[ dstOffset + 3 * i ];
+						destinationGreen = dst[ dstOffset + 3 * i + 1 ];
+						destinationBlue = dst[ dstOffset + 3 * i + 2 ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int dbm = destinationRed * sourceAlphaMul;
@@ -356,9 +356,9 @@ namespace MivaFen.Render.Uwp
 						destinationBlue = ( byte ) ( ( csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
-						keywordsSet[ handlerInstance + 3 * i ] = destinationRed;
-						keywordsSet[ handlerInstance + 3 * i + 1 ] = destinationGreen;
-						keywordsSet[ handlerInstance + 3 * i + 2 ] = destinationBlue;
+						dst[ dstOffset + 3 * i ] = destinationRed;
+						dst[ dstOffset + 3 * i + 1 ] = destinationGreen;
+						dst[ dstOffset + 3 * i + 2 ] = destinationBlue;
 					}
 				}
 		}
@@ -367,27 +367,27 @@ namespace MivaFen.Render.Uwp
 		/// Single-channel gray destination with no alpha, treated as opaque. The source supplies 2
 		/// bytes per pixel: a gray value at even offsets and its alpha at odd offsets.
 		/// </summary>
-		internal override void BlendGray ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                        byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
+		internal override void BlendGray ( byte [ ] dst, int dstOffset, int count,
+		                                        byte [ ] src, int srcOffset, byte [ ] mask, int maskOffset )
 		{
 			const byte sourceAlpha = 255;
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( messageList[ nextAddress + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					byte destinationAlpha, destinationAlphaMul, sourceAlphaMul;
 
-					destinationAlphaMul = pathInitialized[ sessionLength + 2 * i ];
-					sourceAlphaMul = pathInitialized[ sessionLength + 2 * i + 1 ];
+					destinationAlphaMul = src[ srcOffset + 2 * i ];
+					sourceAlphaMul = src[ srcOffset + 2 * i + 1 ];
 
-					if ( messageList[ nextAddress + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * messageList[ nextAddress + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationAlpha = keywordsSet[ handlerInstance + i ];
+						destinationAlpha = dst[ dstOffset + i ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int ddm = destinationAlpha * sourceAlphaMul;
@@ -398,7 +398,7 @@ namespace MivaFen.Render.Uwp
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
 							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
 
-						keywordsSet[ handlerInstance + i ] = destinationAlpha;
+						dst[ dstOffset + i ] = destinationAlpha;
 					}
 				}
 		}
@@ -407,29 +407,29 @@ namespace MivaFen.Render.Uwp
 		/// Gray destination with one source packed as gray in the low byte and alpha in the next
 		/// byte. The alpha is kept in temp so each pixel can rescale a fresh copy.
 		/// </summary>
-		internal override void BlendGray ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                        int pathInitialized, byte [ ] sessionLength, int messageList )
+		internal override void BlendGray ( byte [ ] dst, int dstOffset, int count,
+		                                        int color, byte [ ] mask, int maskOffset )
 		{
 			const byte sourceAlpha = 255;
 			byte sourceAlphaMul;
 			byte destinationAlpha;
 
-			byte destinationAlphaMul = ( byte ) ( pathInitialized & 255 );
-			byte temp = ( byte ) ( pathInitialized >> 8 & 255 );
+			byte destinationAlphaMul = ( byte ) ( color & 255 );
+			byte temp = ( byte ) ( color >> 8 & 255 );
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( sessionLength[ messageList + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					sourceAlphaMul = temp;
 
-					if ( sessionLength[ messageList + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationAlpha = keywordsSet[ handlerInstance + i ];
+						destinationAlpha = dst[ dstOffset + i ];
 
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
@@ -441,7 +441,7 @@ namespace MivaFen.Render.Uwp
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
 							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
 
-						keywordsSet[ handlerInstance + i ] = destinationAlpha;
+						dst[ dstOffset + i ] = destinationAlpha;
 					}
 				}
 		}
@@ -450,26 +450,26 @@ namespace MivaFen.Render.Uwp
 		/// Gray-with-alpha destination, 2 bytes per pixel (value, alpha), with a per-pixel 2-byte
 		/// source. The destination alpha is updated by the same union formula as the colour paths.
 		/// </summary>
-		internal override void BlendGrayAlpha ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   byte [ ] pathInitialized, int sessionLength, byte [ ] messageList, int nextAddress )
+		internal override void BlendGrayAlpha ( byte [ ] dst, int dstOffset, int count,
+		                                   byte [ ] src, int srcOffset, byte [ ] mask, int maskOffset )
 		{
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( messageList[ nextAddress + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					byte destinationAlpha, sourceAlpha, destinationAlphaMul, sourceAlphaMul;
 
-					destinationAlphaMul = pathInitialized[ sessionLength + 2 * i ];
-					sourceAlphaMul = pathInitialized[ sessionLength + 2 * i + 1 ];
+					destinationAlphaMul = src[ srcOffset + 2 * i ];
+					sourceAlphaMul = src[ srcOffset + 2 * i + 1 ];
 
-					if ( messageList[ nextAddress + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * messageList[ nextAddress + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationAlpha = keywordsSet[ handlerInstance + 2 * i ];
-						sourceAlpha = keywordsSet[ handlerInstance + 2 * i + 1 ];
+						destinationAlpha = dst[ dstOffset + 2 * i ];
+						sourceAlpha = dst[ dstOffset + 2 * i + 1 ];
 						byte dsa = ( byte ) ( 255 - sourceAlpha );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
 						int ddm = destinationAlpha * sourceAlphaMul;
@@ -481,8 +481,8 @@ namespace MivaFen.Render.Uwp
 						// Computed after the colour step, because the colour step must use the old
 						// destination alpha.
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + 2 * i ] = destinationAlpha;
-						keywordsSet[ handlerInstance + 2 * i + 1 ] = sourceAlpha;
+						dst[ dstOffset + 2 * i ] = destinationAlpha;
+						dst[ dstOffset + 2 * i + 1 ] = sourceAlpha;
 					}
 				}
 		}
@@ -490,29 +490,29 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Gray-with-alpha destination with one packed gray-and-alpha source colour.
 		/// </summary>
-		internal override void BlendGrayAlpha ( byte [ ] keywordsSet, int handlerInstance, int wrapperCollection,
-		                                   int pathInitialized, byte [ ] sessionLength, int messageList )
+		internal override void BlendGrayAlpha ( byte [ ] dst, int dstOffset, int count,
+		                                   int color, byte [ ] mask, int maskOffset )
 		{
 			byte sourceAlphaMul;
 			byte destinationAlpha;
 
-			byte destinationAlphaMul = ( byte ) ( pathInitialized & 255 );
-			byte temp = ( byte ) ( pathInitialized >> 8 & 255 );
+			byte destinationAlphaMul = ( byte ) ( color & 255 );
+			byte temp = ( byte ) ( color >> 8 & 255 );
 
-			for ( int i = 0; i < wrapperCollection; i++ )
-				if ( sessionLength[ messageList + i ] != 0 )
+			for ( int i = 0; i < count; i++ )
+				if ( mask[ maskOffset + i ] != 0 )
 				{
 					sourceAlphaMul = temp;
 
-					if ( sessionLength[ messageList + i ] < 255 )
+					if ( mask[ maskOffset + i ] < 255 )
 					{
-						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * sessionLength[ messageList + i ] + 255 ) >> 8 );
+						sourceAlphaMul = ( byte ) ( ( sourceAlphaMul * mask[ maskOffset + i ] + 255 ) >> 8 );
 					}
 
 					if ( sourceAlphaMul != 0 )
 					{
-						destinationAlpha = keywordsSet[ handlerInstance + 2 * i ];
-						byte sa = keywordsSet[ handlerInstance + 2 * i + 1 ];
+						destinationAlpha = dst[ dstOffset + 2 * i ];
+						byte sa = dst[ dstOffset + 2 * i + 1 ];
 
 						byte dsa = ( byte ) ( 255 - sa );
 						byte ssa = ( byte ) ( 255 - sourceAlphaMul );
@@ -526,8 +526,8 @@ namespace MivaFen.Render.Uwp
 						// Alpha is updated only after the gray value, because the gray formula
 						// reads the previous alpha.
 						sa = ( byte ) ( sourceAlphaMul + sa - ( sourceAlphaMul * sa + 255 >> 8 ) );
-						keywordsSet[ handlerInstance + 2 * i ] = destinationAlpha;
-						keywordsSet[ handlerInstance + 2 * i + 1 ] = sa;
+						dst[ dstOffset + 2 * i ] = destinationAlpha;
+						dst[ dstOffset + 2 * i + 1 ] = sa;
 					}
 				}
 		}
