@@ -8,29 +8,29 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Small pool of reusable mask surfaces, capped at 8 entries.
     /// </summary>
-    class DeploymentSet
+    class MaskSurfacePool
     {
-        private HashSet<IMaskRenderingSurface> syncObjectInstance;
+        private HashSet<IMaskRenderingSurface> surfaces;
 
-        internal DeploymentSet()
+        internal MaskSurfacePool()
         {
-            this.syncObjectInstance = new HashSet<IMaskRenderingSurface>();
+            this.surfaces = new HashSet<IMaskRenderingSurface>();
         }
 
         /// <summary>
         /// Returns the smallest pooled surface at least the requested width by height, or null, and
         /// removes it from the pool so it cannot be handed out twice.
         /// </summary>
-        internal IMaskRenderingSurface FindTeltanex(int syncObjectInstance, int containerInitialized)
+        internal IMaskRenderingSurface Acquire(int minWidth, int minHeight)
         {
-            if (this.syncObjectInstance.Count == 0)
+            if (this.surfaces.Count == 0)
             {
                 return null;
             }
 
-            int num3 = int.MaxValue;
+            int smallestArea = int.MaxValue;
             IMaskRenderingSurface maskRenderingSurface = null;
-            using (HashSet<IMaskRenderingSurface>.Enumerator enumerator = this.syncObjectInstance.GetEnumerator())
+            using (HashSet<IMaskRenderingSurface>.Enumerator enumerator = this.surfaces.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -39,29 +39,29 @@ namespace MivaFen.Render.Uwp
                     int height = item.MaskBounds.Height;
                     // Best fit by area: for a 100x50 request, a 120x60 surface (7200) wins over a
                     // 200x50 one (10000).
-                    if ((width >= syncObjectInstance) && (height >= containerInitialized) && ((width * height) < num3))
+                    if ((width >= minWidth) && (height >= minHeight) && ((width * height) < smallestArea))
                     {
                         maskRenderingSurface = item;
-                        num3 = width * height;
+                        smallestArea = width * height;
                     }
                 }
             }
 
             if (maskRenderingSurface != null)
             {
-                bool flag = this.syncObjectInstance.Remove(maskRenderingSurface);
+                bool flag = this.surfaces.Remove(maskRenderingSurface);
             }
 
             return maskRenderingSurface;
         }
 
-        internal void Rebuild(IMaskRenderingSurface syncObjectInstance)
+        internal void Release(IMaskRenderingSurface surface)
         {
             // Surfaces offered once the pool holds 8 are dropped; a surface already in the set is
             // not added again.
-            if (this.syncObjectInstance.Count < 8)
+            if (this.surfaces.Count < 8)
             {
-                bool flag = this.syncObjectInstance.Add(syncObjectInstance);
+                bool flag = this.surfaces.Add(surface);
             }
         }
     }
