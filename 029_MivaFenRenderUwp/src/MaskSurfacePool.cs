@@ -49,7 +49,7 @@ namespace MivaFen.Render.Uwp
 
             if (maskRenderingSurface != null)
             {
-                bool flag = this.surfaces.Remove(maskRenderingSurface);
+                this.surfaces.Remove(maskRenderingSurface);
             }
 
             return maskRenderingSurface;
@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp
             // not added again.
             if (this.surfaces.Count < 8)
             {
-                bool flag = this.surfaces.Add(surface);
+                this.surfaces.Add(surface);
             }
         }
     }
