@@ -3,7 +3,7 @@ namespace MivaFen.Render.Uwp
 	/// <summary>
 	/// A point with a kind and a link to the next reusable node.
 	/// </summary>
-	internal class AspectSite : GroupToken
+	internal class AspectSite : VertexDistance
 	{
 		internal int currentData;
 

@@ -4,20 +4,20 @@ namespace MivaFen.Render.Uwp
 {
 	internal class VertexSequence
 	{
-		internal List<GroupToken> vertices;
+		internal List<VertexDistance> vertices;
 
 		internal VertexSequence()
 		{
-			vertices = new List<GroupToken>();
+			vertices = new List<VertexDistance>();
 		}
 
 		/// <summary>
 		/// Checks only the previous pair: the new point is compared on the next call.
 		/// </summary>
-		internal void Add(GroupToken point)
+		internal void Add(VertexDistance point)
 		{
 			int count = vertices.Count;
-			if (count > 1 && !vertices[count - 2].RegisterView(vertices[count - 1]))
+			if (count > 1 && !vertices[count - 2].ComputeDistance(vertices[count - 1]))
 			{
 				vertices.RemoveAt(count - 1);
 			}
@@ -27,7 +27,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// Replaces the last point, or adds it when the list is empty.
 		/// </summary>
-		internal void ModifyLast(GroupToken point)
+		internal void ModifyLast(VertexDistance point)
 		{
 			if (vertices.Count > 0)
 			{
@@ -48,11 +48,11 @@ namespace MivaFen.Render.Uwp
 			int count = vertices.Count;
 			while (count > 1)
 			{
-				if (vertices[count - 2].RegisterView(vertices[count - 1]))
+				if (vertices[count - 2].ComputeDistance(vertices[count - 1]))
 				{
 					break;
 				}
-				GroupToken last = vertices[count - 1];
+				VertexDistance last = vertices[count - 1];
 				vertices.RemoveAt(count - 1);
 				count = vertices.Count;
 				vertices[count - 1] = last;
@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp
 			{
 				while (count > 1)
 				{
-					if (vertices[count - 1].RegisterView(vertices[0]))
+					if (vertices[count - 1].ComputeDistance(vertices[0]))
 					{
 						break;
 					}
