@@ -18,7 +18,7 @@ namespace MivaFen.Render.Uwp
         }
 
         VertexSource source;
-        DatabaseDictionary generator;
+        VertexGenerator generator;
         Status status;
         int lastCommand;
         double startX;
@@ -28,7 +28,7 @@ namespace MivaFen.Render.Uwp
         {
         }
 
-        internal void Attach(VertexSource source, DatabaseDictionary generator)
+        internal void Attach(VertexSource source, VertexGenerator generator)
         {
             this.source = source;
             this.generator = generator;
@@ -68,10 +68,10 @@ namespace MivaFen.Render.Uwp
                             if (PathCommands.IsStop(lastCommand))
                                 return 0;
 
-                            generator.CloneProcess();
+                            generator.RemoveAll();
 
                             //start segment
-                            generator.Deploy(startX, startY, 1);
+                            generator.AddVertex(startX, startY, 1);
 
                             while (true)
                             {
@@ -94,7 +94,7 @@ namespace MivaFen.Render.Uwp
                                         break;
                                     }
 
-                                    generator.Deploy(x, y, command);
+                                    generator.AddVertex(x, y, command);
                                 }
                                 else if (PathCommands.IsStop(command))
                                 {
@@ -105,20 +105,20 @@ namespace MivaFen.Render.Uwp
                                 }
                                 else if (PathCommands.IsEndPoly(command))
                                 {
-                                    generator.Deploy(x, y, command);
+                                    generator.AddVertex(x, y, command);
 
                                     break;
                                 }
                             }
 
-                            generator.ClearPlugin(0);
+                            generator.Rewind(0);
 
                             status = Status.Generate;
                         }
                         break;
                     case Status.Generate:
                         {
-                            command = generator.SplitAssistant(ref x, ref y);
+                            command = generator.GetVertex(ref x, ref y);
 
                             if (PathCommands.IsStop(command))
                                 status = Status.Accumulate;
