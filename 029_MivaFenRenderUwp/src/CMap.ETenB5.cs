@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
 		static CMap CreateETenB5H()
 		{
 			// "ETen-B5-H" is the predefined PDF CMap name for horizontal Big5 text.
-			var info = new CMap() { Name = "ETen-B5-H", Allocate = true };
+			var info = new CMap() { Name = "ETen-B5-H", IsHorizontal = true };
 
 			// The two entries cover the one-byte codes 0 to 128 and the two-byte codes 41280
 			// (0xA140) to 65278 (0xFEFE). Every row's first code below lies inside one of these
@@ -297,7 +297,7 @@ namespace MivaFen.Render.Uwp
 		static CMap CreateETenB5V()
 		{
 			// "ETen-B5-V" is the predefined PDF CMap name for vertical Big5 text.
-			var info = new CMap() { Name = "ETen-B5-V", Allocate = true };
+			var info = new CMap() { Name = "ETen-B5-V", IsHorizontal = true };
 
 			// The ranges must match the horizontal table so that codes fall back onto the same
 			// byte layout.

@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
         {
             var line = new CMap();
             line.Name = "KSCpc-EUC-H";
-            line.Allocate = true;
+            line.IsHorizontal = true;
 
             // The first argument is the byte width, followed by the low and high codes of the
             // range.
@@ -518,7 +518,7 @@ namespace MivaFen.Render.Uwp
         {
             var line = new CMap();
             line.Name = "KSC-EUC-H";
-            line.Allocate = true;
+            line.IsHorizontal = true;
 
             // One-byte codes run from 0x00 to 0x80, and two-byte codes from 0xA1A1 to 0xFEFE. The
             // first row, 32 to 126, lies in the one-byte range. Every other row starts at or above

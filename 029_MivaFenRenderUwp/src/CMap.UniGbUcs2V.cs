@@ -11,7 +11,7 @@ namespace MivaFen.Render.Uwp
         {
             CMap newPane = new CMap();
             newPane.Name = "UniGB-UCS2-V";
-            newPane.Allocate = true;
+            newPane.IsHorizontal = true;
             newPane.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
             // Each row holds a code point, a packed value and a third number, passed in that order
             // to CMapRange. 0x2225 and 0xFF1D share 7708.

@@ -19,7 +19,7 @@ namespace MivaFen.Render.Uwp
             // The name and flag are set before any rows are added. Each row's first column is the
             // Unicode value and its third column is the glyph code.
             map.Name = "UniJIS-UCS2-V";
-            map.Allocate = true;
+            map.IsHorizontal = true;
 
             map.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
 
@@ -281,7 +281,7 @@ namespace MivaFen.Render.Uwp
             var map = new CMap();
 
             map.Name = "UniJIS-UCS2-HW-H";
-            map.Allocate = true;
+            map.IsHorizontal = true;
 
             map.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
 

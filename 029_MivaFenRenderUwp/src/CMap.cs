@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
   {
     private string name;
     private CMap useCMap;
-    private bool colorInitialized;
+    private bool isHorizontal;
     private List<CodespaceRange> codespaceRanges;
     private List<CMapRange> ranges;
     private List<ushort> values;
@@ -39,10 +39,10 @@ namespace MivaFen.Render.Uwp
       set { useCMap = value; }
     }
 
-    internal bool Allocate
+    internal bool IsHorizontal
     {
-      get { return colorInitialized; }
-      set { colorInitialized = value; }
+      get { return isHorizontal; }
+      set { isHorizontal = value; }
     }
 
     internal List<CodespaceRange> CodespaceRanges
@@ -347,7 +347,7 @@ namespace MivaFen.Render.Uwp
       CMap pane = new CMap();
 
       pane.Name = "Identity-" + ((horizontal == false) ? "V" : "H");
-      pane.Allocate = horizontal;
+      pane.IsHorizontal = horizontal;
       pane.CodespaceRanges.Add(new CodespaceRange((ushort)byteCount, 0, 0xFFFF));
 
       pane.AddCidRange(0, 0xFFFF, 0);
@@ -361,7 +361,7 @@ namespace MivaFen.Render.Uwp
     {
       CMap tableMap = new CMap();
 
-      tableMap.Allocate = true;
+      tableMap.IsHorizontal = true;
       byte[] buffer = new byte[0x4000];
 
       bool cidSequence = false;

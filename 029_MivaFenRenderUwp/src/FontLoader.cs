@@ -783,7 +783,7 @@ namespace MivaFen.Render.Uwp
 
             if (dataContext.Encoding == null) return null;
 
-            dataContext.IsHorizontal = dataContext.Encoding.Allocate;
+            dataContext.IsHorizontal = dataContext.Encoding.IsHorizontal;
 
             if (type == 0 || type == FontProgramType.colorInitialized)
             {
