@@ -1080,7 +1080,7 @@ namespace MivaFen.Render.Uwp
 				}
 				if (shadingDictionary != null)
 				{
-					shading = GraphicShading.UnregisterStub(shadingDictionary, threadCount);
+					shading = GraphicShading.CreateFromCosShading(shadingDictionary, threadCount);
 				}
 			}
 			if (shading != null)

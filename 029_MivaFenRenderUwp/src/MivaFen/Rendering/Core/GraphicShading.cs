@@ -232,7 +232,7 @@ namespace MivaFen.Rendering.Core
 		/// Returns null when the dictionary has no colour space or when a function array does not
 		/// have one entry per colour component.
 		/// </summary>
-		internal static GraphicShading UnregisterStub(PdfCosDictionary cosShading, int colorSpaceOptions)
+		internal static GraphicShading CreateFromCosShading(PdfCosDictionary cosShading, int colorSpaceOptions)
 		{
 			List<PdfFunction> list = new List<PdfFunction>();
 			GraphicShading graphicShading = new GraphicShading(cosShading);
