@@ -1024,7 +1024,7 @@ namespace MivaFen.Render.Uwp
 			PdfCosDictionary softMask = extGState[PdfNames.SMask] as PdfCosDictionary;
 			if (softMask != null)
 			{
-				(state as PdfRenderingGraphicsState).SoftMask = GraphicSoftMask.RemoveProject(softMask, threadCount);
+				(state as PdfRenderingGraphicsState).SoftMask = GraphicSoftMask.CreateFromCosDictionary(softMask, threadCount);
 			}
 			else
 			{

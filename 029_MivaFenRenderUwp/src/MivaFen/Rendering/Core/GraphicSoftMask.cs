@@ -101,7 +101,7 @@ namespace MivaFen.Rendering.Core
         /// Builds a soft mask from a soft-mask dictionary, or returns null when its G entry is not
         /// a stream; surfaceCount sizes the per-surface surface and bounds arrays.
         /// </summary>
-        internal static GraphicSoftMask RemoveProject(PdfCosDictionary dictionary, int surfaceCount)
+        internal static GraphicSoftMask CreateFromCosDictionary(PdfCosDictionary dictionary, int surfaceCount)
         {
             GraphicSoftMask softMask = null;
 
