@@ -40,7 +40,7 @@ namespace MivaFen.Render.Uwp
 
         internal void SetClip(IMaskRenderingSurface surface, BoundingBox bounds, bool accumulate)
         {
-            bool flag2 = true;
+            bool needsUpdate = true;
             // When both the previous and the new clip carry this flag, the new mask is unioned
             // into the current one instead of narrowing the bounds.
             if (this.accumulateClip && accumulate)
@@ -69,14 +69,14 @@ namespace MivaFen.Render.Uwp
                 {
                     this.mask = this.mask.Extract(this.clipBounds);
                     this.maskBounds = this.clipBounds;
-                    flag2 = false;
+                    needsUpdate = false;
                 }
             }
 
             // Recorded after the branch so the next call compares against this call's flag, not
             // the one before it.
             this.accumulateClip = accumulate;
-            if (flag2)
+            if (needsUpdate)
             {
                 UpdateMask();
             }
@@ -88,9 +88,9 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal void SetSoftMask(IMaskRenderingSurface surface)
         {
-            bool flag = (this.softMask != null) || (surface != null);
+            bool needsUpdate = (this.softMask != null) || (surface != null);
             this.softMask = surface;
-            if (flag)
+            if (needsUpdate)
             {
                 UpdateMask();
             }
