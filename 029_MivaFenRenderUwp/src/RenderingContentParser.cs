@@ -254,8 +254,8 @@ namespace MivaFen.Render.Uwp
 				{
 					// BMC has no layer of its own. It inherits the current level's visibility so
 					// that its EMC pops a value that pairs with it.
-					bool flag2 = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
-					visibilityStack.Push(flag2);
+					bool flag = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
+					visibilityStack.Push(flag);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.EndMarkedContent && layerRenderTarget != PdfLayerRenderTarget.AllContent)
@@ -302,11 +302,11 @@ namespace MivaFen.Render.Uwp
 					{
 						throw new PdfInvalidPageContentException("Invalid page content. Too many restore graphics state operations");
 					}
-					PdfRenderingError error2 = new PdfRenderingError(pageIndex, PdfRenderingErrorType.TooManyGraphicsStateRestores, "Invalid page content. Too many restore graphics state operations");
-					errors.Add(error2);
+					PdfRenderingError error = new PdfRenderingError(pageIndex, PdfRenderingErrorType.TooManyGraphicsStateRestores, "Invalid page content. Too many restore graphics state operations");
+					errors.Add(error);
 					if (errorHandling == PdfRenderingErrorHandling.IgnorePageContentErrors || errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors)
 					{
-						throw new PdfInvalidPageContentException(error2.Message);
+						throw new PdfInvalidPageContentException(error.Message);
 					}
 				}
 			}
@@ -322,8 +322,8 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetFillColorSpace)
 			{
-				PdfCosName colorSpaceName2 = objectOperands[0] as PdfCosName;
-				SetFillColorSpace(colorSpaceName2);
+				PdfCosName colorSpaceName = objectOperands[0] as PdfCosName;
+				SetFillColorSpace(colorSpaceName);
 			}
 			else if (op == PdfContentStreamOperatorType.SetStrokeColor)
 			{
@@ -337,12 +337,12 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetStrokeColorN)
 			{
-				PdfGraphicsState state2 = graphicsState.Peek();
-				if (state2.StrokeColorSpace != null)
+				PdfGraphicsState state = graphicsState.Peek();
+				if (state.StrokeColorSpace != null)
 				{
-					if (state2.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)
+					if (state.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)
 					{
-						state2.StrokeColorSpaceID = objectOperands[0].ToString();
+						state.StrokeColorSpaceID = objectOperands[0].ToString();
 						PdfCosDictionary pattern = (context as PdfContentStreamContainer).GetPatternResource(objectOperands[0] as PdfCosName);
 						if (pattern != null)
 						{
@@ -356,68 +356,68 @@ namespace MivaFen.Render.Uwp
 								// underlying space.
 								if ((int)pattern.GetKeyValueAsNumber(PdfNames.PaintType, 1d) == 2)
 								{
-									double[] array2 = new double[4];
-									Array.Copy(doubleOperands, 1, array2, 0, array2.Length);
-									state2.StrokeColor = array2;
+									double[] array = new double[4];
+									Array.Copy(doubleOperands, 1, array, 0, array.Length);
+									state.StrokeColor = array;
 								}
-								setTilingPattern.Invoke(pattern, state2 as PdfRenderingGraphicsState, true, ancestors);
+								setTilingPattern.Invoke(pattern, state as PdfRenderingGraphicsState, true, ancestors);
 							}
 							else if (patternType == 2)
 							{
-								(state2 as PdfRenderingGraphicsState).StrokePattern = new GraphicPattern();
-								(state2 as PdfRenderingGraphicsState).StrokePattern.Shading = GetShading(state2, pattern);
+								(state as PdfRenderingGraphicsState).StrokePattern = new GraphicPattern();
+								(state as PdfRenderingGraphicsState).StrokePattern.Shading = GetShading(state, pattern);
 							}
 						}
 					}
 					else
 					{
-						double[] array3 = new double[state2.StrokeColorSpace.ColorComponentCount];
-						Array.Copy(doubleOperands, 1, array3, 0, array3.Length);
-						state2.StrokeColor = array3;
+						double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
+						Array.Copy(doubleOperands, 1, array, 0, array.Length);
+						state.StrokeColor = array;
 					}
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.SetFillColor)
 			{
-				PdfGraphicsState state3 = graphicsState.Peek();
-				double[] array4 = new double[state3.FillColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array4, 0, array4.Length);
-				state3.FillColor = array4;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.FillColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetFillColorN)
 			{
-				PdfGraphicsState state4 = graphicsState.Peek();
-				if (state4.FillColorSpace != null)
+				PdfGraphicsState state = graphicsState.Peek();
+				if (state.FillColorSpace != null)
 				{
-					if (state4.FillColorSpace.Type == PdfColorSpaceType.Pattern)
+					if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
 					{
-						state4.FillColorSpaceID = objectOperands[0].ToString();
-						PdfCosDictionary pattern2 = (context as PdfContentStreamContainer).GetPatternResource(objectOperands[0] as PdfCosName);
-						if (pattern2 != null)
+						state.FillColorSpaceID = objectOperands[0].ToString();
+						PdfCosDictionary pattern = (context as PdfContentStreamContainer).GetPatternResource(objectOperands[0] as PdfCosName);
+						if (pattern != null)
 						{
-							int patternType2 = (int)pattern2.GetKeyValueAsNumber(PdfNames.PatternType, 0d);
-							if (patternType2 == 1)
+							int patternType = (int)pattern.GetKeyValueAsNumber(PdfNames.PatternType, 0d);
+							if (patternType == 1)
 							{
-								if ((int)pattern2.GetKeyValueAsNumber(PdfNames.PaintType, 1d) == 2)
+								if ((int)pattern.GetKeyValueAsNumber(PdfNames.PaintType, 1d) == 2)
 								{
-									double[] array5 = new double[4];
-									Array.Copy(doubleOperands, 1, array5, 0, array5.Length);
-									state4.FillColor = array5;
+									double[] array = new double[4];
+									Array.Copy(doubleOperands, 1, array, 0, array.Length);
+									state.FillColor = array;
 								}
-								setTilingPattern.Invoke(pattern2, state4 as PdfRenderingGraphicsState, false, ancestors);
+								setTilingPattern.Invoke(pattern, state as PdfRenderingGraphicsState, false, ancestors);
 							}
-							else if (patternType2 == 2)
+							else if (patternType == 2)
 							{
-								(state4 as PdfRenderingGraphicsState).FillPattern = new GraphicPattern();
-								(state4 as PdfRenderingGraphicsState).FillPattern.Shading = GetShading(state4, pattern2);
+								(state as PdfRenderingGraphicsState).FillPattern = new GraphicPattern();
+								(state as PdfRenderingGraphicsState).FillPattern.Shading = GetShading(state, pattern);
 							}
 						}
 					}
 					else
 					{
-						double[] array6 = new double[state4.FillColorSpace.ColorComponentCount];
-						Array.Copy(doubleOperands, 1, array6, 0, array6.Length);
-						state4.FillColor = array6;
+						double[] array = new double[state.FillColorSpace.ColorComponentCount];
+						Array.Copy(doubleOperands, 1, array, 0, array.Length);
+						state.FillColor = array;
 					}
 				}
 			}
@@ -426,50 +426,50 @@ namespace MivaFen.Render.Uwp
 				// RG, K and G first switch the stroke space, so the component count below is 3, 4
 				// or 1 respectively.
 				SetStrokeColorSpace(PdfNames.DeviceRGB);
-				PdfGraphicsState state5 = graphicsState.Peek();
-				double[] array7 = new double[state5.StrokeColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array7, 0, array7.Length);
-				state5.StrokeColor = array7;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.StrokeColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetRgbFill)
 			{
 				SetFillColorSpace(PdfNames.DeviceRGB);
-				PdfGraphicsState state6 = graphicsState.Peek();
-				double[] array8 = new double[state6.FillColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array8, 0, array8.Length);
-				state6.FillColor = array8;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.FillColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetCmykStroke)
 			{
 				SetStrokeColorSpace(PdfNames.DeviceCMYK);
-				PdfGraphicsState state7 = graphicsState.Peek();
-				double[] array9 = new double[state7.StrokeColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array9, 0, array9.Length);
-				state7.StrokeColor = array9;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.StrokeColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetCmykFill)
 			{
 				SetFillColorSpace(PdfNames.DeviceCMYK);
-				PdfGraphicsState state8 = graphicsState.Peek();
-				double[] array10 = new double[state8.FillColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array10, 0, array10.Length);
-				state8.FillColor = array10;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.FillColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetGrayStroke)
 			{
 				SetStrokeColorSpace(PdfNames.DeviceGray);
-				PdfGraphicsState state9 = graphicsState.Peek();
-				double[] array11 = new double[state9.StrokeColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array11, 0, array11.Length);
-				state9.StrokeColor = array11;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.StrokeColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.SetGrayFill)
 			{
 				SetFillColorSpace(PdfNames.DeviceGray);
-				PdfGraphicsState state10 = graphicsState.Peek();
-				double[] array12 = new double[state10.FillColorSpace.ColorComponentCount];
-				Array.Copy(doubleOperands, 1, array12, 0, array12.Length);
-				state10.FillColor = array12;
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.FillColor = array;
 			}
 			else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
 			{
@@ -542,9 +542,9 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.SetLineDashPattern)
 			{
-				PdfGraphicsState state11 = graphicsState.Peek();
-				state11.DashPhase = doubleOperands[1];
-				state11.DashPattern = CosArrayConverter.ToDoubleArray(objectOperands[0] as PdfCosArray);
+				PdfGraphicsState state = graphicsState.Peek();
+				state.DashPhase = doubleOperands[1];
+				state.DashPattern = CosArrayConverter.ToDoubleArray(objectOperands[0] as PdfCosArray);
 			}
 			else if (op == PdfContentStreamOperatorType.Stroke)
 			{
@@ -868,20 +868,20 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
-				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
-				if (textState2.TextMaskGlyphsOutline != null)
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
+				if (textState.TextMaskGlyphsOutline != null)
 				{
-					clipPath.Invoke(textState2.TextMaskGlyphsOutline, textState2, PdfFillMode.NonZeroWinding, true);
-					textState2.TextMaskGlyphsOutline = null;
+					clipPath.Invoke(textState.TextMaskGlyphsOutline, textState, PdfFillMode.NonZeroWinding, true);
+					textState.TextMaskGlyphsOutline = null;
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextMatrix)
 			{
 				PdfMatrix textMatrix = new PdfMatrix(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
-				PdfRenderingGraphicsState textState3 = (PdfRenderingGraphicsState)graphicsState.Peek();
-				textState3.Tm = textMatrix;
-				textState3.Tlm = textMatrix;
-				textState3.CumulativeMatrix = new PdfMatrix(textMatrix);
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState.Tm = textMatrix;
+				textState.Tlm = textMatrix;
+				textState.CumulativeMatrix = new PdfMatrix(textMatrix);
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextRendering)
 			{
@@ -910,38 +910,38 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.MoveTextPosition)
 			{
-				PdfRenderingGraphicsState textState4 = (PdfRenderingGraphicsState)graphicsState.Peek();
-				textState4.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
-				textState4.Tm = new PdfMatrix(textState4.Tlm);
-				textState4.CumulativeMatrix = new PdfMatrix(textState4.Tlm);
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
+				textState.Tm = new PdfMatrix(textState.Tlm);
+				textState.CumulativeMatrix = new PdfMatrix(textState.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.MoveTextPositionSetLeading)
 			{
-				PdfRenderingGraphicsState textState5 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// TD also sets the leading to minus its y operand. For example, 0 -14 TD leaves
 				// the leading at 14.
-				textState5.TextLeading = -doubleOperands[2];
-				textState5.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
-				textState5.Tm = new PdfMatrix(textState5.Tlm);
-				textState5.CumulativeMatrix = new PdfMatrix(textState5.Tlm);
+				textState.TextLeading = -doubleOperands[2];
+				textState.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
+				textState.Tm = new PdfMatrix(textState.Tlm);
+				textState.CumulativeMatrix = new PdfMatrix(textState.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.MoveStartNextTextLine)
 			{
-				PdfRenderingGraphicsState textState6 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// T* moves down by the current leading, starting from the start of the line.
-				textState6.Tlm.Translate(0.0, -textState6.TextLeading);
-				textState6.Tm = new PdfMatrix(textState6.Tlm);
-				textState6.CumulativeMatrix = new PdfMatrix(textState6.Tlm);
+				textState.Tlm.Translate(0.0, -textState.TextLeading);
+				textState.Tm = new PdfMatrix(textState.Tlm);
+				textState.CumulativeMatrix = new PdfMatrix(textState.Tlm);
 			}
 			else if (op == PdfContentStreamOperatorType.SetTextFontAndSize)
 			{
 				PdfCosName fontName = objectOperands[0] as PdfCosName;
 				double fontSize = doubleOperands[1];
-				PdfRenderingGraphicsState textState7 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// The font is resolved before the size is stored. A font that cannot be resolved
 				// leaves Font null, and text shows then do nothing.
-				textState7.Font = LoadFont(textState7, fontName);
-				textState7.FontSize = fontSize;
+				textState.Font = LoadFont(textState, fontName);
+				textState.FontSize = fontSize;
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2)
 			{
@@ -949,42 +949,42 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText3)
 			{
-				PdfRenderingGraphicsState textState8 = (PdfRenderingGraphicsState)graphicsState.Peek();
-				textState8.Tlm.Translate(0.0, -textState8.TextLeading);
-				textState8.Tm = new PdfMatrix(textState8.Tlm);
-				textState8.CumulativeMatrix = new PdfMatrix(textState8.Tlm);
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState.Tlm.Translate(0.0, -textState.TextLeading);
+				textState.Tm = new PdfMatrix(textState.Tlm);
+				textState.CumulativeMatrix = new PdfMatrix(textState.Tlm);
 				ShowText(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText4)
 			{
-				PdfRenderingGraphicsState textState9 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// The " operator sets word spacing and then character spacing before moving to
 				// the next line and showing the string.
-				textState9.WordSpacing = doubleOperands[1];
-				textState9.CharacterSpacing = doubleOperands[2];
-				textState9.Tlm.Translate(0.0, -textState9.TextLeading);
-				textState9.Tm = new PdfMatrix(textState9.Tlm);
-				textState9.CumulativeMatrix = new PdfMatrix(textState9.Tlm);
+				textState.WordSpacing = doubleOperands[1];
+				textState.CharacterSpacing = doubleOperands[2];
+				textState.Tlm.Translate(0.0, -textState.TextLeading);
+				textState.Tm = new PdfMatrix(textState.Tlm);
+				textState.CumulativeMatrix = new PdfMatrix(textState.Tlm);
 				ShowText(objectOperands[0]);
 			}
 			else if (!Enum.IsDefined(typeof(PdfContentStreamOperatorType), op))
 			{
-				string text2 = "Invalid token in page content stream";
+				string text = "Invalid token in page content stream";
 				switch (errorHandling)
 				{
 				case PdfRenderingErrorHandling.ThrowException:
 				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
-					throw new PdfInvalidPageContentException(text2);
+					throw new PdfInvalidPageContentException(text);
 				case PdfRenderingErrorHandling.IgnorePageContentErrors:
 				case PdfRenderingErrorHandling.IgnoreAllErrors:
 				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
 				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
 				{
-					PdfRenderingError tokenError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.InvalidPageContentToken, text2);
+					PdfRenderingError tokenError = new PdfRenderingError(pageIndex, PdfRenderingErrorType.InvalidPageContentToken, text);
 					errors.Add(tokenError);
 					if (errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors || errorHandling == PdfRenderingErrorHandling.IgnorePageContentErrors)
 					{
-						throw new PdfInvalidPageContentException(text2);
+						throw new PdfInvalidPageContentException(text);
 					}
 					break;
 				}
