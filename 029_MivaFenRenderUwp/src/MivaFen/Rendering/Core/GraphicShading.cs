@@ -15,7 +15,7 @@ namespace MivaFen.Rendering.Core
 
 		private int type;
 
-		internal const int colorInitialized = 32;
+		internal const int MaxColorComponents = 32;
 
 		private double[] bbox;
 
@@ -53,7 +53,7 @@ namespace MivaFen.Rendering.Core
 			function = new double[256][];
 			for (int i = 0; i < function.Length; i++)
 			{
-				function[i] = new double[colorInitialized];
+				function[i] = new double[MaxColorComponents];
 			}
 			extend = new bool[2];
 			type = 2;
