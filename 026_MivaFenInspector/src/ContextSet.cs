@@ -301,9 +301,9 @@ namespace MivaFen.Inspector
 
             this.manageManager = new byte[PaneManagerContextEditor.SaveLine(1685567)];
 
-            MivaFen.NetCore.ActionLayout util = new MivaFen.NetCore.ActionLayout();
-            util.UnregisterNode(PaneManagerContextEditor.SaveLine(1685571) != 0, pathSkin);
-            util.UpdateTreeNode(input, PaneManagerContextEditor.SaveLine(1685575), this.manageManager, PaneManagerContextEditor.SaveLine(1685579));
+            MivaFen.NetCore.AesEcbCipher util = new MivaFen.NetCore.AesEcbCipher();
+            util.Initialize(PaneManagerContextEditor.SaveLine(1685571) != 0, pathSkin);
+            util.TransformBlock(input, PaneManagerContextEditor.SaveLine(1685575), this.manageManager, PaneManagerContextEditor.SaveLine(1685579));
         }
 
         /// <summary>
@@ -643,9 +643,9 @@ namespace MivaFen.Inspector
             keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686439), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686443));
             keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686447), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686451));
 
-            MivaFen.NetCore.ActionLayout util = new MivaFen.NetCore.ActionLayout();
-            util.UnregisterNode(PaneManagerContextEditor.SaveLine(1686455) != 0, this.typeBitmap);
-            util.UpdateTreeNode(facadeValidator, PaneManagerContextEditor.SaveLine(1686459), textBuffer, PaneManagerContextEditor.SaveLine(1686463));
+            MivaFen.NetCore.AesEcbCipher util = new MivaFen.NetCore.AesEcbCipher();
+            util.Initialize(PaneManagerContextEditor.SaveLine(1686455) != 0, this.typeBitmap);
+            util.TransformBlock(facadeValidator, PaneManagerContextEditor.SaveLine(1686459), textBuffer, PaneManagerContextEditor.SaveLine(1686463));
         }
 
         /// <summary>

@@ -265,9 +265,9 @@ namespace MivaFen.Core.Security
             FillRandomBytes(permsBlock, 12, permsBlock.Length - 12);
 
             perms = new byte[16];
-            ActionLayout permsCipher = new ActionLayout();
-            permsCipher.UnregisterNode(true, hashEncryptionKey);
-            permsCipher.UpdateTreeNode(permsBlock, 0, perms, 0);
+            AesEcbCipher permsCipher = new AesEcbCipher();
+            permsCipher.Initialize(true, hashEncryptionKey);
+            permsCipher.TransformBlock(permsBlock, 0, perms, 0);
         }
 
         /// <summary>
@@ -340,10 +340,10 @@ namespace MivaFen.Core.Security
             keyCipher.InsertRegistry(encryptedKey, 0, encryptionKey, 0);
             keyCipher.InsertRegistry(encryptedKey, 16, encryptionKey, 16);
 
-            ActionLayout permsCipher = new ActionLayout();
-            permsCipher.UnregisterNode(false, encryptionKey);
+            AesEcbCipher permsCipher = new AesEcbCipher();
+            permsCipher.Initialize(false, encryptionKey);
             // The decrypted permissions are not checked against anything here.
-            permsCipher.UpdateTreeNode(permsValue, 0, decryptedPerms, 0);
+            permsCipher.TransformBlock(permsValue, 0, decryptedPerms, 0);
         }
 
         #endregion Security Settings

@@ -6,11 +6,11 @@ namespace MivaFen.NetCore
     /// AES in ECB mode without padding, one 16-byte block per call (the /Perms entry of 256-bit
     /// encryption).
     /// </summary>
-    internal class ActionLayout
+    internal class AesEcbCipher
     {
         private ICryptoTransform transform;
 
-        internal void UnregisterNode(bool encrypt, byte[] key)
+        internal void Initialize(bool encrypt, byte[] key)
         {
             using (Aes aes = Aes.Create())
             {
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal void UpdateTreeNode(byte[] input, int inputOffset, byte[] output, int outputOffset)
+        internal void TransformBlock(byte[] input, int inputOffset, byte[] output, int outputOffset)
         {
             transform.TransformBlock(input, inputOffset, 16, output, outputOffset);
         }
