@@ -95,7 +95,7 @@ namespace MivaFen.Graphics
 			if (fontStream != null)
 			{
 				lengths = new int[3];
-				PdfBlockStream charsStream = MivaFen.NetCore.ActionToken.ReducePage(fontStream, out lengths);
+				PdfBlockStream charsStream = MivaFen.NetCore.PfbReader.ReadSegments(fontStream, out lengths);
 				PdfCosStream fontDescriptorStream = new PdfCosStream();
 				fontDescriptorStream.InternalStream = MivaFen.NetCore.StreamFilters.FlateEncode(charsStream);
 				charsStream.Dispose();

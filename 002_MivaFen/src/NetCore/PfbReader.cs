@@ -4,13 +4,13 @@ using MivaFen.Core;
 
 namespace MivaFen.NetCore
 {
-	internal class ActionToken
+	internal class PfbReader
 	{
-		public ActionToken()
+		public PfbReader()
 		{
 		}
 
-		internal static PdfBlockStream ReducePage(Stream pfbStream, out int[] sectionLengths)
+		internal static PdfBlockStream ReadSegments(Stream pfbStream, out int[] sectionLengths)
 		{
 			int streamLength = (int)pfbStream.Length;
 			int intValue = 0;
