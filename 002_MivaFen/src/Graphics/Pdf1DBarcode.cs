@@ -21,7 +21,7 @@ namespace MivaFen.Graphics
 			startSymbol = (char) 0;
 			stopSymbol = (char) 0;
 			allowedSymbols = "";
-			containerInitialized = new Dictionary<char, MivaFen.NetCore.AspectProvider>();
+			containerInitialized = new Dictionary<char, MivaFen.NetCore.BarcodeCharacter>();
 			barWidthReduction = 0;
 			// Called last so subclass Initialize sees the defaults above and can override them; it
 			// runs before any subclass constructor body.
@@ -175,9 +175,9 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal Dictionary<char, MivaFen.NetCore.AspectProvider> containerInitialized;
+		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> containerInitialized;
 
-		internal Dictionary<char, MivaFen.NetCore.AspectProvider> ProcessGroup
+		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> ProcessGroup
 		{
 			get
 			{
@@ -322,27 +322,27 @@ namespace MivaFen.Graphics
 		{
 			// Throws KeyNotFoundException for a symbol with no pattern, so every encoded
 			// character, start, stop and check symbol included, must be in the table.
-			MivaFen.NetCore.AspectProvider pattern = containerInitialized[symbol];
+			MivaFen.NetCore.BarcodeCharacter pattern = containerInitialized[symbol];
 			double actualLeft = symbolLeft;
 			// Drawing happens at the barcode's own left offset, but the returned width excludes
 			// it.
 			symbolLeft = left + symbolLeft;
 			if (pattern != null)
 			{
-				for (int i = 0; i < pattern.InsertPath.Length; i++)
+				for (int i = 0; i < pattern.Bars.Length; i++)
 				{
 					if (i % 2 == 0)
 					{
 						// Even slots are bars. Each bar is narrowed by barWidthReduction and
 						// centred in its slot; a bar the reduction would make empty or negative is
 						// skipped, while the advance stays at full width.
-						if ((pattern.InsertPath[i] * barWidth - barWidthReduction) > 0)
+						if ((pattern.Bars[i] * barWidth - barWidthReduction) > 0)
 						{
-							nextSession.SelectStore(symbolLeft + barWidthReduction / 2, top, pattern.InsertPath[i] * barWidth - barWidthReduction, height, barColor);
+							nextSession.SelectStore(symbolLeft + barWidthReduction / 2, top, pattern.Bars[i] * barWidth - barWidthReduction, height, barColor);
 						}
 					}
 
-					symbolLeft += pattern.InsertPath[i] * barWidth;
+					symbolLeft += pattern.Bars[i] * barWidth;
 				}
 			}
 
@@ -354,7 +354,7 @@ namespace MivaFen.Graphics
 			double symbolWidth = 0;
 			if (containerInitialized.ContainsKey(symbol))
 			{
-				symbolWidth = containerInitialized[symbol].SelectStore(1);
+				symbolWidth = containerInitialized[symbol].GetWidth(1);
 			}
 
 			return symbolWidth;
@@ -385,11 +385,11 @@ namespace MivaFen.Graphics
 		/// </summary>
 		protected char GetSymbolByValue(int checkValue)
 		{
-			foreach (KeyValuePair<char, MivaFen.NetCore.AspectProvider> pair in containerInitialized)
+			foreach (KeyValuePair<char, MivaFen.NetCore.BarcodeCharacter> pair in containerInitialized)
 			{
-				if (pair.Value.CloseNode == checkValue)
+				if (pair.Value.Value == checkValue)
 				{
-					return pair.Value.AttachToolbar;
+					return pair.Value.Character;
 				}
 			}
 			

@@ -14,20 +14,20 @@ namespace MivaFen.Graphics
 			// Checksum is on by default for this symbology.
 			enableCheckSum = true;
 		
-			containerInitialized['0'] = new MivaFen.NetCore.AspectProvider('0', 0, new byte[]{1, 1, 1, 1, 2});
-			containerInitialized['1'] = new MivaFen.NetCore.AspectProvider('1', 1, new byte[]{2, 1, 1, 1, 2});
-			containerInitialized['2'] = new MivaFen.NetCore.AspectProvider('2', 2, new byte[]{1, 2, 1, 1, 2});
-			containerInitialized['3'] = new MivaFen.NetCore.AspectProvider('3', 3, new byte[]{2, 2, 1, 1, 1});
-			containerInitialized['4'] = new MivaFen.NetCore.AspectProvider('4', 4, new byte[]{1, 1, 2, 1, 2});
-			containerInitialized['5'] = new MivaFen.NetCore.AspectProvider('5', 5, new byte[]{2, 1, 2, 1, 1});
-			containerInitialized['6'] = new MivaFen.NetCore.AspectProvider('6', 6, new byte[]{1, 2, 2, 1, 1});
-			containerInitialized['7'] = new MivaFen.NetCore.AspectProvider('7', 7, new byte[]{1, 1, 1, 2, 2});
-			containerInitialized['8'] = new MivaFen.NetCore.AspectProvider('8', 8, new byte[]{2, 1, 1, 2, 1});
-			containerInitialized['9'] = new MivaFen.NetCore.AspectProvider('9', 9, new byte[]{2, 1, 1, 1, 1});
-			containerInitialized['-'] = new MivaFen.NetCore.AspectProvider('-', 10, new byte[]{1, 1, 2, 1, 1});
+			containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]{1, 1, 1, 1, 2});
+			containerInitialized['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]{2, 1, 1, 1, 2});
+			containerInitialized['2'] = new MivaFen.NetCore.BarcodeCharacter('2', 2, new byte[]{1, 2, 1, 1, 2});
+			containerInitialized['3'] = new MivaFen.NetCore.BarcodeCharacter('3', 3, new byte[]{2, 2, 1, 1, 1});
+			containerInitialized['4'] = new MivaFen.NetCore.BarcodeCharacter('4', 4, new byte[]{1, 1, 2, 1, 2});
+			containerInitialized['5'] = new MivaFen.NetCore.BarcodeCharacter('5', 5, new byte[]{2, 1, 2, 1, 1});
+			containerInitialized['6'] = new MivaFen.NetCore.BarcodeCharacter('6', 6, new byte[]{1, 2, 2, 1, 1});
+			containerInitialized['7'] = new MivaFen.NetCore.BarcodeCharacter('7', 7, new byte[]{1, 1, 1, 2, 2});
+			containerInitialized['8'] = new MivaFen.NetCore.BarcodeCharacter('8', 8, new byte[]{2, 1, 1, 2, 1});
+			containerInitialized['9'] = new MivaFen.NetCore.BarcodeCharacter('9', 9, new byte[]{2, 1, 1, 1, 1});
+			containerInitialized['-'] = new MivaFen.NetCore.BarcodeCharacter('-', 10, new byte[]{1, 1, 2, 1, 1});
 			// Start/stop carries value 0 like '0'; GetSymbolByValue could return either for 0,
 			// depending on dictionary order.
-			containerInitialized['*'] = new MivaFen.NetCore.AspectProvider('*', 0, new byte[]{1, 1, 2, 2, 1});
+			containerInitialized['*'] = new MivaFen.NetCore.BarcodeCharacter('*', 0, new byte[]{1, 1, 2, 2, 1});
 		}
 
 		protected internal override char[] GetCheckSumSymbols()
@@ -41,7 +41,7 @@ namespace MivaFen.Graphics
 
 				int dataLength = calcData.Length;
 				int i;
-				MivaFen.NetCore.AspectProvider pattern;
+				MivaFen.NetCore.BarcodeCharacter pattern;
 				for (i = 0; i < dataLength; i++)
 				{
 					// Weights run 1..10 from the rightmost character and repeat: the 11th from the
@@ -55,7 +55,7 @@ namespace MivaFen.Graphics
 					pattern = containerInitialized[calcData[i]];
 					if (pattern != null)
 					{
-						checkValue += pattern.CloseNode * weight;
+						checkValue += pattern.Value * weight;
 					}
 				}
 
@@ -75,7 +75,7 @@ namespace MivaFen.Graphics
 					checkValue = 0;
 					dataLength = calcData.Length;
 					int j;
-					MivaFen.NetCore.AspectProvider pattern2;
+					MivaFen.NetCore.BarcodeCharacter pattern2;
 					for (j = 0; j < dataLength; j++)
 					{
 						int weight2 = (dataLength - j) % 9;
@@ -87,7 +87,7 @@ namespace MivaFen.Graphics
 						pattern2 = containerInitialized[calcData[j]];
 						if (pattern2 != null)
 						{
-							checkValue += pattern2.CloseNode * weight2;
+							checkValue += pattern2.Value * weight2;
 						}
 					}
 

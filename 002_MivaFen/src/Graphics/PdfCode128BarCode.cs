@@ -54,12 +54,12 @@ namespace MivaFen.Graphics
 			if (enableCheckSum)
 			{
 				string transformedData = GetDataToEncode(data);
-				int checkSum = containerInitialized[startSymbol].CloseNode;
+				int checkSum = containerInitialized[startSymbol].Value;
 				for (int i = 0; i < transformedData.Length; i++)
 				{
 					if (containerInitialized.ContainsKey(transformedData[i]))
 					{
-						checkSum += containerInitialized[transformedData[i]].CloseNode * (i + 1);
+						checkSum += containerInitialized[transformedData[i]].Value * (i + 1);
 					}
 				}
 				// Example: start value 104 with symbols 33 and 34 gives 104 + 33×1 + 34×2 = 205.
@@ -89,7 +89,7 @@ namespace MivaFen.Graphics
 		protected override string GetDataToEncode(string originalData)
 		{
 			int checkSum = 0;
-			MivaFen.NetCore.AspectProvider aspectProvider = null;
+			MivaFen.NetCore.BarcodeCharacter aspectProvider = null;
 
 			PdfCode128ABarcode aBarcode = new PdfCode128ABarcode();
 			PdfCode128BBarcode bBarCode = new PdfCode128BBarcode();
@@ -125,7 +125,7 @@ namespace MivaFen.Graphics
 					containerInitialized[originalData[0]] = aBarcode.ProcessGroup[originalData[0]];
 
 					aspectProvider = aBarcode.ProcessGroup[originalData[0]];
-					checkSum = (checkSum + aspectProvider.CloseNode) % 103;
+					checkSum = (checkSum + aspectProvider.Value) % 103;
 					char symbol = aBarcode.GetSymbolByValue(checkSum);
 					// The check value is remapped to a free key so that it cannot collide with the
 					// data character's own key.
@@ -145,7 +145,7 @@ namespace MivaFen.Graphics
 					containerInitialized[originalData[0]] = bBarCode.ProcessGroup[originalData[0]];
 
 					aspectProvider = bBarCode.ProcessGroup[originalData[0]];
-					checkSum = (checkSum + aspectProvider.CloseNode) % 103;
+					checkSum = (checkSum + aspectProvider.Value) % 103;
 					char symbol = bBarCode.GetSymbolByValue(checkSum);
 					char symbol1 = GetUniqueSymbol((char)checkSum);
 					checkSumOffset = symbol1 - checkSum;
@@ -178,7 +178,7 @@ namespace MivaFen.Graphics
 				startPos += 2;
 
 				aspectProvider = cBarCode.ProcessGroup[printChar];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
 			else if (bBarCode.JoinAspect.IndexOf(originalData[0]) != -1 && bBarCode.JoinAspect.IndexOf(originalData[1]) != -1)
@@ -198,10 +198,10 @@ namespace MivaFen.Graphics
 				startPos += 2;
 
 				aspectProvider = bBarCode.ProcessGroup[originalData[0]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 				aspectProvider = bBarCode.ProcessGroup[originalData[1]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
 			else if (aBarcode.JoinAspect.IndexOf(originalData[0]) != -1 && aBarcode.JoinAspect.IndexOf(originalData[1]) != -1)
@@ -221,10 +221,10 @@ namespace MivaFen.Graphics
 				startPos += 2;
 
 				aspectProvider = aBarcode.ProcessGroup[originalData[0]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 				aspectProvider = aBarcode.ProcessGroup[originalData[1]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
 			else if (bBarCode.JoinAspect.IndexOf(originalData[0]) != -1)
@@ -242,7 +242,7 @@ namespace MivaFen.Graphics
 				startPos++;
 
 				aspectProvider = bBarCode.ProcessGroup[originalData[0]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
 			else
@@ -259,7 +259,7 @@ namespace MivaFen.Graphics
 				startPos++;
 
 				aspectProvider = aBarcode.ProcessGroup[originalData[0]];
-				checkSum += aspectProvider.CloseNode * pos;
+				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
 
@@ -287,7 +287,7 @@ namespace MivaFen.Graphics
 						containerInitialized[PdfCode128ABarcode.codeCSymbol] = aBarcode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
 
 						aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
-						checkSum += aspectProvider.CloseNode * pos;
+						checkSum += aspectProvider.Value * pos;
 						pos++;
 
 						continue;
@@ -301,7 +301,7 @@ namespace MivaFen.Graphics
 							containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[startPos]];
 
 							aspectProvider = aBarcode.ProcessGroup[originalData[startPos]];
-							checkSum += aspectProvider.CloseNode * pos;
+							checkSum += aspectProvider.Value * pos;
 							pos++;
 							startPos++;
 						}
@@ -322,7 +322,7 @@ namespace MivaFen.Graphics
 										containerInitialized[PdfCode128ABarcode.codeBSymbol] = aBarcode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
 
 										aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
-										checkSum += aspectProvider.CloseNode * pos;
+										checkSum += aspectProvider.Value * pos;
 										pos++;
 
 										continue;
@@ -338,10 +338,10 @@ namespace MivaFen.Graphics
 								containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[startPos]];
 
 								aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 								aspectProvider = bBarCode.ProcessGroup[originalData[startPos]];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 
 								startPos++;
@@ -368,7 +368,7 @@ namespace MivaFen.Graphics
 						containerInitialized[PdfCode128ABarcode.codeCSymbol] = bBarCode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
 
 						aspectProvider = bBarCode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
-						checkSum += aspectProvider.CloseNode * pos;
+						checkSum += aspectProvider.Value * pos;
 						pos++;
 
 						continue;
@@ -382,7 +382,7 @@ namespace MivaFen.Graphics
 							containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[startPos]];
 
 							aspectProvider = bBarCode.ProcessGroup[originalData[startPos]];
-							checkSum += aspectProvider.CloseNode * pos;
+							checkSum += aspectProvider.Value * pos;
 							pos++;
 							startPos++;
 						}
@@ -399,7 +399,7 @@ namespace MivaFen.Graphics
 										containerInitialized[codeASymbol] = bBarCode.ProcessGroup[codeASymbol];
 
 										aspectProvider = bBarCode.ProcessGroup[codeASymbol];
-										checkSum += aspectProvider.CloseNode * pos;
+										checkSum += aspectProvider.Value * pos;
 										pos++;
 
 										continue;
@@ -412,10 +412,10 @@ namespace MivaFen.Graphics
 								containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[startPos]];
 
 								aspectProvider = bBarCode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 								aspectProvider = aBarcode.ProcessGroup[originalData[startPos]];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 
 								startPos++;
@@ -440,7 +440,7 @@ namespace MivaFen.Graphics
 							startPos += 2;
 
 							aspectProvider = cBarCode.ProcessGroup[printChar];
-							checkSum += aspectProvider.CloseNode * pos;
+							checkSum += aspectProvider.Value * pos;
 							pos++;
 
 							continue;
@@ -458,7 +458,7 @@ namespace MivaFen.Graphics
 								containerInitialized[PdfCode128ABarcode.codeBSymbol] = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
 
 								aspectProvider = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 
 								continue;
@@ -477,7 +477,7 @@ namespace MivaFen.Graphics
 								containerInitialized[codeASymbol] = cBarCode.ProcessGroup[codeASymbol];
 
 								aspectProvider = cBarCode.ProcessGroup[codeASymbol];
-								checkSum += aspectProvider.CloseNode * pos;
+								checkSum += aspectProvider.Value * pos;
 								pos++;
 
 								continue;
@@ -495,7 +495,7 @@ namespace MivaFen.Graphics
 						containerInitialized[PdfCode128ABarcode.codeBSymbol] = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
 
 						aspectProvider = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
-						checkSum += aspectProvider.CloseNode * pos;
+						checkSum += aspectProvider.Value * pos;
 						pos++;
 					}
 					else
@@ -506,7 +506,7 @@ namespace MivaFen.Graphics
 						containerInitialized[codeASymbol] = cBarCode.ProcessGroup[codeASymbol];
 
 						aspectProvider = cBarCode.ProcessGroup[codeASymbol];
-						checkSum += aspectProvider.CloseNode * pos;
+						checkSum += aspectProvider.Value * pos;
 						pos++;
 					}
 				}

@@ -43,115 +43,115 @@ namespace MivaFen.Graphics {
 			// Each digit-pair entry is keyed by the char whose code equals its symbol value, so a
 			// char produced by GetDataToEncode, such as (char)7 for "07", looks up its own entry
 			// directly.
-			containerInitialized['\x0000'] = new AspectProvider('\x0000', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
-			containerInitialized['\x0001'] = new AspectProvider('\x0001', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
-			containerInitialized['\x0002'] = new AspectProvider('\x0002', 2, new byte[] { 2, 2, 2, 2, 2, 1 });
-			containerInitialized['\x0003'] = new AspectProvider('\x0003', 3, new byte[] { 1, 2, 1, 2, 2, 3 });
-			containerInitialized['\x0004'] = new AspectProvider('\x0004', 4, new byte[] { 1, 2, 1, 3, 2, 2 });
-			containerInitialized['\x0005'] = new AspectProvider('\x0005', 5, new byte[] { 1, 3, 1, 2, 2, 2 });
-			containerInitialized['\x0006'] = new AspectProvider('\x0006', 6, new byte[] { 1, 2, 2, 2, 1, 3 });
-			containerInitialized['\x0007'] = new AspectProvider('\x0007', 7, new byte[] { 1, 2, 2, 3, 1, 2 });
-			containerInitialized['\x0008'] = new AspectProvider('\x0008', 8, new byte[] { 1, 3, 2, 2, 1, 2 });
-			containerInitialized['\x0009'] = new AspectProvider('\x0009', 9, new byte[] { 2, 2, 1, 2, 1, 3 });
-			containerInitialized['\x000A'] = new AspectProvider('\x000A', 10, new byte[] { 2, 2, 1, 3, 1, 2 });
-			containerInitialized['\x000B'] = new AspectProvider('\x000B', 11, new byte[] { 2, 3, 1, 2, 1, 2 });
-			containerInitialized['\x000C'] = new AspectProvider('\x000C', 12, new byte[] { 1, 1, 2, 2, 3, 2 });
-			containerInitialized['\x000D'] = new AspectProvider('\x000D', 13, new byte[] { 1, 2, 2, 1, 3, 2 });
-			containerInitialized['\x000E'] = new AspectProvider('\x000E', 14, new byte[] { 1, 2, 2, 2, 3, 1 });
-			containerInitialized['\x000F'] = new AspectProvider('\x000F', 15, new byte[] { 1, 1, 3, 2, 2, 2 });
-			containerInitialized['\x0010'] = new AspectProvider('\x0010', 16, new byte[] { 1, 2, 3, 1, 2, 2 });
-			containerInitialized['\x0011'] = new AspectProvider('\x0011', 17, new byte[] { 1, 2, 3, 2, 2, 1 });
-			containerInitialized['\x0012'] = new AspectProvider('\x0012', 18, new byte[] { 2, 2, 3, 2, 1, 1 });
-			containerInitialized['\x0013'] = new AspectProvider('\x0013', 19, new byte[] { 2, 2, 1, 1, 3, 2 });
-			containerInitialized['\x0014'] = new AspectProvider('\x0014', 20, new byte[] { 2, 2, 1, 2, 3, 1 });
-			containerInitialized['\x0015'] = new AspectProvider('\x0015', 21, new byte[] { 2, 1, 3, 2, 1, 2 });
-			containerInitialized['\x0016'] = new AspectProvider('\x0016', 22, new byte[] { 2, 2, 3, 1, 1, 2 });
-			containerInitialized['\x0017'] = new AspectProvider('\x0017', 23, new byte[] { 3, 1, 2, 1, 3, 1 });
-			containerInitialized['\x0018'] = new AspectProvider('\x0018', 24, new byte[] { 3, 1, 1, 2, 2, 2 });
-			containerInitialized['\x0019'] = new AspectProvider('\x0019', 25, new byte[] { 3, 2, 1, 1, 2, 2 });
-			containerInitialized['\x001A'] = new AspectProvider('\x001A', 26, new byte[] { 3, 2, 1, 2, 2, 1 });
-			containerInitialized['\x001B'] = new AspectProvider('\x001B', 27, new byte[] { 3, 1, 2, 2, 1, 2 });
-			containerInitialized['\x001C'] = new AspectProvider('\x001C', 28, new byte[] { 3, 2, 2, 1, 1, 2 });
-			containerInitialized['\x001D'] = new AspectProvider('\x001D', 29, new byte[] { 3, 2, 2, 2, 1, 1 });
-			containerInitialized['\x001E'] = new AspectProvider('\x001E', 30, new byte[] { 2, 1, 2, 1, 2, 3 });
-			containerInitialized['\x001F'] = new AspectProvider('\x001F', 31, new byte[] { 2, 1, 2, 3, 2, 1 });
-			containerInitialized['\x0020'] = new AspectProvider(' ', 32, new byte[] { 2, 3, 2, 1, 2, 1 });
-			containerInitialized['\x0021'] = new AspectProvider('!', 33, new byte[] { 1, 1, 1, 3, 2, 3 });
-			containerInitialized['\x0022'] = new AspectProvider('"', 34, new byte[] { 1, 3, 1, 1, 2, 3 });
-			containerInitialized['\x0023'] = new AspectProvider('#', 35, new byte[] { 1, 3, 1, 3, 2, 1 });
-			containerInitialized['\x0024'] = new AspectProvider('$', 36, new byte[] { 1, 1, 2, 3, 1, 3 });
-			containerInitialized['\x0025'] = new AspectProvider('%', 37, new byte[] { 1, 3, 2, 1, 1, 3 });
-			containerInitialized['\x0026'] = new AspectProvider('&', 38, new byte[] { 1, 3, 2, 3, 1, 1 });
-			containerInitialized['\x0027'] = new AspectProvider('\'', 39, new byte[] { 2, 1, 1, 3, 1, 3 });
-			containerInitialized['\x0028'] = new AspectProvider('(', 40, new byte[] { 2, 3, 1, 1, 1, 3 });
-			containerInitialized['\x0029'] = new AspectProvider(')', 41, new byte[] { 2, 3, 1, 3, 1, 1 });
-			containerInitialized['\x002A'] = new AspectProvider('*', 42, new byte[] { 1, 1, 2, 1, 3, 3 });
-			containerInitialized['\x002B'] = new AspectProvider('+', 43, new byte[] { 1, 1, 2, 3, 3, 1 });
-			containerInitialized['\x002C'] = new AspectProvider(',', 44, new byte[] { 1, 3, 2, 1, 3, 1 });
-			containerInitialized['\x002D'] = new AspectProvider('-', 45, new byte[] { 1, 1, 3, 1, 2, 3 });
-			containerInitialized['\x002E'] = new AspectProvider('.', 46, new byte[] { 1, 1, 3, 3, 2, 1 });
-			containerInitialized['\x002F'] = new AspectProvider('/', 47, new byte[] { 1, 3, 3, 1, 2, 1 });
-			containerInitialized['\x0030'] = new AspectProvider('0', 48, new byte[] { 3, 1, 3, 1, 2, 1 });
-			containerInitialized['\x0031'] = new AspectProvider('1', 49, new byte[] { 2, 1, 1, 3, 3, 1 });
-			containerInitialized['\x0032'] = new AspectProvider('2', 50, new byte[] { 2, 3, 1, 1, 3, 1 });
-			containerInitialized['\x0033'] = new AspectProvider('3', 51, new byte[] { 2, 1, 3, 1, 1, 3 });
-			containerInitialized['\x0034'] = new AspectProvider('4', 52, new byte[] { 2, 1, 3, 3, 1, 1 });
-			containerInitialized['\x0035'] = new AspectProvider('5', 53, new byte[] { 2, 1, 3, 1, 3, 1 });
-			containerInitialized['\x0036'] = new AspectProvider('6', 54, new byte[] { 3, 1, 1, 1, 2, 3 });
-			containerInitialized['\x0037'] = new AspectProvider('7', 55, new byte[] { 3, 1, 1, 3, 2, 1 });
-			containerInitialized['\x0038'] = new AspectProvider('8', 56, new byte[] { 3, 3, 1, 1, 2, 1 });
-			containerInitialized['\x0039'] = new AspectProvider('9', 57, new byte[] { 3, 1, 2, 1, 1, 3 });
-			containerInitialized['\x003A'] = new AspectProvider(':', 58, new byte[] { 3, 1, 2, 3, 1, 1 });
-			containerInitialized['\x003B'] = new AspectProvider(';', 59, new byte[] { 3, 3, 2, 1, 1, 1 });
-			containerInitialized['\x003C'] = new AspectProvider('<', 60, new byte[] { 3, 1, 4, 1, 1, 1 });
-			containerInitialized['\x003D'] = new AspectProvider('=', 61, new byte[] { 2, 2, 1, 4, 1, 1 });
-			containerInitialized['\x003E'] = new AspectProvider('>', 62, new byte[] { 4, 3, 1, 1, 1, 1 });
-			containerInitialized['\x003F'] = new AspectProvider('?', 63, new byte[] { 1, 1, 1, 2, 2, 4 });
-			containerInitialized['\x0040'] = new AspectProvider('@', 64, new byte[] { 1, 1, 1, 4, 2, 2 });
-			containerInitialized['\x0041'] = new AspectProvider('A', 65, new byte[] { 1, 2, 1, 1, 2, 4 });
-			containerInitialized['\x0042'] = new AspectProvider('B', 66, new byte[] { 1, 2, 1, 4, 2, 1 });
-			containerInitialized['\x0043'] = new AspectProvider('C', 67, new byte[] { 1, 4, 1, 1, 2, 2 });
-			containerInitialized['\x0044'] = new AspectProvider('D', 68, new byte[] { 1, 4, 1, 2, 2, 1 });
-			containerInitialized['\x0045'] = new AspectProvider('E', 69, new byte[] { 1, 1, 2, 2, 1, 4 });
-			containerInitialized['\x0046'] = new AspectProvider('F', 70, new byte[] { 1, 1, 2, 4, 1, 2 });
-			containerInitialized['\x0047'] = new AspectProvider('G', 71, new byte[] { 1, 2, 2, 1, 1, 4 });
-			containerInitialized['\x0048'] = new AspectProvider('H', 72, new byte[] { 1, 2, 2, 4, 1, 1 });
-			containerInitialized['\x0049'] = new AspectProvider('I', 73, new byte[] { 1, 4, 2, 1, 1, 2 });
-			containerInitialized['\x004A'] = new AspectProvider('J', 74, new byte[] { 1, 4, 2, 2, 1, 1 });
-			containerInitialized['\x004B'] = new AspectProvider('K', 75, new byte[] { 2, 4, 1, 2, 1, 1 });
-			containerInitialized['\x004C'] = new AspectProvider('L', 76, new byte[] { 2, 2, 1, 1, 1, 4 });
-			containerInitialized['\x004D'] = new AspectProvider('M', 77, new byte[] { 4, 1, 3, 1, 1, 1 });
-			containerInitialized['\x004E'] = new AspectProvider('N', 78, new byte[] { 2, 4, 1, 1, 1, 2 });
-			containerInitialized['\x004F'] = new AspectProvider('O', 79, new byte[] { 1, 3, 4, 1, 1, 1 });
-			containerInitialized['\x0050'] = new AspectProvider('P', 80, new byte[] { 1, 1, 1, 2, 4, 2 });
-			containerInitialized['\x0051'] = new AspectProvider('Q', 81, new byte[] { 1, 2, 1, 1, 4, 2 });
-			containerInitialized['\x0052'] = new AspectProvider('R', 82, new byte[] { 1, 2, 1, 2, 4, 1 });
-			containerInitialized['\x0053'] = new AspectProvider('S', 83, new byte[] { 1, 1, 4, 2, 1, 2 });
-			containerInitialized['\x0054'] = new AspectProvider('T', 84, new byte[] { 1, 2, 4, 1, 1, 2 });
-			containerInitialized['\x0055'] = new AspectProvider('U', 85, new byte[] { 1, 2, 4, 2, 1, 1 });
-			containerInitialized['\x0056'] = new AspectProvider('V', 86, new byte[] { 4, 1, 1, 2, 1, 2 });
-			containerInitialized['\x0057'] = new AspectProvider('W', 87, new byte[] { 4, 2, 1, 1, 1, 2 });
-			containerInitialized['\x0058'] = new AspectProvider('X', 88, new byte[] { 4, 2, 1, 2, 1, 1 });
-			containerInitialized['\x0059'] = new AspectProvider('Y', 89, new byte[] { 2, 1, 2, 1, 4, 1 });
-			containerInitialized['\x005A'] = new AspectProvider('Z', 90, new byte[] { 2, 1, 4, 1, 2, 1 });
-			containerInitialized['\x005B'] = new AspectProvider('[', 91, new byte[] { 4, 1, 2, 1, 2, 1 });
-			containerInitialized['\x005C'] = new AspectProvider('\\', 92, new byte[] { 1, 1, 1, 1, 4, 3 });
-			containerInitialized['\x005D'] = new AspectProvider(']', 93, new byte[] { 1, 1, 1, 3, 4, 1 });
-			containerInitialized['\x005E'] = new AspectProvider('^', 94, new byte[] { 1, 3, 1, 1, 4, 1 });
-			containerInitialized['\x005F'] = new AspectProvider('_', 95, new byte[] { 1, 1, 4, 1, 1, 3 });
-			containerInitialized['\x0060'] = new AspectProvider('`', 96, new byte[] { 1, 1, 4, 3, 1, 1 });
-			containerInitialized['\x0061'] = new AspectProvider('a', 97, new byte[] { 4, 1, 1, 1, 1, 3 });
-			containerInitialized['\x0062'] = new AspectProvider('b', 98, new byte[] { 4, 1, 1, 3, 1, 1 });
-			containerInitialized['\x0063'] = new AspectProvider('c', 99, new byte[] { 1, 1, 3, 1, 4, 1 });
+			containerInitialized['\x0000'] = new BarcodeCharacter('\x0000', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
+			containerInitialized['\x0001'] = new BarcodeCharacter('\x0001', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
+			containerInitialized['\x0002'] = new BarcodeCharacter('\x0002', 2, new byte[] { 2, 2, 2, 2, 2, 1 });
+			containerInitialized['\x0003'] = new BarcodeCharacter('\x0003', 3, new byte[] { 1, 2, 1, 2, 2, 3 });
+			containerInitialized['\x0004'] = new BarcodeCharacter('\x0004', 4, new byte[] { 1, 2, 1, 3, 2, 2 });
+			containerInitialized['\x0005'] = new BarcodeCharacter('\x0005', 5, new byte[] { 1, 3, 1, 2, 2, 2 });
+			containerInitialized['\x0006'] = new BarcodeCharacter('\x0006', 6, new byte[] { 1, 2, 2, 2, 1, 3 });
+			containerInitialized['\x0007'] = new BarcodeCharacter('\x0007', 7, new byte[] { 1, 2, 2, 3, 1, 2 });
+			containerInitialized['\x0008'] = new BarcodeCharacter('\x0008', 8, new byte[] { 1, 3, 2, 2, 1, 2 });
+			containerInitialized['\x0009'] = new BarcodeCharacter('\x0009', 9, new byte[] { 2, 2, 1, 2, 1, 3 });
+			containerInitialized['\x000A'] = new BarcodeCharacter('\x000A', 10, new byte[] { 2, 2, 1, 3, 1, 2 });
+			containerInitialized['\x000B'] = new BarcodeCharacter('\x000B', 11, new byte[] { 2, 3, 1, 2, 1, 2 });
+			containerInitialized['\x000C'] = new BarcodeCharacter('\x000C', 12, new byte[] { 1, 1, 2, 2, 3, 2 });
+			containerInitialized['\x000D'] = new BarcodeCharacter('\x000D', 13, new byte[] { 1, 2, 2, 1, 3, 2 });
+			containerInitialized['\x000E'] = new BarcodeCharacter('\x000E', 14, new byte[] { 1, 2, 2, 2, 3, 1 });
+			containerInitialized['\x000F'] = new BarcodeCharacter('\x000F', 15, new byte[] { 1, 1, 3, 2, 2, 2 });
+			containerInitialized['\x0010'] = new BarcodeCharacter('\x0010', 16, new byte[] { 1, 2, 3, 1, 2, 2 });
+			containerInitialized['\x0011'] = new BarcodeCharacter('\x0011', 17, new byte[] { 1, 2, 3, 2, 2, 1 });
+			containerInitialized['\x0012'] = new BarcodeCharacter('\x0012', 18, new byte[] { 2, 2, 3, 2, 1, 1 });
+			containerInitialized['\x0013'] = new BarcodeCharacter('\x0013', 19, new byte[] { 2, 2, 1, 1, 3, 2 });
+			containerInitialized['\x0014'] = new BarcodeCharacter('\x0014', 20, new byte[] { 2, 2, 1, 2, 3, 1 });
+			containerInitialized['\x0015'] = new BarcodeCharacter('\x0015', 21, new byte[] { 2, 1, 3, 2, 1, 2 });
+			containerInitialized['\x0016'] = new BarcodeCharacter('\x0016', 22, new byte[] { 2, 2, 3, 1, 1, 2 });
+			containerInitialized['\x0017'] = new BarcodeCharacter('\x0017', 23, new byte[] { 3, 1, 2, 1, 3, 1 });
+			containerInitialized['\x0018'] = new BarcodeCharacter('\x0018', 24, new byte[] { 3, 1, 1, 2, 2, 2 });
+			containerInitialized['\x0019'] = new BarcodeCharacter('\x0019', 25, new byte[] { 3, 2, 1, 1, 2, 2 });
+			containerInitialized['\x001A'] = new BarcodeCharacter('\x001A', 26, new byte[] { 3, 2, 1, 2, 2, 1 });
+			containerInitialized['\x001B'] = new BarcodeCharacter('\x001B', 27, new byte[] { 3, 1, 2, 2, 1, 2 });
+			containerInitialized['\x001C'] = new BarcodeCharacter('\x001C', 28, new byte[] { 3, 2, 2, 1, 1, 2 });
+			containerInitialized['\x001D'] = new BarcodeCharacter('\x001D', 29, new byte[] { 3, 2, 2, 2, 1, 1 });
+			containerInitialized['\x001E'] = new BarcodeCharacter('\x001E', 30, new byte[] { 2, 1, 2, 1, 2, 3 });
+			containerInitialized['\x001F'] = new BarcodeCharacter('\x001F', 31, new byte[] { 2, 1, 2, 3, 2, 1 });
+			containerInitialized['\x0020'] = new BarcodeCharacter(' ', 32, new byte[] { 2, 3, 2, 1, 2, 1 });
+			containerInitialized['\x0021'] = new BarcodeCharacter('!', 33, new byte[] { 1, 1, 1, 3, 2, 3 });
+			containerInitialized['\x0022'] = new BarcodeCharacter('"', 34, new byte[] { 1, 3, 1, 1, 2, 3 });
+			containerInitialized['\x0023'] = new BarcodeCharacter('#', 35, new byte[] { 1, 3, 1, 3, 2, 1 });
+			containerInitialized['\x0024'] = new BarcodeCharacter('$', 36, new byte[] { 1, 1, 2, 3, 1, 3 });
+			containerInitialized['\x0025'] = new BarcodeCharacter('%', 37, new byte[] { 1, 3, 2, 1, 1, 3 });
+			containerInitialized['\x0026'] = new BarcodeCharacter('&', 38, new byte[] { 1, 3, 2, 3, 1, 1 });
+			containerInitialized['\x0027'] = new BarcodeCharacter('\'', 39, new byte[] { 2, 1, 1, 3, 1, 3 });
+			containerInitialized['\x0028'] = new BarcodeCharacter('(', 40, new byte[] { 2, 3, 1, 1, 1, 3 });
+			containerInitialized['\x0029'] = new BarcodeCharacter(')', 41, new byte[] { 2, 3, 1, 3, 1, 1 });
+			containerInitialized['\x002A'] = new BarcodeCharacter('*', 42, new byte[] { 1, 1, 2, 1, 3, 3 });
+			containerInitialized['\x002B'] = new BarcodeCharacter('+', 43, new byte[] { 1, 1, 2, 3, 3, 1 });
+			containerInitialized['\x002C'] = new BarcodeCharacter(',', 44, new byte[] { 1, 3, 2, 1, 3, 1 });
+			containerInitialized['\x002D'] = new BarcodeCharacter('-', 45, new byte[] { 1, 1, 3, 1, 2, 3 });
+			containerInitialized['\x002E'] = new BarcodeCharacter('.', 46, new byte[] { 1, 1, 3, 3, 2, 1 });
+			containerInitialized['\x002F'] = new BarcodeCharacter('/', 47, new byte[] { 1, 3, 3, 1, 2, 1 });
+			containerInitialized['\x0030'] = new BarcodeCharacter('0', 48, new byte[] { 3, 1, 3, 1, 2, 1 });
+			containerInitialized['\x0031'] = new BarcodeCharacter('1', 49, new byte[] { 2, 1, 1, 3, 3, 1 });
+			containerInitialized['\x0032'] = new BarcodeCharacter('2', 50, new byte[] { 2, 3, 1, 1, 3, 1 });
+			containerInitialized['\x0033'] = new BarcodeCharacter('3', 51, new byte[] { 2, 1, 3, 1, 1, 3 });
+			containerInitialized['\x0034'] = new BarcodeCharacter('4', 52, new byte[] { 2, 1, 3, 3, 1, 1 });
+			containerInitialized['\x0035'] = new BarcodeCharacter('5', 53, new byte[] { 2, 1, 3, 1, 3, 1 });
+			containerInitialized['\x0036'] = new BarcodeCharacter('6', 54, new byte[] { 3, 1, 1, 1, 2, 3 });
+			containerInitialized['\x0037'] = new BarcodeCharacter('7', 55, new byte[] { 3, 1, 1, 3, 2, 1 });
+			containerInitialized['\x0038'] = new BarcodeCharacter('8', 56, new byte[] { 3, 3, 1, 1, 2, 1 });
+			containerInitialized['\x0039'] = new BarcodeCharacter('9', 57, new byte[] { 3, 1, 2, 1, 1, 3 });
+			containerInitialized['\x003A'] = new BarcodeCharacter(':', 58, new byte[] { 3, 1, 2, 3, 1, 1 });
+			containerInitialized['\x003B'] = new BarcodeCharacter(';', 59, new byte[] { 3, 3, 2, 1, 1, 1 });
+			containerInitialized['\x003C'] = new BarcodeCharacter('<', 60, new byte[] { 3, 1, 4, 1, 1, 1 });
+			containerInitialized['\x003D'] = new BarcodeCharacter('=', 61, new byte[] { 2, 2, 1, 4, 1, 1 });
+			containerInitialized['\x003E'] = new BarcodeCharacter('>', 62, new byte[] { 4, 3, 1, 1, 1, 1 });
+			containerInitialized['\x003F'] = new BarcodeCharacter('?', 63, new byte[] { 1, 1, 1, 2, 2, 4 });
+			containerInitialized['\x0040'] = new BarcodeCharacter('@', 64, new byte[] { 1, 1, 1, 4, 2, 2 });
+			containerInitialized['\x0041'] = new BarcodeCharacter('A', 65, new byte[] { 1, 2, 1, 1, 2, 4 });
+			containerInitialized['\x0042'] = new BarcodeCharacter('B', 66, new byte[] { 1, 2, 1, 4, 2, 1 });
+			containerInitialized['\x0043'] = new BarcodeCharacter('C', 67, new byte[] { 1, 4, 1, 1, 2, 2 });
+			containerInitialized['\x0044'] = new BarcodeCharacter('D', 68, new byte[] { 1, 4, 1, 2, 2, 1 });
+			containerInitialized['\x0045'] = new BarcodeCharacter('E', 69, new byte[] { 1, 1, 2, 2, 1, 4 });
+			containerInitialized['\x0046'] = new BarcodeCharacter('F', 70, new byte[] { 1, 1, 2, 4, 1, 2 });
+			containerInitialized['\x0047'] = new BarcodeCharacter('G', 71, new byte[] { 1, 2, 2, 1, 1, 4 });
+			containerInitialized['\x0048'] = new BarcodeCharacter('H', 72, new byte[] { 1, 2, 2, 4, 1, 1 });
+			containerInitialized['\x0049'] = new BarcodeCharacter('I', 73, new byte[] { 1, 4, 2, 1, 1, 2 });
+			containerInitialized['\x004A'] = new BarcodeCharacter('J', 74, new byte[] { 1, 4, 2, 2, 1, 1 });
+			containerInitialized['\x004B'] = new BarcodeCharacter('K', 75, new byte[] { 2, 4, 1, 2, 1, 1 });
+			containerInitialized['\x004C'] = new BarcodeCharacter('L', 76, new byte[] { 2, 2, 1, 1, 1, 4 });
+			containerInitialized['\x004D'] = new BarcodeCharacter('M', 77, new byte[] { 4, 1, 3, 1, 1, 1 });
+			containerInitialized['\x004E'] = new BarcodeCharacter('N', 78, new byte[] { 2, 4, 1, 1, 1, 2 });
+			containerInitialized['\x004F'] = new BarcodeCharacter('O', 79, new byte[] { 1, 3, 4, 1, 1, 1 });
+			containerInitialized['\x0050'] = new BarcodeCharacter('P', 80, new byte[] { 1, 1, 1, 2, 4, 2 });
+			containerInitialized['\x0051'] = new BarcodeCharacter('Q', 81, new byte[] { 1, 2, 1, 1, 4, 2 });
+			containerInitialized['\x0052'] = new BarcodeCharacter('R', 82, new byte[] { 1, 2, 1, 2, 4, 1 });
+			containerInitialized['\x0053'] = new BarcodeCharacter('S', 83, new byte[] { 1, 1, 4, 2, 1, 2 });
+			containerInitialized['\x0054'] = new BarcodeCharacter('T', 84, new byte[] { 1, 2, 4, 1, 1, 2 });
+			containerInitialized['\x0055'] = new BarcodeCharacter('U', 85, new byte[] { 1, 2, 4, 2, 1, 1 });
+			containerInitialized['\x0056'] = new BarcodeCharacter('V', 86, new byte[] { 4, 1, 1, 2, 1, 2 });
+			containerInitialized['\x0057'] = new BarcodeCharacter('W', 87, new byte[] { 4, 2, 1, 1, 1, 2 });
+			containerInitialized['\x0058'] = new BarcodeCharacter('X', 88, new byte[] { 4, 2, 1, 2, 1, 1 });
+			containerInitialized['\x0059'] = new BarcodeCharacter('Y', 89, new byte[] { 2, 1, 2, 1, 4, 1 });
+			containerInitialized['\x005A'] = new BarcodeCharacter('Z', 90, new byte[] { 2, 1, 4, 1, 2, 1 });
+			containerInitialized['\x005B'] = new BarcodeCharacter('[', 91, new byte[] { 4, 1, 2, 1, 2, 1 });
+			containerInitialized['\x005C'] = new BarcodeCharacter('\\', 92, new byte[] { 1, 1, 1, 1, 4, 3 });
+			containerInitialized['\x005D'] = new BarcodeCharacter(']', 93, new byte[] { 1, 1, 1, 3, 4, 1 });
+			containerInitialized['\x005E'] = new BarcodeCharacter('^', 94, new byte[] { 1, 3, 1, 1, 4, 1 });
+			containerInitialized['\x005F'] = new BarcodeCharacter('_', 95, new byte[] { 1, 1, 4, 1, 1, 3 });
+			containerInitialized['\x0060'] = new BarcodeCharacter('`', 96, new byte[] { 1, 1, 4, 3, 1, 1 });
+			containerInitialized['\x0061'] = new BarcodeCharacter('a', 97, new byte[] { 4, 1, 1, 1, 1, 3 });
+			containerInitialized['\x0062'] = new BarcodeCharacter('b', 98, new byte[] { 4, 1, 1, 3, 1, 1 });
+			containerInitialized['\x0063'] = new BarcodeCharacter('c', 99, new byte[] { 1, 1, 3, 1, 4, 1 });
 			// Together with 0 to 99 above, these entries cover values 100, 101 and 102, so every
 			// remainder of the modulo 103 below has a symbol.
-			containerInitialized['ð'] = new AspectProvider('ð', 102, new byte[] { 4, 1, 1, 1, 3, 1 });
-			containerInitialized['ú'] = new AspectProvider('ú', 101, new byte[] { 3, 1, 1, 1, 4, 1 });
-			containerInitialized['û'] = new AspectProvider('û', 100, new byte[] { 1, 1, 4, 1, 3, 1 });
-			containerInitialized['þ'] = new AspectProvider('þ', 105, new byte[] { 2, 1, 1, 2, 3, 2 }); // start symbol
+			containerInitialized['ð'] = new BarcodeCharacter('ð', 102, new byte[] { 4, 1, 1, 1, 3, 1 });
+			containerInitialized['ú'] = new BarcodeCharacter('ú', 101, new byte[] { 3, 1, 1, 1, 4, 1 });
+			containerInitialized['û'] = new BarcodeCharacter('û', 100, new byte[] { 1, 1, 4, 1, 3, 1 });
+			containerInitialized['þ'] = new BarcodeCharacter('þ', 105, new byte[] { 2, 1, 1, 2, 3, 2 }); // start symbol
 			// The stop entry carries seven elements rather than six, and its value -1 is never
 			// used as a checksum term here.
-			containerInitialized['ÿ'] = new AspectProvider('ÿ', -1, new byte[] { 2, 3, 3, 1, 1, 1, 2 }); // stop symbol
+			containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', -1, new byte[] { 2, 3, 3, 1, 1, 1, 2 }); // stop symbol
 		}
 
 		/// <summary>
@@ -162,9 +162,9 @@ namespace MivaFen.Graphics {
 
 			if (enableCheckSum) {
 				// start at the start symbol's value.
-				AspectProvider container = containerInitialized[startSymbol];
+				BarcodeCharacter container = containerInitialized[startSymbol];
 				// The start symbol's value is added unweighted, ahead of the data pairs.
-				int sum = container.CloseNode;
+				int sum = container.Value;
 
 				// calculate the weighted checksum
 				string checksumData = GetDataForChecksum();
@@ -185,7 +185,7 @@ namespace MivaFen.Graphics {
 					container = containerInitialized[(char)symbolValue];
 					if (container != null) {
 						// Pairs with no entry in the table add nothing to the sum.
-						sum += container.CloseNode * ((index / 2) + 1);
+						sum += container.Value * ((index / 2) + 1);
 					}
 					index += 2;
 				}
@@ -206,7 +206,7 @@ namespace MivaFen.Graphics {
 		/// GetDataToEncode gives them) 2, 3 and so on, modulus 103.
 		/// </summary>
 		internal char GetFnc1CheckSymbol(string pairs) {
-			int sum = containerInitialized[startSymbol].CloseNode + containerInitialized['ð'].CloseNode;
+			int sum = containerInitialized[startSymbol].Value + containerInitialized['ð'].Value;
 			for (int i = 0; i < pairs.Length; i++) {
 				sum += pairs[i] * (i + 2);
 			}

@@ -47,18 +47,18 @@ namespace MivaFen.Graphics {
 			// The default ratio of 3 is set here, so it is in place before any drawing or sizing.
 			wideToNarrowRatio = 3;
 
-			containerInitialized['0'] = new AspectProvider('0', 0, new byte[] { 1, 1, 1, 1, 3, 1, 3, 1, 1 });
-			containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 3, 1, 1, 1, 1, 1, 1, 1, 3 });
-			containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 3, 1, 1, 1, 1, 1, 3 });
-			containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 3, 1, 3, 1, 1, 1, 1, 1, 1 });
-			containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 1, 1, 1, 3, 1, 1, 1, 3 });
-			containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 3, 1, 1, 1, 3, 1, 1, 1, 1 });
-			containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 1, 3, 1, 3, 1, 1, 1, 1 });
-			containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 1, 1, 1, 3, 1, 3 });
-			containerInitialized['8'] = new AspectProvider('8', 8, new byte[] { 3, 1, 1, 1, 1, 1, 3, 1, 1 });
-			containerInitialized['9'] = new AspectProvider('9', 9, new byte[] { 1, 1, 3, 1, 1, 1, 3, 1, 1 });
-			containerInitialized['þ'] = new AspectProvider('þ', 0, new byte[] { 3, 1, 3, 1, 1 });
-			containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[] { 3, 1, 1, 1, 3 });
+			containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 1, 3, 1, 3, 1, 1 });
+			containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 1, 1, 1, 1, 1, 3 });
+			containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 1, 1, 1, 1, 1, 3 });
+			containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 1, 1, 1, 1, 1, 1 });
+			containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 1, 3, 1, 1, 1, 3 });
+			containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 1, 3, 1, 1, 1, 1 });
+			containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 1, 3, 1, 1, 1, 1 });
+			containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 1, 3, 1, 3 });
+			containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 1, 1, 1, 3, 1, 1 });
+			containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 1, 1, 1, 3, 1, 1 });
+			containerInitialized['þ'] = new BarcodeCharacter('þ', 0, new byte[] { 3, 1, 3, 1, 1 });
+			containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 3, 1, 1, 1, 3 });
 		}
 
 		/// <summary>
@@ -97,11 +97,11 @@ namespace MivaFen.Graphics {
 		/// so a changed WideToNarrowRatio applies here too.
 		/// </summary>
 		internal override double CloneOptions(char symbol) {
-			AspectProvider container = containerInitialized[symbol];
+			BarcodeCharacter container = containerInitialized[symbol];
 			if (container == null) {
 				return 0;
 			}
-			return container.SelectStore(wideToNarrowRatio);
+			return container.GetWidth(wideToNarrowRatio);
 		}
 
 		/// <summary>
@@ -111,17 +111,17 @@ namespace MivaFen.Graphics {
 		/// </summary>
 		internal override double LoadConfig(char symbol, double x, double y, double height, double narrowBarWidth) {
 
-			AspectProvider container = containerInitialized[symbol];
+			BarcodeCharacter container = containerInitialized[symbol];
 			double startX = x;
 			x += left;
 			if (container != null) {
 				int i = 0;
-				for (; i < container.InsertPath.Length; i++) {
+				for (; i < container.Bars.Length; i++) {
 					// Elements at even positions are dark bars and those at odd positions are
 					// light gaps.
 					if ((i % 2) == 0) {
 						// Dark bar
-						if (container.InsertPath[i] > 1) { // Used Wide Bar
+						if (container.Bars[i] > 1) { // Used Wide Bar
 							// The bar is drawn narrower by barWidthReduction and shifted by half
 							// that amount, keeping it centred. The advance below still uses the
 							// full width, so symbol spacing does not change.
@@ -135,7 +135,7 @@ namespace MivaFen.Graphics {
 					}
 					else {
 						// Light bar
-						if (container.InsertPath[i] > 1) { // Used Wide Bar
+						if (container.Bars[i] > 1) { // Used Wide Bar
 							x += narrowBarWidth * wideToNarrowRatio;
 						}
 						else { // Used Narrow Bar

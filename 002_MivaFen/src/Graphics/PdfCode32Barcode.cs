@@ -47,45 +47,45 @@ namespace MivaFen.Graphics
             // directly and throws when the data is shorter.
             requiredLength = new int[] { 8 };
             showCheckSum = true;
-            containerInitialized['0'] = new AspectProvider('0', 0, new byte[] { 1, 1, 1, 3, 3, 1, 3, 1, 1 });
-            containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 3, 1, 1, 3, 1, 1, 1, 1, 3 });
-            containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 3, 3, 1, 1, 1, 1, 3 });
-            containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 3, 1, 3, 3, 1, 1, 1, 1, 1 });
-            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 1, 1, 3, 3, 1, 1, 1, 3 });
-            containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 3, 1, 1, 3, 3, 1, 1, 1, 1 });
-            containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 1, 3, 3, 3, 1, 1, 1, 1 });
-            containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 3, 1, 1, 3, 1, 3 });
-            containerInitialized['8'] = new AspectProvider('8', 8, new byte[] { 3, 1, 1, 3, 1, 1, 3, 1, 1 });
-            containerInitialized['9'] = new AspectProvider('9', 9, new byte[] { 1, 1, 3, 3, 1, 1, 3, 1, 1 });
-            containerInitialized['B'] = new AspectProvider('B', 10, new byte[] { 1, 1, 3, 1, 1, 3, 1, 1, 3 });
-            containerInitialized['C'] = new AspectProvider('C', 11, new byte[] { 3, 1, 3, 1, 1, 3, 1, 1, 1 });
-            containerInitialized['D'] = new AspectProvider('D', 12, new byte[] { 1, 1, 1, 1, 3, 3, 1, 1, 3 });
-            containerInitialized['F'] = new AspectProvider('F', 13, new byte[] { 1, 1, 3, 1, 3, 3, 1, 1, 1 });
+            containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 3, 3, 1, 3, 1, 1 });
+            containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 3, 1, 1, 1, 1, 3 });
+            containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 3, 1, 1, 1, 1, 3 });
+            containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 3, 1, 1, 1, 1, 1 });
+            containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 3, 3, 1, 1, 1, 3 });
+            containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 3, 3, 1, 1, 1, 1 });
+            containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 3, 3, 1, 1, 1, 1 });
+            containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 3, 1, 1, 3, 1, 3 });
+            containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 3, 1, 1, 3, 1, 1 });
+            containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 3, 1, 1, 3, 1, 1 });
+            containerInitialized['B'] = new BarcodeCharacter('B', 10, new byte[] { 1, 1, 3, 1, 1, 3, 1, 1, 3 });
+            containerInitialized['C'] = new BarcodeCharacter('C', 11, new byte[] { 3, 1, 3, 1, 1, 3, 1, 1, 1 });
+            containerInitialized['D'] = new BarcodeCharacter('D', 12, new byte[] { 1, 1, 1, 1, 3, 3, 1, 1, 3 });
+            containerInitialized['F'] = new BarcodeCharacter('F', 13, new byte[] { 1, 1, 3, 1, 3, 3, 1, 1, 1 });
 
-            containerInitialized['G'] = new AspectProvider('G', 14, new byte[] { 1, 1, 1, 1, 1, 3, 3, 1, 3 });
-            containerInitialized['H'] = new AspectProvider('H', 15, new byte[] { 3, 1, 1, 1, 1, 3, 3, 1, 1 });
-            containerInitialized['J'] = new AspectProvider('J', 16, new byte[] { 1, 1, 1, 1, 3, 3, 3, 1, 1 });
-            containerInitialized['K'] = new AspectProvider('K', 17, new byte[] { 3, 1, 1, 1, 1, 1, 1, 3, 3 });
-            containerInitialized['L'] = new AspectProvider('L', 18, new byte[] { 1, 1, 3, 1, 1, 1, 1, 3, 3 });
-            containerInitialized['M'] = new AspectProvider('M', 19, new byte[] { 3, 1, 3, 1, 1, 1, 1, 3, 1 });
+            containerInitialized['G'] = new BarcodeCharacter('G', 14, new byte[] { 1, 1, 1, 1, 1, 3, 3, 1, 3 });
+            containerInitialized['H'] = new BarcodeCharacter('H', 15, new byte[] { 3, 1, 1, 1, 1, 3, 3, 1, 1 });
+            containerInitialized['J'] = new BarcodeCharacter('J', 16, new byte[] { 1, 1, 1, 1, 3, 3, 3, 1, 1 });
+            containerInitialized['K'] = new BarcodeCharacter('K', 17, new byte[] { 3, 1, 1, 1, 1, 1, 1, 3, 3 });
+            containerInitialized['L'] = new BarcodeCharacter('L', 18, new byte[] { 1, 1, 3, 1, 1, 1, 1, 3, 3 });
+            containerInitialized['M'] = new BarcodeCharacter('M', 19, new byte[] { 3, 1, 3, 1, 1, 1, 1, 3, 1 });
 
-            containerInitialized['N'] = new AspectProvider('N', 20, new byte[] { 1, 1, 1, 1, 3, 1, 1, 3, 3 });
-            containerInitialized['P'] = new AspectProvider('P', 21, new byte[] { 1, 1, 3, 1, 3, 1, 1, 3, 1 });
-            containerInitialized['Q'] = new AspectProvider('Q', 22, new byte[] { 1, 1, 1, 1, 1, 1, 3, 3, 3 });
-            containerInitialized['R'] = new AspectProvider('R', 23, new byte[] { 3, 1, 1, 1, 1, 1, 3, 3, 1 });
-            containerInitialized['S'] = new AspectProvider('S', 24, new byte[] { 1, 1, 3, 1, 1, 1, 3, 3, 1 });
-            containerInitialized['T'] = new AspectProvider('T', 25, new byte[] { 1, 1, 1, 1, 3, 1, 3, 3, 1 });
-            containerInitialized['U'] = new AspectProvider('U', 26, new byte[] { 3, 3, 1, 1, 1, 1, 1, 1, 3 });
+            containerInitialized['N'] = new BarcodeCharacter('N', 20, new byte[] { 1, 1, 1, 1, 3, 1, 1, 3, 3 });
+            containerInitialized['P'] = new BarcodeCharacter('P', 21, new byte[] { 1, 1, 3, 1, 3, 1, 1, 3, 1 });
+            containerInitialized['Q'] = new BarcodeCharacter('Q', 22, new byte[] { 1, 1, 1, 1, 1, 1, 3, 3, 3 });
+            containerInitialized['R'] = new BarcodeCharacter('R', 23, new byte[] { 3, 1, 1, 1, 1, 1, 3, 3, 1 });
+            containerInitialized['S'] = new BarcodeCharacter('S', 24, new byte[] { 1, 1, 3, 1, 1, 1, 3, 3, 1 });
+            containerInitialized['T'] = new BarcodeCharacter('T', 25, new byte[] { 1, 1, 1, 1, 3, 1, 3, 3, 1 });
+            containerInitialized['U'] = new BarcodeCharacter('U', 26, new byte[] { 3, 3, 1, 1, 1, 1, 1, 1, 3 });
 
-            containerInitialized['V'] = new AspectProvider('V', 27, new byte[] { 1, 3, 3, 1, 1, 1, 1, 1, 3 });
-            containerInitialized['W'] = new AspectProvider('W', 28, new byte[] { 3, 3, 3, 1, 1, 1, 1, 1, 1 });
-            containerInitialized['X'] = new AspectProvider('X', 29, new byte[] { 1, 3, 1, 1, 3, 1, 1, 1, 3 });
-            containerInitialized['Y'] = new AspectProvider('Y', 30, new byte[] { 3, 3, 1, 1, 3, 1, 1, 1, 1 });
+            containerInitialized['V'] = new BarcodeCharacter('V', 27, new byte[] { 1, 3, 3, 1, 1, 1, 1, 1, 3 });
+            containerInitialized['W'] = new BarcodeCharacter('W', 28, new byte[] { 3, 3, 3, 1, 1, 1, 1, 1, 1 });
+            containerInitialized['X'] = new BarcodeCharacter('X', 29, new byte[] { 1, 3, 1, 1, 3, 1, 1, 1, 3 });
+            containerInitialized['Y'] = new BarcodeCharacter('Y', 30, new byte[] { 3, 3, 1, 1, 3, 1, 1, 1, 1 });
 
-            containerInitialized['Z'] = new AspectProvider('Z', 31, new byte[] { 1, 3, 3, 1, 3, 1, 1, 1, 1 });
+            containerInitialized['Z'] = new BarcodeCharacter('Z', 31, new byte[] { 1, 3, 3, 1, 3, 1, 1, 1, 1 });
             // The start and stop character '*' has value 0 and is never reached through the
             // base-32 conversion.
-            containerInitialized['*'] = new AspectProvider('*', 0, new byte[] { 1, 3, 1, 1, 3, 1, 3, 1, 1 });
+            containerInitialized['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 3, 1, 1, 3, 1, 3, 1, 1 });
         }
         #endregion
         #region check sum data

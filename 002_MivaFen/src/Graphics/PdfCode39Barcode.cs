@@ -63,9 +63,9 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < allowedSymbols.Length; i++)
 			{
-				containerInitialized[allowedSymbols[i]] = new AspectProvider(allowedSymbols[i], i, ToWidths(patterns[i]));
+				containerInitialized[allowedSymbols[i]] = new BarcodeCharacter(allowedSymbols[i], i, ToWidths(patterns[i]));
 			}
-			containerInitialized['*'] = new AspectProvider('*', 0, ToWidths("131131311"));
+			containerInitialized['*'] = new BarcodeCharacter('*', 0, ToWidths("131131311"));
 		}
 
 		private static byte[] ToWidths(string pattern)
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 			int sum = 0;
 			for (int i = 0; i < symbols.Length; i++)
 			{
-				sum += containerInitialized[symbols[i]].CloseNode;
+				sum += containerInitialized[symbols[i]].Value;
 			}
 			return new char[] { GetSymbolByValue(sum % 43) };
 		}
@@ -104,7 +104,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		internal override double CloneOptions(char symbol)
 		{
-			return containerInitialized.ContainsKey(symbol) ? containerInitialized[symbol].SelectStore(wideToNarrowRatio) : 0;
+			return containerInitialized.ContainsKey(symbol) ? containerInitialized[symbol].GetWidth(wideToNarrowRatio) : 0;
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		internal override double LoadConfig(char symbol, double x, double y, double height, double narrowBarWidth)
 		{
-			byte[] widths = containerInitialized[symbol].InsertPath;
+			byte[] widths = containerInitialized[symbol].Bars;
 			double start = x;
 			for (int i = 0; i < widths.Length; i++)
 			{

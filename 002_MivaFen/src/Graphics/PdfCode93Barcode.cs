@@ -28,7 +28,7 @@ namespace MivaFen.Graphics
 
 
         /// <summary>
-        /// The second argument to AspectProvider is the symbol's check value, from 0 to 46, and the
+        /// The second argument to BarcodeCharacter is the symbol's check value, from 0 to 46, and the
         /// checksum code relies on it. The 43 data characters take values 0–42, and 'û' to 'þ' take
         /// 43–46. Changing a value changes every check character.
         /// </summary>
@@ -43,57 +43,57 @@ namespace MivaFen.Graphics
             // A gap size of 0 places the symbols directly next to each other.
             intercharacterGapSize = 0;
 
-            containerInitialized['0'] = new AspectProvider('0', 0, new byte[] { 1, 3, 1, 1, 1, 2 });
-            containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
-            containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
-            containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
-            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
-            containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
-            containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
-            containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
-            containerInitialized['8'] = new AspectProvider('8', 8, new byte[] { 1, 3, 1, 2, 1, 1 });
-            containerInitialized['9'] = new AspectProvider('9', 9, new byte[] { 1, 4, 1, 1, 1, 1 });
-            containerInitialized['A'] = new AspectProvider('A', 10, new byte[] { 2, 1, 1, 1, 1, 3 });
-            containerInitialized['B'] = new AspectProvider('B', 11, new byte[] { 2, 1, 1, 2, 1, 2 });
-            containerInitialized['C'] = new AspectProvider('C', 12, new byte[] { 2, 1, 1, 3, 1, 1 });
-            containerInitialized['D'] = new AspectProvider('D', 13, new byte[] { 2, 2, 1, 1, 1, 2 });
-            containerInitialized['E'] = new AspectProvider('E', 14, new byte[] { 2, 2, 1, 2, 1, 1 });
-            containerInitialized['F'] = new AspectProvider('F', 15, new byte[] { 2, 3, 1, 1, 1, 1 });
-            containerInitialized['G'] = new AspectProvider('G', 16, new byte[] { 1, 1, 2, 1, 1, 3 });
-            containerInitialized['H'] = new AspectProvider('H', 17, new byte[] { 1, 1, 2, 2, 1, 2 });
-            containerInitialized['I'] = new AspectProvider('I', 18, new byte[] { 1, 1, 2, 3, 1, 1 });
-            containerInitialized['J'] = new AspectProvider('J', 19, new byte[] { 1, 2, 2, 1, 1, 2 });
-            containerInitialized['K'] = new AspectProvider('K', 20, new byte[] { 1, 3, 2, 1, 1, 1 });
-            containerInitialized['L'] = new AspectProvider('L', 21, new byte[] { 1, 1, 1, 1, 2, 3 });
-            containerInitialized['M'] = new AspectProvider('M', 22, new byte[] { 1, 1, 1, 2, 2, 2 });
-            containerInitialized['N'] = new AspectProvider('N', 23, new byte[] { 1, 1, 1, 3, 2, 1 });
-            containerInitialized['O'] = new AspectProvider('O', 24, new byte[] { 1, 2, 1, 1, 2, 2 });
-            containerInitialized['P'] = new AspectProvider('P', 25, new byte[] { 1, 3, 1, 1, 2, 1 });
-            containerInitialized['Q'] = new AspectProvider('Q', 26, new byte[] { 2, 1, 2, 1, 1, 2 });
-            containerInitialized['R'] = new AspectProvider('R', 27, new byte[] { 2, 1, 2, 2, 1, 1 });
-            containerInitialized['S'] = new AspectProvider('S', 28, new byte[] { 2, 1, 1, 1, 2, 2 });
-            containerInitialized['T'] = new AspectProvider('T', 29, new byte[] { 2, 1, 1, 2, 2, 1 });
-            containerInitialized['U'] = new AspectProvider('U', 30, new byte[] { 2, 2, 1, 1, 2, 1 });
-            containerInitialized['V'] = new AspectProvider('V', 31, new byte[] { 2, 2, 2, 1, 1, 1 });
-            containerInitialized['W'] = new AspectProvider('W', 32, new byte[] { 1, 1, 2, 1, 2, 2 });
-            containerInitialized['X'] = new AspectProvider('X', 33, new byte[] { 1, 1, 2, 2, 2, 1 });
-            containerInitialized['Y'] = new AspectProvider('Y', 34, new byte[] { 1, 2, 2, 1, 2, 1 });
-            containerInitialized['Z'] = new AspectProvider('Z', 35, new byte[] { 1, 2, 3, 1, 1, 1 });
-            containerInitialized['-'] = new AspectProvider('-', 36, new byte[] { 1, 2, 1, 1, 3, 1 });
-            containerInitialized['.'] = new AspectProvider('.', 37, new byte[] { 3, 1, 1, 1, 1, 2 });
-            containerInitialized[' '] = new AspectProvider(' ', 38, new byte[] { 3, 1, 1, 2, 1, 1 });
-            containerInitialized['$'] = new AspectProvider('$', 39, new byte[] { 3, 2, 1, 1, 1, 1 });
-            containerInitialized['/'] = new AspectProvider('/', 40, new byte[] { 1, 1, 2, 1, 3, 1 });
-            containerInitialized['+'] = new AspectProvider('+', 41, new byte[] { 1, 1, 3, 1, 2, 1 });
-            containerInitialized['%'] = new AspectProvider('%', 42, new byte[] { 2, 1, 1, 1, 3, 1 });
+            containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 3, 1, 1, 1, 2 });
+            containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
+            containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
+            containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
+            containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
+            containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
+            containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
+            containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
+            containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 1, 3, 1, 2, 1, 1 });
+            containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 4, 1, 1, 1, 1 });
+            containerInitialized['A'] = new BarcodeCharacter('A', 10, new byte[] { 2, 1, 1, 1, 1, 3 });
+            containerInitialized['B'] = new BarcodeCharacter('B', 11, new byte[] { 2, 1, 1, 2, 1, 2 });
+            containerInitialized['C'] = new BarcodeCharacter('C', 12, new byte[] { 2, 1, 1, 3, 1, 1 });
+            containerInitialized['D'] = new BarcodeCharacter('D', 13, new byte[] { 2, 2, 1, 1, 1, 2 });
+            containerInitialized['E'] = new BarcodeCharacter('E', 14, new byte[] { 2, 2, 1, 2, 1, 1 });
+            containerInitialized['F'] = new BarcodeCharacter('F', 15, new byte[] { 2, 3, 1, 1, 1, 1 });
+            containerInitialized['G'] = new BarcodeCharacter('G', 16, new byte[] { 1, 1, 2, 1, 1, 3 });
+            containerInitialized['H'] = new BarcodeCharacter('H', 17, new byte[] { 1, 1, 2, 2, 1, 2 });
+            containerInitialized['I'] = new BarcodeCharacter('I', 18, new byte[] { 1, 1, 2, 3, 1, 1 });
+            containerInitialized['J'] = new BarcodeCharacter('J', 19, new byte[] { 1, 2, 2, 1, 1, 2 });
+            containerInitialized['K'] = new BarcodeCharacter('K', 20, new byte[] { 1, 3, 2, 1, 1, 1 });
+            containerInitialized['L'] = new BarcodeCharacter('L', 21, new byte[] { 1, 1, 1, 1, 2, 3 });
+            containerInitialized['M'] = new BarcodeCharacter('M', 22, new byte[] { 1, 1, 1, 2, 2, 2 });
+            containerInitialized['N'] = new BarcodeCharacter('N', 23, new byte[] { 1, 1, 1, 3, 2, 1 });
+            containerInitialized['O'] = new BarcodeCharacter('O', 24, new byte[] { 1, 2, 1, 1, 2, 2 });
+            containerInitialized['P'] = new BarcodeCharacter('P', 25, new byte[] { 1, 3, 1, 1, 2, 1 });
+            containerInitialized['Q'] = new BarcodeCharacter('Q', 26, new byte[] { 2, 1, 2, 1, 1, 2 });
+            containerInitialized['R'] = new BarcodeCharacter('R', 27, new byte[] { 2, 1, 2, 2, 1, 1 });
+            containerInitialized['S'] = new BarcodeCharacter('S', 28, new byte[] { 2, 1, 1, 1, 2, 2 });
+            containerInitialized['T'] = new BarcodeCharacter('T', 29, new byte[] { 2, 1, 1, 2, 2, 1 });
+            containerInitialized['U'] = new BarcodeCharacter('U', 30, new byte[] { 2, 2, 1, 1, 2, 1 });
+            containerInitialized['V'] = new BarcodeCharacter('V', 31, new byte[] { 2, 2, 2, 1, 1, 1 });
+            containerInitialized['W'] = new BarcodeCharacter('W', 32, new byte[] { 1, 1, 2, 1, 2, 2 });
+            containerInitialized['X'] = new BarcodeCharacter('X', 33, new byte[] { 1, 1, 2, 2, 2, 1 });
+            containerInitialized['Y'] = new BarcodeCharacter('Y', 34, new byte[] { 1, 2, 2, 1, 2, 1 });
+            containerInitialized['Z'] = new BarcodeCharacter('Z', 35, new byte[] { 1, 2, 3, 1, 1, 1 });
+            containerInitialized['-'] = new BarcodeCharacter('-', 36, new byte[] { 1, 2, 1, 1, 3, 1 });
+            containerInitialized['.'] = new BarcodeCharacter('.', 37, new byte[] { 3, 1, 1, 1, 1, 2 });
+            containerInitialized[' '] = new BarcodeCharacter(' ', 38, new byte[] { 3, 1, 1, 2, 1, 1 });
+            containerInitialized['$'] = new BarcodeCharacter('$', 39, new byte[] { 3, 2, 1, 1, 1, 1 });
+            containerInitialized['/'] = new BarcodeCharacter('/', 40, new byte[] { 1, 1, 2, 1, 3, 1 });
+            containerInitialized['+'] = new BarcodeCharacter('+', 41, new byte[] { 1, 1, 3, 1, 2, 1 });
+            containerInitialized['%'] = new BarcodeCharacter('%', 42, new byte[] { 2, 1, 1, 1, 3, 1 });
             // The start and stop symbols have value 0, but they are not part of the payload, so
             // they never count toward the checksum.
-            containerInitialized['*'] = new AspectProvider('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
-            containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
-            containerInitialized['û'] = new AspectProvider('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
-            containerInitialized['ü'] = new AspectProvider('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
-            containerInitialized['ý'] = new AspectProvider('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
-            containerInitialized['þ'] = new AspectProvider('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
+            containerInitialized['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
+            containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
+            containerInitialized['û'] = new BarcodeCharacter('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
+            containerInitialized['ü'] = new BarcodeCharacter('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
+            containerInitialized['ý'] = new BarcodeCharacter('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
+            containerInitialized['þ'] = new BarcodeCharacter('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
         }
 
         /// <summary>
@@ -123,10 +123,10 @@ namespace MivaFen.Graphics
                     int n = nWk % 20;
                     n = n == 0 ? 20 : n;
 
-                    AspectProvider bRAT = containerInitialized[strPayload[i]];
+                    BarcodeCharacter bRAT = containerInitialized[strPayload[i]];
                     if (bRAT != null)
                     {
-                        m += bRAT.CloseNode * n;
+                        m += bRAT.Value * n;
                     }
                 }
 
@@ -159,10 +159,10 @@ namespace MivaFen.Graphics
                     int n = nWk % 15;
                     n = n == 0 ? 15 : n;
 
-                    AspectProvider bRAT = containerInitialized[strPayload[i]];
+                    BarcodeCharacter bRAT = containerInitialized[strPayload[i]];
                     if (bRAT != null)
                     {
-                        m += bRAT.CloseNode * n;
+                        m += bRAT.Value * n;
                     }
                 }
 

@@ -68,11 +68,11 @@ namespace MivaFen.Graphics
 
             // Only the first entry of a pattern is read, in LoadConfig: a value greater than 1
             // gives a wide bar and 1 gives a narrow one.
-            containerInitialized['0'] = new MivaFen.NetCore.AspectProvider('0', 0, new byte[]
+            containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
             {
                 3
             });
-            containerInitialized['1'] = new MivaFen.NetCore.AspectProvider('1', 1, new byte[]
+            containerInitialized['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]
             {
                 1
             });
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 			x += left;
 
 			// Each symbol is exactly one bar, so only its first pattern entry matters.
-			if (box.InsertPath[0] > 1)
+			if (box.Bars[0] > 1)
 			{
 				// barWidthReduction is split evenly, so the bar narrows on both sides and stays
 				// centred on its slot.

@@ -102,34 +102,34 @@ namespace MivaFen.Graphics
             if (provider != null)
             {
                 int i = 0;
-                while (i < provider.InsertPath.Length)
+                while (i < provider.Bars.Length)
                 {
                     // Bar codes per module: 1 lower half, 2 full height, 3 top 62.5%, 0 middle
                     // quarter, 6 bottom 62.5%. Any other value leaves a gap.
-                    if (provider.InsertPath[i] == 1)
+                    if (provider.Bars[i] == 1)
                     {
                         nextSession.SelectStore(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
                     }
-                    if (provider.InsertPath[i] == 2)
+                    if (provider.Bars[i] == 2)
                     {
                         nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
                     }
-                    if (provider.InsertPath[i] == 3)
+                    if (provider.Bars[i] == 3)
                     {
                         nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
-                    if (provider.InsertPath[i] == 0)
+                    if (provider.Bars[i] == 0)
                     {
                         nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
                     }
-                    if (provider.InsertPath[i] == 6)
+                    if (provider.Bars[i] == 6)
                     {
                         nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
                     x += moduleWidth;
                     // Each bar takes one module with a one-module space after it, except the last.
                     // So n bars take 2n-1 modules.
-                    if (i != provider.InsertPath.Length - 1)
+                    if (i != provider.Bars.Length - 1)
                     {
                         x += moduleWidth;
                     }

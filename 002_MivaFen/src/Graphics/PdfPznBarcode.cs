@@ -54,9 +54,9 @@ namespace MivaFen.Graphics
 			var dataAfterEncode = GetDataToEncode(data);
 			for (var i = 0; i < dataAfterEncode.Length; i++)
 			{
-				MivaFen.NetCore.AspectProvider box = containerInitialized[dataAfterEncode[i]];
+				MivaFen.NetCore.BarcodeCharacter box = containerInitialized[dataAfterEncode[i]];
 				// Weights start at 2 and go up by one for each symbol.
-				iSum += box.CloseNode * factor;
+				iSum += box.Value * factor;
 				factor++;
 			}
 

@@ -279,8 +279,8 @@ namespace MivaFen.Graphics
 					// The loop runs over data only, so start and stop do not enter the sums. A
 					// character missing from the table would fail here.
 					StubStream box = (StubStream) containerInitialized[data[i]];
-					row += box.CloseNode >> 8;
-					col += box.CloseNode & 0xFF;
+					row += box.Value >> 8;
+					col += box.Value & 0xFF;
 				}
 				row = row % 6;
 				// For example, "A1" gives row 2 + 1 = 3 and column 5 + 2 = 7, so column 1, and the

@@ -4,17 +4,17 @@ namespace MivaFen.NetCore
 	/// Width treats every element as one unit plus a one-unit gap between elements: three elements
 	/// give 2*3-1 = 5.
 	/// </summary>
-	internal class StubStream : AspectProvider {
+	internal class StubStream : BarcodeCharacter {
 		internal StubStream() { }
 		internal StubStream(char symbol, int value, byte[] pattern) : 
 			base(symbol, value, pattern){ }
 
-		internal override double SelectStore(double wideRatio)
+		internal override double GetWidth(double wideRatio)
 		{
 			double width = 0;
-			if (lockToken != null)
+			if (bars != null)
 			{
-				width = (2 * lockToken.Length - 1);
+				width = (2 * bars.Length - 1);
 			}
 
 			return width;
