@@ -967,8 +967,8 @@ namespace MivaFen.Graphics
             // work is done.
             if (decoder.ConnectTemplate.ContainsKey(NetCore.EditorSettings.windowToken))
             {
-                NetCore.ConfigFactory compression = (NetCore.ConfigFactory)decoder.ConnectTemplate[NetCore.EditorSettings.windowToken].ShowFile;
-                if (compression == NetCore.ConfigFactory.windowToken || compression == NetCore.ConfigFactory.sessionCollection || compression == NetCore.ConfigFactory.valuesInstance)
+                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.EditorSettings.windowToken].ShowFile;
+                if (compression == NetCore.TiffCompressionCode.OJpeg || compression == NetCore.TiffCompressionCode.Jpeg || compression == NetCore.TiffCompressionCode.PackBits)
                 {
                     throw new Imaging.Tiff.TiffDecodeException("Unsupported compression mode in TIFF image.");
                 }

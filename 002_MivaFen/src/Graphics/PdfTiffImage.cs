@@ -82,11 +82,11 @@ namespace MivaFen.Graphics
                     if(frame.ConnectTemplate.ContainsKey(EditorSettings.windowToken) == true)
                     {
                         // The tag value is cast through int to the enum before comparing.
-                        ConfigFactory compressionMode = (ConfigFactory)((int)frame.ConnectTemplate[EditorSettings.windowToken].ShowFile);
+                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[EditorSettings.windowToken].ShowFile);
 
-                        if(compressionMode == ConfigFactory.windowToken ||
-                           compressionMode == ConfigFactory.sessionCollection ||
-                           compressionMode == ConfigFactory.valuesInstance)
+                        if(compressionMode == TiffCompressionCode.OJpeg ||
+                           compressionMode == TiffCompressionCode.Jpeg ||
+                           compressionMode == TiffCompressionCode.PackBits)
                         {
                             // Three compression modes are rejected with an exception rather than
                             // producing an image.

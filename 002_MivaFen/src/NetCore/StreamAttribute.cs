@@ -28,7 +28,7 @@ namespace MivaFen.NetCore
 		private bool nodeToken;
 		private int childLog;
 
-		private ConfigFactory lastWrapper;
+		private TiffCompressionCode lastWrapper;
 
 		private int nextSession;
 		private int activeLog;
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
 		/// Each parameter goes into a field with a different name, e.g. the optionsList argument is
 		/// stored in syncObjectToken; match by position, not by name.
 		/// </summary>
-		internal StreamAttribute(ConfigFactory syncObjectToken, int optionsList, int lockToken, int timerSet, System.Collections.Generic.List<byte[]> wrapperToken, int windowToken)
+		internal StreamAttribute(TiffCompressionCode syncObjectToken, int optionsList, int lockToken, int timerSet, System.Collections.Generic.List<byte[]> wrapperToken, int windowToken)
 		{
 			this.lastWrapper = syncObjectToken;
 			this.syncObjectToken = optionsList;
@@ -94,8 +94,8 @@ namespace MivaFen.NetCore
 				}
 
 				MivaFen.Core.Cos.PdfCosDictionary parms = new MivaFen.Core.Cos.PdfCosDictionary();
-				parms[MivaFen.Core.PdfNames.K] = new MivaFen.Core.Cos.PdfCosNumber(lastWrapper == ConfigFactory.timerSet ? -1 : 0);
-				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(lastWrapper == ConfigFactory.optionsList);
+				parms[MivaFen.Core.PdfNames.K] = new MivaFen.Core.Cos.PdfCosNumber(lastWrapper == TiffCompressionCode.CcittFax4 ? -1 : 0);
+				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(lastWrapper == TiffCompressionCode.CcittRle);
 				parms[MivaFen.Core.PdfNames.Columns] = new MivaFen.Core.Cos.PdfCosNumber(syncObjectToken);
 				parms[MivaFen.Core.PdfNames.Rows] = new MivaFen.Core.Cos.PdfCosNumber(System.Math.Min(rowsPerStrip, optionsList - i * rowsPerStrip));
 				new CcittDecoder(parms).Decode(new System.IO.MemoryStream(strip), rows);

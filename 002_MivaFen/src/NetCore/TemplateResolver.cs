@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
     internal class TemplateResolver
     {
         private bool syncObjectToken;
-        private ConfigFactory optionsList;
+        private TiffCompressionCode optionsList;
         private DirectoryProvider lockToken;
         private int timerSet;
         private BinaryStreamReader wrapperToken;
@@ -482,12 +482,12 @@ namespace MivaFen.NetCore
                 throw new TiffDecodeException("Invalid TIFF frame, unknown colorspace.");
             }
 
-            this.optionsList = ConfigFactory.syncObjectToken;
+            this.optionsList = TiffCompressionCode.None;
 
             if (this.windowToken.ContainsKey(EditorSettings.windowToken))
             {
                 ReferenceSet compressionType = this.windowToken[EditorSettings.windowToken];
-                this.optionsList = (ConfigFactory)compressionType.ShowFile;
+                this.optionsList = (TiffCompressionCode)compressionType.ShowFile;
             }
 
             this.timerSet = 1;
@@ -544,7 +544,7 @@ namespace MivaFen.NetCore
         /// Converts TIFF image to PDF image
         /// </summary>
         /// <returns>PDF image as PdfCosStream</returns>
-        private PdfCosStream IncreaseIcon(ConfigFactory tiffCompression, int tiffPredictor, DirectoryProvider tiffColorSpace, bool forceIccCmyk)
+        private PdfCosStream IncreaseIcon(TiffCompressionCode tiffCompression, int tiffPredictor, DirectoryProvider tiffColorSpace, bool forceIccCmyk)
         {
             PdfCosStream pdfImage = null;
 
@@ -571,9 +571,9 @@ namespace MivaFen.NetCore
             {
                 switch (tiffCompression)
                 {
-                    case ConfigFactory.optionsList:
-                    case ConfigFactory.lockToken:
-                    case ConfigFactory.timerSet:
+                    case TiffCompressionCode.CcittRle:
+                    case TiffCompressionCode.CcittFax3:
+                    case TiffCompressionCode.CcittFax4:
                         pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(1);
                         break;
 
@@ -593,7 +593,7 @@ namespace MivaFen.NetCore
 
             switch (tiffCompression)
             {
-                case ConfigFactory.syncObjectToken:
+                case TiffCompressionCode.None:
 
                     if (!this.syncObjectToken)
                     {
@@ -620,8 +620,8 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.nodeToken:
-                case ConfigFactory.previousColor:
+                case TiffCompressionCode.AdobeDeflate:
+                case TiffCompressionCode.Deflate:
 
                     if (!this.syncObjectToken)
                     {
@@ -645,7 +645,7 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.wrapperToken:
+                case TiffCompressionCode.Lzw:
                     pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
 
                     if (!this.syncObjectToken)
@@ -699,16 +699,16 @@ namespace MivaFen.NetCore
                     }
                     break;
 
-                case ConfigFactory.optionsList:
-                case ConfigFactory.lockToken:
-                case ConfigFactory.timerSet:
+                case TiffCompressionCode.CcittRle:
+                case TiffCompressionCode.CcittFax3:
+                case TiffCompressionCode.CcittFax4:
                     {
                         PdfCosDictionary param = new PdfCosDictionary();
                         param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
 
-                        int k = tiffCompression == ConfigFactory.lockToken
+                        int k = tiffCompression == TiffCompressionCode.CcittFax3
                             ? 0
-                            : tiffCompression == ConfigFactory.optionsList ? 1 : -1;
+                            : tiffCompression == TiffCompressionCode.CcittRle ? 1 : -1;
 
                         param[PdfNames.K] = new PdfCosNumber(k);
 
@@ -723,7 +723,7 @@ namespace MivaFen.NetCore
 
                         if (!this.syncObjectToken)
                         {
-                            if (tiffCompression == ConfigFactory.timerSet || tiffCompression == ConfigFactory.optionsList)
+                            if (tiffCompression == TiffCompressionCode.CcittFax4 || tiffCompression == TiffCompressionCode.CcittRle)
                             {
                                 int filler = 0;
                                 int rounding = 1;
@@ -772,10 +772,10 @@ namespace MivaFen.NetCore
                     }
                     break;
 
-                case ConfigFactory.windowToken:
+                case TiffCompressionCode.OJpeg:
                     break;
 
-                case ConfigFactory.sessionCollection:
+                case TiffCompressionCode.Jpeg:
                     break;
             }
 
@@ -876,7 +876,7 @@ namespace MivaFen.NetCore
 
             switch (this.optionsList)
             {
-                case ConfigFactory.syncObjectToken:
+                case TiffCompressionCode.None:
 
                     optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
@@ -922,8 +922,8 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.nodeToken:
-                case ConfigFactory.previousColor:
+                case TiffCompressionCode.AdobeDeflate:
+                case TiffCompressionCode.Deflate:
 
                     byte[] outbytes = null;
                     long decodedCount = 0;
@@ -1034,7 +1034,7 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.wrapperToken:
+                case TiffCompressionCode.Lzw:
 
                     MemoryStream inputStream = new MemoryStream(buffer);
                     PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
@@ -1157,17 +1157,17 @@ namespace MivaFen.NetCore
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
                     break;
 
-                case ConfigFactory.optionsList:
-                case ConfigFactory.lockToken:
-                case ConfigFactory.timerSet:
+                case TiffCompressionCode.CcittRle:
+                case TiffCompressionCode.CcittFax3:
+                case TiffCompressionCode.CcittFax4:
 
                     PdfCosDictionary param = new PdfCosDictionary();
 
                     param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
 
-                    int kvalue = this.optionsList == ConfigFactory.optionsList
+                    int kvalue = this.optionsList == TiffCompressionCode.CcittRle
                         ? 1
-                        : this.optionsList == ConfigFactory.lockToken ? 0 : -1;
+                        : this.optionsList == TiffCompressionCode.CcittFax3 ? 0 : -1;
 
                     param[PdfNames.K] = new PdfCosNumber(kvalue);
                     param[PdfNames.BlackIs1] = new PdfCosBoolean(false);
@@ -1194,10 +1194,10 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.windowToken:
+                case TiffCompressionCode.OJpeg:
                     break;
 
-                case ConfigFactory.sessionCollection:
+                case TiffCompressionCode.Jpeg:
                     break;
                 default:
                     break;
@@ -1229,7 +1229,7 @@ namespace MivaFen.NetCore
 
             switch (this.optionsList)
             {
-                case ConfigFactory.syncObjectToken:
+                case TiffCompressionCode.None:
 
                     optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
 
@@ -1265,8 +1265,8 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.nodeToken:
-                case ConfigFactory.previousColor:
+                case TiffCompressionCode.AdobeDeflate:
+                case TiffCompressionCode.Deflate:
 
                     byte[] outbytes = null;
                     long decodedCount = 0;
@@ -1340,7 +1340,7 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.wrapperToken:
+                case TiffCompressionCode.Lzw:
 
                     MemoryStream inputStream = new MemoryStream(buffer);
                     PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
@@ -1428,16 +1428,16 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case ConfigFactory.optionsList:
-                case ConfigFactory.lockToken:
-                case ConfigFactory.timerSet:
+                case TiffCompressionCode.CcittRle:
+                case TiffCompressionCode.CcittFax3:
+                case TiffCompressionCode.CcittFax4:
 
                     break;
 
-                case ConfigFactory.windowToken:
+                case TiffCompressionCode.OJpeg:
                     break;
 
-                case ConfigFactory.sessionCollection:
+                case TiffCompressionCode.Jpeg:
                     break;
                 default:
                     break;

@@ -117,18 +117,18 @@ namespace MivaFen.Imaging.Tiff
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void EncodeFrame(Stream outputStream, int frameType, int compression)
 		{
-			ConfigFactory compressor;
+			TiffCompressionCode compressor;
 
 			switch(compression)
 			{
 				case 1:
-					compressor = (ConfigFactory)32946;
+					compressor = (TiffCompressionCode)32946;
 					break;
 				case 0:
-					compressor = (ConfigFactory)1;
+					compressor = (TiffCompressionCode)1;
 					break;
 				default:
-					compressor = (ConfigFactory)5;
+					compressor = (TiffCompressionCode)5;
 					break;
 			}
 
@@ -181,7 +181,7 @@ namespace MivaFen.Imaging.Tiff
 				// tag: the caller hands them over CCITT G4-encoded, so their data is written as
 				// it is.
 				if(bitsPerComponent == 1){
-					compressor = ConfigFactory.syncObjectToken;
+					compressor = TiffCompressionCode.None;
 					WriteTagHeader(writer, 259, 3, 4);
 				}
 				else{
@@ -301,13 +301,13 @@ namespace MivaFen.Imaging.Tiff
 				outputStream.Write(paletteBuffer, 0, paletteSize);
 			}
 
-			if(compressor != ConfigFactory.syncObjectToken){
+			if(compressor != TiffCompressionCode.None){
 				
 				var v = outputStream.Position;
 
 				long streamSize = 0L;
 
-				if (compressor == ConfigFactory.previousColor) {
+				if (compressor == TiffCompressionCode.Deflate) {
 					streamSize = StreamFilters.FlateEncode(this.input, outputStream);
 				}
 				else
