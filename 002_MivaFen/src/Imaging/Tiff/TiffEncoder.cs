@@ -122,13 +122,13 @@ namespace MivaFen.Imaging.Tiff
 			switch(compression)
 			{
 				case 1:
-					compressor = (TiffCompressionCode)32946;
+					compressor = TiffCompressionCode.Deflate;
 					break;
 				case 0:
-					compressor = (TiffCompressionCode)1;
+					compressor = TiffCompressionCode.None;
 					break;
 				default:
-					compressor = (TiffCompressionCode)5;
+					compressor = TiffCompressionCode.Lzw;
 					break;
 			}
 
