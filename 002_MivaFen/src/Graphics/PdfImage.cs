@@ -965,9 +965,9 @@ namespace MivaFen.Graphics
 
             // Old-style JPEG, JPEG and PackBits compression are refused before any decoding
             // work is done.
-            if (decoder.ConnectTemplate.ContainsKey(NetCore.EditorSettings.windowToken))
+            if (decoder.ConnectTemplate.ContainsKey(NetCore.TiffTag.Compression))
             {
-                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.EditorSettings.windowToken].ShowFile;
+                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.TiffTag.Compression].ShowFile;
                 if (compression == NetCore.TiffCompressionCode.OJpeg || compression == NetCore.TiffCompressionCode.Jpeg || compression == NetCore.TiffCompressionCode.PackBits)
                 {
                     throw new Imaging.Tiff.TiffDecodeException("Unsupported compression mode in TIFF image.");

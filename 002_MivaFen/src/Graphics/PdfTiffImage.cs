@@ -79,10 +79,10 @@ namespace MivaFen.Graphics
 
                     TemplateResolver frame = tiffFile.OpenDomain[activeFrame];
 
-                    if(frame.ConnectTemplate.ContainsKey(EditorSettings.windowToken) == true)
+                    if(frame.ConnectTemplate.ContainsKey(TiffTag.Compression) == true)
                     {
                         // The tag value is cast through int to the enum before comparing.
-                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[EditorSettings.windowToken].ShowFile);
+                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[TiffTag.Compression].ShowFile);
 
                         if(compressionMode == TiffCompressionCode.OJpeg ||
                            compressionMode == TiffCompressionCode.Jpeg ||

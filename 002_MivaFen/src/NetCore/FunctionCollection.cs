@@ -121,7 +121,7 @@ namespace MivaFen.NetCore
             }
 
             ReferenceSet entry = new ReferenceSet();
-            entry.CloseNode = (EditorSettings)tag;
+            entry.CloseNode = (TiffTag)tag;
             entry.InsertPath = (DockingPaneEventArgs)reader.ReadInt16();
             entry.ViewAddin = reader.ReadInt32();
             if (entry.InsertPath == DockingPaneEventArgs.optionsList && entry.ViewAddin == 1)

@@ -12,7 +12,7 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal EditorSettings CloseNode
+		internal TiffTag CloseNode
 		{
 			get;
 			set;

@@ -1602,7 +1602,7 @@ namespace MivaFen.NetCore
             FunctionCollection reader = new FunctionCollection();
             reader.ListSelection(exif, offset, false, false);
             ReferenceSet entry = null;
-            if (reader.OpenDomain[0].ConnectTemplate.TryGetValue(EditorSettings.reasonPosition, out entry))
+            if (reader.OpenDomain[0].ConnectTemplate.TryGetValue(TiffTag.Orientation, out entry))
             {
                 orientation = (int)entry.ShowFile;
             }

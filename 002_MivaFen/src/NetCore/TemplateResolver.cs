@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
         private DirectoryProvider lockToken;
         private int timerSet;
         private BinaryStreamReader wrapperToken;
-        private Dictionary<EditorSettings, ReferenceSet> windowToken;
+        private Dictionary<TiffTag, ReferenceSet> windowToken;
         private uint[] sessionCollection;
         private uint[] nodeToken;
         private List<byte[]> previousColor;
@@ -36,12 +36,12 @@ namespace MivaFen.NetCore
         {
             this.wrapperToken = tiffDocument;
             this.syncObjectToken = forceIccCmyk;
-            this.windowToken = new Dictionary<EditorSettings, ReferenceSet>();
+            this.windowToken = new Dictionary<TiffTag, ReferenceSet>();
             this.previousColor = new List<byte[]>();
             this.valuesInstance = new List<byte[]>();
         }
 
-        internal Dictionary<EditorSettings, ReferenceSet> ConnectTemplate
+        internal Dictionary<TiffTag, ReferenceSet> ConnectTemplate
         {
             get
             {
@@ -106,9 +106,9 @@ namespace MivaFen.NetCore
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(EditorSettings.lockToken))
+                if (this.windowToken.ContainsKey(TiffTag.ImageWidth))
                 {
-                    result = (int)this.windowToken[EditorSettings.lockToken].ShowFile;
+                    result = (int)this.windowToken[TiffTag.ImageWidth].ShowFile;
                 }
                 return result;
             }
@@ -119,9 +119,9 @@ namespace MivaFen.NetCore
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(EditorSettings.timerSet))
+                if (this.windowToken.ContainsKey(TiffTag.ImageLength))
                 {
-                    result = (int)this.windowToken[EditorSettings.timerSet].ShowFile;
+                    result = (int)this.windowToken[TiffTag.ImageLength].ShowFile;
                 }
                 return result;
             }
@@ -132,9 +132,9 @@ namespace MivaFen.NetCore
             get
             {
                 double result = 0;
-                if (this.windowToken.ContainsKey(EditorSettings.nodeList))
+                if (this.windowToken.ContainsKey(TiffTag.XResolution))
                 {
-                    result = (int)this.windowToken[EditorSettings.nodeList].ClearConnection;
+                    result = (int)this.windowToken[TiffTag.XResolution].ClearConnection;
                 }
                 return result;
             }
@@ -145,9 +145,9 @@ namespace MivaFen.NetCore
             get
             {
                 double result = 0;
-                if (this.windowToken.ContainsKey(EditorSettings.currentNames))
+                if (this.windowToken.ContainsKey(TiffTag.YResolution))
                 {
-                    result = (int)this.windowToken[EditorSettings.currentNames].ClearConnection;
+                    result = (int)this.windowToken[TiffTag.YResolution].ClearConnection;
                 }
                 return result;
             }
@@ -158,9 +158,9 @@ namespace MivaFen.NetCore
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(EditorSettings.lockSet))
+                if (this.windowToken.ContainsKey(TiffTag.TileWidth))
                 {
-                    result = (int)this.windowToken[EditorSettings.lockSet].ShowFile;
+                    result = (int)this.windowToken[TiffTag.TileWidth].ShowFile;
                 }
                 return result;
             }
@@ -171,9 +171,9 @@ namespace MivaFen.NetCore
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(EditorSettings.parentCancel))
+                if (this.windowToken.ContainsKey(TiffTag.TileLength))
                 {
-                    result = (int)this.windowToken[EditorSettings.parentCancel].ShowFile;
+                    result = (int)this.windowToken[TiffTag.TileLength].ShowFile;
                 }
                 return result;
             }
@@ -181,14 +181,14 @@ namespace MivaFen.NetCore
 
         internal void FindDirectory()
         {
-            if ((this.windowToken.ContainsKey(EditorSettings.variableCollection))
-            && (this.windowToken.ContainsKey(EditorSettings.nextWrapper)))
+            if ((this.windowToken.ContainsKey(TiffTag.TileOffsets))
+            && (this.windowToken.ContainsKey(TiffTag.TileByteCounts)))
             {
                 this.GenerateStore();
                 return;
             }
-            if ((this.windowToken.ContainsKey(EditorSettings.parentSyncObject))
-            && (this.windowToken.ContainsKey(EditorSettings.lastNode)))
+            if ((this.windowToken.ContainsKey(TiffTag.StripOffsets))
+            && (this.windowToken.ContainsKey(TiffTag.StripByteCounts)))
             {
                 this.ListLine();
                 return;
@@ -198,10 +198,10 @@ namespace MivaFen.NetCore
         internal void GenerateStore()
         {
 
-            if ((this.windowToken.ContainsKey(EditorSettings.variableCollection))
-            && (this.windowToken.ContainsKey(EditorSettings.nextWrapper)))
+            if ((this.windowToken.ContainsKey(TiffTag.TileOffsets))
+            && (this.windowToken.ContainsKey(TiffTag.TileByteCounts)))
             {
-                ReferenceSet offsetArrayCountProperty = this.windowToken[EditorSettings.variableCollection];
+                ReferenceSet offsetArrayCountProperty = this.windowToken[TiffTag.TileOffsets];
                 uint[] offsetsArray = new uint[offsetArrayCountProperty.ViewAddin];
 
                 if (offsetsArray.Length == 1)
@@ -225,7 +225,7 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.nextWrapper];
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.TileByteCounts];
                 uint[] bytesCountsArray = new uint[offsetArrayByteCounsProperty.ViewAddin];
 
                 if (bytesCountsArray.Length == 1)
@@ -273,10 +273,10 @@ namespace MivaFen.NetCore
 
         private void UnregisterNode()
         {
-            if ((this.windowToken.ContainsKey(EditorSettings.parentSyncObject))
-            && (this.windowToken.ContainsKey(EditorSettings.lastNode)))
+            if ((this.windowToken.ContainsKey(TiffTag.StripOffsets))
+            && (this.windowToken.ContainsKey(TiffTag.StripByteCounts)))
             {
-                ReferenceSet offsetArrayCountProperty = this.windowToken[EditorSettings.parentSyncObject];
+                ReferenceSet offsetArrayCountProperty = this.windowToken[TiffTag.StripOffsets];
                 this.sessionCollection = new uint[offsetArrayCountProperty.ViewAddin];
 
                 if (this.sessionCollection.Length == 1)
@@ -299,7 +299,7 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.lastNode];
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.StripByteCounts];
                 this.nodeToken = new uint[offsetArrayByteCounsProperty.ViewAddin];
                 if (this.nodeToken.Length == 1)
                 {
@@ -370,9 +370,9 @@ namespace MivaFen.NetCore
 
         internal void PublishPackage()
         {
-            if (this.windowToken.ContainsKey(EditorSettings.activeFilter))
+            if (this.windowToken.ContainsKey(TiffTag.ColorMap))
             {
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.activeFilter];
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.ColorMap];
                 this.childMessage = new byte[offsetArrayByteCounsProperty.ViewAddin];
                 int count = offsetArrayByteCounsProperty.ViewAddin / 3;
                 long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
@@ -404,9 +404,9 @@ namespace MivaFen.NetCore
 
         internal void UpdateTreeNode()
         {
-            if (this.windowToken.ContainsKey(EditorSettings.wrapperToken))
+            if (this.windowToken.ContainsKey(TiffTag.BitsPerSample))
             {
-                ReferenceSet offsetsArrayCountProperty = this.windowToken[EditorSettings.wrapperToken];
+                ReferenceSet offsetsArrayCountProperty = this.windowToken[TiffTag.BitsPerSample];
 
                 if (offsetsArrayCountProperty.ViewAddin == 1)
                 {
@@ -435,9 +435,9 @@ namespace MivaFen.NetCore
 
         internal void CopyOutline()
         {
-            if (this.windowToken.ContainsKey(EditorSettings.wrapperLength))
+            if (this.windowToken.ContainsKey(TiffTag.ExtraSamples))
             {
-                ReferenceSet offsetsArrayCountProperty = this.windowToken[EditorSettings.wrapperLength];
+                ReferenceSet offsetsArrayCountProperty = this.windowToken[TiffTag.ExtraSamples];
 
                 if (offsetsArrayCountProperty.ViewAddin == 1)
                 {
@@ -472,9 +472,9 @@ namespace MivaFen.NetCore
             ReferenceSet tiffImageWidth = null;
             this.lockToken = DirectoryProvider.syncObjectToken;
 
-            if (this.windowToken.ContainsKey(EditorSettings.sessionCollection))
+            if (this.windowToken.ContainsKey(TiffTag.PhotometricInterpretation))
             {
-                tiffImageWidth = this.windowToken[EditorSettings.sessionCollection];
+                tiffImageWidth = this.windowToken[TiffTag.PhotometricInterpretation];
                 this.lockToken = (DirectoryProvider)tiffImageWidth.ShowFile;
             }
             else
@@ -484,17 +484,17 @@ namespace MivaFen.NetCore
 
             this.optionsList = TiffCompressionCode.None;
 
-            if (this.windowToken.ContainsKey(EditorSettings.windowToken))
+            if (this.windowToken.ContainsKey(TiffTag.Compression))
             {
-                ReferenceSet compressionType = this.windowToken[EditorSettings.windowToken];
+                ReferenceSet compressionType = this.windowToken[TiffTag.Compression];
                 this.optionsList = (TiffCompressionCode)compressionType.ShowFile;
             }
 
             this.timerSet = 1;
 
-            if (this.windowToken.ContainsKey(EditorSettings.rootLock))
+            if (this.windowToken.ContainsKey(TiffTag.Predictor))
             {
-                ReferenceSet bitsPerSample = this.windowToken[EditorSettings.rootLock];
+                ReferenceSet bitsPerSample = this.windowToken[TiffTag.Predictor];
                 this.timerSet = (int)bitsPerSample.ShowFile;
             }
 
@@ -728,14 +728,14 @@ namespace MivaFen.NetCore
                                 int filler = 0;
                                 int rounding = 1;
 
-                                if (this.windowToken.ContainsKey(EditorSettings.syncObjectCache))
+                                if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    filler = (int)this.windowToken[EditorSettings.syncObjectCache].ShowFile;
+                                    filler = (int)this.windowToken[TiffTag.RowsPerStrip].ShowFile;
                                 }
 
-                                if (this.windowToken.ContainsKey(EditorSettings.childMessage))
+                                if (this.windowToken.ContainsKey(TiffTag.FillOrder))
                                 {
-                                    rounding = (int)this.windowToken[EditorSettings.childMessage].ShowFile;
+                                    rounding = (int)this.windowToken[TiffTag.FillOrder].ShowFile;
                                 }
 
                                 StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.DisposeGroup, this.OrderDockingPane, filler, this.previousColor, rounding);
@@ -743,9 +743,9 @@ namespace MivaFen.NetCore
                             }
                             else
                             {
-                                if (this.windowToken.ContainsKey(EditorSettings.syncObjectCache))
+                                if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[EditorSettings.syncObjectCache].ShowFile);
+                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[TiffTag.RowsPerStrip].ShowFile);
                                 }
 
                                 CcittDecoder ccittDecoder = new CcittDecoder(param);
