@@ -15,7 +15,7 @@ namespace MivaFen.NetCore
     {
         private bool syncObjectToken;
         private TiffCompressionCode optionsList;
-        private DirectoryProvider lockToken;
+        private PhotometricInterpretation lockToken;
         private int timerSet;
         private BinaryStreamReader wrapperToken;
         private Dictionary<TiffTag, ReferenceSet> windowToken;
@@ -470,12 +470,12 @@ namespace MivaFen.NetCore
         internal PdfCosStream UncheckToolbar(bool forceIccCmyk)
         {
             ReferenceSet tiffImageWidth = null;
-            this.lockToken = DirectoryProvider.syncObjectToken;
+            this.lockToken = PhotometricInterpretation.WhiteIsZero;
 
             if (this.windowToken.ContainsKey(TiffTag.PhotometricInterpretation))
             {
                 tiffImageWidth = this.windowToken[TiffTag.PhotometricInterpretation];
-                this.lockToken = (DirectoryProvider)tiffImageWidth.ShowFile;
+                this.lockToken = (PhotometricInterpretation)tiffImageWidth.ShowFile;
             }
             else
             {
@@ -502,15 +502,15 @@ namespace MivaFen.NetCore
 
             switch (this.lockToken)
             {
-                case DirectoryProvider.syncObjectToken:
-                case DirectoryProvider.optionsList:
+                case PhotometricInterpretation.WhiteIsZero:
+                case PhotometricInterpretation.BlackIsZero:
                     pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceGray;
                     break;
-                case DirectoryProvider.lockToken:
+                case PhotometricInterpretation.Rgb:
                     pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceRGB;
                     break;
 
-                case DirectoryProvider.timerSet:
+                case PhotometricInterpretation.Palette:
 
                     if (this.childMessage != null)
                     {
@@ -532,7 +532,7 @@ namespace MivaFen.NetCore
 
                     break;
 
-                case DirectoryProvider.windowToken:
+                case PhotometricInterpretation.Separated:
                     pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceCMYK;
                     break;
             }
@@ -544,7 +544,7 @@ namespace MivaFen.NetCore
         /// Converts TIFF image to PDF image
         /// </summary>
         /// <returns>PDF image as PdfCosStream</returns>
-        private PdfCosStream IncreaseIcon(TiffCompressionCode tiffCompression, int tiffPredictor, DirectoryProvider tiffColorSpace, bool forceIccCmyk)
+        private PdfCosStream IncreaseIcon(TiffCompressionCode tiffCompression, int tiffPredictor, PhotometricInterpretation tiffColorSpace, bool forceIccCmyk)
         {
             PdfCosStream pdfImage = null;
 
@@ -681,7 +681,7 @@ namespace MivaFen.NetCore
 
                         if (this.activeGenerator[0] == 1)
                         {
-                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, tiffColorSpace == DirectoryProvider.syncObjectToken);
+                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, tiffColorSpace == PhotometricInterpretation.WhiteIsZero);
 
                             pdfImage.InternalStream = encoder.Encode();
                             PdfCosDictionary decodeParams = new PdfCosDictionary();
@@ -712,7 +712,7 @@ namespace MivaFen.NetCore
 
                         param[PdfNames.K] = new PdfCosNumber(k);
 
-                        if (tiffColorSpace == DirectoryProvider.syncObjectToken)
+                        if (tiffColorSpace == PhotometricInterpretation.WhiteIsZero)
                         {
                             param[PdfNames.BlackIs1] = new PdfCosBoolean(true);
                         }
@@ -815,13 +815,13 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Splits image content into RGB and alpha stream
         /// </summary>
-        private PdfBlockStream SplitPane(Stream sourceStream, DirectoryProvider tiffColorSpace, Stream alphaStream)
+        private PdfBlockStream SplitPane(Stream sourceStream, PhotometricInterpretation tiffColorSpace, Stream alphaStream)
         {
             PdfBlockStream targetStream = new PdfBlockStream();
 
             int width = this.DisposeGroup;
             // The alpha sample follows the colour samples: three for RGB, four for CMYK, one for grey.
-            int colors = tiffColorSpace == DirectoryProvider.lockToken ? 3 : tiffColorSpace == DirectoryProvider.windowToken ? 4 : 1;
+            int colors = tiffColorSpace == PhotometricInterpretation.Rgb ? 3 : tiffColorSpace == PhotometricInterpretation.Separated ? 4 : 1;
 
             int bytesLength = activeGenerator.Length * width;
             int rgbLength = colors * width;
@@ -1047,10 +1047,10 @@ namespace MivaFen.NetCore
 
                     switch (this.lockToken)
                     {
-                        case DirectoryProvider.lockToken:
+                        case PhotometricInterpretation.Rgb:
                             d = 3;
                             break;
-                        case DirectoryProvider.windowToken:
+                        case PhotometricInterpretation.Separated:
                             d = 4;
                             break;
                         default:
@@ -1187,7 +1187,7 @@ namespace MivaFen.NetCore
 
                     inputStreamx.Position = 0;
 
-                    CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == DirectoryProvider.syncObjectToken);
+                    CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == PhotometricInterpretation.WhiteIsZero);
                     inputStreamx = (PdfBlockStream)codedStream.Encode();
                     inputStreamx = (PdfBlockStream)optionsList.SecurityHandler.EncryptData(inputStreamx, (int)lockToken, 0);
                     inputStreamx.WriteTo(optionsList.Stream);
