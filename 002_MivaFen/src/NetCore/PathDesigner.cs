@@ -102,8 +102,8 @@ namespace MivaFen.NetCore
             var cate1 = ch >> 8;
             var cate2 = ch & 0xff;
 
-            var category = ActionSerializer.optionsList[cate1];
-            if (category > -1) return ActionSerializer.syncObjectToken[category, cate2];
+            var category = CombiningClassTable.BlockRows[cate1];
+            if (category > -1) return CombiningClassTable.Classes[category, cate2];
             return 0;
         }
 

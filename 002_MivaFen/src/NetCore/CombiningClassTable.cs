@@ -1,17 +1,17 @@
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// Canonical combining classes: optionsList gives the row of syncObjectToken for the
+    /// Canonical combining classes: BlockRows gives the row of Classes for the
     /// high byte of a character (-1: every character of that block has class 0), the row is
     /// indexed by the low byte.
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.
     /// </summary>
-    internal static class ActionSerializer
+    internal static class CombiningClassTable
     {
-        internal static readonly int[] optionsList = new int[256];
+        internal static readonly int[] BlockRows = new int[256];
 
-        internal static readonly int[,] syncObjectToken = new int[33, 256];
+        internal static readonly int[,] Classes = new int[33, 256];
 
         // Runs of characters with a nonzero class: first, last, class.
         private static readonly int[] classRuns = {
@@ -87,22 +87,22 @@ namespace MivaFen.NetCore
             0xAAC1, 0xAAC1, 230, 0xAAF6, 0xAAF6, 9, 0xABED, 0xABED, 9, 0xFB1E, 0xFB1E, 26, 0xFE20, 0xFE26, 230,
             0xFE27, 0xFE2D, 220, 0xFE2E, 0xFE2F, 230 };
 
-        static ActionSerializer()
+        static CombiningClassTable()
         {
-            for (int i = 0; i < optionsList.Length; i++)
+            for (int i = 0; i < BlockRows.Length; i++)
             {
-                optionsList[i] = -1;
+                BlockRows[i] = -1;
             }
             int rows = 0;
             for (int i = 0; i < classRuns.Length; i += 3)
             {
                 for (int ch = classRuns[i]; ch <= classRuns[i + 1]; ch++)
                 {
-                    if (optionsList[ch >> 8] == -1)
+                    if (BlockRows[ch >> 8] == -1)
                     {
-                        optionsList[ch >> 8] = rows++;
+                        BlockRows[ch >> 8] = rows++;
                     }
-                    syncObjectToken[optionsList[ch >> 8], ch & 0xff] = classRuns[i + 2];
+                    Classes[BlockRows[ch >> 8], ch & 0xff] = classRuns[i + 2];
                 }
             }
         }
