@@ -145,10 +145,10 @@ namespace MivaFen.NetCore
 
         static int GetJamoType(char ch)
         {
-            if ((ch >> 8) >= AssemblyLayout.sessionCollection.Length) return -1;
-            var t1 = AssemblyLayout.sessionCollection[ch >> 8];
+            if ((ch >> 8) >= CompositionTable.BlockRows.Length) return -1;
+            var t1 = CompositionTable.BlockRows[ch >> 8];
             if (t1 == -1) return -1;
-            return AssemblyLayout.nodeToken[t1, ch & 0xff];
+            return CompositionTable.Types[t1, ch & 0xff];
         }
 
         static int Compose(char first, char second)
@@ -156,29 +156,29 @@ namespace MivaFen.NetCore
             var t2 = ComposeHangul(first, second);
             if (t2 != -1) return t2;
             var h1 = GetJamoType(first);
-            // Types in [wrapperToken, windowToken) compose with only one specific following
+            // Types in [SingleFirstsStart, SingleSecondsStart) compose with only one specific following
             // character.
-            if ((h1 >= AssemblyLayout.wrapperToken) && (h1 < AssemblyLayout.windowToken))
+            if ((h1 >= CompositionTable.SingleFirstsStart) && (h1 < CompositionTable.SingleSecondsStart))
             {
-                if (second == AssemblyLayout.optionsList[h1 - AssemblyLayout.wrapperToken, 0])
-                    return AssemblyLayout.optionsList[h1 - AssemblyLayout.wrapperToken, 1];
+                if (second == CompositionTable.SingleFirsts[h1 - CompositionTable.SingleFirstsStart, 0])
+                    return CompositionTable.SingleFirsts[h1 - CompositionTable.SingleFirstsStart, 1];
                 return -1;
             }
             var h2 = GetJamoType(second);
-            // Types from windowToken upward compose with only one specific preceding character.
-            if (h2 >= AssemblyLayout.windowToken)
+            // Types from SingleSecondsStart upward compose with only one specific preceding character.
+            if (h2 >= CompositionTable.SingleSecondsStart)
             {
-                if (first == AssemblyLayout.lockToken[h2 - AssemblyLayout.windowToken, 0])
-                    return AssemblyLayout.lockToken[h2 - AssemblyLayout.windowToken, 1];
+                if (first == CompositionTable.SingleSeconds[h2 - CompositionTable.SingleSecondsStart, 0])
+                    return CompositionTable.SingleSeconds[h2 - CompositionTable.SingleSecondsStart, 1];
                 return -1;
             }
-            if (((h1 >= 0) && (h1 < AssemblyLayout.timerSet)) &&
-                ((h2 >= AssemblyLayout.timerSet) && (h2 < AssemblyLayout.wrapperToken)))
+            if (((h1 >= 0) && (h1 < CompositionTable.SecondsStart)) &&
+                ((h2 >= CompositionTable.SecondsStart) && (h2 < CompositionTable.SingleFirstsStart)))
             {
-                var tmp = AssemblyLayout.syncObjectToken[h1];
-                if ((h2 - AssemblyLayout.timerSet) < tmp.Length)
+                var tmp = CompositionTable.Pairs[h1];
+                if ((h2 - CompositionTable.SecondsStart) < tmp.Length)
                 {
-                    var v = tmp[h2 - AssemblyLayout.timerSet];
+                    var v = tmp[h2 - CompositionTable.SecondsStart];
                     // A zero entry in the pair table means the pair does not combine.
                     if (v == 0) return -1;
                     return v;

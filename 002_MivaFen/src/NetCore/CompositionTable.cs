@@ -2,25 +2,25 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// Canonical compositions (primary composites). Every character that starts or ends a
-    /// composition has a type, looked up by sessionCollection (row for the high byte, -1 none)
-    /// and nodeToken (type by low byte, -1 none). Types below timerSet start several
-    /// compositions (row of syncObjectToken), types from timerSet to wrapperToken end several
-    /// (column of that row, 0 = no composition); types from wrapperToken to windowToken start
-    /// exactly one composition (optionsList: second character, composite), types from
-    /// windowToken on end exactly one (lockToken: first character, composite).
+    /// composition has a type, looked up by BlockRows (row for the high byte, -1 none)
+    /// and Types (type by low byte, -1 none). Types below SecondsStart start several
+    /// compositions (row of Pairs), types from SecondsStart to SingleFirstsStart end several
+    /// (column of that row, 0 = no composition); types from SingleFirstsStart to SingleSecondsStart start
+    /// exactly one composition (SingleFirsts: second character, composite), types from
+    /// SingleSecondsStart on end exactly one (SingleSeconds: first character, composite).
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.
     /// </summary>
-    internal static class AssemblyLayout
+    internal static class CompositionTable
     {
-        internal static readonly int[] sessionCollection = new int[256];
-        internal static readonly int[,] nodeToken;
-        internal static readonly int timerSet;
-        internal static readonly int wrapperToken;
-        internal static readonly int windowToken;
-        internal static readonly char[,] optionsList;
-        internal static readonly char[,] lockToken;
-        internal static readonly char[][] syncObjectToken;
+        internal static readonly int[] BlockRows = new int[256];
+        internal static readonly int[,] Types;
+        internal static readonly int SecondsStart;
+        internal static readonly int SingleFirstsStart;
+        internal static readonly int SingleSecondsStart;
+        internal static readonly char[,] SingleFirsts;
+        internal static readonly char[,] SingleSeconds;
+        internal static readonly char[][] Pairs;
 
         // first character, second character, composite
         private const string compositions =
@@ -183,7 +183,7 @@ namespace MivaFen.NetCore
             "\u30A6\u3099\u30F4\u30EF\u3099\u30F7\u30F0\u3099\u30F8\u30F1\u3099\u30F9\u30F2\u3099\u30FA\u30FD" +
             "\u3099\u30FE";
 
-        static AssemblyLayout()
+        static CompositionTable()
         {
             var firsts = new System.Collections.Generic.List<char>();
             var seconds = new System.Collections.Generic.List<char>();
@@ -197,62 +197,62 @@ namespace MivaFen.NetCore
             // Types in order: several-firsts, several-seconds, single-firsts, single-seconds.
             var types = new System.Collections.Generic.Dictionary<char, int>();
             foreach (char ch in firsts) if (firstCount[ch] > 1) types[ch] = types.Count;
-            timerSet = types.Count;
+            SecondsStart = types.Count;
             foreach (char ch in seconds) if (secondCount[ch] > 1) types[ch] = types.Count;
-            wrapperToken = types.Count;
+            SingleFirstsStart = types.Count;
             foreach (char ch in firsts) if (firstCount[ch] == 1) types[ch] = types.Count;
-            windowToken = types.Count;
+            SingleSecondsStart = types.Count;
             foreach (char ch in seconds) if (secondCount[ch] == 1) types[ch] = types.Count;
 
-            for (int i = 0; i < sessionCollection.Length; i++)
+            for (int i = 0; i < BlockRows.Length; i++)
             {
-                sessionCollection[i] = -1;
+                BlockRows[i] = -1;
             }
             int rows = 0;
             foreach (char ch in types.Keys)
             {
-                if (sessionCollection[ch >> 8] == -1)
+                if (BlockRows[ch >> 8] == -1)
                 {
-                    sessionCollection[ch >> 8] = rows++;
+                    BlockRows[ch >> 8] = rows++;
                 }
             }
-            nodeToken = new int[rows, 256];
+            Types = new int[rows, 256];
             for (int row = 0; row < rows; row++)
             {
                 for (int low = 0; low < 256; low++)
                 {
-                    nodeToken[row, low] = -1;
+                    Types[row, low] = -1;
                 }
             }
             foreach (var pair in types)
             {
-                nodeToken[sessionCollection[pair.Key >> 8], pair.Key & 0xff] = pair.Value;
+                Types[BlockRows[pair.Key >> 8], pair.Key & 0xff] = pair.Value;
             }
 
-            optionsList = new char[windowToken - wrapperToken, 2];
-            lockToken = new char[types.Count - windowToken, 2];
-            syncObjectToken = new char[timerSet][];
-            for (int i = 0; i < timerSet; i++)
+            SingleFirsts = new char[SingleSecondsStart - SingleFirstsStart, 2];
+            SingleSeconds = new char[types.Count - SingleSecondsStart, 2];
+            Pairs = new char[SecondsStart][];
+            for (int i = 0; i < SecondsStart; i++)
             {
-                syncObjectToken[i] = new char[wrapperToken - timerSet];
+                Pairs[i] = new char[SingleFirstsStart - SecondsStart];
             }
             for (int i = 0; i < compositions.Length; i += 3)
             {
                 int first = types[compositions[i]];
                 int second = types[compositions[i + 1]];
-                if (first >= wrapperToken)
+                if (first >= SingleFirstsStart)
                 {
-                    optionsList[first - wrapperToken, 0] = compositions[i + 1];
-                    optionsList[first - wrapperToken, 1] = compositions[i + 2];
+                    SingleFirsts[first - SingleFirstsStart, 0] = compositions[i + 1];
+                    SingleFirsts[first - SingleFirstsStart, 1] = compositions[i + 2];
                 }
-                else if (second >= windowToken)
+                else if (second >= SingleSecondsStart)
                 {
-                    lockToken[second - windowToken, 0] = compositions[i];
-                    lockToken[second - windowToken, 1] = compositions[i + 2];
+                    SingleSeconds[second - SingleSecondsStart, 0] = compositions[i];
+                    SingleSeconds[second - SingleSecondsStart, 1] = compositions[i + 2];
                 }
                 else
                 {
-                    syncObjectToken[first][second - timerSet] = compositions[i + 2];
+                    Pairs[first][second - SecondsStart] = compositions[i + 2];
                 }
             }
         }
