@@ -1665,14 +1665,14 @@ namespace MivaFen.Core
                     byte[] objectTable = WinAnsiEncoding.Instance.GetBytes(sb.ToString());
 
                     PdfBlockStream stm = new PdfBlockStream();
-                    AddinAttribute compressor = new AddinAttribute(stm);
-                    compressor.SelectStore(new MemoryStream(objectTable));
+                    FlateCompressor compressor = new FlateCompressor(stm);
+                    compressor.Compress(new MemoryStream(objectTable));
                     // Rewinds the shared object buffer so the compressor reads every object
                     // serialized since the last flush. The buffer is truncated again after the
                     // stream is built.
                     pdfBlockStream.Position = 0;
-                    compressor.SelectStore(pdfBlockStream);
-                    compressor.AttachToolbar();
+                    compressor.Compress(pdfBlockStream);
+                    compressor.Finish();
 
                     objStm.InternalStream = stm;
                     objStm[PdfNames.Filter] = PdfNames.FlateDecode;

@@ -3,28 +3,28 @@ using System.IO;
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// Feeds a source stream to a decoder in fixed-size chunks, then finishes the decoder and
+    /// Feeds a source stream to a Flate compressor in fixed-size chunks, then finishes the compressor and
     /// rewinds the stream it was built on.
     /// </summary>
-    internal class AddinAttribute
+    internal class FlateCompressor
     {
         private Stream stream;
 
-        private ZlibBaseStream decoder;
+        private ZlibBaseStream compressor;
 
         // Read buffer.
         private byte[] buffer = new byte[16384];
 
-        internal AddinAttribute(Stream stream)
+        internal FlateCompressor(Stream stream)
         {
             this.stream = stream;
 
-            // The decoder is bound to the stream given here, not to the source later read by
-            // SelectStore.
-            decoder = new ZlibBaseStream(stream, CompressionMode.Compress, CompressionLevel.Default);
+            // The compressor is bound to the stream given here, not to the source later read by
+            // Compress.
+            compressor = new ZlibBaseStream(stream, CompressionMode.Compress, CompressionLevel.Default);
         }
 
-        internal void SelectStore(Stream source)
+        internal void Compress(Stream source)
         {
             // Read bytes to buffer.
             int bytesRead = source.Read(buffer, 0, buffer.Length);
@@ -35,7 +35,7 @@ namespace MivaFen.NetCore
             while (bytesRead > 0)
             {
                 // Pass bytes to the library.
-                bytesProcessed = this.decoder.Write(this.buffer, 0, bytesRead);
+                bytesProcessed = this.compressor.Write(this.buffer, 0, bytesRead);
 
                 // Read bytes to buffer.
                 bytesRead = source.Read(this.buffer, 0, this.buffer.Length);
@@ -43,14 +43,14 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>
-        /// Finishes and releases the decoder before rewinding, so the stream can be read again from
+        /// Finishes and releases the compressor before rewinding, so the stream can be read again from
         /// its start.
         /// </summary>
-        internal void AttachToolbar()
+        internal void Finish()
         {
-            decoder.Finish();
+            compressor.Finish();
 
-            decoder.End();
+            compressor.End();
 
             stream.Position = 0;
         }
