@@ -1,12 +1,12 @@
 namespace MivaFen.NetCore
 {
-	internal class ActivatorSite
+	internal class Jbig2IntegerDecoder
 	{
-		public ActivatorSite()
+		public Jbig2IntegerDecoder()
 		{
 		}
 
-		internal static int ReducePage(PackageType context, OptionsAttribute decoder, ref int value)
+		internal static int Decode(PackageType context, OptionsAttribute decoder, ref int value)
 		{
 			byte[] contexts = context.syncObjectToken;
 			int prefix = 1;
