@@ -9,26 +9,26 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static GroupContext ReducePage(BitmapCollection options, GroupContext globalContext)
+		internal static Jbig2Context ReducePage(BitmapCollection options, Jbig2Context globalContext)
 		{
-			GroupContext context = new GroupContext();
-			context.syncObjectToken = options;
-			context.optionsList = globalContext;
-			context.sessionCollection = (((options & BitmapCollection.syncObjectToken) != BitmapCollection.syncObjectToken) ? WindowStack.syncObjectToken : WindowStack.optionsList);
-			context.lockToken = null;
-			context.activeGenerator = 0;
-			context.valuesInstance = 16;
-			context.childMessage = new List<Jbig2Segment>(context.valuesInstance);
-			context.filterCollection = 0;
-			context.currentPath = 0;
-			context.propStoreSet = 4;
-			context.parentSyncObject = new List<QueueConverter>(context.propStoreSet);
-			for (int i = 0; i < context.propStoreSet; i++)
+			Jbig2Context context = new Jbig2Context();
+			context.Options = options;
+			context.GlobalContext = globalContext;
+			context.State = (((options & BitmapCollection.syncObjectToken) != BitmapCollection.syncObjectToken) ? WindowStack.syncObjectToken : WindowStack.optionsList);
+			context.Buffer = null;
+			context.SegmentCount = 0;
+			context.MaxSegmentCount = 16;
+			context.Segments = new List<Jbig2Segment>(context.MaxSegmentCount);
+			context.SegmentIndex = 0;
+			context.CurrentPage = 0;
+			context.MaxPageIndex = 4;
+			context.Pages = new List<QueueConverter>(context.MaxPageIndex);
+			for (int i = 0; i < context.MaxPageIndex; i++)
 			{
-				context.parentSyncObject.Add(new QueueConverter());
-				context.parentSyncObject[i].syncObjectToken = AspectDesigner.syncObjectToken;
-				context.parentSyncObject[i].optionsList = 0;
-				context.parentSyncObject[i].childMessage = null;
+				context.Pages.Add(new QueueConverter());
+				context.Pages[i].syncObjectToken = AspectDesigner.syncObjectToken;
+				context.Pages[i].optionsList = 0;
+				context.Pages[i].childMessage = null;
 			}
 			return context;
 		}
@@ -66,11 +66,11 @@ namespace MivaFen.NetCore
 			return (int)data[offset] << 8 | (int)data[offset + 1];
 		}
 
-		internal static int SelectStore(GroupContext context, byte[] data)
+		internal static int SelectStore(Jbig2Context context, byte[] data)
 		{
 			int length = data.Length;
 			int blockSize = 1024;
-			if (context.lockToken == null)
+			if (context.Buffer == null)
 			{
 				int size = blockSize;
 				do
@@ -78,18 +78,18 @@ namespace MivaFen.NetCore
 					size <<= 1;
 				}
 				while (size < length);
-				context.lockToken = new byte[size];
-				context.timerSet = size;
-				context.wrapperToken = 0u;
-				context.windowToken = 0u;
+				context.Buffer = new byte[size];
+				context.BufferSize = size;
+				context.ReadIndex = 0u;
+				context.WriteIndex = 0u;
 			}
 			else
 			{
-				if (context.windowToken + (long)length > (long)((ulong)context.timerSet))
+				if (context.WriteIndex + (long)length > (long)((ulong)context.BufferSize))
 				{
-					if (context.wrapperToken <= context.timerSet >> 1 && context.windowToken - context.wrapperToken + (long)length <= (long)((ulong)context.timerSet))
+					if (context.ReadIndex <= context.BufferSize >> 1 && context.WriteIndex - context.ReadIndex + (long)length <= (long)((ulong)context.BufferSize))
 					{
-						Buffer.BlockCopy(context.lockToken, (int)context.wrapperToken, context.lockToken, 0, (int)(context.windowToken - context.wrapperToken));
+						Buffer.BlockCopy(context.Buffer, (int)context.ReadIndex, context.Buffer, 0, (int)(context.WriteIndex - context.ReadIndex));
 					}
 					else
 					{
@@ -99,109 +99,109 @@ namespace MivaFen.NetCore
 						{
 							size <<= 1;
 						}
-						while (size < context.windowToken - context.wrapperToken + (long)length);
+						while (size < context.WriteIndex - context.ReadIndex + (long)length);
 						buffer = new byte[size];
-						Buffer.BlockCopy(context.lockToken, (int)context.wrapperToken, buffer, 0, (int)(context.windowToken - context.wrapperToken));
-						context.lockToken = buffer;
-						context.timerSet = size;
+						Buffer.BlockCopy(context.Buffer, (int)context.ReadIndex, buffer, 0, (int)(context.WriteIndex - context.ReadIndex));
+						context.Buffer = buffer;
+						context.BufferSize = size;
 					}
-					context.windowToken -= context.wrapperToken;
-					context.wrapperToken = 0u;
+					context.WriteIndex -= context.ReadIndex;
+					context.ReadIndex = 0u;
 				}
 			}
-			Buffer.BlockCopy(data, 0, context.lockToken, (int)context.windowToken, length);
-			context.windowToken += (uint)length;
+			Buffer.BlockCopy(data, 0, context.Buffer, (int)context.WriteIndex, length);
+			context.WriteIndex += (uint)length;
 			while (true)
 			{
 				int consumed = 0;
-				switch (context.sessionCollection)
+				switch (context.State)
 				{
 				case WindowStack.syncObjectToken:
 				{
-					if (context.windowToken - context.wrapperToken < 9u)
+					if (context.WriteIndex - context.ReadIndex < 9u)
 					{
 						return 0;
 					}
-					context.nodeToken = context.lockToken[(int)context.wrapperToken + 8];
-					if ((context.nodeToken & 2) == 0)
+					context.FileHeaderFlags = context.Buffer[(int)context.ReadIndex + 8];
+					if ((context.FileHeaderFlags & 2) == 0)
 					{
-						if (context.windowToken - context.wrapperToken < 13u)
+						if (context.WriteIndex - context.ReadIndex < 13u)
 						{
 							return 0;
 						}
-						context.previousColor = AssistantSerializer.OpenDomain(context.lockToken, (int)context.wrapperToken + 9);
-						context.wrapperToken += 13u;
+						context.PageCount = AssistantSerializer.OpenDomain(context.Buffer, (int)context.ReadIndex + 9);
+						context.ReadIndex += 13u;
 					}
 					else
 					{
-						context.previousColor = 0;
-						context.wrapperToken += 9u;
+						context.PageCount = 0;
+						context.ReadIndex += 9u;
 					}
-					if ((context.nodeToken & 1) != 0)
+					if ((context.FileHeaderFlags & 1) != 0)
 					{
-						context.sessionCollection = WindowStack.optionsList;
+						context.State = WindowStack.optionsList;
 						break;
 					}
-					context.sessionCollection = WindowStack.timerSet;
+					context.State = WindowStack.timerSet;
 					break;
 				}
 				case WindowStack.optionsList:
 				case WindowStack.timerSet:
 				{
-					Jbig2Segment segment = Jbig2Segment.ShowFile(context, context.lockToken, (int)context.wrapperToken, (int)(context.windowToken - context.wrapperToken), ref consumed);
+					Jbig2Segment segment = Jbig2Segment.ShowFile(context, context.Buffer, (int)context.ReadIndex, (int)(context.WriteIndex - context.ReadIndex), ref consumed);
 					if (segment == null)
 					{
 						return 0;
 					}
-					context.wrapperToken += (uint)consumed;
-					context.childMessage.Add(segment);
-					context.activeGenerator++;
-					if (context.sessionCollection == WindowStack.timerSet)
+					context.ReadIndex += (uint)consumed;
+					context.Segments.Add(segment);
+					context.SegmentCount++;
+					if (context.State == WindowStack.timerSet)
 					{
 						if ((segment.optionsList & 63) == 51)
 						{
-							context.sessionCollection = WindowStack.wrapperToken;
+							context.State = WindowStack.wrapperToken;
 						}
 						break;
 					}
-					context.sessionCollection = WindowStack.lockToken;
+					context.State = WindowStack.lockToken;
 					break;
 				}
 				case WindowStack.lockToken:
 				case WindowStack.wrapperToken:
 				{
-					Jbig2Segment segment = context.childMessage[context.filterCollection];
-					if (segment.timerSet > context.windowToken - context.wrapperToken)
+					Jbig2Segment segment = context.Segments[context.SegmentIndex];
+					if (segment.timerSet > context.WriteIndex - context.ReadIndex)
 					{
 						return 0;
 					}
-					int code = Jbig2Segment.UpdateFile(context, segment, context.lockToken, (int)context.wrapperToken);
-					context.wrapperToken += segment.timerSet;
-					context.filterCollection++;
-					if (context.sessionCollection == WindowStack.wrapperToken)
+					int code = Jbig2Segment.UpdateFile(context, segment, context.Buffer, (int)context.ReadIndex);
+					context.ReadIndex += segment.timerSet;
+					context.SegmentIndex++;
+					if (context.State == WindowStack.wrapperToken)
 					{
-						if (context.filterCollection == context.activeGenerator)
+						if (context.SegmentIndex == context.SegmentCount)
 						{
-							context.sessionCollection = WindowStack.windowToken;
+							context.State = WindowStack.windowToken;
 						}
 					}
 					else
 					{
-						context.sessionCollection = WindowStack.optionsList;
+						context.State = WindowStack.optionsList;
 					}
 					if (code < 0)
 					{
-						context.sessionCollection = WindowStack.windowToken;
+						context.State = WindowStack.windowToken;
 						return code;
 					}
 					break;
 				}
 				case WindowStack.windowToken:
-					if (context.wrapperToken == context.windowToken)
+					if (context.ReadIndex == context.WriteIndex)
 					{
 						return 0;
 					}
-					context.wrapperToken = context.windowToken;
+					context.ReadIndex = context.WriteIndex;
 					return 0;
 				}
 			}

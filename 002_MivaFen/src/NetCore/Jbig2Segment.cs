@@ -17,12 +17,12 @@ namespace MivaFen.NetCore
         internal byte optionsList;
         internal uint timerSet;
 
-        internal static Jbig2Segment ShowFile(GroupContext context, byte[] data, int offset, int length, ref int consumed)
+        internal static Jbig2Segment ShowFile(Jbig2Context context, byte[] data, int offset, int length, ref int consumed)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
 
-        internal static int UpdateFile(GroupContext context, Jbig2Segment segment, byte[] data, int offset)
+        internal static int UpdateFile(Jbig2Context context, Jbig2Segment segment, byte[] data, int offset)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
@@ -37,12 +37,12 @@ namespace MivaFen.NetCore
         internal int optionsList;
         internal AddinLoader childMessage;
 
-        internal static void ConnectTemplate(GroupContext context)
+        internal static void ConnectTemplate(Jbig2Context context)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
 
-        internal static AddinLoader ExitTreeNode(GroupContext context)
+        internal static AddinLoader ExitTreeNode(Jbig2Context context)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }

@@ -240,7 +240,7 @@ namespace MivaFen.NetCore
 
     internal class Jbig2Decoder
     {
-        GroupContext globalsContext;
+        Jbig2Context globalsContext;
         internal Jbig2Decoder(PdfCosDictionary decodeParams)
         {
             if (decodeParams != null)
@@ -267,7 +267,7 @@ namespace MivaFen.NetCore
             byte[] buffer = new byte[encodedStream.Length];
             encodedStream.Read(buffer, 0, buffer.Length);
 
-            GroupContext jbig2Coder = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, this.globalsContext);
+            Jbig2Context jbig2Coder = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, this.globalsContext);
             AssistantSerializer.SelectStore(jbig2Coder, buffer);
             QueueConverter.ConnectTemplate(jbig2Coder);
             AddinLoader image = QueueConverter.ExitTreeNode(jbig2Coder);

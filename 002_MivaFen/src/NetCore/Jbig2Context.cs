@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+namespace MivaFen.NetCore
+{
+	internal class Jbig2Context
+	{
+		internal BitmapCollection Options;
+		internal Jbig2Context GlobalContext;
+		internal byte[] Buffer;
+		internal int BufferSize;
+		internal uint ReadIndex;
+		internal uint WriteIndex;
+		internal WindowStack State;
+		internal byte FileHeaderFlags;
+		internal int PageCount;
+		internal int MaxSegmentCount;
+		internal List<Jbig2Segment> Segments;
+		internal int SegmentCount;
+		internal int SegmentIndex;
+		internal int CurrentPage;
+		internal int MaxPageIndex;
+		internal List<QueueConverter> Pages;
+		public Jbig2Context()
+		{
+		}
+	}
+}
