@@ -5,7 +5,7 @@ namespace MivaFen.NetCore
     // STAND-IN: the JBIG2 segment and page decoders (generic, refinement, text and halftone
     // regions, symbol and pattern dictionaries, page composition) are in no copy of the library.
     // These classes let the JBIG2 filter (Jbig2Decoder in NetCore/LzwCodec.cs, driven by
-    // AssistantSerializer) compile; decoding throws NotSupportedException, which the filter's
+    // Jbig2Parser) compile; decoding throws NotSupportedException, which the filter's
     // callers (StreamFilters) catch, leaving the image data empty.
 
     /// <summary>

@@ -249,8 +249,8 @@ namespace MivaFen.NetCore
                 if (globals != null)
                 {
                     byte[] data = (globals.DecodedStream as PdfBlockStream).ToArray();
-                    this.globalsContext = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, null);
-                    AssistantSerializer.SelectStore(this.globalsContext, data);
+                    this.globalsContext = Jbig2Parser.CreateContext(BitmapCollection.syncObjectToken, null);
+                    Jbig2Parser.DataIn(this.globalsContext, data);
                 }
             }
         }
@@ -267,8 +267,8 @@ namespace MivaFen.NetCore
             byte[] buffer = new byte[encodedStream.Length];
             encodedStream.Read(buffer, 0, buffer.Length);
 
-            Jbig2Context jbig2Coder = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, this.globalsContext);
-            AssistantSerializer.SelectStore(jbig2Coder, buffer);
+            Jbig2Context jbig2Coder = Jbig2Parser.CreateContext(BitmapCollection.syncObjectToken, this.globalsContext);
+            Jbig2Parser.DataIn(jbig2Coder, buffer);
             QueueConverter.ConnectTemplate(jbig2Coder);
             AddinLoader image = QueueConverter.ExitTreeNode(jbig2Coder);
 

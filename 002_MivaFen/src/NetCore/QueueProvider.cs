@@ -24,7 +24,7 @@ namespace MivaFen.NetCore
 			{
 				if (decoder.wrapperToken == 1)
 				{
-					decoder.timerSet = (uint)AssistantSerializer.OpenDomain(decoder.windowToken, decoder.sessionCollection);
+					decoder.timerSet = (uint)Jbig2Parser.GetInt32(decoder.windowToken, decoder.sessionCollection);
 					decoder.sessionCollection += 4;
 					byte nextByte = (byte)(decoder.timerSet >> 24 & 255);
 					if (nextByte > 143)
@@ -63,7 +63,7 @@ namespace MivaFen.NetCore
 				decoder.wrapperToken--;
 				if (decoder.wrapperToken == 0)
 				{
-					decoder.timerSet = (uint)AssistantSerializer.OpenDomain(decoder.windowToken, decoder.sessionCollection);
+					decoder.timerSet = (uint)Jbig2Parser.GetInt32(decoder.windowToken, decoder.sessionCollection);
 					decoder.sessionCollection += 4;
 					decoder.wrapperToken = 4;
 				}
@@ -77,7 +77,7 @@ namespace MivaFen.NetCore
 		{
 			OptionsAttribute decoder = new OptionsAttribute();
 			decoder.windowToken = data;
-			decoder.timerSet = (uint)AssistantSerializer.OpenDomain(data, offset);
+			decoder.timerSet = (uint)Jbig2Parser.GetInt32(data, offset);
 			decoder.wrapperToken = 4;
 			decoder.sessionCollection = offset + 4;
 			decoder.syncObjectToken = (decoder.timerSet >> 8 & 16711680);

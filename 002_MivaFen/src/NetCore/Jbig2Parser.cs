@@ -3,13 +3,13 @@ using System.Collections.Generic;
 
 namespace MivaFen.NetCore
 {
-	internal class AssistantSerializer
+	internal class Jbig2Parser
 	{
-		public AssistantSerializer()
+		public Jbig2Parser()
 		{
 		}
 
-		internal static Jbig2Context ReducePage(BitmapCollection options, Jbig2Context globalContext)
+		internal static Jbig2Context CreateContext(BitmapCollection options, Jbig2Context globalContext)
 		{
 			Jbig2Context context = new Jbig2Context();
 			context.Options = options;
@@ -33,12 +33,12 @@ namespace MivaFen.NetCore
 			return context;
 		}
 
-		internal static int OpenDomain(byte[] data)
+		internal static int GetInt32(byte[] data)
 		{
-			return AssistantSerializer.OpenDomain(data, 0);
+			return Jbig2Parser.GetInt32(data, 0);
 		}
 
-		internal static int OpenDomain(byte[] data, int offset)
+		internal static int GetInt32(byte[] data, int offset)
 		{
 			if (offset + 4 < data.Length)
 			{
@@ -56,17 +56,17 @@ namespace MivaFen.NetCore
 			return result;
 		}
 
-		internal static int ListSelection(byte[] data)
+		internal static int GetUInt16(byte[] data)
 		{
-			return AssistantSerializer.ListSelection(data, 0);
+			return Jbig2Parser.GetUInt16(data, 0);
 		}
 
-		internal static int ListSelection(byte[] data, int offset)
+		internal static int GetUInt16(byte[] data, int offset)
 		{
 			return (int)data[offset] << 8 | (int)data[offset + 1];
 		}
 
-		internal static int SelectStore(Jbig2Context context, byte[] data)
+		internal static int DataIn(Jbig2Context context, byte[] data)
 		{
 			int length = data.Length;
 			int blockSize = 1024;
@@ -129,7 +129,7 @@ namespace MivaFen.NetCore
 						{
 							return 0;
 						}
-						context.PageCount = AssistantSerializer.OpenDomain(context.Buffer, (int)context.ReadIndex + 9);
+						context.PageCount = Jbig2Parser.GetInt32(context.Buffer, (int)context.ReadIndex + 9);
 						context.ReadIndex += 13u;
 					}
 					else
