@@ -148,7 +148,7 @@ namespace MivaFen.NetCore
 				case WindowStack.optionsList:
 				case WindowStack.timerSet:
 				{
-					Jbig2Segment segment = Jbig2Segment.ShowFile(context, context.Buffer, (int)context.ReadIndex, (int)(context.WriteIndex - context.ReadIndex), ref consumed);
+					Jbig2Segment segment = Jbig2Segment.ParseSegmentHeader(context, context.Buffer, (int)context.ReadIndex, (int)(context.WriteIndex - context.ReadIndex), ref consumed);
 					if (segment == null)
 					{
 						return 0;
@@ -158,7 +158,7 @@ namespace MivaFen.NetCore
 					context.SegmentCount++;
 					if (context.State == WindowStack.timerSet)
 					{
-						if ((segment.optionsList & 63) == 51)
+						if ((segment.Flags & 63) == 51)
 						{
 							context.State = WindowStack.wrapperToken;
 						}
@@ -171,12 +171,12 @@ namespace MivaFen.NetCore
 				case WindowStack.wrapperToken:
 				{
 					Jbig2Segment segment = context.Segments[context.SegmentIndex];
-					if (segment.timerSet > context.WriteIndex - context.ReadIndex)
+					if (segment.DataLength > context.WriteIndex - context.ReadIndex)
 					{
 						return 0;
 					}
-					int code = Jbig2Segment.UpdateFile(context, segment, context.Buffer, (int)context.ReadIndex);
-					context.ReadIndex += segment.timerSet;
+					int code = Jbig2Segment.ParseSegment(context, segment, context.Buffer, (int)context.ReadIndex);
+					context.ReadIndex += segment.DataLength;
 					context.SegmentIndex++;
 					if (context.State == WindowStack.wrapperToken)
 					{

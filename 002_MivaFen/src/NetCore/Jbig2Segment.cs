@@ -9,20 +9,20 @@ namespace MivaFen.NetCore
     // callers (StreamFilters) catch, leaving the image data empty.
 
     /// <summary>
-    /// One JBIG2 segment: its flags (optionsList, the low six bits are the type) and data length
-    /// (timerSet).
+    /// One JBIG2 segment: its flags (Flags, the low six bits are the type) and data length
+    /// (DataLength).
     /// </summary>
     internal class Jbig2Segment
     {
-        internal byte optionsList;
-        internal uint timerSet;
+        internal byte Flags;
+        internal uint DataLength;
 
-        internal static Jbig2Segment ShowFile(Jbig2Context context, byte[] data, int offset, int length, ref int consumed)
+        internal static Jbig2Segment ParseSegmentHeader(Jbig2Context context, byte[] data, int offset, int length, ref int consumed)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
 
-        internal static int UpdateFile(Jbig2Context context, Jbig2Segment segment, byte[] data, int offset)
+        internal static int ParseSegment(Jbig2Context context, Jbig2Segment segment, byte[] data, int offset)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
