@@ -19,7 +19,7 @@ namespace MivaFen.NetCore
 		internal int SegmentIndex;
 		internal int CurrentPage;
 		internal int MaxPageIndex;
-		internal List<QueueConverter> Pages;
+		internal List<Jbig2Page> Pages;
 		public Jbig2Context()
 		{
 		}

@@ -22,13 +22,13 @@ namespace MivaFen.NetCore
 			context.SegmentIndex = 0;
 			context.CurrentPage = 0;
 			context.MaxPageIndex = 4;
-			context.Pages = new List<QueueConverter>(context.MaxPageIndex);
+			context.Pages = new List<Jbig2Page>(context.MaxPageIndex);
 			for (int i = 0; i < context.MaxPageIndex; i++)
 			{
-				context.Pages.Add(new QueueConverter());
-				context.Pages[i].syncObjectToken = AspectDesigner.syncObjectToken;
-				context.Pages[i].optionsList = 0;
-				context.Pages[i].childMessage = null;
+				context.Pages.Add(new Jbig2Page());
+				context.Pages[i].State = AspectDesigner.syncObjectToken;
+				context.Pages[i].Number = 0;
+				context.Pages[i].Image = null;
 			}
 			return context;
 		}

@@ -31,28 +31,28 @@ namespace MivaFen.NetCore
     /// <summary>
     /// One JBIG2 page: its state, stripe position and page image.
     /// </summary>
-    internal class QueueConverter
+    internal class Jbig2Page
     {
-        internal AspectDesigner syncObjectToken;
-        internal int optionsList;
-        internal AddinLoader childMessage;
+        internal AspectDesigner State;
+        internal int Number;
+        internal Jbig2Image Image;
 
-        internal static void ConnectTemplate(Jbig2Context context)
+        internal static void CompletePage(Jbig2Context context)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
 
-        internal static AddinLoader ExitTreeNode(Jbig2Context context)
+        internal static Jbig2Image PageOut(Jbig2Context context)
         {
             throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
         }
     }
 
     /// <summary>
-    /// A decoded JBIG2 page image: packed rows, one bit per pixel (timerSet).
+    /// A decoded JBIG2 page image: packed rows, one bit per pixel (Data).
     /// </summary>
-    internal class AddinLoader
+    internal class Jbig2Image
     {
-        internal byte[] timerSet;
+        internal byte[] Data;
     }
 }

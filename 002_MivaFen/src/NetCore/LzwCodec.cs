@@ -269,15 +269,15 @@ namespace MivaFen.NetCore
 
             Jbig2Context jbig2Coder = Jbig2Parser.CreateContext(BitmapCollection.syncObjectToken, this.globalsContext);
             Jbig2Parser.DataIn(jbig2Coder, buffer);
-            QueueConverter.ConnectTemplate(jbig2Coder);
-            AddinLoader image = QueueConverter.ExitTreeNode(jbig2Coder);
+            Jbig2Page.CompletePage(jbig2Coder);
+            Jbig2Image image = Jbig2Page.PageOut(jbig2Coder);
 
-            for (int i = 0; i < image.timerSet.Length; i++)
+            for (int i = 0; i < image.Data.Length; i++)
             {
-                image.timerSet[i] = (byte)(image.timerSet[i] ^ 0xFF);
+                image.Data[i] = (byte)(image.Data[i] ^ 0xFF);
             }
 
-            decodedStream.Write(image.timerSet, 0, image.timerSet.Length);
+            decodedStream.Write(image.Data, 0, image.Data.Length);
             decodedStream.Position = 0;
         }
     }
