@@ -1,7 +1,7 @@
 namespace MivaFen.NetCore {
     /// <summary>
-    /// Same names and values as AspectDesigner up to timerSet. Converting between the two needs an
-    /// explicit cast that keeps the number, so wrapperToken (4) becomes an unnamed AspectType.
+    /// Same values as Jbig2PageState up to Returned (3). Converting between the two needs an
+    /// explicit cast that keeps the number, so Released (4) becomes an unnamed AspectType.
     /// </summary>
     internal enum AspectType {
         syncObjectToken = 0,

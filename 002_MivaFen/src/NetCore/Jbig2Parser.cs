@@ -26,7 +26,7 @@ namespace MivaFen.NetCore
 			for (int i = 0; i < context.MaxPageIndex; i++)
 			{
 				context.Pages.Add(new Jbig2Page());
-				context.Pages[i].State = AspectDesigner.syncObjectToken;
+				context.Pages[i].State = Jbig2PageState.Free;
 				context.Pages[i].Number = 0;
 				context.Pages[i].Image = null;
 			}

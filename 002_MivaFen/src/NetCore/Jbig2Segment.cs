@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
     /// </summary>
     internal class Jbig2Page
     {
-        internal AspectDesigner State;
+        internal Jbig2PageState State;
         internal int Number;
         internal Jbig2Image Image;
 
