@@ -4,7 +4,7 @@ namespace MivaFen.NetCore
 {
 	internal class Jbig2Context
 	{
-		internal BitmapCollection Options;
+		internal Jbig2Options Options;
 		internal Jbig2Context GlobalContext;
 		internal byte[] Buffer;
 		internal int BufferSize;

@@ -9,12 +9,12 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static Jbig2Context CreateContext(BitmapCollection options, Jbig2Context globalContext)
+		internal static Jbig2Context CreateContext(Jbig2Options options, Jbig2Context globalContext)
 		{
 			Jbig2Context context = new Jbig2Context();
 			context.Options = options;
 			context.GlobalContext = globalContext;
-			context.State = (((options & BitmapCollection.syncObjectToken) != BitmapCollection.syncObjectToken) ? WindowStack.syncObjectToken : WindowStack.optionsList);
+			context.State = (((options & Jbig2Options.Embedded) != Jbig2Options.Embedded) ? WindowStack.syncObjectToken : WindowStack.optionsList);
 			context.Buffer = null;
 			context.SegmentCount = 0;
 			context.MaxSegmentCount = 16;

@@ -249,7 +249,7 @@ namespace MivaFen.NetCore
                 if (globals != null)
                 {
                     byte[] data = (globals.DecodedStream as PdfBlockStream).ToArray();
-                    this.globalsContext = Jbig2Parser.CreateContext(BitmapCollection.syncObjectToken, null);
+                    this.globalsContext = Jbig2Parser.CreateContext(Jbig2Options.Embedded, null);
                     Jbig2Parser.DataIn(this.globalsContext, data);
                 }
             }
@@ -267,7 +267,7 @@ namespace MivaFen.NetCore
             byte[] buffer = new byte[encodedStream.Length];
             encodedStream.Read(buffer, 0, buffer.Length);
 
-            Jbig2Context jbig2Coder = Jbig2Parser.CreateContext(BitmapCollection.syncObjectToken, this.globalsContext);
+            Jbig2Context jbig2Coder = Jbig2Parser.CreateContext(Jbig2Options.Embedded, this.globalsContext);
             Jbig2Parser.DataIn(jbig2Coder, buffer);
             Jbig2Page.CompletePage(jbig2Coder);
             Jbig2Image image = Jbig2Page.PageOut(jbig2Coder);

@@ -5,7 +5,7 @@ namespace MivaFen.NetCore {
     /// Only one flag. default 0 means no flag set and has no name.
     /// </summary>
     [Flags]
-    internal enum BitmapCollection {
-        syncObjectToken = 1,
+    internal enum Jbig2Options {
+        Embedded = 1,
     }
 }
