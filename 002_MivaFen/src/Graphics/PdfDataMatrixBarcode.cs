@@ -211,9 +211,9 @@ namespace MivaFen.Graphics
 		/// <summary>
 		/// Every encoding other than Numeric and Base256, ASCII included, goes to ProcessFactory.
 		/// </summary>
-		private StubHelper GetEncodingHandler(DataMatrixEncoding Encoding)
+		private DataMatrixEncoder GetEncodingHandler(DataMatrixEncoding Encoding)
 		{
-			StubHelper encodedData = null;
+			DataMatrixEncoder encodedData = null;
 			switch (Encoding)
 			{
 				case DataMatrixEncoding.Numeric:
@@ -238,9 +238,9 @@ namespace MivaFen.Graphics
 		private byte[] PadData()
 		{
 			DataMatrixEncoding chosenEncoding = this.SelectEncodingScheme();
-			StubHelper encodedData = this.GetEncodingHandler(chosenEncoding);
+			DataMatrixEncoder encodedData = this.GetEncodingHandler(chosenEncoding);
 
-			byte[] dataWithPadding = encodedData.ReducePage(this.GetData());
+			byte[] dataWithPadding = encodedData.Encode(this.GetData());
 			return dataWithPadding;
 		}
 

@@ -4,13 +4,13 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-    internal class ImageSet : StubHelper
+    internal class ImageSet : DataMatrixEncoder
     {
         internal ImageSet()
         {
         }
 
-        internal override byte[] ReducePage(byte[] data)
+        internal override byte[] Encode(byte[] data)
         {
             if (data == null)
             {

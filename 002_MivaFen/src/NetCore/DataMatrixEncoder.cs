@@ -3,13 +3,13 @@ using System.IO;
 
 namespace MivaFen.NetCore
 {
-    internal class ProcessFactory : StubHelper
+    internal class ProcessFactory : DataMatrixEncoder
     {
         internal ProcessFactory()
         {
         }
 
-        internal override byte[] ReducePage(byte[] data)
+        internal override byte[] Encode(byte[] data)
         {
             if (data == null)
             {
@@ -53,7 +53,7 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class ViewSet : StubHelper
+    internal class ViewSet : DataMatrixEncoder
     {
         internal ViewSet()
         {
@@ -75,7 +75,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal override byte[] ReducePage(byte[] data)
+        internal override byte[] Encode(byte[] data)
         {
             if (data == null)
             {
@@ -115,13 +115,13 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class StubHelper
+    internal class DataMatrixEncoder
     {
-        public StubHelper()
+        public DataMatrixEncoder()
         {
         }
 
-        internal virtual byte[] ReducePage(byte[] data)
+        internal virtual byte[] Encode(byte[] data)
         {
             return null;
         }
