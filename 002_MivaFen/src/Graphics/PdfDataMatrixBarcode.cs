@@ -209,7 +209,7 @@ namespace MivaFen.Graphics
 		}
 
 		/// <summary>
-		/// Every encoding other than Numeric and Base256, ASCII included, goes to ProcessFactory.
+		/// Every encoding other than Numeric and Base256, ASCII included, goes to DataMatrixAsciiEncoder.
 		/// </summary>
 		private DataMatrixEncoder GetEncodingHandler(DataMatrixEncoding Encoding)
 		{
@@ -217,15 +217,15 @@ namespace MivaFen.Graphics
 			switch (Encoding)
 			{
 				case DataMatrixEncoding.Numeric:
-					encodedData = new ImageSet();
+					encodedData = new DataMatrixDigitPairEncoder();
 					break;
 
 				case DataMatrixEncoding.Base256:
-					encodedData = new ViewSet();
+					encodedData = new DataMatrixBase256Encoder();
 					break;
 
 				default:
-					encodedData = new ProcessFactory();
+					encodedData = new DataMatrixAsciiEncoder();
 					break;
 			}
 			return encodedData;

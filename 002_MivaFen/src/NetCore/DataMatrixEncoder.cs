@@ -3,9 +3,9 @@ using System.IO;
 
 namespace MivaFen.NetCore
 {
-    internal class ProcessFactory : DataMatrixEncoder
+    internal class DataMatrixAsciiEncoder : DataMatrixEncoder
     {
-        internal ProcessFactory()
+        internal DataMatrixAsciiEncoder()
         {
         }
 
@@ -53,9 +53,9 @@ namespace MivaFen.NetCore
         }
     }
 
-    internal class ViewSet : DataMatrixEncoder
+    internal class DataMatrixBase256Encoder : DataMatrixEncoder
     {
-        internal ViewSet()
+        internal DataMatrixBase256Encoder()
         {
         }
 

@@ -4,9 +4,9 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-    internal class ImageSet : DataMatrixEncoder
+    internal class DataMatrixDigitPairEncoder : DataMatrixEncoder
     {
-        internal ImageSet()
+        internal DataMatrixDigitPairEncoder()
         {
         }
 
