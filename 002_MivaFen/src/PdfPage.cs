@@ -1344,7 +1344,7 @@ namespace MivaFen
 				throw new InvalidOperationException("Save procedure must be initiated using PdfDocument.BeginSave before saving the images.");
 			}
 
-			var dependecies = new List<DeviceCollection>();
+			var dependecies = new List<IWritableObject>();
 			var resources    = contentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
 
 			if (resources != null)

@@ -1092,8 +1092,8 @@ namespace MivaFen.Core
                 this.encryptDictionary = null;
             }
 
-            LinkedList<DeviceCollection> allObjects = this.catalog.BuildFile(writer);
-            foreach (DeviceCollection pdfCosObject in allObjects)
+            LinkedList<IWritableObject> allObjects = this.catalog.BuildFile(writer);
+            foreach (IWritableObject pdfCosObject in allObjects)
             {
                 num = pdfCosObject.AssignObjectNumberNoCheck(writer, num);
             }
@@ -1122,9 +1122,9 @@ namespace MivaFen.Core
             // so both are written as top-level objects. All other objects are packed.
             if (useObjectStreams)
             {
-                List<DeviceCollection> objectsStreamAllowedObjects = new List<DeviceCollection>();
-                List<DeviceCollection> objectsStreamUnallowedObjects = new List<DeviceCollection>();
-                foreach (DeviceCollection cosObject in allObjects)
+                List<IWritableObject> objectsStreamAllowedObjects = new List<IWritableObject>();
+                List<IWritableObject> objectsStreamUnallowedObjects = new List<IWritableObject>();
+                foreach (IWritableObject cosObject in allObjects)
                 {
                     PdfCosStream cosStream = cosObject as PdfCosStream;
                     if (cosStream != null)
@@ -1157,7 +1157,7 @@ namespace MivaFen.Core
             }
             else
             {
-                foreach (DeviceCollection pdfCosObject in allObjects)
+                foreach (IWritableObject pdfCosObject in allObjects)
                 {
                     pdfCosObject.WriteNoCheck(writer, pdfCosObject.Number);
                 }
@@ -1327,8 +1327,8 @@ namespace MivaFen.Core
                 num = this.encryptDictionary.AssignObjNum(writer, num);
             }
 
-            Dictionary<DeviceCollection, bool> objectStack = this.catalog.BuildFile();
-            foreach (KeyValuePair<DeviceCollection, bool> keyValuePair in objectStack)
+            Dictionary<IWritableObject, bool> objectStack = this.catalog.BuildFile();
+            foreach (KeyValuePair<IWritableObject, bool> keyValuePair in objectStack)
             {
                 num = keyValuePair.Key.AssignObjectNumber(writer, num);
             }
@@ -1351,7 +1351,7 @@ namespace MivaFen.Core
                 writer.SecurityHandler = savedHandler;
             }
 
-            foreach (KeyValuePair<DeviceCollection, bool> item in objectStack)
+            foreach (KeyValuePair<IWritableObject, bool> item in objectStack)
             {
                 item.Key.Write(writer, item.Key.Number);
             }
@@ -1395,7 +1395,7 @@ namespace MivaFen.Core
                 objectNumber = this.info.AssignObjNum(writer, objectNumber);
             }
 
-            Dictionary<DeviceCollection, bool> allObjects = this.catalog.BuildFile();
+            Dictionary<IWritableObject, bool> allObjects = this.catalog.BuildFile();
             foreach (var pdfCosObject in allObjects)
             {
                 objectNumber = pdfCosObject.Key.AssignObjectNumber(writer, objectNumber);
@@ -1634,7 +1634,7 @@ namespace MivaFen.Core
             return xrefStream;
         }
 
-        private List<PdfCosStream> CreateObjectStreams(SaveContext writer, List<DeviceCollection> objects, ref long objectNumber)
+        private List<PdfCosStream> CreateObjectStreams(SaveContext writer, List<IWritableObject> objects, ref long objectNumber)
         {
             List<PdfCosStream> result = new List<PdfCosStream>();
 
@@ -1645,7 +1645,7 @@ namespace MivaFen.Core
             StringBuilder sb = new StringBuilder();
             for (int j = 0; j < objects.Count; j++)
             {
-                DeviceCollection cosObject = objects[j];
+                IWritableObject cosObject = objects[j];
                 sb.AppendFormat("{0} {1} ", cosObject.Number, pdfBlockStream.Position);
                 (cosObject as PdfCosDictionaryContainer).SaveInternal(streamWriter, 0L);
 

@@ -20,11 +20,11 @@ namespace MivaFen.NetCore
 		/// Depth-first walk from this dictionary that collects, in visit order, the objects that
 		/// ProcessObject accepts for the given save context.
 		/// </summary>
-		internal LinkedList<DeviceCollection> BuildFile(SaveContext syncObjectToken)
+		internal LinkedList<IWritableObject> BuildFile(SaveContext syncObjectToken)
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(this);
-			LinkedList<DeviceCollection> linkedList = new LinkedList<DeviceCollection>();
+			LinkedList<IWritableObject> linkedList = new LinkedList<IWritableObject>();
 			while (stack.Count > 0)
 			{
 				PdfCosObject pdfCosObject = stack.Pop();
@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
 					ProjectDesigner projectDesigner = pdfCosObject as ProjectDesigner;
 					if (projectDesigner.ProcessObject(syncObjectToken))
 					{
-						LinkedListNode<DeviceCollection> node = linkedList.AddLast(projectDesigner);
+						LinkedListNode<IWritableObject> node = linkedList.AddLast(projectDesigner);
 					}
 					break;
 				}
@@ -54,7 +54,7 @@ namespace MivaFen.NetCore
 					{
 						break;
 					}
-					LinkedListNode<DeviceCollection> linkedListNode = linkedList.AddLast(pdfCosDictionaryContainer);
+					LinkedListNode<IWritableObject> linkedListNode = linkedList.AddLast(pdfCosDictionaryContainer);
 					{
 						foreach (KeyValuePair<PdfCosName, PdfCosObject> item2 in pdfCosDictionaryContainer.Objects)
 						{
@@ -125,11 +125,11 @@ namespace MivaFen.NetCore
 		/// Collects every container reachable from this dictionary; the dictionary serves as a
 		/// visited set, so each container is expanded once even in cyclic graphs.
 		/// </summary>
-		internal Dictionary<DeviceCollection, bool> BuildFile()
+		internal Dictionary<IWritableObject, bool> BuildFile()
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(this);
-			Dictionary<DeviceCollection, bool> dictionary = new Dictionary<DeviceCollection, bool>();
+			Dictionary<IWritableObject, bool> dictionary = new Dictionary<IWritableObject, bool>();
 			while (stack.Count > 0)
 			{
 				PdfCosObject pdfCosObject = stack.Pop();
@@ -231,14 +231,14 @@ namespace MivaFen.NetCore
 		/// Collects the objects reachable from a page for copying, without following into other
 		/// pages or the page tree.
 		/// </summary>
-		internal Dictionary<DeviceCollection, bool> IncreaseVector(PdfCosDictionary syncObjectToken)
+		internal Dictionary<IWritableObject, bool> IncreaseVector(PdfCosDictionary syncObjectToken)
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(syncObjectToken);
 			// /Type is removed during the walk so the starting dictionary is not rejected by the
 			// /Page check below; it is always restored to /Page at the end.
 			syncObjectToken[PdfNames.Type] = null;
-			Dictionary<DeviceCollection, bool> dictionary = new Dictionary<DeviceCollection, bool>();
+			Dictionary<IWritableObject, bool> dictionary = new Dictionary<IWritableObject, bool>();
 			while (stack.Count > 0)
 			{
 				PdfCosObject pdfCosObject = stack.Pop();

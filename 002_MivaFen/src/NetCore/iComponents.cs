@@ -189,7 +189,7 @@ namespace MivaFen.NetCore
 
     // wraps a single object so that it is written as an indirect object
     // with its own object number.
-    internal class ProjectDesigner : MivaFen.Core.Cos.PdfCosObject, DeviceCollection
+    internal class ProjectDesigner : MivaFen.Core.Cos.PdfCosObject, IWritableObject
 
     {
         private PdfCosObject containedObject;

@@ -5,7 +5,7 @@ using MivaFen.NetCore;
 namespace MivaFen.Core.Cos
 {
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public class PdfCosArrayContainer : PdfCosArray, DeviceCollection
+    public class PdfCosArrayContainer : PdfCosArray, IWritableObject
     {
         private long lastData;
         private long colorInitialized;

@@ -466,7 +466,7 @@ namespace MivaFen.Core.Cos
 				saveContext.Stream.WriteByte((byte)' ');
 
                 // Any IPdfObject is written by reference, with generation 0.
-                if (pair.Value is DeviceCollection container)
+                if (pair.Value is IWritableObject container)
                 {
                     ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { container.Number });
 					ContentStreamWriter.WriteText(saveContext.Stream, "0 R");

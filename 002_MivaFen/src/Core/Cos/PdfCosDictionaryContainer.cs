@@ -9,7 +9,7 @@ namespace MivaFen.Core.Cos
 	/// <summary>
 	/// Represent dictionary object that could be indirect.
 	/// </summary>
-	public class PdfCosDictionaryContainer : PdfCosDictionary, DeviceCollection
+	public class PdfCosDictionaryContainer : PdfCosDictionary, IWritableObject
 	{
 		private long m_number;
 		private long m_generationNumber;

@@ -3,7 +3,7 @@ namespace MivaFen.NetCore {
     /// Each method takes the save context as plain object, so its type is not checked at compile
     /// time. Object numbers are long.
     /// </summary>
-    internal interface DeviceCollection {
+    internal interface IWritableObject {
 
         long Number { get; set; }
         bool ProcessObject(object saveContext);
