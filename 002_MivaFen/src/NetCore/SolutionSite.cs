@@ -38,7 +38,7 @@ namespace MivaFen.NetCore
 				{
 				case PdfCosObjectType.CosContainer:
 				{
-					ProjectDesigner projectDesigner = pdfCosObject as ProjectDesigner;
+					PdfCosObjectContainer projectDesigner = pdfCosObject as PdfCosObjectContainer;
 					if (projectDesigner.ProcessObject(syncObjectToken))
 					{
 						LinkedListNode<IWritableObject> node = linkedList.AddLast(projectDesigner);
@@ -137,7 +137,7 @@ namespace MivaFen.NetCore
 				{
 				case PdfCosObjectType.CosContainer:
 				{
-					ProjectDesigner projectDesigner = pdfCosObject as ProjectDesigner;
+					PdfCosObjectContainer projectDesigner = pdfCosObject as PdfCosObjectContainer;
 					if (!dictionary.ContainsKey(projectDesigner))
 					{
 						dictionary[projectDesigner] = true;
@@ -246,7 +246,7 @@ namespace MivaFen.NetCore
 				{
 				case PdfCosObjectType.CosContainer:
 				{
-					ProjectDesigner projectDesigner = pdfCosObject as ProjectDesigner;
+					PdfCosObjectContainer projectDesigner = pdfCosObject as PdfCosObjectContainer;
 					if (!dictionary.ContainsKey(projectDesigner))
 					{
 						dictionary[projectDesigner] = true;

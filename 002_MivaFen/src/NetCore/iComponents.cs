@@ -189,7 +189,7 @@ namespace MivaFen.NetCore
 
     // wraps a single object so that it is written as an indirect object
     // with its own object number.
-    internal class ProjectDesigner : MivaFen.Core.Cos.PdfCosObject, IWritableObject
+    internal class PdfCosObjectContainer : MivaFen.Core.Cos.PdfCosObject, IWritableObject
 
     {
         private PdfCosObject containedObject;
@@ -199,13 +199,13 @@ namespace MivaFen.NetCore
         private int lastSaveContextId; // <-- Last saveContext.Id
         private int lastProcessContextId; // <-- Last used in ProcessObject SaveContext.Id
 
-        internal ProjectDesigner(PdfCosObject obj)
+        internal PdfCosObjectContainer(PdfCosObject obj)
         {
             sessionHandle = PdfCosObjectType.CosContainer;
             containedObject = obj;
         }
 
-        internal PdfCosObject ToggleTemplate
+        internal PdfCosObject ContainedObject
         {
             get { return containedObject; }
         }
@@ -213,24 +213,24 @@ namespace MivaFen.NetCore
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long Number
         {
-            get { return ResolveTextFile; }
+            get { return ObjectNumber; }
             set {}
         }
 
 
-        internal long ResolveTextFile
+        internal long ObjectNumber
         {
             get { return assignedNumber; }
             set { assignedNumber = value; }
         }
 
-        internal long InsertActivator
+        internal long GenerationNumber
         {
             get { return assignedGeneration; }
             set { assignedGeneration = value; }
         }
 
-        internal long EnableNetwork(SaveContext saveContext, long nextNumber)
+        internal long AssignObjNum(SaveContext saveContext, long nextNumber)
         {
             if (saveContext.Id != lastAssignContextId) // first time for this document
             {
@@ -252,7 +252,7 @@ namespace MivaFen.NetCore
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumber(Object saveContext, long objectNumber)
         {
-            return EnableNetwork(saveContext as SaveContext, objectNumber);
+            return AssignObjNum(saveContext as SaveContext, objectNumber);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -273,7 +273,7 @@ namespace MivaFen.NetCore
                 ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { assignedNumber });
                 saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
 
-                this.ToggleTemplate.Save(saveContext, assignedNumber);
+                this.ContainedObject.Save(saveContext, assignedNumber);
 
                 saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
             }
@@ -303,7 +303,7 @@ namespace MivaFen.NetCore
         {
             sessionCollection = stream;
             disposeStream = do_dispose;
-            ProjectDesigner lenobj = new ProjectDesigner(new PdfCosNumber());
+            PdfCosObjectContainer lenobj = new PdfCosObjectContainer(new PdfCosNumber());
             this[MivaFen.Core.PdfNames.Length] = lenobj;
         }
 
@@ -351,7 +351,7 @@ namespace MivaFen.NetCore
             saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
             saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
             // calculate actual stream length and save it to the length object
-            ((this[MivaFen.Core.PdfNames.Length] as ProjectDesigner).ToggleTemplate as
+            ((this[MivaFen.Core.PdfNames.Length] as PdfCosObjectContainer).ContainedObject as
                 PdfCosNumber).Value = streamEndPos - streamStartPos;
             if (disposeStream)
             {
