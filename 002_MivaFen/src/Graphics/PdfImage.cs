@@ -783,10 +783,10 @@ namespace MivaFen.Graphics
         private void LoadImage(Stream stream, bool disposeStream)
         {
             long position = stream.Position;
-            NetCore.ContextCollection view = new NetCore.ContextCollection(stream, disposeStream);
+            NetCore.PdfCosStreamView view = new NetCore.PdfCosStreamView(stream, disposeStream);
             // The view raises this handler when the data is needed, and the frame data is then
             // written from the source stream at the position supplied.
-            view.previousColor += new NetCore.ReferenceAttribute(WriteViewData);
+            view.writeContent += new NetCore.ReferenceAttribute(WriteViewData);
             InsertRegistry = view;
 
             InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;

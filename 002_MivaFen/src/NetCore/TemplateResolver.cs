@@ -554,8 +554,8 @@ namespace MivaFen.NetCore
             }
             else
             {
-                ContextCollection expandableStream = new ContextCollection(this.wrapperToken.BaseStream, ((this.filterCollection != null) ? false : forceIccCmyk));
-                expandableStream.previousColor += new ReferenceAttribute(this.DisposeStore);
+                PdfCosStreamView expandableStream = new PdfCosStreamView(this.wrapperToken.BaseStream, ((this.filterCollection != null) ? false : forceIccCmyk));
+                expandableStream.writeContent += new ReferenceAttribute(this.DisposeStore);
                 pdfImage = expandableStream;
             }
 
@@ -785,8 +785,8 @@ namespace MivaFen.NetCore
 
                 if (this.syncObjectToken)
                 {
-                    ContextCollection expandableSmaskStream = new ContextCollection(this.wrapperToken.BaseStream, forceIccCmyk);
-                    expandableSmaskStream.previousColor += new ReferenceAttribute(this.SearchSolution);
+                    PdfCosStreamView expandableSmaskStream = new PdfCosStreamView(this.wrapperToken.BaseStream, forceIccCmyk);
+                    expandableSmaskStream.writeContent += new ReferenceAttribute(this.SearchSolution);
                     smaskImage = expandableSmaskStream;
                 }
                 else

@@ -293,21 +293,21 @@ namespace MivaFen.NetCore
     }
 
     // Used for stream objects
-    internal class ContextCollection : MivaFen.Core.Cos.PdfCosStream
+    internal class PdfCosStreamView : MivaFen.Core.Cos.PdfCosStream
     {
-        protected Stream sessionCollection;
+        protected Stream sourceStream;
         private bool disposeStream;
-        internal ReferenceAttribute previousColor; // writes stream content
+        internal ReferenceAttribute writeContent; // writes stream content
 
-        internal ContextCollection(Stream stream, bool do_dispose)
+        internal PdfCosStreamView(Stream stream, bool do_dispose)
         {
-            sessionCollection = stream;
+            sourceStream = stream;
             disposeStream = do_dispose;
             PdfCosObjectContainer lenobj = new PdfCosObjectContainer(new PdfCosNumber());
             this[MivaFen.Core.PdfNames.Length] = lenobj;
         }
 
-        internal bool ProcessRegistry
+        internal bool DisposeStream
         {
             get { return disposeStream; }
             set { disposeStream = value; }
@@ -343,9 +343,9 @@ namespace MivaFen.NetCore
             SaveInternal(saveContext, ObjectNumber);
             saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
             long streamStartPos = saveContext.Stream.Position; // remember this position
-            if (previousColor != null)
+            if (writeContent != null)
             {
-                previousColor(sessionCollection, saveContext, ObjectNumber);
+                writeContent(sourceStream, saveContext, ObjectNumber);
             }
             long streamEndPos = saveContext.Stream.Position;
             saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
@@ -355,7 +355,7 @@ namespace MivaFen.NetCore
                 PdfCosNumber).Value = streamEndPos - streamStartPos;
             if (disposeStream)
             {
-                sessionCollection.Dispose();
+                sourceStream.Dispose();
             }
         }
     }
