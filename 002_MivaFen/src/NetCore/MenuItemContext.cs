@@ -3,7 +3,7 @@ using MivaFen.Content;
 
 namespace MivaFen.NetCore
 {
-    internal class MenuItemContext : MethodService
+    internal class MenuItemContext : NullEncoding
     {
         private Dictionary<int, string> codeTexts;
         

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.NetCore
 {
-    internal class PluginEventArgs : MethodService
+    internal class PluginEventArgs : NullEncoding
     {
         private Dictionary<int, int> codeKinds;
         private Dictionary<int, string> codeTexts;

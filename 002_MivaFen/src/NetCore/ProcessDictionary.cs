@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace MivaFen.NetCore
 {
-    internal class ProcessDictionary : MethodService
+    internal class ProcessDictionary : NullEncoding
     {
         
         public ProcessDictionary()

@@ -102,7 +102,7 @@ namespace MivaFen.NetCore
 					glyphs.Add(glyph);
 				}
 			}
-			else if (encoding is MethodService || encoding is ProcessDictionary)
+			else if (encoding is NullEncoding || encoding is ProcessDictionary)
 			{
 				// Two-byte codes only; an odd trailing byte is dropped, so 5 bytes give 2 glyphs.
 				for (int i = 0; i < inBytes.Length / 2; i++)

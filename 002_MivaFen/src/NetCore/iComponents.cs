@@ -12,9 +12,9 @@ using System.ComponentModel;
 namespace MivaFen.NetCore
 {
     // the encoding that does nothing
-    internal class MethodService : MivaFen.Core.Encodings.PdfEncoding
+    internal class NullEncoding : MivaFen.Core.Encodings.PdfEncoding
     {
-        public MethodService()
+        public NullEncoding()
         {
         }
 
