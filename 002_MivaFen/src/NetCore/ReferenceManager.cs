@@ -224,7 +224,7 @@ namespace MivaFen.NetCore
 						// overrides are never written into the shared BatchBuildMemory instance.
 						if (hasDifferences)
 						{
-							encoding = new VectorScope();
+							encoding = new DifferencesEncoding();
 						}
 						else
 						{

@@ -154,11 +154,11 @@ namespace MivaFen.NetCore
 
     // one byte charset encoding that can map
     // single code to multiple unicode characters
-    internal class VectorScope : WinAnsiEncoding
+    internal class DifferencesEncoding : WinAnsiEncoding
     {
         private Dictionary<int, char[]> multiCharCodes;
 
-        internal VectorScope()
+        internal DifferencesEncoding()
         {
             multiCharCodes = new Dictionary<int, char[]>();
         }
