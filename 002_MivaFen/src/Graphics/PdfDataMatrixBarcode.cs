@@ -317,7 +317,7 @@ namespace MivaFen.Graphics
 			if (barcodeInfo.DisposeGroup == 1)
 			{
 				// there is no interleaving here the block makes up the whole data and then the generation can proceed
-				byte[] errorCodewords = ConditionSettings.OpenDomain(filledData, barcodeInfo.ConnectQueue, 256, primitivePolynomial);
+				byte[] errorCodewords = ReedSolomonEncoder.Encode(filledData, barcodeInfo.ConnectQueue, 256, primitivePolynomial);
 				retVal = new byte[filledData.Length + errorCodewords.Length - 1];
 				Array.Copy(filledData, 0, retVal, 0, filledData.Length);
 				Array.Copy(errorCodewords, 0, retVal, filledData.Length, errorCodewords.Length - 1);
@@ -370,7 +370,7 @@ namespace MivaFen.Graphics
 						}
 					}
 					// the error codewords of each block are computed here
-					errorCodewordsInterleaved[j] = ConditionSettings.OpenDomain(data[j], currentColumns, columns, 256, primitivePolynomial);
+					errorCodewordsInterleaved[j] = ReedSolomonEncoder.Encode(data[j], currentColumns, columns, 256, primitivePolynomial);
 
 				}
 				byte[] erroredDist = new byte[barcodeInfo.ConnectQueue];

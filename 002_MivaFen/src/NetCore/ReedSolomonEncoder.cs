@@ -1,15 +1,15 @@
 namespace MivaFen.NetCore
 {
-	internal class ConditionSettings
+	internal class ReedSolomonEncoder
 	{
-		protected ConditionSettings() { }
+		protected ReedSolomonEncoder() { }
 
 		/// <summary>
 		/// Shorthand that encodes the whole array.
 		/// </summary>
-		public static byte[] OpenDomain(byte[] data, int eccCount, int fieldSize, int polynomial)
+		public static byte[] Encode(byte[] data, int eccCount, int fieldSize, int polynomial)
 		{
-			return OpenDomain(data, data.Length, eccCount, fieldSize, polynomial);
+			return Encode(data, data.Length, eccCount, fieldSize, polynomial);
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace MivaFen.NetCore
 		/// fieldSize must be a power of two and polynomial must include its top bit, so that XOR
 		/// brings doubled values back below fieldSize.
 		/// </summary>
-		public static byte[] OpenDomain(byte[] data, int dataLength, int eccCount, int fieldSize, int polynomial)
+		public static byte[] Encode(byte[] data, int dataLength, int eccCount, int fieldSize, int polynomial)
 		{
 			int[] log = new int[fieldSize];
 			int[] exp = new int[fieldSize];
@@ -90,7 +90,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Same as the byte overload, for fields whose symbols do not fit in a byte.
 		/// </summary>
-		public static short[] OpenDomain(short[] data, int dataLength, int eccCount, int fieldSize, int polynomial)
+		public static short[] Encode(short[] data, int dataLength, int eccCount, int fieldSize, int polynomial)
 		{
 			int[] log = new int[fieldSize];
 			int[] exp = new int[fieldSize];
