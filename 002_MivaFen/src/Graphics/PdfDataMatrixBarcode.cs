@@ -38,40 +38,40 @@ namespace MivaFen.Graphics
 		/// decides which symbol is chosen. A fixed size is looked up by (int)DataMatrixBarcodeSize,
 		/// so the enum order must match this array.
 		/// </summary>
-		private static BookmarkTable[] possibilitiesTables = new BookmarkTable[]
+		private static SymbolSize[] possibilitiesTables = new SymbolSize[]
 			{
 				// square shapes
-				new BookmarkTable(10, 10, 1, 1, 3, 5, 1,3), //0
-				new BookmarkTable(12, 12, 1, 1, 5, 7, 1, 5), //1
-				new BookmarkTable(14, 14, 1, 1, 8, 10, 1, 8), //2
-				new BookmarkTable(16, 16, 1, 1, 12, 12, 1,12), //3
-				new BookmarkTable(18, 18, 1, 1, 18, 14, 1, 18),//4
-				new BookmarkTable(20, 20, 1, 1, 22, 18, 1, 22),//5
-				new BookmarkTable(22, 22, 1, 1, 30, 20, 1, 30),//6
-				new BookmarkTable(24, 24, 1, 1, 36, 24, 1, 32),//7
-				new BookmarkTable(26, 26, 1, 1, 44, 28, 1, 44), //8
-				new BookmarkTable(32, 32, 2, 2, 62, 36, 1, 62),//9
-				new BookmarkTable(36, 36, 2, 2, 86, 42, 1, 86), //10
-				new BookmarkTable(40, 40, 2, 2, 114,48, 1,114), //11
-				new BookmarkTable(44, 44, 2, 2, 144, 56, 1, 144),//12 
-				new BookmarkTable(48, 48, 2, 2, 174,68, 1,174),//13
-				new BookmarkTable(52, 52, 2, 2, 204, 84, 2, 102),//14
-				new BookmarkTable(64, 64, 4, 4, 280, 112, 2,140),//15
-				new BookmarkTable(72, 72, 4, 4, 368, 144, 4, 92), //16
-				new BookmarkTable(80, 80, 4, 4,456, 192, 4, 114),//17
-				new BookmarkTable(88, 88, 4, 4, 576, 224, 4, 144), //18
-				new BookmarkTable(96, 96, 4, 4, 696, 272, 4, 174), //19
-				new BookmarkTable(104,104, 4, 4, 816,336, 6, 136), //20
-				new BookmarkTable(120,120, 6, 6, 1050, 408, 6, 175), //21
-				new BookmarkTable(132,132, 6, 6, 1304, 496, 8, 163), //22
-				new BookmarkTable(144,144, 6, 6, 1558, 620, 10, 156),//23
+				new SymbolSize(10, 10, 1, 1, 3, 5, 1,3), //0
+				new SymbolSize(12, 12, 1, 1, 5, 7, 1, 5), //1
+				new SymbolSize(14, 14, 1, 1, 8, 10, 1, 8), //2
+				new SymbolSize(16, 16, 1, 1, 12, 12, 1,12), //3
+				new SymbolSize(18, 18, 1, 1, 18, 14, 1, 18),//4
+				new SymbolSize(20, 20, 1, 1, 22, 18, 1, 22),//5
+				new SymbolSize(22, 22, 1, 1, 30, 20, 1, 30),//6
+				new SymbolSize(24, 24, 1, 1, 36, 24, 1, 32),//7
+				new SymbolSize(26, 26, 1, 1, 44, 28, 1, 44), //8
+				new SymbolSize(32, 32, 2, 2, 62, 36, 1, 62),//9
+				new SymbolSize(36, 36, 2, 2, 86, 42, 1, 86), //10
+				new SymbolSize(40, 40, 2, 2, 114,48, 1,114), //11
+				new SymbolSize(44, 44, 2, 2, 144, 56, 1, 144),//12 
+				new SymbolSize(48, 48, 2, 2, 174,68, 1,174),//13
+				new SymbolSize(52, 52, 2, 2, 204, 84, 2, 102),//14
+				new SymbolSize(64, 64, 4, 4, 280, 112, 2,140),//15
+				new SymbolSize(72, 72, 4, 4, 368, 144, 4, 92), //16
+				new SymbolSize(80, 80, 4, 4,456, 192, 4, 114),//17
+				new SymbolSize(88, 88, 4, 4, 576, 224, 4, 144), //18
+				new SymbolSize(96, 96, 4, 4, 696, 272, 4, 174), //19
+				new SymbolSize(104,104, 4, 4, 816,336, 6, 136), //20
+				new SymbolSize(120,120, 6, 6, 1050, 408, 6, 175), //21
+				new SymbolSize(132,132, 6, 6, 1304, 496, 8, 163), //22
+				new SymbolSize(144,144, 6, 6, 1558, 620, 10, 156),//23
 				// rectangular shapes
-				new BookmarkTable(8, 18,1, 1, 5, 7, 1, 5),//24
-				new BookmarkTable(8, 32,2, 1, 10, 11, 1,10),//25
-				new BookmarkTable(12, 26,1, 1, 16, 14, 1, 16), //26
-				new BookmarkTable(12, 36,2, 1, 22, 18,1, 22), //27
-				new BookmarkTable(16, 36, 2, 1,32, 24, 1, 32), //28
-				new BookmarkTable(16, 48, 2, 1, 49, 28, 1, 49) //29
+				new SymbolSize(8, 18,1, 1, 5, 7, 1, 5),//24
+				new SymbolSize(8, 32,2, 1, 10, 11, 1,10),//25
+				new SymbolSize(12, 26,1, 1, 16, 14, 1, 16), //26
+				new SymbolSize(12, 36,2, 1, 22, 18,1, 22), //27
+				new SymbolSize(16, 36, 2, 1,32, 24, 1, 32), //28
+				new SymbolSize(16, 48, 2, 1, 49, 28, 1, 49) //29
 			};
 
 		/// <summary>
@@ -111,10 +111,10 @@ namespace MivaFen.Graphics
 			double width = 0.0;
 
 			byte[] dataWithPadding = this.PadData();
-			BookmarkTable barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
+			SymbolSize barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
 			if (barcodeInfo != null)
 			{
-				width = barcodeInfo.ViewAddin * this.xDimension + (this.ShowActivator + this.SortPackage) * this.xDimension;
+				width = barcodeInfo.Columns * this.xDimension + (this.ShowActivator + this.SortPackage) * this.xDimension;
 			}
 
 			return width;
@@ -125,10 +125,10 @@ namespace MivaFen.Graphics
 			double height = 0.0;
 
 			byte[] dataWithPadding = this.PadData();
-			BookmarkTable barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
+			SymbolSize barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
 			if (barcodeInfo != null)
 			{
-				height = barcodeInfo.ClearConnection * this.xDimension + (this.BatchBuildAddin + this.CleanIcon) * this.xDimension;
+				height = barcodeInfo.Rows * this.xDimension + (this.BatchBuildAddin + this.CleanIcon) * this.xDimension;
 			}
 
 			return height;
@@ -249,16 +249,16 @@ namespace MivaFen.Graphics
 		/// Returns null when a fixed size is too small or when no entry fits in Auto mode. Every
 		/// caller must handle null.
 		/// </summary>
-		private BookmarkTable GetBarcodeInfo(byte[] dataWithPadding)
+		private SymbolSize GetBarcodeInfo(byte[] dataWithPadding)
 		{
-			BookmarkTable barcodeInfo = null;
+			SymbolSize barcodeInfo = null;
 
 			// we found what size would be the best for this given the data sizes;
 			if (this.barcodeSize != DataMatrixBarcodeSize.Auto)
 			{
 				barcodeInfo = possibilitiesTables[(int)this.barcodeSize];
 
-				if (dataWithPadding.Length > barcodeInfo.BatchBuildMemory)
+				if (dataWithPadding.Length > barcodeInfo.DataCodewords)
 				{
 					barcodeInfo = null;
 				}
@@ -267,7 +267,7 @@ namespace MivaFen.Graphics
 			{
 				for (int i = 0; i < possibilitiesTables.Length; i++)
 				{
-					if (dataWithPadding.Length <= possibilitiesTables[i].BatchBuildMemory)
+					if (dataWithPadding.Length <= possibilitiesTables[i].DataCodewords)
 					{
 						barcodeInfo = possibilitiesTables[i];
 						break;
@@ -282,14 +282,14 @@ namespace MivaFen.Graphics
 		/// Otherwise 129 follows the data and the later slots are randomized by their index.
 		/// Example: 3 bytes in a capacity of 5 give d0 d1 d2 129 115.
 		/// </summary>
-		private byte[] FillData(byte[] dataWithPadding, BookmarkTable barcodeInfo)
+		private byte[] FillData(byte[] dataWithPadding, SymbolSize barcodeInfo)
 		{
 			byte[] retVal = dataWithPadding;
 			// a flag to the encoding state is assumed to be set at the end and the data that does not
 			// fill up to the desired symbol size is randomized.
-			if (dataWithPadding.Length < barcodeInfo.BatchBuildMemory)
+			if (dataWithPadding.Length < barcodeInfo.DataCodewords)
 			{
-				retVal = new byte[barcodeInfo.BatchBuildMemory];
+				retVal = new byte[barcodeInfo.DataCodewords];
 
 				Array.Copy(dataWithPadding, 0, retVal, 0, dataWithPadding.Length);
 
@@ -308,16 +308,16 @@ namespace MivaFen.Graphics
 			return retVal;
 		}
 
-		byte[] AddErrorCorrection(byte[] dataWithPadding, BookmarkTable barcodeInfo)
+		byte[] AddErrorCorrection(byte[] dataWithPadding, SymbolSize barcodeInfo)
 		{
 			byte[] retVal = null;
 
 			byte[] filledData = this.FillData(dataWithPadding, barcodeInfo);
 			// paddedData was given the correct length
-			if (barcodeInfo.DisposeGroup == 1)
+			if (barcodeInfo.BlockCount == 1)
 			{
 				// there is no interleaving here the block makes up the whole data and then the generation can proceed
-				byte[] errorCodewords = ReedSolomonEncoder.Encode(filledData, barcodeInfo.ConnectQueue, 256, primitivePolynomial);
+				byte[] errorCodewords = ReedSolomonEncoder.Encode(filledData, barcodeInfo.ErrorCodewords, 256, primitivePolynomial);
 				retVal = new byte[filledData.Length + errorCodewords.Length - 1];
 				Array.Copy(filledData, 0, retVal, 0, filledData.Length);
 				Array.Copy(errorCodewords, 0, retVal, filledData.Length, errorCodewords.Length - 1);
@@ -327,27 +327,27 @@ namespace MivaFen.Graphics
 				// there is interleaving done here so the procedure is more complex --- the padded data is interleaved
 				// and then the computation proceeds.
 
-				bool checkIfExtra = barcodeInfo.ClearConnection == 144 && barcodeInfo.ViewAddin == 144;
+				bool checkIfExtra = barcodeInfo.Rows == 144 && barcodeInfo.Columns == 144;
 
 				// Data codewords are dealt round-robin: position c * blocks + r goes to block r.
 				// Slots past the end of filledData stay 0.
-				byte[][] data = new byte[barcodeInfo.DisposeGroup][];
-				byte[][] errorCodewordsInterleaved = new byte[barcodeInfo.DisposeGroup][];
+				byte[][] data = new byte[barcodeInfo.BlockCount][];
+				byte[][] errorCodewordsInterleaved = new byte[barcodeInfo.BlockCount][];
 
-				int rows = barcodeInfo.OrderDockingPane;
+				int rows = barcodeInfo.BlockDataCodewords;
 				// Error codewords per block, for example 84 spread over 2 blocks gives 42 each.
-				int columns = barcodeInfo.ConnectQueue / barcodeInfo.DisposeGroup;
+				int columns = barcodeInfo.ErrorCodewords / barcodeInfo.BlockCount;
 
-				for (int i = 0; i < barcodeInfo.DisposeGroup; i++)
+				for (int i = 0; i < barcodeInfo.BlockCount; i++)
 				{
 					data[i] = new byte[rows];
 				}
 				// got to store it seperately in an arrays in order to do the computation
 				for (int c = 0; c < rows; c++)
 				{
-					for (int r = 0; r < barcodeInfo.DisposeGroup; r++)
+					for (int r = 0; r < barcodeInfo.BlockCount; r++)
 					{
-						int position = c * barcodeInfo.DisposeGroup + r;
+						int position = c * barcodeInfo.BlockCount + r;
 						if (position < filledData.Length)
 						{
 							data[r][c] = filledData[position];
@@ -356,7 +356,7 @@ namespace MivaFen.Graphics
 				}
 
 				// here the block lengths are set.
-				for (int j = 0; j < barcodeInfo.DisposeGroup; j++)
+				for (int j = 0; j < barcodeInfo.BlockCount; j++)
 				{
 					int currentColumns = data[j].Length;
 
@@ -364,7 +364,7 @@ namespace MivaFen.Graphics
 					{
 						// In the 144x144 symbol the last two blocks carry one data codeword fewer
 						// than the others.
-						if (j >= barcodeInfo.DisposeGroup - 2)
+						if (j >= barcodeInfo.BlockCount - 2)
 						{
 							currentColumns--;
 						}
@@ -373,15 +373,15 @@ namespace MivaFen.Graphics
 					errorCodewordsInterleaved[j] = ReedSolomonEncoder.Encode(data[j], currentColumns, columns, 256, primitivePolynomial);
 
 				}
-				byte[] erroredDist = new byte[barcodeInfo.ConnectQueue];
+				byte[] erroredDist = new byte[barcodeInfo.ErrorCodewords];
 				// interleaving process again
 				for (int j = 0; j < columns; j++)
 				{
-					for (int i = 0; i < barcodeInfo.DisposeGroup; i++)
+					for (int i = 0; i < barcodeInfo.BlockCount; i++)
 					{
 						// Error codeword j of block i goes to j * blocks + i, so the blocks
 						// alternate just like the data.
-						erroredDist[j * barcodeInfo.DisposeGroup + i] = errorCodewordsInterleaved[i][j];
+						erroredDist[j * barcodeInfo.BlockCount + i] = errorCodewordsInterleaved[i][j];
 					}
 				}
 
@@ -404,7 +404,7 @@ namespace MivaFen.Graphics
 			byte[] dataWithPadding = this.PadData(); // at this point we know the encoding scheme so data is encoded in an efficient manner.
 
 			// determine the symbol size...
-			BookmarkTable barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
+			SymbolSize barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
 
 			if (barcodeInfo == null)
 			{
@@ -418,7 +418,7 @@ namespace MivaFen.Graphics
 			ToolbarSerializer formatPatternEncoding = new ToolbarSerializer();
 			// A value of 0 is a light module and 1 is always dark. Any other value selects a
 			// codeword and a bit, read by the loop below.
-			int[] bits = formatPatternEncoding.ViewAddin(barcodeInfo.DisposeView, barcodeInfo.ExitTreeNode);
+			int[] bits = formatPatternEncoding.ViewAddin(barcodeInfo.MappingRows, barcodeInfo.MappingColumns);
 
 			// now write the data to the matrix.
 
@@ -442,19 +442,19 @@ namespace MivaFen.Graphics
 
 			// Each region spans its data modules plus 2 finder modules, for example 8 data columns
 			// give 10 modules.
-			double hDistance = (barcodeInfo.UpdateFile + 2) * cellWidth;
-			double vDistance = (barcodeInfo.InsertRegistry + 2) * cellHeight;
+			double hDistance = (barcodeInfo.RegionColumns + 2) * cellWidth;
+			double vDistance = (barcodeInfo.RegionRows + 2) * cellHeight;
 
 			// draw the finder pattern
 
-			for (int i = 0; i < barcodeInfo.DetachCommand; i++)
+			for (int i = 0; i < barcodeInfo.VerticalRegions; i++)
 			{
-				for (int j = 0; j < barcodeInfo.ConnectTemplate; j++)
+				for (int j = 0; j < barcodeInfo.HorizontalRegions; j++)
 				{
 					this.nextSession.SelectStore(xStart + j * hDistance, yStart + i * vDistance, cellWidth, vDistance, this.barColor); // vertical line
 					this.nextSession.SelectStore(xStart + j * hDistance, yStart + i * vDistance + vDistance - cellHeight, hDistance, cellHeight, this.barColor); // horizontal line.
 
-					for (int k = 0; k < barcodeInfo.UpdateFile; k++)
+					for (int k = 0; k < barcodeInfo.RegionColumns; k++)
 					{
 						// Only odd k is drawn, so these edges alternate dark and light, starting
 						// light next to the solid line.
@@ -464,7 +464,7 @@ namespace MivaFen.Graphics
 						}
 					}
 
-					for (int k = 0; k < barcodeInfo.InsertRegistry; k++)
+					for (int k = 0; k < barcodeInfo.RegionRows; k++)
 					{
 						if (k % 2 == 1)
 						{
@@ -478,19 +478,19 @@ namespace MivaFen.Graphics
 			xStart = this.left + this.ShowActivator * this.xDimension + cellWidth;
 			yStart = this.activeLog + this.BatchBuildAddin * this.xDimension + cellHeight;
 
-			for (int i = 0; i < barcodeInfo.DisposeView; i++)
+			for (int i = 0; i < barcodeInfo.MappingRows; i++)
 			{
-				for (int j = 0; j < barcodeInfo.ExitTreeNode; j++)
+				for (int j = 0; j < barcodeInfo.MappingColumns; j++)
 				{
-					int bit = bits[i * barcodeInfo.ExitTreeNode + j];
+					int bit = bits[i * barcodeInfo.MappingColumns + j];
 					if (bit != 0)
 					{
 						double x = xStart + j * cellWidth;
 						double y = yStart + i * cellHeight;
-						x += (j / barcodeInfo.UpdateFile) * 2 * cellWidth; // number of regions creaes gaps between the bits since there is a finder pattern over there.
+						x += (j / barcodeInfo.RegionColumns) * 2 * cellWidth; // number of regions creaes gaps between the bits since there is a finder pattern over there.
 						// Example: with 8 data rows per region, i = 9 falls in the second region
 						// and shifts by 2 extra cells.
-						y += (i / barcodeInfo.InsertRegistry) * 2 * cellHeight;
+						y += (i / barcodeInfo.RegionRows) * 2 * cellHeight;
 
 						if (bit == 1)
 						{

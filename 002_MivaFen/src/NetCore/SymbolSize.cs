@@ -1,6 +1,6 @@
 namespace MivaFen.NetCore
 {
-    internal class BookmarkTable
+    internal class SymbolSize
     {
         private int rows;
 
@@ -16,9 +16,9 @@ namespace MivaFen.NetCore
 
         private int blockCount;
 
-        private int blockErrorCodewords;
+        private int blockDataCodewords;
 
-        internal BookmarkTable(int rows, int columns, int horizontalRegions, int verticalRegions, int dataCodewords, int errorCodewords, int blockCount, int blockErrorCodewords)
+        internal SymbolSize(int rows, int columns, int horizontalRegions, int verticalRegions, int dataCodewords, int errorCodewords, int blockCount, int blockDataCodewords)
         {
             this.rows = rows;
 
@@ -34,10 +34,10 @@ namespace MivaFen.NetCore
 
             this.blockCount = blockCount;
 
-            this.blockErrorCodewords = blockErrorCodewords;
+            this.blockDataCodewords = blockDataCodewords;
         }
 
-        internal int ClearConnection
+        internal int Rows
         {
             get
             {
@@ -45,7 +45,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int ViewAddin
+        internal int Columns
         {
             get
             {
@@ -53,7 +53,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int InsertRegistry
+        internal int RegionRows
         {
             get
             {
@@ -61,7 +61,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int UpdateFile
+        internal int RegionColumns
         {
             get
             {
@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int ConnectTemplate
+        internal int HorizontalRegions
         {
             get
             {
@@ -77,7 +77,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int DetachCommand
+        internal int VerticalRegions
         {
             get
             {
@@ -85,23 +85,23 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int DisposeView
+        internal int MappingRows
         {
             get
             {
-                return this.InsertRegistry * this.verticalRegions;
+                return this.RegionRows * this.verticalRegions;
             }
         }
 
-        internal int ExitTreeNode
+        internal int MappingColumns
         {
             get
             {
-                return this.UpdateFile * this.horizontalRegions;
+                return this.RegionColumns * this.horizontalRegions;
             }
         }
 
-        internal int BatchBuildMemory
+        internal int DataCodewords
         {
             get
             {
@@ -109,7 +109,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int ConnectQueue
+        internal int ErrorCodewords
         {
             get
             {
@@ -117,7 +117,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int DisposeGroup
+        internal int BlockCount
         {
             get
             {
@@ -125,11 +125,11 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int OrderDockingPane
+        internal int BlockDataCodewords
         {
             get
             {
-                return this.blockErrorCodewords;
+                return this.blockDataCodewords;
             }
         }
     }
