@@ -148,7 +148,7 @@ namespace MivaFen.Inspector
         {
             // A null password is treated as an empty string before it is passed to CommandStack.ReducePage
             // and encoded as UTF-8.
-            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(this.ExtractStub ?? "");
+            string saltValue = MivaFen.NetCore.SaslPrep.Prepare(this.ExtractStub ?? "");
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             // Encoded passwords longer than the limit are cut to that many bytes. Shorter ones are
             // used whole, so an empty password gives a textLength of zero.
@@ -216,7 +216,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private void ChangeDomain(byte[] pathSkin)
         {
-            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(this.AttachCommand ?? "");
+            string saltValue = MivaFen.NetCore.SaslPrep.Prepare(this.AttachCommand ?? "");
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             int textLength = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1685351) ? PaneManagerContextEditor.SaveLine(1685355) : passwordBytes.Length;
             if (textLength < passwordBytes.Length)
@@ -571,7 +571,7 @@ namespace MivaFen.Inspector
 
             // A null password is treated as an empty string, as when the values are made.
             string encryptionScheme = (apiDefine ? this.ExtractStub : this.AttachCommand) ?? "";
-            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(encryptionScheme);
+            string saltValue = MivaFen.NetCore.SaslPrep.Prepare(encryptionScheme);
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             int textLength = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1686307) ? PaneManagerContextEditor.SaveLine(1686311) : passwordBytes.Length;
 

@@ -578,7 +578,7 @@ namespace MivaFen.Inspector
                 // A null password is treated as empty, so a file with an empty user password opens
                 // without input.
                 string userPassword = this.password ?? "";
-                string preparedPassword = MivaFen.NetCore.CommandStack.ReducePage(userPassword);
+                string preparedPassword = MivaFen.NetCore.SaslPrep.Prepare(userPassword);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(preparedPassword);
 
                 // The password bytes are capped at a fixed length before hashing. The cap is
@@ -651,7 +651,7 @@ namespace MivaFen.Inspector
                 Array.Copy(ownerEntry, PaneManagerContextEditor.SaveLine(1687548), keySalt, PaneManagerContextEditor.SaveLine(1687552), PaneManagerContextEditor.SaveLine(1687556));
 
                 string ownerPassword = this.length ?? "";
-                string preparedPassword = MivaFen.NetCore.CommandStack.ReducePage(ownerPassword);
+                string preparedPassword = MivaFen.NetCore.SaslPrep.Prepare(ownerPassword);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(preparedPassword);
 
                 int pack = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1687560) ? PaneManagerContextEditor.SaveLine(1687564) : passwordBytes.Length;

@@ -133,7 +133,7 @@ namespace MivaFen.Core.Security
             if (pwd == null)
                 pwd = "";
 
-            string normalizedPassword = CommandStack.ReducePage(pwd);
+            string normalizedPassword = SaslPrep.Prepare(pwd);
             byte[] pwdBytes = Encoding.UTF8.GetBytes(normalizedPassword);
             // Passwords are capped at 127 UTF-8 bytes after normalization; a 200-byte password is
             // hashed as its first 127 bytes.
@@ -195,7 +195,7 @@ namespace MivaFen.Core.Security
             if (user == null)
                 user = "";
 
-            string normalizedUser = CommandStack.ReducePage(user);
+            string normalizedUser = SaslPrep.Prepare(user);
             byte[] userBytes = Encoding.UTF8.GetBytes(normalizedUser);
             int length = userBytes.Length > 127 ? 127 : userBytes.Length;
             if (length < userBytes.Length)
@@ -285,7 +285,7 @@ namespace MivaFen.Core.Security
             if (pwd == null)
                 pwd = "";
 
-            string normalizedPassword = CommandStack.ReducePage(pwd);
+            string normalizedPassword = SaslPrep.Prepare(pwd);
             byte[] pwdBytes = Encoding.UTF8.GetBytes(normalizedPassword);
             int length = pwdBytes.Length > 127 ? 127 : pwdBytes.Length;
             // Only the first 48 bytes of U take part in the owner hash; any extra bytes are

@@ -533,7 +533,7 @@ namespace MivaFen.Core.Security
 
                 string passwordStr = this.userPassword == null ? "" : this.userPassword;
 
-                passwordStr = CommandStack.ReducePage(passwordStr);
+                passwordStr = SaslPrep.Prepare(passwordStr);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(passwordStr);
                 int keyLen = passwordBytes.Length > 127 ? 127 : passwordBytes.Length;
                 byte[] vecInput = new byte[keyLen + 8];
@@ -599,7 +599,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(ownerKeyEntry, 40, ks, 0, 8);
 
                 string passwordStr = this.ownerPassword ?? "";
-                passwordStr = CommandStack.ReducePage(passwordStr);
+                passwordStr = SaslPrep.Prepare(passwordStr);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(passwordStr);
                 int keyLen = passwordBytes.Length > 127 ? 127 : passwordBytes.Length;
                 byte[] vecInput = new byte[keyLen + 8 + 48];
