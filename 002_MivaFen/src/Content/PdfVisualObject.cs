@@ -109,7 +109,7 @@ namespace MivaFen.Content
                         // forms, those are different streams.
                         Int32 refIndex = owner.FormatVector;
 
-                        ComponentStream structTreeList = structureTree.InsertRegistry;
+                        NumberTree structTreeList = structureTree.InsertRegistry;
 
                         if (structTreeList != null && refIndex != -1)
                         {

@@ -17,7 +17,7 @@ namespace MivaFen.LogicalStructure
         private PdfFixedDocument document;
         private IPdfStructureElement structureElements;
         private PdfIdMap identifierMap;
-        private ComponentStream parentTree;
+        private NumberTree parentTree;
         private PdfRoleMap roleMap;
         private PdfAttributeClassMap attributeClassMap;
 
@@ -31,7 +31,7 @@ namespace MivaFen.LogicalStructure
             cosDictionary = new PdfCosDictionaryContainer();
             cosDictionary[PdfNames.Type] = PdfNames.StructTreeRoot;
             cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(0);
-            parentTree = new ComponentStream();
+            parentTree = new NumberTree();
             cosDictionary[PdfNames.ParentTree] = parentTree.CosDictionary;
             objectReferences = new Dictionary<PdfCosDictionary, PdfStructureElement>();
         }
@@ -65,7 +65,7 @@ namespace MivaFen.LogicalStructure
 
             var parentTreeDictionary = cosDictionary[PdfNames.ParentTree] as PdfCosDictionary;
             if (parentTreeDictionary != null)
-                parentTree = new ComponentStream(parentTreeDictionary);
+                parentTree = new NumberTree(parentTreeDictionary);
 
             var idTree = cosDictionary[PdfNames.IDTree] as PdfCosDictionary;
             if (idTree != null)
@@ -142,7 +142,7 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal ComponentStream InsertRegistry => parentTree;
+        internal NumberTree InsertRegistry => parentTree;
 
         internal int UpdateFile
         {
@@ -218,7 +218,7 @@ namespace MivaFen.LogicalStructure
         {
             if (parentTree == null)
             {
-                parentTree = new ComponentStream();
+                parentTree = new NumberTree();
                 cosDictionary[PdfNames.ParentTree] = parentTree.CosDictionary;
             }
 

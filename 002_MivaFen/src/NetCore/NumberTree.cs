@@ -8,7 +8,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Represents a PDF number tree.
     /// </summary>
-    internal class ComponentStream
+    internal class NumberTree
     {
         /// <summary>
         /// Root node of the tree; it holds either a flat Nums array or a Kids array of child nodes.
@@ -19,7 +19,7 @@ namespace MivaFen.NetCore
         /// Builds an empty tree with one kid whose Limits are [0 0] and whose Nums array is empty,
         /// so AddNode always finds a leaf to descend into.
         /// </summary>
-        internal ComponentStream()
+        internal NumberTree()
         {
             var limits = new PdfCosDictionaryContainer();
             limits[PdfNames.Nums] = new PdfCosArray();
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
             _cosDictionary[PdfNames.Kids] = pdfCosArray2;
         }
 
-        internal ComponentStream(PdfCosDictionary cosDictionary)
+        internal NumberTree(PdfCosDictionary cosDictionary)
         {
             _cosDictionary = cosDictionary;
         }
