@@ -185,19 +185,19 @@ namespace MivaFen.Forms
             this.DisposeView[PdfNames.DV] = new PdfCosName(tmpStr.StartsWith("/") ? tmpStr : "/" + tmpStr);
         }
 
-        internal override void UpdateFile(ConnectionContext fieldData)
+        internal override void UpdateFile(FdfField fieldData)
         {
             // Read-only is lifted only while the imported value is assigned and restored before
             // the base import runs.
             bool tmpRO = this.ReadOnly;
             this.ReadOnly = false;
-            string selExport = fieldData.UpdateFile;
+            string selExport = fieldData.Value;
             if (selExport.Length > 0)
             {
                 // A leading slash is dropped, so "/Yes" and "Yes" set the same value; an empty
                 // import leaves the value unchanged.
                 int startIndex = selExport.StartsWith("/") ? 1 : 0;
-                this.Value = fieldData.UpdateFile.Substring(startIndex);
+                this.Value = fieldData.Value.Substring(startIndex);
             }
             this.ReadOnly = tmpRO;
             base.UpdateFile(fieldData);

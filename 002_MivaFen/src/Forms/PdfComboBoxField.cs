@@ -131,44 +131,44 @@ namespace MivaFen.Forms
         /// from the given bits, and "and inverted" clears the properties of the given bits.
         /// long.MaxValue marks a mode that is not in use.
         /// </summary>
-        internal override void UpdateFile(MivaFen.NetCore.ConnectionContext context)
+        internal override void UpdateFile(MivaFen.NetCore.FdfField context)
         {
             bool savedRO = this.ReadOnly;
             // ReadOnly is cleared for the write to UnregisterNode and then restored, so a
             // read-only field still takes the update.
             this.ReadOnly = false;
-            UnregisterNode = context.UpdateFile;
+            UnregisterNode = context.Value;
             this.ReadOnly = savedRO;
 
             base.UpdateFile(context);
 
-            if (context.DetachCommand != long.MaxValue) // reset
+            if (context.FieldFlags != long.MaxValue) // reset
             {
-                Editable = (context.DetachCommand & 0x00040000L) == 0x00040000L;
-                Sort = (context.DetachCommand & 0x00080000L) == 0x00080000L;
+                Editable = (context.FieldFlags & 0x00040000L) == 0x00040000L;
+                Sort = (context.FieldFlags & 0x00080000L) == 0x00080000L;
                 // The spell-check bit has the opposite sense, so here a set bit turns spell check
                 // off.
-                EnableSpellCheck = (context.DetachCommand & 0x00400000L) != 0x00400000L;
-                CommitOnSelectionChange = (context.DetachCommand & 0x04000000L) == 0x04000000L;
+                EnableSpellCheck = (context.FieldFlags & 0x00400000L) != 0x00400000L;
+                CommitOnSelectionChange = (context.FieldFlags & 0x04000000L) == 0x04000000L;
             }
             else
             {
-                if (context.DisposeView != long.MaxValue) // or
+                if (context.SetFieldFlags != long.MaxValue) // or
                 {
-                    if ((context.DisposeView & 0x00040000L) == 0x00040000L) Editable = true;
-                    if ((context.DisposeView & 0x00080000L) == 0x00080000L) Sort = true;
-                    if ((context.DisposeView & 0x00400000L) == 0x00400000L) EnableSpellCheck = false;
-                    if ((context.DisposeView & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = true;
+                    if ((context.SetFieldFlags & 0x00040000L) == 0x00040000L) Editable = true;
+                    if ((context.SetFieldFlags & 0x00080000L) == 0x00080000L) Sort = true;
+                    if ((context.SetFieldFlags & 0x00400000L) == 0x00400000L) EnableSpellCheck = false;
+                    if ((context.SetFieldFlags & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = true;
                 }
 
-                if (context.ExitTreeNode != long.MaxValue) // and inverted
+                if (context.ClearFieldFlags != long.MaxValue) // and inverted
                 {
-                    if ((context.ExitTreeNode & 0x00040000L) == 0x00040000L) Editable = false;
-                    if ((context.ExitTreeNode & 0x00080000L) == 0x00080000L) Sort = false;
+                    if ((context.ClearFieldFlags & 0x00040000L) == 0x00040000L) Editable = false;
+                    if ((context.ClearFieldFlags & 0x00080000L) == 0x00080000L) Sort = false;
                     // Because of that inverse sense, the "and inverted" mode turns spell check on
                     // when the bit is set.
-                    if ((context.ExitTreeNode & 0x00400000L) == 0x00400000L) EnableSpellCheck = true;
-                    if ((context.ExitTreeNode & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = false;
+                    if ((context.ClearFieldFlags & 0x00400000L) == 0x00400000L) EnableSpellCheck = true;
+                    if ((context.ClearFieldFlags & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = false;
                 }
             }
         }

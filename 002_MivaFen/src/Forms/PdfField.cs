@@ -714,30 +714,30 @@ namespace MivaFen.Forms
             }
         }
 
-        internal virtual void UpdateFile(MivaFen.NetCore.ConnectionContext context)
+        internal virtual void UpdateFile(MivaFen.NetCore.FdfField context)
         {
-            if (context.DetachCommand != long.MaxValue) // reset
+            if (context.FieldFlags != long.MaxValue) // reset
             {
                 // In reset mode the mask is applied as is; bit 3 is NoExport, so a set bit 3
                 // makes Export false.
-                this.ReadOnly = (context.DetachCommand & 0x00000001L) == 0x00000001L;
-                this.Required = (context.DetachCommand & 0x00000002L) == 0x00000002L;
-                this.Export = (context.DetachCommand & 0x00000004L) != 0x00000004L;
+                this.ReadOnly = (context.FieldFlags & 0x00000001L) == 0x00000001L;
+                this.Required = (context.FieldFlags & 0x00000002L) == 0x00000002L;
+                this.Export = (context.FieldFlags & 0x00000004L) != 0x00000004L;
             }
             else
             {
-                if (context.DisposeView != long.MaxValue) // or
+                if (context.SetFieldFlags != long.MaxValue) // or
                 {
-                    if ((context.DisposeView & 0x00000001L) == 0x00000001L) this.ReadOnly = true;
-                    if ((context.DisposeView & 0x00000002L) == 0x00000002L) this.Required = true;
-                    if ((context.DisposeView & 0x00000004L) == 0x00000004L) this.Export = false;
+                    if ((context.SetFieldFlags & 0x00000001L) == 0x00000001L) this.ReadOnly = true;
+                    if ((context.SetFieldFlags & 0x00000002L) == 0x00000002L) this.Required = true;
+                    if ((context.SetFieldFlags & 0x00000004L) == 0x00000004L) this.Export = false;
                 }
 
-                if (context.ExitTreeNode != long.MaxValue) // and inverted
+                if (context.ClearFieldFlags != long.MaxValue) // and inverted
                 {
-                    if ((context.ExitTreeNode & 0x00000001L) == 0x00000001L) this.ReadOnly = false;
-                    if ((context.ExitTreeNode & 0x00000002L) == 0x00000002L) this.Required = false;
-                    if ((context.ExitTreeNode & 0x00000004L) == 0x00000004L) this.Export = true;
+                    if ((context.ClearFieldFlags & 0x00000001L) == 0x00000001L) this.ReadOnly = false;
+                    if ((context.ClearFieldFlags & 0x00000002L) == 0x00000002L) this.Required = false;
+                    if ((context.ClearFieldFlags & 0x00000004L) == 0x00000004L) this.Export = true;
                 }
             }
         }

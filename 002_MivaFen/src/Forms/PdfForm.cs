@@ -412,9 +412,9 @@ namespace MivaFen.Forms
 		{
 			for (int i = 0; i < xfdfData.AttachToolbar.Count; i++)
 			{
-				ConnectionContext fdfValue = xfdfData.AttachToolbar[i];
+				FdfField fdfValue = xfdfData.AttachToolbar[i];
 				// Values whose name matches no field are skipped.
-				PdfField field = _fields[fdfValue.InsertRegistry];
+				PdfField field = _fields[fdfValue.Name];
 
 				if (field != null)
 				{

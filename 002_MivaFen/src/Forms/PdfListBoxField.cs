@@ -92,18 +92,18 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void UpdateFile(ConnectionContext context) 
+		internal override void UpdateFile(FdfField context) 
 		{
             // ReadOnly is cleared for the update so the value setters below are not ignored, and
             // it is restored before the base update runs.
             bool readOnlyFlag = ReadOnly;
             ReadOnly = false;
 
-            if (context.ConnectTemplate == null) 
+            if (context.Values == null) 
 			{
 				// With no template the single value goes through UnregisterNode, which selects the
 				// matching item, or with edit set keeps it as an unlisted value.
-				UnregisterNode = context.UpdateFile;
+				UnregisterNode = context.Value;
 			}
 			else
 			{
@@ -111,11 +111,11 @@ namespace MivaFen.Forms
                 int selectedIndex = -1;
                 int index = 0;
 
-                while (index < context.ConnectTemplate.Length)
+                while (index < context.Values.Length)
 				{
 					// Values that match no item return -1 and are dropped, so for example ["a",
 					// "zz"] with only "a" listed selects just one index.
-					selectedIndex = valuesInstance.SelectStore(context.ConnectTemplate[index]);
+					selectedIndex = valuesInstance.SelectStore(context.Values[index]);
 					if (selectedIndex != -1)
 					{
 						selectedIndexesCollection.Add(selectedIndex);
@@ -135,26 +135,26 @@ namespace MivaFen.Forms
 
 			// long.MaxValue marks DetachCommand as unset; in that case the other context values
 			// decide which branch updates Sort and CommitOnSelectionChange.
-			if (context.DetachCommand != long.MaxValue)
+			if (context.FieldFlags != long.MaxValue)
 			{
 				// Bit 524288 (1 << 19) drives Sort and bit 67108864 (1 << 26) drives
 				// CommitOnSelectionChange, the same bits their properties use on ConnectQueue.
-				Sort = (context.DetachCommand & 524288) == 524288 ? true : false;
-				CommitOnSelectionChange = (context.DetachCommand & 67108864) == 67108864 ? true : false;
+				Sort = (context.FieldFlags & 524288) == 524288 ? true : false;
+				CommitOnSelectionChange = (context.FieldFlags & 67108864) == 67108864 ? true : false;
 			}
 			else
 			{
-				if (context.DisposeView != long.MaxValue)
+				if (context.SetFieldFlags != long.MaxValue)
 				{
 					// A set bit sets the property; a clear bit leaves it as it is.
-					if ((context.DisposeView & 524288) == 524288) Sort = true;
-					if ((context.DisposeView & 67108864) == 67108864) CommitOnSelectionChange = true;
+					if ((context.SetFieldFlags & 524288) == 524288) Sort = true;
+					if ((context.SetFieldFlags & 67108864) == 67108864) CommitOnSelectionChange = true;
 				}
-				if (context.ExitTreeNode != long.MaxValue)
+				if (context.ClearFieldFlags != long.MaxValue)
 				{
 					// A set bit clears the property; a clear bit leaves it as it is.
-					if ((context.ExitTreeNode & 524288) == 524288) Sort = false;
-					if ((context.ExitTreeNode & 67108864) == 67108864) CommitOnSelectionChange = false;
+					if ((context.ClearFieldFlags & 524288) == 524288) Sort = false;
+					if ((context.ClearFieldFlags & 67108864) == 67108864) CommitOnSelectionChange = false;
 				}
 			}
 		}

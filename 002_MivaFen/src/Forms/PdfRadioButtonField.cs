@@ -259,7 +259,7 @@ namespace MivaFen.Forms
             DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal.StartsWith("/") ? strVal : "/" + strVal);
         }
 
-        internal override void UpdateFile(NetCore.ConnectionContext context)
+        internal override void UpdateFile(NetCore.FdfField context)
         {
             var read = ReadOnly;
 
@@ -267,12 +267,12 @@ namespace MivaFen.Forms
             // before the base update runs.
             ReadOnly = false;
 
-            if (context.UpdateFile.Length > 0)
+            if (context.Value.Length > 0)
             {
                 // A leading slash from a PDF name is removed before the value is matched against
                 // export values.
-                var i = context.UpdateFile.StartsWith("/") ? 1 : 0;
-                UnregisterNode = context.UpdateFile.Substring(i);
+                var i = context.Value.StartsWith("/") ? 1 : 0;
+                UnregisterNode = context.Value.Substring(i);
             }
 
             ReadOnly = read;
@@ -282,18 +282,18 @@ namespace MivaFen.Forms
             // long.MaxValue marks an absent flag value. The first field takes priority; otherwise
             // the later fields are applied in order, the second only setting the bit and the last
             // only clearing it.
-            if (context.DetachCommand != long.MaxValue)
+            if (context.FieldFlags != long.MaxValue)
             {
-                NoToggleToOff = (context.DetachCommand & 16384L) == 16384L;
+                NoToggleToOff = (context.FieldFlags & 16384L) == 16384L;
             }
             else
             {
-                if (context.DisposeView != long.MaxValue && (context.DisposeView & 16384L) == 16384L)
+                if (context.SetFieldFlags != long.MaxValue && (context.SetFieldFlags & 16384L) == 16384L)
                 {
                     NoToggleToOff = true;
                 }
 
-                if (context.ExitTreeNode != long.MaxValue && (context.ExitTreeNode & 16384L) == 16384L)
+                if (context.ClearFieldFlags != long.MaxValue && (context.ClearFieldFlags & 16384L) == 16384L)
                 {
                     NoToggleToOff = false;
                 }

@@ -319,48 +319,48 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void UpdateFile(ConnectionContext fdf)
+		internal override void UpdateFile(FdfField fdf)
 		{
 			// Read-only is lifted only for the assignment and restored after, so imported values
 			// reach read-only fields.
 			bool localReadOnly = this.ReadOnly;
 			this.ReadOnly = false;
-			this.Value = fdf.UpdateFile;
-			this.Text = fdf.UpdateFile;
+			this.Value = fdf.Value;
+			this.Text = fdf.Value;
 			this.ReadOnly = localReadOnly;
 
 			base.UpdateFile(fdf);
 
 			// long.MaxValue marks a flag entry absent in the imported data. A full flags value
 			// replaces the options and skips set and clear.
-			if (fdf.DetachCommand != long.MaxValue)
+			if (fdf.FieldFlags != long.MaxValue)
 			{
-				this.Multiline = ((fdf.DetachCommand & MultilineFlag) == MultilineFlag);
-				this.Password = ((fdf.DetachCommand & PasswordFlag) == PasswordFlag);
-				this.SpellCheck = ((fdf.DetachCommand & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.DetachCommand & DoNotScrollFlag) != DoNotScrollFlag);
-				this.Comb = ((fdf.DetachCommand & CombFlag) == CombFlag);
+				this.Multiline = ((fdf.FieldFlags & MultilineFlag) == MultilineFlag);
+				this.Password = ((fdf.FieldFlags & PasswordFlag) == PasswordFlag);
+				this.SpellCheck = ((fdf.FieldFlags & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
+				this.Scroll = ((fdf.FieldFlags & DoNotScrollFlag) != DoNotScrollFlag);
+				this.Comb = ((fdf.FieldFlags & CombFlag) == CombFlag);
 				return;
 			}
 
-			if (fdf.DisposeView != long.MaxValue)
+			if (fdf.SetFieldFlags != long.MaxValue)
 			{
 				// Because the option setters clear each other, the last one applied wins when the
 				// imported data has conflicting bits.
-				if ((fdf.DisposeView & MultilineFlag) == MultilineFlag) this.Multiline = true;
-				if ((fdf.DisposeView & PasswordFlag) == PasswordFlag) this.Password = true;
-				if ((fdf.DisposeView & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = false;
-				if ((fdf.DisposeView & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = false;
-				if ((fdf.DisposeView & CombFlag) == CombFlag) this.Comb = true;
+				if ((fdf.SetFieldFlags & MultilineFlag) == MultilineFlag) this.Multiline = true;
+				if ((fdf.SetFieldFlags & PasswordFlag) == PasswordFlag) this.Password = true;
+				if ((fdf.SetFieldFlags & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = false;
+				if ((fdf.SetFieldFlags & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = false;
+				if ((fdf.SetFieldFlags & CombFlag) == CombFlag) this.Comb = true;
 			}
 
-			if (fdf.ExitTreeNode != long.MaxValue)
+			if (fdf.ClearFieldFlags != long.MaxValue)
 			{
-				if ((fdf.ExitTreeNode & MultilineFlag) == MultilineFlag) this.Multiline = false;
-				if ((fdf.ExitTreeNode & PasswordFlag) == PasswordFlag) this.Password = false;
-				if ((fdf.ExitTreeNode & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = true;
-				if ((fdf.ExitTreeNode & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = true;
-				if ((fdf.ExitTreeNode & CombFlag) == CombFlag) this.Comb = false;
+				if ((fdf.ClearFieldFlags & MultilineFlag) == MultilineFlag) this.Multiline = false;
+				if ((fdf.ClearFieldFlags & PasswordFlag) == PasswordFlag) this.Password = false;
+				if ((fdf.ClearFieldFlags & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = true;
+				if ((fdf.ClearFieldFlags & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = true;
+				if ((fdf.ClearFieldFlags & CombFlag) == CombFlag) this.Comb = false;
 			}
 		}
 

@@ -5,7 +5,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Flat list of terminal fields in the order they appear in the file.
     /// </summary>
-    internal class BookmarkEventArgs : List<ConnectionContext>
+    internal class BookmarkEventArgs : List<FdfField>
     {
         internal BookmarkEventArgs() { }
     }

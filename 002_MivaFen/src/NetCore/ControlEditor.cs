@@ -145,31 +145,31 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    ConnectionContext field = new ConnectionContext();
-                    field.InsertRegistry = fieldName;
+                    FdfField field = new FdfField();
+                    field.Name = fieldName;
                     PdfCosArray valueOptions;
                     valueOptions = fieldDictionary[PdfNames.V] as PdfCosArray;
                     if (valueOptions != null)
                     {
-                        field.ConnectTemplate = new string[valueOptions.Length];
+                        field.Values = new string[valueOptions.Length];
                         for (int j = 0; j < valueOptions.Length; j++)
                         {
-                            field.ConnectTemplate[j] = valueOptions[j].ToString();
+                            field.Values[j] = valueOptions[j].ToString();
                         }
                     }
                     else
                     {
-                        field.UpdateFile = fieldDictionary.GetKeyValueAsString(PdfNames.V, "");
+                        field.Value = fieldDictionary.GetKeyValueAsString(PdfNames.V, "");
                     }
 
                     // Any flag entry that is absent keeps long.MaxValue to mark that it was not
                     // present.
-                    field.DetachCommand = (long)fieldDictionary.GetKeyValueAsNumber("/Ff", long.MaxValue);
-                    field.DisposeView = (long)fieldDictionary.GetKeyValueAsNumber("/SetFf", long.MaxValue);
-                    field.ExitTreeNode = (long)fieldDictionary.GetKeyValueAsNumber("/ClrFf", long.MaxValue);
-                    field.BatchBuildMemory = (long)fieldDictionary.GetKeyValueAsNumber("/F", long.MaxValue);
-                    field.ConnectQueue = (long)fieldDictionary.GetKeyValueAsNumber("/SetF", long.MaxValue);
-                    field.DisposeGroup = (long)fieldDictionary.GetKeyValueAsNumber("/ClrF", long.MaxValue);
+                    field.FieldFlags = (long)fieldDictionary.GetKeyValueAsNumber("/Ff", long.MaxValue);
+                    field.SetFieldFlags = (long)fieldDictionary.GetKeyValueAsNumber("/SetFf", long.MaxValue);
+                    field.ClearFieldFlags = (long)fieldDictionary.GetKeyValueAsNumber("/ClrFf", long.MaxValue);
+                    field.AnnotationFlags = (long)fieldDictionary.GetKeyValueAsNumber("/F", long.MaxValue);
+                    field.SetAnnotationFlags = (long)fieldDictionary.GetKeyValueAsNumber("/SetF", long.MaxValue);
+                    field.ClearAnnotationFlags = (long)fieldDictionary.GetKeyValueAsNumber("/ClrF", long.MaxValue);
                     fieldList.Add(field);
                 }
             }

@@ -6,12 +6,12 @@ namespace MivaFen.NetCore
     /// Holds one terminal field read from form data. long.MaxValue in any flag field means the
     /// entry was not present.
     /// </summary>
-    internal class ConnectionContext
+    internal class FdfField
     {
         string name;
         string value;
         /// <summary>
-        /// For an array value, this is filled and UpdateFile is left unset.
+        /// For an array value, this is filled and Value is left unset.
         /// </summary>
         string[] values;
         PdfCosArray valueArray;
@@ -22,11 +22,11 @@ namespace MivaFen.NetCore
         long setAnnotationFlags = long.MaxValue;
         long clearAnnotationFlags = long.MaxValue;
         
-        internal ConnectionContext()
+        internal FdfField()
         {
         }
 
-        internal string InsertRegistry
+        internal string Name
         {
             get
             {
@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string UpdateFile
+        internal string Value
         {
             get
             {
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string[] ConnectTemplate
+        internal string[] Values
         {
             get
             {
@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long DetachCommand
+        internal long FieldFlags
         {
             get
             {
@@ -78,7 +78,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long DisposeView
+        internal long SetFieldFlags
         {
             get
             {
@@ -91,7 +91,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long ExitTreeNode
+        internal long ClearFieldFlags
         {
             get
             {
@@ -104,7 +104,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long BatchBuildMemory
+        internal long AnnotationFlags
         {
             get
             {
@@ -117,7 +117,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long ConnectQueue
+        internal long SetAnnotationFlags
         {
             get
             {
@@ -130,7 +130,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal long DisposeGroup
+        internal long ClearAnnotationFlags
         {
             get
             {
@@ -143,7 +143,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfCosArray OrderDockingPane
+        internal PdfCosArray ValueArray
         {
             get
             {
