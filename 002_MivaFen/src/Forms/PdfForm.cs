@@ -394,7 +394,7 @@ namespace MivaFen.Forms
 			// nothing.
 			if (dataFormat == PdfFormDataFormat.FDF)
 			{
-				ControlEditor fdfData = ControlEditor.InsertPath(stream);
+				FdfDocument fdfData = FdfDocument.Open(stream);
 				ExitTreeNode(fdfData);
 			}
 			if (dataFormat == PdfFormDataFormat.XFDF)
@@ -408,11 +408,11 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal void ExitTreeNode(ControlEditor xfdfData)
+		internal void ExitTreeNode(FdfDocument xfdfData)
 		{
-			for (int i = 0; i < xfdfData.AttachToolbar.Count; i++)
+			for (int i = 0; i < xfdfData.Fields.Count; i++)
 			{
-				FdfField fdfValue = xfdfData.AttachToolbar[i];
+				FdfField fdfValue = xfdfData.Fields[i];
 				// Values whose name matches no field are skipped.
 				PdfField field = _fields[fdfValue.Name];
 

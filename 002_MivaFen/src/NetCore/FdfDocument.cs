@@ -8,19 +8,19 @@ namespace MivaFen.NetCore
     /// Reads a form data file into a flat field list together with the file reference stored under
     /// /F.
     /// </summary>
-    internal class ControlEditor
+    internal class FdfDocument
     {
         string fileName;
         BookmarkEventArgs fields;
         string fileSpecification;
 
-        protected ControlEditor()
+        protected FdfDocument()
         {
             this.fileName = "";
             this.fields = new BookmarkEventArgs();
         }
 
-        internal string SelectStore
+        internal string FileName
         {
             get
             {
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        public BookmarkEventArgs AttachToolbar
+        public BookmarkEventArgs Fields
         {
             get
             {
@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string CloseNode
+        internal string FileSpecification
         {
             get
             {
@@ -49,18 +49,18 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal static ControlEditor InsertPath(Stream stream)
+        internal static FdfDocument Open(Stream stream)
         {
-            return ControlEditor.InsertPath("", stream);
+            return FdfDocument.Open("", stream);
         }
 
-        internal static ControlEditor InsertPath(string fileName, Stream stream)
+        internal static FdfDocument Open(string fileName, Stream stream)
         {
-            ControlEditor connection = new ControlEditor();
-            connection.SelectStore = fileName;
+            FdfDocument document = new FdfDocument();
+            document.FileName = fileName;
             try
             {
-                connection.Load(stream);
+                document.Load(stream);
             }
             catch
             {
@@ -72,14 +72,14 @@ namespace MivaFen.NetCore
                 // unchanged.
                 if (fileName != null)
                 {
-                    connection.ShowFile();
+                    document.Close();
                 }
             }
 
-            return connection;
+            return document;
         }
 
-        internal void ShowFile()
+        internal void Close()
         {
         }
 
@@ -103,7 +103,7 @@ namespace MivaFen.NetCore
                 array = dictionary[PdfNames.Fields] as PdfCosArray;
                 if (array != null)
                 {
-                    this.ViewAddin(array, "", this.fields);
+                    this.ReadFields(array, "", this.fields);
                 }
             }
 
@@ -124,7 +124,7 @@ namespace MivaFen.NetCore
         /// Walks the field tree depth-first. Names are joined with dots, for example parent "a" and
         /// child "b" give "a.b".
         /// </summary>
-        internal void ViewAddin(PdfCosArray fieldArray, string parentName, BookmarkEventArgs fieldList)
+        internal void ReadFields(PdfCosArray fieldArray, string parentName, BookmarkEventArgs fieldList)
         {
             for (int i = 0; i < fieldArray.Length; i++)
             {
@@ -141,7 +141,7 @@ namespace MivaFen.NetCore
                 // A field with an empty Kids array counts as terminal and is added to the list.
                 if (kidDictionaryArray != null && kidDictionaryArray.Length > 0) 
                 {
-                    this.ViewAddin(kidDictionaryArray, fieldName, fieldList);
+                    this.ReadFields(kidDictionaryArray, fieldName, fieldList);
                 }
                 else
                 {
