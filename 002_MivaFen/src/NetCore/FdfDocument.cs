@@ -11,13 +11,13 @@ namespace MivaFen.NetCore
     internal class FdfDocument
     {
         string fileName;
-        BookmarkEventArgs fields;
+        FdfFieldList fields;
         string fileSpecification;
 
         protected FdfDocument()
         {
             this.fileName = "";
-            this.fields = new BookmarkEventArgs();
+            this.fields = new FdfFieldList();
         }
 
         internal string FileName
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        public BookmarkEventArgs Fields
+        public FdfFieldList Fields
         {
             get
             {
@@ -124,7 +124,7 @@ namespace MivaFen.NetCore
         /// Walks the field tree depth-first. Names are joined with dots, for example parent "a" and
         /// child "b" give "a.b".
         /// </summary>
-        internal void ReadFields(PdfCosArray fieldArray, string parentName, BookmarkEventArgs fieldList)
+        internal void ReadFields(PdfCosArray fieldArray, string parentName, FdfFieldList fieldList)
         {
             for (int i = 0; i < fieldArray.Length; i++)
             {

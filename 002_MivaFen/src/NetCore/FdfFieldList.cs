@@ -5,8 +5,8 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Flat list of terminal fields in the order they appear in the file.
     /// </summary>
-    internal class BookmarkEventArgs : List<FdfField>
+    internal class FdfFieldList : List<FdfField>
     {
-        internal BookmarkEventArgs() { }
+        internal FdfFieldList() { }
     }
 }
