@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private static readonly RandomNumberGenerator secureRandom = RandomNumberGenerator.Create();
         private bool saveReference;
-        private MivaFen.NetCore.DiskToken beginForce;
+        private MivaFen.NetCore.AesCbcCipher beginForce;
         private byte[] typeBitmap;
         private byte[] addressVariable;
         private byte[] iconView;
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             // The mode is set through the base property here, so the validating setter above does
             // not run.
             base.EditBuilder = PaneManagerContextEditor.SaveLine(1686508);
-            this.beginForce = new MivaFen.NetCore.DiskToken();
+            this.beginForce = new MivaFen.NetCore.AesCbcCipher();
         }
 
         /// <summary>
@@ -201,12 +201,12 @@ namespace MivaFen.Inspector
             }
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1685323)];
-            this.beginForce.ShowFile(PaneManagerContextEditor.SaveLine(1685327) != 0, passphraseBytes, targetBuffer);
+            this.beginForce.Initialize(PaneManagerContextEditor.SaveLine(1685327) != 0, passphraseBytes, targetBuffer);
             this.iconView = new byte[PaneManagerContextEditor.SaveLine(1685331)];
             // The file key is passed through the wrapping transform in two calls, and both write
             // into iconView.
-            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685335), this.iconView, PaneManagerContextEditor.SaveLine(1685339));
-            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685343), this.iconView, PaneManagerContextEditor.SaveLine(1685347));
+            this.beginForce.TransformBlock(pathSkin, PaneManagerContextEditor.SaveLine(1685335), this.iconView, PaneManagerContextEditor.SaveLine(1685339));
+            this.beginForce.TransformBlock(pathSkin, PaneManagerContextEditor.SaveLine(1685343), this.iconView, PaneManagerContextEditor.SaveLine(1685347));
         }
 
         /// <summary>
@@ -264,10 +264,10 @@ namespace MivaFen.Inspector
             }
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1685459)];
-            this.beginForce.ShowFile(PaneManagerContextEditor.SaveLine(1685463) != 0, passphraseBytes, targetBuffer);
+            this.beginForce.Initialize(PaneManagerContextEditor.SaveLine(1685463) != 0, passphraseBytes, targetBuffer);
             this.connectionSearch = new byte[PaneManagerContextEditor.SaveLine(1685467)];
-            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685471), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685475));
-            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685479), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685483));
+            this.beginForce.TransformBlock(pathSkin, PaneManagerContextEditor.SaveLine(1685471), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685475));
+            this.beginForce.TransformBlock(pathSkin, PaneManagerContextEditor.SaveLine(1685479), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685483));
         }
 
         /// <summary>
@@ -634,14 +634,14 @@ namespace MivaFen.Inspector
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1686427)];
 
-            MivaFen.NetCore.DiskToken keyObject = new MivaFen.NetCore.DiskToken();
-            keyObject.ShowFile(PaneManagerContextEditor.SaveLine(1686431) != 0, passphraseBytes, targetBuffer);
+            MivaFen.NetCore.AesCbcCipher keyObject = new MivaFen.NetCore.AesCbcCipher();
+            keyObject.Initialize(PaneManagerContextEditor.SaveLine(1686431) != 0, passphraseBytes, targetBuffer);
 
             this.typeBitmap = new byte[PaneManagerContextEditor.SaveLine(1686435)];
             // The stored key is unwrapped in two calls into typeBitmap. From then on every encrypt
             // and decrypt call outside the per-object mode uses it.
-            keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686439), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686443));
-            keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686447), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686451));
+            keyObject.TransformBlock(evalCounter, PaneManagerContextEditor.SaveLine(1686439), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686443));
+            keyObject.TransformBlock(evalCounter, PaneManagerContextEditor.SaveLine(1686447), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686451));
 
             MivaFen.NetCore.AesEcbCipher util = new MivaFen.NetCore.AesEcbCipher();
             util.Initialize(PaneManagerContextEditor.SaveLine(1686455) != 0, this.typeBitmap);

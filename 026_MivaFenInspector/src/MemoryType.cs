@@ -802,13 +802,13 @@ namespace MivaFen.Inspector
 
                 Buffer.BlockCopy(managerInitialized, PaneManagerContextEditor.SaveLine(1687844), buffer1, PaneManagerContextEditor.SaveLine(1687848), PaneManagerContextEditor.SaveLine(1687852));
                 Buffer.BlockCopy(managerInitialized, PaneManagerContextEditor.SaveLine(1687856), buffer2, PaneManagerContextEditor.SaveLine(1687860), PaneManagerContextEditor.SaveLine(1687864));
-                MivaFen.NetCore.DiskToken aes = new MivaFen.NetCore.DiskToken();
-                aes.ShowFile(PaneManagerContextEditor.SaveLine(1687868) != 0, buffer2, buffer1);
+                MivaFen.NetCore.AesCbcCipher aes = new MivaFen.NetCore.AesCbcCipher();
+                aes.Initialize(PaneManagerContextEditor.SaveLine(1687868) != 0, buffer2, buffer1);
                 nBuffOffset = PaneManagerContextEditor.SaveLine(1687872);
 
                 while (nBuffOffset < nInBuffOffset)
                 {
-                    aes.InsertRegistry(output1, nBuffOffset, bKey, nBuffOffset);
+                    aes.TransformBlock(output1, nBuffOffset, bKey, nBuffOffset);
                     nBuffOffset += PaneManagerContextEditor.SaveLine(1687876);
                 }
 

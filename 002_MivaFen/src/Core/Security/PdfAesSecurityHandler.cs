@@ -19,7 +19,7 @@ namespace MivaFen.Core.Security
         /// through ComputeStrongHash; when false, revision 5 with the single hash only.
         /// </summary>
         private bool useEnhancedPasswordValidation = false;
-        private DiskToken blockCipher;
+        private AesCbcCipher blockCipher;
         private byte[] encryptionKey;
         private byte[] oe;
         private byte[] ue;
@@ -43,7 +43,7 @@ namespace MivaFen.Core.Security
             // Sets the field on the base directly, so the KeySize validation in this class is not
             // run here.
             base.KeySize = 128;
-            this.blockCipher = new DiskToken();
+            this.blockCipher = new AesCbcCipher();
         }
 
         #endregion Constructors
@@ -178,11 +178,11 @@ namespace MivaFen.Core.Security
             // An all-zero IV is used for wrapping the key, so ue depends only on the password, the
             // salt and the file key.
             byte[] iv = new byte[16];
-            blockCipher.ShowFile(true, iv, hash);
+            blockCipher.Initialize(true, iv, hash);
 
             ue = new byte[32];
-            blockCipher.InsertRegistry(hashEncryptionKey, 0, ue, 0);
-            blockCipher.InsertRegistry(hashEncryptionKey, 16, ue, 16);
+            blockCipher.TransformBlock(hashEncryptionKey, 0, ue, 0);
+            blockCipher.TransformBlock(hashEncryptionKey, 16, ue, 16);
         }
 
         /// <summary>
@@ -233,11 +233,11 @@ namespace MivaFen.Core.Security
                 hash = ComputeStrongHash(userBytes, hash, userKey);
 
             byte[] iv = new byte[16];
-            blockCipher.ShowFile(true, iv, hash);
+            blockCipher.Initialize(true, iv, hash);
 
             oe = new byte[32];
-            blockCipher.InsertRegistry(hashEncryptionKey, 0, oe, 0);
-            blockCipher.InsertRegistry(hashEncryptionKey, 16, oe, 16);
+            blockCipher.TransformBlock(hashEncryptionKey, 0, oe, 0);
+            blockCipher.TransformBlock(hashEncryptionKey, 16, oe, 16);
         }
 
         /// <summary>
@@ -334,11 +334,11 @@ namespace MivaFen.Core.Security
             }
 
             byte[] iv = new byte[16];
-            DiskToken keyCipher = new DiskToken();
-            keyCipher.ShowFile(false, iv, hash);
+            AesCbcCipher keyCipher = new AesCbcCipher();
+            keyCipher.Initialize(false, iv, hash);
             encryptionKey = new byte[32];
-            keyCipher.InsertRegistry(encryptedKey, 0, encryptionKey, 0);
-            keyCipher.InsertRegistry(encryptedKey, 16, encryptionKey, 16);
+            keyCipher.TransformBlock(encryptedKey, 0, encryptionKey, 0);
+            keyCipher.TransformBlock(encryptedKey, 16, encryptionKey, 16);
 
             AesEcbCipher permsCipher = new AesEcbCipher();
             permsCipher.Initialize(false, encryptionKey);

@@ -722,12 +722,12 @@ namespace MivaFen.Core.Security
                 System.Buffer.BlockCopy(k, 0, K1, 0, 16);
                 System.Buffer.BlockCopy(k, 16, E, 0, 16);
 
-                DiskToken aes128 = new DiskToken();
-                aes128.ShowFile(true, E, K1);
+                AesCbcCipher aes128 = new AesCbcCipher();
+                aes128.Initialize(true, E, K1);
                 K1Len = 0;
                 while (K1Len < EncryptedLen)
                 {
-                    aes128.InsertRegistry(input, K1Len, blockCBCAESOutput, K1Len);
+                    aes128.TransformBlock(input, K1Len, blockCBCAESOutput, K1Len);
                     K1Len += 16;
                 }
 

@@ -7,14 +7,14 @@ namespace MivaFen.NetCore
     /// over from block to block. No copy of the library holds an AES engine of its own, so the
     /// framework's implementation does the work.
     /// </summary>
-    internal class DiskToken
+    internal class AesCbcCipher
     {
         private ICryptoTransform transform;
 
         /// <summary>
         /// Sets the direction, the initialization vector and the key (16 or 32 bytes).
         /// </summary>
-        internal void ShowFile(bool encrypt, byte[] iv, byte[] key)
+        internal void Initialize(bool encrypt, byte[] iv, byte[] key)
         {
             using (Aes aes = Aes.Create())
             {
@@ -24,7 +24,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal void InsertRegistry(byte[] input, int inputOffset, byte[] output, int outputOffset)
+        internal void TransformBlock(byte[] input, int inputOffset, byte[] output, int outputOffset)
         {
             transform.TransformBlock(input, inputOffset, 16, output, outputOffset);
         }
