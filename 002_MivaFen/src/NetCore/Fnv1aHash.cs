@@ -6,14 +6,14 @@ using System.IO.Compression;
 
 namespace MivaFen.NetCore;
 
-internal sealed class LineDictionary
+internal sealed class Fnv1aHash
     {
     #region Static Methods
     /// <summary>
     /// 32-bit FNV-1a hash of the UTF-16 code units, with unchecked arithmetic so it wraps; a null
     /// input returns 0.
     /// </summary>
-    internal static uint SplitOutline(string? value)
+    internal static uint Compute(string? value)
         {
         const uint offset = 2166136261;
         const uint prime = 16777619;
