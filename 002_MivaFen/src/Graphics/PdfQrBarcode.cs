@@ -11,7 +11,7 @@ namespace MivaFen.Graphics
     {
         #region Private members
 
-        private DriveCollection qrCodeGenerator;
+        private QrEncoder qrCodeGenerator;
         private VectorStack qrCode;
         private PdfQrBarcodeErrorCorrectionLevel errorCorrectionLevelField;
         private PdfQrBarcodeCharacterSet characterSet;
@@ -23,7 +23,7 @@ namespace MivaFen.Graphics
             characterSet = PdfQrBarcodeCharacterSet.ISO88591;
             // A new barcode encodes a single space until Data is set.
             data = " ";
-            qrCodeGenerator = new DriveCollection();
+            qrCodeGenerator = new QrEncoder();
             // Quiet zones are counted in modules and default to 4 on each side. They are cast to
             // int for the generator, so fractional values truncate.
             QuietZones.Left = QuietZones.Right = QuietZones.Top = QuietZones.Bottom = 4;
@@ -60,7 +60,7 @@ namespace MivaFen.Graphics
             // When binaryData is set, it takes precedence over both Data and CharacterSet.
             if (binaryData != null)
             {
-                qrCode = qrCodeGenerator.OpenDomain(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
+                qrCode = qrCodeGenerator.Generate(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
                                                     (int) QuietZones.Right, (int) QuietZones.Top,
                                                     (int) QuietZones.Bottom);
             }
@@ -73,11 +73,11 @@ namespace MivaFen.Graphics
                 var encodedBytes = new byte[preamble.Length + textBytes.Length];
                 System.Array.Copy(preamble, encodedBytes, preamble.Length);
                 System.Array.Copy(textBytes, 0, encodedBytes, preamble.Length, textBytes.Length);
-                qrCode = qrCodeGenerator.OpenDomain(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
             else
             {
-                qrCode = qrCodeGenerator.OpenDomain(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
 
             // The generator receives the quiet zones, so the height spans them. For example, 21
@@ -89,7 +89,7 @@ namespace MivaFen.Graphics
         {
             if (binaryData != null)
             {
-                qrCode = qrCodeGenerator.OpenDomain(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
+                qrCode = qrCodeGenerator.Generate(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
                                                     (int) QuietZones.Right, (int) QuietZones.Top,
                                                     (int) QuietZones.Bottom);
             }
@@ -100,11 +100,11 @@ namespace MivaFen.Graphics
                 var encodedBytes = new byte[preamble.Length + textBytes.Length];
                 System.Array.Copy(preamble, encodedBytes, preamble.Length);
                 System.Array.Copy(textBytes, 0, encodedBytes, preamble.Length, textBytes.Length);
-                qrCode = qrCodeGenerator.OpenDomain(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
             else
             {
-                qrCode = qrCodeGenerator.OpenDomain(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
 
             // Width follows the same rule, using the CloseNode() count.
@@ -119,7 +119,7 @@ namespace MivaFen.Graphics
         {
             if (binaryData != null)
             {
-                qrCode = qrCodeGenerator.OpenDomain(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
+                qrCode = qrCodeGenerator.Generate(binaryData, errorCorrectionLevelField, (int) QuietZones.Left,
                                                     (int) QuietZones.Right, (int) QuietZones.Top,
                                                     (int) QuietZones.Bottom);
             }
@@ -130,11 +130,11 @@ namespace MivaFen.Graphics
                 var encodedBytes = new byte[preamble.Length + textBytes.Length];
                 System.Array.Copy(preamble, encodedBytes, preamble.Length);
                 System.Array.Copy(textBytes, 0, encodedBytes, preamble.Length, textBytes.Length);
-                qrCode = qrCodeGenerator.OpenDomain(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(encodedBytes, errorCorrectionLevelField, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
             else
             {
-                qrCode = qrCodeGenerator.OpenDomain(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
+                qrCode = qrCodeGenerator.Generate(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
 
             var symbol = qrCode.ShowFile();

@@ -12,7 +12,7 @@ namespace MivaFen.NetCore
     /// lowest penalty (ClientSerializer's rules). The result includes the quiet zones; dark
     /// modules are 0 and light modules 1, as PdfQrBarcode draws them.
     /// </summary>
-    internal class DriveCollection
+    internal class QrEncoder
     {
         private const string Alphanumeric = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ $%*+-./:";
 
@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
         private static readonly byte[] exp = new byte[512];
         private static readonly int[] log = new int[256];
 
-        static DriveCollection()
+        static QrEncoder()
         {
             // GF(256) with the QR field polynomial x^8 + x^4 + x^3 + x^2 + 1.
             int x = 1;
@@ -90,7 +90,7 @@ namespace MivaFen.NetCore
         /// alphanumeric mode, anything else as bytes of the character set (an ECI designator is
         /// added for sets other than ISO-8859-1).
         /// </summary>
-        internal VectorStack OpenDomain(string data, PdfQrBarcodeErrorCorrectionLevel level, PdfQrBarcodeCharacterSet characterSet, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        internal VectorStack Generate(string data, PdfQrBarcodeErrorCorrectionLevel level, PdfQrBarcodeCharacterSet characterSet, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             int mode = 4;
             bool numeric = data.Length > 0;
@@ -135,7 +135,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Encodes raw bytes in byte mode.
         /// </summary>
-        internal VectorStack OpenDomain(byte[] data, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        internal VectorStack Generate(byte[] data, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             return Encode(4, null, data, -1, level, quietLeft, quietRight, quietTop, quietBottom);
         }
