@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
     /// QR code encoder (ISO/IEC 18004, model 2): picks numeric, alphanumeric or byte mode, the
     /// smallest version (1 to 40) that holds the data at the requested error correction level,
     /// adds Reed-Solomon error correction, places the modules and applies the mask with the
-    /// lowest penalty (ClientSerializer's rules). The result includes the quiet zones; dark
+    /// lowest penalty (QrMask's rules). The result includes the quiet zones; dark
     /// modules are 0 and light modules 1, as PdfQrBarcode draws them.
     /// </summary>
     internal class QrEncoder
@@ -367,7 +367,7 @@ namespace MivaFen.NetCore
                 PlaceFunctionPatterns(matrix, version);
                 PlaceFormatAndVersion(matrix, version, ecIndex, mask);
                 PlaceData(matrix, codewords, mask);
-                int penalty = ClientSerializer.ReducePage(matrix) + ClientSerializer.OpenDomain(matrix) + ClientSerializer.ListSelection(matrix) + ClientSerializer.SelectStore(matrix);
+                int penalty = QrMask.RunPenalty(matrix) + QrMask.BlockPenalty(matrix) + QrMask.PatternPenalty(matrix) + QrMask.BalancePenalty(matrix);
                 if (penalty < bestPenalty)
                 {
                     bestPenalty = penalty;
@@ -563,7 +563,7 @@ namespace MivaFen.NetCore
                             bit = (codewords[bitIndex >> 3] >> (7 - (bitIndex & 7))) & 1;
                             bitIndex++;
                         }
-                        if (ClientSerializer.AttachToolbar(mask, x, y))
+                        if (QrMask.IsMasked(mask, x, y))
                         {
                             bit ^= 1;
                         }
