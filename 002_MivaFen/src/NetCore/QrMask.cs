@@ -159,8 +159,8 @@ namespace MivaFen.NetCore
         /// </summary>
         internal static bool IsMasked(int mask, int column, int row)
         {
-            // Any mask that DialogSet.SplitPane rejects flips no module.
-            if (!DialogSet.SplitPane(mask))
+            // Any mask that QrCodeConstants.IsValidMaskPattern rejects flips no module.
+            if (!QrCodeConstants.IsValidMaskPattern(mask))
             {
                 return false;
             }
