@@ -7,19 +7,19 @@ namespace MivaFen.NetCore
 	/// Very similar to the BitMatrix --- the functionality here is more than adequate since we have to treat horizontal and vertical
 	/// regions seperately...
 	/// </summary>
-	sealed class ComponentType
+	sealed class BitMatrix
 	{
 		internal int numberOfHorizontalRegions;
 		internal int numberOfVerticalRegions;
 		internal int regionRowSize;
 		internal int[] bits;
 
-		internal ComponentType(int numberOfHorizontalRegions)
+		internal BitMatrix(int numberOfHorizontalRegions)
 			: this(numberOfHorizontalRegions, numberOfHorizontalRegions)
 		{
 		}
 
-		internal ComponentType(int numberOfHorizontalRegions, int numberOfVerticalRegions)
+		internal BitMatrix(int numberOfHorizontalRegions, int numberOfVerticalRegions)
 		{
 			if (numberOfHorizontalRegions < 1 || numberOfVerticalRegions < 1)
 			{
@@ -45,25 +45,25 @@ namespace MivaFen.NetCore
 		/// The first argument selects the bit within a row and the second selects the row, whatever
 		/// the parameter names say.
 		/// </summary>
-		internal bool CloseNode(int y, int x)
+		internal bool Get(int y, int x)
 		{
 			int offset = x * regionRowSize + (y >> 5);
 			return (bits[offset] >> (y & 0x1F) & 1) != 0;
 		}
 
-		internal void InsertPath(int y, int x)
+		internal void Set(int y, int x)
 		{
 			int offset = x * regionRowSize + (y >> 5);
 			bits[offset] |= 1 << (y & 0x1F);
 		}
 
-		internal void ShowFile(int y, int x)
+		internal void Flip(int y, int x)
 		{
 			int offset = x * regionRowSize + (y >> 5);
 			bits[offset] ^= 1 << (y & 0x1F);
 		}
 
-		internal void ClearConnection()
+		internal void Clear()
 		{
 			int regionRowSize = bits.Length;
 			for (int i = 0; i < regionRowSize; i++)
@@ -72,7 +72,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal void ViewAddin(int left, int top, int width, int height)
+		internal void SetRegion(int left, int top, int width, int height)
 		{
 			if (top < 0 || left < 0)
 			{
@@ -106,7 +106,7 @@ namespace MivaFen.NetCore
 		/// Reuses aRow only when it holds at least one full row; otherwise a new row is created.
 		/// Callers must use the returned instance.
 		/// </summary>
-		internal MemorySettings InsertRegistry(int y, MemorySettings aRow)
+		internal MemorySettings GetRow(int y, MemorySettings aRow)
 		{
 			if (aRow == null || aRow.SelectStore() < numberOfHorizontalRegions)
 			{
@@ -121,22 +121,22 @@ namespace MivaFen.NetCore
 			return aRow;
 		}
 
-		internal int UpdateFile()
+		internal int GetWidth()
 		{
 			return numberOfHorizontalRegions;
 		}
 
-		internal int ConnectTemplate()
+		internal int GetHeight()
 		{
 			return numberOfVerticalRegions;
 		}
 
-		internal int DetachCommand()
+		internal int GetDimension()
 		{
 			return numberOfHorizontalRegions;
 		}
 
-		public string AttachToolbar()
+		public string ToDisplayString()
 		{
 			StringBuilder sb = new StringBuilder(this.numberOfVerticalRegions * (this.numberOfHorizontalRegions + 1));
 			for (int y = 0; y < this.numberOfVerticalRegions; y++)
@@ -144,7 +144,7 @@ namespace MivaFen.NetCore
 				for (int x = 0; x < this.numberOfHorizontalRegions; x++)
 				{
 					// Prints one line per row, "X " for set and two spaces for clear.
-					sb.Append(this.CloseNode(x, y) ? "X " : "  ");
+					sb.Append(this.Get(x, y) ? "X " : "  ");
 				}
 				sb.Append('\n');
 			}
