@@ -529,7 +529,7 @@ namespace MivaFen.View.Wpf
 				pageContainer = annotation.SelectEditor;
 			}
 
-			MemoryLoader lXParent = annotation.DisableDrive as MemoryLoader;
+			MemoryLoader lXParent = annotation.View as MemoryLoader;
 
 			if (select)
 			{
@@ -545,8 +545,8 @@ namespace MivaFen.View.Wpf
 				{
 					if (m_ActiveAnnotation.ConnectClient() > 0)
 					{
-						(m_ActiveAnnotation.DisableDrive as MemoryLoader).LoadGroup();
-						(m_ActiveAnnotation.DisableDrive as MemoryLoader).JoinForm(0, false);
+						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
+						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(0, false);
 					}
 				}
 
@@ -585,8 +585,8 @@ namespace MivaFen.View.Wpf
 					// was selected alone.
 					if (selectedAnnotations.Count == 1)
 					{
-						(m_ActiveAnnotation.DisableDrive as MemoryLoader).LoadGroup();
-						(m_ActiveAnnotation.DisableDrive as MemoryLoader).JoinForm(m_ActiveAnnotation.ConnectClient(), false);
+						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
+						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(m_ActiveAnnotation.ConnectClient(), false);
 					}
 				}
 			}
@@ -598,7 +598,7 @@ namespace MivaFen.View.Wpf
 			while (lXCount < selectedAnnotations.Count)
 			{
 
-				(selectedAnnotations[lXCount].DisableDrive as MemoryLoader).LoadGroup();
+				(selectedAnnotations[lXCount].View as MemoryLoader).LoadGroup();
 				documentView.ViewConnection(selectedAnnotations[lXCount].GenerateQueue);
 
 				lXCount++;
@@ -654,24 +654,24 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var lXData in moveStartLocations)
 				{
-					double lXLeft = Canvas.GetLeft(lXData.Key.DisableDrive);
+					double lXLeft = Canvas.GetLeft(lXData.Key.View);
 					if (lXLeft + deltaX < 0)
 					{
 						deltaX = -lXLeft;
 					}
-					else if (lXLeft + lXData.Key.DisableDrive.ActualWidth + deltaX > pageContainer.DisableDrive.ActualWidth)
+					else if (lXLeft + lXData.Key.View.ActualWidth + deltaX > pageContainer.View.ActualWidth)
 					{
-						deltaX = pageContainer.DisableDrive.ActualWidth - lXLeft - lXData.Key.DisableDrive.ActualWidth;
+						deltaX = pageContainer.View.ActualWidth - lXLeft - lXData.Key.View.ActualWidth;
 					}
 
-					double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
+					double lXTop = Canvas.GetTop(lXData.Key.View);
 					if (lXTop + deltaY < 0)
 					{
 						deltaY = -lXTop;
 					}
-					else if (lXTop + lXData.Key.DisableDrive.ActualHeight + deltaY > pageContainer.DisableDrive.ActualHeight)
+					else if (lXTop + lXData.Key.View.ActualHeight + deltaY > pageContainer.View.ActualHeight)
 					{
-						deltaY = pageContainer.DisableDrive.ActualHeight - lXTop - lXData.Key.DisableDrive.ActualHeight;
+						deltaY = pageContainer.View.ActualHeight - lXTop - lXData.Key.View.ActualHeight;
 					}
 				}
 			}
@@ -681,12 +681,12 @@ namespace MivaFen.View.Wpf
 				bool[] lXAxises = (bool[])lXData.Key.DisableXmlFile;
 				if (lXAxises[0])
 				{
-					Canvas.SetLeft(lXData.Key.DisableDrive, Canvas.GetLeft(lXData.Key.DisableDrive) + deltaX);
+					Canvas.SetLeft(lXData.Key.View, Canvas.GetLeft(lXData.Key.View) + deltaX);
 				}
 
 				if (lXAxises[1])
 				{
-					Canvas.SetTop(lXData.Key.DisableDrive, Canvas.GetTop(lXData.Key.DisableDrive) + deltaY);
+					Canvas.SetTop(lXData.Key.View, Canvas.GetTop(lXData.Key.View) + deltaY);
 				}
 			}
 		}
@@ -702,15 +702,15 @@ namespace MivaFen.View.Wpf
 					foreach (var 	lXData in 	moveStartLocations)
 					{
 						PdfVisualRectangle lXOldLocation = lXData.Key.GenerateQueue.Annotation.VisualRectangle;
-						double lXLeft = Canvas.GetLeft(lXData.Key.DisableDrive);
-						double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
-						Point lXNewPosition = pageContainer.DisableDrive.UncheckDirectory(lXLeft, lXTop);
+						double lXLeft = Canvas.GetLeft(lXData.Key.View);
+						double lXTop = Canvas.GetTop(lXData.Key.View);
+						Point lXNewPosition = pageContainer.View.UncheckDirectory(lXLeft, lXTop);
 
 						// Only the position changes; width and height are taken from the rectangle
 						// before the move.
 						PdfVisualRectangle lXNewLocation = new PdfVisualRectangle(lXNewPosition.X, lXNewPosition.Y, lXOldLocation.Width, lXOldLocation.Height);
-						lXData.Key.JoinImage = documentView.AdjustSizeWithScreenDpi(lXLeft);
-						lXData.Key.AttachProject = documentView.AdjustSizeWithScreenDpi(lXTop);
+						lXData.Key.Left = documentView.AdjustSizeWithScreenDpi(lXLeft);
+						lXData.Key.Top = documentView.AdjustSizeWithScreenDpi(lXTop);
 
 						PdfStandardRectangle lXRectangle = lXData.Key.GenerateQueue.Annotation.Page.ConvertVisualRectangleToStandardRectangle(lXNewLocation);
 
@@ -868,13 +868,13 @@ namespace MivaFen.View.Wpf
 
 		private void EndResize(Point position, LineEditor border)
 		{
-			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
-			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
 			m_ActiveAnnotation.ChangeServer(lXLeft, lXTop);
-			m_ActiveAnnotation.DisableDrive.RebuildOptions();
+			m_ActiveAnnotation.View.RebuildOptions();
 
 			// Each child of the panel is refreshed after the new bounds have been applied.
-			for (int i = 0; i < m_ActiveAnnotation.SortConnection; i++)
+			for (int i = 0; i < m_ActiveAnnotation.LayerCount; i++)
 			{
 				m_ActiveAnnotation.GenerateAction(i);
 			}
@@ -890,7 +890,7 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeLeft(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
@@ -900,41 +900,41 @@ namespace MivaFen.View.Wpf
 				{
 					delta = -lXLeft;
 				}
-				else if (delta > m_ActiveAnnotation.DisableDrive.ActualWidth - 1)
+				else if (delta > m_ActiveAnnotation.View.ActualWidth - 1)
 				{
-					delta = m_ActiveAnnotation.DisableDrive.ActualWidth - 1;
+					delta = m_ActiveAnnotation.View.ActualWidth - 1;
 				}
 			}
 
-			Canvas.SetLeft(m_ActiveAnnotation.DisableDrive, lXLeft + delta);
+			Canvas.SetLeft(m_ActiveAnnotation.View, lXLeft + delta);
 			// Moving the left edge right by delta shrinks the width by the same amount, so the
 			// right edge stays where it is.
-			m_ActiveAnnotation.DisableDrive.Width -= delta;
+			m_ActiveAnnotation.View.Width -= delta;
 		}
 
 		private void ResizeRight(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a width of at least 1 and stops the right edge at the page's right edge.
-				if (m_ActiveAnnotation.DisableDrive.ActualWidth + delta < 1)
+				if (m_ActiveAnnotation.View.ActualWidth + delta < 1)
 				{
-					delta = 1 - m_ActiveAnnotation.DisableDrive.ActualWidth;
+					delta = 1 - m_ActiveAnnotation.View.ActualWidth;
 				}
-				else if (lXLeft + m_ActiveAnnotation.DisableDrive.ActualWidth + delta > pageContainer.DisableDrive.ActualWidth)
+				else if (lXLeft + m_ActiveAnnotation.View.ActualWidth + delta > pageContainer.View.ActualWidth)
 				{
-					delta = pageContainer.DisableDrive.ActualWidth - lXLeft - m_ActiveAnnotation.DisableDrive.ActualWidth;
+					delta = pageContainer.View.ActualWidth - lXLeft - m_ActiveAnnotation.View.ActualWidth;
 				}
 			}
 
-			m_ActiveAnnotation.DisableDrive.Width += delta;
+			m_ActiveAnnotation.View.Width += delta;
 		}
 
 		private void ResizeTop(double delta)
 		{
-			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
@@ -943,36 +943,36 @@ namespace MivaFen.View.Wpf
 				{
 					delta = -lXTop;
 				}
-				else if (delta > m_ActiveAnnotation.DisableDrive.ActualHeight - 1)
+				else if (delta > m_ActiveAnnotation.View.ActualHeight - 1)
 				{
-					delta = m_ActiveAnnotation.DisableDrive.ActualHeight - 1;
+					delta = m_ActiveAnnotation.View.ActualHeight - 1;
 				}
 			}
 
-			Canvas.SetTop(m_ActiveAnnotation.DisableDrive, lXTop + delta);
+			Canvas.SetTop(m_ActiveAnnotation.View, lXTop + delta);
 			// Moving the top edge down shrinks the height by the same amount, so the bottom edge
 			// stays put.
-			m_ActiveAnnotation.DisableDrive.Height -= delta;
+			m_ActiveAnnotation.View.Height -= delta;
 		}
 
 		private void ResizeBottom(double delta)
 		{
-			double lXTop = Canvas.GetTop(m_ActiveAnnotation.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
 
 			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a height of at least 1 and stops the bottom edge at the page bottom.
-				if (m_ActiveAnnotation.DisableDrive.ActualHeight + delta < 1)
+				if (m_ActiveAnnotation.View.ActualHeight + delta < 1)
 				{
-					delta = 1 - m_ActiveAnnotation.DisableDrive.ActualHeight;
+					delta = 1 - m_ActiveAnnotation.View.ActualHeight;
 				}
-				else if (lXTop + m_ActiveAnnotation.DisableDrive.ActualHeight + delta > pageContainer.DisableDrive.ActualHeight)
+				else if (lXTop + m_ActiveAnnotation.View.ActualHeight + delta > pageContainer.View.ActualHeight)
 				{
-					delta = pageContainer.DisableDrive.ActualHeight - lXTop - m_ActiveAnnotation.DisableDrive.ActualHeight;
+					delta = pageContainer.View.ActualHeight - lXTop - m_ActiveAnnotation.View.ActualHeight;
 				}
 			}
 
-			m_ActiveAnnotation.DisableDrive.Height += delta;
+			m_ActiveAnnotation.View.Height += delta;
 		}
 
 		internal void ViewConnection(Point position)
@@ -1151,7 +1151,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ActiveAnnotation.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ActiveAnnotation.View as MemoryLoader;
 
 				// The panel's children are hidden while the drag runs; nothing shown here makes
 				// them visible again.
@@ -1186,7 +1186,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ActiveAnnotation.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ActiveAnnotation.View as MemoryLoader;
 
 				for (int i = 0; i < lXPanel.Children.Count; i++)
 				{

@@ -131,7 +131,7 @@ namespace MivaFen.View.Wpf
                 {                    
                     // Uses the page's stored coordinates as both the point and the page
                     // position.
-                    Point mousePos = new Point(pageContainer.JoinImage, pageContainer.AttachProject);
+                    Point mousePos = new Point(pageContainer.Left, pageContainer.Top);
 
                     m_CurrentMode.OnMouseDown(pageContainer, mousePos, mousePos, MouseButton.Left);
                     m_CurrentMode.OnMouseUp(pageContainer, mousePos, mousePos, MouseButton.Left);

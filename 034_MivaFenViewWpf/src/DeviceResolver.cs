@@ -59,7 +59,7 @@ namespace MivaFen.View.Wpf
             foreach (PageContainer pageView in (System.Collections.Generic.HashSet<PageContainer>)this.documentView.VisiblePages)
             {
                 // Coordinates are truncated to whole pixels, so 12.9 tests as 12.
-                if (pageView.RebuildOptions((int)x, (int)y) == true)
+                if (pageView.Contains((int)x, (int)y) == true)
                 {
                     // The first visible page that contains the point wins; returns null when the
                     // point is over no page.
@@ -188,7 +188,7 @@ namespace MivaFen.View.Wpf
                 // The point is converted through screen coordinates because the page visual and
                 // the document view do not share a coordinate space; it stays at the default (0,0)
                 // when no page is under the cursor.
-                pointOnPage = (pagesView.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                pointOnPage = (pagesView.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
             }
 
             // The second press of a double click only sets the flag; the action runs on mouse up,
@@ -241,10 +241,10 @@ namespace MivaFen.View.Wpf
             // under the cursor, so a drag keeps tracking the page it started on.
             if (interactionHandler.PageContainer != null)
             {
-                if (interactionHandler.PageContainer.DisableDrive != null)
+                if (interactionHandler.PageContainer.View != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
                 }
             }
 
@@ -361,10 +361,10 @@ namespace MivaFen.View.Wpf
 
             if (interactionHandler.PageContainer != null)
             {
-                if (interactionHandler.PageContainer.DisableDrive != null)
+                if (interactionHandler.PageContainer.View != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
                 }
             }
 

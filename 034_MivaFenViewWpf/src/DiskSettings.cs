@@ -34,12 +34,12 @@ namespace MivaFen.View.Wpf
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseRightButtonUp(e);
-            PdfDocumentView documentView = owner.BuildActivator.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = owner.BuildActivator.Viewer as PdfDocumentView;
             if (documentView != null)
             {
                 ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
                 if (handler != null)
-                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as ViewQueue).ShowProcess));
             }
         }
 
@@ -52,7 +52,7 @@ namespace MivaFen.View.Wpf
         internal void GenerateIcon(List<PdfVisualTextSearchResult> results)
         {
             bool outlined = false;
-            PdfDocumentView view = owner.BuildActivator.ShowOptions as PdfDocumentView;
+            PdfDocumentView view = owner.BuildActivator.Viewer as PdfDocumentView;
             if (view != null)
             {
                 PathVisualAppearance appearance = view.TextSearchResultAppearance;

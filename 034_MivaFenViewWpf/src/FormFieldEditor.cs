@@ -90,7 +90,7 @@ namespace MivaFen.View.Wpf
 					// choice in the list.
 					listBoxEditor.SelectedIndex = listBoxField.SelectedIndex;
 
-					page.DisableDrive.Children.Add(listBoxEditor);
+					page.View.Children.Add(listBoxEditor);
 
 					listBoxEditor.Focus();
 
@@ -122,7 +122,7 @@ namespace MivaFen.View.Wpf
 
 					comboBoxEditor.SelectedIndex = comboBoxField.SelectedIndex;
 
-					page.DisableDrive.Children.Add(comboBoxEditor);
+					page.View.Children.Add(comboBoxEditor);
 
 					// The drop-down opens right after the box is added to the canvas, so choices
 					// show without a second click.
@@ -147,7 +147,7 @@ namespace MivaFen.View.Wpf
 
 					textBoxEditor.Height = bounds.Size.Height;
 
-					page.DisableDrive.Children.Add(textBoxEditor);
+					page.View.Children.Add(textBoxEditor);
 
 					// The text is assigned after the box is added to the canvas. A non-string
 					// field value shows as empty text.
@@ -187,7 +187,7 @@ namespace MivaFen.View.Wpf
 
 					freeTextEditor.Height = bounds.Size.Height;
 
-					page.DisableDrive.Children.Add(freeTextEditor);
+					page.View.Children.Add(freeTextEditor);
 
 					// A free-text note always edits as multiline wrapped text, whatever its
 					// content.
@@ -267,7 +267,7 @@ namespace MivaFen.View.Wpf
 						break;
 				}
 
-				page.DisableDrive.Children.Remove(editor);
+				page.View.Children.Remove(editor);
 
 				editor = null;
 			}
@@ -279,9 +279,9 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override void Deactivate()
 		{
-			if (page != null && page.DisableDrive != null)
+			if (page != null && page.View != null)
 			{
-				page.DisableDrive.Children.Remove(editor);
+				page.View.Children.Remove(editor);
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace MivaFen.View.Wpf
 
 			if (editor != null)
 			{
-				point.Offset(-page.JoinImage, -page.AttachProject);
+				point.Offset(-page.Left, -page.Top);
 
 				result = editorBounds.Contains(point);
 			}

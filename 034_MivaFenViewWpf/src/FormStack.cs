@@ -156,7 +156,7 @@ namespace MivaFen.View.Wpf
             IList<PageContainer> thumbnailItems = (List<PageContainer>)m_ParentView.Pages;
             for (int i = 0; i < thumbnailItems.Count; i++)
             {
-                Rect pageRect = new Rect(thumbnailItems[i].JoinImage, thumbnailItems[i].AttachProject, thumbnailItems[i].DetachPackage, thumbnailItems[i].PrintAspect);
+                Rect pageRect = new Rect(thumbnailItems[i].Left, thumbnailItems[i].Top, thumbnailItems[i].Width, thumbnailItems[i].Height);
                 if (pageRect.IntersectsWith(m_SelectionRectangle))
                 {
                     // The stored value is the page's index in the document, not the thumbnail
@@ -212,10 +212,10 @@ namespace MivaFen.View.Wpf
             // Key layout by shift: pixelCount at bit 63, image ID at 56, frame at 32, flip value
             // at 16, rank at 8 and angle in the low bits; values wider than their field overlap
             // the next field.
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.ShowOptions.DocumentID << StrideMask;
+            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.Viewer.DocumentID << StrideMask;
             m_LookupTable = m_LookupTable | (long)groupItem.VisualPage.ConnectPath << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
 
-            m_LuminosityMask = groupItem.SearchForm;
+            m_LuminosityMask = groupItem.Pass;
         }
 
         internal StubDesigner(ResourceTable annotationItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
@@ -224,10 +224,10 @@ namespace MivaFen.View.Wpf
             m_RequestHandle = widthInt;
             m_Trunk = heightInt;
             m_LineMask = true;
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)annotationItem.SelectEditor.ShowOptions.DocumentID << StrideMask;
+            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)annotationItem.SelectEditor.Viewer.DocumentID << StrideMask;
             m_LookupTable = m_LookupTable | (long)annotationItem.GenerateQueue.ToggleSelection << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
 
-            m_LuminosityMask = annotationItem.SearchForm;
+            m_LuminosityMask = annotationItem.Pass;
 
             m_LineMask = true;
         }

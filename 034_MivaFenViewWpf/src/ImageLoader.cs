@@ -149,7 +149,7 @@ namespace MivaFen.View.Wpf
 			// The conversion is from points to pixels: at 100% zoom, 96 DPI and width 1, lW = 1 *
 			// 96 / 72 + 4, about 5.33. The extra 4 pixels widen the band past the stroke.
 			if (line.Line != null)
-				lW = owner.BuildActivator.ShowOptions.Zoom / 100 * line.Line.Width * owner.BuildActivator.ShowOptions.ActiveDpi / 72 + 4;
+				lW = owner.BuildActivator.Viewer.Zoom / 100 * line.Line.Width * owner.BuildActivator.Viewer.ActiveDpi / 72 + 4;
 
 			PathGeometry outline = new PathGeometry();
 
@@ -199,7 +199,7 @@ namespace MivaFen.View.Wpf
 			{
 				ResourceTable container = owner.BuildActivator as ResourceTable;
 
-				(container.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
+				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
 
 				e.Handled = true;
 			}

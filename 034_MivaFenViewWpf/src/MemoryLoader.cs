@@ -81,8 +81,8 @@ namespace MivaFen.View.Wpf
 
 		protected override void ResolveSolution()
 		{
-			// One dictionary per entry, sized from the owner's SortConnection count.
-			nameSet = new Dictionary<long, StubDesigner>[userDataCollection.SortConnection];
+			// One dictionary per entry, sized from the owner's LayerCount.
+			nameSet = new Dictionary<long, StubDesigner>[userDataCollection.LayerCount];
 
 			for (int i = 0; i < this.nameSet.Length; i++)
 			{
@@ -114,7 +114,7 @@ namespace MivaFen.View.Wpf
 
 			if (annotation is PackageEventArgs)
 			{
-				if (annotation.ShowOptions.ShowFormFields == false)
+				if (annotation.Viewer.ShowFormFields == false)
 				{
 					// Form fields and other annotations are hidden by separate display options;
 					// each branch hides or shows the element again.
@@ -128,7 +128,7 @@ namespace MivaFen.View.Wpf
 
             if (annotation is PackageEventArgs == false)
             {
-                if (annotation.ShowOptions.ShowAnnotations == false)
+                if (annotation.Viewer.ShowAnnotations == false)
                 {
                     this.Visibility = Visibility.Hidden;
                 }
@@ -170,14 +170,14 @@ namespace MivaFen.View.Wpf
 		{
 
 			ResourceTable annotation = (userDataCollection as ResourceTable);
-			AssemblyContext options = annotation.ShowOptions;
+			AssemblyContext options = annotation.Viewer;
 
             // Position and size are converted for screen DPI before being applied.
-            Canvas.SetLeft(this, options.AdjustSizeWithScreenDpi(annotation.JoinImage));
-            Canvas.SetTop(this, options.AdjustSizeWithScreenDpi(annotation.AttachProject));
+            Canvas.SetLeft(this, options.AdjustSizeWithScreenDpi(annotation.Left));
+            Canvas.SetTop(this, options.AdjustSizeWithScreenDpi(annotation.Top));
             
-			this.Width = options.AdjustSizeWithScreenDpi(annotation.DetachPackage);
-			this.Height= options.AdjustSizeWithScreenDpi(annotation.PrintAspect);
+			this.Width = options.AdjustSizeWithScreenDpi(annotation.Width);
+			this.Height= options.AdjustSizeWithScreenDpi(annotation.Height);
 
 			this.ReduceDisk();
 
@@ -252,7 +252,7 @@ namespace MivaFen.View.Wpf
 
             // The event stops here only under the PanAndScanAssistant handler; otherwise it bubbles on to
             // the page canvas.
-            e.Handled = this.userDataCollection.ShowOptions.ActiveInteractionHandler is PanAndScanAssistant;
+            e.Handled = this.userDataCollection.Viewer.ActiveInteractionHandler is PanAndScanAssistant;
          }
 
 		/// <summary>
@@ -264,7 +264,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseUp(e);
 
             ResourceTable annotation = userDataCollection as ResourceTable;
-            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
@@ -275,7 +275,7 @@ namespace MivaFen.View.Wpf
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
                         PdfPage page = annotation.SelectEditor.VisualPage.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
 						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
@@ -317,7 +317,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseRightButtonUp(e);
 
             ResourceTable annotation = userDataCollection as ResourceTable;
-            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
@@ -335,7 +335,7 @@ namespace MivaFen.View.Wpf
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
                         PdfPage page = annotation.SelectEditor.VisualPage.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
 						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
@@ -358,7 +358,7 @@ namespace MivaFen.View.Wpf
 		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
 		{
             ResourceTable annotation = userDataCollection as ResourceTable;
-            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
@@ -385,7 +385,7 @@ namespace MivaFen.View.Wpf
 
 						// Rounded hit-test against the real shape, so clicks in the bounding box
 						// outside the shape fall through.
-						if (userDataCollection.RebuildOptions((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5)) == false)
+						if (userDataCollection.Contains((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5)) == false)
 						{
 							return;
 						}
@@ -463,7 +463,7 @@ namespace MivaFen.View.Wpf
             // Since the field is reset here, the cleanup branch below never runs.
             this.toolTip = null;
 
-            PdfDocumentView documentView = annotationElement.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = annotationElement.Viewer as PdfDocumentView;
             if (documentView != null)
             {
                 if (documentView.AnnotationToolTips != null)

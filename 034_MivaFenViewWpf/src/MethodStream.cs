@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
 
 			// Builds the move frame and the handles that the mask allows. The cast assumes the
 			// host view is a PdfDocumentView; any other host gives null here.
-			BatchBuildXmlFile((annotationView.BuildActivator.ShowOptions as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
+			BatchBuildXmlFile((annotationView.BuildActivator.Viewer as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
 			// A zero delay shows the annotation tooltip as soon as the pointer enters the frame.
 			ToolTipService.SetInitialShowDelay(this, 0);
 		}
@@ -395,10 +395,10 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 			// The result is not used; the drag goes on whatever the edit panel returns.
@@ -408,7 +408,7 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = (annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant);
+			AnnotationEditAssistant annotationEditPanel = (annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant);
 
 			// Passes on only the change since the last delta, so the edit panel has to add the
 			// changes up itself.
@@ -418,23 +418,23 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// The end point leaves out the drag offset, unlike the start point.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
 			annotationEditPanel.DisableXmlFile(startOffsetPoint);
 		}
 
 		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// Resize drags measure from the move frame's origin, not from the handle that was
 			// grabbed.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 
@@ -488,7 +488,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
@@ -538,11 +538,11 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
 			// The end point is converted with PointFromScreenEx, like the start point.
-			endOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(endOffsetPoint);
+			endOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(endOffsetPoint);
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
@@ -669,7 +669,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader sender = this.AdornedElement as MemoryLoader;
 			ResourceTable annotationView = sender.BuildActivator as ResourceTable;
 			// With any other host view nothing happens.
-			PdfDocumentView documentView = annotationView.ShowOptions as PdfDocumentView;
+			PdfDocumentView documentView = annotationView.Viewer as PdfDocumentView;
 
 			if (documentView != null)
 			{

@@ -110,30 +110,30 @@ namespace MivaFen.View.Wpf
 		}
 
 		/// <summary>
-		/// Clamps a point to the page container's bounds in view coordinates, offset by JoinImage
-		/// and AttachProject. The lower bounds are applied before the upper ones, so a container
+		/// Clamps a point to the page container's bounds in view coordinates, offset by Left
+		/// and Top. The lower bounds are applied before the upper ones, so a container
 		/// with negative size ends up at the upper edge.
 		/// </summary>
 		protected Point ClampToPage(Point point)
 		{
-			if (point.X < pageContainer.JoinImage)
+			if (point.X < pageContainer.Left)
 			{
-				point.X = pageContainer.JoinImage;
+				point.X = pageContainer.Left;
 			}
 
-			if (point.Y < pageContainer.AttachProject)
+			if (point.Y < pageContainer.Top)
 			{
-				point.Y = pageContainer.AttachProject;
+				point.Y = pageContainer.Top;
 			}
 
-			if (point.X > pageContainer.JoinImage + pageContainer.DetachPackage)
+			if (point.X > pageContainer.Left + pageContainer.Width)
 			{
-				point.X = pageContainer.JoinImage + pageContainer.DetachPackage;
+				point.X = pageContainer.Left + pageContainer.Width;
 			}
 
-			if (point.Y > pageContainer.AttachProject + pageContainer.PrintAspect)
+			if (point.Y > pageContainer.Top + pageContainer.Height)
 			{
-				point.Y = pageContainer.AttachProject + pageContainer.PrintAspect;
+				point.Y = pageContainer.Top + pageContainer.Height;
 			}
 
 			return point;
@@ -155,14 +155,14 @@ namespace MivaFen.View.Wpf
 				point.Y = 0;
 			}
 
-			if (point.X > pageContainer.DetachPackage)
+			if (point.X > pageContainer.Width)
 			{
-				point.X = pageContainer.DetachPackage;
+				point.X = pageContainer.Width;
 			}
 
-			if (point.Y > pageContainer.PrintAspect)
+			if (point.Y > pageContainer.Height)
 			{
-				point.Y = pageContainer.PrintAspect;
+				point.Y = pageContainer.Height;
 			}
 
 			return point;
@@ -176,8 +176,8 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal MivaFen.Graphics.PdfPoint ToPdfPoint(double x, double y)
 		{
-			double pdfX = pageContainer.VisualPage.Page.Width * x / pageContainer.DetachPackage;
-			double pdfY = pageContainer.VisualPage.Page.Height * y / pageContainer.PrintAspect;
+			double pdfX = pageContainer.VisualPage.Page.Width * x / pageContainer.Width;
+			double pdfY = pageContainer.VisualPage.Page.Height * y / pageContainer.Height;
 
 			return new MivaFen.Graphics.PdfPoint(pdfX, pdfY);
 		}

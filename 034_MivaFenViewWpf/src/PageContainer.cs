@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
     /// Per-page rendering state: pixel size at the current zoom, grid row and column, search
     /// results and annotation and form-field overlays. Pixel fields live in the base class.
     /// </summary>
-    internal class PageContainer : Assembly
+    internal class PageContainer : TiledItem
     {
         #region  Class FunctionService 
 
@@ -27,12 +27,12 @@ namespace MivaFen.View.Wpf
 
             /// <summary>
             /// Orders pages by their index in the viewer, so each page must be registered with
-            /// ShowOptions. Subtraction is safe because page indices are non-negative and small.
+            /// Viewer. Subtraction is safe because page indices are non-negative and small.
             /// </summary>
             public int Compare(PageContainer x, PageContainer y)
             {
-                int result = x.ShowOptions.GetPageIndex(x);
-                int num = y.ShowOptions.GetPageIndex(y);
+                int result = x.Viewer.GetPageIndex(x);
+                int num = y.Viewer.GetPageIndex(y);
                 return result - num;
             }
         }
@@ -61,9 +61,9 @@ namespace MivaFen.View.Wpf
         internal PageContainer(PdfVisualPage visualPage, AssemblyContext viewer)
         {
             this.visualPage = visualPage;
-            this.urlHeader = viewer;
+            this.viewer = viewer;
             this.isRendering = false;
-            this.rootUserData = true;
+            this.isPage = true;
             this.isInvalidated = false;
             this.isRenderingCompleted = false;
             this.searchResults = new List<PdfVisualTextSearchResult>();
@@ -73,7 +73,7 @@ namespace MivaFen.View.Wpf
             while (num < visualPage.VisualAnnotations.Count)
             {
                 ResourceTable overlay = ResourceTable.IncreaseContext(visualPage.VisualAnnotations[num], this);
-                overlay.ShowOptions = viewer;
+                overlay.Viewer = viewer;
                 this.overlays.Add(overlay);
                 num++;
             }
@@ -137,7 +137,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return base.sessionDisposed + 2;
+                return base.width + 2;
             }
         }
 
@@ -148,7 +148,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return base.logCollection + 2;
+                return base.height + 2;
             }
         }
 
@@ -178,7 +178,7 @@ namespace MivaFen.View.Wpf
         #endregion Public properties
 
         #region Private properties
-        internal override PdfStandardRectangle SelectStore
+        internal override PdfStandardRectangle PageBox
         {
             get
             {
@@ -186,7 +186,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override int UncheckDirectory
+        internal override int PageRotation
         {
             get
             {
@@ -198,18 +198,18 @@ namespace MivaFen.View.Wpf
         #region Public methods
         /// <summary>
         /// Raises the ready notification only when every region belongs to the current pass. A
-        /// region belongs when its page matches urlList and its pass token equals SearchForm. An
+        /// region belongs when its zoom matches zoom and its pass token equals Pass. An
         /// empty region list counts as all current.
         /// </summary>
-        internal override void DisconnectNetwork(IEnumerable<StubDesigner> regions, bool isFinalPass, int passToken, object source)
+        internal override void OnTilesRendered(IEnumerable<StubDesigner> regions, bool isFinalPass, int layer, object source)
         {
             bool flag = true;
             foreach (StubDesigner regionProcessingInfo in regions)
             {
                 regionProcessingInfo.FreeImage();
-                if (regionProcessingInfo.CacheImage == this.urlList)
+                if (regionProcessingInfo.CacheImage == this.zoom)
                 {
-                    if (regionProcessingInfo.PCResourceToImageHash == SearchForm)
+                    if (regionProcessingInfo.PCResourceToImageHash == Pass)
                     {
                         continue;
                     }
@@ -219,31 +219,31 @@ namespace MivaFen.View.Wpf
             }
 
             // A non-short-circuit '&'. Both operands are evaluated, but neither has side effects.
-            if (this.uriHeader != null & flag)
+            if (this.view != null & flag)
             {
-                this.uriHeader.EditCommand(regions);
+                this.view.EditCommand(regions);
             }
 
             if (isFinalPass)
             {
-                DetachDeployment(regions, true, passToken);
+                CompleteTiles(regions, true, layer);
             }
         }
 
         /// <summary>
-        /// Starts a new pass by bumping SearchForm, so tiles from older passes stop matching. It
+        /// Starts a new pass by bumping Pass, so tiles from older passes stop matching. It
         /// then recomputes pixel size and origin at the given zoom.
         /// </summary>
-        internal override void EditCommand(int pageIndex, double zoomFactor)
+        internal override void SetZoom(int zoom, double zoomFactor)
         {
-            int passCount = this.SearchForm;
-            this.SearchForm = passCount + 1;
+            int passCount = this.Pass;
+            this.Pass = passCount + 1;
             bool flag;
             // The invalidated flag stays set once raised. It is also raised when the page index
             // changes on a page that had finished rendering. On the same page index it is cleared.
             if (!this.isInvalidated)
             {
-                if (urlList != pageIndex)
+                if (base.zoom != zoom)
                 {
                     flag = isRenderingCompleted;
                 }
@@ -258,19 +258,19 @@ namespace MivaFen.View.Wpf
             }
 
             this.isInvalidated = flag;
-            this.urlList = pageIndex;
+            this.zoom = zoom;
             PdfPage page = this.visualPage.Page;
             // The array holds the image box as left, top, right, bottom. Width is right minus
             // left, and height is bottom minus top.
             int[] array = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * zoomFactor, page.UserUnit * zoomFactor);
-            this.sessionDisposed = array[2] - array[0];
-            this.logCollection = array[3] - array[1];
-            this.userDataHeader = array[0];
-            this.childHandler = array[1];
+            this.width = array[2] - array[0];
+            this.height = array[3] - array[1];
+            this.imageLeft = array[0];
+            this.imageTop = array[1];
             int num = 0;
             while (num < this.overlays.Count)
             {
-                this.overlays[num].EditCommand(pageIndex, zoomFactor);
+                this.overlays[num].SetZoom(zoom, zoomFactor);
                 num++;
             }
         }
@@ -280,39 +280,39 @@ namespace MivaFen.View.Wpf
         /// rounds up: a 1100 by 700 page gives 3 columns and 2 rows, and the edge tiles are 76 and
         /// 188 pixels.
         /// </summary>
-        internal override void AddBookmark(int tileWidth, int tileHeight, int clipWidth, int clipHeight)
+        internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
         {
             Dictionary<long, StubDesigner> dictionary = new Dictionary<long, StubDesigner>();
-            int num = (this.logCollection + 512 - 1) / 512;
-            int num2 = (this.sessionDisposed + 512 - 1) / 512;
+            int num = (this.height + 512 - 1) / 512;
+            int num2 = (this.width + 512 - 1) / 512;
             for (int i = 0; i < num; i++)
             {
                 for (int j = 0; j < num2; j++)
                 {
                     int num3 = j * 512;
                     int num4 = i * 512;
-                    int num5 = Math.Min(this.sessionDisposed - num3, 512);
-                    int num6 = Math.Min(this.logCollection - num4, 512);
+                    int num5 = Math.Min(this.width - num3, 512);
+                    int num6 = Math.Min(this.height - num4, 512);
                     // Tile position is offset by the page's screen origin, so visibility is tested
                     // in viewport coordinates against a clip rectangle that starts at 0,0.
-                    if (base.ListActivator(num3 + this.firstPath, num4 + this.namesMap, num5, num6, 0, 0, clipWidth, clipHeight))
+                    if (base.Intersects(num3 + this.left, num4 + this.top, num5, num6, 0, 0, clipWidth, clipHeight))
                     {
-                        StubDesigner tileProcessingInfo = new StubDesigner(this, tileWidth, tileHeight, i, j, num5, num6);
+                        StubDesigner tileProcessingInfo = new StubDesigner(this, layer, zoom, i, j, num5, num6);
                         dictionary.Add(tileProcessingInfo.ImageHash, tileProcessingInfo);
                     }
                 }
             }
 
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                this.uriHeader.AddBookmark(dictionary);
-                this.uriHeader.ListActivator(dictionary);
+                this.view.AddBookmark(dictionary);
+                this.view.ListActivator(dictionary);
             }
 
-            double tileScale = this.visualPage.Page.UserUnit * this.urlHeader.ScaledZoom / 100.0 * this.urlHeader.ActiveDpi / 72.0;
+            double tileScale = this.visualPage.Page.UserUnit * this.viewer.ScaledZoom / 100.0 * this.viewer.ActiveDpi / 72.0;
             // The tile manager returns the tiles it handled. Those without BuildRegistry set still
             // need rendering and go to the visual.
-            Dictionary<long, StubDesigner> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.urlHeader.TileManager).RequestTiles(this, dictionary, this.rootGenerator, 0, tileScale, tileScale);
+            Dictionary<long, StubDesigner> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).RequestTiles(this, dictionary, this.pendingTiles, 0, tileScale, tileScale);
             List<StubDesigner> list = new List<StubDesigner>();
             foreach (KeyValuePair<long, StubDesigner> current in dictionary2)
             {
@@ -322,13 +322,13 @@ namespace MivaFen.View.Wpf
                 }
             }
 
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                this.uriHeader.EditCommand((IEnumerable<StubDesigner>)list);
+                this.view.EditCommand((IEnumerable<StubDesigner>)list);
                 // If no requested tile was already built, the visual's completion step runs here.
                 if (list.Count == dictionary.Count)
                 {
-                    this.uriHeader.DetachDeployment();
+                    this.view.DetachDeployment();
                 }
             }
 
@@ -336,9 +336,9 @@ namespace MivaFen.View.Wpf
             while (k < this.overlays.Count)
             {
                 int j = 0;
-                while (j < this.overlays[k].SortConnection)
+                while (j < this.overlays[k].LayerCount)
                 {
-                    this.overlays[k].AddBookmark(j, tileHeight, clipWidth, clipHeight);
+                    this.overlays[k].RequestTiles(j, zoom, clipWidth, clipHeight);
                     j++;
                 }
 
@@ -346,13 +346,13 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void SortCommand(int pageIndex)
+        internal override void ClearPendingTiles(int layer)
         {
-            base.SortCommand(pageIndex);
+            base.ClearPendingTiles(layer);
             int num = 0;
             while (num < this.overlays.Count)
             {
-                this.overlays[num].SortCommand(pageIndex);
+                this.overlays[num].ClearPendingTiles(layer);
                 num++;
             }
         }
@@ -363,11 +363,11 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal double GetVisibleFraction(Size viewportSize)
         {
-            int num = Math.Max(this.firstPath, 0);
-            int num2 = Math.Max(this.namesMap, 0);
-            int num3 = Math.Min(this.firstPath + this.sessionDisposed, (int)viewportSize.Width);
-            int num4 = Math.Min(this.namesMap + this.logCollection, (int)viewportSize.Height);
-            return (double)((num3 - num) * (num4 - num2)) / (double)(this.sessionDisposed * this.logCollection);
+            int num = Math.Max(this.left, 0);
+            int num2 = Math.Max(this.top, 0);
+            int num3 = Math.Min(this.left + this.width, (int)viewportSize.Width);
+            int num4 = Math.Min(this.top + this.height, (int)viewportSize.Height);
+            return (double)((num3 - num) * (num4 - num2)) / (double)(this.width * this.height);
         }
 
         /// <summary>
@@ -377,15 +377,15 @@ namespace MivaFen.View.Wpf
         internal Rect ToPixelRect(PdfVisualRectangle rectangle)
         {
             Point point = ToPixelPoint(rectangle.Left, rectangle.Top);
-            int num = (int)((double)this.sessionDisposed * rectangle.Width / this.visualPage.Page.Width + 0.5);
-            int num2 = (int)((double)this.logCollection * rectangle.Height / this.visualPage.Page.Height + 0.5);
+            int num = (int)((double)this.width * rectangle.Width / this.visualPage.Page.Width + 0.5);
+            int num2 = (int)((double)this.height * rectangle.Height / this.visualPage.Page.Height + 0.5);
             return new Rect(point.X, point.Y, num, num2);
         }
 
         internal Point ToPixelPoint(double location_x, double location_y)
         {
-            int num = (int)((double)this.sessionDisposed * location_x / this.visualPage.Page.Width + 0.5);
-            int y = (int)((double)this.logCollection * location_y / this.visualPage.Page.Height + 0.5);
+            int num = (int)((double)this.width * location_x / this.visualPage.Page.Width + 0.5);
+            int y = (int)((double)this.height * location_y / this.visualPage.Page.Height + 0.5);
             return new Point(num, y);
         }
 
@@ -395,8 +395,8 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal PdfPoint ToPagePoint(double page_x, double page_y)
         {
-            double x = (double)this.visualPage.Page.Width * (page_x - (double)base.JoinImage) / (double)this.sessionDisposed;
-            double y = (double)this.visualPage.Page.Height * (page_y - (double)base.AttachProject) / (double)this.logCollection;
+            double x = (double)this.visualPage.Page.Width * (page_x - (double)base.Left) / (double)this.width;
+            double y = (double)this.visualPage.Page.Height * (page_y - (double)base.Top) / (double)this.height;
             return new PdfPoint(x, y);
         }
 
@@ -413,22 +413,22 @@ namespace MivaFen.View.Wpf
         /// Forwards regions to the bitmap service while work is pending. Completion fires only once
         /// nothing is pending, this is the final pass, and rendering had been started.
         /// </summary>
-        protected override void DetachDeployment(IEnumerable<StubDesigner> regions, bool isFinalPass, int passToken)
+        protected override void CompleteTiles(IEnumerable<StubDesigner> regions, bool isFinalPass, int layer)
         {
-            if (this.rootGenerator.BatchBuildMethod > 0)
+            if (this.pendingTiles.BatchBuildMethod > 0)
             {
-                this.rootGenerator.LoadDisk(regions);
+                this.pendingTiles.LoadDisk(regions);
             }
 
-            if (this.rootGenerator.BatchBuildMethod == 0 & isFinalPass && this.urlHeader != null && this.isRendering)
+            if (this.pendingTiles.BatchBuildMethod == 0 & isFinalPass && this.viewer != null && this.isRendering)
             {
                 this.isRenderingCompleted = true;
                 this.isRendering = false;
                 this.isInvalidated = false;
-                this.urlHeader.OnPageRenderingCompleted(this.urlHeader.GetPageIndex(this));
-                if (this.uriHeader != null)
+                this.viewer.OnPageRenderingCompleted(this.viewer.GetPageIndex(this));
+                if (this.view != null)
                 {
-                    this.uriHeader.DetachDeployment();
+                    this.view.DetachDeployment();
                 }
             }
         }
@@ -436,16 +436,16 @@ namespace MivaFen.View.Wpf
 
         #region Internal methods
         /// <summary>
-        /// Marks rendering as started. It must come before DetachDeployment can report completion,
+        /// Marks rendering as started. It must come before CompleteTiles can report completion,
         /// because that step checks isRendering.
         /// </summary>
         internal void BeginRendering()
         {
             this.isRenderingCompleted = false;
             this.isRendering = true;
-            if (this.urlHeader != null)
+            if (this.viewer != null)
             {
-                this.urlHeader.OnPageRenderingStarted(this.urlHeader.GetPageIndex(this));
+                this.viewer.OnPageRenderingStarted(this.viewer.GetPageIndex(this));
             }
         }
 
@@ -454,14 +454,14 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void CancelRendering()
         {
-            if (this.urlHeader != null)
+            if (this.viewer != null)
             {
                 if (this.isRendering)
                 {
                     this.isRenderingCompleted = false;
                     this.isInvalidated = false;
                     this.isRendering = false;
-                    this.urlHeader.OnPageRenderingCancelled(this.urlHeader.GetPageIndex(this));
+                    this.viewer.OnPageRenderingCancelled(this.viewer.GetPageIndex(this));
                 }
             }
         }
@@ -479,7 +479,7 @@ namespace MivaFen.View.Wpf
                 {
                     if (!this.overlays[i].AllocateQueue)
                     {
-                        if (this.overlays[i].RebuildOptions(location_x, location_y))
+                        if (this.overlays[i].Contains(location_x, location_y))
                         {
                             result = this.overlays[i];
                             break;
@@ -492,12 +492,12 @@ namespace MivaFen.View.Wpf
             {
                 if (result is PackageEventArgs)
                 {
-                    if (!this.urlHeader.ShowFormFields)
+                    if (!this.viewer.ShowFormFields)
                     {
                         result = null;
                     }
                 }
-                else if (!this.urlHeader.ShowAnnotations)
+                else if (!this.viewer.ShowAnnotations)
                 {
                     result = null;
                 }
@@ -514,7 +514,7 @@ namespace MivaFen.View.Wpf
             {
                 if (this.overlays[i].ViewTeltanex(pixelRect))
                 {
-                    if (this.overlays[i] is PackageEventArgs && this.urlHeader.ShowFormFields || !(this.overlays[i] is PackageEventArgs) && this.urlHeader.ShowAnnotations)
+                    if (this.overlays[i] is PackageEventArgs && this.viewer.ShowFormFields || !(this.overlays[i] is PackageEventArgs) && this.viewer.ShowAnnotations)
                     {
                         list.Add(this.overlays[i]);
                     }
@@ -538,24 +538,24 @@ namespace MivaFen.View.Wpf
             int num4 = -999999;
             foreach (ResourceTable customOverlay in overlays)
             {
-                if (customOverlay.JoinImage < num)
+                if (customOverlay.Left < num)
                 {
-                    num = customOverlay.JoinImage;
+                    num = customOverlay.Left;
                 }
 
-                if (customOverlay.AttachProject < num3)
+                if (customOverlay.Top < num3)
                 {
-                    num3 = customOverlay.AttachProject;
+                    num3 = customOverlay.Top;
                 }
 
-                if (customOverlay.JoinImage + customOverlay.DetachPackage > num2)
+                if (customOverlay.Left + customOverlay.Width > num2)
                 {
-                    num2 = customOverlay.JoinImage + customOverlay.DetachPackage;
+                    num2 = customOverlay.Left + customOverlay.Width;
                 }
 
-                if (customOverlay.AttachProject + customOverlay.PrintAspect > num4)
+                if (customOverlay.Top + customOverlay.Height > num4)
                 {
-                    num4 = customOverlay.AttachProject + customOverlay.PrintAspect;
+                    num4 = customOverlay.Top + customOverlay.Height;
                 }
             }
 
@@ -587,9 +587,9 @@ namespace MivaFen.View.Wpf
             {
                 if (!(this.overlays[num] is PackageEventArgs))
                 {
-                    if (this.overlays[num].DisableDrive != null)
+                    if (this.overlays[num].View != null)
                     {
-                        this.overlays[num].DisableDrive.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
+                        this.overlays[num].View.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
                     }
                 }
 
@@ -603,9 +603,9 @@ namespace MivaFen.View.Wpf
             {
                 if (this.overlays[i] is PackageEventArgs)
                 {
-                    if (this.overlays[i].DisableDrive != null)
+                    if (this.overlays[i].View != null)
                     {
-                        this.overlays[i].DisableDrive.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
+                        this.overlays[i].View.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
                     }
                 }
             }
@@ -618,9 +618,9 @@ namespace MivaFen.View.Wpf
         {
             this.searchResults.Clear();
             this.searchResults.Add(searchResult);
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                (this.uriHeader as ViewQueue).FormatOptions(this.searchResults);
+                (this.view as ViewQueue).FormatOptions(this.searchResults);
             }
 
             return false;
@@ -630,18 +630,18 @@ namespace MivaFen.View.Wpf
         {
             this.searchResults.Clear();
             this.searchResults.AddRange(searchResults);
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                (this.uriHeader as ViewQueue).FormatOptions(this.searchResults);
+                (this.view as ViewQueue).FormatOptions(this.searchResults);
             }
         }
 
         internal void ClearSearchResults()
         {
             this.searchResults.Clear();
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                (this.uriHeader as ViewQueue).RemoveServer();
+                (this.view as ViewQueue).RemoveServer();
             }
         }
 
@@ -656,11 +656,11 @@ namespace MivaFen.View.Wpf
             {
                 if (this.overlays[i].GenerateQueue.Annotation.Type == global::MivaFen.Annotations.PdfAnnotationType.Link & value)
                 {
-                    this.overlays[i].DisableDrive.Cursor = System.Windows.Input.Cursors.Hand;
+                    this.overlays[i].View.Cursor = System.Windows.Input.Cursors.Hand;
                 }
                 else
                 {
-                    this.overlays[i].DisableDrive.Cursor = System.Windows.Input.Cursors.Arrow;
+                    this.overlays[i].View.Cursor = System.Windows.Input.Cursors.Arrow;
                 }
 
                 i++;
@@ -673,12 +673,12 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void AddHighlightAdorner(PathVisualAppearance kind)
         {
-            if (this.uriHeader != null)
+            if (this.view != null)
             {
-                AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.uriHeader);
+                AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.view);
                 if (adornerLayer != null)
                 {
-                    this.highlightAdorner = new RegistryContext(this.uriHeader as ViewQueue, kind);
+                    this.highlightAdorner = new RegistryContext(this.view as ViewQueue, kind);
                     adornerLayer.Add(this.highlightAdorner);
                 }
             }
@@ -688,9 +688,9 @@ namespace MivaFen.View.Wpf
         {
             if (this.highlightAdorner != null)
             {
-                if (this.uriHeader != null)
+                if (this.view != null)
                 {
-                    AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.uriHeader);
+                    AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.view);
                     if (adornerLayer != null)
                     {
                         adornerLayer.Remove(this.highlightAdorner);

@@ -98,9 +98,9 @@ namespace MivaFen.View.Wpf
         /// Tightens the base hit test to a band around the line itself rather than its whole
         /// bounding box.
         /// </summary>
-        internal override bool RebuildOptions(int posX, int posY)
+        internal override bool Contains(int posX, int posY)
         {
-            var _flag = base.RebuildOptions(posX, posY);
+            var _flag = base.Contains(posX, posY);
             if (_flag == true)
             {
                 var point = windowHandle.ToPagePoint(posX, posY);
@@ -157,25 +157,25 @@ namespace MivaFen.View.Wpf
         {
             var _point = windowHandle.ToPixelPoint(point.X, point.Y);
             // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
-            Rect _rect = new Rect(windowHandle.JoinImage + _point.X - 6, windowHandle.AttachProject + _point.Y - 6, 12, 12);
+            Rect _rect = new Rect(windowHandle.Left + _point.X - 6, windowHandle.Top + _point.Y - 6, 12, 12);
             return _rect.Contains(x, y);
         }
 
         internal override void ChangeServer(double x, double y)
         {
-            var square = uriHeader as ToolboxFactory;
+            var square = view as ToolboxFactory;
             // The new endpoints are read from the visual's dragged handles and mapped back to page
             // space.
-            var start = windowHandle.DisableDrive.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
-            var end = windowHandle.DisableDrive.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
+            var start = windowHandle.View.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
+            var end = windowHandle.View.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.
             currentKeywords.ReduceDisk = true;
-            firstPath = urlHeader.AdjustSizeWithScreenDpi(x);
-            namesMap = urlHeader.AdjustSizeWithScreenDpi(y);
-            sessionDisposed = urlHeader.AdjustSizeWithScreenDpi(uriHeader.ActualWidth);
-            logCollection = urlHeader.AdjustSizeWithScreenDpi(uriHeader.ActualHeight);
+            left = viewer.AdjustSizeWithScreenDpi(x);
+            top = viewer.AdjustSizeWithScreenDpi(y);
+            width = viewer.AdjustSizeWithScreenDpi(view.ActualWidth);
+            height = viewer.AdjustSizeWithScreenDpi(view.ActualHeight);
 
             (currentKeywords.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
         }
@@ -197,7 +197,7 @@ namespace MivaFen.View.Wpf
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
             int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)currentKeywords).StartPoint)) ? 1 : 0;
-            var query = new LineAnnotationCreator(urlHeader as PdfDocumentView, this);
+            var query = new LineAnnotationCreator(viewer as PdfDocumentView, this);
             PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
             PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
             var start = windowHandle.ToPixelPoint(startPoint.X, startPoint.Y);
@@ -208,23 +208,23 @@ namespace MivaFen.View.Wpf
 
         internal override MethodStream TestDisk(int posX, bool flag)
         {
-            var visual = uriHeader as ToolboxFactory;
+            var visual = base.view as ToolboxFactory;
             visual.TestDisk();
             MethodStream handle = null;
-            PdfDocumentView view = urlHeader as PdfDocumentView;
+            PdfDocumentView view = viewer as PdfDocumentView;
             if (view != null)
             {
                 // An unrecognised style, or an owner that is not a PdfDocumentView, returns null.
                 switch (view.ResizeHandleStyle)
                 {
                     case ResizeHandleStyle.Round:
-                        handle = new CommandTable(uriHeader as MemoryLoader, posX, flag);
+                        handle = new CommandTable(base.view as MemoryLoader, posX, flag);
                         break;
                     case ResizeHandleStyle.Square:
-                        handle = new BuilderOptions(uriHeader as MemoryLoader, posX, flag);
+                        handle = new BuilderOptions(base.view as MemoryLoader, posX, flag);
                         break;
                     case ResizeHandleStyle.Diamond:
-                        handle = new ComponentAttribute(uriHeader as MemoryLoader, posX, flag);
+                        handle = new ComponentAttribute(base.view as MemoryLoader, posX, flag);
                         break;
                 }
             }

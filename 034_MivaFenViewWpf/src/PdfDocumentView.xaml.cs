@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
             get
             {
                 PathVisualAppearance appearance = null;
-                PdfDocumentView documentView = pageView.BuildActivator.ShowOptions as PdfDocumentView;
+                PdfDocumentView documentView = pageView.BuildActivator.Viewer as PdfDocumentView;
                 if (documentView != null)
                 {
                     appearance = documentView.TextSelectionAppearance;
@@ -67,7 +67,7 @@ namespace MivaFen.View.Wpf
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseRightButtonUp(e);
-            PdfDocumentView documentView = pageView.BuildActivator.ShowOptions as PdfDocumentView;
+            PdfDocumentView documentView = pageView.BuildActivator.Viewer as PdfDocumentView;
             if (documentView != null)
             {
                 ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
@@ -75,7 +75,7 @@ namespace MivaFen.View.Wpf
                 // opens no menu.
                 if (handler != null)
                 {
-                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as ViewQueue).ShowProcess));
                 }
             }
         }
@@ -214,7 +214,7 @@ namespace MivaFen.View.Wpf
             {
                 // Coordinates are truncated to int before the hit test, and the first visible page
                 // that matches wins.
-                if (page.RebuildOptions((int)x, (int)y))
+                if (page.Contains((int)x, (int)y))
                 {
                     result = page;
                     break;
@@ -283,7 +283,7 @@ namespace MivaFen.View.Wpf
             if (page != null)
             {
                 Point screenPoint = thumbnailsView.PointToScreen(position);
-                pagePoint = (page.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                pagePoint = (page.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 // Pressing on a page that is not selected clears the current selection; pressing
                 // on a selected page keeps it, so several selected pages can be dragged together.
                 if (!thumbnailsView.SelectionManager.PageIsSelected(page))
@@ -326,10 +326,10 @@ namespace MivaFen.View.Wpf
             // against.
             if (handler.PageContainer != null)
             {
-                if (handler.PageContainer.DisableDrive != null)
+                if (handler.PageContainer.View != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 }
             }
             handler.OnMouseMove(page, position, pagePoint, MouseButton.Left);
@@ -391,10 +391,10 @@ namespace MivaFen.View.Wpf
             pagePoint = default(Point);
             if (handler.PageContainer != null)
             {
-                if (handler.PageContainer.DisableDrive != null)
+                if (handler.PageContainer.View != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 }
             }
             // The double-click flag is cleared here, so one double-click produces only one

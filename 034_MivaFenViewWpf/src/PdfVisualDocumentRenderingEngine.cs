@@ -60,7 +60,7 @@ namespace MivaFen.View.Wpf
         /// Returns tiles whose content is already valid straight away. Tiles still needing content
         /// are grouped into one task covering their combined pixel bounds.
         /// </summary>
-        internal Dictionary<long, StubDesigner> RequestTiles(Assembly source, Dictionary<long, StubDesigner> tiles, BitmapService bitmaps, int layer, double scaleX, double scaleY)
+        internal Dictionary<long, StubDesigner> RequestTiles(TiledItem source, Dictionary<long, StubDesigner> tiles, BitmapService bitmaps, int layer, double scaleX, double scaleY)
         {
             Dictionary<long, StubDesigner> result = new Dictionary<long, StubDesigner>();
 
@@ -152,7 +152,7 @@ namespace MivaFen.View.Wpf
         private void OnTaskDiscarded(object state)
         {
             RenderingTask task = (RenderingTask)state;
-            task.Source.UnregisterFile(task.Items, task.Layer);
+            task.Source.OnTilesDiscarded(task.Items, task.Layer);
 
             foreach (var item in task.Items)
             {
@@ -188,7 +188,7 @@ namespace MivaFen.View.Wpf
                 }
             }
 
-            task.Source.DisconnectNetwork(task.Items, true, task.Layer, this.context.ExtraData);
+            task.Source.OnTilesRendered(task.Items, true, task.Layer, this.context.ExtraData);
             task.ClearItems();
         }
 
@@ -588,8 +588,8 @@ namespace MivaFen.View.Wpf
 
                     var mode = task.Source;
 
-                    // -1 is used when SplitPartition is set, and opaque white otherwise.
-                    this.rendererSettings.BackgroundColor = mode.SplitPartition ? -1 : 0x00FFFFFF;
+                    // -1 is used when IsPage is set, and opaque white otherwise.
+                    this.rendererSettings.BackgroundColor = mode.IsPage ? -1 : 0x00FFFFFF;
 
                     if (this.graphicRendererFactoryChanged)
                     {
@@ -602,7 +602,7 @@ namespace MivaFen.View.Wpf
                     {
                         // Render errors are swallowed, so the task still goes on to be posted as
                         // completed or discarded.
-                        this.tileRenderer.RenderTile(-1, task.Pixels, new BoundingBox(mode.BuildTeltanex, mode.CloseStub, mode.BuildTeltanex + mode.DetachPackage, mode.CloseStub + mode.PrintAspect), mode.SelectStore, mode.UncheckDirectory, task.Bounds[0], task.Bounds[1], task.Bounds[2] - task.Bounds[0], task.Bounds[3] - task.Bounds[1], task.ScaleX, task.ScaleY, task.RenderList, this.rendererSettings);
+                        this.tileRenderer.RenderTile(-1, task.Pixels, new BoundingBox(mode.ImageLeft, mode.ImageTop, mode.ImageLeft + mode.Width, mode.ImageTop + mode.Height), mode.PageBox, mode.PageRotation, task.Bounds[0], task.Bounds[1], task.Bounds[2] - task.Bounds[0], task.Bounds[3] - task.Bounds[1], task.ScaleX, task.ScaleY, task.RenderList, this.rendererSettings);
                     }
                     catch
                     {
@@ -667,7 +667,7 @@ namespace MivaFen.View.Wpf
 
                 for (int i = 0; i < task.Items.Count; i++)
                 {
-                    if (task.Source.CopyEmulator(task.Items[i], (int)viewState.CheckBuilder.Width, (int)viewState.CheckBuilder.Height))
+                    if (task.Source.IsTileVisible(task.Items[i], (int)viewState.CheckBuilder.Width, (int)viewState.CheckBuilder.Height))
                     {
                         rerender = true;
                         break;
@@ -683,7 +683,7 @@ namespace MivaFen.View.Wpf
                 {
                     if (!task.Items[i].HasActiveImage)
                     {
-                        task.Items[i].AddImage(!task.Source.SplitPartition, density, task.Logger);
+                        task.Items[i].AddImage(!task.Source.IsPage, density, task.Logger);
                     }
                 }
             }
@@ -721,7 +721,7 @@ namespace MivaFen.View.Wpf
     {
         #region local members
         private WindowSettings logger;
-        private Assembly source;
+        private TiledItem source;
         private SynchronizationContext syncContext;
         private List<StubDesigner> items;
         private uint id;
@@ -735,7 +735,7 @@ namespace MivaFen.View.Wpf
         private double scaleY;
         #endregion local members
 
-        internal RenderingTask(SynchronizationContext syncContext, Assembly source, List<StubDesigner> items, int[] bounds, double scaleX, double scaleY, PageRenderData renderArgs, PdfRenderList renderList, int[] pixels)
+        internal RenderingTask(SynchronizationContext syncContext, TiledItem source, List<StubDesigner> items, int[] bounds, double scaleX, double scaleY, PageRenderData renderArgs, PdfRenderList renderList, int[] pixels)
         {
             this.syncContext = syncContext;
             this.source = source;
@@ -746,7 +746,7 @@ namespace MivaFen.View.Wpf
             this.renderArgs = renderArgs;
             this.renderList = renderList;
             this.pixels = pixels;
-            this.logger = (WindowSettings)source.ShowOptions.Logger;
+            this.logger = (WindowSettings)source.Viewer.Logger;
         }
 
         internal WindowSettings Logger
@@ -754,7 +754,7 @@ namespace MivaFen.View.Wpf
             get { return this.logger; }
         }
 
-        internal Assembly Source
+        internal TiledItem Source
         {
             get { return this.source; }
         }

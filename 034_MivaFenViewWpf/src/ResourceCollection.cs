@@ -19,19 +19,19 @@ namespace MivaFen.View.Wpf
     {
         protected Dictionary<long, TreeNodeContext> currentKeywords;
         protected Dictionary<long, StubDesigner>[] nameSet;
-        protected Assembly userDataCollection;
+        protected TiledItem userDataCollection;
 
-        internal ResourceCollection(Assembly page)
+        internal ResourceCollection(TiledItem page)
         {
             userDataCollection = page;
             if (page != null)
             {
-                page.DisableDrive = this;
+                page.View = this;
             }
             currentKeywords = new Dictionary<long, TreeNodeContext>();
             ResolveSolution();
         }
-        internal Assembly BuildActivator
+        internal TiledItem BuildActivator
         {
             get { return userDataCollection; }
             set
@@ -41,7 +41,7 @@ namespace MivaFen.View.Wpf
                     userDataCollection = value;
                     if (userDataCollection != null)
                     {
-                        userDataCollection.DisableDrive = this;
+                        userDataCollection.View = this;
                         DisconnectNetwork();
                     }
                 }
@@ -96,7 +96,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void EditCommand(Canvas canvas, IEnumerable<StubDesigner> tiles, int insertIndex)
         {
-            int tileSize = userDataCollection.ShowOptions.AdjustSizeWithScreenDpi(512d);
+            int tileSize = userDataCollection.Viewer.AdjustSizeWithScreenDpi(512d);
             foreach (StubDesigner tile in tiles)
             {
                 if (currentKeywords.ContainsKey(tile.ImageHash))
@@ -219,9 +219,9 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.FindMenuItem)
+                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.Zoom)
                     {
-                        double scale = (double)userDataCollection.FindMenuItem / (double)tileImage.BatchBuildMethod.CacheImage;
+                        double scale = (double)userDataCollection.Zoom / (double)tileImage.BatchBuildMethod.CacheImage;
                         SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.AngleIndex * scale) + 1));
                         SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.ImageTypeIndex * scale) + 1));
                         tileImage.RenderTransform = new ScaleTransform(scale, scale);
@@ -247,10 +247,10 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.FindMenuItem)
+                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.Zoom)
                     {
                         currentKeywords.Remove(tileImage.BatchBuildMethod.ImageHash);
-                        ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                        ((PdfVisualDocumentRenderingEngine)userDataCollection.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }
                 }
@@ -274,7 +274,7 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                    ((PdfVisualDocumentRenderingEngine)userDataCollection.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                 }
                 i++;
             }

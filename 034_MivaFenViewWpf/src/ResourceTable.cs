@@ -22,7 +22,7 @@ namespace MivaFen.View.Wpf
 	/// annotation's pixel box, its tile origin and its scale against the last refreshed size.
 	/// IncreaseContext picks the subclass that matches the annotation type.
 	/// </summary>
-	class ResourceTable : Assembly
+	class ResourceTable : TiledItem
 	{
 		#region Fields
 		protected PageContainer windowHandle;
@@ -119,11 +119,11 @@ namespace MivaFen.View.Wpf
 		{
 			get
 			{
-                return this.firstPath + this.windowHandle.JoinImage;
+                return this.left + this.windowHandle.Left;
 			}
 		}
 
-		internal override PdfStandardRectangle SelectStore
+		internal override PdfStandardRectangle PageBox
 		{
 			get
 			{
@@ -139,11 +139,11 @@ namespace MivaFen.View.Wpf
 		{
             get
             {
-				return this.namesMap + this.windowHandle.AttachProject;
+				return this.top + this.windowHandle.Top;
             }
 		}
 
-		internal override int UncheckDirectory
+		internal override int PageRotation
 		{
 			get
 			{
@@ -169,14 +169,14 @@ namespace MivaFen.View.Wpf
 			// Current pixel size divided by the size at the last refresh. For example, 300 over a
 			// 200 baseline gives 1.5. The division is in double, so a zero baseline gives infinity
 			// or NaN rather than throwing.
-			this.changeToggle = (double)this.sessionDisposed / (double)this.configCollection;
-			this.changeConfigMapper = (double)this.logCollection / (double)this.configFilterDisposed;
+			this.changeToggle = (double)this.width / (double)this.configCollection;
+			this.changeConfigMapper = (double)this.height / (double)this.configFilterDisposed;
 			// Passing true makes the current size the new baseline, so the next call starts again
 			// from ratio 1.
 			if (refreshZoom)
 			{
-				this.configCollection = this.sessionDisposed;
-				this.configFilterDisposed = this.logCollection;
+				this.configCollection = this.width;
+				this.configFilterDisposed = this.height;
 			}
 		}
 		
@@ -185,21 +185,21 @@ namespace MivaFen.View.Wpf
 			return new MemoryLoader(this);
 		}
 
-		internal override bool ListActivator(int offsetX, int offsetY)
+		internal override bool IsVisible(int clipWidth, int clipHeight)
 		{
-			return this.ListActivator(this.windowHandle.JoinImage + this.firstPath, this.windowHandle.AttachProject + this.namesMap, this.sessionDisposed, this.logCollection, 0, 0, offsetX, offsetY);
+			return this.Intersects(this.windowHandle.Left + this.left, this.windowHandle.Top + this.top, this.width, this.height, 0, 0, clipWidth, clipHeight);
 		}
 
-		internal override void DisconnectNetwork(IEnumerable<StubDesigner> tiles, bool rebuildInfo, int version, object document)
+		internal override void OnTilesRendered(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer, object source)
 		{
-			if (rebuildInfo)
+			if (isFinalPass)
 			{
-				this.DetachDeployment(tiles, true, version);
+				this.CompleteTiles(tiles, true, layer);
 			}
 			// The overlay is redrawn only when its recorded state equals the requested version,
 			// and only for visible annotations that are not replies.
-			int s = this.uriHeader != null ? this.uriHeader.UnregisterTreeNode() : 0;
-			if (this.SearchConnection && !this.AllocateQueue && s == version)
+			int s = this.view != null ? this.view.UnregisterTreeNode() : 0;
+			if (this.SearchConnection && !this.AllocateQueue && s == layer)
 			{
 				if(this.windowHandle != null)
 				{
@@ -208,9 +208,9 @@ namespace MivaFen.View.Wpf
 						text.FreeImage();
                     }
                     this.JoinStore(tiles);
-                    if (this.uriHeader != null)
+                    if (this.view != null)
                     {
-                        this.uriHeader.EditCommand(tiles);
+                        this.view.EditCommand(tiles);
                     }
                 }
 				else
@@ -227,45 +227,45 @@ namespace MivaFen.View.Wpf
 		{
 		}
 
-		internal override void EditCommand(int version, double scale)
+		internal override void SetZoom(int zoom, double scale)
 		{
-			this.childLock++;
-            this.urlList = version;
+			this.pass++;
+            this.zoom = zoom;
             var page = this.currentKeywords.Annotation.Page;
             var visualRect = this.currentKeywords.Annotation.VisualRectangle;
 			#region Set Tile Parameters
 			// The returned box is read as pixel edges in the order left, top, right, bottom, with
 			// the page's user unit folded into the scale.
 			var cropOffsetsLeftTop = PdfPageRenderer.GetImageBoxForVisual(page.ConvertVisualRectangleToStandardRectangle(visualRect), page.Rotation, page.UserUnit * scale, page.UserUnit * scale);
-			this.sessionDisposed = cropOffsetsLeftTop[2] - cropOffsetsLeftTop[0];
+			this.width = cropOffsetsLeftTop[2] - cropOffsetsLeftTop[0];
 			// The baseline matches the new size, so the ratios reset to 1 below.
-			this.configCollection = this.sessionDisposed;
-			this.logCollection = cropOffsetsLeftTop[3] - cropOffsetsLeftTop[1];
-			this.configFilterDisposed = this.logCollection;
-			this.userDataHeader = cropOffsetsLeftTop[0];
-            this.childHandler = cropOffsetsLeftTop[1];
+			this.configCollection = this.width;
+			this.height = cropOffsetsLeftTop[3] - cropOffsetsLeftTop[1];
+			this.configFilterDisposed = this.height;
+			this.imageLeft = cropOffsetsLeftTop[0];
+            this.imageTop = cropOffsetsLeftTop[1];
             #endregion
             #region Set Box Parameters
             // The view position is truncated to whole pixels, so it can drift by up to one pixel
             // from the exact value.
             Point leftTop = this.windowHandle.ToPixelPoint(visualRect.Left, visualRect.Top);
-			this.firstPath = (int)leftTop.X;
-			this.namesMap = (int)leftTop.Y;
+			this.left = (int)leftTop.X;
+			this.top = (int)leftTop.Y;
 			#endregion
 			this.changeToggle = this.changeConfigMapper = 1.0;
 		}
 
-		internal override bool RebuildOptions(int offsetX, int offsetY)
+		internal override bool Contains(int offsetX, int offsetY)
 		{
 			// Half-open hit test: the left and top edges count as inside, the right and bottom
 			// edges do not.
-			if (offsetX >= this.windowHandle.JoinImage + this.firstPath)
+			if (offsetX >= this.windowHandle.Left + this.left)
 			{
-				if (offsetX < this.windowHandle.JoinImage + this.firstPath + this.sessionDisposed)
+				if (offsetX < this.windowHandle.Left + this.left + this.width)
 				{
-					if (offsetY >= this.windowHandle.AttachProject + this.namesMap)
+					if (offsetY >= this.windowHandle.Top + this.top)
 					{
-						return offsetY < this.windowHandle.AttachProject + this.namesMap + this.logCollection;
+						return offsetY < this.windowHandle.Top + this.top + this.height;
 					}
 				}
 			}
@@ -274,17 +274,17 @@ namespace MivaFen.View.Wpf
 
 		internal virtual bool ViewTeltanex(Rect bounds)
 		{
-			return this.ListActivator((int)bounds.Left, (int)bounds.Top, (int)bounds.Width, (int)bounds.Height, this.windowHandle.JoinImage + this.firstPath, this.windowHandle.AttachProject + this.namesMap, this.sessionDisposed, this.logCollection);
+			return this.Intersects((int)bounds.Left, (int)bounds.Top, (int)bounds.Width, (int)bounds.Height, this.windowHandle.Left + this.left, this.windowHandle.Top + this.top, this.width, this.height);
 		}
 		
-		internal override void AddBookmark(int offsetX, int offsetY, int version, int document)
+		internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
 		{
-			AssemblyContext showOptions = this.windowHandle.ShowOptions;
+			AssemblyContext showOptions = this.windowHandle.Viewer;
 			var tiles = new Dictionary<long, StubDesigner>();
 			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
 			// of 512, 512 and 76.
-			int tilesY = (this.logCollection + 512 - 1) / 512;
-			int tilesX = (this.sessionDisposed + 512 - 1) / 512;
+			int tilesY = (this.height + 512 - 1) / 512;
+			int tilesX = (this.width + 512 - 1) / 512;
 			for (int y = 0; y < tilesY; y++)
 			{
 				for (int x = 0; x < tilesX; x++)
@@ -293,29 +293,29 @@ namespace MivaFen.View.Wpf
 					int sizeY = y * 512;
 					// Edge tiles are clipped to what is left of the box, so they can be smaller
 					// than 512.
-					int tileWidth = Math.Min(this.sessionDisposed - sizeX, 512);
-					int tileHeight = Math.Min(this.logCollection - sizeY, 512);
-					if (this.ListActivator(this.windowHandle.JoinImage + this.firstPath + sizeX, this.windowHandle.AttachProject + this.namesMap + sizeY, tileWidth, tileHeight, 0, 0, version, document))
+					int tileWidth = Math.Min(this.width - sizeX, 512);
+					int tileHeight = Math.Min(this.height - sizeY, 512);
+					if (this.Intersects(this.windowHandle.Left + this.left + sizeX, this.windowHandle.Top + this.top + sizeY, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
 					{
-						var tile = new StubDesigner(this, offsetX, offsetY, y, x, tileWidth, tileHeight);
+						var tile = new StubDesigner(this, layer, zoom, y, x, tileWidth, tileHeight);
 						tiles.Add(tile.ImageHash, tile);
 					}
 				}
 			}
-			if (this.uriHeader != null)
+			if (this.view != null)
 			{
 				// The overlay takes the new tiles only if it still matches this request.
-				if (this.uriHeader.UnregisterTreeNode() == offsetX)
+				if (this.view.UnregisterTreeNode() == layer)
 				{
-					this.uriHeader.AddBookmark(tiles);
-                    this.uriHeader.ListActivator(tiles);
+					this.view.AddBookmark(tiles);
+                    this.view.ListActivator(tiles);
 				}
 			}
 			// Zoom percent and screen DPI turned into pixels per PDF point, times the page user
 			// unit as in the tile box. For example, 150% at 96 DPI gives 1.5 × 96 / 72 = 2.0.
 			double scaleX = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			double scaleY = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
-			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.rootGenerator, offsetX, scaleX, scaleY);
+			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.pendingTiles, layer, scaleX, scaleY);
 			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
 			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
 			{
@@ -324,38 +324,38 @@ namespace MivaFen.View.Wpf
 					unresolvedTiles.Add(r.Value);
 				}
 			}
-			if (this.uriHeader != null)
+			if (this.view != null)
 			{
-				this.uriHeader.EditCommand(unresolvedTiles);
+				this.view.EditCommand(unresolvedTiles);
 				// If no tile resolved, the overlay is detached instead of showing an empty set.
 				if (unresolvedTiles.Count == tiles.Count)
 				{
-					this.uriHeader.DetachDeployment();
+					this.view.DetachDeployment();
 				}
 			}
 		}
 
-		internal override void SortCommand(int version)
+		internal override void ClearPendingTiles(int layer)
 		{
-			this.rootGenerator.ConnectPath(version);
+			this.pendingTiles.ConnectPath(layer);
 		}
 
-		internal override bool CopyEmulator(StubDesigner tile, int offsetX, int offsetY)
+		internal override bool IsTileVisible(StubDesigner tile, int clipWidth, int clipHeight)
 		{
-			return this.ListActivator(tile.AngleIndex + this.firstPath + this.windowHandle.JoinImage, tile.ImageTypeIndex + this.namesMap + this.windowHandle.AttachProject, tile.ImageWidth, tile.ImageHeight, 0, 0, offsetX, offsetY);
+			return this.Intersects(tile.AngleIndex + this.left + this.windowHandle.Left, tile.ImageTypeIndex + this.top + this.windowHandle.Top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
 		}
 
-		protected override void DetachDeployment(IEnumerable<StubDesigner> tiles, bool rebuildInfo, int version)
+		protected override void CompleteTiles(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer)
 		{
 			// Tiles are handed on only while the generator has pending work. With none left, the
 			// overlay is detached.
-			if (this.rootGenerator.BatchBuildMethod > 0)
+			if (this.pendingTiles.BatchBuildMethod > 0)
 			{
-				this.rootGenerator.LoadDisk(tiles);
+				this.pendingTiles.LoadDisk(tiles);
             }
-            if (this.rootGenerator.BatchBuildMethod == 0 && this.uriHeader != null)
+            if (this.pendingTiles.BatchBuildMethod == 0 && this.view != null)
             {
-                this.uriHeader.DetachDeployment();
+                this.view.DetachDeployment();
             }
         }
 
@@ -372,27 +372,27 @@ namespace MivaFen.View.Wpf
 			// A zero argument also bumps the counter before the refresh.
 			if (configLock == 0)
 			{
-				this.SearchForm++;
+				this.Pass++;
 			}
 			this.RebuildConnection(true);
-			((PdfVisualDocumentRenderingEngine)this.urlHeader.TileManager).InvalidateTiles(this.currentKeywords.ToggleSelection);
-			this.AddBookmark(configLock, this.urlHeader.ScaledZoom, (int)this.urlHeader.AvailableClientSize.Width, (int)this.urlHeader.AvailableClientSize.Height);
+			((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).InvalidateTiles(this.currentKeywords.ToggleSelection);
+			this.RequestTiles(configLock, this.viewer.ScaledZoom, (int)this.viewer.AvailableClientSize.Width, (int)this.viewer.AvailableClientSize.Height);
 		}
 
 		internal virtual void ChangeServer(double horizontalChange, double verticalChange)
 		{
-			var point = this.windowHandle.DisableDrive.UncheckDirectory(horizontalChange, verticalChange);
-            var size = this.windowHandle.DisableDrive.UncheckDirectory(this.uriHeader.ActualWidth, this.uriHeader.ActualHeight);
+			var point = this.windowHandle.View.UncheckDirectory(horizontalChange, verticalChange);
+            var size = this.windowHandle.View.UncheckDirectory(this.view.ActualWidth, this.view.ActualHeight);
             PdfVisualRectangle rect = new PdfVisualRectangle(point.X, point.Y, size.X, size.Y);
             #region Set Render Parameters
 
             // From here the edit is in progress. The offsets and size below are stored in
             // screen-DPI-adjusted pixels.
             this.currentKeywords.ReduceDisk = true;
-			this.firstPath = this.urlHeader.AdjustSizeWithScreenDpi(horizontalChange);
-			this.namesMap = this.urlHeader.AdjustSizeWithScreenDpi(verticalChange);
-			this.sessionDisposed = this.urlHeader.AdjustSizeWithScreenDpi(this.uriHeader.ActualWidth);
-            this.logCollection = this.urlHeader.AdjustSizeWithScreenDpi(this.uriHeader.ActualHeight);
+			this.left = this.viewer.AdjustSizeWithScreenDpi(horizontalChange);
+			this.top = this.viewer.AdjustSizeWithScreenDpi(verticalChange);
+			this.width = this.viewer.AdjustSizeWithScreenDpi(this.view.ActualWidth);
+            this.height = this.viewer.AdjustSizeWithScreenDpi(this.view.ActualHeight);
             #endregion
             PdfVisualRectangle vr = this.currentKeywords.Annotation.VisualRectangle;
 			// When a standard appearance can be rebuilt, the visual rectangle is set through the
@@ -429,7 +429,7 @@ namespace MivaFen.View.Wpf
 		internal virtual MethodStream TestDisk(int offsetX, bool delta)
 		{
 			MethodStream result = null;
-			var pdfView = this.urlHeader as PdfDocumentView;
+			var pdfView = this.viewer as PdfDocumentView;
 			if (pdfView != null)
 			{
 				// The resize handle shape follows the view setting. The result is null when the
@@ -437,13 +437,13 @@ namespace MivaFen.View.Wpf
 				switch (pdfView.ResizeHandleStyle)
 				{
 					case ResizeHandleStyle.Round:
-						result = new IconTable(this.uriHeader as MemoryLoader, offsetX, delta);
+						result = new IconTable(this.view as MemoryLoader, offsetX, delta);
 						break;
 					case ResizeHandleStyle.Square:
-						result = new AssistantLayout(this.uriHeader as MemoryLoader, offsetX, delta);
+						result = new AssistantLayout(this.view as MemoryLoader, offsetX, delta);
 						break;
 					case ResizeHandleStyle.Diamond:
-						result = new QueueStack(this.uriHeader as MemoryLoader, offsetX, delta);
+						result = new QueueStack(this.view as MemoryLoader, offsetX, delta);
 						break;
 				}
 			}

@@ -68,7 +68,7 @@ namespace MivaFen.View.Wpf
 			{
 				ResourceTable container = owner.BuildActivator as ResourceTable;
 
-				(container.ShowOptions.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
+				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
 
 				e.Handled = true;
 			}

@@ -50,7 +50,7 @@ namespace MivaFen.View.Wpf
             bool result = false;
             if (this.pageContainer == null)
                 return result;
-            Point vector = new Point(point.X - this.pageContainer.JoinImage, point.Y - this.pageContainer.AttachProject);
+            Point vector = new Point(point.X - this.pageContainer.Left, point.Y - this.pageContainer.Top);
             return result;
         }
 
@@ -141,7 +141,7 @@ namespace MivaFen.View.Wpf
         {
             if (this.isSelecting)
             {
-                var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+                var visualRoot = this.pageContainer.View as ViewQueue;
                 if (this.textFragments != null)
                 {
                     // The position is passed through DeployQueue before use, so the stored end
@@ -173,7 +173,7 @@ namespace MivaFen.View.Wpf
                 this.ClearSelection();
                 return;
             }
-            var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+            var visualRoot = this.pageContainer.View as ViewQueue;
             position = this.ClampToPage(position);
             this.endPoint = position;
             this.UpdateSelection(this.startPoint, this.endPoint);
@@ -243,7 +243,7 @@ namespace MivaFen.View.Wpf
             base.OnZoomChanged(value);
             if (this.pageContainer == null)
                 return;
-            var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+            var visualRoot = this.pageContainer.View as ViewQueue;
             visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
         }
 
@@ -457,9 +457,9 @@ namespace MivaFen.View.Wpf
         /// </summary>
         private void ClearSelection()
         {
-            if (this.pageContainer != null && this.pageContainer.DisableDrive != null)
+            if (this.pageContainer != null && this.pageContainer.View != null)
             {
-                ViewQueue visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+                ViewQueue visualRoot = this.pageContainer.View as ViewQueue;
                 visualRoot.EditAssistant();
             }
         }

@@ -14,6 +14,6 @@ namespace MivaFen.View.Wpf
         /// A check widget is given the value 2, while other field widgets use the default from the
         /// base class.
         /// </summary>
-        internal override int SortConnection => 2;
+        internal override int LayerCount => 2;
     }
 }

@@ -88,11 +88,11 @@ namespace MivaFen.View.Wpf
         internal override void SelectFunction()
         {
             PageContainer page = userDataCollection as PageContainer;
-            AssemblyContext view = page.ShowOptions;
-            pageCanvas.Width = (double)view.AdjustSizeWithScreenDpi(page.DetachPackage);
-            pageCanvas.Height = (double)view.AdjustSizeWithScreenDpi(page.PrintAspect);
-            SetLeft(this, (double)(view.AdjustSizeWithScreenDpi(page.JoinImage) - 1));
-            SetTop(this, (double)(view.AdjustSizeWithScreenDpi(page.AttachProject) - 1));
+            AssemblyContext view = page.Viewer;
+            pageCanvas.Width = (double)view.AdjustSizeWithScreenDpi(page.Width);
+            pageCanvas.Height = (double)view.AdjustSizeWithScreenDpi(page.Height);
+            SetLeft(this, (double)(view.AdjustSizeWithScreenDpi(page.Left) - 1));
+            SetTop(this, (double)(view.AdjustSizeWithScreenDpi(page.Top) - 1));
             Width = 2d + pageCanvas.Width;
             Height = 2d + pageCanvas.Height;
             // The white background shows through until tiles arrive.
@@ -125,8 +125,8 @@ namespace MivaFen.View.Wpf
         internal void ViewCommand()
         {
             PageContainer page = userDataCollection as PageContainer;
-            pageCanvas.Width = (double)page.ShowOptions.AdjustSizeWithScreenDpi(page.DetachPackage);
-            pageCanvas.Height = (double)page.ShowOptions.AdjustSizeWithScreenDpi(page.PrintAspect);
+            pageCanvas.Width = (double)page.Viewer.AdjustSizeWithScreenDpi(page.Width);
+            pageCanvas.Height = (double)page.Viewer.AdjustSizeWithScreenDpi(page.Height);
             Width = 2d + pageCanvas.Width;
             Height = 2d + pageCanvas.Height;
             border.Width = Width;
@@ -209,7 +209,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void OrderView(int column, int row, int zoom)
         {
-            userDataCollection.AddBookmark(0, column, row, zoom);
+            userDataCollection.RequestTiles(0, column, row, zoom);
         }
 
         internal override void EditCommand(IEnumerable<StubDesigner> tiles)
@@ -412,7 +412,7 @@ namespace MivaFen.View.Wpf
             dragging = true;
             dragStartLeft = GetLeft(this);
             dragStartTop = GetTop(this);
-            PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.ShowOptions;
+            PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.Viewer;
             dragAdorner = new TreeNodeToken(this, (thumbnailsView.SelectionManager.SelectedPagesCount > 1));
             AdornerLayer.GetAdornerLayer(this).Add(dragAdorner);
         }
@@ -427,7 +427,7 @@ namespace MivaFen.View.Wpf
             ContextTable container = Parent as ContextTable;
             if (container != null)
             {
-                PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.ShowOptions;
+                PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.Viewer;
                 Point containerPosition = Mouse.GetPosition(container);
                 dropTarget = container.CheckBuilder(containerPosition.X, containerPosition.Y, out dropLocation);
                 if ((object)dropTarget == (object)userDataCollection || thumbnailsView.SelectionManager.PageIsSelected(dropTarget))

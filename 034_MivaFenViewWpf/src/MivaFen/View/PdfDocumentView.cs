@@ -987,7 +987,7 @@ namespace MivaFen.View
 
     private void EditFreeTextAnnotation(ResourceTable annotation)
     {
-      this.formFieldEditor.OpenEditor(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
+      this.formFieldEditor.OpenEditor(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.Left, annotation.Top, annotation.Width, (double) annotation.Height));
     }
 
     internal void DisableXmlFile(PdfAction action, PdfDestination destination)
@@ -1254,7 +1254,7 @@ namespace MivaFen.View
         if (selectionHandler != null)
         {
           for (int index = 0; index < selectionHandler.InsertDomain.Count; ++index)
-            (selectionHandler.InsertDomain[index].DisableDrive as MemoryLoader).LoadGroup();
+            (selectionHandler.InsertDomain[index].View as MemoryLoader).LoadGroup();
           selectionHandler.InsertDomain.Clear();
         }
       }
@@ -1406,9 +1406,9 @@ namespace MivaFen.View
 
     private void RefreshPage(ViewProvider change)
     {
-      this.activeActions[change.DeletePath].SortCommand(0);
+      this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
+      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
       this.RebuildFile();
@@ -1420,9 +1420,9 @@ namespace MivaFen.View
 
     private void RefreshPageContent(ConfigService change)
     {
-      this.activeActions[change.DeletePath].SortCommand(0);
+      this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
+      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
       this.RebuildFile();
@@ -1434,9 +1434,9 @@ namespace MivaFen.View
 
     private void RefreshPageLayout(ConfigService change)
     {
-      this.activeActions[change.DeletePath].SortCommand(0);
+      this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
+      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
       this.RebuildFile();
@@ -1458,7 +1458,7 @@ namespace MivaFen.View
       // b, null].
       Array.Sort<int>(indices);
       List<ResourceTable> annotations = this.activeActions[change.DeletePath].Overlays;
-      ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
+      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       int offset = pageView != null ? pageView.CloseFunction : 0;
       for (int index = 0; index < indices.Length; ++index)
       {
@@ -1471,8 +1471,8 @@ namespace MivaFen.View
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
         annotations[pair.Value] = ResourceTable.IncreaseContext(pair.Key, this.activeActions[change.DeletePath]);
-        annotations[pair.Value].ShowOptions = this;
-        annotations[pair.Value].EditCommand(this.Zoom, zoomFactor);
+        annotations[pair.Value].Viewer = this;
+        annotations[pair.Value].SetZoom(this.Zoom, zoomFactor);
         if (pageView != null)
         {
           MemoryLoader annotationView = annotations[pair.Value].AttachAssembly();
@@ -1481,10 +1481,10 @@ namespace MivaFen.View
           pageView.ShowProcess.Children.Insert(pair.Value + offset, (UIElement) annotationView);
           annotationView.CloneView(false);
         }
-        // Each of the annotation's SortConnection parts is laid out for the current zoom and
+        // Each of the annotation's LayerCount parts is laid out for the current zoom and
         // viewport size.
-        for (int index = 0; index < annotations[pair.Value].SortConnection; ++index)
-          annotations[pair.Value].AddBookmark(index, this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
+        for (int index = 0; index < annotations[pair.Value].LayerCount; ++index)
+          annotations[pair.Value].RequestTiles(index, this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
       }
     }
 
@@ -1497,23 +1497,23 @@ namespace MivaFen.View
       {
         ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.GenerateQueue.VisualRectangle);
-        MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
+        MemoryLoader annotationView = annotation.View as MemoryLoader;
         // Adding 0.5 then casting to int rounds non-negative bounds to the nearest unit, so 10.6
         // gives 11 and 10.4 gives 10.
-        annotation.JoinImage = (int) (targetBounds.Left + 0.5);
-        annotation.AttachProject = (int) (targetBounds.Top + 0.5);
+        annotation.Left = (int) (targetBounds.Left + 0.5);
+        annotation.Top = (int) (targetBounds.Top + 0.5);
         // A move only repositions the view. A resize also stores the new size and rebuilds the
         // view and its parts before AfterAnnotationResize is raised.
         if (resized)
         {
-          annotation.DetachPackage = (int) (targetBounds.Width + 0.5);
-          annotation.PrintAspect = (int) (targetBounds.Height + 0.5);
+          annotation.Width = (int) (targetBounds.Width + 0.5);
+          annotation.Height = (int) (targetBounds.Height + 0.5);
           if (annotationView != null)
           {
             annotationView.CloneView(true);
             annotationView.RebuildOptions();
           }
-          for (int index = 0; index < annotation.SortConnection; ++index)
+          for (int index = 0; index < annotation.LayerCount; ++index)
             annotation.GenerateAction(index);
           this.EditPane(new PdfVisualAnnotationResizeEventArgs(annotation.GenerateQueue, originalRectangles[annotation.GenerateQueue], annotation.GenerateQueue.VisualRectangle));
         }
@@ -1528,7 +1528,7 @@ namespace MivaFen.View
 
     private void OnAnnotationsRemoved(PaneManager change)
     {
-      ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
+      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
       // A null ShowDockingPane means every annotation on the page was removed, so the page, the
       // selection and the view are cleared as a whole.
@@ -1563,9 +1563,9 @@ namespace MivaFen.View
         }
         for (int index = 0; index < removedAnnotations.Count; ++index)
         {
-          if (pageView != null && removedAnnotations[index].DisableDrive != null)
-            pageView.ShowProcess.Children.Remove((UIElement) removedAnnotations[index].DisableDrive);
-          removedAnnotations[index].DisableDrive = null;
+          if (pageView != null && removedAnnotations[index].View != null)
+            pageView.ShowProcess.Children.Remove((UIElement) removedAnnotations[index].View);
+          removedAnnotations[index].View = null;
           this.activeActions[change.DeletePath].RemoveOverlay(removedAnnotations[index]);
         }
       }
@@ -1577,10 +1577,10 @@ namespace MivaFen.View
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
         ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
+        MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
-        for (int index = 0; index < annotation.SortConnection; ++index)
+        for (int index = 0; index < annotation.LayerCount; ++index)
           annotation.GenerateAction(index);
       }
     }
@@ -1590,10 +1590,10 @@ namespace MivaFen.View
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
         ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        MemoryLoader annotationView = annotation.DisableDrive as MemoryLoader;
+        MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
-        for (int index = 0; index < annotation.SortConnection; ++index)
+        for (int index = 0; index < annotation.LayerCount; ++index)
           annotation.GenerateAction(index);
       }
     }
@@ -1747,7 +1747,7 @@ namespace MivaFen.View
         case PdfFieldType.TextBox:
         case PdfFieldType.ComboBox:
         case PdfFieldType.ListBox:
-          this.formFieldEditor.OpenEditor(annotation, genericField.Widget.Field.Type, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
+          this.formFieldEditor.OpenEditor(annotation, genericField.Widget.Field.Type, new System.Windows.Rect(annotation.Left, annotation.Top, annotation.Width, (double) annotation.Height));
           break;
       }
     }
@@ -1797,9 +1797,9 @@ namespace MivaFen.View
           // page, so no page keeps a view it no longer owns.
           reusableViews.Add(pageView);
           pageView.CopyEmulator();
-          page.DisableDrive = null;
+          page.View = null;
           page.CancelRendering();
-          page.SortCommand(0);
+          page.ClearPendingTiles(0);
           pageView.SortConnection();
           pageView.SelectStore();
           this.uPdfPagesView.Children.RemoveAt(index);
@@ -1808,8 +1808,8 @@ namespace MivaFen.View
         {
           // Page positions are in device pixels; AdjustSizeWithScreenDpi turns them into the
           // canvas's device-independent units.
-          Canvas.SetLeft((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.JoinImage));
-          Canvas.SetTop((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.AttachProject));
+          Canvas.SetLeft((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.Left));
+          Canvas.SetTop((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.Top));
           pageView.ViewCommand();
           // refresh is true after a zoom change, so views that stay on screen redraw their content
           // rather than only moving.
@@ -1828,7 +1828,7 @@ namespace MivaFen.View
         {
           pageView = reusableViews[0];
           pageView.BuildActivator = page;
-          page.DisableDrive = pageView;
+          page.View = pageView;
           reusableViews.RemoveAt(0);
         }
         else
@@ -3091,7 +3091,7 @@ namespace MivaFen.View
       if (dpiAdjustedZoomValue != this.Zoom)
       {
         foreach (PageContainer activePage in this.activePages)
-          activePage.SearchTextFile.ConnectPath(0);
+          activePage.PendingTiles.ConnectPath(0);
         this.SetZoomSilently(dpiAdjustedZoomValue);
         this.RebuildFile();
         if (this.ZoomChanged != null)
@@ -3131,8 +3131,8 @@ namespace MivaFen.View
       if (index == -1)
         return;
       System.Windows.Point point = this.activeActions[index].ToPixelPoint(x, y);
-      point.X += (double) this.activeActions[index].JoinImage;
-      point.Y += (double) this.activeActions[index].AttachProject;
+      point.X += (double) this.activeActions[index].Left;
+      point.Y += (double) this.activeActions[index].Top;
       // The converted point, offset by the page's position, is scrolled to the top-left within
       // TogglePlugin's limits.
       this.TogglePlugin(-point.X, -point.Y);
@@ -3263,7 +3263,7 @@ namespace MivaFen.View
       // document size. Zoom 200 at 96 dpi gives a factor of 192.
       double newZoomFactor = this.ActiveDpi * (double) this.Zoom / 100.0;
       for (int index = 0; index < this.activeActions.Count; ++index)
-        this.activeActions[index].EditCommand(this.Zoom, newZoomFactor);
+        this.activeActions[index].SetZoom(this.Zoom, newZoomFactor);
       ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
     }
@@ -3360,7 +3360,7 @@ namespace MivaFen.View
       this.activePageDisplayLayout.ShowDockingPane(this.activeActions, out computeResult1, out computeResult2);
       for (int index = computeResult1; index < computeResult2; ++index)
       {
-        if (this.activeActions[index].ListActivator((int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height))
+        if (this.activeActions[index].IsVisible((int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height))
           this.activePages.Add(this.activeActions[index]);
       }
     }
@@ -3412,7 +3412,7 @@ namespace MivaFen.View
       {
         this.formFieldEditor.CommitEditor();
         foreach (PageContainer activePage in this.activePages)
-          activePage.SearchTextFile.ConnectPath(0);
+          activePage.PendingTiles.ConnectPath(0);
         double x = 0.0;
         double y = 0.0;
         if (modifyDocumentViewPosition)
@@ -3609,12 +3609,12 @@ namespace MivaFen.View
       this.activePages.Clear();
       foreach (PageContainer page in this.activeActions)
       {
-        if (page.DisableDrive != null)
+        if (page.View != null)
         {
-          page.DisableDrive.SelectStore();
-          page.DisableDrive = null;
+          page.View.SelectStore();
+          page.View = null;
         }
-        page.ShowOptions = null;
+        page.Viewer = null;
       }
       this.activeActions.Clear();
       this.tileManager.Reset();

@@ -364,10 +364,10 @@ namespace MivaFen.View
         private void RefreshPage(int pageIndex)
         {
             PageContainer pageAppearance = pageAppearances[pageIndex];
-            pageAppearance.SortCommand(0);
+            pageAppearance.ClearPendingTiles(0);
             tileManager.InvalidateTiles(pageAppearance.VisualPage.ConnectPath);
 
-            ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
+            ViewQueue viewer = pageAppearance.View as ViewQueue;
             if (viewer != null)
             {
                 viewer.RebuildOptions();
@@ -392,7 +392,7 @@ namespace MivaFen.View
 
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
             List<ResourceTable> annotations = pageAppearance.Overlays;
-            ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
+            ViewQueue viewer = pageAppearance.View as ViewQueue;
             // In the viewer's children the annotation elements start after CloseFunction leading
             // children, so annotation index i is child offset + i.
             int offset = viewer != null ? viewer.CloseFunction : 0;
@@ -416,8 +416,8 @@ namespace MivaFen.View
             {
                 ResourceTable annotation = ResourceTable.IncreaseContext(entry.Key, pageAppearance);
                 annotations[entry.Value] = annotation;
-                annotation.ShowOptions = this;
-                annotation.EditCommand(zoom, scaledDpi);
+                annotation.Viewer = this;
+                annotation.SetZoom(zoom, scaledDpi);
 
                 if (viewer != null)
                 {
@@ -429,9 +429,9 @@ namespace MivaFen.View
                     annotationViewer.CloneView(false);
                 }
 
-                for (int i = 0; i < annotation.SortConnection; i++)
+                for (int i = 0; i < annotation.LayerCount; i++)
                 {
-                    annotation.AddBookmark(i, zoom, (int)clientSize.Width, (int)clientSize.Height);
+                    annotation.RequestTiles(i, zoom, (int)clientSize.Width, (int)clientSize.Height);
                 }
             }
         }
@@ -443,24 +443,24 @@ namespace MivaFen.View
             {
                 ResourceTable annotation = pageAppearance.Overlays[entry.Value];
                 Rect bounds = pageAppearance.ToPixelRect(annotation.GenerateQueue.VisualRectangle);
-                MemoryLoader annotationViewer = annotation.DisableDrive as MemoryLoader;
+                MemoryLoader annotationViewer = annotation.View as MemoryLoader;
 
                 // Rounded half up to whole pixels for non-negative values. Example: 12.5 becomes
                 // 13 and 12.4 becomes 12.
-                annotation.JoinImage = (int)(bounds.Left + 0.5);
-                annotation.AttachProject = (int)(bounds.Top + 0.5);
+                annotation.Left = (int)(bounds.Left + 0.5);
+                annotation.Top = (int)(bounds.Top + 0.5);
                 // Width and height change only on a resize; a plain move keeps them.
                 if (resized)
                 {
-                    annotation.DetachPackage = (int)(bounds.Width + 0.5);
-                    annotation.PrintAspect = (int)(bounds.Height + 0.5);
+                    annotation.Width = (int)(bounds.Width + 0.5);
+                    annotation.Height = (int)(bounds.Height + 0.5);
                     if (annotationViewer != null)
                     {
                         annotationViewer.CloneView(true);
                         annotationViewer.RebuildOptions();
                     }
 
-                    for (int i = 0; i < annotation.SortConnection; i++)
+                    for (int i = 0; i < annotation.LayerCount; i++)
                     {
                         annotation.GenerateAction(i);
                     }
@@ -475,7 +475,7 @@ namespace MivaFen.View
         private void OnAnnotationsRemoved(PaneManager change)
         {
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
-            ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
+            ViewQueue viewer = pageAppearance.View as ViewQueue;
             AnnotationEditAssistant handler = interactionHandler as AnnotationEditAssistant;
 
             // A null map means that every annotation on the page was removed.
@@ -519,13 +519,13 @@ namespace MivaFen.View
 
                 for (int i = 0; i < removedAnnotations.Count; i++)
                 {
-                    if (viewer != null && removedAnnotations[i].DisableDrive != null)
+                    if (viewer != null && removedAnnotations[i].View != null)
                     {
-                        viewer.ShowProcess.Children.Remove((UIElement)removedAnnotations[i].DisableDrive);
+                        viewer.ShowProcess.Children.Remove((UIElement)removedAnnotations[i].View);
                     }
 
-                    // DisableDrive is cleared whether or not a viewer exists.
-                    removedAnnotations[i].DisableDrive = null;
+                    // View is cleared whether or not a viewer exists.
+                    removedAnnotations[i].View = null;
                     pageAppearance.RemoveOverlay(removedAnnotations[i]);
                 }
             }
@@ -536,13 +536,13 @@ namespace MivaFen.View
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
                 ResourceTable annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
-                MemoryLoader annotationViewer = annotation.DisableDrive as MemoryLoader;
+                MemoryLoader annotationViewer = annotation.View as MemoryLoader;
                 if (annotationViewer != null)
                 {
                     annotationViewer.RebuildOptions();
                 }
 
-                for (int i = 0; i < annotation.SortConnection; i++)
+                for (int i = 0; i < annotation.LayerCount; i++)
                 {
                     annotation.GenerateAction(i);
                 }
@@ -846,8 +846,8 @@ namespace MivaFen.View
             PageContainer visualPageAppearance = pageAppearances[pageIndex];
 
             Point realCoordinates = visualPageAppearance.ToPixelPoint(x, y);
-            realCoordinates.X = realCoordinates.X + visualPageAppearance.JoinImage;
-            realCoordinates.Y = realCoordinates.Y + visualPageAppearance.AttachProject;
+            realCoordinates.X = realCoordinates.X + visualPageAppearance.Left;
+            realCoordinates.Y = realCoordinates.Y + visualPageAppearance.Top;
 
             TogglePlugin(-realCoordinates.X, -realCoordinates.Y);
         }
@@ -1021,7 +1021,7 @@ namespace MivaFen.View
             double scaledDpi = ActiveDpi * zoom / 100;
             for (int i = 0; i < pageAppearances.Count; ++i)
             {
-                pageAppearances[i].EditCommand(zoom, scaledDpi);
+                pageAppearances[i].SetZoom(zoom, scaledDpi);
             }
 
             ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
@@ -1077,7 +1077,7 @@ namespace MivaFen.View
 
         /// <summary>
         /// The layout returns a candidate range from idx1 up to but excluding idx2. A candidate is
-        /// kept only when ListActivator accepts it for the current client size.
+        /// kept only when IsVisible accepts it for the current client size.
         /// </summary>
         private void UpdateVisiblePages()
         {
@@ -1089,7 +1089,7 @@ namespace MivaFen.View
 
             for (int i = idx1; i < idx2; ++i)
             {
-                if (pageAppearances[i].ListActivator((int)clientSize.Width, (int)clientSize.Height))
+                if (pageAppearances[i].IsVisible((int)clientSize.Width, (int)clientSize.Height))
                 {
                     visiblePages.Add(pageAppearances[i]);
                 }
@@ -1130,7 +1130,7 @@ namespace MivaFen.View
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
             if (layer != null)
             {
-                this.currentPageAdorner = new RegistryContext(visualPageAppearance.DisableDrive as ViewQueue, null);
+                this.currentPageAdorner = new RegistryContext(visualPageAppearance.View as ViewQueue, null);
                 layer.Add(this.currentPageAdorner);
             }
         }
@@ -1217,7 +1217,7 @@ namespace MivaFen.View
             {
                 foreach (PageContainer pageAppearance in visiblePages)
                 {
-                    pageAppearance.SearchTextFile.ConnectPath(0);
+                    pageAppearance.PendingTiles.ConnectPath(0);
                 }
 
                 // save current image position
@@ -1455,46 +1455,46 @@ namespace MivaFen.View
             if (position == DockingPaneScope.BatchBuildMethod(5815))
             {
                 // top
-                figure.StartPoint = new Point(pageAppearance.JoinImage,
-                    pageAppearance.AttachProject - pageDistance - DragDropMarkerToPageHighlightOffset + 1);
+                figure.StartPoint = new Point(pageAppearance.Left,
+                    pageAppearance.Top - pageDistance - DragDropMarkerToPageHighlightOffset + 1);
                 figure.Segments.Add(new LineSegment(new Point(
-                    pageAppearance.JoinImage + pageAppearance.DetachPackage,
-                    pageAppearance.AttachProject - pageDistance - DragDropMarkerToPageHighlightOffset + 1), false));
+                    pageAppearance.Left + pageAppearance.Width,
+                    pageAppearance.Top - pageDistance - DragDropMarkerToPageHighlightOffset + 1), false));
                 figure.Segments.Add(new LineSegment(new Point(
-                    pageAppearance.JoinImage + pageAppearance.DetachPackage / 2,
-                    pageAppearance.AttachProject - pageDistance - DragDropMarkerToPageHighlightOffset - DragDropMarkerThickness + 1), false));
+                    pageAppearance.Left + pageAppearance.Width / 2,
+                    pageAppearance.Top - pageDistance - DragDropMarkerToPageHighlightOffset - DragDropMarkerThickness + 1), false));
             }
             else if (position == DockingPaneScope.BatchBuildMethod(5822))
             {
                 // bottom
-                figure.StartPoint = new Point(pageAppearance.JoinImage,
-                    pageAppearance.AttachProject + pageAppearance.PrintAspect + pageDistance + DragDropMarkerToPageHighlightOffset + 1);
+                figure.StartPoint = new Point(pageAppearance.Left,
+                    pageAppearance.Top + pageAppearance.Height + pageDistance + DragDropMarkerToPageHighlightOffset + 1);
                 figure.Segments.Add(new LineSegment(new Point(
-                    pageAppearance.JoinImage + pageAppearance.DetachPackage,
-                    pageAppearance.AttachProject + pageAppearance.PrintAspect + pageDistance + DragDropMarkerToPageHighlightOffset + 1), false));
+                    pageAppearance.Left + pageAppearance.Width,
+                    pageAppearance.Top + pageAppearance.Height + pageDistance + DragDropMarkerToPageHighlightOffset + 1), false));
                 figure.Segments.Add(new LineSegment(new Point(
-                    pageAppearance.JoinImage + pageAppearance.DetachPackage / 2,
-                    pageAppearance.AttachProject + pageAppearance.PrintAspect + pageDistance + DragDropMarkerToPageHighlightOffset + DragDropMarkerThickness + 1), false));
+                    pageAppearance.Left + pageAppearance.Width / 2,
+                    pageAppearance.Top + pageAppearance.Height + pageDistance + DragDropMarkerToPageHighlightOffset + DragDropMarkerThickness + 1), false));
             }
             else if (position == DockingPaneScope.BatchBuildMethod(5835))
             {
                 // left
-                figure.StartPoint = new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject);
-                figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject + pageAppearance.LayoutHeight), false));
-                figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage - pageDistance - DragDropMarkerToPageHighlightOffset - DragDropMarkerThickness,
-                    pageAppearance.AttachProject + pageAppearance.LayoutHeight / 2), false));
+                figure.StartPoint = new Point(pageAppearance.Left - pageDistance - DragDropMarkerToPageHighlightOffset,
+                    pageAppearance.Top);
+                figure.Segments.Add(new LineSegment(new Point(pageAppearance.Left - pageDistance - DragDropMarkerToPageHighlightOffset,
+                    pageAppearance.Top + pageAppearance.LayoutHeight), false));
+                figure.Segments.Add(new LineSegment(new Point(pageAppearance.Left - pageDistance - DragDropMarkerToPageHighlightOffset - DragDropMarkerThickness,
+                    pageAppearance.Top + pageAppearance.LayoutHeight / 2), false));
             }
             else if (position == DockingPaneScope.BatchBuildMethod(5844))
             {
                 // right
-                figure.StartPoint = new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject);
-                figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset,
-                    pageAppearance.AttachProject + pageAppearance.LayoutHeight), false));
-                figure.Segments.Add(new LineSegment(new Point(pageAppearance.JoinImage + pageAppearance.DetachPackage + pageDistance + DragDropMarkerToPageHighlightOffset + DragDropMarkerThickness,
-                    pageAppearance.AttachProject + pageAppearance.LayoutHeight / 2), false));
+                figure.StartPoint = new Point(pageAppearance.Left + pageAppearance.Width + pageDistance + DragDropMarkerToPageHighlightOffset,
+                    pageAppearance.Top);
+                figure.Segments.Add(new LineSegment(new Point(pageAppearance.Left + pageAppearance.Width + pageDistance + DragDropMarkerToPageHighlightOffset,
+                    pageAppearance.Top + pageAppearance.LayoutHeight), false));
+                figure.Segments.Add(new LineSegment(new Point(pageAppearance.Left + pageAppearance.Width + pageDistance + DragDropMarkerToPageHighlightOffset + DragDropMarkerThickness,
+                    pageAppearance.Top + pageAppearance.LayoutHeight / 2), false));
             }
 
             return geometry;
@@ -1597,9 +1597,9 @@ namespace MivaFen.View
                         {
                             pageAppearance.RemoveHighlightAdorner();
                         }
-                        pageAppearance.DisableDrive = null;
+                        pageAppearance.View = null;
                         pageAppearance.CancelRendering();
-                        pageAppearance.SortCommand(0);
+                        pageAppearance.ClearPendingTiles(0);
                         viewer.SortConnection();
                         viewer.SelectStore();
                         // The current-page adorner belongs to this viewer, so it is removed
@@ -1621,8 +1621,8 @@ namespace MivaFen.View
                     {
                         // Layout coordinates are in device pixels, while Canvas positions are in
                         // device-independent units, hence the conversion.
-                        Canvas.SetLeft(viewer, AdjustSizeWithScreenDpi(pageAppearance.JoinImage));
-                        Canvas.SetTop(viewer, AdjustSizeWithScreenDpi(pageAppearance.AttachProject));
+                        Canvas.SetLeft(viewer, AdjustSizeWithScreenDpi(pageAppearance.Left));
+                        Canvas.SetTop(viewer, AdjustSizeWithScreenDpi(pageAppearance.Top));
 
                         // page layout updated
                         viewer.ViewCommand();
@@ -1635,8 +1635,8 @@ namespace MivaFen.View
                             textBlock.FontSize = FONT_HEIGHT;
                             textBlock.Width = pageAppearance.LayoutWidth;
                             textBlock.TextAlignment = TextAlignment.Center;
-                            Canvas.SetLeft(textBlock, AdjustSizeWithScreenDpi(pageAppearance.JoinImage));
-                            Canvas.SetTop(textBlock, AdjustSizeWithScreenDpi(pageAppearance.AttachProject + pageAppearance.PrintAspect + PageNumberOffset));
+                            Canvas.SetLeft(textBlock, AdjustSizeWithScreenDpi(pageAppearance.Left));
+                            Canvas.SetTop(textBlock, AdjustSizeWithScreenDpi(pageAppearance.Top + pageAppearance.Height + PageNumberOffset));
                         }
 
                         if (reloadImages)
@@ -1657,12 +1657,12 @@ namespace MivaFen.View
                 // reuse old viewers for better performance
                 ViewQueue viewer = null;
                 // A reused viewer is rebound through both links, BuildActivator on the viewer and
-                // DisableDrive on the page.
+                // View on the page.
                 if (unusedViewers.Count > 0)
                 {
                     viewer = unusedViewers[0];
                     viewer.BuildActivator = pageAppearance;
-                    pageAppearance.DisableDrive = viewer;
+                    pageAppearance.View = viewer;
                     unusedViewers.RemoveAt(0);
                 }
                 else
@@ -1684,8 +1684,8 @@ namespace MivaFen.View
                 textBox.TextAlignment = TextAlignment.Center;
                 textBox.Visibility = ShowPageNumbers ? Visibility.Visible : Visibility.Collapsed;
                 container.Children.Add(textBox);
-                Canvas.SetLeft(textBox, AdjustSizeWithScreenDpi(pageAppearance.JoinImage));
-                Canvas.SetTop(textBox, AdjustSizeWithScreenDpi(pageAppearance.AttachProject + pageAppearance.PrintAspect + PageNumberOffset));
+                Canvas.SetLeft(textBox, AdjustSizeWithScreenDpi(pageAppearance.Left));
+                Canvas.SetTop(textBox, AdjustSizeWithScreenDpi(pageAppearance.Top + pageAppearance.Height + PageNumberOffset));
 
                 // The page at the current index gets its adorner once its viewer exists.
                 if (pageAppearances[PageNumber] == pageAppearance)
@@ -2310,12 +2310,12 @@ namespace MivaFen.View
             visiblePages.Clear();
             foreach (PageContainer subLine in pageAppearances)
             {
-                if (null != subLine.DisableDrive)
+                if (null != subLine.View)
                 {
-                    subLine.DisableDrive.SelectStore();
-                    subLine.DisableDrive = null;
+                    subLine.View.SelectStore();
+                    subLine.View = null;
                 }
-                subLine.ShowOptions = null;
+                subLine.Viewer = null;
             }
             pageAppearances.Clear();
 

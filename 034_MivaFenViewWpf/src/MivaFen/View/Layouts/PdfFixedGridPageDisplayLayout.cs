@@ -95,8 +95,8 @@ namespace MivaFen.View.Layouts
 
             for (int i = gridStart; i < gridEnd; i++)
             {
-                pages[i].JoinImage = horizontalOffset + pages[i].PageX;
-                pages[i].AttachProject = verticalOffset + pages[i].PageY;
+                pages[i].Left = horizontalOffset + pages[i].PageX;
+                pages[i].Top = verticalOffset + pages[i].PageY;
             }
         }
 

@@ -49,8 +49,8 @@ namespace MivaFen.View.Layouts
         {
             for (int i = 0; i < pages.Count; i++)
             {
-                pages[i].JoinImage = horizontalOffset + pages[i].PageX;
-                pages[i].AttachProject = verticalOffset + pages[i].PageY;
+                pages[i].Left = horizontalOffset + pages[i].PageX;
+                pages[i].Top = verticalOffset + pages[i].PageY;
             }
         }
 
@@ -255,22 +255,22 @@ namespace MivaFen.View.Layouts
                     var tile = matrix[i, j];
                     if (tile != null)
                     {
-                        if (tile.GenerateIcon.AttachProject < p0)
+                        if (tile.GenerateIcon.Top < p0)
                         {
-                            p0 = tile.GenerateIcon.AttachProject;
+                            p0 = tile.GenerateIcon.Top;
                         }
-                        if (tile.GenerateIcon.PrintAspect > p1)
+                        if (tile.GenerateIcon.Height > p1)
                         {
-                            p1 = tile.GenerateIcon.PrintAspect;
+                            p1 = tile.GenerateIcon.Height;
                         }
 
-                        if (tile.GenerateIcon.JoinImage < horizontalPositionThresholdBuffer[2 * j + 0])
+                        if (tile.GenerateIcon.Left < horizontalPositionThresholdBuffer[2 * j + 0])
                         {
-                            horizontalPositionThresholdBuffer[2 * j + 0] = tile.GenerateIcon.JoinImage;
+                            horizontalPositionThresholdBuffer[2 * j + 0] = tile.GenerateIcon.Left;
                         }
-                        if (tile.GenerateIcon.DetachPackage > horizontalPositionThresholdBuffer[2 * j + 1])
+                        if (tile.GenerateIcon.Width > horizontalPositionThresholdBuffer[2 * j + 1])
                         {
-                            horizontalPositionThresholdBuffer[2 * j + 1] = tile.GenerateIcon.DetachPackage;
+                            horizontalPositionThresholdBuffer[2 * j + 1] = tile.GenerateIcon.Width;
                         }
                     }
                 }
