@@ -173,66 +173,66 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Rendered tile entry holding a size, a packed 64-bit key and optional pixel data.
     /// </summary>
-    internal class StubDesigner : IDisposable
+    internal class Tile : IDisposable
     {
         private FileContext m_Image;
 
         private double m_Angle;
         private bool m_FlipHorizontally;
 
-        internal const int AngleMask = 512;
-        private const int WidthMask = 255;
-        private const int HeightMask = 8;
-        private const int PixelStrideMask = 16;
-        private const int RankMask = 65535; //16b
-        private const int DimensionMask = 32;
-        private const int PixelCountMask = 16777215; //24b
-        private const int StrideMask = 56;
-        private const int IndexedImageIdMask = 127;
-        internal const int FlipVerticallyMask = 63;
-        internal const int FlipHorizontallyMask = 1; //1b
-        private bool m_JpegAvailable;
-        private int m_LuminosityMask;
-        private long m_LookupTable;
-        private int m_RequestHandle;
-        private int m_Trunk;
-        private bool m_LineMask;
-        private int[] m_Container;
-        private bool m_AllowDiskAccess;
-        private bool m_PreviewNetwork;
+        internal const int TileSize = 512;
+        private const int ByteMask = 255;
+        private const int RowShift = 8;
+        private const int ZoomShift = 16;
+        private const int ZoomMask = 65535; //16b
+        private const int ItemIdShift = 32;
+        private const int ItemIdMask = 16777215; //24b
+        private const int DocumentIdShift = 56;
+        private const int DocumentIdMask = 127;
+        internal const int LayerShift = 63;
+        internal const int LayerMask = 1; //1b
+        private bool m_IsPageTile;
+        private int m_Pass;
+        private long m_Key;
+        private int m_Width;
+        private int m_Height;
+        private bool m_NeedsRendering;
+        private int[] m_ImageData;
+        private bool m_Disposed;
+        private bool m_IsPending;
         private IntPtr m_Buffer = IntPtr.Zero;
 
-        internal StubDesigner(PageContainer groupItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
+        internal Tile(PageContainer page, int layer, int zoom, int row, int column, int width, int height)
         {
-            m_JpegAvailable = true;
-            m_RequestHandle = widthInt;
-            m_Trunk = heightInt;
-            m_LineMask = true;
+            m_IsPageTile = true;
+            m_Width = width;
+            m_Height = height;
+            m_NeedsRendering = true;
 
-            // Key layout by shift: pixelCount at bit 63, image ID at 56, frame at 32, flip value
-            // at 16, rank at 8 and angle in the low bits; values wider than their field overlap
+            // Key layout by shift: layer at bit 63, document ID at 56, item ID at 32, zoom
+            // at 16, row at 8 and column in the low bits; values wider than their field overlap
             // the next field.
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.Viewer.DocumentID << StrideMask;
-            m_LookupTable = m_LookupTable | (long)groupItem.VisualPage.ConnectPath << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
+            m_Key = (long)layer << LayerShift | (long)page.Viewer.DocumentID << DocumentIdShift;
+            m_Key = m_Key | (long)page.VisualPage.ConnectPath << ItemIdShift | (long)zoom << ZoomShift | (long)row << 8 | column;
 
-            m_LuminosityMask = groupItem.Pass;
+            m_Pass = page.Pass;
         }
 
-        internal StubDesigner(ResourceTable annotationItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
+        internal Tile(ResourceTable annotationItem, int layer, int zoom, int row, int column, int width, int height)
         {
-            m_JpegAvailable = false;
-            m_RequestHandle = widthInt;
-            m_Trunk = heightInt;
-            m_LineMask = true;
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)annotationItem.SelectEditor.Viewer.DocumentID << StrideMask;
-            m_LookupTable = m_LookupTable | (long)annotationItem.GenerateQueue.ToggleSelection << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
+            m_IsPageTile = false;
+            m_Width = width;
+            m_Height = height;
+            m_NeedsRendering = true;
+            m_Key = (long)layer << LayerShift | (long)annotationItem.SelectEditor.Viewer.DocumentID << DocumentIdShift;
+            m_Key = m_Key | (long)annotationItem.GenerateQueue.ToggleSelection << ItemIdShift | (long)zoom << ZoomShift | (long)row << 8 | column;
 
-            m_LuminosityMask = annotationItem.Pass;
+            m_Pass = annotationItem.Pass;
 
-            m_LineMask = true;
+            m_NeedsRendering = true;
         }
 
-        internal FileContext AvailableImage
+        internal FileContext Image
         {
             get
             {
@@ -245,12 +245,12 @@ namespace MivaFen.View.Wpf
             m_FlipHorizontally = flipHorizontally;
             m_Angle = angle;
             // The image is frozen before its pixels are cleared.
-            m_Image = new FileContext(m_RequestHandle, m_Trunk, angle);
+            m_Image = new FileContext(m_Width, m_Height, angle);
             m_Image.Freeze();
             ApplyImage(m_Image, flipHorizontally);
         }
 
-        internal bool HasActiveImage
+        internal bool HasImage
         {
             get
             {
@@ -260,12 +260,12 @@ namespace MivaFen.View.Wpf
 
         internal void ClearImage()
         {
-            if (m_Container != null)
+            if (m_ImageData != null)
             {
-                for (int i = 0; i < m_Container.Length; i++)
+                for (int i = 0; i < m_ImageData.Length; i++)
                 {
                     // Fills every pixel with the same constant value.
-                    m_Container[i] = -65281;
+                    m_ImageData[i] = -65281;
                 }
             }
         }
@@ -276,10 +276,10 @@ namespace MivaFen.View.Wpf
 
         internal void CopyImageData(int[] source, int xOffset, int yOffset, int sourceWidth)
         {
-            // Four bytes per int pixel; copies m_Trunk rows of m_RequestHandle pixels from a
+            // Four bytes per int pixel; copies m_Height rows of m_Width pixels from a
             // source of sourceWidth pixels per row, e.g. width 10 copies 40 bytes a row.
-            int channelSizeInt = m_RequestHandle * 4;
-            for (int i = 0; i < m_Trunk; i++)
+            int channelSizeInt = m_Width * 4;
+            for (int i = 0; i < m_Height; i++)
             {
                 Buffer.BlockCopy(source, ((i + yOffset) * sourceWidth + xOffset) * 4, m_Image.ConnectPath, i * channelSizeInt, channelSizeInt);
             }
@@ -287,15 +287,15 @@ namespace MivaFen.View.Wpf
 
         protected virtual void DisposeInternal(bool disposing)
         {
-            // m_AllowDiskAccess is set once here, so repeated Dispose calls do nothing more.
-            if (!m_AllowDiskAccess)
+            // m_Disposed is set once here, so repeated Dispose calls do nothing more.
+            if (!m_Disposed)
             {
                 if (m_Image != null)
                 {
                     m_Image = null;
                     m_Buffer = IntPtr.Zero;
                 }
-                m_AllowDiskAccess = true;
+                m_Disposed = true;
             }
         }
 
@@ -307,98 +307,98 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal bool HasCachedImage
+        internal bool IsPageTile
         {
             get
             {
-                return m_JpegAvailable;
+                return m_IsPageTile;
             }
         }
 
-        internal int PCResourceToImageHash
+        internal int Pass
         {
             get
             {
-                return m_LuminosityMask;
+                return m_Pass;
             }
             set
             {
-                m_LuminosityMask = value;
+                m_Pass = value;
             }
         }
 
-        internal long ImageHash
+        internal long Key
         {
             get
             {
-                return m_LookupTable;
+                return m_Key;
             }
         }
 
-        internal int IndexedImageID
+        internal int DocumentId
         {
             get
             {
                 // Each getter reverses one field of the packed key by shifting and masking with
                 // its width.
-                return (int)((m_LookupTable >> StrideMask) & IndexedImageIdMask);
+                return (int)((m_Key >> DocumentIdShift) & DocumentIdMask);
             }
         }
 
-        internal int ListCacheImage
+        internal int Layer
         {
             get
             {
-                return (int)((m_LookupTable >> FlipVerticallyMask) & FlipHorizontallyMask);
+                return (int)((m_Key >> LayerShift) & LayerMask);
             }
         }
 
-        internal int CacheImage
+        internal int Zoom
         {
             get
             {
-                return (int)((m_LookupTable >> PixelStrideMask) & RankMask);
+                return (int)((m_Key >> ZoomShift) & ZoomMask);
             }
         }
 
-        internal int FrameIndex
+        internal int ItemId
         {
             get
             {
-                return (int)((m_LookupTable >> DimensionMask) & PixelCountMask);
+                return (int)((m_Key >> ItemIdShift) & ItemIdMask);
             }
         }
 
-        internal int IndexedImageType
+        internal int Row
         {
             get
             {
-                return (int)((m_LookupTable >> HeightMask) & WidthMask);
+                return (int)((m_Key >> RowShift) & ByteMask);
             }
         }
 
-        internal int ImageType
+        internal int Column
         {
             get
             {
-                return (int)(m_LookupTable & WidthMask);
+                return (int)(m_Key & ByteMask);
             }
         }
 
-        internal int AngleIndex
+        internal int Left
         {
             get
             {
                 // Multiplies the low field by 512 to give an offset.
-                return ImageType * AngleMask;
+                return Column * TileSize;
             }
         }
 
-        internal int ImageTypeIndex
+        internal int Top
         {
             get
             {
-                return IndexedImageType * AngleMask;
+                return Row * TileSize;
             }
         }
 
@@ -406,7 +406,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return m_RequestHandle;
+                return m_Width;
             }
         }
 
@@ -414,19 +414,19 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return m_Trunk;
+                return m_Height;
             }
         }
 
-        internal bool LineAvailable
+        internal bool NeedsRendering
         {
             get
             {
-                return m_LineMask;
+                return m_NeedsRendering;
             }
             set
             {
-                m_LineMask = value;
+                m_NeedsRendering = value;
             }
         }
 
@@ -434,40 +434,40 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return m_Container;
+                return m_ImageData;
             }
             set
             {
-                m_Container = value;
+                m_ImageData = value;
             }
         }
 
-        internal bool AvailableDiskAccess
+        internal bool IsDisposed
         {
             get
             {
-                return m_AllowDiskAccess;
+                return m_Disposed;
             }
         }
 
-        internal bool PreviewNetwork
+        internal bool IsPending
         {
             get
             {
-                return m_PreviewNetwork;
+                return m_IsPending;
             }
             set
             {
-                m_PreviewNetwork = value;
+                m_IsPending = value;
             }
         }
 
-        internal void SetImageDataFrom(StubDesigner source)
+        internal void SetImageDataFrom(Tile source)
         {
-            m_LookupTable = source.ImageHash;
-            m_RequestHandle = source.ImageWidth;
-            m_Trunk = source.ImageHeight;
-            m_LuminosityMask = source.PCResourceToImageHash;
+            m_Key = source.Key;
+            m_Width = source.ImageWidth;
+            m_Height = source.ImageHeight;
+            m_Pass = source.Pass;
         }
 
         public void Dispose()

@@ -82,11 +82,11 @@ namespace MivaFen.View.Wpf
 		protected override void ResolveSolution()
 		{
 			// One dictionary per entry, sized from the owner's LayerCount.
-			nameSet = new Dictionary<long, StubDesigner>[userDataCollection.LayerCount];
+			nameSet = new Dictionary<long, Tile>[userDataCollection.LayerCount];
 
 			for (int i = 0; i < this.nameSet.Length; i++)
 			{
-				this.nameSet[i] = new Dictionary<long, StubDesigner>();
+				this.nameSet[i] = new Dictionary<long, Tile>();
 			}
 		}
 

@@ -201,15 +201,15 @@ namespace MivaFen.View.Wpf
         /// region belongs when its zoom matches zoom and its pass token equals Pass. An
         /// empty region list counts as all current.
         /// </summary>
-        internal override void OnTilesRendered(IEnumerable<StubDesigner> regions, bool isFinalPass, int layer, object source)
+        internal override void OnTilesRendered(IEnumerable<Tile> regions, bool isFinalPass, int layer, object source)
         {
             bool flag = true;
-            foreach (StubDesigner regionProcessingInfo in regions)
+            foreach (Tile regionProcessingInfo in regions)
             {
                 regionProcessingInfo.FreeImage();
-                if (regionProcessingInfo.CacheImage == this.zoom)
+                if (regionProcessingInfo.Zoom == this.zoom)
                 {
-                    if (regionProcessingInfo.PCResourceToImageHash == Pass)
+                    if (regionProcessingInfo.Pass == Pass)
                     {
                         continue;
                     }
@@ -282,7 +282,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
         {
-            Dictionary<long, StubDesigner> dictionary = new Dictionary<long, StubDesigner>();
+            Dictionary<long, Tile> dictionary = new Dictionary<long, Tile>();
             int num = (this.height + 512 - 1) / 512;
             int num2 = (this.width + 512 - 1) / 512;
             for (int i = 0; i < num; i++)
@@ -297,8 +297,8 @@ namespace MivaFen.View.Wpf
                     // in viewport coordinates against a clip rectangle that starts at 0,0.
                     if (base.Intersects(num3 + this.left, num4 + this.top, num5, num6, 0, 0, clipWidth, clipHeight))
                     {
-                        StubDesigner tileProcessingInfo = new StubDesigner(this, layer, zoom, i, j, num5, num6);
-                        dictionary.Add(tileProcessingInfo.ImageHash, tileProcessingInfo);
+                        Tile tileProcessingInfo = new Tile(this, layer, zoom, i, j, num5, num6);
+                        dictionary.Add(tileProcessingInfo.Key, tileProcessingInfo);
                     }
                 }
             }
@@ -310,13 +310,13 @@ namespace MivaFen.View.Wpf
             }
 
             double tileScale = this.visualPage.Page.UserUnit * this.viewer.ScaledZoom / 100.0 * this.viewer.ActiveDpi / 72.0;
-            // The tile manager returns the tiles it handled. Those without BuildRegistry set still
+            // The tile manager returns the tiles it handled. Those without NeedsRendering set still
             // need rendering and go to the visual.
-            Dictionary<long, StubDesigner> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).RequestTiles(this, dictionary, this.pendingTiles, 0, tileScale, tileScale);
-            List<StubDesigner> list = new List<StubDesigner>();
-            foreach (KeyValuePair<long, StubDesigner> current in dictionary2)
+            Dictionary<long, Tile> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).RequestTiles(this, dictionary, this.pendingTiles, 0, tileScale, tileScale);
+            List<Tile> list = new List<Tile>();
+            foreach (KeyValuePair<long, Tile> current in dictionary2)
             {
-                if (!current.Value.LineAvailable)
+                if (!current.Value.NeedsRendering)
                 {
                     list.Add(current.Value);
                 }
@@ -324,7 +324,7 @@ namespace MivaFen.View.Wpf
 
             if (this.view != null)
             {
-                this.view.EditCommand((IEnumerable<StubDesigner>)list);
+                this.view.EditCommand((IEnumerable<Tile>)list);
                 // If no requested tile was already built, the visual's completion step runs here.
                 if (list.Count == dictionary.Count)
                 {
@@ -413,7 +413,7 @@ namespace MivaFen.View.Wpf
         /// Forwards regions to the bitmap service while work is pending. Completion fires only once
         /// nothing is pending, this is the final pass, and rendering had been started.
         /// </summary>
-        protected override void CompleteTiles(IEnumerable<StubDesigner> regions, bool isFinalPass, int layer)
+        protected override void CompleteTiles(IEnumerable<Tile> regions, bool isFinalPass, int layer)
         {
             if (this.pendingTiles.BatchBuildMethod > 0)
             {

@@ -33,21 +33,21 @@ namespace MivaFen.View.Wpf
         /// Creates the set for a new key on demand; adding a value that is already stored changes
         /// nothing.
         /// </summary>
-        internal void GenerateIcon(StubDesigner message)
+        internal void GenerateIcon(Tile message)
         {
-            if (!m_bitmapPages.ContainsKey(message.ImageHash))
+            if (!m_bitmapPages.ContainsKey(message.Key))
             {
-                m_bitmapPages[message.ImageHash] = new System.Collections.Generic.HashSet<int>();
+                m_bitmapPages[message.Key] = new System.Collections.Generic.HashSet<int>();
             }
-            m_bitmapPages[message.ImageHash].Add(message.PCResourceToImageHash);
+            m_bitmapPages[message.Key].Add(message.Pass);
         }
 
-        internal bool AttachEmulator(StubDesigner message)
+        internal bool AttachEmulator(Tile message)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.ImageHash))
+            if (m_bitmapPages.ContainsKey(message.Key))
             {
-                result = m_bitmapPages[message.ImageHash].Contains(message.PCResourceToImageHash);
+                result = m_bitmapPages[message.Key].Contains(message.Pass);
             }
             return result;
         }
@@ -56,27 +56,27 @@ namespace MivaFen.View.Wpf
         /// Returns true only if the value was present. Removing the last value of a key also
         /// removes the key, so BatchBuildMethod never counts empty sets.
         /// </summary>
-        internal bool LoadDisk(StubDesigner message)
+        internal bool LoadDisk(Tile message)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.ImageHash))
+            if (m_bitmapPages.ContainsKey(message.Key))
             {
-                HashSet<int> set = m_bitmapPages[message.ImageHash];
-                if (set.Contains(message.PCResourceToImageHash))
+                HashSet<int> set = m_bitmapPages[message.Key];
+                if (set.Contains(message.Pass))
                 {
-                    result = set.Remove(message.PCResourceToImageHash);
+                    result = set.Remove(message.Pass);
                     if (set.Count == 0)
                     {
-                        m_bitmapPages.Remove(message.ImageHash);
+                        m_bitmapPages.Remove(message.Key);
                     }
                 }
             }
             return result;
         }
 
-        internal void LoadDisk(IEnumerable<StubDesigner> messages)
+        internal void LoadDisk(IEnumerable<Tile> messages)
         {
-            foreach (StubDesigner message in messages)
+            foreach (Tile message in messages)
             {
                 this.LoadDisk(message);
             }

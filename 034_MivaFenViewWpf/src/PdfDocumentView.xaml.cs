@@ -539,14 +539,14 @@ namespace MivaFen.View.Wpf
     }
     internal class TreeNodeContext : Image
     {
-        private StubDesigner content;
-        internal TreeNodeContext(StubDesigner content)
+        private Tile content;
+        internal TreeNodeContext(Tile content)
         {
             this.content = content;
             Width = content.ImageWidth;
             Height = content.ImageHeight;
         }
-        internal StubDesigner BatchBuildMethod
+        internal Tile BatchBuildMethod
         {
             get
             {

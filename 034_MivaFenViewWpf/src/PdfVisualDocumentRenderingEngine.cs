@@ -60,19 +60,19 @@ namespace MivaFen.View.Wpf
         /// Returns tiles whose content is already valid straight away. Tiles still needing content
         /// are grouped into one task covering their combined pixel bounds.
         /// </summary>
-        internal Dictionary<long, StubDesigner> RequestTiles(TiledItem source, Dictionary<long, StubDesigner> tiles, BitmapService bitmaps, int layer, double scaleX, double scaleY)
+        internal Dictionary<long, Tile> RequestTiles(TiledItem source, Dictionary<long, Tile> tiles, BitmapService bitmaps, int layer, double scaleX, double scaleY)
         {
-            Dictionary<long, StubDesigner> result = new Dictionary<long, StubDesigner>();
+            Dictionary<long, Tile> result = new Dictionary<long, Tile>();
 
-            List<StubDesigner> missingItems = new List<StubDesigner>();
+            List<Tile> missingItems = new List<Tile>();
 
             foreach (var tile in tiles)
             {
-                StubDesigner item = this.cache.Acquire(tile.Value);
+                Tile item = this.cache.Acquire(tile.Value);
 
-                // A tile with BuildRegistry false needs no rendering and is returned under the
+                // A tile with NeedsRendering false needs no rendering and is returned under the
                 // caller's key.
-                if (item.LineAvailable == false)
+                if (item.NeedsRendering == false)
                 {
                     result.Add(tile.Key, item);
                     continue;
@@ -85,9 +85,9 @@ namespace MivaFen.View.Wpf
                     bitmaps.GenerateIcon(item);
                 }
 
-                // Tiles that need rendering are keyed by their own EditCommand, which may differ
+                // Tiles that need rendering are keyed by their own Key, which may differ
                 // from the request key.
-                result.Add(item.ImageHash, item);
+                result.Add(item.Key, item);
             }
 
             if (missingItems.Count > 0)
@@ -146,7 +146,7 @@ namespace MivaFen.View.Wpf
         }
 
         /// <summary>
-        /// Runs on the UI context. Tiles not marked TestDisk go back into the cache without being
+        /// Runs on the UI context. Tiles not marked IsDisposed go back into the cache without being
         /// disposed.
         /// </summary>
         private void OnTaskDiscarded(object state)
@@ -156,9 +156,9 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in task.Items)
             {
-                item.PreviewNetwork = false;
+                item.IsPending = false;
 
-                if (item.AvailableDiskAccess)
+                if (item.IsDisposed)
                 {
                     item.Dispose();
                     continue;
@@ -179,10 +179,10 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in task.Items)
             {
-                item.LineAvailable = false;
-                item.PreviewNetwork = false;
+                item.NeedsRendering = false;
+                item.IsPending = false;
 
-                if (item.AvailableDiskAccess)
+                if (item.IsDisposed)
                 {
                     item.Dispose();
                 }
@@ -212,19 +212,19 @@ namespace MivaFen.View.Wpf
         /// Returns {minColumn, minRow, maxColumn, maxRow}, where the max values are exclusive
         /// edges. For example, tiles at (0,0,256,256) and (256,0,256,256) give {0,0,512,256}.
         /// </summary>
-        private int[] ComputeBounds(List<StubDesigner> items)
+        private int[] ComputeBounds(List<Tile> items)
         {
             int minColumn = int.MaxValue;
             int minRow = int.MaxValue;
             int maxColumn = int.MinValue;
             int maxRow = int.MinValue;
 
-            foreach (StubDesigner source in items)
+            foreach (Tile source in items)
             {
-                StubDesigner item = source;
+                Tile item = source;
 
-                int column = item.AngleIndex;
-                int row = item.ImageTypeIndex;
+                int column = item.Left;
+                int row = item.Top;
                 int width = item.ImageWidth;
                 int height = item.ImageHeight;
 
@@ -285,7 +285,7 @@ namespace MivaFen.View.Wpf
     }
 
     /// <summary>
-    /// Least-recently-used tile store keyed by EditCommand, evicting the entries with the oldest
+    /// Least-recently-used tile store keyed by Key, evicting the entries with the oldest
     /// access ticks once Capacity is exceeded.
     /// </summary>
     internal class TileCache : IDisposable
@@ -294,10 +294,10 @@ namespace MivaFen.View.Wpf
 
         class CacheEntry
         {
-            internal StubDesigner item = null;
+            internal Tile item = null;
             internal long lastAccessTicks;
 
-            internal CacheEntry(StubDesigner item)
+            internal CacheEntry(Tile item)
             {
                 this.item = item;
             }
@@ -334,18 +334,18 @@ namespace MivaFen.View.Wpf
             get { return entries.Count; }
         }
 
-        internal void AddRange(List<StubDesigner> items)
+        internal void AddRange(List<Tile> items)
         {
-            foreach (StubDesigner item in items)
+            foreach (Tile item in items)
             {
                 this.Add(item);
             }
         }
 
-        internal void Add(StubDesigner item)
+        internal void Add(Tile item)
         {
-            // Tiles still owned by a pending task, or marked TestDisk, are never cached.
-            if (item.PreviewNetwork || item.AvailableDiskAccess)
+            // Tiles still owned by a pending task, or marked IsDisposed, are never cached.
+            if (item.IsPending || item.IsDisposed)
             {
                 return;
             }
@@ -353,12 +353,12 @@ namespace MivaFen.View.Wpf
             CacheEntry buildingItem = new CacheEntry(item);
             buildingItem.lastAccessTicks = DateTime.Now.Ticks;
             CacheEntry previous;
-            if (entries.TryGetValue(item.ImageHash, out previous) && !object.ReferenceEquals(previous.item, item))
+            if (entries.TryGetValue(item.Key, out previous) && !object.ReferenceEquals(previous.item, item))
             {
                 previous.item.Dispose();
             }
 
-            entries[item.ImageHash] = buildingItem;
+            entries[item.Key] = buildingItem;
 
             if (entries.Count > this.capacity)
             {
@@ -391,25 +391,25 @@ namespace MivaFen.View.Wpf
         }
 
         /// <summary>
-        /// A cached tile matching on DisconnectNetwork is taken out of the cache and returned as it
+        /// A cached tile matching on Pass is taken out of the cache and returned as it
         /// is. Otherwise, when the cache is full, the least-matching old entry is reused for the
         /// new tile and marked for rendering.
         /// </summary>
-        internal StubDesigner Acquire(StubDesigner item)
+        internal Tile Acquire(Tile item)
         {
-            StubDesigner result = null;
+            Tile result = null;
             var mustRemoveItem = false;
 
-            if (entries.ContainsKey(item.ImageHash))
+            if (entries.ContainsKey(item.Key))
             {
-                entries[item.ImageHash].lastAccessTicks = DateTime.Now.Ticks;
-                result = entries[item.ImageHash].item;
-                mustRemoveItem = result.PCResourceToImageHash == item.PCResourceToImageHash;
+                entries[item.Key].lastAccessTicks = DateTime.Now.Ticks;
+                result = entries[item.Key].item;
+                mustRemoveItem = result.Pass == item.Pass;
             }
 
             if (mustRemoveItem)
             {
-                entries.Remove(item.ImageHash);
+                entries.Remove(item.Key);
             }
             else
             {
@@ -425,13 +425,13 @@ namespace MivaFen.View.Wpf
                 }
                 else
                 {
-                    entries.Remove(result.ImageHash);
+                    entries.Remove(result.Key);
                     result.SetImageDataFrom(item);
-                    result.ApplyImage(result.AvailableImage, !item.HasCachedImage);
+                    result.ApplyImage(result.Image, !item.IsPageTile);
                 }
 
-                result.LineAvailable = true;
-                result.PreviewNetwork = true;
+                result.NeedsRendering = true;
+                result.IsPending = true;
             }
 
             return result;
@@ -444,9 +444,9 @@ namespace MivaFen.View.Wpf
         {
             foreach (var entry in entries)
             {
-                if (entry.Value.item.FrameIndex == id)
+                if (entry.Value.item.ItemId == id)
                 {
-                    entry.Value.item.LineAvailable = true;
+                    entry.Value.item.NeedsRendering = true;
                 }
             }
         }
@@ -538,8 +538,8 @@ namespace MivaFen.View.Wpf
 
             // Only the newest document and zoom are kept. PrepareTask compares each task against
             // viewState, so stale tasks are discarded.
-            this.lastDocumentId = task.Items[0].IndexedImageID;
-            this.lastZoom = task.Items[0].CacheImage;
+            this.lastDocumentId = task.Items[0].DocumentId;
+            this.lastZoom = task.Items[0].Zoom;
             this.tasks.Enqueue(task);
             this.isBusy = true;
             this.taskSignal.Release();
@@ -659,7 +659,7 @@ namespace MivaFen.View.Wpf
 
             if (task.Items.Count > 0)
             {
-                if (task.Items[0].IndexedImageID != viewState.LoadDisk || task.Items[0].CacheImage != viewState.ConnectPath)
+                if (task.Items[0].DocumentId != viewState.LoadDisk || task.Items[0].Zoom != viewState.ConnectPath)
                 {
                     task.SyncContext.Post(this.TaskDiscarded, task);
                     return false;
@@ -681,7 +681,7 @@ namespace MivaFen.View.Wpf
 
                 for (int i = 0; i < task.Items.Count; i++)
                 {
-                    if (!task.Items[i].HasActiveImage)
+                    if (!task.Items[i].HasImage)
                     {
                         task.Items[i].AddImage(!task.Source.IsPage, density, task.Logger);
                     }
@@ -695,7 +695,7 @@ namespace MivaFen.View.Wpf
             return rerender;
         }
 
-        private void CopyPixels(int[] pixels, List<StubDesigner> items, int[] bounds, bool completed)
+        private void CopyPixels(int[] pixels, List<Tile> items, int[] bounds, bool completed)
         {
             int x0 = bounds[0];
             int y0 = bounds[1];
@@ -704,15 +704,15 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in items)
             {
-                int column = item.AngleIndex;
-                int row = item.ImageTypeIndex;
+                int column = item.Left;
+                int row = item.Top;
 
-                if (item.HasActiveImage)
+                if (item.HasImage)
                 {
                     item.CopyImageData(pixels, column - x0, row - y0, stride);
                 }
 
-                item.LineAvailable = !completed;
+                item.NeedsRendering = !completed;
             }
         }
     }
@@ -723,7 +723,7 @@ namespace MivaFen.View.Wpf
         private WindowSettings logger;
         private TiledItem source;
         private SynchronizationContext syncContext;
-        private List<StubDesigner> items;
+        private List<Tile> items;
         private uint id;
         private int[] bounds;
         private PageRenderData renderArgs;
@@ -735,7 +735,7 @@ namespace MivaFen.View.Wpf
         private double scaleY;
         #endregion local members
 
-        internal RenderingTask(SynchronizationContext syncContext, TiledItem source, List<StubDesigner> items, int[] bounds, double scaleX, double scaleY, PageRenderData renderArgs, PdfRenderList renderList, int[] pixels)
+        internal RenderingTask(SynchronizationContext syncContext, TiledItem source, List<Tile> items, int[] bounds, double scaleX, double scaleY, PageRenderData renderArgs, PdfRenderList renderList, int[] pixels)
         {
             this.syncContext = syncContext;
             this.source = source;
@@ -764,7 +764,7 @@ namespace MivaFen.View.Wpf
             get { return this.syncContext; }
         }
 
-        internal List<StubDesigner> Items
+        internal List<Tile> Items
         {
             get { return this.items; }
         }

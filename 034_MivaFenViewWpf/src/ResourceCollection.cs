@@ -18,7 +18,7 @@ namespace MivaFen.View.Wpf
     internal class ResourceCollection : Canvas
     {
         protected Dictionary<long, TreeNodeContext> currentKeywords;
-        protected Dictionary<long, StubDesigner>[] nameSet;
+        protected Dictionary<long, Tile>[] nameSet;
         protected TiledItem userDataCollection;
 
         internal ResourceCollection(TiledItem page)
@@ -48,7 +48,7 @@ namespace MivaFen.View.Wpf
             }
         }
         /// <summary>
-        /// True when no tile in the current level's set reports BuildRegistry. An empty set gives
+        /// True when no tile in the current level's set reports NeedsRendering. An empty set gives
         /// true.
         /// </summary>
         internal bool HideVector
@@ -57,9 +57,9 @@ namespace MivaFen.View.Wpf
             {
                 bool result = true;
                 int index = UnregisterTreeNode();
-                foreach (KeyValuePair<long, StubDesigner> entry in nameSet[index])
+                foreach (KeyValuePair<long, Tile> entry in nameSet[index])
                 {
-                    result = result && !entry.Value.LineAvailable;
+                    result = result && !entry.Value.NeedsRendering;
                 }
                 return result;
             }
@@ -71,8 +71,8 @@ namespace MivaFen.View.Wpf
 
         protected virtual void ResolveSolution()
         {
-            nameSet = new Dictionary<long, StubDesigner>[1];
-            nameSet[0] = new Dictionary<long, StubDesigner>();
+            nameSet = new Dictionary<long, Tile>[1];
+            nameSet[0] = new Dictionary<long, Tile>();
         }
 
         internal virtual int UnregisterTreeNode()
@@ -84,7 +84,7 @@ namespace MivaFen.View.Wpf
         {
         }
 
-        internal virtual void EditCommand(IEnumerable<StubDesigner> tiles)
+        internal virtual void EditCommand(IEnumerable<Tile> tiles)
         {
             EditCommand(this, tiles, 0);
         }
@@ -94,32 +94,32 @@ namespace MivaFen.View.Wpf
         /// stack duplicates. New tiles sit at column and row times 512 units scaled to screen DPI,
         /// and are inserted in order from insertIndex.
         /// </summary>
-        internal void EditCommand(Canvas canvas, IEnumerable<StubDesigner> tiles, int insertIndex)
+        internal void EditCommand(Canvas canvas, IEnumerable<Tile> tiles, int insertIndex)
         {
             int tileSize = userDataCollection.Viewer.AdjustSizeWithScreenDpi(512d);
-            foreach (StubDesigner tile in tiles)
+            foreach (Tile tile in tiles)
             {
-                if (currentKeywords.ContainsKey(tile.ImageHash))
+                if (currentKeywords.ContainsKey(tile.Key))
                 {
-                    currentKeywords[tile.ImageHash].Source = tile.AvailableImage;
+                    currentKeywords[tile.Key].Source = tile.Image;
                 }
                 else
                 {
                     TreeNodeContext tileImage = new TreeNodeContext(tile);
                     tileImage.SnapsToDevicePixels = true;
-                    tileImage.Source = tile.AvailableImage;
-                    tileImage.Width = tile.AvailableImage.Width;
-                    tileImage.Height = tile.AvailableImage.Height;
-                    SetLeft(tileImage, (double)(tile.ImageType * tileSize));
-                    SetTop(tileImage, (double)(tile.IndexedImageType * tileSize));
+                    tileImage.Source = tile.Image;
+                    tileImage.Width = tile.Image.Width;
+                    tileImage.Height = tile.Image.Height;
+                    SetLeft(tileImage, (double)(tile.Column * tileSize));
+                    SetTop(tileImage, (double)(tile.Row * tileSize));
                     canvas.Children.Insert(insertIndex, tileImage);
                     insertIndex++;
-                    currentKeywords[tile.ImageHash] = tileImage;
+                    currentKeywords[tile.Key] = tileImage;
                 }
             }
         }
 
-        internal virtual void AddBookmark(Dictionary<long, StubDesigner> tiles)
+        internal virtual void AddBookmark(Dictionary<long, Tile> tiles)
         {
             AddBookmark(this, tiles);
         }
@@ -129,12 +129,12 @@ namespace MivaFen.View.Wpf
         /// tiles of zoom 0 are dropped. A copy is iterated because entries are removed from the map
         /// during the loop.
         /// </summary>
-        internal void AddBookmark(Canvas canvas, Dictionary<long, StubDesigner> tiles)
+        internal void AddBookmark(Canvas canvas, Dictionary<long, Tile> tiles)
         {
             int zoom = 0;
-            foreach (StubDesigner tile in tiles.Values)
+            foreach (Tile tile in tiles.Values)
             {
-                zoom = tile.CacheImage;
+                zoom = tile.Zoom;
                 break;
             }
             Dictionary<long, TreeNodeContext> snapshot = new Dictionary<long, TreeNodeContext>(currentKeywords);
@@ -142,7 +142,7 @@ namespace MivaFen.View.Wpf
             {
                 if (!tiles.ContainsKey(entry.Key))
                 {
-                    if (entry.Value.BatchBuildMethod.CacheImage == zoom)
+                    if (entry.Value.BatchBuildMethod.Zoom == zoom)
                     {
                         canvas.Children.Remove(entry.Value);
                         currentKeywords.Remove(entry.Key);
@@ -151,7 +151,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal virtual void ListActivator(Dictionary<long, StubDesigner> tiles)
+        internal virtual void ListActivator(Dictionary<long, Tile> tiles)
         {
             ListActivator(this, tiles);
         }
@@ -159,7 +159,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Removes from the request the tiles already shown, so only missing tiles get rendered.
         /// </summary>
-        internal void ListActivator(Canvas canvas, Dictionary<long, StubDesigner> tiles)
+        internal void ListActivator(Canvas canvas, Dictionary<long, Tile> tiles)
         {
             foreach (KeyValuePair<long, TreeNodeContext> entry in currentKeywords)
             {
@@ -219,11 +219,11 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.Zoom)
+                    if (tileImage.BatchBuildMethod.Zoom != userDataCollection.Zoom)
                     {
-                        double scale = (double)userDataCollection.Zoom / (double)tileImage.BatchBuildMethod.CacheImage;
-                        SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.AngleIndex * scale) + 1));
-                        SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.ImageTypeIndex * scale) + 1));
+                        double scale = (double)userDataCollection.Zoom / (double)tileImage.BatchBuildMethod.Zoom;
+                        SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.Left * scale) + 1));
+                        SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.Top * scale) + 1));
                         tileImage.RenderTransform = new ScaleTransform(scale, scale);
                     }
                 }
@@ -247,9 +247,9 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.Zoom)
+                    if (tileImage.BatchBuildMethod.Zoom != userDataCollection.Zoom)
                     {
-                        currentKeywords.Remove(tileImage.BatchBuildMethod.ImageHash);
+                        currentKeywords.Remove(tileImage.BatchBuildMethod.Key);
                         ((PdfVisualDocumentRenderingEngine)userDataCollection.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }

@@ -190,7 +190,7 @@ namespace MivaFen.View.Wpf
 			return this.Intersects(this.windowHandle.Left + this.left, this.windowHandle.Top + this.top, this.width, this.height, 0, 0, clipWidth, clipHeight);
 		}
 
-		internal override void OnTilesRendered(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer, object source)
+		internal override void OnTilesRendered(IEnumerable<Tile> tiles, bool isFinalPass, int layer, object source)
 		{
 			if (isFinalPass)
 			{
@@ -203,7 +203,7 @@ namespace MivaFen.View.Wpf
 			{
 				if(this.windowHandle != null)
 				{
-					foreach (StubDesigner text in tiles)
+					foreach (Tile text in tiles)
 					{
 						text.FreeImage();
                     }
@@ -215,7 +215,7 @@ namespace MivaFen.View.Wpf
                 }
 				else
 				{
-					foreach (StubDesigner item in tiles)
+					foreach (Tile item in tiles)
 					{
                         item.Dispose();
                     }
@@ -223,7 +223,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		protected virtual void JoinStore(IEnumerable<StubDesigner> source)
+		protected virtual void JoinStore(IEnumerable<Tile> source)
 		{
 		}
 
@@ -280,7 +280,7 @@ namespace MivaFen.View.Wpf
 		internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
 		{
 			AssemblyContext showOptions = this.windowHandle.Viewer;
-			var tiles = new Dictionary<long, StubDesigner>();
+			var tiles = new Dictionary<long, Tile>();
 			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
 			// of 512, 512 and 76.
 			int tilesY = (this.height + 512 - 1) / 512;
@@ -297,8 +297,8 @@ namespace MivaFen.View.Wpf
 					int tileHeight = Math.Min(this.height - sizeY, 512);
 					if (this.Intersects(this.windowHandle.Left + this.left + sizeX, this.windowHandle.Top + this.top + sizeY, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
 					{
-						var tile = new StubDesigner(this, layer, zoom, y, x, tileWidth, tileHeight);
-						tiles.Add(tile.ImageHash, tile);
+						var tile = new Tile(this, layer, zoom, y, x, tileWidth, tileHeight);
+						tiles.Add(tile.Key, tile);
 					}
 				}
 			}
@@ -316,10 +316,10 @@ namespace MivaFen.View.Wpf
 			double scaleX = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			double scaleY = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.pendingTiles, layer, scaleX, scaleY);
-			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
-			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
+			List<Tile> unresolvedTiles = new List<Tile>();
+			foreach (KeyValuePair<long, Tile> r in resolvedTiles)
 			{
-				if (!r.Value.LineAvailable)
+				if (!r.Value.NeedsRendering)
 				{
 					unresolvedTiles.Add(r.Value);
 				}
@@ -340,12 +340,12 @@ namespace MivaFen.View.Wpf
 			this.pendingTiles.ConnectPath(layer);
 		}
 
-		internal override bool IsTileVisible(StubDesigner tile, int clipWidth, int clipHeight)
+		internal override bool IsTileVisible(Tile tile, int clipWidth, int clipHeight)
 		{
-			return this.Intersects(tile.AngleIndex + this.left + this.windowHandle.Left, tile.ImageTypeIndex + this.top + this.windowHandle.Top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
+			return this.Intersects(tile.Left + this.left + this.windowHandle.Left, tile.Top + this.top + this.windowHandle.Top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
 		}
 
-		protected override void CompleteTiles(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer)
+		protected override void CompleteTiles(IEnumerable<Tile> tiles, bool isFinalPass, int layer)
 		{
 			// Tiles are handed on only while the generator has pending work. With none left, the
 			// overlay is detached.

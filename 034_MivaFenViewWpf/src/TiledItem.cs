@@ -202,19 +202,19 @@ namespace MivaFen.View.Wpf
             return this.Intersects(this.left, this.top, this.width, this.height, 0, 0, clipWidth, clipHeight);
         }
 
-        internal virtual void OnTilesRendered(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer, object source)
+        internal virtual void OnTilesRendered(IEnumerable<Tile> tiles, bool isFinalPass, int layer, object source)
         {
         }
 
         /// <summary>
         /// Marks the tiles as built before running a non-final completion step.
         /// </summary>
-        internal void OnTilesDiscarded(List<StubDesigner> tiles, int layer)
+        internal void OnTilesDiscarded(List<Tile> tiles, int layer)
         {
             int num = 0;
             while (num < tiles.Count)
             {
-                tiles[num].LineAvailable = true;
+                tiles[num].NeedsRendering = true;
                 num++;
             }
 
@@ -234,9 +234,9 @@ namespace MivaFen.View.Wpf
             this.pendingTiles.ConnectPath(layer);
         }
 
-        internal virtual bool IsTileVisible(StubDesigner tile, int clipWidth, int clipHeight)
+        internal virtual bool IsTileVisible(Tile tile, int clipWidth, int clipHeight)
         {
-            return this.Intersects(tile.AngleIndex + this.left, tile.ImageTypeIndex + this.top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
+            return this.Intersects(tile.Left + this.left, tile.Top + this.top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace MivaFen.View.Wpf
         #endregion Internal methods
 
         #region Protected methods
-        protected virtual void CompleteTiles(IEnumerable<StubDesigner> tiles, bool isFinalPass, int layer)
+        protected virtual void CompleteTiles(IEnumerable<Tile> tiles, bool isFinalPass, int layer)
         {
         }
         #endregion Protected methods

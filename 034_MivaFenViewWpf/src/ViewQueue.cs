@@ -212,12 +212,12 @@ namespace MivaFen.View.Wpf
             userDataCollection.RequestTiles(0, column, row, zoom);
         }
 
-        internal override void EditCommand(IEnumerable<StubDesigner> tiles)
+        internal override void EditCommand(IEnumerable<Tile> tiles)
         {
             EditCommand(pageCanvas, tiles, 0);
         }
 
-        internal override void AddBookmark(Dictionary<long, StubDesigner> tiles)
+        internal override void AddBookmark(Dictionary<long, Tile> tiles)
         {
             AddBookmark(pageCanvas, tiles);
         }
@@ -260,7 +260,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void ListActivator(Dictionary<long, StubDesigner> tiles)
+        internal override void ListActivator(Dictionary<long, Tile> tiles)
         {
             ListActivator(pageCanvas, tiles);
         }

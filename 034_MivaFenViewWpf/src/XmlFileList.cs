@@ -17,15 +17,15 @@ namespace MivaFen.View.Wpf
             return 0;
         }
 
-        protected override void JoinStore(IEnumerable<StubDesigner> param)
+        protected override void JoinStore(IEnumerable<Tile> param)
         {
             // Only highlight markups are changed, and other markup types keep their values.
             if (((PdfTextMarkupAnnotation)currentKeywords.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
             {
-                foreach (StubDesigner paint in param)
+                foreach (Tile paint in param)
                 {
                     int tolerance = paint.ImageWidth;
-                    int[] originalBounds = paint.AvailableImage.ConnectPath;
+                    int[] originalBounds = paint.Image.ConnectPath;
                     for (int i = 0; i < originalBounds.Length; i++)
                     {
                         // Sets the alpha of each entry that is not fully transparent to 0x40 in place in the
