@@ -3,16 +3,16 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class AddinLoader : ResourceTable
+    internal class AddinLoader : AnnotationElement
     {
         internal AddinLoader(PdfVisualSquareAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
             // Returns 0xff while unlocked and 0 while locked.
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }

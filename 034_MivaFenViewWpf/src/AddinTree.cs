@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class AddinTree : ResourceTable
+    internal class AddinTree : AnnotationElement
     {
         internal AddinTree(PdfVisualPolylineAnnotation square, PageContainer page) : base(square, page)
         {
@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Always 0, whether the annotation is locked or not.
         /// </summary>
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
             return 0;
         }

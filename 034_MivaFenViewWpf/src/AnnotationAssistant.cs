@@ -8,14 +8,14 @@ namespace MivaFen.View.Wpf
     internal class AnnotationAssistant : InteractionAssistant
     {
         protected PathVisualAppearance m_Appearance;
-        protected ResourceTable m_ActiveAnnotation;
+        protected AnnotationElement m_ActiveAnnotation;
 
         internal AnnotationAssistant(PdfDocumentView view)
             : base(view)
         {
         }
 
-        internal ResourceTable ActiveAnnotation
+        internal AnnotationElement ActiveAnnotation
         {
             get
             {

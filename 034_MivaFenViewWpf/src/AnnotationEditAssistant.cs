@@ -20,18 +20,18 @@ namespace MivaFen.View.Wpf
 
 		private bool formDesignerMode;
 
-		private List<ResourceTable> selectedAnnotations;
+		private List<AnnotationElement> selectedAnnotations;
 
 		private double moveOffsetX;
 		private double moveOffsetY;
 		private PdfVisualRectangle resizeStartLocation;
-		private Dictionary<ResourceTable, PdfVisualRectangle> moveStartLocations;
-		private Dictionary<ResourceTable, PdfVisualRectangle> resizeStartLocations;
+		private Dictionary<AnnotationElement, PdfVisualRectangle> moveStartLocations;
+		private Dictionary<AnnotationElement, PdfVisualRectangle> resizeStartLocations;
 
 		internal AnnotationEditAssistant(PdfDocumentView documentView, bool designerMode)
 			: base(documentView)
 		{
-			selectedAnnotations = new List<ResourceTable>();
+			selectedAnnotations = new List<AnnotationElement>();
 			selectionRectangle = new RectangleSelectionAssistant(documentView, documentView.AnnotationSelectionRectangleAppearance, false);
 			selectionRectangle.ExtractTextOnMouse = false;
 			moveOffsetX = 0;
@@ -49,14 +49,14 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
+					AnnotationElement resource = eresource.Key;
 					// Index 0 of the per-item flags is the horizontal permission and index 1 the
 					// vertical one, as set in CleanConfig and PrepareResize.
-					if (((bool[])resource.DisableXmlFile)[0])
+					if (((bool[])resource.AllowedDirections)[0])
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Left = left;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				// Dropping the snapshot makes the next move or alignment ask the event handlers
@@ -72,14 +72,14 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if (((bool[])resource.DisableXmlFile)[0])
+					AnnotationElement resource = eresource.Key;
+					if (((bool[])resource.AllowedDirections)[0])
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						// Centre alignment: the left edge is set to the centre line minus half the
 						// item's own width, so items of different widths share one centre line.
 						location.Left = center - location.Width / 2;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				moveStartLocations.Clear();
@@ -93,13 +93,13 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if (((bool[])resource.DisableXmlFile)[0])
+					AnnotationElement resource = eresource.Key;
+					if (((bool[])resource.AllowedDirections)[0])
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						// Right alignment puts each item's right edge on the given line.
 						location.Left = right - location.Width;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				moveStartLocations.Clear();
@@ -113,12 +113,12 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if (((bool[])resource.DisableXmlFile)[1])
+					AnnotationElement resource = eresource.Key;
+					if (((bool[])resource.AllowedDirections)[1])
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Top = top;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				moveStartLocations.Clear();
@@ -132,14 +132,14 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						// Vertical middle alignment: the top is set to the middle line minus half
 						// the item's height.
 						location.Top = middle - location.Height / 2;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				moveStartLocations.Clear();
@@ -153,12 +153,12 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Top = bottom - location.Height;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				moveStartLocations.Clear();
@@ -176,16 +176,16 @@ namespace MivaFen.View.Wpf
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
 						if (lXSelectionRect == null)
 						{
-							lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+							lXSelectionRect = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						}
 						else
 						{
-							lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+							lXSelectionRect.Union(resource.VisualAnnotation.VisualRectangle);
 						}
 					}
 				}
@@ -197,14 +197,14 @@ namespace MivaFen.View.Wpf
 
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						// Each item keeps its offset from the union's top; only the block as a
 						// whole is shifted.
 						location.Top = lXTop + (location.Top - lXSelectionRect.Top);
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 
@@ -223,16 +223,16 @@ namespace MivaFen.View.Wpf
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(0))
 					{
 						if (lXSelectionRect == null)
 						{
-							lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+							lXSelectionRect = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						}
 						else
 						{
-							lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+							lXSelectionRect.Union(resource.VisualAnnotation.VisualRectangle);
 						}
 					}
 				}
@@ -241,14 +241,14 @@ namespace MivaFen.View.Wpf
 
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(0))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						// Each item keeps its offset from the union's left edge, so the group
 						// moves as one piece.
 						location.Left = lXLeft + (location.Left - lXSelectionRect.Left);
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 
@@ -269,21 +269,21 @@ namespace MivaFen.View.Wpf
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					bool[] lXAxises = (bool[])resource.DisableXmlFile;
+					AnnotationElement resource = eresource.Key;
+					bool[] lXAxises = (bool[])resource.AllowedDirections;
 					// Only items that may move on both axes take part; an item locked on either
 					// axis is left out of the union and is not moved.
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					if ((bool)((Array)resource.AllowedDirections).GetValue(0))
 					{
-						if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+						if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 						{
 							if (lXSelectionRect == null)
 							{
-								lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+								lXSelectionRect = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 							}
 							else
 							{
-								lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+								lXSelectionRect.Union(resource.VisualAnnotation.VisualRectangle);
 							}
 						}
 					}
@@ -294,14 +294,14 @@ namespace MivaFen.View.Wpf
 
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					bool[] lXAxises = (bool[])resource.DisableXmlFile;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(0) && (bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					bool[] lXAxises = (bool[])resource.AllowedDirections;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(0) && (bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Left = lXLeft + (location.Left - lXSelectionRect.Left);
 						location.Top = lXTop + (location.Top - lXSelectionRect.Top);
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 
@@ -315,12 +315,12 @@ namespace MivaFen.View.Wpf
 			if (CleanConfig(new Point()))
 			{
 				double lXTotalHeight = 0;
-				List<ResourceTable> lXAnnotations = new List<ResourceTable>();
+				List<AnnotationElement> lXAnnotations = new List<AnnotationElement>();
 
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
 						lXAnnotations.Add(resource);
 						// Heights come from the recorded start rectangles, while the span below is
@@ -336,8 +336,8 @@ namespace MivaFen.View.Wpf
 				{
 					lXAnnotations.Sort(new TopComparer());
 
-					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].GenerateQueue.VisualRectangle;
-					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].GenerateQueue.VisualRectangle;
+					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].VisualAnnotation.VisualRectangle;
+					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].VisualAnnotation.VisualRectangle;
 
 					// Even spacing: the span from the first item's top to the last item's bottom,
 					// minus the summed heights, split over count-1 gaps. Example: tops 0, 30 and
@@ -352,9 +352,9 @@ namespace MivaFen.View.Wpf
 					// edge.
 					for (int i = 1; i < lXAnnotations.Count; i++)
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].VisualAnnotation.VisualRectangle);
 						location.Top = lXTop;
-						lXAnnotations[i].GenerateQueue.VisualRectangle = location;
+						lXAnnotations[i].VisualAnnotation.VisualRectangle = location;
 						// The next top uses the height of the rectangle just placed, so items keep
 						// their own heights.
 						lXTop += location.Height + lXSpace;
@@ -372,12 +372,12 @@ namespace MivaFen.View.Wpf
 			{
 				double lXTotalWidth = 0;
 
-				List<ResourceTable> lXAnnotations = new List<ResourceTable>();
+				List<AnnotationElement> lXAnnotations = new List<AnnotationElement>();
 
 				foreach (var eresource in moveStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(0))
 					{
 						lXAnnotations.Add(resource);
 						lXTotalWidth += eresource.Value.Width;
@@ -388,8 +388,8 @@ namespace MivaFen.View.Wpf
 				{
 					lXAnnotations.Sort(new LeftComparer());
 
-					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].GenerateQueue.VisualRectangle;
-					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].GenerateQueue.VisualRectangle;
+					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].VisualAnnotation.VisualRectangle;
+					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].VisualAnnotation.VisualRectangle;
 
 					// Same rule as the vertical spread, applied to widths. Example: lefts 0, 50
 					// and 200, widths 20, 20 and 20, total width 60; span 220 - 60 = 160, gap 80,
@@ -399,9 +399,9 @@ namespace MivaFen.View.Wpf
 
 					for (int i = 1; i < lXAnnotations.Count; i++)
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].VisualAnnotation.VisualRectangle);
 						location.Left = lXLeft;
-						lXAnnotations[i].GenerateQueue.VisualRectangle = location;
+						lXAnnotations[i].VisualAnnotation.VisualRectangle = location;
 						lXLeft += location.Width + lXSpace;
 					}
 				}
@@ -419,12 +419,12 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var 	eresource in 	resizeStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if (((bool[])resource.DisableXmlFile)[0])
+					AnnotationElement resource = eresource.Key;
+					if (((bool[])resource.AllowedDirections)[0])
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Width = width;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				resizeStartLocations.Clear();
@@ -438,12 +438,12 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in resizeStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
-					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					AnnotationElement resource = eresource.Key;
+					if ((bool)((Array)resource.AllowedDirections).GetValue(1))
 					{
-						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 						location.Height = height;
-						resource.GenerateQueue.VisualRectangle = location;
+						resource.VisualAnnotation.VisualRectangle = location;
 					}
 				}
 				resizeStartLocations.Clear();
@@ -460,11 +460,11 @@ namespace MivaFen.View.Wpf
 			{
 				foreach (var eresource in resizeStartLocations)
 				{
-					ResourceTable resource = eresource.Key;
+					AnnotationElement resource = eresource.Key;
 
-					bool[] lXAxises = (bool[])resource.DisableXmlFile;
+					bool[] lXAxises = (bool[])resource.AllowedDirections;
 
-					PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+					PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
 					if (lXAxises[0])
 					{
 						location.Width = width;
@@ -475,7 +475,7 @@ namespace MivaFen.View.Wpf
 						location.Height = height;
 					}
 
-					resource.GenerateQueue.VisualRectangle = location;
+					resource.VisualAnnotation.VisualRectangle = location;
 				}
 				resizeStartLocations.Clear();
 				resizeStartLocations = null;
@@ -486,7 +486,7 @@ namespace MivaFen.View.Wpf
 
 		#region selection
 
-		internal List<ResourceTable> InsertDomain
+		internal List<AnnotationElement> InsertDomain
 		{
 			get { return selectedAnnotations; }
 		}
@@ -496,7 +496,7 @@ namespace MivaFen.View.Wpf
 			get { return selectedAnnotations.Count > 0; }
 		}
 
-		internal bool AllocateQueue(ResourceTable annotation)
+		internal bool AllocateQueue(AnnotationElement annotation)
 		{
 			
 			return selectedAnnotations.Contains(annotation);
@@ -506,27 +506,27 @@ namespace MivaFen.View.Wpf
 		{
 			// The copy is iterated instead of the live list, because a handler may change the
 			// selection during removal.
-			ResourceTable[] lXAnnotations = new ResourceTable[selectedAnnotations.Count];
+			AnnotationElement[] lXAnnotations = new AnnotationElement[selectedAnnotations.Count];
 			selectedAnnotations.CopyTo(lXAnnotations, 0);
-			foreach (ResourceTable lXAnnotation in lXAnnotations)
+			foreach (AnnotationElement lXAnnotation in lXAnnotations)
 			{
-				documentView.DeleteAnnotation(lXAnnotation.GenerateQueue);
+				documentView.DeleteAnnotation(lXAnnotation.VisualAnnotation);
 			}
 		}
 
-		internal void GenerateQueue(ResourceTable annotation, bool select)
+		internal void GenerateQueue(AnnotationElement annotation, bool select)
 		{
 			// The selection is tied to one page view; selecting on another page first clears the
 			// current selection.
 			if (pageContainer == null)
 			{
-				pageContainer = annotation.SelectEditor;
+				pageContainer = annotation.Page;
 			}
-			else if (pageContainer != annotation.SelectEditor)
+			else if (pageContainer != annotation.Page)
 			{
 				
 				ProcessEmulator();
-				pageContainer = annotation.SelectEditor;
+				pageContainer = annotation.Page;
 			}
 
 			MemoryLoader lXParent = annotation.View as MemoryLoader;
@@ -535,7 +535,7 @@ namespace MivaFen.View.Wpf
 			{
 				// For the first item selected, the index comes from the annotation; later items
 				// always pass 0.
-				int lXConnectorAnnotationIndex = selectedAnnotations.Count > 0 ? 0 : annotation.ConnectClient();
+				int lXConnectorAnnotationIndex = selectedAnnotations.Count > 0 ? 0 : annotation.GetResizableMask();
 
 				lXParent.JoinForm( lXConnectorAnnotationIndex, true);
 
@@ -543,7 +543,7 @@ namespace MivaFen.View.Wpf
 				// state 0 and its group reset, so only the newest keeps the full state.
 				if (m_ActiveAnnotation != null)
 				{
-					if (m_ActiveAnnotation.ConnectClient() > 0)
+					if (m_ActiveAnnotation.GetResizableMask() > 0)
 					{
 						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
 						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(0, false);
@@ -555,7 +555,7 @@ namespace MivaFen.View.Wpf
 				// handling.
 				m_ActiveAnnotation = annotation;
 
-				documentView.OpenFile(annotation.GenerateQueue);
+				documentView.OpenFile(annotation.VisualAnnotation);
 			}
 			else
 			{
@@ -565,7 +565,7 @@ namespace MivaFen.View.Wpf
 				// repeated deselects stay quiet.
 				if (selectedAnnotations.Remove(annotation))
 				{
-					documentView.ViewConnection(annotation.GenerateQueue);
+					documentView.ViewConnection(annotation.VisualAnnotation);
 				}
 
 				if (selectedAnnotations.Count == 0)
@@ -586,7 +586,7 @@ namespace MivaFen.View.Wpf
 					if (selectedAnnotations.Count == 1)
 					{
 						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
-						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(m_ActiveAnnotation.ConnectClient(), false);
+						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(m_ActiveAnnotation.GetResizableMask(), false);
 					}
 				}
 			}
@@ -599,7 +599,7 @@ namespace MivaFen.View.Wpf
 			{
 
 				(selectedAnnotations[lXCount].View as MemoryLoader).LoadGroup();
-				documentView.ViewConnection(selectedAnnotations[lXCount].GenerateQueue);
+				documentView.ViewConnection(selectedAnnotations[lXCount].VisualAnnotation);
 
 				lXCount++;
 			}
@@ -613,7 +613,7 @@ namespace MivaFen.View.Wpf
 			// report whether any item may move.
 			if (moveStartLocations == null || moveStartLocations.Count == 0)
 			{
-				moveStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
+				moveStartLocations = new Dictionary<AnnotationElement, PdfVisualRectangle>();
 
 				foreach (var lXSelectedAnnotation in selectedAnnotations)
 				{
@@ -621,9 +621,9 @@ namespace MivaFen.View.Wpf
 					PdfPoint lXMouse2VisualPage = pageContainer.ToPagePoint(position.X, position.Y);
 
 					PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
-					PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXSelectedAnnotation.GenerateQueue,
+					PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXSelectedAnnotation.VisualAnnotation,
 								position, lXMouse2VisualPage, lXMouse2StandardPage,
-								lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+								lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle, lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 
 					documentView.CopyDisk(lXMoveEventArgs);
 
@@ -631,8 +631,8 @@ namespace MivaFen.View.Wpf
 					{
 						// The allowed axes are kept on the item so that later drag steps and
 						// alignments use the answer from this event without raising it again.
-						lXSelectedAnnotation.DisableXmlFile = new bool[] {lXMoveEventArgs.AllowHorizontalMove, lXMoveEventArgs.AllowVerticalMove};
-						moveStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+						lXSelectedAnnotation.AllowedDirections = new bool[] {lXMoveEventArgs.AllowHorizontalMove, lXMoveEventArgs.AllowVerticalMove};
+						moveStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 					}
 				}
 			}
@@ -678,7 +678,7 @@ namespace MivaFen.View.Wpf
 
 			foreach (var lXData in moveStartLocations)
 			{
-				bool[] lXAxises = (bool[])lXData.Key.DisableXmlFile;
+				bool[] lXAxises = (bool[])lXData.Key.AllowedDirections;
 				if (lXAxises[0])
 				{
 					Canvas.SetLeft(lXData.Key.View, Canvas.GetLeft(lXData.Key.View) + deltaX);
@@ -701,7 +701,7 @@ namespace MivaFen.View.Wpf
 				{
 					foreach (var 	lXData in 	moveStartLocations)
 					{
-						PdfVisualRectangle lXOldLocation = lXData.Key.GenerateQueue.Annotation.VisualRectangle;
+						PdfVisualRectangle lXOldLocation = lXData.Key.VisualAnnotation.Annotation.VisualRectangle;
 						double lXLeft = Canvas.GetLeft(lXData.Key.View);
 						double lXTop = Canvas.GetTop(lXData.Key.View);
 						Point lXNewPosition = pageContainer.View.UncheckDirectory(lXLeft, lXTop);
@@ -712,26 +712,26 @@ namespace MivaFen.View.Wpf
 						lXData.Key.Left = documentView.AdjustSizeWithScreenDpi(lXLeft);
 						lXData.Key.Top = documentView.AdjustSizeWithScreenDpi(lXTop);
 
-						PdfStandardRectangle lXRectangle = lXData.Key.GenerateQueue.Annotation.Page.ConvertVisualRectangleToStandardRectangle(lXNewLocation);
+						PdfStandardRectangle lXRectangle = lXData.Key.VisualAnnotation.Annotation.Page.ConvertVisualRectangleToStandardRectangle(lXNewLocation);
 
 						// The new position is written straight into the annotation's Rect entry in
 						// standard page coordinates, as lower-left x and y then upper-right x and
 						// y.
-						lXData.Key.GenerateQueue.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
-						lXData.Key.GenerateQueue.BuildPartition(lXOldLocation, lXNewLocation);
+						lXData.Key.VisualAnnotation.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
+						lXData.Key.VisualAnnotation.BuildPartition(lXOldLocation, lXNewLocation);
 
 						PdfPage lXPdfPage = pageContainer.VisualPage.Page;
 						PdfPoint lXMouse2VisualPage = pageContainer.ToPagePoint(position.X, position.Y);
 
 						PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
-						PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXData.Key.GenerateQueue,
+						PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXData.Key.VisualAnnotation,
 									position, lXMouse2VisualPage, lXMouse2StandardPage,
-									lXData.Value, lXData.Key.GenerateQueue.Annotation.VisualRectangle);
+									lXData.Value, lXData.Key.VisualAnnotation.Annotation.VisualRectangle);
 
 						documentView.SelectDrive(lXMoveEventArgs);
 						// The per-gesture permission flags are cleared once the move has been
 						// finished for each item.
-						lXData.Key.DisableXmlFile = null;
+						lXData.Key.AllowedDirections = null;
 					}
 
 					// One undo step stores every moved item's index on the page and its rectangle
@@ -740,9 +740,9 @@ namespace MivaFen.View.Wpf
 					Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXSelectedAnnotationsRectMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
 					foreach (var lXData in moveStartLocations)
 					{
-						int lXAnnotationIndex = pageContainer.VisualPage.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
-						lXSelectedAnnotations.Add(lXData.Key.GenerateQueue, lXAnnotationIndex);
-						lXSelectedAnnotationsRectMap.Add(lXData.Key.GenerateQueue, lXData.Value);
+						int lXAnnotationIndex = pageContainer.VisualPage.VisualAnnotations.IndexOf(lXData.Key.VisualAnnotation);
+						lXSelectedAnnotations.Add(lXData.Key.VisualAnnotation, lXAnnotationIndex);
+						lXSelectedAnnotationsRectMap.Add(lXData.Key.VisualAnnotation, lXData.Value);
 					}
 
 					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
@@ -764,12 +764,12 @@ namespace MivaFen.View.Wpf
 		{
 			Dictionary<PdfVisualAnnotation, int> lXAnnotationIndexMap = new Dictionary<PdfVisualAnnotation, int>()
 			{
-				{m_ActiveAnnotation.GenerateQueue, pageContainer.Overlays.IndexOf(m_ActiveAnnotation)}
+				{m_ActiveAnnotation.VisualAnnotation, pageContainer.Overlays.IndexOf(m_ActiveAnnotation)}
 			};
 
 			Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXAnnotationLocationMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>()
 			{
-				{m_ActiveAnnotation.GenerateQueue, resizeStartLocation}
+				{m_ActiveAnnotation.VisualAnnotation, resizeStartLocation}
 			};
 
 			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
@@ -781,11 +781,11 @@ namespace MivaFen.View.Wpf
 
 		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)
 		{
-			if (m_ActiveAnnotation.GenerateQueue.UnregisterTreeNode)
+			if (m_ActiveAnnotation.VisualAnnotation.UnregisterTreeNode)
 			{
 				// The ratio is taken as width over height, since the height is derived as width
 				// divided by the ratio.
-				double lXRatio = m_ActiveAnnotation.ProcessEmulator;
+				double lXRatio = m_ActiveAnnotation.AspectRatio;
 
 				int lXDirectionX = Math.Sign(deltaX);
 				int lXDirectionY = Math.Sign(deltaY);
@@ -825,22 +825,22 @@ namespace MivaFen.View.Wpf
 		{
 			if (resizeStartLocations == null || resizeStartLocations.Count == 0)
 			{
-				resizeStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
+				resizeStartLocations = new Dictionary<AnnotationElement, PdfVisualRectangle>();
 
 				foreach (var lXSelectedAnnotation in selectedAnnotations)
 				{
 					// This field is overwritten on each loop pass and cleared after the loop, so a
 					// later single resize asks for its permissions again.
-					resizeStartLocation = lXSelectedAnnotation.GenerateQueue.VisualRectangle;
-					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
+					resizeStartLocation = lXSelectedAnnotation.VisualAnnotation.VisualRectangle;
+					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.VisualAnnotation, resizeStartLocation, resizeStartLocation);
 
 					documentView.AllocateBuilder(lXResizeEventArgs);
 
 					if ( (horizontal && lXResizeEventArgs.AllowHorizontalResize) ||
 						(vertical && lXResizeEventArgs.AllowVerticalResize))
 					{
-						lXSelectedAnnotation.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
-						resizeStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+						lXSelectedAnnotation.AllowedDirections = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+						resizeStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 					}
 				}
 				resizeStartLocation = null;
@@ -856,10 +856,10 @@ namespace MivaFen.View.Wpf
 			// not raised again and true is returned.
 			if (resizeStartLocation == null)
 			{
-				resizeStartLocation = m_ActiveAnnotation.GenerateQueue.VisualRectangle;
-				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
+				resizeStartLocation = m_ActiveAnnotation.VisualAnnotation.VisualRectangle;
+				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.VisualAnnotation, resizeStartLocation, resizeStartLocation);
 				documentView.AllocateBuilder(lXResizeEventArgs);
-				m_ActiveAnnotation.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+				m_ActiveAnnotation.AllowedDirections = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
 				lXResult = lXResizeEventArgs.AllowHorizontalResize || lXResizeEventArgs.AllowVerticalResize;
 			}
 
@@ -870,16 +870,16 @@ namespace MivaFen.View.Wpf
 		{
 			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
 			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
-			m_ActiveAnnotation.ChangeServer(lXLeft, lXTop);
+			m_ActiveAnnotation.UpdateBounds(lXLeft, lXTop);
 			m_ActiveAnnotation.View.RebuildOptions();
 
 			// Each child of the panel is refreshed after the new bounds have been applied.
 			for (int i = 0; i < m_ActiveAnnotation.LayerCount; i++)
 			{
-				m_ActiveAnnotation.GenerateAction(i);
+				m_ActiveAnnotation.Refresh(i);
 			}
 
-			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.GenerateQueue, resizeStartLocation, m_ActiveAnnotation.GenerateQueue.Annotation.VisualRectangle);
+			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.VisualAnnotation, resizeStartLocation, m_ActiveAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 
 			documentView.EditPane(lXResizeEventArgs);
 			// The start rectangle is cleared after the undo step is recorded, since
@@ -983,7 +983,7 @@ namespace MivaFen.View.Wpf
 		internal void AddAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1007,7 +1007,7 @@ namespace MivaFen.View.Wpf
 
 		internal void PublishDisk(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[1])
+			if (((bool[])m_ActiveAnnotation.AllowedDirections)[1])
 			{
 				ResizeTop(deltaY);
 			}
@@ -1026,7 +1026,7 @@ namespace MivaFen.View.Wpf
 		internal void AllocateBuilder(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
-			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1050,7 +1050,7 @@ namespace MivaFen.View.Wpf
 
 		internal void SaveBookmark(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[0])
+			if (((bool[])m_ActiveAnnotation.AllowedDirections)[0])
 			{
 				ResizeRight(deltaX);
 			}
@@ -1069,7 +1069,7 @@ namespace MivaFen.View.Wpf
 		internal void ToggleForm(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1093,7 +1093,7 @@ namespace MivaFen.View.Wpf
 
 		internal void UncheckNode(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[1])
+			if (((bool[])m_ActiveAnnotation.AllowedDirections)[1])
 			{
 				ResizeBottom(deltaY);
 			}
@@ -1112,7 +1112,7 @@ namespace MivaFen.View.Wpf
 		internal void OpenAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
-			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1136,7 +1136,7 @@ namespace MivaFen.View.Wpf
 
 		internal void TestResource(double deltaX, double deltaY)
 		{
-			if (((bool[])m_ActiveAnnotation.DisableXmlFile)[0])
+			if (((bool[])m_ActiveAnnotation.AllowedDirections)[0])
 			{
 				ResizeLeft(deltaX);
 			}
@@ -1164,7 +1164,7 @@ namespace MivaFen.View.Wpf
 
 		internal void NavigateAddin(ref double deltaX, ref double deltaY)
 		{
-			bool[] lXAxises = (bool[])m_ActiveAnnotation.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			// A locked axis gets a zero delta, so the caller moves only along the allowed axes.
 			if (!lXAxises[0])
 			{
@@ -1255,17 +1255,17 @@ namespace MivaFen.View.Wpf
 				Rect lXLocation = selectionRectangle.SelectionRectangle;
 				for (int i = 0; i < lXSelectedAnnotationIndex.Overlays.Count; i++)
 				{
-					if (lXSelectedAnnotationIndex.Overlays[i].ViewTeltanex(lXLocation))
+					if (lXSelectedAnnotationIndex.Overlays[i].Intersects(lXLocation))
 					{
-						if (lXSelectedAnnotationIndex.Overlays[i].SearchConnection)
+						if (lXSelectedAnnotationIndex.Overlays[i].IsShown)
 						{
-							if (!lXSelectedAnnotationIndex.Overlays[i].AllocateQueue)
+							if (!lXSelectedAnnotationIndex.Overlays[i].IsReply)
 							{
 								// In form designer mode only form fields can be selected, and
 								// outside it only other annotations; each also needs its display
 								// option to be on.
-								if ((lXSelectedAnnotationIndex.Overlays[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
-									(lXSelectedAnnotationIndex.Overlays[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
+								if ((lXSelectedAnnotationIndex.Overlays[i].VisualAnnotation.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
+									(lXSelectedAnnotationIndex.Overlays[i].VisualAnnotation.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
 								{
 									GenerateQueue(lXSelectedAnnotationIndex.Overlays[i], true);
 								}
@@ -1287,19 +1287,19 @@ namespace MivaFen.View.Wpf
 		#region TopComparer
 
 		private class TopComparer
-			: IComparer<ResourceTable>
+			: IComparer<AnnotationElement>
 		{
-			public int Compare(ResourceTable x, ResourceTable y)
+			public int Compare(AnnotationElement x, AnnotationElement y)
 			{
 				// Items with equal tops compare as equal, and List.Sort is not stable, so their
 				// order after sorting is not fixed.
-				if (x.GenerateQueue.VisualRectangle.Top < y.GenerateQueue.VisualRectangle.Top)
+				if (x.VisualAnnotation.VisualRectangle.Top < y.VisualAnnotation.VisualRectangle.Top)
 				{
 					return -1;
 				}
 				else
 				{
-					if (x.GenerateQueue.VisualRectangle.Top > y.GenerateQueue.VisualRectangle.Top)
+					if (x.VisualAnnotation.VisualRectangle.Top > y.VisualAnnotation.VisualRectangle.Top)
 					{
 						return 1;
 					}
@@ -1313,17 +1313,17 @@ namespace MivaFen.View.Wpf
 		#region LeftComparer
 
 		private class LeftComparer
-			: IComparer<ResourceTable>
+			: IComparer<AnnotationElement>
 		{
-			public int Compare(ResourceTable x, ResourceTable y)
+			public int Compare(AnnotationElement x, AnnotationElement y)
 			{
-				if (x.GenerateQueue.VisualRectangle.Left < y.GenerateQueue.VisualRectangle.Left)
+				if (x.VisualAnnotation.VisualRectangle.Left < y.VisualAnnotation.VisualRectangle.Left)
 				{
 					return -1;
 				}
 				else
 				{
-					if (x.GenerateQueue.VisualRectangle.Left > y.GenerateQueue.VisualRectangle.Left)
+					if (x.VisualAnnotation.VisualRectangle.Left > y.VisualAnnotation.VisualRectangle.Left)
 					{
 						return 1;
 					}

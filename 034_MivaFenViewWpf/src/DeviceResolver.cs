@@ -293,11 +293,11 @@ namespace MivaFen.View.Wpf
 
 						// Coordinates are rounded to the nearest pixel for annotation hit-testing,
 						// e.g. 10.5 becomes 11.
-						ResourceTable annotation = pagesView.GetOverlayAt((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5));
+						AnnotationElement annotation = pagesView.GetOverlayAt((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5));
 
                         if (annotation != null)
                         {
-                            PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, 
+                            PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.VisualAnnotation, 
 								pointOnPagesView, pointOnVisualPage, pointOnStandardPage,e.ChangedButton);
 
                             // Annotation clicks take priority; page click events are raised only
@@ -317,7 +317,7 @@ namespace MivaFen.View.Wpf
 							{
 								if (documentView.ShowDefaultAnnotationContextMenu == true)
 								{
-									documentView.ViewContext(annotation.GenerateQueue);
+									documentView.ViewContext(annotation.VisualAnnotation);
 								}
 
 								documentView.ToggleConnection(eventArgs);

@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
 		private PageContainer page;
 
 		/// IDocumentHost
-		private ResourceTable documentHost;
+		private AnnotationElement documentHost;
 
 		/// FormFieldEditor constructor.
 		internal FormFieldEditor(PdfDocumentView view) :
@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
 
 		internal Control Editor { get { return editor; } }
 
-		internal void OpenEditor(ResourceTable host, PdfFieldType fieldType, Rect bounds)
+		internal void OpenEditor(AnnotationElement host, PdfFieldType fieldType, Rect bounds)
 		{
 			// Any open editor writes its value back and is removed first, so at most one editor is
 			// hosted at a time.
@@ -45,9 +45,9 @@ namespace MivaFen.View.Wpf
 
 			documentHost = host;
 
-			page = host.SelectEditor;
+			page = host.Page;
 
-			PdfVisualAnnotation annotation = host.GenerateQueue;
+			PdfVisualAnnotation annotation = host.VisualAnnotation;
 
 			editorFieldType = fieldType;
 
@@ -248,22 +248,22 @@ namespace MivaFen.View.Wpf
 				{
 					case PdfFieldType.FreeText:
 						TextBox freeTextEditor = editor as TextBox;
-						(documentHost.GenerateQueue as PdfVisualFreeTextAnnotation).Contents = freeTextEditor.Text;
+						(documentHost.VisualAnnotation as PdfVisualFreeTextAnnotation).Contents = freeTextEditor.Text;
 						break;
 
 					case PdfFieldType.TextBox:
 						TextBox textBoxEditor = editor as TextBox;
-						((documentHost.GenerateQueue as PdfVisualFieldWidget).VisualField as PdfVisualTextBoxField).Text = textBoxEditor.Text;
+						((documentHost.VisualAnnotation as PdfVisualFieldWidget).VisualField as PdfVisualTextBoxField).Text = textBoxEditor.Text;
 						break;
 
 					case PdfFieldType.ListBox:
 						ListBox listBoxEditor = editor as ListBox;
-						((documentHost.GenerateQueue as PdfVisualFieldWidget).VisualField as PdfVisualListBoxField).SelectedIndex = listBoxEditor.SelectedIndex;
+						((documentHost.VisualAnnotation as PdfVisualFieldWidget).VisualField as PdfVisualListBoxField).SelectedIndex = listBoxEditor.SelectedIndex;
 						break;
 
 					case PdfFieldType.ComboBox:
 						ComboBox comboBoxEditor = editor as ComboBox;
-						((documentHost.GenerateQueue as PdfVisualFieldWidget).VisualField as PdfVisualComboBoxField).SelectedIndex = comboBoxEditor.SelectedIndex;
+						((documentHost.VisualAnnotation as PdfVisualFieldWidget).VisualField as PdfVisualComboBoxField).SelectedIndex = comboBoxEditor.SelectedIndex;
 						break;
 				}
 

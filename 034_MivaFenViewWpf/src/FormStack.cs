@@ -218,14 +218,14 @@ namespace MivaFen.View.Wpf
             m_Pass = page.Pass;
         }
 
-        internal Tile(ResourceTable annotationItem, int layer, int zoom, int row, int column, int width, int height)
+        internal Tile(AnnotationElement annotationItem, int layer, int zoom, int row, int column, int width, int height)
         {
             m_IsPageTile = false;
             m_Width = width;
             m_Height = height;
             m_NeedsRendering = true;
-            m_Key = (long)layer << LayerShift | (long)annotationItem.SelectEditor.Viewer.DocumentID << DocumentIdShift;
-            m_Key = m_Key | (long)annotationItem.GenerateQueue.ToggleSelection << ItemIdShift | (long)zoom << ZoomShift | (long)row << 8 | column;
+            m_Key = (long)layer << LayerShift | (long)annotationItem.Page.Viewer.DocumentID << DocumentIdShift;
+            m_Key = m_Key | (long)annotationItem.VisualAnnotation.ToggleSelection << ItemIdShift | (long)zoom << ZoomShift | (long)row << 8 | column;
 
             m_Pass = annotationItem.Pass;
 

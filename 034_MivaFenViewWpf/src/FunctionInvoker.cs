@@ -3,16 +3,16 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class FunctionInvoker : ResourceTable
+    internal class FunctionInvoker : AnnotationElement
     {
         internal FunctionInvoker(PdfVisualLinkAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
             // Returns 0xff while unlocked and 0 while locked.
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }
@@ -22,6 +22,6 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Links use their own visual instead of the default one.
         /// </summary>
-        internal override MemoryLoader AttachAssembly() => new OutlineConverter(this);
+        internal override MemoryLoader CreateView() => new OutlineConverter(this);
     }
 }

@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Initializes instance of the IconTable class.
 		/// </summary>
-		/// <param name="annotationView">Associated with ResourceTable.</param>
+		/// <param name="annotationView">Associated with AnnotationElement.</param>
 		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
 		/// <param name="movable">Indicates that it can be moved.</param>
 		internal IconTable(MemoryLoader annotationView, int resizableMask, bool movable)

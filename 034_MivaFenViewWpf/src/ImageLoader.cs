@@ -142,7 +142,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected override Size ArrangeOverride(Size finalSize)
 		{
-			PdfVisualLineAnnotation line = (owner.BuildActivator as PaneFactory).GenerateQueue as PdfVisualLineAnnotation;
+			PdfVisualLineAnnotation line = (owner.BuildActivator as PaneFactory).VisualAnnotation as PdfVisualLineAnnotation;
 
 			double lW = 0;
 
@@ -197,7 +197,7 @@ namespace MivaFen.View.Wpf
 			// event handled.
 			if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
 			{
-				ResourceTable container = owner.BuildActivator as ResourceTable;
+				AnnotationElement container = owner.BuildActivator as AnnotationElement;
 
 				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
 

@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
 		/// Initializes a new instance of the <see cref="MivaFen.View.Wpf.MemoryLoader"/> class.
 		/// </summary>
 		/// <param name="annotationElement">The annotation element.</param>
-		internal MemoryLoader(ResourceTable annotationElement)
+		internal MemoryLoader(AnnotationElement annotationElement)
             : base(annotationElement)
         {
             isDoubleClick = false;
@@ -67,11 +67,11 @@ namespace MivaFen.View.Wpf
 		/// Gets the annotation element.
 		/// </summary>
 		/// <value>The annotation element.</value>
-		private ResourceTable AnnotationElement
+		private AnnotationElement AnnotationElement
         {
             get
             {
-                return userDataCollection as ResourceTable;
+                return userDataCollection as AnnotationElement;
             }
         }
 
@@ -95,7 +95,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override int UnregisterTreeNode()
 		{
-			MivaFen.View.Forms.PdfVisualCheckWidget cb = (userDataCollection as ResourceTable).GenerateQueue as MivaFen.View.Forms.PdfVisualCheckWidget;
+			MivaFen.View.Forms.PdfVisualCheckWidget cb = (userDataCollection as AnnotationElement).VisualAnnotation as MivaFen.View.Forms.PdfVisualCheckWidget;
 			if (cb == null)
 			{
 				return 0;
@@ -110,7 +110,7 @@ namespace MivaFen.View.Wpf
 		{
 			this.CloneView(false);
 
-			ResourceTable annotation = userDataCollection as ResourceTable;
+			AnnotationElement annotation = userDataCollection as AnnotationElement;
 
 			if (annotation is PackageEventArgs)
 			{
@@ -157,8 +157,8 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override Point UncheckDirectory(double x, double y)
 		{
-			x = ((double)x / this.ActualWidth) * this.AnnotationElement.GenerateQueue.VisualRectangle.Width;
-			y = ((double)y / this.ActualHeight) * this.AnnotationElement.GenerateQueue.VisualRectangle.Height;
+			x = ((double)x / this.ActualWidth) * this.AnnotationElement.VisualAnnotation.VisualRectangle.Width;
+			y = ((double)y / this.ActualHeight) * this.AnnotationElement.VisualAnnotation.VisualRectangle.Height;
 
 			return new Point(x, y);
 		}
@@ -169,7 +169,7 @@ namespace MivaFen.View.Wpf
 		internal void CloneView(bool showSelection)
 		{
 
-			ResourceTable annotation = (userDataCollection as ResourceTable);
+			AnnotationElement annotation = (userDataCollection as AnnotationElement);
 			AssemblyContext options = annotation.Viewer;
 
             // Position and size are converted for screen DPI before being applied.
@@ -191,7 +191,7 @@ namespace MivaFen.View.Wpf
 					// yet, so adorners are never stacked.
 					if (interactionHandler.AllocateQueue(annotation) == true && this.lastOutput == null)
 					{
-                      	this.JoinForm( interactionHandler.SearchConnection == true ? 0: annotation.ConnectClient(), false);
+                      	this.JoinForm( interactionHandler.SearchConnection == true ? 0: annotation.GetResizableMask(), false);
 					}
 				}
 			}
@@ -210,9 +210,9 @@ namespace MivaFen.View.Wpf
 			base.OnMouseEnter(e);
 
 			// Tooltips are shown only for interactive annotations that are not currently selected.
-			if (this.AnnotationElement.SearchConnection == true)
+			if (this.AnnotationElement.IsShown == true)
 			{
-				if (AnnotationElement.AllocateQueue == false)
+				if (AnnotationElement.IsReply == false)
 				{
                     this.ToolTip = this.QuoteSymbol(this.AnnotationElement);
 				}
@@ -243,7 +243,7 @@ namespace MivaFen.View.Wpf
             base.OnMouseDown(e);
 
 			// Selected or non-interactive annotations leave the event to the page canvas.
-			if (this.AnnotationElement.SearchConnection == false || AnnotationElement.AllocateQueue == true)
+			if (this.AnnotationElement.IsShown == false || AnnotationElement.IsReply == true)
 			{
 				return;
 			}
@@ -263,22 +263,22 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseUp(e);
 
-            ResourceTable annotation = userDataCollection as ResourceTable;
+            AnnotationElement annotation = userDataCollection as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
-                if (annotation.SearchConnection == true)
+                if (annotation.IsShown == true)
                 {
-                    if (annotation.AllocateQueue == false)
+                    if (annotation.IsReply == false)
                     {
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
-                        PdfPage page = annotation.SelectEditor.VisualPage.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPage page = annotation.Page.VisualPage.Page;
+                        PdfPoint pointOnPage = annotation.Page.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
-						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
+						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.VisualAnnotation, pointOnPagesView,
                             pointOnPage, pointOnStandardPage, e.ChangedButton);
 
                         // Click events are suppressed while a form field is active, but
@@ -309,36 +309,36 @@ namespace MivaFen.View.Wpf
         {
             // Base handling is skipped; the event is only marked handled for interactive,
             // unselected annotations.
-            e.Handled = this.AnnotationElement.SearchConnection == true && this.AnnotationElement.AllocateQueue == false;
+            e.Handled = this.AnnotationElement.IsShown == true && this.AnnotationElement.IsReply == false;
         }
 
 		protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
 		{
 			base.OnMouseRightButtonUp(e);
 
-            ResourceTable annotation = userDataCollection as ResourceTable;
+            AnnotationElement annotation = userDataCollection as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
-                if (annotation.SearchConnection == true)
+                if (annotation.IsShown == true)
                 {
-                    if (annotation.AllocateQueue == false)
+                    if (annotation.IsReply == false)
                     {
                         if (documentView.ShowDefaultAnnotationContextMenu == true)
                         {
                             // The default context menu opens before the context-menu event is
                             // raised.
-                            documentView.ViewContext(this.AnnotationElement.GenerateQueue);
+                            documentView.ViewContext(this.AnnotationElement.VisualAnnotation);
                         }
 
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);
 
-                        PdfPage page = annotation.SelectEditor.VisualPage.Page;
-                        PdfPoint pointOnPage = annotation.SelectEditor.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPage page = annotation.Page.VisualPage.Page;
+                        PdfPoint pointOnPage = annotation.Page.ToPagePoint(annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.Viewer.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
                         PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
 
-						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
+						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.VisualAnnotation, pointOnPagesView,
                             pointOnPage, pointOnStandardPage, e.ChangedButton);
 
 						documentView.ToggleConnection(eventArgs);
@@ -357,14 +357,14 @@ namespace MivaFen.View.Wpf
 		/// <param name="e"></param>
 		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
 		{
-            ResourceTable annotation = userDataCollection as ResourceTable;
+            AnnotationElement annotation = userDataCollection as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
             {
-                if (annotation.SearchConnection == true)
+                if (annotation.IsShown == true)
                 {
-                    if (annotation.AllocateQueue == false)
+                    if (annotation.IsReply == false)
                     {
 						AnnotationEditAssistant interactionHandler = documentView.ActiveInteractionHandler as AnnotationEditAssistant;
 
@@ -375,8 +375,8 @@ namespace MivaFen.View.Wpf
 
 						// Form widgets cannot be selected while editing annotations, and other
 						// annotations cannot be selected while editing form fields.
-						if ((documentView.UserInteractionMode == PdfUserInteractionMode.EditAnnotations) && annotation.GenerateQueue.Annotation.Type == MivaFen.Annotations.PdfAnnotationType.Widget ||
-							(documentView.UserInteractionMode == PdfUserInteractionMode.EditFormFields) && annotation.GenerateQueue.Annotation.Type != MivaFen.Annotations.PdfAnnotationType.Widget)
+						if ((documentView.UserInteractionMode == PdfUserInteractionMode.EditAnnotations) && annotation.VisualAnnotation.Annotation.Type == MivaFen.Annotations.PdfAnnotationType.Widget ||
+							(documentView.UserInteractionMode == PdfUserInteractionMode.EditFormFields) && annotation.VisualAnnotation.Annotation.Type != MivaFen.Annotations.PdfAnnotationType.Widget)
 						{
 							return;
 						}
@@ -398,17 +398,17 @@ namespace MivaFen.View.Wpf
 						{
 							if (this.lastOutput != null)
 							{
-								interactionHandler.GenerateQueue(userDataCollection as ResourceTable, false);
+								interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, false);
 							}
 							else
 							{
-								interactionHandler.GenerateQueue(userDataCollection as ResourceTable, true);
+								interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, true);
 							}
 						}
 						else
 						{
 							interactionHandler.ProcessEmulator();
-							interactionHandler.GenerateQueue(userDataCollection as ResourceTable, true);
+							interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, true);
 						}
 
 						e.Handled = true;
@@ -430,8 +430,8 @@ namespace MivaFen.View.Wpf
 
 			if (layer != null)
 			{
-                ResourceTable annotation = userDataCollection as ResourceTable;
-				this.lastOutput = annotation.TestDisk(activeIndex, disableScrolling);
+                AnnotationElement annotation = userDataCollection as AnnotationElement;
+				this.lastOutput = annotation.CreateSelectionAdorner(activeIndex, disableScrolling);
 				layer.Add(this.lastOutput);
 			}
 		}
@@ -458,7 +458,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-        internal ToolTip QuoteSymbol(ResourceTable annotationElement)
+        internal ToolTip QuoteSymbol(AnnotationElement annotationElement)
         {
             // Since the field is reset here, the cleanup branch below never runs.
             this.toolTip = null;
@@ -494,14 +494,14 @@ namespace MivaFen.View.Wpf
                         BorderThickness = new Thickness(0),
                     };
 
-                    string title = documentView.AnnotationToolTips.ResolveTitle(annotationElement.GenerateQueue);
+                    string title = documentView.AnnotationToolTips.ResolveTitle(annotationElement.VisualAnnotation);
 
                     if (!string.IsNullOrEmpty(title))
                     {
                         titleText.Text = title;
                     }
 
-                    string contents = documentView.AnnotationToolTips.ResolveContents(annotationElement.GenerateQueue);
+                    string contents = documentView.AnnotationToolTips.ResolveContents(annotationElement.VisualAnnotation);
 
                     if (!string.IsNullOrEmpty(contents))
                     {
@@ -510,14 +510,14 @@ namespace MivaFen.View.Wpf
 
                     // Form field widgets always use the field's alternate name and no title,
                     // replacing the provider text.
-                    Forms.PdfVisualFieldWidget fw = annotationElement.GenerateQueue as Forms.PdfVisualFieldWidget;
+                    Forms.PdfVisualFieldWidget fw = annotationElement.VisualAnnotation as Forms.PdfVisualFieldWidget;
                     if (fw != null)
                     {
                         titleText.Text = "";
                         contentsText.Text = fw.VisualField.Field.AlternateName;
                     }
 
-                    PdfVisualAnnotationToolTipContentRequestedEventArgs eventArgs = new PdfVisualAnnotationToolTipContentRequestedEventArgs(annotationElement.GenerateQueue, titleText.Text, contentsText.Text);
+                    PdfVisualAnnotationToolTipContentRequestedEventArgs eventArgs = new PdfVisualAnnotationToolTipContentRequestedEventArgs(annotationElement.VisualAnnotation, titleText.Text, contentsText.Text);
 
                     // Handlers of this event may replace the title and contents.
                     documentView.DisposeCondition(eventArgs);
@@ -551,7 +551,7 @@ namespace MivaFen.View.Wpf
             if (this.toolTip != null)
             {
                 // The tooltip has not been shown yet, so the reported size is normally zero.
-                PdfVisualAnnotationToolTipPopupEventArgs eventArgs = new PdfVisualAnnotationToolTipPopupEventArgs(annotationElement.GenerateQueue, false, new Size(this.toolTip.ActualWidth, this.toolTip.ActualHeight));
+                PdfVisualAnnotationToolTipPopupEventArgs eventArgs = new PdfVisualAnnotationToolTipPopupEventArgs(annotationElement.VisualAnnotation, false, new Size(this.toolTip.ActualWidth, this.toolTip.ActualHeight));
 
                 documentView.SaveBookmark(eventArgs);
 

@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class MenuQueue : ResourceTable
+    internal class MenuQueue : AnnotationElement
     {
         internal MenuQueue(PdfVisualFreeTextAnnotation square, PageContainer page) : base(square, page)
         {
@@ -12,9 +12,9 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Returns 0xff while unlocked and 0 while locked.
         /// </summary>
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }

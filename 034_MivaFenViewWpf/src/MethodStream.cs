@@ -182,7 +182,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
 			// The tooltip text is worked out again each time the pointer enters, so it follows the
 			// current annotation state.
-			this.ToolTip = annotationView.QuoteSymbol(annotationView.BuildActivator as ResourceTable);
+			this.ToolTip = annotationView.QuoteSymbol(annotationView.BuildActivator as AnnotationElement);
 		}
 
 		protected override void OnMouseLeave(MouseEventArgs e)
@@ -667,7 +667,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseRightButtonUp(e);
 
 			MemoryLoader sender = this.AdornedElement as MemoryLoader;
-			ResourceTable annotationView = sender.BuildActivator as ResourceTable;
+			AnnotationElement annotationView = sender.BuildActivator as AnnotationElement;
 			// With any other host view nothing happens.
 			PdfDocumentView documentView = annotationView.Viewer as PdfDocumentView;
 
@@ -675,19 +675,19 @@ namespace MivaFen.View.Wpf
 			{
 				if (documentView.ShowDefaultAnnotationContextMenu)
 				{
-					documentView.ViewContext(annotationView.GenerateQueue);
+					documentView.ViewContext(annotationView.VisualAnnotation);
 				}
 
 				Point mouseEventPosition = e.GetPosition(documentView.PagesView);
 
-				PdfPage page = annotationView.SelectEditor.VisualPage.Page;
+				PdfPage page = annotationView.Page.VisualPage.Page;
 
 				// The position is scaled for screen DPI before it is mapped to the page's visual
 				// coordinates, and then converted to standard page coordinates.
-				MivaFen.Graphics.PdfPoint pageVisualPoint = annotationView.SelectEditor.ToPagePoint(documentView.AdjustSizeWithScreenDpi(mouseEventPosition.X), documentView.AdjustSizeWithScreenDpi(mouseEventPosition.Y));
+				MivaFen.Graphics.PdfPoint pageVisualPoint = annotationView.Page.ToPagePoint(documentView.AdjustSizeWithScreenDpi(mouseEventPosition.X), documentView.AdjustSizeWithScreenDpi(mouseEventPosition.Y));
 				MivaFen.Graphics.PdfPoint pageStandardPoint = page.ConvertVisualPointToStandardPoint(pageVisualPoint);
 
-				PdfVisualAnnotationClickEventArgs clickArgs = new PdfVisualAnnotationClickEventArgs(annotationView.GenerateQueue, mouseEventPosition, pageVisualPoint, pageStandardPoint, e.ChangedButton);
+				PdfVisualAnnotationClickEventArgs clickArgs = new PdfVisualAnnotationClickEventArgs(annotationView.VisualAnnotation, mouseEventPosition, pageVisualPoint, pageStandardPoint, e.ChangedButton);
 				documentView.ToggleConnection(clickArgs);
 			}
 		}

@@ -3,7 +3,7 @@ using MivaFen.View.Forms;
 
 namespace MivaFen.View.Wpf
 {
-    internal class PackageEventArgs : ResourceTable
+    internal class PackageEventArgs : AnnotationElement
     {
         internal PackageEventArgs(PdfVisualFieldWidget field, PageContainer page) : base(field, page)
         {
@@ -12,9 +12,9 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Fields follow the same locked and unlocked rule as annotations, giving 0xff or 0.
         /// </summary>
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }

@@ -45,7 +45,7 @@ namespace MivaFen.View.Wpf
         private bool isRenderingCompleted;
         private bool isRendering;
         private List<PdfVisualTextSearchResult> searchResults;
-        private List<ResourceTable> overlays;
+        private List<AnnotationElement> overlays;
         private PdfVisualPage visualPage;
         private int pageX;
         private int pageY;
@@ -67,12 +67,12 @@ namespace MivaFen.View.Wpf
             this.isInvalidated = false;
             this.isRenderingCompleted = false;
             this.searchResults = new List<PdfVisualTextSearchResult>();
-            this.overlays = new List<ResourceTable>();
+            this.overlays = new List<AnnotationElement>();
 
             int num = 0;
             while (num < visualPage.VisualAnnotations.Count)
             {
-                ResourceTable overlay = ResourceTable.IncreaseContext(visualPage.VisualAnnotations[num], this);
+                AnnotationElement overlay = AnnotationElement.Create(visualPage.VisualAnnotations[num], this);
                 overlay.Viewer = viewer;
                 this.overlays.Add(overlay);
                 num++;
@@ -89,7 +89,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal List<ResourceTable> Overlays
+        internal List<AnnotationElement> Overlays
         {
             get
             {
@@ -470,14 +470,14 @@ namespace MivaFen.View.Wpf
         /// Searches backwards so the overlay added last wins when overlays overlap. A hit on a
         /// hidden overlay type returns null and does not fall through to overlays beneath it.
         /// </summary>
-        internal ResourceTable GetOverlayAt(int location_x, int location_y)
+        internal AnnotationElement GetOverlayAt(int location_x, int location_y)
         {
-            ResourceTable result = null;
+            AnnotationElement result = null;
             for (int i = this.overlays.Count - 1; i >= 0; i--)
             {
-                if (this.overlays[i].SearchConnection)
+                if (this.overlays[i].IsShown)
                 {
-                    if (!this.overlays[i].AllocateQueue)
+                    if (!this.overlays[i].IsReply)
                     {
                         if (this.overlays[i].Contains(location_x, location_y))
                         {
@@ -506,13 +506,13 @@ namespace MivaFen.View.Wpf
             return result;
         }
 
-        internal List<ResourceTable> GetOverlaysIn(Rect pixelRect)
+        internal List<AnnotationElement> GetOverlaysIn(Rect pixelRect)
         {
-            List<ResourceTable> list = new List<ResourceTable>();
+            List<AnnotationElement> list = new List<AnnotationElement>();
             int i = 0;
             while (i < this.overlays.Count)
             {
-                if (this.overlays[i].ViewTeltanex(pixelRect))
+                if (this.overlays[i].Intersects(pixelRect))
                 {
                     if (this.overlays[i] is PackageEventArgs && this.viewer.ShowFormFields || !(this.overlays[i] is PackageEventArgs) && this.viewer.ShowAnnotations)
                     {
@@ -530,13 +530,13 @@ namespace MivaFen.View.Wpf
         /// Bounding box of the given overlays in pixels. With an empty sequence, the sentinels
         /// produce a rectangle with negative size.
         /// </summary>
-        internal Rect GetPixelBounds(IEnumerable<ResourceTable> overlays)
+        internal Rect GetPixelBounds(IEnumerable<AnnotationElement> overlays)
         {
             int num = 999999;
             int num2 = -999999;
             int num3 = 999999;
             int num4 = -999999;
-            foreach (ResourceTable customOverlay in overlays)
+            foreach (AnnotationElement customOverlay in overlays)
             {
                 if (customOverlay.Left < num)
                 {
@@ -562,9 +562,9 @@ namespace MivaFen.View.Wpf
             return new Rect(num, num3, num2 - num, num4 - num3);
         }
 
-        internal void RemoveOverlay(ResourceTable overlay)
+        internal void RemoveOverlay(AnnotationElement overlay)
         {
-            overlay.SelectEditor = null;
+            overlay.Page = null;
             this.overlays.Remove(overlay);
         }
 
@@ -573,7 +573,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < this.overlays.Count)
             {
-                this.overlays[i].SelectEditor = null;
+                this.overlays[i].Page = null;
                 i++;
             }
 
@@ -654,7 +654,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < this.overlays.Count)
             {
-                if (this.overlays[i].GenerateQueue.Annotation.Type == global::MivaFen.Annotations.PdfAnnotationType.Link & value)
+                if (this.overlays[i].VisualAnnotation.Annotation.Type == global::MivaFen.Annotations.PdfAnnotationType.Link & value)
                 {
                     this.overlays[i].View.Cursor = System.Windows.Input.Cursors.Hand;
                 }

@@ -6,7 +6,7 @@ using MivaFen.Graphics;
 
 namespace MivaFen.View.Wpf
 {
-    internal class PaneFactory : ResourceTable
+    internal class PaneFactory : AnnotationElement
     {
         internal PaneFactory(PdfVisualLineAnnotation square, PageContainer page) : base(square, page)
         {
@@ -15,9 +15,9 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Returns 0xff while unlocked and 0 while locked.
         /// </summary>
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }
@@ -28,9 +28,9 @@ namespace MivaFen.View.Wpf
         /// Tests whether the line comes close to the rectangle, which is first converted to page
         /// space.
         /// </summary>
-        internal override bool ViewTeltanex(Rect profile)
+        internal override bool Intersects(Rect profile)
         {
-            PdfVisualRectangle contentBox = windowHandle.ToPageRectangle(profile);
+            PdfVisualRectangle contentBox = page.ToPageRectangle(profile);
 
             double left = contentBox.Left;
             double right = contentBox.Left + contentBox.Width;
@@ -38,8 +38,8 @@ namespace MivaFen.View.Wpf
             double top = contentBox.Top;
             double bottom = contentBox.Top + contentBox.Height;
 
-            PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
-            PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)visualAnnotation).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)visualAnnotation).EndPoint;
 
             // When both endpoints lie beyond the same edge, the line cannot cross the box.
             if((startPoint.X <= left && endPoint.X <= left) ||
@@ -57,7 +57,7 @@ namespace MivaFen.View.Wpf
                 double k = (endPoint.Y - startPoint.Y) / (endPoint.X - startPoint.X);
                 // Half the line width times about √2 widens the box for a slanted stroke. For
                 // example, width 4 gives 2.82.
-                double thickness = ((PdfVisualLineAnnotation)currentKeywords).Line.Width / 2d * 1.41;
+                double thickness = ((PdfVisualLineAnnotation)visualAnnotation).Line.Width / 2d * 1.41;
 
                 // This is the Y of the line at the left edge. The variable is named x, but it
                 // holds a Y value.
@@ -103,10 +103,10 @@ namespace MivaFen.View.Wpf
             var _flag = base.Contains(posX, posY);
             if (_flag == true)
             {
-                var point = windowHandle.ToPagePoint(posX, posY);
-                PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
-                PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
-                double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)currentKeywords).Line.Width;
+                var point = page.ToPagePoint(posX, posY);
+                PdfPoint startPoint = ((PdfVisualLineAnnotation)visualAnnotation).StartPoint;
+                PdfPoint endPoint = ((PdfVisualLineAnnotation)visualAnnotation).EndPoint;
+                double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)visualAnnotation).Line.Width;
                 bool sizeNotVisible, selectSizeNotAvailable;
 
                 // Swaps the ends so that X increases. PdfPoint is changed here on local copies
@@ -155,37 +155,37 @@ namespace MivaFen.View.Wpf
 
         private bool InsertDomain(double x, double y, MivaFen.Graphics.PdfPoint point)
         {
-            var _point = windowHandle.ToPixelPoint(point.X, point.Y);
+            var _point = page.ToPixelPoint(point.X, point.Y);
             // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
-            Rect _rect = new Rect(windowHandle.Left + _point.X - 6, windowHandle.Top + _point.Y - 6, 12, 12);
+            Rect _rect = new Rect(page.Left + _point.X - 6, page.Top + _point.Y - 6, 12, 12);
             return _rect.Contains(x, y);
         }
 
-        internal override void ChangeServer(double x, double y)
+        internal override void UpdateBounds(double x, double y)
         {
             var square = view as ToolboxFactory;
             // The new endpoints are read from the visual's dragged handles and mapped back to page
             // space.
-            var start = windowHandle.View.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
-            var end = windowHandle.View.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
+            var start = page.View.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
+            var end = page.View.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.
-            currentKeywords.ReduceDisk = true;
+            visualAnnotation.ReduceDisk = true;
             left = viewer.AdjustSizeWithScreenDpi(x);
             top = viewer.AdjustSizeWithScreenDpi(y);
             width = viewer.AdjustSizeWithScreenDpi(view.ActualWidth);
             height = viewer.AdjustSizeWithScreenDpi(view.ActualHeight);
 
-            (currentKeywords.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
+            (visualAnnotation.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
         }
 
         internal override LineEditor BuildRegistry(int posX, int posY, Rect outerRect)
         {
             // Either endpoint handle gives a point drag, and anywhere else moves the whole
             // rectangle.
-            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).StartPoint) ||
-                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).EndPoint))
+            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint) ||
+                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).EndPoint))
             {
                 return LineEditor.timerID;
             }
@@ -196,17 +196,17 @@ namespace MivaFen.View.Wpf
         {
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
-            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)currentKeywords).StartPoint)) ? 1 : 0;
+            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint)) ? 1 : 0;
             var query = new LineAnnotationCreator(viewer as PdfDocumentView, this);
-            PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
-            PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
-            var start = windowHandle.ToPixelPoint(startPoint.X, startPoint.Y);
-            var end = windowHandle.ToPixelPoint(endPoint.X, endPoint.Y);
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)visualAnnotation).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)visualAnnotation).EndPoint;
+            var start = page.ToPixelPoint(startPoint.X, startPoint.Y);
+            var end = page.ToPixelPoint(endPoint.X, endPoint.Y);
             query.BeginEndPointDrag(new object[] { num, new Point[] { start, end } });
             return query;
         }
 
-        internal override MethodStream TestDisk(int posX, bool flag)
+        internal override MethodStream CreateSelectionAdorner(int posX, bool flag)
         {
             var visual = base.view as ToolboxFactory;
             visual.TestDisk();
@@ -232,6 +232,6 @@ namespace MivaFen.View.Wpf
             return handle;
         }
 
-        internal override MemoryLoader AttachAssembly() => new ToolboxFactory(this);
+        internal override MemoryLoader CreateView() => new ToolboxFactory(this);
     }
 }

@@ -111,15 +111,15 @@ namespace MivaFen.View.Wpf
                 }
                 else
                 {
-                    ResourceTable missingItem = source as ResourceTable;
-                    var page = missingItem.GenerateQueue.VisualPage.Page;
-                    var annotation = missingItem.GenerateQueue.Annotation;
+                    AnnotationElement missingItem = source as AnnotationElement;
+                    var page = missingItem.VisualAnnotation.VisualPage.Page;
+                    var annotation = missingItem.VisualAnnotation.Annotation;
                     var annotationIndex = page.Annotations.IndexOf(annotation);
 
-                    if (missingItem.GenerateQueue.ReduceDisk)
+                    if (missingItem.VisualAnnotation.ReduceDisk)
                     {
                         eventargs = this.context.Document.RequestAnnotationRender(this.context.UISyncContext, annotation);
-                        missingItem.GenerateQueue.ReduceDisk = false;
+                        missingItem.VisualAnnotation.ReduceDisk = false;
                     }
                     else
                     {

@@ -3,16 +3,16 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class StoreResolver : ResourceTable
+    internal class StoreResolver : AnnotationElement
     {
         internal StoreResolver(PdfVisualCircleAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
             // Returns 0xff while unlocked and 0 while locked.
-            if (!currentKeywords.Annotation.Locked)
+            if (!visualAnnotation.Annotation.Locked)
             {
                 return 0xff;
             }

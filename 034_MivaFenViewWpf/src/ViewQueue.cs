@@ -47,7 +47,7 @@ namespace MivaFen.View.Wpf
             canDrag = allowDrag;
             for (int i = 0; i < page.Overlays.Count; i++)
             {
-                MemoryLoader layer = page.Overlays[i].AttachAssembly();
+                MemoryLoader layer = page.Overlays[i].CreateView();
                 pageCanvas.Children.Add(layer);
             }
             // Markup and search shapes are added after the border, so they draw over the page
@@ -176,7 +176,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < page.Overlays.Count)
             {
-                MemoryLoader layer = page.Overlays[i].AttachAssembly();
+                MemoryLoader layer = page.Overlays[i].CreateView();
                 pageCanvas.Children.Insert(insertIndex, layer);
                 insertIndex++;
                 i++;

@@ -5,22 +5,22 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class XmlFileList : ResourceTable
+    internal class XmlFileList : AnnotationElement
     {
         internal XmlFileList(PdfVisualTextMarkupAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
-        internal override int ConnectClient()
+        internal override int GetResizableMask()
         {
             // Always 0, whether the annotation is locked or not.
             return 0;
         }
 
-        protected override void JoinStore(IEnumerable<Tile> param)
+        protected override void PrepareTiles(IEnumerable<Tile> param)
         {
             // Only highlight markups are changed, and other markup types keep their values.
-            if (((PdfTextMarkupAnnotation)currentKeywords.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
+            if (((PdfTextMarkupAnnotation)visualAnnotation.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
             {
                 foreach (Tile paint in param)
                 {

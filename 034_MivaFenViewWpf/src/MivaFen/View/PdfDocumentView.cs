@@ -839,7 +839,7 @@ namespace MivaFen.View
       {
         visualAnnotationArray = new PdfVisualAnnotation[selectionHandler.InsertDomain.Count];
         for (int index = 0; index < selectionHandler.InsertDomain.Count; ++index)
-          visualAnnotationArray[index] = selectionHandler.InsertDomain[index].GenerateQueue;
+          visualAnnotationArray[index] = selectionHandler.InsertDomain[index].VisualAnnotation;
       }
       return visualAnnotationArray;
     }
@@ -985,7 +985,7 @@ namespace MivaFen.View
       this.AfterLinkExecute((object) this, e1);
     }
 
-    private void EditFreeTextAnnotation(ResourceTable annotation)
+    private void EditFreeTextAnnotation(AnnotationElement annotation)
     {
       this.formFieldEditor.OpenEditor(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.Left, annotation.Top, annotation.Width, (double) annotation.Height));
     }
@@ -1457,12 +1457,12 @@ namespace MivaFen.View
       // ones exist. Example: [a, b] with new items at 1 and 3 gives [a, null, b], then [a, null,
       // b, null].
       Array.Sort<int>(indices);
-      List<ResourceTable> annotations = this.activeActions[change.DeletePath].Overlays;
+      List<AnnotationElement> annotations = this.activeActions[change.DeletePath].Overlays;
       ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       int offset = pageView != null ? pageView.CloseFunction : 0;
       for (int index = 0; index < indices.Length; ++index)
       {
-        annotations.Insert(indices[index], (ResourceTable) null);
+        annotations.Insert(indices[index], (AnnotationElement) null);
         if (pageView != null)
           pageView.ShowProcess.Children.Insert(offset + indices[index], new UIElement());
       }
@@ -1470,12 +1470,12 @@ namespace MivaFen.View
       double zoomFactor = (double) this.Zoom * this.ActiveDpi / 100.0;
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        annotations[pair.Value] = ResourceTable.IncreaseContext(pair.Key, this.activeActions[change.DeletePath]);
+        annotations[pair.Value] = AnnotationElement.Create(pair.Key, this.activeActions[change.DeletePath]);
         annotations[pair.Value].Viewer = this;
         annotations[pair.Value].SetZoom(this.Zoom, zoomFactor);
         if (pageView != null)
         {
-          MemoryLoader annotationView = annotations[pair.Value].AttachAssembly();
+          MemoryLoader annotationView = annotations[pair.Value].CreateView();
           // The placeholder at the same child position is swapped for the real view.
           pageView.ShowProcess.Children.RemoveAt(pair.Value + offset);
           pageView.ShowProcess.Children.Insert(pair.Value + offset, (UIElement) annotationView);
@@ -1495,8 +1495,8 @@ namespace MivaFen.View
       Dictionary<PdfVisualAnnotation, PdfVisualRectangle> originalRectangles = (Dictionary<PdfVisualAnnotation, PdfVisualRectangle>) change.EditToolbar;
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.GenerateQueue.VisualRectangle);
+        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
         MemoryLoader annotationView = annotation.View as MemoryLoader;
         // Adding 0.5 then casting to int rounds non-negative bounds to the nearest unit, so 10.6
         // gives 11 and 10.4 gives 10.
@@ -1514,14 +1514,14 @@ namespace MivaFen.View
             annotationView.RebuildOptions();
           }
           for (int index = 0; index < annotation.LayerCount; ++index)
-            annotation.GenerateAction(index);
-          this.EditPane(new PdfVisualAnnotationResizeEventArgs(annotation.GenerateQueue, originalRectangles[annotation.GenerateQueue], annotation.GenerateQueue.VisualRectangle));
+            annotation.Refresh(index);
+          this.EditPane(new PdfVisualAnnotationResizeEventArgs(annotation.VisualAnnotation, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
         }
         else
         {
           if (annotationView != null)
             annotationView.CloneView(true);
-          this.SelectDrive(new PdfVisualAnnotationMoveEventArgs(annotation.GenerateQueue, new System.Windows.Point(0.0, 0.0), null, null, originalRectangles[annotation.GenerateQueue], annotation.GenerateQueue.VisualRectangle));
+          this.SelectDrive(new PdfVisualAnnotationMoveEventArgs(annotation.VisualAnnotation, new System.Windows.Point(0.0, 0.0), null, null, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
         }
       }
     }
@@ -1547,11 +1547,11 @@ namespace MivaFen.View
       {
         // The removed annotations are collected first so the page's list is not changed while it
         // is scanned.
-        List<ResourceTable> removedAnnotations = new List<ResourceTable>();
-        List<ResourceTable> annotations = this.activeActions[change.DeletePath].Overlays;
+        List<AnnotationElement> removedAnnotations = new List<AnnotationElement>();
+        List<AnnotationElement> annotations = this.activeActions[change.DeletePath].Overlays;
         for (int index = 0; index < annotations.Count; ++index)
         {
-          if (change.ShowDockingPane.ContainsKey(annotations[index].GenerateQueue))
+          if (change.ShowDockingPane.ContainsKey(annotations[index].VisualAnnotation))
             removedAnnotations.Add(annotations[index]);
         }
         // Removed annotations leave the selection before their views are detached. They then lose
@@ -1576,12 +1576,12 @@ namespace MivaFen.View
       // Rebuilds each listed annotation's view and parts in place; list positions do not change.
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
         for (int index = 0; index < annotation.LayerCount; ++index)
-          annotation.GenerateAction(index);
+          annotation.Refresh(index);
       }
     }
 
@@ -1589,12 +1589,12 @@ namespace MivaFen.View
     {
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
-        ResourceTable annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
           annotationView.RebuildOptions();
         for (int index = 0; index < annotation.LayerCount; ++index)
-          annotation.GenerateAction(index);
+          annotation.Refresh(index);
       }
     }
 
@@ -1714,29 +1714,29 @@ namespace MivaFen.View
       }
     }
 
-    internal void PrintToolbox(ResourceTable annotation, MouseButton button)
+    internal void PrintToolbox(AnnotationElement annotation, MouseButton button)
     {
       // Link, field and free text activation happens only for a left click in None, PanAndScan or
       // SelectContent. The three checks below are independent, so an annotation matching more than
       // one type gets each action.
       if (this.userInteractionMode != PdfUserInteractionMode.PanAndScan && this.userInteractionMode != PdfUserInteractionMode.None && this.userInteractionMode != PdfUserInteractionMode.SelectContent || button != MouseButton.Left)
         return;
-      if (annotation.GenerateQueue is PdfVisualLinkAnnotation)
-        this.ExecuteLink(annotation.GenerateQueue as PdfVisualLinkAnnotation);
-      if (annotation.GenerateQueue is PdfVisualFieldWidget)
+      if (annotation.VisualAnnotation is PdfVisualLinkAnnotation)
+        this.ExecuteLink(annotation.VisualAnnotation as PdfVisualLinkAnnotation);
+      if (annotation.VisualAnnotation is PdfVisualFieldWidget)
         this.PrintDialog(annotation);
-      if (!(annotation.GenerateQueue is PdfVisualFreeTextAnnotation))
+      if (!(annotation.VisualAnnotation is PdfVisualFreeTextAnnotation))
         return;
       this.EditFreeTextAnnotation(annotation);
     }
 
-    internal void PrintDialog(ResourceTable annotation)
+    internal void PrintDialog(AnnotationElement annotation)
     {
       // Any open field editor is closed first. Check boxes and radio buttons toggle on click.
       // Unknown, text box, combo box and list box fields open the editor over the widget's
       // bounds. Other field types fall through with no action.
       this.formFieldEditor.CommitEditor();
-      PdfVisualFieldWidget genericField = annotation.GenerateQueue as PdfVisualFieldWidget;
+      PdfVisualFieldWidget genericField = annotation.VisualAnnotation as PdfVisualFieldWidget;
       switch (genericField.Widget.Field.Type)
       {
         case PdfFieldType.CheckBox:

@@ -391,7 +391,7 @@ namespace MivaFen.View
             Array.Sort(indices);
 
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
-            List<ResourceTable> annotations = pageAppearance.Overlays;
+            List<AnnotationElement> annotations = pageAppearance.Overlays;
             ViewQueue viewer = pageAppearance.View as ViewQueue;
             // In the viewer's children the annotation elements start after CloseFunction leading
             // children, so annotation index i is child offset + i.
@@ -414,14 +414,14 @@ namespace MivaFen.View
             double scaledDpi = zoom * ActiveDpi / 100;
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
-                ResourceTable annotation = ResourceTable.IncreaseContext(entry.Key, pageAppearance);
+                AnnotationElement annotation = AnnotationElement.Create(entry.Key, pageAppearance);
                 annotations[entry.Value] = annotation;
                 annotation.Viewer = this;
                 annotation.SetZoom(zoom, scaledDpi);
 
                 if (viewer != null)
                 {
-                    MemoryLoader annotationViewer = annotation.AttachAssembly();
+                    MemoryLoader annotationViewer = annotation.CreateView();
                     // The placeholder is swapped in place, so the indices of the other children do
                     // not move.
                     viewer.ShowProcess.Children.RemoveAt(entry.Value + offset);
@@ -441,8 +441,8 @@ namespace MivaFen.View
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
-                ResourceTable annotation = pageAppearance.Overlays[entry.Value];
-                Rect bounds = pageAppearance.ToPixelRect(annotation.GenerateQueue.VisualRectangle);
+                AnnotationElement annotation = pageAppearance.Overlays[entry.Value];
+                Rect bounds = pageAppearance.ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
                 MemoryLoader annotationViewer = annotation.View as MemoryLoader;
 
                 // Rounded half up to whole pixels for non-negative values. Example: 12.5 becomes
@@ -462,7 +462,7 @@ namespace MivaFen.View
 
                     for (int i = 0; i < annotation.LayerCount; i++)
                     {
-                        annotation.GenerateAction(i);
+                        annotation.Refresh(i);
                     }
                 }
                 else if (annotationViewer != null)
@@ -496,14 +496,14 @@ namespace MivaFen.View
             }
             else
             {
-                List<ResourceTable> removedAnnotations = new List<ResourceTable>();
-                List<ResourceTable> annotations = pageAppearance.Overlays;
+                List<AnnotationElement> removedAnnotations = new List<AnnotationElement>();
+                List<AnnotationElement> annotations = pageAppearance.Overlays;
                 // Matches are found by annotation object, not by index, and are only collected
                 // here. Removal happens in the later loops, so the list is not changed while it is
                 // being indexed.
                 for (int i = 0; i < annotations.Count; i++)
                 {
-                    if (change.ShowDockingPane.ContainsKey(annotations[i].GenerateQueue))
+                    if (change.ShowDockingPane.ContainsKey(annotations[i].VisualAnnotation))
                     {
                         removedAnnotations.Add(annotations[i]);
                     }
@@ -535,7 +535,7 @@ namespace MivaFen.View
         {
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
-                ResourceTable annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
+                AnnotationElement annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
                 MemoryLoader annotationViewer = annotation.View as MemoryLoader;
                 if (annotationViewer != null)
                 {
@@ -544,7 +544,7 @@ namespace MivaFen.View
 
                 for (int i = 0; i < annotation.LayerCount; i++)
                 {
-                    annotation.GenerateAction(i);
+                    annotation.Refresh(i);
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace MivaFen.View.Forms
             // With no active field nothing happens, because there is no edge to align to.
             if (vm.ActiveAnnotation != null)
             {
-                this.AlignLeft(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left);
+                this.AlignLeft(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Left);
             }
         }
 
@@ -56,7 +56,7 @@ namespace MivaFen.View.Forms
             if (vm.ActiveAnnotation != null)
             {
                 // The centre is Left plus half the Width; Left 100 and Width 40 give 120.
-                this.AlignCenter(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width / 2);
+                this.AlignCenter(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Left + vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Width / 2);
             }
         }
 
@@ -77,7 +77,7 @@ namespace MivaFen.View.Forms
             if (vm.ActiveAnnotation != null)
             {
                 // The right edge is Left plus Width; Left 100 and Width 40 give 140.
-                this.AlignRight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Left + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width);
+                this.AlignRight(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Left + vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Width);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.View.Forms
         {
             if (vm.ActiveAnnotation != null)
             {
-                this.AlignTop(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top);
+                this.AlignTop(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Top);
             }
         }
 
@@ -118,7 +118,7 @@ namespace MivaFen.View.Forms
             if (vm.ActiveAnnotation != null)
             {
                 // The middle is Top plus half the Height; Top 50 and Height 20 give 60.
-                this.AlignMiddle(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height / 2);
+                this.AlignMiddle(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Top + vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Height / 2);
             }
         }
 
@@ -139,7 +139,7 @@ namespace MivaFen.View.Forms
             if (vm.ActiveAnnotation != null)
             {
                 // The bottom edge is Top plus Height; Top 50 and Height 20 give 70.
-                this.AlignBottom(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Top + vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
+                this.AlignBottom(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Top + vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Height);
             }
         }
 
@@ -201,7 +201,7 @@ namespace MivaFen.View.Forms
             // one.
             if (vm.ActiveAnnotation != null)
             {
-                this.MatchHeight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
+                this.MatchHeight(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Height);
             }
         }
 
@@ -221,7 +221,7 @@ namespace MivaFen.View.Forms
         {
             if (vm.ActiveAnnotation != null)
             {
-                this.MatchWidth(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width);
+                this.MatchWidth(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Width);
             }
         }
 
@@ -242,7 +242,7 @@ namespace MivaFen.View.Forms
             if (vm.ActiveAnnotation != null)
             {
                 // Width and height both come from the same active rectangle.
-                this.MatchWidthAndHeight(vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Width, vm.ActiveAnnotation.GenerateQueue.VisualRectangle.Height);
+                this.MatchWidthAndHeight(vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Width, vm.ActiveAnnotation.VisualAnnotation.VisualRectangle.Height);
             }
         }
 

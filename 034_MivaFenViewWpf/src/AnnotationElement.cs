@@ -20,64 +20,64 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Presents one annotation on a page. It holds the annotation and its view, and keeps the
 	/// annotation's pixel box, its tile origin and its scale against the last refreshed size.
-	/// IncreaseContext picks the subclass that matches the annotation type.
+	/// Create picks the subclass that matches the annotation type.
 	/// </summary>
-	class ResourceTable : TiledItem
+	class AnnotationElement : TiledItem
 	{
 		#region Fields
-		protected PageContainer windowHandle;
-		protected PdfVisualAnnotation currentKeywords;
+		protected PageContainer page;
+		protected PdfVisualAnnotation visualAnnotation;
 
-		private double annotationNameSet;
+		private double aspectRatio;
 
-		private int configCollection;
-		private int configFilterDisposed;
+		private int baseWidth;
+		private int baseHeight;
 
-		private double changeToggle;
-		private double changeConfigMapper;
+		private double scaleX;
+		private double scaleY;
 		
-		private object menuItemLine;
+		private object allowedDirections;
 		#endregion
 		#region Constructors
-		protected ResourceTable(PdfVisualAnnotation context, PageContainer sessionHasBrowser)
+		protected AnnotationElement(PdfVisualAnnotation visualAnnotation, PageContainer page)
 		{
-			this.windowHandle = sessionHasBrowser;
-			this.currentKeywords = context;
+			this.page = page;
+			this.visualAnnotation = visualAnnotation;
 			// Both scale factors start at 1, meaning the annotation has its size from the last
 			// refresh.
-			this.changeToggle = this.changeConfigMapper = 1.0;
+			this.scaleX = this.scaleY = 1.0;
 			// Width-to-height ratio fixed at construction. A zero-height rectangle gives infinity
 			// or NaN here, not an exception.
-			this.annotationNameSet = context.VisualRectangle.Width / context.VisualRectangle.Height;
+			this.aspectRatio = visualAnnotation.VisualRectangle.Width / visualAnnotation.VisualRectangle.Height;
 		}
 		#endregion
 	
 		#region Helper
-		internal bool SearchConnection
+		internal bool IsShown
 		{
 			get
 			{
 				// NoView hides the annotation, ToggleNoView inverts that, and Hidden wins over
 				// both when it is set.
-				bool result = !this.currentKeywords.Annotation.NoView;
-				if (this.currentKeywords.Annotation.ToggleNoView)
+				bool result = !this.visualAnnotation.Annotation.NoView;
+				if (this.visualAnnotation.Annotation.ToggleNoView)
 				{
 					result = !result;
 				}
 				if (result)
 				{
-					result = !this.currentKeywords.Annotation.Hidden;
+					result = !this.visualAnnotation.Annotation.Hidden;
 				}
 
 				return result;
 			}
 		}
 
-		internal bool AllocateQueue
+		internal bool IsReply
 		{
 			get
 			{
-				var replyAnnotation = this.currentKeywords as PdfVisualMarkupAnnotation;
+				var replyAnnotation = this.visualAnnotation as PdfVisualMarkupAnnotation;
 				// True only for markup annotations that reply to another annotation; such replies
 				// are not drawn on their own.
 				return replyAnnotation != null && replyAnnotation.InReplyTo != null;
@@ -85,41 +85,41 @@ namespace MivaFen.View.Wpf
 		}
 		#endregion
 		#region Properties
-		internal PageContainer SelectEditor
+		internal PageContainer Page
 		{
 			get
 			{
-				return this.windowHandle;
+				return this.page;
 			}
 			set 
 			{
-				this.windowHandle = value; 
+				this.page = value; 
 			}
 		}
-		internal PdfVisualAnnotation GenerateQueue
+		internal PdfVisualAnnotation VisualAnnotation
 		{
 			get
 			{
-				return this.currentKeywords;
+				return this.visualAnnotation;
 			}
 			set
 			{
-				this.currentKeywords = value;
+				this.visualAnnotation = value;
 			}
 		}
-		internal double ProcessEmulator
+		internal double AspectRatio
 		{
 			get
 			{
-				return this.annotationNameSet;
+				return this.aspectRatio;
 			}
 		}
 
-		internal int CleanConfig
+		internal int AbsoluteLeft
 		{
 			get
 			{
-                return this.left + this.windowHandle.Left;
+                return this.left + this.page.Left;
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace MivaFen.View.Wpf
 		{
 			get
 			{
-				PdfStandardRectangle text = this.currentKeywords.Annotation.Page.ConvertVisualRectangleToStandardRectangle(this.currentKeywords.Annotation.VisualRectangle);
+				PdfStandardRectangle text = this.visualAnnotation.Annotation.Page.ConvertVisualRectangleToStandardRectangle(this.visualAnnotation.Annotation.VisualRectangle);
 				// Moved to the origin, so only the width and height of the page-space rectangle
 				// are kept.
 				text = new PdfStandardRectangle(0.0, 0.0, text.URX - text.LLX, text.URY - text.LLY);
@@ -135,11 +135,11 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal int DisconnectWindow
+		internal int AbsoluteTop
 		{
             get
             {
-				return this.top + this.windowHandle.Top;
+				return this.top + this.page.Top;
             }
 		}
 
@@ -147,47 +147,47 @@ namespace MivaFen.View.Wpf
 		{
 			get
 			{
-				return this.currentKeywords.Annotation.Page.Rotation;
+				return this.visualAnnotation.Annotation.Page.Rotation;
 			}
 		}
 
-		internal object DisableXmlFile
+		internal object AllowedDirections
 		{
 			get
 			{
-				return this.menuItemLine;
+				return this.allowedDirections;
 			}
 			set
 			{
-				this.menuItemLine = value;
+				this.allowedDirections = value;
 			}
 		}
 		#endregion
 		#region Methods
-		internal void RebuildConnection(bool refreshZoom)
+		internal void UpdateScale(bool resetBase)
 		{
 			// Current pixel size divided by the size at the last refresh. For example, 300 over a
 			// 200 baseline gives 1.5. The division is in double, so a zero baseline gives infinity
 			// or NaN rather than throwing.
-			this.changeToggle = (double)this.width / (double)this.configCollection;
-			this.changeConfigMapper = (double)this.height / (double)this.configFilterDisposed;
+			this.scaleX = (double)this.width / (double)this.baseWidth;
+			this.scaleY = (double)this.height / (double)this.baseHeight;
 			// Passing true makes the current size the new baseline, so the next call starts again
 			// from ratio 1.
-			if (refreshZoom)
+			if (resetBase)
 			{
-				this.configCollection = this.width;
-				this.configFilterDisposed = this.height;
+				this.baseWidth = this.width;
+				this.baseHeight = this.height;
 			}
 		}
 		
-		internal virtual MemoryLoader AttachAssembly()
+		internal virtual MemoryLoader CreateView()
 		{
 			return new MemoryLoader(this);
 		}
 
 		internal override bool IsVisible(int clipWidth, int clipHeight)
 		{
-			return this.Intersects(this.windowHandle.Left + this.left, this.windowHandle.Top + this.top, this.width, this.height, 0, 0, clipWidth, clipHeight);
+			return this.Intersects(this.page.Left + this.left, this.page.Top + this.top, this.width, this.height, 0, 0, clipWidth, clipHeight);
 		}
 
 		internal override void OnTilesRendered(IEnumerable<Tile> tiles, bool isFinalPass, int layer, object source)
@@ -199,15 +199,15 @@ namespace MivaFen.View.Wpf
 			// The overlay is redrawn only when its recorded state equals the requested version,
 			// and only for visible annotations that are not replies.
 			int s = this.view != null ? this.view.UnregisterTreeNode() : 0;
-			if (this.SearchConnection && !this.AllocateQueue && s == layer)
+			if (this.IsShown && !this.IsReply && s == layer)
 			{
-				if(this.windowHandle != null)
+				if(this.page != null)
 				{
 					foreach (Tile text in tiles)
 					{
 						text.FreeImage();
                     }
-                    this.JoinStore(tiles);
+                    this.PrepareTiles(tiles);
                     if (this.view != null)
                     {
                         this.view.EditCommand(tiles);
@@ -223,7 +223,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		protected virtual void JoinStore(IEnumerable<Tile> source)
+		protected virtual void PrepareTiles(IEnumerable<Tile> tiles)
 		{
 		}
 
@@ -231,55 +231,55 @@ namespace MivaFen.View.Wpf
 		{
 			this.pass++;
             this.zoom = zoom;
-            var page = this.currentKeywords.Annotation.Page;
-            var visualRect = this.currentKeywords.Annotation.VisualRectangle;
+            var page = this.visualAnnotation.Annotation.Page;
+            var visualRect = this.visualAnnotation.Annotation.VisualRectangle;
 			#region Set Tile Parameters
 			// The returned box is read as pixel edges in the order left, top, right, bottom, with
 			// the page's user unit folded into the scale.
 			var cropOffsetsLeftTop = PdfPageRenderer.GetImageBoxForVisual(page.ConvertVisualRectangleToStandardRectangle(visualRect), page.Rotation, page.UserUnit * scale, page.UserUnit * scale);
 			this.width = cropOffsetsLeftTop[2] - cropOffsetsLeftTop[0];
 			// The baseline matches the new size, so the ratios reset to 1 below.
-			this.configCollection = this.width;
+			this.baseWidth = this.width;
 			this.height = cropOffsetsLeftTop[3] - cropOffsetsLeftTop[1];
-			this.configFilterDisposed = this.height;
+			this.baseHeight = this.height;
 			this.imageLeft = cropOffsetsLeftTop[0];
             this.imageTop = cropOffsetsLeftTop[1];
             #endregion
             #region Set Box Parameters
             // The view position is truncated to whole pixels, so it can drift by up to one pixel
             // from the exact value.
-            Point leftTop = this.windowHandle.ToPixelPoint(visualRect.Left, visualRect.Top);
+            Point leftTop = this.page.ToPixelPoint(visualRect.Left, visualRect.Top);
 			this.left = (int)leftTop.X;
 			this.top = (int)leftTop.Y;
 			#endregion
-			this.changeToggle = this.changeConfigMapper = 1.0;
+			this.scaleX = this.scaleY = 1.0;
 		}
 
 		internal override bool Contains(int offsetX, int offsetY)
 		{
 			// Half-open hit test: the left and top edges count as inside, the right and bottom
 			// edges do not.
-			if (offsetX >= this.windowHandle.Left + this.left)
+			if (offsetX >= this.page.Left + this.left)
 			{
-				if (offsetX < this.windowHandle.Left + this.left + this.width)
+				if (offsetX < this.page.Left + this.left + this.width)
 				{
-					if (offsetY >= this.windowHandle.Top + this.top)
+					if (offsetY >= this.page.Top + this.top)
 					{
-						return offsetY < this.windowHandle.Top + this.top + this.height;
+						return offsetY < this.page.Top + this.top + this.height;
 					}
 				}
 			}
 			return false;
 		}
 
-		internal virtual bool ViewTeltanex(Rect bounds)
+		internal virtual bool Intersects(Rect bounds)
 		{
-			return this.Intersects((int)bounds.Left, (int)bounds.Top, (int)bounds.Width, (int)bounds.Height, this.windowHandle.Left + this.left, this.windowHandle.Top + this.top, this.width, this.height);
+			return this.Intersects((int)bounds.Left, (int)bounds.Top, (int)bounds.Width, (int)bounds.Height, this.page.Left + this.left, this.page.Top + this.top, this.width, this.height);
 		}
 		
 		internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
 		{
-			AssemblyContext showOptions = this.windowHandle.Viewer;
+			AssemblyContext showOptions = this.page.Viewer;
 			var tiles = new Dictionary<long, Tile>();
 			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
 			// of 512, 512 and 76.
@@ -295,7 +295,7 @@ namespace MivaFen.View.Wpf
 					// than 512.
 					int tileWidth = Math.Min(this.width - sizeX, 512);
 					int tileHeight = Math.Min(this.height - sizeY, 512);
-					if (this.Intersects(this.windowHandle.Left + this.left + sizeX, this.windowHandle.Top + this.top + sizeY, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
+					if (this.Intersects(this.page.Left + this.left + sizeX, this.page.Top + this.top + sizeY, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
 					{
 						var tile = new Tile(this, layer, zoom, y, x, tileWidth, tileHeight);
 						tiles.Add(tile.Key, tile);
@@ -313,8 +313,8 @@ namespace MivaFen.View.Wpf
 			}
 			// Zoom percent and screen DPI turned into pixels per PDF point, times the page user
 			// unit as in the tile box. For example, 150% at 96 DPI gives 1.5 × 96 / 72 = 2.0.
-			double scaleX = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
-			double scaleY = this.currentKeywords.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			double scaleX = this.visualAnnotation.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			double scaleY = this.visualAnnotation.Annotation.Page.UserUnit * showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.pendingTiles, layer, scaleX, scaleY);
 			List<Tile> unresolvedTiles = new List<Tile>();
 			foreach (KeyValuePair<long, Tile> r in resolvedTiles)
@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
 
 		internal override bool IsTileVisible(Tile tile, int clipWidth, int clipHeight)
 		{
-			return this.Intersects(tile.Left + this.left + this.windowHandle.Left, tile.Top + this.top + this.windowHandle.Top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
+			return this.Intersects(tile.Left + this.left + this.page.Left, tile.Top + this.top + this.page.Top, tile.ImageWidth, tile.ImageHeight, 0, 0, clipWidth, clipHeight);
 		}
 
 		protected override void CompleteTiles(IEnumerable<Tile> tiles, bool isFinalPass, int layer)
@@ -367,48 +367,48 @@ namespace MivaFen.View.Wpf
         {
         }
 		#region Mouse
-		internal void GenerateAction(int configLock)
+		internal void Refresh(int layer)
 		{
 			// A zero argument also bumps the counter before the refresh.
-			if (configLock == 0)
+			if (layer == 0)
 			{
 				this.Pass++;
 			}
-			this.RebuildConnection(true);
-			((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).InvalidateTiles(this.currentKeywords.ToggleSelection);
-			this.RequestTiles(configLock, this.viewer.ScaledZoom, (int)this.viewer.AvailableClientSize.Width, (int)this.viewer.AvailableClientSize.Height);
+			this.UpdateScale(true);
+			((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).InvalidateTiles(this.visualAnnotation.ToggleSelection);
+			this.RequestTiles(layer, this.viewer.ScaledZoom, (int)this.viewer.AvailableClientSize.Width, (int)this.viewer.AvailableClientSize.Height);
 		}
 
-		internal virtual void ChangeServer(double horizontalChange, double verticalChange)
+		internal virtual void UpdateBounds(double x, double y)
 		{
-			var point = this.windowHandle.View.UncheckDirectory(horizontalChange, verticalChange);
-            var size = this.windowHandle.View.UncheckDirectory(this.view.ActualWidth, this.view.ActualHeight);
+			var point = this.page.View.UncheckDirectory(x, y);
+            var size = this.page.View.UncheckDirectory(this.view.ActualWidth, this.view.ActualHeight);
             PdfVisualRectangle rect = new PdfVisualRectangle(point.X, point.Y, size.X, size.Y);
             #region Set Render Parameters
 
             // From here the edit is in progress. The offsets and size below are stored in
             // screen-DPI-adjusted pixels.
-            this.currentKeywords.ReduceDisk = true;
-			this.left = this.viewer.AdjustSizeWithScreenDpi(horizontalChange);
-			this.top = this.viewer.AdjustSizeWithScreenDpi(verticalChange);
+            this.visualAnnotation.ReduceDisk = true;
+			this.left = this.viewer.AdjustSizeWithScreenDpi(x);
+			this.top = this.viewer.AdjustSizeWithScreenDpi(y);
 			this.width = this.viewer.AdjustSizeWithScreenDpi(this.view.ActualWidth);
             this.height = this.viewer.AdjustSizeWithScreenDpi(this.view.ActualHeight);
             #endregion
-            PdfVisualRectangle vr = this.currentKeywords.Annotation.VisualRectangle;
+            PdfVisualRectangle vr = this.visualAnnotation.Annotation.VisualRectangle;
 			// When a standard appearance can be rebuilt, the visual rectangle is set through the
 			// annotation. Otherwise only the raw Rect entry is rewritten, in page coordinates
 			// ordered LLX, LLY, URX, URY.
-			if (this.currentKeywords.Annotation.HasStandardAppearance && this.currentKeywords.ResolveSolution)
+			if (this.visualAnnotation.Annotation.HasStandardAppearance && this.visualAnnotation.ResolveSolution)
 			{
-				this.currentKeywords.Annotation.VisualRectangle = rect;
+				this.visualAnnotation.Annotation.VisualRectangle = rect;
 				return;
 			}
-			var pageResource = this.currentKeywords.Annotation.Page.ConvertVisualRectangleToStandardRectangle(rect);
-			this.currentKeywords.Annotation.CosDictionary[PdfNames.Rect] = 
+			var pageResource = this.visualAnnotation.Annotation.Page.ConvertVisualRectangleToStandardRectangle(rect);
+			this.visualAnnotation.Annotation.CosDictionary[PdfNames.Rect] = 
                 new PdfCosArray(new double[4] { pageResource.LLX, pageResource.LLY, pageResource.URX, pageResource.URY });
 		}
 
-		internal virtual int ConnectClient()
+		internal virtual int GetResizableMask()
 		{
 			return 0;
 		}
@@ -426,7 +426,7 @@ namespace MivaFen.View.Wpf
 			return null;
 		}
 
-		internal virtual MethodStream TestDisk(int offsetX, bool delta)
+		internal virtual MethodStream CreateSelectionAdorner(int resizableMask, bool isMovable)
 		{
 			MethodStream result = null;
 			var pdfView = this.viewer as PdfDocumentView;
@@ -437,13 +437,13 @@ namespace MivaFen.View.Wpf
 				switch (pdfView.ResizeHandleStyle)
 				{
 					case ResizeHandleStyle.Round:
-						result = new IconTable(this.view as MemoryLoader, offsetX, delta);
+						result = new IconTable(this.view as MemoryLoader, resizableMask, isMovable);
 						break;
 					case ResizeHandleStyle.Square:
-						result = new AssistantLayout(this.view as MemoryLoader, offsetX, delta);
+						result = new AssistantLayout(this.view as MemoryLoader, resizableMask, isMovable);
 						break;
 					case ResizeHandleStyle.Diamond:
-						result = new QueueStack(this.view as MemoryLoader, offsetX, delta);
+						result = new QueueStack(this.view as MemoryLoader, resizableMask, isMovable);
 						break;
 				}
 			}
@@ -451,76 +451,76 @@ namespace MivaFen.View.Wpf
 			return result;
 		}
 
-		internal static ResourceTable IncreaseContext(PdfVisualAnnotation context, PageContainer sessionHasBrowser)
+		internal static AnnotationElement Create(PdfVisualAnnotation visualAnnotation, PageContainer page)
 		{
-			ResourceTable modifyComparer = null;
+			AnnotationElement modifyComparer = null;
 			// Square and Redaction share one presenter, as do Polygon, Polyline and CloudPolygon.
 			// Check boxes and radio buttons share another. Every other field type uses the general
 			// widget presenter, and unknown annotation types use this base class.
-			switch (context.Annotation.Type)
+			switch (visualAnnotation.Annotation.Type)
 			{
 				case PdfAnnotationType.Text:
-					modifyComparer = new AspectTree(context as PdfVisualTextAnnotation, sessionHasBrowser);
+					modifyComparer = new AspectTree(visualAnnotation as PdfVisualTextAnnotation, page);
 					break;
 				case PdfAnnotationType.FileAttachment:
-					modifyComparer = new ComponentDictionary(context as PdfVisualFileAttachmentAnnotation, sessionHasBrowser);
+					modifyComparer = new ComponentDictionary(visualAnnotation as PdfVisualFileAttachmentAnnotation, page);
 					break;
 				case PdfAnnotationType.Circle:
-					modifyComparer = new StoreResolver(context as PdfVisualCircleAnnotation, sessionHasBrowser);
+					modifyComparer = new StoreResolver(visualAnnotation as PdfVisualCircleAnnotation, page);
 					break;
 				case PdfAnnotationType.Square:
 				case PdfAnnotationType.Redaction:
-					modifyComparer = new AddinLoader(context as PdfVisualSquareAnnotation, sessionHasBrowser);
+					modifyComparer = new AddinLoader(visualAnnotation as PdfVisualSquareAnnotation, page);
 					break;
 				case PdfAnnotationType.Link:
-					modifyComparer = new FunctionInvoker(context as PdfVisualLinkAnnotation, sessionHasBrowser);
+					modifyComparer = new FunctionInvoker(visualAnnotation as PdfVisualLinkAnnotation, page);
 					break;
 				case PdfAnnotationType.RubberStamp:
-					modifyComparer = new ComponentLoader(context as PdfVisualRubberStampAnnotation, sessionHasBrowser);
+					modifyComparer = new ComponentLoader(visualAnnotation as PdfVisualRubberStampAnnotation, page);
 					break;
 				case PdfAnnotationType.Line:
-					modifyComparer = new PaneFactory(context as PdfVisualLineAnnotation, sessionHasBrowser);
+					modifyComparer = new PaneFactory(visualAnnotation as PdfVisualLineAnnotation, page);
 					break;
 				case PdfAnnotationType.Ink:
-					modifyComparer = new BookmarkTable(context as PdfVisualInkAnnotation, sessionHasBrowser);
+					modifyComparer = new BookmarkTable(visualAnnotation as PdfVisualInkAnnotation, page);
 					break;
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.Polyline:
 				case PdfAnnotationType.CloudPolygon:
-					modifyComparer = new AddinTree(context as PdfVisualPolylineAnnotation, sessionHasBrowser);
+					modifyComparer = new AddinTree(visualAnnotation as PdfVisualPolylineAnnotation, page);
 					break;
 				case PdfAnnotationType.TextMarkup:
-					modifyComparer = new XmlFileList(context as PdfVisualTextMarkupAnnotation, sessionHasBrowser);
+					modifyComparer = new XmlFileList(visualAnnotation as PdfVisualTextMarkupAnnotation, page);
 					break;
 				case PdfAnnotationType.FreeText:
-					modifyComparer = new MenuQueue(context as PdfVisualFreeTextAnnotation, sessionHasBrowser);
+					modifyComparer = new MenuQueue(visualAnnotation as PdfVisualFreeTextAnnotation, page);
 					break;
 
 				case PdfAnnotationType.Widget:
 					#region Widget Type
-					PdfVisualFieldWidget widgetAnnotation = context as PdfVisualFieldWidget;
+					PdfVisualFieldWidget widgetAnnotation = visualAnnotation as PdfVisualFieldWidget;
 					if (widgetAnnotation != null)
 					{
 						switch (widgetAnnotation.Widget.Field.Type)
 						{
 							case PdfFieldType.CheckBox:
 							case PdfFieldType.RadioButton:
-								modifyComparer = new ToolbarService(widgetAnnotation as PdfVisualCheckWidget, sessionHasBrowser);
+								modifyComparer = new ToolbarService(widgetAnnotation as PdfVisualCheckWidget, page);
 								break;
 							default:
-								modifyComparer = new PackageEventArgs(widgetAnnotation, sessionHasBrowser);
+								modifyComparer = new PackageEventArgs(widgetAnnotation, page);
 								break;
 						}
 					}
 					else
 					{
-						modifyComparer = new ResourceTable(context, sessionHasBrowser);
+						modifyComparer = new AnnotationElement(visualAnnotation, page);
 					}
 					#endregion
 					break;
 
 				default:
-					modifyComparer = new ResourceTable(context, sessionHasBrowser);
+					modifyComparer = new AnnotationElement(visualAnnotation, page);
 					break;
 			}
 
