@@ -460,7 +460,7 @@ namespace MivaFen.View.Wpf
 			switch (visualAnnotation.Annotation.Type)
 			{
 				case PdfAnnotationType.Text:
-					modifyComparer = new AspectTree(visualAnnotation as PdfVisualTextAnnotation, page);
+					modifyComparer = new TextAnnotationElement(visualAnnotation as PdfVisualTextAnnotation, page);
 					break;
 				case PdfAnnotationType.FileAttachment:
 					modifyComparer = new ComponentDictionary(visualAnnotation as PdfVisualFileAttachmentAnnotation, page);

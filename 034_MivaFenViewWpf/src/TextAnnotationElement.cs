@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class AspectTree : AnnotationElement
+    internal class TextAnnotationElement : AnnotationElement
     {
-        internal AspectTree(PdfVisualTextAnnotation square, PageContainer page) : base(square, page)
+        internal TextAnnotationElement(PdfVisualTextAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
