@@ -463,7 +463,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new TextAnnotationElement(visualAnnotation as PdfVisualTextAnnotation, page);
 					break;
 				case PdfAnnotationType.FileAttachment:
-					modifyComparer = new ComponentDictionary(visualAnnotation as PdfVisualFileAttachmentAnnotation, page);
+					modifyComparer = new FileAttachmentAnnotationElement(visualAnnotation as PdfVisualFileAttachmentAnnotation, page);
 					break;
 				case PdfAnnotationType.Circle:
 					modifyComparer = new StoreResolver(visualAnnotation as PdfVisualCircleAnnotation, page);

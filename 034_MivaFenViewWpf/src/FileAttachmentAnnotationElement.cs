@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class ComponentDictionary : AnnotationElement
+    internal class FileAttachmentAnnotationElement : AnnotationElement
     {
-        internal ComponentDictionary(PdfVisualFileAttachmentAnnotation square, PageContainer page) : base(square, page)
+        internal FileAttachmentAnnotationElement(PdfVisualFileAttachmentAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
