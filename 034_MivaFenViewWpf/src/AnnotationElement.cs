@@ -466,7 +466,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new FileAttachmentAnnotationElement(visualAnnotation as PdfVisualFileAttachmentAnnotation, page);
 					break;
 				case PdfAnnotationType.Circle:
-					modifyComparer = new StoreResolver(visualAnnotation as PdfVisualCircleAnnotation, page);
+					modifyComparer = new CircleAnnotationElement(visualAnnotation as PdfVisualCircleAnnotation, page);
 					break;
 				case PdfAnnotationType.Square:
 				case PdfAnnotationType.Redaction:

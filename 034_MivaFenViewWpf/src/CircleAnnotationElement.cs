@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class StoreResolver : AnnotationElement
+    internal class CircleAnnotationElement : AnnotationElement
     {
-        internal StoreResolver(PdfVisualCircleAnnotation square, PageContainer page) : base(square, page)
+        internal CircleAnnotationElement(PdfVisualCircleAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
