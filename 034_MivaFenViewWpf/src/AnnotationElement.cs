@@ -470,7 +470,7 @@ namespace MivaFen.View.Wpf
 					break;
 				case PdfAnnotationType.Square:
 				case PdfAnnotationType.Redaction:
-					modifyComparer = new AddinLoader(visualAnnotation as PdfVisualSquareAnnotation, page);
+					modifyComparer = new SquareAnnotationElement(visualAnnotation as PdfVisualSquareAnnotation, page);
 					break;
 				case PdfAnnotationType.Link:
 					modifyComparer = new FunctionInvoker(visualAnnotation as PdfVisualLinkAnnotation, page);

@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class AddinLoader : AnnotationElement
+    internal class SquareAnnotationElement : AnnotationElement
     {
-        internal AddinLoader(PdfVisualSquareAnnotation square, PageContainer page) : base(square, page)
+        internal SquareAnnotationElement(PdfVisualSquareAnnotation square, PageContainer page) : base(square, page)
         {
         }
 
