@@ -473,7 +473,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new SquareAnnotationElement(visualAnnotation as PdfVisualSquareAnnotation, page);
 					break;
 				case PdfAnnotationType.Link:
-					modifyComparer = new FunctionInvoker(visualAnnotation as PdfVisualLinkAnnotation, page);
+					modifyComparer = new LinkAnnotationElement(visualAnnotation as PdfVisualLinkAnnotation, page);
 					break;
 				case PdfAnnotationType.RubberStamp:
 					modifyComparer = new ComponentLoader(visualAnnotation as PdfVisualRubberStampAnnotation, page);

@@ -146,7 +146,7 @@ namespace MivaFen.View.Wpf
 
 	class OutlineConverter : MemoryLoader
 	{
-		internal OutlineConverter(FunctionInvoker parentShower)
+		internal OutlineConverter(LinkAnnotationElement parentShower)
 			: base(parentShower)
 		{
 

@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class FunctionInvoker : AnnotationElement
+    internal class LinkAnnotationElement : AnnotationElement
     {
-        internal FunctionInvoker(PdfVisualLinkAnnotation square, PageContainer page) : base(square, page)
+        internal LinkAnnotationElement(PdfVisualLinkAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
