@@ -476,7 +476,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new LinkAnnotationElement(visualAnnotation as PdfVisualLinkAnnotation, page);
 					break;
 				case PdfAnnotationType.RubberStamp:
-					modifyComparer = new ComponentLoader(visualAnnotation as PdfVisualRubberStampAnnotation, page);
+					modifyComparer = new RubberStampAnnotationElement(visualAnnotation as PdfVisualRubberStampAnnotation, page);
 					break;
 				case PdfAnnotationType.Line:
 					modifyComparer = new PaneFactory(visualAnnotation as PdfVisualLineAnnotation, page);

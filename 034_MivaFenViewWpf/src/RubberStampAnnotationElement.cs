@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class ComponentLoader : AnnotationElement
+    internal class RubberStampAnnotationElement : AnnotationElement
     {
-        internal ComponentLoader(PdfVisualRubberStampAnnotation square, PageContainer page) : base(square, page)
+        internal RubberStampAnnotationElement(PdfVisualRubberStampAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
