@@ -482,7 +482,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new PaneFactory(visualAnnotation as PdfVisualLineAnnotation, page);
 					break;
 				case PdfAnnotationType.Ink:
-					modifyComparer = new BookmarkTable(visualAnnotation as PdfVisualInkAnnotation, page);
+					modifyComparer = new InkAnnotationElement(visualAnnotation as PdfVisualInkAnnotation, page);
 					break;
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.Polyline:

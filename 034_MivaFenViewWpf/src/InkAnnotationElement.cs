@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class BookmarkTable : AnnotationElement
+    internal class InkAnnotationElement : AnnotationElement
     {
-        internal BookmarkTable(PdfVisualInkAnnotation square, PageContainer page) : base(square, page)
+        internal InkAnnotationElement(PdfVisualInkAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
