@@ -487,7 +487,7 @@ namespace MivaFen.View.Wpf
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.Polyline:
 				case PdfAnnotationType.CloudPolygon:
-					modifyComparer = new AddinTree(visualAnnotation as PdfVisualPolylineAnnotation, page);
+					modifyComparer = new PolylineAnnotationElement(visualAnnotation as PdfVisualPolylineAnnotation, page);
 					break;
 				case PdfAnnotationType.TextMarkup:
 					modifyComparer = new XmlFileList(visualAnnotation as PdfVisualTextMarkupAnnotation, page);

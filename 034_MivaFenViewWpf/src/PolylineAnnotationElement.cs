@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class AddinTree : AnnotationElement
+    internal class PolylineAnnotationElement : AnnotationElement
     {
-        internal AddinTree(PdfVisualPolylineAnnotation square, PageContainer page) : base(square, page)
+        internal PolylineAnnotationElement(PdfVisualPolylineAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
