@@ -490,7 +490,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new PolylineAnnotationElement(visualAnnotation as PdfVisualPolylineAnnotation, page);
 					break;
 				case PdfAnnotationType.TextMarkup:
-					modifyComparer = new XmlFileList(visualAnnotation as PdfVisualTextMarkupAnnotation, page);
+					modifyComparer = new TextMarkupAnnotationElement(visualAnnotation as PdfVisualTextMarkupAnnotation, page);
 					break;
 				case PdfAnnotationType.FreeText:
 					modifyComparer = new MenuQueue(visualAnnotation as PdfVisualFreeTextAnnotation, page);

@@ -5,9 +5,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class XmlFileList : AnnotationElement
+    internal class TextMarkupAnnotationElement : AnnotationElement
     {
-        internal XmlFileList(PdfVisualTextMarkupAnnotation square, PageContainer page) : base(square, page)
+        internal TextMarkupAnnotationElement(PdfVisualTextMarkupAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
@@ -17,15 +17,15 @@ namespace MivaFen.View.Wpf
             return 0;
         }
 
-        protected override void PrepareTiles(IEnumerable<Tile> param)
+        protected override void PrepareTiles(IEnumerable<Tile> tiles)
         {
             // Only highlight markups are changed, and other markup types keep their values.
             if (((PdfTextMarkupAnnotation)visualAnnotation.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
             {
-                foreach (Tile paint in param)
+                foreach (Tile tile in tiles)
                 {
-                    int tolerance = paint.ImageWidth;
-                    int[] originalBounds = paint.Image.ConnectPath;
+                    int tolerance = tile.ImageWidth;
+                    int[] originalBounds = tile.Image.ConnectPath;
                     for (int i = 0; i < originalBounds.Length; i++)
                     {
                         // Sets the alpha of each entry that is not fully transparent to 0x40 in place in the
