@@ -493,7 +493,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new TextMarkupAnnotationElement(visualAnnotation as PdfVisualTextMarkupAnnotation, page);
 					break;
 				case PdfAnnotationType.FreeText:
-					modifyComparer = new MenuQueue(visualAnnotation as PdfVisualFreeTextAnnotation, page);
+					modifyComparer = new FreeTextAnnotationElement(visualAnnotation as PdfVisualFreeTextAnnotation, page);
 					break;
 
 				case PdfAnnotationType.Widget:

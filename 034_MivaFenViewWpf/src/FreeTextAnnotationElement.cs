@@ -3,9 +3,9 @@ using System.Windows;
 
 namespace MivaFen.View.Wpf
 {
-    internal class MenuQueue : AnnotationElement
+    internal class FreeTextAnnotationElement : AnnotationElement
     {
-        internal MenuQueue(PdfVisualFreeTextAnnotation square, PageContainer page) : base(square, page)
+        internal FreeTextAnnotationElement(PdfVisualFreeTextAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
