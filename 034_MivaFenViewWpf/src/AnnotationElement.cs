@@ -508,7 +508,7 @@ namespace MivaFen.View.Wpf
 								modifyComparer = new ToolbarService(widgetAnnotation as PdfVisualCheckWidget, page);
 								break;
 							default:
-								modifyComparer = new PackageEventArgs(widgetAnnotation, page);
+								modifyComparer = new WidgetAnnotationElement(widgetAnnotation, page);
 								break;
 						}
 					}

@@ -112,7 +112,7 @@ namespace MivaFen.View.Wpf
 
 			AnnotationElement annotation = userDataCollection as AnnotationElement;
 
-			if (annotation is PackageEventArgs)
+			if (annotation is WidgetAnnotationElement)
 			{
 				if (annotation.Viewer.ShowFormFields == false)
 				{
@@ -126,7 +126,7 @@ namespace MivaFen.View.Wpf
 				}
 			}
 
-            if (annotation is PackageEventArgs == false)
+            if (annotation is WidgetAnnotationElement == false)
             {
                 if (annotation.Viewer.ShowAnnotations == false)
                 {

@@ -490,7 +490,7 @@ namespace MivaFen.View.Wpf
 
             if (result != null)
             {
-                if (result is PackageEventArgs)
+                if (result is WidgetAnnotationElement)
                 {
                     if (!this.viewer.ShowFormFields)
                     {
@@ -514,7 +514,7 @@ namespace MivaFen.View.Wpf
             {
                 if (this.overlays[i].Intersects(pixelRect))
                 {
-                    if (this.overlays[i] is PackageEventArgs && this.viewer.ShowFormFields || !(this.overlays[i] is PackageEventArgs) && this.viewer.ShowAnnotations)
+                    if (this.overlays[i] is WidgetAnnotationElement && this.viewer.ShowFormFields || !(this.overlays[i] is WidgetAnnotationElement) && this.viewer.ShowAnnotations)
                     {
                         list.Add(this.overlays[i]);
                     }
@@ -585,7 +585,7 @@ namespace MivaFen.View.Wpf
             int num = 0;
             while (num < this.overlays.Count)
             {
-                if (!(this.overlays[num] is PackageEventArgs))
+                if (!(this.overlays[num] is WidgetAnnotationElement))
                 {
                     if (this.overlays[num].View != null)
                     {
@@ -601,7 +601,7 @@ namespace MivaFen.View.Wpf
         {
             for (int i = 0; i < this.overlays.Count; i++)
             {
-                if (this.overlays[i] is PackageEventArgs)
+                if (this.overlays[i] is WidgetAnnotationElement)
                 {
                     if (this.overlays[i].View != null)
                     {

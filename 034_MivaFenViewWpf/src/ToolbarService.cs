@@ -4,7 +4,7 @@ using MivaFen.Graphics;
 
 namespace MivaFen.View.Wpf
 {
-    internal class ToolbarService : PackageEventArgs
+    internal class ToolbarService : WidgetAnnotationElement
     {
         internal ToolbarService(PdfVisualCheckWidget field, PageContainer page) : base(field, page)
         {

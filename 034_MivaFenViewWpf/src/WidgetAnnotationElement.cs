@@ -3,9 +3,9 @@ using MivaFen.View.Forms;
 
 namespace MivaFen.View.Wpf
 {
-    internal class PackageEventArgs : AnnotationElement
+    internal class WidgetAnnotationElement : AnnotationElement
     {
-        internal PackageEventArgs(PdfVisualFieldWidget field, PageContainer page) : base(field, page)
+        internal WidgetAnnotationElement(PdfVisualFieldWidget widget, PageContainer page) : base(widget, page)
         {
         }
 
