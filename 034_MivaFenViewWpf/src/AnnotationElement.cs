@@ -505,7 +505,7 @@ namespace MivaFen.View.Wpf
 						{
 							case PdfFieldType.CheckBox:
 							case PdfFieldType.RadioButton:
-								modifyComparer = new ToolbarService(widgetAnnotation as PdfVisualCheckWidget, page);
+								modifyComparer = new CheckWidgetAnnotationElement(widgetAnnotation as PdfVisualCheckWidget, page);
 								break;
 							default:
 								modifyComparer = new WidgetAnnotationElement(widgetAnnotation, page);

@@ -4,9 +4,9 @@ using MivaFen.Graphics;
 
 namespace MivaFen.View.Wpf
 {
-    internal class ToolbarService : WidgetAnnotationElement
+    internal class CheckWidgetAnnotationElement : WidgetAnnotationElement
     {
-        internal ToolbarService(PdfVisualCheckWidget field, PageContainer page) : base(field, page)
+        internal CheckWidgetAnnotationElement(PdfVisualCheckWidget widget, PageContainer page) : base(widget, page)
         {
         }
 
