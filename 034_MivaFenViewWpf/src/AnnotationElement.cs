@@ -479,7 +479,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new RubberStampAnnotationElement(visualAnnotation as PdfVisualRubberStampAnnotation, page);
 					break;
 				case PdfAnnotationType.Line:
-					modifyComparer = new PaneFactory(visualAnnotation as PdfVisualLineAnnotation, page);
+					modifyComparer = new LineAnnotationElement(visualAnnotation as PdfVisualLineAnnotation, page);
 					break;
 				case PdfAnnotationType.Ink:
 					modifyComparer = new InkAnnotationElement(visualAnnotation as PdfVisualInkAnnotation, page);

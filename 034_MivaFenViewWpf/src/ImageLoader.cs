@@ -142,7 +142,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected override Size ArrangeOverride(Size finalSize)
 		{
-			PdfVisualLineAnnotation line = (owner.BuildActivator as PaneFactory).VisualAnnotation as PdfVisualLineAnnotation;
+			PdfVisualLineAnnotation line = (owner.BuildActivator as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
 
 			double lW = 0;
 

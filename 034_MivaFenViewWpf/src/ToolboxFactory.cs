@@ -22,7 +22,7 @@ namespace MivaFen.View.Wpf
 		private double top;
 		private double right;
 		private double bottom;
-		internal ToolboxFactory(PaneFactory parentShower)
+		internal ToolboxFactory(LineAnnotationElement parentShower)
 			: base(parentShower)
 		{
 
@@ -69,7 +69,7 @@ namespace MivaFen.View.Wpf
 
 		internal void TestDisk()
 		{
-			PdfVisualLineAnnotation annot = (this.userDataCollection as PaneFactory).VisualAnnotation as PdfVisualLineAnnotation;
+			PdfVisualLineAnnotation annot = (this.userDataCollection as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
 			Rect initalRect = new Rect(0, 0, this.Width, this.Height);
 			this.originalActualStartPoint = this.FindNetwork(annot, annot.StartPoint, initalRect);
 			this.originalActualEndPoint = this.FindNetwork(annot, annot.EndPoint, initalRect);

@@ -646,13 +646,13 @@ namespace MivaFen.View.Wpf
 	internal class LineAnnotationCreator
 		: ShapeAnnotationCreator
 	{
-		internal LineAnnotationCreator(PdfDocumentView pdfDocumentView, PaneFactory lineElement)
+		internal LineAnnotationCreator(PdfDocumentView pdfDocumentView, LineAnnotationElement lineElement)
 			: base(pdfDocumentView, pdfDocumentView.DefaultLineAnnotationAppearance, new System.Windows.Shapes.Line())
 		{
 			this.lineElement = lineElement;
 		}
 
-		private PaneFactory lineElement;
+		private LineAnnotationElement lineElement;
 
 		/// <summary>
 		/// Starts a drag of one end of the line of lineElement: args holds the grabbed end (0 the

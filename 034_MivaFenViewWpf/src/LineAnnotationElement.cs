@@ -6,9 +6,9 @@ using MivaFen.Graphics;
 
 namespace MivaFen.View.Wpf
 {
-    internal class PaneFactory : AnnotationElement
+    internal class LineAnnotationElement : AnnotationElement
     {
-        internal PaneFactory(PdfVisualLineAnnotation square, PageContainer page) : base(square, page)
+        internal LineAnnotationElement(PdfVisualLineAnnotation annotation, PageContainer page) : base(annotation, page)
         {
         }
 
@@ -153,7 +153,7 @@ namespace MivaFen.View.Wpf
             return _flag;
         }
 
-        private bool InsertDomain(double x, double y, MivaFen.Graphics.PdfPoint point)
+        private bool IsNearEndPoint(double x, double y, MivaFen.Graphics.PdfPoint point)
         {
             var _point = page.ToPixelPoint(point.X, point.Y);
             // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
@@ -184,8 +184,8 @@ namespace MivaFen.View.Wpf
         {
             // Either endpoint handle gives a point drag, and anywhere else moves the whole
             // rectangle.
-            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint) ||
-                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).EndPoint))
+            if (IsNearEndPoint(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint) ||
+                IsNearEndPoint(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).EndPoint))
             {
                 return LineEditor.timerID;
             }
@@ -196,7 +196,7 @@ namespace MivaFen.View.Wpf
         {
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
-            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint)) ? 1 : 0;
+            int num = (!IsNearEndPoint(point.X, point.Y, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint)) ? 1 : 0;
             var query = new LineAnnotationCreator(viewer as PdfDocumentView, this);
             PdfPoint startPoint = ((PdfVisualLineAnnotation)visualAnnotation).StartPoint;
             PdfPoint endPoint = ((PdfVisualLineAnnotation)visualAnnotation).EndPoint;
