@@ -704,7 +704,7 @@ namespace MivaFen.View.Wpf
 						PdfVisualRectangle lXOldLocation = lXData.Key.VisualAnnotation.Annotation.VisualRectangle;
 						double lXLeft = Canvas.GetLeft(lXData.Key.View);
 						double lXTop = Canvas.GetTop(lXData.Key.View);
-						Point lXNewPosition = pageContainer.View.UncheckDirectory(lXLeft, lXTop);
+						Point lXNewPosition = pageContainer.View.ToPageUnits(lXLeft, lXTop);
 
 						// Only the position changes; width and height are taken from the rectangle
 						// before the move.
@@ -871,7 +871,7 @@ namespace MivaFen.View.Wpf
 			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
 			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
 			m_ActiveAnnotation.UpdateBounds(lXLeft, lXTop);
-			m_ActiveAnnotation.View.RebuildOptions();
+			m_ActiveAnnotation.View.ClearTiles();
 
 			// Each child of the panel is refreshed after the new bounds have been applied.
 			for (int i = 0; i < m_ActiveAnnotation.LayerCount; i++)

@@ -198,7 +198,7 @@ namespace MivaFen.View.Wpf
 			}
 			// The overlay is redrawn only when its recorded state equals the requested version,
 			// and only for visible annotations that are not replies.
-			int s = this.view != null ? this.view.UnregisterTreeNode() : 0;
+			int s = this.view != null ? this.view.GetLayer() : 0;
 			if (this.IsShown && !this.IsReply && s == layer)
 			{
 				if(this.page != null)
@@ -210,7 +210,7 @@ namespace MivaFen.View.Wpf
                     this.PrepareTiles(tiles);
                     if (this.view != null)
                     {
-                        this.view.EditCommand(tiles);
+                        this.view.ShowTiles(tiles);
                     }
                 }
 				else
@@ -305,10 +305,10 @@ namespace MivaFen.View.Wpf
 			if (this.view != null)
 			{
 				// The overlay takes the new tiles only if it still matches this request.
-				if (this.view.UnregisterTreeNode() == layer)
+				if (this.view.GetLayer() == layer)
 				{
-					this.view.AddBookmark(tiles);
-                    this.view.ListActivator(tiles);
+					this.view.RemoveStaleTiles(tiles);
+                    this.view.RemoveShownTiles(tiles);
 				}
 			}
 			// Zoom percent and screen DPI turned into pixels per PDF point, times the page user
@@ -326,11 +326,11 @@ namespace MivaFen.View.Wpf
 			}
 			if (this.view != null)
 			{
-				this.view.EditCommand(unresolvedTiles);
+				this.view.ShowTiles(unresolvedTiles);
 				// If no tile resolved, the overlay is detached instead of showing an empty set.
 				if (unresolvedTiles.Count == tiles.Count)
 				{
-					this.view.DetachDeployment();
+					this.view.ReleaseOldTiles();
 				}
 			}
 		}
@@ -355,7 +355,7 @@ namespace MivaFen.View.Wpf
             }
             if (this.pendingTiles.BatchBuildMethod == 0 && this.view != null)
             {
-                this.view.DetachDeployment();
+                this.view.ReleaseOldTiles();
             }
         }
 
@@ -381,8 +381,8 @@ namespace MivaFen.View.Wpf
 
 		internal virtual void UpdateBounds(double x, double y)
 		{
-			var point = this.page.View.UncheckDirectory(x, y);
-            var size = this.page.View.UncheckDirectory(this.view.ActualWidth, this.view.ActualHeight);
+			var point = this.page.View.ToPageUnits(x, y);
+            var size = this.page.View.ToPageUnits(this.view.ActualWidth, this.view.ActualHeight);
             PdfVisualRectangle rect = new PdfVisualRectangle(point.X, point.Y, size.X, size.Y);
             #region Set Render Parameters
 

@@ -34,7 +34,7 @@ namespace MivaFen.View.Wpf
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseRightButtonUp(e);
-            PdfDocumentView documentView = owner.BuildActivator.Viewer as PdfDocumentView;
+            PdfDocumentView documentView = owner.Item.Viewer as PdfDocumentView;
             if (documentView != null)
             {
                 ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
@@ -52,7 +52,7 @@ namespace MivaFen.View.Wpf
         internal void GenerateIcon(List<PdfVisualTextSearchResult> results)
         {
             bool outlined = false;
-            PdfDocumentView view = owner.BuildActivator.Viewer as PdfDocumentView;
+            PdfDocumentView view = owner.Item.Viewer as PdfDocumentView;
             if (view != null)
             {
                 PathVisualAppearance appearance = view.TextSearchResultAppearance;

@@ -142,14 +142,14 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected override Size ArrangeOverride(Size finalSize)
 		{
-			PdfVisualLineAnnotation line = (owner.BuildActivator as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
+			PdfVisualLineAnnotation line = (owner.Item as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
 
 			double lW = 0;
 
 			// The conversion is from points to pixels: at 100% zoom, 96 DPI and width 1, lW = 1 *
 			// 96 / 72 + 4, about 5.33. The extra 4 pixels widen the band past the stroke.
 			if (line.Line != null)
-				lW = owner.BuildActivator.Viewer.Zoom / 100 * line.Line.Width * owner.BuildActivator.Viewer.ActiveDpi / 72 + 4;
+				lW = owner.Item.Viewer.Zoom / 100 * line.Line.Width * owner.Item.Viewer.ActiveDpi / 72 + 4;
 
 			PathGeometry outline = new PathGeometry();
 
@@ -197,7 +197,7 @@ namespace MivaFen.View.Wpf
 			// event handled.
 			if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
 			{
-				AnnotationElement container = owner.BuildActivator as AnnotationElement;
+				AnnotationElement container = owner.Item as AnnotationElement;
 
 				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
 

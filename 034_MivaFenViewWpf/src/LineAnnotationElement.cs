@@ -166,8 +166,8 @@ namespace MivaFen.View.Wpf
             var square = view as ToolboxFactory;
             // The new endpoints are read from the visual's dragged handles and mapped back to page
             // space.
-            var start = page.View.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
-            var end = page.View.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
+            var start = page.View.ToPageUnits(square.ChangeServer.X, square.ChangeServer.Y);
+            var end = page.View.ToPageUnits(square.BuildRegistry.X, square.BuildRegistry.Y);
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.

@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// The base annotation element adorner implementation.
     /// </summary>
-    internal class MemoryLoader : ResourceCollection
+    internal class MemoryLoader : TiledView
     {
 	    #region Declarations
 
@@ -71,7 +71,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return userDataCollection as AnnotationElement;
+                return item as AnnotationElement;
             }
         }
 
@@ -79,23 +79,23 @@ namespace MivaFen.View.Wpf
 
 		#endregion Properties
 
-		protected override void ResolveSolution()
+		protected override void CreateLayerTiles()
 		{
 			// One dictionary per entry, sized from the owner's LayerCount.
-			nameSet = new Dictionary<long, Tile>[userDataCollection.LayerCount];
+			layerTiles = new Dictionary<long, Tile>[item.LayerCount];
 
-			for (int i = 0; i < this.nameSet.Length; i++)
+			for (int i = 0; i < this.layerTiles.Length; i++)
 			{
-				this.nameSet[i] = new Dictionary<long, Tile>();
+				this.layerTiles[i] = new Dictionary<long, Tile>();
 			}
 		}
 
 		/// <summary>
 		/// Returns 1 only for a checked check widget, and 0 for anything else.
 		/// </summary>
-		internal override int UnregisterTreeNode()
+		internal override int GetLayer()
 		{
-			MivaFen.View.Forms.PdfVisualCheckWidget cb = (userDataCollection as AnnotationElement).VisualAnnotation as MivaFen.View.Forms.PdfVisualCheckWidget;
+			MivaFen.View.Forms.PdfVisualCheckWidget cb = (item as AnnotationElement).VisualAnnotation as MivaFen.View.Forms.PdfVisualCheckWidget;
 			if (cb == null)
 			{
 				return 0;
@@ -106,11 +106,11 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void SelectFunction()
+		internal override void UpdatePlacement()
 		{
 			this.CloneView(false);
 
-			AnnotationElement annotation = userDataCollection as AnnotationElement;
+			AnnotationElement annotation = item as AnnotationElement;
 
 			if (annotation is WidgetAnnotationElement)
 			{
@@ -142,11 +142,11 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Call this method after annotation or form field state changed.
 		/// </summary>
-		internal override void SelectStore()
+		internal override void Reset()
 		{
 			// The selection adorner is removed after a state change so it can be rebuilt for the
 			// new state.
-			base.SelectStore();
+			base.Reset();
 			this.LoadGroup();
 		}
 
@@ -155,7 +155,7 @@ namespace MivaFen.View.Wpf
 		/// Scales an element-local point to the annotation's visual rectangle, e.g. x 50 on a
 		/// 100-wide element with a 200-wide rectangle gives 100.
 		/// </summary>
-		internal override Point UncheckDirectory(double x, double y)
+		internal override Point ToPageUnits(double x, double y)
 		{
 			x = ((double)x / this.ActualWidth) * this.AnnotationElement.VisualAnnotation.VisualRectangle.Width;
 			y = ((double)y / this.ActualHeight) * this.AnnotationElement.VisualAnnotation.VisualRectangle.Height;
@@ -169,7 +169,7 @@ namespace MivaFen.View.Wpf
 		internal void CloneView(bool showSelection)
 		{
 
-			AnnotationElement annotation = (userDataCollection as AnnotationElement);
+			AnnotationElement annotation = (item as AnnotationElement);
 			AssemblyContext options = annotation.Viewer;
 
             // Position and size are converted for screen DPI before being applied.
@@ -252,7 +252,7 @@ namespace MivaFen.View.Wpf
 
             // The event stops here only under the PanAndScanAssistant handler; otherwise it bubbles on to
             // the page canvas.
-            e.Handled = this.userDataCollection.Viewer.ActiveInteractionHandler is PanAndScanAssistant;
+            e.Handled = this.item.Viewer.ActiveInteractionHandler is PanAndScanAssistant;
          }
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseUp(e);
 
-            AnnotationElement annotation = userDataCollection as AnnotationElement;
+            AnnotationElement annotation = item as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
@@ -316,7 +316,7 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseRightButtonUp(e);
 
-            AnnotationElement annotation = userDataCollection as AnnotationElement;
+            AnnotationElement annotation = item as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
@@ -357,7 +357,7 @@ namespace MivaFen.View.Wpf
 		/// <param name="e"></param>
 		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
 		{
-            AnnotationElement annotation = userDataCollection as AnnotationElement;
+            AnnotationElement annotation = item as AnnotationElement;
             PdfDocumentView documentView = annotation.Viewer as PdfDocumentView;
 
             if (documentView != null)
@@ -385,7 +385,7 @@ namespace MivaFen.View.Wpf
 
 						// Rounded hit-test against the real shape, so clicks in the bounding box
 						// outside the shape fall through.
-						if (userDataCollection.Contains((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5)) == false)
+						if (item.Contains((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5)) == false)
 						{
 							return;
 						}
@@ -398,17 +398,17 @@ namespace MivaFen.View.Wpf
 						{
 							if (this.lastOutput != null)
 							{
-								interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, false);
+								interactionHandler.GenerateQueue(item as AnnotationElement, false);
 							}
 							else
 							{
-								interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, true);
+								interactionHandler.GenerateQueue(item as AnnotationElement, true);
 							}
 						}
 						else
 						{
 							interactionHandler.ProcessEmulator();
-							interactionHandler.GenerateQueue(userDataCollection as AnnotationElement, true);
+							interactionHandler.GenerateQueue(item as AnnotationElement, true);
 						}
 
 						e.Handled = true;
@@ -430,7 +430,7 @@ namespace MivaFen.View.Wpf
 
 			if (layer != null)
 			{
-                AnnotationElement annotation = userDataCollection as AnnotationElement;
+                AnnotationElement annotation = item as AnnotationElement;
 				this.lastOutput = annotation.CreateSelectionAdorner(activeIndex, disableScrolling);
 				layer.Add(this.lastOutput);
 			}

@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
 
 			// Builds the move frame and the handles that the mask allows. The cast assumes the
 			// host view is a PdfDocumentView; any other host gives null here.
-			BatchBuildXmlFile((annotationView.BuildActivator.Viewer as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
+			BatchBuildXmlFile((annotationView.Item.Viewer as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
 			// A zero delay shows the annotation tooltip as soon as the pointer enters the frame.
 			ToolTipService.SetInitialShowDelay(this, 0);
 		}
@@ -182,7 +182,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
 			// The tooltip text is worked out again each time the pointer enters, so it follows the
 			// current annotation state.
-			this.ToolTip = annotationView.QuoteSymbol(annotationView.BuildActivator as AnnotationElement);
+			this.ToolTip = annotationView.QuoteSymbol(annotationView.Item as AnnotationElement);
 		}
 
 		protected override void OnMouseLeave(MouseEventArgs e)
@@ -395,10 +395,10 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(startOffsetPoint);
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 			// The result is not used; the drag goes on whatever the edit panel returns.
@@ -408,7 +408,7 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = (annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant);
+			AnnotationEditAssistant annotationEditPanel = (annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant);
 
 			// Passes on only the change since the last delta, so the edit panel has to add the
 			// changes up itself.
@@ -418,23 +418,23 @@ namespace MivaFen.View.Wpf
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// The end point leaves out the drag offset, unlike the start point.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(startOffsetPoint);
 			annotationEditPanel.DisableXmlFile(startOffsetPoint);
 		}
 
 		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// Resize drags measure from the move frame's origin, not from the handle that was
 			// grabbed.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
-			startOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(startOffsetPoint);
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 
@@ -488,7 +488,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
@@ -538,11 +538,11 @@ namespace MivaFen.View.Wpf
 		private void ResizeHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant annotationEditPanel = annotationView.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
 			// The end point is converted with PointFromScreenEx, like the start point.
-			endOffsetPoint = annotationView.BuildActivator.Viewer.PointFromScreenEx(endOffsetPoint);
+			endOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(endOffsetPoint);
 
 			switch ((LineEditor)(sender as Thumb).Tag)
 			{
@@ -667,7 +667,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseRightButtonUp(e);
 
 			MemoryLoader sender = this.AdornedElement as MemoryLoader;
-			AnnotationElement annotationView = sender.BuildActivator as AnnotationElement;
+			AnnotationElement annotationView = sender.Item as AnnotationElement;
 			// With any other host view nothing happens.
 			PdfDocumentView documentView = annotationView.Viewer as PdfDocumentView;
 

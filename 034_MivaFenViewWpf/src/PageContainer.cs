@@ -221,7 +221,7 @@ namespace MivaFen.View.Wpf
             // A non-short-circuit '&'. Both operands are evaluated, but neither has side effects.
             if (this.view != null & flag)
             {
-                this.view.EditCommand(regions);
+                this.view.ShowTiles(regions);
             }
 
             if (isFinalPass)
@@ -305,8 +305,8 @@ namespace MivaFen.View.Wpf
 
             if (this.view != null)
             {
-                this.view.AddBookmark(dictionary);
-                this.view.ListActivator(dictionary);
+                this.view.RemoveStaleTiles(dictionary);
+                this.view.RemoveShownTiles(dictionary);
             }
 
             double tileScale = this.visualPage.Page.UserUnit * this.viewer.ScaledZoom / 100.0 * this.viewer.ActiveDpi / 72.0;
@@ -324,11 +324,11 @@ namespace MivaFen.View.Wpf
 
             if (this.view != null)
             {
-                this.view.EditCommand((IEnumerable<Tile>)list);
+                this.view.ShowTiles((IEnumerable<Tile>)list);
                 // If no requested tile was already built, the visual's completion step runs here.
                 if (list.Count == dictionary.Count)
                 {
-                    this.view.DetachDeployment();
+                    this.view.ReleaseOldTiles();
                 }
             }
 
@@ -428,7 +428,7 @@ namespace MivaFen.View.Wpf
                 this.viewer.OnPageRenderingCompleted(this.viewer.GetPageIndex(this));
                 if (this.view != null)
                 {
-                    this.view.DetachDeployment();
+                    this.view.ReleaseOldTiles();
                 }
             }
         }

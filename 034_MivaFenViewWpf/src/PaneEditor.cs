@@ -118,7 +118,7 @@ namespace MivaFen.View.Wpf
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			// This converts the screen point back into view space with PointFromScreenEx before it
 			// goes to the interaction handler.
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 
 			// Adding the offset within the thumb gives the point where the press landed, not the
 			// thumb's corner.
@@ -127,7 +127,7 @@ namespace MivaFen.View.Wpf
 
 			// The cast gives null if the active handler is some other kind, and the call below
 			// would then throw.
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			bool target = viewModel.CleanConfig(position);
 		}
@@ -135,7 +135,7 @@ namespace MivaFen.View.Wpf
 		// Event raised while the move thumb's drag operation is ocuuring.
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			AnnotationEditAssistant viewModel = (this.AdornedElement as MemoryLoader).BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = (this.AdornedElement as MemoryLoader).Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 			viewModel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
 		}
 
@@ -149,9 +149,9 @@ namespace MivaFen.View.Wpf
 			designerItem.JoinStore();
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 			viewModel.DisableXmlFile(position);
 		}
 
@@ -159,13 +159,13 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// AttachAssembly runs before the start position is worked out and passed on.
 			designerItem.AttachAssembly();
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
@@ -177,7 +177,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
@@ -192,10 +192,10 @@ namespace MivaFen.View.Wpf
 		private void ResizeStartHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 			viewModel.PrintDialog(position);
 		}
 
@@ -204,10 +204,10 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
@@ -220,7 +220,7 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
@@ -235,10 +235,10 @@ namespace MivaFen.View.Wpf
 		private void ResizeEndHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
-			AnnotationEditAssistant viewModel = designerItem.BuildActivator.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
-			position = designerItem.BuildActivator.Viewer.PointFromScreenEx(position);
+			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 			viewModel.OpenStub(position);
 		}
 

@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
             get
             {
                 PathVisualAppearance appearance = null;
-                PdfDocumentView documentView = pageView.BuildActivator.Viewer as PdfDocumentView;
+                PdfDocumentView documentView = pageView.Item.Viewer as PdfDocumentView;
                 if (documentView != null)
                 {
                     appearance = documentView.TextSelectionAppearance;
@@ -67,7 +67,7 @@ namespace MivaFen.View.Wpf
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseRightButtonUp(e);
-            PdfDocumentView documentView = pageView.BuildActivator.Viewer as PdfDocumentView;
+            PdfDocumentView documentView = pageView.Item.Viewer as PdfDocumentView;
             if (documentView != null)
             {
                 ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;

@@ -66,7 +66,7 @@ namespace MivaFen.View.Wpf
 			// routing of the event.
 			if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
 			{
-				AnnotationElement container = owner.BuildActivator as AnnotationElement;
+				AnnotationElement container = owner.Item as AnnotationElement;
 
 				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
 

@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
         protected bool isPage;
         protected int zoom;
         protected AssemblyContext viewer;
-        protected ResourceCollection view;
+        protected TiledView view;
         protected BitmapService pendingTiles;
         protected int left;
         protected int top;
@@ -63,7 +63,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal ResourceCollection View
+        internal TiledView View
         {
             get
             {

@@ -69,7 +69,7 @@ namespace MivaFen.View.Wpf
 
 		internal void TestDisk()
 		{
-			PdfVisualLineAnnotation annot = (this.userDataCollection as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
+			PdfVisualLineAnnotation annot = (this.item as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
 			Rect initalRect = new Rect(0, 0, this.Width, this.Height);
 			this.originalActualStartPoint = this.FindNetwork(annot, annot.StartPoint, initalRect);
 			this.originalActualEndPoint = this.FindNetwork(annot, annot.EndPoint, initalRect);

@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
     /// images first, then the page's layers, with markup and search-hit shapes stacked above the
     /// canvas.
     /// </summary>
-    internal class ViewQueue : ResourceCollection
+    internal class ViewQueue : TiledView
     {
         private PageContainer dropTarget;
         private string dropLocation;
@@ -85,9 +85,9 @@ namespace MivaFen.View.Wpf
         /// canvas and starts one unit up and left, so the one-pixel border sits outside the page
         /// area. Example: a 600x800 canvas gives a 602x802 box.
         /// </summary>
-        internal override void SelectFunction()
+        internal override void UpdatePlacement()
         {
-            PageContainer page = userDataCollection as PageContainer;
+            PageContainer page = item as PageContainer;
             AssemblyContext view = page.Viewer;
             pageCanvas.Width = (double)view.AdjustSizeWithScreenDpi(page.Width);
             pageCanvas.Height = (double)view.AdjustSizeWithScreenDpi(page.Height);
@@ -109,13 +109,13 @@ namespace MivaFen.View.Wpf
                 MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
                 if (layer != null)
                 {
-                    layer.SelectFunction();
+                    layer.UpdatePlacement();
                 }
                 i++;
             }
             // Search hits are rebuilt last because their outlines use the Width and Height set
             // above.
-            FormatOptions((userDataCollection as PageContainer).SearchResults);
+            FormatOptions((item as PageContainer).SearchResults);
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void ViewCommand()
         {
-            PageContainer page = userDataCollection as PageContainer;
+            PageContainer page = item as PageContainer;
             pageCanvas.Width = (double)page.Viewer.AdjustSizeWithScreenDpi(page.Width);
             pageCanvas.Height = (double)page.Viewer.AdjustSizeWithScreenDpi(page.Height);
             Width = 2d + pageCanvas.Width;
@@ -139,28 +139,28 @@ namespace MivaFen.View.Wpf
                     layer.CloneView(true);
                 }
             }
-            FormatOptions((userDataCollection as PageContainer).SearchResults);
+            FormatOptions((item as PageContainer).SearchResults);
         }
 
         /// <summary>
         /// Maps a point on the preview to page units by the ratio of page size to preview size.
         /// Width includes the two border units, so the mapping is proportional to the outer box.
         /// </summary>
-        internal override Point UncheckDirectory(double x, double y)
+        internal override Point ToPageUnits(double x, double y)
         {
-            x = x / Width * (userDataCollection as PageContainer).VisualPage.Page.Width;
-            y = y / Height * (userDataCollection as PageContainer).VisualPage.Page.Height;
+            x = x / Width * (item as PageContainer).VisualPage.Page.Width;
+            y = y / Height * (item as PageContainer).VisualPage.Page.Height;
             return new Point(x, y);
         }
 
         /// <summary>
-        /// Inverse of UncheckDirectory: page units to preview units. Search-hit corners use this
+        /// Inverse of ToPageUnits: page units to preview units. Search-hit corners use this
         /// mapping.
         /// </summary>
         internal Point ToggleActivity(double x, double y)
         {
-            x = x / (userDataCollection as PageContainer).VisualPage.Page.Width * Width;
-            y = y / (userDataCollection as PageContainer).VisualPage.Page.Height * Height;
+            x = x / (item as PageContainer).VisualPage.Page.Width * Width;
+            y = y / (item as PageContainer).VisualPage.Page.Height * Height;
             return new Point(x, y);
         }
 
@@ -168,9 +168,9 @@ namespace MivaFen.View.Wpf
         /// Called when a different page is bound. Old layers are dropped and the new page's layers
         /// are inserted right after the tile block, keeping tiles beneath layers.
         /// </summary>
-        internal override void DisconnectNetwork()
+        internal override void OnItemChanged()
         {
-            PageContainer page = userDataCollection as PageContainer;
+            PageContainer page = item as PageContainer;
             AddQueue();
             int insertIndex = CloseFunction;
             int i = 0;
@@ -209,60 +209,60 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void OrderView(int column, int row, int zoom)
         {
-            userDataCollection.RequestTiles(0, column, row, zoom);
+            item.RequestTiles(0, column, row, zoom);
         }
 
-        internal override void EditCommand(IEnumerable<Tile> tiles)
+        internal override void ShowTiles(IEnumerable<Tile> tiles)
         {
-            EditCommand(pageCanvas, tiles, 0);
+            ShowTiles(pageCanvas, tiles, 0);
         }
 
-        internal override void AddBookmark(Dictionary<long, Tile> tiles)
+        internal override void RemoveStaleTiles(Dictionary<long, Tile> tiles)
         {
-            AddBookmark(pageCanvas, tiles);
+            RemoveStaleTiles(pageCanvas, tiles);
         }
 
         /// <summary>
         /// Each of these tile passes acts on the canvas tiles first, then on every layer.
         /// </summary>
-        internal override void SortCommand()
+        internal override void ScaleOldTiles()
         {
-            SortCommand(pageCanvas);
+            ScaleOldTiles(pageCanvas);
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
                 MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
                 if (layer != null)
                 {
-                    layer.SortCommand();
+                    layer.ScaleOldTiles();
                 }
                 i++;
             }
         }
 
-        internal override void DetachDeployment()
+        internal override void ReleaseOldTiles()
         {
-            DetachDeployment(pageCanvas);
+            ReleaseOldTiles(pageCanvas);
         }
 
-        internal override void SortConnection()
+        internal override void ReleaseTiles()
         {
-            SortConnection(pageCanvas);
+            ReleaseTiles(pageCanvas);
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
                 MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
                 if (layer != null)
                 {
-                    layer.SortConnection();
+                    layer.ReleaseTiles();
                 }
                 i++;
             }
         }
 
-        internal override void ListActivator(Dictionary<long, Tile> tiles)
+        internal override void RemoveShownTiles(Dictionary<long, Tile> tiles)
         {
-            ListActivator(pageCanvas, tiles);
+            RemoveShownTiles(pageCanvas, tiles);
         }
 
         internal override void CopyEmulator()
@@ -280,16 +280,16 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal override void RebuildOptions()
+        internal override void ClearTiles()
         {
-            RebuildOptions(pageCanvas);
+            ClearTiles(pageCanvas);
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
                 MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
                 if (layer != null)
                 {
-                    layer.RebuildOptions();
+                    layer.ClearTiles();
                 }
                 i++;
             }
@@ -299,7 +299,7 @@ namespace MivaFen.View.Wpf
         /// Layers release their state before the canvas is emptied. The tile map is cleared too, so
         /// tiles rebuilt later are added fresh and not just updated.
         /// </summary>
-        internal override void SelectStore()
+        internal override void Reset()
         {
             int i = 0;
             while (i < pageCanvas.Children.Count)
@@ -307,12 +307,12 @@ namespace MivaFen.View.Wpf
                 MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
                 if (layer != null)
                 {
-                    layer.SelectStore();
+                    layer.Reset();
                 }
                 i++;
             }
             pageCanvas.Children.Clear();
-            currentKeywords.Clear();
+            tileImages.Clear();
         }
 
         /// <summary>
@@ -412,7 +412,7 @@ namespace MivaFen.View.Wpf
             dragging = true;
             dragStartLeft = GetLeft(this);
             dragStartTop = GetTop(this);
-            PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.Viewer;
+            PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)item.Viewer;
             dragAdorner = new TreeNodeToken(this, (thumbnailsView.SelectionManager.SelectedPagesCount > 1));
             AdornerLayer.GetAdornerLayer(this).Add(dragAdorner);
         }
@@ -427,10 +427,10 @@ namespace MivaFen.View.Wpf
             ContextTable container = Parent as ContextTable;
             if (container != null)
             {
-                PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.Viewer;
+                PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)item.Viewer;
                 Point containerPosition = Mouse.GetPosition(container);
                 dropTarget = container.CheckBuilder(containerPosition.X, containerPosition.Y, out dropLocation);
-                if ((object)dropTarget == (object)userDataCollection || thumbnailsView.SelectionManager.PageIsSelected(dropTarget))
+                if ((object)dropTarget == (object)item || thumbnailsView.SelectionManager.PageIsSelected(dropTarget))
                 {
                     dropTarget = null;
                 }
@@ -462,7 +462,7 @@ namespace MivaFen.View.Wpf
                     container.SelectAssistant();
                     if (dropTarget != null && !cancel && !string.IsNullOrEmpty(dropLocation))
                     {
-                        container.ReplaceFile(userDataCollection as PageContainer, dropTarget, dropLocation);
+                        container.ReplaceFile(item as PageContainer, dropTarget, dropLocation);
                     }
                 }
             }

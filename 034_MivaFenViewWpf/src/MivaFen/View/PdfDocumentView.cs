@@ -1410,7 +1410,7 @@ namespace MivaFen.View
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
-        pageView.RebuildOptions();
+        pageView.ClearTiles();
       this.RebuildFile();
       this.CenterDocument();
       this.UpdateScrollBars();
@@ -1424,7 +1424,7 @@ namespace MivaFen.View
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
-        pageView.RebuildOptions();
+        pageView.ClearTiles();
       this.RebuildFile();
       this.CenterDocument();
       this.UpdateScrollBars();
@@ -1438,7 +1438,7 @@ namespace MivaFen.View
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
       if (pageView != null)
-        pageView.RebuildOptions();
+        pageView.ClearTiles();
       this.RebuildFile();
       this.CenterDocument();
       this.UpdateScrollBars();
@@ -1511,7 +1511,7 @@ namespace MivaFen.View
           if (annotationView != null)
           {
             annotationView.CloneView(true);
-            annotationView.RebuildOptions();
+            annotationView.ClearTiles();
           }
           for (int index = 0; index < annotation.LayerCount; ++index)
             annotation.Refresh(index);
@@ -1579,7 +1579,7 @@ namespace MivaFen.View
         AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
-          annotationView.RebuildOptions();
+          annotationView.ClearTiles();
         for (int index = 0; index < annotation.LayerCount; ++index)
           annotation.Refresh(index);
       }
@@ -1592,7 +1592,7 @@ namespace MivaFen.View
         AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         MemoryLoader annotationView = annotation.View as MemoryLoader;
         if (annotationView != null)
-          annotationView.RebuildOptions();
+          annotationView.ClearTiles();
         for (int index = 0; index < annotation.LayerCount; ++index)
           annotation.Refresh(index);
       }
@@ -1790,7 +1790,7 @@ namespace MivaFen.View
         ViewQueue pageView = this.uPdfPagesView.Children[index] as ViewQueue;
         if (pageView == null)
           continue;
-        PageContainer page = (PageContainer) pageView.BuildActivator;
+        PageContainer page = (PageContainer) pageView.Item;
         if (!this.activePages.Contains(page))
         {
           // The view is released and unlinked from its page before it can be handed to another
@@ -1800,8 +1800,8 @@ namespace MivaFen.View
           page.View = null;
           page.CancelRendering();
           page.ClearPendingTiles(0);
-          pageView.SortConnection();
-          pageView.SelectStore();
+          pageView.ReleaseTiles();
+          pageView.Reset();
           this.uPdfPagesView.Children.RemoveAt(index);
         }
         else
@@ -1814,7 +1814,7 @@ namespace MivaFen.View
           // refresh is true after a zoom change, so views that stay on screen redraw their content
           // rather than only moving.
           if (refresh)
-            pageView.SortCommand();
+            pageView.ScaleOldTiles();
           pageView.OrderView(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
           newPages.Remove(page);
         }
@@ -1827,13 +1827,13 @@ namespace MivaFen.View
         if (reusableViews.Count > 0)
         {
           pageView = reusableViews[0];
-          pageView.BuildActivator = page;
+          pageView.Item = page;
           page.View = pageView;
           reusableViews.RemoveAt(0);
         }
         else
           pageView = new ViewQueue(page, false);
-        pageView.SelectFunction();
+        pageView.UpdatePlacement();
         pageView.OrderView(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
         // Pages show the navigation state, true, only in None, PanAndScan and SelectContent. These
         // are the same modes in which PrintToolbox activates links and fields.
@@ -3611,7 +3611,7 @@ namespace MivaFen.View
       {
         if (page.View != null)
         {
-          page.View.SelectStore();
+          page.View.Reset();
           page.View = null;
         }
         page.Viewer = null;

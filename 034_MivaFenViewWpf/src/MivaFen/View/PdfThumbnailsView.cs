@@ -370,7 +370,7 @@ namespace MivaFen.View
             ViewQueue viewer = pageAppearance.View as ViewQueue;
             if (viewer != null)
             {
-                viewer.RebuildOptions();
+                viewer.ClearTiles();
             }
 
             RebuildFile();
@@ -457,7 +457,7 @@ namespace MivaFen.View
                     if (annotationViewer != null)
                     {
                         annotationViewer.CloneView(true);
-                        annotationViewer.RebuildOptions();
+                        annotationViewer.ClearTiles();
                     }
 
                     for (int i = 0; i < annotation.LayerCount; i++)
@@ -539,7 +539,7 @@ namespace MivaFen.View
                 MemoryLoader annotationViewer = annotation.View as MemoryLoader;
                 if (annotationViewer != null)
                 {
-                    annotationViewer.RebuildOptions();
+                    annotationViewer.ClearTiles();
                 }
 
                 for (int i = 0; i < annotation.LayerCount; i++)
@@ -1586,7 +1586,7 @@ namespace MivaFen.View
                 ViewQueue viewer = container.Children[i] as ViewQueue;
                 if (null != viewer)
                 {
-                    PageContainer pageAppearance = (PageContainer)viewer.BuildActivator;
+                    PageContainer pageAppearance = (PageContainer)viewer.Item;
 
                     if (!visiblePages.Contains(pageAppearance))
                     {
@@ -1600,8 +1600,8 @@ namespace MivaFen.View
                         pageAppearance.View = null;
                         pageAppearance.CancelRendering();
                         pageAppearance.ClearPendingTiles(0);
-                        viewer.SortConnection();
-                        viewer.SelectStore();
+                        viewer.ReleaseTiles();
+                        viewer.Reset();
                         // The current-page adorner belongs to this viewer, so it is removed
                         // together with the viewer.
                         if (pageAppearances[PageNumber] == pageAppearance)
@@ -1641,7 +1641,7 @@ namespace MivaFen.View
 
                         if (reloadImages)
                         {
-                            viewer.SortCommand();
+                            viewer.ScaleOldTiles();
                         }
 
                         // in case client size has changed, recalculate image resize
@@ -1656,12 +1656,12 @@ namespace MivaFen.View
             {
                 // reuse old viewers for better performance
                 ViewQueue viewer = null;
-                // A reused viewer is rebound through both links, BuildActivator on the viewer and
+                // A reused viewer is rebound through both links, Item on the viewer and
                 // View on the page.
                 if (unusedViewers.Count > 0)
                 {
                     viewer = unusedViewers[0];
-                    viewer.BuildActivator = pageAppearance;
+                    viewer.Item = pageAppearance;
                     pageAppearance.View = viewer;
                     unusedViewers.RemoveAt(0);
                 }
@@ -1669,7 +1669,7 @@ namespace MivaFen.View
                 {
                     viewer = new ViewQueue(pageAppearance, true);
                 }
-                viewer.SelectFunction();
+                viewer.UpdatePlacement();
                 viewer.OrderView(ScaledZoom, (int)clientSize.Width, (int)clientSize.Height);
 
                 container.Children.Add(viewer);
@@ -2312,7 +2312,7 @@ namespace MivaFen.View
             {
                 if (null != subLine.View)
                 {
-                    subLine.View.SelectStore();
+                    subLine.View.Reset();
                     subLine.View = null;
                 }
                 subLine.Viewer = null;

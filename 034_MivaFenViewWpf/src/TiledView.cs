@@ -15,34 +15,34 @@ namespace MivaFen.View.Wpf
     /// Base canvas that keeps rendered tiles keyed by tile id. It binds itself back to its page and
     /// can host tiles directly or in a child canvas passed to the helpers.
     /// </summary>
-    internal class ResourceCollection : Canvas
+    internal class TiledView : Canvas
     {
-        protected Dictionary<long, TreeNodeContext> currentKeywords;
-        protected Dictionary<long, Tile>[] nameSet;
-        protected TiledItem userDataCollection;
+        protected Dictionary<long, TreeNodeContext> tileImages;
+        protected Dictionary<long, Tile>[] layerTiles;
+        protected TiledItem item;
 
-        internal ResourceCollection(TiledItem page)
+        internal TiledView(TiledItem item)
         {
-            userDataCollection = page;
-            if (page != null)
+            this.item = item;
+            if (item != null)
             {
-                page.View = this;
+                item.View = this;
             }
-            currentKeywords = new Dictionary<long, TreeNodeContext>();
-            ResolveSolution();
+            tileImages = new Dictionary<long, TreeNodeContext>();
+            CreateLayerTiles();
         }
-        internal TiledItem BuildActivator
+        internal TiledItem Item
         {
-            get { return userDataCollection; }
+            get { return item; }
             set
             {
-                if ((object)userDataCollection != (object)value)
+                if ((object)item != (object)value)
                 {
-                    userDataCollection = value;
-                    if (userDataCollection != null)
+                    item = value;
+                    if (item != null)
                     {
-                        userDataCollection.View = this;
-                        DisconnectNetwork();
+                        item.View = this;
+                        OnItemChanged();
                     }
                 }
             }
@@ -51,13 +51,13 @@ namespace MivaFen.View.Wpf
         /// True when no tile in the current level's set reports NeedsRendering. An empty set gives
         /// true.
         /// </summary>
-        internal bool HideVector
+        internal bool AllTilesRendered
         {
             get
             {
                 bool result = true;
-                int index = UnregisterTreeNode();
-                foreach (KeyValuePair<long, Tile> entry in nameSet[index])
+                int index = GetLayer();
+                foreach (KeyValuePair<long, Tile> entry in layerTiles[index])
                 {
                     result = result && !entry.Value.NeedsRendering;
                 }
@@ -65,28 +65,28 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal virtual void SelectFunction()
+        internal virtual void UpdatePlacement()
         {
         }
 
-        protected virtual void ResolveSolution()
+        protected virtual void CreateLayerTiles()
         {
-            nameSet = new Dictionary<long, Tile>[1];
-            nameSet[0] = new Dictionary<long, Tile>();
+            layerTiles = new Dictionary<long, Tile>[1];
+            layerTiles[0] = new Dictionary<long, Tile>();
         }
 
-        internal virtual int UnregisterTreeNode()
+        internal virtual int GetLayer()
         {
             return 0;
         }
 
-        internal virtual void DisconnectNetwork()
+        internal virtual void OnItemChanged()
         {
         }
 
-        internal virtual void EditCommand(IEnumerable<Tile> tiles)
+        internal virtual void ShowTiles(IEnumerable<Tile> tiles)
         {
-            EditCommand(this, tiles, 0);
+            ShowTiles(this, tiles, 0);
         }
 
         /// <summary>
@@ -94,14 +94,14 @@ namespace MivaFen.View.Wpf
         /// stack duplicates. New tiles sit at column and row times 512 units scaled to screen DPI,
         /// and are inserted in order from insertIndex.
         /// </summary>
-        internal void EditCommand(Canvas canvas, IEnumerable<Tile> tiles, int insertIndex)
+        internal void ShowTiles(Canvas canvas, IEnumerable<Tile> tiles, int insertIndex)
         {
-            int tileSize = userDataCollection.Viewer.AdjustSizeWithScreenDpi(512d);
+            int tileSize = item.Viewer.AdjustSizeWithScreenDpi(512d);
             foreach (Tile tile in tiles)
             {
-                if (currentKeywords.ContainsKey(tile.Key))
+                if (tileImages.ContainsKey(tile.Key))
                 {
-                    currentKeywords[tile.Key].Source = tile.Image;
+                    tileImages[tile.Key].Source = tile.Image;
                 }
                 else
                 {
@@ -114,14 +114,14 @@ namespace MivaFen.View.Wpf
                     SetTop(tileImage, (double)(tile.Row * tileSize));
                     canvas.Children.Insert(insertIndex, tileImage);
                     insertIndex++;
-                    currentKeywords[tile.Key] = tileImage;
+                    tileImages[tile.Key] = tileImage;
                 }
             }
         }
 
-        internal virtual void AddBookmark(Dictionary<long, Tile> tiles)
+        internal virtual void RemoveStaleTiles(Dictionary<long, Tile> tiles)
         {
-            AddBookmark(this, tiles);
+            RemoveStaleTiles(this, tiles);
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace MivaFen.View.Wpf
         /// tiles of zoom 0 are dropped. A copy is iterated because entries are removed from the map
         /// during the loop.
         /// </summary>
-        internal void AddBookmark(Canvas canvas, Dictionary<long, Tile> tiles)
+        internal void RemoveStaleTiles(Canvas canvas, Dictionary<long, Tile> tiles)
         {
             int zoom = 0;
             foreach (Tile tile in tiles.Values)
@@ -137,7 +137,7 @@ namespace MivaFen.View.Wpf
                 zoom = tile.Zoom;
                 break;
             }
-            Dictionary<long, TreeNodeContext> snapshot = new Dictionary<long, TreeNodeContext>(currentKeywords);
+            Dictionary<long, TreeNodeContext> snapshot = new Dictionary<long, TreeNodeContext>(tileImages);
             foreach (KeyValuePair<long, TreeNodeContext> entry in snapshot)
             {
                 if (!tiles.ContainsKey(entry.Key))
@@ -145,23 +145,23 @@ namespace MivaFen.View.Wpf
                     if (entry.Value.BatchBuildMethod.Zoom == zoom)
                     {
                         canvas.Children.Remove(entry.Value);
-                        currentKeywords.Remove(entry.Key);
+                        tileImages.Remove(entry.Key);
                     }
                 }
             }
         }
 
-        internal virtual void ListActivator(Dictionary<long, Tile> tiles)
+        internal virtual void RemoveShownTiles(Dictionary<long, Tile> tiles)
         {
-            ListActivator(this, tiles);
+            RemoveShownTiles(this, tiles);
         }
 
         /// <summary>
         /// Removes from the request the tiles already shown, so only missing tiles get rendered.
         /// </summary>
-        internal void ListActivator(Canvas canvas, Dictionary<long, Tile> tiles)
+        internal void RemoveShownTiles(Canvas canvas, Dictionary<long, Tile> tiles)
         {
-            foreach (KeyValuePair<long, TreeNodeContext> entry in currentKeywords)
+            foreach (KeyValuePair<long, TreeNodeContext> entry in tileImages)
             {
                 if (tiles.ContainsKey(entry.Key))
                 {
@@ -170,16 +170,16 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal virtual void RebuildOptions()
+        internal virtual void ClearTiles()
         {
-            RebuildOptions(this);
+            ClearTiles(this);
         }
 
         /// <summary>
         /// All tile images are dropped and the map is emptied. The final pass then finds no tiles,
         /// so it calls nothing.
         /// </summary>
-        internal void RebuildOptions(Canvas canvas)
+        internal void ClearTiles(Canvas canvas)
         {
             for (int i = canvas.Children.Count - 1; i >= 0; i--)
             {
@@ -188,8 +188,8 @@ namespace MivaFen.View.Wpf
                     canvas.Children.RemoveAt(i);
                 }
             }
-            currentKeywords.Clear();
-            SortConnection(canvas);
+            tileImages.Clear();
+            ReleaseTiles(canvas);
         }
 
         internal virtual void CopyEmulator()
@@ -201,9 +201,9 @@ namespace MivaFen.View.Wpf
         {
         }
 
-        internal virtual void SortCommand()
+        internal virtual void ScaleOldTiles()
         {
-            SortCommand(this);
+            ScaleOldTiles(this);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace MivaFen.View.Wpf
         /// replacements arrive. Example: a zoom-100 tile at 512 under zoom 200 gets scale 2, is
         /// placed at 1025 and is drawn at double size. The +1 offset matches the page border.
         /// </summary>
-        internal void SortCommand(Canvas canvas)
+        internal void ScaleOldTiles(Canvas canvas)
         {
             int i = 0;
             while (i < canvas.Children.Count)
@@ -219,9 +219,9 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.Zoom != userDataCollection.Zoom)
+                    if (tileImage.BatchBuildMethod.Zoom != item.Zoom)
                     {
-                        double scale = (double)userDataCollection.Zoom / (double)tileImage.BatchBuildMethod.Zoom;
+                        double scale = (double)item.Zoom / (double)tileImage.BatchBuildMethod.Zoom;
                         SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.Left * scale) + 1));
                         SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.Top * scale) + 1));
                         tileImage.RenderTransform = new ScaleTransform(scale, scale);
@@ -231,42 +231,42 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal virtual void DetachDeployment()
+        internal virtual void ReleaseOldTiles()
         {
-            DetachDeployment(this);
+            ReleaseOldTiles(this);
         }
 
         /// <summary>
         /// Tiles from another zoom are unmapped, handed back to the tile manager and removed. The
         /// loop walks backwards because it removes entries.
         /// </summary>
-        internal void DetachDeployment(Canvas canvas)
+        internal void ReleaseOldTiles(Canvas canvas)
         {
             for (int i = canvas.Children.Count - 1; i >= 0; i--)
             {
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.Zoom != userDataCollection.Zoom)
+                    if (tileImage.BatchBuildMethod.Zoom != item.Zoom)
                     {
-                        currentKeywords.Remove(tileImage.BatchBuildMethod.Key);
-                        ((PdfVisualDocumentRenderingEngine)userDataCollection.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                        tileImages.Remove(tileImage.BatchBuildMethod.Key);
+                        ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }
                 }
             }
         }
 
-        internal virtual void SortConnection()
+        internal virtual void ReleaseTiles()
         {
-            SortConnection(this);
+            ReleaseTiles(this);
         }
 
         /// <summary>
         /// Hands every displayed tile back to the tile manager but keeps it on screen and in the
         /// map.
         /// </summary>
-        internal void SortConnection(Canvas canvas)
+        internal void ReleaseTiles(Canvas canvas)
         {
             int i = 0;
             while (i < canvas.Children.Count)
@@ -274,19 +274,19 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    ((PdfVisualDocumentRenderingEngine)userDataCollection.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                    ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                 }
                 i++;
             }
         }
 
-        internal virtual void SelectStore()
+        internal virtual void Reset()
         {
             Children.Clear();
-            currentKeywords.Clear();
+            tileImages.Clear();
         }
 
-        internal virtual Point UncheckDirectory(double x, double y)
+        internal virtual Point ToPageUnits(double x, double y)
         {
             return new Point(0d, 0d);
         }
