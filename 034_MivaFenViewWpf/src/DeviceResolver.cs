@@ -188,7 +188,7 @@ namespace MivaFen.View.Wpf
                 // The point is converted through screen coordinates because the page visual and
                 // the document view do not share a coordinate space; it stays at the default (0,0)
                 // when no page is under the cursor.
-                pointOnPage = (pagesView.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                pointOnPage = (pagesView.View as PageView).PageCanvas.PointFromScreen(pointOnScreen);
             }
 
             // The second press of a double click only sets the flag; the action runs on mouse up,
@@ -244,7 +244,7 @@ namespace MivaFen.View.Wpf
                 if (interactionHandler.PageContainer.View != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.View as PageView).PageCanvas.PointFromScreen(pointOnScreen);
                 }
             }
 
@@ -364,7 +364,7 @@ namespace MivaFen.View.Wpf
                 if (interactionHandler.PageContainer.View != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.View as PageView).PageCanvas.PointFromScreen(pointOnScreen);
                 }
             }
 

@@ -15,10 +15,10 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class DiskSettings : Shape
     {
-        ViewQueue owner;
+        PageView owner;
         PathGeometry geometry;
 
-        internal DiskSettings(ViewQueue owner)
+        internal DiskSettings(PageView owner)
         {
             this.owner = owner;
             geometry = new PathGeometry();
@@ -39,7 +39,7 @@ namespace MivaFen.View.Wpf
             {
                 ContentSelectionAssistant handler = documentView.ActiveInteractionHandler as ContentSelectionAssistant;
                 if (handler != null)
-                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as PageView).PageCanvas));
             }
         }
 
@@ -89,10 +89,10 @@ namespace MivaFen.View.Wpf
 
         private PathFigure CreateFigure(PdfPoint corner1, PdfPoint corner2, PdfPoint corner3, PdfPoint corner4, bool stroked)
         {
-            Point start = owner.ToggleActivity(corner1.X, corner1.Y);
-            Point second = owner.ToggleActivity(corner2.X, corner2.Y);
-            Point third = owner.ToggleActivity(corner3.X, corner3.Y);
-            Point fourth = owner.ToggleActivity(corner4.X, corner4.Y);
+            Point start = owner.FromPageUnits(corner1.X, corner1.Y);
+            Point second = owner.FromPageUnits(corner2.X, corner2.Y);
+            Point third = owner.FromPageUnits(corner3.X, corner3.Y);
+            Point fourth = owner.FromPageUnits(corner4.X, corner4.Y);
             return new PathFigure
             {
                 StartPoint = start,

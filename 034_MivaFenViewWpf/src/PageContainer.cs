@@ -620,7 +620,7 @@ namespace MivaFen.View.Wpf
             this.searchResults.Add(searchResult);
             if (this.view != null)
             {
-                (this.view as ViewQueue).FormatOptions(this.searchResults);
+                (this.view as PageView).ShowSearchResults(this.searchResults);
             }
 
             return false;
@@ -632,7 +632,7 @@ namespace MivaFen.View.Wpf
             this.searchResults.AddRange(searchResults);
             if (this.view != null)
             {
-                (this.view as ViewQueue).FormatOptions(this.searchResults);
+                (this.view as PageView).ShowSearchResults(this.searchResults);
             }
         }
 
@@ -641,7 +641,7 @@ namespace MivaFen.View.Wpf
             this.searchResults.Clear();
             if (this.view != null)
             {
-                (this.view as ViewQueue).RemoveServer();
+                (this.view as PageView).ClearSearchResults();
             }
         }
 
@@ -678,7 +678,7 @@ namespace MivaFen.View.Wpf
                 AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.view);
                 if (adornerLayer != null)
                 {
-                    this.highlightAdorner = new RegistryContext(this.view as ViewQueue, kind);
+                    this.highlightAdorner = new RegistryContext(this.view as PageView, kind);
                     adornerLayer.Add(this.highlightAdorner);
                 }
             }

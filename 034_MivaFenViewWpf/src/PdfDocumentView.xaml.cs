@@ -17,10 +17,10 @@ namespace MivaFen.View.Wpf
 {
     internal class FileTable : Shape
     {
-        private ViewQueue pageView;
+        private PageView pageView;
         private PathGeometry geometry;
         private PdfTextMarkupAnnotationType markupType;
-        internal FileTable(ViewQueue pageView)
+        internal FileTable(PageView pageView)
         {
             this.pageView = pageView;
             geometry = new PathGeometry();
@@ -75,7 +75,7 @@ namespace MivaFen.View.Wpf
                 // opens no menu.
                 if (handler != null)
                 {
-                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as ViewQueue).ShowProcess));
+                    handler.RaiseTextSelect(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.View as PageView).PageCanvas));
                 }
             }
         }
@@ -131,10 +131,10 @@ namespace MivaFen.View.Wpf
         {
             // Every corner goes through the page view's mapping, so the figure is in the page
             // view's coordinates and not in PDF units.
-            Point point0 = pageView.ToggleActivity(corner0.X, corner0.Y);
-            Point point1 = pageView.ToggleActivity(corner1.X, corner1.Y);
-            Point point2 = pageView.ToggleActivity(corner2.X, corner2.Y);
-            Point point3 = pageView.ToggleActivity(corner3.X, corner3.Y);
+            Point point0 = pageView.FromPageUnits(corner0.X, corner0.Y);
+            Point point1 = pageView.FromPageUnits(corner1.X, corner1.Y);
+            Point point2 = pageView.FromPageUnits(corner2.X, corner2.Y);
+            Point point3 = pageView.FromPageUnits(corner3.X, corner3.Y);
             PathFigure figure = new PathFigure();
             // A markup type of -1 means plain text selection; it is drawn like Highlight, as a
             // closed quadrilateral with unstroked edges that only the fill shows.
@@ -283,7 +283,7 @@ namespace MivaFen.View.Wpf
             if (page != null)
             {
                 Point screenPoint = thumbnailsView.PointToScreen(position);
-                pagePoint = (page.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                pagePoint = (page.View as PageView).PageCanvas.PointFromScreen(screenPoint);
                 // Pressing on a page that is not selected clears the current selection; pressing
                 // on a selected page keeps it, so several selected pages can be dragged together.
                 if (!thumbnailsView.SelectionManager.PageIsSelected(page))
@@ -329,7 +329,7 @@ namespace MivaFen.View.Wpf
                 if (handler.PageContainer.View != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.View as PageView).PageCanvas.PointFromScreen(screenPoint);
                 }
             }
             handler.OnMouseMove(page, position, pagePoint, MouseButton.Left);
@@ -394,7 +394,7 @@ namespace MivaFen.View.Wpf
                 if (handler.PageContainer.View != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.PageContainer.View as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.View as PageView).PageCanvas.PointFromScreen(screenPoint);
                 }
             }
             // The double-click flag is cleared here, so one double-click produces only one

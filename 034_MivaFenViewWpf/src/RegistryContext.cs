@@ -20,7 +20,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		/// <param name="annotationView">PdfAnnotationView object.</param>
 		/// <param name="appearance">PathVisualAppearance object.</param>
-		internal RegistryContext(ViewQueue annotationView, PathVisualAppearance appearance)
+		internal RegistryContext(PageView annotationView, PathVisualAppearance appearance)
 			: base(annotationView)
 		{
 			// Clipping keeps the frame inside the adorner's bounds.

@@ -141,7 +141,7 @@ namespace MivaFen.View.Wpf
         {
             if (this.isSelecting)
             {
-                var visualRoot = this.pageContainer.View as ViewQueue;
+                var visualRoot = this.pageContainer.View as PageView;
                 if (this.textFragments != null)
                 {
                     // The position is passed through DeployQueue before use, so the stored end
@@ -149,7 +149,7 @@ namespace MivaFen.View.Wpf
                     position = this.ClampToPage(position);
                     this.endPoint = position;
                     this.UpdateSelection(this.startPoint, this.endPoint);
-                    visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+                    visualRoot.ShowTextMarkup(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
                 }
             }
         }
@@ -173,11 +173,11 @@ namespace MivaFen.View.Wpf
                 this.ClearSelection();
                 return;
             }
-            var visualRoot = this.pageContainer.View as ViewQueue;
+            var visualRoot = this.pageContainer.View as PageView;
             position = this.ClampToPage(position);
             this.endPoint = position;
             this.UpdateSelection(this.startPoint, this.endPoint);
-            visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+            visualRoot.ShowTextMarkup(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
             PdfTextFragmentCollection fragments = this.GetSelectedFragments();
             this.selectedText = this.GetSelectedText(fragments);
             if (fragments.Count > 0)
@@ -243,8 +243,8 @@ namespace MivaFen.View.Wpf
             base.OnZoomChanged(value);
             if (this.pageContainer == null)
                 return;
-            var visualRoot = this.pageContainer.View as ViewQueue;
-            visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+            var visualRoot = this.pageContainer.View as PageView;
+            visualRoot.ShowTextMarkup(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
         }
 
         /// <summary>
@@ -459,8 +459,8 @@ namespace MivaFen.View.Wpf
         {
             if (this.pageContainer != null && this.pageContainer.View != null)
             {
-                ViewQueue visualRoot = this.pageContainer.View as ViewQueue;
-                visualRoot.EditAssistant();
+                PageView visualRoot = this.pageContainer.View as PageView;
+                visualRoot.ClearTextMarkup();
             }
         }
 

@@ -1408,7 +1408,7 @@ namespace MivaFen.View
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
+      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1422,7 +1422,7 @@ namespace MivaFen.View
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
+      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1436,7 +1436,7 @@ namespace MivaFen.View
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
       this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
-      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
+      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1458,13 +1458,13 @@ namespace MivaFen.View
       // b, null].
       Array.Sort<int>(indices);
       List<AnnotationElement> annotations = this.activeActions[change.DeletePath].Overlays;
-      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
-      int offset = pageView != null ? pageView.CloseFunction : 0;
+      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      int offset = pageView != null ? pageView.TileCount : 0;
       for (int index = 0; index < indices.Length; ++index)
       {
         annotations.Insert(indices[index], (AnnotationElement) null);
         if (pageView != null)
-          pageView.ShowProcess.Children.Insert(offset + indices[index], new UIElement());
+          pageView.PageCanvas.Children.Insert(offset + indices[index], new UIElement());
       }
       // The zoom factor is Zoom × ActiveDpi / 100, so 150 percent at 96 dpi gives 144.
       double zoomFactor = (double) this.Zoom * this.ActiveDpi / 100.0;
@@ -1477,8 +1477,8 @@ namespace MivaFen.View
         {
           MemoryLoader annotationView = annotations[pair.Value].CreateView();
           // The placeholder at the same child position is swapped for the real view.
-          pageView.ShowProcess.Children.RemoveAt(pair.Value + offset);
-          pageView.ShowProcess.Children.Insert(pair.Value + offset, (UIElement) annotationView);
+          pageView.PageCanvas.Children.RemoveAt(pair.Value + offset);
+          pageView.PageCanvas.Children.Insert(pair.Value + offset, (UIElement) annotationView);
           annotationView.CloneView(false);
         }
         // Each of the annotation's LayerCount parts is laid out for the current zoom and
@@ -1528,7 +1528,7 @@ namespace MivaFen.View
 
     private void OnAnnotationsRemoved(PaneManager change)
     {
-      ViewQueue pageView = this.activeActions[change.DeletePath].View as ViewQueue;
+      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
       // A null ShowDockingPane means every annotation on the page was removed, so the page, the
       // selection and the view are cleared as a whole.
@@ -1541,7 +1541,7 @@ namespace MivaFen.View
           selectionHandler.ActiveAnnotation = null;
         }
         if (pageView != null)
-          pageView.AddQueue();
+          pageView.RemoveAnnotationViews();
       }
       else
       {
@@ -1564,7 +1564,7 @@ namespace MivaFen.View
         for (int index = 0; index < removedAnnotations.Count; ++index)
         {
           if (pageView != null && removedAnnotations[index].View != null)
-            pageView.ShowProcess.Children.Remove((UIElement) removedAnnotations[index].View);
+            pageView.PageCanvas.Children.Remove((UIElement) removedAnnotations[index].View);
           removedAnnotations[index].View = null;
           this.activeActions[change.DeletePath].RemoveOverlay(removedAnnotations[index]);
         }
@@ -1775,19 +1775,19 @@ namespace MivaFen.View
     /// <summary>
     /// Keeps the page views in step with activePages. Views of pages that are no longer visible are
     /// detached and pooled. Pages still visible are repositioned. Pages that became visible get a
-    /// pooled view or a new one. Children that are not ViewQueue are left in place.
+    /// pooled view or a new one. Children that are not PageView are left in place.
     /// </summary>
     internal void RemoveToolbox(bool refresh)
     {
       // This starts as a copy of the visible set. Pages that already have a view are removed from
       // it, so only the pages that need one are left.
       HashSet<PageContainer> newPages = new HashSet<PageContainer>((IEnumerable<PageContainer>) this.activePages);
-      List<ViewQueue> reusableViews = new List<ViewQueue>();
+      List<PageView> reusableViews = new List<PageView>();
       // The loop runs backwards because RemoveAt shifts the later children, and a forward loop
       // would skip one.
       for (int index = this.uPdfPagesView.Children.Count - 1; index >= 0; --index)
       {
-        ViewQueue pageView = this.uPdfPagesView.Children[index] as ViewQueue;
+        PageView pageView = this.uPdfPagesView.Children[index] as PageView;
         if (pageView == null)
           continue;
         PageContainer page = (PageContainer) pageView.Item;
@@ -1810,18 +1810,18 @@ namespace MivaFen.View
           // canvas's device-independent units.
           Canvas.SetLeft((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.Left));
           Canvas.SetTop((UIElement) pageView, (double) this.AdjustSizeWithScreenDpi(page.Top));
-          pageView.ViewCommand();
+          pageView.UpdateSize();
           // refresh is true after a zoom change, so views that stay on screen redraw their content
           // rather than only moving.
           if (refresh)
             pageView.ScaleOldTiles();
-          pageView.OrderView(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
+          pageView.RequestTiles(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
           newPages.Remove(page);
         }
       }
       foreach (PageContainer page in newPages)
       {
-        ViewQueue pageView;
+        PageView pageView;
         // A pooled view is relinked in both directions, view to page and page to view, before it
         // is reused.
         if (reusableViews.Count > 0)
@@ -1832,9 +1832,9 @@ namespace MivaFen.View
           reusableViews.RemoveAt(0);
         }
         else
-          pageView = new ViewQueue(page, false);
+          pageView = new PageView(page, false);
         pageView.UpdatePlacement();
-        pageView.OrderView(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
+        pageView.RequestTiles(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
         // Pages show the navigation state, true, only in None, PanAndScan and SelectContent. These
         // are the same modes in which PrintToolbox activates links and fields.
         page.ShowLinkCursors(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);

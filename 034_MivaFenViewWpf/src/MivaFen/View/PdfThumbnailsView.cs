@@ -367,7 +367,7 @@ namespace MivaFen.View
             pageAppearance.ClearPendingTiles(0);
             tileManager.InvalidateTiles(pageAppearance.VisualPage.ConnectPath);
 
-            ViewQueue viewer = pageAppearance.View as ViewQueue;
+            PageView viewer = pageAppearance.View as PageView;
             if (viewer != null)
             {
                 viewer.ClearTiles();
@@ -392,10 +392,10 @@ namespace MivaFen.View
 
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
             List<AnnotationElement> annotations = pageAppearance.Overlays;
-            ViewQueue viewer = pageAppearance.View as ViewQueue;
-            // In the viewer's children the annotation elements start after CloseFunction leading
+            PageView viewer = pageAppearance.View as PageView;
+            // In the viewer's children the annotation elements start after TileCount leading
             // children, so annotation index i is child offset + i.
-            int offset = viewer != null ? viewer.CloseFunction : 0;
+            int offset = viewer != null ? viewer.TileCount : 0;
 
             // reserve the positions of the new annotations
             for (int i = 0; i < indices.Length; i++)
@@ -405,7 +405,7 @@ namespace MivaFen.View
                 {
                     // A blank element holds the slot so that later child indices stay aligned
                     // until the real element replaces it.
-                    viewer.ShowProcess.Children.Insert(offset + indices[i], new UIElement());
+                    viewer.PageCanvas.Children.Insert(offset + indices[i], new UIElement());
                 }
             }
 
@@ -424,8 +424,8 @@ namespace MivaFen.View
                     MemoryLoader annotationViewer = annotation.CreateView();
                     // The placeholder is swapped in place, so the indices of the other children do
                     // not move.
-                    viewer.ShowProcess.Children.RemoveAt(entry.Value + offset);
-                    viewer.ShowProcess.Children.Insert(entry.Value + offset, annotationViewer);
+                    viewer.PageCanvas.Children.RemoveAt(entry.Value + offset);
+                    viewer.PageCanvas.Children.Insert(entry.Value + offset, annotationViewer);
                     annotationViewer.CloneView(false);
                 }
 
@@ -475,7 +475,7 @@ namespace MivaFen.View
         private void OnAnnotationsRemoved(PaneManager change)
         {
             PageContainer pageAppearance = pageAppearances[change.DeletePath];
-            ViewQueue viewer = pageAppearance.View as ViewQueue;
+            PageView viewer = pageAppearance.View as PageView;
             AnnotationEditAssistant handler = interactionHandler as AnnotationEditAssistant;
 
             // A null map means that every annotation on the page was removed.
@@ -491,7 +491,7 @@ namespace MivaFen.View
 
                 if (viewer != null)
                 {
-                    viewer.AddQueue();
+                    viewer.RemoveAnnotationViews();
                 }
             }
             else
@@ -521,7 +521,7 @@ namespace MivaFen.View
                 {
                     if (viewer != null && removedAnnotations[i].View != null)
                     {
-                        viewer.ShowProcess.Children.Remove((UIElement)removedAnnotations[i].View);
+                        viewer.PageCanvas.Children.Remove((UIElement)removedAnnotations[i].View);
                     }
 
                     // View is cleared whether or not a viewer exists.
@@ -1130,7 +1130,7 @@ namespace MivaFen.View
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
             if (layer != null)
             {
-                this.currentPageAdorner = new RegistryContext(visualPageAppearance.View as ViewQueue, null);
+                this.currentPageAdorner = new RegistryContext(visualPageAppearance.View as PageView, null);
                 layer.Add(this.currentPageAdorner);
             }
         }
@@ -1182,7 +1182,7 @@ namespace MivaFen.View
                     {
                         for (int i = container.Children.Count - 1; i >= 0; --i)
                         {
-                            if (container.Children[i] is ViewQueue)
+                            if (container.Children[i] is PageView)
                             {
                                 TextBlock textBox = new TextBlock();
                                 textBox.Tag = DockingPaneScope.BatchBuildMethod(5794);
@@ -1579,11 +1579,11 @@ namespace MivaFen.View
         {
             // visualise
             HashSet<PageContainer> visiblePagesClone = new HashSet<PageContainer>(visiblePages);
-            List<ViewQueue> unusedViewers = new List<ViewQueue>();
+            List<PageView> unusedViewers = new List<PageView>();
             // The loop walks backwards because children are removed at index i inside it.
             for (int i = container.Children.Count - 1; i >= 0; --i)
             {
-                ViewQueue viewer = container.Children[i] as ViewQueue;
+                PageView viewer = container.Children[i] as PageView;
                 if (null != viewer)
                 {
                     PageContainer pageAppearance = (PageContainer)viewer.Item;
@@ -1625,7 +1625,7 @@ namespace MivaFen.View
                         Canvas.SetTop(viewer, AdjustSizeWithScreenDpi(pageAppearance.Top));
 
                         // page layout updated
-                        viewer.ViewCommand();
+                        viewer.UpdateSize();
 
                         if (ShowPageNumbers)
                         {
@@ -1645,7 +1645,7 @@ namespace MivaFen.View
                         }
 
                         // in case client size has changed, recalculate image resize
-                        viewer.OrderView(ScaledZoom, (int)clientSize.Width, (int)clientSize.Height);
+                        viewer.RequestTiles(ScaledZoom, (int)clientSize.Width, (int)clientSize.Height);
                         visiblePagesClone.Remove(pageAppearance);
                     }
                 }
@@ -1655,7 +1655,7 @@ namespace MivaFen.View
             foreach (PageContainer pageAppearance in visiblePagesClone)
             {
                 // reuse old viewers for better performance
-                ViewQueue viewer = null;
+                PageView viewer = null;
                 // A reused viewer is rebound through both links, Item on the viewer and
                 // View on the page.
                 if (unusedViewers.Count > 0)
@@ -1667,10 +1667,10 @@ namespace MivaFen.View
                 }
                 else
                 {
-                    viewer = new ViewQueue(pageAppearance, true);
+                    viewer = new PageView(pageAppearance, true);
                 }
                 viewer.UpdatePlacement();
-                viewer.OrderView(ScaledZoom, (int)clientSize.Width, (int)clientSize.Height);
+                viewer.RequestTiles(ScaledZoom, (int)clientSize.Width, (int)clientSize.Height);
 
                 container.Children.Add(viewer);
 

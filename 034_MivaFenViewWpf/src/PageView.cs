@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
     /// images first, then the page's layers, with markup and search-hit shapes stacked above the
     /// canvas.
     /// </summary>
-    internal class ViewQueue : TiledView
+    internal class PageView : TiledView
     {
         private PageContainer dropTarget;
         private string dropLocation;
@@ -37,7 +37,7 @@ namespace MivaFen.View.Wpf
         /// Tiles are added later, so at construction the canvas holds only the page's layers, in
         /// the page's order.
         /// </summary>
-        internal ViewQueue(PageContainer page, bool allowDrag)
+        internal PageView(PageContainer page, bool allowDrag)
             : base(page)
         {
             border = new Border();
@@ -57,13 +57,13 @@ namespace MivaFen.View.Wpf
             searchResults = new DiskSettings(this);
             Children.Add(searchResults);
         }
-        internal DirectoryOptions ShowProcess => pageCanvas;
+        internal DirectoryOptions PageCanvas => pageCanvas;
 
         /// <summary>
         /// Count of tile images at the front of the canvas. Tiles are inserted from index 0, so
         /// this is where the first layer goes. An empty canvas gives 0.
         /// </summary>
-        internal int CloseFunction
+        internal int TileCount
         {
             get
             {
@@ -115,14 +115,14 @@ namespace MivaFen.View.Wpf
             }
             // Search hits are rebuilt last because their outlines use the Width and Height set
             // above.
-            FormatOptions((item as PageContainer).SearchResults);
+            ShowSearchResults((item as PageContainer).SearchResults);
         }
 
         /// <summary>
         /// Resizes for a new zoom without moving the preview. Layers are told to clone their view,
         /// and search outlines are rebuilt at the new size.
         /// </summary>
-        internal void ViewCommand()
+        internal void UpdateSize()
         {
             PageContainer page = item as PageContainer;
             pageCanvas.Width = (double)page.Viewer.AdjustSizeWithScreenDpi(page.Width);
@@ -139,7 +139,7 @@ namespace MivaFen.View.Wpf
                     layer.CloneView(true);
                 }
             }
-            FormatOptions((item as PageContainer).SearchResults);
+            ShowSearchResults((item as PageContainer).SearchResults);
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace MivaFen.View.Wpf
         /// Inverse of ToPageUnits: page units to preview units. Search-hit corners use this
         /// mapping.
         /// </summary>
-        internal Point ToggleActivity(double x, double y)
+        internal Point FromPageUnits(double x, double y)
         {
             x = x / (item as PageContainer).VisualPage.Page.Width * Width;
             y = y / (item as PageContainer).VisualPage.Page.Height * Height;
@@ -171,8 +171,8 @@ namespace MivaFen.View.Wpf
         internal override void OnItemChanged()
         {
             PageContainer page = item as PageContainer;
-            AddQueue();
-            int insertIndex = CloseFunction;
+            RemoveAnnotationViews();
+            int insertIndex = TileCount;
             int i = 0;
             while (i < page.Overlays.Count)
             {
@@ -183,23 +183,23 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void ToggleStream(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int red, int green, int blue, int opacity)
+        internal void ShowTextMarkup(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int red, int green, int blue, int opacity)
         {
             markupLayer.LoadDisk(markupType, fragments, red, green, blue, opacity);
         }
 
-        internal void EditAssistant()
+        internal void ClearTextMarkup()
         {
             markupLayer.ConnectPath();
         }
 
-        internal void FormatOptions(List<PdfVisualTextSearchResult> results)
+        internal void ShowSearchResults(List<PdfVisualTextSearchResult> results)
         {
             searchResults.GenerateIcon(results);
             searchResults.InvalidateVisual();
         }
 
-        internal void RemoveServer()
+        internal void ClearSearchResults()
         {
             searchResults.AttachEmulator();
         }
@@ -207,9 +207,9 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Always asks for tiles on level 0.
         /// </summary>
-        internal void OrderView(int column, int row, int zoom)
+        internal void RequestTiles(int zoom, int clipWidth, int clipHeight)
         {
-            item.RequestTiles(0, column, row, zoom);
+            item.RequestTiles(0, zoom, clipWidth, clipHeight);
         }
 
         internal override void ShowTiles(IEnumerable<Tile> tiles)
@@ -319,7 +319,7 @@ namespace MivaFen.View.Wpf
         /// Walks backwards so RemoveAt does not shift entries that have not been checked yet. Tile
         /// images are kept.
         /// </summary>
-        internal void AddQueue()
+        internal void RemoveAnnotationViews()
         {
             for (int i = pageCanvas.Children.Count - 1; i >= 0; i--)
             {
