@@ -529,7 +529,7 @@ namespace MivaFen.View.Wpf
 				pageContainer = annotation.Page;
 			}
 
-			MemoryLoader lXParent = annotation.View as MemoryLoader;
+			AnnotationView lXParent = annotation.View as AnnotationView;
 
 			if (select)
 			{
@@ -537,7 +537,7 @@ namespace MivaFen.View.Wpf
 				// always pass 0.
 				int lXConnectorAnnotationIndex = selectedAnnotations.Count > 0 ? 0 : annotation.GetResizableMask();
 
-				lXParent.JoinForm( lXConnectorAnnotationIndex, true);
+				lXParent.ShowSelectionAdorner( lXConnectorAnnotationIndex, true);
 
 				// While more than one item is selected, the previously focused item is switched to
 				// state 0 and its group reset, so only the newest keeps the full state.
@@ -545,8 +545,8 @@ namespace MivaFen.View.Wpf
 				{
 					if (m_ActiveAnnotation.GetResizableMask() > 0)
 					{
-						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
-						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(0, false);
+						(m_ActiveAnnotation.View as AnnotationView).HideSelectionAdorner();
+						(m_ActiveAnnotation.View as AnnotationView).ShowSelectionAdorner(0, false);
 					}
 				}
 
@@ -559,7 +559,7 @@ namespace MivaFen.View.Wpf
 			}
 			else
 			{
-				lXParent.LoadGroup();
+				lXParent.HideSelectionAdorner();
 
 				// The deselect event is raised only if the item was actually in the selection, so
 				// repeated deselects stay quiet.
@@ -585,8 +585,8 @@ namespace MivaFen.View.Wpf
 					// was selected alone.
 					if (selectedAnnotations.Count == 1)
 					{
-						(m_ActiveAnnotation.View as MemoryLoader).LoadGroup();
-						(m_ActiveAnnotation.View as MemoryLoader).JoinForm(m_ActiveAnnotation.GetResizableMask(), false);
+						(m_ActiveAnnotation.View as AnnotationView).HideSelectionAdorner();
+						(m_ActiveAnnotation.View as AnnotationView).ShowSelectionAdorner(m_ActiveAnnotation.GetResizableMask(), false);
 					}
 				}
 			}
@@ -598,7 +598,7 @@ namespace MivaFen.View.Wpf
 			while (lXCount < selectedAnnotations.Count)
 			{
 
-				(selectedAnnotations[lXCount].View as MemoryLoader).LoadGroup();
+				(selectedAnnotations[lXCount].View as AnnotationView).HideSelectionAdorner();
 				documentView.ViewConnection(selectedAnnotations[lXCount].VisualAnnotation);
 
 				lXCount++;
@@ -1151,7 +1151,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ActiveAnnotation.View as MemoryLoader;
+				AnnotationView lXPanel = m_ActiveAnnotation.View as AnnotationView;
 
 				// The panel's children are hidden while the drag runs; nothing shown here makes
 				// them visible again.
@@ -1186,7 +1186,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = m_ActiveAnnotation.View as MemoryLoader;
+				AnnotationView lXPanel = m_ActiveAnnotation.View as AnnotationView;
 
 				for (int i = 0; i < lXPanel.Children.Count; i++)
 				{

@@ -180,9 +180,9 @@ namespace MivaFen.View.Wpf
 			}
 		}
 		
-		internal virtual MemoryLoader CreateView()
+		internal virtual AnnotationView CreateView()
 		{
-			return new MemoryLoader(this);
+			return new AnnotationView(this);
 		}
 
 		internal override bool IsVisible(int clipWidth, int clipHeight)
@@ -437,13 +437,13 @@ namespace MivaFen.View.Wpf
 				switch (pdfView.ResizeHandleStyle)
 				{
 					case ResizeHandleStyle.Round:
-						result = new IconTable(this.view as MemoryLoader, resizableMask, isMovable);
+						result = new IconTable(this.view as AnnotationView, resizableMask, isMovable);
 						break;
 					case ResizeHandleStyle.Square:
-						result = new AssistantLayout(this.view as MemoryLoader, resizableMask, isMovable);
+						result = new AssistantLayout(this.view as AnnotationView, resizableMask, isMovable);
 						break;
 					case ResizeHandleStyle.Diamond:
-						result = new QueueStack(this.view as MemoryLoader, resizableMask, isMovable);
+						result = new QueueStack(this.view as AnnotationView, resizableMask, isMovable);
 						break;
 				}
 			}

@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
 	// Manages creating thumbs and placing them in the adorner layer.
 	internal class AssistantLayout : MethodStream
 	{
-		internal AssistantLayout(MemoryLoader designerItem, int index, bool flag)
+		internal AssistantLayout(AnnotationView designerItem, int index, bool flag)
 			: base(designerItem, index, flag)
 		{
 		}

@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
 	// Manages creating thumbs and placing them in the adorner layer.
 	internal class BuilderOptions : PaneEditor
 	{
-		internal BuilderOptions(MemoryLoader designerItem, int index, bool flag)            			
+		internal BuilderOptions(AnnotationView designerItem, int index, bool flag)            			
 			: base(designerItem, index, flag)
 		{
 		}

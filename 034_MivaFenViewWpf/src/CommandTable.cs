@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
 	// Manages creating thumbs and placing them in the adorner layer.
 	internal class CommandTable : PaneEditor
 	{
-		internal CommandTable(MemoryLoader designerItem, int index, bool flag)
+		internal CommandTable(AnnotationView designerItem, int index, bool flag)
         	: base(designerItem, index, flag)
 		{
 		}

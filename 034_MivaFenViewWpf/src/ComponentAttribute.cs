@@ -8,7 +8,7 @@ namespace MivaFen.View.Wpf
 	/// </summary>
 	internal class ComponentAttribute : PaneEditor
 	{
-		internal ComponentAttribute(MemoryLoader owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
+		internal ComponentAttribute(AnnotationView owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
 		{
 		}
 

@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
 		/// <param name="annotationView">Associated with AnnotationElement.</param>
 		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
 		/// <param name="movable">Indicates that it can be moved.</param>
-		internal IconTable(MemoryLoader annotationView, int resizableMask, bool movable)
+		internal IconTable(AnnotationView annotationView, int resizableMask, bool movable)
 			: base(annotationView, resizableMask, movable)
 		{
 		}

@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
 	/// </summary>
 	internal class ImageLoader : Thumb
 	{
-		MemoryLoader owner;
+		AnnotationView owner;
 
 		/// <summary>
 		/// Set when the thumb is created by the mouse press that must not count as a click on
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
 
         protected VisualCollection visuals;
 
-		internal ImageLoader(MemoryLoader owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
+		internal ImageLoader(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
 		{
             visuals = new VisualCollection(this);
 			outlinePath = new Path();

@@ -218,13 +218,13 @@ namespace MivaFen.View.Wpf
                 switch (view.ResizeHandleStyle)
                 {
                     case ResizeHandleStyle.Round:
-                        handle = new CommandTable(base.view as MemoryLoader, posX, flag);
+                        handle = new CommandTable(base.view as AnnotationView, posX, flag);
                         break;
                     case ResizeHandleStyle.Square:
-                        handle = new BuilderOptions(base.view as MemoryLoader, posX, flag);
+                        handle = new BuilderOptions(base.view as AnnotationView, posX, flag);
                         break;
                     case ResizeHandleStyle.Diamond:
-                        handle = new ComponentAttribute(base.view as MemoryLoader, posX, flag);
+                        handle = new ComponentAttribute(base.view as AnnotationView, posX, flag);
                         break;
                 }
             }
@@ -232,6 +232,6 @@ namespace MivaFen.View.Wpf
             return handle;
         }
 
-        internal override MemoryLoader CreateView() => new ToolboxFactory(this);
+        internal override AnnotationView CreateView() => new ToolboxFactory(this);
     }
 }

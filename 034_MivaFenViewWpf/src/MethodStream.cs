@@ -20,7 +20,7 @@ namespace MivaFen.View.Wpf
 		/// <param name="annotationView">PdfAnnotationView object.</param>
 		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
 		/// <param name="isMovable">Indicates that it can be moved.</param>
-		internal MethodStream(MemoryLoader annotationView, int resizableMask, bool isMovable)
+		internal MethodStream(AnnotationView annotationView, int resizableMask, bool isMovable)
 			: base(annotationView)
 		{
 			// Arrange runs only while this flag is set; it is set once here and never cleared in
@@ -179,10 +179,10 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseEnter(e);
 
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			// The tooltip text is worked out again each time the pointer enters, so it follows the
 			// current annotation state.
-			this.ToolTip = annotationView.QuoteSymbol(annotationView.Item as AnnotationElement);
+			this.ToolTip = annotationView.CreateToolTip(annotationView.Item as AnnotationElement);
 		}
 
 		protected override void OnMouseLeave(MouseEventArgs e)
@@ -205,7 +205,7 @@ namespace MivaFen.View.Wpf
 			// Clearing first lets this method run again without leaving duplicate visuals.
 			m_visuals.Clear();
 
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 
 			// The move frame is always created and always added first, so it sits beneath the
 			// handles in z-order and the handles get the clicks where they overlap it.
@@ -394,7 +394,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
@@ -407,7 +407,7 @@ namespace MivaFen.View.Wpf
 
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = (annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant);
 
 			// Passes on only the change since the last delta, so the edit panel has to add the
@@ -417,7 +417,7 @@ namespace MivaFen.View.Wpf
 
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// The end point leaves out the drag offset, unlike the start point.
@@ -428,7 +428,7 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// Resize drags measure from the move frame's origin, not from the handle that was
@@ -487,7 +487,7 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			switch ((LineEditor)(sender as Thumb).Tag)
@@ -537,7 +537,7 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
-			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
@@ -666,7 +666,7 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseRightButtonUp(e);
 
-			MemoryLoader sender = this.AdornedElement as MemoryLoader;
+			AnnotationView sender = this.AdornedElement as AnnotationView;
 			AnnotationElement annotationView = sender.Item as AnnotationElement;
 			// With any other host view nothing happens.
 			PdfDocumentView documentView = annotationView.Viewer as PdfDocumentView;

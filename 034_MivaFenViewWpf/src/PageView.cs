@@ -47,7 +47,7 @@ namespace MivaFen.View.Wpf
             canDrag = allowDrag;
             for (int i = 0; i < page.Overlays.Count; i++)
             {
-                MemoryLoader layer = page.Overlays[i].CreateView();
+                AnnotationView layer = page.Overlays[i].CreateView();
                 pageCanvas.Children.Add(layer);
             }
             // Markup and search shapes are added after the border, so they draw over the page
@@ -106,7 +106,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.UpdatePlacement();
@@ -133,10 +133,10 @@ namespace MivaFen.View.Wpf
             border.Height = Height;
             for (int i = 0; i < pageCanvas.Children.Count; i++)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
-                    layer.CloneView(true);
+                    layer.UpdateBounds(true);
                 }
             }
             ShowSearchResults((item as PageContainer).SearchResults);
@@ -176,7 +176,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < page.Overlays.Count)
             {
-                MemoryLoader layer = page.Overlays[i].CreateView();
+                AnnotationView layer = page.Overlays[i].CreateView();
                 pageCanvas.Children.Insert(insertIndex, layer);
                 insertIndex++;
                 i++;
@@ -231,7 +231,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.ScaleOldTiles();
@@ -251,7 +251,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.ReleaseTiles();
@@ -271,7 +271,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.CopyEmulator();
@@ -286,7 +286,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.ClearTiles();
@@ -304,7 +304,7 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < pageCanvas.Children.Count)
             {
-                MemoryLoader layer = pageCanvas.Children[i] as MemoryLoader;
+                AnnotationView layer = pageCanvas.Children[i] as AnnotationView;
                 if (layer != null)
                 {
                     layer.Reset();
@@ -323,7 +323,7 @@ namespace MivaFen.View.Wpf
         {
             for (int i = pageCanvas.Children.Count - 1; i >= 0; i--)
             {
-                if (pageCanvas.Children[i] is MemoryLoader)
+                if (pageCanvas.Children[i] is AnnotationView)
                 {
                     pageCanvas.Children.RemoveAt(i);
                 }

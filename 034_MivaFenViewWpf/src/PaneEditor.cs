@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
 		/// The base constructor runs before this body, so m_isArrangeValid is set to false only after
 		/// the base has finished its own setup.
 		/// </summary>
-		internal PaneEditor(MemoryLoader designerItem, int index, bool flag)
+		internal PaneEditor(AnnotationView designerItem, int index, bool flag)
 
 			// Invoke the base class constructor.
 		: base(designerItem, index, flag)
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
 
 			// Get FrameworkElement that is under the adorner.
 			// It is needed to bind thumb data context to it
-			MemoryLoader childAsFE = this.AdornedElement as MemoryLoader;
+			AnnotationView childAsFE = this.AdornedElement as AnnotationView;
 
 			// Creates a Thumb to move
             this.m_moveThumb = new ImageLoader(childAsFE, appearance, flag);
@@ -111,7 +111,7 @@ namespace MivaFen.View.Wpf
 		// Event raised when the move thumb's drag operation is started.
 		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
 		{
-			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			AnnotationView designerItem = this.AdornedElement as AnnotationView;
 
 			// The position is always measured from the move thumb's origin, even in the resize
 			// handlers, so every drag uses one reference point.
@@ -135,7 +135,7 @@ namespace MivaFen.View.Wpf
 		// Event raised while the move thumb's drag operation is ocuuring.
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			AnnotationEditAssistant viewModel = (this.AdornedElement as MemoryLoader).Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
+			AnnotationEditAssistant viewModel = (this.AdornedElement as AnnotationView).Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 			viewModel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
 		}
 
@@ -191,7 +191,7 @@ namespace MivaFen.View.Wpf
 		// Event raised when the adorner's top-left resize thumb's drag operation has completed.
 		private void ResizeStartHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
-			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			AnnotationView designerItem = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
@@ -203,7 +203,7 @@ namespace MivaFen.View.Wpf
 		// Event raised when the adorner's bottom-right resize thumb's drag operation is started.
 		private void ResizeEndHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
-			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			AnnotationView designerItem = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
@@ -234,7 +234,7 @@ namespace MivaFen.View.Wpf
 		// Event raised when the adorner's bottom-right resize thumb's drag operation has completed.
 		private void ResizeEndHandle_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
-			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			AnnotationView designerItem = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));

@@ -8,7 +8,7 @@ namespace MivaFen.View.Wpf
 	/// </summary>
 	internal class QueueStack : MethodStream
 	{
-		internal QueueStack(MemoryLoader owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
+		internal QueueStack(AnnotationView owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
 		{
 		}
 

@@ -14,11 +14,11 @@ namespace MivaFen.View.Wpf
 	/// </summary>
 	internal class StoreEventArgs : Thumb
 	{
-        MemoryLoader owner;
+        AnnotationView owner;
 
         bool skipMouseUp;
 
-		internal StoreEventArgs(MemoryLoader owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
+		internal StoreEventArgs(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
 		{
 			this.owner = owner;
 

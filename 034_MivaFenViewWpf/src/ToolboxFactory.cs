@@ -11,7 +11,7 @@ namespace MivaFen.View.Wpf
 	/// Drag surface for a line annotation. It keeps the endpoints both relative to itself and in
 	/// canvas coordinates, and keeps fixed margins between the endpoints and its own edges.
 	/// </summary>
-	class ToolboxFactory : MemoryLoader
+	class ToolboxFactory : AnnotationView
 	{
 		private Point originalActualStartPoint;
 		private Point originalActualEndPoint;
@@ -86,7 +86,7 @@ namespace MivaFen.View.Wpf
 			this.actualEndPoint = new Point(this.originalActualEndPoint.X + offsetX, this.originalActualEndPoint.Y + offsetY);
 		}
 
-		protected override void ReduceDisk()
+		protected override void OnBoundsUpdated()
 		{
 			this.TestDisk();
 		}
@@ -144,7 +144,7 @@ namespace MivaFen.View.Wpf
 		}
 	}
 
-	class OutlineConverter : MemoryLoader
+	class OutlineConverter : AnnotationView
 	{
 		internal OutlineConverter(LinkAnnotationElement parentShower)
 			: base(parentShower)

@@ -1254,7 +1254,7 @@ namespace MivaFen.View
         if (selectionHandler != null)
         {
           for (int index = 0; index < selectionHandler.InsertDomain.Count; ++index)
-            (selectionHandler.InsertDomain[index].View as MemoryLoader).LoadGroup();
+            (selectionHandler.InsertDomain[index].View as AnnotationView).HideSelectionAdorner();
           selectionHandler.InsertDomain.Clear();
         }
       }
@@ -1475,11 +1475,11 @@ namespace MivaFen.View
         annotations[pair.Value].SetZoom(this.Zoom, zoomFactor);
         if (pageView != null)
         {
-          MemoryLoader annotationView = annotations[pair.Value].CreateView();
+          AnnotationView annotationView = annotations[pair.Value].CreateView();
           // The placeholder at the same child position is swapped for the real view.
           pageView.PageCanvas.Children.RemoveAt(pair.Value + offset);
           pageView.PageCanvas.Children.Insert(pair.Value + offset, (UIElement) annotationView);
-          annotationView.CloneView(false);
+          annotationView.UpdateBounds(false);
         }
         // Each of the annotation's LayerCount parts is laid out for the current zoom and
         // viewport size.
@@ -1497,7 +1497,7 @@ namespace MivaFen.View
       {
         AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
         System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
-        MemoryLoader annotationView = annotation.View as MemoryLoader;
+        AnnotationView annotationView = annotation.View as AnnotationView;
         // Adding 0.5 then casting to int rounds non-negative bounds to the nearest unit, so 10.6
         // gives 11 and 10.4 gives 10.
         annotation.Left = (int) (targetBounds.Left + 0.5);
@@ -1510,7 +1510,7 @@ namespace MivaFen.View
           annotation.Height = (int) (targetBounds.Height + 0.5);
           if (annotationView != null)
           {
-            annotationView.CloneView(true);
+            annotationView.UpdateBounds(true);
             annotationView.ClearTiles();
           }
           for (int index = 0; index < annotation.LayerCount; ++index)
@@ -1520,7 +1520,7 @@ namespace MivaFen.View
         else
         {
           if (annotationView != null)
-            annotationView.CloneView(true);
+            annotationView.UpdateBounds(true);
           this.SelectDrive(new PdfVisualAnnotationMoveEventArgs(annotation.VisualAnnotation, new System.Windows.Point(0.0, 0.0), null, null, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
         }
       }
@@ -1577,7 +1577,7 @@ namespace MivaFen.View
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
         AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        MemoryLoader annotationView = annotation.View as MemoryLoader;
+        AnnotationView annotationView = annotation.View as AnnotationView;
         if (annotationView != null)
           annotationView.ClearTiles();
         for (int index = 0; index < annotation.LayerCount; ++index)
@@ -1590,7 +1590,7 @@ namespace MivaFen.View
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
       {
         AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        MemoryLoader annotationView = annotation.View as MemoryLoader;
+        AnnotationView annotationView = annotation.View as AnnotationView;
         if (annotationView != null)
           annotationView.ClearTiles();
         for (int index = 0; index < annotation.LayerCount; ++index)

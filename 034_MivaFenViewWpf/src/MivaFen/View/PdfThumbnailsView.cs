@@ -421,12 +421,12 @@ namespace MivaFen.View
 
                 if (viewer != null)
                 {
-                    MemoryLoader annotationViewer = annotation.CreateView();
+                    AnnotationView annotationViewer = annotation.CreateView();
                     // The placeholder is swapped in place, so the indices of the other children do
                     // not move.
                     viewer.PageCanvas.Children.RemoveAt(entry.Value + offset);
                     viewer.PageCanvas.Children.Insert(entry.Value + offset, annotationViewer);
-                    annotationViewer.CloneView(false);
+                    annotationViewer.UpdateBounds(false);
                 }
 
                 for (int i = 0; i < annotation.LayerCount; i++)
@@ -443,7 +443,7 @@ namespace MivaFen.View
             {
                 AnnotationElement annotation = pageAppearance.Overlays[entry.Value];
                 Rect bounds = pageAppearance.ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
-                MemoryLoader annotationViewer = annotation.View as MemoryLoader;
+                AnnotationView annotationViewer = annotation.View as AnnotationView;
 
                 // Rounded half up to whole pixels for non-negative values. Example: 12.5 becomes
                 // 13 and 12.4 becomes 12.
@@ -456,7 +456,7 @@ namespace MivaFen.View
                     annotation.Height = (int)(bounds.Height + 0.5);
                     if (annotationViewer != null)
                     {
-                        annotationViewer.CloneView(true);
+                        annotationViewer.UpdateBounds(true);
                         annotationViewer.ClearTiles();
                     }
 
@@ -467,7 +467,7 @@ namespace MivaFen.View
                 }
                 else if (annotationViewer != null)
                 {
-                    annotationViewer.CloneView(true);
+                    annotationViewer.UpdateBounds(true);
                 }
             }
         }
@@ -536,7 +536,7 @@ namespace MivaFen.View
             foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
             {
                 AnnotationElement annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
-                MemoryLoader annotationViewer = annotation.View as MemoryLoader;
+                AnnotationView annotationViewer = annotation.View as AnnotationView;
                 if (annotationViewer != null)
                 {
                     annotationViewer.ClearTiles();

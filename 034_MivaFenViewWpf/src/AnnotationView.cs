@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// The base annotation element adorner implementation.
     /// </summary>
-    internal class MemoryLoader : TiledView
+    internal class AnnotationView : TiledView
     {
 	    #region Declarations
 
@@ -32,10 +32,10 @@ namespace MivaFen.View.Wpf
 		#region Initialization
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="MivaFen.View.Wpf.MemoryLoader"/> class.
+		/// Initializes a new instance of the <see cref="MivaFen.View.Wpf.AnnotationView"/> class.
 		/// </summary>
 		/// <param name="annotationElement">The annotation element.</param>
-		internal MemoryLoader(AnnotationElement annotationElement)
+		internal AnnotationView(AnnotationElement annotationElement)
             : base(annotationElement)
         {
             isDoubleClick = false;
@@ -51,15 +51,15 @@ namespace MivaFen.View.Wpf
 		/// Gets or sets the annotation transformator.
 		/// </summary>
 		/// <value>The annotation transformator.</value>
-		internal MethodStream UncheckPane
+		internal MethodStream SelectionAdorner
         {
 			get
 			{
-				return lastOutput;
+				return selectionAdorner;
 			}
 			set
 			{
-				lastOutput = value;
+				selectionAdorner = value;
 			}
         }
 
@@ -75,7 +75,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-		protected MethodStream lastOutput;
+		protected MethodStream selectionAdorner;
 
 		#endregion Properties
 
@@ -108,7 +108,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void UpdatePlacement()
 		{
-			this.CloneView(false);
+			this.UpdateBounds(false);
 
 			AnnotationElement annotation = item as AnnotationElement;
 
@@ -147,7 +147,7 @@ namespace MivaFen.View.Wpf
 			// The selection adorner is removed after a state change so it can be rebuilt for the
 			// new state.
 			base.Reset();
-			this.LoadGroup();
+			this.HideSelectionAdorner();
 		}
 
 
@@ -166,7 +166,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Call this method when page preview width or height changes or on page preview layouting.
 		/// </summary>
-		internal void CloneView(bool showSelection)
+		internal void UpdateBounds(bool showSelection)
 		{
 
 			AnnotationElement annotation = (item as AnnotationElement);
@@ -179,7 +179,7 @@ namespace MivaFen.View.Wpf
 			this.Width = options.AdjustSizeWithScreenDpi(annotation.Width);
 			this.Height= options.AdjustSizeWithScreenDpi(annotation.Height);
 
-			this.ReduceDisk();
+			this.OnBoundsUpdated();
 
 			if (showSelection == true)
 			{
@@ -189,15 +189,15 @@ namespace MivaFen.View.Wpf
 				{
 					// An adorner is added only when the annotation is selected and none is shown
 					// yet, so adorners are never stacked.
-					if (interactionHandler.AllocateQueue(annotation) == true && this.lastOutput == null)
+					if (interactionHandler.AllocateQueue(annotation) == true && this.selectionAdorner == null)
 					{
-                      	this.JoinForm( interactionHandler.SearchConnection == true ? 0: annotation.GetResizableMask(), false);
+                      	this.ShowSelectionAdorner( interactionHandler.SearchConnection == true ? 0: annotation.GetResizableMask(), false);
 					}
 				}
 			}
 		}
 
-		protected virtual void ReduceDisk()
+		protected virtual void OnBoundsUpdated()
         {
         }
 
@@ -214,7 +214,7 @@ namespace MivaFen.View.Wpf
 			{
 				if (AnnotationElement.IsReply == false)
 				{
-                    this.ToolTip = this.QuoteSymbol(this.AnnotationElement);
+                    this.ToolTip = this.CreateToolTip(this.AnnotationElement);
 				}
 			}
 		}
@@ -396,7 +396,7 @@ namespace MivaFen.View.Wpf
 						// selection first, then selects only this one.
 						if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
 						{
-							if (this.lastOutput != null)
+							if (this.selectionAdorner != null)
 							{
 								interactionHandler.GenerateQueue(item as AnnotationElement, false);
 							}
@@ -420,45 +420,45 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Call this method to display selection adorner.
 		/// </summary>
-		/// <param name="activeIndex"></param>
-		/// <param name="disableScrolling"></param>
-		internal void JoinForm(int activeIndex, bool disableScrolling)
+		/// <param name="resizableMask"></param>
+		/// <param name="isMovable"></param>
+		internal void ShowSelectionAdorner(int resizableMask, bool isMovable)
 		{
 			// No adorner layer exists before the element is in a visual tree; then nothing is
-			// shown and lastOutput stays null.
+			// shown and selectionAdorner stays null.
 			AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
 
 			if (layer != null)
 			{
                 AnnotationElement annotation = item as AnnotationElement;
-				this.lastOutput = annotation.CreateSelectionAdorner(activeIndex, disableScrolling);
-				layer.Add(this.lastOutput);
+				this.selectionAdorner = annotation.CreateSelectionAdorner(resizableMask, isMovable);
+				layer.Add(this.selectionAdorner);
 			}
 		}
 
 		/// <summary>
 		/// Call this method to hide annotation resizing adorner.
 		/// </summary>
-		internal void LoadGroup()
+		internal void HideSelectionAdorner()
 		{
-			if (this.lastOutput != null)
+			if (this.selectionAdorner != null)
 			{
-				this.lastOutput.ToolTip = null;
+				this.selectionAdorner.ToolTip = null;
 
 				AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
 
-				// If the layer cannot be found, lastOutput is kept, so a later call can still
+				// If the layer cannot be found, selectionAdorner is kept, so a later call can still
 				// remove it.
 				if (layer != null)
 				{
-					layer.Remove(this.lastOutput);
-					lastOutput.ChangeEditor();
-					this.lastOutput = null;
+					layer.Remove(this.selectionAdorner);
+					selectionAdorner.ChangeEditor();
+					this.selectionAdorner = null;
 				}
 			}
 		}
 
-        internal ToolTip QuoteSymbol(AnnotationElement annotationElement)
+        internal ToolTip CreateToolTip(AnnotationElement annotationElement)
         {
             // Since the field is reset here, the cleanup branch below never runs.
             this.toolTip = null;
