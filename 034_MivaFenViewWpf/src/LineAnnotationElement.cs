@@ -163,11 +163,11 @@ namespace MivaFen.View.Wpf
 
         internal override void UpdateBounds(double x, double y)
         {
-            var square = view as ToolboxFactory;
+            var lineView = view as LineAnnotationView;
             // The new endpoints are read from the visual's dragged handles and mapped back to page
             // space.
-            var start = page.View.ToPageUnits(square.ChangeServer.X, square.ChangeServer.Y);
-            var end = page.View.ToPageUnits(square.BuildRegistry.X, square.BuildRegistry.Y);
+            var start = page.View.ToPageUnits(lineView.CanvasStartPoint.X, lineView.CanvasStartPoint.Y);
+            var end = page.View.ToPageUnits(lineView.CanvasEndPoint.X, lineView.CanvasEndPoint.Y);
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.
@@ -208,8 +208,8 @@ namespace MivaFen.View.Wpf
 
         internal override MethodStream CreateSelectionAdorner(int posX, bool flag)
         {
-            var visual = base.view as ToolboxFactory;
-            visual.TestDisk();
+            var visual = base.view as LineAnnotationView;
+            visual.InitEndPoints();
             MethodStream handle = null;
             PdfDocumentView view = viewer as PdfDocumentView;
             if (view != null)
@@ -232,6 +232,6 @@ namespace MivaFen.View.Wpf
             return handle;
         }
 
-        internal override AnnotationView CreateView() => new ToolboxFactory(this);
+        internal override AnnotationView CreateView() => new LineAnnotationView(this);
     }
 }

@@ -78,12 +78,12 @@ namespace MivaFen.View.Wpf
 			// The move thumb takes its size from the element's DesiredSize, not from finalSize.
 			Rect size = new Rect(this.AdornedElement.DesiredSize);
 
-			// This cast is not checked, so the adorned element must be a ToolboxFactory or the
+			// This cast is not checked, so the adorned element must be a LineAnnotationView or the
 			// next line fails.
-			ToolboxFactory indice = this.AdornedElement as ToolboxFactory;
+			LineAnnotationView indice = this.AdornedElement as LineAnnotationView;
 
-			Point startPoint = indice.ConnectClient;
-			Point endPoint = indice.ViewTeltanex;
+			Point startPoint = indice.LocalStartPoint;
+			Point endPoint = indice.LocalEndPoint;
 
 			// Arrange move thumb
 			ImageLoader moveImageLoader = this.m_moveThumb as ImageLoader;
@@ -142,11 +142,11 @@ namespace MivaFen.View.Wpf
 		// Event raised when the move thumb's drag operation has completed.
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
 		{
-			// JoinStore runs before the final position is read, so the handler sees the element in
+			// UpdateCanvasEndPoints runs before the final position is read, so the handler sees the element in
 			// its finished state.
-			ToolboxFactory designerItem = (this.AdornedElement as ToolboxFactory);
+			LineAnnotationView designerItem = (this.AdornedElement as LineAnnotationView);
 
-			designerItem.JoinStore();
+			designerItem.UpdateCanvasEndPoints();
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.Item.Viewer.PointFromScreenEx(position);
@@ -158,7 +158,7 @@ namespace MivaFen.View.Wpf
 		// Event raised when the adorner's top-left resize thumb's drag operation is started.
 		private void ResizeStartHandle_DragStarted(object sender, DragStartedEventArgs e)
 		{
-			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			LineAnnotationView designerItem = this.AdornedElement as LineAnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			// AttachAssembly runs before the start position is worked out and passed on.
@@ -176,7 +176,7 @@ namespace MivaFen.View.Wpf
 		// Event raised while the adorner's top-left resize thumb's drag operation is occuring.
 		private void ResizeStartHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			LineAnnotationView designerItem = this.AdornedElement as LineAnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
@@ -185,7 +185,7 @@ namespace MivaFen.View.Wpf
 			// moves by the changed amounts and not the raw ones.
 			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
 
-			designerItem.BatchBuildDomain(horizontalChange, verticalChange);
+			designerItem.MoveStartPoint(horizontalChange, verticalChange);
 		}
 
 		// Event raised when the adorner's top-left resize thumb's drag operation has completed.
@@ -219,16 +219,16 @@ namespace MivaFen.View.Wpf
 		// Resizes the designer item.
 		private void ResizeEndHandle_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			LineAnnotationView designerItem = this.AdornedElement as LineAnnotationView;
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
 			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
 
-			// The bottom-right handle applies its deltas with BuildAssembly, where the top-left
-			// handle uses BatchBuildDomain.
-			designerItem.BuildAssembly(horizontalChange, verticalChange);
+			// The bottom-right handle applies its deltas with MoveEndPoint, where the top-left
+			// handle uses MoveStartPoint.
+			designerItem.MoveEndPoint(horizontalChange, verticalChange);
 		}
 
 		// Event raised when the adorner's bottom-right resize thumb's drag operation has completed.

@@ -11,7 +11,7 @@ namespace MivaFen.View.Wpf
 	/// Drag surface for a line annotation. It keeps the endpoints both relative to itself and in
 	/// canvas coordinates, and keeps fixed margins between the endpoints and its own edges.
 	/// </summary>
-	class ToolboxFactory : AnnotationView
+	class LineAnnotationView : AnnotationView
 	{
 		private Point originalActualStartPoint;
 		private Point originalActualEndPoint;
@@ -22,34 +22,34 @@ namespace MivaFen.View.Wpf
 		private double top;
 		private double right;
 		private double bottom;
-		internal ToolboxFactory(LineAnnotationElement parentShower)
-			: base(parentShower)
+		internal LineAnnotationView(LineAnnotationElement element)
+			: base(element)
 		{
 
 		}
 
-		internal Point ConnectClient
+		internal Point LocalStartPoint
 		{
 			get
 			{
 				return this.originalActualStartPoint;
 			}
 		}
-		internal Point ViewTeltanex
+		internal Point LocalEndPoint
 		{
 			get 
 			{
 				return this.originalActualEndPoint;
 			}
 		}
-		internal Point ChangeServer
+		internal Point CanvasStartPoint
 		{
 			get
 			{
 				return this.actualStartPoint;
 			}
 		}
-		internal Point BuildRegistry
+		internal Point CanvasEndPoint
 		{
 			get
 			{
@@ -57,7 +57,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		private Point FindNetwork(PdfVisualLineAnnotation annot, PdfPoint point, Rect bounds)
+		private Point ToLocalPoint(PdfVisualLineAnnotation annot, PdfPoint point, Rect bounds)
 		{
 			PdfVisualRectangle vr = annot.VisualRectangle;
 			// Scales a point from annotation space into this control's size. A zero-width or
@@ -67,12 +67,12 @@ namespace MivaFen.View.Wpf
 			return new Point(resizedX, resizedY);
 		}
 
-		internal void TestDisk()
+		internal void InitEndPoints()
 		{
 			PdfVisualLineAnnotation annot = (this.item as LineAnnotationElement).VisualAnnotation as PdfVisualLineAnnotation;
 			Rect initalRect = new Rect(0, 0, this.Width, this.Height);
-			this.originalActualStartPoint = this.FindNetwork(annot, annot.StartPoint, initalRect);
-			this.originalActualEndPoint = this.FindNetwork(annot, annot.EndPoint, initalRect);
+			this.originalActualStartPoint = this.ToLocalPoint(annot, annot.StartPoint, initalRect);
+			this.originalActualEndPoint = this.ToLocalPoint(annot, annot.EndPoint, initalRect);
 			// The gaps between the endpoints and the control edges stay constant through later
 			// drags.
 			this.left = Math.Min(this.originalActualStartPoint.X, this.originalActualEndPoint.X);
@@ -88,14 +88,14 @@ namespace MivaFen.View.Wpf
 
 		protected override void OnBoundsUpdated()
 		{
-			this.TestDisk();
+			this.InitEndPoints();
 		}
 
 		internal void AttachAssembly()
 		{
 		}
 
-		internal void JoinStore()
+		internal void UpdateCanvasEndPoints()
 		{
 			double offsetX = Canvas.GetLeft(this);
 			double offsetY = Canvas.GetTop(this);
@@ -103,25 +103,25 @@ namespace MivaFen.View.Wpf
 			this.actualEndPoint = new Point(this.originalActualEndPoint.X + offsetX, this.originalActualEndPoint.Y + offsetY);
 		}
 
-		internal void BatchBuildDomain(double deltaX, double deltaY)
+		internal void MoveStartPoint(double deltaX, double deltaY)
 		{
 			this.actualStartPoint.X += deltaX;
 			this.actualStartPoint.Y += deltaY;
 			// Order matters: the local points are rebuilt before the control is moved and resized
 			// to fit them.
-			this.OrderTeltanex();
-			this.SavePackage();
+			this.UpdateLocalEndPoints();
+			this.FitToEndPoints();
 		}
 
-		internal void BuildAssembly(double deltaX, double deltaY)
+		internal void MoveEndPoint(double deltaX, double deltaY)
 		{
 			this.actualEndPoint.X += deltaX;
 			this.actualEndPoint.Y += deltaY;
-			this.OrderTeltanex();
-			this.SavePackage();
+			this.UpdateLocalEndPoints();
+			this.FitToEndPoints();
 		}
 
-		private void OrderTeltanex()
+		private void UpdateLocalEndPoints()
 		{
 			double minX = Math.Min(this.actualStartPoint.X, this.actualEndPoint.X);
 			double minY = Math.Min(this.actualStartPoint.Y, this.actualEndPoint.Y);
@@ -133,7 +133,7 @@ namespace MivaFen.View.Wpf
 			this.originalActualEndPoint.Y = this.top + this.actualEndPoint.Y - minY;
 		}
 
-		private void SavePackage()
+		private void FitToEndPoints()
 		{
 			// With the example above, the control's left goes to 10 − 5 = 5, and its width becomes
 			// 5 + 40 + right margin.
