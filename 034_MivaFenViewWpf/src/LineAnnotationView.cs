@@ -144,10 +144,10 @@ namespace MivaFen.View.Wpf
 		}
 	}
 
-	class OutlineConverter : AnnotationView
+	class LinkAnnotationView : AnnotationView
 	{
-		internal OutlineConverter(LinkAnnotationElement parentShower)
-			: base(parentShower)
+		internal LinkAnnotationView(LinkAnnotationElement element)
+			: base(element)
 		{
 
 		}

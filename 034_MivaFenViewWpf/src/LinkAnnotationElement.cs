@@ -22,6 +22,6 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Links use their own visual instead of the default one.
         /// </summary>
-        internal override AnnotationView CreateView() => new OutlineConverter(this);
+        internal override AnnotationView CreateView() => new LinkAnnotationView(this);
     }
 }
