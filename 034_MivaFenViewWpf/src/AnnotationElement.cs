@@ -279,7 +279,7 @@ namespace MivaFen.View.Wpf
 		
 		internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
 		{
-			AssemblyContext showOptions = this.page.Viewer;
+			IPdfView showOptions = this.page.Viewer;
 			var tiles = new Dictionary<long, Tile>();
 			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
 			// of 512, 512 and 76.

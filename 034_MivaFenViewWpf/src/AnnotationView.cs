@@ -170,7 +170,7 @@ namespace MivaFen.View.Wpf
 		{
 
 			AnnotationElement annotation = (item as AnnotationElement);
-			AssemblyContext options = annotation.Viewer;
+			IPdfView options = annotation.Viewer;
 
             // Position and size are converted for screen DPI before being applied.
             Canvas.SetLeft(this, options.AdjustSizeWithScreenDpi(annotation.Left));

@@ -1,6 +1,6 @@
 namespace MivaFen.View.Wpf
 {
-    internal class DatabaseFactory : System.Collections.ObjectModel.Collection<AssemblyContext>
+    internal class DatabaseFactory : System.Collections.ObjectModel.Collection<IPdfView>
     {
         private PdfVisualDocument document;
         internal DatabaseFactory(PdfVisualDocument document)
@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
         /// The document is assigned before the duplicate check, so an item that is already present
         /// is still re-pointed at this document.
         /// </summary>
-        protected override void InsertItem(int index, AssemblyContext item)
+        protected override void InsertItem(int index, IPdfView item)
         {
             if ((object)document != (object)item.Document)
             {

@@ -397,13 +397,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		protected MivaFen.View.Wpf.AssemblyContext pagesView;
+		protected MivaFen.View.Wpf.IPdfView pagesView;
 
 		#endregion
 
 		#region Constructors
 
-        public PagesViewModelBase(MivaFen.View.Wpf.AssemblyContext pagesView)
+        public PagesViewModelBase(MivaFen.View.Wpf.IPdfView pagesView)
 		{
 			this.pagesView = pagesView;
 		}
@@ -412,7 +412,7 @@ namespace MivaFen.View.Wpf
 
 		#region Properties
 
-		internal MivaFen.View.Wpf.AssemblyContext PagesView
+		internal MivaFen.View.Wpf.IPdfView PagesView
 		{
 			get
 			{
@@ -827,7 +827,7 @@ namespace MivaFen.View.Wpf
         /// The page commands capture visualPage and pagesView at construction, so each page needs
         /// its own view model.
         /// </summary>
-        public PageViewModel(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.PdfVisualPage visualPage)
+        public PageViewModel(MivaFen.View.Wpf.IPdfView pagesView, MivaFen.View.PdfVisualPage visualPage)
             : base(pagesView)
 		{
             PageRotate90CWClickCommand = new MivaFen.View.Wpf.RotatePageClockwiseCommand(visualPage);
@@ -890,14 +890,14 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.AssemblyContext pagesView;
+		private MivaFen.View.Wpf.IPdfView pagesView;
 		private MivaFen.View.PdfVisualPage visualPage;
 
 		#endregion
 
 		#region Constructors
 
-        public DeletePageCommand(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.PdfVisualPage visualPage)
+        public DeletePageCommand(MivaFen.View.Wpf.IPdfView pagesView, MivaFen.View.PdfVisualPage visualPage)
 		{
 			this.pagesView = pagesView;
 			this.visualPage = visualPage;

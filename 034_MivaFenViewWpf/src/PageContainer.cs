@@ -58,7 +58,7 @@ namespace MivaFen.View.Wpf
         /// One overlay is built per visual annotation, in annotation order. Later entries are
         /// treated as topmost by hit testing.
         /// </summary>
-        internal PageContainer(PdfVisualPage visualPage, AssemblyContext viewer)
+        internal PageContainer(PdfVisualPage visualPage, IPdfView viewer)
         {
             this.visualPage = visualPage;
             this.viewer = viewer;

@@ -88,7 +88,7 @@ namespace MivaFen.View.Wpf
         internal override void UpdatePlacement()
         {
             PageContainer page = item as PageContainer;
-            AssemblyContext view = page.Viewer;
+            IPdfView view = page.Viewer;
             pageCanvas.Width = (double)view.AdjustSizeWithScreenDpi(page.Width);
             pageCanvas.Height = (double)view.AdjustSizeWithScreenDpi(page.Height);
             SetLeft(this, (double)(view.AdjustSizeWithScreenDpi(page.Left) - 1));

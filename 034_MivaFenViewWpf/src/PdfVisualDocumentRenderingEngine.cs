@@ -18,13 +18,13 @@ namespace MivaFen.View.Wpf
     {
         #region locals members
         private uint nextTaskId = 0U;
-        private AssemblyContext context;
+        private IPdfView context;
         private RenderingDispatcher dispatcher;
         private int[] pixelBuffer;
         private TileCache cache;
         #endregion local members
 
-        internal PdfVisualDocumentRenderingEngine(AssemblyContext context)
+        internal PdfVisualDocumentRenderingEngine(IPdfView context)
         {
             this.context = context;
             this.cache = new TileCache();
@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
             this.dispatcher.QueueEmptied += this.OnQueueEmptied;
         }
 
-        internal AssemblyContext Context
+        internal IPdfView Context
         {
             get { return this.context; }
         }

@@ -13,7 +13,7 @@ namespace MivaFen.View.Wpf
         #region Internal variables
         protected bool isPage;
         protected int zoom;
-        protected AssemblyContext viewer;
+        protected IPdfView viewer;
         protected TiledView view;
         protected BitmapService pendingTiles;
         protected int left;
@@ -51,7 +51,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal AssemblyContext Viewer
+        internal IPdfView Viewer
         {
             get
             {

@@ -29,7 +29,7 @@ namespace MivaFen.View
   /// <summary>
   /// This class represents a WPF control that displays a PDF document.
   /// </summary>
-  public partial class PdfDocumentView : UserControl, IDisposable, AssemblyContext
+  public partial class PdfDocumentView : UserControl, IDisposable, IPdfView
   {
     #region Fields
 
@@ -2611,7 +2611,7 @@ namespace MivaFen.View
           if (this.documentView == value)
             return;
           this.documentView = value;
-          this.documentView.Views.Add((AssemblyContext) this);
+          this.documentView.Views.Add((IPdfView) this);
         }
       }
     }
@@ -3548,7 +3548,7 @@ namespace MivaFen.View
 
     #endregion
 
-    #region AssemblyContext members
+    #region IPdfView members
 
     /// <exclude />
     [EditorBrowsable(EditorBrowsableState.Never)]

@@ -17,7 +17,7 @@ namespace MivaFen.View
     /// <summary>
     /// Represents a Viewer that shows the pages thumbnails within a PdfDocumentView.
     /// </summary>
-    public partial class PdfThumbnailsView : System.Windows.Controls.UserControl, System.IDisposable, AssemblyContext
+    public partial class PdfThumbnailsView : System.Windows.Controls.UserControl, System.IDisposable, IPdfView
     {
         /// <summary>
         /// Identifies the ShowAnnotations dependency property.

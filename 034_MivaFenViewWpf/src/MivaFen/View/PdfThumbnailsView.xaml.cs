@@ -10,7 +10,7 @@ using MivaFen.View.Wpf;
 
 namespace MivaFen.View
 {
-    public partial class PdfThumbnailsView : System.Windows.Controls.UserControl, System.IDisposable, MivaFen.View.Wpf.AssemblyContext
+    public partial class PdfThumbnailsView : System.Windows.Controls.UserControl, System.IDisposable, MivaFen.View.Wpf.IPdfView
     {
         /// <summary>
         /// Initializes a new instance of the PdfThumbnailsView class.

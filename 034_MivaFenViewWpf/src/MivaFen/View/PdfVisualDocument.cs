@@ -354,7 +354,7 @@ namespace MivaFen.View
 		/// Codes below 200 are page and annotation changes that go to every view except the source;
 		/// 200 up to 300 are outline changes.
 		/// </summary>
-		internal void ProcessDocumentChange(ReferenceList change, AssemblyContext source)
+		internal void ProcessDocumentChange(ReferenceList change, IPdfView source)
 		{
 			if ((int)change.GenerateMenuItem < 200)
 			{
@@ -523,7 +523,7 @@ namespace MivaFen.View
 		{
 			List<int[]> result = new List<int[]>();
 
-			foreach (AssemblyContext view in views)
+			foreach (IPdfView view in views)
 			{
 				var visiblePages = (HashSet<PageContainer>)view.VisiblePages;
 

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
     /// Contract the host control provides to the viewer: document, zoom, DPI, page access and
     /// rendering callbacks.
     /// </summary>
-    internal interface AssemblyContext
+    internal interface IPdfView
     {
         /// <summary>
         /// Used to marshal work onto the UI thread.
