@@ -23,7 +23,7 @@ namespace MivaFen.View
 
 		public PdfVisualDocument()
 		{
-			this.views = new DatabaseFactory(this);
+			this.views = new PdfViewCollection(this);
 			this.outlineViews = new List<PdfDocumentOutlineView>();
 			this.pages = new PdfVisualPageCollection(this);
 
@@ -63,7 +63,7 @@ namespace MivaFen.View
 			}
 		}
 
-		internal DatabaseFactory Views
+		internal PdfViewCollection Views
 		{
 			get
 			{
@@ -606,7 +606,7 @@ namespace MivaFen.View
 		private bool workerStarted = false;
 		private bool isDisposed;
 		private PdfFixedDocument document;
-		private DatabaseFactory views;
+		private PdfViewCollection views;
 		private List<PdfDocumentOutlineView> outlineViews;
 		private PdfVisualPageCollection pages;
 		private PdfVisualOutlineItemCollection visualOutline;

@@ -1,9 +1,9 @@
 namespace MivaFen.View.Wpf
 {
-    internal class DatabaseFactory : System.Collections.ObjectModel.Collection<IPdfView>
+    internal class PdfViewCollection : System.Collections.ObjectModel.Collection<IPdfView>
     {
         private PdfVisualDocument document;
-        internal DatabaseFactory(PdfVisualDocument document)
+        internal PdfViewCollection(PdfVisualDocument document)
         {
             this.document = document;
         }
