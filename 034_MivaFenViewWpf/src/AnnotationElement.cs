@@ -337,7 +337,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void ClearPendingTiles(int layer)
 		{
-			this.pendingTiles.ConnectPath(layer);
+			this.pendingTiles.RemoveLayer(layer);
 		}
 
 		internal override bool IsTileVisible(Tile tile, int clipWidth, int clipHeight)
@@ -349,11 +349,11 @@ namespace MivaFen.View.Wpf
 		{
 			// Tiles are handed on only while the generator has pending work. With none left, the
 			// overlay is detached.
-			if (this.pendingTiles.BatchBuildMethod > 0)
+			if (this.pendingTiles.Count > 0)
 			{
-				this.pendingTiles.LoadDisk(tiles);
+				this.pendingTiles.Remove(tiles);
             }
-            if (this.pendingTiles.BatchBuildMethod == 0 && this.view != null)
+            if (this.pendingTiles.Count == 0 && this.view != null)
             {
                 this.view.ReleaseOldTiles();
             }

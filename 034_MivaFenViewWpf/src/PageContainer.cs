@@ -415,12 +415,12 @@ namespace MivaFen.View.Wpf
         /// </summary>
         protected override void CompleteTiles(IEnumerable<Tile> regions, bool isFinalPass, int layer)
         {
-            if (this.pendingTiles.BatchBuildMethod > 0)
+            if (this.pendingTiles.Count > 0)
             {
-                this.pendingTiles.LoadDisk(regions);
+                this.pendingTiles.Remove(regions);
             }
 
-            if (this.pendingTiles.BatchBuildMethod == 0 & isFinalPass && this.viewer != null && this.isRendering)
+            if (this.pendingTiles.Count == 0 & isFinalPass && this.viewer != null && this.isRendering)
             {
                 this.isRenderingCompleted = true;
                 this.isRendering = false;

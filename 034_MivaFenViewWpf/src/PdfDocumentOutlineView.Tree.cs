@@ -9,23 +9,23 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Sets of int values grouped under long keys; a key is dropped once its set becomes empty.
     /// </summary>
-    internal class BitmapService
+    internal class PendingTileSet
     {
-        Dictionary<long, System.Collections.Generic.HashSet<int>> m_bitmapPages;
+        Dictionary<long, System.Collections.Generic.HashSet<int>> m_passesByTile;
 
-        internal BitmapService()
+        internal PendingTileSet()
         {
-            m_bitmapPages = new Dictionary<long, System.Collections.Generic.HashSet<int>>();
+            m_passesByTile = new Dictionary<long, System.Collections.Generic.HashSet<int>>();
         }
 
         /// <summary>
         /// Counts keys, not stored values.
         /// </summary>
-        internal int BatchBuildMethod
+        internal int Count
         {
             get
             {
-                return m_bitmapPages.Count;
+                return m_passesByTile.Count;
             }
         }
 
@@ -33,52 +33,52 @@ namespace MivaFen.View.Wpf
         /// Creates the set for a new key on demand; adding a value that is already stored changes
         /// nothing.
         /// </summary>
-        internal void GenerateIcon(Tile message)
+        internal void Add(Tile tile)
         {
-            if (!m_bitmapPages.ContainsKey(message.Key))
+            if (!m_passesByTile.ContainsKey(tile.Key))
             {
-                m_bitmapPages[message.Key] = new System.Collections.Generic.HashSet<int>();
+                m_passesByTile[tile.Key] = new System.Collections.Generic.HashSet<int>();
             }
-            m_bitmapPages[message.Key].Add(message.Pass);
+            m_passesByTile[tile.Key].Add(tile.Pass);
         }
 
-        internal bool AttachEmulator(Tile message)
+        internal bool Contains(Tile tile)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.Key))
+            if (m_passesByTile.ContainsKey(tile.Key))
             {
-                result = m_bitmapPages[message.Key].Contains(message.Pass);
+                result = m_passesByTile[tile.Key].Contains(tile.Pass);
             }
             return result;
         }
 
         /// <summary>
         /// Returns true only if the value was present. Removing the last value of a key also
-        /// removes the key, so BatchBuildMethod never counts empty sets.
+        /// removes the key, so Count never counts empty sets.
         /// </summary>
-        internal bool LoadDisk(Tile message)
+        internal bool Remove(Tile tile)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.Key))
+            if (m_passesByTile.ContainsKey(tile.Key))
             {
-                HashSet<int> set = m_bitmapPages[message.Key];
-                if (set.Contains(message.Pass))
+                HashSet<int> set = m_passesByTile[tile.Key];
+                if (set.Contains(tile.Pass))
                 {
-                    result = set.Remove(message.Pass);
+                    result = set.Remove(tile.Pass);
                     if (set.Count == 0)
                     {
-                        m_bitmapPages.Remove(message.Key);
+                        m_passesByTile.Remove(tile.Key);
                     }
                 }
             }
             return result;
         }
 
-        internal void LoadDisk(IEnumerable<Tile> messages)
+        internal void Remove(IEnumerable<Tile> tiles)
         {
-            foreach (Tile message in messages)
+            foreach (Tile tile in tiles)
             {
-                this.LoadDisk(message);
+                this.Remove(tile);
             }
         }
 
@@ -86,17 +86,17 @@ namespace MivaFen.View.Wpf
         /// Keys are copied first because a Dictionary cannot be changed while its keys are being
         /// enumerated. The test compares only the top bit of each key, which is 0 or 1.
         /// </summary>
-        internal void ConnectPath(int pageIndex)
+        internal void RemoveLayer(int layer)
         {
-            if (m_bitmapPages.Count > 0)
+            if (m_passesByTile.Count > 0)
             {
-                long[] keys = new long[m_bitmapPages.Count];
-                m_bitmapPages.Keys.CopyTo(keys, 0);
+                long[] keys = new long[m_passesByTile.Count];
+                m_passesByTile.Keys.CopyTo(keys, 0);
                 for (int i = 0; i < keys.Length; i++)
                 {
-                    if (((keys[i] >> 63) & 1) == pageIndex)
+                    if (((keys[i] >> 63) & 1) == layer)
                     {
-                        m_bitmapPages.Remove(keys[i]);
+                        m_passesByTile.Remove(keys[i]);
                     }
                 }
             }

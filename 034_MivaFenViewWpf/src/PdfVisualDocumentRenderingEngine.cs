@@ -60,7 +60,7 @@ namespace MivaFen.View.Wpf
         /// Returns tiles whose content is already valid straight away. Tiles still needing content
         /// are grouped into one task covering their combined pixel bounds.
         /// </summary>
-        internal Dictionary<long, Tile> RequestTiles(TiledItem source, Dictionary<long, Tile> tiles, BitmapService bitmaps, int layer, double scaleX, double scaleY)
+        internal Dictionary<long, Tile> RequestTiles(TiledItem source, Dictionary<long, Tile> tiles, PendingTileSet pendingTiles, int layer, double scaleX, double scaleY)
         {
             Dictionary<long, Tile> result = new Dictionary<long, Tile>();
 
@@ -78,11 +78,11 @@ namespace MivaFen.View.Wpf
                     continue;
                 }
 
-                if (bitmaps.AttachEmulator(tile.Value) == false)
+                if (pendingTiles.Contains(tile.Value) == false)
                 {
                     missingItems.Add(item);
                     item.ClearImage();
-                    bitmaps.GenerateIcon(item);
+                    pendingTiles.Add(item);
                 }
 
                 // Tiles that need rendering are keyed by their own Key, which may differ

@@ -6,7 +6,7 @@ namespace MivaFen.View.Wpf
 
     /// <summary>
     /// Base for page and overlay items. It holds the screen origin, the pixel size, the pass
-    /// counter and the bitmap service.
+    /// counter and the pending tile set.
     /// </summary>
     internal class TiledItem
     {
@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
         protected int zoom;
         protected IPdfView viewer;
         protected TiledView view;
-        protected BitmapService pendingTiles;
+        protected PendingTileSet pendingTiles;
         protected int left;
         protected int top;
         protected int width;
@@ -30,7 +30,7 @@ namespace MivaFen.View.Wpf
         {
             this.pass = 0;
             this.isPage = false;
-            this.pendingTiles = new BitmapService();
+            this.pendingTiles = new PendingTileSet();
         }
         #endregion Construction
 
@@ -75,7 +75,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal BitmapService PendingTiles
+        internal PendingTileSet PendingTiles
         {
             get
             {
@@ -231,7 +231,7 @@ namespace MivaFen.View.Wpf
 
         internal virtual void ClearPendingTiles(int layer)
         {
-            this.pendingTiles.ConnectPath(layer);
+            this.pendingTiles.RemoveLayer(layer);
         }
 
         internal virtual bool IsTileVisible(Tile tile, int clipWidth, int clipHeight)

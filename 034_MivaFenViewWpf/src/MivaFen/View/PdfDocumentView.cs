@@ -3091,7 +3091,7 @@ namespace MivaFen.View
       if (dpiAdjustedZoomValue != this.Zoom)
       {
         foreach (PageContainer activePage in this.activePages)
-          activePage.PendingTiles.ConnectPath(0);
+          activePage.PendingTiles.RemoveLayer(0);
         this.SetZoomSilently(dpiAdjustedZoomValue);
         this.RebuildFile();
         if (this.ZoomChanged != null)
@@ -3412,7 +3412,7 @@ namespace MivaFen.View
       {
         this.formFieldEditor.CommitEditor();
         foreach (PageContainer activePage in this.activePages)
-          activePage.PendingTiles.ConnectPath(0);
+          activePage.PendingTiles.RemoveLayer(0);
         double x = 0.0;
         double y = 0.0;
         if (modifyDocumentViewPosition)

@@ -1217,7 +1217,7 @@ namespace MivaFen.View
             {
                 foreach (PageContainer pageAppearance in visiblePages)
                 {
-                    pageAppearance.PendingTiles.ConnectPath(0);
+                    pageAppearance.PendingTiles.RemoveLayer(0);
                 }
 
                 // save current image position
