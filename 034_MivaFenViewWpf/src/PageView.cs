@@ -70,7 +70,7 @@ namespace MivaFen.View.Wpf
                 int index = 0;
                 while (index < pageCanvas.Children.Count)
                 {
-                    if (!(pageCanvas.Children[index] is TreeNodeContext))
+                    if (!(pageCanvas.Children[index] is TileImage))
                     {
                         break;
                     }

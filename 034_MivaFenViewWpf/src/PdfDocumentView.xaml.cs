@@ -537,20 +537,20 @@ namespace MivaFen.View.Wpf
             }
         }
     }
-    internal class TreeNodeContext : Image
+    internal class TileImage : Image
     {
-        private Tile content;
-        internal TreeNodeContext(Tile content)
+        private Tile tile;
+        internal TileImage(Tile tile)
         {
-            this.content = content;
-            Width = content.ImageWidth;
-            Height = content.ImageHeight;
+            this.tile = tile;
+            Width = tile.ImageWidth;
+            Height = tile.ImageHeight;
         }
-        internal Tile BatchBuildMethod
+        internal Tile Tile
         {
             get
             {
-                return content;
+                return tile;
             }
         }
     }

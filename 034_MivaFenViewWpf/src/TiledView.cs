@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class TiledView : Canvas
     {
-        protected Dictionary<long, TreeNodeContext> tileImages;
+        protected Dictionary<long, TileImage> tileImages;
         protected Dictionary<long, Tile>[] layerTiles;
         protected TiledItem item;
 
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
             {
                 item.View = this;
             }
-            tileImages = new Dictionary<long, TreeNodeContext>();
+            tileImages = new Dictionary<long, TileImage>();
             CreateLayerTiles();
         }
         internal TiledItem Item
@@ -105,7 +105,7 @@ namespace MivaFen.View.Wpf
                 }
                 else
                 {
-                    TreeNodeContext tileImage = new TreeNodeContext(tile);
+                    TileImage tileImage = new TileImage(tile);
                     tileImage.SnapsToDevicePixels = true;
                     tileImage.Source = tile.Image;
                     tileImage.Width = tile.Image.Width;
@@ -137,12 +137,12 @@ namespace MivaFen.View.Wpf
                 zoom = tile.Zoom;
                 break;
             }
-            Dictionary<long, TreeNodeContext> snapshot = new Dictionary<long, TreeNodeContext>(tileImages);
-            foreach (KeyValuePair<long, TreeNodeContext> entry in snapshot)
+            Dictionary<long, TileImage> snapshot = new Dictionary<long, TileImage>(tileImages);
+            foreach (KeyValuePair<long, TileImage> entry in snapshot)
             {
                 if (!tiles.ContainsKey(entry.Key))
                 {
-                    if (entry.Value.BatchBuildMethod.Zoom == zoom)
+                    if (entry.Value.Tile.Zoom == zoom)
                     {
                         canvas.Children.Remove(entry.Value);
                         tileImages.Remove(entry.Key);
@@ -161,7 +161,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void RemoveShownTiles(Canvas canvas, Dictionary<long, Tile> tiles)
         {
-            foreach (KeyValuePair<long, TreeNodeContext> entry in tileImages)
+            foreach (KeyValuePair<long, TileImage> entry in tileImages)
             {
                 if (tiles.ContainsKey(entry.Key))
                 {
@@ -183,7 +183,7 @@ namespace MivaFen.View.Wpf
         {
             for (int i = canvas.Children.Count - 1; i >= 0; i--)
             {
-                if (canvas.Children[i] is TreeNodeContext)
+                if (canvas.Children[i] is TileImage)
                 {
                     canvas.Children.RemoveAt(i);
                 }
@@ -216,14 +216,14 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < canvas.Children.Count)
             {
-                TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
+                TileImage tileImage = canvas.Children[i] as TileImage;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.Zoom != item.Zoom)
+                    if (tileImage.Tile.Zoom != item.Zoom)
                     {
-                        double scale = (double)item.Zoom / (double)tileImage.BatchBuildMethod.Zoom;
-                        SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.Left * scale) + 1));
-                        SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.Top * scale) + 1));
+                        double scale = (double)item.Zoom / (double)tileImage.Tile.Zoom;
+                        SetLeft(tileImage, (double)((int)(tileImage.Tile.Left * scale) + 1));
+                        SetTop(tileImage, (double)((int)(tileImage.Tile.Top * scale) + 1));
                         tileImage.RenderTransform = new ScaleTransform(scale, scale);
                     }
                 }
@@ -244,13 +244,13 @@ namespace MivaFen.View.Wpf
         {
             for (int i = canvas.Children.Count - 1; i >= 0; i--)
             {
-                TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
+                TileImage tileImage = canvas.Children[i] as TileImage;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.Zoom != item.Zoom)
+                    if (tileImage.Tile.Zoom != item.Zoom)
                     {
-                        tileImages.Remove(tileImage.BatchBuildMethod.Key);
-                        ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                        tileImages.Remove(tileImage.Tile.Key);
+                        ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.Tile);
                         canvas.Children.RemoveAt(i);
                     }
                 }
@@ -271,10 +271,10 @@ namespace MivaFen.View.Wpf
             int i = 0;
             while (i < canvas.Children.Count)
             {
-                TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
+                TileImage tileImage = canvas.Children[i] as TileImage;
                 if (tileImage != null)
                 {
-                    ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.BatchBuildMethod);
+                    ((PdfVisualDocumentRenderingEngine)item.Viewer.TileManager).Cache.Add(tileImage.Tile);
                 }
                 i++;
             }
