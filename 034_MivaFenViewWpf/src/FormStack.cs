@@ -175,7 +175,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class Tile : IDisposable
     {
-        private FileContext m_Image;
+        private TileBitmapSource m_Image;
 
         private double m_Angle;
         private bool m_FlipHorizontally;
@@ -232,7 +232,7 @@ namespace MivaFen.View.Wpf
             m_NeedsRendering = true;
         }
 
-        internal FileContext Image
+        internal TileBitmapSource Image
         {
             get
             {
@@ -245,7 +245,7 @@ namespace MivaFen.View.Wpf
             m_FlipHorizontally = flipHorizontally;
             m_Angle = angle;
             // The image is frozen before its pixels are cleared.
-            m_Image = new FileContext(m_Width, m_Height, angle);
+            m_Image = new TileBitmapSource(m_Width, m_Height, angle);
             m_Image.Freeze();
             ApplyImage(m_Image, flipHorizontally);
         }
@@ -281,7 +281,7 @@ namespace MivaFen.View.Wpf
             int channelSizeInt = m_Width * 4;
             for (int i = 0; i < m_Height; i++)
             {
-                Buffer.BlockCopy(source, ((i + yOffset) * sourceWidth + xOffset) * 4, m_Image.ConnectPath, i * channelSizeInt, channelSizeInt);
+                Buffer.BlockCopy(source, ((i + yOffset) * sourceWidth + xOffset) * 4, m_Image.Pixels, i * channelSizeInt, channelSizeInt);
             }
         }
 
@@ -299,11 +299,11 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void ApplyImage(FileContext image, bool flipHorizontally)
+        internal void ApplyImage(TileBitmapSource image, bool flipHorizontally)
         {
             if (image != null)
             {
-                System.Array.Clear(image.ConnectPath, 0, image.ConnectPath.Length);
+                System.Array.Clear(image.Pixels, 0, image.Pixels.Length);
             }
         }
 

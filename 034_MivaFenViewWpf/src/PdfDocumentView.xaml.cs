@@ -440,7 +440,7 @@ namespace MivaFen.View.Wpf
             thumbnailsView.DeployConnection(sourcePage, targetPage, location);
         }
     }
-    internal class FileContext : BitmapSource
+    internal class TileBitmapSource : BitmapSource
     {
         private int[] buffer;
         private int width;
@@ -450,21 +450,21 @@ namespace MivaFen.View.Wpf
         /// The buffer holds one 32-bit Bgra32 pixel per int, so a 100 by 50 image needs 5000 ints,
         /// which is 20000 bytes.
         /// </summary>
-        internal FileContext(int width, int height, double dpi) : this(width, height, dpi, new int[width * height])
+        internal TileBitmapSource(int width, int height, double dpi) : this(width, height, dpi, new int[width * height])
         {
         }
         /// <summary>
-        /// The buffer is kept as given, so writes through ConnectPath change what later CopyPixels
+        /// The buffer is kept as given, so writes through Pixels change what later CopyPixels
         /// calls return; it must hold at least width * height ints.
         /// </summary>
-        internal FileContext(int width, int height, double dpi, int[] buffer)
+        internal TileBitmapSource(int width, int height, double dpi, int[] buffer)
         {
             this.width = width;
             this.height = height;
             this.dpi = dpi;
             this.buffer = buffer;
         }
-        internal int[] ConnectPath
+        internal int[] Pixels
         {
             get
             {

@@ -25,7 +25,7 @@ namespace MivaFen.View.Wpf
                 foreach (Tile tile in tiles)
                 {
                     int tolerance = tile.ImageWidth;
-                    int[] originalBounds = tile.Image.ConnectPath;
+                    int[] originalBounds = tile.Image.Pixels;
                     for (int i = 0; i < originalBounds.Length; i++)
                     {
                         // Sets the alpha of each entry that is not fully transparent to 0x40 in place in the
