@@ -426,9 +426,9 @@ namespace MivaFen.View.Wpf
 			return null;
 		}
 
-		internal virtual MethodStream CreateSelectionAdorner(int resizableMask, bool isMovable)
+		internal virtual SelectionAdorner CreateSelectionAdorner(int resizableMask, bool skipFirstMouseUp)
 		{
-			MethodStream result = null;
+			SelectionAdorner result = null;
 			var pdfView = this.viewer as PdfDocumentView;
 			if (pdfView != null)
 			{
@@ -437,13 +437,13 @@ namespace MivaFen.View.Wpf
 				switch (pdfView.ResizeHandleStyle)
 				{
 					case ResizeHandleStyle.Round:
-						result = new IconTable(this.view as AnnotationView, resizableMask, isMovable);
+						result = new IconTable(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Square:
-						result = new AssistantLayout(this.view as AnnotationView, resizableMask, isMovable);
+						result = new AssistantLayout(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Diamond:
-						result = new QueueStack(this.view as AnnotationView, resizableMask, isMovable);
+						result = new QueueStack(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 				}
 			}

@@ -51,7 +51,7 @@ namespace MivaFen.View.Wpf
 		/// Gets or sets the annotation transformator.
 		/// </summary>
 		/// <value>The annotation transformator.</value>
-		internal MethodStream SelectionAdorner
+		internal SelectionAdorner SelectionAdorner
         {
 			get
 			{
@@ -75,7 +75,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-		protected MethodStream selectionAdorner;
+		protected SelectionAdorner selectionAdorner;
 
 		#endregion Properties
 
@@ -421,8 +421,8 @@ namespace MivaFen.View.Wpf
 		/// Call this method to display selection adorner.
 		/// </summary>
 		/// <param name="resizableMask"></param>
-		/// <param name="isMovable"></param>
-		internal void ShowSelectionAdorner(int resizableMask, bool isMovable)
+		/// <param name="skipFirstMouseUp"></param>
+		internal void ShowSelectionAdorner(int resizableMask, bool skipFirstMouseUp)
 		{
 			// No adorner layer exists before the element is in a visual tree; then nothing is
 			// shown and selectionAdorner stays null.
@@ -431,7 +431,7 @@ namespace MivaFen.View.Wpf
 			if (layer != null)
 			{
                 AnnotationElement annotation = item as AnnotationElement;
-				this.selectionAdorner = annotation.CreateSelectionAdorner(resizableMask, isMovable);
+				this.selectionAdorner = annotation.CreateSelectionAdorner(resizableMask, skipFirstMouseUp);
 				layer.Add(this.selectionAdorner);
 			}
 		}
@@ -452,7 +452,7 @@ namespace MivaFen.View.Wpf
 				if (layer != null)
 				{
 					layer.Remove(this.selectionAdorner);
-					selectionAdorner.ChangeEditor();
+					selectionAdorner.DetachHandlers();
 					this.selectionAdorner = null;
 				}
 			}

@@ -5,7 +5,7 @@ using System.Windows.Controls.Primitives;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class AssistantLayout : MethodStream
+	internal class AssistantLayout : SelectionAdorner
 	{
 		internal AssistantLayout(AnnotationView designerItem, int index, bool flag)
 			: base(designerItem, index, flag)
@@ -14,10 +14,10 @@ namespace MivaFen.View.Wpf
 
 		
         /// <summary>
-        /// Handles made here are rectangles; this class derives from MethodStream directly, so it
+        /// Handles made here are rectangles; this class derives from SelectionAdorner directly, so it
         /// does not get the PaneEditor drag wiring.
         /// </summary>
-        internal override Thumb EnableContext(PathVisualAppearance appearance)
+        internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
             return new XmlFileStack(appearance);
 		}

@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// This subclass draws its resize handles as rectangles.
         /// </summary>
-        internal override Thumb EnableContext(PathVisualAppearance appearance)
+        internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
             return new XmlFileStack(appearance);
 		}

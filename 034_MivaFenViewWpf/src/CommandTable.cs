@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// This subclass draws its resize handles as ellipses.
 		/// </summary>
-		internal override Thumb EnableContext(PathVisualAppearance appearance)
+		internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
             return new PathContext(appearance);
 		}

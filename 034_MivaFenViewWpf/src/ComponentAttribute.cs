@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
 		{
 		}
 
-		internal override Thumb EnableContext(PathVisualAppearance appearance)
+		internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
 			return new StoreInfo(appearance);
 		}

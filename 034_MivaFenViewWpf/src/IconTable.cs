@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents annotation selection visual.
 	/// </summary>
-	internal class IconTable : MethodStream
+	internal class IconTable : SelectionAdorner
 	{
 		#region Constructors & Destructor.
 
@@ -29,7 +29,7 @@ namespace MivaFen.View.Wpf
 		/// plain Thumbs. The base constructor calls this override before this class's constructor
 		/// body runs.
 		/// </summary>
-		internal override Thumb EnableContext(PathVisualAppearance annotationSelectionRectangleAppearance)
+		internal override Thumb CreateHandleThumb(PathVisualAppearance annotationSelectionRectangleAppearance)
 		{
 			return new PathContext(annotationSelectionRectangleAppearance);
 		}

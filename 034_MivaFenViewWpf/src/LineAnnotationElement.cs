@@ -206,11 +206,11 @@ namespace MivaFen.View.Wpf
             return query;
         }
 
-        internal override MethodStream CreateSelectionAdorner(int posX, bool flag)
+        internal override SelectionAdorner CreateSelectionAdorner(int resizableMask, bool skipFirstMouseUp)
         {
             var visual = base.view as LineAnnotationView;
             visual.InitEndPoints();
-            MethodStream handle = null;
+            SelectionAdorner handle = null;
             PdfDocumentView view = viewer as PdfDocumentView;
             if (view != null)
             {
@@ -218,13 +218,13 @@ namespace MivaFen.View.Wpf
                 switch (view.ResizeHandleStyle)
                 {
                     case ResizeHandleStyle.Round:
-                        handle = new CommandTable(base.view as AnnotationView, posX, flag);
+                        handle = new CommandTable(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Square:
-                        handle = new BuilderOptions(base.view as AnnotationView, posX, flag);
+                        handle = new BuilderOptions(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Diamond:
-                        handle = new ComponentAttribute(base.view as AnnotationView, posX, flag);
+                        handle = new ComponentAttribute(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                 }
             }

@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class PaneEditor : MethodStream
+	internal class PaneEditor : SelectionAdorner
 	{
 		/// <summary>
 		/// The base constructor runs before this body, so m_isArrangeValid is set to false only after
@@ -21,7 +21,7 @@ namespace MivaFen.View.Wpf
 		}
 		// Create a collection of Thumb controls to be placed in the adorner layer.
 		// Creates and initializes the thumbs.
-		protected override void BatchBuildXmlFile(PathVisualAppearance appearance, bool flag)
+		protected override void CreateThumbs(PathVisualAppearance appearance, bool skipFirstMouseUp)
 		{
 			// Clear the collection of visual objects.
 			this.m_visuals.Clear();
@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
 			AnnotationView childAsFE = this.AdornedElement as AnnotationView;
 
 			// Creates a Thumb to move
-            this.m_moveThumb = new ImageLoader(childAsFE, appearance, flag);
+            this.m_moveThumb = new ImageLoader(childAsFE, appearance, skipFirstMouseUp);
 
 			this.m_moveThumb.Cursor = Cursors.SizeAll;
 			m_moveThumb.DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
@@ -42,11 +42,11 @@ namespace MivaFen.View.Wpf
 			int ndxLogThumb = this.m_visuals.Add(this.m_moveThumb);
 
 			// Creates thumb on top left adorner
-            if (base.ReduceDisk)
+            if (base.HasLeftTopHandle)
 			{
-                // The handle shape comes from the subclass through EnableContext, so this class
+                // The handle shape comes from the subclass through CreateHandleThumb, so this class
                 // never needs to know whether it is drawn as an ellipse or a rectangle.
-                m_leftTopThumb = EnableContext(appearance);				
+                m_leftTopThumb = CreateHandleThumb(appearance);				
 
 				this.m_leftTopThumb.Cursor = Cursors.SizeNWSE;
 				// The Tag records which end of the item the handle drives, start here and end
@@ -59,9 +59,9 @@ namespace MivaFen.View.Wpf
 			}
 
 			// Creates thumb on bottom right adorner
-			if (base.SelectStore)
+			if (base.HasRightBottomHandle)
 			{
-                m_rightBottomThumb = EnableContext(appearance);				
+                m_rightBottomThumb = CreateHandleThumb(appearance);				
 
 				this.m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
                 this.m_rightBottomThumb.Tag = LineEditor.lastOutput;
@@ -92,9 +92,9 @@ namespace MivaFen.View.Wpf
 
 			// Both handles are arranged only when both flags are set; with only one flag set, that
 			// handle is created but never arranged here.
-			if (base.ReduceDisk)
+			if (base.HasLeftTopHandle)
 			{
-				if (base.SelectStore)
+				if (base.HasRightBottomHandle)
 				{
 					// Arrange adorner start thumb on the top-left corner
                     this.m_leftTopThumb.Arrange(new Rect(startPoint.X - 6, startPoint.Y - 6, 12, 12));
@@ -246,7 +246,7 @@ namespace MivaFen.View.Wpf
 		/// This removes every handler added when the thumbs were built; the null checks cover
 		/// resize handles whose flag was off.
 		/// </summary>
-		internal override void ChangeEditor()
+		internal override void DetachHandlers()
 		{
 			// Removing with a new delegate works because delegates to the same method on the same
 			// instance compare equal.

@@ -6,13 +6,13 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Handle variant whose drag thumb is drawn as a diamond.
 	/// </summary>
-	internal class QueueStack : MethodStream
+	internal class QueueStack : SelectionAdorner
 	{
 		internal QueueStack(AnnotationView owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
 		{
 		}
 
-		internal override Thumb EnableContext(PathVisualAppearance appearance)
+		internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
 			return new StoreInfo(appearance);
 		}

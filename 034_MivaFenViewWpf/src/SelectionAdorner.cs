@@ -10,17 +10,17 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents annotation selection visual.
 	/// </summary>
-	internal class MethodStream : Adorner
+	internal class SelectionAdorner : Adorner
 	{
 		#region Constructors & Destructor.
 
 		/// <summary>
-		/// Initializes instance of the MethodStream class.
+		/// Initializes instance of the SelectionAdorner class.
 		/// </summary>
 		/// <param name="annotationView">PdfAnnotationView object.</param>
 		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
-		/// <param name="isMovable">Indicates that it can be moved.</param>
-		internal MethodStream(AnnotationView annotationView, int resizableMask, bool isMovable)
+		/// <param name="skipFirstMouseUp">Set when the adorner is made by a mouse press whose release must not count as a click.</param>
+		internal SelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp)
 			: base(annotationView)
 		{
 			// Arrange runs only while this flag is set; it is set once here and never cleared in
@@ -28,16 +28,16 @@ namespace MivaFen.View.Wpf
 			m_isArrangeValid = true;
 			// The mask is read on every handle query, so it must be set before the handles are
 			// built at the end of the constructor.
-			m_ackMode = resizableMask;
+			m_resizableMask = resizableMask;
 			// Margin in device-independent pixels between the annotation bounds and the move
 			// frame, and the offset used to centre the side handles.
-			m_marginEditors = 6;
+			m_margin = 6;
 
 			m_visuals = new VisualCollection(this);
 
 			// Builds the move frame and the handles that the mask allows. The cast assumes the
 			// host view is a PdfDocumentView; any other host gives null here.
-			BatchBuildXmlFile((annotationView.Item.Viewer as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
+			CreateThumbs((annotationView.Item.Viewer as PdfDocumentView).AnnotationSelectionRectangleAppearance, skipFirstMouseUp);
 			// A zero delay shows the annotation tooltip as soon as the pointer enters the frame.
 			ToolTipService.SetInitialShowDelay(this, 0);
 		}
@@ -50,116 +50,116 @@ namespace MivaFen.View.Wpf
 		/// Raw handle mask. Changing it does not add or remove handles that were already built, but
 		/// ArrangeOverride reads the new bits and will arrange a handle that was never created.
 		/// </summary>
-		internal int ToggleSelection
+		internal int ResizableMask
 		{
 			get
 			{
-				return m_ackMode;
+				return m_resizableMask;
 			}
 
 			set
 			{
-				m_ackMode = value;
+				m_resizableMask = value;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized from the left top corner.
 		/// </summary>
-		internal bool ReduceDisk
+		internal bool HasLeftTopHandle
 		{
 			get
 			{
 				// Tests bit 128, the bit that also decides whether the left-top handle exists.
-				return (m_ackMode & IsMovableMask) == IsMovableMask;
+				return (m_resizableMask & IsMovableMask) == IsMovableMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool ResolveSolution
+		internal bool HasTopHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableHeightMask) == IsResizableHeightMask;
+				return (m_resizableMask & IsResizableHeightMask) == IsResizableHeightMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool UnregisterTreeNode
+		internal bool HasRightTopHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableHeightTopMask) == IsResizableHeightTopMask;
+				return (m_resizableMask & IsResizableHeightTopMask) == IsResizableHeightTopMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool SelectFunction
+		internal bool HasRightHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableWidthMask) == IsResizableWidthMask;
+				return (m_resizableMask & IsResizableWidthMask) == IsResizableWidthMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool SelectStore
+		internal bool HasRightBottomHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableRightMask) == IsResizableRightMask;
+				return (m_resizableMask & IsResizableRightMask) == IsResizableRightMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool UncheckDirectory
+		internal bool HasBottomHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableBottomMask) == IsResizableBottomMask;
+				return (m_resizableMask & IsResizableBottomMask) == IsResizableBottomMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool DisconnectNetwork
+		internal bool HasLeftBottomHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableLeftBottomMask) == IsResizableLeftBottomMask;
+				return (m_resizableMask & IsResizableLeftBottomMask) == IsResizableLeftBottomMask;
 			}
 		}
 
 		/// <summary>
 		/// Gets value that indicates that it can be resized.
 		/// </summary>
-		internal bool EditCommand
+		internal bool HasLeftHandle
 		{
 			get
 			{
-				return (m_ackMode & IsResizableLeftMask) == IsResizableLeftMask;
+				return (m_resizableMask & IsResizableLeftMask) == IsResizableLeftMask;
 			}
 		}
 
 		/// <summary>
 		/// Margin around the annotation, 6 by default.
 		/// </summary>
-		internal int AddBookmark
+		internal int Margin
 		{
 			get
 			{
-				return m_marginEditors;
+				return m_margin;
 			}
 		}
 
@@ -195,12 +195,12 @@ namespace MivaFen.View.Wpf
 		/// Creates one resize handle. The base returns a plain Thumb, and subclasses override it to
 		/// draw a styled handle.
 		/// </summary>
-		internal virtual Thumb EnableContext(PathVisualAppearance annotationSelectionRectangleAppearance)
+		internal virtual Thumb CreateHandleThumb(PathVisualAppearance annotationSelectionRectangleAppearance)
 		{
 			return new Thumb();
 		}
 
-		protected virtual void BatchBuildXmlFile(PathVisualAppearance annotationSelectionRectangleAppearance, bool isMovable)
+		protected virtual void CreateThumbs(PathVisualAppearance annotationSelectionRectangleAppearance, bool skipFirstMouseUp)
 		{
 			// Clearing first lets this method run again without leaving duplicate visuals.
 			m_visuals.Clear();
@@ -209,7 +209,7 @@ namespace MivaFen.View.Wpf
 
 			// The move frame is always created and always added first, so it sits beneath the
 			// handles in z-order and the handles get the clicks where they overlap it.
-			m_moveThumb = new StoreEventArgs(annotationView, annotationSelectionRectangleAppearance, isMovable);
+			m_moveThumb = new StoreEventArgs(annotationView, annotationSelectionRectangleAppearance, skipFirstMouseUp);
 			m_moveThumb.Cursor = Cursors.SizeAll;
 			m_moveThumb.DragStarted += new DragStartedEventHandler(MoveThumb_DragStarted);
 			m_moveThumb.DragDelta += new DragDeltaEventHandler(MoveThumb_DragDelta);
@@ -217,9 +217,9 @@ namespace MivaFen.View.Wpf
 
 			int moveThumbIndex = m_visuals.Add(m_moveThumb);
 
-			if (ReduceDisk)
+			if (HasLeftTopHandle)
 			{
-				m_leftTopThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftTopThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_leftTopThumb.Cursor = Cursors.SizeNWSE;
 				// The Tag selects which edit-panel call the shared resize handlers make; each
 				// handle's tag must stay distinct.
@@ -231,9 +231,9 @@ namespace MivaFen.View.Wpf
 				int leftTopThumbIndex = m_visuals.Add(m_leftTopThumb);
 			}
 
-			if (ResolveSolution)
+			if (HasTopHandle)
 			{
-				m_topThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_topThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_topThumb.Cursor = Cursors.SizeNS;
 				m_topThumb.Tag = LineEditor.firstVersion;
 				m_topThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -243,9 +243,9 @@ namespace MivaFen.View.Wpf
 				int topThumbIndex = m_visuals.Add(m_topThumb);
 			}
 
-			if (UnregisterTreeNode)
+			if (HasRightTopHandle)
 			{
-				m_rightTopThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightTopThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightTopThumb.Cursor = Cursors.SizeNESW;
 				m_rightTopThumb.Tag = LineEditor.currentLine;
 				m_rightTopThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -255,9 +255,9 @@ namespace MivaFen.View.Wpf
 				int rightTopThumbIndex = m_visuals.Add(m_rightTopThumb);
 			}
 
-			if (SelectFunction)
+			if (HasRightHandle)
 			{
-				m_rightThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightThumb.Cursor = Cursors.SizeWE;
 				m_rightThumb.Tag = LineEditor.messageToken;
 				m_rightThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -267,9 +267,9 @@ namespace MivaFen.View.Wpf
 				int rightThumbIndex = m_visuals.Add(m_rightThumb);
 			}
 
-			if (SelectStore)
+			if (HasRightBottomHandle)
 			{
-				m_rightBottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightBottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
 				m_rightBottomThumb.Tag = LineEditor.lastOutput;
 				m_rightBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -279,9 +279,9 @@ namespace MivaFen.View.Wpf
 				int rightBottomThumbIndex = m_visuals.Add(m_rightBottomThumb);
 			}
 
-			if (UncheckDirectory)
+			if (HasBottomHandle)
 			{
-				m_bottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_bottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_bottomThumb.Cursor = Cursors.SizeNS;
 				m_bottomThumb.Tag = LineEditor.outputInstance;
 				m_bottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -291,9 +291,9 @@ namespace MivaFen.View.Wpf
 				int bottomThumbIndex = m_visuals.Add(m_bottomThumb);
 			}
 
-			if (DisconnectNetwork)
+			if (HasLeftBottomHandle)
 			{
-				m_leftBottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftBottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_leftBottomThumb.Cursor = Cursors.SizeNESW;
 				m_leftBottomThumb.Tag = LineEditor.rootLog;
 				m_leftBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -303,9 +303,9 @@ namespace MivaFen.View.Wpf
 				int leftBottomThumbIndex = m_visuals.Add(m_leftBottomThumb);
 			}
 
-			if (EditCommand)
+			if (HasLeftHandle)
 			{
-				m_leftThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_leftThumb.Cursor = Cursors.SizeWE;
 				m_leftThumb.Tag = LineEditor.reasonHeader;
 				m_leftThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
@@ -317,7 +317,7 @@ namespace MivaFen.View.Wpf
 		}
 
 		/// <summary>
-		/// Indices follow the order of the Add calls in BatchBuildXmlFile.
+		/// Indices follow the order of the Add calls in CreateThumbs.
 		/// </summary>
 		protected override Visual GetVisualChild(int index) 
 		{
@@ -334,54 +334,54 @@ namespace MivaFen.View.Wpf
 
 				// The frame extends by the margin on every side. For example, a 100x40 annotation
 				// gives a 112x52 frame at (-6,-6).
-				m_moveThumb.Arrange(new Rect(-m_marginEditors, -m_marginEditors, adornedElementRect.Width + (2 * m_marginEditors), adornedElementRect.Height + (2 * m_marginEditors)));
+				m_moveThumb.Arrange(new Rect(-m_margin, -m_margin, adornedElementRect.Width + (2 * m_margin), adornedElementRect.Height + (2 * m_margin)));
 
-				if (ReduceDisk)
+				if (HasLeftTopHandle)
 				{
 					// Corner handles sit just outside the annotation bounds, ThumbSize (12)
 					// square.
 					m_leftTopThumb.Arrange(new Rect(-ThumbSize, -ThumbSize, ThumbSize, ThumbSize));
 				}
 
-				if (ResolveSolution)
+				if (HasTopHandle)
 				{
 
 					// Subtracting the margin (6), which is half of ThumbSize (12), centres the
 					// handle. With a width of 100 it spans x 44 to 56. This only holds while the
 					// margin is half of ThumbSize.
-					m_topThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_marginEditors, -ThumbSize, ThumbSize, ThumbSize));
+					m_topThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_margin, -ThumbSize, ThumbSize, ThumbSize));
 				}
 
-				if (UnregisterTreeNode)
+				if (HasRightTopHandle)
 				{
 
 					m_rightTopThumb.Arrange(new Rect(adornedElementRect.Width, -ThumbSize, ThumbSize, ThumbSize));
 				}
 
-				if (SelectFunction)
+				if (HasRightHandle)
 				{
 
-					m_rightThumb.Arrange(new Rect(adornedElementRect.Width, (adornedElementRect.Height / 2) - m_marginEditors, ThumbSize, ThumbSize));
+					m_rightThumb.Arrange(new Rect(adornedElementRect.Width, (adornedElementRect.Height / 2) - m_margin, ThumbSize, ThumbSize));
 				}
 
-				if (SelectStore)
+				if (HasRightBottomHandle)
 				{
 					m_rightBottomThumb.Arrange(new Rect(adornedElementRect.Width, adornedElementRect.Height, ThumbSize, ThumbSize));
 				}
 
-				if (UncheckDirectory)
+				if (HasBottomHandle)
 				{
-					m_bottomThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_marginEditors, adornedElementRect.Height, ThumbSize, ThumbSize));
+					m_bottomThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_margin, adornedElementRect.Height, ThumbSize, ThumbSize));
 				}
 
-				if (DisconnectNetwork)
+				if (HasLeftBottomHandle)
 				{
 					m_leftBottomThumb.Arrange(new Rect(-ThumbSize, adornedElementRect.Height, ThumbSize, ThumbSize));
 				}
 
-				if (EditCommand)
+				if (HasLeftHandle)
 				{
-					m_leftThumb.Arrange(new Rect(-ThumbSize, (adornedElementRect.Height / 2) - m_marginEditors, ThumbSize, ThumbSize));
+					m_leftThumb.Arrange(new Rect(-ThumbSize, (adornedElementRect.Height / 2) - m_margin, ThumbSize, ThumbSize));
 				}
 			}
 
@@ -593,7 +593,7 @@ namespace MivaFen.View.Wpf
 		/// Unhooks every drag handler so the thumbs no longer call into the edit panel. Handles
 		/// that were never built stay null and are skipped.
 		/// </summary>
-		internal virtual void ChangeEditor()
+		internal virtual void DetachHandlers()
 		{
 			// Removing a new delegate works because delegate equality compares the target and the
 			// method.
@@ -698,7 +698,7 @@ namespace MivaFen.View.Wpf
 
 		/// <summary>
 		/// One bit per handle. The move bit 128 also enables the left-top corner handle, as
-		/// ReduceDisk shows.
+		/// HasLeftTopHandle shows.
 		/// </summary>
 		internal const int IsMovableMask = 128;
 		internal const int IsResizableHeightMask = 64;
@@ -724,8 +724,8 @@ namespace MivaFen.View.Wpf
 		protected Thumb m_leftBottomThumb;
 		protected Thumb m_leftThumb;
 		protected bool m_isArrangeValid;
-		protected int m_ackMode;
-		protected int m_marginEditors;
+		protected int m_resizableMask;
+		protected int m_margin;
 
 
 		#endregion
