@@ -437,7 +437,7 @@ namespace MivaFen.View.Wpf
 				switch (pdfView.ResizeHandleStyle)
 				{
 					case ResizeHandleStyle.Round:
-						result = new IconTable(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
+						result = new RoundHandlesSelectionAdorner(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Square:
 						result = new AssistantLayout(this.view as AnnotationView, resizableMask, skipFirstMouseUp);

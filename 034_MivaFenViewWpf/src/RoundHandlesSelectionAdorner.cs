@@ -7,18 +7,18 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents annotation selection visual.
 	/// </summary>
-	internal class IconTable : SelectionAdorner
+	internal class RoundHandlesSelectionAdorner : SelectionAdorner
 	{
 		#region Constructors & Destructor.
 
 		/// <summary>
-		/// Initializes instance of the IconTable class.
+		/// Initializes instance of the RoundHandlesSelectionAdorner class.
 		/// </summary>
 		/// <param name="annotationView">Associated with AnnotationElement.</param>
 		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
-		/// <param name="movable">Indicates that it can be moved.</param>
-		internal IconTable(AnnotationView annotationView, int resizableMask, bool movable)
-			: base(annotationView, resizableMask, movable)
+		/// <param name="skipFirstMouseUp">Set when the adorner is made by a mouse press whose release must not count as a click.</param>
+		internal RoundHandlesSelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp)
+			: base(annotationView, resizableMask, skipFirstMouseUp)
 		{
 		}
 
