@@ -440,7 +440,7 @@ namespace MivaFen.View.Wpf
 						result = new RoundHandlesSelectionAdorner(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Square:
-						result = new AssistantLayout(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
+						result = new SquareHandlesSelectionAdorner(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Diamond:
 						result = new QueueStack(this.view as AnnotationView, resizableMask, skipFirstMouseUp);

@@ -5,10 +5,10 @@ using System.Windows.Controls.Primitives;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class AssistantLayout : SelectionAdorner
+	internal class SquareHandlesSelectionAdorner : SelectionAdorner
 	{
-		internal AssistantLayout(AnnotationView designerItem, int index, bool flag)
-			: base(designerItem, index, flag)
+		internal SquareHandlesSelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp)
+			: base(annotationView, resizableMask, skipFirstMouseUp)
 		{
 		}
 
