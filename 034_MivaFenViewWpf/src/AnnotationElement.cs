@@ -443,7 +443,7 @@ namespace MivaFen.View.Wpf
 						result = new SquareHandlesSelectionAdorner(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 					case ResizeHandleStyle.Diamond:
-						result = new QueueStack(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
+						result = new DiamondHandlesSelectionAdorner(this.view as AnnotationView, resizableMask, skipFirstMouseUp);
 						break;
 				}
 			}
