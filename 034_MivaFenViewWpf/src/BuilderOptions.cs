@@ -5,7 +5,7 @@ using System.Windows.Controls.Primitives;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class BuilderOptions : PaneEditor
+	internal class BuilderOptions : LineSelectionAdorner
 	{
 		internal BuilderOptions(AnnotationView designerItem, int index, bool flag)            			
 			: base(designerItem, index, flag)

@@ -6,7 +6,7 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Handle variant whose drag thumb is drawn as a diamond.
 	/// </summary>
-	internal class ComponentAttribute : PaneEditor
+	internal class ComponentAttribute : LineSelectionAdorner
 	{
 		internal ComponentAttribute(AnnotationView owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
 		{

@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
 		
         /// <summary>
         /// Handles made here are rectangles; this class derives from SelectionAdorner directly, so it
-        /// does not get the PaneEditor drag wiring.
+        /// does not get the LineSelectionAdorner drag wiring.
         /// </summary>
         internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{

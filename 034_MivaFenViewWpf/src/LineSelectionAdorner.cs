@@ -6,16 +6,16 @@ using System.Windows.Input;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class PaneEditor : SelectionAdorner
+	internal class LineSelectionAdorner : SelectionAdorner
 	{
 		/// <summary>
 		/// The base constructor runs before this body, so m_isArrangeValid is set to false only after
 		/// the base has finished its own setup.
 		/// </summary>
-		internal PaneEditor(AnnotationView designerItem, int index, bool flag)
+		internal LineSelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp)
 
 			// Invoke the base class constructor.
-		: base(designerItem, index, flag)
+		: base(annotationView, resizableMask, skipFirstMouseUp)
 		{
 			m_isArrangeValid = false;
 		}
