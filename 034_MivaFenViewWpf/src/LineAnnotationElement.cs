@@ -218,7 +218,7 @@ namespace MivaFen.View.Wpf
                 switch (view.ResizeHandleStyle)
                 {
                     case ResizeHandleStyle.Round:
-                        handle = new CommandTable(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
+                        handle = new RoundHandlesLineSelectionAdorner(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Square:
                         handle = new BuilderOptions(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
