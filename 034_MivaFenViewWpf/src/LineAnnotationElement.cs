@@ -221,7 +221,7 @@ namespace MivaFen.View.Wpf
                         handle = new RoundHandlesLineSelectionAdorner(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Square:
-                        handle = new BuilderOptions(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
+                        handle = new SquareHandlesLineSelectionAdorner(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Diamond:
                         handle = new ComponentAttribute(base.view as AnnotationView, resizableMask, skipFirstMouseUp);

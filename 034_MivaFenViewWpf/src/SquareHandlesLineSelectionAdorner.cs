@@ -5,10 +5,10 @@ using System.Windows.Controls.Primitives;
 namespace MivaFen.View.Wpf
 {
 	// Manages creating thumbs and placing them in the adorner layer.
-	internal class BuilderOptions : LineSelectionAdorner
+	internal class SquareHandlesLineSelectionAdorner : LineSelectionAdorner
 	{
-		internal BuilderOptions(AnnotationView designerItem, int index, bool flag)            			
-			: base(designerItem, index, flag)
+		internal SquareHandlesLineSelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp)            			
+			: base(annotationView, resizableMask, skipFirstMouseUp)
 		{
 		}
 
