@@ -224,7 +224,7 @@ namespace MivaFen.View.Wpf
                         handle = new SquareHandlesLineSelectionAdorner(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                     case ResizeHandleStyle.Diamond:
-                        handle = new ComponentAttribute(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
+                        handle = new DiamondHandlesLineSelectionAdorner(base.view as AnnotationView, resizableMask, skipFirstMouseUp);
                         break;
                 }
             }

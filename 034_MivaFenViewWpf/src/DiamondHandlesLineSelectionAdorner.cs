@@ -6,9 +6,9 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Handle variant whose drag thumb is drawn as a diamond.
 	/// </summary>
-	internal class ComponentAttribute : LineSelectionAdorner
+	internal class DiamondHandlesLineSelectionAdorner : LineSelectionAdorner
 	{
-		internal ComponentAttribute(AnnotationView owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
+		internal DiamondHandlesLineSelectionAdorner(AnnotationView annotationView, int resizableMask, bool skipFirstMouseUp) : base(annotationView, resizableMask, skipFirstMouseUp)
 		{
 		}
 
