@@ -8,18 +8,18 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Thumb that draws its handle as a 12 by 12 diamond.
 	/// </summary>
-	internal class StoreInfo : NetworkSerializer
+	internal class StoreInfo : ShapeHandleThumb
 	{
         internal StoreInfo(PathVisualAppearance appearance) : base(appearance) { }
 
-		protected override Shape GenerateIcon()
+		protected override Shape CreateShape()
 		{
 			// initialize a diamond
 			return new Path();
 		}
 
 		/// <summary>
-		/// The geometry is rebuilt on each arrange and set on the Path from GenerateIcon.
+		/// The geometry is rebuilt on each arrange and set on the Path from CreateShape.
 		/// </summary>
 		protected override Size ArrangeOverride(Size finalSize)
 		{
@@ -39,7 +39,7 @@ namespace MivaFen.View.Wpf
 
             geometry.Figures.Add(figure);
 
-            (m_icon as Path).Data = geometry;
+            (m_shape as Path).Data = geometry;
 
 			return base.ArrangeOverride(finalSize);
 		}

@@ -6,7 +6,7 @@ using System.Windows.Shapes;
 namespace MivaFen.View.Wpf
 {
     // Custom thumb that is used for resizing the DesignerItem (AdornedElement).
-    internal class XmlFileStack : NetworkSerializer
+    internal class XmlFileStack : ShapeHandleThumb
     {
         // Ctor creates an instance of the thumb used for resizing the AdornedElement.
         internal XmlFileStack(PathVisualAppearance appearance)
@@ -19,7 +19,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// The shape made here is the drawn face of the resize handle.
         /// </summary>
-        protected override Shape GenerateIcon()
+        protected override Shape CreateShape()
         {
             return new Rectangle();
         }

@@ -9,21 +9,21 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents renderer for some controls.
 	/// </summary>
-	internal class NetworkSerializer : Thumb
+	internal class ShapeHandleThumb : Thumb
 	{
 		#region Constructors & Destructor.
 
 		/// <summary>
-		/// Initializes instance of the NetworkSerializer class.
+		/// Initializes instance of the ShapeHandleThumb class.
 		/// </summary>
 		/// <param name="appearance">PathVisualAppearance object.</param>
-		internal NetworkSerializer(PathVisualAppearance appearance)
+		internal ShapeHandleThumb(PathVisualAppearance appearance)
 		{
 			m_visuals = new VisualCollection(this);
 
 			// Subclasses must return a shape; the base returns null, and the property sets below
 			// would then throw.
-			m_icon = GenerateIcon();
+			m_shape = CreateShape();
 
 			SolidColorBrush fill = appearance.Fill;
 
@@ -35,9 +35,9 @@ namespace MivaFen.View.Wpf
 
 			if (appearance.Outline != null)
 			{
-				m_icon.Stroke = appearance.Outline.Brush;
-				m_icon.StrokeThickness = appearance.Outline.Thickness;
-				m_icon.StrokeDashArray = appearance.Outline.DashStyle.Dashes;
+				m_shape.Stroke = appearance.Outline.Brush;
+				m_shape.StrokeThickness = appearance.Outline.Thickness;
+				m_shape.StrokeDashArray = appearance.Outline.DashStyle.Dashes;
 
 				SolidColorBrush brush = appearance.Outline.Brush as SolidColorBrush;
 
@@ -55,18 +55,18 @@ namespace MivaFen.View.Wpf
 			}
 
 			// An outline with a solid brush replaces the fill colour with the blended one.
-			m_icon.Fill = fill;
+			m_shape.Fill = fill;
 
-			int AnnotationIcon = m_visuals.Add(m_icon);
+			int AnnotationIcon = m_visuals.Add(m_shape);
 		}
 
 		#endregion
 
 		/// <summary>
-		/// Generates Icon.
+		/// Creates the shape.
 		/// </summary>
 		/// <returns>Shape.</returns>
-		protected virtual Shape GenerateIcon()
+		protected virtual Shape CreateShape()
 		{
 			return null;
 		}
@@ -94,7 +94,7 @@ namespace MivaFen.View.Wpf
 
 		#region Fields.
 
-		protected Shape m_icon;
+		protected Shape m_shape;
 		private VisualCollection m_visuals;
 
 		#endregion
