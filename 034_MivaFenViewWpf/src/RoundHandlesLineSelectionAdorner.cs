@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
-            return new PathContext(appearance);
+            return new RoundHandleThumb(appearance);
 		}
 	}
 }

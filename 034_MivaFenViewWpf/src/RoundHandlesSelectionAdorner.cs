@@ -25,13 +25,13 @@ namespace MivaFen.View.Wpf
 		#endregion
 
 		/// <summary>
-		/// Resize handles are drawn as PathContext shapes with the selection appearance, not as
+		/// Resize handles are drawn as RoundHandleThumb shapes with the selection appearance, not as
 		/// plain Thumbs. The base constructor calls this override before this class's constructor
 		/// body runs.
 		/// </summary>
 		internal override Thumb CreateHandleThumb(PathVisualAppearance annotationSelectionRectangleAppearance)
 		{
-			return new PathContext(annotationSelectionRectangleAppearance);
+			return new RoundHandleThumb(annotationSelectionRectangleAppearance);
 		}
 	}
 }

@@ -6,10 +6,10 @@ using System.Windows.Shapes;
 namespace MivaFen.View.Wpf
 {
     // Custom thumb that is used for resizing the DesignerItem (AdornedElement).
-    internal class PathContext : ShapeHandleThumb
+    internal class RoundHandleThumb : ShapeHandleThumb
     {
         // Ctor creates an instance of the thumb used for resizing the AdornedElement.
-        internal PathContext(PathVisualAppearance appearance)
+        internal RoundHandleThumb(PathVisualAppearance appearance)
 
             // Invoke the base class ctor.
             : base(appearance)
