@@ -19,7 +19,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
-            return new XmlFileStack(appearance);
+            return new SquareHandleThumb(appearance);
 		}
 	}
 }

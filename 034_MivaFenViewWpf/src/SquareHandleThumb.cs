@@ -6,10 +6,10 @@ using System.Windows.Shapes;
 namespace MivaFen.View.Wpf
 {
     // Custom thumb that is used for resizing the DesignerItem (AdornedElement).
-    internal class XmlFileStack : ShapeHandleThumb
+    internal class SquareHandleThumb : ShapeHandleThumb
     {
         // Ctor creates an instance of the thumb used for resizing the AdornedElement.
-        internal XmlFileStack(PathVisualAppearance appearance)
+        internal SquareHandleThumb(PathVisualAppearance appearance)
 
             // Invoke the base class ctor.
             : base(appearance)
