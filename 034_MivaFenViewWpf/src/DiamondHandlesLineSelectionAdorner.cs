@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
 
 		internal override Thumb CreateHandleThumb(PathVisualAppearance appearance)
 		{
-			return new StoreInfo(appearance);
+			return new DiamondHandleThumb(appearance);
 		}
 	}
 }

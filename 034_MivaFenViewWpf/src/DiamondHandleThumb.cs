@@ -8,9 +8,9 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Thumb that draws its handle as a 12 by 12 diamond.
 	/// </summary>
-	internal class StoreInfo : ShapeHandleThumb
+	internal class DiamondHandleThumb : ShapeHandleThumb
 	{
-        internal StoreInfo(PathVisualAppearance appearance) : base(appearance) { }
+        internal DiamondHandleThumb(PathVisualAppearance appearance) : base(appearance) { }
 
 		protected override Shape CreateShape()
 		{
