@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
 			AnnotationView childAsFE = this.AdornedElement as AnnotationView;
 
 			// Creates a Thumb to move
-            this.m_moveThumb = new ImageLoader(childAsFE, appearance, skipFirstMouseUp);
+            this.m_moveThumb = new LineMoveThumb(childAsFE, appearance, skipFirstMouseUp);
 
 			this.m_moveThumb.Cursor = Cursors.SizeAll;
 			m_moveThumb.DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
@@ -86,8 +86,8 @@ namespace MivaFen.View.Wpf
 			Point endPoint = indice.LocalEndPoint;
 
 			// Arrange move thumb
-			ImageLoader moveImageLoader = this.m_moveThumb as ImageLoader;
-			moveImageLoader.SelectActivator(startPoint, endPoint);
+			LineMoveThumb moveImageLoader = this.m_moveThumb as LineMoveThumb;
+			moveImageLoader.SetEndPoints(startPoint, endPoint);
 			this.m_moveThumb.Arrange(new Rect(0, 0, size.Width, size.Height));
 
 			// Both handles are arranged only when both flags are set; with only one flag set, that

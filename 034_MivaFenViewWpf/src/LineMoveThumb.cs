@@ -13,7 +13,7 @@ namespace MivaFen.View.Wpf
 	/// Thumb that outlines a line annotation as a band around its axis for hit testing and
 	/// selection.
 	/// </summary>
-	internal class ImageLoader : Thumb
+	internal class LineMoveThumb : Thumb
 	{
 		AnnotationView owner;
 
@@ -28,7 +28,7 @@ namespace MivaFen.View.Wpf
 
         protected VisualCollection visuals;
 
-		internal ImageLoader(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
+		internal LineMoveThumb(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
 		{
             visuals = new VisualCollection(this);
 			outlinePath = new Path();
@@ -50,7 +50,7 @@ namespace MivaFen.View.Wpf
 
         #region Extensibility Point
 
-		internal void SelectActivator(Point start, Point end)
+		internal void SetEndPoints(Point start, Point end)
 		{
 			this.startPoint = start;
 			this.endPoint = end;
