@@ -209,7 +209,7 @@ namespace MivaFen.View.Wpf
 
 			// The move frame is always created and always added first, so it sits beneath the
 			// handles in z-order and the handles get the clicks where they overlap it.
-			m_moveThumb = new StoreEventArgs(annotationView, annotationSelectionRectangleAppearance, skipFirstMouseUp);
+			m_moveThumb = new SelectionMoveThumb(annotationView, annotationSelectionRectangleAppearance, skipFirstMouseUp);
 			m_moveThumb.Cursor = Cursors.SizeAll;
 			m_moveThumb.DragStarted += new DragStartedEventHandler(MoveThumb_DragStarted);
 			m_moveThumb.DragDelta += new DragDeltaEventHandler(MoveThumb_DragDelta);

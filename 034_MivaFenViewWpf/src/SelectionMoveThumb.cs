@@ -12,13 +12,13 @@ namespace MivaFen.View.Wpf
 	/// Rectangular thumb styled from the given appearance, with Ctrl-click handling like the line
 	/// outline.
 	/// </summary>
-	internal class StoreEventArgs : Thumb
+	internal class SelectionMoveThumb : Thumb
 	{
         AnnotationView owner;
 
         bool skipMouseUp;
 
-		internal StoreEventArgs(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
+		internal SelectionMoveThumb(AnnotationView owner, PathVisualAppearance appearance, bool skipFirstMouseUp)
 		{
 			this.owner = owner;
 
