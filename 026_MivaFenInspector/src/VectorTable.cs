@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
 	{
 		private static short[] idAvailable;
 		private static short[] rootWindow;
-		private static MivaFen.NetCore.PluginSerializer[] sessionDisposed;
+		private static MivaFen.NetCore.ByteValueSet[] sessionDisposed;
 		private static int[][] firstPath;
 		private MenuItemProvider lineHeader;
 		public VectorTable()
@@ -25,11 +25,11 @@ namespace MivaFen.Inspector
 			short[] centerAddresses = new short[PaneManagerContextEditor.SaveLine(1250280)];
 			PaneManagerContextEditor.ToggleDatabase(centerAddresses, 1250284);
 			rootWindow = centerAddresses;
-			MivaFen.NetCore.PluginSerializer[] editors = new MivaFen.NetCore.PluginSerializer[PaneManagerContextEditor.SaveLine(1250389)];
+			MivaFen.NetCore.ByteValueSet[] editors = new MivaFen.NetCore.ByteValueSet[PaneManagerContextEditor.SaveLine(1250389)];
 			for (int row = 0; row < 34; row++)
 			{
 				int key = 1250393 + row * 36;
-				editors[PaneManagerContextEditor.SaveLine(key)] = new MivaFen.NetCore.PluginSerializer(
+				editors[PaneManagerContextEditor.SaveLine(key)] = new MivaFen.NetCore.ByteValueSet(
 					(byte)PaneManagerContextEditor.SaveLine(key + 4),
 					(byte)PaneManagerContextEditor.SaveLine(key + 8),
 					(byte)PaneManagerContextEditor.SaveLine(key + 12),
@@ -76,17 +76,17 @@ namespace MivaFen.Inspector
 		protected override double GenerateBuilder()
 		{
 			double a = PaneManagerContextEditor.AttachDrive(1249827);
-			MivaFen.NetCore.PluginSerializer b = this.ProcessMethod(null);
+			MivaFen.NetCore.ByteValueSet b = this.ProcessMethod(null);
 			if (b != null)
 			{
 				double m = PaneManagerContextEditor.AttachDrive(1249835);
 				// An extra width term applies only for sizes whose ReduceDialog matches, which
 				// matches the extra address column drawn in NavigateActivity.
-				if (((int)b.DetachCommand == PaneManagerContextEditor.SaveLine(1249843) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1249847))
+				if (((int)b.Value5 == PaneManagerContextEditor.SaveLine(1249843) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1249847))
 				{
 					m = PaneManagerContextEditor.AttachDrive(1249851);
 				}
-				a = ((PaneManagerContextEditor.SaveLine(1249859) * b.ViewAddin + PaneManagerContextEditor.SaveLine(1249863) + PaneManagerContextEditor.SaveLine(1249867) + m + this.CopyRegistry + this.AttachReference) * reasonToken);
+				a = ((PaneManagerContextEditor.SaveLine(1249859) * b.Value2 + PaneManagerContextEditor.SaveLine(1249863) + PaneManagerContextEditor.SaveLine(1249867) + m + this.CopyRegistry + this.AttachReference) * reasonToken);
 			}
 			return a;
 		}
@@ -97,10 +97,10 @@ namespace MivaFen.Inspector
 		protected override double ReduceOptions()
 		{
 			double a = PaneManagerContextEditor.AttachDrive(1249871);
-			MivaFen.NetCore.PluginSerializer b = this.ProcessMethod(null);
+			MivaFen.NetCore.ByteValueSet b = this.ProcessMethod(null);
 			if (b != null)
 			{
-				a = (b.ClearConnection * nextWindow + (this.CopyMenu + this.IncreaseCommand) * reasonToken);
+				a = (b.Value1 * nextWindow + (this.CopyMenu + this.IncreaseCommand) * reasonToken);
 			}
 			return a;
 		}
@@ -110,9 +110,9 @@ namespace MivaFen.Inspector
 		/// entry whose capacity passes the length check wins, so table order decides which size
 		/// fits. Returns null when none does, and callers then fall back to their default values.
 		/// </summary>
-		private MivaFen.NetCore.PluginSerializer ProcessMethod(short[] lineAvailable)
+		private MivaFen.NetCore.ByteValueSet ProcessMethod(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = null;
+			MivaFen.NetCore.ByteValueSet a = null;
 			if (((int)this.lineHeader == PaneManagerContextEditor.SaveLine(1249879) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1249883))
 			{
 				a = VectorTable.sessionDisposed[(int)this.lineHeader];
@@ -127,7 +127,7 @@ namespace MivaFen.Inspector
 				}
 				for (int m = PaneManagerContextEditor.SaveLine(1249887); m < VectorTable.sessionDisposed.Length; m += PaneManagerContextEditor.SaveLine(1249895))
 				{
-					if ((lineAvailable.Length > VectorTable.sessionDisposed[m].InsertRegistry ? 1 : 0) == PaneManagerContextEditor.SaveLine(1249891))
+					if ((lineAvailable.Length > VectorTable.sessionDisposed[m].Difference ? 1 : 0) == PaneManagerContextEditor.SaveLine(1249891))
 					{
 						a = VectorTable.sessionDisposed[m];
 						break;
@@ -156,10 +156,10 @@ namespace MivaFen.Inspector
 		}
 		internal protected override int ResolveXmlFile(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = this.ProcessMethod(lineAvailable);
+			MivaFen.NetCore.ByteValueSet a = this.ProcessMethod(lineAvailable);
 			if (a != null)
 			{
-				return a.ClearConnection;
+				return a.Value1;
 			}
 			else
 			{
@@ -168,10 +168,10 @@ namespace MivaFen.Inspector
 		}
 		internal protected override int CleanSolution(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = this.ProcessMethod(lineAvailable);
+			MivaFen.NetCore.ByteValueSet a = this.ProcessMethod(lineAvailable);
 			if (a != null)
 			{
-				return a.ViewAddin;
+				return a.Value2;
 			}
 			else
 			{
@@ -180,18 +180,18 @@ namespace MivaFen.Inspector
 		}
 		internal protected override int ShowProject(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = this.ProcessMethod(lineAvailable);
-			return a != null ? a.UpdateFile : PaneManagerContextEditor.SaveLine(1249931);
+			MivaFen.NetCore.ByteValueSet a = this.ProcessMethod(lineAvailable);
+			return a != null ? a.Value3 : PaneManagerContextEditor.SaveLine(1249931);
 		}
 		internal protected override int[] ClearWindow(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = this.ProcessMethod(lineAvailable);
-			return a != null ? VectorTable.firstPath[(int)a.BatchBuildMemory] : null;
+			MivaFen.NetCore.ByteValueSet a = this.ProcessMethod(lineAvailable);
+			return a != null ? VectorTable.firstPath[(int)a.Value8] : null;
 		}
 		internal protected override int UncheckAction(short[] lineAvailable)
 		{
-			MivaFen.NetCore.PluginSerializer a = this.ProcessMethod(lineAvailable);
-			return a != null ? a.InsertRegistry : PaneManagerContextEditor.SaveLine(1249935);
+			MivaFen.NetCore.ByteValueSet a = this.ProcessMethod(lineAvailable);
+			return a != null ? a.Difference : PaneManagerContextEditor.SaveLine(1249935);
 		}
 		/// <summary>
 		/// Turns one address pattern into bar and space run widths. Bits are read in loop order and
@@ -243,9 +243,9 @@ namespace MivaFen.Inspector
 			int m = this.CleanSolution(a);
 			short[] o = this.OrderAssistant(a, e, m);
 			// If no size fits, x is null and the x.DetachCommand read below throws.
-			MivaFen.NetCore.PluginSerializer x = this.ProcessMethod(a);
+			MivaFen.NetCore.ByteValueSet x = this.ProcessMethod(a);
 			double y = PaneManagerContextEditor.AttachDrive(1250003);
-			if (((int)x.DetachCommand == PaneManagerContextEditor.SaveLine(1250011) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250015))
+			if (((int)x.Value5 == PaneManagerContextEditor.SaveLine(1250011) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250015))
 			{
 				y = PaneManagerContextEditor.AttachDrive(1250019);
 			}
@@ -257,30 +257,30 @@ namespace MivaFen.Inspector
 			}
 			double gs = managerSet + PaneManagerContextEditor.AttachDrive(1250027) * reasonToken;
 			double @if = nextVersion + PaneManagerContextEditor.AttachDrive(1250035) * reasonToken;
-			int @in = x.ExitTreeNode;
+			int @in = x.Value7;
 			// One pass per row. The cluster table cycles by row through @in, and the address
 			// entries move with the row so each row carries different patterns.
 			for (int @is = PaneManagerContextEditor.SaveLine(1250043); @is < e; @is += PaneManagerContextEditor.SaveLine(1250163))
 			{
 				int[] on = PathResolver.categorySet[@in % PaneManagerContextEditor.SaveLine(1250047)];
 				@in += PaneManagerContextEditor.SaveLine(1250051);
-				byte[] @or = this.JoinPlugin(VectorTable.idAvailable[(x.ConnectTemplate + @is) % PaneManagerContextEditor.SaveLine(1250055)], PaneManagerContextEditor.SaveLine(1250059) != 0);
+				byte[] @or = this.JoinPlugin(VectorTable.idAvailable[(x.Value4 + @is) % PaneManagerContextEditor.SaveLine(1250055)], PaneManagerContextEditor.SaveLine(1250059) != 0);
 				this.DisableStore(gs, @if + @is * by, reasonToken, by, @or, this.cancelSet);
 				// A centre address column is drawn only for some sizes. Its x position is placed
 				// after a share of the m data columns.
-				if (((int)x.DetachCommand == PaneManagerContextEditor.SaveLine(1250063) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250067))
+				if (((int)x.Value5 == PaneManagerContextEditor.SaveLine(1250063) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250067))
 				{
-					@or = this.JoinPlugin(VectorTable.rootWindow[(x.DetachCommand + @is) % PaneManagerContextEditor.SaveLine(1250071)], PaneManagerContextEditor.SaveLine(1250075) != 0);
+					@or = this.JoinPlugin(VectorTable.rootWindow[(x.Value5 + @is) % PaneManagerContextEditor.SaveLine(1250071)], PaneManagerContextEditor.SaveLine(1250075) != 0);
 					this.DisableStore(gs + (PaneManagerContextEditor.SaveLine(1250079) + PaneManagerContextEditor.SaveLine(1250083) * (m / PaneManagerContextEditor.SaveLine(1250087))) * reasonToken, @if + @is * by, reasonToken, by, @or, this.cancelSet);
 				}
-				@or = this.JoinPlugin(VectorTable.idAvailable[(x.DisposeView + @is) % PaneManagerContextEditor.SaveLine(1250091)], PaneManagerContextEditor.SaveLine(1250095) != 0);
+				@or = this.JoinPlugin(VectorTable.idAvailable[(x.Value6 + @is) % PaneManagerContextEditor.SaveLine(1250091)], PaneManagerContextEditor.SaveLine(1250095) != 0);
 				this.DisableStore(gs + (PaneManagerContextEditor.SaveLine(1250099) + PaneManagerContextEditor.SaveLine(1250103) * m + y) * reasonToken, @if + @is * by, reasonToken, by, @or, this.cancelSet);
 				for (int @add = PaneManagerContextEditor.SaveLine(1250107); @add < m; @add += PaneManagerContextEditor.SaveLine(1250159))
 				{
 					double @and = PaneManagerContextEditor.AttachDrive(1250111);
 					// For some sizes, data columns on one side of the centre column are shifted by
 					// an extra offset so they clear it.
-					if ((byte)(((int)x.DetachCommand == PaneManagerContextEditor.SaveLine(1250119) ? PaneManagerContextEditor.SaveLine(1250131) : (@add < m / PaneManagerContextEditor.SaveLine(1250123) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250127) ? 1 : 0)) != 0)
+					if ((byte)(((int)x.Value5 == PaneManagerContextEditor.SaveLine(1250119) ? PaneManagerContextEditor.SaveLine(1250131) : (@add < m / PaneManagerContextEditor.SaveLine(1250123) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1250127) ? 1 : 0)) != 0)
 					{
 						@and = PaneManagerContextEditor.AttachDrive(1250135) * reasonToken;
 					}
