@@ -67,7 +67,7 @@ namespace MivaFen.NetCore
 
 				switch (chunk_type)
 				{
-					case MemoryList.syncObjectToken:
+					case PngChunk.IHDR:
 
 						width = reader.ReadInt32();
 
@@ -102,7 +102,7 @@ namespace MivaFen.NetCore
 						int filter_method = reader.ReadByte();
 						interlace_method = reader.ReadByte();
 						break;
-					case MemoryList.optionsList:
+					case PngChunk.PLTE:
 						palette = new PdfBlockStream();
 
 						while (length > 0)
@@ -118,7 +118,7 @@ namespace MivaFen.NetCore
 						}
 
 						break;
-					case MemoryList.lockToken:
+					case PngChunk.IDAT:
 						PdfBlockStream chunk_data = new PdfBlockStream();
 
 						while (length > 0)
@@ -136,7 +136,7 @@ namespace MivaFen.NetCore
 						chunk_data.WriteTo(imageData);
 
 						break;
-					case MemoryList.wrapperToken:
+					case PngChunk.tRNS:
 						transparency = new PdfBlockStream();
 
 						while (length > 0)
@@ -152,7 +152,7 @@ namespace MivaFen.NetCore
 						}
 
 						break;
-					case MemoryList.timerSet:
+					case PngChunk.IEND:
 						loop = false;
 						continue;
 					default:
