@@ -6,7 +6,7 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static int Decode(PackageType context, OptionsAttribute decoder, ref int value)
+		internal static int Decode(PackageType context, Jbig2ArithmeticState decoder, ref int value)
 		{
 			byte[] contexts = context.syncObjectToken;
 			int prefix = 1;

@@ -17,107 +17,107 @@ namespace MivaFen.NetCore
 			21, 1, 2, 9, 7, 2, 5, 1, 6, 1, 0, 6, 22017, 0, 0
 		};
 
-		internal static void OpenDomain(OptionsAttribute decoder)
+		internal static void OpenDomain(Jbig2ArithmeticState decoder)
 		{
-			byte currentByte = (byte)(decoder.timerSet >> 24 & 255);
+			byte currentByte = (byte)(decoder.nextWord >> 24 & 255);
 			if (currentByte == 255)
 			{
-				if (decoder.wrapperToken == 1)
+				if (decoder.nextWordBytes == 1)
 				{
-					decoder.timerSet = (uint)Jbig2Parser.GetInt32(decoder.windowToken, decoder.sessionCollection);
-					decoder.sessionCollection += 4;
-					byte nextByte = (byte)(decoder.timerSet >> 24 & 255);
+					decoder.nextWord = (uint)Jbig2Parser.GetInt32(decoder.data, decoder.offset);
+					decoder.offset += 4;
+					byte nextByte = (byte)(decoder.nextWord >> 24 & 255);
 					if (nextByte > 143)
 					{
-						decoder.syncObjectToken += 65280;
-						decoder.lockToken = 8;
-						decoder.timerSet = (((uint)65280 | (uint)nextByte) << 16);
-						decoder.wrapperToken = 2;
+						decoder.codeRegister += 65280;
+						decoder.bitCounter = 8;
+						decoder.nextWord = (((uint)65280 | (uint)nextByte) << 16);
+						decoder.nextWordBytes = 2;
 						return;
 					}
-					decoder.syncObjectToken += (uint)nextByte << 9;
-					decoder.lockToken = 7;
-					decoder.wrapperToken = 4;
+					decoder.codeRegister += (uint)nextByte << 9;
+					decoder.bitCounter = 7;
+					decoder.nextWordBytes = 4;
 					return;
 				}
 				else
 				{
-					byte nextByte = (byte)(decoder.timerSet >> 16 & 255);
+					byte nextByte = (byte)(decoder.nextWord >> 16 & 255);
 					if (nextByte > 143)
 					{
-						decoder.syncObjectToken += 65280;
-						decoder.lockToken = 8;
+						decoder.codeRegister += 65280;
+						decoder.bitCounter = 8;
 						return;
 					}
-					decoder.wrapperToken--;
-					decoder.timerSet <<= 8;
-					decoder.syncObjectToken += (uint)nextByte << 9;
-					decoder.lockToken = 7;
+					decoder.nextWordBytes--;
+					decoder.nextWord <<= 8;
+					decoder.codeRegister += (uint)nextByte << 9;
+					decoder.bitCounter = 7;
 					return;
 				}
 			}
 			else
 			{
-				decoder.lockToken = 8;
-				decoder.timerSet <<= 8;
-				decoder.wrapperToken--;
-				if (decoder.wrapperToken == 0)
+				decoder.bitCounter = 8;
+				decoder.nextWord <<= 8;
+				decoder.nextWordBytes--;
+				if (decoder.nextWordBytes == 0)
 				{
-					decoder.timerSet = (uint)Jbig2Parser.GetInt32(decoder.windowToken, decoder.sessionCollection);
-					decoder.sessionCollection += 4;
-					decoder.wrapperToken = 4;
+					decoder.nextWord = (uint)Jbig2Parser.GetInt32(decoder.data, decoder.offset);
+					decoder.offset += 4;
+					decoder.nextWordBytes = 4;
 				}
-				currentByte = (byte)(decoder.timerSet >> 24 & 255);
-				decoder.syncObjectToken += (uint)currentByte << 8;
+				currentByte = (byte)(decoder.nextWord >> 24 & 255);
+				decoder.codeRegister += (uint)currentByte << 8;
 				return;
 			}
 		}
 
-		internal static OptionsAttribute ListSelection(byte[] data, int offset)
+		internal static Jbig2ArithmeticState ListSelection(byte[] data, int offset)
 		{
-			OptionsAttribute decoder = new OptionsAttribute();
-			decoder.windowToken = data;
-			decoder.timerSet = (uint)Jbig2Parser.GetInt32(data, offset);
-			decoder.wrapperToken = 4;
-			decoder.sessionCollection = offset + 4;
-			decoder.syncObjectToken = (decoder.timerSet >> 8 & 16711680);
+			Jbig2ArithmeticState decoder = new Jbig2ArithmeticState();
+			decoder.data = data;
+			decoder.nextWord = (uint)Jbig2Parser.GetInt32(data, offset);
+			decoder.nextWordBytes = 4;
+			decoder.offset = offset + 4;
+			decoder.codeRegister = (decoder.nextWord >> 8 & 16711680);
 			QueueProvider.OpenDomain(decoder);
-			decoder.syncObjectToken = decoder.syncObjectToken << 7;
-			decoder.lockToken = decoder.lockToken - 7;
-			decoder.optionsList = 32768;
+			decoder.codeRegister = decoder.codeRegister << 7;
+			decoder.bitCounter = decoder.bitCounter - 7;
+			decoder.intervalRegister = 32768;
 			return decoder;
 		}
 
-		internal static void SelectStore(OptionsAttribute decoder)
+		internal static void SelectStore(Jbig2ArithmeticState decoder)
 		{
 			do
 			{
-				if (decoder.lockToken == 0)
+				if (decoder.bitCounter == 0)
 				{
 					QueueProvider.OpenDomain(decoder);
 				}
-				decoder.optionsList <<= 1;
-				decoder.syncObjectToken <<= 1;
-				decoder.lockToken--;
+				decoder.intervalRegister <<= 1;
+				decoder.codeRegister <<= 1;
+				decoder.bitCounter--;
 			}
-			while ((decoder.optionsList & 32768) == 0);
+			while ((decoder.intervalRegister & 32768) == 0);
 		}
 
-		internal static int AttachToolbar(OptionsAttribute decoder, ref byte context)
+		internal static int AttachToolbar(Jbig2ArithmeticState decoder, ref byte context)
 		{
 			byte contextValue = context;
 			int index = (int)(contextValue & 127);
 			short qe = QueueProvider.syncObjectToken[3 * index];
 			short mpsXor = QueueProvider.syncObjectToken[3 * index + 1];
 			short lpsXor = QueueProvider.syncObjectToken[3 * index + 2];
-			decoder.optionsList -= (int)qe;
-			if (decoder.syncObjectToken >> 16 >= (ulong)qe)
+			decoder.intervalRegister -= (int)qe;
+			if (decoder.codeRegister >> 16 >= (ulong)qe)
 			{
-				decoder.syncObjectToken -= (uint)((uint)qe << 16);
-				if ((decoder.optionsList & 32768) == 0)
+				decoder.codeRegister -= (uint)((uint)qe << 16);
+				if ((decoder.intervalRegister & 32768) == 0)
 				{
 					int bit;
-					if (decoder.optionsList < (int)qe)
+					if (decoder.intervalRegister < (int)qe)
 					{
 						bit = 1 - (contextValue >> 7);
 						context = (byte)(context ^ lpsXor);
@@ -135,15 +135,15 @@ namespace MivaFen.NetCore
 			else
 			{
 				int bit;
-				if (decoder.optionsList < (int)qe)
+				if (decoder.intervalRegister < (int)qe)
 				{
-					decoder.optionsList = (int)qe;
+					decoder.intervalRegister = (int)qe;
 					bit = contextValue >> 7;
 					context = (byte)(context ^ mpsXor);
 				}
 				else
 				{
-					decoder.optionsList = (int)qe;
+					decoder.intervalRegister = (int)qe;
 					bit = 1 - (contextValue >> 7);
 					context = (byte)(context ^ lpsXor);
 				}

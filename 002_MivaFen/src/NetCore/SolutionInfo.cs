@@ -15,7 +15,7 @@ namespace MivaFen.NetCore
 			return result;
 		}
 
-		internal static int OpenDomain(PathProvider table, OptionsAttribute decoder, ref int value)
+		internal static int OpenDomain(PathProvider table, Jbig2ArithmeticState decoder, ref int value)
 		{
 			byte[] contexts = table.optionsList;
 			int bitCount = table.syncObjectToken;
