@@ -10,27 +10,27 @@ namespace MivaFen.NetCore
 		{
 			byte[] contexts = context.syncObjectToken;
 			int prefix = 1;
-			int sign = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+			int sign = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 			prefix = (prefix << 1 | sign);
-			int bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+			int bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 			prefix = (prefix << 1 | bit);
 			int bitCount;
 			int offset;
 			if (bit != 0)
 			{
-				bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+				bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 				prefix = (prefix << 1 | bit);
 				if (bit != 0)
 				{
-					bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+					bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 					prefix = (prefix << 1 | bit);
 					if (bit != 0)
 					{
-						bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+						bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 						prefix = (prefix << 1 | bit);
 						if (bit != 0)
 						{
-							bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+							bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 							prefix = (prefix << 1 | bit);
 							if (bit != 0)
 							{
@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
 			int result = 0;
 			for (int i = 0; i < bitCount; i++)
 			{
-				bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+				bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 				prefix = (((prefix << 1) & 511) | (prefix & 256) | bit);
 				result = (result << 1 | bit);
 			}

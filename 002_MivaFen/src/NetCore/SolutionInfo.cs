@@ -22,7 +22,7 @@ namespace MivaFen.NetCore
 			int prefix = 1;
 			for (int i = 0; i < bitCount; i++)
 			{
-				int bit = QueueProvider.AttachToolbar(decoder, ref contexts[prefix]);
+				int bit = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 				prefix = (prefix << 1 | bit);
 			}
 			prefix -= 1 << bitCount;

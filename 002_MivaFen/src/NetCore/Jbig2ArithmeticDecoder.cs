@@ -1,12 +1,12 @@
 namespace MivaFen.NetCore
 {
-	internal class QueueProvider
+	internal class Jbig2ArithmeticDecoder
 	{
-		public QueueProvider()
+		public Jbig2ArithmeticDecoder()
 		{
 		}
 
-		internal static short[] syncObjectToken = new short[]{
+		internal static short[] QeTable = new short[]{
 			22017, 1, 129, 13313, 3, 7, 6145, 1, 11, 2753, 7, 15, 1313, 1, 25, 545, 35, 36,
 			22017, 1, 128, 21505, 15, 9, 18433, 1, 6, 14337, 3, 7, 12289, 1, 27, 9217, 7, 25,
 			7169, 1, 24, 5633, 16, 24, 22017, 1, 128, 21505, 31, 1, 20737, 1, 31, 18433, 3, 1,
@@ -17,7 +17,7 @@ namespace MivaFen.NetCore
 			21, 1, 2, 9, 7, 2, 5, 1, 6, 1, 0, 6, 22017, 0, 0
 		};
 
-		internal static void OpenDomain(Jbig2ArithmeticState decoder)
+		internal static void ByteIn(Jbig2ArithmeticState decoder)
 		{
 			byte currentByte = (byte)(decoder.nextWord >> 24 & 255);
 			if (currentByte == 255)
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal static Jbig2ArithmeticState ListSelection(byte[] data, int offset)
+		internal static Jbig2ArithmeticState Create(byte[] data, int offset)
 		{
 			Jbig2ArithmeticState decoder = new Jbig2ArithmeticState();
 			decoder.data = data;
@@ -81,20 +81,20 @@ namespace MivaFen.NetCore
 			decoder.nextWordBytes = 4;
 			decoder.offset = offset + 4;
 			decoder.codeRegister = (decoder.nextWord >> 8 & 16711680);
-			QueueProvider.OpenDomain(decoder);
+			Jbig2ArithmeticDecoder.ByteIn(decoder);
 			decoder.codeRegister = decoder.codeRegister << 7;
 			decoder.bitCounter = decoder.bitCounter - 7;
 			decoder.intervalRegister = 32768;
 			return decoder;
 		}
 
-		internal static void SelectStore(Jbig2ArithmeticState decoder)
+		internal static void RenormalizeD(Jbig2ArithmeticState decoder)
 		{
 			do
 			{
 				if (decoder.bitCounter == 0)
 				{
-					QueueProvider.OpenDomain(decoder);
+					Jbig2ArithmeticDecoder.ByteIn(decoder);
 				}
 				decoder.intervalRegister <<= 1;
 				decoder.codeRegister <<= 1;
@@ -103,13 +103,13 @@ namespace MivaFen.NetCore
 			while ((decoder.intervalRegister & 32768) == 0);
 		}
 
-		internal static int AttachToolbar(Jbig2ArithmeticState decoder, ref byte context)
+		internal static int DecodeBit(Jbig2ArithmeticState decoder, ref byte context)
 		{
 			byte contextValue = context;
 			int index = (int)(contextValue & 127);
-			short qe = QueueProvider.syncObjectToken[3 * index];
-			short mpsXor = QueueProvider.syncObjectToken[3 * index + 1];
-			short lpsXor = QueueProvider.syncObjectToken[3 * index + 2];
+			short qe = Jbig2ArithmeticDecoder.QeTable[3 * index];
+			short mpsXor = Jbig2ArithmeticDecoder.QeTable[3 * index + 1];
+			short lpsXor = Jbig2ArithmeticDecoder.QeTable[3 * index + 2];
 			decoder.intervalRegister -= (int)qe;
 			if (decoder.codeRegister >> 16 >= (ulong)qe)
 			{
@@ -127,7 +127,7 @@ namespace MivaFen.NetCore
 						bit = contextValue >> 7;
 						context = (byte)(context ^ mpsXor);
 					}
-					QueueProvider.SelectStore(decoder);
+					Jbig2ArithmeticDecoder.RenormalizeD(decoder);
 					return bit;
 				}
 				return contextValue >> 7;
@@ -147,7 +147,7 @@ namespace MivaFen.NetCore
 					bit = 1 - (contextValue >> 7);
 					context = (byte)(context ^ lpsXor);
 				}
-				QueueProvider.SelectStore(decoder);
+				Jbig2ArithmeticDecoder.RenormalizeD(decoder);
 				return bit;
 			}
 		}
