@@ -6,9 +6,9 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static int Decode(PackageType context, Jbig2ArithmeticState decoder, ref int value)
+		internal static int Decode(Jbig2IntegerContext context, Jbig2ArithmeticState decoder, ref int value)
 		{
-			byte[] contexts = context.syncObjectToken;
+			byte[] contexts = context.contexts;
 			int prefix = 1;
 			int sign = Jbig2ArithmeticDecoder.DecodeBit(decoder, ref contexts[prefix]);
 			prefix = (prefix << 1 | sign);
