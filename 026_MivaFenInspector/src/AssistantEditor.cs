@@ -345,7 +345,7 @@ namespace MivaFen.Inspector
             }
 
             string text = date.ToString(IconConverterContextEditor.NavigateXmlFile(497082), CultureInfo.InvariantCulture);
-            System.TimeSpan utcOffset = MivaFen.NetCore.NodeStream.ReducePage(date);
+            System.TimeSpan utcOffset = MivaFen.NetCore.TimeZoneHelper.GetUtcOffset(date);
             string sign = utcOffset.Ticks < PaneManagerContextEditor.SaveLine(1669849) ? IconConverterContextEditor.NavigateXmlFile(41087) : IconConverterContextEditor.NavigateXmlFile(31656);
             int hours = utcOffset.Hours < PaneManagerContextEditor.SaveLine(1669853) ? -utcOffset.Hours : utcOffset.Hours;
             int minutes = utcOffset.Minutes < PaneManagerContextEditor.SaveLine(1669857) ? -utcOffset.Minutes : utcOffset.Minutes;
@@ -367,7 +367,7 @@ namespace MivaFen.Inspector
             }
 
             string text = IconConverterContextEditor.NavigateXmlFile(497124) + date.ToString(IconConverterContextEditor.NavigateXmlFile(497129));
-            System.TimeSpan utcOffset = MivaFen.NetCore.NodeStream.ReducePage(date);
+            System.TimeSpan utcOffset = MivaFen.NetCore.TimeZoneHelper.GetUtcOffset(date);
             string sign = utcOffset.Ticks < PaneManagerContextEditor.SaveLine(1669885) ? IconConverterContextEditor.NavigateXmlFile(41087) : IconConverterContextEditor.NavigateXmlFile(31656);
             int hours = utcOffset.Hours < PaneManagerContextEditor.SaveLine(1669889) ? -utcOffset.Hours : utcOffset.Hours;
             int minutes = utcOffset.Minutes < PaneManagerContextEditor.SaveLine(1669893) ? -utcOffset.Minutes : utcOffset.Minutes;

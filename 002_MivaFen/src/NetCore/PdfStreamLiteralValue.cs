@@ -131,7 +131,7 @@ namespace MivaFen.NetCore
 
 			string str = value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
 
-			TimeSpan span = NodeStream.ReducePage(value);
+			TimeSpan span = TimeZoneHelper.GetUtcOffset(value);
 
 			string sign = span.Ticks < 0 ? "-" : "+";
 
@@ -153,7 +153,7 @@ namespace MivaFen.NetCore
 			// form.
 			string dateString = "D:" + date.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
-			TimeSpan span = NodeStream.ReducePage(date);
+			TimeSpan span = TimeZoneHelper.GetUtcOffset(date);
 
 			string sign = span.Ticks < 0 ? "-" : "+";
 

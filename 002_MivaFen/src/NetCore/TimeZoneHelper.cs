@@ -2,9 +2,9 @@ using System;
 
 namespace MivaFen.NetCore
 {
-	internal class NodeStream
+	internal class TimeZoneHelper
 	{
-		public NodeStream()
+		public TimeZoneHelper()
 		{
 		}
 
@@ -12,7 +12,7 @@ namespace MivaFen.NetCore
 		/// Returns the local time zone's UTC offset at the given moment, so it depends on daylight
 		/// saving time.
 		/// </summary>
-		internal static TimeSpan ReducePage(DateTime dateTime)
+		internal static TimeSpan GetUtcOffset(DateTime dateTime)
 		{
 			return TimeZoneInfo.Local.GetUtcOffset(dateTime);
 		}
