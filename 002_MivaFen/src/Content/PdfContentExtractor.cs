@@ -713,15 +713,15 @@ namespace MivaFen.Content
 		/// <returns>Returns page content stream operators extracted from the page.</returns>
 		public PdfContentStreamOperatorCollection ExtractContentStreamOperators()
 		{
-			MemoryManager graphicStateEasing = new MemoryManager();
+			PdfOperatorCollectorTransform collector = new PdfOperatorCollectorTransform();
 
 			PdfPageTransformer pageTransformer = new PdfPageTransformer(sourcePage);
 
 			// Operators are collected by running the page transform through the collector, not by
 			// parsing here.
-			pageTransformer.ApplyTransform(graphicStateEasing);
+			pageTransformer.ApplyTransform(collector);
 
-			return graphicStateEasing.ExtractSymbol;
+			return collector.Operators;
 		}
 		
 		/// <summary>

@@ -10,19 +10,19 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Provides page content stream parsing services
     /// </summary>
-    internal class MemoryManager : PdfPageTransform
+    internal class PdfOperatorCollectorTransform : PdfPageTransform
     {
         /// <summary>
-        /// Collects every operator of the page in order, for callers that read ExtractSymbol.
+        /// Collects every operator of the page in order, for callers that read Operators.
         /// </summary>
         PdfContentStreamOperatorCollection streamOps;
 
-        internal MemoryManager()
+        internal PdfOperatorCollectorTransform()
         {
             streamOps = new PdfContentStreamOperatorCollection();
         }
 
-        internal PdfContentStreamOperatorCollection ExtractSymbol
+        internal PdfContentStreamOperatorCollection Operators
         {
             get
             {
