@@ -203,7 +203,7 @@ namespace MivaFen.NetCore
 			{
 				if (redactionContext.DisposeView.ContainsKey(state.FontDictionary))
 				{
-					List<PdfTextGlyph> glyphs = redactionContext.DisposeView[state.FontDictionary].ListSelection(binaryValue);
+					List<PdfTextGlyph> glyphs = redactionContext.DisposeView[state.FontDictionary].GetChars(binaryValue);
 					for (int i = 0; i < glyphs.Count; i++)
 					{
 						// Each glyph's first corner starts at the offset passed in.

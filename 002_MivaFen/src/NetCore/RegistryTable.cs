@@ -23,7 +23,7 @@ namespace MivaFen.NetCore
 	{
 		private PdfPageTransform syncObjectToken;
 
-		private ReferenceManager optionsList;
+		private FontEncodingResolver optionsList;
 
 		internal RegistryTable(PdfPageTransform syncObjectToken)
 		{
@@ -387,7 +387,7 @@ namespace MivaFen.NetCore
 				// over to text drawn with an unresolved one.
 				if (pdfFont != null)
 				{
-					optionsList = new ReferenceManager(pdfFont.IncreaseIcon, null);
+					optionsList = new FontEncodingResolver(pdfFont.IncreaseIcon, null);
 				}
 				else
 				{

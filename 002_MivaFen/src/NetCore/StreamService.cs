@@ -183,13 +183,13 @@ namespace MivaFen.NetCore
                     if (!textContext.DisposeView.ContainsKey(textState.FontDictionary))
                     {
                         textContext.DisposeView[textState.FontDictionary] =
-                            new ReferenceManager(textState.FontDictionary, textContext.BatchBuildMemory);
+                            new FontEncodingResolver(textState.FontDictionary, textContext.BatchBuildMemory);
                     }
 
                     if (!textContext.ExitTreeNode.ContainsKey(textState.FontDictionary))
                     {
                         PdfFontMetrics fontMetrics = PdfFontMetrics.ExitTreeNode(textState.FontDictionary,
-                            textContext.DisposeView[textState.FontDictionary].OpenDomain);
+                            textContext.DisposeView[textState.FontDictionary].Encoding);
                         // Fonts without metrics still get a decoder; their fragments keep glyphs
                         // but get no text or outlines.
                         if (fontMetrics != null)
@@ -232,7 +232,7 @@ namespace MivaFen.NetCore
                     {
                         System.Collections.Generic.List<PdfTextGlyph> glyphsList =
                             new System.Collections.Generic.List<PdfTextGlyph>();
-                        ReferenceManager decoder = textContext.DisposeView[textState.FontDictionary];
+                        FontEncodingResolver decoder = textContext.DisposeView[textState.FontDictionary];
                         double offset = 0.0d;
                         double pendingAdjustment = 0.0d;
                         int index;
@@ -242,7 +242,7 @@ namespace MivaFen.NetCore
                             if (textString != null)
                             {
                                 System.Collections.Generic.List<PdfTextGlyph> glyphs =
-                                    decoder.ListSelection(textString.BinaryValue);
+                                    decoder.GetChars(textString.BinaryValue);
                                 int glyphIndex = 0;
                                 while (glyphIndex < glyphs.Count)
                                 {
@@ -308,7 +308,7 @@ namespace MivaFen.NetCore
                 if (textContext.DisposeView.ContainsKey(state.FontDictionary))
                 {
                     System.Collections.Generic.List<PdfTextGlyph> glyphs =
-                        textContext.DisposeView[state.FontDictionary].ListSelection(data);
+                        textContext.DisposeView[state.FontDictionary].GetChars(data);
                     PdfMatrix matrix = new PdfMatrix(state.CTM);
                     matrix.Multiply(state.Tm);
                     PdfPoint scale = matrix.GetTransformedLineWidth();

@@ -13,7 +13,7 @@ namespace MivaFen.NetCore
     internal class ToolbarEventArgs
     {
         private PdfCosDictionary resources;
-        private Dictionary<PdfCosDictionary, ReferenceManager> fontDecoders;
+        private Dictionary<PdfCosDictionary, FontEncodingResolver> fontDecoders;
         private Dictionary<PdfCosDictionary, PdfFontMetrics> fontMetrics;
         private PdfEncodingCollection encodings;
         private PdfTextExtractionOptions options;
@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
         internal ToolbarEventArgs(PdfCosDictionary resources)
         {
             this.resources = resources;
-            this.fontDecoders = new Dictionary<PdfCosDictionary, ReferenceManager>();
+            this.fontDecoders = new Dictionary<PdfCosDictionary, FontEncodingResolver>();
             this.fontMetrics = new Dictionary<PdfCosDictionary, PdfFontMetrics>();
         }
 
@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
         /// Keyed by font dictionary object; all extractors sharing this context reuse the same
         /// entries.
         /// </summary>
-        internal Dictionary<PdfCosDictionary, ReferenceManager> DisposeView
+        internal Dictionary<PdfCosDictionary, FontEncodingResolver> DisposeView
         {
             get { return fontDecoders; }
         }

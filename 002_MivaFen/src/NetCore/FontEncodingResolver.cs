@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
 	/// Resolves the encoding for one font dictionary once, at construction, and turns raw string
 	/// bytes into glyphs through that encoding.
 	/// </summary>
-	internal class ReferenceManager
+	internal class FontEncodingResolver
 	{
 
 		private PdfEncoding encoding;
@@ -23,7 +23,7 @@ namespace MivaFen.NetCore
 		/// </summary>
 		/// <param name="fontDictionary">The font dictionary.</param>
 		/// <param name="encList">The known encodings.</param>
-		internal ReferenceManager(PdfCosDictionary fontDictionary, PdfEncodingCollection encList)
+		internal FontEncodingResolver(PdfCosDictionary fontDictionary, PdfEncodingCollection encList)
 		{
 			//--> Look in the font dictionary for an Encoding entry.
 			encoding = GetTextEncoding(fontDictionary, encList);
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
 		/// Gets the text encoding.
 		/// </summary>
 		/// <value>The text encoding.</value>
-		internal PdfEncoding OpenDomain
+		internal PdfEncoding Encoding
 		{
 			get { return encoding; }
 		}
@@ -44,7 +44,7 @@ namespace MivaFen.NetCore
 		/// </summary>
 		/// <param name="inBytes">The in bytes.</param>
 		/// <returns></returns>
-		internal List<PdfTextGlyph> ListSelection(byte[] inBytes)
+		internal List<PdfTextGlyph> GetChars(byte[] inBytes)
 		{
 			List<PdfTextGlyph> glyphs = new List<PdfTextGlyph>();
 			// The branch is picked by the runtime type of the resolved encoding; a null encoding
