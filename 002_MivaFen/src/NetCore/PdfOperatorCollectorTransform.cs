@@ -54,19 +54,19 @@ namespace MivaFen.NetCore
 
             if (contents != null)
             {
-                RegistryTable rnk = new RegistryTable(this);
-                rnk.Context = context;
+                PageTransformContentParser parser = new PageTransformContentParser(this);
+                parser.Context = context;
 
                 for (int i = 0; i < contents.Length; i++)
                 {
                     PdfCosStream contentStream = contents[i] as PdfCosStream;
                     if (contentStream != null)
                     {
-                        rnk.ParseContent(contentStream.DecodedStream, false, false);
+                        parser.ParseContent(contentStream.DecodedStream, false, false);
                     }
                 }
 
-                rnk.HandleEndParsing();
+                parser.HandleEndParsing();
             }
 
             CleanUp();

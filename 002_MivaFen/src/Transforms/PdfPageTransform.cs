@@ -66,8 +66,8 @@ namespace MivaFen.Transforms
 
             if (contents != null)
             {
-                RegistryTable rnk = new RegistryTable(this);
-                rnk.Context = context;
+                PageTransformContentParser parser = new PageTransformContentParser(this);
+                parser.Context = context;
 
                 PdfBlockStream contentStream = new PdfBlockStream();
 
@@ -85,8 +85,8 @@ namespace MivaFen.Transforms
 
                 contentStream.Position = 0;
 
-                rnk.ParseContent(contentStream, false, false);
-                rnk.HandleEndParsing();
+                parser.ParseContent(contentStream, false, false);
+                parser.HandleEndParsing();
             }
 
             PdfBlockStream toStoreStream = transformedStreams.Pop();

@@ -17,17 +17,17 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// Converts each parsed content-stream operator into a typed operator object and forwards it to
 	/// the page transform, one call per operator. The font details from the most recent set-font
-	/// operator are kept in optionsList.
+	/// operator are kept in fontEncodingResolver.
 	/// </summary>
-	internal class RegistryTable : PdfContentParser
+	internal class PageTransformContentParser : PdfContentParser
 	{
-		private PdfPageTransform syncObjectToken;
+		private PdfPageTransform transform;
 
-		private FontEncodingResolver optionsList;
+		private FontEncodingResolver fontEncodingResolver;
 
-		internal RegistryTable(PdfPageTransform syncObjectToken)
+		internal PageTransformContentParser(PdfPageTransform transform)
 		{
-			this.syncObjectToken = syncObjectToken;
+			this.transform = transform;
 		}
 
 		/// <summary>
@@ -387,11 +387,11 @@ namespace MivaFen.NetCore
 				// over to text drawn with an unresolved one.
 				if (pdfFont != null)
 				{
-					optionsList = new FontEncodingResolver(pdfFont.IncreaseIcon, null);
+					fontEncodingResolver = new FontEncodingResolver(pdfFont.IncreaseIcon, null);
 				}
 				else
 				{
-					optionsList = null;
+					fontEncodingResolver = null;
 				}
 				pdfContentStreamOperator = pdfSetTextFontAndSizeOperator;
 			}
@@ -468,7 +468,7 @@ namespace MivaFen.NetCore
 			// Operator types not matched above leave the operator null and are not forwarded.
 			if (pdfContentStreamOperator != null)
 			{
-				syncObjectToken.EnableForm(pdfContentStreamOperator);
+				transform.EnableForm(pdfContentStreamOperator);
 			}
 		}
 	}
