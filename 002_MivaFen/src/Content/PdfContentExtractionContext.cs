@@ -13,7 +13,7 @@ namespace MivaFen.Content
 		/// Created with a null argument, this holds the text-extraction settings exposed through
 		/// TextExtractionOptions.
 		/// </summary>
-		private MivaFen.NetCore.ToolbarEventArgs textExtraction;
+		private MivaFen.NetCore.TextExtractionContext textExtraction;
 		private MivaFen.NetCore.RegistrySite contentExtraction;
 		
 		/// <summary>
@@ -21,11 +21,11 @@ namespace MivaFen.Content
 		/// </summary>
 		public PdfContentExtractionContext()
 		{
-			this.textExtraction = new MivaFen.NetCore.ToolbarEventArgs(null);
+			this.textExtraction = new MivaFen.NetCore.TextExtractionContext(null);
 			this.contentExtraction = new MivaFen.NetCore.RegistrySite(null);
 		}
 		
-		internal MivaFen.NetCore.ToolbarEventArgs ListSelection {
+		internal MivaFen.NetCore.TextExtractionContext ListSelection {
 			get { return this.textExtraction; }
 		}
 		
@@ -37,8 +37,8 @@ namespace MivaFen.Content
 		public PdfTextExtractionOptions TextExtractionOptions {
 			// Reads and writes straight through to the held object, so a change is seen by every
 			// user of this context.
-			get { return this.textExtraction.ConnectQueue; }
-			set { this.textExtraction.ConnectQueue = value; }
+			get { return this.textExtraction.TextExtractionOptions; }
+			set { this.textExtraction.TextExtractionOptions = value; }
 		}
 		
 		internal MivaFen.NetCore.RegistrySite SelectStore {
@@ -50,8 +50,8 @@ namespace MivaFen.Content
 		/// </summary>
 		public void Clear()
 		{
-			this.textExtraction.GenerateServer();
-			this.contentExtraction.GenerateServer();
+			this.textExtraction.Clear();
+			this.contentExtraction.Clear();
 		}
 	}
 #endregion

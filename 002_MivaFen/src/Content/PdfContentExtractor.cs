@@ -158,8 +158,8 @@ namespace MivaFen.Content
 
 				// Hands page, encodings and the two flags to the parser context before parsing
 				// starts.
-				context.SelectStore.DetachCommand = sourcePage.ContentStreamContainer;
-				context.SelectStore.BatchBuildMemory = pdfEncodingCollection;
+				context.SelectStore.Resources = sourcePage.ContentStreamContainer;
+				context.SelectStore.Encodings = pdfEncodingCollection;
 				context.SelectStore.DisposeGroup = includeImageData;
 				context.SelectStore.OrderDockingPane = keepGraphicContainers;
 
@@ -417,20 +417,20 @@ namespace MivaFen.Content
 
 			if (contentsArray != null)
 			{
-				if (context.ListSelection.ConnectQueue != null)
+				if (context.ListSelection.TextExtractionOptions != null)
 				{
-					if (context.ListSelection.ConnectQueue.VisualExtractionBounds != null)
+					if (context.ListSelection.TextExtractionOptions.VisualExtractionBounds != null)
 					{
 						// The visual bounds are converted into the space the parser compares
 						// against, before parsing starts.
-						context.ListSelection.ConnectQueue.SelectStore = PageHelper.ViewToUserRectangle(context.ListSelection.ConnectQueue.VisualExtractionBounds, sourcePage);
+						context.ListSelection.TextExtractionOptions.SelectStore = PageHelper.ViewToUserRectangle(context.ListSelection.TextExtractionOptions.VisualExtractionBounds, sourcePage);
 					}
 				}
 
 				TParser textExtractor = new TParser();
 
-				context.ListSelection.DetachCommand = sourcePage.ContentStreamContainer;
-				context.ListSelection.BatchBuildMemory = pdfEncodingCollection;
+				context.ListSelection.Resources = sourcePage.ContentStreamContainer;
+				context.ListSelection.Encodings = pdfEncodingCollection;
 
 				(textExtractor as PdfContentParser).Context = context.ListSelection;
 
@@ -453,9 +453,9 @@ namespace MivaFen.Content
 
 				(textExtractor as PdfContentParser).ParseContent(memoryStream, true, true);
 
-				if (context.ListSelection.ConnectQueue != null)
+				if (context.ListSelection.TextExtractionOptions != null)
 				{
-					if (context.ListSelection.ConnectQueue.VisualExtractionBounds != null)
+					if (context.ListSelection.TextExtractionOptions.VisualExtractionBounds != null)
 					{
 						// With bounds set, fragments left with no glyphs inside them are dropped.
 						// Iterating backwards keeps the indices valid while removing.

@@ -29,15 +29,15 @@ namespace MivaFen.NetCore
                 return;
             }
 
-            ToolbarEventArgs textContext = context as ToolbarEventArgs;
+            TextExtractionContext textContext = context as TextExtractionContext;
             PdfGraphicsState textState = graphicsState.Peek();
             if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
             {
-                HandleSetStrokeColorSpace(textState, textContext.DetachCommand, objectOperands[0] as PdfCosName);
+                HandleSetStrokeColorSpace(textState, textContext.Resources, objectOperands[0] as PdfCosName);
             }
             else if (op == PdfContentStreamOperatorType.SetFillColorSpace)
             {
-                HandleSetFillColorSpace(textState, textContext.DetachCommand, objectOperands[0] as PdfCosName);
+                HandleSetFillColorSpace(textState, textContext.Resources, objectOperands[0] as PdfCosName);
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColor ||
                      op == PdfContentStreamOperatorType.SetStrokeColorN)

@@ -158,7 +158,7 @@ namespace MivaFen.NetCore
             {
                 PdfCosName extGStateName = objectOperands[0] as PdfCosName;
                 gs.ToggleTemplate = extGStateName.Value;
-                var extGState = FindExtGStateInResources(page.DetachCommand, extGStateName);
+                var extGState = FindExtGStateInResources(page.Resources, extGStateName);
 
 
                 if (extGState != null)
@@ -260,7 +260,7 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.DisplayXObject)
             {
                 PdfCosName xObjectName = objectOperands[0] as PdfCosName;
-                PdfCosStream xObjectStream = FindXObjectInResources(page.DetachCommand, xObjectName);
+                PdfCosStream xObjectStream = FindXObjectInResources(page.Resources, xObjectName);
 
                 if (xObjectStream != null)
                 {
@@ -318,9 +318,9 @@ namespace MivaFen.NetCore
                         }
 
                         DockingPaneScope formParse = new DockingPaneScope(gs, new PdfFormXObject(xObjectStream), markedContentLimit, this.BatchBuildAddin);
-                        xObjectStream[PdfNames.Parent] = page.DetachCommand;
-                        var storedParentDict = page.DetachCommand;
-                        page.DetachCommand = xObjectStream;
+                        xObjectStream[PdfNames.Parent] = page.Resources;
+                        var storedParentDict = page.Resources;
+                        page.Resources = xObjectStream;
 
                         formParse.Context = page;
                         formParse.openForms = openForms;
@@ -336,7 +336,7 @@ namespace MivaFen.NetCore
                         }
 
                         xObjectStream[PdfNames.Parent] = null;
-                        page.DetachCommand = storedParentDict;
+                        page.Resources = storedParentDict;
 
                         if (page.OrderDockingPane)
                         {
@@ -435,7 +435,7 @@ namespace MivaFen.NetCore
                 }
 
 
-                PdfVisualImage decodedImage = HandleInlineImage(new PdfContentStreamContainer(page.DetachCommand as PdfCosDictionaryContainer), imageDictionary, page.DisposeGroup, null);
+                PdfVisualImage decodedImage = HandleInlineImage(new PdfContentStreamContainer(page.Resources as PdfCosDictionaryContainer), imageDictionary, page.DisposeGroup, null);
 
                 if (decodedImage != null)
                 {
@@ -459,11 +459,11 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
             {
-                HandleSetStrokeColorSpace(gs, page.DetachCommand, objectOperands[0] as PdfCosName);
+                HandleSetStrokeColorSpace(gs, page.Resources, objectOperands[0] as PdfCosName);
             }
             else if (op == PdfContentStreamOperatorType.SetFillColorSpace)
             {
-                HandleSetFillColorSpace(gs, page.DetachCommand, objectOperands[0] as PdfCosName);
+                HandleSetFillColorSpace(gs, page.Resources, objectOperands[0] as PdfCosName);
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColor)
             {
@@ -532,7 +532,7 @@ namespace MivaFen.NetCore
                 if (objectOperands.Count > 0)
                 {
                     PdfCosName shadingName = objectOperands[0] as PdfCosName;
-                    PdfCosDictionaryContainer shadingContainer = FindShadingInResources(page.DetachCommand, shadingName) as PdfCosDictionaryContainer;
+                    PdfCosDictionaryContainer shadingContainer = FindShadingInResources(page.Resources, shadingName) as PdfCosDictionaryContainer;
 
                     if (shadingContainer != null)
                     {

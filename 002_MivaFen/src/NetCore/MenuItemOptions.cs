@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
     /// Redaction context: three parallel lists that must stay the same length, with one entry per
     /// redaction area.
     /// </summary>
-    internal class MenuItemOptions : ToolbarEventArgs
+    internal class MenuItemOptions : TextExtractionContext
     {
         private List<PdfStandardRectangle> redactionAreas;
 
@@ -25,7 +25,7 @@ namespace MivaFen.NetCore
             : base(resources)
         {
             redactionAreas = new List<PdfStandardRectangle>();
-            BatchBuildMemory = new PdfEncodingCollection();
+            Encodings = new PdfEncodingCollection();
             redactTypes = new List<PdfContentRedactType>();
             partialMatchFlags = new List<bool>();
         }

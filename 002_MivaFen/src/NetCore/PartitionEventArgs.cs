@@ -61,11 +61,11 @@ namespace MivaFen.NetCore
 			{
 				// TJ arrays are rebuilt here rather than in the base class, so kerning numbers
 				// between strings carry into the redaction of the next string.
-				WriteShowTextArray(graphicsState.Peek(), context as ToolbarEventArgs, objectOperands[0] as PdfCosArray);
+				WriteShowTextArray(graphicsState.Peek(), context as TextExtractionContext, objectOperands[0] as PdfCosArray);
 			}
 			else if (op == PdfContentStreamOperatorType.DisplayXObject)
 			{
-				PdfCosDictionary resources = (context as ToolbarEventArgs).DetachCommand;
+				PdfCosDictionary resources = (context as TextExtractionContext).Resources;
 				PdfCosName xobjectName = objectOperands[0] as PdfCosName;
 				PdfCosStream xobject = FindXObjectInResources(resources, xobjectName);
 				if (xobject != null)
@@ -105,7 +105,7 @@ namespace MivaFen.NetCore
 			lastOperator = op;
 		}
 
-		protected internal override void InsertPage(PdfGraphicsState graphicsState, ToolbarEventArgs context, PdfCosString operand, PdfContentStreamOperatorType op)
+		protected internal override void InsertPage(PdfGraphicsState graphicsState, TextExtractionContext context, PdfCosString operand, PdfContentStreamOperatorType op)
 		{
 			// A null result means no glyph fell in a redaction area, so the original operator
 			// bytes are copied unchanged.
@@ -146,7 +146,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		private void WriteShowTextArray(PdfGraphicsState state, ToolbarEventArgs redactionContext, PdfCosArray operands)
+		private void WriteShowTextArray(PdfGraphicsState state, TextExtractionContext redactionContext, PdfCosArray operands)
 		{
 			// The leading newline keeps the array from running into the previous token.
 			ContentStreamWriter.WriteText(outputStream, "\n");
@@ -193,7 +193,7 @@ namespace MivaFen.NetCore
 		/// otherwise an array of kept strings and negative offsets that hold each removed run's
 		/// width so the following text does not move.
 		/// </summary>
-		private PdfCosArray RedactString(PdfGraphicsState state, ToolbarEventArgs redactionContext, PdfCosString text, double startX)
+		private PdfCosArray RedactString(PdfGraphicsState state, TextExtractionContext redactionContext, PdfCosString text, double startX)
 		{
 			PdfCosArray resultArray = null;
 			byte[] binaryValue = text.BinaryValue;
@@ -201,9 +201,9 @@ namespace MivaFen.NetCore
 			MenuItemOptions options = redactionContext as MenuItemOptions;
 			if (state.FontDictionary != null)
 			{
-				if (redactionContext.DisposeView.ContainsKey(state.FontDictionary))
+				if (redactionContext.FontDecoders.ContainsKey(state.FontDictionary))
 				{
-					List<PdfTextGlyph> glyphs = redactionContext.DisposeView[state.FontDictionary].GetChars(binaryValue);
+					List<PdfTextGlyph> glyphs = redactionContext.FontDecoders[state.FontDictionary].GetChars(binaryValue);
 					for (int i = 0; i < glyphs.Count; i++)
 					{
 						// Each glyph's first corner starts at the offset passed in.
@@ -216,9 +216,9 @@ namespace MivaFen.NetCore
 					fragment.FontSize = state.FontSize;
 					fragment.TransformedFontSize = state.FontSize * scale.Y;
 					fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
-					if (redactionContext.ExitTreeNode.ContainsKey(state.FontDictionary))
+					if (redactionContext.FontMetrics.ContainsKey(state.FontDictionary))
 					{
-						PdfFontMetrics fontMetrics = redactionContext.ExitTreeNode[state.FontDictionary];
+						PdfFontMetrics fontMetrics = redactionContext.FontMetrics[state.FontDictionary];
 						AllocateCommand(fragment, state, fontMetrics, null);
 						// Walks backwards so that removing an entry does not shift the indices
 						// still to be visited.

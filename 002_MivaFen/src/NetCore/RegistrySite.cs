@@ -1,6 +1,6 @@
 namespace MivaFen.NetCore
 {
-    internal class RegistrySite : ToolbarEventArgs
+    internal class RegistrySite : TextExtractionContext
     {
         /// <summary>
         /// Both flags live only in this object; they are never read from or written to the

@@ -48,7 +48,7 @@ namespace MivaFen.NetCore
                 return;
             }
 
-            ToolbarEventArgs textContext = context as ToolbarEventArgs;
+            TextExtractionContext textContext = context as TextExtractionContext;
             PdfGraphicsState textState = graphicsState.Peek();
             if (op == PdfContentStreamOperatorType.SaveGraphicsState)
             {
@@ -112,12 +112,12 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.BeginImage)
             {
                 PdfVisualImage inlineImage = HandleInlineImage(
-                    new PdfContentStreamContainer(textContext.DetachCommand as PdfCosDictionaryContainer), null, false, null);
+                    new PdfContentStreamContainer(textContext.Resources as PdfCosDictionaryContainer), null, false, null);
             }
             else if (op == PdfContentStreamOperatorType.DisplayXObject)
             {
-                textContext = context as ToolbarEventArgs;
-                PdfCosDictionary resources = textContext.DetachCommand;
+                textContext = context as TextExtractionContext;
+                PdfCosDictionary resources = textContext.Resources;
                 PdfCosName xobName = objectOperands[0] as PdfCosName;
                 PdfCosStream xobject = FindXObjectInResources(resources, xobName);
                 // The set of forms being parsed is shared with nested extractors, so a form that
@@ -147,11 +147,11 @@ namespace MivaFen.NetCore
                             // While the form is parsed its resources become the lookup scope with
                             // the page resources as parent, and both are restored afterwards.
                             xobject[PdfNames.Parent] = resources;
-                            textContext.DetachCommand = xobject;
+                            textContext.Resources = xobject;
                             formExtractor.Context = textContext;
                             formExtractor.ParseContent(xobject.DecodedStream, true, true);
                             xobject[PdfNames.Parent] = null;
-                            textContext.DetachCommand = resources;
+                            textContext.Resources = resources;
                         }
                         finally
                         {
@@ -171,30 +171,30 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.SetTextFontAndSize)
             {
-                textContext = context as ToolbarEventArgs;
+                textContext = context as TextExtractionContext;
                 textState.FontSize = doubleOperands[1];
                 PdfCosName fontName = objectOperands[0] as PdfCosName;
                 textState.FontDictionaryID = fontName != null ? fontName.Value : "";
-                textState.FontDictionary = FindFontInResources(textContext.DetachCommand, fontName);
+                textState.FontDictionary = FindFontInResources(textContext.Resources, fontName);
                 if (textState.FontDictionary != null)
                 {
                     // Decoders and metrics are cached per font dictionary for the whole context,
                     // so each font is built once even across forms.
-                    if (!textContext.DisposeView.ContainsKey(textState.FontDictionary))
+                    if (!textContext.FontDecoders.ContainsKey(textState.FontDictionary))
                     {
-                        textContext.DisposeView[textState.FontDictionary] =
-                            new FontEncodingResolver(textState.FontDictionary, textContext.BatchBuildMemory);
+                        textContext.FontDecoders[textState.FontDictionary] =
+                            new FontEncodingResolver(textState.FontDictionary, textContext.Encodings);
                     }
 
-                    if (!textContext.ExitTreeNode.ContainsKey(textState.FontDictionary))
+                    if (!textContext.FontMetrics.ContainsKey(textState.FontDictionary))
                     {
                         PdfFontMetrics fontMetrics = PdfFontMetrics.ExitTreeNode(textState.FontDictionary,
-                            textContext.DisposeView[textState.FontDictionary].Encoding);
+                            textContext.FontDecoders[textState.FontDictionary].Encoding);
                         // Fonts without metrics still get a decoder; their fragments keep glyphs
                         // but get no text or outlines.
                         if (fontMetrics != null)
                         {
-                            textContext.ExitTreeNode[textState.FontDictionary] = fontMetrics;
+                            textContext.FontMetrics[textState.FontDictionary] = fontMetrics;
                         }
                     }
                 }
@@ -202,7 +202,7 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.ShowText)
             {
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as ToolbarEventArgs, text, op);
+                InsertPage(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText3)
             {
@@ -210,7 +210,7 @@ namespace MivaFen.NetCore
                 // current leading.
                 HandleMoveStartNextTextLine(textState);
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as ToolbarEventArgs, text, op);
+                InsertPage(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText4)
             {
@@ -220,19 +220,19 @@ namespace MivaFen.NetCore
                 textState.CharacterSpacing = doubleOperands[1];
                 HandleMoveStartNextTextLine(textState);
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as ToolbarEventArgs, text, op);
+                InsertPage(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText2)
             {
                 PdfCosArray textArray = objectOperands[0] as PdfCosArray;
-                textContext = context as ToolbarEventArgs;
+                textContext = context as TextExtractionContext;
                 if (textState.FontDictionary != null)
                 {
-                    if (textContext.DisposeView.ContainsKey(textState.FontDictionary))
+                    if (textContext.FontDecoders.ContainsKey(textState.FontDictionary))
                     {
                         System.Collections.Generic.List<PdfTextGlyph> glyphsList =
                             new System.Collections.Generic.List<PdfTextGlyph>();
-                        FontEncodingResolver decoder = textContext.DisposeView[textState.FontDictionary];
+                        FontEncodingResolver decoder = textContext.FontDecoders[textState.FontDictionary];
                         double offset = 0.0d;
                         double pendingAdjustment = 0.0d;
                         int index;
@@ -280,10 +280,10 @@ namespace MivaFen.NetCore
                         fragment.Glyphs = new PdfTextGlyphCollection(glyphsList);
                         sessionHandle.Add(fragment);
                         IncreaseTreeNode(fragment, textState);
-                        if (textContext.ExitTreeNode.ContainsKey(textState.FontDictionary))
+                        if (textContext.FontMetrics.ContainsKey(textState.FontDictionary))
                         {
-                            PdfFontMetrics fontMetrics = textContext.ExitTreeNode[textState.FontDictionary];
-                            AllocateCommand(fragment, textState, fontMetrics, textContext.ConnectQueue);
+                            PdfFontMetrics fontMetrics = textContext.FontMetrics[textState.FontDictionary];
+                            AllocateCommand(fragment, textState, fontMetrics, textContext.TextExtractionOptions);
                         }
 
                         // A trailing adjustment has no glyph to carry it, so it is applied to the
@@ -299,16 +299,16 @@ namespace MivaFen.NetCore
             lastOperator = op;
         }
 
-        protected internal virtual void InsertPage(PdfGraphicsState state, ToolbarEventArgs textContext,
+        protected internal virtual void InsertPage(PdfGraphicsState state, TextExtractionContext textContext,
             PdfCosString text, PdfContentStreamOperatorType operatorType)
         {
             byte[] data = text.BinaryValue;
             if (state.FontDictionary != null)
             {
-                if (textContext.DisposeView.ContainsKey(state.FontDictionary))
+                if (textContext.FontDecoders.ContainsKey(state.FontDictionary))
                 {
                     System.Collections.Generic.List<PdfTextGlyph> glyphs =
-                        textContext.DisposeView[state.FontDictionary].GetChars(data);
+                        textContext.FontDecoders[state.FontDictionary].GetChars(data);
                     PdfMatrix matrix = new PdfMatrix(state.CTM);
                     matrix.Multiply(state.Tm);
                     PdfPoint scale = matrix.GetTransformedLineWidth();
@@ -320,10 +320,10 @@ namespace MivaFen.NetCore
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     sessionHandle.Add(fragment);
                     IncreaseTreeNode(fragment, state);
-                    if (textContext.ExitTreeNode.ContainsKey(state.FontDictionary))
+                    if (textContext.FontMetrics.ContainsKey(state.FontDictionary))
                     {
-                        PdfFontMetrics fontMetrics = textContext.ExitTreeNode[state.FontDictionary];
-                        AllocateCommand(fragment, state, fontMetrics, textContext.ConnectQueue);
+                        PdfFontMetrics fontMetrics = textContext.FontMetrics[state.FontDictionary];
+                        AllocateCommand(fragment, state, fontMetrics, textContext.TextExtractionOptions);
                     }
                 }
             }

@@ -35,7 +35,7 @@ namespace MivaFen.NetCore
                 // The context is given the same content stream container as this parser, so
                 // resource names resolve identically in both parsers.
                 RegistrySite packageAttribute = new RegistrySite(null);
-                packageAttribute.DetachCommand = keywordsToken.ContentStreamContainer;
+                packageAttribute.Resources = keywordsToken.ContentStreamContainer;
                 packageAttribute.DisposeGroup = false;
                 packageAttribute.OrderDockingPane = true;
                 addressPosition.Context = packageAttribute;

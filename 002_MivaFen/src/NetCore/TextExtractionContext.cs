@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
     /// Shared state for one extraction: the current resource scope, per-font decoder and metrics
     /// caches, encodings and options.
     /// </summary>
-    internal class ToolbarEventArgs
+    internal class TextExtractionContext
     {
         private PdfCosDictionary resources;
         private Dictionary<PdfCosDictionary, FontEncodingResolver> fontDecoders;
@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
         private PdfEncodingCollection encodings;
         private PdfTextExtractionOptions options;
 
-        internal ToolbarEventArgs(PdfCosDictionary resources)
+        internal TextExtractionContext(PdfCosDictionary resources)
         {
             this.resources = resources;
             this.fontDecoders = new Dictionary<PdfCosDictionary, FontEncodingResolver>();
@@ -29,7 +29,7 @@ namespace MivaFen.NetCore
         /// Reassigned while a form is parsed and restored afterwards, so it always holds the scope
         /// of the stream being read.
         /// </summary>
-        internal PdfCosDictionary DetachCommand
+        internal PdfCosDictionary Resources
         {
             get { return resources; }
             set { resources = value; }
@@ -39,23 +39,23 @@ namespace MivaFen.NetCore
         /// Keyed by font dictionary object; all extractors sharing this context reuse the same
         /// entries.
         /// </summary>
-        internal Dictionary<PdfCosDictionary, FontEncodingResolver> DisposeView
+        internal Dictionary<PdfCosDictionary, FontEncodingResolver> FontDecoders
         {
             get { return fontDecoders; }
         }
 
-        internal Dictionary<PdfCosDictionary, PdfFontMetrics> ExitTreeNode
+        internal Dictionary<PdfCosDictionary, PdfFontMetrics> FontMetrics
         {
             get { return fontMetrics; }
         }
 
-        internal PdfEncodingCollection BatchBuildMemory
+        internal PdfEncodingCollection Encodings
         {
             get { return encodings; }
             set { encodings = value; }
         }
 
-        internal PdfTextExtractionOptions ConnectQueue
+        internal PdfTextExtractionOptions TextExtractionOptions
         {
             get { return options; }
             set { options = value; }
@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
         /// Drops both caches and the resource reference, but keeps the encodings and options for
         /// later reuse.
         /// </summary>
-        internal void GenerateServer()
+        internal void Clear()
         {
             fontDecoders.Clear();
             fontMetrics.Clear();
