@@ -14,7 +14,7 @@ namespace MivaFen.Content
 		/// TextExtractionOptions.
 		/// </summary>
 		private MivaFen.NetCore.TextExtractionContext textExtraction;
-		private MivaFen.NetCore.RegistrySite contentExtraction;
+		private MivaFen.NetCore.ContentExtractionContext contentExtraction;
 		
 		/// <summary>
 		/// Creates instance of PdfContentExtractionContext class with default settings.
@@ -22,7 +22,7 @@ namespace MivaFen.Content
 		public PdfContentExtractionContext()
 		{
 			this.textExtraction = new MivaFen.NetCore.TextExtractionContext(null);
-			this.contentExtraction = new MivaFen.NetCore.RegistrySite(null);
+			this.contentExtraction = new MivaFen.NetCore.ContentExtractionContext(null);
 		}
 		
 		internal MivaFen.NetCore.TextExtractionContext ListSelection {
@@ -41,7 +41,7 @@ namespace MivaFen.Content
 			set { this.textExtraction.TextExtractionOptions = value; }
 		}
 		
-		internal MivaFen.NetCore.RegistrySite SelectStore {
+		internal MivaFen.NetCore.ContentExtractionContext SelectStore {
 			get { return this.contentExtraction; }
 		}
 

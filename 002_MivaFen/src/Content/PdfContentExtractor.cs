@@ -160,8 +160,8 @@ namespace MivaFen.Content
 				// starts.
 				context.SelectStore.Resources = sourcePage.ContentStreamContainer;
 				context.SelectStore.Encodings = pdfEncodingCollection;
-				context.SelectStore.DisposeGroup = includeImageData;
-				context.SelectStore.OrderDockingPane = keepGraphicContainers;
+				context.SelectStore.IncludeImageData = includeImageData;
+				context.SelectStore.KeepGraphicContainers = keepGraphicContainers;
 
 				graphicStateSmartTags.Context = context.SelectStore;
 

@@ -63,7 +63,7 @@ namespace MivaFen.NetCore
 
         public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
         {
-            RegistrySite page = context as RegistrySite;
+            ContentExtractionContext page = context as ContentExtractionContext;
 
             textScope.Context = page;
 
@@ -268,7 +268,7 @@ namespace MivaFen.NetCore
 
                     if (subType == "/Image")
                     {
-                        PdfVisualImage image = page.DisposeGroup ? PdfImageDecoder.Decode(xObjectStream, true, false, null) : new PdfVisualImage();
+                        PdfVisualImage image = page.IncludeImageData ? PdfImageDecoder.Decode(xObjectStream, true, false, null) : new PdfVisualImage();
                         image.ImageID = xObjectName.Value;
                         PdfPoint[] corners = { new PdfPoint(0, 0), new PdfPoint(1, 0), new PdfPoint(1, 1), new PdfPoint(0, 1) };
                         gs.CTM.TransformPoints(corners);
@@ -338,7 +338,7 @@ namespace MivaFen.NetCore
                         xObjectStream[PdfNames.Parent] = null;
                         page.Resources = storedParentDict;
 
-                        if (page.OrderDockingPane)
+                        if (page.KeepGraphicContainers)
                         {
                             //Render form objects as objects in form space
                             PdfPoint[] corners = null;
@@ -435,7 +435,7 @@ namespace MivaFen.NetCore
                 }
 
 
-                PdfVisualImage decodedImage = HandleInlineImage(new PdfContentStreamContainer(page.Resources as PdfCosDictionaryContainer), imageDictionary, page.DisposeGroup, null);
+                PdfVisualImage decodedImage = HandleInlineImage(new PdfContentStreamContainer(page.Resources as PdfCosDictionaryContainer), imageDictionary, page.IncludeImageData, null);
 
                 if (decodedImage != null)
                 {

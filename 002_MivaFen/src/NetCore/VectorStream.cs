@@ -34,10 +34,10 @@ namespace MivaFen.NetCore
                 addressPosition = new DockingPaneScope(keywordsToken, -1);
                 // The context is given the same content stream container as this parser, so
                 // resource names resolve identically in both parsers.
-                RegistrySite packageAttribute = new RegistrySite(null);
+                ContentExtractionContext packageAttribute = new ContentExtractionContext(null);
                 packageAttribute.Resources = keywordsToken.ContentStreamContainer;
-                packageAttribute.DisposeGroup = false;
-                packageAttribute.OrderDockingPane = true;
+                packageAttribute.IncludeImageData = false;
+                packageAttribute.KeepGraphicContainers = true;
                 addressPosition.Context = packageAttribute;
             }
         }
