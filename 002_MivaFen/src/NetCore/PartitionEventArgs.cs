@@ -73,14 +73,14 @@ namespace MivaFen.NetCore
 					string subtype = xobject.GetKeyValueAsString("/Subtype", "");
 					if (subtype == "/Image")
 					{
-						RedactImage(graphicsState.Peek(), context as MenuItemOptions, xobject);
+						RedactImage(graphicsState.Peek(), context as RedactionParserContext, xobject);
 						// The Do operator is written back even when the XObject was changed,
 						// because the redacted data stays under the same resource name.
 						ContentStreamWriter.WriteText(outputStream, xobjectName.Value + " Do\n");
 					}
 					else if (subtype == "/Form")
 					{
-						RedactForm(graphicsState.Peek(), context as MenuItemOptions, xobject);
+						RedactForm(graphicsState.Peek(), context as RedactionParserContext, xobject);
 						ContentStreamWriter.WriteText(outputStream, xobjectName.Value + " Do\n");
 					}
 				}
@@ -198,7 +198,7 @@ namespace MivaFen.NetCore
 			PdfCosArray resultArray = null;
 			byte[] binaryValue = text.BinaryValue;
 
-			MenuItemOptions options = redactionContext as MenuItemOptions;
+			RedactionParserContext options = redactionContext as RedactionParserContext;
 			if (state.FontDictionary != null)
 			{
 				if (redactionContext.FontDecoders.ContainsKey(state.FontDictionary))
@@ -237,20 +237,20 @@ namespace MivaFen.NetCore
 						List<int> ranges = new List<int>();
 						for (int k = 0; k < glyphs.Count; k++)
 						{
-							for (int l = 0; l < options.InsertRegistry.Count; l++)
+							for (int l = 0; l < options.RedactionAreas.Count; l++)
 							{
-								if ((options.UpdateFile[l] & PdfContentRedactType.Text) != 0)
+								if ((options.ContentRedactTypes[l] & PdfContentRedactType.Text) != 0)
 								{
 									bool redacted;
 									// The per-area flag picks which test of glyph corners against
 									// the area is applied.
-									if (options.ConnectTemplate[l] && ContentOperatorWriter.IntersectsRectangle(options.InsertRegistry[l], glyphs[k].GlyphCorners))
+									if (options.IncludePartialCharacters[l] && ContentOperatorWriter.IntersectsRectangle(options.RedactionAreas[l], glyphs[k].GlyphCorners))
 									{
 										redacted = true;
 									}
 									else
 									{
-										redacted = !options.ConnectTemplate[l] && ContentOperatorWriter.AllPointsInRectangle(options.InsertRegistry[l], glyphs[k].GlyphCorners);
+										redacted = !options.IncludePartialCharacters[l] && ContentOperatorWriter.AllPointsInRectangle(options.RedactionAreas[l], glyphs[k].GlyphCorners);
 									}
 									if (redacted)
 									{
@@ -343,7 +343,7 @@ namespace MivaFen.NetCore
 			return resultArray;
 		}
 
-		private void RedactImage(PdfGraphicsState state, MenuItemOptions options, PdfCosStream imageStream)
+		private void RedactImage(PdfGraphicsState state, RedactionParserContext options, PdfCosStream imageStream)
 		{
 			// The unit square is image space; the CTM maps it to page space so it can be tested
 			// against the redaction areas.
@@ -356,11 +356,11 @@ namespace MivaFen.NetCore
 			};
 			state.CTM.TransformPoints(imageCorners);
 			PdfVisualImage image = null;
-			for (int i = 0; i < options.InsertRegistry.Count; i++)
+			for (int i = 0; i < options.RedactionAreas.Count; i++)
 			{
-				if ((options.UpdateFile[i] & PdfContentRedactType.Image) != 0)
+				if ((options.ContentRedactTypes[i] & PdfContentRedactType.Image) != 0)
 				{
-					PdfPoint[] area = options.InsertRegistry[i].ToPointArray(imageCorners);
+					PdfPoint[] area = options.RedactionAreas[i].ToPointArray(imageCorners);
 					if (area != null && area.Length != 0)
 					{
 						// The intersection is mapped back into unit image space, then scaled to
@@ -627,7 +627,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		private void RedactForm(PdfGraphicsState state, MenuItemOptions options, PdfCosStream formStream)
+		private void RedactForm(PdfGraphicsState state, RedactionParserContext options, PdfCosStream formStream)
 		{
 			PdfCosArray matrixArray = formStream[PdfNames.Matrix] as PdfCosArray;
 			if (matrixArray != null)
@@ -639,12 +639,12 @@ namespace MivaFen.NetCore
 				state.CTM.Multiply(matrix);
 			}
 			PartitionEventArgs formRedactor = new PartitionEventArgs(state);
-			MenuItemOptions formContext = new MenuItemOptions(formStream);
+			RedactionParserContext formContext = new RedactionParserContext(formStream);
 			// The form gets its own resources but the same areas, types and flags, in matching
 			// order.
-			formContext.InsertRegistry.AddRange(options.InsertRegistry);
-			formContext.UpdateFile.AddRange(options.UpdateFile);
-			formContext.ConnectTemplate.AddRange(options.ConnectTemplate);
+			formContext.RedactionAreas.AddRange(options.RedactionAreas);
+			formContext.ContentRedactTypes.AddRange(options.ContentRedactTypes);
+			formContext.IncludePartialCharacters.AddRange(options.IncludePartialCharacters);
 			formRedactor.Context = formContext;
 			formRedactor.CloneResource = new PdfBlockStream();
 			formRedactor.ParseContent(formStream.DecodedStream, true, true);

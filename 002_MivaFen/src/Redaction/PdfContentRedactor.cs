@@ -225,12 +225,12 @@ namespace MivaFen.Redaction
             {
                 PartitionEventArgs args = new PartitionEventArgs();
 
-                MenuItemOptions processPdfParse = new MenuItemOptions(this.page.ContentStreamContainer);
-                processPdfParse.InsertRegistry.AddRange(areas);
-                processPdfParse.UpdateFile.AddRange(redactTypes);
-                processPdfParse.ConnectTemplate.AddRange(partialChars);
+                RedactionParserContext redactionContext = new RedactionParserContext(this.page.ContentStreamContainer);
+                redactionContext.RedactionAreas.AddRange(areas);
+                redactionContext.ContentRedactTypes.AddRange(redactTypes);
+                redactionContext.IncludePartialCharacters.AddRange(partialChars);
 
-                args.Context = processPdfParse;
+                args.Context = redactionContext;
 
                 PdfBlockStream streamCache = new PdfBlockStream();
                 int idx = 0;

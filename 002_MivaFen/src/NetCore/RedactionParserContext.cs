@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
     /// Redaction context: three parallel lists that must stay the same length, with one entry per
     /// redaction area.
     /// </summary>
-    internal class MenuItemOptions : TextExtractionContext
+    internal class RedactionParserContext : TextExtractionContext
     {
         private List<PdfStandardRectangle> redactionAreas;
 
@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
         /// </summary>
         private List<bool> partialMatchFlags;
 
-        internal MenuItemOptions(PdfCosDictionary resources)
+        internal RedactionParserContext(PdfCosDictionary resources)
             : base(resources)
         {
             redactionAreas = new List<PdfStandardRectangle>();
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
             partialMatchFlags = new List<bool>();
         }
 
-        internal List<PdfStandardRectangle> InsertRegistry
+        internal List<PdfStandardRectangle> RedactionAreas
         {
             get
             {
@@ -38,7 +38,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal List<PdfContentRedactType> UpdateFile
+        internal List<PdfContentRedactType> ContentRedactTypes
         {
             get
             {
@@ -46,7 +46,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal List<bool> ConnectTemplate
+        internal List<bool> IncludePartialCharacters
         {
             get
             {
