@@ -405,7 +405,7 @@ namespace MivaFen.Content
 				throw new ArgumentNullException("context");
 			}
             // Public fragment extraction uses the AssistantDesigner parser. ExtractText,
-            // ExtractTextLines and SearchText work with StreamService results.
+            // ExtractTextLines and SearchText work with TextExtractionParser results.
             return ExtractPageTextFragments<AssistantDesigner>(context);
 		}
 
@@ -459,17 +459,17 @@ namespace MivaFen.Content
 					{
 						// With bounds set, fragments left with no glyphs inside them are dropped.
 						// Iterating backwards keeps the indices valid while removing.
-						for (int i = (textExtractor as StreamService).ToggleFunction.Count - 1; i >= 0; i--)
+						for (int i = (textExtractor as TextExtractionParser).Fragments.Count - 1; i >= 0; i--)
 						{
-							if ((textExtractor as StreamService).ToggleFunction[i].Glyphs.Count == 0)
+							if ((textExtractor as TextExtractionParser).Fragments[i].Glyphs.Count == 0)
 							{
-								(textExtractor as StreamService).ToggleFunction.RemoveAt(i);	
+								(textExtractor as TextExtractionParser).Fragments.RemoveAt(i);	
 							}
 						}
 					}
 				}
 
-				textFragmentCollection = new PdfTextFragmentCollection((textExtractor as StreamService).ToggleFunction);
+				textFragmentCollection = new PdfTextFragmentCollection((textExtractor as TextExtractionParser).Fragments);
 
 				// CropBox is preferred. MediaBox is used when no crop box is set.
 				PdfStandardRectangle page = sourcePage.CropBox;
@@ -532,7 +532,7 @@ namespace MivaFen.Content
 
 			StringBuilder text = new StringBuilder();
 
-			PdfTextFragmentCollection textFragmentCollection = ExtractPageTextFragments<StreamService>(context);
+			PdfTextFragmentCollection textFragmentCollection = ExtractPageTextFragments<TextExtractionParser>(context);
 
 			for (int i = 0; i < textFragmentCollection.Count; i++)
 			{
@@ -586,7 +586,7 @@ namespace MivaFen.Content
 
 			List<PdfTextFragment> textFragmentCollection = new List<PdfTextFragment>();
 
-            PdfTextFragmentCollection textFragmentCollection1 = ExtractPageTextFragments<StreamService>(context);
+            PdfTextFragmentCollection textFragmentCollection1 = ExtractPageTextFragments<TextExtractionParser>(context);
 
 			for (int i = 0; i < textFragmentCollection1.Count; i++)
 			{

@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
     /// Extends text extraction with color, pen and line state so each fragment also records how its
     /// text was painted.
     /// </summary>
-    internal class AssistantDesigner : StreamService
+    internal class AssistantDesigner : TextExtractionParser
     {
         public AssistantDesigner()
         {
@@ -102,7 +102,7 @@ namespace MivaFen.NetCore
         /// </summary>
         /// <param name="fragment">The text fragment.</param>
         /// <param name="state">The graphic state.</param>
-        protected override void IncreaseTreeNode(PdfTextFragment fragment, PdfGraphicsState state)
+        protected override void OnFragmentExtracted(PdfTextFragment fragment, PdfGraphicsState state)
         {
             // A brush is set only for rendering modes that fill, and a pen only for modes that
             // stroke; invisible and clip-only text gets neither.

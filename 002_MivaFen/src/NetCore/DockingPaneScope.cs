@@ -609,9 +609,9 @@ namespace MivaFen.NetCore
                 textScope.FormatSelection(gs);
                 textScope.HandleOperator(op, doubleOperands, objectOperands);
 
-                for (int i = 0; i < textScope.ToggleFunction.Count; i++)
+                for (int i = 0; i < textScope.Fragments.Count; i++)
                 {
-                    PdfTextVisualObject textVO = new PdfTextVisualObject(textScope.ToggleFunction[i], containter);
+                    PdfTextVisualObject textVO = new PdfTextVisualObject(textScope.Fragments[i], containter);
                     textVO.RenderingMode = gs.TextRenderingMode;
                     textVO.CTM = new PdfMatrix(gs.CTM);
                     textVO.TextMatrix = new PdfMatrix(gs.Tm);
@@ -632,7 +632,7 @@ namespace MivaFen.NetCore
                     visualObjects.Add(textVO);
                 }
 
-                textScope.ToggleFunction.Clear();
+                textScope.Fragments.Clear();
             }
         }
 

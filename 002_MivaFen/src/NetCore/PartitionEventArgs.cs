@@ -105,7 +105,7 @@ namespace MivaFen.NetCore
 			lastOperator = op;
 		}
 
-		protected internal override void InsertPage(PdfGraphicsState graphicsState, TextExtractionContext context, PdfCosString operand, PdfContentStreamOperatorType op)
+		protected internal override void HandleShowText(PdfGraphicsState graphicsState, TextExtractionContext context, PdfCosString operand, PdfContentStreamOperatorType op)
 		{
 			// A null result means no glyph fell in a redaction area, so the original operator
 			// bytes are copied unchanged.
@@ -219,7 +219,7 @@ namespace MivaFen.NetCore
 					if (redactionContext.FontMetrics.ContainsKey(state.FontDictionary))
 					{
 						PdfFontMetrics fontMetrics = redactionContext.FontMetrics[state.FontDictionary];
-						AllocateCommand(fragment, state, fontMetrics, null);
+						LayoutFragment(fragment, state, fontMetrics, null);
 						// Walks backwards so that removing an entry does not shift the indices
 						// still to be visited.
 						for (int i = fragment.Glyphs.Count - 1; i >= 0; i--)

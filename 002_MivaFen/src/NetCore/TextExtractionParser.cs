@@ -13,31 +13,31 @@ namespace MivaFen.NetCore
     /// Parses a content stream and collects one text fragment per text-showing operator, recursing
     /// into form XObjects so their text lands in the same list in drawing order.
     /// </summary>
-    internal class StreamService : PdfContentParser
+    internal class TextExtractionParser : PdfContentParser
     {
-        protected System.Collections.Generic.List<PdfTextFragment> sessionHandle;
+        protected System.Collections.Generic.List<PdfTextFragment> fragments;
 
         private PdfContentStreamOperatorType lastOperator;
 
         private System.Collections.Generic.HashSet<PdfCosStream> activeForms;
 
-        public StreamService()
+        public TextExtractionParser()
         {
-            this.sessionHandle = new System.Collections.Generic.List<PdfTextFragment>();
+            this.fragments = new System.Collections.Generic.List<PdfTextFragment>();
             this.lastOperator = PdfContentStreamOperatorType.Stroke;
             this.activeForms = new System.Collections.Generic.HashSet<PdfCosStream>();
         }
 
-        internal StreamService(PdfGraphicsState state) : base(state)
+        internal TextExtractionParser(PdfGraphicsState state) : base(state)
         {
-            this.sessionHandle = new System.Collections.Generic.List<PdfTextFragment>();
+            this.fragments = new System.Collections.Generic.List<PdfTextFragment>();
             this.lastOperator = PdfContentStreamOperatorType.Stroke;
             this.activeForms = new System.Collections.Generic.HashSet<PdfCosStream>();
         }
 
-        internal System.Collections.Generic.List<PdfTextFragment> ToggleFunction
+        internal System.Collections.Generic.List<PdfTextFragment> Fragments
         {
-            get { return sessionHandle; }
+            get { return fragments; }
         }
 
         public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands,
@@ -140,7 +140,7 @@ namespace MivaFen.NetCore
                         }
 
                         AssistantDesigner formExtractor = new AssistantDesigner(textState);
-                        ((StreamService)formExtractor).activeForms = activeForms;
+                        ((TextExtractionParser)formExtractor).activeForms = activeForms;
                         activeForms.Add(xobject);
                         try
                         {
@@ -161,9 +161,9 @@ namespace MivaFen.NetCore
                         }
 
                         int index = 0;
-                        while (index < formExtractor.ToggleFunction.Count)
+                        while (index < formExtractor.Fragments.Count)
                         {
-                            sessionHandle.Add(formExtractor.ToggleFunction[index]);
+                            fragments.Add(formExtractor.Fragments[index]);
                             index += 1;
                         }
                     }
@@ -202,7 +202,7 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.ShowText)
             {
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as TextExtractionContext, text, op);
+                HandleShowText(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText3)
             {
@@ -210,7 +210,7 @@ namespace MivaFen.NetCore
                 // current leading.
                 HandleMoveStartNextTextLine(textState);
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as TextExtractionContext, text, op);
+                HandleShowText(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText4)
             {
@@ -220,7 +220,7 @@ namespace MivaFen.NetCore
                 textState.CharacterSpacing = doubleOperands[1];
                 HandleMoveStartNextTextLine(textState);
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                InsertPage(textState, context as TextExtractionContext, text, op);
+                HandleShowText(textState, context as TextExtractionContext, text, op);
             }
             else if (op == PdfContentStreamOperatorType.ShowText2)
             {
@@ -278,12 +278,12 @@ namespace MivaFen.NetCore
                         fragment.PostScriptFontName = textState.InsertActivator();
                         fragment.ViewAddin = textState.FontDictionary;
                         fragment.Glyphs = new PdfTextGlyphCollection(glyphsList);
-                        sessionHandle.Add(fragment);
-                        IncreaseTreeNode(fragment, textState);
+                        fragments.Add(fragment);
+                        OnFragmentExtracted(fragment, textState);
                         if (textContext.FontMetrics.ContainsKey(textState.FontDictionary))
                         {
                             PdfFontMetrics fontMetrics = textContext.FontMetrics[textState.FontDictionary];
-                            AllocateCommand(fragment, textState, fontMetrics, textContext.TextExtractionOptions);
+                            LayoutFragment(fragment, textState, fontMetrics, textContext.TextExtractionOptions);
                         }
 
                         // A trailing adjustment has no glyph to carry it, so it is applied to the
@@ -299,7 +299,7 @@ namespace MivaFen.NetCore
             lastOperator = op;
         }
 
-        protected internal virtual void InsertPage(PdfGraphicsState state, TextExtractionContext textContext,
+        protected internal virtual void HandleShowText(PdfGraphicsState state, TextExtractionContext textContext,
             PdfCosString text, PdfContentStreamOperatorType operatorType)
         {
             byte[] data = text.BinaryValue;
@@ -318,12 +318,12 @@ namespace MivaFen.NetCore
                     fragment.PostScriptFontName = state.InsertActivator();
                     fragment.ViewAddin = state.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
-                    sessionHandle.Add(fragment);
-                    IncreaseTreeNode(fragment, state);
+                    fragments.Add(fragment);
+                    OnFragmentExtracted(fragment, state);
                     if (textContext.FontMetrics.ContainsKey(state.FontDictionary))
                     {
                         PdfFontMetrics fontMetrics = textContext.FontMetrics[state.FontDictionary];
-                        AllocateCommand(fragment, state, fontMetrics, textContext.TextExtractionOptions);
+                        LayoutFragment(fragment, state, fontMetrics, textContext.TextExtractionOptions);
                     }
                 }
             }
@@ -334,11 +334,11 @@ namespace MivaFen.NetCore
         /// </summary>
         /// <param name="fragment">The text fragment.</param>
         /// <param name="state">The graphic state.</param>
-        protected virtual void IncreaseTreeNode(PdfTextFragment fragment, PdfGraphicsState state)
+        protected virtual void OnFragmentExtracted(PdfTextFragment fragment, PdfGraphicsState state)
         {
         }
 
-        protected void AllocateCommand(PdfTextFragment fragment, PdfGraphicsState state,
+        protected void LayoutFragment(PdfTextFragment fragment, PdfGraphicsState state,
             PdfFontMetrics fontMetrics, PdfTextExtractionOptions options)
         {
             PdfTextGlyphCollection glyphs = fragment.Glyphs;
@@ -431,7 +431,7 @@ namespace MivaFen.NetCore
             {
                 if (options.SelectStore != null)
                 {
-                    widths = SortPackage(glyphs, options.SelectStore, options.IncludePartialMatches, widths);
+                    widths = FilterGlyphs(glyphs, options.SelectStore, options.IncludePartialMatches, widths);
                 }
             }
 
@@ -465,14 +465,14 @@ namespace MivaFen.NetCore
             {
                 // Each earlier insertion shifts later indexes by one, so the j-th recorded
                 // position is offset by j.
-                ShowActivator(glyphs, spacePositions[j] + j);
+                InsertSpaceGlyph(glyphs, spacePositions[j] + j);
                 j += 1;
             }
 
             fragment.Text = text.ToString();
         }
 
-        private void ShowActivator(PdfTextGlyphCollection glyphs, int position)
+        private void InsertSpaceGlyph(PdfTextGlyphCollection glyphs, int position)
         {
             // A synthetic space with code 0 fills the gap between the previous glyph's right edge
             // and the next glyph's left edge.
@@ -537,7 +537,7 @@ namespace MivaFen.NetCore
         /// <param name="includePartialMatches">True to accept partial matches, false otherwise</param>
         /// <param name="widths">the glyph widths</param>
         /// <returns>the widths of the glyphs that were kept</returns>
-        private double[] SortPackage(PdfTextGlyphCollection glyphs, PdfStandardRectangle filter,
+        private double[] FilterGlyphs(PdfTextGlyphCollection glyphs, PdfStandardRectangle filter,
             bool includePartialMatches, double[] widths)
         {
             // Walks backwards so removing a glyph does not shift the indexes still to be visited,
