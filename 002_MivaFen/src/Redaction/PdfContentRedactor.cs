@@ -223,14 +223,14 @@ namespace MivaFen.Redaction
             PdfCosArray contents = this.page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             if (contents != null)
             {
-                PartitionEventArgs args = new PartitionEventArgs();
+                ContentStreamRedactor redactor = new ContentStreamRedactor();
 
                 RedactionParserContext redactionContext = new RedactionParserContext(this.page.ContentStreamContainer);
                 redactionContext.RedactionAreas.AddRange(areas);
                 redactionContext.ContentRedactTypes.AddRange(redactTypes);
                 redactionContext.IncludePartialCharacters.AddRange(partialChars);
 
-                args.Context = redactionContext;
+                redactor.Context = redactionContext;
 
                 PdfBlockStream streamCache = new PdfBlockStream();
                 int idx = 0;
@@ -260,12 +260,12 @@ namespace MivaFen.Redaction
                         else if (streamCache.Position > 0)
                         {
                             streamCache.Position = 0;
-                            args.CloneResource = new PdfBlockStream();
-                            args.ParseContent(streamCache, true, true);
-                            args.CloneResource.Position = 0;
+                            redactor.OutputStream = new PdfBlockStream();
+                            redactor.ParseContent(streamCache, true, true);
+                            redactor.OutputStream.Position = 0;
                             st = new PdfCosStream();
                             st[PdfNames.Filter] = PdfNames.FlateDecode;
-                            st.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
+                            st.InternalStream = StreamFilters.FlateEncode(redactor.OutputStream);
                             // Each removal shifts later items down, so removing at startIdx that
                             // many times removes the whole run.
                             for (; noFilterStreamCount > 0; noFilterStreamCount--)
@@ -283,18 +283,18 @@ namespace MivaFen.Redaction
                         }
                         else
                         {
-                            args.CloneResource = new PdfBlockStream();
-                            args.ParseContent(st.DecodedStream, true, true);
-                            args.CloneResource.Position = 0;
+                            redactor.OutputStream = new PdfBlockStream();
+                            redactor.ParseContent(st.DecodedStream, true, true);
+                            redactor.OutputStream.Position = 0;
                             // The stream is recompressed only when it already had a Filter, so its
                             // declared encoding still matches its data.
                             if (st[PdfNames.Filter] != null)
                             {
-                                st.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
+                                st.InternalStream = StreamFilters.FlateEncode(redactor.OutputStream);
                             }
                             else
                             {
-                                st.InternalStream = args.CloneResource;
+                                st.InternalStream = redactor.OutputStream;
                             }
                         }
                     }
@@ -304,12 +304,12 @@ namespace MivaFen.Redaction
                 if (streamCache.Position > 0)
                 {
                     streamCache.Position = 0;
-                    args.CloneResource = new PdfBlockStream();
-                    args.ParseContent(streamCache, true, true);
-                    args.CloneResource.Position = 0;
+                    redactor.OutputStream = new PdfBlockStream();
+                    redactor.ParseContent(streamCache, true, true);
+                    redactor.OutputStream.Position = 0;
                     PdfCosStream joined = new PdfCosStream();
                     joined[PdfNames.Filter] = PdfNames.FlateDecode;
-                    joined.InternalStream = StreamFilters.FlateEncode(args.CloneResource);
+                    joined.InternalStream = StreamFilters.FlateEncode(redactor.OutputStream);
                     for (; noFilterStreamCount > 0; noFilterStreamCount--)
                     {
                         contents.RemoveAt(startIdx);

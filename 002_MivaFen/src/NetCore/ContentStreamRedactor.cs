@@ -13,30 +13,30 @@ using MivaFen.Redaction;
 namespace MivaFen.NetCore
 {
 	/// <summary>
-	/// Rewrites a content stream operator by operator into CloneResource, so redacted text, images
+	/// Rewrites a content stream operator by operator into OutputStream, so redacted text, images
 	/// and forms are replaced while every other operator is copied through byte for byte.
 	/// </summary>
-	internal class PartitionEventArgs : AssistantDesigner
+	internal class ContentStreamRedactor : AssistantDesigner
 	{
 		private PdfContentStreamOperatorType lastOperator;
 		private byte[] copyBuffer;
 		private PdfBlockStream outputStream;
 
-		internal PartitionEventArgs()
+		internal ContentStreamRedactor()
 		{
 			outputStream = new PdfBlockStream();
 			// Copy buffer of 16384 bytes, used to pass untouched operators through in chunks.
 			copyBuffer = new byte[8 * 2048];
 		}
 
-		internal PartitionEventArgs(PdfGraphicsState graphicsState)
+		internal ContentStreamRedactor(PdfGraphicsState graphicsState)
 			: base(graphicsState)
 		{
 			outputStream = new PdfBlockStream();
 			copyBuffer = new byte[8 * 2048];
 		}
 
-		internal PdfBlockStream CloneResource
+		internal PdfBlockStream OutputStream
 		{
 			get
 			{
@@ -638,7 +638,7 @@ namespace MivaFen.NetCore
 				state = new PdfGraphicsState(state);
 				state.CTM.Multiply(matrix);
 			}
-			PartitionEventArgs formRedactor = new PartitionEventArgs(state);
+			ContentStreamRedactor formRedactor = new ContentStreamRedactor(state);
 			RedactionParserContext formContext = new RedactionParserContext(formStream);
 			// The form gets its own resources but the same areas, types and flags, in matching
 			// order.
@@ -646,14 +646,14 @@ namespace MivaFen.NetCore
 			formContext.ContentRedactTypes.AddRange(options.ContentRedactTypes);
 			formContext.IncludePartialCharacters.AddRange(options.IncludePartialCharacters);
 			formRedactor.Context = formContext;
-			formRedactor.CloneResource = new PdfBlockStream();
+			formRedactor.OutputStream = new PdfBlockStream();
 			formRedactor.ParseContent(formStream.DecodedStream, true, true);
 			// Rewound so the whole rewritten content is compressed; the stream is always
 			// re-encoded with Flate.
-			formRedactor.CloneResource.Position = 0L;
+			formRedactor.OutputStream.Position = 0L;
 			formStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			formStream[PdfNames.DecodeParms] = null;
-			formStream.InternalStream = StreamFilters.FlateEncode(formRedactor.CloneResource);
+			formStream.InternalStream = StreamFilters.FlateEncode(formRedactor.OutputStream);
 		}
 	}
 }
