@@ -100,8 +100,8 @@ namespace MivaFen.Content.Analyzers
             {
                 // The parser gets this analysis as its handler and shares the work buffer, so
                 // every nested run that reuses this object reuses the same buffer.
-                VectorStream executionStream = new VectorStream(context, this, workBuffer);
-                executionStream.Context = context;
+                ContentAnalysisParser parser = new ContentAnalysisParser(context, this, workBuffer);
+                parser.Context = context;
 
                 // for simplicity of work during parsing, group all content streams into one block stream of data
                 PdfBlockStream blockStream = new PdfBlockStream();
@@ -124,10 +124,10 @@ namespace MivaFen.Content.Analyzers
                 // at the end and read nothing.
                 blockStream.Position = 0L;
 
-                executionStream.ParseContent(blockStream, false, false, versionID);
+                parser.ParseContent(blockStream, false, false, versionID);
                 // Called after the whole combined stream is parsed and before CleanUp, so the
                 // parser can finish any open state while the subclass is still set up.
-                executionStream.HandleEndParsing();
+                parser.HandleEndParsing();
             }
 
             CleanUp();

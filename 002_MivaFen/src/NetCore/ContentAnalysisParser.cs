@@ -16,29 +16,29 @@ namespace MivaFen.NetCore
     /// operator information, a second DockingPaneScope runs alongside and supplies the path, text and image
     /// objects built for painting, text and image operators.
     /// </summary>
-    internal class VectorStream : PdfContentParser
+    internal class ContentAnalysisParser : PdfContentParser
     {
-        private DockingPaneScope addressPosition;
-        private PdfPageContentAnalysis activeWindow;
+        private DockingPaneScope visualObjectsParser;
+        private PdfPageContentAnalysis contentAnalysis;
 
         /// <summary>
-        /// addressPosition is created only when EnableExtendedOperatorInformation is true. Every
+        /// visualObjectsParser is created only when EnableExtendedOperatorInformation is true. Every
         /// later use checks it for null, and that null check is the only switch between plain and
         /// detailed reporting.
         /// </summary>
-        internal VectorStream(PdfContentStreamContainer keywordsToken, PdfPageContentAnalysis idInitialized, byte[] pathAvailable) : base(keywordsToken, pathAvailable)
+        internal ContentAnalysisParser(PdfContentStreamContainer container, PdfPageContentAnalysis analysis, byte[] contentData) : base(container, contentData)
         {
-            activeWindow = idInitialized;
-            if (idInitialized.EnableExtendedOperatorInformation == true)
+            contentAnalysis = analysis;
+            if (analysis.EnableExtendedOperatorInformation == true)
             {
-                addressPosition = new DockingPaneScope(keywordsToken, -1);
+                visualObjectsParser = new DockingPaneScope(container, -1);
                 // The context is given the same content stream container as this parser, so
                 // resource names resolve identically in both parsers.
-                ContentExtractionContext packageAttribute = new ContentExtractionContext(null);
-                packageAttribute.Resources = keywordsToken.ContentStreamContainer;
-                packageAttribute.IncludeImageData = false;
-                packageAttribute.KeepGraphicContainers = true;
-                addressPosition.Context = packageAttribute;
+                ContentExtractionContext extractionContext = new ContentExtractionContext(null);
+                extractionContext.Resources = container.ContentStreamContainer;
+                extractionContext.IncludeImageData = false;
+                extractionContext.KeepGraphicContainers = true;
+                visualObjectsParser.Context = extractionContext;
             }
         }
 
@@ -53,9 +53,9 @@ namespace MivaFen.NetCore
             // reads CleanIcon below, it holds the object built for this same operator. Moving
             // this call after the switch would hand each painting operator the previous operator's
             // object.
-            if (addressPosition != null)
+            if (visualObjectsParser != null)
             {
-                addressPosition.HandleOperator(operatorType, doubleOperands, objectOperands, ancestors);
+                visualObjectsParser.HandleOperator(operatorType, doubleOperands, objectOperands, ancestors);
             }
 
             PdfPathVisualObject pathVisualObject = null;
@@ -65,283 +65,283 @@ namespace MivaFen.NetCore
             {
                 case PdfContentStreamOperatorType.BeginText:
                     {
-                        activeWindow.AnalyzeBeginTextOperator();
+                        contentAnalysis.AnalyzeBeginTextOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.EndText:
                     {
-                        activeWindow.AnalyzeEndTextOperator();
+                        contentAnalysis.AnalyzeEndTextOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.BeginCompatibilitySection:
                     {
-                        activeWindow.AnalyzeBeginCompatibilitySectionOperator();
+                        contentAnalysis.AnalyzeBeginCompatibilitySectionOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.EndCompatibilitySection:
                     {
-                        activeWindow.AnalyzeEndCompatibilitySectionOperator();
+                        contentAnalysis.AnalyzeEndCompatibilitySectionOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.CloseSubpath:
                     {
-                        activeWindow.AnalyzeCloseSubpathOperator();
+                        contentAnalysis.AnalyzeCloseSubpathOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SaveGraphicsState:
                     {
-                        activeWindow.AnalyzeSaveGraphicsStateOperator();
+                        contentAnalysis.AnalyzeSaveGraphicsStateOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.RestoreGraphicsState:
                     {
-                        activeWindow.AnalyzeRestoreGraphicsStateOperator();
+                        contentAnalysis.AnalyzeRestoreGraphicsStateOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.MoveStartNextTextLine:
                     {
-                        activeWindow.AnalyzeMoveStartNextTextLineOperator();
+                        contentAnalysis.AnalyzeMoveStartNextTextLineOperator();
                         break;
                     }
 
                 case PdfContentStreamOperatorType.CloseFillNonZeroStroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
                             // The built path object is taken from slot 0 and the list is cleared
                             // at once. Otherwise the next painting or text operator would read
                             // this operator's object again. When extended information is off, the
                             // analyzer receives null.
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeCloseFillNonZeroStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeCloseFillNonZeroStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.CloseFillEvenOddStroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeCloseFillEvenOddStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeCloseFillEvenOddStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.FillNonZeroStroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeFillNonZeroStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeFillNonZeroStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.FillEvenOddStroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeFillEvenOddStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeFillEvenOddStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.FillNonZero:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeFillNonZeroOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeFillNonZeroOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.FillNonZero2:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeFillNonZero2Operator(pathVisualObject);
+                        contentAnalysis.AnalyzeFillNonZero2Operator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.FillOddEven:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeFillOddEvenOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeFillOddEvenOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.Stroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.CloseStroke:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeCloseStrokeOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeCloseStrokeOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.EndPath:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeEndPathOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeEndPathOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetClipNonZero:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeSetClipNonZeroOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeSetClipNonZeroOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetClipEvenOdd:
                     {
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
-                            addressPosition.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeSetClipEvenOddOperator(pathVisualObject);
+                        contentAnalysis.AnalyzeSetClipEvenOddOperator(pathVisualObject);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.ConcatenateMatrix:
                     {
                         // The six matrix values occupy slots 1 through 6. Slot 0 is the count.
-                        activeWindow.AnalyzeConcatenateMatrixOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+                        contentAnalysis.AnalyzeConcatenateMatrixOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetType3GlyphWidth:
                     {
-                        activeWindow.AnalyzeSetType3GlyphWidthOperator(doubleOperands[1], doubleOperands[2]);
+                        contentAnalysis.AnalyzeSetType3GlyphWidthOperator(doubleOperands[1], doubleOperands[2]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetType3GlyphWidthAndBoundingBox:
                     {
-                        activeWindow.AnalyzeSetType3GlyphWidthAndBoundingBoxOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+                        contentAnalysis.AnalyzeSetType3GlyphWidthAndBoundingBoxOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetGrayFill:
                     {
-                        activeWindow.AnalyzeSetGrayFillOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetGrayFillOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetGrayStroke:
                     {
-                        activeWindow.AnalyzeSetGrayStrokeOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetGrayStrokeOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetRgbFill:
                     {
-                        activeWindow.AnalyzeSetRgbFillOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3]);
+                        contentAnalysis.AnalyzeSetRgbFillOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetRgbStroke:
                     {
-                        activeWindow.AnalyzeSetRgbStrokeOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3]);
+                        contentAnalysis.AnalyzeSetRgbStrokeOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetCmykFill:
                     {
-                        activeWindow.AnalyzeSetCmykFillOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+                        contentAnalysis.AnalyzeSetCmykFillOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetCmykStroke:
                     {
-                        activeWindow.AnalyzeSetCmykStrokeOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+                        contentAnalysis.AnalyzeSetCmykStrokeOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetMiterLimit:
                     {
-                        activeWindow.AnalyzeSetMiterLimitOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetMiterLimitOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetFlatnessTolerance:
                     {
-                        activeWindow.AnalyzeSetFlatnessToleranceOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetFlatnessToleranceOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetLineJoin:
                     {
                         // The integer operand arrives as a double and is truncated toward zero.
-                        activeWindow.AnalyzeSetLineJoinOperator((int)doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetLineJoinOperator((int)doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetLineCap:
                     {
-                        activeWindow.AnalyzeSetLineCapOperator((int)doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetLineCapOperator((int)doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetLineWidth:
                     {
-                        activeWindow.AnalyzeSetLineWidthOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetLineWidthOperator(doubleOperands[1]);
                         break;
                     }
 
@@ -362,43 +362,43 @@ namespace MivaFen.NetCore
                             values = pattern.ToDoubleArray();
                         }
 
-                        activeWindow.AnalyzeSetLineDashPatternOperator(values, doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetLineDashPatternOperator(values, doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.MoveTo:
                     {
-                        activeWindow.AnalyzeMoveToOperator(doubleOperands[1], doubleOperands[2]);
+                        contentAnalysis.AnalyzeMoveToOperator(doubleOperands[1], doubleOperands[2]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.LineTo:
                     {
-                        activeWindow.AnalyzeLineToOperator(doubleOperands[1], doubleOperands[2]);
+                        contentAnalysis.AnalyzeLineToOperator(doubleOperands[1], doubleOperands[2]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.CCurveTo:
                     {
-                        activeWindow.AnalyzeCCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+                        contentAnalysis.AnalyzeCCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.YCurveTo:
                     {
-                        activeWindow.AnalyzeYCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+                        contentAnalysis.AnalyzeYCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.VCurveTo:
                     {
-                        activeWindow.AnalyzeVCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+                        contentAnalysis.AnalyzeVCurveToOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.Rectangle:
                     {
-                        activeWindow.AnalyzeRectangleOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+                        contentAnalysis.AnalyzeRectangleOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
                         break;
                     }
 
@@ -406,7 +406,7 @@ namespace MivaFen.NetCore
                     {
                         double[] colorComponents = CopyColorComponents(doubleOperands);
 
-                        activeWindow.AnalyzeSetFillColorOperator(colorComponents);
+                        contentAnalysis.AnalyzeSetFillColorOperator(colorComponents);
                         break;
                     }
 
@@ -414,7 +414,7 @@ namespace MivaFen.NetCore
                     {
                         double[] colorComponents = CopyColorComponents(doubleOperands);
 
-                        activeWindow.AnalyzeSetStrokeColorOperator(colorComponents);
+                        contentAnalysis.AnalyzeSetStrokeColorOperator(colorComponents);
                         break;
                     }
 
@@ -441,11 +441,11 @@ namespace MivaFen.NetCore
                             patternDictionary = (this.context as PdfContentStreamContainer).GetPatternResource(patternName);
                         }
 
-                        activeWindow.AnalyzeSetStrokeColorNOperator(colorComponents, patternName);
+                        contentAnalysis.AnalyzeSetStrokeColorNOperator(colorComponents, patternName);
 
                         if (patternDictionary != null)
                         {
-                            activeWindow.EnableClient(patternDictionary, ancestors);
+                            contentAnalysis.EnableClient(patternDictionary, ancestors);
                         }
 
                         break;
@@ -468,11 +468,11 @@ namespace MivaFen.NetCore
                             patternDictionary = (this.context as PdfContentStreamContainer).GetPatternResource(patternName);
                         }
 
-                        activeWindow.AnalyzeSetFillColorNOperator(colorComponents, patternName);
+                        contentAnalysis.AnalyzeSetFillColorNOperator(colorComponents, patternName);
 
                         if (patternDictionary != null)
                         {
-                            activeWindow.EnableClient(patternDictionary, ancestors);
+                            contentAnalysis.EnableClient(patternDictionary, ancestors);
                         }
 
                         break;
@@ -491,7 +491,7 @@ namespace MivaFen.NetCore
                             setting = (this.context as PdfContentStreamContainer).GetGraphicsStateResource(nameOrdinal) as PdfCosDictionaryContainer;
                         }
 
-                        activeWindow.AnalyzeSetGraphicsStateOperator(nameOrdinal, setting);
+                        contentAnalysis.AnalyzeSetGraphicsStateOperator(nameOrdinal, setting);
                         break;
                     }
 
@@ -506,7 +506,7 @@ namespace MivaFen.NetCore
                             shadingDictionary = (this.context as PdfContentStreamContainer).GetShadingResource(nameOrdinal);
                         }
 
-                        activeWindow.AnalyzeSetShadingOperator(nameOrdinal, shadingDictionary);
+                        contentAnalysis.AnalyzeSetShadingOperator(nameOrdinal, shadingDictionary);
                         break;
                     }
 
@@ -528,7 +528,7 @@ namespace MivaFen.NetCore
                             }
                         }
 
-                        activeWindow.AnalyzeSetFillColorSpaceOperator(nameOrdinal, PdfColorSpace.CreateFromCosColorSpace(colorSpace));
+                        contentAnalysis.AnalyzeSetFillColorSpaceOperator(nameOrdinal, PdfColorSpace.CreateFromCosColorSpace(colorSpace));
                         break;
                     }
 
@@ -547,61 +547,61 @@ namespace MivaFen.NetCore
                             }
                         }
 
-                        activeWindow.AnalyzeSetStrokeColorSpaceOperator(nameOrdinal, PdfColorSpace.CreateFromCosColorSpace(colorSpace));
+                        contentAnalysis.AnalyzeSetStrokeColorSpaceOperator(nameOrdinal, PdfColorSpace.CreateFromCosColorSpace(colorSpace));
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetWordSpacing:
                     {
-                        activeWindow.AnalyzeSetWordSpacingOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetWordSpacingOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetCharacterSpacing:
                     {
-                        activeWindow.AnalyzeSetCharacterSpacingOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetCharacterSpacingOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetTextHorizontalScaling:
                     {
-                        activeWindow.AnalyzeSetTextHorizontalScalingOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetTextHorizontalScalingOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetTextRise:
                     {
-                        activeWindow.AnalyzeSetTextRiseOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetTextRiseOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetTextLeading:
                     {
-                        activeWindow.AnalyzeSetTextLeadingOperator(doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetTextLeadingOperator(doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetTextRendering:
                     {
-                        activeWindow.AnalyzeSetTextRenderingOperator((int)doubleOperands[1]);
+                        contentAnalysis.AnalyzeSetTextRenderingOperator((int)doubleOperands[1]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.MoveTextPosition:
                     {
-                        activeWindow.AnalyzeMoveTextPositionOperator(doubleOperands[1], doubleOperands[2]);
+                        contentAnalysis.AnalyzeMoveTextPositionOperator(doubleOperands[1], doubleOperands[2]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.MoveTextPositionSetLeading:
                     {
-                        activeWindow.AnalyzeMoveTextPositionSetLeadingOperator(doubleOperands[1], doubleOperands[2]);
+                        contentAnalysis.AnalyzeMoveTextPositionSetLeadingOperator(doubleOperands[1], doubleOperands[2]);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.SetTextMatrix:
                     {
-                        activeWindow.AnalyzeSetTextMatrixOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+                        contentAnalysis.AnalyzeSetTextMatrixOperator(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
                         break;
                     }
 
@@ -623,7 +623,7 @@ namespace MivaFen.NetCore
                             size = doubleOperands[1];
                         }
 
-                        activeWindow.AnalyzeSetTextFontAndSizeOperator(name, size, fontDictionary);
+                        contentAnalysis.AnalyzeSetTextFontAndSizeOperator(name, size, fontDictionary);
                         break;
                     }
 
@@ -635,15 +635,15 @@ namespace MivaFen.NetCore
                             value = (objectOperands[0] as PdfCosString);
                         }
 
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
                             // Text-showing operators take their built text object from the same
                             // list and clear it, just as the path operators do.
-                            textVisualObject = (addressPosition.CleanIcon[0] as PdfTextVisualObject);
-                            addressPosition.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeShowTextOperator(value, textVisualObject);
+                        contentAnalysis.AnalyzeShowTextOperator(value, textVisualObject);
                         break;
                     }
 
@@ -655,13 +655,13 @@ namespace MivaFen.NetCore
                             array = (objectOperands[0] as PdfCosArray);
                         }
 
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            textVisualObject = (addressPosition.CleanIcon[0] as PdfTextVisualObject);
-                            addressPosition.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeShowText2Operator(array, textVisualObject);
+                        contentAnalysis.AnalyzeShowText2Operator(array, textVisualObject);
                         break;
                     }
 
@@ -673,13 +673,13 @@ namespace MivaFen.NetCore
                             value = (objectOperands[0] as PdfCosString);
                         }
 
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            textVisualObject = (addressPosition.CleanIcon[0] as PdfTextVisualObject);
-                            addressPosition.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
-                        activeWindow.AnalyzeShowText3Operator(value, textVisualObject);
+                        contentAnalysis.AnalyzeShowText3Operator(value, textVisualObject);
                         break;
                     }
 
@@ -691,15 +691,15 @@ namespace MivaFen.NetCore
                             value = (objectOperands[0] as PdfCosString);
                         }
 
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            textVisualObject = (addressPosition.CleanIcon[0] as PdfTextVisualObject);
-                            addressPosition.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
+                            visualObjectsParser.CleanIcon.Clear();
                         }
 
                         // The two numeric operands are passed along with the string and the text
                         // object.
-                        activeWindow.AnalyzeShowText4Operator(value, doubleOperands[1], doubleOperands[2], textVisualObject);
+                        contentAnalysis.AnalyzeShowText4Operator(value, doubleOperands[1], doubleOperands[2], textVisualObject);
                         break;
                     }
 
@@ -711,7 +711,7 @@ namespace MivaFen.NetCore
                             nameOrdinal = (objectOperands[0] as PdfCosName);
                         }
 
-                        activeWindow.AnalyzeSetRenderingIntentOperator(nameOrdinal);
+                        contentAnalysis.AnalyzeSetRenderingIntentOperator(nameOrdinal);
                         break;
                     }
 
@@ -726,7 +726,7 @@ namespace MivaFen.NetCore
                         // The property list is passed only when a second object operand exists and
                         // is a dictionary. It is null otherwise, including when the list is given
                         // as a resource name.
-                        activeWindow.AnalyzeBeginMarkedContentPropertyListOperator(name, objectOperands.Count > 1 ? objectOperands[1] as PdfCosDictionary : null);
+                        contentAnalysis.AnalyzeBeginMarkedContentPropertyListOperator(name, objectOperands.Count > 1 ? objectOperands[1] as PdfCosDictionary : null);
                         break;
                     }
 
@@ -738,13 +738,13 @@ namespace MivaFen.NetCore
                             name = (objectOperands[0] as PdfCosName);
                         }
 
-                        activeWindow.AnalyzeBeginMarkedContentOperator(name);
+                        contentAnalysis.AnalyzeBeginMarkedContentOperator(name);
                         break;
                     }
 
                 case PdfContentStreamOperatorType.EndMarkedContent:
                     {
-                        activeWindow.AnalyzeEndMarkedContentOperator();
+                        contentAnalysis.AnalyzeEndMarkedContentOperator();
                         break;
                     }
 
@@ -756,7 +756,7 @@ namespace MivaFen.NetCore
                             name = (objectOperands[0] as PdfCosName);
                         }
 
-                        activeWindow.AnalyzeDefineMarkedContentPropertyListOperator(name, objectOperands.Count > 1 ? objectOperands[1] as PdfCosDictionary : null);
+                        contentAnalysis.AnalyzeDefineMarkedContentPropertyListOperator(name, objectOperands.Count > 1 ? objectOperands[1] as PdfCosDictionary : null);
                         break;
                     }
 
@@ -768,7 +768,7 @@ namespace MivaFen.NetCore
                             name = (objectOperands[0] as PdfCosName);
                         }
 
-                        activeWindow.AnalyzeDefineMarkedContentOperator(name);
+                        contentAnalysis.AnalyzeDefineMarkedContentOperator(name);
                         break;
                     }
 
@@ -777,12 +777,12 @@ namespace MivaFen.NetCore
                         // With extended information on, the image object already built by the
                         // second parser is reported and the method returns here. The inline image
                         // decoding below therefore runs only when extended information is off.
-                        if (addressPosition != null)
+                        if (visualObjectsParser != null)
                         {
-                            imageVisualObject = (addressPosition.CleanIcon[0] as PdfImageVisualObject);
-                            addressPosition.CleanIcon.Clear();
+                            imageVisualObject = (visualObjectsParser.CleanIcon[0] as PdfImageVisualObject);
+                            visualObjectsParser.CleanIcon.Clear();
 
-                            activeWindow.AnalyzeBeginImageOperator(imageVisualObject.Image.CosStream, imageVisualObject);
+                            contentAnalysis.AnalyzeBeginImageOperator(imageVisualObject.Image.CosStream, imageVisualObject);
                             return;
                         }
 
@@ -813,7 +813,7 @@ namespace MivaFen.NetCore
                         imageDictionary[PdfNames.Filter] = null;
 
                         // Inline images reach the analyzer with no visual object in this path.
-                        activeWindow.AnalyzeBeginImageOperator(imageDictionary, null);
+                        contentAnalysis.AnalyzeBeginImageOperator(imageDictionary, null);
                         break;
                     }
 
@@ -833,21 +833,21 @@ namespace MivaFen.NetCore
                             // other subtype is treated as a form.
                             if (form.GetKeyValueAsString("/Subtype", null) == "/Image")
                             {
-                                if (addressPosition != null)
+                                if (visualObjectsParser != null)
                                 {
-                                    imageVisualObject = (addressPosition.CleanIcon[0] as PdfImageVisualObject);
-                                    addressPosition.CleanIcon.Clear();
+                                    imageVisualObject = (visualObjectsParser.CleanIcon[0] as PdfImageVisualObject);
+                                    visualObjectsParser.CleanIcon.Clear();
                                 }
 
-                                activeWindow.AnalyzeDisplayImageXObjectOperator(name, form, imageVisualObject);
+                                contentAnalysis.AnalyzeDisplayImageXObjectOperator(name, form, imageVisualObject);
                             }
                             else
                             {
                                 // A form is reported first and then handed to UnregisterClient along with
                                 // the ancestor set. The ancestor set lets nested forms be tracked
                                 // against the dictionaries already being processed.
-                                activeWindow.AnalyzeDisplayFormXObjectOperator(name, form);
-                                activeWindow.UnregisterClient(form, ancestors);
+                                contentAnalysis.AnalyzeDisplayFormXObjectOperator(name, form);
+                                contentAnalysis.UnregisterClient(form, ancestors);
                             }
                         }
                         else
@@ -855,7 +855,7 @@ namespace MivaFen.NetCore
                             // When the name is missing or does not resolve to a stream, the
                             // operator is still reported as an image display, with a null stream
                             // and no visual object.
-                            activeWindow.AnalyzeDisplayImageXObjectOperator(name, form, imageVisualObject);
+                            contentAnalysis.AnalyzeDisplayImageXObjectOperator(name, form, imageVisualObject);
                         }
 
                         break;
