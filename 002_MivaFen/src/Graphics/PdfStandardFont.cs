@@ -444,7 +444,7 @@ namespace MivaFen.Graphics
 			{
 				innerFont = new ToolbarManager(fontFace, Size);
 				fontDictionary = innerFont.IncreaseIcon as PdfCosDictionaryContainer;
-				encoding = new ProcessDictionary();
+				encoding = new PdfUnicodeEncoding();
 			}
 			CopyOutline();
 			return fontDictionary;

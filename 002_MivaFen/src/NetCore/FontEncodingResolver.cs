@@ -102,7 +102,7 @@ namespace MivaFen.NetCore
 					glyphs.Add(glyph);
 				}
 			}
-			else if (encoding is NullEncoding || encoding is ProcessDictionary)
+			else if (encoding is NullEncoding || encoding is PdfUnicodeEncoding)
 			{
 				// Two-byte codes only; an odd trailing byte is dropped, so 5 bytes give 2 glyphs.
 				for (int i = 0; i < inBytes.Length / 2; i++)
@@ -278,7 +278,7 @@ namespace MivaFen.NetCore
 				case "/Identity-H":
 				case "/Identity-V":
 					{
-						encoding = ProcessDictionary.BatchBuildMemory;
+						encoding = PdfUnicodeEncoding.Instance;
 						break;
 					}
 				case "/90ms-RKSJ-H":

@@ -586,9 +586,9 @@ namespace MivaFen.NetCore
 
                     case 3: // support Sino-Type Song Light
                         {
-                            // A font that already carries a ProcessDictionary is kept as is, and
+                            // A font that already carries a PdfUnicodeEncoding is kept as is, and
                             // no substitute is created for it.
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is ProcessDictionary)
+                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;
@@ -610,7 +610,7 @@ namespace MivaFen.NetCore
 
                     case 4: // support Koz-Min-Pro-VI Regular
                         {
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is ProcessDictionary)
+                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;
@@ -630,7 +630,7 @@ namespace MivaFen.NetCore
 
                     case 2:
                         {
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is ProcessDictionary)
+                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;

@@ -85,7 +85,7 @@ namespace MivaFen.Core.Encodings
                 case "/UniCNS-UTF16-H":
                 case "/UniGB-UCS2-H":
                 case "/UniGB-UTF16-H":
-                    retEncoding = new ProcessDictionary();
+                    retEncoding = new PdfUnicodeEncoding();
                     break;
             }
 

@@ -2,14 +2,14 @@ using System.Xml.Serialization;
 
 namespace MivaFen.NetCore
 {
-    internal class ProcessDictionary : NullEncoding
+    internal class PdfUnicodeEncoding : NullEncoding
     {
         
-        public ProcessDictionary()
+        public PdfUnicodeEncoding()
         {
         }
         
-        private static ProcessDictionary instance = new ProcessDictionary();
+        private static PdfUnicodeEncoding instance = new PdfUnicodeEncoding();
         
         internal override int IndexOf(char ch)
         {
@@ -63,7 +63,7 @@ namespace MivaFen.NetCore
             return null;
         }
         
-        internal static ProcessDictionary BatchBuildMemory
+        internal static PdfUnicodeEncoding Instance
         {
             get
             {
