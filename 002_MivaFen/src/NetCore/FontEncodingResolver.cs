@@ -65,15 +65,15 @@ namespace MivaFen.NetCore
 				MenuItemContext enc = encoding as MenuItemContext;
 				glyphs.AddRange(enc.DisposeView(inBytes));
 			}
-			else if (encoding is PluginEventArgs)
+			else if (encoding is PdfCustomEncoding)
 			{
-				PluginEventArgs enc = encoding as PluginEventArgs;
+				PdfCustomEncoding enc = encoding as PdfCustomEncoding;
 				for (int i = 0; i < inBytes.Length; i++)
 				{
 					PdfTextGlyph glyph = new PdfTextGlyph();
 
 					//--> Text.
-					if (enc.DisposeGroup(inBytes[i]))
+					if (enc.CanConvertToCharByte(inBytes[i]))
 					{
 						glyph.AttachToolbar = inBytes[i];
 					}
@@ -82,7 +82,7 @@ namespace MivaFen.NetCore
 					{
 						//--> Text pair code.
 						int num = inBytes[i] * 256 + inBytes[i + 1];
-						if (enc.OrderDockingPane(num))
+						if (enc.CanConvertToCharUshort(num))
 						{
 							// Consumes the second byte so the loop does not read it again as the
 							// start of a new code.
@@ -196,7 +196,7 @@ namespace MivaFen.NetCore
 			// precedence over the base table.
 			if (!isWin && toUnicode != null)
 			{
-				encoding = new PluginEventArgs(encoding as SingleByteEncoding);
+				encoding = new PdfCustomEncoding(encoding as SingleByteEncoding);
 				//--> Create the ToUnicode cmap.
 				ParseToUnicode(toUnicode);
 			}
@@ -683,7 +683,7 @@ namespace MivaFen.NetCore
 					{
 						string unicodeStr = new string(unicodeChars.ToArray());
 						encoding.AddCharacter(i, unicodeStr);
-						(encoding as PluginEventArgs).ExtractSymbol(i, byteCounts[0]);
+						(encoding as PdfCustomEncoding).SetCodeKind(i, byteCounts[0]);
 						unicodeLast++;
 						unicodeChars[unicodeChars.Count - 1] = (char)(unicodeLast);
 					}
@@ -697,7 +697,7 @@ namespace MivaFen.NetCore
 				{
 					string unicodeStr = new string(result[i - codes[0]].ToArray());
 					encoding.AddCharacter(i, unicodeStr);
-					(encoding as PluginEventArgs).ExtractSymbol(i, byteCounts[0]);
+					(encoding as PdfCustomEncoding).SetCodeKind(i, byteCounts[0]);
 				}
 			}
 		}
@@ -763,7 +763,7 @@ namespace MivaFen.NetCore
 			{
 				string unicodeStr = new string(result[0].ToArray());
 				encoding.AddCharacter(codes[0], unicodeStr);
-				(encoding as PluginEventArgs).ExtractSymbol(codes[0], byteCounts[0]);
+				(encoding as PdfCustomEncoding).SetCodeKind(codes[0], byteCounts[0]);
 			}
 		}
 	}

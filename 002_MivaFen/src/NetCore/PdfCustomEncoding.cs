@@ -2,12 +2,12 @@ using System.Collections.Generic;
 
 namespace MivaFen.NetCore
 {
-    internal class PluginEventArgs : NullEncoding
+    internal class PdfCustomEncoding : NullEncoding
     {
         private Dictionary<int, int> codeKinds;
         private Dictionary<int, string> codeTexts;
         
-        internal PluginEventArgs()
+        internal PdfCustomEncoding()
         {
             codeTexts = new Dictionary<int, string>();
             codeKinds = new Dictionary<int, int>();
@@ -17,7 +17,7 @@ namespace MivaFen.NetCore
         /// Every code 0 to 255 is seeded from the base encoding and marked kind 1; later overrides
         /// replace single entries.
         /// </summary>
-        internal PluginEventArgs(SingleByteEncoding baseEncoding) : this()
+        internal PdfCustomEncoding(SingleByteEncoding baseEncoding) : this()
         {
             if (baseEncoding != null)
             {
@@ -31,7 +31,7 @@ namespace MivaFen.NetCore
             }
         }
         
-        internal bool ConnectQueue
+        internal bool IsEmpty
         {
             get
             {
@@ -45,7 +45,7 @@ namespace MivaFen.NetCore
         /// Kind 1 codes always count as present; codes of another kind count only once text has
         /// been set for them, and codes with no kind never count.
         /// </summary>
-        internal bool DisposeGroup(int code)
+        internal bool CanConvertToCharByte(int code)
         {
             bool result = false;
             if (codeKinds.ContainsKey(code))
@@ -63,7 +63,7 @@ namespace MivaFen.NetCore
             return result;
         }
         
-        internal bool OrderDockingPane(int code)
+        internal bool CanConvertToCharUshort(int code)
         {
             bool result = false;
             if (codeKinds.ContainsKey(code))
@@ -80,7 +80,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Kind is kept apart from text, so a code can carry a kind before or without any text.
         /// </summary>
-        internal void ExtractSymbol(int code, int kind)
+        internal void SetCodeKind(int code, int kind)
         {
             codeKinds[code] = kind;
         }
