@@ -60,10 +60,10 @@ namespace MivaFen.NetCore
 					glyphs.Add(glyph);
 				}
 			}
-			else if (encoding is MenuItemContext)
+			else if (encoding is PdfMultiByteEncoding)
 			{
-				MenuItemContext enc = encoding as MenuItemContext;
-				glyphs.AddRange(enc.DisposeView(inBytes));
+				PdfMultiByteEncoding enc = encoding as PdfMultiByteEncoding;
+				glyphs.AddRange(enc.GetChars(inBytes));
 			}
 			else if (encoding is PdfCustomEncoding)
 			{

@@ -5,13 +5,13 @@ using System.Security.Cryptography.X509Certificates;
 namespace MivaFen.NetCore
 {
     // decodes single and double byte character codes into text glyphs
-    internal partial class FunctionList : MenuItemContext
+    internal partial class FunctionList : PdfMultiByteEncoding
     {
         int[] lockToken;
         static Dictionary<int, int> timerSet;
 
         // parses array of bytes and returns list of TextGlyph.
-        internal override List<PdfTextGlyph> DisposeView(byte[] bytes)
+        internal override List<PdfTextGlyph> GetChars(byte[] bytes)
         {
             List<PdfTextGlyph> returnList = new List<PdfTextGlyph>();
 

@@ -31,7 +31,7 @@ namespace MivaFen.Core.Encodings
         /// <returns>PDF encoding instance.</returns>
         public static PdfEncoding CreateEncoding(Stream stream)
         {
-            MenuItemContext iEnc = new MenuItemContext();
+            PdfMultiByteEncoding iEnc = new PdfMultiByteEncoding();
 
             byte[] buffer = new byte[32];
             int len = 0;

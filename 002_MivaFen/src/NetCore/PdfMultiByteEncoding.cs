@@ -3,11 +3,11 @@ using MivaFen.Content;
 
 namespace MivaFen.NetCore
 {
-    internal class MenuItemContext : NullEncoding
+    internal class PdfMultiByteEncoding : NullEncoding
     {
         private Dictionary<int, string> codeTexts;
         
-        internal MenuItemContext()
+        internal PdfMultiByteEncoding()
         {
             codeTexts = new Dictionary<int, string>();
         }
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
         /// Bytes below 128 are one-byte codes; any byte from 128 up starts a two-byte big-endian
         /// code, e.g. 0x81 0x40 gives 0x8140.
         /// </summary>
-        internal virtual List<PdfTextGlyph> DisposeView(byte[] data)
+        internal virtual List<PdfTextGlyph> GetChars(byte[] data)
         {
             List<PdfTextGlyph> textGlyphs = new List<PdfTextGlyph>();
             
