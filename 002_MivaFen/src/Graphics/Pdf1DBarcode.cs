@@ -281,7 +281,7 @@ namespace MivaFen.Graphics
 
 			if (backgroundColor != null)
 			{
-				nextSession.SelectStore(left, activeLog, width, height, backgroundColor);
+				nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
 			}
 
 			// Text space is taken from the bar height: with Height 63.6, zones 6 units at 0.864
@@ -313,7 +313,7 @@ namespace MivaFen.Graphics
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
 				PdfStringVerticalAlign verticalAlign = (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom);
-				nextSession.AttachToolbar(barcodeText, this.font, left, JoinEmulator + BatchBuildAddin * xDimension,
+				nextSession.DrawText(barcodeText, this.font, left, JoinEmulator + BatchBuildAddin * xDimension,
 					actualContentWidth, height, textWidth, verticalAlign, textColor, backgroundColor);
 			}
 		}
@@ -338,7 +338,7 @@ namespace MivaFen.Graphics
 						// skipped, while the advance stays at full width.
 						if ((pattern.Bars[i] * barWidth - barWidthReduction) > 0)
 						{
-							nextSession.SelectStore(symbolLeft + barWidthReduction / 2, top, pattern.Bars[i] * barWidth - barWidthReduction, height, barColor);
+							nextSession.DrawBar(symbolLeft + barWidthReduction / 2, top, pattern.Bars[i] * barWidth - barWidthReduction, height, barColor);
 						}
 					}
 

@@ -10,7 +10,7 @@ namespace MivaFen.Graphics
 			backgroundColor = new PdfRgbColor((byte)255, (byte)255, (byte)255);
 			barColor = new PdfRgbColor((byte)0, (byte)0, (byte)0);
 			textColor = new PdfRgbColor((byte)0, (byte)0, (byte)0);
-			nextSession = new TemplateList();
+			nextSession = new BarcodeRenderer();
 			xDimension = 0.864;
 			yDimension = 50;
 
@@ -21,17 +21,17 @@ namespace MivaFen.Graphics
 			quietZones.Left = quietZones.Right = quietZones.Top = quietZones.Bottom = 3;
 		}
 
-		internal TemplateList nextSession;
+		internal BarcodeRenderer nextSession;
 
 		internal PdfGraphics AllocateCommand
 		{
 			get
 			{
-				return nextSession.OpenDomain;
+				return nextSession.PdfGraphics;
 			}
 			set
 			{
-				nextSession.OpenDomain = value;
+				nextSession.PdfGraphics = value;
 			}
 		}
 
@@ -259,7 +259,7 @@ namespace MivaFen.Graphics
 			{
 				if (isBar)
 				{
-					nextSession.SelectStore(left, top, bars[i] * barWidth, barHeight, barColor);
+					nextSession.DrawBar(left, top, bars[i] * barWidth, barHeight, barColor);
 				}
 
 				left += bars[i] * barWidth;

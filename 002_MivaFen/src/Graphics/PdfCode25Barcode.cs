@@ -125,11 +125,11 @@ namespace MivaFen.Graphics {
 							// The bar is drawn narrower by barWidthReduction and shifted by half
 							// that amount, keeping it centred. The advance below still uses the
 							// full width, so symbol spacing does not change.
-							nextSession.SelectStore((x + (barWidthReduction / 2)), y, (narrowBarWidth * wideToNarrowRatio) - barWidthReduction, height, barColor);
+							nextSession.DrawBar((x + (barWidthReduction / 2)), y, (narrowBarWidth * wideToNarrowRatio) - barWidthReduction, height, barColor);
 							x += narrowBarWidth * wideToNarrowRatio;
 						}
 						else { // Used Narrow Bar
-							nextSession.SelectStore((x + (barWidthReduction / 2)), y, narrowBarWidth - barWidthReduction, height, barColor);
+							nextSession.DrawBar((x + (barWidthReduction / 2)), y, narrowBarWidth - barWidthReduction, height, barColor);
 							x += narrowBarWidth;
 						}
 					}

@@ -121,7 +121,7 @@ namespace MivaFen.Graphics
 				double width = widths[i] > 1 ? narrowBarWidth * wideToNarrowRatio : narrowBarWidth;
 				if (i % 2 == 0 && width > barWidthReduction)
 				{
-					nextSession.SelectStore(left + x + barWidthReduction / 2, y, width - barWidthReduction, height, barColor);
+					nextSession.DrawBar(left + x + barWidthReduction / 2, y, width - barWidthReduction, height, barColor);
 				}
 				x += width;
 			}

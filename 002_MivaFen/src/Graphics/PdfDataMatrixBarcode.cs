@@ -434,7 +434,7 @@ namespace MivaFen.Graphics
 			// before the origin moves past them.
 			if (this.backgroundColor != null)
 			{
-				this.nextSession.SelectStore(xStart, yStart, this.Width, this.Height, this.backgroundColor);
+				this.nextSession.DrawBar(xStart, yStart, this.Width, this.Height, this.backgroundColor);
 			}
 
 			xStart += this.ShowActivator * this.xDimension;
@@ -451,8 +451,8 @@ namespace MivaFen.Graphics
 			{
 				for (int j = 0; j < barcodeInfo.HorizontalRegions; j++)
 				{
-					this.nextSession.SelectStore(xStart + j * hDistance, yStart + i * vDistance, cellWidth, vDistance, this.barColor); // vertical line
-					this.nextSession.SelectStore(xStart + j * hDistance, yStart + i * vDistance + vDistance - cellHeight, hDistance, cellHeight, this.barColor); // horizontal line.
+					this.nextSession.DrawBar(xStart + j * hDistance, yStart + i * vDistance, cellWidth, vDistance, this.barColor); // vertical line
+					this.nextSession.DrawBar(xStart + j * hDistance, yStart + i * vDistance + vDistance - cellHeight, hDistance, cellHeight, this.barColor); // horizontal line.
 
 					for (int k = 0; k < barcodeInfo.RegionColumns; k++)
 					{
@@ -460,7 +460,7 @@ namespace MivaFen.Graphics
 						// light next to the solid line.
 						if (k % 2 == 1)
 						{
-							this.nextSession.SelectStore(xStart + j * hDistance + cellWidth + k * cellWidth, yStart + i * vDistance, cellWidth, cellHeight, this.barColor); // upper blocks
+							this.nextSession.DrawBar(xStart + j * hDistance + cellWidth + k * cellWidth, yStart + i * vDistance, cellWidth, cellHeight, this.barColor); // upper blocks
 						}
 					}
 
@@ -468,7 +468,7 @@ namespace MivaFen.Graphics
 					{
 						if (k % 2 == 1)
 						{
-							this.nextSession.SelectStore(xStart + j * hDistance + hDistance - cellWidth, yStart + i * vDistance + k * cellHeight, cellWidth, cellHeight, this.barColor); // vertical right rows
+							this.nextSession.DrawBar(xStart + j * hDistance + hDistance - cellWidth, yStart + i * vDistance + k * cellHeight, cellWidth, cellHeight, this.barColor); // vertical right rows
 						}
 					}
 				}
@@ -494,7 +494,7 @@ namespace MivaFen.Graphics
 
 						if (bit == 1)
 						{
-							this.nextSession.SelectStore(x, y, cellWidth, cellHeight, this.barColor);
+							this.nextSession.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
 						}
 						else
 						{
@@ -505,7 +505,7 @@ namespace MivaFen.Graphics
 							int bitConsider = bit % 10;
 							if (((completeData[byteToConsider] >> (8 - bitConsider)) & 1) == 1)
 							{
-								this.nextSession.SelectStore(x, y, cellWidth, cellHeight, this.barColor);
+								this.nextSession.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
 							}
 						}
 					}

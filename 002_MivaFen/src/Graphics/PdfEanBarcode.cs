@@ -650,7 +650,7 @@ namespace MivaFen.Graphics
 
             if (backgroundColor != null)
             {
-                nextSession.SelectStore(left, activeLog, width, height, backgroundColor);
+                nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
             }
 
             // From here on, height excludes the quiet zones.
@@ -704,7 +704,7 @@ namespace MivaFen.Graphics
                 double firstDigitY = m_FirstDigitOnSameBaseline ? y : y + textHeight / 2.0;
                 double firstDigitHeight = m_FirstDigitOnSameBaseline ? height : height - textHeight;
 
-                nextSession.AttachToolbar(GetFirstDigit(), font, left + ShowActivator * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
+                nextSession.DrawText(GetFirstDigit(), font, left + ShowActivator * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
                     firstDigitWidth, PdfStringHorizontalAlign.Left, verticalAlign, textColor, null);
             }
 
@@ -718,7 +718,7 @@ namespace MivaFen.Graphics
 
                 string leftGroup = text.Substring(startIndex, groupDisplayCount);
                 textWidth = font.UnregisterNode(leftGroup);
-                nextSession.AttachToolbar(leftGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
+                nextSession.DrawText(leftGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
                     textWidth, verticalAlign, textColor, null);
 
                 string rightGroup = text.Substring(groupDisplayCount + startIndex);
@@ -731,7 +731,7 @@ namespace MivaFen.Graphics
                 // The right group is placed after the start guard, the left group and a middle
                 // guard. The middle guard is five modules, written here as the 3-module guardWidth
                 // plus another guardWidth minus two.
-                nextSession.AttachToolbar(rightGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
+                nextSession.DrawText(rightGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
                     groupWidth, height, textWidth, verticalAlign, textColor, null);
             }
             else
@@ -749,7 +749,7 @@ namespace MivaFen.Graphics
                     dataText = dataText.Substring(0, dataText.Length - 1);
                 }
 
-                nextSession.AttachToolbar(dataText, font, left + ShowActivator * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
+                nextSession.DrawText(dataText, font, left + ShowActivator * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
                     textWidth, verticalAlign, textColor, null);
             }
 
@@ -760,7 +760,7 @@ namespace MivaFen.Graphics
                 double checkDigitX = base.GetActualWidth() - (ShowActivator + SortPackage) * moduleWidth;
                 string checkDigit = text.Substring(text.Length - 1);
 
-                nextSession.AttachToolbar(checkDigit, font, left + ShowActivator * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
+                nextSession.DrawText(checkDigit, font, left + ShowActivator * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
                     checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, verticalAlign, textColor, null);
             }
 
@@ -798,7 +798,7 @@ namespace MivaFen.Graphics
                     // still advanced.
                     if (i % 2 == 0 && aspectProvider.Bars[i] * moduleWidth - barWidthReduction > 0)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y, aspectProvider.Bars[i] * moduleWidth - barWidthReduction - scaledWidth, height, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, aspectProvider.Bars[i] * moduleWidth - barWidthReduction - scaledWidth, height, barColor);
                     }
                     // A zero entry, the leading space of a left-set digit, neither advances x nor
                     // flips the sign.
@@ -862,7 +862,7 @@ namespace MivaFen.Graphics
 
                     double suppSW = font.UnregisterNode(supplement);
 
-                    nextSession.AttachToolbar(supplement, font, left + Width - supplementWidth, offsetY2, supplementWidth, barHeight, suppSW, sav, textColor, null);
+                    nextSession.DrawText(supplement, font, left + Width - supplementWidth, offsetY2, supplementWidth, barHeight, suppSW, sav, textColor, null);
                 }
             }
         }

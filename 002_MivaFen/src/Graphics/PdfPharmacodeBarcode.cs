@@ -98,13 +98,13 @@ namespace MivaFen.Graphics
 			{
 				// barWidthReduction is split evenly, so the bar narrows on both sides and stays
 				// centred on its slot.
-				nextSession.SelectStore(x + barWidthReduction / 2, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
+				nextSession.DrawBar(x + barWidthReduction / 2, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
 				x += barWidth * wideToNarrowRatio;
 
 			}
 			else
 			{
-				nextSession.SelectStore(x + barWidthReduction / 2, y, barWidth - barWidthReduction, height, barColor);
+				nextSession.DrawBar(x + barWidthReduction / 2, y, barWidth - barWidthReduction, height, barColor);
 				x += barWidth;
 			}
 			// The left offset and the starting x are taken away, so only the advance of this

@@ -69,7 +69,7 @@ namespace MivaFen.Graphics
 
             if (backgroundColor != null)
             {
-                nextSession.SelectStore(left, activeLog, width, height, backgroundColor);
+                nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
             }
 
             double x = ShowActivator * xDimension;
@@ -85,7 +85,7 @@ namespace MivaFen.Graphics
                     (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
                         ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
-                nextSession.AttachToolbar(text, font, left, activeLog + BatchBuildAddin * xDimension, Width, height - (BatchBuildAddin + CleanIcon) * xDimension,
+                nextSession.DrawText(text, font, left, activeLog + BatchBuildAddin * xDimension, Width, height - (BatchBuildAddin + CleanIcon) * xDimension,
                     textWidth, verticalAlign, textColor, backgroundColor);
             }
         }
@@ -108,23 +108,23 @@ namespace MivaFen.Graphics
                     // quarter, 6 bottom 62.5%. Any other value leaves a gap.
                     if (provider.Bars[i] == 1)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
                     }
                     if (provider.Bars[i] == 2)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
                     }
                     if (provider.Bars[i] == 3)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
                     if (provider.Bars[i] == 0)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
                     }
                     if (provider.Bars[i] == 6)
                     {
-                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
                     x += moduleWidth;
                     // Each bar takes one module with a one-module space after it, except the last.

@@ -142,12 +142,12 @@ namespace MivaFen.Graphics
             if (backgroundColor != null)
             {
                 // The background covers the full area, quiet zones included.
-                nextSession.SelectStore(left, activeLog, qrCode.CloseNode()*xDimension, qrCode.AttachToolbar()*xDimension, backgroundColor);
+                nextSession.DrawBar(left, activeLog, qrCode.CloseNode()*xDimension, qrCode.AttachToolbar()*xDimension, backgroundColor);
             }
 
             if (barColor != null)
             {
-                var drawingRing = new PdfContentStream(nextSession.OpenDomain);
+                var drawingRing = new PdfContentStream(nextSession.PdfGraphics);
                 // The color space must come first, because setting the PDF fill color space resets
                 // the fill color.
                 drawingRing.SetFillColorSpace(barColor.ColorSpace);

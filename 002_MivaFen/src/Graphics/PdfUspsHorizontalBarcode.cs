@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
 
 			if (backgroundColor != null)
 			{
-				nextSession.SelectStore(left, activeLog, verticalOffset, horizontalOffset, backgroundColor);
+				nextSession.DrawBar(left, activeLog, verticalOffset, horizontalOffset, backgroundColor);
 			}
 
 			horizontalOffset -= (BatchBuildAddin + CleanIcon) * xDimension;
@@ -111,7 +111,7 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < symbols.Length; i++)
 			{
-				nextSession.SelectStore(x, px, yDimension, xDimension, barColor);
+				nextSession.DrawBar(x, px, yDimension, xDimension, barColor);
 
 				// Each bar takes one module and leaves one empty module below it.
 				px += 2 * xDimension;
@@ -125,7 +125,7 @@ namespace MivaFen.Graphics
 					tvalign = PdfStringVerticalAlign.Top;
 				}
 
-				nextSession.AttachToolbar(barcodeText, font, left, activeLog + BatchBuildAddin * xDimension, actualWidth, horizontalOffset, textSize, tvalign, textColor, backgroundColor);
+				nextSession.DrawText(barcodeText, font, left, activeLog + BatchBuildAddin * xDimension, actualWidth, horizontalOffset, textSize, tvalign, textColor, backgroundColor);
 			}
 		}
 

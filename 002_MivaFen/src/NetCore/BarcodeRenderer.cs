@@ -2,15 +2,15 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-    internal class TemplateList
+    internal class BarcodeRenderer
     {
         private PdfGraphics graphics;
 
-        internal TemplateList()
+        internal BarcodeRenderer()
         {
         }
 
-        internal PdfGraphics OpenDomain
+        internal PdfGraphics PdfGraphics
         {
             get
             {
@@ -22,14 +22,14 @@ namespace MivaFen.NetCore
             }
         }
                 
-        internal void ListSelection(double x1, double y1, double x2, double y2, PdfColor color)
+        internal void DrawLine(double x1, double y1, double x2, double y2, PdfColor color)
         {
             PdfPen linePen = new PdfPen(color, 0.3f);
             
             this.graphics.DrawLine(linePen, x1, y1, x2, y2);
         }
 
-        internal void SelectStore(double x, double y, double width, double height, PdfColor color)
+        internal void DrawBar(double x, double y, double width, double height, PdfColor color)
         {
             if (width == 0)
             {
@@ -41,12 +41,12 @@ namespace MivaFen.NetCore
             this.graphics.DrawRectangle(null, fillBrush, x, y, width, height, 0);
         }
                                
-        internal void AttachToolbar(string text, PdfFont font, double x, double y, double width, double height, double textWidth, PdfStringVerticalAlign verticalAlign, PdfColor textColor, PdfColor backColor)
+        internal void DrawText(string text, PdfFont font, double x, double y, double width, double height, double textWidth, PdfStringVerticalAlign verticalAlign, PdfColor textColor, PdfColor backColor)
         {
-            this.AttachToolbar(text, font, x, y, width, height, textWidth, PdfStringHorizontalAlign.Center, verticalAlign, textColor, backColor);
+            this.DrawText(text, font, x, y, width, height, textWidth, PdfStringHorizontalAlign.Center, verticalAlign, textColor, backColor);
         }
 
-        internal void AttachToolbar(string text, PdfFont font, double x, double y, double width, double height, double textWidth, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, PdfColor textColor, PdfColor backColor)
+        internal void DrawText(string text, PdfFont font, double x, double y, double width, double height, double textWidth, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, PdfColor textColor, PdfColor backColor)
         {
             PdfBrush fontBrush = new PdfBrush(textColor);
             
