@@ -1109,7 +1109,7 @@ namespace MivaFen.FlowDocument
                             }
                         }
 
-                        var destinationPageNumberBlock = new SymbolTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
+                        var destinationPageNumberBlock = new CharacterTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
                         destinationPageNumberBlock.TextColor = tocSettings.ContentsTextColor;
                         destinationPageNumberBlock.ExtractedChar = tocSettings.ContentsEntryFiller;
 
@@ -1248,7 +1248,7 @@ namespace MivaFen.FlowDocument
                             }
                         }
 
-                        var destinationPageNumberBlock = new SymbolTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
+                        var destinationPageNumberBlock = new CharacterTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
                         destinationPageNumberBlock.TextColor = tocSettings.ContentsTextColor;
                         destinationPageNumberBlock.ExtractedChar = tocSettings.ContentsEntryFiller;
                         destinationPageNumberBlock.Action = goToAction;

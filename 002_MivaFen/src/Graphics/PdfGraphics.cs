@@ -1617,19 +1617,19 @@ namespace MivaFen.Graphics
 					textBlockWidth -= textBlockMaxHeightAdd;
 
 
-					SymbolTextBlock activatorWidthStream = textBlock as SymbolTextBlock;
+					CharacterTextBlock characterBlock = textBlock as CharacterTextBlock;
 
 					// This block is pushed to the right edge of contentWidth. Before it, the gap
-					// is optionally filled with repeated ExtractSymbol characters. For example:
+					// is optionally filled with repeated ExtractedChar characters. For example:
 					// gap 50, fill character width 6, count 8. The cursor first moves by 2, so the
 					// fill ends flush against the block.
-					if (activatorWidthStream != null)
+					if (characterBlock != null)
 					{
 						double advanceLen = contentWidth - offsetSumX - textBlockWidth;
 
-						if (activatorWidthStream.ExtractedChar != 0)
+						if (characterBlock.ExtractedChar != 0)
 						{
-							char fillChar = activatorWidthStream.ExtractedChar;
+							char fillChar = characterBlock.ExtractedChar;
 
 							double fillCharLen = textBlock.Font.UnregisterNode(fillChar.ToString());
 
@@ -1641,9 +1641,9 @@ namespace MivaFen.Graphics
 							{
 								ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, advanceLen - fillCharCount * fillCharLen, 0);
 
-								string fillString = "".PadLeft(fillCharCount, activatorWidthStream.ExtractedChar);
+								string fillString = "".PadLeft(fillCharCount, characterBlock.ExtractedChar);
 
-								byte[] fillStringBytes = activatorWidthStream.Font.EnableForm(fillString, false);
+								byte[] fillStringBytes = characterBlock.Font.EnableForm(fillString, false);
 
 								// The fill characters are layout only, so they are tagged as
 								// artifacts and kept out of the structure tree.
@@ -2052,9 +2052,9 @@ namespace MivaFen.Graphics
 
 					if (textBlock.Action != null)
 					{
-						// For a block pushed to the right edge (SymbolTextBlock), the link covers
+						// For a block pushed to the right edge (CharacterTextBlock), the link covers
 						// from the current x to contentWidth, including the fill characters.
-						if (textBlock is SymbolTextBlock)
+						if (textBlock is CharacterTextBlock)
 						{
 							tmpWidth = contentWidth - offsetSumX;
 						}

@@ -434,7 +434,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// <summary>
         /// Two blocks can be merged only when font, colour, background and action are the same
         /// instances, compared by reference. Neither block may have superscripts, and this block
-        /// may also have no subscripts. A block of type SymbolTextBlock is never merged.
+        /// may also have no subscripts. A block of type CharacterTextBlock is never merged.
         /// </summary>
         internal override bool ExitTreeNode(PdfFormattedBlock formattedBlock)
         {
@@ -452,7 +452,7 @@ namespace MivaFen.Graphics.FormattedContent
                 }
             }
 
-            if (formattedBlock is SymbolTextBlock)
+            if (formattedBlock is CharacterTextBlock)
             {
                 result = false;
             }

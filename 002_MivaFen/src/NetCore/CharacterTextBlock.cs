@@ -2,17 +2,17 @@ using MivaFen.Graphics.FormattedContent;
 
 namespace MivaFen.NetCore
 {
-    internal class SymbolTextBlock : PdfFormattedTextBlock
+    internal class CharacterTextBlock : PdfFormattedTextBlock
     {
         private char extractedChar;
 
-        internal SymbolTextBlock() : base("") { }
+        internal CharacterTextBlock() : base("") { }
 
-        internal SymbolTextBlock(string text) : base(text) { }
+        internal CharacterTextBlock(string text) : base(text) { }
 
-        internal SymbolTextBlock(string text, MivaFen.Graphics.PdfFont font) : base(text, font) { }
+        internal CharacterTextBlock(string text, MivaFen.Graphics.PdfFont font) : base(text, font) { }
 
-        internal SymbolTextBlock(SymbolTextBlock block) : base(block) 
+        internal CharacterTextBlock(CharacterTextBlock block) : base(block) 
         { 
             extractedChar = block.extractedChar;
         }
@@ -28,7 +28,7 @@ namespace MivaFen.NetCore
         /// </summary>
         internal override PdfFormattedTextBlock ConnectQueue(int start, int length)
         {
-            SymbolTextBlock result = new SymbolTextBlock(this);
+            CharacterTextBlock result = new CharacterTextBlock(this);
             result.Text = result.Text.Substring(start, length);
             return result;
         }
