@@ -104,16 +104,16 @@ namespace MivaFen.Imaging.Png
 				output.Write(data, 0, data.Length);
 			}
 
-			StreamEditor crc_checker = new StreamEditor();
+			Crc32 crc_checker = new Crc32();
 
-			crc_checker.InsertRegistry(tag, 0, tag.Length);
+			crc_checker.Update(tag, 0, tag.Length);
 
 			if (data != null)
 			{
-				crc_checker.InsertRegistry(data, 0, data.Length);
+				crc_checker.Update(data, 0, data.Length);
 			}
 
-			int crc = crc_checker.ShowFile;
+			int crc = crc_checker.Crc32Result;
 
 			output.WriteByte((byte)(crc >> 24 & 0xFF));
 			output.WriteByte((byte)(crc >> 16 & 0xFF));
@@ -148,18 +148,18 @@ namespace MivaFen.Imaging.Png
 			output.Write(tag, 0, tag.Length);
 			input.WriteTo(output);
 
-			StreamEditor crc_checker = new StreamEditor();
-			crc_checker.InsertRegistry(tag, 0, tag.Length);
+			Crc32 crc_checker = new Crc32();
+			crc_checker.Update(tag, 0, tag.Length);
 
 			input.Position = 0;
 
 			int n;
 			for (n = input.Read(memory_size, 0, memory_size.Length); n > 0; n = input.Read(memory_size, 0, memory_size.Length))
 			{
-				crc_checker.InsertRegistry(memory_size, 0, n);
+				crc_checker.Update(memory_size, 0, n);
 			}
 
-			int crc = crc_checker.ShowFile;
+			int crc = crc_checker.Crc32Result;
 			output.WriteByte((byte)(crc >> 24 & 0xFF));
 			output.WriteByte((byte)(crc >> 16 & 0xFF));
 			output.WriteByte((byte)(crc >> 8 & 0xFF));

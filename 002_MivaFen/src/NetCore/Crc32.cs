@@ -3,10 +3,10 @@ using System;
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// Table-driven CRC-32 register. The register starts at all ones, and ShowFile returns its
+    /// Table-driven CRC-32 register. The register starts at all ones, and Crc32Result returns its
     /// complement as the checksum.
     /// </summary>
-    internal class StreamEditor
+    internal class Crc32
     {
         private uint polynomial;
         private long totalBytesRead;
@@ -14,46 +14,46 @@ namespace MivaFen.NetCore
         private uint[] crcTable;
         private const int BufferSize = 8192;
 
-        internal StreamEditor() : this(false)
+        internal Crc32() : this(false)
         {
         }
 
         /// <summary>
         /// Uses the default polynomial, cast to uint by the main constructor.
         /// </summary>
-        internal StreamEditor(bool reverseBits) : this(-306674912, reverseBits)
+        internal Crc32(bool reverseBits) : this(-306674912, reverseBits)
         {
         }
 
         /// <summary>
-        /// All ones is the start value. ConnectQueue restores it.
+        /// All ones is the start value. Reset restores it.
         /// </summary>
         private uint register = 4294967295u;
 
-        internal StreamEditor(int polynomial, bool reverseBits)
+        internal Crc32(int polynomial, bool reverseBits)
         {
             this.reverseBits = reverseBits;
             this.polynomial = (uint) polynomial;
             GenerateLookupTable();
         }
 
-        internal long InsertPath => totalBytesRead;
+        internal long TotalBytesRead => totalBytesRead;
 
-        internal int ShowFile => (int) ~register;
+        internal int Crc32Result => (int) ~register;
 
-        internal int ClearConnection(int crc, byte value) =>
-            ViewAddin((uint) crc, value);
+        internal int ComputeCrc32(int crc, byte value) =>
+            ComputeCrc32Internal((uint) crc, value);
 
         /// <summary>
         /// Applies one table step to a caller-supplied CRC value. The register is not changed.
         /// </summary>
-        internal int ViewAddin(uint crc, byte value) =>
+        internal int ComputeCrc32Internal(uint crc, byte value) =>
             (int) crcTable[(int) (crc ^ value) & 255] ^ (int) (crc >> 8);
 
         /// <summary>
-        /// Feeds count bytes starting at offset into the register and adds count to InsertPath.
+        /// Feeds count bytes starting at offset into the register and adds count to TotalBytesRead.
         /// </summary>
-        internal void InsertRegistry(byte[] block, int offset, int count)
+        internal void Update(byte[] block, int offset, int count)
         {
             if (block == null)
                 throw new Exception("The data buffer must not be null.");
@@ -81,7 +81,7 @@ namespace MivaFen.NetCore
             totalBytesRead += count;
         }
 
-        internal void UpdateFile(byte value)
+        internal void UpdateByte(byte value)
         {
             unchecked
             {
@@ -98,7 +98,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal void UpdateFile(byte value, int count)
+        internal void UpdateByte(byte value, int count)
         {
             unchecked
             {
@@ -226,7 +226,7 @@ namespace MivaFen.NetCore
         /// of two in bytes. For example, a length of 3 (binary 11) applies the 1-byte operator and
         /// then the 2-byte operator.
         /// </summary>
-        internal void BatchBuildMemory(int crc, int length)
+        internal void Combine(int crc, int length)
         {
             unchecked
             {
@@ -276,7 +276,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Restores the start value, so the next bytes begin a new checksum.
         /// </summary>
-        internal void ConnectQueue()
+        internal void Reset()
         {
             register = 4294967295u;
         }
