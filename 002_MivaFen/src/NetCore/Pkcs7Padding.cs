@@ -1,12 +1,12 @@
 namespace MivaFen.NetCore
 {
-    internal class ProjectInvoker
+    internal class Pkcs7Padding
     {
-        public ProjectInvoker()
+        public Pkcs7Padding()
         {
         }
 
-        internal int ReducePage(byte[] block, int offset)
+        internal int AddPadding(byte[] block, int offset)
         {
             byte padValue = (byte)(block.Length - offset);
             for (; offset < block.Length; offset++)
@@ -16,7 +16,7 @@ namespace MivaFen.NetCore
             return padValue;
         }
 
-        internal int OpenDomain(byte[] block)
+        internal int PadCount(byte[] block)
         {
             int length = block[block.Length - 1] & 0xff;
             if (length < block.Length)
