@@ -213,8 +213,8 @@ namespace MivaFen.Graphics
 					}
 				}
 
-				XmlFileSettings type3Metrics = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
-				type3Metrics.BatchBuildMemory = new int[256];
+				PdfFontMetricsType3 type3Metrics = new PdfFontMetricsType3(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+				type3Metrics.Widths = new int[256];
 
 				int[] widths = StandardFontMetrics.Widths[8];
 				Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
@@ -231,16 +231,16 @@ namespace MivaFen.Graphics
 				int firstChar = fontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
 				int lastChar = fontDictionary.GetKeyValueAsInteger("/LastChar", 255);
 
-				for (int code = 0; code < type3Metrics.BatchBuildMemory.Length; code++)
+				for (int code = 0; code < type3Metrics.Widths.Length; code++)
 				{
 					if (code < firstChar || code > lastChar)
 					{
-						type3Metrics.BatchBuildMemory[code] = 500;
+						type3Metrics.Widths[code] = 500;
 					}
 					else if (widths.Length > 0)
 					{
 						long offset = (long)code - firstChar;
-						type3Metrics.BatchBuildMemory[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
+						type3Metrics.Widths[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
 					}
 				}
 
@@ -277,9 +277,9 @@ namespace MivaFen.Graphics
 						}
 						if (faceIndex != -1)
 						{
-							XmlFileSettings fontEntry = new XmlFileSettings(baseFont, StandardFontMetrics.Ascent[faceIndex], StandardFontMetrics.Descent[faceIndex], 0,
+							PdfFontMetricsType3 fontEntry = new PdfFontMetricsType3(baseFont, StandardFontMetrics.Ascent[faceIndex], StandardFontMetrics.Descent[faceIndex], 0,
 								StandardFontMetrics.CapHeight[faceIndex], StandardFontMetrics.XHeight[faceIndex], 0, 0, StandardFontMetrics.AverageWidth[faceIndex], 0, StandardFontMetrics.FontBBox[faceIndex]);
-							fontEntry.BatchBuildMemory = (int[])StandardFontMetrics.Widths[faceIndex].Clone();
+							fontEntry.Widths = (int[])StandardFontMetrics.Widths[faceIndex].Clone();
 							if ((faceIndex >= 0) && (faceIndex < 8))
 							{
 								var charWidths = StandardFontMetrics.GetCharacterWidths(faceIndex);
@@ -290,7 +290,7 @@ namespace MivaFen.Graphics
 									{
 										if (charWidths.ContainsKey(chars[0]))
 										{
-											fontEntry.BatchBuildMemory[code] = charWidths[chars[0]];
+											fontEntry.Widths[code] = charWidths[chars[0]];
 										}
 									}
 								}
@@ -305,8 +305,8 @@ namespace MivaFen.Graphics
 						double capHeight = fontDescriptor.GetKeyValueAsNumber("/CapHeight", 750);
 
 
-						XmlFileSettings fontEntry = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
-						fontEntry.BatchBuildMemory = new int[256];
+						PdfFontMetricsType3 fontEntry = new PdfFontMetricsType3(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+						fontEntry.Widths = new int[256];
 
 						int[] widths = StandardFontMetrics.Widths[0];
 
@@ -318,16 +318,16 @@ namespace MivaFen.Graphics
 
 						int firstChar = fontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
 						int lastChar = fontDictionary.GetKeyValueAsInteger("/LastChar", 255);
-						for (int code = 0; code < fontEntry.BatchBuildMemory.Length; code++)
+						for (int code = 0; code < fontEntry.Widths.Length; code++)
 						{
 							if (code < firstChar || code > lastChar)
 							{
-								fontEntry.BatchBuildMemory[code] = 500;
+								fontEntry.Widths[code] = 500;
 							}
 							else if (widths.Length > 0)
 							{
 								long offset = (long)code - firstChar;
-								fontEntry.BatchBuildMemory[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
+								fontEntry.Widths[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
 							}
 						}
 

@@ -2,11 +2,11 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-	internal class XmlFileSettings : PdfFontMetrics
+	internal class PdfFontMetricsType3 : PdfFontMetrics
 	{
 		int[] widths;
 
-		internal XmlFileSettings(string name, double ascent, double descent, double leading, double capHeight, double xHeight,
+		internal PdfFontMetricsType3(string name, double ascent, double descent, double leading, double capHeight, double xHeight,
 			double stemV, double stemH, double averageWidth, double maxWidth, double[] boundingBox)
 			: base(name, ascent, descent, leading, capHeight, xHeight,
 			stemV, stemH, averageWidth, maxWidth, boundingBox)
@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
 			widths = new int[256];
 		}
 
-		internal int[] BatchBuildMemory
+		internal int[] Widths
 		{
 			get
 			{
