@@ -345,9 +345,9 @@ namespace MivaFen.Graphics
 						double descent = fontDescriptor.GetKeyValueAsNumber("/Descent", -250);
 						double capHeight = fontDescriptor.GetKeyValueAsNumber("/CapHeight", 750);
 
-						ResourceManager fontEntry = new ResourceManager(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
-						fontEntry.DisposeGroup = fontDictionary.GetKeyValueAsNumber("/DW", 1000);
-						fontEntry.ConnectQueue = encoding;
+						PdfFontMetricsType2 fontEntry = new PdfFontMetricsType2(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+						fontEntry.DefaultWidth = fontDictionary.GetKeyValueAsNumber("/DW", 1000);
+						fontEntry.Encoding = encoding;
 
 						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.W] as Core.Cos.PdfCosArray;
 						if (widthsArray != null)
@@ -367,7 +367,7 @@ namespace MivaFen.Graphics
 											double[] widthValues = widthList.ToDoubleArray();
 											for (int j = 0; j < widthValues.Length; j++)
 											{
-												fontEntry.BatchBuildMemory[startCode + j] = widthValues[j];
+												fontEntry.Widths[startCode + j] = widthValues[j];
 											}
 											index++;
 										}
@@ -383,7 +383,7 @@ namespace MivaFen.Graphics
 													double width = widthNumber.Value;
 													for (int cid = startCode; cid <= endCode; cid++)
 													{
-														fontEntry.BatchBuildMemory[cid] = width;
+														fontEntry.Widths[cid] = width;
 													}
 													index += 2;
 												}

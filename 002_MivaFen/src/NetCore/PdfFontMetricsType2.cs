@@ -5,14 +5,14 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-	internal class ResourceManager : PdfFontMetrics
+	internal class PdfFontMetricsType2 : PdfFontMetrics
 	{
 		Dictionary<int, double> widths;
 		bool hasHalfWidthCodes;
 		PdfEncoding encoding;
 		double defaultWidth;
 
-		internal ResourceManager(string name, double ascent, double descent, double leading, double capHeight, double xHeight,
+		internal PdfFontMetricsType2(string name, double ascent, double descent, double leading, double capHeight, double xHeight,
 			double stemV, double stemH, double averageWidth, double maxWidth, double[] boundingBox)
 			: base(name, ascent, descent, leading, capHeight, xHeight,
 			stemV, stemH, averageWidth, maxWidth, boundingBox)
@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
 			hasHalfWidthCodes = false;
 		}
 
-		internal Dictionary<int, double> BatchBuildMemory
+		internal Dictionary<int, double> Widths
 		{
 			get
 			{
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal PdfEncoding ConnectQueue
+		internal PdfEncoding Encoding
 		{
 			get
 			{
@@ -46,7 +46,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal double DisposeGroup
+		internal double DefaultWidth
 		{
 			get
 			{
