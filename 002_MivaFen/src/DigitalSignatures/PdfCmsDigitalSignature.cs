@@ -82,9 +82,9 @@ namespace MivaFen.DigitalSignatures
         /// </summary>
         internal override byte[] ListSelection(SignedRangeStream inputStream)
         {
-            ResourceHelper helper = new ResourceHelper(inputStream);
-            helper.InsertRegistry(this);
-            return helper.ConnectTemplate();
+            CmsSignatureBuilder helper = new CmsSignatureBuilder(inputStream);
+            helper.Sign(this);
+            return helper.EncodeContentInfo();
         }
     }
 }

@@ -386,11 +386,11 @@ namespace MivaFen.DigitalSignatures
             requestSequence.Items.Add(cidSequence);
 
             Asn1Sequence idSequence = new Asn1Sequence();
-            idSequence.Items.Add(new Asn1ObjectIdentifier(ResourceHelper.DisposeView(ocspDigestAlgorithm)));
+            idSequence.Items.Add(new Asn1ObjectIdentifier(CmsSignatureBuilder.GetDigestAlgorithmOid(ocspDigestAlgorithm)));
             idSequence.Items.Add(new Asn1Null());
             cidSequence.Items.Add(idSequence);
 
-            using (HashAlgorithm algorithm = ResourceHelper.GenerateStore(ocspDigestAlgorithm))
+            using (HashAlgorithm algorithm = CmsSignatureBuilder.CreateHashAlgorithm(ocspDigestAlgorithm))
             {
                 byte[] hash = algorithm.ComputeHash(issuerCertificate.SubjectName.RawData);
                 cidSequence.Items.Add(new Asn1OctetString(hash));

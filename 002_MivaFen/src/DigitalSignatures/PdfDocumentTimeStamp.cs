@@ -37,8 +37,8 @@ namespace MivaFen.DigitalSignatures
         /// </summary>
         internal override byte[] ListSelection(SignedRangeStream inputStream)
         {
-            ResourceHelper helper = new ResourceHelper(inputStream);
-            return helper.UpdateFile(timeStampDigestAlgorithm, OnSignatureTimestampNeeded);
+            CmsSignatureBuilder helper = new CmsSignatureBuilder(inputStream);
+            return helper.TimeStampContent(timeStampDigestAlgorithm, OnSignatureTimestampNeeded);
         }
     }
 }

@@ -90,8 +90,8 @@ namespace MivaFen.DigitalSignatures
                 // without tag and length, are what gets timestamped.
                 byte[] signatureOctetString = (asn1SingerInfoSequence.Items[5] as Asn1EncodedData).GetContent();
 
-                ResourceHelper timeStampEncoder = new ResourceHelper(null);
-                PdfTimeStampEventData timeStampEventData = timeStampEncoder.UnregisterNode(signatureOctetString, this.timeStampDigestAlgorithm, true);
+                CmsSignatureBuilder timeStampEncoder = new CmsSignatureBuilder(null);
+                PdfTimeStampEventData timeStampEventData = timeStampEncoder.CreateTimeStampRequest(signatureOctetString, this.timeStampDigestAlgorithm, true);
                 this.OnSignatureTimestampNeeded(timeStampEventData);
 
                 byte[] timeStampTokenBytes = timeStampEventData.TimeStampToken;
@@ -101,7 +101,7 @@ namespace MivaFen.DigitalSignatures
                 {
                     if (timeStampEventData.TimeStampResponse != null)
                     {
-                        timeStampTokenBytes = timeStampEncoder.ListLine(timeStampEventData.TimeStampResponse);
+                        timeStampTokenBytes = timeStampEncoder.GetTimeStampToken(timeStampEventData.TimeStampResponse);
                     }
                 }
 
@@ -122,7 +122,7 @@ namespace MivaFen.DigitalSignatures
                         asn1SingerInfoSequence.Items.Add(unsignedAttributesSequence);
                     }
 
-                    unsignedAttributesSequence.Items.Add(timeStampEncoder.SortMethod(timeStampTokenBytes));
+                    unsignedAttributesSequence.Items.Add(timeStampEncoder.CreateTimeStampTokenAttribute(timeStampTokenBytes));
                     // Re-encoding the parsed tree keeps the signature bytes unchanged, because
                     // unsigned attributes are not covered by the signature.
                     cmsSignature = asn1ContentInfoSequence.GetDerEncoded();
@@ -148,8 +148,8 @@ namespace MivaFen.DigitalSignatures
             // The revocation attribute is added only when at least one CRL or OCSP entry exists.
             if (this.crlInformation.Count > 0 || this.ocspInformation.Count > 0)
             {
-                ResourceHelper revocationEncoder = new ResourceHelper(null);
-                Asn1Sequence revocationInformationSequence = revocationEncoder.EnableForm(this.crlInformation, this.ocspInformation);
+                CmsSignatureBuilder revocationEncoder = new CmsSignatureBuilder(null);
+                Asn1Sequence revocationInformationSequence = revocationEncoder.CreateRevocationInfoArchivalAttribute(this.crlInformation, this.ocspInformation);
                 // Only the first member of the set in element 1 of the built sequence is encoded
                 // into the attribute value.
                 Pkcs9AttributeObject attribute = new Pkcs9AttributeObject(new Oid(OidHelper.MicrosoftPkcs9AttributeAdbeRevocationInfoArchival), (revocationInformationSequence.Items[1] as Asn1Set).Items[0].GetDerEncoded());

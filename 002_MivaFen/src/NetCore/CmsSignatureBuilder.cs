@@ -1,6 +1,6 @@
 namespace MivaFen.NetCore
 {
-	internal class ResourceHelper
+	internal class CmsSignatureBuilder
 	{
 		private SignedRangeStream contentStream;
 		private System.Security.Cryptography.X509Certificates.X509Certificate2 certificate;
@@ -12,11 +12,11 @@ namespace MivaFen.NetCore
 		private System.Collections.Generic.List<byte[]> ocspResponses;
 		private System.Collections.Generic.List<byte[]> crlList;
 		private byte[] timestampToken;
-		internal ResourceHelper(SignedRangeStream contentStream)
+		internal CmsSignatureBuilder(SignedRangeStream contentStream)
 		{
 			this.contentStream = contentStream;
 		}
-		internal void InsertRegistry(MivaFen.DigitalSignatures.PdfCmsDigitalSignature cmsSignature)
+		internal void Sign(MivaFen.DigitalSignatures.PdfCmsDigitalSignature cmsSignature)
 		{
 			certificate = cmsSignature.Certificate;
 			certificateChain = cmsSignature.GetCertificateChain(false);
@@ -37,17 +37,17 @@ namespace MivaFen.NetCore
 				index++;
 			}
 			// These bytes are what gets hashed and signed, or handed to the callback.
-			// ConnectTemplate rebuilds the attributes from the fields set here, so those fields
+			// EncodeContentInfo rebuilds the attributes from the fields set here, so those fields
 			// must hold the same values when the container is written.
 			byte[] encodedAttributes = attributeSet.GetDerEncoded();
 			// With no callback, the certificate's private key signs. With a callback, the caller
 			// signs and fills in the signature.
 			if (cmsSignature.OnComputeSignature == null)
 			{
-				using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = GenerateStore(digestAlgorithm))
+				using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = CreateHashAlgorithm(digestAlgorithm))
 				{
 					byte[] hash = hashAlgorithm.ComputeHash(encodedAttributes);
-					string digestOid = DisposeView(digestAlgorithm);
+					string digestOid = GetDigestAlgorithmOid(digestAlgorithm);
 					System.Security.Cryptography.AsymmetricAlgorithm privateKey = certificate.PrivateKey;
 					System.Security.Cryptography.RSACryptoServiceProvider rsaProvider = privateKey as System.Security.Cryptography.RSACryptoServiceProvider;
 					System.Security.Cryptography.DSACryptoServiceProvider dsaProvider = privateKey as System.Security.Cryptography.DSACryptoServiceProvider;
@@ -112,13 +112,13 @@ namespace MivaFen.NetCore
 				cmsSignature.OnComputeSignature(cmsSignature, eventData);
 				signatureValue = eventData.Signature;
 			}
-			// A signature left null by the callback skips the timestamp, and ConnectTemplate then
+			// A signature left null by the callback skips the timestamp, and EncodeContentInfo then
 			// returns null.
 			if (cmsSignature.OnSignatureTimestampNeeded != null && signatureValue != null)
 			{
 				// The signature value is hashed here (hashData true) with the timestamp digest
 				// algorithm. The token it yields is embedded as an unsigned attribute.
-				MivaFen.DigitalSignatures.PdfTimeStampEventData timeStampData = UnregisterNode(signatureValue, cmsSignature.TimestampDigestAlgorithm, true);
+				MivaFen.DigitalSignatures.PdfTimeStampEventData timeStampData = CreateTimeStampRequest(signatureValue, cmsSignature.TimestampDigestAlgorithm, true);
 				cmsSignature.OnSignatureTimestampNeeded(timeStampData);
 				timestampToken = timeStampData.TimeStampToken;
 				// A direct token takes precedence. Otherwise one is pulled from the full response,
@@ -127,7 +127,7 @@ namespace MivaFen.NetCore
 				{
 					if (timeStampData.TimeStampResponse != null)
 					{
-						timestampToken = ListLine(timeStampData.TimeStampResponse);
+						timestampToken = GetTimeStampToken(timeStampData.TimeStampResponse);
 					}
 				}
 			}
@@ -137,19 +137,19 @@ namespace MivaFen.NetCore
 		/// already hashed (hashData false), and contentDigest is overwritten with the digest for
 		/// this algorithm.
 		/// </summary>
-		internal byte[] UpdateFile(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm, MivaFen.DigitalSignatures.SignatureTimestampNeeded timestampNeeded)
+		internal byte[] TimeStampContent(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm, MivaFen.DigitalSignatures.SignatureTimestampNeeded timestampNeeded)
 		{
 			if (timestampNeeded != null)
 			{
 				contentDigest = ComputeContentDigest(this.contentStream, algorithm);
-				MivaFen.DigitalSignatures.PdfTimeStampEventData timeStampData = UnregisterNode(contentDigest, algorithm, false);
+				MivaFen.DigitalSignatures.PdfTimeStampEventData timeStampData = CreateTimeStampRequest(contentDigest, algorithm, false);
 				timestampNeeded(timeStampData);
 				timestampToken = timeStampData.TimeStampToken;
 				if (timestampToken == null)
 				{
 					if (timeStampData.TimeStampResponse != null)
 					{
-						timestampToken = ListLine(timeStampData.TimeStampResponse);
+						timestampToken = GetTimeStampToken(timeStampData.TimeStampResponse);
 					}
 				}
 			}
@@ -159,7 +159,7 @@ namespace MivaFen.NetCore
 		/// Writes the ContentInfo of type signedData. It returns null until a signature value
 		/// exists.
 		/// </summary>
-		internal byte[] ConnectTemplate()
+		internal byte[] EncodeContentInfo()
 		{
 			if (signatureValue == null)
 			{
@@ -194,7 +194,7 @@ namespace MivaFen.NetCore
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Set algorithms = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence algorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			string digestOid = DisposeView(digestAlgorithm);
+			string digestOid = GetDigestAlgorithmOid(digestAlgorithm);
 			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(digestOid));
 			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
 			algorithms.Items.Add(algorithmIdentifier);
@@ -203,7 +203,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Unknown enum values yield an empty OID string, which callers pass on unchecked.
 		/// </summary>
-		internal static string DisposeView(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
+		internal static string GetDigestAlgorithmOid(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
 		{
 			string oid = "";
 			switch (algorithm)
@@ -262,7 +262,7 @@ namespace MivaFen.NetCore
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence attributes = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(0, true);
 			attributes.Items.Add(CreateContentTypeAttribute());
 			attributes.Items.Add(CreateMessageDigestAttribute(digest));
-			attributes.Items.Add(OrderDockingPane(certificate, digestAlgorithm));
+			attributes.Items.Add(CreateSigningCertificateV2Attribute(certificate, digestAlgorithm));
 			if (policyIdentifier != null)
 			{
 				attributes.Items.Add(CreateSignaturePolicyAttribute(policyIdentifier));
@@ -270,7 +270,7 @@ namespace MivaFen.NetCore
 			// Both lists must be non-null. An empty list counts as absent.
 			if (crls.Count > 0 || ocsps.Count > 0)
 			{
-				attributes.Items.Add(EnableForm(crls, ocsps));
+				attributes.Items.Add(CreateRevocationInfoArchivalAttribute(crls, ocsps));
 			}
 			return attributes;
 		}
@@ -295,10 +295,10 @@ namespace MivaFen.NetCore
 		/// using the signature's digest algorithm. This algorithm identifier carries no NULL
 		/// parameter, unlike the others here.
 		/// </summary>
-		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence OrderDockingPane(System.Security.Cryptography.X509Certificates.X509Certificate2 signingCertificate, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
+		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateSigningCertificateV2Attribute(System.Security.Cryptography.X509Certificates.X509Certificate2 signingCertificate, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
 		{
 			byte[] certificateHash = null;
-			using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = GenerateStore(algorithm))
+			using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = CreateHashAlgorithm(algorithm))
 			{
 				certificateHash = hashAlgorithm.ComputeHash(signingCertificate.RawData);
 			}
@@ -312,7 +312,7 @@ namespace MivaFen.NetCore
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence certificateId = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
 			certificateIds.Items.Add(certificateId);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence hashAlgorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			hashAlgorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
+			hashAlgorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(GetDigestAlgorithmOid(algorithm)));
 			certificateId.Items.Add(hashAlgorithmIdentifier);
 			certificateId.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(certificateHash));
 			return attribute;
@@ -329,7 +329,7 @@ namespace MivaFen.NetCore
 		/// CRLs go under tag [0] and OCSP responses under tag [1]. Each is omitted when its list is
 		/// empty, and entries are embedded as raw DER.
 		/// </summary>
-		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence EnableForm(System.Collections.Generic.List<byte[]> crls, System.Collections.Generic.List<byte[]> ocsps)
+		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateRevocationInfoArchivalAttribute(System.Collections.Generic.List<byte[]> crls, System.Collections.Generic.List<byte[]> ocsps)
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
 			attribute.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113583.1.1.8"));
@@ -364,10 +364,10 @@ namespace MivaFen.NetCore
 		private MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence CreateUnsignedAttributes()
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence attributes = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(1, true);
-			attributes.Items.Add(SortMethod(timestampToken));
+			attributes.Items.Add(CreateTimeStampTokenAttribute(timestampToken));
 			return attributes;
 		}
-		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence SortMethod(byte[] token)
+		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateTimeStampTokenAttribute(byte[] token)
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.14") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
@@ -400,7 +400,7 @@ namespace MivaFen.NetCore
 		private byte[] ComputeContentDigest(SignedRangeStream stream, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
 		{
 			byte[] digest = null;
-			using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = GenerateStore(algorithm))
+			using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = CreateHashAlgorithm(algorithm))
 			{
 				byte[] buffer = new byte[65536];
 				int totalRead = 0;
@@ -424,7 +424,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Returns null for an unrecognised algorithm.
 		/// </summary>
-		internal static System.Security.Cryptography.HashAlgorithm GenerateStore(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
+		internal static System.Security.Cryptography.HashAlgorithm CreateHashAlgorithm(MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
 		{
 			System.Security.Cryptography.HashAlgorithm hashAlgorithm = null;
 			switch (algorithm)
@@ -449,18 +449,18 @@ namespace MivaFen.NetCore
 		/// element. With hashData false, the data must already be a digest made with the given
 		/// algorithm.
 		/// </summary>
-		internal MivaFen.DigitalSignatures.PdfTimeStampEventData UnregisterNode(byte[] data, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm, bool hashData)
+		internal MivaFen.DigitalSignatures.PdfTimeStampEventData CreateTimeStampRequest(byte[] data, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm, bool hashData)
 		{
 			byte[] messageImprint = data;
 			if (hashData)
 			{
-				using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = GenerateStore(algorithm))
+				using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = CreateHashAlgorithm(algorithm))
 				{
 					messageImprint = hashAlgorithm.ComputeHash(data);
 				}
 			}
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence algorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
+			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(GetDigestAlgorithmOid(algorithm)));
 			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence imprintSequence = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
 			imprintSequence.Items.Add(algorithmIdentifier);
@@ -484,7 +484,7 @@ namespace MivaFen.NetCore
 		/// Extracts the token from a timestamp response. The token is taken only when the status
 		/// element passes both checks. Any parse failure is swallowed and yields null.
 		/// </summary>
-		internal byte[] ListLine(byte[] response)
+		internal byte[] GetTimeStampToken(byte[] response)
 		{
 			byte[] token = null;
 			try
