@@ -662,10 +662,10 @@ namespace MivaFen.Graphics
 
             InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
-            NetCore.StubLayout decoder = new NetCore.StubLayout(InsertRegistry.InternalStream);
+            NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(InsertRegistry.InternalStream);
             // Header parsing runs on the embedded stream. A header that fails to parse throws
             // here, before any size or color entries are written.
-            if (!decoder.RebuildAddin())
+            if (!decoder.ReadToNextScan())
             {
                 throw new Core.Filters.JpegDecodeException("Invalid JPEG image");
             }
@@ -676,9 +676,9 @@ namespace MivaFen.Graphics
             // components it gives [0 1 0 1 0 1].
             int dmin = 0;
             int dmax = 1;
-            if (decoder.UpdateView)
+            if (decoder.HasAdobeMarker)
             {
-                if (decoder.LoadConfig == 4)
+                if (decoder.ComponentCount == 4)
                 {
                     dmin = 1;
                     dmax = 0;
@@ -686,29 +686,29 @@ namespace MivaFen.Graphics
             }
 
             PdfCosArray decodeArray = new PdfCosArray();
-            for (int i = 0; i < decoder.LoadConfig; i++)
+            for (int i = 0; i < decoder.ComponentCount; i++)
             {
                 decodeArray.Add(new PdfCosNumber(dmin));
                 decodeArray.Add(new PdfCosNumber(dmax));
             }
 
             InsertRegistry[Core.PdfNames.Decode] = decodeArray;
-            Orientation = (PdfImageOrientation)decoder.CloneOptions;
+            Orientation = (PdfImageOrientation)decoder.Orientation;
             // This goes through the validating override, so a header that reports a width or
             // height of 0 throws ArgumentOutOfRangeException.
-            Width = decoder.GenerateClient;
-            Height = decoder.RegisterForm;
+            Width = decoder.Width;
+            Height = decoder.Height;
             InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 
-            if (decoder.LoadConfig == 1)
+            if (decoder.ComponentCount == 1)
             {
                 ColorSpace = new PdfGrayColorSpace();
             }
-            else if (decoder.LoadConfig == 3)
+            else if (decoder.ComponentCount == 3)
             {
                 ColorSpace = new PdfRgbColorSpace();
             }
-            else if (decoder.LoadConfig == 4)
+            else if (decoder.ComponentCount == 4)
             {
                 ColorSpace = new PdfCmykColorSpace();
             }
@@ -751,8 +751,8 @@ namespace MivaFen.Graphics
         internal static bool ExitTreeNode(Stream stream)
         {
             long position = stream.Position;
-            NetCore.StubLayout decoder = new NetCore.StubLayout(stream);
-            bool isJpeg = decoder.RebuildAddin();
+            NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(stream);
+            bool isJpeg = decoder.ReadToNextScan();
             stream.Position = position;
 
             return isJpeg;
@@ -792,17 +792,17 @@ namespace MivaFen.Graphics
             InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;
             InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
-            NetCore.StubLayout decoder = new NetCore.StubLayout(stream);
+            NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(stream);
             // The result is not checked here, unlike PdfJpegImage, so the sizes come straight from
             // whatever the decoder read.
-            decoder.RebuildAddin();
+            decoder.ReadToNextScan();
             stream.Position = position;
 
             int dmin = 0;
             int dmax = 1;
-            if (decoder.UpdateView)
+            if (decoder.HasAdobeMarker)
             {
-                if (decoder.LoadConfig == 4)
+                if (decoder.ComponentCount == 4)
                 {
                     dmin = 1;
                     dmax = 0;
@@ -810,27 +810,27 @@ namespace MivaFen.Graphics
             }
 
             PdfCosArray decodeArray = new PdfCosArray();
-            for (int i = 0; i < decoder.LoadConfig; i++)
+            for (int i = 0; i < decoder.ComponentCount; i++)
             {
                 decodeArray.Add(new PdfCosNumber(dmin));
                 decodeArray.Add(new PdfCosNumber(dmax));
             }
 
             InsertRegistry[Core.PdfNames.Decode] = decodeArray;
-            Orientation = (PdfImageOrientation)decoder.CloneOptions;
-            Width = decoder.GenerateClient;
-            Height = decoder.RegisterForm;
+            Orientation = (PdfImageOrientation)decoder.Orientation;
+            Width = decoder.Width;
+            Height = decoder.Height;
             InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 
-            if (decoder.LoadConfig == 1)
+            if (decoder.ComponentCount == 1)
             {
                 ColorSpace = new PdfGrayColorSpace();
             }
-            else if (decoder.LoadConfig == 3)
+            else if (decoder.ComponentCount == 3)
             {
                 ColorSpace = new PdfRgbColorSpace();
             }
-            else if (decoder.LoadConfig == 4)
+            else if (decoder.ComponentCount == 4)
             {
                 ColorSpace = new PdfCmykColorSpace();
             }

@@ -138,14 +138,14 @@ namespace MivaFen.NetCore
         {
             // Each call builds a new layout over the source, so nothing from one path carries into
             // the next.
-            StubLayout layout = new StubLayout(source);
+            JpegDecoder layout = new JpegDecoder(source);
 
             // The CMYK flag and height come from the constructor; for example, a missing Height
             // key passes -1.
-            bool result = layout.EditMemory(this.isCmyk, this.height);
+            bool result = layout.BeginDecode(this.isCmyk, this.height);
 
             // The clipping flag goes to the writer, but the closed flag is never passed on.
-            layout.BatchBuildDialog(target, isClipping);
+            layout.WritePixels(target, isClipping);
         }
     }
 }

@@ -6,7 +6,7 @@ using MivaFen.Services;
 
 namespace MivaFen.NetCore
 {
-    internal class StubLayout
+    internal class JpegDecoder
     {
         private bool progressive;
         private bool singleScan;
@@ -61,7 +61,7 @@ namespace MivaFen.NetCore
         private int[][] planes = new int[4][];
         private int[] clampTable = new int[768];
 
-        internal StubLayout(Stream stream)
+        internal JpegDecoder(Stream stream)
         {
             this.stream = stream;
             colorTransform = -1;
@@ -116,32 +116,32 @@ namespace MivaFen.NetCore
 
         private static int[] ZigZag = new int[] { 0, 1, 8, 16, 9, 2, 3, 10, 17, 24, 32, 25, 18, 11, 4, 5, 12, 19, 26, 33, 40, 48, 41, 34, 27, 20, 13, 6, 7, 14, 21, 28, 35, 42, 49, 56, 57, 50, 43, 36, 29, 22, 15, 23, 30, 37, 44, 51, 58, 59, 52, 45, 38, 31, 39, 46, 53, 60, 61, 54, 47, 55, 62, 63 };
 
-        internal int GenerateClient
+        internal int Width
         {
             get { return width; }
         }
 
-        internal int RegisterForm
+        internal int Height
         {
             get { return height; }
         }
 
-        internal int LoadConfig
+        internal int ComponentCount
         {
             get { return componentCount; }
         }
 
-        internal int CloneOptions
+        internal int Orientation
         {
             get { return orientation; }
         }
 
-        internal bool UpdateView
+        internal bool HasAdobeMarker
         {
             get { return adobe; }
         }
 
-        internal bool EditMemory(bool convertCmyk, int rowCount)
+        internal bool BeginDecode(bool convertCmyk, int rowCount)
         {
             this.convertCmyk = convertCmyk;
             progressive = singleScan = false;
@@ -153,7 +153,7 @@ namespace MivaFen.NetCore
             jfif = false;
             adobe = false;
             restartInterval = 0;
-            if (!RebuildAddin())
+            if (!ReadToNextScan())
             {
                 rowIndex = height;
                 return false;
@@ -216,7 +216,7 @@ namespace MivaFen.NetCore
                     expectedRestartMarker = 208;
                     ResetRestart();
                     DecodeProgressiveScan();
-                } while (RebuildAddin());
+                } while (ReadToNextScan());
                 TransformProgressiveImage();
                 componentIndex = 0;
                 columnIndex = 0;
@@ -242,7 +242,7 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        internal void BatchBuildDialog(Stream output, bool toImageStream)
+        internal void WritePixels(Stream output, bool toImageStream)
         {
             int bytesPerPixel = componentCount;
             if (toImageStream)
@@ -257,7 +257,7 @@ namespace MivaFen.NetCore
                     double[] cmyk = new double[4];
                     for (int p = 0; p < width * height; p++)
                     {
-                        ExitVector(pixel, 0);
+                        ReadPixel(pixel, 0);
                         cmyk[0] = pixel[0] / 255d;
                         cmyk[1] = pixel[1] / 255d;
                         cmyk[2] = pixel[2] / 255d;
@@ -271,7 +271,7 @@ namespace MivaFen.NetCore
                 }
                 for (int p = 0; p < width * height; p++)
                 {
-                    ExitVector(pixel, 0);
+                    ReadPixel(pixel, 0);
                     data[3 * p] = pixel[0];
                     data[3 * p + 1] = pixel[1];
                     data[3 * p + 2] = pixel[2];
@@ -284,14 +284,14 @@ namespace MivaFen.NetCore
                 int offset = 0;
                 for (int x = 0; x < width; x++)
                 {
-                    ExitVector(row, offset);
+                    ReadPixel(row, offset);
                     offset += bytesPerPixel;
                 }
                 output.Write(row, 0, row.Length);
             }
         }
 
-        internal void IncreaseDomain()
+        internal void ReleaseBuffers()
         {
             for (int c = 0; c < 4; c++)
             {
@@ -303,7 +303,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal int ListCommand()
+        internal int ReadSample()
         {
             if (rowIndex >= height)
             {
@@ -359,7 +359,7 @@ namespace MivaFen.NetCore
             return value;
         }
 
-        internal void ExitVector(byte[] pixel, int offset)
+        internal void ReadPixel(byte[] pixel, int offset)
         {
             if (rowIndex >= height)
             {
@@ -1205,7 +1205,7 @@ namespace MivaFen.NetCore
             return bit;
         }
 
-        internal bool RebuildAddin()
+        internal bool ReadToNextScan()
         {
             bool scanFound = false;
             while (!scanFound)
