@@ -52,11 +52,11 @@ namespace MivaFen.NetCore
         private int height;
         private int componentCount;
         private int orientation;
-        private WindowStream[] components = new WindowStream[4];
-        private ActivatorHelper scan = new ActivatorHelper();
+        private JpegComponent[] components = new JpegComponent[4];
+        private JpegScan scan = new JpegScan();
         private short[][] quantTables = new short[4][];
-        private ControlSettings[] dcTables = new ControlSettings[4];
-        private ControlSettings[] acTables = new ControlSettings[4];
+        private HuffmanTable[] dcTables = new HuffmanTable[4];
+        private HuffmanTable[] acTables = new HuffmanTable[4];
         private int[][][] rowBuffers = new int[4][][];
         private int[][] planes = new int[4][];
         private int[] clampTable = new int[768];
@@ -80,14 +80,14 @@ namespace MivaFen.NetCore
             quantTables[1] = new short[64];
             quantTables[2] = new short[64];
             quantTables[3] = new short[64];
-            dcTables[0] = new ControlSettings();
-            dcTables[1] = new ControlSettings();
-            dcTables[2] = new ControlSettings();
-            dcTables[3] = new ControlSettings();
-            acTables[0] = new ControlSettings();
-            acTables[1] = new ControlSettings();
-            acTables[2] = new ControlSettings();
-            acTables[3] = new ControlSettings();
+            dcTables[0] = new HuffmanTable();
+            dcTables[1] = new HuffmanTable();
+            dcTables[2] = new HuffmanTable();
+            dcTables[3] = new HuffmanTable();
+            acTables[0] = new HuffmanTable();
+            acTables[1] = new HuffmanTable();
+            acTables[2] = new HuffmanTable();
+            acTables[3] = new HuffmanTable();
             for (int c = 0; c < 4; c++)
             {
                 for (int d = 0; d < 32; d++)
@@ -164,19 +164,19 @@ namespace MivaFen.NetCore
             }
             if (componentCount == 1)
             {
-                components[0].optionsList = components[0].lockToken = 1;
+                components[0].horizontalSampling = components[0].verticalSampling = 1;
             }
-            mcuWidth = components[0].optionsList;
-            mcuHeight = components[0].lockToken;
+            mcuWidth = components[0].horizontalSampling;
+            mcuHeight = components[0].verticalSampling;
             for (int c = 1; c < componentCount; c++)
             {
-                if (components[c].optionsList > mcuWidth)
+                if (components[c].horizontalSampling > mcuWidth)
                 {
-                    mcuWidth = components[c].optionsList;
+                    mcuWidth = components[c].horizontalSampling;
                 }
-                if (components[c].lockToken > mcuHeight)
+                if (components[c].verticalSampling > mcuHeight)
                 {
-                    mcuHeight = components[c].lockToken;
+                    mcuHeight = components[c].verticalSampling;
                 }
             }
             mcuWidth *= 8;
@@ -189,7 +189,7 @@ namespace MivaFen.NetCore
                     {
                         colorTransform = 1;
                     }
-                    else if (components[0].syncObjectToken == 82 && components[1].syncObjectToken == 71 && components[2].syncObjectToken == 66)
+                    else if (components[0].id == 82 && components[1].id == 71 && components[2].id == 66)
                     {
                         colorTransform = 0;
                     }
@@ -417,7 +417,7 @@ namespace MivaFen.NetCore
             restartsToGo = restartInterval;
             for (int c = 0; c < componentCount; c++)
             {
-                components[c].wrapperToken = 0;
+                components[c].dcPrediction = 0;
             }
             eobRun = 0;
         }
@@ -444,19 +444,19 @@ namespace MivaFen.NetCore
                 }
                 for (int comp = 0; comp < componentCount; comp++)
                 {
-                    int blockWidth = mcuWidth / components[comp].optionsList;
-                    int blockHeight = mcuHeight / components[comp].lockToken;
+                    int blockWidth = mcuWidth / components[comp].horizontalSampling;
+                    int blockHeight = mcuHeight / components[comp].verticalSampling;
                     int scaleX = blockWidth / 8;
                     int scaleY = blockHeight / 8;
                     for (int row = 0; row < mcuHeight; row += blockHeight)
                     {
                         for (int col = 0; col < mcuWidth; col += blockWidth)
                         {
-                            if (!DecodeBaselineBlock(dcTables[scan.lockToken[comp]], acTables[scan.timerSet[comp]], ref components[comp].wrapperToken, coefficients))
+                            if (!DecodeBaselineBlock(dcTables[scan.dcTableIndex[comp]], acTables[scan.acTableIndex[comp]], ref components[comp].dcPrediction, coefficients))
                             {
                                 return false;
                             }
-                            InverseDct(quantTables[components[comp].timerSet], coefficients, samples);
+                            InverseDct(quantTables[components[comp].quantTableIndex], coefficients, samples);
                             int[][] rows = rowBuffers[comp];
                             if (scaleX == 1 && scaleY == 1)
                             {
@@ -562,18 +562,18 @@ namespace MivaFen.NetCore
             int[] coefficients = new int[64];
             int stepX;
             int stepY;
-            if (scan.optionsList == 1)
+            if (scan.componentCount == 1)
             {
                 int first = 0;
                 for (; first < componentCount; first++)
                 {
-                    if (scan.syncObjectToken[first])
+                    if (scan.componentInScan[first])
                     {
                         break;
                     }
                 }
-                stepX = mcuWidth / components[first].optionsList;
-                stepY = mcuHeight / components[first].lockToken;
+                stepX = mcuWidth / components[first].horizontalSampling;
+                stepY = mcuHeight / components[first].verticalSampling;
             }
             else
             {
@@ -599,12 +599,12 @@ namespace MivaFen.NetCore
                     }
                     for (int comp = 0; comp < componentCount; comp++)
                     {
-                        if (!scan.syncObjectToken[comp])
+                        if (!scan.componentInScan[comp])
                         {
                             continue;
                         }
-                        int blockWidth = mcuWidth / components[comp].optionsList;
-                        int blockHeight = mcuHeight / components[comp].lockToken;
+                        int blockWidth = mcuWidth / components[comp].horizontalSampling;
+                        int blockHeight = mcuHeight / components[comp].verticalSampling;
                         int scaleY = blockHeight / 8;
                         for (int row = 0; row < stepY; row += blockHeight)
                         {
@@ -622,12 +622,12 @@ namespace MivaFen.NetCore
                                 }
                                 if (progressive)
                                 {
-                                    if (!DecodeProgressiveBlock(dcTables[scan.lockToken[comp]], acTables[scan.timerSet[comp]], ref components[comp].wrapperToken, coefficients))
+                                    if (!DecodeProgressiveBlock(dcTables[scan.dcTableIndex[comp]], acTables[scan.acTableIndex[comp]], ref components[comp].dcPrediction, coefficients))
                                     {
                                         return;
                                     }
                                 }
-                                else if (!DecodeBaselineBlock(dcTables[scan.lockToken[comp]], acTables[scan.timerSet[comp]], ref components[comp].wrapperToken, coefficients))
+                                else if (!DecodeBaselineBlock(dcTables[scan.dcTableIndex[comp]], acTables[scan.acTableIndex[comp]], ref components[comp].dcPrediction, coefficients))
                                 {
                                     return;
                                 }
@@ -649,7 +649,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        private bool DecodeBaselineBlock(ControlSettings dcTable, ControlSettings acTable, ref int prediction, int[] block)
+        private bool DecodeBaselineBlock(HuffmanTable dcTable, HuffmanTable acTable, ref int prediction, int[] block)
         {
             int size = DecodeHuffman(dcTable);
             if (size == 9999)
@@ -708,14 +708,14 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        private bool DecodeProgressiveBlock(ControlSettings dcTable, ControlSettings acTable, ref int prediction, int[] block)
+        private bool DecodeProgressiveBlock(HuffmanTable dcTable, HuffmanTable acTable, ref int prediction, int[] block)
         {
-            int index = scan.wrapperToken;
+            int index = scan.spectralStart;
             int bit;
             int position;
             if (index == 0)
             {
-                if (scan.sessionCollection == 0)
+                if (scan.successiveApproximationHigh == 0)
                 {
                     int size = DecodeHuffman(dcTable);
                     if (size == 9999)
@@ -735,7 +735,7 @@ namespace MivaFen.NetCore
                     {
                         diff = 0;
                     }
-                    block[0] += (prediction = prediction + diff) << scan.nodeToken;
+                    block[0] += (prediction = prediction + diff) << scan.successiveApproximationLow;
                 }
                 else
                 {
@@ -744,17 +744,17 @@ namespace MivaFen.NetCore
                     {
                         return false;
                     }
-                    block[0] += bit << scan.nodeToken;
+                    block[0] += bit << scan.successiveApproximationLow;
                 }
                 index++;
             }
-            if (scan.windowToken == 0)
+            if (scan.spectralEnd == 0)
             {
                 return true;
             }
             if (eobRun > 0)
             {
-                while (index <= scan.windowToken)
+                while (index <= scan.spectralEnd)
                 {
                     position = ZigZag[index++];
                     if (block[position] != 0)
@@ -766,14 +766,14 @@ namespace MivaFen.NetCore
                         }
                         if (bit != 0)
                         {
-                            block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
+                            block[position] += block[position] > 0 ? 1 << scan.successiveApproximationLow : -(1 << scan.successiveApproximationLow);
                         }
                     }
                 }
                 eobRun--;
                 return true;
             }
-            while (index <= scan.windowToken)
+            while (index <= scan.spectralEnd)
             {
                 int symbol = DecodeHuffman(acTable);
                 if (symbol == 9999)
@@ -799,7 +799,7 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
+                                block[position] += block[position] > 0 ? 1 << scan.successiveApproximationLow : -(1 << scan.successiveApproximationLow);
                             }
                         }
                     }
@@ -818,7 +818,7 @@ namespace MivaFen.NetCore
                         eobRun = eobRun << 1 | bit;
                     }
                     eobRun += 1 << bits;
-                    while (index <= scan.windowToken)
+                    while (index <= scan.spectralEnd)
                     {
                         position = ZigZag[index++];
                         if (block[position] != 0)
@@ -830,7 +830,7 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
+                                block[position] += block[position] > 0 ? 1 << scan.successiveApproximationLow : -(1 << scan.successiveApproximationLow);
                             }
                         }
                     }
@@ -859,13 +859,13 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
+                                block[position] += block[position] > 0 ? 1 << scan.successiveApproximationLow : -(1 << scan.successiveApproximationLow);
                             }
                             position = ZigZag[index++ % ZigZag.Length];
                         }
                         skipped++;
                     } while (skipped <= run);
-                    block[position] = value << scan.nodeToken;
+                    block[position] = value << scan.successiveApproximationLow;
                 }
             }
             return true;
@@ -881,9 +881,9 @@ namespace MivaFen.NetCore
                 {
                     for (int comp = 0; comp < componentCount; comp++)
                     {
-                        short[] table = quantTables[components[comp].timerSet];
-                        int blockWidth = mcuWidth / components[comp].optionsList;
-                        int blockHeight = mcuHeight / components[comp].lockToken;
+                        short[] table = quantTables[components[comp].quantTableIndex];
+                        int blockWidth = mcuWidth / components[comp].horizontalSampling;
+                        int blockHeight = mcuHeight / components[comp].verticalSampling;
                         int scaleX = blockWidth / 8;
                         int scaleY = blockHeight / 8;
                         for (int row = 0; row < mcuHeight; row += blockHeight)
@@ -1135,7 +1135,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        private int DecodeHuffman(ControlSettings table)
+        private int DecodeHuffman(HuffmanTable table)
         {
             short code = 0;
             int length = 0;
@@ -1148,10 +1148,10 @@ namespace MivaFen.NetCore
                 }
                 code = (short)((code << 1) + bit);
                 length++;
-                if (code - table.optionsList[length] < table.lockToken[length])
+                if (code - table.firstCode[length] < table.codeCount[length])
                 {
-                    code = (short)(code - table.optionsList[length]);
-                    return table.timerSet[table.syncObjectToken[length] + code];
+                    code = (short)(code - table.firstCode[length]);
+                    return table.values[table.valueOffset[length] + code];
                 }
             } while (length < 16);
             return 9999;
@@ -1308,13 +1308,13 @@ namespace MivaFen.NetCore
             }
             for (int c = 0; c < componentCount; c++)
             {
-                components[c] = new WindowStream();
-                components[c].syncObjectToken = ReadByte();
+                components[c] = new JpegComponent();
+                components[c].id = ReadByte();
                 int sampling = ReadByte();
-                components[c].optionsList = sampling >> 4 & 15;
-                components[c].lockToken = sampling & 15;
-                components[c].timerSet = ReadByte();
-                if (components[c].optionsList < 1 || components[c].optionsList > 4 || components[c].lockToken < 1 || components[c].lockToken > 4)
+                components[c].horizontalSampling = sampling >> 4 & 15;
+                components[c].verticalSampling = sampling & 15;
+                components[c].quantTableIndex = ReadByte();
+                if (components[c].horizontalSampling < 1 || components[c].horizontalSampling > 4 || components[c].verticalSampling < 1 || components[c].verticalSampling > 4)
                 {
                     return false;
                 }
@@ -1341,13 +1341,13 @@ namespace MivaFen.NetCore
             }
             for (int c = 0; c < componentCount; c++)
             {
-                components[c] = new WindowStream();
-                components[c].syncObjectToken = ReadByte();
+                components[c] = new JpegComponent();
+                components[c].id = ReadByte();
                 int sampling = ReadByte();
-                components[c].optionsList = sampling >> 4 & 15;
-                components[c].lockToken = sampling & 15;
-                components[c].timerSet = ReadByte();
-                if (components[c].optionsList < 1 || components[c].optionsList > 4 || components[c].lockToken < 1 || components[c].lockToken > 4)
+                components[c].horizontalSampling = sampling >> 4 & 15;
+                components[c].verticalSampling = sampling & 15;
+                components[c].quantTableIndex = ReadByte();
+                if (components[c].horizontalSampling < 1 || components[c].horizontalSampling > 4 || components[c].verticalSampling < 1 || components[c].verticalSampling > 4)
                 {
                     return false;
                 }
@@ -1359,28 +1359,28 @@ namespace MivaFen.NetCore
         private bool ReadScanHeader()
         {
             int length = ReadUInt16() - 2;
-            scan.optionsList = ReadByte();
-            if (scan.optionsList <= 0 || scan.optionsList > 4)
+            scan.componentCount = ReadByte();
+            if (scan.componentCount <= 0 || scan.componentCount > 4)
             {
-                scan.optionsList = 0;
+                scan.componentCount = 0;
                 return false;
             }
             length--;
-            if (length != 2 * scan.optionsList + 3)
+            if (length != 2 * scan.componentCount + 3)
             {
                 return false;
             }
-            singleScan = scan.optionsList == componentCount;
+            singleScan = scan.componentCount == componentCount;
             int index = 0;
             for (; index < componentCount; index++)
             {
-                scan.syncObjectToken[index] = false;
+                scan.componentInScan[index] = false;
             }
             int tables;
-            for (int k = 0; k < scan.optionsList; k++)
+            for (int k = 0; k < scan.componentCount; k++)
             {
                 int id = ReadByte();
-                if (id == components[k].syncObjectToken)
+                if (id == components[k].id)
                 {
                     index = k;
                 }
@@ -1389,7 +1389,7 @@ namespace MivaFen.NetCore
                     index = 0;
                     for (; index < componentCount; index++)
                     {
-                        if (id == components[index].syncObjectToken)
+                        if (id == components[index].id)
                         {
                             break;
                         }
@@ -1399,16 +1399,16 @@ namespace MivaFen.NetCore
                         return false;
                     }
                 }
-                scan.syncObjectToken[index] = true;
+                scan.componentInScan[index] = true;
                 tables = ReadByte();
-                scan.lockToken[index] = tables >> 4 & 15;
-                scan.timerSet[index] = tables & 15;
+                scan.dcTableIndex[index] = tables >> 4 & 15;
+                scan.acTableIndex[index] = tables & 15;
             }
-            scan.wrapperToken = ReadByte();
-            scan.windowToken = ReadByte();
+            scan.spectralStart = ReadByte();
+            scan.spectralEnd = ReadByte();
             tables = ReadByte();
-            scan.sessionCollection = tables >> 4 & 15;
-            scan.nodeToken = tables & 15;
+            scan.successiveApproximationHigh = tables >> 4 & 15;
+            scan.successiveApproximationLow = tables & 15;
             return true;
         }
 
@@ -1462,7 +1462,7 @@ namespace MivaFen.NetCore
                 {
                     return false;
                 }
-                ControlSettings table;
+                HuffmanTable table;
                 if ((index & 16) != 0)
                 {
                     index &= 15;
@@ -1486,9 +1486,9 @@ namespace MivaFen.NetCore
                 for (int k = 1; k <= 16; k++)
                 {
                     int count = ReadByte();
-                    table.syncObjectToken[k] = total;
-                    table.optionsList[k] = code;
-                    table.lockToken[k] = (short)count;
+                    table.valueOffset[k] = total;
+                    table.firstCode[k] = code;
+                    table.codeCount[k] = (short)count;
                     total += count;
                     code = (short)(code + count << 1);
                 }
@@ -1499,7 +1499,7 @@ namespace MivaFen.NetCore
                 }
                 for (int k = 0; k < total; k++)
                 {
-                    table.timerSet[k] = ReadByte();
+                    table.values[k] = ReadByte();
                 }
                 length -= total;
             }
