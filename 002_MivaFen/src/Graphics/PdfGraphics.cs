@@ -1241,7 +1241,7 @@ namespace MivaFen.Graphics
 
 		private void DrawFormattedContentCore(PdfFormattedContent formattedContent, double x, double y, double width, double height, double rotation)
 		{
-			ComponentSet regionProcessList = formattedContent.StringComposeInternal(width);
+			FormattedLineCollection regionProcessList = formattedContent.StringComposeInternal(width);
 
 			// If there are no laid-out lines, nothing is written at all, not even the resource
 			// dictionaries.
@@ -1322,7 +1322,7 @@ namespace MivaFen.Graphics
 			AddLinkAnnotations(regionProcessList, x, y + offsetSumY, cnt, formattedContent.CurrentWidth, formattedContent.StructureElement);
 		}
 
-		private void DrawParagraphBackgrounds(ComponentSet lines, int lineCount, double width)
+		private void DrawParagraphBackgrounds(FormattedLineCollection lines, int lineCount, double width)
 		{
 			double sumAddY = 0;
 			double offsetAddY = 0;
@@ -1385,7 +1385,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		private void DrawTextBlockBackgrounds(ComponentSet lines, int lineCount)
+		private void DrawTextBlockBackgrounds(FormattedLineCollection lines, int lineCount)
 		{
 			PdfFormattedTextBlock textBlock = null;
 			PdfFormattedBlockCollection blocks = null;
@@ -1503,7 +1503,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		private void DrawTextLines(ComponentSet lines, int lineCount, double contentWidth)
+		private void DrawTextLines(FormattedLineCollection lines, int lineCount, double contentWidth)
 		{
 			PdfFormattedTextBlock textBlock = null;
 			string textBlockText = "";
@@ -1861,7 +1861,7 @@ namespace MivaFen.Graphics
 		/// This pass repeats the same x and y walk as DrawTextBlockBackgrounds. The offsets are in
 		/// the translated space of DrawFormattedContentCore, not in text space.
 		/// </summary>
-		private void DrawTextDecorations(ComponentSet lines, int lineCount)
+		private void DrawTextDecorations(FormattedLineCollection lines, int lineCount)
 		{
 			PdfFormattedTextBlock textBlock = null;
 			PdfFormattedBlockCollection blocks = null;
@@ -2023,7 +2023,7 @@ namespace MivaFen.Graphics
 		/// Rectangles are built in page space from x and y plus the running offsets. Each rectangle
 		/// spans one line height and ends at the baseline.
 		/// </summary>
-		private void AddLinkAnnotations(ComponentSet lines, double x, double y, int lineCount, double contentWidth, PdfStructureElement structureElement)
+		private void AddLinkAnnotations(FormattedLineCollection lines, double x, double y, int lineCount, double contentWidth, PdfStructureElement structureElement)
 		{
 			PdfFormattedTextBlock textBlock = null;
 			PdfFormattedBlockCollection blocks = null;

@@ -190,8 +190,8 @@ namespace MivaFen.Graphics.FormattedContent
             }
         }
 
-        private ComponentSet lines;
-        internal ComponentSet Lines
+        private FormattedLineCollection lines;
+        internal FormattedLineCollection Lines
         {
             get { return lines; }
         }
@@ -238,7 +238,7 @@ namespace MivaFen.Graphics.FormattedContent
                 return null;
             }
 
-            ComponentSet firstPartLines = new ComponentSet();
+            FormattedLineCollection firstPartLines = new FormattedLineCollection();
             // Lines are taken from the front only while they fit, so the returned part holds whole
             // lines and the rest stays here.
             int linesToExtract = GetLineCountByHeight(height);
@@ -287,7 +287,7 @@ namespace MivaFen.Graphics.FormattedContent
             if (lines != null) { lines.Clear(); }
         }
 
-        internal void SetState(ComponentSet lines, double width)
+        internal void SetState(FormattedLineCollection lines, double width)
         {
             this.lines = lines;
             currentWidth = width;
@@ -381,7 +381,7 @@ namespace MivaFen.Graphics.FormattedContent
             paragraphs.Insert(0, newStart);
         }
 
-        internal ComponentSet StringComposeInternal(double width)
+        internal FormattedLineCollection StringComposeInternal(double width)
         {
             // A width of zero keeps the current width, or uses a very large width so that nothing
             // wraps when there is no current width.
@@ -408,11 +408,11 @@ namespace MivaFen.Graphics.FormattedContent
             double lineLen = width;
             bool firstLine = true;
             PdfStringLayoutOptions lineOptions = new PdfStringLayoutOptions();
-            ComponentSet wrappedLines = new ComponentSet();
+            FormattedLineCollection wrappedLines = new FormattedLineCollection();
 
             for (int j = 0; j < paragraphs.Count; j++)
             {
-                wrappedLines.Add(new ComponentSetLine());
+                wrappedLines.Add(new FormattedLine());
 
                 wrappedLines[wrappedLines.Count - 1].ParagraphOwner = paragraphs[j];
                 wrappedLines[wrappedLines.Count - 1].ContainsParagraphStart = true;
@@ -464,7 +464,7 @@ namespace MivaFen.Graphics.FormattedContent
                         // placed, even when it is wider than the line.
                         if ((currLine.Width > lineLen && i > 0) || endsWithBreak)
                         {
-                            wrappedLines.Add(new ComponentSetLine());
+                            wrappedLines.Add(new FormattedLine());
                             wrappedLines[wrappedLines.Count - 1].ParagraphOwner = paragraphs[j];
                             lineLen = wrappingWidth;
 
@@ -499,13 +499,13 @@ namespace MivaFen.Graphics.FormattedContent
 
                         firstLine = false;
 
-                        ComponentSetLine csline = wrappedLines[wrappedLines.Count - 1];
-                        csline.ParagraphOwner = paragraphs[j];
+                        FormattedLine wrappedLine = wrappedLines[wrappedLines.Count - 1];
+                        wrappedLine.ParagraphOwner = paragraphs[j];
                         for (int n = 0; n < currLine.Blocks.Count; n++)
                         {
-                            csline.InnerBlocks.Add(currLine.Blocks[n]);
+                            wrappedLine.InnerBlocks.Add(currLine.Blocks[n]);
                         }
-                        csline.ContainsLineBreak = endsWithBreak;
+                        wrappedLine.ContainsLineBreak = endsWithBreak;
                     }
                     wrappedLines[wrappedLines.Count - 1].ContainsParagraphEnd = true;
                 }
@@ -519,7 +519,7 @@ namespace MivaFen.Graphics.FormattedContent
                 wrappedLines[h].Arrange();
 
                 // The offset is worked out before the widths of auto width blocks are set.
-                wrappedLines[h].HorizontalOffset = ComponentSetLine.CalculateOffsetX(wrappedLines[h], width);
+                wrappedLines[h].HorizontalOffset = FormattedLine.CalculateOffsetX(wrappedLines[h], width);
 
                 lineLen = wrappedLines[h].ContentWidth;
 

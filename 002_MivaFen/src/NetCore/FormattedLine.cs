@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
     /// This is one output line of a wrap: its blocks, the paragraph that owns it, the width it has
     /// free and its horizontal position.
     /// </summary>
-    internal class ComponentSetLine
+    internal class FormattedLine
     {
         private static readonly char[] trimmedCharacters = new char[] { ' ', '\r', '\n', '\t' };
 
@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
         private double contentWidth;
         private double horizontalOffset;
 
-        internal ComponentSetLine()
+        internal FormattedLine()
         {
             innerBlocks = new PdfFormattedBlockCollection();
         }
@@ -115,7 +115,7 @@ namespace MivaFen.NetCore
             set { horizontalOffset = value; }
         }
 
-        internal static double CalculateOffsetX(ComponentSetLine line, double boxWidth)
+        internal static double CalculateOffsetX(FormattedLine line, double boxWidth)
         {
             // Lines after the first are shifted by the bullet's width, so they line up with the
             // text next to the bullet.
@@ -210,9 +210,9 @@ namespace MivaFen.NetCore
     /// These are the wrapped lines in order. TotalHeight sums the natural heights and ignores line
     /// spacing and paragraph spacing.
     /// </summary>
-    internal class ComponentSet : Collection<ComponentSetLine>
+    internal class FormattedLineCollection : Collection<FormattedLine>
     {
-        internal ComponentSet() { }
+        internal FormattedLineCollection() { }
 
         internal double TotalHeight
         {
