@@ -203,11 +203,11 @@ namespace MivaFen.Forms
             base.UpdateFile(fieldData);
         }
 
-        internal override void ConnectTemplate(StubAttribute fieldData)
+        internal override void ConnectTemplate(XfdfField fieldData)
         {
             bool tmpRO = this.ReadOnly;
             this.ReadOnly = false;
-            string selExport = fieldData.CloseNode;
+            string selExport = fieldData.Value;
             this.Value = selExport;
             this.ReadOnly = tmpRO;
         }

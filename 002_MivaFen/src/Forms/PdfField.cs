@@ -742,9 +742,9 @@ namespace MivaFen.Forms
             }
         }
 
-        internal virtual void ConnectTemplate(MivaFen.NetCore.StubAttribute data)
+        internal virtual void ConnectTemplate(MivaFen.NetCore.XfdfField data)
         {
-            this.Value = data.CloseNode;
+            this.Value = data.Value;
         }
 
         internal virtual void DetachCommand(string[] values)

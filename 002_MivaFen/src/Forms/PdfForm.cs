@@ -431,13 +431,13 @@ namespace MivaFen.Forms
 
 		internal void ExitTreeNode(ServerEventArgs xfdfData)
 		{
-			AspectSite xmlForms = xfdfData.InsertPath;
+			XfdfFieldCollection xmlForms = xfdfData.InsertPath;
 
 			if (xmlForms != null)
 			{
 				for (int i = 0; i < xmlForms.Count; i++)
 				{
-					PdfField field = _fields[xmlForms[i].AttachToolbar];
+					PdfField field = _fields[xmlForms[i].Name];
 					if (field != null)
 					{
 						try

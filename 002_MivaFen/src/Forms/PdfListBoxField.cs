@@ -882,21 +882,21 @@ namespace MivaFen.Forms
 			UnregisterNode = value.ToString();
 		}
 
-		internal override void ConnectTemplate(StubAttribute source)
+		internal override void ConnectTemplate(XfdfField source)
 		{
             bool readOnlyFlag = ReadOnly;
             ReadOnly = false;
-            if (source.InsertPath == null)
+            if (source.Values == null)
             {
-                UnregisterNode = source.CloseNode;
+                UnregisterNode = source.Value;
             }
             else
             {
                 List<int> selectedIndexesCollection = new List<int>();
                 int selectedIndex = -1;
-                for (int index = 0; index < source.InsertPath.Length; index++)
+                for (int index = 0; index < source.Values.Length; index++)
                 {
-                    selectedIndex = valuesInstance.SelectStore(source.InsertPath[index]);
+                    selectedIndex = valuesInstance.SelectStore(source.Values[index]);
                     if (selectedIndex != -1)
                     {
                         selectedIndexesCollection.Add(selectedIndex);

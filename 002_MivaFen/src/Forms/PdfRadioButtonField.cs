@@ -300,7 +300,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal override void ConnectTemplate(NetCore.StubAttribute data)
+        internal override void ConnectTemplate(NetCore.XfdfField data)
         {
             var ro = ReadOnly;
 
@@ -308,7 +308,7 @@ namespace MivaFen.Forms
 
             // ReadOnly is lifted and then restored here as well; a value that no widget exports
             // throws from UnregisterNode.
-            UnregisterNode = data.CloseNode;
+            UnregisterNode = data.Value;
 
             ReadOnly = ro;
         }

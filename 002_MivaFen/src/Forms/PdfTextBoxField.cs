@@ -364,13 +364,13 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void ConnectTemplate(StubAttribute xfdf)
+		internal override void ConnectTemplate(XfdfField xfdf)
 		{
 			// Only the value is applied here; flags from the imported data are not read.
 			bool localReadOnly = this.ReadOnly;
 			this.ReadOnly = false;
-			this.Value = xfdf.CloseNode;
-			this.Text = xfdf.CloseNode;
+			this.Value = xfdf.Value;
+			this.Text = xfdf.Value;
 			this.ReadOnly = localReadOnly;
 		}
 	}

@@ -7,23 +7,23 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// One field read from the data file: a name, then either a single value, a set of values, or
-    /// child fields under ShowFile.
+    /// child fields under Children.
     /// </summary>
-    internal class StubAttribute
+    internal class XfdfField
     {
         private string name;
         private string values;
         private string[] valuesArray;
-        private AspectSite child;
+        private XfdfFieldCollection child;
 
-        internal StubAttribute(string name, string values, string[] valuesArray)
+        internal XfdfField(string name, string values, string[] valuesArray)
         {
             this.name = name;
             this.values = values;
             this.valuesArray = valuesArray;
         }
 
-        internal string AttachToolbar
+        internal string Name
         {
             get
             {
@@ -38,7 +38,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string CloseNode
+        internal string Value
         {
             get
             {
@@ -53,7 +53,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string[] InsertPath
+        internal string[] Values
         {
             get
             {
@@ -68,7 +68,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal AspectSite ShowFile
+        internal XfdfFieldCollection Children
         {
             get
             {
@@ -88,9 +88,9 @@ namespace MivaFen.NetCore
     /// <summary>
     /// A list of fields; the constructor ignores its argument.
     /// </summary>
-    internal sealed class AspectSite : List<StubAttribute>
+    internal sealed class XfdfFieldCollection : List<XfdfField>
     {
-        internal AspectSite(ServerEventArgs e)
+        internal XfdfFieldCollection(ServerEventArgs e)
         {
         }
     }
@@ -99,7 +99,7 @@ namespace MivaFen.NetCore
     {
         private string name;
         private string href;
-        private AspectSite fieldList;
+        private XfdfFieldCollection fieldList;
 
         private bool isValid = true;
         internal ServerEventArgs()
@@ -133,7 +133,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal AspectSite InsertPath
+        internal XfdfFieldCollection InsertPath
         {
             get
             {
@@ -209,7 +209,7 @@ namespace MivaFen.NetCore
     internal class ResourceDesigner
     {
         private XmlDocument document;
-        private AspectSite fieldList;
+        private XfdfFieldCollection fieldList;
         private string href;
 
         internal ResourceDesigner(Core.Xml.XmlDocument xmlFile)
@@ -217,7 +217,7 @@ namespace MivaFen.NetCore
             this.document = xmlFile;
         }
 
-        internal AspectSite SelectStore
+        internal XfdfFieldCollection SelectStore
         {
             get
             {
@@ -260,9 +260,9 @@ namespace MivaFen.NetCore
             }
         }
 
-        private AspectSite InsertPath(List<Core.Xml.XmlNode> fieldsData)
+        private XfdfFieldCollection InsertPath(List<Core.Xml.XmlNode> fieldsData)
         {
-            AspectSite fields = ShowFile(fieldsData);
+            XfdfFieldCollection fields = ShowFile(fieldsData);
             fields = ClearConnection(fields);
             return fields;
         }
@@ -270,11 +270,11 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Nodes with no name, or a blank one, are skipped together with everything below them. A
         /// field that has child field nodes takes no value. With one value node the value goes to
-        /// CloseNode; with more than one the values go to InsertPath.
+        /// Value; with more than one the values go to Values.
         /// </summary>
-        private AspectSite ShowFile(List<Core.Xml.XmlNode> fieldsNodes)
+        private XfdfFieldCollection ShowFile(List<Core.Xml.XmlNode> fieldsNodes)
         {
-            AspectSite fields = new AspectSite(null);
+            XfdfFieldCollection fields = new XfdfFieldCollection(null);
             Core.Xml.XmlName nameAttr = new XmlName("name");
 
             for (int i = 0; i < fieldsNodes.Count; i++)
@@ -288,12 +288,12 @@ namespace MivaFen.NetCore
                 }
                 if (name.Length > 0)
                 {
-                    StubAttribute field = new StubAttribute(name, value, null);
+                    XfdfField field = new XfdfField(name, value, null);
                     fields.Add(field);
                     List<Core.Xml.XmlNode> childFieldsNodes = node.SelectNodes("field");
                     if (childFieldsNodes.Count > 0)
                     {
-                        field.ShowFile = ShowFile(childFieldsNodes);
+                        field.Children = ShowFile(childFieldsNodes);
                     }
                     else
                     {
@@ -307,11 +307,11 @@ namespace MivaFen.NetCore
                                 {
                                     values[j] = valueNodes[j].Content;
                                 }
-                                field.InsertPath = values;
+                                field.Values = values;
                             }
                             else
                             {
-                                field.CloseNode = valueNodes[0].Content;
+                                field.Value = valueNodes[0].Content;
                             }
                         }
                     }
@@ -324,31 +324,31 @@ namespace MivaFen.NetCore
         /// The tree is flattened into leaf entries whose names are joined with dots, for example
         /// parent a with child b gives a.b.
         /// </summary>
-        private AspectSite ClearConnection(AspectSite fields)
+        private XfdfFieldCollection ClearConnection(XfdfFieldCollection fields)
         {
-            AspectSite names = new AspectSite(null);
+            XfdfFieldCollection names = new XfdfFieldCollection(null);
             for (int i = 0; i < fields.Count; i++)
             {
-                ViewAddin(names, fields[i].AttachToolbar, fields[i]);
+                ViewAddin(names, fields[i].Name, fields[i]);
             }
             return names;
         }
 
-        private void ViewAddin(AspectSite names, string parentName, StubAttribute field)
+        private void ViewAddin(XfdfFieldCollection names, string parentName, XfdfField field)
         {
             // A field with an empty child list is treated as a leaf and kept under its own name.
-            if (field.ShowFile != null)
+            if (field.Children != null)
             {
-                if (field.ShowFile.Count > 0)
+                if (field.Children.Count > 0)
                 {
-                    for (int i = 0; i < field.ShowFile.Count; i++)
+                    for (int i = 0; i < field.Children.Count; i++)
                     {
-                        ViewAddin(names, parentName + "." + field.ShowFile[i].AttachToolbar, field.ShowFile[i]);
+                        ViewAddin(names, parentName + "." + field.Children[i].Name, field.Children[i]);
                     }
                     return;
                 }
             }
-            StubAttribute name = new StubAttribute(parentName, field.CloseNode, field.InsertPath);
+            XfdfField name = new XfdfField(parentName, field.Value, field.Values);
             names.Add(name);
         }
 
