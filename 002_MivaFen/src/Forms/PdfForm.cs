@@ -399,7 +399,7 @@ namespace MivaFen.Forms
 			}
 			if (dataFormat == PdfFormDataFormat.XFDF)
 			{
-				ServerEventArgs xfdfData = ServerEventArgs.ShowFile(stream);
+				XfdfDocument xfdfData = XfdfDocument.Load(stream);
 				ExitTreeNode(xfdfData);
 			}
 			if (dataFormat == PdfFormDataFormat.XML)
@@ -429,9 +429,9 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal void ExitTreeNode(ServerEventArgs xfdfData)
+		internal void ExitTreeNode(XfdfDocument xfdfData)
 		{
-			XfdfFieldCollection xmlForms = xfdfData.InsertPath;
+			XfdfFieldCollection xmlForms = xfdfData.Fields;
 
 			if (xmlForms != null)
 			{

@@ -90,30 +90,30 @@ namespace MivaFen.NetCore
     /// </summary>
     internal sealed class XfdfFieldCollection : List<XfdfField>
     {
-        internal XfdfFieldCollection(ServerEventArgs e)
+        internal XfdfFieldCollection(XfdfDocument e)
         {
         }
     }
 
-    internal class ServerEventArgs
+    internal class XfdfDocument
     {
         private string name;
         private string href;
         private XfdfFieldCollection fieldList;
 
         private bool isValid = true;
-        internal ServerEventArgs()
+        internal XfdfDocument()
         {
             this.name = "";
         }
 
-        internal ServerEventArgs(Stream stream)
+        internal XfdfDocument(Stream stream)
         {
             this.name = "";
-            InsertRegistry(stream);
+            Read(stream);
         }
 
-        internal string AttachToolbar
+        internal string Name
         {
             get
             {
@@ -125,7 +125,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string CloseNode
+        internal string Href
         {
             get
             {
@@ -133,7 +133,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal XfdfFieldCollection InsertPath
+        internal XfdfFieldCollection Fields
         {
             get
             {
@@ -141,21 +141,21 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal static ServerEventArgs ShowFile(Stream stream)
+        internal static XfdfDocument Load(Stream stream)
         {
-            return ShowFile("", stream);
+            return Load("", stream);
         }
 
         /// <summary>
         /// The stream is closed after loading, whether or not loading throws, unless coll is null.
         /// The one-argument overload passes "", so it always closes the stream.
         /// </summary>
-        internal static ServerEventArgs ShowFile(string coll, Stream stream)
+        internal static XfdfDocument Load(string coll, Stream stream)
         {
-            ServerEventArgs e = new ServerEventArgs();
+            XfdfDocument e = new XfdfDocument();
             try
             {
-                e.InsertRegistry(stream);
+                e.Read(stream);
             }
             catch
             {
@@ -195,29 +195,29 @@ namespace MivaFen.NetCore
         /// The root's f element gives the href, and its fields element gives the field list,
         /// flattened to full names.
         /// </summary>
-        protected void InsertRegistry(Stream stream)
+        protected void Read(Stream stream)
         {
             XmlDocument sd = new Core.Xml.XmlDocument();
             sd.Load(stream);
-            ResourceDesigner xmlReader = new ResourceDesigner(sd);
-            xmlReader.CloseNode();
-            this.fieldList = xmlReader.SelectStore;
-            this.href = xmlReader.AttachToolbar;
+            XfdfReader xmlReader = new XfdfReader(sd);
+            xmlReader.Read();
+            this.fieldList = xmlReader.Fields;
+            this.href = xmlReader.Href;
         }
     }
 
-    internal class ResourceDesigner
+    internal class XfdfReader
     {
         private XmlDocument document;
         private XfdfFieldCollection fieldList;
         private string href;
 
-        internal ResourceDesigner(Core.Xml.XmlDocument xmlFile)
+        internal XfdfReader(Core.Xml.XmlDocument xmlFile)
         {
             this.document = xmlFile;
         }
 
-        internal XfdfFieldCollection SelectStore
+        internal XfdfFieldCollection Fields
         {
             get
             {
@@ -226,7 +226,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string AttachToolbar
+        internal string Href
         {
             get
             {
@@ -239,7 +239,7 @@ namespace MivaFen.NetCore
         /// If the root has no fields element, fieldList stays null and callers get null, not an
         /// empty list.
         /// </summary>
-        internal void CloseNode()
+        internal void Read()
         {
             Core.Xml.XmlNode rootNode = document.Root;
             Core.Xml.XmlNode node;
@@ -256,14 +256,14 @@ namespace MivaFen.NetCore
             Core.Xml.XmlNode fieldsNode = rootNode.SelectSingleNode("fields");
             if (fieldsNode != null)
             {
-                fieldList = InsertPath(fieldsNode.ChildNodes);
+                fieldList = ReadFields(fieldsNode.ChildNodes);
             }
         }
 
-        private XfdfFieldCollection InsertPath(List<Core.Xml.XmlNode> fieldsData)
+        private XfdfFieldCollection ReadFields(List<Core.Xml.XmlNode> fieldsData)
         {
-            XfdfFieldCollection fields = ShowFile(fieldsData);
-            fields = ClearConnection(fields);
+            XfdfFieldCollection fields = ReadFieldTree(fieldsData);
+            fields = FlattenFields(fields);
             return fields;
         }
 
@@ -272,7 +272,7 @@ namespace MivaFen.NetCore
         /// field that has child field nodes takes no value. With one value node the value goes to
         /// Value; with more than one the values go to Values.
         /// </summary>
-        private XfdfFieldCollection ShowFile(List<Core.Xml.XmlNode> fieldsNodes)
+        private XfdfFieldCollection ReadFieldTree(List<Core.Xml.XmlNode> fieldsNodes)
         {
             XfdfFieldCollection fields = new XfdfFieldCollection(null);
             Core.Xml.XmlName nameAttr = new XmlName("name");
@@ -293,7 +293,7 @@ namespace MivaFen.NetCore
                     List<Core.Xml.XmlNode> childFieldsNodes = node.SelectNodes("field");
                     if (childFieldsNodes.Count > 0)
                     {
-                        field.Children = ShowFile(childFieldsNodes);
+                        field.Children = ReadFieldTree(childFieldsNodes);
                     }
                     else
                     {
@@ -324,17 +324,17 @@ namespace MivaFen.NetCore
         /// The tree is flattened into leaf entries whose names are joined with dots, for example
         /// parent a with child b gives a.b.
         /// </summary>
-        private XfdfFieldCollection ClearConnection(XfdfFieldCollection fields)
+        private XfdfFieldCollection FlattenFields(XfdfFieldCollection fields)
         {
             XfdfFieldCollection names = new XfdfFieldCollection(null);
             for (int i = 0; i < fields.Count; i++)
             {
-                ViewAddin(names, fields[i].Name, fields[i]);
+                AddLeafFields(names, fields[i].Name, fields[i]);
             }
             return names;
         }
 
-        private void ViewAddin(XfdfFieldCollection names, string parentName, XfdfField field)
+        private void AddLeafFields(XfdfFieldCollection names, string parentName, XfdfField field)
         {
             // A field with an empty child list is treated as a leaf and kept under its own name.
             if (field.Children != null)
@@ -343,7 +343,7 @@ namespace MivaFen.NetCore
                 {
                     for (int i = 0; i < field.Children.Count; i++)
                     {
-                        ViewAddin(names, parentName + "." + field.Children[i].Name, field.Children[i]);
+                        AddLeafFields(names, parentName + "." + field.Children[i].Name, field.Children[i]);
                     }
                     return;
                 }
