@@ -10,11 +10,11 @@ using MivaFen.Core.Cos;
 internal class ConditionProvider {
     #region Fields
 
-    internal static PdfCosName StructureElements = new ControlProvider ("/XFSPDF:StructureElements");
-    internal static PdfCosName TypeName = new ControlProvider ("/XFSPDF:Type");
-    internal static PdfCosName TrueTypeParser = new ControlProvider ("/XFSPDF:TrueTypeParser");
-    internal static PdfCosName AnnotationsLayer = new ControlProvider ("/AnnotationsLayer");
-    internal static PdfCosName FormFieldsLayer = new ControlProvider ("/FormFieldsLayer");
+    internal static PdfCosName StructureElements = new VerbatimCosName ("/XFSPDF:StructureElements");
+    internal static PdfCosName TypeName = new VerbatimCosName ("/XFSPDF:Type");
+    internal static PdfCosName TrueTypeParser = new VerbatimCosName ("/XFSPDF:TrueTypeParser");
+    internal static PdfCosName AnnotationsLayer = new VerbatimCosName ("/AnnotationsLayer");
+    internal static PdfCosName FormFieldsLayer = new VerbatimCosName ("/FormFieldsLayer");
     #endregion // Fields
 
     #region Constructors

@@ -92,10 +92,10 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// Name written verbatim, without the transformation PdfCosName applies on save.
 	/// </summary>
-	internal class ControlProvider : PdfCosName
+	internal class VerbatimCosName : PdfCosName
 	{
-		public ControlProvider(string syncObjectToken)
-			: base(syncObjectToken)
+		public VerbatimCosName(string name)
+			: base(name)
 		{
 		}
 
