@@ -318,8 +318,8 @@ namespace MivaFen.Standards
 			bool usesRgb = false;
 			bool usesCmyk = false;
 			bool usesOther = false;
-			ProjectInfo projectInfo = new ProjectInfo();
-			projectInfo.Context = page;
+			PdfColorSpaceContentParser colorSpaceParser = new PdfColorSpaceContentParser();
+			colorSpaceParser.Context = page;
 			for (int i = 0; i < contents.Length; i++)
 			{
                 PdfCosStream stream = contents[i] as PdfCosStream;
@@ -329,19 +329,19 @@ namespace MivaFen.Standards
 					// that whatever reads or writes this stream later starts where it would have
 					// without this check.
 					long position = stream.InternalStream.Position;
-					projectInfo.ParseContent(stream.DecodedStream, false, false);
+					colorSpaceParser.ParseContent(stream.DecodedStream, false, false);
 					stream.InternalStream.Position = position;
 				}
 				// The flags are ORed after every stream, so one content stream using a colour
 				// family is enough to mark the whole page. They are read from the single
-				// ProjectInfo that is reused for all of the page's streams.
-				usesRgb = (usesRgb || projectInfo.HideSelection);
-				usesCmyk = (usesCmyk || projectInfo.RebuildAddin);
-				usesOther = (usesOther || projectInfo.BuildConfig);
+				// PdfColorSpaceContentParser that is reused for all of the page's streams.
+				usesRgb = (usesRgb || colorSpaceParser.UsesRgb);
+				usesCmyk = (usesCmyk || colorSpaceParser.UsesCmyk);
+				usesOther = (usesOther || colorSpaceParser.UsesGray);
 			}
 			// HandleEndParsing runs once, after every content stream of the page has gone through
-			// the same ProjectInfo.
-			projectInfo.HandleEndParsing();
+			// the same PdfColorSpaceContentParser.
+			colorSpaceParser.HandleEndParsing();
             // This check fails only when neither an RGB nor a CMYK output profile was found.
             // Either kind of profile satisfies it for both colour families. ReadOutputIntents must
             // already have run, or the profile flags are still false.

@@ -186,17 +186,17 @@ namespace MivaFen.NetCore
     /// Scans a content stream, nested forms included, and records whether device RGB, CMYK or gray
     /// colour is used.
     /// </summary>
-    internal class ProjectInfo : PdfContentParser
+    internal class PdfColorSpaceContentParser : PdfContentParser
     {
-        internal ProjectInfo()
+        internal PdfColorSpaceContentParser()
         {
         }
 
-        internal bool HideSelection { get { return rgb; } }
+        internal bool UsesRgb { get { return rgb; } }
 
-        internal bool RebuildAddin { get { return cmyk; } }
+        internal bool UsesCmyk { get { return cmyk; } }
 
-        internal bool BuildConfig { get { return gray; } }
+        internal bool UsesGray { get { return gray; } }
 
         public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
         {
@@ -210,7 +210,7 @@ namespace MivaFen.NetCore
                 {
                     if ((xobject.GetKeyValueAsString("/Subtype", "") == "/Form") && !IsOpenForm(xobject))
                     {
-                        ProjectInfo pci = new ProjectInfo();
+                        PdfColorSpaceContentParser pci = new PdfColorSpaceContentParser();
                         // The child gets a copy of the open chain plus this form; sibling forms
                         // drawn one after another are each scanned, and only cycles are cut.
                         pci.openForms.AddRange(openForms);
@@ -266,7 +266,7 @@ namespace MivaFen.NetCore
 
                             if (PdfSyntaxHelper.IsWhiteSpace(n))
                             {
-                                // The byte before "EI" must satisfy ListSelection or be '>' or
+                                // The byte before "EI" must satisfy IsWhiteSpace or be '>' or
                                 // '~', so data ending in a filter terminator is also accepted.
                                 if (PdfSyntaxHelper.IsWhiteSpace(p) || p == '>' || p == '~')
                                 {
