@@ -154,7 +154,7 @@ namespace MivaFen.DigitalSignatures
             if (data != null)
             {
                 // 999 is passed through to ReducePage unchanged.
-                List<StoreNode> buffer = StoreSerializer.ReducePage(data, 999);
+                List<Asn1TreeNode> buffer = StoreSerializer.ReducePage(data, 999);
                 List<Asn1Object> objects = new List<Asn1Object>();
                 StoreSerializer.SelectStore(buffer, objects);
                 asn1Objects = objects.ToArray();

@@ -489,13 +489,13 @@ namespace MivaFen.NetCore
 			byte[] token = null;
 			try
 			{
-				System.Collections.Generic.List<StoreNode> responseObjects = StoreSerializer.ReducePage(response, 2);
-				System.Collections.Generic.List<StoreNode> statusObjects = StoreSerializer.ReducePage(responseObjects[0].ClearConnection[0].ShowFile, 1);
-				if (statusObjects[0].CloseNode == 2)
+				System.Collections.Generic.List<Asn1TreeNode> responseObjects = StoreSerializer.ReducePage(response, 2);
+				System.Collections.Generic.List<Asn1TreeNode> statusObjects = StoreSerializer.ReducePage(responseObjects[0].Children[0].Value, 1);
+				if (statusObjects[0].Tag == 2)
 				{
-					if (statusObjects[0].InsertPath[2] == 0)
+					if (statusObjects[0].Data[2] == 0)
 					{
-						token = responseObjects[0].ClearConnection[1].InsertPath;
+						token = responseObjects[0].Children[1].Data;
 					}
 				}
 			}

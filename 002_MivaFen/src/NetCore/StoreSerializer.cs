@@ -12,16 +12,16 @@ namespace MivaFen.NetCore
 
     #region Methods
 
-    internal static List<StoreNode> ReducePage(byte[] data, int version)
+    internal static List<Asn1TreeNode> ReducePage(byte[] data, int version)
     {
-      var result = new List<StoreNode>();
+      var result = new List<Asn1TreeNode>();
 
       ReducePage(data, result, 0, version);
 
       return result;
     }
 
-    private static void ReducePage(byte[] data, List<StoreNode> storeNodes, int page, int version)
+    private static void ReducePage(byte[] data, List<Asn1TreeNode> storeNodes, int page, int version)
     {
       // The page argument is the current nesting depth and version is the maximum depth, so
       // elements deeper than version are never decoded, and a version of zero or less yields an
@@ -81,14 +81,14 @@ namespace MivaFen.NetCore
 
         // The third argument is the header size. For example, for 30 03 ..., index - length -
         // start is 2.
-        var node = new StoreNode(tag, length, index - length - start, input);
+        var node = new Asn1TreeNode(tag, length, index - length - start, input);
 
         storeNodes.Add(node);
 
         // Check whether the current element is constructed, i.e. whether it's a
         // collection of other elements.
         if (constructed)
-          ReducePage(node.ShowFile, node.ClearConnection, page + 1, version);
+          ReducePage(node.Value, node.Children, page + 1, version);
 
         // Reset the starting point.
         start = index;
@@ -233,11 +233,11 @@ namespace MivaFen.NetCore
       }
     }
 
-    internal static void SelectStore(List<StoreNode> nodes, IList<Asn1Object> objs)
+    internal static void SelectStore(List<Asn1TreeNode> nodes, IList<Asn1Object> objs)
     {
       for (int i = 0; i < nodes.Count; i++)
       {
-        var tag = nodes[i].CloseNode;
+        var tag = nodes[i].Tag;
 
         var constructed = (tag & 0x20) != 0;
 
@@ -252,18 +252,18 @@ namespace MivaFen.NetCore
             case Asn1Tag.Sequence:
               var seq = new Asn1Sequence();
               objs.Add(seq);
-              SelectStore(nodes[i].ClearConnection, seq);
+              SelectStore(nodes[i].Children, seq);
               break;
             case Asn1Tag.Set:
               var set = new Asn1Set();
               objs.Add(set);
-              SelectStore(nodes[i].ClearConnection, set);
+              SelectStore(nodes[i].Children, set);
               break;
             default:
               // The full identifier, including the class and constructed bits, is passed on here.
               var seqOf = new Asn1ContextSpecificSequence(tag, false);
               objs.Add(seqOf);
-              SelectStore(nodes[i].ClearConnection, seqOf);
+              SelectStore(nodes[i].Children, seqOf);
               break;
           }
         }
@@ -277,39 +277,39 @@ namespace MivaFen.NetCore
               objs.Add(aNull);
               continue;
             case Asn1Tag.ObjectIdentifier:
-              var aOid = new Asn1ObjectIdentifier(nodes[i].ShowFile);
+              var aOid = new Asn1ObjectIdentifier(nodes[i].Value);
               objs.Add(aOid);
               continue;
             case Asn1Tag.Integer:
-              var aInt = new Asn1Integer(nodes[i].ShowFile);
+              var aInt = new Asn1Integer(nodes[i].Value);
               objs.Add(aInt);
               continue;
             case Asn1Tag.Utf8String:
-              var utf8String = new Asn1Utf8String(nodes[i].ShowFile);
+              var utf8String = new Asn1Utf8String(nodes[i].Value);
               objs.Add(utf8String);
               continue;
             case Asn1Tag.IA5String:
-              var ia5Str = new Asn1IA5String(nodes[i].ShowFile);
+              var ia5Str = new Asn1IA5String(nodes[i].Value);
               objs.Add(ia5Str);
               continue;
             case Asn1Tag.PrintableString:
-              var a8Str = new Asn1PrintableString(nodes[i].ShowFile);
+              var a8Str = new Asn1PrintableString(nodes[i].Value);
               objs.Add(a8Str);
               continue;
             case Asn1Tag.Boolean:
-              var aBool = new Asn1Boolean(nodes[i].ShowFile);
+              var aBool = new Asn1Boolean(nodes[i].Value);
               objs.Add(aBool);
               continue;
             case Asn1Tag.UtcTime:
-              var utc = new Asn1UtcTime(nodes[i].ShowFile);
+              var utc = new Asn1UtcTime(nodes[i].Value);
               objs.Add(utc);
               continue;
             case Asn1Tag.OctetString:
-              var str = new Asn1OctetString(nodes[i].ShowFile);
+              var str = new Asn1OctetString(nodes[i].Value);
               objs.Add(str);
               continue;
             case Asn1Tag.BitString:
-              var bstr = new Asn1BitString(nodes[i].ShowFile);
+              var bstr = new Asn1BitString(nodes[i].Value);
               objs.Add(bstr);
               continue;
             // Falling out of the switch, instead of continuing, sends unrecognised primitives to
@@ -320,7 +320,7 @@ namespace MivaFen.NetCore
 
           // If none of the previous checks passed, just add the object "as-is",
           // no parsing of the data.
-          var stub = new Asn1EncodedData(nodes[i].InsertPath);
+          var stub = new Asn1EncodedData(nodes[i].Data);
           objs.Add(stub);
         }
       }

@@ -7,25 +7,25 @@ namespace MivaFen.NetCore
     /// One encoded node: the tag plus a window of length bytes that begins at offset within a
     /// shared buffer.
     /// </summary>
-    internal class StoreNode
+    internal class Asn1TreeNode
     {
         private int length;
         private int offset;
         private int tag;
         private byte[] data;
-        private List<StoreNode> children;
+        private List<Asn1TreeNode> children;
 
-        internal StoreNode(int tag, int length, int offset, byte[] data)
+        internal Asn1TreeNode(int tag, int length, int offset, byte[] data)
         {
             this.tag = tag;
             this.length = length;
             this.offset = offset;
             this.data = data;
 
-            children = new List<StoreNode>();
+            children = new List<Asn1TreeNode>();
         }
 
-        internal int CloseNode
+        internal int Tag
         {
             get { return tag; }
         }
@@ -33,12 +33,12 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Returns the whole shared buffer, not only this node's bytes.
         /// </summary>
-        internal byte[] InsertPath
+        internal byte[] Data
         {
             get { return data; }
         }
 
-        internal byte[] ShowFile
+        internal byte[] Value
         {
             get
             {
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal List<StoreNode> ClearConnection
+        internal List<Asn1TreeNode> Children
         {
             get { return children; }
         }
