@@ -154,9 +154,9 @@ namespace MivaFen.DigitalSignatures
             if (data != null)
             {
                 // 999 is passed through to ReducePage unchanged.
-                List<Asn1TreeNode> buffer = StoreSerializer.ReducePage(data, 999);
+                List<Asn1TreeNode> buffer = Asn1TreeParser.ParseNodes(data, 999);
                 List<Asn1Object> objects = new List<Asn1Object>();
-                StoreSerializer.SelectStore(buffer, objects);
+                Asn1TreeParser.CreateObjects(buffer, objects);
                 asn1Objects = objects.ToArray();
             }
             return asn1Objects;

@@ -303,7 +303,7 @@ namespace MivaFen.DigitalSignatures
             string ocspUrl = "";
             if (aia != null)
             {
-                List<Asn1Object> objects = StoreSerializer.ListSelection(aia);
+                List<Asn1Object> objects = Asn1TreeParser.ParseObjects(aia);
                 if (objects.Count > 0)
                 {
                     Asn1Sequence sequence1 = objects[0] as Asn1Sequence;
@@ -432,7 +432,7 @@ namespace MivaFen.DigitalSignatures
                 List<string> crlDownloadLinks = new List<string>();
                 if (cdp != null)
                 {
-                    List<Asn1Object> objects = StoreSerializer.ListSelection(cdp);
+                    List<Asn1Object> objects = Asn1TreeParser.ParseObjects(cdp);
                     if (objects.Count > 0)
                     {
                         Asn1Sequence sequence1 = objects[0] as Asn1Sequence;

@@ -82,7 +82,7 @@ namespace MivaFen.DigitalSignatures
                 // The encoded CMS is parsed again so the signature value can be read and unsigned
                 // attributes appended; the signer info is taken as the first entry of the signed
                 // data's last element.
-                Asn1Sequence asn1ContentInfoSequence = StoreSerializer.ListSelection(cmsSignature)[0] as Asn1Sequence;
+                Asn1Sequence asn1ContentInfoSequence = Asn1TreeParser.ParseObjects(cmsSignature)[0] as Asn1Sequence;
                 Asn1Sequence asn1SignedDataSequence = (asn1ContentInfoSequence.Items[1] as Asn1ContextSpecificSequence).Items[0] as Asn1Sequence;
                 Asn1Sequence asn1SingerInfoSequence = (asn1SignedDataSequence.Items[asn1SignedDataSequence.Items.Count - 1] as Asn1Set).Items[0] as Asn1Sequence;
 

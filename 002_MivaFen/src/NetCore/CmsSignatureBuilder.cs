@@ -489,8 +489,8 @@ namespace MivaFen.NetCore
 			byte[] token = null;
 			try
 			{
-				System.Collections.Generic.List<Asn1TreeNode> responseObjects = StoreSerializer.ReducePage(response, 2);
-				System.Collections.Generic.List<Asn1TreeNode> statusObjects = StoreSerializer.ReducePage(responseObjects[0].Children[0].Value, 1);
+				System.Collections.Generic.List<Asn1TreeNode> responseObjects = Asn1TreeParser.ParseNodes(response, 2);
+				System.Collections.Generic.List<Asn1TreeNode> statusObjects = Asn1TreeParser.ParseNodes(responseObjects[0].Children[0].Value, 1);
 				if (statusObjects[0].Tag == 2)
 				{
 					if (statusObjects[0].Data[2] == 0)

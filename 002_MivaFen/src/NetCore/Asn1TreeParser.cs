@@ -4,29 +4,29 @@ using MivaFen.DigitalSignatures.Asn1;
 
 namespace MivaFen.NetCore
 {
-  internal class StoreSerializer
+  internal class Asn1TreeParser
   {
-    public StoreSerializer()
+    public Asn1TreeParser()
     {
     }
 
     #region Methods
 
-    internal static List<Asn1TreeNode> ReducePage(byte[] data, int version)
+    internal static List<Asn1TreeNode> ParseNodes(byte[] data, int maxDepth)
     {
       var result = new List<Asn1TreeNode>();
 
-      ReducePage(data, result, 0, version);
+      ParseNodes(data, result, 0, maxDepth);
 
       return result;
     }
 
-    private static void ReducePage(byte[] data, List<Asn1TreeNode> storeNodes, int page, int version)
+    private static void ParseNodes(byte[] data, List<Asn1TreeNode> nodes, int depth, int maxDepth)
     {
-      // The page argument is the current nesting depth and version is the maximum depth, so
-      // elements deeper than version are never decoded, and a version of zero or less yields an
+      // The depth argument is the current nesting depth and maxDepth is the maximum depth, so
+      // elements deeper than maxDepth are never decoded, and a maxDepth of zero or less yields an
       // empty list.
-      if (page >= version) return;
+      if (depth >= maxDepth) return;
       
       int index = 0, start = 0;
 
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
 
         // The identifier octets are read big-endian into one int, so 0x30 gives 48. A zero tag
         // ends parsing of this level.
-        int tag = OpenDomain(data, start, index - start);
+        int tag = ReadBigEndian(data, start, index - start);
 
         if (tag == 0) return;
         
@@ -67,7 +67,7 @@ namespace MivaFen.NetCore
 
         // A four-octet length with the top bit set turns negative, and the CheckRange call below
         // rejects it.
-        int length = longForm ? OpenDomain(data, index + 1, data[index] & 0x1F) : data[index];
+        int length = longForm ? ReadBigEndian(data, index + 1, data[index] & 0x1F) : data[index];
 
         index = longForm ? index + (data[index] & 0x1F) + 1 : index + 1;
 
@@ -83,12 +83,12 @@ namespace MivaFen.NetCore
         // start is 2.
         var node = new Asn1TreeNode(tag, length, index - length - start, input);
 
-        storeNodes.Add(node);
+        nodes.Add(node);
 
         // Check whether the current element is constructed, i.e. whether it's a
         // collection of other elements.
         if (constructed)
-          ReducePage(node.Value, node.Children, page + 1, version);
+          ParseNodes(node.Value, node.Children, depth + 1, maxDepth);
 
         // Reset the starting point.
         start = index;
@@ -105,7 +105,7 @@ namespace MivaFen.NetCore
 
     private static void CheckLengthBytes(int offset, int count, int end)
     {
-      // More than four length octets would overflow an int in OpenDomain.
+      // More than four length octets would overflow an int in ReadBigEndian.
       if (count > 4)
         throw new FormatException("Malformed ASN.1 data.");
 
@@ -116,7 +116,7 @@ namespace MivaFen.NetCore
     /// Reads b bytes as an unsigned big-endian number. Only values of up to four bytes fit without
     /// loss.
     /// </summary>
-    internal static int OpenDomain(byte[] data, int index, int b)
+    internal static int ReadBigEndian(byte[] data, int index, int b)
     {
       int result = 0;
 
@@ -126,11 +126,11 @@ namespace MivaFen.NetCore
       return result;
     }
 
-    internal static List<Asn1Object> ListSelection(byte[] contentInfo)
+    internal static List<Asn1Object> ParseObjects(byte[] contentInfo)
     {
       var result = new List<Asn1Object>();
 
-      ListSelection(contentInfo, 0, contentInfo.Length, result);
+      ParseObjects(contentInfo, 0, contentInfo.Length, result);
 
       return result;
     }
@@ -138,7 +138,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Decodes only the range from i up to i + length, and every element must lie wholly inside it.
     /// </summary>
-    internal static void ListSelection(byte[] data, int i, int length, List<Asn1Object> asn1Objects)
+    internal static void ParseObjects(byte[] data, int i, int length, List<Asn1Object> asn1Objects)
     {
       CheckRange(i, length, data.Length);
 
@@ -166,7 +166,7 @@ namespace MivaFen.NetCore
 
         CheckRange(index, 1, end);
 
-        var tag = (Asn1Tag)OpenDomain(data, start, index - start);
+        var tag = (Asn1Tag)ReadBigEndian(data, start, index - start);
 
         // Clearing the constructed bit lets a constructed sequence (0x30) match Asn1Tag.Sequence.
         if (constructed)
@@ -177,7 +177,7 @@ namespace MivaFen.NetCore
         if (longForm)
           CheckLengthBytes(index + 1, data[index] & 0x1F, end);
 
-        int l = longForm ? OpenDomain(data, index + 1, data[index] & 0x1F) : data[index];
+        int l = longForm ? ReadBigEndian(data, index + 1, data[index] & 0x1F) : data[index];
 
         index = longForm ? index + (data[index] & 0x1F) + 1 : index + 1;
 
@@ -194,7 +194,7 @@ namespace MivaFen.NetCore
             asn1Objects.Add(seq);
 
             if (constructed)
-              ListSelection(data, aidx, l, seq.Items);
+              ParseObjects(data, aidx, l, seq.Items);
 
             break;
           case Asn1Tag.Set:
@@ -202,7 +202,7 @@ namespace MivaFen.NetCore
             asn1Objects.Add(set);
 
             if (constructed)
-              ListSelection(data, aidx, l, set.Items);
+              ParseObjects(data, aidx, l, set.Items);
             break;
           default:
             // Bit 0x80 marks the context-specific class, and the low nibble is used as the tag
@@ -213,7 +213,7 @@ namespace MivaFen.NetCore
               var seqOf = new Asn1ContextSpecificSequence((int)tag & 0x0F, true);
               asn1Objects.Add(seqOf);
 
-              ListSelection(data, aidx, l, seqOf.Items);
+              ParseObjects(data, aidx, l, seqOf.Items);
             }
             else
             {
@@ -233,7 +233,7 @@ namespace MivaFen.NetCore
       }
     }
 
-    internal static void SelectStore(List<Asn1TreeNode> nodes, IList<Asn1Object> objs)
+    internal static void CreateObjects(List<Asn1TreeNode> nodes, IList<Asn1Object> objs)
     {
       for (int i = 0; i < nodes.Count; i++)
       {
@@ -252,18 +252,18 @@ namespace MivaFen.NetCore
             case Asn1Tag.Sequence:
               var seq = new Asn1Sequence();
               objs.Add(seq);
-              SelectStore(nodes[i].Children, seq);
+              CreateObjects(nodes[i].Children, seq);
               break;
             case Asn1Tag.Set:
               var set = new Asn1Set();
               objs.Add(set);
-              SelectStore(nodes[i].Children, set);
+              CreateObjects(nodes[i].Children, set);
               break;
             default:
               // The full identifier, including the class and constructed bits, is passed on here.
               var seqOf = new Asn1ContextSpecificSequence(tag, false);
               objs.Add(seqOf);
-              SelectStore(nodes[i].Children, seqOf);
+              CreateObjects(nodes[i].Children, seqOf);
               break;
           }
         }
