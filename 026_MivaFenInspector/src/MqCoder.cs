@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
         /// Each slot holds the current probability entry of one context; coding swaps the slot to
         /// the entry's next state instead of changing the entry itself.
         /// </summary>
-        private readonly ActionServiceContextEditor[] contexts = new ActionServiceContextEditor[PaneManagerContextEditor.SaveLine(2721787)];
+        private readonly MqState[] contexts = new MqState[PaneManagerContextEditor.SaveLine(2721787)];
 
         private uint codeRegister;
 
@@ -90,7 +90,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void Encode(uint lineAvailable)
         {
-            if (contexts[contextIndex].managerInitialized == lineAvailable)
+            if (contexts[contextIndex].mps == lineAvailable)
             {
                 DisposeGroup();
                 return;
@@ -294,24 +294,24 @@ namespace MivaFen.Inspector
         /// </summary>
         public void Decode(ref uint lineAvailable)
         {
-            ActionServiceContextEditor actionServiceContextEditor = contexts[contextIndex];
-            intervalRegister -= actionServiceContextEditor.lineAvailable;
-            if (codeRegister >> PaneManagerContextEditor.SaveLine(2721495) >= actionServiceContextEditor.lineAvailable)
+            MqState state = contexts[contextIndex];
+            intervalRegister -= state.probability;
+            if (codeRegister >> PaneManagerContextEditor.SaveLine(2721495) >= state.probability)
             {
-                codeRegister -= actionServiceContextEditor.lineAvailable << PaneManagerContextEditor.SaveLine(2721499);
+                codeRegister -= state.probability << PaneManagerContextEditor.SaveLine(2721499);
                 if (((int)intervalRegister & PaneManagerContextEditor.SaveLine(2721503)) == 0)
                 {
-                    EditBuilder(actionServiceContextEditor, ref lineAvailable);
+                    EditBuilder(state, ref lineAvailable);
                     ShowConnection();
                 }
                 else
                 {
-                    lineAvailable = actionServiceContextEditor.managerInitialized;
+                    lineAvailable = state.mps;
                 }
             }
             else
             {
-                FreeView(actionServiceContextEditor, ref lineAvailable);
+                FreeView(state, ref lineAvailable);
                 ShowConnection();
             }
         }
@@ -348,10 +348,10 @@ namespace MivaFen.Inspector
 
         public void SelectMenuItem()
         {
-            ActionServiceContextEditor actionServiceContextEditor = ActionServiceContextEditor.activeManager[PaneManagerContextEditor.SaveLine(2721551)];
+            MqState state = MqState.states[PaneManagerContextEditor.SaveLine(2721551)];
             for (uint num = (uint)PaneManagerContextEditor.SaveLine(2721555); num < (uint)PaneManagerContextEditor.SaveLine(2721563); num += (uint)PaneManagerContextEditor.SaveLine(2721559))
             {
-                contexts[(int)num] = actionServiceContextEditor;
+                contexts[(int)num] = state;
             }
         }
 
@@ -361,7 +361,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void DisableAssistant(uint lineAvailable, uint managerInitialized, int activeMessage)
         {
-            contexts[(int)lineAvailable] = ActionServiceContextEditor.activeManager[(int)managerInitialized + (activeMessage << PaneManagerContextEditor.SaveLine(2721567))];
+            contexts[(int)lineAvailable] = MqState.states[(int)managerInitialized + (activeMessage << PaneManagerContextEditor.SaveLine(2721567))];
         }
 
         /// <summary>
@@ -430,24 +430,24 @@ namespace MivaFen.Inspector
         /// </summary>
         private void DisposeGroup()
         {
-            ActionServiceContextEditor actionServiceContextEditor = contexts[contextIndex];
-            intervalRegister -= actionServiceContextEditor.lineAvailable;
+            MqState state = contexts[contextIndex];
+            intervalRegister -= state.probability;
             if (((int)intervalRegister & PaneManagerContextEditor.SaveLine(2721671)) == 0)
             {
-                if (intervalRegister < actionServiceContextEditor.lineAvailable)
+                if (intervalRegister < state.probability)
                 {
-                    intervalRegister = actionServiceContextEditor.lineAvailable;
+                    intervalRegister = state.probability;
                 }
                 else
                 {
-                    codeRegister += actionServiceContextEditor.lineAvailable;
+                    codeRegister += state.probability;
                 }
-                contexts[contextIndex] = actionServiceContextEditor.activeMessage;
+                contexts[contextIndex] = state.nextMps;
                 CopyMethod();
             }
             else
             {
-                codeRegister += actionServiceContextEditor.lineAvailable;
+                codeRegister += state.probability;
             }
         }
 
@@ -457,17 +457,17 @@ namespace MivaFen.Inspector
         /// </summary>
         private void SaveAspect()
         {
-            ActionServiceContextEditor actionServiceContextEditor = contexts[contextIndex];
-            intervalRegister -= actionServiceContextEditor.lineAvailable;
-            if (intervalRegister < actionServiceContextEditor.lineAvailable)
+            MqState state = contexts[contextIndex];
+            intervalRegister -= state.probability;
+            if (intervalRegister < state.probability)
             {
-                codeRegister += actionServiceContextEditor.lineAvailable;
+                codeRegister += state.probability;
             }
             else
             {
-                intervalRegister = actionServiceContextEditor.lineAvailable;
+                intervalRegister = state.probability;
             }
-            contexts[contextIndex] = actionServiceContextEditor.lastPropStore;
+            contexts[contextIndex] = state.nextLps;
             CopyMethod();
         }
 
@@ -507,33 +507,33 @@ namespace MivaFen.Inspector
         /// Conditional exchange: a sub-range smaller than the probability flips the decoded symbol,
         /// and the context moves to the less-probable-symbol state.
         /// </summary>
-        private void EditBuilder(ActionServiceContextEditor lineAvailable, ref uint managerInitialized)
+        private void EditBuilder(MqState lineAvailable, ref uint managerInitialized)
         {
-            if (intervalRegister < lineAvailable.lineAvailable)
+            if (intervalRegister < lineAvailable.probability)
             {
-                managerInitialized = (uint)((lineAvailable.managerInitialized != 0) ? PaneManagerContextEditor.SaveLine(2721707) : PaneManagerContextEditor.SaveLine(2721711));
-                contexts[contextIndex] = lineAvailable.lastPropStore;
+                managerInitialized = (uint)((lineAvailable.mps != 0) ? PaneManagerContextEditor.SaveLine(2721707) : PaneManagerContextEditor.SaveLine(2721711));
+                contexts[contextIndex] = lineAvailable.nextLps;
             }
             else
             {
-                managerInitialized = lineAvailable.managerInitialized;
-                contexts[contextIndex] = lineAvailable.activeMessage;
+                managerInitialized = lineAvailable.mps;
+                contexts[contextIndex] = lineAvailable.nextMps;
             }
         }
 
-        private void FreeView(ActionServiceContextEditor lineAvailable, ref uint managerInitialized)
+        private void FreeView(MqState lineAvailable, ref uint managerInitialized)
         {
-            if (intervalRegister < lineAvailable.lineAvailable)
+            if (intervalRegister < lineAvailable.probability)
             {
-                intervalRegister = lineAvailable.lineAvailable;
-                managerInitialized = lineAvailable.managerInitialized;
-                contexts[contextIndex] = lineAvailable.activeMessage;
+                intervalRegister = lineAvailable.probability;
+                managerInitialized = lineAvailable.mps;
+                contexts[contextIndex] = lineAvailable.nextMps;
             }
             else
             {
-                intervalRegister = lineAvailable.lineAvailable;
-                managerInitialized = (uint)((lineAvailable.managerInitialized == 0) ? PaneManagerContextEditor.SaveLine(2721719) : PaneManagerContextEditor.SaveLine(2721715));
-                contexts[contextIndex] = lineAvailable.lastPropStore;
+                intervalRegister = lineAvailable.probability;
+                managerInitialized = (uint)((lineAvailable.mps == 0) ? PaneManagerContextEditor.SaveLine(2721719) : PaneManagerContextEditor.SaveLine(2721715));
+                contexts[contextIndex] = lineAvailable.nextLps;
             }
         }
 
