@@ -58,18 +58,18 @@ namespace MivaFen.Inspector
             return (uint)(mk - startOffset);
         }
 
-        public void managerInitialized(uint lineAvailable)
+        public void SetContext(uint context)
         {
-            contextIndex = (int)lineAvailable;
+            contextIndex = (int)context;
         }
 
         /// <summary>
         /// Encoder setup: the cursor starts before startOffset, so the first byte written by
-        /// AddAssembly lands at the offset after it steps forward.
+        /// ByteOut lands at the offset after it steps forward.
         /// </summary>
         public void InitEncoder(byte[] lineAvailable, int managerInitialized)
         {
-            lastPropStore((byte)PaneManagerContextEditor.SaveLine(2721151));
+            SetContext((byte)PaneManagerContextEditor.SaveLine(2721151));
             intervalRegister = (uint)PaneManagerContextEditor.SaveLine(2721155);
             codeRegister = (uint)PaneManagerContextEditor.SaveLine(2721159);
             startOffset = managerInitialized;
@@ -79,23 +79,23 @@ namespace MivaFen.Inspector
             mj = (uint)PaneManagerContextEditor.SaveLine(2721171);
         }
 
-        public void lastPropStore(byte lineAvailable)
+        public void SetContext(byte context)
         {
-            contextIndex = lineAvailable;
+            contextIndex = context;
         }
 
         /// <summary>
-        /// The symbol equal to the context's current value takes the DisposeGroup path; any other
-        /// symbol takes SaveAspect.
+        /// The symbol equal to the context's current value takes the CodeMps path; any other
+        /// symbol takes CodeLps.
         /// </summary>
         public void Encode(uint lineAvailable)
         {
             if (contexts[contextIndex].mps == lineAvailable)
             {
-                DisposeGroup();
+                CodeMps();
                 return;
             }
-            SaveAspect();
+            CodeLps();
         }
 
         public void EncodeBit(bool lineAvailable)
@@ -113,16 +113,16 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Flush order matters: OrderComponent picks the final code value first, then two
-        /// AddAssembly calls push out the remaining high bits.
+        /// Flush order matters: SetBits picks the final code value first, then two
+        /// ByteOut calls push out the remaining high bits.
         /// </summary>
         public void Flush()
         {
-            OrderComponent();
+            SetBits();
             codeRegister <<= ((int)bitCounter & PaneManagerContextEditor.SaveLine(2721183));
-            AddAssembly();
+            ByteOut();
             codeRegister <<= ((int)bitCounter & PaneManagerContextEditor.SaveLine(2721187));
-            AddAssembly();
+            ByteOut();
             // The cursor is moved past the last byte only when that byte needs no further
             // handling.
             if (buffer[mk] != PaneManagerContextEditor.SaveLine(2721191))
@@ -131,7 +131,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        public void addressAvailable()
+        public void BypassInit()
         {
             codeRegister = (uint)PaneManagerContextEditor.SaveLine(2721199);
             bitCounter = (uint)PaneManagerContextEditor.SaveLine(2721203);
@@ -163,7 +163,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        public uint rootUri(bool lineAvailable)
+        public uint BypassExtraBytes(bool lineAvailable)
         {
             // Reports whether the pending bit state, together with the previous byte in the
             // buffer, would need another byte to finish.
@@ -202,15 +202,15 @@ namespace MivaFen.Inspector
             }
         }
 
-        public void categoryEnabled()
+        public void InitContextStates()
         {
-            SelectMenuItem();
-            DisableAssistant((uint)PaneManagerContextEditor.SaveLine(2721347), (uint)PaneManagerContextEditor.SaveLine(2721351), PaneManagerContextEditor.SaveLine(2721355));
-            DisableAssistant((uint)PaneManagerContextEditor.SaveLine(2721359), (uint)PaneManagerContextEditor.SaveLine(2721363), PaneManagerContextEditor.SaveLine(2721367));
-            DisableAssistant((uint)PaneManagerContextEditor.SaveLine(2721371), (uint)PaneManagerContextEditor.SaveLine(2721375), PaneManagerContextEditor.SaveLine(2721379));
+            ResetStates();
+            SetState((uint)PaneManagerContextEditor.SaveLine(2721347), (uint)PaneManagerContextEditor.SaveLine(2721351), PaneManagerContextEditor.SaveLine(2721355));
+            SetState((uint)PaneManagerContextEditor.SaveLine(2721359), (uint)PaneManagerContextEditor.SaveLine(2721363), PaneManagerContextEditor.SaveLine(2721367));
+            SetState((uint)PaneManagerContextEditor.SaveLine(2721371), (uint)PaneManagerContextEditor.SaveLine(2721375), PaneManagerContextEditor.SaveLine(2721379));
         }
 
-        public void childAddress()
+        public void RestartEncoder()
         {
             intervalRegister = (uint)PaneManagerContextEditor.SaveLine(2721383);
             codeRegister = (uint)PaneManagerContextEditor.SaveLine(2721387);
@@ -222,7 +222,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        public void logHeader()
+        public void ErtermFlush()
         {
             // Emits the bits still held in codeRegister, one byte-sized group per pass, stepping
             // by the current bitCounter each time.
@@ -230,17 +230,17 @@ namespace MivaFen.Inspector
             {
                 codeRegister <<= ((int)bitCounter & PaneManagerContextEditor.SaveLine(2721415));
                 bitCounter = (uint)PaneManagerContextEditor.SaveLine(2721419);
-                AddAssembly();
+                ByteOut();
             }
             if (buffer[mk] != PaneManagerContextEditor.SaveLine(2721427))
             {
-                AddAssembly();
+                ByteOut();
             }
         }
 
-        public void CopyLine()
+        public void EncodeSegmentMark()
         {
-            lastPropStore((byte)PaneManagerContextEditor.SaveLine(2721431));
+            SetContext((byte)PaneManagerContextEditor.SaveLine(2721431));
             // Codes a fixed run of alternating symbols in one context; num % n is the symbol of
             // each pass.
             for (uint num = (uint)PaneManagerContextEditor.SaveLine(2721435); num < (uint)PaneManagerContextEditor.SaveLine(2721447); num += (uint)PaneManagerContextEditor.SaveLine(2721443))
@@ -255,8 +255,8 @@ namespace MivaFen.Inspector
         /// </summary>
         public void InitDecoder(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
         {
-            ExitToolbar(lineAvailable, managerInitialized, activeMessage, lastPropStore);
-            this.lastPropStore((byte)PaneManagerContextEditor.SaveLine(2721451));
+            InitDecoderBuffer(lineAvailable, managerInitialized, activeMessage, lastPropStore);
+            this.SetContext((byte)PaneManagerContextEditor.SaveLine(2721451));
             mj = (uint)PaneManagerContextEditor.SaveLine(2721455);
             if (activeMessage == 0)
             {
@@ -266,7 +266,7 @@ namespace MivaFen.Inspector
             {
                 codeRegister = (uint)buffer[mk] << PaneManagerContextEditor.SaveLine(2721463);
             }
-            // The first RemoveGroup loads the next byte before the shift and counter step make the
+            // The first ByteIn loads the next byte before the shift and counter step make the
             // code register line up with the interval.
             DetachVector();
             codeRegister <<= PaneManagerContextEditor.SaveLine(2721467);
@@ -274,16 +274,16 @@ namespace MivaFen.Inspector
             intervalRegister = (uint)PaneManagerContextEditor.SaveLine(2721475);
         }
 
-        public void HidePartition(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
+        public void InitRawDecoder(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
         {
-            ExitToolbar(lineAvailable, managerInitialized, activeMessage, lastPropStore);
+            InitDecoderBuffer(lineAvailable, managerInitialized, activeMessage, lastPropStore);
             codeRegister = (uint)PaneManagerContextEditor.SaveLine(2721479);
             bitCounter = (uint)PaneManagerContextEditor.SaveLine(2721483);
         }
 
         public void FinishDecoder()
         {
-            // Undoes ExitToolbar's overwrite; it must run after decoding, or the buffer keeps the
+            // Undoes InitDecoderBuffer's overwrite; it must run after decoding, or the buffer keeps the
             // padding bytes.
             Buffer.BlockCopy(savedBytes, PaneManagerContextEditor.SaveLine(2721487), buffer, startOffset + ml, PaneManagerContextEditor.SaveLine(2721491));
         }
@@ -301,8 +301,8 @@ namespace MivaFen.Inspector
                 codeRegister -= state.probability << PaneManagerContextEditor.SaveLine(2721499);
                 if (((int)intervalRegister & PaneManagerContextEditor.SaveLine(2721503)) == 0)
                 {
-                    EditBuilder(state, ref lineAvailable);
-                    ShowConnection();
+                    MpsExchange(state, ref lineAvailable);
+                    RenormalizeDecoder();
                 }
                 else
                 {
@@ -311,8 +311,8 @@ namespace MivaFen.Inspector
             }
             else
             {
-                FreeView(state, ref lineAvailable);
-                ShowConnection();
+                LpsExchange(state, ref lineAvailable);
+                RenormalizeDecoder();
             }
         }
 
@@ -320,7 +320,7 @@ namespace MivaFen.Inspector
         /// Bit-level reader: after a stuffed byte fewer bits are taken from the next byte, and a
         /// byte above the limit after it is not consumed, so the cursor stays at the marker.
         /// </summary>
-        public uint ProcessMenu()
+        public uint RawDecode()
         {
             if (bitCounter == 0)
             {
@@ -346,7 +346,7 @@ namespace MivaFen.Inspector
             return codeRegister >> ((int)bitCounter & PaneManagerContextEditor.SaveLine(2721543)) & (uint)PaneManagerContextEditor.SaveLine(2721547);
         }
 
-        public void SelectMenuItem()
+        public void ResetStates()
         {
             MqState state = MqState.states[PaneManagerContextEditor.SaveLine(2721551)];
             for (uint num = (uint)PaneManagerContextEditor.SaveLine(2721555); num < (uint)PaneManagerContextEditor.SaveLine(2721563); num += (uint)PaneManagerContextEditor.SaveLine(2721559))
@@ -359,16 +359,16 @@ namespace MivaFen.Inspector
         /// Sets one context to a fixed table entry; activeMessage is shifted and added to the index
         /// to pick the entry variant.
         /// </summary>
-        public void DisableAssistant(uint lineAvailable, uint managerInitialized, int activeMessage)
+        public void SetState(uint context, uint state, int mps)
         {
-            contexts[(int)lineAvailable] = MqState.states[(int)managerInitialized + (activeMessage << PaneManagerContextEditor.SaveLine(2721567))];
+            contexts[(int)context] = MqState.states[(int)state + (mps << PaneManagerContextEditor.SaveLine(2721567))];
         }
 
         /// <summary>
         /// Writes the top code bits to the buffer. A carry that turns the previous byte into the
         /// special value keeps fewer bits in the next byte, so that byte cannot form a marker.
         /// </summary>
-        private void AddAssembly()
+        private void ByteOut()
         {
             if (buffer[mk] == PaneManagerContextEditor.SaveLine(2721571))
             {
@@ -409,7 +409,7 @@ namespace MivaFen.Inspector
         /// Doubles the interval and code until the interval's top bit is set again, writing a byte
         /// each time the counter hits zero.
         /// </summary>
-        private void CopyMethod()
+        private void RenormalizeEncoder()
         {
             do
             {
@@ -418,7 +418,7 @@ namespace MivaFen.Inspector
                 bitCounter -= (uint)PaneManagerContextEditor.SaveLine(2721663);
                 if (bitCounter == 0)
                 {
-                    AddAssembly();
+                    ByteOut();
                 }
             }
             while (((int)intervalRegister & PaneManagerContextEditor.SaveLine(2721667)) == 0);
@@ -428,7 +428,7 @@ namespace MivaFen.Inspector
         /// Codes the more probable symbol. When the interval drops below the probability the two
         /// sub-ranges swap, and the context only advances when renormalisation is needed.
         /// </summary>
-        private void DisposeGroup()
+        private void CodeMps()
         {
             MqState state = contexts[contextIndex];
             intervalRegister -= state.probability;
@@ -443,7 +443,7 @@ namespace MivaFen.Inspector
                     codeRegister += state.probability;
                 }
                 contexts[contextIndex] = state.nextMps;
-                CopyMethod();
+                RenormalizeEncoder();
             }
             else
             {
@@ -455,7 +455,7 @@ namespace MivaFen.Inspector
         /// Codes the less probable symbol, which always renormalises and moves the context to its
         /// less-probable-symbol next state.
         /// </summary>
-        private void SaveAspect()
+        private void CodeLps()
         {
             MqState state = contexts[contextIndex];
             intervalRegister -= state.probability;
@@ -468,14 +468,14 @@ namespace MivaFen.Inspector
                 intervalRegister = state.probability;
             }
             contexts[contextIndex] = state.nextLps;
-            CopyMethod();
+            RenormalizeEncoder();
         }
 
         /// <summary>
         /// Picks a final value inside [code, code + interval), so the flushed bits still decode to
         /// the same symbols.
         /// </summary>
-        private void OrderComponent()
+        private void SetBits()
         {
             uint num = codeRegister + intervalRegister;
             codeRegister |= (uint)PaneManagerContextEditor.SaveLine(2721675);
@@ -489,7 +489,7 @@ namespace MivaFen.Inspector
         /// Saves the bytes at startOffset + ml, then writes fixed bytes there so the decoder reads
         /// a known end pattern past the data instead of unrelated buffer contents.
         /// </summary>
-        private void ExitToolbar(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
+        private void InitDecoderBuffer(byte[] lineAvailable, int managerInitialized, uint activeMessage, uint lastPropStore)
         {
             buffer = lineAvailable;
             ml = (int)activeMessage;
@@ -507,33 +507,33 @@ namespace MivaFen.Inspector
         /// Conditional exchange: a sub-range smaller than the probability flips the decoded symbol,
         /// and the context moves to the less-probable-symbol state.
         /// </summary>
-        private void EditBuilder(MqState lineAvailable, ref uint managerInitialized)
+        private void MpsExchange(MqState state, ref uint bit)
         {
-            if (intervalRegister < lineAvailable.probability)
+            if (intervalRegister < state.probability)
             {
-                managerInitialized = (uint)((lineAvailable.mps != 0) ? PaneManagerContextEditor.SaveLine(2721707) : PaneManagerContextEditor.SaveLine(2721711));
-                contexts[contextIndex] = lineAvailable.nextLps;
+                bit = (uint)((state.mps != 0) ? PaneManagerContextEditor.SaveLine(2721707) : PaneManagerContextEditor.SaveLine(2721711));
+                contexts[contextIndex] = state.nextLps;
             }
             else
             {
-                managerInitialized = lineAvailable.mps;
-                contexts[contextIndex] = lineAvailable.nextMps;
+                bit = state.mps;
+                contexts[contextIndex] = state.nextMps;
             }
         }
 
-        private void FreeView(MqState lineAvailable, ref uint managerInitialized)
+        private void LpsExchange(MqState state, ref uint bit)
         {
-            if (intervalRegister < lineAvailable.probability)
+            if (intervalRegister < state.probability)
             {
-                intervalRegister = lineAvailable.probability;
-                managerInitialized = lineAvailable.mps;
-                contexts[contextIndex] = lineAvailable.nextMps;
+                intervalRegister = state.probability;
+                bit = state.mps;
+                contexts[contextIndex] = state.nextMps;
             }
             else
             {
-                intervalRegister = lineAvailable.probability;
-                managerInitialized = (uint)((lineAvailable.mps == 0) ? PaneManagerContextEditor.SaveLine(2721719) : PaneManagerContextEditor.SaveLine(2721715));
-                contexts[contextIndex] = lineAvailable.nextLps;
+                intervalRegister = state.probability;
+                bit = (uint)((state.mps == 0) ? PaneManagerContextEditor.SaveLine(2721719) : PaneManagerContextEditor.SaveLine(2721715));
+                contexts[contextIndex] = state.nextLps;
             }
         }
 
@@ -542,7 +542,7 @@ namespace MivaFen.Inspector
         /// above the limit is treated as a marker: fill bits are supplied, the cursor stays put and
         /// mj counts the fill.
         /// </summary>
-        private void RemoveGroup()
+        private void ByteIn()
         {
             uint num = buffer[mk + PaneManagerContextEditor.SaveLine(2721723)];
             if (buffer[mk] != PaneManagerContextEditor.SaveLine(2721727))
@@ -566,16 +566,16 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Decoder renormalisation; RemoveGroup runs before the shift whenever the bit counter is
+        /// Decoder renormalisation; ByteIn runs before the shift whenever the bit counter is
         /// empty, so the register always has bits to shift in.
         /// </summary>
-        private void ShowConnection()
+        private void RenormalizeDecoder()
         {
             do
             {
                 if (bitCounter == 0)
                 {
-                    RemoveGroup();
+                    ByteIn();
                 }
                 intervalRegister <<= PaneManagerContextEditor.SaveLine(2721771);
                 codeRegister <<= PaneManagerContextEditor.SaveLine(2721775);
@@ -586,12 +586,12 @@ namespace MivaFen.Inspector
 
         private void SelectProcess()
         {
-            ShowConnection();
+            RenormalizeDecoder();
         }
 
         private void DetachVector()
         {
-            RemoveGroup();
+            ByteIn();
         }
     }
 }
