@@ -236,24 +236,24 @@ namespace MivaFen.Inspector
             // with input length.
             byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(1855385)];
             NetworkService writer = new NetworkService(output);
-            DockingPaneSite bitwriter = new DockingPaneSite(writer, "");
+            LzwCodec bitwriter = new LzwCodec(writer, "");
 
-            bool reset = bitwriter.ResolveImage();
+            bool reset = bitwriter.SetupEncode();
 
-            bool header = bitwriter.DetachRegistry();
+            bool header = bitwriter.PreEncode();
 
             int readCount = stream.Read(buffer, PaneManagerContextEditor.SaveLine(1855389), buffer.Length); // read raw stream first.
             // Read returns zero only at end of stream; a short read still gets coded.
             while (readCount > PaneManagerContextEditor.SaveLine(1855401))
             {
-                bool tmp = bitwriter.ExtractStub(buffer, PaneManagerContextEditor.SaveLine(1855393), readCount);
+                bool tmp = bitwriter.Encode(buffer, PaneManagerContextEditor.SaveLine(1855393), readCount);
                 
                 // read next.
                 readCount = stream.Read(buffer, PaneManagerContextEditor.SaveLine(1855397), buffer.Length);
             }
 
             // Closing the bit writer last flushes any pending bits after the final chunk.
-            bool restore = bitwriter.ResolveNetwork();
+            bool restore = bitwriter.PostEncode();
         }
     }
 }

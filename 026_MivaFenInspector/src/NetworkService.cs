@@ -3,7 +3,7 @@ using System.IO;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// The byte buffer the LZW coder (DockingPaneSite) writes its codes into, over the output stream:
+    /// The byte buffer the LZW coder (LzwCodec) writes its codes into, over the output stream:
     /// the buffer, its size, the write position, and the number of bytes ready to go out, which
     /// AttachDrive writes to the stream.
     /// </summary>

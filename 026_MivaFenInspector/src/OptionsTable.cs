@@ -602,11 +602,11 @@ namespace MivaFen.Inspector
 					{
 						NetworkService fields = new NetworkService(writer.BaseStream);
 
-						DockingPaneSite image = new DockingPaneSite(fields, String.Empty);
+						LzwCodec image = new LzwCodec(fields, String.Empty);
 
-						image.ResolveImage();
+						image.SetupEncode();
 
-						image.DetachRegistry();
+						image.PreEncode();
 
 						// Each row is fetched from childVariable into the same buffer and passed
 						// to the image writer, so the buffer length must equal one full row.
@@ -614,10 +614,10 @@ namespace MivaFen.Inspector
 						{
 							this.childVariable.QuoteComponent(element, valuesBuffer, PaneManagerContextEditor.SaveLine(1231398), valuesBuffer.Length);
 
-							image.ExtractStub(valuesBuffer, PaneManagerContextEditor.SaveLine(1231402), valuesBuffer.Length);
+							image.Encode(valuesBuffer, PaneManagerContextEditor.SaveLine(1231402), valuesBuffer.Length);
 						}
 
-						image.ResolveNetwork();
+						image.PostEncode();
 					}
 					else
 					{

@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
     /// An LZW coder over the buffer of a NetworkService, with a decoder that can resume between
     /// calls and an encoder that restarts its dictionary when the ratio drops.
     /// </summary>
-    internal class DockingPaneSite
+    internal class LzwCodec
     {
         private bool checkRemainingBits;
         private const short MinCodeLength = 9;
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
         private int outputLimit;
         private HashEntry[] hashTable;
         private NetworkService stream;
-        internal DockingPaneSite(NetworkService stream, string name) 
+        internal LzwCodec(NetworkService stream, string name) 
         {
             // This flag is read once here and decides whether every read is bounds-checked against
             // bitsRemaining.
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
             this.stream = stream;
         }
 
-        internal bool BuildBitmap()
+        internal bool Reset()
         {
             table = null;
             tableDirty = PaneManagerContextEditor.SaveLine(1854149) != 0;
@@ -56,22 +56,22 @@ namespace MivaFen.Inspector
             return PaneManagerContextEditor.SaveLine(1854153) != 0;
         }
 
-        internal bool CloneMenuItem(short setting)
+        internal bool PreDecode(short setting)
         {
             return ResetDecoder(setting);
         }
 
-        internal bool DetachRegistry()
+        internal bool PreEncode()
         {
             return ResetEncoder();
         }
 
-        internal bool ResolveNetwork()
+        internal bool PostEncode()
         {
             return FinishEncoder();
         }
 
-        internal void ViewVector()
+        internal void Cleanup()
         {
             ReleaseTables();
         }
@@ -428,7 +428,7 @@ namespace MivaFen.Inspector
             else return PaneManagerContextEditor.SaveLine(1854641) != 0;
         }
 
-        internal bool ResolveImage()
+        internal bool SetupEncode()
         {
             hashTable = new HashEntry[PaneManagerContextEditor.SaveLine(1854645)];
             return PaneManagerContextEditor.SaveLine(1854649) != 0;
@@ -436,11 +436,11 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Resets the encoder's width, counters and hash table. prefixCode is set to a marker so
-        /// the first ExtractStub call starts a new stream.
+        /// the first Encode call starts a new stream.
         /// </summary>
         private bool ResetEncoder()
         {
-            if (hashTable == null) ResolveImage();
+            if (hashTable == null) SetupEncode();
             codeLength = (short)PaneManagerContextEditor.SaveLine(1854653);
             maxCode = (short)PaneManagerContextEditor.SaveLine(1854657);
             nextCode = (short)PaneManagerContextEditor.SaveLine(1854661);
@@ -502,7 +502,7 @@ namespace MivaFen.Inspector
         /// Compresses count input bytes, emitting a code each time the current prefix plus byte is
         /// not yet in the dictionary.
         /// </summary>
-        internal bool ExtractStub(byte[] input, int offset, int count)
+        internal bool Encode(byte[] input, int offset, int count)
         {
             // The first byte of a new stream has no prefix: a clear code goes out first and that
             // byte becomes the starting prefix.
