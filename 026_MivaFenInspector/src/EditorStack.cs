@@ -235,7 +235,7 @@ namespace MivaFen.Inspector
             // The raw stream is copied in chunks of this fixed size, so memory use does not grow
             // with input length.
             byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(1855385)];
-            NetworkService writer = new NetworkService(output);
+            LzwDataBuffer writer = new LzwDataBuffer(output);
             LzwCodec bitwriter = new LzwCodec(writer, "");
 
             bool reset = bitwriter.SetupEncode();

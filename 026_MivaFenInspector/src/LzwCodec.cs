@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// An LZW coder over the buffer of a NetworkService, with a decoder that can resume between
+    /// An LZW coder over the buffer of a LzwDataBuffer, with a decoder that can resume between
     /// calls and an encoder that restarts its dictionary when the ratio drops.
     /// </summary>
     internal class LzwCodec
@@ -39,8 +39,8 @@ namespace MivaFen.Inspector
         private int bitsOut;
         private int outputLimit;
         private HashEntry[] hashTable;
-        private NetworkService stream;
-        internal LzwCodec(NetworkService stream, string name) 
+        private LzwDataBuffer stream;
+        internal LzwCodec(LzwDataBuffer stream, string name) 
         {
             // This flag is read once here and decides whether every read is bounds-checked against
             // bitsRemaining.
@@ -113,7 +113,7 @@ namespace MivaFen.Inspector
             }
             // Header bytes in the stream decide whether the existing table can be kept or must be
             // rebuilt.
-            if ((byte)(stream.lineAvailable[PaneManagerContextEditor.SaveLine(1854193)] != 0 ? PaneManagerContextEditor.SaveLine(1854209) : (uint)(stream.lineAvailable[PaneManagerContextEditor.SaveLine(1854197)] & PaneManagerContextEditor.SaveLine(1854201)) > (uint)PaneManagerContextEditor.SaveLine(1854205) ? 1 : 0) != 0)
+            if ((byte)(stream.Data[PaneManagerContextEditor.SaveLine(1854193)] != 0 ? PaneManagerContextEditor.SaveLine(1854209) : (uint)(stream.Data[PaneManagerContextEditor.SaveLine(1854197)] & PaneManagerContextEditor.SaveLine(1854201)) > (uint)PaneManagerContextEditor.SaveLine(1854205) ? 1 : 0) != 0)
             {
                 // The table is rebuilt only when an earlier run marked it dirty.
                 if ((tableDirty ? 1 : 0) == PaneManagerContextEditor.SaveLine(1854213))
@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
             codeMask = PaneManagerContextEditor.SaveLine(1854249);
             // Converts the stored byte count to a bit budget that ReadCode checks before each
             // code.
-            bitsRemaining = (long)stream.lastPropStore << PaneManagerContextEditor.SaveLine(1854253);
+            bitsRemaining = (long)stream.Count << PaneManagerContextEditor.SaveLine(1854253);
             nextEntry = PaneManagerContextEditor.SaveLine(1854257);
             System.Array.Clear((System.Array)table, nextEntry, PaneManagerContextEditor.SaveLine(1854261));
             previousCode = PaneManagerContextEditor.SaveLine(1854265);
@@ -452,7 +452,7 @@ namespace MivaFen.Inspector
             bitsOut = PaneManagerContextEditor.SaveLine(1854685);
             // outputLimit keeps headroom below the buffer size for the bytes one WriteCode and the
             // final flush can add.
-            outputLimit = stream.managerInitialized - PaneManagerContextEditor.SaveLine(1854689) - PaneManagerContextEditor.SaveLine(1854693);
+            outputLimit = stream.Size - PaneManagerContextEditor.SaveLine(1854689) - PaneManagerContextEditor.SaveLine(1854693);
             ClearHashTable();
             prefixCode = PaneManagerContextEditor.SaveLine(1854697);
             return PaneManagerContextEditor.SaveLine(1854701) != 0;
@@ -462,11 +462,11 @@ namespace MivaFen.Inspector
         {
             // Buffered output is handed to the stream before the final codes so they start at the
             // beginning of the buffer.
-            if (stream.activeMessage > PaneManagerContextEditor.SaveLine(1854705))
+            if (stream.Position > PaneManagerContextEditor.SaveLine(1854705))
             {
-                stream.lastPropStore = stream.activeMessage;
-                stream.AttachDrive();
-                stream.activeMessage = PaneManagerContextEditor.SaveLine(1854709);
+                stream.Count = stream.Position;
+                stream.Flush();
+                stream.Position = PaneManagerContextEditor.SaveLine(1854709);
             }
             if ((prefixCode == PaneManagerContextEditor.SaveLine(1854713) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1854717))
             {
@@ -491,10 +491,10 @@ namespace MivaFen.Inspector
             {
                 // Leftover bits are shifted to the top of the final byte so a reader that takes
                 // the most significant bits first sees them in order.
-                stream.lineAvailable[stream.activeMessage] = (byte)(bitBuffer << (PaneManagerContextEditor.SaveLine(1854733) - bitCount & PaneManagerContextEditor.SaveLine(1854737)));
-                stream.activeMessage += PaneManagerContextEditor.SaveLine(1854741);
+                stream.Data[stream.Position] = (byte)(bitBuffer << (PaneManagerContextEditor.SaveLine(1854733) - bitCount & PaneManagerContextEditor.SaveLine(1854737)));
+                stream.Position += PaneManagerContextEditor.SaveLine(1854741);
             }
-            stream.lastPropStore = stream.activeMessage;
+            stream.Count = stream.Position;
             return PaneManagerContextEditor.SaveLine(1854745) != 0;
         }
 
@@ -558,11 +558,11 @@ namespace MivaFen.Inspector
                     {
                         // Output is flushed before a code is written when the buffer passes
                         // outputLimit, so a single write cannot overrun it.
-                        if (stream.activeMessage > outputLimit)
+                        if (stream.Position > outputLimit)
                         {
-                            stream.lastPropStore = stream.activeMessage;
-                            stream.AttachDrive();
-                            stream.activeMessage = PaneManagerContextEditor.SaveLine(1854857);
+                            stream.Count = stream.Position;
+                            stream.Flush();
+                            stream.Position = PaneManagerContextEditor.SaveLine(1854857);
                         }
                         WriteCode(prefixCode);
                         prefixCode = symbol;
@@ -652,13 +652,13 @@ namespace MivaFen.Inspector
         {
             bitBuffer = bitBuffer << (codeLength & PaneManagerContextEditor.SaveLine(1854977)) | code;
             bitCount += codeLength;
-            stream.lineAvailable[stream.activeMessage] = (byte)(bitBuffer >> (bitCount - PaneManagerContextEditor.SaveLine(1854981) & PaneManagerContextEditor.SaveLine(1854985)));
-            stream.activeMessage += PaneManagerContextEditor.SaveLine(1854989);
+            stream.Data[stream.Position] = (byte)(bitBuffer >> (bitCount - PaneManagerContextEditor.SaveLine(1854981) & PaneManagerContextEditor.SaveLine(1854985)));
+            stream.Position += PaneManagerContextEditor.SaveLine(1854989);
             bitCount -= PaneManagerContextEditor.SaveLine(1854993);
             if ((bitCount < PaneManagerContextEditor.SaveLine(1854997) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1855001))
             {
-                stream.lineAvailable[stream.activeMessage] = (byte)(bitBuffer >> (bitCount - PaneManagerContextEditor.SaveLine(1855005) & PaneManagerContextEditor.SaveLine(1855009)));
-                stream.activeMessage += PaneManagerContextEditor.SaveLine(1855013);
+                stream.Data[stream.Position] = (byte)(bitBuffer >> (bitCount - PaneManagerContextEditor.SaveLine(1855005) & PaneManagerContextEditor.SaveLine(1855009)));
+                stream.Position += PaneManagerContextEditor.SaveLine(1855013);
                 bitCount -= PaneManagerContextEditor.SaveLine(1855017);
             }
             // bitsOut counts every code bit written and feeds the compression-ratio check.
@@ -716,15 +716,15 @@ namespace MivaFen.Inspector
         {
             // In the most-significant-first order, new bytes are shifted in below the bits already
             // held.
-            bitBuffer = bitBuffer << PaneManagerContextEditor.SaveLine(1855129) | stream.lineAvailable[stream.activeMessage];
-            stream.activeMessage += PaneManagerContextEditor.SaveLine(1855133);
+            bitBuffer = bitBuffer << PaneManagerContextEditor.SaveLine(1855129) | stream.Data[stream.Position];
+            stream.Position += PaneManagerContextEditor.SaveLine(1855133);
             bitCount += PaneManagerContextEditor.SaveLine(1855137);
             // A second byte is pulled in only when one byte did not bring the buffer up to a full
             // code.
             if (bitCount < codeLength)
             {
-                bitBuffer = bitBuffer << PaneManagerContextEditor.SaveLine(1855141) | stream.lineAvailable[stream.activeMessage];
-                stream.activeMessage += PaneManagerContextEditor.SaveLine(1855145);
+                bitBuffer = bitBuffer << PaneManagerContextEditor.SaveLine(1855141) | stream.Data[stream.Position];
+                stream.Position += PaneManagerContextEditor.SaveLine(1855145);
                 bitCount += PaneManagerContextEditor.SaveLine(1855149);
             }
             // The code sits in the top bits of what is held, so the buffer is shifted by the
@@ -737,13 +737,13 @@ namespace MivaFen.Inspector
         {
             // In the least-significant-first order, new bytes are placed above the held bits and
             // codes come off the bottom.
-            bitBuffer |= stream.lineAvailable[stream.activeMessage] << (bitCount & PaneManagerContextEditor.SaveLine(1855157));
-            stream.activeMessage += PaneManagerContextEditor.SaveLine(1855161);
+            bitBuffer |= stream.Data[stream.Position] << (bitCount & PaneManagerContextEditor.SaveLine(1855157));
+            stream.Position += PaneManagerContextEditor.SaveLine(1855161);
             bitCount += PaneManagerContextEditor.SaveLine(1855165);
             if (bitCount < codeLength)
             {
-                bitBuffer |= stream.lineAvailable[stream.activeMessage] << (bitCount & PaneManagerContextEditor.SaveLine(1855169));
-                stream.activeMessage += PaneManagerContextEditor.SaveLine(1855173);
+                bitBuffer |= stream.Data[stream.Position] << (bitCount & PaneManagerContextEditor.SaveLine(1855169));
+                stream.Position += PaneManagerContextEditor.SaveLine(1855173);
                 bitCount += PaneManagerContextEditor.SaveLine(1855177);
             }
             code = (short)(bitBuffer & codeMask);

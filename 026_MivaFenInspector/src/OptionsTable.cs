@@ -600,7 +600,7 @@ namespace MivaFen.Inspector
 				{
 					if (this.childVariable != null)
 					{
-						NetworkService fields = new NetworkService(writer.BaseStream);
+						LzwDataBuffer fields = new LzwDataBuffer(writer.BaseStream);
 
 						LzwCodec image = new LzwCodec(fields, String.Empty);
 
