@@ -100,11 +100,11 @@ namespace MivaFen.Inspector
         parent.Write(bytes, PaneManagerContextEditor.SaveLine(1234470), bytes.Length);
       // A fresh checksum object is used for each block so no state carries over from an earlier
       // block.
-      GroupService groupService = new GroupService();
-      groupService.ExitAssistant(buffer, PaneManagerContextEditor.SaveLine(1234474), buffer.Length);
+      Crc32 groupService = new Crc32();
+      groupService.Update(buffer, PaneManagerContextEditor.SaveLine(1234474), buffer.Length);
       if (bytes != null)
-        groupService.ExitAssistant(bytes, PaneManagerContextEditor.SaveLine(1234478), bytes.Length);
-      int editConfig = groupService.EditConfig;
+        groupService.Update(bytes, PaneManagerContextEditor.SaveLine(1234478), bytes.Length);
+      int editConfig = groupService.Crc32Result;
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234482) & PaneManagerContextEditor.SaveLine(1234486)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234490) & PaneManagerContextEditor.SaveLine(1234494)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234498) & PaneManagerContextEditor.SaveLine(1234502)));
@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
     private void DetachVector(Stream parent, int channels)
     {
       byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(1234510)];
-      GroupService groupService = new GroupService();
+      Crc32 groupService = new Crc32();
       // Records where the length placeholder goes so it can be overwritten once the total size is
       // known.
       long position = parent.Position;
@@ -130,12 +130,12 @@ namespace MivaFen.Inspector
       parent.Write(marker, PaneManagerContextEditor.SaveLine(1234535), marker.Length);
       // The type bytes are fed to the checksum before any data, matching the order SelectProcess
       // uses.
-      groupService.ExitAssistant(marker, PaneManagerContextEditor.SaveLine(1234539), marker.Length);
+      groupService.Update(marker, PaneManagerContextEditor.SaveLine(1234539), marker.Length);
       byte[] header = new byte[PaneManagerContextEditor.SaveLine(1234543)];
       header[PaneManagerContextEditor.SaveLine(1234547)] = (byte) PaneManagerContextEditor.SaveLine(1234551);
       header[PaneManagerContextEditor.SaveLine(1234555)] = (byte) PaneManagerContextEditor.SaveLine(1234559);
       parent.Write(header, PaneManagerContextEditor.SaveLine(1234563), header.Length);
-      groupService.ExitAssistant(header, PaneManagerContextEditor.SaveLine(1234567), header.Length);
+      groupService.Update(header, PaneManagerContextEditor.SaveLine(1234567), header.Length);
       // The two running sums start from fixed values and are updated row by row in BuildBitmap or
       // CloneMenuItem. They are written out after the compressed data.
       uint members1 = (uint) PaneManagerContextEditor.SaveLine(1234571);
@@ -173,8 +173,8 @@ namespace MivaFen.Inspector
       // rows is never output.
       parent.Write(bytes, PaneManagerContextEditor.SaveLine(1234631), (int) offset);
       num2 += offset;
-      groupService.ExitAssistant(bytes, PaneManagerContextEditor.SaveLine(1234635), (int) offset);
-      int editConfig = groupService.EditConfig;
+      groupService.Update(bytes, PaneManagerContextEditor.SaveLine(1234635), (int) offset);
+      int editConfig = groupService.Crc32Result;
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234639) & PaneManagerContextEditor.SaveLine(1234643)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234647) & PaneManagerContextEditor.SaveLine(1234651)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234655) & PaneManagerContextEditor.SaveLine(1234659)));
@@ -202,7 +202,7 @@ namespace MivaFen.Inspector
       byte[] buffer,
       byte[] deflateBuffer,
       MemoryStream memoryStream,
-      GroupService crc,
+      Crc32 crc,
       ref uint num1,
       ref uint num2)
     {
@@ -224,7 +224,7 @@ namespace MivaFen.Inspector
           deflateStream.Write(buffer, PaneManagerContextEditor.SaveLine(1234719), buffer.Length);
           output.Write(deflateBuffer, PaneManagerContextEditor.SaveLine(1234723), (int) memoryStream.Position);
           num += memoryStream.Position;
-          crc.ExitAssistant(deflateBuffer, PaneManagerContextEditor.SaveLine(1234727), (int) memoryStream.Position);
+          crc.Update(deflateBuffer, PaneManagerContextEditor.SaveLine(1234727), (int) memoryStream.Position);
           // Rewinding lets the next row reuse the same fixed buffer. The MemoryStream cannot grow
           // past the array it was built on.
           memoryStream.Position = (long) PaneManagerContextEditor.SaveLine(1234731);
@@ -251,7 +251,7 @@ namespace MivaFen.Inspector
       byte[] buffer,
       byte[] deflateBuffer,
       MemoryStream memoryStream,
-      GroupService crc,
+      Crc32 crc,
       ref uint num1,
       ref uint num2)
     {
@@ -264,7 +264,7 @@ namespace MivaFen.Inspector
           deflateStream.Write(buffer, PaneManagerContextEditor.SaveLine(1234775), buffer.Length);
           output.Write(deflateBuffer, PaneManagerContextEditor.SaveLine(1234779), (int) memoryStream.Position);
           num += memoryStream.Position;
-          crc.ExitAssistant(deflateBuffer, PaneManagerContextEditor.SaveLine(1234783), (int) memoryStream.Position);
+          crc.Update(deflateBuffer, PaneManagerContextEditor.SaveLine(1234783), (int) memoryStream.Position);
           memoryStream.Position = (long) PaneManagerContextEditor.SaveLine(1234787);
           for (int index2 = PaneManagerContextEditor.SaveLine(1234791); index2 < buffer.Length; index2 += PaneManagerContextEditor.SaveLine(1234803))
           {

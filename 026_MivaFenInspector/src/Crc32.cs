@@ -5,15 +5,15 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// Represents a CRC32 algorithm for calculating cyclic redundancy checksum value.
 	/// </summary>
-	internal class GroupService
+	internal class Crc32
 	{
 		/// <summary>
 		/// Constructs the crc table.
 		/// </summary>
-		private void ReduceDialog()
+		private void GenerateLookupTable()
 		{
 			// Each instance builds its own table from its polynomial and direction.
-			lastPropStore = new uint[PaneManagerContextEditor.SaveLine(1075271)];
+			crcTable = new uint[PaneManagerContextEditor.SaveLine(1075271)];
 
 			// n is a byte, so its increment wraps within a byte's range; the loop test at the
 			// bottom depends on that.
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
 				{
 					if (((int)c & PaneManagerContextEditor.SaveLine(1075283)) == PaneManagerContextEditor.SaveLine(1075287))
 					{
-						c = (c >> PaneManagerContextEditor.SaveLine(1075291)) ^ lineAvailable;
+						c = (c >> PaneManagerContextEditor.SaveLine(1075291)) ^ polynomial;
 					}
 					else
 					{
@@ -36,13 +36,13 @@ namespace MivaFen.Inspector
 				}
 				// The table is always built with right shifts. For the left-shifting mode, the
 				// index and entry are bit-reversed to give the table that mode needs.
-				if (activeMessage)
+				if (msbFirst)
 				{
-					lastPropStore[(int)GroupService.AttachNetwork(n)] = GroupService.AttachNetwork(c);
+					crcTable[(int)Crc32.ReverseBits(n)] = Crc32.ReverseBits(c);
 				}
 				else
 				{
-					lastPropStore[n] = c;
+					crcTable[n] = c;
 				}
 
 				n = (byte)(n + PaneManagerContextEditor.SaveLine(1075307));
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Multiplies a 32x32 matrix with 32x1 matrix and returns a calculated value.
 		/// </summary>
-		private uint JoinEmulator(uint[] lineAvailable, uint managerInitialized)
+		private uint GfMultiply(uint[] matrix, uint vector)
 		{
 			// Multiplication over GF(2): the result is the XOR of the matrix columns picked by the
 			// set bits of the vector. Looping stops once no set bits remain.
@@ -60,12 +60,12 @@ namespace MivaFen.Inspector
 
 			int i = PaneManagerContextEditor.SaveLine(1075319);
 
-			while (managerInitialized > (uint)PaneManagerContextEditor.SaveLine(1075339))
+			while (vector > (uint)PaneManagerContextEditor.SaveLine(1075339))
 			{
-				if (((int)managerInitialized & PaneManagerContextEditor.SaveLine(1075323)) == PaneManagerContextEditor.SaveLine(1075327))
-					result ^= lineAvailable[i];
+				if (((int)vector & PaneManagerContextEditor.SaveLine(1075323)) == PaneManagerContextEditor.SaveLine(1075327))
+					result ^= matrix[i];
 
-				managerInitialized >>= PaneManagerContextEditor.SaveLine(1075331);
+				vector >>= PaneManagerContextEditor.SaveLine(1075331);
 
 				i += PaneManagerContextEditor.SaveLine(1075335);
 			}
@@ -75,30 +75,30 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Generates a 32x32 matrix for crc message.
 		/// </summary>
-		private void CopyLine(uint[] lineAvailable, uint[] managerInitialized)
+		private void GfSquare(uint[] square, uint[] matrix)
 		{
 			// Writes the square of the second matrix into the first; the two arrays must be
 			// different.
 			for (int i = PaneManagerContextEditor.SaveLine(1075343); i < PaneManagerContextEditor.SaveLine(1075351); i += PaneManagerContextEditor.SaveLine(1075347))
-				lineAvailable[i] = JoinEmulator(managerInitialized, managerInitialized[i]);
+				square[i] = GfMultiply(matrix, matrix[i]);
 		}
-		internal void ReplaceTextFile(int lineAvailable, int managerInitialized)
+		internal void Combine(int blockCrc, int blockLength)
 		{
 			uint[] p = new uint[PaneManagerContextEditor.SaveLine(1075355)];
 
 			uint[] q = new uint[PaneManagerContextEditor.SaveLine(1075359)];
 
-			if (managerInitialized == PaneManagerContextEditor.SaveLine(1075363)) return;
+			if (blockLength == PaneManagerContextEditor.SaveLine(1075363)) return;
 
-			// The register is stored complemented, as EditConfig shows, so it is restored before
+			// The register is stored complemented, as Crc32Result shows, so it is restored before
 			// combining and complemented again at the end.
-			uint crc = ~messageCollection;
+			uint crc = ~register;
 
-			uint length = (uint)lineAvailable;
+			uint length = (uint)blockCrc;
 
 			// q becomes the operator for one zero bit: the polynomial in the first column and
 			// single shifted bits in the rest.
-			q[PaneManagerContextEditor.SaveLine(1075367)] = this.lineAvailable;
+			q[PaneManagerContextEditor.SaveLine(1075367)] = this.polynomial;
 
 			uint v = (uint)PaneManagerContextEditor.SaveLine(1075371);
 
@@ -110,20 +110,20 @@ namespace MivaFen.Inspector
 			}
 			// p then covers two zero bits and q covers four; each squaring inside the loop doubles
 			// the span.
-			CopyLine(p, q);
+			GfSquare(p, q);
 
-			CopyLine(q, p);
+			GfSquare(q, p);
 
-			uint I = (uint)managerInitialized;
+			uint I = (uint)blockLength;
 
 			// Each pass consumes one bit of the length and applies the operator for that power of
 			// two of zero bytes. A length of 5 (binary 101) applies the operators for 1 and 4
 			// bytes.
 			do
 			{
-				CopyLine(p, q);
+				GfSquare(p, q);
 
-				if (((int)I & PaneManagerContextEditor.SaveLine(1075391)) == PaneManagerContextEditor.SaveLine(1075395)) crc = JoinEmulator(p, crc);
+				if (((int)I & PaneManagerContextEditor.SaveLine(1075391)) == PaneManagerContextEditor.SaveLine(1075395)) crc = GfMultiply(p, crc);
 
 				I >>= PaneManagerContextEditor.SaveLine(1075399);
 
@@ -132,9 +132,9 @@ namespace MivaFen.Inspector
 					break;
 				}
 
-				CopyLine(q, p);
+				GfSquare(q, p);
 
-				if (((int)I & PaneManagerContextEditor.SaveLine(1075407)) == PaneManagerContextEditor.SaveLine(1075411)) crc = JoinEmulator(q, crc);
+				if (((int)I & PaneManagerContextEditor.SaveLine(1075407)) == PaneManagerContextEditor.SaveLine(1075411)) crc = GfMultiply(q, crc);
 
 				I >>= PaneManagerContextEditor.SaveLine(1075415);
 			}
@@ -144,145 +144,145 @@ namespace MivaFen.Inspector
 			// block's own checksum is folded in.
 			crc ^= length;
 
-			messageCollection = ~crc;
+			register = ~crc;
 		}
 		/// <summary>
 		/// resets the algorithm.
 		/// </summary>
-		internal void HidePartition()
+		internal void Reset()
 		{
-			// Only the register is reset; the byte count behind ToggleDatabase keeps its value.
-			messageCollection = (uint)PaneManagerContextEditor.SaveLine(1075423);
+			// Only the register is reset; the byte count behind TotalBytesRead keeps its value.
+			register = (uint)PaneManagerContextEditor.SaveLine(1075423);
 		}
-		private const int childVariable = 8192;
-		private uint lineAvailable;
-		private long managerInitialized;
-		private bool activeMessage;
+		private const int BufferSize = 8192;
+		private uint polynomial;
+		private long totalBytesRead;
+		private bool msbFirst;
 
-		uint[] lastPropStore;
+		uint[] crcTable;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="GroupService"/> class.
+		/// Initializes a new instance of the <see cref="Crc32"/> class.
 		/// </summary>
-		internal GroupService() : this(PaneManagerContextEditor.SaveLine(1075427) != 0)
+		internal Crc32() : this(PaneManagerContextEditor.SaveLine(1075427) != 0)
 		{
 		}
 		/// <summary>
-		/// Initializes a new instance of the <see cref="GroupService"/> class.
+		/// Initializes a new instance of the <see cref="Crc32"/> class.
 		/// </summary>
-		internal GroupService(bool lineAvailable) : this(PaneManagerContextEditor.SaveLine(1075431), lineAvailable)
+		internal Crc32(bool highFirst) : this(PaneManagerContextEditor.SaveLine(1075431), highFirst)
 		{
 		}
 
-		uint messageCollection = (uint)PaneManagerContextEditor.SaveLine(1075435);
+		uint register = (uint)PaneManagerContextEditor.SaveLine(1075435);
 
 		/// <summary>
-		/// ReduceDialog reads the direction and the polynomial, so both must be set before it runs.
+		/// GenerateLookupTable reads the direction and the polynomial, so both must be set before it runs.
 		/// </summary>
-		internal GroupService(int lineAvailable, bool managerInitialized)
+		internal Crc32(int polynomialValue, bool highFirst)
 		{
-			activeMessage = managerInitialized;
+			msbFirst = highFirst;
 
-			this.lineAvailable = (uint)lineAvailable;
+			this.polynomial = (uint)polynomialValue;
 
-			ReduceDialog();
+			GenerateLookupTable();
 		}
-		internal long ToggleDatabase
+		internal long TotalBytesRead
 		{
-			get { return managerInitialized; }
+			get { return totalBytesRead; }
 		}
 
 		/// <summary>
 		/// Gets the 32 bits crc value.
 		/// </summary>
-		internal int EditConfig
+		internal int Crc32Result
 		{
-			get { return ~(int)messageCollection; }
+			get { return ~(int)register; }
 		}
 
 
-		internal int RemoveProcess(int lineAvailable, byte managerInitialized)
+		internal int ComputeCrc32(int crc, byte value)
 		{
-			return DisposeMethod((uint)lineAvailable, managerInitialized);
+			return ComputeCrc32Internal((uint)crc, value);
 		}
-		internal int DisposeMethod(uint lineAvailable, byte managerInitialized)
+		internal int ComputeCrc32Internal(uint crc, byte value)
 		{
 			// Advances an external value by one byte without touching this instance's state. It
 			// always uses the right-shifting form, whatever the direction.
-			return (int)lastPropStore[((int)lineAvailable ^ managerInitialized) & PaneManagerContextEditor.SaveLine(1075087)] ^ (int)(lineAvailable >>
+			return (int)crcTable[((int)crc ^ value) & PaneManagerContextEditor.SaveLine(1075087)] ^ (int)(crc >>
 				PaneManagerContextEditor.SaveLine(1075091));
 		}
 
-		internal void ExitAssistant(byte[] lineAvailable, int managerInitialized, int activeMessage)
+		internal void Update(byte[] block, int offset, int count)
 		{
 			// A null buffer raises a plain Exception. An offset plus count beyond the buffer fails
 			// at the array index.
-			if (lineAvailable == null) throw new Exception(IconConverterContextEditor.NavigateXmlFile(50424));
+			if (block == null) throw new Exception(IconConverterContextEditor.NavigateXmlFile(50424));
 
-			for (int i = PaneManagerContextEditor.SaveLine(1075095); i < activeMessage; i += PaneManagerContextEditor.SaveLine(1075115))
+			for (int i = PaneManagerContextEditor.SaveLine(1075095); i < count; i += PaneManagerContextEditor.SaveLine(1075115))
 			{
-				int index = managerInitialized + i;
+				int index = offset + i;
 
-				byte b = lineAvailable[index];
+				byte b = block[index];
 
-				if (this.activeMessage)
+				if (this.msbFirst)
 				{
-					uint t = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075099)) ^ b;
+					uint t = (uint)(register >> PaneManagerContextEditor.SaveLine(1075099)) ^ b;
 
-					messageCollection = (uint)(messageCollection << PaneManagerContextEditor.SaveLine(1075103))
-						^ lastPropStore[(int)t];
+					register = (uint)(register << PaneManagerContextEditor.SaveLine(1075103))
+						^ crcTable[(int)t];
 				}
 				else
 				{
-					uint t = (messageCollection & (uint)PaneManagerContextEditor.SaveLine(1075107)) ^ b;
+					uint t = (register & (uint)PaneManagerContextEditor.SaveLine(1075107)) ^ b;
 
-					messageCollection = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075111))
-						^ lastPropStore[(int)t];
+					register = (uint)(register >> PaneManagerContextEditor.SaveLine(1075111))
+						^ crcTable[(int)t];
 				}
 			}
 			// The count is added only after the loop completes, so a failure partway leaves the
 			// register advanced but the count unchanged.
-			this.managerInitialized += activeMessage;
+			this.totalBytesRead += count;
 		}
 
-		internal void EditSymbol(byte lineAvailable)
+		internal void UpdateByte(byte value)
 		{
-			if (activeMessage)
+			if (msbFirst)
 			{
-				uint t = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075119)) ^ lineAvailable;
+				uint t = (uint)(register >> PaneManagerContextEditor.SaveLine(1075119)) ^ value;
 
-				messageCollection = (uint)(messageCollection << PaneManagerContextEditor.SaveLine(1075123))
-					^ lastPropStore[(int)t];
+				register = (uint)(register << PaneManagerContextEditor.SaveLine(1075123))
+					^ crcTable[(int)t];
 			}
 			else
 			{
-				uint t = (messageCollection & (uint)PaneManagerContextEditor.SaveLine(1075127)) ^ lineAvailable;
+				uint t = (register & (uint)PaneManagerContextEditor.SaveLine(1075127)) ^ value;
 
-				messageCollection = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075131))
-					^ lastPropStore[(int)t];
+				register = (uint)(register >> PaneManagerContextEditor.SaveLine(1075131))
+					^ crcTable[(int)t];
 			}
 		}
-		internal void EditSymbol(byte lineAvailable, int managerInitialized)
+		internal void UpdateByte(byte value, int repeatCount)
 		{
-			// Feeds the same byte repeatedly; unlike ExitAssistant, it never adds to
-			// ToggleDatabase.
-			while (managerInitialized > PaneManagerContextEditor.SaveLine(1075171))
+			// Feeds the same byte repeatedly; unlike Update, it never adds to
+			// TotalBytesRead.
+			while (repeatCount > PaneManagerContextEditor.SaveLine(1075171))
 			{
-				managerInitialized -= PaneManagerContextEditor.SaveLine(1075167);
+				repeatCount -= PaneManagerContextEditor.SaveLine(1075167);
 
-				if (activeMessage)
+				if (msbFirst)
 				{
-					uint t = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075135)) ^ lineAvailable;
+					uint t = (uint)(register >> PaneManagerContextEditor.SaveLine(1075135)) ^ value;
 
-					messageCollection = (uint)(messageCollection << PaneManagerContextEditor.SaveLine(1075139)) ^
-						lastPropStore[t >= (uint)PaneManagerContextEditor.SaveLine(1075143) ? (int)t : (int)t + PaneManagerContextEditor.SaveLine(1075147)];
+					register = (uint)(register << PaneManagerContextEditor.SaveLine(1075139)) ^
+						crcTable[t >= (uint)PaneManagerContextEditor.SaveLine(1075143) ? (int)t : (int)t + PaneManagerContextEditor.SaveLine(1075147)];
 				}
 				else
 				{
-					uint t = (messageCollection & (uint)PaneManagerContextEditor.SaveLine(1075151)) ^ lineAvailable;
+					uint t = (register & (uint)PaneManagerContextEditor.SaveLine(1075151)) ^ value;
 
-					messageCollection = (uint)(messageCollection >> PaneManagerContextEditor.SaveLine(1075155)) ^
-						lastPropStore[t >= (uint)PaneManagerContextEditor.SaveLine(1075159) ? (int)t : (int)t + PaneManagerContextEditor.SaveLine(1075163)];
+					register = (uint)(register >> PaneManagerContextEditor.SaveLine(1075155)) ^
+						crcTable[t >= (uint)PaneManagerContextEditor.SaveLine(1075159) ? (int)t : (int)t + PaneManagerContextEditor.SaveLine(1075163)];
 				}
 			}
 		}
@@ -292,9 +292,9 @@ namespace MivaFen.Inspector
 		/// Reverses the bit order of a 32-bit word. The first three steps swap ever larger bit
 		/// groups, and the last reverses the bytes.
 		/// </summary>
-		private static uint AttachNetwork(uint lineAvailable)
+		private static uint ReverseBits(uint data)
 		{
-			uint v = lineAvailable;
+			uint v = data;
 
 			v = ((v & (uint)PaneManagerContextEditor.SaveLine(1075175)) << PaneManagerContextEditor.SaveLine(1075179)) | ((v >>
 				PaneManagerContextEditor.SaveLine(1075183)) & (uint)PaneManagerContextEditor.SaveLine(1075187));
@@ -313,9 +313,9 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Byte-sized counterpart of the overload above, used for table indices.
 		/// </summary>
-		private static byte AttachNetwork(byte lineAvailable)
+		private static byte ReverseBits(byte data)
 		{
-			uint m = (uint)(lineAvailable * PaneManagerContextEditor.SaveLine(1075247));
+			uint m = (uint)(data * PaneManagerContextEditor.SaveLine(1075247));
 
 			uint pa = (uint)PaneManagerContextEditor.SaveLine(1075251);
 
