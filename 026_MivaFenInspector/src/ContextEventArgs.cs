@@ -100,15 +100,15 @@ namespace MivaFen.Inspector
         parent.Write(bytes, PaneManagerContextEditor.SaveLine(1234470), bytes.Length);
       // A fresh checksum object is used for each block so no state carries over from an earlier
       // block.
-      Crc32 groupService = new Crc32();
-      groupService.Update(buffer, PaneManagerContextEditor.SaveLine(1234474), buffer.Length);
+      Crc32 crc = new Crc32();
+      crc.Update(buffer, PaneManagerContextEditor.SaveLine(1234474), buffer.Length);
       if (bytes != null)
-        groupService.Update(bytes, PaneManagerContextEditor.SaveLine(1234478), bytes.Length);
-      int editConfig = groupService.Crc32Result;
-      parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234482) & PaneManagerContextEditor.SaveLine(1234486)));
-      parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234490) & PaneManagerContextEditor.SaveLine(1234494)));
-      parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234498) & PaneManagerContextEditor.SaveLine(1234502)));
-      parent.WriteByte((byte) (editConfig & PaneManagerContextEditor.SaveLine(1234506)));
+        crc.Update(bytes, PaneManagerContextEditor.SaveLine(1234478), bytes.Length);
+      int checksum = crc.Crc32Result;
+      parent.WriteByte((byte) (checksum >> PaneManagerContextEditor.SaveLine(1234482) & PaneManagerContextEditor.SaveLine(1234486)));
+      parent.WriteByte((byte) (checksum >> PaneManagerContextEditor.SaveLine(1234490) & PaneManagerContextEditor.SaveLine(1234494)));
+      parent.WriteByte((byte) (checksum >> PaneManagerContextEditor.SaveLine(1234498) & PaneManagerContextEditor.SaveLine(1234502)));
+      parent.WriteByte((byte) (checksum & PaneManagerContextEditor.SaveLine(1234506)));
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
     private void DetachVector(Stream parent, int channels)
     {
       byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(1234510)];
-      Crc32 groupService = new Crc32();
+      Crc32 crc = new Crc32();
       // Records where the length placeholder goes so it can be overwritten once the total size is
       // known.
       long position = parent.Position;
@@ -130,12 +130,12 @@ namespace MivaFen.Inspector
       parent.Write(marker, PaneManagerContextEditor.SaveLine(1234535), marker.Length);
       // The type bytes are fed to the checksum before any data, matching the order SelectProcess
       // uses.
-      groupService.Update(marker, PaneManagerContextEditor.SaveLine(1234539), marker.Length);
+      crc.Update(marker, PaneManagerContextEditor.SaveLine(1234539), marker.Length);
       byte[] header = new byte[PaneManagerContextEditor.SaveLine(1234543)];
       header[PaneManagerContextEditor.SaveLine(1234547)] = (byte) PaneManagerContextEditor.SaveLine(1234551);
       header[PaneManagerContextEditor.SaveLine(1234555)] = (byte) PaneManagerContextEditor.SaveLine(1234559);
       parent.Write(header, PaneManagerContextEditor.SaveLine(1234563), header.Length);
-      groupService.Update(header, PaneManagerContextEditor.SaveLine(1234567), header.Length);
+      crc.Update(header, PaneManagerContextEditor.SaveLine(1234567), header.Length);
       // The two running sums start from fixed values and are updated row by row in BuildBitmap or
       // CloneMenuItem. They are written out after the compressed data.
       uint members1 = (uint) PaneManagerContextEditor.SaveLine(1234571);
@@ -154,9 +154,9 @@ namespace MivaFen.Inspector
       // When the row source childVariable is set, rows are pulled from it by index; otherwise they
       // are read in order from lastPropStore.
       if (this.childVariable != null)
-        num = this.CloneMenuItem(parent, number, bytes, memoryStream, groupService, ref members1, ref members2);
+        num = this.CloneMenuItem(parent, number, bytes, memoryStream, crc, ref members1, ref members2);
       else
-        num = this.BuildBitmap(parent, number, bytes, memoryStream, groupService, ref members1, ref members2);
+        num = this.BuildBitmap(parent, number, bytes, memoryStream, crc, ref members1, ref members2);
       long num2 = num + (long) PaneManagerContextEditor.SaveLine(1234603);
       long offset = memoryStream.Position;
       // The trailing sums go high byte first, with the second sum before the first, straight after
@@ -173,8 +173,8 @@ namespace MivaFen.Inspector
       // rows is never output.
       parent.Write(bytes, PaneManagerContextEditor.SaveLine(1234631), (int) offset);
       num2 += offset;
-      groupService.Update(bytes, PaneManagerContextEditor.SaveLine(1234635), (int) offset);
-      int editConfig = groupService.Crc32Result;
+      crc.Update(bytes, PaneManagerContextEditor.SaveLine(1234635), (int) offset);
+      int editConfig = crc.Crc32Result;
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234639) & PaneManagerContextEditor.SaveLine(1234643)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234647) & PaneManagerContextEditor.SaveLine(1234651)));
       parent.WriteByte((byte) (editConfig >> PaneManagerContextEditor.SaveLine(1234655) & PaneManagerContextEditor.SaveLine(1234659)));
