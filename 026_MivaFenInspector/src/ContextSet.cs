@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
         internal void LoadReference(byte[] pathSkin)
         {
             this.typeBitmap = pathSkin;
-            this.firstPath = new DiskStack();
+            this.firstPath = new Md5();
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
             {
                 // firstPath is replaced each time a key is set, so vectors made afterwards start
                 // from a new state.
-                this.firstPath = new DiskStack();
+                this.firstPath = new Md5();
 
                 this.typeBitmap = new byte[PaneManagerContextEditor.SaveLine(1685215)];
                 for (int index = PaneManagerContextEditor.SaveLine(1685219); index < this.typeBitmap.Length; index += PaneManagerContextEditor.SaveLine(1685227))
@@ -336,7 +336,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1685755)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1685759) & PaneManagerContextEditor.SaveLine(1685763));
             input[PaneManagerContextEditor.SaveLine(1685767)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1685771));
 
-            input = this.firstPath.ResolveImage(input);
+            input = this.firstPath.ComputeHash(input);
 
             // In one mode the key comes from AttachBitmap, using the object position and count
             // with addressVariable, so each object gets its own key. In every other mode the one
@@ -406,7 +406,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1685983)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1685987) & PaneManagerContextEditor.SaveLine(1685991));
             input[PaneManagerContextEditor.SaveLine(1685995)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1685999));
 
-            input = this.firstPath.ResolveImage(input);
+            input = this.firstPath.ComputeHash(input);
 
             // In this method pathSkin and cryptoPosition take the place of the position and count
             // used by the other methods.
@@ -465,7 +465,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1686191)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1686195) & PaneManagerContextEditor.SaveLine(1686199));
             input[PaneManagerContextEditor.SaveLine(1686203)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1686207));
 
-            input = this.firstPath.ResolveImage(input);
+            input = this.firstPath.ComputeHash(input);
             byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1686211) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
             ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1686215) != 0, passphraseBytes, input);
 
