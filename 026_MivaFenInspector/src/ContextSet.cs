@@ -79,13 +79,13 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Takes a file key that is already known, with no password work. firstPath is reset so
+        /// Takes a file key that is already known, with no password work. md5 is reset so
         /// that new vectors start over.
         /// </summary>
         internal void LoadReference(byte[] pathSkin)
         {
             this.typeBitmap = pathSkin;
-            this.firstPath = new Md5();
+            this.md5 = new Md5();
         }
 
         /// <summary>
@@ -100,9 +100,9 @@ namespace MivaFen.Inspector
             }
             else
             {
-                // firstPath is replaced each time a key is set, so vectors made afterwards start
+                // md5 is replaced each time a key is set, so vectors made afterwards start
                 // from a new state.
-                this.firstPath = new Md5();
+                this.md5 = new Md5();
 
                 this.typeBitmap = new byte[PaneManagerContextEditor.SaveLine(1685215)];
                 for (int index = PaneManagerContextEditor.SaveLine(1685219); index < this.typeBitmap.Length; index += PaneManagerContextEditor.SaveLine(1685227))
@@ -308,7 +308,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Encrypts a whole buffer. A fresh vector is built from the current GC memory figure and
-        /// the time, then passed through firstPath, before it is used.
+        /// the time, then passed through md5, before it is used.
         /// </summary>
         internal override byte[] RemoveGroup(byte[] pathSkin, int cryptoPosition, int cryptoCount)
         {
@@ -336,7 +336,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1685755)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1685759) & PaneManagerContextEditor.SaveLine(1685763));
             input[PaneManagerContextEditor.SaveLine(1685767)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1685771));
 
-            input = this.firstPath.ComputeHash(input);
+            input = this.md5.ComputeHash(input);
 
             // In one mode the key comes from AttachBitmap, using the object position and count
             // with addressVariable, so each object gets its own key. In every other mode the one
@@ -406,7 +406,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1685983)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1685987) & PaneManagerContextEditor.SaveLine(1685991));
             input[PaneManagerContextEditor.SaveLine(1685995)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1685999));
 
-            input = this.firstPath.ComputeHash(input);
+            input = this.md5.ComputeHash(input);
 
             // In this method pathSkin and cryptoPosition take the place of the position and count
             // used by the other methods.
@@ -465,7 +465,7 @@ namespace MivaFen.Inspector
             input[PaneManagerContextEditor.SaveLine(1686191)] = (byte)(checkTime >> PaneManagerContextEditor.SaveLine(1686195) & PaneManagerContextEditor.SaveLine(1686199));
             input[PaneManagerContextEditor.SaveLine(1686203)] = (byte)(checkTime & PaneManagerContextEditor.SaveLine(1686207));
 
-            input = this.firstPath.ComputeHash(input);
+            input = this.md5.ComputeHash(input);
             byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1686211) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
             ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1686215) != 0, passphraseBytes, input);
 

@@ -18,7 +18,7 @@ namespace MivaFen.Inspector
         protected byte[] idAvailable;
         private byte[] concealedData;
         private int lenV2B;
-        internal Md5 firstPath;
+        internal Md5 md5;
         private byte[] decodedPassword;
         protected byte[] reasonPosition;
         private byte[] salt;
@@ -261,12 +261,12 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Order matters: AddAspect fills the padded password buffers, TestSelection fills
         /// reasonPosition, DeployNode hashes both into concealedData, and QuoteWindow derives
-        /// currentCategory from concealedData. A new firstPath is created first so no earlier hash
+        /// currentCategory from concealedData. A new md5 is created first so no earlier hash
         /// state carries over.
         /// </summary>
         internal virtual void FreeView(byte[] ownerEntry)
         {
-            this.firstPath = new Md5();
+            this.md5 = new Md5();
             this.AddAspect();
             this.TestSelection(ownerEntry);
             this.DeployNode();
@@ -358,7 +358,7 @@ namespace MivaFen.Inspector
                 stream.WriteByte((byte)PaneManagerContextEditor.SaveLine(1687040));
             }
 
-            byte[] hash = this.firstPath.ComputeHash(stream.ToArray());
+            byte[] hash = this.md5.ComputeHash(stream.ToArray());
 
             // For some levels and revisions the hash is fed back into itself repeatedly, each time
             // over only the first length bytes.
@@ -366,8 +366,8 @@ namespace MivaFen.Inspector
             {
                 for (int i = PaneManagerContextEditor.SaveLine(1687056); i < PaneManagerContextEditor.SaveLine(1687068); i += PaneManagerContextEditor.SaveLine(1687064))
                 {
-                    hash = this.firstPath.ComputeHash(hash, PaneManagerContextEditor.SaveLine(1687060), length);
-                    this.firstPath.Reset();
+                    hash = this.md5.ComputeHash(hash, PaneManagerContextEditor.SaveLine(1687060), length);
+                    this.md5.Reset();
                 }
             }
 
@@ -383,13 +383,13 @@ namespace MivaFen.Inspector
         {
             if (ownerEntry == null)
             {
-                byte[] dataVerify = this.firstPath.ComputeHash(this.salt);
+                byte[] dataVerify = this.md5.ComputeHash(this.salt);
 
                 if (this.encryptionLevel != PaneManagerContextEditor.SaveLine(1687080) ? PaneManagerContextEditor.SaveLine(1687088) != 0 : this.revisionNumber == PaneManagerContextEditor.SaveLine(1687084))
                 {
                     for (int i = PaneManagerContextEditor.SaveLine(1687092); i < PaneManagerContextEditor.SaveLine(1687100); i += PaneManagerContextEditor.SaveLine(1687096))
                     {
-                        dataVerify = this.firstPath.ComputeHash(dataVerify);
+                        dataVerify = this.md5.ComputeHash(dataVerify);
                     }
                 }
 
@@ -439,7 +439,7 @@ namespace MivaFen.Inspector
                     stream.Write(this.currentName, PaneManagerContextEditor.SaveLine(1687188), this.currentName.Length);
                 }
 
-                byte[] hash = this.firstPath.ComputeHash(stream.ToArray());
+                byte[] hash = this.md5.ComputeHash(stream.ToArray());
                 Array.Copy(hash, PaneManagerContextEditor.SaveLine(1687192), this.currentCategory, PaneManagerContextEditor.SaveLine(1687196), PaneManagerContextEditor.SaveLine(1687200));
                 
                 this.PublishPane(this.concealedData, PaneManagerContextEditor.SaveLine(1687204), this.concealedData.Length);
@@ -499,7 +499,7 @@ namespace MivaFen.Inspector
                 stream.Write(data, PaneManagerContextEditor.SaveLine(1687312), data.Length);
             }
 
-            byte[] data_out = this.firstPath.ComputeHash(stream.ToArray());
+            byte[] data_out = this.md5.ComputeHash(stream.ToArray());
             byte[] key = new byte[this.lenV2B];
 
             Array.Copy(data_out, PaneManagerContextEditor.SaveLine(1687316), key, PaneManagerContextEditor.SaveLine(1687320), this.lenV2B);
@@ -708,16 +708,16 @@ namespace MivaFen.Inspector
             {
                 // A new hash object and new padded buffers are needed before decrypting the owner
                 // entry.
-                this.firstPath = new Md5();
+                this.md5 = new Md5();
                 this.AddAspect();
 
-                byte[] hash = this.firstPath.ComputeHash(this.salt);
+                byte[] hash = this.md5.ComputeHash(this.salt);
 
                 if (this.encryptionLevel != PaneManagerContextEditor.SaveLine(1687660) ? PaneManagerContextEditor.SaveLine(1687668) != 0 : this.revisionNumber == PaneManagerContextEditor.SaveLine(1687664))
                 {
                     for (int i = PaneManagerContextEditor.SaveLine(1687672); i < PaneManagerContextEditor.SaveLine(1687680); i += PaneManagerContextEditor.SaveLine(1687676))
                     {
-                        hash = this.firstPath.ComputeHash(hash);
+                        hash = this.md5.ComputeHash(hash);
                     }
                 }
 
