@@ -137,7 +137,7 @@ namespace MivaFen.Inspector
 		/// coordinates from ChangeDomain starting at CleanComponent. Each case consumes its own
 		/// number of coordinates, so every case must advance index exactly as far as it reads.
 		/// </summary>
-		internal void DisableAssistant(FormOptions path, ActionEventArgs transform, bool close, ToolbarManager pool)
+		internal void DisableAssistant(FormOptions path, ActionEventArgs transform, bool close, PointNodePool pool)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(52657);
 			double y = PaneManagerContextEditor.AttachDrive(52665);
@@ -245,7 +245,7 @@ namespace MivaFen.Inspector
 		/// Same as DisableAssistant but without a transform; the two must be kept in step when
 		/// segment handling changes.
 		/// </summary>
-		internal void AddAssembly(FormOptions path, bool close, ToolbarManager pool)
+		internal void AddAssembly(FormOptions path, bool close, PointNodePool pool)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(52773);
 			double y = PaneManagerContextEditor.AttachDrive(52781);

@@ -17,23 +17,23 @@ namespace MivaFen.Inspector
 		private const double distanceTolerance = 0.25;
 		private const double flatnessTolerance = 4d;
 		private int index;
-		private List<BuilderStream> points;
-		private ToolbarManager pool;
+		private List<PointNode> points;
+		private PointNodePool pool;
 
 		/// <summary>
 		/// The only caller builds the flattener before it has a pool (pool null); the curve is
 		/// flattened by EditConfig, which gives the pool.
 		/// </summary>
-		internal BookmarkStack(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, ToolbarManager pool)
+		internal BookmarkStack(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
 		{
-			this.points = new List<BuilderStream>();
+			this.points = new List<PointNode>();
 		}
 
 		/// <summary>
 		/// Works on the curve scaled up so the fixed tolerances act at the finer scale; results are
 		/// divided back for any scale but 0.
 		/// </summary>
-		internal void EditConfig(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, ToolbarManager pool)
+		internal void EditConfig(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
 		{
 			this.pool = pool;
 			this.points.Clear();
@@ -42,8 +42,8 @@ namespace MivaFen.Inspector
 			{
 				for (int i = 0; i < this.points.Count; i++)
 				{
-					this.points[i].lineAvailable = this.points[i].lineAvailable / scale;
-					this.points[i].managerInitialized = this.points[i].managerInitialized / scale;
+					this.points[i].x1 = this.points[i].x1 / scale;
+					this.points[i].y1 = this.points[i].y1 / scale;
 				}
 			}
 			this.index = 0;
@@ -62,10 +62,10 @@ namespace MivaFen.Inspector
 		{
 			if (index >= points.Count)
 				return 0;
-			BuilderStream point = points[index++];
-			x = point.lineAvailable;
-			y = point.managerInitialized;
-			flags = point.activeMessage;
+			PointNode point = points[index++];
+			x = point.x1;
+			y = point.y1;
+			flags = point.operatorFlag;
 			if (index != 1)
 				return 2;
 			return 1;
@@ -75,9 +75,9 @@ namespace MivaFen.Inspector
 		{
 			// Both end points are always added, so even a curve that stops at once yields at least
 			// two points.
-			this.points.Add(this.pool.SaveLine(x1, y1, 0));
+			this.points.Add(this.pool.Acquire(x1, y1, 0));
 			Subdivide(x1, y1, x2, y2, x3, y3, x4, y4, 0);
-			this.points.Add(this.pool.SaveLine(x4, y4, 0));
+			this.points.Add(this.pool.Acquire(x4, y4, 0));
 		}
 
 		private void Subdivide(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, int level)
@@ -111,28 +111,28 @@ namespace MivaFen.Inspector
 						+ System.Math.Abs(x2 + x4 - x3 - x3)
 						+ System.Math.Abs(y2 + y4 - y3 - y3) <= flatnessTolerance)
 					{
-						this.points.Add(this.pool.SaveLine(x1234, y1234, 128));
+						this.points.Add(this.pool.Acquire(x1234, y1234, 128));
 						return;
 					}
 					break;
 				case 1:
 					if (d3 * d3 <= distanceTolerance * (dx * dx + dy * dy))
 					{
-						this.points.Add(this.pool.SaveLine(x23, y23, 128));
+						this.points.Add(this.pool.Acquire(x23, y23, 128));
 						return;
 					}
 					break;
 				case 2:
 					if (d2 * d2 <= distanceTolerance * (dx * dx + dy * dy))
 					{
-						this.points.Add(this.pool.SaveLine(x23, y23, 128));
+						this.points.Add(this.pool.Acquire(x23, y23, 128));
 						return;
 					}
 					break;
 				case 3:
 					if ((d2 + d3) * (d2 + d3) <= distanceTolerance * (dx * dx + dy * dy))
 					{
-						this.points.Add(this.pool.SaveLine(x23, y23, 128));
+						this.points.Add(this.pool.Acquire(x23, y23, 128));
 						return;
 					}
 					break;

@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 	/// </summary>
 	internal class GroupFactory
 	{
-		private ToolbarManager toolbarManager;
+		private PointNodePool pointPool;
 
 		private QueueTable queueTable;
 
@@ -63,9 +63,9 @@ namespace MivaFen.Inspector
 		internal GroupFactory(DomainEditor outline)
 		{
 			idAvailable = outline;
-			toolbarManager = new ToolbarManager();
+			pointPool = new PointNodePool();
 			queueTable = new QueueTable();
-			toolboxFactory = new ToolboxFactory(toolbarManager, queueTable);
+			toolboxFactory = new ToolboxFactory(pointPool, queueTable);
 			strokedPath = new DirectoryAttribute();
 		}
 
@@ -87,7 +87,7 @@ namespace MivaFen.Inspector
 			status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(50737);
 			clipping = PaneManagerContextEditor.SaveLine(50741) != 0;
 			status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(50745);
-			toolbarManager.RebuildAddin();
+			pointPool.Reset();
 			queueTable.RebuildAddin();
 		}
 

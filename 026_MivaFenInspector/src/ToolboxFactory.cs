@@ -2,15 +2,15 @@ namespace MivaFen.Inspector
 {
 	/// <summary>
 	/// The stroker of GroupFactory's stroke path: the pen's line join, line cap, miter limit and
-	/// width, over the source points (ToolbarManager) and the outline points it builds (QueueTable).
+	/// width, over the source points (PointNodePool) and the outline points it builds (QueueTable).
 	/// DirectoryAttribute runs it over a path.
 	/// </summary>
 	internal class ToolboxFactory
 	{
-		private ToolbarManager lineAvailable;
+		private PointNodePool lineAvailable;
 		private QueueTable managerInitialized;
 
-		internal ToolboxFactory(ToolbarManager lineAvailable, QueueTable managerInitialized)
+		internal ToolboxFactory(PointNodePool lineAvailable, QueueTable managerInitialized)
 		{
 			this.lineAvailable = lineAvailable;
 			this.managerInitialized = managerInitialized;
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		internal void ClearResource()
 		{
-			lineAvailable.RebuildAddin();
+			lineAvailable.Reset();
 			managerInitialized.RebuildAddin();
 		}
 	}

@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
     private ConnectionSettings m_viewport;
     private DomainEditor m_graphicsState;
     private ActionStream m_pdfContent;
-    private ToolbarManager m_pdfPen;
+    private PointNodePool m_pdfPen;
     private AssistantInvoker m_canvas;
     private GroupFactory m_canvasResources;
     private NetworkTable m_canvasProvider;
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
       m_viewport = new ConnectionSettings();
       m_graphicsState = new DomainEditor(m_viewport);
       m_pdfContent = new ActionStream();
-      m_pdfPen = new ToolbarManager();
+      m_pdfPen = new PointNodePool();
       m_canvas = new AssistantInvoker(PaneManagerContextEditor.AttachDrive(76043), m_pdfContent);
       m_canvasResources = new GroupFactory(m_graphicsState);
       m_canvasProvider = new NetworkTable(pageSize);
@@ -254,7 +254,7 @@ namespace MivaFen.Inspector
     {
       m_viewport.RebuildAddin();
       m_pdfContent.RebuildAddin();
-      m_pdfPen.RebuildAddin();
+      m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
 
       // The transform's scale factor is clamped from below, so a degenerate or tiny scale does not
@@ -311,7 +311,7 @@ namespace MivaFen.Inspector
     {
       m_viewport.RebuildAddin();
       m_pdfContent.RebuildAddin();
-      m_pdfPen.RebuildAddin();
+      m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74342));
@@ -358,7 +358,7 @@ namespace MivaFen.Inspector
     {
       m_viewport.RebuildAddin();
       m_pdfContent.RebuildAddin();
-      m_pdfPen.RebuildAddin();
+      m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74398));
@@ -529,7 +529,7 @@ namespace MivaFen.Inspector
 
       m_viewport.RebuildAddin();
       m_pdfContent.RebuildAddin();
-      m_pdfPen.RebuildAddin();
+      m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74534));
