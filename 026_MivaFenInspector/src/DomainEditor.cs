@@ -6,13 +6,13 @@ namespace MivaFen.Inspector
 	/// The cell store of the scanline rasterizer (GroupFactory): collects coverage cells for a path
 	/// whose coordinates are fixed point with 8 fractional bits, 256 units per pixel, then buckets
 	/// them by row. The renderer's cell store as part 016 holds it (RegistryService), with this
-	/// part's cells (DomainSet: x, y, cover, area; row link childVariable, list link activeManager)
-	/// taken from the shared pool (ConnectionSettings).
+	/// part's cells (Cell: x, y, cover, area; row link left, list link right)
+	/// taken from the shared pool (CellPool).
 	/// </summary>
 	internal class DomainEditor
 	{
-		private DomainSet lineAvailable;
-		private ConnectionSettings managerInitialized;
+		private Cell lineAvailable;
+		private CellPool managerInitialized;
 		private int activeMessage;
 		private int lastPropStore;
 		internal int childVariable;
@@ -20,15 +20,15 @@ namespace MivaFen.Inspector
 		internal int activeManager;
 		internal int addressAvailable;
 		private bool lockMap;
-		private DomainSet rootUri;
-		private DomainSet currentName;
-		private DomainSet[] categoryEnabled;
+		private Cell rootUri;
+		private Cell currentName;
+		private Cell[] categoryEnabled;
 
-		internal DomainEditor(ConnectionSettings outline)
+		internal DomainEditor(CellPool outline)
 		{
-			this.currentName = new DomainSet(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.currentName = new Cell(Int16.MaxValue, Int16.MaxValue, 0, 0);
 			this.managerInitialized = outline;
-			this.categoryEnabled = new DomainSet[0];
+			this.categoryEnabled = new Cell[0];
 
 			this.PublishReference();
 		}
@@ -58,21 +58,21 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// The first listed (non-empty) cell; null when there is none.
 		/// </summary>
-		internal DomainSet JoinEmulator
+		internal Cell JoinEmulator
 		{
 			get
 			{
-				return this.currentName.activeManager;
+				return this.currentName.right;
 			}
 		}
 
 		private void SetCurCell(int x, int y)
 		{
 			// A new position flushes the current cell first. The same position keeps adding to it.
-			if (this.lineAvailable.lineAvailable != x || this.lineAvailable.managerInitialized != y)
+			if (this.lineAvailable.x != x || this.lineAvailable.y != y)
 			{
 				AddCurCell();
-				this.lineAvailable = this.managerInitialized.SaveLine(x, y, 0, 0);
+				this.lineAvailable = this.managerInitialized.Enqueue(x, y, 0, 0);
 
 				// The bounds include every position visited, including cells that end up empty.
 				if (x < this.childVariable)
@@ -98,9 +98,9 @@ namespace MivaFen.Inspector
 		{
 			// Cells whose cover and area are both zero add nothing, so they are left out of the
 			// list.
-			if (this.lineAvailable != this.rootUri && (this.lineAvailable.activeMessage != 0 || this.lineAvailable.lastPropStore != 0))
+			if (this.lineAvailable != this.rootUri && (this.lineAvailable.cover != 0 || this.lineAvailable.area != 0))
 			{
-				this.rootUri.activeManager = this.lineAvailable;
+				this.rootUri.right = this.lineAvailable;
 				this.rootUri = this.lineAvailable;
 			}
 		}
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
 			if (ex1 == ex2)
 			{
 				delta = y2 - y1;
-				this.lineAvailable.ExitAssistant(delta, (fx1 + fx2) * delta);
+				this.lineAvailable.Change(delta, (fx1 + fx2) * delta);
 				return;
 			}
 
@@ -157,7 +157,7 @@ namespace MivaFen.Inspector
 				mod += dx;
 			}
 
-			this.lineAvailable.ExitAssistant(delta, (fx1 + first) * delta);
+			this.lineAvailable.Change(delta, (fx1 + first) * delta);
 
 			ex1 += incr;
 			this.SetCurCell(ex1, ey);
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
 
 					// A cell crossed from edge to edge has 0 + 256 as its fraction sum, so the
 					// area is 256 * delta.
-					this.lineAvailable.ExitAssistant(delta, 256 * delta);
+					this.lineAvailable.Change(delta, 256 * delta);
 					y1 += delta;
 					ex1 += incr;
 					this.SetCurCell(ex1, ey);
@@ -202,7 +202,7 @@ namespace MivaFen.Inspector
 
 			// Whatever vertical travel is left goes to the final cell.
 			delta = y2 - y1;
-			this.lineAvailable.ExitAssistant(delta, (fx2 + 256 - first) * delta);
+			this.lineAvailable.Change(delta, (fx2 + 256 - first) * delta);
 		}
 
 		private void ProceedStateEntry(int x1, int y1, int x2, int y2)
@@ -253,7 +253,7 @@ namespace MivaFen.Inspector
 				}
 
 				delta = first - fy1;
-				this.lineAvailable.ExitAssistant(delta, two_fx * delta);
+				this.lineAvailable.Change(delta, two_fx * delta);
 
 				ey1 += incr;
 				this.SetCurCell(ex, ey1);
@@ -267,13 +267,13 @@ namespace MivaFen.Inspector
 				{
 					// Each middle cell was just created by SetCurCell with zero values, so setting
 					// them equals adding.
-					this.lineAvailable.DisposeMethod(delta, area);
+					this.lineAvailable.Set(delta, area);
 					ey1 += incr;
 					this.SetCurCell(ex, ey1);
 				}
 
 				delta = fy2 - 256 + first;
-				this.lineAvailable.ExitAssistant(delta, two_fx * delta);
+				this.lineAvailable.Change(delta, two_fx * delta);
 
 				return;
 			}
@@ -373,13 +373,13 @@ namespace MivaFen.Inspector
 
 		internal void PublishReference()
 		{
-			this.currentName.activeManager = null;
+			this.currentName.right = null;
 			this.rootUri = this.currentName;
 			for (int i = 0; i < this.categoryEnabled.Length; i++)
 			{
 				this.categoryEnabled[i] = null;
 			}
-			this.lineAvailable = this.managerInitialized.SaveLine(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.lineAvailable = this.managerInitialized.Enqueue(Int16.MaxValue, Int16.MaxValue, 0, 0);
 			this.activeMessage = 0;
 			this.lastPropStore = 0;
 			// The bounds start inverted so the first cell sets all four.
@@ -392,7 +392,7 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Buckets the listed cells by row, each bucket being an X-ascending list through
-		/// childVariable. It does nothing again until new edges arrive.
+		/// left. It does nothing again until new edges arrive.
 		/// </summary>
 		internal void DisableAssistant()
 		{
@@ -404,7 +404,7 @@ namespace MivaFen.Inspector
 			// Flushes the current cell so the last cell of the path is counted.
 			this.AddCurCell();
 
-			if (this.currentName.activeManager == null)
+			if (this.currentName.right == null)
 			{
 				return;
 			}
@@ -413,38 +413,38 @@ namespace MivaFen.Inspector
 
 			if (this.categoryEnabled.Length < cellCount)
 			{
-				this.categoryEnabled = new DomainSet[cellCount];
+				this.categoryEnabled = new Cell[cellCount];
 			}
 			Array.Clear(this.categoryEnabled, 0, this.categoryEnabled.Length);
 
-			for (DomainSet cell = this.currentName.activeManager; cell != null; cell = cell.activeManager)
+			for (Cell cell = this.currentName.right; cell != null; cell = cell.right)
 			{
 				// Insertion sort by x; a row's first cell drops the row link of an earlier sort.
-				if (this.categoryEnabled[cell.managerInitialized - this.messageCollection] == null)
+				if (this.categoryEnabled[cell.y - this.messageCollection] == null)
 				{
-					cell.childVariable = null;
-					this.categoryEnabled[cell.managerInitialized - this.messageCollection] = cell;
+					cell.left = null;
+					this.categoryEnabled[cell.y - this.messageCollection] = cell;
 				}
 				else
 				{
-					DomainSet tester = this.categoryEnabled[cell.managerInitialized - this.messageCollection];
-					DomainSet storage = null;
+					Cell tester = this.categoryEnabled[cell.y - this.messageCollection];
+					Cell storage = null;
 
-					while (tester != null && tester.lineAvailable < cell.lineAvailable)
+					while (tester != null && tester.x < cell.x)
 					{
 						storage = tester;
-						tester = tester.childVariable;
+						tester = tester.left;
 					}
 
 					if (storage == null)
 					{
-						cell.childVariable = tester;
-						this.categoryEnabled[cell.managerInitialized - this.messageCollection] = cell;
+						cell.left = tester;
+						this.categoryEnabled[cell.y - this.messageCollection] = cell;
 					}
 					else
 					{
-						storage.childVariable = cell;
-						cell.childVariable = tester;
+						storage.left = cell;
+						cell.left = tester;
 					}
 				}
 			}
@@ -456,7 +456,7 @@ namespace MivaFen.Inspector
 		/// The cells of absolute row y, x ascending; the rows must be sorted and y between the
 		/// first and last row. A row with no cells gives null.
 		/// </summary>
-		internal DomainSet AddAssembly(uint y)
+		internal Cell AddAssembly(uint y)
 		{
 			return this.categoryEnabled[y - messageCollection];
 		}

@@ -256,23 +256,23 @@ namespace MivaFen.Inspector
 				else
 				{
 					scanline.ReplaceTextFile(scanY);
-					DomainSet cell = idAvailable.AddAssembly((uint)scanY);
+					Cell cell = idAvailable.AddAssembly((uint)scanY);
 					int cover = PaneManagerContextEditor.SaveLine(50897);
 					// Cells on one row are sorted by x; cells that share an x are merged, adding
 					// up their area and cover deltas.
 					while (cell != null)
 					{
-						int x = cell.lineAvailable;
-						int area = cell.lastPropStore;
-						cover += cell.activeMessage;
-						while ((cell = cell.childVariable) != null)
+						int x = cell.x;
+						int area = cell.area;
+						cover += cell.cover;
+						while ((cell = cell.left) != null)
 						{
-							if ((cell.lineAvailable == x ? 1 : 0) == PaneManagerContextEditor.SaveLine(50901))
+							if ((cell.x == x ? 1 : 0) == PaneManagerContextEditor.SaveLine(50901))
 							{
 								break;
 							}
-							area += cell.lastPropStore;
-							cover += cell.activeMessage;
+							area += cell.area;
+							cover += cell.cover;
 						}
 						int alpha;
 						// A nonzero area means a partially covered edge pixel, which gets its own
@@ -290,12 +290,12 @@ namespace MivaFen.Inspector
 						// the running cover. After the last cell the condition's value comes from
 						// a lookup, and the run length reads cell.lineAvailable, so cell must not
 						// be null there.
-						if (cell == null ? PaneManagerContextEditor.SaveLine(50921) != 0 : cell.lineAvailable > x)
+						if (cell == null ? PaneManagerContextEditor.SaveLine(50921) != 0 : cell.x > x)
 						{
 							alpha = ExitToolbar(cover << PaneManagerContextEditor.SaveLine(50925), noAntialias);
 							if ((uint)alpha > (uint)PaneManagerContextEditor.SaveLine(50929))
 							{
-								scanline.JoinEmulator(x, cell.lineAvailable - x, alpha);
+								scanline.JoinEmulator(x, cell.x - x, alpha);
 							}
 						}
 					}

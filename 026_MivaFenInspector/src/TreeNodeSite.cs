@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
     private DirectoryDictionary[] m_resources;
     private DockingPaneDictionary m_dockingPaneDictionary;
     private FileLayout m_display;
-    private ConnectionSettings m_viewport;
+    private CellPool m_viewport;
     private DomainEditor m_graphicsState;
     private ActionStream m_pdfContent;
     private PointNodePool m_pdfPen;
@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
       m_movePosition = new ActionEventArgs();
 
       m_dockingPaneDictionary = new DockingPaneDictionary();
-      m_viewport = new ConnectionSettings();
+      m_viewport = new CellPool();
       m_graphicsState = new DomainEditor(m_viewport);
       m_pdfContent = new ActionStream();
       m_pdfPen = new PointNodePool();
@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal void SelectProcess(FormOptions scene, FunctionEditor shading, bool drawShadingBoundingBox, byte[] paintColor)
     {
-      m_viewport.RebuildAddin();
+      m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal void DetachVector(FormOptions scene, MenuLoader shading, bool drawShadingBoundingBox, byte[] paintColor)
     {
-      m_viewport.RebuildAddin();
+      m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
@@ -356,7 +356,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal void BuildBitmap(FormOptions scene, FunctionEditor shading, MenuLoader origin, bool isGroup)
     {
-      m_viewport.RebuildAddin();
+      m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
@@ -527,7 +527,7 @@ namespace MivaFen.Inspector
         hideTool.RemoveGroup();
       }
 
-      m_viewport.RebuildAddin();
+      m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
       m_canvasResources.DisableAssistant();
