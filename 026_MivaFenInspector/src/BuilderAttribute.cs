@@ -33,24 +33,24 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line into the flat buffer. The whole offset is computed in one
         /// expression and scaled once.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int11 = lineAvailable.HidePartition ;
-            int int17 = lineAvailable.DetachStore();
+            int int11 = lineAvailable.Y ;
+            int int17 = lineAvailable.SpanCount();
 
             for (int int18 =  PaneManagerContextEditor.SaveLine(45721); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45733); int18 += PaneManagerContextEditor.SaveLine(45729))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int18];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int18];
                 ControlHelper tIntegerMatrix5 = this.lineAvailable;
                 byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
                 // Example: row 5, origin row 2, stride 40, column 9, origin column 1 gives 3 * 40
                 // + 8 = 128, which is then scaled by the step.
-                int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable));
+                int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable));
 
-                int tByteArray8 = localMenuItem3.managerInitialized;
-                int par4 = lineAvailable.categoryEnabled;
-                byte[] tByteArray7 = lineAvailable.rootUri;
-                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+                int tByteArray8 = localMenuItem3.length;
+                int par4 = lineAvailable.Color;
+                byte[] tByteArray7 = lineAvailable.Covers;
+                int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                
                 messageCollection.SaveLine(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }

@@ -17,14 +17,14 @@ namespace MivaFen.Inspector
 			this.lineAvailable = lineAvailable;
 			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];
 		}
-		internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+		internal override void ToggleDatabase(ScanLine lineAvailable)
 		{
-			int row = lineAvailable.HidePartition;
-			int count = lineAvailable.DetachStore();
+			int row = lineAvailable.Y;
+			int count = lineAvailable.SpanCount();
 			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
 			{
-				StoreHelper span = lineAvailable.currentName[index]; 
-				messageCollection.OrderPartition(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.managerInitialized, lineAvailable.categoryEnabled, lineAvailable.rootUri, span.activeMessage);
+				ScanlineSpan span = lineAvailable.Spans[index]; 
+				messageCollection.OrderPartition(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
 			}
 		}
 		/// <summary>

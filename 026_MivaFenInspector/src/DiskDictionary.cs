@@ -30,25 +30,25 @@ namespace MivaFen.Inspector
             return ((int)(byteA << PaneManagerContextEditor.SaveLine(45553))) | byteL;
         }
         /// <summary>
-        /// Span fill for one scan line. The row array is chosen from HidePartition relative to
+        /// Span fill for one scan line. The row array is chosen from Y relative to
         /// lockMap. Each span's start column is made relative to the origin column without scaling.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int11 = lineAvailable.HidePartition;
-            int int17 = lineAvailable.DetachStore();
+            int int11 = lineAvailable.Y;
+            int int17 = lineAvailable.SpanCount();
  
             for (int int18 = PaneManagerContextEditor.SaveLine(45557); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45565); int18 += PaneManagerContextEditor.SaveLine(45561))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int18];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int18];
                 byte[][] allU666 = this.lineAvailable.TestOutline;
                 // A scan line outside the row range throws here. No earlier check guards it.
                 byte[] allU2 = allU666[int11 - this.lineAvailable.lockMap.managerInitialized];
-                int int3 = localMenuItem3.lineAvailable - this.lineAvailable.lockMap.lineAvailable;
-                int byteArray2 = localMenuItem3.managerInitialized;
-                int byteArray3 = lineAvailable.categoryEnabled;
-                byte[] double2 = lineAvailable.rootUri;
-                int int4 = localMenuItem3.activeMessage;
+                int int3 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
+                int byteArray2 = localMenuItem3.length;
+                int byteArray3 = lineAvailable.Color;
+                byte[] double2 = lineAvailable.Covers;
+                int int4 = localMenuItem3.coverOffset;
                  messageCollection.NavigateXmlFile(allU2, int3, byteArray2, byteArray3, double2, int4);
             }
 

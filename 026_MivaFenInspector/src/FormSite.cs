@@ -32,26 +32,26 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. The flat offset is row times stride plus column, both
         /// relative to lockMap, with no per-pixel scaling.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int10 = lineAvailable.HidePartition;
-            int int16 = lineAvailable.DetachStore();
+            int int10 = lineAvailable.Y;
+            int int16 = lineAvailable.SpanCount();
 
             for (int int17 = PaneManagerContextEditor.SaveLine(45877); (int17 > int16 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45885); int17 += PaneManagerContextEditor.SaveLine(45881))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int17];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int17];
                 ControlHelper tIntegerMatrix5 = this.lineAvailable;
                 byte[]tByteMatrix7 = tIntegerMatrix5.TestOutline;
                 int tInt10 = int10 - tIntegerMatrix5.lockMap.managerInitialized;
                 int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
-                int tinyOffset5 = localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable;
+                int tinyOffset5 = localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable;
                 // Example: row 4, origin row 0, stride 50, column 6, origin column 2 gives 200 + 4
                 // = 204 as the direct index.
                 int tOffset3 = tRows4 + tinyOffset5;
-                int tByteArray8 = localMenuItem3.managerInitialized;
-                int par4 = lineAvailable.categoryEnabled;
-                byte[] tByteArray7 = lineAvailable.rootUri;
-                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+                int tByteArray8 = localMenuItem3.length;
+                int par4 = lineAvailable.Color;
+                byte[] tByteArray7 = lineAvailable.Covers;
+                int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                 messageCollection.NavigateXmlFile(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
 

@@ -244,7 +244,7 @@ namespace MivaFen.Inspector
 		/// has been written and the mask applied, and false once scanY passes the outline's last
 		/// row.
 		/// </summary>
-		internal bool FreeView(DockingPaneDictionary scanline, bool noAntialias)
+		internal bool FreeView(ScanLine scanline, bool noAntialias)
 		{
 			bool more = PaneManagerContextEditor.SaveLine(50889) != 0;
 			while (more)
@@ -255,7 +255,7 @@ namespace MivaFen.Inspector
 				}
 				else
 				{
-					scanline.ReplaceTextFile(scanY);
+					scanline.ResetSpans(scanY);
 					Cell cell = idAvailable.AddAssembly((uint)scanY);
 					int cover = PaneManagerContextEditor.SaveLine(50897);
 					// Cells on one row are sorted by x; cells that share an x are merged, adding
@@ -282,7 +282,7 @@ namespace MivaFen.Inspector
 							alpha = ExitToolbar((cover << PaneManagerContextEditor.SaveLine(50909)) - area, noAntialias);
 							if ((uint)alpha > (uint)PaneManagerContextEditor.SaveLine(50913))
 							{
-								scanline.ReduceDialog(x, alpha);
+								scanline.AddCell(x, alpha);
 							}
 							x += PaneManagerContextEditor.SaveLine(50917);
 						}
@@ -295,11 +295,11 @@ namespace MivaFen.Inspector
 							alpha = ExitToolbar(cover << PaneManagerContextEditor.SaveLine(50925), noAntialias);
 							if ((uint)alpha > (uint)PaneManagerContextEditor.SaveLine(50929))
 							{
-								scanline.JoinEmulator(x, cell.x - x, alpha);
+								scanline.AddSpan(x, cell.x - x, alpha);
 							}
 						}
 					}
-					if ((uint)scanline.DetachStore() > (uint)PaneManagerContextEditor.SaveLine(50933))
+					if ((uint)scanline.SpanCount() > (uint)PaneManagerContextEditor.SaveLine(50933))
 					{
 						break;
 					}
@@ -308,7 +308,7 @@ namespace MivaFen.Inspector
 			}
 			if (more)
 			{
-				scanline.CopyLine(scanY);
+				scanline.Finish(scanY);
 				scanY += PaneManagerContextEditor.SaveLine(50941);
 			}
 			return more;

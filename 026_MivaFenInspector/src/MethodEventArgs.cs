@@ -16,22 +16,22 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. It picks the int row relative to lockMap and passes the
         /// span's coverage with an int colour array.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int14 = lineAvailable.HidePartition;
-            int int20 = lineAvailable.DetachStore();
+            int int14 = lineAvailable.Y;
+            int int20 = lineAvailable.SpanCount();
  
             for (int int21 = PaneManagerContextEditor.SaveLine(45985); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45993); int21 += PaneManagerContextEditor.SaveLine(45989))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int21];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int21];
                 int[][] allU2ED2 = this.lastPropStore.TestOutline;
                 int int8 = int14 - this.lastPropStore.lockMap.managerInitialized;
                 int[] int16U = allU2ED2[int8];
-                int int12 = localMenuItem3.lineAvailable - this.lastPropStore.lockMap.lineAvailable;
-                int string21 = localMenuItem3.managerInitialized;
-                int lastPropStore3 = lineAvailable.categoryEnabled;
-                byte[] int16T = lineAvailable.rootUri;
-                int int9 = localMenuItem3.activeMessage;
+                int int12 = localMenuItem3.x - this.lastPropStore.lockMap.lineAvailable;
+                int string21 = localMenuItem3.length;
+                int lastPropStore3 = lineAvailable.Color;
+                byte[] int16T = lineAvailable.Covers;
+                int int9 = localMenuItem3.coverOffset;
                  messageCollection.OrderPartition(int16U, int12, string21, lastPropStore3, int16T, int9);
             }
         }

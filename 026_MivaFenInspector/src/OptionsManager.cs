@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// Fills a run of a coverage row with one value (DockingPaneDictionary's scanline spans).
+	/// Fills a run of a coverage row with one value (ScanLine's scanline spans).
 	/// </summary>
 	internal static class OptionsManager
 	{

@@ -208,20 +208,20 @@ namespace MivaFen.Inspector
             buffer = new byte[PaneManagerContextEditor.SaveLine(46385)];
         }
 
-        internal override void ToggleDatabase(DockingPaneDictionary scan)
+        internal override void ToggleDatabase(ScanLine scan)
         {
-            int line = scan.HidePartition;
-            int last = scan.DetachStore();
-            // The loop runs while the index has not passed the last run returned by DetachStore.
+            int line = scan.Y;
+            int last = scan.SpanCount();
+            // The loop runs while the index has not passed the last run returned by SpanCount.
             // An empty scan line skips the loop entirely.
             for (int index = PaneManagerContextEditor.SaveLine(46257); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46269); index += PaneManagerContextEditor.SaveLine(46265))
             {
-                StoreHelper run = scan.currentName[index];
+                ScanlineSpan run = scan.Spans[index];
                 // The target byte offset is the row and column, each taken relative to the image
                 // origin in lockMap, scaled by bytes per pixel.
                 messageCollection.RebuildAddin(image.TestOutline, ((line - image.lockMap.managerInitialized) * image.SelectIcon +
-                    (run.lineAvailable - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46261),
-                    run.managerInitialized, scan.categoryEnabled, scan.rootUri, run.activeMessage);
+                    (run.x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46261),
+                    run.length, scan.Color, scan.Covers, run.coverOffset);
             }
         }
 
@@ -293,7 +293,7 @@ namespace MivaFen.Inspector
         {
         }
 
-        internal virtual void ToggleDatabase(DockingPaneDictionary scan)
+        internal virtual void ToggleDatabase(ScanLine scan)
         {
         }
 
@@ -327,16 +327,16 @@ namespace MivaFen.Inspector
             image = target;
         }
 
-        internal override void ToggleDatabase(DockingPaneDictionary scan)
+        internal override void ToggleDatabase(ScanLine scan)
         {
-            int line = scan.HidePartition;
-            int last = scan.DetachStore();
+            int line = scan.Y;
+            int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46049); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46057); index += PaneManagerContextEditor.SaveLine(46053))
             {
-                StoreHelper run = scan.currentName[index];
+                ScanlineSpan run = scan.Spans[index];
                 messageCollection.OrderPartition(image.TestOutline, (line - image.lockMap.managerInitialized) * image.SelectIcon +
-                    (run.lineAvailable - image.lockMap.lineAvailable), run.managerInitialized, scan.categoryEnabled,
-                    scan.rootUri, run.activeMessage);
+                    (run.x - image.lockMap.lineAvailable), run.length, scan.Color,
+                    scan.Covers, run.coverOffset);
             }
         }
 
@@ -393,18 +393,18 @@ namespace MivaFen.Inspector
             return image;
         }
 
-        internal override void ToggleDatabase(DockingPaneDictionary scan)
+        internal override void ToggleDatabase(ScanLine scan)
         {
-            int line = scan.HidePartition;
-            int last = scan.DetachStore();
+            int line = scan.Y;
+            int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46093); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46101); index += PaneManagerContextEditor.SaveLine(46097))
             {
-                StoreHelper run = scan.currentName[index];
+                ScanlineSpan run = scan.Spans[index];
                 // Runs are copied straight from the scan bytes, with one byte per pixel in this
                 // image.
-                Buffer.BlockCopy(scan.rootUri, run.activeMessage, image.TestOutline,
-                    (line - image.lockMap.managerInitialized) * image.SelectIcon + (run.lineAvailable - image.lockMap.lineAvailable),
-                    run.managerInitialized);
+                Buffer.BlockCopy(scan.Covers, run.coverOffset, image.TestOutline,
+                    (line - image.lockMap.managerInitialized) * image.SelectIcon + (run.x - image.lockMap.lineAvailable),
+                    run.length);
             }
         }
     }
@@ -421,16 +421,16 @@ namespace MivaFen.Inspector
             buffer = new byte[PaneManagerContextEditor.SaveLine(46253)];
         }
 
-        internal override void ToggleDatabase(DockingPaneDictionary scan)
+        internal override void ToggleDatabase(ScanLine scan)
         {
-            int line = scan.HidePartition;
-            int last = scan.DetachStore();
+            int line = scan.Y;
+            int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46105); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46117); index += PaneManagerContextEditor.SaveLine(46113))
             {
-                StoreHelper run = scan.currentName[index];
+                ScanlineSpan run = scan.Spans[index];
                 messageCollection.RebuildAddin(planes.TestOutline[line - planes.lockMap.managerInitialized],
-                    (run.lineAvailable - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46109),
-                    run.managerInitialized, scan.categoryEnabled, scan.rootUri, run.activeMessage);
+                    (run.x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46109),
+                    run.length, scan.Color, scan.Covers, run.coverOffset);
             }
         }
 
@@ -493,14 +493,14 @@ namespace MivaFen.Inspector
             lineAvailable = values;
         }
 
-        internal void NavigateXmlFile(GroupFactory factory, DockingPaneDictionary scan, ControlProvider target,
+        internal void NavigateXmlFile(GroupFactory factory, ScanLine scan, ControlProvider target,
             bool flag)
         {
             // Nothing is drawn unless EditBuilder succeeds. A scan is then set up for the
             // factory's bounds before rows are pulled.
             if (factory.EditBuilder())
             {
-                scan.AttachNetwork(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
+                scan.Reset(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
                 // Each scan line from FreeView is handed to the target before the next one is
                 // fetched, because the same scan object is reused.
                 while (factory.FreeView(scan, flag))
@@ -508,12 +508,12 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal void SaveLine(GroupFactory factory, DockingPaneDictionary scan, ControlProvider target,
+        internal void SaveLine(GroupFactory factory, ScanLine scan, ControlProvider target,
             SelectionOptions options)
         {
             if (factory.EditBuilder())
             {
-                scan.AttachNetwork(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
+                scan.Reset(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
                 // RemoveGroup runs once per fill, before the first line is produced.
                 options.RemoveGroup();
                 while (factory.FreeView(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
@@ -521,17 +521,17 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal void RebuildAddin(DockingPaneDictionary scan, ControlProvider target, SelectionOptions options)
+        internal void RebuildAddin(ScanLine scan, ControlProvider target, SelectionOptions options)
         {
-            int line = scan.HidePartition;
-            for (int last = scan.DetachStore(), index = PaneManagerContextEditor.SaveLine(46393); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46409); index += PaneManagerContextEditor.SaveLine(46405))
+            int line = scan.Y;
+            for (int last = scan.SpanCount(), index = PaneManagerContextEditor.SaveLine(46393); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46409); index += PaneManagerContextEditor.SaveLine(46405))
             {
                 // The values array is filled for this run first and then written, so
                 // ShowConnection must complete before EditConfig reads the array.
-                options.ShowConnection(lineAvailable, PaneManagerContextEditor.SaveLine(46397), scan.currentName[index].lineAvailable,
-                    line, scan.currentName[index].managerInitialized);
-                target.EditConfig(scan.currentName[index].lineAvailable, line, scan.currentName[index].managerInitialized,
-                    lineAvailable, PaneManagerContextEditor.SaveLine(46401), scan.rootUri, scan.currentName[index].activeMessage);
+                options.ShowConnection(lineAvailable, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
+                    line, scan.Spans[index].length);
+                target.EditConfig(scan.Spans[index].x, line, scan.Spans[index].length,
+                    lineAvailable, PaneManagerContextEditor.SaveLine(46401), scan.Covers, scan.Spans[index].coverOffset);
             }
         }
     }
@@ -550,15 +550,15 @@ namespace MivaFen.Inspector
             return image;
         }
 
-        internal override void ToggleDatabase(DockingPaneDictionary scan)
+        internal override void ToggleDatabase(ScanLine scan)
         {
-            int line = scan.HidePartition;
-            int last = scan.DetachStore();
+            int line = scan.Y;
+            int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46413); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46421); index += PaneManagerContextEditor.SaveLine(46417))
             {
-                StoreHelper run = scan.currentName[index];
-                Buffer.BlockCopy(scan.rootUri, run.activeMessage, image.TestOutline[line - image.lockMap.managerInitialized],
-                    run.lineAvailable - image.lockMap.lineAvailable, run.managerInitialized);
+                ScanlineSpan run = scan.Spans[index];
+                Buffer.BlockCopy(scan.Covers, run.coverOffset, image.TestOutline[line - image.lockMap.managerInitialized],
+                    run.x - image.lockMap.lineAvailable, run.length);
             }
         }
     }

@@ -23,19 +23,19 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Fills every span of the current scan line from the span list. Each span brings its own
         /// start column, coverage bytes and length. The colour data comes from the shared
-        /// categoryEnabled and rootUri arrays.
+        /// Color and Covers of the scan line.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int19 = lineAvailable.HidePartition;
-            int int20 = lineAvailable.DetachStore();
+            int int19 = lineAvailable.Y;
+            int int20 = lineAvailable.SpanCount();
 
-            // The loop runs from the first span index up to the count from DetachStore(). It stops
+            // The loop runs from the first span index up to the count from SpanCount(). It stops
             // as soon as the comparison result no longer matches the value from SaveLine, so no
             // span past the count is read.
             for (int int21 = PaneManagerContextEditor.SaveLine(45213); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45225); int21 += PaneManagerContextEditor.SaveLine(45221))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int21];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int21];
                 ControlHelper tIntegerMatrix5 = this.lineAvailable;
                 byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
                 // Coordinates are absolute, and the buffer starts at lockMap. The origin is
@@ -43,14 +43,14 @@ namespace MivaFen.Inspector
                 // and throws.
                 int tInt10 = int19 - tIntegerMatrix5.lockMap.managerInitialized;
                 int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
-                int tinyOffset5 = localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable;
+                int tinyOffset5 = localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable;
                 // Example: row 12, origin row 10, stride 100, column 7, origin column 3 gives 2 *
                 // 100 + 4 = 204, which is then scaled by the per-pixel step.
                 int tOffset3 = ( tRows4 + tinyOffset5) * PaneManagerContextEditor.SaveLine(45217);
-                int tByteArray8 = localMenuItem3.managerInitialized;
-                int par4 = lineAvailable.categoryEnabled;
-                byte[] tByteArray7 = lineAvailable.rootUri;
-                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+                int tByteArray8 = localMenuItem3.length;
+                int par4 = lineAvailable.Color;
+                byte[] tByteArray7 = lineAvailable.Covers;
+                int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                 messageCollection.OrderPartition(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
         }

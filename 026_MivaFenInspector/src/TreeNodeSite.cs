@@ -20,8 +20,8 @@ namespace MivaFen.Inspector
     private ActionEventArgs m_movePosition;
     private Stack<TreeNodeCollection> m_canvasBuilderStack;
     private DirectoryDictionary[] m_resources;
-    private DockingPaneDictionary m_dockingPaneDictionary;
-    private FileLayout m_display;
+    private ScanLine m_scanLine;
+    private AlphaMask m_alphaMask;
     private CellPool m_viewport;
     private DomainEditor m_graphicsState;
     private ActionStream m_pdfContent;
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
       m_position = new ActionEventArgs();
       m_movePosition = new ActionEventArgs();
 
-      m_dockingPaneDictionary = new DockingPaneDictionary();
+      m_scanLine = new ScanLine();
       m_viewport = new CellPool();
       m_graphicsState = new DomainEditor(m_viewport);
       m_pdfContent = new ActionStream();
@@ -56,7 +56,7 @@ namespace MivaFen.Inspector
       m_canvas = new AssistantInvoker(PaneManagerContextEditor.AttachDrive(76043), m_pdfContent);
       m_canvasResources = new GroupFactory(m_graphicsState);
       m_canvasProvider = new NetworkTable(pageSize);
-      m_display = new FileLayout();
+      m_alphaMask = new AlphaMask();
       m_resolutionOptions = new LineOptions();
 
       m_canvasBuilderStack = new Stack<TreeNodeCollection>();
@@ -281,26 +281,26 @@ namespace MivaFen.Inspector
       int colorValue = (paintColor[PaneManagerContextEditor.SaveLine(74306)] << PaneManagerContextEditor.SaveLine(74310)) + (paintColor[PaneManagerContextEditor.SaveLine(74314)] << PaneManagerContextEditor.SaveLine(74318)) + (paintColor[PaneManagerContextEditor.SaveLine(74322)] << PaneManagerContextEditor.SaveLine(74326)) + paintColor[PaneManagerContextEditor.SaveLine(74330)];
 
       ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
-      m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(colorValue);
+      m_scanLine.Color = pf.DisposeMethod(colorValue);
       // Each draw reads its blend handler from the state active at draw time, not from the state
       // when the object was created.
       pf.messageCollection = m_resources[(int)fp.blendMode];
 
       // With a mask or soft group in the state, the display is set up with the state's clip
-      // rectangle. Without one, lockMap is cleared so a stale mask from an earlier draw is not
+      // rectangle. Without one, AlphaMask is cleared so a stale mask from an earlier draw is not
       // applied.
       if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
+        m_alphaMask.Set(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
-        m_dockingPaneDictionary.lockMap = m_display;
+        m_scanLine.AlphaMask = m_alphaMask;
       }
       else
       {
-        m_dockingPaneDictionary.lockMap = null;
+        m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_dockingPaneDictionary, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
+      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
     }
 
     /// <summary>
@@ -329,25 +329,25 @@ namespace MivaFen.Inspector
       int colorValue = (paintColor[PaneManagerContextEditor.SaveLine(74362)] << PaneManagerContextEditor.SaveLine(74366)) + (paintColor[PaneManagerContextEditor.SaveLine(74370)] << PaneManagerContextEditor.SaveLine(74374)) + (paintColor[PaneManagerContextEditor.SaveLine(74378)] << PaneManagerContextEditor.SaveLine(74382)) + paintColor[PaneManagerContextEditor.SaveLine(74386)];
 
       ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
-      m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(colorValue);
-      m_dockingPaneDictionary.addressAvailable = drawShadingBoundingBox;
+      m_scanLine.Color = pf.DisposeMethod(colorValue);
+      m_scanLine.Aliased = drawShadingBoundingBox;
 
       pf.messageCollection = m_resources[(int)fp.blendMode];
 
       if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
+        m_alphaMask.Set(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
-        m_dockingPaneDictionary.lockMap = m_display;
+        m_scanLine.AlphaMask = m_alphaMask;
       }
       else
       {
-        m_dockingPaneDictionary.lockMap = null;
+        m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_dockingPaneDictionary, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
+      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
 
-      m_dockingPaneDictionary.addressAvailable = PaneManagerContextEditor.SaveLine(74394) != 0;
+      m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74394) != 0;
     }
 
     /// <summary>
@@ -453,16 +453,16 @@ namespace MivaFen.Inspector
 
         if ((fp.icon.managerInitialized == null) ? (PaneManagerContextEditor.SaveLine(74490) != 0) : ((!fp.icon.messageCollection) ? (PaneManagerContextEditor.SaveLine(74486) != 0) : ((isGroup ? 1 : 0) == PaneManagerContextEditor.SaveLine(74482))))
         {
-          m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
+          m_alphaMask.Set(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
-          m_dockingPaneDictionary.lockMap = m_display;
+          m_scanLine.AlphaMask = m_alphaMask;
         }
         else
         {
-          m_dockingPaneDictionary.lockMap = null;
+          m_scanLine.AlphaMask = null;
         }
 
-        m_canvasProvider.NavigateXmlFile(m_canvasResources, m_dockingPaneDictionary, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
+        m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
       }
 
       // Records the result in the current state even when nothing was drawn, so a later pop
@@ -549,19 +549,19 @@ namespace MivaFen.Inspector
 
       ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
 
-      m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(PaneManagerContextEditor.SaveLine(74578));
+      m_scanLine.Color = pf.DisposeMethod(PaneManagerContextEditor.SaveLine(74578));
 
       pf.messageCollection = m_resources[(int)fp.blendMode];
 
       if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
+        m_alphaMask.Set(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
-        m_dockingPaneDictionary.lockMap = m_display;
+        m_scanLine.AlphaMask = m_alphaMask;
       }
       else
       {
-        m_dockingPaneDictionary.lockMap = null;
+        m_scanLine.AlphaMask = null;
       }
 
       bool averageColor;
@@ -611,11 +611,11 @@ namespace MivaFen.Inspector
 
       // The clear flag is set only for this paint and then reset, so later fills do not clear
       // their rectangle.
-      m_dockingPaneDictionary.addressAvailable = clearRect;
+      m_scanLine.Aliased = clearRect;
 
-      m_canvasProvider.SaveLine(m_canvasResources, m_dockingPaneDictionary, pf, showTool);
+      m_canvasProvider.SaveLine(m_canvasResources, m_scanLine, pf, showTool);
 
-      m_dockingPaneDictionary.addressAvailable = PaneManagerContextEditor.SaveLine(74654) != 0;
+      m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74654) != 0;
     }
 
     /// <summary>

@@ -35,14 +35,14 @@ namespace MivaFen.Inspector
         /// Same span walk as the flat-buffer targets. The current scan line picks one row array,
         /// and only the column offset is scaled.
         /// </summary>
-        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        internal override void ToggleDatabase(ScanLine lineAvailable)
         {
-            int int20 = lineAvailable.HidePartition;
-            int int26 = lineAvailable.DetachStore();
+            int int20 = lineAvailable.Y;
+            int int26 = lineAvailable.SpanCount();
  
             for (int int27 = PaneManagerContextEditor.SaveLine(45381); (int27 > int26 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45393); int27 += PaneManagerContextEditor.SaveLine(45389))
             {
-                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int27];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int27];
                 int int12 = int20 - this.lineAvailable.lockMap.managerInitialized;
 
                 byte[][] string18 = this.lineAvailable.TestOutline;
@@ -50,13 +50,13 @@ namespace MivaFen.Inspector
                 // rows throws here, before any pixel is written.
                 byte[] string16 = string18[int12];
                 int int16 = PaneManagerContextEditor.SaveLine(45385);
-                int int17 = localMenuItem3.lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+                int int17 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
                 int int18 = int17 * int16;
-                int string21 = localMenuItem3.managerInitialized;
-                int string22 = lineAvailable.categoryEnabled;
+                int string21 = localMenuItem3.length;
+                int string22 = lineAvailable.Color;
 
-                byte[]  string15 = lineAvailable.rootUri;
-                int int19 = localMenuItem3.activeMessage;
+                byte[]  string15 = lineAvailable.Covers;
+                int int19 = localMenuItem3.coverOffset;
                 messageCollection.SaveLine(string16, int18, string21, string22, string15, int19);
 
             }

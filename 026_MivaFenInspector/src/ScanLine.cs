@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
 	/// Collects the coverage of one scanline, either into an internal row buffer or directly into a
 	/// target pixel buffer, and records it as spans.
 	/// </summary>
-	internal class DockingPaneDictionary
+	internal class ScanLine
 	{
 		private int startX;
 
@@ -22,58 +22,58 @@ namespace MivaFen.Inspector
 
 		private MenuItemTable target;
 
-		internal bool addressAvailable;
+		internal bool Aliased;
 
-		internal FileLayout lockMap;
+		internal AlphaMask AlphaMask;
 
-		internal byte[] rootUri;
+		internal byte[] Covers;
 
-		internal StoreHelper[] currentName;
+		internal ScanlineSpan[] Spans;
 
-		internal int categoryEnabled;
+		internal int Color;
 
-		internal DockingPaneDictionary()
+		internal ScanLine()
 		{
 			startX = PaneManagerContextEditor.SaveLine(51641);
 			capacity = PaneManagerContextEditor.SaveLine(51645);
 			lastX = PaneManagerContextEditor.SaveLine(51649);
-			rootUri = null;
-			currentName = null;
+			Covers = null;
+			Spans = null;
 			spanCount = PaneManagerContextEditor.SaveLine(51653);
 			coverStart = PaneManagerContextEditor.SaveLine(51657);
 		}
 
 		/// <summary>
-		/// Prepares the object for rows from minX to maxX. Span storage only grows; rootUri exists
+		/// Prepares the object for rows from minX to maxX. Span storage only grows; Covers exists
 		/// only when no target buffer is given.
 		/// </summary>
-		internal void AttachNetwork(int minX, int maxX, MenuItemTable buffer)
+		internal void Reset(int minX, int maxX, MenuItemTable buffer)
 		{
 			target = buffer;
 			coverStart = PaneManagerContextEditor.SaveLine(51517);
 			int length = maxX - minX + PaneManagerContextEditor.SaveLine(51521);
 			if (length > capacity)
 			{
-				rootUri = buffer != null ? null : new byte[length];
-				StoreHelper[] spans = new StoreHelper[length];
-				if (currentName == null)
+				Covers = buffer != null ? null : new byte[length];
+				ScanlineSpan[] spans = new ScanlineSpan[length];
+				if (Spans == null)
 				{
-					currentName = spans;
+					Spans = spans;
 				}
 				else
 				{
-					Array.Copy(currentName, spans, currentName.Length);
-					currentName = spans;
+					Array.Copy(Spans, spans, Spans.Length);
+					Spans = spans;
 				}
 				for (int i = capacity; i < length; i += PaneManagerContextEditor.SaveLine(51525))
 				{
-					currentName[i] = new StoreHelper();
+					Spans[i] = new ScanlineSpan();
 				}
 				capacity = length;
 			}
-			else if (rootUri != null ? PaneManagerContextEditor.SaveLine(51529) != 0 : buffer == null)
+			else if (Covers != null ? PaneManagerContextEditor.SaveLine(51529) != 0 : buffer == null)
 			{
-				rootUri = new byte[capacity];
+				Covers = new byte[capacity];
 			}
 			lastX = PaneManagerContextEditor.SaveLine(51533);
 			startX = minX;
@@ -82,11 +82,11 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// A pixel next to the previous one extends the current span; any other pixel starts a new
-		/// span. When addressAvailable is set, the cover value is replaced by a constant.
+		/// span. When Aliased is set, the cover value is replaced by a constant.
 		/// </summary>
-		internal void ReduceDialog(int x, int cover)
+		internal void AddCell(int x, int cover)
 		{
-			if (addressAvailable)
+			if (Aliased)
 			{
 				cover = PaneManagerContextEditor.SaveLine(51541);
 			}
@@ -99,25 +99,25 @@ namespace MivaFen.Inspector
 			}
 			else
 			{
-				rootUri[coverStart + x] = (byte)cover;
+				Covers[coverStart + x] = (byte)cover;
 			}
 			if (x == lastX + PaneManagerContextEditor.SaveLine(51545))
 			{
-				currentName[spanCount].managerInitialized += PaneManagerContextEditor.SaveLine(51549);
+				Spans[spanCount].length += PaneManagerContextEditor.SaveLine(51549);
 			}
 			else
 			{
 				spanCount += PaneManagerContextEditor.SaveLine(51553);
-				currentName[spanCount].lineAvailable = x + startX;
-				currentName[spanCount].managerInitialized = PaneManagerContextEditor.SaveLine(51557);
-				currentName[spanCount].activeMessage = x;
+				Spans[spanCount].x = x + startX;
+				Spans[spanCount].length = PaneManagerContextEditor.SaveLine(51557);
+				Spans[spanCount].coverOffset = x;
 			}
 			lastX = x;
 		}
 
-		internal void JoinEmulator(int x, int length, int cover)
+		internal void AddSpan(int x, int length, int cover)
 		{
-			if (addressAvailable)
+			if (Aliased)
 			{
 				cover = PaneManagerContextEditor.SaveLine(51561);
 			}
@@ -130,18 +130,18 @@ namespace MivaFen.Inspector
 			}
 			else
 			{
-				OptionsManager.OrderPartition(rootUri, coverStart + x, (byte)cover, length);
+				OptionsManager.OrderPartition(Covers, coverStart + x, (byte)cover, length);
 			}
 			if (x == lastX + PaneManagerContextEditor.SaveLine(51565))
 			{
-				currentName[spanCount].managerInitialized += length;
+				Spans[spanCount].length += length;
 			}
 			else
 			{
 				spanCount += PaneManagerContextEditor.SaveLine(51569);
-				currentName[spanCount].lineAvailable = x + startX;
-				currentName[spanCount].managerInitialized = length;
-				currentName[spanCount].activeMessage = x;
+				Spans[spanCount].x = x + startX;
+				Spans[spanCount].length = length;
+				Spans[spanCount].coverOffset = x;
 			}
 			// lastX holds the last pixel the run covered, so that an adjacent pixel continues the
 			// same span.
@@ -152,20 +152,20 @@ namespace MivaFen.Inspector
 		/// Finishes a row. When a mask is set, each span's coverage is scaled by the mask byte with
 		/// a rounded multiply and shift.
 		/// </summary>
-		internal void CopyLine(int y)
+		internal void Finish(int y)
 		{
 			currentY = y;
-			if (lockMap != null)
+			if (AlphaMask != null)
 			{
 				if (target != null)
 				{
-					for (int i = PaneManagerContextEditor.SaveLine(51577); (i > DetachStore() ? 1 : 0) == PaneManagerContextEditor.SaveLine(51601); i += PaneManagerContextEditor.SaveLine(51597))
+					for (int i = PaneManagerContextEditor.SaveLine(51577); (i > SpanCount() ? 1 : 0) == PaneManagerContextEditor.SaveLine(51601); i += PaneManagerContextEditor.SaveLine(51597))
 					{
-						int offset = target.CopyMethod(currentName[i].lineAvailable, y, target.PublishReference.lineAvailable, target.PublishReference.managerInitialized, target.PublishReference.ReplaceComponent);
-						byte[] row = target.DisposeGroup(currentName[i].lineAvailable, y);
-						int maskOffset = lockMap.AttachDrive(currentName[i].lineAvailable, y);
-						byte[] maskRow = lockMap.ToggleDatabase(y);
-						for (int j = PaneManagerContextEditor.SaveLine(51581); j < currentName[i].managerInitialized; j += PaneManagerContextEditor.SaveLine(51593))
+						int offset = target.CopyMethod(Spans[i].x, y, target.PublishReference.lineAvailable, target.PublishReference.managerInitialized, target.PublishReference.ReplaceComponent);
+						byte[] row = target.DisposeGroup(Spans[i].x, y);
+						int maskOffset = AlphaMask.GetIndex(Spans[i].x, y);
+						byte[] maskRow = AlphaMask.GetLine(y);
+						for (int j = PaneManagerContextEditor.SaveLine(51581); j < Spans[i].length; j += PaneManagerContextEditor.SaveLine(51593))
 						{
 							row[offset + j] = (byte)(PaneManagerContextEditor.SaveLine(51585) + row[offset + j] * maskRow[maskOffset + j] >> PaneManagerContextEditor.SaveLine(51589));
 						}
@@ -173,14 +173,14 @@ namespace MivaFen.Inspector
 				}
 				else
 				{
-					for (int i = PaneManagerContextEditor.SaveLine(51605); (i > DetachStore() ? 1 : 0) == PaneManagerContextEditor.SaveLine(51629); i += PaneManagerContextEditor.SaveLine(51625))
+					for (int i = PaneManagerContextEditor.SaveLine(51605); (i > SpanCount() ? 1 : 0) == PaneManagerContextEditor.SaveLine(51629); i += PaneManagerContextEditor.SaveLine(51625))
 					{
-						int maskOffset = lockMap.AttachDrive(currentName[i].lineAvailable, y);
-						byte[] maskRow = lockMap.ToggleDatabase(y);
-						for (int j = PaneManagerContextEditor.SaveLine(51609); j < currentName[i].managerInitialized; j += PaneManagerContextEditor.SaveLine(51621))
+						int maskOffset = AlphaMask.GetIndex(Spans[i].x, y);
+						byte[] maskRow = AlphaMask.GetLine(y);
+						for (int j = PaneManagerContextEditor.SaveLine(51609); j < Spans[i].length; j += PaneManagerContextEditor.SaveLine(51621))
 						{
-							int index = coverStart + currentName[i].activeMessage + j;
-							rootUri[index] = (byte)(PaneManagerContextEditor.SaveLine(51613) + rootUri[index] * maskRow[maskOffset + j] >> PaneManagerContextEditor.SaveLine(51617));
+							int index = coverStart + Spans[i].coverOffset + j;
+							Covers[index] = (byte)(PaneManagerContextEditor.SaveLine(51613) + Covers[index] * maskRow[maskOffset + j] >> PaneManagerContextEditor.SaveLine(51617));
 						}
 					}
 				}
@@ -190,14 +190,14 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Starts a new row by clearing the span list.
 		/// </summary>
-		internal void ReplaceTextFile(int y)
+		internal void ResetSpans(int y)
 		{
 			lastX = PaneManagerContextEditor.SaveLine(51633);
 			spanCount = PaneManagerContextEditor.SaveLine(51637);
 			currentY = y;
 		}
 
-		internal int HidePartition
+		internal int Y
 		{
 			get
 			{
@@ -205,7 +205,7 @@ namespace MivaFen.Inspector
 			}
 		}
 
-		internal int DetachStore()
+		internal int SpanCount()
 		{
 			return spanCount;
 		}

@@ -3,7 +3,7 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// Gives row access into a mask buffer, using the origin and stride it was configured with.
 	/// </summary>
-	internal class FileLayout
+	internal class AlphaMask
 	{
 		private int left;
 
@@ -13,35 +13,35 @@ namespace MivaFen.Inspector
 
 		private int component;
 
-		internal MenuItemTable childVariable;
+		internal MenuItemTable Mask;
 
-		internal FileLayout()
+		internal AlphaMask()
 		{
 			left = PaneManagerContextEditor.SaveLine(51661);
 			top = PaneManagerContextEditor.SaveLine(51665);
 			stride = PaneManagerContextEditor.SaveLine(51669);
 			component = PaneManagerContextEditor.SaveLine(51673);
-			childVariable = null;
+			Mask = null;
 		}
 
-		internal FileLayout(MenuItemTable buffer, int left, int top, int stride, int component)
+		internal AlphaMask(MenuItemTable buffer, int left, int top, int stride, int component)
 		{
-			EditConfig(buffer, left, top, stride, component);
+			Set(buffer, left, top, stride, component);
 		}
 
-		internal int AttachDrive(int x, int y)
+		internal int GetIndex(int x, int y)
 		{
-			return childVariable.CopyMethod(x, y, left, top, stride);
+			return Mask.CopyMethod(x, y, left, top, stride);
 		}
 
-		internal byte[] ToggleDatabase(int y)
+		internal byte[] GetLine(int y)
 		{
-			return childVariable.DisposeGroup(y, top);
+			return Mask.DisposeGroup(y, top);
 		}
 
-		internal void EditConfig(MenuItemTable buffer, int left, int top, int stride, int component)
+		internal void Set(MenuItemTable buffer, int left, int top, int stride, int component)
 		{
-			childVariable = buffer;
+			Mask = buffer;
 			this.left = left;
 			this.top = top;
 			this.stride = stride;

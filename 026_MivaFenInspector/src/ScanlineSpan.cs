@@ -1,0 +1,11 @@
+namespace MivaFen.Inspector
+{
+	internal class ScanlineSpan
+	{
+		internal int x;
+
+		internal int length;
+
+		internal int coverOffset;
+	}
+}
