@@ -126,11 +126,11 @@ namespace MivaFen.Inspector
 			{
 				int offset = target.CopyMethod(x, currentY, target.PublishReference.lineAvailable - startX, target.PublishReference.managerInitialized, target.PublishReference.ReplaceComponent);
 				byte[] row = target.DisposeGroup(x, currentY);
-				OptionsManager.OrderPartition(row, offset, (byte)cover, length);
+				ByteArrayFill.Fill(row, offset, (byte)cover, length);
 			}
 			else
 			{
-				OptionsManager.OrderPartition(Covers, coverStart + x, (byte)cover, length);
+				ByteArrayFill.Fill(Covers, coverStart + x, (byte)cover, length);
 			}
 			if (x == lastX + PaneManagerContextEditor.SaveLine(51565))
 			{
