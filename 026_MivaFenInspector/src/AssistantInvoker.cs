@@ -9,10 +9,10 @@ namespace MivaFen.Inspector
 	internal class AssistantInvoker : ViewInfo
 	{
 		/// <summary>
-		/// Curve subdivider that is reused for every curve segment; EditConfig reloads it with
+		/// Curve subdivider that is reused for every curve segment; Init reloads it with
 		/// fresh control points each time.
 		/// </summary>
-		private BookmarkStack curveStack;
+		private CurveFlattener flattener;
 
 		private ActionStream pointPool;
 
@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 			rootUri = new List<SelectionResolver>();
 			this.tolerance = tolerance;
 			pointPool = pool;
-			curveStack = new BookmarkStack(PaneManagerContextEditor.AttachDrive(52889), PaneManagerContextEditor.AttachDrive(52897), PaneManagerContextEditor.AttachDrive(52905), PaneManagerContextEditor.AttachDrive(52913), PaneManagerContextEditor.AttachDrive(52921), PaneManagerContextEditor.AttachDrive(52929), PaneManagerContextEditor.AttachDrive(52937), PaneManagerContextEditor.AttachDrive(52945), tolerance, null);
+			flattener = new CurveFlattener(PaneManagerContextEditor.AttachDrive(52889), PaneManagerContextEditor.AttachDrive(52897), PaneManagerContextEditor.AttachDrive(52905), PaneManagerContextEditor.AttachDrive(52913), PaneManagerContextEditor.AttachDrive(52921), PaneManagerContextEditor.AttachDrive(52929), PaneManagerContextEditor.AttachDrive(52937), PaneManagerContextEditor.AttachDrive(52945), tolerance, null);
 		}
 
 		/// <summary>
@@ -95,16 +95,16 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Drains the subdivider's output into the point list; extra is updated by each
-		/// ExitAssistant call and ORed into every emitted flags word.
+		/// Vertex call and ORed into every emitted flags word.
 		/// </summary>
-		private void ProcessMenu(BookmarkStack stack, int capacity = 0, bool mark = true)
+		private void ProcessMenu(CurveFlattener stack, int capacity = 0, bool mark = true)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(52593);
 			double y = PaneManagerContextEditor.AttachDrive(52601);
 			int extra = PaneManagerContextEditor.SaveLine(52609);
-			stack.RemoveProcess();
+			stack.Rewind();
 			int flags;
-			while ((WindowHelper.CopyLine(flags = stack.ExitAssistant(ref x, ref y, ref extra)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(52625))
+			while ((WindowHelper.CopyLine(flags = stack.Vertex(ref x, ref y, ref extra)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(52625))
 			{
 				// When replace holds, the original flags are replaced by a fixed base value
 				// combined with extra.
@@ -183,8 +183,8 @@ namespace MivaFen.Inspector
 					transform.CopyMethod(ref c1x, ref c1y);
 					transform.CopyMethod(ref c2x, ref c2y);
 					transform.CopyMethod(ref endX, ref endY);
-					curveStack.EditConfig(x, y, c1x, c1y, c2x, c2y, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52713), PaneManagerContextEditor.SaveLine(52717) != 0);
+					flattener.Init(x, y, c1x, c1y, c2x, c2y, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52713), PaneManagerContextEditor.SaveLine(52717) != 0);
 					x = endX;
 					y = endY;
 					break;
@@ -203,8 +203,8 @@ namespace MivaFen.Inspector
 					transform.CopyMethod(ref endX, ref endY);
 					// Repeats the current point as the first control point, which turns a
 					// two-control-point form into a full cubic.
-					curveStack.EditConfig(x, y, x, y, c2x, c2y, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52737), PaneManagerContextEditor.SaveLine(52741) != 0);
+					flattener.Init(x, y, x, y, c2x, c2y, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52737), PaneManagerContextEditor.SaveLine(52741) != 0);
 					x = endX;
 					y = endY;
 					break;
@@ -222,8 +222,8 @@ namespace MivaFen.Inspector
 					transform.CopyMethod(ref c1x, ref c1y);
 					transform.CopyMethod(ref endX, ref endY);
 					// Repeats the end point as the second control point.
-					curveStack.EditConfig(x, y, c1x, c1y, endX, endY, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52761), PaneManagerContextEditor.SaveLine(52765) != 0);
+					flattener.Init(x, y, c1x, c1y, endX, endY, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52761), PaneManagerContextEditor.SaveLine(52765) != 0);
 					x = endX;
 					y = endY;
 					break;
@@ -282,8 +282,8 @@ namespace MivaFen.Inspector
 					index += PaneManagerContextEditor.SaveLine(52821);
 					double endY = path.ChangeDomain[index];
 					index += PaneManagerContextEditor.SaveLine(52825);
-					curveStack.EditConfig(x, y, c1x, c1y, c2x, c2y, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52829), PaneManagerContextEditor.SaveLine(52833) != 0);
+					flattener.Init(x, y, c1x, c1y, c2x, c2y, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52829), PaneManagerContextEditor.SaveLine(52833) != 0);
 					x = endX;
 					y = endY;
 					break;
@@ -298,8 +298,8 @@ namespace MivaFen.Inspector
 					index += PaneManagerContextEditor.SaveLine(52845);
 					double endY = path.ChangeDomain[index];
 					index += PaneManagerContextEditor.SaveLine(52849);
-					curveStack.EditConfig(x, y, x, y, c2x, c2y, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52853), PaneManagerContextEditor.SaveLine(52857) != 0);
+					flattener.Init(x, y, x, y, c2x, c2y, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52853), PaneManagerContextEditor.SaveLine(52857) != 0);
 					x = endX;
 					y = endY;
 					break;
@@ -314,8 +314,8 @@ namespace MivaFen.Inspector
 					index += PaneManagerContextEditor.SaveLine(52869);
 					double endY = path.ChangeDomain[index];
 					index += PaneManagerContextEditor.SaveLine(52873);
-					curveStack.EditConfig(x, y, c1x, c1y, endX, endY, endX, endY, tolerance, pool);
-					ProcessMenu(curveStack, PaneManagerContextEditor.SaveLine(52877), PaneManagerContextEditor.SaveLine(52881) != 0);
+					flattener.Init(x, y, c1x, c1y, endX, endY, endX, endY, tolerance, pool);
+					ProcessMenu(flattener, PaneManagerContextEditor.SaveLine(52877), PaneManagerContextEditor.SaveLine(52881) != 0);
 					x = endX;
 					y = endY;
 					break;

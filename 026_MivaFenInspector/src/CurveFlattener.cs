@@ -5,9 +5,9 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// Flattens one cubic Bézier into a list of points taken from the pool, by recursive midpoint
 	/// subdivision (the renderer's curve flattener, as part 016 holds it); AssistantInvoker reloads
-	/// it for every curve segment through EditConfig and drains it through ExitAssistant.
+	/// it for every curve segment through Init and drains it through Vertex.
 	/// </summary>
-	internal class BookmarkStack
+	internal class CurveFlattener
 	{
 		/// <summary>
 		/// Cross products at or below this are treated as zero, which picks the collinear branch of
@@ -22,9 +22,9 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// The only caller builds the flattener before it has a pool (pool null); the curve is
-		/// flattened by EditConfig, which gives the pool.
+		/// flattened by Init, which gives the pool.
 		/// </summary>
-		internal BookmarkStack(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
+		internal CurveFlattener(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
 		{
 			this.points = new List<PointNode>();
 		}
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
 		/// Works on the curve scaled up so the fixed tolerances act at the finer scale; results are
 		/// divided back for any scale but 0.
 		/// </summary>
-		internal void EditConfig(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
+		internal void Init(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, PointNodePool pool)
 		{
 			this.pool = pool;
 			this.points.Clear();
@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
 			this.index = 0;
 		}
 
-		internal void RemoveProcess()
+		internal void Rewind()
 		{
 			index = 0;
 		}
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 		/// Returns 1 for the first point, 2 for each later one and 0 when the list is exhausted;
 		/// flags gets the point's own flags (128 for a subdivision point).
 		/// </summary>
-		internal int ExitAssistant(ref double x, ref double y, ref int flags)
+		internal int Vertex(ref double x, ref double y, ref int flags)
 		{
 			if (index >= points.Count)
 				return 0;
