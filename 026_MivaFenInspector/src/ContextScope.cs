@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
     {
         private byte[] dataHeader;
 
-        internal ContextScope(StubDictionary lineAvailable, LineSet managerInitialized, byte[] activeMessage, byte
+        internal ContextScope(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte[] activeMessage, byte
             lastPropStore) : base(lineAvailable, managerInitialized, lastPropStore)
         {
             rootUri = PaneManagerContextEditor.SaveLine(47449);
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
         {
             // The walker must be positioned before the loop because each iteration consumes one
             // coordinate pair.
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             int i1 = this.childVariable.SaveAspect;
             int i2 = this.childVariable.OrderComponent;
@@ -42,7 +42,7 @@ namespace MivaFen.Inspector
             {
                 int x = PaneManagerContextEditor.SaveLine(47345), y = PaneManagerContextEditor.SaveLine(47349);
 
-                this.lastPropStore.DisposeMethod(ref x, ref y);
+                this.lastPropStore.Coordinates(ref x, ref y);
 
                 // Only the integer texel part is kept. Unlike the bilinear path, no origin offset
                 // is subtracted here.
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
                     + dataHeader[PaneManagerContextEditor.SaveLine(47429) * im0 + PaneManagerContextEditor.SaveLine(47433)];
 
                 managerInitialized += PaneManagerContextEditor.SaveLine(47437);
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 childVariable -= PaneManagerContextEditor.SaveLine(47441);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47445));

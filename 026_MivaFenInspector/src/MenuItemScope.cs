@@ -4,7 +4,7 @@ namespace MivaFen.Inspector {
     /// holds the sampled point.
     /// </summary>
     internal class MenuItemScope : SelectionOptions {
-        internal MenuItemScope(StubDictionary lineAvailable, LineSet managerInitialized, byte activeMessage)
+        internal MenuItemScope(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage) {
 
             rootUri = PaneManagerContextEditor.SaveLine(48505);
@@ -12,14 +12,14 @@ namespace MivaFen.Inspector {
 
         internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
 
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
             byte[] imageFile = (this.childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48413)];
             int searchCategory = this.childVariable.SaveAspect;
             int defaultRender = this.childVariable.OrderComponent;
             for (; ; ) {
                 int numberDataset = PaneManagerContextEditor.SaveLine(48421);
                 int widthRoot = PaneManagerContextEditor.SaveLine(48425);
-                this.lastPropStore.DisposeMethod(ref numberDataset, ref widthRoot);
+                this.lastPropStore.Coordinates(ref numberDataset, ref widthRoot);
 
                 // Dropping the 8 fraction bits truncates toward the lower pixel instead of
                 // rounding to the nearest one.
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector {
                                          + imageFile[renderlet + 2];
 
                 managerInitialized++;
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 // Like the other samplers, one pixel is written even when the count starts at
                 // zero.
                 --childVariable;

@@ -5,7 +5,7 @@ namespace MivaFen.Inspector {
     /// </summary>
     internal class MethoselneNoer : SelectionOptions {
 
-        internal MethoselneNoer(StubDictionary lineAvailable, LineSet managerInitialized, byte activeMessage)
+        internal MethoselneNoer(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage) {
 
             rootUri = PaneManagerContextEditor.SaveLine(48409);
@@ -13,7 +13,7 @@ namespace MivaFen.Inspector {
 
         internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
 
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
             byte[] imageFile = (this.childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48085)];
             int searchCategory = this.childVariable.SaveAspect;
             int defaultRender = this.childVariable.OrderComponent;
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector {
             for (; ; ) {
                 int numberDataset = PaneManagerContextEditor.SaveLine(48093);
                 int widthRoot = PaneManagerContextEditor.SaveLine(48097);
-                this.lastPropStore.DisposeMethod(ref numberDataset, ref widthRoot);
+                this.lastPropStore.Coordinates(ref numberDataset, ref widthRoot);
                 // Shifting to the sampling origin before the integer and fraction split lines the
                 // kernel up with pixel centres.
                 numberDataset -= messageCollection;
@@ -118,7 +118,7 @@ namespace MivaFen.Inspector {
                                                              + (writeUri[1] >> 16 << 8)
                                                              + (writeUri[2] >> 16);
                 managerInitialized++;
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 // The loop runs at least once, so a count of zero or less still writes one pixel.
                 --childVariable;
                 if (childVariable <= 0) {

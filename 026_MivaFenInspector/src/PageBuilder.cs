@@ -568,7 +568,7 @@ namespace MivaFen.Inspector
         protected const int lineAvailable = 256;
         protected const int managerInitialized = 8;
         protected const int activeMessage = 255;
-        protected LineSet lastPropStore;
+        protected SpanInterpolator lastPropStore;
         protected StubDictionary childVariable;
         protected int messageCollection;
         protected int activeManager;
@@ -577,7 +577,7 @@ namespace MivaFen.Inspector
         protected int rootUri;
         protected byte currentName;
 
-        internal SelectionOptions(StubDictionary info, LineSet table, byte mode)
+        internal SelectionOptions(StubDictionary info, SpanInterpolator table, byte mode)
         {
             childVariable = info;
             lastPropStore = table;
@@ -586,7 +586,7 @@ namespace MivaFen.Inspector
             messageCollection = activeManager = PaneManagerContextEditor.SaveLine(46749);
         }
 
-        internal LineSet BuildBitmap
+        internal SpanInterpolator BuildBitmap
         {
             get { return lastPropStore; }
             set { lastPropStore = value; }
@@ -613,7 +613,7 @@ namespace MivaFen.Inspector
         private int rowLength;
         private int bitsPerValue;
 
-        internal DomainDictionary(StubDictionary info, LineSet table,
+        internal DomainDictionary(StubDictionary info, SpanInterpolator table,
             byte[] data, byte mode)
             : base(info, table, data, mode)
         {
@@ -666,7 +666,7 @@ namespace MivaFen.Inspector
         private int rowLength;
         private int bitsPerValue;
 
-        internal DeviceEditor(StubDictionary info, LineSet table,
+        internal DeviceEditor(StubDictionary info, SpanInterpolator table,
             byte[] data, byte mode)
             : base(info, table, data, mode)
         {
@@ -705,7 +705,7 @@ namespace MivaFen.Inspector
 
     internal class Editor : XmlFileInfo
     {
-        internal Editor(StubDictionary info, LineSet table, byte mode)
+        internal Editor(StubDictionary info, SpanInterpolator table, byte mode)
             : base(info, table, info.ViewVector, mode)
         {
             rootUri = PaneManagerContextEditor.SaveLine(46885);
@@ -722,7 +722,7 @@ namespace MivaFen.Inspector
 
     internal class FileQueue : ContextScope
     {
-        internal FileQueue(StubDictionary info, LineSet table, byte mode)
+        internal FileQueue(StubDictionary info, SpanInterpolator table, byte mode)
             : base(info, table, info.ViewVector, mode)
         {
             rootUri = PaneManagerContextEditor.SaveLine(46893);

@@ -9,7 +9,7 @@ namespace MivaFen.Inspector {
         private int childAddress;
         private int logHeader;
         private int sessionEnabled;
-        internal PageList(StubDictionary lineAvailable, LineSet managerInitialized, CommandManager activeMessage, byte[] lastPropStore, byte childVariable)
+        internal PageList(StubDictionary lineAvailable, SpanInterpolator managerInitialized, CommandManager activeMessage, byte[] lastPropStore, byte childVariable)
             : base(lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable) {
 
             rootUri = PaneManagerContextEditor.SaveLine(49025);

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class RegistryEventArgs : SelectionOptions
     {
-        internal RegistryEventArgs(StubDictionary lineAvailable, LineSet managerInitialized, byte activeMessage)
+        internal RegistryEventArgs(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage)
         {
             rootUri = PaneManagerContextEditor.SaveLine(48081);
@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
         internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int
             lastPropStore, int childVariable)
         {
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             // The buffer is looked up once per call. The cast requires the resource to be a
             // CommandQueue.
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
             {
                 int x = PaneManagerContextEditor.SaveLine(47993), y = PaneManagerContextEditor.SaveLine(47997);
 
-                this.lastPropStore.DisposeMethod(ref x, ref y);
+                this.lastPropStore.Coordinates(ref x, ref y);
 
                 // The fraction is dropped, so this truncates to the texel containing the sample.
                 int dx = x >> PaneManagerContextEditor.SaveLine(48001);
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 
                 // The index, walker and remaining count move together per pixel.
                 managerInitialized += PaneManagerContextEditor.SaveLine(48069);
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 childVariable -= PaneManagerContextEditor.SaveLine(48073);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(48077));

@@ -3,7 +3,7 @@ namespace MivaFen.Inspector {
     /// Source with one byte per sample, read directly with no unpacking.
     /// </summary>
     internal class SolutionSet : StubTable {
-        internal SolutionSet(StubDictionary lineAvailable, LineSet managerInitialized, CommandManager activeMessage, byte lastPropStore)
+        internal SolutionSet(StubDictionary lineAvailable, SpanInterpolator managerInitialized, CommandManager activeMessage, byte lastPropStore)
             : base(lineAvailable, managerInitialized, activeMessage, lineAvailable.ViewVector, lastPropStore) {
 
             rootUri = PaneManagerContextEditor.SaveLine(49109);

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
 		/// Resamples a four-channel image held in a caller-supplied byte array and writes packed
 		/// pixels along one scan line.
 		/// </summary>
-		internal StubTable(StubDictionary A_0, LineSet A_1, CommandManager A_2, byte[] A_3, byte A_4) : base(A_0, A_1, A_2, A_4)
+		internal StubTable(StubDictionary A_0, SpanInterpolator A_1, CommandManager A_2, byte[] A_3, byte A_4) : base(A_0, A_1, A_2, A_4)
 		{
 			this.rootUri = PaneManagerContextEditor.SaveLine(49485);
 			this.dataHeader = A_3;
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
 		{
 			// The stepper has to be positioned at the span start before the loop reads it. Each
 			// pass then advances it by one step.
-			this.lastPropStore.ToggleDatabase((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
+			this.lastPropStore.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
 			int[] array = new int[PaneManagerContextEditor.SaveLine(49117)];
 			int num = PaneManagerContextEditor.SaveLine(49121);
 			int exitAssistant = (int)this.nextWrapper.ExitAssistant;
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
 			short[] editSymbol = this.nextWrapper.EditSymbol;
 			for (;;)
 			{
-				this.lastPropStore.DisposeMethod(ref A_2, ref A_3);
+				this.lastPropStore.Coordinates(ref A_2, ref A_3);
 				// Shifts the sample point back by the kernel's half-extent, so the kernel window
 				// is centred on the mapped point instead of starting at it.
 				A_2 += this.messageCollection - num3;
@@ -166,7 +166,7 @@ namespace MivaFen.Inspector
 				A_1 += PaneManagerContextEditor.SaveLine(49469);
 				// Steps the span mapper to the next device pixel before the next output pixel is
 				// computed.
-				this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+				this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
 				A_4 -= PaneManagerContextEditor.SaveLine(49473);
 				// The loop is do-while shaped, so a count of zero or less still writes one pixel.
 				if (A_4 <= PaneManagerContextEditor.SaveLine(49477))

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
         /// lastPropStore is the optional secondary sampler. When it is null, the combining pass at
         /// the end is skipped.
         /// </summary>
-        internal TreeNodeInvoker(StubDictionary lineAvailable, LineSet managerInitialized, byte activeMessage,
+        internal TreeNodeInvoker(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage,
             SelectionOptions lastPropStore) : base(lineAvailable, managerInitialized, activeMessage)
         {
             rootUri = PaneManagerContextEditor.SaveLine(47985);
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
         {
             // The walker is positioned first so the first loop iteration reads the first pixel's
             // coordinate.
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             // Takes a specific buffer from the source resource. The cast fails with null
             // dereference if the resource is not a CommandQueue.
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
             {
                 int x = PaneManagerContextEditor.SaveLine(47465), y = PaneManagerContextEditor.SaveLine(47469);
 
-                this.lastPropStore.DisposeMethod(ref x, ref y);
+                this.lastPropStore.Coordinates(ref x, ref y);
                 // Origin offsets are removed before the coordinate is split into texel and
                 // fraction.
                 x -= messageCollection;
@@ -247,7 +247,7 @@ namespace MivaFen.Inspector
 
                 // The index, walker and remaining count advance together once per pixel.
                 managerInitialized += PaneManagerContextEditor.SaveLine(47945);
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 childVariable -= PaneManagerContextEditor.SaveLine(47949);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47953));

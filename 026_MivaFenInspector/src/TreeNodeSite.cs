@@ -511,7 +511,7 @@ namespace MivaFen.Inspector
 
       vp1.HidePartition();
 
-      showTool.BuildBitmap = new LineSet(vp1);
+      showTool.BuildBitmap = new SpanInterpolator(vp1);
 
       if (hideTool != null)
       {
@@ -521,7 +521,7 @@ namespace MivaFen.Inspector
 
         vp2.HidePartition();
 
-        hideTool.BuildBitmap = new LineSet(vp2);
+        hideTool.BuildBitmap = new SpanInterpolator(vp2);
         // The hide tool is prepared with the same transform and then released before drawing. Only
         // showTool is passed to the final paint.
         hideTool.RemoveGroup();

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector {
         private double lineHeader;
         private double reasonPosition;
 
-        internal ViewManager(StubDictionary lineAvailable, LineSet managerInitialized, CommandManager activeMessage, byte lastPropStore)
+        internal ViewManager(StubDictionary lineAvailable, SpanInterpolator managerInitialized, CommandManager activeMessage, byte lastPropStore)
             : base(lineAvailable, managerInitialized, lastPropStore) {
 
             rootUri = PaneManagerContextEditor.SaveLine(48653);
@@ -26,8 +26,8 @@ namespace MivaFen.Inspector {
         /// firstPath (65536) before the tuning multipliers apply.
         /// </summary>
         internal override void RemoveGroup() {
-            double imageGenerate = lastPropStore.AttachDrive.AttachNetwork;
-            double whiteRef = lastPropStore.AttachDrive.ReduceDialog;
+            double imageGenerate = lastPropStore.Transform.AttachNetwork;
+            double whiteRef = lastPropStore.Transform.ReduceDialog;
 
             // When the area product exceeds the limit, both factors shrink by the same ratio,
             // taken from the product before either is reduced.

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
         /// The byte array is stored as given and read at run time, so changes the caller makes to
         /// it later show up in later rows.
         /// </summary>
-        internal XmlFileInfo(StubDictionary lineAvailable, LineSet managerInitialized, byte[] activeMessage, byte
+        internal XmlFileInfo(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte[] activeMessage, byte
             lastPropStore) : base(lineAvailable, managerInitialized, lastPropStore)
         {
             rootUri = PaneManagerContextEditor.SaveLine(47337);
@@ -39,7 +39,7 @@ namespace MivaFen.Inspector
         {
             // Positions the coordinate walker at the first output pixel, offset by this instance's
             // origin. It must run before the loop, which reads one coordinate pair per pixel.
-            this.lastPropStore.ToggleDatabase(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             int i1 = this.childVariable.SaveAspect;
             int i2 = this.childVariable.OrderComponent;
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
                 // The walker writes the fixed-point source coordinate through the ref arguments.
                 // The initial values are only placeholders.
-                this.lastPropStore.DisposeMethod(ref x, ref y);
+                this.lastPropStore.Coordinates(ref x, ref y);
                 // Subtracting the origin offsets shifts coordinates into image space before they
                 // are split into an integer texel and a fraction.
                 x -= messageCollection;
@@ -199,7 +199,7 @@ namespace MivaFen.Inspector
                 // Advance the destination index, step the walker, and count down the remaining
                 // pixels. All three must move together or rows drift.
                 managerInitialized += PaneManagerContextEditor.SaveLine(47325);
-                this.lastPropStore = LineSet.RemoveProcess(this.lastPropStore);
+                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
                 childVariable -= PaneManagerContextEditor.SaveLine(47329);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47333));
