@@ -7,7 +7,7 @@ namespace MivaFen.Inspector {
     /// Blends a source into a destination through a per-pixel coverage mask. Each overload covers
     /// one destination layout, with the source given either per pixel or as one packed colour.
     /// </summary>
-    internal class AddinStream : DirectoryDictionary {
+    internal class AddinStream : BlendCompositor {
 
         public AddinStream() {
         }
@@ -19,7 +19,7 @@ namespace MivaFen.Inspector {
         /// messageCollection[activeManager + i]. All three arrays must hold activeMessage entries
         /// past their offsets.
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
 		for (int i = PaneManagerContextEditor.SaveLine(55842); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(55974))) {
 			// Mask values at or below this threshold leave the destination pixel untouched.
 			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(55846))) {
@@ -104,7 +104,7 @@ namespace MivaFen.Inspector {
     /// Single-colour form: lastPropStore is one packed colour used for every pixel, and only the
     /// mask varies. Its colour channels are unpacked once, outside the loop.
     /// </summary>
-    internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
 		byte r = ((byte)(((lastPropStore 
 						>> PaneManagerContextEditor.SaveLine(55978)) 
 					& PaneManagerContextEditor.SaveLine(55982))));
@@ -182,7 +182,7 @@ namespace MivaFen.Inspector {
     /// source and destination. The variable names are shifted here, so the last source byte read
     /// ("b") serves as the coverage and the first three as colour.
     /// </summary>
-    internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
 		for (int i = PaneManagerContextEditor.SaveLine(56114); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56262))) {
 			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56118))) {
 				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56122) 
@@ -263,7 +263,7 @@ namespace MivaFen.Inspector {
     /// Byte destination with a single packed source colour. The colour channels are unpacked once,
     /// and the alpha is re-read per pixel because mask scaling overwrites it.
     /// </summary>
-    internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
 		byte r = ((byte)(((lastPropStore 
 						>> PaneManagerContextEditor.SaveLine(56266)) 
 					& PaneManagerContextEditor.SaveLine(56270))));
@@ -346,7 +346,7 @@ namespace MivaFen.Inspector {
     /// Destination holds three colour bytes per pixel with no stored alpha. Its alpha is the fixed
     /// value r, set once, so every pixel is blended as if it had the same destination coverage.
     /// </summary>
-    internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56418)));
 		for (int i = PaneManagerContextEditor.SaveLine(56422); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56546))) {
 			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56426))) {
@@ -416,7 +416,7 @@ namespace MivaFen.Inspector {
     /// Three-byte destination with a single packed source colour. Unlike the other single-colour
     /// forms, a partial mask scales every component, colour and alpha alike.
     /// </summary>
-    internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56550)));
 		for (int i = PaneManagerContextEditor.SaveLine(56574); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56702))) {
 			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56578))) {
@@ -501,7 +501,7 @@ namespace MivaFen.Inspector {
     /// Single-channel destination with one byte per pixel, indexed without a stride. The source
     /// still has a stride, and its second byte ("g") is the coverage.
     /// </summary>
-    internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56706)));
 		for (int i = PaneManagerContextEditor.SaveLine(56710); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56762))) {
 			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56714))) {
@@ -540,7 +540,7 @@ namespace MivaFen.Inspector {
     /// Single-channel destination with a single packed colour. The value byte is unpacked once,
     /// while the coverage is re-read per pixel because mask scaling overwrites it.
     /// </summary>
-    internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56766)));
 		byte b = ((byte)((lastPropStore 
 					& PaneManagerContextEditor.SaveLine(56778))));
@@ -577,7 +577,7 @@ namespace MivaFen.Inspector {
     /// Two bytes per destination pixel, value then alpha. The source's second byte is the coverage,
     /// scaled by the mask.
     /// </summary>
-    internal override void SaveLine(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
 		for (int i = PaneManagerContextEditor.SaveLine(56826); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56910))) {
 			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56830))) {
 				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56834) 
@@ -624,7 +624,7 @@ namespace MivaFen.Inspector {
     /// Two-byte destination with a single packed colour. The initial value of r is never used for
     /// blending, because each written pixel reloads r from the destination's alpha byte.
     /// </summary>
-    internal override void SaveLine(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56914)));
 		byte b = ((byte)((lastPropStore 
 					& PaneManagerContextEditor.SaveLine(56926))));

@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                
-                messageCollection.SaveLine(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                messageCollection.BlendGrayAlpha(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
 
         }
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.SaveLine(tByteMatrix3, tRows3, dirMenuItem7, tByteArray3, tOffset4, tMessageBox, tActiveMessage9);
+            this.messageCollection.BlendGrayAlpha(tByteMatrix3, tRows3, dirMenuItem7, tByteArray3, tOffset4, tMessageBox, tActiveMessage9);
 
 
         }
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
                 // The mask index is row * managerInitializedKG + managerInitializedI. That is the
                 // row stride plus the source column, or the fill-row values when no mask was
                 // given.
-                this.messageCollection.SaveLine(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.messageCollection.BlendGrayAlpha(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

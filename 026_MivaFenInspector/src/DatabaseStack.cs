@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
 	/// that weight. Nothing here checks bounds, so the caller must size every array to cover the
 	/// last pixel at its offset.
 	/// </summary>
-	internal class DatabaseStack : DirectoryDictionary
+	internal class DatabaseStack : BlendCompositor
 	{
 		public DatabaseStack()
 		{
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 		/// indexed by the same pixel counter. If activeMessage is zero or negative, no pixel is
 		/// touched.
 		/// </summary>
-		internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int adioStreamState = PaneManagerContextEditor.SaveLine(57006); adioStreamState < activeMessage; adioStreamState += PaneManagerContextEditor.SaveLine(57186))
 			{
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour blend onto packed 32-bit pixels. The colour comes as one packed int,
 		/// lastPropStore, and the mask bytes start at messageCollection in childVariable.
 		/// </summary>
-		internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57190); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57370))
 			{
@@ -179,7 +179,7 @@ namespace MivaFen.Inspector
 		/// is the pixel counter times a fixed stride plus a fixed byte offset. It is applied to
 		/// both source and destination, while the mask is indexed one byte per pixel.
 		/// </summary>
-		internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57374); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57570))
 			{
@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour blend onto a multi-byte-per-pixel byte buffer. The colour is one packed
 		/// int, and the mask bytes start at messageCollection in childVariable.
 		/// </summary>
-		internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57574); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57770))
 			{
@@ -325,7 +325,7 @@ namespace MivaFen.Inspector
 		/// fixed destination weight for every pixel. Nothing is written besides the three colour
 		/// bytes.
 		/// </summary>
-		internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			// This fixed destination weight is set once outside the loop. Every product and
 			// complement that would use a per-pixel destination weight uses this value instead.
@@ -394,7 +394,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour blend onto a three-byte-per-pixel buffer. It combines the fixed destination
 		/// weight of the overload above with the packed-colour unpacking of the solid overloads.
 		/// </summary>
-		internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			// This is the fixed destination weight, the same value for every pixel, because the
 			// three-byte layout has no weight byte to read.
@@ -461,7 +461,7 @@ namespace MivaFen.Inspector
 		/// acts as its weight. A fixed destination weight, injectToPartialOffset, stands in for a
 		/// per-pixel one.
 		/// </summary>
-		internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			// This fixed destination weight is set once and used for every pixel.
 			byte injectToPartialOffset = (byte)PaneManagerContextEditor.SaveLine(58134);
@@ -508,7 +508,7 @@ namespace MivaFen.Inspector
 		/// Single-channel solid-colour blend. The value and its weight are unpacked from the packed
 		/// int, and a fixed destination weight is used for every pixel.
 		/// </summary>
-		internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			// This fixed destination weight is used in place of a per-pixel weight.
 			byte purchaseActionsDescription = (byte)PaneManagerContextEditor.SaveLine(58210);

@@ -8,7 +8,7 @@ namespace MivaFen.Inspector {
 	/// a per-pixel array or one packed colour. Each pixel is weighted by a coverage mask byte, and
 	/// pixels whose coverage or resulting opacity is zero are skipped.
 	/// </summary>
-	internal class DialogSite : DirectoryDictionary {
+	internal class DialogSite : BlendCompositor {
 		public DialogSite() {
 		}
 
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector {
 		/// Per-pixel source over a packed-int destination. Both int arrays and the mask must hold
 		/// at least activeMessage entries past their offsets, or the indexing throws.
 		/// </summary>
-		internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore,
+		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore,
 			int childVariable, byte[] messageCollection, int activeManager) {
 			// Pixels are independent, so the loop order does not change the result.
 			for (int _i = PaneManagerContextEditor.SaveLine(58286); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(58442))
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector {
 		/// Same blend as the per-pixel int overload, but the source is one packed colour. It is
 		/// unpacked again for every covered pixel, because the coverage scaling changes the copies.
 		/// </summary>
-		internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
+		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
 			byte[] childVariable, int messageCollection) {
 			for (int _i = PaneManagerContextEditor.SaveLine(58446); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(58602))
 				if (childVariable[messageCollection + _i] > PaneManagerContextEditor.SaveLine(58450)) {
@@ -108,7 +108,7 @@ namespace MivaFen.Inspector {
 		/// Four-byte-per-pixel variant. Both byte arrays must hold four bytes per pixel past their
 		/// offsets. Here the fourth byte of each pixel carries opacity.
 		/// </summary>
-		internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
+		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
 			int childVariable, byte[] messageCollection, int activeManager) {
 			for (int _i = PaneManagerContextEditor.SaveLine(58606); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(58778))
 				if (messageCollection[activeManager + _i] > PaneManagerContextEditor.SaveLine(58610)) {
@@ -152,7 +152,7 @@ namespace MivaFen.Inspector {
 		/// Single packed colour blended into a four-byte-per-pixel destination. As in the int
 		/// overload, the channel in _b acts as source opacity.
 		/// </summary>
-		internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
+		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
 			byte[] childVariable, int messageCollection) {
 			for (int _i = PaneManagerContextEditor.SaveLine(58782); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(58954))
 				if (childVariable[messageCollection + _i] > PaneManagerContextEditor.SaveLine(58786)) {
@@ -192,7 +192,7 @@ namespace MivaFen.Inspector {
 		/// Three-byte destination: it stores no opacity, so a fixed value stands in for it below.
 		/// Only three bytes per pixel are written. The source still supplies four bytes per pixel.
 		/// </summary>
-		internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
+		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
 			int childVariable, byte[] messageCollection, int activeManager) {
 			for (int _i = PaneManagerContextEditor.SaveLine(58958); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(59110))
 				if (messageCollection[activeManager + _i] > PaneManagerContextEditor.SaveLine(58962)) {
@@ -232,7 +232,7 @@ namespace MivaFen.Inspector {
 		/// Single packed colour blended into a three-byte destination, with the same fixed
 		/// destination opacity as the per-pixel three-byte overload.
 		/// </summary>
-		internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
+		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
 			byte[] childVariable, int messageCollection) {
 			for (int _i = PaneManagerContextEditor.SaveLine(59114); _i < activeMessage; _i += PaneManagerContextEditor.SaveLine(59266))
 				if (childVariable[messageCollection + _i] > PaneManagerContextEditor.SaveLine(59118)) {
@@ -269,7 +269,7 @@ namespace MivaFen.Inspector {
 		/// One-byte-per-pixel destination. The source provides a value and an opacity per pixel,
 		/// two bytes apart per step. The destination opacity is the fixed value a.
 		/// </summary>
-		internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
+		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore,
 			int childVariable, byte[] messageCollection, int activeManager) {
 			// Fixed destination opacity, set once before the loop because it never varies per
 			// pixel.
@@ -299,7 +299,7 @@ namespace MivaFen.Inspector {
 		/// Single packed colour into a one-byte destination. Two channels of the packed int are
 		/// used, one as value and one as opacity, each unpacked again per pixel.
 		/// </summary>
-		internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
+		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore,
 			byte[] childVariable, int messageCollection) {
 			byte a = (byte)PaneManagerContextEditor.SaveLine(59330);
 			for (int i = PaneManagerContextEditor.SaveLine(59334); i < activeMessage; i += PaneManagerContextEditor.SaveLine(59386))

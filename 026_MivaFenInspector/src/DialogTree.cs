@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
 			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
 			{
 				ScanlineSpan span = lineAvailable.Spans[index]; 
-				messageCollection.OrderPartition(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
+				messageCollection.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
 			}
 		}
 		/// <summary>
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(lastPropStore[childVariable + index] & (PaneManagerContextEditor.SaveLine(45133)));
 			}
-			this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+			this.messageCollection.BlendRgba(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
 		}
 		/// <summary>
 		/// With no mask, one row of a fixed value stands in for every row and its step is set so
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 			{
 				// Source and destination rows are both shifted by their own lockMap origins, so
 				// the two buffers may start at different positions.
-				this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
+				this.messageCollection.BlendRgba(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
 			}
 		}
 	}

@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
                 int byteArray3 = lineAvailable.Color;
                 byte[] double2 = lineAvailable.Covers;
                 int int4 = localMenuItem3.coverOffset;
-                 messageCollection.NavigateXmlFile(allU2, int3, byteArray2, byteArray3, double2, int4);
+                 messageCollection.BlendGray(allU2, int3, byteArray2, byteArray3, double2, int4);
             }
 
         }
@@ -84,7 +84,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.NavigateXmlFile(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
+            this.messageCollection.BlendGray(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
         }
  
  
@@ -127,7 +127,7 @@ namespace MivaFen.Inspector
             {
                 // The destination column is passed unscaled, while the source column is scaled.
                 // The two buffers use different per-pixel steps.
-                this.messageCollection.NavigateXmlFile(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.BlendGray(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

@@ -4,14 +4,14 @@ namespace MivaFen.Inspector
     /// Second blend mode, with the same four overloads, parameter layout, coverage gating and
     /// scaling as LineInvoker. Only the per-channel colour formula differs.
     /// </summary>
-    internal class FileInvoker : DirectoryDictionary   {
+    internal class FileInvoker : BlendCompositor   {
 
         public FileInvoker(){}
          /// <summary>
          /// Image source onto packed int target. Indexing and preconditions are as in the first
          /// mode.
          /// </summary>
-         internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+         internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             for (int a = PaneManagerContextEditor.SaveLine(60078); a < activeMessage; a += PaneManagerContextEditor.SaveLine(60246)) {
                 if (messageCollection[activeManager + a] > (uint)PaneManagerContextEditor.SaveLine(60082)) {
                     byte e = (byte)(lastPropStore[childVariable + a] >> PaneManagerContextEditor.SaveLine(60086) & PaneManagerContextEditor.SaveLine(60090));
@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
         /// Single packed colour onto packed int target. The colour is re-read each iteration
         /// because scaling overwrites the locals.
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             for (int a = PaneManagerContextEditor.SaveLine(60250); a < activeMessage; a += PaneManagerContextEditor.SaveLine(60418)) {
                 if (childVariable[messageCollection + a] > (uint)PaneManagerContextEditor.SaveLine(60254)) {
                     byte e = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(60258) & PaneManagerContextEditor.SaveLine(60262));
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
         /// Image source onto a four-byte buffer. The source and target use a per-pixel byte stride,
         /// and the mask uses one byte per pixel.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             for (int a = PaneManagerContextEditor.SaveLine(60422); a < activeMessage; a += PaneManagerContextEditor.SaveLine(60606)) {
                 if (messageCollection[activeManager + a] > (uint)PaneManagerContextEditor.SaveLine(60426)) {
                     byte e = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(60430) * a];
@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
         /// Single packed colour onto a four-byte buffer. As in LineInvoker, the packed first
         /// channel gates and lands in the buffer's last byte, while m, o and x map to bytes 0 to 2.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             for (int a = PaneManagerContextEditor.SaveLine(60610); a < activeMessage; a += PaneManagerContextEditor.SaveLine(60794)) {
                 if (childVariable[messageCollection + a] > (uint)PaneManagerContextEditor.SaveLine(60614)) {
                     byte e = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(60618) & PaneManagerContextEditor.SaveLine(60622));

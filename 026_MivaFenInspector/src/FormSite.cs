@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
                 int par4 = lineAvailable.Color;
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
-                messageCollection.NavigateXmlFile(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                messageCollection.BlendGray(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
 
         }
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int tByteArray4 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.NavigateXmlFile(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
+            this.messageCollection.BlendGray(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
         }
  
  
@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
             {
                 // The destination offset is unscaled, but the source offset is scaled. The source
                 // buffer keeps its colour layout while the target holds one byte per pixel.
-                this.messageCollection.NavigateXmlFile(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.messageCollection.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
   /// weighted per pixel by a one-byte coverage mask. Overloads differ only in buffer layout and in
   /// whether the source is one colour or one colour per pixel.
   /// </summary>
-  internal class FunctionCollection : DirectoryDictionary
+  internal class FunctionCollection : BlendCompositor
   {
     /// <summary>
     /// Holds no state; every input arrives through the call arguments.
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
     /// managerInitialized, source at childVariable, mask at activeManager. activeMessage pixels are
     /// processed, and each one is read and written at the same relative index in all three arrays.
     /// </summary>
-    internal override void OrderPartition(
+    internal override void BlendRgba(
       int[] lineAvailable,
       int managerInitialized,
       int activeMessage,
@@ -123,7 +123,7 @@ namespace MivaFen.Inspector
     /// starts at messageCollection.
     /// </summary>
     internal override void
-      OrderPartition(
+      BlendRgba(
         int[] lineAvailable,
         int managerInitialized,
         int activeMessage,
@@ -206,7 +206,7 @@ namespace MivaFen.Inspector
     /// index.
     /// </summary>
     internal override void
-      OrderPartition(
+      BlendRgba(
         byte[] lineAvailable,
         int managerInitialized,
         int activeMessage,
@@ -290,7 +290,7 @@ namespace MivaFen.Inspector
     /// Variant with an interleaved byte destination and one solid source colour.
     /// </summary>
     internal override void
-      OrderPartition(
+      BlendRgba(
         byte[] lineAvailable,
         int managerInitialized,
         int activeMessage,
@@ -371,7 +371,7 @@ namespace MivaFen.Inspector
     /// carries no alpha byte. Its alpha is a fixed value, and only red, green and blue are written
     /// back.
     /// </summary>
-    internal override void RebuildAddin(
+    internal override void BlendRgb(
       byte[] lineAvailable,
       int managerInitialized,
       int activeMessage,

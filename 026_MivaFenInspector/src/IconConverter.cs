@@ -4,7 +4,7 @@ namespace MivaFen.Inspector;
 /// Overlay-style blend kernels for one row. Each overload reads activeMessage pixels from a source
 /// row and a coverage mask, and writes the result back into the backdrop row in place.
 /// </summary>
-internal class IconConverter : DirectoryDictionary
+internal class IconConverter : BlendCompositor
 {
 	public IconConverter()
 	{
@@ -16,7 +16,7 @@ internal class IconConverter : DirectoryDictionary
 	/// and its coverage is messageCollection[activeManager + i]. All three arrays must hold
 	/// activeMessage entries past their start index.
 	/// </summary>
-	internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 	{
 		// Pixels are independent, so each one is read, blended and written back before the next.
 		// No state carries between iterations.
@@ -89,7 +89,7 @@ internal class IconConverter : DirectoryDictionary
 	/// lastPropStore. Only the mask varies per pixel, and the coverage index is messageCollection +
 	/// i.
 	/// </summary>
-	internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 	{
 		for (int i = PaneManagerContextEditor.SaveLine(66978); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67218))
 		{
@@ -139,7 +139,7 @@ internal class IconConverter : DirectoryDictionary
 	/// green, blue and alpha at fixed offsets from base + stride * i. The mask stays one byte per
 	/// pixel.
 	/// </summary>
-	internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 	{
 		for (int i = PaneManagerContextEditor.SaveLine(67222); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67478))
 		{
@@ -194,7 +194,7 @@ internal class IconConverter : DirectoryDictionary
 	/// Four-byte backdrop with one solid packed source colour for the row. The source is unpacked
 	/// from int fields while the backdrop is addressed as bytes.
 	/// </summary>
-	internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 	{
 		for (int i = PaneManagerContextEditor.SaveLine(67482); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67738))
 		{
@@ -243,7 +243,7 @@ internal class IconConverter : DirectoryDictionary
 	/// is fixed for the whole row and only red, green and blue are read and written. The source
 	/// still carries four bytes per pixel.
 	/// </summary>
-	internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 	{
 		// This constant stands in for the backdrop alpha every blend step would otherwise read.
 		// The inverse backdrop weight and alphaProduct follow from it.
@@ -256,7 +256,7 @@ internal class IconConverter : DirectoryDictionary
 				byte sourceGreen = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67758) * i + PaneManagerContextEditor.SaveLine(67762)];
 				byte sourceBlue = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67766) * i + PaneManagerContextEditor.SaveLine(67770)];
 				byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67774) * i + PaneManagerContextEditor.SaveLine(67778)];
-				// Unlike the alpha-only scaling in OrderPartition, partial coverage here scales
+				// Unlike the alpha-only scaling in BlendRgba, partial coverage here scales
 				// colour and alpha together. The source is then used as is, with no separate
 				// premultiply step, so the formula below treats it as premultiplied.
 				if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(67782))
@@ -299,7 +299,7 @@ internal class IconConverter : DirectoryDictionary
 	/// Three-byte opaque backdrop with one solid packed source colour. Masking scales all four
 	/// source fields, as in the per-pixel three-byte kernel.
 	/// </summary>
-	internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 	{
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(67934);
 		for (int i = PaneManagerContextEditor.SaveLine(67938); i < activeMessage; i += PaneManagerContextEditor.SaveLine(68122))
@@ -344,7 +344,7 @@ internal class IconConverter : DirectoryDictionary
 	/// Single-channel grey variant. The source holds grey and alpha at a fixed stride, the backdrop
 	/// is one byte per pixel indexed directly by i, and its alpha is the fixed value set below.
 	/// </summary>
-	internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 	{
 		// The grey backdrop has no alpha channel, so every blend step uses this constant.
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(68126);
@@ -380,7 +380,7 @@ internal class IconConverter : DirectoryDictionary
 	/// Grey backdrop with one solid packed source. Alpha and grey come from separate fields of
 	/// lastPropStore and are re-read per pixel because masking overwrites them.
 	/// </summary>
-	internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 	{
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(68206);
 		for (int i = PaneManagerContextEditor.SaveLine(68210); i < activeMessage; i += PaneManagerContextEditor.SaveLine(68282))

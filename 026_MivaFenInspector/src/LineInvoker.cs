@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
     /// combined as a union. There are four overloads: packed int targets and four-byte buffers,
     /// each with a source image or one colour.
     /// </summary>
-    internal class LineInvoker : DirectoryDictionary   {
+    internal class LineInvoker : BlendCompositor   {
 
         public LineInvoker(){}
          /// <summary>
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
          /// own start offset plus the same index a, so all three must hold at least activeMessage
          /// entries past their start.
          /// </summary>
-         internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+         internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // The loop start and step come from fixed constants, and a covers the range below
             // activeMessage. A zero or negative activeMessage paints nothing.
             for (int a = PaneManagerContextEditor.SaveLine(59390); a < activeMessage; a += PaneManagerContextEditor.SaveLine(59550)) {
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
         /// Single-colour overload for packed int targets: lastPropStore is one packed colour used
         /// for every pixel, and only the mask varies per pixel.
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             for (int a = PaneManagerContextEditor.SaveLine(59554); a < activeMessage; a += PaneManagerContextEditor.SaveLine(59714)) {
                 if (childVariable[messageCollection + a] > (uint)PaneManagerContextEditor.SaveLine(59558)) {
                     // The colour is unpacked anew on every iteration because the coverage step
@@ -105,7 +105,7 @@ namespace MivaFen.Inspector
         /// Image source onto a four-byte-per-pixel buffer. Byte offsets are start plus a times a
         /// per-pixel stride, while the mask stays at one byte per pixel, indexed activeManager + a.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             for (int a = PaneManagerContextEditor.SaveLine(59718); a < activeMessage; a += PaneManagerContextEditor.SaveLine(59894)) {
                 if (messageCollection[activeManager + a] > (uint)PaneManagerContextEditor.SaveLine(59722)) {
                     // Here the gating channel is x, the last of the four bytes, not the first; e,
@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
         /// differ: the colour's first packed channel (e) gates and maps to the buffer's last byte,
         /// while m, o and x fill the first three bytes.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             for (int a = PaneManagerContextEditor.SaveLine(59898); a < activeMessage; a += PaneManagerContextEditor.SaveLine(60074)) {
                 if (childVariable[messageCollection + a] > (uint)PaneManagerContextEditor.SaveLine(59902)) {
                     byte e = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(59906) & PaneManagerContextEditor.SaveLine(59910));

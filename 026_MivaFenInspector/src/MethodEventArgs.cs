@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
                 int lastPropStore3 = lineAvailable.Color;
                 byte[] int16T = lineAvailable.Covers;
                 int int9 = localMenuItem3.coverOffset;
-                 messageCollection.OrderPartition(int16U, int12, string21, lastPropStore3, int16T, int9);
+                 messageCollection.BlendRgba(int16U, int12, string21, lastPropStore3, int16T, int9);
             }
         }
  
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             int tObject6 = childVariable;
             byte[] string16 = messageCollection;
             int lineAvailable9 = activeManager;
-            this.messageCollection.OrderPartition(int16U, int7, byteA, tObject1, tObject6, string16, lineAvailable9);
+            this.messageCollection.BlendRgba(int16U, int7, byteA, tObject1, tObject6, string16, lineAvailable9);
         }
  
  
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
             {
                 // The source column managerInitialized is passed as is, because int rows need no
                 // per-pixel scaling.
-                this.messageCollection.OrderPartition(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized - lineAvailable.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.BlendRgba(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized - lineAvailable.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
 
 
             }

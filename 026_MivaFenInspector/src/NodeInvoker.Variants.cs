@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace MivaFen.Inspector
 {
-    class NodeInvoker : DirectoryDictionary
+    class NodeInvoker : BlendCompositor
     {
         #region IMAGE_PROCESSING_FUNCTIONS
 
@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
         {
         }
 
-        internal override void OrderPartition(int[] c, int ci, int count, int[] f, int fi, byte[] a, int ai)
+        internal override void BlendRgba(int[] c, int ci, int count, int[] f, int fi, byte[] a, int ai)
         {
             for (int i = 0; i < count; i += 1)
             {
@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
         /// Same compositing as the buffer overload, but with one packed colour as the source. Its
         /// channels are unpacked once, outside the loop.
         /// </summary>
-        internal override void OrderPartition(int[] c, int ci, int count, int f, byte[] a, int ai)
+        internal override void BlendRgba(int[] c, int ci, int count, int f, byte[] a, int ai)
         {
             byte f_a = (byte)((f >> 24) & 0xFF);
             byte f_b = (byte)((f >> 16) & 0xFF);
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
         /// one mask byte per pixel. Indices advance by 4 * i in the colour buffers and by i in the
         /// mask.
         /// </summary>
-        internal override void OrderPartition(byte[] c, int ci, int count, byte[] f, int fi, byte[] a, int ai)
+        internal override void BlendRgba(byte[] c, int ci, int count, byte[] f, int fi, byte[] a, int ai)
         {
             for (int i = 0; i < count; i += 1)
             {
@@ -186,7 +186,7 @@ namespace MivaFen.Inspector
         /// Packed source colour written into an R, G, B, A byte buffer. Red comes from bits 16-23
         /// and blue from bits 0-7.
         /// </summary>
-        internal override void OrderPartition(byte[] c, int ci, int count, int f, byte[] a, int ai)
+        internal override void BlendRgba(byte[] c, int ci, int count, int f, byte[] a, int ai)
         {
             byte f_r = (byte)((f >> 16) & 0xFF);
             byte f_g = (byte)((f >> 8) & 0xFF);
@@ -255,7 +255,7 @@ namespace MivaFen.Inspector
         /// source pixel is mixed in, weighted by mask times source alpha over 255 * 255. For
         /// example, a mask of 255, an alpha of 255, 50 and 200 give 200.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
+        internal override void BlendGray(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
         {
             for (int i = 0; i < count; i += 1)
             {
@@ -282,7 +282,7 @@ namespace MivaFen.Inspector
         /// Only the low byte (bits 0-7) of the colour is used as the value, weighted by its
         /// top-byte alpha. A transparent colour changes nothing.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] p, int pi, int count, int t, byte[] a, int ai)
+        internal override void BlendGray(byte[] p, int pi, int count, int t, byte[] a, int ai)
         {
             byte t_a = (byte)((t >> 24) & 0xFF);
             byte t_b = (byte)((t >> 0) & 0xFF);
@@ -314,7 +314,7 @@ namespace MivaFen.Inspector
         /// the red byte of the four-byte source. The destination alpha changes only when it was
         /// zero.
         /// </summary>
-        internal override void SaveLine(byte[] s, int si, int count, byte[] t, int ti, byte[] a, int ai)
+        internal override void BlendGrayAlpha(byte[] s, int si, int count, byte[] t, int ti, byte[] a, int ai)
         {
             for (int i = 0; i < count; i += 1)
             {
@@ -355,7 +355,7 @@ namespace MivaFen.Inspector
         /// Here the last buffer t is the per-pixel mask with one byte per pixel, and c is the
         /// packed colour. Only its low byte and top-byte alpha are used.
         /// </summary>
-        internal override void SaveLine(byte[] s, int si, int count, int c, byte[] t, int ti)
+        internal override void BlendGrayAlpha(byte[] s, int si, int count, int c, byte[] t, int ti)
         {
             byte c_a = (byte)((c >> 24) & 0xFF);
             byte c_b = (byte)((c >> 0) & 0xFF);
@@ -399,7 +399,7 @@ namespace MivaFen.Inspector
         /// source land at offsets 0, 1 and 2. The destination has no alpha, so it is never updated;
         /// only the colour is mixed.
         /// </summary>
-        internal override void RebuildAddin(byte[] s, int si, int count, byte[] t, int ti, byte[] a, int ai)
+        internal override void BlendRgb(byte[] s, int si, int count, byte[] t, int ti, byte[] a, int ai)
         {
             for (int i = 0; i < count; i += 1)
             {
@@ -429,7 +429,7 @@ namespace MivaFen.Inspector
         /// Red comes from bits 16-23 and blue from bits 0-7, and they are written to offsets 0 and
         /// 2 of each three-byte pixel.
         /// </summary>
-        internal override void RebuildAddin(byte[] s, int si, int count, int c, byte[] a, int ai)
+        internal override void BlendRgb(byte[] s, int si, int count, int c, byte[] a, int ai)
         {
             byte c_a = (byte)((c >> 24) & 0xFF);
             byte c_r = (byte)((c >> 16) & 0xFF);

@@ -7,14 +7,14 @@ namespace MivaFen.Inspector
 	/// Every overload follows the same rule: C = max(Sc*Da, Dc*Sa) + Sc*(1-Da) + Dc*(1-Sa), with
 	/// channels premultiplied first. Alpha is combined as Sa + Da - Sa*Da.
 	/// </summary>
-	internal class NodeToken : DirectoryDictionary
+	internal class NodeToken : BlendCompositor
 	{
 		/// <summary>
 		/// Packed 32-bit form. Source and destination hold alpha in bits 24-31, then three 8-bit
 		/// channels down to bit 0. The row runs over activeMessage pixels, starting at the given
 		/// offsets.
 		/// </summary>
-		internal override void OrderPartition (int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba (int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int i = 0; i < activeMessage; i++)
 			{
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour form of the packed blend. The three colour channels are decoded once before
 		/// the loop, because they do not change per pixel.
 		/// </summary>
-		internal override void OrderPartition (int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba (int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			byte pm = (byte)((lastPropStore >> 16) & 0xff);
 			byte pr = (byte)((lastPropStore >> 8) & 0xff);
@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
 		/// 4-byte form. Each pixel is stored as B, G, R, A in consecutive bytes, so pixel i starts
 		/// at offset + 4*i in both arrays.
 		/// </summary>
-		internal override void OrderPartition (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int i = 0; i < activeMessage; i++)
 			{
@@ -191,7 +191,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour 4-byte form. The colour is packed in an int, and its alpha is taken per
 		/// pixel from bits 24-31.
 		/// </summary>
-		internal override void OrderPartition (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			byte pb = (byte)((lastPropStore >> 16) & 0xff);
 			byte pg = (byte)((lastPropStore >> 8) & 0xff);
@@ -246,7 +246,7 @@ namespace MivaFen.Inspector
 		/// 3-channel form. Source pixels are 4 bytes with alpha at +3. The destination uses the
 		/// same 4-byte stride, but its fourth byte is neither read nor written.
 		/// </summary>
-		internal override void RebuildAddin (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgb (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			// The destination is treated as fully opaque. This makes recipa 0, so the Sc*(1-Da)
 			// term drops out and only source alpha weights the blend.
@@ -303,7 +303,7 @@ namespace MivaFen.Inspector
 		/// Solid-colour 3-channel form. The three channels are decoded once, and the alpha is taken
 		/// per pixel from bits 24-31.
 		/// </summary>
-		internal override void RebuildAddin (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgb (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			byte isrc = 255;
 
@@ -357,7 +357,7 @@ namespace MivaFen.Inspector
 		/// Grey form. The source keeps a 4-byte stride and only bytes 0 and 3 are used. The
 		/// destination is one byte per pixel, so it is indexed by offset + i, not 4*i.
 		/// </summary>
-		internal override void NavigateXmlFile (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendGray (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			byte isrc = 255;
 
@@ -399,7 +399,7 @@ namespace MivaFen.Inspector
 		/// Solid grey form. Here the low byte of the packed value is the channel value. The top
 		/// byte is the weight that coverage scales.
 		/// </summary>
-		internal override void NavigateXmlFile (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendGray (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			byte isrc = 255;
 			byte a = (byte)(lastPropStore & 0xff);
@@ -440,7 +440,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Grey-with-alpha form. Both arrays use 2 bytes per pixel: the value, then its alpha.
 		/// </summary>
-		internal override void SaveLine (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendGrayAlpha (byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int i = 0; i < activeMessage; i++)
 			{
@@ -485,7 +485,7 @@ namespace MivaFen.Inspector
 		/// Solid grey-with-alpha form. The low byte is the value. The top byte, scaled by coverage,
 		/// serves as the source alpha.
 		/// </summary>
-		internal override void SaveLine (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendGrayAlpha (byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
 		{
 			byte a = (byte)(lastPropStore & 0xff);
 

@@ -219,7 +219,7 @@ namespace MivaFen.Inspector
                 ScanlineSpan run = scan.Spans[index];
                 // The target byte offset is the row and column, each taken relative to the image
                 // origin in lockMap, scaled by bytes per pixel.
-                messageCollection.RebuildAddin(image.TestOutline, ((line - image.lockMap.managerInitialized) * image.SelectIcon +
+                messageCollection.BlendRgb(image.TestOutline, ((line - image.lockMap.managerInitialized) * image.SelectIcon +
                     (run.x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46261),
                     run.length, scan.Color, scan.Covers, run.coverOffset);
             }
@@ -240,7 +240,7 @@ namespace MivaFen.Inspector
                 buffer[PaneManagerContextEditor.SaveLine(46305) * t + PaneManagerContextEditor.SaveLine(46309)] = (byte)(values[valueOffset + t] >> PaneManagerContextEditor.SaveLine(46313) & PaneManagerContextEditor.SaveLine(46317));
                 buffer[PaneManagerContextEditor.SaveLine(46321) * t + PaneManagerContextEditor.SaveLine(46325)] = (byte)(values[valueOffset + t] & PaneManagerContextEditor.SaveLine(46329));
             }
-            messageCollection.RebuildAddin(image.TestOutline, ((y - image.lockMap.managerInitialized) * image.SelectIcon
+            messageCollection.BlendRgb(image.TestOutline, ((y - image.lockMap.managerInitialized) * image.SelectIcon
                 + (x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46337), count, buffer,
                 0, alpha, alphaOffset);
         }
@@ -273,7 +273,7 @@ namespace MivaFen.Inspector
             {
                 // Target and source rows are both made relative to their own origins in lockMap.
                 // Source and target can therefore sit in different regions.
-                messageCollection.RebuildAddin(image.TestOutline, ((row + targetY - image.lockMap.managerInitialized) * image.SelectIcon
+                messageCollection.BlendRgb(image.TestOutline, ((row + targetY - image.lockMap.managerInitialized) * image.SelectIcon
                     + (targetX - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46373), width, sourceData,
                     ((row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46377),
                     maskData, row * maskStride + maskStart);
@@ -287,7 +287,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class ControlProvider
     {
-        internal DirectoryDictionary messageCollection;
+        internal BlendCompositor messageCollection;
 
         public ControlProvider()
         {
@@ -334,7 +334,7 @@ namespace MivaFen.Inspector
             for (int index = PaneManagerContextEditor.SaveLine(46049); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46057); index += PaneManagerContextEditor.SaveLine(46053))
             {
                 ScanlineSpan run = scan.Spans[index];
-                messageCollection.OrderPartition(image.TestOutline, (line - image.lockMap.managerInitialized) * image.SelectIcon +
+                messageCollection.BlendRgba(image.TestOutline, (line - image.lockMap.managerInitialized) * image.SelectIcon +
                     (run.x - image.lockMap.lineAvailable), run.length, scan.Color,
                     scan.Covers, run.coverOffset);
             }
@@ -345,7 +345,7 @@ namespace MivaFen.Inspector
         {
             // Values go to the int image one element per pixel, so no byte scaling is applied
             // here, unlike the byte-backed target.
-            messageCollection.OrderPartition(image.TestOutline, (y - image.lockMap.managerInitialized) * image.SelectIcon +
+            messageCollection.BlendRgba(image.TestOutline, (y - image.lockMap.managerInitialized) * image.SelectIcon +
                 (x - image.lockMap.lineAvailable), count, values, valueOffset, alpha, alphaOffset);
         }
 
@@ -371,7 +371,7 @@ namespace MivaFen.Inspector
             }
             for (int row = PaneManagerContextEditor.SaveLine(46085); row < height; row += PaneManagerContextEditor.SaveLine(46089))
             {
-                messageCollection.OrderPartition(image.TestOutline, (row + targetY - image.lockMap.managerInitialized) * image.SelectIcon +
+                messageCollection.BlendRgba(image.TestOutline, (row + targetY - image.lockMap.managerInitialized) * image.SelectIcon +
                     (targetX - image.lockMap.lineAvailable), width, sourceData,
                     (row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + sourceX - source.lockMap.lineAvailable,
                     maskData, row * maskStride + maskStart);
@@ -428,7 +428,7 @@ namespace MivaFen.Inspector
             for (int index = PaneManagerContextEditor.SaveLine(46105); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46117); index += PaneManagerContextEditor.SaveLine(46113))
             {
                 ScanlineSpan run = scan.Spans[index];
-                messageCollection.RebuildAddin(planes.TestOutline[line - planes.lockMap.managerInitialized],
+                messageCollection.BlendRgb(planes.TestOutline[line - planes.lockMap.managerInitialized],
                     (run.x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46109),
                     run.length, scan.Color, scan.Covers, run.coverOffset);
             }
@@ -444,7 +444,7 @@ namespace MivaFen.Inspector
                 buffer[PaneManagerContextEditor.SaveLine(46153) * t + PaneManagerContextEditor.SaveLine(46157)] = (byte)(values[valueOffset + t] >> PaneManagerContextEditor.SaveLine(46161) & PaneManagerContextEditor.SaveLine(46165));
                 buffer[PaneManagerContextEditor.SaveLine(46169) * t + PaneManagerContextEditor.SaveLine(46173)] = (byte)(values[valueOffset + t] & PaneManagerContextEditor.SaveLine(46177));
             }
-            messageCollection.RebuildAddin(planes.TestOutline[y - planes.lockMap.managerInitialized],
+            messageCollection.BlendRgb(planes.TestOutline[y - planes.lockMap.managerInitialized],
                 (x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46185), count, buffer,
                 0, alpha, alphaOffset);
         }
@@ -476,7 +476,7 @@ namespace MivaFen.Inspector
             }
             for (int row = PaneManagerContextEditor.SaveLine(46237); row < height; row += PaneManagerContextEditor.SaveLine(46249))
             {
-                messageCollection.RebuildAddin(planes.TestOutline[row + targetY - planes.lockMap.managerInitialized],
+                messageCollection.BlendRgb(planes.TestOutline[row + targetY - planes.lockMap.managerInitialized],
                     (targetX - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46241), width,
                     sourceData[row + sourceY - source.lockMap.managerInitialized], (sourceX - source.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46245),
                     maskData[row * maskStride], maskStart);

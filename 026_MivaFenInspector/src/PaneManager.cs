@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
   /// single-channel targets. Each overload walks CapacityInitial pixels, starting at its own offset
   /// into the destination, source and coverage arrays.
   /// </summary>
-  internal class PaneManager : DirectoryDictionary
+  internal class PaneManager : BlendCompositor
   {
     public PaneManager()
       : base() { }
@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
     /// the destination, source and coverage arrays together, so all three must hold at least
     /// CapacityInitial entries past their offsets.
     /// </summary>
-    internal override void OrderPartition(int[] ImagePosition, int AnnotationCircle, int CapacityInitial, int[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
+    internal override void BlendRgba(int[] ImagePosition, int AnnotationCircle, int CapacityInitial, int[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
     {
       // Start and step both come from SaveLine, so the walk is not guaranteed to be one pixel at a
       // time from zero. Keep the bound check against CapacityInitial as it is.
@@ -87,7 +87,7 @@ namespace MivaFen.Inspector
     /// Same blend as the packed overload above, but with one packed colour for every pixel. Only
     /// the coverage array varies per i.
     /// </summary>
-    internal override void OrderPartition(int[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
+    internal override void BlendRgba(int[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
     {
       for (int i = PaneManagerContextEditor.SaveLine(68486); i < CapacityInitial; i += PaneManagerContextEditor.SaveLine(68682))
       {
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
     /// Byte-wise variant: source and destination hold one byte per channel. Each pixel takes a
     /// stride of SaveLine bytes, with channel offsets added on top of that stride.
     /// </summary>
-    internal override void OrderPartition(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
+    internal override void BlendRgba(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
     {
       // The coverage array is indexed by pixel, while the colour arrays are indexed by pixel times
       // stride. Offsets must be given in each array's own units.
@@ -198,7 +198,7 @@ namespace MivaFen.Inspector
     /// Byte-wise destination blended with one packed colour. The packed source is unpacked by shift
     /// and mask, but the destination is read byte by byte.
     /// </summary>
-    internal override void OrderPartition(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
+    internal override void BlendRgba(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
     {
       for (int i = PaneManagerContextEditor.SaveLine(68902); i < CapacityInitial; i += PaneManagerContextEditor.SaveLine(69114))
       {
@@ -250,7 +250,7 @@ namespace MivaFen.Inspector
     /// Opaque target variant: the destination has no alpha channel of its own. Instead, a fixed
     /// opacity taken from SaveLine stands in for it when the destination is weighted.
     /// </summary>
-    internal override void RebuildAddin(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
+    internal override void BlendRgb(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
     {
       // Read once before the loop, so every pixel in this call uses the same destination weight.
       byte opacity = (byte)PaneManagerContextEditor.SaveLine(69118);
@@ -308,7 +308,7 @@ namespace MivaFen.Inspector
     /// Opaque target blended with one packed colour. Which unpacked local serves as alpha follows
     /// the shifts below, not the names.
     /// </summary>
-    internal override void RebuildAddin(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
+    internal override void BlendRgb(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
     {
       byte opacity = (byte)PaneManagerContextEditor.SaveLine(69314);
 
@@ -361,7 +361,7 @@ namespace MivaFen.Inspector
     /// Single-channel mask: the destination has one byte per pixel, while the source holds a value
     /// and an alpha at a per-pixel stride.
     /// </summary>
-    internal override void NavigateXmlFile(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
+    internal override void BlendGray(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, byte[] ResourceActual, int IntegratePosition, byte[] ModuleOrigin, int AlertArgument)
     {
       // The fixed opacity weights the existing mask byte, just as it weights the colour channels
       // in the opaque variants.
@@ -404,7 +404,7 @@ namespace MivaFen.Inspector
     /// Mask variant with one packed source. The two fields are split by shift and mask, and the one
     /// used as alpha follows from the test below.
     /// </summary>
-    internal override void NavigateXmlFile(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
+    internal override void BlendGray(byte[] ImagePosition, int AnnotationCircle, int CapacityInitial, int ResourceActual, byte[] IntegratePosition, int ModuleOrigin)
     {
       byte opacity = (byte)PaneManagerContextEditor.SaveLine(69586);
 

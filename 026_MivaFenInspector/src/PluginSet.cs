@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
                 int par4 = lineAvailable.Color;
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
-                messageCollection.OrderPartition(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                messageCollection.BlendRgba(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
         }
  
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
             int int14;
             // Each packed int becomes a group of bytes in the scratch buffer. The shift and mask
             // pairs pick which part of the int lands in which byte slot. The byte order written
-            // here must match the order OrderPartition expects.
+            // here must match the order BlendRgba expects.
             for (int14 = PaneManagerContextEditor.SaveLine(45229); int14 < activeMessage; int14 += PaneManagerContextEditor.SaveLine(45289))
             {
                 this.managerInitialized[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
             }
             // The scratch buffer is read from the start of the copied span, because the source
             // index was already applied while unpacking.
-            this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+            this.messageCollection.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
         }      
         /// <summary>
         /// Copies a block of childVariable rows from another buffer of the same kind. When
@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
             // buffer's lockMap origin and stride.
             for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
             {
-                this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.messageCollection.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }}

@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
     /// alpha is taken from the packed top byte or from the source's fourth byte. Indices advance by
     /// 4, so only every fourth mask entry is read, and length counts mask entries, not pixels.
     /// </summary>
-    class PluginSettings : DirectoryDictionary
+    class PluginSettings : BlendCompositor
     {
         public PluginSettings()
             : base()
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         /// Packed 32-bit source over packed 32-bit destination. Alpha is bits 24–31; the other
         /// three channels are bits 16–23, 8–15 and 0–7.
         /// </summary>
-        internal override void OrderPartition(int[] destination, int destinationOffset, int length, int[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int length, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             for (int ii = 0; ii < length; ii = ii + 4)
             {
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
         /// Solid packed colour over a packed destination. The colour is split into channels once,
         /// outside the loop, because it is the same for every pixel.
         /// </summary>
-        internal override void OrderPartition(int[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(int[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
         {
             byte bb1 = (byte)((color >> 24) & 0xFF);
             byte bg1 = (byte)((color >> 16) & 0xFF);
@@ -121,7 +121,7 @@ namespace MivaFen.Inspector
         /// Four-byte source over a four-byte destination. Pixel ii is stored at byte 4 * ii; its
         /// fourth byte is alpha, and the first three are blended channel for channel.
         /// </summary>
-        internal override void OrderPartition(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             for (int ii = 0; ii < length; ii = ii + 4)
             {
@@ -169,7 +169,7 @@ namespace MivaFen.Inspector
         /// byte 1 and bits 0–7 to byte 2, so the byte order is the reverse of the packed word's low
         /// three bytes.
         /// </summary>
-        internal override void OrderPartition(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgba(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
         {
             byte bg1 = (byte)((color >> 16) & 0xFF);
             byte br1 = (byte)((color >> 08) & 0xFF);
@@ -230,7 +230,7 @@ namespace MivaFen.Inspector
         /// so its other two colour bytes are ignored. The destination has no alpha, so no alpha
         /// union is applied.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             for (int ii = 0; ii < length; ii = ii + 4)
             {
@@ -257,7 +257,7 @@ namespace MivaFen.Inspector
         /// Solid colour onto a one-byte destination. Only the colour's low byte is used as the
         /// value.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
+        internal override void BlendGray(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
         {
             byte q = (byte)((color >> 24) & 0xFF);//alpha
             byte bb1 = (byte)(color & 0xFF);
@@ -284,7 +284,7 @@ namespace MivaFen.Inspector
         /// Four-byte source onto a two-byte destination. Byte 0 is the value and byte 1 is its
         /// alpha, which is updated by the same union rule as the four-byte layouts.
         /// </summary>
-        internal override void SaveLine(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             for (int ii = 0; ii < length; ii = ii + 4)
             {
@@ -320,7 +320,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Solid colour onto a two-byte destination, using the colour's low byte as the value.
         /// </summary>
-        internal override void SaveLine(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
+        internal override void BlendGrayAlpha(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
         {
             byte q = (byte)((color >> 24) & 0xFF);//alpha
             byte bb1 = (byte)(color & 0xFF);
@@ -357,7 +357,7 @@ namespace MivaFen.Inspector
         /// Four-byte source onto a three-byte destination with no alpha. The channels are mixed
         /// directly by the combined weight, and source byte k goes to destination byte k.
         /// </summary>
-        internal override void RebuildAddin(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int length, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
             for (int ii = 0; ii < length; ii = ii + 4)
             {
@@ -392,7 +392,7 @@ namespace MivaFen.Inspector
         /// Solid colour onto a three-byte destination with no alpha. Bytes 0, 1 and 2 receive bits
         /// 16–23, 8–15 and 0–7, matching the four-byte solid-colour overload.
         /// </summary>
-        internal override void RebuildAddin(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
+        internal override void BlendRgb(byte[] destination, int destinationOffset, int length, int color, byte[] mask, int maskOffset)
         {
             byte q = (byte)((color >> 24) & 0xFF);
             byte bg1 = (byte)((color >> 16) & 0xFF);

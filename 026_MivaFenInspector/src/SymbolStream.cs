@@ -4,7 +4,7 @@ namespace MivaFen.Inspector {
     /// <summary>
     /// Blends source pixels into destination rows through a coverage mask
     /// </summary>
-    internal class SymbolStream : DirectoryDictionary {
+    internal class SymbolStream : BlendCompositor {
         
         public SymbolStream() {
         }
@@ -12,7 +12,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends packed source pixels into packed destination pixels
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // Each pass handles one pixel. The mask, source and destination are each read from
             // their own starting offset, so one call can work on a slice of larger buffers.
             for (int i = PaneManagerContextEditor.SaveLine(64638); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(64822))) {
@@ -110,7 +110,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single packed colour into packed destination pixels
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             // The colour is unpacked once outside the loop because it is the same for every pixel.
             byte colorR = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(64826)) 
                         & PaneManagerContextEditor.SaveLine(64830))));
@@ -186,7 +186,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends four-channel source bytes into four-channel destination bytes
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // Source and destination are interleaved byte buffers. The index of each pixel is
             // scaled by the per-pixel byte count, and the channel offset is added after that.
             for (int i = PaneManagerContextEditor.SaveLine(65014); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65214))) {
@@ -279,7 +279,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single colour into four-channel destination bytes
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             // The colour bytes are unpacked once, in the same order as the per-pixel variant reads
             // its source bytes.
             byte color0 = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65218)) 
@@ -365,7 +365,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends four-channel source bytes into three-channel destination bytes
         /// </summary>
-        internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // The destination has no alpha channel, so a fixed alpha stands in for it across the
             // whole row. That fixed value feeds invDstA in the blend.
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65422)));
@@ -438,7 +438,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single colour into three-channel destination bytes
         /// </summary>
-        internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             // The fixed alpha for a destination without an alpha channel is set up once, together
             // with the unpacked colour.
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65578)));
@@ -500,7 +500,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends grey-with-alpha source bytes into single-channel destination bytes
         /// </summary>
-        internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // The single-channel destination has no alpha, so the same fixed alpha approach is
             // used as in the three-channel variants.
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65734)));
@@ -538,7 +538,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single grey level into single-channel destination bytes
         /// </summary>
-        internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65802)));
             // Only the low channel of the packed value is used as the grey level. Alpha comes from
             // a separate field of the same value.
@@ -570,7 +570,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends grey-with-alpha source bytes into grey-with-alpha destination bytes
         /// </summary>
-        internal override void SaveLine(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
             // Both buffers hold grey with alpha pixels, so source and destination share one
             // stride.
             for (int i = PaneManagerContextEditor.SaveLine(65870); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65962))) {
@@ -618,7 +618,7 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single grey level into grey-with-alpha destination bytes
         /// </summary>
-        internal override void SaveLine(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
             // The grey level is unpacked once. The source alpha is re-read inside the loop because
             // the mask step changes it per pixel.
             byte gray = ((byte)((lastPropStore & PaneManagerContextEditor.SaveLine(65966))));

@@ -2,11 +2,11 @@ namespace MivaFen.Inspector
 {
     /// <summary>
     /// Compositing routines that blend source pixels onto a destination span, each source pixel
-    /// weighted by a coverage mask. The OrderPartition overloads keep destination alpha, the
-    /// RebuildAddin overloads treat the backdrop as having a fixed alpha that is never stored, and
-    /// the NavigateXmlFile overloads work on a single gray channel.
+    /// weighted by a coverage mask. The BlendRgba overloads keep destination alpha, the
+    /// BlendRgb overloads treat the backdrop as having a fixed alpha that is never stored, and
+    /// the BlendGray overloads work on a single gray channel.
     /// </summary>
-    internal class TextFileDictionary : DirectoryDictionary
+    internal class TextFileDictionary : BlendCompositor
     {
         public TextFileDictionary() { }
 
@@ -17,7 +17,7 @@ namespace MivaFen.Inspector
         /// all three ranges at least activeMessage long. A zero or negative count leaves the
         /// destination untouched.
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             for (int i = PaneManagerContextEditor.SaveLine(60798); i < activeMessage; i += PaneManagerContextEditor.SaveLine(60966))
             {
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
         /// colour applied to every covered pixel. Only the mask varies along the run, read at
         /// messageCollection + i.
         /// </summary>
-        internal override void OrderPartition(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
         {
             for (int i = PaneManagerContextEditor.SaveLine(60970); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61138))
             {
@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
         /// located by multiplying i by the stride, with colours first and alpha at the last offset.
         /// Source and destination use the same layout, while the mask stays one byte per pixel.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             for (int i = PaneManagerContextEditor.SaveLine(61142); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61326))
             {
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
         /// Byte-interleaved destination with one packed source colour, which is unpacked using the
         /// same field layout as the integer overloads.
         /// </summary>
-        internal override void OrderPartition(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
         {
             for (int i = PaneManagerContextEditor.SaveLine(61330); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61514))
             {
@@ -240,7 +240,7 @@ namespace MivaFen.Inspector
         /// pixel. Only three colour bytes per pixel are read and written. Any alpha byte inside the
         /// destination stride is neither read nor changed.
         /// </summary>
-        internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             // This single backdrop alpha feeds every pixel's complement and product. Because it is
             // never updated, the result does not depend on earlier pixels in the run.
@@ -277,7 +277,7 @@ namespace MivaFen.Inspector
                         dstColor1 = (byte)((PaneManagerContextEditor.SaveLine(61622) * srcColor1 < srcAlpha ? PaneManagerContextEditor.SaveLine(61634) * srcColor1 * dstColor1 + srcColor1 * invDstAlpha + dstColor1 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61626) * (dstAlpha - dstColor1) * (srcAlpha - srcColor1) + srcColor1 * invDstAlpha + dstColor1 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61630)) >> PaneManagerContextEditor.SaveLine(61638));
                         dstColor2 = (byte)((PaneManagerContextEditor.SaveLine(61642) * srcColor2 < srcAlpha ? PaneManagerContextEditor.SaveLine(61654) * srcColor2 * dstColor2 + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61646) * (dstAlpha - dstColor2) * (srcAlpha - srcColor2) + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61650)) >> PaneManagerContextEditor.SaveLine(61658));
 
-                        // No alpha is stored, unlike OrderPartition. The backdrop alpha is assumed
+                        // No alpha is stored, unlike BlendRgba. The backdrop alpha is assumed
                         // again on the next call.
                         lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61662) * i] = dstColor0;
                         lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61666) * i + PaneManagerContextEditor.SaveLine(61670)] = dstColor1;
@@ -291,7 +291,7 @@ namespace MivaFen.Inspector
         /// Fixed-backdrop blend with one packed source colour, which is unpacked the same way as in
         /// the other constant-colour overloads.
         /// </summary>
-        internal override void RebuildAddin(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61686);
 
@@ -337,7 +337,7 @@ namespace MivaFen.Inspector
         /// alpha bytes addressed with a stride, while the destination is one gray byte per pixel,
         /// indexed directly by i.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61854);
 
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
         /// Grayscale blend with one packed source value. Only an alpha field and a gray field are
         /// unpacked from it.
         /// </summary>
-        internal override void NavigateXmlFile(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61926);
 

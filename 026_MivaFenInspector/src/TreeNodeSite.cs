@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
     private ActionEventArgs m_position;
     private ActionEventArgs m_movePosition;
     private Stack<TreeNodeCollection> m_canvasBuilderStack;
-    private DirectoryDictionary[] m_resources;
+    private BlendCompositor[] m_resources;
     private ScanLine m_scanLine;
     private AlphaMask m_alphaMask;
     private CellPool m_viewport;
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
       // The resource table is indexed by the blend mode cast to int in the drawing methods. Every
       // blend mode value must therefore map to a slot filled here, or the lookup throws or returns
       // null.
-      m_resources = new DirectoryDictionary[PaneManagerContextEditor.SaveLine(76051)];
+      m_resources = new BlendCompositor[PaneManagerContextEditor.SaveLine(76051)];
 
       m_resources[PaneManagerContextEditor.SaveLine(76055)] = new NodeInvoker();
       m_resources[PaneManagerContextEditor.SaveLine(76059)] = new SymbolStream();

@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
 
                 byte[]  string15 = lineAvailable.Covers;
                 int int19 = localMenuItem3.coverOffset;
-                messageCollection.SaveLine(string16, int18, string21, string22, string15, int19);
+                messageCollection.BlendGrayAlpha(string16, int18, string21, string22, string15, int19);
 
             }
  
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.SaveLine(all3, int3, dirMenuItem7, byteArray2, int5, tMessageBox, tActiveMessage9);
+            this.messageCollection.BlendGrayAlpha(all3, int3, dirMenuItem7, byteArray2, int5, tMessageBox, tActiveMessage9);
         }
  
  
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
                 // The destination row comes from activeManager and the source row from
                 // activeMessage, each made relative to its own lockMap. Mask columns start at
                 // activ2K, which is the source column unless the fill row replaced it.
-                this.messageCollection.SaveLine(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.BlendGrayAlpha(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

@@ -9,7 +9,7 @@ namespace MivaFen.Inspector
     /// array's own. The caller must ensure every buffer holds count pixels from its start index, at
     /// the per-pixel stride of its layout.
     /// </summary>
-    class DirectoryDictionary
+    class BlendCompositor
     {
         #region New functions
 
@@ -18,7 +18,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Blend foreground over background color using their alpha channel values.
         /// </summary>
-        internal virtual void OrderPartition(int[] c, int ci, int count, int[] f, int fi, byte[] a, int ai)
+        internal virtual void BlendRgba(int[] c, int ci, int count, int[] f, int fi, byte[] a, int ai)
         {
             // The base throws, so every overload a caller uses must be overridden.
             throw new NotSupportedException();
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Blend foreground over background color using their alpha channel values.
         /// </summary>
-        internal virtual void OrderPartition(int[] c, int ci, int count, int f, byte[] a, int ai)
+        internal virtual void BlendRgba(int[] c, int ci, int count, int f, byte[] a, int ai)
         {
             throw new NotSupportedException();
         }
@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Blend foreground over background color using their alpha channel values.
         /// </summary>
-        internal virtual void OrderPartition(byte[] c, int ci, int count, byte[] f, int fi, byte[] a, int ai)
+        internal virtual void BlendRgba(byte[] c, int ci, int count, byte[] f, int fi, byte[] a, int ai)
         {
             throw new NotSupportedException();
         }
@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Blend foreground over background color using their alpha channel values.
         /// </summary>
-        internal virtual void OrderPartition(byte[] c, int ci, int count, int f, byte[] a, int ai)
+        internal virtual void BlendRgba(byte[] c, int ci, int count, int f, byte[] a, int ai)
         {
             throw new NotSupportedException();
         }
@@ -62,7 +62,7 @@ namespace MivaFen.Inspector
         /// <param name="ci">Starting index of the color buffer to use.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void NavigateXmlFile(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
+        internal virtual void BlendGray(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
         {
             // Not supported unless a subclass overrides it. Callers get NotSupportedException
             // otherwise.
@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
         /// <param name="t">Color to use.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void NavigateXmlFile(byte[] p, int pi, int count, int t, byte[] a, int ai)
+        internal virtual void BlendGray(byte[] p, int pi, int count, int t, byte[] a, int ai)
         {
             throw new NotSupportedException();
         }
@@ -97,7 +97,7 @@ namespace MivaFen.Inspector
         /// <param name="ci">Starting index of the color buffer to use.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void SaveLine(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
+        internal virtual void BlendGrayAlpha(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
         {
             // A subclass overriding this must treat p as two bytes per pixel: value, then alpha.
             throw new NotSupportedException();
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
         /// <param name="t">Foreground color.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void SaveLine(byte[] p, int pi, int count, int t, byte[] a, int ai)
+        internal virtual void BlendGrayAlpha(byte[] p, int pi, int count, int t, byte[] a, int ai)
         {
             // In the override, the last buffer acts as the per-pixel mask and t as a packed
             // colour.
@@ -133,7 +133,7 @@ namespace MivaFen.Inspector
         /// <param name="ci">Starting index of the color buffer to use.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void RebuildAddin(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
+        internal virtual void BlendRgb(byte[] p, int pi, int count, byte[] c, int ci, byte[] a, int ai)
         {
             // The override writes three bytes per pixel and leaves the source buffer and mask
             // unchanged.
@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
         /// <param name="t">Color to use.</param>
         /// <param name="a">Alpha buffer.</param>
         /// <param name="ai">Starting index of the alpha buffer to use.</param>
-        internal virtual void RebuildAddin(byte[] p, int pi, int count, int t, byte[] a, int ai)
+        internal virtual void BlendRgb(byte[] p, int pi, int count, int t, byte[] a, int ai)
         {
         }
 
