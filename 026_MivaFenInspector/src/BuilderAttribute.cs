@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// to grey and alpha. The offset is ((row - origin row) * SelectIcon + column - origin column),
     /// scaled by the per-pixel step.
     /// </summary>
-    internal class BuilderAttribute : ControlProvider
+    internal class BuilderAttribute : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45837)];
@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// Packs the average of the three colour bytes with the alpha byte. Integer division drops
         /// the remainder; for example, 10 + 11 + 12 = 33 gives 11.
         /// </summary>
-        internal override int DisposeMethod(int lineAvailable)
+        internal override int SetShape(int lineAvailable)
         {
             byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45685)) & PaneManagerContextEditor.SaveLine(45689));
             byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45693)) & PaneManagerContextEditor.SaveLine(45697));
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line into the flat buffer. The whole offset is computed in one
         /// expression and scaled once.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int11 = lineAvailable.Y ;
             int int17 = lineAvailable.SpanCount();
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                
-                messageCollection.BlendGrayAlpha(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                blender.BlendGrayAlpha(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
 
         }
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
         /// Converts activeMessage packed pixels to grey and alpha pairs in the scratch buffer. It
         /// then copies them to the flat buffer at the scaled row and column offset.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             int int10;
             for (int10 = PaneManagerContextEditor.SaveLine(45737); int10 < activeMessage; int10 += PaneManagerContextEditor.SaveLine(45785))
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.BlendGrayAlpha(tByteMatrix3, tRows3, dirMenuItem7, tByteArray3, tOffset4, tMessageBox, tActiveMessage9);
+            this.blender.BlendGrayAlpha(tByteMatrix3, tRows3, dirMenuItem7, tByteArray3, tOffset4, tMessageBox, tActiveMessage9);
 
 
         }
@@ -96,7 +96,7 @@ namespace MivaFen.Inspector
         /// Copies childVariable rows from another flat buffer, with an optional mask from
         /// addressAvailable.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
             int managerInitializedI = managerInitialized;
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
                 // The mask index is row * managerInitializedKG + managerInitializedI. That is the
                 // row stride plus the source column, or the fill-row values when no mask was
                 // given.
-                this.messageCollection.BlendGrayAlpha(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendGrayAlpha(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 	/// Writes packed colour rows into a byte-row image; row and column positions are shifted by the
 	/// target's lockMap origin before indexing.
 	/// </summary>
-	internal class DialogTree : ControlProvider
+	internal class DialogTree : SurfaceRenderer
 	{
 		private DiskSet<byte> lineAvailable;
 		private byte[] managerInitialized;
@@ -17,21 +17,21 @@ namespace MivaFen.Inspector
 			this.lineAvailable = lineAvailable;
 			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];
 		}
-		internal override void ToggleDatabase(ScanLine lineAvailable)
+		internal override void RenderScanline(ScanLine lineAvailable)
 		{
 			int row = lineAvailable.Y;
 			int count = lineAvailable.SpanCount();
 			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
 			{
 				ScanlineSpan span = lineAvailable.Spans[index]; 
-				messageCollection.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
+				blender.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
 			}
 		}
 		/// <summary>
 		/// Unpacks activeMessage packed ints into four bytes each in the scratch buffer, then
 		/// writes that row; activeMessage must not exceed the buffer's pixel capacity.
 		/// </summary>
-		internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
 		{
 			for (int index = (PaneManagerContextEditor.SaveLine(45077)); index < activeMessage; index += (PaneManagerContextEditor.SaveLine(45137)))
 			{
@@ -40,13 +40,13 @@ namespace MivaFen.Inspector
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(lastPropStore[childVariable + index] & (PaneManagerContextEditor.SaveLine(45133)));
 			}
-			this.messageCollection.BlendRgba(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+			this.blender.BlendRgba(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
 		}
 		/// <summary>
 		/// With no mask, one row of a fixed value stands in for every row and its step is set so
 		/// the same row is reused; with a mask, rows are taken from it one per output row.
 		/// </summary>
-		internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+		internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
 		{
 			byte[][] sourceRows = (lineAvailable as DiskSet<byte>).TestOutline;
 			int maskOffset = managerInitialized;
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 			{
 				// Source and destination rows are both shifted by their own lockMap origins, so
 				// the two buffers may start at different positions.
-				this.messageCollection.BlendRgba(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
+				this.blender.BlendRgba(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
 			}
 		}
 	}

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// unscaled. Colour input is still split into a grey and alpha pair in the scratch buffer
     /// before copying.
     /// </summary>
-    internal class DiskDictionary : ControlProvider
+    internal class DiskDictionary : SurfaceRenderer
     {
         private PaneDesigner lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45681)];
@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// Same grey and alpha reduction as the other grey targets. The three colour bytes are
         /// averaged with integer division, and alpha returns to the high position.
         /// </summary>
-        internal override int DisposeMethod(int lineAvailable)
+        internal override int SetShape(int lineAvailable)
         {
             byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45521)) & PaneManagerContextEditor.SaveLine(45525));
             byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45529)) & PaneManagerContextEditor.SaveLine(45533));
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. The row array is chosen from Y relative to
         /// lockMap. Each span's start column is made relative to the origin column without scaling.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int11 = lineAvailable.Y;
             int int17 = lineAvailable.SpanCount();
@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
                 int byteArray3 = lineAvailable.Color;
                 byte[] double2 = lineAvailable.Covers;
                 int int4 = localMenuItem3.coverOffset;
-                 messageCollection.BlendGray(allU2, int3, byteArray2, byteArray3, double2, int4);
+                 blender.BlendGray(allU2, int3, byteArray2, byteArray3, double2, int4);
             }
 
         }
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
         /// Unpacks activeMessage packed pixels into grey and alpha pairs. It then copies them into
         /// one destination row at the unscaled column lineAvailable - lockMap.lineAvailable.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             int int5;
             for (int5 = PaneManagerContextEditor.SaveLine(45569); int5 < activeMessage; int5 += PaneManagerContextEditor.SaveLine(45617))
@@ -84,7 +84,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.BlendGray(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
+            this.blender.BlendGray(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
         }
  
  
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
         /// Row copy with an optional mask. The source is cast to SymbolFactory, so a source of
         /// another kind throws InvalidCastException.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             byte[][] allU0ED2 = ((SymbolFactory)lineAvailable).TestOutline;
             int activ2K = managerInitialized;
@@ -127,7 +127,7 @@ namespace MivaFen.Inspector
             {
                 // The destination column is passed unscaled, while the source column is scaled.
                 // The two buffers use different per-pixel steps.
-                this.messageCollection.BlendGray(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGray(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

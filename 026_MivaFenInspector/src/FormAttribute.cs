@@ -9,7 +9,7 @@ namespace MivaFen.Inspector {
    /// routes saving to an encoder chosen by the requested format.
    /// </summary>
    public abstract class FormAttribute : XmlFileCollection {
-      internal ControlProvider[] messageCollection;
+      internal SurfaceRenderer[] messageCollection;
       protected ImageResolver activeManager;
       protected int addressAvailable;
       [EditorBrowsable(EditorBrowsableState.Never)]
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector {
       internal virtual void ShowConnection(int lineAvailable) {
       }
 
-      internal ControlProvider FindIcon(int lineAvailable) => this.messageCollection[lineAvailable];
+      internal SurfaceRenderer FindIcon(int lineAvailable) => this.messageCollection[lineAvailable];
 
       internal virtual void RemoveGroup() { }
 

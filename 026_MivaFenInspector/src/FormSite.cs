@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
     /// Flat target with one byte per pixel position. Offsets into it are not scaled, but the
     /// scratch buffer of colour input is still scaled.
     /// </summary>
-    internal class FormSite : ControlProvider
+    internal class FormSite : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45981)];
@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
         /// Grey and alpha reduction identical to the other grey targets: a truncating average of
         /// three bytes, with alpha shifted back up.
         /// </summary>
-        internal override int DisposeMethod(int lineAvailable)
+        internal override int SetShape(int lineAvailable)
         {
             byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45841)) & PaneManagerContextEditor.SaveLine(45845));
             byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45849)) & PaneManagerContextEditor.SaveLine(45853));
@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. The flat offset is row times stride plus column, both
         /// relative to lockMap, with no per-pixel scaling.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int10 = lineAvailable.Y;
             int int16 = lineAvailable.SpanCount();
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
                 int par4 = lineAvailable.Color;
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
-                messageCollection.BlendGray(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                blender.BlendGray(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
 
         }
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
         /// Converts packed pixels to grey and alpha pairs, then copies them to the flat buffer at
         /// an unscaled offset.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             int int7;
             for (int7 = PaneManagerContextEditor.SaveLine(45889); int7 < activeMessage; int7 += PaneManagerContextEditor.SaveLine(45937))
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int tByteArray4 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.BlendGray(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
+            this.blender.BlendGray(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
         }
  
  
@@ -96,7 +96,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Row copy from another flat buffer, with an optional mask.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
             int managerInitializedI = managerInitialized;
@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
             {
                 // The destination offset is unscaled, but the source offset is scaled. The source
                 // buffer keeps its colour layout while the target holds one byte per pixel.
-                this.messageCollection.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
     /// Target stored as int rows. Pixels pass through as ints, with no grey conversion and no
     /// scratch buffer.
     /// </summary>
-    internal class MethodEventArgs : ControlProvider
+    internal class MethodEventArgs : SurfaceRenderer
     {
         private DiskSet<int> lastPropStore;
         internal MethodEventArgs(DiskSet<int> lineAvailable)
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. It picks the int row relative to lockMap and passes the
         /// span's coverage with an int colour array.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int14 = lineAvailable.Y;
             int int20 = lineAvailable.SpanCount();
@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
                 int lastPropStore3 = lineAvailable.Color;
                 byte[] int16T = lineAvailable.Covers;
                 int int9 = localMenuItem3.coverOffset;
-                 messageCollection.BlendRgba(int16U, int12, string21, lastPropStore3, int16T, int9);
+                 blender.BlendRgba(int16U, int12, string21, lastPropStore3, int16T, int9);
             }
         }
  
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
         /// Copies packed int pixels directly into one destination row. No unpacking is needed,
         /// because source and target share the int format.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
  
             int[][] allU2ED2 = this.lastPropStore.TestOutline;
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             int tObject6 = childVariable;
             byte[] string16 = messageCollection;
             int lineAvailable9 = activeManager;
-            this.messageCollection.BlendRgba(int16U, int7, byteA, tObject1, tObject6, string16, lineAvailable9);
+            this.blender.BlendRgba(int16U, int7, byteA, tObject1, tObject6, string16, lineAvailable9);
         }
  
  
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
         /// Row copy between int-row buffers. Mask rows stay byte arrays, taken from
         /// addressAvailable or from a single fill row.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             int[][] allU0ED2 = ((DiskSet<int>)lineAvailable).TestOutline;
             int activ2K = managerInitialized;
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
             {
                 // The source column managerInitialized is passed as is, because int rows need no
                 // per-pixel scaling.
-                this.messageCollection.BlendRgba(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized - lineAvailable.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendRgba(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized - lineAvailable.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
 
 
             }

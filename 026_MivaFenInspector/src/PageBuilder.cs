@@ -196,7 +196,7 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ControlInvoker : ControlProvider
+    internal class ControlInvoker : SurfaceRenderer
     {
         private ControlHelper image;
         private byte[] buffer;
@@ -208,7 +208,7 @@ namespace MivaFen.Inspector
             buffer = new byte[PaneManagerContextEditor.SaveLine(46385)];
         }
 
-        internal override void ToggleDatabase(ScanLine scan)
+        internal override void RenderScanline(ScanLine scan)
         {
             int line = scan.Y;
             int last = scan.SpanCount();
@@ -219,7 +219,7 @@ namespace MivaFen.Inspector
                 ScanlineSpan run = scan.Spans[index];
                 // The target byte offset is the row and column, each taken relative to the image
                 // origin in lockMap, scaled by bytes per pixel.
-                messageCollection.BlendRgb(image.TestOutline, ((line - image.lockMap.managerInitialized) * image.SelectIcon +
+                blender.BlendRgb(image.TestOutline, ((line - image.lockMap.managerInitialized) * image.SelectIcon +
                     (run.x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46261),
                     run.length, scan.Color, scan.Covers, run.coverOffset);
             }
@@ -228,7 +228,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The buffer has a fixed length, so count times the bytes per pixel must fit in it.
         /// </summary>
-        internal override void EditConfig(int x, int y, int count,
+        internal override void BlendRow(int x, int y, int count,
             int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             // Each packed int value is split into separate bytes at fixed slots per pixel. One
@@ -240,12 +240,12 @@ namespace MivaFen.Inspector
                 buffer[PaneManagerContextEditor.SaveLine(46305) * t + PaneManagerContextEditor.SaveLine(46309)] = (byte)(values[valueOffset + t] >> PaneManagerContextEditor.SaveLine(46313) & PaneManagerContextEditor.SaveLine(46317));
                 buffer[PaneManagerContextEditor.SaveLine(46321) * t + PaneManagerContextEditor.SaveLine(46325)] = (byte)(values[valueOffset + t] & PaneManagerContextEditor.SaveLine(46329));
             }
-            messageCollection.BlendRgb(image.TestOutline, ((y - image.lockMap.managerInitialized) * image.SelectIcon
+            blender.BlendRgb(image.TestOutline, ((y - image.lockMap.managerInitialized) * image.SelectIcon
                 + (x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46337), count, buffer,
                 0, alpha, alphaOffset);
         }
 
-        internal override void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height,
             int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
             byte[] sourceData = (source as ControlHelper).TestOutline;
@@ -273,7 +273,7 @@ namespace MivaFen.Inspector
             {
                 // Target and source rows are both made relative to their own origins in lockMap.
                 // Source and target can therefore sit in different regions.
-                messageCollection.BlendRgb(image.TestOutline, ((row + targetY - image.lockMap.managerInitialized) * image.SelectIcon
+                blender.BlendRgb(image.TestOutline, ((row + targetY - image.lockMap.managerInitialized) * image.SelectIcon
                     + (targetX - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46373), width, sourceData,
                     ((row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46377),
                     maskData, row * maskStride + maskStart);
@@ -282,43 +282,43 @@ namespace MivaFen.Inspector
     }
 
     /// <summary>
-    /// This is the base target for row writes. It has no effect by default, and ExitAssistant
+    /// This is the base target for row writes. It has no effect by default, and GetMaskSurface
     /// returns null when the target carries no mask image.
     /// </summary>
-    internal class ControlProvider
+    internal class SurfaceRenderer
     {
-        internal BlendCompositor messageCollection;
+        internal BlendCompositor blender;
 
-        public ControlProvider()
+        public SurfaceRenderer()
         {
         }
 
-        internal virtual void ToggleDatabase(ScanLine scan)
+        internal virtual void RenderScanline(ScanLine scan)
         {
         }
 
-        internal virtual void EditConfig(int x, int y, int count,
+        internal virtual void BlendRow(int x, int y, int count,
             int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
         }
 
-        internal virtual void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,
+        internal virtual void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height,
             int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
         }
 
-        internal virtual MenuItemTable ExitAssistant()
+        internal virtual MenuItemTable GetMaskSurface()
         {
             return null;
         }
 
-        internal virtual int DisposeMethod(int value)
+        internal virtual int SetShape(int value)
         {
             return value;
         }
     }
 
-    internal class XmlFileManager : ControlProvider
+    internal class XmlFileManager : SurfaceRenderer
     {
         private ControlSerializer image;
 
@@ -327,29 +327,29 @@ namespace MivaFen.Inspector
             image = target;
         }
 
-        internal override void ToggleDatabase(ScanLine scan)
+        internal override void RenderScanline(ScanLine scan)
         {
             int line = scan.Y;
             int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46049); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46057); index += PaneManagerContextEditor.SaveLine(46053))
             {
                 ScanlineSpan run = scan.Spans[index];
-                messageCollection.BlendRgba(image.TestOutline, (line - image.lockMap.managerInitialized) * image.SelectIcon +
+                blender.BlendRgba(image.TestOutline, (line - image.lockMap.managerInitialized) * image.SelectIcon +
                     (run.x - image.lockMap.lineAvailable), run.length, scan.Color,
                     scan.Covers, run.coverOffset);
             }
         }
 
-        internal override void EditConfig(int x, int y, int count,
+        internal override void BlendRow(int x, int y, int count,
             int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             // Values go to the int image one element per pixel, so no byte scaling is applied
             // here, unlike the byte-backed target.
-            messageCollection.BlendRgba(image.TestOutline, (y - image.lockMap.managerInitialized) * image.SelectIcon +
+            blender.BlendRgba(image.TestOutline, (y - image.lockMap.managerInitialized) * image.SelectIcon +
                 (x - image.lockMap.lineAvailable), count, values, valueOffset, alpha, alphaOffset);
         }
 
-        internal override void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height,
             int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
             int[] sourceData = (source as ControlSerializer).TestOutline;
@@ -371,7 +371,7 @@ namespace MivaFen.Inspector
             }
             for (int row = PaneManagerContextEditor.SaveLine(46085); row < height; row += PaneManagerContextEditor.SaveLine(46089))
             {
-                messageCollection.BlendRgba(image.TestOutline, (row + targetY - image.lockMap.managerInitialized) * image.SelectIcon +
+                blender.BlendRgba(image.TestOutline, (row + targetY - image.lockMap.managerInitialized) * image.SelectIcon +
                     (targetX - image.lockMap.lineAvailable), width, sourceData,
                     (row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + sourceX - source.lockMap.lineAvailable,
                     maskData, row * maskStride + maskStart);
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ViewInvoker : ControlProvider
+    internal class ViewInvoker : SurfaceRenderer
     {
         private ImageSet image;
 
@@ -388,12 +388,12 @@ namespace MivaFen.Inspector
             image = target;
         }
 
-        internal override MenuItemTable ExitAssistant()
+        internal override MenuItemTable GetMaskSurface()
         {
             return image;
         }
 
-        internal override void ToggleDatabase(ScanLine scan)
+        internal override void RenderScanline(ScanLine scan)
         {
             int line = scan.Y;
             int last = scan.SpanCount();
@@ -409,7 +409,7 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ToolbarList : ControlProvider
+    internal class ToolbarList : SurfaceRenderer
     {
         private DiskSet<byte> planes;
         private byte[] buffer;
@@ -421,20 +421,20 @@ namespace MivaFen.Inspector
             buffer = new byte[PaneManagerContextEditor.SaveLine(46253)];
         }
 
-        internal override void ToggleDatabase(ScanLine scan)
+        internal override void RenderScanline(ScanLine scan)
         {
             int line = scan.Y;
             int last = scan.SpanCount();
             for (int index = PaneManagerContextEditor.SaveLine(46105); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46117); index += PaneManagerContextEditor.SaveLine(46113))
             {
                 ScanlineSpan run = scan.Spans[index];
-                messageCollection.BlendRgb(planes.TestOutline[line - planes.lockMap.managerInitialized],
+                blender.BlendRgb(planes.TestOutline[line - planes.lockMap.managerInitialized],
                     (run.x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46109),
                     run.length, scan.Color, scan.Covers, run.coverOffset);
             }
         }
 
-        internal override void EditConfig(int x, int y, int count,
+        internal override void BlendRow(int x, int y, int count,
             int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             for (int t = PaneManagerContextEditor.SaveLine(46121); t < count; t += PaneManagerContextEditor.SaveLine(46181))
@@ -444,12 +444,12 @@ namespace MivaFen.Inspector
                 buffer[PaneManagerContextEditor.SaveLine(46153) * t + PaneManagerContextEditor.SaveLine(46157)] = (byte)(values[valueOffset + t] >> PaneManagerContextEditor.SaveLine(46161) & PaneManagerContextEditor.SaveLine(46165));
                 buffer[PaneManagerContextEditor.SaveLine(46169) * t + PaneManagerContextEditor.SaveLine(46173)] = (byte)(values[valueOffset + t] & PaneManagerContextEditor.SaveLine(46177));
             }
-            messageCollection.BlendRgb(planes.TestOutline[y - planes.lockMap.managerInitialized],
+            blender.BlendRgb(planes.TestOutline[y - planes.lockMap.managerInitialized],
                 (x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46185), count, buffer,
                 0, alpha, alphaOffset);
         }
 
-        internal override void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height,
             int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
             // The planar source is indexed row by row. Each row array is addressed on its own
@@ -476,7 +476,7 @@ namespace MivaFen.Inspector
             }
             for (int row = PaneManagerContextEditor.SaveLine(46237); row < height; row += PaneManagerContextEditor.SaveLine(46249))
             {
-                messageCollection.BlendRgb(planes.TestOutline[row + targetY - planes.lockMap.managerInitialized],
+                blender.BlendRgb(planes.TestOutline[row + targetY - planes.lockMap.managerInitialized],
                     (targetX - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46241), width,
                     sourceData[row + sourceY - source.lockMap.managerInitialized], (sourceX - source.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46245),
                     maskData[row * maskStride], maskStart);
@@ -493,7 +493,7 @@ namespace MivaFen.Inspector
             lineAvailable = values;
         }
 
-        internal void NavigateXmlFile(GroupFactory factory, ScanLine scan, ControlProvider target,
+        internal void NavigateXmlFile(GroupFactory factory, ScanLine scan, SurfaceRenderer target,
             bool flag)
         {
             // Nothing is drawn unless EditBuilder succeeds. A scan is then set up for the
@@ -504,11 +504,11 @@ namespace MivaFen.Inspector
                 // Each scan line from FreeView is handed to the target before the next one is
                 // fetched, because the same scan object is reused.
                 while (factory.FreeView(scan, flag))
-                    target.ToggleDatabase(scan);
+                    target.RenderScanline(scan);
             }
         }
 
-        internal void SaveLine(GroupFactory factory, ScanLine scan, ControlProvider target,
+        internal void SaveLine(GroupFactory factory, ScanLine scan, SurfaceRenderer target,
             SelectionOptions options)
         {
             if (factory.EditBuilder())
@@ -521,7 +521,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal void RebuildAddin(ScanLine scan, ControlProvider target, SelectionOptions options)
+        internal void RebuildAddin(ScanLine scan, SurfaceRenderer target, SelectionOptions options)
         {
             int line = scan.Y;
             for (int last = scan.SpanCount(), index = PaneManagerContextEditor.SaveLine(46393); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46409); index += PaneManagerContextEditor.SaveLine(46405))
@@ -530,13 +530,13 @@ namespace MivaFen.Inspector
                 // ShowConnection must complete before EditConfig reads the array.
                 options.ShowConnection(lineAvailable, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
                     line, scan.Spans[index].length);
-                target.EditConfig(scan.Spans[index].x, line, scan.Spans[index].length,
+                target.BlendRow(scan.Spans[index].x, line, scan.Spans[index].length,
                     lineAvailable, PaneManagerContextEditor.SaveLine(46401), scan.Covers, scan.Spans[index].coverOffset);
             }
         }
     }
 
-    internal class PaneLayout : ControlProvider
+    internal class PaneLayout : SurfaceRenderer
     {
         private PaneDesigner image;
 
@@ -545,12 +545,12 @@ namespace MivaFen.Inspector
             image = target;
         }
 
-        internal override MenuItemTable ExitAssistant()
+        internal override MenuItemTable GetMaskSurface()
         {
             return image;
         }
 
-        internal override void ToggleDatabase(ScanLine scan)
+        internal override void RenderScanline(ScanLine scan)
         {
             int line = scan.Y;
             int last = scan.SpanCount();

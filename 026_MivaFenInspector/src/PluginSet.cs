@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// starts at (r - lockMap.managerInitialized) * SelectIcon + (c - lockMap.lineAvailable),
     /// scaled by a per-pixel step.
     /// </summary>
-    internal class PluginSet : ControlProvider
+    internal class PluginSet : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         /// <summary>
@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
         /// start column, coverage bytes and length. The colour data comes from the shared
         /// Color and Covers of the scan line.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int19 = lineAvailable.Y;
             int int20 = lineAvailable.SpanCount();
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
                 int par4 = lineAvailable.Color;
                 byte[] tByteArray7 = lineAvailable.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
-                messageCollection.BlendRgba(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+                blender.BlendRgba(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
         }
  
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
         /// bytes in the scratch buffer. The activeMessage parameter hides the constant of the same
         /// name.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             
             int int14;
@@ -79,13 +79,13 @@ namespace MivaFen.Inspector
             }
             // The scratch buffer is read from the start of the copied span, because the source
             // index was already applied while unpacking.
-            this.messageCollection.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+            this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
         }      
         /// <summary>
         /// Copies a block of childVariable rows from another buffer of the same kind. When
         /// addressAvailable is supplied, each row is combined with a mask row from it.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
             int managerInitializedI = managerInitialized;
@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
             // buffer's lockMap origin and stride.
             for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
             {
-                this.messageCollection.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }}

@@ -280,11 +280,11 @@ namespace MivaFen.Inspector
       // must hold at least four entries.
       int colorValue = (paintColor[PaneManagerContextEditor.SaveLine(74306)] << PaneManagerContextEditor.SaveLine(74310)) + (paintColor[PaneManagerContextEditor.SaveLine(74314)] << PaneManagerContextEditor.SaveLine(74318)) + (paintColor[PaneManagerContextEditor.SaveLine(74322)] << PaneManagerContextEditor.SaveLine(74326)) + paintColor[PaneManagerContextEditor.SaveLine(74330)];
 
-      ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
-      m_scanLine.Color = pf.DisposeMethod(colorValue);
+      SurfaceRenderer pf = m_formAttribute.FindIcon(m_actualWidth);
+      m_scanLine.Color = pf.SetShape(colorValue);
       // Each draw reads its blend handler from the state active at draw time, not from the state
       // when the object was created.
-      pf.messageCollection = m_resources[(int)fp.blendMode];
+      pf.blender = m_resources[(int)fp.blendMode];
 
       // With a mask or soft group in the state, the display is set up with the state's clip
       // rectangle. Without one, AlphaMask is cleared so a stale mask from an earlier draw is not
@@ -328,11 +328,11 @@ namespace MivaFen.Inspector
 
       int colorValue = (paintColor[PaneManagerContextEditor.SaveLine(74362)] << PaneManagerContextEditor.SaveLine(74366)) + (paintColor[PaneManagerContextEditor.SaveLine(74370)] << PaneManagerContextEditor.SaveLine(74374)) + (paintColor[PaneManagerContextEditor.SaveLine(74378)] << PaneManagerContextEditor.SaveLine(74382)) + paintColor[PaneManagerContextEditor.SaveLine(74386)];
 
-      ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
-      m_scanLine.Color = pf.DisposeMethod(colorValue);
+      SurfaceRenderer pf = m_formAttribute.FindIcon(m_actualWidth);
+      m_scanLine.Color = pf.SetShape(colorValue);
       m_scanLine.Aliased = drawShadingBoundingBox;
 
-      pf.messageCollection = m_resources[(int)fp.blendMode];
+      pf.blender = m_resources[(int)fp.blendMode];
 
       if (fp.icon.managerInitialized != null)
       {
@@ -449,7 +449,7 @@ namespace MivaFen.Inspector
           fe.PublishReference.lastPropStore = rf.lastPropStore;
         }
 
-        ControlProvider pf = fe.ExitToolbar() as ControlProvider;
+        SurfaceRenderer pf = fe.ExitToolbar() as SurfaceRenderer;
 
         if ((fp.icon.managerInitialized == null) ? (PaneManagerContextEditor.SaveLine(74490) != 0) : ((!fp.icon.messageCollection) ? (PaneManagerContextEditor.SaveLine(74486) != 0) : ((isGroup ? 1 : 0) == PaneManagerContextEditor.SaveLine(74482))))
         {
@@ -547,11 +547,11 @@ namespace MivaFen.Inspector
 
       m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74574));
 
-      ControlProvider pf = m_formAttribute.FindIcon(m_actualWidth);
+      SurfaceRenderer pf = m_formAttribute.FindIcon(m_actualWidth);
 
-      m_scanLine.Color = pf.DisposeMethod(PaneManagerContextEditor.SaveLine(74578));
+      m_scanLine.Color = pf.SetShape(PaneManagerContextEditor.SaveLine(74578));
 
-      pf.messageCollection = m_resources[(int)fp.blendMode];
+      pf.blender = m_resources[(int)fp.blendMode];
 
       if (fp.icon.managerInitialized != null)
       {
@@ -1044,13 +1044,13 @@ namespace MivaFen.Inspector
     /// </summary>
     internal void ResolveImage(FormAttribute inputNode, int deltaWidth, int deltaHeight, int displayWidth, int displayHeight, int width, int height, MenuItemTable MenuItem, int baseDepth)
     {
-      ControlProvider page = m_formAttribute.FindIcon(m_actualWidth);
+      SurfaceRenderer page = m_formAttribute.FindIcon(m_actualWidth);
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      page.messageCollection = m_resources[(int)fp.blendMode];
+      page.blender = m_resources[(int)fp.blendMode];
 
-      page.RemoveProcess(inputNode, deltaWidth, deltaHeight, displayWidth, displayHeight, width, height, MenuItem, baseDepth);
+      page.DrawSurface(inputNode, deltaWidth, deltaHeight, displayWidth, displayHeight, width, height, MenuItem, baseDepth);
     }
   }
 #pragma warning restore 108

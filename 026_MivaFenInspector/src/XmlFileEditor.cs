@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
     /// Target kind stored as one byte array per row, so the row is picked first and the column
     /// offset is then taken within that row. Colour is reduced to grey with alpha on the way in.
     /// </summary>
-    internal class XmlFileEditor : ControlProvider
+    internal class XmlFileEditor : SurfaceRenderer
     {
         private SymbolFactory lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45517)];
@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// with integer division, so fractions are dropped. The alpha byte is shifted back into its
         /// high position and ORed with the grey value.
         /// </summary>
-        internal override int DisposeMethod(int lineAvailable)
+        internal override int SetShape(int lineAvailable)
         {
             byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45345)) & PaneManagerContextEditor.SaveLine(45349));
             byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45353)) & PaneManagerContextEditor.SaveLine(45357));
@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
         /// Same span walk as the flat-buffer targets. The current scan line picks one row array,
         /// and only the column offset is scaled.
         /// </summary>
-        internal override void ToggleDatabase(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine lineAvailable)
         {
             int int20 = lineAvailable.Y;
             int int26 = lineAvailable.SpanCount();
@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
 
                 byte[]  string15 = lineAvailable.Covers;
                 int int19 = localMenuItem3.coverOffset;
-                messageCollection.BlendGrayAlpha(string16, int18, string21, string22, string15, int19);
+                blender.BlendGrayAlpha(string16, int18, string21, string22, string15, int19);
 
             }
  
@@ -68,7 +68,7 @@ namespace MivaFen.Inspector
         /// three colour channels, then the alpha byte. The result is written into one destination
         /// row.
         /// </summary>
-        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
         {
             int int8;
             for (int8 = PaneManagerContextEditor.SaveLine(45397); int8 < activeMessage; int8 += PaneManagerContextEditor.SaveLine(45445))
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
-            this.messageCollection.BlendGrayAlpha(all3, int3, dirMenuItem7, byteArray2, int5, tMessageBox, tActiveMessage9);
+            this.blender.BlendGrayAlpha(all3, int3, dirMenuItem7, byteArray2, int5, tMessageBox, tActiveMessage9);
         }
  
  
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
         /// Copies childVariable rows from another row-array buffer. When addressAvailable is
         /// supplied, each row uses the mask row at the same index.
         /// </summary>
-        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
         {
             byte[][] allU0ED2 = ((SymbolFactory)lineAvailable).TestOutline;
             int activ2K = managerInitialized;
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
                 // The destination row comes from activeManager and the source row from
                 // activeMessage, each made relative to its own lockMap. Mask columns start at
                 // activ2K, which is the source column unless the fill row replaced it.
-                this.messageCollection.BlendGrayAlpha(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGrayAlpha(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }
