@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// A path made by running a generator over a source path (GroupFactory's stroke path: the dasher
+	/// A path made by running a generator over a source path (PdfRasterizer's stroke path: the dasher
 	/// ResourceOptions splits the path into dashes, the stroker ToolboxFactory turns a path into its
 	/// outline), read back like any path through EditSymbol (rewind) and AttachNetwork (next point and
 	/// its command). Feeding the source's commands into the generator and putting out the generated

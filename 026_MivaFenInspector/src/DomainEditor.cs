@@ -3,7 +3,7 @@ using System;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The cell store of the scanline rasterizer (GroupFactory): collects coverage cells for a path
+	/// The cell store of the scanline rasterizer (PdfRasterizer): collects coverage cells for a path
 	/// whose coordinates are fixed point with 8 fractional bits, 256 units per pixel, then buckets
 	/// them by row. The renderer's cell store as part 016 holds it (RegistryService), with this
 	/// part's cells (Cell: x, y, cover, area; row link left, list link right)

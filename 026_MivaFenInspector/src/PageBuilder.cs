@@ -493,30 +493,30 @@ namespace MivaFen.Inspector
             lineAvailable = values;
         }
 
-        internal void NavigateXmlFile(GroupFactory factory, ScanLine scan, SurfaceRenderer target,
+        internal void NavigateXmlFile(PdfRasterizer factory, ScanLine scan, SurfaceRenderer target,
             bool flag)
         {
-            // Nothing is drawn unless EditBuilder succeeds. A scan is then set up for the
+            // Nothing is drawn unless RewindScanLines succeeds. A scan is then set up for the
             // factory's bounds before rows are pulled.
-            if (factory.EditBuilder())
+            if (factory.RewindScanLines())
             {
-                scan.Reset(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
-                // Each scan line from FreeView is handed to the target before the next one is
+                scan.Reset(factory.outline.childVariable, factory.outline.activeManager, null);
+                // Each scan line from SweepScanLine is handed to the target before the next one is
                 // fetched, because the same scan object is reused.
-                while (factory.FreeView(scan, flag))
+                while (factory.SweepScanLine(scan, flag))
                     target.RenderScanline(scan);
             }
         }
 
-        internal void SaveLine(GroupFactory factory, ScanLine scan, SurfaceRenderer target,
+        internal void SaveLine(PdfRasterizer factory, ScanLine scan, SurfaceRenderer target,
             SelectionOptions options)
         {
-            if (factory.EditBuilder())
+            if (factory.RewindScanLines())
             {
-                scan.Reset(factory.idAvailable.childVariable, factory.idAvailable.activeManager, null);
+                scan.Reset(factory.outline.childVariable, factory.outline.activeManager, null);
                 // RemoveGroup runs once per fill, before the first line is produced.
                 options.RemoveGroup();
-                while (factory.FreeView(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
+                while (factory.SweepScanLine(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
                     RebuildAddin(scan, target, options);
             }
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The output points of the stroker ToolboxFactory (GroupFactory's stroke path): the outline it
+	/// The output points of the stroker ToolboxFactory (PdfRasterizer's stroke path): the outline it
 	/// builds around the path, emptied when the rasterizer is reset.
 	/// </summary>
 	internal class QueueTable

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The dasher of GroupFactory's stroke path: the pen's dash pattern as (dash, gap) pairs and the
+	/// The dasher of PdfRasterizer's stroke path: the pen's dash pattern as (dash, gap) pairs and the
 	/// distance into the pattern where the path starts. DirectoryAttribute runs it over a path.
 	/// </summary>
 	internal class ResourceOptions

@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The stroker of GroupFactory's stroke path: the pen's line join, line cap, miter limit and
+	/// The stroker of PdfRasterizer's stroke path: the pen's line join, line cap, miter limit and
 	/// width, over the source points (PointNodePool) and the outline points it builds (QueueTable).
 	/// DirectoryAttribute runs it over a path.
 	/// </summary>

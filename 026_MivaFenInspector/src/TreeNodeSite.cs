@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
     private ActionStream m_pdfContent;
     private PointNodePool m_pdfPen;
     private AssistantInvoker m_canvas;
-    private GroupFactory m_canvasResources;
+    private PdfRasterizer m_rasterizer;
     private NetworkTable m_canvasProvider;
     private LineOptions m_resolutionOptions;
     private FormAttribute m_formAttribute;
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
       m_pdfContent = new ActionStream();
       m_pdfPen = new PointNodePool();
       m_canvas = new AssistantInvoker(PaneManagerContextEditor.AttachDrive(76043), m_pdfContent);
-      m_canvasResources = new GroupFactory(m_graphicsState);
+      m_rasterizer = new PdfRasterizer(m_graphicsState);
       m_canvasProvider = new NetworkTable(pageSize);
       m_alphaMask = new AlphaMask();
       m_resolutionOptions = new LineOptions();
@@ -255,7 +255,7 @@ namespace MivaFen.Inspector
       m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
-      m_canvasResources.DisableAssistant();
+      m_rasterizer.Reset();
 
       // The transform's scale factor is clamped from below, so a degenerate or tiny scale does not
       // produce a zero or negative line width.
@@ -272,9 +272,9 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
+      m_rasterizer.SetClipBox(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
-      m_canvasResources.ViewVector(m_canvas, shading, m_origin, PaneManagerContextEditor.AttachDrive(74294), PaneManagerContextEditor.SaveLine(74302) != 0, drawShadingBoundingBox);
+      m_rasterizer.AddStrokedPath(m_canvas, shading, m_origin, PaneManagerContextEditor.AttachDrive(74294), PaneManagerContextEditor.SaveLine(74302) != 0, drawShadingBoundingBox);
 
       // Packs four colour bytes into one int by shifting each into its own byte lane. paintColor
       // must hold at least four entries.
@@ -300,7 +300,7 @@ namespace MivaFen.Inspector
         m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
+      m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
     }
 
     /// <summary>
@@ -312,7 +312,7 @@ namespace MivaFen.Inspector
       m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
-      m_canvasResources.DisableAssistant();
+      m_rasterizer.Reset();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74342));
 
@@ -320,11 +320,11 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
+      m_rasterizer.SetClipBox(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
-      m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74354));
+      m_rasterizer.AddPath(m_canvas, PaneManagerContextEditor.SaveLine(74354));
 
-      m_canvasResources.SelectMenuItem(shading);
+      m_rasterizer.SetFillMode(shading);
 
       int colorValue = (paintColor[PaneManagerContextEditor.SaveLine(74362)] << PaneManagerContextEditor.SaveLine(74366)) + (paintColor[PaneManagerContextEditor.SaveLine(74370)] << PaneManagerContextEditor.SaveLine(74374)) + (paintColor[PaneManagerContextEditor.SaveLine(74378)] << PaneManagerContextEditor.SaveLine(74382)) + paintColor[PaneManagerContextEditor.SaveLine(74386)];
 
@@ -345,7 +345,7 @@ namespace MivaFen.Inspector
         m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
+      m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
 
       m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74394) != 0;
     }
@@ -359,7 +359,7 @@ namespace MivaFen.Inspector
       m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
-      m_canvasResources.DisableAssistant();
+      m_rasterizer.Reset();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74398));
 
@@ -378,11 +378,11 @@ namespace MivaFen.Inspector
 
       if ((fp.icon.messageCollection && isGroup))
       {
-        m_canvasResources.AddAssembly(PaneManagerContextEditor.AttachDrive(74414), PaneManagerContextEditor.AttachDrive(74422), PaneManagerContextEditor.AttachDrive(74430), PaneManagerContextEditor.AttachDrive(74438));
+        m_rasterizer.SetClipBox(PaneManagerContextEditor.AttachDrive(74414), PaneManagerContextEditor.AttachDrive(74422), PaneManagerContextEditor.AttachDrive(74430), PaneManagerContextEditor.AttachDrive(74438));
       }
       else
       {
-        m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
+        m_rasterizer.SetClipBox(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
       }
 
       if (shading != null)
@@ -396,13 +396,13 @@ namespace MivaFen.Inspector
           s = Math.Abs(m_origin.EditConfig);
         }
 
-        m_canvasResources.ViewVector(m_canvas, shading, m_origin, s, PaneManagerContextEditor.SaveLine(74454) != 0, PaneManagerContextEditor.SaveLine(74458) != 0);
+        m_rasterizer.AddStrokedPath(m_canvas, shading, m_origin, s, PaneManagerContextEditor.SaveLine(74454) != 0, PaneManagerContextEditor.SaveLine(74458) != 0);
       }
       else
       {
-        m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74462));
+        m_rasterizer.AddPath(m_canvas, PaneManagerContextEditor.SaveLine(74462));
 
-        m_canvasResources.SelectMenuItem(origin);
+        m_rasterizer.SetFillMode(origin);
       }
 
       MenuItemTable fe = null;
@@ -410,7 +410,7 @@ namespace MivaFen.Inspector
       // The bounds are widened by one unit on the far edges, so a group whose extent ends
       // mid-pixel still covers its last pixel row and column. An empty path yields an empty
       // rectangle.
-      PartitionAttribute rf = (m_canvasResources.idAvailable.ReduceDialog) ? (new PartitionAttribute(m_canvasResources.idAvailable.childVariable, m_canvasResources.idAvailable.messageCollection, m_canvasResources.idAvailable.activeManager + PaneManagerContextEditor.SaveLine(74466), m_canvasResources.idAvailable.addressAvailable + PaneManagerContextEditor.SaveLine(74470))) : (new PartitionAttribute());
+      PartitionAttribute rf = (m_rasterizer.outline.ReduceDialog) ? (new PartitionAttribute(m_rasterizer.outline.childVariable, m_rasterizer.outline.messageCollection, m_rasterizer.outline.activeManager + PaneManagerContextEditor.SaveLine(74466), m_rasterizer.outline.addressAvailable + PaneManagerContextEditor.SaveLine(74470))) : (new PartitionAttribute());
 
       if (((fp.icon.messageCollection && isGroup) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74474))
       {
@@ -462,7 +462,7 @@ namespace MivaFen.Inspector
           m_scanLine.AlphaMask = null;
         }
 
-        m_canvasProvider.NavigateXmlFile(m_canvasResources, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
+        m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
       }
 
       // Records the result in the current state even when nothing was drawn, so a later pop
@@ -530,7 +530,7 @@ namespace MivaFen.Inspector
       m_viewport.Rewind();
       m_pdfContent.RebuildAddin();
       m_pdfPen.Reset();
-      m_canvasResources.DisableAssistant();
+      m_rasterizer.Reset();
 
       m_canvas.ReplaceTextFile(PaneManagerContextEditor.AttachDrive(74534));
 
@@ -543,9 +543,9 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
+      m_rasterizer.SetClipBox(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
-      m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74574));
+      m_rasterizer.AddPath(m_canvas, PaneManagerContextEditor.SaveLine(74574));
 
       SurfaceRenderer pf = m_formAttribute.FindIcon(m_actualWidth);
 
@@ -613,7 +613,7 @@ namespace MivaFen.Inspector
       // their rectangle.
       m_scanLine.Aliased = clearRect;
 
-      m_canvasProvider.SaveLine(m_canvasResources, m_scanLine, pf, showTool);
+      m_canvasProvider.SaveLine(m_rasterizer, m_scanLine, pf, showTool);
 
       m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74654) != 0;
     }

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
 	/// Drives a scanline rasterizer: turns path commands into cell edges on the outline, optionally
 	/// clipping each segment against a box first, then sweeps scanlines to emit coverage spans.
 	/// </summary>
-	internal class GroupFactory
+	internal class PdfRasterizer
 	{
 		private PointNodePool pointPool;
 
@@ -42,11 +42,11 @@ namespace MivaFen.Inspector
 
 		private int previousFlags;
 
-		private GroupFactory.ConditionCollection status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(51509);
+		private PdfRasterizer.ConditionCollection status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51509);
 
 		/// <summary>
-		/// Clip box in the same fixed-point units as the coordinates passed to DisposeGroup and
-		/// SaveAspect.
+		/// Clip box in the same fixed-point units as the coordinates passed to MoveTo and
+		/// LineTo.
 		/// </summary>
 		private PartitionAttribute clipBox = new PartitionAttribute();
 
@@ -54,22 +54,22 @@ namespace MivaFen.Inspector
 
 		private int scanY;
 
-		internal DomainEditor idAvailable;
+		internal DomainEditor outline;
 
 		/// <summary>
-		/// The outline is shared with the caller, and DisableAssistant resets it through
+		/// The outline is shared with the caller, and Reset resets it through
 		/// PublishReference.
 		/// </summary>
-		internal GroupFactory(DomainEditor outline)
+		internal PdfRasterizer(DomainEditor outline)
 		{
-			idAvailable = outline;
+			this.outline = outline;
 			pointPool = new PointNodePool();
 			queueTable = new QueueTable();
 			toolboxFactory = new ToolboxFactory(pointPool, queueTable);
 			strokedPath = new DirectoryAttribute();
 		}
 
-		internal void SelectMenuItem(MenuLoader fillMode)
+		internal void SetFillMode(MenuLoader fillMode)
 		{
 			this.fillMode = fillMode;
 		}
@@ -78,24 +78,24 @@ namespace MivaFen.Inspector
 		/// Resets the outline, fill mode, start point, path state and clipping, then rebuilds both
 		/// helper objects, so one instance can rasterize several paths in turn.
 		/// </summary>
-		internal void DisableAssistant()
+		internal void Reset()
 		{
-			idAvailable.PublishReference();
+			outline.PublishReference();
 			fillMode = (MenuLoader)PaneManagerContextEditor.SaveLine(50725);
 			startX = PaneManagerContextEditor.SaveLine(50729);
 			startY = PaneManagerContextEditor.SaveLine(50733);
-			status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(50737);
+			status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(50737);
 			clipping = PaneManagerContextEditor.SaveLine(50741) != 0;
-			status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(50745);
+			status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(50745);
 			pointPool.Reset();
 			queueTable.RebuildAddin();
 		}
 
 		/// <summary>
-		/// Converts the clip rectangle with the same multiplier lookups that CopyMethod uses for
+		/// Converts the clip rectangle with the same multiplier lookups that AddVertex uses for
 		/// points, so box and points are compared in one unit system.
 		/// </summary>
-		internal void AddAssembly(double left, double bottom, double right, double top)
+		internal void SetClipBox(double left, double bottom, double right, double top)
 		{
 			clipBox.lineAvailable = (int)(left * PaneManagerContextEditor.AttachDrive(50749));
 			clipBox.managerInitialized = (int)(bottom * PaneManagerContextEditor.AttachDrive(50757));
@@ -108,19 +108,19 @@ namespace MivaFen.Inspector
 		/// Dispatches one path command: close, move, or line; any other command is ignored.
 		/// Coordinates are converted from double to int by truncation.
 		/// </summary>
-		internal void CopyMethod(double x, double y, int command)
+		internal void AddVertex(double x, double y, int command)
 		{
 			if (WindowHelper.DisableAssistant(command))
 			{
-				OrderComponent();
+				ClosePolygon();
 			}
 			else if (WindowHelper.ReplaceTextFile(command))
 			{
-				DisposeGroup((int)(x * PaneManagerContextEditor.AttachDrive(50785)), (int)(y * PaneManagerContextEditor.AttachDrive(50793)));
+				MoveTo((int)(x * PaneManagerContextEditor.AttachDrive(50785)), (int)(y * PaneManagerContextEditor.AttachDrive(50793)));
 			}
 			else if (WindowHelper.ReduceDialog(command))
 			{
-				SaveAspect((int)(x * PaneManagerContextEditor.AttachDrive(50801)), (int)(y * PaneManagerContextEditor.AttachDrive(50809)));
+				LineTo((int)(x * PaneManagerContextEditor.AttachDrive(50801)), (int)(y * PaneManagerContextEditor.AttachDrive(50809)));
 			}
 		}
 
@@ -128,47 +128,47 @@ namespace MivaFen.Inspector
 		/// Starts a new subpath. With clipping on, an outline marked by AttachNetwork is reset
 		/// first, keeping the fill mode and clipping, and an open subpath is closed before the move.
 		/// </summary>
-		internal void DisposeGroup(int x, int y)
+		internal void MoveTo(int x, int y)
 		{
 			if (clipping)
 			{
-				if (idAvailable.AttachNetwork)
+				if (outline.AttachNetwork)
 				{
 					MenuLoader mode = fillMode;
-					DisableAssistant();
+					Reset();
 					fillMode = mode;
 					clipping = true;
 				}
 				if ((int)status == PaneManagerContextEditor.SaveLine(50817))
 				{
-					OrderComponent();
+					ClosePolygon();
 				}
 				moveX = previousX = x;
 				moveY = previousY = y;
-				status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(50821);
-				// Remembers the region code of the start point so CloneMenuItem can tell whether
+				status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(50821);
+				// Remembers the region code of the start point so ClipLineTo can tell whether
 				// the next segment crosses the box edge.
-				previousFlags = DetachRegistry(x, y, clipBox);
+				previousFlags = GetRegionCode(x, y, clipBox);
 				if (previousFlags == PaneManagerContextEditor.SaveLine(50825))
 				{
-					SelectProcess(x, y);
+					BeginSubpath(x, y);
 				}
 			}
 			else
 			{
-				SelectProcess(x, y);
+				BeginSubpath(x, y);
 			}
 		}
 
-		internal void SaveAspect(int x, int y)
+		internal void LineTo(int x, int y)
 		{
 			if (clipping)
 			{
-				CloneMenuItem(x, y);
+				ClipLineTo(x, y);
 			}
 			else
 			{
-				DetachVector(x, y);
+				AddLine(x, y);
 			}
 		}
 
@@ -176,15 +176,15 @@ namespace MivaFen.Inspector
 		/// Closing a subpath: with clipping on, the segment back to the move point is clipped as
 		/// well, then the outline is closed back to the start.
 		/// </summary>
-		internal void OrderComponent()
+		internal void ClosePolygon()
 		{
 			if (((int)status == PaneManagerContextEditor.SaveLine(50829) ? 1 : 0) != PaneManagerContextEditor.SaveLine(50833))
 			{
 				if (clipping)
 				{
-					CloneMenuItem(moveX, moveY);
+					ClipLineTo(moveX, moveY);
 				}
-				BuildBitmap();
+				LineToStart();
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace MivaFen.Inspector
 		/// folded, giving even-odd style coverage; without antialiasing it becomes all-or-nothing;
 		/// the result is capped at the maximum.
 		/// </summary>
-		internal int ExitToolbar(int area, bool noAntialias)
+		internal int CalculateAlpha(int area, bool noAntialias)
 		{
 			int cover = area >> PaneManagerContextEditor.SaveLine(50837);
 			if (cover < PaneManagerContextEditor.SaveLine(50841))
@@ -224,17 +224,17 @@ namespace MivaFen.Inspector
 		/// Closes any open subpath and prepares the outline; returns false when no cells were
 		/// produced, otherwise sets the first scanline to sweep.
 		/// </summary>
-		internal bool EditBuilder()
+		internal bool RewindScanLines()
 		{
-			OrderComponent();
-			idAvailable.DisableAssistant();
-			if (idAvailable.JoinEmulator == null)
+			ClosePolygon();
+			outline.DisableAssistant();
+			if (outline.JoinEmulator == null)
 			{
 				return PaneManagerContextEditor.SaveLine(50881) != 0;
 			}
 			else
 			{
-				scanY = idAvailable.messageCollection;
+				scanY = outline.messageCollection;
 				return PaneManagerContextEditor.SaveLine(50885) != 0;
 			}
 		}
@@ -244,19 +244,19 @@ namespace MivaFen.Inspector
 		/// has been written and the mask applied, and false once scanY passes the outline's last
 		/// row.
 		/// </summary>
-		internal bool FreeView(ScanLine scanline, bool noAntialias)
+		internal bool SweepScanLine(ScanLine scanline, bool noAntialias)
 		{
 			bool more = PaneManagerContextEditor.SaveLine(50889) != 0;
 			while (more)
 			{
-				if (scanY > idAvailable.addressAvailable)
+				if (scanY > outline.addressAvailable)
 				{
 					more = PaneManagerContextEditor.SaveLine(50893) != 0;
 				}
 				else
 				{
 					scanline.ResetSpans(scanY);
-					Cell cell = idAvailable.AddAssembly((uint)scanY);
+					Cell cell = outline.AddAssembly((uint)scanY);
 					int cover = PaneManagerContextEditor.SaveLine(50897);
 					// Cells on one row are sorted by x; cells that share an x are merged, adding
 					// up their area and cover deltas.
@@ -279,7 +279,7 @@ namespace MivaFen.Inspector
 						// alpha; the run that follows starts one pixel to its right.
 						if ((uint)area > (uint)PaneManagerContextEditor.SaveLine(50905))
 						{
-							alpha = ExitToolbar((cover << PaneManagerContextEditor.SaveLine(50909)) - area, noAntialias);
+							alpha = CalculateAlpha((cover << PaneManagerContextEditor.SaveLine(50909)) - area, noAntialias);
 							if ((uint)alpha > (uint)PaneManagerContextEditor.SaveLine(50913))
 							{
 								scanline.AddCell(x, alpha);
@@ -292,7 +292,7 @@ namespace MivaFen.Inspector
 						// be null there.
 						if (cell == null ? PaneManagerContextEditor.SaveLine(50921) != 0 : cell.x > x)
 						{
-							alpha = ExitToolbar(cover << PaneManagerContextEditor.SaveLine(50925), noAntialias);
+							alpha = CalculateAlpha(cover << PaneManagerContextEditor.SaveLine(50925), noAntialias);
 							if ((uint)alpha > (uint)PaneManagerContextEditor.SaveLine(50929))
 							{
 								scanline.AddSpan(x, cell.x - x, alpha);
@@ -318,7 +318,7 @@ namespace MivaFen.Inspector
 		/// Replays every command of a path until the terminating command, with no transform
 		/// applied.
 		/// </summary>
-		internal void RemoveGroup(DirectoryAttribute path, int pathId = 0)
+		internal void AddPath(DirectoryAttribute path, int pathId = 0)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(50945);
 			double y = PaneManagerContextEditor.AttachDrive(50953);
@@ -326,11 +326,11 @@ namespace MivaFen.Inspector
 			int command;
 			while ((WindowHelper.CopyLine(command = path.AttachNetwork(ref x, ref y)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(50961))
 			{
-				CopyMethod(x, y, command);
+				AddVertex(x, y, command);
 			}
 		}
 
-		internal void RemoveGroup(AssistantInvoker path, int pathId = 0)
+		internal void AddPath(AssistantInvoker path, int pathId = 0)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(50965);
 			double y = PaneManagerContextEditor.AttachDrive(50973);
@@ -338,14 +338,14 @@ namespace MivaFen.Inspector
 			int command;
 			while ((WindowHelper.CopyLine(command = path.AttachNetwork(ref x, ref y)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(50981))
 			{
-				CopyMethod(x, y, command);
+				AddVertex(x, y, command);
 			}
 		}
 
 		/// <summary>
-		/// Same as RemoveGroup, but each point is transformed before it is dispatched.
+		/// Same as AddPath, but each point is transformed before it is dispatched.
 		/// </summary>
-		internal void ShowConnection(DirectoryAttribute path, ActionEventArgs transform, int pathId = 0)
+		internal void AddTransformedPath(DirectoryAttribute path, ActionEventArgs transform, int pathId = 0)
 		{
 			double x = PaneManagerContextEditor.AttachDrive(50985);
 			double y = PaneManagerContextEditor.AttachDrive(50993);
@@ -354,43 +354,43 @@ namespace MivaFen.Inspector
 			while ((WindowHelper.CopyLine(command = path.AttachNetwork(ref x, ref y)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(51001))
 			{
 				transform.CopyMethod(ref x, ref y);
-				CopyMethod(x, y, command);
+				AddVertex(x, y, command);
 			}
 		}
 
 		/// <summary>
 		/// Begins a subpath at the point; an unfinished previous subpath is closed first.
 		/// </summary>
-		private void SelectProcess(int x, int y)
+		private void BeginSubpath(int x, int y)
 		{
 			if ((int)status == PaneManagerContextEditor.SaveLine(51005))
 			{
-				BuildBitmap();
+				LineToStart();
 			}
-			idAvailable.ProcessMenu(x, y);
+			outline.ProcessMenu(x, y);
 			startX = x;
 			startY = y;
-			status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(51009);
+			status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51009);
 		}
 
 		/// <summary>
 		/// Adds a line only after a subpath has been started; before that the point is dropped.
 		/// </summary>
-		private void DetachVector(int x, int y)
+		private void AddLine(int x, int y)
 		{
 			if ((uint)status > (uint)PaneManagerContextEditor.SaveLine(51013))
 			{
-				idAvailable.SelectMenuItem(x, y);
-				status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(51017);
+				outline.SelectMenuItem(x, y);
+				status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51017);
 			}
 		}
 
-		internal void BuildBitmap()
+		internal void LineToStart()
 		{
 			if ((int)status == PaneManagerContextEditor.SaveLine(51021))
 			{
-				idAvailable.SelectMenuItem(startX, startY);
-				status = (GroupFactory.ConditionCollection)PaneManagerContextEditor.SaveLine(51025);
+				outline.SelectMenuItem(startX, startY);
+				status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51025);
 			}
 		}
 
@@ -399,40 +399,40 @@ namespace MivaFen.Inspector
 		/// region code the segment is kept whole or dropped; otherwise the clipped points are fed
 		/// in order. The previous point is then always updated.
 		/// </summary>
-		internal void CloneMenuItem(int x, int y)
+		internal void ClipLineTo(int x, int y)
 		{
-			int flags = DetachRegistry(x, y, clipBox);
+			int flags = GetRegionCode(x, y, clipBox);
 			if (previousFlags == flags)
 			{
 				if (flags == PaneManagerContextEditor.SaveLine(51029))
 				{
 					if ((int)status == PaneManagerContextEditor.SaveLine(51033))
 					{
-						SelectProcess(x, y);
+						BeginSubpath(x, y);
 					}
 					else
 					{
-						DetachVector(x, y);
+						AddLine(x, y);
 					}
 				}
 			}
 			else
 			{
-				// Buffers sized by lookup; ResolveNetwork writes up to three points into them.
+				// Buffers sized by lookup; ClipSegment writes up to three points into them.
 				int[] clippedX = new int[PaneManagerContextEditor.SaveLine(51037)];
 				int[] clippedY = new int[PaneManagerContextEditor.SaveLine(51041)];
-				int count = ResolveNetwork(previousX, previousY, x, y, clipBox, clippedX, clippedY);
+				int count = ClipSegment(previousX, previousY, x, y, clipBox, clippedX, clippedY);
 				int index = PaneManagerContextEditor.SaveLine(51045);
 				while (count > PaneManagerContextEditor.SaveLine(51061))
 				{
 					count -= PaneManagerContextEditor.SaveLine(51057);
 					if ((int)status == PaneManagerContextEditor.SaveLine(51049))
 					{
-						SelectProcess(clippedX[index], clippedY[index]);
+						BeginSubpath(clippedX[index], clippedY[index]);
 					}
 					else
 					{
-						DetachVector(clippedX[index], clippedY[index]);
+						AddLine(clippedX[index], clippedY[index]);
 					}
 					index += PaneManagerContextEditor.SaveLine(51053);
 				}
@@ -446,7 +446,7 @@ namespace MivaFen.Inspector
 		/// Builds a region code with one bit per box side that the point lies beyond, in the style
 		/// of Cohen–Sutherland.
 		/// </summary>
-		internal int DetachRegistry(int x, int y, PartitionAttribute box)
+		internal int GetRegionCode(int x, int y, PartitionAttribute box)
 		{
 			int left = x < box.lineAvailable ? PaneManagerContextEditor.SaveLine(51069) : PaneManagerContextEditor.SaveLine(51065);
 			int bottom = y < box.managerInitialized ? PaneManagerContextEditor.SaveLine(51077) : PaneManagerContextEditor.SaveLine(51073);
@@ -461,7 +461,7 @@ namespace MivaFen.Inspector
 		/// returns keep the path inside the box, adding corner points when the segment passes
 		/// outside a corner.
 		/// </summary>
-		internal int ResolveNetwork(int x1, int y1, int x2, int y2, PartitionAttribute box, int[] resultX, int[] resultY)
+		internal int ClipSegment(int x1, int y1, int x2, int y2, PartitionAttribute box, int[] resultX, int[] resultY)
 		{
 			int index = PaneManagerContextEditor.SaveLine(51109);
 			double deltaX = x2 - x1;
@@ -590,7 +590,7 @@ namespace MivaFen.Inspector
 		/// scale and can be widened further; a solid pen is stroked directly, while a dashed pen is
 		/// first split by the dasher.
 		/// </summary>
-		internal void ViewVector(AssistantInvoker path, FunctionEditor pen, ActionEventArgs transform, double scale = 1d, bool extraOption = false, bool widenThinLines = false)
+		internal void AddStrokedPath(AssistantInvoker path, FunctionEditor pen, ActionEventArgs transform, double scale = 1d, bool extraOption = false, bool widenThinLines = false)
 		{
 			double transformScale = MethodTree.OrderPartition(transform);
 			double width = pen.lastPropStore;
@@ -610,7 +610,7 @@ namespace MivaFen.Inspector
 				toolboxFactory.ResolveNetwork = (float)pen.childVariable;
 				toolboxFactory.DetachRegistry = (float)width;
 				strokedPath.ReduceDialog(path, toolboxFactory);
-				ShowConnection(strokedPath, transform, PaneManagerContextEditor.SaveLine(51417));
+				AddTransformedPath(strokedPath, transform, PaneManagerContextEditor.SaveLine(51417));
 			}
 			else
 			{
@@ -650,7 +650,7 @@ namespace MivaFen.Inspector
 				DirectoryAttribute dashedPath = new DirectoryAttribute();
 				dashedPath.ReduceDialog(path, dasher);
 				strokedPath.ReduceDialog(dashedPath, toolboxFactory);
-				ShowConnection(strokedPath, transform, PaneManagerContextEditor.SaveLine(51493));
+				AddTransformedPath(strokedPath, transform, PaneManagerContextEditor.SaveLine(51493));
 			}
 		}
 
