@@ -500,7 +500,7 @@ namespace MivaFen.Inspector
             // factory's bounds before rows are pulled.
             if (factory.RewindScanLines())
             {
-                scan.Reset(factory.outline.childVariable, factory.outline.activeManager, null);
+                scan.Reset(factory.outline.minX, factory.outline.maxX, null);
                 // Each scan line from SweepScanLine is handed to the target before the next one is
                 // fetched, because the same scan object is reused.
                 while (factory.SweepScanLine(scan, flag))
@@ -513,7 +513,7 @@ namespace MivaFen.Inspector
         {
             if (factory.RewindScanLines())
             {
-                scan.Reset(factory.outline.childVariable, factory.outline.activeManager, null);
+                scan.Reset(factory.outline.minX, factory.outline.maxX, null);
                 // RemoveGroup runs once per fill, before the first line is produced.
                 options.RemoveGroup();
                 while (factory.SweepScanLine(scan, PaneManagerContextEditor.SaveLine(46389) != 0))

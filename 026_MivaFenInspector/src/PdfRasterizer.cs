@@ -54,13 +54,13 @@ namespace MivaFen.Inspector
 
 		private int scanY;
 
-		internal DomainEditor outline;
+		internal CellStore outline;
 
 		/// <summary>
 		/// The outline is shared with the caller, and Reset resets it through
-		/// PublishReference.
+		/// Reset.
 		/// </summary>
-		internal PdfRasterizer(DomainEditor outline)
+		internal PdfRasterizer(CellStore outline)
 		{
 			this.outline = outline;
 			pointPool = new PointNodePool();
@@ -80,7 +80,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		internal void Reset()
 		{
-			outline.PublishReference();
+			outline.Reset();
 			fillMode = (MenuLoader)PaneManagerContextEditor.SaveLine(50725);
 			startX = PaneManagerContextEditor.SaveLine(50729);
 			startY = PaneManagerContextEditor.SaveLine(50733);
@@ -125,14 +125,14 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// Starts a new subpath. With clipping on, an outline marked by AttachNetwork is reset
+		/// Starts a new subpath. With clipping on, an outline marked by Sorted is reset
 		/// first, keeping the fill mode and clipping, and an open subpath is closed before the move.
 		/// </summary>
 		internal void MoveTo(int x, int y)
 		{
 			if (clipping)
 			{
-				if (outline.AttachNetwork)
+				if (outline.Sorted)
 				{
 					MenuLoader mode = fillMode;
 					Reset();
@@ -227,14 +227,14 @@ namespace MivaFen.Inspector
 		internal bool RewindScanLines()
 		{
 			ClosePolygon();
-			outline.DisableAssistant();
-			if (outline.JoinEmulator == null)
+			outline.SortCells();
+			if (outline.FirstCell == null)
 			{
 				return PaneManagerContextEditor.SaveLine(50881) != 0;
 			}
 			else
 			{
-				scanY = outline.messageCollection;
+				scanY = outline.minY;
 				return PaneManagerContextEditor.SaveLine(50885) != 0;
 			}
 		}
@@ -249,14 +249,14 @@ namespace MivaFen.Inspector
 			bool more = PaneManagerContextEditor.SaveLine(50889) != 0;
 			while (more)
 			{
-				if (scanY > outline.addressAvailable)
+				if (scanY > outline.maxY)
 				{
 					more = PaneManagerContextEditor.SaveLine(50893) != 0;
 				}
 				else
 				{
 					scanline.ResetSpans(scanY);
-					Cell cell = outline.AddAssembly((uint)scanY);
+					Cell cell = outline.GetRow((uint)scanY);
 					int cover = PaneManagerContextEditor.SaveLine(50897);
 					// Cells on one row are sorted by x; cells that share an x are merged, adding
 					// up their area and cover deltas.
@@ -288,7 +288,7 @@ namespace MivaFen.Inspector
 						}
 						// The gap up to the next cell's x is filled with a solid run using only
 						// the running cover. After the last cell the condition's value comes from
-						// a lookup, and the run length reads cell.lineAvailable, so cell must not
+						// a lookup, and the run length reads cell.x, so cell must not
 						// be null there.
 						if (cell == null ? PaneManagerContextEditor.SaveLine(50921) != 0 : cell.x > x)
 						{
@@ -367,7 +367,7 @@ namespace MivaFen.Inspector
 			{
 				LineToStart();
 			}
-			outline.ProcessMenu(x, y);
+			outline.MoveTo(x, y);
 			startX = x;
 			startY = y;
 			status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51009);
@@ -380,7 +380,7 @@ namespace MivaFen.Inspector
 		{
 			if ((uint)status > (uint)PaneManagerContextEditor.SaveLine(51013))
 			{
-				outline.SelectMenuItem(x, y);
+				outline.LineTo(x, y);
 				status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51017);
 			}
 		}
@@ -389,7 +389,7 @@ namespace MivaFen.Inspector
 		{
 			if ((int)status == PaneManagerContextEditor.SaveLine(51021))
 			{
-				outline.SelectMenuItem(startX, startY);
+				outline.LineTo(startX, startY);
 				status = (PdfRasterizer.ConditionCollection)PaneManagerContextEditor.SaveLine(51025);
 			}
 		}

@@ -23,7 +23,7 @@ namespace MivaFen.Inspector
     private ScanLine m_scanLine;
     private AlphaMask m_alphaMask;
     private CellPool m_viewport;
-    private DomainEditor m_graphicsState;
+    private CellStore m_graphicsState;
     private ActionStream m_pdfContent;
     private PointNodePool m_pdfPen;
     private AssistantInvoker m_canvas;
@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
 
       m_scanLine = new ScanLine();
       m_viewport = new CellPool();
-      m_graphicsState = new DomainEditor(m_viewport);
+      m_graphicsState = new CellStore(m_viewport);
       m_pdfContent = new ActionStream();
       m_pdfPen = new PointNodePool();
       m_canvas = new AssistantInvoker(PaneManagerContextEditor.AttachDrive(76043), m_pdfContent);
@@ -410,7 +410,7 @@ namespace MivaFen.Inspector
       // The bounds are widened by one unit on the far edges, so a group whose extent ends
       // mid-pixel still covers its last pixel row and column. An empty path yields an empty
       // rectangle.
-      PartitionAttribute rf = (m_rasterizer.outline.ReduceDialog) ? (new PartitionAttribute(m_rasterizer.outline.childVariable, m_rasterizer.outline.messageCollection, m_rasterizer.outline.activeManager + PaneManagerContextEditor.SaveLine(74466), m_rasterizer.outline.addressAvailable + PaneManagerContextEditor.SaveLine(74470))) : (new PartitionAttribute());
+      PartitionAttribute rf = (m_rasterizer.outline.HasCells) ? (new PartitionAttribute(m_rasterizer.outline.minX, m_rasterizer.outline.minY, m_rasterizer.outline.maxX + PaneManagerContextEditor.SaveLine(74466), m_rasterizer.outline.maxY + PaneManagerContextEditor.SaveLine(74470))) : (new PartitionAttribute());
 
       if (((fp.icon.messageCollection && isGroup) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74474))
       {

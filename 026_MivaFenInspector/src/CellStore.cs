@@ -9,87 +9,87 @@ namespace MivaFen.Inspector
 	/// part's cells (Cell: x, y, cover, area; row link left, list link right)
 	/// taken from the shared pool (CellPool).
 	/// </summary>
-	internal class DomainEditor
+	internal class CellStore
 	{
-		private Cell lineAvailable;
-		private CellPool managerInitialized;
-		private int activeMessage;
-		private int lastPropStore;
-		internal int childVariable;
-		internal int messageCollection;
-		internal int activeManager;
-		internal int addressAvailable;
-		private bool lockMap;
-		private Cell rootUri;
-		private Cell currentName;
-		private Cell[] categoryEnabled;
+		private Cell currentCell;
+		private CellPool pool;
+		private int currentX;
+		private int currentY;
+		internal int minX;
+		internal int minY;
+		internal int maxX;
+		internal int maxY;
+		private bool sorted;
+		private Cell lastCell;
+		private Cell head;
+		private Cell[] rows;
 
-		internal DomainEditor(CellPool outline)
+		internal CellStore(CellPool pool)
 		{
-			this.currentName = new Cell(Int16.MaxValue, Int16.MaxValue, 0, 0);
-			this.managerInitialized = outline;
-			this.categoryEnabled = new Cell[0];
+			this.head = new Cell(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.pool = pool;
+			this.rows = new Cell[0];
 
-			this.PublishReference();
+			this.Reset();
 		}
 
 		/// <summary>
 		/// Whether the cells are sorted into rows; a new subpath then starts a new pass.
 		/// </summary>
-		internal bool AttachNetwork
+		internal bool Sorted
 		{
 			get
 			{
-				return this.lockMap;
+				return this.sorted;
 			}
 		}
 
 		/// <summary>
 		/// Whether any cell position was set since the last reset (the bounds are then valid).
 		/// </summary>
-		internal bool ReduceDialog
+		internal bool HasCells
 		{
 			get
 			{
-				return this.childVariable != int.MaxValue;
+				return this.minX != int.MaxValue;
 			}
 		}
 
 		/// <summary>
 		/// The first listed (non-empty) cell; null when there is none.
 		/// </summary>
-		internal Cell JoinEmulator
+		internal Cell FirstCell
 		{
 			get
 			{
-				return this.currentName.right;
+				return this.head.right;
 			}
 		}
 
 		private void SetCurCell(int x, int y)
 		{
 			// A new position flushes the current cell first. The same position keeps adding to it.
-			if (this.lineAvailable.x != x || this.lineAvailable.y != y)
+			if (this.currentCell.x != x || this.currentCell.y != y)
 			{
 				AddCurCell();
-				this.lineAvailable = this.managerInitialized.Enqueue(x, y, 0, 0);
+				this.currentCell = this.pool.Enqueue(x, y, 0, 0);
 
 				// The bounds include every position visited, including cells that end up empty.
-				if (x < this.childVariable)
+				if (x < this.minX)
 				{
-					this.childVariable = x;
+					this.minX = x;
 				}
-				if (x > this.activeManager)
+				if (x > this.maxX)
 				{
-					this.activeManager = x;
+					this.maxX = x;
 				}
-				if (y < this.messageCollection)
+				if (y < this.minY)
 				{
-					this.messageCollection = y;
+					this.minY = y;
 				}
-				if (y > this.addressAvailable)
+				if (y > this.maxY)
 				{
-					this.addressAvailable = y;
+					this.maxY = y;
 				}
 			}
 		}
@@ -98,10 +98,10 @@ namespace MivaFen.Inspector
 		{
 			// Cells whose cover and area are both zero add nothing, so they are left out of the
 			// list.
-			if (this.lineAvailable != this.rootUri && (this.lineAvailable.cover != 0 || this.lineAvailable.area != 0))
+			if (this.currentCell != this.lastCell && (this.currentCell.cover != 0 || this.currentCell.area != 0))
 			{
-				this.rootUri.right = this.lineAvailable;
-				this.rootUri = this.lineAvailable;
+				this.lastCell.right = this.currentCell;
+				this.lastCell = this.currentCell;
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
 			if (ex1 == ex2)
 			{
 				delta = y2 - y1;
-				this.lineAvailable.Change(delta, (fx1 + fx2) * delta);
+				this.currentCell.Change(delta, (fx1 + fx2) * delta);
 				return;
 			}
 
@@ -157,7 +157,7 @@ namespace MivaFen.Inspector
 				mod += dx;
 			}
 
-			this.lineAvailable.Change(delta, (fx1 + first) * delta);
+			this.currentCell.Change(delta, (fx1 + first) * delta);
 
 			ex1 += incr;
 			this.SetCurCell(ex1, ey);
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
 
 					// A cell crossed from edge to edge has 0 + 256 as its fraction sum, so the
 					// area is 256 * delta.
-					this.lineAvailable.Change(delta, 256 * delta);
+					this.currentCell.Change(delta, 256 * delta);
 					y1 += delta;
 					ex1 += incr;
 					this.SetCurCell(ex1, ey);
@@ -202,10 +202,10 @@ namespace MivaFen.Inspector
 
 			// Whatever vertical travel is left goes to the final cell.
 			delta = y2 - y1;
-			this.lineAvailable.Change(delta, (fx2 + 256 - first) * delta);
+			this.currentCell.Change(delta, (fx2 + 256 - first) * delta);
 		}
 
-		private void ProceedStateEntry(int x1, int y1, int x2, int y2)
+		private void RenderLine(int x1, int y1, int x2, int y2)
 		{
 			const int dx_limit = 16384 << 8;
 
@@ -215,8 +215,8 @@ namespace MivaFen.Inspector
 			{
 				int cx = (x1 + x2) >> 1;
 				int cy = (y1 + y2) >> 1;
-				this.ProceedStateEntry(x1, y1, cx, cy);
-				this.ProceedStateEntry(cx, cy, x2, y2);
+				this.RenderLine(x1, y1, cx, cy);
+				this.RenderLine(cx, cy, x2, y2);
 				return;
 			}
 
@@ -253,7 +253,7 @@ namespace MivaFen.Inspector
 				}
 
 				delta = first - fy1;
-				this.lineAvailable.Change(delta, two_fx * delta);
+				this.currentCell.Change(delta, two_fx * delta);
 
 				ey1 += incr;
 				this.SetCurCell(ex, ey1);
@@ -267,13 +267,13 @@ namespace MivaFen.Inspector
 				{
 					// Each middle cell was just created by SetCurCell with zero values, so setting
 					// them equals adding.
-					this.lineAvailable.Set(delta, area);
+					this.currentCell.Set(delta, area);
 					ey1 += incr;
 					this.SetCurCell(ex, ey1);
 				}
 
 				delta = fy2 - 256 + first;
-				this.lineAvailable.Change(delta, two_fx * delta);
+				this.currentCell.Change(delta, two_fx * delta);
 
 				return;
 			}
@@ -351,52 +351,52 @@ namespace MivaFen.Inspector
 		/// Starts a subpath at fixed-point x, y. If the cells were already sorted, that pass is
 		/// discarded first.
 		/// </summary>
-		internal void ProcessMenu(int x, int y)
+		internal void MoveTo(int x, int y)
 		{
-			if (this.lockMap)
+			if (this.sorted)
 			{
-				this.PublishReference();
+				this.Reset();
 			}
 			this.SetCurCell(x >> 8, y >> 8);
-			this.activeMessage = x;
-			this.lastPropStore = y;
+			this.currentX = x;
+			this.currentY = y;
 		}
 
-		internal void SelectMenuItem(int x, int y)
+		internal void LineTo(int x, int y)
 		{
-			this.ProceedStateEntry(this.activeMessage, this.lastPropStore, x, y);
-			this.activeMessage = x;
-			this.lastPropStore = y;
+			this.RenderLine(this.currentX, this.currentY, x, y);
+			this.currentX = x;
+			this.currentY = y;
 			// Any new edge makes the sorted rows stale.
-			this.lockMap = false;
+			this.sorted = false;
 		}
 
-		internal void PublishReference()
+		internal void Reset()
 		{
-			this.currentName.right = null;
-			this.rootUri = this.currentName;
-			for (int i = 0; i < this.categoryEnabled.Length; i++)
+			this.head.right = null;
+			this.lastCell = this.head;
+			for (int i = 0; i < this.rows.Length; i++)
 			{
-				this.categoryEnabled[i] = null;
+				this.rows[i] = null;
 			}
-			this.lineAvailable = this.managerInitialized.Enqueue(Int16.MaxValue, Int16.MaxValue, 0, 0);
-			this.activeMessage = 0;
-			this.lastPropStore = 0;
+			this.currentCell = this.pool.Enqueue(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.currentX = 0;
+			this.currentY = 0;
 			// The bounds start inverted so the first cell sets all four.
-			this.childVariable = int.MaxValue;
-			this.messageCollection = int.MaxValue;
-			this.activeManager = int.MinValue;
-			this.addressAvailable = int.MinValue;
-			this.lockMap = false;
+			this.minX = int.MaxValue;
+			this.minY = int.MaxValue;
+			this.maxX = int.MinValue;
+			this.maxY = int.MinValue;
+			this.sorted = false;
 		}
 
 		/// <summary>
 		/// Buckets the listed cells by row, each bucket being an X-ascending list through
 		/// left. It does nothing again until new edges arrive.
 		/// </summary>
-		internal void DisableAssistant()
+		internal void SortCells()
 		{
-			if (this.lockMap)
+			if (this.sorted)
 			{
 				return;
 			}
@@ -404,30 +404,30 @@ namespace MivaFen.Inspector
 			// Flushes the current cell so the last cell of the path is counted.
 			this.AddCurCell();
 
-			if (this.currentName.right == null)
+			if (this.head.right == null)
 			{
 				return;
 			}
 
-			var cellCount = this.addressAvailable - this.messageCollection + 1;
+			var cellCount = this.maxY - this.minY + 1;
 
-			if (this.categoryEnabled.Length < cellCount)
+			if (this.rows.Length < cellCount)
 			{
-				this.categoryEnabled = new Cell[cellCount];
+				this.rows = new Cell[cellCount];
 			}
-			Array.Clear(this.categoryEnabled, 0, this.categoryEnabled.Length);
+			Array.Clear(this.rows, 0, this.rows.Length);
 
-			for (Cell cell = this.currentName.right; cell != null; cell = cell.right)
+			for (Cell cell = this.head.right; cell != null; cell = cell.right)
 			{
 				// Insertion sort by x; a row's first cell drops the row link of an earlier sort.
-				if (this.categoryEnabled[cell.y - this.messageCollection] == null)
+				if (this.rows[cell.y - this.minY] == null)
 				{
 					cell.left = null;
-					this.categoryEnabled[cell.y - this.messageCollection] = cell;
+					this.rows[cell.y - this.minY] = cell;
 				}
 				else
 				{
-					Cell tester = this.categoryEnabled[cell.y - this.messageCollection];
+					Cell tester = this.rows[cell.y - this.minY];
 					Cell storage = null;
 
 					while (tester != null && tester.x < cell.x)
@@ -439,7 +439,7 @@ namespace MivaFen.Inspector
 					if (storage == null)
 					{
 						cell.left = tester;
-						this.categoryEnabled[cell.y - this.messageCollection] = cell;
+						this.rows[cell.y - this.minY] = cell;
 					}
 					else
 					{
@@ -449,16 +449,16 @@ namespace MivaFen.Inspector
 				}
 			}
 
-			this.lockMap = true;
+			this.sorted = true;
 		}
 
 		/// <summary>
 		/// The cells of absolute row y, x ascending; the rows must be sorted and y between the
 		/// first and last row. A row with no cells gives null.
 		/// </summary>
-		internal Cell AddAssembly(uint y)
+		internal Cell GetRow(uint y)
 		{
-			return this.categoryEnabled[y - messageCollection];
+			return this.rows[y - minY];
 		}
 	}
 }
