@@ -484,54 +484,54 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class NetworkTable
+    internal class PdfScanLineRenderer
     {
-        internal int[] lineAvailable;
+        internal int[] Colors;
 
-        internal NetworkTable(int[] values)
+        internal PdfScanLineRenderer(int[] values)
         {
-            lineAvailable = values;
+            Colors = values;
         }
 
-        internal void NavigateXmlFile(PdfRasterizer factory, ScanLine scan, SurfaceRenderer target,
+        internal void RenderSolid(PdfRasterizer rasterizer, ScanLine scan, SurfaceRenderer target,
             bool flag)
         {
             // Nothing is drawn unless RewindScanLines succeeds. A scan is then set up for the
-            // factory's bounds before rows are pulled.
-            if (factory.RewindScanLines())
+            // rasterizer's bounds before rows are pulled.
+            if (rasterizer.RewindScanLines())
             {
-                scan.Reset(factory.outline.minX, factory.outline.maxX, null);
+                scan.Reset(rasterizer.outline.minX, rasterizer.outline.maxX, null);
                 // Each scan line from SweepScanLine is handed to the target before the next one is
                 // fetched, because the same scan object is reused.
-                while (factory.SweepScanLine(scan, flag))
+                while (rasterizer.SweepScanLine(scan, flag))
                     target.RenderScanline(scan);
             }
         }
 
-        internal void SaveLine(PdfRasterizer factory, ScanLine scan, SurfaceRenderer target,
-            SelectionOptions options)
+        internal void Render(PdfRasterizer rasterizer, ScanLine scan, SurfaceRenderer target,
+            SelectionOptions generator)
         {
-            if (factory.RewindScanLines())
+            if (rasterizer.RewindScanLines())
             {
-                scan.Reset(factory.outline.minX, factory.outline.maxX, null);
+                scan.Reset(rasterizer.outline.minX, rasterizer.outline.maxX, null);
                 // RemoveGroup runs once per fill, before the first line is produced.
-                options.RemoveGroup();
-                while (factory.SweepScanLine(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
-                    RebuildAddin(scan, target, options);
+                generator.RemoveGroup();
+                while (rasterizer.SweepScanLine(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
+                    RenderSpans(scan, target, generator);
             }
         }
 
-        internal void RebuildAddin(ScanLine scan, SurfaceRenderer target, SelectionOptions options)
+        internal void RenderSpans(ScanLine scan, SurfaceRenderer target, SelectionOptions generator)
         {
             int line = scan.Y;
             for (int last = scan.SpanCount(), index = PaneManagerContextEditor.SaveLine(46393); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46409); index += PaneManagerContextEditor.SaveLine(46405))
             {
                 // The values array is filled for this run first and then written, so
                 // ShowConnection must complete before EditConfig reads the array.
-                options.ShowConnection(lineAvailable, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
+                generator.ShowConnection(Colors, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
                     line, scan.Spans[index].length);
                 target.BlendRow(scan.Spans[index].x, line, scan.Spans[index].length,
-                    lineAvailable, PaneManagerContextEditor.SaveLine(46401), scan.Covers, scan.Spans[index].coverOffset);
+                    Colors, PaneManagerContextEditor.SaveLine(46401), scan.Covers, scan.Spans[index].coverOffset);
             }
         }
     }

@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
     private PointNodePool m_pdfPen;
     private AssistantInvoker m_canvas;
     private PdfRasterizer m_rasterizer;
-    private NetworkTable m_canvasProvider;
+    private PdfScanLineRenderer m_scanLineRenderer;
     private LineOptions m_resolutionOptions;
     private FormAttribute m_formAttribute;
 
@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
       m_pdfPen = new PointNodePool();
       m_canvas = new AssistantInvoker(PaneManagerContextEditor.AttachDrive(76043), m_pdfContent);
       m_rasterizer = new PdfRasterizer(m_graphicsState);
-      m_canvasProvider = new NetworkTable(pageSize);
+      m_scanLineRenderer = new PdfScanLineRenderer(pageSize);
       m_alphaMask = new AlphaMask();
       m_resolutionOptions = new LineOptions();
 
@@ -300,7 +300,7 @@ namespace MivaFen.Inspector
         m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
+      m_scanLineRenderer.RenderSolid(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74338) != 0);
     }
 
     /// <summary>
@@ -345,7 +345,7 @@ namespace MivaFen.Inspector
         m_scanLine.AlphaMask = null;
       }
 
-      m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
+      m_scanLineRenderer.RenderSolid(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74390) != 0);
 
       m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74394) != 0;
     }
@@ -462,7 +462,7 @@ namespace MivaFen.Inspector
           m_scanLine.AlphaMask = null;
         }
 
-        m_canvasProvider.NavigateXmlFile(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
+        m_scanLineRenderer.RenderSolid(m_rasterizer, m_scanLine, pf, PaneManagerContextEditor.SaveLine(74494) != 0);
       }
 
       // Records the result in the current state even when nothing was drawn, so a later pop
@@ -613,7 +613,7 @@ namespace MivaFen.Inspector
       // their rectangle.
       m_scanLine.Aliased = clearRect;
 
-      m_canvasProvider.SaveLine(m_rasterizer, m_scanLine, pf, showTool);
+      m_scanLineRenderer.Render(m_rasterizer, m_scanLine, pf, showTool);
 
       m_scanLine.Aliased = PaneManagerContextEditor.SaveLine(74654) != 0;
     }
@@ -949,7 +949,7 @@ namespace MivaFen.Inspector
       int width = bounds.ReplaceComponent;
       int height = bounds.AttachDrive;
       FormAttribute target = m_formAttribute.DetachRegistry(0, 0, width, height);
-      TreeNodeSite tileDraw = new TreeNodeSite(target, m_actualWidth, m_actualHeight, m_canvasProvider.lineAvailable);
+      TreeNodeSite tileDraw = new TreeNodeSite(target, m_actualWidth, m_actualHeight, m_scanLineRenderer.Colors);
       if (pattern.HidePartition != 0)
       {
         tile.EditBuilder(pattern.HidePartition);
