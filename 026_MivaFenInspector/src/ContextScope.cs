@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
     /// Nearest-neighbour counterpart of the bilinear sampler. It reads one texel per output pixel
     /// from the byte array given at construction.
     /// </summary>
-    internal class ContextScope : SelectionOptions
+    internal class ContextScope : PdfSpanGenerator
     {
         private byte[] dataHeader;
 
@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Returns the texel index for a column and a flipped row. ShowConnection multiplies it by
+        /// Returns the texel index for a column and a flipped row. Generate multiplies it by
         /// the per-texel stride.
         /// </summary>
         internal virtual int SelectProcess(int lineAvailable, int managerInitialized)
@@ -28,21 +28,21 @@ namespace MivaFen.Inspector
         /// Writes childVariable packed pixels from managerInitialized onward. At least one pixel is
         /// always written.
         /// </summary>
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int
             lastPropStore, int childVariable)
         {
             // The walker must be positioned before the loop because each iteration consumes one
             // coordinate pair.
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
-            int i1 = this.childVariable.SaveAspect;
-            int i2 = this.childVariable.OrderComponent;
+            int i1 = this.source.SaveAspect;
+            int i2 = this.source.OrderComponent;
 
             do
             {
                 int x = PaneManagerContextEditor.SaveLine(47345), y = PaneManagerContextEditor.SaveLine(47349);
 
-                this.lastPropStore.Coordinates(ref x, ref y);
+                this.interpolator.Coordinates(ref x, ref y);
 
                 // Only the integer texel part is kept. Unlike the bilinear path, no origin offset
                 // is subtracted here.
@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
                 }
                 // The row is mirrored against OrderComponent to match the storage order of the
                 // source rows.
-                int im0 = SelectProcess(dx, this.childVariable.OrderComponent - dy - PaneManagerContextEditor.SaveLine(47393));
+                int im0 = SelectProcess(dx, this.source.OrderComponent - dy - PaneManagerContextEditor.SaveLine(47393));
 
                 // Channel bytes are read in a fixed permuted order and shifted into the packed
                 // pixel. Changing the offsets reorders the output channels.
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
                     + dataHeader[PaneManagerContextEditor.SaveLine(47429) * im0 + PaneManagerContextEditor.SaveLine(47433)];
 
                 managerInitialized += PaneManagerContextEditor.SaveLine(47437);
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 childVariable -= PaneManagerContextEditor.SaveLine(47441);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47445));

@@ -14,9 +14,9 @@ namespace MivaFen.Inspector
 			this.currentCategory = ((object)A_0.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(50225)];
 		}
 
-		internal override void ShowConnection(int[] A_0, int A_1, int A_2, int A_3, int A_4)
+		internal override void Generate(int[] A_0, int A_1, int A_2, int A_3, int A_4)
 		{
-			this.lastPropStore.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
+			this.interpolator.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
 			// Only three accumulators are filled per pixel. The channel at the top of the packed
 			// value is never sampled.
 			int[] array = new int[PaneManagerContextEditor.SaveLine(49901)];
@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
 			short[] editSymbol = this.nextWrapper.EditSymbol;
 			for (;;)
 			{
-				this.lastPropStore.Coordinates(ref A_2, ref A_3);
+				this.interpolator.Coordinates(ref A_2, ref A_3);
 				A_2 += this.messageCollection - num3;
 				A_3 += this.activeManager - num4;
 				int[] array2 = array;
@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
 				// only on the layer factor.
 				A_0[A_1] = ((PaneManagerContextEditor.SaveLine(50169) * this.currentName + PaneManagerContextEditor.SaveLine(50173) >> PaneManagerContextEditor.SaveLine(50177) << PaneManagerContextEditor.SaveLine(50181)) + (array[PaneManagerContextEditor.SaveLine(50185)] << PaneManagerContextEditor.SaveLine(50189)) + (array[PaneManagerContextEditor.SaveLine(50193)] << PaneManagerContextEditor.SaveLine(50197)) + array[PaneManagerContextEditor.SaveLine(50201)]);
 				A_1 += PaneManagerContextEditor.SaveLine(50205);
-				this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+				this.interpolator = SpanInterpolator.Increment(this.interpolator);
 				A_4 -= PaneManagerContextEditor.SaveLine(50209);
 				if (A_4 <= PaneManagerContextEditor.SaveLine(50213))
 				{

@@ -3,23 +3,23 @@ namespace MivaFen.Inspector {
     /// Nearest-neighbour colour sampler: each output pixel copies the single source pixel that
     /// holds the sampled point.
     /// </summary>
-    internal class MenuItemScope : SelectionOptions {
+    internal class MenuItemScope : PdfSpanGenerator {
         internal MenuItemScope(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage) {
 
             rootUri = PaneManagerContextEditor.SaveLine(48505);
         }
 
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
 
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
-            byte[] imageFile = (this.childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48413)];
-            int searchCategory = this.childVariable.SaveAspect;
-            int defaultRender = this.childVariable.OrderComponent;
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            byte[] imageFile = (this.source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48413)];
+            int searchCategory = this.source.SaveAspect;
+            int defaultRender = this.source.OrderComponent;
             for (; ; ) {
                 int numberDataset = PaneManagerContextEditor.SaveLine(48421);
                 int widthRoot = PaneManagerContextEditor.SaveLine(48425);
-                this.lastPropStore.Coordinates(ref numberDataset, ref widthRoot);
+                this.interpolator.Coordinates(ref numberDataset, ref widthRoot);
 
                 // Dropping the 8 fraction bits truncates toward the lower pixel instead of
                 // rounding to the nearest one.
@@ -41,14 +41,14 @@ namespace MivaFen.Inspector {
                 }
                 // Rows are flipped as in the bilinear sampler, because the buffer stores them
                 // bottom-up.
-                int renderlet = ((this.childVariable.OrderComponent - tenantFile - 1) * searchCategory + seenClient) * rootUri;
+                int renderlet = ((this.source.OrderComponent - tenantFile - 1) * searchCategory + seenClient) * rootUri;
                 lineAvailable[managerInitialized] = (currentName << 24)
                                          + (imageFile[renderlet] << 16)
                                          + (imageFile[renderlet + 1] << 8)
                                          + imageFile[renderlet + 2];
 
                 managerInitialized++;
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 // Like the other samplers, one pixel is written even when the count starts at
                 // zero.
                 --childVariable;

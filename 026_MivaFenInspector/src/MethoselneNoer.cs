@@ -3,7 +3,7 @@ namespace MivaFen.Inspector {
     /// Bilinear colour sampler: each output pixel blends the four source pixels around a point kept
     /// in 8.8 fixed point.
     /// </summary>
-    internal class MethoselneNoer : SelectionOptions {
+    internal class MethoselneNoer : PdfSpanGenerator {
 
         internal MethoselneNoer(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage) {
@@ -11,17 +11,17 @@ namespace MivaFen.Inspector {
             rootUri = PaneManagerContextEditor.SaveLine(48409);
         }
 
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
 
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
-            byte[] imageFile = (this.childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48085)];
-            int searchCategory = this.childVariable.SaveAspect;
-            int defaultRender = this.childVariable.OrderComponent;
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            byte[] imageFile = (this.source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(48085)];
+            int searchCategory = this.source.SaveAspect;
+            int defaultRender = this.source.OrderComponent;
             int[] writeUri = new int[4];
             for (; ; ) {
                 int numberDataset = PaneManagerContextEditor.SaveLine(48093);
                 int widthRoot = PaneManagerContextEditor.SaveLine(48097);
-                this.lastPropStore.Coordinates(ref numberDataset, ref widthRoot);
+                this.interpolator.Coordinates(ref numberDataset, ref widthRoot);
                 // Shifting to the sampling origin before the integer and fraction split lines the
                 // kernel up with pixel centres.
                 numberDataset -= messageCollection;
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector {
                 }
                 // Source rows are stored bottom-up, so row r is read from OrderComponent - r - 1;
                 // the offset is then scaled by bytes per pixel.
-                int renderlet = ((this.childVariable.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
+                int renderlet = ((this.source.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
                 // The four weights always sum to 65536; with fractions 64 and 192 they are 48768,
                 // 16256, 192*64=12288 and 64*192=12288.
                 int rootFrame = (256 - numberDataset) * (256 - widthRoot);
@@ -66,7 +66,7 @@ namespace MivaFen.Inspector {
                 if (focusComponent >= searchCategory) {
                     focusComponent = searchCategory - 1;
                 }
-                renderlet = ((this.childVariable.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
+                renderlet = ((this.source.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
                 rootFrame = (numberDataset) * (256 - widthRoot);
                 writeUri[0] += rootFrame * imageFile[renderlet];
                 writeUri[1] += rootFrame * imageFile[renderlet + 1];
@@ -86,7 +86,7 @@ namespace MivaFen.Inspector {
                 if (testDataset >= defaultRender) {
                     testDataset = defaultRender - 1;
                 }
-                renderlet = ((this.childVariable.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
+                renderlet = ((this.source.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
                 rootFrame = (256 - numberDataset) * (widthRoot);
                 writeUri[0] += rootFrame * imageFile[renderlet];
                 writeUri[1] += rootFrame * imageFile[renderlet + 1];
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector {
                 if (testDataset >= defaultRender) {
                     testDataset = defaultRender - 1;
                 }
-                renderlet = ((this.childVariable.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
+                renderlet = ((this.source.OrderComponent - testDataset - 1) * searchCategory + focusComponent) * rootUri;
                 rootFrame = (numberDataset) * (widthRoot);
                 writeUri[0] += rootFrame * imageFile[renderlet];
                 writeUri[1] += rootFrame * imageFile[renderlet + 1];
@@ -118,7 +118,7 @@ namespace MivaFen.Inspector {
                                                              + (writeUri[1] >> 16 << 8)
                                                              + (writeUri[2] >> 16);
                 managerInitialized++;
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 // The loop runs at least once, so a count of zero or less still writes one pixel.
                 --childVariable;
                 if (childVariable <= 0) {

@@ -509,26 +509,26 @@ namespace MivaFen.Inspector
         }
 
         internal void Render(PdfRasterizer rasterizer, ScanLine scan, SurfaceRenderer target,
-            SelectionOptions generator)
+            PdfSpanGenerator generator)
         {
             if (rasterizer.RewindScanLines())
             {
                 scan.Reset(rasterizer.outline.minX, rasterizer.outline.maxX, null);
-                // RemoveGroup runs once per fill, before the first line is produced.
-                generator.RemoveGroup();
+                // Prepare runs once per fill, before the first line is produced.
+                generator.Prepare();
                 while (rasterizer.SweepScanLine(scan, PaneManagerContextEditor.SaveLine(46389) != 0))
                     RenderSpans(scan, target, generator);
             }
         }
 
-        internal void RenderSpans(ScanLine scan, SurfaceRenderer target, SelectionOptions generator)
+        internal void RenderSpans(ScanLine scan, SurfaceRenderer target, PdfSpanGenerator generator)
         {
             int line = scan.Y;
             for (int last = scan.SpanCount(), index = PaneManagerContextEditor.SaveLine(46393); (index > last ? 1 : 0) == PaneManagerContextEditor.SaveLine(46409); index += PaneManagerContextEditor.SaveLine(46405))
             {
                 // The values array is filled for this run first and then written, so
-                // ShowConnection must complete before EditConfig reads the array.
-                generator.ShowConnection(Colors, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
+                // Generate must complete before BlendRow reads the array.
+                generator.Generate(Colors, PaneManagerContextEditor.SaveLine(46397), scan.Spans[index].x,
                     line, scan.Spans[index].length);
                 target.BlendRow(scan.Spans[index].x, line, scan.Spans[index].length,
                     Colors, PaneManagerContextEditor.SaveLine(46401), scan.Covers, scan.Spans[index].coverOffset);
@@ -563,13 +563,13 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class SelectionOptions
+    internal class PdfSpanGenerator
     {
         protected const int lineAvailable = 256;
         protected const int managerInitialized = 8;
         protected const int activeMessage = 255;
-        protected SpanInterpolator lastPropStore;
-        protected StubDictionary childVariable;
+        protected SpanInterpolator interpolator;
+        protected StubDictionary source;
         protected int messageCollection;
         protected int activeManager;
         protected double addressAvailable;
@@ -577,31 +577,31 @@ namespace MivaFen.Inspector
         protected int rootUri;
         protected byte currentName;
 
-        internal SelectionOptions(StubDictionary info, SpanInterpolator table, byte mode)
+        internal PdfSpanGenerator(StubDictionary info, SpanInterpolator table, byte mode)
         {
-            childVariable = info;
-            lastPropStore = table;
+            source = info;
+            interpolator = table;
             currentName = mode;
             addressAvailable = lockMap = PaneManagerContextEditor.AttachDrive(46741);
             messageCollection = activeManager = PaneManagerContextEditor.SaveLine(46749);
         }
 
-        internal SpanInterpolator BuildBitmap
+        internal SpanInterpolator Interpolator
         {
-            get { return lastPropStore; }
-            set { lastPropStore = value; }
+            get { return interpolator; }
+            set { interpolator = value; }
         }
 
-        internal StubDictionary CloneMenuItem
+        internal StubDictionary Source
         {
-            get { return childVariable; }
+            get { return source; }
         }
 
-        internal virtual void RemoveGroup()
+        internal virtual void Prepare()
         {
         }
 
-        internal virtual void ShowConnection(int[] values, int offset, int x, int y, int count)
+        internal virtual void Generate(int[] values, int offset, int x, int y, int count)
         {
         }
     }
@@ -647,7 +647,7 @@ namespace MivaFen.Inspector
 
         internal override int SelectProcess(int x, int y)
         {
-            byte[] row = (childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46753)];
+            byte[] row = (source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46753)];
             // The row length is in bytes, so x is split into a byte index and a position within
             // that byte.
             int index = y * rowLength + x / valuesPerByte;
@@ -695,7 +695,7 @@ namespace MivaFen.Inspector
 
         internal override int SelectProcess(int x, int y)
         {
-            byte[] row = (childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46817)];
+            byte[] row = (source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46817)];
             int index = y * rowLength + x / valuesPerByte;
             int position = x % valuesPerByte;
             int shift = (valuesPerByte - PaneManagerContextEditor.SaveLine(46821) - position) * bitsPerValue;
@@ -713,10 +713,10 @@ namespace MivaFen.Inspector
 
         internal override int SelectProcess(int x, int y)
         {
-            byte[] row = (childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46881)];
+            byte[] row = (source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46881)];
             // Samples are one byte each here, so the index is simply the row times the width plus
             // x.
-            return row[y * childVariable.SaveAspect + x];
+            return row[y * source.SaveAspect + x];
         }
     }
 
@@ -730,8 +730,8 @@ namespace MivaFen.Inspector
 
         internal override int SelectProcess(int x, int y)
         {
-            byte[] row = (childVariable.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46889)];
-            return row[y * childVariable.SaveAspect + x];
+            byte[] row = (source.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(46889)];
+            return row[y * source.SaveAspect + x];
         }
     }
 }

@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
     /// Nearest-neighbour sampler reading a byte buffer from the source resource, with rootUri bytes
     /// per texel.
     /// </summary>
-    internal class RegistryEventArgs : SelectionOptions
+    internal class RegistryEventArgs : PdfSpanGenerator
     {
         internal RegistryEventArgs(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage)
             : base(lineAvailable, managerInitialized, activeMessage)
@@ -16,24 +16,24 @@ namespace MivaFen.Inspector
         /// Writes childVariable packed pixels from managerInitialized onward. The do-while always
         /// writes at least one.
         /// </summary>
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int
             lastPropStore, int childVariable)
         {
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             // The buffer is looked up once per call. The cast requires the resource to be a
             // CommandQueue.
-            byte[] d = ((object)this.childVariable.DetachVector as CommandQueue).ClearResource[
+            byte[] d = ((object)this.source.DetachVector as CommandQueue).ClearResource[
                 PaneManagerContextEditor.SaveLine(47989)];
 
-            int i1 = this.childVariable.SaveAspect;
-            int i2 = this.childVariable.OrderComponent;
+            int i1 = this.source.SaveAspect;
+            int i2 = this.source.OrderComponent;
 
             do
             {
                 int x = PaneManagerContextEditor.SaveLine(47993), y = PaneManagerContextEditor.SaveLine(47997);
 
-                this.lastPropStore.Coordinates(ref x, ref y);
+                this.interpolator.Coordinates(ref x, ref y);
 
                 // The fraction is dropped, so this truncates to the texel containing the sample.
                 int dx = x >> PaneManagerContextEditor.SaveLine(48001);
@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Offset is (flipped row times width plus column) times bytes per texel.
-                int ci = ((this.childVariable.OrderComponent - dy - PaneManagerContextEditor.SaveLine(48041)) *
+                int ci = ((this.source.OrderComponent - dy - PaneManagerContextEditor.SaveLine(48041)) *
                         i1 + dx) * rootUri;
 
                 // Channel bytes are read in a permuted order and shifted into position. It must
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 
                 // The index, walker and remaining count move together per pixel.
                 managerInitialized += PaneManagerContextEditor.SaveLine(48069);
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 childVariable -= PaneManagerContextEditor.SaveLine(48073);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(48077));

@@ -33,7 +33,7 @@ namespace MivaFen.Inspector {
 
             // Rows are read top-down here with SaveAspect as the row stride, unlike the flipped
             // colour samplers.
-            return currentCategory[managerInitialized * childVariable.SaveAspect + lineAvailable];
+            return currentCategory[managerInitialized * source.SaveAspect + lineAvailable];
         }
     }
 }

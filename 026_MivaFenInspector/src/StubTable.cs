@@ -36,11 +36,11 @@ namespace MivaFen.Inspector
 		/// Fills A_4 packed pixels of A_0, starting at index A_1, for the span that begins at
 		/// device point (A_2, A_3). Each pixel is a kernel-weighted average of source samples.
 		/// </summary>
-		internal override void ShowConnection(int[] A_0, int A_1, int A_2, int A_3, int A_4)
+		internal override void Generate(int[] A_0, int A_1, int A_2, int A_3, int A_4)
 		{
 			// The stepper has to be positioned at the span start before the loop reads it. Each
 			// pass then advances it by one step.
-			this.lastPropStore.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
+			this.interpolator.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
 			int[] array = new int[PaneManagerContextEditor.SaveLine(49117)];
 			int num = PaneManagerContextEditor.SaveLine(49121);
 			int exitAssistant = (int)this.nextWrapper.ExitAssistant;
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
 			short[] editSymbol = this.nextWrapper.EditSymbol;
 			for (;;)
 			{
-				this.lastPropStore.Coordinates(ref A_2, ref A_3);
+				this.interpolator.Coordinates(ref A_2, ref A_3);
 				// Shifts the sample point back by the kernel's half-extent, so the kernel window
 				// is centred on the mapped point instead of starting at it.
 				A_2 += this.messageCollection - num3;
@@ -166,7 +166,7 @@ namespace MivaFen.Inspector
 				A_1 += PaneManagerContextEditor.SaveLine(49469);
 				// Steps the span mapper to the next device pixel before the next output pixel is
 				// computed.
-				this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+				this.interpolator = SpanInterpolator.Increment(this.interpolator);
 				A_4 -= PaneManagerContextEditor.SaveLine(49473);
 				// The loop is do-while shaped, so a count of zero or less still writes one pixel.
 				if (A_4 <= PaneManagerContextEditor.SaveLine(49477))

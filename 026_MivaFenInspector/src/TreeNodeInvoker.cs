@@ -4,35 +4,35 @@ namespace MivaFen.Inspector
     /// Bilinear sampler that reads a byte buffer from the source resource and can combine its
     /// result with a second sampler's output.
     /// </summary>
-    internal class TreeNodeInvoker : SelectionOptions
+    internal class TreeNodeInvoker : PdfSpanGenerator
     {
-        private SelectionOptions categorySet;
+        private PdfSpanGenerator categorySet;
 
         /// <summary>
         /// lastPropStore is the optional secondary sampler. When it is null, the combining pass at
         /// the end is skipped.
         /// </summary>
         internal TreeNodeInvoker(StubDictionary lineAvailable, SpanInterpolator managerInitialized, byte activeMessage,
-            SelectionOptions lastPropStore) : base(lineAvailable, managerInitialized, activeMessage)
+            PdfSpanGenerator lastPropStore) : base(lineAvailable, managerInitialized, activeMessage)
         {
             rootUri = PaneManagerContextEditor.SaveLine(47985);
             categorySet = lastPropStore;
         }
 
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int
             lastPropStore, int childVariable)
         {
             // The walker is positioned first so the first loop iteration reads the first pixel's
             // coordinate.
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
             // Takes a specific buffer from the source resource. The cast fails with null
             // dereference if the resource is not a CommandQueue.
-            byte[] d = ((object)this.childVariable.DetachVector as CommandQueue).ClearResource[
+            byte[] d = ((object)this.source.DetachVector as CommandQueue).ClearResource[
                 PaneManagerContextEditor.SaveLine(47453)];
 
-            int i1 = this.childVariable.SaveAspect;
-            int i2 = this.childVariable.OrderComponent;
+            int i1 = this.source.SaveAspect;
+            int i2 = this.source.OrderComponent;
             int[] a = new int[PaneManagerContextEditor.SaveLine(47457)];
             // Scratch row sized to the pixel count, filled by the secondary sampler and merged
             // after the main pass.
@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
             // start coordinates and count.
             if (categorySet != null)
             {
-                categorySet.ShowConnection(b, PaneManagerContextEditor.SaveLine(47461), activeMessage, lastPropStore,
+                categorySet.Generate(b, PaneManagerContextEditor.SaveLine(47461), activeMessage, lastPropStore,
                     childVariable);
             }
 
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
             {
                 int x = PaneManagerContextEditor.SaveLine(47465), y = PaneManagerContextEditor.SaveLine(47469);
 
-                this.lastPropStore.Coordinates(ref x, ref y);
+                this.interpolator.Coordinates(ref x, ref y);
                 // Origin offsets are removed before the coordinate is split into texel and
                 // fraction.
                 x -= messageCollection;
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
 
                 // Byte offset of the texel: the row is flipped against OrderComponent, times the
                 // width, plus the column, times rootUri bytes per texel.
-                int ci = ((this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47541)) * i1 + c0x) *
+                int ci = ((this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47541)) * i1 + c0x) *
                     rootUri;
                 int d0 = (PaneManagerContextEditor.SaveLine(47545) - x) * (PaneManagerContextEditor.SaveLine(47549) - y);
 
@@ -131,7 +131,7 @@ namespace MivaFen.Inspector
                     c0x = i1 - PaneManagerContextEditor.SaveLine(47629);
                 }
 
-                ci = ((this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47633)) * i1 + c0x) * rootUri;
+                ci = ((this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47633)) * i1 + c0x) * rootUri;
                 // Horizontal fraction times the complement of the vertical one.
                 d0 = x * (PaneManagerContextEditor.SaveLine(47637) - y);
 
@@ -179,7 +179,7 @@ namespace MivaFen.Inspector
                     c0y = i2 - PaneManagerContextEditor.SaveLine(47741);
                 }
 
-                ci = ((this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47745)) * i1 + c0x) *
+                ci = ((this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47745)) * i1 + c0x) *
                     rootUri;
                 // Bottom-row weights use y directly.
                 d0 = (PaneManagerContextEditor.SaveLine(47749) - x) * y;
@@ -212,7 +212,7 @@ namespace MivaFen.Inspector
                     c0x = i1 - PaneManagerContextEditor.SaveLine(47829);
                 }
 
-                ci = ((this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47833)) * i1 + c0x) *
+                ci = ((this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47833)) * i1 + c0x) *
                     rootUri;
                 d0 = x * y;
 
@@ -247,7 +247,7 @@ namespace MivaFen.Inspector
 
                 // The index, walker and remaining count advance together once per pixel.
                 managerInitialized += PaneManagerContextEditor.SaveLine(47945);
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 childVariable -= PaneManagerContextEditor.SaveLine(47949);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47953));

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
 	/// </summary>
 	internal class TreeNodeScope : ViewManager
 	{
-		internal TreeNodeScope(StubDictionary A_0, SpanInterpolator A_1, CommandManager A_2, byte A_3, SelectionOptions A_4) : base(A_0, A_1, A_2, A_3)
+		internal TreeNodeScope(StubDictionary A_0, SpanInterpolator A_1, CommandManager A_2, byte A_3, PdfSpanGenerator A_4) : base(A_0, A_1, A_2, A_3)
 		{
 			this.rootUri = PaneManagerContextEditor.SaveLine(49893);
 			this.currentSyncObject = A_0.SaveAspect;
@@ -19,9 +19,9 @@ namespace MivaFen.Inspector
 		/// The source coordinates are clamped to the image edges instead of being read past them,
 		/// so windows near a border repeat the edge pixels.
 		/// </summary>
-		internal override void ShowConnection(int[] A_0, int A_1, int A_2, int A_3, int A_4)
+		internal override void Generate(int[] A_0, int A_1, int A_2, int A_3, int A_4)
 		{
-			this.lastPropStore.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
+			this.interpolator.Begin((double)(A_2 + this.addressAvailable), (double)(A_3 + this.lockMap), (int)A_4);
 			int[] array = new int[PaneManagerContextEditor.SaveLine(49493)];
 			int num = PaneManagerContextEditor.SaveLine(49497);
 			// Keeps the starting output index so the mask pass can revisit the same span after A_1
@@ -40,11 +40,11 @@ namespace MivaFen.Inspector
 			{
 				// The mask is rendered for the same span before the main loop, while A_2 and A_3
 				// still hold the original start point.
-				this.categorySet.ShowConnection(array2, PaneManagerContextEditor.SaveLine(49521), A_2, A_3, (int)A_4);
+				this.categorySet.Generate(array2, PaneManagerContextEditor.SaveLine(49521), A_2, A_3, (int)A_4);
 			}
 			for (;;)
 			{
-				this.lastPropStore.Coordinates(ref A_2, ref A_3);
+				this.interpolator.Coordinates(ref A_2, ref A_3);
 				A_2 += this.messageCollection - num4;
 				A_3 += this.activeManager - num5;
 				int[] array3 = array;
@@ -159,7 +159,7 @@ namespace MivaFen.Inspector
 				// top bits together with the other three channels.
 				A_0[A_1] = ((array[PaneManagerContextEditor.SaveLine(49813)] * this.currentName + PaneManagerContextEditor.SaveLine(49817) >> PaneManagerContextEditor.SaveLine(49821) << PaneManagerContextEditor.SaveLine(49825)) + (array[PaneManagerContextEditor.SaveLine(49829)] << PaneManagerContextEditor.SaveLine(49833)) + (array[PaneManagerContextEditor.SaveLine(49837)] << PaneManagerContextEditor.SaveLine(49841)) + array[PaneManagerContextEditor.SaveLine(49845)]);
 				A_1 += PaneManagerContextEditor.SaveLine(49849);
-				this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+				this.interpolator = SpanInterpolator.Increment(this.interpolator);
 				A_4 -= PaneManagerContextEditor.SaveLine(49853);
 				if (A_4 <= PaneManagerContextEditor.SaveLine(49857))
 				{
@@ -185,6 +185,6 @@ namespace MivaFen.Inspector
 
 		protected int pathCount;
 
-		private SelectionOptions categorySet;
+		private PdfSpanGenerator categorySet;
 	}
 }

@@ -503,28 +503,28 @@ namespace MivaFen.Inspector
     /// size by dividing by the image width and height. A zero-sized image therefore gives infinite
     /// scale factors.
     /// </summary>
-    internal void ResolveNetwork(SelectionOptions showTool, SelectionOptions hideTool, bool clearRect)
+    internal void ResolveNetwork(PdfSpanGenerator showTool, PdfSpanGenerator hideTool, bool clearRect)
     {
       ActionEventArgs vp1 = new ActionEventArgs(m_origin);
 
-      vp1.DetachStore(ActionEventArgs.ShowConnection((PaneManagerContextEditor.AttachDrive(74502) / showTool.CloneMenuItem.SaveAspect), (PaneManagerContextEditor.AttachDrive(74510) / showTool.CloneMenuItem.OrderComponent)));
+      vp1.DetachStore(ActionEventArgs.ShowConnection((PaneManagerContextEditor.AttachDrive(74502) / showTool.Source.SaveAspect), (PaneManagerContextEditor.AttachDrive(74510) / showTool.Source.OrderComponent)));
 
       vp1.HidePartition();
 
-      showTool.BuildBitmap = new SpanInterpolator(vp1);
+      showTool.Interpolator = new SpanInterpolator(vp1);
 
       if (hideTool != null)
       {
         ActionEventArgs vp2 = new ActionEventArgs(m_origin);
 
-        vp2.DetachStore(ActionEventArgs.ShowConnection((PaneManagerContextEditor.AttachDrive(74518) / hideTool.CloneMenuItem.SaveAspect), (PaneManagerContextEditor.AttachDrive(74526) / hideTool.CloneMenuItem.OrderComponent)));
+        vp2.DetachStore(ActionEventArgs.ShowConnection((PaneManagerContextEditor.AttachDrive(74518) / hideTool.Source.SaveAspect), (PaneManagerContextEditor.AttachDrive(74526) / hideTool.Source.OrderComponent)));
 
         vp2.HidePartition();
 
-        hideTool.BuildBitmap = new SpanInterpolator(vp2);
+        hideTool.Interpolator = new SpanInterpolator(vp2);
         // The hide tool is prepared with the same transform and then released before drawing. Only
         // showTool is passed to the final paint.
-        hideTool.RemoveGroup();
+        hideTool.Prepare();
       }
 
       m_viewport.Rewind();
@@ -579,7 +579,7 @@ namespace MivaFen.Inspector
 
       if (averageColor)
       {
-        StubDictionary image = showTool.CloneMenuItem;
+        StubDictionary image = showTool.Source;
 
         byte[] b = (image.DetachVector as CommandQueue).ClearResource[PaneManagerContextEditor.SaveLine(74594)];
         int avg_r = PaneManagerContextEditor.SaveLine(74598);
@@ -600,7 +600,7 @@ namespace MivaFen.Inspector
         avg_b /= (b.Length / PaneManagerContextEditor.SaveLine(74634));
 
         // Overwrites every pixel with the average colour in place. This changes the image buffer
-        // shared through showTool.CloneMenuItem, not a copy.
+        // shared through showTool.Source, not a copy.
         for (int i = PaneManagerContextEditor.SaveLine(74638); i < b.Length; i += PaneManagerContextEditor.SaveLine(74650))
         {
           b[i] = (byte)avg_r;
@@ -653,8 +653,8 @@ namespace MivaFen.Inspector
       ViewVector(out actualWidth, out boundWidth);
 
       byte opacity = (byte)(angle * 255.0 + 0.5);
-      SelectionOptions ntool = null;
-      SelectionOptions maskTool = null;
+      PdfSpanGenerator ntool = null;
+      PdfSpanGenerator maskTool = null;
       StubDictionary mask = menuItem.BuildBitmap;
 
       if (mask != null)
@@ -666,10 +666,10 @@ namespace MivaFen.Inspector
         {
           case 1:
             byte[] palette = new byte[] { 0, 0, 0, 255, 255, 255, 255, 255 };
-            maskTool = filtered ? (SelectionOptions)new PageList(mask, null, maskFilter, palette, opacity) : new DeviceEditor(mask, null, palette, opacity);
+            maskTool = filtered ? (PdfSpanGenerator)new PageList(mask, null, maskFilter, palette, opacity) : new DeviceEditor(mask, null, palette, opacity);
             break;
           case 8:
-            maskTool = filtered ? (SelectionOptions)new SolutionSet(mask, null, maskFilter, opacity) : new FileQueue(mask, null, opacity);
+            maskTool = filtered ? (PdfSpanGenerator)new SolutionSet(mask, null, maskFilter, opacity) : new FileQueue(mask, null, opacity);
             break;
         }
       }
@@ -713,7 +713,7 @@ namespace MivaFen.Inspector
 
       ViewVector(out actualWidth, out boundWidth);
 
-      SelectionOptions ntool = null;
+      PdfSpanGenerator ntool = null;
 
       NodeScope t;
 
@@ -764,7 +764,7 @@ namespace MivaFen.Inspector
 
       ViewVector(out actualWidth, out boundWidth);
 
-      SelectionOptions ntool = null;
+      PdfSpanGenerator ntool = null;
 
       NodeScope t;
 
@@ -809,7 +809,7 @@ namespace MivaFen.Inspector
 
       ViewVector(out actualWidth, out boundWidth);
 
-      SelectionOptions ntool = null;
+      PdfSpanGenerator ntool = null;
 
       NodeScope t;
 
@@ -853,7 +853,7 @@ namespace MivaFen.Inspector
 
       ViewVector(out actualWidth, out boundWidth);
 
-      SelectionOptions ntool = null;
+      PdfSpanGenerator ntool = null;
 
       NodeScope t;
 

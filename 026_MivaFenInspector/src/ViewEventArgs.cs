@@ -77,9 +77,9 @@ namespace MivaFen.Inspector {
             }
         }
 
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable) {
 
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
             int errState = 0;
             int nounAttr = (int)nextWrapper.ExitAssistant;
             // Kernel lookups work in 1/128 steps, so the kernel extends imageSchema units from its
@@ -89,7 +89,7 @@ namespace MivaFen.Inspector {
             int designType = nounAttr * idAvailable >> PaneManagerContextEditor.SaveLine(48769);
             short[] recordSet = nextWrapper.EditSymbol;
             do {
-                this.lastPropStore.Coordinates(ref activeMessage, ref lastPropStore);
+                this.interpolator.Coordinates(ref activeMessage, ref lastPropStore);
                 // The offsets move the sample point back by half the kernel footprint, so the
                 // window centres on the mapped point.
                 activeMessage += messageCollection - docCache;
@@ -153,7 +153,7 @@ namespace MivaFen.Inspector {
                 }
                 lineAvailable[managerInitialized] = (int)(0xFF000000 + (errState << 16) + (errState << 8) + (errState));
                 managerInitialized++;
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 --childVariable;
                 if (childVariable <= 0) {
                     break;

@@ -1,5 +1,5 @@
 namespace MivaFen.Inspector {
-    internal class ViewManager : SelectionOptions {
+    internal class ViewManager : PdfSpanGenerator {
 
         protected CommandManager nextWrapper;
 
@@ -25,9 +25,9 @@ namespace MivaFen.Inspector {
         /// Derives filter spacing from the current scale, keeping each factor between 1 and
         /// firstPath (65536) before the tuning multipliers apply.
         /// </summary>
-        internal override void RemoveGroup() {
-            double imageGenerate = lastPropStore.Transform.AttachNetwork;
-            double whiteRef = lastPropStore.Transform.ReduceDialog;
+        internal override void Prepare() {
+            double imageGenerate = interpolator.Transform.AttachNetwork;
+            double whiteRef = interpolator.Transform.ReduceDialog;
 
             // When the area product exceeds the limit, both factors shrink by the same ratio,
             // taken from the product before either is reduced.

@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
     /// Each output pixel blends four neighbouring source texels, each contributing several byte
     /// channels.
     /// </summary>
-    internal class XmlFileInfo : SelectionOptions
+    internal class XmlFileInfo : PdfSpanGenerator
     {
         private byte[] dataHeader;
 
@@ -34,15 +34,15 @@ namespace MivaFen.Inspector
         /// Fills childVariable packed pixels into lineAvailable starting at managerInitialized.
         /// Both the write position and lastPropStore advance once per pixel.
         /// </summary>
-        internal override void ShowConnection(int[] lineAvailable, int managerInitialized, int activeMessage, int
+        internal override void Generate(int[] lineAvailable, int managerInitialized, int activeMessage, int
             lastPropStore, int childVariable)
         {
             // Positions the coordinate walker at the first output pixel, offset by this instance's
             // origin. It must run before the loop, which reads one coordinate pair per pixel.
-            this.lastPropStore.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
+            this.interpolator.Begin(activeMessage + addressAvailable, lastPropStore + lockMap, childVariable);
 
-            int i1 = this.childVariable.SaveAspect;
-            int i2 = this.childVariable.OrderComponent;
+            int i1 = this.source.SaveAspect;
+            int i2 = this.source.OrderComponent;
             // Per-channel accumulators for the four weighted taps. They are reused across pixels
             // and reset at the top of each iteration.
             int[] i3 = new int[PaneManagerContextEditor.SaveLine(46901)];
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
                 // The walker writes the fixed-point source coordinate through the ref arguments.
                 // The initial values are only placeholders.
-                this.lastPropStore.Coordinates(ref x, ref y);
+                this.interpolator.Coordinates(ref x, ref y);
                 // Subtracting the origin offsets shifts coordinates into image space before they
                 // are split into an integer texel and a fraction.
                 x -= messageCollection;
@@ -100,7 +100,7 @@ namespace MivaFen.Inspector
                 }
                 // Rows are addressed from the opposite edge (OrderComponent minus row), so source
                 // row 0 is the last row in storage order.
-                int im0 = SelectProcess(c0x, this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(46981));
+                int im0 = SelectProcess(c0x, this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(46981));
                 // The weight is the product of the complementary fractions. It is largest when the
                 // sample falls on this texel.
                 int d0 = (PaneManagerContextEditor.SaveLine(46985) - x) * (PaneManagerContextEditor.SaveLine(46989) - y);
@@ -123,7 +123,7 @@ namespace MivaFen.Inspector
                 {
                     c0x = i1 - PaneManagerContextEditor.SaveLine(47053);
                 }
-                im0 = SelectProcess(c0x, this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47057));
+                im0 = SelectProcess(c0x, this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47057));
                 d0 = x * (PaneManagerContextEditor.SaveLine(47061) - y);
                 i3[PaneManagerContextEditor.SaveLine(47065)] += d0 * dataHeader[PaneManagerContextEditor.SaveLine(47069) * im0];
                 i3[PaneManagerContextEditor.SaveLine(47073)] += d0 * dataHeader[PaneManagerContextEditor.SaveLine(47077) * im0 +
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
                 {
                     c0y = i2 - PaneManagerContextEditor.SaveLine(47149);
                 }
-                im0 = SelectProcess(c0x, this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47153));
+                im0 = SelectProcess(c0x, this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47153));
                 // Weights for the bottom row use y in place of its complement.
                 d0 = (PaneManagerContextEditor.SaveLine(47157) - x) * y;
                 i3[PaneManagerContextEditor.SaveLine(47161)] += d0 * dataHeader[PaneManagerContextEditor.SaveLine(47165) * im0];
@@ -177,7 +177,7 @@ namespace MivaFen.Inspector
                 {
                     c0x = i1 - PaneManagerContextEditor.SaveLine(47221);
                 }
-                im0 = SelectProcess(c0x, this.childVariable.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47225));
+                im0 = SelectProcess(c0x, this.source.OrderComponent - c0y - PaneManagerContextEditor.SaveLine(47225));
                 d0 = x * y;
                 i3[PaneManagerContextEditor.SaveLine(47229)] += d0 * dataHeader[PaneManagerContextEditor.SaveLine(47233) * im0];
                 i3[PaneManagerContextEditor.SaveLine(47237)] += d0 * dataHeader[PaneManagerContextEditor.SaveLine(47241) * im0 +
@@ -199,7 +199,7 @@ namespace MivaFen.Inspector
                 // Advance the destination index, step the walker, and count down the remaining
                 // pixels. All three must move together or rows drift.
                 managerInitialized += PaneManagerContextEditor.SaveLine(47325);
-                this.lastPropStore = SpanInterpolator.Increment(this.lastPropStore);
+                this.interpolator = SpanInterpolator.Increment(this.interpolator);
                 childVariable -= PaneManagerContextEditor.SaveLine(47329);
             }
             while (childVariable > PaneManagerContextEditor.SaveLine(47333));
