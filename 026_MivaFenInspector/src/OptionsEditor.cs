@@ -496,51 +496,51 @@ namespace MivaFen.Inspector
                         {
                             // The opacity is turned into an integer alpha through a scale and an
                             // offset, the same way in every case.
-                            TemplateType.RebuildAddin(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73222) + PaneManagerContextEditor.AttachDrive(73230)), dropWidth);
+                            ShadingRasterizer.RenderFunctionShading(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73222) + PaneManagerContextEditor.AttachDrive(73230)), dropWidth);
                         }
                         else
                         {
-                            TemplateType.RebuildAddin(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73238) + PaneManagerContextEditor.AttachDrive(73246)), dropWidth);
+                            ShadingRasterizer.RenderFunctionShading(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73238) + PaneManagerContextEditor.AttachDrive(73246)), dropWidth);
                         }
                         break;
                     case 1:
                         if (intTarget != null)
                         {
-                            TemplateType.ReplaceComponent(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73254) + PaneManagerContextEditor.AttachDrive(73262)), dropWidth);
+                            ShadingRasterizer.RenderAxialShading(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73254) + PaneManagerContextEditor.AttachDrive(73262)), dropWidth);
                         }
                         else
                         {
-                            TemplateType.ReplaceComponent(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73270) + PaneManagerContextEditor.AttachDrive(73278)), dropWidth);
+                            ShadingRasterizer.RenderAxialShading(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73270) + PaneManagerContextEditor.AttachDrive(73278)), dropWidth);
                         }
                         break;
                     case 2:
                         if (intTarget != null)
                         {
-                            TemplateType.AttachDrive(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73286) + PaneManagerContextEditor.AttachDrive(73294)), dropWidth);
+                            ShadingRasterizer.RenderRadialShading(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73286) + PaneManagerContextEditor.AttachDrive(73294)), dropWidth);
                         }
                         else
                         {
-                            TemplateType.AttachDrive(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73302) + PaneManagerContextEditor.AttachDrive(73310)), dropWidth);
+                            ShadingRasterizer.RenderRadialShading(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73302) + PaneManagerContextEditor.AttachDrive(73310)), dropWidth);
                         }
                         break;
                     case 3:
                         if (intTarget != null)
                         {
-                            TemplateType.ToggleDatabase(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73318) + PaneManagerContextEditor.AttachDrive(73326)), dropWidth);
+                            ShadingRasterizer.RenderFreeFormMesh(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73318) + PaneManagerContextEditor.AttachDrive(73326)), dropWidth);
                         }
                         else
                         {
-                            TemplateType.ToggleDatabase(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73334) + PaneManagerContextEditor.AttachDrive(73342)), dropWidth);
+                            ShadingRasterizer.RenderFreeFormMesh(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73334) + PaneManagerContextEditor.AttachDrive(73342)), dropWidth);
                         }
                         break;
                     case 4:
                         if (intTarget != null)
                         {
-                            TemplateType.EditConfig(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73350) + PaneManagerContextEditor.AttachDrive(73358)), dropWidth);
+                            ShadingRasterizer.RenderLatticeMesh(shading, intTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73350) + PaneManagerContextEditor.AttachDrive(73358)), dropWidth);
                         }
                         else
                         {
-                            TemplateType.EditConfig(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73366) + PaneManagerContextEditor.AttachDrive(73374)), dropWidth);
+                            ShadingRasterizer.RenderLatticeMesh(shading, byteTarget, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73366) + PaneManagerContextEditor.AttachDrive(73374)), dropWidth);
                         }
                         break;
                 }
@@ -550,19 +550,19 @@ namespace MivaFen.Inspector
                 switch (shadingType - PaneManagerContextEditor.SaveLine(73382))
                 {
                     case 0:
-                        TemplateType.RebuildAddin(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73386) + PaneManagerContextEditor.AttachDrive(73394)), dropWidth);
+                        ShadingRasterizer.RenderFunctionShading(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73386) + PaneManagerContextEditor.AttachDrive(73394)), dropWidth);
                         break;
                     case 1:
-                        TemplateType.ReplaceComponent(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73402) + PaneManagerContextEditor.AttachDrive(73410)), dropWidth);
+                        ShadingRasterizer.RenderAxialShading(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73402) + PaneManagerContextEditor.AttachDrive(73410)), dropWidth);
                         break;
                     case 2:
-                        TemplateType.AttachDrive(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73418) + PaneManagerContextEditor.AttachDrive(73426)), dropWidth);
+                        ShadingRasterizer.RenderRadialShading(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73418) + PaneManagerContextEditor.AttachDrive(73426)), dropWidth);
                         break;
                     case 3:
-                        TemplateType.ToggleDatabase(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73434) + PaneManagerContextEditor.AttachDrive(73442)), dropWidth);
+                        ShadingRasterizer.RenderFreeFormMesh(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73434) + PaneManagerContextEditor.AttachDrive(73442)), dropWidth);
                         break;
                     case 4:
-                        TemplateType.EditConfig(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73450) + PaneManagerContextEditor.AttachDrive(73458)), dropWidth);
+                        ShadingRasterizer.RenderLatticeMesh(shading, target, scalingOffset, (Int32)(operation.addressAvailable * PaneManagerContextEditor.AttachDrive(73450) + PaneManagerContextEditor.AttachDrive(73458)), dropWidth);
                         break;
                 }
             }

@@ -376,19 +376,19 @@ namespace MivaFen.Inspector
 				case 0:
 					// Scales opacity from 0..1 to 0..255, rounding to the nearest value. For
 					// example, 0.5 gives 128.
-					TemplateType.RebuildAddin(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
+					ShadingRasterizer.RenderFunctionShading(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
 					break;
 				case 1:
-					TemplateType.ReplaceComponent(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
+					ShadingRasterizer.RenderAxialShading(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
 					break;
 				case 2:
-					TemplateType.AttachDrive(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
+					ShadingRasterizer.RenderRadialShading(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
 					break;
 				case 3:
-					TemplateType.ToggleDatabase(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
+					ShadingRasterizer.RenderFreeFormMesh(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
 					break;
 				case 4:
-					TemplateType.EditConfig(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
+					ShadingRasterizer.RenderLatticeMesh(image, (FormAttribute)matrixProportion, unsorted, (int)(this.dataHeader.addressAvailable * 255.0 + 0.5), 32);
 					break;
 				default:
 					break;

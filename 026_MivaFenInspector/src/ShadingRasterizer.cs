@@ -7,10 +7,10 @@ namespace MivaFen.Inspector
     /// ControlSerializer or ControlHelper. The overloads repeat the same steps, so a change to one
     /// must be copied to the others.
     /// </summary>
-    class TemplateType
+    class ShadingRasterizer
     {
         internal const int lineAvailable = 256;
-        public TemplateType()
+        public ShadingRasterizer()
         {
         }
         /// <summary>
@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
         /// fill has no matrix entry, a default-constructed matrix takes its place. The callers test
         /// the result for null, but this method never returns null.
         /// </summary>
-        private static ActionEventArgs NavigateXmlFile(ActionDictionary shading, ActionEventArgs matrix)
+        private static ActionEventArgs GetInverseShadingMatrix(ActionDictionary shading, ActionEventArgs matrix)
         {
             ActionEventArgs shadingMatrix = new ActionEventArgs();
             SolutionList matrixValues = shading.CopyLine[SelectionLoader.cancelEnabled] as SolutionList;
@@ -41,7 +41,7 @@ namespace MivaFen.Inspector
         /// whether there is a crossing and writes the X through crossingX. crossingX is written
         /// only on the crossing path, so a rejected edge leaves the caller's slot as it was.
         /// </summary>
-        private static bool SaveLine(int row, double startX, double startY, double endX, double endY, ref double crossingX)
+        private static bool IntersectEdge(int row, double startX, double startY, double endX, double endY, ref double crossingX)
         {
             // A flat edge is rejected first. This keeps endY - startY from being zero in the
             // division below.
@@ -78,9 +78,9 @@ namespace MivaFen.Inspector
         /// is evaluated there. There is no lookup table, so the cost is one function call per
         /// pixel.
         /// </summary>
-        internal static void RebuildAddin(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFunctionShading(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            ActionEventArgs transform = NavigateXmlFile(shading, matrix);
+            ActionEventArgs transform = GetInverseShadingMatrix(shading, matrix);
             if (transform == null)
             {
                 return;
@@ -130,9 +130,9 @@ namespace MivaFen.Inspector
                 }
             }
         }
-        internal static void RebuildAddin(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFunctionShading(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            ActionEventArgs transform = NavigateXmlFile(shading, matrix);
+            ActionEventArgs transform = GetInverseShadingMatrix(shading, matrix);
             if (transform == null)
             {
                 return;
@@ -181,7 +181,7 @@ namespace MivaFen.Inspector
         /// Linear gradient. The colour depends only on the projection of each pixel onto the axis
         /// from (x0,y0) to (x1,y1).
         /// </summary>
-        internal static void ReplaceComponent(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderAxialShading(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             SolutionList coords = shading.CopyLine[SelectionLoader.versionCount] as SolutionList;
             if ((byte)(coords == null ? PaneManagerContextEditor.SaveLine(2673952) : coords.OpenQueue < PaneManagerContextEditor.SaveLine(2673948) ? 1 : 0) != 0)
@@ -210,7 +210,7 @@ namespace MivaFen.Inspector
             // points are the same makes this zero.
             double lengthSquared = dx * dx + dy * dy;
             // Only the page matrix is inverted here. This kind of fill does not go through
-            // NavigateXmlFile.
+            // GetInverseShadingMatrix.
             ActionEventArgs inverse = new ActionEventArgs(matrix);
             inverse.HidePartition();
             int[][] rows = image.TestOutline;
@@ -282,7 +282,7 @@ namespace MivaFen.Inspector
                 }
             }
         }
-        internal static void ReplaceComponent(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderAxialShading(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             SolutionList coords = shading.CopyLine[SelectionLoader.versionCount] as SolutionList;
             if ((byte)(coords == null ? PaneManagerContextEditor.SaveLine(2674168) : coords.OpenQueue < PaneManagerContextEditor.SaveLine(2674164) ? 1 : 0) != 0)
@@ -363,7 +363,7 @@ namespace MivaFen.Inspector
         /// Free-form triangle mesh. Vertices are read one at a time, and the flag read with each
         /// vertex decides how it forms a triangle with the vertices already held.
         /// </summary>
-        internal static void ToggleDatabase(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFreeFormMesh(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             NetworkType reader = new NetworkType();
             // Returns with nothing drawn if the reader cannot start on this fill.
@@ -407,10 +407,10 @@ namespace MivaFen.Inspector
                 }
                 // A triangle is drawn after every vertex record, so each record adds exactly one
                 // triangle.
-                RemoveProcess(image, alpha, triangle);
+                FillTriangle(image, alpha, triangle);
             }
         }
-        internal static void ToggleDatabase(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFreeFormMesh(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             NetworkType reader = new NetworkType();
             if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675136))
@@ -442,14 +442,14 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2675188)] = triangle[PaneManagerContextEditor.SaveLine(2675192)];
                     triangle[PaneManagerContextEditor.SaveLine(2675196)] = vertex;
                 }
-                RemoveProcess(image, alpha, triangle);
+                FillTriangle(image, alpha, triangle);
             }
         }
         /// <summary>
         /// Lattice mesh. Vertices come in rows of a fixed length, and each pair of neighbouring
         /// rows is split into two triangles per cell.
         /// </summary>
-        internal static void EditConfig(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderLatticeMesh(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             // Reads the row length from the fill dictionary, using the given default when the key
             // is missing. A value below the minimum ends the method before anything is read.
@@ -499,17 +499,17 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2675260)] = vertices[previousStart + column];
                     triangle[PaneManagerContextEditor.SaveLine(2675264)] = vertices[nextStart + column - PaneManagerContextEditor.SaveLine(2675268)];
                     triangle[PaneManagerContextEditor.SaveLine(2675272)] = vertices[previousStart + column - PaneManagerContextEditor.SaveLine(2675276)];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                     // Only one vertex changes for the second triangle of the cell, so it shares an
                     // edge with the first.
                     triangle[PaneManagerContextEditor.SaveLine(2675280)] = vertices[nextStart + column];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                 }
                 // Flips to the other half, so the row just read becomes the previous row.
                 current = PaneManagerContextEditor.SaveLine(2675288) - current;
             }
         }
-        internal static void EditConfig(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderLatticeMesh(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             int verticesPerRow = (int)shading.CopyLine.SaveStub(SelectionLoader.parentSession, PaneManagerContextEditor.AttachDrive(2675296));
             if (verticesPerRow < PaneManagerContextEditor.SaveLine(2675304))
@@ -546,9 +546,9 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2675352)] = vertices[previousStart + column];
                     triangle[PaneManagerContextEditor.SaveLine(2675356)] = vertices[nextStart + column - PaneManagerContextEditor.SaveLine(2675360)];
                     triangle[PaneManagerContextEditor.SaveLine(2675364)] = vertices[previousStart + column - PaneManagerContextEditor.SaveLine(2675368)];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                     triangle[PaneManagerContextEditor.SaveLine(2675372)] = vertices[nextStart + column];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                 }
                 current = PaneManagerContextEditor.SaveLine(2675380) - current;
             }
@@ -557,7 +557,7 @@ namespace MivaFen.Inspector
         /// Scan-converts one triangle. Along each edge the three colour components are interpolated
         /// at the row, and then across the span between the two edge crossings.
         /// </summary>
-        private static void RemoveProcess(DiskSet<int> image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(DiskSet<int> image, int alpha, LineEditor[] triangle)
         {
             double minY = triangle[PaneManagerContextEditor.SaveLine(2675388)].managerInitialized;
             double maxY = triangle[PaneManagerContextEditor.SaveLine(2675392)].managerInitialized;
@@ -616,7 +616,7 @@ namespace MivaFen.Inspector
                 {
                     LineEditor start = triangle[edge];
                     LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675468)) % PaneManagerContextEditor.SaveLine(2675472)];
-                    bool crosses = SaveLine(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675476))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2675484);
@@ -693,7 +693,7 @@ namespace MivaFen.Inspector
                 row += PaneManagerContextEditor.SaveLine(2675612);
             }
         }
-        private static void RemoveProcess(DiskSet<byte> image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(DiskSet<byte> image, int alpha, LineEditor[] triangle)
         {
             double minY = triangle[PaneManagerContextEditor.SaveLine(2675620)].managerInitialized;
             double maxY = triangle[PaneManagerContextEditor.SaveLine(2675624)].managerInitialized;
@@ -744,7 +744,7 @@ namespace MivaFen.Inspector
                 {
                     LineEditor start = triangle[edge];
                     LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675700)) % PaneManagerContextEditor.SaveLine(2675704)];
-                    bool crosses = SaveLine(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675708))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2675716);
@@ -809,9 +809,9 @@ namespace MivaFen.Inspector
         /// Same fill as the row-buffer overload, but writing into a single flat array. The pixel
         /// index is row * width + column.
         /// </summary>
-        internal static void RebuildAddin(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFunctionShading(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            ActionEventArgs transform = NavigateXmlFile(shading, matrix);
+            ActionEventArgs transform = GetInverseShadingMatrix(shading, matrix);
             if (transform == null)
             {
                 return;
@@ -892,7 +892,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Linear gradient for flat buffers. The table layout follows which buffer type is present.
         /// </summary>
-        internal static void ReplaceComponent(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderAxialShading(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             SolutionList coords = shading.CopyLine[SelectionLoader.versionCount] as SolutionList;
             if ((byte)(coords == null ? PaneManagerContextEditor.SaveLine(2676000) : coords.OpenQueue < PaneManagerContextEditor.SaveLine(2675996) ? 1 : 0) != 0)
@@ -1005,15 +1005,15 @@ namespace MivaFen.Inspector
         /// size, its entry layout and the channel offsets of every buffer kind are hidden-table
         /// values here, as in the other fills, so these throw that the table is not shipped.
         /// </summary>
-        internal static void AttachDrive(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderRadialShading(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             throw HiddenTable.NotShipped();
         }
-        internal static void AttachDrive(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderRadialShading(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             throw HiddenTable.NotShipped();
         }
-        internal static void AttachDrive(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderRadialShading(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             throw HiddenTable.NotShipped();
         }
@@ -1021,7 +1021,7 @@ namespace MivaFen.Inspector
         /// Free-form triangle mesh for flat buffers. The reading follows the same rules as the
         /// row-buffer overloads.
         /// </summary>
-        internal static void ToggleDatabase(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderFreeFormMesh(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             NetworkType reader = new NetworkType();
             if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676620))
@@ -1053,14 +1053,14 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2676672)] = triangle[PaneManagerContextEditor.SaveLine(2676676)];
                     triangle[PaneManagerContextEditor.SaveLine(2676680)] = vertex;
                 }
-                RemoveProcess(image, alpha, triangle);
+                FillTriangle(image, alpha, triangle);
             }
         }
         /// <summary>
         /// Lattice mesh for flat buffers. It uses the same two-half row buffer as the row-buffer
         /// overloads.
         /// </summary>
-        internal static void EditConfig(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        internal static void RenderLatticeMesh(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
             int verticesPerRow = (int)shading.CopyLine.SaveStub(SelectionLoader.parentSession, PaneManagerContextEditor.AttachDrive(2676688));
             if (verticesPerRow < PaneManagerContextEditor.SaveLine(2676696))
@@ -1097,9 +1097,9 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2676744)] = vertices[previousStart + column];
                     triangle[PaneManagerContextEditor.SaveLine(2676748)] = vertices[nextStart + column - PaneManagerContextEditor.SaveLine(2676752)];
                     triangle[PaneManagerContextEditor.SaveLine(2676756)] = vertices[previousStart + column - PaneManagerContextEditor.SaveLine(2676760)];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                     triangle[PaneManagerContextEditor.SaveLine(2676764)] = vertices[nextStart + column];
-                    RemoveProcess(image, alpha, triangle);
+                    FillTriangle(image, alpha, triangle);
                 }
                 current = PaneManagerContextEditor.SaveLine(2676772) - current;
             }
@@ -1108,7 +1108,7 @@ namespace MivaFen.Inspector
         /// Triangle scan conversion for flat buffers. The channel offsets are chosen per buffer
         /// type before the alpha byte is placed.
         /// </summary>
-        private static void RemoveProcess(FormAttribute image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(FormAttribute image, int alpha, LineEditor[] triangle)
         {
             double minY = triangle[PaneManagerContextEditor.SaveLine(2676780)].managerInitialized;
             double maxY = triangle[PaneManagerContextEditor.SaveLine(2676784)].managerInitialized;
@@ -1183,7 +1183,7 @@ namespace MivaFen.Inspector
                 {
                     LineEditor start = triangle[edge];
                     LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2676892)) % PaneManagerContextEditor.SaveLine(2676896)];
-                    bool crosses = SaveLine(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676900))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2676908);
