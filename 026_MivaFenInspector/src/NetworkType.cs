@@ -141,18 +141,18 @@ namespace MivaFen.Inspector
         /// these steps would misread every field after the change. The flag is returned to the
         /// caller.
         /// </summary>
-        internal int SelectMenuItem(LineEditor lineAvailable, ActionEventArgs managerInitialized, int activeMessage)
+        internal int SelectMenuItem(ShadingVertex lineAvailable, ActionEventArgs managerInitialized, int activeMessage)
         {
             int flag = DetachStore();
-            PublishReference(ref lineAvailable.lineAvailable, ref lineAvailable.managerInitialized);
-            managerInitialized.CopyMethod(ref lineAvailable.lineAvailable, ref lineAvailable.managerInitialized);
-            ProcessMenu(ref lineAvailable.activeMessage, ref lineAvailable.lastPropStore, ref lineAvailable.childVariable, activeMessage);
+            PublishReference(ref lineAvailable.X, ref lineAvailable.Y);
+            managerInitialized.CopyMethod(ref lineAvailable.X, ref lineAvailable.Y);
+            ProcessMenu(ref lineAvailable.Red, ref lineAvailable.Green, ref lineAvailable.Blue, activeMessage);
             // Called after every vertex in both reading paths, so any change here has to be made
             // in both.
             sessionEnabled.ExitAssistant();
             return flag;
         }
-        internal bool DisableAssistant(LineEditor[] lineAvailable, int managerInitialized, int activeMessage, ActionEventArgs lastPropStore, int childVariable)
+        internal bool DisableAssistant(ShadingVertex[] lineAvailable, int managerInitialized, int activeMessage, ActionEventArgs lastPropStore, int childVariable)
         {
             for (int index = managerInitialized; index < managerInitialized + activeMessage; index += PaneManagerContextEditor.SaveLine(2673708))
             {
@@ -163,9 +163,9 @@ namespace MivaFen.Inspector
                     return PaneManagerContextEditor.SaveLine(2673704) != 0;
                 }
 
-                PublishReference(ref lineAvailable[index].lineAvailable, ref lineAvailable[index].managerInitialized);
-                lastPropStore.CopyMethod(ref lineAvailable[index].lineAvailable, ref lineAvailable[index].managerInitialized);
-                ProcessMenu(ref lineAvailable[index].activeMessage, ref lineAvailable[index].lastPropStore, ref lineAvailable[index].childVariable, childVariable);
+                PublishReference(ref lineAvailable[index].X, ref lineAvailable[index].Y);
+                lastPropStore.CopyMethod(ref lineAvailable[index].X, ref lineAvailable[index].Y);
+                ProcessMenu(ref lineAvailable[index].Red, ref lineAvailable[index].Green, ref lineAvailable[index].Blue, childVariable);
                 sessionEnabled.ExitAssistant();
             }
 

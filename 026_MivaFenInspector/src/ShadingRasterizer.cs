@@ -372,16 +372,16 @@ namespace MivaFen.Inspector
                 return;
             }
             // The slots are filled with objects at the start so that reading a new triangle can
-            // fill existing LineEditor objects in place.
-            LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2675072)];
-            triangle[PaneManagerContextEditor.SaveLine(2675076)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2675080)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2675084)] = new LineEditor();
+            // fill existing ShadingVertex objects in place.
+            ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2675072)];
+            triangle[PaneManagerContextEditor.SaveLine(2675076)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2675080)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2675084)] = new ShadingVertex();
             while ((reader.ReplaceTextFile ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675132))
             {
                 // A new object is made for every vertex. Slots are shifted by reference below, so
                 // reusing one object would change vertices still held in other slots.
-                LineEditor vertex = new LineEditor();
+                ShadingVertex vertex = new ShadingVertex();
                 int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
                 // This flag value starts a new triangle. The vertex just read goes into its slot,
                 // and the rest are read in place into the other slots.
@@ -417,13 +417,13 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2675140)];
-            triangle[PaneManagerContextEditor.SaveLine(2675144)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2675148)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2675152)] = new LineEditor();
+            ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2675140)];
+            triangle[PaneManagerContextEditor.SaveLine(2675144)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2675148)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2675152)] = new ShadingVertex();
             while ((reader.ReplaceTextFile ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675200))
             {
-                LineEditor vertex = new LineEditor();
+                ShadingVertex vertex = new ShadingVertex();
                 int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
                 if (flag == PaneManagerContextEditor.SaveLine(2675156))
                 {
@@ -465,11 +465,11 @@ namespace MivaFen.Inspector
             }
             // The buffer holds a fixed number of vertex rows. The two halves take turns as the
             // previous row and the next row, so rows are never copied.
-            LineEditor[] vertices = new LineEditor[verticesPerRow * PaneManagerContextEditor.SaveLine(2675220)];
+            ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * PaneManagerContextEditor.SaveLine(2675220)];
             int i = PaneManagerContextEditor.SaveLine(2675224);
             for (; i < vertices.Length; i += PaneManagerContextEditor.SaveLine(2675228))
             {
-                vertices[i] = new LineEditor();
+                vertices[i] = new ShadingVertex();
             }
             // The first read fills the first row from the buffer's start. If that read fails,
             // nothing is drawn.
@@ -490,7 +490,7 @@ namespace MivaFen.Inspector
                 {
                     return;
                 }
-                LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2675252)];
+                ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2675252)];
                 for (int column = PaneManagerContextEditor.SaveLine(2675256); column < verticesPerRow; column += PaneManagerContextEditor.SaveLine(2675284))
                 {
                     // Each cell gives two triangles. This one uses the previous row at column and
@@ -521,11 +521,11 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            LineEditor[] vertices = new LineEditor[verticesPerRow * PaneManagerContextEditor.SaveLine(2675312)];
+            ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * PaneManagerContextEditor.SaveLine(2675312)];
             int i = PaneManagerContextEditor.SaveLine(2675316);
             for (; i < vertices.Length; i += PaneManagerContextEditor.SaveLine(2675320))
             {
-                vertices[i] = new LineEditor();
+                vertices[i] = new ShadingVertex();
             }
             if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675324), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675328))
             {
@@ -540,7 +540,7 @@ namespace MivaFen.Inspector
                 {
                     return;
                 }
-                LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2675344)];
+                ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2675344)];
                 for (int column = PaneManagerContextEditor.SaveLine(2675348); column < verticesPerRow; column += PaneManagerContextEditor.SaveLine(2675376))
                 {
                     triangle[PaneManagerContextEditor.SaveLine(2675352)] = vertices[previousStart + column];
@@ -557,19 +557,19 @@ namespace MivaFen.Inspector
         /// Scan-converts one triangle. Along each edge the three colour components are interpolated
         /// at the row, and then across the span between the two edge crossings.
         /// </summary>
-        private static void FillTriangle(DiskSet<int> image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(DiskSet<int> image, int alpha, ShadingVertex[] triangle)
         {
-            double minY = triangle[PaneManagerContextEditor.SaveLine(2675388)].managerInitialized;
-            double maxY = triangle[PaneManagerContextEditor.SaveLine(2675392)].managerInitialized;
+            double minY = triangle[PaneManagerContextEditor.SaveLine(2675388)].Y;
+            double maxY = triangle[PaneManagerContextEditor.SaveLine(2675392)].Y;
             for (int i = PaneManagerContextEditor.SaveLine(2675396); i < PaneManagerContextEditor.SaveLine(2675404); i += PaneManagerContextEditor.SaveLine(2675400))
             {
-                if (minY > triangle[i].managerInitialized)
+                if (minY > triangle[i].Y)
                 {
-                    minY = triangle[i].managerInitialized;
+                    minY = triangle[i].Y;
                 }
-                if (maxY < triangle[i].managerInitialized)
+                if (maxY < triangle[i].Y)
                 {
-                    maxY = triangle[i].managerInitialized;
+                    maxY = triangle[i].Y;
                 }
             }
             // A triangle with no height is skipped. Every edge would be flat, and the
@@ -614,9 +614,9 @@ namespace MivaFen.Inspector
                 int edge = PaneManagerContextEditor.SaveLine(2675464);
                 while (edge < PaneManagerContextEditor.SaveLine(2675488))
                 {
-                    LineEditor start = triangle[edge];
-                    LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675468)) % PaneManagerContextEditor.SaveLine(2675472)];
-                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    ShadingVertex start = triangle[edge];
+                    ShadingVertex end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675468)) % PaneManagerContextEditor.SaveLine(2675472)];
+                    bool crosses = IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675476))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2675484);
@@ -625,9 +625,9 @@ namespace MivaFen.Inspector
                     // Each component is interpolated with the same ratio used for the X crossing.
                     // For example, at row 5 on an edge from Y 0 to Y 10, the ratio is 0.5, so a
                     // component going from 0.2 to 0.6 gives 0.4.
-                    firstComponent[count] = start.activeMessage + (end.activeMessage - start.activeMessage) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    secondComponent[count] = start.lastPropStore + (end.lastPropStore - start.lastPropStore) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    thirdComponent[count] = start.childVariable + (end.childVariable - start.childVariable) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
+                    firstComponent[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+                    secondComponent[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+                    thirdComponent[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
                     count += PaneManagerContextEditor.SaveLine(2675480);
                     edge += PaneManagerContextEditor.SaveLine(2675484);
                 }
@@ -693,19 +693,19 @@ namespace MivaFen.Inspector
                 row += PaneManagerContextEditor.SaveLine(2675612);
             }
         }
-        private static void FillTriangle(DiskSet<byte> image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(DiskSet<byte> image, int alpha, ShadingVertex[] triangle)
         {
-            double minY = triangle[PaneManagerContextEditor.SaveLine(2675620)].managerInitialized;
-            double maxY = triangle[PaneManagerContextEditor.SaveLine(2675624)].managerInitialized;
+            double minY = triangle[PaneManagerContextEditor.SaveLine(2675620)].Y;
+            double maxY = triangle[PaneManagerContextEditor.SaveLine(2675624)].Y;
             for (int i = PaneManagerContextEditor.SaveLine(2675628); i < PaneManagerContextEditor.SaveLine(2675636); i += PaneManagerContextEditor.SaveLine(2675632))
             {
-                if (minY > triangle[i].managerInitialized)
+                if (minY > triangle[i].Y)
                 {
-                    minY = triangle[i].managerInitialized;
+                    minY = triangle[i].Y;
                 }
-                if (maxY < triangle[i].managerInitialized)
+                if (maxY < triangle[i].Y)
                 {
-                    maxY = triangle[i].managerInitialized;
+                    maxY = triangle[i].Y;
                 }
             }
             if (minY == maxY)
@@ -742,17 +742,17 @@ namespace MivaFen.Inspector
                 int edge = PaneManagerContextEditor.SaveLine(2675696);
                 while (edge < PaneManagerContextEditor.SaveLine(2675720))
                 {
-                    LineEditor start = triangle[edge];
-                    LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675700)) % PaneManagerContextEditor.SaveLine(2675704)];
-                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    ShadingVertex start = triangle[edge];
+                    ShadingVertex end = triangle[(edge + PaneManagerContextEditor.SaveLine(2675700)) % PaneManagerContextEditor.SaveLine(2675704)];
+                    bool crosses = IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675708))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2675716);
                         continue;
                     }
-                    firstComponent[count] = start.activeMessage + (end.activeMessage - start.activeMessage) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    secondComponent[count] = start.lastPropStore + (end.lastPropStore - start.lastPropStore) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    thirdComponent[count] = start.childVariable + (end.childVariable - start.childVariable) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
+                    firstComponent[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+                    secondComponent[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+                    thirdComponent[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
                     count += PaneManagerContextEditor.SaveLine(2675712);
                     edge += PaneManagerContextEditor.SaveLine(2675716);
                 }
@@ -1028,13 +1028,13 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2676624)];
-            triangle[PaneManagerContextEditor.SaveLine(2676628)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2676632)] = new LineEditor();
-            triangle[PaneManagerContextEditor.SaveLine(2676636)] = new LineEditor();
+            ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2676624)];
+            triangle[PaneManagerContextEditor.SaveLine(2676628)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2676632)] = new ShadingVertex();
+            triangle[PaneManagerContextEditor.SaveLine(2676636)] = new ShadingVertex();
             while ((reader.ReplaceTextFile ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676684))
             {
-                LineEditor vertex = new LineEditor();
+                ShadingVertex vertex = new ShadingVertex();
                 int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
                 if (flag == PaneManagerContextEditor.SaveLine(2676640))
                 {
@@ -1072,11 +1072,11 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            LineEditor[] vertices = new LineEditor[verticesPerRow * PaneManagerContextEditor.SaveLine(2676704)];
+            ShadingVertex[] vertices = new ShadingVertex[verticesPerRow * PaneManagerContextEditor.SaveLine(2676704)];
             int i = PaneManagerContextEditor.SaveLine(2676708);
             for (; i < vertices.Length; i += PaneManagerContextEditor.SaveLine(2676712))
             {
-                vertices[i] = new LineEditor();
+                vertices[i] = new ShadingVertex();
             }
             if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2676716), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676720))
             {
@@ -1091,7 +1091,7 @@ namespace MivaFen.Inspector
                 {
                     return;
                 }
-                LineEditor[] triangle = new LineEditor[PaneManagerContextEditor.SaveLine(2676736)];
+                ShadingVertex[] triangle = new ShadingVertex[PaneManagerContextEditor.SaveLine(2676736)];
                 for (int column = PaneManagerContextEditor.SaveLine(2676740); column < verticesPerRow; column += PaneManagerContextEditor.SaveLine(2676768))
                 {
                     triangle[PaneManagerContextEditor.SaveLine(2676744)] = vertices[previousStart + column];
@@ -1108,19 +1108,19 @@ namespace MivaFen.Inspector
         /// Triangle scan conversion for flat buffers. The channel offsets are chosen per buffer
         /// type before the alpha byte is placed.
         /// </summary>
-        private static void FillTriangle(FormAttribute image, int alpha, LineEditor[] triangle)
+        private static void FillTriangle(FormAttribute image, int alpha, ShadingVertex[] triangle)
         {
-            double minY = triangle[PaneManagerContextEditor.SaveLine(2676780)].managerInitialized;
-            double maxY = triangle[PaneManagerContextEditor.SaveLine(2676784)].managerInitialized;
+            double minY = triangle[PaneManagerContextEditor.SaveLine(2676780)].Y;
+            double maxY = triangle[PaneManagerContextEditor.SaveLine(2676784)].Y;
             for (int i = PaneManagerContextEditor.SaveLine(2676788); i < PaneManagerContextEditor.SaveLine(2676796); i += PaneManagerContextEditor.SaveLine(2676792))
             {
-                if (minY > triangle[i].managerInitialized)
+                if (minY > triangle[i].Y)
                 {
-                    minY = triangle[i].managerInitialized;
+                    minY = triangle[i].Y;
                 }
-                if (maxY < triangle[i].managerInitialized)
+                if (maxY < triangle[i].Y)
                 {
-                    maxY = triangle[i].managerInitialized;
+                    maxY = triangle[i].Y;
                 }
             }
             if (minY == maxY)
@@ -1181,17 +1181,17 @@ namespace MivaFen.Inspector
                 int edge = PaneManagerContextEditor.SaveLine(2676888);
                 while (edge < PaneManagerContextEditor.SaveLine(2676912))
                 {
-                    LineEditor start = triangle[edge];
-                    LineEditor end = triangle[(edge + PaneManagerContextEditor.SaveLine(2676892)) % PaneManagerContextEditor.SaveLine(2676896)];
-                    bool crosses = IntersectEdge(row, start.lineAvailable, start.managerInitialized, end.lineAvailable, end.managerInitialized, ref edgeX[count]);
+                    ShadingVertex start = triangle[edge];
+                    ShadingVertex end = triangle[(edge + PaneManagerContextEditor.SaveLine(2676892)) % PaneManagerContextEditor.SaveLine(2676896)];
+                    bool crosses = IntersectEdge(row, start.X, start.Y, end.X, end.Y, ref edgeX[count]);
                     if ((crosses ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676900))
                     {
                         edge += PaneManagerContextEditor.SaveLine(2676908);
                         continue;
                     }
-                    firstComponent[count] = start.activeMessage + (end.activeMessage - start.activeMessage) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    secondComponent[count] = start.lastPropStore + (end.lastPropStore - start.lastPropStore) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
-                    thirdComponent[count] = start.childVariable + (end.childVariable - start.childVariable) * (row - start.managerInitialized) / (end.managerInitialized - start.managerInitialized);
+                    firstComponent[count] = start.Red + (end.Red - start.Red) * (row - start.Y) / (end.Y - start.Y);
+                    secondComponent[count] = start.Green + (end.Green - start.Green) * (row - start.Y) / (end.Y - start.Y);
+                    thirdComponent[count] = start.Blue + (end.Blue - start.Blue) * (row - start.Y) / (end.Y - start.Y);
                     count += PaneManagerContextEditor.SaveLine(2676904);
                     edge += PaneManagerContextEditor.SaveLine(2676908);
                 }
