@@ -365,9 +365,9 @@ namespace MivaFen.Inspector
         /// </summary>
         internal static void RenderFreeFormMesh(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            NetworkType reader = new NetworkType();
+            MeshShadingReader reader = new MeshShadingReader();
             // Returns with nothing drawn if the reader cannot start on this fill.
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675068))
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675068))
             {
                 return;
             }
@@ -382,7 +382,7 @@ namespace MivaFen.Inspector
                 // A new object is made for every vertex. Slots are shifted by reference below, so
                 // reusing one object would change vertices still held in other slots.
                 ShadingVertex vertex = new ShadingVertex();
-                int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
+                int flag = reader.ReadVertexWithFlag(vertex, matrix, colorOptions);
                 // This flag value starts a new triangle. The vertex just read goes into its slot,
                 // and the rest are read in place into the other slots.
                 if (flag == PaneManagerContextEditor.SaveLine(2675088))
@@ -390,7 +390,7 @@ namespace MivaFen.Inspector
                     triangle[PaneManagerContextEditor.SaveLine(2675092)] = vertex;
                     for (int i = PaneManagerContextEditor.SaveLine(2675096); i < PaneManagerContextEditor.SaveLine(2675104); i += PaneManagerContextEditor.SaveLine(2675100))
                     {
-                        reader.SelectMenuItem(triangle[i], matrix, colorOptions);
+                        reader.ReadVertexWithFlag(triangle[i], matrix, colorOptions);
                     }
                 }
                 else
@@ -412,8 +412,8 @@ namespace MivaFen.Inspector
         }
         internal static void RenderFreeFormMesh(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            NetworkType reader = new NetworkType();
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675136))
+            MeshShadingReader reader = new MeshShadingReader();
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675136))
             {
                 return;
             }
@@ -424,13 +424,13 @@ namespace MivaFen.Inspector
             while ((reader.ReplaceTextFile ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675200))
             {
                 ShadingVertex vertex = new ShadingVertex();
-                int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
+                int flag = reader.ReadVertexWithFlag(vertex, matrix, colorOptions);
                 if (flag == PaneManagerContextEditor.SaveLine(2675156))
                 {
                     triangle[PaneManagerContextEditor.SaveLine(2675160)] = vertex;
                     for (int i = PaneManagerContextEditor.SaveLine(2675164); i < PaneManagerContextEditor.SaveLine(2675172); i += PaneManagerContextEditor.SaveLine(2675168))
                     {
-                        reader.SelectMenuItem(triangle[i], matrix, colorOptions);
+                        reader.ReadVertexWithFlag(triangle[i], matrix, colorOptions);
                     }
                 }
                 else
@@ -458,8 +458,8 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            NetworkType reader = new NetworkType();
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675216))
+            MeshShadingReader reader = new MeshShadingReader();
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675216))
             {
                 return;
             }
@@ -473,7 +473,7 @@ namespace MivaFen.Inspector
             }
             // The first read fills the first row from the buffer's start. If that read fails,
             // nothing is drawn.
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675232), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675236))
+            if ((reader.ReadVertices(vertices, PaneManagerContextEditor.SaveLine(2675232), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675236))
             {
                 return;
             }
@@ -486,7 +486,7 @@ namespace MivaFen.Inspector
                 int nextStart = (PaneManagerContextEditor.SaveLine(2675244) - current) * verticesPerRow;
                 // The loop has no other exit, so drawing stops at the first row that cannot be
                 // read.
-                if ((reader.DisableAssistant(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675248))
+                if ((reader.ReadVertices(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675248))
                 {
                     return;
                 }
@@ -516,8 +516,8 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            NetworkType reader = new NetworkType();
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675308))
+            MeshShadingReader reader = new MeshShadingReader();
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675308))
             {
                 return;
             }
@@ -527,7 +527,7 @@ namespace MivaFen.Inspector
             {
                 vertices[i] = new ShadingVertex();
             }
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675324), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675328))
+            if ((reader.ReadVertices(vertices, PaneManagerContextEditor.SaveLine(2675324), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675328))
             {
                 return;
             }
@@ -536,7 +536,7 @@ namespace MivaFen.Inspector
             {
                 int previousStart = current * verticesPerRow;
                 int nextStart = (PaneManagerContextEditor.SaveLine(2675336) - current) * verticesPerRow;
-                if ((reader.DisableAssistant(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675340))
+                if ((reader.ReadVertices(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675340))
                 {
                     return;
                 }
@@ -1023,8 +1023,8 @@ namespace MivaFen.Inspector
         /// </summary>
         internal static void RenderFreeFormMesh(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
         {
-            NetworkType reader = new NetworkType();
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676620))
+            MeshShadingReader reader = new MeshShadingReader();
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676620))
             {
                 return;
             }
@@ -1035,13 +1035,13 @@ namespace MivaFen.Inspector
             while ((reader.ReplaceTextFile ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676684))
             {
                 ShadingVertex vertex = new ShadingVertex();
-                int flag = reader.SelectMenuItem(vertex, matrix, colorOptions);
+                int flag = reader.ReadVertexWithFlag(vertex, matrix, colorOptions);
                 if (flag == PaneManagerContextEditor.SaveLine(2676640))
                 {
                     triangle[PaneManagerContextEditor.SaveLine(2676644)] = vertex;
                     for (int i = PaneManagerContextEditor.SaveLine(2676648); i < PaneManagerContextEditor.SaveLine(2676656); i += PaneManagerContextEditor.SaveLine(2676652))
                     {
-                        reader.SelectMenuItem(triangle[i], matrix, colorOptions);
+                        reader.ReadVertexWithFlag(triangle[i], matrix, colorOptions);
                     }
                 }
                 else
@@ -1067,8 +1067,8 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            NetworkType reader = new NetworkType();
-            if ((reader.HidePartition(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676700))
+            MeshShadingReader reader = new MeshShadingReader();
+            if ((reader.Init(shading) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676700))
             {
                 return;
             }
@@ -1078,7 +1078,7 @@ namespace MivaFen.Inspector
             {
                 vertices[i] = new ShadingVertex();
             }
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2676716), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676720))
+            if ((reader.ReadVertices(vertices, PaneManagerContextEditor.SaveLine(2676716), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676720))
             {
                 return;
             }
@@ -1087,7 +1087,7 @@ namespace MivaFen.Inspector
             {
                 int previousStart = current * verticesPerRow;
                 int nextStart = (PaneManagerContextEditor.SaveLine(2676728) - current) * verticesPerRow;
-                if ((reader.DisableAssistant(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676732))
+                if ((reader.ReadVertices(vertices, nextStart, verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676732))
                 {
                     return;
                 }

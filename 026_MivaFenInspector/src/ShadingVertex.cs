@@ -2,7 +2,7 @@ namespace MivaFen.Inspector
 {
 	/// <summary>
 	/// A vertex of a shading mesh: its position (X, Y) and its three colour components, which
-	/// NetworkType reads in place and ShadingRasterizer interpolates along the triangle edges.
+	/// MeshShadingReader reads in place and ShadingRasterizer interpolates along the triangle edges.
 	/// </summary>
 	internal class ShadingVertex
 	{
