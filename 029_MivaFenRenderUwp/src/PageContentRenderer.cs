@@ -738,9 +738,9 @@ internal class PageContentRenderer
         }
 
         PdfRenderingGraphicsState formState = new PdfRenderingGraphicsState(state);
-        formState.RebuildAction = true;
+        formState.IsClippingRegionEnabled = true;
         formState.CTM = formMatrix;
-        formState.RemoveDomain = "FormXObjectGS";
+        formState.FontFilePath = "FormXObjectGS";
         PdfCosArray bboxArray = ((PdfCosDictionary)formStream)[PdfNames.BBox] as PdfCosArray;
         if(bboxArray != (PdfCosArray)null)
         {

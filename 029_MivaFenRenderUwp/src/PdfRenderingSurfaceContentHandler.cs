@@ -45,7 +45,7 @@ namespace MivaFen.Render.Uwp
 			// mask so the renderer can match its own state to this one.
 			firstNode = CreateNode(PdfRenderCommand.SaveGraphicsState);
 			firstNode.Flags = 0u;
-			firstNode.DisplayItem = state.RemoveDomain;
+			firstNode.DisplayItem = state.FontFilePath;
 			firstNode.CTM.UpdateFrom(state.CTM);
 			firstNode.ColorSpace = state.StrokeColorSpace;
 			firstNode.Color = state.StrokeColor;
@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp
 		{
 			firstNode = CreateNode(PdfRenderCommand.RestoreGraphicsState);
 			firstNode.Flags = 0u;
-			firstNode.DisplayItem = state.RemoveDomain;
+			firstNode.DisplayItem = state.FontFilePath;
 			firstNode.CTM.UpdateFrom(state.CTM);
 			firstNode.ColorSpace = state.StrokeColorSpace;
 			firstNode.Color = state.StrokeColor;

@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
 		internal override void SaveGraphicsState(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SaveGraphicsState);
-			pdfRenderNode.DisplayItem = state.RemoveDomain;
+			pdfRenderNode.DisplayItem = state.FontFilePath;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
 			pdfRenderNode.Color = state.StrokeColor;
@@ -42,7 +42,7 @@ namespace MivaFen.Render.Uwp
 		internal override void RestoreGraphicsState(PdfRenderingGraphicsState state)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RestoreGraphicsState);
-			pdfRenderNode.DisplayItem = state.RemoveDomain;
+			pdfRenderNode.DisplayItem = state.FontFilePath;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
 			pdfRenderNode.Color = state.StrokeColor;

@@ -94,7 +94,7 @@ namespace MivaFen.Rendering
 		/// <summary>
 		/// Gets or sets document relative path to current font font file used for text rendering.
 		/// </summary>
-		internal string RemoveDomain
+		internal string FontFilePath
 		{
 			get { return privateFontFilePath; }
 			set { privateFontFilePath = value; }
@@ -173,7 +173,7 @@ namespace MivaFen.Rendering
 			set { privateSoftMask = value; }
 		}
 
-        internal bool RebuildAction
+        internal bool IsClippingRegionEnabled
         {
             get { return privateIsClippingRegionEnabled; }
             set { privateIsClippingRegionEnabled = value; }
