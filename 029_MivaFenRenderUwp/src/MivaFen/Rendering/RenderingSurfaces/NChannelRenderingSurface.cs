@@ -26,7 +26,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             this.Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal PdfRenderingSurface ViewOutline()
+        internal PdfRenderingSurface ShareBitmap()
         {
             // The new surface has width 0 and height 1 but shares this buffer, so its size fields
             // do not describe the data.

@@ -125,7 +125,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Writes rows to the stream: byte buffers get each pixel rotated left by one byte, int
         /// buffers get bytes 0 and 2 swapped.
         /// </summary>
-        internal override void WriteTiffStrips(Stream toClipboard, int[] argbPalette, int[] cmykPalette)
+        internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
         {
             int width = this.Bounds.Width;
             int height = this.Bounds.Height;
@@ -148,7 +148,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                         line[pixel + 2] = line[pixel + 3];
                         line[pixel + 3] = swap;
                     }
-                    toClipboard.Write(line, 0, pixels);
+                    stream.Write(line, 0, pixels);
                 }
             }
             else
@@ -168,7 +168,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                         line[pixel + 2] = line[pixel];
                         line[pixel] = swap;
                     }
-                    toClipboard.Write(line, 0, pixels);
+                    stream.Write(line, 0, pixels);
                 }
             }
         }

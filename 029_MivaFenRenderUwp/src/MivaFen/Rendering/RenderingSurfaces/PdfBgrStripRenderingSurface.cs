@@ -166,7 +166,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Compresses each row on its own. The bitmap is swapped in place before encoding and
         /// swapped back afterwards, so it is only changed while this runs.
         /// </summary>
-        internal override void WriteCompressedTiffStrips(Stream outputStream, TiffCompression compression, int[] imageIndexes, int[] imageLengths)
+        internal override void WriteCompressedTiffStrips(Stream outputStream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
         {
             int width = Bounds.Width * 3;
             int height = Bounds.Height;
@@ -188,23 +188,23 @@ namespace MivaFen.Rendering.RenderingSurfaces
             {
                 for (int i = 0; i < height; i++)
                 {
-                    imageIndexes[i] = (int)outputStream.Position;
+                    stripOffsets[i] = (int)outputStream.Position;
                     compressedLength = Filter.FlateEncode(new MemoryStream(bitmap[i]), outputStream);
                     // Moves the position explicitly to just past the compressed data written for
                     // this row.
-                    outputStream.Position = imageIndexes[i] + compressedLength;
-                    imageLengths[i] = (int)compressedLength;
+                    outputStream.Position = stripOffsets[i] + compressedLength;
+                    stripByteCounts[i] = (int)compressedLength;
                 }
             }
             else
             {
                 for (int i = 0; i < height; i++)
                 {
-                    imageIndexes[i] = (int)outputStream.Position;
+                    stripOffsets[i] = (int)outputStream.Position;
                     var stream = new MemoryStream(bitmap[i]);
                     new LzwFilter(new PdfCosDictionary()).Encode(stream, outputStream);
                     // Row length is measured from how far the stream position advanced.
-                    imageLengths[i] = (int)(outputStream.Position - imageIndexes[i]);
+                    stripByteCounts[i] = (int)(outputStream.Position - stripOffsets[i]);
                 }
             }
 

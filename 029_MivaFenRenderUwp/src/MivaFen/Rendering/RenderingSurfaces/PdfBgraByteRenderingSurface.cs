@@ -242,7 +242,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// <summary>
         /// Writes the pixels row by row in R, G, B, A order, reusing one row buffer.
         /// </summary>
-        internal override void WriteRaw(Stream toClipboard)
+        internal override void WriteRaw(Stream stream)
         {
             int index = 0;
 
@@ -261,7 +261,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     index += 4;
                 }
 
-                toClipboard.Write(buffer, 0, buffer.Length);
+                stream.Write(buffer, 0, buffer.Length);
             }
         }
 

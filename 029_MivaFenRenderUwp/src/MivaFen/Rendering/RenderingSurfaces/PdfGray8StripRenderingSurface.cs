@@ -455,7 +455,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return new StripMaskSurfaceRenderer(this);
 		}
 
-		internal override void WriteTiffStrips(Stream streams, int[] length, int[] streamsId)
+		internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
 		{
 			int width = Width;
 
@@ -463,17 +463,17 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 			for (int i = 0; i < Height; i++)
 			{
-				// length receives each row's start offset in the stream and streamsId its byte
+				// stripOffsets receives each row's start offset in the stream and stripByteCounts its byte
 				// count.
-				length[i] = (int)streams.Position;
+				stripOffsets[i] = (int)stream.Position;
 
-				streams.Write(bitmapToWrite[i], 0, width);
+				stream.Write(bitmapToWrite[i], 0, width);
 
-				streamsId[i] = width;
+				stripByteCounts[i] = width;
 			}
 		}
 
-		internal override void WriteCompressedTiffStrips(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
+		internal override void WriteCompressedTiffStrips(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
 		{
 			int width = Bounds.Width;
 			int height = Bounds.Height;
@@ -486,34 +486,34 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			{
 				for (int y = 0; y < height; y++)
 				{
-					length[y] = (int)streams.Position;
+					stripOffsets[y] = (int)stream.Position;
 
 
 					// Writes the whole row array, so rows are assumed to be exactly Width bytes
 					// long.
-					length1 = Filter.FlateEncode(new MemoryStream(sourceBitmap[y]), streams);
+					length1 = Filter.FlateEncode(new MemoryStream(sourceBitmap[y]), stream);
 
 					// The position is set to row start plus the returned size, so the next row
 					// starts right after this one's output.
-					streams.Position = length[y] + length1;
+					stream.Position = stripOffsets[y] + length1;
 
-					streamsId[y] = (int)length1;
+					stripByteCounts[y] = (int)length1;
 				}
 			}
 			else
 			{
 				for (int y = 0; y < height; y++)
 				{
-					length[y] = (int)streams.Position;
+					stripOffsets[y] = (int)stream.Position;
 
 					MemoryStream ms = new MemoryStream(sourceBitmap[y]);
 
 					LzwFilter filter = new LzwFilter(new PdfCosDictionary());
 
-					filter.Encode(ms, streams);
+					filter.Encode(ms, stream);
 
 					// The row size is the distance the stream moved while encoding.
-					streamsId[y] = (int)(streams.Position - length[y]);
+					stripByteCounts[y] = (int)(stream.Position - stripOffsets[y]);
 				}
 			}
 		}

@@ -339,7 +339,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return new PdfGray8RenderingSurface(x, y, width, height);
         }
 
-        internal virtual PdfRenderingSurface PublishReference(int x, int y, int width, int height)
+        internal virtual PdfRenderingSurface CreateArgbSurface(int x, int y, int width, int height)
         {
             return new PdfArgbIntRenderingSurface(x, y, width, height);
         }

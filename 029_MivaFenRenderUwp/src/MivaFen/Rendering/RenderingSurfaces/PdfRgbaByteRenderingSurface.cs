@@ -147,10 +147,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override void WriteRaw(Stream toClipboard)
+        internal override void WriteRaw(Stream stream)
         {
             // Memory order is already R, G, B, A, so the buffer is written out unchanged.
-            toClipboard.Write(bitmap, 0, Width * Height * 4);
+            stream.Write(bitmap, 0, Width * Height * 4);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -192,7 +192,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Builds a two-byte-per-pixel surface holding a weighted grey value followed by the
         /// original alpha.
         /// </summary>
-        internal GrayAlphaRenderingSurface RemoveCommand()
+        internal GrayAlphaRenderingSurface ToGrayAlphaSurface()
         {
             GrayAlphaRenderingSurface result = new GrayAlphaRenderingSurface(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
             byte[] toBitmap = result.Bitmap;

@@ -143,7 +143,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         /// Writes each int low byte first in chunks of 8192 pixels, which fill exactly the
         /// 32768-byte buffer.
         /// </summary>
-        internal override void WriteRaw(Stream toClipboard)
+        internal override void WriteRaw(Stream stream)
         {
             int index = System.Math.Min(8192, bitmap.Length);
             int len = bitmap.Length;
@@ -163,7 +163,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     arrayIndex++;
                     arrayIndex2++;
                 }
-                toClipboard.Write(tempArray, 0, arrayIndex2 * 4);
+                stream.Write(tempArray, 0, arrayIndex2 * 4);
 
                 len -= index;
                 index = System.Math.Min(8192, len);

@@ -253,7 +253,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// Byte form only: for int pixels the cast yields null. Grey uses weights 0.299, 0.587 and
 		/// 0.114 and keeps the alpha byte.
 		/// </summary>
-		internal GrayAlphaStripRenderingSurface ClearPlugin()
+		internal GrayAlphaStripRenderingSurface ToGrayAlphaSurface()
 		{
 			GrayAlphaStripRenderingSurface converter = new GrayAlphaStripRenderingSurface(Bounds.X1, Bounds.Y1, Bounds.Width, Bounds.Height);
 
@@ -272,7 +272,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return converter;
 		}
 
-		internal override void WriteTiffStrips(Stream streams, int[] length, int[] streamsId)
+		internal override void WriteTiffStrips(Stream stream, int[] stripOffsets, int[] stripByteCounts)
 		{
 			if (typeof(T) == typeof(byte))
 			{
@@ -280,11 +280,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 				for (int i = 0; i < Height; i++)
 				{
-					length[i] = (int)streams.Position;
+					stripOffsets[i] = (int)stream.Position;
 
-					streams.Write(bitmapToWrite[i], 0, Width * 4);
+					stream.Write(bitmapToWrite[i], 0, Width * 4);
 
-					streamsId[i] = Width * 4;
+					stripByteCounts[i] = Width * 4;
 				}
 			}
 			else
@@ -314,16 +314,16 @@ namespace MivaFen.Rendering.RenderingSurfaces
 						array[i + 2] = alpha;
 					}
 
-					length[y] = (int)streams.Position;
+					stripOffsets[y] = (int)stream.Position;
 
-					streams.Write(array, 0, Width * 4);
+					stream.Write(array, 0, Width * 4);
 
-					streamsId[y] = Width * 4;
+					stripByteCounts[y] = Width * 4;
 				}
 			}
 		}
 
-		internal override void WriteCompressedTiffStrips(Stream streams, TiffCompression compression, int[] length, int[] streamsId)
+		internal override void WriteCompressedTiffStrips(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
 		{
 			int length1 = Bounds.Width * 4;
 			int height = Bounds.Height;
@@ -338,31 +338,31 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				{
 					for (int y = 0; y < height; y++)
 					{
-						length[y] = (int)streams.Position;
+						stripOffsets[y] = (int)stream.Position;
 
 
 						// Limits the stream to Width * 4 bytes so any extra row capacity is left
 						// out.
-						length2 = Filter.FlateEncode(new MemoryStream(sourceBitmap[y], 0, length1, false), streams);
+						length2 = Filter.FlateEncode(new MemoryStream(sourceBitmap[y], 0, length1, false), stream);
 
-						streams.Position = length[y] + length2;
+						stream.Position = stripOffsets[y] + length2;
 
-						streamsId[y] = (int)length2;
+						stripByteCounts[y] = (int)length2;
 					}
 				}
 				else
 				{
 					for (int y = 0; y < height; y++)
 					{
-						length[y] = (int)streams.Position;
+						stripOffsets[y] = (int)stream.Position;
 
 						MemoryStream ms = new MemoryStream(sourceBitmap[y], 0, length1, false);
 
 						LzwFilter filter = new LzwFilter(new PdfCosDictionary());
 
-						filter.Encode(ms, streams);
+						filter.Encode(ms, stream);
 
-						streamsId[y] = (int)(streams.Position - length[y]);
+						stripByteCounts[y] = (int)(stream.Position - stripOffsets[y]);
 					}
 				}
 			}
@@ -378,7 +378,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				{
 					for (int y = 0; y < height; y++)
 					{
-						length[y] = (int)streams.Position;
+						stripOffsets[y] = (int)stream.Position;
 
 
 						Buffer.BlockCopy(sourceBitmap[y], 0, lineBuffer, 0, length1);
@@ -396,18 +396,18 @@ namespace MivaFen.Rendering.RenderingSurfaces
 							lineBuffer[i + 2] = alpha;
 						}
 
-						long length2 = Filter.FlateEncode(new MemoryStream(lineBuffer), streams);
+						long length2 = Filter.FlateEncode(new MemoryStream(lineBuffer), stream);
 
-						streams.Position = length[y] + length2;
+						stream.Position = stripOffsets[y] + length2;
 
-						streamsId[y] = (int)length2;
+						stripByteCounts[y] = (int)length2;
 					}
 				}
 				else
 				{
 					for (int y = 0; y < height; y++)
 					{
-						length[y] = (int)streams.Position;
+						stripOffsets[y] = (int)stream.Position;
 
 						Buffer.BlockCopy(sourceBitmap[y], 0, lineBuffer, 0, length1);
 
@@ -428,9 +428,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 						LzwFilter filter = new LzwFilter(new PdfCosDictionary());
 
-						filter.Encode(ms, streams);
+						filter.Encode(ms, stream);
 
-						streamsId[y] = (int)(streams.Position - length[y]);
+						stripByteCounts[y] = (int)(stream.Position - stripOffsets[y]);
 					}
 				}
 			}

@@ -120,7 +120,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			return new PdfGray8StripRenderingSurface(x, y, width, height);
 		}
 
-		internal override PdfRenderingSurface PublishReference(int x, int y, int width, int height)
+		internal override PdfRenderingSurface CreateArgbSurface(int x, int y, int width, int height)
 		{
 			var result = new PdfArgbStripRenderingSurface<int>(x, y, width, height);
 			return result;

@@ -24,7 +24,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             this.Bounds = new BoundingBox(x, y, x + width, y + height);
         }
 
-        internal PdfRenderingSurface ViewOutline()
+        internal PdfRenderingSurface ShareBitmap()
         {
             // Shares this buffer; width 0 and height 1 do not describe the shared data.
             return new SingleChannelRenderingSurface(0, 0) 
