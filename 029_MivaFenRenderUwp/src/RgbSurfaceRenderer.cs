@@ -11,7 +11,7 @@ namespace MivaFen.Render.Uwp
 		/// <summary>
 		/// 16384 samples at four bytes each fill the 65536-byte scratch buffer exactly.
 		/// </summary>
-		const int colorInitialized = 16384;
+		const int maxRowLength = 16384;
 
 		internal RgbSurfaceRenderer(Rendering.RenderingSurfaces.PdfByteRenderingSurface surface)
 		{
@@ -19,71 +19,71 @@ namespace MivaFen.Render.Uwp
 			this.buffer = new byte[64 * 1024];
 		}
 
-		internal override void RenderScanline(ScanLine versionID)
+		internal override void RenderScanline(ScanLine site)
 		{
-			int y = versionID.Y;
-			int length = versionID.SpanCount();
+			int y = site.Y;
+			int length = site.SpanCount();
 
 			// Span records are 1-based, so the loop runs up to and including the count.
 			for (int i = 1; i <= length; i++)
 			{
-				ScanlineSpan segment = versionID.Spans[i];
+				ScanlineSpan segment = site.Spans[i];
 
 				// Three bytes per destination pixel, hence the offset is multiplied by 3.
-				this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1)) * 3, segment.length, versionID.Color, versionID.Covers, segment.coverOffset);
+				this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (segment.x - this.surface.Bounds.X1)) * 3, segment.length, site.Color, site.Covers, segment.coverOffset);
 			}
 		}
 
-		internal override void BlendRow(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		internal override void BlendRow(int x, int y, int length, int[] source, int sourceOffset, byte[] coverage, int coverageOffset)
 		{
-			for (int i = 0; i < colorInitialized; i++)
+			for (int i = 0; i < length; i++)
 			{
 				// Unpacks ARGB into R, G, B, A byte order, with alpha stored last in each
 				// four-byte group.
-				this.buffer[4 * i + 3] = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
-				this.buffer[4 * i] = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
-				this.buffer[4 * i + 1] = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
-				this.buffer[4 * i + 2] = (byte)((reasonHeader[currentData + i]) & 0xFF);
+				this.buffer[4 * i + 3] = (byte)((source[sourceOffset + i] >> 24) & 0xFF);
+				this.buffer[4 * i] = (byte)((source[sourceOffset + i] >> 16) & 0xFF);
+				this.buffer[4 * i + 1] = (byte)((source[sourceOffset + i] >> 8) & 0xFF);
+				this.buffer[4 * i + 2] = (byte)((source[sourceOffset + i]) & 0xFF);
 			}
 
 			// The scratch samples were written from index 0, so they are read from there.
-			this.blender.BlendRgb(this.surface.Bitmap, ((lastData - this.surface.Bounds.Y1) * this.surface.Width + (versionID - this.surface.Bounds.X1)) * 3, colorInitialized, this.buffer, 0, pathInstance, firstOptions);
+			this.blender.BlendRgb(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.buffer, 0, coverage, coverageOffset);
 		}
 
-		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
+		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
 		{
-			byte[] src = (versionID as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
+			byte[] src = (source as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
 
-			int anotherData = lastData;
-			int width = versionID.Width;
+			int maskOffsetX = sourceX;
+			int maskWidth = source.Width;
 
-			byte[] stub;
+			byte[] maskBitmap;
 
 			// With no mask, one opaque row of 255 is reused for every row, because stride and
 			// start are zero.
-			if (userDataAvailable == null)
+			if (mask == null)
 			{
-				childContainer = 0;
-				anotherData = 0;
-				width = 0;
+				maskOffset = 0;
+				maskOffsetX = 0;
+				maskWidth = 0;
 
-				stub = new byte[versionID.Width];
+				maskBitmap = new byte[source.Width];
 
-				for (int i = 0; i < versionID.Width; i++)
+				for (int i = 0; i < source.Width; i++)
 				{
-					stub[i] = byte.MaxValue;
+					maskBitmap[i] = byte.MaxValue;
 				}
 			}
 			else
 			{
-				stub = (userDataAvailable as Rendering.RenderingSurfaces.PdfGray8RenderingSurface).Bitmap;
+				maskBitmap = (mask as Rendering.RenderingSurfaces.PdfGray8RenderingSurface).Bitmap;
 			}
 
-			for (int j = 0; j < currentData; j++)
+			for (int j = 0; j < height; j++)
 			{
 				// Destination is addressed at three bytes per pixel, while the source is read at
 				// four bytes per pixel.
-				this.blender.BlendRgb(this.surface.Bitmap, ((j + firstOptions - this.surface.Bounds.Y1) * this.surface.Width + (pathInstance - this.surface.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
+				this.blender.BlendRgb(this.surface.Bitmap, ((j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1)) * 3, width, src, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBitmap, (j * maskWidth) + maskOffsetX);
 			}
 		}
 	}
