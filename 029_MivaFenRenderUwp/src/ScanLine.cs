@@ -97,7 +97,7 @@ namespace MivaFen.Render.Uwp
       }
 
       // A pixel right after the previous one extends the current span, else a new span opens with
-      // the absolute x in versionID and the row offset in colorInitialized; merging relies on
+      // the absolute x in x and the row offset in coverOffset; merging relies on
       // calls going left to right.
       if (x == (lastX + 1))
       {
@@ -164,7 +164,7 @@ namespace MivaFen.Render.Uwp
           for (i = 1; i <= this.SpanCount(); i++)
           {
             // The mask branch indexes by absolute x and mask bounds; the byte row branch uses the
-            // relative offset in colorInitialized.
+            // relative offset in coverOffset.
             indexIntoMask = mask.GetIndexForPixel(Spans[i].x, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
             lineOfMask = mask.GetMaskLine(Spans[i].x, y);
             alpha = AlphaMask.GetIndex(Spans[i].x, y);
