@@ -554,7 +554,7 @@ namespace MivaFen.Rendering
 			// scale factors are 0.
 			_pageParser.RenderPage(null, buildInfo, 0, 0, settings, capabilities);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
-			renderListStructure.BatchBuildLine = _page.Rotation;
+			renderListStructure.Rotation = _page.Rotation;
 
             this._renderingErrors = null;
 			if (errors.Count > 0)
@@ -617,7 +617,7 @@ namespace MivaFen.Rendering
 
 			_pageParser.RenderAnnotation(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FirstNode);
-			renderListStructure.BatchBuildLine = _page.Rotation;
+			renderListStructure.Rotation = _page.Rotation;
 
             this._renderingErrors = null;
 			if (errors.Count > 0)

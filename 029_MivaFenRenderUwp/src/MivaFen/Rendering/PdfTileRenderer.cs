@@ -175,7 +175,7 @@ namespace MivaFen.Rendering
             surface.Clear(rendererSettings.BackgroundColor);
             
             PdfMatrix rm = graphicRenderer.GetRenderingMatrix(pageBox.LLX, pageBox.LLY, pageBox.URX, pageBox.URY, pageRotation);
-            graphicRenderer.Init(surface, rm, pageImageBounds, null, pageBox, renderList.BatchBuildLine, scaleX, scaleY, true);
+            graphicRenderer.Init(surface, rm, pageImageBounds, null, pageBox, renderList.Rotation, scaleX, scaleY, true);
 
             // The walk gets DPI values of 72 × scale, so the soft-mask and group scale it derives
             // equals the tile scale. For example, scale 1.5 gives 108 DPI, which gives back 1.5.

@@ -27,9 +27,9 @@ namespace MivaFen.Rendering
 		{
 		}
 		
-		internal PdfRenderList(Rendering.Core.PdfRenderNode nodeInitialized)
+		internal PdfRenderList(Rendering.Core.PdfRenderNode root)
 		{
-			root = nodeInitialized;
+			this.root = root;
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace MivaFen.Rendering
 		/// Reads and writes the same field as the rotation value, so setting this changes the
 		/// stored rotation and the reverse.
 		/// </summary>
-		internal int BatchBuildLine
+		internal int Rotation
 		{
 			get { return rotation; }
 			set { rotation = value; }

@@ -94,7 +94,7 @@ namespace MivaFen.Rendering.Core
 		/// Points are read as x, y pairs and replaced in place with their transformed values; an
 		/// odd trailing value is left as it is.
 		/// </summary>
-		internal void BatchBuildDrive( PdfMatrix matrix )
+		internal void Transform( PdfMatrix matrix )
 		{
 			if( this.points != null )
 			{
