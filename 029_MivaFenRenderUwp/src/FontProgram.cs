@@ -340,7 +340,7 @@ namespace MivaFen.Render.Uwp
 
             GlyphDefinition gd = BuildGlyph(glyphUnicode, fontSize, glyphPath);
 
-            // A null result from DeleteProject is cached as well, so later requests for that code
+            // A null result from BuildGlyph is cached as well, so later requests for that code
             // also get null.
             _transformedGlyphs[glyphUnicode] = gd;
 
@@ -357,7 +357,7 @@ namespace MivaFen.Render.Uwp
         }
         internal void SelectUnicodeCmap()
         {
-            // When no record qualifies, or DisableAssembly is null, _currentTable keeps its
+            // When no record qualifies, or EncodingRecords is null, _currentTable keeps its
             // previous value.
             if (EncodingRecords != null)
             {

@@ -79,7 +79,7 @@ namespace MivaFen.Render.Uwp
 				var psStack = new OperandStack();
 
 				Execute(type1Code, 0, cmdStack, psStack, graphicPath, _activeSubrs);
-				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
+				// Charstring coordinates are in font units. Scaling by 1/UnitsPerEm maps them
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
 				var matrix = new PdfMatrix(1d / _font.UnitsPerEm, 0, 0, 1d / _font.UnitsPerEm, 0, 0);
 				graphicPath.Transform(matrix);
