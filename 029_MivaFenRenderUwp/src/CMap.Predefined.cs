@@ -2,7 +2,7 @@ namespace MivaFen.Render.Uwp
 {
     // STAND-IN: the predefined CJK CMaps below are named by GetPredefined, but their tables stand in
     // no copy of the part (the built ones are KSCpc-EUC-H, KSC-EUC-H and UniGB-UCS2-V in CMap.KscEuc.cs
-    // and CMap.UniGbUcs2V.cs, ETen-B5-H/V and UniJIS-UCS2-V/HW-H in CommandList.3/.4.cs). Each gives null, so
+    // and CMap.UniGbUcs2V.cs, ETen-B5-H/V and UniJIS-UCS2-V/HW-H in CMap.ETenB5.cs and CMap.UniJisUcs2.cs). Each gives null, so
     // GetPredefined reports the encoding as not supported, as it does for any unknown CMap name.
     internal partial class CMap
     {

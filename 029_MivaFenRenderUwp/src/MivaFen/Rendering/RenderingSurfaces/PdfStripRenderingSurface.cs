@@ -43,8 +43,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		}
 
 		/// <summary>
-		/// Creates one path helper per worker; byte surfaces get DomainToken, every other T is
-		/// treated as int and gets AspectStack.
+		/// Creates one path helper per worker; byte surfaces get StripRgbaSurfaceRenderer, every other T is
+		/// treated as int and gets StripArgbSurfaceRenderer.
 		/// </summary>
 		internal override void CreateRenderers(int count)
 		{
