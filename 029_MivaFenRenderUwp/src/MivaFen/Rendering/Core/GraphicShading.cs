@@ -234,7 +234,7 @@ namespace MivaFen.Rendering.Core
 		/// </summary>
 		internal static GraphicShading CreateFromCosShading(PdfCosDictionary cosShading, int colorSpaceOptions)
 		{
-			List<PdfFunction> list = new List<PdfFunction>();
+			List<PdfFunction> funcList = new List<PdfFunction>();
 			GraphicShading graphicShading = new GraphicShading(cosShading);
 			graphicShading.Type = (int)cosShading.GetKeyValueAsNumber(PdfNames.ShadingType, graphicShading.Type);
 			if (cosShading[PdfNames.ColorSpace] == null)
@@ -242,79 +242,79 @@ namespace MivaFen.Rendering.Core
 				return null;
 			}
 			graphicShading.ColorSpace = PdfColorSpace.CreateFromCosColorSpace(cosShading[PdfNames.ColorSpace], colorSpaceOptions);
-			PdfCosArray pdfCosArray = cosShading[PdfNames.Background] as PdfCosArray;
-			if (pdfCosArray != null)
+			PdfCosArray backgroundArray = cosShading[PdfNames.Background] as PdfCosArray;
+			if (backgroundArray != null)
 			{
 				graphicShading.UseBackground = true;
-				graphicShading.Background = CosArrayConverter.ToDoubleArray(pdfCosArray);
+				graphicShading.Background = CosArrayConverter.ToDoubleArray(backgroundArray);
 			}
-			PdfCosArray pdfCosArray2 = cosShading[PdfNames.BBox] as PdfCosArray;
-			if (pdfCosArray2 != null)
+			PdfCosArray bboxArray = cosShading[PdfNames.BBox] as PdfCosArray;
+			if (bboxArray != null)
 			{
-				graphicShading.Bbox = CosArrayConverter.ToDoubleArray(pdfCosArray2);
+				graphicShading.Bbox = CosArrayConverter.ToDoubleArray(bboxArray);
 			}
 			// A single function dictionary yields one function producing all components; an array
 			// yields one function per component.
-			PdfCosDictionary pdfCosDictionary = cosShading[PdfNames.Function] as PdfCosDictionary;
-			if (pdfCosDictionary != null)
+			PdfCosDictionary funcDict = cosShading[PdfNames.Function] as PdfCosDictionary;
+			if (funcDict != null)
 			{
-				PdfFunction item = PdfFunction.CreateFromCosFunction(pdfCosDictionary);
-				list.Add(item);
+				PdfFunction item = PdfFunction.CreateFromCosFunction(funcDict);
+				funcList.Add(item);
 			}
 			else
 			{
-				PdfCosArray pdfCosArray3 = cosShading[PdfNames.Function] as PdfCosArray;
-				if (pdfCosArray3 != null)
+				PdfCosArray funcArray = cosShading[PdfNames.Function] as PdfCosArray;
+				if (funcArray != null)
 				{
-					if (pdfCosArray3.Length != graphicShading.ColorSpace.ColorComponentCount)
+					if (funcArray.Length != graphicShading.ColorSpace.ColorComponentCount)
 					{
 						return null;
 					}
-					for (int i = 0; i < pdfCosArray3.Length; i++)
+					for (int i = 0; i < funcArray.Length; i++)
 					{
-						PdfFunction item2 = PdfFunction.CreateFromCosFunction(pdfCosArray3[i] as PdfCosDictionary);
-						list.Add(item2);
+						PdfFunction item2 = PdfFunction.CreateFromCosFunction(funcArray[i] as PdfCosDictionary);
+						funcList.Add(item2);
 					}
 				}
 			}
 			// UseFunction is set even when no function was found, leaving Functions empty.
-			graphicShading.Functions = list.ToArray();
+			graphicShading.Functions = funcList.ToArray();
 			graphicShading.UseFunction = true;
-			bool elementAsBool = false;
-			bool elementAsBool2 = false;
-			PdfCosArray pdfCosArray4 = cosShading[PdfNames.Extend] as PdfCosArray;
+			bool startExtend = false;
+			bool endExtend = false;
+			PdfCosArray funcExtend = cosShading[PdfNames.Extend] as PdfCosArray;
 			// Extend is read only when it has exactly two entries, otherwise both ends stay false.
-			if (pdfCosArray4 != null && pdfCosArray4.Length == 2)
+			if (funcExtend != null && funcExtend.Length == 2)
 			{
-				elementAsBool = pdfCosArray4.GetElementAsBool(0);
-				elementAsBool2 = pdfCosArray4.GetElementAsBool(1);
+				startExtend = funcExtend.GetElementAsBool(0);
+				endExtend = funcExtend.GetElementAsBool(1);
 			}
-			graphicShading.Extend[0] = elementAsBool;
-			graphicShading.Extend[1] = elementAsBool2;
+			graphicShading.Extend[0] = startExtend;
+			graphicShading.Extend[1] = endExtend;
 			return graphicShading;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public double[] CalculateColor(double[] input)
 		{
-			double[] array;
+			double[] retValue;
 			// With one function the result is its whole output; otherwise component i comes from
 			// the first output of function i, so the function count must reach the colour
 			// component count.
 			if (functions.Length == 1)
 			{
-				array = functions[0].Calculate(input);
+				retValue = functions[0].Calculate(input);
 			}
 			else
 			{
-				array = new double[colorSpace.ColorComponentCount];
-				for (int i = 0; i < array.Length; i++)
+				retValue = new double[colorSpace.ColorComponentCount];
+				for (int i = 0; i < retValue.Length; i++)
 				{
 					double[] array2 = functions[i].Calculate(input);
-					array[i] = array2[0];
+					retValue[i] = array2[0];
 				}
 			}
-			return array;
+			return retValue;
 		}
 	}
 }
