@@ -258,8 +258,7 @@ namespace MivaFen.Rendering.Core
 			PdfCosDictionary funcDict = cosShading[PdfNames.Function] as PdfCosDictionary;
 			if (funcDict != null)
 			{
-				PdfFunction item = PdfFunction.CreateFromCosFunction(funcDict);
-				funcList.Add(item);
+				funcList.Add(PdfFunction.CreateFromCosFunction(funcDict));
 			}
 			else
 			{
@@ -272,8 +271,7 @@ namespace MivaFen.Rendering.Core
 					}
 					for (int i = 0; i < funcArray.Length; i++)
 					{
-						PdfFunction item2 = PdfFunction.CreateFromCosFunction(funcArray[i] as PdfCosDictionary);
-						funcList.Add(item2);
+						funcList.Add(PdfFunction.CreateFromCosFunction(funcArray[i] as PdfCosDictionary));
 					}
 				}
 			}
@@ -310,8 +308,7 @@ namespace MivaFen.Rendering.Core
 				retValue = new double[colorSpace.ColorComponentCount];
 				for (int i = 0; i < retValue.Length; i++)
 				{
-					double[] array2 = functions[i].Calculate(input);
-					retValue[i] = array2[0];
+					retValue[i] = functions[i].Calculate(input)[0];
 				}
 			}
 			return retValue;
