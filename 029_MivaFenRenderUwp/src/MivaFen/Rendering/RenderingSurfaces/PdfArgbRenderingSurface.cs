@@ -109,9 +109,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
             return this.baseSurface.CreateStream();
         }
 
-        internal override bool CanReuseBuffer(int stackId, int flag)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return this.baseSurface.CanReuseBuffer(stackId, flag);
+            return this.baseSurface.CanReuseBuffer(width, height);
         }
 
 

@@ -291,11 +291,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// True when a stackId by flag block of 4-byte pixels fits in the buffer.
+        /// True when a width by height block of 4-byte pixels fits in the buffer.
         /// </summary>
-        internal override bool CanReuseBuffer(int stackId, int flag)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return stackId*flag*4 <= bitmap.Length;
+            return width*height*4 <= bitmap.Length;
         }
 
         internal override void SetBitmap(object resource)

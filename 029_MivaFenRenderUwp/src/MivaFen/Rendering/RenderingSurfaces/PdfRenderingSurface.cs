@@ -659,7 +659,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// Writes one TIFF frame. sessionLength carries the format value from Save and reaches
+        /// Writes one TIFF frame. format, the format value from Save, reaches
         /// EncodeFrame unchanged, except for black-and-white output.
         /// </summary>
         private void SaveTiff(PdfRenderingSurface surface, PdfRendererSettings settings, Stream stream, int format)

@@ -38,9 +38,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
             AllocateBitmap(0, 0, 0, 0);
         }
 
-        internal PdfRgbRenderingSurface(int nodeInitialized, int nextData, int childId, int sessionLength)
+        internal PdfRgbRenderingSurface(int x, int y, int width, int height)
         {
-            AllocateBitmap(nodeInitialized, nextData, childId, sessionLength);
+            AllocateBitmap(x, y, width, height);
         }
 
         internal override void AllocateBitmap(int x, int y, int width, int height)

@@ -178,9 +178,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool CanReuseBuffer(int stackId, int flag)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return stackId * flag * 4 <= bitmap.Length;
+            return width * height * 4 <= bitmap.Length;
         }
 
         internal override void SetBitmap(object resource)

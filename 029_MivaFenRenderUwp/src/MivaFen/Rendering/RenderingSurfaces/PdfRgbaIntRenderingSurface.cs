@@ -170,9 +170,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
         }
 
-        internal override bool CanReuseBuffer(int stackId, int flag)
+        internal override bool CanReuseBuffer(int width, int height)
         {
-            return stackId * flag <= bitmap.Length;
+            return width * height <= bitmap.Length;
         }
 
         internal override void SetBitmap(object resource)

@@ -34,15 +34,15 @@ namespace MivaFen.Rendering.RenderingSurfaces
        /// </summary>
        public PdfRgbaRenderingSurface() : this(0, 0, 0, 0) { }
 
-       internal PdfRgbaRenderingSurface(int nodeInitialized, int nextData, int childId, int sessionLength)
-           : this(null, nodeInitialized, nextData, childId, sessionLength) { }
+       internal PdfRgbaRenderingSurface(int x, int y, int width, int height)
+           : this(null, x, y, width, height) { }
 
        /// <summary>
        /// T must be byte or int; anything else throws. Pixels live in baseSurface, created here
        /// according to T, and this object caches that surface's array.
        /// </summary>
        [EditorBrowsableAttribute(EditorBrowsableState.Never)]
-       internal PdfRgbaRenderingSurface(T[] nodeInitialized, int nextData, int childId, int sessionLength, int containerSet)
+       internal PdfRgbaRenderingSurface(T[] data, int x, int y, int width, int height)
        {
            hasAlphaChannel = true;
 
@@ -50,13 +50,13 @@ namespace MivaFen.Rendering.RenderingSurfaces
            {
                // The byte path always allocates its own array. A supplied buffer is used only when
                // T is int.
-               baseSurface = new PdfRgbaByteRenderingSurface(nextData, childId, sessionLength, containerSet);
+               baseSurface = new PdfRgbaByteRenderingSurface(x, y, width, height);
                bitmap = (baseSurface as PdfRgbaByteRenderingSurface).Bitmap;
            }
            else if (typeof(T) == typeof(int))
            {
-               int[] buffer = nodeInitialized as int[];
-               baseSurface = new PdfRgbaIntRenderingSurface(buffer, nextData, childId, sessionLength, containerSet);
+               int[] buffer = data as int[];
+               baseSurface = new PdfRgbaIntRenderingSurface(buffer, x, y, width, height);
                bitmap = (baseSurface as PdfRgbaIntRenderingSurface).Bitmap;
            }
            else
