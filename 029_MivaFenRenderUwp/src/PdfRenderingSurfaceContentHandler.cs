@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void StrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
+		internal override void StrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool closePath)
 		{
 			firstNode = CreateNode(PdfRenderCommand.StrokePath);
 			firstNode.Flags = 0u;
@@ -106,7 +106,7 @@ namespace MivaFen.Render.Uwp
 			firstNode.URY = bounds[3];
 			firstNode.DisplayItem = path.ToGraphicPath();
 			firstNode.CTM.UpdateFrom(state.CTM);
-			if (flag)
+			if (closePath)
 			{
 				firstNode.Flags = 1u;
 			}
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void FillPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
+		internal override void FillPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool closePath)
 		{
 			this.firstNode = CreateNode(PdfRenderCommand.FillPath);
 			this.firstNode.Flags = 0u;
@@ -157,9 +157,9 @@ namespace MivaFen.Render.Uwp
 			this.firstNode.BlendMode = state.BlendMode;
 			this.firstNode.SoftMask = state.SoftMask;
 			// Flags is rebuilt from zero here because the bounds work above may share the node;
-			// bit 1 means flag and bit 2 means nonzero, so a nonzero flagged fill gives 3.
+			// bit 1 means closePath and bit 2 means nonzero, so a nonzero closed fill gives 3.
 			this.firstNode.Flags = 0u;
-			if (flag)
+			if (closePath)
 			{
 				this.firstNode.Flags++;
 			}
@@ -171,7 +171,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
+		internal override void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool textClip)
 		{
 			// ClipDepth is raised on the state before the command is sent, so every clip command,
 			// including an even-odd or flagged one, counts one level.
@@ -190,11 +190,11 @@ namespace MivaFen.Render.Uwp
 			{
 				this.firstNode.Flags += 2u;
 			}
-			if (flag)
+			if (textClip)
 			{
 				this.firstNode.Flags++;
 				// Bits 24 to 31 of Flags carry the low byte of TextObjectNumber, so only values 0
-				// to 255 survive; higher bits are masked off. With flag set and TextObjectNumber
+				// to 255 survive; higher bits are masked off. With textClip set and TextObjectNumber
 				// 0x1234, Flags gains 1 plus 0x34 << 24.
 				uint num = (uint)(state.TextObjectNumber & 0xFF);
 				this.firstNode.Flags += num << 24;
@@ -234,7 +234,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void FillShading(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool isStroke)
+		internal override void FillShading(GraphicShading shading, PdfRenderingGraphicsState state, bool clipToBounds, bool useStrokeAlpha)
 		{
 			this.firstNode = CreateNode(PdfRenderCommand.FillShading);
 			this.firstNode.Flags = 0u;
@@ -242,7 +242,7 @@ namespace MivaFen.Render.Uwp
 			this.firstNode.CTM.UpdateFrom(state.CTM);
 			PdfRenderNode node = this.firstNode;
 			double alpha;
-			if (isStroke)
+			if (useStrokeAlpha)
 			{
 				alpha = state.StrokeAlpha;
 			}
@@ -253,10 +253,10 @@ namespace MivaFen.Render.Uwp
 			node.Alpha = alpha;
 			this.firstNode.BlendMode = state.BlendMode;
 			this.firstNode.SoftMask = state.SoftMask;
-			if (flag)
+			if (clipToBounds)
 			{
-				// Bit 4 marks the flagged shading; the alpha is taken from the stroke or fill side
-				// according to isStroke.
+				// Bit 4 marks clipToBounds; the alpha is taken from the stroke or fill side
+				// according to useStrokeAlpha.
 				this.firstNode.Flags += 4u;
 			}
 			this.tileRenderer.RenderNodes(this.firstNode, this.settings);
@@ -348,7 +348,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BeginSoftMask(double[] values, PdfRenderingGraphicsState state)
+		internal override void BeginSoftMask(double[] bounds, PdfRenderingGraphicsState state)
 		{
 			// Soft mask begin and end are only emitted when a mask is set, so a renderer sees them
 			// in matched pairs for the same mask.
@@ -359,7 +359,7 @@ namespace MivaFen.Render.Uwp
 				firstNode.DisplayItem = new object[2]
 				{
 					state.SoftMask,
-					values
+					bounds
 				};
 				firstNode.SoftMask = state.SoftMask;
 				firstNode.CTM.UpdateFrom(state.CTM);
@@ -393,17 +393,17 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BeginTransparencyGroup(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		internal override void BeginTransparencyGroup(double[] bounds, double[] deviceBounds, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
 			this.firstNode = CreateNode(PdfRenderCommand.BeginTransparencyGroup);
 			this.firstNode.Flags = 0u;
-			// The array order is group, secondValues, firstValues, the reverse of the parameter
+			// The array order is group, deviceBounds, bounds, the reverse of the parameter
 			// order; the consumer of the command reads it by position.
 			this.firstNode.DisplayItem = new object[3]
 			{
 				group,
-				secondValues,
-				firstValues
+				deviceBounds,
+				bounds
 			};
 			this.firstNode.CTM.UpdateFrom(state.CTM);
 			this.firstNode.Alpha = state.FillAlpha;

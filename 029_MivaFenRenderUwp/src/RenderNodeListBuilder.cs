@@ -65,7 +65,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void StrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
+		internal override void StrokePath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool closePath)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.StrokePath);
 			// The path's own bounds are widened by half the line width on every side, since a
@@ -86,7 +86,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.URY = bounds[3];
 			pdfRenderNode.DisplayItem = path.ToGraphicPath();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-			if (flag)
+			if (closePath)
 			{
 				pdfRenderNode.Flags = 1u;
 			}
@@ -114,7 +114,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void FillPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
+		internal override void FillPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool closePath)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
 			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
@@ -133,9 +133,9 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.Flags = 0u;
-			if (flag)
+			if (closePath)
 			{
-				// With both the flag and nonzero winding set, Flags ends as 3.
+				// With both closePath and nonzero winding set, Flags ends as 3.
 				pdfRenderNode.Flags++;
 			}
 			if (fillMode == PdfFillMode.NonZeroWinding)
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool withClipLevel)
+		internal override void ClipPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool textClip)
 		{
 			// The clip depth is raised before the node is built, so the state a caller sees
 			// already counts this clip.
@@ -161,13 +161,13 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
 			pdfRenderNode.Flags = 0u;
-			// Flags bits: 1 marks the flag or clip level, 2 marks the nonzero rule; the fill and
+			// Flags bits: 1 marks closePath or textClip, 2 marks the nonzero rule; the fill and
 			// clip records share this layout.
 			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
 				pdfRenderNode.Flags += 2u;
 			}
-			if (withClipLevel)
+			if (textClip)
 			{
 				pdfRenderNode.Flags++;
 				// Only the low 8 bits of TextObjectNumber are kept and stored in the top byte of
@@ -210,16 +210,16 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void FillShading(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool useStroke)
+		internal override void FillShading(GraphicShading shading, PdfRenderingGraphicsState state, bool clipToBounds, bool useStrokeAlpha)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillShading);
 			pdfRenderNode.DisplayItem = shading;
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
-			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
+			pdfRenderNode.Alpha = (useStrokeAlpha ? state.StrokeAlpha : state.FillAlpha);
 			pdfRenderNode.BlendMode = state.BlendMode;
 			pdfRenderNode.SoftMask = state.SoftMask;
 			// Bit 4 is added rather than assigned, leaving any earlier bits in place.
-			if (flag)
+			if (clipToBounds)
 			{
 				pdfRenderNode.Flags += 4u;
 			}
@@ -282,37 +282,37 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void RenderPattern(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool useStroke)
+		internal override void RenderPattern(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool isStroke)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RenderPattern);
 			// The path and the stroke or fill pattern are packed as a pair, path first.
 			pdfRenderNode.DisplayItem = new object[2]
 			{
 				path.ToGraphicPath(),
-				useStroke ? state.StrokePattern : state.FillPattern
+				isStroke ? state.StrokePattern : state.FillPattern
 			};
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			// Bit 8 marks a stroked pattern; the node carries only width and miter limit, not
 			// join, cap or dash.
-			pdfRenderNode.Flags = (uint)(useStroke ? 8 : 0);
+			pdfRenderNode.Flags = (uint)(isStroke ? 8 : 0);
 			pdfRenderNode.StrokeCtx = new StrokeContext();
 			pdfRenderNode.StrokeCtx.LineWidth = state.LineWidth;
 			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
-			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
+			pdfRenderNode.Alpha = (isStroke ? state.StrokeAlpha : state.FillAlpha);
 			pdfRenderNode.SoftMask = state.SoftMask;
 			lastNode.Next = pdfRenderNode;
 			lastNode = pdfRenderNode;
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BeginSoftMask(double[] values, PdfRenderingGraphicsState state)
+		internal override void BeginSoftMask(double[] bounds, PdfRenderingGraphicsState state)
 		{
 			// With no soft mask in the state nothing is recorded, so begin and end soft-mask nodes
 			// appear only in pairs when the mask is unchanged between them.
 			if (state.SoftMask != null)
 			{
 				PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginSoftMask);
-				pdfRenderNode.DisplayItem = new object[2] { state.SoftMask, values };
+				pdfRenderNode.DisplayItem = new object[2] { state.SoftMask, bounds };
 				pdfRenderNode.SoftMask = state.SoftMask;
 				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 				lastNode.Next = pdfRenderNode;
@@ -346,11 +346,11 @@ namespace MivaFen.Render.Uwp
 		}
 
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-		internal override void BeginTransparencyGroup(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		internal override void BeginTransparencyGroup(double[] bounds, double[] deviceBounds, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginTransparencyGroup);
-			// The array holds the group, then the second values, then the first, in that order.
-			pdfRenderNode.DisplayItem = new object[3] { group, secondValues, firstValues };
+			// The array holds the group, then deviceBounds, then bounds, in that order.
+			pdfRenderNode.DisplayItem = new object[3] { group, deviceBounds, bounds };
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.Alpha = state.FillAlpha;
 			pdfRenderNode.BlendMode = state.BlendMode;
