@@ -76,40 +76,40 @@ namespace MivaFen.Render.Uwp
 			this.blender.BlendGray(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.filler, 0, mask, maskOffset);
 		}
 
-		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int count, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface softMask, int softMaskOffset)
+		internal override void DrawSurface(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface softMask, int softMaskOffset)
 		{
 			byte[] src = (source as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
 
-			int anotherData = sourceX;
-			int width = source.Width;
+			int maskOffsetX = sourceX;
+			int maskWidth = source.Width;
 
-			byte[] stub;
+			byte[] maskBitmap;
 
 			// With no mask, one opaque row of 255 is reused for every row, because stride and
 			// start are zero.
 			if (softMask == null)
 			{
 				softMaskOffset = 0;
-				anotherData = 0;
-				width = 0;
+				maskOffsetX = 0;
+				maskWidth = 0;
 				
-				stub = new byte[source.Width];
+				maskBitmap = new byte[source.Width];
 
 				for (int i = 0; i < source.Width; i++)
 				{
-					stub[i] = byte.MaxValue;
+					maskBitmap[i] = byte.MaxValue;
 				}
 			}
 			else
 			{
-				stub = (softMask as Rendering.RenderingSurfaces.PdfGray8RenderingSurface).Bitmap;
+				maskBitmap = (softMask as Rendering.RenderingSurfaces.PdfGray8RenderingSurface).Bitmap;
 			}
 
 			for (int j = 0; j < height; j++)
 			{
 				// Source rows are read at two bytes per pixel using the source surface's bounds
 				// and width.
-				this.blender.BlendGray(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, src, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, stub, (j * width) + anotherData);
+				this.blender.BlendGray(this.surface.Bitmap, (j + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), width, src, ((j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, (j * maskWidth) + maskOffsetX);
 			}
 		}
 	}
