@@ -402,9 +402,9 @@ namespace MivaFen.Rendering
 			else
 			{
 				PdfPooledContentHandler xpsContentHandler = new PdfPooledContentHandler(tileRenderer, settings);
-				ManualResetEventSlim batchBuildFile = new ManualResetEventSlim(false);
-				events[0] = batchBuildFile;
-				PdfContentScheduler scheduler = new PdfContentScheduler(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);
+				ManualResetEventSlim completedEvent = new ManualResetEventSlim(false);
+				events[0] = completedEvent;
+				PdfContentScheduler scheduler = new PdfContentScheduler(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, completedEvent);
 				scheduler.Start();
 
 				WaitHandle[] waitHandles = new WaitHandle[events.Length];
