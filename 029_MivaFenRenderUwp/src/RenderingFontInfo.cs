@@ -31,12 +31,12 @@ namespace MivaFen.Render.Uwp
             matrix.TransformPoints(points);
             return points;
         }
-        internal static RenderingFontInfo LoadFont(System.IO.Stream stream, string fontSubtype, string fontName, int flags, bool useDefaultEncoding, bool firstOption, bool secondOption)
+        internal static RenderingFontInfo LoadFont(System.IO.Stream stream, string fontSubtype, string fontName, int flags, bool useDefaultEncoding, bool symbolic, bool allowBuiltInGlyphs)
         {
             var info = new RenderingFontInfo();
             try
             {
-                info.FontProgram = FontProgram.Create(stream, fontSubtype, fontName, flags, firstOption, secondOption);
+                info.FontProgram = FontProgram.Create(stream, fontSubtype, fontName, flags, symbolic, allowBuiltInGlyphs);
             }
             catch { }
             // Set after the try block, so this flag is kept even when opening fails.
