@@ -489,14 +489,14 @@ namespace MivaFen.Render.Uwp
     {
       int length = 0;
       int ch = 0;
-      bool strInitialized = false;
+      bool tokenStarted = false;
 
       while (length < buffer.Length && (ch = stream.ReadByte()) != -1)
       {
         if (ch == 0x20 || ch == 0x0A || ch == 0x0D || ch == 0x09)
         {
           // line separator or line end
-          if (strInitialized)
+          if (tokenStarted)
           {
             break;
           }
@@ -505,7 +505,7 @@ namespace MivaFen.Render.Uwp
 
         buffer[length++] = (byte)ch;
 
-        strInitialized = true;
+        tokenStarted = true;
       }
 
       return length;
