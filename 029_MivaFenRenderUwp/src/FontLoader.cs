@@ -66,11 +66,11 @@ namespace MivaFen.Render.Uwp
             PdfCosObject encoding = fontDictionary[PdfNames.Encoding];
             PdfCosStream to_unicode = fontDictionary[PdfNames.ToUnicode] as PdfCosStream;
 
-            string item1 = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
-            string item2 = descendant_font_dict.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string baseFont = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string descendantBaseFont = descendant_font_dict.GetKeyValueAsString(PdfNames.BaseFont, "");
 
-            if (item1 != item2)
-                descendant_font_dict[PdfNames.BaseFont] = new PdfCosName(item1);
+            if (baseFont != descendantBaseFont)
+                descendant_font_dict[PdfNames.BaseFont] = new PdfCosName(baseFont);
 
             return LoadCidFont(descendant_font_dict, encoding, to_unicode, fontSubstitution);
         }
