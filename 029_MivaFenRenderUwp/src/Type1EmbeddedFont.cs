@@ -428,37 +428,37 @@ namespace MivaFen.Render.Uwp
 
         internal byte[] GetGlyphData(int charCode)
         {
-            byte[] privateDictionary = null;
+            byte[] charString = null;
             if (charCode < 256)
             {
                 string glyphName = _glyphNames[charCode];
                 if (glyphName != null)
                 {
-                    bool success = charStrings.TryGetValue(glyphName, out privateDictionary);
+                    bool success = charStrings.TryGetValue(glyphName, out charString);
                 }
             }
-            return privateDictionary;
+            return charString;
         }
 
         internal byte[] GetStandardGlyphData(int charCode)
         {
-            byte[] privateDictionary = null;
+            byte[] charString = null;
             if (charCode < 256)
             {
                 string glyphName = charCodeToGlyphName[charCode];
                 if (glyphName != null)
                 {
-                    charStrings.TryGetValue(glyphName, out privateDictionary);
+                    charStrings.TryGetValue(glyphName, out charString);
                 }
             }
-            return privateDictionary;
+            return charString;
         }
 
         internal byte[] GetSubr(int indexOfSubr)
         {
-            byte[] privateDictionary = null;
-            bool success = subrs.TryGetValue(indexOfSubr, out privateDictionary);
-            return privateDictionary;
+            byte[] subr = null;
+            bool success = subrs.TryGetValue(indexOfSubr, out subr);
+            return subr;
         }
 
         internal void Load(Stream fileStream)
