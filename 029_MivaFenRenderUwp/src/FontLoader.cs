@@ -19,30 +19,30 @@ namespace MivaFen.Render.Uwp
             String subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
             Boolean encoding_dict_missing = (fontDictionary[PdfNames.Encoding] as PdfCosDictionary) == null;
 
-            LoadedFont dataContext = new LoadedFont();
+            LoadedFont font = new LoadedFont();
 
             PdfCosDictionary descriptor = fontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
             if (descriptor != null)
             {
-                LoadFontProgram(dataContext, descriptor, item, subtype, false, fontSubstitution);
+                LoadFontProgram(font, descriptor, item, subtype, false, fontSubstitution);
             }
             else
             {
                 if (item == "/ZapfDingbats")
                     encoding_dict_missing = true;
 
-                LoadStandardFont(dataContext, item, false, encoding_dict_missing);
+                LoadStandardFont(font, item, false, encoding_dict_missing);
             }
 
-            if (dataContext.FontInfo.FontProgram == null)
+            if (font.FontInfo.FontProgram == null)
                 return null;
 
-            LoadEncoding(dataContext, fontDictionary);
+            LoadEncoding(font, fontDictionary);
 
-            LoadWidths(dataContext, fontDictionary);
+            LoadWidths(font, fontDictionary);
 
-            return dataContext;
+            return font;
         }
 
 
@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
 
         private static void LoadEncoding(LoadedFont font, PdfCosDictionary fontDictionary)
         {
-            FontProgram service = font.FontInfo.FontProgram;
+            FontProgram fontProgram = font.FontInfo.FontProgram;
 
             int i = 0;
 
@@ -265,19 +265,19 @@ namespace MivaFen.Render.Uwp
 
             OtfEncodingRecordTable cmap = null;
 
-            if (service.EncodingRecords != null)
+            if (fontProgram.EncodingRecords != null)
             {
-                if (service.EncodingRecords.Length > 0)
-                    cmap = service.EncodingRecords[0];
+                if (fontProgram.EncodingRecords.Length > 0)
+                    cmap = fontProgram.EncodingRecords[0];
             }
 
-            var type = service.ProgramType;
+            var type = fontProgram.ProgramType;
 
-            if (service.EncodingRecords != null)
+            if (fontProgram.EncodingRecords != null)
             {
-                for (i = 0; i < service.EncodingRecords.Length; i++)
+                for (i = 0; i < fontProgram.EncodingRecords.Length; i++)
                 {
-                    var tmpCmap = service.EncodingRecords[i];
+                    var tmpCmap = fontProgram.EncodingRecords[i];
 
                     if (type == FontProgramType.Type1)
                     {
@@ -323,7 +323,7 @@ namespace MivaFen.Render.Uwp
             }
 
             if (cmap != null)
-                service.CurrentCmap = cmap;
+                fontProgram.CurrentCmap = cmap;
 
             // create encoding that will be used for this font
 
@@ -417,13 +417,13 @@ namespace MivaFen.Render.Uwp
 
             // create mapping CID->GID
 
-            string[] fontGlyphNames = service.GlyphNames;
+            string[] fontGlyphNames = fontProgram.GlyphNames;
 
-            service.GlyphNames = glyphNames;
+            fontProgram.GlyphNames = glyphNames;
 
             for (i = 0; i < 256; i++)
             {
-                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(i);
+                cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexOrFallback(i);
             }
 
             string subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
@@ -436,10 +436,10 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = FontProgramType.Type1;
 
-                        if (service is SubstituteFont)
-                            encodingType = (service as SubstituteFont).EncodingType;
+                        if (fontProgram is SubstituteFont)
+                            encodingType = (fontProgram as SubstituteFont).EncodingType;
 
-                        if (service is TrueTypeFontProgram)
+                        if (fontProgram is TrueTypeFontProgram)
                             encodingType = FontProgramType.TrueType;
                     }
                     break;
@@ -448,20 +448,20 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = FontProgramType.Type1;
 
-                        if (service is SubstituteFont)
-                            encodingType = (service as SubstituteFont).EncodingType;
+                        if (fontProgram is SubstituteFont)
+                            encodingType = (fontProgram as SubstituteFont).EncodingType;
 
-                        if (service is TrueTypeFontProgram)
+                        if (fontProgram is TrueTypeFontProgram)
                             encodingType = FontProgramType.TrueType;
                     }
                     break;
 
                 case "/TrueType":
                     {
-                        if ((service is StandardFont) || (service is CffFontProgram))
+                        if ((fontProgram is StandardFont) || (fontProgram is CffFontProgram))
                             encodingType = FontProgramType.Type1;
-                        else if (service is SubstituteFont)
-                            encodingType = (service as SubstituteFont).EncodingType;
+                        else if (fontProgram is SubstituteFont)
+                            encodingType = (fontProgram as SubstituteFont).EncodingType;
                         else
                             encodingType = FontProgramType.TrueType;
                     }
@@ -490,14 +490,14 @@ namespace MivaFen.Render.Uwp
                     if (glyphNames[i] == null)
                         continue;
 
-                    cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
+                    cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexByName(glyphNames[i]);
                 }
             }
             else if (encodingType == 0)
             {
                 // Type1
 
-                if (!symbolic && (service.CurrentCmap != null) && (service.CurrentCmap.PlatformID == 3)) //MS
+                if (!symbolic && (fontProgram.CurrentCmap != null) && (fontProgram.CurrentCmap.PlatformID == 3)) //MS
                 {
                     // 1.) PDF: no symbo::lic
                     // 2.) Font: MS cmap present (3,1) or (3,0)
@@ -518,12 +518,12 @@ namespace MivaFen.Render.Uwp
                             }
                             else
                             {
-                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(unicode);
+                                cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexOrFallback(unicode);
                             }
                         }
                     }
                 }
-                else if (!symbolic && (service.CurrentCmap != null) && (service.CurrentCmap.PlatformID == 1)) //Mac
+                else if (!symbolic && (fontProgram.CurrentCmap != null) && (fontProgram.CurrentCmap.PlatformID == 1)) //Mac
                 {
                     // 1.) PDF: no symbo::lic
                     // 2.) Font: MAC cmap present (1,0)
@@ -547,21 +547,21 @@ namespace MivaFen.Render.Uwp
                                 EncodingGlyphNames.macRoman, glyphNames[i]);
 
                             if (j <= 0)
-                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
+                                cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexByName(glyphNames[i]);
                             else
-                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(j);
+                                cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexOrFallback(j);
                         }
                     }
                 }
-                else if ((service.CurrentCmap == null) || (service.CurrentCmap.Encoding != PdfFontEncoding.MacRoman))
+                else if ((fontProgram.CurrentCmap == null) || (fontProgram.CurrentCmap.Encoding != PdfFontEncoding.MacRoman))
                 {
                     for (i = 0; i < 256; i++)
                     {
                         if (glyphNames[i] != null)
                         {
-                            cidGlyphCodes[i] = (ushort)service.GetGlyphIndexByName(glyphNames[i]);
+                            cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexByName(glyphNames[i]);
                             if (cidGlyphCodes[i] == 0)
-                                cidGlyphCodes[i] = (ushort)service.GetGlyphIndexOrFallback(i);
+                                cidGlyphCodes[i] = (ushort)fontProgram.GetGlyphIndexOrFallback(i);
                         }
                     }
                 }
@@ -582,7 +582,7 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
-            service.GlyphNames = glyphNames;
+            fontProgram.GlyphNames = glyphNames;
 
             font.CidToGidMap = cidGlyphCodes;
             font.Encoding = CMap.CreateIdentity(true, 1);
@@ -666,7 +666,7 @@ namespace MivaFen.Render.Uwp
 
         private static LoadedFont LoadCidFont(PdfCosDictionary cidFontDictionary, PdfCosObject encoding, PdfCosStream toUnicode, PdfFontSubstitution fontSubstitution)
         {
-            LoadedFont dataContext = new LoadedFont();
+            LoadedFont font = new LoadedFont();
 
             PdfCosDictionary descriptor = cidFontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
@@ -693,15 +693,15 @@ namespace MivaFen.Render.Uwp
 
                 if (cmapName1.Value == "/Identity-H")
                 {
-                    dataContext.Encoding = CMap.CreateIdentity(true, 2);
+                    font.Encoding = CMap.CreateIdentity(true, 2);
                 }
                 else if (cmapName1.Value == "/Identity-V")
                 {
-                    dataContext.Encoding = CMap.CreateIdentity(false, 2);
+                    font.Encoding = CMap.CreateIdentity(false, 2);
                 }
                 else
                 {
-                    dataContext.Encoding = CMap.GetPredefined(cmapName1.Value);
+                    font.Encoding = CMap.GetPredefined(cmapName1.Value);
                 }
             }
             else if (encoding is PdfCosStream)
@@ -715,17 +715,17 @@ namespace MivaFen.Render.Uwp
                 {
                     if (cmapName.Value == "/GB-EUC-H")
                     {
-                        dataContext.Encoding = CMap.GetPredefined("/GBK-EUC-H");
+                        font.Encoding = CMap.GetPredefined("/GBK-EUC-H");
                     }
                     else if (cmapName.Value == "/DLIdent-H")
                     {
-                        dataContext.Encoding = CMap.CreateIdentity(true, 2);
+                        font.Encoding = CMap.CreateIdentity(true, 2);
                     }
                 }
 
-                if (dataContext.Encoding == null)
+                if (font.Encoding == null)
                 {
-                    dataContext.Encoding = CMap.Parse(
+                    font.Encoding = CMap.Parse(
                         (encoding as PdfCosStream));
                 }
             }
@@ -733,10 +733,10 @@ namespace MivaFen.Render.Uwp
             string subtype = cidFontDictionary.GetKeyValueAsString(
                 PdfNames.Subtype, "");
 
-            LoadFontProgram(dataContext, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
+            LoadFontProgram(font, descriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""),
                 subtype, true, fontSubstitution);
 
-            FontProgram service = dataContext.FontInfo.FontProgram;
+            FontProgram service = font.FontInfo.FontProgram;
 
             if (service == null) return null;
 
@@ -747,15 +747,15 @@ namespace MivaFen.Render.Uwp
             if (cidToGidMap != null)
             {
                 PdfStream cidGidMapStream = cidToGidMap.DecodedStream;
-                dataContext.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
+                font.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
 
-                for (int i = 0; i < dataContext.CidToGidMap.Length; i++)
+                for (int i = 0; i < font.CidToGidMap.Length; i++)
                 {
-                    dataContext.CidToGidMap[i] = (ushort)
+                    font.CidToGidMap[i] = (ushort)
                         ((cidGidMapStream.ReadByte() << 8) + cidGidMapStream.ReadByte());
                 }
             }
-            else if (dataContext.IsEmbedded == false)
+            else if (font.IsEmbedded == false)
             {
                 //cid to gid is identity
                 service.SelectUnicodeCmap();
@@ -764,26 +764,26 @@ namespace MivaFen.Render.Uwp
                 switch (cidsystemInfoName)
                 {
                     case "Adobe-CNS1":
-                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-CNS1-UCS2");
+                        font.CodeMap = CMap.GetPredefined("/Adobe-CNS1-UCS2");
                         break;
                     case "Adobe-GB1":
-                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-GB1-UCS2");
+                        font.CodeMap = CMap.GetPredefined("/Adobe-GB1-UCS2");
                         break;
                     case "Adobe-Japan1":
-                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Japan1-UCS2");
+                        font.CodeMap = CMap.GetPredefined("/Adobe-Japan1-UCS2");
                         break;
                     case "Adobe-Japan2":
-                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Japan2-UCS2");
+                        font.CodeMap = CMap.GetPredefined("/Adobe-Japan2-UCS2");
                         break;
                     case "Adobe-Korea1":
-                        dataContext.CodeMap = CMap.GetPredefined("/Adobe-Korea1-UCS2");
+                        font.CodeMap = CMap.GetPredefined("/Adobe-Korea1-UCS2");
                         break;
                 }
             }
 
-            if (dataContext.Encoding == null) return null;
+            if (font.Encoding == null) return null;
 
-            dataContext.IsHorizontal = dataContext.Encoding.IsHorizontal;
+            font.IsHorizontal = font.Encoding.IsHorizontal;
 
             if (type == 0 || type == FontProgramType.colorInitialized)
             {
@@ -795,18 +795,18 @@ namespace MivaFen.Render.Uwp
 
                     PdfStream cidGidMapStream = cidGidMap.DecodedStream;
 
-                    dataContext.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
+                    font.CidToGidMap = new ushort[cidGidMapStream.Length / 2];
 
-                    for (int i = 0; i < dataContext.CidToGidMap.Length; i++)
+                    for (int i = 0; i < font.CidToGidMap.Length; i++)
                     {
-                        dataContext.CidToGidMap[i] = PdfNumberReader.ReadUShort(cidGidMapStream, buffer);
+                        font.CidToGidMap[i] = PdfNumberReader.ReadUShort(cidGidMapStream, buffer);
                     }
                 }
             }
 
             ushort defaultWidth = (ushort)cidFontDictionary.GetKeyValueAsNumber(PdfNames.DW, 1000);
 
-            dataContext.DefaultWidth = new int[] { 0, 65535, defaultWidth };
+            font.DefaultWidth = new int[] { 0, 65535, defaultWidth };
 
             PdfCosArray widthArray = cidFontDictionary[PdfNames.W] as PdfCosArray;
             if (widthArray != null)
@@ -870,7 +870,7 @@ namespace MivaFen.Render.Uwp
                     list.InsertRange(0, new int[] { 0, 0, 0 });
                 }
 
-                dataContext.Widths = list.ToArray();
+                font.Widths = list.ToArray();
             }
 
             PdfCosArray widthArray2 = cidFontDictionary[PdfNames.W2] as PdfCosArray;
@@ -945,10 +945,10 @@ namespace MivaFen.Render.Uwp
                     list.InsertRange(0, new int[] { 0, 0, 0, 0, 0 });
                 }
 
-                dataContext.VerticalMetrics = list.ToArray();
+                font.VerticalMetrics = list.ToArray();
             }
 
-            return dataContext;
+            return font;
         }
 
 
@@ -956,11 +956,11 @@ namespace MivaFen.Render.Uwp
         {
             string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
 
-            LoadedFont dataContext = new LoadedFont();
+            LoadedFont font = new LoadedFont();
 
-            dataContext.FontInfo = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
+            font.FontInfo = RenderingFontInfo.LoadFont(null, "/Type3", "", 0, false, false, false);
 
-            Type3Font type3Service = dataContext.FontInfo.FontProgram as Type3Font;
+            Type3Font type3Font = font.FontInfo.FontProgram as Type3Font;
 
             PdfCosArray fontMatrix = fontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 
@@ -970,7 +970,7 @@ namespace MivaFen.Render.Uwp
                 {
                     double[] matrix = CosArrayConverter.ToDoubleArray(fontMatrix);
 
-                    type3Service.FontMatrix = new PdfMatrix(
+                    type3Font.FontMatrix = new PdfMatrix(
                         matrix[0], matrix[1], matrix[2],
                         matrix[3], matrix[4], matrix[5]);
                 }
@@ -979,26 +979,26 @@ namespace MivaFen.Render.Uwp
 
             if ((fontBBox != null) && (fontBBox.Length == 4))
             {
-                type3Service.FontBBox =
+                type3Font.FontBBox =
                     CosArrayConverter.ToDoubleArray(fontBBox);
             }
 
-            type3Service.FontBBox = type3Service.FontMatrix.TransformRectangle(
-                type3Service.FontBBox[0], type3Service.FontBBox[1],
-                type3Service.FontBBox[2], type3Service.FontBBox[3]);
+            type3Font.FontBBox = type3Font.FontMatrix.TransformRectangle(
+                type3Font.FontBBox[0], type3Font.FontBBox[1],
+                type3Font.FontBBox[2], type3Font.FontBBox[3]);
 
-            LoadEncoding(dataContext, fontDictionary);
+            LoadEncoding(font, fontDictionary);
 
-            LoadWidths(dataContext, fontDictionary,
-                type3Service.FontMatrix.M11 * 1000);
+            LoadWidths(font, fontDictionary,
+                type3Font.FontMatrix.M11 * 1000);
 
             PdfCosDictionary charproc_dict =
                 fontDictionary[PdfNames.CharProcs] as PdfCosDictionary;
 
             if (charproc_dict != null)
-                type3Service.LoadCharProcs(charproc_dict);
+                type3Font.LoadCharProcs(charproc_dict);
 
-            return dataContext;
+            return font;
         }
     }
 }
