@@ -9,10 +9,10 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         private static CMap CreateUniGbUcs2V()
         {
-            CMap newPane = new CMap();
-            newPane.Name = "UniGB-UCS2-V";
-            newPane.IsHorizontal = true;
-            newPane.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
+            CMap cmap = new CMap();
+            cmap.Name = "UniGB-UCS2-V";
+            cmap.IsHorizontal = true;
+            cmap.CodespaceRanges.Add(new CodespaceRange(0, 0, 0));
             // Each row holds a code point, a packed value and a third number, passed in that order
             // to CMapRange. 0x2225 and 0xFF1D share 7708.
             ushort[,] punctDict = new ushort[,] {
@@ -45,13 +45,13 @@ namespace MivaFen.Render.Uwp
             // two bits give the CMapType value. For example, 29 gives 7 and CMapType 1, and 6 gives 1
             // and CMapType 2.
             for (int i = 0; i < n; i++)
-                newPane.Ranges.Add(new CMapRange(punctDict[i, 0],
+                cmap.Ranges.Add(new CMapRange(punctDict[i, 0],
                     (ushort)((punctDict[i, 1] >> 2) & 0x3FFF), (CMapType)(punctDict[i, 1] & 0x000003), punctDict[i, 2]));
 
             ushort[] codeTable = { 0x023F, 0x023E, 0x0255, 0x1E18 };
-            newPane.Values.AddRange(codeTable);
+            cmap.Values.AddRange(codeTable);
 
-            return newPane;
+            return cmap;
         }
     }
 }

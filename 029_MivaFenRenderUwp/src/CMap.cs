@@ -344,17 +344,17 @@ namespace MivaFen.Render.Uwp
 
     internal static CMap CreateIdentity(bool horizontal, int byteCount)
     {
-      CMap pane = new CMap();
+      CMap cmap = new CMap();
 
-      pane.Name = "Identity-" + ((horizontal == false) ? "V" : "H");
-      pane.IsHorizontal = horizontal;
-      pane.CodespaceRanges.Add(new CodespaceRange((ushort)byteCount, 0, 0xFFFF));
+      cmap.Name = "Identity-" + ((horizontal == false) ? "V" : "H");
+      cmap.IsHorizontal = horizontal;
+      cmap.CodespaceRanges.Add(new CodespaceRange((ushort)byteCount, 0, 0xFFFF));
 
-      pane.AddCidRange(0, 0xFFFF, 0);
+      cmap.AddCidRange(0, 0xFFFF, 0);
 
-      pane.MergeRanges();
+      cmap.MergeRanges();
 
-      return pane;
+      return cmap;
     }
 
     internal static CMap Parse(PdfCosStream stream)
