@@ -404,8 +404,8 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition BuildGlyph(int code, double fontSize, ExtensibleGraphicPath renderingPath)
         {
-            var glyphHelper = new Type1Interpreter(this);
-            return glyphHelper.BuildGlyph(code, renderingPath);
+            var interpreter = new Type1Interpreter(this);
+            return interpreter.BuildGlyph(code, renderingPath);
         }
 
         #endregion

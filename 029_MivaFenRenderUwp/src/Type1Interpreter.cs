@@ -40,9 +40,9 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		private double[] _transientArray;
 
-		internal Type1Interpreter(Type1EmbeddedFont module)
+		internal Type1Interpreter(Type1EmbeddedFont font)
 		{
-			_font = module;
+			_font = font;
 
 			_buffer = new byte[32];
 
