@@ -392,8 +392,8 @@ namespace MivaFen.Render.Uwp
 		{
 			// A new converter bound to this instance is built on every call. No converter state
 			// carries over between glyphs.
-			GlyphProgramDecoder deviceGraphicsMap = new GlyphProgramDecoder(this);
-			return deviceGraphicsMap.BuildGlyph(code, path);
+			GlyphProgramDecoder decoder = new GlyphProgramDecoder(this);
+			return decoder.BuildGlyph(code, path);
 		}
 
 		internal byte[] GetGlyphProgram(int code)

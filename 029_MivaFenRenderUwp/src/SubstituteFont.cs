@@ -84,8 +84,8 @@ namespace MivaFen.Render.Uwp
 
         protected override GlyphDefinition BuildGlyph(int code, double advWidth, ExtensibleGraphicPath path)
         {
-            GlyphProgramDecoder optionsConverter = new GlyphProgramDecoder(standardFont);
-            return optionsConverter.BuildGlyph(code, path);
+            GlyphProgramDecoder decoder = new GlyphProgramDecoder(standardFont);
+            return decoder.BuildGlyph(code, path);
         }
     }
 }
