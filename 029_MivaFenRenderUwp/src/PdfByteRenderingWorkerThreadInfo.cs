@@ -8,20 +8,20 @@ namespace MivaFen.Render.Uwp
     /// </summary>
     class PdfByteRenderingWorkerThreadInfo : SurfaceRenderer
     {
-        PdfByteRenderingSurface clip;
+        PdfByteRenderingSurface surface;
 
         byte[] filler;
 
         /// <summary>
         /// Holds 32768 pixels of four bytes, half the span limit of the strip variants.
         /// </summary>
-        const int TT = 32768;
+        const int maxRowLength = 32768;
 
-        internal PdfByteRenderingWorkerThreadInfo(PdfByteRenderingSurface clip)
+        internal PdfByteRenderingWorkerThreadInfo(PdfByteRenderingSurface surface)
         {
-            this.clip = clip;
+            this.surface = surface;
 
-            this.filler = new byte[4 * TT];
+            this.filler = new byte[4 * maxRowLength];
         }
 
         internal override void RenderScanline(ScanLine job)
@@ -31,12 +31,12 @@ namespace MivaFen.Render.Uwp
             int count = job.SpanCount();
             for (int k = 1; k <= count; k++)
             {
-                ScanlineSpan reader = job.Spans[k];
+                ScanlineSpan range = job.Spans[k];
 
                 // e.g. Width 100, row 2 and column 5 give (2*100+5)*4 = 820.
-                int xx = ((i - this.clip.Bounds.Y1) * this.clip.Width + (reader.x - this.clip.Bounds.X1)) * 4;
+                int xx = ((i - this.surface.Bounds.Y1) * this.surface.Width + (range.x - this.surface.Bounds.X1)) * 4;
 
-                blender.BlendRgba(this.clip.Bitmap, xx, reader.length, job.Color, job.Covers, reader.coverOffset);
+                blender.BlendRgba(this.surface.Bitmap, xx, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.blender.BlendRgba(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgba(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.blender.BlendRgba(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
+                this.blender.BlendRgba(this.surface.Bitmap, ((u + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
             }
         }
     }

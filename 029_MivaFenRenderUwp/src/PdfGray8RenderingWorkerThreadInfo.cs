@@ -13,7 +13,7 @@ namespace MivaFen.Render.Uwp
 		/// Largest run of samples per call: 16384 pixels at two bytes each fills the 32768-byte
 		/// scratch array.
 		/// </summary>
-		const int TT = 16384;
+		const int maxRowLength = 16384;
 
 		internal PdfGray8RenderingWorkerThreadInfo(Rendering.RenderingSurfaces.PdfByteRenderingSurface surface)
 		{

@@ -7,17 +7,17 @@ namespace MivaFen.Render.Uwp
     /// </summary>
     class PdfGray8StripRenderingWorkerThreadInfo : SurfaceRenderer
     {
-        PdfGray8StripRenderingSurface clip;
+        PdfGray8StripRenderingSurface surface;
 
         byte[] filler;
 
-        const int TT = 65536;
+        const int maxRowLength = 65536;
 
-        internal PdfGray8StripRenderingWorkerThreadInfo(PdfGray8StripRenderingSurface clip)
+        internal PdfGray8StripRenderingWorkerThreadInfo(PdfGray8StripRenderingSurface surface)
         {
-            this.clip = clip;
+            this.surface = surface;
 
-            this.filler = new byte[2 * TT];
+            this.filler = new byte[2 * maxRowLength];
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 
                 // The target holds one byte per pixel, so its offset is a pixel offset and is not
                 // scaled.
-                blender.BlendGray(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.x - this.clip.Bounds.X1, range.length, job.Color, job.Covers, range.coverOffset);
+                blender.BlendGray(this.surface.Bitmap[i - this.surface.Bounds.Y1], range.x - this.surface.Bounds.X1, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 
@@ -66,10 +66,10 @@ namespace MivaFen.Render.Uwp
                 this.filler[2 * u + 1] = alpha;
             }
 
-            byte[][] xx = this.clip.Bitmap;
+            byte[][] xx = this.surface.Bitmap;
 
             // The filler holds two bytes per pixel, but the target offset stays in pixels.
-            this.blender.BlendGray(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendGray(xx[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -106,11 +106,11 @@ namespace MivaFen.Render.Uwp
                 cvs = (softMask as PdfGray8StripRenderingSurface).Bitmap;
             }
 
-            byte[][] w = this.clip.Bitmap;
+            byte[][] w = this.surface.Bitmap;
             for (int u = 0; u < height; u++)
             {
                 // The source has two bytes per pixel, so sourceX is doubled; the target is not.
-                this.blender.BlendGray(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
+                this.blender.BlendGray(w[u + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

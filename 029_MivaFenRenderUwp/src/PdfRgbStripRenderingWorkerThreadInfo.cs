@@ -7,17 +7,17 @@ namespace MivaFen.Render.Uwp
     /// </summary>
     class PdfRgbStripRenderingWorkerThreadInfo : SurfaceRenderer
     {
-        PdfStripRenderingSurface<byte> clip;
+        PdfStripRenderingSurface<byte> surface;
 
         byte[] filler;
 
-        const int TT = 65536;
+        const int maxRowLength = 65536;
 
-        internal PdfRgbStripRenderingWorkerThreadInfo(PdfStripRenderingSurface<byte> clip)
+        internal PdfRgbStripRenderingWorkerThreadInfo(PdfStripRenderingSurface<byte> surface)
         {
-            this.clip = clip;
+            this.surface = surface;
 
-            this.filler = new byte[4 * TT];
+            this.filler = new byte[4 * maxRowLength];
         }
 
         internal override void RenderScanline(ScanLine job)
@@ -29,10 +29,10 @@ namespace MivaFen.Render.Uwp
             {
                 ScanlineSpan range = job.Spans[k];
 
-                int xx = (range.x - this.clip.Bounds.X1) * 3;
+                int xx = (range.x - this.surface.Bounds.X1) * 3;
 
                 // Target offsets are scaled by 3 and source offsets by 4.
-                blender.BlendRgb(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.length, job.Color, job.Covers, range.coverOffset);
+                blender.BlendRgb(this.surface.Bitmap[i - this.surface.Bounds.Y1], xx, range.length, job.Color, job.Covers, range.coverOffset);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.blender.BlendRgb(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
+            this.blender.BlendRgb(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void DrawSurface(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Source offsets step in fours and target offsets in threes.
-                this.blender.BlendRgb(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
+                this.blender.BlendRgb(this.surface.Bitmap[u + y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }
