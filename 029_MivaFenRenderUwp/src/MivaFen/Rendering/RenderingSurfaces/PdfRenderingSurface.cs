@@ -580,7 +580,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             throw new NotImplementedException();
         }
 
-        internal virtual int CloneProcess()
+        internal virtual int GetRowsPerStrip()
         {
             return (this.Bounds.Height);
         }

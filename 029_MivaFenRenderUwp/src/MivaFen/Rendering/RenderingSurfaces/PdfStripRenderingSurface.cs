@@ -129,7 +129,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		/// <summary>
 		/// Strip surfaces always report 1.
 		/// </summary>
-		internal override int CloneProcess()
+		internal override int GetRowsPerStrip()
 		{
 			return 1;
 		}
