@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
     {
         internal static LoadedFont LoadSimpleFont(PdfCosDictionary fontDictionary, PdfFontSubstitution fontSubstitution)
         {
-            string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string baseFont = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
             String subtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
             Boolean encoding_dict_missing = (fontDictionary[PdfNames.Encoding] as PdfCosDictionary) == null;
 
@@ -25,14 +25,14 @@ namespace MivaFen.Render.Uwp
 
             if (descriptor != null)
             {
-                LoadFontProgram(font, descriptor, item, subtype, false, fontSubstitution);
+                LoadFontProgram(font, descriptor, baseFont, subtype, false, fontSubstitution);
             }
             else
             {
-                if (item == "/ZapfDingbats")
+                if (baseFont == "/ZapfDingbats")
                     encoding_dict_missing = true;
 
-                LoadStandardFont(font, item, false, encoding_dict_missing);
+                LoadStandardFont(font, baseFont, false, encoding_dict_missing);
             }
 
             if (font.FontInfo.FontProgram == null)
@@ -654,11 +654,11 @@ namespace MivaFen.Render.Uwp
             {
                 font.DefaultWidth = new int[] { 0, 65535, 1000 };
 
-                string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
-                if (item == "")
-                    item = "/Helvetica";
+                string baseFont = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
+                if (baseFont == "")
+                    baseFont = "/Helvetica";
 
-                font.Widths = StandardFont.GetWidths(item,
+                font.Widths = StandardFont.GetWidths(baseFont,
                     font.FontInfo.FontProgram.GlyphNames);
             }
         }
@@ -954,7 +954,7 @@ namespace MivaFen.Render.Uwp
 
         internal static LoadedFont LoadType3Font(PdfCosDictionary fontDictionary)
         {
-            string item = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
+            string baseFont = fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "");
 
             LoadedFont font = new LoadedFont();
 
