@@ -71,11 +71,11 @@ namespace MivaFen.Render.Uwp
 			// The path's own bounds are widened by half the line width on every side, since a
 			// stroke reaches that far past the geometry; with width 4 a box 0..10 becomes -2..12.
 			path.GetBounds(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
-			double num = state.LineWidth / 2.0;
-			pdfRenderNode.LLX -= num;
-			pdfRenderNode.LLY -= num;
-			pdfRenderNode.URX += num;
-			pdfRenderNode.URY += num;
+			double halfLineWidth = state.LineWidth / 2.0;
+			pdfRenderNode.LLX -= halfLineWidth;
+			pdfRenderNode.LLY -= halfLineWidth;
+			pdfRenderNode.URX += halfLineWidth;
+			pdfRenderNode.URY += halfLineWidth;
 			// All four corners are mapped, so under rotation or skew the box still covers the
 			// whole rectangle.
 			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
