@@ -222,7 +222,7 @@ namespace MivaFen.Render.Uwp
 				// stays true and everything is drawn.
 				if (layerRenderTarget != PdfLayerRenderTarget.AllContent)
 				{
-					bool flag = true;
+					bool layerVisible = true;
 					// Only "/OC <name>" sequences are checked against layers. Any other BDC keeps
 					// the enclosing visibility, so the matching EMC still pops a value that pairs
 					// with this one.
@@ -237,14 +237,14 @@ namespace MivaFen.Render.Uwp
 								PdfCosDictionary properties = (context as PdfContentStreamContainer).GetPropertyResource(propertyName);
 								if (properties != null)
 								{
-									flag = IsOptionalContentVisible(properties, layerRenderTarget);
+									layerVisible = IsOptionalContentVisible(properties, layerRenderTarget);
 								}
 							}
 						}
 					}
 					// Visibility combines with the enclosing level, so a visible layer inside a
 					// hidden one stays hidden. The combined value is pushed.
-					isVisible = flag & isVisible;
+					isVisible = layerVisible & isVisible;
 					visibilityStack.Push(isVisible);
 				}
 			}
