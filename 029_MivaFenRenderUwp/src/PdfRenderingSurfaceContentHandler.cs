@@ -196,8 +196,7 @@ namespace MivaFen.Render.Uwp
 				// Bits 24 to 31 of Flags carry the low byte of TextObjectNumber, so only values 0
 				// to 255 survive; higher bits are masked off. With textClip set and TextObjectNumber
 				// 0x1234, Flags gains 1 plus 0x34 << 24.
-				uint num = (uint)(state.TextObjectNumber & 0xFF);
-				this.firstNode.Flags += num << 24;
+				this.firstNode.Flags += (uint)(state.TextObjectNumber & 0xFF) << 24;
 			}
 			this.tileRenderer.RenderNodes(this.firstNode, this.settings);
 		}

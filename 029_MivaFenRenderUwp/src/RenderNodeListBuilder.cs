@@ -173,8 +173,7 @@ namespace MivaFen.Render.Uwp
 				// Only the low 8 bits of TextObjectNumber are kept and stored in the top byte of
 				// Flags, above the fill-rule bit 2 and clip-level bit 1; a value of 300 is stored
 				// as 44.
-				uint num = (uint)(state.TextObjectNumber & 255);
-				pdfRenderNode.Flags += num << 24;
+				pdfRenderNode.Flags += (uint)(state.TextObjectNumber & 255) << 24;
 			}
 			lastNode.Next = pdfRenderNode;
 			lastNode = pdfRenderNode;

@@ -254,8 +254,7 @@ namespace MivaFen.Render.Uwp
 				{
 					// BMC has no layer of its own. It inherits the current level's visibility so
 					// that its EMC pops a value that pairs with it.
-					bool flag = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
-					visibilityStack.Push(flag);
+					visibilityStack.Push(visibilityStack.Count > 0 ? visibilityStack.Peek() : true);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.EndMarkedContent && layerRenderTarget != PdfLayerRenderTarget.AllContent)
