@@ -327,7 +327,7 @@ namespace MivaFen.Render.Uwp
 
         internal GlyphDefinition GetGlyph(int glyphUnicode, LoadedFont loadedFont, double fontSize, ExtensibleGraphicPath glyphPath)
         {
-            // The service provider is stored before the cache check, so it is updated even when a
+            // The loaded font is stored before the cache check, so it is updated even when a
             // cached glyph is returned.
             _loadedFont = loadedFont;
 
