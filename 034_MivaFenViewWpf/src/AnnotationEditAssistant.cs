@@ -866,7 +866,7 @@ namespace MivaFen.View.Wpf
 			return lXResult;
 		}
 
-		private void EndResize(Point position, LineEditor border)
+		private void EndResize(Point position, ResizeHandle border)
 		{
 			double lXLeft = Canvas.GetLeft(m_ActiveAnnotation.View);
 			double lXTop = Canvas.GetTop(m_ActiveAnnotation.View);
@@ -997,7 +997,7 @@ namespace MivaFen.View.Wpf
 
 		internal void ToggleBookmark(Point position)
 		{
-			EndResize(position, LineEditor.variableInstance);
+			EndResize(position, ResizeHandle.TopLeft);
 		}
 
 		internal void UncheckProcess(Point position)
@@ -1015,7 +1015,7 @@ namespace MivaFen.View.Wpf
 
 		internal void CopyDisk(Point position)
 		{
-			EndResize(position, LineEditor.firstVersion);
+			EndResize(position, ResizeHandle.TopCenter);
 		}
 
 		internal void SelectDrive(Point position)
@@ -1040,7 +1040,7 @@ namespace MivaFen.View.Wpf
 
 		internal void EditPane(Point position)
 		{
-			EndResize(position, LineEditor.currentLine);
+			EndResize(position, ResizeHandle.TopRight);
 		}
 
 		internal void DisposeCondition(Point position)
@@ -1058,7 +1058,7 @@ namespace MivaFen.View.Wpf
 
 		internal void DeleteTextFile(Point position)
 		{
-			EndResize(position, LineEditor.messageToken);
+			EndResize(position, ResizeHandle.RightCenter);
 		}
 
 		internal void EditIcon(Point position)
@@ -1083,7 +1083,7 @@ namespace MivaFen.View.Wpf
 
 		internal void LoadTreeNode(Point position)
 		{
-			EndResize(position, LineEditor.lastOutput);
+			EndResize(position, ResizeHandle.BottomRight);
 		}
 
 		internal void HideSolution(Point position)
@@ -1101,7 +1101,7 @@ namespace MivaFen.View.Wpf
 
 		internal void CheckPane(Point position)
 		{
-			EndResize(position, LineEditor.outputInstance);
+			EndResize(position, ResizeHandle.BottomCenter);
 		}
 
 		internal void CloneDisk(Point position)
@@ -1126,7 +1126,7 @@ namespace MivaFen.View.Wpf
 
 		internal void EditDirectory(Point position)
 		{
-			EndResize(position, LineEditor.rootLog);
+			EndResize(position, ResizeHandle.BottomLeft);
 		}
 
 		internal void CleanDisk(Point position)
@@ -1144,7 +1144,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AttachStream(Point position)
 		{
-			EndResize(position, LineEditor.reasonHeader);
+			EndResize(position, ResizeHandle.LeftCenter);
 		}
 
 		internal void CloseDatabase(Point position)
@@ -1179,7 +1179,7 @@ namespace MivaFen.View.Wpf
 
 		internal void PrintDialog(Point position)
 		{
-			EndResize(position, LineEditor.uriMap);
+			EndResize(position, ResizeHandle.uriMap);
 		}
 
 		internal void PrintToolbox(Point position)
@@ -1197,7 +1197,7 @@ namespace MivaFen.View.Wpf
 
 		internal void OpenStub(Point position)
 		{
-			EndResize(position, LineEditor.uriMap);
+			EndResize(position, ResizeHandle.uriMap);
 		}
 
 		internal override bool OnKeyDown(KeyEventArgs e)

@@ -415,9 +415,9 @@ namespace MivaFen.View.Wpf
 		#endregion
 		#region Rendering
 
-		internal virtual LineEditor BuildRegistry(int relativeAmountX, int relativeAmountY, Rect bound)
+		internal virtual ResizeHandle HitTestHandle(int x, int y, Rect bounds)
 		{
-			return LineEditor.handlerHeader;
+			return ResizeHandle.None;
 		}
 		#endregion
 		#region Mouse

@@ -180,16 +180,16 @@ namespace MivaFen.View.Wpf
             (visualAnnotation.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
         }
 
-        internal override LineEditor BuildRegistry(int posX, int posY, Rect outerRect)
+        internal override ResizeHandle HitTestHandle(int x, int y, Rect bounds)
         {
             // Either endpoint handle gives a point drag, and anywhere else moves the whole
             // rectangle.
-            if (IsNearEndPoint(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint) ||
-                IsNearEndPoint(posX, posY, ((PdfVisualLineAnnotation)visualAnnotation).EndPoint))
+            if (IsNearEndPoint(x, y, ((PdfVisualLineAnnotation)visualAnnotation).StartPoint) ||
+                IsNearEndPoint(x, y, ((PdfVisualLineAnnotation)visualAnnotation).EndPoint))
             {
-                return LineEditor.timerID;
+                return ResizeHandle.timerID;
             }
-            return LineEditor.uriMap;
+            return ResizeHandle.uriMap;
         }
 
         internal override InteractionAssistant FindNetwork(object param)

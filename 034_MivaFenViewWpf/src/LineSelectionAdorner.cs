@@ -51,7 +51,7 @@ namespace MivaFen.View.Wpf
 				this.m_leftTopThumb.Cursor = Cursors.SizeNWSE;
 				// The Tag records which end of the item the handle drives, start here and end
 				// below.
-				this.m_leftTopThumb.Tag = LineEditor.variableInstance;
+				this.m_leftTopThumb.Tag = ResizeHandle.TopLeft;
 				m_leftTopThumb.DragStarted += new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
 				m_leftTopThumb.DragDelta += new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
 				m_leftTopThumb.DragCompleted += new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
@@ -64,7 +64,7 @@ namespace MivaFen.View.Wpf
                 m_rightBottomThumb = CreateHandleThumb(appearance);				
 
 				this.m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
-                this.m_rightBottomThumb.Tag = LineEditor.lastOutput;
+                this.m_rightBottomThumb.Tag = ResizeHandle.BottomRight;
                 m_rightBottomThumb.DragStarted += new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
                 m_rightBottomThumb.DragDelta += new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
                 m_rightBottomThumb.DragCompleted += new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);

@@ -223,7 +223,7 @@ namespace MivaFen.View.Wpf
 				m_leftTopThumb.Cursor = Cursors.SizeNWSE;
 				// The Tag selects which edit-panel call the shared resize handlers make; each
 				// handle's tag must stay distinct.
-				m_leftTopThumb.Tag = LineEditor.variableInstance;
+				m_leftTopThumb.Tag = ResizeHandle.TopLeft;
 				m_leftTopThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_leftTopThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_leftTopThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -235,7 +235,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_topThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_topThumb.Cursor = Cursors.SizeNS;
-				m_topThumb.Tag = LineEditor.firstVersion;
+				m_topThumb.Tag = ResizeHandle.TopCenter;
 				m_topThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_topThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_topThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -247,7 +247,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_rightTopThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightTopThumb.Cursor = Cursors.SizeNESW;
-				m_rightTopThumb.Tag = LineEditor.currentLine;
+				m_rightTopThumb.Tag = ResizeHandle.TopRight;
 				m_rightTopThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_rightTopThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_rightTopThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -259,7 +259,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_rightThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightThumb.Cursor = Cursors.SizeWE;
-				m_rightThumb.Tag = LineEditor.messageToken;
+				m_rightThumb.Tag = ResizeHandle.RightCenter;
 				m_rightThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_rightThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_rightThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -271,7 +271,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_rightBottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
-				m_rightBottomThumb.Tag = LineEditor.lastOutput;
+				m_rightBottomThumb.Tag = ResizeHandle.BottomRight;
 				m_rightBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_rightBottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_rightBottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -283,7 +283,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_bottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_bottomThumb.Cursor = Cursors.SizeNS;
-				m_bottomThumb.Tag = LineEditor.outputInstance;
+				m_bottomThumb.Tag = ResizeHandle.BottomCenter;
 				m_bottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_bottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_bottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -295,7 +295,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_leftBottomThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_leftBottomThumb.Cursor = Cursors.SizeNESW;
-				m_leftBottomThumb.Tag = LineEditor.rootLog;
+				m_leftBottomThumb.Tag = ResizeHandle.BottomLeft;
 				m_leftBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_leftBottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_leftBottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -307,7 +307,7 @@ namespace MivaFen.View.Wpf
 			{
 				m_leftThumb = CreateHandleThumb(annotationSelectionRectangleAppearance);
 				m_leftThumb.Cursor = Cursors.SizeWE;
-				m_leftThumb.Tag = LineEditor.reasonHeader;
+				m_leftThumb.Tag = ResizeHandle.LeftCenter;
 				m_leftThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
 				m_leftThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
 				m_leftThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
@@ -438,46 +438,46 @@ namespace MivaFen.View.Wpf
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 
-			// A handle whose Tag is not a LineEditor value would throw on this unboxing. A value
+			// A handle whose Tag is not a ResizeHandle value would throw on this unboxing. A value
 			// not listed below is ignored.
-			switch ((LineEditor)(sender as Thumb).Tag)
+			switch ((ResizeHandle)(sender as Thumb).Tag)
 			{
-				case LineEditor.variableInstance:
+				case ResizeHandle.TopLeft:
 					{
 						annotationEditPanel.ViewConnection(startOffsetPoint);
 						break;
 					}
-				case LineEditor.firstVersion:
+				case ResizeHandle.TopCenter:
 					{
 						annotationEditPanel.UncheckProcess(startOffsetPoint);
 						break;
 					}
-				case LineEditor.currentLine:
+				case ResizeHandle.TopRight:
 					{
 						annotationEditPanel.SelectDrive(startOffsetPoint);
 						break;
 					}
-				case LineEditor.messageToken:
+				case ResizeHandle.RightCenter:
 					{
 						annotationEditPanel.DisposeCondition(startOffsetPoint);
 						break;
 					}
-				case LineEditor.lastOutput:
+				case ResizeHandle.BottomRight:
 					{
 						annotationEditPanel.EditIcon(startOffsetPoint);
 						break;
 					}
-				case LineEditor.outputInstance:
+				case ResizeHandle.BottomCenter:
 					{
 						annotationEditPanel.HideSolution(startOffsetPoint);
 						break;
 					}
-				case LineEditor.rootLog:
+				case ResizeHandle.BottomLeft:
 					{
 						annotationEditPanel.CloneDisk(startOffsetPoint);
 						break;
 					}
-				case LineEditor.reasonHeader:
+				case ResizeHandle.LeftCenter:
 					{
 						annotationEditPanel.CleanDisk(startOffsetPoint);
 						break;
@@ -490,44 +490,44 @@ namespace MivaFen.View.Wpf
 			AnnotationView annotationView = this.AdornedElement as AnnotationView;
 			AnnotationEditAssistant annotationEditPanel = annotationView.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
-			switch ((LineEditor)(sender as Thumb).Tag)
+			switch ((ResizeHandle)(sender as Thumb).Tag)
 			{
-				case LineEditor.variableInstance:
+				case ResizeHandle.TopLeft:
 					{
 						annotationEditPanel.AddAssembly(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.firstVersion:
+				case ResizeHandle.TopCenter:
 					{
 						annotationEditPanel.PublishDisk(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.currentLine:
+				case ResizeHandle.TopRight:
 					{
 						annotationEditPanel.AllocateBuilder(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.messageToken:
+				case ResizeHandle.RightCenter:
 					{
 						annotationEditPanel.SaveBookmark(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.lastOutput:
+				case ResizeHandle.BottomRight:
 					{
 						annotationEditPanel.ToggleForm(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.outputInstance:
+				case ResizeHandle.BottomCenter:
 					{
 						annotationEditPanel.UncheckNode(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.rootLog:
+				case ResizeHandle.BottomLeft:
 					{
 						annotationEditPanel.OpenAssembly(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
-				case LineEditor.reasonHeader:
+				case ResizeHandle.LeftCenter:
 					{
 						annotationEditPanel.TestResource(e.HorizontalChange, e.VerticalChange);
 						break;
@@ -544,44 +544,44 @@ namespace MivaFen.View.Wpf
 			// The end point is converted with PointFromScreenEx, like the start point.
 			endOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(endOffsetPoint);
 
-			switch ((LineEditor)(sender as Thumb).Tag)
+			switch ((ResizeHandle)(sender as Thumb).Tag)
 			{
-				case LineEditor.variableInstance:
+				case ResizeHandle.TopLeft:
 					{
 						annotationEditPanel.ToggleBookmark(endOffsetPoint);
 						break;
 					}
-				case LineEditor.firstVersion:
+				case ResizeHandle.TopCenter:
 					{
 						annotationEditPanel.CopyDisk(endOffsetPoint);
 						break;
 					}
-				case LineEditor.currentLine:
+				case ResizeHandle.TopRight:
 					{
 						annotationEditPanel.EditPane(endOffsetPoint);
 						break;
 					}
-				case LineEditor.messageToken:
+				case ResizeHandle.RightCenter:
 					{
 						annotationEditPanel.DeleteTextFile(endOffsetPoint);
 						break;
 					}
-				case LineEditor.lastOutput:
+				case ResizeHandle.BottomRight:
 					{
 						annotationEditPanel.LoadTreeNode(endOffsetPoint);
 						break;
 					}
-				case LineEditor.outputInstance:
+				case ResizeHandle.BottomCenter:
 					{
 						annotationEditPanel.CheckPane(endOffsetPoint);
 						break;
 					}
-				case LineEditor.rootLog:
+				case ResizeHandle.BottomLeft:
 					{
 						annotationEditPanel.EditDirectory(endOffsetPoint);
 						break;
 					}
-				case LineEditor.reasonHeader:
+				case ResizeHandle.LeftCenter:
 					{
 						annotationEditPanel.AttachStream(endOffsetPoint);
 						break;
