@@ -25,7 +25,7 @@ namespace MivaFen.View.Wpf
         private Border border;
         private FileTable markupLayer;
         private DiskSettings searchResults;
-        private DirectoryOptions pageCanvas;
+        private PageCanvas pageCanvas;
         private bool mouseDown;
         private bool dragging;
         private double dragStartLeft;
@@ -42,7 +42,7 @@ namespace MivaFen.View.Wpf
         {
             border = new Border();
             Children.Add(border);
-            pageCanvas = new DirectoryOptions(page);
+            pageCanvas = new PageCanvas(page);
             border.Child = pageCanvas;
             canDrag = allowDrag;
             for (int i = 0; i < page.Overlays.Count; i++)
@@ -57,7 +57,7 @@ namespace MivaFen.View.Wpf
             searchResults = new DiskSettings(this);
             Children.Add(searchResults);
         }
-        internal DirectoryOptions PageCanvas => pageCanvas;
+        internal PageCanvas PageCanvas => pageCanvas;
 
         /// <summary>
         /// Count of tile images at the front of the canvas. Tiles are inserted from index 0, so
