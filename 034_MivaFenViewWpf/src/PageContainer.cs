@@ -40,7 +40,7 @@ namespace MivaFen.View.Wpf
         #endregion Class FunctionService 
 
         #region Internal variables
-        private RegistryContext highlightAdorner;
+        private PageHighlightAdorner highlightAdorner;
         private bool isInvalidated;
         private bool isRenderingCompleted;
         private bool isRendering;
@@ -678,7 +678,7 @@ namespace MivaFen.View.Wpf
                 AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.view);
                 if (adornerLayer != null)
                 {
-                    this.highlightAdorner = new RegistryContext(this.view as PageView, kind);
+                    this.highlightAdorner = new PageHighlightAdorner(this.view as PageView, kind);
                     adornerLayer.Add(this.highlightAdorner);
                 }
             }

@@ -121,7 +121,7 @@ namespace MivaFen.View
         [Description("The event that is fired when the page stops displaying content")]
         public event EventHandler<PdfVisualPageEventArgs> PageRenderingCancelled;
 
-        private RegistryContext currentPageAdorner;
+        private PageHighlightAdorner currentPageAdorner;
         /// <summary>
         /// Device pixels, not device-independent units.
         /// </summary>
@@ -1130,7 +1130,7 @@ namespace MivaFen.View
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
             if (layer != null)
             {
-                this.currentPageAdorner = new RegistryContext(visualPageAppearance.View as PageView, null);
+                this.currentPageAdorner = new PageHighlightAdorner(visualPageAppearance.View as PageView, null);
                 layer.Add(this.currentPageAdorner);
             }
         }

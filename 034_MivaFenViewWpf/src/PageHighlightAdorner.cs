@@ -11,17 +11,17 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents annotation selection visual.
 	/// </summary>
-	internal class RegistryContext : Adorner
+	internal class PageHighlightAdorner : Adorner
 	{
 		#region Constructors & Destructor.
 
 		/// <summary>
-		/// Initializes instance of the RegistryContext class.
+		/// Initializes instance of the PageHighlightAdorner class.
 		/// </summary>
-		/// <param name="annotationView">PdfAnnotationView object.</param>
+		/// <param name="pageView">PageView object.</param>
 		/// <param name="appearance">PathVisualAppearance object.</param>
-		internal RegistryContext(PageView annotationView, PathVisualAppearance appearance)
-			: base(annotationView)
+		internal PageHighlightAdorner(PageView pageView, PathVisualAppearance appearance)
+			: base(pageView)
 		{
 			// Clipping keeps the frame inside the adorner's bounds.
 			this.IsClipEnabled = true;
@@ -29,23 +29,23 @@ namespace MivaFen.View.Wpf
 			m_isArrangeValid = true;
 			// This field holds a margin of 3 pixels, not a bitmask. It is used as the outset of
 			// the frame on every side.
-			m_resizableMask = MarginResizableMask;
+			m_margin = MarginResizableMask;
 			m_appearance = appearance;
 
 			m_visuals = new VisualCollection(this);
 
-			SelectActivator();
+			CreateFrame();
 		}
 
 		#endregion
 
 		#region Properties.
 
-		internal int CheckBuilder
+		internal int Margin
 		{
 			get
 			{
-				return m_resizableMask;
+				return m_margin;
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace MivaFen.View.Wpf
 			base.OnMouseLeave(e);
 		}
 
-		protected virtual void SelectActivator()
+		protected virtual void CreateFrame()
 		{
 			m_visuals.Clear();
 
@@ -111,7 +111,7 @@ namespace MivaFen.View.Wpf
 		protected override Size ArrangeOverride(Size finalSize)
 		{
 			// Outset by 3 on each side. For example, 100x40 gives 106x46 at (-3,-3).
-			m_rectangle.Arrange(new Rect(-m_resizableMask, -m_resizableMask, this.AdornedElement.DesiredSize.Width + (2 * m_resizableMask), this.AdornedElement.DesiredSize.Height + (2 * m_resizableMask)));
+			m_rectangle.Arrange(new Rect(-m_margin, -m_margin, this.AdornedElement.DesiredSize.Width + (2 * m_margin), this.AdornedElement.DesiredSize.Height + (2 * m_margin)));
 
 			return base.ArrangeOverride(finalSize);
 		}
@@ -124,7 +124,7 @@ namespace MivaFen.View.Wpf
 		protected VisualCollection m_visuals;
 		protected Rectangle m_rectangle;
 		protected bool m_isArrangeValid;
-		protected int m_resizableMask;
+		protected int m_margin;
 		private PathVisualAppearance m_appearance;
 
 		#endregion
