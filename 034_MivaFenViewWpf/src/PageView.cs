@@ -30,7 +30,7 @@ namespace MivaFen.View.Wpf
         private bool dragging;
         private double dragStartLeft;
         private double dragStartTop;
-        private TreeNodeToken dragAdorner;
+        private PageDragAdorner dragAdorner;
         private Point dragStart;
 
         /// <summary>
@@ -413,7 +413,7 @@ namespace MivaFen.View.Wpf
             dragStartLeft = GetLeft(this);
             dragStartTop = GetTop(this);
             PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)item.Viewer;
-            dragAdorner = new TreeNodeToken(this, (thumbnailsView.SelectionManager.SelectedPagesCount > 1));
+            dragAdorner = new PageDragAdorner(this, (thumbnailsView.SelectionManager.SelectedPagesCount > 1));
             AdornerLayer.GetAdornerLayer(this).Add(dragAdorner);
         }
 
@@ -434,7 +434,7 @@ namespace MivaFen.View.Wpf
                 {
                     dropTarget = null;
                 }
-                dragAdorner.SelectActivator(position.X - dragStart.X, position.Y - dragStart.Y, dropTarget, dropLocation);
+                dragAdorner.UpdatePosition(position.X - dragStart.X, position.Y - dragStart.Y, dropTarget, dropLocation);
                 if (dropTarget != null)
                 {
                     container.CloseConnection(dropTarget, dropLocation);

@@ -10,19 +10,19 @@ namespace MivaFen.View.Wpf
 	/// <summary>
 	/// Represents annotation resize adorner decorator.
 	/// </summary>
-	internal class TreeNodeToken : Adorner
+	internal class PageDragAdorner : Adorner
 	{
 		#region Constructors & Destructor.
 
 		/// <summary>
-		/// Initializes instance of the TreeNodeToken class.
+		/// Initializes instance of the PageDragAdorner class.
 		/// </summary>
 		/// <param name="element">Element where this adorner shall be overlaid.</param>
-		/// <param name="transparent">Indicates that the adorner is transparent.</param>
-		internal TreeNodeToken(UIElement element, bool transparent)
+		/// <param name="multiplePages">Indicates that more than one page is dragged.</param>
+		internal PageDragAdorner(UIElement element, bool multiplePages)
 			: base(element)
 		{
-			m_transparent = transparent;
+			m_multiplePages = multiplePages;
 
 			// The preview paints the element itself at 30% opacity, like a ghost image.
 			VisualBrush brush = new VisualBrush(element);
@@ -62,9 +62,9 @@ namespace MivaFen.View.Wpf
 			Pen renderPen = new Pen(new SolidColorBrush(SystemColors.HighlightColor), 1.5);
 			drawingContext.DrawRectangle(null, renderPen, adornedElementRect);
 
-			if (m_transparent)
+			if (m_multiplePages)
 			{
-				// A transparent preview adds two more outlines, each moved 3 pixels down and
+				// A multiple-page preview adds two more outlines, each moved 3 pixels down and
 				// right, which gives a stacked look.
 				adornedElementRect.Offset(SelectionVisualMinWidth, SelectionVisualMinWidth);
 				drawingContext.DrawRectangle(null, renderPen, adornedElementRect);
@@ -94,12 +94,12 @@ namespace MivaFen.View.Wpf
 			return m_drawing;
 		}
 
-		internal void SelectActivator(double offsetLeft, double offsetTop, PageContainer group, string name)
+		internal void UpdatePosition(double offsetLeft, double offsetTop, PageContainer dropTarget, string dropLocation)
 		{
 			this.m_offsetLeft = offsetLeft;
 			this.m_offsetTop = offsetTop;
-			this.m_group = group;
-			this.m_name = name;
+			this.m_dropTarget = dropTarget;
+			this.m_dropLocation = dropLocation;
 
 			AdornerLayer layer = this.Parent as AdornerLayer;
 
@@ -127,14 +127,14 @@ namespace MivaFen.View.Wpf
 
 		#region Fields.
 
-		private bool m_transparent;
+		private bool m_multiplePages;
 
 		private readonly Rectangle m_drawing;
 
 		private double m_offsetLeft;
 		private double m_offsetTop;
-		private PageContainer m_group;
-		private string m_name;
+		private PageContainer m_dropTarget;
+		private string m_dropLocation;
 		internal const int SelectionVisualChildrenCount = 1;
 		internal const int SelectionVisualMinWidth = 3;
 		#endregion
