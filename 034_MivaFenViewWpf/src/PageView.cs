@@ -23,7 +23,7 @@ namespace MivaFen.View.Wpf
         private string dropLocation;
         private bool canDrag;
         private Border border;
-        private FileTable markupLayer;
+        private TextMarkupShape markupLayer;
         private DiskSettings searchResults;
         private PageCanvas pageCanvas;
         private bool mouseDown;
@@ -52,7 +52,7 @@ namespace MivaFen.View.Wpf
             }
             // Markup and search shapes are added after the border, so they draw over the page
             // content.
-            markupLayer = new FileTable(this);
+            markupLayer = new TextMarkupShape(this);
             Children.Add(markupLayer);
             searchResults = new DiskSettings(this);
             Children.Add(searchResults);
@@ -183,14 +183,14 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void ShowTextMarkup(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int red, int green, int blue, int opacity)
+        internal void ShowTextMarkup(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int startFragment, int startGlyph, int endFragment, int endGlyph)
         {
-            markupLayer.LoadDisk(markupType, fragments, red, green, blue, opacity);
+            markupLayer.ShowMarkup(markupType, fragments, startFragment, startGlyph, endFragment, endGlyph);
         }
 
         internal void ClearTextMarkup()
         {
-            markupLayer.ConnectPath();
+            markupLayer.Clear();
         }
 
         internal void ShowSearchResults(List<PdfVisualTextSearchResult> results)

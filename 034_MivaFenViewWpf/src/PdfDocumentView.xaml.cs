@@ -15,12 +15,12 @@ using MivaFen.Content;
 using MivaFen.Graphics;
 namespace MivaFen.View.Wpf
 {
-    internal class FileTable : Shape
+    internal class TextMarkupShape : Shape
     {
         private PageView pageView;
         private PathGeometry geometry;
         private PdfTextMarkupAnnotationType markupType;
-        internal FileTable(PageView pageView)
+        internal TextMarkupShape(PageView pageView)
         {
             this.pageView = pageView;
             geometry = new PathGeometry();
@@ -79,7 +79,7 @@ namespace MivaFen.View.Wpf
                 }
             }
         }
-        internal void LoadDisk(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int startFragment, int startGlyph, int endFragment, int endGlyph)
+        internal void ShowMarkup(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int startFragment, int startGlyph, int endFragment, int endGlyph)
         {
             this.markupType = markupType;
             PathVisualAppearance appearance = Appearance;
@@ -97,7 +97,7 @@ namespace MivaFen.View.Wpf
             // appearance brushes are updated.
             if (startFragment != -1 && startGlyph != -1 && endFragment != -1 && endGlyph != -1)
             {
-                ConnectPath();
+                Clear();
                 PathFigure figure;
                 // For a selection inside one fragment, a single figure spans from the left edge of
                 // the start glyph to the right edge of the end glyph.
@@ -123,7 +123,7 @@ namespace MivaFen.View.Wpf
                 geometry.Figures.Add(lastFigure);
             }
         }
-        internal void ConnectPath()
+        internal void Clear()
         {
             geometry.Clear();
         }
