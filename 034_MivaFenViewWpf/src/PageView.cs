@@ -349,10 +349,10 @@ namespace MivaFen.View.Wpf
         {
             base.OnPreviewMouseMove(e);
             bool dragEnabled = false;
-            ContextTable container = Parent as ContextTable;
+            ThumbnailsCanvas container = Parent as ThumbnailsCanvas;
             if (container != null)
             {
-                dragEnabled = container.AttachEmulator;
+                dragEnabled = container.AllowPagesReorder;
             }
             // Non-short-circuit & is used here, but all operands are plain booleans, so the result
             // is the same.
@@ -424,12 +424,12 @@ namespace MivaFen.View.Wpf
         private void UpdateDrag()
         {
             Point position = Mouse.GetPosition(this);
-            ContextTable container = Parent as ContextTable;
+            ThumbnailsCanvas container = Parent as ThumbnailsCanvas;
             if (container != null)
             {
                 PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)item.Viewer;
                 Point containerPosition = Mouse.GetPosition(container);
-                dropTarget = container.CheckBuilder(containerPosition.X, containerPosition.Y, out dropLocation);
+                dropTarget = container.GetDropTarget(containerPosition.X, containerPosition.Y, out dropLocation);
                 if ((object)dropTarget == (object)item || thumbnailsView.SelectionManager.PageIsSelected(dropTarget))
                 {
                     dropTarget = null;
@@ -437,10 +437,10 @@ namespace MivaFen.View.Wpf
                 dragAdorner.UpdatePosition(position.X - dragStart.X, position.Y - dragStart.Y, dropTarget, dropLocation);
                 if (dropTarget != null)
                 {
-                    container.CloseConnection(dropTarget, dropLocation);
+                    container.ShowInsertionMarker(dropTarget, dropLocation);
                     return;
                 }
-                container.SelectAssistant();
+                container.HideInsertionMarker();
             }
         }
 
@@ -456,13 +456,13 @@ namespace MivaFen.View.Wpf
             {
                 AdornerLayer.GetAdornerLayer(dragAdorner.AdornedElement).Remove(dragAdorner);
                 dragAdorner = null;
-                ContextTable container = Parent as ContextTable;
+                ThumbnailsCanvas container = Parent as ThumbnailsCanvas;
                 if (container != null)
                 {
-                    container.SelectAssistant();
+                    container.HideInsertionMarker();
                     if (dropTarget != null && !cancel && !string.IsNullOrEmpty(dropLocation))
                     {
-                        container.ReplaceFile(item as PageContainer, dropTarget, dropLocation);
+                        container.MovePages(item as PageContainer, dropTarget, dropLocation);
                     }
                 }
             }

@@ -174,12 +174,12 @@ namespace MivaFen.View.Wpf
             return figure;
         }
     }
-    internal class ContextTable : Canvas
+    internal class ThumbnailsCanvas : Canvas
     {
         private System.Windows.Shapes.Path insertionMarker;
         private PdfThumbnailsView thumbnailsView;
         private bool isDoubleClick;
-        internal ContextTable(PdfThumbnailsView thumbnailsView)
+        internal ThumbnailsCanvas(PdfThumbnailsView thumbnailsView)
         {
             this.thumbnailsView = thumbnailsView;
             ClipToBounds = true;
@@ -188,22 +188,22 @@ namespace MivaFen.View.Wpf
             isDoubleClick = false;
             Focusable = true;
         }
-        internal bool AttachEmulator
+        internal bool AllowPagesReorder
         {
             get
             {
                 return thumbnailsView.AllowPagesReorder;
             }
         }
-        internal void LoadDisk()
+        internal void CreateInsertionMarker()
         {
-            // LoadDisk must run before CloseConnection or SelectAssistant, which use the marker.
+            // CreateInsertionMarker must run before ShowInsertionMarker or HideInsertionMarker, which use the marker.
             insertionMarker = new System.Windows.Shapes.Path();
             insertionMarker.Fill = new SolidColorBrush(SystemColors.HighlightColor);
             insertionMarker.Visibility = Visibility.Collapsed;
             Children.Add(insertionMarker);
         }
-        internal void ConnectPath()
+        internal void ResetDoubleClick()
         {
             isDoubleClick = false;
         }
@@ -300,7 +300,7 @@ namespace MivaFen.View.Wpf
             else if (page == null)
             {
                 thumbnailsView.SelectionManager.SelectAll((int[])null);
-                if (AttachEmulator)
+                if (AllowPagesReorder)
                 {
                     ((InteractionAssistant)thumbnailsView.ActiveInteractionHandler).OnMouseDown(page, position, pagePoint, e.ChangedButton);
                 }
@@ -348,7 +348,7 @@ namespace MivaFen.View.Wpf
             if (page != null)
             {
                 // Page clicks, navigation and context menus are skipped when the selection
-                // manager's ConnectPath flag is set.
+                // manager's SelectionActive flag is set.
                 if (!thumbnailsView.SelectionManager.SelectionActive)
                 {
                     // A left click syncs the thumbnail page number and the linked document view
@@ -412,15 +412,15 @@ namespace MivaFen.View.Wpf
             // The selection manager is updated on every mouse up, whether or not a page was hit.
             thumbnailsView.SelectionManager.InitializeSelectionRectangle();
         }
-        internal PageContainer CheckBuilder(double x, double y, out string location)
+        internal PageContainer GetDropTarget(double x, double y, out string location)
         {
-            return thumbnailsView.DetachMemory(x, y, out location);
+            return thumbnailsView.GetDropTarget(x, y, out location);
         }
-        internal void CloseConnection(PageContainer page, string location)
+        internal void ShowInsertionMarker(PageContainer page, string location)
         {
             // A null geometry leaves the marker as it was, hidden or still showing its earlier
             // position.
-            PathGeometry markerGeometry = thumbnailsView.IncreaseResource(page, location);
+            PathGeometry markerGeometry = thumbnailsView.CreateInsertionMarkerGeometry(page, location);
             if (markerGeometry != null)
             {
                 insertionMarker.Visibility = Visibility.Visible;
@@ -431,13 +431,13 @@ namespace MivaFen.View.Wpf
                 Canvas.SetTop(insertionMarker, 0d);
             }
         }
-        internal void SelectAssistant()
+        internal void HideInsertionMarker()
         {
             insertionMarker.Visibility = Visibility.Collapsed;
         }
-        internal void ReplaceFile(PageContainer sourcePage, PageContainer targetPage, string location)
+        internal void MovePages(PageContainer sourcePage, PageContainer targetPage, string location)
         {
-            thumbnailsView.DeployConnection(sourcePage, targetPage, location);
+            thumbnailsView.MovePages(sourcePage, targetPage, location);
         }
     }
     internal class TileBitmapSource : BitmapSource

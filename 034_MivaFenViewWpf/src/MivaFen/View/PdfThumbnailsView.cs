@@ -634,7 +634,7 @@ namespace MivaFen.View
         private HashSet<int> renderingPages;
         private HashSet<PageContainer> visiblePages;
         private WindowSettings logger;
-        private ContextTable container;
+        private ThumbnailsCanvas container;
         private bool isRuntime;
         private InteractionAssistant interactionHandler;
         private bool isVerticalScroll;
@@ -1421,7 +1421,7 @@ namespace MivaFen.View
             cmenu.IsOpen = true;
         }
 
-        internal PageContainer DetachMemory(double x, double y, out string position)
+        internal PageContainer GetDropTarget(double x, double y, out string position)
         {
             return pageDisplayLayout.OpenDevice(visiblePages, x, y, out position);
         }
@@ -1430,7 +1430,7 @@ namespace MivaFen.View
         /// Builds the triangular drop marker drawn beside a page during drag and drop. An empty
         /// position returns null, and an unknown position returns a figure with no segments.
         /// </summary>
-        internal PathGeometry IncreaseResource(PageContainer pageAppearance, string position)
+        internal PathGeometry CreateInsertionMarkerGeometry(PageContainer pageAppearance, string position)
         {
             if (String.IsNullOrEmpty(position))
             {
@@ -1505,12 +1505,12 @@ namespace MivaFen.View
         /// dragged page when nothing is selected. They go before currentPageAppearance, or after it
         /// for the right and bottom marker positions.
         /// </summary>
-        internal void DeployConnection(PageContainer dragPointPageAppearance, PageContainer
+        internal void MovePages(PageContainer dragPointPageAppearance, PageContainer
             currentPageAppearance, string position)
         {
             bool canceled = false;
             int newPageIndex = pageAppearances.IndexOf(currentPageAppearance);
-            // These are the same position strings that IncreaseResource draws as the right and
+            // These are the same position strings that CreateInsertionMarkerGeometry draws as the right and
             // bottom markers.
             if (position == DockingPaneScope.BatchBuildMethod(5844) || position == DockingPaneScope.BatchBuildMethod(5822))
             {
@@ -1837,7 +1837,7 @@ namespace MivaFen.View
             get { return this.logger; }
         }
 
-        internal ContextTable ThumbnailsView
+        internal ThumbnailsCanvas ThumbnailsView
         {
             get
             {
@@ -2292,7 +2292,7 @@ namespace MivaFen.View
 
             SearchMenuItem(currentPageNumber);
 
-            container.LoadDisk();
+            container.CreateInsertionMarker();
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace MivaFen.View
 
             this.Focusable = true;
 
-            this.container = new ContextTable(this);
+            this.container = new ThumbnailsCanvas(this);
             outer.Child = container;
 
             isVerticalScroll = true;
