@@ -24,7 +24,7 @@ namespace MivaFen.View.Wpf
         private bool canDrag;
         private Border border;
         private TextMarkupShape markupLayer;
-        private DiskSettings searchResults;
+        private SearchResultsShape searchResults;
         private PageCanvas pageCanvas;
         private bool mouseDown;
         private bool dragging;
@@ -54,7 +54,7 @@ namespace MivaFen.View.Wpf
             // content.
             markupLayer = new TextMarkupShape(this);
             Children.Add(markupLayer);
-            searchResults = new DiskSettings(this);
+            searchResults = new SearchResultsShape(this);
             Children.Add(searchResults);
         }
         internal PageCanvas PageCanvas => pageCanvas;
@@ -195,13 +195,13 @@ namespace MivaFen.View.Wpf
 
         internal void ShowSearchResults(List<PdfVisualTextSearchResult> results)
         {
-            searchResults.GenerateIcon(results);
+            searchResults.ShowResults(results);
             searchResults.InvalidateVisual();
         }
 
         internal void ClearSearchResults()
         {
-            searchResults.AttachEmulator();
+            searchResults.Clear();
         }
 
         /// <summary>

@@ -13,12 +13,12 @@ namespace MivaFen.View.Wpf
     /// One shape that draws every search hit as a closed quad, using the nonzero fill rule so
     /// overlapping hits fill solidly.
     /// </summary>
-    internal class DiskSettings : Shape
+    internal class SearchResultsShape : Shape
     {
         PageView owner;
         PathGeometry geometry;
 
-        internal DiskSettings(PageView owner)
+        internal SearchResultsShape(PageView owner)
         {
             this.owner = owner;
             geometry = new PathGeometry();
@@ -49,7 +49,7 @@ namespace MivaFen.View.Wpf
         /// assumed to have at least one fragment and one glyph. Sides are stroked only when an
         /// outline is configured.
         /// </summary>
-        internal void GenerateIcon(List<PdfVisualTextSearchResult> results)
+        internal void ShowResults(List<PdfVisualTextSearchResult> results)
         {
             bool outlined = false;
             PdfDocumentView view = owner.Item.Viewer as PdfDocumentView;
@@ -69,7 +69,7 @@ namespace MivaFen.View.Wpf
                 }
                 // Old hits are cleared before adding, so each call replaces the set. An empty list
                 // leaves nothing drawn.
-                AttachEmulator();
+                Clear();
                 int i = 0;
                 while (i < results.Count)
                 {
@@ -82,7 +82,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void AttachEmulator()
+        internal void Clear()
         {
             geometry.Clear();
         }
