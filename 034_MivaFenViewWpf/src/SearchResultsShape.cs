@@ -58,7 +58,7 @@ namespace MivaFen.View.Wpf
                 PathVisualAppearance appearance = view.TextSearchResultAppearance;
                 if (appearance != null)
                 {
-                    Fill = (Brush)appearance.Fill;
+                    Fill = appearance.Fill;
                     if ((object)appearance.Outline != null)
                     {
                         Stroke = appearance.Outline.Brush;
