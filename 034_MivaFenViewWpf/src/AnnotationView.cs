@@ -291,7 +291,7 @@ namespace MivaFen.View.Wpf
                                 documentView.DeployPlugin(eventArgs);
                                 // The page canvas is reset as well so it does not report the same
                                 // double click again.
-                                documentView.PagesView.GenerateIcon();
+                                documentView.PagesView.ResetDoubleClick();
                             }
                             else
                             {

@@ -44,7 +44,7 @@ namespace MivaFen.View.Wpf
                 double xOffset = viewPoint.X - m_PointerPosition.X;
                 double yOffset = viewPoint.Y - m_PointerPosition.Y;
 
-                documentView.TogglePlugin(xOffset, yOffset);
+                documentView.ScrollBy(xOffset, yOffset);
                 m_PointerPosition = viewPoint;
             }
         }

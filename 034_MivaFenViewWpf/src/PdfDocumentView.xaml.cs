@@ -232,38 +232,38 @@ namespace MivaFen.View.Wpf
                 switch (e.Key)
                 {
                     case Key.Home:
-                        thumbnailsView.AddMenuItem();
+                        thumbnailsView.ScrollToStart();
                         e.Handled = true;
                         break;
                     case Key.End:
-                        thumbnailsView.EnableXmlFile();
+                        thumbnailsView.ScrollToEnd();
                         e.Handled = true;
                         break;
                     // Page Up and Page Down scroll by one full client height, while the arrow keys
                     // scroll by a tenth of the client height or width; a positive offset moves
                     // toward the start.
                     case Key.Prior:
-                        thumbnailsView.TogglePlugin(0d, thumbnailsView.AvailableClientSize.Height);
+                        thumbnailsView.ScrollBy(0d, thumbnailsView.AvailableClientSize.Height);
                         e.Handled = true;
                         break;
                     case Key.Next:
-                        thumbnailsView.TogglePlugin(0d, -thumbnailsView.AvailableClientSize.Height);
+                        thumbnailsView.ScrollBy(0d, -thumbnailsView.AvailableClientSize.Height);
                         e.Handled = true;
                         break;
                     case Key.Up:
-                        thumbnailsView.TogglePlugin(0d, thumbnailsView.AvailableClientSize.Height / 10d);
+                        thumbnailsView.ScrollBy(0d, thumbnailsView.AvailableClientSize.Height / 10d);
                         e.Handled = true;
                         break;
                     case Key.Down:
-                        thumbnailsView.TogglePlugin(0d, -thumbnailsView.AvailableClientSize.Height / 10d);
+                        thumbnailsView.ScrollBy(0d, -thumbnailsView.AvailableClientSize.Height / 10d);
                         e.Handled = true;
                         break;
                     case Key.Left:
-                        thumbnailsView.TogglePlugin(thumbnailsView.AvailableClientSize.Width / 10d, 0d);
+                        thumbnailsView.ScrollBy(thumbnailsView.AvailableClientSize.Width / 10d, 0d);
                         e.Handled = true;
                         break;
                     case Key.Right:
-                        thumbnailsView.TogglePlugin(-thumbnailsView.AvailableClientSize.Width / 10d, 0d);
+                        thumbnailsView.ScrollBy(-thumbnailsView.AvailableClientSize.Width / 10d, 0d);
                         e.Handled = true;
                         break;
                 }

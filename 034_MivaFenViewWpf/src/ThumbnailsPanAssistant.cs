@@ -50,7 +50,7 @@ namespace MivaFen.View.Wpf
                 // (10,10) to (15,8) pans by (5,-2).
                 double deltaX = viewPoint.X - this.lastPoint.X;
                 double deltaY = viewPoint.Y - this.lastPoint.Y;
-                this.thumbnailsView.TogglePlugin(deltaX, deltaY);
+                this.thumbnailsView.ScrollBy(deltaX, deltaY);
                 this.lastPoint = viewPoint;
             }
         }

@@ -47,7 +47,7 @@ namespace MivaFen.View
     private int horizontalPageSpace;
     private double manipulationZoom;
     private WindowSettings logger;
-    private DeviceResolver uPdfPagesView;
+    private PagesCanvas uPdfPagesView;
     private bool isRuntime;
     private HashSet<DependencyProperty> suppressedProperties;
     private InteractionAssistant interactionHandler;
@@ -81,7 +81,7 @@ namespace MivaFen.View
       this.Resources = resources;
       this.InitializeComponent();
       this.Focusable = true;
-      this.uPdfPagesView = new DeviceResolver(this);
+      this.uPdfPagesView = new PagesCanvas(this);
       this.pagesViewDecorator.Child = (UIElement) this.uPdfPagesView;
       this.activePageDisplayLayout = new PdfColumnBasedPageDisplayLayout(1);
       this.activeLayoutSize = new System.Windows.Size(0.0, 0.0);
@@ -2947,7 +2947,7 @@ namespace MivaFen.View
         this.OnZoomModeChanged(false);
       }
       else
-        this.TogglePlugin(0.0, (double) e.Delta);
+        this.ScrollBy(0.0, (double) e.Delta);
     }
 
     /// <summary>
@@ -3134,8 +3134,8 @@ namespace MivaFen.View
       point.X += (double) this.activeActions[index].Left;
       point.Y += (double) this.activeActions[index].Top;
       // The converted point, offset by the page's position, is scrolled to the top-left within
-      // TogglePlugin's limits.
-      this.TogglePlugin(-point.X, -point.Y);
+      // ScrollBy's limits.
+      this.ScrollBy(-point.X, -point.Y);
     }
 
     /// <summary>
@@ -3159,16 +3159,16 @@ namespace MivaFen.View
       this.RemoveToolbox(false);
     }
 
-    internal void AddMenuItem()
+    internal void ScrollToStart()
     {
       // A delta of a full document height always reaches the clamp, so this goes to the start and
-      // EnableXmlFile goes to the end. It has an effect only when there is vertical range.
-      this.TogglePlugin(0.0, this.documentSize.Height);
+      // ScrollToEnd goes to the end. It has an effect only when there is vertical range.
+      this.ScrollBy(0.0, this.documentSize.Height);
     }
 
-    internal void EnableXmlFile()
+    internal void ScrollToEnd()
     {
-      this.TogglePlugin(0.0, -this.documentSize.Height);
+      this.ScrollBy(0.0, -this.documentSize.Height);
     }
 
     /// <summary>
@@ -3176,7 +3176,7 @@ namespace MivaFen.View
     /// viewport - document and 0. Example: a document 3000 high in an 800 viewport allows -2200 to
     /// 0. Positive deltas move toward the start of the document.
     /// </summary>
-    internal void TogglePlugin(double deltaX, double deltaY)
+    internal void ScrollBy(double deltaX, double deltaY)
     {
       double x = this.documentSize.X;
       double y = this.documentSize.Y;
@@ -3209,7 +3209,7 @@ namespace MivaFen.View
     /// <summary>
     /// Scroll bars work in positive offsets while the origin is zero or negative, so Value is
     /// -origin. Maximum is document minus viewport, so 3000 - 800 = 2200. A Maximum of 0 marks an
-    /// axis that needs no scrolling, and TogglePlugin and ApplyZoom test for it. A viewport of size
+    /// axis that needs no scrolling, and ScrollBy and ApplyZoom test for it. A viewport of size
     /// 0 also yields 0.
     /// </summary>
     private void UpdateScrollBars()
@@ -3637,7 +3637,7 @@ namespace MivaFen.View
       }
     }
 
-    internal DeviceResolver PagesView
+    internal PagesCanvas PagesView
     {
       get
       {

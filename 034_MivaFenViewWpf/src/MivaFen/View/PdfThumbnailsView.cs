@@ -849,7 +849,7 @@ namespace MivaFen.View
             realCoordinates.X = realCoordinates.X + visualPageAppearance.Left;
             realCoordinates.Y = realCoordinates.Y + visualPageAppearance.Top;
 
-            TogglePlugin(-realCoordinates.X, -realCoordinates.Y);
+            ScrollBy(-realCoordinates.X, -realCoordinates.Y);
         }
 
         /// <summary>
@@ -879,17 +879,17 @@ namespace MivaFen.View
             RemoveToolbox(false);
         }
 
-        internal void AddMenuItem()
+        internal void ScrollToStart()
         {
             // An offset of the whole content height always clamps to 0, so this scrolls to the top
             // whenever there is a vertical range.
-            TogglePlugin(0, contentBounds.Height);
+            ScrollBy(0, contentBounds.Height);
         }
 
-        internal void EnableXmlFile()
+        internal void ScrollToEnd()
         {
             // The negative full height clamps to the bottom edge.
-            TogglePlugin(0, -contentBounds.Height);
+            ScrollBy(0, -contentBounds.Height);
         }
 
         /// <summary>
@@ -899,7 +899,7 @@ namespace MivaFen.View
         /// 1000, client 400, offset -600: y would be -700 and leave 300 blank, so it becomes 400 -
         /// 1000 = -600.
         /// </summary>
-        internal void TogglePlugin(double offsetX, double offsetY)
+        internal void ScrollBy(double offsetX, double offsetY)
         {
             double x = contentBounds.X;
             double y = contentBounds.Y;
@@ -944,7 +944,7 @@ namespace MivaFen.View
         /// <summary>
         /// Scroll values are the negated content offsets, which are 0 or negative. A range exists
         /// only when the content is larger than a non-zero client size. Otherwise Maximum and
-        /// ViewportSize are zeroed, and TogglePlugin and ApplyZoom read that as no scrolling on the
+        /// ViewportSize are zeroed, and ScrollBy and ApplyZoom read that as no scrolling on the
         /// axis. Example: content 1500, client 500, Y -300 gives Maximum 1000 and Value 300.
         /// </summary>
         private void UpdateScrollBars()
@@ -1357,7 +1357,7 @@ namespace MivaFen.View
             {
                 // The wheel delta is used directly as a pixel offset; a positive delta moves
                 // toward the top. Nothing scrolls here while Ctrl is held.
-                TogglePlugin(0, e.Delta);
+                ScrollBy(0, e.Delta);
             }
         }
 

@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// The canvas used routes events to PdfPage objects. 
     /// </summary>
-    internal class DeviceResolver : Canvas
+    internal class PagesCanvas : Canvas
     {
         private PdfDocumentView documentView;
         private bool isDoubleClick;
@@ -20,10 +20,10 @@ namespace MivaFen.View.Wpf
         #region Methods
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="MivaFen.View.Wpf.DeviceResolver"/> class.
+        /// Initializes a new instance of the <see cref="MivaFen.View.Wpf.PagesCanvas"/> class.
         /// </summary>
         /// <param name="documentView">The owner.</param>
-        internal DeviceResolver(PdfDocumentView documentView)
+        internal PagesCanvas(PdfDocumentView documentView)
         {
             this.documentView = documentView;
 
@@ -42,7 +42,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Resets the double click state.
         /// </summary>
-        internal void GenerateIcon()
+        internal void ResetDoubleClick()
         {
             isDoubleClick = false;
         }
@@ -90,13 +90,13 @@ namespace MivaFen.View.Wpf
             {
                 case Key.Home:
                     {
-                        documentView.AddMenuItem();
+                        documentView.ScrollToStart();
                         e.Handled = true;
                     }
                     break;
                 case Key.End:
                     {
-                        documentView.EnableXmlFile();
+                        documentView.ScrollToEnd();
                         e.Handled = true;
                     }
                     break;
@@ -104,13 +104,13 @@ namespace MivaFen.View.Wpf
                     {
                         // Positive offsets scroll toward the start of the document, so PageUp
                         // moves up by one full client height.
-                        documentView.TogglePlugin(0, documentView.AvailableClientSize.Height);
+                        documentView.ScrollBy(0, documentView.AvailableClientSize.Height);
                         e.Handled = true;
                     }
                     break;
                 case Key.PageDown:
                     {
-                        documentView.TogglePlugin(0, -documentView.AvailableClientSize.Height);
+                        documentView.ScrollBy(0, -documentView.AvailableClientSize.Height);
                         e.Handled = true;
                     }
                     break;
@@ -118,25 +118,25 @@ namespace MivaFen.View.Wpf
                     {
                         // Arrow keys scroll a tenth of the client size, e.g. 40 units for a
                         // 400-high view.
-                        documentView.TogglePlugin(0, documentView.AvailableClientSize.Height / 10);
+                        documentView.ScrollBy(0, documentView.AvailableClientSize.Height / 10);
                         e.Handled = true;
                     }
                     break;
                 case Key.Down:
                     {
-                        documentView.TogglePlugin(0, -documentView.AvailableClientSize.Height / 10);
+                        documentView.ScrollBy(0, -documentView.AvailableClientSize.Height / 10);
                         e.Handled = true;
                     }
                     break;
                 case Key.Left:
                     {
-                        documentView.TogglePlugin(documentView.AvailableClientSize.Width / 10, 0);
+                        documentView.ScrollBy(documentView.AvailableClientSize.Width / 10, 0);
                         e.Handled = true;
                     }
                     break;
                 case Key.Right:
                     {
-                        documentView.TogglePlugin(-documentView.AvailableClientSize.Width / 10, 0);
+                        documentView.ScrollBy(-documentView.AvailableClientSize.Width / 10, 0);
                         e.Handled = true;
                     }
                     break;
