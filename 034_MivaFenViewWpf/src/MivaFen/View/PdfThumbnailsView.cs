@@ -642,7 +642,7 @@ namespace MivaFen.View
         private PdfVisualDocumentRenderingEngine tileManager;
         private double lastScreenDpi;
         private double activeDpi;
-        private FormStack selectionManager;
+        private ThumbnailsSelectionManager selectionManager;
         /// <summary>
         /// X and Y are the content offset, 0 or negative when scrolled; Width and Height are the
         /// layout size in device pixels.
@@ -1942,7 +1942,7 @@ namespace MivaFen.View
             }
         }
 
-        internal FormStack SelectionManager
+        internal ThumbnailsSelectionManager SelectionManager
         {
             get
             {

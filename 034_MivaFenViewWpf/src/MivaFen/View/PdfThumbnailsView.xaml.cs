@@ -45,7 +45,7 @@ namespace MivaFen.View
             selectionRectangleAppearance = new PathVisualAppearance(new Pen(SystemColors.HighlightBrush, 1),
                 new SolidColorBrush(Color.FromArgb(64, highlightColor.R, highlightColor.G, highlightColor.B)));
             interactionHandler = new ThumbnailsSelectionAssistant(this, selectionRectangleAppearance);
-            selectionManager = new FormStack(this);
+            selectionManager = new ThumbnailsSelectionManager(this);
             ShowDefaultPageContextMenu = true;
 
             // In the designer tileManager stays null, which GraphicRendererFactory allows for.

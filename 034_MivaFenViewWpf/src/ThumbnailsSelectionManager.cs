@@ -6,7 +6,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Tracks thumbnail selection by a rubber-band rectangle and the page indexes it covers.
     /// </summary>
-    internal class FormStack
+    internal class ThumbnailsSelectionManager
     {
         private PdfThumbnailsView m_ParentView;
         private Rect m_SelectionRectangle;
@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         private int[] m_SelectedPages;
 
-        internal FormStack(PdfThumbnailsView parentView)
+        internal ThumbnailsSelectionManager(PdfThumbnailsView parentView)
         {
             m_ParentView = parentView;
             m_SelectionRectangle = new Rect();
