@@ -479,11 +479,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Collection of views bound to one document; inserting a view re-attaches it to this document.
     /// </summary>
-    internal class FileService : System.Collections.ObjectModel.Collection<PdfDocumentView>
+    internal class DocumentViewCollection : System.Collections.ObjectModel.Collection<PdfDocumentView>
     {
         private PdfVisualDocument m_Document;
 
-        internal FileService(PdfVisualDocument document)
+        internal DocumentViewCollection(PdfVisualDocument document)
         {
             m_Document = document;
         }
