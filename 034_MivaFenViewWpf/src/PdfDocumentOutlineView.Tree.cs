@@ -106,12 +106,12 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Integer point with X and Y.
     /// </summary>
-    internal struct QueueEventArgs
+    internal struct IntegerPoint
     {
         int m_x;
         int m_y;
 
-        internal QueueEventArgs(int x, int y)
+        internal IntegerPoint(int x, int y)
             : this()
         {
             this.X = x;
@@ -144,27 +144,27 @@ namespace MivaFen.View.Wpf
     }
 
     /// <summary>
-    /// Integer rectangle stored as top-left point and size. LoadDisk and ConnectPath are X and Y;
-    /// SelectActivator and CheckBuilder are width and height.
+    /// Integer rectangle stored as top-left point and size. X and Y are the top-left corner;
+    /// Width and Height are its size.
     /// </summary>
-    internal struct SolutionEditor
+    internal struct IntegerRectangle
     {
-        QueueEventArgs m_topLeft;
-        ToolboxLoader m_size;
+        IntegerPoint m_topLeft;
+        IntegerSize m_size;
 
-        public SolutionEditor(int x, int y, int w, int h)
+        public IntegerRectangle(int x, int y, int w, int h)
         {
-            m_topLeft = new QueueEventArgs(x, y);
-            m_size = new ToolboxLoader(w, h);
+            m_topLeft = new IntegerPoint(x, y);
+            m_size = new IntegerSize(w, h);
         }
 
-        public SolutionEditor(QueueEventArgs topLeft, ToolboxLoader size)
+        public IntegerRectangle(IntegerPoint topLeft, IntegerSize size)
         {
             this.m_topLeft = topLeft;
             this.m_size = size;
         }
 
-        internal QueueEventArgs GenerateIcon
+        internal IntegerPoint Location
         {
             get
             {
@@ -176,7 +176,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal ToolboxLoader AttachEmulator
+        internal IntegerSize Size
         {
             get
             {
@@ -188,7 +188,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int LoadDisk
+        internal int X
         {
             get
             {
@@ -200,7 +200,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int ConnectPath
+        internal int Y
         {
             get
             {
@@ -212,7 +212,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int SelectActivator
+        internal int Width
         {
             get
             {
@@ -224,7 +224,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int CheckBuilder
+        internal int Height
         {
             get
             {
@@ -241,12 +241,12 @@ namespace MivaFen.View.Wpf
         /// gives (5,5,5,5). With no overlap it becomes (0,0,0,0); edges that only touch give zero
         /// width or height.
         /// </summary>
-        internal void CloseConnection(SolutionEditor rect)
+        internal void Intersect(IntegerRectangle rect)
         {
-            int x1 = Math.Max(this.LoadDisk, rect.LoadDisk);
-            int y1 = Math.Max(this.ConnectPath, rect.ConnectPath);
-            int x2 = Math.Min(this.LoadDisk + this.SelectActivator, rect.LoadDisk + rect.SelectActivator);
-            int y2 = Math.Min(this.ConnectPath + this.CheckBuilder, rect.ConnectPath + rect.CheckBuilder);
+            int x1 = Math.Max(this.X, rect.X);
+            int y1 = Math.Max(this.Y, rect.Y);
+            int x2 = Math.Min(this.X + this.Width, rect.X + rect.Width);
+            int y2 = Math.Min(this.Y + this.Height, rect.Y + rect.Height);
 
             if (x1 > x2 || y1 > y2)
             {
@@ -262,22 +262,22 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// True only for overlap with positive area; rectangles that share just an edge give false.
         /// </summary>
-        internal bool SelectAssistant(SolutionEditor rect)
+        internal bool IntersectsWith(IntegerRectangle rect)
         {
-            int x1 = Math.Max(this.LoadDisk, rect.LoadDisk);
-            int y1 = Math.Max(this.ConnectPath, rect.ConnectPath);
-            int x2 = Math.Min(this.LoadDisk + this.SelectActivator, rect.LoadDisk + rect.SelectActivator);
-            int y2 = Math.Min(this.ConnectPath + this.CheckBuilder, rect.ConnectPath + rect.CheckBuilder);
+            int x1 = Math.Max(this.X, rect.X);
+            int y1 = Math.Max(this.Y, rect.Y);
+            int x2 = Math.Min(this.X + this.Width, rect.X + rect.Width);
+            int y2 = Math.Min(this.Y + this.Height, rect.Y + rect.Height);
 
             return x1 < x2 && y1 < y2;
         }
 
-        internal bool ReplaceFile
+        internal bool IsEmpty
         {
             get
             {
                 // True when either side is zero. Negative sizes are not treated as empty.
-                return this.SelectActivator == 0 || this.CheckBuilder == 0;
+                return this.Width == 0 || this.Height == 0;
             }
         }
 
@@ -286,25 +286,25 @@ namespace MivaFen.View.Wpf
         /// inputs still count, so a zero-size rectangle at the origin stretches the result to
         /// include (0,0).
         /// </summary>
-        internal static SolutionEditor ShowDockingPane(SolutionEditor left, SolutionEditor right)
+        internal static IntegerRectangle Union(IntegerRectangle left, IntegerRectangle right)
         {
-            int x = Math.Min(left.LoadDisk, right.LoadDisk);
-            int y = Math.Min(left.ConnectPath, right.ConnectPath);
-            int x2 = Math.Max(left.LoadDisk + left.SelectActivator, right.LoadDisk + right.SelectActivator);
-            int y2 = Math.Max(left.ConnectPath + left.CheckBuilder, right.ConnectPath + right.CheckBuilder);
-            return new SolutionEditor(x, y, x2 - x, y2 - y);
+            int x = Math.Min(left.X, right.X);
+            int y = Math.Min(left.Y, right.Y);
+            int x2 = Math.Max(left.X + left.Width, right.X + right.Width);
+            int y2 = Math.Max(left.Y + left.Height, right.Y + right.Height);
+            return new IntegerRectangle(x, y, x2 - x, y2 - y);
         }
     }
 
     /// <summary>
     /// Integer width and height pair.
     /// </summary>
-    internal struct ToolboxLoader
+    internal struct IntegerSize
     {
         int m_width;
         int m_height;
 
-        public ToolboxLoader(int w, int h)
+        public IntegerSize(int w, int h)
             : this()
         {
             this.Width = w;

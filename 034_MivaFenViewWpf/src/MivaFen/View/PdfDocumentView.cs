@@ -3146,7 +3146,7 @@ namespace MivaFen.View
     {
       if (!this.activePageDisplayLayout.EditToolbar(pageIndex))
       {
-        ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+        IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
         this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
       }
       // The origin places the page's PageX and PageY coordinates one unit inside the
@@ -3264,7 +3264,7 @@ namespace MivaFen.View
       double newZoomFactor = this.ActiveDpi * (double) this.Zoom / 100.0;
       for (int index = 0; index < this.activeActions.Count; ++index)
         this.activeActions[index].SetZoom(this.Zoom, newZoomFactor);
-      ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
     }
 
@@ -3493,7 +3493,7 @@ namespace MivaFen.View
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
       }
-      ToolboxLoader toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
       // Only Y is set here, and X is left to CenterDocument. A PageY of 120 gives Y = -119.
       this.documentSize.Y = (double) -(this.activeActions[this.activeVisiblePageIndex].PageY - 1);

@@ -798,7 +798,7 @@ namespace MivaFen.View
             {
                 // calculate new locations
                 pageDisplayLayout.CloseConnection((int)clientSize.Width, (int)clientSize.Height);
-                ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage, AfterLastPage,
+                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage, AfterLastPage,
                     HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
             }
@@ -867,7 +867,7 @@ namespace MivaFen.View
             {
                 // page not fully created from old line location
                 // recalculate line locations
-                ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, pageNumber, BeforeFirstPage,
+                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, pageNumber, BeforeFirstPage,
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
             }
@@ -1024,7 +1024,7 @@ namespace MivaFen.View
                 pageAppearances[i].SetZoom(zoom, scaledDpi);
             }
 
-            ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+            IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
                 AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
             contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
         }
@@ -1192,7 +1192,7 @@ namespace MivaFen.View
                     }
 
                     // set locations
-                    ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+                    IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
                         AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                     contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                     // The offset is re-anchored on the current page's vertical position and then
@@ -1275,7 +1275,7 @@ namespace MivaFen.View
             if (IsDocumentAvailable)
             {
                 bool reloadImages = false;
-                ToolboxLoader workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                 // The view is re-anchored on the current page; images are not reloaded.

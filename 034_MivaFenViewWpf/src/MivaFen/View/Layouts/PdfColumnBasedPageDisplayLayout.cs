@@ -84,7 +84,7 @@ namespace MivaFen.View.Layouts
             return (int)(100.0 * (double)(availableSize - accumulateY) / num4);
         }
 
-        internal override Wpf.ToolboxLoader ReplaceFile(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
+        internal override Wpf.IntegerSize ReplaceFile(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
         {
             int num = 0;
             int num2 = 0;
@@ -174,7 +174,7 @@ namespace MivaFen.View.Layouts
                 }
             }
 
-            return new Wpf.ToolboxLoader(num, num2);
+            return new Wpf.IntegerSize(num, num2);
         }
         #endregion Internal methods
 

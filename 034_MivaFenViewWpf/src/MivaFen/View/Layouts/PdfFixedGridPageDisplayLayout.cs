@@ -104,7 +104,7 @@ namespace MivaFen.View.Layouts
         /// Places the pages of the current grid and returns the layout size. An empty list returns
         /// 0 x 0 and leaves the row, column and grid state unchanged.
         /// </summary>
-        internal override ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -193,7 +193,7 @@ namespace MivaFen.View.Layouts
                 }
             }
 
-            return new ToolboxLoader(layoutWidth, layoutHeight);
+            return new IntegerSize(layoutWidth, layoutHeight);
         }
 
         /// <summary>

@@ -57,9 +57,9 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// The base layout has no arrangement and returns a default size.
         /// </summary>
-        internal virtual ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal virtual IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
-            return default(ToolboxLoader);
+            return default(IntegerSize);
         }
 
         internal virtual bool EditToolbar(int pageIndex)

@@ -52,7 +52,7 @@ namespace MivaFen.View.Layouts
             return (int)((100.0 * (viewportWidth - 2 * horizontalMargin - 2)) / pageImageWidth);
         }
 
-        internal override ToolboxLoader ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -131,7 +131,7 @@ namespace MivaFen.View.Layouts
                 }
             }
 
-            return new ToolboxLoader(layoutWidth, layoutHeight);
+            return new IntegerSize(layoutWidth, layoutHeight);
         }
 
         public override string ToString()
