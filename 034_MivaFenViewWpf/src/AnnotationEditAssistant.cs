@@ -746,7 +746,7 @@ namespace MivaFen.View.Wpf
 					}
 
 					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
-						pageContainer.VisualPage.SelectActivator.Pages.IndexOf(pageContainer.VisualPage));
+						pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
 					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
 					documentView.Document.ProcessDocumentChange(lXTool, documentView);
@@ -773,7 +773,7 @@ namespace MivaFen.View.Wpf
 			};
 
 			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
-				pageContainer.VisualPage.SelectActivator.Pages.IndexOf(pageContainer.VisualPage));
+				pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
 			lXTool.EditToolbar = lXAnnotationLocationMap;
 			documentView.Document.ProcessDocumentChange(lXTool, documentView);

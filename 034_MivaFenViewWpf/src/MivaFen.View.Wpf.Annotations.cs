@@ -159,8 +159,8 @@ var annotIndex=visualPage.Page.Annotations.IndexOf(target);
 var annotDictionary=new
  Dictionary<PdfVisualAnnotation,int>(){{this,annotIndex}};
 var pageDictionary=new PaneManager(changeType,annotDictionary,visualPage,visualPage
-.SelectActivator.Pages.IndexOf(visualPage)){EditToolbar=data};
-visualPage.SelectActivator.ProcessDocumentChange(pageDictionary,null);
+.Document.Pages.IndexOf(visualPage)){EditToolbar=data};
+visualPage.Document.ProcessDocumentChange(pageDictionary,null);
 }
 internal virtual void BuildPartition(PdfVisualRectangle
  oldRectangle,PdfVisualRectangle newRectangle){}
@@ -380,19 +380,19 @@ if(item==null)throw new ArgumentNullException("item");
 base.InsertItem(index,item);
 // The sequence number comes from the viewer's counter, or is 0 while the page has no viewer.
 item.VisualPage=page;item.ToggleSelection
-=page.SelectActivator==null?0:page.SelectActivator.
+=page.Document==null?0:page.Document.
 GetNextId();
 // insert to the page annotation list.
 if(item.Annotation.Page==null){page.Page.Annotations.Insert
 (index,item.Annotation);}
 if(!suppressNotifications)
 {
-if(page.SelectActivator!=null)
+if(page.Document!=null)
 {
 var dictionary=new Dictionary<PdfVisualAnnotation,int>{{item,index}};
-page.SelectActivator.ProcessDocumentChange(new
+page.Document.ProcessDocumentChange(new
  PaneManager(AssemblySet.currentLine,dictionary,page,page.
-SelectActivator.Pages.IndexOf(page)),null);
+Document.Pages.IndexOf(page)),null);
 }
 }
 }
@@ -405,13 +405,13 @@ var annotation=Items[index];
 base.RemoveItem(index);
 // remove the annotation from the page.
 page.Page.Annotations.RemoveAt(index);if(page.
-SelectActivator!=null)
+Document!=null)
 {
 var dictionary=new
  Dictionary<PdfVisualAnnotation,int>{{annotation,index}};
-page.SelectActivator.ProcessDocumentChange(new
+page.Document.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,dictionary,page,
-page.SelectActivator.Pages.IndexOf(page)),null);
+page.Document.Pages.IndexOf(page)),null);
 }
 }
 
@@ -424,11 +424,11 @@ protected override void ClearItems()
 {
 base.ClearItems();
 page.Page.Annotations.Clear();if(page.
-SelectActivator!=null)
+Document!=null)
 {
-page.SelectActivator.ProcessDocumentChange(new
+page.Document.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,null,page,
-page.SelectActivator.Pages.IndexOf(page)),null);
+page.Document.Pages.IndexOf(page)),null);
 }
 }
 /// <summary>
@@ -478,11 +478,11 @@ base.RemoveItem(indices[i]);
 page.Page.Annotations.RemoveAt(indices[i]);}
 
 // A single notice covers the whole batch, unlike per-item RemoveItem.
-if(page.SelectActivator!=null)
+if(page.Document!=null)
 {
-page.SelectActivator.ProcessDocumentChange(new
+page.Document.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,annotationDictionary,page,
-page.SelectActivator.Pages.IndexOf(page)),null);
+page.Document.Pages.IndexOf(page)),null);
 }
 }
 #region internal and private methods.

@@ -213,7 +213,7 @@ namespace MivaFen.View.Wpf
             // at 16, row at 8 and column in the low bits; values wider than their field overlap
             // the next field.
             m_Key = (long)layer << LayerShift | (long)page.Viewer.DocumentID << DocumentIdShift;
-            m_Key = m_Key | (long)page.VisualPage.ConnectPath << ItemIdShift | (long)zoom << ZoomShift | (long)row << RowShift | column;
+            m_Key = m_Key | (long)page.VisualPage.SequenceNumber << ItemIdShift | (long)zoom << ZoomShift | (long)row << RowShift | column;
 
             m_Pass = page.Pass;
         }

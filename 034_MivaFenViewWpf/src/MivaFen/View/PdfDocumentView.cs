@@ -1407,7 +1407,7 @@ namespace MivaFen.View
     private void RefreshPage(ViewProvider change)
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
       PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
@@ -1421,7 +1421,7 @@ namespace MivaFen.View
     private void RefreshPageContent(ConfigService change)
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
       PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
@@ -1435,7 +1435,7 @@ namespace MivaFen.View
     private void RefreshPageLayout(ConfigService change)
     {
       this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
       PageView pageView = this.activeActions[change.DeletePath].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();

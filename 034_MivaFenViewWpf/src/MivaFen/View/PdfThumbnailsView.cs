@@ -365,7 +365,7 @@ namespace MivaFen.View
         {
             PageContainer pageAppearance = pageAppearances[pageIndex];
             pageAppearance.ClearPendingTiles(0);
-            tileManager.InvalidateTiles(pageAppearance.VisualPage.ConnectPath);
+            tileManager.InvalidateTiles(pageAppearance.VisualPage.SequenceNumber);
 
             PageView viewer = pageAppearance.View as PageView;
             if (viewer != null)

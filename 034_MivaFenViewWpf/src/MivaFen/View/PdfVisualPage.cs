@@ -86,7 +86,7 @@ namespace MivaFen.View
         /// <summary>
         /// The document the page belongs to; set and cleared by <see cref="PdfVisualPageCollection"/>.
         /// </summary>
-        internal PdfVisualDocument SelectActivator
+        internal PdfVisualDocument Document
         {
             get { return document; }
             set { document = value; }
@@ -95,7 +95,7 @@ namespace MivaFen.View
         /// <summary>
         /// The sequence number the document gave the page when it was inserted.
         /// </summary>
-        internal int ConnectPath
+        internal int SequenceNumber
         {
             get { return sequenceNumber; }
             set { sequenceNumber = value; }

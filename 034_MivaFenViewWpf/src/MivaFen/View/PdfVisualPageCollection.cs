@@ -50,9 +50,9 @@ namespace MivaFen.View
             // sees it already in the collection.
             base.InsertItem(index, item);
 
-            item.ConnectPath = visualDocument.GetNextId();
+            item.SequenceNumber = visualDocument.GetNextId();
 
-            item.SelectActivator = visualDocument;
+            item.Document = visualDocument;
 
             // Annotations whose ToggleSelection is still 0 get a fresh value from the document,
             // and nonzero values are kept as they are.
@@ -88,7 +88,7 @@ namespace MivaFen.View
 
             base.RemoveItem(index);
             // The page is detached from the document only after it has left the list.
-            removedPage.SelectActivator = null;
+            removedPage.Document = null;
 
             visualDocument.ProcessDocumentChange(new ConfigService(AssemblySet.reasonHeader, removedPage, index), null);
         }
@@ -111,7 +111,7 @@ namespace MivaFen.View
             for (int i = 0; i < Count; i++)
             {
                 this[i].VisualAnnotations.AttachEmulator();
-                this[i].SelectActivator = null;
+                this[i].Document = null;
             }
 
             base.ClearItems();

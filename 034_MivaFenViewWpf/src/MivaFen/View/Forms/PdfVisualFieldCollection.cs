@@ -79,12 +79,12 @@ namespace MivaFen.View.Forms
                 {
                     if (m_Page.VisualAnnotations.ConnectPath(item.VisualWidgets[i]))
                     {
-                            if (m_Page.SelectActivator != null)
+                            if (m_Page.Document != null)
                             {
                                 // Maps the widget to the clamped insert position so the handler
                                 // knows where the widget landed.
                                 Dictionary<Annotations.PdfVisualAnnotation, int> visualAnnotation = new Dictionary<Annotations.PdfVisualAnnotation, int>() { { item.VisualWidgets[i], index } };
-                                m_Page.SelectActivator.ProcessDocumentChange(new Wpf.PaneManager(Wpf.AssemblySet.uriHeader, visualAnnotation, m_Page, m_Page.SelectActivator.Pages.IndexOf(m_Page)), null);
+                                m_Page.Document.ProcessDocumentChange(new Wpf.PaneManager(Wpf.AssemblySet.uriHeader, visualAnnotation, m_Page, m_Page.Document.Pages.IndexOf(m_Page)), null);
                             }
                     }
                 }
