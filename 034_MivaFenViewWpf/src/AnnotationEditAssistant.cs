@@ -718,7 +718,7 @@ namespace MivaFen.View.Wpf
 						// standard page coordinates, as lower-left x and y then upper-right x and
 						// y.
 						lXData.Key.VisualAnnotation.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
-						lXData.Key.VisualAnnotation.BuildPartition(lXOldLocation, lXNewLocation);
+						lXData.Key.VisualAnnotation.ApplyMove(lXOldLocation, lXNewLocation);
 
 						PdfPage lXPdfPage = pageContainer.VisualPage.Page;
 						PdfPoint lXMouse2VisualPage = pageContainer.ToPagePoint(position.X, position.Y);
@@ -781,7 +781,7 @@ namespace MivaFen.View.Wpf
 
 		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)
 		{
-			if (m_ActiveAnnotation.VisualAnnotation.UnregisterTreeNode)
+			if (m_ActiveAnnotation.VisualAnnotation.SupportsProportionalResize)
 			{
 				// The ratio is taken as width over height, since the height is derived as width
 				// divided by the ratio.

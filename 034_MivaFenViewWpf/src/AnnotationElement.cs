@@ -375,7 +375,7 @@ namespace MivaFen.View.Wpf
 				this.Pass++;
 			}
 			this.UpdateScale(true);
-			((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).InvalidateTiles(this.visualAnnotation.ToggleSelection);
+			((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).InvalidateTiles(this.visualAnnotation.SequenceNumber);
 			this.RequestTiles(layer, this.viewer.ScaledZoom, (int)this.viewer.AvailableClientSize.Width, (int)this.viewer.AvailableClientSize.Height);
 		}
 
@@ -388,7 +388,7 @@ namespace MivaFen.View.Wpf
 
             // From here the edit is in progress. The offsets and size below are stored in
             // screen-DPI-adjusted pixels.
-            this.visualAnnotation.ReduceDisk = true;
+            this.visualAnnotation.Marked = true;
 			this.left = this.viewer.AdjustSizeWithScreenDpi(x);
 			this.top = this.viewer.AdjustSizeWithScreenDpi(y);
 			this.width = this.viewer.AdjustSizeWithScreenDpi(this.view.ActualWidth);
@@ -398,7 +398,7 @@ namespace MivaFen.View.Wpf
 			// When a standard appearance can be rebuilt, the visual rectangle is set through the
 			// annotation. Otherwise only the raw Rect entry is rewritten, in page coordinates
 			// ordered LLX, LLY, URX, URY.
-			if (this.visualAnnotation.Annotation.HasStandardAppearance && this.visualAnnotation.ResolveSolution)
+			if (this.visualAnnotation.Annotation.HasStandardAppearance && this.visualAnnotation.RequiresUpdatedAppearanceOnSizeChange)
 			{
 				this.visualAnnotation.Annotation.VisualRectangle = rect;
 				return;

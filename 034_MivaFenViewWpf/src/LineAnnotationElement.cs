@@ -171,7 +171,7 @@ namespace MivaFen.View.Wpf
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.
-            visualAnnotation.ReduceDisk = true;
+            visualAnnotation.Marked = true;
             left = viewer.AdjustSizeWithScreenDpi(x);
             top = viewer.AdjustSizeWithScreenDpi(y);
             width = viewer.AdjustSizeWithScreenDpi(view.ActualWidth);

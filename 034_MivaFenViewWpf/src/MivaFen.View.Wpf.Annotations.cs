@@ -28,27 +28,27 @@ public PdfRgbColor OverlayInteriorColor
 {
 get{return redaction.OverlayInteriorColor;}
 set{redaction.OverlayInteriorColor=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 
 public PdfColor BorderColor
 {
 get{return redaction.BorderColor;}
 set{redaction.BorderColor=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 
 public Double BorderWidth
 {
 get{return redaction.BorderWidth;}
 set{redaction.BorderWidth=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 public PdfFormXObject OverlayAppearance
 {
 get{return redaction.OverlayAppearance;}
 set{redaction.OverlayAppearance=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 #endregion
 }
@@ -60,9 +60,9 @@ protected bool isInitialized;
 protected bool isAddedByViewer;
 
 protected PdfAnnotation annotation;
-internal bool BatchBuildXmlFile{get{return isInitialized;}set{isInitialized=value
+internal bool IsInitialized{get{return isInitialized;}set{isInitialized=value
 ;}}
-internal bool ChangeEditor{get{return isAddedByViewer;}set{isAddedByViewer=value
+internal bool IsAddedByViewer{get{return isAddedByViewer;}set{isAddedByViewer=value
 ;}}
 #region Public Properties
 protected PdfVisualPage visualPage;
@@ -70,35 +70,35 @@ public PdfAnnotation Annotation{get{return annotation;}}
 public PdfVisualPage VisualPage{get{return visualPage;}internal set{visualPage=
 value;}}
 private int sequenceNumber;
-internal int ToggleSelection{get{return sequenceNumber;}set{sequenceNumber=value;}}
+internal int SequenceNumber{get{return sequenceNumber;}set{sequenceNumber=value;}}
 private bool marked;
-internal bool ReduceDisk{get{return marked;}set{marked=value;}}
+internal bool Marked{get{return marked;}set{marked=value;}}
 protected bool requiresUpdatedAppearanceOnSizeChange=false;
-internal bool ResolveSolution{get{return requiresUpdatedAppearanceOnSizeChange;
+internal bool RequiresUpdatedAppearanceOnSizeChange{get{return requiresUpdatedAppearanceOnSizeChange;
 }}
 protected bool supportsProportionalResize=false;
-internal bool UnregisterTreeNode{get{return supportsProportionalResize;}}
-internal DateTime SelectFunction{get
+internal bool SupportsProportionalResize{get{return supportsProportionalResize;}}
+internal DateTime ModifiedOrCreationDate{get
 {var date=ModifiedDate;if(date==DateTime.MinValue)date=CreationDate;
 return date;}}
 public PdfAnnotationType Type{get{return annotation.Type;}}
 
 public string Contents{get{return annotation.Contents;}set{if(value
-!=Contents){annotation.Contents=value;UncheckDirectory(
+!=Contents){annotation.Contents=value;RaiseChange(
 AssemblySet.rootGenerator,"Contents");}}}
 public DateTime CreationDate{get{return annotation.CreationDate;}set{if(value
-!=CreationDate){annotation.CreationDate=value;UncheckDirectory(
+!=CreationDate){annotation.CreationDate=value;RaiseChange(
 AssemblySet.rootGenerator,"CreationDate");}}}
 public DateTime ModifiedDate{get{return annotation.ModifiedDate;}set{if(value
-!=ModifiedDate){annotation.ModifiedDate=value;UncheckDirectory(
+!=ModifiedDate){annotation.ModifiedDate=value;RaiseChange(
 AssemblySet.rootGenerator,"ModifiedDate");}}}
 public virtual PdfVisualRectangle VisualRectangle{get{return annotation.
 VisualRectangle;}set{if(value==null){throw new System.ArgumentNullException
 ("value");}if(!annotation.VisualRectangle.Equals(value)){
-SelectStore(annotation.VisualRectangle,value,AssemblySet.handlerHeader);}}}
+SetVisualRectangle(annotation.VisualRectangle,value,AssemblySet.handlerHeader);}}}
 public PdfAnnotationAppearance NormalAppearance{get
 {return annotation.NormalAppearance;}set{annotation.NormalAppearance=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}}
+RaiseChange(AssemblySet.rootUserData,null);}}
 private object tag;
 public object Tag{get{return tag;}set{tag=value;}}
 #endregion
@@ -127,10 +127,10 @@ if(isUpdating)
 {
 	isUpdating = false;
 	
-	UncheckDirectory(AssemblySet.rootUserData,null);
+	RaiseChange(AssemblySet.rootUserData,null);
 }
 }
-internal void SelectStore(PdfVisualRectangle oldRectangle,
+internal void SetVisualRectangle(PdfVisualRectangle oldRectangle,
 PdfVisualRectangle newRectangle,
 AssemblySet changeType)
 {
@@ -142,12 +142,12 @@ if(annotation.VisualRectangle.Width==newRectangle.Width&&annotation.VisualRectan
 Height==newRectangle.Height)processingType=AssemblySet.rootLog;else
 processingType = AssemblySet.lastOutput;
 else processingType=changeType;annotation.VisualRectangle=newRectangle;
-UncheckDirectory(processingType,new Dictionary<PdfVisualAnnotation,PdfVisualRectangle>(){{this
+RaiseChange(processingType,new Dictionary<PdfVisualAnnotation,PdfVisualRectangle>(){{this
 ,oldRectangle}});}
-internal void UncheckDirectory(AssemblySet changeType,object data)
+internal void RaiseChange(AssemblySet changeType,object data)
 {
-UncheckDirectory(annotation,changeType,data);}
-internal void UncheckDirectory(PdfAnnotation target,
+RaiseChange(annotation,changeType,data);}
+internal void RaiseChange(PdfAnnotation target,
 AssemblySet changeType,object data)
 {
 // No notice is raised while between BeginUpdate and EndUpdate, before initialization, or before
@@ -162,22 +162,22 @@ var pageDictionary=new PaneManager(changeType,annotDictionary,visualPage,visualP
 .Document.Pages.IndexOf(visualPage)){EditToolbar=data};
 visualPage.Document.ProcessDocumentChange(pageDictionary,null);
 }
-internal virtual void BuildPartition(PdfVisualRectangle
+internal virtual void ApplyMove(PdfVisualRectangle
  oldRectangle,PdfVisualRectangle newRectangle){}
 /// <summary>
 /// Replaces each delimited property expression in the text with that property's value; text after
 /// the last complete expression is copied as is.
 /// </summary>
-internal string DisconnectNetwork(string text)
+internal string ReplacePropertyExpressions(string text)
 {
 string result="";
 while(true)
 {
 int start,end;
-EditCommand(text,0,out start,out end);
+FindPropertyExpression(text,0,out start,out end);
 if(start==-1||end==-1)break;
 string propertyExpression=text.Substring(start+1,end-start-1);
-string propertyValue=AddBookmark(propertyExpression);
+string propertyValue=GetPropertyValue(propertyExpression);
 result=result+text.Substring(0,start)+propertyValue;
 // Scanning restarts on the remaining text, so a substituted value is never scanned again.
 text=text.Substring(end+1);
@@ -185,7 +185,7 @@ text=text.Substring(end+1);
 result+=text;
 return result;
 }
-private void EditCommand(string text,int startIndex,out int start,out int end)
+private void FindPropertyExpression(string text,int startIndex,out int start,out int end)
 {
 start=-1;
 // The closing delimiter is found first and the nearest opening delimiter before it, so nested or
@@ -194,7 +194,7 @@ end=text.IndexOf(DockingPaneScope.BatchBuildMethod(10213),startIndex);
 if(end!=-1)
 {start=text.LastIndexOf(DockingPaneScope.BatchBuildMethod(10216),end);}
 }
-internal string AddBookmark(string expression)
+internal string GetPropertyValue(string expression)
 {
 string result="";
 string format="";
@@ -223,7 +223,7 @@ return result;
 /// Collects direct replies to this annotation; text replies count only when their RebuildOptions is
 /// empty, which leaves state-type replies out.
 /// </summary>
-internal List<PdfVisualMarkupAnnotation> SortCommand()
+internal List<PdfVisualMarkupAnnotation> GetReplies()
 {
 var replies=new List<PdfVisualMarkupAnnotation>();
 if(visualPage!=null)
@@ -305,7 +305,7 @@ return state;
 /// <summary>
 /// Picks the wrapper class by annotation type; unlisted types get the plain base wrapper.
 /// </summary>
-internal static PdfVisualAnnotation EnableContext(PdfAnnotation annotation)
+internal static PdfVisualAnnotation Create(PdfAnnotation annotation)
 {
 PdfVisualAnnotation visualAnnotation=null;
 switch(annotation.Type)
@@ -379,7 +379,7 @@ protected override void InsertItem(int index,PdfVisualAnnotation item)
 if(item==null)throw new ArgumentNullException("item");
 base.InsertItem(index,item);
 // The sequence number comes from the viewer's counter, or is 0 while the page has no viewer.
-item.VisualPage=page;item.ToggleSelection
+item.VisualPage=page;item.SequenceNumber
 =page.Document==null?0:page.Document.
 GetNextId();
 // insert to the page annotation list.
@@ -524,7 +524,7 @@ public PdfColor InteriorColor
 {
 get{return circle.InteriorColor;}
 set{circle.InteriorColor=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 
 /// <summary>Gets or sets the border style of this PdfCircleAnnotation.</summary>
@@ -532,7 +532,7 @@ public PdfAnnotationBorder Border
 {
 get{return circle.Border;}
 set{circle.Border=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 #endregion
 }
@@ -546,7 +546,7 @@ public int Intensity
 {
 get{return ((PdfCloudPolygonAnnotation)annotation).Intensity;}
 set{((PdfCloudPolygonAnnotation)annotation).Intensity=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 #endregion
 }
@@ -565,7 +565,7 @@ public int Intensity
 {
 get{return cloudSquare.Intensity;}
 set{cloudSquare.Intensity=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 #endregion
 }
@@ -587,7 +587,7 @@ set
 	if(value != this.IconName)
 	{
 		fileAttachment.IconName = value;
-		UncheckDirectory(AssemblySet.rootUserData,null);
+		RaiseChange(AssemblySet.rootUserData,null);
 	}
 }
 }
@@ -596,14 +596,14 @@ public PdfColor InteriorColor
 {
 get{return fileAttachment.InteriorColor;}
 set{fileAttachment.InteriorColor=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 
 public PdfColor OutlineColor
 {
 get{return fileAttachment.OutlineColor;}
 set{fileAttachment.OutlineColor=value;
-UncheckDirectory(AssemblySet.rootUserData,null);}
+RaiseChange(AssemblySet.rootUserData,null);}
 }
 
 public PdfPoint Location

@@ -197,38 +197,38 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Order matters here. The add handler runs before the annotation is attached to the page
 		/// and can veto it through AllowAdd. Only after the Add does the second event fire, with a
-		/// new args object. ChangeEditor is true only around the collection Add.
+		/// new args object. IsAddedByViewer is true only around the collection Add.
 		/// </summary>
 		protected void AddAnnotation(MivaFen.Annotations.PdfAnnotation annotation)
 		{
-			MivaFen.View.Annotations.PdfVisualAnnotation visualAnnotation = MivaFen.View.Annotations.PdfVisualAnnotation.EnableContext(annotation);
+			MivaFen.View.Annotations.PdfVisualAnnotation visualAnnotation = MivaFen.View.Annotations.PdfVisualAnnotation.Create(annotation);
 
-			visualAnnotation.BatchBuildXmlFile = false;
+			visualAnnotation.IsInitialized = false;
 			visualAnnotation.VisualPage = pageContainer.VisualPage;
 
 			PdfVisualAnnotationAddEventArgs e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
 
 			documentView.AddAssembly(e);
 
-			// If the add is vetoed, the annotation is never added to the page. BatchBuildXmlFile
+			// If the add is vetoed, the annotation is never added to the page. IsInitialized
 			// stays false and EndUpdate is not called.
 			if (!e.AllowAdd)
 			{
 				return;
 			}
 
-			visualAnnotation.ChangeEditor = true;
+			visualAnnotation.IsAddedByViewer = true;
 
 			pageContainer.VisualPage.VisualAnnotations.Add(visualAnnotation);
 
-			visualAnnotation.ChangeEditor = false;
+			visualAnnotation.IsAddedByViewer = false;
 
 			e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
 			documentView.ToggleBookmark(e);
 
-			// Re-enabling BatchBuildXmlFile and calling EndUpdate come last, after the annotation
+			// Re-enabling IsInitialized and calling EndUpdate come last, after the annotation
 			// is on the page and the added event has fired.
-			visualAnnotation.BatchBuildXmlFile = true;
+			visualAnnotation.IsInitialized = true;
 			visualAnnotation.EndUpdate();
 		}
 

@@ -116,10 +116,10 @@ namespace MivaFen.View.Wpf
                     var annotation = missingItem.VisualAnnotation.Annotation;
                     var annotationIndex = page.Annotations.IndexOf(annotation);
 
-                    if (missingItem.VisualAnnotation.ReduceDisk)
+                    if (missingItem.VisualAnnotation.Marked)
                     {
                         eventargs = this.context.Document.RequestAnnotationRender(this.context.UISyncContext, annotation);
-                        missingItem.VisualAnnotation.ReduceDisk = false;
+                        missingItem.VisualAnnotation.Marked = false;
                     }
                     else
                     {

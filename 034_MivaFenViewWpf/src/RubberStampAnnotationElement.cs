@@ -12,8 +12,8 @@ namespace MivaFen.View.Wpf
         internal override int GetResizableMask()
         {
             int _flag = 0xff;
-            // UnregisterTreeNode narrows 0xff to 0xAA. A locked stamp still gets 0.
-            if (visualAnnotation.UnregisterTreeNode) { _flag = 0xAA; }
+            // SupportsProportionalResize narrows 0xff to 0xAA. A locked stamp still gets 0.
+            if (visualAnnotation.SupportsProportionalResize) { _flag = 0xAA; }
             if (!visualAnnotation.Annotation.Locked)
             {
                 return _flag;

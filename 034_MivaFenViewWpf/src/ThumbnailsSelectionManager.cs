@@ -225,7 +225,7 @@ namespace MivaFen.View.Wpf
             m_Height = height;
             m_NeedsRendering = true;
             m_Key = (long)layer << LayerShift | (long)annotationItem.Page.Viewer.DocumentID << DocumentIdShift;
-            m_Key = m_Key | (long)annotationItem.VisualAnnotation.ToggleSelection << ItemIdShift | (long)zoom << ZoomShift | (long)row << RowShift | column;
+            m_Key = m_Key | (long)annotationItem.VisualAnnotation.SequenceNumber << ItemIdShift | (long)zoom << ZoomShift | (long)row << RowShift | column;
 
             m_Pass = annotationItem.Pass;
 

@@ -419,7 +419,7 @@ namespace MivaFen.View.Wpf
 
 			// Updates are held off while the field is set up and offered to the event; they resume
 			// with EndUpdate only when the field is added.
-			visualField.VisualWidgets[0].BatchBuildXmlFile = false;
+			visualField.VisualWidgets[0].IsInitialized = false;
 
 			visualField.GenerateIcon = true;
 			bool allowAdd = true;
@@ -446,7 +446,7 @@ namespace MivaFen.View.Wpf
 					this.documentView.NavigateAddin(eveArgs);
 				}
 
-				visualField.VisualWidgets[0].BatchBuildXmlFile = true;
+				visualField.VisualWidgets[0].IsInitialized = true;
 				visualField.VisualWidgets[0].EndUpdate();
 			}
 		}

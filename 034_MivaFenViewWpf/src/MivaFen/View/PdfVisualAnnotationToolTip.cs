@@ -81,12 +81,12 @@ namespace MivaFen.View
         /// </summary>
         internal string ResolveTitle(PdfVisualAnnotation annotation)
         {
-            return annotation.DisconnectNetwork(m_Title);
+            return annotation.ReplacePropertyExpressions(m_Title);
         }
 
         internal string ResolveContents(PdfVisualAnnotation annotation)
         {
-            return annotation.DisconnectNetwork(m_Contents);
+            return annotation.ReplacePropertyExpressions(m_Contents);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

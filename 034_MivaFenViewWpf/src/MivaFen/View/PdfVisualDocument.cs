@@ -414,7 +414,7 @@ namespace MivaFen.View
 							{
 								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
 								{
-									item.Key.ReduceDisk = true;
+									item.Key.Marked = true;
 								}
 
 								// Indices are sorted ascending and two null slots are inserted per
@@ -472,7 +472,7 @@ namespace MivaFen.View
 
 								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
 								{
-									item.Key.ReduceDisk = true;
+									item.Key.Marked = true;
 								}
 							}
 							break;
@@ -485,7 +485,7 @@ namespace MivaFen.View
 
 								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
 								{
-									item.Key.ReduceDisk = true;
+									item.Key.Marked = true;
 								}
 							}
 							break;

@@ -35,7 +35,7 @@ namespace MivaFen.View
             visualAnnotations.GenerateIcon = true;
             for (int i = 0; i < page.Annotations.Count; i++)
             {
-                visualAnnotations.Add(PdfVisualAnnotation.EnableContext(page.Annotations[i]));
+                visualAnnotations.Add(PdfVisualAnnotation.Create(page.Annotations[i]));
             }
             visualAnnotations.GenerateIcon = false;
             visualAnnotations.LoadDisk();

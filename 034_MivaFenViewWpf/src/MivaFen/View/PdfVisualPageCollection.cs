@@ -54,13 +54,13 @@ namespace MivaFen.View
 
             item.Document = visualDocument;
 
-            // Annotations whose ToggleSelection is still 0 get a fresh value from the document,
+            // Annotations whose SequenceNumber is still 0 get a fresh value from the document,
             // and nonzero values are kept as they are.
             for (var i = 0; i < item.VisualAnnotations.Count; i++)
             {
-                if (item.VisualAnnotations[i].ToggleSelection == 0)
+                if (item.VisualAnnotations[i].SequenceNumber == 0)
                 {
-                    item.VisualAnnotations[i].ToggleSelection = visualDocument.GetNextId();
+                    item.VisualAnnotations[i].SequenceNumber = visualDocument.GetNextId();
                 }
             }
 

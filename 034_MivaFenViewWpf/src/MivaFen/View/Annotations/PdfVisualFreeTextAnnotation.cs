@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
                 freeTextAnnotation.AppearanceFont = value;
                 // A font change alters text layout, so the appearance is invalidated right after
                 // the stored value is set.
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -45,7 +45,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.TextDirection = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -58,7 +58,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.InteriorColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.BorderColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -84,7 +84,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.BorderWidth = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.Font = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -110,7 +110,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.TextColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
     }

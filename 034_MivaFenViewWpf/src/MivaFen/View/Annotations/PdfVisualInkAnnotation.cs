@@ -35,7 +35,7 @@ namespace MivaFen.View.Annotations
                 inkAnnotation.Points = value;
                 var options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                 options[this] = previousRectangle;
-                UncheckDirectory(AssemblySet.lastOutput, options);
+                RaiseChange(AssemblySet.lastOutput, options);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 inkAnnotation.Ink = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.View.Annotations
                     // Cleared so a later update does not reuse bounds from this batch.
                     previousRectangle = null;
                 }
-                UncheckDirectory(option, options);
+                RaiseChange(option, options);
             }
         }
     }

@@ -29,7 +29,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.InteriorColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -42,7 +42,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.Line = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -55,7 +55,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.StartLineSymbol = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.EndLineSymbol = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -81,7 +81,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.StartPoint = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -94,7 +94,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.EndPoint = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -102,7 +102,7 @@ namespace MivaFen.View.Annotations
         /// Applies a move by shifting both endpoints by the change in the rectangle's left and top,
         /// then storing them in page coordinates.
         /// </summary>
-        internal override void BuildPartition(PdfVisualRectangle oldRectangle, PdfVisualRectangle newRectangle)
+        internal override void ApplyMove(PdfVisualRectangle oldRectangle, PdfVisualRectangle newRectangle)
         {
             // Only the offset matters, so a resize without a move leaves the points unchanged;
             // e.g. Left 10 to 25 shifts both X by 15.

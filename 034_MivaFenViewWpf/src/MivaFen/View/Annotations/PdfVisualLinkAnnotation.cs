@@ -26,7 +26,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 linkAnnotation.Border = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 

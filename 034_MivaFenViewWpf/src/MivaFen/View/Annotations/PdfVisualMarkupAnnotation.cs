@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 markupAnnotation.Opacity = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.View.Annotations
                 if (value != Author)
                 {
                     markupAnnotation.Author = value;
-                    UncheckDirectory(AssemblySet.rootGenerator, DockingPaneScope.BatchBuildMethod(10280));
+                    RaiseChange(AssemblySet.rootGenerator, DockingPaneScope.BatchBuildMethod(10280));
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace MivaFen.View.Annotations
                 if (value != Subject)
                 {
                     markupAnnotation.Subject = value;
-                    UncheckDirectory(AssemblySet.rootGenerator, null);
+                    RaiseChange(AssemblySet.rootGenerator, null);
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace MivaFen.View.Annotations
                 polylineAnnotation.Points = value;
                 var options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                 options[this] = previousRectangle;
-                UncheckDirectory(AssemblySet.lastOutput, options);
+                RaiseChange(AssemblySet.lastOutput, options);
             }
         }
 
@@ -46,7 +46,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 polylineAnnotation.InteriorColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -59,7 +59,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 polylineAnnotation.Border = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -82,7 +82,7 @@ namespace MivaFen.View.Annotations
                     // Reset so the next batch starts without stale bounds.
                     previousRectangle = null;
                 }
-                UncheckDirectory(option, options);
+                RaiseChange(option, options);
             }
         }
     }

@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
                     // are passed on.
                     PdfVisualRectangle previousRectangle = rubberStampAnnotation.VisualRectangle;
                     rubberStampAnnotation.StampName = value;
-                    SelectStore(previousRectangle, rubberStampAnnotation.VisualRectangle, AssemblySet.lastOutput);
+                    SetVisualRectangle(previousRectangle, rubberStampAnnotation.VisualRectangle, AssemblySet.lastOutput);
                 }
             }
         }
@@ -46,7 +46,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 rubberStampAnnotation.Color = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
     }

@@ -25,7 +25,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 squareAnnotation.InteriorColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -38,7 +38,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 squareAnnotation.Border = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
     }

@@ -62,7 +62,7 @@ namespace MivaFen.View.Annotations
                 if (value != IconName)
                 {
                     textAnnotation.IconName = value;
-                    UncheckDirectory(AssemblySet.rootUserData, null);
+                    RaiseChange(AssemblySet.rootUserData, null);
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 textAnnotation.InteriorColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 textAnnotation.OutlineColor = value;
-                UncheckDirectory(AssemblySet.rootUserData, null);
+                RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 

@@ -28,7 +28,7 @@ namespace MivaFen.View.Annotations
                 textMarkupAnnotation.TextMarkupColor = value;
                 // Unlike the other setters, this one passes the stored annotation as the
                 // invalidation argument.
-                UncheckDirectory(AssemblySet.rootUserData, textMarkupAnnotation);
+                RaiseChange(AssemblySet.rootUserData, textMarkupAnnotation);
                 return;
             }
         }

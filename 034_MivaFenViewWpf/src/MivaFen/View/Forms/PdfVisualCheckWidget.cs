@@ -39,7 +39,7 @@ namespace MivaFen.View.Forms
                 CheckWidget.CheckStyle = value;
                 // A style change reports a different change kind than a change to the checked
                 // state.
-                this.UncheckDirectory(AssemblySet.rootUserData, null);
+                this.RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -69,7 +69,7 @@ namespace MivaFen.View.Forms
                 if (CheckWidget.Checked != value)
                 {
                     CheckWidget.Checked = value;
-                    this.UncheckDirectory(AssemblySet.urlList, null);
+                    this.RaiseChange(AssemblySet.urlList, null);
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace MivaFen.View.Forms
             set
             {
                 CheckWidget.CheckedStateNormalAppearance = value;
-                this.UncheckDirectory(AssemblySet.rootUserData, null);
+                this.RaiseChange(AssemblySet.rootUserData, null);
             }
         }
 
@@ -96,7 +96,7 @@ namespace MivaFen.View.Forms
             set
             {
                 CheckWidget.UncheckedStateNormalAppearance = value;
-                this.UncheckDirectory(AssemblySet.rootUserData, null);
+                this.RaiseChange(AssemblySet.rootUserData, null);
             }
         }
     }

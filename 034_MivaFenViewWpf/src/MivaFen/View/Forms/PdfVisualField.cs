@@ -205,7 +205,7 @@ namespace MivaFen.View.Forms
 		{
             for (int i = 0; i < widgets.Count; i++)
 			{
-				widgets[i].UncheckDirectory(change, argument);
+				widgets[i].RaiseChange(change, argument);
 			}
 		}
 

@@ -49,7 +49,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Caption = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
 
@@ -65,7 +65,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Icon = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
 
@@ -81,7 +81,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.IconSize = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.IconLayout = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
 
@@ -113,7 +113,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Align = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
     }

@@ -54,17 +54,17 @@ namespace MivaFen.View.Forms
                     }
                     	
                     this.CheckWidget.Checked = true;
-                    this.UncheckDirectory(Wpf.AssemblySet.urlList, null);
+                    this.RaiseChange(Wpf.AssemblySet.urlList, null);
 
                     if (selectedAnnotation != null)
                     {
-                        this.UncheckDirectory(selectedAnnotation, Wpf.AssemblySet.urlList, null);
+                        this.RaiseChange(selectedAnnotation, Wpf.AssemblySet.urlList, null);
                     }
                 }
                 else
                 {
                     this.CheckWidget.Checked = false;
-                    this.UncheckDirectory(Wpf.AssemblySet.urlList, null);
+                    this.RaiseChange(Wpf.AssemblySet.urlList, null);
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.TextBoxWidget.Align = value;
-                this.UncheckDirectory(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
             }
         }
     }
