@@ -370,7 +370,7 @@ readonly PdfVisualPage page;
 private bool suppressNotifications;
 internal PdfVisualAnnotationCollection(PdfVisualPage
  page){this.page=page;}
-internal bool GenerateIcon{get{return suppressNotifications;}set{suppressNotifications=value;}}
+internal bool SuppressNotifications{get{return suppressNotifications;}set{suppressNotifications=value;}}
 /// <summary>Inserts a new annotation to this collection.</summary>
 /// <param name="index">Index at which annotation should be inserted.</param>
 /// <param name="item">Annotation to insert.</param>
@@ -434,14 +434,14 @@ page.Document.Pages.IndexOf(page)),null);
 /// <summary>
 /// Empties only the visual list, leaving the page annotations and raising no notice.
 /// </summary>
-internal void AttachEmulator()
+internal void ClearVisualItems()
 {base.ClearItems();}
 
 /// <summary>
 /// Links each markup wrapper to the wrapper of the annotation it replies to; replies whose target
 /// is not in this collection stay unlinked.
 /// </summary>
-internal void LoadDisk()
+internal void LinkReplies()
 {
 foreach(var annotation in this)
 {
@@ -486,7 +486,7 @@ page.Document.Pages.IndexOf(page)),null);
 }
 }
 #region internal and private methods.
-internal bool ConnectPath(PdfVisualFieldWidget widget)
+internal bool ReplaceWithWidget(PdfVisualFieldWidget widget)
 {
 bool isFieldFound=false;
 for(int i=0;i<Count;i++)

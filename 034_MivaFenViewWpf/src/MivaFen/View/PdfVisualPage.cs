@@ -32,13 +32,13 @@ namespace MivaFen.View
             // The page's annotations are wrapped without notices (the page is in no document yet);
             // the field collection then puts its widgets in place of the plain wrappers.
             visualAnnotations = new PdfVisualAnnotationCollection(this);
-            visualAnnotations.GenerateIcon = true;
+            visualAnnotations.SuppressNotifications = true;
             for (int i = 0; i < page.Annotations.Count; i++)
             {
                 visualAnnotations.Add(PdfVisualAnnotation.Create(page.Annotations[i]));
             }
-            visualAnnotations.GenerateIcon = false;
-            visualAnnotations.LoadDisk();
+            visualAnnotations.SuppressNotifications = false;
+            visualAnnotations.LinkReplies();
             visualFields = new PdfVisualFieldCollection(this, page.Fields, visualAnnotations);
         }
 

@@ -110,7 +110,7 @@ namespace MivaFen.View
         {
             for (int i = 0; i < Count; i++)
             {
-                this[i].VisualAnnotations.AttachEmulator();
+                this[i].VisualAnnotations.ClearVisualItems();
                 this[i].Document = null;
             }
 

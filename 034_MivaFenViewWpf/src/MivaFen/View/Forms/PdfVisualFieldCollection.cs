@@ -34,7 +34,7 @@ namespace MivaFen.View.Forms
                 {
                     for (int j = 0; j < field.VisualWidgets.Count; j++)
                     {
-                        bool added = visualCollection.ConnectPath(field.VisualWidgets[j]);
+                        bool added = visualCollection.ReplaceWithWidget(field.VisualWidgets[j]);
                     }
                 }
             }
@@ -77,7 +77,7 @@ namespace MivaFen.View.Forms
                 item.Field = field;
                 for (int i = 0; i < item.VisualWidgets.Count; i++)
                 {
-                    if (m_Page.VisualAnnotations.ConnectPath(item.VisualWidgets[i]))
+                    if (m_Page.VisualAnnotations.ReplaceWithWidget(item.VisualWidgets[i]))
                     {
                             if (m_Page.Document != null)
                             {
