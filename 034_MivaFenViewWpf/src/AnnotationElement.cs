@@ -283,18 +283,18 @@ namespace MivaFen.View.Wpf
 			var tiles = new Dictionary<long, Tile>();
 			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
 			// of 512, 512 and 76.
-			int tilesY = (this.height + 512 - 1) / 512;
-			int tilesX = (this.width + 512 - 1) / 512;
+			int tilesY = (this.height + Tile.TileSize - 1) / Tile.TileSize;
+			int tilesX = (this.width + Tile.TileSize - 1) / Tile.TileSize;
 			for (int y = 0; y < tilesY; y++)
 			{
 				for (int x = 0; x < tilesX; x++)
 				{
-					int sizeX = x * 512;
-					int sizeY = y * 512;
+					int sizeX = x * Tile.TileSize;
+					int sizeY = y * Tile.TileSize;
 					// Edge tiles are clipped to what is left of the box, so they can be smaller
 					// than 512.
-					int tileWidth = Math.Min(this.width - sizeX, 512);
-					int tileHeight = Math.Min(this.height - sizeY, 512);
+					int tileWidth = Math.Min(this.width - sizeX, Tile.TileSize);
+					int tileHeight = Math.Min(this.height - sizeY, Tile.TileSize);
 					if (this.Intersects(this.page.Left + this.left + sizeX, this.page.Top + this.top + sizeY, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
 					{
 						var tile = new Tile(this, layer, zoom, y, x, tileWidth, tileHeight);

@@ -283,16 +283,16 @@ namespace MivaFen.View.Wpf
         internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
         {
             Dictionary<long, Tile> dictionary = new Dictionary<long, Tile>();
-            int num = (this.height + 512 - 1) / 512;
-            int num2 = (this.width + 512 - 1) / 512;
+            int num = (this.height + Tile.TileSize - 1) / Tile.TileSize;
+            int num2 = (this.width + Tile.TileSize - 1) / Tile.TileSize;
             for (int i = 0; i < num; i++)
             {
                 for (int j = 0; j < num2; j++)
                 {
-                    int num3 = j * 512;
-                    int num4 = i * 512;
-                    int num5 = Math.Min(this.width - num3, 512);
-                    int num6 = Math.Min(this.height - num4, 512);
+                    int num3 = j * Tile.TileSize;
+                    int num4 = i * Tile.TileSize;
+                    int num5 = Math.Min(this.width - num3, Tile.TileSize);
+                    int num6 = Math.Min(this.height - num4, Tile.TileSize);
                     // Tile position is offset by the page's screen origin, so visibility is tested
                     // in viewport coordinates against a clip rectangle that starts at 0,0.
                     if (base.Intersects(num3 + this.left, num4 + this.top, num5, num6, 0, 0, clipWidth, clipHeight))
