@@ -282,51 +282,51 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override void RequestTiles(int layer, int zoom, int clipWidth, int clipHeight)
         {
-            Dictionary<long, Tile> dictionary = new Dictionary<long, Tile>();
-            int num = (this.height + Tile.TileSize - 1) / Tile.TileSize;
-            int num2 = (this.width + Tile.TileSize - 1) / Tile.TileSize;
-            for (int i = 0; i < num; i++)
+            Dictionary<long, Tile> tiles = new Dictionary<long, Tile>();
+            int rowCount = (this.height + Tile.TileSize - 1) / Tile.TileSize;
+            int columnCount = (this.width + Tile.TileSize - 1) / Tile.TileSize;
+            for (int i = 0; i < rowCount; i++)
             {
-                for (int j = 0; j < num2; j++)
+                for (int j = 0; j < columnCount; j++)
                 {
-                    int num3 = j * Tile.TileSize;
-                    int num4 = i * Tile.TileSize;
-                    int num5 = Math.Min(this.width - num3, Tile.TileSize);
-                    int num6 = Math.Min(this.height - num4, Tile.TileSize);
+                    int tileLeft = j * Tile.TileSize;
+                    int tileTop = i * Tile.TileSize;
+                    int tileWidth = Math.Min(this.width - tileLeft, Tile.TileSize);
+                    int tileHeight = Math.Min(this.height - tileTop, Tile.TileSize);
                     // Tile position is offset by the page's screen origin, so visibility is tested
                     // in viewport coordinates against a clip rectangle that starts at 0,0.
-                    if (base.Intersects(num3 + this.left, num4 + this.top, num5, num6, 0, 0, clipWidth, clipHeight))
+                    if (base.Intersects(tileLeft + this.left, tileTop + this.top, tileWidth, tileHeight, 0, 0, clipWidth, clipHeight))
                     {
-                        Tile tileProcessingInfo = new Tile(this, layer, zoom, i, j, num5, num6);
-                        dictionary.Add(tileProcessingInfo.Key, tileProcessingInfo);
+                        Tile tile = new Tile(this, layer, zoom, i, j, tileWidth, tileHeight);
+                        tiles.Add(tile.Key, tile);
                     }
                 }
             }
 
             if (this.view != null)
             {
-                this.view.RemoveStaleTiles(dictionary);
-                this.view.RemoveShownTiles(dictionary);
+                this.view.RemoveStaleTiles(tiles);
+                this.view.RemoveShownTiles(tiles);
             }
 
             double tileScale = this.visualPage.Page.UserUnit * this.viewer.ScaledZoom / 100.0 * this.viewer.ActiveDpi / 72.0;
             // The tile manager returns the tiles it handled. Those without NeedsRendering set still
             // need rendering and go to the visual.
-            Dictionary<long, Tile> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).RequestTiles(this, dictionary, this.pendingTiles, 0, tileScale, tileScale);
-            List<Tile> list = new List<Tile>();
-            foreach (KeyValuePair<long, Tile> current in dictionary2)
+            Dictionary<long, Tile> resolvedTiles = ((PdfVisualDocumentRenderingEngine)this.viewer.TileManager).RequestTiles(this, tiles, this.pendingTiles, 0, tileScale, tileScale);
+            List<Tile> unresolvedTiles = new List<Tile>();
+            foreach (KeyValuePair<long, Tile> current in resolvedTiles)
             {
                 if (!current.Value.NeedsRendering)
                 {
-                    list.Add(current.Value);
+                    unresolvedTiles.Add(current.Value);
                 }
             }
 
             if (this.view != null)
             {
-                this.view.ShowTiles((IEnumerable<Tile>)list);
+                this.view.ShowTiles((IEnumerable<Tile>)unresolvedTiles);
                 // If no requested tile was already built, the visual's completion step runs here.
-                if (list.Count == dictionary.Count)
+                if (unresolvedTiles.Count == tiles.Count)
                 {
                     this.view.ReleaseOldTiles();
                 }
