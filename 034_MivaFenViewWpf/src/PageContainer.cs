@@ -324,7 +324,7 @@ namespace MivaFen.View.Wpf
 
             if (this.view != null)
             {
-                this.view.ShowTiles((IEnumerable<Tile>)unresolvedTiles);
+                this.view.ShowTiles(unresolvedTiles);
                 // If no requested tile was already built, the visual's completion step runs here.
                 if (unresolvedTiles.Count == tiles.Count)
                 {
