@@ -745,10 +745,10 @@ namespace MivaFen.View.Wpf
 						lXSelectedAnnotationsRectMap.Add(lXData.Key.VisualAnnotation, lXData.Value);
 					}
 
-					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
+					AnnotationChange lXTool = new AnnotationChange(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
 						pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
-					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
+					lXTool.Data = lXSelectedAnnotationsRectMap;
 					documentView.Document.ProcessDocumentChange(lXTool, documentView);
 				}
 			}
@@ -772,10 +772,10 @@ namespace MivaFen.View.Wpf
 				{m_ActiveAnnotation.VisualAnnotation, resizeStartLocation}
 			};
 
-			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
+			AnnotationChange lXTool = new AnnotationChange(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
 				pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
-			lXTool.EditToolbar = lXAnnotationLocationMap;
+			lXTool.Data = lXAnnotationLocationMap;
 			documentView.Document.ProcessDocumentChange(lXTool, documentView);
 		}
 

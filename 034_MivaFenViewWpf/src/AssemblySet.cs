@@ -1,7 +1,7 @@
 namespace MivaFen.View.Wpf
 {
     /// <summary>
-    /// Kind of a document change notice (ReferenceList.GenerateMenuItem). No file of this part
+    /// Kind of a document change notice (DocumentChange.ChangeType). No file of this part
     /// declares the type; its members are the ones the callers use. PdfVisualDocument.ProcessDocumentChange
     /// sends codes below 200 (page, annotation and field changes) to the views and codes 200 to 299
     /// (outline changes) to the outline views.

@@ -158,8 +158,8 @@ if(isUpdating||!isInitialized||visualPage==null){return;}
 var annotIndex=visualPage.Page.Annotations.IndexOf(target);
 var annotDictionary=new
  Dictionary<PdfVisualAnnotation,int>(){{this,annotIndex}};
-var pageDictionary=new PaneManager(changeType,annotDictionary,visualPage,visualPage
-.Document.Pages.IndexOf(visualPage)){EditToolbar=data};
+var pageDictionary=new AnnotationChange(changeType,annotDictionary,visualPage,visualPage
+.Document.Pages.IndexOf(visualPage)){Data=data};
 visualPage.Document.ProcessDocumentChange(pageDictionary,null);
 }
 internal virtual void ApplyMove(PdfVisualRectangle
@@ -391,7 +391,7 @@ if(page.Document!=null)
 {
 var dictionary=new Dictionary<PdfVisualAnnotation,int>{{item,index}};
 page.Document.ProcessDocumentChange(new
- PaneManager(AssemblySet.currentLine,dictionary,page,page.
+ AnnotationChange(AssemblySet.currentLine,dictionary,page,page.
 Document.Pages.IndexOf(page)),null);
 }
 }
@@ -410,7 +410,7 @@ Document!=null)
 var dictionary=new
  Dictionary<PdfVisualAnnotation,int>{{annotation,index}};
 page.Document.ProcessDocumentChange(new
- PaneManager(AssemblySet.urlHeader,dictionary,page,
+ AnnotationChange(AssemblySet.urlHeader,dictionary,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }
@@ -427,7 +427,7 @@ page.Page.Annotations.Clear();if(page.
 Document!=null)
 {
 page.Document.ProcessDocumentChange(new
- PaneManager(AssemblySet.urlHeader,null,page,
+ AnnotationChange(AssemblySet.urlHeader,null,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }
@@ -481,7 +481,7 @@ page.Page.Annotations.RemoveAt(indices[i]);}
 if(page.Document!=null)
 {
 page.Document.ProcessDocumentChange(new
- PaneManager(AssemblySet.urlHeader,annotationDictionary,page,
+ AnnotationChange(AssemblySet.urlHeader,annotationDictionary,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }

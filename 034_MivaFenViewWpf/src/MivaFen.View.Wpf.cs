@@ -12,33 +12,33 @@ namespace
 /// Change notice that carries the affected pages and an index; a single page is stored as a
 /// one-element array.
 /// </summary>
-internal class ConfigService: ReferenceList
+internal class PageChange: DocumentChange
 {
-protected int outputInstance;
-protected PdfVisualPage[]variableInstance;
-internal ConfigService(AssemblySet changeType,PdfVisualPage
+protected int pageIndex;
+protected PdfVisualPage[]affectedPages;
+internal PageChange(AssemblySet changeType,PdfVisualPage
  page,int index):base(changeType)
 {
-variableInstance=new PdfVisualPage[]{page};outputInstance=index;}
-internal ConfigService(AssemblySet changeType,PdfVisualPage[]pages,
-int index):base(changeType){variableInstance=pages;
-outputInstance=index;}
-internal ConfigService(AssemblySet changeType,IEnumerable<
+affectedPages=new PdfVisualPage[]{page};pageIndex=index;}
+internal PageChange(AssemblySet changeType,PdfVisualPage[]pages,
+int index):base(changeType){affectedPages=pages;
+pageIndex=index;}
+internal PageChange(AssemblySet changeType,IEnumerable<
 PdfVisualPage>pages,int index):base(changeType)
 {
 // The sequence is enumerated twice, once to count and once to copy, so it must yield the same
 // pages in the same order both times.
-int count=0;foreach(PdfVisualPage page in(pages))count++;variableInstance=
+int count=0;foreach(PdfVisualPage page in(pages))count++;affectedPages=
 new PdfVisualPage[count];count=0;foreach(PdfVisualPage page in pages)
-variableInstance[count++]=page;outputInstance=index;}
-internal int DeletePath{get{return outputInstance;}}internal PdfVisualPage[]
- OpenDevice{get{return variableInstance;}}}
-internal class ViewProvider: ConfigService
+affectedPages[count++]=page;pageIndex=index;}
+internal int PageIndex{get{return pageIndex;}}internal PdfVisualPage[]
+ Pages{get{return affectedPages;}}}
+internal class PageRedrawChange: PageChange
 {
 /// <summary>
 /// Change notice for one page, always of the messageToken kind.
 /// </summary>
-internal ViewProvider(PdfVisualPage page,int index):
+internal PageRedrawChange(PdfVisualPage page,int index):
 base(AssemblySet.messageToken,page,index){}
 }
 }

@@ -339,21 +339,21 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Holds an outline view, an outline item and a page index.
     /// </summary>
-    internal class OutlineType : ReferenceList
+    internal class OutlineChange : DocumentChange
     {
         PdfDocumentOutlineView m_outline;
         PdfVisualOutlineItem m_visualItem;
         int m_pageIndex;
 
-        internal OutlineType(PdfDocumentOutlineView outline, AssemblySet parent, PdfVisualOutlineItem visualItem, int pageIndex)
-            : base(parent)
+        internal OutlineChange(PdfDocumentOutlineView outline, AssemblySet changeType, PdfVisualOutlineItem visualItem, int pageIndex)
+            : base(changeType)
         {
             this.m_outline = outline;
             this.m_visualItem = visualItem;
             this.m_pageIndex = pageIndex;
         }
 
-        internal PdfDocumentOutlineView CloseConnection
+        internal PdfDocumentOutlineView Outline
         {
             get
             {
@@ -361,7 +361,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal PdfVisualOutlineItem SelectAssistant
+        internal PdfVisualOutlineItem VisualItem
         {
             get
             {
@@ -369,7 +369,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal int ReplaceFile
+        internal int PageIndex
         {
             get
             {
@@ -382,56 +382,56 @@ namespace MivaFen.View.Wpf
     /// Carries visual annotations mapped to int values, used here for each widget's insert
     /// position.
     /// </summary>
-    internal class PaneManager : ConfigService
+    internal class AnnotationChange : PageChange
     {
-        protected Dictionary<Annotations.PdfVisualAnnotation, int> m_signatureAnnotations;
+        protected Dictionary<Annotations.PdfVisualAnnotation, int> m_annotations;
 
-        internal PaneManager(AssemblySet parent, Dictionary<Annotations.PdfVisualAnnotation, int> signatureAnnotations, PdfVisualPage visualPage, int item)
-            : base(parent, visualPage, item)
+        internal AnnotationChange(AssemblySet changeType, Dictionary<Annotations.PdfVisualAnnotation, int> annotations, PdfVisualPage visualPage, int pageIndex)
+            : base(changeType, visualPage, pageIndex)
         {
-            this.m_signatureAnnotations = signatureAnnotations;
+            this.m_annotations = annotations;
         }
 
-        internal Dictionary<Annotations.PdfVisualAnnotation, int> ShowDockingPane
+        internal Dictionary<Annotations.PdfVisualAnnotation, int> Annotations
         {
             get
             {
-                return m_signatureAnnotations;
+                return m_annotations;
             }
         }
     }
 
     /// <summary>
-    /// Base holder of a parent and an untyped item. The item is set only through EditToolbar and
+    /// Base holder of a change type and an untyped item. The item is set only through Data and
     /// starts as null.
     /// </summary>
-    internal class ReferenceList
+    internal class DocumentChange
     {
-        protected AssemblySet m_parent;
-        protected object m_item;
+        protected AssemblySet m_changeType;
+        protected object m_data;
 
-        internal ReferenceList(AssemblySet parent)
+        internal DocumentChange(AssemblySet changeType)
         {
-            m_parent = parent;
+            m_changeType = changeType;
         }
 
-        internal AssemblySet GenerateMenuItem
+        internal AssemblySet ChangeType
         {
             get
             {
-                return m_parent;
+                return m_changeType;
             }
         }
 
-        internal object EditToolbar
+        internal object Data
         {
             get
             {
-                return m_item;
+                return m_data;
             }
             set
             {
-                m_item = value;
+                m_data = value;
             }
         }
     }

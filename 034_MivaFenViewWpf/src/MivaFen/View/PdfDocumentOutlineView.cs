@@ -204,7 +204,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void ShowDockingPane(OutlineType symbolArray)
+        internal void ShowDockingPane(OutlineChange symbolArray)
         {
         }
 

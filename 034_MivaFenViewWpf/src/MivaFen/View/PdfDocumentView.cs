@@ -1278,52 +1278,52 @@ namespace MivaFen.View
       // The runtime type of the change object must match its kind. Page changes are ConfigService,
       // or ViewProvider for messageToken, and annotation changes are PaneManager; a mismatch
       // throws InvalidCastException. Kinds not listed are ignored.
-      switch (((ReferenceList) changeData).GenerateMenuItem)
+      switch (((DocumentChange) changeData).ChangeType)
       {
         case AssemblySet.timerID:
-          this.OnPageInserted((ConfigService) changeData);
+          this.OnPageInserted((PageChange) changeData);
           break;
         case AssemblySet.uriMap:
-          this.OnPagesMoved((ConfigService) changeData);
+          this.OnPagesMoved((PageChange) changeData);
           break;
         case AssemblySet.reasonHeader:
-          this.OnPageRemoved((ConfigService) changeData);
+          this.OnPageRemoved((PageChange) changeData);
           break;
         case AssemblySet.messageToken:
-          this.RefreshPage((ViewProvider) changeData);
+          this.RefreshPage((PageRedrawChange) changeData);
           break;
         case AssemblySet.firstVersion:
         case AssemblySet.outputInstance:
-          this.RefreshPageContent((ConfigService) changeData);
+          this.RefreshPageContent((PageChange) changeData);
           break;
         case AssemblySet.variableInstance:
-          this.RefreshPageLayout((ConfigService) changeData);
+          this.RefreshPageLayout((PageChange) changeData);
           break;
         case AssemblySet.currentLine:
-          this.OnAnnotationsAdded((PaneManager) changeData);
+          this.OnAnnotationsAdded((AnnotationChange) changeData);
           break;
         case AssemblySet.rootLog:
-          this.OnAnnotationsMovedOrResized((PaneManager) changeData, false);
+          this.OnAnnotationsMovedOrResized((AnnotationChange) changeData, false);
           break;
         case AssemblySet.lastOutput:
-          this.OnAnnotationsMovedOrResized((PaneManager) changeData, true);
+          this.OnAnnotationsMovedOrResized((AnnotationChange) changeData, true);
           break;
         case AssemblySet.urlHeader:
-          this.OnAnnotationsRemoved((PaneManager) changeData);
+          this.OnAnnotationsRemoved((AnnotationChange) changeData);
           break;
         case AssemblySet.rootUserData:
-          this.RefreshAnnotations((PaneManager) changeData);
+          this.RefreshAnnotations((AnnotationChange) changeData);
           break;
         case AssemblySet.urlList:
-          this.RedrawAnnotations((PaneManager) changeData);
+          this.RedrawAnnotations((AnnotationChange) changeData);
           break;
       }
     }
 
-    private void OnPageInserted(ConfigService change)
+    private void OnPageInserted(PageChange change)
     {
-      PageContainer page = new PageContainer(this.documentView.Pages[change.DeletePath], this);
-      this.activeActions.Insert(change.DeletePath, page);
+      PageContainer page = new PageContainer(this.documentView.Pages[change.PageIndex], this);
+      this.activeActions.Insert(change.PageIndex, page);
       this.activePaths[page.VisualPage] = page;
       this.RebuildFile();
       this.CenterDocument();
@@ -1337,14 +1337,14 @@ namespace MivaFen.View
     /// Moves the pages in OpenDevice to index DeletePath, keeping their given order. An index equal
     /// to the page count means append at the end.
     /// </summary>
-    private void OnPagesMoved(ConfigService change)
+    private void OnPagesMoved(PageChange change)
     {
-      int index = change.DeletePath;
+      int index = change.PageIndex;
       if (index == this.activeActions.Count)
       {
-        foreach (PdfVisualPage visualPage in change.OpenDevice)
+        foreach (PdfVisualPage visualPage in change.Pages)
           this.activeActions.Remove(this.activePaths[visualPage]);
-        foreach (PdfVisualPage visualPage in change.OpenDevice)
+        foreach (PdfVisualPage visualPage in change.Pages)
           this.activeActions.Insert(this.activeActions.Count, this.activePaths[visualPage]);
       }
       else
@@ -1355,10 +1355,10 @@ namespace MivaFen.View
         // E. The page at the target index must not be one of the moved pages, because IndexOf
         // would then return -1.
         PageContainer anchorPage = this.activeActions[index];
-        foreach (PdfVisualPage visualPage in change.OpenDevice)
+        foreach (PdfVisualPage visualPage in change.Pages)
           this.activeActions.Remove(this.activePaths[visualPage]);
         index = this.activeActions.IndexOf(anchorPage);
-        foreach (PdfVisualPage visualPage in change.OpenDevice)
+        foreach (PdfVisualPage visualPage in change.Pages)
         {
           this.activeActions.Insert(index, this.activePaths[visualPage]);
           ++index;
@@ -1371,10 +1371,10 @@ namespace MivaFen.View
       this.RemoveToolbox(false);
     }
 
-    private void OnPageRemoved(ConfigService change)
+    private void OnPageRemoved(PageChange change)
     {
-      PageContainer removedPage = this.activeActions[change.DeletePath];
-      this.activeActions.RemoveAt(change.DeletePath);
+      PageContainer removedPage = this.activeActions[change.PageIndex];
+      this.activeActions.RemoveAt(change.PageIndex);
       this.activePaths.Remove(removedPage.VisualPage);
       // With no pages left there is nothing to lay out, so the display area is cleared.
       if (this.activeActions.Count == 0)
@@ -1404,11 +1404,11 @@ namespace MivaFen.View
       this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[this.activeVisiblePageIndex].VisualPage, this.activeVisiblePageIndex));
     }
 
-    private void RefreshPage(ViewProvider change)
+    private void RefreshPage(PageRedrawChange change)
     {
-      this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
-      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      this.activeActions[change.PageIndex].ClearPendingTiles(0);
+      this.tileManager.InvalidateTiles(this.activeActions[change.PageIndex].VisualPage.SequenceNumber);
+      PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1418,11 +1418,11 @@ namespace MivaFen.View
       this.RemoveToolbox(false);
     }
 
-    private void RefreshPageContent(ConfigService change)
+    private void RefreshPageContent(PageChange change)
     {
-      this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
-      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      this.activeActions[change.PageIndex].ClearPendingTiles(0);
+      this.tileManager.InvalidateTiles(this.activeActions[change.PageIndex].VisualPage.SequenceNumber);
+      PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1432,11 +1432,11 @@ namespace MivaFen.View
       this.RemoveToolbox(false);
     }
 
-    private void RefreshPageLayout(ConfigService change)
+    private void RefreshPageLayout(PageChange change)
     {
-      this.activeActions[change.DeletePath].ClearPendingTiles(0);
-      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].VisualPage.SequenceNumber);
-      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      this.activeActions[change.PageIndex].ClearPendingTiles(0);
+      this.tileManager.InvalidateTiles(this.activeActions[change.PageIndex].VisualPage.SequenceNumber);
+      PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
       this.RebuildFile();
@@ -1449,16 +1449,16 @@ namespace MivaFen.View
     /// <summary>
     /// ShowDockingPane maps each new annotation to its final index in the page's annotation list.
     /// </summary>
-    private void OnAnnotationsAdded(PaneManager change)
+    private void OnAnnotationsAdded(AnnotationChange change)
     {
-      int[] indices = new int[change.ShowDockingPane.Count];
-      change.ShowDockingPane.Values.CopyTo(indices, 0);
+      int[] indices = new int[change.Annotations.Count];
+      change.Annotations.Values.CopyTo(indices, 0);
       // Placeholders are inserted in ascending index order so each index is valid once the earlier
       // ones exist. Example: [a, b] with new items at 1 and 3 gives [a, null, b], then [a, null,
       // b, null].
       Array.Sort<int>(indices);
-      List<AnnotationElement> annotations = this.activeActions[change.DeletePath].Overlays;
-      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      List<AnnotationElement> annotations = this.activeActions[change.PageIndex].Overlays;
+      PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       int offset = pageView != null ? pageView.TileCount : 0;
       for (int index = 0; index < indices.Length; ++index)
       {
@@ -1468,9 +1468,9 @@ namespace MivaFen.View
       }
       // The zoom factor is Zoom × ActiveDpi / 100, so 150 percent at 96 dpi gives 144.
       double zoomFactor = (double) this.Zoom * this.ActiveDpi / 100.0;
-      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
+      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.Annotations)
       {
-        annotations[pair.Value] = AnnotationElement.Create(pair.Key, this.activeActions[change.DeletePath]);
+        annotations[pair.Value] = AnnotationElement.Create(pair.Key, this.activeActions[change.PageIndex]);
         annotations[pair.Value].Viewer = this;
         annotations[pair.Value].SetZoom(this.Zoom, zoomFactor);
         if (pageView != null)
@@ -1488,15 +1488,15 @@ namespace MivaFen.View
       }
     }
 
-    private void OnAnnotationsMovedOrResized(PaneManager change, bool resized)
+    private void OnAnnotationsMovedOrResized(AnnotationChange change, bool resized)
     {
       // EditToolbar must hold the original rectangle of every annotation in ShowDockingPane. It
       // supplies the before rectangle of the move and resize events.
-      Dictionary<PdfVisualAnnotation, PdfVisualRectangle> originalRectangles = (Dictionary<PdfVisualAnnotation, PdfVisualRectangle>) change.EditToolbar;
-      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
+      Dictionary<PdfVisualAnnotation, PdfVisualRectangle> originalRectangles = (Dictionary<PdfVisualAnnotation, PdfVisualRectangle>) change.Data;
+      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.Annotations)
       {
-        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
-        System.Windows.Rect targetBounds = this.activeActions[change.DeletePath].ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
+        AnnotationElement annotation = this.activeActions[change.PageIndex].Overlays[pair.Value];
+        System.Windows.Rect targetBounds = this.activeActions[change.PageIndex].ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
         AnnotationView annotationView = annotation.View as AnnotationView;
         // Adding 0.5 then casting to int rounds non-negative bounds to the nearest unit, so 10.6
         // gives 11 and 10.4 gives 10.
@@ -1526,15 +1526,15 @@ namespace MivaFen.View
       }
     }
 
-    private void OnAnnotationsRemoved(PaneManager change)
+    private void OnAnnotationsRemoved(AnnotationChange change)
     {
-      PageView pageView = this.activeActions[change.DeletePath].View as PageView;
+      PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
       // A null ShowDockingPane means every annotation on the page was removed, so the page, the
       // selection and the view are cleared as a whole.
-      if (change.ShowDockingPane == null)
+      if (change.Annotations == null)
       {
-        this.activeActions[change.DeletePath].ClearOverlays();
+        this.activeActions[change.PageIndex].ClearOverlays();
         if (selectionHandler != null)
         {
           selectionHandler.ProcessEmulator();
@@ -1548,10 +1548,10 @@ namespace MivaFen.View
         // The removed annotations are collected first so the page's list is not changed while it
         // is scanned.
         List<AnnotationElement> removedAnnotations = new List<AnnotationElement>();
-        List<AnnotationElement> annotations = this.activeActions[change.DeletePath].Overlays;
+        List<AnnotationElement> annotations = this.activeActions[change.PageIndex].Overlays;
         for (int index = 0; index < annotations.Count; ++index)
         {
-          if (change.ShowDockingPane.ContainsKey(annotations[index].VisualAnnotation))
+          if (change.Annotations.ContainsKey(annotations[index].VisualAnnotation))
             removedAnnotations.Add(annotations[index]);
         }
         // Removed annotations leave the selection before their views are detached. They then lose
@@ -1566,17 +1566,17 @@ namespace MivaFen.View
           if (pageView != null && removedAnnotations[index].View != null)
             pageView.PageCanvas.Children.Remove((UIElement) removedAnnotations[index].View);
           removedAnnotations[index].View = null;
-          this.activeActions[change.DeletePath].RemoveOverlay(removedAnnotations[index]);
+          this.activeActions[change.PageIndex].RemoveOverlay(removedAnnotations[index]);
         }
       }
     }
 
-    private void RefreshAnnotations(PaneManager change)
+    private void RefreshAnnotations(AnnotationChange change)
     {
       // Rebuilds each listed annotation's view and parts in place; list positions do not change.
-      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
+      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.Annotations)
       {
-        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        AnnotationElement annotation = this.activeActions[change.PageIndex].Overlays[pair.Value];
         AnnotationView annotationView = annotation.View as AnnotationView;
         if (annotationView != null)
           annotationView.ClearTiles();
@@ -1585,11 +1585,11 @@ namespace MivaFen.View
       }
     }
 
-    private void RedrawAnnotations(PaneManager change)
+    private void RedrawAnnotations(AnnotationChange change)
     {
-      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.ShowDockingPane)
+      foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.Annotations)
       {
-        AnnotationElement annotation = this.activeActions[change.DeletePath].Overlays[pair.Value];
+        AnnotationElement annotation = this.activeActions[change.PageIndex].Overlays[pair.Value];
         AnnotationView annotationView = annotation.View as AnnotationView;
         if (annotationView != null)
           annotationView.ClearTiles();

@@ -190,40 +190,40 @@ namespace MivaFen.View
         {
             // changeData is cast to the type that matches its kind, and kinds that are not listed
             // are ignored.
-            switch (((ReferenceList)changeData).GenerateMenuItem)
+            switch (((DocumentChange)changeData).ChangeType)
             {
                 case AssemblySet.timerID:
-                    OnPageInserted((ConfigService)changeData);
+                    OnPageInserted((PageChange)changeData);
                     break;
                 case AssemblySet.uriMap:
-                    OnPagesMoved((ConfigService)changeData);
+                    OnPagesMoved((PageChange)changeData);
                     break;
                 case AssemblySet.reasonHeader:
-                    OnPageRemoved((ConfigService)changeData);
+                    OnPageRemoved((PageChange)changeData);
                     break;
                 case AssemblySet.messageToken:
-                    RefreshPage(((ViewProvider)changeData).DeletePath);
+                    RefreshPage(((PageRedrawChange)changeData).PageIndex);
                     break;
                 case AssemblySet.firstVersion:
                 case AssemblySet.outputInstance:
                 case AssemblySet.variableInstance:
-                    RefreshPage(((ConfigService)changeData).DeletePath);
+                    RefreshPage(((PageChange)changeData).PageIndex);
                     break;
                 case AssemblySet.currentLine:
-                    OnAnnotationsAdded((PaneManager)changeData);
+                    OnAnnotationsAdded((AnnotationChange)changeData);
                     break;
                 case AssemblySet.rootLog:
-                    OnAnnotationsMoved((PaneManager)changeData, false);
+                    OnAnnotationsMoved((AnnotationChange)changeData, false);
                     break;
                 case AssemblySet.lastOutput:
-                    OnAnnotationsMoved((PaneManager)changeData, true);
+                    OnAnnotationsMoved((AnnotationChange)changeData, true);
                     break;
                 case AssemblySet.urlHeader:
-                    OnAnnotationsRemoved((PaneManager)changeData);
+                    OnAnnotationsRemoved((AnnotationChange)changeData);
                     break;
                 case AssemblySet.rootUserData:
                 case AssemblySet.urlList:
-                    RefreshAnnotations((PaneManager)changeData);
+                    RefreshAnnotations((AnnotationChange)changeData);
                     break;
             }
         }
@@ -232,10 +232,10 @@ namespace MivaFen.View
         /// Keeps pageAppearances and pageAppearanceMap in step with the document. change.DeletePath
         /// is the index of the inserted page.
         /// </summary>
-        private void OnPageInserted(ConfigService change)
+        private void OnPageInserted(PageChange change)
         {
-            PageContainer pageAppearance = new PageContainer(document.Pages[change.DeletePath], this);
-            pageAppearances.Insert(change.DeletePath, pageAppearance);
+            PageContainer pageAppearance = new PageContainer(document.Pages[change.PageIndex], this);
+            pageAppearances.Insert(change.PageIndex, pageAppearance);
             pageAppearanceMap[pageAppearance.VisualPage] = pageAppearance;
 
             // The order matters. Sizes are rebuilt first, the offset is clamped to them, the
@@ -254,19 +254,19 @@ namespace MivaFen.View
         /// moved pages in their new order. Each of those pages must already be in
         /// pageAppearanceMap.
         /// </summary>
-        private void OnPagesMoved(ConfigService change)
+        private void OnPagesMoved(PageChange change)
         {
-            int index = change.DeletePath;
+            int index = change.PageIndex;
             // An index equal to the count means the pages go to the end. The moved entries are
             // removed and then appended in the order of change.OpenDevice.
             if (index == pageAppearances.Count)
             {
-                foreach (PdfVisualPage page in change.OpenDevice)
+                foreach (PdfVisualPage page in change.Pages)
                 {
                     pageAppearances.Remove(pageAppearanceMap[page]);
                 }
 
-                foreach (PdfVisualPage page in change.OpenDevice)
+                foreach (PdfVisualPage page in change.Pages)
                 {
                     pageAppearances.Add(pageAppearanceMap[page]);
                 }
@@ -278,13 +278,13 @@ namespace MivaFen.View
                 // list A B C D, moving A to index 3 (before D): after removing A the list is B C
                 // D, D is found at 2, and inserting A there gives B C A D.
                 PageContainer target = pageAppearances[index];
-                foreach (PdfVisualPage page in change.OpenDevice)
+                foreach (PdfVisualPage page in change.Pages)
                 {
                     pageAppearances.Remove(pageAppearanceMap[page]);
                 }
 
                 index = pageAppearances.IndexOf(target);
-                foreach (PdfVisualPage page in change.OpenDevice)
+                foreach (PdfVisualPage page in change.Pages)
                 {
                     pageAppearances.Insert(index, pageAppearanceMap[page]);
                     // Incrementing keeps the moved pages together and in the given order.
@@ -307,19 +307,19 @@ namespace MivaFen.View
             }
         }
 
-        private void OnPageRemoved(ConfigService change)
+        private void OnPageRemoved(PageChange change)
         {
             // This is compared before removal; afterwards DeletePath refers to the page that
             // followed.
-            bool isCurrentPage = change.DeletePath == currentPageNumber;
+            bool isCurrentPage = change.PageIndex == currentPageNumber;
             if (isCurrentPage)
             {
                 // The adorner is removed while it still refers to the viewer of the removed page.
                 DisableWindow();
             }
 
-            PageContainer removedPage = pageAppearances[change.DeletePath];
-            pageAppearances.RemoveAt(change.DeletePath);
+            PageContainer removedPage = pageAppearances[change.PageIndex];
+            pageAppearances.RemoveAt(change.PageIndex);
             pageAppearanceMap.Remove(removedPage.VisualPage);
 
             // With no pages left there is nothing to lay out, so the display area is cleared.
@@ -380,17 +380,17 @@ namespace MivaFen.View
             RemoveToolbox(false);
         }
 
-        private void OnAnnotationsAdded(PaneManager change)
+        private void OnAnnotationsAdded(AnnotationChange change)
         {
             // change.ShowDockingPane maps each new annotation to its final index in the page's
             // annotation list. Sorting lets placeholders be inserted in ascending order, so each
             // one lands at its final index. Example: existing [a, b] with new annotations at 0 and
             // 2: inserting at 0 gives [n, a, b], then inserting at 2 gives [n, a, n, b].
-            int[] indices = new int[change.ShowDockingPane.Count];
-            change.ShowDockingPane.Values.CopyTo(indices, 0);
+            int[] indices = new int[change.Annotations.Count];
+            change.Annotations.Values.CopyTo(indices, 0);
             Array.Sort(indices);
 
-            PageContainer pageAppearance = pageAppearances[change.DeletePath];
+            PageContainer pageAppearance = pageAppearances[change.PageIndex];
             List<AnnotationElement> annotations = pageAppearance.Overlays;
             PageView viewer = pageAppearance.View as PageView;
             // In the viewer's children the annotation elements start after TileCount leading
@@ -412,7 +412,7 @@ namespace MivaFen.View
             int zoom = ScaledZoom;
             // Example: ScaledZoom 10 at 96 dpi gives 9.6.
             double scaledDpi = zoom * ActiveDpi / 100;
-            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
+            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.Annotations)
             {
                 AnnotationElement annotation = AnnotationElement.Create(entry.Key, pageAppearance);
                 annotations[entry.Value] = annotation;
@@ -436,10 +436,10 @@ namespace MivaFen.View
             }
         }
 
-        private void OnAnnotationsMoved(PaneManager change, bool resized)
+        private void OnAnnotationsMoved(AnnotationChange change, bool resized)
         {
-            PageContainer pageAppearance = pageAppearances[change.DeletePath];
-            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
+            PageContainer pageAppearance = pageAppearances[change.PageIndex];
+            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.Annotations)
             {
                 AnnotationElement annotation = pageAppearance.Overlays[entry.Value];
                 Rect bounds = pageAppearance.ToPixelRect(annotation.VisualAnnotation.VisualRectangle);
@@ -472,14 +472,14 @@ namespace MivaFen.View
             }
         }
 
-        private void OnAnnotationsRemoved(PaneManager change)
+        private void OnAnnotationsRemoved(AnnotationChange change)
         {
-            PageContainer pageAppearance = pageAppearances[change.DeletePath];
+            PageContainer pageAppearance = pageAppearances[change.PageIndex];
             PageView viewer = pageAppearance.View as PageView;
             AnnotationEditAssistant handler = interactionHandler as AnnotationEditAssistant;
 
             // A null map means that every annotation on the page was removed.
-            if (change.ShowDockingPane == null)
+            if (change.Annotations == null)
             {
                 // all annotations removed
                 pageAppearance.ClearOverlays();
@@ -503,7 +503,7 @@ namespace MivaFen.View
                 // being indexed.
                 for (int i = 0; i < annotations.Count; i++)
                 {
-                    if (change.ShowDockingPane.ContainsKey(annotations[i].VisualAnnotation))
+                    if (change.Annotations.ContainsKey(annotations[i].VisualAnnotation))
                     {
                         removedAnnotations.Add(annotations[i]);
                     }
@@ -531,11 +531,11 @@ namespace MivaFen.View
             }
         }
 
-        private void RefreshAnnotations(PaneManager change)
+        private void RefreshAnnotations(AnnotationChange change)
         {
-            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.ShowDockingPane)
+            foreach (KeyValuePair<PdfVisualAnnotation, int> entry in change.Annotations)
             {
-                AnnotationElement annotation = pageAppearances[change.DeletePath].Overlays[entry.Value];
+                AnnotationElement annotation = pageAppearances[change.PageIndex].Overlays[entry.Value];
                 AnnotationView annotationViewer = annotation.View as AnnotationView;
                 if (annotationViewer != null)
                 {

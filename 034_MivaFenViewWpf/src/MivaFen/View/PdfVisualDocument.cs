@@ -354,15 +354,15 @@ namespace MivaFen.View
 		/// Codes below 200 are page and annotation changes that go to every view except the source;
 		/// 200 up to 300 are outline changes.
 		/// </summary>
-		internal void ProcessDocumentChange(ReferenceList change, IPdfView source)
+		internal void ProcessDocumentChange(DocumentChange change, IPdfView source)
 		{
-			if ((int)change.GenerateMenuItem < 200)
+			if ((int)change.ChangeType < 200)
 			{
-				switch (change.GenerateMenuItem)
+				switch (change.ChangeType)
 				{
 					case AssemblySet.timerID:
 						{
-							int createIndex = ((ConfigService)change).DeletePath;
+							int createIndex = ((PageChange)change).PageIndex;
 
 							// Re-inserts the underlying page only when it is not already in the
 							// document.
@@ -374,8 +374,8 @@ namespace MivaFen.View
 						}
 					case AssemblySet.reasonHeader:
 						{
-							int createIndex = ((ConfigService)change).DeletePath;
-							PdfVisualPage page = ((ConfigService)change).OpenDevice[0];
+							int createIndex = ((PageChange)change).PageIndex;
+							PdfVisualPage page = ((PageChange)change).Pages[0];
 
 							if (this.document.Pages.IndexOf(page.Page) != -1)
 							{
@@ -391,15 +391,15 @@ namespace MivaFen.View
 						}
 					case AssemblySet.variableInstance:
 						{
-							int createIndex = ((ConfigService)change).DeletePath;
+							int createIndex = ((PageChange)change).PageIndex;
 							pendingPageRequests.Remove(this.pages[createIndex].Page);
 							renderCache.Remove(this.pages[createIndex].Page);
 							break;
 						}
 					case AssemblySet.currentLine:
 						{
-							PaneManager annotations = (PaneManager)change;
-							int createIndex = annotations.DeletePath;
+							AnnotationChange annotations = (AnnotationChange)change;
+							int createIndex = annotations.PageIndex;
 							PageRenderData renderData = this.renderCache.Get(this.pages[createIndex].Page);
 
 							if (renderData == null)
@@ -412,15 +412,15 @@ namespace MivaFen.View
 
 							if (renderData != null)
 							{
-								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
+								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.Annotations)
 								{
 									item.Key.Marked = true;
 								}
 
 								// Indices are sorted ascending and two null slots are inserted per
 								// annotation, keeping the pair layout of later annotations.
-								int[] indices = new int[annotations.ShowDockingPane.Count];
-								annotations.ShowDockingPane.Values.CopyTo(indices, 0);
+								int[] indices = new int[annotations.Annotations.Count];
+								annotations.Annotations.Values.CopyTo(indices, 0);
 								Array.Sort(indices);
 
 								for (int i = 0; i < indices.Length; i++)
@@ -434,16 +434,16 @@ namespace MivaFen.View
 						}
 					case AssemblySet.urlHeader:
 						{
-							PaneManager annotations = (PaneManager)change;
-							int createIndex = annotations.DeletePath;
+							AnnotationChange annotations = (AnnotationChange)change;
+							int createIndex = annotations.PageIndex;
 							PageRenderData renderData = this.renderCache.Get(pages[createIndex].Page);
 
 							if (renderData != null)
 							{
-								if (annotations.ShowDockingPane != null)
+								if (annotations.Annotations != null)
 								{
-									int[] indices = new int[annotations.ShowDockingPane.Count];
-									annotations.ShowDockingPane.Values.CopyTo(indices, 0);
+									int[] indices = new int[annotations.Annotations.Count];
+									annotations.Annotations.Values.CopyTo(indices, 0);
 									Array.Sort(indices);
 
 									// Removal walks from the highest index down, removing 2*i+1
@@ -468,9 +468,9 @@ namespace MivaFen.View
 						{
 							if (source == null)
 							{
-								PaneManager annotations = (PaneManager)change;
+								AnnotationChange annotations = (AnnotationChange)change;
 
-								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
+								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.Annotations)
 								{
 									item.Key.Marked = true;
 								}
@@ -481,9 +481,9 @@ namespace MivaFen.View
 						{
 							if (source == null)
 							{
-								PaneManager annotations = (PaneManager)change;
+								AnnotationChange annotations = (AnnotationChange)change;
 
-								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.ShowDockingPane)
+								foreach (KeyValuePair<PdfVisualAnnotation, int> item in annotations.Annotations)
 								{
 									item.Key.Marked = true;
 								}
@@ -502,11 +502,11 @@ namespace MivaFen.View
 				}
 			}
 
-			if ((int)change.GenerateMenuItem >= 200)
+			if ((int)change.ChangeType >= 200)
 			{
-				if ((int)change.GenerateMenuItem < 300)
+				if ((int)change.ChangeType < 300)
 				{
-					OutlineType outlineChange = (OutlineType)change;
+					OutlineChange outlineChange = (OutlineChange)change;
 
 					for (int j = 0; j < outlineViews.Count; j += 1)
 					{
