@@ -745,7 +745,7 @@ namespace MivaFen.View.Wpf
 						lXSelectedAnnotationsRectMap.Add(lXData.Key.VisualAnnotation, lXData.Value);
 					}
 
-					AnnotationChange lXTool = new AnnotationChange(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.VisualPage,
+					AnnotationChange lXTool = new AnnotationChange(DocumentChangeType.AnnotationsMoved, lXSelectedAnnotations, pageContainer.VisualPage,
 						pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
 					lXTool.Data = lXSelectedAnnotationsRectMap;
@@ -772,7 +772,7 @@ namespace MivaFen.View.Wpf
 				{m_ActiveAnnotation.VisualAnnotation, resizeStartLocation}
 			};
 
-			AnnotationChange lXTool = new AnnotationChange(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.VisualPage,
+			AnnotationChange lXTool = new AnnotationChange(DocumentChangeType.AnnotationsResized, lXAnnotationIndexMap, pageContainer.VisualPage,
 				pageContainer.VisualPage.Document.Pages.IndexOf(pageContainer.VisualPage));
 
 			lXTool.Data = lXAnnotationLocationMap;

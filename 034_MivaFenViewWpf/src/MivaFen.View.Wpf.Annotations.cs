@@ -28,27 +28,27 @@ public PdfRgbColor OverlayInteriorColor
 {
 get{return redaction.OverlayInteriorColor;}
 set{redaction.OverlayInteriorColor=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 
 public PdfColor BorderColor
 {
 get{return redaction.BorderColor;}
 set{redaction.BorderColor=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 
 public Double BorderWidth
 {
 get{return redaction.BorderWidth;}
 set{redaction.BorderWidth=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 public PdfFormXObject OverlayAppearance
 {
 get{return redaction.OverlayAppearance;}
 set{redaction.OverlayAppearance=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 #endregion
 }
@@ -85,20 +85,20 @@ public PdfAnnotationType Type{get{return annotation.Type;}}
 
 public string Contents{get{return annotation.Contents;}set{if(value
 !=Contents){annotation.Contents=value;RaiseChange(
-AssemblySet.rootGenerator,"Contents");}}}
+DocumentChangeType.AnnotationPropertyChanged,"Contents");}}}
 public DateTime CreationDate{get{return annotation.CreationDate;}set{if(value
 !=CreationDate){annotation.CreationDate=value;RaiseChange(
-AssemblySet.rootGenerator,"CreationDate");}}}
+DocumentChangeType.AnnotationPropertyChanged,"CreationDate");}}}
 public DateTime ModifiedDate{get{return annotation.ModifiedDate;}set{if(value
 !=ModifiedDate){annotation.ModifiedDate=value;RaiseChange(
-AssemblySet.rootGenerator,"ModifiedDate");}}}
+DocumentChangeType.AnnotationPropertyChanged,"ModifiedDate");}}}
 public virtual PdfVisualRectangle VisualRectangle{get{return annotation.
 VisualRectangle;}set{if(value==null){throw new System.ArgumentNullException
 ("value");}if(!annotation.VisualRectangle.Equals(value)){
-SetVisualRectangle(annotation.VisualRectangle,value,AssemblySet.handlerHeader);}}}
+SetVisualRectangle(annotation.VisualRectangle,value,DocumentChangeType.RectangleChanged);}}}
 public PdfAnnotationAppearance NormalAppearance{get
 {return annotation.NormalAppearance;}set{annotation.NormalAppearance=value;
-RaiseChange(AssemblySet.rootUserData,null);}}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}}
 private object tag;
 public object Tag{get{return tag;}set{tag=value;}}
 #endregion
@@ -118,7 +118,7 @@ isUpdating=true;
 }
 
 /// <summary>
-/// Raises a single rootUserData notice only if BeginUpdate was called, so unmatched EndUpdate calls
+/// Raises a single AnnotationsChanged notice only if BeginUpdate was called, so unmatched EndUpdate calls
 /// stay silent.
 /// </summary>
 public virtual void EndUpdate()
@@ -127,28 +127,28 @@ if(isUpdating)
 {
 	isUpdating = false;
 	
-	RaiseChange(AssemblySet.rootUserData,null);
+	RaiseChange(DocumentChangeType.AnnotationsChanged,null);
 }
 }
 internal void SetVisualRectangle(PdfVisualRectangle oldRectangle,
 PdfVisualRectangle newRectangle,
-AssemblySet changeType)
+DocumentChangeType changeType)
 {
-AssemblySet processingType=AssemblySet.rootLog;
-// A move that keeps width and height is reported as rootLog and a resize as lastOutput; any other
+DocumentChangeType processingType=DocumentChangeType.AnnotationsMoved;
+// A move that keeps width and height is reported as AnnotationsMoved and a resize as AnnotationsResized; any other
 // change type passes through unchanged.
-if(changeType==AssemblySet.handlerHeader)
+if(changeType==DocumentChangeType.RectangleChanged)
 if(annotation.VisualRectangle.Width==newRectangle.Width&&annotation.VisualRectangle.
-Height==newRectangle.Height)processingType=AssemblySet.rootLog;else
-processingType = AssemblySet.lastOutput;
+Height==newRectangle.Height)processingType=DocumentChangeType.AnnotationsMoved;else
+processingType = DocumentChangeType.AnnotationsResized;
 else processingType=changeType;annotation.VisualRectangle=newRectangle;
 RaiseChange(processingType,new Dictionary<PdfVisualAnnotation,PdfVisualRectangle>(){{this
 ,oldRectangle}});}
-internal void RaiseChange(AssemblySet changeType,object data)
+internal void RaiseChange(DocumentChangeType changeType,object data)
 {
 RaiseChange(annotation,changeType,data);}
 internal void RaiseChange(PdfAnnotation target,
-AssemblySet changeType,object data)
+DocumentChangeType changeType,object data)
 {
 // No notice is raised while between BeginUpdate and EndUpdate, before initialization, or before
 // the annotation is placed on a page.
@@ -391,7 +391,7 @@ if(page.Document!=null)
 {
 var dictionary=new Dictionary<PdfVisualAnnotation,int>{{item,index}};
 page.Document.ProcessDocumentChange(new
- AnnotationChange(AssemblySet.currentLine,dictionary,page,page.
+ AnnotationChange(DocumentChangeType.AnnotationsAdded,dictionary,page,page.
 Document.Pages.IndexOf(page)),null);
 }
 }
@@ -410,7 +410,7 @@ Document!=null)
 var dictionary=new
  Dictionary<PdfVisualAnnotation,int>{{annotation,index}};
 page.Document.ProcessDocumentChange(new
- AnnotationChange(AssemblySet.urlHeader,dictionary,page,
+ AnnotationChange(DocumentChangeType.AnnotationsRemoved,dictionary,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }
@@ -427,7 +427,7 @@ page.Page.Annotations.Clear();if(page.
 Document!=null)
 {
 page.Document.ProcessDocumentChange(new
- AnnotationChange(AssemblySet.urlHeader,null,page,
+ AnnotationChange(DocumentChangeType.AnnotationsRemoved,null,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }
@@ -481,7 +481,7 @@ page.Page.Annotations.RemoveAt(indices[i]);}
 if(page.Document!=null)
 {
 page.Document.ProcessDocumentChange(new
- AnnotationChange(AssemblySet.urlHeader,annotationDictionary,page,
+ AnnotationChange(DocumentChangeType.AnnotationsRemoved,annotationDictionary,page,
 page.Document.Pages.IndexOf(page)),null);
 }
 }
@@ -524,7 +524,7 @@ public PdfColor InteriorColor
 {
 get{return circle.InteriorColor;}
 set{circle.InteriorColor=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 
 /// <summary>Gets or sets the border style of this PdfCircleAnnotation.</summary>
@@ -532,7 +532,7 @@ public PdfAnnotationBorder Border
 {
 get{return circle.Border;}
 set{circle.Border=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 #endregion
 }
@@ -546,7 +546,7 @@ public int Intensity
 {
 get{return ((PdfCloudPolygonAnnotation)annotation).Intensity;}
 set{((PdfCloudPolygonAnnotation)annotation).Intensity=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 #endregion
 }
@@ -565,7 +565,7 @@ public int Intensity
 {
 get{return cloudSquare.Intensity;}
 set{cloudSquare.Intensity=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 #endregion
 }
@@ -587,7 +587,7 @@ set
 	if(value != this.IconName)
 	{
 		fileAttachment.IconName = value;
-		RaiseChange(AssemblySet.rootUserData,null);
+		RaiseChange(DocumentChangeType.AnnotationsChanged,null);
 	}
 }
 }
@@ -596,14 +596,14 @@ public PdfColor InteriorColor
 {
 get{return fileAttachment.InteriorColor;}
 set{fileAttachment.InteriorColor=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 
 public PdfColor OutlineColor
 {
 get{return fileAttachment.OutlineColor;}
 set{fileAttachment.OutlineColor=value;
-RaiseChange(AssemblySet.rootUserData,null);}
+RaiseChange(DocumentChangeType.AnnotationsChanged,null);}
 }
 
 public PdfPoint Location

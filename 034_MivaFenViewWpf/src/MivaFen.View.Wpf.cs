@@ -16,14 +16,14 @@ internal class PageChange: DocumentChange
 {
 protected int pageIndex;
 protected PdfVisualPage[]affectedPages;
-internal PageChange(AssemblySet changeType,PdfVisualPage
+internal PageChange(DocumentChangeType changeType,PdfVisualPage
  page,int index):base(changeType)
 {
 affectedPages=new PdfVisualPage[]{page};pageIndex=index;}
-internal PageChange(AssemblySet changeType,PdfVisualPage[]pages,
+internal PageChange(DocumentChangeType changeType,PdfVisualPage[]pages,
 int index):base(changeType){affectedPages=pages;
 pageIndex=index;}
-internal PageChange(AssemblySet changeType,IEnumerable<
+internal PageChange(DocumentChangeType changeType,IEnumerable<
 PdfVisualPage>pages,int index):base(changeType)
 {
 // The sequence is enumerated twice, once to count and once to copy, so it must yield the same
@@ -36,9 +36,9 @@ internal int PageIndex{get{return pageIndex;}}internal PdfVisualPage[]
 internal class PageRedrawChange: PageChange
 {
 /// <summary>
-/// Change notice for one page, always of the messageToken kind.
+/// Change notice for one page, always of the PageRedraw kind.
 /// </summary>
 internal PageRedrawChange(PdfVisualPage page,int index):
-base(AssemblySet.messageToken,page,index){}
+base(DocumentChangeType.PageRedraw,page,index){}
 }
 }

@@ -345,7 +345,7 @@ namespace MivaFen.View.Wpf
         PdfVisualOutlineItem m_visualItem;
         int m_pageIndex;
 
-        internal OutlineChange(PdfDocumentOutlineView outline, AssemblySet changeType, PdfVisualOutlineItem visualItem, int pageIndex)
+        internal OutlineChange(PdfDocumentOutlineView outline, DocumentChangeType changeType, PdfVisualOutlineItem visualItem, int pageIndex)
             : base(changeType)
         {
             this.m_outline = outline;
@@ -386,7 +386,7 @@ namespace MivaFen.View.Wpf
     {
         protected Dictionary<Annotations.PdfVisualAnnotation, int> m_annotations;
 
-        internal AnnotationChange(AssemblySet changeType, Dictionary<Annotations.PdfVisualAnnotation, int> annotations, PdfVisualPage visualPage, int pageIndex)
+        internal AnnotationChange(DocumentChangeType changeType, Dictionary<Annotations.PdfVisualAnnotation, int> annotations, PdfVisualPage visualPage, int pageIndex)
             : base(changeType, visualPage, pageIndex)
         {
             this.m_annotations = annotations;
@@ -407,15 +407,15 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class DocumentChange
     {
-        protected AssemblySet m_changeType;
+        protected DocumentChangeType m_changeType;
         protected object m_data;
 
-        internal DocumentChange(AssemblySet changeType)
+        internal DocumentChange(DocumentChangeType changeType)
         {
             m_changeType = changeType;
         }
 
-        internal AssemblySet ChangeType
+        internal DocumentChangeType ChangeType
         {
             get
             {

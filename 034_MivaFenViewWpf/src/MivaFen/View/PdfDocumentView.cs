@@ -1275,46 +1275,46 @@ namespace MivaFen.View
     [EditorBrowsable(EditorBrowsableState.Never)]
     public void ExecuteDocumentChange(object changeData)
     {
-      // The runtime type of the change object must match its kind. Page changes are ConfigService,
-      // or ViewProvider for messageToken, and annotation changes are PaneManager; a mismatch
+      // The runtime type of the change object must match its kind. Page changes are PageChange,
+      // or PageRedrawChange for PageRedraw, and annotation changes are AnnotationChange; a mismatch
       // throws InvalidCastException. Kinds not listed are ignored.
       switch (((DocumentChange) changeData).ChangeType)
       {
-        case AssemblySet.timerID:
+        case DocumentChangeType.PageInserted:
           this.OnPageInserted((PageChange) changeData);
           break;
-        case AssemblySet.uriMap:
+        case DocumentChangeType.PagesMoved:
           this.OnPagesMoved((PageChange) changeData);
           break;
-        case AssemblySet.reasonHeader:
+        case DocumentChangeType.PageRemoved:
           this.OnPageRemoved((PageChange) changeData);
           break;
-        case AssemblySet.messageToken:
+        case DocumentChangeType.PageRedraw:
           this.RefreshPage((PageRedrawChange) changeData);
           break;
-        case AssemblySet.firstVersion:
-        case AssemblySet.outputInstance:
+        case DocumentChangeType.firstVersion:
+        case DocumentChangeType.outputInstance:
           this.RefreshPageContent((PageChange) changeData);
           break;
-        case AssemblySet.variableInstance:
+        case DocumentChangeType.PageSizeChanged:
           this.RefreshPageLayout((PageChange) changeData);
           break;
-        case AssemblySet.currentLine:
+        case DocumentChangeType.AnnotationsAdded:
           this.OnAnnotationsAdded((AnnotationChange) changeData);
           break;
-        case AssemblySet.rootLog:
+        case DocumentChangeType.AnnotationsMoved:
           this.OnAnnotationsMovedOrResized((AnnotationChange) changeData, false);
           break;
-        case AssemblySet.lastOutput:
+        case DocumentChangeType.AnnotationsResized:
           this.OnAnnotationsMovedOrResized((AnnotationChange) changeData, true);
           break;
-        case AssemblySet.urlHeader:
+        case DocumentChangeType.AnnotationsRemoved:
           this.OnAnnotationsRemoved((AnnotationChange) changeData);
           break;
-        case AssemblySet.rootUserData:
+        case DocumentChangeType.AnnotationsChanged:
           this.RefreshAnnotations((AnnotationChange) changeData);
           break;
-        case AssemblySet.urlList:
+        case DocumentChangeType.FieldStateChanged:
           this.RedrawAnnotations((AnnotationChange) changeData);
           break;
       }

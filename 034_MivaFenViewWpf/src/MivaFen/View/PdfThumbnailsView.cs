@@ -192,37 +192,37 @@ namespace MivaFen.View
             // are ignored.
             switch (((DocumentChange)changeData).ChangeType)
             {
-                case AssemblySet.timerID:
+                case DocumentChangeType.PageInserted:
                     OnPageInserted((PageChange)changeData);
                     break;
-                case AssemblySet.uriMap:
+                case DocumentChangeType.PagesMoved:
                     OnPagesMoved((PageChange)changeData);
                     break;
-                case AssemblySet.reasonHeader:
+                case DocumentChangeType.PageRemoved:
                     OnPageRemoved((PageChange)changeData);
                     break;
-                case AssemblySet.messageToken:
+                case DocumentChangeType.PageRedraw:
                     RefreshPage(((PageRedrawChange)changeData).PageIndex);
                     break;
-                case AssemblySet.firstVersion:
-                case AssemblySet.outputInstance:
-                case AssemblySet.variableInstance:
+                case DocumentChangeType.firstVersion:
+                case DocumentChangeType.outputInstance:
+                case DocumentChangeType.PageSizeChanged:
                     RefreshPage(((PageChange)changeData).PageIndex);
                     break;
-                case AssemblySet.currentLine:
+                case DocumentChangeType.AnnotationsAdded:
                     OnAnnotationsAdded((AnnotationChange)changeData);
                     break;
-                case AssemblySet.rootLog:
+                case DocumentChangeType.AnnotationsMoved:
                     OnAnnotationsMoved((AnnotationChange)changeData, false);
                     break;
-                case AssemblySet.lastOutput:
+                case DocumentChangeType.AnnotationsResized:
                     OnAnnotationsMoved((AnnotationChange)changeData, true);
                     break;
-                case AssemblySet.urlHeader:
+                case DocumentChangeType.AnnotationsRemoved:
                     OnAnnotationsRemoved((AnnotationChange)changeData);
                     break;
-                case AssemblySet.rootUserData:
-                case AssemblySet.urlList:
+                case DocumentChangeType.AnnotationsChanged:
+                case DocumentChangeType.FieldStateChanged:
                     RefreshAnnotations((AnnotationChange)changeData);
                     break;
             }

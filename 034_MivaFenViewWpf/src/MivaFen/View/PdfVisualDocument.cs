@@ -360,7 +360,7 @@ namespace MivaFen.View
 			{
 				switch (change.ChangeType)
 				{
-					case AssemblySet.timerID:
+					case DocumentChangeType.PageInserted:
 						{
 							int createIndex = ((PageChange)change).PageIndex;
 
@@ -372,7 +372,7 @@ namespace MivaFen.View
 							}
 							break;
 						}
-					case AssemblySet.reasonHeader:
+					case DocumentChangeType.PageRemoved:
 						{
 							int createIndex = ((PageChange)change).PageIndex;
 							PdfVisualPage page = ((PageChange)change).Pages[0];
@@ -389,14 +389,14 @@ namespace MivaFen.View
 
 							break;
 						}
-					case AssemblySet.variableInstance:
+					case DocumentChangeType.PageSizeChanged:
 						{
 							int createIndex = ((PageChange)change).PageIndex;
 							pendingPageRequests.Remove(this.pages[createIndex].Page);
 							renderCache.Remove(this.pages[createIndex].Page);
 							break;
 						}
-					case AssemblySet.currentLine:
+					case DocumentChangeType.AnnotationsAdded:
 						{
 							AnnotationChange annotations = (AnnotationChange)change;
 							int createIndex = annotations.PageIndex;
@@ -432,7 +432,7 @@ namespace MivaFen.View
 
 							break;
 						}
-					case AssemblySet.urlHeader:
+					case DocumentChangeType.AnnotationsRemoved:
 						{
 							AnnotationChange annotations = (AnnotationChange)change;
 							int createIndex = annotations.PageIndex;
@@ -464,7 +464,7 @@ namespace MivaFen.View
 
 							break;
 						}
-					case AssemblySet.lastOutput:
+					case DocumentChangeType.AnnotationsResized:
 						{
 							if (source == null)
 							{
@@ -477,7 +477,7 @@ namespace MivaFen.View
 							}
 							break;
 						}
-					case AssemblySet.rootUserData:
+					case DocumentChangeType.AnnotationsChanged:
 						{
 							if (source == null)
 							{

@@ -139,7 +139,7 @@ namespace MivaFen.View
             }
             if (suppressTracking == false && document != null)
             {
-                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.AssemblySet.namesMap, item, index), null);
+                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.DocumentChangeType.OutlineItemInserted, item, index), null);
             }
             System.Collections.Specialized.NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index);
             OnCollectionChanged(args);
@@ -165,7 +165,7 @@ namespace MivaFen.View
             }
             if (document != null)
             {
-                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.AssemblySet.userDataHeader, removedItem, index), null);
+                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.DocumentChangeType.OutlineItemRemoved, removedItem, index), null);
             }
             System.Collections.Specialized.NotifyCollectionChangedEventArgs args = new System.Collections.Specialized.NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItem, index);
             OnCollectionChanged(args);
@@ -192,10 +192,10 @@ namespace MivaFen.View
             }
             if (document != null)
             {
-                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.AssemblySet.userDataHeader, oldItem, index), null);
+                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.DocumentChangeType.OutlineItemRemoved, oldItem, index), null);
                 if (suppressTracking == false)
                 {
-                    document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.AssemblySet.namesMap, item, index), null);
+                    document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.DocumentChangeType.OutlineItemInserted, item, index), null);
                 }
             }
             System.Collections.Specialized.NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, oldItem, item, index);
@@ -222,7 +222,7 @@ namespace MivaFen.View
             {
                 // Index -1 marks a clear rather than a single position, and the owning item is
                 // sent; for the top-level collection this is null.
-                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.AssemblySet.childHandler, parentItem, -1), null);
+                document.ProcessDocumentChange(new global::MivaFen.View.Wpf.OutlineChange(null, global::MivaFen.View.Wpf.DocumentChangeType.OutlineItemsCleared, parentItem, -1), null);
             }
             // A Reset carries no items, so listeners must re-read the whole collection.
             System.Collections.Specialized.NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);

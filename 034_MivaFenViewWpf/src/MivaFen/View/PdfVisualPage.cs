@@ -62,7 +62,7 @@ namespace MivaFen.View
                 page.Rotation = value;
                 if (document != null)
                 {
-                    document.ProcessDocumentChange(new PageChange(AssemblySet.variableInstance, this, document.Pages.IndexOf(this)), null);
+                    document.ProcessDocumentChange(new PageChange(DocumentChangeType.PageSizeChanged, this, document.Pages.IndexOf(this)), null);
                 }
             }
         }

@@ -68,7 +68,7 @@ namespace MivaFen.View
             // with no change notification to the document.
             if (!suppressInsertNotifications)
             {
-                visualDocument.ProcessDocumentChange(new PageChange(AssemblySet.timerID, item, index), null);
+                visualDocument.ProcessDocumentChange(new PageChange(DocumentChangeType.PageInserted, item, index), null);
             }
         }
 
@@ -90,7 +90,7 @@ namespace MivaFen.View
             // The page is detached from the document only after it has left the list.
             removedPage.Document = null;
 
-            visualDocument.ProcessDocumentChange(new PageChange(AssemblySet.reasonHeader, removedPage, index), null);
+            visualDocument.ProcessDocumentChange(new PageChange(DocumentChangeType.PageRemoved, removedPage, index), null);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace MivaFen.View
             }
 
             // The notification carries the index the caller passed in, not the adjusted one.
-            visualDocument.ProcessDocumentChange(new PageChange(AssemblySet.uriMap, visualPages, fullNewIndex), null);
+            visualDocument.ProcessDocumentChange(new PageChange(DocumentChangeType.PagesMoved, visualPages, fullNewIndex), null);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace MivaFen.View
             base.RemoveItem(oldIndex);
             base.InsertItem(newIndex, visualPage);
 
-            visualDocument.ProcessDocumentChange(new PageChange(AssemblySet.uriMap, visualPage, parameterIndex), null);
+            visualDocument.ProcessDocumentChange(new PageChange(DocumentChangeType.PagesMoved, visualPage, parameterIndex), null);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
                 freeTextAnnotation.AppearanceFont = value;
                 // A font change alters text layout, so the appearance is invalidated right after
                 // the stored value is set.
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -45,7 +45,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.TextDirection = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -58,7 +58,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.InteriorColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.BorderColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -84,7 +84,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.BorderWidth = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.Font = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -110,7 +110,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 freeTextAnnotation.TextColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

@@ -35,7 +35,7 @@ namespace MivaFen.View.Annotations
                 inkAnnotation.Points = value;
                 var options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                 options[this] = previousRectangle;
-                RaiseChange(AssemblySet.lastOutput, options);
+                RaiseChange(DocumentChangeType.AnnotationsResized, options);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 inkAnnotation.Ink = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -62,10 +62,10 @@ namespace MivaFen.View.Annotations
             {
                 isUpdating = false;
                 Dictionary<PdfVisualAnnotation, PdfVisualRectangle> options = null;
-                AssemblySet option = AssemblySet.rootUserData;
+                DocumentChangeType option = DocumentChangeType.AnnotationsChanged;
                 if (previousRectangle != null)
                 {
-                    option = AssemblySet.lastOutput;
+                    option = DocumentChangeType.AnnotationsResized;
                     options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                     options[this] = previousRectangle;
                     // Cleared so a later update does not reuse bounds from this batch.

@@ -29,7 +29,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.InteriorColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -42,7 +42,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.Line = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -55,7 +55,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.StartLineSymbol = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.EndLineSymbol = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -81,7 +81,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.StartPoint = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -94,7 +94,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 lineAnnotation.EndPoint = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 

@@ -26,7 +26,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 linkAnnotation.Border = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 

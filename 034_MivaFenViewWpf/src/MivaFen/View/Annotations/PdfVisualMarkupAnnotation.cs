@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 markupAnnotation.Opacity = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -48,7 +48,7 @@ namespace MivaFen.View.Annotations
                 if (value != Author)
                 {
                     markupAnnotation.Author = value;
-                    RaiseChange(AssemblySet.rootGenerator, DockingPaneScope.BatchBuildMethod(10280));
+                    RaiseChange(DocumentChangeType.AnnotationPropertyChanged, DockingPaneScope.BatchBuildMethod(10280));
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace MivaFen.View.Annotations
                 if (value != Subject)
                 {
                     markupAnnotation.Subject = value;
-                    RaiseChange(AssemblySet.rootGenerator, null);
+                    RaiseChange(DocumentChangeType.AnnotationPropertyChanged, null);
                 }
             }
         }

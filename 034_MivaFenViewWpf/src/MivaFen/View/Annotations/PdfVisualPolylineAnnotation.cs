@@ -33,7 +33,7 @@ namespace MivaFen.View.Annotations
                 polylineAnnotation.Points = value;
                 var options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                 options[this] = previousRectangle;
-                RaiseChange(AssemblySet.lastOutput, options);
+                RaiseChange(DocumentChangeType.AnnotationsResized, options);
             }
         }
 
@@ -46,7 +46,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 polylineAnnotation.InteriorColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -59,7 +59,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 polylineAnnotation.Border = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -73,10 +73,10 @@ namespace MivaFen.View.Annotations
             {
                 isUpdating = false;
                 Dictionary<PdfVisualAnnotation, PdfVisualRectangle> options = null;
-                AssemblySet option = AssemblySet.rootUserData;
+                DocumentChangeType option = DocumentChangeType.AnnotationsChanged;
                 if (previousRectangle != null)
                 {
-                    option = AssemblySet.lastOutput;
+                    option = DocumentChangeType.AnnotationsResized;
                     options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
                     options[this] = previousRectangle;
                     // Reset so the next batch starts without stale bounds.

@@ -32,7 +32,7 @@ namespace MivaFen.View.Annotations
                     // are passed on.
                     PdfVisualRectangle previousRectangle = rubberStampAnnotation.VisualRectangle;
                     rubberStampAnnotation.StampName = value;
-                    SetVisualRectangle(previousRectangle, rubberStampAnnotation.VisualRectangle, AssemblySet.lastOutput);
+                    SetVisualRectangle(previousRectangle, rubberStampAnnotation.VisualRectangle, DocumentChangeType.AnnotationsResized);
                 }
             }
         }
@@ -46,7 +46,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 rubberStampAnnotation.Color = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

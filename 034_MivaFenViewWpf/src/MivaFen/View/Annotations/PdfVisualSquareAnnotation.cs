@@ -25,7 +25,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 squareAnnotation.InteriorColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -38,7 +38,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 squareAnnotation.Border = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

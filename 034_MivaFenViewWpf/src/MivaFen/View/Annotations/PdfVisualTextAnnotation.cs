@@ -62,7 +62,7 @@ namespace MivaFen.View.Annotations
                 if (value != IconName)
                 {
                     textAnnotation.IconName = value;
-                    RaiseChange(AssemblySet.rootUserData, null);
+                    RaiseChange(DocumentChangeType.AnnotationsChanged, null);
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 textAnnotation.InteriorColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.View.Annotations
             set
             {
                 textAnnotation.OutlineColor = value;
-                RaiseChange(AssemblySet.rootUserData, null);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 

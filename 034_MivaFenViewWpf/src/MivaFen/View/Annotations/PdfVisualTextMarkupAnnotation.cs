@@ -28,7 +28,7 @@ namespace MivaFen.View.Annotations
                 textMarkupAnnotation.TextMarkupColor = value;
                 // Unlike the other setters, this one passes the stored annotation as the
                 // invalidation argument.
-                RaiseChange(AssemblySet.rootUserData, textMarkupAnnotation);
+                RaiseChange(DocumentChangeType.AnnotationsChanged, textMarkupAnnotation);
                 return;
             }
         }

@@ -39,7 +39,7 @@ namespace MivaFen.View.Forms
                 CheckWidget.CheckStyle = value;
                 // A style change reports a different change kind than a change to the checked
                 // state.
-                this.RaiseChange(AssemblySet.rootUserData, null);
+                this.RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -69,7 +69,7 @@ namespace MivaFen.View.Forms
                 if (CheckWidget.Checked != value)
                 {
                     CheckWidget.Checked = value;
-                    this.RaiseChange(AssemblySet.urlList, null);
+                    this.RaiseChange(DocumentChangeType.FieldStateChanged, null);
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace MivaFen.View.Forms
             set
             {
                 CheckWidget.CheckedStateNormalAppearance = value;
-                this.RaiseChange(AssemblySet.rootUserData, null);
+                this.RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -96,7 +96,7 @@ namespace MivaFen.View.Forms
             set
             {
                 CheckWidget.UncheckedStateNormalAppearance = value;
-                this.RaiseChange(AssemblySet.rootUserData, null);
+                this.RaiseChange(DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

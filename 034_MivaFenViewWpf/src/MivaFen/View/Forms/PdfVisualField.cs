@@ -102,7 +102,7 @@ namespace MivaFen.View.Forms
 			{
 				field.Value = value;
 				// Every widget is notified, because any of them may draw the value.
-				this.AttachEmulator(AssemblySet.rootUserData, null);
+				this.AttachEmulator(DocumentChangeType.AnnotationsChanged, null);
 			}
 		}
 
@@ -201,7 +201,7 @@ namespace MivaFen.View.Forms
 		/// <summary>
 		/// Widgets are told in their order in the collection; with no widgets this does nothing.
 		/// </summary>
-		internal void AttachEmulator(AssemblySet change, Object argument)
+		internal void AttachEmulator(DocumentChangeType change, Object argument)
 		{
             for (int i = 0; i < widgets.Count; i++)
 			{

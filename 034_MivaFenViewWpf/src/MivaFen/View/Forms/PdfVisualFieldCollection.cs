@@ -84,7 +84,7 @@ namespace MivaFen.View.Forms
                                 // Maps the widget to the clamped insert position so the handler
                                 // knows where the widget landed.
                                 Dictionary<Annotations.PdfVisualAnnotation, int> visualAnnotation = new Dictionary<Annotations.PdfVisualAnnotation, int>() { { item.VisualWidgets[i], index } };
-                                m_Page.Document.ProcessDocumentChange(new Wpf.AnnotationChange(Wpf.AssemblySet.uriHeader, visualAnnotation, m_Page, m_Page.Document.Pages.IndexOf(m_Page)), null);
+                                m_Page.Document.ProcessDocumentChange(new Wpf.AnnotationChange(Wpf.DocumentChangeType.WidgetReplaced, visualAnnotation, m_Page, m_Page.Document.Pages.IndexOf(m_Page)), null);
                             }
                     }
                 }

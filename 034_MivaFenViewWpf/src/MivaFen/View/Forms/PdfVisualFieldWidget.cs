@@ -57,7 +57,7 @@ namespace MivaFen.View.Forms
                 this.Widget.BackgroundColor = value;
                 // Called after the value is stored, so the new color is in place when
                 // RaiseChange runs; the same order is used in every style setter below.
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -73,7 +73,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.Widget.BorderColor = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.Widget.BorderWidth = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -105,7 +105,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.Widget.BorderStyle = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -121,7 +121,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.Widget.BorderDashPattern = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 

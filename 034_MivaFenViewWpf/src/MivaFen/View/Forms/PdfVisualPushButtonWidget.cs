@@ -49,7 +49,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Caption = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -65,7 +65,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Icon = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -81,7 +81,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.IconSize = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.IconLayout = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -113,7 +113,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.PushButtonWidget.Align = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

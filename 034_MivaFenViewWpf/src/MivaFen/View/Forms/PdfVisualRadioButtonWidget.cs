@@ -54,17 +54,17 @@ namespace MivaFen.View.Forms
                     }
                     	
                     this.CheckWidget.Checked = true;
-                    this.RaiseChange(Wpf.AssemblySet.urlList, null);
+                    this.RaiseChange(Wpf.DocumentChangeType.FieldStateChanged, null);
 
                     if (selectedAnnotation != null)
                     {
-                        this.RaiseChange(selectedAnnotation, Wpf.AssemblySet.urlList, null);
+                        this.RaiseChange(selectedAnnotation, Wpf.DocumentChangeType.FieldStateChanged, null);
                     }
                 }
                 else
                 {
                     this.CheckWidget.Checked = false;
-                    this.RaiseChange(Wpf.AssemblySet.urlList, null);
+                    this.RaiseChange(Wpf.DocumentChangeType.FieldStateChanged, null);
                 }
             }
         }

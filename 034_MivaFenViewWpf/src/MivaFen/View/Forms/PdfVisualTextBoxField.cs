@@ -33,7 +33,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.TextBoxField.Text = value;
-                this.AttachEmulator(Wpf.AssemblySet.rootUserData, null);
+                this.AttachEmulator(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }

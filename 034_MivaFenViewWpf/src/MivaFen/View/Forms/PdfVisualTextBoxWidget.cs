@@ -33,7 +33,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.TextBoxWidget.Align = value;
-                this.RaiseChange(Wpf.AssemblySet.rootUserData, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }
