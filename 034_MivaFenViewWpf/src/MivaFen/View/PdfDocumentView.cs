@@ -3139,14 +3139,14 @@ namespace MivaFen.View
     }
 
     /// <summary>
-    /// Brings a page to the top-left. When the layout's EditToolbar returns false for the page, the
+    /// Brings a page to the top-left. When the layout's IsPageInLayout returns false for the page, the
     /// layout is recomputed around it first, so documentSize is current.
     /// </summary>
     internal void SearchMenuItem(int pageIndex)
     {
-      if (!this.activePageDisplayLayout.EditToolbar(pageIndex))
+      if (!this.activePageDisplayLayout.IsPageInLayout(pageIndex))
       {
-        IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+        IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
         this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
       }
       // The origin places the page's PageX and PageY coordinates one unit inside the
@@ -3251,7 +3251,7 @@ namespace MivaFen.View
         return;
       this.documentSize.X = x;
       this.documentSize.Y = y;
-      this.activePageDisplayLayout.GenerateMenuItem(this.activeActions, (int) x, (int) y);
+      this.activePageDisplayLayout.PositionPages(this.activeActions, (int) x, (int) y);
       this.formFieldEditor.UpdateEditorBounds();
     }
 
@@ -3264,7 +3264,7 @@ namespace MivaFen.View
       double newZoomFactor = this.ActiveDpi * (double) this.Zoom / 100.0;
       for (int index = 0; index < this.activeActions.Count; ++index)
         this.activeActions[index].SetZoom(this.Zoom, newZoomFactor);
-      IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
     }
 
@@ -3295,9 +3295,9 @@ namespace MivaFen.View
     private void UpdateActivePage()
     {
       int newactiveVisiblePageIndex = this.FindActivePage(this.activeVisiblePageIndex);
-      // Nothing changes when FindActivePage keeps the index or when the layout's EditToolbar
+      // Nothing changes when FindActivePage keeps the index or when the layout's IsPageInLayout
       // returns false for the current index.
-      if (newactiveVisiblePageIndex == this.activeVisiblePageIndex || !this.activePageDisplayLayout.EditToolbar(this.activeVisiblePageIndex))
+      if (newactiveVisiblePageIndex == this.activeVisiblePageIndex || !this.activePageDisplayLayout.IsPageInLayout(this.activeVisiblePageIndex))
         return;
       this.activeVisiblePageIndex = newactiveVisiblePageIndex;
       this.UpdatePageNumberIndicator();
@@ -3357,7 +3357,7 @@ namespace MivaFen.View
       // The layout narrows the search to the half-open index range [first, last), and each
       // candidate then checks itself against the viewport. The set is rebuilt from scratch on
       // every call.
-      this.activePageDisplayLayout.ShowDockingPane(this.activeActions, out computeResult1, out computeResult2);
+      this.activePageDisplayLayout.GetPageRange(this.activeActions, out computeResult1, out computeResult2);
       for (int index = computeResult1; index < computeResult2; ++index)
       {
         if (this.activeActions[index].IsVisible((int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height))
@@ -3471,7 +3471,7 @@ namespace MivaFen.View
     {
       int num = this.Zoom;
       if (this.IsDocumentAvailable && this.activeZoom == PdfZoomMode.FitWidth)
-        num = this.activePageDisplayLayout.SelectAssistant(this.activeActions, this.activeVisiblePageIndex, (int) this.activeLayoutSize.Width, this.pageMargin, this.horizontalPageSpace, this.ActiveDpi);
+        num = this.activePageDisplayLayout.GetFitWidthZoom(this.activeActions, this.activeVisiblePageIndex, (int) this.activeLayoutSize.Width, this.pageMargin, this.horizontalPageSpace, this.ActiveDpi);
       return num;
     }
 
@@ -3493,7 +3493,7 @@ namespace MivaFen.View
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
       }
-      IntegerSize toolboxLoader = this.activePageDisplayLayout.ReplaceFile(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
       this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
       // Only Y is set here, and X is left to CenterDocument. A PageY of 120 gives Y = -119.
       this.documentSize.Y = (double) -(this.activeActions[this.activeVisiblePageIndex].PageY - 1);

@@ -794,11 +794,11 @@ namespace MivaFen.View
             clientSize.Width = container.ActualWidth * ScreenDpi / 96.0;
             clientSize.Height = container.ActualHeight * ScreenDpi / 96.0;
 
-            if (pageDisplayLayout.CheckBuilder)
+            if (pageDisplayLayout.NeedsViewportSize)
             {
                 // calculate new locations
-                pageDisplayLayout.CloseConnection((int)clientSize.Width, (int)clientSize.Height);
-                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage, AfterLastPage,
+                pageDisplayLayout.SetViewportSize((int)clientSize.Width, (int)clientSize.Height);
+                IntegerSize workspaceSize = pageDisplayLayout.ArrangePages(pageAppearances, currentPageNumber, BeforeFirstPage, AfterLastPage,
                     HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
             }
@@ -863,11 +863,11 @@ namespace MivaFen.View
                 return;
             }
 
-            if (!pageDisplayLayout.EditToolbar(pageNumber))
+            if (!pageDisplayLayout.IsPageInLayout(pageNumber))
             {
                 // page not fully created from old line location
                 // recalculate line locations
-                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, pageNumber, BeforeFirstPage,
+                IntegerSize workspaceSize = pageDisplayLayout.ArrangePages(pageAppearances, pageNumber, BeforeFirstPage,
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
             }
@@ -1003,7 +1003,7 @@ namespace MivaFen.View
             }
             contentBounds.X = offsetX;
             contentBounds.Y = offsetY;
-            pageDisplayLayout.GenerateMenuItem(pageAppearances, (int)offsetX, (int)offsetY);
+            pageDisplayLayout.PositionPages(pageAppearances, (int)offsetX, (int)offsetY);
         }
 
         /// <summary>
@@ -1024,7 +1024,7 @@ namespace MivaFen.View
                 pageAppearances[i].SetZoom(zoom, scaledDpi);
             }
 
-            IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+            IntegerSize workspaceSize = pageDisplayLayout.ArrangePages(pageAppearances, currentPageNumber, BeforeFirstPage,
                 AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
             contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
         }
@@ -1085,7 +1085,7 @@ namespace MivaFen.View
 
             int idx1;
             int idx2;
-            pageDisplayLayout.ShowDockingPane(pageAppearances, out idx1, out idx2);
+            pageDisplayLayout.GetPageRange(pageAppearances, out idx1, out idx2);
 
             for (int i = idx1; i < idx2; ++i)
             {
@@ -1192,7 +1192,7 @@ namespace MivaFen.View
                     }
 
                     // set locations
-                    IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+                    IntegerSize workspaceSize = pageDisplayLayout.ArrangePages(pageAppearances, currentPageNumber, BeforeFirstPage,
                         AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                     contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                     // The offset is re-anchored on the current page's vertical position and then
@@ -1275,7 +1275,7 @@ namespace MivaFen.View
             if (IsDocumentAvailable)
             {
                 bool reloadImages = false;
-                IntegerSize workspaceSize = pageDisplayLayout.ReplaceFile(pageAppearances, currentPageNumber, BeforeFirstPage,
+                IntegerSize workspaceSize = pageDisplayLayout.ArrangePages(pageAppearances, currentPageNumber, BeforeFirstPage,
                     AfterLastPage, HorizontalSpaceBetweenPages, VerticalSpaceBetweenPages, PageNumberPosition);
                 contentBounds.Size = new Size(workspaceSize.Width, workspaceSize.Height);
                 // The view is re-anchored on the current page; images are not reloaded.
@@ -1423,7 +1423,7 @@ namespace MivaFen.View
 
         internal PageContainer GetDropTarget(double x, double y, out string position)
         {
-            return pageDisplayLayout.OpenDevice(visiblePages, x, y, out position);
+            return pageDisplayLayout.GetDropTarget(visiblePages, x, y, out position);
         }
 
         /// <summary>

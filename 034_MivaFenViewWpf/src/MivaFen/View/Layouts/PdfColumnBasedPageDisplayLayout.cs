@@ -44,7 +44,7 @@ namespace MivaFen.View.Layouts
         #endregion Construction
 
         #region Public properties
-        internal override bool CheckBuilder
+        internal override bool NeedsViewportSize
         {
             get
             {
@@ -54,17 +54,17 @@ namespace MivaFen.View.Layouts
         #endregion Public properties
 
         #region Internal methods
-        internal override void CloseConnection(int location_x, int location_y)
+        internal override void SetViewportSize(int width, int height)
         {
-            this.viewportWidth = location_x;
-            this.viewportHeight = location_y;
+            this.viewportWidth = width;
+            this.viewportHeight = height;
         }
 
         /// <summary>
         /// Returns the zoom percentage at which the current page's row fits availableSize. Each
         /// page adds spacing plus a 2 pixel border, and the offset is counted at both ends.
         /// </summary>
-        internal override int SelectAssistant(List<Wpf.PageContainer> pageProcessingInfos, int currentPageIndex, int availableSize, int pageOffsetY, int pageSpacing, double zoomFactor)
+        internal override int GetFitWidthZoom(List<Wpf.PageContainer> pageProcessingInfos, int currentPageIndex, int availableSize, int pageOffsetY, int pageSpacing, double zoomFactor)
         {
             int num = Math.Min(this.columns == 0 ? 1 : this.columns, pageProcessingInfos.Count);
             // Rounds down to the first page of the row. With 3 columns, page 7 starts its row at
@@ -84,7 +84,7 @@ namespace MivaFen.View.Layouts
             return (int)(100.0 * (double)(availableSize - accumulateY) / num4);
         }
 
-        internal override Wpf.IntegerSize ReplaceFile(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
+        internal override Wpf.IntegerSize ArrangePages(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetX, int pageOffsetY, int pageOffsetXMin, int pageOffsetYMin, int maxPageHeight, Wpf.ActionLoader orientation)
         {
             int num = 0;
             int num2 = 0;

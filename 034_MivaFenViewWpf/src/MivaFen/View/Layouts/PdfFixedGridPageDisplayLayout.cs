@@ -44,7 +44,7 @@ namespace MivaFen.View.Layouts
             _actualPageRowIndex = 0;
         }
 
-        internal override int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal override int GetFitWidthZoom(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
             // Fit-to-width zoom in percent for the grid row that holds pageIndex; with a 2x2 grid
             // and pageIndex 5 the row is pages 4..5.
@@ -76,7 +76,7 @@ namespace MivaFen.View.Layouts
         /// The visible range is the current grid only, with endIndex exclusive and clamped to the
         /// page count.
         /// </summary>
-        internal override void ShowDockingPane(List<PageContainer> pages, out int startIndex, out int endIndex)
+        internal override void GetPageRange(List<PageContainer> pages, out int startIndex, out int endIndex)
         {
             int pageCountPerGrid = _rows * _columns;
             startIndex = _actualPageRowIndex * pageCountPerGrid;
@@ -87,7 +87,7 @@ namespace MivaFen.View.Layouts
         /// Screen positions are updated only for the pages of the current grid; pages outside it
         /// keep their old values.
         /// </summary>
-        internal override void GenerateMenuItem(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
+        internal override void PositionPages(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
         {
             int pageCountPerGrid = _rows * _columns;
             int gridStart = _actualPageRowIndex * pageCountPerGrid;
@@ -104,7 +104,7 @@ namespace MivaFen.View.Layouts
         /// Places the pages of the current grid and returns the layout size. An empty list returns
         /// 0 x 0 and leaves the row, column and grid state unchanged.
         /// </summary>
-        internal override IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override IntegerSize ArrangePages(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -122,7 +122,7 @@ namespace MivaFen.View.Layouts
                 this._maxRowHeigths = new int[actualRows];
 
                 int pageCountPerGrid = _rows * _columns;
-                // The grid index rounds down, as in EditToolbar. With 4 pages per grid, indices
+                // The grid index rounds down, as in IsPageInLayout. With 4 pages per grid, indices
                 // 0..3 give grid 0 and indices 4..7 give grid 1.
                 _actualPageRowIndex = currentPageIndex / pageCountPerGrid;
                 int gridStart = _actualPageRowIndex * pageCountPerGrid;
@@ -167,7 +167,7 @@ namespace MivaFen.View.Layouts
                     pageClient.Row = rowIndex;
                     pageClient.Column = columnIndex;
                     // Pages are centered in a column as wide as its widest page. The + 1 leaves
-                    // room for the border that is counted as 2 in SelectAssistant.
+                    // room for the border that is counted as 2 in GetFitWidthZoom.
                     pageClient.PageX = horizontalMargin + columnOffset + columnIndex * columnGap + 1 + (_maxColumnWidths[columnIndex] - pageClient.LayoutWidth) / 2;
                     pageClient.PageY = verticalMargin + rowOffset + rowIndex * rowGap + 1 + (_maxRowHeigths[rowIndex] - pageClient.LayoutHeight) / 2;
 
@@ -199,7 +199,7 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// A page is treated as visible only when it falls in the current grid.
         /// </summary>
-        internal override bool EditToolbar(int pageIndex)
+        internal override bool IsPageInLayout(int pageIndex)
         {
             return _actualPageRowIndex == pageIndex / (_rows * _columns);
         }

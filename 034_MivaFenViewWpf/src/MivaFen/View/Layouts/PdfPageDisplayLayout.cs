@@ -10,7 +10,7 @@ namespace MivaFen.View.Layouts
     public abstract class PdfPageDisplayLayout
     {
         /// <summary>
-        /// These are set by the derived ReplaceFile and read by keyboard navigation, so navigation
+        /// These are set by the derived ArrangePages and read by keyboard navigation, so navigation
         /// depends on a layout having been computed first.
         /// </summary>
         protected int actualRows;
@@ -21,12 +21,12 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// The base layout returns a fixed value; derived layouts can override it.
         /// </summary>
-        internal virtual bool CheckBuilder
+        internal virtual bool NeedsViewportSize
         {
             get { return false; }
         }
 
-        internal virtual void CloseConnection(int currentPageIndex, int count)
+        internal virtual void SetViewportSize(int currentPageIndex, int count)
         {
 
         }
@@ -34,18 +34,18 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// The default zoom is 100 percent, and the default range is all pages.
         /// </summary>
-        internal virtual int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal virtual int GetFitWidthZoom(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
             return 100;
         }
 
-        internal virtual void ShowDockingPane(List<PageContainer> pages, out int startIndex, out int endIndex)
+        internal virtual void GetPageRange(List<PageContainer> pages, out int startIndex, out int endIndex)
         {
             startIndex = 0;
             endIndex = pages.Count;
         }
 
-        internal virtual void GenerateMenuItem(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
+        internal virtual void PositionPages(List<PageContainer> pages, int horizontalOffset, int verticalOffset)
         {
             for (int i = 0; i < pages.Count; i++)
             {
@@ -57,12 +57,12 @@ namespace MivaFen.View.Layouts
         /// <summary>
         /// The base layout has no arrangement and returns a default size.
         /// </summary>
-        internal virtual IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal virtual IntegerSize ArrangePages(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             return default(IntegerSize);
         }
 
-        internal virtual bool EditToolbar(int pageIndex)
+        internal virtual bool IsPageInLayout(int pageIndex)
         {
             return true;
         }
@@ -71,7 +71,7 @@ namespace MivaFen.View.Layouts
         /// Finds the visible tile whose navigation region holds the given offset. Returns null if
         /// none does. neighborText stays empty then.
         /// </summary>
-        internal PageContainer OpenDevice(HashSet<PageContainer> visibleTiles, double horizontalOffset, double verticalOffset, out string neighborText)
+        internal PageContainer GetDropTarget(HashSet<PageContainer> visibleTiles, double horizontalOffset, double verticalOffset, out string neighborText)
         {
             neighborText = string.Empty;
 

@@ -44,7 +44,7 @@ namespace MivaFen.View.Layouts
         /// Zoom fits only the page at pageIndex to the viewport, less both margins and 2 units of
         /// border. A viewport of 1000 with margins of 10 and a page 489 wide gives 200.
         /// </summary>
-        internal override int SelectAssistant(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
+        internal override int GetFitWidthZoom(List<PageContainer> pages, int pageIndex, int viewportWidth, int horizontalMargin, int columnGap, double dip)
         {
             var page = pages[pageIndex].VisualPage.Page;
             int[] pageImageBox = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * dip, page.UserUnit * dip);
@@ -52,7 +52,7 @@ namespace MivaFen.View.Layouts
             return (int)((100.0 * (viewportWidth - 2 * horizontalMargin - 2)) / pageImageWidth);
         }
 
-        internal override IntegerSize ReplaceFile(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
+        internal override IntegerSize ArrangePages(List<PageContainer> pages, int currentPageIndex, int horizontalMargin, int columnGap, int verticalMargin, int rowGap, ActionLoader displayMode)
         {
             int layoutWidth = 0;
             int layoutHeight = 0;
@@ -105,7 +105,7 @@ namespace MivaFen.View.Layouts
                     page.Row = actuallRowIndex;
                     page.Column = actuallColumnIndex;
                     // Each page is centered in its cell. The + 1 matches the border that
-                    // SelectAssistant allows for.
+                    // GetFitWidthZoom allows for.
                     page.PageX = horizontalMargin + columnOffset + actuallColumnIndex * columnGap + 1 + (_maxColumnWidths[actuallColumnIndex] - page.LayoutWidth) / 2;
                     page.PageY = verticalMargin + rowOffset + actuallRowIndex * rowGap + 1 + (_maxRowHeigths[actuallRowIndex] - page.LayoutHeight) / 2;
 
