@@ -1334,7 +1334,7 @@ namespace MivaFen.View
     }
 
     /// <summary>
-    /// Moves the pages in OpenDevice to index DeletePath, keeping their given order. An index equal
+    /// Moves the pages in Pages to index PageIndex, keeping their given order. An index equal
     /// to the page count means append at the end.
     /// </summary>
     private void OnPagesMoved(PageChange change)
@@ -1447,7 +1447,7 @@ namespace MivaFen.View
     }
 
     /// <summary>
-    /// ShowDockingPane maps each new annotation to its final index in the page's annotation list.
+    /// Annotations maps each new annotation to its final index in the page's annotation list.
     /// </summary>
     private void OnAnnotationsAdded(AnnotationChange change)
     {
@@ -1490,7 +1490,7 @@ namespace MivaFen.View
 
     private void OnAnnotationsMovedOrResized(AnnotationChange change, bool resized)
     {
-      // EditToolbar must hold the original rectangle of every annotation in ShowDockingPane. It
+      // Data must hold the original rectangle of every annotation in Annotations. It
       // supplies the before rectangle of the move and resize events.
       Dictionary<PdfVisualAnnotation, PdfVisualRectangle> originalRectangles = (Dictionary<PdfVisualAnnotation, PdfVisualRectangle>) change.Data;
       foreach (KeyValuePair<PdfVisualAnnotation, int> pair in change.Annotations)
@@ -1530,7 +1530,7 @@ namespace MivaFen.View
     {
       PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       AnnotationEditAssistant selectionHandler = this.interactionHandler as AnnotationEditAssistant;
-      // A null ShowDockingPane means every annotation on the page was removed, so the page, the
+      // A null Annotations means every annotation on the page was removed, so the page, the
       // selection and the view are cleared as a whole.
       if (change.Annotations == null)
       {

@@ -229,7 +229,7 @@ namespace MivaFen.View
         }
 
         /// <summary>
-        /// Keeps pageAppearances and pageAppearanceMap in step with the document. change.DeletePath
+        /// Keeps pageAppearances and pageAppearanceMap in step with the document. change.PageIndex
         /// is the index of the inserted page.
         /// </summary>
         private void OnPageInserted(PageChange change)
@@ -249,8 +249,8 @@ namespace MivaFen.View
         }
 
         /// <summary>
-        /// Applies a page move from the document to pageAppearances. change.DeletePath is the
-        /// target index in the list as it was before the move, and change.OpenDevice lists the
+        /// Applies a page move from the document to pageAppearances. change.PageIndex is the
+        /// target index in the list as it was before the move, and change.Pages lists the
         /// moved pages in their new order. Each of those pages must already be in
         /// pageAppearanceMap.
         /// </summary>
@@ -258,7 +258,7 @@ namespace MivaFen.View
         {
             int index = change.PageIndex;
             // An index equal to the count means the pages go to the end. The moved entries are
-            // removed and then appended in the order of change.OpenDevice.
+            // removed and then appended in the order of change.Pages.
             if (index == pageAppearances.Count)
             {
                 foreach (PdfVisualPage page in change.Pages)
@@ -309,7 +309,7 @@ namespace MivaFen.View
 
         private void OnPageRemoved(PageChange change)
         {
-            // This is compared before removal; afterwards DeletePath refers to the page that
+            // This is compared before removal; afterwards PageIndex refers to the page that
             // followed.
             bool isCurrentPage = change.PageIndex == currentPageNumber;
             if (isCurrentPage)
@@ -382,7 +382,7 @@ namespace MivaFen.View
 
         private void OnAnnotationsAdded(AnnotationChange change)
         {
-            // change.ShowDockingPane maps each new annotation to its final index in the page's
+            // change.Annotations maps each new annotation to its final index in the page's
             // annotation list. Sorting lets placeholders be inserted in ascending order, so each
             // one lands at its final index. Example: existing [a, b] with new annotations at 0 and
             // 2: inserting at 0 gives [n, a, b], then inserting at 2 gives [n, a, n, b].
