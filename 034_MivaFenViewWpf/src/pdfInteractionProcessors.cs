@@ -415,13 +415,13 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected void AddField(MivaFen.Forms.PdfField field)
 		{
-			MivaFen.View.Forms.PdfVisualField visualField = MivaFen.View.Forms.PdfVisualField.LoadDisk(field);
+			MivaFen.View.Forms.PdfVisualField visualField = MivaFen.View.Forms.PdfVisualField.Create(field);
 
 			// Updates are held off while the field is set up and offered to the event; they resume
 			// with EndUpdate only when the field is added.
 			visualField.VisualWidgets[0].IsInitialized = false;
 
-			visualField.GenerateIcon = true;
+			visualField.AttachControls = true;
 			bool allowAdd = true;
 
 			if (this.documentView.BeforeFieldAddSupported == true)

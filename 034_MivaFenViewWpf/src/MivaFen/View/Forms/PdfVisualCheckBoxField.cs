@@ -38,7 +38,7 @@ namespace MivaFen.View.Forms
             {
                 CheckBoxField.Checked = value;
                 // Every widget of the field is told about the change so each one can redraw.
-                this.AttachEmulator(DocumentChangeType.FieldStateChanged, null);
+                this.RaiseChange(DocumentChangeType.FieldStateChanged, null);
             }
         }
 

@@ -49,7 +49,7 @@ namespace MivaFen.View.Forms
 			}
 		}
 
-		internal bool GenerateIcon
+		internal bool AttachControls
 		{
 			get { return attachControls; }
 			set { attachControls = value; }
@@ -102,7 +102,7 @@ namespace MivaFen.View.Forms
 			{
 				field.Value = value;
 				// Every widget is notified, because any of them may draw the value.
-				this.AttachEmulator(DocumentChangeType.AnnotationsChanged, null);
+				this.RaiseChange(DocumentChangeType.AnnotationsChanged, null);
 			}
 		}
 
@@ -201,7 +201,7 @@ namespace MivaFen.View.Forms
 		/// <summary>
 		/// Widgets are told in their order in the collection; with no widgets this does nothing.
 		/// </summary>
-		internal void AttachEmulator(DocumentChangeType change, Object argument)
+		internal void RaiseChange(DocumentChangeType change, Object argument)
 		{
             for (int i = 0; i < widgets.Count; i++)
 			{
@@ -209,7 +209,7 @@ namespace MivaFen.View.Forms
 			}
 		}
 
-		internal static PdfVisualField LoadDisk(PdfField field)
+		internal static PdfVisualField Create(PdfField field)
 		{
 			PdfVisualField visualField;
 			

@@ -26,7 +26,7 @@ namespace MivaFen.View.Forms
             this.m_Fields = collection;
             for (int i = 0; i < collection.Count; i++)
             {
-                PdfVisualField field = PdfVisualField.LoadDisk(collection[i]);
+                PdfVisualField field = PdfVisualField.Create(collection[i]);
                 base.InsertItem(i, field);
                 // visualCollection may be null, as when the form-level collection is built;
                 // widgets are then not connected to any annotation collection.
@@ -98,7 +98,7 @@ namespace MivaFen.View.Forms
                 {
                     // Appearance is built before the widget is added to the page annotations, so
                     // it has something to draw once visible.
-                    if (item.GenerateIcon)
+                    if (item.AttachControls)
                     {
                         item.VisualWidgets[i].Annotation.CreateAppearance(true);
                     }

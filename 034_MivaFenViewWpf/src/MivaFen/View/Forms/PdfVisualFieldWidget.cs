@@ -130,7 +130,7 @@ namespace MivaFen.View.Forms
         /// plain widget class. The as-casts give null if the widget's class does not match its
         /// field type.
         /// </summary>
-        internal static PdfVisualFieldWidget EnableContext(PdfVisualField visualField, MivaFen.Forms.PdfFieldWidget widget)
+        internal static PdfVisualFieldWidget Create(PdfVisualField visualField, MivaFen.Forms.PdfFieldWidget widget)
         {
             PdfVisualFieldWidget visualFieldWidget = null;
             switch (widget.Field.Type)

@@ -20,7 +20,7 @@ namespace MivaFen.View.Forms
             {
                 // base.InsertItem skips the override, so loading does not touch the underlying
                 // list.
-                base.InsertItem(i, PdfVisualFieldWidget.EnableContext(visualField, visualField.Field.Widgets[i]));
+                base.InsertItem(i, PdfVisualFieldWidget.Create(visualField, visualField.Field.Widgets[i]));
             }
         }
 

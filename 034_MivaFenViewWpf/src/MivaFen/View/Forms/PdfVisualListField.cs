@@ -34,7 +34,7 @@ namespace MivaFen.View.Forms
                 if (this.UnderlyingListField.SelectedIndex != value)
                 {
                     this.UnderlyingListField.SelectedIndex = value;
-                    this.AttachEmulator(Wpf.DocumentChangeType.AnnotationsChanged, null);
+                    this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.UnderlyingListField.SelectedIndexes = value;
-                this.AttachEmulator(Wpf.DocumentChangeType.AnnotationsChanged, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.UnderlyingListField.SelectedItem = value;
-                this.AttachEmulator(Wpf.DocumentChangeType.AnnotationsChanged, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
 

@@ -33,7 +33,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.RadioButtonField.Checked = value;
-                this.AttachEmulator(Wpf.DocumentChangeType.FieldStateChanged, null);
+                this.RaiseChange(Wpf.DocumentChangeType.FieldStateChanged, null);
             }
         }
 
@@ -49,7 +49,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.RadioButtonField.SelectedIndex = value;
-                this.AttachEmulator(Wpf.DocumentChangeType.FieldStateChanged, null);
+                this.RaiseChange(Wpf.DocumentChangeType.FieldStateChanged, null);
             }
         }
 

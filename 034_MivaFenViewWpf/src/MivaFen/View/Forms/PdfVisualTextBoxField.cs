@@ -33,7 +33,7 @@ namespace MivaFen.View.Forms
             set
             {
                 this.TextBoxField.Text = value;
-                this.AttachEmulator(Wpf.DocumentChangeType.AnnotationsChanged, null);
+                this.RaiseChange(Wpf.DocumentChangeType.AnnotationsChanged, null);
             }
         }
     }
