@@ -555,7 +555,7 @@ namespace MivaFen.View.Wpf
 				// handling.
 				m_ActiveAnnotation = annotation;
 
-				documentView.OpenFile(annotation.VisualAnnotation);
+				documentView.RaiseAnnotationSelected(annotation.VisualAnnotation);
 			}
 			else
 			{
@@ -565,7 +565,7 @@ namespace MivaFen.View.Wpf
 				// repeated deselects stay quiet.
 				if (selectedAnnotations.Remove(annotation))
 				{
-					documentView.ViewConnection(annotation.VisualAnnotation);
+					documentView.RaiseAnnotationDeselected(annotation.VisualAnnotation);
 				}
 
 				if (selectedAnnotations.Count == 0)
@@ -599,7 +599,7 @@ namespace MivaFen.View.Wpf
 			{
 
 				(selectedAnnotations[lXCount].View as AnnotationView).HideSelectionAdorner();
-				documentView.ViewConnection(selectedAnnotations[lXCount].VisualAnnotation);
+				documentView.RaiseAnnotationDeselected(selectedAnnotations[lXCount].VisualAnnotation);
 
 				lXCount++;
 			}
@@ -625,7 +625,7 @@ namespace MivaFen.View.Wpf
 								position, lXMouse2VisualPage, lXMouse2StandardPage,
 								lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle, lXSelectedAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 
-					documentView.CopyDisk(lXMoveEventArgs);
+					documentView.RaiseBeforeAnnotationMove(lXMoveEventArgs);
 
 					if (lXMoveEventArgs.AllowHorizontalMove || lXMoveEventArgs.AllowVerticalMove)
 					{
@@ -728,7 +728,7 @@ namespace MivaFen.View.Wpf
 									position, lXMouse2VisualPage, lXMouse2StandardPage,
 									lXData.Value, lXData.Key.VisualAnnotation.Annotation.VisualRectangle);
 
-						documentView.SelectDrive(lXMoveEventArgs);
+						documentView.RaiseAfterAnnotationMove(lXMoveEventArgs);
 						// The per-gesture permission flags are cleared once the move has been
 						// finished for each item.
 						lXData.Key.AllowedDirections = null;
@@ -834,7 +834,7 @@ namespace MivaFen.View.Wpf
 					resizeStartLocation = lXSelectedAnnotation.VisualAnnotation.VisualRectangle;
 					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.VisualAnnotation, resizeStartLocation, resizeStartLocation);
 
-					documentView.AllocateBuilder(lXResizeEventArgs);
+					documentView.RaiseBeforeAnnotationResize(lXResizeEventArgs);
 
 					if ( (horizontal && lXResizeEventArgs.AllowHorizontalResize) ||
 						(vertical && lXResizeEventArgs.AllowVerticalResize))
@@ -858,7 +858,7 @@ namespace MivaFen.View.Wpf
 			{
 				resizeStartLocation = m_ActiveAnnotation.VisualAnnotation.VisualRectangle;
 				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.VisualAnnotation, resizeStartLocation, resizeStartLocation);
-				documentView.AllocateBuilder(lXResizeEventArgs);
+				documentView.RaiseBeforeAnnotationResize(lXResizeEventArgs);
 				m_ActiveAnnotation.AllowedDirections = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
 				lXResult = lXResizeEventArgs.AllowHorizontalResize || lXResizeEventArgs.AllowVerticalResize;
 			}
@@ -881,7 +881,7 @@ namespace MivaFen.View.Wpf
 
 			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ActiveAnnotation.VisualAnnotation, resizeStartLocation, m_ActiveAnnotation.VisualAnnotation.Annotation.VisualRectangle);
 
-			documentView.EditPane(lXResizeEventArgs);
+			documentView.RaiseAfterAnnotationResize(lXResizeEventArgs);
 			// The start rectangle is cleared after the undo step is recorded, since
 			// RegisterResizeUndo reads this field.
 			RegisterResizeUndo();

@@ -288,14 +288,14 @@ namespace MivaFen.View.Wpf
                             if (this.isDoubleClick == true)
                             {
                                 this.isDoubleClick = false;
-                                documentView.DeployPlugin(eventArgs);
+                                documentView.RaiseAnnotationDoubleClick(eventArgs);
                                 // The page canvas is reset as well so it does not report the same
                                 // double click again.
                                 documentView.PagesView.ResetDoubleClick();
                             }
                             else
                             {
-								documentView.DisconnectMemory(eventArgs);
+								documentView.RaiseAnnotationClick(eventArgs);
 							}
 						}
 
@@ -341,7 +341,7 @@ namespace MivaFen.View.Wpf
 						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.VisualAnnotation, pointOnPagesView,
                             pointOnPage, pointOnStandardPage, e.ChangedButton);
 
-						documentView.ToggleConnection(eventArgs);
+						documentView.RaiseAnnotationContextMenu(eventArgs);
 
                         // Marked handled so the page canvas does not raise a second page context
                         // menu.
@@ -520,7 +520,7 @@ namespace MivaFen.View.Wpf
                     PdfVisualAnnotationToolTipContentRequestedEventArgs eventArgs = new PdfVisualAnnotationToolTipContentRequestedEventArgs(annotationElement.VisualAnnotation, titleText.Text, contentsText.Text);
 
                     // Handlers of this event may replace the title and contents.
-                    documentView.DisposeCondition(eventArgs);
+                    documentView.RaiseAnnotationToolTipContentRequested(eventArgs);
 
                     titleText.Text = eventArgs.Title;
                     contentsText.Text = eventArgs.Contents;
@@ -553,7 +553,7 @@ namespace MivaFen.View.Wpf
                 // The tooltip has not been shown yet, so the reported size is normally zero.
                 PdfVisualAnnotationToolTipPopupEventArgs eventArgs = new PdfVisualAnnotationToolTipPopupEventArgs(annotationElement.VisualAnnotation, false, new Size(this.toolTip.ActualWidth, this.toolTip.ActualHeight));
 
-                documentView.SaveBookmark(eventArgs);
+                documentView.RaiseAnnotationToolTipPopup(eventArgs);
 
                 if (eventArgs.Cancel)
                 {

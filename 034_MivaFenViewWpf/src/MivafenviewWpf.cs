@@ -208,7 +208,7 @@ namespace MivaFen.View.Wpf
 
 			PdfVisualAnnotationAddEventArgs e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
 
-			documentView.AddAssembly(e);
+			documentView.RaiseBeforeAnnotationAdd(e);
 
 			// If the add is vetoed, the annotation is never added to the page. IsInitialized
 			// stays false and EndUpdate is not called.
@@ -224,7 +224,7 @@ namespace MivaFen.View.Wpf
 			visualAnnotation.IsAddedByViewer = false;
 
 			e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
-			documentView.ToggleBookmark(e);
+			documentView.RaiseAfterAnnotationAdd(e);
 
 			// Re-enabling IsInitialized and calling EndUpdate come last, after the annotation
 			// is on the page and the added event has fired.

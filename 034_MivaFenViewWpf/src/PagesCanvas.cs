@@ -304,11 +304,11 @@ namespace MivaFen.View.Wpf
                             // when no annotation is under the point.
                             if (isDoubleClick)
                             {
-								documentView.DeployPlugin(eventArgs);
+								documentView.RaiseAnnotationDoubleClick(eventArgs);
 							}
                             else
                             {
-								documentView.DisconnectMemory(eventArgs);
+								documentView.RaiseAnnotationClick(eventArgs);
 							}
 
 							// A right click raises the normal click event first, then optionally
@@ -320,7 +320,7 @@ namespace MivaFen.View.Wpf
 									documentView.ViewContext(annotation.VisualAnnotation);
 								}
 
-								documentView.ToggleConnection(eventArgs);
+								documentView.RaiseAnnotationContextMenu(eventArgs);
 							}
 
 							documentView.PrintToolbox(annotation, e.ChangedButton);
@@ -331,11 +331,11 @@ namespace MivaFen.View.Wpf
 
 							if (isDoubleClick)
 							{
-								documentView.AddToolbar(ea);
+								documentView.RaisePageDoubleClick(ea);
 							}
 							else
 							{
-								documentView.ProcessActivator(ea);
+								documentView.RaisePageClick(ea);
 							}
 
 							if (e.ChangedButton == MouseButton.Right)
@@ -345,7 +345,7 @@ namespace MivaFen.View.Wpf
 									documentView.UnregisterIcon(pagesView.VisualPage);
 								}
 
-								documentView.SelectMethod(ea);
+								documentView.RaisePageContextMenu(ea);
 							}
 						}
 

@@ -371,11 +371,11 @@ namespace MivaFen.View.Wpf
                     PdfVisualPageClickEventArgs args = new PdfVisualPageClickEventArgs(page.VisualPage, pageIndex, position, visualPoint, standardPoint, e.ChangedButton);
                     if (isDoubleClick)
                     {
-                        thumbnailsView.AddToolbar(args);
+                        thumbnailsView.RaisePageDoubleClick(args);
                     }
                     else
                     {
-                        thumbnailsView.ProcessActivator(args);
+                        thumbnailsView.RaisePageClick(args);
                     }
                     if (e.ChangedButton == MouseButton.Right)
                     {
@@ -384,7 +384,7 @@ namespace MivaFen.View.Wpf
                         {
                             thumbnailsView.UnregisterIcon(page.VisualPage);
                         }
-                        thumbnailsView.SelectMethod(args);
+                        thumbnailsView.RaisePageContextMenu(args);
                     }
                 }
             }

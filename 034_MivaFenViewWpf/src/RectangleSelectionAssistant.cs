@@ -82,7 +82,7 @@ namespace MivaFen.View.Wpf
         {
             PdfVisualRectangle rect = pageContainer.ToPageRectangle(m_SelectionRectangle);
             PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.VisualPage, m_SelectionRectangle, rect);
-            documentView.OpenStub(args);            
+            documentView.RaiseSelectedContentContextMenu(args);            
         }
 
         internal override bool CanHandleMouse(Point point, MouseButton button)
@@ -168,7 +168,7 @@ namespace MivaFen.View.Wpf
 
                         PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.VisualPage, m_SelectionRectangle, rectangle);
 
-                        documentView.ToggleAddin(args);                        
+                        documentView.RaiseAfterContentSelect(args);                        
                     }
                 }
             }

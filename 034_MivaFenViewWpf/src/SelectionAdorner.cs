@@ -688,7 +688,7 @@ namespace MivaFen.View.Wpf
 				MivaFen.Graphics.PdfPoint pageStandardPoint = page.ConvertVisualPointToStandardPoint(pageVisualPoint);
 
 				PdfVisualAnnotationClickEventArgs clickArgs = new PdfVisualAnnotationClickEventArgs(annotationView.VisualAnnotation, mouseEventPosition, pageVisualPoint, pageStandardPoint, e.ChangedButton);
-				documentView.ToggleConnection(clickArgs);
+				documentView.RaiseAnnotationContextMenu(clickArgs);
 			}
 		}
 

@@ -97,7 +97,7 @@ namespace MivaFen.View.Wpf
 
             //拖拉结束时 回调的方法
             var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.VisualPage, fragments, text);
-            this.documentView.OpenStub(textSelectEventArgs);
+            this.documentView.RaiseSelectedContentContextMenu(textSelectEventArgs);
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace MivaFen.View.Wpf
                 {
 
                     var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.VisualPage, fragments, this.selectedText);
-                    this.documentView.ToggleAddin(textSelectEventArgs);
+                    this.documentView.RaiseAfterContentSelect(textSelectEventArgs);
                 }
 
             }

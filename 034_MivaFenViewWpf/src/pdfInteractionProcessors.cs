@@ -431,7 +431,7 @@ namespace MivaFen.View.Wpf
 				visualField.VisualWidgets[0].VisualPage = this.pageContainer.VisualPage;
 				PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
 
-				this.documentView.CloseDatabase(eveArgs);
+				this.documentView.RaiseBeforeFieldAdd(eveArgs);
 				// A handler can cancel the add; the field is then not placed on the page.
 				allowAdd = eveArgs.AllowAdd;
 			}
@@ -443,7 +443,7 @@ namespace MivaFen.View.Wpf
 				if (this.documentView.AfterFieldAddSupported == true)
 				{
 					PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
-					this.documentView.NavigateAddin(eveArgs);
+					this.documentView.RaiseAfterFieldAdd(eveArgs);
 				}
 
 				visualField.VisualWidgets[0].IsInitialized = true;

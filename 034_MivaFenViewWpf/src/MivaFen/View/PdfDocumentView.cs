@@ -850,13 +850,13 @@ namespace MivaFen.View
     internal void DeleteAnnotation(PdfVisualAnnotation annotation)
     {
       PdfVisualAnnotationDeleteEventArgs e = new PdfVisualAnnotationDeleteEventArgs(annotation);
-      this.UncheckProcess(e);
+      this.RaiseBeforeAnnotationDelete(e);
       if (!e.AllowDelete)
         return;
       annotation.VisualPage.VisualAnnotations.Remove(annotation);
       // AfterAnnotationDelete gets a fresh args object, so changes made by Before handlers do not
       // show up there.
-      this.PublishDisk(new PdfVisualAnnotationDeleteEventArgs(annotation));
+      this.RaiseAfterAnnotationDelete(new PdfVisualAnnotationDeleteEventArgs(annotation));
     }
 
     /// <summary>
@@ -1079,140 +1079,140 @@ namespace MivaFen.View
       this.PageNumber = num;
     }
 
-    internal void OpenFile(PdfVisualAnnotation annotation)
+    internal void RaiseAnnotationSelected(PdfVisualAnnotation annotation)
     {
       if (this.AnnotationSelected == null)
         return;
       this.AnnotationSelected((object) this, new PdfVisualAnnotationEventArgs(annotation));
     }
 
-    internal void ViewConnection(PdfVisualAnnotation annotation)
+    internal void RaiseAnnotationDeselected(PdfVisualAnnotation annotation)
     {
       if (this.AnnotationDeselected == null)
         return;
       this.AnnotationDeselected((object) this, new PdfVisualAnnotationEventArgs(annotation));
     }
 
-    internal void DisconnectMemory(PdfVisualAnnotationClickEventArgs clickEventArgs)
+    internal void RaiseAnnotationClick(PdfVisualAnnotationClickEventArgs clickEventArgs)
     {
       if (this.AnnotationClick == null)
         return;
       this.AnnotationClick((object) this, clickEventArgs);
     }
 
-    internal void DeployPlugin(PdfVisualAnnotationClickEventArgs clickEventArgs)
+    internal void RaiseAnnotationDoubleClick(PdfVisualAnnotationClickEventArgs clickEventArgs)
     {
       if (this.AnnotationDoubleClick == null)
         return;
       this.AnnotationDoubleClick((object) this, clickEventArgs);
     }
 
-    internal void ToggleConnection(PdfVisualAnnotationClickEventArgs clickEventArgs)
+    internal void RaiseAnnotationContextMenu(PdfVisualAnnotationClickEventArgs clickEventArgs)
     {
       if (this.AnnotationContextMenu == null)
         return;
       this.AnnotationContextMenu((object) this, clickEventArgs);
     }
 
-    internal void AddAssembly(PdfVisualAnnotationAddEventArgs e)
+    internal void RaiseBeforeAnnotationAdd(PdfVisualAnnotationAddEventArgs e)
     {
       if (this.BeforeAnnotationAdd == null)
         return;
       this.BeforeAnnotationAdd((object) this, e);
     }
 
-    internal void ToggleBookmark(PdfVisualAnnotationAddEventArgs e)
+    internal void RaiseAfterAnnotationAdd(PdfVisualAnnotationAddEventArgs e)
     {
       if (this.AfterAnnotationAdd == null)
         return;
       this.AfterAnnotationAdd((object) this, e);
     }
 
-    internal void CopyDisk(PdfVisualAnnotationMoveEventArgs e)
+    internal void RaiseBeforeAnnotationMove(PdfVisualAnnotationMoveEventArgs e)
     {
       if (this.BeforeAnnotationMove == null)
         return;
       this.BeforeAnnotationMove((object) this, e);
     }
 
-    internal void SelectDrive(PdfVisualAnnotationMoveEventArgs e)
+    internal void RaiseAfterAnnotationMove(PdfVisualAnnotationMoveEventArgs e)
     {
       if (this.AfterAnnotationMove == null)
         return;
       this.AfterAnnotationMove((object) this, e);
     }
 
-    internal void AllocateBuilder(PdfVisualAnnotationResizeEventArgs e)
+    internal void RaiseBeforeAnnotationResize(PdfVisualAnnotationResizeEventArgs e)
     {
       if (this.BeforeAnnotationResize == null)
         return;
       this.BeforeAnnotationResize((object) this, e);
     }
 
-    internal void EditPane(PdfVisualAnnotationResizeEventArgs e)
+    internal void RaiseAfterAnnotationResize(PdfVisualAnnotationResizeEventArgs e)
     {
       if (this.AfterAnnotationResize == null)
         return;
       this.AfterAnnotationResize((object) this, e);
     }
 
-    internal void UncheckProcess(PdfVisualAnnotationDeleteEventArgs e)
+    internal void RaiseBeforeAnnotationDelete(PdfVisualAnnotationDeleteEventArgs e)
     {
       if (this.BeforeAnnotationDelete == null)
         return;
       this.BeforeAnnotationDelete((object) this, e);
     }
 
-    internal void PublishDisk(PdfVisualAnnotationDeleteEventArgs e)
+    internal void RaiseAfterAnnotationDelete(PdfVisualAnnotationDeleteEventArgs e)
     {
       if (this.AfterAnnotationDelete == null)
         return;
       this.AfterAnnotationDelete((object) this, e);
     }
 
-    internal void DisposeCondition(PdfVisualAnnotationToolTipContentRequestedEventArgs e)
+    internal void RaiseAnnotationToolTipContentRequested(PdfVisualAnnotationToolTipContentRequestedEventArgs e)
     {
       if (this.AnnotationToolTipContentRequested == null)
         return;
       this.AnnotationToolTipContentRequested((object) this, e);
     }
 
-    internal void SaveBookmark(PdfVisualAnnotationToolTipPopupEventArgs e)
+    internal void RaiseAnnotationToolTipPopup(PdfVisualAnnotationToolTipPopupEventArgs e)
     {
       if (this.AnnotationToolTipPopup == null)
         return;
       this.AnnotationToolTipPopup((object) this, e);
     }
 
-    internal void ToggleAddin(PdfContentSelectEventArgs e)
+    internal void RaiseAfterContentSelect(PdfContentSelectEventArgs e)
     {
       if (this.AfterContentSelect == null)
         return;
       this.AfterContentSelect((object) this, e);
     }
 
-    internal void OpenStub(PdfContentSelectEventArgs e)
+    internal void RaiseSelectedContentContextMenu(PdfContentSelectEventArgs e)
     {
       if (this.SelectedContentContextMenu == null)
         return;
       this.SelectedContentContextMenu((object) this, e);
     }
 
-    internal void ProcessActivator(PdfVisualPageClickEventArgs e)
+    internal void RaisePageClick(PdfVisualPageClickEventArgs e)
     {
       if (this.PageClick == null)
         return;
       this.PageClick((object) this, e);
     }
 
-    internal void AddToolbar(PdfVisualPageClickEventArgs e)
+    internal void RaisePageDoubleClick(PdfVisualPageClickEventArgs e)
     {
       if (this.PageDoubleClick == null)
         return;
       this.PageDoubleClick((object) this, e);
     }
 
-    internal void SelectMethod(PdfVisualPageClickEventArgs e)
+    internal void RaisePageContextMenu(PdfVisualPageClickEventArgs e)
     {
       if (this.PageContextMenu == null)
         return;
@@ -1515,13 +1515,13 @@ namespace MivaFen.View
           }
           for (int index = 0; index < annotation.LayerCount; ++index)
             annotation.Refresh(index);
-          this.EditPane(new PdfVisualAnnotationResizeEventArgs(annotation.VisualAnnotation, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
+          this.RaiseAfterAnnotationResize(new PdfVisualAnnotationResizeEventArgs(annotation.VisualAnnotation, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
         }
         else
         {
           if (annotationView != null)
             annotationView.UpdateBounds(true);
-          this.SelectDrive(new PdfVisualAnnotationMoveEventArgs(annotation.VisualAnnotation, new System.Windows.Point(0.0, 0.0), null, null, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
+          this.RaiseAfterAnnotationMove(new PdfVisualAnnotationMoveEventArgs(annotation.VisualAnnotation, new System.Windows.Point(0.0, 0.0), null, null, originalRectangles[annotation.VisualAnnotation], annotation.VisualAnnotation.VisualRectangle));
         }
       }
     }
@@ -2423,14 +2423,14 @@ namespace MivaFen.View
       }
     }
 
-    internal void CloseDatabase(PdfVisualFieldAddEventArgs e)
+    internal void RaiseBeforeFieldAdd(PdfVisualFieldAddEventArgs e)
     {
       if (this.BeforeFieldAdd == null)
         return;
       this.BeforeFieldAdd((object) this, e);
     }
 
-    internal void NavigateAddin(PdfVisualFieldAddEventArgs e)
+    internal void RaiseAfterFieldAdd(PdfVisualFieldAddEventArgs e)
     {
       if (this.AfterFieldAdd == null)
         return;
@@ -3515,14 +3515,14 @@ namespace MivaFen.View
       this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[pageIndex].VisualPage, pageIndex));
     }
 
-    internal void UncheckDialog(PdfVisualPageDeleteEventArgs pageEventArgs)
+    internal void RaiseBeforePageDelete(PdfVisualPageDeleteEventArgs pageEventArgs)
     {
       if (this.BeforePageDelete == null)
         return;
       this.BeforePageDelete((object) this, pageEventArgs);
     }
 
-    internal void OpenForm(PdfVisualPageDeleteEventArgs pageEventArgs)
+    internal void RaiseAfterPageDelete(PdfVisualPageDeleteEventArgs pageEventArgs)
     {
       if (this.AfterPageDelete == null)
         return;
@@ -3557,14 +3557,14 @@ namespace MivaFen.View
       // The index is taken before removal, so both events report where the page was.
       int val1 = this.documentView.Pages.IndexOf(visualPage);
       PdfVisualPageDeleteEventArgs pageEventArgs = new PdfVisualPageDeleteEventArgs(visualPage, val1);
-      this.UncheckDialog(pageEventArgs);
+      this.RaiseBeforePageDelete(pageEventArgs);
       // A BeforePageDelete handler cancels the deletion by clearing AllowDelete. AfterPageDelete
       // gets a fresh args object.
       if (!pageEventArgs.AllowDelete)
         return;
       this.documentView.Pages.Remove(visualPage);
       PdfVisualPageDeleteEventArgs pageEventArgs1 = new PdfVisualPageDeleteEventArgs(visualPage, val1);
-      this.OpenForm(pageEventArgs1);
+      this.RaiseAfterPageDelete(pageEventArgs1);
     }
 
     /// <exclude />

@@ -1287,7 +1287,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void UncheckDialog(PdfVisualPageDeleteEventArgs e)
+        internal void RaiseBeforePageDelete(PdfVisualPageDeleteEventArgs e)
         {
             if (this.BeforePageDelete != null)
             {
@@ -1295,7 +1295,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void OpenForm(PdfVisualPageDeleteEventArgs e)
+        internal void RaiseAfterPageDelete(PdfVisualPageDeleteEventArgs e)
         {
             if (this.AfterPageDelete != null)
             {
@@ -1313,7 +1313,7 @@ namespace MivaFen.View
             int pageIndex = Document.Pages.IndexOf(visualPage);
             var args = new PdfVisualPageDeleteEventArgs(visualPage, pageIndex);
 
-            UncheckDialog(args);
+            RaiseBeforePageDelete(args);
 
             if (args.AllowDelete)
             {
@@ -1322,7 +1322,7 @@ namespace MivaFen.View
                 // does not carry over. The index is the one the page had before removal, and it is
                 // -1 if the page was not in the document.
                 args = new PdfVisualPageDeleteEventArgs(visualPage, pageIndex);
-                OpenForm(args);
+                RaiseAfterPageDelete(args);
             }
         }
 
@@ -1370,7 +1370,7 @@ namespace MivaFen.View
             base.OnMouseUp(e);
         }
 
-        internal void ProcessActivator(PdfVisualPageClickEventArgs e)
+        internal void RaisePageClick(PdfVisualPageClickEventArgs e)
         {
             if (this.PageClick != null)
             {
@@ -1378,7 +1378,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void AddToolbar(PdfVisualPageClickEventArgs e)
+        internal void RaisePageDoubleClick(PdfVisualPageClickEventArgs e)
         {
             if (this.PageDoubleClick != null)
             {
@@ -1386,7 +1386,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void SelectMethod(PdfVisualPageClickEventArgs e)
+        internal void RaisePageContextMenu(PdfVisualPageClickEventArgs e)
         {
             if (this.PageContextMenu != null)
             {
