@@ -282,7 +282,7 @@ namespace MivaFen.View.Wpf
                             pointOnPage, pointOnStandardPage, e.ChangedButton);
 
                         // Click events are suppressed while a form field is active, but
-                        // PrintToolbox below still runs.
+                        // ActivateAnnotation below still runs.
                         if (documentView.IsFormFieldActive == false)
                         {
                             if (this.isDoubleClick == true)
@@ -299,7 +299,7 @@ namespace MivaFen.View.Wpf
 							}
 						}
 
-						documentView.PrintToolbox(annotation, e.ChangedButton);
+						documentView.ActivateAnnotation(annotation, e.ChangedButton);
                     }
                 }
             }
@@ -329,7 +329,7 @@ namespace MivaFen.View.Wpf
                         {
                             // The default context menu opens before the context-menu event is
                             // raised.
-                            documentView.ViewContext(this.AnnotationElement.VisualAnnotation);
+                            documentView.ShowAnnotationContextMenu(this.AnnotationElement.VisualAnnotation);
                         }
 
                         Point pointOnPagesView = e.GetPosition(documentView.PagesView);

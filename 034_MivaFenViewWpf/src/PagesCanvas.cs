@@ -281,7 +281,7 @@ namespace MivaFen.View.Wpf
                     {
                         // Clicking on a page that is not current makes it current before click
                         // events are raised.
-                        documentView.HideCondition(documentView.Document.Pages.IndexOf(pagesView.VisualPage));
+                        documentView.SetActivePageIndex(documentView.Document.Pages.IndexOf(pagesView.VisualPage));
                     }
 
                     if (interactionHandler.CanHandleMouse(pointOnPagesView, e.ChangedButton) == true)
@@ -317,13 +317,13 @@ namespace MivaFen.View.Wpf
 							{
 								if (documentView.ShowDefaultAnnotationContextMenu == true)
 								{
-									documentView.ViewContext(annotation.VisualAnnotation);
+									documentView.ShowAnnotationContextMenu(annotation.VisualAnnotation);
 								}
 
 								documentView.RaiseAnnotationContextMenu(eventArgs);
 							}
 
-							documentView.PrintToolbox(annotation, e.ChangedButton);
+							documentView.ActivateAnnotation(annotation, e.ChangedButton);
 						}
                         else
                         {
@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
 							{
 								if (documentView.ShowDefaultPageContextMenu == true)
 								{
-									documentView.UnregisterIcon(pagesView.VisualPage);
+									documentView.ShowPageContextMenu(pagesView.VisualPage);
 								}
 
 								documentView.RaisePageContextMenu(ea);

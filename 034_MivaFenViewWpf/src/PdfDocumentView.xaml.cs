@@ -382,7 +382,7 @@ namespace MivaFen.View.Wpf
                         // The default page context menu is shown before the click event is raised.
                         if (thumbnailsView.ShowDefaultPageContextMenu)
                         {
-                            thumbnailsView.UnregisterIcon(page.VisualPage);
+                            thumbnailsView.ShowPageContextMenu(page.VisualPage);
                         }
                         thumbnailsView.RaisePageContextMenu(args);
                     }

@@ -675,7 +675,7 @@ namespace MivaFen.View.Wpf
 			{
 				if (documentView.ShowDefaultAnnotationContextMenu)
 				{
-					documentView.ViewContext(annotationView.VisualAnnotation);
+					documentView.ShowAnnotationContextMenu(annotationView.VisualAnnotation);
 				}
 
 				Point mouseEventPosition = e.GetPosition(documentView.PagesView);

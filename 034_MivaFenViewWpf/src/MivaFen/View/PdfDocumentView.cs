@@ -863,7 +863,7 @@ namespace MivaFen.View
     /// Opens an annotation context menu taken from Resources, and the key chosen by type must exist
     /// there. Types not listed use the generic key.
     /// </summary>
-    internal void ViewContext(PdfVisualAnnotation annotation)
+    internal void ShowAnnotationContextMenu(PdfVisualAnnotation annotation)
     {
       string key = "AnotationContextMenu";
       string menuItemTag = (string) null;
@@ -1714,7 +1714,7 @@ namespace MivaFen.View
       }
     }
 
-    internal void PrintToolbox(AnnotationElement annotation, MouseButton button)
+    internal void ActivateAnnotation(AnnotationElement annotation, MouseButton button)
     {
       // Link, field and free text activation happens only for a left click in None, PanAndScan or
       // SelectContent. The three checks below are independent, so an annotation matching more than
@@ -1752,7 +1752,7 @@ namespace MivaFen.View
       }
     }
 
-    internal void UnregisterIcon(PdfVisualPage visualPage)
+    internal void ShowPageContextMenu(PdfVisualPage visualPage)
     {
       ContextMenu contextMenu = this.Resources[(object) DockingPaneScope.BatchBuildMethod(4737)] as ContextMenu;
       for (int index = 0; index < contextMenu.Items.Count; ++index)
@@ -1836,7 +1836,7 @@ namespace MivaFen.View
         pageView.UpdatePlacement();
         pageView.RequestTiles(this.Zoom, (int) this.activeLayoutSize.Width, (int) this.activeLayoutSize.Height);
         // Pages show the navigation state, true, only in None, PanAndScan and SelectContent. These
-        // are the same modes in which PrintToolbox activates links and fields.
+        // are the same modes in which ActivateAnnotation activates links and fields.
         page.ShowLinkCursors(this.userInteractionMode == PdfUserInteractionMode.None || this.userInteractionMode == PdfUserInteractionMode.PanAndScan || this.userInteractionMode == PdfUserInteractionMode.SelectContent);
         this.uPdfPagesView.Children.Add((UIElement) pageView);
       }
@@ -3507,7 +3507,7 @@ namespace MivaFen.View
     /// Sets the page index and raises PageNumberChanged without moving the view or updating the
     /// indicator. pageIndex must be valid for activeActions.
     /// </summary>
-    internal void HideCondition(int pageIndex)
+    internal void SetActivePageIndex(int pageIndex)
     {
       this.activeVisiblePageIndex = pageIndex;
       if (this.PageNumberChanged == null)

@@ -1398,7 +1398,7 @@ namespace MivaFen.View
         /// The menu is a shared resource, so its DataContext is replaced each time it opens. The
         /// first OptionsInvoker item is hidden when the document has only one page.
         /// </summary>
-        internal void UnregisterIcon(PdfVisualPage visualPage)
+        internal void ShowPageContextMenu(PdfVisualPage visualPage)
         {
             var cmenu = this.Resources[DockingPaneScope.BatchBuildMethod(4737)] as ContextMenu;
 
