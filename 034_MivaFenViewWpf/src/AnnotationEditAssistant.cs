@@ -975,12 +975,12 @@ namespace MivaFen.View.Wpf
 			m_ActiveAnnotation.View.Height += delta;
 		}
 
-		internal void ViewConnection(Point position)
+		internal void BeginTopLeftDrag(Point position)
 		{
 			bool lXCanResizeObject = BeginResize();
 		}
 
-		internal void AddAssembly(double deltaX, double deltaY)
+		internal void DragTopLeft(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
 			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
@@ -995,17 +995,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void ToggleBookmark(Point position)
+		internal void EndTopLeftDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.TopLeft);
 		}
 
-		internal void UncheckProcess(Point position)
+		internal void BeginTopCenterDrag(Point position)
 		{
 			BeginResize();
 		}
 
-		internal void PublishDisk(double deltaX, double deltaY)
+		internal void DragTopCenter(double deltaX, double deltaY)
 		{
 			if (((bool[])m_ActiveAnnotation.AllowedDirections)[1])
 			{
@@ -1013,17 +1013,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void CopyDisk(Point position)
+		internal void EndTopCenterDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.TopCenter);
 		}
 
-		internal void SelectDrive(Point position)
+		internal void BeginTopRightDrag(Point position)
 		{
 			BeginResize();
 		}
 
-		internal void AllocateBuilder(double deltaX, double deltaY)
+		internal void DragTopRight(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
 			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
@@ -1038,17 +1038,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void EditPane(Point position)
+		internal void EndTopRightDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.TopRight);
 		}
 
-		internal void DisposeCondition(Point position)
+		internal void BeginRightCenterDrag(Point position)
 		{
 			BeginResize();
 		}
 
-		internal void SaveBookmark(double deltaX, double deltaY)
+		internal void DragRightCenter(double deltaX, double deltaY)
 		{
 			if (((bool[])m_ActiveAnnotation.AllowedDirections)[0])
 			{
@@ -1056,17 +1056,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void DeleteTextFile(Point position)
+		internal void EndRightCenterDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.RightCenter);
 		}
 
-		internal void EditIcon(Point position)
+		internal void BeginBottomRightDrag(Point position)
 		{
 			bool lXCanResizeObject = BeginResize();
 		}
 
-		internal void ToggleForm(double deltaX, double deltaY)
+		internal void DragBottomRight(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
 			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
@@ -1081,17 +1081,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void LoadTreeNode(Point position)
+		internal void EndBottomRightDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.BottomRight);
 		}
 
-		internal void HideSolution(Point position)
+		internal void BeginBottomCenterDrag(Point position)
 		{
 			bool lXCanResizeObject = BeginResize();
 		}
 
-		internal void UncheckNode(double deltaX, double deltaY)
+		internal void DragBottomCenter(double deltaX, double deltaY)
 		{
 			if (((bool[])m_ActiveAnnotation.AllowedDirections)[1])
 			{
@@ -1099,17 +1099,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void CheckPane(Point position)
+		internal void EndBottomCenterDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.BottomCenter);
 		}
 
-		internal void CloneDisk(Point position)
+		internal void BeginBottomLeftDrag(Point position)
 		{
 			bool lXCanResizeObject = BeginResize();
 		}
 
-		internal void OpenAssembly(double deltaX, double deltaY)
+		internal void DragBottomLeft(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, false);
 			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
@@ -1124,17 +1124,17 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void EditDirectory(Point position)
+		internal void EndBottomLeftDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.BottomLeft);
 		}
 
-		internal void CleanDisk(Point position)
+		internal void BeginLeftCenterDrag(Point position)
 		{
 			bool lXCanResizeObject = BeginResize();
 		}
 
-		internal void TestResource(double deltaX, double deltaY)
+		internal void DragLeftCenter(double deltaX, double deltaY)
 		{
 			if (((bool[])m_ActiveAnnotation.AllowedDirections)[0])
 			{
@@ -1142,12 +1142,12 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void AttachStream(Point position)
+		internal void EndLeftCenterDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.LeftCenter);
 		}
 
-		internal void CloseDatabase(Point position)
+		internal void BeginLineStartDrag(Point position)
 		{
 			if (BeginResize())
 			{
@@ -1162,7 +1162,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void NavigateAddin(ref double deltaX, ref double deltaY)
+		internal void LimitToAllowedDirections(ref double deltaX, ref double deltaY)
 		{
 			bool[] lXAxises = (bool[])m_ActiveAnnotation.AllowedDirections;
 			// A locked axis gets a zero delta, so the caller moves only along the allowed axes.
@@ -1177,12 +1177,12 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void PrintDialog(Point position)
+		internal void EndLineStartDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.uriMap);
 		}
 
-		internal void PrintToolbox(Point position)
+		internal void BeginLineEndDrag(Point position)
 		{
 			if (BeginResize())
 			{
@@ -1195,7 +1195,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void OpenStub(Point position)
+		internal void EndLineEndDrag(Point position)
 		{
 			EndResize(position, ResizeHandle.uriMap);
 		}

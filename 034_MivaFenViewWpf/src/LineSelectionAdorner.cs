@@ -170,7 +170,7 @@ namespace MivaFen.View.Wpf
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
 
-			viewModel.CloseDatabase(position);
+			viewModel.BeginLineStartDrag(position);
 		}
 
 		// Event raised while the adorner's top-left resize thumb's drag operation is occuring.
@@ -183,7 +183,7 @@ namespace MivaFen.View.Wpf
 			double verticalChange = e.VerticalChange;
 			// The handler may change both deltas through ref before they are applied, so the item
 			// moves by the changed amounts and not the raw ones.
-			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
+			viewModel.LimitToAllowedDirections(ref horizontalChange, ref verticalChange);
 
 			designerItem.MoveStartPoint(horizontalChange, verticalChange);
 		}
@@ -196,7 +196,7 @@ namespace MivaFen.View.Wpf
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.Item.Viewer.PointFromScreenEx(position);
-			viewModel.PrintDialog(position);
+			viewModel.EndLineStartDrag(position);
 		}
 
 
@@ -212,7 +212,7 @@ namespace MivaFen.View.Wpf
 			position.X = position.X + e.HorizontalOffset;
 			position.Y = position.Y + e.VerticalOffset;
 
-			viewModel.PrintToolbox(position);
+			viewModel.BeginLineEndDrag(position);
 		}
 
 		// Event raised while the adorner's bottom-right resize thumb's drag operation is occuring.
@@ -224,7 +224,7 @@ namespace MivaFen.View.Wpf
 
 			double horizontalChange = e.HorizontalChange;
 			double verticalChange = e.VerticalChange;
-			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
+			viewModel.LimitToAllowedDirections(ref horizontalChange, ref verticalChange);
 
 			// The bottom-right handle applies its deltas with MoveEndPoint, where the top-left
 			// handle uses MoveStartPoint.
@@ -239,7 +239,7 @@ namespace MivaFen.View.Wpf
 
 			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.Item.Viewer.PointFromScreenEx(position);
-			viewModel.OpenStub(position);
+			viewModel.EndLineEndDrag(position);
 		}
 
 		/// <summary>

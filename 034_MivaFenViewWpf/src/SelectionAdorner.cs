@@ -444,42 +444,42 @@ namespace MivaFen.View.Wpf
 			{
 				case ResizeHandle.TopLeft:
 					{
-						annotationEditPanel.ViewConnection(startOffsetPoint);
+						annotationEditPanel.BeginTopLeftDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.TopCenter:
 					{
-						annotationEditPanel.UncheckProcess(startOffsetPoint);
+						annotationEditPanel.BeginTopCenterDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.TopRight:
 					{
-						annotationEditPanel.SelectDrive(startOffsetPoint);
+						annotationEditPanel.BeginTopRightDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.RightCenter:
 					{
-						annotationEditPanel.DisposeCondition(startOffsetPoint);
+						annotationEditPanel.BeginRightCenterDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomRight:
 					{
-						annotationEditPanel.EditIcon(startOffsetPoint);
+						annotationEditPanel.BeginBottomRightDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomCenter:
 					{
-						annotationEditPanel.HideSolution(startOffsetPoint);
+						annotationEditPanel.BeginBottomCenterDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomLeft:
 					{
-						annotationEditPanel.CloneDisk(startOffsetPoint);
+						annotationEditPanel.BeginBottomLeftDrag(startOffsetPoint);
 						break;
 					}
 				case ResizeHandle.LeftCenter:
 					{
-						annotationEditPanel.CleanDisk(startOffsetPoint);
+						annotationEditPanel.BeginLeftCenterDrag(startOffsetPoint);
 						break;
 					}
 			}
@@ -494,42 +494,42 @@ namespace MivaFen.View.Wpf
 			{
 				case ResizeHandle.TopLeft:
 					{
-						annotationEditPanel.AddAssembly(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragTopLeft(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.TopCenter:
 					{
-						annotationEditPanel.PublishDisk(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragTopCenter(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.TopRight:
 					{
-						annotationEditPanel.AllocateBuilder(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragTopRight(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.RightCenter:
 					{
-						annotationEditPanel.SaveBookmark(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragRightCenter(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.BottomRight:
 					{
-						annotationEditPanel.ToggleForm(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragBottomRight(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.BottomCenter:
 					{
-						annotationEditPanel.UncheckNode(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragBottomCenter(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.BottomLeft:
 					{
-						annotationEditPanel.OpenAssembly(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragBottomLeft(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 				case ResizeHandle.LeftCenter:
 					{
-						annotationEditPanel.TestResource(e.HorizontalChange, e.VerticalChange);
+						annotationEditPanel.DragLeftCenter(e.HorizontalChange, e.VerticalChange);
 						break;
 					}
 			}
@@ -548,42 +548,42 @@ namespace MivaFen.View.Wpf
 			{
 				case ResizeHandle.TopLeft:
 					{
-						annotationEditPanel.ToggleBookmark(endOffsetPoint);
+						annotationEditPanel.EndTopLeftDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.TopCenter:
 					{
-						annotationEditPanel.CopyDisk(endOffsetPoint);
+						annotationEditPanel.EndTopCenterDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.TopRight:
 					{
-						annotationEditPanel.EditPane(endOffsetPoint);
+						annotationEditPanel.EndTopRightDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.RightCenter:
 					{
-						annotationEditPanel.DeleteTextFile(endOffsetPoint);
+						annotationEditPanel.EndRightCenterDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomRight:
 					{
-						annotationEditPanel.LoadTreeNode(endOffsetPoint);
+						annotationEditPanel.EndBottomRightDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomCenter:
 					{
-						annotationEditPanel.CheckPane(endOffsetPoint);
+						annotationEditPanel.EndBottomCenterDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.BottomLeft:
 					{
-						annotationEditPanel.EditDirectory(endOffsetPoint);
+						annotationEditPanel.EndBottomLeftDrag(endOffsetPoint);
 						break;
 					}
 				case ResizeHandle.LeftCenter:
 					{
-						annotationEditPanel.AttachStream(endOffsetPoint);
+						annotationEditPanel.EndLeftCenterDrag(endOffsetPoint);
 						break;
 					}
 			}
