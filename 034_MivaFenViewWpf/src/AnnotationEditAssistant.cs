@@ -42,16 +42,16 @@ namespace MivaFen.View.Wpf
 		#region alignment
 		internal void AlignLeft(double left)
 		{
-			// CleanConfig with an empty point raises the move-starting event once per selected
+			// BeginMove with an empty point raises the move-starting event once per selected
 			// item and records only those allowed to move. It returns false when none may, and
 			// then nothing is changed.
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
 					AnnotationElement resource = eresource.Key;
 					// Index 0 of the per-item flags is the horizontal permission and index 1 the
-					// vertical one, as set in CleanConfig and PrepareResize.
+					// vertical one, as set in BeginMove and PrepareResize.
 					if (((bool[])resource.AllowedDirections)[0])
 					{
 						PdfVisualRectangle location = new PdfVisualRectangle(resource.VisualAnnotation.VisualRectangle);
@@ -68,7 +68,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AlignCenter(double center)
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
@@ -89,7 +89,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AlignRight(double right)
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
@@ -109,7 +109,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AlignTop(double top)
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
@@ -128,7 +128,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AlignMiddle(double middle)
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
@@ -149,7 +149,7 @@ namespace MivaFen.View.Wpf
 
 		internal void AlignBottom(double bottom)
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				foreach (var eresource in moveStartLocations)
 				{
@@ -168,7 +168,7 @@ namespace MivaFen.View.Wpf
 
 		internal void CenterVertically()
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				// Half the page height, used for vertical centring.
 				double lXPdfPage2Center = pageContainer.VisualPage.Page.Height / 2;
@@ -215,7 +215,7 @@ namespace MivaFen.View.Wpf
 
 		internal void CenterHorizontally()
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				// Half the page width, used for horizontal centring.
 				double lXPdfPage2Center = pageContainer.VisualPage.Page.Width / 2;
@@ -259,7 +259,7 @@ namespace MivaFen.View.Wpf
 
 		internal void CenterHorizontallyAndVertically()
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				// Page height drives the vertical centre and page width drives the horizontal
 				// centre, despite the variable names.
@@ -312,7 +312,7 @@ namespace MivaFen.View.Wpf
 
 		internal void SpaceEquallyOnVertical()
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				double lXTotalHeight = 0;
 				List<AnnotationElement> lXAnnotations = new List<AnnotationElement>();
@@ -368,7 +368,7 @@ namespace MivaFen.View.Wpf
 
 		internal void SpaceEquallyOnHorizontal()
 		{
-			if (CleanConfig(new Point()))
+			if (BeginMove(new Point()))
 			{
 				double lXTotalWidth = 0;
 
@@ -491,12 +491,12 @@ namespace MivaFen.View.Wpf
 			get { return selectedAnnotations; }
 		}
 
-		internal bool SearchConnection
+		internal bool HasSelection
 		{
 			get { return selectedAnnotations.Count > 0; }
 		}
 
-		internal bool AllocateQueue(AnnotationElement annotation)
+		internal bool IsSelected(AnnotationElement annotation)
 		{
 			
 			return selectedAnnotations.Contains(annotation);
@@ -514,7 +514,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void GenerateQueue(AnnotationElement annotation, bool select)
+		internal void SetSelected(AnnotationElement annotation, bool select)
 		{
 			// The selection is tied to one page view; selecting on another page first clears the
 			// current selection.
@@ -525,7 +525,7 @@ namespace MivaFen.View.Wpf
 			else if (pageContainer != annotation.Page)
 			{
 				
-				ProcessEmulator();
+				ClearSelection();
 				pageContainer = annotation.Page;
 			}
 
@@ -592,7 +592,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void ProcessEmulator()
+		internal void ClearSelection()
 		{
 			int lXCount = 0;
 			while (lXCount < selectedAnnotations.Count)
@@ -607,7 +607,7 @@ namespace MivaFen.View.Wpf
 			m_ActiveAnnotation = null;
 		}
 
-		internal bool CleanConfig(Point position)
+		internal bool BeginMove(Point position)
 		{
 			// The snapshot is built once per gesture, or again while it is empty; later calls only
 			// report whether any item may move.
@@ -641,7 +641,7 @@ namespace MivaFen.View.Wpf
 			return moveStartLocations.Count != 0;
 		}
 
-		internal void DisconnectWindow(double deltaX, double deltaY)
+		internal void Move(double deltaX, double deltaY)
 		{
 			// The running offset is built from the raw deltas before clamping, and only serves to
 			// tell a real drag from a click.
@@ -691,7 +691,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal void DisableXmlFile(Point position)
+		internal void EndMove(Point position)
 		{
 			if (moveStartLocations != null)
 			{
@@ -1242,7 +1242,7 @@ namespace MivaFen.View.Wpf
 		{
 			base.OnMouseUp(pageView, viewPosition, pagePosition, button);
 			// A rectangle selection always starts from an empty selection.
-			ProcessEmulator();
+			ClearSelection();
 
 			// The page under the rectangle is read before the rectangle finishes, since finishing
 			// it may reset this value.
@@ -1267,7 +1267,7 @@ namespace MivaFen.View.Wpf
 								if ((lXSelectedAnnotationIndex.Overlays[i].VisualAnnotation.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
 									(lXSelectedAnnotationIndex.Overlays[i].VisualAnnotation.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
 								{
-									GenerateQueue(lXSelectedAnnotationIndex.Overlays[i], true);
+									SetSelected(lXSelectedAnnotationIndex.Overlays[i], true);
 								}
 							}
 						}
@@ -1279,7 +1279,7 @@ namespace MivaFen.View.Wpf
 		internal override void Deactivate()
 		{
 			base.Deactivate();
-			ProcessEmulator();
+			ClearSelection();
 		}
 
 		#endregion resize

@@ -189,9 +189,9 @@ namespace MivaFen.View.Wpf
 				{
 					// An adorner is added only when the annotation is selected and none is shown
 					// yet, so adorners are never stacked.
-					if (interactionHandler.AllocateQueue(annotation) == true && this.selectionAdorner == null)
+					if (interactionHandler.IsSelected(annotation) == true && this.selectionAdorner == null)
 					{
-                      	this.ShowSelectionAdorner( interactionHandler.SearchConnection == true ? 0: annotation.GetResizableMask(), false);
+                      	this.ShowSelectionAdorner( interactionHandler.HasSelection == true ? 0: annotation.GetResizableMask(), false);
 					}
 				}
 			}
@@ -398,17 +398,17 @@ namespace MivaFen.View.Wpf
 						{
 							if (this.selectionAdorner != null)
 							{
-								interactionHandler.GenerateQueue(item as AnnotationElement, false);
+								interactionHandler.SetSelected(item as AnnotationElement, false);
 							}
 							else
 							{
-								interactionHandler.GenerateQueue(item as AnnotationElement, true);
+								interactionHandler.SetSelected(item as AnnotationElement, true);
 							}
 						}
 						else
 						{
-							interactionHandler.ProcessEmulator();
-							interactionHandler.GenerateQueue(item as AnnotationElement, true);
+							interactionHandler.ClearSelection();
+							interactionHandler.SetSelected(item as AnnotationElement, true);
 						}
 
 						e.Handled = true;

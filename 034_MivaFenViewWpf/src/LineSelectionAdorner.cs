@@ -129,14 +129,14 @@ namespace MivaFen.View.Wpf
 			// would then throw.
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
 
-			bool target = viewModel.CleanConfig(position);
+			bool target = viewModel.BeginMove(position);
 		}
 
 		// Event raised while the move thumb's drag operation is ocuuring.
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
 			AnnotationEditAssistant viewModel = (this.AdornedElement as AnnotationView).Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
-			viewModel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
+			viewModel.Move(e.HorizontalChange, e.VerticalChange);
 		}
 
 		// Event raised when the move thumb's drag operation has completed.
@@ -152,7 +152,7 @@ namespace MivaFen.View.Wpf
 			position = designerItem.Item.Viewer.PointFromScreenEx(position);
 
 			AnnotationEditAssistant viewModel = designerItem.Item.Viewer.ActiveInteractionHandler as AnnotationEditAssistant;
-			viewModel.DisableXmlFile(position);
+			viewModel.EndMove(position);
 		}
 
 		// Event raised when the adorner's top-left resize thumb's drag operation is started.

@@ -402,7 +402,7 @@ namespace MivaFen.View.Wpf
 			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
 			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
 			// The result is not used; the drag goes on whatever the edit panel returns.
-			bool startMove = annotationEditPanel.CleanConfig(startOffsetPoint);
+			bool startMove = annotationEditPanel.BeginMove(startOffsetPoint);
 		}
 
 		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
@@ -412,7 +412,7 @@ namespace MivaFen.View.Wpf
 
 			// Passes on only the change since the last delta, so the edit panel has to add the
 			// changes up itself.
-			annotationEditPanel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
+			annotationEditPanel.Move(e.HorizontalChange, e.VerticalChange);
 		}
 
 		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
@@ -423,7 +423,7 @@ namespace MivaFen.View.Wpf
 			// The end point leaves out the drag offset, unlike the start point.
 			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
 			startOffsetPoint = annotationView.Item.Viewer.PointFromScreenEx(startOffsetPoint);
-			annotationEditPanel.DisableXmlFile(startOffsetPoint);
+			annotationEditPanel.EndMove(startOffsetPoint);
 		}
 
 		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)

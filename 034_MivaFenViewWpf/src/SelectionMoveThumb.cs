@@ -68,7 +68,7 @@ namespace MivaFen.View.Wpf
 			{
 				AnnotationElement container = owner.Item as AnnotationElement;
 
-				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).GenerateQueue(container, false);
+				(container.Viewer.ActiveInteractionHandler as AnnotationEditAssistant).SetSelected(container, false);
 
 				e.Handled = true;
 			}

@@ -1537,7 +1537,7 @@ namespace MivaFen.View
         this.activeActions[change.PageIndex].ClearOverlays();
         if (selectionHandler != null)
         {
-          selectionHandler.ProcessEmulator();
+          selectionHandler.ClearSelection();
           selectionHandler.ActiveAnnotation = null;
         }
         if (pageView != null)
@@ -1559,7 +1559,7 @@ namespace MivaFen.View
         if (selectionHandler != null)
         {
           for (int index = 0; index < removedAnnotations.Count; ++index)
-            selectionHandler.GenerateQueue(removedAnnotations[index], false);
+            selectionHandler.SetSelected(removedAnnotations[index], false);
         }
         for (int index = 0; index < removedAnnotations.Count; ++index)
         {

@@ -485,7 +485,7 @@ namespace MivaFen.View
                 pageAppearance.ClearOverlays();
                 if (handler != null)
                 {
-                    handler.ProcessEmulator();
+                    handler.ClearSelection();
                     handler.ActiveAnnotation = null;
                 }
 
@@ -513,7 +513,7 @@ namespace MivaFen.View
                 {
                     for (int i = 0; i < removedAnnotations.Count; i++)
                     {
-                        handler.GenerateQueue(removedAnnotations[i], false);
+                        handler.SetSelected(removedAnnotations[i], false);
                     }
                 }
 
