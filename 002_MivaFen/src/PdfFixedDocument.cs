@@ -1265,7 +1265,7 @@ namespace MivaFen
             {
                 restOfPdfCosObject = xrefEntries[(int)objectNumber];
                 PdfCosStream cosStream = restOfPdfCosObject as PdfCosStream;
-                bool cacheResult = (cosStream != null && cosStream.OrderTeltanex) && loadStreamContent;
+                bool cacheResult = (cosStream != null && cosStream.IsContentPending) && loadStreamContent;
 
                 if (restOfPdfCosObject == null || cacheResult)
                 {

@@ -1314,8 +1314,8 @@ namespace MivaFen
 			// After writing, the page dictionary is emptied except for Parent, Resources and Type,
 			// and image XObjects are removed from the resources, which frees the memory taken by
 			// the written page.
-			contentStreamContainer.OpenResource();
-			// Parent and Resources are read before OpenResource so they can be put back after it.
+			contentStreamContainer.ClearContents();
+			// Parent and Resources are read before ClearContents so they can be put back after it.
 			contentStreamContainer[PdfNames.Parent]    = parentPageOffset;
 			contentStreamContainer[PdfNames.Resources] = resources;
 			contentStreamContainer[PdfNames.Type]      = PdfNames.Page;

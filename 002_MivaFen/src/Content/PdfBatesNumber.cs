@@ -161,9 +161,9 @@ namespace MivaFen.Content
                     var pdfCosStream = pdfCosArray[num] as PdfCosStream;
                     if (pdfCosStream != null)
                     {
-                        // Streams without FindFunction set are buffered so a run of them is parsed
+                        // Streams without IsGeneratedContent set are buffered so a run of them is parsed
                         // as one, since a marked-content span may cross a stream boundary.
-                        if (!pdfCosStream.FindFunction)
+                        if (!pdfCosStream.IsGeneratedContent)
                         {
                             if (num2 == -1)
                             {

@@ -948,7 +948,7 @@ namespace MivaFen.Content
             if (decodeImageData)
             {
                 inlineImageStream.InternalStream = previousUrl.SelectStore;
-                inlineImageStream.ShowTreeNode = true;
+                inlineImageStream.IsInlineImage = true;
 
                 long pos = previousUrl.SelectStore.Position;
 

@@ -249,7 +249,7 @@ namespace MivaFen.Core
                     // Resolves the object when it was never loaded, or when it is a stream whose
                     // content is pending and content was requested. The result is cached back into
                     // the entry.
-                    if (cosObject == null || (cosObject is PdfCosStream && (cosObject as PdfCosStream).OrderTeltanex && loadStreamContent))
+                    if (cosObject == null || (cosObject is PdfCosStream && (cosObject as PdfCosStream).IsContentPending && loadStreamContent))
                     {
                         var indirectReference = new PdfCosIndirectReference((int)objectNumber, 0);
                         cosObject = this.reader.BuildActivator(indirectReference, this.fileSecurityHandler, loadStreamContent, "");

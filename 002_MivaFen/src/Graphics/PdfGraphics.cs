@@ -41,7 +41,7 @@ namespace MivaFen.Graphics
 
 			contentStream = new PdfCosStream();
 			contentStream.InternalStream = new PdfBlockStream();
-			contentStream.FindFunction = true;
+			contentStream.IsGeneratedContent = true;
 		}
 
 		/// <summary>

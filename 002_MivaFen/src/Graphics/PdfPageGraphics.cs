@@ -18,11 +18,11 @@ namespace MivaFen.Graphics
         {
             m_header = new PdfCosStream();
             m_header.InternalStream = new PdfBlockStream();
-            m_header.FindFunction = true;
+            m_header.IsGeneratedContent = true;
 
             m_footer = new PdfCosStream();
             m_footer.InternalStream = new PdfBlockStream();
-            m_footer.FindFunction = true;
+            m_footer.IsGeneratedContent = true;
             // The footer's Q must pair with the q that UpdateHeader writes.
             ContentStreamWriter.WriteText(m_footer.InternalStream, " Q\n");
         }
@@ -79,7 +79,7 @@ namespace MivaFen.Graphics
             //a new main content stream should be added
             InsertPath = new PdfCosStream();
             InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.FindFunction = true;
+            InsertPath.IsGeneratedContent = true;
             contents.Add(InsertPath);
         }
 
@@ -95,7 +95,7 @@ namespace MivaFen.Graphics
 
             InsertPath = new PdfCosStream();
             InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.FindFunction = true;
+            InsertPath.IsGeneratedContent = true;
 
             // The new stream goes right after the compressed one, keeping drawing order.
             contents.Insert(index + 1, InsertPath);
@@ -121,17 +121,17 @@ namespace MivaFen.Graphics
             //create page contents
             InsertPath = new PdfCosStream();
             InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.FindFunction = true;
+            InsertPath.IsGeneratedContent = true;
             PdfCosArray contents = new PdfCosArray();
 
             graphicsContainer.ContentStreamContainer[PdfNames.Contents] = contents;
 
             m_header = new PdfCosStream();
             m_header.InternalStream = new PdfBlockStream();
-            m_header.FindFunction = true;
+            m_header.IsGeneratedContent = true;
             m_footer = new PdfCosStream();
             m_footer.InternalStream = new PdfBlockStream();
-            m_footer.FindFunction = true;
+            m_footer.IsGeneratedContent = true;
             ContentStreamWriter.WriteText(m_footer.InternalStream, " Q\n");
 
 

@@ -274,7 +274,7 @@ namespace MivaFen.Imaging {
 		static PdfImageStream DecodeImageData(PdfCosStream imageObject, int strideBytes, bool noSMaskInData, ref int width, ref int height) {
 
 			PdfStream imageStream = imageObject.InternalStream.Clone();
-			if (!imageObject.ShowTreeNode)
+			if (!imageObject.IsInlineImage)
 				imageStream.Position = 0;
 
 			PdfCosArray ptypes = new PdfCosArray();
@@ -282,13 +282,13 @@ namespace MivaFen.Imaging {
 
 			StreamFilters.PrepareFilters(imageObject, ptypes, poptions);
 
-			if (imageObject.ShowTreeNode)
+			if (imageObject.IsInlineImage)
 				imageStream.Position = imageObject.InternalStream.Position;
 
-			var pimg = StreamFilters.DecodeImage(imageStream, ptypes, poptions, imageObject.ShowTreeNode, noSMaskInData, strideBytes, ref width, ref height);
+			var pimg = StreamFilters.DecodeImage(imageStream, ptypes, poptions, imageObject.IsInlineImage, noSMaskInData, strideBytes, ref width, ref height);
 
 			//reset raw stream position
-			if (imageObject.ShowTreeNode)
+			if (imageObject.IsInlineImage)
 				imageObject.InternalStream.Position = imageStream.Position;
 
 			return pimg;

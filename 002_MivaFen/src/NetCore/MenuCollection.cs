@@ -256,7 +256,7 @@ namespace MivaFen.NetCore
                         // with the ancestor.
                         if (widget[key] == null)
                         {
-                            widget[key] = parent[key].DeployAddin();
+                            widget[key] = parent[key].DeepCopy();
                         }
                         else if (key == "/AA" || parent[PdfNames.AA] != null)
                         {
@@ -272,7 +272,7 @@ namespace MivaFen.NetCore
                             while (enumerator2.MoveNext())
                             {
                                 string key2 = enumerator2.Current;
-                                widgetAction[key2] = parentAction[key2].DeployAddin();
+                                widgetAction[key2] = parentAction[key2].DeepCopy();
                             }
 
                             if (widgetAction.Count > 0) { widget[PdfNames.AA] = widgetAction; }

@@ -545,7 +545,7 @@ namespace MivaFen.NetCore
                                 {
                                     continue;
                                 }
-                                if (stream.JoinVector <= 0 || stream.InternalStream != null)
+                                if (stream.DataOffset <= 0 || stream.InternalStream != null)
                                 {
                                     continue;
                                 }
@@ -569,7 +569,7 @@ namespace MivaFen.NetCore
                                     continue;
                                 }
 
-                                this.fileStream.Seek(stream.JoinVector, System.IO.SeekOrigin.Begin);
+                                this.fileStream.Seek(stream.DataOffset, System.IO.SeekOrigin.Begin);
                                 var bufferSize = (int)lengthObj.Value;
                                 stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                                 continue;
@@ -617,7 +617,7 @@ namespace MivaFen.NetCore
                                 }
                                 
                                 var subType = stream.GetKeyValueAsString("/Subtype", string.Empty);
-                                if (stream.JoinVector <= 0)
+                                if (stream.DataOffset <= 0)
                                 {
                                     continue;
                                 }
@@ -677,7 +677,7 @@ namespace MivaFen.NetCore
                     
                     if (lengthObj != null)
                     {
-                        this.fileStream.Seek(stream.JoinVector, System.IO.SeekOrigin.Begin);
+                        this.fileStream.Seek(stream.DataOffset, System.IO.SeekOrigin.Begin);
                         var bufferSize = (int)lengthObj.Value;
                         if (bufferSize == 0)
                         {
@@ -1803,7 +1803,7 @@ namespace MivaFen.NetCore
                 {
                     resultObj = xRefEntry.ReferencedObject;
 					PdfCosStream resultStreamObj = resultObj as PdfCosStream;
-                    var mustReload = resultStreamObj != null && resultStreamObj.OrderTeltanex && decodeStream;
+                    var mustReload = resultStreamObj != null && resultStreamObj.IsContentPending && decodeStream;
                     if (resultObj == null || mustReload)
                     {
                         switch (xRefEntry.Type)
@@ -1812,7 +1812,7 @@ namespace MivaFen.NetCore
                                 long oldPos = this.fileStream.Seek(xRefEntry.Offset, System.IO.SeekOrigin.Begin);
                                 resultObj = this.parser.InsertRegistry(this.buffer, decodeStream, objectHint);
                                 var resultStream = resultObj as PdfCosStream;
-                                if (resultStream != null && resultStream.JoinVector > 0 && resultStream.InternalStream == null && decodeStream)
+                                if (resultStream != null && resultStream.DataOffset > 0 && resultStream.InternalStream == null && decodeStream)
                                 {
                                     PdfCosIndirectReference lengthIndRef = resultStream[PdfNames.Length] as PdfCosIndirectReference;
                                     if (lengthIndRef != null)
@@ -1820,7 +1820,7 @@ namespace MivaFen.NetCore
                                         PdfCosNumber lengthNum = this.BuildActivator(lengthIndRef, handler, decodeStream, "number") as PdfCosNumber;
                                         if (lengthNum != null)
                                         {                                            
-                                            long newPos = this.fileStream.Seek(resultStream.JoinVector, System.IO.SeekOrigin.Begin);
+                                            long newPos = this.fileStream.Seek(resultStream.DataOffset, System.IO.SeekOrigin.Begin);
                                             resultStream.InternalStream = this.parser.UpdateFile((int)lengthNum.Value, (int)resultStream.CreatedFlag, (int)resultStream.GenerationNumber, handler, this.buffer);
                                         }
                                     }

@@ -201,7 +201,7 @@ namespace MivaFen.NetCore
 
         internal PdfCosObjectContainer(PdfCosObject obj)
         {
-            sessionHandle = PdfCosObjectType.CosContainer;
+            objectType = PdfCosObjectType.CosContainer;
             containedObject = obj;
         }
 
@@ -271,11 +271,11 @@ namespace MivaFen.NetCore
 
                 saveContext.Offsets[assignedNumber] = saveContext.Stream.Position;
                 ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { assignedNumber });
-                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
+                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.objBytes, 0, MivaFen.Core.Cos.PdfCosObject.objBytesLength);
 
                 this.ContainedObject.Save(saveContext, assignedNumber);
 
-                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+                saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.endObjBytes, 0, MivaFen.Core.Cos.PdfCosObject.endObjBytesLength);
             }
         }
 
@@ -338,18 +338,18 @@ namespace MivaFen.NetCore
             saveContextID = saveContext.Id;
             saveContext.Offsets[ObjectNumber] = saveContext.Stream.Position;
             ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { ObjectNumber });
-            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.objBytes, 0, MivaFen.Core.Cos.PdfCosObject.objBytesLength); // and start stream dict
             // any additional entries
             SaveInternal(saveContext, ObjectNumber);
-            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.streamBytes, 0, MivaFen.Core.Cos.PdfCosObject.streamBytesLength); // stream dictionary part complete
             long streamStartPos = saveContext.Stream.Position; // remember this position
             if (writeContent != null)
             {
                 writeContent(sourceStream, saveContext, ObjectNumber);
             }
             long streamEndPos = saveContext.Stream.Position;
-            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
-            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.endStreamBytes, 0, MivaFen.Core.Cos.PdfCosObject.endStreamBytesLength); // all internal processing complete
+            saveContext.Stream.Write(MivaFen.Core.Cos.PdfCosObject.endObjBytes, 0, MivaFen.Core.Cos.PdfCosObject.endObjBytesLength);
             // calculate actual stream length and save it to the length object
             ((this[MivaFen.Core.PdfNames.Length] as PdfCosObjectContainer).ContainedObject as
                 PdfCosNumber).Value = streamEndPos - streamStartPos;

@@ -594,8 +594,8 @@ namespace MivaFen.NetCore
                 {
                     container = (pdfObject as PdfCosDictionary).ConvertToStream();
                     (container as PdfCosStream).InternalStream = baseEncodedStream;
-                    (container as PdfCosStream).JoinVector = blockOffset;
-                    (container as PdfCosStream).OrderTeltanex = !overrideLength;
+                    (container as PdfCosStream).DataOffset = blockOffset;
+                    (container as PdfCosStream).IsContentPending = !overrideLength;
                 }
                 else
                     container = (pdfObject as PdfCosDictionary).ConvertToDictionary();

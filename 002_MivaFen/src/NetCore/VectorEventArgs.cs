@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
 		{
 			foreach (string key in syncObjectToken.Keys)
 			{
-				this[key] = syncObjectToken[key].DeployAddin();
+				this[key] = syncObjectToken[key].DeepCopy();
 			}
 			if (syncObjectToken[PdfNames.Contents] is PdfCosString pdfCosString)
 			{

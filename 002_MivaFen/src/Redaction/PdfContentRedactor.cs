@@ -245,7 +245,7 @@ namespace MivaFen.Redaction
                         // together. Their content is then written back as one Flate stream in
                         // place of the first of them, and the count is used to remove the
                         // originals.
-                        if (!st.FindFunction)
+                        if (!st.IsGeneratedContent)
                         {
                             if (startIdx == -1)
                             {

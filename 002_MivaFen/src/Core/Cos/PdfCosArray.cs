@@ -78,7 +78,7 @@ namespace MivaFen.Core.Cos
 			m_objects = items;
 			// A new array is marked as possibly holding references until a check clears the flag.
 			m_mayContainDirectObject = true;
-			sessionHandle = PdfCosObjectType.Array;
+			objectType = PdfCosObjectType.Array;
 		}
 
 		internal PdfCosArray(int[] items)
@@ -441,11 +441,11 @@ namespace MivaFen.Core.Cos
         /// Closes children before clearing, so shared elements are closed for every array that
         /// holds them.
         /// </summary>
-        internal override void OpenResource()
+        internal override void ClearContents()
 		{
 			for (int index = 0; index < m_objects.Count; index++)
 			{
-				m_objects[index].OpenResource();
+				m_objects[index].ClearContents();
 			}
 
 			m_objects.Clear();
@@ -455,14 +455,14 @@ namespace MivaFen.Core.Cos
 		/// Creates deep copy of this <see cref="PdfCosObject"/>.
 		/// </summary>
 		/// <returns>Copy of the array with cloned elements.</returns>
-		internal override PdfCosObject DeployAddin()
+		internal override PdfCosObject DeepCopy()
 		{
 			// The copy goes through Add, so its modified flag is set.
 			PdfCosArray clone = new PdfCosArray();
 
 			for (int index = 0; index < m_objects.Count; index++)
 			{
-				clone.Add(m_objects[index].DeployAddin());
+				clone.Add(m_objects[index].DeepCopy());
 			}
 
 			return clone;

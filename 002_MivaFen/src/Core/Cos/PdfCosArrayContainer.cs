@@ -120,11 +120,11 @@ namespace MivaFen.Core.Cos
             saveContext.Offsets[this.lastData] = saveContext.Stream.Position;
             ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] {
                     this.lastData});
-            saveContext.Stream.Write(sessionAvailable, 0, sessionAvailable.Length);
+            saveContext.Stream.Write(objBytes, 0, objBytes.Length);
             // The base writer is called here because this class's own Save override would
             // send the call back to WriteNoCheck.
             base.Save(saveContext, this.lastData);
-            saveContext.Stream.Write(wrapperCount, 0, wrapperCount.Length);
+            saveContext.Stream.Write(endObjBytes, 0, endObjBytes.Length);
         }
         /// <summary>
         /// Gives this array an object number once per save context and returns the next free

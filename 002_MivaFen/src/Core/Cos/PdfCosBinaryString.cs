@@ -19,7 +19,7 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public PdfCosBinaryString()
 		{
-			sessionHandle = PdfCosObjectType.String;
+			objectType = PdfCosObjectType.String;
 		}
 
 		/// <summary>
@@ -102,7 +102,7 @@ namespace MivaFen.Core.Cos
 			return false;
 		}
 
-		internal override PdfCosObject DeployAddin()
+		internal override PdfCosObject DeepCopy()
 		{
 			// The byte array is shared with the copy.
 			PdfCosBinaryString clone = new PdfCosBinaryString(m_value);

@@ -19,7 +19,7 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public PdfCosBoolean()
 		{
-			sessionHandle = PdfCosObjectType.Bool;
+			objectType = PdfCosObjectType.Bool;
 		}
 
 		/// <summary>
@@ -127,7 +127,7 @@ namespace MivaFen.Core.Cos
 			return boolean.Value == Value;
 		}
 
-		internal override PdfCosObject DeployAddin()
+		internal override PdfCosObject DeepCopy()
 		{
 			return new PdfCosBoolean(m_value);
 		}

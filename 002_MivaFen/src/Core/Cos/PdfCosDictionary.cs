@@ -32,7 +32,7 @@ namespace MivaFen.Core.Cos
 		{
 			items = new Dictionary<PdfCosName, PdfCosObject>();
             m_mayContainDirectObject = true;
-			sessionHandle = PdfCosObjectType.Dictionary;
+			objectType = PdfCosObjectType.Dictionary;
 		}
 
 		internal PdfCosDictionary(params PdfCosObject[] pairs)
@@ -52,7 +52,7 @@ namespace MivaFen.Core.Cos
             // Starts clear, unlike the public constructor, since the map is treated as unchanged
             // loaded data.
             m_mayContainDirectObject = false;
-			sessionHandle = PdfCosObjectType.Dictionary;
+			objectType = PdfCosObjectType.Dictionary;
 		}
 		#endregion
 

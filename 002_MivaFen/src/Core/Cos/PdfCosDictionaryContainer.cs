@@ -34,7 +34,7 @@ namespace MivaFen.Core.Cos
 		public PdfCosDictionaryContainer()
 		{
 			m_createNumber = 0;
-			sessionHandle = PdfCosObjectType.Cos;
+			objectType = PdfCosObjectType.Cos;
 		}
 
 
@@ -42,14 +42,14 @@ namespace MivaFen.Core.Cos
 			: base(objects)
 		{
 			m_createNumber = 0;
-			sessionHandle = PdfCosObjectType.Cos;
+			objectType = PdfCosObjectType.Cos;
 		}
 
 		internal PdfCosDictionaryContainer(params PdfCosObject[] objects)
 			: base(objects)
 		{
 			m_createNumber = 0;
-			sessionHandle = PdfCosObjectType.Cos;
+			objectType = PdfCosObjectType.Cos;
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace MivaFen.Core.Cos
 		public PdfCosDictionaryContainer(PdfCosDictionary dictionary)
 		{
 			m_createNumber = 0;
-			sessionHandle = PdfCosObjectType.Cos;
+			objectType = PdfCosObjectType.Cos;
 
 			foreach (string key in dictionary.Keys)
 			{
@@ -144,7 +144,7 @@ namespace MivaFen.Core.Cos
 
 		#region Methods
 
-		internal override void OpenResource()
+		internal override void ClearContents()
 		{
 			items.Clear();
 		}
@@ -259,12 +259,12 @@ namespace MivaFen.Core.Cos
 			saveContext.Offsets[m_number] = saveContext.Stream.Position;
 
 			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] { m_number });
-			saveContext.Stream.Write(sessionAvailable, 0, sessionAvailable.Length);
+			saveContext.Stream.Write(objBytes, 0, objBytes.Length);
 
 			// Encrypts nested strings with this object's own number, not the passed one.
 			base.Save(saveContext, m_number);
 
-			saveContext.Stream.Write(wrapperCount, 0, wrapperCount.Length);
+			saveContext.Stream.Write(endObjBytes, 0, endObjBytes.Length);
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

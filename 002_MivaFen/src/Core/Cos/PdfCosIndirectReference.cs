@@ -38,7 +38,7 @@ namespace MivaFen.Core.Cos
 
 		public PdfCosIndirectReference()
 		{
-			sessionHandle = PdfCosObjectType.IndirectReference;
+			objectType = PdfCosObjectType.IndirectReference;
 		}
 
 		public PdfCosIndirectReference(int objectNumber, int generationNumber)

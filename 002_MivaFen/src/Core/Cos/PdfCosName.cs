@@ -34,7 +34,7 @@ namespace MivaFen.Core.Cos
 
 		public PdfCosName()
 		{
-			sessionHandle = PdfCosObjectType.Name;
+			objectType = PdfCosObjectType.Name;
 		}
 
 		public PdfCosName(string value)
@@ -64,7 +64,7 @@ namespace MivaFen.Core.Cos
 			return pdfCosName.Value == Value;
 		}
 
-		internal override PdfCosObject DeployAddin()
+		internal override PdfCosObject DeepCopy()
 		{
 			return new PdfCosName(value);
 		}

@@ -22,7 +22,7 @@ namespace MivaFen.Core.Cos
 
 		public PdfCosNull()
 		{
-			sessionHandle = PdfCosObjectType.Null;
+			objectType = PdfCosObjectType.Null;
 		}
 
 		public override string ToString()

@@ -24,7 +24,7 @@ namespace MivaFen.Core.Cos
 
 		public PdfCosNumber()
 		{
-			sessionHandle = PdfCosObjectType.Number;
+			objectType = PdfCosObjectType.Number;
 		}
 
 		public PdfCosNumber(double value)
@@ -59,7 +59,7 @@ namespace MivaFen.Core.Cos
 			return pdfCosNumber.Value == Value;
 		}
 
-		internal override PdfCosObject DeployAddin()
+		internal override PdfCosObject DeepCopy()
 		{
 			return new PdfCosNumber(filterCollection);
 		}

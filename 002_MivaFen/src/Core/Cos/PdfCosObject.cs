@@ -8,13 +8,13 @@ namespace MivaFen.Core.Cos
     /// </summary>
     public abstract class PdfCosObject
     {
-        internal PdfCosObjectType sessionHandle;
+        internal PdfCosObjectType objectType;
 
         public PdfCosObjectType Type
         {
             get
             {
-                return sessionHandle;
+                return objectType;
             }
         }
 
@@ -26,23 +26,23 @@ namespace MivaFen.Core.Cos
         /// Shared byte markers written around each indirect object and stream body; the lengths are
         /// cached so writers skip recomputing them.
         /// </summary>
-        internal static byte[] sessionAvailable = Encoding.UTF8.GetBytes("0 obj\n");
-        internal static int userData = sessionAvailable.Length;
+        internal static byte[] objBytes = Encoding.UTF8.GetBytes("0 obj\n");
+        internal static int objBytesLength = objBytes.Length;
 
-        internal static byte[] wrapperCount = Encoding.UTF8.GetBytes("\nendobj\r\n");
-        internal static int lineMap = wrapperCount.Length;
+        internal static byte[] endObjBytes = Encoding.UTF8.GetBytes("\nendobj\r\n");
+        internal static int endObjBytesLength = endObjBytes.Length;
 
-        internal static byte[] previousUrl = Encoding.UTF8.GetBytes("\nstream\n");
-        internal static int handlerPosition = previousUrl.Length;
+        internal static byte[] streamBytes = Encoding.UTF8.GetBytes("\nstream\n");
+        internal static int streamBytesLength = streamBytes.Length;
 
-        internal static byte[] nodeSet = Encoding.UTF8.GetBytes("\nendstream");
-        internal static int valuesList = nodeSet.Length;
+        internal static byte[] endStreamBytes = Encoding.UTF8.GetBytes("\nendstream");
+        internal static int endStreamBytesLength = endStreamBytes.Length;
 
         internal virtual void Save(SaveContext saveContext, long objectNumber)
         {
         }
 
-        internal virtual void OpenResource()
+        internal virtual void ClearContents()
         {
         }
 
@@ -50,7 +50,7 @@ namespace MivaFen.Core.Cos
         /// Default copy returns the same instance; only types that override it produce a separate
         /// object.
         /// </summary>
-        internal virtual PdfCosObject DeployAddin()
+        internal virtual PdfCosObject DeepCopy()
         {
             return this;
         }

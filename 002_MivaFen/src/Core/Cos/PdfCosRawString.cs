@@ -30,7 +30,7 @@ namespace MivaFen.Core.Cos
 
 		internal PdfCosRawString()
 		{
-			sessionHandle = PdfCosObjectType.String;
+			objectType = PdfCosObjectType.String;
 		}
 
 		internal PdfCosRawString(string value)

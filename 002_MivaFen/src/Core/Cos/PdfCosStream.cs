@@ -11,61 +11,61 @@ namespace MivaFen.Core.Cos
 	/// </summary>
 	public class PdfCosStream : PdfCosDictionaryContainer
 	{
-		private bool firstLog;
+		private bool isContentPending;
 
-		private bool childLog;
+		private bool isGeneratedContent;
 
-		private bool lastWrapper;
+		private bool isInlineImage;
 
-		private long nextSession;
+		private long dataOffset;
 
-		private PdfStream activeLog;
+		private PdfStream internalStream;
 
-		internal bool OrderTeltanex
+		internal bool IsContentPending
 		{
 			get
 			{
-				return firstLog;
+				return isContentPending;
 			}
 			set
 			{
-				firstLog = value;
+				isContentPending = value;
 			}
 		}
 
-		internal bool FindFunction
+		internal bool IsGeneratedContent
 		{
 			get
 			{
-				return childLog;
+				return isGeneratedContent;
 			}
 			set
 			{
-				childLog = value;
+				isGeneratedContent = value;
 			}
 		}
 
-		internal bool ShowTreeNode
+		internal bool IsInlineImage
 		{
 			get
 			{
-				return lastWrapper;
+				return isInlineImage;
 			}
 			set
 			{
-				lastWrapper = value;
+				isInlineImage = value;
 			}
 		}
 
-		internal long JoinVector
+		internal long DataOffset
 		{
 			get
 			{
-				return nextSession;
+				return dataOffset;
 			}
 			set
 			{
-				nextSession = value;
+				dataOffset = value;
 			}
 		}
 
@@ -74,11 +74,11 @@ namespace MivaFen.Core.Cos
 		{
 			get
 			{
-				return activeLog;
+				return internalStream;
 			}
 			set
 			{
-				activeLog = value;
+				internalStream = value;
 			}
 		}
 
@@ -87,29 +87,29 @@ namespace MivaFen.Core.Cos
 			get
 			{
 				// With no data the decoded stream is null rather than empty.
-				if (activeLog == null)
+				if (internalStream == null)
 				{
 					return null;
 				}
-				PdfStream pdfStream = activeLog.Clone();
-				// Unless the lastWrapper flag is set, decoding starts from the beginning of the
+				PdfStream pdfStream = internalStream.Clone();
+				// Unless the isInlineImage flag is set, decoding starts from the beginning of the
 				// copy; when it is set, the copy resumes at the source's position and the source
 				// is advanced afterwards.
-				if (!lastWrapper)
+				if (!isInlineImage)
 				{
 					pdfStream.Position = 0L;
 				}
 				PdfCosArray filters = new PdfCosArray();
 				PdfCosArray parms = new PdfCosArray();
 				StreamFilters.PrepareFilters(this, filters, parms);
-				if (lastWrapper)
+				if (isInlineImage)
 				{
-					pdfStream.Position = activeLog.Position;
+					pdfStream.Position = internalStream.Position;
 				}
-				PdfStream result = StreamFilters.Decode(pdfStream, filters, parms, lastWrapper);
-				if (lastWrapper)
+				PdfStream result = StreamFilters.Decode(pdfStream, filters, parms, isInlineImage);
+				if (isInlineImage)
 				{
-					activeLog.Position = pdfStream.Position;
+					internalStream.Position = pdfStream.Position;
 				}
 				return result;
 			}
@@ -119,24 +119,24 @@ namespace MivaFen.Core.Cos
 		{
 			get
 			{
-				if (activeLog == null)
+				if (internalStream == null)
 				{
 					return null;
 				}
 				// Assumes the body is a PdfBlockStream, which holds after the setter; a stream of
 				// another type set through InternalStream makes the cast yield null.
-				return (activeLog as PdfBlockStream).ToArray();
+				return (internalStream as PdfBlockStream).ToArray();
 			}
 			set
 			{
 				if (value != null)
 				{
-					activeLog = new PdfBlockStream();
-					activeLog.Write(value, 0, value.Length);
+					internalStream = new PdfBlockStream();
+					internalStream.Write(value, 0, value.Length);
 				}
 				else
 				{
-					activeLog = null;
+					internalStream = null;
 				}
 			}
 		}
@@ -170,7 +170,7 @@ namespace MivaFen.Core.Cos
 		{
 			SaveContext viewTree = saveContextObj as SaveContext;
 			saveContextID = viewTree.Id;
-			PdfStream pdfStream = activeLog;
+			PdfStream pdfStream = internalStream;
 			if (pdfStream != null)
 			{
 				pdfStream.Position = 0L;
@@ -186,15 +186,15 @@ namespace MivaFen.Core.Cos
 			{
 				ObjectNumber
 			});
-			viewTree.Stream.Write(sessionAvailable, 0, userData);
+			viewTree.Stream.Write(objBytes, 0, objBytesLength);
 			SaveInternal(viewTree, ObjectNumber);
 			if (pdfStream != null)
 			{
-				viewTree.Stream.Write(previousUrl, 0, handlerPosition);
+				viewTree.Stream.Write(streamBytes, 0, streamBytesLength);
 				pdfStream.WriteTo(viewTree.Stream);
-				viewTree.Stream.Write(nodeSet, 0, valuesList);
+				viewTree.Stream.Write(endStreamBytes, 0, endStreamBytesLength);
 			}
-			viewTree.Stream.Write(wrapperCount, 0, lineMap);
+			viewTree.Stream.Write(endObjBytes, 0, endObjBytesLength);
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

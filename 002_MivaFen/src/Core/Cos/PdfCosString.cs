@@ -14,7 +14,7 @@ namespace MivaFen.Core.Cos
 
         public PdfCosString()
         {
-            sessionHandle = PdfCosObjectType.String;
+            objectType = PdfCosObjectType.String;
         }
 
         public PdfCosString(string value)
@@ -151,7 +151,7 @@ namespace MivaFen.Core.Cos
         /// <summary>
         /// The copy carries the text and a copy of the raw bytes.
         /// </summary>
-        internal override PdfCosObject DeployAddin()
+        internal override PdfCosObject DeepCopy()
         {
             PdfCosString copy = new PdfCosString(stringValue);
             copy.BinaryValue = binaryValue == null ? null : (byte[])binaryValue.Clone();
