@@ -29,7 +29,7 @@ namespace MivaFen.Destinations
             // and zoom; the page slot at index 0 stays null until a page or page number is
             // assigned.
             _closeNode = new PdfCosArray();
-            _closeNode.Add(PdfCosNull.GenerateIcon);
+            _closeNode.Add(PdfCosNull.Instance);
             _closeNode.Add(PdfNames.XYZ);
             _closeNode.Add(new PdfCosNumber(0));
             // The default top of 792 with zoom 1 puts the view at the page's upper edge for a page

@@ -45,7 +45,7 @@ namespace MivaFen.Forms
 
             PdfCosDictionary dicXN = new PdfCosDictionary();
             // Only the checked state has a normal appearance entry here.
-            dicXN[PdfNames.Yes] = PdfCosNull.GenerateIcon;
+            dicXN[PdfNames.Yes] = PdfCosNull.Instance;
 
             PdfCosDictionary dicAP = new PdfCosDictionary();
             dicAP[PdfNames.N] = dicXN;

@@ -369,13 +369,13 @@ namespace MivaFen.Forms
 						PdfCosDictionary appearanceDictionary = dic[PdfNames.AP] as PdfCosDictionary;
 						if (appearanceDictionary != null)
 						{
-							appearanceDictionary.ReferenceCheck(createChildActions, action);
+							appearanceDictionary.SetMayContainReferencesInTree(createChildActions, action);
 
 							PdfCosDictionary nDictionary = appearanceDictionary[PdfNames.N] as PdfCosDictionary;
 							if (nDictionary != null)
 							{
 								nDictionary.MayContainReferences = createChildActions;
-								nDictionary.ReferenceCheck(createChildActions, action);
+								nDictionary.SetMayContainReferencesInTree(createChildActions, action);
 							}
 						}
 					}

@@ -26,7 +26,7 @@ namespace MivaFen.Forms
 			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 			JoinVector[PdfNames.F] = new PdfCosNumber(4);
 			PdfCosDictionary upcaseNFirstForm = new PdfCosDictionary();
-			upcaseNFirstForm[PdfNames.Yes] = PdfCosNull.GenerateIcon;
+			upcaseNFirstForm[PdfNames.Yes] = PdfCosNull.Instance;
 			PdfCosDictionary nForm = new PdfCosDictionary();
 			nForm[PdfNames.N] = upcaseNFirstForm;
 			JoinVector[PdfNames.AP] = nForm;

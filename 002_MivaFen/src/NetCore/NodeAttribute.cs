@@ -327,7 +327,7 @@ namespace MivaFen.NetCore
                 return;
             }
 
-            pagesNode["/Visited"] = PdfCosNull.GenerateIcon;
+            pagesNode["/Visited"] = PdfCosNull.Instance;
             var kidsArray = pagesNode[PdfNames.Kids] as PdfCosArray;
             if (kidsArray == null)
             {
@@ -384,7 +384,7 @@ namespace MivaFen.NetCore
                 return;
             }
 
-            pagesNode["/Visited"] = PdfCosNull.GenerateIcon;
+            pagesNode["/Visited"] = PdfCosNull.Instance;
             var kidsArray = pagesNode[PdfNames.Kids] as PdfCosArray;
             if (kidsArray == null)
             {
@@ -481,7 +481,7 @@ namespace MivaFen.NetCore
                 return;
             }
 
-            pagesNode["/Visited"] = PdfCosNull.GenerateIcon;
+            pagesNode["/Visited"] = PdfCosNull.Instance;
             var kidsArray = pagesNode[PdfNames.Kids] as PdfCosArray;
             if (kidsArray == null)
             {
@@ -584,7 +584,7 @@ namespace MivaFen.NetCore
                                 this.ReadObjectStream(objectStream, i);
                                 continue;
                             case 'f':
-                                this.crossReferenceTable[i].ReferencedObject = PdfCosNull.GenerateIcon;
+                                this.crossReferenceTable[i].ReferencedObject = PdfCosNull.Instance;
                                 continue;
                         }
                     }
@@ -647,7 +647,7 @@ namespace MivaFen.NetCore
                                 this.ReadObjectStream(objectStream, i);
                                 continue;
                             case 'f':
-                                this.crossReferenceTable[i].ReferencedObject = PdfCosNull.GenerateIcon;
+                                this.crossReferenceTable[i].ReferencedObject = PdfCosNull.Instance;
                                 continue;
                         }
                     }
@@ -1847,7 +1847,7 @@ namespace MivaFen.NetCore
 
                                 break;
                             case 'f':
-                                resultObj = MivaFen.Core.Cos.PdfCosNull.GenerateIcon;
+                                resultObj = MivaFen.Core.Cos.PdfCosNull.Instance;
                                 break;
                         }
 
@@ -1937,7 +1937,7 @@ namespace MivaFen.NetCore
                         var cosObj = this.BuildActivator(dictionary[key] as PdfCosIndirectReference, this.securityHandler);
                         if (cosObj == null)
                         {
-                            cosObj = PdfCosNull.GenerateIcon;
+                            cosObj = PdfCosNull.Instance;
                         }
 
                         dictionary[key] = cosObj;
@@ -1964,7 +1964,7 @@ namespace MivaFen.NetCore
                         var cosObj = this.BuildActivator(array[arrIndex] as PdfCosIndirectReference, this.securityHandler);
                         if (cosObj == null)
                         {
-                            cosObj = PdfCosNull.GenerateIcon;
+                            cosObj = PdfCosNull.Instance;
                         }
 
                         array[arrIndex] = cosObj;

@@ -108,7 +108,7 @@ namespace MivaFen.NetCore
                 switch (nextToken)
                 {
                     case ToolbarOptions.previousColor:
-                        array.Add(PdfCosNull.GenerateIcon);
+                        array.Add(PdfCosNull.Instance);
                         break;
                     case ToolbarOptions.syncObjectToken:
                         if (numberCounters == 0)
@@ -281,7 +281,7 @@ namespace MivaFen.NetCore
                             e = new PdfCosBoolean(false);
                             break;
                         case ToolbarOptions.previousColor:
-                            e = PdfCosNull.GenerateIcon;
+                            e = PdfCosNull.Instance;
                             break;
                         case ToolbarOptions.syncObjectToken:
                             // An integer may be a plain number or the start of an "obj gen R"
@@ -477,7 +477,7 @@ namespace MivaFen.NetCore
                         (pdfObject as PdfCosString).BinaryValue = decryptedBuffer;
                     }
                     else
-                        pdfObject = PdfCosNull.GenerateIcon;
+                        pdfObject = PdfCosNull.Instance;
 
                     break;
                 case ToolbarOptions.timerSet:
@@ -487,7 +487,7 @@ namespace MivaFen.NetCore
                     pdfObject = new PdfCosBoolean(false);
                     break;
                 case ToolbarOptions.previousColor:
-                    pdfObject = PdfCosNull.GenerateIcon;
+                    pdfObject = PdfCosNull.Instance;
                     break;
                 case ToolbarOptions.syncObjectToken:
                     int first = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
@@ -524,7 +524,7 @@ namespace MivaFen.NetCore
 
                 // An empty object body, "obj" followed immediately by "endobj", is read as null.
                 case ToolbarOptions.nodeToken:
-                    pdfObject = PdfCosNull.GenerateIcon;
+                    pdfObject = PdfCosNull.Instance;
                     isValuesInstance = true;
                     break;
                 default:

@@ -50,7 +50,7 @@ namespace MivaFen.NetCore
             // when /DecodeParms was absent or shorter than /Filter. Lookups by i below then never
             // run past the end.
             for(int i = 0; i < filters.Length; i++)
-                decodeParms.Add(PdfCosNull.GenerateIcon);
+                decodeParms.Add(PdfCosNull.Instance);
 
             for(int i = 0; i < filters.Length; i++)
             {
@@ -82,7 +82,7 @@ namespace MivaFen.NetCore
 
                     if(od != null)
                     {
-                        decodeParms[i] = PdfCosNull.GenerateIcon;
+                        decodeParms[i] = PdfCosNull.Instance;
                         filters.Insert(i + 1, new PdfCosName("/Prediction"));
                         decodeParms.Insert(i + 1, od);
                     }

@@ -218,9 +218,9 @@ namespace MivaFen.Spatial
                 // exist.
                 while (pdfCosArray.Length < 3)
 				{
-					pdfCosArray.Add(PdfCosNull.GenerateIcon);
+					pdfCosArray.Add(PdfCosNull.Instance);
 				}
-				PdfCosObject value2 = PdfCosNull.GenerateIcon;
+				PdfCosObject value2 = PdfCosNull.Instance;
 				if (value == PdfPreferredDisplayUnit.Metre)
 				{
 					value2 = PdfNames.M;
@@ -323,9 +323,9 @@ namespace MivaFen.Spatial
 				}
                 while (pdfCosArray.Length < 3)
 				{
-					pdfCosArray.Add(PdfCosNull.GenerateIcon);
+					pdfCosArray.Add(PdfCosNull.Instance);
 				}
-				PdfCosObject value2 = PdfCosNull.GenerateIcon;
+				PdfCosObject value2 = PdfCosNull.Instance;
 				if (value == PdfPreferredDisplayUnit.SquareMetre)
 				{
 					value2 = PdfNames.SQM;
@@ -406,9 +406,9 @@ namespace MivaFen.Spatial
 				}
                 while (pdfCosArray.Length < 3)
 				{
-					pdfCosArray.Add(PdfCosNull.GenerateIcon);
+					pdfCosArray.Add(PdfCosNull.Instance);
 				}
-				PdfCosObject value2 = PdfCosNull.GenerateIcon;
+				PdfCosObject value2 = PdfCosNull.Instance;
 				if (value == PdfPreferredDisplayUnit.Degree)
 				{
 					value2 = PdfNames.DEG;

@@ -17,7 +17,7 @@ namespace MivaFen.Core.Cos
 		private int m_version;
 		/// <summary>
 		/// Set by every mutator; cleared only through the MayContainReferences setter or
-		/// ReferenceCheck.
+		/// SetMayContainReferencesInTree.
 		/// </summary>
 		private bool m_mayContainDirectObject;
 
@@ -148,7 +148,7 @@ namespace MivaFen.Core.Cos
 		/// Walks the tree once per version; an element already stamped with this version is
 		/// skipped, which also stops cycles.
 		/// </summary>
-		internal void ReferenceCheck(bool flag, int version)
+		internal void SetMayContainReferencesInTree(bool flag, int version)
 		{
 			// check if this array already checked and version matches -> exit if true.
 			if (m_version == version)
@@ -167,13 +167,13 @@ namespace MivaFen.Core.Cos
 			{
 				if (m_objects[index] is PdfCosDictionary dictionary)
 				{
-					dictionary.ReferenceCheck(flag, version);
+					dictionary.SetMayContainReferencesInTree(flag, version);
 					continue;
 				}
 
 				if (m_objects[index] is PdfCosArray array)
 				{
-					array.ReferenceCheck(flag, version);
+					array.SetMayContainReferencesInTree(flag, version);
 				}
 			}
 		}
@@ -367,7 +367,7 @@ namespace MivaFen.Core.Cos
 			// fill array with nulls until index is reached.
 			for (int count = m_objects.Count; count <= index; count++)
 			{
-				this.Add(PdfCosNull.GenerateIcon);
+				this.Add(PdfCosNull.Instance);
 			}
 			this[index] = obj;
 		}

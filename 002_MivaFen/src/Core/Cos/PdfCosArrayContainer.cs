@@ -7,11 +7,11 @@ namespace MivaFen.Core.Cos
     [EditorBrowsable(EditorBrowsableState.Never)]
     public class PdfCosArrayContainer : PdfCosArray, IWritableObject
     {
-        private long lastData;
-        private long colorInitialized;
-        private long nextVersion;
-        private long childUri;
-        private long wrapperToken;
+        private long number;
+        private long sequenceNumber;
+        private long createNumber;
+        private long originalObjectNumber;
+        private long fileOffset;
         protected int processContextID;
         protected int setObjectNumberContextID;
         protected int saveContextID;
@@ -23,23 +23,23 @@ namespace MivaFen.Core.Cos
         {
             get
             {
-                return this.lastData;
+                return this.number;
             }
-            // The setter ignores the value; the number is set through RemoveDomain or through the
+            // The setter ignores the value; the number is set through ObjectNumber or through the
             // assign methods.
             set
             {
             }
         }
-        internal long RemoveDomain
+        internal long ObjectNumber
         {
             get
             {
-                return this.lastData;
+                return this.number;
             }
             set
             {
-                this.lastData = value;
+                this.number = value;
             }
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -47,56 +47,56 @@ namespace MivaFen.Core.Cos
         {
             get
             {
-                return this.colorInitialized;
+                return this.sequenceNumber;
             }
             internal set
             {
-                this.colorInitialized = value;
+                this.sequenceNumber = value;
             }
         }
-        internal long EnableProject
+        internal long CreatedFlag
         {
             get
             {
-                return this.nextVersion;
+                return this.createNumber;
             }
             set
             {
-                this.nextVersion = value;
+                this.createNumber = value;
             }
         }
         public long OriginalObjectNumber
         {
             get
             {
-                return this.childUri;
+                return this.originalObjectNumber;
             }
             internal set
             {
-                this.childUri = value;
+                this.originalObjectNumber = value;
             }
         }
         public long FileOffset
         {
             get
             {
-                return this.wrapperToken;
+                return this.fileOffset;
             }
             internal set
             {
-                this.wrapperToken = value;
+                this.fileOffset = value;
             }
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumber(object saveContext, long objectNumber)
         {
-            return this.CheckEditor((saveContext as SaveContext), objectNumber);
+            return this.AssignObjNum((saveContext as SaveContext), objectNumber);
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public long AssignObjectNumberNoCheck(object saveContext, long objectNumber)
         {
             this.setObjectNumberContextID = (saveContext as SaveContext).Id;
-            this.lastData = objectNumber;
+            this.number = objectNumber;
             return (objectNumber = (objectNumber + 1));
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -117,13 +117,13 @@ namespace MivaFen.Core.Cos
         {
             SaveContext saveContext = (saveContextObj as SaveContext);
             this.saveContextID = saveContext.Id;
-            saveContext.Offsets[this.lastData] = saveContext.Stream.Position;
+            saveContext.Offsets[this.number] = saveContext.Stream.Position;
             ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[] {
-                    this.lastData});
+                    this.number});
             saveContext.Stream.Write(objBytes, 0, objBytes.Length);
             // The base writer is called here because this class's own Save override would
             // send the call back to WriteNoCheck.
-            base.Save(saveContext, this.lastData);
+            base.Save(saveContext, this.number);
             saveContext.Stream.Write(endObjBytes, 0, endObjBytes.Length);
         }
         /// <summary>
@@ -131,7 +131,7 @@ namespace MivaFen.Core.Cos
         /// number. In an incremental save an array that already has an original number keeps it and
         /// does not use up a new one, so the returned value stays unchanged.
         /// </summary>
-        internal virtual long CheckEditor(SaveContext saveContext, long lastData)
+        internal virtual long AssignObjNum(SaveContext saveContext, long objectNumber)
         {
             // A second call within the same save context leaves the number alone and returns the
             // input unchanged, so shared arrays are numbered once.
@@ -140,36 +140,36 @@ namespace MivaFen.Core.Cos
                 this.setObjectNumberContextID = saveContext.Id;
                 if ((saveContext.Incremental == false))
                 {
-                    this.lastData = lastData;
-                    lastData++;
+                    this.number = objectNumber;
+                    objectNumber++;
                 }
                 else
                 {
-                    if ((this.nextVersion == 0))
+                    if ((this.createNumber == 0))
                     {
-                        this.lastData = lastData;
-                        lastData++;
+                        this.number = objectNumber;
+                        objectNumber++;
                     }
                     else
                     {
-                        this.lastData = this.nextVersion;
+                        this.number = this.createNumber;
                     }
                 }
             }
-            return lastData;
+            return objectNumber;
         }
-        internal override void Save(SaveContext saveContext, long lastData)
+        internal override void Save(SaveContext saveContext, long objectNumber)
         {
             // An indirect array is written only when something in it changed, when the save is not
             // incremental, or when its object number differs from the one it was read with; the
             // context ID check then stops it being written twice in one save.
             if ((this.MayContainReferences 
                         || ((saveContext.Incremental == false) 
-                        || (this.EnableProject != this.RemoveDomain))))
+                        || (this.CreatedFlag != this.ObjectNumber))))
             {
                 if ((saveContext.Id != this.saveContextID))
                 {
-                    this.WriteNoCheck(saveContext, lastData);
+                    this.WriteNoCheck(saveContext, objectNumber);
                 }
             }
         }

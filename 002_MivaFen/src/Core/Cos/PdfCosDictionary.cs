@@ -411,7 +411,7 @@ namespace MivaFen.Core.Cos
 
 		#endregion
 
-		internal void ReferenceCheck(bool flag, int version)
+		internal void SetMayContainReferencesInTree(bool flag, int version)
 		{
 			// A matching version means this subtree was already stamped in this pass, so recursion
 			// ends and cycles stop.
@@ -429,13 +429,13 @@ namespace MivaFen.Core.Cos
 			{
 				if (pair.Value is PdfCosDictionary dictionary)
 				{
-					dictionary.ReferenceCheck(flag, version);
+					dictionary.SetMayContainReferencesInTree(flag, version);
 					continue;
 				}
 
 				if (pair.Value is PdfCosArray array)
 				{
-					array.ReferenceCheck(flag, version);
+					array.SetMayContainReferencesInTree(flag, version);
 				}
 			}
 		}

@@ -8,19 +8,19 @@ namespace MivaFen.Core.Cos
 	/// </summary>
 	public class PdfCosIndirectReference : PdfCosObject
 	{
-		private long optionsList;
+		private long m_objectNumber;
 
-		private int nodeList;
+		private int m_generationNumber;
 
 		public long ObjectNumber
 		{
 			get
 			{
-				return optionsList;
+				return m_objectNumber;
 			}
 			set
 			{
-				optionsList = value;
+				m_objectNumber = value;
 			}
 		}
 
@@ -28,11 +28,11 @@ namespace MivaFen.Core.Cos
 		{
 			get
 			{
-				return nodeList;
+				return m_generationNumber;
 			}
 			set
 			{
-				nodeList = value;
+				m_generationNumber = value;
 			}
 		}
 
@@ -44,21 +44,21 @@ namespace MivaFen.Core.Cos
 		public PdfCosIndirectReference(int objectNumber, int generationNumber)
 			: this()
 		{
-			optionsList = objectNumber;
-			nodeList = generationNumber;
+			m_objectNumber = objectNumber;
+			m_generationNumber = generationNumber;
 		}
 
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "{0} {1} R", optionsList, nodeList);
+			return string.Format(CultureInfo.InvariantCulture, "{0} {1} R", m_objectNumber, m_generationNumber);
 		}
 
 		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[2]
 			{
-				optionsList,
-				nodeList
+				m_objectNumber,
+				m_generationNumber
 			});
 			ContentStreamWriter.WriteText(saveContext.Stream, "R");
 		}

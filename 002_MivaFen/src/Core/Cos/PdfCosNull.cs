@@ -2,21 +2,21 @@ namespace MivaFen.Core.Cos
 {
 	public class PdfCosNull : PdfCosObject
 	{
-		private static PdfCosNull currentNames;
+		private static PdfCosNull instance;
 
 		/// <summary>
 		/// Lazily created shared instance; creation is not locked, so concurrent first calls may
 		/// each build one.
 		/// </summary>
-		internal static PdfCosNull GenerateIcon
+		internal static PdfCosNull Instance
 		{
 			get
 			{
-				if (currentNames == null)
+				if (instance == null)
 				{
-					currentNames = new PdfCosNull();
+					instance = new PdfCosNull();
 				}
-				return currentNames;
+				return instance;
 			}
 		}
 

@@ -8,17 +8,17 @@ namespace MivaFen.Core.Cos
 	/// </summary>
 	public class PdfCosNumber : PdfCosObject
 	{
-		private double filterCollection;
+		private double m_value;
 
 		public double Value
 		{
 			get
 			{
-				return filterCollection;
+				return m_value;
 			}
 			set
 			{
-				filterCollection = value;
+				m_value = value;
 			}
 		}
 
@@ -30,21 +30,21 @@ namespace MivaFen.Core.Cos
 		public PdfCosNumber(double value)
 			: this()
 		{
-			filterCollection = value;
+			m_value = value;
 		}
 
 		public override string ToString()
 		{
 			// Up to nine decimals with invariant culture, for example 1.5 gives "1.5" and 2.0
 			// gives "2".
-			return filterCollection.ToString("0.#########", CultureInfo.InvariantCulture);
+			return m_value.ToString("0.#########", CultureInfo.InvariantCulture);
 		}
 
 		internal override void Save(SaveContext saveContext, long objectNumber)
 		{
 			ContentStreamWriter.WriteNumbers(saveContext.Stream, new double[1]
 			{
-				filterCollection
+				m_value
 			});
 		}
 
@@ -61,7 +61,7 @@ namespace MivaFen.Core.Cos
 
 		internal override PdfCosObject DeepCopy()
 		{
-			return new PdfCosNumber(filterCollection);
+			return new PdfCosNumber(m_value);
 		}
 
 		public override bool Equals(object obj)
@@ -71,12 +71,12 @@ namespace MivaFen.Core.Cos
 			{
 				return false;
 			}
-			return filterCollection == pdfCosNumber.Value;
+			return m_value == pdfCosNumber.Value;
 		}
 
 		public override int GetHashCode()
 		{
-			return filterCollection.GetHashCode();
+			return m_value.GetHashCode();
 		}
 	}
 }

@@ -68,7 +68,7 @@ namespace MivaFen.Core.Cos
             if (bytes != null)
                 bytes = saveContext.SecurityHandler.EncryptData(bytes, (int)objectNumber, 0);
 
-            FormatNetwork(saveContext.Stream, bytes);
+            WriteLiteralString(saveContext.Stream, bytes);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace MivaFen.Core.Cos
         /// carriage return, tab, backspace, form feed, backslash or parenthesis becomes a backslash
         /// pair. A null array still yields "()".
         /// </summary>
-        internal void FormatNetwork(System.IO.Stream stream, byte[] value)
+        internal void WriteLiteralString(System.IO.Stream stream, byte[] value)
         {
             stream.WriteByte(40);
 

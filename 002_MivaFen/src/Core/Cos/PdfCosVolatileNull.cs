@@ -7,12 +7,12 @@ namespace MivaFen.Core.Cos
 		internal PdfCosVolatileNull()
 		{
 		}
-		private static PdfCosVolatileNull messageInstance = new PdfCosVolatileNull();
-		internal static PdfCosVolatileNull SelectCommand
+		private static PdfCosVolatileNull volatileInstance = new PdfCosVolatileNull();
+		internal static PdfCosVolatileNull VolatileInstance
 		{
 			get
 			{
-				return messageInstance;
+				return volatileInstance;
 			}
 		}
 		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)

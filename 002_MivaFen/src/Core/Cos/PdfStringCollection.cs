@@ -58,14 +58,14 @@ namespace MivaFen.Core.Cos
         protected override void InsertItem(int index, string newItem)
         {
             base.InsertItem(index, newItem);
-            PdfCosObject value = (newItem != null) ? new PdfCosString(newItem) : (PdfCosObject)PdfCosNull.GenerateIcon;
+            PdfCosObject value = (newItem != null) ? new PdfCosString(newItem) : (PdfCosObject)PdfCosNull.Instance;
             _cosArray.Insert(index, value);
         }
 
         protected override void SetItem(int index, string newItem)
         {
             base.SetItem(index, newItem);
-            PdfCosObject obj = (newItem != null) ? new PdfCosString(newItem) : (PdfCosObject)PdfCosNull.GenerateIcon;
+            PdfCosObject obj = (newItem != null) ? new PdfCosString(newItem) : (PdfCosObject)PdfCosNull.Instance;
             _cosArray[index] = obj;
         }
 

@@ -69,7 +69,7 @@ namespace MivaFen.Graphics.Operators
                         // Raw bytes take precedence over the text value, which is converted only
                         // when no binary data is present.
                         byte[] data = textString.BinaryValue != null ? textString.BinaryValue : PdfStreamLiteralValue.EncodeString(textString.Value);
-                        textString.FormatNetwork(stream, data);
+                        textString.WriteLiteralString(stream, data);
                     }
                 }
 

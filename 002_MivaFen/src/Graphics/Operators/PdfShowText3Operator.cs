@@ -55,7 +55,7 @@ namespace MivaFen.Graphics.Operators
             {
                 // Binary data is used when present; otherwise the text value is converted.
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
-                text.FormatNetwork(stream, data);
+                text.WriteLiteralString(stream, data);
 
                 base.BuildConfig(stream);
             }

@@ -83,7 +83,7 @@ namespace MivaFen.Graphics.Operators
                 ContentStreamWriter.WriteNumbers(stream, wordSpacing, characterSpacing);
                 // Binary data takes precedence over the text value.
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
-                text.FormatNetwork(stream, data);
+                text.WriteLiteralString(stream, data);
 
                 base.BuildConfig(stream);
             }

@@ -55,7 +55,7 @@ namespace MivaFen.Graphics.Operators
             {
                 // The binary value is preferred over converting the text value.
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
-                text.FormatNetwork(stream, data);
+                text.WriteLiteralString(stream, data);
 
                 base.BuildConfig(stream);
             }
