@@ -25,7 +25,7 @@ namespace MivaFen {
         }
         public PdfCosDictionary CosDictionary {
             get {
-                return pdfFile.UpdateFile;
+                return pdfFile.Catalog;
             }
         }
         public byte[] ID {
@@ -47,18 +47,18 @@ namespace MivaFen {
             set {
                 documentSecurityStore = value;
                 if(documentSecurityStore == null) {
-                    pdfFile.UpdateFile[PdfNames.DSS] = null;
+                    pdfFile.Catalog[PdfNames.DSS] = null;
                     return;
                 }
-                pdfFile.UpdateFile[PdfNames.DSS] = documentSecurityStore.DssDictionary;
+                pdfFile.Catalog[PdfNames.DSS] = documentSecurityStore.DssDictionary;
             }
         }
         public virtual string Language {
             get {
-                return pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.Lang, null);
+                return pdfFile.Catalog.GetKeyValueAsString(PdfNames.Lang, null);
             }
             set {
-                pdfFile.UpdateFile[PdfNames.Lang] = value == null ? null : new PdfCosString(value);
+                pdfFile.Catalog[PdfNames.Lang] = value == null ? null : new PdfCosString(value);
             }
         }
         /// <summary>
@@ -82,7 +82,7 @@ namespace MivaFen {
         public static PdfDocument Load(Stream stream, string password) {
             PdfDocument pdfDocument = null;
             PdfFile pdfFile = new PdfFile(stream, password);
-            if(pdfFile.UpdateFile[PdfNames.Collection] == null)
+            if(pdfFile.Catalog[PdfNames.Collection] == null)
                 pdfDocument = new PdfFixedDocument(pdfFile);
             else
                 pdfDocument = new PdfPortfolio(pdfFile);
@@ -111,7 +111,7 @@ namespace MivaFen {
         /// consulted.
         /// </summary>
         public virtual void Save(Stream stream, PdfSecurityHandler securityHandler, bool enableObjectCompression) {
-            pdfFile.OrderDockingPane(stream, id, securityHandler, enableObjectCompression);
+            pdfFile.Save(stream, id, securityHandler, enableObjectCompression);
         }
     }
 }

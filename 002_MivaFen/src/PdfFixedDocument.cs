@@ -143,7 +143,7 @@ namespace MivaFen
                 // Pages are extracted one at a time and inserted at pageIndex + i, so their order
                 // is kept. Example: inserting 3 pages at index 2 puts them at 2, 3, 4.
                 indexes[0] = i;
-                np = nfile.ClearConnection(indexes, true)[0];
+                np = nfile.ExtractPagesByNumber(indexes, true)[0];
                 Pages.Insert(pageIndex + i, np);
             }
             PdfOutlineItemCollection outlines = nfile.ExtractOutlines();
@@ -206,9 +206,9 @@ namespace MivaFen
             // properties. Otherwise the source layers' order is dropped.
             if (optionalContentProperties != null)
             {
-                if (nfile.DisposeView.FindStore != null)
+                if (nfile.Reader.FindStore != null)
                 {
-                    PdfCosDictionary nD = nfile.DisposeView.FindStore[PdfNames.D] as PdfCosDictionary;
+                    PdfCosDictionary nD = nfile.Reader.FindStore[PdfNames.D] as PdfCosDictionary;
                     if (nD != null)
                     {
                         PdfCosArray order = nD[PdfNames.Order] as PdfCosArray;
@@ -466,10 +466,10 @@ namespace MivaFen
 
                 // A Version entry in the catalog takes precedence over the version in the file
                 // header. Unrecognized strings map to Unknown.
-                string av = pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.Version, "");
+                string av = pdfFile.Catalog.GetKeyValueAsString(PdfNames.Version, "");
                 if (av == "")
                 {
-                    av = "/" + pdfFile.DisposeView.ToggleTemplate;
+                    av = "/" + pdfFile.Reader.ToggleTemplate;
                 }
 
                 switch (av)
@@ -542,7 +542,7 @@ namespace MivaFen
                         break;
                 }
 
-                pdfFile.UpdateFile[PdfNames.Version] = new PdfCosName(psdfv);
+                pdfFile.Catalog[PdfNames.Version] = new PdfCosName(psdfv);
             }
         }
 
@@ -563,11 +563,11 @@ namespace MivaFen
 
                     if (extension != null)
                     {
-                        PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = pdfFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions == null)
                         {
                             extensions = new PdfCosDictionary();
-                            pdfFile.UpdateFile[PdfNames.Extensions] = extensions;
+                            pdfFile.Catalog[PdfNames.Extensions] = extensions;
                         }
 
                         // An existing entry for the developer only has its level and base version
@@ -587,7 +587,7 @@ namespace MivaFen
                     {
                         // Clearing the extension removes only the level and base version of the
                         // ADBE entry. The Extensions dictionary itself stays.
-                        PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = pdfFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions != null)
                         {
                             PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -690,11 +690,11 @@ namespace MivaFen
 
                 if (outputIntents != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.OutputIntents] = outputIntents.CosArray;
+                    pdfFile.Catalog[PdfNames.OutputIntents] = outputIntents.CosArray;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.OutputIntents] = null;
+                    pdfFile.Catalog[PdfNames.OutputIntents] = null;
                 }
             }
         }
@@ -728,11 +728,11 @@ namespace MivaFen
                 optionalContentProperties = value;
                 if (optionalContentProperties != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.OCProperties] = optionalContentProperties.CosOCPropertiesDictionary;
+                    pdfFile.Catalog[PdfNames.OCProperties] = optionalContentProperties.CosOCPropertiesDictionary;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.OCProperties] = null;
+                    pdfFile.Catalog[PdfNames.OCProperties] = null;
                 }
             }
         }
@@ -753,11 +753,11 @@ namespace MivaFen
                 xmpMetadata = value;
                 if (xmpMetadata != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.Metadata] = xmpMetadata.InsertRegistry;
+                    pdfFile.Catalog[PdfNames.Metadata] = xmpMetadata.InsertRegistry;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.Metadata] = null;
+                    pdfFile.Catalog[PdfNames.Metadata] = null;
                 }
             }
         }
@@ -779,11 +779,11 @@ namespace MivaFen
                 openAction = value;
                 if (openAction != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.OpenAction] = openAction.CosAction;
+                    pdfFile.Catalog[PdfNames.OpenAction] = openAction.CosAction;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.OpenAction] = null;
+                    pdfFile.Catalog[PdfNames.OpenAction] = null;
                 }
             }
         }
@@ -896,14 +896,14 @@ namespace MivaFen
                     documentInformation = value;
                     if (documentInformation != null)
                     {
-                        pdfFile.ConnectTemplate = documentInformation.Dictionary;
+                        pdfFile.Info = documentInformation.Dictionary;
                     }
                     else
                     {
                         // Removing document information also drops the XMP metadata stream from
                         // the catalog, but the xmpMetadata field keeps its value.
-                        pdfFile.ConnectTemplate = null;
-                        pdfFile.UpdateFile[PdfNames.Metadata] = null;
+                        pdfFile.Info = null;
+                        pdfFile.Catalog[PdfNames.Metadata] = null;
                     }
                 }
             }
@@ -927,11 +927,11 @@ namespace MivaFen
                     viewerPref = value;
                     if (viewerPref != null)
                     {
-                        pdfFile.UpdateFile[PdfNames.ViewerPreferences] = viewerPref.CosDictionary;
+                        pdfFile.Catalog[PdfNames.ViewerPreferences] = viewerPref.CosDictionary;
                     }
                     else
                     {
-                        pdfFile.UpdateFile[PdfNames.ViewerPreferences] = null;
+                        pdfFile.Catalog[PdfNames.ViewerPreferences] = null;
                     }
                 }
             }
@@ -948,7 +948,7 @@ namespace MivaFen
             {
                 PdfDisplayMode displayMode = PdfDisplayMode.UseNone;
 
-                string pm = pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.PageMode, "/UseNone");
+                string pm = pdfFile.Catalog.GetKeyValueAsString(PdfNames.PageMode, "/UseNone");
                 if (pm == "/UseNone")
                 {
                     displayMode = PdfDisplayMode.UseNone;
@@ -982,7 +982,7 @@ namespace MivaFen
                 // must match the PDF PageMode names.
                 if (DisplayMode != value)
                 {
-                    pdfFile.UpdateFile[PdfNames.PageMode] = new PdfCosName("/" + value.ToString());
+                    pdfFile.Catalog[PdfNames.PageMode] = new PdfCosName("/" + value.ToString());
                 }
             }
         }
@@ -998,7 +998,7 @@ namespace MivaFen
             {
                 PdfPageLayout pageLayout = PdfPageLayout.SinglePage;
 
-                string pm = pdfFile.UpdateFile.GetKeyValueAsString("/PageLayout", "/SinglePage");
+                string pm = pdfFile.Catalog.GetKeyValueAsString("/PageLayout", "/SinglePage");
                 if (pm == "/SinglePage")
                 {
                     pageLayout = PdfPageLayout.SinglePage;
@@ -1031,7 +1031,7 @@ namespace MivaFen
                 // must match the PDF PageLayout names.
                 if (PageLayout != value)
                 {
-                    pdfFile.UpdateFile[PdfNames.PageLayout] = new PdfCosName("/" + value.ToString());
+                    pdfFile.Catalog[PdfNames.PageLayout] = new PdfCosName("/" + value.ToString());
                 }
             }
         }
@@ -1047,7 +1047,7 @@ namespace MivaFen
             {
                 if (structureTree == null)
                 {
-                    PdfCosDictionary structTreeRoot = pdfFile.UpdateFile[PdfNames.StructTreeRoot] as PdfCosDictionary;
+                    PdfCosDictionary structTreeRoot = pdfFile.Catalog[PdfNames.StructTreeRoot] as PdfCosDictionary;
                     if (structTreeRoot != null)
                     {
                         structureTree = new PdfStructureTree(structTreeRoot, this);
@@ -1062,12 +1062,12 @@ namespace MivaFen
                 structureTree = value;
                 if (structureTree != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = structureTree.ClearConnection;
+                    pdfFile.Catalog[PdfNames.StructTreeRoot] = structureTree.ClearConnection;
                     structureTree.ViewAddin = this;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = null;
+                    pdfFile.Catalog[PdfNames.StructTreeRoot] = null;
                 }
             }
         }
@@ -1088,11 +1088,11 @@ namespace MivaFen
                 markInformation = value;
                 if (markInformation != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.MarkInfo] = markInformation.OpenDomain;
+                    pdfFile.Catalog[PdfNames.MarkInfo] = markInformation.OpenDomain;
                 }
                 else
                 {
-                    pdfFile.UpdateFile[PdfNames.MarkInfo] = null;
+                    pdfFile.Catalog[PdfNames.MarkInfo] = null;
                 }
             }
         }
@@ -1133,11 +1133,11 @@ namespace MivaFen
             // Otherwise the compression flag decides the output layout.
             if (optionsList == null)
             {
-                pdfFile.OrderDockingPane(stream, id, securityHandler, enableObjectCompression);
+                pdfFile.Save(stream, id, securityHandler, enableObjectCompression);
             }
             else
             {
-                pdfFile.ListLine(stream, id, securityHandler, xrefCount);
+                pdfFile.SaveIncremental(stream, id, securityHandler, xrefCount);
             }
             // This runs after pdfFile.Save, because the byte range and signature are patched into
             // the bytes already written.
@@ -1171,7 +1171,7 @@ namespace MivaFen
             }
             // Creates the updater that EndSave depends on. EndSave called without a BeginSave call
             // fails on a null updater.
-            incrementalUpdater = pdfFile.FindDirectory(stream, securityHandler, xrefCount);
+            incrementalUpdater = pdfFile.BeginSave(stream, securityHandler, xrefCount);
         }
 
         /// <summary>
@@ -1184,7 +1184,7 @@ namespace MivaFen
         public void BeginSave(Stream stream, PdfStandardFormatter standardFormatter)
         {
             // A formatter-based save applies no security handler.
-            incrementalUpdater = pdfFile.FindDirectory(stream, null, xrefCount);
+            incrementalUpdater = pdfFile.BeginSave(stream, null, xrefCount);
             incrementalUpdater.StandardFormatter = standardFormatter;
         }
 
@@ -1225,7 +1225,7 @@ namespace MivaFen
 
             // The stream is flushed before it is patched with signatures, so the position used as
             // the file length counts every written byte.
-            pdfFile.UnregisterNode(incrementalUpdater, id);
+            pdfFile.EndSave(incrementalUpdater, id);
             incrementalUpdater.Stream.Flush();
             FlushDocumentSignature(incrementalUpdater.Stream);
         }
@@ -1418,11 +1418,11 @@ namespace MivaFen
 
             (signatureField.Signature as PdfDigitalSignature).PrepareDocMdpDictionary(allowedChanges);
 
-            PdfCosDictionary perms = pdfFile.UpdateFile[PdfNames.Perms] as PdfCosDictionary;
+            PdfCosDictionary perms = pdfFile.Catalog[PdfNames.Perms] as PdfCosDictionary;
             if (perms == null)
             {
                 perms = new PdfCosDictionary();
-                pdfFile.UpdateFile[PdfNames.Perms] = perms;
+                pdfFile.Catalog[PdfNames.Perms] = perms;
             }
 
             perms[PdfNames.DocMDP] = signatureField.Signature.InsertPath;
@@ -1437,17 +1437,17 @@ namespace MivaFen
         {
             if (value != null)
             {
-                PdfCosDictionary aa = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
+                PdfCosDictionary aa = pdfFile.Catalog[PdfNames.AA] as PdfCosDictionary;
                 if (aa == null)
                 {
                     aa = new PdfCosDictionary();
-                    pdfFile.UpdateFile[PdfNames.AA] = aa;
+                    pdfFile.Catalog[PdfNames.AA] = aa;
                 }
                 aa[member] = value.CosAction;
             }
             else
             {
-                PdfCosDictionary aa = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
+                PdfCosDictionary aa = pdfFile.Catalog[PdfNames.AA] as PdfCosDictionary;
                 if (aa != null)
                 {
                     aa[member] = null;
@@ -1455,7 +1455,7 @@ namespace MivaFen
                     // removed from the catalog too.
                     if (aa.Count == 0)
                     {
-                        pdfFile.UpdateFile[PdfNames.AA] = null;
+                        pdfFile.Catalog[PdfNames.AA] = null;
                     }
                 }
             }
@@ -1520,11 +1520,11 @@ namespace MivaFen
             {
                 if (javaScriptBlocks.Count > 0)
                 {
-                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        pdfFile.UpdateFile[PdfNames.Names] = names;
+                        pdfFile.Catalog[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary javascript = names[PdfNames.JavaScript] as PdfCosDictionary;
@@ -1548,11 +1548,11 @@ namespace MivaFen
             {
                 if (destinations.Count > 0)
                 {
-                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        pdfFile.UpdateFile[PdfNames.Names] = names;
+                        pdfFile.Catalog[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary dests = names[PdfNames.Dests] as PdfCosDictionary;
@@ -1579,11 +1579,11 @@ namespace MivaFen
             {
                 if (fileAttachments.Count > 0)
                 {
-                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        pdfFile.UpdateFile[PdfNames.Names] = names;
+                        pdfFile.Catalog[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary embeddedFiles = names[PdfNames.EmbeddedFiles] as PdfCosDictionary;
@@ -1604,7 +1604,7 @@ namespace MivaFen
         #region Outlines
         private void FlushOutlines()
         {
-            PdfCosDictionary outlines = pdfFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+            PdfCosDictionary outlines = pdfFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
             {
                 // Only an outline root created by this class carries the marker. Such a root is
@@ -1614,14 +1614,14 @@ namespace MivaFen
                 {
                     // The catalog's modified flag is restored, so this cleanup alone does not make
                     // an incremental save rewrite the catalog.
-                    bool ovrEd = pdfFile.UpdateFile.MayContainReferences;
+                    bool ovrEd = pdfFile.Catalog.MayContainReferences;
 
                     if (Outline.Count == 0)
                     {
-                        pdfFile.UpdateFile[PdfNames.Outlines] = null;
+                        pdfFile.Catalog[PdfNames.Outlines] = null;
                     }
                     outlines["/Source:MIVOZA.Pdf"] = null;
-                    pdfFile.UpdateFile.MayContainReferences = ovrEd;
+                    pdfFile.Catalog.MayContainReferences = ovrEd;
                 }
             }
         }
@@ -1634,9 +1634,9 @@ namespace MivaFen
             // changed.
             if (pageLabelingRanges.Count == 0)
             {
-                bool catalogOverwriteEditing = pdfFile.UpdateFile.MayContainReferences;
-                pdfFile.UpdateFile[PdfNames.PageLabels] = null;
-                pdfFile.UpdateFile.MayContainReferences = catalogOverwriteEditing;
+                bool catalogOverwriteEditing = pdfFile.Catalog.MayContainReferences;
+                pdfFile.Catalog[PdfNames.PageLabels] = null;
+                pdfFile.Catalog.MayContainReferences = catalogOverwriteEditing;
             }
         }
         #endregion
@@ -1663,7 +1663,7 @@ namespace MivaFen
         /// </summary>
         private void FlushCatalogForm()
         {
-            bool catalogOverwriteEditing = pdfFile.UpdateFile.MayContainReferences;
+            bool catalogOverwriteEditing = pdfFile.Catalog.MayContainReferences;
             if (optionalContentProperties != null)
             {
                 if (optionalContentProperties.CosOCGList.Count > 0)
@@ -1752,8 +1752,8 @@ namespace MivaFen
                     return;
                 }
             }
-            pdfFile.UpdateFile[PdfNames.OCProperties] = null;
-            pdfFile.UpdateFile.MayContainReferences = catalogOverwriteEditing;
+            pdfFile.Catalog[PdfNames.OCProperties] = null;
+            pdfFile.Catalog.MayContainReferences = catalogOverwriteEditing;
         }
 
         #endregion
@@ -1775,7 +1775,7 @@ namespace MivaFen
             PdfDocumentFeatures featuresToUse = optionsList ?? new PdfDocumentFeatures(true);
             // Any existing Perms entry is dropped on load. A certification must be set again
             // through CertifyDocument.
-            file.UpdateFile[PdfNames.Perms] = null;
+            file.Catalog[PdfNames.Perms] = null;
 
             if (featuresToUse.EnablePages)
             {
@@ -1791,7 +1791,7 @@ namespace MivaFen
 
             if (featuresToUse.EnablePages && featuresToUse.EnableDocumentFormFields)
             {
-                LoadForm(file.UpdateFile);
+                LoadForm(file.Catalog);
             }
 
             if (featuresToUse.EnablePages)
@@ -1823,33 +1823,33 @@ namespace MivaFen
             LoadOCProperties();
             LoadDocumentInformation();
 
-            PdfCosDictionary docSecurityStore = pdfFile.UpdateFile[PdfNames.DSS] as PdfCosDictionary;
+            PdfCosDictionary docSecurityStore = pdfFile.Catalog[PdfNames.DSS] as PdfCosDictionary;
             if (docSecurityStore != null)
             {
                 documentSecurityStore = new PdfDocumentSecurityStore(docSecurityStore);
             }
 
-            pdfFile.UpdateFile.MayContainReferences = false;
+            pdfFile.Catalog.MayContainReferences = false;
             // xrefCount stays 1 unless the document was opened with explicit features. In that
             // case the loaded xref count is used for saving.
             xrefCount = 1;
 
             if (optionsList != null)
             {
-                xrefCount = pdfFile.DisposeView.CloneOptions;
+                xrefCount = pdfFile.Reader.CloneOptions;
             }
 
-            if (pdfFile.DisposeView != null)
+            if (pdfFile.Reader != null)
             {
                 // Snapshot of the objects referenced by the xref, used by GetCosObjectCount and
                 // GetCosObjectByNumber. Empty entries stay null.
-                xrefEntries = new PdfCosObject[pdfFile.DisposeView.GenerateClient.Length];
+                xrefEntries = new PdfCosObject[pdfFile.Reader.GenerateClient.Length];
 
                 for (int i = 0; i < xrefEntries.Length; i++)
                 {
-                    if (pdfFile.DisposeView.GenerateClient[i] != null)
+                    if (pdfFile.Reader.GenerateClient[i] != null)
                     {
-                        xrefEntries[i] = pdfFile.DisposeView.GenerateClient[i].ReferencedObject;
+                        xrefEntries[i] = pdfFile.Reader.GenerateClient[i].ReferencedObject;
                     }
                 }
             }
@@ -1860,7 +1860,7 @@ namespace MivaFen
 
         private void LoadExtension()
         {
-            PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+            PdfCosDictionary extensions = pdfFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
             if (extensions != null)
             {
                 PdfCosDictionary extension = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -1930,7 +1930,7 @@ namespace MivaFen
             outline = new PdfOutlineItemCollection(null);
             outline.AttachToolbar = this;
 
-            PdfCosDictionary outlines = pdfFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+            PdfCosDictionary outlines = pdfFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
             {
                 PdfCosDictionary first = outlines[PdfNames.First] as PdfCosDictionary;
@@ -1947,7 +1947,7 @@ namespace MivaFen
                 // file.
                 outlines["/Source:MIVOZA.Pdf"] = new PdfCosBoolean(true);//this is to know which outline we created so we can delete if there are no outline items.
                 outlines.MayContainReferences = false;
-                pdfFile.UpdateFile[PdfNames.Outlines] = outlines;
+                pdfFile.Catalog[PdfNames.Outlines] = outlines;
             }
         }
 
@@ -2056,13 +2056,13 @@ namespace MivaFen
         #region LoadActions
         private void LoadActions()
         {
-            PdfCosDictionary OpenAction = pdfFile.UpdateFile[PdfNames.OpenAction] as PdfCosDictionary;
+            PdfCosDictionary OpenAction = pdfFile.Catalog[PdfNames.OpenAction] as PdfCosDictionary;
             if (OpenAction != null)
             {
                 openAction = PdfAction.CreateAction(OpenAction);
             }
 
-            PdfCosDictionary AA = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
+            PdfCosDictionary AA = pdfFile.Catalog[PdfNames.AA] as PdfCosDictionary;
             if (AA != null)
             {
                 PdfCosDictionary WC = AA[PdfNames.WC] as PdfCosDictionary;
@@ -2101,18 +2101,18 @@ namespace MivaFen
         #region LoadDocumentInformation
         private void LoadDocumentInformation()
         {
-            if (pdfFile.ConnectTemplate != null)
+            if (pdfFile.Info != null)
             {
-                documentInformation = new PdfDocumentInformation(pdfFile.ConnectTemplate);
+                documentInformation = new PdfDocumentInformation(pdfFile.Info);
             }
 
-            PdfCosDictionary cosViewerPreferences = pdfFile.UpdateFile[PdfNames.ViewerPreferences] as PdfCosDictionary;
+            PdfCosDictionary cosViewerPreferences = pdfFile.Catalog[PdfNames.ViewerPreferences] as PdfCosDictionary;
             if (cosViewerPreferences != null)
             {
                 viewerPref = new PdfViewerPreferences(cosViewerPreferences);
             }
 
-            PdfCosStream meta = pdfFile.UpdateFile[PdfNames.Metadata] as PdfCosStream;
+            PdfCosStream meta = pdfFile.Catalog[PdfNames.Metadata] as PdfCosStream;
             if (meta != null)
             {
                 xmpMetadata = new PdfXmpMetadata(meta);
@@ -2123,14 +2123,14 @@ namespace MivaFen
         #region LoadJavaScriptBlocks
         private void LoadJavaScriptBlocks()
         {
-            javaScriptBlocks = new PdfJavaScriptBlockCollection(pdfFile.UpdateFile);
+            javaScriptBlocks = new PdfJavaScriptBlockCollection(pdfFile.Catalog);
         }
         #endregion
 
         #region LoadDestinations
         private void LoadDestinations()
         {
-            destinations = new PdfNamedDestinationCollection(pdfFile.UpdateFile, false);
+            destinations = new PdfNamedDestinationCollection(pdfFile.Catalog, false);
 
             for (int i = 0; i < destinations.Count; i++)
             {
@@ -2143,7 +2143,7 @@ namespace MivaFen
                     {
                         // The page index comes from the page's object number in the loaded file.
                         // Destinations to pages that cannot be found keep no Page.
-                        int indexInPages = pdfFile.DisposeView.InsertPage(pageContainer.CreatedFlag);
+                        int indexInPages = pdfFile.Reader.InsertPage(pageContainer.CreatedFlag);
                         if (indexInPages >= 0)
                         {
                             pageDestination.Page = Pages[indexInPages];
@@ -2159,15 +2159,15 @@ namespace MivaFen
         {
             // The catalog's AF array is replaced with an empty array before attachments are
             // loaded.
-            pdfFile.UpdateFile["/AF"] = new PdfCosArray();
-            fileAttachments = new PdfDocumentFileAttachmentCollection(pdfFile.UpdateFile);
+            pdfFile.Catalog["/AF"] = new PdfCosArray();
+            fileAttachments = new PdfDocumentFileAttachmentCollection(pdfFile.Catalog);
         }
         #endregion
 
         #region LoadOutputIntents
         private void LoadOutputIntents()
         {
-            PdfCosArray outputIntentCosArray = pdfFile.UpdateFile[PdfNames.OutputIntents] as PdfCosArray;
+            PdfCosArray outputIntentCosArray = pdfFile.Catalog[PdfNames.OutputIntents] as PdfCosArray;
             if (outputIntentCosArray != null)
             {
                 outputIntents = new PdfOutputIntentCollection(outputIntentCosArray);
@@ -2178,7 +2178,7 @@ namespace MivaFen
         #region LoadOCProperties
         private void LoadOCProperties()
         {
-            PdfCosDictionary ocproperties = pdfFile.UpdateFile[PdfNames.OCProperties] as PdfCosDictionary;
+            PdfCosDictionary ocproperties = pdfFile.Catalog[PdfNames.OCProperties] as PdfCosDictionary;
 
             if (ocproperties != null)
             {
@@ -2223,7 +2223,7 @@ namespace MivaFen
         #region LoadPageLabelingRanges
         private void LoadPageLabelingRanges()
         {
-            pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.UpdateFile);
+            pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.Catalog);
         }
         #endregion
 

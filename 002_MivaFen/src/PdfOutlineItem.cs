@@ -365,7 +365,7 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             // While countFrozen is set, the count is left alone so a caller can fill in /Count
@@ -440,7 +440,7 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             // If first item was deleted, update first item node.
@@ -488,7 +488,7 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             options[PdfNames.First] = null;
@@ -508,7 +508,7 @@ namespace MivaFen
         {
             if (this.owner == null)
             {
-                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                PdfCosDictionary outlinesRoot = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 if (outlinesRoot != null)
                 {
                     item.CloseNode[PdfNames.Parent] = outlinesRoot;
@@ -538,7 +538,7 @@ namespace MivaFen
                 }
                 else
                 {
-                    options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                    options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 }
                 options[PdfNames.First] = item.CloseNode;
             }
@@ -565,7 +565,7 @@ namespace MivaFen
                 }
                 else
                 {
-                    options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                    options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 }
                 options[PdfNames.Last] = item.CloseNode;
 

@@ -465,7 +465,7 @@ namespace MivaFen
 
 				if (candidateIndirect != null)
 				{
-					annotsArray = document.InternalFile.DisposeView.BuildActivator(candidateIndirect, document.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosArray;
+					annotsArray = document.InternalFile.Reader.BuildActivator(candidateIndirect, document.InternalFile.Reader.EnableNetwork, true, "") as PdfCosArray;
 				}
 			}
 
@@ -485,7 +485,7 @@ namespace MivaFen
 
 					if (candidateIndirect != null)
 					{
-						candidate = document.InternalFile.DisposeView.BuildActivator(candidateIndirect, document.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosDictionary;
+						candidate = document.InternalFile.Reader.BuildActivator(candidateIndirect, document.InternalFile.Reader.EnableNetwork, true, "") as PdfCosDictionary;
 					}
 				}
 
@@ -1279,7 +1279,7 @@ namespace MivaFen
 
 			// All objects reachable from the page are numbered consecutively starting at the
 			// writer's next free number, and the range is reserved before any object is written.
-			var dependecies = document.InternalFile.UpdateFile.IncreaseVector(contentStreamContainer);
+			var dependecies = document.InternalFile.Catalog.IncreaseVector(contentStreamContainer);
 			var objectNumber = document.IncrementalUpdater.NextObjectNumber;
 
 			foreach (var pair in dependecies)
@@ -1359,7 +1359,7 @@ namespace MivaFen
 
 						if (imageContainer != null)
 						{
-							foreach (var pair in document.InternalFile.UpdateFile.IncreaseVector(imageContainer))
+							foreach (var pair in document.InternalFile.Catalog.IncreaseVector(imageContainer))
 							{
 								dependecies.Add(pair.Key);
 							}

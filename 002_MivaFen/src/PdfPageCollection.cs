@@ -29,7 +29,7 @@ namespace MivaFen
 			this.document = document;
 			// Root of the page tree; Count and Kids on this node are kept equal to the collection
 			// when pages are added to an empty tree, replaced or cleared.
-			this.pagesDictionary = document.InternalFile.UpdateFile[PdfNames.Pages] as PdfCosDictionaryContainer;
+			this.pagesDictionary = document.InternalFile.Catalog[PdfNames.Pages] as PdfCosDictionaryContainer;
 			int pageCount = this.pagesDictionary.GetKeyValueAsInteger("/Count", 0);
 			PdfCosArray kids = this.pagesDictionary[PdfNames.Kids] as PdfCosArray;
 			// A Pages node without Kids is given an empty array and a zero Count so later inserts
@@ -40,15 +40,15 @@ namespace MivaFen
 				this.pagesDictionary[PdfNames.Kids] = kids;
 				this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(0);
 			}
-			if (document.InternalFile.DisposeView != null)
+			if (document.InternalFile.Reader != null)
 			{
-				pageCount = document.InternalFile.DisposeView.RegisterForm.Count;
+				pageCount = document.InternalFile.Reader.RegisterForm.Count;
 			}
 			// Pages are added through base.InsertItem so loading does not rerun the page tree,
 			// field and layer merging done for newly added pages.
 			for (int i = 0; i < pageCount; i++)
 			{
-				PdfPage page = new PdfPage(document.InternalFile.DisposeView.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? 3 : 0, pageOption, pageSetting);
+				PdfPage page = new PdfPage(document.InternalFile.Reader.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? 3 : 0, pageOption, pageSetting);
 				page.Document = document;
 				page.ContentStreamContainer.MayContainReferences = false;
 				base.InsertItem(i, page);

@@ -607,7 +607,7 @@ namespace MivaFen.Core
                 throw new ArgumentOutOfRangeException("pageNumber");
             }
 
-            PdfPage[] pages = this.ClearConnection(new int[] { pageNumber }, false);
+            PdfPage[] pages = this.ExtractPagesByNumber(new int[] { pageNumber }, false);
             return pages[0];
         }
 
@@ -642,7 +642,7 @@ namespace MivaFen.Core
                 pageNumbers[j] = fromPage + j;
             }
 
-            return this.ClearConnection(pageNumbers, false);
+            return this.ExtractPagesByNumber(pageNumbers, false);
         }
 
         /// <summary>Extracts the page information for page from PDF file.</summary>
@@ -668,7 +668,7 @@ namespace MivaFen.Core
             return pageInfo;
         }
 
-        internal PdfPage[] ClearConnection(int[] pageNumbers, bool searchOption)
+        internal PdfPage[] ExtractPagesByNumber(int[] pageNumbers, bool searchOption)
         {
             PdfCosDictionary[] pages = this.reader.SearchSolution(pageNumbers, true, searchOption);
 
@@ -889,15 +889,15 @@ namespace MivaFen.Core
 
         /// <summary>Gets the PDF file catalog.</summary>
         /// <value>The catalog.</value>
-        internal SolutionSite UpdateFile => this.catalog;
+        internal SolutionSite Catalog => this.catalog;
 
-        internal PdfCosDictionaryContainer ConnectTemplate
+        internal PdfCosDictionaryContainer Info
         {
             get { return this.info; }
             set { this.info = value; }
         }
 
-        internal PdfCosDictionaryContainer DetachCommand
+        internal PdfCosDictionaryContainer EncryptDictionary
         {
             get { return this.encryptDictionary; }
             set { this.encryptDictionary = value; }
@@ -907,7 +907,7 @@ namespace MivaFen.Core
         /// <value>The security handler.</value>
         public PdfSecurityHandler SecurityHandler => this.fileSecurityHandler;
 
-        internal NodeAttribute DisposeView
+        internal NodeAttribute Reader
         {
             get { return this.reader; }
             set { this.reader = value; }
@@ -1041,7 +1041,7 @@ namespace MivaFen.Core
             return result;
         }
 
-        internal void OrderDockingPane(Stream stream, byte[] fileId, PdfSecurityHandler securityHandler, bool useObjectStreams)
+        internal void Save(Stream stream, byte[] fileId, PdfSecurityHandler securityHandler, bool useObjectStreams)
         {
             this.WriteHeader(stream);
             SaveContext writer = this.WriteObjects(stream, securityHandler, useObjectStreams);
@@ -1263,7 +1263,7 @@ namespace MivaFen.Core
             ContentStreamWriter.WriteText(writer.Stream, "\r\n%%EOF\r\n");
         }
 
-        internal SaveContext FindDirectory(Stream stream, PdfSecurityHandler securityHandler, long firstObjectNumber)
+        internal SaveContext BeginSave(Stream stream, PdfSecurityHandler securityHandler, long firstObjectNumber)
         {
             bool isIncremental = true;
             // An object number of 1 means a full file rather than an update, so a header is
@@ -1314,7 +1314,7 @@ namespace MivaFen.Core
             return objectNumber;
         }
 
-        internal void UnregisterNode(SaveContext writer, byte[] fileId)
+        internal void EndSave(SaveContext writer, byte[] fileId)
         {
             long num = writer.NextObjectNumber;
             if (this.info != null)
@@ -1370,7 +1370,7 @@ namespace MivaFen.Core
             this.WriteTrailer(writer, xref, this.previousXref, fileId, false);
         }
 
-        internal void ListLine(Stream stream, byte[] fileId, PdfSecurityHandler securityHandler, long firstObjectNumber)
+        internal void SaveIncremental(Stream stream, byte[] fileId, PdfSecurityHandler securityHandler, long firstObjectNumber)
         {
             // Appends after existing data. The newline byte keeps the new section from running
             // into the old "%%EOF" line.

@@ -276,8 +276,8 @@ namespace MivaFen.Forms
 							PdfCosIndirectReference indirectReference = pageDictionary[PdfNames.Annots] as PdfCosIndirectReference;
 							if (indirectReference != null)
 							{
-								annotsArray = _pdfFixedDocument.InternalFile.DisposeView.BuildActivator(
-									indirectReference, _pdfFixedDocument.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosArray;
+								annotsArray = _pdfFixedDocument.InternalFile.Reader.BuildActivator(
+									indirectReference, _pdfFixedDocument.InternalFile.Reader.EnableNetwork, true, "") as PdfCosArray;
 							}
 						}
 
@@ -343,7 +343,7 @@ namespace MivaFen.Forms
 			_formDictionary = new PdfCosDictionaryContainer();
 			_formDictionary[PdfNames.Fields] = new PdfCosArray();
 
-			this._pdfFixedDocument.InternalFile.UpdateFile[PdfNames.AcroForm] = _formDictionary;
+			this._pdfFixedDocument.InternalFile.Catalog[PdfNames.AcroForm] = _formDictionary;
 		}
 
 		internal void DisposeView(PdfCosArray array, bool createChildActions, Dictionary<PdfCosDictionary, bool> visited, int action)

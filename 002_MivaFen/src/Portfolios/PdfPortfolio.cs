@@ -89,7 +89,7 @@ namespace MivaFen.Portfolios
                 PdfVersion ret = PdfVersion.Unknown;
                 // The stored version is a name such as "/1.7". Any value not listed below reads
                 // back as Unknown.
-                String pv = InternalFile.UpdateFile.GetKeyValueAsString("/Version", "");
+                String pv = InternalFile.Catalog.GetKeyValueAsString("/Version", "");
                 switch (pv)
                 {
                     case "/1.0":
@@ -154,7 +154,7 @@ namespace MivaFen.Portfolios
                         pv = "/1.7";
                         break;
                 }
-                InternalFile.UpdateFile[PdfNames.Version] = new PdfCosName(pv);
+                InternalFile.Catalog[PdfNames.Version] = new PdfCosName(pv);
             }
         }
 
@@ -176,11 +176,11 @@ namespace MivaFen.Portfolios
                     this.versionExtension = value;
                     if (this.versionExtension != null)
                     {
-                        PdfCosDictionary extensions = InternalFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = InternalFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions == null)
                         {
                             extensions = new PdfCosDictionary();
-                            InternalFile.UpdateFile[PdfNames.Extensions] = extensions;
+                            InternalFile.Catalog[PdfNames.Extensions] = extensions;
                         }
 
                         PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -199,7 +199,7 @@ namespace MivaFen.Portfolios
                     }
                     else
                     {
-                        PdfCosDictionary extensions = InternalFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = InternalFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions != null)
                         {
                             PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -316,11 +316,11 @@ namespace MivaFen.Portfolios
             if (this.items != null && this.items.Count > 0)
             {
 
-                PdfCosDictionary names = InternalFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+                PdfCosDictionary names = InternalFile.Catalog[PdfNames.Names] as PdfCosDictionary;
                 if (names == null)
                 {
                     names = new PdfCosDictionary();
-                    InternalFile.UpdateFile[PdfNames.Names] = names;
+                    InternalFile.Catalog[PdfNames.Names] = names;
                 }
                 PdfCosDictionary embeddedFiles = names[PdfNames.EmbeddedFiles] as PdfCosDictionary;
                 if (embeddedFiles == null)
@@ -378,7 +378,7 @@ namespace MivaFen.Portfolios
             // Attachments are rebuilt on every save so that folder prefixes and the /D entry
             // reflect the current state.
             this.UpdateFileAttachments();
-            this.pdfFile.OrderDockingPane(stream, this.id, securityHandler, enableObjectCompression);
+            this.pdfFile.Save(stream, this.id, securityHandler, enableObjectCompression);
         }
 
         /// <summary>
@@ -403,14 +403,14 @@ namespace MivaFen.Portfolios
             ext.Level = 3;
             ext.PdfVersion = PdfVersion.Version17;
             this.VersionExtension = ext;
-            file.UpdateFile[PdfNames.PageMode] = PdfNames.UseAttachments;
-            file.UpdateFile[PdfNames.Perms] = null;
+            file.Catalog[PdfNames.PageMode] = PdfNames.UseAttachments;
+            file.Catalog[PdfNames.Perms] = null;
             // The cover page must exist before the collection is built; both assume the catalog
             // from base.InitDocument.
             this.RebuildAddin();
             this.BuildConfig();
 
-            this.pdfFile.DisposeView = null;
+            this.pdfFile.Reader = null;
         }
 
         #endregion
@@ -422,12 +422,12 @@ namespace MivaFen.Portfolios
         /// </summary>
         private void RebuildAddin()
         {
-            PdfCosDictionary patCount = this.pdfFile.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
+            PdfCosDictionary patCount = this.pdfFile.Catalog[PdfNames.Pages] as PdfCosDictionary;
             if (patCount == null)
             {
                 patCount = new PdfCosDictionaryContainer();
                 patCount[PdfNames.Type] = PdfNames.Pages;
-                this.pdfFile.UpdateFile[PdfNames.Pages] = patCount;
+                this.pdfFile.Catalog[PdfNames.Pages] = patCount;
             }
             if (patCount.GetKeyValueAsInteger("/Count", 0) == 0)
             {
@@ -444,7 +444,7 @@ namespace MivaFen.Portfolios
             }
             else
             {
-                this.coverPage = new PdfPage(this.pdfFile.DisposeView.RegisterForm[0] as PdfCosDictionaryContainer, 3, true, true);
+                this.coverPage = new PdfPage(this.pdfFile.Reader.RegisterForm[0] as PdfCosDictionaryContainer, 3, true, true);
             }
             // The cover page's Parent is kept so the CoverPage setter can reorder kids later.
             this.pageTreeRoot = this.coverPage.CosDictionary[PdfNames.Parent] as PdfCosDictionary;
@@ -452,9 +452,9 @@ namespace MivaFen.Portfolios
 
         private void BuildConfig()
         {
-            this.items = new PdfPortfolioItemCollection(this.pdfFile.UpdateFile);
+            this.items = new PdfPortfolioItemCollection(this.pdfFile.Catalog);
 
-            PdfCosDictionary collection = this.pdfFile.UpdateFile[PdfNames.Collection] as PdfCosDictionary;
+            PdfCosDictionary collection = this.pdfFile.Catalog[PdfNames.Collection] as PdfCosDictionary;
             if (collection != null)
             {
                 this.collection = new ControlStack(collection);
@@ -509,7 +509,7 @@ namespace MivaFen.Portfolios
                 // A new collection opens in details mode and is stored in the catalog at once.
                 this.collection = new ControlStack();
                 this.collection.InsertPath = PdfPortfolioDisplayMode.Details;
-                this.pdfFile.UpdateFile[PdfNames.Collection] = this.collection.CloseNode;
+                this.pdfFile.Catalog[PdfNames.Collection] = this.collection.CloseNode;
             }
         }
 

@@ -38,7 +38,7 @@ namespace MivaFen.Utilities
 			// A null password opens the input without one; an encrypted input then needs the
 			// correct password to be read.
 			PdfFile file = new PdfFile(input, inputPassword, (PdfDocumentFeatures)null);
-			PdfCosObject pages = file.UpdateFile[PdfNames.Pages];
+			PdfCosObject pages = file.Catalog[PdfNames.Pages];
 			// A fresh 16 byte random file identifier is made on every call, so two encryptions of
 			// the same input give different output.
 			byte[] fileId = new byte[16];
@@ -55,7 +55,7 @@ namespace MivaFen.Utilities
 			}
 			// With a null handler the file is written without encryption, which is how DecryptFile
 			// works.
-			file.OrderDockingPane(output, fileId, securityHandler, enableObjectCompression);
+			file.Save(output, fileId, securityHandler, enableObjectCompression);
 		}
 
 		/// <summary>

@@ -32,12 +32,12 @@ namespace MivaFen.Utilities
 				// Clearing the information also removes the catalog's Metadata entry.
 				if (documentInformation != null)
 				{
-					document.ConnectTemplate = documentInformation.Dictionary;
+					document.Info = documentInformation.Dictionary;
 				}
 				else
 				{
-					document.ConnectTemplate = null;
-					document.UpdateFile[PdfNames.Metadata] = null;
+					document.Info = null;
+					document.Catalog[PdfNames.Metadata] = null;
 				}
 			}
 		}
@@ -69,14 +69,14 @@ namespace MivaFen.Utilities
 			// dictionary is never written.
 			if (names.Objects.Count != 0)
 			{
-				document.UpdateFile[PdfNames.Names] = names;
+				document.Catalog[PdfNames.Names] = names;
 			}
 			if (securityHandler != null)
 			{
 				securityHandler.DocumentID = fileId;
 				securityHandler.CalculateObjectEncryptionKeyLength();
 			}
-			document.OrderDockingPane(output, fileId, securityHandler, enableObjectCompression);
+			document.Save(output, fileId, securityHandler, enableObjectCompression);
 		}
 		public void AppendFile(Stream input, string password = null)
 		{
@@ -86,12 +86,12 @@ namespace MivaFen.Utilities
 				document = sourceFile;
 				if (documentInformation != null)
 				{
-					document.ConnectTemplate = documentInformation.Dictionary;
+					document.Info = documentInformation.Dictionary;
 				}
 				// The first file becomes the target. Its page tree root is wrapped in a new Pages
 				// node so that later files' roots can be added beside it in Kids. For example, a
 				// first file with 3 pages gives a new root with Count 3 and Kids [old root].
-				PdfCosDictionary rootObject2 = document.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
+				PdfCosDictionary rootObject2 = document.Catalog[PdfNames.Pages] as PdfCosDictionary;
 				PdfCosDictionaryContainer tree = new PdfCosDictionaryContainer();
 				tree[PdfNames.Type] = PdfNames.Pages;
 				tree[PdfNames.Count] = new PdfCosNumber(rootObject2.GetKeyValueAsInteger(PdfNames.Count, 0));
@@ -101,8 +101,8 @@ namespace MivaFen.Utilities
 				// The old root's Parent must point at the new node, or it would still look like
 				// the top of the page tree.
 				rootObject2[PdfNames.Parent] = tree;
-				document.UpdateFile[PdfNames.Pages] = tree;
-				PdfCosDictionary oNamesRootObject2 = document.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+				document.Catalog[PdfNames.Pages] = tree;
+				PdfCosDictionary oNamesRootObject2 = document.Catalog[PdfNames.Names] as PdfCosDictionary;
 				CollectNameTree(destinationsTree, oNamesRootObject2, PdfNames.Dests);
 				CollectNameTree(javaScriptTree, oNamesRootObject2, PdfNames.JavaScript);
 				CollectNameTree(embeddedFilesTree, oNamesRootObject2, PdfNames.EmbeddedFiles);
@@ -114,7 +114,7 @@ namespace MivaFen.Utilities
 				MergeOptionalContent(document, sourceFile);
 				// Name trees are read from the source's own catalog and collected here; they are
 				// rebuilt only at Save.
-				PdfCosDictionary oNamesRootObject = sourceFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+				PdfCosDictionary oNamesRootObject = sourceFile.Catalog[PdfNames.Names] as PdfCosDictionary;
 				CollectNameTree(destinationsTree, oNamesRootObject, PdfNames.Dests);
 				CollectNameTree(javaScriptTree, oNamesRootObject, PdfNames.JavaScript);
 				CollectNameTree(embeddedFilesTree, oNamesRootObject, PdfNames.EmbeddedFiles);
@@ -123,8 +123,8 @@ namespace MivaFen.Utilities
 		}
 		private void MergePages(PdfFile target, PdfFile source)
 		{
-			PdfCosDictionary rootObject2 = target.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
-			PdfCosDictionary rootObject = source.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
+			PdfCosDictionary rootObject2 = target.Catalog[PdfNames.Pages] as PdfCosDictionary;
+			PdfCosDictionary rootObject = source.Catalog[PdfNames.Pages] as PdfCosDictionary;
 			// A missing Count reads as 0. The counts are summed, so a target with 3 pages plus a
 			// source with 5 gives 8.
 			int pageCount = rootObject2.GetKeyValueAsInteger(PdfNames.Count, 0);
@@ -132,19 +132,19 @@ namespace MivaFen.Utilities
 			pageCount += addCount;
 			rootObject2[PdfNames.Count] = new PdfCosNumber(pageCount);
 			// This keeps the file-level page count equal to the tree's new Count.
-			target.DisposeView.LoadConfig = pageCount;
+			target.Reader.LoadConfig = pageCount;
 			(rootObject2[PdfNames.Kids] as PdfCosArray).Add(rootObject);
 			rootObject[PdfNames.Parent] = rootObject2;
 		}
 		private void MergeOutlines(PdfFile target, PdfFile source)
 		{
-			PdfCosDictionary rootObject2 = target.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
-			PdfCosDictionary rootObject = source.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+			PdfCosDictionary rootObject2 = target.Catalog[PdfNames.Outlines] as PdfCosDictionary;
+			PdfCosDictionary rootObject = source.Catalog[PdfNames.Outlines] as PdfCosDictionary;
 			// With no target outline the source's is taken whole. If the source has none either,
 			// the result has no outline.
 			if (rootObject2 == null)
 			{
-				target.UpdateFile[PdfNames.Outlines] = rootObject;
+				target.Catalog[PdfNames.Outlines] = rootObject;
 				return;
 			}
 			if (rootObject != null)
@@ -154,7 +154,7 @@ namespace MivaFen.Utilities
 				// outline.
 				if (lastItem == null)
 				{
-					target.UpdateFile[PdfNames.Outlines] = rootObject;
+					target.Catalog[PdfNames.Outlines] = rootObject;
 					return;
 				}
 				PdfCosDictionary item = rootObject[PdfNames.First] as PdfCosDictionary;
@@ -183,15 +183,15 @@ namespace MivaFen.Utilities
 		}
 		private void MergeOptionalContent(PdfFile target, PdfFile source)
 		{
-			PdfCosDictionary rootObject2 = target.UpdateFile[PdfNames.OCProperties] as PdfCosDictionary;
-			PdfCosDictionary rootObject = source.UpdateFile[PdfNames.OCProperties] as PdfCosDictionary;
+			PdfCosDictionary rootObject2 = target.Catalog[PdfNames.OCProperties] as PdfCosDictionary;
+			PdfCosDictionary rootObject = source.Catalog[PdfNames.OCProperties] as PdfCosDictionary;
 			// Optional content is merged only when the source has it. If the target lacks it, the
 			// source's is taken whole.
 			if (rootObject != null)
 			{
 				if (rootObject2 == null)
 				{
-					target.UpdateFile[PdfNames.OCProperties] = rootObject;
+					target.Catalog[PdfNames.OCProperties] = rootObject;
 					return;
 				}
 				PdfCosArray targetGroups = rootObject2[PdfNames.OCGs] as PdfCosArray;
@@ -326,13 +326,13 @@ namespace MivaFen.Utilities
 		}
 		private void MergeForms(PdfFile target, PdfFile source)
 		{
-			PdfCosDictionary rootObject2 = target.UpdateFile[PdfNames.AcroForm] as PdfCosDictionary;
-			PdfCosDictionary rootObject = source.UpdateFile[PdfNames.AcroForm] as PdfCosDictionary;
+			PdfCosDictionary rootObject2 = target.Catalog[PdfNames.AcroForm] as PdfCosDictionary;
+			PdfCosDictionary rootObject = source.Catalog[PdfNames.AcroForm] as PdfCosDictionary;
 			if (rootObject != null)
 			{
 				if (rootObject2 == null)
 				{
-					target.UpdateFile[PdfNames.AcroForm] = rootObject;
+					target.Catalog[PdfNames.AcroForm] = rootObject;
 					return;
 				}
 				PdfCosArray targetFields = rootObject2[PdfNames.Fields] as PdfCosArray;
