@@ -1177,7 +1177,7 @@ namespace MivaFen
 				if (viewports != null)
 				{
 					// A null collection removes the VP entry.
-					CosDictionary[PdfNames.VP] = viewports.OpenDomain;
+					CosDictionary[PdfNames.VP] = viewports.CosArray;
 				}
 				else
 				{

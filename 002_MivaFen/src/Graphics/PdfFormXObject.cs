@@ -300,7 +300,7 @@ namespace MivaFen.Graphics
                 {
                     // Setting null removes the /Measure entry so the dictionary follows the
                     // property.
-                    contentStreamContainer[PdfNames.Measure] = measure.ClearConnection;
+                    contentStreamContainer[PdfNames.Measure] = measure.CosDictionary;
                 }
                 else
                 {
@@ -321,7 +321,7 @@ namespace MivaFen.Graphics
 
                 if(pointData != null)
                 {
-                    contentStreamContainer[PdfNames.PtData] = pointData.OpenDomain;
+                    contentStreamContainer[PdfNames.PtData] = pointData.CosDictionary;
                 }
                 else
                 {

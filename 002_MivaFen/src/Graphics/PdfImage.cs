@@ -232,7 +232,7 @@ namespace MivaFen.Graphics
                 measure = value;
                 if (measure != null)
                 {
-                    cosStream[Core.PdfNames.Measure] = measure.ClearConnection;
+                    cosStream[Core.PdfNames.Measure] = measure.CosDictionary;
                 }
                 else
                 {
@@ -250,7 +250,7 @@ namespace MivaFen.Graphics
                 pointData = value;
                 if (pointData != null)
                 {
-                    cosStream[Core.PdfNames.PtData] = pointData.OpenDomain;
+                    cosStream[Core.PdfNames.PtData] = pointData.CosDictionary;
                 }
                 else
                 {

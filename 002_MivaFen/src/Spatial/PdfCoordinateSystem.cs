@@ -19,7 +19,7 @@ namespace MivaFen.Spatial
         {
             cosCoodinateSystem = new PdfCosDictionary();
         }
-        internal PdfCosDictionary ReducePage
+        internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -77,7 +77,7 @@ namespace MivaFen.Spatial
 		/// Builds the wrapper from the Type name. Returns null when Type is missing, is not a name,
 		/// or is neither GEOGCS nor PROJCS.
 		/// </summary>
-		internal static PdfCoordinateSystem OpenDomain(PdfCosDictionary
+		internal static PdfCoordinateSystem CreateCoordinateSystem(PdfCosDictionary
 		dictionary)
 		{
 			PdfCoordinateSystem coordinateSystem = null;

@@ -30,13 +30,13 @@ namespace MivaFen.Spatial
 				PdfCosDictionary;
 			if (csDictionary != null)
 			{
-				this.coordinateSystem = PdfCoordinateSystem.OpenDomain(csDictionary);
+				this.coordinateSystem = PdfCoordinateSystem.CreateCoordinateSystem(csDictionary);
 			}
 			csDictionary = cosMeasure[PdfNames.DCS] as
 				PdfCosDictionary;
 			if (csDictionary != null)
 			{
-				displayCoordinateSystem = PdfCoordinateSystem.OpenDomain(csDictionary);
+				displayCoordinateSystem = PdfCoordinateSystem.CreateCoordinateSystem(csDictionary);
 			}
 		}
         /// <summary>
@@ -114,7 +114,7 @@ namespace MivaFen.Spatial
 				// Stores the coordinate system's own dictionary, not a copy, so later edits to
 				// that object show up in this measure.
 				cosMeasure[PdfNames.GCS] =
-					coordinateSystem.ReducePage;
+					coordinateSystem.CosDictionary;
 			}
 		}
         /// <summary>
@@ -135,7 +135,7 @@ namespace MivaFen.Spatial
 				if (displayCoordinateSystem != null)
 				{
                     cosMeasure[PdfNames.DCS] =
-						displayCoordinateSystem.ReducePage;
+						displayCoordinateSystem.CosDictionary;
 				}
 				else
 				{

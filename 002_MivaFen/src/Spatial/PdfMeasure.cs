@@ -23,7 +23,7 @@ namespace MivaFen.Spatial
             cosMeasure = new PdfCosDictionaryContainer();
             cosMeasure[PdfNames.Type] = PdfNames.Measure;
 		}
-		internal PdfCosDictionary ClearConnection
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -38,7 +38,7 @@ namespace MivaFen.Spatial
 		/// <summary>
 		/// Returns null for any Subtype other than GEO, or when Subtype is missing.
 		/// </summary>
-		internal static PdfMeasure ViewAddin(PdfCosDictionary dictionary)
+		internal static PdfMeasure CreateMeasure(PdfCosDictionary dictionary)
 		{
 			PdfMeasure measure = null;
 			PdfCosName pdfCosName = dictionary[PdfNames.Subtype] as

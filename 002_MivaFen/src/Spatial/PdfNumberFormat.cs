@@ -20,7 +20,7 @@ namespace MivaFen.Spatial
         {
             this.cosNumberFormat = dictionary;
         }
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

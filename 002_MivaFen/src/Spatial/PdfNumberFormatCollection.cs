@@ -39,7 +39,7 @@ namespace MivaFen.Spatial
                 i++;
             }
         }
-        internal PdfCosArray OpenDomain
+        internal PdfCosArray CosArray
 		{
 			get
 			{
@@ -57,11 +57,11 @@ namespace MivaFen.Spatial
             base.InsertItem(index, numberFormat);
             // The dictionary is added only when the array does not already hold it, so the loading
             // constructor and shared dictionaries cause no duplicates.
-            if (cosNumberFormats.IndexOf(numberFormat.OpenDomain)
+            if (cosNumberFormats.IndexOf(numberFormat.CosDictionary)
 				== -1)
             {
                 cosNumberFormats.Insert(index,
-					numberFormat.OpenDomain);
+					numberFormat.CosDictionary);
             }
         }
         /// <summary>
@@ -73,15 +73,15 @@ namespace MivaFen.Spatial
 			viewport)
         {
             // The old dictionary is replaced in the COS array at its own position.
-            int cosIndex = cosNumberFormats.IndexOf(base[index].OpenDomain);
+            int cosIndex = cosNumberFormats.IndexOf(base[index].CosDictionary);
             base.SetItem(index, viewport);
             if (cosIndex == -1)
             {
-                cosNumberFormats.Add(viewport.OpenDomain);
+                cosNumberFormats.Add(viewport.CosDictionary);
             }
             else
             {
-                cosNumberFormats[cosIndex] = viewport.OpenDomain;
+                cosNumberFormats[cosIndex] = viewport.CosDictionary;
             }
         }
         /// <summary>
@@ -94,7 +94,7 @@ namespace MivaFen.Spatial
             base.RemoveItem(index);
             // Removal is by object identity in the COS array, not by index, so the two lists can
             // get out of step if they were not aligned.
-            cosNumberFormats.Remove(numberFormat.OpenDomain);
+            cosNumberFormats.Remove(numberFormat.CosDictionary);
         }
         /// <summary>
         /// Clears the items in this collection.

@@ -9,7 +9,7 @@ namespace MivaFen.Spatial
     /// </summary>
     public class PdfPointData
     {
-        PdfCosDictionary syncObjectToken; //PDF32000-1:2008 12.9.4.1
+        PdfCosDictionary cosPointData; //PDF32000-1:2008 12.9.4.1
 
         /// <summary>
         /// Initializes new instance of the PdfPointData class.
@@ -17,9 +17,9 @@ namespace MivaFen.Spatial
         public PdfPointData()
             : base()
         {
-            this.syncObjectToken = new PdfCosDictionaryContainer();
-            this.syncObjectToken[PdfNames.Type] = PdfNames.PtData;
-            this.syncObjectToken[PdfNames.Subtype] = PdfNames.Cloud;
+            this.cosPointData = new PdfCosDictionaryContainer();
+            this.cosPointData[PdfNames.Type] = PdfNames.PtData;
+            this.cosPointData[PdfNames.Subtype] = PdfNames.Cloud;
         }
 
         /// <summary>
@@ -29,12 +29,12 @@ namespace MivaFen.Spatial
         internal PdfPointData(PdfCosDictionary dictionary)
             : base()
         {
-            this.syncObjectToken = dictionary;
+            this.cosPointData = dictionary;
         }
 
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
-            get { return this.syncObjectToken; }
+            get { return this.cosPointData; }
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace MivaFen.Spatial
                 // A null result means the dictionary has no Names array. An empty array means the
                 // Names array exists but is empty.
                 PdfPointDataType[] result = null;
-                PdfCosArray pointTypes = this.syncObjectToken[PdfNames.Names] as PdfCosArray;
+                PdfCosArray pointTypes = this.cosPointData[PdfNames.Names] as PdfCosArray;
 
                 if (pointTypes != null)
                 {
@@ -108,7 +108,7 @@ namespace MivaFen.Spatial
                     }
                 }
 
-                this.syncObjectToken[PdfNames.Names] = pointTypes;
+                this.cosPointData[PdfNames.Names] = pointTypes;
             }
         }
 
@@ -120,7 +120,7 @@ namespace MivaFen.Spatial
             get
             {
                 double[][] result = null;
-                PdfCosArray extendedPoints = this.syncObjectToken[PdfNames.XPTS] as PdfCosArray;
+                PdfCosArray extendedPoints = this.cosPointData[PdfNames.XPTS] as PdfCosArray;
 
                 if (extendedPoints != null)
                 {
@@ -152,7 +152,7 @@ namespace MivaFen.Spatial
                 PdfCosArray extendedPoints = new PdfCosArray();
                 // The new array is attached before it is filled, so a failure partway through
                 // leaves a partly filled XPTS entry rather than the old one.
-                this.syncObjectToken[PdfNames.XPTS] = extendedPoints;
+                this.cosPointData[PdfNames.XPTS] = extendedPoints;
 
                 for (int i = 0; i < value.Length; i++)
                 {

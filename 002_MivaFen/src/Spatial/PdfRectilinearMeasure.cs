@@ -74,7 +74,7 @@ namespace MivaFen.Spatial
                 this.x = value;
                 // The wrapper and its dictionary are stored together, so edits made through the
                 // collection later show up in the measure.
-                this.cosMeasure[PdfNames.X] = this.x.OpenDomain;
+                this.cosMeasure[PdfNames.X] = this.x.CosArray;
             }
         }
 
@@ -93,7 +93,7 @@ namespace MivaFen.Spatial
 
                 if (this.y != null)
                 {
-                    this.cosMeasure[PdfNames.Y] = this.y.OpenDomain;
+                    this.cosMeasure[PdfNames.Y] = this.y.CosArray;
                 }
                 else
                 {
@@ -119,7 +119,7 @@ namespace MivaFen.Spatial
                 }
 
                 this.distance = value;
-                this.cosMeasure[PdfNames.D] = this.distance.OpenDomain;
+                this.cosMeasure[PdfNames.D] = this.distance.CosArray;
             }
         }
 
@@ -138,7 +138,7 @@ namespace MivaFen.Spatial
                 }
 
                 this.area = value;
-                this.cosMeasure[PdfNames.A] = this.area.OpenDomain;
+                this.cosMeasure[PdfNames.A] = this.area.CosArray;
             }
         }
 
@@ -155,7 +155,7 @@ namespace MivaFen.Spatial
 
                 if (this.angle != null)
                 {
-                    this.cosMeasure[PdfNames.T] = this.angle.OpenDomain;
+                    this.cosMeasure[PdfNames.T] = this.angle.CosArray;
                 }
                 else
                 {
@@ -176,7 +176,7 @@ namespace MivaFen.Spatial
                 this.slope = value;
                 if (this.slope != null)
                 {
-                    this.cosMeasure[PdfNames.S] = this.slope.OpenDomain;
+                    this.cosMeasure[PdfNames.S] = this.slope.CosArray;
                 }
                 else
                 {

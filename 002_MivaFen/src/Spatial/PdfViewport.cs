@@ -10,7 +10,7 @@ namespace MivaFen.Spatial
     /// </summary>
     public class PdfViewport
     {
-        PdfCosDictionary syncObjectToken; //PDF32000-1:2008 12.9.2.2
+        PdfCosDictionary cosViewport; //PDF32000-1:2008 12.9.2.2
         PdfStandardRectangle bounds;
         PdfMeasure measure;
         PdfPointData pointData;
@@ -21,8 +21,8 @@ namespace MivaFen.Spatial
         public PdfViewport()
             : base()
         {
-            this.syncObjectToken = new PdfCosDictionaryContainer();
-            this.syncObjectToken[PdfNames.Type] = PdfNames.Viewport;
+            this.cosViewport = new PdfCosDictionaryContainer();
+            this.cosViewport[PdfNames.Type] = PdfNames.Viewport;
             // This goes through the setter so that BBox is written to the dictionary at once. A
             // new viewport starts with an empty rectangle at the origin.
             this.Bounds = new PdfStandardRectangle(0, 0, 0, 0);
@@ -35,8 +35,8 @@ namespace MivaFen.Spatial
         internal PdfViewport(PdfCosDictionary dictionary)
             : base()
         {
-            this.syncObjectToken = dictionary;
-            PdfCosArray bounds = this.syncObjectToken[PdfNames.BBox] as PdfCosArray;
+            this.cosViewport = dictionary;
+            PdfCosArray bounds = this.cosViewport[PdfNames.BBox] as PdfCosArray;
             
             if(bounds != null)
             {
@@ -44,16 +44,16 @@ namespace MivaFen.Spatial
                 this.bounds.Array = bounds;
             }
 
-            PdfCosDictionary measureDictionary = this.syncObjectToken[PdfNames.Measure] as PdfCosDictionary;
+            PdfCosDictionary measureDictionary = this.cosViewport[PdfNames.Measure] as PdfCosDictionary;
 
             if(measureDictionary != null)
             {
                 // The factory picks the measure type from the dictionary, for example a
                 // rectilinear one.
-                this.measure = PdfMeasure.ViewAddin(measureDictionary);
+                this.measure = PdfMeasure.CreateMeasure(measureDictionary);
             }
 
-            PdfCosDictionary pointData = this.syncObjectToken[PdfNames.PtData] as PdfCosDictionary;
+            PdfCosDictionary pointData = this.cosViewport[PdfNames.PtData] as PdfCosDictionary;
 
             if (pointData != null)
             {
@@ -61,9 +61,9 @@ namespace MivaFen.Spatial
             }
         }
 
-        internal PdfCosDictionary AttachToolbar
+        internal PdfCosDictionary CosDictionary
         {
-            get { return this.syncObjectToken; }
+            get { return this.cosViewport; }
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace MivaFen.Spatial
                 }
 
                 this.bounds = value;
-                this.syncObjectToken[PdfNames.BBox] = this.bounds.Array;
+                this.cosViewport[PdfNames.BBox] = this.bounds.Array;
             }
         }
 
@@ -90,18 +90,18 @@ namespace MivaFen.Spatial
         /// </summary>
         public string Name
         {
-            get { return this.syncObjectToken.GetKeyValueAsString("/Name", null); }
+            get { return this.cosViewport.GetKeyValueAsString("/Name", null); }
 
             set
             {
                 if (value != null)
                 {
                     // Setting null removes Name, and the getter then returns null.
-                    this.syncObjectToken[PdfNames.Name] = new PdfCosString(value);
+                    this.cosViewport[PdfNames.Name] = new PdfCosString(value);
                 }
                 else
                 {
-                    this.syncObjectToken[PdfNames.Name] = null;
+                    this.cosViewport[PdfNames.Name] = null;
                 }
             }
         }
@@ -121,11 +121,11 @@ namespace MivaFen.Spatial
                 {
                     // Stores the measure's own dictionary, so later edits to the measure show up
                     // in this viewport.
-                    this.syncObjectToken[PdfNames.Measure] = this.measure.ClearConnection;
+                    this.cosViewport[PdfNames.Measure] = this.measure.CosDictionary;
                 }
                 else
                 {
-                    this.syncObjectToken[PdfNames.Measure] = null;
+                    this.cosViewport[PdfNames.Measure] = null;
                 }
                 
             }
@@ -144,11 +144,11 @@ namespace MivaFen.Spatial
 
                 if (this.pointData != null)
                 {
-                    this.syncObjectToken[PdfNames.PtData] = this.pointData.OpenDomain;
+                    this.cosViewport[PdfNames.PtData] = this.pointData.CosDictionary;
                 }
                 else
                 {
-                    this.syncObjectToken[PdfNames.PtData] = null;
+                    this.cosViewport[PdfNames.PtData] = null;
                 }
             }
         }

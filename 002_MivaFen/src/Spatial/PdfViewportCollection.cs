@@ -13,7 +13,7 @@ namespace MivaFen.Spatial
         /// This array mirrors the list's items in the same order. Each entry is the dictionary of
         /// the viewport at that index.
         /// </summary>
-        PdfCosArray syncObjectToken;
+        PdfCosArray cosViewports;
 
         /// <summary>
         /// Initializes a PdfViewportCollection class.
@@ -21,13 +21,13 @@ namespace MivaFen.Spatial
         public PdfViewportCollection()
             : base()
         {
-            this.syncObjectToken = new PdfCosArray();
+            this.cosViewports = new PdfCosArray();
         }
 
         internal PdfViewportCollection(PdfCosArray array)
             : base()
         {
-            this.syncObjectToken = array;
+            this.cosViewports = array;
 
             // Reading uses the base insert so the array is not written back into itself. Entries
             // that are not dictionaries are skipped, and each viewport is appended at the end of the list.
@@ -43,9 +43,9 @@ namespace MivaFen.Spatial
             }
         }
 
-        internal PdfCosArray OpenDomain
+        internal PdfCosArray CosArray
         {
-            get { return this.syncObjectToken; }
+            get { return this.cosViewports; }
         }
 
         /// <summary>
@@ -60,9 +60,9 @@ namespace MivaFen.Spatial
             // The duplicate check lets a viewport that is already in the array be inserted without
             // adding its dictionary twice. When this is skipped, the list and the array no longer
             // match by index.
-            if(syncObjectToken.IndexOf(newViewport.AttachToolbar) == -1)
+            if(cosViewports.IndexOf(newViewport.CosDictionary) == -1)
             {
-                this.syncObjectToken.Insert(index, newViewport.AttachToolbar);
+                this.cosViewports.Insert(index, newViewport.CosDictionary);
             }
         }
 
@@ -74,15 +74,15 @@ namespace MivaFen.Spatial
         protected override void SetItem(int index, PdfViewport viewport)
         {
             // The old viewport's dictionary is replaced in the array at its own position.
-            int arrayIndex = this.syncObjectToken.IndexOf(this[index].AttachToolbar);
+            int arrayIndex = this.cosViewports.IndexOf(this[index].CosDictionary);
             base.SetItem(index, viewport);
             if(arrayIndex == -1)
             {
-                this.syncObjectToken.Add(viewport.AttachToolbar);
+                this.cosViewports.Add(viewport.CosDictionary);
             }
             else
             {
-                this.syncObjectToken[arrayIndex] = viewport.AttachToolbar;
+                this.cosViewports[arrayIndex] = viewport.CosDictionary;
             }
         }
 
@@ -96,7 +96,7 @@ namespace MivaFen.Spatial
             base.RemoveItem(index);
             // Removes the first matching dictionary by value, not by index. If the same dictionary
             // appears twice, the one removed may not be at this index.
-            this.syncObjectToken.Remove(viewport.AttachToolbar);
+            this.cosViewports.Remove(viewport.CosDictionary);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace MivaFen.Spatial
         {
             base.ClearItems();
             // Clearing the array also empties the dictionary the collection was built from.
-            this.syncObjectToken.Clear();
+            this.cosViewports.Clear();
         }
 
     }
