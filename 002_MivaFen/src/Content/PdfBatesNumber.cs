@@ -135,14 +135,14 @@ namespace MivaFen.Content
         {
             // Content is cleaned first, then the PieceInfo markers on the page and its forms are
             // removed.
-            ReducePage(page);
+            RemoveBatesNumberFromContent(page);
             RemoveBatesNumber(page.CosDictionary, new System.Collections.Generic.HashSet<PdfCosDictionary>());
         }
 
         /// <summary>
         /// Rewrites the page's content streams without the BatesN marked-content spans.
         /// </summary>
-        private static void ReducePage(PdfPage page)
+        private static void RemoveBatesNumberFromContent(PdfPage page)
         {
             var pdfCosArray = page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             if (pdfCosArray != null)

@@ -25,7 +25,7 @@ namespace MivaFen.Content
 			this.contentExtraction = new MivaFen.NetCore.ContentExtractionContext(null);
 		}
 		
-		internal MivaFen.NetCore.TextExtractionContext ListSelection {
+		internal MivaFen.NetCore.TextExtractionContext TextExtraction {
 			get { return this.textExtraction; }
 		}
 		
@@ -41,7 +41,7 @@ namespace MivaFen.Content
 			set { this.textExtraction.TextExtractionOptions = value; }
 		}
 		
-		internal MivaFen.NetCore.ContentExtractionContext SelectStore {
+		internal MivaFen.NetCore.ContentExtractionContext ContentExtraction {
 			get { return this.contentExtraction; }
 		}
 

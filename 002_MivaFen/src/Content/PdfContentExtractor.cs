@@ -54,7 +54,7 @@ namespace MivaFen.Content
 		#endregion
 		
 		#region Private Methods
-		internal void AttachToolbar()
+		internal void ParseContentStreams()
 		{
 			// Each content stream is parsed on its own with the same parser. End of parsing is
 			// signalled once, after the last stream.
@@ -158,12 +158,12 @@ namespace MivaFen.Content
 
 				// Hands page, encodings and the two flags to the parser context before parsing
 				// starts.
-				context.SelectStore.Resources = sourcePage.ContentStreamContainer;
-				context.SelectStore.Encodings = pdfEncodingCollection;
-				context.SelectStore.IncludeImageData = includeImageData;
-				context.SelectStore.KeepGraphicContainers = keepGraphicContainers;
+				context.ContentExtraction.Resources = sourcePage.ContentStreamContainer;
+				context.ContentExtraction.Encodings = pdfEncodingCollection;
+				context.ContentExtraction.IncludeImageData = includeImageData;
+				context.ContentExtraction.KeepGraphicContainers = keepGraphicContainers;
 
-				graphicStateSmartTags.Context = context.SelectStore;
+				graphicStateSmartTags.Context = context.ContentExtraction;
 
                 PdfBlockStream memoryStream = new PdfBlockStream();
 
@@ -417,22 +417,22 @@ namespace MivaFen.Content
 
 			if (contentsArray != null)
 			{
-				if (context.ListSelection.TextExtractionOptions != null)
+				if (context.TextExtraction.TextExtractionOptions != null)
 				{
-					if (context.ListSelection.TextExtractionOptions.VisualExtractionBounds != null)
+					if (context.TextExtraction.TextExtractionOptions.VisualExtractionBounds != null)
 					{
 						// The visual bounds are converted into the space the parser compares
 						// against, before parsing starts.
-						context.ListSelection.TextExtractionOptions.SelectStore = PageHelper.ViewToUserRectangle(context.ListSelection.TextExtractionOptions.VisualExtractionBounds, sourcePage);
+						context.TextExtraction.TextExtractionOptions.StandardExtractionBounds = PageHelper.ViewToUserRectangle(context.TextExtraction.TextExtractionOptions.VisualExtractionBounds, sourcePage);
 					}
 				}
 
 				TParser textExtractor = new TParser();
 
-				context.ListSelection.Resources = sourcePage.ContentStreamContainer;
-				context.ListSelection.Encodings = pdfEncodingCollection;
+				context.TextExtraction.Resources = sourcePage.ContentStreamContainer;
+				context.TextExtraction.Encodings = pdfEncodingCollection;
 
-				(textExtractor as PdfContentParser).Context = context.ListSelection;
+				(textExtractor as PdfContentParser).Context = context.TextExtraction;
 
                 PdfBlockStream memoryStream = new PdfBlockStream();
 
@@ -453,9 +453,9 @@ namespace MivaFen.Content
 
 				(textExtractor as PdfContentParser).ParseContent(memoryStream, true, true);
 
-				if (context.ListSelection.TextExtractionOptions != null)
+				if (context.TextExtraction.TextExtractionOptions != null)
 				{
-					if (context.ListSelection.TextExtractionOptions.VisualExtractionBounds != null)
+					if (context.TextExtraction.TextExtractionOptions.VisualExtractionBounds != null)
 					{
 						// With bounds set, fragments left with no glyphs inside them are dropped.
 						// Iterating backwards keeps the indices valid while removing.
@@ -502,7 +502,7 @@ namespace MivaFen.Content
 					}
 					
 					// Refreshes the fragment after its glyph corners are processed.
-					textFragment.UpdateFile();
+					textFragment.UpdateCorners();
 				}
 			}
 
@@ -598,7 +598,7 @@ namespace MivaFen.Content
 					{
 						PdfTextLine line = new PdfTextLine();
 						line.TextFragments = new PdfTextFragmentCollection(textFragmentCollection);
-						line.SelectStore(offset);
+						line.Build(offset);
 
 						lineCollection.Add(line);
 
@@ -614,7 +614,7 @@ namespace MivaFen.Content
 			{
 				PdfTextLine line = new PdfTextLine();
 				line.TextFragments = new PdfTextFragmentCollection(textFragmentCollection);
-				line.SelectStore(offset);
+				line.Build(offset);
 
 				lineCollection.Add(line);
 			}

@@ -227,7 +227,7 @@ namespace MivaFen.Content
         /// Replaces the whole state stack with the given state itself, not a copy, so later changes
         /// will affect that object.
         /// </summary>
-        internal void FormatSelection(PdfGraphicsState initialGraphicsState)
+        internal void SetInitialGraphicsState(PdfGraphicsState initialGraphicsState)
         {
             graphicsState.Clear();
             graphicsState.Push(initialGraphicsState);

@@ -113,7 +113,7 @@ namespace MivaFen.Content
         /// Writes the item back as PDF content stream operators (m, l, re, c, v, y, h). The
         /// invariant culture is required here because a comma decimal would corrupt the operands.
         /// </summary>
-        internal String ListSelection()
+        internal String ToContentStreamOperators()
         {
             String result = null;
 

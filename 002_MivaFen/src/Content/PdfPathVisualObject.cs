@@ -144,13 +144,13 @@ namespace MivaFen.Content
         /// <summary>
         /// Builds the whole path as content stream operators, one item per line, ending in CRLF.
         /// </summary>
-        internal String PublishPackage()
+        internal String ToContentStreamOperators()
         {
             StringBuilder sb = new StringBuilder();
 
             for (Int32 i = 0; i < this.pathItems.Count; i++)
             {
-                sb.Append(this.pathItems[i].ListSelection() + "\r\n");
+                sb.Append(this.pathItems[i].ToContentStreamOperators() + "\r\n");
             }
 
             return sb.ToString();

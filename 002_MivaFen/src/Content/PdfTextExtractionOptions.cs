@@ -44,7 +44,7 @@ namespace MivaFen.Content
         /// <summary>Gets or sets visual extraction bounds based on tops origin.</summary>
         public PdfVisualRectangle VisualExtractionBounds { get => this.visualExtractionBounds; set => this.visualExtractionBounds = value; }
 		/// <summary>Gets or sets visual extraction bounds in PDF units based on bottom origin (Std coordinates).</summary>
-		internal PdfStandardRectangle SelectStore { get => this.standardExtractionBounds; set => this.standardExtractionBounds = value; }
+		internal PdfStandardRectangle StandardExtractionBounds { get => this.standardExtractionBounds; set => this.standardExtractionBounds = value; }
 		/// <summary>Gets or sets a value wether include partial glyph matches.</summary>
 		public Boolean IncludePartialMatches { get => this.includePartialMatches; set => this.includePartialMatches = value; }
 

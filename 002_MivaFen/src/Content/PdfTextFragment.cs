@@ -32,7 +32,7 @@ namespace MivaFen.Content
         internal PdfTextFragment()
         {
             // The corners are kept in the order top-left, top-right, bottom-right, bottom-left, as
-            // read in VisualBounds and written in UpdateFile.
+            // read in VisualBounds and written in UpdateCorners.
             pts = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
             typographicPts = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
         }
@@ -145,7 +145,7 @@ namespace MivaFen.Content
 		/// space glyph width of 250 give 12 * 250 / 1000 = 3. Until this runs, the space width
 		/// stays 0.
 		/// </summary>
-		internal void SearchView(double scaledFontSize, double spaceGlyphWidth)
+		internal void SetScaledFontSize(double scaledFontSize, double spaceGlyphWidth)
 		{
 			transformedFontSize = scaledFontSize;
 			spaceWidth = scaledFontSize * spaceGlyphWidth / 1000;
@@ -243,7 +243,7 @@ namespace MivaFen.Content
         /// <summary>
         /// Gets the associated font dictionary.
         /// </summary>
-        internal PdfCosDictionary ViewAddin
+        internal PdfCosDictionary FontDictionary
         {
             get { return fontDict; }
             set { fontDict = value; }
@@ -340,7 +340,7 @@ namespace MivaFen.Content
             res.PostScriptFontName = postScriptFontName;
             res.FontSize = fontSize;
             res.TransformedFontSize = transformedFontSize;
-            res.ViewAddin = fontDict;
+            res.FontDictionary = fontDict;
             res.Pen = pen;
             res.Brush = brush;
             List<PdfTextGlyph> gl = new List<PdfTextGlyph>();
@@ -350,7 +350,7 @@ namespace MivaFen.Content
             }
             res.Glyphs = new PdfTextGlyphCollection(gl);
             // The corners are worked out again from the glyphs that were kept.
-            res.UpdateFile();
+            res.UpdateCorners();
             return res;
         }
 
@@ -358,7 +358,7 @@ namespace MivaFen.Content
         /// Takes the fragment corners from the first glyph's left edge and the last glyph's right
         /// edge; with no glyphs all four corners are set to the origin.
         /// </summary>
-        internal void UpdateFile()
+        internal void UpdateCorners()
         {
             if (glyphs.Count > 0)
             {

@@ -47,11 +47,11 @@ namespace MivaFen.Content
         /// <summary>
         /// Gets or sets assosiated fonts index for the glyph. Only for internal usage.
         /// </summary>
-        internal Int32 AttachToolbar { get => this.fontIndex; set => this.fontIndex = value; }
+        internal Int32 FontIndex { get => this.fontIndex; set => this.fontIndex = value; }
 		/// <summary>
 		/// Gets or sets assosiated w key index for the glyph. Only for internal usage.
 		/// </summary>
-		internal Int32 CloseNode { get => this.widthIndex; set => this.widthIndex = value; }
+		internal Int32 WidthIndex { get => this.widthIndex; set => this.widthIndex = value; }
 		/// <summary>
 		/// Gets text that represents the glyph.
 		/// </summary>

@@ -25,7 +25,7 @@ namespace MivaFen.Content
 		/// <summary>
 		/// Inserts a glyph at the specified index.
 		/// </summary>
-		internal void ReducePage(Int32 index, PdfTextGlyph glyph)
+		internal void InsertGlyph(Int32 index, PdfTextGlyph glyph)
 		{
 			// Items is the wrapped list itself, so an insert made here is seen by every reader of
 			// the collection. It throws if the wrapped list is fixed-size.
@@ -35,7 +35,7 @@ namespace MivaFen.Content
 		/// <summary>
 		/// Removes one glyph.
 		/// </summary>
-		internal void OpenDomain(Int32 index)
+		internal void RemoveGlyphAt(Int32 index)
 		{
 			// Removing an entry shifts every later glyph down by one index.
 			this.Items.RemoveAt(index);

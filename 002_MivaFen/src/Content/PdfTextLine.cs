@@ -71,7 +71,7 @@ namespace MivaFen.Content
         /// threshold is a fraction of the font size. With threshold 0.2 and font size 10, a gap
         /// wider than 2 units inserts a space.
         /// </summary>
-        internal void SelectStore(Double spaceCharacterTreshold)
+        internal void Build(Double spaceCharacterTreshold)
         {
             StringBuilder sb = new StringBuilder();
 

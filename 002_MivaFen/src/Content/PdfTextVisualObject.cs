@@ -21,8 +21,8 @@ namespace MivaFen.Content
         private Double textLeading;
         private Double textRise;
         private PdfMatrix textMatrix;
-        private String stringValue;
-        private PdfCosDictionary dictionaryValue;
+        private String fontDictionaryID;
+        private PdfCosDictionary fontDictionary;
 
         #endregion Fields
 
@@ -68,9 +68,9 @@ namespace MivaFen.Content
         /// <summary>
         /// Internal raw values kept alongside the text object and set by the library.
         /// </summary>
-        internal String UpdateTreeNode { get => this.stringValue; set => this.stringValue = value; }
+        internal String FontDictionaryID { get => this.fontDictionaryID; set => this.fontDictionaryID = value; }
 
-        internal PdfCosDictionary CopyOutline { get => this.dictionaryValue; set => this.dictionaryValue = value; }
+        internal PdfCosDictionary FontDictionary { get => this.fontDictionary; set => this.fontDictionary = value; }
 
         /// <summary>
         /// Gets the string representation of the object.

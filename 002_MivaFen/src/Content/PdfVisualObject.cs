@@ -77,7 +77,7 @@ namespace MivaFen.Content
         /// <summary>
         /// Index of the structure reference that belongs to this object, -1 if none.
         /// </summary>
-        internal Int32 UncheckToolbar { get => this.structureReferenceIndex; set => this.structureReferenceIndex = value; }
+        internal Int32 StructureReferenceIndex { get => this.structureReferenceIndex; set => this.structureReferenceIndex = value; }
 
         #region Public properties
 

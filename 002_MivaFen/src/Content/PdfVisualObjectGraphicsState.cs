@@ -81,7 +81,7 @@ namespace MivaFen.Content
         /// Exposes the private id field under this name; the getter and setter are plain
         /// pass-throughs with no validation.
         /// </summary>
-        internal string AttachToolbar
+        internal string ExtGStateName
         {
             get
             {

@@ -445,7 +445,7 @@ namespace MivaFen.NetCore
 
                         if (patternDictionary != null)
                         {
-                            contentAnalysis.EnableClient(patternDictionary, ancestors);
+                            contentAnalysis.AnalyzePattern(patternDictionary, ancestors);
                         }
 
                         break;
@@ -472,7 +472,7 @@ namespace MivaFen.NetCore
 
                         if (patternDictionary != null)
                         {
-                            contentAnalysis.EnableClient(patternDictionary, ancestors);
+                            contentAnalysis.AnalyzePattern(patternDictionary, ancestors);
                         }
 
                         break;
@@ -843,11 +843,11 @@ namespace MivaFen.NetCore
                             }
                             else
                             {
-                                // A form is reported first and then handed to UnregisterClient along with
+                                // A form is reported first and then handed to AnalyzeForm along with
                                 // the ancestor set. The ancestor set lets nested forms be tracked
                                 // against the dictionaries already being processed.
                                 contentAnalysis.AnalyzeDisplayFormXObjectOperator(name, form);
-                                contentAnalysis.UnregisterClient(form, ancestors);
+                                contentAnalysis.AnalyzeForm(form, ancestors);
                             }
                         }
                         else

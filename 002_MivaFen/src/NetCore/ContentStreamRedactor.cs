@@ -224,11 +224,11 @@ namespace MivaFen.NetCore
 						// still to be visited.
 						for (int i = fragment.Glyphs.Count - 1; i >= 0; i--)
 						{
-							if (fragment.Glyphs[i].AttachToolbar == 0)
+							if (fragment.Glyphs[i].FontIndex == 0)
 							{
 								if (fragment.Glyphs[i].Text == " ")
 								{
-									fragment.Glyphs.OpenDomain(i);
+									fragment.Glyphs.RemoveGlyphAt(i);
 								}
 							}
 						}
@@ -292,10 +292,10 @@ namespace MivaFen.NetCore
 									// Rebuilds the glyph's original code bytes, most significant
 									// first. For example, code 0x4142 with a length of 2 gives
 									// 0x41, then 0x42.
-									int shift = (glyphs[n].CloseNode - 1) * 8;
-									for (int b = 0; b < glyphs[n].CloseNode; b++)
+									int shift = (glyphs[n].WidthIndex - 1) * 8;
+									for (int b = 0; b < glyphs[n].WidthIndex; b++)
 									{
-										keptBytes.Add((byte)((glyphs[n].AttachToolbar >> shift) & 0xFF));
+										keptBytes.Add((byte)((glyphs[n].FontIndex >> shift) & 0xFF));
 										shift -= 8;
 									}
 								}
@@ -323,10 +323,10 @@ namespace MivaFen.NetCore
 							keptBytes.Clear();
 							for (int n = keptStart; n < glyphs.Count; n++)
 							{
-								int shift = (glyphs[n].CloseNode - 1) * 8;
-								for (int b = 0; b < glyphs[n].CloseNode; b++)
+								int shift = (glyphs[n].WidthIndex - 1) * 8;
+								for (int b = 0; b < glyphs[n].WidthIndex; b++)
 								{
-									keptBytes.Add((byte)((glyphs[n].AttachToolbar >> shift) & 0xFF));
+									keptBytes.Add((byte)((glyphs[n].FontIndex >> shift) & 0xFF));
 									shift -= 8;
 								}
 							}

@@ -299,8 +299,8 @@ namespace MivaFen.NetCore
                         imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                        imageVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-                        imageVO.UncheckToolbar = markedContentLimit;
+                        imageVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                        imageVO.StructureReferenceIndex = markedContentLimit;
                         imageVO.OptionalContentGroup = BatchBuildAddin;
                         visualObjects.Add(imageVO);
                     }
@@ -373,7 +373,7 @@ namespace MivaFen.NetCore
                             formVO.GraphicsState.FillAlpha = gs.FillAlpha;
                             formVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                             formVO.GraphicsState.ClippingPath = gs.ClipRegion;
-                            formVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
+                            formVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
                             formVO.FormXObjectCorners = corners;
                             formVO.Width = x2 - x1;
                             formVO.Height = y2 - y1;
@@ -385,7 +385,7 @@ namespace MivaFen.NetCore
                                 formVO.TransparencyGroup = PdfGroupXObject.ListSelection(groupDictionary);
                             }
 
-                            formVO.UncheckToolbar = markedContentLimit;
+                            formVO.StructureReferenceIndex = markedContentLimit;
                             formVO.OptionalContentGroup = BatchBuildAddin;
                             visualObjects.Add(formVO);
                         }
@@ -452,8 +452,8 @@ namespace MivaFen.NetCore
                 imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                 imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                 imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                imageVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-                imageVO.UncheckToolbar = markedContentLimit;
+                imageVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                imageVO.StructureReferenceIndex = markedContentLimit;
                 imageVO.OptionalContentGroup = BatchBuildAddin;
                 visualObjects.Add(imageVO);
             }
@@ -545,8 +545,8 @@ namespace MivaFen.NetCore
                         shadingVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         shadingVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         shadingVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                        shadingVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-                        shadingVO.UncheckToolbar = markedContentLimit;
+                        shadingVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                        shadingVO.StructureReferenceIndex = markedContentLimit;
                         shadingVO.OptionalContentGroup = BatchBuildAddin;
                         visualObjects.Add(shadingVO);
                     }
@@ -598,7 +598,7 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.SetTextFontAndSize)
             {
-                textScope.FormatSelection(gs);
+                textScope.SetInitialGraphicsState(gs);
                 textScope.HandleOperator(op, doubleOperands, objectOperands);
             }
             else if (op == PdfContentStreamOperatorType.ShowText ||
@@ -606,7 +606,7 @@ namespace MivaFen.NetCore
                      op == PdfContentStreamOperatorType.ShowText3 ||
                      op == PdfContentStreamOperatorType.ShowText4)
             {
-                textScope.FormatSelection(gs);
+                textScope.SetInitialGraphicsState(gs);
                 textScope.HandleOperator(op, doubleOperands, objectOperands);
 
                 for (int i = 0; i < textScope.Fragments.Count; i++)
@@ -619,15 +619,15 @@ namespace MivaFen.NetCore
                     textVO.GraphicsState.ClippingPath = gs.ClipRegion;
                     textVO.GraphicsState.FillAlpha = gs.FillAlpha;
                     textVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                    textVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
+                    textVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
                     textVO.CharacterSpacing = gs.CharacterSpacing;
                     textVO.WordSpacing = gs.WordSpacing;
                     textVO.HorizontalScaling = gs.HorizontalScaling;
                     textVO.TextLeading = gs.TextLeading;
                     textVO.TextRise = gs.TextRise;
-                    textVO.CopyOutline = gs.FontDictionary;
-                    textVO.UpdateTreeNode = gs.FontDictionaryID;
-                    textVO.UncheckToolbar = markedContentLimit;
+                    textVO.FontDictionary = gs.FontDictionary;
+                    textVO.FontDictionaryID = gs.FontDictionaryID;
+                    textVO.StructureReferenceIndex = markedContentLimit;
                     textVO.OptionalContentGroup = BatchBuildAddin;
                     visualObjects.Add(textVO);
                 }
@@ -699,8 +699,8 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-            pathVO.UncheckToolbar = markedContentLimit;
+            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
@@ -727,8 +727,8 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-            pathVO.UncheckToolbar = markedContentLimit;
+            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
@@ -756,8 +756,8 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-            pathVO.UncheckToolbar = markedContentLimit;
+            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
@@ -775,8 +775,8 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-            pathVO.UncheckToolbar = markedContentLimit;
+            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
             gs.ClipRegion = pathVO;
@@ -813,8 +813,8 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
-            pathVO.UncheckToolbar = markedContentLimit;
+            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();

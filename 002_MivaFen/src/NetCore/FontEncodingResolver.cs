@@ -54,7 +54,7 @@ namespace MivaFen.NetCore
 				for (int i = 0; i < inBytes.Length; i++)
 				{
 					PdfTextGlyph glyph = new PdfTextGlyph();
-					glyph.AttachToolbar = inBytes[i];
+					glyph.FontIndex = inBytes[i];
 					// Single-byte path: one glyph per byte, so 3 bytes always give 3 glyphs.
 					glyph.Text = new string(encoding.GetCharacters(inBytes[i]));
 					glyphs.Add(glyph);
@@ -75,7 +75,7 @@ namespace MivaFen.NetCore
 					//--> Text.
 					if (enc.CanConvertToCharByte(inBytes[i]))
 					{
-						glyph.AttachToolbar = inBytes[i];
+						glyph.FontIndex = inBytes[i];
 					}
 
 					if (i + 1 < inBytes.Length)
@@ -87,14 +87,14 @@ namespace MivaFen.NetCore
 							// Consumes the second byte so the loop does not read it again as the
 							// start of a new code.
 							i += 1;
-							glyph.AttachToolbar = num;
-							glyph.CloseNode = 2;
+							glyph.FontIndex = num;
+							glyph.WidthIndex = 2;
 						}
 					}
 
 					// Uses whatever code was recorded; when neither test matched, the glyph keeps
 					// its default code and may end up with no text.
-					var chars = encoding.GetCharacters(glyph.AttachToolbar);
+					var chars = encoding.GetCharacters(glyph.FontIndex);
 					if (chars != null)
 					{
 						glyph.Text = new string(chars);
@@ -108,9 +108,9 @@ namespace MivaFen.NetCore
 				for (int i = 0; i < inBytes.Length / 2; i++)
 				{
 					PdfTextGlyph glyph = new PdfTextGlyph();
-					glyph.CloseNode = 2;
-					glyph.AttachToolbar = inBytes[2 * i] * 256 + inBytes[2 * i + 1];
-					glyph.Text = new string(encoding.GetCharacters(glyph.AttachToolbar));
+					glyph.WidthIndex = 2;
+					glyph.FontIndex = inBytes[2 * i] * 256 + inBytes[2 * i + 1];
+					glyph.Text = new string(encoding.GetCharacters(glyph.FontIndex));
 					glyphs.Add(glyph);
 				}
 			}
@@ -119,7 +119,7 @@ namespace MivaFen.NetCore
 				for (int i = 0; i < inBytes.Length; i++)
 				{
 					PdfTextGlyph glyph = new PdfTextGlyph();
-					glyph.AttachToolbar = inBytes[i];
+					glyph.FontIndex = inBytes[i];
 					// Without a known encoding each byte is taken as the character with the same
 					// value, e.g. 0x41 gives "A".
 					glyph.Text = ((char)inBytes[i]).ToString();

@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
                 if (bytes[i] < 128)  // 1 byte character
                 {
                     tg = new PdfTextGlyph();
-                    tg.AttachToolbar = bytes[i];
+                    tg.FontIndex = bytes[i];
                     tg.Text = ((char)bytes[i]).ToString();
                 }
                 else if ((bytes[i] >= 129 && bytes[i] <= 132) || (bytes[i] >= 135 && bytes[i] <= 159) ||
@@ -39,15 +39,15 @@ namespace MivaFen.NetCore
                     if (timerSet.TryGetValue(code, out unicode))
                     {
                         tg = new PdfTextGlyph();
-                        tg.AttachToolbar = code;
-                        tg.CloseNode = 2;
+                        tg.FontIndex = code;
+                        tg.WidthIndex = 2;
                         tg.Text = ((char)unicode).ToString();
                     }
                 }
                 else if (bytes[i] >= 161 && bytes[i] <= 223)
                 {
                     tg = new PdfTextGlyph();
-                    tg.AttachToolbar = bytes[i];
+                    tg.FontIndex = bytes[i];
                     tg.Text = ((char)(lockToken[bytes[i] - 161])).ToString();
                 }
 

@@ -61,7 +61,7 @@ namespace MivaFen.NetCore
                 PdfTextGlyph glyph = new PdfTextGlyph();
                 if (data[i] < 128)
                 {
-                    glyph.AttachToolbar = data[i];
+                    glyph.FontIndex = data[i];
                     glyph.Text = new string(GetCharacters(data[i]));
                 }
                 else
@@ -71,9 +71,9 @@ namespace MivaFen.NetCore
                     {
                         break;
                     }
-                    glyph.AttachToolbar = (data[i] << 8) + data[i + 1];
-                    glyph.CloseNode = 2;
-                    glyph.Text = new string(GetCharacters(glyph.AttachToolbar));
+                    glyph.FontIndex = (data[i] << 8) + data[i + 1];
+                    glyph.WidthIndex = 2;
+                    glyph.Text = new string(GetCharacters(glyph.FontIndex));
                     // Skips the trailing byte that was just consumed.
                     i++;
                 }

@@ -276,7 +276,7 @@ namespace MivaFen.NetCore
                         fragment.FontSize = textState.FontSize;
                         fragment.TransformedFontSize = textState.FontSize * scale.Y;
                         fragment.PostScriptFontName = textState.InsertActivator();
-                        fragment.ViewAddin = textState.FontDictionary;
+                        fragment.FontDictionary = textState.FontDictionary;
                         fragment.Glyphs = new PdfTextGlyphCollection(glyphsList);
                         fragments.Add(fragment);
                         OnFragmentExtracted(fragment, textState);
@@ -316,7 +316,7 @@ namespace MivaFen.NetCore
                     fragment.FontSize = state.FontSize;
                     fragment.TransformedFontSize = state.FontSize * scale.Y;
                     fragment.PostScriptFontName = state.InsertActivator();
-                    fragment.ViewAddin = state.FontDictionary;
+                    fragment.FontDictionary = state.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     fragments.Add(fragment);
                     OnFragmentExtracted(fragment, state);
@@ -350,7 +350,7 @@ namespace MivaFen.NetCore
                 spaceGlyphWidth = 128;
             }
 
-            fragment.SearchView(fragment.TransformedFontSize, spaceGlyphWidth);
+            fragment.SetScaledFontSize(fragment.TransformedFontSize, spaceGlyphWidth);
             double position = 0.0d;
             double width = 0.0d;
             // Ascents of 1 or less are treated as missing and replaced by 750, giving a box height
@@ -371,8 +371,8 @@ namespace MivaFen.NetCore
             {
                 corners = glyphs[index].GlyphCorners;
                 typographicCorners = glyphs[index].TypographicGlyphCorners;
-                width = fontMetrics.DisposeView(glyphs[index].AttachToolbar);
-                if (glyphs[index].AttachToolbar == 32)
+                width = fontMetrics.DisposeView(glyphs[index].FontIndex);
+                if (glyphs[index].FontIndex == 32)
                 {
                     if (glyphs[index].Text == " ")
                     {
@@ -429,9 +429,9 @@ namespace MivaFen.NetCore
             state.Tlm.Translate(advance * scale * state.HorizontalScaling, 0.0d);
             if (options != null)
             {
-                if (options.SelectStore != null)
+                if (options.StandardExtractionBounds != null)
                 {
-                    widths = FilterGlyphs(glyphs, options.SelectStore, options.IncludePartialMatches, widths);
+                    widths = FilterGlyphs(glyphs, options.StandardExtractionBounds, options.IncludePartialMatches, widths);
                 }
             }
 
@@ -478,8 +478,8 @@ namespace MivaFen.NetCore
             // and the next glyph's left edge.
             PdfTextGlyph space = new PdfTextGlyph();
             space.Text = " ";
-            space.AttachToolbar = 0;
-            space.CloseNode = 1;
+            space.FontIndex = 0;
+            space.WidthIndex = 1;
             space.GlyphCorners = new[]
             {
                 new PdfPoint(),
@@ -525,7 +525,7 @@ namespace MivaFen.NetCore
                 space.TypographicGlyphCorners[3].Y = glyphs[position - 1].TypographicGlyphCorners[2].Y;
             }
 
-            glyphs.ReducePage(position, space);
+            glyphs.InsertGlyph(position, space);
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    glyphs.OpenDomain(i);
+                    glyphs.RemoveGlyphAt(i);
                 }
             }
 

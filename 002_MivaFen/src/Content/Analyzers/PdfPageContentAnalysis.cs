@@ -81,7 +81,7 @@ namespace MivaFen.Content.Analyzers
         /// including nested form and pattern runs. The set argument is passed unchanged to the
         /// parser for each nested call.
         /// </summary>
-        internal virtual void ConnectDatabase(HashSet<PdfCosDictionary> versionID)
+        internal virtual void Analyze(HashSet<PdfCosDictionary> ancestors)
         {
             Setup();
 
@@ -124,7 +124,7 @@ namespace MivaFen.Content.Analyzers
                 // at the end and read nothing.
                 blockStream.Position = 0L;
 
-                parser.ParseContent(blockStream, false, false, versionID);
+                parser.ParseContent(blockStream, false, false, ancestors);
                 // Called after the whole combined stream is parsed and before CleanUp, so the
                 // parser can finish any open state while the subclass is still set up.
                 parser.HandleEndParsing();
@@ -138,23 +138,23 @@ namespace MivaFen.Content.Analyzers
         /// nested run and putting the caller's context back afterwards. If the nested run throws,
         /// the context is not put back, because there is no try/finally.
         /// </summary>
-        internal void UnregisterClient(PdfCosStream linkInfo, HashSet<PdfCosDictionary> lastData)
+        internal void AnalyzeForm(PdfCosStream formStream, HashSet<PdfCosDictionary> ancestors)
         {
-            PdfContentStreamContainer controlFlags = context;
+            PdfContentStreamContainer savedContext = context;
             // A new form wrapper is built each time, so nothing from an earlier visit of the same
             // stream is kept in the context.
-            context = new PdfFormXObject(linkInfo);
-            ConnectDatabase(lastData);
-            context = controlFlags;
+            context = new PdfFormXObject(formStream);
+            Analyze(ancestors);
+            context = savedContext;
         }
 
         /// <summary>
         /// Only tiling patterns carry content to walk. Any other pattern kind, or a dictionary that
         /// does not convert, is skipped without a call.
         /// </summary>
-        internal void EnableClient(PdfCosDictionary versionID, HashSet<PdfCosDictionary> lastData)
+        internal void AnalyzePattern(PdfCosDictionary patternDictionary, HashSet<PdfCosDictionary> ancestors)
         {
-            PdfTilingPattern tilingPatternTmp = PdfPattern.FromCosDictionary(versionID) as PdfTilingPattern;
+            PdfTilingPattern tilingPatternTmp = PdfPattern.FromCosDictionary(patternDictionary) as PdfTilingPattern;
             if (tilingPatternTmp != null)
             {
                 PdfContentStreamContainer tmp;
@@ -163,7 +163,7 @@ namespace MivaFen.Content.Analyzers
                 // same way as for forms, and the caller's context is put back after it returns
                 // normally.
                 context = tilingPatternTmp.PatternContainer;
-                ConnectDatabase(lastData);
+                Analyze(ancestors);
                 context = tmp;
             }
         }

@@ -33,14 +33,14 @@ namespace MivaFen.Content.Analyzers
         public void RunAnalysis(PdfPageContentAnalysis contentAnalysis)
         {
 
-            // Setting the page as context must come before the run, because ConnectDatabase reads
+            // Setting the page as context must come before the run, because Analyze reads
             // the Contents entry from the context. Passing an analysis object that is null throws
             // here when the property is set.
             contentAnalysis.Context = versionID;
 
             // Each run starts with an empty set, so no state from an earlier run carries over into
             // this one.
-            contentAnalysis.ConnectDatabase(new HashSet<PdfCosDictionary>());
+            contentAnalysis.Analyze(new HashSet<PdfCosDictionary>());
         }
     }
 }
