@@ -753,7 +753,7 @@ namespace MivaFen
                 xmpMetadata = value;
                 if (xmpMetadata != null)
                 {
-                    pdfFile.Catalog[PdfNames.Metadata] = xmpMetadata.InsertRegistry;
+                    pdfFile.Catalog[PdfNames.Metadata] = xmpMetadata.CosMetadata;
                 }
                 else
                 {
@@ -1648,7 +1648,7 @@ namespace MivaFen
             {
                 if (documentInformation != null)
                 {
-                    xmpMetadata.DisposeGroup(documentInformation);
+                    xmpMetadata.Rebuild(documentInformation);
                 }
             }
         }

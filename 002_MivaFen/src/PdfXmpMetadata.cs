@@ -60,47 +60,47 @@ namespace MivaFen
 
         #region Internal Interface
 
-        internal PdfCosStream InsertRegistry
+        internal PdfCosStream CosMetadata
         {
             get { return m_cosMetadata; }
         }
 
-        internal bool UpdateFile
+        internal bool Modified
         {
             get { return m_modified; }
             set { m_modified = value; }
         }
 
-        internal string ConnectTemplate
+        internal string PdfAPart
         {
             get { return m_pdfaPart; }
             set { m_pdfaPart = value; }
         }
 
-        internal string DetachCommand
+        internal string PdfAConformance
         {
             get { return m_pdfaConformance; }
             set { m_pdfaConformance = value; }
         }
-        internal bool DisposeView
+        internal bool PdfUA
         {
             get { return m_pdfaUA; }
             set { m_pdfaUA = value; }
         }
 
-        internal string ExitTreeNode
+        internal string PdfAAdvancedFields
         {
             get { return m_pdfaAdvancedFields; }
             set { m_pdfaAdvancedFields = value; }
         }
 
-        internal string BatchBuildMemory
+        internal string ExtensionFields
         {
             get { return m_extensionFields; }
             set { m_extensionFields = value; }
         }
 
-        internal string ConnectQueue
+        internal string XmpExtension
         {
             get { return m_xmpExtension; }
             set {m_xmpExtension = value;}
@@ -138,7 +138,7 @@ namespace MivaFen
         /// flagged, then rewrites the stream. An exception stops the rebuild and is not passed to
         /// the caller.
         /// </summary>
-        internal void DisposeGroup(PdfDocumentInformation docInfo)
+        internal void Rebuild(PdfDocumentInformation docInfo)
         {
             XmlDocument doc = new XmlDocument();
             XmlDocument xmpDoc = new XmlDocument();

@@ -93,41 +93,41 @@ namespace MivaFen.Standards
 
         /// <summary>
         /// Sets the conformance part and level in the XMP metadata from the format. For example,
-        /// PdfA2u gives "2" and "U". UpdateFile is set for every format, even one with no case
+        /// PdfA2u gives "2" and "U". Modified is set for every format, even one with no case
         /// below.
         /// </summary>
         internal override void ClearConnection(PdfFixedDocument document)
 		{
-			document.XmpMetadata.UpdateFile = true;
+			document.XmpMetadata.Modified = true;
             switch (this.format)
 			{
 			case PdfAFormat.PdfA1b:
-				document.XmpMetadata.ConnectTemplate = "1";
-				document.XmpMetadata.DetachCommand = "B";
+				document.XmpMetadata.PdfAPart = "1";
+				document.XmpMetadata.PdfAConformance = "B";
 				break;
 			case PdfAFormat.PdfA2a:
-				document.XmpMetadata.ConnectTemplate = "2";
-				document.XmpMetadata.DetachCommand = "A";
+				document.XmpMetadata.PdfAPart = "2";
+				document.XmpMetadata.PdfAConformance = "A";
 				break;
 			case PdfAFormat.PdfA2b:
-				document.XmpMetadata.ConnectTemplate = "2";
-				document.XmpMetadata.DetachCommand = "B";
+				document.XmpMetadata.PdfAPart = "2";
+				document.XmpMetadata.PdfAConformance = "B";
 				break;
 			case PdfAFormat.PdfA2u:
-				document.XmpMetadata.ConnectTemplate = "2";
-				document.XmpMetadata.DetachCommand = "U";
+				document.XmpMetadata.PdfAPart = "2";
+				document.XmpMetadata.PdfAConformance = "U";
 				break;
 			case PdfAFormat.PdfA3a:
-				document.XmpMetadata.ConnectTemplate = "3";
-				document.XmpMetadata.DetachCommand = "A";
+				document.XmpMetadata.PdfAPart = "3";
+				document.XmpMetadata.PdfAConformance = "A";
 				break;
 			case PdfAFormat.PdfA3b:
-				document.XmpMetadata.ConnectTemplate = "3";
-				document.XmpMetadata.DetachCommand = "B";
+				document.XmpMetadata.PdfAPart = "3";
+				document.XmpMetadata.PdfAConformance = "B";
 				break;
 			case PdfAFormat.PdfA3u:
-				document.XmpMetadata.ConnectTemplate = "3";
-				document.XmpMetadata.DetachCommand = "U";
+				document.XmpMetadata.PdfAPart = "3";
+				document.XmpMetadata.PdfAConformance = "U";
 				break;
 			}
 		}

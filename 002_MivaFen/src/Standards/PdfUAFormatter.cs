@@ -27,12 +27,12 @@ namespace MivaFen.Standards
 		internal override void ClearConnection(PdfFixedDocument document)
 		{
 			// This flag is set for every format; the three metadata values below only for PdfUA1.
-			document.XmpMetadata.DisposeView = true;
+			document.XmpMetadata.PdfUA = true;
 			if (uaFormat == PdfUAFormat.PdfUA1)
 			{
-				document.XmpMetadata.ExitTreeNode = "1";
-				document.XmpMetadata.BatchBuildMemory = "";
-				document.XmpMetadata.ConnectQueue = "";
+				document.XmpMetadata.PdfAAdvancedFields = "1";
+				document.XmpMetadata.ExtensionFields = "";
+				document.XmpMetadata.XmpExtension = "";
 			}
 		}
 		public static void Save(PdfFixedDocument document, string fileName,PdfUAFormat format)
