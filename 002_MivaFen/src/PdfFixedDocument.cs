@@ -1210,7 +1210,7 @@ namespace MivaFen
             // to date.
             if (incrementalUpdater.StandardFormatter != null)
             {
-                incrementalUpdater.StandardFormatter.ClearConnection(this);
+                incrementalUpdater.StandardFormatter.ApplyFormat(this);
             }
 
             FlushDocumentInformation();
@@ -1219,8 +1219,8 @@ namespace MivaFen
 
             if (incrementalUpdater.StandardFormatter != null)
             {
-                incrementalUpdater.StandardFormatter.ShowFile(this, true);
-                incrementalUpdater.StandardFormatter.ClearConnection(this);
+                incrementalUpdater.StandardFormatter.Validate(this, true);
+                incrementalUpdater.StandardFormatter.ApplyFormat(this);
             }
 
             // The stream is flushed before it is patched with signatures, so the position used as

@@ -1274,7 +1274,7 @@ namespace MivaFen
 			// Anything the writer has pending is flushed before this page's objects are numbered.
 			if (document.IncrementalUpdater.StandardFormatter != null)
 			{
-				document.IncrementalUpdater.StandardFormatter.ShowFile(document, false);
+				document.IncrementalUpdater.StandardFormatter.Validate(document, false);
 			}
 
 			// All objects reachable from the page are numbered consecutively starting at the

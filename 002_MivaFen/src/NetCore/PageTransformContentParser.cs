@@ -468,7 +468,7 @@ namespace MivaFen.NetCore
 			// Operator types not matched above leave the operator null and are not forwarded.
 			if (pdfContentStreamOperator != null)
 			{
-				transform.EnableForm(pdfContentStreamOperator);
+				transform.ProcessOperator(pdfContentStreamOperator);
 			}
 		}
 	}

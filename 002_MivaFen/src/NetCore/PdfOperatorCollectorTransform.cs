@@ -35,7 +35,7 @@ namespace MivaFen.NetCore
         /// Parses each content stream one after another without joining them or writing anything
         /// back, so the page itself is left unchanged.
         /// </summary>
-        internal override void ClearConnection()
+        internal override void Transform()
         {
             transformedStreams.Push(new PdfBlockStream());
             outputOperators = new List<PdfContentStreamOperator>();
@@ -88,7 +88,7 @@ namespace MivaFen.NetCore
             PdfDisplayFormXObjectOperator newSymbol = input as PdfDisplayFormXObjectOperator;
             if (newSymbol != null)
             {
-                // Only form XObject operators are passed on, so EnableForm also descends into
+                // Only form XObject operators are passed on, so ProcessOperator also descends into
                 // forms and their operators are collected too.
                 output.Add(newSymbol);
             }

@@ -73,7 +73,7 @@ namespace MivaFen.Standards
             {
                 throw new PdfAAggregateException(PdfAError.InvalidPdfADocument, "One or more errors have occured.", formatter.errors);
             }
-			formatter.ClearConnection(document);
+			formatter.ApplyFormat(document);
 			document.Save(stream);
 		}
 
@@ -81,7 +81,7 @@ namespace MivaFen.Standards
         /// Clears errors from any earlier run first, so each call reports only the current
         /// document. It throws on violations and otherwise changes nothing.
         /// </summary>
-        internal override void ShowFile(PdfFixedDocument document, bool checkTrueTypeFonts)
+        internal override void Validate(PdfFixedDocument document, bool checkTrueTypeFonts)
 		{
             this.errors.Clear();
             this.ValidateCatalog(document.CosDictionary, checkTrueTypeFonts);
@@ -96,7 +96,7 @@ namespace MivaFen.Standards
         /// PdfA2u gives "2" and "U". Modified is set for every format, even one with no case
         /// below.
         /// </summary>
-        internal override void ClearConnection(PdfFixedDocument document)
+        internal override void ApplyFormat(PdfFixedDocument document)
 		{
 			document.XmpMetadata.Modified = true;
             switch (this.format)
@@ -135,7 +135,7 @@ namespace MivaFen.Standards
         private void ValidateCatalog(PdfCosDictionary catalog, bool checkTrueTypeFonts)
 		{
 			// The XObject visit set is cleared on every run, so that a formatter that is reused by
-			// ShowFile checks each XObject again.
+			// Validate checks each XObject again.
 			this.visitedXObjects.Clear();
 			this.hasRgbOutputProfile = false;
 			this.hasCmykOutputProfile = false;

@@ -17,13 +17,13 @@ namespace MivaFen.Standards
 		/// <summary>
 		/// Both hooks are empty in the base class, so a formatter overrides only the ones it needs.
 		/// </summary>
-		internal virtual void ShowFile(PdfFixedDocument document,
-		bool option)
+		internal virtual void Validate(PdfFixedDocument document,
+		bool checkTrueTypeFonts)
 		{
 		}
 
 		///<exclude/>
-		internal virtual void ClearConnection(
+		internal virtual void ApplyFormat(
 			PdfFixedDocument document)
 		{
 		}

@@ -21,10 +21,10 @@ namespace MivaFen.Standards
 		public static void Save(PdfFixedDocument document, Stream stream,
 			PdfUAFormat format)
 		{
-			new PdfUAFormatter(format).ClearConnection(document);
+			new PdfUAFormatter(format).ApplyFormat(document);
 			document.Save(stream);
 		}
-		internal override void ClearConnection(PdfFixedDocument document)
+		internal override void ApplyFormat(PdfFixedDocument document)
 		{
 			// This flag is set for every format; the three metadata values below only for PdfUA1.
 			document.XmpMetadata.PdfUA = true;

@@ -42,7 +42,7 @@ namespace MivaFen.Transforms
         /// Transforms the contents of the current context and stores the result back into it;
         /// nested forms and patterns call this again through TransformNested.
         /// </summary>
-        internal virtual void ClearConnection()
+        internal virtual void Transform()
         {
             transformedStreams.Push(new PdfBlockStream());
             outputOperators = new List<PdfContentStreamOperator>();
@@ -122,7 +122,7 @@ namespace MivaFen.Transforms
         /// Called for each parsed operator. It writes the transformed operators to the current
         /// output stream, then descends into a form or pattern whose operator stayed in the output.
         /// </summary>
-        internal void EnableForm(PdfContentStreamOperator input)
+        internal void ProcessOperator(PdfContentStreamOperator input)
         {
             input.Context = context;
             TransformOperator(input, outputOperators);
@@ -221,7 +221,7 @@ namespace MivaFen.Transforms
             try
             {
                 context = nested;
-                ClearConnection();
+                Transform();
             }
             finally
             {

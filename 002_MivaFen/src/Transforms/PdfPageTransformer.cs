@@ -29,10 +29,10 @@ namespace MivaFen.Transforms
         /// <param name="pageTransform">A transform to apply</param>
         public void ApplyTransform(PdfPageTransform pageTransform)
         {
-            // The page becomes the context before transforming, because ClearConnection reads its
+            // The page becomes the context before transforming, because Transform reads its
             // resources and writes its contents.
             pageTransform.Context = page;
-            pageTransform.ClearConnection();
+            pageTransform.Transform();
         }
     }
 }
