@@ -28,7 +28,7 @@ namespace MivaFen
 		}
 
 		protected PdfCosDictionaryContainer contentStreamContainer;
-        private PdfContentStreamContainer _syncObject;
+        private PdfContentStreamContainer _parentContainer;
 
         /// <summary>
         /// Gets content stream container.
@@ -40,17 +40,17 @@ namespace MivaFen
 			set { contentStreamContainer = value; }
 		}
 
-		internal PdfContentStreamContainer SearchSolution
+		internal PdfContentStreamContainer ParentContainer
 		{
-			get { return _syncObject; }
-			set { _syncObject = value; }
+			get { return _parentContainer; }
+			set { _parentContainer = value; }
 		}
 
 		/// <summary>
 		/// Reads StructParent first and falls back to StructParents; -1 means neither key is
 		/// present.
 		/// </summary>
-		internal int FormatVector
+		internal int StructParent
 		{
 			get
 			{
@@ -67,19 +67,19 @@ namespace MivaFen
 			}
 		}
 
-        internal virtual void UncheckToolbar()
+        internal virtual void ResetPdfCoordinateSystem()
         {
         }
 
-        internal virtual void IncreaseIcon()
+        internal virtual void RestoreVisualCoordinateSystem()
         {
         }
 
-        internal string FreeOptions(PdfCosDictionary syncObject)
+        internal string AddXObjectResource(PdfCosDictionary xObject)
 		{
 			// The dictionary found may belong to a Parent node, so new entries land in that shared
 			// inherited dictionary and become visible to every child that inherits it.
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -103,7 +103,7 @@ namespace MivaFen
 
             foreach (var kvp in xObjectResources.Objects)
             {
-                if (kvp.Value == syncObject)
+                if (kvp.Value == xObject)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -127,22 +127,22 @@ namespace MivaFen
                     resourceID = string.Format("/XO{0}", i);
                 }
 
-                xObjectResources[resourceID] = syncObject;
+                xObjectResources[resourceID] = xObject;
 			}
 
 			return resourceID;
 		}
 
-		internal string OpenResource(PdfColorSpace syncObject)
+		internal string AddColorSpaceResource(PdfColorSpace colorSpace)
 		{
 			// Device colour spaces are named directly in content streams and need no resource
 			// entry, so the dictionary is not touched for them.
-			if (syncObject.Type == PdfColorSpaceType.Rgb || syncObject.Type == PdfColorSpaceType.Cmyk || syncObject.Type == PdfColorSpaceType.Gray)
+			if (colorSpace.Type == PdfColorSpaceType.Rgb || colorSpace.Type == PdfColorSpaceType.Cmyk || colorSpace.Type == PdfColorSpaceType.Gray)
 			{
-				return syncObject.ExitTreeNode;
+				return colorSpace.ExitTreeNode;
 			}
 
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -164,7 +164,7 @@ namespace MivaFen
 
             foreach (var kvp in colorSpaceResources.Objects)
             {
-                if (kvp.Value == syncObject.EnableForm)
+                if (kvp.Value == colorSpace.EnableForm)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -185,15 +185,15 @@ namespace MivaFen
                     resourceID = string.Format("/CS{0}", i);
                 }
 
-                colorSpaceResources[resourceID] = syncObject.EnableForm;
+                colorSpaceResources[resourceID] = colorSpace.EnableForm;
 			}
 
 			return resourceID;
 		}
 
-		internal string DeployAddin(PdfFont syncObject)
+		internal string AddFontResource(PdfFont font)
 		{
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -215,7 +215,7 @@ namespace MivaFen
 
 			// Matches on the font's underlying dictionary, so one PdfFont used on several calls
 			// maps to one /F name.
-			foreach (var kvp in from configuration in fontResources.Objects where syncObject.IncreaseIcon == configuration.Value select configuration)
+			foreach (var kvp in from configuration in fontResources.Objects where font.IncreaseIcon == configuration.Value select configuration)
             {
 				resourceID = kvp.Key.Value;
 
@@ -235,15 +235,15 @@ namespace MivaFen
                     resourceID = string.Format("/F{0}", i);
                 }
 
-                fontResources[resourceID] = syncObject.IncreaseIcon;
+                fontResources[resourceID] = font.IncreaseIcon;
 			}
 
 			return resourceID;
 		}
 
-		internal string FindAssembly(PdfExtendedGraphicState syncObject)
+		internal string AddGraphicsStateResource(PdfExtendedGraphicState graphicState)
 		{
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -265,7 +265,7 @@ namespace MivaFen
 
             foreach (var kvp in gsResources.Objects)
             {
-                if (kvp.Value == syncObject.OpenDomain)
+                if (kvp.Value == graphicState.OpenDomain)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -286,15 +286,15 @@ namespace MivaFen
                     resourceID = string.Format("/GS{0}", i);
                 }
 
-                gsResources[resourceID] = syncObject.OpenDomain;
+                gsResources[resourceID] = graphicState.OpenDomain;
 			}
 
 			return resourceID;
 		}
 
-		internal string EnableNetwork(PdfPattern syncObject)
+		internal string AddPatternResource(PdfPattern pattern)
 		{
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -316,7 +316,7 @@ namespace MivaFen
 
             foreach (var kvp in patternResources.Objects)
             {
-                if (kvp.Value == syncObject.PatternDictionary)
+                if (kvp.Value == pattern.PatternDictionary)
                 {
                     resourceID = kvp.Key.Value;
 
@@ -337,15 +337,15 @@ namespace MivaFen
                     resourceID = string.Format("/PAT{0}", i);
                 }
 
-                patternResources[resourceID] = syncObject.PatternDictionary;
+                patternResources[resourceID] = pattern.PatternDictionary;
 			}
 
 			return resourceID;
 		}
 
-		internal string ToggleTemplate(PdfShading syncObject)
+		internal string AddShadingResource(PdfShading shading)
 		{
-			PdfCosDictionary resources = this.ResolveTextFile();
+			PdfCosDictionary resources = this.FindResources();
 
 			if (resources == null)
 			{
@@ -367,7 +367,7 @@ namespace MivaFen
 
             foreach (var kvp in shadingResources.Objects)
             {
-                if (kvp.Value == syncObject.InsertPath)
+                if (kvp.Value == shading.InsertPath)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -388,7 +388,7 @@ namespace MivaFen
                     resourceID = string.Format("/SH{0}", i);
                 }
 
-                shadingResources[resourceID] = syncObject.InsertPath;
+                shadingResources[resourceID] = shading.InsertPath;
 			}
 
 			return resourceID;
@@ -398,7 +398,7 @@ namespace MivaFen
 		/// Walks the Parent chain until a Resources dictionary is found; returns null when no
 		/// ancestor has one. It also stops at a dictionary that names itself as Parent.
 		/// </summary>
-		internal PdfCosDictionary ResolveTextFile()
+		internal PdfCosDictionary FindResources()
 		{
 			PdfCosDictionary resourceDictionary = contentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
 
@@ -420,11 +420,11 @@ namespace MivaFen
 		}
 
 		/// <summary>
-		/// Unlike ResolveTextFile, this keeps climbing past a Resources dictionary that lacks the
+		/// Unlike FindResources, this keeps climbing past a Resources dictionary that lacks the
 		/// type or key, so a name missing locally can still resolve from an ancestor. Returns null
 		/// if no level holds it.
 		/// </summary>
-		private PdfCosObject InsertActivator(PdfCosName resourceType, PdfCosName resourceKey)
+		private PdfCosObject FindResource(PdfCosName resourceType, PdfCosName resourceKey)
 		{
 			PdfCosObject resourceValue = null;
 
@@ -465,7 +465,7 @@ namespace MivaFen
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosDictionary GetGraphicsStateResource(PdfCosName gsID)
 		{
-			return this.InsertActivator(PdfNames.ExtGState, gsID) as PdfCosDictionary;
+			return this.FindResource(PdfNames.ExtGState, gsID) as PdfCosDictionary;
 		}
 
 		/// <summary>
@@ -474,13 +474,13 @@ namespace MivaFen
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosObject GetXObjectResource(PdfCosName xObjectID)
 		{
-			return this.InsertActivator(PdfNames.XObject, xObjectID);
+			return this.FindResource(PdfNames.XObject, xObjectID);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosDictionary GetFontResource(PdfCosName fontID)
 		{
-			return this.InsertActivator(PdfNames.Font, fontID) as PdfCosDictionary;
+			return this.FindResource(PdfNames.Font, fontID) as PdfCosDictionary;
 		}
 
 		/// <summary>
@@ -489,25 +489,25 @@ namespace MivaFen
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosObject GetColorSpaceResource(PdfCosName colorSpaceID)
 		{
-			return this.InsertActivator(PdfNames.ColorSpace, colorSpaceID);
+			return this.FindResource(PdfNames.ColorSpace, colorSpaceID);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosDictionary GetPatternResource(PdfCosName patternID)
 		{
-			return this.InsertActivator(PdfNames.Pattern, patternID) as PdfCosDictionary;
+			return this.FindResource(PdfNames.Pattern, patternID) as PdfCosDictionary;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosDictionary GetShadingResource(PdfCosName shadingID)
 		{
-			return this.InsertActivator(PdfNames.Shading, shadingID) as PdfCosDictionary;
+			return this.FindResource(PdfNames.Shading, shadingID) as PdfCosDictionary;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public PdfCosDictionary GetPropertyResource(PdfCosName propertyID)
 		{
-			return this.InsertActivator(PdfNames.Properties, propertyID) as PdfCosDictionary;
+			return this.FindResource(PdfNames.Properties, propertyID) as PdfCosDictionary;
 		}
 
 		/// <summary>

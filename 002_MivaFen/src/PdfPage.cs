@@ -697,7 +697,7 @@ namespace MivaFen
 		/// <summary>Processes the page resources and the page annotations.</summary>
 		internal void CloneOptions()
 		{
-			var resources = ResolveTextFile();
+			var resources = FindResources();
 			
 			if (resources != null)
 			{
@@ -715,14 +715,14 @@ namespace MivaFen
 		}
 
 		/// <summary>Processes the current graphics content stream.</summary>
-		internal override void UncheckToolbar()
+		internal override void ResetPdfCoordinateSystem()
 		{
 			// Both calls act on the middle stream of the current graphics layer.
 			ContentOperatorWriter.RestoreGraphicsState(graphics.InsertPath.InternalStream);
 		}
 
 		/// <summary>Updates the current graphics content stream for the visible page area and rotation.</summary>
-		internal override void IncreaseIcon()
+		internal override void RestoreVisualCoordinateSystem()
 		{
 			ContentOperatorWriter.SaveGraphicsState(graphics.InsertPath.InternalStream);
 			var rect = cropBox ?? mediaBox;

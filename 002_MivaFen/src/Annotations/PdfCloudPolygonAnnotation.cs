@@ -158,7 +158,7 @@ namespace MivaFen.Annotations
 
             PdfFormXObject formXObject = new PdfFormXObject(appearanceStream);
             // Flips the form so the points below are given from the top edge down.
-            formXObject.IncreaseIcon();
+            formXObject.RestoreVisualCoordinateSystem();
 
             // 002's Polygon annotation keeps a solid border in LineWidth and LineColor.
             double s = LineWidth;

@@ -95,8 +95,8 @@ namespace MivaFen.Content
                     // structure element is returned.
                     PdfContentStreamContainer stream = this.owner;
 
-                    while (stream.SearchSolution != null)
-                        stream = stream.SearchSolution;
+                    while (stream.ParentContainer != null)
+                        stream = stream.ParentContainer;
 
                     PdfPage page = stream as PdfPage;
                     if (page == null)
@@ -107,7 +107,7 @@ namespace MivaFen.Content
                     {
                         // The lookup index comes from the owning stream, not the page. With nested
                         // forms, those are different streams.
-                        Int32 refIndex = owner.FormatVector;
+                        Int32 refIndex = owner.StructParent;
 
                         NumberTree structTreeList = structureTree.InsertRegistry;
 

@@ -87,7 +87,7 @@ namespace MivaFen.Graphics
         {
             // The coordinate system is held by the graphics object, not written into the stream
             // here, so it takes effect as the graphics state is loaded, as the summary says.
-            this.graphics.CloseNode.UncheckToolbar();
+            this.graphics.CloseNode.ResetPdfCoordinateSystem();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
         public void RestoreVisualCoordinateSystem()
         {
             // This reverses ResetPdfCoordinateSystem through the same graphics object.
-            this.graphics.CloseNode.IncreaseIcon();
+            this.graphics.CloseNode.RestoreVisualCoordinateSystem();
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace MivaFen.Graphics
 
             // The color space is registered through the graphics object, and the name it returns
             // is what the stream refers to, so the name depends on that registration.
-            string colorSpaceName = this.graphics.CloseNode.OpenResource(colorSpace);
+            string colorSpaceName = this.graphics.CloseNode.AddColorSpaceResource(colorSpace);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " cs ");
         }
 
@@ -279,7 +279,7 @@ namespace MivaFen.Graphics
                 throw new System.ArgumentNullException("colorSpace");
             }
 
-            string colorSpaceName = this.graphics.CloseNode.OpenResource(colorSpace);
+            string colorSpaceName = this.graphics.CloseNode.AddColorSpaceResource(colorSpace);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " CS ");
         }
 
@@ -317,7 +317,7 @@ namespace MivaFen.Graphics
         {
             // The image's dictionary is registered as a resource and referenced by the returned
             // name; a null image throws when CosDictionary is read, and nothing is written.
-            string name = this.graphics.CloseNode.FreeOptions(image.CosDictionary);
+            string name = this.graphics.CloseNode.AddXObjectResource(image.CosDictionary);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
         }
 
@@ -329,7 +329,7 @@ namespace MivaFen.Graphics
         {
             // Same resource path as ShowImage; form xobjects and images both end in "Do" and
             // differ only in the dictionary registered.
-            string name = this.graphics.CloseNode.FreeOptions(xObject.CosDictionary);
+            string name = this.graphics.CloseNode.AddXObjectResource(xObject.CosDictionary);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
         }
 
@@ -446,7 +446,7 @@ namespace MivaFen.Graphics
         {
             // The state is registered as a resource and its name is emitted; with a null state,
             // the outcome depends on FindAssembly.
-            string name = this.graphics.CloseNode.FindAssembly(gs);
+            string name = this.graphics.CloseNode.AddGraphicsStateResource(gs);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " gs ");
         }
         
@@ -722,7 +722,7 @@ namespace MivaFen.Graphics
             // tiling patterns: components first, then the name.
             if (pattern != null)
             {
-                string patternName = this.graphics.CloseNode.EnableNetwork(pattern);
+                string patternName = this.graphics.CloseNode.AddPatternResource(pattern);
                 MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
             }
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "scn ");
@@ -761,7 +761,7 @@ namespace MivaFen.Graphics
             }
             if (pattern != null)
             {
-                string patternName = this.graphics.CloseNode.EnableNetwork(pattern);
+                string patternName = this.graphics.CloseNode.AddPatternResource(pattern);
                 MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
             }
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "SCN ");
@@ -780,7 +780,7 @@ namespace MivaFen.Graphics
 
             // The shading is registered as a resource and painted by name; the current path and
             // clip are not changed here.
-            string name = this.graphics.CloseNode.ToggleTemplate(sh);
+            string name = this.graphics.CloseNode.AddShadingResource(sh);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " sh ");
         }
 
@@ -835,7 +835,7 @@ namespace MivaFen.Graphics
             }
             // The font is registered as a resource, and the returned name comes before the size,
             // giving "name size Tf".
-            string fontName = this.graphics.CloseNode.DeployAddin(font);
+            string fontName = this.graphics.CloseNode.AddFontResource(font);
             MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, fontName + " ");
 
             MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { size });

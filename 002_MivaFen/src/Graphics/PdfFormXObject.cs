@@ -222,7 +222,7 @@ namespace MivaFen.Graphics
             image.Orientation = orientation;
         }
 
-        internal override void UncheckToolbar()
+        internal override void ResetPdfCoordinateSystem()
         {
             //move origin point to bottom left
             ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, 1, 0, Height);
@@ -231,7 +231,7 @@ namespace MivaFen.Graphics
             ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, -1, 0, 0);
         }
 
-        internal override void IncreaseIcon()
+        internal override void RestoreVisualCoordinateSystem()
         {
             /////////////////////////////////////////
             //write a drawing operation which sets the size of the form

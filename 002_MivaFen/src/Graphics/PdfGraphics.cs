@@ -733,7 +733,7 @@ namespace MivaFen.Graphics
 			// transform.
 			if (image.Orientation == PdfImageOrientation.TopLeft)
 			{
-				string imageName = graphicsContainer.FreeOptions(image.InsertRegistry);
+				string imageName = graphicsContainer.AddXObjectResource(image.InsertRegistry);
 
 				// A set flag gives a scale of -1 on that axis, which mirrors the image inside its
 				// box.
@@ -788,7 +788,7 @@ namespace MivaFen.Graphics
 			// /Width and /Height default to 0 when they are missing. The aspect arithmetic below
 			// only holds with both present.
 			PdfCosStream stencilMaskContentStream = stencilMask.ListSelection() as PdfCosStream;
-			string imageName = graphicsContainer.FreeOptions(stencilMaskContentStream);
+			string imageName = graphicsContainer.AddXObjectResource(stencilMaskContentStream);
 			double imageWidth = stencilMaskContentStream.GetKeyValueAsNumber("/Width", 0);
 			double imageHeight = stencilMaskContentStream.GetKeyValueAsNumber("/Height", 0);
 
@@ -906,7 +906,7 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 			}
 
-			string fontName = graphicsContainer.DeployAddin(font);
+			string fontName = graphicsContainer.AddFontResource(font);
 
 			PdfTrueTypeFont trueTypeFont = font as PdfTrueTypeFont;
 
@@ -1019,7 +1019,7 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Brush, graphicsContainer);
 			}
 
-			string fontName = graphicsContainer.DeployAddin(appearanceOptions.Font);
+			string fontName = graphicsContainer.AddFontResource(appearanceOptions.Font);
 
 			PdfTrueTypeFont trueTypeFont = appearanceOptions.Font as PdfTrueTypeFont;
 
@@ -1578,7 +1578,7 @@ namespace MivaFen.Graphics
 					ContentOperatorWriter.SetTextRenderingMode(contentStream.InternalStream, renderingMode);
 					ContentOperatorWriter.SetCharacterSpacing(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
 
-					string fontName = graphicsContainer.DeployAddin(textBlock.Font);
+					string fontName = graphicsContainer.AddFontResource(textBlock.Font);
 
 					PdfTrueTypeFont trueTypeFont = textBlock.Font as PdfTrueTypeFont;
 
@@ -1793,7 +1793,7 @@ namespace MivaFen.Graphics
 					ContentOperatorWriter.SetTextRenderingMode(contentStream.InternalStream, renderingMode);
 					ContentOperatorWriter.SetCharacterSpacing(contentStream.InternalStream, textBlock.Font.CharacterSpacing);
 
-					string fontName = graphicsContainer.DeployAddin(textBlock.Font);
+					string fontName = graphicsContainer.AddFontResource(textBlock.Font);
 
 					PdfTrueTypeFont trueTypeFont = textBlock.Font as PdfTrueTypeFont;
 
@@ -2225,7 +2225,7 @@ namespace MivaFen.Graphics
 
 			// The shading paints the current clip region, so the caller should set a clip first if
 			// a limited area is wanted.
-			string shadingName = graphicsContainer.ToggleTemplate(shading);
+			string shadingName = graphicsContainer.AddShadingResource(shading);
 
 			ContentOperatorWriter.PaintShading(contentStream.InternalStream, shadingName);
 		}
@@ -2286,7 +2286,7 @@ namespace MivaFen.Graphics
 
 		public void SetExtendedGraphicState(PdfExtendedGraphicState extendedGraphicState)
 		{
-			string externalGraphicsState = graphicsContainer.FindAssembly(extendedGraphicState);
+			string externalGraphicsState = graphicsContainer.AddGraphicsStateResource(extendedGraphicState);
 
 			ContentOperatorWriter.SetGraphicsState(contentStream.InternalStream, externalGraphicsState);
 		}
@@ -2368,7 +2368,7 @@ namespace MivaFen.Graphics
 				}
 			}
 
-			string formXObjectName = graphicsContainer.FreeOptions(formXObject.ContentStreamContainer);
+			string formXObjectName = graphicsContainer.AddXObjectResource(formXObject.ContentStreamContainer);
 
 			int vFlip = (flipDirection & PdfFlipDirection.VerticalFlip) == PdfFlipDirection.VerticalFlip ? -1 : 1;
 			int hFlip = (flipDirection & PdfFlipDirection.HorizontalFlip) == PdfFlipDirection.HorizontalFlip ? -1 : 1;

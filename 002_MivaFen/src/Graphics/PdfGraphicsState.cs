@@ -543,8 +543,8 @@ namespace MivaFen.Graphics
                         // The paint colour's space is registered first so its resource name can be
                         // placed at index 1 of the pattern colour space array before that space is
                         // written out.
-                        string ntColorSpaceName = pageData.OpenResource(patternPen.UncoloredPatternPaintColor.ColorSpace);
-                        resourceName = pageData.OpenResource(pen.Color.ColorSpace);
+                        string ntColorSpaceName = pageData.AddColorSpaceResource(patternPen.UncoloredPatternPaintColor.ColorSpace);
+                        resourceName = pageData.AddColorSpaceResource(pen.Color.ColorSpace);
                         ((pen.Color.ColorSpace) as PdfPatternColorSpace).ListLine[1] = new PdfCosName(ntColorSpaceName);
                     }
                     else
@@ -553,11 +553,11 @@ namespace MivaFen.Graphics
                         // name is used and no paint colour is sent.
                         resourceName = "/Pattern";
                     }
-                    patternName = pageData.EnableNetwork(pattern);
+                    patternName = pageData.AddPatternResource(pattern);
                 }
                 else
                 {
-                    resourceName = pageData.OpenResource(pen.Color.ColorSpace);
+                    resourceName = pageData.AddColorSpaceResource(pen.Color.ColorSpace);
                 }
 
                 // Skips colour output when the pen colour already matches the current stroke
@@ -651,19 +651,19 @@ namespace MivaFen.Graphics
 						throw new ArgumentException("The pattern brush uses an uncolored pattern but it does not specify a color for painting the pattern.");
 					}
 					color = patternBrush.UncoloredPatternPaintColor.ConnectQueue;
-					string ntColorSpaceName = pageData.OpenResource(patternBrush.UncoloredPatternPaintColor.ColorSpace);
-					resourceName = pageData.OpenResource(brush.Color.ColorSpace);
+					string ntColorSpaceName = pageData.AddColorSpaceResource(patternBrush.UncoloredPatternPaintColor.ColorSpace);
+					resourceName = pageData.AddColorSpaceResource(brush.Color.ColorSpace);
 					((brush.Color.ColorSpace) as PdfPatternColorSpace).ListLine[1] = new PdfCosName(ntColorSpaceName);
 				}
 				else
 				{
 					resourceName = "/Pattern";
 				}
-				patternName = pageData.EnableNetwork(pattern);
+				patternName = pageData.AddPatternResource(pattern);
 			}
 			else
 			{
-				resourceName = pageData.OpenResource(brush.Color.ColorSpace);
+				resourceName = pageData.AddColorSpaceResource(brush.Color.ColorSpace);
 			}
 
 			// Skips output when the brush colour already matches the current fill colour.

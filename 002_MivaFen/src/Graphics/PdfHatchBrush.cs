@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
             double height = Height;
             PdfGraphics graphics = ((Color.ColorSpace as PdfPatternColorSpace).Pattern as PdfColoredTilingPattern).Graphics;
             graphics.SelectStore();
-            graphics.CloseNode.IncreaseIcon();
+            graphics.CloseNode.RestoreVisualCoordinateSystem();
             if (_hatchBackgroundColor != null)
             {
                 graphics.DrawRectangle(_hatchBackgroundColor, 0, 0, width, height);
