@@ -1469,7 +1469,7 @@ namespace MivaFen
             {
                 for (int i = 0; i < Pages.Count; i++)
                 {
-                    Pages[i].CloneOptions();
+                    Pages[i].PrepareForSave();
                 }
             }
         }
@@ -1878,7 +1878,7 @@ namespace MivaFen
         {
             for (int i = 0; i < pages.Count; i++)
             {
-                pages[i].GenerateClient();
+                pages[i].LoadAnnotations();
                 PdfAnnotationCollection annots = pages[i].Annotations;
 
                 for (int n = 0; n < annots.Count; n++)

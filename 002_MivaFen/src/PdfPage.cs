@@ -65,7 +65,7 @@ namespace MivaFen
 			// Only positive flags build graphics layers: 1 is over, 2 is under, and 3 is both.
 			if (graphicsFlags > 0)
 			{
-				BatchBuildProcess(graphicsFlags);
+				BuildGraphics(graphicsFlags);
 			}
 
 			if (loadAnnotations)
@@ -249,7 +249,7 @@ namespace MivaFen
 
 		/// <summary>Loads the optional content groups referenced by the page resources.</summary>
 		/// <param name="optionalContentProperties">Optional content properties dictionary of the document.</param>
-		internal void BatchBuildToolbar(PdfCosDictionary optionalContentProperties)
+		internal void LoadOptionalContentGroups(PdfCosDictionary optionalContentProperties)
 		{
 			PdfCosArray onArray     = null;
 			PdfCosArray offArray    = null;
@@ -360,7 +360,7 @@ namespace MivaFen
 		/// <param name="graphicsFlags">'Flags' integer for build graphics.
 		/// <para>1 - Graphics over the existing page content.
 		/// 2 - Graphics under the existing page content.</para></param>
-		internal void BatchBuildProcess(int graphicsFlags)
+		internal void BuildGraphics(int graphicsFlags)
 		{
 			PdfCosArray contentsArray = null;
 
@@ -455,7 +455,7 @@ namespace MivaFen
 		}
 
 		/// <summary>Parses annotations of the page.</summary>
-		internal void GenerateClient()
+		internal void LoadAnnotations()
 		{
 			var annotsArray = ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
 
@@ -584,7 +584,7 @@ namespace MivaFen
 		}
 
 		/// <summary>Registers fields of the page content streams to document forms.</summary>
-		internal void RegisterForm(PdfCosDictionary acroForm)
+		internal void RegisterFields(PdfCosDictionary acroForm)
 		{
 			// The KeepWidgetRotation flag stays set only while the widgets found on the page are added as
 			// fields.
@@ -610,7 +610,7 @@ namespace MivaFen
 		}
 
 		/// <summary>Draws the page field widgets into a page content stream and removes them from the page.</summary>
-		internal void LoadConfig()
+		internal void FlattenFields()
 		{
 			PdfCosStream streamToFill = null;
 			var insertStream = true;
@@ -695,7 +695,7 @@ namespace MivaFen
 		}
 
 		/// <summary>Processes the page resources and the page annotations.</summary>
-		internal void CloneOptions()
+		internal void PrepareForSave()
 		{
 			var resources = FindResources();
 			
@@ -795,7 +795,7 @@ namespace MivaFen
 
 			if (this.graphics == null)
 			{
-				this.BatchBuildProcess(3);
+				this.BuildGraphics(3);
 			}
 		}
 

@@ -691,11 +691,11 @@ namespace MivaFen.Core
                 }
 
                 PdfPage pdfPage = new PdfPage(page as PdfCosDictionaryContainer, 3, true, true);
-                pdfPage.GenerateClient();
+                pdfPage.LoadAnnotations();
                 this.ConvertLinkDestinations(pdfPage);
 
-                pdfPage.RegisterForm(this.reader.BatchBuildToolbar);
-                pdfPage.BatchBuildToolbar(this.reader.FindStore);
+                pdfPage.RegisterFields(this.reader.BatchBuildToolbar);
+                pdfPage.LoadOptionalContentGroups(this.reader.FindStore);
                 result[i] = pdfPage;
             }
 

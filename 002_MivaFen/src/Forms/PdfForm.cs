@@ -802,7 +802,7 @@ namespace MivaFen.Forms
 			// Each page is processed before the form is replaced, since that reset clears the
 			// field collection and the /Fields array.
 			for (int i = 0; i < _pdfFixedDocument.Pages.Count; i++)
-				_pdfFixedDocument.Pages[i].LoadConfig();
+				_pdfFixedDocument.Pages[i].FlattenFields();
 
 			DetachCommand();
 		}

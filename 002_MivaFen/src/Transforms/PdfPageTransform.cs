@@ -107,7 +107,7 @@ namespace MivaFen.Transforms
                 toStore.InternalStream = toStoreStream;
                 context.ContentStreamContainer[PdfNames.Contents] = toStore;
                 // The page gets a single new content stream that replaces the original array.
-                page.BatchBuildProcess(3);
+                page.BuildGraphics(3);
             }
             else
             {
