@@ -1928,7 +1928,7 @@ namespace MivaFen
         private void LoadOutlines()
         {
             outline = new PdfOutlineItemCollection(null);
-            outline.AttachToolbar = this;
+            outline.Document = this;
 
             PdfCosDictionary outlines = pdfFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
@@ -1969,7 +1969,7 @@ namespace MivaFen
 
             Dictionary<PdfCosDictionary, PdfCosDictionary> nparented = new Dictionary<PdfCosDictionary, PdfCosDictionary>();
 
-            outlineItemCollection.CloseNode = true;
+            outlineItemCollection.CountFrozen = true;
             while (outlinesItemDictionary != null)
             {
                 PdfCosDictionary next = outlinesItemDictionary[PdfNames.Next] as PdfCosDictionary;
@@ -1977,9 +1977,9 @@ namespace MivaFen
                 PdfOutlineItem outlineItem = new PdfOutlineItem(outlinesItemDictionary);
                 outlineItemCollection.Add(outlineItem);
 
-                if (outlineItemCollection.SelectStore != null)
+                if (outlineItemCollection.Owner != null)
                 {
-                    outlineItemCollection.SelectStore.CosDictionary.MayContainReferences = false;
+                    outlineItemCollection.Owner.CosDictionary.MayContainReferences = false;
                 }
 
                 var pDestination = outlineItem.Destination as PdfPageDirectDestination;
@@ -2037,7 +2037,7 @@ namespace MivaFen
                 }
             }
 
-            outlineItemCollection.CloseNode = false;
+            outlineItemCollection.CountFrozen = false;
             if (outlinesItemDictionary != null)
             {
                 parented.Remove(outlinesItemDictionary);

@@ -69,7 +69,7 @@ namespace MivaFen
             }
         }
 
-        internal PdfCosDictionary CloseNode
+        internal PdfCosDictionary OutlineDictionary
         {
             get
             {
@@ -122,7 +122,7 @@ namespace MivaFen
                     {
                         // /Parent links to the parent's dictionary; a top-level item gets its
                         // /Parent from the collection, pointing at the /Outlines root.
-                        this.cosDictionary[PdfNames.Parent] = this.parent.CloseNode;
+                        this.cosDictionary[PdfNames.Parent] = this.parent.OutlineDictionary;
                     }
                     else
                     {
@@ -261,17 +261,17 @@ namespace MivaFen
         {
             get
             {
-                return (this.InsertPath >= 0);
+                return (this.Count >= 0);
             }
             set
             {
                 if (value != this.Expanded)
                 {
-                    this.InsertPath = -(this.InsertPath);
+                    this.Count = -(this.Count);
                 }
             }
         }
-        internal int InsertPath
+        internal int Count
         {
             get
             {
@@ -279,7 +279,7 @@ namespace MivaFen
             }
             set
             {
-                if (value != this.InsertPath)
+                if (value != this.Count)
                 {
                     this.cosDictionary[PdfNames.Count] = new PdfCosNumber(value);
                 }
@@ -310,7 +310,7 @@ namespace MivaFen
             this.countFrozen = false;
         }
 
-        internal PdfOutlineItem SelectStore
+        internal PdfOutlineItem Owner
         {
             get
             {
@@ -321,7 +321,7 @@ namespace MivaFen
                 this.owner = value;
             }
         }
-        internal PdfFixedDocument AttachToolbar
+        internal PdfFixedDocument Document
         {
             get
             {
@@ -332,7 +332,7 @@ namespace MivaFen
                 this.document = value;
             }
         }
-        internal bool CloseNode
+        internal bool CountFrozen
         {
             get
             {
@@ -361,7 +361,7 @@ namespace MivaFen
             PdfCosDictionary options = null;
             if (this.owner != null)
             {
-                options = this.owner.CloseNode;
+                options = this.owner.OutlineDictionary;
             }
             else
             {
@@ -396,8 +396,8 @@ namespace MivaFen
             // The old item's links are cut first; LinkItem then joins the new item to the
             // neighbours.
             PdfOutlineItem oldItem = this.Items[index];
-            oldItem.CloseNode[PdfNames.Prev] = null;
-            oldItem.CloseNode[PdfNames.Next] = null;
+            oldItem.OutlineDictionary[PdfNames.Prev] = null;
+            oldItem.OutlineDictionary[PdfNames.Next] = null;
             oldItem.Parent = null;
 
             base.SetItem(index, newItem);
@@ -412,13 +412,13 @@ namespace MivaFen
 
             // Neighbour links are dropped first and joined back only when the item had neighbours
             // on both sides; at either end, the neighbour simply loses its link.
-            PdfCosDictionary prev = oldItem.CloseNode[PdfNames.Prev] as PdfCosDictionary;
+            PdfCosDictionary prev = oldItem.OutlineDictionary[PdfNames.Prev] as PdfCosDictionary;
             if (prev != null)
             {
                 prev[PdfNames.Next] = null;
             }
 
-            PdfCosDictionary next = oldItem.CloseNode[PdfNames.Next] as PdfCosDictionary;
+            PdfCosDictionary next = oldItem.OutlineDictionary[PdfNames.Next] as PdfCosDictionary;
             if (next != null)
             {
                 next[PdfNames.Prev] = null;
@@ -426,17 +426,17 @@ namespace MivaFen
 
             if ((prev != null) && (next != null))
             {
-                prev[PdfNames.Next] = oldItem.CloseNode[PdfNames.Next];
-                next[PdfNames.Prev] = oldItem.CloseNode[PdfNames.Prev];
+                prev[PdfNames.Next] = oldItem.OutlineDictionary[PdfNames.Next];
+                next[PdfNames.Prev] = oldItem.OutlineDictionary[PdfNames.Prev];
             }
-            oldItem.CloseNode[PdfNames.Prev] = null;
-            oldItem.CloseNode[PdfNames.Next] = null;
+            oldItem.OutlineDictionary[PdfNames.Prev] = null;
+            oldItem.OutlineDictionary[PdfNames.Next] = null;
 
             // Update main node.
             PdfCosDictionary options = null;
             if (this.owner != null)
             {
-                options = this.owner.CloseNode;
+                options = this.owner.OutlineDictionary;
             }
             else
             {
@@ -449,7 +449,7 @@ namespace MivaFen
                 options[PdfNames.First] = null;
                 if (this.Count > 0)
                 {
-                    options[PdfNames.First] = this.Items[0].CloseNode;
+                    options[PdfNames.First] = this.Items[0].OutlineDictionary;
                 }
             }
 
@@ -459,7 +459,7 @@ namespace MivaFen
                 options[PdfNames.Last] = null;
                 if (this.Count > 0)
                 {
-                    options[PdfNames.Last] = this.Items[this.Count - 1].CloseNode;
+                    options[PdfNames.Last] = this.Items[this.Count - 1].OutlineDictionary;
                 }
             }
 
@@ -484,7 +484,7 @@ namespace MivaFen
             PdfCosDictionary options = null;
             if (this.owner != null)
             {
-                options = this.owner.CloseNode;
+                options = this.owner.OutlineDictionary;
             }
             else
             {
@@ -511,63 +511,63 @@ namespace MivaFen
                 PdfCosDictionary outlinesRoot = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 if (outlinesRoot != null)
                 {
-                    item.CloseNode[PdfNames.Parent] = outlinesRoot;
+                    item.OutlineDictionary[PdfNames.Parent] = outlinesRoot;
                 }
             }
 
             if (index == 0)
             {
-                item.CloseNode[PdfNames.Prev] = null;
+                item.OutlineDictionary[PdfNames.Prev] = null;
 
                 // Runs after insertion, so Items[1] is the item that used to be first.
                 if (this.Count > 1)
                 {
-                    item.CloseNode[PdfNames.Next] = this.Items[1].CloseNode;
-                    this.Items[1].CloseNode[PdfNames.Prev] = item.CloseNode;
-                    this.Items[1].CloseNode.MayContainReferences = false;
+                    item.OutlineDictionary[PdfNames.Next] = this.Items[1].OutlineDictionary;
+                    this.Items[1].OutlineDictionary[PdfNames.Prev] = item.OutlineDictionary;
+                    this.Items[1].OutlineDictionary.MayContainReferences = false;
                 }
                 else
                 {
-                    item.CloseNode[PdfNames.Next] = null;
+                    item.OutlineDictionary[PdfNames.Next] = null;
                 }
 
                 PdfCosDictionary options = null;
                 if (this.owner != null)
                 {
-                    options = this.owner.CloseNode;
+                    options = this.owner.OutlineDictionary;
                 }
                 else
                 {
                     options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 }
-                options[PdfNames.First] = item.CloseNode;
+                options[PdfNames.First] = item.OutlineDictionary;
             }
 
             if (index == this.Count - 1)
             {
-                item.CloseNode[PdfNames.Next] = null;
+                item.OutlineDictionary[PdfNames.Next] = null;
 
                 if (this.Count > 1)
                 {
-                    item.CloseNode[PdfNames.Prev] = this.Items[index - 1].CloseNode;
-                    this.Items[index - 1].CloseNode[PdfNames.Next] = item.CloseNode;
-                    this.Items[index - 1].CloseNode.MayContainReferences = false;
+                    item.OutlineDictionary[PdfNames.Prev] = this.Items[index - 1].OutlineDictionary;
+                    this.Items[index - 1].OutlineDictionary[PdfNames.Next] = item.OutlineDictionary;
+                    this.Items[index - 1].OutlineDictionary.MayContainReferences = false;
                 }
                 else
                 {
-                    item.CloseNode[PdfNames.Prev] = null;
+                    item.OutlineDictionary[PdfNames.Prev] = null;
                 }
 
                 PdfCosDictionary options = null;
                 if (this.owner != null)
                 {
-                    options = this.owner.CloseNode;
+                    options = this.owner.OutlineDictionary;
                 }
                 else
                 {
                     options = this.document.InternalFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
                 }
-                options[PdfNames.Last] = item.CloseNode;
+                options[PdfNames.Last] = item.OutlineDictionary;
 
 
             }
@@ -578,13 +578,13 @@ namespace MivaFen
             {
                 if (index < this.Count - 1)
                 {
-                    item.CloseNode[PdfNames.Prev] = this.Items[index - 1].CloseNode;
-                    this.Items[index - 1].CloseNode[PdfNames.Next] = item.CloseNode;
-                    this.Items[index - 1].CloseNode.MayContainReferences = false;
+                    item.OutlineDictionary[PdfNames.Prev] = this.Items[index - 1].OutlineDictionary;
+                    this.Items[index - 1].OutlineDictionary[PdfNames.Next] = item.OutlineDictionary;
+                    this.Items[index - 1].OutlineDictionary.MayContainReferences = false;
 
-                    item.CloseNode[PdfNames.Next] = this.Items[index + 1].CloseNode;
-                    this.Items[index + 1].CloseNode[PdfNames.Prev] = item.CloseNode;
-                    this.Items[index + 1].CloseNode.MayContainReferences = false;
+                    item.OutlineDictionary[PdfNames.Next] = this.Items[index + 1].OutlineDictionary;
+                    this.Items[index + 1].OutlineDictionary[PdfNames.Prev] = item.OutlineDictionary;
+                    this.Items[index + 1].OutlineDictionary.MayContainReferences = false;
                 }
             }
         }

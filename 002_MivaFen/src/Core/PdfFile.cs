@@ -824,7 +824,7 @@ namespace MivaFen.Core
             PdfOutlineItemCollection outlines = doc.Outline;
             // The collection is detached from the temporary document that was used only to build
             // it.
-            outlines.AttachToolbar = null;
+            outlines.Document = null;
             doc = null;
             return outlines;
         }
