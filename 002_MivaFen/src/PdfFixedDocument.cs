@@ -1534,8 +1534,8 @@ namespace MivaFen
                         names[PdfNames.JavaScript] = javascript;
                     }
 
-                    javaScriptBlocks.AttachToolbar();
-                    javascript[PdfNames.Names] = javaScriptBlocks.OpenDomain;
+                    javaScriptBlocks.SortByName();
+                    javascript[PdfNames.Names] = javaScriptBlocks.NamesArray;
                 }
             }
         }

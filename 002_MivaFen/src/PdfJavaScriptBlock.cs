@@ -64,14 +64,14 @@ namespace MivaFen
                 this.jsAction[PdfNames.JS] = jsObject;
             }
         }
-        internal PdfCosDictionary ListSelection
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
                 return this.jsAction;
             }
         }
-        internal PdfCosString SelectStore
+        internal PdfCosString NameObject
         {
             get
             {
@@ -176,12 +176,12 @@ namespace MivaFen
                 // Adds through base.InsertItem so the pair is not inserted into namesArray a
                 // second time.
                 PdfJavaScriptBlock javaScript = new PdfJavaScriptBlock((this.namesArray[i + 1]) as PdfCosDictionary);
-                javaScript.SelectStore = this.namesArray[i] as PdfCosString;
+                javaScript.NameObject = this.namesArray[i] as PdfCosString;
                 base.InsertItem(i / 2, javaScript);
             }
         }
 
-        internal PdfCosArray OpenDomain
+        internal PdfCosArray NamesArray
         {
             get
             {
@@ -253,21 +253,21 @@ namespace MivaFen
                 {
                     // With no name, a key is built from the current ticks plus the new count, so
                     // two items added in the same tick still get different keys.
-                    newItem.SelectStore = new PdfCosString(DateTime.Now.Ticks.ToString() + this.Count.ToString());
-                    this.namesArray.Insert(index * 2, newItem.SelectStore);
+                    newItem.NameObject = new PdfCosString(DateTime.Now.Ticks.ToString() + this.Count.ToString());
+                    this.namesArray.Insert(index * 2, newItem.NameObject);
                 }
                 else
                 {
-                    this.namesArray.Insert(index * 2, newItem.SelectStore);
+                    this.namesArray.Insert(index * 2, newItem.NameObject);
                 }
-                this.namesArray.Insert(index * 2 + 1, newItem.ListSelection);
+                this.namesArray.Insert(index * 2 + 1, newItem.CosDictionary);
             }
         }
         protected override void SetItem(int index, PdfJavaScriptBlock newItem)
         {
             base.SetItem(index, newItem);
-            this.namesArray[index * 2] = newItem.SelectStore;
-            this.namesArray[index * 2 + 1] = newItem.ListSelection;
+            this.namesArray[index * 2] = newItem.NameObject;
+            this.namesArray[index * 2 + 1] = newItem.CosDictionary;
         }
         protected override void RemoveItem(int index)
         {
@@ -288,7 +288,7 @@ namespace MivaFen
         /// Bubble-sorts the blocks by Name in ordinal order. The swaps go through the
         /// indexer, so namesArray is reordered too. Names must not be null.
         /// </summary>
-        internal void AttachToolbar()
+        internal void SortByName()
         {
             bool sorted = false;
 

@@ -97,7 +97,7 @@ namespace MivaFen.Annotations
                     // Only the dictionary under the script's JS entry is stored. If it is not a
                     // dictionary, OnInstantiate is cleared in the file while the field keeps the
                     // object.
-                    PdfCosDictionary eventProperties = onInstantiate.ListSelection[PdfNames.JS] as PdfCosDictionary;
+                    PdfCosDictionary eventProperties = onInstantiate.CosDictionary[PdfNames.JS] as PdfCosDictionary;
                     dictionary[PdfNames.OnInstantiate] = eventProperties;
                 }
                 else
