@@ -17,8 +17,8 @@ namespace MivaFen
     private bool enableDocumentJavaScriptBlocks;
     private bool enableDocumentFileAttachments;
     private bool enableDocumentNamedDestinations;
-    private bool insertRegistry;
-    private bool updateFile;
+    private bool enableDocumentThreads;
+    private bool enableDocumentStructureTree;
     private bool incrementalViewLoad;
 
     /// <summary>
@@ -30,13 +30,13 @@ namespace MivaFen
       // flag the public constructor turns on, so a default instance loads the page collection and
       // drops graphics, annotations, outline, form fields, scripts, attachments and named
       // destinations.
-      insertRegistry = false;
-      updateFile = false;
+      enableDocumentThreads = false;
+      enableDocumentStructureTree = false;
       enablePages = true;
     }
 
     /// <summary>
-    /// Sets all ten flags, including the internal InsertRegistry and UpdateFile, to the same value,
+    /// Sets all ten flags, including the internal EnableDocumentThreads and EnableDocumentStructureTree, to the same value,
     /// so new(true) keeps every feature and new(false) turns pages off as well. A flag added to
     /// this class must also be assigned here, or it will keep its default of false in both forms.
     /// </summary>
@@ -47,8 +47,8 @@ namespace MivaFen
       enableDocumentJavaScriptBlocks = value;
       enableDocumentNamedDestinations = value;
       enableDocumentOutline = value;
-      updateFile = value;
-      insertRegistry = value;
+      enableDocumentStructureTree = value;
+      enableDocumentThreads = value;
       enablePageAnnotations = value;
       enablePageGraphics = value;
       this.enablePages = value;
@@ -218,31 +218,31 @@ namespace MivaFen
     /// Not visible outside the assembly, so callers of the public API cannot set it. It is false
     /// after the public constructor and follows the argument of the internal one.
     /// </summary>
-    internal bool InsertRegistry
+    internal bool EnableDocumentThreads
     {
       get
       {
-        return insertRegistry;
+        return enableDocumentThreads;
       }
       set
       {
-        insertRegistry = value;
+        enableDocumentThreads = value;
       }
     }
 
     /// <summary>
-    /// Internal like InsertRegistry, with the same defaults: false from the public constructor and
+    /// Internal like EnableDocumentThreads, with the same defaults: false from the public constructor and
     /// equal to the argument of the internal one.
     /// </summary>
-    internal bool UpdateFile
+    internal bool EnableDocumentStructureTree
     {
       get
       {
-        return updateFile;
+        return enableDocumentStructureTree;
       }
       set
       {
-        updateFile = value;
+        enableDocumentStructureTree = value;
       }
     }
   }

@@ -1895,7 +1895,7 @@ namespace MivaFen
                             // this document, are left unresolved.
                             if (pageDic == null) continue;
 
-                            int pg = Pages.ListSelection(pageDic);
+                            int pg = Pages.IndexOfPageDictionary(pageDic);
                             if (pg == -1) continue;
                             if (pg >= Pages.Count) continue;
                             (goTo.Destination as PdfPageDirectDestination).Page = pages[pg];
@@ -1908,7 +1908,7 @@ namespace MivaFen
                             PdfCosDictionary pageDic = pageDestination.CloseNode[0] as PdfCosDictionary;
                             if (pageDic != null)
                             {
-                                int indexOfPage = Pages.ListSelection(pageDic);
+                                int indexOfPage = Pages.IndexOfPageDictionary(pageDic);
                                 if (indexOfPage != -1)
                                 {
                                     if (indexOfPage < Pages.Count)

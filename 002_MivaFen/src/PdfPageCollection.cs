@@ -191,7 +191,7 @@ namespace MivaFen
 		/// Returns the list position of the page whose dictionary is the given object, or -1 if
 		/// none matches.
 		/// </summary>
-		internal int ListSelection(PdfCosDictionary pageDictionary)
+		internal int IndexOfPageDictionary(PdfCosDictionary pageDictionary)
 		{
 			int i = 0;
 			while (i < Count)

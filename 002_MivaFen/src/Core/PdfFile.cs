@@ -1020,9 +1020,9 @@ namespace MivaFen.Core
                             if (features.EnableDocumentJavaScriptBlocks) { this.reader.UpdateTreeNode("/JavaScript"); }
                             if (features.EnableDocumentFileAttachments) { this.reader.UpdateTreeNode("/EmbeddedFiles"); }
                             if (features.EnableDocumentNamedDestinations) { this.reader.UpdateTreeNode("/Dests"); }
-                            if (features.InsertRegistry) { this.reader.UpdateTreeNode("/Threads"); }
+                            if (features.EnableDocumentThreads) { this.reader.UpdateTreeNode("/Threads"); }
                             break;
-                        case "/StructTreeRoot": if (features.UpdateFile) { this.reader.UpdateTreeNode(key); } break;
+                        case "/StructTreeRoot": if (features.EnableDocumentStructureTree) { this.reader.UpdateTreeNode(key); } break;
                         default: this.reader.UpdateTreeNode(key); break;
                     }
                 }

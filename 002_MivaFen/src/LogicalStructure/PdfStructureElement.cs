@@ -455,7 +455,7 @@ namespace MivaFen.LogicalStructure
             PdfCosDictionary pageDictionary = other[PdfNames.Pg] as PdfCosDictionary;
 
             // A missing or unknown page dictionary gives -1, and the page is then left null.
-            int pageIndex = document.Pages.ListSelection(pageDictionary);
+            int pageIndex = document.Pages.IndexOfPageDictionary(pageDictionary);
             if (pageIndex != -1)
             {
                 page = document.Pages[pageIndex];
