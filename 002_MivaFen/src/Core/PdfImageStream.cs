@@ -346,7 +346,7 @@ public class PdfImageStream : PdfStream {
     /// Copies the source from its current position to its end in 64 KiB chunks. Write drops
     /// anything beyond strip capacity without reporting it.
     /// </summary>
-    internal void ExtractSymbol (Stream source) {
+    internal void LoadFromStream (Stream source) {
         byte[] chunk = new byte[65536];
         int bytesRead = source.Read (chunk, 0, chunk.Length);
         while (bytesRead > 0) {
@@ -374,7 +374,7 @@ public class PdfImageStream : PdfStream {
         return data;
     }
 
-    internal void EnableForm (byte[] buffer) {
+    internal void CopyToArray (byte[] buffer) {
         int bufferPos = 0;
         int indexStride = 0;
         // Fills at most buffer.Length bytes from the start of the data, ignoring the current
@@ -393,7 +393,7 @@ public class PdfImageStream : PdfStream {
     /// Reads one line, ending at LF, CRLF or a lone CR, with the terminator included. At end of
     /// stream nothing is stored for -1, so buffer must hold the whole line.
     /// </summary>
-    internal int BuildCondition (byte[] buffer) {
+    internal int ReadLineBytes (byte[] buffer) {
         int bytesRead = 0;
         while (true) {
             int data = ReadByte ();
