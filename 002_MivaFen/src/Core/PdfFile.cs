@@ -1084,7 +1084,7 @@ namespace MivaFen.Core
 
             if (securityHandler != null)
             {
-                this.encryptDictionary = securityHandler.CopyOutline();
+                this.encryptDictionary = securityHandler.CreateEncryptDictionary();
                 num = this.encryptDictionary.AssignObjNum(writer, num);
             }
             else
@@ -1276,7 +1276,7 @@ namespace MivaFen.Core
 
             if (securityHandler != null)
             {
-                this.encryptDictionary = securityHandler.CopyOutline();
+                this.encryptDictionary = securityHandler.CreateEncryptDictionary();
             }
 
             Random random = new Random();

@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
 					idBytes = (idArray[0] as PdfCosString).BinaryValue;
                 }
 
-                this.securityHandler = PdfStandardSecurityHandler.BatchBuildProcess(fakeDict, idBytes, password);
+                this.securityHandler = PdfStandardSecurityHandler.CreateSecurityHandler(fakeDict, idBytes, password);
                 this.parser.CloseNode = this.securityHandler;
             }
         }
@@ -98,14 +98,14 @@ namespace MivaFen.NetCore
                     byte[] userEncryptionKey;
                     byte[] encryptedPermissions;
 
-                    this.securityHandler = PdfStandardSecurityHandler.GenerateClient(encryptDictionaryContainer, idBytes, password, out ownerKey, out userKey, out ownerEncryptionKey, out userEncryptionKey, out encryptedPermissions);
+                    this.securityHandler = PdfStandardSecurityHandler.ReadEncryptDictionary(encryptDictionaryContainer, idBytes, password, out ownerKey, out userKey, out ownerEncryptionKey, out userEncryptionKey, out encryptedPermissions);
                     switch (permissionCheck)
                     {
                         case 1:
-                            result = (this.securityHandler as PdfStandardSecurityHandler).FindStore(ownerKey, userKey);
+                            result = (this.securityHandler as PdfStandardSecurityHandler).CheckUserPassword(ownerKey, userKey);
                             break;
                         case 2:
-                            result = (this.securityHandler as PdfStandardSecurityHandler).BatchBuildToolbar(ownerKey, userKey);
+                            result = (this.securityHandler as PdfStandardSecurityHandler).CheckOwnerPassword(ownerKey, userKey);
                             break;
                     }
 				}

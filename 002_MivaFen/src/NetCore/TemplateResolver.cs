@@ -901,13 +901,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var len = encoder.Write(buffer, 0, (int)count);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -917,7 +917,7 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
@@ -973,13 +973,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 int lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1015,13 +1015,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                         }
                     }
@@ -1029,7 +1029,7 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
@@ -1136,14 +1136,14 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
                             else
                             {
 
                                 outstm.Position = 0;
                                 encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1153,7 +1153,7 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
                     break;
 
@@ -1251,7 +1251,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1260,7 +1260,7 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
@@ -1302,7 +1302,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1328,14 +1328,14 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                         }
                     }
 
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;
@@ -1414,7 +1414,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1423,7 +1423,7 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
                     optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
 
                     break;

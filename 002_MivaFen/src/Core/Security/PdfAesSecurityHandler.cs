@@ -97,7 +97,7 @@ namespace MivaFen.Core.Security
         /// Only 256-bit keys take this path: a random 32-byte file key, then /U and /UE, then /O
         /// and /OE, then /Perms. Key sizes of 128 bits fall back to the base derivation.
         /// </summary>
-        internal override void SortMethod(byte[] opwd)
+        internal override void InitializeKeys(byte[] opwd)
         {
             if (base.KeySize != 128)
             {
@@ -112,7 +112,7 @@ namespace MivaFen.Core.Security
                 SetPermsFieldValue(encryptionKey);
             }
             else
-                base.SortMethod(opwd);
+                base.InitializeKeys(opwd);
         }
 
         private static void FillRandomBytes(byte[] buffer, int offset, int count)
@@ -248,7 +248,7 @@ namespace MivaFen.Core.Security
         private void SetPermsFieldValue(byte[] hashEncryptionKey)
         {
             byte[] permsBlock = new byte[16];
-            long number = (int)EnableNetwork;
+            long number = (int)Permissions;
             int i;
             for (i = 0; i < 8; i++)
             {
@@ -325,7 +325,7 @@ namespace MivaFen.Core.Security
             byte[] hash = hasher.EnableForm(dataToHash);
             // Revision 6 adds the strong hash; for other revisions the single hash is used as the
             // key-unwrapping key.
-            if (DeployAddin == 6)
+            if (Revision == 6)
             {
                 if (isUserPassword)
                     hash = ComputeStrongHash(pwdBytes, hash, null);
@@ -406,7 +406,7 @@ namespace MivaFen.Core.Security
         }
 
         /// <summary>
-        /// Starts an incremental encryption that TranslateInputData feeds and FinishEncrypt closes;
+        /// Starts an incremental encryption that EncryptPart feeds and FinishEncrypt closes;
         /// streamCipher holds the state between calls.
         /// </summary>
         internal override void InitEncrypt(int objectNumber, int generationNumber)
@@ -421,7 +421,7 @@ namespace MivaFen.Core.Security
             streamCipher = new FormOptions(true, key, iv);
         }
 
-        internal override void TranslateInputData(byte[] data, int offset, int count, Stream stream)
+        internal override void EncryptPart(byte[] data, int offset, int count, Stream stream)
         {
             byte[] result = streamCipher.OpenDomain(data, offset, count);
             if (result != null)
@@ -527,7 +527,7 @@ namespace MivaFen.Core.Security
 
         #region BaseEncryptionDictionary Outline
 
-        internal override PdfCosDictionaryContainer CopyOutline()
+        internal override PdfCosDictionaryContainer CreateEncryptDictionary()
         {
             int revision;
             int version;
@@ -548,7 +548,7 @@ namespace MivaFen.Core.Security
                 cfmValue = "/AESV2";
             }
 
-            PdfCosDictionaryContainer encryptionDictionary = base.CopyOutline();
+            PdfCosDictionaryContainer encryptionDictionary = base.CreateEncryptDictionary();
             if (oe != null)
                 encryptionDictionary["/OE"] = new PdfCosString(oe);
 

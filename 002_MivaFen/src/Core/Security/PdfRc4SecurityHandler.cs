@@ -14,7 +14,7 @@ namespace MivaFen.Core.Security
 
         /// <summary>
         /// The RC4 i and j indexes for incremental encryption. They are reset by InitEncrypt and
-        /// carried across TranslateInputData calls.
+        /// carried across EncryptPart calls.
         /// </summary>
         private int keyIndex;
         private int valueIndex;
@@ -122,7 +122,7 @@ namespace MivaFen.Core.Security
             valueIndex = 0;
         }
 
-        internal override void TranslateInputData(byte[] data, int offset, int count, Stream stream)
+        internal override void EncryptPart(byte[] data, int offset, int count, Stream stream)
         {
             byte[] buffer = new byte[count];
             for (int i = 0; i < count; i++)
@@ -175,7 +175,7 @@ namespace MivaFen.Core.Security
 
         #region BaseEncryptionDictionary Outline
 
-        internal override PdfCosDictionaryContainer CopyOutline()
+        internal override PdfCosDictionaryContainer CreateEncryptDictionary()
         {
             int keyLength = base.KeySize;
             int revision;
@@ -203,11 +203,11 @@ namespace MivaFen.Core.Security
             if (version == 4 && revision == 4)
                 algorithmApplied = true;
 
-            PdfCosDictionaryContainer encryptionDictionary = base.CopyOutline();
+            PdfCosDictionaryContainer encryptionDictionary = base.CreateEncryptDictionary();
             encryptionDictionary["/O"] = new PdfCosString(ownerKey);
             encryptionDictionary["/U"] = new PdfCosString(userKey);
             // Permissions are written as a signed 32-bit integer.
-            encryptionDictionary["/P"] = new PdfCosNumber((double)((int)EnableNetwork));
+            encryptionDictionary["/P"] = new PdfCosNumber((double)((int)Permissions));
             encryptionDictionary["/V"] = new PdfCosNumber((double)version);
             encryptionDictionary["/R"] = new PdfCosNumber((double)revision);
 

@@ -49,7 +49,7 @@ namespace MivaFen.Core.Security
         /// By default the data is written through unchanged; encrypting handlers replace this with
         /// their cipher.
         /// </summary>
-        internal virtual void TranslateInputData(byte[] data, int offset, int count, Stream stream) { stream.Write(data, offset, count); }
+        internal virtual void EncryptPart(byte[] data, int offset, int count, Stream stream) { stream.Write(data, offset, count); }
 
         internal virtual void FinishEncrypt(Stream stream) { }
 
@@ -68,6 +68,6 @@ namespace MivaFen.Core.Security
             return null;
         }
 
-        internal virtual PdfCosDictionaryContainer CopyOutline() { return null; }
+        internal virtual PdfCosDictionaryContainer CreateEncryptDictionary() { return null; }
     }
 }

@@ -24,7 +24,7 @@ namespace MivaFen.Core.Security
         private string userPassword;
         private string ownerPassword;
         private int keyLength;
-        private int decryptedKeyR5R6;
+        private int revision;
         private long permissions;
         private byte[] userPasswordBytesR6;
         private bool anyoneAccess;
@@ -249,15 +249,15 @@ namespace MivaFen.Core.Security
             }
         }
 
-        internal int DeployAddin
+        internal int Revision
         {
             get
             {
-                return this.decryptedKeyR5R6;
+                return this.revision;
             }
             set
             {
-                this.decryptedKeyR5R6 = value;
+                this.revision = value;
             }
         }
 
@@ -273,7 +273,7 @@ namespace MivaFen.Core.Security
             }
         }
 
-        internal long EnableNetwork
+        internal long Permissions
         {
             get
             {
@@ -287,10 +287,10 @@ namespace MivaFen.Core.Security
 
         internal override void CalculateObjectEncryptionKeyLength()
         {
-            this.SortMethod(null);
+            this.InitializeKeys(null);
         }
 
-        internal virtual void SortMethod(byte[] ownerKeyEntry)
+        internal virtual void InitializeKeys(byte[] ownerKeyEntry)
         {
             this.hashProcessor = new ProcessStream();
             this.PadPasswords();
@@ -344,7 +344,7 @@ namespace MivaFen.Core.Security
             MemoryStream ms = new MemoryStream();
             ms.Write(this.encryptedUserKeyCommon, 0, this.encryptedUserKeyCommon.Length);
             ms.Write(this.ownerKey, 0, this.ownerKey.Length);
-            long permissions = this.EnableNetwork;
+            long permissions = this.Permissions;
             byte[] permBytes = new byte[]
             {
                 (byte)(permissions >> 0),
@@ -368,7 +368,7 @@ namespace MivaFen.Core.Security
 
             byte[] result = this.hashProcessor.ResolveTextFile(ms.ToArray());
 
-            if (this.keyLength != 40 || this.decryptedKeyR5R6 == 3)
+            if (this.keyLength != 40 || this.revision == 3)
             {
                 for (int i = 0; i < 50; i++)
                 {
@@ -385,7 +385,7 @@ namespace MivaFen.Core.Security
             {
                 byte[] paddedOwnerPasswordKey = this.hashProcessor.ResolveTextFile(this.encryptedOwnerKeyCommon);
 
-                if (this.keyLength != 40 || this.decryptedKeyR5R6 == 3) //128 bit encryption or newer
+                if (this.keyLength != 40 || this.revision == 3) //128 bit encryption or newer
                 {
                     for (int i = 0; i < 50; i++)
                     {
@@ -398,7 +398,7 @@ namespace MivaFen.Core.Security
                 this.SetupRC4(key, 0, key.Length);
                 this.EncryptRC4(this.encryptedUserKeyCommon, 0, this.ownerKey.Length, this.ownerKey);
 
-                if (this.keyLength != 40 || this.decryptedKeyR5R6 == 3)
+                if (this.keyLength != 40 || this.revision == 3)
                 {
                     for (int i = 1; i < 20; i++)
                     {
@@ -420,7 +420,7 @@ namespace MivaFen.Core.Security
 
         private void ComputeUserKey()
         {
-            if (this.keyLength != 40 || this.decryptedKeyR5R6 == 3)
+            if (this.keyLength != 40 || this.revision == 3)
             {
                 MemoryStream ms = new MemoryStream();
                 ms.Write(this.DEFAULT_PADDING, 0, DEFAULT_PADDING.Length);
@@ -516,7 +516,7 @@ namespace MivaFen.Core.Security
             }
         }
 
-        internal bool FindStore(byte[] userKeyEntry, byte[] ownerKeyEntry)
+        internal bool CheckUserPassword(byte[] userKeyEntry, byte[] ownerKeyEntry)
         {
             bool match = true;
 
@@ -541,7 +541,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(vs, 0, vecInput, keyLen, 8);
                 ViewManager hvs = new ViewManager();
                 byte[] vs256 = hvs.EnableForm(vecInput);
-                if (this.decryptedKeyR5R6 == 6)
+                if (this.revision == 6)
                 {
                     if (keyLen < passwordBytes.Length)
                     {
@@ -567,8 +567,8 @@ namespace MivaFen.Core.Security
                 {
                     return false;
                 }
-                this.SortMethod(ownerKeyEntry);
-                int validationKeyLength = this.keyLength != 40 || this.decryptedKeyR5R6 == 3 ? 16 : 32;
+                this.InitializeKeys(ownerKeyEntry);
+                int validationKeyLength = this.keyLength != 40 || this.revision == 3 ? 16 : 32;
                 for (int i = 0; i < validationKeyLength; i++)
                 {
                     if (userKeyEntry[i] != this.userKey[i])
@@ -581,7 +581,7 @@ namespace MivaFen.Core.Security
             return match;
         }
 
-        internal bool BatchBuildToolbar(byte[] userKeyEntry, byte[] ownerKeyEntry)
+        internal bool CheckOwnerPassword(byte[] userKeyEntry, byte[] ownerKeyEntry)
         {
             if (userKeyEntry == null || ownerKeyEntry == null)
             {
@@ -609,7 +609,7 @@ namespace MivaFen.Core.Security
                 ViewManager hvs = new ViewManager();
                 byte[] vs256 = hvs.EnableForm(vecInput);
 
-                if (this.decryptedKeyR5R6 == 6)
+                if (this.revision == 6)
                 {
                     if (userKeyEntry.Length > 48)
                     {
@@ -648,7 +648,7 @@ namespace MivaFen.Core.Security
 
             byte[] hash = this.hashProcessor.ResolveTextFile(this.encryptedOwnerKeyCommon);
 
-            if (this.keyLength != 40 || this.decryptedKeyR5R6 == 3)
+            if (this.keyLength != 40 || this.revision == 3)
             {
                 for (int i = 0; i < 50; i++)
                 {
@@ -660,7 +660,7 @@ namespace MivaFen.Core.Security
             Array.Copy(hash, 0, key, 0, key.Length);
 
             byte[] tmp = new byte[32];
-            if (keyLength == 40 && decryptedKeyR5R6 != 3)
+            if (keyLength == 40 && revision != 3)
             {
                 SetupRC4(key, 0, key.Length);
                 EncryptRC4(ownerKeyEntry, 0, tmp.Length, tmp);
@@ -680,7 +680,7 @@ namespace MivaFen.Core.Security
             }
             this.userPasswordBytesR6 = tmp;
 
-            return FindStore(userKeyEntry, ownerKeyEntry);
+            return CheckUserPassword(userKeyEntry, ownerKeyEntry);
         }
 
         protected byte[] ComputeStrongHash(byte[] password, byte[] k, byte[] u)
@@ -761,18 +761,18 @@ namespace MivaFen.Core.Security
             return data;
         }
 
-        internal override PdfCosDictionaryContainer CopyOutline()
+        internal override PdfCosDictionaryContainer CreateEncryptDictionary()
         {
             PdfCosDictionaryContainer dictionary = new PdfCosDictionaryContainer();
             dictionary[PdfNames.Filter] = PdfNames.Standard;
             dictionary[PdfNames.Length] = new PdfCosNumber(this.keyLength);
             dictionary[PdfNames.O] = new PdfCosString(this.ownerKey);
             dictionary[PdfNames.U] = new PdfCosString(this.userKey);
-            dictionary[PdfNames.P] = new PdfCosNumber((int)EnableNetwork);
+            dictionary[PdfNames.P] = new PdfCosNumber((int)Permissions);
             return dictionary;
         }
 
-        internal static PdfSecurityHandler BatchBuildProcess(PdfCosDictionary encryptDictionary, byte[] documentId, string password)
+        internal static PdfSecurityHandler CreateSecurityHandler(PdfCosDictionary encryptDictionary, byte[] documentId, string password)
         {
             if (encryptDictionary == null)
             {
@@ -783,13 +783,13 @@ namespace MivaFen.Core.Security
             byte[] tmpUeArray;
             byte[] tmpOeArray;
             byte[] tmpPermsArray;
-            PdfStandardSecurityHandler securityHandler = GenerateClient(encryptDictionary, documentId, password, out tmpUserkeyArray, out tmpOwnerKeyArray, out tmpUeArray, out tmpOeArray, out tmpPermsArray);
+            PdfStandardSecurityHandler securityHandler = ReadEncryptDictionary(encryptDictionary, documentId, password, out tmpUserkeyArray, out tmpOwnerKeyArray, out tmpUeArray, out tmpOeArray, out tmpPermsArray);
 
-            bool isPasswordMatch = securityHandler.FindStore(tmpUserkeyArray, tmpOwnerKeyArray);
+            bool isPasswordMatch = securityHandler.CheckUserPassword(tmpUserkeyArray, tmpOwnerKeyArray);
             if (!isPasswordMatch)
             {
                 //user password does not match, initialize with owner password
-                bool isOwnerPasswordMatch = securityHandler.BatchBuildToolbar(tmpUserkeyArray, tmpOwnerKeyArray);
+                bool isOwnerPasswordMatch = securityHandler.CheckOwnerPassword(tmpUserkeyArray, tmpOwnerKeyArray);
                 if (!isOwnerPasswordMatch)
                 {
                     throw new Exceptions.PdfInvalidPasswordException("Can not decrypt pdf file. Invalid password.");
@@ -805,7 +805,7 @@ namespace MivaFen.Core.Security
             return securityHandler;
         }
 
-        internal static PdfStandardSecurityHandler GenerateClient(PdfCosDictionary encryptDictionary, byte[] documentId, string password,
+        internal static PdfStandardSecurityHandler ReadEncryptDictionary(PdfCosDictionary encryptDictionary, byte[] documentId, string password,
             out byte[] retUserKeyArray, out byte[] retOwnerKeyArray, out byte[] retUeArray, out byte[] retOeArray, out byte[] retPermsArray)
         {
             if (encryptDictionary.GetKeyValueAsString("/Filter", "") != "/Standard")
@@ -869,8 +869,8 @@ namespace MivaFen.Core.Security
                 securityHandler = new PdfRc4SecurityHandler();
             }
 
-            securityHandler.EnableNetwork = permissions;
-            securityHandler.DeployAddin = r;
+            securityHandler.Permissions = permissions;
+            securityHandler.Revision = r;
             securityHandler.UserPassword = password;
             securityHandler.OwnerPassword = password;
             securityHandler.DocumentID = documentId;
