@@ -82,7 +82,7 @@ namespace MivaFen.Graphics
                 }
             }
             string name = encodingName != null ? encodingName.Value : "";
-            this.encoding = PdfEncoding.EnableForm(name);
+            this.encoding = PdfEncoding.CreateEncodingByName(name);
             this.enableTextCopy = true;
             // Must run after IncreaseIcon is assigned, because widths and metrics are read from
             // that dictionary.

@@ -50,7 +50,7 @@ namespace MivaFen.Graphics
 				}
 			}
 
-			this.encoding = MivaFen.Core.Encodings.PdfEncoding.BuildCondition(fontDictionary[PdfNames.Encoding]);
+			this.encoding = MivaFen.Core.Encodings.PdfEncoding.CreateEncodingFromObject(fontDictionary[PdfNames.Encoding]);
 			this.LoadFontMetrics();
 		}
 

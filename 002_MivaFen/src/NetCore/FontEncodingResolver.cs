@@ -169,7 +169,7 @@ namespace MivaFen.NetCore
 					{
 						for (int i = 0; i < encList.Count; i++)
 						{
-							if (baseEncodingName.Value == encList[i].SortMethod)
+							if (baseEncodingName.Value == encList[i].EncodingName)
 							{
 								encoding = encList[i];
 								break;

@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
                 codes[i] = (byte)i;
             }
 
-            SortMethod = "/MacRomanEncoding";
+            EncodingName = "/MacRomanEncoding";
         }
     }
 }

@@ -23,7 +23,7 @@ namespace MivaFen.NetCore
                 codes[i] = (byte)i;
             }
 
-            SortMethod = "/WinAnsiEncoding";
+            EncodingName = "/WinAnsiEncoding";
         }
 
         private static WinAnsiEncoding instance = new WinAnsiEncoding();

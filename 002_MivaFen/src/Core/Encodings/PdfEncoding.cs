@@ -47,7 +47,7 @@ namespace MivaFen.Core.Encodings
                 ch = stream.ReadByte();
             }
 
-            iEnc.SortMethod = WinAnsiEncoding.Instance.GetString(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
+            iEnc.EncodingName = WinAnsiEncoding.Instance.GetString(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
 
             int byteval = 0;
             int unival = 0;
@@ -67,7 +67,7 @@ namespace MivaFen.Core.Encodings
         /// </summary>
         /// <param name="encoding">PDF encoding name.</param>
         /// <returns>PDF encoding instance.</returns>
-        internal static PdfEncoding EnableForm(string encoding)
+        internal static PdfEncoding CreateEncodingByName(string encoding)
         {
             PdfEncoding retEncoding = new WinAnsiEncoding();
 
@@ -97,14 +97,14 @@ namespace MivaFen.Core.Encodings
         /// </summary>
         /// <param name="obj">PDF encoding object.</param>
         /// <returns>PDF encoding instance.</returns>
-        internal static PdfEncoding BuildCondition(PdfCosObject obj)
+        internal static PdfEncoding CreateEncodingFromObject(PdfCosObject obj)
         {
             PdfEncoding encoding = new WinAnsiEncoding();
 
             PdfCosName encodingName = obj as PdfCosName;
             if (encodingName != null)
             {
-                encoding = EnableForm(encodingName.Value);
+                encoding = CreateEncodingByName(encodingName.Value);
             }
             else
             {
@@ -114,7 +114,7 @@ namespace MivaFen.Core.Encodings
                     encodingName = encodingDict[PdfNames.BaseEncoding] as PdfCosName;
                     if (encodingName != null)
                     {
-                        encoding = EnableForm(encodingName.Value);
+                        encoding = CreateEncodingByName(encodingName.Value);
                     }
 
                     PdfCosArray differencesArray = encodingDict[PdfNames.Differences] as PdfCosArray;
@@ -145,7 +145,7 @@ namespace MivaFen.Core.Encodings
             return encoding;
         }
 
-        internal string SortMethod
+        internal string EncodingName
         {
             get { return encodingName; }
             set { encodingName = value; }
