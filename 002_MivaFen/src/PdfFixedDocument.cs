@@ -22,7 +22,7 @@ namespace MivaFen
     public class PdfFixedDocument : PdfDocument
     {
         private SaveContext incrementalUpdater;
-        private PdfDocumentFeatures optionsList;
+        private PdfDocumentFeatures loadedFeatures;
         private long xrefCount;
         private PdfCosObject[] xrefEntries;
         private Dictionary<PdfCosDictionary, PdfStructureElement> dictToStructElemMap;
@@ -100,7 +100,7 @@ namespace MivaFen
         public PdfFixedDocument(Stream stream, string password, PdfDocumentFeatures documentFeatures)
         {
             pdfFile = new PdfFile(stream, password, documentFeatures);
-            optionsList = documentFeatures;
+            loadedFeatures = documentFeatures;
             InitDocument(pdfFile);
         }
 
@@ -1131,7 +1131,7 @@ namespace MivaFen
             }
             // Documents opened with explicit features are saved with the loaded xref count.
             // Otherwise the compression flag decides the output layout.
-            if (optionsList == null)
+            if (loadedFeatures == null)
             {
                 pdfFile.Save(stream, id, securityHandler, enableObjectCompression);
             }
@@ -1772,7 +1772,7 @@ namespace MivaFen
             dictToStructElemMap = new Dictionary<PdfCosDictionary, PdfStructureElement>();
 
             // With no features given, every feature is enabled.
-            PdfDocumentFeatures featuresToUse = optionsList ?? new PdfDocumentFeatures(true);
+            PdfDocumentFeatures featuresToUse = loadedFeatures ?? new PdfDocumentFeatures(true);
             // Any existing Perms entry is dropped on load. A certification must be set again
             // through CertifyDocument.
             file.Catalog[PdfNames.Perms] = null;
@@ -1834,7 +1834,7 @@ namespace MivaFen
             // case the loaded xref count is used for saving.
             xrefCount = 1;
 
-            if (optionsList != null)
+            if (loadedFeatures != null)
             {
                 xrefCount = pdfFile.Reader.CloneOptions;
             }

@@ -20,7 +20,7 @@ namespace MivaFen.Content
     {
         protected Stack<PdfGraphicsState> graphicsState;
         protected PdfContentStreamContainer contentStreamContainer;
-        internal SolutionQueue previousUrl;
+        internal SolutionQueue tokenReader;
         private volatile bool stopRequested;
         protected object context;
         protected long operatorStartIndex;
@@ -108,7 +108,7 @@ namespace MivaFen.Content
             // This local hides the Context field; it only holds the operand just parsed.
             Core.Cos.PdfCosObject context = null;
 
-            previousUrl = new SolutionQueue(stream);
+            tokenReader = new SolutionQueue(stream);
             while (!loop)
             {
                 if (stopRequested)
@@ -117,7 +117,7 @@ namespace MivaFen.Content
                 }
 
                 ToolbarOptions ot;
-                bufferLength = previousUrl.AttachToolbar.InsertRegistry(workBuffer, out ot);
+                bufferLength = tokenReader.AttachToolbar.InsertRegistry(workBuffer, out ot);
                 // A negative length means the tokenizer could not read a valid token, so the
                 // content is rejected instead of being skipped.
                 if (bufferLength < 0)
@@ -135,11 +135,11 @@ namespace MivaFen.Content
                         // The object read here is appended as a single operand, and numbers go to
                         // the separate numeric list, so an operator sees its object and numeric
                         // operands in two lists.
-                        context = previousUrl.InsertPath(workBuffer, 0, 0);
+                        context = tokenReader.InsertPath(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
                     case ToolbarOptions.reasonPosition:
-                        context = previousUrl.ShowFile(workBuffer, 0, 0);
+                        context = tokenReader.ShowFile(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
                     case ToolbarOptions.nodeList:
@@ -192,7 +192,7 @@ namespace MivaFen.Content
 
             // The token reader is released; HandleInlineImage reads from it, so it may only be
             // called from inside HandleOperator during a parse.
-            previousUrl = null;
+            tokenReader = null;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -861,20 +861,20 @@ namespace MivaFen.Content
         {
             if (imageDictionary == null)
             {
-                imageDictionary = previousUrl.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
+                imageDictionary = tokenReader.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
             }
 
             // Exactly one whitespace character follows the data marker, or CR followed by LF; it
             // is consumed so the image data starts at the right byte.
-            int cStrippedByte = previousUrl.SelectStore.Peek();
+            int cStrippedByte = tokenReader.SelectStore.Peek();
 
             if ((cStrippedByte == '\n') || (cStrippedByte == '\r') || (cStrippedByte == ' '))
             {
-                cStrippedByte = previousUrl.SelectStore.ReadByte();
+                cStrippedByte = tokenReader.SelectStore.ReadByte();
 
-                if ((cStrippedByte == '\r') && (previousUrl.SelectStore.Peek() == '\n'))
+                if ((cStrippedByte == '\r') && (tokenReader.SelectStore.Peek() == '\n'))
                 {
-                    cStrippedByte = previousUrl.SelectStore.ReadByte();
+                    cStrippedByte = tokenReader.SelectStore.ReadByte();
                 }
             }
 
@@ -947,24 +947,24 @@ namespace MivaFen.Content
 
             if (decodeImageData)
             {
-                inlineImageStream.InternalStream = previousUrl.SelectStore;
+                inlineImageStream.InternalStream = tokenReader.SelectStore;
                 inlineImageStream.IsInlineImage = true;
 
-                long pos = previousUrl.SelectStore.Position;
+                long pos = tokenReader.SelectStore.Position;
 
                 retImage = PdfImageDecoder.Decode(inlineImageStream, true, false, imageDecoderContext);
 
-                long cNextStart = previousUrl.SelectStore.Position;
+                long cNextStart = tokenReader.SelectStore.Position;
 
                 // If the decoder did not advance the shared reader, the position is moved forward
                 // by the decoded stream's length so the scan does not run back over the image
                 // data.
                 if (pos == cNextStart)
                 {
-                    previousUrl.SelectStore.Position = previousUrl.SelectStore.Position + retImage.ImageStream.Length;
+                    tokenReader.SelectStore.Position = tokenReader.SelectStore.Position + retImage.ImageStream.Length;
                 }
 
-                cStrippedByte = previousUrl.SelectStore.Peek();
+                cStrippedByte = tokenReader.SelectStore.Peek();
 
                 // When the reader is already at "I" of the end marker, the 'E' and
                 // previous-whitespace values are set by hand so the scan below stops at once.
@@ -976,7 +976,7 @@ namespace MivaFen.Content
                 else if (cStrippedByte == 'E')
                 {
                     nPrevByte = ' ';
-                    int nextByte = previousUrl.SelectStore.ReadByte();
+                    int nextByte = tokenReader.SelectStore.ReadByte();
                 }
             }
             else if (inlineImageStream[PdfNames.Filter] == null)
@@ -1009,7 +1009,7 @@ namespace MivaFen.Content
                         break;
                 }
 
-                previousUrl.SelectStore.Position += (nHeight * nImageDataSize);
+                tokenReader.SelectStore.Position += (nHeight * nImageDataSize);
 
                 // Setting a space means the end marker is only accepted when it follows
                 // whitespace.
@@ -1022,11 +1022,11 @@ namespace MivaFen.Content
             {
                 if (cStrippedByte == 'E')
                 {
-                    cStrippedByte = previousUrl.SelectStore.ReadByte();
+                    cStrippedByte = tokenReader.SelectStore.ReadByte();
 
                     if (cStrippedByte == 'I')
                     {
-                        if (PdfSyntaxHelper.IsWhiteSpace(previousUrl.SelectStore.Peek()))
+                        if (PdfSyntaxHelper.IsWhiteSpace(tokenReader.SelectStore.Peek()))
                         {
                             if (PdfSyntaxHelper.IsWhiteSpace(nPrevByte) || nPrevByte == '>' || nPrevByte == '~')
                             {
@@ -1037,7 +1037,7 @@ namespace MivaFen.Content
                 }
 
                 nPrevByte = cStrippedByte;
-                cStrippedByte = previousUrl.SelectStore.ReadByte();
+                cStrippedByte = tokenReader.SelectStore.ReadByte();
             }
 
             return retImage;

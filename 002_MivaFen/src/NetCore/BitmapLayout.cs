@@ -121,14 +121,14 @@ namespace MivaFen.NetCore
             {
                 // The inline image data is read past here so its bytes are not parsed as
                 // operators.
-                var properties = previousUrl.ShowFile(workBuffer, 0L, 0);
-                var num = previousUrl.SelectStore.ReadByte();
+                var properties = tokenReader.ShowFile(workBuffer, 0L, 0);
+                var num = tokenReader.SelectStore.ReadByte();
                 // A CR LF pair after the inline image header is taken as one line break.
                 if (num == 13)
                 {
-                    if (previousUrl.SelectStore.Peek() == 10)
+                    if (tokenReader.SelectStore.Peek() == 10)
                     {
-                        num = previousUrl.SelectStore.ReadByte();
+                        num = tokenReader.SelectStore.ReadByte();
                     }
                 }
 
@@ -137,17 +137,17 @@ namespace MivaFen.NetCore
                 {
                     if (num == 69)
                     {
-                        num = previousUrl.SelectStore.ReadByte();
+                        num = tokenReader.SelectStore.ReadByte();
                         // The data ends at "EI" preceded by whitespace, '>' or '~' and followed by
                         // the byte that ListSelection accepts.
-                        if (num == 73 && (PdfSyntaxHelper.IsWhiteSpace(previousUrl.SelectStore.Peek()) && (PdfSyntaxHelper.IsWhiteSpace(num2) || num2 == 62 || num2 == 126)))
+                        if (num == 73 && (PdfSyntaxHelper.IsWhiteSpace(tokenReader.SelectStore.Peek()) && (PdfSyntaxHelper.IsWhiteSpace(num2) || num2 == 62 || num2 == 126)))
                         {
                             break;
                         }
                     }
 
                     num2 = num;
-                    num = previousUrl.SelectStore.ReadByte();
+                    num = tokenReader.SelectStore.ReadByte();
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList && objectOperands.Count > 1)
@@ -210,11 +210,11 @@ namespace MivaFen.NetCore
                     base.HandleOperator(op, doubleOperands, objectOperands);
                     // Copies this operator's raw bytes from its start offset, so kept content is
                     // not re-encoded.
-                    previousUrl.SelectStore.Position = operatorStartIndex;
+                    tokenReader.SelectStore.Position = operatorStartIndex;
                     while (num > 0)
                     {
                         var num2 = (int)Math.Min(num, _netBuffer.Length);
-                        num2 = previousUrl.SelectStore.Read(_netBuffer, 0, num2);
+                        num2 = tokenReader.SelectStore.Read(_netBuffer, 0, num2);
                         _newContentStream.Write(_netBuffer, 0, num2);
                         num -= num2;
                     }

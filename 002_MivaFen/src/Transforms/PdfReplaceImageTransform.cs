@@ -238,15 +238,15 @@ namespace MivaFen.NetCore
             {
                 // skip over the binary image data
 
-                previousUrl.ShowFile(workBuffer, 0, 0);
+                tokenReader.ShowFile(workBuffer, 0, 0);
 
-                int c = previousUrl.SelectStore.ReadByte();
+                int c = tokenReader.SelectStore.ReadByte();
 
                 // A CR immediately followed by LF counts as one end-of-line separator before the
                 // data, so both bytes are consumed here.
-                if (c == 0x0D && previousUrl.SelectStore.Peek() == 0x0A)
+                if (c == 0x0D && tokenReader.SelectStore.Peek() == 0x0A)
                 {
-                    c = previousUrl.SelectStore.ReadByte();
+                    c = tokenReader.SelectStore.ReadByte();
                 }
 
                 int p = 0;
@@ -258,11 +258,11 @@ namespace MivaFen.NetCore
                 {
                     if (c == 'E')
                     {
-                        c = previousUrl.SelectStore.ReadByte();
+                        c = tokenReader.SelectStore.ReadByte();
 
                         if (c == 'I')
                         {
-                            int n = previousUrl.SelectStore.Peek();
+                            int n = tokenReader.SelectStore.Peek();
 
                             if (PdfSyntaxHelper.IsWhiteSpace(n))
                             {
@@ -281,7 +281,7 @@ namespace MivaFen.NetCore
                     // before the next "EI".
                     p = c;
 
-                    c = previousUrl.SelectStore.ReadByte();
+                    c = tokenReader.SelectStore.ReadByte();
                 }
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
