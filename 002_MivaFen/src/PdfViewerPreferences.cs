@@ -9,22 +9,22 @@ namespace MivaFen
 	/// </summary>
 	public class PdfViewerPreferences
 	{
-		private PdfCosDictionary syncObjectToken;
+		private PdfCosDictionary cosDictionary;
 
 		public PdfViewerPreferences() : this(new PdfCosDictionary())
 		{
 		}
 
-		internal PdfViewerPreferences(PdfCosDictionary syncObjectToken)
+		internal PdfViewerPreferences(PdfCosDictionary cosDictionary)
 		{
-			this.syncObjectToken = syncObjectToken;
+			this.cosDictionary = cosDictionary;
 		}
 
 		public PdfCosDictionary CosDictionary
 		{
 			get
 			{
-				return syncObjectToken;
+				return cosDictionary;
 			}
 		}
 
@@ -32,11 +32,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.HideToolbar, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.HideToolbar, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.HideToolbar] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.HideToolbar] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -44,11 +44,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.HideMenubar, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.HideMenubar, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.HideMenubar] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.HideMenubar] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -56,11 +56,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.HideWindowUI, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.HideWindowUI, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.HideWindowUI] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.HideWindowUI] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -68,11 +68,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.FitWindow, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.FitWindow, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.FitWindow] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.FitWindow] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -80,11 +80,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.CenterWindow, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.CenterWindow, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.CenterWindow] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.CenterWindow] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -92,11 +92,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.DisplayDocTitle, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.DisplayDocTitle, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.DisplayDocTitle] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.DisplayDocTitle] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace MivaFen
 			{
 				PdfDisplayMode result = PdfDisplayMode.UseNone;
 				// An absent key and any unrecognised name both come back as UseNone.
-				string keyValueAsString = syncObjectToken.GetKeyValueAsString(PdfNames.NonFullScreenPageMode, "/UseNone");
+				string keyValueAsString = cosDictionary.GetKeyValueAsString(PdfNames.NonFullScreenPageMode, "/UseNone");
 				if (keyValueAsString == "/UseNone")
 				{
 					result = PdfDisplayMode.UseNone;
@@ -142,7 +142,7 @@ namespace MivaFen
 					// The stored name is the enum member's name with a leading slash, e.g.
 					// UseOutlines becomes "/UseOutlines"; enum names must match the PDF names
 					// exactly.
-					syncObjectToken[PdfNames.NonFullScreenPageMode] = new PdfCosName("/" + value.ToString());
+					cosDictionary[PdfNames.NonFullScreenPageMode] = new PdfCosName("/" + value.ToString());
 				}
 			}
 		}
@@ -153,7 +153,7 @@ namespace MivaFen
 			{
 				PdfPrintScaling result = PdfPrintScaling.AppDefault;
 				// Names other than "/AppDefault" and "/None" are reported as AppDefault.
-				string keyValueAsString = syncObjectToken.GetKeyValueAsString(PdfNames.PrintScaling, "/AppDefault");
+				string keyValueAsString = cosDictionary.GetKeyValueAsString(PdfNames.PrintScaling, "/AppDefault");
 				if (keyValueAsString == "/AppDefault")
 				{
 					result = PdfPrintScaling.AppDefault;
@@ -168,7 +168,7 @@ namespace MivaFen
 			{
 				if (PrintScaling != value)
 				{
-					syncObjectToken[PdfNames.PrintScaling] = new PdfCosName("/" + value.ToString());
+					cosDictionary[PdfNames.PrintScaling] = new PdfCosName("/" + value.ToString());
 				}
 			}
 		}
@@ -178,7 +178,7 @@ namespace MivaFen
 			get
 			{
 				PdfDuplexPrinting result = PdfDuplexPrinting.None;
-				string keyValueAsString = syncObjectToken.GetKeyValueAsString(PdfNames.Duplex, "/None");
+				string keyValueAsString = cosDictionary.GetKeyValueAsString(PdfNames.Duplex, "/None");
 				if (keyValueAsString == "/None")
 				{
 					result = PdfDuplexPrinting.None;
@@ -205,11 +205,11 @@ namespace MivaFen
 					// getter treats an absent key as None.
 					if (value == PdfDuplexPrinting.None)
 					{
-						syncObjectToken[PdfNames.Duplex] = null;
+						cosDictionary[PdfNames.Duplex] = null;
 					}
 					else
 					{
-						syncObjectToken[PdfNames.Duplex] = new PdfCosName("/" + value.ToString());
+						cosDictionary[PdfNames.Duplex] = new PdfCosName("/" + value.ToString());
 					}
 				}
 			}
@@ -219,11 +219,11 @@ namespace MivaFen
 		{
 			get
 			{
-				return syncObjectToken.GetKeyValueAsBool(PdfNames.PickTrayByPDFSize, false);
+				return cosDictionary.GetKeyValueAsBool(PdfNames.PickTrayByPDFSize, false);
 			}
 			set
 			{
-				syncObjectToken[PdfNames.PickTrayByPDFSize] = new PdfCosBoolean(value);
+				cosDictionary[PdfNames.PickTrayByPDFSize] = new PdfCosBoolean(value);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace MivaFen
 				int[] result = null;
 				// A missing key or a value that is not an array yields null rather than an empty
 				// array.
-				PdfCosArray pdfCosArray = syncObjectToken[PdfNames.PrintPageRange] as PdfCosArray;
+				PdfCosArray pdfCosArray = cosDictionary[PdfNames.PrintPageRange] as PdfCosArray;
 				if (pdfCosArray != null)
 				{
 					result = pdfCosArray.ToIntArray();
@@ -246,7 +246,7 @@ namespace MivaFen
 				if (value == null)
 				{
 					// Null removes the key.
-					syncObjectToken[PdfNames.PrintPageRange] = null;
+					cosDictionary[PdfNames.PrintPageRange] = null;
 				}
 				else
 				{
@@ -256,7 +256,7 @@ namespace MivaFen
 					{
 						throw new System.ArgumentException("PrintPageRange array must have an even number of elements.");
 					}
-					syncObjectToken[PdfNames.PrintPageRange] = new PdfCosArray(value);
+					cosDictionary[PdfNames.PrintPageRange] = new PdfCosArray(value);
 				}
 			}
 		}
@@ -266,12 +266,12 @@ namespace MivaFen
 			get
 			{
 				// Defaults to one copy when the key is absent.
-				return syncObjectToken.GetKeyValueAsInteger("/NumCopies", 1);
+				return cosDictionary.GetKeyValueAsInteger("/NumCopies", 1);
 			}
 			set
 			{
 				// Stored as given, without any range check.
-				syncObjectToken[PdfNames.NumCopies] = new PdfCosNumber(value);
+				cosDictionary[PdfNames.NumCopies] = new PdfCosNumber(value);
 			}
 		}
 	}

@@ -11,7 +11,7 @@ using System.ComponentModel;
 public class PdfImageStream : PdfStream {
 
 #region Fields
-    private int strideSet;
+    private int stripSize;
     private int height;
     private byte[][] strips;
 
@@ -27,16 +27,16 @@ public class PdfImageStream : PdfStream {
     /// <param name="stride">The stride.</param>
     /// <param name="height">The height.</param>
     public PdfImageStream (int stride, int height) {
-        // strideSet is the whole image size, so this constructor creates a single strip holding
+        // stripSize is the whole image size, so this constructor creates a single strip holding
         // stride * height bytes.
-        this.strideSet = stride * height;
+        this.stripSize = stride * height;
         this.height = height;
         strips = new byte[1][];
         for (int i = 0; i < 1; ++i) {
-            strips[i] = new byte[strideSet];
+            strips[i] = new byte[stripSize];
         }
         position = 0;
-        length = strideSet;
+        length = stripSize;
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class PdfImageStream : PdfStream {
     /// </summary>
     internal PdfImageStream (PdfImageStream stream) {
         // The strip size is taken from the source so the offset arithmetic matches its strips.
-        this.strideSet = stream.strideSet;
+        this.stripSize = stream.stripSize;
         this.height = stream.height;
         strips = stream.strips;
         position = 0;
@@ -81,7 +81,7 @@ public class PdfImageStream : PdfStream {
     public void SetStrips (int stride, int height, byte[][] strips) {
         // The strip size is stride * height. Every strip except possibly the last must be that
         // size, or the offset arithmetic reads the wrong strip.
-        this.strideSet = stride * height;
+        this.stripSize = stride * height;
         this.height = height;
         this.strips = strips;
         position = 0;
@@ -150,22 +150,22 @@ public class PdfImageStream : PdfStream {
             return 0;
 
         // For example, with strideSet 1000 and position 2500, this gives strip 2 and offset 500.
-        int indexStride = (int) (position / strideSet);
-        int indexStrideOffset = (int) (position - indexStride * strideSet);
+        int indexStride = (int) (position / stripSize);
+        int indexStrideOffset = (int) (position - indexStride * stripSize);
 
         int readCount = (int) Math.Min ((length - position), count);
 
-        if (readCount <= (strideSet - indexStrideOffset)) {
+        if (readCount <= (stripSize - indexStrideOffset)) {
             System.Array.Copy (strips[indexStride], indexStrideOffset, buffer, offset, readCount);
         } else {
             // The copy crosses a strip boundary: it finishes the current strip, then copies whole
             // strips until readCount bytes are done.
-            System.Array.Copy (strips[indexStride], indexStrideOffset, buffer, offset, strideSet - indexStrideOffset);
-            offset += (strideSet - indexStrideOffset);
+            System.Array.Copy (strips[indexStride], indexStrideOffset, buffer, offset, stripSize - indexStrideOffset);
+            offset += (stripSize - indexStrideOffset);
             indexStride++;
-            int left = readCount - (strideSet - indexStrideOffset);
+            int left = readCount - (stripSize - indexStrideOffset);
             while (left > 0) {
-                int c = Math.Min (left, strideSet);
+                int c = Math.Min (left, stripSize);
                 System.Array.Copy (strips[indexStride], 0, buffer, offset, c);
                 offset += c;
                 indexStride++;
@@ -186,8 +186,8 @@ public class PdfImageStream : PdfStream {
         if (position == length)
             return -1;
 
-        int indexStride = (int) (position / strideSet);
-        int indexStrideOffset = (int) (position - indexStride * strideSet);
+        int indexStride = (int) (position / stripSize);
+        int indexStrideOffset = (int) (position - indexStride * stripSize);
 
         position++;
 
@@ -210,19 +210,19 @@ public class PdfImageStream : PdfStream {
         if (count <= 0)
             return;
 
-        int indexStride = (int) (position / strideSet);
-        int indexStrideOffset = (int) (position - indexStride * strideSet);
+        int indexStride = (int) (position / stripSize);
+        int indexStrideOffset = (int) (position - indexStride * stripSize);
 
-        if (count <= (strideSet - indexStrideOffset)) {
+        if (count <= (stripSize - indexStrideOffset)) {
             System.Array.Copy (buffer, offset, strips[indexStride], indexStrideOffset, count);
         } else {
             // Same strip-crossing split as in Read.
-            System.Array.Copy (buffer, offset, strips[indexStride], indexStrideOffset, strideSet - indexStrideOffset);
-            offset += (strideSet - indexStrideOffset);
+            System.Array.Copy (buffer, offset, strips[indexStride], indexStrideOffset, stripSize - indexStrideOffset);
+            offset += (stripSize - indexStrideOffset);
             indexStride++;
-            int left = count - (strideSet - indexStrideOffset);
+            int left = count - (stripSize - indexStrideOffset);
             while (left > 0) {
-                int c = Math.Min (left, strideSet);
+                int c = Math.Min (left, stripSize);
                 System.Array.Copy (buffer, offset, strips[indexStride], 0, c);
                 offset += c;
                 indexStride++;
@@ -250,8 +250,8 @@ public class PdfImageStream : PdfStream {
     public override void WriteByte (byte value) {
         // Past capacity the byte is dropped, and the position does not advance.
         if (position < StripCapacity ()) {
-            int index = (int) (position / strideSet);
-            int indexStrideOffset = (int) (position - index * strideSet);
+            int index = (int) (position / stripSize);
+            int indexStrideOffset = (int) (position - index * stripSize);
             strips[index][indexStrideOffset] = value;
             position++;
             if (position > length)
@@ -317,8 +317,8 @@ public class PdfImageStream : PdfStream {
         if (position == length)
             return -1;
 
-        int indexStride = (int) (position / strideSet);
-        int indexStrideOffset = (int) (position - indexStride * strideSet);
+        int indexStride = (int) (position / stripSize);
+        int indexStrideOffset = (int) (position - indexStride * stripSize);
 
         return strips[indexStride][indexStrideOffset];
     }
@@ -365,7 +365,7 @@ public class PdfImageStream : PdfStream {
         int indexStride = 0;
         long left = length;
         while (left > 0) {
-            int c = (int) Math.Min (left, strideSet);
+            int c = (int) Math.Min (left, stripSize);
             System.Array.Copy (strips[indexStride], 0, data, pos, c);
             pos += c;
             left -= c;
@@ -381,7 +381,7 @@ public class PdfImageStream : PdfStream {
         // position.
         long left = Math.Min (length, buffer.Length);
         while (left > 0) {
-            int c = (int) Math.Min (left, strideSet);
+            int c = (int) Math.Min (left, stripSize);
             System.Array.Copy (strips[indexStride], 0, buffer, bufferPos, c);
             bufferPos += c;
             left -= c;
