@@ -5,7 +5,7 @@ namespace MivaFen.Core.Encodings
 {
     public partial class PdfAdobeGlyphList
     {
-        private static Dictionary<string, char> syncObjectToken;
+        private static Dictionary<string, char> glyphs;
         
         public PdfAdobeGlyphList()
         {
@@ -15,7 +15,7 @@ namespace MivaFen.Core.Encodings
         {
             get
             {
-                return syncObjectToken;
+                return glyphs;
             }
         }
         
@@ -31,7 +31,7 @@ namespace MivaFen.Core.Encodings
             char glyphValue = '\0';
             // Table entries win over the numeric forms below, and any name absent from the table
             // and not matching a prefix returns 0.
-            if (syncObjectToken.TryGetValue(charName, out glyphValue))
+            if (glyphs.TryGetValue(charName, out glyphValue))
             {
                 return glyphValue;
             }
