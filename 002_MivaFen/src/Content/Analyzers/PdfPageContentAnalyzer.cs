@@ -10,7 +10,7 @@ namespace MivaFen.Content.Analyzers
     /// </summary>
     public class PdfPageContentAnalyzer
     {
-        PdfPage versionID;
+        PdfPage sourcePage;
 
         /// <summary>
         /// Constructor.
@@ -24,7 +24,7 @@ namespace MivaFen.Content.Analyzers
                 throw new ArgumentNullException("page");
             }
 
-            versionID = page;
+            sourcePage = page;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace MivaFen.Content.Analyzers
             // Setting the page as context must come before the run, because Analyze reads
             // the Contents entry from the context. Passing an analysis object that is null throws
             // here when the property is set.
-            contentAnalysis.Context = versionID;
+            contentAnalysis.Context = sourcePage;
 
             // Each run starts with an empty set, so no state from an earlier run carries over into
             // this one.

@@ -15,7 +15,7 @@ namespace MivaFen.Core.Cos
         protected int processContextID;
         protected int setObjectNumberContextID;
         protected int saveContextID;
-        internal PdfCosArrayContainer(List<PdfCosObject> categoryCollection) : base(categoryCollection)
+        internal PdfCosArrayContainer(List<PdfCosObject> items) : base(items)
         {
         }
         [EditorBrowsable(EditorBrowsableState.Never)]

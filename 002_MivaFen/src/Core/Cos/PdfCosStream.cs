@@ -145,8 +145,8 @@ namespace MivaFen.Core.Cos
 		{
 		}
 
-		internal PdfCosStream(Dictionary<PdfCosName, PdfCosObject> syncObjectToken)
-			: base(syncObjectToken)
+		internal PdfCosStream(Dictionary<PdfCosName, PdfCosObject> objects)
+			: base(objects)
 		{
 		}
 
@@ -168,33 +168,33 @@ namespace MivaFen.Core.Cos
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			SaveContext viewTree = saveContextObj as SaveContext;
-			saveContextID = viewTree.Id;
+			SaveContext saveContext = saveContextObj as SaveContext;
+			saveContextID = saveContext.Id;
 			PdfStream pdfStream = internalStream;
 			if (pdfStream != null)
 			{
 				pdfStream.Position = 0L;
 				// The body is passed through the registry for this object number before writing,
 				// and /Length is taken from that result, so it matches the bytes actually written.
-				pdfStream = (viewTree.SecurityHandler.EncryptData(pdfStream, (int)ObjectNumber, 0) as PdfStream);
+				pdfStream = (saveContext.SecurityHandler.EncryptData(pdfStream, (int)ObjectNumber, 0) as PdfStream);
 				this["/Length"] = new PdfCosNumber(pdfStream.Length);
 			}
 			// The offset is recorded before the object number is written, so the cross-reference
 			// points at the object start.
-			viewTree.Offsets[ObjectNumber] = viewTree.Stream.Position;
-			ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
+			saveContext.Offsets[ObjectNumber] = saveContext.Stream.Position;
+			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[1]
 			{
 				ObjectNumber
 			});
-			viewTree.Stream.Write(objBytes, 0, objBytesLength);
-			SaveInternal(viewTree, ObjectNumber);
+			saveContext.Stream.Write(objBytes, 0, objBytesLength);
+			SaveInternal(saveContext, ObjectNumber);
 			if (pdfStream != null)
 			{
-				viewTree.Stream.Write(streamBytes, 0, streamBytesLength);
-				pdfStream.WriteTo(viewTree.Stream);
-				viewTree.Stream.Write(endStreamBytes, 0, endStreamBytesLength);
+				saveContext.Stream.Write(streamBytes, 0, streamBytesLength);
+				pdfStream.WriteTo(saveContext.Stream);
+				saveContext.Stream.Write(endStreamBytes, 0, endStreamBytesLength);
 			}
-			viewTree.Stream.Write(endObjBytes, 0, endObjBytesLength);
+			saveContext.Stream.Write(endObjBytes, 0, endObjBytesLength);
 		}
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

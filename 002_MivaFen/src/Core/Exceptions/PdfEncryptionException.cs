@@ -8,16 +8,16 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfEncryptionException : PdfException
     {
-        internal PdfEncryptionException(String versionID)
-            : this(versionID, null)
+        internal PdfEncryptionException(String message)
+            : this(message, null)
         {
             // Runs after the chained constructor, and only in debug builds; release builds accept
             // null.
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
 
-        internal PdfEncryptionException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfEncryptionException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }

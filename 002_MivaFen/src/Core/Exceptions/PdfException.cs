@@ -9,17 +9,17 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfException : Exception
     {
-        internal PdfException(String versionID)
-            : this(versionID, null)
+        internal PdfException(String message)
+            : this(message, null)
         {
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
 
         /// <summary>
-        /// The string becomes Message and lastData becomes InnerException; both may be null here.
+        /// The string becomes Message and innerException becomes InnerException; both may be null here.
         /// </summary>
-        internal PdfException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }

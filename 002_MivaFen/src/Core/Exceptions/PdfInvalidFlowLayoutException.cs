@@ -8,15 +8,15 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfInvalidFlowLayoutException : PdfException
     {
-        internal PdfInvalidFlowLayoutException(String versionID)
-            : this(versionID, null)
+        internal PdfInvalidFlowLayoutException(String message)
+            : this(message, null)
         {
             // Checked only in debug builds, after the base has already stored the message.
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
 
-        internal PdfInvalidFlowLayoutException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfInvalidFlowLayoutException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }

@@ -11,8 +11,8 @@ namespace MivaFen.Core.Exceptions
             : this(message, null)
         { }
 
-        internal PdfInvalidPageContentException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfInvalidPageContentException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }

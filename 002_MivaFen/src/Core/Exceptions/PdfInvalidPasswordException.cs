@@ -8,15 +8,15 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfInvalidPasswordException : PdfException
     {
-        internal PdfInvalidPasswordException(String versionID)
-            : this(versionID, null)
+        internal PdfInvalidPasswordException(String message)
+            : this(message, null)
         {
             // Debug-only check; release builds pass a null message through unchanged.
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
 
-        internal PdfInvalidPasswordException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfInvalidPasswordException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }

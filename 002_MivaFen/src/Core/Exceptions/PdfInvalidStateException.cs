@@ -8,10 +8,10 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfInvalidStateException : PdfException
     {
-        internal PdfInvalidStateException(String versionID)
-            : base(versionID)
+        internal PdfInvalidStateException(String message)
+            : base(message)
         {
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
     }
 }

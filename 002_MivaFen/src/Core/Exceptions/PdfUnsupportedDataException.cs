@@ -8,15 +8,15 @@ namespace MivaFen.Core.Exceptions
     /// </summary>
     public class PdfUnsupportedDataException : PdfException
     {
-        internal PdfUnsupportedDataException(String versionID)
-            : this(versionID, null)
+        internal PdfUnsupportedDataException(String message)
+            : this(message, null)
         {
             // Asserted only in debug builds, after construction already finished.
-            Debug.Assert(versionID != null);
+            Debug.Assert(message != null);
         }
 
-        internal PdfUnsupportedDataException(String versionID, Exception lastData)
-            : base(versionID, lastData)
+        internal PdfUnsupportedDataException(String message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }
