@@ -8,7 +8,7 @@ using MivaFen.Portfolios;
 namespace MivaFen {
     /// <summary>
     /// Base for loaded and new documents; all state lives in the wrapped PdfFile, and
-    /// CosDictionary, Language and DocumentSecurityStore edit its UpdateFile dictionary in place.
+    /// CosDictionary, Language and DocumentSecurityStore edit its Catalog dictionary in place.
     /// </summary>
     public abstract class PdfDocument {
         protected byte[] id;

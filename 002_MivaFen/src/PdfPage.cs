@@ -275,7 +275,7 @@ namespace MivaFen
 
 				if (properties != null)
 				{
-					// ListSelection stays set while the groups are being added.
+					// ItemInsertionAllowed stays set while the groups are being added.
 					optionalContentGroups.ItemInsertionAllowed = true;
 
 					foreach (var key in properties.Keys)
@@ -619,7 +619,7 @@ namespace MivaFen
 			{
 				var contentsArray = ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
-				// A single stream or reference is wrapped in an array, as BatchBuildProcess does.
+				// A single stream or reference is wrapped in an array, as BuildGraphics does.
 				if (contentsArray == null)
 				{
 					var contents = ContentStreamContainer[PdfNames.Contents];

@@ -110,7 +110,7 @@ namespace MivaFen
 					}
 					int groupIndex = 0;
 					// Layers already known to the document by their object are reused instead of
-					// added twice; ListSelection is raised around the swap.
+					// added twice; ItemInsertionAllowed is raised around the swap.
 					while (groupIndex < newItem.OptionalContentGroups.Count)
 					{
 						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.CosOCGList.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].CosOCG);

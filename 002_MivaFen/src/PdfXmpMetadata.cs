@@ -245,7 +245,7 @@ namespace MivaFen
 
                 SetupXmpFields(xmpNode, nameCache, docInfo);
 
-                // The PDF/UA identification is added or updated only when DisposeView is set.
+                // The PDF/UA identification is added or updated only when PdfUA is set.
                 if (m_pdfaUA)
                 {
                     XmlNode xmpExtensionNode = rdfNode.SelectSingleNode("rdf:Description", "xmlns:pdfuaid", null);
@@ -261,7 +261,7 @@ namespace MivaFen
                     SetupPDFUAFields(xmpExtensionNode, nameCache);
                 }
 
-                // The PDF/A identification and extension block are written only when UpdateFile
+                // The PDF/A identification and extension block are written only when Modified
                 // has been set.
                 if (m_modified)
                 {

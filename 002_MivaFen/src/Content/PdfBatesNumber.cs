@@ -63,7 +63,7 @@ namespace MivaFen.Content
                 // The page's number is stored in the marked-content properties so ReadBatesNumber
                 // can recover it from the content stream without reading the drawn glyphs.
                 pdfCosDictionary[PdfNames.Contents] = new PdfCosString(batesNumberString);
-                // Wrapping the text as an Artifact with Subtype BatesN lets ReducePage cut exactly
+                // Wrapping the text as an Artifact with Subtype BatesN lets RemoveBatesNumberFromContent cut exactly
                 // this span out again.
                 document.Pages[i].Graphics.BeginMarkedContent("/Artifact", pdfCosDictionary);
                 document.Pages[i].Graphics.DrawString(batesNumberString, options, location);

@@ -16,7 +16,7 @@ namespace MivaFen.Content
         private PdfTextFragmentCollection textFragments;
         /// <summary>
         /// Order is 0 and 3 on the start edge and 1 and 2 on the end edge. The slots stay null
-        /// until SelectStore runs.
+        /// until Build runs.
         /// </summary>
         private PdfPoint[] lineCorners;
 

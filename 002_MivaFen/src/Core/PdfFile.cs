@@ -1098,7 +1098,7 @@ namespace MivaFen.Core
                 num = pdfCosObject.AssignObjectNumberNoCheck(writer, num);
             }
 
-            // Offsets are indexed by object number, starting at writer.ConnectTemplate (1). The
+            // Offsets are indexed by object number, starting at writer.NextObjectNumber (1). The
             // extra slot is kept for the xref stream's own entry, which CreateXrefStream fills
             // last.
             writer.Offsets = new long[num - writer.NextObjectNumber + 1];

@@ -86,7 +86,7 @@ public class PdfImageStream : PdfStream {
         this.strips = strips;
         position = 0;
         // Length is the sum of the strip lengths, so it may be shorter than strips.Length *
-        // strideSet.
+        // stripSize.
         length = 0;
         foreach (byte[] strip in strips) {
             length += strip.Length;
@@ -149,7 +149,7 @@ public class PdfImageStream : PdfStream {
         if (length == 0 || position == length)
             return 0;
 
-        // For example, with strideSet 1000 and position 2500, this gives strip 2 and offset 500.
+        // For example, with stripSize 1000 and position 2500, this gives strip 2 and offset 500.
         int indexStride = (int) (position / stripSize);
         int indexStrideOffset = (int) (position - indexStride * stripSize);
 

@@ -13,7 +13,7 @@ namespace MivaFen.Spatial
 		/// </summary>
 		public PdfGeographicCoordinateSystem()
 		{
-			// The default constructor writes the Type entry so that OpenDomain maps the dictionary
+			// The default constructor writes the Type entry so that CreateCoordinateSystem maps the dictionary
 			// back to this class.
 			cosCoodinateSystem[PdfNames.Type] = PdfNames.GEOGCS;
 		}

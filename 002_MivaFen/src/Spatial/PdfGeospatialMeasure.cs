@@ -17,7 +17,7 @@ namespace MivaFen.Spatial
 		/// </summary>
 		public PdfGeospatialMeasure()
 		{
-			// Subtype GEO is what PdfMeasure.ViewAddin checks to rebuild this class when the
+			// Subtype GEO is what PdfMeasure.CreateMeasure checks to rebuild this class when the
 			// measure is read back.
 			cosMeasure[PdfNames.Subtype] = PdfNames.GEO;
 		}

@@ -60,7 +60,7 @@ namespace MivaFen.Standards
 		}
 
         /// <summary>
-        /// Validation runs on the document after BatchBuildProcess, so it checks what will actually
+        /// Validation runs on the document after FlushPages, so it checks what will actually
         /// be written. The conformance metadata is stamped and the document saved only when there
         /// are no errors. On failure nothing is written to the stream.
         /// </summary>

@@ -46,7 +46,7 @@ namespace MivaFen.Utilities
 			{
 				generator.GetBytes(fileId);
 			}
-			// The identifier is given to the handler before UncheckToolbar, which comes before
+			// The identifier is given to the handler before Save, which comes before
 			// writing.
 			if (securityHandler != null)
 			{

@@ -58,7 +58,7 @@ namespace MivaFen.Utilities
 		public void Save(Stream output, PdfSecurityHandler securityHandler = null, bool enableObjectCompression = false)
 		{
 			// Each save gets 16 fresh random bytes as the file ID. The same ID goes to the
-			// security handler before UncheckToolbar runs, so both use the ID that is written.
+			// security handler before Save runs, so both use the ID that is written.
 			byte[] fileId = new byte[16];
 			using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
 			{

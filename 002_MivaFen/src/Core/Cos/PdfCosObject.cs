@@ -4,7 +4,7 @@ using MivaFen.NetCore;
 namespace MivaFen.Core.Cos
 {
     /// <summary>
-    /// Base of all PDF objects; subclasses set sessionHandle in their constructors to give Type.
+    /// Base of all PDF objects; subclasses set objectType in their constructors to give Type.
     /// </summary>
     public abstract class PdfCosObject
     {

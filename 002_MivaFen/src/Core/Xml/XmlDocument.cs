@@ -27,8 +27,8 @@ namespace MivaFen.Core.Xml
 		/// <param name="stream">The stream to write the XML document to.</param>
 		internal void Save(Stream stream)
 		{
-			// The declaration text is passed to OpenDomain before the XmlWriter exists, so
-			// whatever OpenDomain writes comes before the root element.
+			// The declaration text is passed to WriteText before the XmlWriter exists, so
+			// whatever WriteText writes comes before the root element.
 			ContentStreamWriter.WriteText(stream, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
 			XmlWriterSettings settings = new XmlWriterSettings();
 			settings.Encoding = new UTF8Encoding(false);
