@@ -144,7 +144,7 @@ namespace MivaFen.Transforms
                         var colorSpacesDict = resources[PdfNames.ColorSpace] as PdfCosDictionary;
                         if (colorSpacesDict != null)
                         {
-                            var csObject = colorSpacesDict[colorSpaceId] as PdfCosObject;
+                            var csObject = colorSpacesDict[colorSpaceId];
                             if (csObject != null)
                             {
                                 colorSpace = PdfColorSpace.CreateFromCosColorSpace(csObject);
