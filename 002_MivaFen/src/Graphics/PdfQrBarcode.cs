@@ -12,7 +12,7 @@ namespace MivaFen.Graphics
         #region Private members
 
         private QrEncoder qrCodeGenerator;
-        private VectorStack qrCode;
+        private ByteMatrix qrCode;
         private PdfQrBarcodeErrorCorrectionLevel errorCorrectionLevelField;
         private PdfQrBarcodeCharacterSet characterSet;
         #endregion
@@ -82,7 +82,7 @@ namespace MivaFen.Graphics
 
             // The generator receives the quiet zones, so the height spans them. For example, 21
             // symbol rows plus 4 and 4 give 29, which at xDimension 2 is 58.
-            return xDimension*qrCode.AttachToolbar();
+            return xDimension*qrCode.GetHeight();
         }
 
         protected override double GetActualWidth()
@@ -108,7 +108,7 @@ namespace MivaFen.Graphics
             }
 
             // Width follows the same rule, using the CloseNode() count.
-            return xDimension*qrCode.CloseNode();
+            return xDimension*qrCode.GetWidth();
         }
 
         #endregion
@@ -137,12 +137,12 @@ namespace MivaFen.Graphics
                 qrCode = qrCodeGenerator.Generate(Data, errorCorrectionLevelField, characterSet, (int) QuietZones.Left, (int) QuietZones.Right, (int) QuietZones.Top, (int) QuietZones.Bottom);
             }
 
-            var symbol = qrCode.ShowFile();
+            var symbol = qrCode.GetArray();
 
             if (backgroundColor != null)
             {
                 // The background covers the full area, quiet zones included.
-                nextSession.DrawBar(left, activeLog, qrCode.CloseNode()*xDimension, qrCode.AttachToolbar()*xDimension, backgroundColor);
+                nextSession.DrawBar(left, activeLog, qrCode.GetWidth()*xDimension, qrCode.GetHeight()*xDimension, backgroundColor);
             }
 
             if (barColor != null)

@@ -90,7 +90,7 @@ namespace MivaFen.NetCore
         /// alphanumeric mode, anything else as bytes of the character set (an ECI designator is
         /// added for sets other than ISO-8859-1).
         /// </summary>
-        internal VectorStack Generate(string data, PdfQrBarcodeErrorCorrectionLevel level, PdfQrBarcodeCharacterSet characterSet, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        internal ByteMatrix Generate(string data, PdfQrBarcodeErrorCorrectionLevel level, PdfQrBarcodeCharacterSet characterSet, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             int mode = 4;
             bool numeric = data.Length > 0;
@@ -135,12 +135,12 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Encodes raw bytes in byte mode.
         /// </summary>
-        internal VectorStack Generate(byte[] data, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        internal ByteMatrix Generate(byte[] data, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             return Encode(4, null, data, -1, level, quietLeft, quietRight, quietTop, quietBottom);
         }
 
-        private VectorStack Encode(int mode, string text, byte[] bytes, int eci, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        private ByteMatrix Encode(int mode, string text, byte[] bytes, int eci, PdfQrBarcodeErrorCorrectionLevel level, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             int count = mode == 4 ? bytes.Length : text.Length;
             int ecIndex = (int)level;
@@ -355,15 +355,15 @@ namespace MivaFen.NetCore
         /// Places function patterns and data, tries the eight masks and keeps the one with the
         /// lowest penalty. Modules are 1 (dark), 0 (light) or -1 (not yet set) while building.
         /// </summary>
-        private static VectorStack BuildSymbol(int version, int ecIndex, byte[] codewords, int quietLeft, int quietRight, int quietTop, int quietBottom)
+        private static ByteMatrix BuildSymbol(int version, int ecIndex, byte[] codewords, int quietLeft, int quietRight, int quietTop, int quietBottom)
         {
             int size = version * 4 + 17;
-            VectorStack best = null;
+            ByteMatrix best = null;
             int bestPenalty = int.MaxValue;
             for (int mask = 0; mask < 8; mask++)
             {
-                VectorStack matrix = new VectorStack(size, size);
-                matrix.ViewAddin((sbyte)-1);
+                ByteMatrix matrix = new ByteMatrix(size, size);
+                matrix.Clear((sbyte)-1);
                 PlaceFunctionPatterns(matrix, version);
                 PlaceFormatAndVersion(matrix, version, ecIndex, mask);
                 PlaceData(matrix, codewords, mask);
@@ -375,29 +375,29 @@ namespace MivaFen.NetCore
                 }
             }
 
-            VectorStack symbol = new VectorStack(size + quietLeft + quietRight, size + quietTop + quietBottom);
-            symbol.ViewAddin((sbyte)1);
+            ByteMatrix symbol = new ByteMatrix(size + quietLeft + quietRight, size + quietTop + quietBottom);
+            symbol.Clear((sbyte)1);
             for (int y = 0; y < size; y++)
             {
                 for (int x = 0; x < size; x++)
                 {
-                    symbol.ClearConnection(x + quietLeft, y + quietTop, best.InsertPath(x, y) == 1 ? 0 : 1);
+                    symbol.Set(x + quietLeft, y + quietTop, best.Get(x, y) == 1 ? 0 : 1);
                 }
             }
             return symbol;
         }
 
-        private static void PlaceFunctionPatterns(VectorStack matrix, int version)
+        private static void PlaceFunctionPatterns(ByteMatrix matrix, int version)
         {
-            int size = matrix.CloseNode();
+            int size = matrix.GetWidth();
             PlaceFinder(matrix, 0, 0);
             PlaceFinder(matrix, size - 7, 0);
             PlaceFinder(matrix, 0, size - 7);
 
             for (int i = 8; i < size - 8; i++)
             {
-                matrix.ClearConnection(i, 6, (i + 1) % 2);
-                matrix.ClearConnection(6, i, (i + 1) % 2);
+                matrix.Set(i, 6, (i + 1) % 2);
+                matrix.Set(6, i, (i + 1) % 2);
             }
 
             if (version >= 2)
@@ -420,7 +420,7 @@ namespace MivaFen.NetCore
                             for (int dx = -2; dx <= 2; dx++)
                             {
                                 int ring = Math.Max(Math.Abs(dx), Math.Abs(dy));
-                                matrix.ClearConnection(cx + dx, cy + dy, ring == 1 ? 0 : 1);
+                                matrix.Set(cx + dx, cy + dy, ring == 1 ? 0 : 1);
                             }
                         }
                     }
@@ -428,15 +428,15 @@ namespace MivaFen.NetCore
             }
 
             // The dark module beside the lower-left finder.
-            matrix.ClearConnection(8, size - 8, 1);
+            matrix.Set(8, size - 8, 1);
         }
 
         /// <summary>
         /// A 7x7 finder pattern at (left, top) with its light separator.
         /// </summary>
-        private static void PlaceFinder(VectorStack matrix, int left, int top)
+        private static void PlaceFinder(ByteMatrix matrix, int left, int top)
         {
-            int size = matrix.CloseNode();
+            int size = matrix.GetWidth();
             for (int dy = -1; dy <= 7; dy++)
             {
                 for (int dx = -1; dx <= 7; dx++)
@@ -448,7 +448,7 @@ namespace MivaFen.NetCore
                         continue;
                     }
                     int ring = Math.Max(Math.Abs(dx - 3), Math.Abs(dy - 3));
-                    matrix.ClearConnection(x, y, ring == 4 || ring == 2 ? 0 : 1);
+                    matrix.Set(x, y, ring == 4 || ring == 2 ? 0 : 1);
                 }
             }
         }
@@ -466,9 +466,9 @@ namespace MivaFen.NetCore
             return result;
         }
 
-        private static void PlaceFormatAndVersion(VectorStack matrix, int version, int ecIndex, int mask)
+        private static void PlaceFormatAndVersion(ByteMatrix matrix, int version, int ecIndex, int mask)
         {
-            int size = matrix.CloseNode();
+            int size = matrix.GetWidth();
             // Level bits: L 01, M 00, Q 11, H 10.
             int levelBits = new[] { 1, 0, 3, 2 }[ecIndex];
             int format = Bch((levelBits << 3) | mask, 0x537, 10) ^ 0x5412;
@@ -478,28 +478,28 @@ namespace MivaFen.NetCore
                 // Copy around the upper-left finder.
                 if (i < 6)
                 {
-                    matrix.ClearConnection(8, i, bit);
+                    matrix.Set(8, i, bit);
                 }
                 else if (i < 8)
                 {
-                    matrix.ClearConnection(8, i + 1, bit);
+                    matrix.Set(8, i + 1, bit);
                 }
                 else if (i == 8)
                 {
-                    matrix.ClearConnection(7, 8, bit);
+                    matrix.Set(7, 8, bit);
                 }
                 else
                 {
-                    matrix.ClearConnection(14 - i, 8, bit);
+                    matrix.Set(14 - i, 8, bit);
                 }
                 // Copy split between the upper-right and lower-left finders.
                 if (i < 8)
                 {
-                    matrix.ClearConnection(size - 1 - i, 8, bit);
+                    matrix.Set(size - 1 - i, 8, bit);
                 }
                 else
                 {
-                    matrix.ClearConnection(8, size - 15 + i, bit);
+                    matrix.Set(8, size - 15 + i, bit);
                 }
             }
 
@@ -509,8 +509,8 @@ namespace MivaFen.NetCore
                 for (int i = 0; i < 18; i++)
                 {
                     int bit = (info >> i) & 1;
-                    matrix.ClearConnection(size - 11 + i % 3, i / 3, bit);
-                    matrix.ClearConnection(i / 3, size - 11 + i % 3, bit);
+                    matrix.Set(size - 11 + i % 3, i / 3, bit);
+                    matrix.Set(i / 3, size - 11 + i % 3, bit);
                 }
             }
         }
@@ -535,9 +535,9 @@ namespace MivaFen.NetCore
         /// Fills the free modules in the two-column zigzag from the lower right, skipping the
         /// vertical timing column, with the mask applied.
         /// </summary>
-        private static void PlaceData(VectorStack matrix, byte[] codewords, int mask)
+        private static void PlaceData(ByteMatrix matrix, byte[] codewords, int mask)
         {
-            int size = matrix.CloseNode();
+            int size = matrix.GetWidth();
             int bitIndex = 0;
             int totalBits = codewords.Length * 8;
             bool upward = true;
@@ -553,7 +553,7 @@ namespace MivaFen.NetCore
                     for (int dx = 0; dx < 2; dx++)
                     {
                         int x = right - dx;
-                        if (matrix.InsertPath(x, y) != -1)
+                        if (matrix.Get(x, y) != -1)
                         {
                             continue;
                         }
@@ -567,7 +567,7 @@ namespace MivaFen.NetCore
                         {
                             bit ^= 1;
                         }
-                        matrix.ClearConnection(x, y, bit);
+                        matrix.Set(x, y, bit);
                     }
                 }
                 upward = !upward;

@@ -16,7 +16,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Run penalty along rows (true) plus run penalty along columns (false).
         /// </summary>
-        internal static int RunPenalty(VectorStack matrix)
+        internal static int RunPenalty(ByteMatrix matrix)
         {
             return RunPenalty(matrix, true) + RunPenalty(matrix, false);
         }
@@ -25,12 +25,12 @@ namespace MivaFen.NetCore
         /// Each 2x2 block of equal modules adds 3. Overlapping blocks count separately, so a 3x3
         /// area of one value holds 4 blocks and scores 12.
         /// </summary>
-        internal static int BlockPenalty(VectorStack matrix)
+        internal static int BlockPenalty(ByteMatrix matrix)
         {
             var penalty = 0;
-            var array = matrix.ShowFile();
-            var width = matrix.CloseNode();
-            var height = matrix.AttachToolbar();
+            var array = matrix.GetArray();
+            var width = matrix.GetWidth();
+            var height = matrix.GetHeight();
 
             // Both loops stop one short of the last row and column so the +1 indexes stay in
             // range.
@@ -56,12 +56,12 @@ namespace MivaFen.NetCore
         /// Adds 40 for each 1,0,1,1,1,0,1 run in a row or column that has four 0s directly after or
         /// before it. A run with four 0s on both sides still scores 40 only once.
         /// </summary>
-        internal static int PatternPenalty(VectorStack matrix)
+        internal static int PatternPenalty(ByteMatrix matrix)
         {
             var penalty = 0;
-            var array = matrix.ShowFile();
-            var width = matrix.CloseNode();
-            var height = matrix.AttachToolbar();
+            var array = matrix.GetArray();
+            var width = matrix.GetWidth();
+            var height = matrix.GetHeight();
 
             for (var y = 0; y < height; y++)
             {
@@ -124,12 +124,12 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Balance penalty from the share of modules equal to 1.
         /// </summary>
-        internal static int BalancePenalty(VectorStack matrix)
+        internal static int BalancePenalty(ByteMatrix matrix)
         {
             var setCount = 0;
-            var array = matrix.ShowFile();
-            var width = matrix.CloseNode();
-            var height = matrix.AttachToolbar();
+            var array = matrix.GetArray();
+            var width = matrix.GetWidth();
+            var height = matrix.GetHeight();
 
             for (var rowIndex = 0; rowIndex < height; rowIndex++)
             {
@@ -143,7 +143,7 @@ namespace MivaFen.NetCore
                 }
             }
 
-            int total = matrix.AttachToolbar() * matrix.CloseNode();
+            int total = matrix.GetHeight() * matrix.GetWidth();
             // With 270 of 441 modules set, the share is 61.22%, minus 50 gives 11.22, and the cast
             // truncates that to 11; /5 gives 2 and *10 gives 20. The cast truncates toward zero
             // before Abs, so 38.78% also scores 20.
@@ -212,15 +212,15 @@ namespace MivaFen.NetCore
         /// Run penalty for one direction: true walks rows, false walks columns. A run of five equal
         /// modules adds 3 and each further module adds 1, so a run of 7 scores 5.
         /// </summary>
-        private static int RunPenalty(VectorStack matrix, bool isHorizontal)
+        private static int RunPenalty(ByteMatrix matrix, bool isHorizontal)
         {
             var penalty = 0;
             var runLength = 0;
             // -1 matches no module, so the first module starts a run of 1.
             var previous = -1;
-            var lineCount = isHorizontal == true ? matrix.AttachToolbar() : matrix.CloseNode();
-            var lineLength = isHorizontal == true ? matrix.CloseNode() : matrix.AttachToolbar();
-            var array = matrix.ShowFile();
+            var lineCount = isHorizontal == true ? matrix.GetHeight() : matrix.GetWidth();
+            var lineLength = isHorizontal == true ? matrix.GetWidth() : matrix.GetHeight();
+            var array = matrix.GetArray();
 
             for (var i = 0; i < lineCount; i++)
             {

@@ -5,7 +5,7 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// A two-dimensional array of signed bytes.
 	/// </summary>
-	sealed class VectorStack
+	sealed class ByteMatrix
 	{
 		/// <summary>
 		/// Rows are indexed [y][x], while every accessor takes x first.
@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
 		private int width;
 		private int height;
 
-		internal VectorStack(int width, int height)
+		internal ByteMatrix(int width, int height)
 		{
 			this.values = new sbyte[height][];
 
@@ -26,17 +26,17 @@ namespace MivaFen.NetCore
 			this.height = height;
 		}
 
-		internal int AttachToolbar()
+		internal int GetHeight()
 		{
 			return this.height;
 		}
 
-		internal int CloseNode()
+		internal int GetWidth()
 		{
 			return this.width;
 		}
 
-		internal sbyte InsertPath(int x, int y)
+		internal sbyte Get(int x, int y)
 		{
 			return this.values[y][x];
 		}
@@ -44,12 +44,12 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Returns the internal rows themselves, so writes through them change this matrix.
 		/// </summary>
-		internal sbyte[][] ShowFile()
+		internal sbyte[][] GetArray()
 		{
 			return this.values;
 		}
 
-		internal void ClearConnection(int x, int y, sbyte t)
+		internal void Set(int x, int y, sbyte t)
 		{
 			this.values[y][x] = t;
 		}
@@ -57,12 +57,12 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// The int is cast to sbyte, so values outside -128..127 wrap.
 		/// </summary>
-		internal void ClearConnection(int x, int y, int t)
+		internal void Set(int x, int y, int t)
 		{
 			this.values[y][x] = (sbyte)t;
 		}
 
-		internal void ViewAddin(sbyte value)
+		internal void Clear(sbyte value)
 		{
 			for (int y = 0; y < this.height; y++)
 			{
@@ -76,7 +76,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Prints 0 and 1 as digits and any other value as a blank.
 		/// </summary>
-		public string SelectStore()
+		public string ToDisplayString()
 		{
 			StringBuilder sb = new StringBuilder(2 * this.width * this.height + 2);
 			for (int y = 0; y < height; y++)
