@@ -415,10 +415,10 @@ namespace MivaFen.Graphics
 			byte[] completeData = AddErrorCorrection(dataWithPadding, barcodeInfo);
 
 
-			ToolbarSerializer formatPatternEncoding = new ToolbarSerializer();
+			DataMatrixPlacement placement = new DataMatrixPlacement();
 			// A value of 0 is a light module and 1 is always dark. Any other value selects a
 			// codeword and a bit, read by the loop below.
-			int[] bits = formatPatternEncoding.ViewAddin(barcodeInfo.MappingRows, barcodeInfo.MappingColumns);
+			int[] bits = placement.Place(barcodeInfo.MappingRows, barcodeInfo.MappingColumns);
 
 			// now write the data to the matrix.
 

@@ -2,7 +2,7 @@ namespace MivaFen.NetCore
 {
     // Data Matrix ECC 200 symbol character placement
 
-    internal class ToolbarSerializer
+    internal class DataMatrixPlacement
     {
         private int numRows;
 
@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
 
         private int[] modules;
  
-        internal ToolbarSerializer()
+        internal DataMatrixPlacement()
         {
         }
  
@@ -126,7 +126,7 @@ namespace MivaFen.NetCore
             this.PlaceModule(1, numCols - 1, chr, 8);
         }
 
-        internal int[] ViewAddin(int rows, int cols)
+        internal int[] Place(int rows, int cols)
         {
             this.numRows = rows;
 
