@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
         {
             // The value is cast through object, so an entry that is not a StubStream throws
             // InvalidCastException.
-            StubStream provider = (StubStream)(object)containerInitialized[symbol];
+            FixedWidthBarcodeCharacter provider = (FixedWidthBarcodeCharacter)(object)containerInitialized[symbol];
             double offsetStart = x;
             x = left + x;
             if (provider != null)

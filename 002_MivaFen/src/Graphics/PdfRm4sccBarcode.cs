@@ -105,159 +105,159 @@ namespace MivaFen.Graphics
 
 			// The value holds the row weight in its high byte and the column weight in its low
 			// byte. For example, 257 is 0x0101, so row 1 and column 1.
-			containerInitialized['0'] = new StubStream('0', 257, new byte[]
+			containerInitialized['0'] = new FixedWidthBarcodeCharacter('0', 257, new byte[]
 			{
 			    0, 0, 2, 2
 			});
-            containerInitialized['1'] = new StubStream('1', 258, new byte[]
+            containerInitialized['1'] = new FixedWidthBarcodeCharacter('1', 258, new byte[]
             {
                 0, 6, 3, 2
             });
-            containerInitialized['2'] = new StubStream('2', 259, new byte[]
+            containerInitialized['2'] = new FixedWidthBarcodeCharacter('2', 259, new byte[]
             {
                 0, 6, 2, 3
             });
-            containerInitialized['3'] = new StubStream('3', 260, new byte[]
+            containerInitialized['3'] = new FixedWidthBarcodeCharacter('3', 260, new byte[]
             {
                 6, 0, 3, 2
             });
-            containerInitialized['4'] = new StubStream('4', 261, new byte[]
+            containerInitialized['4'] = new FixedWidthBarcodeCharacter('4', 261, new byte[]
             {
                 6, 0, 2, 3
             });
             // The value 256 is row 1 and column 0; columns 1 to 5 come first and 0 comes last, as
             // in the table rows.
-            containerInitialized['5'] = new StubStream('5', 256, new byte[]
+            containerInitialized['5'] = new FixedWidthBarcodeCharacter('5', 256, new byte[]
             {
                 6, 6, 3, 3
             });
-            containerInitialized['6'] = new StubStream('6', 513, new byte[]
+            containerInitialized['6'] = new FixedWidthBarcodeCharacter('6', 513, new byte[]
             {
                 0, 3, 6, 2
             });
-            containerInitialized['7'] = new StubStream('7', 514, new byte[]
+            containerInitialized['7'] = new FixedWidthBarcodeCharacter('7', 514, new byte[]
             {
                 0, 2, 0, 2
             });
-            containerInitialized['8'] = new StubStream('8', 515, new byte[]
+            containerInitialized['8'] = new FixedWidthBarcodeCharacter('8', 515, new byte[]
             {
                 0, 2, 6, 3
             });
-            containerInitialized['9'] = new StubStream('9', 516, new byte[]
+            containerInitialized['9'] = new FixedWidthBarcodeCharacter('9', 516, new byte[]
             {
                 6, 3, 0, 2
             });
-            containerInitialized['A'] = new StubStream('A', 517, new byte[]
+            containerInitialized['A'] = new FixedWidthBarcodeCharacter('A', 517, new byte[]
             {
                 6, 3, 6, 3
             });
-            containerInitialized['B'] = new StubStream('B', 512, new byte[]
+            containerInitialized['B'] = new FixedWidthBarcodeCharacter('B', 512, new byte[]
             {
                 6, 2, 0, 3
             });
-            containerInitialized['C'] = new StubStream('C', 769, new byte[]
+            containerInitialized['C'] = new FixedWidthBarcodeCharacter('C', 769, new byte[]
             {
                 0, 3, 2, 6
             });
-            containerInitialized['D'] = new StubStream('D', 770, new byte[]
+            containerInitialized['D'] = new FixedWidthBarcodeCharacter('D', 770, new byte[]
             {
                 0, 2, 3, 6
             });
-            containerInitialized['E'] = new StubStream('E', 771, new byte[]
+            containerInitialized['E'] = new FixedWidthBarcodeCharacter('E', 771, new byte[]
             {
                 0, 2, 2, 0
             });
-            containerInitialized['F'] = new StubStream('F', 772, new byte[]
+            containerInitialized['F'] = new FixedWidthBarcodeCharacter('F', 772, new byte[]
             {
                 6, 3, 3, 6
             });
-            containerInitialized['G'] = new StubStream('G', 773, new byte[]
+            containerInitialized['G'] = new FixedWidthBarcodeCharacter('G', 773, new byte[]
             {
                 6, 3, 2, 0
             });
-            containerInitialized['H'] = new StubStream('H', 768, new byte[]
+            containerInitialized['H'] = new FixedWidthBarcodeCharacter('H', 768, new byte[]
             {
                 6, 2, 3, 0
             });
-            containerInitialized['I'] = new StubStream('I', 1025, new byte[]
+            containerInitialized['I'] = new FixedWidthBarcodeCharacter('I', 1025, new byte[]
             {
                 3, 0, 6, 2
             });
-            containerInitialized['J'] = new StubStream('J', 1026, new byte[]
+            containerInitialized['J'] = new FixedWidthBarcodeCharacter('J', 1026, new byte[]
             {
                 3, 6, 0, 2
             });
-            containerInitialized['K'] = new StubStream('K', 1027, new byte[]
+            containerInitialized['K'] = new FixedWidthBarcodeCharacter('K', 1027, new byte[]
             {
                 3, 6, 6, 3
             });
-            containerInitialized['L'] = new StubStream('L', 1028, new byte[]
+            containerInitialized['L'] = new FixedWidthBarcodeCharacter('L', 1028, new byte[]
             {
                 2, 0, 0, 2
             });
-            containerInitialized['M'] = new StubStream('M', 1029, new byte[]
+            containerInitialized['M'] = new FixedWidthBarcodeCharacter('M', 1029, new byte[]
             {
                 2, 0, 6, 3
             });
-            containerInitialized['N'] = new StubStream('N', 1024, new byte[]
+            containerInitialized['N'] = new FixedWidthBarcodeCharacter('N', 1024, new byte[]
             {
                 2, 6, 0, 3
             });
-            containerInitialized['O'] = new StubStream('O', 1281, new byte[]
+            containerInitialized['O'] = new FixedWidthBarcodeCharacter('O', 1281, new byte[]
             {
                 3, 0, 2, 6
             });
-            containerInitialized['P'] = new StubStream('P', 1282, new byte[]
+            containerInitialized['P'] = new FixedWidthBarcodeCharacter('P', 1282, new byte[]
             {
                 3, 6, 3, 6
             });
-            containerInitialized['Q'] = new StubStream('Q', 1283, new byte[]
+            containerInitialized['Q'] = new FixedWidthBarcodeCharacter('Q', 1283, new byte[]
             {
                 3, 6, 2, 0
             });
-            containerInitialized['R'] = new StubStream('R', 1284, new byte[]
+            containerInitialized['R'] = new FixedWidthBarcodeCharacter('R', 1284, new byte[]
             {
                 2, 0, 3, 6
             });
-            containerInitialized['S'] = new StubStream('S', 1285, new byte[]
+            containerInitialized['S'] = new FixedWidthBarcodeCharacter('S', 1285, new byte[]
             {
                 2, 0, 2, 0
             });
-            containerInitialized['T'] = new StubStream('T', 1280, new byte[]
+            containerInitialized['T'] = new FixedWidthBarcodeCharacter('T', 1280, new byte[]
             {
                 2, 6, 3, 0
             });
             // The letters U to Z have a row weight of 0, so their high byte is empty.
-            containerInitialized['U'] = new StubStream('U', 1, new byte[]
+            containerInitialized['U'] = new FixedWidthBarcodeCharacter('U', 1, new byte[]
             {
                 3, 3, 6, 6
             });
-            containerInitialized['V'] = new StubStream('V', 2, new byte[]
+            containerInitialized['V'] = new FixedWidthBarcodeCharacter('V', 2, new byte[]
             {
                 3, 2, 0, 6
             });
-            containerInitialized['W'] = new StubStream('W', 3, new byte[]
+            containerInitialized['W'] = new FixedWidthBarcodeCharacter('W', 3, new byte[]
             {
                 3, 2, 6, 0
             });
-            containerInitialized['X'] = new StubStream('X', 4, new byte[]
+            containerInitialized['X'] = new FixedWidthBarcodeCharacter('X', 4, new byte[]
             {
                 2, 3, 0, 6
             });
-            containerInitialized['Y'] = new StubStream('Y', 5, new byte[]
+            containerInitialized['Y'] = new FixedWidthBarcodeCharacter('Y', 5, new byte[]
             {
                 2, 3, 6, 0
             });
-            containerInitialized['Z'] = new StubStream('Z', 0, new byte[]
+            containerInitialized['Z'] = new FixedWidthBarcodeCharacter('Z', 0, new byte[]
             {
                 2, 2, 0, 0
             });
             // The start and stop bars carry a value of 0, so they add nothing to the checksum.
-            containerInitialized['('] = new StubStream('(', 0, new byte[]
+            containerInitialized['('] = new FixedWidthBarcodeCharacter('(', 0, new byte[]
             {
                 3
             });
-            containerInitialized[')'] = new StubStream(')', 0, new byte[]
+            containerInitialized[')'] = new FixedWidthBarcodeCharacter(')', 0, new byte[]
             {
                 2
             });
@@ -278,7 +278,7 @@ namespace MivaFen.Graphics
 				{
 					// The loop runs over data only, so start and stop do not enter the sums. A
 					// character missing from the table would fail here.
-					StubStream box = (StubStream) containerInitialized[data[i]];
+					FixedWidthBarcodeCharacter box = (FixedWidthBarcodeCharacter) containerInitialized[data[i]];
 					row += box.Value >> 8;
 					col += box.Value & 0xFF;
 				}

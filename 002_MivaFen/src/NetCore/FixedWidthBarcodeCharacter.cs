@@ -4,9 +4,9 @@ namespace MivaFen.NetCore
 	/// Width treats every element as one unit plus a one-unit gap between elements: three elements
 	/// give 2*3-1 = 5.
 	/// </summary>
-	internal class StubStream : BarcodeCharacter {
-		internal StubStream() { }
-		internal StubStream(char symbol, int value, byte[] pattern) : 
+	internal class FixedWidthBarcodeCharacter : BarcodeCharacter {
+		internal FixedWidthBarcodeCharacter() { }
+		internal FixedWidthBarcodeCharacter(char symbol, int value, byte[] pattern) : 
 			base(symbol, value, pattern){ }
 
 		internal override double GetWidth(double wideRatio)
