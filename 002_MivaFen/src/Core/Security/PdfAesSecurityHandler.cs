@@ -90,7 +90,7 @@ namespace MivaFen.Core.Security
         internal void SetEncryptionKey(byte[] value)
         {
             encryptionKey = value;
-            hashProcessor = new ProcessStream();
+            hashProcessor = new Md5Digest();
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace MivaFen.Core.Security
         {
             if (base.KeySize != 128)
             {
-                hashProcessor = new ProcessStream();
+                hashProcessor = new Md5Digest();
                 encryptionKey = new byte[32];
                 FillRandomBytes(encryptionKey, 0, encryptionKey.Length);
 

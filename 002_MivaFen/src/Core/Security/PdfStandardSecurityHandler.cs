@@ -29,7 +29,7 @@ namespace MivaFen.Core.Security
         private byte[] userPasswordBytesR6;
         private bool anyoneAccess;
         private int keyLen;
-        internal ProcessStream hashProcessor;
+        internal Md5Digest hashProcessor;
         private byte[] encryptionKey;
 
         public PdfStandardSecurityHandler()
@@ -292,7 +292,7 @@ namespace MivaFen.Core.Security
 
         internal virtual void InitializeKeys(byte[] ownerKeyEntry)
         {
-            this.hashProcessor = new ProcessStream();
+            this.hashProcessor = new Md5Digest();
             this.PadPasswords();
             this.ComputeOwnerKey(ownerKeyEntry);
             this.ComputeEncryptionKey();
@@ -366,14 +366,14 @@ namespace MivaFen.Core.Security
                 ms.WriteByte(0xFF);
             }
 
-            byte[] result = this.hashProcessor.ResolveTextFile(ms.ToArray());
+            byte[] result = this.hashProcessor.ComputeHash(ms.ToArray());
 
             if (this.keyLength != 40 || this.revision == 3)
             {
                 for (int i = 0; i < 50; i++)
                 {
-                    result = this.hashProcessor.ResolveTextFile(result, 0, keyLen);
-                    this.hashProcessor.UpdateTreeNode();
+                    result = this.hashProcessor.ComputeHash(result, 0, keyLen);
+                    this.hashProcessor.Initialize();
                 }
             }
             Array.Copy(result, 0, this.encryptionKey, 0, encryptionKey.Length);
@@ -383,13 +383,13 @@ namespace MivaFen.Core.Security
         {
             if (ownerKeyEntry == null)
             {
-                byte[] paddedOwnerPasswordKey = this.hashProcessor.ResolveTextFile(this.encryptedOwnerKeyCommon);
+                byte[] paddedOwnerPasswordKey = this.hashProcessor.ComputeHash(this.encryptedOwnerKeyCommon);
 
                 if (this.keyLength != 40 || this.revision == 3) //128 bit encryption or newer
                 {
                     for (int i = 0; i < 50; i++)
                     {
-                        paddedOwnerPasswordKey = this.hashProcessor.ResolveTextFile(paddedOwnerPasswordKey);
+                        paddedOwnerPasswordKey = this.hashProcessor.ComputeHash(paddedOwnerPasswordKey);
                     }
                 }
                 byte[] key = new byte[keyLength / 8];
@@ -428,7 +428,7 @@ namespace MivaFen.Core.Security
                 {
                     ms.Write(this.documentID, 0, this.documentID.Length);
                 }
-                byte[] hash = this.hashProcessor.ResolveTextFile(ms.ToArray());
+                byte[] hash = this.hashProcessor.ComputeHash(ms.ToArray());
                 Array.Copy(hash, 0, this.userKey, 0, 16);
                 this.SetupRC4(this.encryptionKey, 0, this.encryptionKey.Length);
                 this.EncryptRC4(this.userKey, 0, userKey.Length, userKey);
@@ -474,7 +474,7 @@ namespace MivaFen.Core.Security
                 ms.Write(salt, 0, salt.Length);
             }
 
-            byte[] key = this.hashProcessor.ResolveTextFile(ms.ToArray());
+            byte[] key = this.hashProcessor.ComputeHash(ms.ToArray());
             byte[] result = new byte[this.keyLen];
             Array.Copy(key, 0, result, 0, this.keyLen);
 
@@ -643,16 +643,16 @@ namespace MivaFen.Core.Security
                 return false;
             }
 
-            this.hashProcessor = new ProcessStream();
+            this.hashProcessor = new Md5Digest();
             this.PadPasswords();
 
-            byte[] hash = this.hashProcessor.ResolveTextFile(this.encryptedOwnerKeyCommon);
+            byte[] hash = this.hashProcessor.ComputeHash(this.encryptedOwnerKeyCommon);
 
             if (this.keyLength != 40 || this.revision == 3)
             {
                 for (int i = 0; i < 50; i++)
                 {
-                    hash = this.hashProcessor.ResolveTextFile(hash);
+                    hash = this.hashProcessor.ComputeHash(hash);
                 }
             }
 

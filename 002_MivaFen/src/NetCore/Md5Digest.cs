@@ -6,16 +6,16 @@ namespace MivaFen.NetCore
     /// The MD5 hash used by the standard security handler's key derivation. No copy of the library
     /// holds an MD5 of its own, so the framework's implementation does the work.
     /// </summary>
-    internal class ProcessStream
+    internal class Md5Digest
     {
         private readonly MD5 md5 = MD5.Create();
 
-        internal byte[] ResolveTextFile(byte[] data)
+        internal byte[] ComputeHash(byte[] data)
         {
             return md5.ComputeHash(data);
         }
 
-        internal byte[] ResolveTextFile(byte[] data, int offset, int count)
+        internal byte[] ComputeHash(byte[] data, int offset, int count)
         {
             return md5.ComputeHash(data, offset, count);
         }
@@ -23,7 +23,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Starts a fresh hash.
         /// </summary>
-        internal void UpdateTreeNode()
+        internal void Initialize()
         {
             md5.Initialize();
         }
