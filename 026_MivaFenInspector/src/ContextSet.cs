@@ -173,7 +173,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685271), inputBuffer, PaneManagerContextEditor.SaveLine(1685275), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685279), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685283));
 
-            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
             byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
             // The extra DetachClient processing runs only when ViewVector is set. DetachRegistry
             // writes a different level value in the same case, so the two must stay in step.
@@ -239,7 +239,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685399), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685403));
             System.Array.Copy(this.currentCategory, PaneManagerContextEditor.SaveLine(1685407), inputBuffer, textLength + PaneManagerContextEditor.SaveLine(1685411), this.currentCategory.Length);
 
-            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
             byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
             if (this.saveReference)
             {
@@ -615,7 +615,7 @@ namespace MivaFen.Inspector
                 System.Array.Copy(saltSkin, PaneManagerContextEditor.SaveLine(1686411), cipherBytes, textLength + PaneManagerContextEditor.SaveLine(1686415), PaneManagerContextEditor.SaveLine(1686419));
             }
 
-            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
             byte[] targetBuffer = algorithmTable.EnableForm(cipherBytes);
 
             // Here the extra processing depends on TestOutline, not on ViewVector. The value is

@@ -590,7 +590,7 @@ namespace MivaFen.Inspector
                 Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1687444), input, PaneManagerContextEditor.SaveLine(1687448), m);
                 Array.Copy(validationSalt, PaneManagerContextEditor.SaveLine(1687452), input, m, PaneManagerContextEditor.SaveLine(1687456));
 
-                MivaFen.NetCore.ViewManager sha = new MivaFen.NetCore.ViewManager();
+                MivaFen.NetCore.Sha256Digest sha = new MivaFen.NetCore.Sha256Digest();
 
                 byte[] hash = sha.EnableForm(input);
 
@@ -664,7 +664,7 @@ namespace MivaFen.Inspector
                 Array.Copy(validationSalt, PaneManagerContextEditor.SaveLine(1687584), input, pack, PaneManagerContextEditor.SaveLine(1687588));
                 Array.Copy(userEntry, PaneManagerContextEditor.SaveLine(1687592), input, pack + PaneManagerContextEditor.SaveLine(1687596), PaneManagerContextEditor.SaveLine(1687600));
 
-                MivaFen.NetCore.ViewManager sha = new MivaFen.NetCore.ViewManager();
+                MivaFen.NetCore.Sha256Digest sha = new MivaFen.NetCore.Sha256Digest();
 
                 byte[] hash = sha.EnableForm(input);
                 byte[] restbuffer;
@@ -767,7 +767,7 @@ namespace MivaFen.Inspector
         protected byte[] DetachClient(byte[] password, byte[] managerInitialized, byte[] data)
         {
             MivaFen.NetCore.BitmapList[] byteArrays = new MivaFen.NetCore.BitmapList[PaneManagerContextEditor.SaveLine(1687764)];
-            byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new MivaFen.NetCore.ViewManager();
+            byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new MivaFen.NetCore.Sha256Digest();
             byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687776));
             byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687784));
 

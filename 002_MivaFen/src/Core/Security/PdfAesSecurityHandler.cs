@@ -155,7 +155,7 @@ namespace MivaFen.Core.Security
             // key salt) go into the hash below.
             Array.Copy(salt, 0, dataToHash, length, 8);
 
-            ViewManager hasher = new ViewManager();
+            Sha256Digest hasher = new Sha256Digest();
             byte[] hash = hasher.EnableForm(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(pwdBytes, hash, null);
@@ -214,7 +214,7 @@ namespace MivaFen.Core.Security
             Array.Copy(keySalt, 0, dataToHash, length, 8);
             Array.Copy(userKey, 0, dataToHash, length + 8, userKey.Length);
 
-            ViewManager hasher = new ViewManager();
+            Sha256Digest hasher = new Sha256Digest();
             byte[] hash = hasher.EnableForm(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(userBytes, hash, userKey);
@@ -321,7 +321,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(uValue, 0, dataToHash, length + 8, 48);
             }
 
-            ViewManager hasher = new ViewManager();
+            Sha256Digest hasher = new Sha256Digest();
             byte[] hash = hasher.EnableForm(dataToHash);
             // Revision 6 adds the strong hash; for other revisions the single hash is used as the
             // key-unwrapping key.

@@ -539,7 +539,7 @@ namespace MivaFen.Core.Security
                 byte[] vecInput = new byte[keyLen + 8];
                 Array.Copy(passwordBytes, 0, vecInput, 0, keyLen);
                 Array.Copy(vs, 0, vecInput, keyLen, 8);
-                ViewManager hvs = new ViewManager();
+                Sha256Digest hvs = new Sha256Digest();
                 byte[] vs256 = hvs.EnableForm(vecInput);
                 if (this.revision == 6)
                 {
@@ -606,7 +606,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(passwordBytes, 0, vecInput, 0, keyLen);
                 Array.Copy(vs, 0, vecInput, keyLen, 8);
                 Array.Copy(userKeyEntry, 0, vecInput, keyLen + 8, 48);
-                ViewManager hvs = new ViewManager();
+                Sha256Digest hvs = new Sha256Digest();
                 byte[] vs256 = hvs.EnableForm(vecInput);
 
                 if (this.revision == 6)
@@ -687,7 +687,7 @@ namespace MivaFen.Core.Security
         {
             BitmapList[] digests =
             {
-                    new ViewManager(),
+                    new Sha256Digest(),
                     new DriveFactory(384),
                     new DriveFactory(512)
             };

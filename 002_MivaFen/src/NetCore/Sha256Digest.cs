@@ -6,7 +6,7 @@ namespace MivaFen.NetCore
 	/// SHA-256 over a single buffer; every call to EnableForm resets the state first, so one
 	/// instance can be reused.
 	/// </summary>
-	internal class ViewManager : BitmapList
+	internal class Sha256Digest : BitmapList
 	{
 		const int DigestLength = 32;
 		readonly static uint[] RoundConstants = new uint[]
@@ -36,7 +36,7 @@ namespace MivaFen.NetCore
 		long byteCount;
 
 
-		internal ViewManager()
+		internal Sha256Digest()
 		{
 			Reset();
 		}
@@ -81,7 +81,7 @@ namespace MivaFen.NetCore
 		}
 
 
-		internal void SelectVector(uint value, byte[] buffer, int offset)
+		internal void WriteUInt32BigEndian(uint value, byte[] buffer, int offset)
 		{
 			buffer[offset] = (byte)(value >> 24);
 			buffer[offset + 1] = (byte)(value >> 16);
@@ -150,7 +150,7 @@ namespace MivaFen.NetCore
 		void ProcessWord(byte[] data, int offset)
 		{
 			schedule[scheduleIndex] = ReadUInt32BigEndian(data, offset);
-			ViewManager vectorContext = this;
+			Sha256Digest vectorContext = this;
 			int next = vectorContext.scheduleIndex + 1;
 			vectorContext.scheduleIndex = next;
 			if (next == 16)
@@ -176,14 +176,14 @@ namespace MivaFen.NetCore
 		int DoFinal(byte[] output, int offset)
 		{
 			Finish();
-			SelectVector(state0, output, offset);
-			SelectVector(state1, output, offset + 4);
-			SelectVector(state2, output, offset + 8);
-			SelectVector(state3, output, offset + 12);
-			SelectVector(state4, output, offset + 16);
-			SelectVector(state5, output, offset + 20);
-			SelectVector(state6, output, offset + 24);
-			SelectVector(state7, output, offset + 28);
+			WriteUInt32BigEndian(state0, output, offset);
+			WriteUInt32BigEndian(state1, output, offset + 4);
+			WriteUInt32BigEndian(state2, output, offset + 8);
+			WriteUInt32BigEndian(state3, output, offset + 12);
+			WriteUInt32BigEndian(state4, output, offset + 16);
+			WriteUInt32BigEndian(state5, output, offset + 20);
+			WriteUInt32BigEndian(state6, output, offset + 24);
+			WriteUInt32BigEndian(state7, output, offset + 28);
 			return DigestLength;
 		}
 
