@@ -24,17 +24,17 @@ namespace MivaFen.NetCore
    StringBuilder password = new StringBuilder(text);
 
    // Unassigned code points are prohibited
-   if (Contains(password, TreeNodeService.syncObjectToken))
+   if (Contains(password, StringPrepTables.Unassigned))
     throw new ArgumentException("Password contains unassigned codepoints.");
 
    // Characters from "Table B.1:Commonly mapped to nothing" MUST be mapped to nothing
-   RemoveAll(password, TreeNodeService.optionsList);
+   RemoveAll(password, StringPrepTables.MappedToNothing);
 
    // Characters from "Table C.1.2:Non-ASCII space characters" MUST be mapped to space U+0x20
    for (int i = 0; i < password.Length; i++)
    {
     // Spaces are substituted before normalization so the normalized form sees plain spaces.
-    if (Array.IndexOf(TreeNodeService.nodeToken, password[i]) != -1)
+    if (Array.IndexOf(StringPrepTables.NonAsciiSpaces, password[i]) != -1)
      password[i] = ' ';
    }
 
@@ -42,20 +42,20 @@ namespace MivaFen.NetCore
    password = new StringBuilder(PathDesigner.ViewAddin(password.ToString()));
 
    // Check for prohibited output
-   if (Contains(password, TreeNodeService.nodeToken)
-    || Contains(password, TreeNodeService.previousColor)
-    || Contains(password, TreeNodeService.valuesInstance)
-    || Contains(password, TreeNodeService.childMessage)
-    || Contains(password, TreeNodeService.activeGenerator)
-    || Contains(password, TreeNodeService.filterCollection)
-    || Contains(password, TreeNodeService.currentPath)
-    || Contains(password, TreeNodeService.propStoreSet)
-    || Contains(password, TreeNodeService.parentSyncObject))
+   if (Contains(password, StringPrepTables.NonAsciiSpaces)
+    || Contains(password, StringPrepTables.AsciiControls)
+    || Contains(password, StringPrepTables.NonAsciiControls)
+    || Contains(password, StringPrepTables.PrivateUse)
+    || Contains(password, StringPrepTables.NonCharacters)
+    || Contains(password, StringPrepTables.Surrogates)
+    || Contains(password, StringPrepTables.InappropriateForPlainText)
+    || Contains(password, StringPrepTables.InappropriateForCanonical)
+    || Contains(password, StringPrepTables.DisplayPropertyChanges))
     throw new ArgumentException("Password contains prohibited characters.");
 
    // Check bidirectional rules
-   bool rtl = Contains(password, TreeNodeService.reasonPosition);
-   bool ltr = Contains(password, TreeNodeService.syncObjectID);
+   bool rtl = Contains(password, StringPrepTables.RandALCat);
+   bool ltr = Contains(password, StringPrepTables.LCat);
 
    // A password may hold left-to-right or right-to-left characters but never both.
    if (ltr && rtl)
@@ -64,7 +64,7 @@ namespace MivaFen.NetCore
    {
     // A password with right-to-left characters must both start and end with one. An empty password
     // never reaches here, since it holds no such character.
-    if (!(Contains(password[0], TreeNodeService.reasonPosition) && Contains(password[password.Length - 1], TreeNodeService.reasonPosition)))
+    if (!(Contains(password[0], StringPrepTables.RandALCat) && Contains(password[password.Length - 1], StringPrepTables.RandALCat)))
      throw new ArgumentException("Password contains an invalid combination or LTR and RTL characters.");
    }
 

@@ -5,10 +5,10 @@ namespace MivaFen.NetCore
     /// passwords, restricted to the Basic Multilingual Plane since passwords are checked one UTF-16
     /// char at a time (code points above U+FFFF show up as surrogates, table C.5).
     /// </summary>
-    internal static class TreeNodeService
+    internal static class StringPrepTables
     {
         // Table A.1 Unassigned code points in Unicode 3.2 (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] syncObjectToken =
+        internal static readonly char[][] Unassigned =
         {
             new[] { '\u0221' }, new[] { '\u0234', '\u024F' }, new[] { '\u02AE', '\u02AF' }, new[] { '\u02EF', '\u02FF' },
             new[] { '\u0350', '\u035F' }, new[] { '\u0370', '\u0373' }, new[] { '\u0376', '\u0379' }, new[] { '\u037B', '\u037D' },
@@ -101,7 +101,7 @@ namespace MivaFen.NetCore
         };
 
         // Table B.1 Commonly mapped to nothing (RFC 3454).
-        internal static readonly char[] optionsList =
+        internal static readonly char[] MappedToNothing =
         {
             '\u00AD', '\u034F', '\u1806', '\u180B', '\u180C', '\u180D', '\u200B', '\u200C',
             '\u200D', '\u2060', '\uFE00', '\uFE01', '\uFE02', '\uFE03', '\uFE04', '\uFE05',
@@ -110,7 +110,7 @@ namespace MivaFen.NetCore
         };
 
         // Table C.1.2 Non-ASCII space characters (RFC 3454).
-        internal static readonly char[] nodeToken =
+        internal static readonly char[] NonAsciiSpaces =
         {
             '\u00A0', '\u1680', '\u2000', '\u2001', '\u2002', '\u2003', '\u2004', '\u2005',
             '\u2006', '\u2007', '\u2008', '\u2009', '\u200A', '\u200B', '\u202F', '\u205F',
@@ -118,13 +118,13 @@ namespace MivaFen.NetCore
         };
 
         // Table C.2.1 ASCII control characters (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] previousColor =
+        internal static readonly char[][] AsciiControls =
         {
             new[] { '\u0000', '\u001F' }, new[] { '\u007F' },
         };
 
         // Table C.2.2 Non-ASCII control characters (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] valuesInstance =
+        internal static readonly char[][] NonAsciiControls =
         {
             new[] { '\u0080', '\u009F' }, new[] { '\u06DD' }, new[] { '\u070F' }, new[] { '\u180E' },
             new[] { '\u200C', '\u200D' }, new[] { '\u2028', '\u2029' }, new[] { '\u2060', '\u2063' }, new[] { '\u206A', '\u206F' },
@@ -132,43 +132,43 @@ namespace MivaFen.NetCore
         };
 
         // Table C.3 Private use (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] childMessage =
+        internal static readonly char[][] PrivateUse =
         {
             new[] { '\uE000', '\uF8FF' },
         };
 
         // Table C.4 Non-character code points (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] activeGenerator =
+        internal static readonly char[][] NonCharacters =
         {
             new[] { '\uFDD0', '\uFDEF' }, new[] { '\uFFFE', '\uFFFF' },
         };
 
         // Table C.5 Surrogate codes (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] filterCollection =
+        internal static readonly char[][] Surrogates =
         {
             new[] { '\uD800', '\uDFFF' },
         };
 
         // Table C.6 Inappropriate for plain text (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] currentPath =
+        internal static readonly char[][] InappropriateForPlainText =
         {
             new[] { '\uFFF9', '\uFFFD' },
         };
 
         // Table C.7 Inappropriate for canonical representation (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] propStoreSet =
+        internal static readonly char[][] InappropriateForCanonical =
         {
             new[] { '\u2FF0', '\u2FFB' },
         };
 
         // Table C.8 Change display properties or are deprecated (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] parentSyncObject =
+        internal static readonly char[][] DisplayPropertyChanges =
         {
             new[] { '\u0340', '\u0341' }, new[] { '\u200E', '\u200F' }, new[] { '\u202A', '\u202E' }, new[] { '\u206A', '\u206F' },
         };
 
         // Table D.1 Characters with bidirectional property "R" or "AL" (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] reasonPosition =
+        internal static readonly char[][] RandALCat =
         {
             new[] { '\u05BE' }, new[] { '\u05C0' }, new[] { '\u05C3' }, new[] { '\u05D0', '\u05EA' },
             new[] { '\u05F0', '\u05F4' }, new[] { '\u061B' }, new[] { '\u061F' }, new[] { '\u0621', '\u063A' },
@@ -182,7 +182,7 @@ namespace MivaFen.NetCore
         };
 
         // Table D.2 Characters with bidirectional property "L" (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] syncObjectID =
+        internal static readonly char[][] LCat =
         {
             new[] { '\u0041', '\u005A' }, new[] { '\u0061', '\u007A' }, new[] { '\u00AA' }, new[] { '\u00B5' },
             new[] { '\u00BA' }, new[] { '\u00C0', '\u00D6' }, new[] { '\u00D8', '\u00F6' }, new[] { '\u00F8', '\u0220' },
