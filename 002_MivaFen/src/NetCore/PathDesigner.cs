@@ -81,12 +81,12 @@ namespace MivaFen.NetCore
         static int FindLeadIndex(char ch)
         {
             int start = 0;
-            int end = WindowResolver.syncObjectToken.Length / 2;
+            int end = CompatibilityCharacterTable.Entries.Length / 2;
             for (; ; )
             {
                 var mid = (start + end) / 2;
-                var key = WindowResolver.syncObjectToken[mid * 2];
-                if (ch == key) return WindowResolver.syncObjectToken[(mid * 2) + 1];
+                var key = CompatibilityCharacterTable.Entries[mid * 2];
+                if (ch == key) return CompatibilityCharacterTable.Entries[(mid * 2) + 1];
                 if (mid == start) return -1;
                 if (ch > key) start = mid;
                 else end = mid;

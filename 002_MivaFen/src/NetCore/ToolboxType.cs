@@ -1,7 +1,7 @@
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// Full compatibility decompositions (NFKD) of the characters WindowResolver lists, in
+    /// Full compatibility decompositions (NFKD) of the characters CompatibilityCharacterTable lists, in
     /// the same order.
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.

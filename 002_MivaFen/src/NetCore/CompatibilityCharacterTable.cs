@@ -6,9 +6,9 @@ namespace MivaFen.NetCore
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.
     /// </summary>
-    internal static class WindowResolver
+    internal static class CompatibilityCharacterTable
     {
-        internal static readonly char[] syncObjectToken = new char[decomposedCharacters.Length * 2];
+        internal static readonly char[] Entries = new char[decomposedCharacters.Length * 2];
 
         private const string decomposedCharacters =
             "\u00A0\u00A8\u00AA\u00AF\u00B2\u00B3\u00B4\u00B5\u00B8\u00B9\u00BA\u00BC\u00BD\u00BE\u00C0\u00C1" +
@@ -255,12 +255,12 @@ namespace MivaFen.NetCore
             "\uFFC5\uFFC6\uFFC7\uFFCA\uFFCB\uFFCC\uFFCD\uFFCE\uFFCF\uFFD2\uFFD3\uFFD4\uFFD5\uFFD6\uFFD7\uFFDA" +
             "\uFFDB\uFFDC\uFFE0\uFFE1\uFFE2\uFFE3\uFFE4\uFFE5\uFFE6\uFFE8\uFFE9\uFFEA\uFFEB\uFFEC\uFFED\uFFEE";
 
-        static WindowResolver()
+        static CompatibilityCharacterTable()
         {
             for (int i = 0; i < decomposedCharacters.Length; i++)
             {
-                syncObjectToken[2 * i] = decomposedCharacters[i];
-                syncObjectToken[2 * i + 1] = (char)i;
+                Entries[2 * i] = decomposedCharacters[i];
+                Entries[2 * i + 1] = (char)i;
             }
         }
     }
