@@ -2,7 +2,7 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// Characters that have a compatibility decomposition, as (character, index) pairs in
-    /// ascending order; the index points into ToolboxType.syncObjectToken.
+    /// ascending order; the index points into CompatibilityDecompositionTable.Decompositions.
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.
     /// </summary>

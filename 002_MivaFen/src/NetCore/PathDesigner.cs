@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
                 // replaced by the mapped entry; characters without a match are kept as they are.
                 var chosung = FindLeadIndex(ch);
                 if (chosung == -1) sb.Append(ch);
-                else sb.Append(ToolboxType.syncObjectToken[chosung]); // add chosung
+                else sb.Append(CompatibilityDecompositionTable.Decompositions[chosung]); // add chosung
             }
             // Marks must be in canonical order before composing, or the blocking test below would
             // depend on the input order.

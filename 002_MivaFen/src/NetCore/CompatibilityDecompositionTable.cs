@@ -6,9 +6,9 @@ namespace MivaFen.NetCore
     /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
     /// normalises passwords to NFKC.
     /// </summary>
-    internal static class ToolboxType
+    internal static class CompatibilityDecompositionTable
     {
-        internal static readonly string[] syncObjectToken = {
+        internal static readonly string[] Decompositions = {
             " ", " \u0308", "a", " \u0304", "2", "3", " \u0301", "\u03BC", " \u0327", "1", "o", "1\u20444",
             "1\u20442", "3\u20444", "A\u0300", "A\u0301", "A\u0302", "A\u0303", "A\u0308", "A\u030A",
             "C\u0327", "E\u0300", "E\u0301", "E\u0302", "E\u0308", "I\u0300", "I\u0301", "I\u0302", "I\u0308",
