@@ -4,7 +4,7 @@ namespace MivaFen.NetCore
     /// Canonical combining classes: BlockRows gives the row of Classes for the
     /// high byte of a character (-1: every character of that block has class 0), the row is
     /// indexed by the low byte.
-    /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
+    /// Generated from the Unicode Character Database (version 14.0.0) for NfkcNormalizer, which
     /// normalises passwords to NFKC.
     /// </summary>
     internal static class CombiningClassTable

@@ -3,7 +3,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Characters that have a compatibility decomposition, as (character, index) pairs in
     /// ascending order; the index points into CompatibilityDecompositionTable.Decompositions.
-    /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
+    /// Generated from the Unicode Character Database (version 14.0.0) for NfkcNormalizer, which
     /// normalises passwords to NFKC.
     /// </summary>
     internal static class CompatibilityCharacterTable

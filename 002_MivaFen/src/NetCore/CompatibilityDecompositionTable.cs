@@ -3,7 +3,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Full compatibility decompositions (NFKD) of the characters CompatibilityCharacterTable lists, in
     /// the same order.
-    /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
+    /// Generated from the Unicode Character Database (version 14.0.0) for NfkcNormalizer, which
     /// normalises passwords to NFKC.
     /// </summary>
     internal static class CompatibilityDecompositionTable

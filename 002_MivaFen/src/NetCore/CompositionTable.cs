@@ -8,7 +8,7 @@ namespace MivaFen.NetCore
     /// (column of that row, 0 = no composition); types from SingleFirstsStart to SingleSecondsStart start
     /// exactly one composition (SingleFirsts: second character, composite), types from
     /// SingleSecondsStart on end exactly one (SingleSeconds: first character, composite).
-    /// Generated from the Unicode Character Database (version 14.0.0) for PathDesigner, which
+    /// Generated from the Unicode Character Database (version 14.0.0) for NfkcNormalizer, which
     /// normalises passwords to NFKC.
     /// </summary>
     internal static class CompositionTable

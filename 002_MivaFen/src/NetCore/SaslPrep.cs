@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
    }
 
    // Normalize the string to prepare for SASLprep
-   password = new StringBuilder(PathDesigner.ViewAddin(password.ToString()));
+   password = new StringBuilder(NfkcNormalizer.Normalize(password.ToString()));
 
    // Check for prohibited output
    if (Contains(password, StringPrepTables.NonAsciiSpaces)

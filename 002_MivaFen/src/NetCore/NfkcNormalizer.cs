@@ -1,6 +1,6 @@
 namespace MivaFen.NetCore
 {
-    internal class PathDesigner
+    internal class NfkcNormalizer
     {
         private static readonly int VowelTrailCount = 588;
         private static readonly int SyllableCount = 19 * VowelTrailCount;
@@ -13,7 +13,7 @@ namespace MivaFen.NetCore
         private const int VowelCount = 21;
         private const int TrailCount = 28;
 
-        internal static string ViewAddin(string text)
+        internal static string Normalize(string text)
         {
             var sb = new System.Text.StringBuilder();
             for (var i = 0; i < text.Length; i++)
@@ -28,9 +28,9 @@ namespace MivaFen.NetCore
                 }
                 // Other characters are looked up in a key/value table, and any that match are
                 // replaced by the mapped entry; characters without a match are kept as they are.
-                var chosung = FindLeadIndex(ch);
-                if (chosung == -1) sb.Append(ch);
-                else sb.Append(CompatibilityDecompositionTable.Decompositions[chosung]); // add chosung
+                var index = FindDecompositionIndex(ch);
+                if (index == -1) sb.Append(ch);
+                else sb.Append(CompatibilityDecompositionTable.Decompositions[index]); // add its decomposition
             }
             // Marks must be in canonical order before composing, or the blocking test below would
             // depend on the input order.
@@ -78,7 +78,7 @@ namespace MivaFen.NetCore
         /// Binary search over a flat array of (key, value) pairs, which only works if the pairs are
         /// sorted by key. Returns -1 when the key is absent.
         /// </summary>
-        static int FindLeadIndex(char ch)
+        static int FindDecompositionIndex(char ch)
         {
             int start = 0;
             int end = CompatibilityCharacterTable.Entries.Length / 2;
@@ -191,7 +191,7 @@ namespace MivaFen.NetCore
         {
             // Example: 44032 + 600 gives lead 4352+1 (600/588), vowel 4449+0 (12/28) and trail
             // 4519+12.
-            var schIndex = ch - PathDesigner.HangulBase;
+            var schIndex = ch - NfkcNormalizer.HangulBase;
             if ((schIndex < 0) || (schIndex >= SyllableCount))
                 return ch.ToString();
 
@@ -210,17 +210,17 @@ namespace MivaFen.NetCore
 
         static int ComposeHangul(char first, char second)
         {
-            var h1 = first - PathDesigner.LeadBase;
+            var h1 = first - NfkcNormalizer.LeadBase;
             if ((0 <= h1) && (h1 < LeadCount))
             {
                 var h2 = second - VowelBase;
                 if ((0 <= h2) && (h2 < VowelCount))
                 {
                     // Example: lead 1 with vowel 0 gives 44032 + (1*21+0)*28 = 44620.
-                    return PathDesigner.HangulBase + (((h1 * VowelCount) + h2) * TrailCount);
+                    return NfkcNormalizer.HangulBase + (((h1 * VowelCount) + h2) * TrailCount);
                 }
             }
-            var h3 = first - PathDesigner.HangulBase;
+            var h3 = first - NfkcNormalizer.HangulBase;
             // Only syllables without a trail (index divisible by 28) can take a final consonant.
             if ((0 <= h3) && (h3 < SyllableCount) && ((h3 % TrailCount) == 0))
             {
