@@ -85,48 +85,48 @@ namespace MivaFen.Inspector {
             AddinHelper copied = new AddinHelper();
             // The descriptor is built before the table that holds it, and it is stored under the
             // session key.
-            copied[SelectionLoader.firstVariable] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][3]);
+            copied[SelectionLoader.firstVariable] = new BuilderResolver(MivaFen.NetCore.CjkFontTables.CidSystemInfo[segment][3]);
 
             AspectStack segmentTable = new AspectStack();
             segmentTable[SelectionLoader.categoryHandle] = SelectionLoader.log;
-            segmentTable[SelectionLoader.activeVersion] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
-            segmentTable[SelectionLoader.nodeCollection] = new Component((double) MivaFen.NetCore.StubType.wrapperToken[segment]);
-            segmentTable[SelectionLoader.previousHandler] = new PartitionSet(MivaFen.NetCore.StubType.windowToken[segment]);
-            segmentTable[SelectionLoader.nextCategory] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][0]);
-            segmentTable[SelectionLoader.messageCount] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][1]);
-            segmentTable[SelectionLoader.syncObjectHandle] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][2]);
-            segmentTable[SelectionLoader.timerLength] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][3]);
-            segmentTable[SelectionLoader.lastGenerator] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][4]);
-            segmentTable[SelectionLoader.keywordsAvailable] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][5]);
-            segmentTable[SelectionLoader.categoryList] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][6]);
-            segmentTable[SelectionLoader.lockAvailable] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][7]);
-            segmentTable[SelectionLoader.childSyncObject] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][8]);
-            segmentTable[SelectionLoader.previousCancel] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][9]);
-            segmentTable[SelectionLoader.lineSet] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][10]);
+            segmentTable[SelectionLoader.activeVersion] = new DriveLoader(MivaFen.NetCore.CjkFontTables.FontNames[lineAvailable]);
+            segmentTable[SelectionLoader.nodeCollection] = new Component((double) MivaFen.NetCore.CjkFontTables.Flags[segment]);
+            segmentTable[SelectionLoader.previousHandler] = new PartitionSet(MivaFen.NetCore.CjkFontTables.BoundingBoxes[segment]);
+            segmentTable[SelectionLoader.nextCategory] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][0]);
+            segmentTable[SelectionLoader.messageCount] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][1]);
+            segmentTable[SelectionLoader.syncObjectHandle] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][2]);
+            segmentTable[SelectionLoader.timerLength] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][3]);
+            segmentTable[SelectionLoader.lastGenerator] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][4]);
+            segmentTable[SelectionLoader.keywordsAvailable] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][5]);
+            segmentTable[SelectionLoader.categoryList] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][6]);
+            segmentTable[SelectionLoader.lockAvailable] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][7]);
+            segmentTable[SelectionLoader.childSyncObject] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][8]);
+            segmentTable[SelectionLoader.previousCancel] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][9]);
+            segmentTable[SelectionLoader.lineSet] = new Component(MivaFen.NetCore.CjkFontTables.Metrics[segment][10]);
             segmentTable[SelectionLoader.session] = copied;
 
             // system information
             AddinHelper style = new AddinHelper();
-            style[SelectionLoader.variableDisposed] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][0]);
-            style[SelectionLoader.uriAvailable] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][1]);
-            style[SelectionLoader.syncObjectInitialized] = new PartitionSet(MivaFen.NetCore.StubType.optionsList[segment][2]);
+            style[SelectionLoader.variableDisposed] = new BuilderResolver(MivaFen.NetCore.CjkFontTables.CidSystemInfo[segment][0]);
+            style[SelectionLoader.uriAvailable] = new BuilderResolver(MivaFen.NetCore.CjkFontTables.CidSystemInfo[segment][1]);
+            style[SelectionLoader.syncObjectInitialized] = new PartitionSet(MivaFen.NetCore.CjkFontTables.CidSystemInfo[segment][2]);
 
             // descendant font
             AspectStack segmentTable2 = new AspectStack();
             segmentTable2[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             segmentTable2[SelectionLoader.messageID] = SelectionLoader.keywordsList;
-            segmentTable2[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
+            segmentTable2[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.CjkFontTables.FontNames[lineAvailable]);
             segmentTable2[SelectionLoader.versionToken] = style;
             segmentTable2[SelectionLoader.log] = segmentTable;
-            segmentTable2[SelectionLoader.lastVariable] = new PartitionSet(MivaFen.NetCore.StubType.timerSet[segment]);
+            segmentTable2[SelectionLoader.lastVariable] = new PartitionSet(MivaFen.NetCore.CjkFontTables.Widths[segment]);
             segmentTable2[SelectionLoader.containerLength] = new Component(333.333344f);
 
             // composite font
             AspectStack segmentTable3 = new AspectStack();
             segmentTable3[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             segmentTable3[SelectionLoader.messageID] = SelectionLoader.propStoreDisposed;
-            segmentTable3[SelectionLoader.windowID] = new DriveLoader(MivaFen.NetCore.StubType.lockToken[segment]);
-            segmentTable3[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
+            segmentTable3[SelectionLoader.windowID] = new DriveLoader(MivaFen.NetCore.CjkFontTables.EncodingNames[segment]);
+            segmentTable3[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.CjkFontTables.FontNames[lineAvailable]);
             SolutionList structureHandle = new SolutionList();
             // The descendant font is the single entry of the array, which QuoteComponent reads
             // back as element 0.
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector {
                 int segment = ((int) lineAvailable) / 4;
                 // The value is the font's cap height, scaled from thousandths of the font size;
                 // at size 10 a value of 880 gives 8.8.
-                return SaveEmulator * MivaFen.NetCore.StubType.sessionCollection[segment][4] / 1000;
+                return SaveEmulator * MivaFen.NetCore.CjkFontTables.Metrics[segment][4] / 1000;
             }
         }
 

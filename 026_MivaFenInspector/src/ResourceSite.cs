@@ -565,7 +565,7 @@ namespace MivaFen.Inspector
                 case "Xinha":
                     // The check is "> 0", not ">= 0", so a match on the first array entry falls
                     // through to the data-based choice.
-                    if (Array.IndexOf<string>(MivaFen.NetCore.StubType.syncObjectToken, stream) > 0)
+                    if (Array.IndexOf<string>(MivaFen.NetCore.CjkFontTables.FontNames, stream) > 0)
                     {
                         resourceSite = new ActivatorOptions(dictionary);
                     }

@@ -401,7 +401,7 @@ public abstract class PdfFont
 		}
 		else if ("/Type0" == value)
 		{
-			if (Array.IndexOf<string>(StubType.syncObjectToken, value2) >= 0)
+			if (Array.IndexOf<string>(CjkFontTables.FontNames, value2) >= 0)
 			{
 				result = new ToolbarManager(syncObjectToken);
 			}

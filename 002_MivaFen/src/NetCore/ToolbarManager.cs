@@ -56,7 +56,7 @@ internal class ToolbarManager : PdfFont
 		get
 		{
 			int num = (int)syncObjectToken / 4;
-			return base.Size * StubType.sessionCollection[num][4] / 1000.0;
+			return base.Size * CjkFontTables.Metrics[num][4] / 1000.0;
 		}
 	}
 
@@ -182,37 +182,37 @@ internal class ToolbarManager : PdfFont
 		int num = (int)syncObjectToken;
 		int num2 = num / 4;
 		PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
-		pdfCosDictionary[PdfNames.Panose] = new PdfCosString(StubType.optionsList[num2][3]);
+		pdfCosDictionary[PdfNames.Panose] = new PdfCosString(CjkFontTables.CidSystemInfo[num2][3]);
 		PdfCosDictionaryContainer obj = new PdfCosDictionaryContainer
 		{
 			[PdfNames.Type] = PdfNames.FontDescriptor,
-			[PdfNames.FontName] = new PdfCosName(StubType.syncObjectToken[num]),
-			[PdfNames.Flags] = new PdfCosNumber((double)StubType.wrapperToken[num2]),
-			[PdfNames.FontBBox] = new PdfCosRawString(StubType.windowToken[num2]),
-			[PdfNames.ItalicAngle] = new PdfCosNumber(StubType.sessionCollection[num2][0]),
-			[PdfNames.Ascent] = new PdfCosNumber(StubType.sessionCollection[num2][1]),
-			[PdfNames.Descent] = new PdfCosNumber(StubType.sessionCollection[num2][2]),
-			[PdfNames.Leading] = new PdfCosNumber(StubType.sessionCollection[num2][3]),
-			[PdfNames.CapHeight] = new PdfCosNumber(StubType.sessionCollection[num2][4]),
-			[PdfNames.XHeight] = new PdfCosNumber(StubType.sessionCollection[num2][5]),
-			[PdfNames.StemV] = new PdfCosNumber(StubType.sessionCollection[num2][6]),
-			[PdfNames.StemH] = new PdfCosNumber(StubType.sessionCollection[num2][7]),
-			[PdfNames.AvgWidth] = new PdfCosNumber(StubType.sessionCollection[num2][8]),
-			[PdfNames.MaxWidth] = new PdfCosNumber(StubType.sessionCollection[num2][9]),
-			[PdfNames.MissingWidth] = new PdfCosNumber(StubType.sessionCollection[num2][10]),
+			[PdfNames.FontName] = new PdfCosName(CjkFontTables.FontNames[num]),
+			[PdfNames.Flags] = new PdfCosNumber((double)CjkFontTables.Flags[num2]),
+			[PdfNames.FontBBox] = new PdfCosRawString(CjkFontTables.BoundingBoxes[num2]),
+			[PdfNames.ItalicAngle] = new PdfCosNumber(CjkFontTables.Metrics[num2][0]),
+			[PdfNames.Ascent] = new PdfCosNumber(CjkFontTables.Metrics[num2][1]),
+			[PdfNames.Descent] = new PdfCosNumber(CjkFontTables.Metrics[num2][2]),
+			[PdfNames.Leading] = new PdfCosNumber(CjkFontTables.Metrics[num2][3]),
+			[PdfNames.CapHeight] = new PdfCosNumber(CjkFontTables.Metrics[num2][4]),
+			[PdfNames.XHeight] = new PdfCosNumber(CjkFontTables.Metrics[num2][5]),
+			[PdfNames.StemV] = new PdfCosNumber(CjkFontTables.Metrics[num2][6]),
+			[PdfNames.StemH] = new PdfCosNumber(CjkFontTables.Metrics[num2][7]),
+			[PdfNames.AvgWidth] = new PdfCosNumber(CjkFontTables.Metrics[num2][8]),
+			[PdfNames.MaxWidth] = new PdfCosNumber(CjkFontTables.Metrics[num2][9]),
+			[PdfNames.MissingWidth] = new PdfCosNumber(CjkFontTables.Metrics[num2][10]),
 			[PdfNames.Style] = pdfCosDictionary
 		};
 		PdfCosDictionary pdfCosDictionary2 = new PdfCosDictionary();
-		pdfCosDictionary2[PdfNames.Registry] = new PdfCosString(StubType.optionsList[num2][0]);
-		pdfCosDictionary2[PdfNames.Ordering] = new PdfCosString(StubType.optionsList[num2][1]);
-		pdfCosDictionary2[PdfNames.Supplement] = new PdfCosRawString(StubType.optionsList[num2][2]);
+		pdfCosDictionary2[PdfNames.Registry] = new PdfCosString(CjkFontTables.CidSystemInfo[num2][0]);
+		pdfCosDictionary2[PdfNames.Ordering] = new PdfCosString(CjkFontTables.CidSystemInfo[num2][1]);
+		pdfCosDictionary2[PdfNames.Supplement] = new PdfCosRawString(CjkFontTables.CidSystemInfo[num2][2]);
 		PdfCosDictionaryContainer pdfCosDictionaryContainer = new PdfCosDictionaryContainer();
 		pdfCosDictionaryContainer[PdfNames.Type] = PdfNames.Font;
 		pdfCosDictionaryContainer[PdfNames.Subtype] = PdfNames.CIDFontType2;
-		pdfCosDictionaryContainer[PdfNames.BaseFont] = new PdfCosName(StubType.syncObjectToken[num]);
+		pdfCosDictionaryContainer[PdfNames.BaseFont] = new PdfCosName(CjkFontTables.FontNames[num]);
 		pdfCosDictionaryContainer[PdfNames.CIDSystemInfo] = pdfCosDictionary2;
 		pdfCosDictionaryContainer[PdfNames.FontDescriptor] = obj;
-		pdfCosDictionaryContainer[PdfNames.W] = new PdfCosRawString(StubType.timerSet[num2]);
+		pdfCosDictionaryContainer[PdfNames.W] = new PdfCosRawString(CjkFontTables.Widths[num2]);
 		pdfCosDictionaryContainer[PdfNames.DW] = new PdfCosNumber(1000.0);
 		PdfCosArray pdfCosArray = new PdfCosArray();
 		pdfCosArray.Add(pdfCosDictionaryContainer);
@@ -220,8 +220,8 @@ internal class ToolbarManager : PdfFont
 		{
 			[PdfNames.Type] = PdfNames.Font,
 			[PdfNames.Subtype] = PdfNames.Type0,
-			[PdfNames.Encoding] = new PdfCosName(StubType.lockToken[num2]),
-			[PdfNames.BaseFont] = new PdfCosName(StubType.syncObjectToken[num])
+			[PdfNames.Encoding] = new PdfCosName(CjkFontTables.EncodingNames[num2]),
+			[PdfNames.BaseFont] = new PdfCosName(CjkFontTables.FontNames[num])
 		};
 		result[PdfNames.DescendantFonts] = pdfCosArray;
 		return result;
