@@ -403,7 +403,7 @@ public abstract class PdfFont
 		{
 			if (Array.IndexOf<string>(CjkFontTables.FontNames, value2) >= 0)
 			{
-				result = new ToolbarManager(syncObjectToken);
+				result = new PdfCjkStandardFont(syncObjectToken);
 			}
 			else
 			{

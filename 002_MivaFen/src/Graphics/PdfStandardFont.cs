@@ -14,7 +14,7 @@ namespace MivaFen.Graphics
 	/// </summary>
 	public class PdfStandardFont : PdfFont
 	{
-		private ToolbarManager innerFont;
+		private PdfCjkStandardFont innerFont;
 		private PdfStandardFontFace fontFace;
 
 		internal PdfStandardFont(PdfCosDictionary fontDictionary)
@@ -381,7 +381,7 @@ namespace MivaFen.Graphics
 				byte[] encodedBytes = WinAnsiEncoding.Instance.GetBytes(character.ToString());
 				return StandardFontMetrics.Widths[(int)fontFace][encodedBytes[0]];
 			}
-			return innerFont.PublishPackage(character);
+			return innerFont.GetCharWidthInternal(character);
 		}
 
 		internal override double DisposeGroup
@@ -442,7 +442,7 @@ namespace MivaFen.Graphics
 			}
 			else
 			{
-				innerFont = new ToolbarManager(fontFace, Size);
+				innerFont = new PdfCjkStandardFont(fontFace, Size);
 				fontDictionary = innerFont.IncreaseIcon as PdfCosDictionaryContainer;
 				encoding = new PdfUnicodeEncoding();
 			}

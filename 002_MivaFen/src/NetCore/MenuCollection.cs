@@ -596,13 +596,13 @@ namespace MivaFen.NetCore
 
                             if (fontLibrary.ContainsKey("Font:SinoTypeSongLight"))
                             {
-                                adjustFont = fontLibrary["Font:SinoTypeSongLight"] as ToolbarManager;
+                                adjustFont = fontLibrary["Font:SinoTypeSongLight"] as PdfCjkStandardFont;
                                 break;
                             }
 
                             // The substitute is created with the current font's size. Later fields
                             // that reuse the cached entry get that same instance.
-                            adjustFont = new ToolbarManager(DirectoryAttribute.previousUrl, font.Size);
+                            adjustFont = new PdfCjkStandardFont(DirectoryAttribute.previousUrl, font.Size);
                             fontLibrary["Font:SinoTypeSongLight"] = adjustFont;
 
                             break;
@@ -618,11 +618,11 @@ namespace MivaFen.NetCore
 
                             if (fontLibrary.ContainsKey("Font:KozMinProVIRegular"))
                             {
-                                adjustFont = fontLibrary["Font:KozMinProVIRegular"] as ToolbarManager;
+                                adjustFont = fontLibrary["Font:KozMinProVIRegular"] as PdfCjkStandardFont;
                                 break;
                             }
 
-                            adjustFont = new ToolbarManager(DirectoryAttribute.previousColor, font.Size);
+                            adjustFont = new PdfCjkStandardFont(DirectoryAttribute.previousColor, font.Size);
                             fontLibrary["Font:KozMinProVIRegular"] = adjustFont;
 
                             break;
@@ -638,11 +638,11 @@ namespace MivaFen.NetCore
 
                             if (fontLibrary.ContainsKey("Font:HanyangSystemsGothicMedium"))
                             {
-                                adjustFont = fontLibrary["Font:HanyangSystemsGothicMedium"] as ToolbarManager;
+                                adjustFont = fontLibrary["Font:HanyangSystemsGothicMedium"] as PdfCjkStandardFont;
                             }
                             else
                             {
-                                adjustFont = new ToolbarManager(DirectoryAttribute.filterCollection, font.Size);
+                                adjustFont = new PdfCjkStandardFont(DirectoryAttribute.filterCollection, font.Size);
                                 fontLibrary["Font:HanyangSystemsGothicMedium"] = adjustFont;
                             }
                         }

@@ -7,46 +7,46 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore;
 
-internal class ToolbarManager : PdfFont
+internal class PdfCjkStandardFont : PdfFont
 {
-	private DirectoryAttribute syncObjectToken;
+	private DirectoryAttribute family;
 
-	internal ToolbarManager(PdfStandardFontFace syncObjectToken, double optionsList)
+	internal PdfCjkStandardFont(PdfStandardFontFace standardFontName, double size)
 	{
-		int fontFace = (int)syncObjectToken;
-		this.syncObjectToken = (DirectoryAttribute)(fontFace - 100);
-		base.Size = optionsList;
-		base.IncreaseIcon = UpdateTreeNode();
-		CopyOutline();
+		int fontFace = (int)standardFontName;
+		this.family = (DirectoryAttribute)(fontFace - 100);
+		base.Size = size;
+		base.IncreaseIcon = CreateCosFont();
+		ReadFontMetrics();
 	}
 
-	internal ToolbarManager(DirectoryAttribute syncObjectToken, double optionsList)
+	internal PdfCjkStandardFont(DirectoryAttribute family, double size)
 	{
-		this.syncObjectToken = syncObjectToken;
-		base.Size = optionsList;
-		base.IncreaseIcon = UpdateTreeNode();
-		CopyOutline();
+		this.family = family;
+		base.Size = size;
+		base.IncreaseIcon = CreateCosFont();
+		ReadFontMetrics();
 	}
 
-	internal ToolbarManager(PdfCosDictionary syncObjectToken)
+	internal PdfCjkStandardFont(PdfCosDictionary cosFont)
 	{
-		base.IncreaseIcon = syncObjectToken;
-		CopyOutline();
+		base.IncreaseIcon = cosFont;
+		ReadFontMetrics();
 	}
 
-	internal DirectoryAttribute ListLine
+	internal DirectoryAttribute FontFamilyName
 	{
 		get
 		{
-			return syncObjectToken;
+			return family;
 		}
 		set
 		{
-			if (value != syncObjectToken)
+			if (value != family)
 			{
-				syncObjectToken = value;
-				base.IncreaseIcon = UpdateTreeNode();
-				CopyOutline();
+				family = value;
+				base.IncreaseIcon = CreateCosFont();
+				ReadFontMetrics();
 			}
 		}
 	}
@@ -55,7 +55,7 @@ internal class ToolbarManager : PdfFont
 	{
 		get
 		{
-			int num = (int)syncObjectToken / 4;
+			int num = (int)family / 4;
 			return base.Size * CjkFontTables.Metrics[num][4] / 1000.0;
 		}
 	}
@@ -64,14 +64,14 @@ internal class ToolbarManager : PdfFont
 
 	internal override bool ExtractSymbol => false;
 
-	internal override double ConnectQueue(char syncObjectToken)
+	internal override double ConnectQueue(char charCode)
 	{
-		return PublishPackage(syncObjectToken);
+		return GetCharWidthInternal(charCode);
 	}
 
-	internal double PublishPackage(char syncObjectToken)
+	internal double GetCharWidthInternal(char charCode)
 	{
-		if (syncObjectToken < '\u0100')
+		if (charCode < '\u0100')
 		{
 			return 500.0;
 		}
@@ -177,9 +177,9 @@ internal class ToolbarManager : PdfFont
 		return WinAnsiEncoding.Instance.GetBytes(stringBuilder.ToString());
 	}
 
-	private PdfCosDictionaryContainer UpdateTreeNode()
+	private PdfCosDictionaryContainer CreateCosFont()
 	{
-		int num = (int)syncObjectToken;
+		int num = (int)family;
 		int num2 = num / 4;
 		PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
 		pdfCosDictionary[PdfNames.Panose] = new PdfCosString(CjkFontTables.CidSystemInfo[num2][3]);
@@ -227,13 +227,13 @@ internal class ToolbarManager : PdfFont
 		return result;
 	}
 
-	private void CopyOutline()
+	private void ReadFontMetrics()
 	{
 		PdfCosDictionary pdfCosDictionary = (base.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
 		PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
-		string sItemCnt = PdfSyntaxHelper.DecodeName(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
-		PdfCosArray storePos = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;
-		if (storePos == null)
+		string fontName = PdfSyntaxHelper.DecodeName(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
+		PdfCosArray fontBBox = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;
+		if (fontBBox == null)
 		{
 			PdfCosRawString obj = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosRawString;
 			if (obj != null)
@@ -241,29 +241,29 @@ internal class ToolbarManager : PdfFont
 				string[] array = obj.Value.Split(new char[3] { ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
 				if (array.Length == 4)
 				{
-					storePos = new PdfCosArray();
-					double ipItemPointer = 0.0;
+					fontBBox = new PdfCosArray();
+					double value = 0.0;
 					for (int i = 0; i < array.Length; i++)
 					{
-						bool flag = double.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ipItemPointer);
-						storePos.Add(new PdfCosNumber(ipItemPointer));
+						bool flag = double.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+						fontBBox.Add(new PdfCosNumber(value));
 					}
 				}
 			}
 		}
-		if (storePos == null)
+		if (fontBBox == null)
 		{
-			storePos = new PdfCosArray(new double[4] { 0.0, 0.0, 1000.0, 1000.0 });
+			fontBBox = new PdfCosArray(new double[4] { 0.0, 0.0, 1000.0, 1000.0 });
 		}
-		double content = pdfCosDictionary2.GetKeyValueAsNumber("/Ascent", 0.0);
-		double content2 = pdfCosDictionary2.GetKeyValueAsNumber("/Descent", 0.0);
-		double content3 = pdfCosDictionary2.GetKeyValueAsNumber("/Leading", 0.0);
-		double content4 = pdfCosDictionary2.GetKeyValueAsNumber("/CapHeight", 0.0);
-		double content5 = pdfCosDictionary2.GetKeyValueAsNumber("/XHeight", 0.0);
-		double content6 = pdfCosDictionary2.GetKeyValueAsNumber("/StemV", 0.0);
-		double content7 = pdfCosDictionary2.GetKeyValueAsNumber("/StemH", 0.0);
-		double content8 = pdfCosDictionary2.GetKeyValueAsNumber("/AvgWidth", 0.0);
-		double content9 = pdfCosDictionary2.GetKeyValueAsNumber("/MaxWidth", 0.0);
-		base.fontMetrics = new PdfFontMetrics(sItemCnt, content, content2, content3, content4, content5, content6, content7, content8, content9, storePos.ToDoubleArray());
+		double ascent = pdfCosDictionary2.GetKeyValueAsNumber("/Ascent", 0.0);
+		double descent = pdfCosDictionary2.GetKeyValueAsNumber("/Descent", 0.0);
+		double leading = pdfCosDictionary2.GetKeyValueAsNumber("/Leading", 0.0);
+		double capHeight = pdfCosDictionary2.GetKeyValueAsNumber("/CapHeight", 0.0);
+		double xHeight = pdfCosDictionary2.GetKeyValueAsNumber("/XHeight", 0.0);
+		double stemV = pdfCosDictionary2.GetKeyValueAsNumber("/StemV", 0.0);
+		double stemH = pdfCosDictionary2.GetKeyValueAsNumber("/StemH", 0.0);
+		double avgWidth = pdfCosDictionary2.GetKeyValueAsNumber("/AvgWidth", 0.0);
+		double maxWidth = pdfCosDictionary2.GetKeyValueAsNumber("/MaxWidth", 0.0);
+		base.fontMetrics = new PdfFontMetrics(fontName, ascent, descent, leading, capHeight, xHeight, stemV, stemH, avgWidth, maxWidth, fontBBox.ToDoubleArray());
 	}
 }
