@@ -17,7 +17,7 @@ namespace MivaFen.Inspector
             
             if (inspectMode)
             {
-                ws = MivaFen.NetCore.ProjectQueue.ReducePage(stream);
+                ws = MivaFen.NetCore.FontMetricInformationReader.Read(stream);
             }
             else
             {

@@ -17,7 +17,7 @@ namespace MivaFen.Graphics
 
 			if (isAfm)
 			{
-				metrics = MivaFen.NetCore.ProjectQueue.ReducePage(metricsStream);
+				metrics = MivaFen.NetCore.FontMetricInformationReader.Read(metricsStream);
 			}
 			else
 			{

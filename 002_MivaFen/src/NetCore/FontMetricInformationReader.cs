@@ -5,13 +5,13 @@ using System.Text;
 
 namespace MivaFen.NetCore
 {
-	internal class ProjectQueue
+	internal class FontMetricInformationReader
 	{
-		public ProjectQueue()
+		public FontMetricInformationReader()
 		{
 		}
 
-		internal static DatabaseLayout ReducePage(Stream afmStream)
+		internal static DatabaseLayout Read(Stream afmStream)
 		{
 			StreamReader reader = new StreamReader(afmStream, UTF8Encoding.UTF8);
 			string line = reader.ReadLine();
