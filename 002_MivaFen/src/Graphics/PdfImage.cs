@@ -967,7 +967,7 @@ namespace MivaFen.Graphics
             // work is done.
             if (decoder.ConnectTemplate.ContainsKey(NetCore.TiffTag.Compression))
             {
-                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.TiffTag.Compression].ShowFile;
+                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.TiffTag.Compression].Value;
                 if (compression == NetCore.TiffCompressionCode.OJpeg || compression == NetCore.TiffCompressionCode.Jpeg || compression == NetCore.TiffCompressionCode.PackBits)
                 {
                     throw new Imaging.Tiff.TiffDecodeException("Unsupported compression mode in TIFF image.");

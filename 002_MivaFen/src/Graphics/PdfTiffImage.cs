@@ -82,7 +82,7 @@ namespace MivaFen.Graphics
                     if(frame.ConnectTemplate.ContainsKey(TiffTag.Compression) == true)
                     {
                         // The tag value is cast through int to the enum before comparing.
-                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[TiffTag.Compression].ShowFile);
+                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[TiffTag.Compression].Value);
 
                         if(compressionMode == TiffCompressionCode.OJpeg ||
                            compressionMode == TiffCompressionCode.Jpeg ||

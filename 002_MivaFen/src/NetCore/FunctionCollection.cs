@@ -74,12 +74,12 @@ namespace MivaFen.NetCore
                 frames.Add(frame);
                 for (; entryCount > 0; entryCount--)
                 {
-                    ReferenceSet entry = ReadEntry(reader, offset);
+                    TiffDirectoryEntry entry = ReadEntry(reader, offset);
                     if (entry == null)
                     {
                         break;
                     }
-                    frame.ConnectTemplate[entry.CloseNode] = entry;
+                    frame.ConnectTemplate[entry.Tag] = entry;
                 }
             }
 
@@ -112,7 +112,7 @@ namespace MivaFen.NetCore
         /// sits in the first half of the value field. A RATIONAL is read at its offset as
         /// numerator / denominator. Tag 0 gives null.
         /// </summary>
-        private static ReferenceSet ReadEntry(BinaryStreamReader reader, long offset)
+        private static TiffDirectoryEntry ReadEntry(BinaryStreamReader reader, long offset)
         {
             ushort tag = reader.ReadUInt16();
             if (tag == 0)
@@ -120,31 +120,31 @@ namespace MivaFen.NetCore
                 return null;
             }
 
-            ReferenceSet entry = new ReferenceSet();
-            entry.CloseNode = (TiffTag)tag;
-            entry.InsertPath = (DockingPaneEventArgs)reader.ReadInt16();
-            entry.ViewAddin = reader.ReadInt32();
-            if (entry.InsertPath == DockingPaneEventArgs.optionsList && entry.ViewAddin == 1)
+            TiffDirectoryEntry entry = new TiffDirectoryEntry();
+            entry.Tag = (TiffTag)tag;
+            entry.Type = (DockingPaneEventArgs)reader.ReadInt16();
+            entry.Count = reader.ReadInt32();
+            if (entry.Type == DockingPaneEventArgs.optionsList && entry.Count == 1)
             {
-                entry.ShowFile = reader.ReadUInt16();
+                entry.Value = reader.ReadUInt16();
                 reader.ReadInt16();
             }
             else
             {
-                entry.ShowFile = reader.ReadUInt32();
+                entry.Value = reader.ReadUInt32();
             }
 
-            if (entry.InsertPath == DockingPaneEventArgs.timerSet)
+            if (entry.Type == DockingPaneEventArgs.timerSet)
             {
                 Stream stream = reader.BaseStream;
                 long position = stream.Position;
-                stream.Seek(offset + entry.ShowFile, SeekOrigin.Begin);
+                stream.Seek(offset + entry.Value, SeekOrigin.Begin);
                 uint numerator = reader.ReadUInt32();
                 uint denominator = reader.ReadUInt32();
                 stream.Position = position;
                 if (denominator != 0)
                 {
-                    entry.ClearConnection = (double)numerator / denominator;
+                    entry.RationalValue = (double)numerator / denominator;
                 }
             }
             return entry;

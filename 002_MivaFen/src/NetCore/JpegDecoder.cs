@@ -1601,10 +1601,10 @@ namespace MivaFen.NetCore
             long offset = exif.Position;
             FunctionCollection reader = new FunctionCollection();
             reader.ListSelection(exif, offset, false, false);
-            ReferenceSet entry = null;
+            TiffDirectoryEntry entry = null;
             if (reader.OpenDomain[0].ConnectTemplate.TryGetValue(TiffTag.Orientation, out entry))
             {
-                orientation = (int)entry.ShowFile;
+                orientation = (int)entry.Value;
             }
         }
 

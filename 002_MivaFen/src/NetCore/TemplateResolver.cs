@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
         private PhotometricInterpretation lockToken;
         private int timerSet;
         private BinaryStreamReader wrapperToken;
-        private Dictionary<TiffTag, ReferenceSet> windowToken;
+        private Dictionary<TiffTag, TiffDirectoryEntry> windowToken;
         private uint[] sessionCollection;
         private uint[] nodeToken;
         private List<byte[]> previousColor;
@@ -36,12 +36,12 @@ namespace MivaFen.NetCore
         {
             this.wrapperToken = tiffDocument;
             this.syncObjectToken = forceIccCmyk;
-            this.windowToken = new Dictionary<TiffTag, ReferenceSet>();
+            this.windowToken = new Dictionary<TiffTag, TiffDirectoryEntry>();
             this.previousColor = new List<byte[]>();
             this.valuesInstance = new List<byte[]>();
         }
 
-        internal Dictionary<TiffTag, ReferenceSet> ConnectTemplate
+        internal Dictionary<TiffTag, TiffDirectoryEntry> ConnectTemplate
         {
             get
             {
@@ -108,7 +108,7 @@ namespace MivaFen.NetCore
                 int result = -1;
                 if (this.windowToken.ContainsKey(TiffTag.ImageWidth))
                 {
-                    result = (int)this.windowToken[TiffTag.ImageWidth].ShowFile;
+                    result = (int)this.windowToken[TiffTag.ImageWidth].Value;
                 }
                 return result;
             }
@@ -121,7 +121,7 @@ namespace MivaFen.NetCore
                 int result = -1;
                 if (this.windowToken.ContainsKey(TiffTag.ImageLength))
                 {
-                    result = (int)this.windowToken[TiffTag.ImageLength].ShowFile;
+                    result = (int)this.windowToken[TiffTag.ImageLength].Value;
                 }
                 return result;
             }
@@ -134,7 +134,7 @@ namespace MivaFen.NetCore
                 double result = 0;
                 if (this.windowToken.ContainsKey(TiffTag.XResolution))
                 {
-                    result = (int)this.windowToken[TiffTag.XResolution].ClearConnection;
+                    result = (int)this.windowToken[TiffTag.XResolution].RationalValue;
                 }
                 return result;
             }
@@ -147,7 +147,7 @@ namespace MivaFen.NetCore
                 double result = 0;
                 if (this.windowToken.ContainsKey(TiffTag.YResolution))
                 {
-                    result = (int)this.windowToken[TiffTag.YResolution].ClearConnection;
+                    result = (int)this.windowToken[TiffTag.YResolution].RationalValue;
                 }
                 return result;
             }
@@ -160,7 +160,7 @@ namespace MivaFen.NetCore
                 int result = -1;
                 if (this.windowToken.ContainsKey(TiffTag.TileWidth))
                 {
-                    result = (int)this.windowToken[TiffTag.TileWidth].ShowFile;
+                    result = (int)this.windowToken[TiffTag.TileWidth].Value;
                 }
                 return result;
             }
@@ -173,7 +173,7 @@ namespace MivaFen.NetCore
                 int result = -1;
                 if (this.windowToken.ContainsKey(TiffTag.TileLength))
                 {
-                    result = (int)this.windowToken[TiffTag.TileLength].ShowFile;
+                    result = (int)this.windowToken[TiffTag.TileLength].Value;
                 }
                 return result;
             }
@@ -201,20 +201,20 @@ namespace MivaFen.NetCore
             if ((this.windowToken.ContainsKey(TiffTag.TileOffsets))
             && (this.windowToken.ContainsKey(TiffTag.TileByteCounts)))
             {
-                ReferenceSet offsetArrayCountProperty = this.windowToken[TiffTag.TileOffsets];
-                uint[] offsetsArray = new uint[offsetArrayCountProperty.ViewAddin];
+                TiffDirectoryEntry offsetArrayCountProperty = this.windowToken[TiffTag.TileOffsets];
+                uint[] offsetsArray = new uint[offsetArrayCountProperty.Count];
 
                 if (offsetsArray.Length == 1)
                 {
-                    offsetsArray[0] = offsetArrayCountProperty.ShowFile;
+                    offsetsArray[0] = offsetArrayCountProperty.Value;
                 }
                 else
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
 
                     for (int i = 0; i < offsetsArray.Length; i++)
                     {
-                        if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
                         {
                             offsetsArray[i] = this.wrapperToken.ReadUInt32();
                         }
@@ -225,20 +225,20 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.TileByteCounts];
-                uint[] bytesCountsArray = new uint[offsetArrayByteCounsProperty.ViewAddin];
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.TileByteCounts];
+                uint[] bytesCountsArray = new uint[offsetArrayByteCounsProperty.Count];
 
                 if (bytesCountsArray.Length == 1)
                 {
-                    bytesCountsArray[0] = offsetArrayByteCounsProperty.ShowFile;
+                    bytesCountsArray[0] = offsetArrayByteCounsProperty.Value;
                 }
                 else
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
 
                     for (int i = 0; i < bytesCountsArray.Length; i++)
                     {
-                        if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
                         {
                             bytesCountsArray[i] = this.wrapperToken.ReadUInt32();
                         }
@@ -276,19 +276,19 @@ namespace MivaFen.NetCore
             if ((this.windowToken.ContainsKey(TiffTag.StripOffsets))
             && (this.windowToken.ContainsKey(TiffTag.StripByteCounts)))
             {
-                ReferenceSet offsetArrayCountProperty = this.windowToken[TiffTag.StripOffsets];
-                this.sessionCollection = new uint[offsetArrayCountProperty.ViewAddin];
+                TiffDirectoryEntry offsetArrayCountProperty = this.windowToken[TiffTag.StripOffsets];
+                this.sessionCollection = new uint[offsetArrayCountProperty.Count];
 
                 if (this.sessionCollection.Length == 1)
                 {
-                    this.sessionCollection[0] = offsetArrayCountProperty.ShowFile;
+                    this.sessionCollection[0] = offsetArrayCountProperty.Value;
                 }
                 else if (!this.ReadInlineShorts(offsetArrayCountProperty, this.sessionCollection))
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
                     for (int i = 0; i < this.sessionCollection.Length; i++)
                     {
-                        if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
                         {
                             this.sessionCollection[i] = this.wrapperToken.ReadUInt32();
                         }
@@ -299,18 +299,18 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.StripByteCounts];
-                this.nodeToken = new uint[offsetArrayByteCounsProperty.ViewAddin];
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.StripByteCounts];
+                this.nodeToken = new uint[offsetArrayByteCounsProperty.Count];
                 if (this.nodeToken.Length == 1)
                 {
-                    this.nodeToken[0] = offsetArrayByteCounsProperty.ShowFile;
+                    this.nodeToken[0] = offsetArrayByteCounsProperty.Value;
                 }
                 else if (!this.ReadInlineShorts(offsetArrayByteCounsProperty, this.nodeToken))
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
                     for (int i = 0; i < this.nodeToken.Length; i++)
                     {
-                        if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
                         {
                             this.nodeToken[i] = this.wrapperToken.ReadUInt32();
                         }
@@ -332,16 +332,16 @@ namespace MivaFen.NetCore
         /// Two SHORT values fit in the entry itself, so the value field holds them rather than an
         /// offset; they are unpacked in the file's byte order.
         /// </summary>
-        private bool ReadInlineShorts(ReferenceSet entry, uint[] values)
+        private bool ReadInlineShorts(TiffDirectoryEntry entry, uint[] values)
         {
-            if (values.Length != 2 || entry.InsertPath != DockingPaneEventArgs.optionsList)
+            if (values.Length != 2 || entry.Type != DockingPaneEventArgs.optionsList)
             {
                 return false;
             }
 
             bool littleEndian = this.wrapperToken is LittleEndianStreamReader;
-            values[0] = littleEndian ? (entry.ShowFile & 0xFFFF) : (entry.ShowFile >> 16);
-            values[1] = littleEndian ? (entry.ShowFile >> 16) : (entry.ShowFile & 0xFFFF);
+            values[0] = littleEndian ? (entry.Value & 0xFFFF) : (entry.Value >> 16);
+            values[1] = littleEndian ? (entry.Value >> 16) : (entry.Value & 0xFFFF);
             return true;
         }
 
@@ -372,10 +372,10 @@ namespace MivaFen.NetCore
         {
             if (this.windowToken.ContainsKey(TiffTag.ColorMap))
             {
-                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[TiffTag.ColorMap];
-                this.childMessage = new byte[offsetArrayByteCounsProperty.ViewAddin];
-                int count = offsetArrayByteCounsProperty.ViewAddin / 3;
-                long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.ColorMap];
+                this.childMessage = new byte[offsetArrayByteCounsProperty.Count];
+                int count = offsetArrayByteCounsProperty.Count / 3;
+                long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
 
                 byte[] red = new byte[2];
 
@@ -406,21 +406,21 @@ namespace MivaFen.NetCore
         {
             if (this.windowToken.ContainsKey(TiffTag.BitsPerSample))
             {
-                ReferenceSet offsetsArrayCountProperty = this.windowToken[TiffTag.BitsPerSample];
+                TiffDirectoryEntry offsetsArrayCountProperty = this.windowToken[TiffTag.BitsPerSample];
 
-                if (offsetsArrayCountProperty.ViewAddin == 1)
+                if (offsetsArrayCountProperty.Count == 1)
                 {
                     this.activeGenerator = new uint[1];
-                    this.activeGenerator[0] = offsetsArrayCountProperty.ShowFile;
+                    this.activeGenerator[0] = offsetsArrayCountProperty.Value;
                 }
                 else
                 {
-                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
-                    this.activeGenerator = new uint[offsetsArrayCountProperty.ViewAddin];
+                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
+                    this.activeGenerator = new uint[offsetsArrayCountProperty.Count];
 
-                    for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
+                    for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
-                        if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
+                        if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
                         {
                             this.activeGenerator[i] = this.wrapperToken.ReadUInt16();
                         }
@@ -437,21 +437,21 @@ namespace MivaFen.NetCore
         {
             if (this.windowToken.ContainsKey(TiffTag.ExtraSamples))
             {
-                ReferenceSet offsetsArrayCountProperty = this.windowToken[TiffTag.ExtraSamples];
+                TiffDirectoryEntry offsetsArrayCountProperty = this.windowToken[TiffTag.ExtraSamples];
 
-                if (offsetsArrayCountProperty.ViewAddin == 1)
+                if (offsetsArrayCountProperty.Count == 1)
                 {
                     this.filterCollection = new uint[1];
-                    this.filterCollection[0] = offsetsArrayCountProperty.ShowFile;
+                    this.filterCollection[0] = offsetsArrayCountProperty.Value;
                 }
                 else
                 {
-                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
-                    this.filterCollection = new uint[offsetsArrayCountProperty.ViewAddin];
+                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
+                    this.filterCollection = new uint[offsetsArrayCountProperty.Count];
 
-                    for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
+                    for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
-                        if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
+                        if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
                         {
                             this.filterCollection[i] = this.wrapperToken.ReadUInt16();
                         }
@@ -469,13 +469,13 @@ namespace MivaFen.NetCore
         /// </summary>
         internal PdfCosStream UncheckToolbar(bool forceIccCmyk)
         {
-            ReferenceSet tiffImageWidth = null;
+            TiffDirectoryEntry tiffImageWidth = null;
             this.lockToken = PhotometricInterpretation.WhiteIsZero;
 
             if (this.windowToken.ContainsKey(TiffTag.PhotometricInterpretation))
             {
                 tiffImageWidth = this.windowToken[TiffTag.PhotometricInterpretation];
-                this.lockToken = (PhotometricInterpretation)tiffImageWidth.ShowFile;
+                this.lockToken = (PhotometricInterpretation)tiffImageWidth.Value;
             }
             else
             {
@@ -486,16 +486,16 @@ namespace MivaFen.NetCore
 
             if (this.windowToken.ContainsKey(TiffTag.Compression))
             {
-                ReferenceSet compressionType = this.windowToken[TiffTag.Compression];
-                this.optionsList = (TiffCompressionCode)compressionType.ShowFile;
+                TiffDirectoryEntry compressionType = this.windowToken[TiffTag.Compression];
+                this.optionsList = (TiffCompressionCode)compressionType.Value;
             }
 
             this.timerSet = 1;
 
             if (this.windowToken.ContainsKey(TiffTag.Predictor))
             {
-                ReferenceSet bitsPerSample = this.windowToken[TiffTag.Predictor];
-                this.timerSet = (int)bitsPerSample.ShowFile;
+                TiffDirectoryEntry bitsPerSample = this.windowToken[TiffTag.Predictor];
+                this.timerSet = (int)bitsPerSample.Value;
             }
 
             PdfCosStream pdfImageObject = this.IncreaseIcon(this.optionsList, this.timerSet, this.lockToken, forceIccCmyk);
@@ -730,12 +730,12 @@ namespace MivaFen.NetCore
 
                                 if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    filler = (int)this.windowToken[TiffTag.RowsPerStrip].ShowFile;
+                                    filler = (int)this.windowToken[TiffTag.RowsPerStrip].Value;
                                 }
 
                                 if (this.windowToken.ContainsKey(TiffTag.FillOrder))
                                 {
-                                    rounding = (int)this.windowToken[TiffTag.FillOrder].ShowFile;
+                                    rounding = (int)this.windowToken[TiffTag.FillOrder].Value;
                                 }
 
                                 StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.DisposeGroup, this.OrderDockingPane, filler, this.previousColor, rounding);
@@ -745,7 +745,7 @@ namespace MivaFen.NetCore
                             {
                                 if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[TiffTag.RowsPerStrip].ShowFile);
+                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[TiffTag.RowsPerStrip].Value);
                                 }
 
                                 CcittDecoder ccittDecoder = new CcittDecoder(param);
