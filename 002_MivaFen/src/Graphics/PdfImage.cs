@@ -941,9 +941,9 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Both resolutions come from the frame that is currently active.
         /// </summary>
-        public double SourceXResolution => tiffReader.OpenDomain[activeFrame].ExtractSymbol;
+        public double SourceXResolution => tiffReader.OpenDomain[activeFrame].HorizontalResolution;
 
-        public double SourceYResolution => tiffReader.OpenDomain[activeFrame].EnableForm;
+        public double SourceYResolution => tiffReader.OpenDomain[activeFrame].VerticalResolution;
 
         private void LoadFrame(int frameIndex, bool disposeStream)
         {
@@ -961,21 +961,21 @@ namespace MivaFen.Graphics
 
             activeFrame = frameIndex;
 
-            NetCore.TemplateResolver decoder = tiffReader.OpenDomain[frameIndex];
+            NetCore.TiffPageDecoder decoder = tiffReader.OpenDomain[frameIndex];
 
             // Old-style JPEG, JPEG and PackBits compression are refused before any decoding
             // work is done.
-            if (decoder.ConnectTemplate.ContainsKey(NetCore.TiffTag.Compression))
+            if (decoder.Tags.ContainsKey(NetCore.TiffTag.Compression))
             {
-                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.ConnectTemplate[NetCore.TiffTag.Compression].Value;
+                NetCore.TiffCompressionCode compression = (NetCore.TiffCompressionCode)decoder.Tags[NetCore.TiffTag.Compression].Value;
                 if (compression == NetCore.TiffCompressionCode.OJpeg || compression == NetCore.TiffCompressionCode.Jpeg || compression == NetCore.TiffCompressionCode.PackBits)
                 {
                     throw new Imaging.Tiff.TiffDecodeException("Unsupported compression mode in TIFF image.");
                 }
             }
 
-            int width = decoder.DisposeGroup;
-            int height = decoder.OrderDockingPane;
+            int width = decoder.ImageWidth;
+            int height = decoder.ImageHeight;
             // If either dimension is 0 the product is 0. Such a frame is rejected before the image
             // stream is replaced.
             if (width * height == 0)
@@ -983,7 +983,7 @@ namespace MivaFen.Graphics
                 throw new Imaging.Tiff.TiffDecodeException("Invalid TIFF image, width or height is zero.");
             }
 
-            InsertRegistry = decoder.UncheckToolbar(disposeStream);
+            InsertRegistry = decoder.LoadStreamObject(disposeStream);
 
             colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
         }

@@ -77,12 +77,12 @@ namespace MivaFen.Graphics
                         activeFrame = 0;
                     }
 
-                    TemplateResolver frame = tiffFile.OpenDomain[activeFrame];
+                    TiffPageDecoder frame = tiffFile.OpenDomain[activeFrame];
 
-                    if(frame.ConnectTemplate.ContainsKey(TiffTag.Compression) == true)
+                    if(frame.Tags.ContainsKey(TiffTag.Compression) == true)
                     {
                         // The tag value is cast through int to the enum before comparing.
-                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.ConnectTemplate[TiffTag.Compression].Value);
+                        TiffCompressionCode compressionMode = (TiffCompressionCode)((int)frame.Tags[TiffTag.Compression].Value);
 
                         if(compressionMode == TiffCompressionCode.OJpeg ||
                            compressionMode == TiffCompressionCode.Jpeg ||
@@ -94,8 +94,8 @@ namespace MivaFen.Graphics
                         }
                     }
 
-                    int width = frame.DisposeGroup;
-                    int height = frame.OrderDockingPane;
+                    int width = frame.ImageWidth;
+                    int height = frame.ImageHeight;
 
                     // A product of zero catches either size being zero.
                     if(width * height == 0)
@@ -105,7 +105,7 @@ namespace MivaFen.Graphics
 
                     // Replaces the whole dictionary, so Width or Height values set for an earlier
                     // frame are lost.
-                    InsertRegistry = frame.UncheckToolbar(false);
+                    InsertRegistry = frame.LoadStreamObject(false);
 
                     colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[PdfNames.ColorSpace]);
                 }
@@ -159,7 +159,7 @@ namespace MivaFen.Graphics
             get
             {
                 // Reads from the active frame, so the value changes when ActiveFrame changes.
-                return tiffFile.OpenDomain[activeFrame].ExtractSymbol;
+                return tiffFile.OpenDomain[activeFrame].HorizontalResolution;
             }
         }
 
@@ -167,7 +167,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return tiffFile.OpenDomain[activeFrame].EnableForm;
+                return tiffFile.OpenDomain[activeFrame].VerticalResolution;
             }
         }
 

@@ -8,13 +8,13 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// Reads the header and the chain of image file directories of a TIFF file, one
-    /// TemplateResolver frame per directory, its tags keyed by tag number.
+    /// TiffPageDecoder frame per directory, its tags keyed by tag number.
     /// </summary>
     internal class FunctionCollection
     {
-        private List<TemplateResolver> frames = new List<TemplateResolver>();
+        private List<TiffPageDecoder> frames = new List<TiffPageDecoder>();
 
-        internal List<TemplateResolver> OpenDomain
+        internal List<TiffPageDecoder> OpenDomain
         {
             get { return frames; }
         }
@@ -70,7 +70,7 @@ namespace MivaFen.NetCore
                     break;
                 }
 
-                TemplateResolver frame = new TemplateResolver(reader, !loadData);
+                TiffPageDecoder frame = new TiffPageDecoder(reader, !loadData);
                 frames.Add(frame);
                 for (; entryCount > 0; entryCount--)
                 {
@@ -79,30 +79,30 @@ namespace MivaFen.NetCore
                     {
                         break;
                     }
-                    frame.ConnectTemplate[entry.Tag] = entry;
+                    frame.Tags[entry.Tag] = entry;
                 }
             }
 
-            foreach (TemplateResolver frame in frames)
+            foreach (TiffPageDecoder frame in frames)
             {
-                frame.UpdateTreeNode();
+                frame.LoadBitsPerSample();
             }
-            foreach (TemplateResolver frame in frames)
+            foreach (TiffPageDecoder frame in frames)
             {
-                frame.CopyOutline();
+                frame.LoadExtraSamples();
             }
             if (loadData)
             {
-                foreach (TemplateResolver frame in frames)
+                foreach (TiffPageDecoder frame in frames)
                 {
-                    frame.FindDirectory();
+                    frame.LoadImageData();
                 }
             }
             if (loadColorMap)
             {
-                foreach (TemplateResolver frame in frames)
+                foreach (TiffPageDecoder frame in frames)
                 {
-                    frame.PublishPackage();
+                    frame.LoadColorMap();
                 }
             }
         }

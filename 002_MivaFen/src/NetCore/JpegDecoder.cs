@@ -1602,7 +1602,7 @@ namespace MivaFen.NetCore
             FunctionCollection reader = new FunctionCollection();
             reader.ListSelection(exif, offset, false, false);
             TiffDirectoryEntry entry = null;
-            if (reader.OpenDomain[0].ConnectTemplate.TryGetValue(TiffTag.Orientation, out entry))
+            if (reader.OpenDomain[0].Tags.TryGetValue(TiffTag.Orientation, out entry))
             {
                 orientation = (int)entry.Value;
             }

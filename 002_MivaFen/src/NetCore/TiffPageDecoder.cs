@@ -11,197 +11,197 @@ using MivaFen.Core.Filters;
 
 namespace MivaFen.NetCore
 {
-    internal class TemplateResolver
+    internal class TiffPageDecoder
     {
-        private bool syncObjectToken;
-        private TiffCompressionCode optionsList;
-        private PhotometricInterpretation lockToken;
-        private int timerSet;
-        private BinaryStreamReader wrapperToken;
-        private Dictionary<TiffTag, TiffDirectoryEntry> windowToken;
-        private uint[] sessionCollection;
-        private uint[] nodeToken;
-        private List<byte[]> previousColor;
-        private List<byte[]> valuesInstance;
-        private byte[] childMessage;
-        private uint[] activeGenerator;
-        private uint[] filterCollection;
+        private bool isDeferred;
+        private TiffCompressionCode imageCompression;
+        private PhotometricInterpretation imagePhotometricInterpretation;
+        private int imagePredictor;
+        private BinaryStreamReader imageFile;
+        private Dictionary<TiffTag, TiffDirectoryEntry> imageTags;
+        private uint[] stripOffsets;
+        private uint[] stripByteCounts;
+        private List<byte[]> imageStrips;
+        private List<byte[]> imageTiles;
+        private byte[] imageColorMap;
+        private uint[] imageBitsPerSample;
+        private uint[] imageExtraSamples;
         // Set once any strip has an alpha value below 255; the soft mask is kept only then.
         private bool alphaZero;
 
         /// <summary>
         /// Constructor - creates a new TIFF frame instance.
         /// </summary>
-        internal TemplateResolver(BinaryStreamReader tiffDocument, bool forceIccCmyk)
+        internal TiffPageDecoder(BinaryStreamReader tiffDocument, bool isDeferred)
         {
-            this.wrapperToken = tiffDocument;
-            this.syncObjectToken = forceIccCmyk;
-            this.windowToken = new Dictionary<TiffTag, TiffDirectoryEntry>();
-            this.previousColor = new List<byte[]>();
-            this.valuesInstance = new List<byte[]>();
+            this.imageFile = tiffDocument;
+            this.isDeferred = isDeferred;
+            this.imageTags = new Dictionary<TiffTag, TiffDirectoryEntry>();
+            this.imageStrips = new List<byte[]>();
+            this.imageTiles = new List<byte[]>();
         }
 
-        internal Dictionary<TiffTag, TiffDirectoryEntry> ConnectTemplate
+        internal Dictionary<TiffTag, TiffDirectoryEntry> Tags
         {
             get
             {
-                return this.windowToken;
+                return this.imageTags;
             }
         }
 
-        internal List<byte[]> DetachCommand
+        internal List<byte[]> Strips
         {
             get
             {
-                return this.previousColor;
+                return this.imageStrips;
             }
         }
 
-        internal List<byte[]> DisposeView
+        internal List<byte[]> Tiles
         {
             get
             {
-                return this.valuesInstance;
+                return this.imageTiles;
             }
         }
 
-        internal byte[] ExitTreeNode
+        internal byte[] ColorMap
         {
             get
             {
-                return this.childMessage;
+                return this.imageColorMap;
             }
             set
             {
-                this.childMessage = value;
+                this.imageColorMap = value;
             }
         }
 
-        internal uint[] BatchBuildMemory
+        internal uint[] BitsPerSample
         {
             get
             {
-                return this.activeGenerator;
+                return this.imageBitsPerSample;
             }
             set
             {
-                this.activeGenerator = value;
+                this.imageBitsPerSample = value;
             }
         }
 
-        internal uint[] ConnectQueue
+        internal uint[] ExtraSamples
         {
             get
             {
-                return this.filterCollection;
+                return this.imageExtraSamples;
             }
             set
             {
-                this.filterCollection = value;
+                this.imageExtraSamples = value;
             }
         }
 
-        internal int DisposeGroup
+        internal int ImageWidth
         {
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(TiffTag.ImageWidth))
+                if (this.imageTags.ContainsKey(TiffTag.ImageWidth))
                 {
-                    result = (int)this.windowToken[TiffTag.ImageWidth].Value;
+                    result = (int)this.imageTags[TiffTag.ImageWidth].Value;
                 }
                 return result;
             }
         }
 
-        internal int OrderDockingPane
+        internal int ImageHeight
         {
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(TiffTag.ImageLength))
+                if (this.imageTags.ContainsKey(TiffTag.ImageLength))
                 {
-                    result = (int)this.windowToken[TiffTag.ImageLength].Value;
+                    result = (int)this.imageTags[TiffTag.ImageLength].Value;
                 }
                 return result;
             }
         }
 
-        internal double ExtractSymbol
+        internal double HorizontalResolution
         {
             get
             {
                 double result = 0;
-                if (this.windowToken.ContainsKey(TiffTag.XResolution))
+                if (this.imageTags.ContainsKey(TiffTag.XResolution))
                 {
-                    result = (int)this.windowToken[TiffTag.XResolution].RationalValue;
+                    result = (int)this.imageTags[TiffTag.XResolution].RationalValue;
                 }
                 return result;
             }
         }
 
-        internal double EnableForm
+        internal double VerticalResolution
         {
             get
             {
                 double result = 0;
-                if (this.windowToken.ContainsKey(TiffTag.YResolution))
+                if (this.imageTags.ContainsKey(TiffTag.YResolution))
                 {
-                    result = (int)this.windowToken[TiffTag.YResolution].RationalValue;
+                    result = (int)this.imageTags[TiffTag.YResolution].RationalValue;
                 }
                 return result;
             }
         }
 
-        internal int BuildCondition
+        internal int TileWidth
         {
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(TiffTag.TileWidth))
+                if (this.imageTags.ContainsKey(TiffTag.TileWidth))
                 {
-                    result = (int)this.windowToken[TiffTag.TileWidth].Value;
+                    result = (int)this.imageTags[TiffTag.TileWidth].Value;
                 }
                 return result;
             }
         }
 
-        internal int SortMethod
+        internal int TileLength
         {
             get
             {
                 int result = -1;
-                if (this.windowToken.ContainsKey(TiffTag.TileLength))
+                if (this.imageTags.ContainsKey(TiffTag.TileLength))
                 {
-                    result = (int)this.windowToken[TiffTag.TileLength].Value;
+                    result = (int)this.imageTags[TiffTag.TileLength].Value;
                 }
                 return result;
             }
         }
 
-        internal void FindDirectory()
+        internal void LoadImageData()
         {
-            if ((this.windowToken.ContainsKey(TiffTag.TileOffsets))
-            && (this.windowToken.ContainsKey(TiffTag.TileByteCounts)))
+            if ((this.imageTags.ContainsKey(TiffTag.TileOffsets))
+            && (this.imageTags.ContainsKey(TiffTag.TileByteCounts)))
             {
-                this.GenerateStore();
+                this.LoadTiles();
                 return;
             }
-            if ((this.windowToken.ContainsKey(TiffTag.StripOffsets))
-            && (this.windowToken.ContainsKey(TiffTag.StripByteCounts)))
+            if ((this.imageTags.ContainsKey(TiffTag.StripOffsets))
+            && (this.imageTags.ContainsKey(TiffTag.StripByteCounts)))
             {
-                this.ListLine();
+                this.LoadStrips();
                 return;
             }
         }
 
-        internal void GenerateStore()
+        internal void LoadTiles()
         {
 
-            if ((this.windowToken.ContainsKey(TiffTag.TileOffsets))
-            && (this.windowToken.ContainsKey(TiffTag.TileByteCounts)))
+            if ((this.imageTags.ContainsKey(TiffTag.TileOffsets))
+            && (this.imageTags.ContainsKey(TiffTag.TileByteCounts)))
             {
-                TiffDirectoryEntry offsetArrayCountProperty = this.windowToken[TiffTag.TileOffsets];
+                TiffDirectoryEntry offsetArrayCountProperty = this.imageTags[TiffTag.TileOffsets];
                 uint[] offsetsArray = new uint[offsetArrayCountProperty.Count];
 
                 if (offsetsArray.Length == 1)
@@ -210,22 +210,22 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
+                    long position = this.imageFile.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
 
                     for (int i = 0; i < offsetsArray.Length; i++)
                     {
                         if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
                         {
-                            offsetsArray[i] = this.wrapperToken.ReadUInt32();
+                            offsetsArray[i] = this.imageFile.ReadUInt32();
                         }
                         else
                         {
-                            offsetsArray[i] = this.wrapperToken.ReadUInt16();
+                            offsetsArray[i] = this.imageFile.ReadUInt16();
                         }
                     }
                 }
 
-                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.TileByteCounts];
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.imageTags[TiffTag.TileByteCounts];
                 uint[] bytesCountsArray = new uint[offsetArrayByteCounsProperty.Count];
 
                 if (bytesCountsArray.Length == 1)
@@ -234,17 +234,17 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
+                    long position = this.imageFile.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
 
                     for (int i = 0; i < bytesCountsArray.Length; i++)
                     {
                         if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
                         {
-                            bytesCountsArray[i] = this.wrapperToken.ReadUInt32();
+                            bytesCountsArray[i] = this.imageFile.ReadUInt32();
                         }
                         else
                         {
-                            bytesCountsArray[i] = this.wrapperToken.ReadUInt16();
+                            bytesCountsArray[i] = this.imageFile.ReadUInt16();
                         }
                     }
                 }
@@ -256,74 +256,74 @@ namespace MivaFen.NetCore
 
                 for (int i = 0; i < offsetsArray.Length; i++)
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetsArray[i], SeekOrigin.Begin);
-                    if (bytesCountsArray[i] > int.MaxValue || bytesCountsArray[i] > this.wrapperToken.BaseStream.Length - position)
+                    long position = this.imageFile.BaseStream.Seek(offsetsArray[i], SeekOrigin.Begin);
+                    if (bytesCountsArray[i] > int.MaxValue || bytesCountsArray[i] > this.imageFile.BaseStream.Length - position)
                     {
                         return;
                     }
                     byte[] rawdata = new byte[(int)bytesCountsArray[i]];
-                    if (this.wrapperToken.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    if (this.imageFile.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
                     {
                         return;
                     }
-                    this.valuesInstance.Add(rawdata);
+                    this.imageTiles.Add(rawdata);
                 }
             }
         }
 
-        private void UnregisterNode()
+        private void LoadStripOffsets()
         {
-            if ((this.windowToken.ContainsKey(TiffTag.StripOffsets))
-            && (this.windowToken.ContainsKey(TiffTag.StripByteCounts)))
+            if ((this.imageTags.ContainsKey(TiffTag.StripOffsets))
+            && (this.imageTags.ContainsKey(TiffTag.StripByteCounts)))
             {
-                TiffDirectoryEntry offsetArrayCountProperty = this.windowToken[TiffTag.StripOffsets];
-                this.sessionCollection = new uint[offsetArrayCountProperty.Count];
+                TiffDirectoryEntry offsetArrayCountProperty = this.imageTags[TiffTag.StripOffsets];
+                this.stripOffsets = new uint[offsetArrayCountProperty.Count];
 
-                if (this.sessionCollection.Length == 1)
+                if (this.stripOffsets.Length == 1)
                 {
-                    this.sessionCollection[0] = offsetArrayCountProperty.Value;
+                    this.stripOffsets[0] = offsetArrayCountProperty.Value;
                 }
-                else if (!this.ReadInlineShorts(offsetArrayCountProperty, this.sessionCollection))
+                else if (!this.ReadInlineShorts(offsetArrayCountProperty, this.stripOffsets))
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
-                    for (int i = 0; i < this.sessionCollection.Length; i++)
+                    long position = this.imageFile.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
+                    for (int i = 0; i < this.stripOffsets.Length; i++)
                     {
                         if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
                         {
-                            this.sessionCollection[i] = this.wrapperToken.ReadUInt32();
+                            this.stripOffsets[i] = this.imageFile.ReadUInt32();
                         }
                         else
                         {
-                            this.sessionCollection[i] = this.wrapperToken.ReadUInt16();
+                            this.stripOffsets[i] = this.imageFile.ReadUInt16();
                         }
                     }
                 }
 
-                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.StripByteCounts];
-                this.nodeToken = new uint[offsetArrayByteCounsProperty.Count];
-                if (this.nodeToken.Length == 1)
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.imageTags[TiffTag.StripByteCounts];
+                this.stripByteCounts = new uint[offsetArrayByteCounsProperty.Count];
+                if (this.stripByteCounts.Length == 1)
                 {
-                    this.nodeToken[0] = offsetArrayByteCounsProperty.Value;
+                    this.stripByteCounts[0] = offsetArrayByteCounsProperty.Value;
                 }
-                else if (!this.ReadInlineShorts(offsetArrayByteCounsProperty, this.nodeToken))
+                else if (!this.ReadInlineShorts(offsetArrayByteCounsProperty, this.stripByteCounts))
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
-                    for (int i = 0; i < this.nodeToken.Length; i++)
+                    long position = this.imageFile.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
+                    for (int i = 0; i < this.stripByteCounts.Length; i++)
                     {
                         if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
                         {
-                            this.nodeToken[i] = this.wrapperToken.ReadUInt32();
+                            this.stripByteCounts[i] = this.imageFile.ReadUInt32();
                         }
                         else
                         {
-                            this.nodeToken[i] = this.wrapperToken.ReadUInt16();
+                            this.stripByteCounts[i] = this.imageFile.ReadUInt16();
                         }
                     }
                 }
 
-                if (this.nodeToken.Length != this.sessionCollection.Length)
+                if (this.stripByteCounts.Length != this.stripOffsets.Length)
                 {
-                    this.sessionCollection = null;
+                    this.stripOffsets = null;
                 }
             }
         }
@@ -339,125 +339,125 @@ namespace MivaFen.NetCore
                 return false;
             }
 
-            bool littleEndian = this.wrapperToken is LittleEndianStreamReader;
+            bool littleEndian = this.imageFile is LittleEndianStreamReader;
             values[0] = littleEndian ? (entry.Value & 0xFFFF) : (entry.Value >> 16);
             values[1] = littleEndian ? (entry.Value >> 16) : (entry.Value & 0xFFFF);
             return true;
         }
 
-        private void ListLine()
+        private void LoadStrips()
         {
-            this.UnregisterNode();
-            if (this.sessionCollection != null)
+            this.LoadStripOffsets();
+            if (this.stripOffsets != null)
             {
-                for (int i = 0; i < this.sessionCollection.Length; i++)
+                for (int i = 0; i < this.stripOffsets.Length; i++)
                 {
-                    long position = this.wrapperToken.BaseStream.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                    if (this.nodeToken[i] > int.MaxValue || this.nodeToken[i] > this.wrapperToken.BaseStream.Length - position)
+                    long position = this.imageFile.BaseStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                    if (this.stripByteCounts[i] > int.MaxValue || this.stripByteCounts[i] > this.imageFile.BaseStream.Length - position)
                     {
                         return;
                     }
-                    byte[] rawdata = new byte[(int)this.nodeToken[i]];
+                    byte[] rawdata = new byte[(int)this.stripByteCounts[i]];
 
-                    if (this.wrapperToken.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    if (this.imageFile.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
                     {
                         return;
                     }
-                    this.previousColor.Add(rawdata);
+                    this.imageStrips.Add(rawdata);
                 }
             }
         }
 
-        internal void PublishPackage()
+        internal void LoadColorMap()
         {
-            if (this.windowToken.ContainsKey(TiffTag.ColorMap))
+            if (this.imageTags.ContainsKey(TiffTag.ColorMap))
             {
-                TiffDirectoryEntry offsetArrayByteCounsProperty = this.windowToken[TiffTag.ColorMap];
-                this.childMessage = new byte[offsetArrayByteCounsProperty.Count];
+                TiffDirectoryEntry offsetArrayByteCounsProperty = this.imageTags[TiffTag.ColorMap];
+                this.imageColorMap = new byte[offsetArrayByteCounsProperty.Count];
                 int count = offsetArrayByteCounsProperty.Count / 3;
-                long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
+                long position = this.imageFile.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
 
                 byte[] red = new byte[2];
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
-                    this.childMessage[3 * i] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                    var length = this.imageFile.BaseStream.Read(red, 0, red.Length);
+                    int value = this.imageFile is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
+                    this.imageColorMap[3 * i] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
-                    this.childMessage[3 * i + 1] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                    var length = this.imageFile.BaseStream.Read(red, 0, red.Length);
+                    int value = this.imageFile is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
+                    this.imageColorMap[3 * i + 1] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
-                    int value = this.wrapperToken is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
-                    this.childMessage[3 * i + 2] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                    var length = this.imageFile.BaseStream.Read(red, 0, red.Length);
+                    int value = this.imageFile is LittleEndianStreamReader ? red[0] + red[1] * 256 : red[0] * 256 + red[1];
+                    this.imageColorMap[3 * i + 2] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
             }
         }
 
-        internal void UpdateTreeNode()
+        internal void LoadBitsPerSample()
         {
-            if (this.windowToken.ContainsKey(TiffTag.BitsPerSample))
+            if (this.imageTags.ContainsKey(TiffTag.BitsPerSample))
             {
-                TiffDirectoryEntry offsetsArrayCountProperty = this.windowToken[TiffTag.BitsPerSample];
+                TiffDirectoryEntry offsetsArrayCountProperty = this.imageTags[TiffTag.BitsPerSample];
 
                 if (offsetsArrayCountProperty.Count == 1)
                 {
-                    this.activeGenerator = new uint[1];
-                    this.activeGenerator[0] = offsetsArrayCountProperty.Value;
+                    this.imageBitsPerSample = new uint[1];
+                    this.imageBitsPerSample[0] = offsetsArrayCountProperty.Value;
                 }
                 else
                 {
-                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
-                    this.activeGenerator = new uint[offsetsArrayCountProperty.Count];
+                    this.imageFile.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
+                    this.imageBitsPerSample = new uint[offsetsArrayCountProperty.Count];
 
                     for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
                         if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
                         {
-                            this.activeGenerator[i] = this.wrapperToken.ReadUInt16();
+                            this.imageBitsPerSample[i] = this.imageFile.ReadUInt16();
                         }
                         else
                         {
-                            this.activeGenerator[i] = this.wrapperToken.ReadUInt32();
+                            this.imageBitsPerSample[i] = this.imageFile.ReadUInt32();
                         }
                     }
                 }
             }
         }
 
-        internal void CopyOutline()
+        internal void LoadExtraSamples()
         {
-            if (this.windowToken.ContainsKey(TiffTag.ExtraSamples))
+            if (this.imageTags.ContainsKey(TiffTag.ExtraSamples))
             {
-                TiffDirectoryEntry offsetsArrayCountProperty = this.windowToken[TiffTag.ExtraSamples];
+                TiffDirectoryEntry offsetsArrayCountProperty = this.imageTags[TiffTag.ExtraSamples];
 
                 if (offsetsArrayCountProperty.Count == 1)
                 {
-                    this.filterCollection = new uint[1];
-                    this.filterCollection[0] = offsetsArrayCountProperty.Value;
+                    this.imageExtraSamples = new uint[1];
+                    this.imageExtraSamples[0] = offsetsArrayCountProperty.Value;
                 }
                 else
                 {
-                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
-                    this.filterCollection = new uint[offsetsArrayCountProperty.Count];
+                    this.imageFile.BaseStream.Seek(offsetsArrayCountProperty.Value, SeekOrigin.Begin);
+                    this.imageExtraSamples = new uint[offsetsArrayCountProperty.Count];
 
                     for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
                         if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
                         {
-                            this.filterCollection[i] = this.wrapperToken.ReadUInt16();
+                            this.imageExtraSamples[i] = this.imageFile.ReadUInt16();
                         }
                         else
                         {
-                            this.filterCollection[i] = this.wrapperToken.ReadUInt32();
+                            this.imageExtraSamples[i] = this.imageFile.ReadUInt32();
                         }
                     }
                 }
@@ -467,40 +467,40 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Converts TIFF image to PDF image
         /// </summary>
-        internal PdfCosStream UncheckToolbar(bool forceIccCmyk)
+        internal PdfCosStream LoadStreamObject(bool forceIccCmyk)
         {
-            TiffDirectoryEntry tiffImageWidth = null;
-            this.lockToken = PhotometricInterpretation.WhiteIsZero;
+            TiffDirectoryEntry photometricEntry = null;
+            this.imagePhotometricInterpretation = PhotometricInterpretation.WhiteIsZero;
 
-            if (this.windowToken.ContainsKey(TiffTag.PhotometricInterpretation))
+            if (this.imageTags.ContainsKey(TiffTag.PhotometricInterpretation))
             {
-                tiffImageWidth = this.windowToken[TiffTag.PhotometricInterpretation];
-                this.lockToken = (PhotometricInterpretation)tiffImageWidth.Value;
+                photometricEntry = this.imageTags[TiffTag.PhotometricInterpretation];
+                this.imagePhotometricInterpretation = (PhotometricInterpretation)photometricEntry.Value;
             }
             else
             {
                 throw new TiffDecodeException("Invalid TIFF frame, unknown colorspace.");
             }
 
-            this.optionsList = TiffCompressionCode.None;
+            this.imageCompression = TiffCompressionCode.None;
 
-            if (this.windowToken.ContainsKey(TiffTag.Compression))
+            if (this.imageTags.ContainsKey(TiffTag.Compression))
             {
-                TiffDirectoryEntry compressionType = this.windowToken[TiffTag.Compression];
-                this.optionsList = (TiffCompressionCode)compressionType.Value;
+                TiffDirectoryEntry compressionType = this.imageTags[TiffTag.Compression];
+                this.imageCompression = (TiffCompressionCode)compressionType.Value;
             }
 
-            this.timerSet = 1;
+            this.imagePredictor = 1;
 
-            if (this.windowToken.ContainsKey(TiffTag.Predictor))
+            if (this.imageTags.ContainsKey(TiffTag.Predictor))
             {
-                TiffDirectoryEntry bitsPerSample = this.windowToken[TiffTag.Predictor];
-                this.timerSet = (int)bitsPerSample.Value;
+                TiffDirectoryEntry predictorEntry = this.imageTags[TiffTag.Predictor];
+                this.imagePredictor = (int)predictorEntry.Value;
             }
 
-            PdfCosStream pdfImageObject = this.IncreaseIcon(this.optionsList, this.timerSet, this.lockToken, forceIccCmyk);
+            PdfCosStream pdfImageObject = this.CreateImageStream(this.imageCompression, this.imagePredictor, this.imagePhotometricInterpretation, forceIccCmyk);
 
-            switch (this.lockToken)
+            switch (this.imagePhotometricInterpretation)
             {
                 case PhotometricInterpretation.WhiteIsZero:
                 case PhotometricInterpretation.BlackIsZero:
@@ -512,16 +512,16 @@ namespace MivaFen.NetCore
 
                 case PhotometricInterpretation.Palette:
 
-                    if (this.childMessage != null)
+                    if (this.imageColorMap != null)
                     {
                         PdfCosStream lookupTableObject = new PdfCosStream();
                         lookupTableObject[PdfNames.Filter] = PdfNames.FlateDecode;
-                        lookupTableObject.InternalStream = StreamFilters.FlateEncode(new MemoryStream(this.childMessage));
+                        lookupTableObject.InternalStream = StreamFilters.FlateEncode(new MemoryStream(this.imageColorMap));
 
                         PdfCosArray array = new PdfCosArray();
                         array.Add(PdfNames.Indexed);
                         array.Add(PdfNames.DeviceRGB);
-                        array.Add(new PdfCosNumber(this.childMessage.Length / 3 - 1));
+                        array.Add(new PdfCosNumber(this.imageColorMap.Length / 3 - 1));
                         array.Add(lookupTableObject);
                         pdfImageObject[PdfNames.ColorSpace] = array;
                     }
@@ -544,28 +544,28 @@ namespace MivaFen.NetCore
         /// Converts TIFF image to PDF image
         /// </summary>
         /// <returns>PDF image as PdfCosStream</returns>
-        private PdfCosStream IncreaseIcon(TiffCompressionCode tiffCompression, int tiffPredictor, PhotometricInterpretation tiffColorSpace, bool forceIccCmyk)
+        private PdfCosStream CreateImageStream(TiffCompressionCode tiffCompression, int tiffPredictor, PhotometricInterpretation tiffColorSpace, bool forceIccCmyk)
         {
             PdfCosStream pdfImage = null;
 
-            if (!this.syncObjectToken)
+            if (!this.isDeferred)
             {
                 pdfImage = new PdfCosStream();
             }
             else
             {
-                PdfCosStreamView expandableStream = new PdfCosStreamView(this.wrapperToken.BaseStream, ((this.filterCollection != null) ? false : forceIccCmyk));
-                expandableStream.writeContent += new ReferenceAttribute(this.DisposeStore);
+                PdfCosStreamView expandableStream = new PdfCosStreamView(this.imageFile.BaseStream, ((this.imageExtraSamples != null) ? false : forceIccCmyk));
+                expandableStream.writeContent += new ReferenceAttribute(this.WriteImageData);
                 pdfImage = expandableStream;
             }
 
             pdfImage[PdfNames.Subtype] = PdfNames.Image;
-            pdfImage[PdfNames.Width] = new PdfCosNumber(this.DisposeGroup);
-            pdfImage[PdfNames.Height] = new PdfCosNumber(this.OrderDockingPane);
+            pdfImage[PdfNames.Width] = new PdfCosNumber(this.ImageWidth);
+            pdfImage[PdfNames.Height] = new PdfCosNumber(this.ImageHeight);
 
-            if (this.activeGenerator != null)
+            if (this.imageBitsPerSample != null)
             {
-                pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(this.activeGenerator[0]);
+                pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(this.imageBitsPerSample[0]);
             }
             else
             {
@@ -584,7 +584,7 @@ namespace MivaFen.NetCore
 
             PdfBlockStream smaskStream = null;
 
-            if (this.filterCollection != null)
+            if (this.imageExtraSamples != null)
             {
                 smaskStream = new PdfBlockStream();
             }
@@ -595,20 +595,20 @@ namespace MivaFen.NetCore
             {
                 case TiffCompressionCode.None:
 
-                    if (!this.syncObjectToken)
+                    if (!this.isDeferred)
                     {
-                        if (this.filterCollection != null)
+                        if (this.imageExtraSamples != null)
                         {
-                            for (int i = 0; i < this.previousColor.Count; i++)
+                            for (int i = 0; i < this.imageStrips.Count; i++)
                             {
-                                this.SplitPane(new MemoryStream(this.previousColor[i]), tiffColorSpace, smaskStream).WriteTo(expander);
+                                this.SplitAlpha(new MemoryStream(this.imageStrips[i]), tiffColorSpace, smaskStream).WriteTo(expander);
                             }
                         }
                         else
                         {
-                            for (int i = 0; i < this.previousColor.Count; i++)
+                            for (int i = 0; i < this.imageStrips.Count; i++)
                             {
-                                expander.Write(this.previousColor[i], 0, this.previousColor[i].Length);
+                                expander.Write(this.imageStrips[i], 0, this.imageStrips[i].Length);
                             }
                         }
 
@@ -623,15 +623,15 @@ namespace MivaFen.NetCore
                 case TiffCompressionCode.AdobeDeflate:
                 case TiffCompressionCode.Deflate:
 
-                    if (!this.syncObjectToken)
+                    if (!this.isDeferred)
                     {
-                        for (int i = 0; i < this.previousColor.Count; i++)
+                        for (int i = 0; i < this.imageStrips.Count; i++)
                         {
-                            PdfBlockStream streamWriter = StreamFilters.FlateDecode(new MemoryStream(this.previousColor[i]));
+                            PdfBlockStream streamWriter = StreamFilters.FlateDecode(new MemoryStream(this.imageStrips[i]));
 
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
-                                streamWriter = this.SplitPane(streamWriter, tiffColorSpace, smaskStream);
+                                streamWriter = this.SplitAlpha(streamWriter, tiffColorSpace, smaskStream);
                             }
 
                             streamWriter.WriteTo(expander);
@@ -648,19 +648,19 @@ namespace MivaFen.NetCore
                 case TiffCompressionCode.Lzw:
                     pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
 
-                    if (!this.syncObjectToken)
+                    if (!this.isDeferred)
                     {
                         PdfCosDictionary decodeParms = new PdfCosDictionary();
-                        decodeParms[PdfNames.Colors] = new PdfCosNumber(this.activeGenerator.Length);
-                        decodeParms[PdfNames.BitsPerComponent] = new PdfCosNumber(this.activeGenerator[0]);
+                        decodeParms[PdfNames.Colors] = new PdfCosNumber(this.imageBitsPerSample.Length);
+                        decodeParms[PdfNames.BitsPerComponent] = new PdfCosNumber(this.imageBitsPerSample[0]);
                         decodeParms[PdfNames.Columns] = pdfImage[PdfNames.Width];
                         decodeParms[PdfNames.Predictor] = new PdfCosNumber(2);
                         LzwFilter decodeDelta = new LzwFilter(null);
 
-                        for (int i = 0; i < this.previousColor.Count; i++)
+                        for (int i = 0; i < this.imageStrips.Count; i++)
                         {
                             decodeDelta.ViewAddin(null, false);
-                            PdfBlockStream tempStm = decodeDelta.ConnectTemplate(new MemoryStream(this.previousColor[i]));
+                            PdfBlockStream tempStm = decodeDelta.ConnectTemplate(new MemoryStream(this.imageStrips[i]));
 
                             if (tiffPredictor == 2)
                             {
@@ -669,9 +669,9 @@ namespace MivaFen.NetCore
                                 tempStm = temp2Stm;
                             }
 
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
-                                tempStm = this.SplitPane(tempStm, tiffColorSpace, smaskStream);
+                                tempStm = this.SplitAlpha(tempStm, tiffColorSpace, smaskStream);
                             }
 
                             tempStm.WriteTo(expander);
@@ -679,13 +679,13 @@ namespace MivaFen.NetCore
 
                         expander.Position = 0;
 
-                        if (this.activeGenerator[0] == 1)
+                        if (this.imageBitsPerSample[0] == 1)
                         {
-                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, tiffColorSpace == PhotometricInterpretation.WhiteIsZero);
+                            CcittEncoder encoder = new CcittEncoder(this.ImageWidth, this.ImageHeight, expander, tiffColorSpace == PhotometricInterpretation.WhiteIsZero);
 
                             pdfImage.InternalStream = encoder.Encode();
                             PdfCosDictionary decodeParams = new PdfCosDictionary();
-                            decodeParams[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+                            decodeParams[PdfNames.Columns] = new PdfCosNumber(this.ImageWidth);
                             decodeParams[PdfNames.K] = new PdfCosNumber(-1);
                             decodeParams[PdfNames.BlackIs1] = new PdfCosBoolean(false);
 
@@ -704,7 +704,7 @@ namespace MivaFen.NetCore
                 case TiffCompressionCode.CcittFax4:
                     {
                         PdfCosDictionary param = new PdfCosDictionary();
-                        param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+                        param[PdfNames.Columns] = new PdfCosNumber(this.ImageWidth);
 
                         int k = tiffCompression == TiffCompressionCode.CcittFax3
                             ? 0
@@ -721,39 +721,39 @@ namespace MivaFen.NetCore
                             param[PdfNames.BlackIs1] = new PdfCosBoolean(false);
                         }
 
-                        if (!this.syncObjectToken)
+                        if (!this.isDeferred)
                         {
                             if (tiffCompression == TiffCompressionCode.CcittFax4 || tiffCompression == TiffCompressionCode.CcittRle)
                             {
                                 int filler = 0;
                                 int rounding = 1;
 
-                                if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
+                                if (this.imageTags.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    filler = (int)this.windowToken[TiffTag.RowsPerStrip].Value;
+                                    filler = (int)this.imageTags[TiffTag.RowsPerStrip].Value;
                                 }
 
-                                if (this.windowToken.ContainsKey(TiffTag.FillOrder))
+                                if (this.imageTags.ContainsKey(TiffTag.FillOrder))
                                 {
-                                    rounding = (int)this.windowToken[TiffTag.FillOrder].Value;
+                                    rounding = (int)this.imageTags[TiffTag.FillOrder].Value;
                                 }
 
-                                StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.DisposeGroup, this.OrderDockingPane, filler, this.previousColor, rounding);
+                                StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.ImageWidth, this.ImageHeight, filler, this.imageStrips, rounding);
                                 expander = rearranger.ResolveTextFile();
                             }
                             else
                             {
-                                if (this.windowToken.ContainsKey(TiffTag.RowsPerStrip))
+                                if (this.imageTags.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[TiffTag.RowsPerStrip].Value);
+                                    param[PdfNames.Rows] = new PdfCosNumber(this.imageTags[TiffTag.RowsPerStrip].Value);
                                 }
 
                                 CcittDecoder ccittDecoder = new CcittDecoder(param);
 
-                                for (int i = 0; i < this.previousColor.Count; i++)
+                                for (int i = 0; i < this.imageStrips.Count; i++)
                                 {
                                     PdfBlockStream tmp = new PdfBlockStream();
-                                    ccittDecoder.Decode(new PdfMemoryStream(this.previousColor[i]), tmp);
+                                    ccittDecoder.Decode(new PdfMemoryStream(this.imageStrips[i]), tmp);
                                     tmp.WriteTo(expander);
                                     ccittDecoder.Reset();
                                 }
@@ -762,7 +762,7 @@ namespace MivaFen.NetCore
                             }
 
                             expander.Position = 0;
-                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, false);
+                            CcittEncoder encoder = new CcittEncoder(this.ImageWidth, this.ImageHeight, expander, false);
                             pdfImage.InternalStream = encoder.Encode();
                         }
 
@@ -779,14 +779,14 @@ namespace MivaFen.NetCore
                     break;
             }
 
-            if ((smaskStream != null && this.alphaZero) || (this.syncObjectToken && this.filterCollection != null))
+            if ((smaskStream != null && this.alphaZero) || (this.isDeferred && this.imageExtraSamples != null))
             {
                 PdfCosStream smaskImage = null;
 
-                if (this.syncObjectToken)
+                if (this.isDeferred)
                 {
-                    PdfCosStreamView expandableSmaskStream = new PdfCosStreamView(this.wrapperToken.BaseStream, forceIccCmyk);
-                    expandableSmaskStream.writeContent += new ReferenceAttribute(this.SearchSolution);
+                    PdfCosStreamView expandableSmaskStream = new PdfCosStreamView(this.imageFile.BaseStream, forceIccCmyk);
+                    expandableSmaskStream.writeContent += new ReferenceAttribute(this.WriteAlphaData);
                     smaskImage = expandableSmaskStream;
                 }
                 else
@@ -794,14 +794,14 @@ namespace MivaFen.NetCore
                     smaskImage = new PdfCosStream();
                 }
 
-                smaskImage[PdfNames.Width] = new PdfCosNumber(this.DisposeGroup);
-                smaskImage[PdfNames.Height] = new PdfCosNumber(this.OrderDockingPane);
+                smaskImage[PdfNames.Width] = new PdfCosNumber(this.ImageWidth);
+                smaskImage[PdfNames.Height] = new PdfCosNumber(this.ImageHeight);
                 smaskImage[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
                 smaskImage[PdfNames.Subtype] = PdfNames.Image;
                 smaskImage[PdfNames.ColorSpace] = PdfNames.DeviceGray;
                 smaskImage[PdfNames.Filter] = PdfNames.FlateDecode;
 
-                if (!this.syncObjectToken)
+                if (!this.isDeferred)
                 {
                     smaskImage.InternalStream = StreamFilters.FlateEncode(smaskStream);
                 }
@@ -815,15 +815,15 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Splits image content into RGB and alpha stream
         /// </summary>
-        private PdfBlockStream SplitPane(Stream sourceStream, PhotometricInterpretation tiffColorSpace, Stream alphaStream)
+        private PdfBlockStream SplitAlpha(Stream sourceStream, PhotometricInterpretation tiffColorSpace, Stream alphaStream)
         {
             PdfBlockStream targetStream = new PdfBlockStream();
 
-            int width = this.DisposeGroup;
+            int width = this.ImageWidth;
             // The alpha sample follows the colour samples: three for RGB, four for CMYK, one for grey.
             int colors = tiffColorSpace == PhotometricInterpretation.Rgb ? 3 : tiffColorSpace == PhotometricInterpretation.Separated ? 4 : 1;
 
-            int bytesLength = activeGenerator.Length * width;
+            int bytesLength = imageBitsPerSample.Length * width;
             int rgbLength = colors * width;
 
             byte[] inbytes = new byte[bytesLength];
@@ -833,15 +833,15 @@ namespace MivaFen.NetCore
             {
                 for (int i = 0; i < width; i++)
                 {
-                    Array.Copy(inbytes, i * activeGenerator.Length, outbytes, colors * i, colors);
+                    Array.Copy(inbytes, i * imageBitsPerSample.Length, outbytes, colors * i, colors);
                 }
 
                 if (alphaStream != null)
                 {
                     for (int i = 0; i < width; i++)
                     {
-                        alphaStream.WriteByte(inbytes[activeGenerator.Length * i + colors]);
-                        if (inbytes[activeGenerator.Length * i + colors] != 255)
+                        alphaStream.WriteByte(inbytes[imageBitsPerSample.Length * i + colors]);
+                        if (inbytes[imageBitsPerSample.Length * i + colors] != 255)
                         {
                             alphaZero = true;
                         }
@@ -854,11 +854,11 @@ namespace MivaFen.NetCore
             return targetStream;
         }
 
-        private void DisposeStore(Stream syncObjectToken, SaveContext optionsList, long lockToken)
+        private void WriteImageData(Stream sourceStream, SaveContext saveContext, long objectNumber)
         {
-            this.UnregisterNode();
+            this.LoadStripOffsets();
 
-            if (this.sessionCollection == null)
+            if (this.stripOffsets == null)
             {
                 return;
             }
@@ -874,22 +874,22 @@ namespace MivaFen.NetCore
             int count = 0;
             int i = 0;
 
-            switch (this.optionsList)
+            switch (this.imageCompression)
             {
                 case TiffCompressionCode.None:
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
                         while (count > 0)
                         {
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
                                 outcount = 0;
                                 for (int j = 0; j < count; j += 4)
@@ -901,13 +901,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var len = encoder.Write(buffer, 0, (int)count);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -917,8 +917,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
 
                     break;
 
@@ -931,12 +931,12 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -947,7 +947,7 @@ namespace MivaFen.NetCore
                             outbytes = tempStm.Buffer;
                             decodedCount = tempStm.Position;
 
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
                                 if (outbuffer.Length < decodedCount)
                                 {
@@ -973,13 +973,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 int lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -994,7 +994,7 @@ namespace MivaFen.NetCore
 
                         if (decodedCount > 0)
                         {
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
                                 outcount = 0;
 
@@ -1015,13 +1015,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var lenx = encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
                         }
                     }
@@ -1029,8 +1029,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
 
                     break;
 
@@ -1045,7 +1045,7 @@ namespace MivaFen.NetCore
                     int @byte = 0;
                     int d = 0;
 
-                    switch (this.lockToken)
+                    switch (this.imagePhotometricInterpretation)
                     {
                         case PhotometricInterpretation.Rgb:
                             d = 3;
@@ -1058,16 +1058,16 @@ namespace MivaFen.NetCore
                             break;
                     }
 
-                    if (this.filterCollection != null)
+                    if (this.imageExtraSamples != null)
                     {
                         d++;
                     }
 
-                    int tiffImageWidth = this.DisposeGroup;
+                    int tiffImageWidth = this.ImageWidth;
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         buf[0] = buf[1] = buf[2] = buf[3] = buf[4] = 0;
                         k = 0;
@@ -1076,8 +1076,8 @@ namespace MivaFen.NetCore
                         tcpDeltaPredictor.ViewAddin(null, true);
                         tcpDeltaPredictor.UpdateFile();
 
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1090,7 +1090,7 @@ namespace MivaFen.NetCore
                             outbytes = outputStream.Buffer;
                             decodedCount = outputStream.Position;
 
-                            if (this.timerSet == 2) // tiff predictor
+                            if (this.imagePredictor == 2) // tiff predictor
                             {
                                 for (int m = 0; m < decodedCount; m++)
                                 {
@@ -1111,7 +1111,7 @@ namespace MivaFen.NetCore
                                 }
                             }
 
-                            if (this.filterCollection != null)
+                            if (this.imageExtraSamples != null)
                             {
                                 if (outbuffer.Length < decodedCount)
                                 {
@@ -1136,14 +1136,14 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 encoder.Write(outbuffer, 0, outcount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
                             else
                             {
 
                                 outstm.Position = 0;
                                 encoder.Write(outbytes, 0, (int)decodedCount);
-                                optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                                saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1153,8 +1153,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
                     break;
 
                 case TiffCompressionCode.CcittRle:
@@ -1163,11 +1163,11 @@ namespace MivaFen.NetCore
 
                     PdfCosDictionary param = new PdfCosDictionary();
 
-                    param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+                    param[PdfNames.Columns] = new PdfCosNumber(this.ImageWidth);
 
-                    int kvalue = this.optionsList == TiffCompressionCode.CcittRle
+                    int kvalue = this.imageCompression == TiffCompressionCode.CcittRle
                         ? 1
-                        : this.optionsList == TiffCompressionCode.CcittFax3 ? 0 : -1;
+                        : this.imageCompression == TiffCompressionCode.CcittFax3 ? 0 : -1;
 
                     param[PdfNames.K] = new PdfCosNumber(kvalue);
                     param[PdfNames.BlackIs1] = new PdfCosBoolean(false);
@@ -1177,20 +1177,20 @@ namespace MivaFen.NetCore
 
                     CcittDecoder ccittDecoder = new CcittDecoder(param);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         ccittDecoder.Decode(rle).WriteTo(inputStreamx);
                     }
 
                     inputStreamx.Position = 0;
 
-                    CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == PhotometricInterpretation.WhiteIsZero);
+                    CcittEncoder codedStream = new CcittEncoder(this.ImageWidth, this.ImageHeight, inputStreamx, this.imagePhotometricInterpretation == PhotometricInterpretation.WhiteIsZero);
                     inputStreamx = (PdfBlockStream)codedStream.Encode();
-                    inputStreamx = (PdfBlockStream)optionsList.SecurityHandler.EncryptData(inputStreamx, (int)lockToken, 0);
-                    inputStreamx.WriteTo(optionsList.Stream);
+                    inputStreamx = (PdfBlockStream)saveContext.SecurityHandler.EncryptData(inputStreamx, (int)objectNumber, 0);
+                    inputStreamx.WriteTo(saveContext.Stream);
 
                     break;
 
@@ -1204,14 +1204,14 @@ namespace MivaFen.NetCore
             }
         }
 
-        private void SearchSolution(Stream syncObjectToken, SaveContext optionsList, long lockToken)
+        private void WriteAlphaData(Stream sourceStream, SaveContext saveContext, long objectNumber)
         {
-            if (this.sessionCollection == null)
+            if (this.stripOffsets == null)
             {
-                this.UnregisterNode();
+                this.LoadStripOffsets();
             }
 
-            if (this.sessionCollection == null)
+            if (this.stripOffsets == null)
             {
                 return;
             }
@@ -1227,16 +1227,16 @@ namespace MivaFen.NetCore
             int count = 0;
             int i = 0;
 
-            switch (this.optionsList)
+            switch (this.imageCompression)
             {
                 case TiffCompressionCode.None:
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1251,7 +1251,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1260,8 +1260,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
 
                     break;
 
@@ -1274,12 +1274,12 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     ZlibBaseStream decoder = new ZlibBaseStream(tempStm, CompressionMode.Decompress, CompressionLevel.Default);
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1302,7 +1302,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1328,15 +1328,15 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
                         }
                     }
 
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
 
                     break;
 
@@ -1351,16 +1351,16 @@ namespace MivaFen.NetCore
                     int @byte = 0;
                     int d = 3;
 
-                    if (this.filterCollection != null)
+                    if (this.imageExtraSamples != null)
                     {
                         d = 4;
                     }
 
-                    int tiffImageWidth = this.DisposeGroup;
+                    int tiffImageWidth = this.ImageWidth;
 
-                    optionsList.SecurityHandler.InitEncrypt((int)lockToken, 0);
+                    saveContext.SecurityHandler.InitEncrypt((int)objectNumber, 0);
 
-                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         bufx[0] = bufx[1] = bufx[2] = bufx[3] = 0;
                         k = 0;
@@ -1369,8 +1369,8 @@ namespace MivaFen.NetCore
                         tcpDeltaPredictor.ViewAddin(null, true);
                         tcpDeltaPredictor.UpdateFile();
 
-                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+                        var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1382,7 +1382,7 @@ namespace MivaFen.NetCore
                             outbytes = outputStream.Buffer;
                             decodedCount = outputStream.Position;
 
-                            if (this.timerSet == 2) // tiff predictor
+                            if (this.imagePredictor == 2) // tiff predictor
                             {
                                 for (int m = 0; m < decodedCount; m++)
                                 {
@@ -1414,7 +1414,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             encoder.Write(outbuffer, 0, outcount);
-                            optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
+                            saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1423,8 +1423,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.Finish();
                     encoder.End();
-                    optionsList.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, optionsList.Stream);
-                    optionsList.SecurityHandler.FinishEncrypt(optionsList.Stream);
+                    saveContext.SecurityHandler.EncryptPart(outbuffer2, 0, (int)outstm.Position, saveContext.Stream);
+                    saveContext.SecurityHandler.FinishEncrypt(saveContext.Stream);
 
                     break;
 
