@@ -786,7 +786,7 @@ namespace MivaFen.Graphics
             NetCore.PdfCosStreamView view = new NetCore.PdfCosStreamView(stream, disposeStream);
             // The view raises this handler when the data is needed, and the frame data is then
             // written from the source stream at the position supplied.
-            view.writeContent += new NetCore.ReferenceAttribute(WriteViewData);
+            view.writeContent += new NetCore.StreamContentWriter(WriteViewData);
             InsertRegistry = view;
 
             InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;

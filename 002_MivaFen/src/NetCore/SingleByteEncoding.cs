@@ -297,7 +297,7 @@ namespace MivaFen.NetCore
     {
         protected Stream sourceStream;
         private bool disposeStream;
-        internal ReferenceAttribute writeContent; // writes stream content
+        internal StreamContentWriter writeContent; // writes stream content
 
         internal PdfCosStreamView(Stream stream, bool do_dispose)
         {

@@ -555,7 +555,7 @@ namespace MivaFen.NetCore
             else
             {
                 PdfCosStreamView expandableStream = new PdfCosStreamView(this.imageFile.BaseStream, ((this.imageExtraSamples != null) ? false : forceIccCmyk));
-                expandableStream.writeContent += new ReferenceAttribute(this.WriteImageData);
+                expandableStream.writeContent += new StreamContentWriter(this.WriteImageData);
                 pdfImage = expandableStream;
             }
 
@@ -786,7 +786,7 @@ namespace MivaFen.NetCore
                 if (this.isDeferred)
                 {
                     PdfCosStreamView expandableSmaskStream = new PdfCosStreamView(this.imageFile.BaseStream, forceIccCmyk);
-                    expandableSmaskStream.writeContent += new ReferenceAttribute(this.WriteAlphaData);
+                    expandableSmaskStream.writeContent += new StreamContentWriter(this.WriteAlphaData);
                     smaskImage = expandableSmaskStream;
                 }
                 else
