@@ -725,21 +725,21 @@ namespace MivaFen.NetCore
                         {
                             if (tiffCompression == TiffCompressionCode.CcittFax4 || tiffCompression == TiffCompressionCode.CcittRle)
                             {
-                                int filler = 0;
-                                int rounding = 1;
+                                int rowsPerStrip = 0;
+                                int fillOrder = 1;
 
                                 if (this.imageTags.ContainsKey(TiffTag.RowsPerStrip))
                                 {
-                                    filler = (int)this.imageTags[TiffTag.RowsPerStrip].Value;
+                                    rowsPerStrip = (int)this.imageTags[TiffTag.RowsPerStrip].Value;
                                 }
 
                                 if (this.imageTags.ContainsKey(TiffTag.FillOrder))
                                 {
-                                    rounding = (int)this.imageTags[TiffTag.FillOrder].Value;
+                                    fillOrder = (int)this.imageTags[TiffTag.FillOrder].Value;
                                 }
 
-                                StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.ImageWidth, this.ImageHeight, filler, this.imageStrips, rounding);
-                                expander = rearranger.ResolveTextFile();
+                                TiffCcittStripDecoder stripDecoder = new TiffCcittStripDecoder(tiffCompression, this.ImageWidth, this.ImageHeight, rowsPerStrip, this.imageStrips, fillOrder);
+                                expander = stripDecoder.DecodeStrips();
                             }
                             else
                             {

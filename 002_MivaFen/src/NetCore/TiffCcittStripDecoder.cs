@@ -1,12 +1,12 @@
 namespace MivaFen.NetCore
 {
-	internal partial class StreamAttribute
+	internal partial class TiffCcittStripDecoder
 	{
 		const int previousColor = 1;
 
-		private int syncObjectToken;
-		private int optionsList;
-		private int lockToken;
+		private int width;
+		private int height;
+		private int stripRowCount;
 		private int nodeList;
 		private int currentNames;
 		private int sessionAvailable;
@@ -18,17 +18,17 @@ namespace MivaFen.NetCore
 		private int nodeSet;
 		private int valuesList;
 		private int sessionHandle;
-		private System.Collections.Generic.List<byte[]> timerSet;
+		private System.Collections.Generic.List<byte[]> strips;
 		private byte[] firstLog;
 
-		private int wrapperToken;
-		private int windowToken;
+		private int fillOrder;
+		private int rowBytes;
 		private byte[] sessionCollection;
 
 		private bool nodeToken;
 		private int childLog;
 
-		private TiffCompressionCode lastWrapper;
+		private TiffCompressionCode compression;
 
 		private int nextSession;
 		private int activeLog;
@@ -49,25 +49,25 @@ namespace MivaFen.NetCore
 		const byte propStoreCount = 0x0C;
 
 		/// <summary>
-		/// Each parameter goes into a field with a different name, e.g. the optionsList argument is
-		/// stored in syncObjectToken; match by position, not by name.
+		/// Each parameter goes into the field of the same name, except rowsPerStrip, which is
+		/// stored in stripRowCount.
 		/// </summary>
-		internal StreamAttribute(TiffCompressionCode syncObjectToken, int optionsList, int lockToken, int timerSet, System.Collections.Generic.List<byte[]> wrapperToken, int windowToken)
+		internal TiffCcittStripDecoder(TiffCompressionCode compression, int width, int height, int rowsPerStrip, System.Collections.Generic.List<byte[]> strips, int fillOrder)
 		{
-			this.lastWrapper = syncObjectToken;
-			this.syncObjectToken = optionsList;
-			this.optionsList = lockToken;
-			this.lockToken = timerSet;
+			this.compression = compression;
+			this.width = width;
+			this.height = height;
+			this.stripRowCount = rowsPerStrip;
 			// The caller's list object is stored as is, so changes the caller makes to it are seen
 			// here.
-			this.timerSet = wrapperToken;
-			this.wrapperToken = windowToken;
+			this.strips = strips;
+			this.fillOrder = fillOrder;
 
 			this.nodeToken = false;
 
-			// Rounds the optionsList argument up to whole bytes, treating it as a bit count: 12
+			// Rounds the width argument up to whole bytes, treating it as a bit count: 12
 			// gives 2, 8 gives 1, 0 gives 0.
-			this.windowToken = (optionsList + 7) / 8;
+			this.rowBytes = (width + 7) / 8;
 		}
 
 		/// <summary>
@@ -75,14 +75,14 @@ namespace MivaFen.NetCore
 		/// one-dimensional rows that each start on a byte, 4 as Group 4. Strips with fill order 2
 		/// store the lowest bit of each byte first and are reversed before decoding.
 		/// </summary>
-		internal MivaFen.Core.PdfBlockStream ResolveTextFile()
+		internal MivaFen.Core.PdfBlockStream DecodeStrips()
 		{
 			MivaFen.Core.PdfBlockStream rows = new MivaFen.Core.PdfBlockStream();
-			int rowsPerStrip = lockToken > 0 ? lockToken : optionsList;
-			for (int i = 0; i < timerSet.Count; i++)
+			int rowsPerStrip = stripRowCount > 0 ? stripRowCount : height;
+			for (int i = 0; i < strips.Count; i++)
 			{
-				byte[] strip = (byte[])timerSet[i].Clone();
-				for (int j = 0; wrapperToken == 2 && j < strip.Length; j++)
+				byte[] strip = (byte[])strips[i].Clone();
+				for (int j = 0; fillOrder == 2 && j < strip.Length; j++)
 				{
 					int value = strip[j];
 					int reversed = 0;
@@ -94,10 +94,10 @@ namespace MivaFen.NetCore
 				}
 
 				MivaFen.Core.Cos.PdfCosDictionary parms = new MivaFen.Core.Cos.PdfCosDictionary();
-				parms[MivaFen.Core.PdfNames.K] = new MivaFen.Core.Cos.PdfCosNumber(lastWrapper == TiffCompressionCode.CcittFax4 ? -1 : 0);
-				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(lastWrapper == TiffCompressionCode.CcittRle);
-				parms[MivaFen.Core.PdfNames.Columns] = new MivaFen.Core.Cos.PdfCosNumber(syncObjectToken);
-				parms[MivaFen.Core.PdfNames.Rows] = new MivaFen.Core.Cos.PdfCosNumber(System.Math.Min(rowsPerStrip, optionsList - i * rowsPerStrip));
+				parms[MivaFen.Core.PdfNames.K] = new MivaFen.Core.Cos.PdfCosNumber(compression == TiffCompressionCode.CcittFax4 ? -1 : 0);
+				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(compression == TiffCompressionCode.CcittRle);
+				parms[MivaFen.Core.PdfNames.Columns] = new MivaFen.Core.Cos.PdfCosNumber(width);
+				parms[MivaFen.Core.PdfNames.Rows] = new MivaFen.Core.Cos.PdfCosNumber(System.Math.Min(rowsPerStrip, height - i * rowsPerStrip));
 				new CcittDecoder(parms).Decode(new System.IO.MemoryStream(strip), rows);
 			}
 			rows.Position = 0;
