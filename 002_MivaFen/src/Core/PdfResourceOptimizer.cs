@@ -51,7 +51,7 @@ namespace MivaFen.Core
         /// <remarks>This implementation currently merges colorspaces that are Device Colorspace or Indexed Colorspace that refers to Device Colorspace. In later case source data might be decoded before merging colorspace to resulting colorspace.</remarks>
         public void MergeColorspaces()
         {
-            ViewFactory.ConnectDatabase(this.pdfFixedDocument, PdfNames.ColorSpace);
+            ResourceMerger.MergeResources(this.pdfFixedDocument, PdfNames.ColorSpace);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace MivaFen.Core
         /// <remarks>This implementation currently merges only dictionaries when all action specified in this dictionary are equal.</remarks>
         public void MergeGraphicsStates()
         {
-            ViewFactory.ConnectDatabase(this.pdfFixedDocument, PdfNames.ExtGState);
+            ResourceMerger.MergeResources(this.pdfFixedDocument, PdfNames.ExtGState);
         }
     }
 }
