@@ -31,15 +31,15 @@ namespace MivaFen.Annotations
 
 			renditionActionPerformer.ViewAddin = this;
 
-			renditionActionPerformer.ClearConnection = new ToolboxSet();
+			renditionActionPerformer.ClearConnection = new PdfMediaRendition();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar = new DockingPaneStream();
+			renditionActionPerformer.ClearConnection.MediaClipData = new DockingPaneStream();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode = new FileSpecification();
+			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode = new FileSpecification();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
+			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
+			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
 
 			// The action dictionary is stored under A so that it is written with the annotation.
 			JoinVector[PdfNames.A] = renditionActionPerformer.CosAction;
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					moviePayload = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.Data;
+					moviePayload = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.Data;
 				}
 
 				return moviePayload;
@@ -124,7 +124,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.Data = value;
+					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.Data = value;
 				}
 			}
 		}
@@ -137,7 +137,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					mimeType = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.MimeType;
+					mimeType = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType;
 				}
 
 				return mimeType;
@@ -154,9 +154,9 @@ namespace MivaFen.Annotations
 				{
 					// The MIME type is written in two places in the chain, and both are kept in
 					// step.
-					renditionActionPerformer.ClearConnection.AttachToolbar.AttachToolbar = value;
+					renditionActionPerformer.ClearConnection.MediaClipData.AttachToolbar = value;
 
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.MimeType = value;
+					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType = value;
 				}
 			}
 		}
@@ -217,7 +217,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					play = renditionActionPerformer.ClearConnection.CloseNode;
+					play = renditionActionPerformer.ClearConnection.ShowControls;
 				}
 
 				return play;
@@ -227,7 +227,7 @@ namespace MivaFen.Annotations
 			{
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.CloseNode = value;
+					renditionActionPerformer.ClearConnection.ShowControls = value;
 				}
 			}
 		}
@@ -241,7 +241,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					duration = renditionActionPerformer.ClearConnection.InsertPath;
+					duration = renditionActionPerformer.ClearConnection.Duration;
 				}
 
 				return duration;
@@ -251,7 +251,7 @@ namespace MivaFen.Annotations
 			{
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.InsertPath = value;
+					renditionActionPerformer.ClearConnection.Duration = value;
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					movieFile = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.FileName;
+					movieFile = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.FileName;
 				}
 
 				return movieFile;
@@ -332,11 +332,11 @@ namespace MivaFen.Annotations
 					// equal.
 					string movieFilePath = value;
 
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.FileName = movieFilePath;
+					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.FileName = movieFilePath;
 
-					renditionActionPerformer.ClearConnection.SelectStore = movieFilePath;
+					renditionActionPerformer.ClearConnection.Name = movieFilePath;
 
-					renditionActionPerformer.ClearConnection.AttachToolbar.SelectStore = movieFilePath;
+					renditionActionPerformer.ClearConnection.MediaClipData.SelectStore = movieFilePath;
 				}
 			}
 		}

@@ -24,7 +24,7 @@ internal class ClientResolver : PdfAction
         // following action.
         CosAction[PdfNames.Type] = PdfNames.Action;
         CosAction[PdfNames.S] = PdfNames.Rendition;
-        this.ClearConnection = new ToolboxSet();
+        this.ClearConnection = new PdfMediaRendition();
         InsertRegistry = 0;
         CosAction[PdfNames.Next] = null;
         }
@@ -38,18 +38,18 @@ internal class ClientResolver : PdfAction
         PdfCosDictionaryContainer r = (syncObjectToken[PdfNames.R] as PdfCosDictionaryContainer);
         if (r != null)
             {
-            this.sessionCollection = new ToolboxSet(r);
+            this.sessionCollection = new PdfMediaRendition(r);
             }
         }
     #endregion
 
     #region Properties
-    protected ToolboxSet sessionCollection;
+    protected PdfMediaRendition sessionCollection;
 
     /// <summary>
     /// Gets or sets media play parameters.
     /// </summary>
-    internal ToolboxSet ClearConnection
+    internal PdfMediaRendition ClearConnection
         {
         get
             {
@@ -62,7 +62,7 @@ internal class ClientResolver : PdfAction
             this.sessionCollection = value;
             if (this.sessionCollection != null)
                 {
-                CosAction[PdfNames.R] = this.sessionCollection.ListSelection;
+                CosAction[PdfNames.R] = this.sessionCollection.CosDictionary;
                 }
             else
                 {

@@ -4,7 +4,7 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-    internal class ToolboxSet
+    internal class PdfMediaRendition
     {
         #region var..
         PdfCosDictionaryContainer m_cosDictionary;
@@ -16,22 +16,22 @@ namespace MivaFen.NetCore
         /// A new rendition is typed Rendition with subtype MR, gets a fresh media clip and has C
         /// set to false.
         /// </summary>
-        internal ToolboxSet() : this(new PdfCosDictionaryContainer())
+        internal PdfMediaRendition() : this(new PdfCosDictionaryContainer())
         {
             m_cosDictionary[PdfNames.Type] = PdfNames.Rendition;
             m_cosDictionary[PdfNames.S] = PdfNames.MR;
-            AttachToolbar = new DockingPaneStream();
-            CloseNode = false;
+            MediaClipData = new DockingPaneStream();
+            ShowControls = false;
         }
 
-        internal ToolboxSet(PdfCosDictionaryContainer cosObject)
+        internal PdfMediaRendition(PdfCosDictionaryContainer cosObject)
         {
             m_cosDictionary = cosObject;
         }
         #endregion
 
         #region ..properties..
-        internal PdfCosDictionaryContainer ListSelection
+        internal PdfCosDictionaryContainer CosDictionary
         {
             get
             {
@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string SelectStore
+        internal string Name
         {
             get
             {
@@ -58,7 +58,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal DockingPaneStream AttachToolbar
+        internal DockingPaneStream MediaClipData
         {
             get
             {
@@ -82,7 +82,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Reads P, then BE, then C, and gives false when any of them is missing.
         /// </summary>
-        internal bool CloseNode
+        internal bool ShowControls
         {
             get
             {
@@ -105,7 +105,7 @@ namespace MivaFen.NetCore
             {
                 // Only a changed value is written, so reading the default does not create empty P
                 // and BE dictionaries.
-                if (value != CloseNode)
+                if (value != ShowControls)
                 {
                     var pNode = m_cosDictionary[PdfNames.P] as PdfCosDictionary;
 
@@ -132,7 +132,7 @@ namespace MivaFen.NetCore
         /// -1 means no duration is set; 0 means the F form of D; any other value is read from T
         /// under V.
         /// </summary>
-        internal double InsertPath
+        internal double Duration
         {
             get
             {
@@ -179,7 +179,7 @@ namespace MivaFen.NetCore
                     throw new System.ArgumentOutOfRangeException("Duration", "Duration cannot be less than 0.");
                 }
 
-                if (value != InsertPath)
+                if (value != Duration)
                 {
                     var pNode = m_cosDictionary[PdfNames.P] as PdfCosDictionary;
 
