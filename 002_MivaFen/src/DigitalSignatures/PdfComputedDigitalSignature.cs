@@ -17,7 +17,7 @@ namespace MivaFen.DigitalSignatures
     {
         internal PdfComputedDigitalSignature(PdfCosDictionary cosDictionary)
         {
-            this.InsertPath = new VectorEventArgs(cosDictionary);
+            this.InsertPath = new PdfSignatureDictionary(cosDictionary);
             this.InsertPath.MayContainReferences = false;
         }
 

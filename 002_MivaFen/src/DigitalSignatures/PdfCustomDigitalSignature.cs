@@ -15,7 +15,7 @@ namespace MivaFen.DigitalSignatures
         protected PdfCustomDigitalSignature(int signatureSize)
         {
             this.contentsLength = signatureSize;
-            this.InsertPath = new VectorEventArgs(this);
+            this.InsertPath = new PdfSignatureDictionary(this);
             // ByteRange is padded with spaces so the real numbers can be written later without
             // shifting the file offsets.
             this.InsertPath[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");

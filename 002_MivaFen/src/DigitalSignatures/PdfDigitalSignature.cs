@@ -39,13 +39,13 @@ namespace MivaFen.DigitalSignatures
         /// </summary>
         internal PdfDigitalSignature(PdfCosDictionary signatureDictionary)
         {
-            InsertPath = new VectorEventArgs(signatureDictionary);
+            InsertPath = new PdfSignatureDictionary(signatureDictionary);
             InsertPath.MayContainReferences = false;
         }
 
         internal PdfDigitalSignature()
         {
-            InsertPath = new VectorEventArgs(this);
+            InsertPath = new PdfSignatureDictionary(this);
             // Placeholder of spaces reserves room so the real ByteRange can be written later
             // without shifting file offsets.
             InsertPath[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");

@@ -849,7 +849,7 @@ namespace MivaFen.DigitalSignatures
 {
   public abstract class PdfBaseDigitalSignature
   {
-    private MivaFen.NetCore.VectorEventArgs signatureDictionary;
+    private MivaFen.NetCore.PdfSignatureDictionary signatureDictionary;
     protected System.Security.Cryptography.X509Certificates.X509Certificate2 certificate;
     protected PdfDigitalSignatureDigestAlgorithm digestAlgorithm;
 
@@ -867,7 +867,7 @@ namespace MivaFen.DigitalSignatures
     {
     }
 
-    internal MivaFen.NetCore.VectorEventArgs InsertPath
+    internal MivaFen.NetCore.PdfSignatureDictionary InsertPath
     {
       get
       {
@@ -1046,7 +1046,7 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.RebuildAddin;
+        return signatureDictionary.ContentsStart;
       }
     }
 
@@ -1055,7 +1055,7 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.BuildConfig;
+        return signatureDictionary.ContentsEnd;
       }
     }
 
@@ -1064,7 +1064,7 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.CloneResource;
+        return signatureDictionary.ByteRangeStart;
       }
     }
 

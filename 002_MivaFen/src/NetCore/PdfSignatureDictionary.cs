@@ -10,64 +10,64 @@ namespace MivaFen.NetCore
 	/// Signature dictionary written with placeholder /Contents and /ByteRange values so the real
 	/// signature bytes can later be patched in at the recorded file offsets.
 	/// </summary>
-	internal class VectorEventArgs : PdfCosDictionaryContainer
+	internal class PdfSignatureDictionary : PdfCosDictionaryContainer
 	{
-		private PdfBaseDigitalSignature syncObjectCache;
+		private PdfBaseDigitalSignature signature;
 
-		private long lastNode;
+		private long contentsStart;
 
-		private long outputMap;
+		private long contentsEnd;
 
-		private long propStoreCount;
+		private long byteRangeStart;
 
-		internal long RebuildAddin
+		internal long ContentsStart
 		{
 			get
 			{
-				return lastNode;
+				return contentsStart;
 			}
 			set
 			{
-				lastNode = value;
+				contentsStart = value;
 			}
 		}
 
-		internal long BuildConfig
+		internal long ContentsEnd
 		{
 			get
 			{
-				return outputMap;
+				return contentsEnd;
 			}
 			set
 			{
-				outputMap = value;
+				contentsEnd = value;
 			}
 		}
 
-		internal long CloneResource
+		internal long ByteRangeStart
 		{
 			get
 			{
-				return propStoreCount;
+				return byteRangeStart;
 			}
 			set
 			{
-				propStoreCount = value;
+				byteRangeStart = value;
 			}
 		}
 
-		internal VectorEventArgs(PdfBaseDigitalSignature syncObjectToken)
+		internal PdfSignatureDictionary(PdfBaseDigitalSignature signature)
 		{
-			syncObjectCache = syncObjectToken;
+			this.signature = signature;
 		}
 
-		internal VectorEventArgs(PdfCosDictionary syncObjectToken)
+		internal PdfSignatureDictionary(PdfCosDictionary signatureDictionary)
 		{
-			foreach (string key in syncObjectToken.Keys)
+			foreach (string key in signatureDictionary.Keys)
 			{
-				this[key] = syncObjectToken[key].DeepCopy();
+				this[key] = signatureDictionary[key].DeepCopy();
 			}
-			if (syncObjectToken[PdfNames.Contents] is PdfCosString pdfCosString)
+			if (signatureDictionary[PdfNames.Contents] is PdfCosString pdfCosString)
 			{
 				string value = PdfStreamLiteralValue.ToHexString(pdfCosString.BinaryValue);
 				this[PdfNames.Contents] = new PdfCosRawString(value);
@@ -82,12 +82,12 @@ namespace MivaFen.NetCore
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void WriteNoCheck(object saveContextObj, long objectNumber)
 		{
-			SaveContext viewTree = saveContextObj as SaveContext;
+			SaveContext saveContext = saveContextObj as SaveContext;
 			// When a signature is attached, the /Contents placeholder is built from a zeroed buffer
 			// of the size the signature reports, so the reserved hole has that exact length.
-			if (syncObjectCache != null)
+			if (signature != null)
 			{
-				int storageSize = syncObjectCache.SelectStore();
+				int storageSize = signature.SelectStore();
 				string value = PdfStreamLiteralValue.ToHexString(new byte[storageSize]);
 				this[PdfNames.Contents] = new PdfCosRawString(value);
 			}
@@ -96,13 +96,13 @@ namespace MivaFen.NetCore
 			this[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
 			// Records this object's start offset before anything is written, so the
 			// cross-reference entry points at the object number.
-			viewTree.Offsets[ObjectNumber] = viewTree.Stream.Position;
-			ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
+			saveContext.Offsets[ObjectNumber] = saveContext.Stream.Position;
+			ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[1]
 			{
 				ObjectNumber
 			});
-			ContentStreamWriter.WriteText(viewTree.Stream, "0 obj\n");
-			ContentStreamWriter.WriteText(viewTree.Stream, "<<\n");
+			ContentStreamWriter.WriteText(saveContext.Stream, "0 obj\n");
+			ContentStreamWriter.WriteText(saveContext.Stream, "<<\n");
 			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in Objects)
 			{
 				// Nested dictionary containers are written as indirect references ("N 0 R") rather
@@ -110,35 +110,35 @@ namespace MivaFen.NetCore
 				PdfCosDictionaryContainer pdfCosDictionaryContainer = item.Value as PdfCosDictionaryContainer;
 				if (pdfCosDictionaryContainer != null)
 				{
-					ContentStreamWriter.WriteText(viewTree.Stream, item.Key.Value + " ");
-					ContentStreamWriter.WriteIntegers(viewTree.Stream, new long[1]
+					ContentStreamWriter.WriteText(saveContext.Stream, item.Key.Value + " ");
+					ContentStreamWriter.WriteIntegers(saveContext.Stream, new long[1]
 					{
 						pdfCosDictionaryContainer.ObjectNumber
 					});
-					ContentStreamWriter.WriteText(viewTree.Stream, "0 R\n");
+					ContentStreamWriter.WriteText(saveContext.Stream, "0 R\n");
 					continue;
 				}
-				ContentStreamWriter.WriteText(viewTree.Stream, item.Key.Value + " ");
+				ContentStreamWriter.WriteText(saveContext.Stream, item.Key.Value + " ");
 				if (item.Key.Equals(PdfNames.ByteRange))
 				{
 					// Offset just after the /ByteRange key and its space, where the placeholder
 					// array starts.
-					propStoreCount = viewTree.Stream.Position;
+					byteRangeStart = saveContext.Stream.Position;
 				}
 				if (item.Key.Equals(PdfNames.Contents))
 				{
 					// Offsets before and after writing /Contents bound the reserved signature
 					// hole; both must be taken around the same Save call.
-					lastNode = viewTree.Stream.Position;
+					contentsStart = saveContext.Stream.Position;
 				}
-				item.Value.Save(viewTree, objectNumber);
+				item.Value.Save(saveContext, objectNumber);
 				if (item.Key.Equals(PdfNames.Contents))
 				{
-					outputMap = viewTree.Stream.Position;
+					contentsEnd = saveContext.Stream.Position;
 				}
 			}
-			ContentStreamWriter.WriteText(viewTree.Stream, ">>");
-			ContentStreamWriter.WriteText(viewTree.Stream, "\nendobj\r\n");
+			ContentStreamWriter.WriteText(saveContext.Stream, ">>");
+			ContentStreamWriter.WriteText(saveContext.Stream, "\nendobj\r\n");
 		}
 	}
 }
