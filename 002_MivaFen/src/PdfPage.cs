@@ -1279,7 +1279,7 @@ namespace MivaFen
 
 			// All objects reachable from the page are numbered consecutively starting at the
 			// writer's next free number, and the range is reserved before any object is written.
-			var dependecies = document.InternalFile.Catalog.IncreaseVector(contentStreamContainer);
+			var dependecies = document.InternalFile.Catalog.CollectPageObjects(contentStreamContainer);
 			var objectNumber = document.IncrementalUpdater.NextObjectNumber;
 
 			foreach (var pair in dependecies)
@@ -1359,7 +1359,7 @@ namespace MivaFen
 
 						if (imageContainer != null)
 						{
-							foreach (var pair in document.InternalFile.Catalog.IncreaseVector(imageContainer))
+							foreach (var pair in document.InternalFile.Catalog.CollectPageObjects(imageContainer))
 							{
 								dependecies.Add(pair.Key);
 							}

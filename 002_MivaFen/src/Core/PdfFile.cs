@@ -21,7 +21,7 @@ namespace MivaFen.Core
     {
         private Random random;
         private long previousXref;
-        private SolutionSite catalog;
+        private PdfCatalog catalog;
         private PdfCosDictionaryContainer info;
         private PdfCosDictionaryContainer encryptDictionary;
         private PdfSecurityHandler fileSecurityHandler;
@@ -55,7 +55,7 @@ namespace MivaFen.Core
             pages[PdfNames.Type] = PdfNames.Pages;
             pages[PdfNames.Count] = new PdfCosNumber(0);
 
-            this.catalog = new SolutionSite();
+            this.catalog = new PdfCatalog();
             this.catalog[PdfNames.Type] = PdfNames.Catalog;
             this.catalog[PdfNames.Version] = new PdfCosName("/1.4");
             this.catalog[PdfNames.Pages] = pages;
@@ -889,7 +889,7 @@ namespace MivaFen.Core
 
         /// <summary>Gets the PDF file catalog.</summary>
         /// <value>The catalog.</value>
-        internal SolutionSite Catalog => this.catalog;
+        internal PdfCatalog Catalog => this.catalog;
 
         internal PdfCosDictionaryContainer Info
         {
@@ -1092,7 +1092,7 @@ namespace MivaFen.Core
                 this.encryptDictionary = null;
             }
 
-            LinkedList<IWritableObject> allObjects = this.catalog.BuildFile(writer);
+            LinkedList<IWritableObject> allObjects = this.catalog.CollectObjects(writer);
             foreach (IWritableObject pdfCosObject in allObjects)
             {
                 num = pdfCosObject.AssignObjectNumberNoCheck(writer, num);
@@ -1327,7 +1327,7 @@ namespace MivaFen.Core
                 num = this.encryptDictionary.AssignObjNum(writer, num);
             }
 
-            Dictionary<IWritableObject, bool> objectStack = this.catalog.BuildFile();
+            Dictionary<IWritableObject, bool> objectStack = this.catalog.CollectObjects();
             foreach (KeyValuePair<IWritableObject, bool> keyValuePair in objectStack)
             {
                 num = keyValuePair.Key.AssignObjectNumber(writer, num);
@@ -1395,7 +1395,7 @@ namespace MivaFen.Core
                 objectNumber = this.info.AssignObjNum(writer, objectNumber);
             }
 
-            Dictionary<IWritableObject, bool> allObjects = this.catalog.BuildFile();
+            Dictionary<IWritableObject, bool> allObjects = this.catalog.CollectObjects();
             foreach (var pdfCosObject in allObjects)
             {
                 objectNumber = pdfCosObject.Key.AssignObjectNumber(writer, objectNumber);

@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
         private bool xrefFormatDetected; 
         private bool usesCrossReferenceStreams;
 		private List<PdfCosStream> trailers;
-        private SolutionSite catalog;
+        private PdfCatalog catalog;
         private PdfCosDictionary optionalContent;
         private PdfCosDictionary acroForm;
         private PdfCosDictionaryContainer documentInformation;
@@ -128,7 +128,7 @@ namespace MivaFen.NetCore
 				throw new PdfInvalidDataException("Root object is missing in Pdf file.");
 			}
 
-			this.catalog = new SolutionSite(rootDictionaryContainer);
+			this.catalog = new PdfCatalog(rootDictionaryContainer);
 			this.catalog.CreatedFlag = rootDictionaryContainer.CreatedFlag;
 			this.catalog.OriginalObjectNumber = rootDictionaryContainer.CreatedFlag;
 			this.crossReferenceTable[rootDictionaryContainer.CreatedFlag].ReferencedObject = this.catalog;
@@ -1367,7 +1367,7 @@ namespace MivaFen.NetCore
             get { return this.usesCrossReferenceStreams; }
         }
 
-        internal SolutionSite ProcessRegistry
+        internal PdfCatalog ProcessRegistry
         {
             get { return this.catalog; }
         }
@@ -2410,7 +2410,7 @@ namespace MivaFen.NetCore
             if (rootReference != null)
             {
                 PdfXrefEntry xrefEntry = this.crossReferenceTable[rootReference.ObjectNumber];
-                this.catalog = new SolutionSite(xrefEntry.ReferencedObject as PdfCosDictionary);
+                this.catalog = new PdfCatalog(xrefEntry.ReferencedObject as PdfCosDictionary);
             }
         }
     }

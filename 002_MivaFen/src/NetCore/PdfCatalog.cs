@@ -5,14 +5,14 @@ using MivaFen.Core.Cos;
 
 namespace MivaFen.NetCore
 {
-	internal class SolutionSite : PdfCosDictionaryContainer
+	internal class PdfCatalog : PdfCosDictionaryContainer
 	{
-		internal SolutionSite()
+		internal PdfCatalog()
 		{
 		}
 
-		internal SolutionSite(PdfCosDictionary syncObjectToken)
-			: base(syncObjectToken)
+		internal PdfCatalog(PdfCosDictionary dictionary)
+			: base(dictionary)
 		{
 		}
 
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 		/// Depth-first walk from this dictionary that collects, in visit order, the objects that
 		/// ProcessObject accepts for the given save context.
 		/// </summary>
-		internal LinkedList<IWritableObject> BuildFile(SaveContext syncObjectToken)
+		internal LinkedList<IWritableObject> CollectObjects(SaveContext saveContext)
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(this);
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
 				PdfCosObject pdfCosObject = stack.Pop();
 				// A container already handled in this save context is skipped, which also stops
 				// cycles through shared objects.
-				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HaveSaved(syncObjectToken.Id))
+				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HaveSaved(saveContext.Id))
 				{
 					continue;
 				}
@@ -39,7 +39,7 @@ namespace MivaFen.NetCore
 				case PdfCosObjectType.CosContainer:
 				{
 					PdfCosObjectContainer projectDesigner = pdfCosObject as PdfCosObjectContainer;
-					if (projectDesigner.ProcessObject(syncObjectToken))
+					if (projectDesigner.ProcessObject(saveContext))
 					{
 						LinkedListNode<IWritableObject> node = linkedList.AddLast(projectDesigner);
 					}
@@ -50,7 +50,7 @@ namespace MivaFen.NetCore
 					PdfCosDictionaryContainer pdfCosDictionaryContainer = pdfCosObject as PdfCosDictionaryContainer;
 					// A rejected container is neither listed nor descended into, so nothing
 					// reachable only through it is collected.
-					if (!pdfCosDictionaryContainer.ProcessObject(syncObjectToken))
+					if (!pdfCosDictionaryContainer.ProcessObject(saveContext))
 					{
 						break;
 					}
@@ -125,7 +125,7 @@ namespace MivaFen.NetCore
 		/// Collects every container reachable from this dictionary; the dictionary serves as a
 		/// visited set, so each container is expanded once even in cyclic graphs.
 		/// </summary>
-		internal Dictionary<IWritableObject, bool> BuildFile()
+		internal Dictionary<IWritableObject, bool> CollectObjects()
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
 			stack.Push(this);
@@ -231,13 +231,13 @@ namespace MivaFen.NetCore
 		/// Collects the objects reachable from a page for copying, without following into other
 		/// pages or the page tree.
 		/// </summary>
-		internal Dictionary<IWritableObject, bool> IncreaseVector(PdfCosDictionary syncObjectToken)
+		internal Dictionary<IWritableObject, bool> CollectPageObjects(PdfCosDictionary page)
 		{
 			Stack<PdfCosObject> stack = new Stack<PdfCosObject>();
-			stack.Push(syncObjectToken);
+			stack.Push(page);
 			// /Type is removed during the walk so the starting dictionary is not rejected by the
 			// /Page check below; it is always restored to /Page at the end.
-			syncObjectToken[PdfNames.Type] = null;
+			page[PdfNames.Type] = null;
 			Dictionary<IWritableObject, bool> dictionary = new Dictionary<IWritableObject, bool>();
 			while (stack.Count > 0)
 			{
@@ -334,7 +334,7 @@ namespace MivaFen.NetCore
 				}
 				}
 			}
-			syncObjectToken[PdfNames.Type] = PdfNames.Page;
+			page[PdfNames.Type] = PdfNames.Page;
 			return dictionary;
 		}
 	}
