@@ -36,12 +36,12 @@ namespace MivaFen.NetCore
 				EnableForm = name,
 				UnregisterNode = unregisterNode,
 				DisposeStore = header.nodeToken,
-				IncreaseIcon = metrics.lockToken,
-				SearchSolution = metrics.windowToken,
-				PublishPackage = new double[] { unregisterNode ? -20 : -100, -(metrics.windowToken + 5), header.lastNode + 10, header.nodeToken + 5 },
-				GenerateStore = metrics.sessionCollection / 10f,
+				IncreaseIcon = metrics.capHeight,
+				SearchSolution = metrics.lowerCaseDescent,
+				PublishPackage = new double[] { unregisterNode ? -20 : -100, -(metrics.lowerCaseDescent + 5), header.lastNode + 10, header.nodeToken + 5 },
+				GenerateStore = metrics.slant / 10f,
 				FreeOptions = 80,
-				SplitPane = metrics.timerSet,
+				SplitPane = metrics.xHeight,
 				ToggleTemplate = header.outputMap,
 				ResolveTextFile = header.propStoreCount
 			};
@@ -101,24 +101,24 @@ namespace MivaFen.NetCore
 				lastWrapper = reader.ReadUInt32()
 			};
 		}
-		private PathScope ReadExtendedMetrics(BinaryStreamReader reader, long offset)
+		private PfmExtendedMetrics ReadExtendedMetrics(BinaryStreamReader reader, long offset)
 		{
 			reader.BaseStream.Seek(offset, SeekOrigin.Begin);
-			return new PathScope
+			return new PfmExtendedMetrics
 			{
-				syncObjectToken = reader.ReadUInt16(),
-				optionsList = reader.ReadBytes(12),
-				lockToken = reader.ReadUInt16(),
-				timerSet = reader.ReadUInt16(),
-				wrapperToken = reader.ReadUInt16(),
-				windowToken = reader.ReadUInt16(),
-				sessionCollection = reader.ReadInt16(),
-				nodeToken = reader.ReadInt16(),
-				previousColor = reader.ReadInt16(),
-				valuesInstance = reader.ReadInt16(),
-				childMessage = reader.ReadInt16(),
-				activeGenerator = reader.ReadInt16(),
-				filterCollection = reader.ReadInt16()
+				size = reader.ReadUInt16(),
+				scaleFields = reader.ReadBytes(12),
+				capHeight = reader.ReadUInt16(),
+				xHeight = reader.ReadUInt16(),
+				lowerCaseAscent = reader.ReadUInt16(),
+				lowerCaseDescent = reader.ReadUInt16(),
+				slant = reader.ReadInt16(),
+				superscript = reader.ReadInt16(),
+				subscript = reader.ReadInt16(),
+				superscriptSize = reader.ReadInt16(),
+				subscriptSize = reader.ReadInt16(),
+				underlineOffset = reader.ReadInt16(),
+				underlineWidth = reader.ReadInt16()
 			};
 		}
 		private string ReadFaceName(BinaryStreamReader reader, long offset)
