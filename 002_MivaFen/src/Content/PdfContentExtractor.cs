@@ -344,9 +344,9 @@ namespace MivaFen.Content
 
 			if (contentsArray != null)
 			{
-				QueueSerializer extractor = new QueueSerializer();
+				LayerContentExtractor extractor = new LayerContentExtractor();
 
-				extractor.LoadTemplate = ocgName;
+				extractor.LayerName = ocgName;
 				extractor.Context = sourcePage.ContentStreamContainer;
 
 				for (int i = 0; i < contentsArray.Length; i++)
@@ -366,18 +366,18 @@ namespace MivaFen.Content
 				// A page is built only when the group produced content. Otherwise null is
 				// returned. The buffer is rewound before it is compressed, and the stream is
 				// marked FlateDecode.
-				if (extractor.QuoteCommand.Length > 0)
+				if (extractor.OutputStream.Length > 0)
 				{
-					extractor.QuoteCommand.Position = 0;
+					extractor.OutputStream.Position = 0;
 
 					PdfCosStream contentsStream = new PdfCosStream();
 
-					contentsStream.InternalStream = StreamFilters.FlateEncode(extractor.QuoteCommand);
+					contentsStream.InternalStream = StreamFilters.FlateEncode(extractor.OutputStream);
 					contentsStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 					// The new page reuses the source page's boxes and rotation, so the layer lines
 					// up with the original page.
-					optionalPage = new PdfPageOptionalContent(new PdfCosDictionary() {[PdfNames.Contents] = contentsStream, [PdfNames.Resources] = extractor.ToggleProject, [PdfNames.MediaBox] = sourcePage.ContentStreamContainer[PdfNames.MediaBox], [PdfNames.CropBox] = sourcePage.ContentStreamContainer[PdfNames.CropBox], [PdfNames.Rotate] = sourcePage.ContentStreamContainer[PdfNames.Rotate]});
+					optionalPage = new PdfPageOptionalContent(new PdfCosDictionary() {[PdfNames.Contents] = contentsStream, [PdfNames.Resources] = extractor.LayerResources, [PdfNames.MediaBox] = sourcePage.ContentStreamContainer[PdfNames.MediaBox], [PdfNames.CropBox] = sourcePage.ContentStreamContainer[PdfNames.CropBox], [PdfNames.Rotate] = sourcePage.ContentStreamContainer[PdfNames.Rotate]});
 				}
 			}
 

@@ -554,8 +554,8 @@ namespace MivaFen.Core
 
             if (pageContentStreams != null)
             {
-                QueueSerializer parser = new QueueSerializer();
-                parser.LoadTemplate = ocgName;
+                LayerContentExtractor parser = new LayerContentExtractor();
+                parser.LayerName = ocgName;
                 parser.Context = page;
 
                 int i = 0;
@@ -576,17 +576,17 @@ namespace MivaFen.Core
 
                 parser.HandleEndParsing();
 
-                if (parser.QuoteCommand.Length > 0)
+                if (parser.OutputStream.Length > 0)
                 {
-                    parser.QuoteCommand.Position = 0;
+                    parser.OutputStream.Position = 0;
                     PdfCosStream pageContent = new PdfCosStream();
-                    pageContent.InternalStream = StreamFilters.FlateEncode(parser.QuoteCommand);
+                    pageContent.InternalStream = StreamFilters.FlateEncode(parser.OutputStream);
                     pageContent[PdfNames.Filter] = PdfNames.FlateDecode;
 
                     content = new PdfPageOptionalContent(new PdfCosDictionary()
                     {
                         [PdfNames.Contents] = pageContent,
-                        [PdfNames.Resources] = parser.ToggleProject,
+                        [PdfNames.Resources] = parser.LayerResources,
                         [PdfNames.MediaBox] = page[PdfNames.MediaBox],
                         [PdfNames.CropBox] = page[PdfNames.CropBox],
                         [PdfNames.Rotate] = page[PdfNames.Rotate]

@@ -15,7 +15,7 @@ namespace MivaFen.NetCore {
 	/// graphics state is tracked for the whole stream so the layer's starting state can be rebuilt
 	/// when it opens.
 	/// </summary>
-	class QueueSerializer : MivaFen.Content.PdfContentParser {
+	class LayerContentExtractor : MivaFen.Content.PdfContentParser {
 		
 		
 		private string layerName;
@@ -41,10 +41,10 @@ namespace MivaFen.NetCore {
 		private PdfCosDictionary layerProperties;
 		
 		
-		internal QueueSerializer() : this(new PdfGraphicsState()) {
+		internal LayerContentExtractor() : this(new PdfGraphicsState()) {
 		}
 		
-		internal QueueSerializer(PdfGraphicsState initialState) : base(initialState) {
+		internal LayerContentExtractor(PdfGraphicsState initialState) : base(initialState) {
 
 			this.outputStream = new PdfBlockStream();
 			this.cosWriter = new SaveContext(0, this.outputStream, new PassThroughSecurityHandler(), false);
@@ -71,13 +71,13 @@ namespace MivaFen.NetCore {
 			this.layerResources[PdfNames.Properties] = this.layerProperties;
 		}
 		
-		internal string LoadTemplate {
+		internal string LayerName {
 			get { return this.layerName; }
 			set { this.layerName = value; }
 		}
 		
 		
-		internal PdfBlockStream QuoteCommand {
+		internal PdfBlockStream OutputStream {
 			get { return this.outputStream; }
 			set {
 				this.outputStream = value;
@@ -86,7 +86,7 @@ namespace MivaFen.NetCore {
 		}
 		
 
-		internal PdfCosDictionary ToggleProject {
+		internal PdfCosDictionary LayerResources {
 			get { return this.layerResources; }
 			set { this.layerResources = value; }
 		}
