@@ -20,7 +20,7 @@ namespace MivaFen.Content
     {
         protected Stack<PdfGraphicsState> graphicsState;
         protected PdfContentStreamContainer contentStreamContainer;
-        internal SolutionQueue tokenReader;
+        internal PdfObjectParser tokenReader;
         private volatile bool stopRequested;
         protected object context;
         protected long operatorStartIndex;
@@ -108,7 +108,7 @@ namespace MivaFen.Content
             // This local hides the Context field; it only holds the operand just parsed.
             Core.Cos.PdfCosObject context = null;
 
-            tokenReader = new SolutionQueue(stream);
+            tokenReader = new PdfObjectParser(stream);
             while (!loop)
             {
                 if (stopRequested)
@@ -117,7 +117,7 @@ namespace MivaFen.Content
                 }
 
                 ToolbarOptions ot;
-                bufferLength = tokenReader.AttachToolbar.InsertRegistry(workBuffer, out ot);
+                bufferLength = tokenReader.Lexer.InsertRegistry(workBuffer, out ot);
                 // A negative length means the tokenizer could not read a valid token, so the
                 // content is rejected instead of being skipped.
                 if (bufferLength < 0)
@@ -135,11 +135,11 @@ namespace MivaFen.Content
                         // The object read here is appended as a single operand, and numbers go to
                         // the separate numeric list, so an operator sees its object and numeric
                         // operands in two lists.
-                        context = tokenReader.InsertPath(workBuffer, 0, 0);
+                        context = tokenReader.ParseArray(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
                     case ToolbarOptions.reasonPosition:
-                        context = tokenReader.ShowFile(workBuffer, 0, 0);
+                        context = tokenReader.ParseDictionary(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
                     case ToolbarOptions.nodeList:
@@ -861,20 +861,20 @@ namespace MivaFen.Content
         {
             if (imageDictionary == null)
             {
-                imageDictionary = tokenReader.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
+                imageDictionary = tokenReader.ParseDictionary(workBuffer, 0, 0) ?? new PdfCosDictionary();
             }
 
             // Exactly one whitespace character follows the data marker, or CR followed by LF; it
             // is consumed so the image data starts at the right byte.
-            int cStrippedByte = tokenReader.SelectStore.Peek();
+            int cStrippedByte = tokenReader.Stream.Peek();
 
             if ((cStrippedByte == '\n') || (cStrippedByte == '\r') || (cStrippedByte == ' '))
             {
-                cStrippedByte = tokenReader.SelectStore.ReadByte();
+                cStrippedByte = tokenReader.Stream.ReadByte();
 
-                if ((cStrippedByte == '\r') && (tokenReader.SelectStore.Peek() == '\n'))
+                if ((cStrippedByte == '\r') && (tokenReader.Stream.Peek() == '\n'))
                 {
-                    cStrippedByte = tokenReader.SelectStore.ReadByte();
+                    cStrippedByte = tokenReader.Stream.ReadByte();
                 }
             }
 
@@ -947,24 +947,24 @@ namespace MivaFen.Content
 
             if (decodeImageData)
             {
-                inlineImageStream.InternalStream = tokenReader.SelectStore;
+                inlineImageStream.InternalStream = tokenReader.Stream;
                 inlineImageStream.IsInlineImage = true;
 
-                long pos = tokenReader.SelectStore.Position;
+                long pos = tokenReader.Stream.Position;
 
                 retImage = PdfImageDecoder.Decode(inlineImageStream, true, false, imageDecoderContext);
 
-                long cNextStart = tokenReader.SelectStore.Position;
+                long cNextStart = tokenReader.Stream.Position;
 
                 // If the decoder did not advance the shared reader, the position is moved forward
                 // by the decoded stream's length so the scan does not run back over the image
                 // data.
                 if (pos == cNextStart)
                 {
-                    tokenReader.SelectStore.Position = tokenReader.SelectStore.Position + retImage.ImageStream.Length;
+                    tokenReader.Stream.Position = tokenReader.Stream.Position + retImage.ImageStream.Length;
                 }
 
-                cStrippedByte = tokenReader.SelectStore.Peek();
+                cStrippedByte = tokenReader.Stream.Peek();
 
                 // When the reader is already at "I" of the end marker, the 'E' and
                 // previous-whitespace values are set by hand so the scan below stops at once.
@@ -976,7 +976,7 @@ namespace MivaFen.Content
                 else if (cStrippedByte == 'E')
                 {
                     nPrevByte = ' ';
-                    int nextByte = tokenReader.SelectStore.ReadByte();
+                    int nextByte = tokenReader.Stream.ReadByte();
                 }
             }
             else if (inlineImageStream[PdfNames.Filter] == null)
@@ -1009,7 +1009,7 @@ namespace MivaFen.Content
                         break;
                 }
 
-                tokenReader.SelectStore.Position += (nHeight * nImageDataSize);
+                tokenReader.Stream.Position += (nHeight * nImageDataSize);
 
                 // Setting a space means the end marker is only accepted when it follows
                 // whitespace.
@@ -1022,11 +1022,11 @@ namespace MivaFen.Content
             {
                 if (cStrippedByte == 'E')
                 {
-                    cStrippedByte = tokenReader.SelectStore.ReadByte();
+                    cStrippedByte = tokenReader.Stream.ReadByte();
 
                     if (cStrippedByte == 'I')
                     {
-                        if (PdfSyntaxHelper.IsWhiteSpace(tokenReader.SelectStore.Peek()))
+                        if (PdfSyntaxHelper.IsWhiteSpace(tokenReader.Stream.Peek()))
                         {
                             if (PdfSyntaxHelper.IsWhiteSpace(nPrevByte) || nPrevByte == '>' || nPrevByte == '~')
                             {
@@ -1037,7 +1037,7 @@ namespace MivaFen.Content
                 }
 
                 nPrevByte = cStrippedByte;
-                cStrippedByte = tokenReader.SelectStore.ReadByte();
+                cStrippedByte = tokenReader.Stream.ReadByte();
             }
 
             return retImage;

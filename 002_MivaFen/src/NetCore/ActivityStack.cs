@@ -161,7 +161,7 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.BeginImage)
             {
-                PdfCosDictionary imageInfo = tokenReader.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
+                PdfCosDictionary imageInfo = tokenReader.ParseDictionary(workBuffer, 0, 0) ?? new PdfCosDictionary();
                 PdfVisualImage image = new PdfVisualImage();
                 image.ImageID = null;
                 PdfPoint[] corners = new PdfPoint[] {      new PdfPoint(0, 0),
@@ -188,11 +188,11 @@ namespace MivaFen.NetCore
                 }
 
                 //inline images do not seems to consume the IMAGE DATA token, so we consume it here if next character is a newline
-                if (tokenReader.SelectStore.ReadByte() == 0x0D)
+                if (tokenReader.Stream.ReadByte() == 0x0D)
                 {
-                    if (tokenReader.SelectStore.Peek() == 0x0A)
+                    if (tokenReader.Stream.Peek() == 0x0A)
                     {
-                        int peek = tokenReader.SelectStore.ReadByte();
+                        int peek = tokenReader.Stream.ReadByte();
                     }
                 }
 

@@ -121,14 +121,14 @@ namespace MivaFen.NetCore
             {
                 // The inline image data is read past here so its bytes are not parsed as
                 // operators.
-                var properties = tokenReader.ShowFile(workBuffer, 0L, 0);
-                var num = tokenReader.SelectStore.ReadByte();
+                var properties = tokenReader.ParseDictionary(workBuffer, 0L, 0);
+                var num = tokenReader.Stream.ReadByte();
                 // A CR LF pair after the inline image header is taken as one line break.
                 if (num == 13)
                 {
-                    if (tokenReader.SelectStore.Peek() == 10)
+                    if (tokenReader.Stream.Peek() == 10)
                     {
-                        num = tokenReader.SelectStore.ReadByte();
+                        num = tokenReader.Stream.ReadByte();
                     }
                 }
 
@@ -137,17 +137,17 @@ namespace MivaFen.NetCore
                 {
                     if (num == 69)
                     {
-                        num = tokenReader.SelectStore.ReadByte();
+                        num = tokenReader.Stream.ReadByte();
                         // The data ends at "EI" preceded by whitespace, '>' or '~' and followed by
                         // the byte that ListSelection accepts.
-                        if (num == 73 && (PdfSyntaxHelper.IsWhiteSpace(tokenReader.SelectStore.Peek()) && (PdfSyntaxHelper.IsWhiteSpace(num2) || num2 == 62 || num2 == 126)))
+                        if (num == 73 && (PdfSyntaxHelper.IsWhiteSpace(tokenReader.Stream.Peek()) && (PdfSyntaxHelper.IsWhiteSpace(num2) || num2 == 62 || num2 == 126)))
                         {
                             break;
                         }
                     }
 
                     num2 = num;
-                    num = tokenReader.SelectStore.ReadByte();
+                    num = tokenReader.Stream.ReadByte();
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList && objectOperands.Count > 1)
@@ -210,11 +210,11 @@ namespace MivaFen.NetCore
                     base.HandleOperator(op, doubleOperands, objectOperands);
                     // Copies this operator's raw bytes from its start offset, so kept content is
                     // not re-encoded.
-                    tokenReader.SelectStore.Position = operatorStartIndex;
+                    tokenReader.Stream.Position = operatorStartIndex;
                     while (num > 0)
                     {
                         var num2 = (int)Math.Min(num, _netBuffer.Length);
-                        num2 = tokenReader.SelectStore.Read(_netBuffer, 0, num2);
+                        num2 = tokenReader.Stream.Read(_netBuffer, 0, num2);
                         _newContentStream.Write(_netBuffer, 0, num2);
                         num -= num2;
                     }

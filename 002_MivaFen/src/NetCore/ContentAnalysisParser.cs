@@ -788,7 +788,7 @@ namespace MivaFen.NetCore
 
                         // Reads the inline image dictionary from the work buffer before the image
                         // data is handled.
-                        PdfCosDictionary imageDictionary = tokenReader.ShowFile(workBuffer, 0L, 0) ?? new PdfCosDictionary();
+                        PdfCosDictionary imageDictionary = tokenReader.ParseDictionary(workBuffer, 0L, 0) ?? new PdfCosDictionary();
 
                         PdfVisualImage visualImage = HandleInlineImage(context as PdfContentStreamContainer, imageDictionary, true, null);
 

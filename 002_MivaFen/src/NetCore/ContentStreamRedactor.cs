@@ -90,13 +90,13 @@ namespace MivaFen.NetCore
 				base.HandleOperator(op, doubleOperands, objectOperands);
 				// Rewinds the source to the start of the operator and copies its raw bytes, so
 				// unchanged operators keep their exact original form.
-				tokenReader.SelectStore.Position = operatorStartIndex;
+				tokenReader.Stream.Position = operatorStartIndex;
 				while (remaining > 0L)
 				{
 					int count = (int)Math.Min(remaining, copyBuffer.Length);
 					// Read may return fewer bytes than asked, so the loop subtracts what was
 					// actually read.
-					count = tokenReader.SelectStore.Read(copyBuffer, 0, count);
+					count = tokenReader.Stream.Read(copyBuffer, 0, count);
 					outputStream.Write(copyBuffer, 0, count);
 					remaining -= count;
 				}
@@ -134,12 +134,12 @@ namespace MivaFen.NetCore
 			}
 			else
 			{
-				tokenReader.SelectStore.Position = operatorStartIndex;
+				tokenReader.Stream.Position = operatorStartIndex;
 				long remaining = operatorEndIndex - operatorStartIndex;
 				while (remaining > 0L)
 				{
 					int count = (int)Math.Min(remaining, copyBuffer.Length);
-					count = tokenReader.SelectStore.Read(copyBuffer, 0, count);
+					count = tokenReader.Stream.Read(copyBuffer, 0, count);
 					outputStream.Write(copyBuffer, 0, count);
 					remaining -= count;
 				}

@@ -401,7 +401,7 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.BeginImage)
             {
-                PdfCosDictionary imageDictionary = tokenReader.ShowFile(workBuffer, 0L, 0) ?? new PdfCosDictionary();
+                PdfCosDictionary imageDictionary = tokenReader.ParseDictionary(workBuffer, 0L, 0) ?? new PdfCosDictionary();
                 PdfVisualImage image = new PdfVisualImage();
                 image.ImageID = null;
 

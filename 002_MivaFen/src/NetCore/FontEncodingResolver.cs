@@ -409,11 +409,11 @@ namespace MivaFen.NetCore
 
 			int ai_index = 0;
 
-			SolutionQueue reader = new SolutionQueue(blockStream);
+			PdfObjectParser reader = new PdfObjectParser(blockStream);
 			while (!eof)
 			{
 				ToolbarOptions token;
-				length = reader.AttachToolbar.InsertRegistry(inBytes, out token);
+				length = reader.Lexer.InsertRegistry(inBytes, out token);
 				if (length < 0)
 				{
 					eof = true;
@@ -468,7 +468,7 @@ namespace MivaFen.NetCore
 										fits = false;
 									}
 								}
-								length = reader.AttachToolbar.InsertRegistry(inBytes, out token);
+								length = reader.Lexer.InsertRegistry(inBytes, out token);
 							}
 							while (token != ToolbarOptions.lastNode && token != ToolbarOptions.childMessage && token != ToolbarOptions.propStoreSet);
 

@@ -235,7 +235,7 @@ namespace MivaFen.NetCore {
 				// The inline-image dictionary is always read, even outside the layer, so the
 				// stream advances past the image data. The BI operator is written here by hand and
 				// is excluded from the generic operator echo below.
-				PdfCosDictionary dictionary = this.tokenReader.ShowFile(this.workBuffer, 0L, 0) ?? new PdfCosDictionary();
+				PdfCosDictionary dictionary = this.tokenReader.ParseDictionary(this.workBuffer, 0L, 0) ?? new PdfCosDictionary();
 
 				if (this.layerDepth > 0) {
 					
@@ -248,15 +248,15 @@ namespace MivaFen.NetCore {
 
 				// One whitespace byte follows ID. A CR LF pair is taken as a single separator, and
 				// both bytes are copied.
-				int rawByte = this.tokenReader.SelectStore.ReadByte();
+				int rawByte = this.tokenReader.Stream.ReadByte();
 
 				if (this.layerDepth > 0) {
 					this.outputStream.WriteByte((byte)rawByte);
 				}
 
 				if (rawByte == '\r') {
-					if (this.tokenReader.SelectStore.Peek() == '\n') {
-						rawByte = this.tokenReader.SelectStore.ReadByte();
+					if (this.tokenReader.Stream.Peek() == '\n') {
+						rawByte = this.tokenReader.Stream.ReadByte();
 
 						if (this.layerDepth > 0) {
 							this.outputStream.WriteByte((byte)rawByte);
@@ -302,7 +302,7 @@ namespace MivaFen.NetCore {
 					long remaining = imageDataLength;
 
 					while (remaining > 0) {
-						int count = this.tokenReader.SelectStore.Read(bytes, 0, (int)Math.Min(remaining, (long)bytes.Length));
+						int count = this.tokenReader.Stream.Read(bytes, 0, (int)Math.Min(remaining, (long)bytes.Length));
 
 						if (count <= 0) {
 							break;
@@ -316,7 +316,7 @@ namespace MivaFen.NetCore {
 					}
 				}
 				else {
-					rawByte = this.tokenReader.SelectStore.ReadByte();
+					rawByte = this.tokenReader.Stream.ReadByte();
 
 					if (this.layerDepth > 0) {
 						this.outputStream.WriteByte((byte)rawByte);
@@ -331,14 +331,14 @@ namespace MivaFen.NetCore {
 
 					if (rawByte == 'E') {
 
-						rawByte = this.tokenReader.SelectStore.ReadByte();
+						rawByte = this.tokenReader.Stream.ReadByte();
 						if (this.layerDepth > 0) {
 							this.outputStream.WriteByte((byte)rawByte);
 						}
 
 						if (rawByte == 'I') {
 							
-							if (PdfSyntaxHelper.IsWhiteSpace(this.tokenReader.SelectStore.Peek())) {
+							if (PdfSyntaxHelper.IsWhiteSpace(this.tokenReader.Stream.Peek())) {
 								if (PdfSyntaxHelper.IsWhiteSpace(lastByte) || lastByte == '>' || lastByte == '~') {
 									if (this.layerDepth > 0) {
 										this.outputStream.WriteByte((byte)'\n');
@@ -351,7 +351,7 @@ namespace MivaFen.NetCore {
 
 					lastByte = rawByte;
 
-					rawByte = this.tokenReader.SelectStore.ReadByte();
+					rawByte = this.tokenReader.Stream.ReadByte();
 					if (this.layerDepth > 0) {
 						this.outputStream.WriteByte((byte)rawByte);
 					}

@@ -12,7 +12,7 @@ namespace MivaFen.NetCore
     internal class NodeAttribute
     {
         private ComponentHelper fileStream;
-        private SolutionQueue parser;
+        private PdfObjectParser parser;
         private PdfSecurityHandler securityHandler;
         private byte[] buffer = new byte[1024 * 1024];
         private string pdfVersion;
@@ -33,7 +33,7 @@ namespace MivaFen.NetCore
         internal NodeAttribute(System.IO.Stream stream)
         {
             this.fileStream = new ComponentHelper(stream);
-            this.parser = new SolutionQueue(this.fileStream);
+            this.parser = new PdfObjectParser(this.fileStream);
             this.trailers = new List<PdfCosStream>();
             this.pageDictionaries = new List<PdfCosObject>();
             this.pageObjectNumbers = new List<long>();
@@ -70,7 +70,7 @@ namespace MivaFen.NetCore
                 }
 
                 this.securityHandler = PdfStandardSecurityHandler.CreateSecurityHandler(fakeDict, idBytes, password);
-                this.parser.CloseNode = this.securityHandler;
+                this.parser.SecurityHandler = this.securityHandler;
             }
         }
 
@@ -539,7 +539,7 @@ namespace MivaFen.NetCore
                         {
                             case 'n':
                                 var seekResult = this.fileStream.Seek(this.crossReferenceTable[i].Offset, System.IO.SeekOrigin.Begin);
-                                this.crossReferenceTable[i].ReferencedObject = this.parser.InsertRegistry(this.buffer, true);                                
+                                this.crossReferenceTable[i].ReferencedObject = this.parser.ParseIndirectObject(this.buffer, true);                                
                                 var stream = this.crossReferenceTable[i].ReferencedObject as PdfCosStream;
                                 if (stream == null)
                                 {
@@ -571,7 +571,7 @@ namespace MivaFen.NetCore
 
                                 this.fileStream.Seek(stream.DataOffset, System.IO.SeekOrigin.Begin);
                                 var bufferSize = (int)lengthObj.Value;
-                                stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
+                                stream.InternalStream = this.parser.ReadStreamData(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                                 continue;
                             case 'o':
                                 PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset, 0);
@@ -609,7 +609,7 @@ namespace MivaFen.NetCore
                         {
                             case 'n':
                                 var seekResult = this.fileStream.Seek(this.crossReferenceTable[i].Offset, System.IO.SeekOrigin.Begin);
-                                this.crossReferenceTable[i].ReferencedObject = this.parser.InsertRegistry(this.buffer, true);
+                                this.crossReferenceTable[i].ReferencedObject = this.parser.ParseIndirectObject(this.buffer, true);
                                 var stream = this.crossReferenceTable[i].ReferencedObject as PdfCosStream;
                                 if (stream == null)
                                 {
@@ -691,7 +691,7 @@ namespace MivaFen.NetCore
                                 
                                 if (pair.Key + offset == this.crossReferenceTable.Length)
                                 {
-                                    bufferSize = (int)(this.parser.SelectStore.Length - this.crossReferenceTable[pair.Key].Offset);
+                                    bufferSize = (int)(this.parser.Stream.Length - this.crossReferenceTable[pair.Key].Offset);
                                 }
                                 else
                                 {
@@ -702,7 +702,7 @@ namespace MivaFen.NetCore
 
                         if (bufferSize > 0)
                         {
-                            stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
+                            stream.InternalStream = this.parser.ReadStreamData(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                         }
                         else
                         {
@@ -1342,7 +1342,7 @@ namespace MivaFen.NetCore
             get { return this.crossReferenceTable.Length; }
         }
 		
-		internal SolutionQueue FindAssembly
+		internal PdfObjectParser FindAssembly
         {
             get { return this.parser; }
         }
@@ -1585,7 +1585,7 @@ namespace MivaFen.NetCore
         private bool ReadCrossReferenceTable(byte[] tokenBuffer)
         {
             ToolbarOptions token;
-            var operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+            var operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
             if (token != ToolbarOptions.filterCollection)
 			{
 				return false;
@@ -1594,18 +1594,18 @@ namespace MivaFen.NetCore
             while (true)
             {
                 int trimChar;
-                this.parser.AttachToolbar.AttachToolbar();
+                this.parser.Lexer.AttachToolbar();
                 trimChar = this.fileStream.Peek();
                 if (trimChar >= '0' && trimChar <= '9')
                 {
-                    operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+                    operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
 					if (token != ToolbarOptions.syncObjectToken)
 					{
 						return false;
 					}
 
                     int from = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-                    operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+                    operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
 					if (token != ToolbarOptions.syncObjectToken)
 					{
 						return false;
@@ -1621,21 +1621,21 @@ namespace MivaFen.NetCore
 
                     for (int i = from; i < from + count; i++)
                     {
-						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
 						if (token != ToolbarOptions.syncObjectToken)
 						{
 							return false;
 						}
 						
 						var offset = (long)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
 						if (token != ToolbarOptions.syncObjectToken)
 						{
 							return false;
 						}
 						
 						var revision = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
 						var type = (char)tokenBuffer[0];
 						if (offset == 0 && revision == 65535 && type == 'f' && i == 1)
 						{
@@ -1655,19 +1655,19 @@ namespace MivaFen.NetCore
 				}
             }
 
-            operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+            operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
             if (token != ToolbarOptions.windowToken)
 			{
 				return false;
 			}
 
-            operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
+            operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
             if (token != ToolbarOptions.reasonPosition)
 			{
 				return false;
 			}
 
-			PdfCosDictionary trailerDictionary = this.parser.ShowFile(tokenBuffer, 0, 0);
+			PdfCosDictionary trailerDictionary = this.parser.ParseDictionary(tokenBuffer, 0, 0);
 			if (trailerDictionary == null)
 			{
                 return false;
@@ -1681,7 +1681,7 @@ namespace MivaFen.NetCore
         internal bool LoadDisk(byte[] tokenBuffer)
         {
             bool result = false;
-			PdfCosStream xrefStream = this.parser.InsertRegistry(tokenBuffer, true) as PdfCosStream;
+			PdfCosStream xrefStream = this.parser.ParseIndirectObject(tokenBuffer, true) as PdfCosStream;
 			if (xrefStream != null)
 			{
                 this.trailers.Add(xrefStream);
@@ -1810,7 +1810,7 @@ namespace MivaFen.NetCore
                         {
                             case 'n':
                                 long oldPos = this.fileStream.Seek(xRefEntry.Offset, System.IO.SeekOrigin.Begin);
-                                resultObj = this.parser.InsertRegistry(this.buffer, decodeStream, objectHint);
+                                resultObj = this.parser.ParseIndirectObject(this.buffer, decodeStream, objectHint);
                                 var resultStream = resultObj as PdfCosStream;
                                 if (resultStream != null && resultStream.DataOffset > 0 && resultStream.InternalStream == null && decodeStream)
                                 {
@@ -1821,7 +1821,7 @@ namespace MivaFen.NetCore
                                         if (lengthNum != null)
                                         {                                            
                                             long newPos = this.fileStream.Seek(resultStream.DataOffset, System.IO.SeekOrigin.Begin);
-                                            resultStream.InternalStream = this.parser.UpdateFile((int)lengthNum.Value, (int)resultStream.CreatedFlag, (int)resultStream.GenerationNumber, handler, this.buffer);
+                                            resultStream.InternalStream = this.parser.ReadStreamData((int)lengthNum.Value, (int)resultStream.CreatedFlag, (int)resultStream.GenerationNumber, handler, this.buffer);
                                         }
                                     }
                                 }
@@ -1866,17 +1866,17 @@ namespace MivaFen.NetCore
             int[] objectNumber = new int[n];
             int[] offset = new int[n];
             PdfBlockStream decodedStream = objectStream.DecodedStream as PdfBlockStream;
-            SolutionQueue opObjParser = new SolutionQueue(decodedStream);
+            PdfObjectParser opObjParser = new PdfObjectParser(decodedStream);
             ToolbarOptions token = ToolbarOptions.previousColor;
             for (int i = 0; i < n; i++)
             {
-                var operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
+                var operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
                 if (token == ToolbarOptions.syncObjectToken)
                 {
                     objectNumber[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
-                operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
+                operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
                 if (token == ToolbarOptions.syncObjectToken)
                 {
                     offset[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
@@ -1891,7 +1891,7 @@ namespace MivaFen.NetCore
                 }
 
                 decodedStream.Seek(first + offset[i], System.IO.SeekOrigin.Begin);
-                PdfCosObject indirectObject = opObjParser.ViewAddin(this.buffer, objectNumber[i]);
+                PdfCosObject indirectObject = opObjParser.ParseObject(this.buffer, objectNumber[i]);
                 if (this.crossReferenceTable[objectNumber[i]].Type == 'o')
                 {
                     if (this.crossReferenceTable[objectNumber[i]].Offset == objectStream.CreatedFlag)
@@ -2192,7 +2192,7 @@ namespace MivaFen.NetCore
             do
             {
 				tokenPosition = this.fileStream.Position;
-                operandResult = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
+                operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
                 if (token == ToolbarOptions.syncObjectToken)
                 {
 					previousNumberPosition = lastNumberPosition;
@@ -2258,7 +2258,7 @@ namespace MivaFen.NetCore
 
                 if (token == ToolbarOptions.reasonPosition) 
 				{
-					PdfCosDictionary trailerDictionary = this.parser.ShowFile(this.buffer, 0, 0);
+					PdfCosDictionary trailerDictionary = this.parser.ParseDictionary(this.buffer, 0, 0);
 					if (trailerDictionary[PdfNames.Encrypt] != null)
 					{
 						encryptEntry = trailerDictionary[PdfNames.Encrypt];
@@ -2320,10 +2320,10 @@ namespace MivaFen.NetCore
             PdfCosDictionary streamDict = null;
             ToolbarOptions token;
 
-            var operandResult = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
+            var operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
             if (token == ToolbarOptions.reasonPosition)
             {
-                streamDict = this.parser.ShowFile(this.buffer, 0, 0);
+                streamDict = this.parser.ParseDictionary(this.buffer, 0, 0);
                 if (streamDict == null)
                 {
                     throw new PdfInvalidDataException("Cannot parse dictionary.");
@@ -2353,7 +2353,7 @@ namespace MivaFen.NetCore
 
             while (token != ToolbarOptions.valuesInstance && token != ToolbarOptions.nodeToken && token != ToolbarOptions.parentSyncObject && token != ToolbarOptions.propStoreSet)
             {
-                operandResult = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
+                operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
             }
             
             if (token == ToolbarOptions.valuesInstance)
@@ -2372,7 +2372,7 @@ namespace MivaFen.NetCore
 				if (streamObjectLength > 0)
 				{
 					this.fileStream.Position = streamObjectPos + streamObjectLength;
-					var operandResult2 = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
+					var operandResult2 = this.parser.Lexer.InsertRegistry(this.buffer, out token);
 					if (token != ToolbarOptions.childMessage)
 					{
 						this.fileStream.Position = streamObjectPos;

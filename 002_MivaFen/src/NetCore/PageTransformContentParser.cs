@@ -435,7 +435,7 @@ namespace MivaFen.NetCore
 			{
 				// Inline-image dictionaries are read here from the current buffer rather than from
 				// the operand lists.
-				PdfCosDictionary pdfCosDictionary = tokenReader.ShowFile(workBuffer, 0L, 0) ?? new PdfCosDictionary();
+				PdfCosDictionary pdfCosDictionary = tokenReader.ParseDictionary(workBuffer, 0L, 0) ?? new PdfCosDictionary();
 				// The as cast gives null when the CS entry is absent or is not a name, for example
 				// an inline array.
 				PdfCosName pdfCosName11 = pdfCosDictionary[PdfNames.CS] as PdfCosName;

@@ -238,15 +238,15 @@ namespace MivaFen.NetCore
             {
                 // skip over the binary image data
 
-                tokenReader.ShowFile(workBuffer, 0, 0);
+                tokenReader.ParseDictionary(workBuffer, 0, 0);
 
-                int c = tokenReader.SelectStore.ReadByte();
+                int c = tokenReader.Stream.ReadByte();
 
                 // A CR immediately followed by LF counts as one end-of-line separator before the
                 // data, so both bytes are consumed here.
-                if (c == 0x0D && tokenReader.SelectStore.Peek() == 0x0A)
+                if (c == 0x0D && tokenReader.Stream.Peek() == 0x0A)
                 {
-                    c = tokenReader.SelectStore.ReadByte();
+                    c = tokenReader.Stream.ReadByte();
                 }
 
                 int p = 0;
@@ -258,11 +258,11 @@ namespace MivaFen.NetCore
                 {
                     if (c == 'E')
                     {
-                        c = tokenReader.SelectStore.ReadByte();
+                        c = tokenReader.Stream.ReadByte();
 
                         if (c == 'I')
                         {
-                            int n = tokenReader.SelectStore.Peek();
+                            int n = tokenReader.Stream.Peek();
 
                             if (PdfSyntaxHelper.IsWhiteSpace(n))
                             {
@@ -281,7 +281,7 @@ namespace MivaFen.NetCore
                     // before the next "EI".
                     p = c;
 
-                    c = tokenReader.SelectStore.ReadByte();
+                    c = tokenReader.Stream.ReadByte();
                 }
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)

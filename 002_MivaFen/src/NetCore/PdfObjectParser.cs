@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
     using MivaFen.Core.Cos;
     using MivaFen.Core.Security;
 
-    internal class SolutionQueue
+    internal class PdfObjectParser
     {
         #region Private fields
 
@@ -22,7 +22,7 @@ namespace MivaFen.NetCore
 
         #region Constructors
 
-        internal SolutionQueue(PdfStream pdfStream)
+        internal PdfObjectParser(PdfStream pdfStream)
         {
             stream = pdfStream;
             lexer = new ActivityDesigner(pdfStream);
@@ -35,17 +35,17 @@ namespace MivaFen.NetCore
 
         #region Internal properties
 
-        internal PdfStream SelectStore
+        internal PdfStream Stream
         {
             get { return stream; }
         }
 
-        internal ActivityDesigner AttachToolbar
+        internal ActivityDesigner Lexer
         {
             get { return lexer; }
         }
 
-        internal PdfSecurityHandler CloseNode
+        internal PdfSecurityHandler SecurityHandler
         {
             get { return securityHandler; }
             set { securityHandler = value; }
@@ -62,7 +62,7 @@ namespace MivaFen.NetCore
         /// as null. The stack check turns deeply nested input into null instead of a stack
         /// overflow.
         /// </summary>
-        internal PdfCosArray InsertPath(byte[] buffer, long bufferLength, int originalGenerationNumber)
+        internal PdfCosArray ParseArray(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
             try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
             catch (InsufficientExecutionStackException) { return null; }
@@ -126,14 +126,14 @@ namespace MivaFen.NetCore
                         numberCounters = 0;
                         break;
                     case ToolbarOptions.syncObjectCache:
-                        PdfCosArray a = this.InsertPath(buffer, bufferLength, originalGenerationNumber);
+                        PdfCosArray a = this.ParseArray(buffer, bufferLength, originalGenerationNumber);
                         if (a == null)
                             return null;
 
                         array.Add(a);
                         break;
                     case ToolbarOptions.reasonPosition:
-                        PdfCosDictionary d = this.ShowFile(buffer, bufferLength, originalGenerationNumber);
+                        PdfCosDictionary d = this.ParseDictionary(buffer, bufferLength, originalGenerationNumber);
                         if (d == null)
                             return null;
 
@@ -181,9 +181,9 @@ namespace MivaFen.NetCore
         }
 
 
-        internal PdfCosDictionary ShowFile(byte[] buffer, long bufferLength, int originalGenerationNumber)
+        internal PdfCosDictionary ParseDictionary(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
-            Dictionary<PdfCosName, PdfCosObject> entries = this.ClearConnection(buffer, bufferLength, originalGenerationNumber);
+            Dictionary<PdfCosName, PdfCosObject> entries = this.ParseDictionaryEntries(buffer, bufferLength, originalGenerationNumber);
             if (entries == null)
                 return null;
 
@@ -195,7 +195,7 @@ namespace MivaFen.NetCore
         /// Reads key/value pairs up to the dictionary end, with the opening token already consumed.
         /// Every value must follow a name key; any other leading token gives null.
         /// </summary>
-        internal Dictionary<PdfCosName, PdfCosObject> ClearConnection(byte[] buffer, long bufferLength, int originalGenerationNumber)
+        internal Dictionary<PdfCosName, PdfCosObject> ParseDictionaryEntries(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
             try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
             catch (InsufficientExecutionStackException) { return null; }
@@ -243,12 +243,12 @@ namespace MivaFen.NetCore
                     switch (nextToken)
                     {
                         case ToolbarOptions.syncObjectCache:
-                            e = this.InsertPath(buffer, bufferLength, originalGenerationNumber);
+                            e = this.ParseArray(buffer, bufferLength, originalGenerationNumber);
                             if (e == null)
                                 return null;
                             break;
                         case ToolbarOptions.reasonPosition:
-                            e = this.ShowFile(buffer, bufferLength, originalGenerationNumber);
+                            e = this.ParseDictionary(buffer, bufferLength, originalGenerationNumber);
                             if (e == null)
                                 return null;
                             break;
@@ -346,7 +346,7 @@ namespace MivaFen.NetCore
         /// Reads one standalone object. Nothing is decrypted here: strings are kept as read, and
         /// nested arrays and dictionaries are parsed with object number 0.
         /// </summary>
-        internal PdfCosObject ViewAddin(byte[] buffer, int originalGenerationNumber)
+        internal PdfCosObject ParseObject(byte[] buffer, int originalGenerationNumber)
         {
             PdfCosObject pdfObject = null;
             ToolbarOptions nextToken;
@@ -358,12 +358,12 @@ namespace MivaFen.NetCore
             switch (nextToken)
             {
                 case ToolbarOptions.syncObjectCache:
-                    pdfObject = this.InsertPath(buffer, 0, 0);
+                    pdfObject = this.ParseArray(buffer, 0, 0);
                     if (pdfObject == null)
                         return null;
                     break;
                 case ToolbarOptions.reasonPosition:
-                    Dictionary<PdfCosName, PdfCosObject> dictionary = this.ClearConnection(buffer, 0, 0);
+                    Dictionary<PdfCosName, PdfCosObject> dictionary = this.ParseDictionaryEntries(buffer, 0, 0);
                     if (dictionary == null)
                         return null;
 
@@ -406,7 +406,7 @@ namespace MivaFen.NetCore
         /// data after a dictionary. The object and generation numbers key decryption of strings and
         /// stream data. Returns null on any malformed token.
         /// </summary>
-        internal PdfCosObject InsertRegistry(byte[] buffer, bool overrideLength = true, string lastName = "")
+        internal PdfCosObject ParseIndirectObject(byte[] buffer, bool overrideLength = true, string lastName = "")
         {
             PdfCosObject pdfObject = null;
 
@@ -449,12 +449,12 @@ namespace MivaFen.NetCore
             switch (nextToken)
             {
                 case ToolbarOptions.syncObjectCache:
-                    pdfObject = this.InsertPath(buffer, on, (int)gen);
+                    pdfObject = this.ParseArray(buffer, on, (int)gen);
                     if (pdfObject == null)
                         return null;
                     break;
                 case ToolbarOptions.reasonPosition:
-                    pdfObject = this.ShowFile(buffer, on, (int)gen);
+                    pdfObject = this.ParseDictionary(buffer, on, (int)gen);
                     if (pdfObject == null)
                         return null;
                     break;
@@ -573,7 +573,7 @@ namespace MivaFen.NetCore
                 // flagged for later loading from the offset.
                 if (blockLength >= 0 && overrideLength)
                 {
-                    baseEncodedStream = this.UpdateFile(blockLength, (int)on, (int)gen, this.securityHandler, buffer);
+                    baseEncodedStream = this.ReadStreamData(blockLength, (int)on, (int)gen, this.securityHandler, buffer);
                 }
             }
             else if (nextToken == ToolbarOptions.nodeToken)
@@ -617,7 +617,7 @@ namespace MivaFen.NetCore
         /// used as scratch space and its contents are lost. The result is then decrypted as a
         /// whole.
         /// </summary>
-        internal PdfBlockStream UpdateFile(int expectedAmount, int originalObjectNumber, int originalGenerationNumber, PdfSecurityHandler security, byte[] buffer)
+        internal PdfBlockStream ReadStreamData(int expectedAmount, int originalObjectNumber, int originalGenerationNumber, PdfSecurityHandler security, byte[] buffer)
         {
             int readAmount = 0;
             int r = 0;
