@@ -2143,7 +2143,7 @@ namespace MivaFen
                     {
                         // The page index comes from the page's object number in the loaded file.
                         // Destinations to pages that cannot be found keep no Page.
-                        int indexInPages = pdfFile.Reader.InsertPage(pageContainer.CreatedFlag);
+                        int indexInPages = pdfFile.Reader.GetPageIndex(pageContainer.CreatedFlag);
                         if (indexInPages >= 0)
                         {
                             pageDestination.Page = Pages[indexInPages];

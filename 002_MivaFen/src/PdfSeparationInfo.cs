@@ -34,7 +34,7 @@ namespace MivaFen
 
         #endregion public PdfSeparationInfo()
 
-        internal PdfSeparationInfo(PdfCosDictionary cosDictionary, NodeAttribute document)
+        internal PdfSeparationInfo(PdfCosDictionary cosDictionary, PdfFileReader document)
         {
             this.cosDictionary = cosDictionary;
             var pageArray = cosDictionary[PdfNames.Pages] as PdfCosArray;
@@ -64,7 +64,7 @@ namespace MivaFen
 
                 if (o != -1)
                 {
-                    o = document.InsertPage(o);
+                    o = document.GetPageIndex(o);
                 }
 
                 // The cast narrows the long page index to int.

@@ -25,7 +25,7 @@ namespace MivaFen.Core
         private PdfCosDictionaryContainer info;
         private PdfCosDictionaryContainer encryptDictionary;
         private PdfSecurityHandler fileSecurityHandler;
-        private NodeAttribute reader;
+        private PdfFileReader reader;
 
         /// <summary>Initializes a new instance of the <see cref="PdfFile"/> class.</summary>
         /// <param name="stream">The stream to load from.</param>
@@ -128,7 +128,7 @@ namespace MivaFen.Core
             keySize = 0;
             var position = stream.Position;
 
-            NodeAttribute reader = new NodeAttribute(stream);
+            PdfFileReader reader = new PdfFileReader(stream);
             // Falls back to rebuilding the cross-reference data from the start position when the
             // normal read fails.
             bool isSuccess = reader.UpdateView();
@@ -206,7 +206,7 @@ namespace MivaFen.Core
             bool isSuccess = false;
 
             var position = stream.Position;
-            MivaFen.NetCore.NodeAttribute reader = new MivaFen.NetCore.NodeAttribute(stream);
+            MivaFen.NetCore.PdfFileReader reader = new MivaFen.NetCore.PdfFileReader(stream);
 
             isSuccess = reader.UpdateView();
             if (!isSuccess)
@@ -252,7 +252,7 @@ namespace MivaFen.Core
                     if (cosObject == null || (cosObject is PdfCosStream && (cosObject as PdfCosStream).IsContentPending && loadStreamContent))
                     {
                         var indirectReference = new PdfCosIndirectReference((int)objectNumber, 0);
-                        cosObject = this.reader.BuildActivator(indirectReference, this.fileSecurityHandler, loadStreamContent, "");
+                        cosObject = this.reader.ReadIndirectObject(indirectReference, this.fileSecurityHandler, loadStreamContent, "");
                         entry.ReferencedObject = cosObject;
                     }
                 }
@@ -494,12 +494,12 @@ namespace MivaFen.Core
         public string[] ExtractPageOptionalContentGroupNames(int pageNumber)
         {
             // Page numbers are zero-based and must be below PageCount.
-            if (pageNumber < 0 || pageNumber >= this.reader.LoadConfig)
+            if (pageNumber < 0 || pageNumber >= this.reader.PageCount)
             {
                 throw new ArgumentOutOfRangeException("pageNumber");
             }
 
-            PdfCosDictionary[] pages = this.reader.SearchSolution(new int[] { pageNumber }, true, false);
+            PdfCosDictionary[] pages = this.reader.ReadPages(new int[] { pageNumber }, true, false);
 
             List<string> result = new List<string>();
             PdfCosDictionary resources = pages[0][PdfNames.Resources] as PdfCosDictionary;
@@ -602,7 +602,7 @@ namespace MivaFen.Core
         /// <returns>The extracted page.</returns>
         public PdfPage ExtractPage(int pageNumber)
         {
-            if (pageNumber < 0 || pageNumber >= this.reader.LoadConfig)
+            if (pageNumber < 0 || pageNumber >= this.reader.PageCount)
             {
                 throw new ArgumentOutOfRangeException("pageNumber");
             }
@@ -617,12 +617,12 @@ namespace MivaFen.Core
         /// <returns>Array of extracted pages.</returns>
         public PdfPage[] ExtractPages(int fromPage, int toPage)
         {
-            if (fromPage < 0 || fromPage >= this.reader.LoadConfig)
+            if (fromPage < 0 || fromPage >= this.reader.PageCount)
             {
                 throw new ArgumentOutOfRangeException("fromPage");
             }
 
-            if (toPage < 0 || toPage >= this.reader.LoadConfig)
+            if (toPage < 0 || toPage >= this.reader.PageCount)
             {
                 throw new ArgumentOutOfRangeException("toPage");
             }
@@ -650,12 +650,12 @@ namespace MivaFen.Core
         /// <returns>The page info instance.</returns>
         public PdfPageInfo ExtractPageInfo(int pageNumber)
         {
-            if (pageNumber < 0 || pageNumber >= this.reader.LoadConfig)
+            if (pageNumber < 0 || pageNumber >= this.reader.PageCount)
             {
                 throw new ArgumentOutOfRangeException("pageNumber");
             }
 
-            PdfCosDictionary[] pages = this.reader.SearchSolution(new int[] { pageNumber }, false, false);
+            PdfCosDictionary[] pages = this.reader.ReadPages(new int[] { pageNumber }, false, false);
 
             PdfPageInfo pageInfo = new PdfPageInfo(pages[0]);
 
@@ -670,7 +670,7 @@ namespace MivaFen.Core
 
         internal PdfPage[] ExtractPagesByNumber(int[] pageNumbers, bool searchOption)
         {
-            PdfCosDictionary[] pages = this.reader.SearchSolution(pageNumbers, true, searchOption);
+            PdfCosDictionary[] pages = this.reader.ReadPages(pageNumbers, true, searchOption);
 
             PdfCosDictionary page = null;
             PdfPage[] result = new PdfPage[pageNumbers.Length];
@@ -720,7 +720,7 @@ namespace MivaFen.Core
                         PdfCosIndirectReference pageRef = directDestination.CloseNode[0] as PdfCosIndirectReference;
                         if (pageRef != null)
                         {
-                            int newPageNumber = this.reader.InsertPage(pageRef.ObjectNumber);
+                            int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                             if (newPageNumber >= 0)
                             {
                                 directDestination.CloseNode[0] = new PdfCosNumber(newPageNumber);
@@ -741,7 +741,7 @@ namespace MivaFen.Core
                                 PdfCosIndirectReference pageRef = directDestination.CloseNode[0] as PdfCosIndirectReference;
                                 if (pageRef != null)
                                 {
-                                    int newPageNumber = this.reader.InsertPage(pageRef.ObjectNumber);
+                                    int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                                     if (newPageNumber >= 0)
                                     {
                                         directDestination.CloseNode[0] = new PdfCosNumber(newPageNumber);
@@ -787,7 +787,7 @@ namespace MivaFen.Core
                     PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
                     if (pageRef != null)
                     {
-                        int newPageNumber = this.reader.InsertPage(pageRef.ObjectNumber);
+                        int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                         if (newPageNumber >= 0)
                         {
                             destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
@@ -815,7 +815,7 @@ namespace MivaFen.Core
         public PdfOutlineItemCollection ExtractOutlines()
         {
             PdfFixedDocument doc = new PdfFixedDocument();
-            PdfCosDictionary outline = this.reader.CopyOutline();
+            PdfCosDictionary outline = this.reader.ReadOutlines();
             if (outline != null)
             {
                 PdfCosDictionary first = outline[PdfNames.First] as PdfCosDictionary;
@@ -844,7 +844,7 @@ namespace MivaFen.Core
                     PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
                     if (pageRef != null)
                     {
-                        int newPageNumber = this.reader.InsertPage(pageRef.ObjectNumber);
+                        int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                         if (newPageNumber >= 0)
                         {
                             destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
@@ -866,7 +866,7 @@ namespace MivaFen.Core
                             PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
                             if (pageRef != null)
                             {
-                                int newPageNumber = this.reader.InsertPage(pageRef.ObjectNumber);
+                                int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                                 if (newPageNumber >= 0)
                                 {
                                     destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
@@ -907,7 +907,7 @@ namespace MivaFen.Core
         /// <value>The security handler.</value>
         public PdfSecurityHandler SecurityHandler => this.fileSecurityHandler;
 
-        internal NodeAttribute Reader
+        internal PdfFileReader Reader
         {
             get { return this.reader; }
             set { this.reader = value; }
@@ -915,7 +915,7 @@ namespace MivaFen.Core
 
         /// <summary>Gets the total count of pages in file.</summary>
         /// <value>The total count of pages in file.</value>
-        public int PageCount => this.reader.LoadConfig;
+        public int PageCount => this.reader.PageCount;
 
         /// <summary>
         /// Mixes a new GUID with the clock to seed Random. Each non-zero GUID byte multiplies the
@@ -945,15 +945,15 @@ namespace MivaFen.Core
         private void LoadFile(Stream stream, string password)
         {
             this.OpenFile(stream, password);
-            this.reader.BuildCondition();
-            this.reader.PublishPackage();
+            this.reader.LoadPageDictionaries();
+            this.reader.ReadAllObjectsAndStreams();
             this.reader.PrintVector();
         }
 
         private void OpenFile(Stream stream, string password)
         {
             long startPosition = stream.Position;
-            this.reader = new NodeAttribute(stream);
+            this.reader = new PdfFileReader(stream);
 
             bool isSuccess = this.reader.UpdateView();
             if (!isSuccess)
@@ -964,19 +964,19 @@ namespace MivaFen.Core
             if (isSuccess)
             {
                 this.reader.BatchBuildMemory(password);
-                this.reader.DisposeGroup();
-                this.reader.EnableForm();
-                this.reader.ExtractSymbol();
-                this.reader.OrderDockingPane();
-                PdfCosDictionary catalog = this.reader.SortMethod();
-                this.reader.UnregisterNode();
+                this.reader.ReadCatalog();
+                this.reader.ReadDocumentInformation();
+                this.reader.ReadAcroForm();
+                this.reader.ReadOptionalContent();
+                PdfCosDictionary catalog = this.reader.GetPagesDictionary();
+                this.reader.LoadOriginalPageNumbers();
             }
         }
 
         private long LoadFileWithFeatures(Stream stream, string password, PdfDocumentFeatures features)
         {
             long startPosition = stream.Position;
-            this.reader = new NodeAttribute(stream);
+            this.reader = new PdfFileReader(stream);
 
             long result = 0;
 
@@ -998,13 +998,13 @@ namespace MivaFen.Core
                 }
 
                 this.reader.BatchBuildMemory(password);
-                this.reader.DisposeGroup();
-                this.reader.EnableForm();
+                this.reader.ReadCatalog();
+                this.reader.ReadDocumentInformation();
 
                 if (features.EnablePages)
                 {
-                    this.reader.SortMethod();
-                    this.reader.BuildCondition();
+                    this.reader.GetPagesDictionary();
+                    this.reader.LoadPageDictionaries();
                 }
 
                 // Each catalog entry is loaded only if its feature is enabled. Unlisted keys are
@@ -1029,9 +1029,9 @@ namespace MivaFen.Core
 
                 if (features.EnablePages)
                 {
-                    for (int i = 0; i < this.reader.LoadConfig; i++)
+                    for (int i = 0; i < this.reader.PageCount; i++)
                     {
-                        PdfCosDictionary page = this.reader.DisposeStore(i, features.EnablePageAnnotations, features.EnablePageGraphics);
+                        PdfCosDictionary page = this.reader.ReadPage(i, features.EnablePageAnnotations, features.EnablePageGraphics);
                     }
                 }
 

@@ -276,7 +276,7 @@ namespace MivaFen.Forms
 							PdfCosIndirectReference indirectReference = pageDictionary[PdfNames.Annots] as PdfCosIndirectReference;
 							if (indirectReference != null)
 							{
-								annotsArray = _pdfFixedDocument.InternalFile.Reader.BuildActivator(
+								annotsArray = _pdfFixedDocument.InternalFile.Reader.ReadIndirectObject(
 									indirectReference, _pdfFixedDocument.InternalFile.Reader.EnableNetwork, true, "") as PdfCosArray;
 							}
 						}

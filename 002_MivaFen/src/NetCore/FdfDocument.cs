@@ -89,9 +89,9 @@ namespace MivaFen.NetCore
         private void Load(Stream stream)
         {
             long currentPosition = stream.Position;
-            NodeAttribute parser = new NodeAttribute(stream);
+            PdfFileReader parser = new PdfFileReader(stream);
             parser.RebuildAddin(currentPosition);
-            parser.ListLine();
+            parser.ReadAllObjects();
             parser.PrintVector();
             parser.CloneResource();
 

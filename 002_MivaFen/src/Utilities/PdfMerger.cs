@@ -132,7 +132,7 @@ namespace MivaFen.Utilities
 			pageCount += addCount;
 			rootObject2[PdfNames.Count] = new PdfCosNumber(pageCount);
 			// This keeps the file-level page count equal to the tree's new Count.
-			target.Reader.LoadConfig = pageCount;
+			target.Reader.PageCount = pageCount;
 			(rootObject2[PdfNames.Kids] as PdfCosArray).Add(rootObject);
 			rootObject[PdfNames.Parent] = rootObject2;
 		}

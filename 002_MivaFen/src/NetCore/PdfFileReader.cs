@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Represents class for parsing and reading PDF files.
     /// </summary>
-    internal class NodeAttribute
+    internal class PdfFileReader
     {
         private ComponentHelper fileStream;
         private PdfObjectParser parser;
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
         private int pageCount;
 
         
-        internal NodeAttribute(System.IO.Stream stream)
+        internal PdfFileReader(System.IO.Stream stream)
         {
             this.fileStream = new ComponentHelper(stream);
             this.parser = new PdfObjectParser(this.fileStream);
@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
             PdfCosIndirectReference encryptReference = this.trailers[0]["/Encrypt"] as PdfCosIndirectReference;			
 			if (encryptReference != null)
 			{
-                fakeDict = this.BuildActivator(encryptReference, this.securityHandler, true) as PdfCosDictionary;
+                fakeDict = this.ReadIndirectObject(encryptReference, this.securityHandler, true) as PdfCosDictionary;
 			}
 			else
 			{
@@ -85,7 +85,7 @@ namespace MivaFen.NetCore
 			PdfCosDictionary encryptDictionaryContainer = encryptEntry as PdfCosDictionary;
 			if (encryptReference != null)
 			{
-				encryptDictionaryContainer = this.BuildActivator(encryptReference, this.securityHandler, true) as PdfCosDictionaryContainer;
+				encryptDictionaryContainer = this.ReadIndirectObject(encryptReference, this.securityHandler, true) as PdfCosDictionaryContainer;
 			}
 				
 				if (encryptDictionaryContainer != null)
@@ -114,7 +114,7 @@ namespace MivaFen.NetCore
         }
 
         
-        internal void DisposeGroup()
+        internal void ReadCatalog()
         {
 			PdfCosIndirectReference rootDictionaryReference = this.trailers[0][PdfNames.Root] as PdfCosIndirectReference;
 			if (rootDictionaryReference == null)
@@ -122,7 +122,7 @@ namespace MivaFen.NetCore
 				throw new PdfInvalidDataException("Root entry is missing in file trailer.");
             }
 
-            PdfCosDictionaryContainer rootDictionaryContainer = this.BuildActivator(rootDictionaryReference, this.securityHandler, true) as PdfCosDictionaryContainer;
+            PdfCosDictionaryContainer rootDictionaryContainer = this.ReadIndirectObject(rootDictionaryReference, this.securityHandler, true) as PdfCosDictionaryContainer;
 			if (rootDictionaryContainer == null)
 			{
 				throw new PdfInvalidDataException("Root object is missing in Pdf file.");
@@ -134,7 +134,7 @@ namespace MivaFen.NetCore
 			this.crossReferenceTable[rootDictionaryContainer.CreatedFlag].ReferencedObject = this.catalog;
 		}
 		
-		internal void OrderDockingPane()
+		internal void ReadOptionalContent()
 		{
 			this.optionalContent = this.catalog[PdfNames.OCProperties] as PdfCosDictionary;
 			if (this.optionalContent == null)
@@ -142,7 +142,7 @@ namespace MivaFen.NetCore
 				PdfCosIndirectReference optionalContentReference = this.catalog[PdfNames.OCProperties] as PdfCosIndirectReference;
 				if (optionalContentReference != null)
 				{
-					this.optionalContent = this.BuildActivator(optionalContentReference, this.securityHandler, true) as PdfCosDictionary;
+					this.optionalContent = this.ReadIndirectObject(optionalContentReference, this.securityHandler, true) as PdfCosDictionary;
 				}
 			}
 
@@ -154,7 +154,7 @@ namespace MivaFen.NetCore
 					var defaultConfigReference = this.optionalContent[PdfNames.D] as PdfCosIndirectReference;
 					if (defaultConfigReference != null)
 					{
-						defaultConfigDictionary = this.BuildActivator(defaultConfigReference, this.securityHandler, true) as PdfCosDictionary;
+						defaultConfigDictionary = this.ReadIndirectObject(defaultConfigReference, this.securityHandler, true) as PdfCosDictionary;
 						if (defaultConfigDictionary != null)
 						{
 							this.optionalContent[PdfNames.D] = defaultConfigDictionary;
@@ -169,7 +169,7 @@ namespace MivaFen.NetCore
 						PdfCosIndirectReference onArrayReference = defaultConfigDictionary[PdfNames.ON] as PdfCosIndirectReference;
 						if (onArrayReference != null)
 						{
-							onArray = this.BuildActivator(onArrayReference, this.securityHandler, true) as PdfCosArray;
+							onArray = this.ReadIndirectObject(onArrayReference, this.securityHandler, true) as PdfCosArray;
 							if (onArray != null)
 							{
 								defaultConfigDictionary[PdfNames.ON] = onArray;
@@ -183,7 +183,7 @@ namespace MivaFen.NetCore
 						var offArrayReference = defaultConfigDictionary[PdfNames.OFF] as PdfCosIndirectReference;
 						if (offArrayReference != null)
 						{
-							offArray = this.BuildActivator(offArrayReference, this.securityHandler, true) as PdfCosArray;
+							offArray = this.ReadIndirectObject(offArrayReference, this.securityHandler, true) as PdfCosArray;
 							if (offArray != null)
 							{
 								defaultConfigDictionary[PdfNames.OFF] = offArray;
@@ -197,7 +197,7 @@ namespace MivaFen.NetCore
 						PdfCosIndirectReference lockedArrayReference = defaultConfigDictionary[PdfNames.Locked] as PdfCosIndirectReference;
 						if (lockedArrayReference != null)
 						{
-							lockedArray = this.BuildActivator(lockedArrayReference, this.securityHandler, true) as PdfCosArray;
+							lockedArray = this.ReadIndirectObject(lockedArrayReference, this.securityHandler, true) as PdfCosArray;
 							if (lockedArray != null)
 							{
 								defaultConfigDictionary[PdfNames.Locked] = lockedArray;
@@ -208,7 +208,7 @@ namespace MivaFen.NetCore
 			}
 		}
 		
-		internal void ExtractSymbol()
+		internal void ReadAcroForm()
 		{
 			this.acroForm = this.catalog[PdfNames.AcroForm] as PdfCosDictionary;
 			if (this.acroForm == null)
@@ -216,7 +216,7 @@ namespace MivaFen.NetCore
 				PdfCosIndirectReference acroFormReference = this.catalog[PdfNames.AcroForm] as PdfCosIndirectReference;
 				if (acroFormReference != null)
 				{
-					this.acroForm = this.BuildActivator(acroFormReference, this.securityHandler, true) as PdfCosDictionary;
+					this.acroForm = this.ReadIndirectObject(acroFormReference, this.securityHandler, true) as PdfCosDictionary;
 				}
 			}
 
@@ -228,7 +228,7 @@ namespace MivaFen.NetCore
 					PdfCosIndirectReference resourcesReference = this.acroForm[PdfNames.DR] as PdfCosIndirectReference;
 					if (resourcesReference != null)
 					{
-						acroFormResourcesDictionary = this.BuildActivator(resourcesReference, this.securityHandler, true) as PdfCosDictionary;
+						acroFormResourcesDictionary = this.ReadIndirectObject(resourcesReference, this.securityHandler, true) as PdfCosDictionary;
 						if (acroFormResourcesDictionary != null)
 						{
 							this.acroForm[PdfNames.DR] = acroFormResourcesDictionary;
@@ -244,7 +244,7 @@ namespace MivaFen.NetCore
 						var fontReference = acroFormResourcesDictionary[PdfNames.Font] as PdfCosIndirectReference;
 						if (fontReference != null)
 						{
-							fontDict = this.BuildActivator(fontReference, this.securityHandler, true) as PdfCosDictionary;
+							fontDict = this.ReadIndirectObject(fontReference, this.securityHandler, true) as PdfCosDictionary;
 							if (fontDict != null)
 							{
 								acroFormResourcesDictionary[PdfNames.Font] = fontDict;
@@ -259,25 +259,25 @@ namespace MivaFen.NetCore
 			}
 		}
 		
-		internal void EnableForm()
+		internal void ReadDocumentInformation()
 		{
 			var documentInformationReference = this.trailers[0][PdfNames.Info] as PdfCosIndirectReference;
 			if (documentInformationReference != null)
 			{
-				this.documentInformation = this.BuildActivator(documentInformationReference, this.securityHandler, true) as PdfCosDictionaryContainer;
+				this.documentInformation = this.ReadIndirectObject(documentInformationReference, this.securityHandler, true) as PdfCosDictionaryContainer;
 			}
 		}
 
 
-        internal void BuildCondition()
+        internal void LoadPageDictionaries()
         {
             PdfCosDictionary topPagesDict = this.catalog[PdfNames.Pages] as PdfCosDictionary;
             this.ResolvePageTreeKids(topPagesDict);
             this.pageDictionaries.Clear();
-            this.GenerateStore(topPagesDict);
+            this.LoadPageDictionaries(topPagesDict);
         }
 
-        internal PdfCosDictionary SortMethod()
+        internal PdfCosDictionary GetPagesDictionary()
         {
             PdfCosIndirectReference pagesReference = this.catalog[PdfNames.Pages] as PdfCosIndirectReference;
 			if (pagesReference == null)
@@ -286,7 +286,7 @@ namespace MivaFen.NetCore
             }
 
             PdfCosDictionaryContainer pagesDictionaryContainer = null;
-            PdfCosObject pagesObject = this.BuildActivator(pagesReference, this.securityHandler, true);            
+            PdfCosObject pagesObject = this.ReadIndirectObject(pagesReference, this.securityHandler, true);            
             if (pagesObject == null || (pagesObject.Type != PdfCosObjectType.Dictionary && pagesObject.Type != PdfCosObjectType.Cos))
             {
                 throw new PdfInvalidDataException("Pages object is missing in Pdf file.");
@@ -309,7 +309,7 @@ namespace MivaFen.NetCore
             {
                 if (pagesDictionaryContainer[PdfNames.Count].Type == PdfCosObjectType.IndirectReference)
                 {
-                    var countObject = this.BuildActivator(pagesDictionaryContainer[PdfNames.Count] as PdfCosIndirectReference, this.securityHandler, true);
+                    var countObject = this.ReadIndirectObject(pagesDictionaryContainer[PdfNames.Count] as PdfCosIndirectReference, this.securityHandler, true);
                     pagesDictionaryContainer[PdfNames.Count] = countObject;
                 }
             }
@@ -334,7 +334,7 @@ namespace MivaFen.NetCore
                 var kidsReference = pagesNode[PdfNames.Kids] as PdfCosIndirectReference;
                 if (kidsReference != null)
                 {
-                    kidsArray = this.BuildActivator(kidsReference, this.securityHandler, true) as PdfCosArray;
+                    kidsArray = this.ReadIndirectObject(kidsReference, this.securityHandler, true) as PdfCosArray;
                 }
             }
 
@@ -349,7 +349,7 @@ namespace MivaFen.NetCore
                         var indRef = kidsArray[i] as PdfCosIndirectReference;
                         if (indRef != null)
                         {
-                            var kidCosObject = this.BuildActivator(indRef, this.securityHandler, true);
+                            var kidCosObject = this.ReadIndirectObject(indRef, this.securityHandler, true);
                             if (kidCosObject != null)
                             {
                                 kidsArray[i] = kidCosObject;
@@ -377,7 +377,7 @@ namespace MivaFen.NetCore
         
         #region Loads page dictionaries into pageDictionaries list
         
-        internal void GenerateStore(PdfCosDictionary pagesNode)
+        internal void LoadPageDictionaries(PdfCosDictionary pagesNode)
         {
             if (pagesNode["/Visited"] != null)
             {
@@ -391,14 +391,14 @@ namespace MivaFen.NetCore
                 var kidsReference = pagesNode[PdfNames.Kids] as PdfCosIndirectReference;
                 if (kidsReference != null)
                 {
-                    kidsArray = this.BuildActivator(kidsReference, this.securityHandler, true) as PdfCosArray;
+                    kidsArray = this.ReadIndirectObject(kidsReference, this.securityHandler, true) as PdfCosArray;
                 }
             }
 
             var parentReference = pagesNode[PdfNames.Parent] as PdfCosIndirectReference;
             if (parentReference != null)
             {
-                pagesNode[PdfNames.Parent] = this.BuildActivator(parentReference, this.securityHandler, true);
+                pagesNode[PdfNames.Parent] = this.ReadIndirectObject(parentReference, this.securityHandler, true);
 			}
             
             if (kidsArray != null)
@@ -411,14 +411,14 @@ namespace MivaFen.NetCore
                         var kidReference = kidsArray[i] as PdfCosIndirectReference;
                         if (kidReference != null)
                         {
-                            kidDictionary = this.BuildActivator(kidReference, this.securityHandler, true) as PdfCosDictionary;
+                            kidDictionary = this.ReadIndirectObject(kidReference, this.securityHandler, true) as PdfCosDictionary;
                         }
                     }
 
                     if (kidDictionary != null)
                     {
                         kidsArray[i] = kidDictionary;
-                        this.GenerateStore(kidDictionary as PdfCosDictionaryContainer);
+                        this.LoadPageDictionaries(kidDictionary as PdfCosDictionaryContainer);
                     }
                     else
                     {
@@ -442,7 +442,7 @@ namespace MivaFen.NetCore
                                 var tmpParentRef = parent[PdfNames.Parent] as PdfCosIndirectReference;
                                 if (tmpParentRef != null)
                                 {
-                                    tmpParent = this.BuildActivator(tmpParentRef, this.securityHandler, true) as PdfCosDictionary;
+                                    tmpParent = this.ReadIndirectObject(tmpParentRef, this.securityHandler, true) as PdfCosDictionary;
                                 }
                             }
 
@@ -465,7 +465,7 @@ namespace MivaFen.NetCore
         #endregion
 
 
-        internal void UnregisterNode()
+        internal void LoadOriginalPageNumbers()
         {
             PdfCosDictionary topPagesDict = this.catalog[PdfNames.Pages] as PdfCosDictionary;
             this.LoadOriginalPageNumbers(topPagesDict);
@@ -488,7 +488,7 @@ namespace MivaFen.NetCore
                 var kidsReference = pagesNode[PdfNames.Kids] as PdfCosIndirectReference;
                 if (kidsReference != null)
                 {
-                    kidsArray = this.BuildActivator(kidsReference, this.securityHandler, true) as PdfCosArray;
+                    kidsArray = this.ReadIndirectObject(kidsReference, this.securityHandler, true) as PdfCosArray;
                 }
             }
 
@@ -502,7 +502,7 @@ namespace MivaFen.NetCore
                         var kidReference = kidsArray[i] as PdfCosIndirectReference;
                         if (kidReference != null)
                         {
-                            kidDictionary = this.BuildActivator(kidReference, this.securityHandler, true) as PdfCosDictionary;
+                            kidDictionary = this.ReadIndirectObject(kidReference, this.securityHandler, true) as PdfCosDictionary;
                         }
                     }
 
@@ -527,7 +527,7 @@ namespace MivaFen.NetCore
         
         #region Reads all indirect objects
         
-        internal void ListLine()
+        internal void ReadAllObjects()
         {
             for (int i = 0; i < this.crossReferenceTable.Length; i++)
             {
@@ -556,7 +556,7 @@ namespace MivaFen.NetCore
                                     continue;
                                 }
                                 
-                                var lengthObj = this.BuildActivator(lengthIndRef, this.securityHandler, true) as PdfCosNumber;
+                                var lengthObj = this.ReadIndirectObject(lengthIndRef, this.securityHandler, true) as PdfCosNumber;
                                 if (lengthObj == null)
                                 {
                                     var width = stream.GetKeyValueAsInteger(PdfNames.Width, 0);
@@ -575,7 +575,7 @@ namespace MivaFen.NetCore
                                 continue;
                             case 'o':
                                 PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset, 0);
-                                PdfCosStream objectStream = this.BuildActivator(streamReference, this.securityHandler, true) as PdfCosStream;
+                                PdfCosStream objectStream = this.ReadIndirectObject(streamReference, this.securityHandler, true) as PdfCosStream;
                                 if (objectStream == null)
                                 {
                                     continue;
@@ -596,7 +596,7 @@ namespace MivaFen.NetCore
 
         #region Reads all indirect objects, then the data of their streams
 
-        internal void PublishPackage()
+        internal void ReadAllObjectsAndStreams()
         {
             var streamToFix = new Dictionary<int, PdfCosStream>();
             for (int i = 0; i < this.crossReferenceTable.Length; i++)
@@ -638,7 +638,7 @@ namespace MivaFen.NetCore
                                 continue;
                             case 'o':
                                 PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset, 0);
-                                PdfCosStream objectStream = this.BuildActivator(streamReference, this.securityHandler, true) as PdfCosStream;
+                                PdfCosStream objectStream = this.ReadIndirectObject(streamReference, this.securityHandler, true) as PdfCosStream;
                                 if (objectStream == null)
                                 {
                                     continue;
@@ -664,7 +664,7 @@ namespace MivaFen.NetCore
                     var lengthIndRef = stream[PdfNames.Length] as PdfCosIndirectReference;
                     if(lengthIndRef != null)
                     {
-                        lengthObj = this.BuildActivator(lengthIndRef, this.securityHandler, true) as PdfCosNumber;
+                        lengthObj = this.ReadIndirectObject(lengthIndRef, this.securityHandler, true) as PdfCosNumber;
                         if (lengthObj == null)
                         {
                             lengthObj = new PdfCosNumber(0);
@@ -729,7 +729,7 @@ namespace MivaFen.NetCore
 					PdfCosIndirectReference innerNamesReference = this.catalog[PdfNames.Names] as PdfCosIndirectReference;
 					if (innerNamesReference != null)
 					{
-						innerNamesDictionary = this.BuildActivator(innerNamesReference, this.securityHandler, true) as PdfCosDictionary;
+						innerNamesDictionary = this.ReadIndirectObject(innerNamesReference, this.securityHandler, true) as PdfCosDictionary;
 						if (innerNamesDictionary != null)
 						{
 							this.catalog[PdfNames.Names] = innerNamesDictionary;
@@ -748,7 +748,7 @@ namespace MivaFen.NetCore
 			{
 				if (embeddedFileObj.Type == PdfCosObjectType.IndirectReference)
 				{
-					embeddedFileObj = this.BuildActivator(embeddedFileObj as PdfCosIndirectReference, this.securityHandler, true);
+					embeddedFileObj = this.ReadIndirectObject(embeddedFileObj as PdfCosIndirectReference, this.securityHandler, true);
 				}
 			}
 
@@ -762,7 +762,7 @@ namespace MivaFen.NetCore
 			}
 		}
 		
-		internal PdfCosDictionary CopyOutline()
+		internal PdfCosDictionary ReadOutlines()
 		{
 			this.ResolvePageTreeKids(this.catalog[PdfNames.Pages] as PdfCosDictionary);
 			PdfCosDictionary outlines = this.catalog[PdfNames.Outlines] as PdfCosDictionary;
@@ -771,7 +771,7 @@ namespace MivaFen.NetCore
 				PdfCosIndirectReference outlinesReference = this.catalog[PdfNames.Outlines] as PdfCosIndirectReference;
 				if (outlinesReference != null)
 				{
-					outlines = this.BuildActivator(outlinesReference, this.securityHandler, true) as PdfCosDictionary;
+					outlines = this.ReadIndirectObject(outlinesReference, this.securityHandler, true) as PdfCosDictionary;
 				}
 			}
 
@@ -791,7 +791,7 @@ namespace MivaFen.NetCore
 				PdfCosIndirectReference namesReference = this.catalog[PdfNames.Names] as PdfCosIndirectReference;
 				if (namesReference != null)
 				{
-					namesDict = this.BuildActivator(namesReference, this.securityHandler, true) as PdfCosDictionary;
+					namesDict = this.ReadIndirectObject(namesReference, this.securityHandler, true) as PdfCosDictionary;
 					if (namesDict != null)
 					{
 						this.catalog[PdfNames.Names] = namesDict;
@@ -807,7 +807,7 @@ namespace MivaFen.NetCore
 					var javaScriptRef = namesDict[PdfNames.JavaScript] as PdfCosIndirectReference;
 					if (javaScriptRef != null)
 					{
-						javaScript = this.BuildActivator(javaScriptRef, this.securityHandler, true) as PdfCosDictionary;
+						javaScript = this.ReadIndirectObject(javaScriptRef, this.securityHandler, true) as PdfCosDictionary;
 					}
 				}
 
@@ -827,7 +827,7 @@ namespace MivaFen.NetCore
 				var namesDictReference = this.catalog[PdfNames.Names] as PdfCosIndirectReference;
 				if (namesDictReference != null)
 				{
-					namesDict = this.BuildActivator(namesDictReference, this.securityHandler, true) as PdfCosDictionary;
+					namesDict = this.ReadIndirectObject(namesDictReference, this.securityHandler, true) as PdfCosDictionary;
 					if (namesDict != null)
 					{
 						this.catalog[PdfNames.Names] = namesDict;
@@ -843,7 +843,7 @@ namespace MivaFen.NetCore
 					var embeddedFilesObjRef = namesDict[PdfNames.EmbeddedFiles] as PdfCosIndirectReference;
 					if (embeddedFilesObjRef != null)
 					{
-						embeddedFilesObj = this.BuildActivator(embeddedFilesObjRef, this.securityHandler, true) as PdfCosDictionary;
+						embeddedFilesObj = this.ReadIndirectObject(embeddedFilesObjRef, this.securityHandler, true) as PdfCosDictionary;
 					}
 				}
 				if (embeddedFilesObj != null)
@@ -862,7 +862,7 @@ namespace MivaFen.NetCore
 				var namesDictReference = this.catalog[PdfNames.Names] as PdfCosIndirectReference;
 				if (namesDictReference != null)
 				{
-					namesDict = this.BuildActivator(namesDictReference, this.securityHandler, true) as PdfCosDictionary;
+					namesDict = this.ReadIndirectObject(namesDictReference, this.securityHandler, true) as PdfCosDictionary;
 					if (namesDict != null)
 					{
 						this.catalog[PdfNames.Names] = namesDict;
@@ -877,7 +877,7 @@ namespace MivaFen.NetCore
 					var destsDictsRef = namesDict[PdfNames.Dests] as PdfCosIndirectReference;
 					if (destsDictsRef != null)
 					{
-						destsDicts = this.BuildActivator(destsDictsRef, this.securityHandler, true) as PdfCosDictionary;
+						destsDicts = this.ReadIndirectObject(destsDictsRef, this.securityHandler, true) as PdfCosDictionary;
 					}
 				}
 
@@ -892,14 +892,14 @@ namespace MivaFen.NetCore
 
         #region Reads content, resources, annots and other indirect references in interesting page dictionaries
         
-        internal PdfCosDictionary DisposeStore(int pageIndex, bool loadAnnotations, bool loadContents)
+        internal PdfCosDictionary ReadPage(int pageIndex, bool loadAnnotations, bool loadContents)
         {
             if (pageIndex < 0 || pageIndex >= this.pageCount)
             {
                 throw new System.ArgumentOutOfRangeException("pageNumber");
             }
 
-            PdfCosDictionary pageDictionary = this.IncreaseTreeNode(pageIndex);
+            PdfCosDictionary pageDictionary = this.GetPageDictionary(pageIndex);
             foreach (string key in pageDictionary.Keys)
             {
 				switch(key)
@@ -919,7 +919,7 @@ namespace MivaFen.NetCore
 							{
 								var reference = contentsObj as PdfCosIndirectReference;
 								var objectNumber = reference.ObjectNumber;
-								contentsObj = this.BuildActivator(reference, this.securityHandler, true);
+								contentsObj = this.ReadIndirectObject(reference, this.securityHandler, true);
 								if (contentsObj.Type == PdfCosObjectType.Cos)
 								{
 									this.crossReferenceTable[objectNumber].ReferencedObject = null;
@@ -935,7 +935,7 @@ namespace MivaFen.NetCore
 						PdfCosObject resourcesObj = pageDictionary[PdfNames.Resources];
 						if (resourcesObj.Type == PdfCosObjectType.IndirectReference)
 						{
-							resourcesObj = this.BuildActivator(resourcesObj as PdfCosIndirectReference, this.securityHandler, true);
+							resourcesObj = this.ReadIndirectObject(resourcesObj as PdfCosIndirectReference, this.securityHandler, true);
 						}
 
 						if (resourcesObj != null)
@@ -946,37 +946,37 @@ namespace MivaFen.NetCore
 							var fontObj = resourcesDict[PdfNames.Font] as PdfCosIndirectReference;
 							if (fontObj != null)
 							{
-								resourcesDict[PdfNames.Font] = this.BuildActivator(fontObj, this.securityHandler, true);
+								resourcesDict[PdfNames.Font] = this.ReadIndirectObject(fontObj, this.securityHandler, true);
 							}
 
 							var xobjObj = resourcesDict[PdfNames.XObject] as PdfCosIndirectReference;
 							if (xobjObj != null)
 							{
-								resourcesDict[PdfNames.XObject] = this.BuildActivator(xobjObj, this.securityHandler, true);
+								resourcesDict[PdfNames.XObject] = this.ReadIndirectObject(xobjObj, this.securityHandler, true);
 							}
 
 							var colorSpaceObj = resourcesDict[PdfNames.ColorSpace] as PdfCosIndirectReference;
 							if (colorSpaceObj != null)
 							{
-								resourcesDict[PdfNames.ColorSpace] = this.BuildActivator(colorSpaceObj, this.securityHandler, true);
+								resourcesDict[PdfNames.ColorSpace] = this.ReadIndirectObject(colorSpaceObj, this.securityHandler, true);
 							}
 
 							var patternObj = resourcesDict[PdfNames.Pattern] as PdfCosIndirectReference;
 							if (patternObj != null)
 							{
-								resourcesDict[PdfNames.Pattern] = this.BuildActivator(patternObj, this.securityHandler, true);
+								resourcesDict[PdfNames.Pattern] = this.ReadIndirectObject(patternObj, this.securityHandler, true);
 							}
 
 							var shadingObj = resourcesDict[PdfNames.Shading] as PdfCosIndirectReference;
 							if (shadingObj != null)
 							{
-								resourcesDict[PdfNames.Shading] = this.BuildActivator(shadingObj, this.securityHandler, true);
+								resourcesDict[PdfNames.Shading] = this.ReadIndirectObject(shadingObj, this.securityHandler, true);
 							}
 
 							var propertiesObj = resourcesDict[PdfNames.Properties] as PdfCosIndirectReference;
 							if (propertiesObj != null)
 							{
-								resourcesDict[PdfNames.Properties] = this.BuildActivator(propertiesObj, this.securityHandler, true);
+								resourcesDict[PdfNames.Properties] = this.ReadIndirectObject(propertiesObj, this.securityHandler, true);
 							}
 
 							resourcesDict.MayContainReferences = false;
@@ -987,7 +987,7 @@ namespace MivaFen.NetCore
 						PdfCosObject cosObj = pageDictionary[key];
 						if (cosObj.Type == PdfCosObjectType.IndirectReference)
 						{
-							cosObj = this.BuildActivator(cosObj as PdfCosIndirectReference, this.securityHandler, true);
+							cosObj = this.ReadIndirectObject(cosObj as PdfCosIndirectReference, this.securityHandler, true);
 							pageDictionary[key] = cosObj;
 						}
 						break;
@@ -1002,7 +1002,7 @@ namespace MivaFen.NetCore
 
         #region Reads content, resources, annots and other indirect references in all interesting page dictionaries
         
-        internal PdfCosDictionary[] SearchSolution(int[] pageIndices, bool copyPages, bool shareObjects)
+        internal PdfCosDictionary[] ReadPages(int[] pageIndices, bool copyPages, bool shareObjects)
         {
             PdfXrefEntry[] originalCrossReferenceTable = this.crossReferenceTable;
             PdfXrefEntry[] cleanCrossReferenceTable;
@@ -1026,7 +1026,7 @@ namespace MivaFen.NetCore
             PdfCosDictionary[] pageDictionaries = new PdfCosDictionary[pageIndices.Length];
             for (int i = 0; i < pageIndices.Length; i++)
             {
-                PdfCosDictionary pageDict = this.IncreaseTreeNode(pageIndices[i]);
+                PdfCosDictionary pageDict = this.GetPageDictionary(pageIndices[i]);
                 this.InheritPageResources(pageDict);
                 if (copyPages)
                 {
@@ -1108,7 +1108,7 @@ namespace MivaFen.NetCore
 
                                 if (xrefEntry.ReferencedObject == null)
                                 {
-                                    xrefEntry.ReferencedObject = this.BuildActivator(boxReference, this.securityHandler, true) as PdfCosArray;
+                                    xrefEntry.ReferencedObject = this.ReadIndirectObject(boxReference, this.securityHandler, true) as PdfCosArray;
                                 }
                                 
                                 boxArray = xrefEntry.ReferencedObject as PdfCosArray;
@@ -1180,7 +1180,7 @@ namespace MivaFen.NetCore
 
                                 if (xrefEntry.ReferencedObject == null)
                                 {
-                                    xrefEntry.ReferencedObject = this.BuildActivator(numberReference, this.securityHandler, true) as PdfCosNumber;
+                                    xrefEntry.ReferencedObject = this.ReadIndirectObject(numberReference, this.securityHandler, true) as PdfCosNumber;
                                 }
                                 
                                 numberObj = xrefEntry.ReferencedObject as PdfCosNumber;
@@ -1246,7 +1246,7 @@ namespace MivaFen.NetCore
                             {
                                 if (xrefEntry.ReferencedObject == null)
                                 {
-                                    xrefEntry.ReferencedObject = this.BuildActivator(resourceReference, this.securityHandler, true);
+                                    xrefEntry.ReferencedObject = this.ReadIndirectObject(resourceReference, this.securityHandler, true);
                                 }
 
                                 resourceDict = xrefEntry.ReferencedObject as PdfCosDictionary;
@@ -1274,7 +1274,7 @@ namespace MivaFen.NetCore
                     {
                         if (xrefEntry.ReferencedObject == null)
                         {
-                            xrefEntry.ReferencedObject = this.BuildActivator(pageResourceReference, this.securityHandler, true);
+                            xrefEntry.ReferencedObject = this.ReadIndirectObject(pageResourceReference, this.securityHandler, true);
                         }
 
                         pageResource = xrefEntry.ReferencedObject as PdfCosDictionary;
@@ -1316,7 +1316,7 @@ namespace MivaFen.NetCore
                 throw new System.ArgumentOutOfRangeException("pageNumber");
             }
 
-            PdfCosDictionary origPageDict = this.IncreaseTreeNode(pageIndex);
+            PdfCosDictionary origPageDict = this.GetPageDictionary(pageIndex);
             this.InheritPageBox(origPageDict, MivaFen.Core.PdfNames.MediaBox);
             this.InheritPageBox(origPageDict, MivaFen.Core.PdfNames.CropBox);
             this.InheritPageRotation(origPageDict);
@@ -1397,7 +1397,7 @@ namespace MivaFen.NetCore
             get { return this.pageDictionaries; }
         }
 
-        internal int LoadConfig
+        internal int PageCount
         {
             get { return this.pageCount; }
             set { this.pageCount = value; }
@@ -1406,9 +1406,9 @@ namespace MivaFen.NetCore
         internal bool UpdateView()
         {
             bool result = false;
-            if (this.BatchBuildDialog())
+            if (this.ReadHeader())
             {
-                this.startXrefOffset = this.IncreaseDomain();
+                this.startXrefOffset = this.FindStartXrefOffset();
                 if (this.startXrefOffset > 0)
                 {
                     if (this.ListCommand(this.buffer, this.startXrefOffset))
@@ -1457,7 +1457,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal bool BatchBuildDialog()
+        internal bool ReadHeader()
         {
             var seekResult = this.fileStream.Seek(0, System.IO.SeekOrigin.Begin);
             var readBytes = this.fileStream.Read(this.buffer, 0, 1024);
@@ -1471,7 +1471,7 @@ namespace MivaFen.NetCore
             return (findIndex >= 0);
         }
 
-        internal long IncreaseDomain()
+        internal long FindStartXrefOffset()
         {
             byte[] trailerBytes = new byte[4096];
             long result = -1;
@@ -1576,7 +1576,7 @@ namespace MivaFen.NetCore
 					this.xrefFormatDetected = true;
 					this.usesCrossReferenceStreams = true;
 				}
-				result = this.LoadDisk(tokenBuffer);
+				result = this.ReadCrossReferenceStream(tokenBuffer);
 			}
 
             return result;
@@ -1678,7 +1678,7 @@ namespace MivaFen.NetCore
             return true;
         }
 
-        internal bool LoadDisk(byte[] tokenBuffer)
+        internal bool ReadCrossReferenceStream(byte[] tokenBuffer)
         {
             bool result = false;
 			PdfCosStream xrefStream = this.parser.ParseIndirectObject(tokenBuffer, true) as PdfCosStream;
@@ -1713,7 +1713,7 @@ namespace MivaFen.NetCore
                     PdfCosArray indexArr = xrefStream["/Index"] as PdfCosArray;
                     if (indexArr == null)
                     {
-                        result = this.NavigateFile(decodedStream, 0, size, field1Size, field2Size, field3Size);
+                        result = this.ReadCrossReferenceStreamEntries(decodedStream, 0, size, field1Size, field2Size, field3Size);
                     }
 					else
 					{
@@ -1727,7 +1727,7 @@ namespace MivaFen.NetCore
                             }
 
                             this.EnsureCrossReferenceTableSize(from + count);
-                            result = this.NavigateFile(decodedStream, from, count, field1Size, field2Size, field3Size);
+                            result = this.ReadCrossReferenceStreamEntries(decodedStream, from, count, field1Size, field2Size, field3Size);
                         }
 					}
                 }
@@ -1736,7 +1736,7 @@ namespace MivaFen.NetCore
             return result;
         }
 
-        internal bool NavigateFile(PdfBlockStream stream, int firstObjectNumber, int objectCount, int typeFieldSize, int offsetFieldSize, int generationFieldSize)
+        internal bool ReadCrossReferenceStreamEntries(PdfBlockStream stream, int firstObjectNumber, int objectCount, int typeFieldSize, int offsetFieldSize, int generationFieldSize)
         {
             int field1 = 0; // entry type
             int field2 = 0; // byte offset or object stream number
@@ -1792,7 +1792,7 @@ namespace MivaFen.NetCore
             return true;
         }
 
-		internal PdfCosObject BuildActivator(PdfCosIndirectReference reference, PdfSecurityHandler handler, bool decodeStream = true, string objectHint = "")
+		internal PdfCosObject ReadIndirectObject(PdfCosIndirectReference reference, PdfSecurityHandler handler, bool decodeStream = true, string objectHint = "")
 		{
             PdfCosObject resultObj = null;
             long objectNumber = reference.ObjectNumber;
@@ -1817,7 +1817,7 @@ namespace MivaFen.NetCore
                                     PdfCosIndirectReference lengthIndRef = resultStream[PdfNames.Length] as PdfCosIndirectReference;
                                     if (lengthIndRef != null)
                                     {
-                                        PdfCosNumber lengthNum = this.BuildActivator(lengthIndRef, handler, decodeStream, "number") as PdfCosNumber;
+                                        PdfCosNumber lengthNum = this.ReadIndirectObject(lengthIndRef, handler, decodeStream, "number") as PdfCosNumber;
                                         if (lengthNum != null)
                                         {                                            
                                             long newPos = this.fileStream.Seek(resultStream.DataOffset, System.IO.SeekOrigin.Begin);
@@ -1829,7 +1829,7 @@ namespace MivaFen.NetCore
                                 break;
                             case 'o':
                                 PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)xRefEntry.Offset, 0);
-                                PdfCosStream objectStream = this.BuildActivator(streamReference, handler) as PdfCosStream;
+                                PdfCosStream objectStream = this.ReadIndirectObject(streamReference, handler) as PdfCosStream;
                                 if (objectStream != null)
                                 {
                                     this.ReadObjectStream(objectStream, (int)objectNumber);
@@ -1934,7 +1934,7 @@ namespace MivaFen.NetCore
                 switch (dictionary[key].Type)
                 {
                     case PdfCosObjectType.IndirectReference:
-                        var cosObj = this.BuildActivator(dictionary[key] as PdfCosIndirectReference, this.securityHandler);
+                        var cosObj = this.ReadIndirectObject(dictionary[key] as PdfCosIndirectReference, this.securityHandler);
                         if (cosObj == null)
                         {
                             cosObj = PdfCosNull.Instance;
@@ -1961,7 +1961,7 @@ namespace MivaFen.NetCore
                 switch (array[arrIndex].Type)
                 {
                     case PdfCosObjectType.IndirectReference:
-                        var cosObj = this.BuildActivator(array[arrIndex] as PdfCosIndirectReference, this.securityHandler);
+                        var cosObj = this.ReadIndirectObject(array[arrIndex] as PdfCosIndirectReference, this.securityHandler);
                         if (cosObj == null)
                         {
                             cosObj = PdfCosNull.Instance;
@@ -1984,7 +1984,7 @@ namespace MivaFen.NetCore
 
         #region Finds a page index for specified page object number
         
-        internal int InsertPage(long objectNumber)
+        internal int GetPageIndex(long objectNumber)
         {
             return this.pageObjectNumbers.IndexOf((long)objectNumber);
         }
@@ -1992,7 +1992,7 @@ namespace MivaFen.NetCore
         
         #region Finds PDF page dictionary from page index
 
-        internal PdfCosDictionary IncreaseTreeNode(int pageIndex)
+        internal PdfCosDictionary GetPageDictionary(int pageIndex)
         {
             if (pageIndex < 0 || pageIndex >= this.pageCount)
             {
@@ -2024,7 +2024,7 @@ namespace MivaFen.NetCore
 					var kidsReference = node[PdfNames.Kids] as PdfCosIndirectReference;
 					if (kidsReference != null)
 					{
-						kidsArray = this.BuildActivator(kidsReference, this.securityHandler, true) as PdfCosArray;
+						kidsArray = this.ReadIndirectObject(kidsReference, this.securityHandler, true) as PdfCosArray;
 					}
 				}
 
@@ -2042,7 +2042,7 @@ namespace MivaFen.NetCore
 						var kidReference = kidsArray[i] as PdfCosIndirectReference;
 						if (kidReference != null)
 						{
-							result = this.BuildActivator(kidReference, this.securityHandler, true) as PdfCosDictionary;
+							result = this.ReadIndirectObject(kidReference, this.securityHandler, true) as PdfCosDictionary;
 						}
 					}
 
@@ -2089,7 +2089,7 @@ namespace MivaFen.NetCore
 							PdfCosObjectType objType = obj.Type;
 							if (objType == PdfCosObjectType.IndirectReference)
 							{
-								obj = this.BuildActivator(obj as PdfCosIndirectReference, this.securityHandler, true);
+								obj = this.ReadIndirectObject(obj as PdfCosIndirectReference, this.securityHandler, true);
 								if (obj != null)
 								{
                                     var refObj = dictObj[keys[i]];
@@ -2127,7 +2127,7 @@ namespace MivaFen.NetCore
 							PdfCosObjectType objType = obj.Type;
 							if (objType == PdfCosObjectType.IndirectReference)
 							{
-								obj = this.BuildActivator(obj as PdfCosIndirectReference, this.securityHandler, true);
+								obj = this.ReadIndirectObject(obj as PdfCosIndirectReference, this.securityHandler, true);
 								if (obj != null)
 								{
                                     if (obj.Type == PdfCosObjectType.Cos)
