@@ -538,7 +538,7 @@ namespace MivaFen
 
 						if (annotation == null)
 						{
-							var field = MenuCollection.ShowFile(candidate, false);
+							var field = FormFieldHelper.CreateField(candidate, false);
 
 							if (field.Widgets.Count > 0)
 							{
@@ -593,11 +593,11 @@ namespace MivaFen
 			{
 				if (annotations[i].JoinVector.GetKeyValueAsString("/Subtype", "") == "/Widget")
 				{
-					var dict = MenuCollection.AttachToolbar(annotations[i].JoinVector);
+					var dict = FormFieldHelper.CopyWithInheritedEntries(annotations[i].JoinVector);
 					if (dict != null)
 					{
 						dict[PdfNames.AcroForm] = acroForm;
-						var field = MenuCollection.ShowFile(dict, true);
+						var field = FormFieldHelper.CreateField(dict, true);
 						// The loaded widget annotation is replaced by the first widget of the
 						// rebuilt field, so the annotation list and the field list share one
 						// object.

@@ -620,7 +620,7 @@ namespace MivaFen.Annotations
 
         internal virtual PdfCosStream HideAssembly()
         {
-            return MenuCollection.InsertRegistry(this, this.cosDictionary);
+            return FormFieldHelper.GetAppearanceStream(this, this.cosDictionary);
         }
 
         internal virtual void LoadDisk()
@@ -794,7 +794,7 @@ namespace MivaFen.Annotations
 
         internal void DisposeVector(System.IO.Stream contentStream)
         {
-            MenuCollection.UpdateFile(this, this.cosDictionary, contentStream, false);
+            FormFieldHelper.DrawAppearance(this, this.cosDictionary, contentStream, false);
         }
 
         internal void PrintProcess()

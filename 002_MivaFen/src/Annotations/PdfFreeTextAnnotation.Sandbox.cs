@@ -253,7 +253,7 @@ namespace MivaFen.Annotations
                 PdfColor result = null;
                 // DA is scanned from the end, so the last colour operator in the string decides
                 // the colour.
-                string da = MenuCollection.ListSelection(JoinVector);
+                string da = FormFieldHelper.GetDefaultAppearance(JoinVector);
                 if (da != "")
                 {
                     string[] toks = da.Split(new char[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
@@ -360,7 +360,7 @@ namespace MivaFen.Annotations
             string font = "";
             double fontSize = 0;
 
-            string da = MenuCollection.ListSelection(JoinVector);
+            string da = FormFieldHelper.GetDefaultAppearance(JoinVector);
             if (da != "")
             {
                 // Splitting on '/' drops the slash from the font name, and the slash is added back
@@ -383,7 +383,7 @@ namespace MivaFen.Annotations
 
             if (font != "")
             {
-                PdfCosDictionary dRPDF = MenuCollection.SelectStore(JoinVector, font);
+                PdfCosDictionary dRPDF = FormFieldHelper.FindFontDictionary(JoinVector, font);
                 if (dRPDF != null)
                 {
                     this.font = PdfFont.SearchSolution(dRPDF);

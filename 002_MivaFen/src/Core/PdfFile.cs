@@ -382,7 +382,7 @@ namespace MivaFen.Core
                                     if (annotation.GetKeyValueAsString(PdfNames.Subtype, "") != "/Widget")
                                     {
                                         annotation[PdfNames.P] = pageObject;
-                                        MenuCollection.UpdateFile(null, annotation, appearanceStream.InternalStream, false);
+                                        FormFieldHelper.DrawAppearance(null, annotation, appearanceStream.InternalStream, false);
                                         hasAppearances = true;
 
                                         // The flattened annotation is removed, so index stays the
@@ -413,7 +413,7 @@ namespace MivaFen.Core
                                     if (widget.GetKeyValueAsString(PdfNames.Subtype, "") == "/Widget")
                                     {
                                         widget[PdfNames.P] = pageObject;
-                                        MenuCollection.UpdateFile(null, widget, appearanceStream.InternalStream, false);
+                                        FormFieldHelper.DrawAppearance(null, widget, appearanceStream.InternalStream, false);
                                         hasAppearances = true;
 
                                         annotations.Remove(widget);

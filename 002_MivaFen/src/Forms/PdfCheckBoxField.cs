@@ -53,7 +53,7 @@ namespace MivaFen.Forms
 
             // The dictionary must be inserted before the form is enabled, since the widget
             // accessed below is expected to exist only afterwards.
-            this.ExitTreeNode = MenuCollection.InsertPath(this.DisposeView);
+            this.ExitTreeNode = FormFieldHelper.ExpandDottedName(this.DisposeView);
 
             this.EnableForm();
 
@@ -77,7 +77,7 @@ namespace MivaFen.Forms
             if (register)
             {
                 this.name = fieldName;
-                this.ExitTreeNode = MenuCollection.InsertPath(this.DisposeView);
+                this.ExitTreeNode = FormFieldHelper.ExpandDottedName(this.DisposeView);
             }
             this.EnableForm();
         }

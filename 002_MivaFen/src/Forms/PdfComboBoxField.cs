@@ -45,7 +45,7 @@ namespace MivaFen.Forms
             // The field dictionary here doubles as its own widget, so it must be registered before
             // EnableForm, which then finds Subtype /Widget and creates exactly one widget;
             // Widgets[0] below depends on that.
-            ExitTreeNode = MenuCollection.InsertPath(DisposeView); EnableForm();
+            ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView); EnableForm();
             Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
             Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
         }
@@ -71,7 +71,7 @@ namespace MivaFen.Forms
             if (register)
             {
                 this.name = name;
-                ExitTreeNode = MenuCollection.InsertPath(dictionary);
+                ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
             }
             EnableForm();
             PopulateField();

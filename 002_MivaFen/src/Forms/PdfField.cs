@@ -270,7 +270,7 @@ namespace MivaFen.Forms
 
                 DisposeView[PdfNames.T] = new PdfCosString(value);
                 // The field is registered again under its new /T.
-                registeredDictionary = MenuCollection.InsertPath(fieldDictionary);
+                registeredDictionary = FormFieldHelper.ExpandDottedName(fieldDictionary);
 
                 if (Form != null)
                 {
@@ -552,7 +552,7 @@ namespace MivaFen.Forms
                     }
                 }
 
-                PdfCosDictionary addWidget = MenuCollection.ReducePage(this.fieldDictionary);
+                PdfCosDictionary addWidget = FormFieldHelper.SplitFieldAndWidget(this.fieldDictionary);
                 if (addWidget != null)
                 {
                     widgets[0].JoinVector = addWidget;

@@ -283,7 +283,7 @@ namespace MivaFen.Forms {
             // e.g. "/Helv 12 Tf 1 0 0 rg" yields RGB (255, 0, 0).
             get {
                 PdfColor textColor = null;
-                string DAContent = MenuCollection.ListSelection(JoinVector);
+                string DAContent = FormFieldHelper.GetDefaultAppearance(JoinVector);
                 if (DAContent != "") {
                     // Operands are split on spaces and line breaks; an operator at the very start
                     // of the string would index before the array and throw.
@@ -543,7 +543,7 @@ namespace MivaFen.Forms {
             base.ExtractConfig();
             string fontName = "";
             double fontSize = 0D;
-            string daContent = MenuCollection.ListSelection(JoinVector);
+            string daContent = FormFieldHelper.GetDefaultAppearance(JoinVector);
             if (daContent != "") {
                 // Splits only on spaces, unlike TextColor, so line breaks are not separators here.
                 string[] operands = daContent.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
@@ -557,7 +557,7 @@ namespace MivaFen.Forms {
                 }
             }
             if (fontName != "") {
-                PdfCosDictionary fontDictionary = MenuCollection.SelectStore(JoinVector, fontName);
+                PdfCosDictionary fontDictionary = FormFieldHelper.FindFontDictionary(JoinVector, fontName);
                 if (fontDictionary != null) {
                     font = PdfFont.SearchSolution(fontDictionary);
                     if (font != null) {

@@ -155,9 +155,9 @@ namespace MivaFen.Forms
 							if (i < fieldParts.Count - 1)
 								continue;
 
-							MenuCollection.ReducePage(parent);
+							FormFieldHelper.SplitFieldAndWidget(parent);
 
-							PdfCosDictionary kidsParent = MenuCollection.ReducePage(fieldParts[i]);
+							PdfCosDictionary kidsParent = FormFieldHelper.SplitFieldAndWidget(fieldParts[i]);
 
 							PdfCosArray kids = parent[PdfNames.Kids] as PdfCosArray;
 							PdfCosArray addFieldKids = fieldParts[i][PdfNames.Kids] as PdfCosArray;
@@ -250,7 +250,7 @@ namespace MivaFen.Forms
 
 			if (fieldsArray != null)
 			{
-				MenuCollection.CloseNode(fieldsArray, _fields);
+				FormFieldHelper.AddFields(fieldsArray, _fields);
 			}
 
 			for (int i = 0; i < _fields.Count; i++)

@@ -36,7 +36,7 @@ namespace MivaFen.Forms
 			appearanceCharacteristicsDictionary[PdfNames.W] = new PdfCosNumber(1);
 			DisposeView[PdfNames.BS] = appearanceCharacteristicsDictionary;
 
-			ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+			ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
 
 			EnableForm();
 			Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
@@ -56,7 +56,7 @@ namespace MivaFen.Forms
             if (assignName)
             {
                 name = fieldName;
-                ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+                ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
             }
 
 			EnableForm();

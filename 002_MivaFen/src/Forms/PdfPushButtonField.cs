@@ -38,7 +38,7 @@ namespace MivaFen.Forms
 			appearanceCharacteristicsDictionary[PdfNames.W] = new PdfCosNumber(1);
 			DisposeView[PdfNames.BS] = appearanceCharacteristicsDictionary;
 
-			ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+			ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
 
 			EnableForm();
 			Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
@@ -53,7 +53,7 @@ namespace MivaFen.Forms
 			if (assignName)
 			{
 				name = fieldName;
-				ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+				ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
 			}
 
 			EnableForm();

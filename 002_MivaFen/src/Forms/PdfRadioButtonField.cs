@@ -20,7 +20,7 @@ namespace MivaFen.Forms
             // 32768 is field flag bit 16, which marks a button field as a radio group.
             DisposeView[Core.PdfNames.Ff] = new Core.Cos.PdfCosNumber(32768);
 
-            ExitTreeNode = NetCore.MenuCollection.InsertPath(DisposeView);
+            ExitTreeNode = NetCore.FormFieldHelper.ExpandDottedName(DisposeView);
         }
 
         internal PdfRadioButtonField(string fieldName, Core.Cos.PdfCosDictionary fieldDictionary, bool setName) : base(fieldName)
@@ -35,7 +35,7 @@ namespace MivaFen.Forms
             {
                 this.name = fieldName;
 
-                ExitTreeNode = NetCore.MenuCollection.InsertPath(DisposeView);
+                ExitTreeNode = NetCore.FormFieldHelper.ExpandDottedName(DisposeView);
             }
 
             EnableForm();

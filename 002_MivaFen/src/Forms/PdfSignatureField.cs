@@ -42,7 +42,7 @@ namespace MivaFen.Forms
 			
 			// Registration returns the dictionary that holds the field's kids; it must come before
 			// EnableForm.
-			this.ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+			this.ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
 			EnableForm();
 		}
 
@@ -64,7 +64,7 @@ namespace MivaFen.Forms
 
 			if (register)
 			{
-				this.ExitTreeNode = MenuCollection.InsertPath(dictionary);
+				this.ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
 			}
 
 			{

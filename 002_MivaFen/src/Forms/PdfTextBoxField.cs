@@ -49,7 +49,7 @@ namespace MivaFen.Forms
 			this.Scroll = true;
 			this.ReadOnly = false;
 
-			this.ExitTreeNode = MenuCollection.InsertPath(DisposeView);
+			this.ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
 			EnableForm();
 
 			// Font and color are set after EnableForm, which creates the widget this indexes.
@@ -68,7 +68,7 @@ namespace MivaFen.Forms
 				// When registering, the field is attached under the dictionary's form entry as its
 				// parent.
 				base.name = name;
-				this.ExitTreeNode = MenuCollection.InsertPath(dictionary);
+				this.ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
 				this.ExitTreeNode[PdfNames.Parent] = dictionary[PdfNames.AcroForm];
 			}
 

@@ -389,9 +389,9 @@ namespace MivaFen.Utilities
 						// existing field's kids.
 						if (fieldKids == null && existingKids == null)
 						{
-							MenuCollection.ReducePage(existingField);
+							FormFieldHelper.SplitFieldAndWidget(existingField);
 							ReplaceFieldInAnnotations(existingField);
-							MenuCollection.ReducePage(field);
+							FormFieldHelper.SplitFieldAndWidget(field);
 							ReplaceFieldInAnnotations(field);
 							fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 							existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
@@ -401,14 +401,14 @@ namespace MivaFen.Utilities
 						{
 							if (fieldKids == null && existingKids != null)
 							{
-								MenuCollection.ReducePage(field);
+								FormFieldHelper.SplitFieldAndWidget(field);
 								ReplaceFieldInAnnotations(field);
 								fieldKids = (field[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);
 							}
 							else
 							{
-								MenuCollection.ReducePage(existingField);
+								FormFieldHelper.SplitFieldAndWidget(existingField);
 								ReplaceFieldInAnnotations(existingField);
 								existingKids = (existingField[PdfNames.Kids] as PdfCosArray);
 								existingKids.AddRange(fieldKids);

@@ -13,7 +13,7 @@ using MivaFen.Annotations;
 
 namespace MivaFen.NetCore
 {
-    class MenuCollection
+    class FormFieldHelper
     {
         private const int RadioFlag = 32768;
         private const int PushButtonFlag = 65536;
@@ -24,7 +24,7 @@ namespace MivaFen.NetCore
         /// widget, and returns the widget. A bare widget (no Kids, Subtype Widget, no FT) is
         /// returned as is, since it already holds only widget entries.
         /// </summary>
-        internal static PdfCosDictionary ReducePage(PdfCosDictionary dictionary)
+        internal static PdfCosDictionary SplitFieldAndWidget(PdfCosDictionary dictionary)
         {
             string Subtype = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "Subtype", "");
             string T = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
@@ -56,16 +56,16 @@ namespace MivaFen.NetCore
 
                 // Widget-only keys are moved, not copied, so each of these entries ends up on the
                 // widget alone.
-                OpenDomain(CharacterConstants.SOLIDUS + "Type", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "Subtype", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "Rect", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "AP", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "AA", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "AS", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "F", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "MK", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "BS", dictionary, widget);
-                OpenDomain(CharacterConstants.SOLIDUS + "P", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "Type", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "Subtype", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "Rect", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "AP", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "AA", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "AS", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "F", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "MK", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "BS", dictionary, widget);
+                MoveEntry(CharacterConstants.SOLIDUS + "P", dictionary, widget);
             }
 
             return widget;
@@ -75,7 +75,7 @@ namespace MivaFen.NetCore
         /// Moves one entry from the field to the widget. A missing key is left alone, so the widget
         /// never gets a null entry it did not have.
         /// </summary>
-        private static void OpenDomain(string key, PdfCosDictionary dictionary, PdfCosDictionary widget)
+        private static void MoveEntry(string key, PdfCosDictionary dictionary, PdfCosDictionary widget)
         {
             PdfCosObject a = dictionary[key];
             if (a != null)
@@ -89,7 +89,7 @@ namespace MivaFen.NetCore
         /// Finds the default appearance string, which can be inherited. It walks up the Parent
         /// chain until a non-empty DA is found and returns "" when no ancestor has one.
         /// </summary>
-        internal static string ListSelection(PdfCosDictionary dict)
+        internal static string GetDefaultAppearance(PdfCosDictionary dict)
         {
             PdfCosDictionary parent = dict[PdfNames.Parent] as PdfCosDictionary;
             string DA = dict.GetKeyValueAsString(CharacterConstants.SOLIDUS + "DA", "");
@@ -108,7 +108,7 @@ namespace MivaFen.NetCore
         /// standard Type1 font is built for known Helvetica or Courier aliases. Any other name with
         /// no match returns null.
         /// </summary>
-        internal static PdfCosDictionary SelectStore(PdfCosDictionary dictionary, string fontName)
+        internal static PdfCosDictionary FindFontDictionary(PdfCosDictionary dictionary, string fontName)
         {
             PdfCosDictionary d = null;
 
@@ -208,7 +208,7 @@ namespace MivaFen.NetCore
         /// ancestors and its fully qualified name in T. Returns null for a null input, or when no
         /// field type can be found on the entry or its named ancestors.
         /// </summary>
-        internal static PdfCosDictionary AttachToolbar(PdfCosDictionary dictionary)
+        internal static PdfCosDictionary CopyWithInheritedEntries(PdfCosDictionary dictionary)
         {
             if (dictionary == null) { return null; }
 
@@ -296,7 +296,7 @@ namespace MivaFen.NetCore
         /// Walks a Kids array and adds one typed field per terminal node to the collection,
         /// descending through intermediate nodes recursively.
         /// </summary>
-        internal static void CloseNode(PdfCosArray kids, PdfFieldCollection fields)
+        internal static void AddFields(PdfCosArray kids, PdfFieldCollection fields)
         {
             for (int i = 0; i < kids.Length; i++)
             {
@@ -325,11 +325,11 @@ namespace MivaFen.NetCore
 
                     if (hasKids)
                     {
-                        CloseNode(k, fields);
+                        AddFields(k, fields);
                     }
                     else
                     {
-                        PdfField field = ShowFile(dictionary, false);
+                        PdfField field = CreateField(dictionary, false);
                         fields.AttachField(field);
                     }
                 }
@@ -342,7 +342,7 @@ namespace MivaFen.NetCore
         /// that in a new "a", which is returned. A name with no full stop returns the dictionary
         /// itself with T unchanged.
         /// </summary>
-        internal static PdfCosDictionary InsertPath(PdfCosDictionary dictionary)
+        internal static PdfCosDictionary ExpandDottedName(PdfCosDictionary dictionary)
         {
             string name = dictionary.GetKeyValueAsString("/T", "");
             string[] arr = name.Split(new char[] { CharacterConstants.FULL_STOP });
@@ -376,14 +376,14 @@ namespace MivaFen.NetCore
         /// resolved from the dictionary's own FT and Ff, the direct parent's name, type and flags
         /// are used instead, which covers a widget whose field entries sit one level up.
         /// </summary>
-        internal static PdfField ShowFile(PdfCosDictionary dictionary, bool flateSet)
+        internal static PdfField CreateField(PdfCosDictionary dictionary, bool flateSet)
         {
             string fieldName = dictionary.GetKeyValueAsString("/T", "");
 
             string type = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
             int flagInt = dictionary.GetKeyValueAsInteger("/Ff", 0);
 
-            PdfFieldType fieldType = ClearConnection(type, flagInt);
+            PdfFieldType fieldType = GetFieldType(type, flagInt);
             if (fieldType == PdfFieldType.Unknown)
             {
                 if (dictionary[PdfNames.Parent] != null)
@@ -394,7 +394,7 @@ namespace MivaFen.NetCore
                         fieldName = parent.GetKeyValueAsString("/T", "");
                         type = parent.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
                         flagInt = parent.GetKeyValueAsInteger("/Ff", 0);
-                        fieldType = ClearConnection(type, flagInt);
+                        fieldType = GetFieldType(type, flagInt);
                     }
                 }
             }
@@ -451,7 +451,7 @@ namespace MivaFen.NetCore
         /// precedence over 32768 (radio), and 131072 (combo) separates combo boxes from list boxes.
         /// Any other FT gives Unknown.
         /// </summary>
-        private static PdfFieldType ClearConnection(string fieldType, int flag)
+        private static PdfFieldType GetFieldType(string fieldType, int flag)
         {
             PdfFieldType res = PdfFieldType.Unknown;
 
@@ -503,7 +503,7 @@ namespace MivaFen.NetCore
         /// an empty DA keep the given font. Every substitute is cached in fontLibrary under "Font:"
         /// plus a face name, so each face is loaded once per library instance.
         /// </summary>
-        internal static PdfFont ViewAddin(PdfFont font, string fieldDA, Dictionary<string, object> fontLibrary)
+        internal static PdfFont GetSubstituteFont(PdfFont font, string fieldDA, Dictionary<string, object> fontLibrary)
         {
             PdfFont adjustFont = font;
 
@@ -662,23 +662,23 @@ namespace MivaFen.NetCore
         /// entry when AS is set. Returns null when there is no AP or when the chosen entry is not a
         /// stream.
         /// </summary>
-        internal static PdfCosStream InsertRegistry(PdfAnnotation annotation, PdfCosDictionary aTableName)
+        internal static PdfCosStream GetAppearanceStream(PdfAnnotation annotation, PdfCosDictionary annotationDictionary)
         {
             PdfCosStream storeData = null;
 
-            PdfCosDictionary AP = aTableName[PdfNames.AP] as PdfCosDictionary;
+            PdfCosDictionary AP = annotationDictionary[PdfNames.AP] as PdfCosDictionary;
             if (AP == null && annotation != null)
             {
                 // A missing AP gives the annotation one chance to generate its appearance before
                 // giving up.
                 annotation.LoadDisk();
-                AP = aTableName[PdfNames.AP] as PdfCosDictionary;
+                AP = annotationDictionary[PdfNames.AP] as PdfCosDictionary;
             }
 
             if (AP != null)
             {
                 PdfCosDictionary n = AP[PdfNames.N] as PdfCosDictionary;
-                string as_ = aTableName.GetKeyValueAsString(PdfNames.AS, "");
+                string as_ = annotationDictionary.GetKeyValueAsString(PdfNames.AS, "");
                 if (as_ != "" && n != null)
                 {
                     n = n[as_] as PdfCosDictionary;
@@ -695,19 +695,19 @@ namespace MivaFen.NetCore
         /// inside its Rect. It also registers the appearance under a new XObject name in the
         /// resources.
         /// </summary>
-        internal static void UpdateFile(PdfAnnotation annotation, PdfCosDictionary aTableName, Stream stream, bool insertText)
+        internal static void DrawAppearance(PdfAnnotation annotation, PdfCosDictionary annotationDictionary, Stream stream, bool insertText)
         {
             if (insertText)
             {
                 string knownFieldType = String.Empty;
 
-                if (aTableName[PdfNames.FT] != null)
+                if (annotationDictionary[PdfNames.FT] != null)
                 {
-                    knownFieldType = aTableName.GetKeyValueAsString(PdfNames.FT, "");
+                    knownFieldType = annotationDictionary.GetKeyValueAsString(PdfNames.FT, "");
                 }
                 else
                 {
-                    PdfCosDictionary parentDictionary = aTableName[PdfNames.Parent] as PdfCosDictionary;
+                    PdfCosDictionary parentDictionary = annotationDictionary[PdfNames.Parent] as PdfCosDictionary;
                     if (parentDictionary != null)
                     {
                         knownFieldType = parentDictionary.GetKeyValueAsString(PdfNames.FT, "");
@@ -720,10 +720,10 @@ namespace MivaFen.NetCore
                 // A text box with an empty value draws nothing unless MK defines a background or
                 // border colour, because the appearance would be blank.
                 if (isExistTVal &&
-                    aTableName[PdfNames.V] != null &&
-                    aTableName.GetKeyValueAsString(PdfNames.V, "") == String.Empty)
+                    annotationDictionary[PdfNames.V] != null &&
+                    annotationDictionary.GetKeyValueAsString(PdfNames.V, "") == String.Empty)
                 {
-                    PdfCosDictionary mk = aTableName[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary mk = annotationDictionary[PdfNames.MK] as PdfCosDictionary;
                     if (mk == null) { return; }
 
                     PdfCosArray BG = mk[PdfNames.BG] as PdfCosArray;
@@ -738,7 +738,7 @@ namespace MivaFen.NetCore
                 }
             }
 
-            PdfCosArray firstRect = aTableName[PdfNames.Rect] as PdfCosArray;
+            PdfCosArray firstRect = annotationDictionary[PdfNames.Rect] as PdfCosArray;
             // A Rect without exactly four numbers is skipped. Corners may come in any order, so
             // they are normalized with Min and Abs.
             if (firstRect == null || firstRect.Length != 4) { return; }
@@ -754,8 +754,8 @@ namespace MivaFen.NetCore
             double SecondWidth = Math.Abs(x1 - x0);
             double secondHeight = Math.Abs(y1 - y0);
 
-            PdfCosStream storeData = InsertRegistry(annotation, aTableName);
-            PdfCosDictionary parent = aTableName[PdfNames.P] as PdfCosDictionary;
+            PdfCosStream storeData = GetAppearanceStream(annotation, annotationDictionary);
+            PdfCosDictionary parent = annotationDictionary[PdfNames.P] as PdfCosDictionary;
             // A zero-width or zero-height Rect would give a degenerate clip and scale, so nothing
             // is drawn for it.
             if (storeData != null && parent != null && SecondWidth > 0 && secondHeight > 0)
