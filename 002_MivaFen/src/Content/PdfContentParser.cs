@@ -116,7 +116,7 @@ namespace MivaFen.Content
                     break;
                 }
 
-                ToolbarOptions ot;
+                PdfTokenType ot;
                 bufferLength = tokenReader.Lexer.InsertRegistry(workBuffer, out ot);
                 // A negative length means the tokenizer could not read a valid token, so the
                 // content is rejected instead of being skipped.
@@ -127,29 +127,29 @@ namespace MivaFen.Content
 
                 switch (ot)
                 {
-                    case ToolbarOptions.childMessage:
-                    case ToolbarOptions.propStoreSet:
+                    case PdfTokenType.EndStream:
+                    case PdfTokenType.EndOfStream:
                         loop = true;
                         break;
-                    case ToolbarOptions.syncObjectCache:
+                    case PdfTokenType.ArrayStart:
                         // The object read here is appended as a single operand, and numbers go to
                         // the separate numeric list, so an operator sees its object and numeric
                         // operands in two lists.
                         context = tokenReader.ParseArray(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
-                    case ToolbarOptions.reasonPosition:
+                    case PdfTokenType.DictionaryStart:
                         context = tokenReader.ParseDictionary(workBuffer, 0, 0);
                         objectOperandsList.Add(context);
                         break;
-                    case ToolbarOptions.nodeList:
+                    case PdfTokenType.Name:
                         // The leading slash is added back so the name matches the keys used in
                         // PdfNames, for example "/Font".
                         context = Core.PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(workBuffer, 0, bufferLength));
                         objectOperandsList.Add(context);
                         break;
-                    case ToolbarOptions.syncObjectToken:
-                    case ToolbarOptions.optionsList:
+                    case PdfTokenType.Integer:
+                    case PdfTokenType.Real:
                         // The count in slot 0 must stay at or below Length - 1 (64); without this
                         // check the next store would write past the array.
                         if (doubleOperandsList[0] >= doubleOperandsList.Length - 1)
@@ -159,7 +159,7 @@ namespace MivaFen.Content
                         doubleOperandsList[0] = doubleOperandsList[0] + 1;
                         doubleOperandsList[(int)doubleOperandsList[0]] = PdfStreamLiteralValue.ParseNumber(workBuffer, 0, bufferLength);
                         break;
-                    case ToolbarOptions.currentNames:
+                    case PdfTokenType.String:
                         // The bytes are copied because workBuffer is overwritten by the next
                         // token.
                         byte[] stringValue = new byte[bufferLength];
@@ -168,7 +168,7 @@ namespace MivaFen.Content
                         (context as PdfCosString).BinaryValue = stringValue;
                         objectOperandsList.Add(context);
                         break;
-                    case ToolbarOptions.currentPath:
+                    case PdfTokenType.Keyword:
                         // The operator range runs from the end of the previous operator to the
                         // current stream position, so it includes this operator's operands.
                         operatorStartIndex = operatorEndIndex;

@@ -50,7 +50,7 @@ namespace MivaFen.NetCore
   /// Matches the first optionsList bytes against the fixed keywords by length and content. An empty
   /// token, or any word not in the list, falls through to the default kind.
   /// </summary>
-  internal static ToolbarOptions SelectStore(byte[] syncObjectToken, int optionsList)
+  internal static PdfTokenType SelectStore(byte[] syncObjectToken, int optionsList)
   {
    if (optionsList > 0)
    {
@@ -59,72 +59,72 @@ namespace MivaFen.NetCore
      case 82:
       {
        if (optionsList == 1 && syncObjectToken[0] == 82)
-        return ToolbarOptions.lockToken;
+        return PdfTokenType.Reference;
 
        break;
       }
      case 116:
       {
        if (optionsList == 4 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 117 && syncObjectToken[3] == 101)
-        return ToolbarOptions.timerSet;
+        return PdfTokenType.True;
 
        if (optionsList == 7 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 97 && syncObjectToken[3] == 105 && syncObjectToken[4] == 108 && syncObjectToken[5] == 101 && syncObjectToken[6] == 114)
-        return ToolbarOptions.windowToken;
+        return PdfTokenType.Trailer;
 
        break;
       }
      case 102:
       {
        if (optionsList == 5 && syncObjectToken[0] == 102 && syncObjectToken[1] == 97 && syncObjectToken[2] == 108 && syncObjectToken[3] == 115 && syncObjectToken[4] == 101)
-        return ToolbarOptions.wrapperToken;
+        return PdfTokenType.False;
 
        break;
       }
      case 110:
       {
        if (optionsList == 4 && syncObjectToken[0] == 110 && syncObjectToken[1] == 117 && syncObjectToken[2] == 108 && syncObjectToken[3] == 108)
-        return ToolbarOptions.previousColor;
+        return PdfTokenType.Null;
 
        break;
       }
      case 111:
       {
        if (optionsList == 3 && syncObjectToken[0] == 111 && syncObjectToken[1] == 98 && syncObjectToken[2] == 106)
-        return ToolbarOptions.sessionCollection;
+        return PdfTokenType.Obj;
 
        break;
       }
      case 101:
       {
        if (optionsList == 6 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 111 && syncObjectToken[4] == 98 && syncObjectToken[5] == 106)
-        return ToolbarOptions.nodeToken;
+        return PdfTokenType.EndObj;
 
        if (optionsList == 9 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 115 && syncObjectToken[4] == 116 && syncObjectToken[5] == 114 && syncObjectToken[6] == 101 && syncObjectToken[7] == 97 && syncObjectToken[8] == 109)
-        return ToolbarOptions.childMessage;
+        return PdfTokenType.EndStream;
 
        break;
       }
      case 115:
       {
        if (optionsList == 6 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 114 && syncObjectToken[3] == 101 && syncObjectToken[4] == 97 && syncObjectToken[5] == 109)
-        return ToolbarOptions.valuesInstance;
+        return PdfTokenType.Stream;
 
        if (optionsList == 9 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 97 && syncObjectToken[3] == 114 && syncObjectToken[4] == 116 && syncObjectToken[5] == 120 && syncObjectToken[6] == 114 && syncObjectToken[7] == 101 && syncObjectToken[8] == 102)
-        return ToolbarOptions.activeGenerator;
+        return PdfTokenType.StartXRef;
 
        break;
       }
      case 120:
       {
        if (optionsList == 4 && syncObjectToken[0] == 120 && syncObjectToken[1] == 114 && syncObjectToken[2] == 101 && syncObjectToken[3] == 102)
-        return ToolbarOptions.filterCollection;
+        return PdfTokenType.XRef;
 
        break;
       }
     }
    }
 
-   return ToolbarOptions.currentPath;
+   return PdfTokenType.Keyword;
   }
 
   /// <summary>
@@ -169,10 +169,10 @@ namespace MivaFen.NetCore
   /// becomes the real-number kind once a '.' is seen. A leading byte that cannot start a number is
   /// pushed back and 0 is returned.
   /// </summary>
-  internal int InsertPath(byte[] syncObjectToken, out ToolbarOptions optionsList)
+  internal int InsertPath(byte[] syncObjectToken, out PdfTokenType optionsList)
   {
    int i = 0;
-   optionsList = ToolbarOptions.syncObjectToken;
+   optionsList = PdfTokenType.Integer;
    bool realNumber = false;
    bool text = false;
    int b = this.syncObjectToken.ReadByte();
@@ -183,7 +183,7 @@ namespace MivaFen.NetCore
      case '.':
       {
        syncObjectToken[i++] = (byte)b;
-       optionsList = ToolbarOptions.optionsList;
+       optionsList = PdfTokenType.Real;
        realNumber = true;
        break;
       }
@@ -225,7 +225,7 @@ namespace MivaFen.NetCore
        case '.':
         {
          syncObjectToken[i++] = (byte)b;
-         optionsList = ToolbarOptions.optionsList;
+         optionsList = PdfTokenType.Real;
          realNumber = true;
          endExecution = true;
          break;
@@ -744,7 +744,7 @@ namespace MivaFen.NetCore
   /// Returns the length of the token written into the buffer and its kind in optionsList.
   /// Whitespace and comments are skipped before the token.
   /// </summary>
-  internal int InsertRegistry(byte[] syncObjectToken, out ToolbarOptions optionsList)
+  internal int InsertRegistry(byte[] syncObjectToken, out PdfTokenType optionsList)
   {
    int i = 0;
    int c = 0;
@@ -757,7 +757,7 @@ namespace MivaFen.NetCore
     {
      case -1:
       {
-       optionsList = ToolbarOptions.propStoreSet;
+       optionsList = PdfTokenType.EndOfStream;
        return i;
       }
      case 0:
@@ -778,18 +778,18 @@ namespace MivaFen.NetCore
      case 47:
       {
        i = ShowFile(syncObjectToken);
-       optionsList = ToolbarOptions.nodeList;
+       optionsList = PdfTokenType.Name;
        return i;
       }
      case ('('):
       {
        i = ClearConnection(syncObjectToken);
-       optionsList = ToolbarOptions.currentNames;
+       optionsList = PdfTokenType.String;
        return i;
       }
      case (')'):
       {
-       optionsList = ToolbarOptions.parentSyncObject;
+       optionsList = PdfTokenType.Invalid;
        getInfo = false;
        break;
       }
@@ -799,12 +799,12 @@ namespace MivaFen.NetCore
       {
        c = this.syncObjectToken.ReadByte();
        if (c == '<')
-        optionsList = ToolbarOptions.reasonPosition;
+        optionsList = PdfTokenType.DictionaryStart;
        else
        {
         this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
         i = ViewAddin(syncObjectToken);
-        optionsList = ToolbarOptions.currentNames;
+        optionsList = PdfTokenType.String;
        }
 
        return i;
@@ -815,12 +815,12 @@ namespace MivaFen.NetCore
        c = this.syncObjectToken.ReadByte();
        if (c == '>')
        {
-        optionsList = ToolbarOptions.syncObjectID;
+        optionsList = PdfTokenType.DictionaryEnd;
         return i;
        }
        else
        {
-        optionsList = ToolbarOptions.parentSyncObject;
+        optionsList = PdfTokenType.Invalid;
         getInfo = false;
        }
 
@@ -828,22 +828,22 @@ namespace MivaFen.NetCore
       }
      case ('['):
       {
-       optionsList = ToolbarOptions.syncObjectCache;
+       optionsList = PdfTokenType.ArrayStart;
        return i;
       }
      case (']'):
       {
-       optionsList = ToolbarOptions.lastNode;
+       optionsList = PdfTokenType.ArrayEnd;
        return i;
       }
      case ('{'):
       {
-       optionsList = ToolbarOptions.outputMap;
+       optionsList = PdfTokenType.ProcedureStart;
        return i;
       }
      case ('}'):
       {
-       optionsList = ToolbarOptions.propStoreCount;
+       optionsList = PdfTokenType.ProcedureEnd;
        return i;
       }
      case '+':
@@ -877,7 +877,7 @@ namespace MivaFen.NetCore
 
    // Reached only through the error cases that clear getInfo; a negative return marks them for the
    // caller.
-   optionsList = ToolbarOptions.parentSyncObject;
+   optionsList = PdfTokenType.Invalid;
    return -1;
   }
  }

@@ -412,7 +412,7 @@ namespace MivaFen.NetCore
 			PdfObjectParser reader = new PdfObjectParser(blockStream);
 			while (!eof)
 			{
-				ToolbarOptions token;
+				PdfTokenType token;
 				length = reader.Lexer.InsertRegistry(inBytes, out token);
 				if (length < 0)
 				{
@@ -422,19 +422,19 @@ namespace MivaFen.NetCore
 
 				switch (token)
 				{
-					case ToolbarOptions.childMessage:
-					case ToolbarOptions.propStoreSet:
+					case PdfTokenType.EndStream:
+					case PdfTokenType.EndOfStream:
 						{
 							eof = true;
 							continue;
 						}
-					case ToolbarOptions.syncObjectCache:
+					case PdfTokenType.ArrayStart:
 						{
 							//--> Copy the array up to its closing token.
 							bool fits = true;
 							do
 							{
-								if (token == ToolbarOptions.syncObjectCache)
+								if (token == PdfTokenType.ArrayStart)
 								{
 									// Once one piece does not fit, the rest of the array is still
 									// read up to its closing token, so the stream stays in step,
@@ -449,7 +449,7 @@ namespace MivaFen.NetCore
 										fits = false;
 									}
 								}
-								else if (token == ToolbarOptions.currentNames)
+								else if (token == PdfTokenType.String)
 								{
 									if (fits && outIndex + 2 * length + 2 <= outBytes.Length)
 									{
@@ -470,9 +470,9 @@ namespace MivaFen.NetCore
 								}
 								length = reader.Lexer.InsertRegistry(inBytes, out token);
 							}
-							while (token != ToolbarOptions.lastNode && token != ToolbarOptions.childMessage && token != ToolbarOptions.propStoreSet);
+							while (token != PdfTokenType.ArrayEnd && token != PdfTokenType.EndStream && token != PdfTokenType.EndOfStream);
 
-							if (token == ToolbarOptions.lastNode)
+							if (token == PdfTokenType.ArrayEnd)
 							{
 								if (fits && outIndex + length <= outBytes.Length)
 								{
@@ -495,7 +495,7 @@ namespace MivaFen.NetCore
 							}
 							continue;
 						}
-					case ToolbarOptions.currentNames:
+					case PdfTokenType.String:
 						{
 							//--> We don't do any checks here. If format is wrong the CMap will not work and present the users
 							//--> a broken text rendering.
@@ -548,7 +548,7 @@ namespace MivaFen.NetCore
 							}
 							continue;
 						}
-					case ToolbarOptions.currentPath:
+					case PdfTokenType.Keyword:
 						{
 							// Section keywords switch how the following hex strings are grouped;
 							// ai_index is reset so a new section never continues a partial entry.
@@ -579,8 +579,8 @@ namespace MivaFen.NetCore
 							}
 							continue;
 						}
-					case ToolbarOptions.activeGenerator:
-					case ToolbarOptions.filterCollection:
+					case PdfTokenType.StartXRef:
+					case PdfTokenType.XRef:
 						{
 							continue;
 						}

@@ -1584,9 +1584,9 @@ namespace MivaFen.NetCore
 
         private bool ReadCrossReferenceTable(byte[] tokenBuffer)
         {
-            ToolbarOptions token;
+            PdfTokenType token;
             var operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-            if (token != ToolbarOptions.filterCollection)
+            if (token != PdfTokenType.XRef)
 			{
 				return false;
 			}
@@ -1599,14 +1599,14 @@ namespace MivaFen.NetCore
                 if (trimChar >= '0' && trimChar <= '9')
                 {
                     operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-					if (token != ToolbarOptions.syncObjectToken)
+					if (token != PdfTokenType.Integer)
 					{
 						return false;
 					}
 
                     int from = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
                     operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-					if (token != ToolbarOptions.syncObjectToken)
+					if (token != PdfTokenType.Integer)
 					{
 						return false;
 					}
@@ -1622,14 +1622,14 @@ namespace MivaFen.NetCore
                     for (int i = from; i < from + count; i++)
                     {
 						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-						if (token != ToolbarOptions.syncObjectToken)
+						if (token != PdfTokenType.Integer)
 						{
 							return false;
 						}
 						
 						var offset = (long)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
 						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-						if (token != ToolbarOptions.syncObjectToken)
+						if (token != PdfTokenType.Integer)
 						{
 							return false;
 						}
@@ -1656,13 +1656,13 @@ namespace MivaFen.NetCore
             }
 
             operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-            if (token != ToolbarOptions.windowToken)
+            if (token != PdfTokenType.Trailer)
 			{
 				return false;
 			}
 
             operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
-            if (token != ToolbarOptions.reasonPosition)
+            if (token != PdfTokenType.DictionaryStart)
 			{
 				return false;
 			}
@@ -1867,17 +1867,17 @@ namespace MivaFen.NetCore
             int[] offset = new int[n];
             PdfBlockStream decodedStream = objectStream.DecodedStream as PdfBlockStream;
             PdfObjectParser opObjParser = new PdfObjectParser(decodedStream);
-            ToolbarOptions token = ToolbarOptions.previousColor;
+            PdfTokenType token = PdfTokenType.Null;
             for (int i = 0; i < n; i++)
             {
                 var operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.syncObjectToken)
+                if (token == PdfTokenType.Integer)
                 {
                     objectNumber[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
                 operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.syncObjectToken)
+                if (token == PdfTokenType.Integer)
                 {
                     offset[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
@@ -2188,12 +2188,12 @@ namespace MivaFen.NetCore
 			List<long[]> xrefEntries = new List<long[]>();
 			int operandResult = 0;
 
-            ToolbarOptions token;
+            PdfTokenType token;
             do
             {
 				tokenPosition = this.fileStream.Position;
                 operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.syncObjectToken)
+                if (token == PdfTokenType.Integer)
                 {
 					previousNumberPosition = lastNumberPosition;
 					previousNumber = lastNumber;
@@ -2201,7 +2201,7 @@ namespace MivaFen.NetCore
                     lastNumber = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
-                if (token == ToolbarOptions.sessionCollection)
+                if (token == PdfTokenType.Obj)
                 {
 					if (previousNumber >= 0 && this.IsObjectCountInRange(previousNumber + 1))
 					{
@@ -2256,7 +2256,7 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                if (token == ToolbarOptions.reasonPosition) 
+                if (token == PdfTokenType.DictionaryStart) 
 				{
 					PdfCosDictionary trailerDictionary = this.parser.ParseDictionary(this.buffer, 0, 0);
 					if (trailerDictionary[PdfNames.Encrypt] != null)
@@ -2290,12 +2290,12 @@ namespace MivaFen.NetCore
 					this.trailers.Insert(0, trailerStreamDict);
 				}
 
-                if (token == ToolbarOptions.parentSyncObject)
+                if (token == PdfTokenType.Invalid)
                 {
                     int endOfLineMarker = this.fileStream.ReadByte();
                 }
 			}
-			while (token != ToolbarOptions.propStoreSet);
+			while (token != PdfTokenType.EndOfStream);
 
 			this.EnsureCrossReferenceTableSize(maxObjectNumber + 1);
 			
@@ -2318,10 +2318,10 @@ namespace MivaFen.NetCore
             long streamObjectLength = 0;
             long streamObjectPos = 0;
             PdfCosDictionary streamDict = null;
-            ToolbarOptions token;
+            PdfTokenType token;
 
             var operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
-            if (token == ToolbarOptions.reasonPosition)
+            if (token == PdfTokenType.DictionaryStart)
             {
                 streamDict = this.parser.ParseDictionary(this.buffer, 0, 0);
                 if (streamDict == null)
@@ -2351,12 +2351,12 @@ namespace MivaFen.NetCore
                 }
             }
 
-            while (token != ToolbarOptions.valuesInstance && token != ToolbarOptions.nodeToken && token != ToolbarOptions.parentSyncObject && token != ToolbarOptions.propStoreSet)
+            while (token != PdfTokenType.Stream && token != PdfTokenType.EndObj && token != PdfTokenType.Invalid && token != PdfTokenType.EndOfStream)
             {
                 operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
             }
             
-            if (token == ToolbarOptions.valuesInstance)
+            if (token == PdfTokenType.Stream)
             {
                 int peekByte = this.fileStream.ReadByte();
                 if (peekByte == '\r')
@@ -2373,7 +2373,7 @@ namespace MivaFen.NetCore
 				{
 					this.fileStream.Position = streamObjectPos + streamObjectLength;
 					var operandResult2 = this.parser.Lexer.InsertRegistry(this.buffer, out token);
-					if (token != ToolbarOptions.childMessage)
+					if (token != PdfTokenType.EndStream)
 					{
 						this.fileStream.Position = streamObjectPos;
 						byte[] endStreamBytes = new byte[] { 0x65, 0x6e, 0x64, 0x73, 0x74, 0x72, 0x65, 0x61, 0x6d }; //endstream

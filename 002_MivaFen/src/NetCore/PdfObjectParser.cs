@@ -67,7 +67,7 @@ namespace MivaFen.NetCore
             try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
             catch (InsufficientExecutionStackException) { return null; }
 
-            ToolbarOptions nextToken;
+            PdfTokenType nextToken;
             int tokenLength = 0;
             PdfCosArray array = new PdfCosArray();
             int firstElement = 0;
@@ -85,7 +85,7 @@ namespace MivaFen.NetCore
                 // Integers are held back because two of them followed by "R" form a reference; any
                 // other token ends that chance, so the held integers are flushed as numbers before
                 // the token is handled.
-                if (nextToken != ToolbarOptions.syncObjectToken && nextToken != ToolbarOptions.lockToken)
+                if (nextToken != PdfTokenType.Integer && nextToken != PdfTokenType.Reference)
                 {
                     if (numberCounters > 0)
                         array.Add(new PdfCosNumber(firstElement));
@@ -98,7 +98,7 @@ namespace MivaFen.NetCore
                 // A third integer in a row means the oldest one cannot start a reference: it is
                 // emitted as a number and the pair window slides, so "1 2 3 R" yields 1 followed
                 // by the reference 2 3.
-                if (nextToken == ToolbarOptions.syncObjectToken && numberCounters == 2)
+                if (nextToken == PdfTokenType.Integer && numberCounters == 2)
                 {
                     array.Add(new PdfCosNumber(firstElement));
                     firstElement = secondElement;
@@ -107,17 +107,17 @@ namespace MivaFen.NetCore
 
                 switch (nextToken)
                 {
-                    case ToolbarOptions.previousColor:
+                    case PdfTokenType.Null:
                         array.Add(PdfCosNull.Instance);
                         break;
-                    case ToolbarOptions.syncObjectToken:
+                    case PdfTokenType.Integer:
                         if (numberCounters == 0)
                             firstElement = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
                         if (numberCounters == 1)
                             secondElement = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
                         numberCounters++;
                         break;
-                    case ToolbarOptions.lockToken:
+                    case PdfTokenType.Reference:
                         // "R" is only valid right after exactly two held integers; otherwise the
                         // whole array is rejected.
                         if (numberCounters != 2)
@@ -125,27 +125,27 @@ namespace MivaFen.NetCore
                         array.Add(new PdfCosIndirectReference(firstElement, secondElement));
                         numberCounters = 0;
                         break;
-                    case ToolbarOptions.syncObjectCache:
+                    case PdfTokenType.ArrayStart:
                         PdfCosArray a = this.ParseArray(buffer, bufferLength, originalGenerationNumber);
                         if (a == null)
                             return null;
 
                         array.Add(a);
                         break;
-                    case ToolbarOptions.reasonPosition:
+                    case PdfTokenType.DictionaryStart:
                         PdfCosDictionary d = this.ParseDictionary(buffer, bufferLength, originalGenerationNumber);
                         if (d == null)
                             return null;
 
                         array.Add(d);
                         break;
-                    case ToolbarOptions.nodeList:
+                    case PdfTokenType.Name:
                         array.Add(PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength)));
                         break;
-                    case ToolbarOptions.optionsList:
+                    case PdfTokenType.Real:
                         array.Add(new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength)));
                         break;
-                    case ToolbarOptions.currentNames:
+                    case PdfTokenType.String:
                         byte[] decryptedBuffer = new byte[tokenLength];
                         System.Array.Copy(buffer, decryptedBuffer, tokenLength);
 
@@ -163,14 +163,14 @@ namespace MivaFen.NetCore
                         stringValue.BinaryValue = decryptedBuffer;
                         array.Add(stringValue);
                         break;
-                    case ToolbarOptions.timerSet:
+                    case PdfTokenType.True:
                         array.Add(new PdfCosBoolean(true));
                         break;
-                    case ToolbarOptions.wrapperToken:
+                    case PdfTokenType.False:
                         array.Add(new PdfCosBoolean(false));
                         break;
 
-                    case ToolbarOptions.lastNode:
+                    case PdfTokenType.ArrayEnd:
                         array.MayContainReferences = false;
                         return array;
 
@@ -200,7 +200,7 @@ namespace MivaFen.NetCore
             try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
             catch (InsufficientExecutionStackException) { return null; }
 
-            ToolbarOptions nextToken;
+            PdfTokenType nextToken;
             Dictionary<PdfCosName, PdfCosObject> d = new Dictionary<PdfCosName, PdfCosObject>();
             int tokenLength = 0;
             string lastName = null;
@@ -220,15 +220,15 @@ namespace MivaFen.NetCore
                 {
                     first = false;
 
-                    if (nextToken == ToolbarOptions.syncObjectID)
+                    if (nextToken == PdfTokenType.DictionaryEnd)
                         return d;
 
                     // The two bytes spell "ID", which starts inline image data inside a content
                     // stream, so the dictionary ends there as well.
-                    if (nextToken == ToolbarOptions.currentPath && tokenLength == 2 && buffer[0] == 0x49 && buffer[1] == 0x44)
+                    if (nextToken == PdfTokenType.Keyword && tokenLength == 2 && buffer[0] == 0x49 && buffer[1] == 0x44)
                         return d;
 
-                    if (nextToken != ToolbarOptions.nodeList)
+                    if (nextToken != PdfTokenType.Name)
                         return null;
 
 
@@ -242,23 +242,23 @@ namespace MivaFen.NetCore
 
                     switch (nextToken)
                     {
-                        case ToolbarOptions.syncObjectCache:
+                        case PdfTokenType.ArrayStart:
                             e = this.ParseArray(buffer, bufferLength, originalGenerationNumber);
                             if (e == null)
                                 return null;
                             break;
-                        case ToolbarOptions.reasonPosition:
+                        case PdfTokenType.DictionaryStart:
                             e = this.ParseDictionary(buffer, bufferLength, originalGenerationNumber);
                             if (e == null)
                                 return null;
                             break;
-                        case ToolbarOptions.nodeList:
+                        case PdfTokenType.Name:
                             e = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                             break;
-                        case ToolbarOptions.optionsList:
+                        case PdfTokenType.Real:
                             e = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                             break;
-                        case ToolbarOptions.currentNames:
+                        case PdfTokenType.String:
                             // Create new buffer.
                             byte[] decryptedBuffer = new byte[tokenLength];
                             System.Array.Copy(buffer, decryptedBuffer, tokenLength);
@@ -274,16 +274,16 @@ namespace MivaFen.NetCore
                                 e = new PdfCosString();
 
                             break;
-                        case ToolbarOptions.timerSet:
+                        case PdfTokenType.True:
                             e = new PdfCosBoolean(true);
                             break;
-                        case ToolbarOptions.wrapperToken:
+                        case PdfTokenType.False:
                             e = new PdfCosBoolean(false);
                             break;
-                        case ToolbarOptions.previousColor:
+                        case PdfTokenType.Null:
                             e = PdfCosNull.Instance;
                             break;
-                        case ToolbarOptions.syncObjectToken:
+                        case PdfTokenType.Integer:
                             // An integer may be a plain number or the start of an "obj gen R"
                             // reference, so up to two more tokens are read before deciding.
                             long on = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
@@ -296,9 +296,9 @@ namespace MivaFen.NetCore
                             // two-byte token "ID" means the integer was a plain value; the pending
                             // key is stored and the loop re-enters with the token already read, so
                             // it is not consumed twice.
-                            if ((nextToken == ToolbarOptions.syncObjectID
-                                    || nextToken == ToolbarOptions.nodeList
-                                    || (nextToken == ToolbarOptions.currentPath && tokenLength == 2 && buffer[0] == 73 && buffer[1] == 68)))
+                            if ((nextToken == PdfTokenType.DictionaryEnd
+                                    || nextToken == PdfTokenType.Name
+                                    || (nextToken == PdfTokenType.Keyword && tokenLength == 2 && buffer[0] == 73 && buffer[1] == 68)))
                             {
                                 PdfCosName pdfNameObject = PdfNames.GetMatchingName("/" + lastName);
                                 d[pdfNameObject] = new PdfCosNumber(on);
@@ -306,7 +306,7 @@ namespace MivaFen.NetCore
                                 first = true;
                                 continue;
                             }
-                            else if (nextToken == ToolbarOptions.syncObjectToken)
+                            else if (nextToken == PdfTokenType.Integer)
                             {
                                 long gn = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
@@ -314,7 +314,7 @@ namespace MivaFen.NetCore
                                 if (tokenLength < 0)
                                     return null;
 
-                                if (nextToken == ToolbarOptions.lockToken)
+                                if (nextToken == PdfTokenType.Reference)
                                 {
                                     e = new PdfCosIndirectReference((int)on, (int)gn);
                                     break;
@@ -349,7 +349,7 @@ namespace MivaFen.NetCore
         internal PdfCosObject ParseObject(byte[] buffer, int originalGenerationNumber)
         {
             PdfCosObject pdfObject = null;
-            ToolbarOptions nextToken;
+            PdfTokenType nextToken;
 
             int tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
             if (tokenLength < 0)
@@ -357,12 +357,12 @@ namespace MivaFen.NetCore
 
             switch (nextToken)
             {
-                case ToolbarOptions.syncObjectCache:
+                case PdfTokenType.ArrayStart:
                     pdfObject = this.ParseArray(buffer, 0, 0);
                     if (pdfObject == null)
                         return null;
                     break;
-                case ToolbarOptions.reasonPosition:
+                case PdfTokenType.DictionaryStart:
                     Dictionary<PdfCosName, PdfCosObject> dictionary = this.ParseDictionaryEntries(buffer, 0, 0);
                     if (dictionary == null)
                         return null;
@@ -372,23 +372,23 @@ namespace MivaFen.NetCore
                     (pdfObject as PdfCosDictionaryContainer).CreatedFlag = originalGenerationNumber;
                     (pdfObject as PdfCosDictionaryContainer).OriginalObjectNumber = originalGenerationNumber;
                     break;
-                case ToolbarOptions.nodeList:
+                case PdfTokenType.Name:
                     pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                     break;
-                case ToolbarOptions.syncObjectToken:
-                case ToolbarOptions.optionsList:
+                case PdfTokenType.Integer:
+                case PdfTokenType.Real:
                     pdfObject = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                     break;
-                case ToolbarOptions.currentNames:
+                case PdfTokenType.String:
                     pdfObject = new PdfCosString(PdfStreamLiteralValue.DecodeString(buffer, 0, tokenLength));
                     break;
-                case ToolbarOptions.timerSet:
+                case PdfTokenType.True:
                     pdfObject = new PdfCosBoolean(true);
                     break;
-                case ToolbarOptions.wrapperToken:
+                case PdfTokenType.False:
                     pdfObject = new PdfCosBoolean(false);
                     break;
-                case ToolbarOptions.previousColor:
+                case PdfTokenType.Null:
                     pdfObject = new PdfCosNull();
                     break;
                 default:
@@ -410,12 +410,12 @@ namespace MivaFen.NetCore
         {
             PdfCosObject pdfObject = null;
 
-            ToolbarOptions nextToken;
+            PdfTokenType nextToken;
             int tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
-            if (nextToken != ToolbarOptions.syncObjectToken)
+            if (nextToken != PdfTokenType.Integer)
                 return null;
 
             long on = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
@@ -424,7 +424,7 @@ namespace MivaFen.NetCore
             if (tokenLength < 0)
                 return null;
 
-            if (nextToken != ToolbarOptions.syncObjectToken)
+            if (nextToken != PdfTokenType.Integer)
                 return null;
 
             long gen = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
@@ -433,7 +433,7 @@ namespace MivaFen.NetCore
             if (tokenLength < 0)
                 return null;
 
-            if (nextToken != ToolbarOptions.sessionCollection)
+            if (nextToken != PdfTokenType.Obj)
                 return null;
 
             tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
@@ -443,28 +443,28 @@ namespace MivaFen.NetCore
             bool isValuesInstance = false;
 
             // With lastName "number" only a numeric value is accepted.
-            if (lastName == "number" && nextToken != ToolbarOptions.optionsList && nextToken != ToolbarOptions.syncObjectToken)
+            if (lastName == "number" && nextToken != PdfTokenType.Real && nextToken != PdfTokenType.Integer)
                 return null;
 
             switch (nextToken)
             {
-                case ToolbarOptions.syncObjectCache:
+                case PdfTokenType.ArrayStart:
                     pdfObject = this.ParseArray(buffer, on, (int)gen);
                     if (pdfObject == null)
                         return null;
                     break;
-                case ToolbarOptions.reasonPosition:
+                case PdfTokenType.DictionaryStart:
                     pdfObject = this.ParseDictionary(buffer, on, (int)gen);
                     if (pdfObject == null)
                         return null;
                     break;
-                case ToolbarOptions.nodeList:
+                case PdfTokenType.Name:
                     pdfObject = PdfNames.GetMatchingName("/" + WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength));
                     break;
-                case ToolbarOptions.optionsList:
+                case PdfTokenType.Real:
                     pdfObject = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                     break;
-                case ToolbarOptions.currentNames:
+                case PdfTokenType.String:
                     // Create new buffer.
                     byte [] decryptedBuffer = new byte[tokenLength];
                     System.Array.Copy(buffer, decryptedBuffer, tokenLength);
@@ -480,16 +480,16 @@ namespace MivaFen.NetCore
                         pdfObject = PdfCosNull.Instance;
 
                     break;
-                case ToolbarOptions.timerSet:
+                case PdfTokenType.True:
                     pdfObject = new PdfCosBoolean(true);
                     break;
-                case ToolbarOptions.wrapperToken:
+                case PdfTokenType.False:
                     pdfObject = new PdfCosBoolean(false);
                     break;
-                case ToolbarOptions.previousColor:
+                case PdfTokenType.Null:
                     pdfObject = PdfCosNull.Instance;
                     break;
-                case ToolbarOptions.syncObjectToken:
+                case PdfTokenType.Integer:
                     int first = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
                     tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
@@ -499,13 +499,13 @@ namespace MivaFen.NetCore
                     // An integer directly followed by "stream" or "endobj" is the value itself;
                     // that token is already consumed, so the extra read after the switch is
                     // skipped.
-                    if (nextToken == ToolbarOptions.valuesInstance || nextToken == ToolbarOptions.nodeToken)
+                    if (nextToken == PdfTokenType.Stream || nextToken == PdfTokenType.EndObj)
                     {
                         pdfObject = new PdfCosNumber(first);
                         isValuesInstance = true;
                         break;
                     }
-                    else if (nextToken == ToolbarOptions.syncObjectToken)
+                    else if (nextToken == PdfTokenType.Integer)
                     {
                         int second = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
@@ -513,7 +513,7 @@ namespace MivaFen.NetCore
                         if (tokenLength < 0)
                             return null;
 
-                        if (nextToken == ToolbarOptions.lockToken)
+                        if (nextToken == PdfTokenType.Reference)
                         {
                             pdfObject = new PdfCosIndirectReference(first, second);
                             break;
@@ -523,7 +523,7 @@ namespace MivaFen.NetCore
                     return null;
 
                 // An empty object body, "obj" followed immediately by "endobj", is read as null.
-                case ToolbarOptions.nodeToken:
+                case PdfTokenType.EndObj:
                     pdfObject = PdfCosNull.Instance;
                     isValuesInstance = true;
                     break;
@@ -542,7 +542,7 @@ namespace MivaFen.NetCore
             PdfBlockStream baseEncodedStream = null;
             long blockOffset = 0;
 
-            if (nextToken == ToolbarOptions.valuesInstance)
+            if (nextToken == PdfTokenType.Stream)
             {
                 // Spaces after "stream" are skipped and a CR is taken together with a following
                 // LF, so the data starts right after the line end. A lone CR is consumed and the
@@ -576,7 +576,7 @@ namespace MivaFen.NetCore
                     baseEncodedStream = this.ReadStreamData(blockLength, (int)on, (int)gen, this.securityHandler, buffer);
                 }
             }
-            else if (nextToken == ToolbarOptions.nodeToken)
+            else if (nextToken == PdfTokenType.EndObj)
             {
                 blockOffset = 0;
             }

@@ -29,7 +29,7 @@ namespace MivaFen.PdfFunctions
         {
             bool ok = true;
             int length = 0;
-            ToolbarOptions tokenType = ToolbarOptions.previousColor;
+            PdfTokenType tokenType = PdfTokenType.Null;
 
             Instruction instruction = null;
 
@@ -44,13 +44,13 @@ namespace MivaFen.PdfFunctions
 
                 switch (tokenType)
                 {
-                    case ToolbarOptions.propStoreSet:
+                    case PdfTokenType.EndOfStream:
                         {
                             ok = false;
                             break;
                         }
-                    case ToolbarOptions.syncObjectToken:
-                    case ToolbarOptions.optionsList:
+                    case PdfTokenType.Integer:
+                    case PdfTokenType.Real:
                         {
                             double number = PdfStreamLiteralValue.ParseNumber(buffer, 0, length);
 
@@ -58,14 +58,14 @@ namespace MivaFen.PdfFunctions
                             block.Add(instruction);
                             break;
                         }
-                    case ToolbarOptions.outputMap:
+                    case PdfTokenType.ProcedureStart:
                         {
                             instruction = new Instruction(InstructionType.Block, 0);
                             block.Add(instruction);
                             var blockParsed = ParseBlock(instruction.Children, parser, buffer);
                             break;
                         }
-                    case ToolbarOptions.propStoreCount:
+                    case PdfTokenType.ProcedureEnd:
                         {
                             instruction = new Instruction();
                             instruction.Type = InstructionType.Operator;
@@ -73,7 +73,7 @@ namespace MivaFen.PdfFunctions
                             block.Add(instruction);
                             return true;
                         }
-                    case ToolbarOptions.currentPath:
+                    case PdfTokenType.Keyword:
                         {
                             string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                             int index = Array.IndexOf(PdfPostScriptFunction.operators, name);
@@ -102,7 +102,7 @@ namespace MivaFen.PdfFunctions
         {
             bool ok = true;
             int length = 0;
-            ToolbarOptions tokenType = ToolbarOptions.previousColor;
+            PdfTokenType tokenType = PdfTokenType.Null;
             Instruction instruction = null;
 
             int blockStart = -1;
@@ -120,13 +120,13 @@ namespace MivaFen.PdfFunctions
 
                 switch (tokenType)
                 {
-                    case ToolbarOptions.propStoreSet:
+                    case PdfTokenType.EndOfStream:
                         {
                             ok = false;
                             break;
                         }
-                    case ToolbarOptions.syncObjectToken:
-                    case ToolbarOptions.optionsList:
+                    case PdfTokenType.Integer:
+                    case PdfTokenType.Real:
                         {
                             double number = PdfStreamLiteralValue.ParseNumber(buffer, 0, length);
 
@@ -134,7 +134,7 @@ namespace MivaFen.PdfFunctions
                             this.program.Add(instruction);
                             break;
                         }
-                    case ToolbarOptions.outputMap:
+                    case PdfTokenType.ProcedureStart:
                         {
                             blockStart = this.program.Count;
                             this.program.Add(new Instruction());
@@ -155,7 +155,7 @@ namespace MivaFen.PdfFunctions
                                     break;
                                 }
 
-                                if (tokenType == ToolbarOptions.outputMap)
+                                if (tokenType == PdfTokenType.ProcedureStart)
                                 {
                                     secondBlockStart = this.program.Count;
                                     ok = ParseFlat(parser, buffer);
@@ -169,7 +169,7 @@ namespace MivaFen.PdfFunctions
                                     }
                                 }
 
-                                if (tokenType == ToolbarOptions.currentPath)
+                                if (tokenType == PdfTokenType.Keyword)
                                 {
                                     string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                                     if (name == "if")
@@ -225,7 +225,7 @@ namespace MivaFen.PdfFunctions
                             }
                             break;
                         }
-                    case ToolbarOptions.propStoreCount:
+                    case PdfTokenType.ProcedureEnd:
                         {
                             instruction = new Instruction();
                             instruction.Type = InstructionType.Operator;
@@ -233,7 +233,7 @@ namespace MivaFen.PdfFunctions
                             this.program.Add(instruction);
                             return true;
                         }
-                    case ToolbarOptions.currentPath:
+                    case PdfTokenType.Keyword:
                         {
                             string name = WinAnsiEncoding.Instance.GetString(buffer, 0, length);
                             int index = Array.IndexOf<string>(operators, name);
