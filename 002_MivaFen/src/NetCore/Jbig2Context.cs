@@ -10,7 +10,7 @@ namespace MivaFen.NetCore
 		internal int BufferSize;
 		internal uint ReadIndex;
 		internal uint WriteIndex;
-		internal WindowStack State;
+		internal Jbig2FileState State;
 		internal byte FileHeaderFlags;
 		internal int PageCount;
 		internal int MaxSegmentCount;

@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
 			Jbig2Context context = new Jbig2Context();
 			context.Options = options;
 			context.GlobalContext = globalContext;
-			context.State = (((options & Jbig2Options.Embedded) != Jbig2Options.Embedded) ? WindowStack.syncObjectToken : WindowStack.optionsList);
+			context.State = (((options & Jbig2Options.Embedded) != Jbig2Options.Embedded) ? Jbig2FileState.FileHeader : Jbig2FileState.SequentialHeader);
 			context.Buffer = null;
 			context.SegmentCount = 0;
 			context.MaxSegmentCount = 16;
@@ -116,7 +116,7 @@ namespace MivaFen.NetCore
 				int consumed = 0;
 				switch (context.State)
 				{
-				case WindowStack.syncObjectToken:
+				case Jbig2FileState.FileHeader:
 				{
 					if (context.WriteIndex - context.ReadIndex < 9u)
 					{
@@ -139,14 +139,14 @@ namespace MivaFen.NetCore
 					}
 					if ((context.FileHeaderFlags & 1) != 0)
 					{
-						context.State = WindowStack.optionsList;
+						context.State = Jbig2FileState.SequentialHeader;
 						break;
 					}
-					context.State = WindowStack.timerSet;
+					context.State = Jbig2FileState.RandomHeaders;
 					break;
 				}
-				case WindowStack.optionsList:
-				case WindowStack.timerSet:
+				case Jbig2FileState.SequentialHeader:
+				case Jbig2FileState.RandomHeaders:
 				{
 					Jbig2Segment segment = Jbig2Segment.ParseSegmentHeader(context, context.Buffer, (int)context.ReadIndex, (int)(context.WriteIndex - context.ReadIndex), ref consumed);
 					if (segment == null)
@@ -156,19 +156,19 @@ namespace MivaFen.NetCore
 					context.ReadIndex += (uint)consumed;
 					context.Segments.Add(segment);
 					context.SegmentCount++;
-					if (context.State == WindowStack.timerSet)
+					if (context.State == Jbig2FileState.RandomHeaders)
 					{
 						if ((segment.Flags & 63) == 51)
 						{
-							context.State = WindowStack.wrapperToken;
+							context.State = Jbig2FileState.RandomBodies;
 						}
 						break;
 					}
-					context.State = WindowStack.lockToken;
+					context.State = Jbig2FileState.SequentialBody;
 					break;
 				}
-				case WindowStack.lockToken:
-				case WindowStack.wrapperToken:
+				case Jbig2FileState.SequentialBody:
+				case Jbig2FileState.RandomBodies:
 				{
 					Jbig2Segment segment = context.Segments[context.SegmentIndex];
 					if (segment.DataLength > context.WriteIndex - context.ReadIndex)
@@ -178,25 +178,25 @@ namespace MivaFen.NetCore
 					int code = Jbig2Segment.ParseSegment(context, segment, context.Buffer, (int)context.ReadIndex);
 					context.ReadIndex += segment.DataLength;
 					context.SegmentIndex++;
-					if (context.State == WindowStack.wrapperToken)
+					if (context.State == Jbig2FileState.RandomBodies)
 					{
 						if (context.SegmentIndex == context.SegmentCount)
 						{
-							context.State = WindowStack.windowToken;
+							context.State = Jbig2FileState.EndOfFile;
 						}
 					}
 					else
 					{
-						context.State = WindowStack.optionsList;
+						context.State = Jbig2FileState.SequentialHeader;
 					}
 					if (code < 0)
 					{
-						context.State = WindowStack.windowToken;
+						context.State = Jbig2FileState.EndOfFile;
 						return code;
 					}
 					break;
 				}
-				case WindowStack.windowToken:
+				case Jbig2FileState.EndOfFile:
 					if (context.ReadIndex == context.WriteIndex)
 					{
 						return 0;
