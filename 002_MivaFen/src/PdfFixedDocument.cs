@@ -206,9 +206,9 @@ namespace MivaFen
             // properties. Otherwise the source layers' order is dropped.
             if (optionalContentProperties != null)
             {
-                if (nfile.Reader.FindStore != null)
+                if (nfile.Reader.OptionalContent != null)
                 {
-                    PdfCosDictionary nD = nfile.Reader.FindStore[PdfNames.D] as PdfCosDictionary;
+                    PdfCosDictionary nD = nfile.Reader.OptionalContent[PdfNames.D] as PdfCosDictionary;
                     if (nD != null)
                     {
                         PdfCosArray order = nD[PdfNames.Order] as PdfCosArray;
@@ -469,7 +469,7 @@ namespace MivaFen
                 string av = pdfFile.Catalog.GetKeyValueAsString(PdfNames.Version, "");
                 if (av == "")
                 {
-                    av = "/" + pdfFile.Reader.ToggleTemplate;
+                    av = "/" + pdfFile.Reader.PdfVersion;
                 }
 
                 switch (av)
@@ -1836,20 +1836,20 @@ namespace MivaFen
 
             if (loadedFeatures != null)
             {
-                xrefCount = pdfFile.Reader.CloneOptions;
+                xrefCount = pdfFile.Reader.ObjectCount;
             }
 
             if (pdfFile.Reader != null)
             {
                 // Snapshot of the objects referenced by the xref, used by GetCosObjectCount and
                 // GetCosObjectByNumber. Empty entries stay null.
-                xrefEntries = new PdfCosObject[pdfFile.Reader.GenerateClient.Length];
+                xrefEntries = new PdfCosObject[pdfFile.Reader.CrossReferenceTable.Length];
 
                 for (int i = 0; i < xrefEntries.Length; i++)
                 {
-                    if (pdfFile.Reader.GenerateClient[i] != null)
+                    if (pdfFile.Reader.CrossReferenceTable[i] != null)
                     {
-                        xrefEntries[i] = pdfFile.Reader.GenerateClient[i].ReferencedObject;
+                        xrefEntries[i] = pdfFile.Reader.CrossReferenceTable[i].ReferencedObject;
                     }
                 }
             }

@@ -465,7 +465,7 @@ namespace MivaFen
 
 				if (candidateIndirect != null)
 				{
-					annotsArray = document.InternalFile.Reader.ReadIndirectObject(candidateIndirect, document.InternalFile.Reader.EnableNetwork, true, "") as PdfCosArray;
+					annotsArray = document.InternalFile.Reader.ReadIndirectObject(candidateIndirect, document.InternalFile.Reader.SecurityHandler, true, "") as PdfCosArray;
 				}
 			}
 
@@ -485,7 +485,7 @@ namespace MivaFen
 
 					if (candidateIndirect != null)
 					{
-						candidate = document.InternalFile.Reader.ReadIndirectObject(candidateIndirect, document.InternalFile.Reader.EnableNetwork, true, "") as PdfCosDictionary;
+						candidate = document.InternalFile.Reader.ReadIndirectObject(candidateIndirect, document.InternalFile.Reader.SecurityHandler, true, "") as PdfCosDictionary;
 					}
 				}
 

@@ -42,13 +42,13 @@ namespace MivaFen
 			}
 			if (document.InternalFile.Reader != null)
 			{
-				pageCount = document.InternalFile.Reader.RegisterForm.Count;
+				pageCount = document.InternalFile.Reader.PageDictionaries.Count;
 			}
 			// Pages are added through base.InsertItem so loading does not rerun the page tree,
 			// field and layer merging done for newly added pages.
 			for (int i = 0; i < pageCount; i++)
 			{
-				PdfPage page = new PdfPage(document.InternalFile.Reader.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? 3 : 0, pageOption, pageSetting);
+				PdfPage page = new PdfPage(document.InternalFile.Reader.PageDictionaries[i] as PdfCosDictionaryContainer, loadCollections ? 3 : 0, pageOption, pageSetting);
 				page.Document = document;
 				page.ContentStreamContainer.MayContainReferences = false;
 				base.InsertItem(i, page);

@@ -41,9 +41,9 @@ namespace MivaFen.Core
         {
             this.OpenFile(stream, password);
 
-            this.catalog = this.reader.ProcessRegistry;
-            this.info = this.reader.BatchBuildProcess;
-            this.fileSecurityHandler = this.reader.EnableNetwork;
+            this.catalog = this.reader.Catalog;
+            this.info = this.reader.DocumentInformation;
+            this.fileSecurityHandler = this.reader.SecurityHandler;
 
             this.random = this.CreateRandom();
         }
@@ -111,9 +111,9 @@ namespace MivaFen.Core
             }
             #endregion
 
-            this.catalog = this.reader.ProcessRegistry;
-            this.info = this.reader.BatchBuildProcess;
-            this.fileSecurityHandler = this.reader.EnableNetwork;
+            this.catalog = this.reader.Catalog;
+            this.info = this.reader.DocumentInformation;
+            this.fileSecurityHandler = this.reader.SecurityHandler;
 
             this.random = this.CreateRandom();
         }
@@ -147,22 +147,22 @@ namespace MivaFen.Core
             // The caller's stream position is restored so the stream can be reused.
             stream.Position = position;
 
-            if (reader.EnableNetwork != null)
+            if (reader.SecurityHandler != null)
             {
                 // PassThroughSecurityHandler is the pass-through handler, so it counts as no encryption.
-                if (reader.EnableNetwork is PassThroughSecurityHandler)
+                if (reader.SecurityHandler is PassThroughSecurityHandler)
                 {
                     encryption = PdfEncryptionAlgorithm.None;
                 }
-                else if (reader.EnableNetwork is PdfRc4SecurityHandler)
+                else if (reader.SecurityHandler is PdfRc4SecurityHandler)
                 {
                     encryption = PdfEncryptionAlgorithm.RC4;
-                    keySize = (reader.EnableNetwork as PdfRc4SecurityHandler).KeySize;
+                    keySize = (reader.SecurityHandler as PdfRc4SecurityHandler).KeySize;
                 }
-                else if (reader.EnableNetwork is PdfAesSecurityHandler)
+                else if (reader.SecurityHandler is PdfAesSecurityHandler)
                 {
                     encryption = PdfEncryptionAlgorithm.AES;
-                    keySize = (reader.EnableNetwork as PdfAesSecurityHandler).KeySize;
+                    keySize = (reader.SecurityHandler as PdfAesSecurityHandler).KeySize;
                 }
                 else
                 {
@@ -227,7 +227,7 @@ namespace MivaFen.Core
         /// <returns>The total count of COS objects in file including deleted objects.</returns>
         public int GetCosObjectCount()
         {
-            return this.reader.GenerateClient.Length;
+            return this.reader.CrossReferenceTable.Length;
         }
 
         /// <summary>Gets the cos object by number.</summary>
@@ -239,9 +239,9 @@ namespace MivaFen.Core
             PdfCosObject cosObject = null;
             // Object numbers at or beyond the table length, or with no entry, return null rather
             // than throwing.
-            if (objectNumber < this.reader.GenerateClient.Length)
+            if (objectNumber < this.reader.CrossReferenceTable.Length)
             {
-                var entry = this.reader.GenerateClient[objectNumber];
+                var entry = this.reader.CrossReferenceTable[objectNumber];
                 if (entry != null)
                 {
                     cosObject = entry.ReferencedObject;
@@ -280,10 +280,10 @@ namespace MivaFen.Core
         {
             string metadata = null;
 
-            PdfCosStream stream = this.reader.ProcessRegistry[PdfNames.Metadata] as PdfCosStream;
+            PdfCosStream stream = this.reader.Catalog[PdfNames.Metadata] as PdfCosStream;
             if (stream == null)
             {
-                PdfCosIndirectReference reference = this.reader.ProcessRegistry[PdfNames.Metadata] as PdfCosIndirectReference;
+                PdfCosIndirectReference reference = this.reader.Catalog[PdfNames.Metadata] as PdfCosIndirectReference;
                 if (reference != null)
                 {
                     stream = this.GetCosObjectByNumber((uint)reference.ObjectNumber) as PdfCosStream;
@@ -694,8 +694,8 @@ namespace MivaFen.Core
                 pdfPage.LoadAnnotations();
                 this.ConvertLinkDestinations(pdfPage);
 
-                pdfPage.RegisterFields(this.reader.BatchBuildToolbar);
-                pdfPage.LoadOptionalContentGroups(this.reader.FindStore);
+                pdfPage.RegisterFields(this.reader.AcroForm);
+                pdfPage.LoadOptionalContentGroups(this.reader.OptionalContent);
                 result[i] = pdfPage;
             }
 
@@ -761,7 +761,7 @@ namespace MivaFen.Core
         /// <returns>The java script block collection.</returns>
         public PdfJavaScriptBlockCollection ExtractJavaScriptFragments()
         {
-            this.reader.UncheckToolbar();
+            this.reader.ReadJavaScript();
             return new PdfJavaScriptBlockCollection(this.catalog);
         }
 
@@ -777,7 +777,7 @@ namespace MivaFen.Core
         /// <returns>The PDF file named destinations.</returns>
         public PdfNamedDestinationCollection ExtractNamedDestinations(bool enableFastLookup)
         {
-            this.reader.SplitPane();
+            this.reader.ReadDests();
             PdfNamedDestinationCollection destinations = new PdfNamedDestinationCollection(this.catalog, enableFastLookup);
             for (int i = 0; i < destinations.Count; i++)
             {
@@ -806,7 +806,7 @@ namespace MivaFen.Core
         /// <returns>The PDF file attachments.</returns>
         public PdfDocumentFileAttachmentCollection ExtractFileAttachments()
         {
-            this.reader.IncreaseIcon();
+            this.reader.ReadEmbeddedFiles();
             return new PdfDocumentFileAttachmentCollection(this.catalog);
         }
 
@@ -991,8 +991,8 @@ namespace MivaFen.Core
                 // Returns the start offset of the last xref section, negated when that section is
                 // an xref stream. The incremental writers use the sign to choose /Prev handling
                 // and whether to reserve a slot for a new xref stream.
-                result = this.reader.ResolveTextFile;
-                if (this.reader.InsertActivator)
+                result = this.reader.StartXrefOffset;
+                if (this.reader.UsesCrossReferenceStreams)
                 {
                     result = -result;
                 }
@@ -1009,21 +1009,21 @@ namespace MivaFen.Core
 
                 // Each catalog entry is loaded only if its feature is enabled. Unlisted keys are
                 // always loaded. Under /Names, each name tree is gated separately.
-                foreach (string key in this.reader.ProcessRegistry.Keys)
+                foreach (string key in this.reader.Catalog.Keys)
                 {
                     switch (key)
                     {
-                        case "/Pages": if (features.EnablePages) { this.reader.UpdateTreeNode(key); } break;
-                        case "/Outlines": if (features.EnableDocumentOutline) { this.reader.UpdateTreeNode(key); } break;
-                        case "/AcroForm": if (features.EnableDocumentFormFields) { this.reader.UpdateTreeNode(key); } break;
+                        case "/Pages": if (features.EnablePages) { this.reader.ReadNameTree(key); } break;
+                        case "/Outlines": if (features.EnableDocumentOutline) { this.reader.ReadNameTree(key); } break;
+                        case "/AcroForm": if (features.EnableDocumentFormFields) { this.reader.ReadNameTree(key); } break;
                         case "/Names":
-                            if (features.EnableDocumentJavaScriptBlocks) { this.reader.UpdateTreeNode("/JavaScript"); }
-                            if (features.EnableDocumentFileAttachments) { this.reader.UpdateTreeNode("/EmbeddedFiles"); }
-                            if (features.EnableDocumentNamedDestinations) { this.reader.UpdateTreeNode("/Dests"); }
-                            if (features.EnableDocumentThreads) { this.reader.UpdateTreeNode("/Threads"); }
+                            if (features.EnableDocumentJavaScriptBlocks) { this.reader.ReadNameTree("/JavaScript"); }
+                            if (features.EnableDocumentFileAttachments) { this.reader.ReadNameTree("/EmbeddedFiles"); }
+                            if (features.EnableDocumentNamedDestinations) { this.reader.ReadNameTree("/Dests"); }
+                            if (features.EnableDocumentThreads) { this.reader.ReadNameTree("/Threads"); }
                             break;
-                        case "/StructTreeRoot": if (features.EnableDocumentStructureTree) { this.reader.UpdateTreeNode(key); } break;
-                        default: this.reader.UpdateTreeNode(key); break;
+                        case "/StructTreeRoot": if (features.EnableDocumentStructureTree) { this.reader.ReadNameTree(key); } break;
+                        default: this.reader.ReadNameTree(key); break;
                     }
                 }
 
@@ -1035,7 +1035,7 @@ namespace MivaFen.Core
                     }
                 }
 
-                this.reader.ProcessRegistry.MayContainReferences = false;
+                this.reader.Catalog.MayContainReferences = false;
             }
 
             return result;

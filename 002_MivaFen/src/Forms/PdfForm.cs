@@ -277,7 +277,7 @@ namespace MivaFen.Forms
 							if (indirectReference != null)
 							{
 								annotsArray = _pdfFixedDocument.InternalFile.Reader.ReadIndirectObject(
-									indirectReference, _pdfFixedDocument.InternalFile.Reader.EnableNetwork, true, "") as PdfCosArray;
+									indirectReference, _pdfFixedDocument.InternalFile.Reader.SecurityHandler, true, "") as PdfCosArray;
 							}
 						}
 

@@ -96,7 +96,7 @@ namespace MivaFen.NetCore
             parser.CloneResource();
 
             PdfCosDictionary dictionary;
-            dictionary = parser.ProcessRegistry[PdfNames.FDF] as PdfCosDictionary;
+            dictionary = parser.Catalog[PdfNames.FDF] as PdfCosDictionary;
             if (dictionary != null)
             {
                 PdfCosArray array;

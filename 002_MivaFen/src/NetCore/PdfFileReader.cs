@@ -717,7 +717,7 @@ namespace MivaFen.NetCore
         
         #region Reads name trees and outlines
         
-        internal void UpdateTreeNode(string entryName)
+        internal void ReadNameTree(string entryName)
         {
 			PdfCosDictionary namesDictionary = this.catalog;
 			PdfCosObject embeddedFileObj = namesDictionary[entryName];
@@ -783,7 +783,7 @@ namespace MivaFen.NetCore
 			return outlines;
 		}
 		
-		internal void UncheckToolbar()
+		internal void ReadJavaScript()
 		{
 			PdfCosDictionary namesDict = this.catalog[PdfNames.Names] as PdfCosDictionary;
 			if (namesDict == null)
@@ -819,7 +819,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal void IncreaseIcon()
+		internal void ReadEmbeddedFiles()
 		{
 			var namesDict = this.catalog[PdfNames.Names] as PdfCosDictionary;
 			if (namesDict == null)
@@ -854,7 +854,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal void SplitPane()
+		internal void ReadDests()
 		{
 			var namesDict = this.catalog[PdfNames.Names] as PdfCosDictionary;
 			if (namesDict == null)
@@ -1337,62 +1337,62 @@ namespace MivaFen.NetCore
 
         #region Loads PDF file body
 
-        internal long CloneOptions
+        internal long ObjectCount
         {
             get { return this.crossReferenceTable.Length; }
         }
 		
-		internal PdfObjectParser FindAssembly
+		internal PdfObjectParser Parser
         {
             get { return this.parser; }
         }
 
-        internal PdfSecurityHandler EnableNetwork
+        internal PdfSecurityHandler SecurityHandler
         {
             get { return this.securityHandler; }
         }
 
-        internal string ToggleTemplate
+        internal string PdfVersion
         {
             get { return this.pdfVersion; }
         }
 
-        internal long ResolveTextFile
+        internal long StartXrefOffset
         {
             get { return this.startXrefOffset; }
         }
 
-        internal bool InsertActivator
+        internal bool UsesCrossReferenceStreams
         {
             get { return this.usesCrossReferenceStreams; }
         }
 
-        internal PdfCatalog ProcessRegistry
+        internal PdfCatalog Catalog
         {
             get { return this.catalog; }
         }
 
-        internal PdfCosDictionary FindStore
+        internal PdfCosDictionary OptionalContent
         {
             get { return this.optionalContent; }
         }
 
-        internal PdfCosDictionary BatchBuildToolbar
+        internal PdfCosDictionary AcroForm
         {
             get { return this.acroForm; }
         }
 
-        internal PdfCosDictionaryContainer BatchBuildProcess
+        internal PdfCosDictionaryContainer DocumentInformation
         {
             get { return this.documentInformation; }
         }
 
-        internal PdfXrefEntry[] GenerateClient
+        internal PdfXrefEntry[] CrossReferenceTable
         {
             get { return this.crossReferenceTable; }
         }
 
-        internal List<PdfCosObject> RegisterForm
+        internal List<PdfCosObject> PageDictionaries
         {
             get { return this.pageDictionaries; }
         }

@@ -444,7 +444,7 @@ namespace MivaFen.Portfolios
             }
             else
             {
-                this.coverPage = new PdfPage(this.pdfFile.Reader.RegisterForm[0] as PdfCosDictionaryContainer, 3, true, true);
+                this.coverPage = new PdfPage(this.pdfFile.Reader.PageDictionaries[0] as PdfCosDictionaryContainer, 3, true, true);
             }
             // The cover page's Parent is kept so the CoverPage setter can reorder kids later.
             this.pageTreeRoot = this.coverPage.CosDictionary[PdfNames.Parent] as PdfCosDictionary;
