@@ -52,7 +52,7 @@ namespace MivaFen.Forms
 
         /// <summary>
         /// Wraps an existing dictionary. When register is false, the name is not stored and the
-        /// dictionary is not added to MenuCollection.
+        /// dictionary is not expanded by FormFieldHelper.ExpandDottedName.
         /// </summary>
         internal PdfComboBoxField(string name, PdfCosDictionary dictionary, bool register) : base(name)
         {

@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 
         internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
         {
-            // The value is cast through object, so an entry that is not a StubStream throws
+            // The value is cast through object, so an entry that is not a FixedWidthBarcodeCharacter throws
             // InvalidCastException.
             FixedWidthBarcodeCharacter provider = (FixedWidthBarcodeCharacter)(object)containerInitialized[symbol];
             double offsetStart = x;
