@@ -131,10 +131,10 @@ namespace MivaFen.Core
             PdfFileReader reader = new PdfFileReader(stream);
             // Falls back to rebuilding the cross-reference data from the start position when the
             // normal read fails.
-            bool isSuccess = reader.UpdateView();
+            bool isSuccess = reader.ReadCrossReference();
             if (!isSuccess)
             {
-                isSuccess = reader.RebuildAddin(position);
+                isSuccess = reader.RebuildCrossReference(position);
             }
 
             if (isSuccess)
@@ -208,10 +208,10 @@ namespace MivaFen.Core
             var position = stream.Position;
             MivaFen.NetCore.PdfFileReader reader = new MivaFen.NetCore.PdfFileReader(stream);
 
-            isSuccess = reader.UpdateView();
+            isSuccess = reader.ReadCrossReference();
             if (!isSuccess)
             {
-                isSuccess = reader.RebuildAddin(position);
+                isSuccess = reader.RebuildCrossReference(position);
             }
 
             if (isSuccess)
@@ -321,7 +321,7 @@ namespace MivaFen.Core
         {
             // Clipping and annotation merging write into the page dictionary returned by the
             // reader, so these changes persist for that page object.
-            var pageObject = this.reader.DeployAddin(pageNumber);
+            var pageObject = this.reader.CopyPageDictionary(pageNumber);
             if (clipRectangle != null)
             {
                 PdfCosArray box = pageObject[PdfNames.CropBox] as PdfCosArray;
@@ -539,7 +539,7 @@ namespace MivaFen.Core
         public PdfPageOptionalContent ExtractPageOptionalContentGroup(int pageNumber, string ocgName)
         {
             PdfPageOptionalContent content = null;
-            PdfCosDictionary page = this.reader.DeployAddin(pageNumber);
+            PdfCosDictionary page = this.reader.CopyPageDictionary(pageNumber);
 
             PdfCosArray pageContentStreams = page[PdfNames.Contents] as PdfCosArray;
             if (pageContentStreams == null)
@@ -947,7 +947,7 @@ namespace MivaFen.Core
             this.OpenFile(stream, password);
             this.reader.LoadPageDictionaries();
             this.reader.ReadAllObjectsAndStreams();
-            this.reader.PrintVector();
+            this.reader.ResolveAllReferences();
         }
 
         private void OpenFile(Stream stream, string password)
@@ -955,10 +955,10 @@ namespace MivaFen.Core
             long startPosition = stream.Position;
             this.reader = new PdfFileReader(stream);
 
-            bool isSuccess = this.reader.UpdateView();
+            bool isSuccess = this.reader.ReadCrossReference();
             if (!isSuccess)
             {
-                isSuccess = this.reader.RebuildAddin(startPosition);
+                isSuccess = this.reader.RebuildCrossReference(startPosition);
             }
 
             if (isSuccess)
@@ -980,10 +980,10 @@ namespace MivaFen.Core
 
             long result = 0;
 
-            bool isSuccess = this.reader.UpdateView();
+            bool isSuccess = this.reader.ReadCrossReference();
             if (!isSuccess)
             {
-                isSuccess = this.reader.RebuildAddin(startPosition);
+                isSuccess = this.reader.RebuildCrossReference(startPosition);
             }
 
             if (isSuccess)

@@ -90,10 +90,10 @@ namespace MivaFen.NetCore
         {
             long currentPosition = stream.Position;
             PdfFileReader parser = new PdfFileReader(stream);
-            parser.RebuildAddin(currentPosition);
+            parser.RebuildCrossReference(currentPosition);
             parser.ReadAllObjects();
-            parser.PrintVector();
-            parser.CloneResource();
+            parser.ResolveAllReferences();
+            parser.ReloadCatalog();
 
             PdfCosDictionary dictionary;
             dictionary = parser.Catalog[PdfNames.FDF] as PdfCosDictionary;

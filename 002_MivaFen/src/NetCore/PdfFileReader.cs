@@ -1309,7 +1309,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfCosDictionary DeployAddin(int pageIndex)
+        internal PdfCosDictionary CopyPageDictionary(int pageIndex)
         {
             if (pageIndex < 0 || pageIndex >= this.pageCount)
             {
@@ -1403,7 +1403,7 @@ namespace MivaFen.NetCore
             set { this.pageCount = value; }
         }
 
-        internal bool UpdateView()
+        internal bool ReadCrossReference()
         {
             bool result = false;
             if (this.ReadHeader())
@@ -1411,7 +1411,7 @@ namespace MivaFen.NetCore
                 this.startXrefOffset = this.FindStartXrefOffset();
                 if (this.startXrefOffset > 0)
                 {
-                    if (this.ListCommand(this.buffer, this.startXrefOffset))
+                    if (this.ReadCrossReferenceChain(this.buffer, this.startXrefOffset))
                     {
                         result = true;
                         for (int i = 0; i < this.crossReferenceTable.Length; i++)
@@ -1506,25 +1506,25 @@ namespace MivaFen.NetCore
             return result;
         }
 
-        internal bool ListCommand(byte[] tokenBuffer, long offset)
+        internal bool ReadCrossReferenceChain(byte[] tokenBuffer, long offset)
         {
-            return this.ListCommand(tokenBuffer, offset, new HashSet<long>());
+            return this.ReadCrossReferenceChain(tokenBuffer, offset, new HashSet<long>());
         }
 
-        private bool ListCommand(byte[] tokenBuffer, long offset, HashSet<long> visited)
+        private bool ReadCrossReferenceChain(byte[] tokenBuffer, long offset, HashSet<long> visited)
         {
             if (!visited.Add(offset))
             {
                 return false;
             }
 
-            if (this.ExitVector(tokenBuffer, offset))
+            if (this.ReadCrossReferenceSection(tokenBuffer, offset))
             {
                 PdfCosStream trailerStream = this.trailers[this.trailers.Count - 1];
                 var xrefStm = (long)trailerStream.GetKeyValueAsNumber("/XRefStm", -1);
                 if (xrefStm > 0)
                 {
-                    if (!this.ListCommand(tokenBuffer, xrefStm, visited))
+                    if (!this.ReadCrossReferenceChain(tokenBuffer, xrefStm, visited))
                     {
                         return false;
                     }
@@ -1537,7 +1537,7 @@ namespace MivaFen.NetCore
                     {
                         return false;
                     }
-                    if (!this.ListCommand(tokenBuffer, prev, visited))
+                    if (!this.ReadCrossReferenceChain(tokenBuffer, prev, visited))
                     {
                         return false;
                     }
@@ -1549,7 +1549,7 @@ namespace MivaFen.NetCore
             return false;
         }
 
-        internal bool ExitVector(byte[] tokenBuffer, long offset)
+        internal bool ReadCrossReferenceSection(byte[] tokenBuffer, long offset)
         {
             bool result = false;
             var seekResult = this.fileStream.Seek(offset, System.IO.SeekOrigin.Begin);
@@ -1902,7 +1902,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal void PrintVector()
+        internal void ResolveAllReferences()
         {
             for (int xrefIndex = 0; xrefIndex < this.crossReferenceTable.Length; xrefIndex++)
             {
@@ -2160,7 +2160,7 @@ namespace MivaFen.NetCore
 		}
 
 
-		internal bool RebuildAddin(long startPosition)
+		internal bool RebuildCrossReference(long startPosition)
 		{
 			this.fileStream.Position = startPosition;
 			long xrefPos = this.fileStream.Position;
@@ -2404,7 +2404,7 @@ namespace MivaFen.NetCore
 			return streamDict;
         }
 
-        internal void CloneResource()
+        internal void ReloadCatalog()
         {
             PdfCosIndirectReference rootReference = this.trailers[0][PdfNames.Root] as PdfCosIndirectReference;
             if (rootReference != null)
