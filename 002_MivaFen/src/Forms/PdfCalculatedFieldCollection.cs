@@ -46,7 +46,7 @@ namespace MivaFen.Forms
                 base.InsertItem(index, newItem);
                 // The stored CO array is updated at the same index as the list, which keeps the
                 // two in the same order.
-                array.Insert(index, newItem.DisposeView);
+                array.Insert(index, newItem.FieldDictionary);
             }
         }
 
@@ -60,7 +60,7 @@ namespace MivaFen.Forms
                 this.form.CosDictionary[PdfNames.CO] = array;
             }
 
-            array[index] = newItem.DisposeView;
+            array[index] = newItem.FieldDictionary;
         }
 
         protected override void RemoveItem(int index)

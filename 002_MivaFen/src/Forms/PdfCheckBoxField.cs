@@ -21,27 +21,27 @@ namespace MivaFen.Forms
         public PdfCheckBoxField(string name)
             : base(name)
         {
-            ExtractSymbol(name);
+            ValidateName(name);
 
             this.Type = PdfFieldType.CheckBox;
 
-            this.DisposeView[PdfNames.FT] = PdfNames.Btn;
-            this.DisposeView[PdfNames.Type] = PdfNames.Annot;
-            this.DisposeView[PdfNames.Subtype] = PdfNames.Widget;
-            this.DisposeView[PdfNames.H] = PdfNames.I;
+            this.FieldDictionary[PdfNames.FT] = PdfNames.Btn;
+            this.FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+            this.FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+            this.FieldDictionary[PdfNames.H] = PdfNames.I;
             // The field starts unchecked in both its appearance state and its value.
-            this.DisposeView[PdfNames.AS] = PdfNames.Off;
-            this.DisposeView[PdfNames.V] = PdfNames.Off;
+            this.FieldDictionary[PdfNames.AS] = PdfNames.Off;
+            this.FieldDictionary[PdfNames.V] = PdfNames.Off;
             // A one by one rectangle is the starting size; it matches the one by one appearances
             // created below.
-            this.DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-            this.DisposeView[PdfNames.F] = new PdfCosNumber(4);
-            this.DisposeView[PdfNames.T] = new PdfCosString(name);
+            this.FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+            this.FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+            this.FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
             PdfCosDictionary dicBS = new PdfCosDictionary();
             dicBS[PdfNames.S] = PdfNames.S;
             dicBS[PdfNames.W] = new PdfCosNumber(1);
-            this.DisposeView[PdfNames.BS] = dicBS;
+            this.FieldDictionary[PdfNames.BS] = dicBS;
 
             PdfCosDictionary dicXN = new PdfCosDictionary();
             // Only the checked state has a normal appearance entry here.
@@ -49,13 +49,13 @@ namespace MivaFen.Forms
 
             PdfCosDictionary dicAP = new PdfCosDictionary();
             dicAP[PdfNames.N] = dicXN;
-            this.DisposeView[PdfNames.AP] = dicAP;
+            this.FieldDictionary[PdfNames.AP] = dicAP;
 
             // The dictionary must be inserted before the form is enabled, since the widget
             // accessed below is expected to exist only afterwards.
-            this.ExitTreeNode = FormFieldHelper.ExpandDottedName(this.DisposeView);
+            this.RootDictionary = FormFieldHelper.ExpandDottedName(this.FieldDictionary);
 
-            this.EnableForm();
+            this.LoadWidgets();
 
             // The first widget gets 10 point black Helvetica as its default look.
             this.Widgets[0].Font = new Graphics.PdfStandardFont(Graphics.PdfStandardFontFace.Helvetica, 10);
@@ -71,15 +71,15 @@ namespace MivaFen.Forms
             : base(fieldName)
         {
             this.Type = PdfFieldType.CheckBox;
-            this.DisposeView = fieldDictionary;
+            this.FieldDictionary = fieldDictionary;
             // Without registration the existing dictionary is wrapped but not inserted into the
             // field tree.
             if (register)
             {
                 this.name = fieldName;
-                this.ExitTreeNode = FormFieldHelper.ExpandDottedName(this.DisposeView);
+                this.RootDictionary = FormFieldHelper.ExpandDottedName(this.FieldDictionary);
             }
-            this.EnableForm();
+            this.LoadWidgets();
         }
 
         #endregion
@@ -182,10 +182,10 @@ namespace MivaFen.Forms
             // A null default is stored as a name built from an empty string; a leading slash is
             // added where missing.
             string tmpStr = (value != null) ? value.ToString() : String.Empty;
-            this.DisposeView[PdfNames.DV] = new PdfCosName(tmpStr.StartsWith("/") ? tmpStr : "/" + tmpStr);
+            this.FieldDictionary[PdfNames.DV] = new PdfCosName(tmpStr.StartsWith("/") ? tmpStr : "/" + tmpStr);
         }
 
-        internal override void UpdateFile(FdfField fieldData)
+        internal override void ApplyFieldFlags(FdfField fieldData)
         {
             // Read-only is lifted only while the imported value is assigned and restored before
             // the base import runs.
@@ -200,10 +200,10 @@ namespace MivaFen.Forms
                 this.Value = fieldData.Value.Substring(startIndex);
             }
             this.ReadOnly = tmpRO;
-            base.UpdateFile(fieldData);
+            base.ApplyFieldFlags(fieldData);
         }
 
-        internal override void ConnectTemplate(XfdfField fieldData)
+        internal override void ApplyImportedValue(XfdfField fieldData)
         {
             bool tmpRO = this.ReadOnly;
             this.ReadOnly = false;

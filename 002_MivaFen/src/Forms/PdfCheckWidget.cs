@@ -311,7 +311,7 @@ namespace MivaFen.Forms
             {
                 // If the widget dictionary has no /T, the value is written to the parent field
                 // dictionary, which holds the field name.
-                var fieldDictionary = this.Field.DisposeView;
+                var fieldDictionary = this.Field.FieldDictionary;
 
                 if (fieldDictionary.GetKeyValueAsString("/T", "") == "")
                     fieldDictionary = fieldDictionary[MivaFen.Core.PdfNames.Parent] as PdfCosDictionary;

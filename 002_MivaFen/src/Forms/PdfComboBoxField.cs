@@ -20,32 +20,32 @@ namespace MivaFen.Forms
         {
             // The name is validated before the base dictionary is filled, so an empty or
             // dotted-empty name throws before anything is registered.
-            ExtractSymbol(name);
+            ValidateName(name);
 
             Type = PdfFieldType.ComboBox;
-            ExtractSymbol(name);
+            ValidateName(name);
 
             Type = PdfFieldType.ComboBox;
-            DisposeView[PdfNames.FT] = PdfNames.Ch;
+            FieldDictionary[PdfNames.FT] = PdfNames.Ch;
             // 131072 is bit 18 of the field flags, the combo flag that makes this choice field a
             // drop-down rather than a list box.
-            DisposeView[PdfNames.Ff] = new PdfCosNumber(131072);
-            DisposeView[PdfNames.Type] = PdfNames.Annot;
-            DisposeView[PdfNames.Subtype] = PdfNames.Widget;
+            FieldDictionary[PdfNames.Ff] = new PdfCosNumber(131072);
+            FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+            FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
             // A one-unit placeholder rectangle; the real widget size is set later.
-            DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+            FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
             // Annotation flag 4 is the print flag, so the widget appears when the page is printed.
-            DisposeView[PdfNames.F] = new PdfCosNumber(4);
-            DisposeView[PdfNames.T] = new PdfCosString(name);
-            DisposeView[PdfNames.Opt] = new PdfCosArray();
+            FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+            FieldDictionary[PdfNames.T] = new PdfCosString(name);
+            FieldDictionary[PdfNames.Opt] = new PdfCosArray();
             var bs = new PdfCosDictionary();
             bs[PdfNames.S] = PdfNames.S;
             bs[PdfNames.W] = new PdfCosNumber(1);
-            DisposeView[PdfNames.BS] = bs;
+            FieldDictionary[PdfNames.BS] = bs;
             // The field dictionary here doubles as its own widget, so it must be registered before
-            // EnableForm, which then finds Subtype /Widget and creates exactly one widget;
+            // LoadWidgets, which then finds Subtype /Widget and creates exactly one widget;
             // Widgets[0] below depends on that.
-            ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView); EnableForm();
+            RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary); LoadWidgets();
             Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
             Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
         }
@@ -65,15 +65,15 @@ namespace MivaFen.Forms
                 opt = new PdfCosArray();
                 dictionary[PdfNames.Opt] = opt;
             }
-            // Assigning DisposeView rebuilds the qualified name from /Parent entries and loads the
+            // Assigning FieldDictionary rebuilds the qualified name from /Parent entries and loads the
             // additional actions, so it has to run before the widgets are created.
-            DisposeView = dictionary;
+            FieldDictionary = dictionary;
             if (register)
             {
                 this.name = name;
-                ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
+                RootDictionary = FormFieldHelper.ExpandDottedName(dictionary);
             }
-            EnableForm();
+            LoadWidgets();
             PopulateField();
         }
 
@@ -86,16 +86,16 @@ namespace MivaFen.Forms
             {
                 // Bit 19 (0x40000) is the Edit flag, which allows typed text besides the listed
                 // entries.
-                return (ConnectQueue & 0x00040000) == 0x00040000;
+                return (FieldFlags & 0x00040000) == 0x00040000;
             }
             set
             {
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                     flags = flags | 0x00040000;
                 else
                     flags = flags & ~0x00040000;
-                ConnectQueue = flags;
+                FieldFlags = flags;
 
                 // Update editable cache.
                 edit = Editable;
@@ -111,16 +111,16 @@ namespace MivaFen.Forms
             {
                 // Bit 23 (0x400000) is DoNotSpellCheck; the property reports its inverse, so a
                 // cleared bit means spell check is on.
-                return (ConnectQueue & 0x00400000) != 0x00400000;
+                return (FieldFlags & 0x00400000) != 0x00400000;
             }
             set
             {
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                     flags = flags & ~0x00400000;
                 else
                     flags = flags | 0x00400000;
-                ConnectQueue = flags;
+                FieldFlags = flags;
             }
         }
 
@@ -131,7 +131,7 @@ namespace MivaFen.Forms
         /// from the given bits, and "and inverted" clears the properties of the given bits.
         /// long.MaxValue marks a mode that is not in use.
         /// </summary>
-        internal override void UpdateFile(MivaFen.NetCore.FdfField context)
+        internal override void ApplyFieldFlags(MivaFen.NetCore.FdfField context)
         {
             bool savedRO = this.ReadOnly;
             // ReadOnly is cleared for the write to UnregisterNode and then restored, so a
@@ -140,7 +140,7 @@ namespace MivaFen.Forms
             UnregisterNode = context.Value;
             this.ReadOnly = savedRO;
 
-            base.UpdateFile(context);
+            base.ApplyFieldFlags(context);
 
             if (context.FieldFlags != long.MaxValue) // reset
             {

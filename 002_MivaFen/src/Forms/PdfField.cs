@@ -15,7 +15,7 @@ namespace MivaFen.Forms
     public class PdfField
     {
         private PdfCosDictionary fieldDictionary;
-        private PdfCosDictionary registeredDictionary;
+        private PdfCosDictionary rootDictionary;
 
         protected bool updateInProgress;
 
@@ -48,7 +48,7 @@ namespace MivaFen.Forms
         /// for example "b" under parent "a" gives "a.b". The walk stops at a parent with no /T, at
         /// no parent, or at a parent that refers to itself. It also reloads the actions.
         /// </summary>
-        internal PdfCosDictionary DisposeView
+        internal PdfCosDictionary FieldDictionary
         {
             get
             {
@@ -95,15 +95,15 @@ namespace MivaFen.Forms
             }
         }
 
-        internal PdfCosDictionary ExitTreeNode
+        internal PdfCosDictionary RootDictionary
         {
             get
             {
-                return registeredDictionary;
+                return rootDictionary;
             }
             set
             {
-                registeredDictionary = value;
+                rootDictionary = value;
             }
         }
 
@@ -111,7 +111,7 @@ namespace MivaFen.Forms
         /// Returns the chain of dictionaries from the top field down to this one. It stops before a
         /// dictionary holding /Fields, which is the form root, so the root is left out.
         /// </summary>
-        internal List<PdfCosDictionary> BatchBuildMemory
+        internal List<PdfCosDictionary> Hierarchy
         {
             get
             {
@@ -138,7 +138,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal int ConnectQueue
+        internal int FieldFlags
         {
             get
             {
@@ -151,7 +151,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal bool DisposeGroup
+        internal bool UpdateInProgress
         {
             get
             {
@@ -249,7 +249,7 @@ namespace MivaFen.Forms
             set
             {
                 // if field exists need to remove it and insert with a new name
-                ExtractSymbol(value);
+                ValidateName(value);
 
                 if (Form != null)
                 {
@@ -268,9 +268,9 @@ namespace MivaFen.Forms
                     Form.UpdateFile(this);
                 }
 
-                DisposeView[PdfNames.T] = new PdfCosString(value);
+                FieldDictionary[PdfNames.T] = new PdfCosString(value);
                 // The field is registered again under its new /T.
-                registeredDictionary = FormFieldHelper.ExpandDottedName(fieldDictionary);
+                rootDictionary = FormFieldHelper.ExpandDottedName(fieldDictionary);
 
                 if (Form != null)
                 {
@@ -369,16 +369,16 @@ namespace MivaFen.Forms
         {
             get
             {
-                return (ConnectQueue & 0x00000001) == 0x00000001;
+                return (FieldFlags & 0x00000001) == 0x00000001;
             }
             set
             {
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                     flags = flags | 0x00000001;
                 else
                     flags = flags & ~0x00000001;
-                ConnectQueue = flags;
+                FieldFlags = flags;
             }
         }
 
@@ -389,16 +389,16 @@ namespace MivaFen.Forms
         {
             get
             {
-                return (ConnectQueue & 0x00000002) == 0x00000002;
+                return (FieldFlags & 0x00000002) == 0x00000002;
             }
             set
             {
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                     flags = flags | 0x00000002;
                 else
                     flags = flags & ~0x00000002;
-                ConnectQueue = flags;
+                FieldFlags = flags;
             }
         }
 
@@ -410,16 +410,16 @@ namespace MivaFen.Forms
             get
             {
                 // Bit 3 is NoExport, and the property reports its inverse.
-                return (ConnectQueue & 0x00000004) != 0x00000004;
+                return (FieldFlags & 0x00000004) != 0x00000004;
             }
             set
             {
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                     flags = flags & ~0x00000004;
                 else
                     flags = flags | 0x00000004;
-                ConnectQueue = flags;
+                FieldFlags = flags;
             }
         }
 
@@ -536,7 +536,7 @@ namespace MivaFen.Forms
 
         #region Internal methods
 
-        internal void OrderDockingPane()
+        internal void SeparateWidget()
         {
             // A merged field/widget dictionary is split: the widget part from ReducePage replaces
             // the widget's dictionary. If the widget was on a page, its entry in /Annots is
@@ -566,7 +566,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal void ExtractSymbol(string name)
+        internal void ValidateName(string name)
         {
             // Names are dotted paths. Null, empty, or any blank segment such as "a..b" or "a. .b"
             // is rejected.
@@ -586,7 +586,7 @@ namespace MivaFen.Forms
         /// A merged dictionary gives a single widget; otherwise one widget is made for each
         /// dictionary in /Kids, and entries that are not dictionaries are skipped.
         /// </summary>
-        internal void EnableForm()
+        internal void LoadWidgets()
         {
             PdfFieldWidget fieldWidget;
             if (fieldDictionary.GetKeyValueAsString("/Subtype", "") == "/Widget")
@@ -653,7 +653,7 @@ namespace MivaFen.Forms
 
         private void LoadActions()
         {
-            var aa = this.DisposeView[PdfNames.AA] as PdfCosDictionary;
+            var aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
             if (aa != null)
             {
                 var c = aa[PdfNames.C] as PdfCosDictionary;
@@ -690,31 +690,31 @@ namespace MivaFen.Forms
         {
             if (action != null)
             {
-                var aa = this.DisposeView[PdfNames.AA] as PdfCosDictionary;
+                var aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
                 if (aa == null)
                 {
                     aa = new PdfCosDictionary();
-                    this.DisposeView[PdfNames.AA] = aa;
+                    this.FieldDictionary[PdfNames.AA] = aa;
                 }
 
                 aa[key] = action.CosAction;
             }
             else
             {
-                var aa = this.DisposeView[PdfNames.AA] as PdfCosDictionary;
+                var aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
                 if (aa != null)
                 {
                     aa[key] = null;
 
                     if (aa.Count == 0)
                     {
-                        this.DisposeView[PdfNames.AA] = null;
+                        this.FieldDictionary[PdfNames.AA] = null;
                     }
                 }
             }
         }
 
-        internal virtual void UpdateFile(MivaFen.NetCore.FdfField context)
+        internal virtual void ApplyFieldFlags(MivaFen.NetCore.FdfField context)
         {
             if (context.FieldFlags != long.MaxValue) // reset
             {
@@ -742,12 +742,12 @@ namespace MivaFen.Forms
             }
         }
 
-        internal virtual void ConnectTemplate(MivaFen.NetCore.XfdfField data)
+        internal virtual void ApplyImportedValue(MivaFen.NetCore.XfdfField data)
         {
             this.Value = data.Value;
         }
 
-        internal virtual void DetachCommand(string[] values)
+        internal virtual void ApplyImportedValues(string[] values)
         {
             // Only the first value is used, so values must hold at least one element.
             this.Value = values[0];

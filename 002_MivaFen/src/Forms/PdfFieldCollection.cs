@@ -87,8 +87,8 @@ namespace MivaFen.Forms
 			// new field object is not inserted.
 			if (this[newItem.Name] != null)
 			{
-				newItem.OrderDockingPane();
-				this[newItem.Name].OrderDockingPane();
+				newItem.SeparateWidget();
+				this[newItem.Name].SeparateWidget();
 
 				for (int i = 0; i < newItem.Widgets.Count; i++)
 				{
@@ -106,8 +106,8 @@ namespace MivaFen.Forms
 
 				if (pageField != null)
 				{
-					newItem.OrderDockingPane();
-					pageField.OrderDockingPane();
+					newItem.SeparateWidget();
+					pageField.SeparateWidget();
 
 					for (int i = 0; i < newItem.Widgets.Count; i++)
 					{

@@ -73,11 +73,11 @@ namespace MivaFen.Forms {
                 else {
                     // Radio buttons are linked into /Kids here even before the general check
                     // below; duplicate entries are avoided by the IndexOf test.
-                    PdfCosArray kidsArray = parent.DisposeView[PdfNames.Kids] as PdfCosArray;
+                    PdfCosArray kidsArray = parent.FieldDictionary[PdfNames.Kids] as PdfCosArray;
                     if (kidsArray != null) {
                         if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
                             kidsArray.Add(newItem.JoinVector);
-                            newItem.JoinVector[PdfNames.Parent] = parent.DisposeView;
+                            newItem.JoinVector[PdfNames.Parent] = parent.FieldDictionary;
                         }
                     }
                 }
@@ -85,14 +85,14 @@ namespace MivaFen.Forms {
             if ((IndexOf(newItem) == -1)) {
                 // A widget sharing the field's own dictionary is a merged field and widget, so it
                 // is not added to /Kids.
-                if ((newItem.JoinVector != parent.DisposeView)) {
-                    parent.OrderDockingPane();
+                if ((newItem.JoinVector != parent.FieldDictionary)) {
+                    parent.SeparateWidget();
 
-                    PdfCosArray kidsArray = parent.DisposeView[PdfNames.Kids] as PdfCosArray;
+                    PdfCosArray kidsArray = parent.FieldDictionary[PdfNames.Kids] as PdfCosArray;
                     // Throws if the field has no /Kids array.
                     if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
                         kidsArray.Add(newItem.JoinVector);
-                        newItem.JoinVector[PdfNames.Parent] = parent.DisposeView;
+                        newItem.JoinVector[PdfNames.Parent] = parent.FieldDictionary;
                     }
                 }
                 base.InsertItem(index, newItem);
@@ -126,10 +126,10 @@ namespace MivaFen.Forms {
             PdfFieldWidget annotation = this.Items[index];
             // Unlinks the widget from /Kids, /Parent and its page annotations, so it no longer
             // appears in the file.
-            annotation.Field.OrderDockingPane();
+            annotation.Field.SeparateWidget();
             annotation.Field = null;
 
-            (parent.DisposeView[PdfNames.Kids] as PdfCosArray).Remove(annotation.JoinVector);
+            (parent.FieldDictionary[PdfNames.Kids] as PdfCosArray).Remove(annotation.JoinVector);
             annotation.JoinVector[PdfNames.Parent] = null;
 
             if (annotation.Page != null) {

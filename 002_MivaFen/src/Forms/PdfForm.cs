@@ -105,8 +105,8 @@ namespace MivaFen.Forms
 			{
 				field = _fields[fieldName];
 
-				field.OrderDockingPane();
-				addField.OrderDockingPane();
+				field.SeparateWidget();
+				addField.SeparateWidget();
 
 				// When a field of that name already exists, only the widgets are moved over and
 				// the incoming field object is not registered itself.
@@ -122,7 +122,7 @@ namespace MivaFen.Forms
 			{
 				PdfCosDictionary parent = null;
 				PdfCosArray fields = _formDictionary[PdfNames.Fields] as PdfCosArray;
-				List<PdfCosDictionary> fieldParts = addField.BatchBuildMemory;
+				List<PdfCosDictionary> fieldParts = addField.Hierarchy;
 
 				// Only splices the field in when its first part is not already a top-level entry;
 				// otherwise nothing is added.
@@ -193,7 +193,7 @@ namespace MivaFen.Forms
 
 		internal void UpdateFile(PdfField field)
 		{
-			PdfCosDictionary dataDictionary = field.DisposeView;
+			PdfCosDictionary dataDictionary = field.FieldDictionary;
 			PdfCosDictionary parent = dataDictionary[PdfNames.Parent] as PdfCosDictionary;
 
 			// Walks up from the field, detaching it from its parent's /Kids; an ancestor left with
@@ -422,7 +422,7 @@ namespace MivaFen.Forms
 					// with the remaining values.
 					try
 					{
-						field.UpdateFile(fdfValue);
+						field.ApplyFieldFlags(fdfValue);
 					}
 					catch { }
 				}
@@ -442,7 +442,7 @@ namespace MivaFen.Forms
 					{
 						try
 						{
-							field.ConnectTemplate(xmlForms[i]);
+							field.ApplyImportedValue(xmlForms[i]);
 						}
 						catch { }
 					}
@@ -514,7 +514,7 @@ namespace MivaFen.Forms
 				{
 					try
 					{
-						field.DetachCommand(value);
+						field.ApplyImportedValues(value);
 					}
 					catch { }
 				}

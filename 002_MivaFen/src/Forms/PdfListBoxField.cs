@@ -21,24 +21,24 @@ namespace MivaFen.Forms
 		/// <param name="name">The field name.</param>
 		public PdfListBoxField(string name) : base(name)
 		{
-			ExtractSymbol(name);
+			ValidateName(name);
 			Type = PdfFieldType.ListBox;
-			DisposeView[PdfNames.FT] = PdfNames.Ch;
-			DisposeView[PdfNames.Type] = PdfNames.Annot;
-			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
-			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			DisposeView[PdfNames.F] = new PdfCosNumber(4);
-			DisposeView[PdfNames.T] = new PdfCosString(name);
-			DisposeView[PdfNames.Opt] = new PdfCosArray();
+			FieldDictionary[PdfNames.FT] = PdfNames.Ch;
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.Opt] = new PdfCosArray();
 
 			PdfCosDictionary appearanceCharacteristicsDictionary = new PdfCosDictionary();
 			appearanceCharacteristicsDictionary[PdfNames.S] = PdfNames.S;
 			appearanceCharacteristicsDictionary[PdfNames.W] = new PdfCosNumber(1);
-			DisposeView[PdfNames.BS] = appearanceCharacteristicsDictionary;
+			FieldDictionary[PdfNames.BS] = appearanceCharacteristicsDictionary;
 
-			ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
+			RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
 
-			EnableForm();
+			LoadWidgets();
 			Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
 			Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
 		}
@@ -51,15 +51,15 @@ namespace MivaFen.Forms
                 pdfCosArray = new PdfCosArray();
                 fieldDictionary[PdfNames.Opt] = pdfCosArray;
             }
-            DisposeView = fieldDictionary;
+            FieldDictionary = fieldDictionary;
 
             if (assignName)
             {
                 name = fieldName;
-                ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
+                RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
             }
 
-			EnableForm();
+			LoadWidgets();
 			PopulateField();
 		}
 
@@ -74,12 +74,12 @@ namespace MivaFen.Forms
 		///
 		public bool MultiSelect
 		{
-			// Bit 2097152 (1 << 21) of ConnectQueue holds the multiple-selection flag; the setter
+			// Bit 2097152 (1 << 21) of FieldFlags holds the multiple-selection flag; the setter
 			// changes only that bit and leaves the other flags as they are.
-			get { return (ConnectQueue & 2097152) == 2097152 ? true : false; }
+			get { return (FieldFlags & 2097152) == 2097152 ? true : false; }
 			set
 			{
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                 {
                     flags |= 2097152;
@@ -88,11 +88,11 @@ namespace MivaFen.Forms
                 {
                     flags &= ~2097152;
                 }
-                ConnectQueue = flags;
+                FieldFlags = flags;
 			}
 		}
 
-		internal override void UpdateFile(FdfField context) 
+		internal override void ApplyFieldFlags(FdfField context) 
 		{
             // ReadOnly is cleared for the update so the value setters below are not ignored, and
             // it is restored before the base update runs.
@@ -131,14 +131,14 @@ namespace MivaFen.Forms
 
 			ReadOnly = readOnlyFlag;
 
-			base.UpdateFile(context);
+			base.ApplyFieldFlags(context);
 
 			// long.MaxValue marks DetachCommand as unset; in that case the other context values
 			// decide which branch updates Sort and CommitOnSelectionChange.
 			if (context.FieldFlags != long.MaxValue)
 			{
 				// Bit 524288 (1 << 19) drives Sort and bit 67108864 (1 << 26) drives
-				// CommitOnSelectionChange, the same bits their properties use on ConnectQueue.
+				// CommitOnSelectionChange, the same bits their properties use on FieldFlags.
 				Sort = (context.FieldFlags & 524288) == 524288 ? true : false;
 				CommitOnSelectionChange = (context.FieldFlags & 67108864) == 67108864 ? true : false;
 			}
@@ -417,10 +417,10 @@ namespace MivaFen.Forms
 		///
 		public bool Sort
 		{
-			get { return (ConnectQueue & 524288) == 524288 ? true : false; }
+			get { return (FieldFlags & 524288) == 524288 ? true : false; }
 			set
 			{
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                 {
                     flags |= 524288;
@@ -429,7 +429,7 @@ namespace MivaFen.Forms
                 {
                     flags &= ~524288;
                 }
-                ConnectQueue = flags;
+                FieldFlags = flags;
 			}
 		}
 
@@ -445,10 +445,10 @@ namespace MivaFen.Forms
 		///
 		public bool CommitOnSelectionChange
 		{
-			get { return (ConnectQueue & 67108864) == 67108864 ? true : false; }
+			get { return (FieldFlags & 67108864) == 67108864 ? true : false; }
 			set
 			{
-                int flags = ConnectQueue;
+                int flags = FieldFlags;
                 if (value)
                 {
                     flags |= 67108864;
@@ -457,7 +457,7 @@ namespace MivaFen.Forms
                 {
                     flags &= ~67108864;
                 }
-                ConnectQueue = flags;
+                FieldFlags = flags;
 			}
 		}
 
@@ -517,7 +517,7 @@ namespace MivaFen.Forms
 				{
                     selectedIndices = new PdfCosArray(new double[] { selectedIndex });
 				}
-				DisposeView[PdfNames.I] = selectedIndices;
+				FieldDictionary[PdfNames.I] = selectedIndices;
 			}
 		}
 		#endregion
@@ -587,8 +587,8 @@ namespace MivaFen.Forms
                 }
 				// With a null value, /I and /V are cleared along with selectedIndex and
 				// selectedIndexes.
-				DisposeView[PdfNames.I] = valueArray;
-				DisposeView[PdfNames.V] = selectedArray;
+				FieldDictionary[PdfNames.I] = valueArray;
+				FieldDictionary[PdfNames.V] = selectedArray;
 
 				for (int index = 0; index < Widgets.Count; ++index)
 				{
@@ -710,14 +710,14 @@ namespace MivaFen.Forms
             List<int> selectedIndices = new List<int>();
             // /V may be a single string or an array of strings; flag stays true only when neither
             // /V as an array nor /I is present.
-            PdfCosString stringValue = DisposeView[PdfNames.V] as PdfCosString;
+            PdfCosString stringValue = FieldDictionary[PdfNames.V] as PdfCosString;
 			if (stringValue != null)
 			{
 				value = stringValue.Value;
 				selectedItemValues.Add(value);
 			}
 
-			PdfCosArray selectedArray = DisposeView[PdfNames.V] as PdfCosArray;
+			PdfCosArray selectedArray = FieldDictionary[PdfNames.V] as PdfCosArray;
 
             if (selectedArray != null)
             {
@@ -732,7 +732,7 @@ namespace MivaFen.Forms
                 }
             }
 
-            PdfCosArray indexArray = DisposeView[PdfNames.I] as PdfCosArray;
+            PdfCosArray indexArray = FieldDictionary[PdfNames.I] as PdfCosArray;
             if (indexArray != null)
             {
                 flag = false;
@@ -746,11 +746,11 @@ namespace MivaFen.Forms
             }
 
 
-            edit = (ConnectQueue & 262144) == 262144 ? true : false;
+            edit = (FieldFlags & 262144) == 262144 ? true : false;
             // ListSelection suppresses writing back to /Opt, so items that are loaded are not
             // added to the array a second time.
             valuesInstance.ListSelection = true;
-            PdfCosArray optionsArray = DisposeView[PdfNames.Opt] as PdfCosArray;
+            PdfCosArray optionsArray = FieldDictionary[PdfNames.Opt] as PdfCosArray;
             if (optionsArray != null)
             {
                 int index = 0;
@@ -882,7 +882,7 @@ namespace MivaFen.Forms
 			UnregisterNode = value.ToString();
 		}
 
-		internal override void ConnectTemplate(XfdfField source)
+		internal override void ApplyImportedValue(XfdfField source)
 		{
             bool readOnlyFlag = ReadOnly;
             ReadOnly = false;
@@ -911,7 +911,7 @@ namespace MivaFen.Forms
             ReadOnly = readOnlyFlag;
 		}
 
-		internal override void DetachCommand(string[] values)
+		internal override void ApplyImportedValues(string[] values)
 		{
 			bool readOnlyFlag = ReadOnly;
 			ReadOnly = false;
@@ -1052,7 +1052,7 @@ namespace MivaFen.Forms
 		{
 			if (!isPopulating)
 			{
-                PdfCosArray itemArray = owner.DisposeView[PdfNames.Opt] as PdfCosArray;
+                PdfCosArray itemArray = owner.FieldDictionary[PdfNames.Opt] as PdfCosArray;
                 PdfCosArray arrayItem = new PdfCosArray();
                 // The export value is written first and the display name second, matching the pair
                 // order read in PopulateField, so the position in /Opt always matches the position
@@ -1075,7 +1075,7 @@ namespace MivaFen.Forms
 		{
             if (!isPopulating)
             {
-                PdfCosArray itemArray = owner.DisposeView[PdfNames.Opt] as PdfCosArray;
+                PdfCosArray itemArray = owner.FieldDictionary[PdfNames.Opt] as PdfCosArray;
                 PdfCosArray arrayItem = new PdfCosArray();
                 arrayItem.Add(new PdfCosString(newItem.Value));
                 arrayItem.Add(new PdfCosString(newItem.Name));
@@ -1094,7 +1094,7 @@ namespace MivaFen.Forms
 		{
 			if (!isPopulating)
 			{
-				(owner.DisposeView[PdfNames.Opt] as PdfCosArray).RemoveAt(index);
+				(owner.FieldDictionary[PdfNames.Opt] as PdfCosArray).RemoveAt(index);
 			}
 			base.RemoveItem(index);
 		}
@@ -1105,7 +1105,7 @@ namespace MivaFen.Forms
 		///
 		protected override void ClearItems()
 		{
-			(owner.DisposeView[PdfNames.Opt] as PdfCosArray).Clear();
+			(owner.FieldDictionary[PdfNames.Opt] as PdfCosArray).Clear();
 			base.ClearItems();
 		}
 

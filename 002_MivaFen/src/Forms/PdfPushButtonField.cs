@@ -19,28 +19,28 @@ namespace MivaFen.Forms
 		/// <param name="name">The field name.</param>
 		public PdfPushButtonField(string name) : base(name)
 		{
-			ExtractSymbol(name);
+			ValidateName(name);
 			Type = PdfFieldType.PushButton;
-			DisposeView[PdfNames.FT] = PdfNames.Btn;
+			FieldDictionary[PdfNames.FT] = PdfNames.Btn;
 			// Ff 65536 is bit 17, the pushbutton flag; without it the Btn field would be read as a
 			// check box.
-			DisposeView[PdfNames.Ff] = new PdfCosNumber(65536);
-			DisposeView[PdfNames.Type] = PdfNames.Annot;
-			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Ff] = new PdfCosNumber(65536);
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
 			// /H /I sets the highlight mode shown while the button is pressed.
-			DisposeView[PdfNames.H] = PdfNames.I;
-			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			DisposeView[PdfNames.F] = new PdfCosNumber(4);
-			DisposeView[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.H] = PdfNames.I;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
 			PdfCosDictionary appearanceCharacteristicsDictionary = new PdfCosDictionary();
 			appearanceCharacteristicsDictionary[PdfNames.S] = PdfNames.S;
 			appearanceCharacteristicsDictionary[PdfNames.W] = new PdfCosNumber(1);
-			DisposeView[PdfNames.BS] = appearanceCharacteristicsDictionary;
+			FieldDictionary[PdfNames.BS] = appearanceCharacteristicsDictionary;
 
-			ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
+			RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
 
-			EnableForm();
+			LoadWidgets();
 			Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
 			Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
 		}
@@ -48,15 +48,15 @@ namespace MivaFen.Forms
 		internal PdfPushButtonField(string fieldName, PdfCosDictionary fieldDictionary, bool assignName) : base(fieldName) 
 		{
 			Type = PdfFieldType.PushButton;
-			DisposeView = fieldDictionary;
+			FieldDictionary = fieldDictionary;
 
 			if (assignName)
 			{
 				name = fieldName;
-				ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
+				RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
 			}
 
-			EnableForm();
+			LoadWidgets();
 		}
 
 		///<summary>

@@ -8,37 +8,37 @@ namespace MivaFen.Forms
     {
         public PdfRadioButtonField(string name) : base(name)
         {
-            ExtractSymbol(name);
+            ValidateName(name);
 
             Type = PdfFieldType.RadioButton;
 
-            DisposeView[Core.PdfNames.FT] = Core.PdfNames.Btn;
-            DisposeView[Core.PdfNames.T] = new Core.Cos.PdfCosString(name);
-            DisposeView[Core.PdfNames.V] = Core.PdfNames.Off;
-            DisposeView[Core.PdfNames.Kids] = new Core.Cos.PdfCosArray();
+            FieldDictionary[Core.PdfNames.FT] = Core.PdfNames.Btn;
+            FieldDictionary[Core.PdfNames.T] = new Core.Cos.PdfCosString(name);
+            FieldDictionary[Core.PdfNames.V] = Core.PdfNames.Off;
+            FieldDictionary[Core.PdfNames.Kids] = new Core.Cos.PdfCosArray();
 
             // 32768 is field flag bit 16, which marks a button field as a radio group.
-            DisposeView[Core.PdfNames.Ff] = new Core.Cos.PdfCosNumber(32768);
+            FieldDictionary[Core.PdfNames.Ff] = new Core.Cos.PdfCosNumber(32768);
 
-            ExitTreeNode = NetCore.FormFieldHelper.ExpandDottedName(DisposeView);
+            RootDictionary = NetCore.FormFieldHelper.ExpandDottedName(FieldDictionary);
         }
 
         internal PdfRadioButtonField(string fieldName, Core.Cos.PdfCosDictionary fieldDictionary, bool setName) : base(fieldName)
         {
-            ExtractSymbol(fieldName);
+            ValidateName(fieldName);
 
             Type = PdfFieldType.RadioButton;
 
-            this.DisposeView = fieldDictionary;
+            this.FieldDictionary = fieldDictionary;
 
             if (setName)
             {
                 this.name = fieldName;
 
-                ExitTreeNode = NetCore.FormFieldHelper.ExpandDottedName(DisposeView);
+                RootDictionary = NetCore.FormFieldHelper.ExpandDottedName(FieldDictionary);
             }
 
-            EnableForm();
+            LoadWidgets();
         }
 
         public bool NoToggleToOff
@@ -46,11 +46,11 @@ namespace MivaFen.Forms
             get
             {
                 // Bit 15 (16384) keeps one button always selected.
-                return (ConnectQueue & 16384) == 16384;
+                return (FieldFlags & 16384) == 16384;
             }
             set
             {
-                var result = ConnectQueue;
+                var result = FieldFlags;
 
                 if (value)
                 {
@@ -61,7 +61,7 @@ namespace MivaFen.Forms
                     result &= ~16384;
                 }
 
-                ConnectQueue = result;
+                FieldFlags = result;
             }
         }
 
@@ -71,11 +71,11 @@ namespace MivaFen.Forms
             {
                 // Bit 26 (33554432) makes buttons with the same export value switch on and off
                 // together.
-                return (ConnectQueue & 33554432) == 33554432;
+                return (FieldFlags & 33554432) == 33554432;
             }
             set
             {
-                var result = ConnectQueue;
+                var result = FieldFlags;
 
                 if (value)
                 {
@@ -86,7 +86,7 @@ namespace MivaFen.Forms
                     result &= ~33554432;
                 }
 
-                ConnectQueue = result;
+                FieldFlags = result;
             }
         }
 
@@ -256,10 +256,10 @@ namespace MivaFen.Forms
             // added where missing.
             var strVal = value != null ? value.ToString() : "";
 
-            DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal.StartsWith("/") ? strVal : "/" + strVal);
+            FieldDictionary[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal.StartsWith("/") ? strVal : "/" + strVal);
         }
 
-        internal override void UpdateFile(NetCore.FdfField context)
+        internal override void ApplyFieldFlags(NetCore.FdfField context)
         {
             var read = ReadOnly;
 
@@ -277,7 +277,7 @@ namespace MivaFen.Forms
 
             ReadOnly = read;
 
-            base.UpdateFile(context);
+            base.ApplyFieldFlags(context);
 
             // long.MaxValue marks an absent flag value. The first field takes priority; otherwise
             // the later fields are applied in order, the second only setting the bit and the last
@@ -300,7 +300,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal override void ConnectTemplate(NetCore.XfdfField data)
+        internal override void ApplyImportedValue(NetCore.XfdfField data)
         {
             var ro = ReadOnly;
 

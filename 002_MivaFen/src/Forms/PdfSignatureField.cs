@@ -25,37 +25,37 @@ namespace MivaFen.Forms
 		{
 			// The tree node is filled before the dictionary so the field is placed under its
 			// parents by name.
-			ExtractSymbol(name);
+			ValidateName(name);
 
 			Type = PdfFieldType.Signature;
-			DisposeView[PdfNames.FT] = PdfNames.Sig;
-			DisposeView[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.FT] = PdfNames.Sig;
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
-			DisposeView[PdfNames.Type] = PdfNames.Annot;
-			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
-			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			DisposeView[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
 			PdfCosDictionary borderStyle = new PdfCosDictionary();
 			borderStyle[PdfNames.S] = PdfNames.S;
 			borderStyle[PdfNames.W] = new PdfCosNumber(1);
-			DisposeView[PdfNames.BS] = borderStyle;
+			FieldDictionary[PdfNames.BS] = borderStyle;
 			
 			// Registration returns the dictionary that holds the field's kids; it must come before
-			// EnableForm.
-			this.ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
-			EnableForm();
+			// LoadWidgets.
+			this.RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
+			LoadWidgets();
 		}
 
 		internal PdfSignatureField(string name, PdfCosDictionary dictionary, bool register)
 			: base(name)
 		{
 			Type = PdfFieldType.Signature;
-			this.DisposeView = dictionary;
+			this.FieldDictionary = dictionary;
 
 			{
 				// An existing lock entry is wrapped so LockFieldAction reflects what the loaded
 				// file already holds.
-				PdfCosDictionary lockDictionary = this.DisposeView[PdfNames.Lock] as PdfCosDictionary;
+				PdfCosDictionary lockDictionary = this.FieldDictionary[PdfNames.Lock] as PdfCosDictionary;
 				if (lockDictionary != null)
 				{
 					this.lockProperties = new PdfSignatureLockFieldAction(lockDictionary);
@@ -64,13 +64,13 @@ namespace MivaFen.Forms
 
 			if (register)
 			{
-				this.ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
+				this.RootDictionary = FormFieldHelper.ExpandDottedName(dictionary);
 			}
 
 			{
 				// Only these three sub-filters are turned into a signature object; any other value
 				// leaves Signature null even when a value dictionary exists.
-				PdfCosDictionary signatureDictionary = this.DisposeView[PdfNames.V] as PdfCosDictionary;
+				PdfCosDictionary signatureDictionary = this.FieldDictionary[PdfNames.V] as PdfCosDictionary;
 				if (signatureDictionary != null)
 				{
 					string subFilter = signatureDictionary.GetKeyValueAsString(PdfNames.SubFilter, "");
@@ -81,7 +81,7 @@ namespace MivaFen.Forms
 				}
 			}
 
-			EnableForm();
+			LoadWidgets();
 		}
 
 		/// <summary>
@@ -100,11 +100,11 @@ namespace MivaFen.Forms
 				if (this.signature == null)
 				{
 					// Setting null removes the value entry so the field reads as unsigned.
-					this.DisposeView[PdfNames.V] = null;
+					this.FieldDictionary[PdfNames.V] = null;
 				}
 				else
 				{
-					this.DisposeView[PdfNames.V] = this.signature.SignatureDictionary;
+					this.FieldDictionary[PdfNames.V] = this.signature.SignatureDictionary;
 				}
 				// The appearance is rebuilt on every assignment, including null, which clears it.
 				CreateAppearance();
@@ -126,13 +126,13 @@ namespace MivaFen.Forms
 				this.lockProperties = value;
 				if (this.lockProperties == null)
 				{
-					this.DisposeView[PdfNames.Lock] = null;
+					this.FieldDictionary[PdfNames.Lock] = null;
 				}
 				else
 				{
 					// The setter keeps the object's own dictionary, so later changes to the action
 					// show up in the field without setting it again.
-					this.DisposeView[PdfNames.Lock] = this.lockProperties.Dictionary;
+					this.FieldDictionary[PdfNames.Lock] = this.lockProperties.Dictionary;
 				}
 			}
 		}

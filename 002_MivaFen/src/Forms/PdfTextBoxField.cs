@@ -30,29 +30,29 @@ namespace MivaFen.Forms
 		public PdfTextBoxField(string name)
 			: base(name)
 		{
-			ExtractSymbol(name);
+			ValidateName(name);
 
 			Type = PdfFieldType.TextBox;
-			DisposeView[PdfNames.FT] = PdfNames.Tx;
+			FieldDictionary[PdfNames.FT] = PdfNames.Tx;
 
-			DisposeView[PdfNames.Type] = PdfNames.Annot;
-			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
-			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			DisposeView[PdfNames.F] = new PdfCosNumber(4);
-			DisposeView[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
 			PdfCosDictionary borderStyle = new PdfCosDictionary();
 			borderStyle[PdfNames.S] = PdfNames.S;
 			borderStyle[PdfNames.W] = new PdfCosNumber(1);
-			DisposeView[PdfNames.BS] = borderStyle;
+			FieldDictionary[PdfNames.BS] = borderStyle;
 
 			// Scroll and spell check are stored as "do not" bits, so true clears the bit.
 			this.Scroll = true;
 			this.ReadOnly = false;
 
-			this.ExitTreeNode = FormFieldHelper.ExpandDottedName(DisposeView);
-			EnableForm();
+			this.RootDictionary = FormFieldHelper.ExpandDottedName(FieldDictionary);
+			LoadWidgets();
 
-			// Font and color are set after EnableForm, which creates the widget this indexes.
+			// Font and color are set after LoadWidgets, which creates the widget this indexes.
 			this.Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
 			this.Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
 		}
@@ -61,18 +61,18 @@ namespace MivaFen.Forms
 			: base(name)
 		{
 			Type = PdfFieldType.TextBox;
-			this.DisposeView = dictionary;
+			this.FieldDictionary = dictionary;
 
 			if (register)
 			{
 				// When registering, the field is attached under the dictionary's form entry as its
 				// parent.
 				base.name = name;
-				this.ExitTreeNode = FormFieldHelper.ExpandDottedName(dictionary);
-				this.ExitTreeNode[PdfNames.Parent] = dictionary[PdfNames.AcroForm];
+				this.RootDictionary = FormFieldHelper.ExpandDottedName(dictionary);
+				this.RootDictionary[PdfNames.Parent] = dictionary[PdfNames.AcroForm];
 			}
 
-			EnableForm();
+			LoadWidgets();
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return this.DisposeView.GetKeyValueAsString(PdfNames.V, null);
+				return this.FieldDictionary.GetKeyValueAsString(PdfNames.V, null);
 			}
 
 			set
@@ -98,18 +98,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & MultilineFlag) == MultilineFlag);
+				return ((this.FieldFlags & MultilineFlag) == MultilineFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags | MultilineFlag;
 				else
 					flags = flags & ~MultilineFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 
 				// Multiline, password and comb exclude each other: turning one on clears the other
 				// two.
@@ -129,18 +129,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & DoNotScrollFlag) != DoNotScrollFlag);
+				return ((this.FieldFlags & DoNotScrollFlag) != DoNotScrollFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags & ~DoNotScrollFlag;
 				else
 					flags = flags | DoNotScrollFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 			}
 		}
 
@@ -151,18 +151,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
+				return ((this.FieldFlags & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags & ~DoNotSpellCheckFlag;
 				else
 					flags = flags | DoNotSpellCheckFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 			}
 		}
 
@@ -173,18 +173,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & PasswordFlag) == PasswordFlag);
+				return ((this.FieldFlags & PasswordFlag) == PasswordFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags | PasswordFlag;
 				else
 					flags = flags & ~PasswordFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 
 				if (this.Password)
 				{
@@ -201,18 +201,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & CombFlag) == CombFlag);
+				return ((this.FieldFlags & CombFlag) == CombFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags | CombFlag;
 				else
 					flags = flags & ~CombFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 
 				// This checks the assigned value rather than re-reading the flag, unlike the other
 				// setters.
@@ -231,18 +231,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & FileSelectFlag) == FileSelectFlag);
+				return ((this.FieldFlags & FileSelectFlag) == FileSelectFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags | FileSelectFlag;
 				else
 					flags = flags & ~FileSelectFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 
 				// File select forces spell checking off, scrolling on, and clears password and
 				// multiline.
@@ -260,18 +260,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.ConnectQueue & ListLineFlag) == ListLineFlag);
+				return ((this.FieldFlags & ListLineFlag) == ListLineFlag);
 			}
 
 			set
 			{
-				int flags = this.ConnectQueue;
+				int flags = this.FieldFlags;
 				if (value)
 					flags = flags | ListLineFlag;
 				else
 					flags = flags & ~ListLineFlag;
 
-				this.ConnectQueue = flags;
+				this.FieldFlags = flags;
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace MivaFen.Forms
 			get
 			{
 				// A missing entry gives 0, which means no limit.
-				return this.DisposeView.GetKeyValueAsInteger("/MaxLen", 0);
+				return this.FieldDictionary.GetKeyValueAsInteger("/MaxLen", 0);
 			}
 
 			set
@@ -292,7 +292,7 @@ namespace MivaFen.Forms
 				// already 0.
 				if (this.MaxLength != value)
 				{
-					DisposeView[PdfNames.MaxLen] = new PdfCosNumber(value);
+					FieldDictionary[PdfNames.MaxLen] = new PdfCosNumber(value);
 				}
 			}
 		}
@@ -305,11 +305,11 @@ namespace MivaFen.Forms
 			{
 				if (value != null)
 				{
-					this.DisposeView[PdfNames.V] = new PdfCosString(value.ToString());
+					this.FieldDictionary[PdfNames.V] = new PdfCosString(value.ToString());
 				}
 				else
 				{
-					this.DisposeView[PdfNames.V] = null;
+					this.FieldDictionary[PdfNames.V] = null;
 				}
 
 				for (int i = 0; i < this.Widgets.Count; i++)
@@ -319,7 +319,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void UpdateFile(FdfField fdf)
+		internal override void ApplyFieldFlags(FdfField fdf)
 		{
 			// Read-only is lifted only for the assignment and restored after, so imported values
 			// reach read-only fields.
@@ -329,7 +329,7 @@ namespace MivaFen.Forms
 			this.Text = fdf.Value;
 			this.ReadOnly = localReadOnly;
 
-			base.UpdateFile(fdf);
+			base.ApplyFieldFlags(fdf);
 
 			// long.MaxValue marks a flag entry absent in the imported data. A full flags value
 			// replaces the options and skips set and clear.
@@ -364,7 +364,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void ConnectTemplate(XfdfField xfdf)
+		internal override void ApplyImportedValue(XfdfField xfdf)
 		{
 			// Only the value is applied here; flags from the imported data are not read.
 			bool localReadOnly = this.ReadOnly;

@@ -115,7 +115,7 @@ namespace MivaFen.Forms
 			if (this.TextBoxField.Comb)
 			{
 				charWidth = (w / this.TextBoxField.MaxLength);
-				if (this.TextBoxField.DisposeView["/XFld"] != null && inWakeupProcess[0] > 0)
+				if (this.TextBoxField.FieldDictionary["/XFld"] != null && inWakeupProcess[0] > 0)
 				{
 					PdfPen borderPen = new PdfPen(this.BorderColor, 1);
 					// Dividers go only between cells, so MaxLength cells need MaxLength - 1 lines.
