@@ -2049,7 +2049,7 @@ namespace MivaFen
         private void LoadForm(PdfCosDictionary catalog)
         {
             form = new PdfForm(this, catalog);
-            form.ConnectTemplate();
+            form.LoadFields();
         }
         #endregion
 

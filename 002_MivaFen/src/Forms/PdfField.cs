@@ -259,13 +259,13 @@ namespace MivaFen.Forms
                     {
                         Form.Fields.DetachField(this);
 
-                        for (int i = 0; i < Form.ViewAddin.Pages.Count; i++)
+                        for (int i = 0; i < Form.Document.Pages.Count; i++)
                         {
-                            Form.ViewAddin.Pages[i].Fields.DetachField(this);
+                            Form.Document.Pages[i].Fields.DetachField(this);
                         }
                     }
 
-                    Form.UpdateFile(this);
+                    Form.RemoveField(this);
                 }
 
                 FieldDictionary[PdfNames.T] = new PdfCosString(value);
@@ -274,7 +274,7 @@ namespace MivaFen.Forms
 
                 if (Form != null)
                 {
-                    Form.InsertRegistry(this, value);
+                    Form.AddField(this, value);
                 }
 
                 name = value;

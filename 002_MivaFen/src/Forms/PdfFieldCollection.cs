@@ -54,7 +54,7 @@ namespace MivaFen.Forms
 				throw new InvalidOperationException("This method can be called only for document Fields.");
 
 			field.Form = this.form;
-			this.form.InsertRegistry(field, field.Name);
+			this.form.AddField(field, field.Name);
 
 			if (this[field.Name] == null)
 				base.InsertItem(this.Count, field);
@@ -157,7 +157,7 @@ namespace MivaFen.Forms
 				for (int i = field.Widgets.Count - 1; i >= 0; i--)
 					field.Widgets[i].Page.Annotations.Remove(field.Widgets[i]);
 
-				this.form.UpdateFile(field);
+				this.form.RemoveField(field);
 			}
 
 			base.RemoveItem(index);
@@ -176,10 +176,10 @@ namespace MivaFen.Forms
 			{
 				// Clearing the document collection first clears every page collection, which takes
 				// away the fields' widgets from the pages.
-				for (int i = 0; i < this.form.ViewAddin.Pages.Count; i++)
+				for (int i = 0; i < this.form.Document.Pages.Count; i++)
 				{
-					if (this.form.ViewAddin.Pages[i].Fields != null)
-						this.form.ViewAddin.Pages[i].Fields.Clear();
+					if (this.form.Document.Pages[i].Fields != null)
+						this.form.Document.Pages[i].Fields.Clear();
 				}
 			}
 

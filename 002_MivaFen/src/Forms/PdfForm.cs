@@ -41,13 +41,13 @@ namespace MivaFen.Forms
 			_pdfFormFillOptions = new PdfFormFillOptions();
 		}
 
-		internal bool ShowFile
+		internal bool NeedsRegeneration
 		{
 			get { return _needAppearances; }
 			set { _needAppearances = value; }
 		}
 
-		internal Dictionary<string, object> ClearConnection
+		internal Dictionary<string, object> Options
 		{
 			get { return _options; }
 			set { _options = value; }
@@ -73,7 +73,7 @@ namespace MivaFen.Forms
 			internal set { _formDictionary = value; }
 		}
 
-		internal PdfFixedDocument ViewAddin
+		internal PdfFixedDocument Document
 		{
 			get { return _pdfFixedDocument; }
 		}
@@ -97,7 +97,7 @@ namespace MivaFen.Forms
 			set { _formDictionary[PdfNames.NeedAppearances] = new PdfCosBoolean(value); }
 		}
 
-		internal void InsertRegistry(PdfField addField, string fieldName)
+		internal void AddField(PdfField addField, string fieldName)
 		{
 			PdfField field;
 
@@ -191,7 +191,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal void UpdateFile(PdfField field)
+		internal void RemoveField(PdfField field)
 		{
 			PdfCosDictionary dataDictionary = field.FieldDictionary;
 			PdfCosDictionary parent = dataDictionary[PdfNames.Parent] as PdfCosDictionary;
@@ -224,7 +224,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal void ConnectTemplate()
+		internal void LoadFields()
 		{
 			if (_formDictionary == null)
 				return;
@@ -331,10 +331,10 @@ namespace MivaFen.Forms
 			Dictionary<PdfCosDictionary, bool> visited = new Dictionary<PdfCosDictionary, bool>();
 			Random random = new Random();
 			if (fieldsArray != null)
-				DisposeView(fieldsArray, false, visited, random.Next());
+				MarkFieldsTree(fieldsArray, false, visited, random.Next());
 		}
 
-		internal void DetachCommand()
+		internal void Reset()
 		{
 			_fields.Clear();
 
@@ -346,7 +346,7 @@ namespace MivaFen.Forms
 			this._pdfFixedDocument.InternalFile.Catalog[PdfNames.AcroForm] = _formDictionary;
 		}
 
-		internal void DisposeView(PdfCosArray array, bool createChildActions, Dictionary<PdfCosDictionary, bool> visited, int action)
+		internal void MarkFieldsTree(PdfCosArray array, bool createChildActions, Dictionary<PdfCosDictionary, bool> visited, int action)
 		{
 			for (int i = 0; i < array.Length; i++)
 			{
@@ -363,7 +363,7 @@ namespace MivaFen.Forms
 						PdfCosArray kids = dic[PdfNames.Kids] as PdfCosArray;
 						if (kids != null)
 						{
-							DisposeView(kids, createChildActions, visited, action);
+							MarkFieldsTree(kids, createChildActions, visited, action);
 						}
 
 						PdfCosDictionary appearanceDictionary = dic[PdfNames.AP] as PdfCosDictionary;
@@ -395,20 +395,20 @@ namespace MivaFen.Forms
 			if (dataFormat == PdfFormDataFormat.FDF)
 			{
 				FdfDocument fdfData = FdfDocument.Open(stream);
-				ExitTreeNode(fdfData);
+				ImportFdfData(fdfData);
 			}
 			if (dataFormat == PdfFormDataFormat.XFDF)
 			{
 				XfdfDocument xfdfData = XfdfDocument.Load(stream);
-				ExitTreeNode(xfdfData);
+				ImportXfdfData(xfdfData);
 			}
 			if (dataFormat == PdfFormDataFormat.XML)
 			{
-				BatchBuildMemory(stream);
+				ImportXmlData(stream);
 			}
 		}
 
-		internal void ExitTreeNode(FdfDocument xfdfData)
+		internal void ImportFdfData(FdfDocument xfdfData)
 		{
 			for (int i = 0; i < xfdfData.Fields.Count; i++)
 			{
@@ -429,7 +429,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal void ExitTreeNode(XfdfDocument xfdfData)
+		internal void ImportXfdfData(XfdfDocument xfdfData)
 		{
 			XfdfFieldCollection xmlForms = xfdfData.Fields;
 
@@ -450,7 +450,7 @@ namespace MivaFen.Forms
 			}
 		}
 		
-		private void BatchBuildMemory(Stream stream)
+		private void ImportXmlData(Stream stream)
 		{
 			XmlDocument xml = new XmlDocument();
 			xml.Load(stream);
@@ -461,10 +461,10 @@ namespace MivaFen.Forms
 				throw new ArgumentException("The XML form data stream is not valid");
 			}
 
-			ConnectQueue(xml.Root.ChildNodes);
+			ImportXmlNodes(xml.Root.ChildNodes);
 		}
 
-		private void ConnectQueue(List<XmlNode> nodes)
+		private void ImportXmlNodes(List<XmlNode> nodes)
 		{
 			XmlName xfdfOriginal = new XmlName("xfdf:original");
 
@@ -523,7 +523,7 @@ namespace MivaFen.Forms
 				// data, not fields.
 				if (nodes[i].ChildNodes != null && !isValue)
 				{
-					ConnectQueue(nodes[i].ChildNodes);
+					ImportXmlNodes(nodes[i].ChildNodes);
 				}
 			}
 		}
@@ -538,21 +538,21 @@ namespace MivaFen.Forms
 		{
 			if (format == PdfFormDataFormat.FDF)
 			{
-				DisposeGroup(stream, pdfFileName);
+				ExportFdfData(stream, pdfFileName);
 			}
 
 			if (format == PdfFormDataFormat.XFDF)
 			{
-				ExtractSymbol(stream, pdfFileName);
+				ExportXfdfData(stream, pdfFileName);
 			}
 
 			if (format == PdfFormDataFormat.XML)
 			{
-				BuildCondition(stream);
+				ExportXmlData(stream);
 			}
 		}
 
-		private void DisposeGroup(Stream stream, string fileName)
+		private void ExportFdfData(Stream stream, string fileName)
 		{
 			SaveContext output = new SaveContext(1, stream, new PassThroughSecurityHandler(), false);
 			// The two-entry array and object number 1 set up a single-object FDF body whose root
@@ -584,7 +584,7 @@ namespace MivaFen.Forms
 				for (int i = 0; i < formFields.Length; i++)
 				{
 					PdfCosDictionary dic = formFields[i] as PdfCosDictionary;
-					OrderDockingPane(fields, dic);
+					AddFdfField(fields, dic);
 				}
 			}
 
@@ -595,7 +595,7 @@ namespace MivaFen.Forms
 			stream.Flush();
 		}
 
-		private void OrderDockingPane(PdfCosArray fields, PdfCosDictionary dic)
+		private void AddFdfField(PdfCosArray fields, PdfCosDictionary dic)
 		{
 			// Dictionaries without /T are skipped along with their whole subtree.
 			PdfCosObject t = dic[PdfNames.T];
@@ -613,7 +613,7 @@ namespace MivaFen.Forms
 					for (int i = 0; i < kids.Length; i++)
 					{
 						PdfCosDictionary kid = kids[i] as PdfCosDictionary;
-						OrderDockingPane(fdfKids, kid);
+						AddFdfField(fdfKids, kid);
 					}
 				}
 
@@ -626,7 +626,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		private void ExtractSymbol(Stream stream, string fileName)
+		private void ExportXfdfData(Stream stream, string fileName)
 		{
 			System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
 			settings.Encoding = System.Text.Encoding.UTF8;
@@ -657,7 +657,7 @@ namespace MivaFen.Forms
 				for (int i = 0; i < fields.Length; i++)
 				{
 					PdfCosDictionary dic = fields[i] as PdfCosDictionary;
-					EnableForm(xml, dic);
+					WriteXfdfField(xml, dic);
 				}
 			}
 			xml.WriteEndElement();
@@ -666,7 +666,7 @@ namespace MivaFen.Forms
 			xml.Flush();
 		}
 
-		private void EnableForm(System.Xml.XmlWriter xml, PdfCosDictionary dic)
+		private void WriteXfdfField(System.Xml.XmlWriter xml, PdfCosDictionary dic)
 		{
 			string t = dic.GetKeyValueAsString("/T", "");
 			string v = dic.GetKeyValueAsString("/V", "");
@@ -685,7 +685,7 @@ namespace MivaFen.Forms
 					for (int i = 0; i < kidsArray.Length; i++)
 					{
 						PdfCosDictionary kid = kidsArray[i] as PdfCosDictionary;
-						EnableForm(xml, kid);
+						WriteXfdfField(xml, kid);
 					}
 				}
 
@@ -716,7 +716,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		private void BuildCondition(Stream stream)
+		private void ExportXmlData(Stream stream)
 		{
 			System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
 			settings.Encoding = System.Text.Encoding.UTF8;
@@ -731,7 +731,7 @@ namespace MivaFen.Forms
 				for (int i = 0; i < fields.Length; i++)
 				{
 					PdfCosDictionary dic = fields[i] as PdfCosDictionary;
-					SortMethod(xml, dic);
+					WriteXmlField(xml, dic);
 				}
 			}
 			xml.WriteEndElement();
@@ -739,7 +739,7 @@ namespace MivaFen.Forms
 			xml.Flush();
 		}
 
-		private void SortMethod(System.Xml.XmlWriter xml, PdfCosDictionary dic)
+		private void WriteXmlField(System.Xml.XmlWriter xml, PdfCosDictionary dic)
 		{
 			string t = dic.GetKeyValueAsString("/T", "");
 			string v = dic.GetKeyValueAsString("/V", "");
@@ -767,7 +767,7 @@ namespace MivaFen.Forms
 					for (int i = 0; i < kidsArray.Length; i++)
 					{
 						PdfCosDictionary kid = kidsArray[i] as PdfCosDictionary;
-						SortMethod(xml, kid);
+						WriteXmlField(xml, kid);
 					}
 				}
 
@@ -804,7 +804,7 @@ namespace MivaFen.Forms
 			for (int i = 0; i < _pdfFixedDocument.Pages.Count; i++)
 				_pdfFixedDocument.Pages[i].FlattenFields();
 
-			DetachCommand();
+			Reset();
 		}
 
 		/// <summary>
