@@ -92,7 +92,7 @@ namespace MivaFen.Forms
 
                             this.exportValue = this.optionsList.GetElementAsString(index);
                             // From here on, the state name is the index rather than the export
-                            // value. This affects InsertPage, Checked and the ExportValue setter.
+                            // value. This affects OnStateName, Checked and the ExportValue setter.
                             this.optionIndex = index;
 
                             return;
@@ -106,7 +106,7 @@ namespace MivaFen.Forms
         /// On-state name with its leading slash. It is the encoded export value when no option
         /// index is set, otherwise the decimal index, for example "/2".
         /// </summary>
-        internal string InsertPage
+        internal string OnStateName
         {
             get
             {
@@ -123,7 +123,7 @@ namespace MivaFen.Forms
         /// <summary>
         /// Current appearance state (/AS), defaulting to "/Off" when absent.
         /// </summary>
-        internal string IncreaseTreeNode
+        internal string AppearanceState
         {
             get
             {
@@ -133,7 +133,7 @@ namespace MivaFen.Forms
             set
             {
                 // Writing the same value again leaves the dictionary untouched.
-                if (value != this.IncreaseTreeNode)
+                if (value != this.AppearanceState)
                 {
                     this.JoinVector[MivaFen.Core.PdfNames.AS] = new MivaFen.Core.Cos.PdfCosName(value);
 
@@ -303,9 +303,9 @@ namespace MivaFen.Forms
                 // Checked means /AS equals the on-state name. This is "/" plus the raw export
                 // value, or "/" plus the option index.
                 if (this.optionIndex == -1)
-                    return this.IncreaseTreeNode == "/" + this.ExportValue;
+                    return this.AppearanceState == "/" + this.ExportValue;
 
-                return this.IncreaseTreeNode == "/" + this.optionIndex.ToString();
+                return this.AppearanceState == "/" + this.optionIndex.ToString();
             }
             set
             {
@@ -333,11 +333,11 @@ namespace MivaFen.Forms
                         {
                             // Widgets that share this export value are all turned on together, and
                             // /V ends up as the last matching widget's state name.
-                            checkWidget.IncreaseTreeNode = PdfSyntaxHelper.DecodeName(checkWidget.InsertPage);
-                            fieldDictionary[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(checkWidget.IncreaseTreeNode);
+                            checkWidget.AppearanceState = PdfSyntaxHelper.DecodeName(checkWidget.OnStateName);
+                            fieldDictionary[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(checkWidget.AppearanceState);
                         }
                         else
-                            checkWidget.IncreaseTreeNode = "/Off";
+                            checkWidget.AppearanceState = "/Off";
                     }
                 }
                 else
@@ -352,10 +352,10 @@ namespace MivaFen.Forms
                         {
                             // /V is cleared only if it points at the state being turned off, so a
                             // different widget's on value stays.
-                            if (fieldDictionary.GetKeyValueAsString("/V", "") == checkWidget.IncreaseTreeNode)
+                            if (fieldDictionary.GetKeyValueAsString("/V", "") == checkWidget.AppearanceState)
                                 fieldDictionary[MivaFen.Core.PdfNames.V] = MivaFen.Core.PdfNames.Off;
 
-                            checkWidget.IncreaseTreeNode = "/Off";
+                            checkWidget.AppearanceState = "/Off";
                         }
                     }
                 }
@@ -378,9 +378,9 @@ namespace MivaFen.Forms
                 {
                     this.appearance = value;
 
-                    // The checked state is keyed by InsertPage, so it follows the export value or
+                    // The checked state is keyed by OnStateName, so it follows the export value or
                     // option index that is current when the setter runs.
-                    this.SetStateAppearance("/N", this.InsertPage, this.appearance);
+                    this.SetStateAppearance("/N", this.OnStateName, this.appearance);
                 }
             }
         }
@@ -416,7 +416,7 @@ namespace MivaFen.Forms
                 if (this.checkedRolloverAppearance != value)
                 {
                     this.checkedRolloverAppearance = value;
-                    this.SetStateAppearance("/R", this.InsertPage, this.checkedRolloverAppearance);
+                    this.SetStateAppearance("/R", this.OnStateName, this.checkedRolloverAppearance);
                 }
             }
         }
@@ -452,7 +452,7 @@ namespace MivaFen.Forms
                 if (this.checkedDownAppearance != value)
                 {
                     this.checkedDownAppearance = value;
-                    this.SetStateAppearance("/D", this.InsertPage, this.checkedDownAppearance);
+                    this.SetStateAppearance("/D", this.OnStateName, this.checkedDownAppearance);
                 }
             }
         }
