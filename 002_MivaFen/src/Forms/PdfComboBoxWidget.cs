@@ -23,7 +23,7 @@ namespace MivaFen.Forms
 
         #region Internal properties
 
-        internal PdfComboBoxField CloneResource
+        internal PdfComboBoxField ComboBoxField
         {
             get
             {
@@ -95,7 +95,7 @@ namespace MivaFen.Forms
             if (Font == null)
                 return;
 
-            if (CloneResource.SelectedIndex == -1)
+            if (ComboBoxField.SelectedIndex == -1)
                 return;
 
             var dr = JoinVector[PdfNames.DR] as PdfCosDictionary;
@@ -115,7 +115,7 @@ namespace MivaFen.Forms
 
             JoinVector[PdfNames.DA] = new PdfCosString(assignedFontDictionary);
 
-            var textValue = this.CloneResource.SelectedItem.Name;
+            var textValue = this.ComboBoxField.SelectedItem.Name;
 
             PdfFont fontForText = appearanceFont;
             if (fontForText == null)
