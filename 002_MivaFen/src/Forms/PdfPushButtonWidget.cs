@@ -21,7 +21,7 @@ namespace MivaFen.Forms
 
         internal PdfPushButtonWidget(Core.Cos.PdfCosDictionary dictionary) : base(dictionary) { }
 
-        internal PdfPushButtonField OrderTeltanex
+        internal PdfPushButtonField PushButtonField
         {
             get
             {
