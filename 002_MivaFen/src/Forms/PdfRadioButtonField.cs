@@ -126,7 +126,7 @@ namespace MivaFen.Forms
             }
         }
 
-        internal string UnregisterNode
+        internal string SelectedExportValue
         {
             get
             {
@@ -272,7 +272,7 @@ namespace MivaFen.Forms
                 // A leading slash from a PDF name is removed before the value is matched against
                 // export values.
                 var i = context.Value.StartsWith("/") ? 1 : 0;
-                UnregisterNode = context.Value.Substring(i);
+                SelectedExportValue = context.Value.Substring(i);
             }
 
             ReadOnly = read;
@@ -307,8 +307,8 @@ namespace MivaFen.Forms
             ReadOnly = false;
 
             // ReadOnly is lifted and then restored here as well; a value that no widget exports
-            // throws from UnregisterNode.
-            UnregisterNode = data.Value;
+            // throws from SelectedExportValue.
+            SelectedExportValue = data.Value;
 
             ReadOnly = ro;
         }
