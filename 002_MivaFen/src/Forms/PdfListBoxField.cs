@@ -178,7 +178,7 @@ namespace MivaFen.Forms
 		{
 		}
 
-		internal PdfListBoxField FieldAsCb
+		internal PdfListBoxField ListBoxField
 		{
 			get { return Field as PdfListBoxField; }
 		}
@@ -288,17 +288,17 @@ namespace MivaFen.Forms
             // counted; for example 50 pt of inner height at 12 pt lines gives 4.
             var lineCount = (int)(((height - borders[1] - borders[3]) / lineHeight));
             var firstExtendedNibs = 0;
-            var lastIntersect = FieldAsCb.Items.Count - 1;
+            var lastIntersect = ListBoxField.Items.Count - 1;
             // With more items than lines, the visible window starts at the top, and if the single
             // selected index falls below it the window scrolls so that index is the last line; for
             // example 4 lines with index 6 selected shows items 3 to 6.
-            if (lineCount < FieldAsCb.Items.Count)
+            if (lineCount < ListBoxField.Items.Count)
             {
-                if (FieldAsCb.SelectedIndex != -1)
+                if (ListBoxField.SelectedIndex != -1)
                 {
-                    if (FieldAsCb.SelectedIndex >= lineCount)
+                    if (ListBoxField.SelectedIndex >= lineCount)
                     {
-                        lastIntersect = FieldAsCb.SelectedIndex;
+                        lastIntersect = ListBoxField.SelectedIndex;
                         firstExtendedNibs = lastIntersect - lineCount + 1;
                     }
                     else
@@ -316,7 +316,7 @@ namespace MivaFen.Forms
 
             // When there is no multi-selection array, the single selected index stands in for it,
             // and -1 means nothing is highlighted.
-            int[] selectedIndexes = FieldAsCb.SelectedIndexes ?? (FieldAsCb.SelectedIndex == -1 ? null : new int[] { FieldAsCb.SelectedIndex });
+            int[] selectedIndexes = ListBoxField.SelectedIndexes ?? (ListBoxField.SelectedIndex == -1 ? null : new int[] { ListBoxField.SelectedIndex });
             if (selectedIndexes != null)
             {
                 for (int index = 0; index < selectedIndexes.Length; index++)
@@ -345,7 +345,7 @@ namespace MivaFen.Forms
                 ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
                 // The item's display Name is encoded with the widget's font and written as is,
                 // followed by the Tj operator.
-                byte[] buffer = Font.EnableForm(FieldAsCb.Items[index].Name, false);
+                byte[] buffer = Font.EnableForm(ListBoxField.Items[index].Name, false);
                 appearance.Graphics.InsertPath.InternalStream.Write(buffer, 0, buffer.Length);
                 ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
                 relative = 0;
