@@ -134,10 +134,10 @@ namespace MivaFen.Forms
         internal override void ApplyFieldFlags(MivaFen.NetCore.FdfField context)
         {
             bool savedRO = this.ReadOnly;
-            // ReadOnly is cleared for the write to UnregisterNode and then restored, so a
+            // ReadOnly is cleared for the write to SelectedValue and then restored, so a
             // read-only field still takes the update.
             this.ReadOnly = false;
-            UnregisterNode = context.Value;
+            SelectedValue = context.Value;
             this.ReadOnly = savedRO;
 
             base.ApplyFieldFlags(context);

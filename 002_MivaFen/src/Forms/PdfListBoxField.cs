@@ -101,9 +101,9 @@ namespace MivaFen.Forms
 
             if (context.Values == null) 
 			{
-				// With no template the single value goes through UnregisterNode, which selects the
+				// With no template the single value goes through SelectedValue, which selects the
 				// matching item, or with edit set keeps it as an unlisted value.
-				UnregisterNode = context.Value;
+				SelectedValue = context.Value;
 			}
 			else
 			{
@@ -635,7 +635,7 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal string UnregisterNode
+		internal string SelectedValue
 		{
 			get
 			{
@@ -879,7 +879,7 @@ namespace MivaFen.Forms
 				return;
 			}
 			// Any other type is converted to a string and matched against item values.
-			UnregisterNode = value.ToString();
+			SelectedValue = value.ToString();
 		}
 
 		internal override void ApplyImportedValue(XfdfField source)
@@ -888,7 +888,7 @@ namespace MivaFen.Forms
             ReadOnly = false;
             if (source.Values == null)
             {
-                UnregisterNode = source.Value;
+                SelectedValue = source.Value;
             }
             else
             {
