@@ -115,7 +115,7 @@ namespace MivaFen.Forms
 				{
 					// Values that match no item return -1 and are dropped, so for example ["a",
 					// "zz"] with only "a" listed selects just one index.
-					selectedIndex = valuesInstance.SelectStore(context.Values[index]);
+					selectedIndex = valuesInstance.IndexOfValue(context.Values[index]);
 					if (selectedIndex != -1)
 					{
 						selectedIndexesCollection.Add(selectedIndex);
@@ -747,9 +747,9 @@ namespace MivaFen.Forms
 
 
             edit = (FieldFlags & 262144) == 262144 ? true : false;
-            // ListSelection suppresses writing back to /Opt, so items that are loaded are not
+            // IsPopulating suppresses writing back to /Opt, so items that are loaded are not
             // added to the array a second time.
-            valuesInstance.ListSelection = true;
+            valuesInstance.IsPopulating = true;
             PdfCosArray optionsArray = FieldDictionary[PdfNames.Opt] as PdfCosArray;
             if (optionsArray != null)
             {
@@ -844,7 +844,7 @@ namespace MivaFen.Forms
                 selectedIndex = selectedIndices[0];
                 selectedIndexes = selectedIndices.ToArray();
             }
-            valuesInstance.ListSelection = false;
+            valuesInstance.IsPopulating = false;
 		}
 
 		/// <summary>
@@ -896,7 +896,7 @@ namespace MivaFen.Forms
                 int selectedIndex = -1;
                 for (int index = 0; index < source.Values.Length; index++)
                 {
-                    selectedIndex = valuesInstance.SelectStore(source.Values[index]);
+                    selectedIndex = valuesInstance.IndexOfValue(source.Values[index]);
                     if (selectedIndex != -1)
                     {
                         selectedIndexesCollection.Add(selectedIndex);
@@ -919,7 +919,7 @@ namespace MivaFen.Forms
             int selectedIndex = -1;
             for (int index = 0; index < values.Length; index++)
             {
-                selectedIndex = valuesInstance.SelectStore(values[index]);
+                selectedIndex = valuesInstance.IndexOfValue(values[index]);
                 if (selectedIndex != -1)
                 {
                     selectedIndexesCollection.Add(selectedIndex);
@@ -971,7 +971,7 @@ namespace MivaFen.Forms
 			itemValue = value;
 		}
 
-		internal static PdfListItem ListSelection(string name, string value)
+		internal static PdfListItem Create(string name, string value)
 		{
             return new PdfListItem(name, value);
         }
@@ -1032,7 +1032,7 @@ namespace MivaFen.Forms
         /// True while a field loads its items from /Opt; in that state edits change only this
         /// collection and leave the dictionary alone.
         /// </summary>
-        internal bool ListSelection
+        internal bool IsPopulating
         {
             get { return isPopulating; }
             set
@@ -1112,7 +1112,7 @@ namespace MivaFen.Forms
 		/// <summary>
 		/// Returns the first index whose Value equals the given string, or -1 when there is none.
 		/// </summary>
-		internal int SelectStore(string value)
+		internal int IndexOfValue(string value)
 		{
             for (int index = 0; index < Count; index++)
             {
