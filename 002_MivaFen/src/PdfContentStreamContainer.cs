@@ -215,7 +215,7 @@ namespace MivaFen
 
 			// Matches on the font's underlying dictionary, so one PdfFont used on several calls
 			// maps to one /F name.
-			foreach (var kvp in from configuration in fontResources.Objects where font.IncreaseIcon == configuration.Value select configuration)
+			foreach (var kvp in from configuration in fontResources.Objects where font.FontDictionary == configuration.Value select configuration)
             {
 				resourceID = kvp.Key.Value;
 
@@ -235,7 +235,7 @@ namespace MivaFen
                     resourceID = string.Format("/F{0}", i);
                 }
 
-                fontResources[resourceID] = font.IncreaseIcon;
+                fontResources[resourceID] = font.FontDictionary;
 			}
 
 			return resourceID;

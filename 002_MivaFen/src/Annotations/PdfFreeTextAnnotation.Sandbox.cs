@@ -386,7 +386,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary dRPDF = FormFieldHelper.FindFontDictionary(JoinVector, font);
                 if (dRPDF != null)
                 {
-                    this.font = PdfFont.SearchSolution(dRPDF);
+                    this.font = PdfFont.LoadFont(dRPDF);
                     if (this.font != null)
                     {
                         // The size comes from DA, not from the font resource.
@@ -414,7 +414,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary dRFontPDF = new PdfCosDictionary();
                 // The font entry in DR is replaced by a new dictionary, so DR holds only the
                 // current font.
-                dRFontPDF[font.SplitPane] = font.IncreaseIcon;
+                dRFontPDF[font.TrimmedBaseFont] = font.FontDictionary;
                 dRPDF[PdfNames.Font] = dRFontPDF;
             }
         }
@@ -427,7 +427,7 @@ namespace MivaFen.Annotations
             {
                 // Sizes print with up to six decimals and no trailing zeros. For example, 12.5
                 // prints as "12.5 Tf".
-                daFont = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", font.SplitPane, font.Size);
+                daFont = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", font.TrimmedBaseFont, font.Size);
             }
 
             string daColor = "";
@@ -537,7 +537,7 @@ namespace MivaFen.Annotations
                 }
                 PdfCosDictionary dRFontPDF = new PdfCosDictionary();
                 dRPDF[PdfNames.Font] = dRFontPDF;
-                dRFontPDF[this.Font.SplitPane] = this.Font.IncreaseIcon;
+                dRFontPDF[this.Font.TrimmedBaseFont] = this.Font.FontDictionary;
 
                 // DA is refreshed from Font and TextColor here as well, so it matches what the
                 // stream draws even if the dictionary was edited directly.
@@ -547,7 +547,7 @@ namespace MivaFen.Annotations
 
                 // If no appearance font is set, a TrueType Font is swapped for the FindAssembly
                 // result when the text has a character above 255 or the font's ExitTreeNode check
-                // fails. GenerateStore is called only on this TrueType path or for an explicit
+                // fails. CollectText is called only on this TrueType path or for an explicit
                 // appearance font.
                 PdfFont drawFont = this.appearanceFont;
                 if (drawFont == null)
@@ -565,16 +565,16 @@ namespace MivaFen.Annotations
                                 break;
                             }
                         }
-                        if (found || !font.UncheckToolbar.CanEncode(value))
+                        if (found || !font.Encoding.CanEncode(value))
                         {
                             drawFont = font.FindAssembly();
                         }
-                        drawFont.GenerateStore(value);
+                        drawFont.CollectText(value);
                     }
                 }
                 else
                 {
-                    drawFont.GenerateStore(value);
+                    drawFont.CollectText(value);
                 }
 
                 PdfCosDictionary resFont = resources[PdfNames.Font] as PdfCosDictionary;
@@ -585,7 +585,7 @@ namespace MivaFen.Annotations
                 }
                 // The stream refers to the font by this name, so the draw font must appear under
                 // it in the stream resources, even when it differs from Font.
-                resFont[drawFont.SplitPane] = drawFont.IncreaseIcon;
+                resFont[drawFont.TrimmedBaseFont] = drawFont.FontDictionary;
 
                 ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n"); // begin text
 
@@ -627,7 +627,7 @@ namespace MivaFen.Annotations
 
                     // Line-break characters left by wrapping are trimmed, so they are not encoded
                     // into the shown text.
-                    byte[] rawValue = drawFont.EnableForm(richText[i].TrimEnd('\r', '\n'), false);
+                    byte[] rawValue = drawFont.EncodeText(richText[i].TrimEnd('\r', '\n'), false);
                     appearance.Graphics.InsertPath.InternalStream.Write(rawValue, 0, rawValue.Length);
 
                     ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");

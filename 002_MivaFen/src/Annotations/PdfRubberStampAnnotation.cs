@@ -51,7 +51,7 @@ namespace MivaFen.Annotations
 
 			PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.HelveticaBold, 10d);
 
-			PdfFormXObject formXObject = new PdfFormXObject(font.UnregisterNode(stampText), font.Size);
+			PdfFormXObject formXObject = new PdfFormXObject(font.CalculateTextWidth(stampText), font.Size);
 
 			PdfStringAppearanceOptions sao = new PdfStringAppearanceOptions();
 			sao.Font = font;

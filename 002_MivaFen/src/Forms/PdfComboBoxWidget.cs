@@ -109,7 +109,7 @@ namespace MivaFen.Forms
             // /DR Font is replaced rather than merged, so it ends up holding only this widget's
             // font.
             dr[PdfNames.Font] = fontResources;
-            fontResources[Font.SplitPane] = Font.IncreaseIcon;
+            fontResources[Font.TrimmedBaseFont] = Font.FontDictionary;
 
             string assignedFontDictionary = CreateDAContent(Font, TextColor);
 
@@ -138,16 +138,16 @@ namespace MivaFen.Forms
 
                     // If the text has Unicode characters, or the TrueType font cannot encode it, a
                     // derived font is used and the text is loaded into it.
-                    if (unicodeText || !fastFont.UncheckToolbar.CanEncode(textValue))
+                    if (unicodeText || !fastFont.Encoding.CanEncode(textValue))
                     {
                         fontForText = fastFont.FindAssembly();
-                        fontForText.GenerateStore(textValue);
+                        fontForText.CollectText(textValue);
                     }
                 }
             }
             else
             {
-                fontForText.GenerateStore(textValue);
+                fontForText.CollectText(textValue);
             }
 
             var resources = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -165,7 +165,7 @@ namespace MivaFen.Forms
             }
 
             // The appearance stream can name only fonts that are listed in its own resources.
-            fontInResources[fontForText.SplitPane] = fontForText.IncreaseIcon;
+            fontInResources[fontForText.TrimmedBaseFont] = fontForText.FontDictionary;
 
             var procSetArray = new PdfCosArray();
             procSetArray.Add(PdfNames.PDF);
@@ -196,7 +196,7 @@ namespace MivaFen.Forms
 
             // Centres the text vertically. For example, a height of 20 and a font value of 10 give
             // a baseline at 5. A negative result falls back to 1.
-            double textStartVertialPosition = (appearanceHeight - fontForText.DisposeGroup) / 2;
+            double textStartVertialPosition = (appearanceHeight - fontForText.CapHeight) / 2;
             if (textStartVertialPosition < 0)
                 textStartVertialPosition = 1;
 
@@ -207,7 +207,7 @@ namespace MivaFen.Forms
             ContentStreamWriter.WriteNumbers(appearance.Graphics.InsertPath.InternalStream, new double[] { textStartHorizontalPosition, textStartVertialPosition });
             ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
 
-            byte[] textData = fontForText.EnableForm(textValue, false);
+            byte[] textData = fontForText.EncodeText(textValue, false);
             appearance.Graphics.InsertPath.InternalStream.Write(textData, 0, textData.Length);
             ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 

@@ -559,7 +559,7 @@ namespace MivaFen.Forms {
             if (fontName != "") {
                 PdfCosDictionary fontDictionary = FormFieldHelper.FindFontDictionary(JoinVector, fontName);
                 if (fontDictionary != null) {
-                    font = PdfFont.SearchSolution(fontDictionary);
+                    font = PdfFont.LoadFont(fontDictionary);
                     if (font != null) {
                         // The size from /DA overrides whatever size the resolved font carries; it
                         // stays 0 if parsing failed.
@@ -585,7 +585,7 @@ namespace MivaFen.Forms {
         internal virtual string CreateDAContent(PdfFont f, PdfColor color) {
             string fContent = "";
             if (f != null) {
-                fContent = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", f.SplitPane, f.Size);
+                fContent = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", f.TrimmedBaseFont, f.Size);
             }
             string cContent = "";
             if (color != null) {
@@ -618,7 +618,7 @@ namespace MivaFen.Forms {
                     JoinVector[PdfNames.DR] = defaultResources;
                 }
                 PdfCosDictionary fonts = new PdfCosDictionary();
-                fonts[font.SplitPane] = font.IncreaseIcon;
+                fonts[font.TrimmedBaseFont] = font.FontDictionary;
                 defaultResources[PdfNames.Font] = fonts;
             }
         }

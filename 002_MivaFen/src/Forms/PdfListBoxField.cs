@@ -244,7 +244,7 @@ namespace MivaFen.Forms
             // there are dropped.
             PdfCosDictionary acroFormFontResources = new PdfCosDictionary();
             acroFormResources[PdfNames.Font] = acroFormFontResources;
-            acroFormFontResources[Font.SplitPane] = Font.IncreaseIcon;
+            acroFormFontResources[Font.TrimmedBaseFont] = Font.FontDictionary;
 
             string da = CreateDAContent(Font, TextColor);
             // /DA receives the same font and colour string that is written into the text block
@@ -263,7 +263,7 @@ namespace MivaFen.Forms
                 appearanceFontResources = new PdfCosDictionary();
                 appearanceResources[PdfNames.Font] = appearanceFontResources;
             }
-            appearanceFontResources[Font.SplitPane] = Font.IncreaseIcon;
+            appearanceFontResources[Font.TrimmedBaseFont] = Font.FontDictionary;
 
             PdfCosArray procedureSetResources = new PdfCosArray();
             procedureSetResources.Add(PdfNames.PDF);
@@ -345,7 +345,7 @@ namespace MivaFen.Forms
                 ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
                 // The item's display Name is encoded with the widget's font and written as is,
                 // followed by the Tj operator.
-                byte[] buffer = Font.EnableForm(ListBoxField.Items[index].Name, false);
+                byte[] buffer = Font.EncodeText(ListBoxField.Items[index].Name, false);
                 appearance.Graphics.InsertPath.InternalStream.Write(buffer, 0, buffer.Length);
                 ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
                 relative = 0;

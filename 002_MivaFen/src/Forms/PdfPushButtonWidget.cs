@@ -454,7 +454,7 @@ namespace MivaFen.Forms
             // and width.
             var font = this.appearanceFont != null ? this.appearanceFont : this.Font;
 
-            font.GenerateStore(caption);
+            font.CollectText(caption);
 
             var resDic = target.ContentStreamContainer[Core.PdfNames.Resources] as Core.Cos.PdfCosDictionary;
 
@@ -474,7 +474,7 @@ namespace MivaFen.Forms
 
             // The font is registered under its resource name in /Resources /Font so the text
             // operators can refer to it.
-            fontDic[font.SplitPane] = font.IncreaseIcon;
+            fontDic[font.TrimmedBaseFont] = font.FontDictionary;
 
             var ps = new Core.Cos.PdfCosArray();
             ps.Add(Core.PdfNames.PDF);
@@ -501,7 +501,7 @@ namespace MivaFen.Forms
 
             // Vertical centring on the font height; if the text is taller than the box, the
             // baseline is set to 1 instead of going negative.
-            var tY = ((height - Font.DisposeGroup) / 2.0);
+            var tY = ((height - Font.CapHeight) / 2.0);
 
             if (tY < 0)
             {
@@ -509,7 +509,7 @@ namespace MivaFen.Forms
             }
 
             // This default x is kept only for alignment values the switch below does not handle.
-            var tX = (width - (vec[0] + 2) - (vec[1] + 2) - Font.UnregisterNode(caption)) / 2.0;
+            var tX = (width - (vec[0] + 2) - (vec[1] + 2) - Font.CalculateTextWidth(caption)) / 2.0;
 
             switch (Align)
             {
@@ -520,13 +520,13 @@ namespace MivaFen.Forms
                     break;
 
                 case MivaFen.Graphics.PdfStringHorizontalAlign.Center:
-                    tX = (width - Font.UnregisterNode(caption)) / 2.0;
+                    tX = (width - Font.CalculateTextWidth(caption)) / 2.0;
                     break;
 
                 case MivaFen.Graphics.PdfStringHorizontalAlign.Right:
                     // Right alignment leaves the right offset plus 2 points clear. For example,
                     // width 100, vec[2] 1 and text width 40 give tX = 57.
-                    tX = width - (vec[2] + 2) - Font.UnregisterNode(caption);
+                    tX = width - (vec[2] + 2) - Font.CalculateTextWidth(caption);
                     break;
             }
 
@@ -544,7 +544,7 @@ namespace MivaFen.Forms
                                 {
                                     // Icon and caption are stacked and centred as a block; the
                                     // caption sits 1 point above the icon's top edge.
-                                    var iconY = ((height - Font.DisposeGroup - this.iconSize.Height) / 2.0);
+                                    var iconY = ((height - Font.CapHeight - this.iconSize.Height) / 2.0);
 
                                     target.Graphics.DrawFormXObject(this.icon, (target.Width - this.iconSize.Width) / 2, iconY, this.iconSize.Width, this.iconSize.Height);
 
@@ -556,10 +556,10 @@ namespace MivaFen.Forms
                                 {
                                     // The icon goes above the caption and the caption baseline
                                     // follows one font height below the icon's bottom edge.
-                                    var iconY = ((height - Font.DisposeGroup - this.iconSize.Height) / 2.0) + Font.DisposeGroup + 1;
+                                    var iconY = ((height - Font.CapHeight - this.iconSize.Height) / 2.0) + Font.CapHeight + 1;
 
                                     target.Graphics.DrawFormXObject(this.icon, (target.Width - this.iconSize.Width) / 2, iconY, this.iconSize.Width, this.iconSize.Height);
-                                    tY = iconY - Font.DisposeGroup;
+                                    tY = iconY - Font.CapHeight;
                                     break;
                                 }
 
@@ -606,7 +606,7 @@ namespace MivaFen.Forms
                                     {
                                         case Graphics.PdfStringHorizontalAlign.Left:
                                         case Graphics.PdfStringHorizontalAlign.Justified:
-                                            target.Graphics.DrawFormXObject(this.icon, tX + Font.UnregisterNode(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
+                                            target.Graphics.DrawFormXObject(this.icon, tX + Font.CalculateTextWidth(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
                                             break;
 
                                         case Graphics.PdfStringHorizontalAlign.Center:
@@ -614,14 +614,14 @@ namespace MivaFen.Forms
                                                 // The centred caption is moved left by half the icon
                                                 // width so that text plus icon stay near the middle.
                                                 tX -= (this.iconSize.Width / 2.0);
-                                                target.Graphics.DrawFormXObject(this.icon, tX + Font.UnregisterNode(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
+                                                target.Graphics.DrawFormXObject(this.icon, tX + Font.CalculateTextWidth(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
                                                 break;
                                             }
 
                                         case Graphics.PdfStringHorizontalAlign.Right:
                                             {
                                                 tX -= this.iconSize.Width;
-                                                target.Graphics.DrawFormXObject(this.icon, tX + Font.UnregisterNode(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
+                                                target.Graphics.DrawFormXObject(this.icon, tX + Font.CalculateTextWidth(caption) + 1, iconY, this.iconSize.Width, this.iconSize.Height);
                                                 break;
                                             }
                                     }
@@ -645,9 +645,9 @@ namespace MivaFen.Forms
                 NetCore.ContentStreamWriter.WriteNumbers(target.Graphics.InsertPath.InternalStream, new[] { tX, tY });
                 NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "Td\n");
 
-                // The second argument to EnableForm is false for the caption bytes written between
+                // The second argument to EncodeText is false for the caption bytes written between
                 // Td and Tj.
-                var b = font.EnableForm(caption, false);
+                var b = font.EncodeText(caption, false);
 
                 target.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
 

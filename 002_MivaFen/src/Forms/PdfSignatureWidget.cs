@@ -81,10 +81,10 @@ namespace MivaFen.Forms
 				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", PdfStreamLiteralValue.ParsePdfDate(dateTime.Value));
 			}
 
-			double signatureContactInfoWidth = systemFont.UnregisterNode(signatureContactInfo);
-			double signatureReasonWidth = systemFont.UnregisterNode(signatureReason);
-			double signatureLocationWidth = systemFont.UnregisterNode(signatureLocation);
-			double signatureDateTimeWidth = systemFont.UnregisterNode(signatureDateTime);
+			double signatureContactInfoWidth = systemFont.CalculateTextWidth(signatureContactInfo);
+			double signatureReasonWidth = systemFont.CalculateTextWidth(signatureReason);
+			double signatureLocationWidth = systemFont.CalculateTextWidth(signatureLocation);
+			double signatureDateTimeWidth = systemFont.CalculateTextWidth(signatureDateTime);
 
 			// The form is as wide as the longest line plus 1 point of margin on each side.
 			double maxSize = (new double[] { signatureContactInfoWidth, signatureReasonWidth, signatureLocationWidth, signatureDateTimeWidth }).Max() + 2;

@@ -142,7 +142,7 @@ namespace MivaFen.Forms
 			// current font.
 			PdfCosDictionary fedit = new PdfCosDictionary();
 			f[PdfNames.Font] = fedit;
-			fedit[this.Font.SplitPane] = this.Font.IncreaseIcon;
+			fedit[this.Font.TrimmedBaseFont] = this.Font.FontDictionary;
 			string DA = this.CreateDAContent(this.Font, this.TextColor);
 			this.JoinVector[PdfNames.DA] = new PdfCosString(DA);
 
@@ -156,8 +156,8 @@ namespace MivaFen.Forms
 				if (ttf != null)
 				{
 					// A TrueType font is swapped for the font from FindAssembly when the text has
-					// a character above 0xFF, or when the check on UncheckToolbar rejects the
-					// text. The glyphs used are then passed to GenerateStore.
+					// a character above 0xFF, or when the check on Encoding rejects the
+					// text. The glyphs used are then passed to CollectText.
 					bool big = false;
 					for (int i = 0; i < text1.Length; i++)
 					{
@@ -167,16 +167,16 @@ namespace MivaFen.Forms
 							break;
 						}
 					}
-					if (big || !ttf.UncheckToolbar.CanEncode(text1))
+					if (big || !ttf.Encoding.CanEncode(text1))
 					{
 						currentPdfFont = ttf.FindAssembly();
-						currentPdfFont.GenerateStore(text1);
+						currentPdfFont.CollectText(text1);
 					}
 				}
 			}
 			else
 			{
-				currentPdfFont.GenerateStore(text1);
+				currentPdfFont.CollectText(text1);
 			}
 
 			PdfCosDictionary ao = this.appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -191,7 +191,7 @@ namespace MivaFen.Forms
 				fonto = new PdfCosDictionary();
 				ao[PdfNames.Font] = fonto;
 			}
-			fonto[currentPdfFont.SplitPane] = currentPdfFont.IncreaseIcon;
+			fonto[currentPdfFont.TrimmedBaseFont] = currentPdfFont.FontDictionary;
 
 			PdfCosArray procset = new PdfCosArray();
 			procset.Add(PdfNames.PDF);
@@ -216,7 +216,7 @@ namespace MivaFen.Forms
 				{
 					if (text1 != "")
 					{
-						double textwidth = currentPdfFont.UnregisterNode(text1);
+						double textwidth = currentPdfFont.CalculateTextWidth(text1);
 						double fontSize = ((w - 4) / textwidth);
 						currentPdfFont.Size = (currentPdfFont.Size * fontSize);
 						// There is a floor of 4 points. If the glyph box height at that size still
@@ -274,7 +274,7 @@ namespace MivaFen.Forms
 				}
 				else
 				{
-					textY = h - 1 - currentPdfFont.DisposeGroup;
+					textY = h - 1 - currentPdfFont.CapHeight;
 				}
 			}
 			else
@@ -283,7 +283,7 @@ namespace MivaFen.Forms
 				lineTexts.Add(text1);
 
 				// vertical padding
-				textY = (h - currentPdfFont.DisposeGroup) / 2;
+				textY = (h - currentPdfFont.CapHeight) / 2;
 
 				// ensure the text fits the visible area
 				// descent is negative
@@ -330,10 +330,10 @@ namespace MivaFen.Forms
 							textX = Math.Max(inWakeupProcess[0] * 2, 2);
 							break;
 						case PdfStringHorizontalAlign.Center:
-							textX = (w - currentPdfFont.UnregisterNode(lineTexts[i])) / 2;
+							textX = (w - currentPdfFont.CalculateTextWidth(lineTexts[i])) / 2;
 							break;
 						case PdfStringHorizontalAlign.Right:
-							textX = (w - (inWakeupProcess[2] + 2) - currentPdfFont.UnregisterNode(lineTexts[i]));
+							textX = (w - (inWakeupProcess[2] + 2) - currentPdfFont.CalculateTextWidth(lineTexts[i]));
 							break;
 					}
 					// Td moves are relative to the start of the previous line. The first move is
@@ -344,7 +344,7 @@ namespace MivaFen.Forms
 					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
 					// Each line's trailing CR/LF is stripped before encoding, so no line break
 					// glyph is drawn.
-					byte[] b = currentPdfFont.EnableForm(lineTexts[i].TrimEnd('\r', '\n'), false);
+					byte[] b = currentPdfFont.EncodeText(lineTexts[i].TrimEnd('\r', '\n'), false);
 					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
 					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 					t1x = textX;
@@ -373,14 +373,14 @@ namespace MivaFen.Forms
 				for (int i = 0; i < text1.Length; i++)
 				{
 					string ch = this.TextBoxField.Text.Substring(i, 1);
-					double size = currentPdfFont.UnregisterNode(ch);
+					double size = currentPdfFont.CalculateTextWidth(ch);
 					// Each character is centred in its cell, and the Td offset is taken relative
 					// to the previous character's x. Only the first move applies startY.
 					double x = ((j + i) * charWidth) + (charWidth - size) / 2;
 					double loc = x - prev;
 					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream, new double[] { loc, startY });
 					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
-					byte[] b = currentPdfFont.EnableForm(text1.Substring(i, 1), false);
+					byte[] b = currentPdfFont.EncodeText(text1.Substring(i, 1), false);
 					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
 					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
 					prev = x;

@@ -275,7 +275,7 @@ namespace MivaFen.Graphics
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
-				textWidth = font.UnregisterNode(barcodeText);
+				textWidth = font.CalculateTextWidth(barcodeText);
 				textHeight = font.Size;
 			}
 

@@ -342,19 +342,19 @@ namespace MivaFen.Graphics
 
                 if (firstDigit.Length > 0)
                 {
-                    width += font.UnregisterNode(firstDigit);
+                    width += font.CalculateTextWidth(firstDigit);
                 }
 
                 if (separateCheckDigit)
                 {
                     char[] checkSum = GetCheckSumSymbols();
-                    width += font.UnregisterNode(new String(checkSum));
+                    width += font.CalculateTextWidth(new String(checkSum));
                 }
                 else
                 {
                     if (firstDigit.Length > 0)
                     {
-                        width += font.UnregisterNode(firstDigit);
+                        width += font.CalculateTextWidth(firstDigit);
                     }
                 }
             }
@@ -628,7 +628,7 @@ namespace MivaFen.Graphics
             double textHeight = 0.0;
             string text = GetBarcodeText();
 
-            textWidth = font.UnregisterNode(text);
+            textWidth = font.CalculateTextWidth(text);
             textHeight = font.Size;
 
             // Non-embedded layouts are drawn by the base class. Only the supplement is added here.
@@ -656,13 +656,13 @@ namespace MivaFen.Graphics
             // From here on, height excludes the quiet zones.
             height -= (BatchBuildAddin + CleanIcon) * moduleWidth;
 
-            double firstDigitWidth = font.UnregisterNode(GetFirstDigit());
+            double firstDigitWidth = font.CalculateTextWidth(GetFirstDigit());
             double checkDigitWidth = 0.0;
 
             if (separateCheckDigit)
             {
                 char[] checkSum = GetCheckSumSymbols();
-                checkDigitWidth = font.UnregisterNode(new String(checkSum));
+                checkDigitWidth = font.CalculateTextWidth(new String(checkSum));
             }
 
             // Bars start after the first-digit text, so the leading digit sits in the left margin.
@@ -717,7 +717,7 @@ namespace MivaFen.Graphics
                 double groupWidth = m_DigitModules * moduleWidth * groupEncodeCount;
 
                 string leftGroup = text.Substring(startIndex, groupDisplayCount);
-                textWidth = font.UnregisterNode(leftGroup);
+                textWidth = font.CalculateTextWidth(leftGroup);
                 nextSession.DrawText(leftGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
                     textWidth, verticalAlign, textColor, null);
 
@@ -727,7 +727,7 @@ namespace MivaFen.Graphics
                     rightGroup = rightGroup.Substring(0, rightGroup.Length - 1);
                 }
 
-                textWidth = font.UnregisterNode(rightGroup);
+                textWidth = font.CalculateTextWidth(rightGroup);
                 // The right group is placed after the start guard, the left group and a middle
                 // guard. The middle guard is five modules, written here as the 3-module guardWidth
                 // plus another guardWidth minus two.
@@ -860,7 +860,7 @@ namespace MivaFen.Graphics
                                         ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
 
-                    double suppSW = font.UnregisterNode(supplement);
+                    double suppSW = font.CalculateTextWidth(supplement);
 
                     nextSession.DrawText(supplement, font, left + Width - supplementWidth, offsetY2, supplementWidth, barHeight, suppSW, sav, textColor, null);
                 }

@@ -14,37 +14,37 @@ public abstract class PdfFont
 {
 	protected string label;
 
-	private double lockToken;
+	private double characterSpacing;
 
 	protected PdfEncoding encoding;
 
 	protected PdfFontMetrics fontMetrics;
 
-	private PdfCosDictionary timerSet;
+	private PdfCosDictionary fontDictionary;
 
-	private double wrapperToken;
+	private double size;
 
-	private bool windowToken;
+	private bool bold;
 
-	private bool sessionCollection;
+	private bool italic;
 
-	private bool nodeToken;
+	private bool underline;
 
-	private bool previousColor;
+	private bool strikethrough;
 
-	private double valuesInstance;
+	private double strikethroughOffset;
 
-	private PdfTextRenderingMode optionsList = PdfTextRenderingMode.Default;
+	private PdfTextRenderingMode textRenderingMode = PdfTextRenderingMode.Default;
 
 	public PdfTextRenderingMode TextRenderingMode
 	{
 		get
 		{
-			return optionsList;
+			return textRenderingMode;
 		}
 		set
 		{
-			optionsList = value;
+			textRenderingMode = value;
 		}
 	}
 
@@ -52,15 +52,15 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return lockToken;
+			return characterSpacing;
 		}
 		set
 		{
-			lockToken = value;
+			characterSpacing = value;
 		}
 	}
 
-	internal PdfEncoding UncheckToolbar
+	internal PdfEncoding Encoding
 	{
 		get
 		{
@@ -74,25 +74,25 @@ public abstract class PdfFont
 
 	public PdfFontMetrics Metrics => fontMetrics;
 
-	internal PdfCosDictionary IncreaseIcon
+	internal PdfCosDictionary FontDictionary
 	{
 		get
 		{
-			return timerSet;
+			return fontDictionary;
 		}
 		set
 		{
-			timerSet = value;
+			fontDictionary = value;
 		}
 	}
 
-	internal virtual bool SortMethod => false;
+	internal virtual bool UsesKerning => false;
 
-	internal string SplitPane
+	internal string TrimmedBaseFont
 	{
 		get
 		{
-			string text = DisposeStore;
+			string text = BaseFont;
 			int num = text.IndexOf("+");
 			if (num >= 0)
 			{
@@ -102,11 +102,11 @@ public abstract class PdfFont
 		}
 	}
 
-	internal string DisposeStore => timerSet.GetKeyValueAsString("/BaseFont", "");
+	internal string BaseFont => fontDictionary.GetKeyValueAsString("/BaseFont", "");
 
-	internal abstract double DisposeGroup { get; }
+	internal abstract double CapHeight { get; }
 
-	internal abstract double OrderDockingPane { get; }
+	internal abstract double LineHeight { get; }
 
 	internal PdfFont()
 	{
@@ -125,7 +125,7 @@ public abstract class PdfFont
 		int num6 = random.Next(26) + 65;
 		int num7 = random.Next(26) + 65;
 		label = string.Format(CultureInfo.InvariantCulture, "/{0}{1}{2}{3}{4}{5}+", (char)num2, (char)num3, (char)num4, (char)num5, (char)num6, (char)num7);
-		lockToken = 0.0;
+		characterSpacing = 0.0;
 	}
 
 	public virtual byte[] EncodeString(string text)
@@ -134,42 +134,42 @@ public abstract class PdfFont
 		{
 			throw new ArgumentNullException("text");
 		}
-		byte[] array = EnableForm(text);
+		byte[] array = EncodeText(text);
 		byte[] array2 = new byte[array.Length - 2];
 		Array.Copy(array, 1, array2, 0, array2.Length);
 		return array2;
 	}
 
-	internal abstract bool ExtractSymbol { get; }
+	internal abstract bool IsSimpleFont { get; }
 
-	internal abstract byte[] EnableForm(string syncObjectToken, bool optionsList = false);
+	internal abstract byte[] EncodeText(string text, bool useKerning = false);
 
-	internal virtual byte[] BuildCondition(string syncObjectToken, double optionsList, bool lockToken = false)
+	internal virtual byte[] EncodeJustifiedText(string text, double width, bool useKerning = false)
 	{
 		int num = 0;
 		double num2 = 0.0;
-		for (int i = 0; i < syncObjectToken.Length; i++)
+		for (int i = 0; i < text.Length; i++)
 		{
-			if (syncObjectToken[i] == ' ')
+			if (text[i] == ' ')
 			{
 				num++;
 			}
 		}
-		double textWidth = UnregisterNode(syncObjectToken);
-		syncObjectToken = FindDirectory(syncObjectToken);
+		double textWidth = CalculateTextWidth(text);
+		text = EscapeText(text);
 		if (num > 0)
 		{
-			num2 = 1000.0 * (optionsList - textWidth) / (double)num / Size;
-			string text = string.Format(CultureInfo.InvariantCulture, "){0:0.######}( ", -num2);
-			syncObjectToken = syncObjectToken.Replace(" ", text);
+			num2 = 1000.0 * (width - textWidth) / (double)num / Size;
+			string spaceAdjustment = string.Format(CultureInfo.InvariantCulture, "){0:0.######}( ", -num2);
+			text = text.Replace(" ", spaceAdjustment);
 		}
-		syncObjectToken = "(" + syncObjectToken + ")";
-		return NetCore.WinAnsiEncoding.Instance.GetBytes(syncObjectToken);
+		text = "(" + text + ")";
+		return NetCore.WinAnsiEncoding.Instance.GetBytes(text);
 	}
 
-	internal virtual string FindDirectory(string syncObjectToken)
+	internal virtual string EscapeText(string text)
 	{
-		StringBuilder stringBuilder = new StringBuilder(syncObjectToken);
+		StringBuilder stringBuilder = new StringBuilder(text);
 		stringBuilder.Replace("\\", "\\\\");
 		stringBuilder.Replace("\n", "\\n");
 		stringBuilder.Replace("\r", "\\r");
@@ -181,7 +181,7 @@ public abstract class PdfFont
 		return stringBuilder.ToString();
 	}
 
-	internal virtual void GenerateStore(string syncObjectToken)
+	internal virtual void CollectText(string text)
 	{
 	}
 
@@ -235,7 +235,7 @@ public abstract class PdfFont
 				text2 = "";
 				flag = true;
 			}
-			double num6 = UnregisterNode(text3);
+			double num6 = CalculateTextWidth(text3);
 			if (flag && num4 + num6 > width && !flag2)
 			{
 				break;
@@ -258,7 +258,7 @@ public abstract class PdfFont
 					num = 0;
 					while (num < text3.Length)
 					{
-						num8 = UnregisterNode(text3.Substring(num, 1));
+						num8 = CalculateTextWidth(text3.Substring(num, 1));
 						if (num7 + num8 > width)
 						{
 							break;
@@ -281,11 +281,11 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return wrapperToken;
+			return size;
 		}
 		set
 		{
-			wrapperToken = value;
+			size = value;
 		}
 	}
 
@@ -293,11 +293,11 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return windowToken;
+			return bold;
 		}
 		set
 		{
-			windowToken = value;
+			bold = value;
 		}
 	}
 
@@ -305,11 +305,11 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return sessionCollection;
+			return italic;
 		}
 		set
 		{
-			sessionCollection = value;
+			italic = value;
 		}
 	}
 
@@ -317,11 +317,11 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return nodeToken;
+			return underline;
 		}
 		set
 		{
-			nodeToken = value;
+			underline = value;
 		}
 	}
 
@@ -329,11 +329,11 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return previousColor;
+			return strikethrough;
 		}
 		set
 		{
-			previousColor = value;
+			strikethrough = value;
 		}
 	}
 
@@ -341,24 +341,24 @@ public abstract class PdfFont
 	{
 		get
 		{
-			return valuesInstance;
+			return strikethroughOffset;
 		}
 		set
 		{
-			valuesInstance = value;
+			strikethroughOffset = value;
 		}
 	}
 
-	internal virtual double UnregisterNode(string syncObjectToken)
+	internal virtual double CalculateTextWidth(string text)
 	{
 		double num = 0.0;
 		double num2 = 0.0;
-		if (syncObjectToken != null)
+		if (text != null)
 		{
-			num2 = CharacterSpacing * (double)(syncObjectToken.Length - 1);
-			for (int i = 0; i < syncObjectToken.Length; i++)
+			num2 = CharacterSpacing * (double)(text.Length - 1);
+			for (int i = 0; i < text.Length; i++)
 			{
-				num += ConnectQueue(syncObjectToken[i]);
+				num += GetCharWidth(text[i]);
 			}
 		}
 		double num3 = 0.0;
@@ -369,57 +369,57 @@ public abstract class PdfFont
 		return num * Size / 1000.0 + num3 + num2;
 	}
 
-	internal abstract double ConnectQueue(char syncObjectToken);
+	internal abstract double GetCharWidth(char c);
 
-	internal static PdfFont SearchSolution(PdfCosDictionary syncObjectToken)
+	internal static PdfFont LoadFont(PdfCosDictionary fontDictionary)
 	{
 		PdfFont result = null;
-		string value = syncObjectToken.GetKeyValueAsString("/Subtype", "");
-		string value2 = syncObjectToken.GetKeyValueAsString("/BaseFont", "");
+		string value = fontDictionary.GetKeyValueAsString("/Subtype", "");
+		string value2 = fontDictionary.GetKeyValueAsString("/BaseFont", "");
 		if ("/Type1" == value)
 		{
-			if (!(syncObjectToken[PdfNames.FontDescriptor] is PdfCosDictionary))
+			if (!(fontDictionary[PdfNames.FontDescriptor] is PdfCosDictionary))
 			{
-				result = new PdfStandardFont(syncObjectToken);
-				if (syncObjectToken[PdfNames.Encoding] == null)
+				result = new PdfStandardFont(fontDictionary);
+				if (fontDictionary[PdfNames.Encoding] == null)
 				{
-					syncObjectToken[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
+					fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 				}
 			}
-			else if (Array.IndexOf<string>(StandardFontMetrics.BaseFontNames, value2) != -1 && syncObjectToken[PdfNames.Widths] == null)
+			else if (Array.IndexOf<string>(StandardFontMetrics.BaseFontNames, value2) != -1 && fontDictionary[PdfNames.Widths] == null)
 			{
-				result = new PdfStandardFont(syncObjectToken);
+				result = new PdfStandardFont(fontDictionary);
 			}
 			else
 			{
-				result = new PdfType1Font(syncObjectToken);
+				result = new PdfType1Font(fontDictionary);
 			}
 		}
 		else if ("/TrueType" == value)
 		{
-			result = new PdfTrueTypeFont(syncObjectToken, false);
+			result = new PdfTrueTypeFont(fontDictionary, false);
 		}
 		else if ("/Type0" == value)
 		{
 			if (Array.IndexOf<string>(CjkFontTables.FontNames, value2) >= 0)
 			{
-				result = new PdfCjkStandardFont(syncObjectToken);
+				result = new PdfCjkStandardFont(fontDictionary);
 			}
 			else
 			{
-				PdfCosArray pdfCosArray = syncObjectToken.GetKeyValueAsArray("/DescendantFonts", null);
+				PdfCosArray pdfCosArray = fontDictionary.GetKeyValueAsArray("/DescendantFonts", null);
 				if (pdfCosArray != null)
 				{
 					value = (pdfCosArray[0] as PdfCosDictionary).GetKeyValueAsString("/Subtype", "");
 					if ("/CIDFontType2" == value)
 					{
-						result = new PdfTrueTypeFont(syncObjectToken, false);
+						result = new PdfTrueTypeFont(fontDictionary, false);
 					}
 					else
 					{
 						// No copy holds the class for CFF (CIDFontType0) descendants; the Type0
 						// dictionary (encoding CMap, widths, ToUnicode) reads the same way.
-						result = new PdfTrueTypeFont(syncObjectToken, false);
+						result = new PdfTrueTypeFont(fontDictionary, false);
 					}
 				}
 			}

@@ -912,14 +912,14 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
 					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 				}
 
-				trueTypeFont.GenerateStore(text);
+				trueTypeFont.CollectText(text);
 			}
 
 			int renderingMode = (int)font.TextRenderingMode;
@@ -930,7 +930,7 @@ namespace MivaFen.Graphics
 				renderingMode = TextLayoutHelper.GetTextRenderingMode(pen, brush);
 			}
 
-			byte[] tjParameter = font.EnableForm(text, font.SortMethod);
+			byte[] tjParameter = font.EncodeText(text, font.UsesKerning);
 
 			// x and y are moved by reference, so the alignment applies to the text origin. The
 			// decorations below start from the aligned point.
@@ -957,8 +957,8 @@ namespace MivaFen.Graphics
 					BeginArtifactMarkedContent();
 				}
 
-				double ascenderOffset = font.UnregisterNode("i");
-				double descenderOffset = font.UnregisterNode("m");
+				double ascenderOffset = font.CalculateTextWidth("i");
+				double descenderOffset = font.CalculateTextWidth("m");
 				double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 				PdfPen decorationPen = new PdfPen(brush != null ? brush.Color : pen.Color, decorationLineThickness * 0.75);
@@ -967,7 +967,7 @@ namespace MivaFen.Graphics
 				{
 					double underlineStartX = x;
 					double underlineStartY = y + decorationLineThickness;
-					double underlineEndX = underlineStartX + font.UnregisterNode(text);
+					double underlineEndX = underlineStartX + font.CalculateTextWidth(text);
 					double underlineEndY = y + decorationLineThickness;
 
 					// The decoration end points are rotated about the text origin (x, y), so they
@@ -981,7 +981,7 @@ namespace MivaFen.Graphics
 				if (font.Strikethrough)
 				{
 					double strikethroughStartX = x;
-					double strikethroughEndX = strikethroughStartX + font.UnregisterNode(text);
+					double strikethroughEndX = strikethroughStartX + font.CalculateTextWidth(text);
 
 					double strikethroughStartY = y;
 					double strikethroughEndY = y;
@@ -990,8 +990,8 @@ namespace MivaFen.Graphics
 					// half of DisposeGroup up, adjusted by the thickness.
 					if (font.StrikethroughOffset == 0)
 					{
-						strikethroughStartY = strikethroughStartY - font.DisposeGroup / 2 + decorationLineThickness;
-						strikethroughEndY = strikethroughEndY - font.DisposeGroup / 2 + decorationLineThickness;
+						strikethroughStartY = strikethroughStartY - font.CapHeight / 2 + decorationLineThickness;
+						strikethroughEndY = strikethroughEndY - font.CapHeight / 2 + decorationLineThickness;
 					}
 					else
 					{
@@ -1025,14 +1025,14 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
 					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 				}
 
-				trueTypeFont.GenerateStore(text);
+				trueTypeFont.CollectText(text);
 			}
 
 			int renderingMode = (int)appearanceOptions.Font.TextRenderingMode;
@@ -1082,7 +1082,7 @@ namespace MivaFen.Graphics
 					string line = words[i].TrimEnd('\r', '\n', ' ');
 
 					double emptyTextSequenceOffset = 0;
-					double tjParameter = appearanceOptions.Font.UnregisterNode(line);
+					double tjParameter = appearanceOptions.Font.CalculateTextWidth(line);
 
 					if (layoutOptions.HorizontalAlign == PdfStringHorizontalAlign.Left)
 					{
@@ -1111,16 +1111,16 @@ namespace MivaFen.Graphics
 					{
 						if (i != words.Count - 1)
 						{
-							decodedBytes = appearanceOptions.Font.BuildCondition(line, layoutOptions.Width, appearanceOptions.Font.SortMethod);
+							decodedBytes = appearanceOptions.Font.EncodeJustifiedText(line, layoutOptions.Width, appearanceOptions.Font.UsesKerning);
 						}
 						else
 						{
-							decodedBytes = appearanceOptions.Font.EnableForm(line, appearanceOptions.Font.SortMethod);
+							decodedBytes = appearanceOptions.Font.EncodeText(line, appearanceOptions.Font.UsesKerning);
 						}
 					}
 					else
 					{
-						decodedBytes = appearanceOptions.Font.EnableForm(line, appearanceOptions.Font.SortMethod);
+						decodedBytes = appearanceOptions.Font.EncodeText(line, appearanceOptions.Font.UsesKerning);
 					}
 
 					ContentOperatorWriter.ShowTextArray(contentStream.InternalStream, decodedBytes);
@@ -1131,10 +1131,10 @@ namespace MivaFen.Graphics
 					textLineDecorationMetrics.Add(yStartLocation + lineWidth);
 					textLineDecorationMetrics.Add(tjParameter);
 
-					// Each later line moves down by the font's OrderDockingPane plus
+					// Each later line moves down by the font's LineHeight plus
 					// LineSpacingAdjustment. lineWidth grows by the same amount to track the
 					// baseline y for decorations.
-					moveCursorY = -(appearanceOptions.Font.OrderDockingPane + layoutOptions.LineSpacingAdjustment);
+					moveCursorY = -(appearanceOptions.Font.LineHeight + layoutOptions.LineSpacingAdjustment);
 					moveCursorXY = emptyTextSequenceOffset;
 					lineWidth -= moveCursorY;
 				}
@@ -1153,8 +1153,8 @@ namespace MivaFen.Graphics
 						BeginArtifactMarkedContent();
 					}
 
-					double ascenderOffset = appearanceOptions.Font.UnregisterNode("i");
-					double descenderOffset = appearanceOptions.Font.UnregisterNode("m");
+					double ascenderOffset = appearanceOptions.Font.CalculateTextWidth("i");
+					double descenderOffset = appearanceOptions.Font.CalculateTextWidth("m");
 					double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 					// Here the pen is the full thickness and uses the brush colour, or the pen's
@@ -1180,9 +1180,9 @@ namespace MivaFen.Graphics
 						if (appearanceOptions.Font.Strikethrough)
 						{
 							double strikethroughStartX = textLineDecorationMetrics[j];
-							double strikethroughStartY = textLineDecorationMetrics[j + 1] - appearanceOptions.Font.DisposeGroup / 2;
+							double strikethroughStartY = textLineDecorationMetrics[j + 1] - appearanceOptions.Font.CapHeight / 2;
 							double strikethroughEndX = strikethroughStartX + textLineDecorationMetrics[j + 2];
-							double strikethroughEndY = textLineDecorationMetrics[j + 1] - appearanceOptions.Font.DisposeGroup / 2;
+							double strikethroughEndY = textLineDecorationMetrics[j + 1] - appearanceOptions.Font.CapHeight / 2;
 
 							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, strikethroughStartX, strikethroughStartY, layoutOptions.Rotation, out strikethroughStartX, out strikethroughStartY);
 							ContentOperatorWriter.RotatePoint(xStartLocation, yStartLocation, strikethroughEndX, strikethroughEndY, layoutOptions.Rotation, out strikethroughEndX, out strikethroughEndY);
@@ -1584,14 +1584,14 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{
 							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 						}
 
-						trueTypeFont.GenerateStore(textBlockText);
+						trueTypeFont.CollectText(textBlockText);
 					}
 
 					ContentOperatorWriter.SetFont(contentStream.InternalStream, fontName, textBlock.Font.Size);
@@ -1606,12 +1606,12 @@ namespace MivaFen.Graphics
 						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false)
 					{
 						textBlockWidth = textBlock.DetachCommand;
-						tjParameter = textBlock.Font.BuildCondition(textBlockText, textBlockWidth, textBlock.Font.SortMethod);
+						tjParameter = textBlock.Font.EncodeJustifiedText(textBlockText, textBlockWidth, textBlock.Font.UsesKerning);
 					}
 					else
 					{
 						textBlockWidth = textBlock.ConnectTemplate;
-						tjParameter = textBlock.Font.EnableForm(textBlockText, textBlock.Font.SortMethod);
+						tjParameter = textBlock.Font.EncodeText(textBlockText, textBlock.Font.UsesKerning);
 					}
 
 					textBlockWidth -= textBlockMaxHeightAdd;
@@ -1631,7 +1631,7 @@ namespace MivaFen.Graphics
 						{
 							char fillChar = characterBlock.ExtractedChar;
 
-							double fillCharLen = textBlock.Font.UnregisterNode(fillChar.ToString());
+							double fillCharLen = textBlock.Font.CalculateTextWidth(fillChar.ToString());
 
 							// A fill character wider than the gap gives a count of 0. In that case
 							// the whole gap is moved over without drawing anything.
@@ -1643,7 +1643,7 @@ namespace MivaFen.Graphics
 
 								string fillString = "".PadLeft(fillCharCount, characterBlock.ExtractedChar);
 
-								byte[] fillStringBytes = characterBlock.Font.EnableForm(fillString, false);
+								byte[] fillStringBytes = characterBlock.Font.EncodeText(fillString, false);
 
 								// The fill characters are layout only, so they are tagged as
 								// artifacts and kept out of the structure tree.
@@ -1799,14 +1799,14 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{
 							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 						}
 
-						trueTypeFont.GenerateStore(textBlock.Text);
+						trueTypeFont.CollectText(textBlock.Text);
 					}
 
 					ContentOperatorWriter.SetFont(contentStream.InternalStream, fontName, textBlock.Font.Size);
@@ -1816,7 +1816,7 @@ namespace MivaFen.Graphics
 					double textBlockMaxHeightAdd = Math.Max(textBlock.SortMethod, textBlock.EnableForm);
 
 					textBlockWidth = textBlock.ConnectTemplate;
-					tjParameter = textBlock.Font.EnableForm(textBlock.Text, textBlock.Font.SortMethod);
+					tjParameter = textBlock.Font.EncodeText(textBlock.Text, textBlock.Font.UsesKerning);
 
 					textBlockWidth -= textBlockMaxHeightAdd;
 
@@ -1894,8 +1894,8 @@ namespace MivaFen.Graphics
 						{
 							if (textBlock.Font.Underline || textBlock.Font.Strikethrough)
 							{
-								double ascenderOffset = textBlock.Font.UnregisterNode("i");
-								double descenderOffset = textBlock.Font.UnregisterNode("m");
+								double ascenderOffset = textBlock.Font.CalculateTextWidth("i");
+								double descenderOffset = textBlock.Font.CalculateTextWidth("m");
 								// When "i" and "m" measure equally (fixed pitch), the line
 								// thickness is a tenth of that width; otherwise it is a third of
 								// the "i" width. For example, an "i" width of 3 gives a thickness
@@ -1918,7 +1918,7 @@ namespace MivaFen.Graphics
 								{
 									// A StrikethroughOffset of zero means "not set", and half of
 									// DisposeGroup above the baseline is used instead.
-									double textBlockHeightHalf = textBlock.Font.StrikethroughOffset == 0 ? textBlock.Font.DisposeGroup / 2 : textBlock.Font.StrikethroughOffset;
+									double textBlockHeightHalf = textBlock.Font.StrikethroughOffset == 0 ? textBlock.Font.CapHeight / 2 : textBlock.Font.StrikethroughOffset;
 
 									ContentOperatorWriter.MoveTo(contentStream.InternalStream, offsetSumX, offsetSumY - textBlockHeightHalf);
 									ContentOperatorWriter.LineTo(contentStream.InternalStream, offsetSumX + tmpWidth, offsetSumY - textBlockHeightHalf);
@@ -1962,8 +1962,8 @@ namespace MivaFen.Graphics
 								{
 									if (innerTextBlock.Font.Underline || innerTextBlock.Font.Strikethrough)
 									{
-										double ascenderOffset = innerTextBlock.Font.UnregisterNode("i");
-										double descenderOffset = innerTextBlock.Font.UnregisterNode("m");
+										double ascenderOffset = innerTextBlock.Font.CalculateTextWidth("i");
+										double descenderOffset = innerTextBlock.Font.CalculateTextWidth("m");
 										double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 										PdfPen decorationPen = new PdfPen(innerTextBlock.TextColor.Color, decorationLineThickness * 0.75);
@@ -1977,8 +1977,8 @@ namespace MivaFen.Graphics
 
 										if (innerTextBlock.Font.Strikethrough)
 										{
-											ContentOperatorWriter.MoveTo(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
-											ContentOperatorWriter.LineTo(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY - innerTextBlock.Font.DisposeGroup / 2);
+											ContentOperatorWriter.MoveTo(contentStream.InternalStream, decorationsStartOffsetX, -offsetY + offsetSumY - innerTextBlock.Font.CapHeight / 2);
+											ContentOperatorWriter.LineTo(contentStream.InternalStream, decorationsStartOffsetX + innerTextBlockWidth, -offsetY + offsetSumY - innerTextBlock.Font.CapHeight / 2);
 										}
 
 										ContentOperatorWriter.Stroke(contentStream.InternalStream);

@@ -55,7 +55,7 @@ namespace MivaFen.Graphics
 
             if (barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
-                textWidth = font.UnregisterNode(text);
+                textWidth = font.CalculateTextWidth(text);
                 textHeight = font.Size;
                 // One extra unit separates the text from the bars.
                 barHeight = barHeight - textHeight - 1.0;

@@ -19,7 +19,7 @@ namespace MivaFen.Graphics
 
 		internal PdfStandardFont(PdfCosDictionary fontDictionary)
 		{
-			IncreaseIcon = fontDictionary;
+			FontDictionary = fontDictionary;
 
 			string baseFont = fontDictionary.GetKeyValueAsString("/BaseFont", null);
 
@@ -103,7 +103,7 @@ namespace MivaFen.Graphics
 			this.fontFace = fontFace;
 			Underline = false;
 			Strikethrough = false;
-			IncreaseIcon = UpdateTreeNode();
+			FontDictionary = UpdateTreeNode();
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace MivaFen.Graphics
 			Bold = font.Bold;
 			Underline = font.Underline;
 			Strikethrough = font.Strikethrough;
-			IncreaseIcon = UpdateTreeNode();
+			FontDictionary = UpdateTreeNode();
 		}
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace MivaFen.Graphics
 				if (fontFace != value)
 				{
 					fontFace = value;
-					IncreaseIcon = UpdateTreeNode();
+					FontDictionary = UpdateTreeNode();
 				}
 			}
 		}
@@ -374,7 +374,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override double ConnectQueue(char character)
+		internal override double GetCharWidth(char character)
 		{
 			if (innerFont == null)
 			{
@@ -384,7 +384,7 @@ namespace MivaFen.Graphics
 			return innerFont.GetCharWidthInternal(character);
 		}
 
-		internal override double DisposeGroup
+		internal override double CapHeight
 		{
 			get
 			{
@@ -392,11 +392,11 @@ namespace MivaFen.Graphics
 				{
 					return this.Size * StandardFontMetrics.CapHeight[(int)fontFace] / 1000;
 				}
-				return innerFont.DisposeGroup;
+				return innerFont.CapHeight;
 			}
 		}
 
-		internal override double OrderDockingPane
+		internal override double LineHeight
 		{
 			get
 			{
@@ -404,11 +404,11 @@ namespace MivaFen.Graphics
 				{
 					return Size;
 				}
-				return innerFont.OrderDockingPane;
+				return innerFont.LineHeight;
 			}
 		}
 
-		internal override bool ExtractSymbol
+		internal override bool IsSimpleFont
 		{
 			get
 			{
@@ -418,7 +418,7 @@ namespace MivaFen.Graphics
 				}
 				else
 				{
-					return innerFont.ExtractSymbol;
+					return innerFont.IsSimpleFont;
 				}
 			}
 		}
@@ -443,7 +443,7 @@ namespace MivaFen.Graphics
 			else
 			{
 				innerFont = new PdfCjkStandardFont(fontFace, Size);
-				fontDictionary = innerFont.IncreaseIcon as PdfCosDictionaryContainer;
+				fontDictionary = innerFont.FontDictionary as PdfCosDictionaryContainer;
 				encoding = new PdfUnicodeEncoding();
 			}
 			CopyOutline();
@@ -475,15 +475,15 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override byte[] EnableForm(string text, bool option)
+		internal override byte[] EncodeText(string text, bool option)
 		{
 			if (innerFont == null)
 			{
-				text = "(" + FindDirectory(text) + ")";
+				text = "(" + EscapeText(text) + ")";
 				return WinAnsiEncoding.Instance.GetBytes(text);
 			}
 
-			return innerFont.EnableForm(text, option);
+			return innerFont.EncodeText(text, option);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace MivaFen.Graphics
         private FunctionDesigner trueTypeFont;
         /// <summary>
         /// Flat triples of (first code, last code, width in 1/1000 em), filled by LoadWidths and
-        /// searched by ConnectQueue when no font program is loaded.
+        /// searched by GetCharWidth when no font program is loaded.
         /// </summary>
         private ushort[] widthRanges;
         protected bool enableTextCopy;
@@ -38,11 +38,11 @@ namespace MivaFen.Graphics
         /// </summary>
         internal PdfTrueTypeFont(PdfCosDictionary fontDictionary, bool loadFontFile)
         {
-            this.IncreaseIcon = fontDictionary;
-            var descriptor = IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+            this.FontDictionary = fontDictionary;
+            var descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (descriptor == null)
             {
-                var descFonts = IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray;
+                var descFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 var descFont = descFonts != null ? descFonts[0] as PdfCosDictionary : null;
                 if (descFont != null)
                 {
@@ -72,10 +72,10 @@ namespace MivaFen.Graphics
             }
             // /Encoding may be a name or a dictionary with /BaseEncoding; when neither is present
             // the empty name is passed on.
-            PdfCosName encodingName = this.IncreaseIcon[PdfNames.Encoding] as PdfCosName;
+            PdfCosName encodingName = this.FontDictionary[PdfNames.Encoding] as PdfCosName;
             if (encodingName == null)
             {
-                var dictionary = this.IncreaseIcon[PdfNames.Encoding] as PdfCosDictionary;
+                var dictionary = this.FontDictionary[PdfNames.Encoding] as PdfCosDictionary;
                 if (dictionary != null)
                 {
                     encodingName = dictionary[PdfNames.BaseEncoding] as PdfCosName;
@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
             string name = encodingName != null ? encodingName.Value : "";
             this.encoding = PdfEncoding.CreateEncodingByName(name);
             this.enableTextCopy = true;
-            // Must run after IncreaseIcon is assigned, because widths and metrics are read from
+            // Must run after FontDictionary is assigned, because widths and metrics are read from
             // that dictionary.
             LoadMetrics();
         }
@@ -124,9 +124,9 @@ namespace MivaFen.Graphics
         {
             this.Size = font.Size;
             this.trueTypeFont = font.FormatVector;
-            this.IncreaseIcon = font.IncreaseIcon;
+            this.FontDictionary = font.FontDictionary;
             this.fontMetrics = font.fontMetrics;
-            this.encoding = font.UncheckToolbar;
+            this.encoding = font.Encoding;
             this.enableTextCopy = font.enableTextCopy;
             this.baseFontName = font.baseFontName;
             this.Bold = font.Bold;
@@ -161,7 +161,7 @@ namespace MivaFen.Graphics
         /// Kerning is used only when it is enabled and the parsed font program exposes kerning
         /// data.
         /// </summary>
-        internal override bool SortMethod
+        internal override bool UsesKerning
         {
             get
             {
@@ -184,7 +184,7 @@ namespace MivaFen.Graphics
                     trueTypeFont.UnregisterNode = subset;
                     if (!subset)
                     {
-                        var fontname = this.IncreaseIcon.GetKeyValueAsString("/BaseFont", "");
+                        var fontname = this.FontDictionary.GetKeyValueAsString("/BaseFont", "");
                         var index = fontname.IndexOf("+");
                         if (index >= 0)
                         {
@@ -192,8 +192,8 @@ namespace MivaFen.Graphics
                             // unchanged.
                             fontname = "/" + fontname.Substring(index + 1);
                         }
-                        this.IncreaseIcon[PdfNames.BaseFont] = new PdfCosName(fontname);
-                        this.IncreaseIcon[PdfNames.Name] = new PdfCosName(fontname);
+                        this.FontDictionary[PdfNames.BaseFont] = new PdfCosName(fontname);
+                        this.FontDictionary[PdfNames.Name] = new PdfCosName(fontname);
                     }
                 }
                 } 
@@ -203,20 +203,20 @@ namespace MivaFen.Graphics
         /// Ascent scaled to the font size: /Ascent is used, then /CapHeight, then 750 when both are
         /// missing or negative. With Size 12 and Ascent 800 this returns 9.6.
         /// </summary>
-        internal override double DisposeGroup
+        internal override double CapHeight
         {
             get
             {
                 double value = 750;
                 PdfCosDictionary descriptor = null;
-                if (this.ExtractSymbol)
+                if (this.IsSimpleFont)
                 {
-                    descriptor = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+                    descriptor = this.FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
                 else
                 {
                     // Composite fonts keep their descriptor in the first descendant font.
-                    descriptor = ((this.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
+                    descriptor = ((this.FontDictionary[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
                 if (descriptor == null)
                 {
@@ -240,7 +240,7 @@ namespace MivaFen.Graphics
         /// 900 and Descent -300 give 1200, so Size 12 yields 14.4; a total of 1000 or less keeps
         /// Size.
         /// </summary>
-        internal override double OrderDockingPane
+        internal override double LineHeight
         {
             get
             {
@@ -258,11 +258,11 @@ namespace MivaFen.Graphics
         /// True for a simple /TrueType font; any other subtype is handled as a composite font with
         /// two-byte glyph codes.
         /// </summary>
-        internal override bool ExtractSymbol
+        internal override bool IsSimpleFont
         {
             get
             {
-                return this.IncreaseIcon.GetKeyValueAsString("/Subtype", "") == "/TrueType" ;
+                return this.FontDictionary.GetKeyValueAsString("/Subtype", "") == "/TrueType" ;
             }
         }
 
@@ -290,7 +290,7 @@ namespace MivaFen.Graphics
             this.encoding = WinAnsiEncoding.Instance;
             trueTypeFont.FindAssembly();
             baseFontName = trueTypeFont.GenerateStore;
-            this.IncreaseIcon = trueTypeFont.DeployAddin(disposeStream, createWidths);
+            this.FontDictionary = trueTypeFont.DeployAddin(disposeStream, createWidths);
             LoadMetrics();
         }
              
@@ -302,10 +302,10 @@ namespace MivaFen.Graphics
         {
             LoadWidths();
 
-            var descriptor = IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+            var descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (descriptor == null)
             {
-                var descFonts = IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray;
+                var descFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 if (descFonts != null)
                 {
                     var descFont = descFonts[0] as PdfCosDictionary;
@@ -351,10 +351,10 @@ namespace MivaFen.Graphics
             PdfCosArray ranges = null;
             PdfCosNumber defWidth = null;
 
-            var widths = IncreaseIcon[PdfNames.Widths] as PdfCosArray;
+            var widths = FontDictionary[PdfNames.Widths] as PdfCosArray;
             if (widths == null)
             {
-                var descFonts = IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray;
+                var descFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 if (descFonts != null)
                 {
                     var descFont = descFonts[0] as PdfCosDictionary;
@@ -369,7 +369,7 @@ namespace MivaFen.Graphics
             if (widths != null)
             {
                 // "Widths"
-                int firstChar = this.IncreaseIcon.GetKeyValueAsInteger("/FirstChar", 0);
+                int firstChar = this.FontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
                 // Each /Widths entry becomes a one-code range; with /FirstChar 32 the third entry
                 // covers code 34 only.
                 for (int i = 0; i < widths.Length; i++)
@@ -445,7 +445,7 @@ namespace MivaFen.Graphics
             PdfTrueTypeFont output = this;
             if (this.trueTypeFont == null)
             {
-                var fontdesc = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+                var fontdesc = this.FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 if (fontdesc != null)
                 {
                     var fontFile = fontdesc[PdfNames.FontFile2] as PdfCosStream;
@@ -456,7 +456,7 @@ namespace MivaFen.Graphics
                     }
                     else
                     {
-                        var fontFileStream = FunctionDesigner.BuildFile(this.SplitPane, 0);
+                        var fontFileStream = FunctionDesigner.BuildFile(this.TrimmedBaseFont, 0);
                         if (fontFileStream != null)
                         {
                             this.trueTypeFont = new BuilderType(fontFileStream);
@@ -469,9 +469,9 @@ namespace MivaFen.Graphics
             {
                 // The copy gets a fresh dictionary built from the shared font program, so its
                 // metrics must be reloaded.
-                output = new PdfTrueTypeFont(this.IncreaseIcon, false);
+                output = new PdfTrueTypeFont(this.FontDictionary, false);
                 output.FormatVector = trueTypeFont;
-                output.IncreaseIcon = trueTypeFont.DeployAddin(true, true);
+                output.FontDictionary = trueTypeFont.DeployAddin(true, true);
                 output.Size = this.Size;
                 output.LoadMetrics();
             }
@@ -483,16 +483,16 @@ namespace MivaFen.Graphics
         /// 12 give 6. Bold plus italic adds Size/10 * 0.39, e.g. 0.39 at Size 10. Without kerning
         /// the base class measures the text.
         /// </summary>
-        internal override double UnregisterNode(string text)
+        internal override double CalculateTextWidth(string text)
         {
-            if (SortMethod)
+            if (UsesKerning)
             {
                 double width = 0;
                 if (text != null)
                 {
                     if (text.Length == 1)
                     {
-                        width = this.ConnectQueue(text[0]);
+                        width = this.GetCharWidth(text[0]);
                     }
                     else
                     {
@@ -522,7 +522,7 @@ namespace MivaFen.Graphics
             }
             else
             {
-                return base.UnregisterNode(text);
+                return base.CalculateTextWidth(text);
             }
 
         }
@@ -539,9 +539,9 @@ namespace MivaFen.Graphics
                 throw new ArgumentNullException("text");
             }
             byte[] value = null;
-            if (ExtractSymbol)
+            if (IsSimpleFont)
             {
-                text = FindDirectory(text);
+                text = EscapeText(text);
                 value = WinAnsiEncoding.Instance.GetBytes(text);
             }
             else
@@ -567,14 +567,14 @@ namespace MivaFen.Graphics
             return value;
         }
 
-        internal override byte[] EnableForm(string text, bool useKerning)
+        internal override byte[] EncodeText(string text, bool useKerning)
         {
             byte[] bytes = null;
-            if (this.ExtractSymbol)
+            if (this.IsSimpleFont)
             {
 
                 // Simple fonts are written as a literal string in parentheses.
-                text = "(" + this.FindDirectory(text) + ")";
+                text = "(" + this.EscapeText(text) + ")";
                 bytes = this.encoding.GetBytes(text);
             }
             else
@@ -660,13 +660,13 @@ namespace MivaFen.Graphics
         /// give 500, written as "&gt;-500&lt;" before each space glyph. Text without spaces gets no
         /// gap.
         /// </summary>
-        internal override byte[] BuildCondition(string text, double width, bool useKerning)
+        internal override byte[] EncodeJustifiedText(string text, double width, bool useKerning)
         {
 
             byte[] bytes = null;
-            if (this.ExtractSymbol)
+            if (this.IsSimpleFont)
             {
-                bytes = base.BuildCondition(text, width, false);
+                bytes = base.EncodeJustifiedText(text, width, false);
             }
             else
             {
@@ -682,7 +682,7 @@ namespace MivaFen.Graphics
 
                 if (wordCount > 0)
                 {
-                    var shift = 1000 * (width - this.UnregisterNode(text)) / wordCount / this.Size;
+                    var shift = 1000 * (width - this.CalculateTextWidth(text)) / wordCount / this.Size;
                     shiftString = string.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -shift);
                 }
 
@@ -754,9 +754,9 @@ namespace MivaFen.Graphics
         {
             this.trueTypeFont.EnableNetwork(glyphs);
 
-            if (!ExtractSymbol)
+            if (!IsSimpleFont)
             {
-                PdfCosArray ranges = ((this.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.W] as PdfCosArray;
+                PdfCosArray ranges = ((this.FontDictionary[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.W] as PdfCosArray;
 
                 for (int i = 0; i < glyphs.Length; i++)
                 {
@@ -810,7 +810,7 @@ namespace MivaFen.Graphics
         /// skipped. With text copy enabled, the characters themselves are also recorded in the font
         /// program.
         /// </summary>
-        internal override void GenerateStore(string text)
+        internal override void CollectText(string text)
         {
             if (trueTypeFont != null)
             {
@@ -867,7 +867,7 @@ namespace MivaFen.Graphics
         public void UpdateCharsSubset(char[] chars)
         {
             string text = new string(chars);
-            this.GenerateStore(text);
+            this.CollectText(text);
         }
 
         public void UpdateGlyphsSubset(int[] glyphs)
@@ -878,7 +878,7 @@ namespace MivaFen.Graphics
         /// Width in 1/1000 em. Without a font program the first matching range in widthRanges is
         /// used, and a missing or zero width falls back to 1000.
         /// </summary>
-        internal override double ConnectQueue(char c)
+        internal override double GetCharWidth(char c)
         {
             double width = 0;
             if (this.trueTypeFont != null)

@@ -25,14 +25,14 @@ namespace MivaFen.Graphics
 				metrics = parser.OpenDomain(metricsStream);
 			}
 
-			this.IncreaseIcon = this.CreateFontDictionary(metrics, embed ? fontStream : null);
+			this.FontDictionary = this.CreateFontDictionary(metrics, embed ? fontStream : null);
 			this.encoding = MivaFen.NetCore.WinAnsiEncoding.Instance;
 			this.LoadFontMetrics();
 		}
 
 		internal PdfType1Font(PdfCosDictionary fontDictionary)
 		{
-			this.IncreaseIcon = fontDictionary;
+			this.FontDictionary = fontDictionary;
 
 			PdfCosArray widths = fontDictionary[PdfNames.Widths] as PdfCosArray;
 
@@ -128,7 +128,7 @@ namespace MivaFen.Graphics
 
 		void LoadFontMetrics()
 		{
-			PdfCosDictionary fontDescriptorDictionary = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+			PdfCosDictionary fontDescriptorDictionary = this.FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
 			if (fontDescriptorDictionary != null)
 			{
@@ -166,13 +166,13 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override double DisposeGroup
+		internal override double CapHeight
 		{
 			get
 			{
 				double capHeight = 750;
 
-				PdfCosDictionary fontDescriptorDictionary = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+				PdfCosDictionary fontDescriptorDictionary = this.FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 
 				// Some font files (for example Microsoft Maneli Bold) does not have CapHeight parameter defined in FontDescriptor dictionary which is required.
 				// By the rule - if there is no CapHeight, some people use EffectiveAscent value for it.
@@ -192,7 +192,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override double OrderDockingPane
+		internal override double LineHeight
 		{
 			get
 			{
@@ -200,7 +200,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override bool ExtractSymbol
+		internal override bool IsSimpleFont
 		{
 			get
 			{
@@ -208,13 +208,13 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override byte[] EnableForm(string text, bool flag)
+		internal override byte[] EncodeText(string text, bool flag)
 		{
-			text = "(" + this.FindDirectory(text) + ")";
+			text = "(" + this.EscapeText(text) + ")";
 			return this.encoding.GetBytes(text);
 		}
 
-		internal override double ConnectQueue(char character)
+		internal override double GetCharWidth(char character)
 		{
 			byte[] bytes = this.encoding.GetBytes(character.ToString());
 			double width = 0;

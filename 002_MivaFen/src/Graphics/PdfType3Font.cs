@@ -19,18 +19,18 @@ namespace MivaFen.Graphics
 			{
 				name = "Unknown";
 			}
-			IncreaseIcon = new PdfCosDictionaryContainer();
-			IncreaseIcon[PdfNames.Name] = new PdfCosName("/" + name);
-			IncreaseIcon[PdfNames.Type] = PdfNames.Font;
-			IncreaseIcon[PdfNames.Subtype] = PdfNames.Type3;
-			IncreaseIcon[PdfNames.FirstChar] = new PdfCosNumber(0);
-			IncreaseIcon[PdfNames.LastChar] = new PdfCosNumber(byte.MaxValue);
+			FontDictionary = new PdfCosDictionaryContainer();
+			FontDictionary[PdfNames.Name] = new PdfCosName("/" + name);
+			FontDictionary[PdfNames.Type] = PdfNames.Font;
+			FontDictionary[PdfNames.Subtype] = PdfNames.Type3;
+			FontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
+			FontDictionary[PdfNames.LastChar] = new PdfCosNumber(byte.MaxValue);
 			// One zero width per code 0 to 255, matching FirstChar 0 and LastChar 255.
-			IncreaseIcon[PdfNames.Widths] = new PdfCosArray(new double[256]);
+			FontDictionary[PdfNames.Widths] = new PdfCosArray(new double[256]);
 			FontBBox = new PdfStandardRectangle(0, 0, 0, 0);
 			FontMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
-			IncreaseIcon[PdfNames.Encoding] = CreateEncoding();
-			IncreaseIcon[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
+			FontDictionary[PdfNames.Encoding] = CreateEncoding();
+			FontDictionary[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
 			glyphs = new PdfType3GlyphCollection(this);
 		}
 		PdfType3GlyphCollection glyphs;
@@ -40,20 +40,20 @@ namespace MivaFen.Graphics
 		}
 		public byte FirstChar
 		{
-			get { return (byte)IncreaseIcon.GetKeyValueAsInteger(PdfNames.FirstChar, 0); }
-			set { IncreaseIcon[PdfNames.FirstChar] = new PdfCosNumber(value); }
+			get { return (byte)FontDictionary.GetKeyValueAsInteger(PdfNames.FirstChar, 0); }
+			set { FontDictionary[PdfNames.FirstChar] = new PdfCosNumber(value); }
 		}
 		public byte LastChar
 		{
-			get { return (byte)IncreaseIcon.GetKeyValueAsInteger(PdfNames.LastChar, byte.MaxValue); }
-			set { IncreaseIcon[PdfNames.LastChar] = new PdfCosNumber(value); }
+			get { return (byte)FontDictionary.GetKeyValueAsInteger(PdfNames.LastChar, byte.MaxValue); }
+			set { FontDictionary[PdfNames.LastChar] = new PdfCosNumber(value); }
 		}
 		public double[] Widths
 		{
 			get
 			{
 				double[] result = null;
-				var widths = IncreaseIcon[PdfNames.Widths] as PdfCosArray;
+				var widths = FontDictionary[PdfNames.Widths] as PdfCosArray;
 				if (widths != null)
 				{
 					// Returns a copy, so changing the array has no effect until it is assigned
@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
 				{
 					throw new ArgumentNullException("Widths");
 				}
-				IncreaseIcon[PdfNames.Widths] = new PdfCosArray(value);
+				FontDictionary[PdfNames.Widths] = new PdfCosArray(value);
 			}
 		}
 		public PdfStandardRectangle FontBBox
@@ -76,7 +76,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfStandardRectangle result = null;
-				var fontBBox = IncreaseIcon[PdfNames.FontBBox] as PdfCosArray;
+				var fontBBox = FontDictionary[PdfNames.FontBBox] as PdfCosArray;
 				if (fontBBox != null)
 				{
 					// A box array with fewer than four entries reads as null rather than as a
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 				{
 					throw new ArgumentNullException("FontBBox");
 				}
-				IncreaseIcon[PdfNames.FontBBox] = value.Array;
+				FontDictionary[PdfNames.FontBBox] = value.Array;
 			}
 		}
 		public PdfMatrix FontMatrix
@@ -102,10 +102,10 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfMatrix result = null;
-				var fontMatrix = IncreaseIcon[PdfNames.FontMatrix] as PdfCosArray;
+				var fontMatrix = FontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 				if (fontMatrix != null)
 				{
-					// Fewer than six entries yields null, and ConnectQueue would then throw on the
+					// Fewer than six entries yields null, and GetCharWidth would then throw on the
 					// null matrix.
 					if (fontMatrix.Length >= 6)
 					{
@@ -120,7 +120,7 @@ namespace MivaFen.Graphics
 				{
 					throw new ArgumentNullException("FontMatrix");
 				}
-				IncreaseIcon[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
+				FontDictionary[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
 			}
 		}
 		private PdfCosDictionaryContainer CreateEncoding()
@@ -139,24 +139,24 @@ namespace MivaFen.Graphics
 			encodingDictionary[PdfNames.Differences] = differences;
 			return encodingDictionary;
 		}
-		internal override bool ExtractSymbol
+		internal override bool IsSimpleFont
 		{
 			get { return true; }
 		}
-		internal override byte[] EnableForm(string text, bool encodingCustomized)
+		internal override byte[] EncodeText(string text, bool encodingCustomized)
 		{
-			text = "(" + FindDirectory(text) + ")";
+			text = "(" + EscapeText(text) + ")";
 			return NetCore.WinAnsiEncoding.Instance.GetBytes(text);
 		}
-		internal override double DisposeGroup
+		internal override double CapHeight
 		{
 			get { return Size; }
 		}
-		internal override double OrderDockingPane
+		internal override double LineHeight
 		{
 			get { return Size; }
 		}
-		internal override double ConnectQueue(char chararacter)
+		internal override double GetCharWidth(char chararacter)
 		{
 			double width = 0;
 			// The width index is relative to FirstChar; e.g. FirstChar 32 and code 65 read

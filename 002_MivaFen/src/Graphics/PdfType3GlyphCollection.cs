@@ -12,7 +12,7 @@ namespace MivaFen.Graphics
 		internal PdfType3GlyphCollection(PdfType3Font font)
 		{
 			this.font = font;
-			charProcs = font.IncreaseIcon[PdfNames.CharProcs] as PdfCosDictionary;
+			charProcs = font.FontDictionary[PdfNames.CharProcs] as PdfCosDictionary;
 		}
 		protected override void InsertItem(int index, PdfType3Glyph newItem)
 		{

@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
 			{
-				textSize = font.UnregisterNode(barcodeText);
+				textSize = font.CalculateTextWidth(barcodeText);
 				fontHeight = font.Size;
 			}
 

@@ -567,18 +567,18 @@ namespace MivaFen.NetCore
                             }
 
                             PdfTrueTypeFont trueTypeFont = font as PdfTrueTypeFont;
-                            // Only fonts flagged ExtractSymbol are replaced here, and they are
-                            // cached by their SplitPane key.
-                            if (trueTypeFont != null && trueTypeFont.ExtractSymbol)
+                            // Only fonts flagged IsSimpleFont are replaced here, and they are
+                            // cached by their TrimmedBaseFont key.
+                            if (trueTypeFont != null && trueTypeFont.IsSimpleFont)
                             {
-                                if (fontLibrary.ContainsKey("Font:" + trueTypeFont.SplitPane))
+                                if (fontLibrary.ContainsKey("Font:" + trueTypeFont.TrimmedBaseFont))
                                 {
-                                    adjustFont = fontLibrary["Font:" + trueTypeFont.SplitPane] as PdfTrueTypeFont;
+                                    adjustFont = fontLibrary["Font:" + trueTypeFont.TrimmedBaseFont] as PdfTrueTypeFont;
                                     break;
                                 }
 
                                 adjustFont = trueTypeFont.FindAssembly();
-                                fontLibrary["Font:" + trueTypeFont.SplitPane] = adjustFont;
+                                fontLibrary["Font:" + trueTypeFont.TrimmedBaseFont] = adjustFont;
                             }
 
                             break;
@@ -588,7 +588,7 @@ namespace MivaFen.NetCore
                         {
                             // A font that already carries a PdfUnicodeEncoding is kept as is, and
                             // no substitute is created for it.
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
+                            if (font.Encoding != null && font.Encoding is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;
@@ -610,7 +610,7 @@ namespace MivaFen.NetCore
 
                     case 4: // support Koz-Min-Pro-VI Regular
                         {
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
+                            if (font.Encoding != null && font.Encoding is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;
@@ -630,7 +630,7 @@ namespace MivaFen.NetCore
 
                     case 2:
                         {
-                            if (font.UncheckToolbar != null && font.UncheckToolbar is PdfUnicodeEncoding)
+                            if (font.Encoding != null && font.Encoding is PdfUnicodeEncoding)
                             {
                                 adjustFont = font;
                                 break;

@@ -377,7 +377,7 @@ namespace MivaFen.NetCore
 					PdfCosDictionary fontResource = (context as PdfContentStreamContainer).GetFontResource(pdfCosName10);
 					if (fontResource != null)
 					{
-						pdfFont = PdfFont.SearchSolution(fontResource);
+						pdfFont = PdfFont.LoadFont(fontResource);
 					}
 				}
 				PdfSetTextFontAndSizeOperator pdfSetTextFontAndSizeOperator;
@@ -387,7 +387,7 @@ namespace MivaFen.NetCore
 				// over to text drawn with an unresolved one.
 				if (pdfFont != null)
 				{
-					fontEncodingResolver = new FontEncodingResolver(pdfFont.IncreaseIcon, null);
+					fontEncodingResolver = new FontEncodingResolver(pdfFont.FontDictionary, null);
 				}
 				else
 				{

@@ -16,7 +16,7 @@ internal class PdfCjkStandardFont : PdfFont
 		int fontFace = (int)standardFontName;
 		this.family = (DirectoryAttribute)(fontFace - 100);
 		base.Size = size;
-		base.IncreaseIcon = CreateCosFont();
+		base.FontDictionary = CreateCosFont();
 		ReadFontMetrics();
 	}
 
@@ -24,13 +24,13 @@ internal class PdfCjkStandardFont : PdfFont
 	{
 		this.family = family;
 		base.Size = size;
-		base.IncreaseIcon = CreateCosFont();
+		base.FontDictionary = CreateCosFont();
 		ReadFontMetrics();
 	}
 
 	internal PdfCjkStandardFont(PdfCosDictionary cosFont)
 	{
-		base.IncreaseIcon = cosFont;
+		base.FontDictionary = cosFont;
 		ReadFontMetrics();
 	}
 
@@ -45,13 +45,13 @@ internal class PdfCjkStandardFont : PdfFont
 			if (value != family)
 			{
 				family = value;
-				base.IncreaseIcon = CreateCosFont();
+				base.FontDictionary = CreateCosFont();
 				ReadFontMetrics();
 			}
 		}
 	}
 
-	internal override double DisposeGroup
+	internal override double CapHeight
 	{
 		get
 		{
@@ -60,11 +60,11 @@ internal class PdfCjkStandardFont : PdfFont
 		}
 	}
 
-	internal override double OrderDockingPane => base.Size;
+	internal override double LineHeight => base.Size;
 
-	internal override bool ExtractSymbol => false;
+	internal override bool IsSimpleFont => false;
 
-	internal override double ConnectQueue(char charCode)
+	internal override double GetCharWidth(char charCode)
 	{
 		return GetCharWidthInternal(charCode);
 	}
@@ -100,7 +100,7 @@ internal class PdfCjkStandardFont : PdfFont
 				num4 = num;
 				break;
 			}
-			double num6 = ConnectQueue(text[num]) * base.Size / 1000.0;
+			double num6 = GetCharWidth(text[num]) * base.Size / 1000.0;
 			if (num5 + num6 > width)
 			{
 				break;
@@ -135,7 +135,7 @@ internal class PdfCjkStandardFont : PdfFont
 		return result;
 	}
 
-	internal override byte[] EnableForm(string syncObjectToken, bool optionsList = false)
+	internal override byte[] EncodeText(string syncObjectToken, bool optionsList = false)
 	{
 		StringBuilder stringBuilder = new StringBuilder("<");
 		for (int i = 0; i < syncObjectToken.Length; i++)
@@ -147,7 +147,7 @@ internal class PdfCjkStandardFont : PdfFont
 		return WinAnsiEncoding.Instance.GetBytes(stringBuilder.ToString());
 	}
 
-	internal override byte[] BuildCondition(string syncObjectToken, double optionsList, bool lockToken = false)
+	internal override byte[] EncodeJustifiedText(string syncObjectToken, double optionsList, bool lockToken = false)
 	{
 		int num = 0;
 		for (int i = 0; i < syncObjectToken.Length; i++)
@@ -160,7 +160,7 @@ internal class PdfCjkStandardFont : PdfFont
 		string text = "";
 		if (num > 0)
 		{
-			double num2 = 1000.0 * (optionsList - UnregisterNode(syncObjectToken)) / (double)num / base.Size;
+			double num2 = 1000.0 * (optionsList - CalculateTextWidth(syncObjectToken)) / (double)num / base.Size;
 			text = string.Format(CultureInfo.InvariantCulture, ">{0:0.######}<", -num2);
 		}
 		StringBuilder stringBuilder = new StringBuilder("<");
@@ -229,7 +229,7 @@ internal class PdfCjkStandardFont : PdfFont
 
 	private void ReadFontMetrics()
 	{
-		PdfCosDictionary pdfCosDictionary = (base.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
+		PdfCosDictionary pdfCosDictionary = (base.FontDictionary[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
 		PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
 		string fontName = PdfSyntaxHelper.DecodeName(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
 		PdfCosArray fontBBox = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;

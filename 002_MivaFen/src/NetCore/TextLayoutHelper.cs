@@ -74,11 +74,11 @@ namespace MivaFen.NetCore
 
 		internal static void AlignTextPosition(string text, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
 		{
-			AlignTextPosition(font.UnregisterNode(text), font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
+			AlignTextPosition(font.CalculateTextWidth(text), font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
 		}
 
 		/// <summary>
-		/// Top alignment shifts down by the full ascent-like metric DisposeGroup and middle by half
+		/// Top alignment shifts down by the full ascent-like metric CapHeight and middle by half
 		/// of it. Horizontal offsets are the width or half the width. The offset is applied along
 		/// the rotation.
 		/// </summary>
@@ -87,9 +87,9 @@ namespace MivaFen.NetCore
 			double dx = 0;
 			double dy = 0;
 			if (verticalAlign == PdfStringVerticalAlign.Top)
-				dy = font.DisposeGroup;
+				dy = font.CapHeight;
 			if (verticalAlign == PdfStringVerticalAlign.Middle)
-				dy = font.DisposeGroup / 2.0;
+				dy = font.CapHeight / 2.0;
 			if (verticalAlign == PdfStringVerticalAlign.Bottom)
 				dy = 0;
 
@@ -161,13 +161,13 @@ namespace MivaFen.NetCore
 		internal static List<string> FitLinesToHeight(List<string> lines, PdfStringAppearanceOptions appearance, PdfStringLayoutOptions layout, out double firstLineY)
 		{
 			firstLineY = double.NaN;
-			double lineWidth = appearance.Font.OrderDockingPane;
+			double lineWidth = appearance.Font.LineHeight;
 			bool isZeroHeight = (layout.Height <= 0);
 			List<string> textArray = new List<string>();
 
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Top)
 			{
-				firstLineY = appearance.Font.DisposeGroup;
+				firstLineY = appearance.Font.CapHeight;
 				double totalHeight = 0;
 				for (int z = 0; z < lines.Count; z++)
 				{
@@ -187,14 +187,14 @@ namespace MivaFen.NetCore
 						// The first line advances by the bare line height, and spacing adjustment
 						// applies from the following lines on.
 						if (z == 0)
-							lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
+							lineWidth = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 					}
 				}
 			}
 
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Middle)
 			{
-				double totalHeight = appearance.Font.DisposeGroup + (lines.Count - 1) * (lineWidth + layout.LineSpacingAdjustment);
+				double totalHeight = appearance.Font.CapHeight + (lines.Count - 1) * (lineWidth + layout.LineSpacingAdjustment);
 				// The block is centred, so the start offset can be negative when the text is
 				// taller than the box, and lines above the top are skipped.
 				double currHeight = (layout.Height - totalHeight) / 2.0;
@@ -202,19 +202,19 @@ namespace MivaFen.NetCore
 
 				for (int z = 0; z < lines.Count; z++)
 				{
-					firstLineMetrics = (z == 0) ? appearance.Font.DisposeGroup : lineWidth;
+					firstLineMetrics = (z == 0) ? appearance.Font.CapHeight : lineWidth;
 					if (isZeroHeight)
 					{
 						if (double.IsNaN(firstLineY))
-							firstLineY = currHeight + appearance.Font.DisposeGroup;
+							firstLineY = currHeight + appearance.Font.CapHeight;
 						textArray.Add(lines[z]);
 					}
 					else
 					{
-						if (currHeight + lineWidth > appearance.Font.DisposeGroup)
+						if (currHeight + lineWidth > appearance.Font.CapHeight)
 						{
 							if (double.IsNaN(firstLineY))
-								firstLineY = currHeight + appearance.Font.DisposeGroup;
+								firstLineY = currHeight + appearance.Font.CapHeight;
 							if (currHeight + firstLineMetrics > layout.Height)
 							{
 								z = lines.Count;
@@ -224,7 +224,7 @@ namespace MivaFen.NetCore
 						}
 						currHeight += firstLineMetrics;
 						if (z == 0)
-							lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
+							lineWidth = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 					}
 				}
 			}
@@ -232,7 +232,7 @@ namespace MivaFen.NetCore
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Bottom)
 			{
 				double currHeight = layout.Height;
-				lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
+				lineWidth = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 
 				// Lines are laid out bottom-up and inserted at the front to keep their order. The
 				// first line that does not fit stops the loop and sets the baseline.
@@ -247,7 +247,7 @@ namespace MivaFen.NetCore
 					}
 					else
 					{
-						if (currHeight - appearance.Font.DisposeGroup > 0)
+						if (currHeight - appearance.Font.CapHeight > 0)
 						{
 							textArray.Insert(0, lines[z]);
 							currHeight -= lineWidth;

@@ -102,7 +102,7 @@ namespace MivaFen.Graphics.FormattedContent
                 {
                     return 0;
                 }
-                return fontModel.OrderDockingPane;
+                return fontModel.LineHeight;
             }
         }
 
@@ -114,7 +114,7 @@ namespace MivaFen.Graphics.FormattedContent
                 {
                     return 0;
                 }
-                return fontModel.DisposeGroup;
+                return fontModel.CapHeight;
             }
         }
 
@@ -129,7 +129,7 @@ namespace MivaFen.Graphics.FormattedContent
                 double result = 0;
                 if (fontModel != null && text != null)
                 {
-                    result = fontModel.UnregisterNode(text);
+                    result = fontModel.CalculateTextWidth(text);
                 }
                 // Superscript and subscript children each sum their own width, including any
                 // nested children.

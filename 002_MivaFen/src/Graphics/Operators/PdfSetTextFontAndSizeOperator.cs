@@ -130,7 +130,7 @@ namespace MivaFen.Graphics.Operators
                         // Keyed by the same name written to the stream, so the operator and its
                         // resource entry stay paired; a repeated name overwrites the earlier
                         // entry.
-                        fonts[fontID] = font.IncreaseIcon;
+                        fonts[fontID] = font.FontDictionary;
                     }
                 }
             }

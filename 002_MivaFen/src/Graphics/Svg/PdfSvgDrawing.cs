@@ -1632,7 +1632,7 @@ namespace MivaFen.Graphics.Svg
                 AssistantManager.InsertRegistry(node,
                                                   m_nameCache.GetName("stroke"),
                                                   m_nameCache.GetName("fill"),
-                                                  new PdfVisualRectangle(x, y, font.UnregisterNode(node.Content), fontSize), out pen, out brush);
+                                                  new PdfVisualRectangle(x, y, font.CalculateTextWidth(node.Content), fontSize), out pen, out brush);
 
                 PdfStringLayoutOptions layoutOptions = new PdfStringLayoutOptions();
                 layoutOptions.X = x;
@@ -1647,7 +1647,7 @@ namespace MivaFen.Graphics.Svg
 
                 graphics.DrawString(node.Content + " ", appearanceOptions, layoutOptions);
 
-                double textWitdh = font.UnregisterNode(node.Content + " ");
+                double textWitdh = font.CalculateTextWidth(node.Content + " ");
                 currentSize.Width = x - startX + textWitdh;
                 currentSize.Height = y - startY;
 

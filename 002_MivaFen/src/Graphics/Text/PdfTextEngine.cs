@@ -40,9 +40,9 @@ namespace MivaFen.Graphics.Text
             PdfSize size = new PdfSize();
             // Width is the unwrapped width of the whole string; line breaks in it are not treated
             // as new lines.
-            size.Width = font.UnregisterNode(s);
+            size.Width = font.CalculateTextWidth(s);
             // Height is a single line height regardless of content.
-            size.Height = font.OrderDockingPane;
+            size.Height = font.LineHeight;
 
             return size;
         }
@@ -99,7 +99,7 @@ namespace MivaFen.Graphics.Text
 
                 // Each rectangle sits at the origin; the caller positions lines, the width is
                 // measured after trimming.
-                PdfTextLine textLine = new PdfTextLine(line, new PdfVisualRectangle(0, 0, font.UnregisterNode(line), font.OrderDockingPane));
+                PdfTextLine textLine = new PdfTextLine(line, new PdfVisualRectangle(0, 0, font.CalculateTextWidth(line), font.LineHeight));
                 result.Add(textLine);
             }
 
@@ -131,7 +131,7 @@ namespace MivaFen.Graphics.Text
             var lines = PdfTextEngine.WrapString(s, font, width, forceLongWordsWrap);
             // Height is line count times line height, e.g. 3 lines at 12 gives 36; an empty result
             // gives 0.
-            return lines.Count * font.OrderDockingPane;
+            return lines.Count * font.LineHeight;
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace MivaFen.Graphics.Text
             // Only whole lines count: height 30 with line height 12 allows 2 lines. A height under
             // one line gives an empty string; a negative height gives a negative count and the
             // loop adds nothing.
-            var count = Math.Min((int)(height / font.OrderDockingPane), lines.Count);
+            var count = Math.Min((int)(height / font.LineHeight), lines.Count);
 
             var sb = new StringBuilder();
 
