@@ -162,7 +162,7 @@ namespace MivaFen
                 if (value != null)
                 {
                     this.cosDictionary[PdfNames.C] =
-                        new PdfCosArray(value.ConnectQueue);
+                        new PdfCosArray(value.Components);
                 }
                 else
                 {

@@ -671,7 +671,7 @@ namespace MivaFen.Annotations
                     throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                 }
 
-                this.cosDictionary[PdfNames.C] = new PdfCosArray(iColor.ConnectQueue);
+                this.cosDictionary[PdfNames.C] = new PdfCosArray(iColor.Components);
             }
             else
             {

@@ -205,7 +205,7 @@ namespace MivaFen.Annotations
                         {
                             throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
                         }
-                        double[] colorComponents = value.ConnectQueue;
+                        double[] colorComponents = value.Components;
                         JoinVector[PdfNames.IC] = new PdfCosArray(colorComponents);
                     }
                     else
@@ -266,7 +266,7 @@ namespace MivaFen.Annotations
                     {
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
-                    double[] colorComponents = value.ConnectQueue;
+                    double[] colorComponents = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -399,13 +399,13 @@ namespace MivaFen.Annotations
             // the path unstroked even when a border colour exists.
             if (BorderColor != null && borderWidth > 0)
             {
-                int colorEnd = BorderColor.BatchBuildMemory(doubleBuffer, 0);
+                int colorEnd = BorderColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, true);
                 drawOperatorIndex = 2;
             }
             if (InteriorColor != null)
             {
-                int colorEnd = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
+                int colorEnd = InteriorColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(annotationStream.InternalStream, doubleBuffer, 0, colorEnd, false);
                 drawOperatorIndex += 1;
             }

@@ -120,7 +120,7 @@ namespace MivaFen.Annotations
             {
                 throw new ArgumentOutOfRangeException(name, name + " must be Gray, RGB or CMYK.");
             }
-            return new PdfCosArray(color.ConnectQueue);
+            return new PdfCosArray(color.Components);
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ namespace MivaFen.Annotations
                     }
                     // The number of components written here decides which space the getter reports
                     // later.
-                    double[] dbs = value.ConnectQueue;
+                    double[] dbs = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(dbs);
                 }
                 else
@@ -182,7 +182,7 @@ namespace MivaFen.Annotations
                     {
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
-                    double[] dbs = value.ConnectQueue;
+                    double[] dbs = value.Components;
                     bSPDF[PdfNames.BC] = new PdfCosArray(dbs);
                 }
                 else
@@ -433,7 +433,7 @@ namespace MivaFen.Annotations
             string daColor = "";
             if (color != null)
             {
-                double[] cs = color.ConnectQueue;
+                double[] cs = color.Components;
                 switch (cs.Length)
                 {
                     case 1:
@@ -671,7 +671,7 @@ namespace MivaFen.Annotations
                     ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
                     // The border colour's components are packed into the shared doubleBuffer and
                     // passed with their count.
-                    int length = borderColor.BatchBuildMemory(this.doubleBuffer, 0);
+                    int length = borderColor.GetComponents(this.doubleBuffer, 0);
                     ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, this.doubleBuffer, 0, length);
                     ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderThickness);
                     ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);
@@ -699,7 +699,7 @@ namespace MivaFen.Annotations
             ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
             ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.ExitTreeNode);
-            int length = color.BatchBuildMemory(this.doubleBuffer, 0);
+            int length = color.GetComponents(this.doubleBuffer, 0);
             ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
             ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
         }

@@ -217,7 +217,7 @@ namespace MivaFen.Annotations
 
                     // The colour's components are stored as given. The setter only checks the
                     // colour space type.
-                    double[] v = value.ConnectQueue;
+                    double[] v = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
@@ -426,9 +426,9 @@ namespace MivaFen.Annotations
             // its BBox and Matrix.
             if ((InkColor != null) && (width > 0))
             {
-                // BatchBuildMemory fills doubleBuffer, and the count it returns limits how many
+                // GetComponents fills doubleBuffer, and the count it returns limits how many
                 // entries of that shared buffer are written.
-                int net = InkColor.BatchBuildMemory(doubleBuffer, 0);
+                int net = InkColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, net, true);
 
                 ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { width });

@@ -80,7 +80,7 @@ namespace MivaFen.Annotations
 						{
 							throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
 						}//if
-						double[] opts = value.ConnectQueue;
+						double[] opts = value.Components;
 						this.JoinVector[PdfNames.IC] = new PdfCosArray(opts);
 					}
 					else
@@ -139,7 +139,7 @@ namespace MivaFen.Annotations
 					{
 						throw new ArgumentOutOfRangeException("LineColor", "LineColor must be Gray, RGB or CMYK.");
 					}//if
-					double[] opts = value.ConnectQueue;
+					double[] opts = value.Components;
 					this.JoinVector[PdfNames.C] = new PdfCosArray(opts);
 				}
 				else
@@ -570,14 +570,14 @@ namespace MivaFen.Annotations
 			// filled if an interior colour exists, otherwise it is not painted.
 			if(this.LineColor != null && lineWidth > 0.0)
 			{
-				int bLength = this.LineColor.BatchBuildMemory(doubleBuffer, 0);
+				int bLength = this.LineColor.GetComponents(doubleBuffer, 0);
 				ContentStreamWriter.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, bLength, true);
 				apStrKey = 2;
 			}//if
 
 			if(this.InteriorColor != null)
 			{
-				int bLength = this.InteriorColor.BatchBuildMemory(doubleBuffer, 0);
+				int bLength = this.InteriorColor.GetComponents(doubleBuffer, 0);
 				ContentStreamWriter.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, bLength, false);
 				apStrKey++;
 			}//if

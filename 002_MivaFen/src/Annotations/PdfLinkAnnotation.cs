@@ -236,7 +236,7 @@ namespace MivaFen.Annotations
 						throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
 					}
 
-					double[] numbers = value.ConnectQueue;
+					double[] numbers = value.Components;
 					JoinVector[PdfNames.C] = new PdfCosArray(numbers);
 				}
 				else
@@ -370,7 +370,7 @@ namespace MivaFen.Annotations
 
 			if (BorderColor != null && borderWidth > 0)
 			{
-				int offset = BorderColor.BatchBuildMemory(doubleBuffer, 0);
+				int offset = BorderColor.GetComponents(doubleBuffer, 0);
 				ContentStreamWriter.WriteColor(apStream.InternalStream, doubleBuffer, 0, offset, true);
 				ContentStreamWriter.WriteNumbers(apStream.InternalStream, new double[] { borderWidth });
 				ContentStreamWriter.WriteText(apStream.InternalStream, "w\n");

@@ -223,7 +223,7 @@ namespace MivaFen.Annotations
 
 						// Any other length of IC array reads back as null, so only gray, RGB and
 						// CMYK are accepted here.
-						double[] queue = value.ConnectQueue;
+						double[] queue = value.Components;
 						JoinVector[PdfNames.IC] = new PdfCosArray(queue);
 					}
 					else
@@ -291,7 +291,7 @@ namespace MivaFen.Annotations
 						throw new ArgumentOutOfRangeException("LineColor", "LineColor must be Gray, RGB or CMYK.");
 					}
 
-					double[] queue = value.ConnectQueue;
+					double[] queue = value.Components;
 					JoinVector[PdfNames.C] = new PdfCosArray(queue);
 				}
 				else
@@ -433,14 +433,14 @@ namespace MivaFen.Annotations
 			// Line colour alone is not enough to stroke; a zero width also disables stroking.
 			if (LineColor != null && lineWidth > 0)
 			{
-				int addToken = LineColor.BatchBuildMemory(this.doubleBuffer, 0);
+				int addToken = LineColor.GetComponents(this.doubleBuffer, 0);
 				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, true);
 				drawPathMode = 2;
 			}
 
 			if (InteriorColor != null)
 			{
-				int addToken = InteriorColor.BatchBuildMemory(this.doubleBuffer, 0);
+				int addToken = InteriorColor.GetComponents(this.doubleBuffer, 0);
 				// The last argument picks stroke (true) or fill (false) colour.
 				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, false);
 				drawPathMode++;

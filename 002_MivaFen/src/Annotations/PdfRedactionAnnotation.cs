@@ -84,7 +84,7 @@ namespace MivaFen.Annotations
                 {
                     if (value != null)
                     {
-                        var vector = value.ConnectQueue;
+                        var vector = value.Components;
                         JoinVector[PdfNames.IC] = new PdfCosArray(vector);
                     }
                     else
@@ -134,7 +134,7 @@ namespace MivaFen.Annotations
                     if (value.ColorSpace.Type != PdfColorSpaceType.Gray && value.ColorSpace.Type != PdfColorSpaceType.Rgb && value.ColorSpace.Type != PdfColorSpaceType.Cmyk)
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
 
-                    var vector = value.ConnectQueue;
+                    var vector = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(vector);
                 }
                 else
@@ -278,7 +278,7 @@ namespace MivaFen.Annotations
             // border keeps index 0, so the path is built and then discarded.
             if (BorderColor != null && borderWidth > 0)
             {
-                var bufferIndex = BorderColor.BatchBuildMemory(doubleBuffer, 0);
+                var bufferIndex = BorderColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, bufferIndex, true);
                 operatorIndex = 2;
             }
@@ -371,7 +371,7 @@ namespace MivaFen.Annotations
                 var operatorIndex = 0;
                 if (OverlayInteriorColor != null)
                 {
-                    var bufferIndex = OverlayInteriorColor.BatchBuildMemory(doubleBuffer, 0);
+                    var bufferIndex = OverlayInteriorColor.GetComponents(doubleBuffer, 0);
                     // The final false selects a fill color, unlike the stroke color used for the
                     // border.
                     ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, bufferIndex, false);

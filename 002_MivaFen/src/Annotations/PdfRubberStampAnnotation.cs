@@ -157,7 +157,7 @@ namespace MivaFen.Annotations
 			if (this.Color != null)
 			{
 				// draw border
-				int colorComponentsCount = this.Color.BatchBuildMemory(doubleBuffer, 0);
+				int colorComponentsCount = this.Color.GetComponents(doubleBuffer, 0);
 
 				ContentOperatorWriter.SetStrokeColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
 
@@ -316,7 +316,7 @@ namespace MivaFen.Annotations
 						throw new ArgumentOutOfRangeException("Color", "Color must be Gray, RGB or CMYK.");
 					}
 
-					double[] colorComponents = value.ConnectQueue;
+					double[] colorComponents = value.Components;
 
 					JoinVector[PdfNames.C] = new PdfCosArray(colorComponents);
 				}

@@ -137,7 +137,7 @@ namespace MivaFen.Annotations
                         throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
                     }
 
-                    double[] v = value.ConnectQueue;
+                    double[] v = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
@@ -194,7 +194,7 @@ namespace MivaFen.Annotations
                     throw new ArgumentOutOfRangeException("OutlineColor", "OutlineColor must be Gray, RGB or CMYK.");
                 }
 
-                double[] v = value.ConnectQueue;
+                double[] v = value.Components;
                 JoinVector["/XFPDF:OC"] = new PdfCosArray(v);
                 LoadDisk();
             }

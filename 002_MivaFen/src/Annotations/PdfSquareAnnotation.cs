@@ -70,7 +70,7 @@ namespace MivaFen.Annotations
                             throw new System.ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
                         }
 
-                        double[] v = value.ConnectQueue;
+                        double[] v = value.Components;
                         JoinVector[PdfNames.IC] = new PdfCosArray(v);
                     }
                     else
@@ -131,7 +131,7 @@ namespace MivaFen.Annotations
                         throw new System.ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
 
-                    double[] v = value.ConnectQueue;
+                    double[] v = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
@@ -273,7 +273,7 @@ namespace MivaFen.Annotations
                 // A zero-width border adds no stroke, so only the fill (if any) is painted.
                 if (borderWidth > 0)
                 {
-                    bufferLength = BorderColor.BatchBuildMemory(doubleBuffer, 0);
+                    bufferLength = BorderColor.GetComponents(doubleBuffer, 0);
                     // The final flag appears to choose stroke colour (true) or fill colour
                     // (false).
                     ContentStreamWriter.WriteColor(ms.InternalStream, doubleBuffer, 0, bufferLength, true);
@@ -283,7 +283,7 @@ namespace MivaFen.Annotations
 
             if (InteriorColor != null)
             {
-                bufferLength = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
+                bufferLength = InteriorColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(ms.InternalStream, doubleBuffer, 0, bufferLength, false);
                 operation++;
             }

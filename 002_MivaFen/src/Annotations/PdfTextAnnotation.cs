@@ -121,7 +121,7 @@ namespace MivaFen.Annotations
 
             // The outline colour is written before the icon so the shape strokes with it. The
             // returned count is the number of components placed in doubleBuffer.
-            Int32 count = OutlineColor.BatchBuildMemory(doubleBuffer, 0);
+            Int32 count = OutlineColor.GetComponents(doubleBuffer, 0);
             ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, count, true);
 
             // The interior colour getter returns null when /C is missing or has 2 or more than 4
@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
             // the stream already has.
             if (InteriorColor != null)
             {
-                count = InteriorColor.BatchBuildMemory(doubleBuffer, 0);
+                count = InteriorColor.GetComponents(doubleBuffer, 0);
                 ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, count, false);
             }
 
@@ -393,7 +393,7 @@ namespace MivaFen.Annotations
                         throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
                     }
 
-                    Double[] c = value.ConnectQueue;
+                    Double[] c = value.Components;
                     JoinVector[PdfNames.C] = new PdfCosArray(c);
                 }
                 else
@@ -460,7 +460,7 @@ namespace MivaFen.Annotations
                     throw new ArgumentOutOfRangeException("OutlineColor", "OutlineColor must be Gray, RGB or CMYK.");
                 }
 
-                Double[] c = value.ConnectQueue;
+                Double[] c = value.Components;
                 JoinVector["/XFPDF:OC"] = new PdfCosArray(c);
                 LoadDisk();
             }

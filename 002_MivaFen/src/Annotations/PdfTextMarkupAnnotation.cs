@@ -231,7 +231,7 @@ namespace MivaFen.Annotations
 						throw new ArgumentOutOfRangeException("TextMarkupColor", "TextMarkupColor must be Gray, RGB or CMYK.");
 					}
 
-					var values = value.ConnectQueue;
+					var values = value.Components;
 
 					JoinVector[PdfNames.C] = new PdfCosArray(values);
 				}
@@ -328,7 +328,7 @@ namespace MivaFen.Annotations
 			{
 				// doubleBuffer receives the colour components; componentCount says how many of
 				// them the operator uses.
-				int componentCount = color.BatchBuildMemory(doubleBuffer, 0);
+				int componentCount = color.GetComponents(doubleBuffer, 0);
 
 				var textMarkupType = TextMarkupType;
 				switch (textMarkupType)

@@ -704,7 +704,7 @@ namespace MivaFen.Forms
             // Without a text color no mark is drawn, even for the checked state.
             if (va != null)
             {
-                int index = va.BatchBuildMemory(this.doubleBuffer, 0);
+                int index = va.GetComponents(this.doubleBuffer, 0);
 
                 var stream = target.Graphics.InsertPath.InternalStream;
 

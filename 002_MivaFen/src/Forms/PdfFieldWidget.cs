@@ -131,7 +131,7 @@ namespace MivaFen.Forms {
                         appearanceCharacteristics = new PdfCosDictionary();
                         JoinVector[PdfNames.MK] = appearanceCharacteristics;
                     }
-                    PdfCosArray borderColorArray = new PdfCosArray(value.ConnectQueue);
+                    PdfCosArray borderColorArray = new PdfCosArray(value.Components);
                     appearanceCharacteristics[PdfNames.BC] = borderColorArray;
                 }
                 else {
@@ -257,7 +257,7 @@ namespace MivaFen.Forms {
                         appearanceCharacteristics = new PdfCosDictionary();
                         JoinVector[PdfNames.MK] = appearanceCharacteristics;
                     }
-                    PdfCosArray backgroundColorArray = new PdfCosArray(value.ConnectQueue);
+                    PdfCosArray backgroundColorArray = new PdfCosArray(value.Components);
                     appearanceCharacteristics[PdfNames.BG] = backgroundColorArray;
                 }
                 else {
@@ -589,7 +589,7 @@ namespace MivaFen.Forms {
             }
             string cContent = "";
             if (color != null) {
-                switch (color.BatchBuildMemory(doubleBuffer, 0)) {
+                switch (color.GetComponents(doubleBuffer, 0)) {
                     case 1:
                         cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} g ", doubleBuffer[0]);
                         break;
@@ -640,7 +640,7 @@ namespace MivaFen.Forms {
                 ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
                 ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.ExitTreeNode);
-                int count = backgroundColor.BatchBuildMemory(doubleBuffer, 0);
+                int count = backgroundColor.GetComponents(doubleBuffer, 0);
                 ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
                 ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
             }
@@ -670,7 +670,7 @@ namespace MivaFen.Forms {
                     ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
                     ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
-                    int count = borderColor.BatchBuildMemory(doubleBuffer, 0);
+                    int count = borderColor.GetComponents(doubleBuffer, 0);
                     ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
                     ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderWidth);
                     ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);

@@ -213,7 +213,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentException("StartColor can be set only when the shading function is a PdfExponentialFunction object.");
 				}
 
-				exponentialFunction.C0 = startColor.ConnectQueue;
+				exponentialFunction.C0 = startColor.Components;
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentException("EndColor can be set only when the shading function is a PdfExponentialFunction object.");
 				}
 
-				exponentialFunction.C1 = endColor.ConnectQueue;
+				exponentialFunction.C1 = endColor.Components;
 			}
 		}
 

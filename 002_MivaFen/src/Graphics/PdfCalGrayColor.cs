@@ -61,7 +61,7 @@ namespace MivaFen.Graphics
 			return new PdfCalGrayColor(ColorSpace as PdfCalGrayColorSpace) { Gray = Gray };
 		}
 
-		internal override int BatchBuildMemory(double[] values, int offset)
+		internal override int GetComponents(double[] values, int offset)
 		{
 			values[offset] = Gray;
 

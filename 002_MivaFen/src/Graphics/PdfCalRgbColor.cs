@@ -99,7 +99,7 @@ namespace MivaFen.Graphics
 			return new PdfCalRgbColor(ColorSpace as PdfCalRgbColorSpace) { Red = Red, Green = Green, Blue = Blue };
 		}
 
-		internal override int BatchBuildMemory(double[] values, int offset)
+		internal override int GetComponents(double[] values, int offset)
 		{
 			values[offset] = Red;
 			values[offset + 1] = Green;

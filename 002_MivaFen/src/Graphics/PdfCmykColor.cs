@@ -142,7 +142,7 @@ namespace MivaFen.Graphics
     /// <summary>
     /// Writes four values at offset and returns how many were written.
     /// </summary>
-    internal override int BatchBuildMemory(double[] values, int offset)
+    internal override int GetComponents(double[] values, int offset)
     {
       values[offset] = cyan;
       values[offset + 1] = magenta;

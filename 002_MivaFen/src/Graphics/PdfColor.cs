@@ -34,14 +34,14 @@ namespace MivaFen.Graphics
       }
     }
 
-    internal double[] ConnectQueue
+    internal double[] Components
     {
       get
       {
-        // The array is sized by the space's component count, so BatchBuildMemory must not write
+        // The array is sized by the space's component count, so GetComponents must not write
         // more values than that.
         double[] array = new double[colorSpace.ColorComponentCount];
-        BatchBuildMemory(array, 0);
+        GetComponents(array, 0);
         return array;
       }
     }
@@ -54,9 +54,9 @@ namespace MivaFen.Graphics
       return base.GetHashCode();
     }
 
-    internal abstract int BatchBuildMemory(double[] values, int offset);
+    internal abstract int GetComponents(double[] values, int offset);
 
-    internal bool DisposeGroup(double[] values)
+    internal bool CompareComponents(double[] values)
     {
       return false;
     }
@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
     {
       // Routes through the color space's shared workBuffer, so results come from one buffer reused
       // across calls.
-      return colorSpace.BatchBuildMemory(ConnectQueue);
+      return colorSpace.BatchBuildMemory(Components);
     }
     /// <summary>
     /// Creates a copy of PdfColor.

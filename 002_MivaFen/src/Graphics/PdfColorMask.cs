@@ -46,14 +46,14 @@ namespace MivaFen.Graphics
 			{
 				if (endColor != null)
 				{
-					double[] colComp1 = startColor.ConnectQueue;
+					double[] colComp1 = startColor.Components;
 					if (startColor.ColorSpace.Type == PdfColorSpaceType.Rgb)
 					{
 						// RGB components are scaled to 0 to 255 and rounded, e.g. 0.5 becomes 128;
 						// other spaces pass through unchanged.
 						colComp1 = new double[] { (int)(colComp1[0] * 255d + 0.5d), (int)(colComp1[1] * 255d + 0.5d), (int)(colComp1[2] * 255d + 0.5d) };
 					}
-					var colComp2 = endColor.ConnectQueue;
+					var colComp2 = endColor.Components;
 					if (endColor.ColorSpace.Type == PdfColorSpaceType.Rgb)
 					{
 						colComp2 = new double[] { (int)(colComp2[0] * 255d + 0.5d), (int)(colComp2[1] * 255d + 0.5d), (int)(colComp2[2] * 255d + 0.5d) };

@@ -99,7 +99,7 @@ namespace MivaFen.Graphics
       return sum.GetHashCode();
     }
 
-    internal override int BatchBuildMemory(double[] values, int offset)
+    internal override int GetComponents(double[] values, int offset)
     {
       int count = colorComponents.Length;
       Array.Copy(colorComponents, 0, values, offset, count);

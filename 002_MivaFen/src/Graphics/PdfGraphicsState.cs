@@ -539,7 +539,7 @@ namespace MivaFen.Graphics
                         {
                             throw new ArgumentException("The pattern pen uses an uncolored pattern but it does not specify a color for painting the pattern.");
                         }
-                        color = patternPen.UncoloredPatternPaintColor.ConnectQueue;
+                        color = patternPen.UncoloredPatternPaintColor.Components;
                         // The paint colour's space is registered first so its resource name can be
                         // placed at index 1 of the pattern colour space array before that space is
                         // written out.
@@ -562,7 +562,7 @@ namespace MivaFen.Graphics
 
                 // Skips colour output when the pen colour already matches the current stroke
                 // colour.
-                if (!pen.Color.DisposeGroup(_strokeColor))
+                if (!pen.Color.CompareComponents(_strokeColor))
                 {
                     // The colour-space operator is written only when the space itself changes; the
                     // colour value follows on every change.
@@ -572,7 +572,7 @@ namespace MivaFen.Graphics
                     }
                     // The pen's array is stored as is, not cloned, so the tracked colour shares it
                     // with the pen.
-                    _strokeColor = pen.Color.ConnectQueue;
+                    _strokeColor = pen.Color.Components;
                     _strokeColorSpace = pen.Color.ColorSpace;
                     if (patternName == null)
                     {
@@ -650,7 +650,7 @@ namespace MivaFen.Graphics
 					{
 						throw new ArgumentException("The pattern brush uses an uncolored pattern but it does not specify a color for painting the pattern.");
 					}
-					color = patternBrush.UncoloredPatternPaintColor.ConnectQueue;
+					color = patternBrush.UncoloredPatternPaintColor.Components;
 					string ntColorSpaceName = pageData.AddColorSpaceResource(patternBrush.UncoloredPatternPaintColor.ColorSpace);
 					resourceName = pageData.AddColorSpaceResource(brush.Color.ColorSpace);
 					((brush.Color.ColorSpace) as PdfPatternColorSpace).ListLine[1] = new PdfCosName(ntColorSpaceName);
@@ -667,13 +667,13 @@ namespace MivaFen.Graphics
 			}
 
 			// Skips output when the brush colour already matches the current fill colour.
-			if (!brush.Color.DisposeGroup(_fillColor))
+			if (!brush.Color.CompareComponents(_fillColor))
 			{
                 if (!brush.Color.ColorSpace.Equals(_fillColorSpace))
 				{					
 					ContentOperatorWriter.SetFillColorSpace(outputStream, resourceName);
 				}
-				_fillColor = brush.Color.ConnectQueue;
+				_fillColor = brush.Color.Components;
 				_fillColorSpace = brush.Color.ColorSpace;
 				if (patternName == null)
 				{

@@ -100,7 +100,7 @@ namespace MivaFen.Graphics
         /// <param name="array">Destination color component storage array.</param>
         /// <param name="offset">Starting position for color components.</param>
         /// <returns>Number of stored elements.</returns>
-        internal override int BatchBuildMemory(double[] array, int offset)
+        internal override int GetComponents(double[] array, int offset)
         {
             // Gray writes one component and returns 1, which the caller uses to advance its
             // offset.

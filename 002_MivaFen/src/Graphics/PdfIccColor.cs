@@ -127,7 +127,7 @@ namespace MivaFen.Graphics
         /// <param name="array">Destination color component storage array.</param>
         /// <param name="offset">Starting position for color components.</param>
         /// <returns>Number of stored elements.</returns>
-        internal override int BatchBuildMemory(double[] array, int offset)
+        internal override int GetComponents(double[] array, int offset)
         {
             int colorComponentCount = this.colorComponents.Length;
             System.Array.Copy(this.colorComponents, 0, array, offset, colorComponentCount);

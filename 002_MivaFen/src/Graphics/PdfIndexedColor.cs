@@ -105,7 +105,7 @@ namespace MivaFen.Graphics
         /// <param name="array">Destination color component storage array.</param>
         /// <param name="offset">Starting position for color components.</param>
         /// <returns>Number of stored elements.</returns>
-        internal override int BatchBuildMemory(double[] array, int offset)
+        internal override int GetComponents(double[] array, int offset)
         {
             // The index is stored as a single double component.
             array[offset] = this.colorIndex;

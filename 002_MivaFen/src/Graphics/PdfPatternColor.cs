@@ -51,7 +51,7 @@ namespace MivaFen.Graphics
         /// A pattern colour adds no numeric components, so nothing is written into values and the
         /// count returned is 0.
         /// </summary>
-        internal override int BatchBuildMemory(double[] values, int index)
+        internal override int GetComponents(double[] values, int index)
         {
             return 0;
         }

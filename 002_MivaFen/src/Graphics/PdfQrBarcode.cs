@@ -151,7 +151,7 @@ namespace MivaFen.Graphics
                 // The color space must come first, because setting the PDF fill color space resets
                 // the fill color.
                 drawingRing.SetFillColorSpace(barColor.ColorSpace);
-                drawingRing.SetFillColor(barColor.ConnectQueue);
+                drawingRing.SetFillColor(barColor.Components);
 
                 for (var x = 0; x < symbol.Length; x++)
                 {

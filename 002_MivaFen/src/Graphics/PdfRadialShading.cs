@@ -265,7 +265,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentException("StartColor can be set only when the shading function is a PdfExponentialFunction object.");
 				}
 
-				exponentialFunction.C0 = startColor.ConnectQueue;
+				exponentialFunction.C0 = startColor.Components;
 			}
 		}
 
@@ -293,7 +293,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentException("EndColor can be set only when the shading function is a PdfExponentialFunction object.");
 				}
 
-				exponentialFunction.C1 = endColor.ConnectQueue;
+				exponentialFunction.C1 = endColor.Components;
 			}
 		}
 

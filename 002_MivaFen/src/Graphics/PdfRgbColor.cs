@@ -136,7 +136,7 @@ namespace MivaFen.Graphics
 		}
 
 
-		internal override int BatchBuildMemory(double[] color, int offset)
+		internal override int GetComponents(double[] color, int offset)
 		{
 			// Scales each byte to 0..1, e.g. 128 / 255 = 0.50196. The caller must provide room for
 			// offset + 3 entries.
@@ -716,7 +716,7 @@ namespace MivaFen.Graphics
 		{
 			get
 			{
-				// 128 is used as half intensity. BatchBuildMemory maps it to about 0.502, not
+				// 128 is used as half intensity. GetComponents maps it to about 0.502, not
 				// exactly 0.5.
 				return new PdfRgbColor(128, 128, 128);
 			}
@@ -1413,7 +1413,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				// Pure channel colors such as Red, Lime and Blue map to exactly 1 and 0 in
-				// BatchBuildMemory.
+				// GetComponents.
 				return new PdfRgbColor(255, 0, 0);
 			}
 		}
@@ -1667,7 +1667,7 @@ namespace MivaFen.Graphics
 		{
 			get
 			{
-				// White maps to (1, 1, 1) and Black maps to (0, 0, 0) in BatchBuildMemory.
+				// White maps to (1, 1, 1) and Black maps to (0, 0, 0) in GetComponents.
 				return new PdfRgbColor(255, 255, 255);
 			}
 		}

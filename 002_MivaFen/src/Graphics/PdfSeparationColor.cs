@@ -79,7 +79,7 @@ namespace MivaFen.Graphics
 			return tint.GetHashCode();
 		}
 
-		internal override int BatchBuildMemory(double[] color, int offset)
+		internal override int GetComponents(double[] color, int offset)
 		{
 			// A separation color has one component, the tint.
 			color[offset] = tint;

@@ -146,7 +146,7 @@ namespace MivaFen.LogicalStructure
             {
                 // Assigning null removes the colour entry. Otherwise the colour's Components are
                 // written as a COS array.
-                CosDictionary[PdfNames.BackgroundColor] = (value != null ? new PdfCosArray(value.ConnectQueue) : null);
+                CosDictionary[PdfNames.BackgroundColor] = (value != null ? new PdfCosArray(value.Components) : null);
             }
         }
 
@@ -176,7 +176,7 @@ namespace MivaFen.LogicalStructure
             }
             set
             {
-                CosDictionary[PdfNames.BorderColor] = (value != null ? new PdfCosArray(value.ConnectQueue) : null);
+                CosDictionary[PdfNames.BorderColor] = (value != null ? new PdfCosArray(value.Components) : null);
             }
         }
 
@@ -271,7 +271,7 @@ namespace MivaFen.LogicalStructure
             }
             set
             {
-                CosDictionary[PdfNames.Color] = (value != null ? new PdfCosArray(value.ConnectQueue) : null);
+                CosDictionary[PdfNames.Color] = (value != null ? new PdfCosArray(value.Components) : null);
             }
         }
 
@@ -712,7 +712,7 @@ namespace MivaFen.LogicalStructure
             }
             set
             {
-                CosDictionary[PdfNames.TextDecorationColor] = (value != null ? new PdfCosArray(value.ConnectQueue) : null);
+                CosDictionary[PdfNames.TextDecorationColor] = (value != null ? new PdfCosArray(value.Components) : null);
             }
         }
 

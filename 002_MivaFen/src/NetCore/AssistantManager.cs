@@ -643,8 +643,8 @@ namespace MivaFen.NetCore
 				{
 					Exponent = 1,
 					Domain = new double[] { 0, 1 },
-					C0 = colors[0].ConnectQueue,
-					C1 = colors[1].ConnectQueue,
+					C0 = colors[0].Components,
+					C1 = colors[1].Components,
 				};
 			}
 			else
@@ -657,8 +657,8 @@ namespace MivaFen.NetCore
 					PdfExponentialFunction exponential = new PdfExponentialFunction();
 					exponential.Exponent = 1;
 					exponential.Domain = new double[] { 0, 1 };
-					exponential.C0 = colors[i].ConnectQueue;
-					exponential.C1 = colors[i + 1].ConnectQueue;
+					exponential.C0 = colors[i].Components;
+					exponential.C1 = colors[i + 1].Components;
 					stitching.Functions.Add(exponential);
 					// Each segment maps its sub-interval onto its own 0..1.
 					encoding.Add(0);
