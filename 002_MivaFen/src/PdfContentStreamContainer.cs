@@ -139,7 +139,7 @@ namespace MivaFen
 			// entry, so the dictionary is not touched for them.
 			if (colorSpace.Type == PdfColorSpaceType.Rgb || colorSpace.Type == PdfColorSpaceType.Cmyk || colorSpace.Type == PdfColorSpaceType.Gray)
 			{
-				return colorSpace.ExitTreeNode;
+				return colorSpace.Name;
 			}
 
 			PdfCosDictionary resources = this.FindResources();
@@ -164,7 +164,7 @@ namespace MivaFen
 
             foreach (var kvp in colorSpaceResources.Objects)
             {
-                if (kvp.Value == colorSpace.EnableForm)
+                if (kvp.Value == colorSpace.InternalCosObject)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -185,7 +185,7 @@ namespace MivaFen
                     resourceID = string.Format("/CS{0}", i);
                 }
 
-                colorSpaceResources[resourceID] = colorSpace.EnableForm;
+                colorSpaceResources[resourceID] = colorSpace.InternalCosObject;
 			}
 
 			return resourceID;

@@ -668,7 +668,7 @@ namespace MivaFen.Annotations
                     ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, height - borderThickness / 2.0);
                     ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.Name);
                     // The border colour's components are packed into the shared doubleBuffer and
                     // passed with their count.
                     int length = borderColor.GetComponents(this.doubleBuffer, 0);
@@ -698,7 +698,7 @@ namespace MivaFen.Annotations
             ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, height);
             ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-            ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.ExitTreeNode);
+            ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.Name);
             int length = color.GetComponents(this.doubleBuffer, 0);
             ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
             ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);

@@ -159,11 +159,11 @@ namespace MivaFen.Annotations
 				// draw border
 				int colorComponentsCount = this.Color.GetComponents(doubleBuffer, 0);
 
-				ContentOperatorWriter.SetStrokeColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
+				ContentOperatorWriter.SetStrokeColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.Name);
 
 				ContentOperatorWriter.SetStrokeColor(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
 
-				ContentOperatorWriter.SetFillColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.ExitTreeNode);
+				ContentOperatorWriter.SetFillColorSpace(appearanceStream.InternalStream, this.Color.ColorSpace.Name);
 
 				ContentOperatorWriter.SetFillColor(appearanceStream.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, colorComponentsCount);
 

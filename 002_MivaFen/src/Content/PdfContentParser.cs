@@ -551,7 +551,7 @@ namespace MivaFen.Content
                 gs.StrokeColorSpace = PdfColorSpace.CreateFromCosColorSpace(colorSpaceObject);
                 if (gs.StrokeColorSpace != null)
                 {
-                    gs.StrokeColorSpace.ExitTreeNode = colorSpaceID.Value;
+                    gs.StrokeColorSpace.Name = colorSpaceID.Value;
                     switch (gs.StrokeColorSpace.Type)
                     {
                         case PdfColorSpaceType.Rgb:
@@ -599,7 +599,7 @@ namespace MivaFen.Content
             {
                 gs.StrokePatternColorID = "/Pattern";
                 gs.StrokeColorSpace = new PdfPatternColorSpace((PdfPattern)null);
-                gs.StrokeColorSpace.ExitTreeNode = colorSpaceID.Value;
+                gs.StrokeColorSpace.Name = colorSpaceID.Value;
             }
         }
 
@@ -613,7 +613,7 @@ namespace MivaFen.Content
                 gs.FillColorSpace = PdfColorSpace.CreateFromCosColorSpace(colorSpaceObject);
                 if (gs.FillColorSpace != null)
                 {
-                    gs.FillColorSpace.ExitTreeNode = colorSpaceID.Value;
+                    gs.FillColorSpace.Name = colorSpaceID.Value;
                     switch (gs.FillColorSpace.Type)
                     {
                         case PdfColorSpaceType.Rgb:
@@ -657,7 +657,7 @@ namespace MivaFen.Content
             {
                 gs.FillPatternColorID = "/Pattern";
                 gs.FillColorSpace = new PdfPatternColorSpace((PdfPattern)null);
-                gs.FillColorSpace.ExitTreeNode = colorSpaceID.Value;
+                gs.FillColorSpace.Name = colorSpaceID.Value;
             }
         }
 

@@ -710,9 +710,9 @@ namespace MivaFen.Forms
 
                 // The text color is set as both the stroking and non-stroking color, because the
                 // Cross is stroked while the other marks are filled.
-                ContentOperatorWriter.SetFillColorSpace(stream, va.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetFillColorSpace(stream, va.ColorSpace.Name);
                 ContentOperatorWriter.SetFillColor(stream, va.ColorSpace, this.doubleBuffer, 0, index);
-                ContentOperatorWriter.SetStrokeColorSpace(stream, va.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetStrokeColorSpace(stream, va.ColorSpace.Name);
                 ContentOperatorWriter.SetStrokeColor(stream, va.ColorSpace, this.doubleBuffer, 0, index);
 
                 var style = this.CheckStyle;

@@ -639,7 +639,7 @@ namespace MivaFen.Forms {
                 ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, h);
                 ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.ExitTreeNode);
+                ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.Name);
                 int count = backgroundColor.GetComponents(doubleBuffer, 0);
                 ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
                 ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
@@ -669,7 +669,7 @@ namespace MivaFen.Forms {
                     ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, h - (borderWidth/2));
                     ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
 
-                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.Name);
                     int count = borderColor.GetComponents(doubleBuffer, 0);
                     ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
                     ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderWidth);

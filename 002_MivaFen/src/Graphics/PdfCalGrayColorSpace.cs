@@ -28,7 +28,7 @@ namespace MivaFen.Graphics
 		#region Implementation
 
 		/// <summary>
-		/// Holds 256 packed ARGB values indexed by gray*255; ConvertToRgb and DetachCommand pull
+		/// Holds 256 packed ARGB values indexed by gray*255; ConvertToRgb and ConvertComponents pull
 		/// the red, green and blue bytes from bits 16, 8 and 0.
 		/// </summary>
 		private static uint[] grayToRgbTable = new uint[256]
@@ -295,7 +295,7 @@ namespace MivaFen.Graphics
 		{
 			get
 			{
-				return EnableForm as PdfCosArray;
+				return InternalCosObject as PdfCosArray;
 			}
 		}
 
@@ -392,7 +392,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override PdfColorSpaceType ConnectTemplate
+		internal override PdfColorSpaceType InternalType
 		{
 			get
 			{
@@ -421,7 +421,7 @@ namespace MivaFen.Graphics
 			rgb[rgbOffset + 2] = (byte)(grayToRgbTable[num] & 255);
 		}
 
-		internal override void DetachCommand(double[] color, int colorOffset, double[] gray, int grayOffset)
+		internal override void ConvertComponents(double[] color, int colorOffset, double[] gray, int grayOffset)
 		{
 			int num = (int)(color[colorOffset] * 255.0 + 0.5);
 
@@ -442,7 +442,7 @@ namespace MivaFen.Graphics
 			gray[grayOffset] = (result / 3) / 255.0;
 		}
 
-		internal override PdfColor DisposeView(double[] color)
+		internal override PdfColor CreateColor(double[] color)
 		{
 			return new PdfCalGrayColor(this) { Gray = color[0] };
 		}

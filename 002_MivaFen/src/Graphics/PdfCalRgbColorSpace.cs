@@ -49,7 +49,7 @@ namespace MivaFen.Graphics
       {
         // Returns null when the underlying Cos object is not an array, and every property accessor
         // then throws.
-        return EnableForm as PdfCosArray;
+        return InternalCosObject as PdfCosArray;
       }
     }
 
@@ -212,7 +212,7 @@ namespace MivaFen.Graphics
     /// <summary>
     /// The working space used for conversion is RGB, not CalRGB.
     /// </summary>
-    internal override PdfColorSpaceType ConnectTemplate
+    internal override PdfColorSpaceType InternalType
     {
       get
       {
@@ -296,7 +296,7 @@ namespace MivaFen.Graphics
     /// <summary>
     /// Implementation of the color conversion algorithm. Convert to RGB.
     /// </summary>
-    internal override void DetachCommand(double[] source, int sourceOffset, double[] destination, int destinationOffset)
+    internal override void ConvertComponents(double[] source, int sourceOffset, double[] destination, int destinationOffset)
     {
       double[] gamma = Gamma;
       if (gamma == null)
@@ -351,7 +351,7 @@ namespace MivaFen.Graphics
     /// <summary>
     /// Expects at least three values in Red, Green, Blue order.
     /// </summary>
-    internal override PdfColor DisposeView(double[] values)
+    internal override PdfColor CreateColor(double[] values)
     {
       return new PdfCalRgbColor(this)
       {

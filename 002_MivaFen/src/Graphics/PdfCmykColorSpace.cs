@@ -39,7 +39,7 @@ namespace MivaFen.Graphics
       return obj is PdfCmykColorSpace;
     }
 
-    internal override string ExitTreeNode
+    internal override string Name
     {
       get
       {
@@ -67,7 +67,7 @@ namespace MivaFen.Graphics
       }
     }
 
-    internal override PdfColorSpaceType ConnectTemplate
+    internal override PdfColorSpaceType InternalType
     {
       get
       {
@@ -92,7 +92,7 @@ namespace MivaFen.Graphics
       rgb[rgbOffset + 2] = (byte)(b * 255.0 + 0.5);
     }
 
-    internal override void DetachCommand(double[] source, int sourceOffset, double[] destination, int destinationOffset)
+    internal override void ConvertComponents(double[] source, int sourceOffset, double[] destination, int destinationOffset)
     {
       // Copies four components unchanged, because CMYK is its own target space.
       destination[destinationOffset] = source[sourceOffset];
@@ -101,7 +101,7 @@ namespace MivaFen.Graphics
       destination[destinationOffset + 3] = source[sourceOffset + 3];
     }
 
-    internal override PdfColor DisposeView(double[] values)
+    internal override PdfColor CreateColor(double[] values)
     {
       return new PdfCmykColor(values[0], values[1], values[2], values[3]);
     }

@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
     {
       // Routes through the color space's shared workBuffer, so results come from one buffer reused
       // across calls.
-      return colorSpace.BatchBuildMemory(Components);
+      return colorSpace.ConvertToRgbColor(Components);
     }
     /// <summary>
     /// Creates a copy of PdfColor.

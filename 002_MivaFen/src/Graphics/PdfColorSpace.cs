@@ -28,21 +28,21 @@ namespace MivaFen.Graphics
       // Eight bytes is enough for one RGB triple at offset 0.
       workBuffer = new byte[8];
     }
-    internal string OrderDockingPane
+    internal string StrokeOperator
     {
       get
       {
         return strokeOperator;
       }
     }
-    internal string ExtractSymbol
+    internal string FillOperator
     {
       get
       {
         return fillOperator;
       }
     }
-    internal PdfCosObject EnableForm
+    internal PdfCosObject InternalCosObject
     {
       get
       {
@@ -60,7 +60,7 @@ namespace MivaFen.Graphics
         return cosObject;
       }
     }
-    internal virtual string ExitTreeNode
+    internal virtual string Name
     {
       get
       {
@@ -89,14 +89,14 @@ namespace MivaFen.Graphics
         return 1;
       }
     }
-    internal virtual PdfColorSpaceType ConnectTemplate
+    internal virtual PdfColorSpaceType InternalType
     {
       get
       {
         return PdfColorSpaceType.Gray;
       }
     }
-    internal virtual PdfRgbColor BatchBuildMemory(double[] values)
+    internal virtual PdfRgbColor ConvertToRgbColor(double[] values)
     {
       // The base ConvertToRgb does nothing, so spaces that don't override it return the previous
       // buffer contents, or black on first use.
@@ -121,7 +121,7 @@ namespace MivaFen.Graphics
         ConvertToRgb(color, colorOffset, rgb, rgbOffset);
     }
 
-    internal virtual void DetachCommand(double[] source, int sourceOffset, double[] destination, int destinationOffset)
+    internal virtual void ConvertComponents(double[] source, int sourceOffset, double[] destination, int destinationOffset)
     {
     }
 
@@ -137,7 +137,7 @@ namespace MivaFen.Graphics
     /// Returns null for spaces that cannot build a color from raw values; callers must check for
     /// it.
     /// </summary>
-    internal virtual PdfColor DisposeView(double[] values)
+    internal virtual PdfColor CreateColor(double[] values)
     {
       return null;
     }

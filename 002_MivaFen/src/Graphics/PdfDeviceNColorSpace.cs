@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
             this.colorantNames = new PdfDeviceNColorantNameCollection(deviceNamesArray);
 
             this.alternateColorSpace = new PdfCmykColorSpace();
-            this.CosArray.Add(alternateColorSpace.EnableForm);
+            this.CosArray.Add(alternateColorSpace.InternalCosObject);
 
             // The domain is one input in 0..1 and the range is four outputs in 0..1, one pair per
             // CMYK component of the default alternate space.
@@ -117,7 +117,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.EnableForm as PdfCosArray;
+                return this.InternalCosObject as PdfCosArray;
             }
         }
 
@@ -174,7 +174,7 @@ namespace MivaFen.Graphics
                 this.alternateColorSpace = value;
                 // Slot 2 of the document array follows the new alternate space, so the object
                 // model and the property stay in sync.
-                this.CosArray[2] = this.alternateColorSpace.EnableForm;
+                this.CosArray[2] = this.alternateColorSpace.InternalCosObject;
             }
         }
 
@@ -230,13 +230,13 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Gets the actual native color space type of the color space.
         /// </summary>
-        internal override PdfColorSpaceType ConnectTemplate
+        internal override PdfColorSpaceType InternalType
         {
             get
             {
                 // DeviceN reports the native type of its alternate space, for example Cmyk for the
                 // default instance.
-                return this.alternateColorSpace.ConnectTemplate;
+                return this.alternateColorSpace.InternalType;
             }
         }
 
@@ -303,17 +303,17 @@ namespace MivaFen.Graphics
         /// <param name="colorOffset">Color components starting offset.</param>
         /// <param name="alternateColor">Alternate color space color components.</param>
         /// <param name="alternateColorOffset">Alternate color components starting offset.</param>
-        internal override void DetachCommand(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
+        internal override void ConvertComponents(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
         {
             double[] alternateColorComponents = this.tintTransform.Calculate(color);
-            this.alternateColorSpace.DetachCommand(alternateColorComponents, 0, alternateColor, alternateColorOffset);
+            this.alternateColorSpace.ConvertComponents(alternateColorComponents, 0, alternateColor, alternateColorOffset);
         }
 
         /// <summary>
         /// Converts color components to color.
         /// </summary>
         /// <param name="colorComponents">Color components.</param>
-        internal override PdfColor DisposeView(double[] colorComponents)
+        internal override PdfColor CreateColor(double[] colorComponents)
         {
             PdfDeviceNColor color = new PdfDeviceNColor(this);
             color.ColorComponents = new double[this.ColorComponentCount];

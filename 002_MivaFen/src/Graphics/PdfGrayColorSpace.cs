@@ -51,7 +51,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Returns the /DeviceGray PDF color space name for the DeviceGray color space.
         /// </summary>
-        internal override string ExitTreeNode
+        internal override string Name
         {
             get
             {
@@ -73,7 +73,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Gets the actual native color space type of the color space.
         /// </summary>
-        internal override PdfColorSpaceType ConnectTemplate
+        internal override PdfColorSpaceType InternalType
         {
             get
             {
@@ -114,7 +114,7 @@ namespace MivaFen.Graphics
         /// <param name="colorOffset">Color components starting offset.</param>
         /// <param name="otherColor">Other color space color components.</param>
         /// <param name="otherColorOffset">Other color components starting offset.</param>
-        internal override void DetachCommand(double[] color, int colorOffset, double[] otherColor, int otherColorOffset)
+        internal override void ConvertComponents(double[] color, int colorOffset, double[] otherColor, int otherColorOffset)
         {
             // The gray value is copied unchanged as the single output component.
             otherColor[otherColorOffset] = color[colorOffset];
@@ -124,7 +124,7 @@ namespace MivaFen.Graphics
         /// Converts color components to color.
         /// </summary>
         /// <param name="colorComponents">Color components.</param>
-        internal override PdfColor DisposeView(double[] colorComponents)
+        internal override PdfColor CreateColor(double[] colorComponents)
         {
             // A null or empty input yields a black color, level 0.
             if (colorComponents == null || colorComponents.Length == 0)

@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.EnableForm as PdfCosArray;
+                return this.InternalCosObject as PdfCosArray;
             }
         }
 
@@ -130,7 +130,7 @@ namespace MivaFen.Graphics
 
                 if (this.alternateColorSpace != null)
                 {
-                    iccStream[PdfNames.Alternate] = this.alternateColorSpace.EnableForm;
+                    iccStream[PdfNames.Alternate] = this.alternateColorSpace.InternalCosObject;
                 }
             }
         }
@@ -209,12 +209,12 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Gets the actual native color space type of the color space.
         /// </summary>
-        internal override PdfColorSpaceType ConnectTemplate
+        internal override PdfColorSpaceType InternalType
         {
             get
             {
                 // This follows the alternate space, so it throws when the alternate space is null.
-                return this.alternateColorSpace.ConnectTemplate;
+                return this.alternateColorSpace.InternalType;
             }
         }
 
@@ -240,16 +240,16 @@ namespace MivaFen.Graphics
         /// <param name="colorOffset">Color components starting offset.</param>
         /// <param name="alternateColor">Alternate color space color components.</param>
         /// <param name="alternateColorOffset">Alternate color components starting offset.</param>
-        internal override void DetachCommand(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
+        internal override void ConvertComponents(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
         {
-            this.alternateColorSpace.DetachCommand(color, colorOffset, alternateColor, alternateColorOffset);
+            this.alternateColorSpace.ConvertComponents(color, colorOffset, alternateColor, alternateColorOffset);
         }
 
         /// <summary>
         /// Converts color components to color.
         /// </summary>
         /// <param name="colorComponents">Color components.</param>
-        internal override PdfColor DisposeView(double[] colorComponents)
+        internal override PdfColor CreateColor(double[] colorComponents)
         {
             PdfIccColor color = new PdfIccColor(this);
             // Exactly /N values are copied from the input.

@@ -128,7 +128,7 @@ namespace MivaFen.Graphics
                 colorSpace = value;
                 if (colorSpace != null)
                 {
-                    InsertRegistry[Core.PdfNames.ColorSpace] = colorSpace.EnableForm;
+                    InsertRegistry[Core.PdfNames.ColorSpace] = colorSpace.InternalCosObject;
                 }
                 else
                 {

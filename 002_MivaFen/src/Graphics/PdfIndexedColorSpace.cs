@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
             this.CosArray.Add(PdfNames.Indexed);
 
             this.baseColorSpace = new PdfRgbColorSpace();
-            this.CosArray.Add(this.baseColorSpace.EnableForm);
+            this.CosArray.Add(this.baseColorSpace.InternalCosObject);
 
             // hival starts at 0, which gives one color. The three-byte table below is one black
             // RGB entry.
@@ -88,7 +88,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.EnableForm as PdfCosArray;
+                return this.InternalCosObject as PdfCosArray;
             }
         }
 
@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
                 }
 
                 this.baseColorSpace = value;
-                this.CosArray[1] = this.baseColorSpace.EnableForm;
+                this.CosArray[1] = this.baseColorSpace.InternalCosObject;
             }
         }
         
@@ -261,11 +261,11 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Gets the actual native color space type of the color space.
         /// </summary>
-        internal override PdfColorSpaceType ConnectTemplate
+        internal override PdfColorSpaceType InternalType
         {
             get
             {
-                return this.baseColorSpace.ConnectTemplate;
+                return this.baseColorSpace.InternalType;
             }
         }
 
@@ -390,7 +390,7 @@ namespace MivaFen.Graphics
                                     color[j] = colorTable[i * nativeComponentCount + j] / 255.0;
                                 }
 
-                                this.baseColorSpace.DetachCommand(color, 0, this.colorsForIndex, i * destinationComponentCount);
+                                this.baseColorSpace.ConvertComponents(color, 0, this.colorsForIndex, i * destinationComponentCount);
                             }
 
                             break;
@@ -421,7 +421,7 @@ namespace MivaFen.Graphics
 
                                 // Each entry is written at a stride of destinationComponentCount,
                                 // matching the buffer size.
-                                this.baseColorSpace.DetachCommand(color, 0, this.colorsForIndex, i * destinationComponentCount);
+                                this.baseColorSpace.ConvertComponents(color, 0, this.colorsForIndex, i * destinationComponentCount);
                             }
 
                             break;
@@ -460,7 +460,7 @@ namespace MivaFen.Graphics
         /// <param name="colorOffset">Color components starting offset.</param>
         /// <param name="alternateColor">Alternate color space color components.</param>
         /// <param name="alternateColorOffset">Alternate color components starting offset.</param>
-        internal override void DetachCommand(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
+        internal override void ConvertComponents(double[] color, int colorOffset, double[] alternateColor, int alternateColorOffset)
         {
             int colorIndex = (int)color[colorOffset];
             int componentCount = this.baseColorSpace.ColorComponentCount;
@@ -495,7 +495,7 @@ namespace MivaFen.Graphics
         /// Converts color components to color.
         /// </summary>
         /// <param name="colorComponents">Color components.</param>
-        internal override PdfColor DisposeView(double[] colorComponents)
+        internal override PdfColor CreateColor(double[] colorComponents)
         {
             // The component is truncated to an int index, and the assignment goes through the
             // ColorIndex setter check.

@@ -34,7 +34,7 @@ namespace MivaFen.Graphics
 
         internal PdfCosArray UnregisterNode
         {
-            get { return (EnableForm as PdfCosArray); }
+            get { return (InternalCosObject as PdfCosArray); }
         }
         #endregion
 
@@ -143,7 +143,7 @@ namespace MivaFen.Graphics
             get { return 3; }
         }
 
-        internal override PdfColorSpaceType ConnectTemplate
+        internal override PdfColorSpaceType InternalType
         {
             get { return (PdfColorSpaceType.Rgb); }
         }
@@ -191,7 +191,7 @@ namespace MivaFen.Graphics
         /// [0,1] instead of bytes. A change to either method's formula must be copied to the other
         /// to keep them in step.
         /// </summary>
-        internal override void DetachCommand(double[] converterParameters, int converterParametersOffset, double[] newMatrix, int newMatrixOffset)
+        internal override void ConvertComponents(double[] converterParameters, int converterParametersOffset, double[] newMatrix, int newMatrixOffset)
         {
             double colorL = converterParameters[converterParametersOffset];
             double colorA = converterParameters[converterParametersOffset + 1];
@@ -217,7 +217,7 @@ namespace MivaFen.Graphics
         /// Only the first three components are read, as L, a and b, so the array must hold at least
         /// 3 values.
         /// </summary>
-        internal override PdfColor DisposeView(double[] operandColorComponents)
+        internal override PdfColor CreateColor(double[] operandColorComponents)
         {
             return (new PdfLabColor(this) { L = operandColorComponents[0], A = operandColorComponents[1], B = operandColorComponents[2] });
         }

@@ -69,7 +69,7 @@ namespace MivaFen.Graphics
             {
                 // This yields null if the stored object is not a PdfCosArray, and the Add calls in
                 // the constructor would then throw.
-                return this.EnableForm as PdfCosArray;
+                return this.InternalCosObject as PdfCosArray;
             }
         }
 
@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Creates a pattern color in this color space.
         /// </summary>
-        internal override PdfColor DisposeView(double[] components)
+        internal override PdfColor CreateColor(double[] components)
         {
             // The components argument is ignored, because every colour in this space is defined by
             // the pattern alone.

@@ -52,8 +52,8 @@ namespace MivaFen.Graphics
 
 					if (exponentialFunction != null)
 					{
-						startColor = ColorSpace.DisposeView(exponentialFunction.C0);
-						endColor = ColorSpace.DisposeView(exponentialFunction.C1);
+						startColor = ColorSpace.CreateColor(exponentialFunction.C0);
+						endColor = ColorSpace.CreateColor(exponentialFunction.C1);
 					}
 				}
 			}

@@ -56,7 +56,7 @@ namespace MivaFen.Graphics
 		/// <summary>
 		/// Gets the name of the color space.
 		/// </summary>
-		internal override string ExitTreeNode
+		internal override string Name
 		{
 			get
 			{
@@ -76,7 +76,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override PdfColorSpaceType ConnectTemplate
+		internal override PdfColorSpaceType InternalType
 		{
 			get
 			{
@@ -115,7 +115,7 @@ namespace MivaFen.Graphics
 			rgb[rgbOffset + 2] = (byte)System.Math.Max(0.0, color[colorOffset + 2] * 255 + 0.5);
 		}
 
-		internal override void DetachCommand(double[] color, int colorOffset, double[] result, int resultOffset)
+		internal override void ConvertComponents(double[] color, int colorOffset, double[] result, int resultOffset)
 		{
 			// RGB values are copied through unchanged, three at a time.
 			result[resultOffset] = color[colorOffset];
@@ -123,7 +123,7 @@ namespace MivaFen.Graphics
 			result[resultOffset + 2] = color[colorOffset + 2];
 		}
 
-		internal override PdfColor DisposeView(double[] color)
+		internal override PdfColor CreateColor(double[] color)
 		{
 			// Null input or a length other than 3 gives black (all zero) instead of throwing.
 			if (color == null || color.Length != 3)

@@ -50,7 +50,7 @@ namespace MivaFen.Graphics
 			PublishPackage.Add(PdfNames.Separation); // name
 			PublishPackage.Add(PdfNames.All); // colorant
 			alternateColorSpace = new PdfCmykColorSpace();
-			PublishPackage.Add(alternateColorSpace.EnableForm); // alternate colorspace
+			PublishPackage.Add(alternateColorSpace.InternalCosObject); // alternate colorspace
 			// The default transform leaves four copies of the tint for the CMYK alternate,
 			// matching the four ranges, e.g. tint 0.3 gives (0.3, 0.3, 0.3, 0.3).
 			tintTransform = new PdfPostScriptFunction(); // tint transform
@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
 		{
 			get
 			{
-				return EnableForm as PdfCosArray;
+				return InternalCosObject as PdfCosArray;
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace MivaFen.Graphics
 				}
 				alternateColorSpace = value;
 				// The backing array is updated so that it stays in step with the field.
-				PublishPackage[2] = alternateColorSpace.EnableForm;
+				PublishPackage[2] = alternateColorSpace.InternalCosObject;
 			}
 		}
 
@@ -149,12 +149,12 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override PdfColorSpaceType ConnectTemplate
+		internal override PdfColorSpaceType InternalType
 		{
 			get
 			{
 				// Reports the alternate space's value rather than a separation-specific one.
-				return alternateColorSpace.ConnectTemplate;
+				return alternateColorSpace.InternalType;
 			}
 		}
 
@@ -192,14 +192,14 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal override void DetachCommand(double[] color, int colorOffset, double[] result, int resultOffset)
+		internal override void ConvertComponents(double[] color, int colorOffset, double[] result, int resultOffset)
 		{
 			// Unlike ConvertToRgb, this path is not cached and evaluates the transform every time.
 			double[] d = tintTransform.Calculate(new double[] { color[colorOffset] });
-			alternateColorSpace.DetachCommand(d, 0, result, resultOffset);
+			alternateColorSpace.ConvertComponents(d, 0, result, resultOffset);
 		}
 
-		internal override PdfColor DisposeView(double[] color)
+		internal override PdfColor CreateColor(double[] color)
 		{
 			// The Tint setter clamps the value, so an input outside 0..1 becomes 0 or 1.
 			return new PdfSeparationColor(this) {Tint = color[0]};

@@ -63,7 +63,7 @@ namespace MivaFen.Graphics
                 this._colorSpace = value;
                 // The cached object and the dictionary entry are updated together so the two never
                 // disagree.
-                this._dictionary["/ColorSpace"] = this._colorSpace.EnableForm;
+                this._dictionary["/ColorSpace"] = this._colorSpace.InternalCosObject;
             }
         }
 

@@ -48,7 +48,7 @@ namespace MivaFen.Graphics
                 // applies to the group.
                 if (this.colorSpace != null)
                 {
-                    this.cosGroup[PdfNames.CS] = this.colorSpace.EnableForm;
+                    this.cosGroup[PdfNames.CS] = this.colorSpace.InternalCosObject;
                 }
                 else
                 {

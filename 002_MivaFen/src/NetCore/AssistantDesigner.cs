@@ -118,12 +118,12 @@ namespace MivaFen.NetCore
                     if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
                     {
                         fragment.Brush =
-                            new PdfPatternBrush(state.FillColorSpace.DisposeView(state.FillColor) as
+                            new PdfPatternBrush(state.FillColorSpace.CreateColor(state.FillColor) as
                                 PdfPatternColor);
                     }
                     else
                     {
-                        fragment.Brush = new PdfBrush(state.FillColorSpace.DisposeView(
+                        fragment.Brush = new PdfBrush(state.FillColorSpace.CreateColor(
                             state.FillColor));
                     }
                 }
@@ -140,13 +140,13 @@ namespace MivaFen.NetCore
                     {
                         fragment.Pen =
                             new PdfPatternPen(
-                                state.StrokeColorSpace.DisposeView(state.StrokeColor) as PdfPatternColor,
+                                state.StrokeColorSpace.CreateColor(state.StrokeColor) as PdfPatternColor,
                                 state.LineWidth);
                     }
                     else
                     {
                         fragment.Pen =
-                            new PdfPen(state.StrokeColorSpace.DisposeView(state.StrokeColor),
+                            new PdfPen(state.StrokeColorSpace.CreateColor(state.StrokeColor),
                                 state.LineWidth);
                     }
 

@@ -470,7 +470,7 @@ namespace MivaFen.NetCore
 		static internal void SetStrokeColor(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
-			ContentStreamWriter.WriteText(syncObjectToken, optionsList.OrderDockingPane + "\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList.StrokeOperator + "\n");
 		}
 
 		/// <summary>
@@ -495,7 +495,7 @@ namespace MivaFen.NetCore
 		static internal void SetFillColor(Stream syncObjectToken, PdfColorSpace optionsList, double[] lockToken, int timerSet, int wrapperToken)
 		{
 			ContentStreamWriter.WriteNumbers(syncObjectToken, lockToken, timerSet, wrapperToken);
-			ContentStreamWriter.WriteText(syncObjectToken, optionsList.ExtractSymbol + "\n");
+			ContentStreamWriter.WriteText(syncObjectToken, optionsList.FillOperator + "\n");
 		}
 
 		static internal void SetFillColorN(Stream syncObjectToken, PdfColorSpace optionsList, string lockToken, double[] timerSet, int wrapperToken, int windowToken)

@@ -480,7 +480,7 @@ namespace MivaFen.NetCore
                         PdfCosName patternColorSpaceName = objectOperands[0] as PdfCosName;
                         gs.StrokePatternColorID = patternColorSpaceName.Value;
                         gs.StrokeColorSpace = new PdfPatternColorSpace((PdfPattern)null);
-                        gs.StrokeColorSpace.ExitTreeNode = patternColorSpaceName.Value;
+                        gs.StrokeColorSpace.Name = patternColorSpaceName.Value;
                     }
                 }
             }
@@ -499,7 +499,7 @@ namespace MivaFen.NetCore
                         PdfCosName patternColorSpaceName = objectOperands[0] as PdfCosName;
                         gs.FillPatternColorID = patternColorSpaceName.Value;
                         gs.FillColorSpace = new PdfPatternColorSpace((PdfPattern)null);
-                        gs.FillColorSpace.ExitTreeNode = patternColorSpaceName.Value;
+                        gs.FillColorSpace.Name = patternColorSpaceName.Value;
                     }
                 }
             }
@@ -653,11 +653,11 @@ namespace MivaFen.NetCore
         {
             if (gs.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)
             {
-                pathVO.Pen = new PdfPatternPen(gs.StrokeColorSpace.DisposeView(gs.StrokeColor) as PdfPatternColor, gs.LineWidth);
+                pathVO.Pen = new PdfPatternPen(gs.StrokeColorSpace.CreateColor(gs.StrokeColor) as PdfPatternColor, gs.LineWidth);
             }
             else
             {
-                pathVO.Pen = new PdfPen(gs.StrokeColorSpace.DisposeView(gs.StrokeColor), gs.LineWidth);
+                pathVO.Pen = new PdfPen(gs.StrokeColorSpace.CreateColor(gs.StrokeColor), gs.LineWidth);
             }
 
             pathVO.Pen.LineCap = gs.LineCap;
@@ -715,11 +715,11 @@ namespace MivaFen.NetCore
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
-                pathVO.Brush = new PdfPatternBrush(gs.FillColorSpace.DisposeView(gs.FillColor) as PdfPatternColor);
+                pathVO.Brush = new PdfPatternBrush(gs.FillColorSpace.CreateColor(gs.FillColor) as PdfPatternColor);
             }
             else
             {
-                pathVO.Brush = new PdfBrush(gs.FillColorSpace.DisposeView(gs.FillColor));
+                pathVO.Brush = new PdfBrush(gs.FillColorSpace.CreateColor(gs.FillColor));
             }
 
             pathVO.CTM = new PdfMatrix(gs.CTM);
@@ -744,11 +744,11 @@ namespace MivaFen.NetCore
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
-                pathVO.Brush = new PdfPatternBrush(gs.FillColorSpace.DisposeView(gs.FillColor) as PdfPatternColor);
+                pathVO.Brush = new PdfPatternBrush(gs.FillColorSpace.CreateColor(gs.FillColor) as PdfPatternColor);
             }
             else
             {
-                pathVO.Brush = new PdfBrush(gs.FillColorSpace.DisposeView(gs.FillColor));
+                pathVO.Brush = new PdfBrush(gs.FillColorSpace.CreateColor(gs.FillColor));
             }
 
             pathVO.CTM = new PdfMatrix(gs.CTM);

@@ -178,7 +178,7 @@ namespace MivaFen.Transforms
 			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.Objects)
 			{
 				[PdfNames.Filter] = PdfNames.FlateDecode,
-				[PdfNames.ColorSpace] = grayIndexedColorSpace.EnableForm,
+				[PdfNames.ColorSpace] = grayIndexedColorSpace.InternalCosObject,
 				InternalStream = StreamFilters.FlateEncode(image.ImageStream)
 			};
 			return convertedStream;

@@ -177,19 +177,19 @@ namespace MivaFen.Transforms
 				// The operands are first mapped through the current space to its base components,
 				// then turned into CMYK according to that base. Any other base leaves cmyk at all
 				// zeros, which is no ink.
-				strokeColorSpaces[strokeColorSpaces.Count - 1].DetachCommand(pdfSetStrokeColorOperator.ColorComponents, 0, colorBuffer, 0);
-				if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Rgb)
+				strokeColorSpaces[strokeColorSpaces.Count - 1].ConvertComponents(pdfSetStrokeColorOperator.ColorComponents, 0, colorBuffer, 0);
+				if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 				{
 					PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				}
-				else if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Cmyk)
+				else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 				{
 					for (int i = 0; i < cmyk.Length; i++)
 					{
 						cmyk[i] = colorBuffer[i];
 					}
 				}
-				else if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Gray)
+				else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Gray)
 				{
 					// Grey maps onto the black channel alone, with K = 1 - gray. For example, a
 					// gray of 0.25 gives CMYK (0, 0, 0, 0.75).
@@ -201,19 +201,19 @@ namespace MivaFen.Transforms
 			{
 				double[] cmyk = new double[4];
 				PdfSetFillColorOperator pdfSetFillColorOperator = input as PdfSetFillColorOperator;
-				fillColorSpaces[fillColorSpaces.Count - 1].DetachCommand(pdfSetFillColorOperator.ColorComponents, 0, colorBuffer, 0);
-				if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Rgb)
+				fillColorSpaces[fillColorSpaces.Count - 1].ConvertComponents(pdfSetFillColorOperator.ColorComponents, 0, colorBuffer, 0);
+				if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 				{
 					PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				}
-				else if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Cmyk)
+				else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 				{
 					for (int j = 0; j < cmyk.Length; j++)
 					{
 						cmyk[j] = colorBuffer[j];
 					}
 				}
-				else if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Gray)
+				else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Gray)
 				{
 					cmyk[3] = 1.0 - colorBuffer[0];
 				}
@@ -227,19 +227,19 @@ namespace MivaFen.Transforms
 				// untouched.
 				if (strokeColorSpaces[strokeColorSpaces.Count - 1].Type != PdfColorSpaceType.Pattern)
 				{
-					strokeColorSpaces[strokeColorSpaces.Count - 1].DetachCommand(pdfSetStrokeColorNOperator.ColorComponents, 0, colorBuffer, 0);
-					if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Rgb)
+					strokeColorSpaces[strokeColorSpaces.Count - 1].ConvertComponents(pdfSetStrokeColorNOperator.ColorComponents, 0, colorBuffer, 0);
+					if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 					{
 						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
-					else if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Cmyk)
+					else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 					{
 						for (int k = 0; k < cmyk.Length; k++)
 						{
 							cmyk[k] = colorBuffer[k];
 						}
 					}
-					else if (strokeColorSpaces[strokeColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Gray)
+					else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Gray)
 					{
 						cmyk[3] = 1.0 - colorBuffer[0];
 					}
@@ -252,19 +252,19 @@ namespace MivaFen.Transforms
 				PdfSetFillColorNOperator pdfSetFillColorNOperator = input as PdfSetFillColorNOperator;
 				if (fillColorSpaces[fillColorSpaces.Count - 1].Type != PdfColorSpaceType.Pattern)
 				{
-					fillColorSpaces[fillColorSpaces.Count - 1].DetachCommand(pdfSetFillColorNOperator.ColorComponents, 0, colorBuffer, 0);
-					if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Rgb)
+					fillColorSpaces[fillColorSpaces.Count - 1].ConvertComponents(pdfSetFillColorNOperator.ColorComponents, 0, colorBuffer, 0);
+					if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 					{
 						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
-					else if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Cmyk)
+					else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 					{
 						for (int l = 0; l < cmyk.Length; l++)
 						{
 							cmyk[l] = colorBuffer[l];
 						}
 					}
-					else if (fillColorSpaces[fillColorSpaces.Count - 1].ConnectTemplate == PdfColorSpaceType.Gray)
+					else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Gray)
 					{
 						cmyk[3] = 1.0 - colorBuffer[0];
 					}
@@ -400,7 +400,7 @@ namespace MivaFen.Transforms
 				PdfIndexedColorSpace indexedColorSpace = colorSpace as PdfIndexedColorSpace;
 				// Tables whose base is grey or CMYK are left unchanged. Every other base is read
 				// three values per entry, as RGB.
-				if (indexedColorSpace.BaseColorSpace.ConnectTemplate != PdfColorSpaceType.Gray && indexedColorSpace.BaseColorSpace.ConnectTemplate != PdfColorSpaceType.Cmyk)
+				if (indexedColorSpace.BaseColorSpace.InternalType != PdfColorSpaceType.Gray && indexedColorSpace.BaseColorSpace.InternalType != PdfColorSpaceType.Cmyk)
 				{
 					indexedColorSpace.Init();
 					double[] baseColors = indexedColorSpace.ColorTableComponents;
@@ -467,19 +467,19 @@ namespace MivaFen.Transforms
 					{
 						components[i] = buffer[i] / 255.0;
 					}
-					image.ColorSpace.DetachCommand(components, 0, colorBuffer, 0);
-					if (image.ColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+					image.ColorSpace.ConvertComponents(components, 0, colorBuffer, 0);
+					if (image.ColorSpace.InternalType == PdfColorSpaceType.Rgb)
 					{
 						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
-					else if (image.ColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+					else if (image.ColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 					{
 						for (int j = 0; j < cmyk.Length; j++)
 						{
 							cmyk[j] = colorBuffer[j];
 						}
 					}
-					else if (image.ColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+					else if (image.ColorSpace.InternalType == PdfColorSpaceType.Gray)
 					{
 						// Unlike the operator paths, cmyk is reused across pixels here, so the
 						// colour channels are cleared explicitly for grey.
@@ -521,19 +521,19 @@ namespace MivaFen.Transforms
 			// The matte's numeric components are decoded through the image's colour space the same
 			// way as colour operands.
 			double[] components = matte.ToDoubleArray();
-			colorSpace.DetachCommand(components, 0, colorBuffer, 0);
-			if (colorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+			colorSpace.ConvertComponents(components, 0, colorBuffer, 0);
+			if (colorSpace.InternalType == PdfColorSpaceType.Rgb)
 			{
 				PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 			}
-			else if (colorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+			else if (colorSpace.InternalType == PdfColorSpaceType.Cmyk)
 			{
 				for (int i = 0; i < cmyk.Length; i++)
 				{
 					cmyk[i] = colorBuffer[i];
 				}
 			}
-			else if (colorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+			else if (colorSpace.InternalType == PdfColorSpaceType.Gray)
 			{
 				cmyk[0] = (cmyk[1] = (cmyk[2] = 0.0));
 				cmyk[3] = 1.0 - colorBuffer[0];

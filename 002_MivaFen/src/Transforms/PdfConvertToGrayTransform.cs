@@ -138,23 +138,23 @@ namespace MivaFen.Transforms
 				PdfColorSpace strokeColorSpace = strokeColorSpaces[strokeColorSpaces.Count - 1];
 				// colorBuffer holds 8 doubles and is reused for every conversion. Only the first
 				// one, three or four slots are read, depending on the target space.
-				strokeColorSpace.DetachCommand(setStrokeColorOperator.ColorComponents, 0, colorBuffer, 0);
+				strokeColorSpace.ConvertComponents(setStrokeColorOperator.ColorComponents, 0, colorBuffer, 0);
 				double[] grayColorComponent = new double[1];
 				// The weights 0.21, 0.72 and 0.07 sum to 1.0, so inputs in 0..1 give a gray in
 				// 0..1. For example, pure red (1,0,0) gives 0.21 and pure green gives 0.72. If the
 				// target space is none of Rgb, Cmyk or Gray, the component stays 0, which is
 				// black.
-				if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+				if (strokeColorSpace.InternalType == PdfColorSpaceType.Rgb)
 				{
 					grayColorComponent[0] = 0.21 * colorBuffer[0] + 0.72 * colorBuffer[1] + 0.07 * colorBuffer[2];
 				}
-				else if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+				else if (strokeColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 				{
 					double r = 0, g = 0, b = 0;
 					PdfColorUtility.ConvertCmykToRgb(colorBuffer, 0, ref r, ref g, ref b);
 					grayColorComponent[0] = 0.21 * r + 0.72 * g + 0.07 * b;
 				}
-				else if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+				else if (strokeColorSpace.InternalType == PdfColorSpaceType.Gray)
 				{
 					grayColorComponent[0] = colorBuffer[0];
 				}
@@ -164,19 +164,19 @@ namespace MivaFen.Transforms
 			{
 				PdfSetFillColorOperator setFillColorOperator = input as PdfSetFillColorOperator;
 				PdfColorSpace fillColorSpace = fillColorSpaces[fillColorSpaces.Count - 1];
-				fillColorSpace.DetachCommand(setFillColorOperator.ColorComponents, 0, colorBuffer, 0);
+				fillColorSpace.ConvertComponents(setFillColorOperator.ColorComponents, 0, colorBuffer, 0);
 				double[] grayColorComponent = new double[1];
-				if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+				if (fillColorSpace.InternalType == PdfColorSpaceType.Rgb)
 				{
 					grayColorComponent[0] = 0.21 * colorBuffer[0] + 0.72 * colorBuffer[1] + 0.07 * colorBuffer[2];
 				}
-				else if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+				else if (fillColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 				{
 					double r = 0, g = 0, b = 0;
 					PdfColorUtility.ConvertCmykToRgb(colorBuffer, 0, ref r, ref g, ref b);
 					grayColorComponent[0] = 0.21 * r + 0.72 * g + 0.07 * b;
 				}
-				else if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+				else if (fillColorSpace.InternalType == PdfColorSpaceType.Gray)
 				{
 					grayColorComponent[0] = colorBuffer[0];
 				}
@@ -190,19 +190,19 @@ namespace MivaFen.Transforms
 				// operator is kept as is.
 				if (strokeColorSpace.Type != PdfColorSpaceType.Pattern)
 				{
-					strokeColorSpace.DetachCommand(setStrokeColorNOperator.ColorComponents, 0, colorBuffer, 0);
+					strokeColorSpace.ConvertComponents(setStrokeColorNOperator.ColorComponents, 0, colorBuffer, 0);
 					double[] grayColorComponent = new double[1];
-					if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+					if (strokeColorSpace.InternalType == PdfColorSpaceType.Rgb)
 					{
 						grayColorComponent[0] = 0.21 * colorBuffer[0] + 0.72 * colorBuffer[1] + 0.07 * colorBuffer[2];
 					}
-					else if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+					else if (strokeColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 					{
 						double r = 0, g = 0, b = 0;
 						PdfColorUtility.ConvertCmykToRgb(colorBuffer, 0, ref r, ref g, ref b);
 						grayColorComponent[0] = 0.21 * r + 0.72 * g + 0.07 * b;
 					}
-					else if (strokeColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+					else if (strokeColorSpace.InternalType == PdfColorSpaceType.Gray)
 					{
 						grayColorComponent[0] = colorBuffer[0];
 					}
@@ -217,19 +217,19 @@ namespace MivaFen.Transforms
 				PdfColorSpace fillColorSpace = fillColorSpaces[fillColorSpaces.Count - 1];
 				if (fillColorSpace.Type != PdfColorSpaceType.Pattern)
 				{
-					fillColorSpace.DetachCommand(setFillColorNOperator.ColorComponents, 0, colorBuffer, 0);
+					fillColorSpace.ConvertComponents(setFillColorNOperator.ColorComponents, 0, colorBuffer, 0);
 					double[] grayColorComponent = new double[1];
-					if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+					if (fillColorSpace.InternalType == PdfColorSpaceType.Rgb)
 					{
 						grayColorComponent[0] = 0.21 * colorBuffer[0] + 0.72 * colorBuffer[1] + 0.07 * colorBuffer[2];
 					}
-					else if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+					else if (fillColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 					{
 						double r = 0, g = 0, b = 0;
 						PdfColorUtility.ConvertCmykToRgb(colorBuffer, 0, ref r, ref g, ref b);
 						grayColorComponent[0] = 0.21 * r + 0.72 * g + 0.07 * b;
 					}
-					else if (fillColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+					else if (fillColorSpace.InternalType == PdfColorSpaceType.Gray)
 					{
 						grayColorComponent[0] = colorBuffer[0];
 					}
@@ -368,7 +368,7 @@ namespace MivaFen.Transforms
 			if (imageColorSpace.Type == PdfColorSpaceType.Indexed)
 			{
 				PdfIndexedColorSpace indexedColorSpace = imageColorSpace as PdfIndexedColorSpace;
-				if (indexedColorSpace.BaseColorSpace.ConnectTemplate != PdfColorSpaceType.Gray)
+				if (indexedColorSpace.BaseColorSpace.InternalType != PdfColorSpaceType.Gray)
 				{
 					indexedColorSpace.Init();
 					byte[] rgbColorTable = indexedColorSpace.RgbColorTable;
@@ -432,17 +432,17 @@ namespace MivaFen.Transforms
 							{
 								components[componentIndex] = line[x * colorComponentCount + componentIndex] / 255d;
 							}
-							visualImage.ColorSpace.DetachCommand(components, 0, colorBuffer, 0);
-							if (visualImage.ColorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
+							visualImage.ColorSpace.ConvertComponents(components, 0, colorBuffer, 0);
+							if (visualImage.ColorSpace.InternalType == PdfColorSpaceType.Rgb)
 							{
 								gray = 0.21 * colorBuffer[0] + 0.72 * colorBuffer[1] + 0.07 * colorBuffer[2];
 							}
-							else if (visualImage.ColorSpace.ConnectTemplate == PdfColorSpaceType.Cmyk)
+							else if (visualImage.ColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 							{
 								PdfColorUtility.ConvertCmykToRgb(colorBuffer, 0, ref r, ref g, ref b);
 								gray = 0.21 * r + 0.72 * g + 0.07 * b;
 							}
-							else if (visualImage.ColorSpace.ConnectTemplate == PdfColorSpaceType.Gray)
+							else if (visualImage.ColorSpace.InternalType == PdfColorSpaceType.Gray)
 							{
 								gray = colorBuffer[0];
 							}

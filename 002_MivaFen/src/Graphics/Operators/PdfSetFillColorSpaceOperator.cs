@@ -102,7 +102,7 @@ namespace MivaFen.Graphics.Operators
 
                         // Assigning to an existing name replaces the earlier entry, so the last
                         // registration of a name wins.
-                        colorSpaceDictionary[colorSpaceID] = colorSpace.EnableForm;
+                        colorSpaceDictionary[colorSpaceID] = colorSpace.InternalCosObject;
 
                     }
 

@@ -98,7 +98,7 @@ namespace MivaFen.Graphics.Operators
                         }
 
                         // An existing entry with this name is overwritten.
-                        colorSpaceDictionary[colorSpaceID] = colorSpace.EnableForm;
+                        colorSpaceDictionary[colorSpaceID] = colorSpace.InternalCosObject;
 
                     }
 
