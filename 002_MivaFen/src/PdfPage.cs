@@ -103,7 +103,7 @@ namespace MivaFen
 			// The three streams are added in this order, the same order used for the layers of a
 			// loaded page.
 			contentsArray.Add(foregroundGraphics.HeaderStream);
-			contentsArray.Add(foregroundGraphics.InsertPath);
+			contentsArray.Add(foregroundGraphics.ContentStream);
 			contentsArray.Add(foregroundGraphics.FooterStream);
 			MediaBox = new PdfStandardRectangle(0, 0, 612, 792);
 			foregroundGraphics.UpdateHeader(CropBox ?? MediaBox);
@@ -406,16 +406,16 @@ namespace MivaFen
 			if ((graphicsFlags & 2) == 2)
 			{
 				backgroundGraphics = new PdfPageGraphics(this);
-				backgroundGraphics.ShowFile.StrokeColorSpace = null;
-				backgroundGraphics.ShowFile.FillColorSpace = null;
+				backgroundGraphics.CurrentState.StrokeColorSpace = null;
+				backgroundGraphics.CurrentState.FillColorSpace = null;
 				graphics = backgroundGraphics;
 			}
 
 			if ((graphicsFlags & 1) == 1)
 			{
 				foregroundGraphics = new PdfPageGraphics(this);
-				foregroundGraphics.ShowFile.StrokeColorSpace = null;
-				foregroundGraphics.ShowFile.FillColorSpace = null;
+				foregroundGraphics.CurrentState.StrokeColorSpace = null;
+				foregroundGraphics.CurrentState.FillColorSpace = null;
 				graphics = foregroundGraphics;
 			}
 
@@ -438,7 +438,7 @@ namespace MivaFen
 				// was placed, which leaves them ahead of the envelope and so outside the saved
 				// state.
 				contentsArray.Insert(0, backgroundGraphics.HeaderStream);
-				contentsArray.Insert(1, backgroundGraphics.InsertPath);
+				contentsArray.Insert(1, backgroundGraphics.ContentStream);
 				contentsArray.Insert(2, backgroundGraphics.FooterStream);
 				backgroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
@@ -448,7 +448,7 @@ namespace MivaFen
 				// The foreground streams are appended after the " Q" envelope, so they draw on the
 				// restored state on top of the existing content.
 				contentsArray.Add(foregroundGraphics.HeaderStream);
-				contentsArray.Add(foregroundGraphics.InsertPath);
+				contentsArray.Add(foregroundGraphics.ContentStream);
 				contentsArray.Add(foregroundGraphics.FooterStream);
 				foregroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
@@ -718,17 +718,17 @@ namespace MivaFen
 		internal override void ResetPdfCoordinateSystem()
 		{
 			// Both calls act on the middle stream of the current graphics layer.
-			ContentOperatorWriter.RestoreGraphicsState(graphics.InsertPath.InternalStream);
+			ContentOperatorWriter.RestoreGraphicsState(graphics.ContentStream.InternalStream);
 		}
 
 		/// <summary>Updates the current graphics content stream for the visible page area and rotation.</summary>
 		internal override void RestoreVisualCoordinateSystem()
 		{
-			ContentOperatorWriter.SaveGraphicsState(graphics.InsertPath.InternalStream);
+			ContentOperatorWriter.SaveGraphicsState(graphics.ContentStream.InternalStream);
 			var rect = cropBox ?? mediaBox;
 			// The visible box and the rotation are handed over together so the content can be
 			// oriented to match the page.
-			ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY, Rotation);
+			ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY, Rotation);
 		}
 
 		/// <summary>Removes image references from the XObject dictionaries of the resources, including nested resources.</summary>

@@ -476,7 +476,7 @@ namespace MivaFen.Annotations
                 height = temp;
             }
             NormalAppearance = new PdfAnnotationAppearance(width, height);
-            NormalAppearance.Graphics.SelectStore();
+            NormalAppearance.Graphics.ClearContent();
 
             PdfCosArray matrix = RebuildConfig();
             this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
@@ -508,16 +508,16 @@ namespace MivaFen.Annotations
                 extGStateResource["/Opacity"] = extGStateInfo;
                 resources[PdfNames.ExtGState] = extGStateResource;
 
-                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Opacity gs\r\n"); // set opacity
+                ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "/Opacity gs\r\n"); // set opacity
             }
 
             // Returns per-side insets (left, top, right, bottom). The area for the clip shrinks by
             // them. For example, with width 100 and border 1, the area starts at x 1 and is 98
             // wide.
             double[] fourSides = DrawBorder(this.appearance, false);
-            ContentOperatorWriter.Rectangle(this.appearance.Graphics.InsertPath.InternalStream, fourSides[0], fourSides[1], (width - fourSides[0] - fourSides[2]), (height - fourSides[1] - fourSides[3]), 0);
+            ContentOperatorWriter.Rectangle(this.appearance.Graphics.ContentStream.InternalStream, fourSides[0], fourSides[1], (width - fourSides[0] - fourSides[2]), (height - fourSides[1] - fourSides[3]), 0);
             // Draws clipping path.
-            ContentOperatorWriter.Clip(this.appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Clip(this.appearance.Graphics.ContentStream.InternalStream);
 
             // The background is written after the clip path, so the clip bounds what this full-box
             // fill covers.
@@ -587,12 +587,12 @@ namespace MivaFen.Annotations
                 // it in the stream resources, even when it differs from Font.
                 resFont[drawFont.TrimmedBaseFont] = drawFont.FontDictionary;
 
-                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n"); // begin text
+                ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "/Tx BMC\nBT\n"); // begin text
 
                 // The text state uses drawFont, which may differ from the font named in DA.
                 string fontString = BuildDefaultAppearance(drawFont, this.TextColor);
-                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, fontString);
-                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "\n");
+                ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, fontString);
+                ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "\n");
 
                 List<string> richText = null;
                 double y = 0.0;
@@ -622,15 +622,15 @@ namespace MivaFen.Annotations
                     // Td moves relative to the previous line. So the first line moves by (dx, y),
                     // and each later line moves by (0, -size × 1.2). For example, with border 1
                     // and height 50, the moves are "2 38" and then "0 -14.4".
-                    ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream, new double[] { dx - prevDx, yPos });
-                    ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+                    ContentStreamWriter.WriteNumbers(this.appearance.Graphics.ContentStream.InternalStream, new double[] { dx - prevDx, yPos });
+                    ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "Td\n");
 
                     // Line-break characters left by wrapping are trimmed, so they are not encoded
                     // into the shown text.
                     byte[] rawValue = drawFont.EncodeText(richText[i].TrimEnd('\r', '\n'), false);
-                    appearance.Graphics.InsertPath.InternalStream.Write(rawValue, 0, rawValue.Length);
+                    appearance.Graphics.ContentStream.InternalStream.Write(rawValue, 0, rawValue.Length);
 
-                    ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+                    ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, " Tj\n");
 
                     prevDx = dx;
                     // From the second line on, the vertical move is a relative step down, not an
@@ -638,7 +638,7 @@ namespace MivaFen.Annotations
                     yPos = -drawFont.Size * rowOffset;
                 }
 
-                ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n"); // end text
+                ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "ET\nEMC\n"); // end text
 
                 this.appearance.Graphics.CompressAndClose();
             }
@@ -662,19 +662,19 @@ namespace MivaFen.Annotations
                     double height = appearance.Height;
 
                     // Draws the path.
-                    ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, borderThickness / 2.0);
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, borderThickness / 2.0);
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width - borderThickness / 2.0, height - borderThickness / 2.0);
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderThickness / 2.0, height - borderThickness / 2.0);
-                    ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.MoveTo(appearance.Graphics.ContentStream.InternalStream, borderThickness / 2.0, borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, width - borderThickness / 2.0, borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, width - borderThickness / 2.0, height - borderThickness / 2.0);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, borderThickness / 2.0, height - borderThickness / 2.0);
+                    ContentOperatorWriter.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.Name);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
                     // The border colour's components are packed into the shared doubleBuffer and
                     // passed with their count.
                     int length = borderColor.GetComponents(this.doubleBuffer, 0);
-                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, this.doubleBuffer, 0, length);
-                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderThickness);
-                    ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, this.doubleBuffer, 0, length);
+                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.ContentStream.InternalStream, borderThickness);
+                    ContentOperatorWriter.Stroke(appearance.Graphics.ContentStream.InternalStream);
 
                     // The stroke runs along the centre line at half the thickness in from each
                     // edge, so it covers 0..thickness on every side. The inset therefore equals
@@ -692,16 +692,16 @@ namespace MivaFen.Annotations
             double height = appearance.Height;
 
             // Draws the path.
-            ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, 0, 0);
-            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width, 0);
-            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, width, height);
-            ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, height);
-            ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.MoveTo(appearance.Graphics.ContentStream.InternalStream, 0, 0);
+            ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, width, 0);
+            ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, width, height);
+            ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, 0, height);
+            ContentOperatorWriter.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-            ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace.Name);
+            ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
             int length = color.GetComponents(this.doubleBuffer, 0);
-            ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
-            ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.SetFillColor(appearance.Graphics.ContentStream.InternalStream, color.ColorSpace, this.doubleBuffer, 0, length);
+            ContentOperatorWriter.Fill(appearance.Graphics.ContentStream.InternalStream);
         }
     }
 }

@@ -348,7 +348,7 @@ namespace MivaFen.FlowDocument
 
 		internal override void FindStore(PdfGraphics graphics, double originx, double originy, double maximumWidth, double maximumHeight, PdfVisualRectangle[] bounds)
 		{
-			this.OnBeforeContentDraw((graphics as PdfPageGraphics).CloseNode as PdfPage, bounds);
+			this.OnBeforeContentDraw((graphics as PdfPageGraphics).Container as PdfPage, bounds);
 
 			if (this.Background != null)
 			{
@@ -357,7 +357,7 @@ namespace MivaFen.FlowDocument
 				graphics.EndMarkedContent();
 			}
 
-			PdfPage page = graphics.CloseNode as PdfPage;
+			PdfPage page = graphics.Container as PdfPage;
 			if (page != null)
 			{
 				// The annotation is added to the page each time this runs. Text and file
@@ -388,7 +388,7 @@ namespace MivaFen.FlowDocument
 				}
 			}
 
-			this.OnAfterContentDraw((graphics as PdfPageGraphics).CloseNode as PdfPage, bounds);
+			this.OnAfterContentDraw((graphics as PdfPageGraphics).Container as PdfPage, bounds);
 		}
 
 

@@ -300,7 +300,7 @@ namespace MivaFen.FlowDocument
         /// </summary>
         internal override void FindStore(PdfGraphics syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, PdfVisualRectangle[] windowToken)
         {
-            OnBeforeContentDraw((syncObjectToken as PdfPageGraphics).CloseNode as PdfPage, windowToken);
+            OnBeforeContentDraw((syncObjectToken as PdfPageGraphics).Container as PdfPage, windowToken);
 
             if (Background != null)
             {
@@ -319,8 +319,8 @@ namespace MivaFen.FlowDocument
                 var objectReference = structureElement.Children as MivaFen.LogicalStructure.PdfObjectReference;
                 if (objectReference != null)
                 {
-                    (syncObjectToken.CloseNode as PdfPage).Document.StructureTree.MapObjectReference(_formXObject, structureElement);
-                    objectReference.Page = syncObjectToken.CloseNode as PdfPage;
+                    (syncObjectToken.Container as PdfPage).Document.StructureTree.MapObjectReference(_formXObject, structureElement);
+                    objectReference.Page = syncObjectToken.Container as PdfPage;
                 }
             }
 
@@ -332,7 +332,7 @@ namespace MivaFen.FlowDocument
                     syncObjectToken.EndStructureElement();
             }
 
-            OnAfterContentDraw((syncObjectToken as PdfPageGraphics).CloseNode as PdfPage, windowToken);
+            OnAfterContentDraw((syncObjectToken as PdfPageGraphics).Container as PdfPage, windowToken);
         }
 
         /// <summary>

@@ -331,7 +331,7 @@ namespace MivaFen.FlowDocument
 
     internal override void FindStore(PdfGraphics graphics, double availableX, double availableY, double availableWidth, double availableHeight, PdfVisualRectangle[] rectangles)
     {
-      OnBeforeContentDraw((graphics as PdfPageGraphics).CloseNode as PdfPage, rectangles);
+      OnBeforeContentDraw((graphics as PdfPageGraphics).Container as PdfPage, rectangles);
 
       if (Background != null)
       {
@@ -352,8 +352,8 @@ namespace MivaFen.FlowDocument
         PdfObjectReference objectReference = structureElement.Children as PdfObjectReference;
         if (objectReference != null)
         {
-          (graphics.CloseNode as PdfPage).Document.StructureTree.MapObjectReference(image, structureElement);
-          objectReference.Page = graphics.CloseNode as PdfPage;
+          (graphics.Container as PdfPage).Document.StructureTree.MapObjectReference(image, structureElement);
+          objectReference.Page = graphics.Container as PdfPage;
         }
       }
 
@@ -371,7 +371,7 @@ namespace MivaFen.FlowDocument
         }
       }
 
-      OnAfterContentDraw((graphics as PdfPageGraphics).CloseNode as PdfPage, rectangles);
+      OnAfterContentDraw((graphics as PdfPageGraphics).Container as PdfPage, rectangles);
     }
 
     internal override void BatchBuildToolbar(PdfStructureElement parentElement)

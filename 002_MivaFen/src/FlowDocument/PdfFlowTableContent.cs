@@ -831,7 +831,7 @@ namespace MivaFen.FlowDocument
 		internal override void FindStore(PdfGraphics graphics, double marker, double originY, double width, double height, PdfVisualRectangle[] renderInfo)
 		{
 			// draw page background
-			PdfPage page = (graphics as PdfPageGraphics).CloseNode as PdfPage;
+			PdfPage page = (graphics as PdfPageGraphics).Container as PdfPage;
 			this.OnBeforeContentDraw(page, renderInfo);
 
 			if (this.Background != null)
@@ -932,7 +932,7 @@ namespace MivaFen.FlowDocument
 				cellTop += rowHeight;
 			}
 
-			this.OnAfterContentDraw((graphics as PdfPageGraphics).CloseNode as PdfPage, renderInfo);
+			this.OnAfterContentDraw((graphics as PdfPageGraphics).Container as PdfPage, renderInfo);
 		} // FindStore
 
 		private class MergedCellInfo

@@ -352,7 +352,7 @@ namespace MivaFen.FlowDocument
 				// page.
 				if(structureElement != null)
 				{
-					var page = graphics.CloseNode as PdfPage;
+					var page = graphics.Container as PdfPage;
 					
 					if(page != null)
 					{

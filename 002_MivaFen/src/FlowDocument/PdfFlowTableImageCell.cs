@@ -336,7 +336,7 @@ namespace MivaFen.FlowDocument
 				// The BBox is attached only when the graphics target is a page.
 				if(structureElement != null)
 				{
-					var page = graphics.CloseNode as PdfPage;
+					var page = graphics.Container as PdfPage;
 					
 					if(page != null)
 					{

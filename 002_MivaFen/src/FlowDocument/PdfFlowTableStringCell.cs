@@ -746,7 +746,7 @@ namespace MivaFen.FlowDocument
 
       // FindStore expects page graphics, because the cast is used to get the page passed to the
       // draw handlers.
-      OnBeforeContentDraw((graphics as MivaFen.Graphics.PdfPageGraphics).CloseNode as PdfPage, boxes);
+      OnBeforeContentDraw((graphics as MivaFen.Graphics.PdfPageGraphics).Container as PdfPage, boxes);
 
       if (this.splitResult == 1)
       {
@@ -772,7 +772,7 @@ namespace MivaFen.FlowDocument
 
       }
 
-      OnAfterContentDraw((graphics as MivaFen.Graphics.PdfPageGraphics).CloseNode as PdfPage, boxes);
+      OnAfterContentDraw((graphics as MivaFen.Graphics.PdfPageGraphics).Container as PdfPage, boxes);
     }
 
 

@@ -662,7 +662,7 @@ namespace MivaFen.Forms
             // The property setters are used rather than the fields, so each new stream is also
             // registered in /AP /N under its state name.
             this.CheckedStateNormalAppearance = new PdfAnnotationAppearance(width, height);
-            this.CheckedStateNormalAppearance.Graphics.SelectStore();
+            this.CheckedStateNormalAppearance.Graphics.ClearContent();
 
             var matrixArray = this.RebuildConfig();
 
@@ -670,7 +670,7 @@ namespace MivaFen.Forms
             this.DrawStateAppearance(this.appearance, "/N", true);
 
             this.UncheckedStateNormalAppearance = new PdfAnnotationAppearance(width, height);
-            this.UncheckedStateNormalAppearance.Graphics.SelectStore();
+            this.UncheckedStateNormalAppearance.Graphics.ClearContent();
 
             this.uncheckedNormalAppearance.ContentStreamContainer[MivaFen.Core.PdfNames.Matrix] = matrixArray;
             this.DrawStateAppearance(this.uncheckedNormalAppearance, "/N", false);
@@ -706,7 +706,7 @@ namespace MivaFen.Forms
             {
                 int index = va.GetComponents(this.doubleBuffer, 0);
 
-                var stream = target.Graphics.InsertPath.InternalStream;
+                var stream = target.Graphics.ContentStream.InternalStream;
 
                 // The text color is set as both the stroking and non-stroking color, because the
                 // Cross is stroked while the other marks are filled.

@@ -71,7 +71,7 @@ namespace MivaFen.Forms
             }
 
             NormalAppearance = new PdfAnnotationAppearance(appearanceWidth, appearanceHeight);
-            NormalAppearance.Graphics.SelectStore();
+            NormalAppearance.Graphics.ClearContent();
 
             var matrix = RebuildConfig();
 
@@ -83,11 +83,11 @@ namespace MivaFen.Forms
 
             // Clips to the rectangle inside the border. For example, a 100x20 box with 1-unit
             // insets gives a 98x18 clip at (1,1).
-            ContentOperatorWriter.Rectangle(appearance.Graphics.InsertPath.InternalStream, borderWidth[0] /*(single border inset) x*/,
+            ContentOperatorWriter.Rectangle(appearance.Graphics.ContentStream.InternalStream, borderWidth[0] /*(single border inset) x*/,
                 borderWidth[1] /*(single border inset) y*/,
                 appearanceWidth - borderWidth[0] - borderWidth[2], appearanceHeight - borderWidth[1] - borderWidth[3], 0);
 
-            ContentOperatorWriter.Clip(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Clip(appearance.Graphics.ContentStream.InternalStream);
 
 
             // With no font or no selection, only the empty box is drawn; /DA and /DR are left
@@ -178,7 +178,7 @@ namespace MivaFen.Forms
 
             // /Tx BMC marks the variable-text section that viewers replace when they regenerate
             // the field.
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "/Tx BMC\nBT\n");
 
             string fontName = CreateDAContent(fontForText, TextColor);
 
@@ -190,9 +190,9 @@ namespace MivaFen.Forms
                 fontForText.Size = 0;
             }
 
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, fontName);
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, fontName);
 
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "\n");
 
             // Centres the text vertically. For example, a height of 20 and a font value of 10 give
             // a baseline at 5. A negative result falls back to 1.
@@ -204,14 +204,14 @@ namespace MivaFen.Forms
             // units.
             double textStartHorizontalPosition = Math.Max(borderWidth[0] * 2, 2);
 
-            ContentStreamWriter.WriteNumbers(appearance.Graphics.InsertPath.InternalStream, new double[] { textStartHorizontalPosition, textStartVertialPosition });
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
+            ContentStreamWriter.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { textStartHorizontalPosition, textStartVertialPosition });
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "Td\n");
 
             byte[] textData = fontForText.EncodeText(textValue, false);
-            appearance.Graphics.InsertPath.InternalStream.Write(textData, 0, textData.Length);
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+            appearance.Graphics.ContentStream.InternalStream.Write(textData, 0, textData.Length);
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, " Tj\n");
 
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "ET\nEMC\n");
             appearance.Graphics.CompressAndClose();
         }
         #endregion

@@ -633,16 +633,16 @@ namespace MivaFen.Forms {
                 double w = appearance.Width;
                 double h = appearance.Height;
                 
-                ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, 0, 0);
-                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w, 0);
-                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w, h);
-                ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, 0, h);
-                ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
+                ContentOperatorWriter.MoveTo(appearance.Graphics.ContentStream.InternalStream, 0, 0);
+                ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, w, 0);
+                ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, w, h);
+                ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, 0, h);
+                ContentOperatorWriter.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-                ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.Name);
+                ContentOperatorWriter.SetFillColorSpace(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.Name);
                 int count = backgroundColor.GetComponents(doubleBuffer, 0);
-                ContentOperatorWriter.SetFillColor(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
-                ContentOperatorWriter.Fill(appearance.Graphics.InsertPath.InternalStream);
+                ContentOperatorWriter.SetFillColor(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
+                ContentOperatorWriter.Fill(appearance.Graphics.ContentStream.InternalStream);
             }
         }
 
@@ -663,17 +663,17 @@ namespace MivaFen.Forms {
                     double w = appearance.Width;
                     double h = appearance.Height;
 
-                    ContentOperatorWriter.MoveTo(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, borderWidth/2);
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), borderWidth/2);
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), h - (borderWidth/2));
-                    ContentOperatorWriter.LineTo(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, h - (borderWidth/2));
-                    ContentOperatorWriter.ClosePath(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.MoveTo(appearance.Graphics.ContentStream.InternalStream, borderWidth/2, borderWidth/2);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, w - (borderWidth/2), borderWidth/2);
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, w - (borderWidth/2), h - (borderWidth/2));
+                    ContentOperatorWriter.LineTo(appearance.Graphics.ContentStream.InternalStream, borderWidth/2, h - (borderWidth/2));
+                    ContentOperatorWriter.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.Name);
+                    ContentOperatorWriter.SetStrokeColorSpace(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
                     int count = borderColor.GetComponents(doubleBuffer, 0);
-                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
-                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.InsertPath.InternalStream, borderWidth);
-                    ContentOperatorWriter.Stroke(appearance.Graphics.InsertPath.InternalStream);
+                    ContentOperatorWriter.SetStrokeColor(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
+                    ContentOperatorWriter.SetLineWidth(appearance.Graphics.ContentStream.InternalStream, borderWidth);
+                    ContentOperatorWriter.Stroke(appearance.Graphics.ContentStream.InternalStream);
 
                     // Returns the insets left, bottom, right, top so content can be placed inside
                     // the border; all zero when no border is drawn. forceDraw is not consulted.

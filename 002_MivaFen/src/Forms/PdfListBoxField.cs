@@ -208,7 +208,7 @@ namespace MivaFen.Forms
             }
 
             NormalAppearance = new PdfAnnotationAppearance(width, height);
-            NormalAppearance.Graphics.SelectStore();
+            NormalAppearance.Graphics.ClearContent();
 
             // The matrix from RebuildConfig is stored on the appearance stream so the rotation is
             // applied when the appearance is shown.
@@ -222,8 +222,8 @@ namespace MivaFen.Forms
 
             // The content is clipped to the area inside the borders, so selection bars and text
             // can't spill over them.
-            ContentOperatorWriter.Rectangle(appearance.Graphics.InsertPath.InternalStream, borders[0], borders[1], width - borders[0] - borders[2], height - borders[1] - borders[3], 0);
-            ContentOperatorWriter.Clip(appearance.Graphics.InsertPath.InternalStream);
+            ContentOperatorWriter.Rectangle(appearance.Graphics.ContentStream.InternalStream, borders[0], borders[1], width - borders[0] - borders[2], height - borders[1] - borders[3], 0);
+            ContentOperatorWriter.Clip(appearance.Graphics.ContentStream.InternalStream);
 
             // With no font only the empty, clipped appearance is written, and no /DR or /DA
             // entries are added.
@@ -312,7 +312,7 @@ namespace MivaFen.Forms
                 }
             }
 
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "/Tx BMC\n");
 
             // When there is no multi-selection array, the single selected index stands in for it,
             // and -1 means nothing is highlighted.
@@ -330,10 +330,10 @@ namespace MivaFen.Forms
                     appearance.Graphics.DrawRectangle(selectionBrush, 0, selectionY, width, lineHeight);
                 }
             }
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "BT\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "BT\n");
             string fontProperties = CreateDAContent(Font, TextColor);
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, fontProperties);
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, fontProperties);
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "\n");
 
             double relativeY = y;
             double relative = System.Math.Max(borders[0] * 2, 2);
@@ -341,18 +341,18 @@ namespace MivaFen.Forms
             // -lineHeight), since Td offsets are relative to the start of the previous line.
             for (int index = firstExtendedNibs; index <= lastIntersect; index++)
             {
-                ContentStreamWriter.WriteNumbers(appearance.Graphics.InsertPath.InternalStream, new[] { relative, relativeY });
-                ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "Td\n");
+                ContentStreamWriter.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new[] { relative, relativeY });
+                ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "Td\n");
                 // The item's display Name is encoded with the widget's font and written as is,
                 // followed by the Tj operator.
                 byte[] buffer = Font.EncodeText(ListBoxField.Items[index].Name, false);
-                appearance.Graphics.InsertPath.InternalStream.Write(buffer, 0, buffer.Length);
-                ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+                appearance.Graphics.ContentStream.InternalStream.Write(buffer, 0, buffer.Length);
+                ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, " Tj\n");
                 relative = 0;
                 relativeY = -(Font.Size * leading);
             }
 
-            ContentStreamWriter.WriteText(appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+            ContentStreamWriter.WriteText(appearance.Graphics.ContentStream.InternalStream, "ET\nEMC\n");
             appearance.Graphics.CompressAndClose();
 		}
 	}

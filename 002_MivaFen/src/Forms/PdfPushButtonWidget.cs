@@ -406,7 +406,7 @@ namespace MivaFen.Forms
             }
 
             NormalAppearance = new Annotations.PdfAnnotationAppearance(width, height);
-            NormalAppearance.Graphics.SelectStore();
+            NormalAppearance.Graphics.ClearContent();
 
             var mat = RebuildConfig();
 
@@ -432,8 +432,8 @@ namespace MivaFen.Forms
             // The down state gets its own offsets from PrintVector.
             var vec = AddBorder(target, appearanceState == "/D");
 
-            NetCore.ContentOperatorWriter.Rectangle(target.Graphics.InsertPath.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);
-            NetCore.ContentOperatorWriter.Clip(target.Graphics.InsertPath.InternalStream);
+            NetCore.ContentOperatorWriter.Rectangle(target.Graphics.ContentStream.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);
+            NetCore.ContentOperatorWriter.Clip(target.Graphics.ContentStream.InternalStream);
 
             var caption = Caption;
 
@@ -485,7 +485,7 @@ namespace MivaFen.Forms
 
             resDic[Core.PdfNames.ProcSet] = ps;
 
-            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "BT\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.ContentStream.InternalStream, "BT\n");
 
             var tChars = CreateDAContent(font, this.TextColor);
 
@@ -497,7 +497,7 @@ namespace MivaFen.Forms
                 tChars = CreateDAContent(font, TextColor);
             }
 
-            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, tChars + "\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.ContentStream.InternalStream, tChars + "\n");
 
             // Vertical centring on the font height; if the text is taller than the box, the
             // baseline is set to 1 instead of going negative.
@@ -642,19 +642,19 @@ namespace MivaFen.Forms
             // IconOnly skips the caption text; BT was already written above and ET follows.
             if (IconLayout != PdfPushButtonIconLayout.IconOnly)
             {
-                NetCore.ContentStreamWriter.WriteNumbers(target.Graphics.InsertPath.InternalStream, new[] { tX, tY });
-                NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "Td\n");
+                NetCore.ContentStreamWriter.WriteNumbers(target.Graphics.ContentStream.InternalStream, new[] { tX, tY });
+                NetCore.ContentStreamWriter.WriteText(target.Graphics.ContentStream.InternalStream, "Td\n");
 
                 // The second argument to EncodeText is false for the caption bytes written between
                 // Td and Tj.
                 var b = font.EncodeText(caption, false);
 
-                target.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
+                target.Graphics.ContentStream.InternalStream.Write(b, 0, b.Length);
 
-                NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, " Tj\n");
+                NetCore.ContentStreamWriter.WriteText(target.Graphics.ContentStream.InternalStream, " Tj\n");
             }
 
-            NetCore.ContentStreamWriter.WriteText(target.Graphics.InsertPath.InternalStream, "ET\n");
+            NetCore.ContentStreamWriter.WriteText(target.Graphics.ContentStream.InternalStream, "ET\n");
 
             // This closes the graphics of target; once it returns, nothing else can be drawn into
             // this appearance.

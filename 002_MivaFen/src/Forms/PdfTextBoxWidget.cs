@@ -94,7 +94,7 @@ namespace MivaFen.Forms
 			}
 
 			this.NormalAppearance = new Annotations.PdfAnnotationAppearance(w, h);
-			this.NormalAppearance.Graphics.SelectStore();
+			this.NormalAppearance.Graphics.ClearContent();
 
 			// The array from RebuildConfig is stored under the appearance stream's Matrix key, so
 			// the drawn content follows the widget's rotation.
@@ -105,9 +105,9 @@ namespace MivaFen.Forms
 			// Index 0 is treated as the left inset, 1 as the bottom, 2 as the right and 3 as the
 			// top; the box drawn next is the widget size less these insets.
 			double[] inWakeupProcess = this.AddBorder(this.appearance, false);
-			NetCore.ContentOperatorWriter.Rectangle(this.appearance.Graphics.InsertPath.InternalStream,
+			NetCore.ContentOperatorWriter.Rectangle(this.appearance.Graphics.ContentStream.InternalStream,
 				inWakeupProcess[0], inWakeupProcess[1], w - inWakeupProcess[0] - inWakeupProcess[2], h - inWakeupProcess[1] - inWakeupProcess[3], 0);
-            NetCore.ContentOperatorWriter.Clip(this.appearance.Graphics.InsertPath.InternalStream);
+            NetCore.ContentOperatorWriter.Clip(this.appearance.Graphics.ContentStream.InternalStream);
             
             double charWidth = 0;
 			// In comb mode each cell is w / MaxLength wide, for example 100 / 5 = 20 points. A
@@ -202,7 +202,7 @@ namespace MivaFen.Forms
 			ao[PdfNames.ProcSet] = procset;
 			// The field content is wrapped in a Tx marked-content section with fill text rendering
 			// mode and zero character spacing; the ET and EMC at the end close it.
-			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n0 Tr\n0 Tc\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "/Tx BMC\nBT\n0 Tr\n0 Tc\n");
 			string fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 
 			// A font size of 0 means auto size. Measuring starts at 10 points, and a single line
@@ -235,8 +235,8 @@ namespace MivaFen.Forms
 				// The operator string is rebuilt because the size it embeds has just changed.
 				fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 			}
-			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, fo);
-			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, fo);
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "\n");
 
 			// A form with an XFA entry puts the first multiline baseline one point below the top,
 			// instead of applying padding.
@@ -339,14 +339,14 @@ namespace MivaFen.Forms
 					// Td moves are relative to the start of the previous line. The first move is
 					// absolute (t1x is 0), and later moves subtract the last x and step down one
 					// line height.
-					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream,
+					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.ContentStream.InternalStream,
 						new double[] { textX - t1x, startY });
-					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "Td\n");
 					// Each line's trailing CR/LF is stripped before encoding, so no line break
 					// glyph is drawn.
 					byte[] b = currentPdfFont.EncodeText(lineTexts[i].TrimEnd('\r', '\n'), false);
-					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
-					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+					this.appearance.Graphics.ContentStream.InternalStream.Write(b, 0, b.Length);
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, " Tj\n");
 					t1x = textX;
 					startY = -currentPdfFont.Size * lineSpacing;
 				}
@@ -378,11 +378,11 @@ namespace MivaFen.Forms
 					// to the previous character's x. Only the first move applies startY.
 					double x = ((j + i) * charWidth) + (charWidth - size) / 2;
 					double loc = x - prev;
-					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.InsertPath.InternalStream, new double[] { loc, startY });
-					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "Td\n");
+					NetCore.ContentStreamWriter.WriteNumbers(this.appearance.Graphics.ContentStream.InternalStream, new double[] { loc, startY });
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "Td\n");
 					byte[] b = currentPdfFont.EncodeText(text1.Substring(i, 1), false);
-					this.appearance.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
-					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, " Tj\n");
+					this.appearance.Graphics.ContentStream.InternalStream.Write(b, 0, b.Length);
+					NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, " Tj\n");
 					prev = x;
 					startY = 0;
 				}
@@ -395,7 +395,7 @@ namespace MivaFen.Forms
 				this.Font.Size = 0;
 			}
 
-			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.InsertPath.InternalStream, "ET\nEMC\n");
+			NetCore.ContentStreamWriter.WriteText(this.appearance.Graphics.ContentStream.InternalStream, "ET\nEMC\n");
 			this.appearance.Graphics.CompressAndClose();
 		}
 	}

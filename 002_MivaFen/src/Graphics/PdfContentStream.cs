@@ -10,7 +10,7 @@ namespace MivaFen.Graphics
     public class PdfContentStream
     {
         /// <summary>
-        /// Every write goes through graphics.InsertPath.InternalStream on each call, so output
+        /// Every write goes through graphics.ContentStream.InternalStream on each call, so output
         /// follows whatever stream that property returns at the time of the call rather than one
         /// captured here.
         /// </summary>
@@ -40,7 +40,7 @@ namespace MivaFen.Graphics
         {
             // Bytes go out raw with no separator added, so the caller must supply any whitespace
             // needed between this and the next operator.
-            this.graphics.InsertPath.InternalStream.WriteByte(b);
+            this.graphics.ContentStream.InternalStream.WriteByte(b);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace MivaFen.Graphics
         {
             // The operator serializes itself into the stream, so its text and trailing whitespace
             // depend on its own BuildConfig and are not checked here.
-            op.BuildConfig(this.graphics.InsertPath.InternalStream);
+            op.BuildConfig(this.graphics.ContentStream.InternalStream);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
         {
             // Clearing is delegated entirely to the graphics object; this class keeps no operator
             // list of its own to reset.
-            this.graphics.SelectStore();
+            this.graphics.ClearContent();
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace MivaFen.Graphics
         {
             // The coordinate system is held by the graphics object, not written into the stream
             // here, so it takes effect as the graphics state is loaded, as the summary says.
-            this.graphics.CloseNode.ResetPdfCoordinateSystem();
+            this.graphics.Container.ResetPdfCoordinateSystem();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
         public void RestoreVisualCoordinateSystem()
         {
             // This reverses ResetPdfCoordinateSystem through the same graphics object.
-            this.graphics.CloseNode.RestoreVisualCoordinateSystem();
+            this.graphics.Container.RestoreVisualCoordinateSystem();
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace MivaFen.Graphics
         /// <param name="count">The number of bytes to write.</param>
         public void WriteBytes(byte[] buffer, int offset, int count)
         {
-            this.graphics.InsertPath.InternalStream.Write(buffer, offset, count);
+            this.graphics.ContentStream.InternalStream.Write(buffer, offset, count);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace MivaFen.Graphics
         {
             // Any fill mode other than NonZeroWinding gives the even-odd form "b*", so a new enum
             // value would silently fall into even-odd.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"b ":"b* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"b ":"b* ");
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace MivaFen.Graphics
         {
             // Same mapping as CloseFillNonZeroStroke: only NonZeroWinding gives "B", everything
             // else gives "B*".
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"B ":"B* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"B ":"B* ");
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace MivaFen.Graphics
 
             // The tag and properties are serialized straight into the content stream by this
             // visitor, so they land as operands ahead of the operator text written below.
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.ContentStream.InternalStream, new PassThroughSecurityHandler(), false);
 
             tag.Save(visitor, 0);
             // The properties follow the tag with no separator written here, so any spacing between
@@ -170,7 +170,7 @@ namespace MivaFen.Graphics
             
             // The leading space keeps "BDC" from running into the last byte written by the
             // properties.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, " BDC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, " BDC ");
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace MivaFen.Graphics
         {
             // This writes only the operator; the image dictionary entries, "ID", the data and "EI"
             // must be written in that order by the caller.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BI ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "BI ");
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace MivaFen.Graphics
             // The raw tag value is passed through AttachToolbar before use, so the emitted operand
             // is that result, not tag.Value as given.
             tagName = MivaFen.NetCore.PdfSyntaxHelper.EncodeName(tagName, true);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " BMC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, tagName + " BMC ");
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void BeginText()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BT ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "BT ");
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void BeginCompatibilitySection()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "BX ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "BX ");
         }
 
         /// <summary>
@@ -230,8 +230,8 @@ namespace MivaFen.Graphics
         {
             // All six numbers are written as operands before the operator, in the order x1 y1 x2
             // y2 x3 y3 that "c" expects.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x2, y2, x3, y3 });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "c ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x1, y1, x2, y2, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "c ");
         }
 
         /// <summary>
@@ -247,8 +247,8 @@ namespace MivaFen.Graphics
         {
             // The six matrix elements are written in the order a b c d e f, the order "cm" reads
             // them.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "cm ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { a, b, c, d, e, f });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "cm ");
         }
 
         /// <summary>
@@ -264,8 +264,8 @@ namespace MivaFen.Graphics
 
             // The color space is registered through the graphics object, and the name it returns
             // is what the stream refers to, so the name depends on that registration.
-            string colorSpaceName = this.graphics.CloseNode.AddColorSpaceResource(colorSpace);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " cs ");
+            string colorSpaceName = this.graphics.Container.AddColorSpaceResource(colorSpace);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, colorSpaceName + " cs ");
         }
 
         /// <summary>
@@ -279,8 +279,8 @@ namespace MivaFen.Graphics
                 throw new System.ArgumentNullException("colorSpace");
             }
 
-            string colorSpaceName = this.graphics.CloseNode.AddColorSpaceResource(colorSpace);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, colorSpaceName + " CS ");
+            string colorSpaceName = this.graphics.Container.AddColorSpaceResource(colorSpace);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, colorSpaceName + " CS ");
         }
 
         /// <summary>
@@ -292,21 +292,21 @@ namespace MivaFen.Graphics
         {
             // The brackets are always written, so a null or empty pattern gives "[]", an empty
             // dash array.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "[");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "[");
             if (dashPattern != null)
             {
                 // An empty array is skipped here, so nothing is written between the brackets.
                 if (dashPattern.Length > 0)
                 {
-                    MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, dashPattern);
+                    MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, dashPattern);
                 }
             }
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "]");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "]");
 
             // The phase is written after the closing bracket because "d" takes the array first and
             // the phase second.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { dashPhase });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "d ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { dashPhase });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "d ");
         }
 
         /// <summary>
@@ -317,8 +317,8 @@ namespace MivaFen.Graphics
         {
             // The image's dictionary is registered as a resource and referenced by the returned
             // name; a null image throws when CosDictionary is read, and nothing is written.
-            string name = this.graphics.CloseNode.AddXObjectResource(image.CosDictionary);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
+            string name = this.graphics.Container.AddXObjectResource(image.CosDictionary);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, name + " Do ");
         }
 
         /// <summary>
@@ -329,8 +329,8 @@ namespace MivaFen.Graphics
         {
             // Same resource path as ShowImage; form xobjects and images both end in "Do" and
             // differ only in the dictionary registered.
-            string name = this.graphics.CloseNode.AddXObjectResource(xObject.CosDictionary);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " Do ");
+            string name = this.graphics.Container.AddXObjectResource(xObject.CosDictionary);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, name + " Do ");
         }
 
         /// <summary>
@@ -360,13 +360,13 @@ namespace MivaFen.Graphics
                 }
             }
 
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.ContentStream.InternalStream, new PassThroughSecurityHandler(), false);
 
             tag.Save(visitor, 0);
             properties.Save(visitor, 0);
             
             // The leading space separates "DP" from the serialized properties.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, " DP ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, " DP ");
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace MivaFen.Graphics
         {
             // This writes only "EI"; the image data before it must already have been written by
             // the caller.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EI ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "EI ");
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndMarkedContent()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EMC ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "EMC ");
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndText()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "ET ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "ET ");
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndCompatibilitySection()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "EX ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "EX ");
         }
         
         /// <summary>
@@ -410,7 +410,7 @@ namespace MivaFen.Graphics
         public void FillPath(PdfFillMode fillMode)
         {
             // Only NonZeroWinding gives "f"; every other value gives the even-odd "f*".
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"f ":"f* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, (fillMode==PdfFillMode.NonZeroWinding)?"f ":"f* ");
         }
         
         /// <summary>
@@ -422,8 +422,8 @@ namespace MivaFen.Graphics
             // Out-of-range levels are clamped instead of rejected, so -0.5 is written as 0 and 1.7
             // as 1.
             g = g < 0 ? 0 : g > 1 ? 1 : g;
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { g });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "g ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { g });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "g ");
         }
 
         /// <summary>
@@ -434,8 +434,8 @@ namespace MivaFen.Graphics
         {
             // Clamped the same way as the fill gray, so 2 is written as 1.
             g = g < 0 ? 0 : g > 1 ? 1 : g;
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { g });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "G ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { g });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "G ");
         }
 
         /// <summary>
@@ -446,8 +446,8 @@ namespace MivaFen.Graphics
         {
             // The state is registered as a resource and its name is emitted; with a null state,
             // the outcome depends on FindAssembly.
-            string name = this.graphics.CloseNode.AddGraphicsStateResource(gs);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " gs ");
+            string name = this.graphics.Container.AddGraphicsStateResource(gs);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, name + " gs ");
         }
         
         /// <summary>
@@ -455,7 +455,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void CloseSubpath()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "h ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "h ");
         }
 
         /// <summary>
@@ -467,8 +467,8 @@ namespace MivaFen.Graphics
             // Values are clamped to 0..100 instead of rejected, so 150 is written as 100 and -3 as
             // 0.
             flatness = flatness < 0 ? 0 : flatness > 100 ? 100 : flatness;
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { flatness });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "i ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { flatness });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "i ");
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace MivaFen.Graphics
         {
             // The data written next is raw, so the caller must write it and then call
             // EndInlineImage.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "ID ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "ID ");
         }
 
         /// <summary>
@@ -489,8 +489,8 @@ namespace MivaFen.Graphics
         {
             // The enum's integer value is the operand written for the join style, so reordering or
             // renumbering PdfLineJoin changes the output.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { (int)lineJoin });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "j ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { (int)lineJoin });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "j ");
         }
 
         /// <summary>
@@ -501,8 +501,8 @@ namespace MivaFen.Graphics
         {
             // As with the join, the integer value of PdfLineCap is written directly as the
             // operand.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { (int)lineCap });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "J ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { (int)lineCap });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "J ");
         }
 
         /// <summary>
@@ -515,8 +515,8 @@ namespace MivaFen.Graphics
         public void SetCmykFillColor(double c, double m, double y, double k)
         {
             // The CMYK components are written as given with no clamping, unlike the gray setters.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "k ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { c, m, y, k });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "k ");
         }
 
         /// <summary>
@@ -528,8 +528,8 @@ namespace MivaFen.Graphics
         /// <param name="k">The black color component.</param>
         public void SetCmykStrokeColor(double c, double m, double y, double k)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { c, m, y, k });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "K ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { c, m, y, k });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "K ");
         }
 
         /// <summary>
@@ -539,8 +539,8 @@ namespace MivaFen.Graphics
         /// <param name="y">The y coordinate of the point to be joined by this graphic path and the current point in the path.</param>
         public void LineTo(double x, double y)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "l ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x, y });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "l ");
         }
         
         /// <summary>
@@ -550,8 +550,8 @@ namespace MivaFen.Graphics
         /// <param name="y">The y coordinate of the point to be this path's start point. </param>
         public void MoveTo(double x, double y)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "m ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x, y });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "m ");
         }
 
         /// <summary>
@@ -562,8 +562,8 @@ namespace MivaFen.Graphics
         {
             // No check is made here that the value is above zero, as the doc asks; the value is
             // written as given.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { miterLimit });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "M ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { miterLimit });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "M ");
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace MivaFen.Graphics
             // The tag goes through the same AttachToolbar step as in BeginMarkedContent, so both
             // operators emit the tag the same way.
             tagName = MivaFen.NetCore.PdfSyntaxHelper.EncodeName(tagName, true);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, tagName + " MP ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, tagName + " MP ");
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void EndPath()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "n ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "n ");
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace MivaFen.Graphics
         public void SaveGraphicsState()
         {
             // Each "q" must be matched by a later "Q"; this class does not track the nesting.
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "q ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "q ");
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void RestoreGraphicsState()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Q ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Q ");
         }
 
         /// <summary>
@@ -620,8 +620,8 @@ namespace MivaFen.Graphics
         {
             // The operands are x, y, width and height in that order; negative sizes are passed
             // through unchanged.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x, y, width, height });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "re ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x, y, width, height });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "re ");
         }
         
         /// <summary>
@@ -633,8 +633,8 @@ namespace MivaFen.Graphics
         public void SetRgbFillColor(double r, double g, double b)
         {
             // The RGB components are written unclamped, in r g b order.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "rg ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { r, g, b });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "rg ");
         }
 
         /// <summary>
@@ -645,8 +645,8 @@ namespace MivaFen.Graphics
         /// <param name="b">The blue color component. </param>
         public void SetRgbStrokeColor(double r, double g, double b)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { r, g, b });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "RG ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { r, g, b });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "RG ");
         }
 
         /// <summary>
@@ -654,7 +654,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void CloseAndStrokePath()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "s ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "s ");
         }
 
         /// <summary>
@@ -662,7 +662,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void StrokePath()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "S ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "S ");
         }
 
         /// <summary>
@@ -673,8 +673,8 @@ namespace MivaFen.Graphics
         {
             // The number of components must match the current fill color space; no count check is
             // made here.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "sc ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, color);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "sc ");
         }
 
         /// <summary>
@@ -683,8 +683,8 @@ namespace MivaFen.Graphics
         /// <param name="color">An array containing the color components to be set.</param>
         public void SetStrokeColor(double[] color)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "SC ");                 
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, color);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "SC ");                 
         }
 
         /// <summary>
@@ -716,16 +716,16 @@ namespace MivaFen.Graphics
             // the pattern name comes before "scn".
             if (color != null)
             {
-                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
+                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, color);
             }
             // The pattern name is written after any components, as "scn" expects for uncolored
             // tiling patterns: components first, then the name.
             if (pattern != null)
             {
-                string patternName = this.graphics.CloseNode.AddPatternResource(pattern);
-                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
+                string patternName = this.graphics.Container.AddPatternResource(pattern);
+                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, patternName + " ");
             }
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "scn ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "scn ");
         }
 
         /// <summary>
@@ -757,14 +757,14 @@ namespace MivaFen.Graphics
             // pattern name, then "SCN".
             if (color != null)
             {
-                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, color);
+                MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, color);
             }
             if (pattern != null)
             {
-                string patternName = this.graphics.CloseNode.AddPatternResource(pattern);
-                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, patternName + " ");
+                string patternName = this.graphics.Container.AddPatternResource(pattern);
+                MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, patternName + " ");
             }
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "SCN ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "SCN ");
         }
 
         /// <summary>
@@ -780,8 +780,8 @@ namespace MivaFen.Graphics
 
             // The shading is registered as a resource and painted by name; the current path and
             // clip are not changed here.
-            string name = this.graphics.CloseNode.AddShadingResource(sh);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, name + " sh ");
+            string name = this.graphics.Container.AddShadingResource(sh);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, name + " sh ");
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public void MoveToStartOfNextTextLine()
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "T* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "T* ");
         }
 
         /// <summary>
@@ -797,8 +797,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void SetCharacterSpacing(double characterSpacing)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { characterSpacing });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tc ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { characterSpacing });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tc ");
         }
 
         /// <summary>
@@ -806,8 +806,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void MoveTextPosition(double tx, double ty)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Td ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { tx, ty });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Td ");
         }
 
         /// <summary>
@@ -817,8 +817,8 @@ namespace MivaFen.Graphics
         /// <param name="ty">The vertical offset of the next line.</param>
         public void MoveTextPositionAndSetLeading(double tx, double ty)
         {       
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { tx, ty });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TD ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { tx, ty });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "TD ");
         }
 
         /// <summary>
@@ -835,11 +835,11 @@ namespace MivaFen.Graphics
             }
             // The font is registered as a resource, and the returned name comes before the size,
             // giving "name size Tf".
-            string fontName = this.graphics.CloseNode.AddFontResource(font);
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, fontName + " ");
+            string fontName = this.graphics.Container.AddFontResource(font);
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, fontName + " ");
 
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { size });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tf ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { size });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tf ");
         }
 
         /// <summary>
@@ -855,11 +855,11 @@ namespace MivaFen.Graphics
 
             // The string is serialized through the COS visitor so its encoding follows
             // PdfCosBinaryString.Save, not any conversion done here.
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.ContentStream.InternalStream, new PassThroughSecurityHandler(), false);
 
             text.Save(visitor, 0);
 
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tj ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tj ");
         }
 
         /// <summary>
@@ -875,11 +875,11 @@ namespace MivaFen.Graphics
 
             // The array of strings and kerning numbers is written as one COS array operand for
             // "TJ".
-            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.InsertPath.InternalStream, new PassThroughSecurityHandler(), false);
+            MivaFen.NetCore.SaveContext visitor = new SaveContext(0, this.graphics.ContentStream.InternalStream, new PassThroughSecurityHandler(), false);
 
             textArray.Save(visitor, 0);
 
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TJ ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "TJ ");
         }
 
         /// <summary>
@@ -888,8 +888,8 @@ namespace MivaFen.Graphics
         /// <param name="textLeading">Specify an amount of space to be increased.</param>
         public void SetTextLeading(double textLeading)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { textLeading });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "TL ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { textLeading });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "TL ");
         }
 
         /// <summary>
@@ -903,8 +903,8 @@ namespace MivaFen.Graphics
         /// <param name="f">The f matrix element.</param>
         public void SetTextMatrix(double a, double b, double c, double d, double e, double f)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { a, b, c, d, e, f });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tm ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { a, b, c, d, e, f });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tm ");
         }
 
         /// <summary>
@@ -915,8 +915,8 @@ namespace MivaFen.Graphics
         {
             // The rendering mode is written through the integer path rather than the double one
             // used elsewhere, so it appears as a whole number.
-            MivaFen.NetCore.ContentStreamWriter.WriteIntegers(this.graphics.InsertPath.InternalStream, new long[] { (int)textRenderingMode });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tr ");
+            MivaFen.NetCore.ContentStreamWriter.WriteIntegers(this.graphics.ContentStream.InternalStream, new long[] { (int)textRenderingMode });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tr ");
         }
 
         /// <summary>
@@ -924,8 +924,8 @@ namespace MivaFen.Graphics
         /// </summary>
         public void SetTextRise(double textRise)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { textRise });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Ts ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { textRise });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Ts ");
         }
 
         /// <summary>
@@ -934,8 +934,8 @@ namespace MivaFen.Graphics
         /// <param name="wordSpacing">specify an amount of space to be increased</param>
         public void SetWordSpacing(double wordSpacing)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { wordSpacing });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tw ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { wordSpacing });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tw ");
         }
 
         /// <summary>
@@ -944,8 +944,8 @@ namespace MivaFen.Graphics
         /// <param name="horizontalScaling">A value specify the percentage of normal width</param>
         public void SetTextHorizontalScaling(double horizontalScaling)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { horizontalScaling });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "Tz ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { horizontalScaling });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "Tz ");
         }
         
         /// <summary>
@@ -955,8 +955,8 @@ namespace MivaFen.Graphics
         {
             // "v" takes only the second control point and the end point; the current point is the
             // first control point.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x2, y2, x3, y3 });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "v ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x2, y2, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "v ");
         }
 
         /// <summary>
@@ -965,8 +965,8 @@ namespace MivaFen.Graphics
         /// <param name="lineWidth">Line width (thickness) in user space units. </param>
         public void SetLineWidth(double lineWidth)
         {
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { lineWidth });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "w ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { lineWidth });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "w ");
         }
 
         /// <summary>
@@ -977,7 +977,7 @@ namespace MivaFen.Graphics
         {
             // Any mode but NonZeroWinding gives "W*"; the clip only takes effect after the next
             // path-painting operator such as "n".
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, (fillMode == PdfFillMode.NonZeroWinding) ? "W " : "W* ");
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, (fillMode == PdfFillMode.NonZeroWinding) ? "W " : "W* ");
         }
 
         /// <summary>
@@ -987,8 +987,8 @@ namespace MivaFen.Graphics
         {
             // "y" takes only the first control point and the end point; the end point also serves
             // as the second control point.
-            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.InsertPath.InternalStream, new double[] { x1, y1, x3, y3 });
-            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.InsertPath.InternalStream, "y ");
+            MivaFen.NetCore.ContentStreamWriter.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { x1, y1, x3, y3 });
+            MivaFen.NetCore.ContentStreamWriter.WriteText(this.graphics.ContentStream.InternalStream, "y ");
         }
     }
 }

@@ -56,11 +56,11 @@ namespace MivaFen.Graphics
 
             graphics = new PdfGraphics(this);
 
-            graphics.InsertPath = contentStreamContainer as PdfCosStream;
-            graphics.InsertPath.InternalStream = new PdfBlockStream();
+            graphics.ContentStream = contentStreamContainer as PdfCosStream;
+            graphics.ContentStream.InternalStream = new PdfBlockStream();
 
             // Writes the form's sizing operation at the start of the content before any drawing.
-            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace MivaFen.Graphics
             contentStreamContainer[PdfNames.Subtype] = PdfNames.Form;
 
             graphics = new PdfGraphics(this);
-            graphics.InsertPath = contentStreamContainer as PdfCosStream;
+            graphics.ContentStream = contentStreamContainer as PdfCosStream;
 
             PdfCosDictionary group = contentStreamContainer[PdfNames.Group] as PdfCosDictionary;
 
@@ -117,10 +117,10 @@ namespace MivaFen.Graphics
 
             graphics = new PdfGraphics(this);
 
-            graphics.InsertPath = contentStreamContainer as PdfCosStream;
-            graphics.InsertPath.InternalStream = new PdfBlockStream();
+            graphics.ContentStream = contentStreamContainer as PdfCosStream;
+            graphics.ContentStream.InternalStream = new PdfBlockStream();
 
-            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
 
             PdfImageOrientation orientation = image.Orientation;
 
@@ -225,10 +225,10 @@ namespace MivaFen.Graphics
         internal override void ResetPdfCoordinateSystem()
         {
             //move origin point to bottom left
-            ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, 1, 0, Height);
+            ContentOperatorWriter.ConcatMatrix(graphics.ContentStream.InternalStream, 1, 0, 0, 1, 0, Height);
 
             //Flip Y axis
-            ContentOperatorWriter.ConcatMatrix(graphics.InsertPath.InternalStream, 1, 0, 0, -1, 0, 0);
+            ContentOperatorWriter.ConcatMatrix(graphics.ContentStream.InternalStream, 1, 0, 0, -1, 0, 0);
         }
 
         internal override void RestoreVisualCoordinateSystem()
@@ -242,7 +242,7 @@ namespace MivaFen.Graphics
             double right = BBox.GetElementAsNumber(2);
             double top = BBox.GetElementAsNumber(3);
 
-            ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, left, bottom, right, top, 0);
+            ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, left, bottom, right, top, 0);
         }
 
         public PdfCosDictionary CosDictionary

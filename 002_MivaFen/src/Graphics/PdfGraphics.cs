@@ -15,7 +15,7 @@ namespace MivaFen.Graphics
 	{
 		/// <summary>
 		/// mcidCount is the next marked-content id for this stream. It grows by one for each tagged
-		/// sequence and is read and written through AttachToolbar.
+		/// sequence and is read and written through McidCount.
 		/// </summary>
 		protected int mcidCount;
 		protected PdfContentStreamContainer graphicsContainer;
@@ -48,16 +48,16 @@ namespace MivaFen.Graphics
 		/// Setting this changes the next MCID handed out. Reusing a number already in the stream
 		/// would create duplicate ids.
 		/// </summary>
-		internal int AttachToolbar { get { return mcidCount; } set { mcidCount = value; } }
-		internal PdfContentStreamContainer CloseNode { get { return graphicsContainer; } }
-		internal PdfCosStream InsertPath { get { return contentStream; } set { contentStream = value; } }
-		internal PdfGraphicsState ShowFile { get { return graphicsState.Peek(); } }
+		internal int McidCount { get { return mcidCount; } set { mcidCount = value; } }
+		internal PdfContentStreamContainer Container { get { return graphicsContainer; } }
+		internal PdfCosStream ContentStream { get { return contentStream; } set { contentStream = value; } }
+		internal PdfGraphicsState CurrentState { get { return graphicsState.Peek(); } }
 
 		/// <summary>
 		/// This clears the filter and truncates the stream, so the same object can be refilled. The
 		/// state stack is reset to a single fresh state, which drops any unmatched saves.
 		/// </summary>
-		internal virtual void SelectStore()
+		internal virtual void ClearContent()
 		{
 			contentStream[PdfNames.Filter] = null;
 			if (contentStream.InternalStream != null)
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ContentOperatorWriter.MoveToLineTo(contentStream.InternalStream, x1, y1, x2, y2);
 				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
@@ -120,8 +120,8 @@ namespace MivaFen.Graphics
 			// only.
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Rectangle(contentStream.InternalStream, x, y, width, height, rotation);
 
@@ -169,8 +169,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.RoundedRectangle(contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
 
@@ -222,8 +222,8 @@ namespace MivaFen.Graphics
 
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				path.PathContent.WriteTo(contentStream.InternalStream);
 
@@ -277,8 +277,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Ellipse(contentStream.InternalStream, x, y, width, height, rotation);
 
@@ -367,8 +367,8 @@ namespace MivaFen.Graphics
 				if (extension < 0) extension = 0;
 				if (extension > 90) extension = 90;
 
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				List<CloudCircle> list = new List<CloudCircle>();
 				// Circle spacing is 5/6 of the diameter, so neighbours always overlap. Example:
@@ -518,8 +518,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
 
@@ -567,8 +567,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
 
@@ -616,8 +616,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
 
@@ -645,7 +645,7 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ContentOperatorWriter.MoveToCurveTo(contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
 				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
@@ -832,7 +832,7 @@ namespace MivaFen.Graphics
 
 			// The stencil mask is painted with the current fill colour, so the brush must be
 			// applied before the placement is written.
-			ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+			CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 			ContentOperatorWriter.DrawXObject(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
 
 			return drawSize;
@@ -902,8 +902,8 @@ namespace MivaFen.Graphics
 
 			if (pen != null || brush != null)
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 			}
 
 			string fontName = graphicsContainer.AddFontResource(font);
@@ -1015,8 +1015,8 @@ namespace MivaFen.Graphics
 		{
 			if ((appearanceOptions.Pen != null && appearanceOptions.Pen.Color != null) || (appearanceOptions.Brush != null && appearanceOptions.Brush.Color != null))
 			{
-				ShowFile.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Pen, graphicsContainer);
-				ShowFile.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Brush, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Pen, graphicsContainer);
+				CurrentState.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Brush, graphicsContainer);
 			}
 
 			string fontName = graphicsContainer.AddFontResource(appearanceOptions.Font);
@@ -1268,7 +1268,7 @@ namespace MivaFen.Graphics
 			// A copy of the current state is pushed and the save operator is written together with
 			// it. Colours set while drawing the content are then undone by the pop below, so they
 			// do not leak into later drawing on this surface.
-			PdfGraphicsState currentState = new PdfGraphicsState(ShowFile);
+			PdfGraphicsState currentState = new PdfGraphicsState(CurrentState);
 			graphicsState.Push(currentState);
 
 			ContentOperatorWriter.SaveGraphicsState(contentStream.InternalStream);
@@ -1348,7 +1348,7 @@ namespace MivaFen.Graphics
 					{
 						if (lines[i].ParagraphOwner.BackgroundColor.Color != null)
 						{
-							ShowFile.ResolveTextFile(contentStream.InternalStream, lines[i].ParagraphOwner.BackgroundColor, graphicsContainer);
+							CurrentState.ResolveTextFile(contentStream.InternalStream, lines[i].ParagraphOwner.BackgroundColor, graphicsContainer);
 							// The rectangle runs from the previous paragraph end (sumAddY) to the
 							// current one. The height is negative, so it spans back up the page
 							// from the lower edge.
@@ -1423,7 +1423,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.BackgroundColor.Color != null)
 						{
-							ShowFile.ResolveTextFile(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
+							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
 							ContentOperatorWriter.Rectangle(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].Height, 0D);
 							ContentOperatorWriter.Fill(contentStream.InternalStream);
 						}
@@ -1461,7 +1461,7 @@ namespace MivaFen.Graphics
 							{
 								if (innerTextBlock.BackgroundColor.Color != null)
 								{
-									ShowFile.ResolveTextFile(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
+									CurrentState.ResolveTextFile(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
 									ContentOperatorWriter.Rectangle(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.UpdateFile, 0D);
 									ContentOperatorWriter.Fill(contentStream.InternalStream);
 								}
@@ -1563,7 +1563,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.TextColor.Color != null)
 						{
-							ShowFile.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
+							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
 						}
 					}
 
@@ -1780,7 +1780,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.TextColor.Color != null)
 						{
-							ShowFile.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
+							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
 						}
 					}
 
@@ -1903,7 +1903,7 @@ namespace MivaFen.Graphics
 								double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 								PdfPen decorationPen = new PdfPen(textBlock.TextColor.Color, decorationLineThickness * 0.75);
-								ShowFile.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
+								CurrentState.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
 
 								if (textBlock.Font.Underline)
 								{
@@ -1967,7 +1967,7 @@ namespace MivaFen.Graphics
 										double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 										PdfPen decorationPen = new PdfPen(innerTextBlock.TextColor.Color, decorationLineThickness * 0.75);
-										ShowFile.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
+										CurrentState.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
 
 										if (innerTextBlock.Font.Underline)
 										{
@@ -2254,7 +2254,7 @@ namespace MivaFen.Graphics
 
 		public void SaveGraphicsState()
 		{
-			PdfGraphicsState state = new PdfGraphicsState(ShowFile);
+			PdfGraphicsState state = new PdfGraphicsState(CurrentState);
 			graphicsState.Push(state);
 
 			ContentOperatorWriter.SaveGraphicsState(contentStream.InternalStream);
@@ -2263,7 +2263,7 @@ namespace MivaFen.Graphics
 		public void RestoreGraphicsState()
 		{
 			// The bottom state is never popped, so the stack always holds at least one entry and
-			// ShowFile's Peek never runs on an empty stack. Each save must be matched by one
+			// CurrentState's Peek never runs on an empty stack. Each save must be matched by one
 			// restore.
 			if (graphicsState.Count == 1)
 			{

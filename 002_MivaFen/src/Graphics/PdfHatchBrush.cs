@@ -108,8 +108,8 @@ namespace MivaFen.Graphics
             double width = Width;
             double height = Height;
             PdfGraphics graphics = ((Color.ColorSpace as PdfPatternColorSpace).Pattern as PdfColoredTilingPattern).Graphics;
-            graphics.SelectStore();
-            graphics.CloseNode.RestoreVisualCoordinateSystem();
+            graphics.ClearContent();
+            graphics.Container.RestoreVisualCoordinateSystem();
             if (_hatchBackgroundColor != null)
             {
                 graphics.DrawRectangle(_hatchBackgroundColor, 0, 0, width, height);

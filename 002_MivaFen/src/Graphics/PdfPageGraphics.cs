@@ -65,7 +65,7 @@ namespace MivaFen.Graphics
             ContentOperatorWriter.WritePageTransform(m_header.InternalStream, rectangle.LLX, rectangle.LLY, rectangle.URX, rectangle.URY, rotation);
         }
 
-        internal override void SelectStore()
+        internal override void ClearContent()
         {
             PdfPage page = graphicsContainer as PdfPage;
             page.ProcessRegistry = false;
@@ -77,28 +77,28 @@ namespace MivaFen.Graphics
             //free all data in the page contents
             contents.Clear();
             //a new main content stream should be added
-            InsertPath = new PdfCosStream();
-            InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.IsGeneratedContent = true;
-            contents.Add(InsertPath);
+            ContentStream = new PdfCosStream();
+            ContentStream.InternalStream = new PdfBlockStream();
+            ContentStream.IsGeneratedContent = true;
+            contents.Add(ContentStream);
         }
 
         public void Compress()
         {
-            InsertPath[PdfNames.Filter] = PdfNames.FlateDecode;
+            ContentStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
             // The filter entry and the compressed stream are set together; the stream receives no
             // more writes after this, because a fresh uncompressed stream takes its place.
-            InsertPath.InternalStream = StreamFilters.FlateEncode(InsertPath.InternalStream);
+            ContentStream.InternalStream = StreamFilters.FlateEncode(ContentStream.InternalStream);
             PdfCosArray contents = graphicsContainer.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
-            int index = contents.IndexOf(InsertPath);
+            int index = contents.IndexOf(ContentStream);
 
-            InsertPath = new PdfCosStream();
-            InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.IsGeneratedContent = true;
+            ContentStream = new PdfCosStream();
+            ContentStream.InternalStream = new PdfBlockStream();
+            ContentStream.IsGeneratedContent = true;
 
             // The new stream goes right after the compressed one, keeping drawing order.
-            contents.Insert(index + 1, InsertPath);
+            contents.Insert(index + 1, ContentStream);
         }
 
         public void Clear()
@@ -119,9 +119,9 @@ namespace MivaFen.Graphics
             graphicsState.Push(gState);
 
             //create page contents
-            InsertPath = new PdfCosStream();
-            InsertPath.InternalStream = new PdfBlockStream();
-            InsertPath.IsGeneratedContent = true;
+            ContentStream = new PdfCosStream();
+            ContentStream.InternalStream = new PdfBlockStream();
+            ContentStream.IsGeneratedContent = true;
             PdfCosArray contents = new PdfCosArray();
 
             graphicsContainer.ContentStreamContainer[PdfNames.Contents] = contents;
@@ -137,7 +137,7 @@ namespace MivaFen.Graphics
 
             // Order matters: header (q), main content, footer (Q).
             contents.Add(m_header);
-            contents.Add(InsertPath);
+            contents.Add(ContentStream);
             contents.Add(m_footer);
         }
 
@@ -176,13 +176,13 @@ namespace MivaFen.Graphics
                 page.OptionalContentGroups.ItemInsertionAllowed = false;
             }
 
-            ContentOperatorWriter.BeginOptionalContent(InsertPath.InternalStream, ocg.UniqueName);
+            ContentOperatorWriter.BeginOptionalContent(ContentStream.InternalStream, ocg.UniqueName);
         }
 
         public void EndOptionalContentGroup()
         {
             // Must be paired with a preceding BeginOptionalContentGroup on the same main stream.
-            ContentOperatorWriter.EndMarkedContent(InsertPath.InternalStream);
+            ContentOperatorWriter.EndMarkedContent(ContentStream.InternalStream);
         }
 
         PdfCosStream m_header;

@@ -27,21 +27,21 @@ namespace MivaFen.Graphics
 				bbox = new PdfStandardRectangle();
 			}
 			graphics = new PdfGraphics(this);
-			graphics.InsertPath = contentStreamContainer as PdfCosStream;
-			graphics.InsertPath.InternalStream = new Core.PdfBlockStream();
+			graphics.ContentStream = contentStreamContainer as PdfCosStream;
+			graphics.ContentStream.InternalStream = new Core.PdfBlockStream();
 			// A coloured glyph writes only the width with d0; otherwise d1 also gets the box,
 			// which defaults to an empty rectangle when null.
 			if (coloredGlyph)
 			{
-				NetCore.ContentStreamWriter.WriteNumbers(graphics.InsertPath.InternalStream, new double[] { size.Width });
-				NetCore.ContentStreamWriter.WriteText(graphics.InsertPath.InternalStream, " 0 d0\n");
+				NetCore.ContentStreamWriter.WriteNumbers(graphics.ContentStream.InternalStream, new double[] { size.Width });
+				NetCore.ContentStreamWriter.WriteText(graphics.ContentStream.InternalStream, " 0 d0\n");
 			}
 			else
 			{
-				NetCore.ContentStreamWriter.WriteNumbers(graphics.InsertPath.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
-				NetCore.ContentStreamWriter.WriteText(graphics.InsertPath.InternalStream, " d1\n");
+				NetCore.ContentStreamWriter.WriteNumbers(graphics.ContentStream.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
+				NetCore.ContentStreamWriter.WriteText(graphics.ContentStream.InternalStream, " d1\n");
 			}
-			NetCore.ContentOperatorWriter.WritePageTransform(graphics.InsertPath.InternalStream, 0, 0, size.Width, size.Height, 0);
+			NetCore.ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, 0, 0, size.Width, size.Height, 0);
 		}
 		internal byte EditMemory
 		{

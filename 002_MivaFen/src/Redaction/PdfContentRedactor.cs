@@ -323,8 +323,8 @@ namespace MivaFen.Redaction
             PdfBrush brush = new PdfBrush();
             // Appends after existing graphics; the space keeps new operators apart from the
             // previous token.
-            this.page.Graphics.InsertPath.InternalStream.Seek(0, SeekOrigin.End);
-            this.page.Graphics.InsertPath.InternalStream.WriteByte((byte)32);
+            this.page.Graphics.ContentStream.InternalStream.Seek(0, SeekOrigin.End);
+            this.page.Graphics.ContentStream.InternalStream.WriteByte((byte)32);
 
             for (int i = 0; i < areas.Count; i++)
             {

@@ -164,8 +164,8 @@ namespace MivaFen.Graphics.Svg
                 PdfCosArray bBoxCoordinates = new PdfCosArray(new double[] { 0, 0, width, height });
                 this.contentStreamContainer[PdfNames.BBox] = bBoxCoordinates;
 
-                this.Graphics.InsertPath.InternalStream = new PdfBlockStream();
-                ContentOperatorWriter.WritePageTransform(this.Graphics.InsertPath.InternalStream, 0, 0, width, height, 0);
+                this.Graphics.ContentStream.InternalStream = new PdfBlockStream();
+                ContentOperatorWriter.WritePageTransform(this.Graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
 
                 PdfGraphics graphics = this.Graphics;
                 PdfSize currentSize = new PdfSize(width, height);
