@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
 				ContentOperatorWriter.MoveToLineTo(contentStream.InternalStream, x1, y1, x2, y2);
 				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
@@ -120,8 +120,8 @@ namespace MivaFen.Graphics
 			// only.
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Rectangle(contentStream.InternalStream, x, y, width, height, rotation);
 
@@ -169,8 +169,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.RoundedRectangle(contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
 
@@ -222,8 +222,8 @@ namespace MivaFen.Graphics
 
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				path.PathContent.WriteTo(contentStream.InternalStream);
 
@@ -277,8 +277,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Ellipse(contentStream.InternalStream, x, y, width, height, rotation);
 
@@ -367,8 +367,8 @@ namespace MivaFen.Graphics
 				if (extension < 0) extension = 0;
 				if (extension > 90) extension = 90;
 
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				List<CloudCircle> list = new List<CloudCircle>();
 				// Circle spacing is 5/6 of the diameter, so neighbours always overlap. Example:
@@ -518,8 +518,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
 
@@ -567,8 +567,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
 
@@ -616,8 +616,8 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 
 				ContentOperatorWriter.Arc(contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
 
@@ -645,7 +645,7 @@ namespace MivaFen.Graphics
 		{
 			if (pen != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
 				ContentOperatorWriter.MoveToCurveTo(contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
 				ContentOperatorWriter.Stroke(contentStream.InternalStream);
 			}
@@ -832,7 +832,7 @@ namespace MivaFen.Graphics
 
 			// The stencil mask is painted with the current fill colour, so the brush must be
 			// applied before the placement is written.
-			CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+			CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 			ContentOperatorWriter.DrawXObject(contentStream.InternalStream, imageName, x, y, width, height, rotation, width, height, vFlip, hFlip);
 
 			return drawSize;
@@ -902,8 +902,8 @@ namespace MivaFen.Graphics
 
 			if (pen != null || brush != null)
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, brush, graphicsContainer);
 			}
 
 			string fontName = graphicsContainer.AddFontResource(font);
@@ -1015,8 +1015,8 @@ namespace MivaFen.Graphics
 		{
 			if ((appearanceOptions.Pen != null && appearanceOptions.Pen.Color != null) || (appearanceOptions.Brush != null && appearanceOptions.Brush.Color != null))
 			{
-				CurrentState.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Pen, graphicsContainer);
-				CurrentState.ResolveTextFile(contentStream.InternalStream, appearanceOptions.Brush, graphicsContainer);
+				CurrentState.ApplyPen(contentStream.InternalStream, appearanceOptions.Pen, graphicsContainer);
+				CurrentState.ApplyBrush(contentStream.InternalStream, appearanceOptions.Brush, graphicsContainer);
 			}
 
 			string fontName = graphicsContainer.AddFontResource(appearanceOptions.Font);
@@ -1348,7 +1348,7 @@ namespace MivaFen.Graphics
 					{
 						if (lines[i].ParagraphOwner.BackgroundColor.Color != null)
 						{
-							CurrentState.ResolveTextFile(contentStream.InternalStream, lines[i].ParagraphOwner.BackgroundColor, graphicsContainer);
+							CurrentState.ApplyBrush(contentStream.InternalStream, lines[i].ParagraphOwner.BackgroundColor, graphicsContainer);
 							// The rectangle runs from the previous paragraph end (sumAddY) to the
 							// current one. The height is negative, so it spans back up the page
 							// from the lower edge.
@@ -1423,7 +1423,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.BackgroundColor.Color != null)
 						{
-							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
+							CurrentState.ApplyBrush(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
 							ContentOperatorWriter.Rectangle(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].Height, 0D);
 							ContentOperatorWriter.Fill(contentStream.InternalStream);
 						}
@@ -1461,7 +1461,7 @@ namespace MivaFen.Graphics
 							{
 								if (innerTextBlock.BackgroundColor.Color != null)
 								{
-									CurrentState.ResolveTextFile(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
+									CurrentState.ApplyBrush(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
 									ContentOperatorWriter.Rectangle(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.UpdateFile, 0D);
 									ContentOperatorWriter.Fill(contentStream.InternalStream);
 								}
@@ -1563,7 +1563,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.TextColor.Color != null)
 						{
-							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
+							CurrentState.ApplyBrush(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
 						}
 					}
 
@@ -1780,7 +1780,7 @@ namespace MivaFen.Graphics
 					{
 						if (textBlock.TextColor.Color != null)
 						{
-							CurrentState.ResolveTextFile(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
+							CurrentState.ApplyBrush(contentStream.InternalStream, textBlock.TextColor, graphicsContainer);
 						}
 					}
 
@@ -1903,7 +1903,7 @@ namespace MivaFen.Graphics
 								double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 								PdfPen decorationPen = new PdfPen(textBlock.TextColor.Color, decorationLineThickness * 0.75);
-								CurrentState.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
+								CurrentState.ApplyPen(contentStream.InternalStream, decorationPen, graphicsContainer);
 
 								if (textBlock.Font.Underline)
 								{
@@ -1967,7 +1967,7 @@ namespace MivaFen.Graphics
 										double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
 										PdfPen decorationPen = new PdfPen(innerTextBlock.TextColor.Color, decorationLineThickness * 0.75);
-										CurrentState.ResolveTextFile(contentStream.InternalStream, decorationPen, graphicsContainer);
+										CurrentState.ApplyPen(contentStream.InternalStream, decorationPen, graphicsContainer);
 
 										if (innerTextBlock.Font.Underline)
 										{

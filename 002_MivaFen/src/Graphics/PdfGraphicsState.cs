@@ -59,7 +59,7 @@ namespace MivaFen.Graphics
             _textRise = 0.0;
             _clipDepth = 0;
             _blendMode = PdfBlendMode.Normal;
-            _toggleTemplate = string.Empty;
+            _transparencyGroupMode = string.Empty;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace MivaFen.Graphics
             _fontDictionary = source.FontDictionary;
             _clipDepth = source.ClipDepth;
             _blendMode = source.BlendMode;
-            _toggleTemplate = source.ToggleTemplate;
+            _transparencyGroupMode = source.TransparencyGroupMode;
             _clipRegion = source._clipRegion;
         }
 
@@ -135,15 +135,15 @@ namespace MivaFen.Graphics
             }
         }
 
-        internal string ToggleTemplate
+        internal string TransparencyGroupMode
         {
             get
             {
-                return _toggleTemplate;
+                return _transparencyGroupMode;
             }
             set
             {
-                _toggleTemplate = value;
+                _transparencyGroupMode = value;
             }
         }
 
@@ -511,7 +511,7 @@ namespace MivaFen.Graphics
         /// Writes stroke operators for whatever differs between the pen and the tracked state and
         /// updates that state to match. A null pen emits nothing.
         /// </summary>
-        internal void ResolveTextFile(Stream outputStream, PdfPen pen, PdfContentStreamContainer pageData)
+        internal void ApplyPen(Stream outputStream, PdfPen pen, PdfContentStreamContainer pageData)
         {
             //handle change in pen
 			if (pen == null)
@@ -621,7 +621,7 @@ namespace MivaFen.Graphics
         /// when they differ from the tracked fill state. A null brush or a brush with no colour
         /// emits nothing.
         /// </summary>
-        internal void ResolveTextFile(Stream outputStream, PdfBrush brush, PdfContentStreamContainer pageData)
+        internal void ApplyBrush(Stream outputStream, PdfBrush brush, PdfContentStreamContainer pageData)
         {
             if (brush == null)
             {
@@ -694,7 +694,7 @@ namespace MivaFen.Graphics
         /// Returns the BaseFont name of the current font with any subset prefix up to and including
         /// "+" removed, otherwise with only the leading slash removed; empty when no font is set.
         /// </summary>
-        internal string InsertActivator()
+        internal string GetFontName()
         {
 			string text = string.Empty;
 
@@ -717,7 +717,7 @@ namespace MivaFen.Graphics
         }
 
         private PdfPathVisualObject _clipRegion;
-        private string _toggleTemplate;
+        private string _transparencyGroupMode;
         private double[] _strokeColor;
         private PdfColorSpace _strokeColorSpace;
         private string _strokeColorSpaceID;

@@ -157,7 +157,7 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.SetGraphicsState)
             {
                 PdfCosName extGStateName = objectOperands[0] as PdfCosName;
-                gs.ToggleTemplate = extGStateName.Value;
+                gs.TransparencyGroupMode = extGStateName.Value;
                 var extGState = FindExtGStateInResources(page.Resources, extGStateName);
 
 
@@ -299,7 +299,7 @@ namespace MivaFen.NetCore
                         imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                        imageVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                        imageVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                         imageVO.StructureReferenceIndex = markedContentLimit;
                         imageVO.OptionalContentGroup = BatchBuildAddin;
                         visualObjects.Add(imageVO);
@@ -373,7 +373,7 @@ namespace MivaFen.NetCore
                             formVO.GraphicsState.FillAlpha = gs.FillAlpha;
                             formVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                             formVO.GraphicsState.ClippingPath = gs.ClipRegion;
-                            formVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                            formVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                             formVO.FormXObjectCorners = corners;
                             formVO.Width = x2 - x1;
                             formVO.Height = y2 - y1;
@@ -452,7 +452,7 @@ namespace MivaFen.NetCore
                 imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                 imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                 imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                imageVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                imageVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                 imageVO.StructureReferenceIndex = markedContentLimit;
                 imageVO.OptionalContentGroup = BatchBuildAddin;
                 visualObjects.Add(imageVO);
@@ -545,7 +545,7 @@ namespace MivaFen.NetCore
                         shadingVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         shadingVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         shadingVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                        shadingVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                        shadingVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                         shadingVO.StructureReferenceIndex = markedContentLimit;
                         shadingVO.OptionalContentGroup = BatchBuildAddin;
                         visualObjects.Add(shadingVO);
@@ -619,7 +619,7 @@ namespace MivaFen.NetCore
                     textVO.GraphicsState.ClippingPath = gs.ClipRegion;
                     textVO.GraphicsState.FillAlpha = gs.FillAlpha;
                     textVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                    textVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+                    textVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                     textVO.CharacterSpacing = gs.CharacterSpacing;
                     textVO.WordSpacing = gs.WordSpacing;
                     textVO.HorizontalScaling = gs.HorizontalScaling;
@@ -699,7 +699,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
@@ -727,7 +727,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
@@ -756,7 +756,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
@@ -775,7 +775,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
@@ -813,7 +813,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-            pathVO.GraphicsState.ExtGStateName = gs.ToggleTemplate;
+            pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);

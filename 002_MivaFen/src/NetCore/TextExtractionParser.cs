@@ -275,7 +275,7 @@ namespace MivaFen.NetCore
                         PdfTextFragment fragment = new PdfTextFragment();
                         fragment.FontSize = textState.FontSize;
                         fragment.TransformedFontSize = textState.FontSize * scale.Y;
-                        fragment.PostScriptFontName = textState.InsertActivator();
+                        fragment.PostScriptFontName = textState.GetFontName();
                         fragment.FontDictionary = textState.FontDictionary;
                         fragment.Glyphs = new PdfTextGlyphCollection(glyphsList);
                         fragments.Add(fragment);
@@ -315,7 +315,7 @@ namespace MivaFen.NetCore
                     PdfTextFragment fragment = new PdfTextFragment();
                     fragment.FontSize = state.FontSize;
                     fragment.TransformedFontSize = state.FontSize * scale.Y;
-                    fragment.PostScriptFontName = state.InsertActivator();
+                    fragment.PostScriptFontName = state.GetFontName();
                     fragment.FontDictionary = state.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     fragments.Add(fragment);
